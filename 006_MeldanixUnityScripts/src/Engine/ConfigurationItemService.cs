@@ -1,0 +1,20 @@
+using System.Collections.Generic;
+using Meldanix.Unity.Scripts.Runtime.ApplicationConfigurationAccess;
+
+namespace Meldanix.Unity.Scripts.Engine
+{
+    /// <summary>
+    /// Source of the configuration items exposed to scripts. Implementations decide where they come
+    /// from.
+    /// </summary>
+    internal abstract class ConfigurationItemService
+    {
+        #region CONSTRUCTORS
+        protected ConfigurationItemService()
+        {
+        }
+        #endregion
+
+        public abstract ICollection<ConfigurationItem> GetConfigurationItems();
+    }
+}

@@ -1,0 +1,20 @@
+using System.Collections.Generic;
+using Meldanix.Unity.Scripts.Runtime.ApplicationConfigurationAccess;
+
+namespace Meldanix.Unity.Scripts.Engine
+{
+    /// <summary>
+    /// Source of the connection strings exposed to scripts. Implementations decide where they come
+    /// from.
+    /// </summary>
+    internal abstract class ConnectionStringService
+    {
+        #region CONSTRUCTORS
+        protected ConnectionStringService()
+        {
+        }
+        #endregion
+
+        public abstract ICollection<ConnectionString> GetConnectionStrings();
+    }
+}

@@ -1,0 +1,25 @@
+using System.Collections.Generic;
+using Meldanix.Common.Core.Healthcare;
+using Meldanix.Core.MedicalRecords.Data;
+using Meldanix.Core.Healthcare;
+using Meldanix.Common.Core.ProxyObjects.Traits;
+
+namespace Meldanix.Core.MedicalRecords
+{
+    /// <summary>
+    /// Chart search for access administration. It hands the query straight to its data access, with
+    /// no confidentiality filtering at this level.
+    /// </summary>
+    internal class ChartAccessAdminSearch : ChartSearchBase
+    {
+        public ChartAccessAdminSearch(Session session)
+            : base(session) { }
+
+        internal override ChartList GetCharts(IEnumerable<SearchField> fields, out long actualResultsCount)
+        {
+            ChartAccessAdminSearchDataAccess da = new ChartAccessAdminSearchDataAccess(Session);
+
+            return da.GetCharts(fields, out actualResultsCount);
+        }
+    }
+}

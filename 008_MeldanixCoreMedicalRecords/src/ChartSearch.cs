@@ -1,0 +1,25 @@
+using System.Collections.Generic;
+using Meldanix.Common.Core.Healthcare;
+using Meldanix.Core.MedicalRecords.Data;
+using Meldanix.Core.Healthcare;
+using Meldanix.Common.Core.ProxyObjects.Traits;
+
+namespace Meldanix.Core.MedicalRecords
+{
+    /// <summary>
+    /// General chart search. Any cap or filter on the results comes only from
+    /// ChartSearchDataAccess.
+    /// </summary>
+    internal class ChartSearch : ChartSearchBase
+    {
+        internal ChartSearch(Session session) : base (session)  { }
+
+        internal override ChartList GetCharts(IEnumerable<SearchField> fields, out long actualResultsCount)
+        {
+            ChartSearchDataAccess da = new ChartSearchDataAccess(Session);
+            var results = da.GetCharts(fields, out actualResultsCount);
+
+            return results;
+        }
+    }
+}

@@ -1,0 +1,23 @@
+using System.Collections.Generic;
+using Meldanix.Common.Core.Healthcare;
+using Meldanix.Core.MedicalRecords.Data;
+using Meldanix.Core.Healthcare;
+using Meldanix.Common.Core.ProxyObjects.Traits;
+
+namespace Meldanix.Core.MedicalRecords
+{
+    /// <summary>
+    /// Search for chartless documents. The data access fills both the list and the total count.
+    /// </summary>
+    internal class ChartlessDocumentsChartSearch : ChartSearchBase
+    {
+        public ChartlessDocumentsChartSearch(Session session) : base(session) { }
+
+        internal override ChartList GetCharts(IEnumerable<SearchField> fields, out long actualResultsCount)
+        {
+            ChartlessDocumentsChartSearchDataAccess da = new ChartlessDocumentsChartSearchDataAccess(Session);
+
+            return da.GetCharts(fields, out actualResultsCount);
+        }
+    }
+}

@@ -1,0 +1,47 @@
+using Meldanix.Data;
+using Meldanix.Data.Legacy;
+
+namespace Meldanix.Core.MedicalRecords.Data
+{
+    /// <summary>
+    /// Data access for chart change history rows. With a session, each data object it attaches gets
+    /// that session; without one, the data objects are left as they are.
+    /// </summary>
+    internal class ChartChangeHistoryDataAccess : DataAccessBase
+    {
+        private Session _session;
+
+        public ChartChangeHistoryDataAccess(string datasourceName)
+            : base(datasourceName)
+        {
+            
+        }
+
+        public ChartChangeHistoryDataAccess(Session session)
+            : base(session.DataSourceName)
+        {
+            _session = session;
+        }
+
+        protected Session Session
+        {
+            get { return _session; }
+        }
+
+        /// <summary>
+        /// Objects attach to the session only when this instance was built from one.
+        /// </summary>
+        protected override void OnSessionAttach(ISessionState obj)
+        {
+            if (_session != null)
+            {
+                obj.SessionObject = _session;
+            }
+        }
+
+        internal void Insert(ChartChangeHistory history)
+        {
+            NewDataOperation().Insert(history);
+        }
+    }
+}

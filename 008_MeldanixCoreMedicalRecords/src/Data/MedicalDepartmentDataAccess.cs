@@ -1,0 +1,44 @@
+using Meldanix.Data;
+using Meldanix.Data.Legacy;
+using FenteLor;
+using Meldanix.Types.Fate;
+
+namespace Meldanix.Core.MedicalRecords.Data
+{
+    /// <summary>
+    /// Reads all medical departments. A session given to the constructor is attached to every
+    /// loaded object.
+    /// </summary>
+    internal class MedicalDepartmentDataAccess : DataAccessBase
+    {
+        private Session __Session;
+
+        public MedicalDepartmentDataAccess(string datasourceName) : base(datasourceName)
+        {
+        }
+
+        public MedicalDepartmentDataAccess(Session session) : base(session.DataSourceName)
+        {
+            this.__Session = session;
+        }
+
+        protected override void OnSessionAttach(ISessionState obj)
+        {
+            if (this.__Session != null)
+            {
+                obj.SessionObject = this.__Session;
+            }
+        }
+
+        /// <summary>
+        /// A null where clause selects every row. The rows are sorted by department name.
+        /// </summary>
+        public MedicalDepartmentList All()
+        {
+            WhereClause where = null;
+            OrderClause order = new OrderClause();
+            order.Add(Schema.meddepartment.Columns.DPTNAME, OrderType.Ascending);
+            return NewDataOperation().SelectList<MedicalDepartmentList>(where, order);
+        }
+    }
+}

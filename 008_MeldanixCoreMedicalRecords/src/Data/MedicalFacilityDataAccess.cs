@@ -1,0 +1,44 @@
+using Meldanix.Data;
+using Meldanix.Data.Legacy;
+using FenteLor;
+using Meldanix.Types.Fate;
+
+namespace Meldanix.Core.MedicalRecords.Data
+{
+    /// <summary>
+    /// Reads all medical facilities. A session given to the constructor is attached to every loaded
+    /// object.
+    /// </summary>
+    internal class MedicalFacilityDataAccess : DataAccessBase
+    {
+        protected Session _session;
+
+        public MedicalFacilityDataAccess(string datasourceName) : base(datasourceName)
+        {
+        }
+
+        public MedicalFacilityDataAccess(Session session) : base(session.DataSourceName)
+        {
+            this._session = session;
+        }
+
+        protected override void OnSessionAttach(ISessionState obj)
+        {
+            if (this._session != null)
+            {
+                obj.SessionObject = this._session;
+            }
+        }
+
+        /// <summary>
+        /// Selects every facility with no filter, sorted by facility name.
+        /// </summary>
+        public MedicalFacilityList All()
+        {
+            WhereClause where = null;
+            OrderClause order = new OrderClause();
+            order.Add(medfacility.Columns.FACILITYNAME, OrderType.Ascending);
+            return NewDataOperation().SelectList<MedicalFacilityList>(where, order);
+        }
+    }
+}

@@ -1,0 +1,44 @@
+using Meldanix.Data;
+using Meldanix.Data.Legacy;
+using FenteLor;
+using Meldanix.Types.Fate;
+
+namespace Meldanix.Core.MedicalRecords.Data
+{
+    /// <summary>
+    /// Reads all medical units. A session given to the constructor is attached to every loaded
+    /// object.
+    /// </summary>
+    internal class MedicalUnitDataAccess : DataAccessBase
+    {
+        protected Session __Session;
+
+        public MedicalUnitDataAccess(string datasourceName) : base(datasourceName)
+        {
+        }
+
+        public MedicalUnitDataAccess(Session session) : base(session.DataSourceName)
+        {
+            this.__Session = session;
+        }
+
+        protected override void OnSessionAttach(ISessionState obj)
+        {
+            if (this.__Session != null)
+            {
+                obj.SessionObject = this.__Session;
+            }
+        }
+
+        /// <summary>
+        /// Selects every unit with no filter, sorted by unit number.
+        /// </summary>
+        public MedicalUnitList All()
+        {
+            WhereClause where = null;
+            OrderClause order = new OrderClause();
+            order.Add(Schema.medunit.Columns.UNITNUM, OrderType.Ascending);
+            return NewDataOperation().SelectList<MedicalUnitList>(where, order);
+        }
+    }
+}

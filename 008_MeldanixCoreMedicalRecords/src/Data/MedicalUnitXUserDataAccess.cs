@@ -1,0 +1,45 @@
+using Meldanix.Data;
+using Meldanix.Data.Legacy;
+using FenteLor;
+using Meldanix.Types.Fate;
+
+namespace Meldanix.Core.MedicalRecords.Data
+{
+    /// <summary>
+    /// Reads the unit assignments for one user. A session given to the constructor is attached to
+    /// every loaded object.
+    /// </summary>
+    internal class MedicalUnitXUserDataAccess : DataAccessBase
+    {
+        private Session __Session;
+
+        public MedicalUnitXUserDataAccess(string datasourceName) : base(datasourceName)
+        {
+        }
+
+        public MedicalUnitXUserDataAccess(Session session) : base(session.DataSourceName)
+        {
+            this.__Session = session;
+        }
+
+        protected override void OnSessionAttach(ISessionState obj)
+        {
+            if (this.__Session != null)
+            {
+                obj.SessionObject = this.__Session;
+            }
+        }
+
+        /// <summary>
+        /// Selects every assignment row for the user, in no set order. The list is empty when there
+        /// are none.
+        /// </summary>
+        public MedicalUnitXUserList ForUserID(long userID)
+        {
+            WhereClause where = new WhereClause();
+            where.Add(medunitxuser.Columns.USERNUM, userID);
+            return NewDataOperation().SelectList<MedicalUnitXUserList>(where);
+        }
+
+    }
+}

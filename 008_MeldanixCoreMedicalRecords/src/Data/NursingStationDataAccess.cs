@@ -1,0 +1,35 @@
+using Meldanix.Data;
+using Meldanix.Data.Legacy;
+using FenteLor;
+
+
+namespace Meldanix.Core.MedicalRecords.Data
+{
+    internal class NursingStationDataAccess : DataAccessBase
+    {
+        private Session __Session;
+
+        public NursingStationDataAccess(string datasourceName) : base(datasourceName) { }
+        public NursingStationDataAccess(Session session) : base(session.DataSourceName)
+        {
+            __Session = session;
+        }
+        protected override void OnSessionAttach(ISessionState obj)
+        {
+            if (__Session != null)
+                obj.SessionObject = __Session;
+        }
+
+        /// <summary>
+        /// Returns every nursing station, ordered by station number ascending.
+        /// </summary>
+        public NursingStationList All()
+        {
+           // A null where clause applies no filter, so all rows are selected.
+           WhereClause where = null;
+           OrderClause order = new OrderClause();
+           order.Add(nursingstation.Columns.NURSESTATIONNUM, OrderType.Ascending);
+           return NewDataOperation().SelectList<NursingStationList>(where, order);                    
+        }
+    }
+}

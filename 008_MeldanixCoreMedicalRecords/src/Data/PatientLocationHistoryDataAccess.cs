@@ -1,0 +1,34 @@
+using Meldanix.Data;
+using Meldanix.Data.Legacy;
+using FenteLor;
+
+namespace Meldanix.Core.MedicalRecords.Data
+{
+    /// <summary>
+    /// Holds only the data source and an optional session; it defines no queries of its own.
+    /// </summary>
+    internal class PatientLocationHistoryDataAccess : DataAccessBase
+    {
+        private Session _session;
+
+        public PatientLocationHistoryDataAccess(string datasourceName) : base(datasourceName) { }
+        public PatientLocationHistoryDataAccess(Session session) : base(session.DataSourceName)
+        {
+            _session = session;
+        }
+
+        protected Session Session
+        {
+            get { return _session; }
+        }
+
+        /// <summary>
+        /// A session is attached only when one was passed in; otherwise the state keeps its own.
+        /// </summary>
+        protected override void OnSessionAttach(ISessionState obj)
+        {
+            if (_session != null)
+                obj.SessionObject = _session;
+        }
+    }
+}

@@ -1,0 +1,28 @@
+using Meldanix.Data.Legacy;
+using FenteLor;
+
+namespace Meldanix.Core.MedicalRecords.Data
+{
+    internal class PrintTemplateDocTypeDataAccess : DataAccessBase
+    {
+        public PrintTemplateDocTypeDataAccess(string datasourceName) : base(datasourceName) { }
+
+        private Session __Session;
+        public PrintTemplateDocTypeDataAccess(Session session) : base(session.DataSourceName) => __Session = session;
+        protected override void OnSessionAttach(ISessionState obj)
+        {
+            if (__Session != null)
+                obj.SessionObject = __Session;
+        }
+
+        public PrintTemplateDocTypeList All()
+        {
+            // A null where clause selects every row; only the order is applied, by ascending
+            // sequence number.
+            WhereClause whereClause = null;
+            var orderClause = new OrderClause();
+            orderClause.Add(chtprinttmplit.Columns.SEQNUM, Meldanix.Data.OrderType.Ascending);
+            return NewDataOperation().SelectList<PrintTemplateDocTypeList>(whereClause, orderClause);
+        }
+    }
+}

@@ -1,0 +1,66 @@
+using Meldanix.Data.Legacy;
+using FenteLor;
+
+namespace Meldanix.Core.MedicalRecords.Data
+{
+	public partial class ChartDataAccess : DataAccessBase
+	{
+		/// <summary>
+		/// Builds the ORDER BY for a work queue; every value comes from column constants, never
+		/// from caller text. CodingEntryDate needs chartCodeFlowAlias to be joined in the query.
+		/// </summary>
+		private static string getOrderByClause(WorkOrder order, string chartAlias, string chartCodeFlowAlias)
+		{
+			string empty = string.Empty;
+			switch (order)
+			{
+				case WorkOrder.FirstAvailable:
+					empty = string.Format("ORDER BY {0}.{1} DESC", (object)chartAlias, (object)chart.Columns.DISCHARGEDATE);
+					break;
+				case WorkOrder.OldestDischargeDate:
+					empty = string.Format("ORDER BY {0}.{1} ASC", (object)chartAlias, (object)chart.Columns.DISCHARGEDATE);
+					break;
+				case WorkOrder.ShortestLengthOfStay:
+					empty = string.Format("ORDER BY {0}.{1} ASC", (object)chartAlias, (object)chart.Columns.LENGTHOFSTAY);
+					break;
+				case WorkOrder.LongestLengthOfStay:
+					empty = string.Format("ORDER BY {0}.{1} DESC", (object)chartAlias, (object)chart.Columns.LENGTHOFSTAY);
+					break;
+				case WorkOrder.CodingEntryDate:
+					// Highest process priority first, then the oldest entry date within each
+					// priority.
+					empty = string.Format("ORDER BY {0}.{1} DESC, {0}.{2} ASC", (object)chartCodeFlowAlias, (object)chartcodeflow.Columns.PROCESSPRIORITY, (object)chartcodeflow.Columns.ENTRYDATE);
+					break;
+				case WorkOrder.NoSort:
+				// NoSort and any unknown order still sort by patient number, so the queue order
+				// stays stable.
+				default:
+					empty = string.Format("ORDER BY {0}.{1}", (object)chartAlias, (object)chart.Columns.MPINUMBER);
+					break;
+			}
+			return empty;
+		}
+
+		protected override void OnSessionAttach(ISessionState obj)
+		{
+			if (_session != null)
+			{
+				obj.SessionObject = _session;
+			}
+		}
+
+		/// <summary>
+		/// Writes only WFITEMNUM for the chart whose CHTNUM matches cht.ID; other fields in cht are
+		/// left unchanged.
+		/// </summary>
+		internal long UpdateVirtualEFormID(Chart cht)
+		{
+			WhereClause whereClause = new WhereClause();
+			whereClause.Add((string)chart.Columns.CHTNUM, (object)cht.ID);
+			return NewDataOperation().Update<Chart>(cht, whereClause, new string[1]
+			{
+				(string)chart.Columns.WFITEMNUM
+			});
+		}
+	}
+}

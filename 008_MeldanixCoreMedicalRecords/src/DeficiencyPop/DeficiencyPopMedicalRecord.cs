@@ -1,0 +1,27 @@
+using Meldanix.Common;
+
+namespace Meldanix.Core.MedicalRecords.DeficiencyPop
+{
+    /// <summary>
+    /// Read-only view exposing only the ID and assigning authority code of a medical record.
+    /// </summary>
+    internal sealed class DeficiencyPopMedicalRecord : IMedicalRecord
+    {
+        private readonly MedicalRecord _medicalRecord;
+
+        /// <summary>
+        /// A null medical record is rejected here so the two properties can read it without a null
+        /// check.
+        /// </summary>
+        public DeficiencyPopMedicalRecord(MedicalRecord medicalRecord)
+        {
+            Guard.VerifyArgumentNotNull(medicalRecord, nameof(medicalRecord));
+
+            _medicalRecord = medicalRecord;
+        }
+
+        public long ID => _medicalRecord.ID;
+
+        public string AssigningAuthorityCode => _medicalRecord.AssigningAuthorityCode;
+    }
+}

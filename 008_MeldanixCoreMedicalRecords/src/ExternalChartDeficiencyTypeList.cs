@@ -1,0 +1,29 @@
+using System;
+using Meldanix.Data.Legacy;
+using Meldanix.Common.MedicalRecords;
+
+namespace Meldanix.Core.MedicalRecords
+{
+    public class ExternalChartDeficiencyTypeList : DataObjectList<ExternalChartDeficiencyType>
+    {
+        #region Public Methods
+        /// <summary>
+        /// Returns the first entry whose Type equals the argument, or null when none matches.
+        /// Callers that read a member of the result must handle that null.
+        /// </summary>
+        public ExternalChartDeficiencyType FindFromType(DeficiencyType type)
+        {
+            ExternalChartDeficiencyType result = null;
+            foreach (ExternalChartDeficiencyType externalChartDeficiencyType in this)
+            {
+                if (type == externalChartDeficiencyType.Type)
+                {
+                    result = externalChartDeficiencyType;
+                    break;
+                }
+            }
+            return result;
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,8 @@
+using Meldanix.Data.Legacy;
+
+namespace Meldanix.Core.MedicalRecords
+{
+    public class ExternalQueryList : DataObjectList<ExternalQuery>
+    {
+    }
+}

@@ -1,0 +1,107 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+using Meldanix.Common;
+using Meldanix.Common.Util;
+using Meldanix.Common.Core;
+using Meldanix.Common.Core.Healthcare;
+using Meldanix.Common.Canvas;
+using Meldanix.Common.MedicalRecords;
+using Meldanix.Common.Workflow;
+using Meldanix.Common.Workflow.Core;
+using Meldanix.Core;
+using Meldanix.Core.Common;
+using Meldanix.Core.Common.Canvas;
+using Meldanix.Core.Common.SmartOnFhir;
+using Meldanix.Core.Common.Workflow;
+using Meldanix.Core.Config;
+using Meldanix.Core.Healthcare;
+using Meldanix.Core.MedicalRecords.Remoting;
+using Meldanix.Core.MedicalRecords.Serialization;
+using Meldanix.Core.MedicalRecords.UserActions;
+using Meldanix.Core.MedicalRecords.Workflow;
+using Meldanix.Core.MedicalRecords.WorkflowCsm;
+using Meldanix.Core.Remoting;
+using Meldanix.Core.Scheduler;
+using Meldanix.Data;
+using Meldanix.Data.Legacy;
+using Meldanix.Drawing;
+using Meldanix.Services;
+using Meldanix.Services.Common;
+using Meldanix.Types;
+using Meldanix.Types.ImageObjects;
+using Meldanix.Utility.Encoding;
+using Meldanix.Localization;
+using ImageObjectsLib;
+using Supremes;
+using Supremes.Nodes;
+
+namespace Meldanix.Core.MedicalRecords.Facade
+{
+	/// <summary>
+	/// Admin view for deficiency-based reanalysis. It assigns and unassigns deficiencies on behalf
+	/// of reanalysts.
+	/// </summary>
+	internal class DeficiencyReanalysisAdminModule : MRMModuleBase
+	{
+		protected override UIContextType[] AllowedDisplayColumns => new UIContextType[1] { UIContextType.DeficiencyReanalysis };
+
+		internal DeficiencyReanalysisAdminModule(Session session)
+			: base(session, MedicalRecordsContextType.DeficiencyReanalysisAdmin)
+		{
+			// Construction fails outright when deficiency-based reanalysis is turned off, so no
+			// method here runs against a system configured otherwise.
+			if (!MedicalSystemSettings.GetMedicalSystemSettings(session.DataSourceName).UseDeficiencyBasedReanalysis)
+			{
+				throw new Exception(Strings.GetString("STR_RC_CONFIGERROR"));
+			}
+		}
+
+		internal UserInfoList GetUsersToAssign()
+		{
+			return MedicalUserInfo.GetActiveReanalysts(Session);
+		}
+
+		/// <summary>
+		/// Returns per-deficiency failure reasons instead of throwing, so a partial assignment is
+		/// possible.
+		/// </summary>
+		internal List<ChangeDeficiencyFailureReason> AssignDeficienciesToReanalyst(long reanalystID, IEnumerable<IDeficiency> deficiencies)
+		{
+			return Deficiency.AssignDeficienciesToReanalyst(Session, reanalystID, deficiencies);
+		}
+
+		internal void UnassignDeficienciesFromReanalyst(IEnumerable<Tuple<long, DeficiencyType>> deficiencyIDs)
+		{
+			Deficiency.UnassignDeficienciesFromReanalyst(Session, deficiencyIDs);
+		}
+
+		/// <summary>
+		/// The wrapper carries three counts: the total the search reports, the rows returned, and
+		/// the rows left after confidentiality filtering. Example: 40 total, 25 returned, 22
+		/// visible after filtering.
+		/// </summary>
+		internal SearchResultsWrapper<List<IDeficiency>> ExecuteDeficiencySearch(IEnumerable<SearchField> fields)
+		{
+			ReanalysisDeficiencySearch reanalysisDeficiencySearch = new ReanalysisDeficiencySearch(Session);
+			long num;
+			List<IDeficiency> list = reanalysisDeficiencySearch.SearchAssigned(fields, out num);
+			// Captured before filtering, because the filter removes items from the list in place.
+			long num2 = list.Count;
+			MRMConfidentialityHelper.FilterDeficiencies(Session, list, ConfidentialityFilterType.PatientsChartsandDocuments);
+			return new SearchResultsWrapper<List<IDeficiency>>(num, num2, list.Count, list);
+		}
+
+		internal ElementList NewSearch(out ChartMetaDataList searchableMetaData)
+		{
+			searchableMetaData = ChartMetaData.GetSearchableChartMetaData(Session.DataSourceName, UIContextType.DeficiencyReanalysis);
+			return SearchField.Serialize(searchableMetaData.ToSearchFields(Session, UIContextType.DeficiencyReanalysis));
+		}
+
+		internal DisplayColumnList GetDisplayColumnsForChangeDeficiencyReanalystFailures()
+		{
+			return DisplayColumns.GetChangeDeficiencyReanalystFailureReasonColumns(Session.DataSourceName);
+		}
+	}
+}

@@ -1,0 +1,85 @@
+using System.Collections.Generic;
+using Meldanix.Common;
+using Meldanix.Common.Util;
+using Meldanix.Common.Core;
+using Meldanix.Common.Core.Healthcare;
+using Meldanix.Common.Canvas;
+using Meldanix.Common.MedicalRecords;
+using Meldanix.Common.Workflow;
+using Meldanix.Common.Workflow.Core;
+using Meldanix.Core;
+using Meldanix.Core.Common;
+using Meldanix.Core.Common.Canvas;
+using Meldanix.Core.Common.SmartOnFhir;
+using Meldanix.Core.Common.Workflow;
+using Meldanix.Core.Config;
+using Meldanix.Core.MedicalRecords.Remoting;
+using Meldanix.Core.MedicalRecords.Serialization;
+using Meldanix.Core.MedicalRecords.UserActions;
+using Meldanix.Core.MedicalRecords.Workflow;
+using Meldanix.Core.MedicalRecords.WorkflowCsm;
+using Meldanix.Core.Remoting;
+using Meldanix.Core.Scheduler;
+using Meldanix.Data;
+using Meldanix.Data.Legacy;
+using Meldanix.Drawing;
+using Meldanix.Services;
+using Meldanix.Services.Common;
+using Meldanix.Types;
+using Meldanix.Types.ImageObjects;
+using Meldanix.Utility.Encoding;
+using Meldanix.Localization;
+using ImageObjectsLib;
+using Supremes;
+using Supremes.Nodes;
+
+namespace Meldanix.Core.MedicalRecords.Facade
+{
+	/// <summary>
+	/// Static helpers with no session check of their own. Callers supply the session.
+	/// </summary>
+	internal class IntegrationModule
+	{
+		/// <summary>
+		/// Exactly one deficiency kind is cloned, and the document deficiency wins when both are
+		/// set. When neither is set, empty properties come back.
+		/// </summary>
+		public static MedicalDeficiencyProperties CreateDeficiencyForClone(Note note, MedicalDeficiencyProperties properties)
+		{
+			MedicalDeficiencyProperties medicalDeficiencyProperties = new MedicalDeficiencyProperties();
+			if (properties.docdeficiency != null)
+			{
+				medicalDeficiencyProperties.docdeficiency = DocumentDeficiency.CloneDocumentDeficiency(properties.docdeficiency, note);
+			}
+			else if (properties.stageddocdeficiency != null)
+			{
+				medicalDeficiencyProperties.stageddocdeficiency = StagedDocumentDeficiency.CloneStagedDocumentDeficiency(properties.stageddocdeficiency, note);
+			}
+			return medicalDeficiencyProperties;
+		}
+
+		/// <summary>
+		/// Message metadata comes first, then note metadata. A null rendition yields an empty list,
+		/// not null.
+		/// </summary>
+		public static IEnumerable<IDocumentPageMetaData> GetPageMetaDataFromRendition(Session session, Rendition rendition)
+		{
+			List<IDocumentPageMetaData> list = new List<IDocumentPageMetaData>();
+			if (rendition != null)
+			{
+				long documentID = rendition.DocumentID;
+				ChartMessageList allMessagesForDocument = ChartMessage.GetAllMessagesForDocument(session, documentID);
+				foreach (ChartMessage item in allMessagesForDocument)
+				{
+					list.Add(new ChartMessageMetaData(item));
+				}
+				ChartNoteList allNotesForDocument = ChartNote.GetAllNotesForDocument(session, documentID);
+				foreach (ChartNote item2 in allNotesForDocument)
+				{
+					list.Add(new ChartNoteMetaData(item2));
+				}
+			}
+			return list;
+		}
+	}
+}

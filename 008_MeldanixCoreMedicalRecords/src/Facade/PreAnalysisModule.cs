@@ -1,0 +1,38 @@
+namespace Meldanix.Core.MedicalRecords.Facade {
+	using System.Linq;
+	using Meldanix.Core.MedicalRecords.Serialization;
+
+	/// <summary>
+	/// Provide a module to handle pre-analysis functionality.
+	/// </summary>
+	internal class PreAnalysisModule : MRMModuleBase {
+		internal PreAnalysisModule(Session session)
+			: base(session, Common.MedicalRecords.MedicalRecordsContextType.PreAnalysis) {
+		}
+
+		/// <summary>
+		/// Specify the display columns that this module supports.
+		/// </summary>
+		protected override Common.Core.Healthcare.UIContextType[] AllowedDisplayColumns => new[] {
+			Common.Core.Healthcare.UIContextType.PreAnalysis ,
+			Common.Core.Healthcare.UIContextType.PreAnalysisDocumentList
+		};
+
+		/// <summary>
+		/// Get a list of charts based on the account number.
+		/// </summary>
+		/// <param name="accountNumber">The account number to search.</param>
+		/// <param name="state">The pre-analysis state.</param>
+		/// <returns>The list of charts found by the account number.</returns>
+		internal ChartList GetCharts(
+			string accountNumber,
+			out AnalysisChartSerializerState state) {
+			// The IDs of the charts found are kept in the serializer state so that later steps can
+			// tell which charts this search returned.
+			ChartList charts = Chart.GetChartsForPreanalysis(this.Session, accountNumber);
+			var previousIDs = charts.Convert(c => c.ID).ToList();
+			state = new AnalysisChartSerializerState(this.Session, previousIDs);
+			return charts;
+		}
+	}
+}

@@ -1,0 +1,69 @@
+using Meldanix.Common.Core.MedicalRecords.IHE;
+using Meldanix.Core.MedicalRecords.IHE.Interfaces;
+
+namespace Meldanix.Core.MedicalRecords.IHE.Base
+{
+    /// <inheritdoc />
+    public abstract class CardinalityDataObjectContainerBase<T> : ICardinality where T : Meldanix.Data.DataObject, new()
+    {
+        /// <summary>
+        /// Initializes a new instance of the <see cref="CardinalityDataObjectContainerBase{T}"/> class.
+        /// </summary>
+        protected CardinalityDataObjectContainerBase(T dataObject)
+        {
+            DataObject = dataObject;
+        }
+
+        /// <inheritdoc />
+        public abstract CardinalityType Cardinality { get; }
+
+        /// <summary>
+        /// Data object that wraps the cardinality data object.
+        /// </summary>
+        protected T DataObject { get; }
+        /// <inheritdoc />
+        public bool IsProhibited
+        {
+            get
+            {
+                return Cardinality == CardinalityType.Prohibited;
+            }
+        }
+
+        /// <inheritdoc />
+        public bool IsOptionalSingular
+        {
+            get
+            {
+                return Cardinality == CardinalityType.OptionalSingular;
+            }
+        }
+
+        /// <inheritdoc />
+        public bool IsOptionalAny
+        {
+            get
+            {
+                return Cardinality == CardinalityType.OptionalAny;
+            }
+        }
+
+        /// <inheritdoc />
+        public bool IsRequiredSingle
+        {
+            get
+            {
+                return Cardinality == CardinalityType.RequiredSingle;
+            }
+        }
+
+        /// <inheritdoc />
+        public bool IsRequiredAtLeastOne
+        {
+            get
+            {
+                return Cardinality == CardinalityType.RequiredAtLeastOne;
+            }
+        }
+    }
+}

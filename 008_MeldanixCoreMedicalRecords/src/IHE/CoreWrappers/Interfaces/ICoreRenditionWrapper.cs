@@ -1,0 +1,20 @@
+namespace Meldanix.Core.MedicalRecords.IHE.CoreWrappers.Interfaces
+{
+	/// <summary>
+	/// One rendition of a document revision for a single file type.
+	/// </summary>
+	public interface ICoreRenditionWrapper
+	{
+		long ID { get; }
+		long FileTypeID { get; }
+		bool HasMultipleFiles { get; }
+		string FileExtension { get; }
+		string FileTypeExtension { get; }
+		long RevisionID { get; }
+		IRenditionConverter GetRenditionConverter();
+		/// <summary>
+		/// Reports whether the image page data has changed.
+		/// </summary>
+		bool HasImagePageDataChanged();
+	}
+}

@@ -1,0 +1,21 @@
+namespace Meldanix.Core.MedicalRecords.IHE.Data.Interfaces
+{
+	/// <summary>
+	/// Orphaned items, keyed by document and community.
+	/// </summary>
+	public interface IOrphanItemDataAccess
+	{
+		IHEOrphanItem FindMatchingOrphan(IHEOrphanItem orphan);
+		void UpdateFailedDate(long ID);
+		System.Collections.Generic.IEnumerable<IHEOrphanItem> GetIHEOrphanedItems(long documentID, long communityID);
+		/// <summary>
+		/// DeleteOrphanItem without a community ID removes the items for every community of that
+		/// document.
+		/// </summary>
+		void DeleteOrphanItem(long documentID, long communityID);
+		void DeleteByID(long ID);
+		void InsertOrphanItem(IHEOrphanItem orphan);
+		void DeleteOrphanItem(long documentID);
+		System.Collections.Generic.IEnumerable<IHEOrphanItem> FromDocumentID(long docID);
+	}
+}

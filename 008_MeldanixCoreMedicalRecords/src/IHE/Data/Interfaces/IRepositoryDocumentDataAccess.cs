@@ -1,0 +1,14 @@
+namespace Meldanix.Core.MedicalRecords.IHE.Data.Interfaces
+{
+	/// <summary>
+	/// Repository document rows, found by their own ID or by document ID.
+	/// </summary>
+	public interface IRepositoryDocumentDataAccess
+	{
+		Meldanix.Core.MedicalRecords.IHE.Interfaces.IRepositoryDocument FromID(long ID);
+		void Delete(long ID);
+		void DeleteByDocumentID(long documentID);
+		bool DocumentExists(long documentID);
+		System.Collections.Generic.IEnumerable<Meldanix.Core.MedicalRecords.IHE.Interfaces.IRepositoryDocument> FromDocumentID(long itemNum);
+	}
+}

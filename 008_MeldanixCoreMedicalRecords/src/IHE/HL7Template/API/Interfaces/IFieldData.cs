@@ -1,0 +1,21 @@
+namespace Meldanix.Core.MedicalRecords.IHE.HL7Template.API.Interfaces
+{
+	/// <summary>
+	/// Template field settings shared by source and repository fields.
+	/// </summary>
+	public interface IFieldData
+	{
+		long ID { get; }
+		long TemplateID { get; }
+		long GroupId { get; }
+		/// <summary>
+		/// Field identifier in its full form.
+		/// </summary>
+		string FullFieldIdentifier { get; }
+		long TableID { get; }
+		string StaticValue { get; }
+		long KeywordTypeID { get; }
+		bool HasTranslationTable { get; }
+		bool ContainsPatientIdValue { get; }
+	}
+}

@@ -1,0 +1,17 @@
+using Meldanix.Core.MedicalRecords.IHE.HL7Template.API.Interfaces;
+
+namespace Meldanix.Core.MedicalRecords.IHE.HL7Template
+{
+    /// <summary>
+    /// Internal implementation of the <see cref="IEscaper"/> interface for escaping values in the repository.
+    /// </summary>
+    internal sealed class RepositoryEscaper : IEscaper
+    {
+        /// <inheritdoc />
+        public string EscapeValue(string value)
+        {
+            // Uses the repository escaping rules, as opposed to SourceEscaper.
+            return Escaper.RepositoryEscapeValue(value);
+        }
+    }
+}

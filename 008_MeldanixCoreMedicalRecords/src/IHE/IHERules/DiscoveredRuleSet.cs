@@ -1,0 +1,28 @@
+using Meldanix.Core.MedicalRecords.IHE.IHERules.Interfaces;
+using Meldanix.Core.MedicalRecords.IHE.Interfaces;
+using System.Collections.Generic;
+
+namespace Meldanix.Core.MedicalRecords.IHE.IHERules
+{
+	/// <summary>
+	/// Represents a set of rules including a potential default rule found in the discovery session.
+	/// </summary>
+	public class DiscoveredRuleSet : IDiscoveredRuleSet
+	{
+		/// <summary>
+		/// Gets or sets the default rule identifier.
+		/// </summary>
+		/// <value>
+		/// The default rule identifier.
+		/// </value>
+		public long DefaultRuleID { get; set; }
+
+		/// <summary>
+		/// Gets the found rules.
+		/// </summary>
+		/// <value>
+		/// The found rules.
+		/// </value>
+		public IEnumerable<IRuleIdentity> FoundRules { get; set; }
+	}
+}

@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+using Meldanix.Core.MedicalRecords.IHE.Interfaces;
+
+namespace Meldanix.Core.MedicalRecords.IHE.IHERules.Interfaces
+{
+    /// <summary>
+    /// Rules found for a location, plus the rule ID to fall back on as the default.
+    /// </summary>
+    public interface IDiscoveredRuleSet
+    {
+        long DefaultRuleID { get; }
+        IEnumerable<IRuleIdentity> FoundRules { get; }
+    }
+}

@@ -1,0 +1,18 @@
+using System.Collections.Generic;
+using Meldanix.Core.MedicalRecords.IHE.IHERules.Interfaces;
+
+namespace Meldanix.Core.MedicalRecords.IHE.Interfaces
+{
+    /// <summary>
+    /// Association rules split into code rule sets, other rule sets and system rules.
+    /// </summary>
+    public interface IAssociationRules 
+    {
+        IEnumerable<ILocationRuleSet> AllRuleSets { get; }
+        IEnumerable<IRule> AllRules { get; }
+        IRule AssociationTypeRule { get; }
+        IEnumerable<IRule> SystemRules { get; }
+        IEnumerable<ILocationRuleSet> CodeRuleSets { get; }
+        IEnumerable<ILocationRuleSet> OtherRuleSets { get; }
+    }
+}

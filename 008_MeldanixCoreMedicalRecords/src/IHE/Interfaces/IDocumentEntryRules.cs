@@ -1,0 +1,22 @@
+using System.Collections.Generic;
+using Meldanix.Core.MedicalRecords.IHE.IHERules.Interfaces;
+
+namespace Meldanix.Core.MedicalRecords.IHE.Interfaces
+{
+    /// <summary>
+    /// Document entry rules grouped by role; the rules for mime type and home community ID are
+    /// exposed on their own.
+    /// </summary>
+    public interface IDocumentEntryRules
+    {
+        IEnumerable<ILocationRuleSet> AllRuleSets { get; }
+        IEnumerable<IRule> AllStandaloneRules { get; }
+        IRule MimeTypeRule { get; }
+        IRule HomeCommunityIdRule { get; }
+        IEnumerable<IRule> SystemRules { get; }
+        IEnumerable<ILocationRuleSet> CodeRuleSets { get; }
+        ILocationRuleSet PatientIdRuleSet { get; }
+        ILocationRuleSet LimitedMetadataRuleSet { get; }
+        IEnumerable<ILocationRuleSet> OtherRuleSets { get; }
+    }
+}

@@ -1,0 +1,15 @@
+using Meldanix.Core.MedicalRecords.IHE.CoreWrappers.Interfaces;
+using Meldanix.Core.MedicalRecords.IHE.Interfaces;
+
+namespace Meldanix.Core.MedicalRecords.IHE.Processing.DocumentRetrieval.Interfaces
+{
+    /// <summary>
+    /// Callbacks run as the entry, the repository document and the document are retrieved in turn.
+    /// </summary>
+    public interface IDocumentRetrieval<T> : IDocumentResults<T>
+    { 
+        void OnDocumentEntryRetrieved(IDocumentEntry documentEntry);
+        void OnRepositoryDocumentRetrieved(IRepositoryDocument repositoryDocument);
+        void OnDocumentRetrieved(ICoreDocumentWrapper document);
+    }
+}

@@ -1,0 +1,17 @@
+using Meldanix.Common.Core.MedicalRecords.IHE.Model.Interfaces;
+using Meldanix.Core.MedicalRecords.IHE.CoreWrappers.Interfaces;
+
+namespace Meldanix.Core.MedicalRecords.IHE.Processing.DocumentRetrieval.Interfaces
+{
+    /// <summary>
+    /// Inputs for retrieving a document by unique ID, together with the helpers used along the way.
+    /// </summary>
+    public interface IDocumentUIDRetrievalProperties
+    {
+        string UniqueId { get; }
+        ICommunity Community { get; }
+        IDocumentEntryLoader DocumentEntryLoader { get; }
+        IResponseCreator ResponseCreator { get; }
+        IStreamingProvider StreamingProvider { get; }
+    }
+}

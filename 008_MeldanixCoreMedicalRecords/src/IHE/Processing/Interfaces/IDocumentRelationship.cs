@@ -1,0 +1,16 @@
+using Meldanix.Common.Core.MedicalRecords.IHE;
+using Meldanix.Core.MedicalRecords.IHE.Interfaces;
+
+namespace Meldanix.Core.MedicalRecords.IHE.Processing.Interfaces
+{
+    /// <summary>
+    /// The related document entry and how it is associated; MustCheckMetadata asks for its metadata
+    /// to be checked.
+    /// </summary>
+    public interface IDocumentRelationship
+    {
+        IDocumentEntry DocumentEntry { get; }
+        AssociationType AssociationType { get; }
+        bool MustCheckMetadata { get; }
+    }
+}

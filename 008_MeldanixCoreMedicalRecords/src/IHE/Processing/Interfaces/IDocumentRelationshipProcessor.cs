@@ -1,0 +1,20 @@
+using Meldanix.Core.MedicalRecords.IHE.Interfaces;
+
+namespace Meldanix.Core.MedicalRecords.IHE.Processing.Interfaces
+{
+    /// <summary>
+    /// Finds the related document and its association type, then makes a builder for the
+    /// relationship.
+    /// </summary>
+    public interface IDocumentRelationshipProcessor 
+    {
+        IRepositoryDocument GetRelatedDocument();
+        IAssociationTypeResult FindAssociationType(IRepositoryDocument relatedDocument);
+
+        IRelationshipBuilder GetRelationshipBuilder(
+            TransactionRoot root,
+            IRepositoryDocument relatedDocument, 
+            IDocumentEntry documentEntry, 
+            IAssociationTypeResult type);
+    }
+}

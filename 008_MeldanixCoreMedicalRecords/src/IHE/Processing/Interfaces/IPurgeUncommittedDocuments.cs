@@ -1,0 +1,17 @@
+using System.Collections.Generic;
+using Meldanix.Core.MedicalRecords.IHE.Interfaces;
+
+namespace Meldanix.Core.MedicalRecords.IHE.Processing.Interfaces
+{
+    /// <summary>
+    /// Repository documents not yet committed, and a call that purges them.
+    /// </summary>
+    public interface IPurgeUncommittedDocuments
+    {
+        IEnumerable<IRepositoryDocument> RepositoryDocuments { get; }
+        /// <summary>
+        /// Purges every listed document and clears the list.
+        /// </summary>
+        void PurgeAndClearAllDocuments();
+    }
+}

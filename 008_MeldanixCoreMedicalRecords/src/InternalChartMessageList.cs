@@ -1,0 +1,28 @@
+using System.Linq;
+
+using Meldanix.Common.MedicalRecords;
+using Meldanix.Data.Legacy;
+
+namespace Meldanix.Core.MedicalRecords
+{
+    public class InternalChartMessageList : DataObjectList<InternalChartMessage>
+    {
+        #region Properties
+        public int ReadMessageCount
+        {
+            get
+            {
+                return this.Where(m => m.Status == ChartMessageStatus.Read).Count();
+            }
+        }
+
+        public int UnreadMessageCount
+        {
+            get
+            {
+                return this.Where(m => m.Status == ChartMessageStatus.Unread).Count();
+            }
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,27 @@
+using FenteLor;
+
+namespace Meldanix.Core.MedicalRecords
+{
+    /// <summary>
+    /// Represents a single keyword type blacklist setting
+    /// </summary>
+    public sealed class KeywordTypeBlacklistItem : IKeywordTypeBlacklistItem
+    {
+        /// <summary>
+        /// Retrieves the cached Keyset Type ID that the keyword type resides in.
+        /// </summary>
+        public long KeysetTypeID { get; }
+
+        /// <summary>
+        /// Retrieves the cached KeywordType ID
+        /// </summary>
+        public long KeywordTypeID { get; }
+
+        /// <summary>
+        /// Creates a new instance
+        /// </summary>
+        /// <param name="keySetTableNum">the keyset ID (from the coldkeysettable column)</param>
+        /// <param name="keyTypeNum">the keyword type ID (from the coldkeyword column).</param>
+        public KeywordTypeBlacklistItem(long keySetTableNum, long keyTypeNum) { KeysetTypeID = keySetTableNum; KeywordTypeID = keyTypeNum; }
+    }
+}

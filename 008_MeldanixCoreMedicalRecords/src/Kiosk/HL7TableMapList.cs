@@ -1,0 +1,24 @@
+#region Using directives
+
+using Meldanix.Data.Legacy;
+
+#endregion
+
+namespace Meldanix.Core.MedicalRecords.Kiosk
+{
+        // Define collection class to encapsulate a list of HL7TableMap objects
+
+    public class HL7TableMapList : DataObjectList<HL7TableMap>
+    {
+        #region Constructors
+
+        /// <summary>
+        /// Typed list so the data layer can select HL7TableMap rows into one collection.
+        /// </summary>
+        public HL7TableMapList()
+        {
+        }
+        #endregion 
+
+    }
+}

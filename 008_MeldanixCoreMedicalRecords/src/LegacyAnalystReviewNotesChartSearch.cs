@@ -1,0 +1,26 @@
+using Meldanix.Core.MedicalRecords.Data;
+namespace Meldanix.Core.MedicalRecords
+{
+	/// <summary>
+	/// Review-notes chart searches for analysts, handed straight to the data access layer.
+	/// </summary>
+	public class LegacyAnalystReviewNotesChartSearch : LegacyChartSearch
+	{
+		public LegacyAnalystReviewNotesChartSearch(Session session)
+			: base(session)
+		{
+		}
+
+		public ChartList GetAssignedCharts(ChartSearchProperties properties)
+		{
+			LegacyAnalystReviewNotesChartSearchDataAccess legacyAnalystReviewNotesChartSearchDataAccess = new LegacyAnalystReviewNotesChartSearchDataAccess(base.Session);
+			return legacyAnalystReviewNotesChartSearchDataAccess.GetAssignedCharts(properties);
+		}
+
+		public ChartList GetUnassignedCharts(ChartSearchProperties properties)
+		{
+			LegacyAnalystReviewNotesChartSearchDataAccess legacyAnalystReviewNotesChartSearchDataAccess = new LegacyAnalystReviewNotesChartSearchDataAccess(base.Session);
+			return legacyAnalystReviewNotesChartSearchDataAccess.GetUnassignedCharts(properties);
+		}
+	}
+}

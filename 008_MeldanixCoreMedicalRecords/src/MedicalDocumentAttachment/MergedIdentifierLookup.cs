@@ -1,0 +1,46 @@
+using Meldanix.Common;
+using Meldanix.Core.MedicalRecords.MedicalIdentifiers;
+using Meldanix.Core.MedicalRecords.MedicalIdentifiers.ExternalMedicalIdentifier;
+
+namespace Meldanix.Core.MedicalRecords.MedicalDocumentAttachment
+{
+    /// <summary>
+    /// MergedIdentifierLookup
+    /// </summary>
+    internal sealed class MergedIdentifierLookup : IMergedIdentiferLookup
+    {
+        private readonly Session _session;
+        internal MergedIdentifierLookup(Session session)
+        {
+            Guard.VerifyArgumentNotNull(session);
+            _session = session;
+        }
+
+        /// <summary>
+        /// <see cref="IMergedIdentiferLookup.FindMergedIdentifiler(IChartExternalID)"/>
+        /// </summary>
+        public IChart FindMergedIdentifiler(IChartExternalID searchID)
+        {
+            // Maps an external identifier that was merged away to the chart that now holds it.
+            return ChartHistory.GetChartFromMergedIdentifier(_session, searchID);
+        }
+
+        /// <summary>
+        /// <see cref="IMergedIdentiferLookup.FindMergedIdentifiler(IMedRecExternalID)"/>
+        /// </summary>
+        public IRelatedPatientRecords FindMergedIdentifiler(IMedRecExternalID searchID)
+        {
+            // A merged medical record identifier resolves to the related patient records rather
+            // than a single record.
+            return MedicalRecordHistory.GetMasterPatientIndexFromMergedIdentifer(_session, searchID);
+        }
+
+        /// <summary>
+        /// <see cref="IMergedIdentiferLookup.FindMergedIdentifiler(IMasterPatientIndexExternalID)"/>
+        /// </summary>
+        public IMasterPatientIndex FindMergedIdentifiler(IMasterPatientIndexExternalID searchID)
+        {
+            return MasterPatientIndexHistory.GetMasterPatientIndexFromMergedIdentifier(_session, searchID);
+        }
+    }
+}

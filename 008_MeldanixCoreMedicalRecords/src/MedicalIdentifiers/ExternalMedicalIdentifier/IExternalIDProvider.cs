@@ -1,0 +1,27 @@
+using Meldanix.Common.Core.Healthcare;
+
+namespace Meldanix.Core.MedicalRecords.MedicalIdentifiers.ExternalMedicalIdentifier
+{
+    /// <summary>
+    /// Provides the data elements for an external identifier which are unique and identifyable
+    /// </summary>
+    internal interface IExternalIDProvider
+    {
+        /// <summary>
+        /// The Primary external ID which is searchable
+        /// </summary>
+        string PrimaryID { get; }
+
+        /// <summary>
+        ///     The assigning authority to which the identifier reports.
+        ///     If the field is left blank, the the assigning authority to use 
+        ///     is the facility associated to the document.
+        /// </summary>
+        string AssigningAuthority { get; }
+
+        /// <summary>
+        /// The primary ID type of the external identifier provider
+        /// </summary>
+        IChartMetaData IdentifierType { get; }
+    }
+}

@@ -1,0 +1,29 @@
+using Meldanix.Common.Core.Healthcare;
+using Meldanix.Core.MedicalRecords.MedicalIdentifiers.ExternalMedicalIdentifier;
+using System;
+
+namespace Meldanix.Core.MedicalRecords.MedicalIdentifiers.ExternalMedicalIdentifier
+{
+    /// <summary>
+    /// Represents The Public Facing, External ID related MPIs
+    /// </summary>
+    internal sealed class MasterPatientIndexExternalIdentifier : ExternalMedicalIdentifier, IMasterPatientIndexExternalID
+    {
+        /// <summary>
+        /// The base constructor allows three types, and this check narrows it to MRN.
+        /// </summary>
+        internal MasterPatientIndexExternalIdentifier(IExternalIDProvider provider) : base(provider)
+        {
+            ValidateIdentiferType(provider.IdentifierType);
+        }
+
+
+        private void ValidateIdentiferType(IChartMetaData identifierType)
+        {
+            if (identifierType.Type != ChartMetaDataType.MRN)
+            {
+                throw new IDTypeNotAllowedException($"{identifierType.DisplayName} is not an allowed identifier type.");
+            }
+        }
+    }
+}

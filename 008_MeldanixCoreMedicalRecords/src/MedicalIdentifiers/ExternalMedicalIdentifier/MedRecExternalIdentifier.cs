@@ -1,0 +1,29 @@
+using Meldanix.Common.Core.Healthcare;
+using Meldanix.Core.MedicalRecords.MedicalIdentifiers.ExternalMedicalIdentifier;
+using System;
+
+namespace Meldanix.Core.MedicalRecords.MedicalIdentifiers.ExternalMedicalIdentifier
+{
+    /// <summary>
+    /// Represents The Public Facing, External ID related to MRNs
+    /// </summary>
+    internal sealed class MedRecExternalIdentifier : ExternalMedicalIdentifier, IMedRecExternalID
+    {
+        /// <summary>
+        /// The base constructor allows three types, and this check narrows it to CSN.
+        /// </summary>
+        internal MedRecExternalIdentifier(IExternalIDProvider provider) : base(provider)
+        {
+            ValidateIdentiferType(provider.IdentifierType);
+        }
+
+
+        private void ValidateIdentiferType(IChartMetaData identifierType)
+        {
+            if (identifierType.Type != ChartMetaDataType.CSN)
+            {
+                throw new IDTypeNotAllowedException($"{identifierType.DisplayName} is not an allowed identifier type.");
+            }
+        }
+    }
+}

@@ -1,0 +1,28 @@
+using Meldanix.Core.MedicalRecords.MedicalIdentifiers.Interfaces;
+using Meldanix.Data;
+using System.Collections.Generic;
+
+namespace Meldanix.Core.MedicalRecords.MedicalIdentifiers
+{
+    /// <summary>
+    /// As a HashSet using QueryToken equality, a second token on the same table, column, operator
+    /// and foreign-key flag is dropped silently even when its value differs.
+    /// </summary>
+    internal sealed class QueryTokenList : HashSet<IQueryToken>
+    {
+        public QueryTokenList() { }
+
+        /// <summary>
+        /// The column is checked when the token is built, so a bad column name throws
+        /// ArgumentException here.
+        /// </summary>
+        public void Add<T>(string column, object value, Operator op) where T : DataObject, new()
+        {
+            Add(new QueryToken<T>(column, value, op, false));
+        }
+        public void Add<T>(string column, object value, Operator op, bool strictForeignKey) where T : DataObject, new()
+        {
+            Add(new QueryToken<T>(column, value, op, strictForeignKey));
+        }
+    }
+}

@@ -1,0 +1,21 @@
+using Meldanix.Data.Legacy;
+
+namespace Meldanix.Core.MedicalRecords
+{
+	/// <summary>
+	/// Summary description for MedicalRecordList.
+	/// </summary>
+	public class MedicalRecordList : DataObjectList< MedicalRecord >
+	{
+		/// <summary>
+		/// Records are unique by ID. A later item with the same ID is dropped.
+		/// </summary>
+		public override void Add( MedicalRecord item )
+		{
+			if( this.Find( item.ID ) == null )
+			{
+				base.Add( item );
+			}
+		}
+	}
+}

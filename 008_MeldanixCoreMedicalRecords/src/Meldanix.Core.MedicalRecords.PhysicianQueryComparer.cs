@@ -1,0 +1,20 @@
+namespace Meldanix.Core.MedicalRecords
+{
+    using System.Collections.Generic;
+
+    /// <summary>
+    /// Physician query comparer.
+    /// </summary>
+    public class PhysicianQueryComparer : IComparer<PhysicianQuery>
+    {
+        /// <summary>
+        /// Compares the specified x.
+        /// </summary>
+        /// <param name="x">The x.</param>
+        /// <param name="y">The y.</param>
+        public int Compare(PhysicianQuery x, PhysicianQuery y)
+        {
+            return x.Deficiency.DateAdded.CompareTo(y.Deficiency.DateAdded);
+        }
+    }
+}

@@ -1,0 +1,17 @@
+namespace Meldanix.Core.MedicalRecords
+{
+    using Meldanix.Data.Legacy;
+
+    /// <summary>
+    /// List keyed by group ID that silently ignores a group already present.
+    /// </summary>
+    public class PhysicianGroupList : DataObjectList<PhysicianGroup>
+    {
+        public override void Add(PhysicianGroup item)
+        {
+            // A null item throws here because ID is read before any check.
+            if (Find(item.ID) == null)
+                base.Add(item);
+        }
+    }
+}

@@ -1,0 +1,29 @@
+using Meldanix.Common;
+using Meldanix.Data.Legacy;
+
+namespace Meldanix.Core.MedicalRecords.ROI.Data {
+	/// <summary>
+	/// Data access base that attaches the given session to session state.
+	/// </summary>
+	internal class DataAccessBaseSessionAware : DataAccessBase {
+
+		private Session _session;
+
+		internal DataAccessBaseSessionAware(Session session) : base(session.DataSourceName)  {
+			// This check runs after base(session.DataSourceName), so a null session throws
+			// NullReferenceException before it is reached.
+			Guard.VerifyArgumentNotNull<Session>(session, "Session");
+			_session = session;
+		}
+
+		protected override void OnSessionAttach(ISessionState obj) {
+			obj.SessionObject = _session;
+		}
+
+		internal Session Session {
+			get {
+				return _session;
+			}
+		}
+	}
+}

@@ -1,0 +1,23 @@
+using Meldanix.Data;
+using Meldanix.Data.Legacy;
+using Meldanix.Data.Legacy.Conditions;
+using Meldanix.Data.StaticQuery;
+using FenteLor;
+using Meldanix.Common;
+namespace Meldanix.Core.MedicalRecords.ROI.Data
+{
+    internal class ROIMetaDataDataAccess : DataAccessBase
+    {
+        public ROIMetaDataDataAccess(string datasourceName) : base(datasourceName)
+        {
+        }
+
+        /// <summary>
+        /// Reads every metadata row with no filter or ordering.
+        /// </summary>
+        public ROIMetaDataList GetROIMetaData()
+        {
+            return NewDataOperation().SelectList<ROIMetaDataList>();
+        }
+    }
+}

@@ -1,0 +1,28 @@
+using Meldanix.Common;
+using Meldanix.Logging;
+using System;
+
+namespace Meldanix.Core.MedicalRecords.ROI;
+
+public static class ExtensionMethods
+{
+  /// <summary>
+  /// Returns true when a temp folder can be created and disposed, and false, after logging, on any
+  /// exception.
+  /// </summary>
+  public static bool VerifyAccess(this TempFileStorage storage)
+  {
+    try
+    {
+      using (storage.CreateNewTempFolder())
+      {
+        return true;
+      }
+    }
+    catch (Exception ex)
+    {
+      ErrorViewerWriter.Write(ex);
+      return false;
+    }
+  }
+}

@@ -1,0 +1,28 @@
+using System.Collections.Generic;
+
+namespace Meldanix.Core.MedicalRecords.ROI
+{
+    /// <summary>
+    /// Collection of PricingItems
+    /// </summary>
+    public class PricingItemList : List<PricingItem>
+    {
+        #region PrivateMembers
+
+        /// <summary>
+        /// Items are held by the base list; this private list is created but never filled.
+        /// </summary>
+        List<PricingItem> _list;
+
+        #endregion PrivateMembers
+
+        #region PublicMethods
+
+        public PricingItemList()
+        {
+            _list = new List<PricingItem>();
+        }
+
+        #endregion PublicMethods
+    }
+}

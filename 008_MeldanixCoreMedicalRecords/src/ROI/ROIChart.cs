@@ -1,0 +1,21 @@
+namespace Meldanix.Core.MedicalRecords.ROI
+{
+    using Meldanix.Core.MedicalRecords.ROI.Data;
+    using Meldanix.Data.Legacy;
+    using Meldanix.Data;
+    using Meldanix.Common;
+    using Meldanix.CoreServer;
+
+    public class ROIChart : Chart
+    {
+         /// <summary>
+        /// Gets a value indicating whether any charts exist.
+        /// </summary>
+        internal static bool HasCharts(string datasourceName)
+        {
+            // Checks whether any chart exists in the given datasource, not just one chart.
+            var dataAccess = new ROIChartDataAccess(datasourceName);
+            return dataAccess.HasCharts();
+        }
+    }
+}

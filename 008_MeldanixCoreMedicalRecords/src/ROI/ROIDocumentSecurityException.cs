@@ -1,0 +1,19 @@
+using Meldanix.Localization;
+
+namespace Meldanix.Core.MedicalRecords.ROI
+{
+    public class ROIDocumentSecurityException : ROISecurityException
+    {
+        /// <summary>
+        /// Raised when a document attached to a request is outside what the user may see.
+        /// </summary>
+        public ROIDocumentSecurityException(string user, long requestID)
+            :
+            base(string.Format("User ({0}) does not have access to one or more documents attached to ROI Request ({1})",
+                               user,
+                               requestID))
+        {
+            UserErrorMessage = Strings.GetString("STR_RC_ROI_USER_NO_ACCESS_DOCUMENT");
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using Meldanix.Data.Legacy;
+using FenteLor;
+using Meldanix.Common;
+
+namespace Meldanix.Core.MedicalRecords.ROI
+{
+    /// <summary> Class Description </summary>
+    public class ROIPacketTemplateList : DataObjectList<ROIPacketTemplate>
+    {
+    }
+}

@@ -1,0 +1,18 @@
+using Meldanix.Localization;
+
+namespace Meldanix.Core.MedicalRecords.ROI
+{
+    public class ROIRequestItemsInvalidSecurityException : ROISecurityException
+    {
+        /// <summary>
+        /// Raised when a request's items fail validation before an action.
+        /// </summary>
+        public ROIRequestItemsInvalidSecurityException()
+            :
+            base(string.Format(
+                     "Action cannot be performed because the request items are invalid."))
+        {
+            UserErrorMessage = Strings.GetString("STR_RC_ROI_REQUEST_ITEMS_NOT_VALID");
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using Meldanix.Localization;
+
+namespace Meldanix.Core.MedicalRecords.ROI
+{
+    public class ROIRequestLockSecurityException : ROISecurityException
+    {
+        /// <summary>
+        /// Raised when the user acts on a request without holding its lock.
+        /// </summary>
+        public ROIRequestLockSecurityException(string userName, long requestID)
+            :
+            base(string.Format("Request ({0}) must be locked by current user ({1}) to perform action", requestID,
+                               userName))
+        {
+            UserErrorMessage = Strings.GetString("STR_RC_ROI_REQUEST_NOT_LOCKED_BY_USER");
+        }
+    }
+}

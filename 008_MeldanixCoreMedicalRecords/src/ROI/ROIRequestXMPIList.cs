@@ -1,0 +1,19 @@
+using Meldanix.Data.Legacy;
+
+namespace Meldanix.Core.MedicalRecords.ROI
+{
+    /// <summary>
+    /// Class that represents a collection of ROIRequestXMPIDO objects. This class
+    /// derives from DataObjectList.
+    /// </summary>
+    public class ROIRequestXMPIList
+       : DataObjectList<ROIRequestXMPI>
+    {
+        /// <summary>
+        /// A list of links from a request to patients, each carrying its MasterPatientIndex.
+        /// </summary>
+        public ROIRequestXMPIList() : base()
+        {
+        }
+    }
+}

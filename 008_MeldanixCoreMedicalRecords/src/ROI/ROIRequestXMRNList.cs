@@ -1,0 +1,23 @@
+using Meldanix.Data.Legacy;
+
+namespace Meldanix.Core.MedicalRecords.ROI
+{
+    /// <summary>
+    /// Class that represents a collection of ROIRequestXMRNDO objects. This class
+    /// derives from DataObjectList.
+    /// </summary>
+    public class ROIRequestXMRNList
+       : DataObjectList<ROIRequestXMRN>
+    {
+        #region Constructors
+        
+        /// <summary>
+        /// A list of links from a request to charts, each carrying its MedicalRecord.
+        /// </summary>
+        public ROIRequestXMRNList() : base()
+        {
+        }
+        
+        #endregion
+    }
+}

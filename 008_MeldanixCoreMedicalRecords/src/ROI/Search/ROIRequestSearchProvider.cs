@@ -1,0 +1,26 @@
+using Meldanix.Common.MedicalRecords; 
+using Meldanix.Core.MedicalRecords.ROI.Search.Data;
+using Meldanix.Core.MedicalRecords.Serialization;
+
+namespace Meldanix.Core.MedicalRecords.ROI.Search
+{
+    internal class ROIRequestSearchProvider
+    {
+        internal static ROIRequestList Search(Session session, ROISearchFieldList fields, out bool isTruncated)
+        {
+            var searchProvider = new ROIRequestSearchProviderDataAccess(session);
+            var results = searchProvider.Search(fields, out isTruncated);
+            return results;
+        }
+
+        /// <summary>
+        /// This overload is for callers that do not need to know whether the results were cut
+        /// short.
+        /// </summary>
+        internal static ROIRequestList Search(Session session, ROISearchFieldList fields)
+        {
+            bool isTruncated;
+            return Search(session, fields, out isTruncated);
+        }
+    }
+}

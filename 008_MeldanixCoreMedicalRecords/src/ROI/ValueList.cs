@@ -1,0 +1,20 @@
+using System.Collections.ObjectModel;
+
+namespace Meldanix.Core.MedicalRecords.ROI
+{
+    /// <summary>
+    /// Holds values meant to be distinct by ID.
+    /// </summary>
+    public class ValueList : Collection<Value>
+    {
+        public void AddSingleInstance(long id)
+        {
+            var val = new Value(id);
+            // Contains compares through IEquatable, so this matches on ID, not on reference.
+            if (!this.Contains(val))
+            {
+                this.Add(val);
+            }
+        }
+    }
+}

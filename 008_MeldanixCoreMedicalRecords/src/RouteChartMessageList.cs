@@ -1,0 +1,29 @@
+using System;
+using System.Data;
+using System.Linq;
+
+using Meldanix.Common.MedicalRecords;
+using Meldanix.Data.Legacy;
+using Meldanix.Types;
+
+namespace Meldanix.Core.MedicalRecords
+{
+    public class RouteChartMessageList: DataObjectList<RouteChartMessage>
+    {
+        public int ReadMessageCount
+        {
+            get
+            {
+                return this.Where(m => m.Status == ChartMessageStatus.Read).Count();
+            }
+        }
+
+        public int UnreadMessageCount
+        {
+            get
+            {
+                return this.Where(m => m.Status == ChartMessageStatus.Unread).Count();
+            }
+        }
+    }
+}

@@ -1,0 +1,36 @@
+using Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.Interfaces;
+
+namespace Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.Data
+{
+    /// <summary>
+    ///     A streamline object to extend the DataAccess object
+    /// </summary>
+    internal interface IAttachmentDataAccessRoot
+    {
+
+        /// <summary>
+        /// Returns the database session object associated with this data access mechanism.
+        /// </summary>
+        /// <returns></returns>
+        Meldanix.Session Session { get; }
+
+
+        /// <summary>
+        ///     Gets the accessor for a single StarDocumentAttachmentJob item
+        /// </summary>
+        IBulkAttachmentJobDataAccess AttachmentJobDataAccess { get; }
+
+
+        /// <summary>
+        ///     Gets the queryAccessor for a single StarDocumentAttachmentJobItem
+        /// </summary>
+        IBulkAttachmentJobItemDataAccess AttachmentJobItemDataAccess { get; }
+
+
+        /// <summary>
+        ///     Gets the queryAccessor for a the Startup.ParsedQueue
+        /// </summary>
+        IParsedQueueDataAccess ParsedQueueDataAccess { get; }
+
+    }
+}

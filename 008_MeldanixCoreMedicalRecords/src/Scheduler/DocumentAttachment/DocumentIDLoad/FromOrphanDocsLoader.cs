@@ -1,0 +1,25 @@
+using Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.Data;
+using Meldanix.Common;
+
+namespace Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.DocumentIDLoad
+{
+    internal sealed class FromOrphanDocsLoader : DocumentIDLoaderBase
+    {
+        private readonly IAttachmentDataAccessRoot _dataAccess;
+
+        public FromOrphanDocsLoader(IAttachmentDataAccessRoot dataAccess)
+        {
+            Guard.VerifyArgumentNotNull(dataAccess, nameof(dataAccess));
+            _dataAccess = dataAccess;
+        }
+
+        public override IDocumentIDRange GetDocumentIDRange()
+        {
+            // Subtracting one keeps the smallest unlinked document above MinID; for example, 42
+            // gives 41.
+            long minID = _dataAccess.AttachmentJobItemDataAccess.GetMinDocumentIDForOrphanedDocuments() - 1;
+            long maxID = _dataAccess.AttachmentJobItemDataAccess.GetMaxDocumentIDForOrphanedDocuments();
+            return CreateIDRange(minID, maxID);
+        }
+    }
+}

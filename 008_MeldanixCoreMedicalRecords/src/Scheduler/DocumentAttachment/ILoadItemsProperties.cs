@@ -1,0 +1,21 @@
+using BRARENEX.Interop.LeaseLocks.LeaseLock;
+using Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.Job;
+
+namespace Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment
+{
+    /// <summary>
+    /// Supplies the components needed to load items for a job.
+    /// </summary>
+    internal interface ILoadItemsProperties
+    {
+        /// <summary>
+        /// Creates fresh load components for the given job.
+        /// </summary>
+        ILoadJobComponents CreateRequiredComponents(Meldanix.Common.Core.MedicalRecords.DocumentAttachment.IDocumentAttachmentJob job);
+
+        /// <summary>
+        /// Shared engine that performs the load and insert.
+        /// </summary>
+        ILoadInsertJobCore LoadJobCore { get; }
+    }
+}

@@ -1,0 +1,21 @@
+using System;
+
+namespace Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment
+{
+    /// <summary>
+    /// Publishes task progress text and the document type currently being worked on.
+    /// </summary>
+    internal interface IUpdateProgress
+    {
+
+        /// <summary>
+        /// Sets the human-readable status text.
+        /// </summary>
+        void UpdateProgressInformation(String status);
+
+        /// <summary>
+        /// Records which document type is now being processed.
+        /// </summary>
+        void UpdateCurrentDocumentType(long docTypeID);
+    }
+}

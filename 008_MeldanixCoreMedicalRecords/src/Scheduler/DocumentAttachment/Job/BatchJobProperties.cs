@@ -1,0 +1,28 @@
+using Meldanix.Common;
+
+namespace Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.Job
+{
+    /// <summary>
+    /// Groups the component loader, status-container factory and shared cancel flag used by the
+    /// batch executor.
+    /// </summary>
+    internal sealed class BatchJobProperties : IBatchJobProperties
+    {
+        public BatchJobProperties( ILoadJobComponentsProvider loadJobComponentsProvider,
+                                   IJobStatusContainerProvider statusContainerProvider,
+                                   ICancelStatus cancelStatus)
+        {
+            Guard.VerifyArgumentNotNull( loadJobComponentsProvider, nameof( loadJobComponentsProvider ) );
+            Guard.VerifyArgumentNotNull( statusContainerProvider, nameof( statusContainerProvider ) );
+            Guard.VerifyArgumentNotNull(cancelStatus, nameof(cancelStatus));
+
+            ComponentLoader = loadJobComponentsProvider;
+            StatusContainerProvider = statusContainerProvider;
+            CancelStatus = cancelStatus;
+        }
+
+        public ICancelStatus CancelStatus { get; }
+        public IJobStatusContainerProvider StatusContainerProvider { get; }
+        public ILoadJobComponentsProvider ComponentLoader { get; }
+    }
+}

@@ -1,0 +1,30 @@
+using Meldanix.Common;
+using Meldanix.Common.Core.MedicalRecords.DocumentAttachment;
+using Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.DocumentIDLoad;
+
+namespace Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.Job
+{
+    /// <summary>
+    /// Load components extended with the parsed-queue batch and its job pair. Both are required, in
+    /// addition to what the base class checks.
+    /// </summary>
+    internal sealed class BatchLoadJobComponents : LoadJobComponents, IBatchLoadJobComponents
+    {
+        public BatchLoadJobComponents( IParsedQueue batch,
+                                        IJobContainer jobContainer,
+                                        IDocumentIDLoader documentIDLoader,
+                                        IBatchJobPair batchJobPair )
+            : base( jobContainer,
+                    documentIDLoader )
+        {
+            Guard.VerifyArgumentNotNull( batch, nameof( batch ) );
+            Guard.VerifyArgumentNotNull( batchJobPair, nameof( batchJobPair ) );
+            Batch = batch;
+            BatchJobPair = batchJobPair;
+        }
+
+        public IParsedQueue Batch { get; }
+
+        public IBatchJobPair BatchJobPair { get; }
+    }
+}

@@ -1,0 +1,27 @@
+using Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.Data;
+
+namespace Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.Job
+{
+    /// <summary>
+    ///     A job container for a batch style document attachment job/process tasks.
+    /// </summary>
+    /// <remarks>
+    ///     This class is the same as the ILoadJobComponents class
+    ///     with an additional property indicating which batch is being worked
+    ///     with.
+    /// </remarks>
+    internal interface IBatchLoadJobComponents : ILoadJobComponents
+    {
+        
+        /// <summary>
+        /// The current batch to which the components correspond
+        /// </summary>
+        IParsedQueue Batch { get; }
+
+        /// <summary>
+        /// The load and process job pair that owns this batch; its BatchID should match the batch's
+        /// ID.
+        /// </summary>
+        IBatchJobPair BatchJobPair { get; }
+    }
+}

@@ -1,0 +1,22 @@
+namespace Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.Job
+{
+    /// <summary>
+    /// A new state defaults to CanContinueQueuing with a minimum document ID of 0.
+    /// </summary>
+    internal sealed class JobQueuingState : IJobQueuingState
+    {
+
+        public JobQueuingState()
+        {
+            CurrentState = QueueState.CanContinueQueuing;
+        }
+
+        public long CurrentMinDocumentID { get; set; }
+
+        public QueueState CurrentState { get; set; }
+
+        public bool IsFinished => CurrentState == QueueState.Finished;
+
+        public bool IsQueueFull => CurrentState == QueueState.QueueFull;
+    }
+}

@@ -1,0 +1,26 @@
+using Meldanix.Common;
+using Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.DocumentIDLoad;
+
+namespace Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.Job
+{
+    /// <summary>
+    /// Holds the job container and the document ID loader used together by one load run. Both are
+    /// required to be non-null.
+    /// </summary>
+    internal class LoadJobComponents : ILoadJobComponents
+    {
+        public LoadJobComponents(
+            IJobContainer jobContainer,
+            IDocumentIDLoader documentIDLoader)
+        {
+            Guard.VerifyArgumentNotNull(jobContainer, nameof(jobContainer));
+            Guard.VerifyArgumentNotNull(documentIDLoader, nameof(documentIDLoader));
+
+            JobContainer = jobContainer;
+            DocumentIDLoader = documentIDLoader;
+        }
+
+        public IJobContainer JobContainer { get; }
+        public IDocumentIDLoader DocumentIDLoader { get; }
+    }
+}

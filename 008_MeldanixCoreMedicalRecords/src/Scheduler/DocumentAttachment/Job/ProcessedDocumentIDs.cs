@@ -1,0 +1,34 @@
+using System.Collections.Generic;
+using System.Linq;
+using Meldanix.Common;
+
+namespace Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.Job
+{
+    /// <summary>
+    /// NextMinimumDocumentID is the largest loaded ID, or 0 when none are loaded.
+    /// </summary>
+    internal sealed class ProcessedDocumentIDs : IProcessedDocumentIDs
+    {
+        public ProcessedDocumentIDs(): this(Enumerable.Empty<long>()) 
+        {
+        }
+
+        public ProcessedDocumentIDs(IEnumerable<long> documentIDs)
+        {
+            Guard.VerifyArgumentNotNull(documentIDs, nameof(documentIDs));
+            LoadedDocumentIDs = documentIDs;
+
+            // The IDs are enumerated twice, once for Count and again for FindMax, so a lazy source
+            // runs twice.
+            if (LoadedDocumentIDs.Count() != 0)
+            {
+                NextMinimumDocumentID =
+                    EnumerableUtils.FindMax(documentIDs, ID => ID);
+            }
+        }
+
+        public IEnumerable<long> LoadedDocumentIDs { get; }
+
+        public long NextMinimumDocumentID { get; }
+    }
+}

@@ -1,0 +1,22 @@
+namespace Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.JobItemInsert
+{
+    #region Using Directives
+
+    using Meldanix.Common.Core.MedicalRecords.DocumentAttachment;
+    using Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.DocumentIDLoad;
+
+    #endregion
+
+    /// <summary>
+    /// Writes a job's items for one document ID range.
+    /// </summary>
+    internal interface IJobItemInserter
+    {
+        /// <summary>
+        /// Inserts the job item entries into the dbo.FOLDERNOTES. 
+        /// </summary>
+        /// <param name="job">The <see cref="IDocumentAttachmentJob"/>.</param>
+        /// <returns>The number of document items inserted and handled.</returns>
+        long InsertJobItemEntries(IDocumentAttachmentJob job, IDocumentIDRange range);
+    }
+}

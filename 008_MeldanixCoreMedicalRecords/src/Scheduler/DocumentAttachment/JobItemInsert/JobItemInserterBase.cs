@@ -1,0 +1,28 @@
+using Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.Job;
+using Meldanix.Common;
+using IDocumentAttachmentJob = Meldanix.Common.Core.MedicalRecords.DocumentAttachment.IDocumentAttachmentJob;
+
+namespace Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.JobItemInsert
+{
+    /// <summary>
+    /// Shared lookup of the processing job that owns inserted items.
+    /// </summary>
+    internal abstract class JobItemInserterBase
+    {
+        private readonly IProcessJobLoader _jobLoader;
+        private IDocumentAttachmentJob AssociatedJob { get; set; }
+        
+        protected JobItemInserterBase(IProcessJobLoader jobLoader)
+        {
+            Guard.VerifyArgumentNotNull(jobLoader, nameof(jobLoader));
+            _jobLoader = jobLoader;
+        }
+        
+        protected IDocumentAttachmentJob GetAssociatedProcessingJob(IDocumentAttachmentJob job)
+        {
+            // Caches the first resolved job for the life of this inserter, so later calls with a
+            // different job still get the first result.
+            return AssociatedJob ?? (AssociatedJob = _jobLoader.FromLoadJob(job).CurrentJob);
+        }
+    }
+}

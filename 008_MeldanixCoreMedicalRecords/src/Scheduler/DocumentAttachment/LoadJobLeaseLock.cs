@@ -1,0 +1,60 @@
+using Meldanix.Common;
+using Meldanix.Common.Core.MedicalRecords.DocumentAttachment;
+using BRARENEX.Interop.LeaseLocks.LeaseLock;
+using Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.Interfaces;
+using System.Diagnostics.CodeAnalysis;
+
+namespace Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment
+{
+    /// <summary>
+    ///  Manages the Load Task Lease Lock
+    /// </summary>
+    internal sealed class LoadJobLeaseLock : ILoadJobLeaseLock
+    {
+        public LoadJobLeaseLock(ILeaseLock leaselock, IDocumentAttachmentJob job)
+        {
+            Guard.VerifyArgumentNotNull(leaselock);
+            Guard.VerifyArgumentNotNull(job);
+
+            LeaseLock = leaselock;
+            CurrentJob = job;
+        }
+        public IDocumentAttachmentJob CurrentJob 
+        { 
+            get;
+        }
+        public ILeaseLock LeaseLock
+        {
+            get;
+        }
+        /// <summary>
+        /// Repeated calls do nothing once disposed.
+        /// </summary>
+        protected void Dispose(bool disposing)
+        {
+            if (_disposed)
+            {
+                return;
+            }
+            if (disposing)
+            {
+                try
+                {
+                    // Failures while releasing the lock are swallowed, so disposal never throws,
+                    // and the object is still marked disposed.
+                    LeaseLock.Dispose();
+                }
+                catch
+                {
+                    //Catch all possibility to prevent defaulted lease locks to cause infinite loops
+                }
+            }
+            _disposed = true;
+        }
+        public void Dispose()
+        {
+            Dispose(true);
+        }
+        private bool _disposed;
+    }
+}

@@ -1,0 +1,44 @@
+using Meldanix.Common;
+using Meldanix.Common.Core.MedicalRecords.DocumentAttachment;
+using Meldanix.Common.MedicalRecords;
+using Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.Job;
+
+namespace Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment
+{
+    /// <summary>
+    /// Bundles the attachment-mode override, the processing core and the status-container factory
+    /// that the item-processing step needs.
+    /// </summary>
+    internal sealed class ProcessItemsProperties : IProcessItemsProperties
+    {
+        public ProcessItemsProperties(
+            DocumentAttachmentJobAttachmentMode jobAttachmentModeOverride,
+            IJobStatusContainerProvider processJobProvider,
+            IProcessJobCore jobAttachment)
+        {
+            // The mode override is a value type, so only the two references are checked.
+            Guard.VerifyArgumentNotNull( processJobProvider, nameof( processJobProvider ) );
+            Guard.VerifyArgumentNotNull( jobAttachment, nameof( jobAttachment ) );
+
+            JobAttachmentModeOverride = jobAttachmentModeOverride;
+            ProcessJobProvider = processJobProvider;
+            ProcessJobCore = jobAttachment;
+        }
+
+        private IJobStatusContainerProvider ProcessJobProvider { get; }
+
+        public DocumentAttachmentJobAttachmentMode JobAttachmentModeOverride { get; }
+
+        public IProcessJobCore ProcessJobCore { get; }
+
+
+        /// <summary>
+        /// Every call wraps the given job in a new status container; nothing is cached here.
+        /// </summary>
+        public IJobStatusContainer CreateProcessingStatus( IDocumentAttachmentJob job )
+        {
+            Guard.VerifyArgumentNotNull( job, nameof( job ) );
+            return ProcessJobProvider.CreateProcessingStatus( job );
+        }
+    }
+}

@@ -1,0 +1,29 @@
+using System;
+using Meldanix.Common;
+using Meldanix.Common.Logging;
+using Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.Job;
+
+namespace Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment
+{
+    /// <summary>
+    /// Holds the cancel flag, stopwatch and progress sink for one scheduled run. All three are
+    /// required and never change after construction.
+    /// </summary>
+    internal sealed class SchedulableState : ISchedulableState
+    {
+        public SchedulableState( ICancelStatus taskStatus, IStopWatch stopWatch, IUpdateProgress progress )
+        {
+            Guard.VerifyArgumentNotNull( taskStatus, nameof( taskStatus ) );
+            Guard.VerifyArgumentNotNull( stopWatch, nameof( stopWatch ) );
+            Guard.VerifyArgumentNotNull( progress, nameof( progress ) );
+
+            TaskStatus = taskStatus;
+            StopWatch = stopWatch;
+            Progress = progress;
+        }
+
+        public ICancelStatus TaskStatus { get; }
+        public IStopWatch StopWatch { get; }
+        public IUpdateProgress Progress { get; }
+    }
+}

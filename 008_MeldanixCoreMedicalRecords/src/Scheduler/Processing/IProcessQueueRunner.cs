@@ -1,0 +1,15 @@
+namespace Meldanix.Core.MedicalRecords.Scheduler.Processing
+{
+    using System;
+    using System.Threading.Tasks;
+
+    internal interface IProcessQueueRunner
+    {
+        /// <summary>
+        /// Runs a given number of processors at a time.
+        /// </summary>
+        /// <param name="toRun">An instance of <see cref="Action"/> that performs the processing.</param>
+        /// <returns>An instance of <see cref="Task"/> for the asynchronous operation.</returns>
+        Task RunManyAsync(Action toRun);
+    }
+}

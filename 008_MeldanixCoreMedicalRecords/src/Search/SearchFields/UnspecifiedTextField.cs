@@ -1,0 +1,22 @@
+namespace Meldanix.Core.MedicalRecords.Search.SearchFields
+{
+  /// <summary>
+  /// Model for an "unspecified" patient search that will search for data based on an unspecified 
+  /// field.
+  /// </summary>
+  public class UnspecifiedTextField : TextField
+  {
+    public UnspecifiedTextField()
+    {
+      this.Value = string.Empty;
+    }
+
+    /// <summary>
+    /// Always reports a value, even for the empty default, so this field is never skipped as unset.
+    /// </summary>
+    public override bool HasValue()
+    {
+      return true;
+    }
+  }
+}

@@ -1,0 +1,32 @@
+#region Using Directives
+
+
+using Meldanix.Core.MedicalRecords.Configuration;
+using Meldanix.Core.MedicalRecords.TranscriptionEditor.TranscriptionHeaders;
+
+#endregion
+
+namespace Meldanix.Core.MedicalRecords.TranscriptionEditor
+{
+    /// <summary>
+    /// An interface for transcription header functionality.
+    ///
+    /// -------------------------------------------------
+    /// If TranscriptionEditor is not able to accomplish what you need to, please submit a request to
+    /// OnBase support.
+    /// -------------------------------------------------
+    /// </summary>
+    public interface ITranscriptionHeaderEditRtf
+    {
+        /// <summary>
+        /// Based on the current set of transcription keywords, update relevant transcription headers with the Moiety-queried field values for a given Document.
+        ///
+        /// If multiple keyword types are found for a header, the first will be used.
+        ///
+        /// If no keyword types are found for a header, then the value for that header in the transcription will not be updated.
+        /// </summary>
+        /// <param name="documentID">The document ID of the document whose transcription the keywords apply to.</param>
+        /// <param name="rtfHeaderKeywordLabelPatternSet">The <see cref="RtfHeaderKeywordLabelPatternSet"/> containing the set of headers to update and their patterns.</param>
+        void UpdateRtfTranscriptionHeadersWithLatestKeywords(long documentID, RtfHeaderKeywordLabelPatternSet rtfHeaderKeywordLabelPatternSet);
+    }
+}

@@ -1,0 +1,16 @@
+global using System;
+global using System.Collections.Generic;
+global using System.Linq;
+global using Meldanix;
+global using Meldanix.Common.Core.Healthcare;
+global using Meldanix.ContentEngine.Cloud.Logging;
+global using Meldanix.Core.Healthcare;
+global using Meldanix.Core.MedicalRecords.Data;
+global using Meldanix.Data;
+global using Meldanix.Data.Legacy;
+global using Meldanix.Data.PostFilter;
+global using Meldanix.Data.StaticQuery;
+global using Meldanix.Data.WhereClauseValidator;
+global using Meldanix.Logging;
+global using Meldanix.Logging.Audit;
+global using FenteLor;

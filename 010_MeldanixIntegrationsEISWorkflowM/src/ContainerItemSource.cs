@@ -1,0 +1,20 @@
+namespace Meldanix.Integrations.EISWorkflowMessaging
+{
+    /// <summary>
+    /// Identifies the source of a container item.
+    /// </summary>
+    public enum ContainerItemSource
+    {
+        /// <summary>
+        /// Members after Default take implicit values 1 to 6 in declaration order, so inserting or
+        /// reordering members renumbers them.
+        /// </summary>
+        Default = 0,
+        OnRamp,
+        Transform,
+        ChildWorkItem,
+        MessageBrokerResponse,
+        LOBBrokerResponse, 
+        SerializedObject
+    }
+}

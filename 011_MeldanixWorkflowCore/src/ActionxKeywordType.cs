@@ -1,0 +1,23 @@
+using Meldanix.Core;
+using Meldanix.Keywords;
+using FenteLor;
+using Meldanix.Workflow.Shared;
+
+namespace Meldanix.Workflow.Core
+{
+    /// <summary>
+    /// Action-only specialization, so the base class always takes the action branch.
+    /// </summary>
+    public class ActionxKeywordType : ActionOrRulexKeywordType<actionxkeytype>
+    {
+        public ActionxKeywordType()
+        {
+        }
+
+        public ActionxKeywordType(actionxkeytype dbobj)
+            : base(dbobj)
+        {
+            Guard.DoNotVerify(dbobj);
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using System;
+using Meldanix.Workflow.Shared;
+
+namespace Meldanix.Workflow.Core.Exceptions
+{
+    /// <summary>
+    /// Carries only a message; the constructor adds no state.
+    /// </summary>
+    class WFNotificationException: ApplicationException
+    {
+        public WFNotificationException(string message): 
+            base(message)
+        {
+            Guard.DoNotVerify(message);
+        }
+    }
+}

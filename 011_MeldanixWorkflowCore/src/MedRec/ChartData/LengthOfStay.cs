@@ -1,0 +1,47 @@
+using Meldanix.Workflow.Data;
+using Meldanix.Workflow.Shared;
+using System.Collections.Generic;
+using Meldanix.Common.Core;
+
+namespace Meldanix.Workflow.Core.MedRec.ChartData
+{
+	/// <summary>
+	/// This class is used in compiling the chart data required for the given chart to save to the database.
+	/// This class is for the Length of Stay MedRec chart data. 
+	/// </summary>
+	class LengthOfStay : ChartData
+	{
+		/// <summary>
+		/// Overloaded Constructor that sets the ChartDataProvider class object of the parent ChartData class so that any other
+		/// Chart Data implementing class can use it when needed for making the data access layer call.
+		/// </summary>
+		/// <param name="provider">The provider (i.e. container) for required chart data and chart properties.</param>
+		internal LengthOfStay(ChartDataProvider provider)
+			: base(provider)
+		{
+			// Guard.DoNotVerify performs no check; the provider was already dereferenced in the
+			// base constructor.
+			Guard.DoNotVerify(provider);
+		}
+
+		/// <summary>
+		/// Calls the chart data access layer to perform the data retrieval.
+		/// </summary>
+		/// <returns>String value corresponding to the chart data value that is expected to be returned.</returns>
+		public override string[] GetChartDataItemValues()
+		{		
+			List<string> lengthOfStay = new List<string>();
+			long value;
+
+			if (ServiceProvider.GetRequiredService<IMedicalChartDataAccess>().GetLengthOfStay(
+					Provider.Session.DataSourceName, (long)Provider.ChartID, out value))
+			{
+				// The number is formatted with the current culture, and that text is later parsed
+				// back by the numeric comparisons.
+				lengthOfStay.Add(value.ToString());
+			}
+
+			return lengthOfStay.ToArray();
+		}
+	}
+}

@@ -1,0 +1,32 @@
+using System.Collections.Generic;
+using Meldanix.Common.Core;
+using Meldanix.Workflow.Data;
+using Meldanix.Workflow.Shared;
+
+namespace Meldanix.Workflow.Core.MedRec.ChartData;
+
+/// <summary>
+/// Chart data item for the patient's first name.
+/// </summary>
+internal class PatientFirstName : ChartData
+{
+    internal PatientFirstName(ChartDataProvider provider) : base(provider)
+    {
+        Guard.DoNotVerify(provider);
+    }
+
+    public override string[] GetChartDataItemValues()
+    {
+        var dsn = Provider.Session.DataSourceName;
+        var chartId = Provider.ChartID;
+        var chartpat = ServiceProvider.GetRequiredService<IMedicalChartDataAccess>();
+        var dataList = new List<string>();
+        // The array stays empty when no first name is found, so callers see no value rather than
+        // an empty string.
+        if (chartpat.GetPatientFirstName(dsn, chartId, out var firstName))
+        {
+            dataList.Add(firstName);
+        }
+        return dataList.ToArray();
+    }
+}

@@ -1,0 +1,31 @@
+using System.Collections.Generic;
+using Meldanix.Common.Core;
+using Meldanix.Workflow.Data;
+using Meldanix.Workflow.Shared;
+
+namespace Meldanix.Workflow.Core.MedRec.ChartData;
+
+/// <summary>
+/// Chart data item for the full name of the primary care physician.
+/// </summary>
+internal class PrimaryCarePhysicianFullName : ChartData
+{
+    internal PrimaryCarePhysicianFullName(ChartDataProvider provider) : base(provider)
+    {
+        Guard.DoNotVerify(provider);
+    }
+
+    public override string[] GetChartDataItemValues()
+    {
+        var dsn = Provider.Session.DataSourceName;
+        var chartId = Provider.ChartID;
+        var chartpat = ServiceProvider.GetRequiredService<IMedicalChartDataAccess>();
+        var dataList = new List<string>();
+        // The array stays empty when no physician name is found, so callers get zero items.
+        if (chartpat.GetPrimaryCarePhysicianFullName(dsn, chartId, out var value))
+        {
+            dataList.Add(value);
+        }
+        return dataList.ToArray();
+    }
+}

@@ -1,0 +1,54 @@
+using Meldanix.Common;
+using Meldanix.Providers;
+using Meldanix.Workflow;
+using Meldanix.Workflow.Services;
+using Meldanix.Workflow.Shared;
+
+namespace Meldanix.Workflow.Core.Services
+{
+    /// <summary>
+    /// Service which performs priority based load balance operations.
+    /// </summary>
+    [DependencyInjectedAttribute(Microsoft.Extensions.DependencyInjection.ServiceLifetime.Singleton, typeof(IQueuePriorityLoadBalanceService))]
+    internal partial class QueuePriorityLoadBalanceService : IQueuePriorityLoadBalanceService
+    {
+        /// <summary>
+        /// Constructs and initializes a new instance of the QueuePriorityLoadBalanceService class.
+        /// Used by dependency injection.
+        /// </summary>
+        public QueuePriorityLoadBalanceService()
+        {
+        }
+
+        /// <summary>
+        /// Priority is passed on unchecked, so any value, zero or negative included, reaches the
+        /// member overload. An unsupported member type returns null.
+        /// </summary>
+        public IDNamePair GetNextLoadBalanceMemberAssignment(ISession session, IQueue queue, long priority)
+        {
+            Guard.VerifyArgumentNotNull(session, nameof(session));
+            Guard.VerifyArgumentNotNull(queue, nameof(queue));
+            Guard.DoNotVerify(priority);
+
+            IDNamePair idNamePair = null;
+
+            switch (queue.LoadBalanceMemberType)
+            {
+                case Workflow.LoadBalancer.LoadBalanceMemberType.Users:
+                {
+                    var users = queue.LoadBalanceConfiguration.GetLoadBalancedMemberUsers(session);
+                    idNamePair = GetNextLoadBalanceMemberAssignment(session, queue, users, priority);
+                    break;
+                }
+                case Workflow.LoadBalancer.LoadBalanceMemberType.UserGroups:
+                {
+                    var userGroups = queue.LoadBalanceConfiguration.GetLoadBalancedMemberUserGroups(session);
+                    idNamePair = GetNextLoadBalanceMemberAssignment(session, queue, userGroups, priority);
+                    break;
+                }
+            }
+
+            return idNamePair;
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using System;
+using Meldanix.Data.ConnectionManager;
+using Meldanix.Unity;
+using Meldanix.Workflow.Shared.Logging;
+
+namespace Meldanix.Workflow.Core.TaskExecution.SuspendedTasks
+{
+    internal interface IAbortableSuspendedTask : IDisposable
+    {
+        /// <summary>
+        /// Cancels the suspended task; Dispose is still needed afterwards to release its resources.
+        /// </summary>
+        void Abort();
+    }
+}

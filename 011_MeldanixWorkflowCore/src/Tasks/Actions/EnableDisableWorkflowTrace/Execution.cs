@@ -1,0 +1,21 @@
+using Meldanix.Workflow.Shared;
+using Meldanix.Workflow.Tasks;
+using Meldanix.Workflow.Tasks.Actions.EnableDisableWorkflowTrace;
+
+namespace Meldanix.Workflow.Core.Tasks.Actions.EnableDisableWorkflowTrace
+{
+    internal class Execution : ExecutionBase<TaskConfiguration, IWorkItem>
+    {
+        public override ExecutionResult Execute(Meldanix.ISession session, IWorkItem item, IQueue queue, TaskConfiguration configuration, ITaskExecutionArgs args)
+        {
+            Guard.VerifyArgumentNotNull(session, nameof(session));
+            Guard.VerifyArgumentNotNull(item, nameof(item));
+            Guard.DoNotVerify(queue);
+            Guard.VerifyArgumentNotNull(configuration, nameof(configuration));
+            Guard.VerifyArgumentNotNull(args, nameof(args));
+
+            args.WorkflowTrace.ActionOverride = configuration.EnableTrace;
+            return ExecutionResult.None;
+        }
+    }
+}

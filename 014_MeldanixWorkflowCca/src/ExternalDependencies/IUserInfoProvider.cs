@@ -1,0 +1,7 @@
+namespace Meldanix.Workflow.Cca.ExternalDependencies;
+
+
+internal interface IUserInfoProvider
+{
+    string GetDisplayName(long userId);
+}

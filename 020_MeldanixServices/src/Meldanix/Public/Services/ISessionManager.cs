@@ -1,0 +1,17 @@
+using Meldanix.Core;
+using Meldanix.Common;
+using Meldanix.Core.AuthenticationProperties;
+using Meldanix.Server;
+using Meldanix.Logging;
+using Meldanix.Core.Auth;
+
+namespace Meldanix.Public.Services
+{
+    public interface ISessionManager
+    {
+        object GetDataSource(string dataSourceName);
+        object GetSession(string sessionId);
+        string Connect(string dataSourceName, object authProps);
+        void Disconnect(string sessionId);
+    }
+}

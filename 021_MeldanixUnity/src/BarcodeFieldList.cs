@@ -1,0 +1,9 @@
+namespace Meldanix.Unity
+{
+	/// <summary>
+	/// Holds the barcode-to-document-type mappings searched by BarcodePage.
+	/// </summary>
+	internal sealed class BarcodeFieldList : IndexedList<BarcodeField>
+	{
+	}
+}

@@ -1,0 +1,91 @@
+namespace Meldanix.Unity.PhysicalRecords
+{
+    /// <summary>
+    /// The NewLocatorProperties class represents the properties
+    /// for a new locator. NewLocatorProperties is created by using one of the
+    /// "CreateNewLocatorProperties" methods found in PhysicalRecords.
+    /// </summary>
+    public sealed class NewLocatorProperties
+    {
+        #region Properties
+
+        /// <summary>
+        /// Gets or sets the description of the contents located at the repository location represented by this locator.
+        /// </summary>
+        /// <value>The description of the contents located at the repository location represented by this locator.</value>
+        /// <returns>A <see cref="System.String"/>.</returns>
+        public string ContentsDescription { get; set; }
+
+        /// <summary>
+        /// Gets the document type for this properties.
+        /// </summary>
+        /// <value>The document type for this properties.</value>
+        /// <returns>A <see cref="DocumentType"/>.</returns>
+        public DocumentType DocumentType { get; }
+
+        /// <summary>
+        /// Gets or sets the description of the location of the physical record represented by this locator.
+        /// </summary>
+        /// <value>The description of the location of the physical record represented by this locator.</value>
+        /// <returns>A <see cref="System.String"/>.</returns>
+        public string LocationDescription { get; set; }
+
+        /// <summary>
+        /// Gets the repository.
+        /// </summary>
+        /// <value>The repository.</value>
+        /// <returns>A <see cref="Repository" />.</returns>
+        public Repository Repository { get; }
+
+        /// <summary>
+        /// Gets or sets the first-order sub location string.
+        /// </summary>
+        /// <value>The first-order sub location string.</value>
+        /// <returns>A <see cref="System.String"/>.</returns>
+        public string SubLocation1 { get; set; }
+
+        /// <summary>
+        /// Gets or sets the second-order sub location string.
+        /// </summary>
+        /// <value>The second-order sub location string.</value>
+        /// <returns>A <see cref="System.String"/>.</returns>
+        public string SubLocation2 { get; set; }
+
+        /// <summary>
+        /// Gets or sets the third-order sub location string.
+        /// </summary>
+        /// <value>The third-order sub location string.</value>
+        /// <returns>A <see cref="System.String"/>.</returns>
+        public string SubLocation3 { get; set; }
+
+        /// <summary>
+        /// Gets or sets the fourth-order sub location string.
+        /// </summary>
+        /// <value>The fourth-order sub location string.</value>
+        /// <returns>A <see cref="System.String"/>.</returns>
+        public string SubLocation4 { get; set; }
+
+        /// <summary>
+        /// Gets or sets the corresponding document's unique id if it is being tracked by the repository.
+        /// </summary>
+        /// <value>The corresponding document's unique id if it is being tracked by the repository.</value>
+        /// <returns>A <see cref="System.String"/>.</returns>
+        public string UniqueID { get; set; }
+
+        #endregion
+
+        #region Constructors
+
+        /// <summary>
+        /// Both arguments are checked for null by CreateNewLocatorProperties before this is called;
+        /// the remaining fields stay null until the caller sets them.
+        /// </summary>
+        internal NewLocatorProperties(DocumentType prmDocType, Repository repo)
+        {
+            DocumentType = prmDocType;
+            Repository = repo;
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,38 @@
+using Meldanix.Types;
+using Meldanix.Unity.Services.MeldanixServices.Formatters;
+using static Meldanix.Unity.Services.MeldanixServices.Formatters.ElementExtensions;
+
+namespace Meldanix.Unity.PhysicalRecords.Services.MeldanixServices.Formatters.Deserializers
+{
+    /// <summary>
+    /// Builds a checkout record from a reply element. Status falls back to CheckedIn when the
+    /// element gives none.
+    /// </summary>
+    internal class LocatorCheckOutDeserializer : IElementDeserializer<LocatorCheckOut>
+    {
+        public Application Application { get; }
+        internal LocatorCheckOutDeserializer(Application application)
+        {
+            Application = application;
+        }
+
+        /// <summary>
+        /// The field names "CheckOutUser" and "PosessionUser" must match the reply as spelled.
+        /// </summary>
+        public LocatorCheckOut Deserialize(Element element)
+        {
+            return new LocatorCheckOut(Application)
+            {
+                CheckedOutDate = GetDateTime(element, "CheckOutDate"),
+                CheckedOutUserID = GetID(element, "CheckOutUser"),
+                DeliveryLocationID = GetID(element, "DeliveryLocation"),
+                DocumentID = GetID(element, "DocID"),
+                ExpectedReturnDate = GetDateTime(element, "ReturnDate"),
+                Reason = GetString(element,"Reason"),
+                Status = GetEnum(element, "Status", LocatorCheckOutStatus.CheckedIn),
+                UniqueID = GetString(element,"UniqueID"),
+                UserWithPosessionID = GetID(element, "PosessionUser"),
+            };
+        }
+    }
+}

@@ -1,0 +1,6 @@
+namespace Meldanix.Unity.Services.MeldanixServices
+{
+    internal static partial class ServiceMethods
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Meldanix.Rendering.ImageService
+{
+    public class ImageServiceBuildHook
+    {
+    }
+}

@@ -1,0 +1,23 @@
+using System;
+using Meldanix.Common.Core.WorkView;
+using Meldanix.Data;
+
+using Meldanix.WorkView.Data;
+using Meldanix.WorkView.FlagUtilityCopy;
+
+namespace Meldanix.WorkView.Core.Doctor.DataObjectUpdater
+{
+	/// <summary>
+	/// Marks an update class with the doctor test it implements; only one per class.
+	/// </summary>
+	[AttributeUsage(AttributeTargets.Class, AllowMultiple = false)]
+	internal class DataObjectUpdateAttribute : Attribute
+	{
+		public WorkViewDoctorTests ComponentTest { get; set; }
+
+		public DataObjectUpdateAttribute(WorkViewDoctorTests componentTest)
+		{
+			this.ComponentTest = componentTest;
+		}
+	}
+}

@@ -1,0 +1,124 @@
+using System.Collections.Generic;
+using Meldanix.Common.Core;
+using Meldanix.Data;
+using Meldanix.WorkView.Internal;
+
+namespace Meldanix.WorkView.Core.Extensions
+{
+    public static class Extensions
+    {
+        /// <summary>
+        /// Adds only items whose ID is not already found in the list. Duplicates inside itemsToAdd
+        /// are also skipped, because each added item can be found by later checks.
+        /// </summary>
+        public static void AddNewOnlyRange<T>(this CoreObjectList<T> existingList, IEnumerable<T> itemsToAdd)
+            where T : class, ICoreObjectIndexedById
+        {
+            foreach (var item in itemsToAdd)
+            {
+                if (existingList.Find(item.ID) == null)
+                {
+                    existingList.Add(item);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Returns a new list of the actions whose ViewItemID matches; it is empty when none match,
+        /// and the source is not changed.
+        /// </summary>
+        public static ICoreObjectList<IV2ViewItemFilterAction> FindByViewItemID(this IEnumerable<IV2ViewItemFilterAction> actions, long viewItemID)
+        {
+            var castedAction = new CoreObjectList<IV2ViewItemFilterAction>();
+            foreach (var action in actions)
+            {
+                if (action.ViewItemID.Equals(viewItemID))
+                {
+                    castedAction.Add(action);
+                }
+            }
+            return castedAction;
+        }
+
+        public static CoreObjectList<IV2ViewItemFilterColumn> FindByViewItem(this IEnumerable<IV2ViewItemFilterColumn> items, long viewItemID)
+        {
+            // Materialises the lazy filter into a new list, so the source is enumerated once per
+            // call.
+            return new CoreObjectList<IV2ViewItemFilterColumn>(items.findByViewItem(viewItemID));
+        }
+
+        /// <summary>
+        /// Same filter, but typed as the base interface for callers that expect
+        /// IViewItemFilterColumn.
+        /// </summary>
+        public static CoreObjectList<IViewItemFilterColumn> FindByViewItem_BaseType(this IEnumerable<IV2ViewItemFilterColumn> items, long viewItemID)
+        {
+            return new CoreObjectList<IViewItemFilterColumn>(items.findByViewItem(viewItemID));
+        }
+
+        private static IEnumerable<IV2ViewItemFilterColumn> findByViewItem(this IEnumerable<IV2ViewItemFilterColumn> items, long viewItemID)
+        {
+            foreach (IV2ViewItemFilterColumn item in items)
+            {
+                // Reads ViewItemID through the base interface explicitly, which picks that
+                // interface's member even if the derived one declares its own.
+                if (((IViewItemFilterColumn)item).ViewItemID.Equals(viewItemID))
+                {
+                    yield return item;
+                }
+            }
+        }
+
+        /// <summary>
+        /// IsNull and Null both map to Operator.Null. Any value not listed, including one added to
+        /// wvOperator later, also falls back to Operator.Null and is not rejected.
+        /// </summary>
+        public static Operator ToMeldanixDataOperator(this wvOperator wvOperator)
+        {
+            switch (wvOperator)
+            {
+                case wvOperator.Equals:
+                    return Operator.Equals;
+                case wvOperator.NotEquals:
+                    return Operator.NotEquals;
+                case wvOperator.GreaterThan:
+                    return Operator.GreaterThan;
+                case wvOperator.GreaterThanOrEqual:
+                    return Operator.GreaterThanOrEquals;
+                case wvOperator.LessThan:
+                    return Operator.LessThan;
+                case wvOperator.LessThanOrEqual:
+                    return Operator.LessThanOrEquals;
+                case wvOperator.IsNull:
+                case wvOperator.Null:
+                    return Operator.Null;
+                case wvOperator.Between:
+                    return Operator.Between;
+                case wvOperator.NotBetween:
+                    return Operator.NotBetween;
+                case wvOperator.IN:
+                    return Operator.IN;
+                case wvOperator.NotBetweenDates:
+                    return Operator.NotBetweenDates;
+                default:
+                    return Operator.Null;
+            }
+        }
+
+        /// <summary>
+        /// Values other than And and Or map to Connector.Undefined.
+        /// </summary>
+        public static Connector ToMeldanixDataConnector(this wvConnector wvConnector)
+        {
+            switch (wvConnector)
+            {
+                case wvConnector.And:
+                    return Connector.And;
+                case wvConnector.Or:
+                    return Connector.Or;
+                default:
+                    return Connector.Undefined;
+            }
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using Meldanix.Data;
+using FenteLor;
+using Meldanix.WorkView.Providers;
+using Meldanix.Core.Logger;
+using Meldanix.WorkView.Core.FilterQuery.DynamicQuery;
+
+namespace Meldanix.WorkView.Core.FilterQuery.DynamicQuery
+{
+    internal class DynamicMemoTable : Table
+    {
+        public DynamicMemoTable(IClass cls, IDataObjectHelper dataObjectHelper) : base(cls,null!, dataObjectHelper)
+        {
+            _tabledefinition = TableDefinitionManager.GetTableDefinition<rmmemo>(true); ;
+        }
+    }
+}

@@ -1,0 +1,61 @@
+using Meldanix.Common;
+using FenteLor;
+
+namespace Meldanix.WorkView.Core
+{
+    /// <summary>
+    /// Represents formatted text.
+    /// This class supports the product infrastructure and is not intended to be used directly from your code.
+    /// </summary>
+    public class FormattedText : BasicDataObjectContainer<rmformattedtext>, IFormattedText
+    {
+        /// <summary>
+        /// Represents formatted text.
+        /// This class supports the product infrastructure and is not intended to be used directly from your code.
+        /// </summary>
+        /// <param name="dataSourceName"></param>
+        /// <param name="dataObject"></param>
+        internal FormattedText(string dataSourceName, rmformattedtext dataObject)
+            : base(dataObject)
+        {
+            // A blank or whitespace-only name is rejected, not just null or empty.
+            Guard.StringIsNotNullOrWhitespace(dataSourceName, "dataSourceName");
+
+            DataSourceName = dataSourceName;
+        }
+
+        #region Properties
+
+        public string DataSourceName { get; private set; }
+
+        /// <summary>
+        /// Gets or sets the unique identifier for this object.
+        /// </summary>
+        public long ID
+        {
+            get { return DataObject.memoid; }
+            set { DataObject.memoid = value; }
+        }
+
+        /// <summary>
+        /// Gets or sets the HTML formatted string.
+        /// </summary>
+        public string Value
+        {
+            // The HTML is stored as given, with no checks or cleaning here.
+            get { return DataObject.memo; }
+            set { DataObject.memo = value; }
+        }
+
+        /// <summary>
+        /// Gets or sets the ID of the source attribute.
+        /// </summary>
+        public long SourceAttrID
+        {
+            get { return DataObject.sourceattrid; }
+            set { DataObject.sourceattrid = value; }
+        }
+
+        #endregion Properties
+    }
+}

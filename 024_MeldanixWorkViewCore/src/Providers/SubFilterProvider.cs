@@ -1,0 +1,54 @@
+using System.Collections.Generic;
+using Meldanix.WorkView.Providers;
+using Meldanix.WorkView.Internal;
+using Meldanix.Common;
+using Meldanix.Common.Core;
+using Meldanix.WorkView.Data;
+
+namespace Meldanix.WorkView.Core.Providers
+{
+    class SubFilterProvider : ProviderBase, ISubFilterConstraintProvider, ISubFilterProvider
+    {
+        public SubFilterProvider(IDataSourceCacheProvider dataSourceCacheProvider, IUserSecurityService userSecurityService) : base(dataSourceCacheProvider, userSecurityService)
+        {
+        }
+
+        protected override IEnumerable<string> CacheKeysToClear()
+        {
+            yield return DataSourceCollectionCacheKey<ISubFilterConstraint>();
+            // The constraint map key is listed twice, so it is simply removed twice.
+            yield return "SubFilterConstraintBySubFilterMapCacheKey";
+            yield return "SubFilterConstraintBySubFilterMapCacheKey";
+            yield return "SubFilterBySectionCacheKey";
+        }
+
+        public ICoreObjectList<ISubFilterConstraint> GetSubFilterConstraints(string dataSourceName, long subFilterID)
+        {
+            Guard.StringIsNotNullOrWhitespace(dataSourceName, nameof(dataSourceName));
+
+            return GetDataSourceCache(dataSourceName).GetSubFilterConstraints(subFilterID);
+        }
+
+        /// <summary>
+        /// Returns every constraint for the data source, without validating the name.
+        /// </summary>
+        private ICoreObjectList<ISubFilterConstraint> GetSubFilterConstraints(string dataSourceName)
+        {
+            return GetDataSourceCache(dataSourceName).GetSubFilterConstraints();
+        }
+
+        public ICoreObjectList<ISubFilter> GetSubFiltersForOutlookTaskPane(string dataSourceName)
+        {
+            Guard.StringIsNotNullOrWhitespace(dataSourceName, nameof(dataSourceName));
+
+            return GetDataSourceCache(dataSourceName).GetSubFiltersForOutlookTaskPane();
+        }
+
+        public ICoreObjectList<ISubFilter> GetSubFiltersForOutlookTaskPane(string dataSourceName, long sectionId)
+        {
+            Guard.StringIsNotNullOrWhitespace(dataSourceName, nameof(dataSourceName));
+
+            return GetDataSourceCache(dataSourceName).GetSubFiltersForOutlookTaskPane(sectionId);
+        }
+    }
+}

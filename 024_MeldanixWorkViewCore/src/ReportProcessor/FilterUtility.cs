@@ -1,0 +1,9 @@
+namespace Meldanix.WorkView.Core.ReportProcessor
+{
+	/// <summary>
+	/// Provides utility functions for Filters
+	/// </summary>
+	public class FilterUtility
+	{
+	}
+}

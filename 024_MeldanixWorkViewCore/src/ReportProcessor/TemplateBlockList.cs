@@ -1,0 +1,33 @@
+using System.Collections.Generic;
+using Meldanix.Systems;
+using Meldanix.Systems.Configuration;
+using Meldanix.Utility.Logging;
+using Meldanix.Data;
+using Meldanix.WorkView.Core.Query;
+using Meldanix.WorkView.Core.SearchManager;
+using Meldanix.WorkView.Primitives.External;
+using Meldanix.WorkView.Primitives;
+using Meldanix.WorkView.Renderers;
+
+namespace Meldanix.WorkView.Core.ReportProcessor
+{
+    #region Template/Variable Parsing
+
+    /// <summary>
+    /// Ordered list of template blocks; executing the list runs each block in insertion order
+    /// against the same source object.
+    /// </summary>
+    internal class TemplateBlockList : List<TemplateBlock>
+    {
+        internal virtual void Execute(object sourceObject)
+        {
+            // Blocks run in list order, so a block may rely on anything an earlier block did to
+            // the source object.
+            foreach (TemplateBlock block in this)
+            {
+                block.Execute(sourceObject);
+            }
+        }
+    }
+    #endregion
+}

@@ -1,0 +1,86 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Meldanix.Common;
+using Meldanix.WorkView;
+using Meldanix.WorkView.Extensions;
+using Meldanix.WorkView.Solutions;
+
+namespace Meldanix.WorkView.Core.Solutions
+{
+    /// <summary>
+    /// A class to store api data for a template and its contents 
+    /// </summary>
+    internal class TemplateComponent : ITemplate
+    {
+        private IV3Component _component;
+        /// <summary>
+        /// Content components load once on first call and are then shared; later calls ignore their
+        /// arguments.
+        /// </summary>
+        private volatile List<IComponent> _contentComponents;
+        private readonly IComponentManager _componentManager;
+
+        private readonly object _contentComponentsSyncLock = new object();
+
+        public TemplateComponent(IV3Component component, IComponentManager componentManager)
+        {
+            Guard.VerifyArgumentNotNull(component, "Component");
+            _component = component;
+            _componentManager = componentManager;
+        }
+
+        public long ID => _component.ID;
+
+        long IComponent.ComponentID => _component.ID;
+
+        string IComponent.Name => _component.Name;
+
+        ComponentType IComponent.ComponentType => _component.ComponentType;
+
+        long? IComponent.ParentID => _component.ParentID;
+
+        long IComponent.Sequence => _component.Sequence;
+
+        Guid IComponent.ComponentUUID => Guid.Parse(_component.GetPropertyValueAsString(ComponentProperty.UniqueId));
+
+        ComponentDataSourceType IDataSourceContainer.DataSourceType =>
+            (ComponentDataSourceType)_component.GetPropertyValueAsLong(ComponentProperty.ClassDefinitionType);
+
+        long IDataSourceContainer.DataSourceID => 
+            _component.GetPropertyValueAsLong(ComponentProperty.ClassDefinitionId);
+
+        ComponentTemplateBehaviors ITemplate.Behaviors => 
+            (ComponentTemplateBehaviors)_component.GetPropertyValueAsLong(ComponentProperty.Behavior);
+
+        public string CSSClass => _component.GetPropertyValueAsString(ComponentProperty.CssClass);
+
+        public IReadOnlyDictionary<string, string> Styles => _component.Styles?.ToDictionary(o => o.Name, o => o.Value);
+
+        public string SlotName => null;
+
+        public IReadOnlyList<IComponent> GetContentComponents(ISession session, bool includeStyles)
+        {
+            if (_contentComponents == null)
+            {
+                // Double-checked lock so concurrent first calls query the component manager only
+                // once.
+                lock (_contentComponentsSyncLock)
+                {
+                    if (_contentComponents == null)
+                    {
+                        List<IComponent> contentComponents = new List<IComponent>();
+                        // The list is built fully before it is published, so other threads never
+                        // see a partly filled list. Whatever includeStyles and session were used
+                        // first fixes the cached content for all callers.
+                        contentComponents.AddRange(_componentManager.GetComponentsByPrimaryComponentID(session.DataSourceName, _component.ID, includeStyles));
+                        _contentComponents = contentComponents;
+                    }
+                }
+            }
+            return _contentComponents;
+        }
+
+        public IEnumerable<(ComponentDataSourceType Type, long Id)> GetReferencedConfigDataForSecurity() => Enumerable.Empty<(ComponentDataSourceType Type, long Id)>();
+    }
+}

@@ -1,0 +1,22 @@
+using Meldanix.WorkView.CoreAbstractions.Meldanix.Core;
+using Meldanix.WorkView.Extensions;
+using Meldanix.WorkView.Service;
+using Meldanix.WorkView.Service.Structures.Enumerations;
+using Meldanix.WorkView.Service.Structures.Solutions;
+using Meldanix.WorkView.Solutions;
+
+namespace Meldanix.WorkView.Core.Solutions.TemplateComponents
+{
+    /// <summary>
+    /// List form of the data presenter; everything it does is inherited from
+    /// DataPresenterComponent.
+    /// </summary>
+    internal class ListDataPresenterComponent : DataPresenterComponent, IDataPresenterList
+    {
+        public ListDataPresenterComponent(IV3Component component,
+            ICoreAbsLocalizedConfigItemProvider localizedConfigItemProvider, IWorkViewUtility workViewUtility)
+            : base(component, localizedConfigItemProvider, workViewUtility)
+        {
+        }
+    }
+}

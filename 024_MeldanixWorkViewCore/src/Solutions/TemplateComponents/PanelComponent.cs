@@ -1,0 +1,18 @@
+using Meldanix.WorkView.Extensions;
+using Meldanix.WorkView.Service.Structures.Enumerations;
+using Meldanix.WorkView.Solutions;
+
+namespace Meldanix.WorkView.Core.Solutions.TemplateComponents
+{
+    /// <summary>
+    /// Container component that adds nothing beyond ComponentBase.
+    /// </summary>
+    internal class PanelComponent : ComponentBase, IPanel
+    {
+        public PanelComponent(IV3Component component, IWorkViewUtility workViewUtility)
+            : base(component, workViewUtility)
+        {
+
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using Meldanix.WorkView.Extensions;
+using Meldanix.WorkView.Service.Structures.Enumerations;
+using Meldanix.WorkView.Service.Structures.Solutions;
+using Meldanix.WorkView.Solutions;
+
+namespace Meldanix.WorkView.Core.Solutions.TemplateComponents
+{
+    /// <summary>
+    /// Table column that adds nothing beyond ComponentBase.
+    /// </summary>
+    internal class TableColumnComponent : ComponentBase, ITableColumn
+    {
+        public TableColumnComponent(IV3Component component, IWorkViewUtility workViewUtility)
+			: base(component, workViewUtility)
+        {
+        }
+    }
+}

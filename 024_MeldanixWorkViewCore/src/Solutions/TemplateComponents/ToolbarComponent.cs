@@ -1,0 +1,20 @@
+using Meldanix.WorkView.Extensions;
+using Meldanix.WorkView.Service.Structures.Enumerations;
+using Meldanix.WorkView.Service.Structures.Solutions;
+using Meldanix.WorkView.Solutions;
+
+namespace Meldanix.WorkView.Core.Solutions.TemplateComponents
+{
+    internal class ToolbarComponent : ComponentBase, IToolbar
+    {
+        public ToolbarComponent(IV3Component component, IWorkViewUtility workViewUtility)
+			: base(component, workViewUtility)
+        {
+        }
+
+        /// <summary>
+        /// Docking is fixed to the top and ignores any stored settings.
+        /// </summary>
+        public ComponentDockingProperty DockingMode => ComponentDockingProperty.alignTop;
+    }
+}

@@ -1,0 +1,6 @@
+namespace Meldanix.Rendering.PDFService
+{
+    public class PDFServiceBuildHook
+    {
+    }
+}

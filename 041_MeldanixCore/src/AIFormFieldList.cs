@@ -1,0 +1,11 @@
+using Meldanix.Data.Legacy;
+
+namespace Meldanix.Core
+{
+    /// <summary>
+    /// A collection of AIFormField objects.
+    /// </summary>
+    public sealed class AIFormFieldList : DataObjectList<AIFormField>
+    {
+    }
+} //Meldanix.Core

@@ -1,0 +1,11 @@
+using Meldanix.Data.Legacy;
+
+namespace Meldanix.Core.Batch
+{
+    /// <summary>
+    /// Typed list of batch processor definitions.
+    /// </summary>
+    public class BatchProcessorList : DataObjectList<BatchProcessor>
+    {
+    }
+}

@@ -1,0 +1,24 @@
+using Meldanix.Common.Core;
+using ErrorLog = Meldanix.Common.Core.ErrorLog;
+
+namespace Meldanix.Core.Batch.Routing
+{
+	/// <summary>
+	/// Common base for scan routing steps. Each step declares its status and category, an entry
+	/// test, a process action, and an exit test.
+	/// </summary>
+	public abstract class ScanStepBase : BatchDocumentStep, IProcessStep
+	{
+		public abstract BatchStatusCategory StatusCategory{ get; }
+		public abstract BatchStatus BatchStatus{ get; }
+
+		public abstract bool ExecutePreProcessing( Session session, BatchScan batch );
+		public abstract void Process( Session session, BatchScan batch );
+		public abstract bool ExecutePostProcessing( Session session, BatchScan batch );
+		public abstract void ForceTransitionAndReset();
+
+		protected ScanStepBase()
+		{
+		}
+	}
+}

@@ -1,0 +1,12 @@
+using Meldanix.Common.Core.Acquisition;
+using Meldanix.Data;
+
+namespace Meldanix.Core.Batch
+{
+    /// <summary>
+    /// Sub class for a collection of ScanImageProcesses
+    /// </summary>
+    public class ScanImageProcessList : Meldanix.Data.Legacy.DataObjectList<ScanImageProcess>
+    {
+    }
+}

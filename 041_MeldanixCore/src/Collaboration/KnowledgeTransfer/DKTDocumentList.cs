@@ -1,0 +1,10 @@
+namespace Meldanix.Core.Collaboration.KnowledgeTransfer
+{
+    /// <summary>
+    /// Typed list of DKTDocument rows.
+    /// </summary>
+    public class DKTDocumentList : Meldanix.Data.Legacy.DataObjectList<DKTDocument>
+    {
+
+    }
+}

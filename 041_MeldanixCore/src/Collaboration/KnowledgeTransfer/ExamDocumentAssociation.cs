@@ -1,0 +1,15 @@
+namespace Meldanix.Core.Collaboration.KnowledgeTransfer
+{
+	/// <summary>
+	/// Has no members and holds no state.
+	/// </summary>
+	public class ExamDocumentAssociation
+	{
+
+		public ExamDocumentAssociation()
+		{
+		}
+
+		
+	}
+}

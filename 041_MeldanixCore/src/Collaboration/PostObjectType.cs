@@ -1,0 +1,13 @@
+namespace Meldanix.Core.Collaboration
+{
+    /// <summary>
+    /// Value 3 is not used, so AgendaManagerAgendaItem is 4.
+    /// </summary>
+    public enum PostObjectType
+    {
+        DiscussionGroup = 0,
+        Document = 1,
+        WorkviewObject = 2,
+        AgendaManagerAgendaItem = 4
+    }
+}

@@ -1,0 +1,10 @@
+namespace Meldanix.Core.Data
+{
+    /// <summary>
+    /// Reads the list of allowed file types.
+    /// </summary>
+    public interface IAllowedFileTypeDataAccess
+    {
+        AllowedFileTypeList GetAllowedFileTypes();
+    }
+}

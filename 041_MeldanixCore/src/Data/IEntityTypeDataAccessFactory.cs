@@ -1,0 +1,8 @@
+namespace Meldanix.Core.Data {
+    /// <summary>
+    /// Opened per session.
+    /// </summary>
+    public interface IEntityTypeDataAccessFactory {
+        IEntityTypeDataAccess Create(Session session);
+    }
+}

@@ -1,0 +1,8 @@
+namespace Meldanix.Core.Data {
+    /// <summary>
+    /// Read-only list of every merge key.
+    /// </summary>
+    public interface IMergeKeysDataAccess {
+        MergeKeyList GetAllMergeKeys();
+    }
+}

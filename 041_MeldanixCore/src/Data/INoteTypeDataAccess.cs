@@ -1,0 +1,8 @@
+namespace Meldanix.Core.Data {
+    /// <summary>
+    /// Read-only list of note types.
+    /// </summary>
+    public interface INoteTypeDataAccess {
+        NoteTypeList GetNoteTypes();
+    }
+}

@@ -1,0 +1,10 @@
+namespace Meldanix.Core.Data
+{
+    /// <summary>
+    /// Read-only list of overlay items.
+    /// </summary>
+    public interface IOverlayDataAccess
+    {
+        OverlayItemList GetOverlayItems();
+    }
+}

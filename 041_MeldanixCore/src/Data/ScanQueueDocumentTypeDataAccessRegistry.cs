@@ -1,0 +1,77 @@
+using System;
+
+namespace Meldanix.Core.Data
+{
+    /// <summary>
+    /// Use our singleton registry when there's no other convenient way to requests data from an implementer of the ScanQueueDocumentTypeDataAccess interface.
+    /// </summary>    
+    public class ScanQueueDocumentTypeDataAccessRegistry
+    {
+        /// <summary>
+        /// To be used for registering objects that should be used instead of the default implementations.  
+        /// If no factory is set than the default is used.  
+        /// For a peer that will solely be doing its defined job then the default is usually acceptable and shouldn't be set.
+        /// </summary>
+        /// <param name="factory">The desired factory implementation.</param>
+        public void InitializeFactory(IScanQueueDocumentTypeDataAccessFactory factory)
+        {
+            // Last call wins; a null argument restores the default factory because GetService
+            // falls back on null.
+            _factory = factory;
+        }
+
+        /// <summary>
+        /// Enables components to get implementations of the ScanQueueDocumentType DataAccess object to either use or configure. 
+        /// If there was no use of the <see cref="InitializeFactory"/> method then the default will be returned.  
+        /// If there was a call to <see cref="InitializeFactory"/> then the instance returned will have been created by the factory passed in.  
+        /// If the <see cref="InitializeFactory"/> was called more than once then the last one executed will be used.  
+        /// This is a thread-safe singleton.
+        /// </summary>        
+        /// <returns>An object that implements the ScanQueueDocumentType DataAccess interface.</returns>
+        internal IScanQueueDocumentTypeDataAccessFactory GetService()
+        {
+            // The default factory is not cached, so each call without a registered factory builds
+            // a new one.
+            return _factory ?? new ScanQueueDocumentTypeDataAccessFactory();
+        }
+
+        #region singleton implementation
+
+        /// <summary>
+        /// Get the singleton object.
+        /// </summary>
+        public static ScanQueueDocumentTypeDataAccessRegistry Instance
+        {
+            // Lazy with its default mode runs the private constructor once, even when several
+            // threads read Instance first.
+            get
+            {
+                // Only creation is guarded; reads and writes of _factory are unsynchronized, so
+                // register before other threads call GetService.
+                return _instance.Value;
+            }
+        }
+
+        /// <summary>
+        /// Enables the Object Builder construct to work since we never know the dependencies in advance.  
+        /// </summary>
+        private ScanQueueDocumentTypeDataAccessRegistry()
+        {
+        }
+
+
+        /// <summary>
+        /// Used to create and register objects that are to be returned instead of the defaults.
+        /// </summary>
+        private IScanQueueDocumentTypeDataAccessFactory _factory;
+
+        /// <summary>
+        /// A thread safe singleton instance to avoid unnecessary default creations of <see cref="ScanQueueDocumentTypeDataAccessRegistry"/>.
+        /// </summary>
+        private static Lazy<ScanQueueDocumentTypeDataAccessRegistry> _instance = new Lazy<ScanQueueDocumentTypeDataAccessRegistry>(() => new ScanQueueDocumentTypeDataAccessRegistry());
+
+        #endregion
+
+    }
+
+}

@@ -1,0 +1,73 @@
+using System;
+
+namespace Meldanix.Core.Data
+{
+    /// <summary>
+    /// Use our singleton registry when there's no other convenient way to requests data from an implementer of the <see cref="ISessionDataAccess"/>.
+    /// </summary>    
+    public class SessionDataAccessRegistry
+    {
+        /// <summary>
+        /// To be used for registering objects that should be used instead of the default implementations.  
+        /// If no factory is set than the default is used.  
+        /// For a peer that will solely be doing its defined job then the default is usually acceptable and shouldn't be set.
+        /// </summary>
+        /// <param name="factory">The desired factory implementation.</param>
+        public void InitializeFactory(ISessionDataAccessFactory factory)
+        {
+            // Last call wins; a null argument restores the default factory because GetService
+            // falls back on null.
+            _factory = factory;
+        }
+
+        /// <summary>
+        /// Enables components to get implementations of the <see cref="ISessionDataAccess"/> object to either use or configure. 
+        /// If there was no use of the <see cref="InitializeFactory"/> method then the default will be returned.  
+        /// If there was a call to <see cref="InitializeFactory"/> then the instance returned will have been created by the factory passed in.  
+        /// If the <see cref="InitializeFactory"/> was called more than once then the last one executed will be used.  
+        /// This is a thread-safe singleton.
+        /// </summary>        
+        /// <returns>An object that implements the <see cref="ISessionDataAccessFactory"/> interface.</returns>
+        internal ISessionDataAccessFactory GetService()
+        {
+            // A new default factory on every call while none is registered; nothing is cached.
+            return _factory ?? new SessionDataAccessFactory();
+        }
+
+        #region singleton implementation
+
+        /// <summary>
+        /// Get the singleton object.
+        /// </summary>
+        public static SessionDataAccessRegistry Instance
+        {
+            // Lazy with its default mode runs the private constructor once across threads.
+            get
+            {
+                // Only creation is guarded; set the factory before other threads call GetService.
+                return _instance.Value;
+            }
+        }
+
+        /// <summary>
+        /// Enables the Object Builder construct to work since we never know the dependencies in advance.  
+        /// </summary>
+        private SessionDataAccessRegistry()
+        {
+        }
+
+
+        /// <summary>
+        /// Used to create and register objects that are to be returned instead of the defaults.
+        /// </summary>
+        private ISessionDataAccessFactory _factory;
+
+        /// <summary>
+        /// A thread safe singleton instance to avoid unnecessary default creations of <see cref="SessionDataAccessRegistry"/>.
+        /// </summary>
+        private static Lazy<SessionDataAccessRegistry> _instance = new Lazy<SessionDataAccessRegistry>(() => new SessionDataAccessRegistry());
+
+        #endregion
+
+    }
+}

@@ -1,0 +1,64 @@
+#region Using Directives
+
+using Meldanix.Data.Legacy;
+using FenteLor;
+
+#endregion
+
+namespace Meldanix.Core.Distribution
+{
+	/// <summary>
+	/// Source of an email attachment. Values follow declaration order starting at zero.
+	/// </summary>
+	public enum EmailAttachmentType
+	{
+		ItemNum,
+		WorkItemFromLifecycle,
+		NonOnBaseDocument
+	};
+
+	public enum EmailRecipientType
+	{
+		Sender,
+		To,
+		CC,
+		BCC,
+        ReplyTo,
+	};	
+
+	/// <summary>
+	/// Error is negative, so "less than Success" and "equals Error" mean the same thing.
+	/// </summary>
+	public enum RequestStatus
+	{
+		Error=-1,
+			Success=0,
+
+			InProgress=1
+	}
+
+	public enum RecipientStatus
+	{
+		PendingSend=0,
+			Sent=1,
+			FailedToSend=2
+	}
+
+	/// <summary>
+	/// Zero is Undefined, so a request left at its default type is never taken as Email.
+	/// </summary>
+	public enum RequestType
+	{
+		Undefined = 0, 
+			Email=1,
+			Fax = 2,
+			OutlookMeeting = 3,
+			EmailV2 = 4
+	}
+
+	public enum ServerType
+	{
+		SMTP,
+		Exchange
+	}
+}

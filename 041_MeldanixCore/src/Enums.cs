@@ -1,0 +1,329 @@
+using System;
+
+namespace Meldanix.Core
+{
+    /// <summary>
+    /// Stored as long to fit the 64-bit flag and setting columns used elsewhere.
+    /// </summary>
+    public enum ImageRenderingStrategy : long
+    {
+        None = 0L,
+        ForceBlackAndWhite = 1L,
+        ColorImageAsJpeg = 2L,
+        ColorImageAsJpegTiff = 3L,
+        DetermineImageTypeForClient = 4L,
+        DetermineImageTypeForWeb = 5L,
+    }
+
+    public enum ImageType : long
+    {
+        /// <summary>
+        /// Negative sentinel kept well apart from the None value of zero.
+        /// </summary>
+        ReadOnlyHTMLForm = -126877696L,
+        None = 0L,
+    }
+
+    internal enum InstitutionSuperUser : long
+    {
+        Level2SuperUser = 99L,
+    }
+
+    public enum IrdType : long
+    {
+        None = 0L,
+        IRD = 1L,
+        ClippedIRD = 2L,
+        IRDReport = 3L,
+    }
+
+    internal enum KeyQueryPrefix : long
+    {
+        NonCharTable = 0L,
+        CharXTable = 1L,
+        CharTable = 2L,
+        IdName = 3L,
+        SikgTable = 4L,
+        MikgTable = 5L,
+    }
+
+    public enum LockMethodType : long
+    {
+        Undefined = 0L,
+        UniqueIndex = 1L,
+        OnBaseMutex = 2L,
+    }
+
+    public enum MetadataType : int
+    {
+        None = 0,
+        UnsignedByte = 1,
+        ASCIINulTerminated = 2,
+        Unsigned16bit = 3,
+        Unsigned32bit = 4,
+        UnsignedRational = 5,
+        Undefined = 7,
+        Signed32bit = 9,
+        SignedRational = 10,
+    }
+
+    public enum NoteCreationStatus : int
+    {
+        Failed = 0,
+        Newed = 1,
+        Updated = 2,
+    }
+
+    public enum OverlaySetting : int
+    {
+        OverlayOff = 0,
+        OverlayOn = 1,
+        SystemDefault = 2,
+    }
+
+    public enum OverlayType : int
+    {
+        None = 0,
+        View = 1,
+        Print = 2,
+        FaxCompatible = 3,
+    }
+
+    public enum PackageType : long
+    {
+        Zip = 0L,
+    }
+
+    public enum PrintRevisionType : int
+    {
+        CurrentRevision = 0,
+        AllRevisions = 1,
+        CurrentVersion = 2,
+        AllVersions = 3,
+    }
+
+    /// <summary>
+    /// Flags type where Unknown is zero, so it cannot be tested with HasFlag.
+    /// </summary>
+    [Flags]
+    public enum ProcessFlags : long
+    {
+        Unknown = 0L,
+        Inactive = 1L,
+        Active = 2L,
+    }
+
+    [Flags]
+    internal enum QueryGeneratorOptions : long
+    {
+        None = 0L,
+        AllowSort = 1L,
+        Secure = 2L,
+        Count = 4L,
+        Distinct = 8L,
+        AllowDefaultSort = 16L,
+        CountDisplayTokens = 32L,
+        ConsumeQuery = 64L,
+        AddToHistory = 128L,
+        IgnoreSecurityKeywords = 256L,
+        ForceDistinctResults = 512L,
+        SubSelectSQL = 1024L,
+        GenericWorkflow = 2048L,
+        DoNotAddPlusZeroToStatus = 4096L,
+        ReturnItemNumOnly = 8192L,
+    }
+
+    public enum QuerySortOrder : long
+    {
+        ASC = 0L,
+        DESC = 1L,
+    }
+
+    public enum RenditionSort : long
+    {
+        LowestFileTypeFirst = 0L,
+        TextRenditionLast = 1L,
+        NewestRenditionFirst = 2L,
+    }
+
+    public enum ResultsType : long
+    {
+        PageData = 0L,
+        Image = 1L,
+    }
+
+    /// <summary>
+    /// The bits are not contiguous; value 4 and value 8 are unused.
+    /// </summary>
+    [Flags]
+    public enum ScanProcessFlags : long
+    {
+        BatchesRequired = 1L,
+        TransitionTo = 2L,
+        TransitionFrom = 16L,
+        InProgressFollows = 32L,
+        CheckWorkstation = 64L,
+        Automate = 128L,
+        RollbackRequired = 256L,
+    }
+
+    public enum SearchType : long
+    {
+        Text = 0L,
+        Numeric = 1L,
+        FormattedNumeric = 2L,
+        Currency = 3L,
+    }
+
+    public enum SecurityKeywordAdvanced : long
+    {
+        UserName = 4096L,
+    }
+
+    /// <summary>
+    /// Masks split one flag word: low byte 0xFF is the operator, bits 8–11 (0xF00) the type, bits
+    /// 12–15 (0xF000) the advanced flags such as UserName (4096).
+    /// </summary>
+    internal enum SecurityKeywordFlagMask : long
+    {
+        Operator = 255L,
+        Type = 3840L,
+        Advanced = 61440L,
+    }
+
+    public enum SecurityKeywordOperator : long
+    {
+        Equal = 0L,
+        NotEqual = 1L,
+    }
+
+    public enum SecurityKeywordPrincipal : long
+    {
+        User = 0L,
+        UserGroup = 1L,
+    }
+
+    /// <summary>
+    /// AddToAll is zero, so it means no skip bit is set; SkipAll is 0xFFFFFFFF and sets all low 32
+    /// bits, including unnamed ones.
+    /// </summary>
+    [Flags]
+    public enum StorageOptions : long
+    {
+        AddToAll = 0L,
+        SkipWorkflow = 1L,
+        SkipAutoFoldering = 16L,
+        SkipKeywordLogging = 32L,
+        SkipThirdPartyECM = 128L,
+        SkipMedicalRecords = 256L,
+        SkipMeditech = 512L,
+        SkipPendingXDS = 1024L,
+        SkipAll = 4294967295L,
+    }
+
+    public enum StorageType : long
+    {
+        New = 0L,
+        Update = 1L,
+        Detect = 2L,
+        Move = 3L,
+    }
+
+    [Flags]
+    public enum SystemActionFlags : long
+    {
+        None = 0L,
+        IsMisfileEFormAction = 1L,
+    }
+
+    /// <summary>
+    /// Bit positions are sparse; keep new values on unused powers of two.
+    /// </summary>
+    [Flags]
+    public enum SystemFlags : long
+    {
+        DomainAutoLogin = 1L,
+        QueryTimeSecurityKeys = 2L,
+        InstitutionalQueries = 8L,
+        EulaViewed = 32L,
+        MarkupsWithoutRevisionStamp = 2048L,
+        LockWithUniqueIndexes = 16384L,
+        UserSpecifiedCommittedBatchRange = 65536L,
+        ReadUncommittedCursors = 131072L,
+        UseRealName = 524288L,
+        ApiSecurityLockdown = 1048576L,
+        RestrictiveOverrides = 16777216L,
+        RestrictiveFolderOverrides = 33554432L,
+        ChallengeLogonCore = 67108864L,
+    }
+
+    [Flags]
+    public enum SystemsOfRecord : long
+    {
+        None = 0L,
+        NotForReportCapture = 1L,
+        Authorization = 2L,
+        Verification = 4L,
+        ReleaseToMeditech = 8L,
+    }
+
+    public enum TOCPageSize : long
+    {
+        Letter = 0L,
+        Legal = 1L,
+        A3 = 2L,
+        A4 = 3L,
+    }
+
+    /// <summary>
+    /// Values are minutes: one day is 24 × 60 = 1440, ten days 14400.
+    /// </summary>
+    public enum TempFileCleanUpTime : int
+    {
+        None = 0,
+        OneDay = 1440,
+        TwoDays = 2880,
+        ThreeDays = 4320,
+        FourDays = 5760,
+        FiveDays = 7200,
+        SixDays = 8640,
+        SevenDays = 10080,
+        EightDays = 11520,
+        NineDays = 12960,
+        TenDays = 14400,
+    }
+
+    /// <summary>
+    /// Flags may combine, for example ManualDelete | Encrypted = 3.
+    /// </summary>
+    [Flags]
+    public enum TemporaryCacheFlags : int
+    {
+        None = 0,
+        ManualDelete = 1,
+        Encrypted = 2,
+    }
+
+    [Flags]
+    internal enum UpdateFileFlags2 : long
+    {
+        AlphaISBatchNumMain = 512L,
+        AlphaISBatchNumLB = 1024L,
+    }
+
+    public enum WatermarkType : int
+    {
+        Text = 0,
+        Document = 1,
+        File = 2,
+    }
+
+    [Flags]
+    public enum WopiSettingsFlags : long
+    {
+        EnableWopi = 1L,
+        ViewRtfAsDoc = 2L,
+        ViewCsvAsXls = 4L,
+        DisableCoauth = 8L,
+    }
+}

@@ -1,0 +1,32 @@
+using System;
+
+namespace Meldanix.Core
+{
+    /// <summary>
+    /// The values are persisted IDs and 7 is not used, so keep existing numbers and never renumber.
+    /// </summary>
+    public enum ExternalSystemType : long
+    {
+        Unset           = -1,
+        HarlandTouche   =  1,
+        Meditech        =  2,
+        Empower         =  3,
+        Epic            =  4,
+        HarlandPhoenix  =  5,
+        GECentricity    =  6,
+        Ellucian        =  8,
+        MeditechCS      =  9,
+        MeditechMAT     = 10,
+        CMIS            = 11,
+        Mirorio      = 12
+    }
+
+    /// <summary>
+    /// Bit flags kept as long, so up to 64 flags can be combined with bitwise OR.
+    /// </summary>
+    [Flags]
+    public enum ExternalSystemValueFlags : long
+    {
+        ReadOnlyValueName   = (1L << 0),
+    }
+}

@@ -1,0 +1,11 @@
+using Meldanix.Diagnostics;
+using Meldanix.ModuleSupport;
+using Meldanix.EventMessages;
+
+namespace Meldanix.Core
+{
+    /// <summary>
+    /// Signature folder listener handlers must match.
+    /// </summary>
+    public delegate void FolderEventHandler(Session session, EventManager.FolderEventType type, EventManager.FolderEventProperties props);
+}

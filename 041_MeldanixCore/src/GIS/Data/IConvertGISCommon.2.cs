@@ -1,0 +1,14 @@
+namespace Meldanix.Core.GIS.Data
+{
+    /// <summary>
+    /// Lets data access results be turned into a common object for the given session.
+    /// </summary>
+    internal interface IConvertGISCommon<T>
+    {
+        // The result of a data access layer query are specific object(s) (ie: user, roles, systemconfig).  In order
+        // to provide an object that can be utilized by any context, the data access layer methods will call this
+        // method via the appropriate interfaces to convert its query results to a common context. 
+
+        T ConvertCommon(Session session);
+    }
+}

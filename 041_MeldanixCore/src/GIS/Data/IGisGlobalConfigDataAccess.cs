@@ -1,0 +1,14 @@
+namespace Meldanix.Core.GIS.Data
+{
+    /// <summary>
+    /// Reads GIS global configs
+    /// </summary>
+    public interface IGisGlobalConfigDataAccess
+    {
+        /// <summary>
+        /// Gets the GIS global config
+        /// </summary>
+        /// <returns>The <see cref="GisGlobalConfig"/></returns>
+        GisGlobalConfig GetGisGlobalConfig();
+    }
+}

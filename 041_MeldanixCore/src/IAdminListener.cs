@@ -1,0 +1,13 @@
+using Meldanix.Diagnostics;
+using Meldanix.ModuleSupport;
+
+namespace Meldanix.Core
+{
+    /// <summary>
+    /// Implementers return the handler that gets admin events.
+    /// </summary>
+    public interface IAdminListener
+    {
+        AdminEventHandler GetAdminEventHandler();
+    }
+}

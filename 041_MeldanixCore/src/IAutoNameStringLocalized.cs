@@ -1,0 +1,10 @@
+namespace Meldanix.Core
+{
+    /// <summary>
+    /// Provides the localized auto-name string.
+    /// </summary>
+    internal interface IAutoNameStringLocalized
+    {
+        string AutoNameStringLocalized { get; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Meldanix.Core.Notifications;
+
+public interface ISystemNotificationXUserGroupDataAccessFactory
+{
+    /// <summary>
+    /// Bound to a data source name.
+    /// </summary>
+    ISystemNotificationXUserGroupDataAccess Create(string datasourceName);
+}

@@ -1,0 +1,24 @@
+using Meldanix.Core.PageHandler.Context.Interfaces;
+using Meldanix.Core.PageHandler.RenditionHandling;
+
+namespace Meldanix.Core.PageHandler.Context
+{
+    /// <summary>
+    /// Passes through to the wrapped FileType; reading DisplayType or FileTypeID before FileType is
+    /// set throws NullReferenceException.
+    /// </summary>
+    class FileTypeContext : IFileTypeContext
+    {
+        public FileType FileType { get; set; }
+
+        public DisplayType DisplayType
+        {
+            get { return FileType.DisplayType; }
+        }
+
+        public FileTypes FileTypeID
+        {
+            get { return FileType.FileTypeID; }
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Meldanix.Core.Records
+{
+    /// <summary>
+    /// Typed list of folder event history rows, with no members beyond the base list.
+    /// </summary>
+    public class FolderEventHistList : Data.Legacy.DataObjectList<FolderEventHist>
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Meldanix.Core.Records
+{
+    /// <summary>
+    /// Typed list of folder events, with no members beyond the base list.
+    /// </summary>
+    public class FolderEventList : Data.Legacy.DataObjectList<FolderEvent>
+    {
+    }
+}

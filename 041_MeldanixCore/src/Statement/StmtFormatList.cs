@@ -1,0 +1,23 @@
+using Meldanix.Data.Legacy;
+using FenteLor;
+using Meldanix;
+using Meldanix.Common;
+using Meldanix.Core.Data;
+
+namespace Meldanix.Core.Statement
+{
+    public class StmtFormatList : DataObjectList<StmtFormat>
+    {
+        /// <summary>
+        /// Returns every format, with no institution filter.
+        /// </summary>
+        internal static StmtFormatList GetAll(Session session)
+        {
+            Guard.VerifyArgumentNotNull(session, "session");
+
+            IStatementDataAccess dataAccess = StatementDataAccessRegistry.Instance.GetService().Create(session);
+
+            return dataAccess.GetAllStmtFormats();
+        }
+    }
+}

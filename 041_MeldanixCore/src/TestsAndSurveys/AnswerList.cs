@@ -1,0 +1,30 @@
+using Meldanix.Common;
+using Meldanix.Config;
+using Meldanix.Data;
+using Meldanix.Data.Legacy;
+using Meldanix.Common.Core.Keywords;
+using Meldanix.Common.Core.Environment;
+using Meldanix.Core.ShareBase.Data;
+using FenteLor;
+using Meldanix.Types.Emit;
+
+namespace Meldanix.Core.TestsAndSurveys
+{
+   /// <summary>
+   /// This class represents a list of Answer objects.
+   /// </summary>
+   public class AnswerList : DataObjectList<Answer>
+   {
+      #region Constructors
+
+      #endregion
+
+      #region Information
+
+      #endregion
+
+      #region Operations
+
+      #endregion
+   }
+}

@@ -1,0 +1,7 @@
+namespace Meldanix.Core.TestsAndSurveys
+{
+    public interface IQuestionDataAccessFactory
+    {
+        IQuestionDataAccess Create(string dataSource);
+    }
+}

@@ -1,0 +1,14 @@
+namespace Meldanix.Core
+{
+	/// <summary>
+	/// Typed list of VendorScriptData items.
+	/// </summary>
+	public sealed class VendorScriptDataList : Meldanix.Data.Legacy.DataObjectList<VendorScriptData>
+	{
+		#region Initializer
+
+		public VendorScriptDataList() {}
+
+		#endregion
+	}
+}

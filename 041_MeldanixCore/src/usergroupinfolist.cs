@@ -1,0 +1,8 @@
+using Meldanix.Data.Legacy;
+
+namespace Meldanix.Core
+{
+    public class UserGroupInfoList : DataObjectList<UserGroupInfo>
+    {
+    }
+}

@@ -1,0 +1,24 @@
+using Meldanix.ChangeControl.Shared.EnvironmentValue.Definitions.Helpers;
+using Meldanix.Common.Core.ChangeControl;
+using Meldanix.Common.Core.ChangeControl.EnvironmentValue;
+using FenteLor;
+
+namespace Meldanix.ChangeControl.Shared.EnvironmentValue.Definitions
+{
+    /// <summary>
+    /// Picks the sapbarcodeconfig row whose property is "Hostname"; the property text has to match
+    /// the stored key exactly.
+    /// </summary>
+    public class SapBarcodeHostname : ConditionalGlobalValueDefinition
+    {
+        public SapBarcodeHostname() : base(
+            EnvironmentValueType.SAPBarcodeHostname,
+            MigrationItemType.NotConfigured,
+            sapbarcodeconfig.TableName,
+            sapbarcodeconfig.Columns.PROPVALUE,
+            sapbarcodeconfig.Columns.PROPERTY, 
+            "Hostname")
+        {
+        }
+    }
+}

@@ -1,0 +1,26 @@
+using Meldanix.ChangeControl.Shared.EnvironmentValue.Definitions.Helpers;
+using Meldanix.Common.Core.ChangeControl.EnvironmentValue;
+using FenteLor;
+
+namespace Meldanix.ChangeControl.Shared.EnvironmentValue.Definitions
+{
+    /// <summary>
+    /// Global value taken from the mapping table row whose property name is WVServerURLPath, read
+    /// from its property value column.
+    /// </summary>
+    public class WorkViewMappingServerUrl : ConditionalGlobalValueDefinition
+    {
+        private const string WVServerURL = "WorkViewServerURLPath";
+
+        public WorkViewMappingServerUrl()
+            : base(
+                EnvironmentValueType.WV_DEFAULT_MAPPING_SERVER_URL,
+                MigrationItemType.None,
+                wvmappingtable.TableName,
+                wvmappingtable.Columns.WVPROPVALUE,
+                wvmappingtable.Columns.WVPROPNAME,
+                WVServerURL)
+        {
+        }
+    }
+}

@@ -1,0 +1,44 @@
+using Meldanix.Common.Core.ChangeControl;
+using Meldanix.Common.Core.ChangeControl.EnvironmentValue;
+using FenteLor;
+
+namespace Meldanix.ChangeControl.Shared.EnvironmentValue.Definitions
+{
+  /// <summary>
+  /// Dataset ODBC user name, read from the external info row keyed by dataset id.
+  /// </summary>
+  public class WorkviewDatasetsODBCUserName : Helpers.ConditionalColumnValueDefinition, IRowIdentifier
+  {
+    public WorkviewDatasetsODBCUserName()
+      : base(EnvironmentValueType.WorkviewDatasetsODBCUserName,
+             MigrationItemType.Dataset,
+             rmexternaldatasetinfo.TableName,
+             "rmextodbcusername",
+             IsEvRow)
+    {
+    }
+
+    private static bool IsEvRow(DatabaseRow row)
+    {
+      return row != null && row.GetColumnAsString(rmexternaldatasetinfo.Columns.RMEXTODBCUSERNAME).IsNotNullOrEmpty();
+    }
+
+    public long GetRowId(TestSystemCreation.TscRowWrapper row)
+    {
+      return row.Data.GetValueAsLong(rmexternaldatasetinfo.Columns.DATASETID);
+    }
+
+    public override Models.ValueWrapper GetSourceValue(MigrationItemType configType,
+                                                       DatabaseRow configItemRow,
+                                                       IEnvironmentValueReader valueReader)
+    {
+      // A missing external info row or empty user name yields NoValue.
+      long id = configItemRow.GetColumnAsLong(rmdataset.Columns.DATASETID);
+      if( valueReader.TryGetSingleRow(rmexternaldatasetinfo.TableName, rmexternaldatasetinfo.Columns.DATASETID, id, out var row) && IsEvRow(row) )
+      {
+        return new Models.ValueWrapper(row.GetColumnAsString(rmexternaldatasetinfo.Columns.RMEXTODBCUSERNAME));
+      }
+      return Models.ValueWrapper.NoValue;
+    }
+  }
+}

@@ -1,0 +1,13 @@
+namespace Meldanix.Rendering.Annotations.Drawers.Pdf
+{
+    /// <summary>
+    /// Draws nothing on a PDF page and always reports zero errors.
+    /// </summary>
+    internal class SignatureDrawer : IPDFDrawer
+    {
+        public int Draw(PDFDrawerProperties drawerProperties)
+        {
+            return 0;
+        }
+    }
+}

@@ -1,0 +1,21 @@
+namespace Meldanix.DocumentComposition.Shared
+{    
+    public enum CurrencyMask
+    {        
+        /// <summary>
+        /// Single-bit options that combine. For example, CurrencySymbol | SymbolAfter | Whitespace
+        /// = 0x7. The type has no [Flags] attribute, so ToString prints a combined value as a
+        /// number.
+        /// </summary>
+        CurrencySymbol          = 0x1,
+        SymbolAfter             = 0x2,
+        Whitespace              = 0x4,
+        MinusSign               = 0x8,
+        MinusAfter              = 0x10,
+        SymbolInsideNegative    = 0x20,
+        LeadingZero             = 0x40,
+        GroupSeparator          = 0x80,
+        SymbolAfterOnNegative   = 0x100,
+        WhitespaceOnNegative    = 0x200
+    }
+}

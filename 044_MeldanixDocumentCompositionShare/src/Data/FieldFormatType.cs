@@ -1,0 +1,15 @@
+namespace Meldanix.DocumentComposition.Shared.Data
+{
+    /// <summary>
+    /// Values after None follow declaration order: Date 1, Currency 2, Mask 3, Barcode 4. Inserting
+    /// a member would shift every later value.
+    /// </summary>
+    public enum FieldFormatType : long
+    {
+        None = 0,
+        Date,
+        Currency,
+        Mask,
+        Barcode
+    }
+}

@@ -1,0 +1,12 @@
+using System.Threading.Tasks;
+
+namespace Meldanix.WorkView.Services.DataFeedServices
+{
+    /// <summary>
+    /// Liveness check.
+    /// </summary>
+    public interface IStockService
+    {
+        Task<bool> Ping();
+    }
+}

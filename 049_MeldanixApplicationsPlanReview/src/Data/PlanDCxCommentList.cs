@@ -1,0 +1,26 @@
+using Meldanix.Core;
+using Meldanix.Data.Legacy;
+using FenteLor;
+using Meldanix.Core.Integration;
+
+namespace Meldanix.Applications.PlanReview.Data
+{
+    /// <summary>
+    /// Summary description for PlanDCxCommentList
+    /// </summary>
+    public class PlanDCxCommentList : DataObjectList<PlanDCxComment>
+    {
+        #region Public
+
+        /// <summary>
+        /// Typed list of standard-comment-to-comment links, passed in bulk to
+        /// AddCommentxStandardComment.
+        /// </summary>
+        public PlanDCxCommentList()
+        {
+
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,122 @@
+using System;
+using Meldanix.Data.Legacy;
+using FenteLor;
+using Meldanix.Types;
+using Meldanix.Types.Emit;
+using Meldanix.Types.Serialization;
+
+namespace Meldanix.Applications.PlanReview.Data
+{
+    /// <summary>
+    /// The values for ID, Name and EcGroupID come from the inner _projectGroup and not from the
+    /// inherited row. The new members hide the base properties, so what a caller sees depends on
+    /// the declared type.
+    /// </summary>
+    [ElementClass]
+    public class PlanProjectGroupPlusCounter : PlanProjectGroup
+    {
+        #region Private Variables
+
+        private PlanProjectGroup _projectGroup;
+
+        /// <summary>
+        /// Adds Counter to the Name and ID pair used by the base serializer.
+        /// </summary>
+        private static ElementSerializer<PlanProjectGroupPlusCounter> _serializer =
+                                        ElementSerializerFactory.BuildSerializer<PlanProjectGroupPlusCounter>().AddProperty("Name")
+                                                                               .AddProperty("ID").AddProperty("Counter").CreateSerializer();
+        #endregion
+
+        #region Constructors
+
+        public PlanProjectGroupPlusCounter()
+        {
+            _projectGroup = new PlanProjectGroup();
+        }
+
+        /// <summary>
+        /// Sets only the inherited row and leaves _projectGroup null. Through this type, ID and
+        /// EcGroupID then read 0, Name reads empty, and the setters throw.
+        /// </summary>
+        public PlanProjectGroupPlusCounter(eplanprojectgroup planProjectGroup)
+        {
+            this.dataObject = planProjectGroup;
+        }
+
+        #endregion
+
+        #region Properties
+
+        [ElementField]
+        public Int64 ID
+        {
+            get
+            {
+                // A null inner group reads as 0 rather than throwing.
+                return _projectGroup == null ? 0 : _projectGroup.ID;
+            }
+            set
+            {
+                _projectGroup.ID = value;
+            }
+        }
+
+        [ElementField]
+        public string Name
+        {
+            get
+            {
+                return _projectGroup == null ? string.Empty : _projectGroup.Name;
+            }
+            set
+            {
+                _projectGroup.Name = value;
+            }
+        }
+
+        [ElementField]
+        public Int64 EcGroupID
+        {
+            get
+            {
+                return _projectGroup == null ? 0 : _projectGroup.EcGroupID;
+            }
+            set
+            {
+                _projectGroup.EcGroupID = value;
+            }
+        }
+
+        [ElementField]
+        public Int64 Counter { get; set; }
+        #endregion
+
+        #region Methods
+
+        /// <summary>
+        /// Returns the user's groups with counters, despite the method's name.
+        /// </summary>
+        public static PlanProjectGroupPlusCounterList GetProjects(Core.Session session, Int64 userID)
+        {
+            PlanProjectGroupPlusCounterDataAccess planProjectGroupDataAccess = new PlanProjectGroupPlusCounterDataAccess(session);
+            return planProjectGroupDataAccess.GetProjectGroupsForUser(userID);
+        }
+
+        #endregion
+
+        #region Base Properties
+        public static ElementSerializer<PlanProjectGroupPlusCounter> Serializer
+        {
+            get
+            {
+                return _serializer;
+            }
+        }
+        #endregion
+    }
+
+    [ElementClass]
+    public class PlanProjectGroupPlusCounterList : DataObjectList<PlanProjectGroupPlusCounter>
+    {
+    }
+}

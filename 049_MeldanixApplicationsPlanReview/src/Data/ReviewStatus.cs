@@ -1,0 +1,23 @@
+using System.Data.SqlClient;
+using Meldanix.Core;
+using Meldanix.Data;
+using Meldanix.Data.Legacy;
+using Meldanix.Data.StaticQuery;
+using Meldanix.Data.StaticQuery.Connectors;
+using Meldanix.Localization;
+using FenteLor;
+using Meldanix.Security.Common;
+using Meldanix.System;
+using Meldanix.Types;
+
+namespace Meldanix.Applications.PlanReview.Data
+{
+	/// <summary>
+	/// Numeric values are explicit; keep them stable if they are stored.
+	/// </summary>
+	public enum ReviewStatus
+	{
+		NotReviewed = 0,
+		Reviewed = 1
+	}
+}

@@ -1,0 +1,31 @@
+using System;
+using System.Web.Script.Serialization;
+
+namespace Meldanix.WebBrowser.HtmlObjects
+{
+    [Serializable]
+    public abstract class JSONObjectBase
+    {
+        public string ToJSON()
+        {
+            // Raises the serializer length limit to the int maximum, so large payloads do not fail
+            // on length.
+            JavaScriptSerializer jss = new JavaScriptSerializer
+            {
+                MaxJsonLength = Int32.MaxValue
+            };
+            string jsonstring = jss.Serialize(this);
+            return jsonstring;
+        }
+
+        public static T DeserializeJSON<T>(string jsonstring) where T : JSONObjectBase
+        {
+            JavaScriptSerializer jss = new JavaScriptSerializer
+            {
+                MaxJsonLength = Int32.MaxValue
+            };
+            T returnObject = jss.Deserialize<T>(jsonstring);
+            return returnObject;
+        }
+    }
+}

@@ -1,0 +1,14 @@
+namespace Meldanix.Core.Workflow.Tasks.Configuration.CheckProcessing.Actions.SendItemToPocket
+{
+    using Meldanix.Common.Core.Configuration;
+    using Meldanix.Common.Core.Repository;
+    using Meldanix.Common.Core.Workflow.Tasks;
+    using Meldanix.Workflow.Configuration;
+    using Meldanix.Workflow.Tasks;
+    using Meldanix.Workflow;
+
+    /// <inheritdoc cref="GenericTaskConfigurationBase" />
+    public class Configuration : GenericTaskConfigurationBase
+    {
+    }
+}

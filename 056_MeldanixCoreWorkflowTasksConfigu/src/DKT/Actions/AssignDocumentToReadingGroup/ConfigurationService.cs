@@ -1,0 +1,14 @@
+using Meldanix.Common.Core.Workflow.Tasks;
+using Meldanix.Workflow.Tasks;
+
+namespace Meldanix.Core.Workflow.Tasks.Configuration.DKT.Actions.AssignDocumentToReadingGroup
+{
+    /// <summary>
+    /// Configuration service for the assign action. It uses the base behaviour only.
+    /// </summary>
+    internal class ConfigurationService : ConfigurationServiceBase<Configuration>
+    {
+        public ConfigurationService( ConfigurationModule module, ITaskTypeService taskTypeService )
+            : base( module, taskTypeService ) {}
+    }
+}

@@ -1,0 +1,17 @@
+using System;
+
+namespace Meldanix.Core.Workflow.Tasks.Configuration.DigitalSignatures.Actions
+{
+	/// <summary>
+	/// The value 8 is skipped, so IncludeAutoNameString is bit 16. Keyword | IncludeAutoNameString
+	/// is 17.
+	/// </summary>
+	[Flags]
+	public enum SendToSecurePackageActionFlags
+	{
+		Keyword = 1,
+		Property = 2,
+		Constant = 4,
+		IncludeAutoNameString = 16
+	}
+}

@@ -1,0 +1,22 @@
+namespace Meldanix.Core.Workflow.Tasks.Configuration.EISWorkflowMessaging.Actions.SaveAsDocument
+{
+	public enum DocumentOptions
+	{
+		/// <summary>
+		/// This enum starts at 1, so 0 matches no member. ExtractedContent is 2.
+		/// </summary>
+		EntireMessage = 1,
+		ExtractedContent
+	}
+
+	public enum OverrideOptions
+	{
+		/// <summary>
+		/// These values are 1 to 3, unlike OverrideFileTypeOptions, which starts at 0, so the two
+		/// enums must not be cast into each other.
+		/// </summary>
+		Constantvalue = 1,
+		Propertyvalue,
+		DefaultDocTypeFileExtension
+	}
+}

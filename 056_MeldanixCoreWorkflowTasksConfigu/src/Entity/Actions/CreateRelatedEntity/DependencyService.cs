@@ -1,0 +1,19 @@
+using System.Collections.Generic;
+using Meldanix.Core.Workflow.Tasks.Configuration.Entity.Common;
+using Meldanix.Workflow.Tasks;
+
+namespace Meldanix.Core.Workflow.Tasks.Configuration.Entity.Actions.CreateRelatedEntity
+{
+    internal class DependencyService : EntityDependencyServiceBase
+    {
+        public DependencyService(ConfigurationModule module)
+            : base(module)
+        {
+        }
+
+        public override IEnumerable<string> GetPropertyNames(ITaskConfiguration configuration)
+        {
+            return GetPropertyNames(configuration, "WorkItemProperty");
+        }
+    }
+}

@@ -1,0 +1,88 @@
+using Meldanix.Common.Core.Repository.ConfigReport;
+using Meldanix.Common.Core.Workflow.Tasks;
+using Meldanix.Configuration.Repository;
+using Meldanix.Configuration.Repository.ConfigReport;
+using Meldanix.Workflow.Tasks;
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+
+namespace Meldanix.Core.Workflow.Tasks.Configuration.Entity.Rules.CheckValue
+{
+    /// <summary>
+    /// Builds report rows for the check-value rule: context, field, operator and the value source
+    /// with its details.
+    /// </summary>
+    internal class ConfigurationReportService : ConfigurationReportServiceBase
+    {
+        public ConfigurationReportService( ConfigurationModule module, ITaskTypeService taskTypeService )
+            : base( module, taskTypeService )
+        {
+        }
+
+        public async override Task<IEnumerable<ConfigReportSetting>> GetSettingItemsAsync( ConfigurationArgs args )
+        {
+            var settings = new List<ConfigReportSetting>();
+
+            string context = await GetEntityContextDisplayNameAsync( args );
+            settings.Add( new ConfigReportSettingNameValuePair( Localization.Strings.GetString( "STR_RC_WF_CONTEXT" ), context ) );
+
+            string fieldToSet;
+            args.Configuration.TryGetValue( "FieldToCheck", out fieldToSet );
+            // Shows the stored field name as it is, not a display name as SetValue does.
+            settings.Add( new ConfigReportSettingNameValuePair( Localization.Strings.GetString( "STR_RC_FIELD_TO_CHECK2" ), fieldToSet ) );
+
+            long opearator;
+            args.Configuration.TryGetValue( "Operator", out opearator );
+            // The stored long is cast straight to QueryOperator; the default is
+            // QueryOperator.None.
+            settings.Add( new ConfigReportSettingNameValuePair( Localization.Strings.GetString( "STR_RC_OPERATOR" ), GetEntityOperatorDisplayString( (Meldanix.Entity.Common.QueryOperator)opearator ) ) );
+
+            long sourceTypeLong;
+            args.Configuration.TryGetValue( "SourceType", out sourceTypeLong );
+
+            // A missing SourceType reads as zero; values with no case add no value rows.
+            Common.Enumerations.EntityValueSourceType sourceType = (Common.Enumerations.EntityValueSourceType)sourceTypeLong;
+
+            switch( sourceType )
+            {
+                case Common.Enumerations.EntityValueSourceType.Const:
+                    // The heading reads as the value to set even in this check rule, since the
+                    // label is shared with SetValue.
+                    settings.Add( new ConfigReportSettingNameValuePair( Localization.Strings.GetString( "STR_RC_VALUE_TO_SET" ), Localization.Strings.GetString( "STR_RC_WF_CONST_VALUE" ) ) );
+
+                    string constValue;
+                    args.Configuration.TryGetValue( "ConstantValue", out constValue );
+                    settings.Add( new ConfigReportSettingNameValuePair( Localization.Strings.GetString( "STR_RC_WF_CONST_VALUE" ), constValue ) );
+                    break;
+
+                case Common.Enumerations.EntityValueSourceType.CurrentDateTime:
+                    settings.Add( new ConfigReportSettingNameValuePair( Localization.Strings.GetString( "STR_RC_VALUE_TO_SET" ), Localization.Strings.GetString( "STR_RC_WF_CURRENT_DATE_TIME" ) ) );
+                    break;
+
+                case Common.Enumerations.EntityValueSourceType.CurrentUserName:
+                    settings.Add( new ConfigReportSettingNameValuePair( Localization.Strings.GetString( "STR_RC_VALUE_TO_SET" ), Localization.Strings.GetString( "STR_RC_WF_CURRENT_USER_NAME" ) ) );
+                    bool useRealName;
+                    args.Configuration.TryGetValue( "UseRealName", out useRealName );
+                    settings.Add( new ConfigReportSettingCheckBox( Localization.Strings.GetString( "STR_RC_WF_USE_REAL_NAME" ), useRealName ) );
+                    break;
+
+                case Common.Enumerations.EntityValueSourceType.ValueProperty:
+                    settings.Add( new ConfigReportSettingNameValuePair( Localization.Strings.GetString( "STR_RC_VALUE_TO_SET" ), Localization.Strings.GetString( "STR_RC_PROPERTY" ) ) );
+                    string propertyName;
+                    args.Configuration.TryGetValue( "WorkItemProperty", out propertyName );
+                    settings.Add( new ConfigReportSettingNameValuePair( Localization.Strings.GetString( "STR_RC_PROPERTY" ), propertyName ) );
+                    break;
+
+                case Common.Enumerations.EntityValueSourceType.CurrentUserGroupName:
+                    settings.Add( new ConfigReportSettingNameValuePair( Localization.Strings.GetString( "STR_RC_VALUE_TO_SET" ), Localization.Strings.GetString( "STR_RC_WF_CURRENT_UG_NAME" ) ) );
+                    break;
+
+                default:
+                    break;
+            }
+
+            return settings;
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Meldanix.Core.Workflow.Tasks.Configuration.FHIR.Actions.ApplyExternalClinicalDocumentLock
+{
+  /// <summary>
+  /// Client Side Task Configuration.
+  /// </summary>
+  public class Configuration :
+    Meldanix.Workflow.Tasks.GenericTaskConfigurationBase
+  {
+  }
+}

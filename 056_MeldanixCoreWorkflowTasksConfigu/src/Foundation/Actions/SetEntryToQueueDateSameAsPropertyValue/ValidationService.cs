@@ -1,0 +1,42 @@
+using System.Threading;
+using System.Threading.Tasks;
+using Meldanix.Common.Core.Repository;
+using Meldanix.Common.Core.Workflow;
+using Meldanix.Common.Core.Workflow.Tasks;
+using Meldanix.Configuration.Repository.Actions;
+using Meldanix.Configuration.Repository.Services;
+using Meldanix.Core.Workflow.Tasks.Configuration.ValidationIssues;
+using Meldanix.Localization;
+using Meldanix.Workflow.Tasks;
+using Meldanix.Workflow.Tasks.Actions.SetEntryToQueueDateSameAsPropertyValue;
+
+namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.SetEntryToQueueDateSameAsPropertyValue
+{
+	internal class ValidationService : ValidationServiceBase
+	{
+		#region Constructors
+
+		public ValidationService(ConfigurationModule module)
+			: base(module)
+		{ }
+
+		#endregion /Constructors
+
+		#region Public Methods
+
+		public override Task<IValidationResult> ValidateAsync(ValidationArgs args, CancellationToken cancellation)
+		{
+			IValidationResult result = Create<IValidationResult>();
+
+			// A missing key and a blank or whitespace name raise the same issue.
+			if (!args.Configuration.TryGetValue(TaskConfigurationKeys.PropertyNameKey, out string propertyName) || string.IsNullOrWhiteSpace(propertyName))
+			{
+				result.AddIssue(new PropertyNotConfiguredIssue(TaskConfigurationKeys.PropertyNameKey));
+			}
+
+			return Task.FromResult(result);
+		}
+
+		#endregion /Public Methods
+	}
+}

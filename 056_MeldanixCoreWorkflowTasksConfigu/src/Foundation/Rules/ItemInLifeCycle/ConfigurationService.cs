@@ -1,0 +1,30 @@
+using Meldanix.Common.Core.Configuration;
+using Meldanix.Common.Core.Repository;
+using Meldanix.Common.Core.Workflow.Tasks;
+using Meldanix.Configuration.Repository;
+using Meldanix.Workflow.Tasks;
+using Meldanix.Workflow.Tasks.Rules.ItemInLifeCycle;
+
+namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Rules.ItemInLifeCycle
+{
+    /// <summary>
+    /// Default settings for the item in life cycle rule.
+    /// </summary>
+    internal class ConfigurationService : ConfigurationServiceBase<TaskConfiguration>
+    {
+        public ConfigurationService(
+                ConfigurationModule module,
+                ITaskTypeService taskTypeService)
+            : base(module, taskTypeService)
+        {
+        }
+
+        public override void SetDefaultConfiguration(ConfigurationArgs args)
+        {
+            args.Configuration.Set("UseRelDocsForTasks", false);
+            // ItemID.None marks that no life cycle is chosen; validation reports it until one is
+            // set.
+            args.Configuration.Set("LifeCycleID", ItemID.None);
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using Meldanix.Workflow.Tasks;
+
+#nullable enable
+
+namespace Meldanix.Core.Workflow.Tasks.Configuration.HL7.Actions.UnLinkMPI
+{
+    /// <summary>
+    /// Typed configuration for the unlink MPI action; it adds nothing to the generic base.
+    /// </summary>
+    public class Configuration : GenericTaskConfigurationBase
+    {
+        public Configuration() : base()
+        {
+        }
+    }
+}

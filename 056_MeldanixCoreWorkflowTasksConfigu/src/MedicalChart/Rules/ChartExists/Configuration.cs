@@ -1,0 +1,18 @@
+namespace Meldanix.Core.Workflow.Tasks.Configuration.MedicalChart.Rules.ChartExists
+{
+    using Meldanix.Workflow.Tasks;
+
+    /// <summary>
+    /// SubclassConfig.
+    /// </summary>
+    public class Configuration : GenericTaskConfigurationBase
+    {
+        /// <summary>
+        /// Initializes a new instance of the <see cref="Configuration"/> class.
+        /// </summary>
+        public Configuration()
+            : base()
+        {
+        }
+    }
+}

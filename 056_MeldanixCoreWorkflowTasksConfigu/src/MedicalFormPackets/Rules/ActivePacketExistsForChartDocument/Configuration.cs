@@ -1,0 +1,14 @@
+namespace Meldanix.Core.Workflow.Tasks.Configuration.MedicalFormPackets.Rules.ActivePacketExistsForChartDocument
+{
+    using Meldanix.Workflow.Tasks;
+
+    /// <summary>
+    /// This rule has no settings of its own.
+    /// </summary>
+    public class Configuration : GenericTaskConfigurationBase
+    {
+        public Configuration()
+        {
+        }
+    }
+}

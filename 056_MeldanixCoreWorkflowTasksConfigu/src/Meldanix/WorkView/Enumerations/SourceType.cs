@@ -1,0 +1,14 @@
+namespace Meldanix.WorkView.Enumerations
+{
+    /// <summary>
+    /// Explicit non-contiguous values; persisted numbers must not change.
+    /// </summary>
+    public enum SourceType
+    {
+        None = 0,
+        ConstantValue = 3,
+        AttributeValue = 100,
+        TemplateValue = 101,
+        PropertyValue = 103
+    }
+}

@@ -1,0 +1,24 @@
+using Meldanix.Workflow.Tasks;
+using Meldanix.Workflow.Configuration;
+using Meldanix.Workflow.Client;
+using Meldanix.Core.Workflow.Tasks.Configuration.Documents;
+using Meldanix.Configuration.Repository.Items;
+using Meldanix.Common;
+using Meldanix.Core.Workflow.Tasks.Configuration.Documents.Actions.TransferSigningDataToDocument;
+using Meldanix.Core.Workflow.Tasks.Configuration.SignatureIntegrations;
+using Meldanix.Core.Workflow.HolidayCalculator;
+using Meldanix.Core.Workflow.Tasks.Configuration.Documents.Actions.CloneDocument;
+
+namespace Meldanix.Core.Workflow.Tasks.Configuration.SignatureIntegrations.Actions.RetrieveFromAdobeSign
+{
+    /// <summary>
+    /// Settings live in the generic base as untyped keys, such as KeywordTypeID and DocTypeID.
+    /// </summary>
+    public class Configuration : GenericTaskConfigurationBase
+    {
+        #region Constructor
+        public Configuration() : base()
+        { }
+        #endregion
+    }
+}

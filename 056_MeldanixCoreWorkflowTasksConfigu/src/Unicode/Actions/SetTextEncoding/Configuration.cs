@@ -1,0 +1,11 @@
+using Meldanix.Workflow.Tasks;
+
+namespace Meldanix.Core.Workflow.Tasks.Configuration.Unicode.Actions.SetTextEncoding
+{
+    /// <summary>
+    /// Holds no typed fields; settings are kept as generic values.
+    /// </summary>
+    public class Configuration : GenericTaskConfigurationBase
+    {
+    }
+}

@@ -1,0 +1,14 @@
+namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Actions.SendNotification
+{
+    /// <summary>
+    /// Attachment source options; None is 0 and the default.
+    /// </summary>
+    public enum AttachmentSourceOption
+    {
+        None,
+        DocumentAttribute,
+        DocumentFolder,
+        Portfolio,
+        PortfolioType
+    }
+}

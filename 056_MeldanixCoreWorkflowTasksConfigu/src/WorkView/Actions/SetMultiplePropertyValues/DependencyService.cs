@@ -1,0 +1,40 @@
+using Meldanix.Common.Core.Expressions.Parser;
+using Meldanix.Common.Core.Repository;
+using Meldanix.Common.Core.Repository.Rules;
+using Meldanix.Common.Core.Repository.Security;
+using Meldanix.Common.Core.Workflow;
+using Meldanix.Common.Core.Workflow.Tasks;
+using Meldanix.Common.Core.Workflow.Tasks.Services;
+using Meldanix.Common.Core.Workflow.Utils;
+using Meldanix.Common.Core.Workflow.WorkView;
+using Meldanix.Common.Core.Workflow.WorkView.Services;
+using Meldanix.Configuration.Repository.Items;
+using Meldanix.Configuration.Repository.Workflow.Parameters;
+using Meldanix.Configuration.Repository.Workflow.Tasks.Services;
+using Meldanix.Workflow.Tasks;
+using Meldanix.WorkView.Enumerations;
+using Meldanix.WorkView.Repository.Security;
+using System.Collections.Generic;
+
+namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Actions.SetMultiplePropertyValues
+{
+    internal class DependencyService : DependencyServiceBase
+    {
+        public DependencyService(ConfigurationModule module) : base(module)
+        {
+        }
+
+        public override IEnumerable<string> GetPropertyNames(ITaskConfiguration configuration)
+        {
+            Types.Guard.VerifyArgumentNotNull(configuration, nameof(configuration));
+
+            // Names are yielded lazily, so the XML is parsed only when a caller enumerates.
+            XMLPropertyConfig xmlConfig = new XMLPropertyConfig(configuration.GetXmlDocument());
+
+            foreach (var info in xmlConfig.Properties)
+            {
+                yield return info.PropertyName;
+            }
+        }
+    }
+}

@@ -1,0 +1,60 @@
+namespace Meldanix.Authentication
+{
+    /// <summary>
+    /// This is not a flags enum. The third hex digit from the right picks a family, such as 0x20000
+    /// DirectoryService or 0x30000 SingleSignOn. Lower digits pick a member, so LDAP 0x20300 is in
+    /// DirectoryService and Saml 0x30200 is in SingleSignOn.
+    /// </summary>
+    public enum AuthenticationMethod : long
+    {
+        Unknown = 0x0,
+
+        IdP = 0x100000,
+
+        Normal = 0x10000,
+        DirectoryService = 0x20000,
+        SingleSignOn = 0x30000,
+        Preauthenticated = 0x40000,
+        Oem = 0x60000,
+
+        ActiveDirectoryBasic = 0x20100,
+        ActiveDirectoryEnhanced = 0x20200,
+        LDAP = 0x20300,
+
+        Interactive = 0x1,
+        AutoLogin = 0x2,
+
+        ActiveDirectoryFederationServices = 0x30100,
+
+        Saml = 0x30200,
+        Cas = 0x30300,
+        Custom = 0x30400,
+        CommonAccessCard = 0x30500,
+        WsFederation = 0x30600,
+        PersonalIdentityVerification = 0x30700,
+        OAuth2 = 0x30800,
+        SmartOnFhir = 0x30900,
+
+        ThickClientAuthenticated = 0x40100,
+        CoreAuthenticated = 0x40200,
+        AccessToken = 0x40300,
+
+        Iti = 0x60100,
+        Pcs = 0x60200,
+        TorsaVel = 0x60300,
+
+        FiservNavData = 0x60001,
+        FiservUserCode = 0x60002,
+
+        Epic = 0x60400,
+        Osam = 0x60500,
+
+        Sentillion = 0x60600,
+        Mirorio = 0x60700,
+	Meditech  = 0x60A00,
+	MeditechAuthenticated  = 0x60A01,
+	MeditechIntegrated  = 0x60A02,
+	MeditechProxy  = 0x60A03,
+	MeditechIPBased  = 0x60A04,
+    }
+}

@@ -1,0 +1,11 @@
+namespace Meldanix.Authentication.Configuration
+{
+    /// <summary>
+    /// On is 0 and is the default.
+    /// </summary>
+    public enum TrustMode
+    {
+        On,
+        Off
+    }
+}

@@ -1,0 +1,15 @@
+#nullable enable
+using System.Runtime.Serialization;
+
+namespace Meldanix.Authentication.Contracts
+{
+	/// <inheritdoc/>
+	[DataContract]
+	public class UserUpdateParameters : UserCreationParameters
+	{
+		/// <summary>
+		/// The ID of the user to be updated.
+		/// </summary>
+		public string? Id { get; set; }
+	}
+}

@@ -1,0 +1,13 @@
+namespace Meldanix.Authentication
+{
+    /// <summary>
+    /// Invalid is 0, so an unset value reads as Invalid.
+    /// </summary>
+    public enum TokenType
+    {
+        Invalid = 0,
+        AccessToken = 1,
+        SessionToken = 2,
+        CoreAccessToken = 3
+    }
+}

@@ -1,0 +1,14 @@
+using Meldanix.ContentComposer.Providers;
+using Meldanix.ContentComposer.Wrappers;
+
+namespace Meldanix.ContentComposer.Core.Providers{
+    public class AbsStreamReaderProvider: IAbsStreamReaderProvider{
+        /// <summary>
+        /// Wraps a StreamReader over the caller's stream, so disposing that reader closes the
+        /// stream too.
+        /// </summary>
+        public IAbsStreamReader Create(System.IO.Stream stream) {
+            return new Meldanix.ContentComposer.Core.Wrappers.AbsStreamReader(new System.IO.StreamReader(stream));
+	    }
+    }
+}

@@ -1,0 +1,21 @@
+using System.Collections.Generic;
+using Meldanix.ContentComposer.Providers;
+using Meldanix.Keywords;
+
+namespace Meldanix.ContentComposer.Core.Providers{
+    public class CoreAbsKeywordRecordProvider : ICoreAbsKeywordRecordProvider{
+        public ICoreObjectList<IKeywordRecord> CreateRecordListFromKeywordListFillRecordsWithBlankKeywords(
+            Meldanix.ISession session, 
+            IKeywordTypeContainer keywordTypeContainer, 
+            IEnumerable<IKeyword> keywords) {
+            var keywordList = new Meldanix.Core.KeywordList();
+            // Each keyword must be the concrete platform Keyword type, or the cast throws
+            // InvalidCastException before any record is built.
+            foreach (var keyword in keywords) {
+                keywordList.Add((Meldanix.Common.Core.Keywords.Keyword)keyword);
+            }
+            return Meldanix.Common.Core.Keywords.KeywordRecord.CreateRecordListFromKeywordListFillRecordsWithBlankKeywords
+                (session, keywordTypeContainer, keywordList);
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using Meldanix.ContentComposer.Providers;
+using Meldanix.ContentComposer.Wrappers;
+
+namespace Meldanix.ContentComposer.Core.Providers{
+    public class CoreAbsStorageProviderProvider: ICoreAbsStorageProviderProvider{
+        public ICoreAbsStorageProvider Create(ISession session) {
+            // Requires the concrete platform Session, and builds a new storage provider per call.
+            return new Meldanix.ContentComposer.Core.Wrappers.CoreAbsStorageProvider(new Meldanix.Core.StorageProvider((Meldanix.Core.Session)session));
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Meldanix.Epic.ROI.Services
+{
+    /// <summary>
+    /// Reports whether the Epic integration is licensed.
+    /// </summary>
+    internal interface ILicenseProvider
+    {
+        bool IsEpicIntegrationLicensed();
+    }
+}

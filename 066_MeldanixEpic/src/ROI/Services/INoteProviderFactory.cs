@@ -1,0 +1,10 @@
+namespace Meldanix.Epic.ROI.Services
+{
+    /// <summary>
+    /// Creates the provider that reads note data.
+    /// </summary>
+    internal interface INoteProviderFactory
+    {
+        INoteDataProvider GetNoteDataProvider();
+    }
+}

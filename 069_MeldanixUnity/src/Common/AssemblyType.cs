@@ -1,0 +1,17 @@
+namespace Meldanix.Unity.Common
+{
+    /// <summary>
+    /// An enum for project assemblies types.
+    /// </summary>
+    public enum AssemblyType
+    {
+        /// <summary>
+        /// Reserved is zero, so it is the default value.
+        /// </summary>
+        Reserved = 0,
+        Scriplet = 1,
+        ImportedAssembly = 2,
+        AppServerGacOrBin = 3,
+        ReferenceOnly = 4
+    }
+}

@@ -1,0 +1,33 @@
+using System;
+using System.Diagnostics.Contracts;
+
+namespace Meldanix.Unity.Common
+{
+    /// <summary>
+    /// Enum controlling the diagnostic pane-level of logging
+    /// of script compilation.
+    /// </summary>
+    public enum DefaultDiagnosticLevel
+    {
+        /// <summary>
+        /// Not known diagnostic level.
+        /// </summary>
+        Unknown = 0,
+        /// <summary>
+        /// Only considers errors.
+        /// </summary>
+        Error = 1,
+        /// <summary>
+        /// Errors and warnings are shown as warnings.
+        /// </summary>
+        Warning = 2,
+        /// <summary>
+        /// Errors are shown as warnings and warnings as info.
+        /// </summary>
+        Info = 3,
+        /// <summary>
+        /// Everything as informative messages (diagnostic logging level).
+        /// </summary>
+        Verbose = 4
+    }
+}

@@ -1,0 +1,14 @@
+namespace Meldanix.Unity.Common
+{
+    /// <summary>
+    /// An enum that defines the script types for scripted operations.
+    /// </summary>
+    public enum ScriptedOperationType
+    {
+        /// <summary>
+        /// No member has value zero, so a default instance matches neither member.
+        /// </summary>
+        UnityGenerated = 1,
+        Imported = 2,
+    }
+}

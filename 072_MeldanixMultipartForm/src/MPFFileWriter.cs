@@ -1,0 +1,6 @@
+namespace Meldanix.MultipartForm
+{
+    class MPFFileWriter
+    {
+    }
+}

@@ -1,0 +1,23 @@
+namespace Meldanix.Integrations.Server
+{
+    /// <summary>
+    /// Category of object an operation targets; the values are stored numbers.
+    /// </summary>
+    public enum EISCategory : long
+    {
+        None = 0,
+        AutoFill = 1,
+        Document = 2,
+        EForm = 3,
+        CustomQuery = 4,
+        UnityForm = 5,
+        Workflow = 6,
+        WorkView = 7,
+        UnityScript = 8,
+        DocumentComposition = 9,
+        MedicalRecords = 10,
+        MessageBroker = 11,
+        EISMessageItemType = 12,
+        OnRampForExternalAutofillKeyset = 13,
+    }
+}

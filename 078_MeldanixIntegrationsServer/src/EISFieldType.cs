@@ -1,0 +1,26 @@
+namespace Meldanix.Integrations.Server
+{
+    /// <summary>
+    /// Kind of operation item; the schema builders filter items by this value.
+    /// </summary>
+    public enum EISFieldType : long
+    {
+        None = 0,
+        InternalElement = 1,
+        Keyword = 2,
+        MIKG = 3,
+        SIKG = 4,
+        UnityFormField = 5,
+        EFormField = 6,
+        UnityFormRepeater = 7,
+        DisplayColumn = 8,
+        WorkViewAttribute = 9,
+        UserConstraint = 10,
+        WVDisplayColumn = 11,
+        UnityNestedTable = 12,
+        UnityNestedSubTable = 13,
+        WVClass = 14,
+        WVRelatedClass = 15,
+        EFormRepeatedField = 16,
+    }
+}

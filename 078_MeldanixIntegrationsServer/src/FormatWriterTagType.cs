@@ -1,0 +1,15 @@
+namespace Meldanix.Integrations.Server {
+    /// <summary>
+    /// Kind of structure whose start or end is being written, so one writer can serve several
+    /// formats.
+    /// </summary>
+    public enum FormatWriterTagType {
+        OverallSerialization,
+        Object,
+        Array,
+        ObjectWithinArray,
+        Element,
+        ElementWithinArray
+    }
+
+}

@@ -1,0 +1,9 @@
+namespace Meldanix.Applications.Web
+{
+    /// <summary>
+    /// Shares the static accessors of MeldanixWebBase.
+    /// </summary>
+    public class MeldanixServiceBase : MeldanixWebBase
+    {
+    }
+}

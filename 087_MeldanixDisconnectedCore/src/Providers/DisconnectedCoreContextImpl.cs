@@ -1,0 +1,103 @@
+using System;
+using Meldanix.Common.Core.API;
+using Meldanix.Common.Core.API.Briefcase;
+using Meldanix.Common.Core.Data;
+using Meldanix.Disconnected.Core.Data;
+using Meldanix.Disconnected.Core.DataContexts;
+using Meldanix.Disconnected.Core.Providers.Briefcase;
+
+namespace Meldanix.Disconnected.Core.Providers
+{
+    /// <summary>
+    /// Core context for offline use. Session and data context are captured once at construction;
+    /// every other provider property builds a new instance on each read, so repeated reads return
+    /// different objects.
+    /// </summary>
+    internal sealed class DisconnectedCoreContextImpl : ICommonCoreContext
+    {
+        private readonly ISession _session;
+        private readonly ICoreDataContext _dataContext;
+
+        internal DisconnectedCoreContextImpl()
+        {
+            _session = DisconnectedSession.Current;
+            _dataContext = new DisconnectedCoreDataContextImpl();
+        }
+
+        #region Implementation of ICoreContext
+        public Meldanix.Common.Core.API.ISession Session
+        {
+            get { return _session; }
+        }
+
+        public Meldanix.Common.Core.Data.ICoreDataContext DataContext
+        {
+            get { return _dataContext; }
+        }
+
+        public Meldanix.Common.Core.API.ILicenseProvider LicenseProvider
+        {
+            // The providers use OnBaseDataContext.Current at the moment of each read, not a
+            // context stored here.
+            get { return new Meldanix.Disconnected.Core.Providers.Licensing.LicenseProvider(OnBaseDataContext.Current); }
+        }
+
+        public Meldanix.Common.Core.API.IPermissionProvider PermissionProvider
+        {
+            get { return new Meldanix.Disconnected.Core.Providers.Auth.PermissionProvider(OnBaseDataContext.Current); }
+        }
+
+        public Meldanix.Common.Core.API.IUserGroupProvider UserGroupProvider
+        {
+            get { return new Meldanix.Disconnected.Core.Providers.UserGroupProvider(OnBaseDataContext.Current); }
+        }
+
+        public Meldanix.Keywords.IKeywordTypeProvider2 KeywordTypes
+        {
+            // Keyword types are not available through this context; reading this property always
+            // throws NotSupportedException.
+            get { throw new NotSupportedException(); }
+        }
+
+        public Meldanix.Common.Core.API.IKeywordRecordTypeProvider KeywordRecordTypeProvider
+        {
+            get { return new DisconnectedKeywordRecordTypeProvider(DisconnectedSession.Current.DataSource); }
+        }
+
+        public Meldanix.Common.Core.API.IUser CurrentUser
+        {
+            // Wraps the current user data object taken from the data context held here.
+            get { return new Meldanix.Disconnected.Core.Providers.Internal.UserImpl(this, DataContext.CurrentUserDataObject); }
+        }
+
+        public Meldanix.Common.Core.API.ICurrencyFormatProvider CurrencyFormatProvider
+        {
+            get
+            {
+                return new Meldanix.Disconnected.Core.Providers.CurrencyFormatProvider(DisconnectedSession.Current.DataSource);
+            }
+        }
+
+        public IBriefcaseProvider BriefcaseProvider
+        {
+            get { return new Meldanix.Disconnected.Core.Providers.Briefcase.BriefcaseProvider(this); }
+        }
+
+        public Meldanix.Common.Core.API.IDocumentTypeProvider DocumentTypeProvider
+        {
+            get { return new Meldanix.Disconnected.Core.Providers.Internal.DocumentTypeProviderImpl(this); }
+        }
+
+        public Meldanix.Common.Core.API.IKeysetProvider Keysets
+        {
+            get { return new Meldanix.Disconnected.Core.Providers.Internal.KeysetProviderImpl(this); }
+        }
+
+        public Meldanix.Common.Core.API.IDocumentTypeGroupProvider DocumentTypeGroupProvider
+        {
+            get { return new Meldanix.Disconnected.Core.Providers.Internal.DocumentTypeGroupProviderImpl(this); }
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,32 @@
+using System;
+using Meldanix.ThirdPartyConversionFramework.Common.MessageProtocol;
+
+namespace Meldanix.ThirdPartyConversionFramework.Common
+{
+    /// <summary>
+    /// Carries a worker's failure result across the process boundary, keeping the worker-side
+    /// exception type name and error code next to the message.
+    /// </summary>
+    public class ExceptionFromWorker : Exception
+    {
+        public string OriginalExceptionType { get; }
+        public long OriginalErrorCode { get; }
+
+        public ExceptionFromWorker(TPCFActionResult errorResult) : base(errorResult.ErrorMessage)
+        {
+            OriginalExceptionType = errorResult.ExceptionType;
+            OriginalErrorCode = errorResult.ErrorCode;
+        }
+    }
+
+    public class FrameworkException : Exception
+    {
+        public FrameworkException(string message)
+            :base(message)
+        { }
+
+        public FrameworkException(string message, Exception innerException)
+            : base(message, innerException)
+        { }
+    }
+}

@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+
+namespace Meldanix.DocumentComposition.Core.Composer
+{
+    /// <summary>
+    /// A generic list of document parts
+    /// </summary>
+    internal class DocumentPartList : List<DocumentPart>
+    {
+    }
+}

@@ -1,0 +1,43 @@
+using System;
+using Meldanix.Common.Core;
+using Meldanix.ReportingDashboards.CoreAbstractions.Meldanix.Common.Core.Enumerations;
+using Meldanix.ReportingDashboards.CoreAbstractions.Meldanix.Core;
+
+namespace Meldanix.Core.ReportServices.CoreAbstractions.Meldanix.Core
+{
+	/// <summary>
+	/// Snapshot of a LockableItem: the values are copied once at construction and are not kept in
+	/// sync with the core item.
+	/// </summary>
+	public class CoreAbsLockableItem : ICoreAbsLockableItem
+	{
+		public long ProductType { get; private set; }
+		public long SessionID { get; set; }
+		public long WorkstationID { get; private set; }
+		public long KeyID { get; private set; }
+		public LockType LockType { get; set; }
+		public CoreAbsLockStatus LockStatus { get; set; }
+		public long UserID { get; private set; }
+		public DateTime LockTime { set; get; }
+		public long ID { get; private set; }
+
+		/// <summary>
+		/// Builds a core LockableItem for the session from the lockable's key, type and time, then
+		/// copies its values.
+		/// </summary>
+		public CoreAbsLockableItem(ISession session, ICoreAbsLockable lockable) : this (new LockableItem(CoreAbsSession.SafelyCastToSession(session), new LockableAdapter(lockable))) { }
+
+		public CoreAbsLockableItem(LockableItem item)
+		{
+			ProductType = item.ProductType;
+			SessionID = item.SessionID;
+			WorkstationID = item.WorkstationID;
+			KeyID = item.KeyID;
+			LockType = item.LockType;
+			LockStatus = item.LockStatus;
+			UserID = item.UserID;
+			LockTime = item.LockTime;
+			ID = item.ID;
+		}
+	}
+}

@@ -1,0 +1,429 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.HtmlControls;
+using System.Web.UI.WebControls;
+using Meldanix.Applications.Web;
+using Meldanix.Applications.Web.UI.DataBinding;
+using Meldanix.Applications.Web.UI.WebControlExtensions;
+using Meldanix.Types;
+using System.Web.SessionState;
+
+namespace Meldanix.Controls.Web.GenericViewer
+{
+    /// <summary>
+    /// Properties that define UnityFormViewer web component
+    /// </summary>
+    public class UnityFormViewerProperties
+    {
+        /// <summary>
+        /// Check if it is embedded or not
+        /// </summary>
+        public bool isEmbeddedForm { get; set; } = false; 
+        /// <summary>
+        /// Encapsulates the <see cref="OBTokenUrlEncoded"/> property.
+        /// </summary>
+        private String _obToken = String.Empty;
+
+        /// <summary>
+        /// The constructor is protected so instances come only from the static Build methods or
+        /// from subclasses; each Build method sets just the properties its scenario uses and leaves
+        /// the rest at their defaults.
+        /// </summary>
+        protected UnityFormViewerProperties() { }
+        /// <summary>
+        /// Gets a value indicating whether this is a create or a view form
+        /// </summary>
+        public Boolean Create { get; protected set; }
+        /// <summary>
+        /// Gets a value indicating whether to disconnect from workflow
+        /// on submit or do a copy-submit
+        /// </summary>
+        public Boolean DisconnectOnSubmit { get; protected set; }
+        /// <summary>
+        /// Gets the ID of the document that is being viewed
+        /// </summary>
+        public Int64 DocumentHandle { get; protected set; }
+        /// <summary>
+        /// Gets the guid of the document that is being viewed
+        /// </summary>
+        public String DocGuid { get; protected set; }
+        /// <summary>
+        /// Gets the ID of the form being created
+        /// </summary>
+        public Int64 FormNum { get; protected set; }
+
+        /// <summary>
+        /// Gets the keywords for the document being created
+        /// </summary>
+        public Dictionary<Int64, String> InitialKeywordValues { get; protected set; }
+
+        /// <summary>
+        /// Gets a value indicating whether to load the form read-only
+        /// </summary>
+        public Boolean ReadOnly { get; protected set; }
+        /// <summary>
+        /// Gets the revision number that is being viewed
+        /// </summary>
+        public Int64 RevisionNumber { get; protected set; }
+        /// <summary>
+        /// Gets the rendition number that is being viewed
+        /// </summary>
+        public Int64 RenditionNumber { get; protected set; }
+        /// <summary>
+        /// Gets the session identifier key for the form creation web session
+        /// </summary>
+        public String SessionIdentifierKey { get; protected set; }
+        /// <summary>
+        /// Gets the target page for a creating document
+        /// </summary>
+        public String TargetPage { get; protected set; }
+        /// <summary>
+        /// Gets the virtual root of the html web application
+        /// </summary>
+        public String VirtualRoot { get; protected set; }
+
+        /// <summary>
+        /// Gets the list of field values to pre-load when creating the form
+        /// </summary>
+        public List<Tuple<String, String>> InitialFieldValues { get; protected set; }
+
+        /// <summary>
+        /// Gets the integration ID
+        /// </summary>
+        public Int64 IntegrationNum { get; protected set; }
+
+        /// <summary>
+        /// Gets the IsShared property
+        /// </summary>
+        public bool IsShared { get; protected set; }
+
+        /// <summary>
+        /// Builds the properties establishing this as a Unity Form Creation form.
+        /// Allows keywords and targetpage.
+        /// 
+        /// This should be used in "External" scenarios -that is, when this control 
+        /// is being initialized on a page outside the context of the Unity Forms Services. 
+        /// Example: SS3.2 external forms.
+        /// </summary>
+        /// <param name="virtualRoot">Unity Form Server's virtual root</param>
+        /// <param name="sessionIdentifierKey">The session identifier key from the Unity Form
+        /// Server's create form request</param>
+        /// <param name="formnum">The ID of the form being created</param>
+        /// <param name="targetPage">If specified, value will be passed through to the
+        /// "print" or "keyword" pages upon completion of the createform flow of events from
+        /// the UnityFormServer.  Otherwise, null</param>
+        /// <param name="fieldValues">List of fields and immediate values when creating
+        /// form for integration scenarios</param>
+        /// <param name="integrationNum">The ID number generated by the integration created
+        /// with the CreateIntegration Web API endpoint in the Unity Form Services</param>
+        /// <param name="disconnectOnSubmit">This is used for copy-submit. If set to FALSE, 
+        /// new document will be submitted and replace current document. 
+        /// If set to TRUE, new document will be submitted and current doc will be disconnected from forms integration</param>
+        /// <param name="isShared">If this form is a shared integration form</param>
+        public static UnityFormViewerProperties BuildExternalCreateProperties(
+            string virtualRoot,
+            string sessionIdentifierKey,
+            Int64 formnum,
+            string targetPage,
+            List<Tuple<string, string>> fieldValues,
+            Int64 integrationNum,
+            bool disconnectOnSubmit,
+            bool isShared = false)
+        {
+            // SessionIdentifierKey is set only here. The internal builders leave it null, and
+            // HttpUtility.UrlEncode turns null into an empty string, so their create query carries
+            // an empty key value.
+            return new UnityFormViewerProperties
+                {
+                    Create = true,
+                    VirtualRoot = virtualRoot,
+                    SessionIdentifierKey = sessionIdentifierKey,
+                    FormNum = formnum,
+                    TargetPage = targetPage,
+                    DisconnectOnSubmit = disconnectOnSubmit,
+                    InitialFieldValues = fieldValues,
+                    IntegrationNum = integrationNum,
+                    IsShared = isShared
+                };
+        }
+
+        /// <summary>
+        /// Builds properties for instantiating a new, empty form.
+        /// This should be used in "Internal" scenarios -that is, when this control 
+        /// is being initialized within the context of the Unity Forms Services.
+        /// Example: "Form" thick-client type.  Or Configuration Manager form tests.
+        /// </summary>
+        /// <param name="virtualRoot">Unity Forms Service's virtual root</param>
+        /// <param name="formnum">The ID of the form being created</param>
+        /// <returns></returns>
+        public static UnityFormViewerProperties BuildInternalCreateProperties(
+            string virtualRoot,
+            Int64 formnum)
+        {
+            // RevisionNumber and RenditionNumber stay 0 here, but they matter only on the view
+            // path, which requires Create to be false.
+            return new UnityFormViewerProperties
+            {
+                Create = true,
+                VirtualRoot = virtualRoot,
+                FormNum = formnum
+            };
+        }
+
+        /// <summary>
+        /// Builds properties for instantiating a create form with keywords.
+        /// This should be used in "Internal" scenarios -that is, when this control 
+        /// is being initialized within the context of the Unity Forms Services.
+        /// Example: "Form" thick-client type.  Or Configuration Manager form tests.
+        /// </summary>
+        /// <param name="virtualRoot">Unity Forms Service's virtual root</param>
+        /// <param name="formnum">The ID of the form being created</param>
+        /// <param name="targetPage">If specified, value will be passed through to the
+        /// "print" or "keyword" pages upon completion of the createform flow of events from
+        /// the UnityFormServer.  Otherwise, null</param>
+        /// <param name="initialKeywordValues">The keywords to pre-load the form with.</param>
+        /// <returns></returns>
+        public static UnityFormViewerProperties BuildInternalCreateProperties(
+            string virtualRoot,
+            Int64 formnum,
+            string targetPage,
+            Dictionary<Int64, String> initialKeywordValues)
+        {
+            // This builds on the basic internal create properties so Create, VirtualRoot and
+            // FormNum are set in one place. The keyword dictionary is stored by reference, so
+            // later changes by the caller show up when the query string is written.
+            UnityFormViewerProperties ufvp = BuildInternalCreateProperties(virtualRoot, formnum);
+            ufvp.TargetPage = targetPage;
+            ufvp.InitialKeywordValues = initialKeywordValues;
+
+            return ufvp;
+        }
+        /// <summary>
+        /// Builds properties for viewing an existing form.
+        /// This should be used in "Internal" scenarios -that is, when this control 
+        /// is being initialized within the context of the Unity Forms Services.
+        /// Example: "Form" thick-client type.  Or Configuration Manager form tests.
+        /// </summary>
+        /// <param name="virtualRoot">Unity Forms Service's virtual root</param>
+        /// <param name="documentHandle">The ID of the document being viewed</param>
+        /// <param name="revisionNumber">The revision ID of the document being viewed</param>
+        /// <param name="renditionNumber">The rendition ID of the document being viewed</param>
+        /// <param name="docGuid">The guid of the document being viewed</param>
+        /// <param name="readOnly">If the form should be read-only</param>
+        public static UnityFormViewerProperties BuildInternalViewProperties(
+            string virtualRoot,
+            Int64 documentHandle,
+            Int64 revisionNumber,
+            Int64 renditionNumber,
+            String docGuid,
+            bool readOnly = false)
+        {
+            return new UnityFormViewerProperties
+                {
+                    Create = false,
+                    VirtualRoot = virtualRoot,
+                    DocumentHandle = documentHandle,
+                    RevisionNumber = revisionNumber,
+                    RenditionNumber = renditionNumber,
+                    DocGuid = docGuid,
+                    ReadOnly = readOnly
+                };
+        }
+
+        /// <summary>
+        /// Is a dictionary of keywords present?
+        /// </summary>
+        /// <returns></returns>
+        private bool ContainsInitialKeywordValues()
+        {
+            // A null dictionary and an empty one are treated alike. An empty one does not take the
+            // keyword path in WriteQueryString, so nothing is stored in session for it.
+            return InitialKeywordValues != null && InitialKeywordValues.Count > 0;
+        }
+
+        /// <summary>
+        /// Cache keywords and return GUID related to cached keywords
+        /// </summary>
+        /// <returns></returns>
+        private String CacheInitialKeywordValuesAndGenerateGuid(System.Web.HttpContext context)
+        {
+            // create a new unique ID
+            String initialValuesGuid = Guid.NewGuid().ToString();
+            // cache the initial keyword values with the new unique ID
+            String key = "Keyword_" + initialValuesGuid;
+            // Session.Add overwrites an existing key, but the key is made from a new guid, so
+            // every call adds another entry. Each call of WriteQueryString on the keyword path
+            // therefore leaves one more dictionary in session.
+            context.Session.Add(key, this.InitialKeywordValues);
+
+            return initialValuesGuid;
+        }
+
+        /// <summary>
+        /// Cache field values and return GUID related to cached values
+        /// </summary>
+        /// <returns></returns>
+        private string CacheInitialIntegrationValuesAndGenerateGuid(System.Web.HttpContext context)
+        {
+            // create a new unique ID
+            string initialValuesGuid = Guid.NewGuid().ToString();
+            // A null field list is replaced with an empty list before caching, so the reader of
+            // the guid always finds a list in session. The replacement is also kept on this
+            // instance.
+            if (this.InitialFieldValues == null)
+            {
+                this.InitialFieldValues = new List<Tuple<string, string>>();
+            }
+            // cache the field values with the new unique id
+            string key = "Integration_" + initialValuesGuid;
+            context.Session.Add(key, this.InitialFieldValues);
+
+            return initialValuesGuid;
+        }
+
+        /// <summary>
+        /// Does integration ID have a value?
+        /// </summary>
+        /// <returns></returns>
+        private bool IsPartofIntegration()
+        {
+            // An IntegrationNum of 0 means no integration. Negative values still count as part of
+            // one.
+            return this.IntegrationNum != 0;
+        }
+
+        /// <summary>
+        /// Writes the query string for loading a form.
+        /// </summary>
+        /// <param name="context">The context.</param>
+        /// <returns>
+        /// The query string, without the leading "?" or "&".
+        /// </returns>
+        public virtual String WriteQueryString(System.Web.HttpContext context)
+        {
+            // The token is URL-encoded by OBTokenUrlEncoded, so it is appended here without
+            // further encoding. Every branch below places this parameter last.
+            String obTokenParam = "&OBToken=" + OBTokenUrlEncoded;
+
+            if (this.Create)
+            {
+                // Keywords are checked first, so when both keywords and an integration ID are
+                // present, only the keyword guid is sent and the field values are not cached.
+                if (ContainsInitialKeywordValues())
+                {
+                    //use a guid reference to call in the values from the session.
+                    String initialValuesGuid = CacheInitialKeywordValuesAndGenerateGuid(context);
+
+                    // The parameter name "initalkeywordvaluesguid" is spelled this way in the
+                    // request. It must match the name the handler reads, so do not correct the
+                    // spelling on this side alone.
+                    return String.Format("action=CreateNewForm&key={0}&templateid={1}&initalkeywordvaluesguid={2}{3}",
+                        HttpUtility.UrlEncode(this.SessionIdentifierKey),
+                        this.FormNum,
+                        initialValuesGuid,
+                        obTokenParam);
+                }
+                else if(IsPartofIntegration())
+                {
+                    // Caching runs only on this branch, so creates without keywords or an
+                    // integration leave nothing in session.
+                    string initialValuesGuid = CacheInitialIntegrationValuesAndGenerateGuid(context);
+
+                    return String.Format("action=CreateNewForm&key={0}&templateid={1}&integrationid={2}&initialvaluesguid={3}{4}",
+                        HttpUtility.UrlEncode(this.SessionIdentifierKey),
+                        this.FormNum,
+                        this.IntegrationNum,
+                        initialValuesGuid,
+                        obTokenParam);
+                }
+                else
+                {
+                    return String.Format("action=CreateNewForm&key={0}&templateid={1}{2}",
+                        HttpUtility.UrlEncode(this.SessionIdentifierKey),
+                        FormNum,
+                        obTokenParam);
+                }
+            }
+            else
+            {
+                // Only DocumentHandle is numeric here. DocGuid is inserted below without URL
+                // encoding, so it must already be safe to place in a query string.
+                string queryString = String.Format("action=GetUnityFormInstance&DocumentID={0}", this.DocumentHandle);
+
+                // A negative revision or rendition leaves that parameter out, so the handler
+                // applies its own default. Zero is still sent, for example RevisionID=0.
+                if (this.RevisionNumber >= 0)
+                {
+                    queryString+= String.Format("&RevisionID={0}", this.RevisionNumber);
+                }
+                if (this.RenditionNumber >= 0)
+                {
+                    queryString += String.Format("&RenditionID={0}", this.RenditionNumber);
+                }
+
+                // The Boolean is formatted through String.Format, so the value is written as
+                // "True" or "False".
+                queryString += String.Format("&DocGuid={0}{1}&readonly={2}",
+                    this.DocGuid,
+                    obTokenParam,
+                    ReadOnly);
+
+                return queryString;
+            }
+        }
+
+        /// <summary>
+        /// Gets the source URL.
+        /// </summary>
+        /// <param name="context">The context.</param>
+        /// <returns>
+        /// The url for loading up the form.
+        /// </returns>
+        public string WriteSourceUrl(System.Web.HttpContext context)
+        {
+            // VirtualRoot should have no trailing slash. For example, "/forms" gives
+            // "/forms/UnityFormHandler.ashx?action=...".
+            return String.Format("{0}/UnityFormHandler.ashx?{1}", this.VirtualRoot, WriteQueryString(context));
+        }
+
+        /// <summary>
+        /// Gets the <see cref="Meldanix.Controls.Web.GenericViewer.UnityFormViewerProperties.OBTokenUrlEncoded"/>.
+        /// </summary>
+        protected String OBTokenUrlEncoded
+        {
+            get
+            {
+                // The encoded token is computed once and then cached. An empty result is not
+                // cached, so the session is read again on each access until a non-empty token is
+                // found.
+                if (String.IsNullOrEmpty(_obToken))
+                {
+                    String sessionOBToken = String.Empty;
+                    // Without a current context or session, the empty string is returned and
+                    // nothing is cached, so the query gets "OBToken=" with no value.
+                    if (System.Web.HttpContext.Current != null
+                        && System.Web.HttpContext.Current.Session != null)
+                    {
+                        HttpSessionState sessionState = System.Web.HttpContext.Current.Session;
+                        String sessionKeyName = "_OBToken";
+
+                        if (sessionState[sessionKeyName] != null)
+                        {
+                            sessionOBToken = sessionState[sessionKeyName].ToString();
+                        }
+
+                        // Inside a session, the value is encoded even when the session key is
+                        // missing. The result is then empty, which leaves _obToken empty for the
+                        // next check.
+                        _obToken = System.Web.HttpUtility.UrlEncode(sessionOBToken);
+                    }
+                }
+
+                return _obToken;
+            }
+        }
+    }
+}

@@ -1,0 +1,23 @@
+namespace Meldanix.Controls.Web.Viewer
+{
+    /// <summary>
+    /// Determines the display mode status on the control
+    /// </summary>
+    public enum DisplayMode
+    {
+        /// <summary>
+        /// The control will not be shown on the Document Web Viewer
+        /// </summary>
+        Hidden,
+
+        /// <summary>
+        /// The control will be shown on the Document Web Viewer but will not be interactive
+        /// </summary>
+        Informational,
+
+        /// <summary>
+        /// The control will be shown on the Document Web Viewer and will be interactive
+        /// </summary>
+        Interactive
+    }
+}

@@ -1,0 +1,6 @@
+namespace Meldanix.Controls.Web.Workview.Contracts
+{
+    public class DeleteObjectResultList : DataContractList<DeleteObjectResult>
+    {
+    }
+}

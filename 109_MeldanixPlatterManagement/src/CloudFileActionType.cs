@@ -1,0 +1,11 @@
+namespace Meldanix.PlatterManagement
+{
+    public enum CloudFileActionType
+    {
+        Upload = 1,
+        ReUpload = 2,
+        Scrub = 3,
+        Purge = 4,
+        S3Upload = 1001
+    };
+}

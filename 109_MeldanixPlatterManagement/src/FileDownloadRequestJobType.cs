@@ -1,0 +1,7 @@
+namespace Meldanix.PlatterManagement
+{
+    public enum FileDownloadRequestJobType : int
+    {
+        None = 0
+    }
+}

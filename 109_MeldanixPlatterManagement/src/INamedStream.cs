@@ -1,0 +1,7 @@
+namespace Meldanix.PlatterManagement
+{
+    public interface INamedStream
+    {
+        string Name { get; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Meldanix.PlatterManagement
+{
+    public enum RegisteredServerType : int
+    {
+        PlatterManagement = 1
+    }
+}

@@ -1,0 +1,11 @@
+namespace Meldanix.PlatterManagement
+{
+    /// <summary>
+    /// Analysis chunk status, specific to S3 analysis.
+    /// </summary>
+    public enum S3AnalysisChunkStatus : int
+    {
+        Incomplete = 1,
+        Completed = 2
+    }
+}

@@ -1,0 +1,67 @@
+using System;
+using System.Collections.Generic;
+using Meldanix.Common.Core.ReportCapture;
+
+namespace Meldanix.Core.ReportCapture.ExternalSystemChannels
+{
+	public class MeditechClientServerChannel : ReportCaptureChannelBase
+	{
+		#region private members
+
+		private ExternalSystem _externalSystem;
+
+		#endregion
+
+		#region Constructor
+
+		public MeditechClientServerChannel()
+		{
+			// A send is only cancellable while the request is in one of these states.
+			this.SendCancellationStates = new List<ReportCaptureState>
+			{
+				ReportCaptureState.WaitingForResponse,
+				ReportCaptureState.Complete,
+				ReportCaptureState.Canceled
+			};
+		}
+		#endregion
+
+		#region Public Properties
+
+		public override string ChannelType { get { return "Meditech Client/Server"; } }
+		public override ExternalSystem ExternalSystem
+		{
+			get
+			{
+				// The data source name comes from the session, so the external system cannot be
+				// looked up without one.
+				if (this.Session == null)
+					throw new Exception("Session should not be null here");
+
+				if (_externalSystem == null)
+				{
+					var manager = ExternalSystemManager.GetExternalSystemManager(this.Session.DataSourceName);
+					if (manager == null)
+						throw new Exception("Cannot create ExternalSystemManager");
+
+					// The first lookup is cached; later reads return the same instance until the
+					// setter replaces it.
+					_externalSystem = manager.GetExternalSystem(ExternalSystemType.MeditechCS);
+				}
+
+				return _externalSystem;
+			}
+			set
+			{
+				// Null is allowed and clears the cache, so the next read looks the Client/Server
+				// system up again.
+				if (value != null && value.SystemType != ExternalSystemType.MeditechCS)
+					throw new ArgumentException("ExternalSystem must be of SystemType.MeditechCS");
+
+				_externalSystem = value;
+			}
+		}
+		#endregion
+
+	}
+}

@@ -1,0 +1,65 @@
+using Meldanix.Configuration.Repository.Events.WorkView;
+using Meldanix.Configuration.Repository.Items;
+using System;
+using System.Windows;
+
+namespace Meldanix.Configuration.Repository.EventManagers.WorkView
+{
+    /// <summary>
+    /// Weak event manager for WVClass.AttributeAttached, delivering on the manager's dispatcher
+    /// thread.
+    /// </summary>
+    public class ClassAttributeAttachedEventManager : WeakEventManager
+    {
+        private EventHandler<WVAttributeEventArgs> _handler;
+
+        private ClassAttributeAttachedEventManager()
+        {
+            // Invoke blocks the raising thread until DeliverEvent finishes on the dispatcher;
+            // sender and args are passed as an object array.
+            _handler = (s, a) => Dispatcher.Invoke(new Action<object, EventArgs>((s2, a2) 
+                => CurrentManager.DeliverEvent(s2, a2)), new[] { s, a });
+        }
+
+        public static ClassAttributeAttachedEventManager CurrentManager
+        {
+            get
+            {
+                // Lazily creates and registers the single instance for this manager type.
+                var manager = GetCurrentManager(typeof(ClassAttributeAttachedEventManager)) as ClassAttributeAttachedEventManager;
+                if (manager == null)
+                {
+                    manager = new ClassAttributeAttachedEventManager();
+                    SetCurrentManager(typeof(ClassAttributeAttachedEventManager), manager);
+                }
+                return manager;
+            }
+        }
+
+        public static void AddListener(WVClass item, IWeakEventListener listener)
+        {
+            CurrentManager.ProtectedAddListener(item, listener);
+        }
+
+        public static void RemoveListener(WVClass item, IWeakEventListener listener)
+        {
+            CurrentManager.ProtectedRemoveListener(item, listener);
+        }
+
+        /// <summary>
+        /// Base class calls this once per source, when it gets its first listener.
+        /// </summary>
+        protected override void StartListening(object source)
+        {
+            ((WVClass)source).AttributeAttached += _handler;
+        }
+
+        /// <summary>
+        /// Must remove the same delegate instance that StartListening added.
+        /// </summary>
+        protected override void StopListening(object source)
+        {
+            ((WVClass)source).AttributeAttached -= _handler;
+        }
+    }
+}

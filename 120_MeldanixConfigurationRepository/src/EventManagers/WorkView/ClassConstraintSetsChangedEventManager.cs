@@ -1,0 +1,64 @@
+using Meldanix.Configuration.Repository.Items;
+using System;
+using System.Windows;
+
+namespace Meldanix.Configuration.Repository.EventManagers.WorkView
+{
+    /// <summary>
+    /// Weak event manager for WVClass.ConstraintSetsChanged, delivering on the manager's dispatcher
+    /// thread.
+    /// </summary>
+    public class ClassConstraintSetsChangedEventManager : WeakEventManager
+    {
+        private EventHandler _handler;
+
+        private ClassConstraintSetsChangedEventManager()
+        {
+            // Synchronous Invoke: the raiser waits until listeners have run on the dispatcher
+            // thread.
+            _handler = (s, a) => Dispatcher.Invoke(new Action<object, EventArgs>((s2, a2)
+                => CurrentManager.DeliverEvent(s2, a2)), new[] { s, a });
+        }
+
+        public static ClassConstraintSetsChangedEventManager CurrentManager
+        {
+            get
+            {
+                // Lazily creates and registers the single instance for this manager type.
+                var manager = GetCurrentManager(typeof(ClassConstraintSetsChangedEventManager)) as ClassConstraintSetsChangedEventManager;
+                if (manager == null)
+                {
+                    manager = new ClassConstraintSetsChangedEventManager();
+                    SetCurrentManager(typeof(ClassConstraintSetsChangedEventManager), manager);
+                }
+                return manager;
+            }
+        }
+
+        public static void AddListener(WVClass item, IWeakEventListener listener)
+        {
+            CurrentManager.ProtectedAddListener(item, listener);
+        }
+
+        public static void RemoveListener(WVClass item, IWeakEventListener listener)
+        {
+            CurrentManager.ProtectedRemoveListener(item, listener);
+        }
+
+        /// <summary>
+        /// Base class calls this once per source, when it gets its first listener.
+        /// </summary>
+        protected override void StartListening(object source)
+        {
+            ((WVClass)source).ConstraintSetsChanged += _handler;
+        }
+
+        /// <summary>
+        /// Must remove the same delegate instance that StartListening added.
+        /// </summary>
+        protected override void StopListening(object source)
+        {
+            ((WVClass)source).ConstraintSetsChanged -= _handler;
+        }
+    }
+}

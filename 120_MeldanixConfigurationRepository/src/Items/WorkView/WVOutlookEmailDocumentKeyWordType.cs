@@ -1,0 +1,30 @@
+using Meldanix.Configuration;
+using Meldanix.Common.Core.Configuration;
+using Meldanix.Common.Core.Repository;
+using Meldanix.Common.Core.Repository.Items;
+using Meldanix.Common.Core.Repository.Services;
+using Meldanix.Common.Core.Utilities;
+using Meldanix.Common.Core.Repository.Configuration;
+
+using Meldanix.Configuration.Repository.Services;
+using Meldanix.Common.Core.Search;
+
+
+namespace Meldanix.Configuration.Repository.Items.WorkView
+{
+    /// <summary>
+    /// A Keyword with keyword type
+    /// </summary>
+    [RepositoryItem(RepositoryItemType.WVOutlookEmailDocumentKeyWordType)]
+    public class WVOutlookEmailDocumentKeyWordType : KeywordType
+    {
+        /// <summary>
+        /// Binds the WVOutlookEmailDocumentKeyWordType repository type to KeywordType behaviour;
+        /// the constructor only forwards to the base class.
+        /// </summary>
+        public WVOutlookEmailDocumentKeyWordType(Repository repository, RepositoryItemType itemType, RepositoryItemData itemData)
+            : base(repository, itemType, itemData)
+        {
+        }
+    }
+}

@@ -1,0 +1,456 @@
+using System;
+using System.Collections.Generic;
+using Meldanix.Config;
+using Meldanix.Configuration.Repository.Server;
+using Meldanix.Unity.Configuration;
+using Meldanix.Unity.Common;
+using Meldanix.Unity.Common.Compilation;
+using Meldanix.Unity.Messages;
+using Meldanix.Types;
+
+namespace Meldanix.Configuration.Repository
+{
+	/// <summary>
+	/// Wraps a UnityConfiguration so that each call which fails with a ServiceException for an
+	/// expired server session is retried once, after the session is re-established. UpdateSession
+	/// and Dispose go straight to the inner instance without the retry.
+	/// </summary>
+	class RepUnityConfiguration : IUnityConfiguration
+	{
+		private ServerRepository _repository;
+		private UnityConfiguration _inner;
+        private bool _isDisposed;
+
+        public RepUnityConfiguration(Meldanix.Configuration.Repository.Server.ServerRepository repository, UnityConfiguration inner)
+		{
+			_repository = repository;
+			_inner = inner;
+		}
+
+        /// <summary>
+        /// Finalizer path passes false, so _inner is disposed only through an explicit Dispose
+        /// call.
+        /// </summary>
+        ~RepUnityConfiguration()
+        {
+            Dispose(false);
+        }
+
+		#region InvokeFunc/Action
+
+		/// <summary>
+		/// Returns true only when the error code matches SessionNotFound by ordinal comparison.
+		/// Every ServiceException is logged first, whether or not it is recoverable.
+		/// </summary>
+		private bool HandleSessionNotFound(Public.ServiceException e)
+		{
+            ConfigurationLog.Write(e);
+			if (e.Error != null && string.Equals(
+                e.Error.ErrorCode,
+                Meldanix.Types.ServiceError.SessionNotFound,
+                StringComparison.Ordinal))
+			{
+				// The app server is pinged before a fresh client and session ID are fetched, and
+				// both are pushed into _inner so the retried call uses them.
+				_repository.ServerMethods.PingAppServer();
+
+				Public.IServiceClient serviceClient;
+				string sessionID;
+
+				_repository.ServerMethods.GetServiceClientAndSessionId(out serviceClient, out sessionID);
+
+				// The "as" cast yields null if the client does not implement
+				// IServiceClientInternal, and that null is still passed on.
+				_inner.UpdateSession(serviceClient as IServiceClientInternal, sessionID);
+				return true;
+			}
+			else
+			{
+				return false;
+			}
+		}
+		/// <summary>
+		/// The retry runs fn exactly once more and outside the try, so a second failure of any kind
+		/// propagates to the caller. "throw;" keeps the original stack trace.
+		/// </summary>
+		private Tresult InvokeFunc<Tresult>(Func<Tresult> fn)
+		{
+			try
+			{
+				return fn();
+			}
+			catch (Public.ServiceException e)
+			{
+				if (HandleSessionNotFound(e))
+				{
+					return fn();
+				}
+				throw;
+			}
+		}
+        private Tresult InvokeFunc<Tresult, Tp1>(Func<Tp1, Tresult> fn, Tp1 p1)
+        {
+            try
+            {
+                return fn(p1);
+            }
+            catch (Public.ServiceException e)
+            {
+                if (HandleSessionNotFound(e))
+                {
+                    return fn(p1);
+                }
+                throw;
+            }
+        }
+        private Tresult InvokeFunc<Tresult, Tp1, Tp2>(Func<Tp1, Tp2, Tresult> fn, Tp1 p1, Tp2 p2)
+        {
+            try
+            {
+                return fn(p1, p2);
+            }
+            catch (Public.ServiceException e)
+            {
+                if (HandleSessionNotFound(e))
+                {
+                    return fn(p1, p2);
+                }
+                throw;
+            }
+        }
+        private Tresult InvokeFunc<Tresult, Tp1, Tp2, Tp3>(Func<Tp1, Tp2, Tp3, Tresult> fn, Tp1 p1, Tp2 p2, Tp3 p3)
+        {
+            try
+            {
+                return fn(p1, p2, p3);
+            }
+            catch (Public.ServiceException e)
+            {
+                if (HandleSessionNotFound(e))
+                {
+                    return fn(p1, p2, p3);
+                }
+                throw;
+            }
+        }
+        private Tresult InvokeFunc<Tresult, Tp1, Tp2, Tp3, Tp4>(Func<Tp1, Tp2, Tp3, Tp4, Tresult> fn, Tp1 p1, Tp2 p2, Tp3 p3, Tp4 p4)
+        {
+            try
+            {
+                return fn(p1, p2, p3, p4);
+            }
+            catch (Public.ServiceException e)
+            {
+                if (HandleSessionNotFound(e))
+                {
+                    return fn(p1, p2, p3, p4);
+                }
+                throw;
+            }
+        }
+        private Tresult InvokeFunc<Tresult, Tp1, Tp2, Tp3, Tp4, Tp5>(Func<Tp1, Tp2, Tp3, Tp4, Tp5, Tresult> fn, Tp1 p1, Tp2 p2, Tp3 p3, Tp4 p4, Tp5 p5)
+        {
+            try
+            {
+                return fn(p1, p2, p3, p4, p5);
+            }
+            catch (Public.ServiceException e)
+            {
+                if (HandleSessionNotFound(e))
+                {
+                    return fn(p1, p2, p3, p4, p5);
+                }
+                throw;
+            }
+        }
+		/// <summary>
+		/// Same single-retry rule as InvokeFunc: other ServiceExceptions are rethrown unchanged,
+		/// and a failure on the retry is not caught.
+		/// </summary>
+		private void InvokeAction(Action fn)
+		{
+			try
+			{
+				fn();
+			}
+			catch (Public.ServiceException e)
+			{
+				if (HandleSessionNotFound(e))
+				{
+					fn();
+				}
+				else
+				{
+					throw;
+				}
+			}
+		}
+        private void InvokeAction<Tp1>(Action<Tp1> fn, Tp1 p1)
+        {
+            try
+            {
+                fn(p1);
+            }
+            catch (Public.ServiceException e)
+            {
+                if (HandleSessionNotFound(e))
+                {
+                    fn(p1);
+                }
+                else
+                {
+                    throw;
+                }
+            }
+        }
+        private void InvokeAction<Tp1, Tp2>(Action<Tp1, Tp2> fn, Tp1 p1, Tp2 p2)
+        {
+            try
+            {
+                fn(p1, p2);
+            }
+            catch (Public.ServiceException e)
+            {
+                if (HandleSessionNotFound(e))
+                {
+                    fn(p1, p2);
+                }
+                else
+                {
+                    throw;
+                }
+            }
+        }
+        private void InvokeAction<Tp1, Tp2, Tp3>(Action<Tp1, Tp2, Tp3> fn, Tp1 p1, Tp2 p2, Tp3 p3)
+        {
+            try
+            {
+                fn(p1, p2, p3);
+            }
+            catch (Public.ServiceException e)
+            {
+                if (HandleSessionNotFound(e))
+                {
+                    fn(p1, p2, p3);
+                }
+                else
+                {
+                    throw;
+                }
+            }
+        }
+        private void InvokeAction<Tp1, Tp2, Tp3, Tp4>(Action<Tp1, Tp2, Tp3, Tp4> fn, Tp1 p1, Tp2 p2, Tp3 p3, Tp4 p4)
+        {
+            try
+            {
+                fn(p1, p2, p3, p4);
+            }
+            catch (Public.ServiceException e)
+            {
+                if (HandleSessionNotFound(e))
+                {
+                    fn(p1, p2, p3, p4);
+                }
+                else
+                {
+                    throw;
+                }
+            }
+        }
+        private void InvokeAction<Tp1, Tp2, Tp3, Tp4, Tp5>(Action<Tp1, Tp2, Tp3, Tp4, Tp5> fn, Tp1 p1, Tp2 p2, Tp3 p3, Tp4 p4, Tp5 p5)
+        {
+            try
+            {
+                fn(p1, p2, p3, p4, p5);
+            }
+            catch (Public.ServiceException e)
+            {
+                if (HandleSessionNotFound(e))
+                {
+                    fn(p1, p2, p3, p4, p5);
+                }
+                else
+                {
+                    throw;
+                }
+            }
+        }
+        private void InvokeAction<Tp1, Tp2, Tp3, Tp4, Tp5, Tp6>(Action<Tp1, Tp2, Tp3, Tp4, Tp5, Tp6> fn, Tp1 p1, Tp2 p2, Tp3 p3, Tp4 p4, Tp5 p5, Tp6 p6)
+        {
+            try
+            {
+                fn(p1, p2, p3, p4, p5, p6);
+            }
+            catch (Public.ServiceException e)
+            {
+                if (HandleSessionNotFound(e))
+                {
+                    fn(p1, p2, p3, p4, p5, p6);
+                }
+                else
+                {
+                    throw;
+                }
+            }
+        }
+
+		#endregion
+
+		#region IUnityConfiguration Members
+
+		public bool Initialized
+		{
+			get { return InvokeFunc(() => _inner.Initialized); }
+		}
+
+        public AppSettings AppSettings
+		{
+			get { return InvokeFunc(() => _inner.AppSettings); }
+		}
+
+		public AssemblyCache AssemblyCache
+		{
+			get { return InvokeFunc(() => _inner.AssemblyCache); }
+		}
+
+		public List<string> FailedAssemblies
+		{
+			get { return InvokeFunc(() => _inner.FailedAssemblies); }
+		}
+
+		/// <summary>
+		/// Not wrapped in the retry, because HandleSessionNotFound itself calls
+		/// _inner.UpdateSession.
+		/// </summary>
+		public void UpdateSession(IServiceClientInternal serviceClient, string sessionID)
+		{
+			_inner.UpdateSession(serviceClient, sessionID);
+		}
+
+		public List<CodeRights> GetProjectSecurity(long projectID, out List<CodeRights> hiddenRights)
+		{
+			// Out parameters cannot be captured by a lambda, so each call writes into locals,
+			// which are copied out after the retried call completes.
+			List<CodeRights> hiddenRightsOut = null;
+			List<CodeRights> rights = InvokeFunc(() => _inner.GetProjectSecurity(projectID, out hiddenRightsOut));
+			hiddenRights = hiddenRightsOut;
+
+			return rights;
+		}
+
+        public void GetUserGroupMembershipInformation(out List<UserInfo> users, out List<UserGroup> usergroups, out List<UserGroupMembership> memberships)
+		{
+			List<UserInfo> usersOut = null;
+            List<UserGroup> usergroupsOut = null;
+			List<UserGroupMembership> membershipsOut =null;
+
+			InvokeAction(() => _inner.GetUserGroupMembershipInformation(out usersOut, out usergroupsOut, out membershipsOut));
+			users = usersOut;
+            usergroups = usergroupsOut;
+			memberships = membershipsOut;
+		}
+
+		public void GetAssemblyBytes(long assemblyID, out byte[] dll, out byte[] pdb, out byte[] xmlDoc, out List<ProjectReference> references) 
+		{
+			byte[] dllOut=null, pdbOut=null, xmlDocOut=null;
+            List<ProjectReference> referencesOut = null;
+			InvokeAction(() => _inner.GetAssemblyBytes(assemblyID, out dllOut, out pdbOut, out xmlDocOut, out referencesOut));
+			dll = dllOut;
+			pdb = pdbOut;
+			xmlDoc = xmlDocOut;
+			references = referencesOut;
+		}
+
+		public long ImportAssembly(CompiledAssembly assembly, AssemblyType type, string displayName, string description, List<ProjectReference> references, long assemblyToReplaceID, IEnumerable<DependentAssembly> dependentsToUpdate, string updateComments, string dependentComment, bool allowInPlaceOverwrite, out ElementList compilerErrors)
+		{
+			ElementList compilerErrorsOut = null;
+			// If the first attempt already reached the server, the retry can import the assembly a
+			// second time; the wrapper does not guard against repeated side effects.
+			long retval = InvokeFunc(() => _inner.ImportAssembly(assembly, type, displayName, description, references, assemblyToReplaceID, dependentsToUpdate, updateComments, dependentComment, allowInPlaceOverwrite, out compilerErrorsOut));
+			compilerErrors = compilerErrorsOut;
+			return retval;
+		}
+
+        public long ImportAssembly(CompiledAssembly assembly, AssemblyType type, string displayName, string description, List<ProjectReference> references, long assemblyToReplaceID, IEnumerable<DependentAssembly> dependentsToUpdate, string updateComments, string dependentComment, out ElementList compilerErrors)
+        {
+            ElementList compilerErrorsOut = null;
+            long retval = InvokeFunc(() => _inner.ImportAssembly(assembly, type, displayName, description, references, assemblyToReplaceID, dependentsToUpdate, updateComments, dependentComment, out compilerErrorsOut));
+            compilerErrors = compilerErrorsOut;
+            return retval;
+        }
+
+        public long ImportAssembly(CompiledAssembly assembly, AssemblyType type, string displayName, string description, List<ProjectReference> references)
+        {
+            return InvokeFunc(() => _inner.ImportAssembly(assembly, type, displayName, description, references));
+        }
+
+		public List<CodeProject> GetEditableProjects()
+		{
+			return InvokeFunc(_inner.GetEditableProjects);
+		}
+
+		public void GetViewableAndEditableProjects(out List<CodeProject> viewableScripts, out List<CodeProject> editableScripts)
+		{
+            List<CodeProject> viewableScriptsOut = null;
+            List<CodeProject> editableScriptsOut = null;
+
+			InvokeAction(() => _inner.GetViewableAndEditableProjects(out viewableScriptsOut, out editableScriptsOut));
+			viewableScripts = viewableScriptsOut;
+            editableScripts = editableScriptsOut;
+		}
+
+		public void GetProjectData(CodeProject project, bool continueOnReferenceError, out string referenceErrors) 
+		{
+			string referenceErrorsOut = null;
+			InvokeAction(() => _inner.GetProjectData(project, continueOnReferenceError, out referenceErrorsOut));
+			referenceErrors = referenceErrorsOut;
+		}
+
+		public bool SaveAndPublish(CodeProject project, CompiledAssembly assembly, string versionComments, out CompilationResults results)
+		{
+			CompilationResults resultsOut = null;
+			bool retval = InvokeFunc(() => _inner.SaveAndPublish(project, assembly, versionComments, out resultsOut));
+            results = resultsOut;
+			return retval;
+        }
+
+		public bool RenameProject(CodeProject project, string newName, out string message)
+		{
+			string msgOut = null;
+			bool retval =  InvokeFunc(() => _inner.RenameProject(project, newName, out msgOut));
+			message = msgOut;
+			return retval;
+		}
+
+        public Tuple<List<long>, List<long>> GetUnityScriptActionsAndRules(long projectID)
+        {
+            return InvokeFunc(() => _inner.GetUnityScriptActionsAndRules(projectID));
+        }
+
+		#endregion
+
+		#region IDisposable Members
+
+		/// <summary>
+		/// _isDisposed is set before disposing _inner, so a throwing inner Dispose is never
+		/// attempted again.
+		/// </summary>
+		protected void Dispose(bool disposing)
+		{
+            if (_isDisposed) return;
+            _isDisposed = true;
+
+            if (disposing)
+            {
+                _inner.Dispose();
+            }
+		}
+
+		public void Dispose()
+		{
+			Dispose(true);
+		}
+
+		#endregion
+	}
+}

@@ -1,0 +1,111 @@
+using Meldanix.Core.Batch.Audit;
+using Meldanix.Core.Batch.Routing;
+using Meldanix.Core.BarcodeRecognition;
+using Meldanix.Core.DocumentPacket;
+using Meldanix.Core.PA.LOB;
+using Meldanix.Core.Scanning;
+using Meldanix.Core.Scanning.Capture;
+using Meldanix.Core.Scanning.crypto;
+using Meldanix.Core.Scanning.Extraction;
+using Meldanix.Core.Scanning.Extraction.WorkView;
+using Meldanix.DataDictionary;
+using Meldanix.Core;
+using Meldanix.Core.Batch;
+using Meldanix.Core.Security.BackgroundSecurityService;
+using Meldanix.Core.Security.BackgroundSecurityService.ItemDescriptors;
+using Meldanix.Core.Batch.Metadata;
+using Meldanix.Core.Scanning.Processing;
+using Meldanix.Core.Security;
+using Meldanix.Core.Security.EntitlementService;
+using Meldanix.Drawing;
+using Meldanix.Integrations.Scanning.Pipeline.Core;
+using Meldanix.Integrations.Scanning.Pipeline.WorkView;
+using Meldanix.Services;
+using Meldanix.Types;
+using Meldanix.WorkView;
+using Meldanix.WorkView.InterfaceServices;
+using Meldanix.WorkView.Extensions.AppCreationServices;
+using CommonCore = Meldanix.Common.Core;
+using ObjectListBase = Meldanix.Data.Legacy.DataObjectListBase<Meldanix.Core.Batch.ScanQueue>;
+using Core = Meldanix.Core;
+using Meldanix.Core.Compatibility.BarcodeZonedIndexing;
+using Meldanix.Core.Compatibility.Batches;
+using Meldanix.Core.Compatibility.Infrastructure;
+using Meldanix.Core.Compatibility.Security;
+using Meldanix.Core.Compatibility.WorkView;
+using Meldanix.Integrations.LOBBroker;
+using Meldanix.Integrations.LOBBroker.Common.Data;
+using Meldanix.Integrations.LOBBroker.Common.Extensions;
+using Meldanix.Integrations.LOBBroker.Services;
+using Meldanix.Integrations.Scanning.Pipeline;
+using Meldanix.Integrations.Scanning.Pipeline.Batches;
+using Meldanix.StateStoreAbstractions.Client;
+using Meldanix.StateStoreAbstractions.DataAccess;
+using Meldanix.WorkView.Extensions.AppCreationServices.Compatibility;
+using Meldanix.Core.Scanning.Transfer;
+using Meldanix.Core.Scanning.FailureHandling;
+using Meldanix.Core.Scanning.Release;
+using Meldanix.Core.Batch.Index;
+using Meldanix.Core.Scanning.Index;
+using Meldanix.Core.Scanning.Processing.BarcodeRetrieval;
+using Meldanix.Core.Scanning.Odd;
+using Meldanix.Core.Scanning.RescanPageRetrieval;
+using Meldanix.Common.MobileScanning;
+using Meldanix.Core.Scanning.crypto.Extensions;
+using Meldanix.Core.Scanning.DocPrep;
+using Meldanix.Common.DataCapture.Classification;
+using DocScanning = Meldanix.Configuration.DocumentScanning;
+using Meldanix.Core.Batch.Import;
+using Meldanix.Core.Data;
+using Meldanix.WorkView.Units;
+using Meldanix.WorkView.Search;
+using Meldanix.Core.Http;
+namespace Meldanix.Canvas.Services
+{
+    /// <summary>
+    /// Option set passed when loading batch documents. Each flag widens or narrows what comes back,
+    /// so callers set only the ones that differ from the defaults below.
+    /// </summary>
+    public class GetDocumentOptionalProperties
+    {
+        /// <summary>
+        /// Every flag starts false except GetSystemDocuments, which starts true. A caller that
+        /// wants system documents left out has to turn it off explicitly, as the document
+        /// preparation loads do.
+        /// </summary>
+        public GetDocumentOptionalProperties()
+        {
+            this.GetPageCount = false;
+            this.GetDocumentStatus = false;
+            this.SupressRevisionInfo = false;
+            this.GetSystemDocuments = true;
+            this.GetMedicalRecordDocChart = false;
+            this.OverrideSecurityOnAllDocuments = false;
+            this.GetImagesOnly = false;
+            this.GetRescanInfo = false;
+            this.GetPageRotationAndFlipValues = false;
+            this.GetDocumentsForQAReview = false;
+            this.GetUnidentifiedDocumentsOnly = false;
+            this.GetIndexingDocumentsOnly = false;
+            this.GetQaReIndexDocuments = false;
+            // The defaults here must stay in step with the property list; a flag added below
+            // without a default here starts false through the language default.
+            this.GetDocumentsForDocumentSeparation = false;
+        }
+        
+        public bool GetPageCount { get; set; }
+        public bool GetImagesOnly { get; set; }
+        public bool GetDocumentStatus { get; set; }
+        public bool GetSystemDocuments { get; set; }
+        public bool SupressRevisionInfo { get; set; }
+        public bool GetRescanInfo { get; set; }
+        public bool GetPageRotationAndFlipValues { get; set; }
+        public bool OverrideSecurityOnAllDocuments { get; set; }
+        public bool GetMedicalRecordDocChart { get; set; }
+        public bool GetDocumentsForQAReview { get; set; }
+        public bool GetUnidentifiedDocumentsOnly { get; set; }
+        public bool GetIndexingDocumentsOnly { get; set; }
+        public bool GetQaReIndexDocuments { get; set; }
+        public bool GetDocumentsForDocumentSeparation { get; set; }
+    }
+}

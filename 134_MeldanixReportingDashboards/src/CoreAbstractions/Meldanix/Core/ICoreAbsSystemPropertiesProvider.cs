@@ -1,0 +1,10 @@
+namespace Meldanix.ReportingDashboards.CoreAbstractions.Meldanix.Core
+{
+   internal interface ICoreAbsSystemPropertiesProvider
+   {
+      /// <summary>
+      /// Properties are returned per datasource name.
+      /// </summary>
+      ICoreAbsSystemProperties GetSystemProperties(string dataSourceName);
+   }
+}

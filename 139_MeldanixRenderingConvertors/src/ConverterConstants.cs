@@ -1,0 +1,48 @@
+namespace Meldanix.Rendering.Convertors
+{
+    /// <summary>
+    /// Defaults to None. EmbeddedImages will force images from an email to be embedded
+    /// inside the output HTML document.
+    /// </summary>
+    public enum HtmlFormatOptions
+    {
+        /// <summary>
+        /// None is the default value of the enum.
+        /// </summary>
+        None,
+        EmbeddedImages
+    }
+
+    public enum TargetFileType
+    {
+        /// <summary>
+        /// TIFF conversion format.
+        /// </summary>
+        Tiff,
+
+        /// <summary>
+        /// PDF conversion format.
+        /// </summary>
+        Pdf,
+
+        /// <summary>
+        /// HTML conversion format.
+        /// </summary>
+        Html,
+
+        /// <summary>
+        /// DOCX conversion format.
+        /// </summary>
+        Docx,
+
+        /// <summary>
+        /// PDF/A-1a conversion format.
+        /// </summary>
+        PdfA1a,
+
+        /// <summary>
+        /// PDF/A-1b conversion format.
+        /// </summary>
+        PdfA1b
+    }
+}

@@ -1,0 +1,21 @@
+namespace Meldanix.Drawing;
+
+/// <summary>
+/// Members have no explicit values, so changing their order changes any value that has already been
+/// stored.
+/// </summary>
+public enum RedactionFlavor
+{
+    Bitmap,
+    MarkupHighlight,
+    MarkupEllipse,
+    MarkupArrow,
+    MarkupText,
+    MarkupRevision,
+    MarkupLine,
+    RedactionBlack,
+    RedactionWhite,
+    ColorRectangle,
+    CheckMark,
+    FreeHand,
+}

@@ -1,0 +1,11 @@
+namespace Meldanix.Drawing;
+
+/// <summary>
+/// The long base type matches ResizeMethod.
+/// </summary>
+public enum ResizeConstraint : long
+{
+    None = 0L,
+    ReduceOnly = 1L,
+    EnlargeOnly = 2L,
+}

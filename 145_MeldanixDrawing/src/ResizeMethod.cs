@@ -1,0 +1,14 @@
+namespace Meldanix.Drawing;
+
+/// <summary>
+/// Zero means no resize.
+/// </summary>
+public enum ResizeMethod : long
+{
+    None = 0L,
+    Resize = 1L,
+    ResizeWithInterpolation = 2L,
+    ResizeBicubic = 3L,
+    ResizeGray = 4L,
+    CreateThumbnail = 5L,
+}

@@ -1,0 +1,171 @@
+namespace Meldanix.Entity
+{
+    /// <summary>
+    /// Each member's numeric value is the identifier for one kind of stored record. Values are
+    /// explicit, so reordering members is harmless, but changing a value changes which record kind
+    /// that number refers to.
+    /// </summary>
+    public enum TypeRegistry
+    {
+        /// <summary>
+        /// The core entity kinds use small values 1 to 20; 13 is not assigned here.
+        /// </summary>
+        entitytype = 1,
+        entityfield = 2,
+        entityquery = 3,
+        entityquerycolumn = 4,
+        entityqueryconstraint = 5,
+        entityquerysort = 6,
+        entitykey = 7,
+        entitydataset = 8,
+        entitydsvalue = 9,
+        entityeventlog = 10,
+        entityitemhistory = 11,
+        entitytexthistory = 12,
+        entityrepository = 14,
+        entitynotification = 15,
+        entityresource = 16,
+        entitynotifyuserprefs = 17,
+        entityappsettings = 18,
+        entityrelationship = 19,
+        entityrelconstraint = 20,
+        /// <summary>
+        /// Members are not listed in numeric order, so check the whole enum before picking a new
+        /// value. No two members share a value here; a duplicate would make both names parse back
+        /// as one.
+        /// </summary>
+        amagendaitem = 25957,
+        amagendaitemtype = 25986,
+        amagendadoclog = 26049,
+        amagendaitemact = 25992,
+        amagendaitemxid = 26022,
+        amagendaoutline = 25919,
+        amagendaouttemp = 25912,
+        amagendasectemp = 25903,
+        amagendasection = 25892,
+        amagendatext = 25969,
+        amagendatexttype = 25980,
+        amcontactinfo = 26007,
+        amdocgentemplate = 26036,
+        amkeywordmap = 35062,
+        ammeeting = 25870,
+        /// <summary>
+        /// These three form a separate 90000 block, away from the other meeting-agenda values.
+        /// </summary>
+        ampackettemplate = 90000,
+        amtextoverlay = 90001,
+        ampkttmplxoverlay = 90002,
+        ammeetingtype = 25880,
+        ammeetingxmember = 26028,
+        ammeettypexit = 25887,
+        ammeetxagendaitem = 25952,
+        ammember = 25926,
+        ammtgtypexdocgentmpl = 35080,
+        ammtgtypextexttype = 35055,
+        amaitypextexttype = 243199,
+        amobjxusergroup = 35070,
+        amorganization = 25939,
+        amorganrole = 25946,
+        amorganxmember = 26001,
+        amsectiontext = 26002,
+        amtexttypexkeymap = 243216,
+        amaitypekeymap = 243223,
+        amcompile = 25881,
+        ammtgtypexcompile = 25882,
+        amwoption = 25883,
+        amwpagemap = 25884,
+        amvotetype = 25885,
+        amminute = 25886,
+        amaieventorder = 25888,
+        amaihistory = 25889,
+        amwstyle = 25890,
+        ampublish = 25891,
+        amattendtype = 25893,
+        amrollcallitem = 25894,
+        amrollcall = 25895,
+        ammotionrslttype = 25896,
+        ammotionvote = 25897,
+        /// <summary>
+        /// Three agenda-related kinds sit in a 500000 block rather than beside the other am values.
+        /// </summary>
+        ampublishmap = 500002,
+        mpmediatype = 500003,
+        ammtgtypexmpmdtype = 500004,
+        amnumbertype = 25901,
+        amnumbertypeitem = 25902,
+        amsettings = 25904,
+        fcmaccount = 36478,
+        fcmcloseevent = 36492,
+        fcmclosesection = 36520,
+        fcmclosestage = 36536,
+        fcmclosestagetemplate = 36552,
+        fcmcompany = 36560,
+        fcmjelinetemplate = 36567,
+        fcmjexitemdata = 36582,
+        fcmreconbalance = 40424,
+        fcmtaskxitemdata = 36583,
+        fcmjournalentries = 36633,
+        fcmjournalentryline = 36588,
+        fcmjournalentrytemplts = 36602,
+        fcmjetemplateproposal = 37448,
+        fcmnote = 36771,
+        fcmreportingentity = 36698,
+        fcmsectiontemplate = 36708,
+        fcmsecurity = 36762,
+        fcmsecurityxgroup = 36763,
+        fcmsecurityxgroupxcompany = 36764,
+        fcmtask = 36717,
+        fcmtasktemplate = 36745,
+        fcmtasktemplateproposal = 36746,
+        fcmnotification = 37443,
+        fcmjenotification = 37444,
+        fcmtasknotification = 37445,
+        fcmtestnotification = 37446,
+        fcmriskctrltemplate = 246334,
+        fcmtestworkpaper = 246444,
+        fcmitemassociation = 37466,
+        fcmappsettings = 38181,
+        fcmadditionalreviewer = 38934,
+        fcmeventlog = 38975,
+        fcmitemhistory = 38994,
+        fcmtextistory = 39016,
+        fcmexceptionbarmessage = 37447,
+        fcmtemplateproposal = 39903,
+        fcmtemplateproposalje = 39904,
+        fcmtemplateproposaltask = 39905,
+        fcmpbclisttemplate = 40326,
+        fcmpbclistinstance = 40336,
+        fcmpbcentrytemplate = 40354,
+        fcmpbcentryinstance = 40377,
+        fcmpbcltxet = 40327,
+        fcmpbcetxlt = 40328,
+        fcmreconbalancetaskext = 40329,
+        fcmreconbalancejournalentryext = 40330,
+        fcmuserxquery = 37467,
+        fcmuserxprocessgroup = 37468,
+        fcmuserxprocess = 37469,
+        fcmtestcontrol = 246323,
+        fcmtbentry = 37470,
+        fcmtbimport = 37471,
+        fcmtbentryxreconbalance = 37472,
+        fcmpbcentrynotification = 37473,
+        eplanproject = 38348,
+        eplandoc = 38362,
+        /// <summary>
+        /// Member names mix casing, and Enum.Parse is case-sensitive by default, so text lookups
+        /// must match each name exactly.
+        /// </summary>
+        eplanReviewCycle = 38363,
+        eplanHistory = 38364,
+        chart = 21894,
+        chtextension = 32828,
+        medfacility = 22393,
+        physicianinfo = 22486,
+        gireport = 243494,
+        /// <summary>
+        /// This is the largest value in the enum, and like every other value it fits in the default
+        /// int underlying type.
+        /// </summary>
+        EPlanProjectGroupAsUnique = 700099,
+    }
+}

@@ -1,0 +1,1367 @@
+namespace Meldanix
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Globalization;
+    using Meldanix;
+    using Meldanix.Keywords;
+    using Meldanix.Foldering;
+    
+    
+    /// <summary>
+    /// Display type codes stored with each page and file type. The numbering has gaps, and the
+    /// values must match the stored codes exactly, so never renumber or reuse a value. Negative
+    /// values are markers rather than real formats.
+    /// </summary>
+    [System.Serializable()]
+    public  enum DisplayType : long
+    {
+        
+        /// <summary>
+        /// Negative marker used when records management has destroyed the content.
+        /// </summary>
+        DestroyedByRecordsManagement = -2,
+        
+        /// <summary>
+        /// Negative marker for a document that has no versions to display.
+        /// </summary>
+        NoVersions = -1,
+        
+        Undefined = 0,
+        
+        Text = 1,
+        
+        Image = 2,
+        
+        KeyView = 3,
+        
+        Executable = 4,
+        
+        Database = 5,
+        
+        Monarch = 6,
+        
+        /// <summary>
+        /// Placeholder that keeps code 7 taken so that it is never given to another type.
+        /// </summary>
+        RESERVED_01 = 7,
+        
+        HPPcl = 10,
+        
+        VIP = 11,
+        
+        OleServer = 12,
+        
+        OleActivePage = 14,
+        
+        Pdf = 16,
+        
+        HTML = 17,
+        
+        PclFilter = 21,
+        
+        HitHighlights = 23,
+        
+        ElectronicForm = 24,
+        
+        ApproveITElectronicSignature = 25,
+        
+        VirtualElectronicForm = 27,
+        
+        DynamicDocument = 28,
+        
+        AFP = 29,
+        
+        PclDictionary = 30,
+        
+        DJDE = 31,
+        
+        PclFullSize = 32,
+        
+        XML = 33,
+        
+        Verity = 34,
+        
+        Outlook = 35,
+        
+        PclSelfContain = 36,
+        
+        PclOld = 37,
+        
+        PdfTemplate = 38,
+        
+        PhysicalRecord = 39,
+        
+        LotusNotes = 40,
+        
+        InternalXML = 41,
+        
+        PendingVerity = 42,
+        
+        HTMLUnicode = 43,
+        
+        SpicerDocument = 44,
+        
+        HPPcl2 = 46,
+        
+        HL7WaveForm = 48,
+        
+        FormDocs = 49,
+        
+        DICOMStudy = 50,
+        
+        XDP = 51,
+        
+        Midmark = 52,
+        
+        MeditechArchiveReport = 53,
+        
+        EngineeringDrawing = 54,
+        
+        MidmarkStressSDC = 55,
+        
+        UnityForm_html = 56,
+        
+        UnityForm_image = 57,
+        
+        ImageRenderedPdf = 59,
+        
+        ZippedHtmlArchive = 60,
+        
+        HitHighlightedImage = 61,
+        
+        RawText = 62,
+        
+        EML = 63,
+        
+        VNADICOMStudy = 64,
+        
+        MediaStream = 65,
+        
+        ClassificationConfig = 66,
+        
+        GeolocationMapState = 68,
+        
+        CADDocument = 69,
+        
+        ZipCompressionArchive = 70,
+        
+        ConfigurationPackage = 71,
+        
+        SolutionPackage = 72,
+        
+        ForgeDocument = 73,
+        
+        PlaceholderFile = 74,
+        
+        /// <summary>
+        /// Outside the small run of values used above, at 256.
+        /// </summary>
+        PclOverlay = 256,
+    }
+
+    /// <summary>
+    /// Status codes held as long integers. The values are not a clean flag set: each "Unidentified"
+    /// variant is its base value plus 1 (2 and 3, 5 and 6, 8 and 9), while Deleted, LockBoxError
+    /// and LockBoxDecisioning sit alone on higher bits.
+    /// </summary>
+    public enum DocumentStatus : long
+    {
+        Active = 0,
+        Unidentified = 1,
+        NeedsAttention = 2,
+        NeedsAttentionUnidentified = 3,
+        Purged = 4,
+        NeedsRescan = 5,
+        NeedsRescanUnidentified = 6,
+        NeedsManagerAttention = 8,
+        NeedsManagerAttentionUnidentified = 9,
+        Deleted = 16,
+        LockBoxError = 32,
+        /// <summary>
+        /// Equal to 2 to the power 24, far above the other codes.
+        /// </summary>
+        LockBoxDecisioning = 16777216,
+    }
+
+    /// <summary>
+    /// Calculates dates and day counts based on business days.
+    /// </summary>
+    public interface IBusinessCalendar : ICoreObjectIndexed, ICoreObjectIndexedById, ICoreObjectIndexedByName
+    {
+        /// <summary>
+        /// Moves forward by a count of business days. Whether a negative count moves backward
+        /// depends on the implementation.
+        /// </summary>
+        System.DateTime AddBusinessDays(System.DateTime startDateTime, long businessDays);
+        System.DateTime DateAfterBusinessDays(System.DateTime startDateTime, long daysAfter);
+        System.DateTime DateBeforeBusinessDays(System.DateTime endDateTime, long daysBefore);
+        /// <summary>
+        /// The two count methods differ only in whether the start day is counted. When the start
+        /// day is a business day, the "including" result is one greater than the "excluding" result
+        /// for the same range.
+        /// </summary>
+        int GetBusinessDaysCountIncludingStartDay(System.DateTime startDateTime, System.DateTime endDateTime);
+        int GetBusinessDaysCountExcludingStartDay(System.DateTime startDateTime, System.DateTime endDateTime);
+        bool IsBusinessDay(System.DateTime date);
+    }
+
+    /// <summary>
+    /// Checkout holder types. Each exposes only the ID of the user holding the checkout.
+    /// </summary>
+    public interface ICheckOutItemPersistent
+    {
+        long UserID { get; }
+    }
+
+    public interface ICheckOutItemStandard
+    {
+        long UserID { get; }
+    }
+
+    public interface ICollaborationItem
+    {
+        long ID { get; }
+        System.DateTime DatePosted { get; }
+    }
+
+    public interface IConfigItemLocalizationProvider
+    {
+        /// <summary>
+        /// When no localized name exists, the caller can supply defaultName as the fallback. Its
+        /// default is null.
+        /// </summary>
+        string GetLocalizedName(ConfigurationItemType type, long requestedID, string defaultName = null);
+        string GetLocalizedAutoName(ConfigurationItemType type, long requestedID, string defaultName = null);
+    }
+
+    public interface ICoreObjectIndexedById
+    {
+        long ID { get; }
+    }
+
+    public interface ICoreObjectIndexedByName
+    {
+        string Name { get; }
+    }
+
+    /// <summary>
+    /// For lookups where several items can share a name. IsDefault tells apart the one to prefer.
+    /// </summary>
+    public interface ICoreObjectIndexedByNonUniqueName
+    {
+        bool IsDefault { get; }
+        string Name { get; }
+    }
+
+    public interface INameLocalized
+    {
+        string NameLocalized { get; }
+    }
+    
+    public interface IDataSource
+    {
+        
+        string Name { get; }
+        
+        /// <summary>
+        /// The data source exposes two encodings. SystemDefaultTextEncoding and InternalEncoding
+        /// may differ, so pick the one that matches where the text came from.
+        /// </summary>
+        System.Text.Encoding SystemDefaultTextEncoding { get; }
+        
+        System.Text.Encoding InternalEncoding { get; }
+        
+        bool UseUnicode { get; }
+        
+        long DefaultLocaleID { get; }
+        
+        /// <summary>
+        /// Locale IDs that have translations, alongside DefaultLocaleID.
+        /// </summary>
+        System.Collections.Generic.IEnumerable<long> TranslatedLocaleIDs { get; }
+        
+        Meldanix.Keywords.IKeywordTypeProvider2 KeywordTypeProvider { get; }
+        
+        ICurrencyFormatProvider CurrencyFormatProvider { get; }
+        
+        IConfigItemLocalizationProvider LocalizationProvider { get; }
+        
+        ISignatureProvider SignatureProvider { get; }
+
+        IKeywordRecordTypeProvider KeywordRecordTypeProvider { get; }
+
+        /// <summary>
+        /// Returns the current date and time of the data source.
+        /// </summary>
+        System.DateTime GetDataSourceTime();
+    }
+    
+    public interface ISession
+    {
+        
+        string DataSourceName { get; }
+
+        /// <summary>
+        /// Unique identifier representing the session.
+        /// </summary>
+        string SessionID { get; }
+
+        /// <summary>
+        /// Username used to connect to the System.
+        /// </summary>
+        string Username { get; }
+
+        /// <summary>
+        /// Raw string array. Callers share the same instance, so they should not change its
+        /// elements.
+        /// </summary>
+        string[] CollectionSpecifierList { get; }
+
+        /// <summary>
+        /// Culture used for validating numbers, dates, currency, localizable strings, and other keyword data types.
+        /// </summary>
+        System.Globalization.CultureInfo CurrentCultureInfo { get; set; }
+
+        ISessionCredentialsProvider CredentialsProvider { get; }
+
+        /// <summary>
+        /// Typed as object, so callers must check the runtime type before using it as a code page.
+        /// </summary>
+        object VarcharEncodingCodePage { get; set; }
+    }
+    
+    /// <summary>
+    /// A stored document with its keywords, revisions, notes and lock operations.
+    /// </summary>
+    public interface IDocument : ICoreObject, Meldanix.Keywords.IKeywordContainer, ICoreObjectIndexed, ICoreObjectIndexedById, ICoreObjectIndexedByName
+    {
+        /// <summary>
+        /// The name of the document with indexes appended. For example: PatientName [123]
+        /// </summary>
+        string DecoratedName { get; }
+
+        string NameLocalized { get; }
+        long IconID { get; }
+        IDocumentType DocumentType { get; }
+        System.DateTime DocumentDate { get; }
+        System.DateTime DateStored { get; }
+        long BatchID { get; }
+        /// <summary>
+        /// LatestRevisionID, MaximumRevisionID and HighestVersion are separate values. Do not
+        /// assume any two of them are equal.
+        /// </summary>
+        long LatestRevisionID { get; }
+        /// <summary>
+        /// May differ from LatestRevision when the user is not allowed to see the newest revision.
+        /// </summary>
+        IRevision LatestAllowedRevision { get; }
+        long UserID { get; }
+        bool IsDeleted { get; }
+        long MaximumRevisionID { get; }
+        DocumentStatus Status { get; }
+
+        /// <summary>
+        /// Auto-display keywords are keywords that the Software displays automatically.
+        /// </summary>
+        System.Collections.Generic.IEnumerable<Meldanix.Keywords.IKeyword> AutoDisplayKeywords { get; }
+        bool IsCoreDocument { get; }
+        long DocumentTypeRevisionID { get; }
+        long HighestVersion { get; }
+        ICoreObjectList<INote> Notes { get; }
+        IFileType DefaultFileType { get; }
+        IRendition DefaultRenditionOfLatestRevision { get; }
+        IRevision LatestRevision { get; }
+        ICoreObjectList<IRevision> Revisions { get; }
+
+        /// <summary>
+        /// A collection of keywords, selected by the repository administrator, that determines how to display the document in the client application.
+        /// </summary>
+        System.Collections.Generic.IEnumerable<IDocumentDisplayItem> DisplayItems { get; }
+
+        /// <summary>
+        /// Saves the keywords and document system properties to the database.
+        /// </summary>
+        bool StoreKeywords(IDocumentStorageKeywordProperties properties);
+
+        /// <summary>
+        /// Marks the document and all of its versions as deleted.
+        /// </summary>
+        void Delete();
+
+        /// <summary>
+        /// Both lock families are passed in, and the result reflects the kinds that are asked for.
+        /// </summary>
+        bool IsLocked(LockTypes lockType, DocLockLockTypes doclockTypes);
+
+        /// <summary>
+        /// Locks the document while work is done on it.
+        /// 
+        /// This call should always be followed by a call to Unlock().
+        /// </summary>
+        void Lock(LockTypes lockTypes);
+
+        /// <summary>
+        /// Non-throwing form of Lock. When it returns false, documentLockStatus tells who holds the
+        /// lock and what kind it is.
+        /// </summary>
+        bool TryLock(LockTypes lockTypes, out IDocumentLockStatus documentLockStatus);
+
+        void Unlock(LockTypes lockTypes);
+
+        /// <summary>
+        /// Non-throwing form of Unlock. Use it in cleanup paths so an unlock failure does not hide
+        /// the first exception.
+        /// </summary>
+        bool TryUnlock(LockTypes lockTypes);
+
+        /// <summary>
+        /// Returns TRUE if the document is destroyed by document retention.
+        /// </summary>
+        bool HasRetentionExpired();
+
+        /// <summary>
+        /// Refreshes the document with the latest data from the database.
+        /// </summary>
+        void RefreshKeywords();
+        /// <summary>
+        /// Both note methods return an IDocument. Use the returned instance, because the object
+        /// called may not reflect the change.
+        /// </summary>
+        IDocument RemoveNote(INote note);
+        IDocument AddNote(INote note);
+    }
+
+    public interface IDocumentPage
+    {
+        PageFlip Flip { get; }
+        PageRotation Rotation { get; }
+        /// <summary>
+        /// Page number within the rendition.
+        /// </summary>
+        long Page { get; }
+        bool IsBlank { get; }
+        long VerticalDPI { get; }
+        long HorizontalDPI { get; }
+        string FileExtension { get; }
+        string Extension { get; }
+        /// <summary>
+        /// Uses the DisplayType codes, which are not the FileTypes codes even where the names
+        /// match.
+        /// </summary>
+        DisplayType DisplayTypeID { get; }
+        string RelativePath { get; }
+        long DiskgroupID { get; }
+        long LogicalPlatterID { get; }
+        long FileTypeID { get; }
+        long ImageType { get; }
+    }
+
+    public interface IDocumentProvider
+    {
+        IDocument FromID(long id);
+        /// <summary>
+        /// Fetches a batch of documents by ID in one call, instead of calling FromID for each.
+        /// </summary>
+        System.Collections.Generic.IEnumerable<IDocument> GetDocumentCollection(System.Collections.Generic.IEnumerable<long> ids);
+    }
+    
+    public interface IDocumentService
+    {
+        IDocument GetDocument(long documentID);
+        void DeleteDocument(long documentID);
+        IRevision GetRevision(long documentID, long revisionID);
+        long GetRevisionCount(long documentID);
+        IRendition GetRendition(long documentID, long revisionID, long renditionID);
+    }
+    
+    public interface IPropertyContainer
+    {
+        /// <summary>
+        /// Indexer keyed by object. Keys are matched by their own equality, so use the same key
+        /// type for get and set.
+        /// </summary>
+        object this[object key] { get; set; }
+    }
+    
+    public interface IDocumentStorageDocumentProperties
+    {
+        IDocumentType DocumentType { get; set; }
+        IDocument Document { get; set; }
+        string Comment { get; set; }
+    }
+    
+    public interface IDocumentStorageKeywordProperties
+    {
+        /// <summary>
+        /// These two flags control how StoreKeywords treats the keyword values it is given.
+        /// </summary>
+        bool ProcessKeywords { get; set; }
+        bool DeleteInvalidKeywords { get; set; }
+    }
+
+    public interface IDocumentStorageSystemProperties
+    {
+        IFileType FileType { get; set; }
+        long XMLFormatID { get; set; }
+        bool AllowLogging { get; set; }
+    }
+    
+    /// <summary>
+    /// Owns Stream, so dispose it to release the content.
+    /// </summary>
+    public interface IDocumentContent : System.IDisposable
+    {
+        long RevisionID { get; }
+        long RenditionID { get; }
+        long PageCount { get; }
+        string MimeType { get; }
+        System.IO.Stream Stream { get; }
+        System.Text.Encoding Encoding { get; }
+    }
+    
+    public interface IDocumentType : ICoreObject, Meldanix.Keywords.IKeywordTypeContainer, ICoreObjectIndexed, ICoreObjectIndexedById, ICoreObjectIndexedByName, INameLocalized
+    {
+        long IconID { get; }
+        string AutoNameString { get; }
+        long AutofillKeysetID { get; }
+        long DocumentTypeGroupID { get; }
+        bool AutoExpandMIKG { get; }
+        long KeysetID { get; }
+        bool IsRenditionable { get; }
+        bool IsRevisable { get; }
+        long FileTypeID { get; }
+        IDocumentTypeOptions Options { get; }
+        long UIFlags { get; }
+        long RawRevisionFlags { get; }
+
+        /// <summary>
+        /// A collection of image mask entries, which describe regions and colors to mask or brighten for certain users or groups, while viewed in the client.
+        /// </summary>
+        ICoreObjectList<IImageMask> ImageMasks { get; }
+        
+        /// <summary>
+        /// Whether the session's user or groups fall under this type's image masks.
+        /// </summary>
+        bool DoIApplyImageMasks(ISession session);
+
+        /// <summary>
+        /// The file storage location ID for the disk group assigned to the document type.
+        /// </summary>
+        long DiskgroupID { get; }
+
+        /// <summary>
+        /// The Name of the document date field, if the document type has a date. If the document type has no date, null is returned.
+        /// </summary>
+        string DocumentDateDisplayName { get; }
+
+        /// <summary>
+        /// Hides the inherited INameLocalized member.
+        /// </summary>
+        new string NameLocalized { get; }
+    }
+
+    public interface IDocumentTypeGroup : ICoreObject, ICoreObjectIndexed, ICoreObjectIndexedById, ICoreObjectIndexedByName, INameLocalized
+    {
+        new string NameLocalized { get; }
+    }
+    
+    /// <summary>
+    /// Applications should not implement their own providers of this interface, but use instances of this interface that already exist in Library.
+    /// </summary>
+    public interface IDocumentTypeGroupProvider
+    {
+
+        /// <summary>
+        /// Gets the document type groups that are selectable for the current user, restricted by the session's login credentials.
+        /// </summary>
+        System.Collections.Generic.IEnumerable<IDocumentTypeGroup> DocumentTypeGroups { get; }
+
+        /// <summary>
+        /// Gets all the document type groups that the current user has permission to see.
+        /// </summary>
+        System.Collections.Generic.IEnumerable<IDocumentTypeGroup> GetAllDocumentTypeGroups();
+
+        /// <summary>
+        /// Finds the document type group for a given name.
+        /// </summary>
+        IDocumentTypeGroup Find(string name);
+
+        /// <summary>
+        /// Finds the document type group for a given ID.
+        /// </summary>
+        IDocumentTypeGroup Find(long ID);
+
+        /// <summary>
+        /// Gets all document types in a document type group that the session user has permission to see.
+        /// </summary>
+        System.Collections.Generic.IEnumerable<IDocumentType> GetDocumentTypes(IDocumentTypeGroup documentTypeGroup);
+    }
+    
+    /// <summary>
+    /// Defines the settings and behaviors for client imaging mode for a given document type.
+    /// </summary>
+    public interface IDocumentTypeOptions
+    {
+        /// <summary>
+        /// Each flag is one setting of the type's imaging behaviour, read-only through this
+        /// interface.
+        /// </summary>
+        bool AllowMarkups { get; }
+        bool AllowRedactBitmaps { get; }
+        bool CreateNewDocument { get; }
+        bool ReadOnly { get; }
+        bool AssumeNewRevision { get; }
+        bool AllowPersistentCheckout { get; }
+        bool EnableScriptsOnDocumentType { get; }
+        bool DisplayDocumentLockMessage { get; }
+        bool Revisable { get; }
+        bool DisableComments { get; }
+        bool ForceComment { get; }
+        bool SaveFirstRevisionNoComment { get; }
+        bool AllowVersioning { get; }
+        bool AllowAppendingPages { get; }
+    }
+    
+    /// <summary>
+    /// Applications should not implement their own providers of this interface, but use instances of this interface that already exist in the Library.
+    /// </summary>
+    public interface IDocumentTypeProvider
+    {
+
+        /// <summary>
+        /// Gets the document types that are selectable for the current user, restricted by the current session's login credentials.
+        /// </summary>
+        System.Collections.Generic.IEnumerable<IDocumentType> DocumentTypes { get; }
+        System.Collections.Generic.IEnumerable<IDocumentType> GetAllDocumentTypes();
+        IDocumentType Find(long ID);
+        IDocumentType Find(string name);
+        /// <summary>
+        /// Lets a caller get the icon from a type ID alone.
+        /// </summary>
+        long GetIconIDForDocumentTypeID(long id);
+    }
+    
+    /// <summary>
+    /// An envelope for holding text and annotation information used in content redaction.
+    /// </summary>
+    public interface IEnvelope
+    {
+        long ID { get; }
+        string Name { get; }
+        long CreatedUserID { get; }
+        EnvelopePermissions Permissions { get; }
+    }
+
+    public interface IEnvelopeUser
+    {
+        long UserID { get; }
+        EnvelopePermissions Permissions { get; }
+    }
+
+    /// <summary>
+    /// Add and Delete are single bits, and FullControl is 7, the OR of bits 1, 2 and 4. View is 0,
+    /// so it has no bit of its own and cannot be tested with a bitwise AND. NoShare is -1, which
+    /// has every bit set, so bit tests give the wrong answer for it; compare it directly.
+    /// </summary>
+    public enum EnvelopePermissions
+    {
+        View = 0,
+        Add = 2,
+        Delete = 4,
+        FullControl = 7,
+        NoShare = -1
+    }
+    
+    /// <summary>
+    /// Flags: combine with OR. For example, ThrowException | LogError is 3, which logs and then
+    /// throws.
+    /// </summary>
+    [System.Flags()]
+    public  enum FailureOptions : long
+    {
+        None = 0,
+        ThrowException = 1,
+        LogError = 2,
+    }
+    
+    public interface IFileType
+    {
+        long ID { get; }
+        /// <summary>
+        /// Typed as FileTypes. Although many names match DisplayType, the numbers differ (for
+        /// example XML is 32 here and 33 there), so never cast between the two enums.
+        /// </summary>
+        FileTypes FileTypeID { get; }
+        DisplayType DisplayType { get; }
+        string MIMEType { get; }
+        string NameLocalized { get; }
+        bool UseExternalViewer { get; }
+        string CommandLine { get; }
+        string Extension { get; }
+        string Name { get; }
+        /// <summary>
+        /// The result depends on the data source name that is passed in.
+        /// </summary>
+        string GetMimeTypeExtension(string dataSourceName);
+    }
+
+    public interface IFileTypeProvider
+    {
+        IFileType Find(long id);
+        IFileType Find(FileTypes id);
+        System.Collections.Generic.IEnumerable<IFileType> GetFileTypes();
+        IFileType Find(string fileTypeName);
+    }
+
+    /// <summary>
+    /// File type codes listed out of numeric order. Several codes differ from the DisplayType codes
+    /// with the same name (PclFullSize, DICOMStudy, XDP, Midmark and others), so convert by name,
+    /// not by value.
+    /// </summary>
+    public enum FileTypes : long
+    {
+        /// <summary>
+        /// Reserved codes that keep these numbers from being reused.
+        /// </summary>
+        RESERVED_01 = 7,
+        RESERVED_02 = 8,
+        RESERVED_03 = 9,
+        EmtexAFPMetacode = 11,
+        MsWord = 12,
+        MsExcel = 13,
+        MsPowerPoint = 14,
+        Rtf = 15,
+        AVIMovie = 18,
+        QTMovie = 19,
+        WAVAudio = 20,
+        RESERVED_04 = 22,
+        XML = 32,
+        MsOutlook = 35,
+        ThumbnailImage = 47,
+        FormDoc = 49,
+        FormDocTemplate = 50,
+        UnityFormHtml = 57,
+        UnityFormImage = 58,
+        NormalizedImage = 67,
+        DestroyedByRecordsManagement = -2,
+        NoVersions = -1,
+        Undefined = 0,
+        Text = 1,
+        Image = 2,
+        KeyView = 3,
+        Executable = 4,
+        Database = 5,
+        Monarch = 6,
+        HPPcl = 10,
+        Pdf = 16,
+        HTML = 17,
+        PCLFilter = 21,
+        HitHighlights = 23,
+        ElectronicForm = 24,
+        ApproveITElectronicSignature = 25,
+        VirtualElectronicForm = 27,
+        DynamicDocument = 28,
+        AFP = 29,
+        PclDictionary = 30,
+        DJDE = 31,
+        PclFullSize = 33,
+        Verity = 34,
+        PclSelfContain = 36,
+        PclOld = 37,
+        PdfTemplate = 38,
+        PhysicalRecord = 39,
+        LotusNotes = 40,
+        InternalXML = 41,
+        PendingVerity = 42,
+        HTMLUnicode = 43,
+        SpicerDocument = 44,
+        HPPcl2 = 46,
+        HL7WaveForm = 48,
+        DICOMStudy = 51,
+        XDP = 52,
+        Midmark = 53,
+        MeditechArchiveReport = 54,
+        EngineeringDrawing = 55,
+        MidmarkStressSDC = 56,
+        ImageRenderedPdf = 59,
+        ZippedHtmlArchive = 60,
+        HitHighlightedImage = 61,
+        RawText = 62,
+        EML = 63,
+        VNADICOMStudy = 64,
+        MediaStream = 65,
+        ClassificationConfig = 66,
+        GeolocationMapState = 68,
+        CADDocument = 69,
+        ZipCompressionArchive = 70,
+        ConfigurationPackage = 71,
+        SolutionPackage = 72,
+        PlaceholderFile = 74,
+    }
+
+    /// <summary>
+    /// Defines the capabilities of the IKeysetProvider. 
+    /// </summary>
+    public interface IKeysetProvider
+    {
+        /// <summary>
+        /// Returns a collection of keysets.
+        /// </summary>
+        System.Collections.Generic.IEnumerable<IKeyset> GetKeysetsForUser();
+
+        System.Collections.Generic.IEnumerable<IKeyset> GetKeysetsForDataSource();
+
+        /// <summary>
+        /// Returns a keyset for the matching Id.
+        /// </summary>
+        IKeyset Find(long keysetId);
+
+        /// <summary>
+        /// Returns a keyset for a matching name.
+        /// </summary>
+        IKeyset Find(string keysetName);
+    }
+    
+    /// <summary>
+    /// Data structure that specifies a note's text, display location, and display size.
+    /// </summary>
+    public interface INote : ICoreObjectIndexed, ICoreObjectIndexedById, ICoreObjectIndexedByName, INameLocalized
+    {
+
+        /// <summary>
+        /// The unique identifier for a note.
+        /// </summary>
+        long ID { get; }
+        /// <summary>
+        /// Identifies the document the note belongs to. Stapled and OtherStaple IDs link it to
+        /// another document.
+        /// </summary>
+        long DocumentID { get; }
+
+        /// <summary>
+        /// Zero indicates that it applies to the entire document. 1-N indicate what page the note is overlaid on.
+        /// </summary>
+        long Page { get; set; }
+        long UserID { get; }
+        long StapledDocumentID { get; }
+        long OtherStapleID { get; }
+
+        /// <summary>
+        /// Text content of the note.
+        /// </summary>
+        string Text { get; set; }
+        new string NameLocalized { get; }
+        INoteType NoteType { get; }
+        NoteDisplayFlags NoteFlags { get; }
+        string DisplayName { get; }
+        System.DateTime CreationDateTime { get; }
+        bool DisplayOnAllPages { get; }
+        bool AlwaysPrint { get; }
+        bool AlwaysPrintIconOnly { get; }
+        bool NeverPrint { get; }
+        bool DisplayOnAllRevisions { get; }
+        /// <summary>
+        /// Checks whether the caller holds the given privilege for this note's type.
+        /// </summary>
+        bool CanI(NoteTypePrivilege privilegeWanted);
+        long DocumentRevisionID { get; set; }
+        /// <summary>
+        /// Position and size are long coordinates, read back through out parameters.
+        /// </summary>
+        void SetPosition(long X, long Y);
+        void SetSize(long width, long height);
+        void GetPosition(out long X, out long Y);
+        void GetSize(out long width, out long height);
+    }
+    
+    /// <summary>
+    /// A repository administrator configures the appearance and behavior of notes. For example, repository users see the appearance of the note, controlled by Note Name, Icon, Font Color, and Highlight Color, in the client application.
+    /// </summary>
+    public interface INoteType : ICoreObjectIndexed, ICoreObjectIndexedById, ICoreObjectIndexedByName
+    {
+
+        /// <summary>
+        /// Unique identifier of the note type.
+        /// </summary>
+        long ID { get; }
+
+        /// <summary>
+        /// The localized name of the note type.
+        /// </summary>
+        string NameLocalized { get; }
+
+        /// <summary>
+        /// Icon ID used to display notes of this type.
+        /// </summary>
+        long IconID { get; }
+
+        /// <summary>
+        /// Reflects the font used for a note of this type.
+        /// </summary>
+        long FontID { get; }
+
+        /// <summary>
+        /// This note type is either a note or redaction.
+        /// </summary>
+        NoteTypeFlavor NoteFlavor { get; }
+
+        /// <summary>
+        /// This note type defines the display style, solid note vs. iconized.
+        /// </summary>
+        NoteTypeDisplayFlag NoteTypeDisplayFlag { get; }
+
+        /// <summary>
+        /// If the display style is solid, the note color is used to determine how the note box is displayed.
+        /// </summary>
+        long NoteColor { get; }
+
+        /// <summary>
+        /// The friendly name of the notetype.
+        /// </summary>
+        new string Name { get; }
+        /// <summary>
+        /// When checkPrivilege is true, the session's rights are checked before the note is
+        /// created.
+        /// </summary>
+        INote CreateNote(ISession session, bool checkPrivilege);
+    }
+    
+    /// <summary>
+    /// Describes an overlay added to a document to add markup information only visible in client imaging mode.
+    /// </summary>
+    public interface IOverlayItem
+    {
+        long LeftMarginView { get; }
+        long TopMarginView { get; }
+    }
+    
+    /// <summary>
+    /// Contains the data for a page of a document or revision.
+    /// </summary>
+    public interface IPageData : System.IDisposable
+    {
+        System.IO.Stream Stream { get; }
+        /// <summary>
+        /// The underscore names group these values under the page's general properties.
+        /// </summary>
+        long GeneralProperties_PageLineOffset { get; }
+        
+        string GeneralProperties_Extension { get; }
+    }
+    
+    public interface IPageRangeSet
+    {
+        /// <summary>
+        /// Expands the range set into a list of single page numbers, so a wide range gives a large
+        /// list.
+        /// </summary>
+        System.Collections.Generic.List<long> ToPageList();
+    }
+    
+    /// <summary>
+    /// A permission to perform a configurable task.
+    /// </summary>
+    public interface IPermission
+    {
+        bool Value { get; }
+    }
+    
+    /// <summary>
+    /// Applications should not implement their own providers of this interface but use the version that already exists in the library.
+    /// </summary>
+    public interface IPermissionProvider
+    {
+        bool HasPermission(ConfigurationRight configurationRight);
+        bool HasPermission(ClientPrivilege clientPrivilege);
+    }
+    
+    public interface IPrivilegeProvider
+    {
+        /// <summary>
+        /// Document privilege checks can be made by type or by a single document ID.
+        /// </summary>
+        bool HasPrivilegeForDocumentType(long documentTypeID, DocumentPrivilege documentPrivilege);
+        bool HasPrivilegeForDocument(long documentId, DocumentPrivilege documentPrivilege);
+        
+        bool CanAccessRestrictedKeywords(Meldanix.Keywords.IKeywordTypeContainer keywordTypeContainer);
+
+        /// <summary>
+        /// Returns whether the user has an role that is marked "Can Access Encrypted Keywords."
+        /// </summary>
+        bool CanAccessEncryptedKeywords();
+    }
+    
+    /// <summary>
+    /// A predefined query (query definition and associated folder/search keywords or revision keywords).
+    /// </summary>
+    public interface ICustomQuery : ICoreObjectIndexed, ICoreObjectIndexedById, ICoreObjectIndexedByName
+    {
+
+        /// <summary>
+        /// Indicates whether or not the custom query retrieves folders instead of documents. Because a workflow item is a folder, this property is also used to determine whether or not the custom query retrieves workflow items.
+        /// </summary>
+        bool FolderFilter { get; }
+
+        /// <summary>
+        /// The query instructions. This is a simple XML structure that defines the document or folder type groups and document or folder types that this object operates on. Do not access this property, instead always use GetDocumentTypeGroups(), GetDocumentTypes(), GetFolderTypes(), and/or GetKeywordTypes() to access the same information.
+        /// </summary>
+        string Instructions { get; }
+
+        /// <summary>
+        /// The localized name for this object.
+        /// </summary>
+        new string NameLocalized { get; }
+        /// <summary>
+        /// WorkflowFilterOnly and FolderFilter work together with Type to decide what the query
+        /// returns.
+        /// </summary>
+        CustomQueryType Type { get; }
+
+        /// <summary>
+        /// Indicates whether or not the custom query allows you to work with documents or folders in a workflow. If WorkflowFilterOnly and FolderFilter are both false, then the query is of type Document.
+        /// </summary>
+        bool WorkflowFilterOnly { get; }
+        System.Collections.Generic.IEnumerable<IDocumentTypeGroup> GetDocumentTypeGroups();
+        System.Collections.Generic.IEnumerable<IDocumentType> GetDocumentTypes();
+        System.Collections.Generic.IEnumerable<IDocumentType> GetDocumentTypes(ISession session);
+        System.Collections.Generic.IEnumerable<IFolderType> GetFolderTypes();
+        System.Collections.Generic.IEnumerable<IFolderType> GetFolderTypes(ISession session);
+        System.Collections.Generic.IEnumerable<Meldanix.Keywords.IKeywordType> GetKeywordTypes();
+    }
+    
+    public interface IKeysetValue
+    {
+        Meldanix.Keywords.IKeywordType KeywordType { get; }
+        /// <summary>
+        /// Set when a value changes so that only changed values are written.
+        /// </summary>
+        bool IsDirty { get; set; }
+        bool IsBlank { get; }
+        void CopyValueFromKeyword(Meldanix.Keywords.IKeyword keyword);
+        bool CopyValueToKeyword(Meldanix.Keywords.IKeyword keyword);
+        /// <summary>
+        /// Comparison result as a long, in the manner of CompareTo: 0 means equal.
+        /// </summary>
+        long CompareToKeyword(Meldanix.Keywords.IKeyword keyword);
+        /// <summary>
+        /// When blankIfSecurityMasked is true, a value the user may not see comes back blank
+        /// instead of being exposed.
+        /// </summary>
+        Meldanix.Keywords.IKeyword CreateKeyword(bool blankIfSecurityMasked);
+        string GetLocalizedString();
+        /// <summary>
+        /// The requested T must match the keyword's data type.
+        /// </summary>
+        T GetValue<T>();
+    }
+    
+    public interface ILicenseProvider
+    {
+        bool IsProductLicenseAccessible(long productType);
+        /// <summary>
+        /// Consumes a client licence that was deferred earlier. Call it once, when the licence is
+        /// actually needed.
+        /// </summary>
+        void ConsumeDeferredClientLicense();
+
+        /// <summary>
+        /// Returns TRUE if the datasource is licensed for Mirorio Homecare Integration.
+        /// </summary>
+        bool IsLicensedForMirorioHomecareIntegration { get; }
+    }
+    
+    public interface IDocumentLockStatus
+    {        
+        DocumentLock Status { get; }
+        IUserInfo UserWithLock { get; }
+    }
+
+    /// <summary>
+    /// DocumentLockObtained is 0 and means success. Every other value names the kind of lock that
+    /// blocked the request.
+    /// </summary>
+    public enum DocumentLock : long
+    {
+        DocumentLockObtained = 0,
+        DocLockLock = 1,
+        DocCheckoutLock = 2,
+        DocCheckoutLockSameSession = 3,
+        PersistentLock = 4,
+        ProcessLock = 5
+    }
+    
+    /// <summary>
+    /// Flags: test each bit with a bitwise AND. There is no None member, so 0 means no reason.
+    /// </summary>
+    [System.Flags()]
+    public  enum DocLockLockTypes : long
+    {
+        UnknownDocLock = 1,
+        RecordsManagement = 2,
+        ExternalClinicalDocument = 4,
+        DestroyedByDocumentRetention = 8,
+    }
+
+    /// <summary>
+    /// Both a collection and its own enumerator, so enumerating it more than once may not start
+    /// again. Dispose it after use.
+    /// </summary>
+    public interface IDocumentResults : System.Collections.Generic.IEnumerable<IDocument>, System.Collections.IEnumerable, System.Collections.Generic.IEnumerator<IDocument>, System.Collections.IEnumerator, System.IDisposable
+    {
+        IQueryDisplayItemList DisplayItems { get; }
+    }
+    
+    public interface IQueryDisplayItem
+    {
+        bool Display { get; }
+        
+        bool Sort { get; }
+        
+        bool Group { get; }
+        
+        bool Filter { get; }
+        
+        long Index { get; }
+        
+        long ColumnWidth { get; }
+        
+        long DisplayIndex { get; }
+        
+        long SortIndex { get; }
+        
+        long GroupIndex { get; }
+        
+        long FilterIndex { get; }
+        
+        bool UseCustomHeading { get; }
+        
+        DisplayItemAttribute TokenValue { get; }
+        
+        DisplayItemOrder SortOrder { get; }
+        
+        string Heading { get; }
+        
+        Meldanix.Keywords.IKeywordType KeywordType { get; }
+        
+        string DisplayColumnType { get; }
+    }
+    
+    /// <summary>
+    /// Flags. AllPrivileges is 1082130431, which is 2 to the power 30 (DocDeletePage) plus 2 to the
+    /// power 24 minus 1 (bits 0 to 23). Bits 24 to 29 are unused. When a new privilege is added,
+    /// AllPrivileges must be updated to include it.
+    /// </summary>
+    [System.Flags()]
+    public  enum DocumentPrivilege : long
+    {
+        /// <summary>
+        /// None is 0, so testing it with a bitwise AND is always false. Compare it for equality
+        /// instead.
+        /// </summary>
+        None = 0,
+        DocCreate = 1,
+        DocView = 2,
+        DocDelete = 4,
+        DocModify = 8,
+        DocRotate = 16,
+        ReindexDocument = 32,
+        PrintDocument = 64,
+        MailDocument = 128,
+        MailInternalDocument = 256,
+        ViewRevisions = 512,
+        CreateDeleteRevisions = 1024,
+        ModifyKeywords = 2048,
+        ViewKeywords = 4096,
+        ViewVersions = 8192,
+        CreateVersions = 16384,
+        AccessRestrictedKeywords = 32768,
+        CreateReference = 65536,
+        DocumentHistory = 131072,
+        DocDeleteUncommitted = 262144,
+        ViewUnmaskedDocument = 524288,
+        CopyToClipboard = 1048576,
+        DocSeparate = 2097152,
+        DocDeleteRendition = 4194304,
+        SignWithSignaturePad = 8388608,
+        DocDeletePage = 1073741824,
+        AllPrivileges = 1082130431,
+    }
+    
+    public interface IKeysetData : ICoreObjectIndexedById
+    {
+        ICoreObjectList<IKeysetValue> KeysetValues { get; }
+        IKeyset Keyset { get; }
+        IKeysetValue PrimaryValue { get; }
+        /// <summary>
+        /// Fills the keyset values from matching keyword types. The bool result reports whether any
+        /// were set.
+        /// </summary>
+        bool SetKeysetValuesFromKeywords(System.Collections.Generic.IEnumerable<Meldanix.Keywords.IKeyword> keywords);
+    }
+    
+    /// <summary>
+    /// Provides access to the current session and the providers that belong to it.
+    /// </summary>
+    public  interface ICoreContext
+    {
+
+        /// <summary>
+        /// Contains the current user's authentication credentials. Use this session to execute operations against a repository.
+        /// </summary>
+        ISession Session { get; }
+        
+        /// <summary>
+        /// Each provider here is tied to the Session above.
+        /// </summary>
+        IUser CurrentUser { get; }
+        IKeysetProvider Keysets { get; }
+        IPermissionProvider PermissionProvider { get; }        
+        ILicenseProvider LicenseProvider { get; }        
+        IUserGroupProvider UserGroupProvider { get; }
+        IDocumentTypeGroupProvider DocumentTypeGroupProvider { get; }
+        ICurrencyFormatProvider CurrencyFormatProvider { get; }
+    }
+
+
+    /// <summary>
+    /// Defines the capabilities of the KeywordTypeCollection.
+    /// </summary>
+    [System.Obsolete()]
+    public interface IKeywordTypeCollection
+    {
+        Meldanix.Keywords.IKeywordType GetKeywordTypeByID(long typeid);
+
+        Meldanix.Keywords.IKeywordType GetKeywordTypeByName(string typename);
+
+        System.Collections.Generic.IEnumerator<Meldanix.Keywords.IKeywordType> GetEnumerator();
+
+        /// <summary>
+        /// Use this API to get the IEnumerable for the set feature.
+        /// </summary>
+        System.Collections.Generic.IEnumerable<Meldanix.Keywords.IKeywordType> GetIEnumerable();
+    }
+    
+    /// <summary>
+    /// NameFormat needs to be available out of ConfigItem; so, this interface must exist.  The other ConfigItem members are not required in the interface, so they are not present.
+    /// </summary>
+    public interface ILocalizedConfigItem
+    {
+        string TranslatedValue { get; }
+    }
+
+    public interface IDisposableList : System.IDisposable
+    {
+        /// <summary>
+        /// Items added here are disposed along with the list.
+        /// </summary>
+        void Add(System.IDisposable item);
+    }
+    
+    public interface IDateRange
+    {
+        
+        System.DateTime Start { get; }
+        
+        System.DateTime End { get; }
+    }
+
+    public interface IDocumentQuery
+    {
+        bool AddCustomQuery(long id);
+        bool AddCustomQuery(ICustomQuery query);
+        /// <summary>
+        /// Dates are used as given. Check that startDate is not after endDate.
+        /// </summary>
+        bool AddDateRange(System.DateTime startDate, System.DateTime endDate);
+        bool AddDisplayAttribute(DisplayItemAttribute attribute);
+        bool AddDisplayKeywordType(Meldanix.Keywords.IKeywordType keywordType);
+        bool AddDocumentType(long documentTypeID);
+        bool AddDocumentTypeGroup(long documentTypeGroupID);
+        /// <summary>
+        /// The ID range is taken as a pair of bounds, with no return value to report a problem.
+        /// </summary>
+        void AddIDRange(long startID, long endID);
+        bool AddKeyword(Meldanix.Keywords.IKeyword keyword, Meldanix.Keywords.KeywordOperator udqOperator, Meldanix.Keywords.KeywordRelation relation);
+        bool AddKeyword(Meldanix.Keywords.IKeyword keyword);
+        bool AddKeywordRecord(IQueryRecord record, Meldanix.Keywords.KeywordRelation relation);
+        bool AddSortAttribute(DisplayItemAttribute attribute, DisplayItemOrder order);
+        bool AddSortKeywordType(Meldanix.Keywords.IKeywordType keywordType, DisplayItemOrder order);
+        bool AddFolder(IFolder folder);
+        /// <summary>
+        /// Returns only the number of hits, without fetching the results.
+        /// </summary>
+        long ExecuteCount();
+        IDocumentResults Execute();
+        void RequireKeywordType(Meldanix.Keywords.IKeywordType keywordType);
+        System.Collections.Generic.IEnumerable<IQueryKeyword> QueryKeywords { get; }
+        /// <summary>
+        /// Whether running the query consumes it, so that it cannot be run again.
+        /// </summary>
+        bool ConsumeQuery { get; set; }
+        bool AllowDefaultSort { get; set; }
+        
+        void AddIDList(System.Collections.Generic.IEnumerable<long> listOfIDs);
+    }
+
+    #region IDocumentDisplayItem Interface
+        
+    /// <summary>
+        /// Describes a display item that the documents within this result set should display when viewed in the client.
+        /// </summary>
+        public interface IDocumentDisplayItem
+        {
+            T GetValue<T>();
+            Meldanix.Keywords.IKeywordType KeywordType { get; }
+            Meldanix.Keywords.KeywordDataType DataType { get; }
+            string Value { get; set; }
+            bool Display { get; set; }
+            long DisplayIndex { get; set; }
+        }
+        
+        #endregion
+
+    #region ICurrencyFormat Interface
+
+    /// <summary>
+    /// Currency Format Interface.
+    /// </summary>
+    public interface ICurrencyFormat : ICoreObject
+    {
+        long ID { get; }
+        long CurrencyFormatId { get; }
+        string CurrencyName { get; }
+        long DecimalPlaces { get; }
+        long GroupingDigits { get; }
+        string DecimalSymbol { get; }
+        string GroupingSymbol { get; }
+        string CurrencySymbol { get; }
+        CurrencyFlags CurrencyMask { get; }
+        long InUse { get; }
+        string IsoCurrencyName { get; }
+        System.Globalization.NumberFormatInfo CurrencyFormatInfo { get; }
+    }
+
+    /// <summary>
+    /// Interface containing methods for getting a currency setting.
+    /// </summary>
+    public interface ICurrencyFormatProvider
+    {
+        /// <summary>
+        /// Gets the CurrencyFormat with the given ID.
+        /// </summary>
+        ICurrencyFormat GetCurrencyFormatByID(long id);
+
+        /// <summary>
+        /// Gets a collection of CurrencyFormat for the current datasource.
+        /// </summary>
+        ICoreObjectList<ICurrencyFormat> GetCurrencyFormatsFromDataSource();
+
+        /// <summary>
+        /// Gets a collection of CurrencyFormat for the current workstation.
+        /// </summary>
+        ICoreObjectList<ICurrencyFormat> GetCurrencyFormats();
+    }
+    
+    #endregion
+}

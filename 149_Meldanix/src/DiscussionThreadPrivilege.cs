@@ -1,0 +1,15 @@
+using System;
+
+namespace Meldanix
+{
+    /// <summary>
+    /// AllPrivileges must be widened to OR together every new flag whenever one is added.
+    /// </summary>
+    [Flags]
+    public enum DiscussionThreadPrivilege : long
+    {
+        None = 0,
+        View = 1,
+        AllPrivileges = View
+    }
+}

@@ -1,0 +1,12 @@
+namespace Meldanix
+{
+    public enum DisplayItemOrder : long
+    {
+        /// <summary>
+        /// NoSort is zero, so an unset order means unsorted.
+        /// </summary>
+        NoSort = 0,
+        Ascending = 1,
+        Descending = 2
+    }
+}

@@ -1,0 +1,53 @@
+namespace Meldanix.Foldering
+{
+    /// <summary>
+    /// Managed status of folder
+    /// </summary>
+    public enum FolderManagedStatus : long
+    {
+        /// <summary>
+        /// Unknown status
+        /// </summary>
+        Unknown = 0,
+        /// <summary>
+        /// Opened folder
+        /// </summary>
+        Opened = 1,
+        /// <summary>
+        /// Closed folder
+        /// </summary>
+        Closed = 2,
+        /// <summary>
+        /// Destroyed folder
+        /// </summary>
+        Destroyed = 4,
+        /// <summary>
+        /// Truncated folder
+        /// </summary>
+        Truncated = 5,
+        /// <summary>
+        /// Purged folder
+        /// </summary>
+        Purged = 6,
+        /// <summary>
+        /// Cut off folder
+        /// </summary>
+        CutOff = 7,
+        /// <summary>
+        /// Folder that is awaiting approval
+        /// </summary>
+        AwaitingApproval = 8,
+        /// <summary>
+        /// Folder that is awaiting destruction
+        /// </summary>
+        AwaitingDestruction = 9,
+        /// <summary>
+        /// Permanent folder
+        /// </summary>
+        Permanent = 12,
+        /// <summary>
+        /// Folder that is in hold
+        /// </summary>
+        OnHold = int.MinValue,
+    }
+}

@@ -1,0 +1,85 @@
+namespace Meldanix.Foldering
+{
+    using System;
+    
+    /// <summary>
+    /// Describes the privileges a user or user group has for managing <see cref="T:Meldanix.Foldering.IFolder"/> objects in
+    /// ONBase.
+    /// </summary>
+    [Flags]
+    public enum FolderPrivilege : long
+    {
+        /// <summary>
+        /// No privilege. 
+        /// </summary>
+        None = 0,
+        /// <summary>
+        /// The privilege to define the folders and their contents, such as document types, keywords, keyword types, 
+        /// combination keyword sets,
+        /// and reports.
+        /// </summary>
+        FolderSystem = 1,
+        /// <summary>
+        /// The privilege to view the <see cref="T:Meldanix.Foldering.IFolder"/> objects.
+        /// </summary>
+        FolderView = 2,
+        /// <summary>
+        /// The privilege to delete the <see cref="T:Meldanix.Foldering.IFolder"/> objects.
+        /// </summary>
+        FolderDelete = 4,
+        /// <summary>
+        /// The privilege to modify the keyword types of the <see cref="T:Meldanix.Foldering.IFolder"/> objects.
+        /// </summary>
+        FolderModifyKeywords = 8,
+        /// <summary>
+        /// The privilege to create new <see cref="T:Meldanix.Foldering.IFolder"/> objects.
+        /// </summary>
+        FolderCreate = 16,
+        /// <summary>
+        /// The privilege to add items to the <see cref="T:Meldanix.Foldering.IFolder"/> objects.
+        /// </summary>
+        FolderAddItems = 32,
+        /// <summary>
+        /// The privilege to remove items from the <see cref="T:Meldanix.Foldering.IFolder"/> objects.
+        /// </summary>
+        FolderRemoveItems = 64,
+        /// <summary>
+        /// The privilege to move the <see cref="T:Meldanix.Foldering.IFolder"/> objects.
+        /// </summary>
+        FolderMove = 128,
+        /// <summary>
+        /// The privilege to modify keywords of contents within the <see cref="T:Meldanix.Foldering.IFolder"/> objects.
+        /// </summary>
+        FolderContentsKeywords = 256,
+        /// <summary>
+        /// The privilege to copy the <see cref="T:Meldanix.Foldering.IFolder"/> objects.
+        /// </summary>
+        FolderCopy = 512,
+        /// <summary>
+        /// The privilege to view the contents within the <see cref="T:Meldanix.Foldering.IFolder"/> objects.
+        /// </summary>
+        FolderHistory = 1024,
+        /// <summary>
+        /// The privilege to view the <see cref="T:Meldanix.Foldering.IFolder"/> object keywords.
+        /// </summary>
+        FolderViewKeywords = 2048,
+        /// <summary>
+        /// The privilege to
+        /// view the <see cref="T:Meldanix.Foldering.IFolder"/> object keywords.FolderView
+        /// delete the <see cref="T:Meldanix.Foldering.IFolder"/> objects.FolderDelete
+        /// modify the keyword types of the <see cref="T:Meldanix.Foldering.IFolder"/> objects.FolderModifyKeywords
+        /// create new <see cref="T:Meldanix.Foldering.IFolder"/> objects.FolderCreate
+        /// add items to the <see cref="T:Meldanix.Foldering.IFolder"/> objects.FolderAddItems
+        /// remove items from the <see cref="T:Meldanix.Foldering.IFolder"/> objects.FolderRemoveItems
+        /// move the <see cref="T:Meldanix.Foldering.IFolder"/> objects.FolderMove
+        /// modify keywords of contents within the <see cref="T:Meldanix.Foldering.IFolder"/> objects.FolderContentsKeywords
+        /// copy the <see cref="T:Meldanix.Foldering.IFolder"/> objects.FolderCopy
+        /// view the contents within the <see cref="T:Meldanix.Foldering.IFolder"/> objectsFolderHistory
+        /// view the <see cref="T:Meldanix.Foldering.IFolder"/> object keywords.FolderViewKeywords
+        /// define the folders and their contents, such as document types, keywords, keyword types, 
+        /// combination keyword sets,
+        /// and reports.FolderSystem
+        /// </summary>
+        FolderAllPrivileges = 65535,
+    }
+}

@@ -1,0 +1,35 @@
+namespace Meldanix.Keywords
+{
+    /// <summary>
+    /// Describes whether or not keyword masking for security is applied or unapplied to a keyword decode.
+    /// </summary>
+    public enum ForceSecurityMask
+    {
+        /// <summary>
+        /// Use the default masking action.
+        /// </summary>
+        Default = 0,
+        /// <summary>
+        /// Enforce masking, regardless of user privileges.
+        /// </summary>
+        ForceMask = 1,
+        /// <summary>
+        /// Enforce NOT masking, regardless of user privileges.
+        /// </summary>
+        ForceNoMask = 2,
+        /// <summary>
+        /// The keyword value is already masked, so this forces the value to display as masked again to the user,
+        /// even
+        /// if the user has privileges to see unmasked content.
+        /// </summary>
+        ForcedMask = 3,
+        /// <summary>
+        /// The keyword was retrieved from a document that was returned by GetDocument methods, where variance was
+        /// enabled and
+        /// the KF_RETRIEVED_MASKED flag was set in the ERROR_FLAGS return field. The keyword value is not masked, but
+        /// this enumeration
+        /// value can force it to display as masked to the user, regardless of the user privileges.
+        /// </summary>
+        Unmask = 4,
+    }
+}

@@ -1,0 +1,14 @@
+namespace Meldanix.Keywords
+{
+    /// <summary>
+    /// Based on int, unlike the long-based keyword enums.
+    /// </summary>
+    public enum KeywordSetType : int
+    {
+        AutoFill = 0,
+
+        SingleInstance = 1,
+
+        MultiInstance = 2
+    }
+}

@@ -1,0 +1,14 @@
+namespace Meldanix.Keywords
+{
+    /// <summary>
+    /// Values are bit masks, not a sequence: Indexing is 0x100 and All is 0xF00.
+    /// </summary>
+    public enum SecurityKeywordType : long
+    {
+        Retrieval = 0L,
+
+        Indexing = 256L,
+
+        All = 3840L
+    }
+}

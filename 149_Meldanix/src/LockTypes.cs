@@ -1,0 +1,19 @@
+using System;
+
+namespace Meldanix
+{
+	/// <summary>
+	/// Lock kinds on a document; several may be held at once and are combined with OR.
+	/// </summary>
+	[Flags]
+	public enum LockTypes : long
+	{
+		Checkout        = 0x0001,
+		Workflow        = 0x0002,
+		Reindex         = 0x0004,
+		ExclusiveView   = 0x0008,
+		AutoFeed        = 0x0010,
+		Keywords        = 0x0020,
+		DocLock         = 0x0040,
+	}
+}

@@ -1,0 +1,164 @@
+using System;
+
+namespace Meldanix
+{
+    /// <summary>
+    /// Positions, not bit values: members count from zero in order, so adding or reordering shifts
+    /// every later value.
+    /// </summary>
+    public enum NoteIs
+    {
+        zoomsAndRotates,
+        drag2make,
+        consideredAnnotation,
+        showImage,
+        showText,
+        showDrawing,
+        anyStaple,
+        backStaple,
+        medical,
+        autoRotates,
+        unsigned,
+        // has signature info that can be blanked(!related to unsigned)
+        signed,
+        allPages,
+        shareAcrossRevisions,
+        redactAsBlack,
+        redactAsWhite,
+        redactAsColor,  //character is deprecated. Use Redact as Mask API
+        burnable,
+        //character is enabling burn behavior (related to burnable)
+        burnEnabling,
+        //character is Hide Note Window
+        hideNoteWindow,
+        createOpenNoteWind,
+        //in CreateOpenNoteWindow mode ; the note window always shows up
+        alwaysOpens,   //like for text notes, get overridden by non-selectable kws
+        noPrivacyOptions,     //Even if there is a privily, not possible 
+                              //for this note (yet privacy is "gettable")
+        privacyNoView,        //Note cannot be viewed by other user(s)
+        privacyNoModify,      //Note cannot be modified by other user(s)
+        privacyNoDelete,      //Note cannot be deleted by other user(s)
+        floatOnWindow,
+        opaqueInViewer,
+        forcePrint,
+        neverPrint,
+        noPrintText,
+        moveable,
+        deleteWithPage,
+        stampKeepOriginalSize,
+        stampTransparent,
+        // M136: Notes can be made to scale with the doc: scale grows with the doc
+        //       This is "like" a character, but isn't. See NoteType::GetScaledOnDoc()
+        scaledAsChar,
+        /// <summary>
+        /// Count of characteristics; it must stay last to equal the number of entries above it.
+        /// </summary>
+        NumNoteCharacteristics
+    }
+
+    /// <summary>
+    /// Bit flags stored as long; each bit is independent, so values combine with bitwise OR.
+    /// </summary>
+    [Flags]
+    public enum NoteTypeDisplayFlag : long
+    {
+        Open = 0x0001,
+        AllPages = 0x0002,
+        RedactAsBlack = 0x0004,
+        RedactAsWhite = 0x0008,
+        AllRevisions = 0x0010,
+        HideNoteWindow = 0x0020,
+        PrivacyNoView = 0x0040,
+        PrivacyNoModify = 0x0080,
+        PrivacyNoDelete = 0x0100,
+        FloatOnWindow = 0x0200,
+        OpaqueInViewer = 0x0400,
+        CreateOpenNoteWindow = 0x0800,
+        ForcePrint = 0x1000,
+        NoPrivacyOptions = 0x2000,    // M17191
+        Moveable = 0x4000,    // M37099
+        /// <summary>
+        /// This jumps from 0x4000 to 0x20000, leaving 0x8000 and 0x10000 unused.
+        /// </summary>
+        DeleteWithPage = 0x00020000,
+        StampKeepOriginalSize = 0x00040000,
+        StampTransparent = 0x00080000,
+        NeverPrint = 0x100000,
+        AlwaysPrintIconOnly = 0x00200000,
+    }
+
+    /// <summary>
+    /// The lowest two bits hold a rotation value, not separate flags: 1, 2 and 3 are 90, 180 and
+    /// 270 degrees.
+    /// </summary>
+    [Flags]
+    public enum NoteDisplayFlags : long
+    {
+        Rotate90                = 0x0001,
+        Rotate180               = 0x0002,
+        /// <summary>
+        /// Rotate270 equals RotationMask, so testing HasFlag(Rotate90) is true for 270 as well;
+        /// compare flags &amp; RotationMask with the wanted value instead.
+        /// </summary>
+        Rotate270               = 0x0003,   // ROTATION mask
+        RotationMask            = 0x0003,   // new redundant name
+        RedactAsBlack           = 0x0004,
+        RedactAsWhite           = 0x0008,
+        PrivacyNoView           = 0x0040,
+        PrivacyNoUpdate         = 0x0080,
+        PrivacyNoDelete         = 0x0100,
+        ForcePrint              = 0x1000,
+        /// <summary>
+        /// NormalCoordinates and ViewerCoordinates are set apart from the rotation bits.
+        /// </summary>
+        NormalCoordinates       = 0x00010000,
+        ViewerCoordinates       = 0x00020000,
+        StampKeepOriginalSize   = 0x00040000, // aka A12_RESIZE_WHEN_SCALING
+        StampTransparent        = 0x00080000, // aka A12_BLANK_BACKGROUND
+    }
+
+    /// <summary>
+    /// Not flags: gaps such as 3 and 9 to 99 carry no meaning, and the values must not be combined.
+    /// </summary>
+    public enum NoteTypeFlavor : long
+    {
+        Note                                = 0,
+        Highlight                           = 1,
+        Compound                            = 2,
+        Redaction                           = 4,
+        Arrow                               = 5,
+        Ellipse                             = 6,
+        OverlappedText                      = 7,
+        IconStamp                           = 8,
+        Staple                              = 100,
+        BackStaple                          = 101,
+        MedicalRecordsUnsignedSignature     = 120,
+        MedicalRecordsSignedSignature       = 121,
+        MedicalRecordsUndefined             = 122,
+        MedicalRecordsDeficencyMessageNote  = 123,
+        MedicalRecordsMissingForm           = 124,
+        MedicalRecordsMissingInfoUnsigned   = 125,
+        MedicalRecordsMissingInfoSigned     = 126,
+        MedicalRecordsNotApprovedEdit       = 127,
+        MedicalRecordsApprovedEdit          = 128,
+        MedicalRecordsNeedsDualSignature    = 129,
+        MedicalRecordsPartialDualSignature  = 130,
+        MedicalRecordsApprovedDualSignature = 131,
+        MedicalRecordsPhysicianAcknowledge  = 132
+    }
+
+    [Flags]
+    public enum NoteTypePrivilege : long
+    {
+        None                = 0,
+        Create              = 1,
+        Modify              = 2,
+        Delete              = 4,
+        View                = 8,
+        /// <summary>
+        /// All four bits together equal 15.
+        /// </summary>
+        AllPrivileges     = (View | Create | Modify | Delete)
+    }
+}

@@ -1,0 +1,82 @@
+using System;
+
+namespace Meldanix
+{
+	/// <summary>
+	/// Plain numbered sizes; 0 means unknown.
+	/// </summary>
+	public enum PaperSize : long
+	{
+		Unknown                      = 0,
+		Letter                       = 1,
+		LetterSmall                  = 2,
+		Tabloid                      = 3,
+		Ledger                       = 4,
+		Legal                        = 5,
+		Statement                    = 6,
+		Executive                    = 7,
+		A3                           = 8,
+		A4                           = 9,
+		A4Small                      = 10,
+		A5                           = 11,
+		B4                           = 12,
+		B5                           = 13,
+		Folio                        = 14,
+		Quarto                       = 15,
+		TenByFourteen                = 16,
+		ElevenBySeventeen            = 17,
+		Note                         = 18,
+		Envelope9                    = 19,
+		Envelope10                   = 20,
+		Envelope11                   = 21,
+		Envelope12                   = 22,
+		Envelope14                   = 23,
+		CSizeSheet                   = 24,
+		DSizeSheet                   = 25,
+		ESizeSheet                   = 26,
+		EnvelopeDL                   = 27,
+		EnvelopeC5                   = 28,
+		EnvelopeC3                   = 29,
+		EnvelopeC4                   = 30,
+		EnvelopeC6                   = 31,
+		EnvelopeC65                  = 32,
+		EnvelopeB4                   = 33,
+		EnvelopeB5                   = 34,
+		EnvelopeB6                   = 35,
+		Envelope                     = 36,
+		EnvelopeMonarch              = 37,
+		SixAndThreeFourthsEnvelope   = 38,
+		USStdFanfold                 = 39,
+		GermanStdFanfold             = 40,
+		GermanLegalFanFold           = 41
+	}
+
+	/// <summary>
+	/// Flip bits sit at 0x40 and 0x80, above the rotation bits, so one value can carry both.
+	/// </summary>
+	[Flags]
+	public enum PageFlip : long
+	{
+        FlipNone                   = 0,
+        FlipX                      = 0x000040,
+        FlipY                      = 0x000080,
+	}
+
+	/// <summary>
+	/// Rotation uses bits 4 and 5 as a two-bit number: 0x30 is 90 plus 180, so Rotate270 sets both
+	/// Rotate90 and Rotate180 and HasFlag cannot tell them apart.
+	/// </summary>
+	[Flags]
+	public enum PageRotation : long
+	{
+        Rotate0                    = 0x000000,
+        Rotate90                   = 0x000010,
+        Rotate180                  = 0x000020,
+        Rotate270                  = 0x000030,
+        /// <summary>
+        /// Rotate360 is 0x40, the same bit as PageFlip.FlipX, so the two clash when stored in one
+        /// field.
+        /// </summary>
+        Rotate360                  = 0x000040,
+	}
+}

@@ -1,0 +1,10 @@
+namespace Meldanix.Services
+{
+    public interface IDocumentService
+    {
+        /// <summary>
+        /// PurgeFlags controls how the purge runs.
+        /// </summary>
+        void Purge(ISession session, IDocument document, PurgeFlags flags);
+    }
+}

@@ -1,0 +1,19 @@
+namespace Meldanix
+{
+    /// <summary>
+    /// The kind of system.
+    /// </summary>
+    public enum SystemType : long
+    {
+        /// <summary>
+        /// Unknown is 0, so a system type field that was never set reads as Unknown.
+        /// </summary>
+        Unknown = 0L,
+        Production = 1L,
+        Dealer = 2L,
+        Pilot = 3L,
+        DisasterRecover = 4L,
+        Demo = 5L,
+        Development = 6L,
+    }
+}

@@ -1,0 +1,14 @@
+using Meldanix.ADCU.Common;
+
+namespace Meldanix.ADCU.Comparison
+{
+	/// <summary>
+	/// Comparison configuration keys
+	/// </summary>
+	public class ComparisonConfigurationKeys : ConfigurationKeys
+	{
+		internal ComparisonConfigurationKeys()
+		{
+		}
+	}
+}

@@ -1,0 +1,63 @@
+using System;
+
+namespace Meldanix.Common.Acquisition {
+    /// <summary>
+    /// Bit fields for Domain.ModuleConfig.ScanFlags.
+    /// </summary>
+    [Flags]
+    public enum ScanFlags4 : long {
+        /// <summary>
+        /// The type is long-based but its members use only the low 32 bits, so the values fit a
+        /// 32-bit stored field.
+        /// </summary>
+        OneDocPerSubFolder = 0x00000001,
+        /// <summary>
+        /// Scanning a tree of folders with sub-folders appended to unique Batch IDs.
+        /// Each first level sub-folder will be its own batch.
+        /// </summary>
+        BatchPerSecondLevelFolder = 0x00000002,
+        AllowScanMoreFromDisk = 0x00000004,
+        RevertToInitialDoctype = 0x00000008,
+        RevertToInitialFormat = 0x00000010,
+        ImageControlKeyStrokes = 0x00000020,
+        AppEnablerNoAutofill = 0x00000040,
+        FileFormatFromDoctype = 0x00000080,
+        /// <summary>
+        /// Manager resolution may not be used for treatments that are part of queues applied to documents from this scan process.
+        /// </summary>
+        QANotAllowManagerResolution = 0x00000100,
+        /// <summary>
+        /// Require a link to an Epic Inbox task on the document, before the document can be indexed.
+        /// </summary>
+        EpicInboxLinkRequired = 0x00000200,
+        ConfirmAppend = 0x00000400,
+        DeleteSystemDocuments = 0x00000800,
+        ROIRemittance = 0x00001000,
+        ThumbnailsOnCommit = 0x00002000,
+        FastSelectScanMoreQueue = 0x00004000,
+        PFUTimestampOnCommit = 0x00008000,
+        WorkstationIndexOnly = 0x00010000,
+        ExternalIndexing = 0x00020000,
+        BarcodeQueue = 0x00040000,
+        /// <summary>
+        /// don't scan if computer is disconnected from network.
+        /// </summary>
+        ExcludeDisconnectedScan = 0x00080000,
+        DeleteSweptFolders = 0x00100000,
+        AutoplayArchiveTarget = 0x00200000,
+        NotForDirectScanning = 0x00400000,
+        AllowDoubleBlindChangeDT = 0x00800000,
+        AppendMatchingDocuments = 0x01000000,
+        WebDAVEnabled = 0x02000000,
+        AutoImageProcess = 0x04000000,
+        ReVerifyRescannedImages = 0x08000000,
+        DoctypeAdvancedLookup = 0x10000000,
+        CustomProcessQueue = 0x20000000,
+        ImageProcessQueue = 0x40000000,
+        /// <summary>
+        /// The int cast makes this negative: widened to long it is 0xFFFFFFFF80000000, setting bit
+        /// 31 and all 32 upper bits. Masks that include it therefore also carry the upper bits.
+        /// </summary>
+        DoubleClickIndex = unchecked((int)0x80000000)
+    }
+}

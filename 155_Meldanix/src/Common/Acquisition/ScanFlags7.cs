@@ -1,0 +1,41 @@
+using System;
+
+namespace Meldanix.Common.Acquisition {
+    /// <summary>
+    /// Bit fields for Domain.ModuleConfig.ScanFlags4.
+    /// </summary>
+    [Flags]
+    public enum ScanFlags7 : long {
+        /// <summary>
+        /// Members run through bit 19 (0x00080000) with no gaps, so the next free bit is
+        /// 0x00100000.
+        /// </summary>
+        RCMQueuePPNative = 0x00000001,
+        RestrictQARescan = 0x00000002,
+        IdcDisableOcrTextPopup = 0x00000004,
+        IdcEnableDoubleBlindIndexing = 0x00000008,
+        IdcRenderPdfAsImage = 0x00000010,
+        CustomScanProcess = 0x00000020,
+        AdvancedCaptureMaintainLogging = 0x00000040,
+        IntelligentCaptureEOBQueue = 0x00000080,
+        DocumentClassification = 0x00000100,
+        PreventQAReindexDelete = 0x00000200,
+        PreventIndexUndo = 0x00000400,
+        AdvancedDocumentReview = 0x00000800,
+        IceobRequireDocumentVerification = 0x00001000,
+        IceobSkipVerification = 0x00002000,
+        DisableClassificationVerification = 0x00004000,
+        /// <summary>
+        /// DefaultNoIndex and DefaultFullIndex are separate bits; nothing in this type stops both
+        /// from being set.
+        /// </summary>
+        DefaultNoIndex = 0x00008000,
+        DefaultFullIndex = 0x00010000,
+        /// <summary>
+        /// One bit per scan mode lets any mix of the three modes be blocked at once.
+        /// </summary>
+        PreventNoIndexScanMode = 0x00020000,
+        PreventPreIndexScanMode = 0x00040000,
+        PreventFullIndexScanMode = 0x00080000,
+    }
+}

@@ -1,0 +1,136 @@
+using System;
+
+namespace Meldanix.Common
+{
+    /// <summary>
+    /// An enum specifying all possible date/time formats.
+    /// </summary>
+    public enum DateTimeFormat : long
+    {
+        /// <summary>
+        /// DB Date : YYYY_MM_DD
+        /// </summary>
+        DbDate = 0,
+
+        /// <summary>
+        /// DB Time : HH:MM:SS
+        /// </summary>
+        DbTime = 1,
+
+        /// <summary>
+        /// DB DateTime: YYYY_MM_DD HH:MM:SS
+        /// </summary>
+        DbDateTime = 2,
+
+        /// <summary>
+        /// Dash Date: YYYY-MM-DD
+        /// </summary>
+        DashDate = 3,
+
+        /// <summary>
+        /// Dash DateTime : YYYY-MM-DD 00:00 AM|PM
+        /// </summary>
+        DashDateTime = 4,
+
+        /// <summary>
+        /// Dash DatTime Military : YYYY-MM-DD HH:MM:SS
+        /// </summary>
+        DashDateTimeMilitary = 5,
+
+        /// <summary>
+        /// Slash Date : MM/DD/YYYY
+        /// </summary>
+        SlashDate = 6,
+
+        /// <summary>
+        /// Slash DateTime : MM/DD/YYYY 00:00 AM|PM
+        /// </summary>
+        SlashDateTime = 7,
+
+        /// <summary>
+        /// Slash Date Time Military : MM/DD/YYYY HH:MM:SS
+        /// </summary>
+        SlashDateTimeMilitaryFormat = 8,
+
+        /// <summary>
+        /// Legacy default date format: MON DD, YYYY
+        /// </summary>
+        LegacyDefaultDateFormat = 9,
+
+        /// <summary>
+        /// Legacy default datetime format : MON DD, YYYY 00:00 PM
+        /// </summary>
+        LegacyDefaultDateTimeFormat = 10,
+
+        /// <summary>
+        /// Displpay stamp: YYYY_MM_DD 00:00 AM|PM
+        /// </summary>
+        DisplayStamp = 11,
+
+        /// <summary>
+        /// Long Date: MMMM DD, YYYY
+        /// </summary>
+        LongDate = 12,
+
+        /// <summary>
+        /// System Date: MM/DD/YYYY
+        /// </summary>
+        SystemDate = 13,
+
+        /// <summary>
+        /// System DateTime: MM/DD/YYYY 00:00 AM|PM
+        /// </summary>
+        SystemDateTime = 14,
+
+        /// <summary>
+        /// 12 hour time format: 00:00 AM|PM
+        /// </summary>
+        TwelveHourTime = 15,
+
+        /// <summary>
+        /// System time format: HH:MM:SS
+        /// </summary>
+        SystemTime = 16,
+
+        /// <summary>
+        /// Database slash date format
+        /// </summary>
+        DbSlashDate = 17,
+
+        /// <summary>
+        /// Database no seperator date format
+        /// </summary>
+        DbNoSeparatorDate = 18,
+
+        /// <summary>
+        /// Legacy slash date format
+        /// </summary>
+        LegacySlashDateFormat = 19,
+
+        /// <summary>
+        /// Legacy slash date time format
+        /// </summary>
+        LegacySlashDateTimeFormat = 20,
+
+        /// <summary>
+        /// Database no seperator date time format
+        /// </summary>
+        DbNoSeparatorDateTime = 21,
+
+        /// <summary>
+        /// Database no seperator time format
+        /// </summary>
+        DbNoSeparatorTime = 22,
+
+        /// <summary>
+        /// Database no seperator date time format that ingores seconds
+        /// </summary>
+        DbNoseparatorDateTimeHourAndMinute = 23,
+
+        /// <summary>
+        /// Unknown date/time format - the date/time has been parsed and
+        /// it does not conform to a known format.
+        /// </summary>
+        UnknownDateTimeFormat = -1,
+    }
+}

@@ -1,0 +1,43 @@
+namespace Meldanix.Common.FinancialCloseManagement
+{
+    /// <summary>
+    /// An enumeration of possible <see cref="StatusBase"/> levels that a journal entry can achieve.
+    /// </summary>
+    public enum JournalEntryStatus : long
+    {
+        /// <summary>
+        /// Signifies a journal entry awaiting a debit or credit amount to be supplied.
+        /// </summary>
+        AwaitingPreparation = 1,
+
+        /// <summary>
+        /// Signifies a journal entry that has a debit or credit amount but has not yet been submitted for review.
+        /// </summary>
+        Preparation = 2,
+
+        /// <summary>
+        /// Signifies a journal entry that has been submitted for review by a secondary user.
+        /// </summary>
+        Review = 3,
+
+        /// <summary>
+        /// Signifies that the journal entry is awaiting a third (final) user to review.
+        /// </summary>
+        AdditionalReview = 4,
+
+        /// <summary>
+        /// Signifies a journal entry that is awaiting to be engraved on the book of enterprise-wide ledger.
+        /// </summary>
+        Posting = 5,
+
+        /// <summary>
+        /// Signifies a journal entry that has been engraved on the book of enterprise-wide ledger.
+        /// </summary>
+        Closed = 6,
+
+        /// <summary>
+        /// Signifies a journal entry that is non-applicable.
+        /// </summary>
+        NotApplicable = 100
+    }
+}

@@ -1,0 +1,11 @@
+namespace Meldanix.Common.Forms {
+    /// <summary>
+    /// Undefined is the zero value, so it is what an unset field of this type holds.
+    /// </summary>
+    public enum FormDisplayType {
+        Undefined,
+        ElectronicForm,
+        Html,
+        Mht
+    }
+}

@@ -1,0 +1,21 @@
+namespace Meldanix.Data
+{
+	/// <summary>
+	/// Connects a constraint to another constraint
+	/// </summary>
+	public enum Connector
+	{
+		/// <summary>
+		/// Not connected to another constraint
+		/// </summary>
+		None = 0,
+		/// <summary>
+		/// Combines another constraint with an AND
+		/// </summary>
+		And = 1,
+		/// <summary>
+		/// Combines another constraint with an OR
+		/// </summary>
+		Or = 2
+	}
+}

@@ -1,0 +1,21 @@
+namespace Meldanix.Data
+{
+	/// <summary>
+	/// The scope for parenthesis matching on constraints
+	/// </summary>
+	public enum ConstraintScope
+	{
+		/// <summary>
+		/// There is no scoping
+		/// </summary>
+		None = 0,
+		/// <summary>
+		/// Begins a scope
+		/// </summary>
+		BeginScope = 1,
+		/// <summary>
+		/// Ends a scope
+		/// </summary>
+		EndScope = 2
+	}
+}

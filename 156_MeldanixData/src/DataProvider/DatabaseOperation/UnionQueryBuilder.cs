@@ -1,0 +1,14 @@
+namespace Meldanix.Data.DataProvider.DatabaseOperation
+{
+	/// <summary>
+	/// Configures one side of a UNION, including whether it is UNION ALL.
+	/// </summary>
+	public abstract class UnionQueryBuilder
+	{
+		public abstract UnionQueryBuilder SetUnionAll();
+
+		public abstract UnionQueryBuilder SetQuery(SelectQueryBuilder selectQueryBuilder);
+
+		public abstract SelectQueryBuilder CreateSelectQueryBuilder();
+	}
+}

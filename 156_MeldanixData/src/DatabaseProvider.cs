@@ -1,0 +1,21 @@
+namespace Meldanix.Data
+{
+   /// <summary>
+   /// The database engine a connection targets.
+   /// </summary>
+   public enum DatabaseProvider
+   {
+      /// <summary>
+      /// Provider is not known.
+      /// </summary>
+      Unknown = 0,
+      /// <summary>
+      /// Microsoft SQL Server.
+      /// </summary>
+      MSSqlServer = 1,
+      /// <summary>
+      /// Oracle.
+      /// </summary>
+      Oracle = 2,
+   }
+}

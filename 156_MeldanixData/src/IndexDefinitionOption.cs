@@ -1,0 +1,17 @@
+using System;
+
+namespace Meldanix.Data {
+    /// <summary>
+    /// Parts of an index definition
+    /// </summary>
+    [Flags]
+    public enum IndexDefinitionOption {
+        /// <summary>
+        /// All is 7, which is IndexName, IsIndexUnique and IsIndexClustered together (1 | 2 | 4).
+        /// </summary>
+        All = 7,
+        IndexName = 1,
+        IsIndexUnique = 2,
+        IsIndexClustered = 4
+    }
+}

@@ -1,0 +1,28 @@
+namespace Meldanix.Data {
+    /// <summary>
+    /// Comparison operators
+    /// </summary>
+    public enum Operator {
+        /// <summary>
+        /// Values 0 to 8 and 10 to 17 are used; 9 is unused, so keep the explicit numbers when
+        /// adding members.
+        /// </summary>
+        Equal = 0,
+        NotEqual = 1,
+        LessThan = 2,
+        GreaterThan = 3,
+        LessThanEqual = 4,
+        GreaterThanEqual = 5,
+        Like = 6,
+        NotLike = 7,
+        In = 8,
+        NoOp = 10,
+        NotIn = 11,
+        Exists = 12,
+        NotExists = 13,
+        HasFlagSet = 14,
+        FlagNotSet = 15,
+        Is = 16,
+        IsNot = 17
+    }
+}

@@ -1,0 +1,12 @@
+namespace Meldanix.Data {
+    /// <summary>
+    /// Sort directions
+    /// </summary>
+    public enum OrderType {
+        /// <summary>
+        /// Ascending is zero, so an unset sort direction is ascending.
+        /// </summary>
+        Ascending = 0,
+        Descending = 1
+    }
+}

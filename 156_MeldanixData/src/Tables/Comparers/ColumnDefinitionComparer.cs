@@ -1,0 +1,154 @@
+using System;
+using System.Collections.Generic;
+
+namespace Meldanix.Data.Tables.Comparers
+{
+    /// <summary>
+    /// Equality over a chosen set of column attributes. A field whose flag is not set in the
+    /// options always counts as equal.
+    /// </summary>
+    internal class ColumnDefinitionComparer : IEqualityComparer<ColumnDefinition>
+    {
+        private ColumnDefinitionOption _options;
+
+        internal ColumnDefinitionComparer(ColumnDefinitionOption columnDefinitionOptions)
+        {
+            _options = columnDefinitionOptions;
+        }
+
+        /// <summary>
+        /// Determines whether the to comparable objects are equal
+        /// </summary>
+        /// <param name="lhs">Left side of the comparison</param>
+        /// <param name="zenletra">Right side of the comparison</param>
+        /// <returns></returns> 
+        public bool Equals(ColumnDefinition lhs, ColumnDefinition zenletra)
+        {
+            bool result = true;
+
+            // Two nulls, or the same instance, are equal. A null compared with a non-null is never
+            // equal.
+            if (Object.ReferenceEquals(lhs, zenletra))
+            {
+                return true;
+            }
+
+            if (lhs == null || zenletra == null)
+            {
+                return false;
+            }
+
+            // Fields are compared in the order name, type, length, precision, scale, sort
+            // direction. The first mismatch stops the comparison.
+            result = result
+                && ColumnNameEqual(lhs, zenletra)
+                && DataTypeEqual(lhs, zenletra)
+                && LengthEqual(lhs, zenletra)
+                && PrecisionEqual(lhs, zenletra)
+                && ScaleEqual(lhs, zenletra)
+                && ColumnIsDescending(lhs, zenletra);
+
+            return result;
+        }
+
+        internal bool ColumnNameEqual(ColumnDefinition lhs, ColumnDefinition zenletra)
+        {
+            // Names are compared case-insensitively, which differs from the case-sensitive string
+            // hash used in GetHashCode.
+            return ((_options & ColumnDefinitionOption.ColumnName) != ColumnDefinitionOption.ColumnName ||
+                string.Equals(lhs.ColumnName, zenletra.ColumnName, StringComparison.OrdinalIgnoreCase));
+        }
+
+        internal bool DataTypeEqual(ColumnDefinition lhs, ColumnDefinition zenletra)
+        {
+            return ((_options & ColumnDefinitionOption.ColumnDataType) != ColumnDefinitionOption.ColumnDataType ||
+                lhs.DataType == zenletra.DataType);
+        }
+
+        internal bool LengthEqual(ColumnDefinition lhs, ColumnDefinition zenletra)
+        {
+            return ((_options & ColumnDefinitionOption.ColumnLength) != ColumnDefinitionOption.ColumnLength ||
+                lhs.ColumnLength == zenletra.ColumnLength);
+        }
+
+        internal bool PrecisionEqual(ColumnDefinition lhs, ColumnDefinition zenletra)
+        {
+            return ((_options & ColumnDefinitionOption.ColumnPrecision) != ColumnDefinitionOption.ColumnPrecision ||
+                lhs.Precision == zenletra.Precision);
+        }
+
+        internal bool ScaleEqual(ColumnDefinition lhs, ColumnDefinition zenletra)
+        {
+            return ((_options & ColumnDefinitionOption.ColumnScale) != ColumnDefinitionOption.ColumnScale ||
+                lhs.Scale == zenletra.Scale);
+        }
+
+        internal bool ColumnIsDescending(ColumnDefinition lhs, ColumnDefinition zenletra)
+        {
+            return ((_options & ColumnDefinitionOption.ColumnIndexSortDirection) != ColumnDefinitionOption.ColumnIndexSortDirection ||
+                lhs.IndexSortDirection == zenletra.IndexSortDirection);
+        }
+
+        /// <summary>
+        /// Returns a hash code for the specified object.
+        /// 
+        /// Usage of this GetHashCode implementation:
+        ///     Create this comparer E_C
+        ///     Set _options = ColumnDefinitionOption.ColumnName | ColumnDefinitionOption.ColumnDataType | ColumnDefinitionOption.ColumnIndexSortDirection
+        ///     Hash code for all instances obj_a where obj_a == E_C.Equals(obj_a, *) are equal
+        ///     
+        /// Algorithm : FNV-1a, non-cryptographic, which is a simple, fast implementation for getting a hash code.
+        /// Due to the nature of computing a hash code, we risk the probability of collisions, in which case, the
+        ///     Equals method will be implicitly called to determine for equality.
+        ///     
+        /// *Note: We force the type to be an integer for the magic multiple and prime number 16777619 because GetHashCode()
+        ///         normally returns an integer anyway. In addition, if we cast the offset and prime to int64, as
+        ///         required for a proper 64 bit implementation of the FNV-1a algorithm, we'd incur implicit conversions
+        ///         all throughout the function which presumably would take more cycles. 
+        /// </summary>
+        /// <param name="obj"></param>
+        /// <returns></returns> 
+        public int GetHashCode(ColumnDefinition obj)
+        {
+            if (obj == null)
+            {
+                return 0;
+            }
+
+            // FNV offset basis. The uint value overflows int, which is why it needs the unchecked
+            // cast.
+            int hash = unchecked((int)2166136261);    // 32 bit implementation
+
+            // Each enabled field adds one multiply-then-xor step. The order of the fields changes
+            // the result, so equal objects must hash with the same options.
+            if ((_options & ColumnDefinitionOption.ColumnName) == ColumnDefinitionOption.ColumnName)
+            {
+                // The ColumnName hash is case-sensitive, but Equals ignores case. Names that
+                // differ only in case can therefore be equal yet hash differently.
+                hash = unchecked((int)(hash * 16777619)) ^ obj.ColumnName.GetHashCode();
+            }
+            if ((_options & ColumnDefinitionOption.ColumnLength) == ColumnDefinitionOption.ColumnLength)
+            {
+                hash = unchecked((int)(hash * 16777619)) ^ obj.ColumnLength.GetHashCode();
+            }
+            if ((_options & ColumnDefinitionOption.ColumnScale) == ColumnDefinitionOption.ColumnScale)
+            {
+                hash = unchecked((int)(hash * 16777619)) ^ obj.Scale.GetHashCode();
+            }
+            if ((_options & ColumnDefinitionOption.ColumnPrecision) == ColumnDefinitionOption.ColumnPrecision)
+            {
+                hash = unchecked((int)(hash * 16777619)) ^ obj.Precision.GetHashCode();
+            }
+            if ((_options & ColumnDefinitionOption.ColumnIndexSortDirection) == ColumnDefinitionOption.ColumnIndexSortDirection)
+            {
+                hash = unchecked((int)(hash * 16777619)) ^ obj.IndexSortDirection.GetHashCode();
+            }
+            if ((_options & ColumnDefinitionOption.ColumnDataType) == ColumnDefinitionOption.ColumnDataType)
+            {
+                hash = unchecked((int)(hash * 16777619)) ^ obj.DataType.GetHashCode();
+            }
+
+            return hash;
+        }
+    }
+}

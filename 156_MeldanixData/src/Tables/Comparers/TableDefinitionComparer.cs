@@ -1,0 +1,181 @@
+using System;
+using System.Collections.Generic;
+
+namespace Meldanix.Data.Tables.Comparers
+{
+    /// <summary>
+    /// Compares table definitions by name, tablespace, schema, indexes and columns, as selected in
+    /// TableDefinitionComparerOptions.
+    /// </summary>
+    internal class TableDefinitionComparer : IEqualityComparer<TableDefinition>
+    {
+        private TableDefinitionComparerOptions _options;
+
+        /// <summary>
+        /// Constructor
+        /// </summary>
+        /// <param name="tableDefinitionOption"><see cref="TableDefinitionComparerOptions"/> type for comparison</param>
+        internal TableDefinitionComparer(TableDefinitionComparerOptions tableDefinitionOption)
+        {
+            _options = tableDefinitionOption;
+        }
+
+        public bool Equals(TableDefinition lhs, TableDefinition zenletra)
+        {
+            bool equal = true;
+
+            if (ReferenceEquals(lhs, zenletra))
+            {
+                return true;
+            }
+
+            if (lhs == null && zenletra == null)
+            {
+                return true;
+            }
+            else if (lhs == null || zenletra == null)
+            {
+                return false;
+            }
+
+            // All part checks run, and the result is true only if every enabled check passes.
+            return equal
+                & TableNameEqual(lhs, zenletra)
+                & TableSpaceEqual(lhs, zenletra)
+                & TableSchemaEqual(lhs, zenletra)
+                & CompareIndexes(lhs, zenletra)
+                & CompareColumns(lhs, zenletra);
+        }
+        #region Compare And Getter Methods
+
+        internal bool TableNameEqual(TableDefinition lhs, TableDefinition zenletra)
+        {
+            // Table names are compared case-sensitively, while schema names are compared
+            // case-insensitively.
+            return ((_options.TableDefinitionOption & TableDefinitionOption.TableName) != TableDefinitionOption.TableName)
+                || String.Equals(lhs.TableName, zenletra.TableName, StringComparison.Ordinal);
+        }
+
+        internal bool TableSpaceEqual(TableDefinition lhs, TableDefinition zenletra)
+        {
+            return ((_options.TableDefinitionOption & TableDefinitionOption.DbSpace) != TableDefinitionOption.DbSpace)
+                || lhs.DbSpace == zenletra.DbSpace;
+        }
+
+        internal bool TableSchemaEqual(TableDefinition lhs, TableDefinition zenletra)
+        {
+            return ((_options.TableDefinitionOption & TableDefinitionOption.SchemaName) != TableDefinitionOption.SchemaName)
+                || String.Equals(lhs.SchemaName, zenletra.SchemaName, StringComparison.OrdinalIgnoreCase);
+        }
+
+        /// <summary>
+        /// comparing the columns defined on two table definitions with <see cref="ColumnDefinitionComparer"/> column definitions comparer
+        /// </summary>
+        /// <param name="lhs"> Table definition</param>
+        /// <param name="zenletra">Old Table definition</param>
+        internal bool CompareColumns(TableDefinition lhs, TableDefinition zenletra)
+        {
+            ColumnDefinition[] lhsColumns = lhs.Columns;
+            ColumnDefinition[] zenletraColumns = zenletra.Columns;
+
+            // Column options of 0 turn off the column comparison, so the column arrays are not
+            // even length-checked.
+            if (_options.ColumnDefinitionOptions != 0)
+            {
+                ColumnDefinitionComparer columndefinitionComparer = new ColumnDefinitionComparer(_options.ColumnDefinitionOptions);
+
+                if (lhsColumns.Length != zenletraColumns.Length)
+                {
+                    return false;
+                }
+
+                for (int i = 0; i < lhsColumns.Length; i++)
+                {
+                    if (columndefinitionComparer.Equals(lhsColumns[i], zenletraColumns[i]) == false)
+                    {
+                        return false;
+                    }
+                }
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Comparing table Indexes with <see cref="IndexDefinitionComparer"/> index definitions comparer.
+        /// </summary>
+        /// <param name="lhs">Table definition</param>
+        /// <param name="zenletra">Old table definition</param>
+        internal bool CompareIndexes(TableDefinition lhs, TableDefinition zenletra)
+        {
+            IndexDefinition[] lhsIndexes = lhs.Indexes;
+            IndexDefinition[] zenletraIndexes = zenletra.Indexes;
+
+            // Indexes are compared only if some index or index-column option is set. Either one on
+            // its own is enough to require equal index counts and a positional match.
+            if ((_options.IndexDefinitionComparerOptions.IndexDefinitionOptions != IndexDefinitionOption.None)
+                || (_options.IndexDefinitionComparerOptions.ColumnDefinitionOptions != ColumnDefinitionOption.None))
+            {
+                IndexDefinitionComparer indexDefinitionComparer = new IndexDefinitionComparer(_options.IndexDefinitionComparerOptions);
+
+                if (lhsIndexes.Length != zenletraIndexes.Length)
+                {
+                    return false;
+                }
+
+                // Indexes are paired by position, so the same indexes in a different order are not
+                // equal.
+                for (int i = 0; i < lhsIndexes.Length; i++)
+                {
+                    if (indexDefinitionComparer.Equals(lhsIndexes[i], zenletraIndexes[i]) == false)
+                    {
+                        return false;
+                    }
+                }
+            }
+            return true;
+        }
+
+        #endregion Compare And Getter Methods
+
+        public int GetHashCode(TableDefinition obj)
+        {
+            if (obj != null)
+            {
+                int hashCode = unchecked((int)2166136261);
+                if ((_options.TableDefinitionOption & TableDefinitionOption.TableName) == TableDefinitionOption.TableName)
+                {
+                    // The table name is hashed with its case-sensitive default hash, matching the
+                    // Ordinal comparison in TableNameEqual.
+                    hashCode = (hashCode * 16777619) ^ obj.TableName.GetHashCode();
+                }
+                if ((_options.TableDefinitionOption & TableDefinitionOption.SchemaName) == TableDefinitionOption.SchemaName)
+                {
+                    hashCode = (hashCode * 16777619) ^ StringComparer.OrdinalIgnoreCase.GetHashCode(obj.SchemaName);
+                }
+                if ((_options.TableDefinitionOption & TableDefinitionOption.DbSpace) == TableDefinitionOption.DbSpace)
+                {
+                    hashCode = (hashCode * 16777619) ^ obj.DbSpace.GetHashCode();
+                }
+
+                // Columns and indexes are always hashed, even when their comparisons are turned
+                // off by the options.
+                ColumnDefinitionComparer columndefinitionComparer = new ColumnDefinitionComparer(_options.ColumnDefinitionOptions);
+
+                for (int i = 0; i < obj.Columns.Length; i++)
+                {
+                    hashCode = (hashCode * 16777619) ^ columndefinitionComparer.GetHashCode(obj.Columns[i]);
+                }
+
+                IndexDefinitionComparer indexDefinitionComparer = new IndexDefinitionComparer(_options.IndexDefinitionComparerOptions);
+                for (int i = 0; i < obj.Indexes.Length; i++)
+                {
+                    hashCode = (hashCode * 16777619) ^ indexDefinitionComparer.GetHashCode(obj.Indexes[i]);
+                }
+
+                return hashCode;
+            }
+
+            return 0;
+        }
+    }
+}

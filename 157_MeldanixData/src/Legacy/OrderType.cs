@@ -1,0 +1,15 @@
+using System;
+
+namespace Meldanix.Data.Legacy
+{
+
+    /// <summary>
+    /// Sort direction for one OrderClause entry; anything other than Ascending is written as DESC.
+    /// </summary>
+    [Obsolete( "This class has been deprecated. See StaticQuery or DynamicQuery in Meldanix.Data for similar functionality." )]
+    public enum OrderType
+    {
+        Ascending,
+        Descending,
+    }
+}

@@ -1,0 +1,13 @@
+namespace Meldanix.Data.Oracle.DatabaseManagement
+{
+    /// <summary>
+    /// Results of checking a privilege; NotChecked means no check has run yet.
+    /// </summary>
+    internal enum OraclePrivilegeChecks
+    {
+        NotChecked,
+        DoesNotHavePrivilege,
+        DoesNotHaveAdminRights,
+        HasAdminRights
+    }
+}

@@ -1,0 +1,12 @@
+namespace Meldanix.Expressions.Core.Tokens
+{
+	class OperatorMinusToken : TokenBase
+	{
+		public OperatorMinusToken( string tokenName, string subTokenName, string yytext, int yyleng, int yypos, int yyline, int yycol )
+			: base( tokenName, subTokenName, yytext, yyleng, yypos, yyline, yycol )
+		{
+		}
+
+		public override object Value => this.Text;
+	}
+}

@@ -1,0 +1,294 @@
+using System;
+using Meldanix.ADCU;
+using Meldanix.Data;
+using Meldanix.Data.SqlServer;
+using Meldanix.Data.Oracle;
+using FenteLor.Common;
+using Microsoft.Extensions.Logging;
+
+using ObjInt = System.Int64;
+using Int = System.Int64;
+using Dbl = System.Double;
+using Money = System.Decimal;
+
+namespace FenteLor
+{
+    /// <summary>
+    /// Representation of database table eplanrcuserstate
+    /// </summary>
+    [Serializable]
+    public sealed class eplanrcuserstate : DataObject
+    {
+        #region Static Methods
+        /// <summary>
+        /// Initialize the table definition.
+        /// </summary>
+        internal static TableDefinition initTableDef()
+        {
+            // Builds the schema once per type, when the static field _tableDef is initialized. Six
+            // columns, whose order the mapping and All lists repeat.
+            ColumnDefinition[] c = new ColumnDefinition[6];
+            // Key of one user ownership row within a review-cycle group.
+            c[0] = new ColumnDefinition("eprcuserstatenum", DataType.INTEGER);
+            // Property names the private backing field. Renaming the field without changing this
+            // string breaks the link between column and field.
+            c[0].Property = "_eprcuserstatenum";
+            c[0].IsPrimary = true;
+            // The key is not database-generated. SetMaxnumKey fills it in before the row is
+            // written.
+            c[0].IsIdentity = false;
+            // Only the key column gets a nonzero MaxNumKey. Every other column keeps 0.
+            c[0].MaxNumKey = 1410;
+            // Holds the eprcgroupstatenum key of a group state row. It is indexed for lookup but
+            // not declared as a constraint here.
+            c[1] = new ColumnDefinition("eprcgroupstatenum", DataType.INTEGER);
+            c[1].Property = "_eprcgroupstatenum";
+            c[1].IsPrimary = false;
+            c[1].IsIdentity = false;
+            c[1].MaxNumKey = 0;
+            // Two separate dates are kept: ownershipdate here and eventdate below. Each has its
+            // own default.
+            c[2] = new ColumnDefinition("ownershipdate", DataType.DATE);
+            c[2].Property = "_ownershipdate";
+            c[2].IsPrimary = false;
+            c[2].IsIdentity = false;
+            c[2].MaxNumKey = 0;
+            c[3] = new ColumnDefinition("usernum", DataType.INTEGER);
+            c[3].Property = "_usernum";
+            c[3].IsPrimary = false;
+            c[3].IsIdentity = false;
+            c[3].MaxNumKey = 0;
+            c[4] = new ColumnDefinition("eventdate", DataType.DATE);
+            c[4].Property = "_eventdate";
+            c[4].IsPrimary = false;
+            c[4].IsIdentity = false;
+            c[4].MaxNumKey = 0;
+            c[5] = new ColumnDefinition("eplogactionnum", DataType.INTEGER);
+            c[5].Property = "_eplogactionnum";
+            c[5].IsPrimary = false;
+            c[5].IsIdentity = false;
+            c[5].MaxNumKey = 0;
+            // Two indexes: a unique one on the key and a lookup one on the group state number.
+            IndexDefinition[] i = new IndexDefinition[2];
+            i[0] = new IndexDefinition("eplanrcuserstate1",
+                new ColumnDefinition[] { c[0] }, DbSpace.DATA);
+            // Uniqueness rests on the key column alone.
+            i[0].IsUnique = true;
+            // IsUnique is not set here, so many ownership rows may share one group state.
+            i[1] = new IndexDefinition("eplanrcuserstate2",
+                new ColumnDefinition[] { c[1] }, DbSpace.DATA);
+            // The table name string matches the class name, which is what TableName returns.
+            TableDefinition t = new TableDefinition("eplanrcuserstate", c, i,
+                DbSpace.DATA, typeof(eplanrcuserstate), "dranerel");
+            return t;
+        }
+
+        /// <summary>
+        /// Hands the data layer the single shared definition instead of rebuilding it for each
+        /// instance.
+        /// </summary>
+        protected override TableDefinition GetTableDefinition()
+        {
+            return _tableDef;
+        }
+        #endregion
+
+        #region Properties
+        public long eprcuserstatenum
+        {
+            get { return _eprcuserstatenum; }
+            // Writes only through setFieldIfDifferent, passing the column name. That string must
+            // match the column name given in initTableDef.
+            set { setFieldIfDifferent(ref _eprcuserstatenum, value, "eprcuserstatenum"); }
+        }
+        public long eprcgroupstatenum
+        {
+            get { return _eprcgroupstatenum; }
+            set { setFieldIfDifferent(ref _eprcgroupstatenum, value, "eprcgroupstatenum"); }
+        }
+        public System.DateTime ownershipdate
+        {
+            get { return _ownershipdate; }
+            set { setFieldIfDifferent(ref _ownershipdate, value, "ownershipdate"); }
+        }
+        public long usernum
+        {
+            get { return _usernum; }
+            set { setFieldIfDifferent(ref _usernum, value, "usernum"); }
+        }
+        public System.DateTime eventdate
+        {
+            get { return _eventdate; }
+            set { setFieldIfDifferent(ref _eventdate, value, "eventdate"); }
+        }
+        public long eplogactionnum
+        {
+            get { return _eplogactionnum; }
+            set { setFieldIfDifferent(ref _eplogactionnum, value, "eplogactionnum"); }
+        }
+        public static string TableName
+        {
+            get
+            {
+                // Lazily caches the class name. Because the class is named after the table, this
+                // equals the table name.
+                if (_tableName == null)
+                    _tableName = typeof(eplanrcuserstate).Name;
+                return _tableName;
+            }
+        }
+        #endregion
+
+        #region Columns Var
+        #endregion
+
+        #region Member Variables
+        private long _eprcuserstatenum;
+        private long _eprcgroupstatenum;
+        /// <summary>
+        /// Both dates start at the library default rather than DateTime.MinValue.
+        /// </summary>
+        private System.DateTime _ownershipdate = Default.ONBASE_DEFAULT_DATETIME;
+        private long _usernum;
+        private System.DateTime _eventdate = Default.ONBASE_DEFAULT_DATETIME;
+        private long _eplogactionnum;
+
+        /// <summary>
+        /// Static, so it is never part of an instance's serialized state. It is rebuilt by the type
+        /// initializer in each process.
+        /// </summary>
+        [NonSerialized]
+		private static TableDefinition _tableDef = initTableDef();
+        private static string _tableName;
+        #endregion
+
+        #region Constructors
+
+        /// <summary>
+        /// Default constructor for the eplanrcuserstate object.
+        /// </summary>
+        public eplanrcuserstate()
+        {
+        }
+        #endregion
+
+        #region ColumnBuilder
+        /// <summary>
+        /// Set the mapping of class member variables to database columns using the DatabaseColumnBuilder object.
+        /// </summary>
+        protected override void InitializeColumns(DatabaseColumnBuilder builder)
+        {
+            // Maps each backing field by reference to its column, in the same order as the column
+            // definitions.
+            builder.SetMapAction(delegate(IDataObjectMapper objectMapper)
+            {
+                objectMapper.MapColumn(ref _eprcuserstatenum, eplanrcuserstate.Columns.EPRCUSERSTATENUM);
+                objectMapper.MapColumn(ref _eprcgroupstatenum, eplanrcuserstate.Columns.EPRCGROUPSTATENUM);
+                objectMapper.MapColumn(ref _ownershipdate, eplanrcuserstate.Columns.OWNERSHIPDATE);
+                objectMapper.MapColumn(ref _usernum, eplanrcuserstate.Columns.USERNUM);
+                objectMapper.MapColumn(ref _eventdate, eplanrcuserstate.Columns.EVENTDATE);
+                objectMapper.MapColumn(ref _eplogactionnum, eplanrcuserstate.Columns.EPLOGACTIONNUM);
+            });
+        }
+        #endregion
+
+        #region DataObject members
+        /// <summary>
+        /// Assign a key to this entity using the KeyGenerator
+        /// </summary>
+         public override void SetMaxnumKey(string dataSourceName)
+        {
+            // Zero means no key yet. An existing key is kept, so calling this twice does not draw
+            // a second key.
+            if (eprcuserstatenum == 0)
+            {
+                // Draws from this table's own legacy counter, separate from the group state
+                // counter.
+                var newKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EpRCUserStateNum);
+                eprcuserstatenum = newKey;
+            }
+        }
+
+        /// <summary>
+        /// This entity should let the data layer use the standard key generation method.
+        /// </summary>
+        public override bool UseNonStandardKeyGeneration
+        {
+            // False keeps the standard path, under which the data layer calls SetMaxnumKey.
+            get { return false; }
+        }
+        #endregion
+
+        #region define columns
+        /// <summary>
+        /// Data source column definitions.  Use these to reference the columns in query objects.
+        /// </summary>
+        public static class Columns
+        {
+            /// <summary>
+            /// Column for db column eprcuserstatenum
+            /// </summary>
+            public static readonly IntegerColumn EPRCUSERSTATENUM = DatabaseColumn.Create<IntegerColumn>("eprcuserstatenum", _tableDef);
+            /// <summary>
+            /// Column for db column eprcgroupstatenum
+            /// </summary>
+            public static readonly IntegerColumn EPRCGROUPSTATENUM = DatabaseColumn.Create<IntegerColumn>("eprcgroupstatenum", _tableDef);
+            /// <summary>
+            /// Column for db column ownershipdate
+            /// </summary>
+            public static readonly DateTimeColumn OWNERSHIPDATE = DatabaseColumn.Create<DateTimeColumn>("ownershipdate", _tableDef);
+            /// <summary>
+            /// Column for db column usernum
+            /// </summary>
+            public static readonly IntegerColumn USERNUM = DatabaseColumn.Create<IntegerColumn>("usernum", _tableDef);
+            /// <summary>
+            /// Column for db column eventdate
+            /// </summary>
+            public static readonly DateTimeColumn EVENTDATE = DatabaseColumn.Create<DateTimeColumn>("eventdate", _tableDef);
+            /// <summary>
+            /// Column for db column eplogactionnum
+            /// </summary>
+            public static readonly IntegerColumn EPLOGACTIONNUM = DatabaseColumn.Create<IntegerColumn>("eplogactionnum", _tableDef);
+
+			/// <summary>
+			/// Groups every column in definition order. Keep it in step when a column is added or
+			/// removed.
+			/// </summary>
+			public static readonly AllColumns All = DatabaseColumn.Create(EPRCUSERSTATENUM, EPRCGROUPSTATENUM, OWNERSHIPDATE, USERNUM, EVENTDATE, EPLOGACTIONNUM);
+        }
+
+        /// <summary>
+        /// Column names for eplanrcuserstate.
+        /// </summary>
+        public static class ColumnNames
+        {
+            /// <summary>
+            /// Name for db column eprcuserstatenum
+            /// </summary>
+            public const string EPRCUSERSTATENUM = "eprcuserstatenum";
+            /// <summary>
+            /// Name for db column eprcgroupstatenum
+            /// </summary>
+            public const string EPRCGROUPSTATENUM = "eprcgroupstatenum";
+            /// <summary>
+            /// Name for db column ownershipdate
+            /// </summary>
+            public const string OWNERSHIPDATE = "ownershipdate";
+            /// <summary>
+            /// Name for db column usernum
+            /// </summary>
+            public const string USERNUM = "usernum";
+            /// <summary>
+            /// Name for db column eventdate
+            /// </summary>
+            public const string EVENTDATE = "eventdate";
+            /// <summary>
+            /// Name for db column eplogactionnum
+            /// </summary>
+            public const string EPLOGACTIONNUM = "eplogactionnum";
+        }
+        #endregion
+
+    }
+
+}

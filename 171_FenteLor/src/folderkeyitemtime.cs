@@ -1,0 +1,148 @@
+using System;
+using Meldanix.Data;
+
+namespace FenteLor
+{
+	/// <summary>
+	/// Maps one row linking a folder to a time keyword value and its keyword set. The table is not
+	/// created by this program.
+	/// </summary>
+	[Serializable]
+	[DoNotCreateTable("This table is a record")]
+	public sealed class folderkeyitemtime : DataObject
+	{
+		public static class Columns
+		{
+			public static readonly IntegerColumn FOLDERNUM = DatabaseColumn.Create<IntegerColumn>("foldernum", _tableDef);
+			/// <summary>
+			/// The time value uses a currency column and a decimal field rather than a date type,
+			/// so it is stored and compared as an exact fixed-point number.
+			/// </summary>
+			public static readonly CurrencyColumn KEYVALUETIME = DatabaseColumn.Create<CurrencyColumn>("keyvaluetime", _tableDef);
+			public static readonly IntegerColumn KEYSETNUM = DatabaseColumn.Create<IntegerColumn>("keysetnum", _tableDef);
+			
+			public static readonly AllColumns All = DatabaseColumn.Create(new DatabaseColumn[]
+			{
+				FOLDERNUM,
+				KEYVALUETIME,
+				KEYSETNUM
+			});
+		}
+		
+		public static class ColumnNames
+		{
+			public const string FOLDERNUM = "foldernum";
+			public const string KEYVALUETIME = "keyvaluetime";
+			public const string KEYSETNUM = "keysetnum";
+		}
+
+		private long _foldernum;
+		private decimal _keyvaluetime;
+		private long _keysetnum;
+		
+		[NonSerialized]
+		private static TableDefinition _tableDef = initTableDef();
+		private static string _tableName;
+
+		protected override Meldanix.Data.TableDefinition GetTableDefinition()
+		{
+			return _tableDef;
+		}
+		public long foldernum
+		{
+			get
+			{
+				return _foldernum;
+			}
+			set
+			{
+				base.setFieldIfDifferent<long>(ref _foldernum, value, "foldernum" );
+			}
+		}
+		public decimal keyvaluetime
+		{
+			get
+			{
+				return _keyvaluetime;
+			}
+			set
+			{
+				base.setFieldIfDifferent<decimal>(ref _keyvaluetime, value, "keyvaluetime" );
+			}
+		}
+		public long keysetnum
+		{
+			get
+			{
+				return _keysetnum;
+			}
+			set
+			{
+				base.setFieldIfDifferent<long>(ref _keysetnum, value, "keysetnum" );
+			}
+		}
+
+		public static string TableName
+		{
+			get
+			{
+				if (_tableName == null)
+					_tableName = typeof(folderkeyitemtime).Name;
+				return _tableName;
+			}
+		}
+
+		protected override void InitializeColumns(DatabaseColumnBuilder builder)
+		{
+			builder.SetMapAction((IDataObjectMapper objectMapper) =>
+			{
+				// Backing fields are mapped by reference, so values loaded from the database do
+				// not pass through the change-tracking setters.
+				objectMapper.MapColumn(ref _foldernum, Columns.FOLDERNUM);
+				objectMapper.MapColumn(ref _keyvaluetime, Columns.KEYVALUETIME);
+				objectMapper.MapColumn(ref _keysetnum, Columns.KEYSETNUM);
+			});
+		}
+
+		public override void SetMaxnumKey(string dataSourceName)
+        {
+		}
+
+		public override bool UseNonStandardKeyGeneration
+		{
+			get
+			{
+				return false;
+			}
+		}
+        internal static Meldanix.Data.TableDefinition initTableDef()
+        {
+            ColumnDefinition p0 = new ColumnDefinition("foldernum", Meldanix.Data.DataType.Integer);
+			p0.Property = "_foldernum";
+			p0.IsPrimary = true;
+			p0.IsIdentity = false;
+			p0.MaxNumKey = 0;
+            ColumnDefinition p1 = new ColumnDefinition("keyvaluetime", Meldanix.Data.DataType.Currency);
+			p1.Property = "_keyvaluetime";
+			p1.IsPrimary = false;
+			p1.IsIdentity = false;
+			p1.MaxNumKey = 0;
+            ColumnDefinition p2 = new ColumnDefinition("keysetnum", Meldanix.Data.DataType.Integer);
+			p2.Property = "_keysetnum";
+			p2.IsPrimary = false;
+			p2.IsIdentity = false;
+			p2.MaxNumKey = 0;
+            IndexDefinition[] indicies = new IndexDefinition[2];
+            // The first index leads with the folder and the second leads with the time value, so a
+            // search can seek on either column. Neither index is unique.
+            indicies[0] = new IndexDefinition("folderkeyitemtime1", new  ColumnDefinition[]{p0, p1}, Meldanix.Data.DbSpace.Indexes);
+
+            indicies[1] = new IndexDefinition("folderkeyitemtime2", new  ColumnDefinition[]{
+p1, p0}, Meldanix.Data.DbSpace.Indexes);
+			
+            TableDefinition tableDef =new Meldanix.Data.TableDefinition("folderkeyitemtime", new ColumnDefinition[]{p0, p1, p2}, indicies, Meldanix.Data.DbSpace.Tables, typeof(folderkeyitemtime), "dranerel");
+			
+            return tableDef;
+        }
+    }
+}

@@ -1,0 +1,143 @@
+using System;
+using Meldanix.Data;
+using Meldanix.Global;
+
+namespace FenteLor
+{
+    [System.Serializable]
+    public sealed partial class rafacilityxranpi : DataObject
+    {
+        #region SchemaSetup 
+
+        private long _rafacilitynum;
+
+        private long _ranpinum;
+
+        /// <summary>
+        /// Static initializer must stay ahead of code that reads Columns, since those handles are
+        /// built from _tableDef.
+        /// </summary>
+        [field:NonSerialized()]
+        private static TableDefinition _tableDef = initTableDef();
+
+        /// <summary>
+        /// Filled lazily from the class name, so renaming the class renames the reported table.
+        /// </summary>
+        private static string _tableName;
+
+        protected override TableDefinition GetTableDefinition()
+        {
+            return _tableDef;
+        }
+
+        public long rafacilitynum
+		{
+			get { return _rafacilitynum; }
+			// Only marks the field changed when the value differs, so assigning the same number
+			// does not make the row dirty.
+			set { setFieldIfDifferent(ref _rafacilitynum, value, "rafacilitynum"); }
+		}
+        
+        public long ranpinum
+		{
+			get { return _ranpinum; }
+			set { setFieldIfDifferent(ref _ranpinum, value, "ranpinum"); }
+		}
+		
+		public static string TableName
+        {
+            get
+            {
+                if (_tableName == null)
+                {
+                    _tableName = typeof(rafacilityxranpi).Name;
+                }
+                return _tableName;
+            }
+        }
+
+		/// <summary>
+		/// Each MapColumn pairs a backing field with its column; a column left out here is never
+		/// read or written.
+		/// </summary>
+		protected override void InitializeColumns(DatabaseColumnBuilder builder)
+		{
+			builder.SetMapAction(objectMapper => 
+			{
+				objectMapper.MapColumn(ref _rafacilitynum, Columns.RAFACILITYNUM);
+				objectMapper.MapColumn(ref _ranpinum, Columns.RANPINUM);
+			});
+		}
+		
+		/// <summary>
+		/// Intentionally empty: neither column is a primary key, so no legacy key is generated for
+		/// this link table.
+		/// </summary>
+		public override void SetMaxnumKey(string dataSourceName)
+		{
+		}
+
+        public override bool UseNonStandardKeyGeneration
+        {
+            get { return false; }
+        }
+
+        internal static TableDefinition initTableDef()
+		{
+			ColumnDefinition[] columns = new ColumnDefinition[]
+			{
+                 new ColumnDefinition(
+					name			: "rafacilitynum",
+					type			: DataType.Integer
+					,Property		: "_rafacilitynum"
+					,IsPrimary		: false
+					,IsIdentity		: false
+					,MaxNumKey		: 0
+					)
+				,new ColumnDefinition(
+					name			: "ranpinum",
+					type			: DataType.Integer
+					,Property		: "_ranpinum"
+					,IsPrimary		: false
+					,IsIdentity		: false
+					,MaxNumKey		: 0
+					)
+					
+			};
+
+			// Two separate non-unique indexes, one per column, so lookups from either side of the
+			// link are indexed.
+			IndexDefinition[] indexes = new IndexDefinition[]
+			{
+				new IndexDefinition(
+					name		: "rafacilityxranpi1",
+					dbSpace		: DbSpace.RA2008_INDEX,
+					columns		: new ColumnDefinition[] { columns[0] }
+				)
+,				new IndexDefinition(
+					name		: "rafacilityxranpi2",
+					dbSpace		: DbSpace.RA2008_INDEX,
+					columns		: new ColumnDefinition[] { columns[1] }
+				)
+			};
+
+			TableDefinition tableDef = new TableDefinition(
+					name		: "rafacilityxranpi",
+					dbSpace		: DbSpace.RA2008_INDEX,
+					columns		: columns,
+					indexes		: indexes,
+					schemaType	: typeof(rafacilityxranpi),
+					schemaGuid	: "dranerel"
+					);
+
+			return tableDef;
+		}
+        #endregion
+		
+		#region PublicMembers
+		public rafacilityxranpi() : base()
+		{
+		}
+		#endregion
+    }
+}

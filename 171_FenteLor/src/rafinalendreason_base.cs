@@ -1,0 +1,135 @@
+using System;
+using Meldanix.Data;
+using Meldanix.Global;
+
+namespace FenteLor
+{
+    [System.Serializable]
+    public sealed partial class rafinalendreason : DataObject
+    {
+        #region SchemaSetup 
+
+        private long _rafinalreasonnum;
+
+        /// <summary>
+        /// Starts at the shared default string rather than null, so an unset reason saves the
+        /// default value.
+        /// </summary>
+        private string _finalreasonstring = FenteLor.Common.Default.ONBASE_DEFAULT_STRING;
+
+        [field:NonSerialized()]
+        private static TableDefinition _tableDef = initTableDef();
+
+        private static string _tableName;
+
+        protected override TableDefinition GetTableDefinition()
+        {
+            return _tableDef;
+        }
+
+        public long rafinalreasonnum
+		{
+			get { return _rafinalreasonnum; }
+			set { setFieldIfDifferent(ref _rafinalreasonnum, value, "rafinalreasonnum"); }
+		}
+        
+        public string finalreasonstring
+		{
+			get { return _finalreasonstring; }
+			set { setFieldIfDifferent(ref _finalreasonstring, value, "finalreasonstring"); }
+		}
+		
+		public static string TableName
+        {
+            get
+            {
+                if (_tableName == null)
+                {
+                    _tableName = typeof(rafinalendreason).Name;
+                }
+                return _tableName;
+            }
+        }
+
+		protected override void InitializeColumns(DatabaseColumnBuilder builder)
+		{
+			builder.SetMapAction(objectMapper => 
+			{
+				objectMapper.MapColumn(ref _rafinalreasonnum, Columns.RAFINALREASONNUM);
+				objectMapper.MapColumn(ref _finalreasonstring, Columns.FINALREASONSTRING);
+			});
+		}
+		
+		/// <summary>
+		/// Assigns a legacy key only when the key is still zero, so a key set earlier or loaded
+		/// from the row is never replaced.
+		/// </summary>
+		public override void SetMaxnumKey(string dataSourceName)
+		{
+			// Zero stands for "not yet keyed"; a record whose real key is zero would be given a
+			// new one.
+			if (this.rafinalreasonnum == 0)
+			{
+				long rafinalreasonnum = KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.RAFinalReasonNum);
+				this.rafinalreasonnum = rafinalreasonnum;
+			}
+		}
+
+        public override bool UseNonStandardKeyGeneration
+        {
+            get { return false; }
+        }
+
+        internal static TableDefinition initTableDef()
+		{
+			ColumnDefinition[] columns = new ColumnDefinition[]
+			{
+                 new ColumnDefinition(
+					name			: "rafinalreasonnum",
+					type			: DataType.Integer
+					,Property		: "_rafinalreasonnum"
+					,IsPrimary		: true
+					,IsIdentity		: false
+					,MaxNumKey		: 447
+					)
+				,new ColumnDefinition(
+					name			: "finalreasonstring",
+					type			: DataType.Char
+					,length			: 100
+					,Property		: "_finalreasonstring"
+					,IsPrimary		: false
+					,IsIdentity		: false
+					,MaxNumKey		: 0
+					)
+					
+			};
+
+			IndexDefinition[] indexes = new IndexDefinition[]
+			{
+				new IndexDefinition(
+					name		: "rafinalendreason1",
+					dbSpace		: DbSpace.RA2008_INDEX,
+					columns		: new ColumnDefinition[] { columns[0] },
+					isUnique	: true
+				)
+			};
+
+			TableDefinition tableDef = new TableDefinition(
+					name		: "rafinalendreason",
+					dbSpace		: DbSpace.RA2008_INDEX,
+					columns		: columns,
+					indexes		: indexes,
+					schemaType	: typeof(rafinalendreason),
+					schemaGuid	: "dranerel"
+					);
+			return tableDef;
+		}
+        #endregion
+		
+		#region PublicMembers
+		public rafinalendreason() : base()
+		{
+		}
+		#endregion
+    }
+}

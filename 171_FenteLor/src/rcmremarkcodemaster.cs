@@ -1,0 +1,306 @@
+using Meldanix.Data;
+using FenteLor.Common;
+
+namespace FenteLor
+{
+	/// <summary> Auto-generated serializable data class for table "rcmremarkcodemaster" in the database. </summary>
+	[System.Serializable]
+	public sealed class rcmremarkcodemaster : DataObject
+	{
+		#region IDataObjectInfo Methods
+
+		protected override TableDefinition GetTableDefinition()
+		{
+			return _tableDef;
+		}
+
+		#endregion IDataObjectInfo Methods
+		#region Public Property Accessors
+
+		public long rcmrmkmasternum
+		{
+			get
+			{
+				return _rcmrmkmasternum;
+			}
+			set
+			{
+				setFieldIfDifferent(ref _rcmrmkmasternum, value);
+			}
+		}
+
+		public long rcmhostsystemnum
+		{
+			get
+			{
+				return _rcmhostsystemnum;
+			}
+			set
+			{
+				setFieldIfDifferent(ref _rcmhostsystemnum, value);
+			}
+		}
+
+		public long rcminsconum
+		{
+			get
+			{
+				return _rcminsconum;
+			}
+			set
+			{
+				setFieldIfDifferent(ref _rcminsconum, value);
+			}
+		}
+
+		public string remarkcode
+		{
+			get
+			{
+				return _remarkcode;
+			}
+			set
+			{
+				setFieldIfDifferent(ref _remarkcode, value);
+			}
+		}
+
+		public string rcmcomments
+		{
+			get
+			{
+				return _rcmcomments;
+			}
+			set
+			{
+				setFieldIfDifferent(ref _rcmcomments, value);
+			}
+		}
+
+		public long rcmactionnum
+		{
+			get
+			{
+				return _rcmactionnum;
+			}
+			set
+			{
+				setFieldIfDifferent(ref _rcmactionnum, value);
+			}
+		}
+
+		public static string TableName
+		{
+			get
+			{
+				if (_tableName == null)
+				{
+					_tableName = typeof(rcmremarkcodemaster).Name;
+				}
+				return _tableName;
+			}
+		}
+
+		#endregion Public Property Accessors
+		#region Local Variables
+
+		/// <summary>
+		/// Built first because the column objects in Columns are created against it.
+		/// </summary>
+		[System.NonSerialized]
+		private static TableDefinition _tableDef = initTableDef();
+		private long _rcmrmkmasternum;
+		private long _rcmhostsystemnum;
+		private long _rcminsconum;
+		/// <summary>
+		/// Text fields start at the shared default string, so a row inserted without them carries
+		/// that value instead of null.
+		/// </summary>
+		private string _remarkcode = Default.ONBASE_DEFAULT_STRING;
+		private string _rcmcomments = Default.ONBASE_DEFAULT_STRING;
+		private long _rcmactionnum;
+		private static string _tableName = null;
+
+		#endregion Local Variables
+		#region Columns Definition
+
+		public static class Columns
+		{
+			public static readonly IntegerColumn  RCMRMKMASTERNUM  = Meldanix.Data.DatabaseColumn.Create<IntegerColumn> ("rcmrmkmasternum",  _tableDef);
+			public static readonly IntegerColumn  RCMHOSTSYSTEMNUM = Meldanix.Data.DatabaseColumn.Create<IntegerColumn> ("rcmhostsystemnum", _tableDef);
+			public static readonly IntegerColumn  RCMINSCONUM      = Meldanix.Data.DatabaseColumn.Create<IntegerColumn> ("rcminsconum",      _tableDef);
+			public static readonly CharColumn     REMARKCODE       = Meldanix.Data.DatabaseColumn.Create<CharColumn>    ("remarkcode",       _tableDef);
+			public static readonly CharColumn     RCMCOMMENTS      = Meldanix.Data.DatabaseColumn.Create<CharColumn>    ("rcmcomments",      _tableDef);
+			public static readonly IntegerColumn  RCMACTIONNUM     = Meldanix.Data.DatabaseColumn.Create<IntegerColumn> ("rcmactionnum",     _tableDef);
+
+			public static readonly AllColumns     All              = Meldanix.Data.DatabaseColumn.Create(RCMRMKMASTERNUM,
+			                                                                                         RCMHOSTSYSTEMNUM,
+			                                                                                         RCMINSCONUM,
+			                                                                                         REMARKCODE,
+			                                                                                         RCMCOMMENTS,
+			                                                                                         RCMACTIONNUM);
+		}
+
+		public static class ColumnNames
+		{
+			public const string RCMRMKMASTERNUM  = "rcmrmkmasternum";
+			public const string RCMHOSTSYSTEMNUM = "rcmhostsystemnum";
+			public const string RCMINSCONUM      = "rcminsconum";
+			public const string REMARKCODE       = "remarkcode";
+			public const string RCMCOMMENTS      = "rcmcomments";
+			public const string RCMACTIONNUM     = "rcmactionnum";
+		}
+
+		#endregion Columns Definition
+		#region Column Initializer
+
+		/// <summary>
+		/// Six fields map in the declared column order; a new column needs a field, a Columns
+		/// entry, a ColumnNames constant, a definition and a line here.
+		/// </summary>
+		protected override void InitializeColumns (DatabaseColumnBuilder builder)
+		{
+			builder.SetMapAction((objectMapper) =>
+			{
+				objectMapper.MapColumn (ref _rcmrmkmasternum,  Columns.RCMRMKMASTERNUM);
+				objectMapper.MapColumn (ref _rcmhostsystemnum, Columns.RCMHOSTSYSTEMNUM);
+				objectMapper.MapColumn (ref _rcminsconum,      Columns.RCMINSCONUM);
+				objectMapper.MapColumn (ref _remarkcode,       Columns.REMARKCODE);
+				objectMapper.MapColumn (ref _rcmcomments,      Columns.RCMCOMMENTS);
+				objectMapper.MapColumn (ref _rcmactionnum,     Columns.RCMACTIONNUM);
+			});
+		}
+
+		#endregion Column Initializer
+		#region MaxnumKey Implementation
+
+		/// <summary>
+		/// Fills rcmrmkmasternum only while it is zero; any nonzero value set by the caller is left
+		/// untouched.
+		/// </summary>
+		public override void SetMaxnumKey (string dataSourceName)
+		{
+// Primary keys not set by OnBase during insert and this table has a single
+// primary key, so attempt to respect its max num key.
+if (rcmrmkmasternum == 0)
+{
+// Key drawn from the shared legacy generator for the given data source, so separate records do not
+// reuse a key.
+long maxnumKey = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementRemarkCodeMasterNum);
+rcmrmkmasternum = maxnumKey;
+}
+		}
+
+		#endregion MaxnumKey Implementation
+		#region NonStandardKeyGeneration Implementation
+
+		public override bool UseNonStandardKeyGeneration
+		{
+			get
+			{
+				return false;
+			}
+		}
+
+		#endregion NonStandardKeyGeneration Implementation
+		#region Initialize Table Definition
+
+		internal static TableDefinition initTableDef ()
+		{
+			// Primary key without identity, so the database will not generate it and SetMaxnumKey
+			// must run before insert.
+			var columns =
+				new ColumnDefinition[]
+				{
+					new ColumnDefinition
+					(
+						name:         "rcmrmkmasternum",
+						type:          DataType.Long,
+						property:     "_rcmrmkmasternum",
+						isPrimary:     true,
+						isIdentity:    false,
+						maxnumKey:     1060
+					),
+					new ColumnDefinition
+					(
+						name:         "rcmhostsystemnum",
+						type:          DataType.Long,
+						property:     "_rcmhostsystemnum",
+						isPrimary:     false,
+						isIdentity:    false
+					),
+					new ColumnDefinition
+					(
+						name:         "rcminsconum",
+						type:          DataType.Long,
+						property:     "_rcminsconum",
+						isPrimary:     false,
+						isIdentity:    false
+					),
+					new ColumnDefinition
+					(
+						name:        "remarkcode",
+						type:         DataType.Char,
+						size:         10,
+						property:    "_remarkcode",
+						isPrimary:    false,
+						isIdentity:   false
+					),
+					new ColumnDefinition
+					(
+						name:        "rcmcomments",
+						type:         DataType.Char,
+						size:         255,
+						property:    "_rcmcomments",
+						isPrimary:    false,
+						isIdentity:   false
+					),
+					new ColumnDefinition
+					(
+						name:         "rcmactionnum",
+						type:          DataType.Long,
+						property:     "_rcmactionnum",
+						isPrimary:     false,
+						isIdentity:    false
+					)
+				};
+
+			// Unlike the other tables here, both indexes and the table itself sit in the Index
+			// data space.
+			var indexes = new IndexDefinition[]
+				{
+					new IndexDefinition
+					(
+						new ColumnDefinition[]
+						{
+							columns[0],
+						},
+						isUnique:  true,
+						dbSpace:    DbSpace.Index,
+						name:      "rcmremarkcodemaster1",
+						tableName: "rcmremarkcodemaster"
+					),
+					new IndexDefinition
+					(
+						new ColumnDefinition[]
+						{
+							columns[1],
+						},
+						dbSpace:   DbSpace.Index,
+						name:      "rcmremarkcodemaster2",
+						tableName: "rcmremarkcodemaster"
+					),
+				};
+
+			var tableDef = new TableDefinition(name:        "rcmremarkcodemaster",
+			                                   columns:      columns,
+			                                   indexes:      indexes,
+			                                   dbSpace:      DbSpace.Index,
+			                                   classType:    typeof(rcmremarkcodemaster),
+			                                   prefix:       "dranerel");
+			return tableDef;
+		}
+
+		#endregion Initialize Table Definition
+	}
+}

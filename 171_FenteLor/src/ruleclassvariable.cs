@@ -1,0 +1,112 @@
+using System;
+using System.IO;
+
+using Meldanix.ADCU;
+using Meldanix.Data;
+using Meldanix.Data.Extensions;
+using FenteLor.Common;
+using FenteLor.IO;
+
+namespace FenteLor {
+    /// <summary>
+    /// Link table between rule classes and variables. One row pairs one ruleclassnum with one
+    /// variablenum.
+    /// </summary>
+    [Serializable()]
+    public sealed class ruleclassvariable : DataObject {
+
+        public static class Columns {
+            public static readonly IntegerColumn RULECLASSNUM = DatabaseColumn.Create<IntegerColumn>(ColumnNames.RULECLASSNUM, _tableDef);
+            public static readonly IntegerColumn VARIABLENUM = DatabaseColumn.Create<IntegerColumn>(ColumnNames.VARIABLENUM, _tableDef);
+            public static readonly AllColumns All = DatabaseColumn.Create(RULECLASSNUM, VARIABLENUM);
+        }
+
+        public static class ColumnNames {
+            public const string RULECLASSNUM = "ruleclassnum";
+            public const string VARIABLENUM = "variablenum";
+        }
+
+        #region Fields
+        [NonSerialized()]
+        private static TableDefinition _tableDef = initTableDef();
+
+        /// <summary>
+        /// Both keys start at 0, and nothing here assigns them. The caller must set both before
+        /// saving.
+        /// </summary>
+        private long _ruleclassnum = 0;
+        private long _variablenum = 0;
+        private static string _tableName;
+        #endregion
+
+        #region Accessors
+        protected override TableDefinition GetTableDefinition() {
+            return _tableDef;
+        }
+        public long ruleclassnum {
+            get { return _ruleclassnum; }
+            set { setFieldIfDifferent(ref _ruleclassnum, value,"ruleclassnum"); }
+        }
+
+        public long variablenum {
+            get { return _variablenum; }
+            set { setFieldIfDifferent(ref _variablenum, value,"variablenum"); }
+        }
+        #endregion
+
+        public static String TableName {
+            get {
+                if (_tableName == null) {
+                    _tableName = typeof(ruleclassvariable).Name;
+                }
+                return _tableName;
+            }
+        }
+
+        #region Initializer methods
+
+        protected override void InitializeColumns(DatabaseColumnBuilder builder) {
+            builder.SetMapAction(objectMapper => {
+                objectMapper.MapColumn(ref _ruleclassnum, Columns.RULECLASSNUM);
+                objectMapper.MapColumn(ref _variablenum, Columns.VARIABLENUM);
+            });
+        }
+
+        /// <summary>
+        /// Left empty because neither column is drawn from the key generator. Both values come from
+        /// the rows being linked.
+        /// </summary>
+        public override void SetMaxnumKey(string dataSourceName) {
+        }
+
+        public override bool UseNonStandardKeyGeneration {
+            get { return false; }
+        }
+
+        internal static TableDefinition initTableDef() {
+            ColumnDefinition[] col = new ColumnDefinition[2];
+            IndexDefinition[] index = new IndexDefinition[1];
+
+            // Both columns form the primary key, and neither has a MaxNumKey.
+            col[0] = new ColumnDefinition("ruleclassnum", DataType.Int);
+            col[0].Property = "_ruleclassnum";
+            col[0].IsPrimary = true;
+            col[0].IsIdentity = false;
+            col[0].MaxNumKey = 0;
+            col[1] = new ColumnDefinition("variablenum", DataType.Int);
+            col[1].Property = "_variablenum";
+            col[1].IsPrimary = true;
+            col[1].IsIdentity = false;
+            col[1].MaxNumKey = 0;
+
+            // The unique index spans both columns. The same variable may belong to many classes,
+            // but a given pair can occur only once.
+            index[0] = new IndexDefinition("ruleclassvariable1", new ColumnDefinition[] { col[0], col[1] }, DbSpace.Data);
+            index[0].IsUnique = true;
+
+            TableDefinition tableDef = new TableDefinition("ruleclassvariable", col, index, DbSpace.Data, typeof(ruleclassvariable), "dranerel");
+            return tableDef;
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,27 @@
+namespace Meldanix.Core.ServiceHandlers.Enumerations
+{
+	/// <summary>
+	/// Backed by long; the explicit values identify each context.
+	/// </summary>
+	public enum Contexts : long
+	{
+		Undefined = 0,
+		Workflow = 1,
+		WorkView = 2,
+		StatusView = 3,
+		MedRecords = 4,
+		Foldering = 5,
+		Envelopes = 6,
+		KnowledgeTransfer = 7,
+		KnowledgeTransferOnly = 8,
+		Collaboration = 9,
+		Staple = 10,
+		Indexing = 11,
+		DocumentTemplate = 12,
+		DocPop = 13,
+		PDFPop = 14,
+		FormPop = 15,
+		HealthcareWebViewer = 16,
+		OnBaseApps = 17
+	}
+}

@@ -1,0 +1,82 @@
+using System;
+
+namespace Meldanix.Core.ServiceHandlers.Enumerations
+{
+	/// <summary>
+	/// Values are implicit by position, so obsolete members must stay in place or every later value
+	/// shifts; add new options at the end.
+	/// </summary>
+	public enum MenuOption : long
+	{
+		ActiveMessageItems,
+		Admin,
+		AllWorkspaces,
+		[Obsolete("EDM Briefcase has been removed from the Web Client")]
+		Briefcase,
+		[Obsolete("EDM Briefcase has been removed from the Web Client")]
+		BriefcaseOptions,
+		CadServices,
+		ClientSettings,
+		Collaboration,
+		CompletedMessageItems,
+		ComplianceTesting,
+		CustomQuery,
+		DataMining,
+		Diagnostics,
+		DigitalSignatures,
+		DistributionRecipients,
+		Document,
+		DocumentComposition,
+		DocumentMaintenance,
+		DocumentPackaging,
+		DocumentTemplates,
+		EDM,
+		EISWorkflowMessaging,
+		Envelopes,
+		FindWorkspace,
+		Folders,
+		FullTextIndexingService,
+		IndexScannedBatch,
+		InfoPath,
+		KnowledgeTransfer,
+		LockedObjects,
+		ImportHistory,
+		Mailbox,
+		Maps,
+		Message,
+		MyLayouts,
+		NewForm,
+		OpenAdmin,
+		OpenFolders,
+		OpenKnowledgeTransfer,
+		OpenMapViewer,
+		OpenReportingDashboards,
+		OpenWAM,
+		OpenWorkflow,
+		OpenWorkView,
+		Options,
+		Password,
+		PhysicalRecordsManagement,
+		RecordsManagement,
+		ReportingDashboards,
+		RetrieveDocument,
+		RetrieveDocumentByHandle,
+		RetrieveSpecificDocument,
+		Scan,
+		SignaturePadInterface,
+		StatusView,
+		TrashCan,
+		Upload,
+		User,
+		Users,
+		Verity,
+		VersionControl,
+		WAM,
+		WebClient,
+		Workflow,
+		WorkView,
+		ImageForms,
+		UnityForms,
+        VirtualPrinterDriver
+	}
+}

@@ -1,0 +1,12 @@
+namespace Meldanix.Types
+{
+    /// <summary>
+    /// Implicit values count up from None = 0.
+    /// </summary>
+    public enum ClientVersion
+    {
+        None = 0,
+        Version1,
+        Version2
+    }
+}

@@ -1,0 +1,15 @@
+namespace Meldanix.Types.Security.Cryptography.Legacy
+{
+	/// <summary>
+	/// The explicit values are persisted identifiers and must stay as they are.
+	/// </summary>
+	internal enum CryptoAlgorithm
+	{
+		RC4 = 1
+	}
+
+	internal enum OneWayAlgorithm
+	{
+		OBSHA = 0
+	}
+}

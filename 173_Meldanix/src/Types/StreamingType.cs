@@ -1,0 +1,13 @@
+namespace Meldanix.Types
+{
+    /// <summary>
+    /// Uninitialized is -1 so that 0 remains a real direction.
+    /// </summary>
+    public enum StreamingType
+    {
+        Uninitialized = -1,
+        Downloading = 0,
+        Uploading = 1,
+        RemoveOnly = 2
+    }
+}

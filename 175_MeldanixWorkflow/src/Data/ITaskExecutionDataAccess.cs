@@ -1,0 +1,45 @@
+using System.Collections.Immutable;
+using Meldanix.Data;
+using Meldanix.Logging;
+using FenteLor;
+using Meldanix.Types;
+using Meldanix.Workflow.InteroperationTasks;
+using Meldanix.Workflow.MedicalRecords;
+using Meldanix.Workflow.PropertyBags;
+using Meldanix.Workflow.SchemaEnums;
+using Meldanix.Workflow.Scheduler;
+using Meldanix.Workflow.Shared;
+using Meldanix.Workflow.StudioLogs;
+using Meldanix.Workflow.Plugins;
+using Meldanix.Workflow.Portfolios;
+using Meldanix.Workflow.WFLogs;
+using Meldanix.Workflow.LoadBalancer;
+using Meldanix.Workflow.ApplicationTask;
+using Meldanix.Workflow.Canvas;
+using Meldanix.Workflow.AuditTrail;
+using Meldanix.Workflow.IDE;
+using Meldanix.Workflow.Internal;
+using Meldanix.Notification;
+using Meldanix.Workflow.WorkItemQueue;
+
+#nullable enable
+
+namespace Meldanix.Workflow.Data
+{
+	/// <summary>
+	/// Membership checks that are used while executing tasks.
+	/// </summary>
+	interface ITaskExecutionDataAccess
+	{
+		/// <summary>
+		/// The user group check optionally narrows the result by institution. A null institutionID
+		/// applies no institution filter.
+		/// </summary>
+		bool IsUserMemberOf(string dataSourceName, IUser user, IUserGroup userGroup, long? institutionID);
+
+		/// <summary>
+		/// The role check takes no institution argument.
+		/// </summary>
+		bool IsUserMemberOf(string dataSourceName, IUser user, IRole role);
+	}
+}

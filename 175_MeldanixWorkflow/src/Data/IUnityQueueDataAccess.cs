@@ -1,0 +1,44 @@
+using System.Collections.Immutable;
+using Meldanix.Data;
+using Meldanix.Logging;
+using FenteLor;
+using Meldanix.Types;
+using Meldanix.Workflow.InteroperationTasks;
+using Meldanix.Workflow.MedicalRecords;
+using Meldanix.Workflow.PropertyBags;
+using Meldanix.Workflow.SchemaEnums;
+using Meldanix.Workflow.Scheduler;
+using Meldanix.Workflow.Shared;
+using Meldanix.Workflow.StudioLogs;
+using Meldanix.Workflow.Plugins;
+using Meldanix.Workflow.Portfolios;
+using Meldanix.Workflow.WFLogs;
+using Meldanix.Workflow.LoadBalancer;
+using Meldanix.Workflow.ApplicationTask;
+using Meldanix.Workflow.Canvas;
+using Meldanix.Workflow.AuditTrail;
+using Meldanix.Workflow.IDE;
+using Meldanix.Workflow.Internal;
+using Meldanix.Notification;
+using Meldanix.Workflow.WorkItemQueue;
+
+#nullable enable
+
+namespace Meldanix.Workflow.Data
+{
+	/// <summary>
+	/// Lists users assigned to an item in a load-balanced Unity queue.
+	/// </summary>
+	interface IUnityQueueDataAccess
+	{
+		/// <summary>
+		/// The three variants resolve assignments by user, by user group or by role. The item is
+		/// identified by ID, class and type.
+		/// </summary>
+		ICoreObjectList<IUserInfo> GetUsersAssignedToItemInLoadBalancedUnityQueueByUser(string dataSourceName, long queueID, long workItemID, long workItemClassID, WorkItemType workItemType);
+
+		ICoreObjectList<IUserInfo> GetUsersAssignedToItemInLoadBalancedUnityQueueByUserGroup(string dataSourceName, long queueID, long workItemID, long workItemClassID, WorkItemType workItemType);
+
+		ICoreObjectList<IUserInfo> GetUsersAssignedToItemInLoadBalancedUnityQueueByRole(string dataSourceName, long queueID, long workItemID, long workItemClassID, WorkItemType workItemType);
+	}
+}

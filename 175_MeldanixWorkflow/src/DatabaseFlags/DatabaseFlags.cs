@@ -1,0 +1,539 @@
+using System;
+
+namespace Meldanix.Workflow.DatabaseFlags
+{
+    #pragma warning disable RCS1154 // Sort enum members.
+    #pragma warning disable RECS0029 // If statement affects nothing.
+    #pragma warning disable CS1591 // All enums in this file are internal and will not have xml documentation.
+    /// <summary>
+    /// One flags type shared by many kinds of action, so the meaning of a bit depends on the action
+    /// that reads it. Many members share a value, so testing a bit cannot tell them apart, and a
+    /// ToString of a value prints whichever name the runtime picks.
+    /// </summary>
+    [Flags]
+    public enum ActionFlags : long
+    {
+        /// <summary>
+        /// InheritKeywords, EnableDocumentTypeOnly, UseSpecifiedAddress and the other members set
+        /// to 1 are the same bit, so setting one sets them all.
+        /// </summary>
+        InheritKeywords                         = 0x00000001,
+        EnableDocumentTypeOnly                  = 0x00000001,
+        UseSpecifiedAddress                     = 0x00000001,
+        UseUsersAddress                         = 0x00000002,
+        FromKeyword                             = 0x00000002,
+        BreakAll                                = 0x00000004,
+        DisplaySeparate                         = 0x00000010,
+        AllowWildCards                          = 0x00000010,
+        UseCurrentDate                          = 0x00000020,
+        FromRelatedKeyword                      = 0x00000040,
+        KeepCommonKeywords                      = 0x00000080,
+        UseDocumentHandle                       = 0x00000100,
+        FillDocumentHandle                      = 0x00000200,
+        HidePrintDialog                         = 0x00000400,
+        Disabled                                = 0x00000800,
+        Breakpoint                              = 0x00001000,
+        UseTopLevelWindow                       = 0x00002000,
+        DisplayForInput                         = 0x00004000,
+        SuppressRefresh                         = 0x00008000,
+        RemoveDocumentFromWorkflow              = 0x00010000,
+        ReInsertIntoWorkflow                    = 0x00020000,
+        ClearKeywords                           = 0x00040000,
+        ReplaceKeywords                         = 0x00080000,
+        AutoIndex                               = 0x00100000,
+        PrimaryPane                             = 0x00100000,
+        ResolveDocumentType                     = 0x00200000,
+        UseActiveKeywords                       = 0x00400000,
+        UsePageRangeForPrinting                 = 0x00800000,
+        LogExecution                            = 0x40000000,
+        /// <summary>
+        /// The high bit of the low 32 is written as a negative long, so it sign-extends: the stored
+        /// value is 0xFFFFFFFF80000000. It tests equal to PurgeDocAllDocTypes and AddDocument, and
+        /// it also sets every bit from 32 to 63.
+        /// </summary>
+        AttachRelated                           = -0x80000000L,
+        SaveOnSubmit                            = 0x00000400,
+        InitiateWFOnSubmitForm                  = 0x00008000,
+        CopyDocHandleToProperty                 = 0x00800000,
+        ConstantValue                           = 0x00000001,
+        DecrementValue                          = 0x00000001,
+        UseRealName                             = 0x00000001,
+        NoOverwrite                             = 0x00000001,
+        UseArray                                = 0x00000010,
+        FromWorkItemProperty                    = 0x00000008,
+        DeleteEmptyValues                       = 0x00000080,
+        ReadingGroupUsePreviousRevision         = 0x00000001,
+        ReadingGroupUseGroup                    = 0x00000002,
+        ReadingGroupImportant                   = 0x00000010,
+        PrintFirstRevision                      = 0x00400000,
+        InheritSelected                         = 0x00000008,
+        UseUserID                               = 0x00000001,
+        UseUserName                             = 0x00000002,
+        UseUserRealName                         = 0x00000004,
+        /// <summary>
+        /// A zero member can never be tested with HasFlag, because it always returns true. Mask the
+        /// field with KeyValueFromMask and compare the result with == instead.
+        /// </summary>
+        KeyValueFromSpecificValue               = 0x00000000,
+        KeyValueFromProperty                    = 0x00000001,
+        KeyValueFromKeyword                     = 0x00000002,
+        /// <summary>
+        /// The two low bits hold a value from 0 to 3, not separate flags. For example, (flags &amp;
+        /// KeyValueFromMask) == KeyValueFromKeyword selects 2.
+        /// </summary>
+        KeyValueFromMask                        = 0x00000003,
+        /// <summary>
+        /// Bits 4 to 7 hold one of the Version* values below. Compare (flags &amp;
+        /// StampVersionFrom) against them, since VersionFromProp (0x30) contains both
+        /// VersionConfigured and VersionFromKeyword.
+        /// </summary>
+        StampVersionFrom                        = 0x000000F0,
+        VersionDialog                           = 0x00000000,
+        VersionConfigured                       = 0x00000010,
+        VersionFromKeyword                      = 0x00000020,
+        VersionFromProp                         = 0x00000030,
+        StampNoBreak                            = 0x00000004,
+        CancelAllForms                          = 0x00000010,
+        BreakTopDocument                        = 0x00000010,
+        BreakTimer                              = 0x00000001,
+        DoNotBreakProcessing                    = 0x00000004,
+        BreakOnError                            = 0x00000001,
+        EnableDocFileTypeCombos                 = 0x00200000,
+        AllowModifyKeywords                     = 0x04000000,
+        AllowInitiateWorkflow                   = 0x08000000,
+        InitiateWorkflowDefaultOn               = 0x10000000,
+        InitiateWorkflowDefaultOff              = 0x20000000,
+        ForceDocStorage                         = 0x00000010,
+        ForceDocType                            = 0x00000020,
+        DisableImportDlg                        = 0x00000040,
+        ForcePreview                            = 0x00000080,
+        Interactive                             = 0x00000100,
+        OverrideTemplate                        = 0x00000200,
+        BatchServices                           = 0x00000400,
+        Synchronous                             = 0x00002000,
+        NewTemplates                            = 0x00004000,
+        PurgeDocAllDocTypes                     = -0x80000000L,
+        UseDocumentDiskGroup                    = 0x08000000,
+        UseKeywordDiskGroup                     = 0x10000000,
+        KeyContainsDiskGroupID                  = 0x20000000,
+        ReadingGroupOneGroup                    = 0x00000002,
+        ReadingGroupAllRevisions                = 0x00000008,
+        RemoveUserAssignments                   = 0x00000010,
+        BreakCurrentDocOnly                     = 0x00000020,
+        doNotCheckIn                            = 0x00000010,
+        CreateNewDocumentFromSelectedPages      = 0x00000001,
+        BreakDocumentOnEachPage                 = 0x00000002,
+        SplitDocumentInheritAllKeys             = 0x00000100,
+        SplitDocumentInheritSelectedKeys        = 0x00000200,
+        SplitDocumentInheritNotes               = 0x00010000,
+        SplitDocumentInitWF                     = 0x00020000,
+        SplitDocumentAllowModifyKeys            = 0x00040000,
+        SplitDocumentInheritKeys                = 0x00080000,
+        /// <summary>
+        /// This is a two-bit selector like KeyValueFromMask. SetPriorityFromSpecificValue is 0, so
+        /// it only means "specific value" after masking.
+        /// </summary>
+        SetPriorityFromMask                     = 0x00000003,
+        SetPriorityFromSpecificValue            = 0x00000000,
+        SetPriorityFromFromProperty             = 0x00000001,
+        SetPriorityFromFromKeyword              = 0x00000002,
+        DoNotChangeDocumentType                 = 0x01000000,
+        DoNotExpandAutofill                     = 0x02000000,
+        EnableReverseKeysetLookup               = 0x04000000,
+        DisplayDocumentTypeReadOnly             = 0x08000000,
+        ResetToUpdate                           = 0x00000001,
+        CreateFileCreatePDFFile                 = 0x00000001,
+        CreateFileCreateTiffFile                = 0x00000002,
+        CreateFileSaveFileAsRendition           = 0x00000100,
+        CreateFileSaveFileAsNewDocument         = 0x00000200,
+        CreateFileInheritKeywords               = 0x00010000,
+        CreateFileInheritNotes                  = 0x00020000,
+        CreateFileInitiateWorkflow              = 0x00040000,
+        CreateFileInheritAllKeywords            = 0x01000000,
+        CreateFileInheritSelectedKeywords       = 0x02000000,
+        CreateFileKeepColor                     = 0x04000000,
+        AddNewSecondaryValues                   = 0x00000010,
+        PromptUser                              = 0x00000020,
+        /// <summary>
+        /// DateFromKeyword equals DateFromMask (3). Testing a bit with HasFlag(DateFromConst) is
+        /// also true for DateFromKeyword, so compare the masked value instead.
+        /// </summary>
+        DateFromMask                            = 0x00000003,
+        DefaultDate                             = 0x00000000,
+        DateFromConst                           = 0x00000001,
+        DateFromProp                            = 0x00000002,
+        DateFromKeyword                         = 0x00000003,
+        None                                    = 0x00000000,
+        InheritNotificationOptions              = 0x00000001,
+        InheritUsers                            = 0x00000002,
+        InheritDocumentRights                   = 0x00000004,
+        InheritWorkviewRights                   = 0x00000008,
+        InheritThreadRights                     = 0x00000010,
+        InheritMeetingRights                    = 0x00000020,
+        InheritAdministrationRights             = 0x00000040,
+        AddDocument                             = -0x80000000L,
+        /// <summary>
+        /// The owner source lives in the low four bits, 0 to 4 are in use. Compare (flags &amp;
+        /// OwnerFromMask) with the OwnerFrom* values.
+        /// </summary>
+        OwnerFromMask                           = 0x0000000F,
+        OwnerFromSpecificValue                  = 0x00000000,
+        OwnerFromProperty                       = 0x00000001,
+        OwnerFromKeyword                        = 0x00000002,
+        OwnerCurrentUser                        = 0x00000003,
+        OwnerSameAsInQueue                      = 0x00000004,
+        PopulateHTMLKeywords                    = 0x00000001,
+        AllowToAddFields                        = 0x00000002,
+        HideCancelButton                        = 0x00000004,
+        AllowUserToCancel                       = 0x00000001,
+        UseCustomPrompt                         = 0x00000010,
+        LockRelatedDocument                     = 0x00000200,
+        DocuSignSuppressNotifications           = 0x00008000,
+        DocuSignLaunchEmbeddedSend              = 0x00010000
+    }
+
+    /// <summary>
+    /// This enum has no [Flags] attribute, yet its values are separate bits, so combined values
+    /// print as numbers.
+    /// </summary>
+    public enum CopyKeywordsFlags : long
+    {
+        KeepCommonKeywords                      = 0x00000001,
+        DeleteAllKeywords                       = 0x00000004,
+        DeleteCommonKeywords                    = 0x00000008,
+        DeleteIfNewValueNotBlank                = 0x00000010,
+        KeepSelectedKeywords                    = 0x00000040,
+        DeleteSelectedKeywords                  = 0x00000080
+    }
+
+    /// <summary>
+    /// Lifecycle options packed into one long. Bits 0x2 to 0x8 and 0x200 to 0x8000 are unused here.
+    /// </summary>
+    [Flags]
+    public enum LifeCycleFlags : long
+    {
+        ConfigLocked                   = 0x00000001,
+        ClassicThickClientOnly         = 0x00000010,
+        CoreBasedOnly                  = 0x00000020,
+        WebDav                         = 0x00000040,
+        LogConfigChanges               = 0x00000080,
+        DoNotShowItemsInAllQueues      = 0x00000100,
+        UnityLifeCycle                 = 0x00010000,
+        Ownership                      = 0x00020000,
+        Disabled                       = 0x00040000,
+        Institutional                  = 0x02000000
+    }
+
+    /// <summary>
+    /// The low bits give the operation (Add, Remove or RemoveAll), and bits 16 to 18 give the kind
+    /// of member the entry concerns.
+    /// </summary>
+    [Flags]
+    public enum LoadBalancingLogFlags : int
+    {
+        Add                            = 0x00000001,
+        Remove                         = 0x00000002,
+        RemoveAll                      = 0x00000004,
+        User                           = 0x00010000,
+        UserGroup                      = 0x00020000,
+        Role                           = 0x00040000
+    }
+
+    /// <summary>
+    /// Values fit in 32 bits but the type is ulong, so a value read as a signed long has to be
+    /// cast. Bits 0x8000, 0x20000 and 0x400000 are unassigned.
+    /// </summary>
+    [Flags]
+    public enum TaskListFlags : ulong
+    {
+        BreakOnSuccess              = (ulong)0x0000000000000001,
+        BreakOnFailure              = (ulong)0x0000000000000002,
+        PasswordTaskList            = (ulong)0x0000000000000004,
+        PasswordDocument            = (ulong)0x0000000000000008,
+        ContinueAfterTransition     = (ulong)0x0000000000000010,
+        ApplyToBatchTickets         = (ulong)0x0000000000000020,
+        SystemTask                  = (ulong)0x0000000000000040,
+        WebTask                     = (ulong)0x0000000000000080,
+        Breakpoint                  = (ulong)0x0000000000000100,
+        LoadBalancingWork           = (ulong)0x0000000000000200, // [2.0] Removed
+        /// <summary>
+        /// The literal has one digit fewer than its neighbours, but its value is still 0x400.
+        /// </summary>
+        AllowExecutionFromRelatedItems = (ulong)0x000000000000400, // [2.0]
+        RuleQueueOutput             = (ulong)0x0000000000000800, // [2.0] This is for WFProcessDocument, running tasks from RuleQueues.
+        OnAbortTaskList             = (ulong)0x0000000000001000, // This task-list is one of the 3 fixed abort tasks-lists
+        AvailableInOutlook          = (ulong)0x0000000000002000, // [3.3] A task that will execute within outlook
+        TakesOwnership              = (ulong)0x0000000000004000, // [3.3] A task that takes ownership in order to run
+        Disabled                    = (ulong)0x0000000000010000, // [4.0]SP7 This is new for LifeCycle Phase 7. Allows tasks to be disabled.
+        LogExecution                = (ulong)0x0000000000040000, // [4.0]SP7 This is new for LifeCycle Phase 7. Allows tasks to log. Any Task that takes ownership MUST log.
+        MobileTask                  = (ulong)0x0000000000080000, // [7.3.1]
+        SystemWorkTaskList          = (ulong)0x0000000000100000, // [7.3.1]
+        UserWorkTaskList            = (ulong)0x0000000000200000, // [7.3.1]
+        RuleOnTrueTaskList          = (ulong)0x0000000000800000, // [7.3.1]
+        RuleOnFalseTaskList         = (ulong)0x0000000001000000, // [7.3.1]
+        TimerTaskList               = (ulong)0x0000000002000000, // [7.3.1]
+        GenericSystemTask           = (ulong)0x0000000004000000, // [7.3.1]
+        PreAssignmentWorkTaskList   = (ulong)0x0000000008000000, // [SM-34538] Work Tasks that are executed before assignment.
+        PostAssignmentWorkTaskList  = (ulong)0x0000000010000000, // [SM-34538] Work Tasks that are executed after assignment.
+        EventTaskList               = (ulong)0x0000000020000000, // [WF10-23102] Tasklist tasks that are executed by Events.
+        HasContentTypeSet           = (ulong)0x0000000040000000  // [WF16-459] used to control if a content type has been specified for use during expand autofill. 
+    }
+
+    /// <summary>
+    /// A second flag word, used once the first runs out of room or holds other kinds of options.
+    /// </summary>
+    [Flags]
+    public enum TaskListFlags2 : ulong
+    {
+        ApiTaskOnFoundTaskList      = (ulong)0x0000000000000001, // [AAG-216] Whether the tasklist that this task list task exists in is specifically designed for onFound. SYSTEM ONLY.
+        ApiTaskOnNotFoundTaskList   = (ulong)0x0000000000000002, // [AAG-216] Whether the tasklist that this task list task exists in is specifically designed for onNotFound. SYSTEM ONLY.
+    }
+
+    [Flags]
+    internal enum TaskListUserOptionFlags
+    {
+        CustomizedOrder             = 0x1
+    }
+
+    [Flags]
+    public enum RuleTableFlags : long
+    {
+        RequireCommonKWsPresent                 = 0x0000000000000001,
+        UseCurrentDisplayedDoc                  = 0x0000000000000002,
+        /// <summary>
+        /// RefreshDocument has the same value as RequireCommonKWsPresent and AnyValueCanMatch.
+        /// These members are told apart only by the kind of rule reading the field.
+        /// </summary>
+        RefreshDocument                         = 0x0000000000000001, // same as RequireCommonKWsPresent 
+        HasContentTypeSet                       = 0x0000000000000040,
+        LockRelatedDocument                     = 0x0000000000000080,
+        OnCurrentDay                            = 0x0000000000000100,
+        OnSpecificDay                           = 0x0000000000000200,
+        AbortTaskListOnly                       = 0x0000000000000400,
+        AllowWildCards                          = 0x0000000000000800,
+        UseDocumentHandle                       = 0x0000000000001000,
+        /// <summary>
+        /// UseEntryDate and Use_ChartData are one bit. The same goes for UseKeyword/OnChartData,
+        /// AllMIKSInstances/CompareCountToProperty and
+        /// HasDocumentRelatedConfiguration/AnywhereInWorkflow.
+        /// </summary>
+        UseEntryDate                            = 0x0000000000002000,
+        Use_ChartData                           = 0x0000000000002000,
+        Disabled                                = 0x0000000000004000,
+        HideCancel                              = 0x0000000000008000,
+        UseRelatedForTasks                      = 0x0000000000010000, // Process Related Document
+        Breakpoint                              = 0x0000000000020000,
+        UseKeyword                              = 0x0000000000040000,
+        OnChartData                             = 0x0000000000040000, // 7.0 Added
+        LogExecution                            = 0x0000000000080000,
+        AllMIKSInstances                        = 0x0000000000200000,
+        CompareCountToProperty                  = 0x0000000000200000, // 7.0 Added
+        HasPortfolioRelatedConfiguration        = 0x0000000000100000, // 7.0 Added
+        HasDocumentRelatedConfiguration         = 0x0000000000400000, // 7.0 Added
+        AnywhereInWorkflow                      = 0x0000000000400000,
+        PropCaseInsensitive                     = 0x0000000000800000,
+        PropIsMoreThan                          = 0x0000000001000000,
+        PropFalls                               = 0x0000000002000000,
+        PropCompareProp                         = 0x0000000004000000,
+        PropCompareQueueDate                    = 0x0000000008000000,
+        PropCompareToProperty                   = 0x0000000010000000,
+        PropCompareToKeyword                    = 0x0000000020000000,
+        PropCompareToConstValue                 = 0x0000000040000000,
+        /// <summary>
+        /// The cast sign-extends bit 31 into bits 32 to 63. This bit is therefore set whenever any
+        /// bit of the upper word is set.
+        /// </summary>
+        PropCompareToCurDate                    = unchecked((long)0xFFFFFFFF80000000),
+        /// <summary>
+        /// This covers bit 23 (PropCaseInsensitive) and every bit above it. ~(0x800000 - 1) clears
+        /// bits 0 to 22, so the value is 0xFFFFFFFFFF800000. Masking a rule's flags with it keeps
+        /// only the property-comparison options.
+        /// </summary>
+        PropMask                                = unchecked((long)0xFFFFFFFFFF800000), // should match ~(RuleTableFlags.PropCaseInsensitive-1)
+
+        // Allow any value in the property for the rule to match, similar to a "wildcard" (but there is only one wildcard)
+        // From this property, we take the union of all the property values of all "kw properties" to see if it matches the rule.
+        AnyValueCanMatch                        = 0x0000000000000001
+
+    }
+
+    [Flags]
+    public enum QueueFlags : ulong
+    {
+        SortDescending                          = (ulong)0x0000000000000001,  // Deprecated.
+        DisplayForm                             = (ulong)0x0000000000000002,
+        UseAssignedFiltersForInbox              = (ulong)0x0000000000000004,
+        DisplayFilteredCounts                   = (ulong)0x0000000000000008,
+        ManagerCoverage                         = (ulong)0x0000000000000010,
+        AssistantCoverage                       = (ulong)0x0000000000000020,
+        PeerCoverage                            = (ulong)0x0000000000000040,
+        WorkDayCoverage                         = (ulong)0x0000000000000100,
+        ShiftCoverage                           = (ulong)0x0000000000000200,
+        RuleQueue                               = (ulong)0x0000000000000400, // 3.0
+        /// <summary>
+        /// The literals have an extra leading zero. The values are still 0x1000 and 0x2000.
+        /// </summary>
+        DontOverridePrimaryDocModificationRights = (ulong)0x00000000000001000, // 3.1 This flag is new.
+        DontOverrideRelatedDocModificationRights = (ulong)0x00000000000002000, // 3.1 This flag is new.
+        UseHighWatermark                        = (ulong)0x00000000000004000,
+        UseLowWatermark                         = (ulong)0x00000000000008000,
+        UnityLifeCycle                          = (ulong)0x0000000000010000,
+        NotAvailableInCombined                  = (ulong)0x000000000020000, // queue is not available in combined inboxes
+        DiamondShapeInGraphicalLayout           = (ulong)0x000000000040000,
+        CircleShapeInGraphicalLayout            = (ulong)0x000000000080000,
+        AutomaticOwnershipIfAutoFeed            = (ulong)0x0000000000100000, //3.10 Set if when an autofeed queue is specified as the destination in a move step that no user is required to be owner of the item.
+        ExcludePrimaryItemFromRelatedList       = (ulong)0x0000000000200000,
+        ApprovalQueue                           = (ulong)0x0000000000400000,
+        DontAllowManualOwnershipForMeself       = (ulong)0x0000000000800000  //10.0 Cannot claim ownership manually, via a move or assign step, for running user, only do so via a transition step.
+    }
+
+    /// <summary>
+    /// A second queue flag word, separate from QueueFlags.
+    /// </summary>
+    [Flags]
+    public enum QueueFlags2 : ulong
+    {
+        // all this is added for WF 5.0
+        AutoSelectNextDocument                  = (ulong)0x0000000000000001,
+        MRMQueue                                = (ulong)0x0000000000000004,
+        AnalysisMRMQueue                        = (ulong)0x0000000000000008,
+        CodingMRMQueue                          = (ulong)0x0000000000000010,
+        ReanalysisMRMQueue                      = (ulong)0x0000000000000020,
+        /// <summary>
+        /// This mask covers 0x08, 0x10 and 0x20, which are the Analysis, Coding and Reanalysis
+        /// kinds. MRMQueue (0x04) and CodingCompletionMRMQueue (0x40) fall outside it.
+        /// </summary>
+        MRMQueueTypeMask                        = (ulong)0x0000000000000038,
+        CodingCompletionMRMQueue                = (ulong)0x0000000000000040,
+        EnableLoadBalancingLog                  = (ulong)0x0000000000000080,
+        //10.2
+        ExcuteFilterRuleAgainstRelatedItemSelection = (ulong)0x0000000000000100
+    }
+
+    /// <summary>
+    /// Several members are built as 0x100 times a shift. For example, Hidden is 0x100 &lt;&lt; 6 =
+    /// 0x4000, and HideCount is 0x100 * (1 &lt;&lt; 18) = 0x4000000.
+    /// </summary>
+    [Flags]
+    public enum QueueTypeFlags : long
+    {
+        LoadBalanced                            = (long)0x00000002,                        // 1.0  This is TRUE, if this Work-Queue is a load-balanced queue.
+        Hidden                                  = (long)0x00000100 << 6,                   // 3.0  This is TRUE, if this is a hidden work-queue.
+        NoLogging                               = (long)0x00000100 << 7,                   // 3.0  
+        Institutional                           = (long)0x00000100 << 17,                  // 3.3.1  This queue available to everyone, but is shared
+        HideCount                               = (long)0x00000100 * (1 << 18),            // [7.0] [WF6-571]
+        RespectSecurityKeywords                 = (long)0x00000100 * (1 << 19),            // 7.0 leaving open spot in case we need it after we respect TRIM privs
+        ExclusiveView                           = (long)0x00000100 * (1 << 20),            // [SM-31624]
+        ShowDisabled                            = (long)0x00000100 * (1 << 21),            // [WF10-23189] reclaiming old flags that we don't end up using now.
+        DoubleClickExecution                    = (long)0x00000100 * (1 << 22),            // [WF10-23246]
+        /// <summary>
+        /// 0x100 * (1 &lt;&lt; 23) is 0x80000000 and overflows int to a negative value, hence the
+        /// unchecked. The long then sign-extends to 0xFFFFFFFF80000000.
+        /// </summary>
+        AutoFeed                                = unchecked((long)(0x00000100 * (1 << 23))), // 1.0 QueueTypeFlags.AutoFeed
+        // Start New LoadBalancing Flags
+        LoadBalanceTypeMask                     = (long)0x000000FF << 16,                  // 3.0 This is used to AND with MRMQueue on to see what type of workflow it is.
+        LoadBalanceInOrder                      = unchecked((long)0x00000100 * (1 << 8)),
+        LoadBalancePriority                     = unchecked((long)0x00000100 * (1 << 9)),
+        LoadBalanceRulesBased                   = unchecked((long)0x00000100 * (1 << 10)),
+        LoadBalanceShortestQueue                = unchecked((long)0x00000100 * (1 << 11)),
+        LoadBalanceAllocatedPercentage          = unchecked((long)0x00000100 * (1 << 12)),
+        LoadBalanceQuota                        = unchecked((long)0x00000100 * (1 << 13)),
+        LoadBalanceKeywordBased                 = unchecked((long)0x00000100 * (1 << 14)),
+        LoadBalanceMatchKWToUseName             = unchecked((long)0x00000100 * (1 << 15)),
+        LoadBalanceLoggedInUsers                = (long)0x00000004,
+        /// <summary>
+        /// This two-bit field is bits 12 and 13 (0x3000). UserGroups is 0x1000, Users is 0x2000 and
+        /// Roles is both of them, so compare the masked value rather than testing bits.
+        /// </summary>
+        LoadBalancedByMask                      = (long)0x00000100 * ((1 << 4) | (1 << 5)), // used to AND with MRMQueue on to see how Items will be LoadBalanced.
+        LoadBalancedByUserGroups                = unchecked((long)0x00000100 * (1 << 4)),  // 8.12 
+        LoadBalancedByUsers                     = unchecked((long)0x00000100 * (1 << 5)),  // 8.12 
+        LoadBalancedByRoles                     = unchecked((long)0x00000100 * ((1 << 4) | (1 << 5))),     //8.12
+        // End New LoadBalancing Flags
+        SortByMask                              = (long)0x00000FF0,            // 1.0  This hex value is used in an AND with MRMQueue, and also to remove the SortByMask Prior to setting a new value.
+        /// <summary>
+        /// Zero means no sort bit is set, so HasFlag(NoSort) is always true. Check (flags &amp;
+        /// SortByMask) == 0 instead.
+        /// </summary>
+        NoSort                                  = (long)0x00000000,            // 3.1 NoSort Added to let all Queues have a priority mechanism of some type (1.0-2.2 there may be some WF's that already asssume they have NoSort but don't explictly have it.
+        SortByDocumentHandle                    = (long)0x00000100 << 0,       // 1.0
+        SortByDocumentName                      = (long)0x00000100 << 1,       // 1.0
+        SortByEntryDate                         = (long)0x00000100 << 2,       // 1.0
+        SortByDocumentDate                      = (long)0x00000100 << 3,       // 1.0
+        SortByPriority                          = (long)0x00000010             // 1.0
+    }
+
+    [Flags]
+    public enum TimerFlags : long
+    {
+        AtCertainTime                           = 0x00000100,           // 1.0  Time will be measured from the time when the item arrives to the timer.
+        EveryPeriod                             = 0x00000200,
+        AfterDocInQueue                         = 0x00000400,
+        AfterMinutes                            = 0x00000800,
+        AfterHours                              = 0x00001000,
+        AfterDays                               = 0x00002000,
+        AfterDocMinutes                         = 0x00004000,
+        AfterDocHours                           = 0x00008000,
+        AfterDocDays                            = 0x00010000,
+        FirstDocOnly                            = 0x00020000,           //If this timer is an AtCertainTime then it SHOULD only execute for the first document that arrives at the timer.
+        UseExecutionWindows                     = 0x00040000,
+        Log                                     = 0x00080000,
+        AfterBusinessDays                       = 0x00100000,
+        AfterDocBusinessDays                    = 0x00200000,
+        RuleQueueTimer                          = 0x00400000,
+        RespectSortOrder                        = 0x00800000,
+        ExWindowImmediateStop                   = 0x01000000,           // [SM-4588] This timer will run through all items when executed.  Even if it has completed and reached it's end time, it will continue to process until it has completed all items, regardless of time window restrictions.
+        RespectOwnership                        = 0x02000000,
+        SchedulerTimer                          = 0x04000000,           // This timer has been reconstructed into a scheduler timer.
+        SchedulerTimerAfterItemInQueue          = 0x08000000,           // This is a scheduler timer with AfterDocInQueueBased scheduling time.
+        ConvertedToSchedulerTimer               = 0x10000000,           // This timer was originally a legacy timer and was converted to scheduler timer.
+        ServiceExecuteClearsScopedPropertyBagAfterAllItems = 0x20000000, // This timer will clear its scoped property bag after all items are finished, even if some items have been unlocked
+    }
+
+    /// <summary>
+    /// There is no [Flags] attribute. The two values show the direction in which a queue count
+    /// crossed a watermark.
+    /// </summary>
+    internal enum TransactionLogFlags : uint
+    {
+        QueueWatermarkIncrease = 0x0001,   // Indicates queue count increase
+        QueueWatermarkDecrease = 0x0002    // Indicates queue count decrease
+    }
+
+    [Flags]
+    public enum TransitionFlags : uint
+    {
+        // When selecting available transitions for users via the WorkItem Properties dialog, do not list them if this is the case
+        Hidden = 0x0001,
+    }
+
+    [Flags]
+    public enum WFApiTaskFlags : ulong
+    {
+        IsDisabled  = (ulong)0x0000000000000001,
+        LogExecution = (ulong)0x0000000000000002,
+        CreateAsInactiveObject = (ulong)0x0000000000000004 // It does not affect the UI, but is here for completeness in case we ever want a UI for setting the flag
+    }
+
+    [Flags]
+    public enum WfFormFlags : int
+    {
+        LoadFromPath = 0x00000001,
+        StoredInSystem = 0x00000002
+    }
+
+    [Flags]
+    public enum WorkItemTypeLCFlags : Int32
+    {
+        DelayAddingToLifeCycleUntilSave = 0X00000001
+    }
+
+    [Flags]
+    internal enum WorkItemlcFlags : long
+    {
+        None = 0,
+        IsParentItemWithChildrenInProgress = 1
+    }
+    #pragma warning restore RCS1154 // Sort enum members.
+}

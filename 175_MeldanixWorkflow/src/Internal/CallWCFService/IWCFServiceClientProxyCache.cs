@@ -1,0 +1,27 @@
+using System;
+using System.Collections.Concurrent;
+using System.Net;
+using Meldanix.Cpl.Exceptions;
+using Meldanix.Types;
+using Meldanix.Utility;
+using Meldanix.Workflow.Services;
+using Meldanix.Workflow.Tasks.Actions.CallWCFService.TaskConfiguration;
+using Microsoft.CSharp;
+using System.Runtime;
+
+namespace Meldanix.Workflow.Internal.CallWCFService
+{
+    public interface IWCFServiceClientProxyCache
+    {
+        /// <summary>
+        /// Builds or reuses a client proxy for a WCF service from its metadata. A null
+        /// requestTimeout sets no timeout of its own.
+        /// </summary>
+        AssemblyAndEndPoints GetProxyAssembly(
+            ISession session,
+            ServiceMetadataProtocol metadataProtocol, 
+            Uri serviceLocation, 
+            ICredentials credentials, 
+            long? requestTimeout);
+    }
+}

@@ -1,0 +1,23 @@
+using System;
+using System.Reflection;
+using System.Web.Services;
+using System.Xml;
+using Meldanix.Cpl;
+using Meldanix.Cpl.Exceptions;
+using Meldanix.IO;
+using Meldanix.Utility;
+using Meldanix.Workflow.Internal.CallWebService.WebServiceConfiguration;
+using Meldanix.Workflow.Services;
+using Meldanix.Workflow.WFObjects;
+
+namespace Meldanix.Workflow.Internal.CallWebService
+{
+    /// <summary>
+    /// Owns disposable resources, so dispose it after use. If nameSpace is null, no namespace
+    /// override is applied.
+    /// </summary>
+    internal interface IWebServiceInvoker : IDisposable
+    {
+        XmlDocument Invoke(Assembly assembly, XmlDocument methodConfiguration, string nameSpace = null);
+    }
+}

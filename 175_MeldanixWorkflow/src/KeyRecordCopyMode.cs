@@ -1,0 +1,13 @@
+namespace Meldanix.Workflow {
+  /// <summary>
+  /// How keyword records are copied between an item and its related items.
+  /// </summary>
+  public enum KeyRecordCopyMode : long {
+    /// <summary>
+    /// Names give the direction. 0 copies this item's missing records onto itself, and 1 copies
+    /// them onto the related items.
+    /// </summary>
+    CopyKeyRecordOnThisNotFoundOnRelItemsToKeyRecordOnThis = 0,
+    CopyKeyRecordOnRelNotFoundOnThisItemToKeyRecordOnRel = 1,
+  }
+}

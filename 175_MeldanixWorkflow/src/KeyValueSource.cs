@@ -1,0 +1,14 @@
+namespace Meldanix.Workflow {
+  /// <summary>
+  /// Where a value is taken from.
+  /// </summary>
+  public enum KeyValueSource : long {
+    /// <summary>
+    /// Unknown is 0, the default value of the enum.
+    /// </summary>
+    Unknown = 0,
+    ConstantValue = 1,
+    Property = 2,
+    Keyword = 3,
+  }
+}

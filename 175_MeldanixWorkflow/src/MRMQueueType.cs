@@ -1,0 +1,15 @@
+namespace Meldanix.Workflow {
+  /// <summary>
+  /// Type of an MRM queue.
+  /// </summary>
+  public enum MRMQueueType {
+    /// <summary>
+    /// Unknown is 0, the value an unset field takes.
+    /// </summary>
+    Unknown = 0,
+    Regular = 1,
+    Analysis = 2,
+    Coding = 3,
+    Reanalysis = 4,
+  }
+}

@@ -1,0 +1,29 @@
+namespace Meldanix.Workflow {
+  /// <summary>
+  /// Types of objects written to the workflow log.
+  /// </summary>
+  public enum ObjectType : long {
+    /// <summary>
+    /// The values are not contiguous. 38 and 41 to 47 are not defined here, so do not reuse them
+    /// when adding a log object type.
+    /// </summary>
+    CustomLogEntryAction = 31,
+    LogExecutionAction = 32,
+    LogExecutionTaskList = 33,
+    LogExecutionRule = 34,
+    TimerStarted = 35,
+    TimerFinished = 36,
+    QueueInboxDocumentFilter = 37,
+    QueueHighWatermark = 39,
+    QueueLowWatermark = 40,
+    MRMChartCodingQueueLog = 48,
+    WorkitemOwnership = 49,
+    LogExecutionWFEvent = 50,
+    WorkitemLoadBalancing = 51,
+    SchedulerTimerStarted = 52,
+    SchedulerTimerFinished = 53,
+    QueueInboxWorkviewFilter = 54,
+    QueueInboxDefaultWorkviewFilter = 55,
+    LogExecutionApiTask = 56,
+  }
+}

@@ -1,0 +1,14 @@
+namespace Meldanix.Workflow {
+  /// <summary>
+  /// Ownership status of a work item.
+  /// </summary>
+  public enum OwnedStatus {
+    /// <summary>
+    /// 0 means the item is not owned. System marks ownership held by the system.
+    /// </summary>
+    None = 0,
+    Suspended = 1,
+    Active = 2,
+    System = 3,
+  }
+}

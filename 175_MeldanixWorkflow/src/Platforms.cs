@@ -1,0 +1,13 @@
+namespace Meldanix.Workflow {
+  /// <summary>
+  /// Client platforms.
+  /// </summary>
+  public enum Platforms {
+    /// <summary>
+    /// ClassicClient is 0, the default.
+    /// </summary>
+    ClassicClient = 0,
+    CoreBasedClient = 1,
+    RestAPI = 2,
+  }
+}

@@ -1,0 +1,14 @@
+namespace Meldanix.Workflow {
+  /// <summary>
+  /// Where the date for posting an event on a managed folder comes from.
+  /// </summary>
+  public enum PostEventOnManagedFolderDateSource : long {
+    /// <summary>
+    /// UseDefault is 0, so an unset source falls back to the default date.
+    /// </summary>
+    UseDefault = 0,
+    SpecificDate = 1,
+    FromProperty = 2,
+    FromKeyword = 3,
+  }
+}

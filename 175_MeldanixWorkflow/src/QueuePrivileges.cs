@@ -1,0 +1,23 @@
+using System;
+
+namespace Meldanix.Workflow {
+  /// <summary>
+  /// Privileges a user can hold on a queue.
+  /// </summary>
+  [Flags]
+  public enum QueuePrivileges : long {
+    /// <summary>
+    /// A flags enum where the bits combine. All is 255, which covers the seven bits from 1 to 64
+    /// and one spare bit (128).
+    /// </summary>
+    None = 0,
+    All = 255,
+    LoadBalanceAdministration = 1,
+    SeeAllDocuments = 2,
+    ExecuteSystemWork = 4,
+    ExecuteTimer = 8,
+    AdhocRouting = 16,
+    OverrideAutoFeed = 32,
+    OwnershipAdmin = 64,
+  }
+}

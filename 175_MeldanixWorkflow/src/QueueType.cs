@@ -1,0 +1,14 @@
+namespace Meldanix.Workflow {
+  /// <summary>
+  /// Type of a queue.
+  /// </summary>
+  public enum QueueType {
+    /// <summary>
+    /// StandardQueue is 0, the default type.
+    /// </summary>
+    StandardQueue = 0,
+    MRMQueue = 1,
+    RuleQueue = 2,
+    ApprovalQueue = 3,
+  }
+}

@@ -1,0 +1,13 @@
+namespace Meldanix.Workflow.Tasks.Actions.CallRestAPI;
+
+/// <summary>
+/// HTTP methods the REST task can send.
+/// </summary>
+public enum HttpVerbs
+{
+  Get,
+  Post,
+  Put,
+  Patch,
+  Delete,
+}

@@ -1,0 +1,12 @@
+namespace Meldanix.Workflow.Tasks.Actions.CallRestAPI;
+
+/// <summary>
+/// Source a schema field value is mapped from.
+/// </summary>
+public enum MappingType
+{
+  None,
+  Keyword,
+  Property,
+  Constant,
+}

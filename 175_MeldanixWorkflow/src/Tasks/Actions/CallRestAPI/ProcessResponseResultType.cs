@@ -1,0 +1,11 @@
+namespace Meldanix.Workflow.Tasks.Actions.CallRestAPI;
+
+/// <summary>
+/// NotValidJson and UnsupportedMediaType report a response body that could not be read.
+/// </summary>
+public enum ProcessResponseResultType
+{
+  Success,
+  NotValidJson,
+  UnsupportedMediaType,
+}

@@ -1,0 +1,15 @@
+namespace Meldanix.Workflow.Tasks
+{
+  /// <summary>
+  /// None is 0 and the rest count up from 1. Keep this order, since the values may be stored as
+  /// numbers.
+  /// </summary>
+  public enum BreakProcessingType : long
+  {
+    None,
+    BreakCurrentTaskList,
+    BreakAllProcessingCurrentDocument,
+    BreakAllProcessingTopLevelDocument,
+    BreakTimerExecution
+  }
+}

@@ -1,0 +1,22 @@
+namespace Meldanix.Workflow.Tasks;
+
+/// <summary>
+/// Where a property value is taken from; backed by long, and the numbers are kept stable.
+/// </summary>
+public enum SetPropertySourceType : long
+{
+  Unknown = 0,
+  CurrentDocumentKeyword = 1,
+  RelatedDocumentKeyword = 2,
+  ConstantValue = 3,
+  CurrentDateTime = 4,
+  CurrentUserName = 5,
+  FromEformField = 6,
+  FromXPath = 7,
+  WorkItemProperty = 8,
+  CurrentUserGroupName = 9,
+  CurrentEntityField = 10, // 0x000000000000000A
+  RelatedEntityField = 11, // 0x000000000000000B
+  CurrentUserEmail = 12, // 0x000000000000000C
+  CurrentUserRoleName = 13, // 0x000000000000000D
+}

@@ -1,0 +1,11 @@
+namespace Meldanix.Workflow.Tasks;
+
+/// <summary>
+/// Numbering starts at 1, so a value of 0 is not a defined result.
+/// </summary>
+public enum SuspendedTaskResult
+{
+  True = 1,
+  False = 2,
+  Cancel = 3,
+}

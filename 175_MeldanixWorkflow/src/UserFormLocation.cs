@@ -1,0 +1,12 @@
+namespace Meldanix.Workflow {
+  /// <summary>
+  /// Where a user form is located.
+  /// </summary>
+  public enum UserFormLocation {
+    /// <summary>
+    /// 0 means the form is loaded from a path on disk.
+    /// </summary>
+    LoadFromPath = 0,
+    StoredInSystem = 1,
+  }
+}

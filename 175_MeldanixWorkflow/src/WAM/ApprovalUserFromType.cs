@@ -1,0 +1,21 @@
+namespace Meldanix.Workflow.WAM
+{
+	/// <summary>
+	/// Specifies where an approval user is taken from.
+	/// </summary>
+	public enum ApprovalUserFromType : long
+	{
+		/// <summary>
+		/// The current user.
+		/// </summary>
+		Current = 1,
+		/// <summary>
+		/// A keyword value.
+		/// </summary>
+		Keyword = 2,
+		/// <summary>
+		/// A property value.
+		/// </summary>
+		Property = 3
+	}
+}

@@ -1,0 +1,17 @@
+using System;
+
+namespace Meldanix.Workflow.WFLogs
+{
+    /// <summary>
+    /// Bit values may be combined; each value must stay a distinct power of two.
+    /// </summary>
+    [Flags]
+    public enum WorkflowLogFlags : long
+    {
+        /// <summary>
+        /// Set when an item was added to the queue from the studio.
+        /// </summary>
+        AddedByStudio = 1 << 0,
+        RemovedByStudio = 1 << 1
+    }
+}

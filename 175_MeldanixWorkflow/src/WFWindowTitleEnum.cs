@@ -1,0 +1,16 @@
+namespace Meldanix.Workflow {
+  /// <summary>
+  /// Windows that can carry a title.
+  /// </summary>
+  public enum WFWindowTitleEnum : long {
+    /// <summary>
+    /// Count equals UserInteraction (4), so this enum cannot be used to tell those two values
+    /// apart.
+    /// </summary>
+    LCTree = 1,
+    Inbox = 2,
+    WorkFolder = 3,
+    UserInteraction = 4,
+    Count = 4,
+  }
+}

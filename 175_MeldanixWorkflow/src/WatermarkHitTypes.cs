@@ -1,0 +1,15 @@
+namespace Meldanix.Workflow {
+  /// <summary>
+  /// Kinds of queue watermark hits.
+  /// </summary>
+  public enum WatermarkHitTypes {
+    /// <summary>
+    /// Unknown is 0. The Back values report a return across the watermark.
+    /// </summary>
+    Unknown = 0,
+    ExceedHigh = 1,
+    BelowLow = 2,
+    BackBelowHigh = 3,
+    BackAboveLow = 4,
+  }
+}

@@ -1,0 +1,45 @@
+using Meldanix.Workflow.Security;
+using Meldanix.Workflow.Shared.SharedTaskDisplay;
+using Meldanix.Workflow.Shared.WorkItem;
+using System.Collections.Generic;
+using Meldanix.Workflow.WorkItemQuery.Models;
+
+namespace Meldanix.Workflow.WorkItemQuery.Results
+{
+    /// <summary>
+    /// Workitem workflow results.
+    /// </summary>
+    public interface IWorkItemWorkflowResults : IWorkItemResultsBase
+    {
+        /// <summary>
+        /// Gets or sets a value indicating whether to AutoFeed.
+        /// </summary>                
+        bool AutoFeed { get; set; }
+
+        /// <summary>
+        /// Gets a value indicating whether to RetrieveAssignments.
+        /// </summary>
+        bool RetrieveAssignments { get; }
+
+        /// <summary>
+        /// Gets the current assignment id list.
+        /// </summary>            
+        IList<long> CurrentAssignmentIDList { get; }
+
+        /// <summary>
+        /// Gets or sets a value indicating whether to AutoWork.
+        /// </summary>
+        bool AutoWork { get; set; }
+
+        /// <summary>
+        /// Gets or sets the queue.
+        /// </summary>              
+        IQueue Queue { get; set; }
+
+        /// <summary>
+        /// Gets or sets a value indicating whether to release auto-feed lock
+        /// on disposal of the item results.
+        /// </summary>
+        bool ReleaseAutoFeedLockOnDispose { get; set; }
+    }    
+}

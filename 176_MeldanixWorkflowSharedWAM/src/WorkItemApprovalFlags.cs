@@ -1,0 +1,14 @@
+using System;
+
+namespace Meldanix.Workflow.Shared.WAM
+{
+    /// <summary>
+    /// Flags enum with only bit 1 defined so far; new members need distinct power-of-two values.
+    /// </summary>
+    [System.Flags]
+    public enum WorkItemApprovalFlags
+    {
+        // Note: Only leave the last 4 bit reserved
+        SystemAutoApproved = 1,
+    }
+}

@@ -1,0 +1,32 @@
+#pragma warning disable CS1591
+
+namespace Meldanix.WorkView
+{
+    /// <summary>
+    /// Type of action to perform on a WorkView object
+    /// </summary>
+    public enum ActionType : long
+    {
+        /// <summary>
+        /// Values are likely persisted as numbers, so existing members keep their values and new
+        /// ones take unused numbers; 100 sits apart from the 0-14 run.
+        /// </summary>
+        ExpandKeyset = 0,
+        ExecuteScript = 1,
+        ModifyObjectAttribute = 2,
+        ExecuteActionList = 3,
+        DisplayEForm = 4,
+        AutoSaveEForm = 5,
+        ModifyObjectClass = 6,
+        ExecuteURL = 7,
+        SendNotification = 8,
+        SelectModifyObjectClass = 9,
+        DisplayFilteredTemplate = 10,
+        ExecuteUnityScript = 11,
+        AddToWFLifecycle = 12,
+        ExecuteWFSystemTask = 13,
+        DisplayObjectInstanceReport = 14,
+
+        WorkflowTask = 100
+    }
+}

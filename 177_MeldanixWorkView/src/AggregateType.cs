@@ -1,0 +1,34 @@
+namespace Meldanix.WorkView
+{
+    /// <summary>
+    /// Types of WorkView aggregates
+    /// </summary>
+    public enum AggregateType
+    {
+        /// <summary>
+        /// Values start at 11 rather than 1, so a cast from a stored number must use these exact
+        /// values; 0 means no aggregate was chosen.
+        /// </summary>
+        Unspecified = 0,
+
+        Count = 11,
+
+        Sum = 12,
+
+        Average = 13,
+
+        Max = 14,
+
+        Min = 15,
+
+        Add = 16,
+
+        Subtract = 17,
+
+        Set = 18,
+
+        Evaluate = 19,
+
+        Product = 20
+    }
+}

@@ -1,0 +1,18 @@
+#pragma warning disable CS1591
+
+namespace Meldanix.WorkView
+{
+    /// <summary>
+    /// Defines the flags associated with a
+    /// <see cref="Meldanix.WorkView.Application"/> object.
+    /// </summary>
+    public enum ApplicationFlags
+    {
+        /// <summary>
+        /// This type has no Flags attribute and no zero member, yet its values are distinct bits:
+        /// 0x1 and 0x1 &lt;&lt; 1 = 2, so both set is 3.
+        /// </summary>
+        ExposeToReportingDashboards = 0x1,
+        PasswordProtect = 0x1 << 1
+    }
+}

@@ -1,0 +1,17 @@
+namespace Meldanix.WorkView
+{
+    /// <summary>
+    /// Defines the encryption methods used for <see
+    /// cref="Meldanix.WorkView.AttributeDatumEncryptedAlphaNumeric"/>.
+    /// </summary>
+    public enum AttributeDataEncryptionType : long
+    {
+        /// <summary>
+        /// A zero value maps to Legacy, so an uninitialised field reads as the legacy encryption
+        /// method rather than AES_128IV.
+        /// </summary>
+        Legacy = 0,
+
+        AES_128IV = 1,
+    }
+}

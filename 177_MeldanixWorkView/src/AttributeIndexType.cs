@@ -1,0 +1,29 @@
+namespace Meldanix.WorkView
+{
+    /// <summary>
+    /// Type of index an attribute should use.
+    /// </summary>
+    public enum AttributeIndexType
+    {
+        /// <summary>
+        /// Stored values map directly to these numbers; zero means the attribute has no index, and
+        /// 1 through 3 grow stricter about uniqueness.
+        /// </summary>
+        None = 0,
+
+        /// <summary>
+        /// Allow duplicate values.
+        /// </summary>
+        AllowDuplicates = 1,
+
+        /// <summary>
+        /// Force unique values.
+        /// </summary>
+        Unique = 2,
+
+        /// <summary>
+        /// Force unique values with unique ID appended.
+        /// </summary>
+        CompositeUnique = 3,
+    }
+}

@@ -1,0 +1,21 @@
+#pragma warning disable CS1591
+
+namespace Meldanix.WorkView
+{
+    /// <summary>
+    /// CSS Border Style - Used for Button Styling
+    /// </summary>
+    public enum CSSBorderStyle
+    {
+        /// <summary>
+        /// Zero is None, so an unset value means no border style; members are plain values, not
+        /// flags.
+        /// </summary>
+        None = 0,
+        Dotted = 1,
+        Dashed = 2,
+        Solid = 3,
+        Double = 4,
+        Inset = 5
+    }
+}

@@ -1,0 +1,18 @@
+#pragma warning disable CS1591
+namespace Meldanix.WorkView
+{
+    /// <summary>
+    /// CSS Text Align
+    /// </summary>
+    public enum CSSTextAlign
+    {
+        /// <summary>
+        /// Zero is None, meaning no alignment is set, rather than left alignment.
+        /// </summary>
+        None = 0,
+        Left = 1,
+        Right = 2,
+        Center = 3,
+        Justify = 4
+    }
+}

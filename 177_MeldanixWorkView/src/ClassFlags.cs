@@ -1,0 +1,130 @@
+#pragma warning disable CS1591
+
+namespace Meldanix.WorkView
+{
+    using System;
+
+    /// <summary>
+    /// Option flags for Class Definitions
+    /// </summary>
+    [Flags()]
+    public enum ClassFlags
+    {
+        /// <summary>
+        /// Zero is StandardClass, so a class with no bits set is standard; test it by equality,
+        /// since a bitwise AND with zero always matches.
+        /// </summary>
+        StandardClass = 0,
+
+        Association = 0x1,
+
+        /// <summary>
+        /// Indicates that this class inherits EForm associations from its 
+        /// ancestors.
+        /// </summary>
+        InheritsEFormAssociations = 0x1 << 1,
+
+        /// <summary>
+        /// Indicates that this class inherits document folder associations 
+        /// from its ancestors.
+        /// </summary>
+        InheritsFolderAssociations = 0x1 << 2,
+
+        /// <summary>
+        /// Indicates that this class is an ODBC external.
+        /// </summary>
+        ODBCExternal = 0x1 << 3,
+
+        /// <summary>
+        /// Indicates that this class stores its data in a 'linked' external.
+        /// </summary>
+        LinkedExternal = 0x1 << 4,
+
+        /// <summary>
+        /// Tells WorkView not to take time into account for date searching.
+        /// </summary>
+        SuppressTimeInQueries = 0x1 << 5,
+
+        /// <summary>
+        /// Indicates that this class should suppress WorkView's default created 
+        /// by name / created by date behavior.
+        /// </summary>
+        NoShowCreatedNameDate = 0x1 << 6,
+
+        /// <summary>
+        /// Indicates that this class should not allow direct creations and 
+        /// should be treated as an abstract base class.
+        /// </summary>
+        AbstractBaseClass = 0x1 << 7,
+
+        /// <summary>
+        /// Bit 12 is skipped, so 0x1 &lt;&lt; 12 has no member here.
+        /// </summary>
+        ExtendableOnCreate = 0x1 << 8,
+
+        ValidBaseClassCreateExtension = 0x1 << 9,
+
+        ValidSiblingTransformTarget = 0x1 << 10,
+
+        AddToWFLifecyclesOnTransform = 0x1 << 11,
+
+        InternalUseOnly = 0x1 << 13,
+
+        /// <summary>
+        /// Disables the ability to 'Copy' a business object and its related attributes.
+        /// </summary>
+        RestrictCopyObject = 0x1 << 14,
+
+        /// <summary>
+        /// Indicates that this class stores its attributes in an external EIS.
+        /// </summary>
+        EISSourced = 0x1 << 15,
+
+        /// <summary>
+        /// Indicates that the attributes of this class are constructed via a 
+        /// unity script
+        /// </summary>
+        UnityScriptSourced = 0x1 << 16,
+
+        ExternalTableIsUnicode = 0x1 << 17,
+
+        ShowSystemTasks = 0x1 << 18,
+
+        ShowClientScripts = 0x1 << 19,
+
+        AutoExtendExternalOnOpen = 0x1 << 20,
+
+        AllowUpdateForExternalClass = 0x1 << 21,
+
+        InheritsClassTriggers = 0x1 << 22,
+
+        /// <summary>
+        /// Enables the class to contain institutionalized solution objects.
+        /// Institutionalized objects are objects that contain some level of
+        /// self-awareness of the application hierarchy in which they exist.
+        /// e.g. An institutionalized user object can be context specific so that the correct
+        /// user object is presented with the correct user name, email address, etc.
+        /// depending on which application solution stack the user is viewing.
+        /// </summary>
+        SupportsInstitutions = 0x1 << 23,
+
+        WCFExternal = 0x1 << 24,
+
+        LOBBrokerExternal = 0x1 << 25,
+
+        AllowInMemoryFiltering = 0x1 << 26,
+
+        ForceCaseInsensitiveExternalConstraints = 0x1 << 27,
+
+        CacheObjectsAsFetched = 0x1 << 28,
+
+        CompositeKeyIDIncludedInView = 0x1 << 29,
+
+        /// <summary>
+        /// Mask of the storage-source bits, 8 | 16 | 32768 | 65536 | 16777216 | 33554432. Use
+        /// (flags &amp; ClassTypeFlags) to find the source kind, and add any new source bit here.
+        /// </summary>
+        ClassTypeFlags = ODBCExternal | EISSourced | UnityScriptSourced
+                     | LinkedExternal | WCFExternal | LOBBrokerExternal
+    }
+}

@@ -1,0 +1,45 @@
+#pragma warning disable CS1591
+
+namespace Meldanix.WorkView
+{
+    /// <summary>
+    /// Specifies the permissions of WorkView Data Presenter components
+    /// </summary>
+    public enum ComponentPermissionFlags : long
+    {
+        /// <summary>
+        /// Every member is a separate bit, so permissions combine; for example AllowCreate |
+        /// AllowEdit is 1 | 4 = 5. The type has no Flags attribute, so ToString shows combined
+        /// values as numbers. The IFrame sandbox bits are individual options and can be set
+        /// independently.
+        /// </summary>
+        None = 0x0,
+
+        AllowCreate = 0x1,
+        AllowDelete = 0x1 << 1,
+        AllowEdit = 0x1 << 2,
+        AllowAddExisting = 0x1 << 3,
+        AllowExportDataToExcel = 0x1 << 4,
+        AllowRefresh = 0x1 << 5,
+        AllowPrint = 0x1 << 6,
+        AllowFullScreen = 0x1 << 7,
+        AllowDisplayInNewWindow = 0x1 << 8,
+        AllowResize = 0x1 << 9,
+        AllowSelectAll = 0x1 << 10,
+        AllowRetrieveAll = 0x1 << 11,
+        AllowFiltering = 0x1 << 12,
+        AllowUserOverrides = 0x1 << 13,
+        AllowIFrameSandboxScripts = 0x1 << 14,
+        AllowIFrameSandboxSameOrigin = 0x1 << 15,
+        AllowIFrameSandboxTopNavigation = 0x1 << 16,
+        AllowIFrameSandboxForms = 0x1 << 17,
+        AllowGenerateEmail = 0x1 << 18,
+        AllowGenerateHyperLink = 0x1 << 19,
+        AllowUpload = 0x1 << 20,
+        AllowDetach = 0x1 << 21,
+        DisableHyperlinkNoOpener = 0x1 << 22,
+        DisableUrlEncoding = 0x1 << 23,
+        DisableScreenPrint = 0x1 << 24,
+        AllowIFrameSandboxPresentation = 0x1 << 25,
+    }
+}

@@ -1,0 +1,16 @@
+#pragma warning disable CS1591
+
+namespace Meldanix.WorkView
+{
+    /// <summary>
+    /// Specifies the behaviors of WorkView Screens
+    /// </summary>
+    public enum ComponentScreenBehaviors : long
+    {
+        /// <summary>
+        /// Zero means no screen behaviour; Default is bit 0x1 and is not the zero value.
+        /// </summary>
+        None = 0,
+        Default = 0x1
+    }
+}

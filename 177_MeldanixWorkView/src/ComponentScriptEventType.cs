@@ -1,0 +1,25 @@
+#pragma warning disable CS1591
+
+namespace Meldanix.WorkView
+{
+    public enum ComponentScriptEventType
+    {
+        /// <summary>
+        /// Event numbers start at 1 and are likely stored, so any new event should take the next
+        /// unused number, 14.
+        /// </summary>
+        OnLoad = 1,
+        OnClick = 2,
+        OnFocus = 3,
+        OnBlur = 4,
+        OnChange = 5,
+        OnBeforeLookup = 6,
+        OnBeforeOpenRelated = 7,
+        OnAfterLookup = 8,
+        OnAfterCloseRelated = 9,
+        OnSelectionChanged = 10,
+        OnAfterRefresh = 11,
+        OnBeforeClose = 12,
+        OnBeforeNavigate = 13,
+    }
+}

@@ -1,0 +1,121 @@
+#pragma warning disable CS1591
+
+namespace Meldanix.WorkView
+{
+    /// <summary>
+    /// Option flags for components
+    /// </summary>
+    public enum ComponentUIFlags : long
+    {
+        /// <summary>
+        /// Each member is one bit, so flags combine; IsReadOnly | IsRequired is 3.
+        /// </summary>
+        None = 0,
+
+        /// <summary>
+        /// Indicates whether a component should be read-only.
+        /// </summary>
+        IsReadOnly = 0x1,
+
+        /// <summary>
+        /// Indicates whether a component should be required.
+        /// </summary>
+        IsRequired = 0x1 << 1,
+
+        /// <summary>
+        /// Indicates whether or not a component's label should be visible.
+        /// 
+        /// Note: This flag also implies render position.
+        /// </summary>
+        IsLabelVisible = 0x1 << 2,
+
+        /// <summary>
+        /// Indicates that the height and width of a component should be 
+        /// constrained to its parent's height and width.
+        /// </summary>
+        IsConstrainedToParent = 0x1 << 3,
+
+        /// <summary>
+        /// Indicates that when populating this component the data should be 
+        /// loaded by default.
+        /// </summary>
+        IsDataLoadedByDefault = 0x1 << 4,
+
+        /// <summary>
+        /// Indicates whether a placeholder value should be shown.
+        /// </summary>
+        IsPlaceholderVisible = 0x1 << 5,
+
+        /// <summary>
+        /// Indicates whether or not this click event has been bubbled up to the 
+        /// attribute input field/pill for auto-complete
+        /// </summary>
+        IsMultiFieldAutoComplete = 0x1 << 6,
+
+        /// <summary>
+        /// Bit 15 is skipped between IsIFrameSeamless and IsShowDisplayInNewWindowButton.
+        /// </summary>
+        IsAutoCompleteOptionNoneVisible = 0x1 << 7,
+
+        /// <summary>
+        /// Indicates that the 'Other' option should be visible when making a 
+        /// selection from the LOV.
+        /// </summary>
+        IsAutoCompleteOptionOtherVisible = 0x1 << 8,
+
+        /// <summary>
+        /// The members from bit 20 up toggle display pieces; the Hide flags mean that when the bit
+        /// is set, the element is removed.
+        /// </summary>
+        IsAutoDisplayInNewWindow = 0x1 << 9,
+
+        IsAutoSaveParent = 0x1 << 10,
+
+        /// <summary>
+        /// Indicates whether or not to display in multiple lines
+        /// Multiline: display each distinct data in multiple lines 
+        /// </summary>
+        IsMultiline = 0x1 << 11,
+
+        /// <summary>
+        /// Indicates whether or not data in a column should display row
+        /// numbers.
+        /// </summary>
+        IsRowNumbersVisible = 0x1 << 12,
+
+        /// <summary>
+        /// These are bit values, so test them with a bitwise AND, not equality.
+        /// </summary>
+        IsEditOnByDefault = 0x1 << 13,
+
+        IsIFrameSeamless = 0x1 << 14,
+
+        IsShowDisplayInNewWindowButton = 0x1 << 16,
+
+        IsShowDocumentCount = 0x1 << 17,
+
+        IsShowRealNameVsUserName = 0x1 << 18,
+
+        IsShowCreationInformation = 0x1 << 19,
+
+        ShowOnlyConfiguredDatasetValues = 0x1 << 20,
+
+        HideDocumentButton = 0x1 << 21,
+
+        HideNotificationOptions = 0x1 << 22,
+
+        HideFormsButton = 0x1 << 23,
+
+        HideComposeButton = 0x1 << 24,
+
+        HideDiscussionOptions = 0x1 << 25,
+
+        HideRibbon = 0x1 << 26,
+
+        /// <summary>
+        /// Indicates if object display in new window is allowed to appear
+        /// [in a popup] as a modal
+        /// </summary>
+        DisplayAsModal = 0x1 << 27,
+    }
+}

@@ -1,0 +1,20 @@
+namespace Meldanix.WorkView
+{
+    /// <summary>
+    /// Defines the types of Custom Actions inside UNITY.NET.
+    /// </summary>
+    public enum CustomActionType
+    {
+        /// <summary>
+        /// A rules based custom action.
+        /// Examples:  Highlight an attribute if value is less than X.
+        /// </summary>
+        Rule = 1,
+
+        /// <summary>
+        /// A script based custom action.
+        /// Examples:  Open a <see cref="Meldanix.WorkView.Components.Card" /> across an entire screen.
+        /// </summary>
+        Script = 2
+    }
+}

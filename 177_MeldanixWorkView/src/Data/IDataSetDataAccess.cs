@@ -1,0 +1,7 @@
+namespace Meldanix.WorkView.Data
+{
+    internal interface IDataSetDataAccess
+    {
+        ICoreObjectList<IDataSet> GetDataSets(string dataSourceName);
+    }
+}

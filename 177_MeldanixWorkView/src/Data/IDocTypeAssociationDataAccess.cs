@@ -1,0 +1,10 @@
+namespace Meldanix.WorkView.Data
+{
+    /// <summary>
+    /// Reads associations between items and document types.
+    /// </summary>
+    internal interface IDocTypeAssociationDataAccess
+    {
+        ICoreObjectList<IDocTypeAssociation> GetDocTypeAssocations(string dataSourceName);
+    }
+}

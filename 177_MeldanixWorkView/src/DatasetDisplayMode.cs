@@ -1,0 +1,15 @@
+namespace Meldanix.WorkView
+{
+    public enum DatasetDisplayMode
+    {
+        /// <summary>
+        /// The lowercase member names are kept because ToString output may be compared against
+        /// them.
+        /// </summary>
+        None = 0,
+
+        dropdown_box = 1,
+
+        radio_buttons = 2
+    }
+}

@@ -1,0 +1,13 @@
+namespace Meldanix.WorkView
+{
+    /// <summary>
+    /// Indicates the type of description to get
+    /// </summary>
+    public enum DescriptionType
+    {
+        /// <summary>
+        /// Display this description as component help text
+        /// </summary>
+        ComponentHelpText = 0x1
+    }
+}

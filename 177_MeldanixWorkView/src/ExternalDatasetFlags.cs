@@ -1,0 +1,45 @@
+namespace Meldanix.WorkView
+{
+    using System;
+
+    /// <summary>
+    /// Defines the Flags that are associated with the external <see
+    /// cref="Meldanix.WorkView.DataSet"/> object.
+    /// </summary>
+    [Flags]
+    public enum ExternalDatasetFlags
+    {
+        /// <summary>
+        /// Indicates uses a remote dataset
+        /// </summary>
+        RemoteDB = 0x1,
+
+        /// <summary>
+        /// Indicates uses a local dataset
+        /// </summary>
+        LocalDB = 0x1 << 1,
+
+        /// <summary>
+        /// A flag indicating whether or not the data set is sorted in ascending
+        /// order.
+        /// </summary>
+        SortByAscendingOrder = 0x1 << 2,
+
+        /// <summary>
+        /// A flag indicating whether or not the data set is sorted in 
+        /// descending order.
+        /// </summary>
+        SortByDescendingOrder = 0x1 << 3,
+
+        /// <summary>
+        /// A flag indicating whether or not the data set is a filter data set.
+        /// </summary>
+        IsFilterDataSet = 0x1 << 4,
+
+        /// <summary>
+        /// A flag indicating whether or not a constraint for the current value 
+        /// of the attribute being evaluated should be added to this data set.
+        /// </summary>
+        PrependConstraintForCurrentValue = 0x1 << 5
+    }
+}

@@ -1,0 +1,14 @@
+using System;
+
+namespace Meldanix.WorkView
+{
+  /// <summary>
+  /// None (0) means the filter has no extra usage; ExposeToWFInbox is the only bit.
+  /// </summary>
+  [Flags]
+  public enum FilterUsageFlags
+  {
+    None = 0,
+    ExposeToWFInbox = 1,
+  }
+}

@@ -1,0 +1,12 @@
+namespace Meldanix.WorkView
+{
+  /// <summary>
+  /// Values count up from 0, so All is 0, Static is 1 and Dynamic is 2.
+  /// </summary>
+  public enum FolderType : long
+  {
+    All,
+    Static,
+    Dynamic,
+  }
+}

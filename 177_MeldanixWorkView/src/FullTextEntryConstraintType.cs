@@ -1,0 +1,11 @@
+namespace Meldanix.WorkView
+{
+  /// <summary>
+  /// Starts at 1, so 0 is not a named constraint type.
+  /// </summary>
+  public enum FullTextEntryConstraintType
+  {
+    AllFullTextAttributes = 1,
+    SpecificAttribute = 2,
+  }
+}

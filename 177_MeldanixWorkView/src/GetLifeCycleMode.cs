@@ -1,0 +1,9 @@
+namespace Meldanix.WorkView
+{
+  public enum GetLifeCycleMode
+  {
+    All,
+    DeferredAdd,
+    AddOnCreate,
+  }
+}

@@ -1,0 +1,15 @@
+using Meldanix.WorkView.Shared.Attributes;
+
+namespace Meldanix.WorkView
+{
+  /// <summary>
+  /// Starts at 1, so 0 is not a named style type; each member carries a localization key for its
+  /// display text.
+  /// </summary>
+  public enum GlobalStyleType
+  {
+    [Localization("STR_WV_GLOBAL_STYLE_LABEL")] Label = 1,
+    [Localization("STR_WV_GLOBAL_STYLE_FIELD_INPUT")] ViewItemInput = 2,
+    [Localization("STR_WV_GLOBAL_STYLE_FIELD_LABEL")] FieldLabel = 3,
+  }
+}

@@ -1,0 +1,8 @@
+namespace Meldanix.WorkView
+{
+  public enum HeaderFooterType
+  {
+    Header,
+    Footer,
+  }
+}

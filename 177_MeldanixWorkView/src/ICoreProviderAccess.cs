@@ -1,0 +1,29 @@
+using Meldanix.Data;
+
+using Meldanix.Providers;
+using Meldanix.WorkView.CoreAbstractions.Meldanix.Data;
+
+namespace Meldanix.WorkView
+{
+  /// <summary>
+  /// Gathers the core providers that are reached from this layer.
+  /// </summary>
+  public interface ICoreProviderAccess
+  {
+    IDocumentProvider DocumentProvider { get; }
+
+    IKeywordTypeProvider KeywordTypeProvider { get; }
+
+    IKeywordRecordTypeProvider KeywordRecordTypeProvider { get; }
+
+    IDocumentTypeProvider DocumentTypeProvider { get; }
+
+    IFileTypeProvider FileTypeProvider { get; }
+
+    IPageDataProvider PageDataProvider { get; }
+
+    ICoreAbsOnBaseDatabase OnBaseDatabase { get; }
+
+    IDocumentQueryProvider DocumentQueryProvider { get; }
+  }
+}

@@ -1,0 +1,120 @@
+namespace Meldanix.WorkView
+{
+    /// <summary>
+    /// Specifies whether the contraint should be applied in parentheses.
+    /// </summary>
+    public enum wvGrouping
+    {
+        /// <summary>
+        /// Open and Closed variants say whether a side's parenthesis is placed. NoParens leaves the
+        /// constraint ungrouped.
+        /// </summary>
+        NoParens,
+        LeftOpen,
+        LeftClosed,
+        RightOpen,
+        RightClosed,
+        BothOpen,
+        BothClosed
+    }
+
+    /// <summary>
+    /// Specifies the connection between constraints..
+    /// </summary>
+    public enum wvConnector
+    {
+        /// <summary>
+        /// How this constraint joins the one before it. When a truth table exists, it overrides
+        /// this value.
+        /// </summary>
+        AndConnector,
+        OrConnector
+    }
+
+    /// <summary>
+    /// Specifies the type of operator to use in the constraint.
+    /// </summary>
+    public enum wvOperator
+    {
+        /// <summary>
+        /// Values are stored by position, so new members must go at the end to keep saved
+        /// constraints valid.
+        /// </summary>
+        Equal,
+        Like,
+        GreaterThan,
+        LessThan,
+        NotEqual,
+        LessThanEqual,
+        GreaterThanEqual,
+        DateCompareNoTime,
+        DateTimeStrict,
+        /// <summary>
+        /// The join operators turn the constraint into an outer join; the Null variant matches rows
+        /// with no joined value.
+        /// </summary>
+        LeftOuterJoin,
+        LeftOuterJoinNull,
+        AdvancedStandaloneLike,
+        /// <summary>
+        /// Matches attributes that have no value set.
+        /// </summary>
+        NoValueSet,
+    }
+    
+    /// <summary>
+    /// The class represents a rmfilterconstraint object.
+    /// 
+    /// For more specific information on this object use the Schema Editor
+    /// provided with the WorkView Control Center (WVCC).
+    /// 
+    /// Also, contact your Data Designer for additional support.
+    /// </summary>
+    public interface IFilterConstraintProperties : ITruthTableConstraint, ICoreObjectIndexedById
+    {
+        /// <summary>
+        /// ID is redeclared with a setter so new constraints can be given their key.
+        /// </summary>
+        long ID { get; set; }
+
+        /// <summary>
+        /// Grouping is ignored when a truth table is present.
+        /// </summary>
+        wvGrouping GroupingFlags { get; set; }
+
+        /// <summary>
+        /// defines the connector type for the constraint.
+        /// </summary>
+        wvConnector ConnectorFlags { get; set; }
+
+        /// <summary>
+        /// The dotted address of the attribute.
+        /// </summary>
+        string DataAddress { get; set; }
+
+        /// <summary>
+        /// The operator for the constraint.
+        /// </summary>
+        wvOperator Operator { get; set; }
+
+        /// <summary>
+        /// The value of the Constraint.
+        /// </summary>
+        string AttributeValue { get; set; }
+
+        /// <summary>
+        /// The sequence ID.
+        /// </summary>
+        long SequenceID { get; set; }
+
+        /// <summary>
+        /// The parent filter ID.
+        /// </summary>
+        long FilterID { get; set; }
+
+        /// <summary>
+        /// Returns a copy, so changes to it do not reach this object.
+        /// </summary>
+        FenteLor.rmfilterconstraint GetDataObjectCopy();
+    }
+}

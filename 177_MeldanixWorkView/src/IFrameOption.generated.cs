@@ -1,0 +1,17 @@
+namespace Meldanix.WorkView
+{
+    /// <summary>
+    /// Values are powers of two so options combine as bit flags, for example 1 | 8 = 9 allows both
+    /// same origin and scripts.
+    /// </summary>
+    public enum IFrameOption : int
+    {
+        sandbox_allow_same_origin = 1,
+        sandbox_allow_top_navigation = 2,
+        sandbox_allow_forms = 4,
+        sandbox_allow_scripts = 8,
+        Seamless = 16,
+        ShowLabel = 32,
+        sandbox_allow_presentation = 64,
+    }
+}

@@ -1,0 +1,12 @@
+namespace Meldanix.WorkView
+{
+    public interface ILicenseManager
+    {
+        bool AcquireLicense(Meldanix.WorkView.ISession session);
+        bool AcquireLicense(Meldanix.WorkView.ISession session, bool consumeDeferredClientLicense);
+        /// <summary>
+        /// Shorter overloads leave out the deferred-client and throw options.
+        /// </summary>
+        bool AcquireLicense(Meldanix.WorkView.ISession session, bool consumeDeferredClientLicense, bool throwOnUnableToAcquireLicense);
+    }
+}

@@ -1,0 +1,18 @@
+namespace Meldanix.WorkView
+{
+	/// <summary>
+	/// Specifies the type of item list entry.
+	/// </summary>
+	public enum ItemListEntryType : long
+	{
+		/// <summary>
+		/// Represents a WorkView object.
+		/// </summary>
+		Object,
+
+		/// <summary>
+		/// Represents a WorkView filter.
+		/// </summary>
+		Filter
+	}
+}

@@ -1,0 +1,29 @@
+namespace Meldanix.WorkView
+{
+    /// <summary>
+    /// Values are implicit from 0; Unknown must stay first as the fallback.
+    /// </summary>
+    public enum LayoutType
+    {
+        /// <summary>
+        /// Allows identification of unrecognized layout types
+        /// </summary>
+        Unknown,
+        /// <summary>
+        /// A Layout that is used as a FilterBarFilter
+        /// </summary>
+        FilterBarFilter,
+        /// <summary>
+        /// A Layout that is used as an EmbeddedFilter
+        /// </summary>
+        EmbeddedFilter,
+        /// <summary>
+        /// A Layout that is used as an Outlook Contextual Task Pane Filter
+        /// </summary>
+        OutlookContextualTaskPaneFilter,
+        /// <summary>
+        /// CalendarFilter is a calendar layout; add new layouts after it.
+        /// </summary>
+        CalendarFilter
+    }
+}

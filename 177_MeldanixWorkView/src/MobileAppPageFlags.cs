@@ -1,0 +1,17 @@
+namespace Meldanix.WorkView
+{
+    /// <summary>
+    /// Page flags.
+    /// </summary>
+    /// <remarks>
+    /// <para>Corresponds to wvmobileapppageflags.</para>
+    /// <para>Flags are stored as a bitfield.</para>
+    /// </remarks>
+    public enum MobileAppPageFlags
+    {
+        /// <summary>
+        /// <para>Indicates a top-level navigation page.</para>
+        /// </summary>
+        TopLevelNavigationPage = 1
+    }
+}

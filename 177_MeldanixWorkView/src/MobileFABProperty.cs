@@ -1,0 +1,21 @@
+namespace Meldanix.WorkView
+{
+    /// <summary>
+    /// Mobile FAB property.
+    /// </summary>
+    /// <remarks>
+    /// <para>Corresponds to wvmobilefloatingactionbuttonproperty.</para>
+    /// </remarks>
+    public enum MobileFABProperty
+    {
+        /// <summary>
+        /// <para>Value of icon.</para>
+        /// </summary>
+        Icon = 1,
+
+        /// <summary>
+        /// <para>Display name of the FAB.</para>
+        /// </summary>
+        DisplayName = 2
+    }
+}

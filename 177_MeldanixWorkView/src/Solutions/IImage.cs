@@ -1,0 +1,30 @@
+using Meldanix.WorkView.Internal;
+
+namespace Meldanix.WorkView.Solutions
+{
+    /// <summary>
+    /// An image component. Its picture comes from the resource named by ResourceID.
+    /// </summary>
+    public interface IImage : IComponent, ICoreObjectIndexedById, IStyledComponent, IResourceContainer
+    {
+        /// <summary>
+        /// Display name as configured.
+        /// </summary>
+        string DisplayName { get; }
+
+        /// <summary>
+        /// Display name localized for the user.
+        /// </summary>
+        string DisplayNameLocalized { get; }
+
+        /// <summary>
+        /// Help text as configured.
+        /// </summary>
+        string HelpText { get; }
+
+        /// <summary>
+        /// Help text localized for the user.
+        /// </summary>
+        string HelpTextLocalized { get; }
+    }
+}
