@@ -323,7 +323,7 @@ namespace Meldanix.Integrations.EISWorkflowMessaging
         /// Only the constructor that takes a Session sets it. An instance built from a data-source
         /// name throws here when a session is attached.
         /// </summary>
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             if (_session == null)
                 throw new InvalidOperationException("Failed to attach session to data object, session is null");

@@ -38,7 +38,7 @@ namespace Meldanix.Core.PhysicalRecords
             _session = null;
         }
 
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             Guard.VerifyArgumentNotNull(obj, "obj");
             obj.SessionObject = _session;

@@ -46,7 +46,7 @@ namespace Meldanix.Core
 
 		#region IDataObject Members
 
-		protected override Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 		{
 			return Meldanix.Data.TableDefinition.Empty;
 		}

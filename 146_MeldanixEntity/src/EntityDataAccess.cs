@@ -100,7 +100,7 @@ namespace Meldanix.Entity
             return new EntityDataAccess(session);
         }
 
-        protected override OnBaseDatabase Database
+        protected internal override OnBaseDatabase Database
         {
             get
             {
@@ -1037,7 +1037,7 @@ namespace Meldanix.Entity
 			}
 		}
 
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             // The session is attached only when this instance was built from one.
             if (this._session != null)

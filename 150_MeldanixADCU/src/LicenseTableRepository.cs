@@ -49,7 +49,7 @@ namespace Meldanix.ADCU
         [global::System.Serializable]
         private sealed class licensetable_adcu : DataObject
         {
-            protected override TableDefinition GetTableDefinition()
+            protected internal override TableDefinition GetTableDefinition()
             {
                 return _tableDef;
             }

@@ -141,7 +141,7 @@ namespace FenteLor
         /// Every instance returns the one shared static definition, so nothing here may change it
         /// per row.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

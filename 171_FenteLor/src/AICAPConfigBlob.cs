@@ -11,7 +11,7 @@ namespace FenteLor
 		/// The shared static definition is returned, so every instance of this class describes the
 		/// same table layout.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef; 
 		}

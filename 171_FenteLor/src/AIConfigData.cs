@@ -7,7 +7,7 @@ namespace FenteLor
 	[Serializable]
 	public sealed partial class aiconfigdata : DataObject
 	{
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef; 
 		}

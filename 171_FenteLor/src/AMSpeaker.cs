@@ -167,7 +167,7 @@ public sealed class amspeaker : DataObject
     /// <summary>
     /// Every instance returns the same static definition, so it must not be changed per row.
     /// </summary>
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
     		return amspeaker._tableDef;
 	}

@@ -114,7 +114,7 @@ namespace FenteLor
 	/// <summary>
 	/// Gets the table definition.
 	/// </summary>
-	protected override TableDefinition GetTableDefinition()
+	protected internal override TableDefinition GetTableDefinition()
 	{
 		return _tableDef;
 	}

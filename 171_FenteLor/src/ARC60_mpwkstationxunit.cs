@@ -66,7 +66,7 @@ namespace FenteLor
 	/// <summary>
 	/// Gets the table definition.
 	/// </summary>
-	protected override TableDefinition GetTableDefinition()
+	protected internal override TableDefinition GetTableDefinition()
 	{
 		return _tableDef;
 	}

@@ -32,7 +32,7 @@ namespace FenteLor
             /// Get table definition
             /// </summary>
             /// <returns></returns>
-            protected override TableDefinition GetTableDefinition()
+            protected internal override TableDefinition GetTableDefinition()
             {
                 return _tableDef;
             }
@@ -351,7 +351,7 @@ namespace FenteLor
             /// Get table definition
             /// </summary>
             /// <returns></returns>
-            protected override TableDefinition GetTableDefinition()
+            protected internal override TableDefinition GetTableDefinition()
             {
                 return _tableDef;
             }
@@ -570,7 +570,7 @@ namespace FenteLor
             /// Get table definition
             /// </summary>
             /// <returns></returns>
-            protected override TableDefinition GetTableDefinition()
+            protected internal override TableDefinition GetTableDefinition()
             {
                 return _tableDef;
             }
@@ -805,7 +805,7 @@ namespace FenteLor
             /// Get table definition
             /// </summary>
             /// <returns></returns>
-            protected override TableDefinition GetTableDefinition()
+            protected internal override TableDefinition GetTableDefinition()
             {
                 return _tableDef;
             }
@@ -1199,7 +1199,7 @@ namespace FenteLor
             /// Get table definition
             /// </summary>
             /// <returns></returns>
-            protected override TableDefinition GetTableDefinition()
+            protected internal override TableDefinition GetTableDefinition()
             {
                 return _tableDef;
             }

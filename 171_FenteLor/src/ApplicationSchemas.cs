@@ -57,7 +57,7 @@ namespace FenteLor
 		[NonSerialized]
 		private static TableDefinition _tableDef = initTableDef();
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}
@@ -239,7 +239,7 @@ namespace FenteLor
 		[NonSerialized]
 		private static TableDefinition _tableDef = initTableDef();
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}
@@ -477,7 +477,7 @@ namespace FenteLor
 		[NonSerialized]
 		private static TableDefinition _tableDef = initTableDef();
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}
@@ -605,7 +605,7 @@ namespace FenteLor
 		[NonSerialized]
 		private static TableDefinition _tableDef = initTableDef();
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}
@@ -729,7 +729,7 @@ namespace FenteLor
 		[NonSerialized]
 		private static TableDefinition _tableDef = initTableDef();
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}
@@ -879,7 +879,7 @@ namespace FenteLor
 		[NonSerialized]
 		private static TableDefinition _tableDef = initTableDef();
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -19,7 +19,7 @@ namespace FenteLor
         [NonSerialized]
         private static TableDefinition _tableDef = initTableDef();
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }
@@ -141,7 +141,7 @@ namespace FenteLor
         [NonSerialized]
         private static TableDefinition _tableDef = initTableDef();
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }
@@ -290,7 +290,7 @@ namespace FenteLor
         [NonSerialized]
         private static TableDefinition _tableDef = initTableDef();
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }
@@ -395,7 +395,7 @@ namespace FenteLor
         [NonSerialized]
         private static TableDefinition _tableDef = initTableDef();
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -91,7 +91,7 @@ namespace FenteLor {
 		/// Every instance returns the same shared definition, so changes made to it affect all
 		/// records of this type.
 		/// </summary>
-		protected override global::Meldanix.Data.TableDefinition GetTableDefinition() {
+		protected internal override global::Meldanix.Data.TableDefinition GetTableDefinition() {
 			return _tableDef;
 		}
 

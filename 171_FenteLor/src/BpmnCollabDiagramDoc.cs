@@ -36,7 +36,7 @@ namespace FenteLor {
 		[NonSerialized]
 		private static global::Meldanix.Data.TableDefinition _tableDef = initTableDef();
 
-		protected override global::Meldanix.Data.TableDefinition GetTableDefinition() {
+		protected internal override global::Meldanix.Data.TableDefinition GetTableDefinition() {
 			return _tableDef;
 		}
 

@@ -59,7 +59,7 @@ namespace FenteLor
         /// <summary>
         /// Returns TableDefinition of relevant table
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // Every instance returns the same static definition, so a change to it affects all
             // records of this type.

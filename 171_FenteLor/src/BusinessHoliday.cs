@@ -25,7 +25,7 @@ public sealed class businessholiday : DataObject {
 		public const string FLAGS = "flags";
 	}
 
-	protected override TableDefinition GetTableDefinition() { return _tableDef; }
+	protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
 
 	/// <summary>
 	/// Calendar number; zero is the unset default and is stored as is, since SetMaxnumKey generates

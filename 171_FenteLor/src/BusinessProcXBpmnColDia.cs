@@ -17,7 +17,7 @@ public sealed class businessprocxbpmncoldia : DataObject {
 		public const string FLAGS = "flags";
 	}
 
-	protected override TableDefinition GetTableDefinition() { return _tableDef; }
+	protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
 
 	long _bpnum = 0;
 	public long bpnum { 

@@ -19,7 +19,7 @@ public sealed class businessprocess : DataObject {
 		public const string FLAGS = "flags";
 	}
 
-	protected override TableDefinition GetTableDefinition() { return _tableDef; }
+	protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
 
 	/// <summary>
 	/// Zero marks a row with no key yet; SetMaxnumKey replaces it with a generated value.

@@ -17,7 +17,7 @@ public sealed class businessprocessxlc : DataObject {
 		public const string FLAGS = "flags";
 	}
 
-	protected override TableDefinition GetTableDefinition() { return _tableDef; }
+	protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
 
 	/// <summary>
 	/// Both numbers default to zero and are never generated here; the caller must copy them from

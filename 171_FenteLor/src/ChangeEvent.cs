@@ -16,7 +16,7 @@ namespace FenteLor
         /// <summary>
         /// Every instance shares the one static definition built by initTableDef.
         /// </summary>
-        protected override TableDefinition GetTableDefinition() => _tableDef;
+        protected internal override TableDefinition GetTableDefinition() => _tableDef;
         #endregion DataObject
 
         #region Column Names

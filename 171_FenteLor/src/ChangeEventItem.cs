@@ -13,7 +13,7 @@ namespace FenteLor
     public sealed class changeeventitem : DataObject
     {      
         #region DataObject
-        protected override TableDefinition GetTableDefinition() => _tableDef;
+        protected internal override TableDefinition GetTableDefinition() => _tableDef;
         #endregion DataObject
 
         #region Column Names

@@ -174,7 +174,7 @@ namespace FenteLor
         private string _requestreason = Common.Default.ONBASE_DEFAULT_STRING;
         #endregion
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

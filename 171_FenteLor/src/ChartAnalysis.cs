@@ -171,7 +171,7 @@ namespace FenteLor
         private string _holdreason = Common.Default.ONBASE_DEFAULT_STRING;
         #endregion
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

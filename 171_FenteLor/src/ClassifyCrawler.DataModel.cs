@@ -157,7 +157,7 @@ namespace FenteLor{
         /// <summary>
         /// Get the sql table definition
         /// </summary>
-        protected override Meldanix.Data.TableDefinition GetTableDefinition() {
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition() {
             // Every instance returns the same static definition, built once when the type is first
             // used.
             return _tableDef;

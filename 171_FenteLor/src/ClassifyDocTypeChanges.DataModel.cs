@@ -90,7 +90,7 @@ namespace FenteLor{
         /// <summary>
         /// Get the sql table definition
         /// </summary>
-        protected override Meldanix.Data.TableDefinition GetTableDefinition() {
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition() {
             return _tableDef;
         }
         

@@ -85,7 +85,7 @@ namespace FenteLor{
         /// <summary>
         /// Get the sql table definition
         /// </summary>
-        protected override Meldanix.Data.TableDefinition GetTableDefinition() {
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition() {
             return _tableDef;
         }
 

@@ -16,7 +16,7 @@ namespace FenteLor
         static string _tableName;
         [NonSerialized]
         static Meldanix.Data.TableDefinition _tableDef = initTableDef();
-        protected override Meldanix.Data.TableDefinition GetTableDefinition() { return _tableDef; }
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition() { return _tableDef; }
         long _mpprovidernum;
         public long mpprovidernum { get { return _mpprovidernum; } set { setFieldIfDifferent(ref _mpprovidernum, value, ColumnNames.MPPROVIDERNUM); } }
         long _itemtypenum;
@@ -142,7 +142,7 @@ namespace FenteLor
         static string _tableName;
         [NonSerialized]
         static Meldanix.Data.TableDefinition _tableDef = initTableDef();
-        protected override Meldanix.Data.TableDefinition GetTableDefinition() { return _tableDef; }
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition() { return _tableDef; }
         long _mppublishernum;
         public long mppublishernum { get { return _mppublishernum; } set { setFieldIfDifferent(ref _mppublishernum, value, ColumnNames.MPPUBLISHERNUM); } }
         long _usernum;
@@ -295,7 +295,7 @@ namespace FenteLor
         static string _tableName;
         [NonSerialized]
         static Meldanix.Data.TableDefinition _tableDef = initTableDef();
-        protected override Meldanix.Data.TableDefinition GetTableDefinition() { return _tableDef; }
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition() { return _tableDef; }
         long _mpcredentialnum;
         public long mpcredentialnum { get { return _mpcredentialnum; } set { setFieldIfDifferent(ref _mpcredentialnum, value, ColumnNames.MPCREDENTIALNUM); } }
         long _mppublishernum;
@@ -389,7 +389,7 @@ namespace FenteLor
         static string _tableName;
         [NonSerialized]
         static Meldanix.Data.TableDefinition _tableDef = initTableDef();
-        protected override Meldanix.Data.TableDefinition GetTableDefinition() { return _tableDef; }
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition() { return _tableDef; }
         long _mppublishernum;
         public long mppublishernum { get { return _mppublishernum; } set { setFieldIfDifferent(ref _mppublishernum, value, ColumnNames.MPPUBLISHERNUM); } }
         long _mpresourcegrpnum;
@@ -491,7 +491,7 @@ namespace FenteLor
         static string _tableName;
         [NonSerialized]
         static Meldanix.Data.TableDefinition _tableDef = initTableDef();
-        protected override Meldanix.Data.TableDefinition GetTableDefinition() { return _tableDef; }
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition() { return _tableDef; }
         long _mppublishsrvrnum;
         public long mppublishsrvrnum { get { return _mppublishsrvrnum; } set { setFieldIfDifferent(ref _mppublishsrvrnum, value, ColumnNames.MPPUBLISHSRVRNUM); } }
         string _mppublishservername = FenteLor.Common.Default.ONBASE_DEFAULT_STRING;

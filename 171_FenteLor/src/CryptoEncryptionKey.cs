@@ -44,7 +44,7 @@ namespace FenteLor
 		#region Properties
 
 		// Returns the Table Definition for this Schema
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -14,7 +14,7 @@ namespace FenteLor
     {
         #region Implementation
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

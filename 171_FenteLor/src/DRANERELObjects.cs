@@ -49,7 +49,7 @@ namespace FenteLor
         /// Gets the table definition and options.
         /// </summary>
         /// <returns>The table definition and options.</returns>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }
@@ -255,7 +255,7 @@ namespace FenteLor
         /// Gets the table definition and options.
         /// </summary>
         /// <returns>The table definition and options.</returns>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }
@@ -446,7 +446,7 @@ namespace FenteLor
         /// Gets the table definition and options.
         /// </summary>
         /// <returns>The table definition and options.</returns>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }
@@ -762,7 +762,7 @@ namespace FenteLor
         /// Gets the table definition and options.
         /// </summary>
         /// <returns>The table definition and options.</returns>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

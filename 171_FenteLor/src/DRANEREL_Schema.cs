@@ -59,7 +59,7 @@ namespace FenteLor
 		/// <summary>
 		/// Every instance shares one static table definition, built once per type.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}
@@ -299,7 +299,7 @@ namespace FenteLor
 		private string _ihemappedvalue = Common.Default.ONBASE_DEFAULT_STRING;
 		private long _flags;
 		private static string _tableName;
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}
@@ -473,7 +473,7 @@ namespace FenteLor
 		private string _description = Common.Default.ONBASE_DEFAULT_STRING;
 		private long _flags;
 		private static string _tableName;
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}
@@ -656,7 +656,7 @@ namespace FenteLor
 		private long _ihecodedvaluenum;
 		private long _ihecodedvalsetnum;
 		private static string _tableName;
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

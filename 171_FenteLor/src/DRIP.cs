@@ -31,7 +31,7 @@ namespace FenteLor
         /// </summary>
         [NonSerialized()]
 		private static TableDefinition _tableDef = initTableDef();
-        protected override TableDefinition GetTableDefinition() { return _tableDef; }
+        protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
 
 		
 		/// <summary>
@@ -338,7 +338,7 @@ namespace FenteLor
 
         [NonSerialized()]
 		private static TableDefinition _tableDef = initTableDef();
-        protected override TableDefinition GetTableDefinition() { return _tableDef; }
+        protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
 
 		
 		/// <summary>

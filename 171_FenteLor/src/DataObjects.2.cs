@@ -16,7 +16,7 @@ namespace FenteLor {
         /// type's static initializer to run first, so _tableDef is already set when the columns are
         /// created.
         /// </summary>
-        protected override TableDefinition GetTableDefinition() {
+        protected internal override TableDefinition GetTableDefinition() {
             return _tableDef;
         }
 
@@ -323,7 +323,7 @@ namespace FenteLor {
         /// Columns reads _tableDef, so this type's static initializer runs before any column is
         /// created.
         /// </summary>
-        protected override TableDefinition GetTableDefinition() {
+        protected internal override TableDefinition GetTableDefinition() {
             return _tableDef;
         }
 
@@ -448,7 +448,7 @@ namespace FenteLor {
         /// Columns reads _tableDef, so this type's static initializer runs before any column is
         /// created.
         /// </summary>
-        protected override TableDefinition GetTableDefinition() {
+        protected internal override TableDefinition GetTableDefinition() {
             return _tableDef;
         }
 

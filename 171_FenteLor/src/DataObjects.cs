@@ -44,7 +44,7 @@ namespace FenteLor
 		/// Returns the table definition for this class
 		/// </summary>
 		/// <returns> class table definition</returns>
-		protected override Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 		{
 			// All instances share this one static definition. It is built once when the type is
 			// initialized.
@@ -362,7 +362,7 @@ namespace FenteLor
 		/// Returns the table definition for this class
 		/// </summary>
 		/// <returns> class table definition</returns>
-		protected override Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}
@@ -605,7 +605,7 @@ namespace FenteLor
 		/// Returns the table definition for this class
 		/// </summary>
 		/// <returns> class table definition</returns>
-		protected override Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}
@@ -865,7 +865,7 @@ namespace FenteLor
 		/// Returns the table definition for this class
 		/// </summary>
 		/// <returns> class table definition</returns>
-		protected override Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}
@@ -1113,7 +1113,7 @@ namespace FenteLor
 		/// Returns the table definition for this class
 		/// </summary>
 		/// <returns> class table definition</returns>
-		protected override Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

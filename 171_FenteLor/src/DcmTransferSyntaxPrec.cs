@@ -31,7 +31,7 @@ namespace FenteLor
     }
 
     /// <inheritdoc />
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
       // Every instance returns the one shared static definition. Changes to the column or index
       // arrays therefore affect all rows of this type.

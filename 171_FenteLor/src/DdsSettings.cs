@@ -29,7 +29,7 @@ namespace FenteLor
     }
 
     /// <inheritdoc />
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
       // One static definition is shared by every ddssettings instance.
       return _tableDef;

@@ -29,7 +29,7 @@ namespace FenteLor
     }
 
     /// <inheritdoc />
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
       // The static definition is shared across all instances.
       return _tableDef;

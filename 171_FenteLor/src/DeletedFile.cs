@@ -29,7 +29,7 @@ namespace FenteLor
     }
 
     /// <inheritdoc />
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
       // All deletedfile instances share this one definition.
       return _tableDef;

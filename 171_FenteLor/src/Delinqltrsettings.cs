@@ -28,7 +28,7 @@ namespace FenteLor
         /// <summary>
         /// Returns the static <see cref="Meldanix.Data.TableDefinition"/> that describes this table in the database.
         /// </summary>
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -297,7 +297,7 @@ namespace FenteLor
 				return _tableName;
 			}
 		}
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -149,7 +149,7 @@ namespace FenteLor
 				return _tableName;
 			}
 		}
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

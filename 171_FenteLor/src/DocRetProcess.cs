@@ -26,7 +26,7 @@ namespace FenteLor
 		/// <summary>
 		/// Every instance returns the same static definition, so per-row code must never change it.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -26,7 +26,7 @@ namespace FenteLor
 
 		#region protected methods
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

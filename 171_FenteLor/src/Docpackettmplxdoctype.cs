@@ -43,7 +43,7 @@ namespace FenteLor {
         /// <summary>
         /// Hands the base class the single shared definition instead of rebuilding it per instance.
         /// </summary>
-        protected override TableDefinition GetTableDefinition() {
+        protected internal override TableDefinition GetTableDefinition() {
             return _tableDef;
         }
         #region Properties

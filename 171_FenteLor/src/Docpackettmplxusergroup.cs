@@ -32,7 +32,7 @@ namespace FenteLor {
             public const string DOCPACKETTMPLNUM = "docpackettmplnum";
             public const string USERGROUPNUM = "usergroupnum";
         }
-        protected override TableDefinition GetTableDefinition() {
+        protected internal override TableDefinition GetTableDefinition() {
             return _tableDef;
         }
         #region Properties

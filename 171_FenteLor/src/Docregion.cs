@@ -99,7 +99,7 @@ namespace FenteLor {
             public const string ROTATIONFLAG = "rotationflag";
             public const string FLAGS = "flags";
         }
-        protected override TableDefinition GetTableDefinition() {
+        protected internal override TableDefinition GetTableDefinition() {
             return _tableDef;
         }
         #region Properties

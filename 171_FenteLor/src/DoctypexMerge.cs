@@ -82,7 +82,7 @@ namespace FenteLor
 		/// <summary>
 		/// Gets the table definition for this DataObject
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			// Every instance shares the one static definition, so changes to it affect all rows of
 			// this type.

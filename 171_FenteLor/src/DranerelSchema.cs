@@ -297,7 +297,7 @@ public sealed class x12n835qty : DataObject
 
 	#region Protected methods
 
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
         // Every instance returns the one shared definition built once per type.
         return _tableDef;
@@ -714,7 +714,7 @@ public sealed class x12n835rdm : DataObject
 
 	#region Protected methods
 
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
         return _tableDef;
     }
@@ -1133,7 +1133,7 @@ public sealed class x12n835ref : DataObject
 
 	#region Protected methods
 
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
         return _tableDef;
     }

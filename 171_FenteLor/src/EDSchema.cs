@@ -59,7 +59,7 @@ namespace FenteLor
 		/// <summary>
 		/// Do not call this directly! Already defined in DataObject!
 		/// </summary>
-		protected override TableDefinition GetTableDefinition() { return _tableDef; }
+		protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
 
 
 		public long batchnum
@@ -224,7 +224,7 @@ namespace FenteLor
 		/// <summary>
 		/// Do not call this directly! Already defined in DataObject!
 		/// </summary>
-		protected override TableDefinition GetTableDefinition() { return _tableDef; }
+		protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
 
 
 		public long batchnum
@@ -409,7 +409,7 @@ namespace FenteLor
 		/// <summary>
 		/// Do not call this directly! Already defined in DataObject!
 		/// </summary>
-		protected override TableDefinition GetTableDefinition() { return _tableDef; }
+		protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
 
 
 		public String rcmcolumnid
@@ -597,7 +597,7 @@ namespace FenteLor
 		/// <summary>
 		/// Do not call this directly! Already defined in DataObject!
 		/// </summary>
-		protected override TableDefinition GetTableDefinition() { return _tableDef; }
+		protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
 
 
 		public long rcmfacilitynum

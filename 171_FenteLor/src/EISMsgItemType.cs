@@ -7,7 +7,7 @@ namespace FenteLor{
         /// <summary>
         /// This returns the single static definition shared by every instance of the table.
         /// </summary>
-        protected override TableDefinition GetTableDefinition(){
+        protected internal override TableDefinition GetTableDefinition(){
             return _tableDef;
         }
 

@@ -4,7 +4,7 @@ using Meldanix.Data;
 namespace FenteLor{
     [Serializable]
     public sealed class eismsgitemtypexusergrp : DataObject{
-        protected override TableDefinition GetTableDefinition(){
+        protected internal override TableDefinition GetTableDefinition(){
             return _tableDef;
         }
 

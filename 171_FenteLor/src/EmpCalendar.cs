@@ -15,7 +15,7 @@ namespace FenteLor
         /// Hands the base class the one shared static definition, so every instance describes the
         /// same table.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

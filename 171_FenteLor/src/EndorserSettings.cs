@@ -18,7 +18,7 @@ namespace FenteLor {
 		/// Every instance returns the one shared static definition, so the schema is built once per
 		/// type and not once per object.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 		  return _tableDef;
 		}

@@ -85,7 +85,7 @@ namespace FenteLor {
 		#endregion
 
 		#region Methods
-		protected override TableDefinition GetTableDefinition() => _tableDef;
+		protected internal override TableDefinition GetTableDefinition() => _tableDef;
 
 		public long epaddressnum { 
 			get { return _epaddressnum; } 

@@ -15,7 +15,7 @@ namespace FenteLor
         /// The shared table definition is built once per type by the static initializer and
         /// returned for every instance, so changes to it affect all rows of this type.
         /// </summary>
-        protected override TableDefinition GetTableDefinition() => _tableDef;
+        protected internal override TableDefinition GetTableDefinition() => _tableDef;
 
         /// <summary>
         /// Gets or sets the externaleventnum.

@@ -15,7 +15,7 @@ namespace FenteLor
         /// The shared table definition is built once per type and returned for every instance of
         /// this class.
         /// </summary>
-        protected override TableDefinition GetTableDefinition() => _tableDef;
+        protected internal override TableDefinition GetTableDefinition() => _tableDef;
 
         /// <summary>
         /// Gets or sets the extsystemnum.

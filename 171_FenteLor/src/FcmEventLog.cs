@@ -43,7 +43,7 @@ namespace FenteLor
 			public const string ETDESCRIPTION = "etdescription";
 		}
 		
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

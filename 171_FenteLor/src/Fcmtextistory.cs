@@ -48,7 +48,7 @@ namespace FenteLor {
 		#endregion
 
 		#region Methods
-		protected override TableDefinition GetTableDefinition() => _tableDef;
+		protected internal override TableDefinition GetTableDefinition() => _tableDef;
 
 		public long fctextnum { 
 			get { return _fctextnum; } 

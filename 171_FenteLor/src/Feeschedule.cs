@@ -17,7 +17,7 @@ namespace FenteLor
     {
         #region Data Object Methods
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }
@@ -439,7 +439,7 @@ namespace FenteLor
     {
         #region Data Object Methods
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -19,7 +19,7 @@ namespace FenteLor
     [System.Serializable()]
     public sealed class secsettings : Meldanix.Data.DataObject
     {
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }
@@ -137,7 +137,7 @@ namespace FenteLor
     [System.Serializable()]
     public sealed class securitylog : Meldanix.Data.DataObject
     {
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }
@@ -491,7 +491,7 @@ namespace FenteLor
     [System.Serializable()]
     public sealed class securityquestionset : Meldanix.Data.DataObject
     {
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }
@@ -752,7 +752,7 @@ namespace FenteLor
     [System.Serializable()]
     public sealed class sentillkeywords : Meldanix.Data.DataObject
     {
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }
@@ -874,7 +874,7 @@ namespace FenteLor
     [System.Serializable()]
     public sealed class sentillwkst : Meldanix.Data.DataObject
     {
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -77,7 +77,7 @@ namespace FenteLor
         /// </summary>
         private string _uffieldkey = global::FenteLor.Common.Default.ONBASE_DEFAULT_STRING;
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }
@@ -299,7 +299,7 @@ namespace FenteLor
         /// </summary>
         private string _ufstringvalue = global::FenteLor.Common.Default.ONBASE_DEFAULT_STRING;
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }
@@ -528,7 +528,7 @@ namespace FenteLor
         /// </summary>
         private string _uffieldkey = global::FenteLor.Common.Default.ONBASE_DEFAULT_STRING;
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }
@@ -780,7 +780,7 @@ namespace FenteLor
 
         private string _ufthemename = global::FenteLor.Common.Default.ONBASE_DEFAULT_STRING;
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }
@@ -947,7 +947,7 @@ namespace FenteLor
 
         private string _ufthemepartvalue = global::FenteLor.Common.Default.ONBASE_DEFAULT_STRING;
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

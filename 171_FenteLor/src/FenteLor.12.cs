@@ -13,7 +13,7 @@ namespace FenteLor {
         /// The base class reads the table layout through this override. Every instance shares the
         /// single static definition built by initTableDef.
         /// </summary>
-        protected override Meldanix.Data.TableDefinition GetTableDefinition() {
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition() {
             return _tableDef;
         }
         public long actionnum {
@@ -159,7 +159,7 @@ namespace FenteLor {
         private long _configversion;
         private long _flags;
         private static string _tableName;
-        protected override Meldanix.Data.TableDefinition GetTableDefinition() {
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition() {
             return _tableDef;
         }
         public long apitasknum {
@@ -387,7 +387,7 @@ namespace FenteLor {
         private long _mappingtype;
         private long _flags;
         private static string _tableName;
-        protected override Meldanix.Data.TableDefinition GetTableDefinition() {
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition() {
             return _tableDef;
         }
         public long apitasknum {

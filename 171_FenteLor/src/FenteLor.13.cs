@@ -27,7 +27,7 @@ namespace FenteLor {
 
         private static string _tableName;
 
-        protected override global::Meldanix.Data.TableDefinition GetTableDefinition() {
+        protected internal override global::Meldanix.Data.TableDefinition GetTableDefinition() {
             return _tableDef;
         }
 
@@ -201,7 +201,7 @@ namespace FenteLor {
 
         private static string _tableName;
 
-        protected override global::Meldanix.Data.TableDefinition GetTableDefinition() {
+        protected internal override global::Meldanix.Data.TableDefinition GetTableDefinition() {
             return _tableDef;
         }
 
@@ -362,7 +362,7 @@ namespace FenteLor {
 
         private static string _tableName;
 
-        protected override global::Meldanix.Data.TableDefinition GetTableDefinition() {
+        protected internal override global::Meldanix.Data.TableDefinition GetTableDefinition() {
             return _tableDef;
         }
 
@@ -515,7 +515,7 @@ namespace FenteLor {
 
         private static string _tableName;
 
-        protected override global::Meldanix.Data.TableDefinition GetTableDefinition() {
+        protected internal override global::Meldanix.Data.TableDefinition GetTableDefinition() {
             return _tableDef;
         }
 
@@ -678,7 +678,7 @@ namespace FenteLor {
 
         private static string _tableName;
 
-        protected override global::Meldanix.Data.TableDefinition GetTableDefinition() {
+        protected internal override global::Meldanix.Data.TableDefinition GetTableDefinition() {
             return _tableDef;
         }
 
@@ -848,7 +848,7 @@ namespace FenteLor
 
         private static string _tableName;
 
-        protected override global::Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override global::Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

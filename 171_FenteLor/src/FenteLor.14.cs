@@ -40,7 +40,7 @@ namespace FenteLor {
         long _classid;
         long _screenid;
         static String _tableName;
-        protected override Meldanix.Data.TableDefinition GetTableDefinition() {
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition() {
             return _tableDef;
         }
         public long displayobjpropid {
@@ -203,7 +203,7 @@ namespace FenteLor {
         long _rmdescriptionid;
         long _universaldocsource;
         static String _tableName;
-        protected override Meldanix.Data.TableDefinition GetTableDefinition() {
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition() {
             return _tableDef;
         }
         public long docfolderid {
@@ -371,7 +371,7 @@ namespace FenteLor {
         long _keymapid;
         long _sequenceid;
         static String _tableName;
-        protected override Meldanix.Data.TableDefinition GetTableDefinition() {
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition() {
             return _tableDef;
         }
         public long docfolderdoctypeid {

@@ -87,7 +87,7 @@ namespace FenteLor
 		private long _meetingrights;
 		private static string _tableName;
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}
@@ -375,7 +375,7 @@ namespace FenteLor
 		private string _welcomemsg = Common.Default.ONBASE_DEFAULT_STRING;
 		private static string _tableName;
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -41,7 +41,7 @@ namespace FenteLor {
 		[NonSerialized]
 		static TableDefinition _tableDef = initTableDef();
 
-		protected override TableDefinition GetTableDefinition() { return _tableDef; }
+		protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
 
 		private long _mrnum;
 		public long mrnum {
@@ -161,7 +161,7 @@ namespace FenteLor {
 		[NonSerialized]
 		static TableDefinition _tableDef = initTableDef();
 
-		protected override TableDefinition GetTableDefinition() { return _tableDef; }
+		protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
 
 		private long _mrnxidlognum;
 		public long mrnxidlognum {
@@ -316,7 +316,7 @@ namespace FenteLor {
 		[NonSerialized]
 		static TableDefinition _tableDef = initTableDef();
 
-		protected override TableDefinition GetTableDefinition() { return _tableDef; }
+		protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
 
 		private long _itemnum;
 		public long itemnum {
@@ -402,7 +402,7 @@ namespace FenteLor {
 		[NonSerialized]
 		static TableDefinition _tableDef = initTableDef();
 
-		protected override TableDefinition GetTableDefinition() { return _tableDef; }
+		protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
 
 		/// <summary>
 		/// Starts at the shared default string rather than null.

@@ -49,7 +49,7 @@ namespace FenteLor {
         private long _flags;
         private long _vendornarchparamtype;
 
-        protected override Meldanix.Data.TableDefinition GetTableDefinition() {
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition() {
            return _tableDef;
         }
         
@@ -216,7 +216,7 @@ namespace FenteLor {
         private string _templateurl = FenteLor.Common.Default.ONBASE_DEFAULT_STRING;
         private long _flags;
 
-        protected override Meldanix.Data.TableDefinition GetTableDefinition() {
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition() {
            return _tableDef;
         }
         
@@ -351,7 +351,7 @@ namespace FenteLor {
         private long _encryptiontype;
         private long _flags;
 
-        protected override Meldanix.Data.TableDefinition GetTableDefinition() {
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition() {
            return _tableDef;
         }
         
@@ -529,7 +529,7 @@ namespace FenteLor {
         private long _documentlistheight;
         private long _expandedmode;
 
-        protected override Meldanix.Data.TableDefinition GetTableDefinition() {
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition() {
            return _tableDef;
         }
         

@@ -25,7 +25,7 @@ public sealed class sapbicprqueue : Meldanix.Data.DataObject {
 	[NonSerialized()]
 	private static TableDefinition _tableDef = initTableDef();
 
-	protected override TableDefinition GetTableDefinition() {
+	protected internal override TableDefinition GetTableDefinition() {
 		return _tableDef;
 	}
 	
@@ -273,7 +273,7 @@ public sealed class sapbicqueue : Meldanix.Data.DataObject {
 	[NonSerialized()]
 	private static TableDefinition _tableDef = initTableDef();
 
-	protected override TableDefinition GetTableDefinition() {
+	protected internal override TableDefinition GetTableDefinition() {
 		return _tableDef;
 	}
 	
@@ -464,7 +464,7 @@ public sealed class sapcertificate : Meldanix.Data.DataObject {
 	[NonSerialized()]
 	private static TableDefinition _tableDef = initTableDef();
 
-	protected override TableDefinition GetTableDefinition() {
+	protected internal override TableDefinition GetTableDefinition() {
 		return _tableDef;
 	}
 	
@@ -629,7 +629,7 @@ public sealed class sapconfig : Meldanix.Data.DataObject {
 	[NonSerialized()]
 	private static TableDefinition _tableDef = initTableDef();
 
-	protected override TableDefinition GetTableDefinition() {
+	protected internal override TableDefinition GetTableDefinition() {
 		return _tableDef;
 	}
 	

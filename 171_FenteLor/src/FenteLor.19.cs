@@ -11,7 +11,7 @@ namespace FenteLor
 	{
 		public roipricingpolicyrule() { }
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}
@@ -228,7 +228,7 @@ namespace FenteLor
 	{
 		public roipricpolicyxfacility() { }
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}
@@ -353,7 +353,7 @@ namespace FenteLor
 	{
 		public roiprivs() { }
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}
@@ -466,7 +466,7 @@ namespace FenteLor
 	{
 		public roirejectreason() { }
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -49,7 +49,7 @@ namespace FenteLor
         /// <summary>
         /// Returns the one definition built once per type; every instance shares it.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }
@@ -249,7 +249,7 @@ namespace FenteLor
         // Types are defined in DataType
         [NonSerialized()] static private TableDefinition _tableDef = initTableDef();
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }
@@ -450,7 +450,7 @@ namespace FenteLor
         // Types are defined in DataType
         [NonSerialized()] static private TableDefinition _tableDef = initTableDef();
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }
@@ -725,7 +725,7 @@ namespace FenteLor
         // Types are defined in DataType
         [NonSerialized()] static private TableDefinition _tableDef = initTableDef();
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

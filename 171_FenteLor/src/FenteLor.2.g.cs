@@ -23,7 +23,7 @@ namespace FenteLor
       ///<summary>
       /// Retrieves the table definition for the type.
       ///</summary>
-      protected override TableDefinition GetTableDefinition()
+      protected internal override TableDefinition GetTableDefinition()
       {
          return _tableDef;
       }
@@ -213,7 +213,7 @@ QUALIFYINGQUERY);
       ///<summary>
       /// Retrieves the table definition for the type.
       ///</summary>
-      protected override TableDefinition GetTableDefinition()
+      protected internal override TableDefinition GetTableDefinition()
       {
          return _tableDef;
       }
@@ -356,7 +356,7 @@ RCMTWBANKNUM);
       ///<summary>
       /// Retrieves the table definition for the type.
       ///</summary>
-      protected override TableDefinition GetTableDefinition()
+      protected internal override TableDefinition GetTableDefinition()
       {
          return _tableDef;
       }
@@ -499,7 +499,7 @@ RCMTWFINANCENUM);
       ///<summary>
       /// Retrieves the table definition for the type.
       ///</summary>
-      protected override TableDefinition GetTableDefinition()
+      protected internal override TableDefinition GetTableDefinition()
       {
          return _tableDef;
       }
@@ -642,7 +642,7 @@ RCMTWHOSTNUM);
       ///<summary>
       /// Retrieves the table definition for the type.
       ///</summary>
-      protected override TableDefinition GetTableDefinition()
+      protected internal override TableDefinition GetTableDefinition()
       {
          return _tableDef;
       }
@@ -790,7 +790,7 @@ RCMTWPAYMENTNUM);
       ///<summary>
       /// Retrieves the table definition for the type.
       ///</summary>
-      protected override TableDefinition GetTableDefinition()
+      protected internal override TableDefinition GetTableDefinition()
       {
          return _tableDef;
       }

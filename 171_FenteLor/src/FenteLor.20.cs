@@ -48,7 +48,7 @@ namespace FenteLor
         private long _flags;
         static String _tableName;
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }
@@ -270,7 +270,7 @@ namespace FenteLor
         private long _flags;
         static String _tableName;
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }
@@ -459,7 +459,7 @@ namespace FenteLor
         private long _flags;
         static String _tableName;
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }
@@ -669,7 +669,7 @@ namespace FenteLor
         private string _spscontenttypeid = Common.Default.ONBASE_DEFAULT_STRING;
         static String _tableName;
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -182,7 +182,7 @@ namespace FenteLor
         /// Returns the shared static definition, so every instance reports the same table, columns
         /// and index.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }
@@ -620,7 +620,7 @@ namespace FenteLor
             /// </summary>
             public const string RACTRAC = "ractrac";
         }
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -21,7 +21,7 @@ namespace FenteLor
         /// <summary>
         /// Tells the DataObject base class about the table definition.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // The same definition instance is returned for every object of this type, because it
             // is built once by the static field initializer.
@@ -371,7 +371,7 @@ namespace FenteLor
         /// <summary>
         /// Tells the DataObject base class about the table definition.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // The same definition instance is returned for every object of this type, because it
             // is built once by the static field initializer.
@@ -609,7 +609,7 @@ namespace FenteLor
         /// <summary>
         /// Tells the DataObject base class about the table definition.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // The same definition instance is returned for every object of this type, because it
             // is built once by the static field initializer.

@@ -38,7 +38,7 @@ namespace FenteLor
 
 		private static string _tableName;		
 
-		protected override Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}
@@ -250,7 +250,7 @@ namespace FenteLor
 
 		private static string _tableName;		
 
-		protected override Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}
@@ -388,7 +388,7 @@ namespace FenteLor
 
 		private static string _tableName;		
 
-		protected override Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}
@@ -522,7 +522,7 @@ namespace FenteLor
 
 		private static string _tableName;		
 
-		protected override Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

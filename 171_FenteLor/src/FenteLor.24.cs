@@ -27,7 +27,7 @@ namespace FenteLor
         [System.NonSerialized]
         private static Meldanix.Data.TableDefinition _tableDef = initTableDef();
 
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }
@@ -278,7 +278,7 @@ namespace FenteLor
         [System.NonSerialized]
         private static Meldanix.Data.TableDefinition _tableDef = initTableDef();
 
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }
@@ -526,7 +526,7 @@ namespace FenteLor
         [System.NonSerialized]
         private static Meldanix.Data.TableDefinition _tableDef = initTableDef();
 
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }
@@ -777,7 +777,7 @@ namespace FenteLor
         [System.NonSerialized]
         private static Meldanix.Data.TableDefinition _tableDef = initTableDef();
 
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }
@@ -1052,7 +1052,7 @@ namespace FenteLor
         [System.NonSerialized]
         private static Meldanix.Data.TableDefinition _tableDef = initTableDef();
 
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }
@@ -1299,7 +1299,7 @@ namespace FenteLor
         [System.NonSerialized]
         private static Meldanix.Data.TableDefinition _tableDef = initTableDef();
 
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

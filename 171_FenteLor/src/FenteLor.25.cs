@@ -30,7 +30,7 @@ namespace FenteLor {
         /// All instances return the same static definition, so it must never be changed after type
         /// initialization.
         /// </summary>
-        protected override TableDefinition GetTableDefinition() {
+        protected internal override TableDefinition GetTableDefinition() {
             return _tableDef;
         }
 
@@ -211,7 +211,7 @@ namespace FenteLor {
 
         private static string _tableName;
 
-        protected override TableDefinition GetTableDefinition() {
+        protected internal override TableDefinition GetTableDefinition() {
             return _tableDef;
         }
 
@@ -379,7 +379,7 @@ namespace FenteLor {
 
         private static string _tableName;
 
-        protected override TableDefinition GetTableDefinition() {
+        protected internal override TableDefinition GetTableDefinition() {
             return _tableDef;
         }
 
@@ -539,7 +539,7 @@ namespace FenteLor {
 
         private static string _tableName;
 
-        protected override TableDefinition GetTableDefinition() {
+        protected internal override TableDefinition GetTableDefinition() {
             return _tableDef;
         }
 
@@ -657,7 +657,7 @@ namespace FenteLor {
 
         private static string _tableName;
 
-        protected override TableDefinition GetTableDefinition() {
+        protected internal override TableDefinition GetTableDefinition() {
             return _tableDef;
         }
 

@@ -374,7 +374,7 @@ namespace FenteLor
         /// </summary>
         private static string _tableName;
 
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }
@@ -770,7 +770,7 @@ namespace FenteLor
         /// </summary>
         private static string _tableName;
 
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }
@@ -1099,7 +1099,7 @@ namespace FenteLor
         /// </summary>
         private static string _tableName;
 
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -25,7 +25,7 @@ namespace FenteLor
 		/// Gets the table definition.
 		/// </summary>
 		/// <returns>The table definition for this object.</returns>
-		protected override global::Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override global::Meldanix.Data.TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}
@@ -358,7 +358,7 @@ namespace FenteLor
         /// Gets the table definition.
         /// </summary>
         /// <returns>The table definition for this object.</returns>
-        protected override global::Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override global::Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }
@@ -613,7 +613,7 @@ namespace FenteLor
         /// Gets the table definition.
         /// </summary>
         /// <returns>The table definition for this object.</returns>
-        protected override global::Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override global::Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }
@@ -861,7 +861,7 @@ namespace FenteLor
         /// Gets the table definition.
         /// </summary>
         /// <returns>The table definition for this object.</returns>
-        protected override global::Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override global::Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }
@@ -1106,7 +1106,7 @@ namespace FenteLor
         /// Gets the table definition.
         /// </summary>
         /// <returns>The table definition for this object.</returns>
-        protected override global::Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override global::Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

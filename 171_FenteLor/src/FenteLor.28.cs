@@ -9,7 +9,7 @@ namespace FenteLor
 			/// Returns the shared static definition; every instance of the class describes the same
 			/// table.
 			/// </summary>
-			protected override Meldanix.Data.TableDefinition GetTableDefinition()
+			protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 			{
 				return _tableDef;
 			}
@@ -830,7 +830,7 @@ namespace FenteLor
 			/// <summary>
 			/// Returns the shared static definition built once by initTableDef.
 			/// </summary>
-			protected override Meldanix.Data.TableDefinition GetTableDefinition()
+			protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 			{
 				return _tableDef;
 			}

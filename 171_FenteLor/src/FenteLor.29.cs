@@ -11,7 +11,7 @@ namespace FenteLor
 	public sealed class configupdate : DataObject
 	{
 		#region Table Definition Initialization
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
 		}
@@ -171,7 +171,7 @@ namespace FenteLor
 	public sealed class contentcomposerprocess : DataObject
 	{
 		#region Table Definition Initialization
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
 		}
@@ -384,7 +384,7 @@ namespace FenteLor
 	public sealed class contentcomposerprofile : DataObject
 	{
 		#region Table Definition Initialization
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
 		}
@@ -555,7 +555,7 @@ namespace FenteLor
 	public sealed class contenttypeoverride : DataObject
 	{
 		#region Table Definition Initialization
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
 		}

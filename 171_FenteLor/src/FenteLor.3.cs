@@ -14,7 +14,7 @@ namespace FenteLor
         private string _fieldname = ONBASE_DEFAULT_STRING;
         private long _itemtypenum;
         private static string _tableName;
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }
@@ -183,7 +183,7 @@ namespace FenteLor
         private long _keysettablenum;
         private string _primaryvalue = ONBASE_DEFAULT_STRING;
         private static string _tableName;
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }
@@ -334,7 +334,7 @@ namespace FenteLor
         private string _oldvalue = ONBASE_DEFAULT_STRING;
         private string _newvalue = ONBASE_DEFAULT_STRING;
         private static string _tableName;
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }
@@ -504,7 +504,7 @@ namespace FenteLor
         private long _keytypenum;
         private string _newvalue = ONBASE_DEFAULT_STRING;
         private static string _tableName;
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }
@@ -654,7 +654,7 @@ namespace FenteLor
         private long _seqnum;
         private string _labeltext = ONBASE_DEFAULT_STRING;
         private static string _tableName;
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }
@@ -805,7 +805,7 @@ namespace FenteLor
         private long _labelfieldflags;
         private string _labeltext = ONBASE_DEFAULT_STRING;
         private static string _tableName;
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

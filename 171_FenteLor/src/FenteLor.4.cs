@@ -56,7 +56,7 @@ namespace FenteLor
 		private long _importcontext;
 		static string _tableName;
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return obimportlog._tableDef;
 		}
@@ -277,7 +277,7 @@ namespace FenteLor
 		private string _backuptablename = Common.Default.ONBASE_DEFAULT_STRING;
 		static string _tableName;
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return obimporttables._tableDef;
 		}
@@ -441,7 +441,7 @@ namespace FenteLor
 		private long _flags;
 		static string _tableName;
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return objectcomments._tableDef;
 		}
@@ -657,7 +657,7 @@ namespace FenteLor
 		private string _obblobdata = Common.Default.ONBASE_DEFAULT_STRING;
 		static string _tableName;
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return objectdocumentation._tableDef;
 		}
@@ -807,7 +807,7 @@ namespace FenteLor
 		private long _virtkey;
 		static string _tableName;
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return obmacro._tableDef;
 		}

@@ -39,7 +39,7 @@ namespace FenteLor
         public parsecontrol() {
         }
 
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }
@@ -376,7 +376,7 @@ namespace FenteLor
         public parsectrlxkeytype() {
         }
 
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

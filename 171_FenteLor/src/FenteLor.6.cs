@@ -105,7 +105,7 @@ namespace FenteLor {
         public ppocrconfig() : 
                 base() {
         }
-        protected override TableDefinition GetTableDefinition() {
+        protected internal override TableDefinition GetTableDefinition() {
             return _tableDef;
         }
         /// <summary>
@@ -513,7 +513,7 @@ namespace FenteLor {
         public ppocrpending() : 
                 base() {
         }
-        protected override TableDefinition GetTableDefinition() {
+        protected internal override TableDefinition GetTableDefinition() {
             return _tableDef;
         }
         /// <summary>
@@ -767,7 +767,7 @@ namespace FenteLor {
         public ppocrqueue() : 
                 base() {
         }
-        protected override TableDefinition GetTableDefinition() {
+        protected internal override TableDefinition GetTableDefinition() {
             return _tableDef;
         }
         /// <summary>

@@ -15,7 +15,7 @@ namespace FenteLor
         /// Every instance returns the same static definition, so changes to it affect all records
         /// of the type.
         /// </summary>
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }
@@ -188,7 +188,7 @@ namespace FenteLor
         private long _variablenum;
         private long _propertytype;
         private static string _tableName;
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }
@@ -338,7 +338,7 @@ namespace FenteLor
         private long _paramcolumnlen;
         private long _flags;
         private static string _tableName;
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }
@@ -499,7 +499,7 @@ namespace FenteLor
         private long _notblank;
         private long _flags;
         private static string _tableName;
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }
@@ -702,7 +702,7 @@ namespace FenteLor
         private long _s3providernum;
         private long _flags;
         private static string _tableName;
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -11,7 +11,7 @@ namespace FenteLor
     [Serializable()]
     public sealed class s3dgajobhist: DataObject
     {
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }
@@ -232,7 +232,7 @@ namespace FenteLor
     [Serializable()]
     public sealed class s3dgarepairhist: DataObject
     {
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }
@@ -367,7 +367,7 @@ namespace FenteLor
     [Serializable()]
     public sealed class s3dgarule: DataObject
     {
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

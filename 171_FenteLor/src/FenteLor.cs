@@ -51,7 +51,7 @@ namespace FenteLor
         /// <summary>
         /// Every instance returns the one static definition; it is built once per type.
         /// </summary>
-        protected override Meldanix.Data.TableDefinition GetTableDefinition() 
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition() 
         {
             return _tableDef;
         }
@@ -690,7 +690,7 @@ namespace FenteLor
         {
         }
         
-        protected override Meldanix.Data.TableDefinition GetTableDefinition() 
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition() 
         {
             return _tableDef;
         }

@@ -49,7 +49,7 @@ namespace FenteLor {
       long _fcdescriptionnum;
       long _fcactive;
   
-      protected override TableDefinition GetTableDefinition () {
+      protected internal override TableDefinition GetTableDefinition () {
         return _tableDef;
       }
 

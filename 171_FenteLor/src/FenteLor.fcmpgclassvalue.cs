@@ -44,7 +44,7 @@ namespace FenteLor {
       long _seqnum;
       long _fcentitynum;
   
-      protected override TableDefinition GetTableDefinition () {
+      protected internal override TableDefinition GetTableDefinition () {
         return _tableDef;
       }
 

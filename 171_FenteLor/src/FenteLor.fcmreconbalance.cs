@@ -90,7 +90,7 @@ namespace FenteLor {
       long _fccloseeventnum;
       long _fcactive;
   
-      protected override TableDefinition GetTableDefinition () {
+      protected internal override TableDefinition GetTableDefinition () {
         return _tableDef;
       }
 

@@ -51,7 +51,7 @@ namespace FenteLor
 		/// Gets the table definition for this object.
 		/// </summary>
 		/// <returns>The table definition for this object.</returns>
-		protected override Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 		{
 			// The same static definition is returned for every instance, so all rows of this type
 			// share one column and index layout.

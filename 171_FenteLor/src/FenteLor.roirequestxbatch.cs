@@ -48,7 +48,7 @@ namespace FenteLor
 		/// Gets the table definition for this object.
 		/// </summary>
 		/// <returns>The table definition for this object.</returns>
-		protected override Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 		{
 			// All instances share the one static table definition.
 			return _tableDef;

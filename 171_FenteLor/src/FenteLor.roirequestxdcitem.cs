@@ -36,7 +36,7 @@ namespace FenteLor
 		/// Gets the table definition for this object.
 		/// </summary>
 		/// <returns>The table definition for this object.</returns>
-		protected override Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 		{
 			// Every instance returns the same static definition.
 			return _tableDef;

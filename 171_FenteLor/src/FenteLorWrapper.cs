@@ -61,7 +61,7 @@ namespace FenteLor
         /// <summary>
         /// Every instance returns the same shared definition, which is built once per type.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }
@@ -442,7 +442,7 @@ TableDefinition td = new TableDefinition("lbimsnotify", cols, indexes, DbSpace.I
         [NonSerialized]
         private static TableDefinition _tableDef = initTableDef();
         
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }
@@ -650,7 +650,7 @@ TableDefinition td = new TableDefinition("lbimsnotifykey", cols, indexes, DbSpac
         [NonSerialized]
         private static TableDefinition _tableDef = initTableDef();
         
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

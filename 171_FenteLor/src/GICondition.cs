@@ -9,7 +9,7 @@ namespace FenteLor
     [Serializable]
     public sealed class gicondition : DataObject
     {
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
           return _tableDef;
         }

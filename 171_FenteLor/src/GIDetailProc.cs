@@ -9,7 +9,7 @@ namespace FenteLor
     [Serializable]
     public sealed class gidetailproc : DataObject
     {
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
           return _tableDef;
         }

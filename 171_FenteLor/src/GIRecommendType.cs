@@ -16,7 +16,7 @@ namespace FenteLor
     private static TableDefinition _tableDef = initTableDef();
 
     /// Returns the TableDefinition object for this DataObject
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
       return _tableDef;
     }

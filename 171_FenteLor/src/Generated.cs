@@ -160,7 +160,7 @@ public sealed class rcmbai16availdist : DataObject
     /// <summary>
     /// Returns the <see cref='TableDefinition'/> corresponding to the <see cref='rcmbai16availdist'/> table
     /// </summary>
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
         return _tableDef;
     }
@@ -415,7 +415,7 @@ public sealed class rcmbai49 : DataObject
     /// <summary>
     /// Returns the <see cref='TableDefinition'/> corresponding to the <see cref='rcmbai49'/> table
     /// </summary>
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
         return _tableDef;
     }
@@ -678,7 +678,7 @@ public sealed class rcmbai98 : DataObject
     /// <summary>
     /// Returns the <see cref='TableDefinition'/> corresponding to the <see cref='rcmbai98'/> table
     /// </summary>
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
         return _tableDef;
     }

@@ -30,7 +30,7 @@ namespace FenteLor
 		[NonSerialized]
 		private static TableDefinition _tableDef = initTableDef();
 		private static string _tableName;
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}
@@ -350,7 +350,7 @@ namespace FenteLor
 		[NonSerialized]
 		private static TableDefinition _tableDef = initTableDef();
 		private static string _tableName;
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}
@@ -543,7 +543,7 @@ namespace FenteLor
 		[NonSerialized]
 		private static TableDefinition _tableDef = initTableDef();
 		private static string _tableName;
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

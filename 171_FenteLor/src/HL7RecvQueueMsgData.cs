@@ -51,7 +51,7 @@ namespace FenteLor {
             public const string HL7DATA = "hl7data";
         }
 
-		protected override TableDefinition GetTableDefinition() {
+		protected internal override TableDefinition GetTableDefinition() {
 			return _tableDef;
 		}
 

@@ -74,7 +74,7 @@ namespace FenteLor {
             public const string HL7EDITSAVEMSGNUM = "hl7editsavemsgnum";
         }
 
-		protected override TableDefinition GetTableDefinition() {
+		protected internal override TableDefinition GetTableDefinition() {
 			return _tableDef;
 		}
 

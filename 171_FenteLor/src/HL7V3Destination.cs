@@ -103,7 +103,7 @@ namespace FenteLor
                     public const string LASTMODIFIEDDATE = "lastmodifieddate";
                     public const string LASTMODIFIEDUSER = "lastmodifieduser";
                 }
-                protected override TableDefinition GetTableDefinition() { return _tableDef; }
+                protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
 
            #endregion
 

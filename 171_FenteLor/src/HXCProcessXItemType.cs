@@ -25,7 +25,7 @@ namespace FenteLor {
 		/// <summary>
 		/// Returns the TableDefinition that defines this Type.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition() {
+		protected internal override TableDefinition GetTableDefinition() {
 			return _tableDef;
 		}
 		

@@ -45,7 +45,7 @@ namespace FenteLor {
         /// Every instance returns the same shared definition, so changing it at run time affects
         /// every row of this type.
         /// </summary>
-        protected override TableDefinition GetTableDefinition() {
+        protected internal override TableDefinition GetTableDefinition() {
             return _tableDef;
         }
 

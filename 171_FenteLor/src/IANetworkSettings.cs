@@ -14,7 +14,7 @@ namespace FenteLor {
     private long _obasettings;
     private static string _tableName;
 
-    protected override TableDefinition GetTableDefinition() {
+    protected internal override TableDefinition GetTableDefinition() {
       return _tableDef;
     }
     

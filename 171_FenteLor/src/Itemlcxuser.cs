@@ -143,7 +143,7 @@ namespace FenteLor
             public const string ROLENUM = "rolenum";
         }
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -28,7 +28,7 @@ namespace FenteLor
 		[NonSerialized]
 		private static TableDefinition _tableDef = initTableDef();
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}
@@ -248,7 +248,7 @@ namespace FenteLor
 		[NonSerialized]
 		private static TableDefinition _tableDef = initTableDef();
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}
@@ -395,7 +395,7 @@ namespace FenteLor
 		[NonSerialized]
 		private static TableDefinition _tableDef = initTableDef();
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}
@@ -526,7 +526,7 @@ namespace FenteLor
 		[NonSerialized]
 		private static TableDefinition _tableDef = initTableDef();
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}
@@ -657,7 +657,7 @@ namespace FenteLor
 		[NonSerialized]
 		private static TableDefinition _tableDef = initTableDef();
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}
@@ -849,7 +849,7 @@ namespace FenteLor
 		[NonSerialized]
 		private static TableDefinition _tableDef = initTableDef();
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -78,7 +78,7 @@ namespace FenteLor
 		/// <summary>
 		/// Established Table Definition
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}
@@ -331,7 +331,7 @@ namespace FenteLor
 		/// <summary>
 		/// Established Table Definition
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}
@@ -604,7 +604,7 @@ namespace FenteLor
 		/// <summary>
 		/// Established Table Definition
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}
@@ -1125,7 +1125,7 @@ namespace FenteLor
 		/// <summary>
 		/// Established Table Definition
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -16,7 +16,7 @@ namespace FenteLor
     /// Every instance returns the same static definition built once in initTableDef, so nothing set
     /// per instance can change the table layout.
     /// </summary>
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
       return _tableDef;
     }

@@ -93,7 +93,7 @@ namespace FenteLor
 		/// <summary>
 		/// Returns the static definition, so all instances report the same table, columns and key.
 		/// </summary>
-		protected override Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 		{
 			return (_tableDef);
 		}

@@ -51,7 +51,7 @@ namespace FenteLor
 		/// </summary>
 		private long _usagecount = 0;
 
-		protected override Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 		{
 			return (_tableDef);
 		}

@@ -8,7 +8,7 @@ namespace FenteLor
 	public sealed class coreaccesstoken : DataObject
 	{
 
-		protected override Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}
@@ -270,7 +270,7 @@ namespace FenteLor
 	public sealed class coreaccesstokenconfig : DataObject
 	{
 
-		protected override Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}
@@ -379,7 +379,7 @@ namespace FenteLor
 	public sealed class cqquerytokens : DataObject
 	{
 
-		protected override Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}
@@ -619,7 +619,7 @@ namespace FenteLor
 	public sealed class cqusercolumns : DataObject
 	{
 
-		protected override Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -18,7 +18,7 @@ namespace FenteLor
 	{
 		private long _packetinstancenum = default;
 
-		protected override TableDefinition GetTableDefinition() => _tableDef;
+		protected internal override TableDefinition GetTableDefinition() => _tableDef;
 
 		public long packetinstancenum
 		{

@@ -17,7 +17,7 @@ namespace FenteLor
 	{
 		private long _rdproduct = default;
 
-		protected override TableDefinition GetTableDefinition() => _tableDef;
+		protected internal override TableDefinition GetTableDefinition() => _tableDef;
 
 		public long rdproduct
 		{

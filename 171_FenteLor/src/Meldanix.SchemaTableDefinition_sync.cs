@@ -29,7 +29,7 @@ namespace FenteLor
 		private long _kwreportoriginnum; 
 		
 		#endregion member variables
-		protected override TableDefinition GetTableDefinition() => _tableDef;
+		protected internal override TableDefinition GetTableDefinition() => _tableDef;
 		#region properties
 		public long reportitemtypenum
 		{
@@ -216,7 +216,7 @@ namespace FenteLor
 		private long _inuse; 
 		
 		#endregion member variables
-		protected override TableDefinition GetTableDefinition() => _tableDef;
+		protected internal override TableDefinition GetTableDefinition() => _tableDef;
 		#region properties
 		public long currencyformatnum
 		{
@@ -449,7 +449,7 @@ namespace FenteLor
 		private long _flags; 
 		
 		#endregion member variables
-		protected override TableDefinition GetTableDefinition() => _tableDef;
+		protected internal override TableDefinition GetTableDefinition() => _tableDef;
 		#region properties
 		public long parsefilenum
 		{
@@ -584,7 +584,7 @@ namespace FenteLor
 		private long _seqnum; 
 		
 		#endregion member variables
-		protected override TableDefinition GetTableDefinition() => _tableDef;
+		protected internal override TableDefinition GetTableDefinition() => _tableDef;
 		#region properties
 		public long cqnum
 		{

@@ -350,7 +350,7 @@ namespace FenteLor
     /// Retrieves information about the structure of the &apos;obgexam&apos; table.
     /// </summary>
     /// <returns> information about the structure of the &apos;obgexam&apos; table.</returns>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
     {
       // The same static definition instance is returned for every obgexam object.
       return _tableDef;

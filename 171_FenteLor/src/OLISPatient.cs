@@ -269,7 +269,7 @@ namespace FenteLor
         /// <summary>
         /// Every instance returns the same static definition, built once per process.
         /// </summary>
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -86,7 +86,7 @@ namespace FenteLor
         /// Gets this table's <see cref="TableDefinition"/>.
         /// </summary>
         /// <returns>A <see cref="TableDefinition"/>.</returns>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

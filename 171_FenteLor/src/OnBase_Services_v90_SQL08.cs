@@ -60,7 +60,7 @@ HOSTEDCONTENTNUM,USERGROUPNUM,FLAGS});
             set { this.setFieldIfDifferent<long>(ref _flags, value, "flags"); }
         }
 
-        protected override TableDefinition GetTableDefinition() {
+        protected internal override TableDefinition GetTableDefinition() {
             return _tableDef;
         }
         [NonSerialized]
@@ -201,7 +201,7 @@ HOSTEDCONTENTNUM,DESCRIPTION,ENABLED,SEQNUM,TOOLTIP,ICONNUM,FLAGS,MEDDOCPOPURL})
             set { this.setFieldIfDifferent<string>(ref _meddocpopurl, value, "meddocpopurl"); }
         }
 
-        protected override TableDefinition GetTableDefinition() {
+        protected internal override TableDefinition GetTableDefinition() {
             return _tableDef;
         }
         [NonSerialized]
@@ -342,7 +342,7 @@ USERNUM,UICONTEXT,FIELDNUM,ISKEYWORD,COLUMNWIDTH,FLAGS});
             set { this.setFieldIfDifferent<long>(ref _flags, value, "flags"); }
         }
 
-        protected override TableDefinition GetTableDefinition() {
+        protected internal override TableDefinition GetTableDefinition() {
             return _tableDef;
         }
         [NonSerialized]
@@ -458,7 +458,7 @@ OBBLOBNUM,USERNUM,FILTERNAME,ISDEFAULT,ISPUBLIC});
             set { this.setFieldIfDifferent<long>(ref _ispublic, value, "ispublic"); }
         }
 
-        protected override TableDefinition GetTableDefinition() {
+        protected internal override TableDefinition GetTableDefinition() {
             return _tableDef;
         }
         [NonSerialized]
@@ -562,7 +562,7 @@ OBBLOBNUM,SEQNUM,OBBLOBDATA});
             set { this.setFieldIfDifferent<string>(ref _obblobdata, value, "obblobdata"); }
         }
 
-        protected override TableDefinition GetTableDefinition() {
+        protected internal override TableDefinition GetTableDefinition() {
             return _tableDef;
         }
         [NonSerialized]

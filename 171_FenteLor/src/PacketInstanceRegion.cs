@@ -39,7 +39,7 @@ namespace FenteLor
           /// <summary>
         ///  Method to return the table definition object
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // Every instance shares one static definition, built once when the type is first
             // initialised.

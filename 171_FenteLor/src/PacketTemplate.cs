@@ -32,7 +32,7 @@ namespace FenteLor
           /// <summary>
         ///  Method to return the table definition object
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // One static definition is shared by every instance. The Columns entries are created
             // from this same object.

@@ -32,7 +32,7 @@ namespace FenteLor
           /// <summary>
         ///  Method to return the table definition object
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // Every instance returns the same static definition.
             return _tableDef;

@@ -46,7 +46,7 @@ namespace FenteLor
           /// <summary>
         ///  Method to return the table definition object
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // Returns the shared static definition built once by initTableDef.
             return _tableDef;

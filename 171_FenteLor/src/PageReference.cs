@@ -44,7 +44,7 @@ namespace FenteLor
           /// <summary>
         ///  Method to return the table definition object
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // Returns the shared static definition.
             return _tableDef;

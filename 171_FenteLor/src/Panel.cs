@@ -45,7 +45,7 @@ using Meldanix.Data;
 		///<summary>
 		///Returns the table definition.
 		///</summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -33,7 +33,7 @@ using Meldanix.Data;
 		///<summary>
 		///Returns the table definition.
 		///</summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -14,7 +14,7 @@ namespace FenteLor
     /// </summary>
     [NonSerialized]
     static private TableDefinition _tableDef = initTableDef();
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
       return _tableDef;
     }

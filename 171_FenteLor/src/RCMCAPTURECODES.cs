@@ -24,7 +24,7 @@ public sealed class rcmcapturecodes : DataObject
 	/// A TableDefinition object contains metadata about a given table.
 	/// It defines the columns and indexes and also describes the partition space for the table.
 	/// </remarks>
-	protected override TableDefinition GetTableDefinition()
+	protected internal override TableDefinition GetTableDefinition()
 	{
 		// Returns the one shared definition built once by the static initializer below, so every
 		// instance of this class reports the same columns, indexes and space.

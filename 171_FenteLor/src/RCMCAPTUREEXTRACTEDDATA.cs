@@ -24,7 +24,7 @@ public sealed class rcmcaptureextracteddata : DataObject
 	/// A TableDefinition object contains metadata about a given table.
 	/// It defines the columns and indexes and also describes the partition space for the table.
 	/// </remarks>
-	protected override TableDefinition GetTableDefinition()
+	protected internal override TableDefinition GetTableDefinition()
 	{
 		// Returns the one shared definition built by the static initializer below.
 		return _tableDef;

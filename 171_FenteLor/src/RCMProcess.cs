@@ -29,7 +29,7 @@ namespace FenteLor {
 
     #region DbSchemaInfo
 
-    protected override TableDefinition GetTableDefinition() {
+    protected internal override TableDefinition GetTableDefinition() {
       return _tableDef;
     }
 

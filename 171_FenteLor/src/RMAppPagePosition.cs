@@ -120,7 +120,7 @@ namespace FenteLor
       return tableDef;
     }
 
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
       return _tableDef;
     }

@@ -92,7 +92,7 @@ namespace FenteLor
     /// <summary>
     /// Every instance shares the one static definition; none is built per object.
     /// </summary>
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
       return _tableDef;
     }

@@ -35,7 +35,7 @@ namespace FenteLor {
 		private static TableDefinition _tableDef = initTableDef();
 		private static string _tableName;
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}
@@ -364,7 +364,7 @@ namespace FenteLor {
 		private static TableDefinition _tableDef = initTableDef();
 		private static string _tableName;
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}
@@ -587,7 +587,7 @@ namespace FenteLor {
 		private static TableDefinition _tableDef = initTableDef();
 		private static string _tableName;
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}
@@ -770,7 +770,7 @@ namespace FenteLor {
 		private static TableDefinition _tableDef = initTableDef();
 		private static string _tableName;
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}
@@ -960,7 +960,7 @@ namespace FenteLor {
 		private static TableDefinition _tableDef = initTableDef();
 		private static string _tableName;
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -27,7 +27,7 @@ namespace FenteLor
         /// Every instance returns the same static definition, built once when the type is first
         /// initialized.
         /// </summary>
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -19,7 +19,7 @@ namespace FenteLor
         #endregion
 
         #region Database Methods
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             // The single shared definition is built once in the static initializer below.
             return _tableDef;

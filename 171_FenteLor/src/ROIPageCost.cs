@@ -28,7 +28,7 @@ namespace FenteLor
         #endregion
 
         #region Database Methods
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             // The definition is returned from the static field that is built once per type.
             return _tableDef;

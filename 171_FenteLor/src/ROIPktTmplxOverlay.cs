@@ -22,7 +22,7 @@ namespace FenteLor
         #endregion
 
         #region Database Methods
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             // All instances return the single static definition.
             return _tableDef;

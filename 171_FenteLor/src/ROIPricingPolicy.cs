@@ -18,7 +18,7 @@ namespace FenteLor
         #endregion
 
         #region Database Methods
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             // The shared definition is built once per type.
             return _tableDef;

@@ -16,7 +16,7 @@ namespace FenteLor
         /// Used mostly internally, but can be used externally to generate a Create Table DDL statement for this table appropriate for the
         /// current database type.
         /// </summary>
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
           // Returns the single definition built once by the static initializer, shared by every
           // row of this table.

@@ -31,7 +31,7 @@ namespace FenteLor
 			public const string SEQNUM = "seqnum";
 		}
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 		    return _tableDef;
 		}

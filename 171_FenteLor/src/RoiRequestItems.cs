@@ -68,7 +68,7 @@ namespace FenteLor
 			public const string MRNUM = "mrnum";
 		}
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 		    return _tableDef;
 		}

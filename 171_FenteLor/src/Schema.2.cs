@@ -24,7 +24,7 @@ namespace FenteLor
         /// <summary>
         /// Returns the single shared definition, so every instance describes the same table.
         /// </summary>
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }
@@ -302,7 +302,7 @@ namespace FenteLor
         [global::System.NonSerialized]
         private static Meldanix.Data.TableDefinition _tableDef = initTableDef();
 
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }
@@ -529,7 +529,7 @@ namespace FenteLor
         [global::System.NonSerialized]
         private static Meldanix.Data.TableDefinition _tableDef = initTableDef();
 
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }
@@ -710,7 +710,7 @@ namespace FenteLor
         [global::System.NonSerialized]
         private static Meldanix.Data.TableDefinition _tableDef = initTableDef();
 
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }
@@ -883,7 +883,7 @@ namespace FenteLor
         [global::System.NonSerialized]
         private static Meldanix.Data.TableDefinition _tableDef = initTableDef();
 
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

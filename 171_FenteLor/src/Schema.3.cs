@@ -6,7 +6,7 @@ namespace FenteLor {
 		private long _actionnum;
 		private long _itemtypenum;
 		private static string _tableName;
-		protected override Meldanix.Data.TableDefinition GetTableDefinition() {
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition() {
 			return _tableDef;
 		}
 
@@ -132,7 +132,7 @@ namespace FenteLor {
 		private long _filetypenum;
 		private long _remotefiletypenum;
 		private static string _tableName;
-		protected override Meldanix.Data.TableDefinition GetTableDefinition() {
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition() {
 			return _tableDef;
 		}
 
@@ -250,7 +250,7 @@ namespace FenteLor {
 		private long _fieldrequired;
 		private long _defaultflags;
 		private static string _tableName;
-		protected override Meldanix.Data.TableDefinition GetTableDefinition() {
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition() {
 			return _tableDef;
 		}
 

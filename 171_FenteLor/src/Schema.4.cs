@@ -26,7 +26,7 @@ public sealed class olisquerylog:DataObject {
 	[NonSerialized]
 	private static TableDefinition _tableDef=initTableDef( );
 
-	protected override TableDefinition GetTableDefinition( ) { return _tableDef; }
+	protected internal override TableDefinition GetTableDefinition( ) { return _tableDef; }
 
 	public long olissessionnum{
 		get { return _olissessionnum; }
@@ -195,7 +195,7 @@ public sealed class olisqueryrequest:DataObject {
 	[NonSerialized]
 	private static TableDefinition _tableDef=initTableDef( );
 
-	protected override TableDefinition GetTableDefinition( ) { return _tableDef; }
+	protected internal override TableDefinition GetTableDefinition( ) { return _tableDef; }
 
 	public long olisquerynum{
 		get { return _olisquerynum; }

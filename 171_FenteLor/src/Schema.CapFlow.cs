@@ -16,7 +16,7 @@ namespace FenteLor
 		/// Every instance returns the one shared definition built once by initTableDef, so all rows
 		/// of this type describe the same table.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return rcmcapturefieldtags._tableDef;
 		}
@@ -224,7 +224,7 @@ namespace FenteLor
 		/// <summary>
 		/// Every instance returns the one shared definition built once by initTableDef.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return rcmcapturekwtag._tableDef;
 		}
@@ -433,7 +433,7 @@ namespace FenteLor
 		/// <summary>
 		/// Every instance returns the one shared definition built once by initTableDef.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return rcmcapturelearn._tableDef;
 		}

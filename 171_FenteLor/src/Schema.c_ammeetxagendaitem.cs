@@ -22,7 +22,7 @@ public sealed class ammeetxagendaitem : DataObject {
 	/// Every instance hands back the one shared definition. Changing it affects all rows of this
 	/// type.
 	/// </summary>
-	protected override TableDefinition GetTableDefinition() {
+	protected internal override TableDefinition GetTableDefinition() {
 	return _tableDef;
 	}
 	public long agendaitemnum {

@@ -23,7 +23,7 @@ public sealed class ammember : DataObject {
 	[NonSerialized()] private static TableDefinition _tableDef = initTableDef(); 
 	private static string _tableName; 
 
-	protected override TableDefinition GetTableDefinition() {
+	protected internal override TableDefinition GetTableDefinition() {
 	return _tableDef;
 	}
 	public long ammembernum {

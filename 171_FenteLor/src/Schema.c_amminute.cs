@@ -25,7 +25,7 @@ public sealed class amminute : DataObject {
 	[NonSerialized()] private static TableDefinition _tableDef = initTableDef(); 
 	private static string _tableName; 
 
-	protected override TableDefinition GetTableDefinition() {
+	protected internal override TableDefinition GetTableDefinition() {
 	return _tableDef;
 	}
 	public long amminutenum {

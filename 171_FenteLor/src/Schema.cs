@@ -20,7 +20,7 @@ namespace FenteLor {
 		
 		
 		
-		protected override TableDefinition GetTableDefinition() {
+		protected internal override TableDefinition GetTableDefinition() {
 			return lifecycleshape._tableDef;
 		}
 		
@@ -420,7 +420,7 @@ namespace FenteLor {
 		
 		
 		
-		protected override TableDefinition GetTableDefinition() {
+		protected internal override TableDefinition GetTableDefinition() {
 			return lifecyclextitle._tableDef;
 		}
 		
@@ -553,7 +553,7 @@ namespace FenteLor {
 		
 		
 		
-		protected override TableDefinition GetTableDefinition() {
+		protected internal override TableDefinition GetTableDefinition() {
 			return lifespanbatch._tableDef;
 		}
 		
@@ -734,7 +734,7 @@ namespace FenteLor {
 		
 		
 		
-		protected override TableDefinition GetTableDefinition() {
+		protected internal override TableDefinition GetTableDefinition() {
 			return lineitemmargin._tableDef;
 		}
 		

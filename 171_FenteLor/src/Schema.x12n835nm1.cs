@@ -55,7 +55,7 @@ namespace FenteLor{
 			public const string NM108IDCODEQ = "nm108idcodeq";
 			public const string NM109IDCODE = "nm109idcode";
 		}
-		protected override TableDefinition GetTableDefinition(){
+		protected internal override TableDefinition GetTableDefinition(){
 			return _tableDef;
 		}
 		/// <summary>

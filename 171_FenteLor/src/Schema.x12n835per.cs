@@ -53,7 +53,7 @@ namespace FenteLor{
 			public const string PER07COMMNUMBERQ = "per07commnumberq";
 			public const string PER08COMMNUMBER = "per08commnumber";
 		}
-		protected override TableDefinition GetTableDefinition(){
+		protected internal override TableDefinition GetTableDefinition(){
 			return _tableDef;
 		}
 		/// <summary>

@@ -77,7 +77,7 @@ namespace FenteLor
 		private static string _tableName;
 
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}
@@ -231,7 +231,7 @@ namespace FenteLor
 		private static string _tableName;
 
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}
@@ -361,7 +361,7 @@ namespace FenteLor
 		private static string _tableName;
 
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}
@@ -484,7 +484,7 @@ namespace FenteLor
 		private static string _tableName;
 
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}
@@ -595,7 +595,7 @@ namespace FenteLor
 		private static string _tableName;
 
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}
@@ -714,7 +714,7 @@ namespace FenteLor
 		private static string _tableName;
 
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}
@@ -846,7 +846,7 @@ namespace FenteLor
 		private static string _tableName;
 
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

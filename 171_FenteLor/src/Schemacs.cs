@@ -22,7 +22,7 @@ namespace FenteLor
 
         #region Properties
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }
@@ -176,7 +176,7 @@ namespace FenteLor
 
         #region Properties
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -31,7 +31,7 @@ namespace FenteLor
 		[NonSerialized]
 		private static TableDefinition _tableDef = initTableDef();
 		
-		protected override TableDefinition GetTableDefinition() => _tableDef;
+		protected internal override TableDefinition GetTableDefinition() => _tableDef;
 
 		public long tpsregnum
 		{
@@ -209,7 +209,7 @@ namespace FenteLor
 		[NonSerialized]
 		private static TableDefinition _tableDef = initTableDef();
 		
-		protected override TableDefinition GetTableDefinition() => _tableDef;
+		protected internal override TableDefinition GetTableDefinition() => _tableDef;
 
 		public long tpsregnum
 		{
@@ -304,7 +304,7 @@ namespace FenteLor
 		[NonSerialized]
 		private static TableDefinition _tableDef = initTableDef();
 		
-		protected override TableDefinition GetTableDefinition() => _tableDef;
+		protected internal override TableDefinition GetTableDefinition() => _tableDef;
 
 		public long tpsregnum
 		{
@@ -401,7 +401,7 @@ namespace FenteLor
 		[NonSerialized]
 		private static TableDefinition _tableDef = initTableDef();
 		
-		protected override TableDefinition GetTableDefinition() => _tableDef;
+		protected internal override TableDefinition GetTableDefinition() => _tableDef;
 
 		public long tpsrequestnum
 		{

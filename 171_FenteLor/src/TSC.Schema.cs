@@ -27,7 +27,7 @@ namespace FenteLor
         [NonSerialized()]
         private static TableDefinition _tableDef = initTableDef();
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }
@@ -224,7 +224,7 @@ namespace FenteLor
         [NonSerialized()]
         private static TableDefinition _tableDef = initTableDef();
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }
@@ -517,7 +517,7 @@ namespace FenteLor
         [NonSerialized()]
         private static TableDefinition _tableDef = initTableDef();
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }
@@ -825,7 +825,7 @@ namespace FenteLor
         [NonSerialized()]
         private static TableDefinition _tableDef = initTableDef();
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -16,7 +16,7 @@ public sealed class trashcan : DataObject {
   [NonSerialized]
   private static TableDefinition _tableDef = initTableDef();
 
-  protected override TableDefinition GetTableDefinition() {
+  protected internal override TableDefinition GetTableDefinition() {
     return _tableDef;
   }
 

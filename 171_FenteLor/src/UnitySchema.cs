@@ -132,7 +132,7 @@ namespace FenteLor
 		/// <summary>
 		/// Every instance returns the same static definition, built once per type.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}
@@ -383,7 +383,7 @@ namespace FenteLor
 				return _tableName;
 			}
 		}
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}
@@ -544,7 +544,7 @@ namespace FenteLor
 				return _tableName;
 			}
 		}
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}
@@ -701,7 +701,7 @@ namespace FenteLor
 				return _tableName;
 			}
 		}
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

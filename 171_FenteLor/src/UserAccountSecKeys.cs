@@ -21,7 +21,7 @@ namespace FenteLor
         /// <summary>
         /// Returns the shared static definition, like every other instance of this type.
         /// </summary>
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -36,7 +36,7 @@ namespace FenteLor
     [NonSerialized]
     private static TableDefinition _tableDef = initTableDef();
     private static string _tableName;
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
       return _tableDef;
     }
@@ -386,7 +386,7 @@ namespace FenteLor
     [NonSerialized]
     private static TableDefinition _tableDef = initTableDef();
     private static string _tableName;
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
       return _tableDef;
     }
@@ -562,7 +562,7 @@ namespace FenteLor
     [NonSerialized]
     private static TableDefinition _tableDef = initTableDef();
     private static string _tableName;
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
       return _tableDef;
     }

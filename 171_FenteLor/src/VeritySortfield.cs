@@ -29,7 +29,7 @@ namespace FenteLor {
         /// Every instance returns the same shared definition, so changing it affects all rows of
         /// this table.
         /// </summary>
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -199,7 +199,7 @@ namespace FenteLor
         /// among all instances of this class since they operate on the same table.
         /// </summary>
         /// <returns>Static table definition.</returns>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // This is the single static definition built once by initTableDef. Callers must not
             // modify it, because every instance shares it.

@@ -106,7 +106,7 @@ namespace FenteLor
         /// among all instances of this class since they operate on the same table.
         /// </summary>
         /// <returns>Static table definition.</returns>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

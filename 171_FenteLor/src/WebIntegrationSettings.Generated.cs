@@ -90,7 +90,7 @@ public sealed class webintegrationsettings : DataObject {
             public const string PRIVATEKEYTEXT = "privatekeytext";
         }
 
-        protected override TableDefinition GetTableDefinition() {
+        protected internal override TableDefinition GetTableDefinition() {
             return _tableDef;
         }
 

@@ -28,7 +28,7 @@ public sealed class webserviceurl : DataObject {
             public const string DATASOURCENAME = "datasourcename";
         }
 
-        protected override TableDefinition GetTableDefinition() {
+        protected internal override TableDefinition GetTableDefinition() {
             return _tableDef;
         }
 

@@ -20,7 +20,7 @@ namespace FenteLor
         /// <summary>
         /// Get the table definition for the workitemapproval table
         /// </summary>
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }
@@ -334,7 +334,7 @@ new ColumnDefinition( "approvalpathnum", ((Meldanix.Data.DataType)(1)) ) {Proper
         /// <summary>
         /// Get the table definition for the workitemapprovallog table
         /// </summary>
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

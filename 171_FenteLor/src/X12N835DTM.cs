@@ -105,7 +105,7 @@ namespace FenteLor
 			set { setFieldIfDifferent(ref _dtm02date, value, ColumnNames.DTM02DATE); }
 		}
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -71,7 +71,7 @@ namespace FenteLor
 			set { setFieldIfDifferent(ref _ge02ctrlnumber, value, ColumnNames.GE02CTRLNUMBER); }
 		}
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

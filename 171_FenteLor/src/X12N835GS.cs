@@ -112,7 +112,7 @@ namespace FenteLor
 			set { setFieldIfDifferent(ref _gs08version, value, ColumnNames.GS08VERSION); }
 		}
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

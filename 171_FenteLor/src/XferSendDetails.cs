@@ -12,7 +12,7 @@ namespace FenteLor {
     [Serializable()]
     public sealed class xfersenddetails : DataObject {
 
-        protected override TableDefinition GetTableDefinition() => _tableDef;
+        protected internal override TableDefinition GetTableDefinition() => _tableDef;
 
         #region public variables
 

@@ -68,7 +68,7 @@ namespace FenteLor
         #region Public properties
 
         /// Get the backing TableDefinition object for the _aacompinstaudit data type.
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // Every instance returns the same static definition, built once when the type is first
             // touched.

@@ -69,7 +69,7 @@ namespace FenteLor
         #region Public properties
 
         /// Get the backing TableDefinition object for the _aacomponent data type.
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // The same static definition is shared by all instances.
             return _tableDef;

@@ -35,7 +35,7 @@
 			private DateTime _effectivefrom = FenteLor.Common.Default.ONBASE_DEFAULT_DATETIME;
 			private long _flags;
 
-			protected override Meldanix.Data.TableDefinition GetTableDefinition()
+			protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 			{
 				return _tableDef;
 			}

@@ -25,7 +25,7 @@
 			private string _tenantcustname = FenteLor.Common.Default.ONBASE_DEFAULT_STRING;
 			private long _flags;
 
-			protected override Meldanix.Data.TableDefinition GetTableDefinition()
+			protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 			{
 				return _tableDef;
 			}

@@ -17,7 +17,7 @@ namespace FenteLor
         /// Returns the one shared definition built at type load, so every instance maps against the
         /// same columns and indexes.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

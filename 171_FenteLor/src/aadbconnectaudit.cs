@@ -14,7 +14,7 @@ namespace FenteLor
         /// <summary>
         /// Returns the shared definition built once when the type loads.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -17,7 +17,7 @@ namespace FenteLor
         }
 
         #region Override Data Access Methods
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -229,7 +229,7 @@ namespace FenteLor
         /// Gets the <see cref="TableDefinition"/> of this <see cref="DataObject"/>.
         /// </summary>
         /// <returns>The <see cref="TableDefinition"/> of this row.</returns>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // Every instance returns the same shared definition, so any change made to it through
             // one row affects all acordservice rows.

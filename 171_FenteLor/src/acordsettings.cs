@@ -97,7 +97,7 @@ namespace FenteLor
         /// Gets the <see cref="TableDefinition"/> of this <see cref="DataObject"/>.
         /// </summary>
         /// <returns>The <see cref="TableDefinition"/> of this row.</returns>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // The definition is shared by all acordsettings rows.
             return _tableDef;

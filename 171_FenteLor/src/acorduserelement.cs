@@ -15,7 +15,7 @@ namespace FenteLor
 		/// Every instance shares the one static definition built by initTableDef, so nothing here
 		/// is per-object.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

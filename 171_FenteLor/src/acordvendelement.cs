@@ -14,7 +14,7 @@ namespace FenteLor
 		/// <summary>
 		/// Returns the shared static definition built once by initTableDef.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -14,7 +14,7 @@ namespace FenteLor
 		/// <summary>
 		/// Returns the single static definition shared by all instances.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -63,7 +63,7 @@ namespace FenteLor
         // Table Definition Methods
 
         #region Methods
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             // The same static definition is returned for every instance, so it must never be
             // changed per object.

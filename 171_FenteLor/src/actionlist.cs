@@ -25,7 +25,7 @@ namespace FenteLor
         // Table Definition Methods
 
         #region Methods
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

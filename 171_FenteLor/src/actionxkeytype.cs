@@ -42,7 +42,7 @@ namespace FenteLor
 			public const string KEYVALUECHAR = @"keyvaluechar";
 		}
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -205,7 +205,7 @@ namespace FenteLor
         /// Gets the underlying table definition
         /// </summary>
         /// <returns>The underlying table definition</returns>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

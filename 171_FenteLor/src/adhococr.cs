@@ -33,7 +33,7 @@ namespace FenteLor
 			public const string REGISTERNUM = @"registernum";
 		}
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -66,7 +66,7 @@ namespace FenteLor
         #endregion
         
         #region Properties
-        protected override TableDefinition GetTableDefinition() { return _tableDef; }
+        protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
         /// <summary>
         /// The setters go through setFieldIfDifferent with the column name as written in
         /// ColumnNames, so a setter that renames its string would no longer match the column it

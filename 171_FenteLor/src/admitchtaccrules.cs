@@ -89,7 +89,7 @@ public sealed class admitchtaccrules : DataObject
 		}
 	}
 
-	protected override TableDefinition GetTableDefinition()
+	protected internal override TableDefinition GetTableDefinition()
 	{
 		return _tableDef;
 	}

@@ -61,7 +61,7 @@ public sealed class admittype : DataObject
 		}
 	}
 
-	protected override TableDefinition GetTableDefinition()
+	protected internal override TableDefinition GetTableDefinition()
 	{
 		return _tableDef;
 	}

@@ -65,7 +65,7 @@ namespace FenteLor
         #endregion
         
         #region Properties
-        protected override TableDefinition GetTableDefinition() { return _tableDef; }
+        protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
         /// <summary>
         /// Each setter passes its column name so setFieldIfDifferent can record which column
         /// changed; the string must match ColumnNames.

@@ -23,7 +23,7 @@ namespace FenteLor
         /// All instances share one static definition, so a change made to it affects every
         /// aeconfigfile object.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

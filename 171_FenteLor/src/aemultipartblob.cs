@@ -20,7 +20,7 @@ namespace FenteLor
         /// <summary>
         /// This is the shared static definition for every aemultipartblob instance.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

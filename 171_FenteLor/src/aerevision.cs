@@ -18,7 +18,7 @@ namespace FenteLor
         /// <summary>
         /// This is the shared static definition for every aerevision instance.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -25,7 +25,7 @@ namespace FenteLor
         /// <summary>
         /// Get the metadata definition for the base table
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // All rows share this one static definition, so a change to initTableDef affects every
             // instance.

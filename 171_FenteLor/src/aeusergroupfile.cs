@@ -17,7 +17,7 @@ namespace FenteLor
         /// <summary>
         /// This is the shared static definition for every aeusergroupfile instance.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -86,7 +86,7 @@ namespace FenteLor
             TableDefinition tableDef = new TableDefinition(@"aiadhocindex", columns, indexes, DbSpace.Index, typeof(aiadhocindex), "dranerel");
             return tableDef;
         }
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -125,7 +125,7 @@ namespace FenteLor
             TableDefinition tableDef = new TableDefinition(@"aicapconfig", columns, indexes, DbSpace.Primary, typeof(aicapconfig), "dranerel");
             return tableDef;
         }
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -9,7 +9,7 @@ namespace FenteLor
 		/// <summary>
 		/// Every instance returns the same static table definition.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef; 
 		}

@@ -10,7 +10,7 @@ namespace FenteLor
 		/// <summary>
 		/// All instances share one static table definition.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef; 
 		}

@@ -31,7 +31,7 @@ namespace FenteLor
 		/// <remarks>
 		/// This is the primary internal mechanism for retireving the <see cref="T:Meldanix.Data.TableDefinition"/> associated with this <see cref="T:Meldanix.Data.DataObject"/> class through the protected <see cref="P:Meldanix.Data.DataObject.TableDefinition"/> property.
 		/// </remarks>
-		protected override global::Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override global::Meldanix.Data.TableDefinition GetTableDefinition()
 		{
 			// Returns the shared static definition, so all instances use one layout.
 			return _tableDef;

@@ -24,7 +24,7 @@ namespace FenteLor
 		/// <remarks>
 		/// This is the primary internal mechanism for retireving the <see cref="T:Meldanix.Data.TableDefinition"/> associated with this <see cref="T:Meldanix.Data.DataObject"/> class through the protected <see cref="P:Meldanix.Data.DataObject.TableDefinition"/> property.
 		/// </remarks>
-		protected override global::Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override global::Meldanix.Data.TableDefinition GetTableDefinition()
 		{
 			// Returns the shared static definition used by every instance.
 			return _tableDef;

@@ -37,7 +37,7 @@ namespace FenteLor {
         /// <summary>
         /// Method for getting (at runtime) the table definition of the current type
         /// </summary>
-        protected override TableDefinition GetTableDefinition() {
+        protected internal override TableDefinition GetTableDefinition() {
             // Returns the shared static definition built once by initTableDef, so every instance
             // reports the same columns, indexes and storage space.
             return _tableDef;

@@ -57,7 +57,7 @@ namespace FenteLor {
         /// <summary>
         /// Method for getting (at runtime) the table definition of the current type
         /// </summary>
-        protected override TableDefinition GetTableDefinition() {
+        protected internal override TableDefinition GetTableDefinition() {
             // Returns the single static definition shared by all aiformzone instances.
             return _tableDef;
         }

@@ -37,7 +37,7 @@ namespace FenteLor {
         /// <summary>
         /// Method for getting (at runtime) the table definition of the current type
         /// </summary>
-        protected override TableDefinition GetTableDefinition() {
+        protected internal override TableDefinition GetTableDefinition() {
             // Returns the static definition shared by all aiitemtypesequence instances.
             return _tableDef;
         }

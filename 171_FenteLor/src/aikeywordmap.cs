@@ -95,7 +95,7 @@ namespace FenteLor
 		/// <returns>
 		/// The table definition defined in code.
 		/// </returns>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			// The same instance is returned on every call. It is built once by the static
 			// initializer, so column, index and table definitions are shared across all instances.

@@ -86,7 +86,7 @@ namespace FenteLor
 		/// <returns>
 		/// The table definition defined in code.
 		/// </returns>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			// The single definition built by the static initializer is shared by every instance of
 			// this class.

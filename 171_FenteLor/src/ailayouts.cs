@@ -58,7 +58,7 @@ namespace FenteLor
       public const string STATUS = "status";
     }
 
-    protected override Meldanix.Data.TableDefinition GetTableDefinition()
+    protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
     {
       return _tableDef;
     }

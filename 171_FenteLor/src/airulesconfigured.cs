@@ -51,7 +51,7 @@ namespace FenteLor
       public const string AGGREGATEGUID = "aggregateguid";
     }
 
-    protected override Meldanix.Data.TableDefinition GetTableDefinition()
+    protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
     {
       return _tableDef;
     }

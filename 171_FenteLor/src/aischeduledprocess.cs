@@ -28,7 +28,7 @@ namespace FenteLor
         /// Every instance returns the same shared definition, so changing it affects all rows of
         /// this type.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -26,7 +26,7 @@ namespace FenteLor
         /// <summary>
         /// All instances share this single definition.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

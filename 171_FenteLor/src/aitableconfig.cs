@@ -15,7 +15,7 @@ namespace FenteLor {
 		/// Returns the one definition built once per type by initTableDef, so every instance shares
 		/// the same schema object.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition() { return _tableDef; }
+		protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
 		#endregion
 
 		#region Public Properties

@@ -52,7 +52,7 @@ namespace FenteLor
 		/// Hands the base class the single shared definition, so every instance uses the same
 		/// column and index layout.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition() { return _tableDef; }
+		protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
 
 		
 		

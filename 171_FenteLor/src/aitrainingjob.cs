@@ -43,7 +43,7 @@ namespace FenteLor
 		/// <summary>
 		/// Returns the one shared definition for all instances.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition() { return _tableDef; }
+		protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
 
 		
 		

@@ -18,7 +18,7 @@ namespace FenteLor {
         private DateTime _enddate = Default.ONBASE_DEFAULT_DATETIME;
         private string _jobitemtypenums = Default.ONBASE_DEFAULT_STRING;
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

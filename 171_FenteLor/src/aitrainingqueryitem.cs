@@ -19,7 +19,7 @@ namespace FenteLor {
         private long _keyoperator;
         private static string _tableName;
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

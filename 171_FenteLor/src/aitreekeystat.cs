@@ -12,7 +12,7 @@ namespace FenteLor {
         private long _keystaterror;
         private static string _tableName;
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -58,7 +58,7 @@ namespace FenteLor
         private long _outputvalue;
         private static string _tableName;
 
-        protected override TableDefinition GetTableDefinition() {
+        protected internal override TableDefinition GetTableDefinition() {
             return _tableDef;
         }
 

@@ -57,7 +57,7 @@ namespace FenteLor
         private long _phrasewidth;
         private static string _tableName;
 
-        protected override TableDefinition GetTableDefinition() {
+        protected internal override TableDefinition GetTableDefinition() {
             return _tableDef;
         }
 

@@ -27,7 +27,7 @@ namespace FenteLor
 		{
 		}
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return amorganrole._tableDef;
 		}

@@ -23,7 +23,7 @@ namespace FenteLor
         /// <summary>
         /// This is the shared static definition for every amagendadoclog instance.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

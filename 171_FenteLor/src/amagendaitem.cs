@@ -292,7 +292,7 @@ namespace FenteLor
         #endregion
         #region GetTableDefinition
 
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             // return the TableDefinition object for this type
             return _tableDef;

@@ -81,7 +81,7 @@ namespace FenteLor
 
 	// __________________________________________________________________________________
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

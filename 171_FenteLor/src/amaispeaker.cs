@@ -48,7 +48,7 @@ namespace FenteLor
         #region Public Properties
         #region Generated Properties
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -32,7 +32,7 @@ namespace FenteLor
         #region Public Properties
         #region Generated Properties
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -35,7 +35,7 @@ namespace FenteLor
 		
 		private long _aitypextxttypenum;
 		
-		protected override Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -30,7 +30,7 @@ namespace FenteLor
 		
 		private long _amattendstatus;
 		
-		protected override Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -28,7 +28,7 @@ namespace FenteLor
 		
 		private long _amcompilevalue;
 		
-		protected override Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

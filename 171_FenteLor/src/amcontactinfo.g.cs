@@ -60,7 +60,7 @@ namespace FenteLor
         }
         [NonSerialized()]
         static private TableDefinition _tableDef = initTableDef();
-        protected override TableDefinition GetTableDefinition() { return _tableDef; }
+        protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
 
         #region Fields
 

@@ -117,7 +117,7 @@ namespace FenteLor {
 		}
 
 		/// <summary>Returns the table definition for AMEVENTLOG.</summary>
-		protected override TableDefinition GetTableDefinition() {
+		protected internal override TableDefinition GetTableDefinition() {
 			return _tableDef;
 		}
 

@@ -151,7 +151,7 @@ namespace FenteLor {
 		}
 
 		/// <summary>Returns the table definition for AMITEMHISTORY.</summary>
-		protected override TableDefinition GetTableDefinition() {
+		protected internal override TableDefinition GetTableDefinition() {
 			return _tableDef;
 		}
 

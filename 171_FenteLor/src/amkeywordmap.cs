@@ -67,7 +67,7 @@ namespace FenteLor {
 		}
 
 		/// <summary>Returns the table definition for AMKEYWORDMAP.</summary>
-		protected override TableDefinition GetTableDefinition() {
+		protected internal override TableDefinition GetTableDefinition() {
 			return _tableDef;
 		}
 

@@ -34,7 +34,7 @@ namespace FenteLor
 		/// This returns the one shared definition built once per type. All instances see the same
 		/// metadata.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -124,7 +124,7 @@ namespace FenteLor
 		/// <summary><para>Returns this class' underlying <see cref="TableDefinition"/> instance
 		/// </para></summary>
 		/// <returns>A <see cref="TableDefinition"/> object</returns>
-		protected override Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 		{
 			// The same static instance is returned to every object of this type, so anything that
 			// changes it affects all of them.

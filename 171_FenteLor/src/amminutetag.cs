@@ -80,7 +80,7 @@ namespace FenteLor
 		/// <summary><para>Returns this class' underlying <see cref="TableDefinition"/> instance
 		/// </para></summary>
 		/// <returns>A <see cref="TableDefinition"/> object</returns>
-		protected override Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 		{
 			// One shared definition per type, built once when the type initializes.
 			return _tableDef;

@@ -190,7 +190,7 @@ namespace FenteLor
 		/// <summary><para>Returns this class' underlying <see cref="TableDefinition"/> instance
 		/// </para></summary>
 		/// <returns>A <see cref="TableDefinition"/> object</returns>
-		protected override Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 		{
 			// Shared by all instances; built once by the static initializer.
 			return _tableDef;

@@ -34,7 +34,7 @@ namespace FenteLor
 
 		#region Member Functions
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

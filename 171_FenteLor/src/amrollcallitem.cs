@@ -12,7 +12,7 @@ namespace FenteLor
     public sealed class amrollcallitem : Meldanix.Data.DataObject
     {
         #region Protected Members
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -25,7 +25,7 @@ namespace FenteLor
 
         private static string _tableName = null;
         
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

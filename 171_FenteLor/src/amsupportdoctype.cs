@@ -108,7 +108,7 @@ public sealed class amsupportdoctype : DataObject
     #endregion
 
     #region Public Methods
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
     		return amsupportdoctype._tableDef;
 	}

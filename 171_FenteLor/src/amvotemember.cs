@@ -113,7 +113,7 @@ namespace FenteLor {
         /// <summary>
         /// Returns the TableDefinition object for this DataObject
         ///</summary>
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -27,7 +27,7 @@ namespace FenteLor
         /// <summary>
         /// Provides access to the table definition to all clients
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // Every instance returns the same static definition. It is built once when the type is
             // first initialised, not per record.

@@ -27,7 +27,7 @@ namespace FenteLor
         /// <summary>
         /// Provides access to the table definition to all clients
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // Every instance returns the same static definition, which is built once at type
             // initialisation.

@@ -54,7 +54,7 @@ namespace FenteLor
         /// Gets the table definition.
         /// </summary>
         /// <returns>A <see cref="Meldanix.Data.TableDefinition"/>.</returns>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -140,7 +140,7 @@ namespace FenteLor
         /// Every instance returns the same static definition, so changes made to it through one
         /// object are seen by all of them.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -20,7 +20,7 @@ namespace FenteLor
 		#endregion Field Declaration
 		
         #region Table Definition 
-        protected override Meldanix.Data.TableDefinition GetTableDefinition() 
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition() 
 		{ 
             return _tableDef;
         } 

@@ -41,7 +41,7 @@ namespace FenteLor
         /// <summary>
         /// Virtual get table definition method for this instance
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // Every instance returns the one static definition, so column metadata is built once
             // per type and not once per object.

@@ -25,7 +25,7 @@ namespace FenteLor
         /// <summary>
         /// Virtual get table definition method for this instance
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -37,7 +37,7 @@ namespace FenteLor
         /// <summary>
         /// Virtual get table definition method for this instance
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // The shared static definition is returned, so all instances see the same column and
             // index metadata.

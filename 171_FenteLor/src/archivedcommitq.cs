@@ -13,7 +13,7 @@ namespace FenteLor
         /// Returns the shared static definition rather than building a new one, so anything that
         /// changes the returned object affects all instances.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

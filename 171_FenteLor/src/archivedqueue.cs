@@ -139,7 +139,7 @@ namespace FenteLor
         /// The base class reads the table definition through this override, so every instance
         /// shares the single static definition.
         /// </summary>
-        protected override global::Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override global::Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -46,7 +46,7 @@ namespace FenteLor
         private global::System.String _statusuniquenum = FenteLor.Common.Default.ONBASE_DEFAULT_STRING;
         private global::System.Int64 _custombatchflags;
         private static global::System.String _tableName;
-        protected override global::Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override global::Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

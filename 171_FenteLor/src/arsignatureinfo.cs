@@ -53,7 +53,7 @@ namespace FenteLor
 
         private string _crlexportpath = Common.Default.ONBASE_DEFAULT_STRING;
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -69,7 +69,7 @@ namespace FenteLor
 
         private long _cachestatus;
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -53,7 +53,7 @@ namespace FenteLor
         /// </summary>
         private long _flags;
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

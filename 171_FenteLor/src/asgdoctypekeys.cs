@@ -60,7 +60,7 @@ namespace FenteLor
 
         private long _flags;
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -23,7 +23,7 @@ namespace FenteLor
     /// <summary>
     /// Returns this object's table definition.
     /// </summary>
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
       return _tableDef;
     }

@@ -17,7 +17,7 @@ namespace FenteLor
 		/// Returns the table definition behind this object.
 		/// </summary>
 		/// <returns>The table definition behind this object.</returns>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

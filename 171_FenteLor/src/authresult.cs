@@ -48,7 +48,7 @@ namespace FenteLor
         /// </summary>
         private string _obblobdata = Common.Default.ONBASE_DEFAULT_STRING;
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

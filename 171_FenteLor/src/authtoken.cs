@@ -20,7 +20,7 @@ namespace FenteLor
 		private DateTime _expiredate = Common.Default.ONBASE_DEFAULT_DATETIME;
 		private string _authprops = Common.Default.ONBASE_DEFAULT_STRING;
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 			{ return _tableDef; }
 	
 			/// <summary>

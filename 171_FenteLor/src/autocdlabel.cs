@@ -20,7 +20,7 @@ namespace FenteLor
 		private string _cdlabelpath = Common.Default.ONBASE_DEFAULT_STRING;
 		private long _labelflags;
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 			{ return _tableDef; }
 	
 			/// <summary>

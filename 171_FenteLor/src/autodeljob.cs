@@ -29,7 +29,7 @@ namespace FenteLor
         private DateTime _holduntil = Common.Default.ONBASE_DEFAULT_DATETIME;
         private string _jobstatereason = Common.Default.ONBASE_DEFAULT_STRING;
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         { return _tableDef; }
 
         /// <summary>

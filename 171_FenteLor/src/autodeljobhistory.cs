@@ -15,7 +15,7 @@ namespace FenteLor
         /// <summary>
         /// Returns the database table definition.
         /// </summary>
-        protected override TableDefinition GetTableDefinition() { return autodeljobhistory._tableDef; }
+        protected internal override TableDefinition GetTableDefinition() { return autodeljobhistory._tableDef; }
 
         private long _autodeljobhistnum;
         private long _autodelrulenum;

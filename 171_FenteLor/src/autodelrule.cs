@@ -14,7 +14,7 @@ namespace FenteLor
         /// <summary>
         /// Returns the database table definition.
         /// </summary>
-        protected override TableDefinition GetTableDefinition() { return autodelrule._tableDef; }
+        protected internal override TableDefinition GetTableDefinition() { return autodelrule._tableDef; }
 
         private long _autodelrulenum;
         /// <summary>

@@ -15,7 +15,7 @@ namespace FenteLor
         /// <summary>
         /// Returns the database table definition.
         /// </summary>
-        protected override TableDefinition GetTableDefinition() { return autodelrulexdg._tableDef; }
+        protected internal override TableDefinition GetTableDefinition() { return autodelrulexdg._tableDef; }
 
         private long _autodelrulenum;
         private long _diskgroupnum;

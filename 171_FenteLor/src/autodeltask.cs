@@ -14,7 +14,7 @@ namespace FenteLor
         /// <summary>
         /// Returns the database table definition.
         /// </summary>
-        protected override TableDefinition GetTableDefinition() { return autodeltask._tableDef; }
+        protected internal override TableDefinition GetTableDefinition() { return autodeltask._tableDef; }
 
         private long _schedtasknum;
         /// <summary>

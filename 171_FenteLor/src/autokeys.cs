@@ -79,7 +79,7 @@ namespace FenteLor
         /// Every instance returns the one shared static definition, so the table layout is built
         /// once per type, not once per row.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return autokeys._tableDef;
         }

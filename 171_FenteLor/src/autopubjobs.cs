@@ -60,7 +60,7 @@ namespace FenteLor
 
         #region static methods
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return autopubjobs._tableDef;
         }

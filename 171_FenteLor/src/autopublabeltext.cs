@@ -44,7 +44,7 @@ namespace FenteLor
 
         #region static methods
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return autopublabeltext._tableDef;
         }

@@ -46,7 +46,7 @@ namespace FenteLor
 
         #region static methods
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return autopuborder._tableDef;
         }

@@ -11,7 +11,7 @@ public sealed class autopubschedkey : DataObject
 	private long _schedordernum;
 	private long _keytypenum;
 
-	protected override TableDefinition GetTableDefinition() => _tableDef;
+	protected internal override TableDefinition GetTableDefinition() => _tableDef;
 
 	public static class Columns
 	{

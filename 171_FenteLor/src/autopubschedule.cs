@@ -40,7 +40,7 @@ namespace FenteLor {
 		private String  _initvectordata = FenteLor.Common.Default.ONBASE_DEFAULT_STRING;
 		private long  _cryptotype;
 		private static string _tableName;
-		protected override TableDefinition GetTableDefinition() {
+		protected internal override TableDefinition GetTableDefinition() {
 			return _tableDef;
 		}
 

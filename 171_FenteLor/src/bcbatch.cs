@@ -23,7 +23,7 @@ namespace FenteLor
         /// Returns the shared static definition, so every bcbatch instance describes the same table
         /// layout and none builds its own.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

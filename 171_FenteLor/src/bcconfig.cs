@@ -21,7 +21,7 @@ namespace FenteLor
         /// <summary>
         /// Returns the single static definition that all instances share.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -186,7 +186,7 @@ namespace FenteLor
 		// Needed for the Table Name
 		private static string _tableName = null;
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -35,7 +35,7 @@ namespace FenteLor
         /// Gets the table definition.
         /// </summary>
         /// <returns></returns>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -36,7 +36,7 @@ namespace FenteLor
         /// Gets the table definition.
         /// </summary>
         /// <returns></returns>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -50,7 +50,7 @@ private static string _tableName;
 		/// The data layer reads the table layout through this override. It returns the single
 		/// static definition that every instance shares.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition() { return _tableDef; }
+		protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
 public bpmncollabdiagramele()
 {
         }

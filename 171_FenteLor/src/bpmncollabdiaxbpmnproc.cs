@@ -25,7 +25,7 @@ private static string _tableName;
 		/// <summary>
 		/// Returns the single static table definition that all instances share.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition() { return _tableDef; }
+		protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
 public bpmncollabdiaxbpmnproc()
 {
         }

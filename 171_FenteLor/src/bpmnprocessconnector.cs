@@ -64,7 +64,7 @@ namespace FenteLor
         /// <summary>
         /// returns the table definition for this Data Object class
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // Returns the one shared static definition, so every instance of this class sees the
             // same columns and indexes; mutating the returned object affects all of them.

@@ -38,7 +38,7 @@ namespace FenteLor
         /// <summary>
         /// returns the table definition for this Data Object class
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

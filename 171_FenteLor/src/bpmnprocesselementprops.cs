@@ -37,7 +37,7 @@ namespace FenteLor
         /// <summary>
         /// Returns TableDefinition of relevant table
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

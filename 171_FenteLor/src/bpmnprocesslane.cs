@@ -17,7 +17,7 @@ namespace FenteLor {
 		// Constructor
 		public bpmnprocesslane () { }
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

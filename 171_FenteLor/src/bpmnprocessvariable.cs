@@ -38,7 +38,7 @@ namespace FenteLor
         /// </summary>
         [NonSerialized()] private static TableDefinition _tableDef = initTableDef();
         /// <inheritdoc/>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         { return _tableDef; }
 
         public long processnum

@@ -18,7 +18,7 @@ namespace FenteLor
     {
         // get TableDefinition for this object
         #region TableDefinition Implementation
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         { return _tableDef; }
         #endregion
 

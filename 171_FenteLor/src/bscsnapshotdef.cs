@@ -25,7 +25,7 @@ namespace FenteLor
 		/// Every instance returns the one static table definition built in the partial file; it is
 		/// never rebuilt per object.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition() { return _tableDef; }
+		protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
 
 		public long bscsnapshotdefnum
 		{

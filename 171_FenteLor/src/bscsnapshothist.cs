@@ -21,7 +21,7 @@ namespace FenteLor
 
 		#region Properties
 
-		protected override TableDefinition GetTableDefinition() { return _tableDef; }
+		protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
 
 		public long bscsnapshotnum
 		{

@@ -41,7 +41,7 @@ namespace FenteLor {
 		/// <summary>
 		/// Gets the Table Definition
 		/// </summary>
-		protected override global::Meldanix.Data.TableDefinition GetTableDefinition() {
+		protected internal override global::Meldanix.Data.TableDefinition GetTableDefinition() {
 			// Every instance returns the same static definition, so changes made to it affect all
 			// rows of this type.
 			return _tableDef;

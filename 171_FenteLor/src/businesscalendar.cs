@@ -22,7 +22,7 @@ namespace FenteLor {
 		/// <summary>
 		/// Gets the Table Definition
 		/// </summary>
-		protected override global::Meldanix.Data.TableDefinition GetTableDefinition() {
+		protected internal override global::Meldanix.Data.TableDefinition GetTableDefinition() {
 			return _tableDef;
 		}
 		

@@ -39,7 +39,7 @@ namespace FenteLor
         /// Returns the shared static definition, so changing it affects every instance of this
         /// type.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

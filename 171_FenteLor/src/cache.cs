@@ -44,7 +44,7 @@ namespace FenteLor
         /// </summary>
         private static string _tableName = null;
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -38,7 +38,7 @@ namespace FenteLor
 		/// Every instance returns the same static definition, which is built once when the type is
 		/// first initialized.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

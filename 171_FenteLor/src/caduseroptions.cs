@@ -31,7 +31,7 @@ namespace FenteLor
 		/// <summary>
 		/// All instances share the single static definition created in _tableDef.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -38,7 +38,7 @@ namespace FenteLor
 		/// <summary>
 		/// Returns the shared definition built once in initTableDef.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

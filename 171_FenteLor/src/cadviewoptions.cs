@@ -49,7 +49,7 @@ namespace FenteLor
 		/// <summary>
 		/// Returns the one definition shared by all instances.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

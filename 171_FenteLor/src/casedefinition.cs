@@ -212,7 +212,7 @@ namespace FenteLor
     /// Every instance returns the same shared static definition, so changes to it affect all
     /// instances.
     /// </summary>
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
       return casedefinition._tableDef;
     }

@@ -126,7 +126,7 @@ namespace FenteLor
     /// </summary>
     public static string TableName => _tableName ?? (_tableName = typeof(casefilter).Name); // can't set inline due to the way serialization works on this class
 
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
       return casefilter._tableDef;
     }

@@ -313,7 +313,7 @@ namespace FenteLor
     /// </summary>
     public static string TableName => _tableName ?? (_tableName = typeof(casehistory).Name); // can't set inline due to the way serialization works on this class
 
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
       return casehistory._tableDef;
     }

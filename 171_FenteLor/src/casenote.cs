@@ -38,7 +38,7 @@ namespace FenteLor
 		/// <summary>
 		/// obtains the table definition for this class
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			// Every instance returns the same static definition.
 			return _tableDef;

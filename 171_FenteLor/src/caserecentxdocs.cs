@@ -21,7 +21,7 @@ namespace FenteLor
 	  /// Returns the shared static definition, so every instance describes the table through the
 	  /// same object.
 	  /// </summary>
-	  protected override TableDefinition GetTableDefinition()
+	  protected internal override TableDefinition GetTableDefinition()
 	  {
 		return _tableDef;
 	  }

@@ -18,7 +18,7 @@ namespace FenteLor
 	  /// <summary>
 	  /// The same static definition is shared by every instance.
 	  /// </summary>
-	  protected override TableDefinition GetTableDefinition()
+	  protected internal override TableDefinition GetTableDefinition()
 	  {
 		return _tableDef;
 	  }

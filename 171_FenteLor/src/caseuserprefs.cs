@@ -166,7 +166,7 @@ namespace FenteLor
         /// Returns the TableDefinition for the caseuserprefs table.
         /// </summary>
         /// <returns>Returns the TableDefinition for the caseuserprefs table.</returns>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -298,7 +298,7 @@ namespace FenteLor
         /// Returns the TableDefinition for the caseusertabs table.
         /// </summary>
         /// <returns>Returns the TableDefinition for the caseusertabs table.</returns>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

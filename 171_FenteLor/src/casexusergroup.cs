@@ -84,7 +84,7 @@ namespace FenteLor
         /// Returns the TableDefinition for the casexusergroup table.
         /// </summary>
         /// <returns>Returns the TableDefinition for the casexusergroup table.</returns>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

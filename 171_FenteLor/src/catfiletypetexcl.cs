@@ -28,7 +28,7 @@ namespace FenteLor
         [NonSerialized()]
         static TableDefinition _tableDef= initTableDef();
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

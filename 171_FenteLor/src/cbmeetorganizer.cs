@@ -18,7 +18,7 @@ namespace FenteLor
         /// <summary>
         /// Returns the table definition that every instance of this type shares.
         /// </summary>
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

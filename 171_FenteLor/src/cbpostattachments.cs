@@ -19,7 +19,7 @@ namespace FenteLor
         /// <summary>
         /// Returns the shared static table definition.
         /// </summary>
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

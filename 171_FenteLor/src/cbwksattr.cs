@@ -92,7 +92,7 @@ namespace FenteLor
 
         private long _seqnum;
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -53,7 +53,7 @@ namespace FenteLor
         /// </summary>
         private string _cbfoldername = Default.ONBASE_DEFAULT_STRING;
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -137,7 +137,7 @@ namespace FenteLor
 
         private long _incbfoldernum;
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

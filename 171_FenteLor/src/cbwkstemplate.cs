@@ -30,7 +30,7 @@ namespace FenteLor {
     /// <summary>
     /// Returns the table definition for this object.
     /// </summary>
-    protected override global::Meldanix.Data.TableDefinition GetTableDefinition () {
+    protected internal override global::Meldanix.Data.TableDefinition GetTableDefinition () {
       // Returns the shared static definition, so every instance of this class reports the same
       // table layout.
       return _tableDef;

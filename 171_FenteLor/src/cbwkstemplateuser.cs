@@ -28,7 +28,7 @@ namespace FenteLor {
     /// <summary>
     /// Returns the table definition for this object.
     /// </summary>
-    protected override global::Meldanix.Data.TableDefinition GetTableDefinition () {
+    protected internal override global::Meldanix.Data.TableDefinition GetTableDefinition () {
       // Returns the static definition shared by all instances.
       return _tableDef;
     }

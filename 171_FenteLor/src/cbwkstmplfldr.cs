@@ -23,7 +23,7 @@ namespace FenteLor {
     /// <summary>
     /// Returns the table definition for this object.
     /// </summary>
-    protected override global::Meldanix.Data.TableDefinition GetTableDefinition () {
+    protected internal override global::Meldanix.Data.TableDefinition GetTableDefinition () {
       // Shared static definition for all folder rows.
       return _tableDef;
     }

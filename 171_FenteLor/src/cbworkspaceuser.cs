@@ -28,7 +28,7 @@ namespace FenteLor
 
 		private long _workspacenum;
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

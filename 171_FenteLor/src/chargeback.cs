@@ -38,7 +38,7 @@ namespace FenteLor
         /// Every instance returns the one static definition, so table metadata is never rebuilt per
         /// row.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

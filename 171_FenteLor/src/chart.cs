@@ -95,7 +95,7 @@ namespace FenteLor
         /// Every instance returns the same static definition, so a change to it affects all chart
         /// objects.
         /// </summary>
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -81,7 +81,7 @@ namespace FenteLor {
         private static Meldanix.Data.TableDefinition _tableDef = initTableDef();
         private static string _tableName;
 
-        protected override Meldanix.Data.TableDefinition GetTableDefinition() {
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition() {
             return _tableDef;
         }
 

@@ -118,7 +118,7 @@ namespace FenteLor
 		/// Hands the base class the shared static definition. Every instance returns the same
 		/// object.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -170,7 +170,7 @@ namespace FenteLor
 		/// Returns the table definition
 		/// </summary>
 		/// <returns>TableDefinition</returns>
-		protected override Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}	

@@ -107,7 +107,7 @@ namespace FenteLor
 		/// Gets the table definition this object maps to.
 		/// </summary>
 		/// <returns>The table definition.</returns>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return chartgroup._tableDef;
 		}

@@ -51,7 +51,7 @@ namespace FenteLor
     private string _actionname = Default.ONBASE_DEFAULT_STRING;
     private string _hl7root = Default.ONBASE_DEFAULT_STRING;
 
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
       return _tableDef;
     }

@@ -41,7 +41,7 @@ namespace FenteLor
     private long _mpinum;
     private long _mrnum;
 
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
       return _tableDef;
     }

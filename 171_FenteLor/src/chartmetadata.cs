@@ -57,7 +57,7 @@ namespace FenteLor
     private long _flags;
     private long _hl7codedentrynum;
 
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
       return _tableDef;
     }

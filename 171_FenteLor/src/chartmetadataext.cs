@@ -51,7 +51,7 @@ namespace FenteLor
     private string _defaulthl7root = Default.ONBASE_DEFAULT_STRING;
     private long _flags;
 
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
       return _tableDef;
     }

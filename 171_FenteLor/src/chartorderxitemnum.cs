@@ -17,7 +17,7 @@ namespace FenteLor
 		 private static TableDefinition _tableDef = initTableDef();
         private static string _tableName;
 
-        protected override TableDefinition GetTableDefinition() { return _tableDef; }
+        protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
                 public long itemnum
         {
             get { return _itemnum; }

@@ -32,7 +32,7 @@ namespace FenteLor
 		/// Each row object reports the same shared table definition, built once when the type is
 		/// initialized, so every instance describes identical columns, keys and indexes.
 		/// </summary>
-		protected override Meldanix.Data.TableDefinition GetTableDefinition() { return _tableDef; }
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition() { return _tableDef; }
 
 
 		#region numbers

@@ -31,7 +31,7 @@ namespace FenteLor
 		/// <summary>
 		/// Shares one table definition built when the type is initialized.
 		/// </summary>
-		protected override Meldanix.Data.TableDefinition GetTableDefinition() { return _tableDef; }
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition() { return _tableDef; }
 
 
 		#region numbers

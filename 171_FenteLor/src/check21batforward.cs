@@ -21,7 +21,7 @@ namespace FenteLor
         private string _depositaccount = FenteLor.Common.Default.ONBASE_DEFAULT_STRING;
         private static string _tableName;
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

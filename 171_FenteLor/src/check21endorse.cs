@@ -84,7 +84,7 @@ namespace FenteLor
             public const string RECORDNUMBER = "recordnumber";
         }
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

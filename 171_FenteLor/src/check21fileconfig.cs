@@ -62,7 +62,7 @@ namespace FenteLor
             public const string ICLTYPE = "icltype";
         }
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -254,7 +254,7 @@ namespace FenteLor
 
         #region Intialization Methods
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -106,7 +106,7 @@ namespace FenteLor
         /// <summary>
         /// Gets the Meldanix.Data.TableDefinition for the underlying business object
         /// </summary>
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -548,7 +548,7 @@ namespace FenteLor {
       /// <summary>
       /// Returns the single static definition, so all instances share one schema object.
       /// </summary>
-      protected override TableDefinition GetTableDefinition() { return _tableDef; }
+      protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
 
       // The Default Constructor.
       public checkprocopt() : base() { }             

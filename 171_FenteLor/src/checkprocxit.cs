@@ -9,7 +9,7 @@ namespace FenteLor
 		/// Every instance returns the same static definition, so all rows of this type share one
 		/// column and index layout.
 		/// </summary>
-		protected override Meldanix.Data.TableDefinition GetTableDefinition() {
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition() {
 			return _tableDef;
 		}
 		/// <summary>

@@ -9,7 +9,7 @@ namespace FenteLor
 		/// Shared static definition. One row holds the disk-group settings for one parse file and
 		/// institution pair.
 		/// </summary>
-		protected override Meldanix.Data.TableDefinition GetTableDefinition() {
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition() {
 			return _tableDef;
 		}
 		private long _parsefilenum;

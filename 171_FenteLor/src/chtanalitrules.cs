@@ -27,7 +27,7 @@ namespace FenteLor
 		/// <summary>
 		/// Every instance returns the same shared definition object.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 		    return _tableDef;
 		}

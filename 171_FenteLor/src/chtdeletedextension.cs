@@ -17,7 +17,7 @@ private string _admitsrc=FenteLor.Common.Default.ONBASE_DEFAULT_STRING;
 /// threads that fill it at the same time store the same string.
 /// </summary>
 private static string _tableName;
-protected override Meldanix.Data.TableDefinition GetTableDefinition(){return _tableDef;}
+protected internal override Meldanix.Data.TableDefinition GetTableDefinition(){return _tableDef;}
 /// <summary>
 /// The name string passed here is the same text as ColumnNames.CHTNUM. If the column is renamed,
 /// every copy of the name in this class must change together.

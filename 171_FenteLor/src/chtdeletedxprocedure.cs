@@ -6,7 +6,7 @@ private long _chtnum;
 private long _medprocnum;
 private long _seqnum;
 private static string _tableName;
-protected override Meldanix.Data.TableDefinition GetTableDefinition(){return _tableDef;}
+protected internal override Meldanix.Data.TableDefinition GetTableDefinition(){return _tableDef;}
 /// <summary>
 /// The name string must match ColumnNames.CHTNUM, and the mapping below must use the same column.
 /// </summary>

@@ -21,7 +21,7 @@ private long _primcarephysnum;
 private string _ptroom=FenteLor.Common.Default.ONBASE_DEFAULT_STRING;
 private long _flags;
 private static string _tableName;
-protected override Meldanix.Data.TableDefinition GetTableDefinition(){return _tableDef;}
+protected internal override Meldanix.Data.TableDefinition GetTableDefinition(){return _tableDef;}
 /// <summary>
 /// The name string must match ColumnNames.CHTNUM, and the mapping below must use the same column.
 /// </summary>

@@ -44,7 +44,7 @@ namespace FenteLor
         /// <summary>
         /// Returns the single static definition, so every instance shares one column layout.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

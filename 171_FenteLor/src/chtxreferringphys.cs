@@ -46,7 +46,7 @@ namespace FenteLor {
 		public chtxreferringphys() {
 		}
 
-		protected override TableDefinition GetTableDefinition() => _tableDef;
+		protected internal override TableDefinition GetTableDefinition() => _tableDef;
 
 		[NonSerialized()]
 		private static TableDefinition _tableDef = initTableDef();

@@ -17,7 +17,7 @@ namespace FenteLor
         /// Gets the table definition.
         /// </summary>
         /// <returns>the TableDefinition</returns>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -9,7 +9,7 @@ namespace FenteLor
 		/// Shared static definition. This table declares no primary key, so nothing in the
 		/// definition tells one row from another.
 		/// </summary>
-		protected override Meldanix.Data.TableDefinition GetTableDefinition() {
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition() {
 			return _tableDef;
 		}
 		/// <summary>

@@ -27,7 +27,7 @@ namespace FenteLor
       /// Every instance returns the one shared definition built once in initTableDef; nothing per
       /// instance changes it.
       /// </summary>
-      protected override TableDefinition GetTableDefinition() { return _tableDef; }
+      protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
 
       public cicdoctypeconfig() : base() {}
 

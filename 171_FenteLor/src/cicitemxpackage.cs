@@ -23,7 +23,7 @@ namespace FenteLor
       /// <summary>
       /// Shared static definition, built once and returned to every instance.
       /// </summary>
-      protected override TableDefinition GetTableDefinition() { return _tableDef; }
+      protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
 
       public cicitemxpackage() : base() {}
 

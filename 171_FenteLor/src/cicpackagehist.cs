@@ -35,7 +35,7 @@ namespace FenteLor
       /// <summary>
       /// Shared static definition, built once for all instances.
       /// </summary>
-      protected override TableDefinition GetTableDefinition() { return _tableDef; }
+      protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
 
       public cicpackagehist() : base() {}
 

@@ -58,7 +58,7 @@ namespace FenteLor
         #endregion //End Member Variables
         
         #region Table Definition
-        protected override TableDefinition GetTableDefinition()  
+        protected internal override TableDefinition GetTableDefinition()  
         {
             return _tableDef;
         }

@@ -12,7 +12,7 @@ namespace FenteLor
 	{
 		#region properties
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 		return _tableDef;
 		}

@@ -180,7 +180,7 @@ public sealed class classifyreports : DataObject
 
 	#endregion
 	
-	  protected override TableDefinition GetTableDefinition()
+	  protected internal override TableDefinition GetTableDefinition()
 	      {
 	          return _tableDef;
 	      }

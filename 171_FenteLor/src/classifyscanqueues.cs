@@ -104,7 +104,7 @@ public sealed class classifyscanqueues : DataObject
 
 	#endregion
 	
-	  protected override TableDefinition GetTableDefinition()
+	  protected internal override TableDefinition GetTableDefinition()
 	      {
 	          return _tableDef;
 	      }

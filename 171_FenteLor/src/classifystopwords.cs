@@ -123,7 +123,7 @@ public sealed class classifystopwords : DataObject
 
 	#endregion
 	
-	  protected override TableDefinition GetTableDefinition()
+	  protected internal override TableDefinition GetTableDefinition()
 	      {
 	          return _tableDef;
 	      }

@@ -157,7 +157,7 @@ public sealed class classifysubdoctypes : DataObject
 
 	#endregion
 	
-	  protected override TableDefinition GetTableDefinition()
+	  protected internal override TableDefinition GetTableDefinition()
 	      {
 	          return _tableDef;
 	      }

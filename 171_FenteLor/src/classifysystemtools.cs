@@ -33,7 +33,7 @@ namespace FenteLor {
         /// <summary>
         /// Gets the <see cref="TableDefinition"/> for this data object.
         /// </summary>
-        protected override TableDefinition GetTableDefinition() {
+        protected internal override TableDefinition GetTableDefinition() {
             return _tableDef;
         }
         

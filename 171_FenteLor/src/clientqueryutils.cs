@@ -62,7 +62,7 @@ namespace FenteLor {
 		/// schema description.
 		/// </summary>
 		[SuppressMessage("Microsoft.Performance", "CA1811:AvoidUncalledPrivateCode", Justification = "generated property.")]
-		protected override TableDefinition GetTableDefinition() {
+		protected internal override TableDefinition GetTableDefinition() {
 			return _tableDef;
 		}
 
@@ -422,7 +422,7 @@ namespace FenteLor {
 		static string _tableName = default(string);
 
 		[SuppressMessage("Microsoft.Performance", "CA1811:AvoidUncalledPrivateCode", Justification = "generated property.")]
-		protected override TableDefinition GetTableDefinition() {
+		protected internal override TableDefinition GetTableDefinition() {
 			return _tableDef;
 		}
 

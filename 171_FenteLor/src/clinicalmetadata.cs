@@ -38,7 +38,7 @@ namespace FenteLor {
 		public clinicalmetadata() {
 		}
 
-		protected override TableDefinition GetTableDefinition() => _tableDef;
+		protected internal override TableDefinition GetTableDefinition() => _tableDef;
 
 		[NonSerialized()]
 		private static TableDefinition _tableDef = initTableDef();

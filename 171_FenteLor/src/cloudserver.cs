@@ -12,7 +12,7 @@ namespace FenteLor {
     [Serializable]
     public sealed class cloudserver : DataObject {
 
-        protected override TableDefinition GetTableDefinition() { return _tableDef; }
+        protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
 
         private long _cloudservernum;
         private string _cloudservername = Default.ONBASE_DEFAULT_STRING;

@@ -57,7 +57,7 @@ namespace FenteLor {
 		public codingflow() {
 		}
 
-		protected override TableDefinition GetTableDefinition() => _tableDef;
+		protected internal override TableDefinition GetTableDefinition() => _tableDef;
 
 		[NonSerialized()]
 		private static TableDefinition _tableDef = initTableDef();

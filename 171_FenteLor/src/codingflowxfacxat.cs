@@ -34,7 +34,7 @@ namespace FenteLor {
 		public codingflowxfacxat() {
 		}
 
-		protected override TableDefinition GetTableDefinition() => _tableDef;
+		protected internal override TableDefinition GetTableDefinition() => _tableDef;
 
 		[NonSerialized()]
 		private static TableDefinition _tableDef = initTableDef();

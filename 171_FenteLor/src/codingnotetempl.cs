@@ -17,7 +17,7 @@ namespace FenteLor {
 		/// <summary>
 		/// Returns the single definition shared by all template instances.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition () {
+		protected internal override TableDefinition GetTableDefinition () {
 			return _tableDef;
 		}
 

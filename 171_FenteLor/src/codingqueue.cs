@@ -17,7 +17,7 @@ namespace FenteLor {
 		/// <summary>
 		/// Returns the single definition shared by every queue instance.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition () {
+		protected internal override TableDefinition GetTableDefinition () {
 			return _tableDef;
 		}
 

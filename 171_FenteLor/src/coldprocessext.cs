@@ -12,7 +12,7 @@ namespace FenteLor {
     [Serializable]
     public sealed class coldprocessext : DataObject {
 
-        protected override TableDefinition GetTableDefinition() { return _tableDef; }
+        protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
 
         private long _parsefilenum;
         private long _processingflag;

@@ -45,7 +45,7 @@ namespace FenteLor
 		/// Gets the table definition used for the current object.
 		/// </summary>
 		/// <returns>The <see cref="TableDefinition"/> for the <see cref="DataObject"/>.</returns>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -131,7 +131,7 @@ namespace FenteLor
 		/// Hands the base class the single static definition, so all instances share one schema
 		/// object.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition() => _tableDef;
+		protected internal override TableDefinition GetTableDefinition() => _tableDef;
 
 		/// <summary>
 		/// The property is long, but the column is declared INT, so the database column type sets

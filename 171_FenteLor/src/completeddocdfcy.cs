@@ -16,7 +16,7 @@ namespace FenteLor
 		/// Returns the single static definition shared by all instances, so every object of this
 		/// type describes the same columns, key and indexes.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

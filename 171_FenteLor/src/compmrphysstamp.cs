@@ -11,7 +11,7 @@ namespace FenteLor
 	{
 		#region Table Definition
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

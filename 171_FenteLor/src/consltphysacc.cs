@@ -49,7 +49,7 @@ namespace FenteLor
         /// Every instance returns the same shared definition. Changing it at run time would affect
         /// all rows of this type.
         /// </summary>
-        protected override TableDefinition GetTableDefinition() => _tableDef;
+        protected internal override TableDefinition GetTableDefinition() => _tableDef;
 
         #region Column Names
 

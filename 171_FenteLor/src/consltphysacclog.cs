@@ -46,7 +46,7 @@ namespace FenteLor
         /// <summary>
         /// All instances share this one definition. Changing it affects every log row.
         /// </summary>
-        protected override TableDefinition GetTableDefinition() => _tableDef;
+        protected internal override TableDefinition GetTableDefinition() => _tableDef;
 
         #region Column Names
 

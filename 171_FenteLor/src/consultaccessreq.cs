@@ -53,7 +53,7 @@ namespace FenteLor
         /// <summary>
         /// All instances share this definition. Changing it affects every request row.
         /// </summary>
-        protected override TableDefinition GetTableDefinition() => _tableDef;
+        protected internal override TableDefinition GetTableDefinition() => _tableDef;
 
         #region Column Names
 

@@ -16,7 +16,7 @@ namespace FenteLor
 		/// Every instance returns the same shared definition, built once when the type is first
 		/// used.
 		/// </summary>
-		protected override Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 		{
             return _tableDef;
 		}

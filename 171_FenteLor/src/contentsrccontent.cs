@@ -11,7 +11,7 @@ namespace FenteLor
 	public sealed class contentsrccontent : DataObject
 	{
 		#region Replication Code
-		protected override Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 		{
             return _tableDef;
 		}

@@ -12,7 +12,7 @@ namespace FenteLor {
         /// <summary>
         /// Every instance hands back the single shared definition built once by initTableDef.
         /// </summary>
-        protected override TableDefinition GetTableDefinition() {
+        protected internal override TableDefinition GetTableDefinition() {
             return _tableDef;
         }
         private long _recorderlognum;

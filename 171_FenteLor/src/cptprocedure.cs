@@ -201,7 +201,7 @@ namespace FenteLor {
 		/// <summary>
 		/// Returns the TableDefinition for cptprocedure.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition() {
+		protected internal override TableDefinition GetTableDefinition() {
 			return _tableDef;
 		}
     }

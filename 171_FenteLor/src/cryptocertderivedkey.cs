@@ -92,7 +92,7 @@ namespace FenteLor {
         /// <summary>
         /// To allow the base file (generated) to access the protected method in the inherited class a wrapper is included.
         /// </summary>
-        protected sealed override TableDefinition GetTableDefinition()
+        protected internal sealed override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -16,7 +16,7 @@ namespace FenteLor {
     /// Returns the one shared definition built at type load, so every instance describes the table
     /// identically.
     /// </summary>
-    protected override TableDefinition GetTableDefinition() {
+    protected internal override TableDefinition GetTableDefinition() {
       return _tableDef;
     }
     

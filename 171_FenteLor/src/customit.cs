@@ -10,7 +10,7 @@ namespace FenteLor {
   /// </summary>
   [Serializable()]
   public sealed class customit : DataObject {
-    protected override TableDefinition GetTableDefinition() {
+    protected internal override TableDefinition GetTableDefinition() {
       return _tableDef;
     }
     

@@ -12,7 +12,7 @@ namespace FenteLor {
   /// </summary>
   [Serializable()]
   public sealed class customkeytype : DataObject {
-    protected override TableDefinition GetTableDefinition() {
+    protected internal override TableDefinition GetTableDefinition() {
       return _tableDef;
     }
     

@@ -22,7 +22,7 @@ namespace FenteLor
         private static TableDefinition _tableDef = initTableDef();
         
         // this method is required in all DataObjects in order to get the correct TableDefinition
-        protected override TableDefinition GetTableDefinition() { return _tableDef; }
+        protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
         
         #region Column Getter Properties
         

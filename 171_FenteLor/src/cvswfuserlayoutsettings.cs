@@ -26,7 +26,7 @@ namespace FenteLor
         /// <summary>
         /// Returns the definition of the database table this class represents.
         /// </summary>
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             // The definition is shared by all instances.
             return _tableDef;

@@ -54,7 +54,7 @@ namespace FenteLor
       /// Every instance shares the one static table definition built once when the type is first
       /// used. Mutating the returned object therefore affects all dailyitems objects at once.
       /// </summary>
-      protected override TableDefinition GetTableDefinition()
+      protected internal override TableDefinition GetTableDefinition()
       {
          return _tableDef;
       }

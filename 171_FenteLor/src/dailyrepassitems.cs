@@ -50,7 +50,7 @@ namespace FenteLor
       /// <summary>
       /// Returns the single static definition shared by all instances of this type.
       /// </summary>
-      protected override TableDefinition GetTableDefinition()
+      protected internal override TableDefinition GetTableDefinition()
       {
          return _tableDef;
       }

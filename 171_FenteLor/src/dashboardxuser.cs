@@ -22,7 +22,7 @@ namespace FenteLor
 		/// Returns the definition built once by the static initializer, so every instance shares
 		/// one table definition.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -21,7 +21,7 @@ namespace FenteLor
 		/// <summary>
 		/// Returns the shared definition built once by the static initializer.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -86,7 +86,7 @@ namespace FenteLor
 		/// <summary>
 		/// All instances share one table definition, built once per type.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

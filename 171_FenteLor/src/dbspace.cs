@@ -30,7 +30,7 @@ namespace FenteLor
 		/// </summary>
 		string _dbspacefilename = Default.ONBASE_DEFAULT_STRING;
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -212,7 +212,7 @@ namespace FenteLor
 		/// <summary>
 		/// Gets the definition of this object's table.
 		/// </summary>
-		protected override Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 		{
 			// Every instance shares the one static definition built by initTableDef when the type
 			// is first used.

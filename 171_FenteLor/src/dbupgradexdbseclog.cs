@@ -121,7 +121,7 @@ namespace FenteLor
 		/// <summary>
 		/// Gets the definition of this object's table.
 		/// </summary>
-		protected override Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 		{
 			// Returns the shared static definition; instances never hold their own copy.
 			return _tableDef;

@@ -203,7 +203,7 @@ public sealed class dcbatch : DataObject
 		}
 	}
 
-	protected override TableDefinition GetTableDefinition()
+	protected internal override TableDefinition GetTableDefinition()
 	{
 		return _tableDef;
 	}

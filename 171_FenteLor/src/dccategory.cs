@@ -69,7 +69,7 @@ public sealed class dccategory : DataObject
 		}
 	}
 
-	protected override TableDefinition GetTableDefinition()
+	protected internal override TableDefinition GetTableDefinition()
 	{
 		return _tableDef;
 	}

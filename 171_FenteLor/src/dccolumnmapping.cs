@@ -100,7 +100,7 @@ public sealed class dccolumnmapping : DataObject
 		}
 	}
 
-	protected override TableDefinition GetTableDefinition()
+	protected internal override TableDefinition GetTableDefinition()
 	{
 		return _tableDef;
 	}

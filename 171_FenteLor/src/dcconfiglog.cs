@@ -74,7 +74,7 @@ namespace FenteLor {
         /// Both table lookups go through the single static definition, so all instances share one
         /// schema.
         /// </summary>
-        protected override TableDefinition GetTableDefinition() {
+        protected internal override TableDefinition GetTableDefinition() {
             return _tableDef;
         }
 

@@ -24,7 +24,7 @@ namespace FenteLor
     /// Every instance returns the same shared definition, so changing it affects all dcfieldclause
     /// records.
     /// </summary>
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
       return _tableDef;
     }

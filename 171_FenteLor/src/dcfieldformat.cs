@@ -22,7 +22,7 @@ namespace FenteLor
     /// <summary>
     /// All dcfieldformat instances share this one definition.
     /// </summary>
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
       return _tableDef;
     }

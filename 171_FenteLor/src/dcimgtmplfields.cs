@@ -30,7 +30,7 @@ namespace FenteLor
         /// </summary>
         private static String _tableName = null;
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -338,7 +338,7 @@ namespace FenteLor
 		/// Implementation of GetTableDefinition(), which simply returns the generated
 		/// _tableDef static member.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			// The definition is built once per type and shared by all instances, so no instance
 			// may change it.

@@ -125,7 +125,7 @@ namespace FenteLor
 		/// <summary>
 		/// Gets the definition of this object's table.
 		/// </summary>
-		protected override Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 		{
 			// Shared static definition, built once per type.
 			return _tableDef;

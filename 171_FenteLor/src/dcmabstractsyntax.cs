@@ -102,7 +102,7 @@ namespace FenteLor
 		/// <summary>
 		/// Gets the definition of this object's table.
 		/// </summary>
-		protected override Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 		{
 			// Returns the single static definition shared by all instances.
 			return _tableDef;

@@ -82,7 +82,7 @@ namespace FenteLor
 		/// <summary>
 		/// Gets the definition of this object's table.
 		/// </summary>
-		protected override Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 		{
 			// Shared static definition.
 			return _tableDef;

@@ -74,7 +74,7 @@ namespace FenteLor
         }
 
 		/// <summary/>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -77,7 +77,7 @@ namespace FenteLor
         }
 
 		/// <summary/>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -68,7 +68,7 @@ namespace FenteLor
         }
 
 		/// <summary/>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -33,7 +33,7 @@ namespace FenteLor
 		/// Every instance returns the one static definition built by initTableDef, so the columns
 		/// and indexes are shared by all records of this type.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{ return _tableDef;	}
 		
 		public long pacsgroupnum

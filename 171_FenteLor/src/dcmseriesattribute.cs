@@ -20,7 +20,7 @@ namespace FenteLor
 		private static TableDefinition _tableDef = initTableDef();
 		private static String _tableName;
 		
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -226,7 +226,7 @@ namespace FenteLor
 		/// Implementation of GetTableDefinition(), which simply returns the generated
 		/// _tableDef static member.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -77,7 +77,7 @@ public sealed class dctemplateblob : DataObject
   }
 
   /// <inheritdoc/>
-  protected override TableDefinition GetTableDefinition()
+  protected internal override TableDefinition GetTableDefinition()
   {
     // Returns the definition built once by the static initializer, so every instance shares one
     // TableDefinition.

@@ -341,7 +341,7 @@ public sealed class dctemplatefields : DataObject
   }
 
   /// <inheritdoc/>
-  protected override TableDefinition GetTableDefinition()
+  protected internal override TableDefinition GetTableDefinition()
   {
     // Returns the definition built once by the static initializer, so every instance shares one
     // TableDefinition.

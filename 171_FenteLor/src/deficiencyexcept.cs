@@ -238,7 +238,7 @@ namespace FenteLor {
 		/// <summary>
 		/// Returns the TableDefinition for deficiencyexcept.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition() {
+		protected internal override TableDefinition GetTableDefinition() {
 			return _tableDef;
 		}
     }

@@ -130,7 +130,7 @@ namespace FenteLor {
 		/// <summary>
 		/// Returns the TableDefinition for defpopsysoptions.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition() {
+		protected internal override TableDefinition GetTableDefinition() {
 			return _tableDef;
 		}
     }

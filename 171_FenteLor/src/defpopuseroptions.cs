@@ -265,7 +265,7 @@ namespace FenteLor {
 		/// <summary>
 		/// Returns the TableDefinition for defpopuseroptions.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition() {
+		protected internal override TableDefinition GetTableDefinition() {
 			return _tableDef;
 		}
     }

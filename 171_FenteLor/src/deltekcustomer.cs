@@ -16,7 +16,7 @@ namespace FenteLor
     /// Returns the order-significant <see cref="TableDefinition"/> for this type.
     /// </summary>
     /// <remarks>Do not modify the returned instance.</remarks>
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
       // This is the shared static instance, so any change made to it is seen by every
       // deltekcustomer object.

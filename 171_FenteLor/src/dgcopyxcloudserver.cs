@@ -19,7 +19,7 @@ namespace FenteLor {
         /// <summary>
         /// Returns the shared static definition. No per-instance table is created.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -19,7 +19,7 @@ namespace FenteLor {
         /// <summary>
         /// Returns the shared static definition.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -26,7 +26,7 @@ namespace FenteLor
         /// <summary>
         /// Get the metadata definition for the base table
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // One static definition serves every dicomtag instance.
             return _tableDef;

@@ -292,7 +292,7 @@ namespace FenteLor
         };
         
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // Always returns the shared static definition built once by initTableDef, so every
             // instance of diskgroup describes the same table object and changes to it are seen by

@@ -132,7 +132,7 @@ objectMapper.MapColumn(ref _distprocessnum, Columns.DISTPROCESSNUM);
 		/// <summary>
 		/// Returns the table definition for this database table.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

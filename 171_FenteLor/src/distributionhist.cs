@@ -196,7 +196,7 @@ objectMapper.MapColumn(ref _distrequestnum, Columns.DISTREQUESTNUM);
 		/// <summary>
 		/// Returns the table definition for this database table.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -328,7 +328,7 @@ namespace FenteLor
         /// Returns the shared static definition, so every instance reports the same table, columns
         /// and keys. A change to that definition affects all rows of this type at once.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -107,7 +107,7 @@ namespace FenteLor
         /// Returns the shared static definition of djdeoptions. None of its four columns is marked
         /// as primary key and the table has no indexes.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

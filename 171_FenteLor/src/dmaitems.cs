@@ -123,7 +123,7 @@ namespace FenteLor
         /// <summary>
         /// Returns the shared definition of dmaitems, with itemnum as primary key and two indexes.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -33,7 +33,7 @@ namespace FenteLor
     
         // PROPERTIES
         
-        protected override TableDefinition GetTableDefinition() {
+        protected internal override TableDefinition GetTableDefinition() {
             // Every instance returns the one shared static definition, so nothing here can be
             // changed per instance.
             return _tableDef;

@@ -30,7 +30,7 @@ namespace FenteLor
     
         // PROPERTIES
         
-        protected override TableDefinition GetTableDefinition() {
+        protected internal override TableDefinition GetTableDefinition() {
             // Every instance shares the one static definition built by initTableDef.
             return _tableDef;
         }

@@ -31,7 +31,7 @@ namespace FenteLor
     /// Every instance returns the one shared static definition, so the definition is built once per
     /// type, not once per object.
     /// </summary>
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
       return _tableDef;
     }

@@ -49,7 +49,7 @@ namespace FenteLor
     
         // PROPERTIES
         
-        protected override TableDefinition GetTableDefinition() {
+        protected internal override TableDefinition GetTableDefinition() {
             // Every instance shares the one static definition.
             return _tableDef;
         }

@@ -52,7 +52,7 @@ namespace FenteLor
         /// <summary>
         /// Gets the TableDefinition object of this df object
         /// </summary>
-        protected override global::Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override global::Meldanix.Data.TableDefinition GetTableDefinition()
         {
             // The definition is shared by all instances of the type.
             return _tableDef;

@@ -153,7 +153,7 @@ namespace FenteLor
 		#endregion
 
         // Retrieves the Table Definition
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			// One shared definition, built by initTableDef during static initialization.
 			return _tableDef;

@@ -43,7 +43,7 @@ namespace FenteLor
         /// <summary>
         /// Gets the TableDefinition object of this df object
         /// </summary>
-        protected override global::Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override global::Meldanix.Data.TableDefinition GetTableDefinition()
         {
             // The single definition built at type initialization is returned for every instance.
             return _tableDef;

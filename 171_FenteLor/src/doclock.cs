@@ -47,7 +47,7 @@ namespace FenteLor
         /// <summary>
         /// Gets the TableDefinition object of this df object
         /// </summary>
-        protected override global::Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override global::Meldanix.Data.TableDefinition GetTableDefinition()
         {
             // The definition is shared across all instances.
             return _tableDef;

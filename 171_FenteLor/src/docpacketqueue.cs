@@ -38,7 +38,7 @@ namespace FenteLor {
         /// Override for DataObject.GetTableDefinition.
         /// </summary>
 		// ==================================================================
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			// Every instance returns the same shared definition, built once when the type is
 			// initialized.
@@ -481,7 +481,7 @@ namespace FenteLor {
         /// Override for DataObject.GetTableDefinition.
         /// </summary>
 		// ==================================================================
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			// Every instance shares the one definition built at type initialization.
 			return _tableDef;
@@ -835,7 +835,7 @@ namespace FenteLor {
         /// Override for DataObject.GetTableDefinition.
         /// </summary>
 		// ==================================================================
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			// Every instance shares the one definition built at type initialization.
 			return _tableDef;

@@ -31,7 +31,7 @@ namespace FenteLor
     /// <summary>
     /// Used to get the Table Definition of the docretdynamic table
     /// </summary>
-    protected override Meldanix.Data.TableDefinition GetTableDefinition()
+    protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
     {
         // Always the shared static definition, so changes made through it affect every
         // docretdynamic instance.

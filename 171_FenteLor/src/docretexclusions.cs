@@ -27,7 +27,7 @@ namespace FenteLor
     /// <summary>
     /// Used to get the Table Definition of the docretexclusions table
     /// </summary>
-    protected override Meldanix.Data.TableDefinition GetTableDefinition()
+    protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
     {
         // Always the shared static definition, so changes made through it affect every instance.
         return _tableDef;

@@ -16,7 +16,7 @@ namespace FenteLor
         private static TableDefinition _tableDef = initTableDef();
 
         /// <summary>Gets the definition of the table for this DataObject.</summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

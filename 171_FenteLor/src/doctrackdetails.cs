@@ -52,7 +52,7 @@ namespace FenteLor
     /// table definition for the Data Object instance
     /// </summary>
     /// <returns>the table definition</returns>
-    protected override Meldanix.Data.TableDefinition GetTableDefinition()
+    protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
     {
       return _tableDef;
     }

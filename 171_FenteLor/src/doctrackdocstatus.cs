@@ -111,7 +111,7 @@ namespace FenteLor
 			get { return _expirationtype; }
 			set { setFieldIfDifferent(ref _expirationtype, value, "expirationtype"); }
 		}
-		protected override global::Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override global::Meldanix.Data.TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -25,7 +25,7 @@ namespace FenteLor
 			get { return _flags; }
 			set { setFieldIfDifferent(ref _flags, value, "flags"); }
 		}
-		protected override global::Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override global::Meldanix.Data.TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -106,7 +106,7 @@ namespace FenteLor
         /// <summary>
         /// Returns the column definition of the DocTracLog 7.0 DataObject
         /// </summary>
-        protected override TableDefinition GetTableDefinition() { return _tableDef; }
+        protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
 
         /// <summary>
         /// Gets or sets a DOCTRACKNUM value.

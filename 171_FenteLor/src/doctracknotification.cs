@@ -77,7 +77,7 @@ namespace FenteLor
         /// <summary>
         /// Returns the column definition of the DocTracNotification 7.0 DataObject
         /// </summary>
-        protected override TableDefinition GetTableDefinition() { return _tableDef; }
+        protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
 
         /// <summary>
         /// Gets or sets a FOLDERTYPENUM value.

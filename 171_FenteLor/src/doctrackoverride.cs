@@ -147,7 +147,7 @@ namespace FenteLor
       return tableDefinition;
     }
 
-    protected override TableDefinition GetTableDefinition() => doctrackoverride._tableDef;
+    protected internal override TableDefinition GetTableDefinition() => doctrackoverride._tableDef;
 
     /// <summary>
     /// Returns the class name, so renaming the class changes the reported table name while

@@ -120,7 +120,7 @@ namespace FenteLor
       return tableDefinition;
     }
 
-    protected override TableDefinition GetTableDefinition() => doctrackstatus._tableDef;
+    protected internal override TableDefinition GetTableDefinition() => doctrackstatus._tableDef;
 
     /// <summary>
     /// Built from the class name, which matches the table name given to TableDefinition.

@@ -140,7 +140,7 @@ namespace FenteLor
             TableDefinition tableDef = new TableDefinition(@"doctracmessages", columns, indexes, DbSpace.Primary, typeof(doctracmessages), "dranerel");
             return tableDef;
         }
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

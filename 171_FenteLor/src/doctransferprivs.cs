@@ -26,7 +26,7 @@ namespace FenteLor
             return tdef;
         }
 
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

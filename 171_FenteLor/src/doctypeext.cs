@@ -10,7 +10,7 @@ namespace FenteLor
 	{
 		/// <summary><para>Gets the table definition object that describes the doctypeext table.</para></summary>
 		/// <returns>The TableDefinition object that contains the definition of the doctypeext table.</returns>
-		protected override Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 		{
 			// Every instance returns the one shared definition built when the type is first used,
 			// so changes to it affect all doctypeext records.

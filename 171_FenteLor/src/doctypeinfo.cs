@@ -10,7 +10,7 @@ namespace FenteLor
 	{
 		/// <summary><para>Gets the table definition object that describes the doctypeinfo table.</para></summary>
 		/// <returns>The TableDefinition object that contains the definition of the doctypeinfo table.</returns>
-		protected override Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 		{
 			// Returns the single static definition shared by all doctypeinfo instances.
 			return doctypeinfo._tableDef;

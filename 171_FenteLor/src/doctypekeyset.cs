@@ -11,7 +11,7 @@ namespace FenteLor
 	{
 		/// <summary><para>Gets the table definition object that describes the doctypekeyset table.</para></summary>
 		/// <returns>The TableDefinition object that contains the definition of the doctypekeyset table.</returns>
-		protected override Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 		{
 			// Returns the single static definition shared by every doctypekeyset instance.
 			return doctypekeyset._tableDef;

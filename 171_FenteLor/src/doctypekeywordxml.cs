@@ -36,7 +36,7 @@ namespace FenteLor
 		/// <summary>
 		/// All instances share one static definition, built once per type.
 		/// </summary>
-		protected override Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
     	}

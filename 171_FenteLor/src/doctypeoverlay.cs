@@ -24,7 +24,7 @@ namespace FenteLor
         /// Every instance returns the same static definition, so column metadata is built once per
         /// process rather than per row.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

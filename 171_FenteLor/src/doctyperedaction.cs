@@ -22,7 +22,7 @@ namespace FenteLor
         /// <summary>
         /// Returns the single shared definition for all instances.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -32,7 +32,7 @@ namespace FenteLor
         /// <summary>
         /// Returns the single shared definition built by initTableDef when the type initialises.
         /// </summary>
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -24,7 +24,7 @@ namespace FenteLor
         private string _blockname = FenteLor.Common.Default.ONBASE_DEFAULT_STRING;
         private string _attributename = FenteLor.Common.Default.ONBASE_DEFAULT_STRING;
         private static string _tableName;
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -35,7 +35,7 @@ namespace FenteLor
 		/// <summary>
 		/// Gets the Meldanix.Data.TableDefinition for this DataObject.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			// Returns the one static definition shared by every instance, so changes to it affect
 			// all docview rows.

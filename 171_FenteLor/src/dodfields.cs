@@ -30,7 +30,7 @@ namespace FenteLor
 		/// <summary>
 		/// Gets the Meldanix.Data.TableDefinition for this DataObject.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			// Shared static definition for all dodfields instances.
 			return _tableDef;

@@ -34,7 +34,7 @@ namespace FenteLor
 		/// <summary>
 		/// Gets the Meldanix.Data.TableDefinition for this DataObject.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			// Every instance shares this one static table definition.
 			return _tableDef;

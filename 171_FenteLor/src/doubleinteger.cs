@@ -34,7 +34,7 @@ namespace FenteLor
 		private long _intfield2;
 		private long _intfield1;
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -57,7 +57,7 @@ namespace FenteLor
             public const string USERNUM = "usernum";
         }
 
-        protected override Meldanix.Data.TableDefinition GetTableDefinition() { return _tableDef; }
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition() { return _tableDef; }
 
         #region column fields
 

@@ -53,7 +53,7 @@ namespace FenteLor
             public const string FLAGS = "flags";
         }
 
-        protected override Meldanix.Data.TableDefinition GetTableDefinition() { return _tableDef; }
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition() { return _tableDef; }
 
         #region column fields
 

@@ -48,7 +48,7 @@ namespace FenteLor
             public const string IPTOTARGET = "iptotarget";
         }
 
-        protected override Meldanix.Data.TableDefinition GetTableDefinition() { return _tableDef; }
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition() { return _tableDef; }
 
         #region column fields
 

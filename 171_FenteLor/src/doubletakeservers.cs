@@ -38,7 +38,7 @@ namespace FenteLor
         /// </summary>
         private static string _tableName;
 
-        protected sealed override TableDefinition GetTableDefinition()
+        protected internal sealed override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

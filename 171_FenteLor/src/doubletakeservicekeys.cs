@@ -26,7 +26,7 @@ namespace FenteLor
         private string _keychecksum = Common.Default.ONBASE_DEFAULT_STRING;
         private static string _tableName;
 
-        protected sealed override TableDefinition GetTableDefinition()
+        protected internal sealed override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

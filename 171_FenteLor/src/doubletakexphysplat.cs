@@ -24,7 +24,7 @@ namespace FenteLor
         private long _physicalplatternum;
         private static string _tableName;
 
-        protected sealed override TableDefinition GetTableDefinition()
+        protected internal sealed override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -28,7 +28,7 @@ namespace FenteLor
             /// Returns the data layer table definition associated with this object.
             /// </summary>
             /// <returns>the data layer table definition</returns>
-            protected override TableDefinition GetTableDefinition() { return _tableDef; }
+            protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
                         
             #region Class properties
 			            /// <summary>Property is part of the primary key</summary>
@@ -403,7 +403,7 @@ namespace FenteLor
             /// Returns the data layer table definition associated with this object.
             /// </summary>
             /// <returns>the data layer table definition</returns>
-            protected override TableDefinition GetTableDefinition() { return _tableDef; }
+            protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
                         
             #region Class properties
 			            /// <summary>Property is part of the primary key</summary>
@@ -678,7 +678,7 @@ namespace FenteLor
             /// Returns the data layer table definition associated with this object.
             /// </summary>
             /// <returns>the data layer table definition</returns>
-            protected override TableDefinition GetTableDefinition() { return _tableDef; }
+            protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
                         
             #region Class properties
 			            /// <summary>No property documentation available</summary>

@@ -12,7 +12,7 @@ namespace FenteLor
         /// <summary>
         /// Gets the table definition instance (schema definition) for this DataObject.
         /// </summary>
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             // Every device row shares this static definition.
             return _tableDef;

@@ -12,7 +12,7 @@ namespace FenteLor
         /// <summary>
         /// Gets the table definition instance (schema definition) for this DataObject.
         /// </summary>
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             // Every instance shares this one static definition, so changes to it affect all rows
             // of this type.

@@ -7,7 +7,7 @@ namespace FenteLor
     [Serializable()]
     public sealed class approvallevel1 : DataObject
     {
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }
@@ -227,7 +227,7 @@ namespace FenteLor
     [Serializable()]
     public sealed class approvalnotification1 : DataObject
     {
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }
@@ -409,7 +409,7 @@ namespace FenteLor
     [Serializable()]
     public sealed class approvalpath : DataObject
     {
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

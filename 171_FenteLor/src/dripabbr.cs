@@ -25,7 +25,7 @@ namespace FenteLor
         private long _flags;
         private static string _tableName;
 
-        protected sealed override TableDefinition GetTableDefinition()
+        protected internal sealed override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -19,7 +19,7 @@ namespace FenteLor
     private long _keytypenum;
     private static string _tableName = null;
 
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
       return _tableDef;
     }

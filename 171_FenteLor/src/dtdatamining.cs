@@ -41,7 +41,7 @@ namespace FenteLor
     /// Every instance of this type returns the same shared definition, so it must never be modified
     /// per record.
     /// </summary>
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
       return _tableDef;
     }

@@ -33,7 +33,7 @@ namespace FenteLor
     /// <summary>
     /// Returns the single shared definition built by initTableDef.
     /// </summary>
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
       return _tableDef;
     }

@@ -34,7 +34,7 @@ namespace FenteLor
     /// <summary>
     /// Returns the shared, per-type definition.
     /// </summary>
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
       return _tableDef;
     }

@@ -111,7 +111,7 @@ namespace FenteLor
         /// Abstract method implementation to provide a reference to the corresponding table definition static instance.
         /// </summary>
         /// <returns>A <see cref="TableDefinition"/> to describe the physical layout and access for the corresponding table.</returns>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // Every instance returns the same static definition, so changes made to it are seen by
             // all dtxdpform objects.

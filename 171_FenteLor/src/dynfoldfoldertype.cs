@@ -100,7 +100,7 @@ namespace FenteLor
         /// Abstract method implementation to provide a reference to the corresponding table definition static instance.
         /// </summary>
         /// <returns>A <see cref="TableDefinition"/> to describe the physical layout and access for the corresponding table.</returns>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // This is a single shared static definition for all instances of dynfoldfoldertype.
             return dynfoldfoldertype._tableDef;

@@ -90,7 +90,7 @@ namespace FenteLor
         /// Abstract method implementation to provide a reference to the corresponding table definition static instance.
         /// </summary>
         /// <returns>A <see cref="TableDefinition"/> to describe the physical layout and access for the corresponding table.</returns>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // All dynfoldfoldertypexkey instances share this one static definition.
             return dynfoldfoldertypexkey._tableDef;

@@ -30,7 +30,7 @@ namespace FenteLor
 				/// <summary>
 				/// Override of DataObject.GetTableDefinition(). Not part of the public API.
 				/// </summary>
-				protected override TableDefinition GetTableDefinition()
+				protected internal override TableDefinition GetTableDefinition()
 				{
 						return _tableDef;
 				}

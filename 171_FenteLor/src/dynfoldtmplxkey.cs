@@ -55,7 +55,7 @@ namespace FenteLor
         /// Gets the <see cref="Meldanix.Data.TableDefinition" /> associated with the dynfoldtmplxkey object.
         /// </summary>
         /// <returns>The <see cref="Meldanix.Data.TableDefinition" /> associated with the database table represented by the dynfoldtmplxkey object.</returns>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // Every instance returns the same static definition, so the table layout is built once
             // per type, not per object.

@@ -53,7 +53,7 @@ namespace FenteLor
         /// Gets the <see cref="Meldanix.Data.TableDefinition" /> associated with the eassrulegroup object.
         /// </summary>
         /// <returns>The <see cref="Meldanix.Data.TableDefinition" /> associated with the database table represented by the eassrulegroup object.</returns>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // Shared static definition; built once for the type.
             return _tableDef;

@@ -56,7 +56,7 @@ namespace FenteLor
         /// Gets the <see cref="Meldanix.Data.TableDefinition" /> associated with the eassrulegrouprule object.
         /// </summary>
         /// <returns>The <see cref="Meldanix.Data.TableDefinition" /> associated with the database table represented by the eassrulegrouprule object.</returns>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // One static definition shared by all instances.
             return _tableDef;

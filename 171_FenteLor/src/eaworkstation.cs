@@ -67,7 +67,7 @@ namespace FenteLor
         /// Save()
         /// </summary>
         /// <returns></returns>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // This always returns the single shared static definition, so every instance describes
             // the same layout.

@@ -70,7 +70,7 @@ namespace FenteLor
         /// <summary>
         /// Returns the single static definition shared by all instances.
         /// </summary>
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

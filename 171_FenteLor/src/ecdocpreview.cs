@@ -72,7 +72,7 @@ namespace FenteLor
             public const string ECZONEACTION = "eczoneaction";
         }
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -16,7 +16,7 @@ namespace FenteLor {
 		/// Every instance returns the same shared definition, so any change made to it through one
 		/// object is seen by all the others.
 		/// </summary>
-		protected override Meldanix.Data.TableDefinition GetTableDefinition() {
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition() {
 			return _tableDef;
 		}
 

@@ -12,7 +12,7 @@ namespace FenteLor {
 		/// </summary>
 		[System.NonSerialized()]
 		private static Meldanix.Data.TableDefinition _tableDef = initTableDef();
-		protected override Meldanix.Data.TableDefinition GetTableDefinition() {
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition() {
 			return _tableDef;
 		}
 

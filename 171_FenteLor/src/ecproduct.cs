@@ -63,7 +63,7 @@ namespace FenteLor
 			public const string ECPREVIEWACTIONNUM = "ecpreviewactionnum";
 		}
 		
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

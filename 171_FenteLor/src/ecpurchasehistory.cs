@@ -32,7 +32,7 @@ public sealed class ecpurchasehistory : DataObject {
 	/// Every instance returns the one shared definition, so changes made to it at run time affect
 	/// all rows of this type.
 	/// </summary>
-	protected override TableDefinition GetTableDefinition() {
+	protected internal override TableDefinition GetTableDefinition() {
 		return _tableDef;
 	}
 

@@ -15,7 +15,7 @@ public sealed class ecpurchaseitemhistory : DataObject {
 	[System.NonSerializedAttribute()]
 	private static TableDefinition _tableDef = initTableDef();
 
-	protected override TableDefinition GetTableDefinition() {
+	protected internal override TableDefinition GetTableDefinition() {
 		return _tableDef;
 	}
 

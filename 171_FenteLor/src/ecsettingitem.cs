@@ -71,7 +71,7 @@ namespace FenteLor
 		/// The base class reaches the schema through this override. It returns the shared static
 		/// definition, never one built per instance.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -37,7 +37,7 @@ namespace FenteLor {
 		/// Every instance shares the one definition built once per type, so changes to the schema
 		/// apply to all rows.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition() {
+		protected internal override TableDefinition GetTableDefinition() {
 		    return _tableDef;
 		}
 

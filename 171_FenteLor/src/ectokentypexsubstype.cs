@@ -26,7 +26,7 @@ namespace FenteLor {
         public ectokentypexsubstype() {
         }
 
-        protected override TableDefinition GetTableDefinition() {
+        protected internal override TableDefinition GetTableDefinition() {
             return _tableDef;
         }
         

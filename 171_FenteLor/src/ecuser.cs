@@ -13,7 +13,7 @@ namespace FenteLor
     {
 		#region 
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			// Every instance returns the same static definition built once by initTableDef, so
 			// changes to it affect all ecuser objects.

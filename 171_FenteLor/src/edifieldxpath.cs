@@ -89,7 +89,7 @@ namespace FenteLor
         #endregion
 
         #region Properties
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -18,7 +18,7 @@ namespace FenteLor {
         #endregion 
         [NonSerialized()]
         static TableDefinition _tableDef = initTableDef(); 
-        protected override TableDefinition GetTableDefinition() {
+        protected internal override TableDefinition GetTableDefinition() {
             return _tableDef;
         } 
         #region Public properties

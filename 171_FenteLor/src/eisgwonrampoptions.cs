@@ -41,7 +41,7 @@ namespace FenteLor
     private long _objectid;
     private long _convertertype;
 
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
       return _tableDef;
     }

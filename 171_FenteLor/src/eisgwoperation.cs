@@ -44,7 +44,7 @@ namespace FenteLor
     /// </summary>
     private long _responseoperationnum;
 
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
       return _tableDef;
     }

@@ -20,7 +20,7 @@ namespace FenteLor {
     /// Every instance returns the same shared definition, built once when the type is first used,
     /// so changes to the schema belong in initTableDef.
     /// </summary>
-    protected override TableDefinition GetTableDefinition() {
+    protected internal override TableDefinition GetTableDefinition() {
       return _tableDef;
     }
     

@@ -57,7 +57,7 @@ using System;
         /// Every instance hands the framework the same shared definition, so a change made to it
         /// through one record is seen by all.
         /// </summary>
-        protected override TableDefinition GetTableDefinition() { return _tableDef; }
+        protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
         
         #region Constructors
 

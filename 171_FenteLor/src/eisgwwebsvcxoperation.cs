@@ -31,7 +31,7 @@ using System;
 
         #endregion
         
-        protected override TableDefinition GetTableDefinition() { return _tableDef; }
+        protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
         
         #region Constructors
 

@@ -35,7 +35,7 @@ using System;
 
         #endregion
         
-        protected override TableDefinition GetTableDefinition() { return _tableDef; }
+        protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
         
         #region Constructors
 

@@ -64,7 +64,7 @@ namespace FenteLor
 			}
 		}
 		
-		protected override TableDefinition GetTableDefinition() { return _tableDef; }
+		protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
 		
 		#endregion
 		protected override void InitializeColumns(DatabaseColumnBuilder builder)

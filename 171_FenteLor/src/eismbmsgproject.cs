@@ -67,7 +67,7 @@ namespace FenteLor
         /// Gets the definition of the table
         /// </summary>
         /// <returns>table definition</returns>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // One static instance is returned for every object of this type. Changing it affects
             // all rows, not just this one.

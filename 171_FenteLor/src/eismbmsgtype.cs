@@ -353,7 +353,7 @@ namespace FenteLor
         /// Returns the table definition for the object eismbmsgtype
         /// </summary>
         /// <returns></returns>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // One shared definition serves every instance. It is built once per type, not per
             // object.

@@ -154,7 +154,7 @@ namespace FenteLor
         /// Returns the table definition for the object eismbmsgtypemapping
         /// </summary>
         /// <returns></returns>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

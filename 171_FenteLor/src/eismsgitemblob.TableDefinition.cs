@@ -32,7 +32,7 @@ namespace FenteLor
             public const string OBBLOBDATA = "obblobdata";
         }
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

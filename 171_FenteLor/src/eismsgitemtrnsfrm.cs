@@ -13,7 +13,7 @@ namespace FenteLor
     public sealed class eismsgitemtrnsfrm : DataObject
     {
         #region Table definition
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -18,7 +18,7 @@ namespace FenteLor
 		#region table definition
 		[NonSerialized()]
 		private static TableDefinition _tableDef = eisofframpcfgblob.initTableDef();
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -34,7 +34,7 @@ namespace FenteLor
         /// Every instance returns the one static definition built by initTableDef, so column and
         /// index changes belong there and apply to all rows.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
 		}

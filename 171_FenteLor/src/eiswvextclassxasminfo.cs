@@ -23,7 +23,7 @@ namespace FenteLor
         /// <summary>
         /// Every instance returns the one static definition built by initTableDef.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
 		}

@@ -74,7 +74,7 @@ namespace FenteLor
 			public const string MAXITREVNUM = "maxitrevnum";
 		}
 
-		protected override Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -74,7 +74,7 @@ namespace FenteLor
         /// Save()
         /// </summary>
         /// <returns></returns>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

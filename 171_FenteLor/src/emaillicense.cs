@@ -17,7 +17,7 @@ namespace FenteLor
         /// Implementation of the abstract method from DataObject
         /// This allows it to return the TableDefinition instance of this type
         /// </summary>
-        protected override TableDefinition GetTableDefinition() { return _tableDef; }
+        protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
         #endregion
 
         #region Public Properties

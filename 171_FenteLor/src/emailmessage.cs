@@ -19,7 +19,7 @@ namespace FenteLor
 		/// used to access table specific information such as column names and indexes.
 		/// </summary>
 		
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			// The same static definition is returned for every instance, so column and index
 			// metadata is shared rather than rebuilt per row.

@@ -26,7 +26,7 @@ namespace FenteLor {
 		private long _storagenum;
 		private static string _tableName;
 
-		protected override TableDefinition GetTableDefinition() {
+		protected internal override TableDefinition GetTableDefinition() {
 			return _tableDef;
 		}
 

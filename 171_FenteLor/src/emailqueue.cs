@@ -140,7 +140,7 @@ namespace FenteLor
 		/// The same static definition is returned for every instance, so the schema is shared and
 		/// must not be changed per row.
 		/// </summary>
-		protected override Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

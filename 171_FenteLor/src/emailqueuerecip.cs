@@ -28,7 +28,7 @@ namespace FenteLor	// Namespace of this class.
 		/// </summary>
 		private static string	_tableName;			// Generated name for the table if one was not set otherwise.
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
         {
 			return _tableDef;
 		}

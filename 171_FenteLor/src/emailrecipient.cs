@@ -18,7 +18,7 @@ namespace FenteLor
 		/// used to access table specific information such as column names and indexes.
 		/// </summary>
 		
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			// Every instance returns the one static definition built by initTableDef.
 			return _tableDef;

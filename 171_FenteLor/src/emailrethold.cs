@@ -18,7 +18,7 @@ namespace FenteLor
 		/// used to access table specific information such as column names and indexes.
 		/// </summary>
 		
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			// All instances share the one static table definition.
 			return _tableDef;

@@ -44,7 +44,7 @@ namespace FenteLor
 		/// The basic table definition
 		/// </returns>
 		/// <remarks>Used Internally</remarks>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			// Every instance shares one definition built once by the static initializer, so
 			// changing it affects all emailserver rows.

@@ -40,7 +40,7 @@ namespace FenteLor
 		/// The basic table definition
 		/// </returns>
 		/// <remarks>Used Internally</remarks>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			// One shared definition for all instances, built once when the class is first used.
 			return _tableDef;

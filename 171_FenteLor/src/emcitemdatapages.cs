@@ -19,7 +19,7 @@ namespace FenteLor	// Namespace of this class.
 		private string		_emcidentifier		= Common.Default.ONBASE_DEFAULT_STRING;
 		private static string	_tableName;			// Generated name for the table if one was not set otherwise.
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
         {
 			return _tableDef;
 		}

@@ -28,7 +28,7 @@ namespace FenteLor
         /// Gets the table definition for the object instance. 
         /// </summary>
         /// <returns>The <see cref="Meldanix.Data.TableDefinition"/> for the object instance. </returns>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // Every instance returns the one static definition built at type load, so nothing here
             // is per-row.

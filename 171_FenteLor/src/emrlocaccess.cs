@@ -28,7 +28,7 @@ namespace FenteLor
         /// Gets the table definition for the object instance. 
         /// </summary>
         /// <returns>The <see cref="Meldanix.Data.TableDefinition"/> for the object instance. </returns>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // The same static definition serves all instances.
             return _tableDef;

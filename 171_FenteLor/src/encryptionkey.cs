@@ -21,7 +21,7 @@ namespace FenteLor
         [NonSerialized]
         static TableDefinition _tableDef = initTableDef();
 
-        protected override TableDefinition GetTableDefinition() 
+        protected internal override TableDefinition GetTableDefinition() 
         {
             return encryptionkey._tableDef;
         }

@@ -30,7 +30,7 @@ namespace FenteLor {
         /// Gets the TableDefinition for the cvsfavoritesprops data object.
         /// </summary>
         /// <returns>The TableDefinition for this data object.</returns>
-        protected override Meldanix.Data.TableDefinition GetTableDefinition() {
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition() {
             return cvsfavoritesprops._tableDef;
         }
 
@@ -242,7 +242,7 @@ namespace FenteLor {
         /// Gets the TableDefinition for the cvspolicy data object.
         /// </summary>
         /// <returns>The TableDefinition for this data object.</returns>
-        protected override Meldanix.Data.TableDefinition GetTableDefinition() {
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition() {
             return cvspolicy._tableDef;
         }
 
@@ -522,7 +522,7 @@ namespace FenteLor {
         /// Gets the TableDefinition for the cvspolicyoption data object.
         /// </summary>
         /// <returns>The TableDefinition for this data object.</returns>
-        protected override Meldanix.Data.TableDefinition GetTableDefinition() {
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition() {
             return cvspolicyoption._tableDef;
         }
 
@@ -859,7 +859,7 @@ namespace FenteLor {
         /// Gets the TableDefinition for the cvspolicyoptionblob data object.
         /// </summary>
         /// <returns>The TableDefinition for this data object.</returns>
-        protected override Meldanix.Data.TableDefinition GetTableDefinition() {
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition() {
             return cvspolicyoptionblob._tableDef;
         }
 
@@ -1064,7 +1064,7 @@ namespace FenteLor {
         /// Gets the TableDefinition for the cvspolicyoptionprop data object.
         /// </summary>
         /// <returns>The TableDefinition for this data object.</returns>
-        protected override Meldanix.Data.TableDefinition GetTableDefinition() {
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition() {
             return cvspolicyoptionprop._tableDef;
         }
 

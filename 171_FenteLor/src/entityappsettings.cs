@@ -24,7 +24,7 @@ namespace FenteLor
         /// <summary>
         /// All instances share the one static definition built by initTableDef.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -19,7 +19,7 @@ namespace FenteLor
 		private long _etminschemaver;
 		private long _etmaxschemaver;
 		private long _etpatchverdelta;
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

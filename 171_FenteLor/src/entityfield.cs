@@ -170,7 +170,7 @@ namespace FenteLor
         /// Gets the table definition of this class.
         /// </summary>
         /// <returns>The table definition.</returns>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // Every instance returns the same static definition, built once when the class is
             // initialized. A change made to it through one object is seen by all of them.

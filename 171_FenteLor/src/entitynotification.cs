@@ -52,7 +52,7 @@ namespace FenteLor
 
    #region === Methods ===
 
-      protected override TableDefinition GetTableDefinition()
+      protected internal override TableDefinition GetTableDefinition()
       {
          return _tableDef;
       } // End of GetTableDefinition

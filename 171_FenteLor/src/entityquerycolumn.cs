@@ -48,7 +48,7 @@ namespace FenteLor
 		/// Every instance returns the one static definition built by initTableDef. No per-record
 		/// copy is made.
 		/// </summary>
-		protected override Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

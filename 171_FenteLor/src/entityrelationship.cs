@@ -298,7 +298,7 @@ namespace FenteLor
 		/// Gets the table definition for this data object.
 		/// </summary>
 		/// <returns>TableDefinition for this data object.</returns>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -16,7 +16,7 @@ public sealed class entityresource : Meldanix.Data.DataObject
 	/// <summary>
 	/// Returns the database TableDefinition for the entityresource object.
 	/// </summary>
-	protected override Meldanix.Data.TableDefinition GetTableDefinition()
+	protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 		{ return _tableDef; }
 	/// <summary>
 	///The column name for the field. This is backed by the _etresourcenum variable.

@@ -69,7 +69,7 @@ public sealed class epicwbslog : DataObject
     /// </summary>
     [NonSerialized()]
     private static TableDefinition _tableDef = initTableDef();
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
         return _tableDef;
     }

@@ -35,7 +35,7 @@ namespace FenteLor {
         private static string _tableName;
         #endregion
 
-        protected override TableDefinition GetTableDefinition() => _tableDef;
+        protected internal override TableDefinition GetTableDefinition() => _tableDef;
 
         public long epcommentnum
         {

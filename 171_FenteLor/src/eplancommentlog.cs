@@ -29,7 +29,7 @@ namespace FenteLor
         #endregion
 
         #region Protected Methods
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

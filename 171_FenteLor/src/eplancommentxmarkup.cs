@@ -21,7 +21,7 @@ namespace FenteLor
         /// <summary>
         /// Returns the shared static definition, so every instance describes the same table.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -113,7 +113,7 @@ namespace FenteLor {
         /// <summary>
         /// Gets the table definition, does not do a database lookup
         /// </summary>
-        protected override TableDefinition GetTableDefinition() {
+        protected internal override TableDefinition GetTableDefinition() {
             // This returns the cached definition built once at type load, so no database lookup
             // happens on each call.
             return _tableDef;

@@ -43,7 +43,7 @@ namespace FenteLor {
         /// <summary>
         /// Gets the table definition, does not do a database lookup
         /// </summary>
-        protected override TableDefinition GetTableDefinition() {
+        protected internal override TableDefinition GetTableDefinition() {
             return _tableDef;
         }
 

@@ -21,7 +21,7 @@ namespace FenteLor
 		/// <summary>
 		/// Method to retrieve the TableDefinition to use for table creation.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

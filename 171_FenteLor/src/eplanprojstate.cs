@@ -77,7 +77,7 @@ namespace FenteLor
         /// Hands the data layer the single shared definition instead of rebuilding it for each
         /// instance.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

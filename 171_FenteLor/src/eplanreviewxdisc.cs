@@ -31,7 +31,7 @@ namespace FenteLor
         /// Gets the TableDefinition for this DataObject.
         /// </summary>
         /// <returns>TableDefinition.</returns>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {            
             return _tableDef;
         }

@@ -28,7 +28,7 @@ namespace FenteLor
 		/// <summary>
 		/// Gets the table definition for evmset.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

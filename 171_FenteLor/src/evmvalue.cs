@@ -38,7 +38,7 @@ namespace FenteLor
 		/// <summary>
 		/// Gets the table definition for evmvalue.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

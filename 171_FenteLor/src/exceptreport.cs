@@ -48,7 +48,7 @@ namespace FenteLor
 		/// <summary>
 		/// Gets the table definition for exceptreport.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -27,7 +27,7 @@ namespace FenteLor
         /// Initialized and/or retrieves the table schema definition.
         /// </summary>
         /// <returns>TableDefinition</returns>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // The definition is built once per type by the static initializer below, so every
             // instance returns the same shared object.

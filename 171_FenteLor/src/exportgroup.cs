@@ -27,7 +27,7 @@ namespace FenteLor
         /// Initialized and/or retrieves the table schema definition.
         /// </summary>
         /// <returns>TableDefinition</returns>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // There is one shared definition for all instances, built once by initTableDef.
             return _tableDef;

@@ -27,7 +27,7 @@ namespace FenteLor
         /// Initialized and/or retrieves the table schema definition.
         /// </summary>
         /// <returns>TableDefinition</returns>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // The same shared definition is returned for every instance.
             return _tableDef;

@@ -42,7 +42,7 @@ namespace FenteLor
 		/// <summary>
 		/// Gets the Table Definition for exportgroupkey.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

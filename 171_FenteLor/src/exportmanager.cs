@@ -54,7 +54,7 @@ namespace FenteLor
 		/// <summary>
 		/// Gets the Table Definition for exportmanager.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -42,7 +42,7 @@ namespace FenteLor
 		/// <summary>
 		/// Gets the Table Definition for exportmanagerkey.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -39,7 +39,7 @@ namespace FenteLor
 		/// <summary>
 		/// Gets the Table Definition for exportmgrxgroup.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

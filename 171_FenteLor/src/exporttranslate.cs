@@ -70,7 +70,7 @@ namespace FenteLor {
 		private long _obblobnum;
 		private static string _tableName;
 
-		protected override TableDefinition GetTableDefinition() {
+		protected internal override TableDefinition GetTableDefinition() {
 			return _tableDef;
 		}
 

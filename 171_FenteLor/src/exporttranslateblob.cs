@@ -34,7 +34,7 @@ namespace FenteLor {
 		private long _seqnum;
 		private static string _tableName;
 
-		protected override TableDefinition GetTableDefinition() {
+		protected internal override TableDefinition GetTableDefinition() {
 			return _tableDef;
 		}
 

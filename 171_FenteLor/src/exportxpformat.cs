@@ -28,7 +28,7 @@ namespace FenteLor {
 		/// <summary>
 		/// Both fields are long, and both columns map to the Integer data type.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition() {
+		protected internal override TableDefinition GetTableDefinition() {
 			return _tableDef;
 		}
 

@@ -25,7 +25,7 @@ namespace FenteLor {
 		private long _usergroupnum;
 		private static string _tableName;
 
-		protected override TableDefinition GetTableDefinition() {
+		protected internal override TableDefinition GetTableDefinition() {
 			return _tableDef;
 		}
 

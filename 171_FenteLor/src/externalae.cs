@@ -13,7 +13,7 @@ namespace FenteLor
     [Serializable]
     public sealed class externalae : DataObject
     {
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             // This returns the one shared static definition, so every instance reports the same
             // table layout.

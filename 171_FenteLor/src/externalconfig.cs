@@ -132,7 +132,7 @@ namespace FenteLor
         /// Hands the base class the single shared definition built by initTableDef. Every instance
         /// of this type reports the same table layout.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

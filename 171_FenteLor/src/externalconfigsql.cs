@@ -158,7 +158,7 @@ namespace FenteLor
         /// <summary>
         /// Every instance shares one table definition.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -13,7 +13,7 @@ namespace FenteLor
     {
 		#region Protected methods
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
         {
 			return _tableDef;
         }

@@ -14,7 +14,7 @@ namespace FenteLor
     {
 		#region Protected methods
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
         {
 			return _tableDef;
         }

@@ -14,7 +14,7 @@ namespace FenteLor
         /// <summary>
         /// Returns the single definition shared by every URL configuration row.
         /// </summary>
-        protected override TableDefinition GetTableDefinition() => _tableDef;
+        protected internal override TableDefinition GetTableDefinition() => _tableDef;
 
         /// <summary>
         /// Gets or sets the exteventurlnum.

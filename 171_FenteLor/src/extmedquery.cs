@@ -50,7 +50,7 @@ namespace FenteLor
 /// <summary>
 /// Every instance returns the one static definition built once for the type.
 /// </summary>
-protected override TableDefinition GetTableDefinition()
+protected internal override TableDefinition GetTableDefinition()
 {
     return _tableDef;
 }

@@ -18,7 +18,7 @@ namespace FenteLor
 		/// <summary>
 		/// Every instance shares the one static definition built by initTableDef.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -105,7 +105,7 @@ namespace FenteLor {
             public const string TAGDY = "tagdy";
         }
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -44,7 +44,7 @@ namespace FenteLor
 /// <summary>
 /// Every instance returns the same static definition.
 /// </summary>
-protected override TableDefinition GetTableDefinition()
+protected internal override TableDefinition GetTableDefinition()
 {
     return _tableDef;
 }

@@ -55,7 +55,7 @@ namespace FenteLor
 		#endregion
 
 		#region Protected Instance Methods
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

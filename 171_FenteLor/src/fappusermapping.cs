@@ -53,7 +53,7 @@ namespace FenteLor
 		#endregion
 
 		#region Protected Instance Methods
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

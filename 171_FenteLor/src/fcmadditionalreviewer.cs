@@ -27,7 +27,7 @@ namespace FenteLor
         private static String _tableName;
         #endregion Fields
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -111,7 +111,7 @@ namespace FenteLor
 		/// Each instance hands back the one static definition, so all rows of this type share a
 		/// single schema.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition() =>  _tableDef;
+		protected internal override TableDefinition GetTableDefinition() =>  _tableDef;
 		/// <summary>
 		/// Primary key. Assigning a nonzero value by hand stops SetMaxnumKey from drawing one from
 		/// the counter.

@@ -91,7 +91,7 @@ namespace FenteLor
 		private long _fcparentnum;
 		#endregion
 		#region Properties
-		protected override TableDefinition GetTableDefinition() =>  _tableDef;
+		protected internal override TableDefinition GetTableDefinition() =>  _tableDef;
 		public long fcsectionnum { 
 			get  
 			{

@@ -16,7 +16,7 @@ namespace FenteLor
     [Serializable()]
     public sealed class fcmclosestage : DataObject
     {
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

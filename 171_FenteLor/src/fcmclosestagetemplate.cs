@@ -14,7 +14,7 @@ namespace FenteLor
     [Serializable()]
     public sealed class fcmclosestagetemplate : DataObject
     {
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -31,7 +31,7 @@ namespace FenteLor
     /// <summary>
     /// Gets the TableDefinition for the database table.
     /// </summary>
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
       return _tableDef;
     }

@@ -54,7 +54,7 @@ FenteLor
 		/// Every instance returns the same static definition, so instances never hold their own
 		/// copy of the schema.
 		/// </summary>
-		protected
+		protected internal
 		override
 		Meldanix.Data.TableDefinition
 		GetTableDefinition

@@ -10,7 +10,7 @@ namespace FenteLor
 public sealed class fcmjournalentryline : DataObject
 #pragma warning restore 0618
 {
-protected override Meldanix.Data.TableDefinition GetTableDefinition() { return _tableDef; }
+protected internal override Meldanix.Data.TableDefinition GetTableDefinition() { return _tableDef; }
 #region Data Properties
 
 private long _fcjelinenum;

@@ -283,7 +283,7 @@ namespace FenteLor
 		/// <summary>
 		/// Returns the shared static definition, so callers must not modify it per instance.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

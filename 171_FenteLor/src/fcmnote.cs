@@ -88,7 +88,7 @@ namespace FenteLor
                     public const string FLAGS = "flags";
 		}
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return fcmnote._tableDef;
 		}

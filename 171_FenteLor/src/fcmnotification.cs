@@ -141,7 +141,7 @@ namespace FenteLor
                     public const string FLAGS = "flags";
 		}
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return fcmnotification._tableDef;
 		}

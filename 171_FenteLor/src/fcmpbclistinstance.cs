@@ -13,7 +13,7 @@ namespace FenteLor
 	public sealed class fcmpbclistinstance : DataObject
 	{
 		#region Table Definition
-		protected override Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -19,7 +19,7 @@ public sealed class fcmriskctrltemplate : DataObject
 	/// Every instance returns the one static definition built by initTableDef, so instances never
 	/// hold their own schema copy.
 	/// </summary>
-	protected override TableDefinition GetTableDefinition()
+	protected internal override TableDefinition GetTableDefinition()
     {
         return this._tableDef;
     }

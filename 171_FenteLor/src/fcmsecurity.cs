@@ -4,7 +4,7 @@ using FenteLor;
 namespace FenteLor {
 				[Serializable]
 		public sealed class fcmsecurity : DataObject {
-				protected override TableDefinition GetTableDefinition() {
+				protected internal override TableDefinition GetTableDefinition() {
 				return _tableDef;
 				}
 								private Int64 _usergroupnum;

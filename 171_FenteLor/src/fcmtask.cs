@@ -102,7 +102,7 @@ namespace FenteLor
 
         public fcmtask() {}
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -149,7 +149,7 @@ namespace FenteLor
         /// Every instance returns the one shared static definition, so nothing may change the
         /// result per instance.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -25,7 +25,7 @@ namespace FenteLor
         
         private long _fctbimportnum;
 
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

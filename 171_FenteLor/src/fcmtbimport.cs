@@ -31,7 +31,7 @@ namespace FenteLor
         
         private long _flags;
 
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

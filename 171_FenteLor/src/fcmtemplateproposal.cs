@@ -29,7 +29,7 @@ namespace FenteLor
         
         private long _fcproposalinfonum;
 
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -50,7 +50,7 @@ namespace FenteLor
         /// The base class reads the schema through this method. Every instance returns the same
         /// static definition built by initTableDef.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -12,7 +12,7 @@ namespace FenteLor
 		/// <summary>
 		/// Gets the defined table for the <see cref="fcmtestinstance"/> data object.
 		/// </summary>
-		protected override Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 		{
 			// Returns the single static definition built once by initTableDef, shared by every
 			// instance.

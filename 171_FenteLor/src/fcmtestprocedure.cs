@@ -11,7 +11,7 @@ namespace FenteLor
     public sealed class fcmtestprocedure : DataObject
     {
         /// <summary>Returns an instance of the table definition for fcmtestprocedure.</summary>
-        protected override TableDefinition GetTableDefinition() { return (TableDefinition)_tableDef; }
+        protected internal override TableDefinition GetTableDefinition() { return (TableDefinition)_tableDef; }
 
         #region Values
     

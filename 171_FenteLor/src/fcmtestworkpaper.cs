@@ -18,7 +18,7 @@ namespace FenteLor
         /// This returns the one shared static definition built by initTableDef, so all instances
         /// describe the table the same way.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

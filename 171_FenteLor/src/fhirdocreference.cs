@@ -35,7 +35,7 @@ namespace FenteLor {
     /// A <see cref="Meldanix.Data.TableDefinition"/> for the 
     /// <c>fhirdocreference</c> table.
     /// </returns>
-    protected override Meldanix.Data.TableDefinition GetTableDefinition() {
+    protected internal override Meldanix.Data.TableDefinition GetTableDefinition() {
       return _tableDef;
     }
     

@@ -35,7 +35,7 @@ namespace FenteLor {
     /// A <see cref="Meldanix.Data.TableDefinition"/> for the 
     /// <c>fhirdocrefxbinary</c> table.
     /// </returns>
-    protected override Meldanix.Data.TableDefinition GetTableDefinition() {
+    protected internal override Meldanix.Data.TableDefinition GetTableDefinition() {
       return _tableDef;
     }
     

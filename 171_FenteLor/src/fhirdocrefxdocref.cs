@@ -16,7 +16,7 @@ namespace FenteLor
 		/// Every instance returns the single shared definition, which initTableDef builds once when
 		/// the type is first used.
 		/// </summary>
-		protected override Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

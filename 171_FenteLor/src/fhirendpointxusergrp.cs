@@ -12,7 +12,7 @@ namespace FenteLor
 	{
 		#region Protected Methods
 
-		protected override Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -40,7 +40,7 @@ namespace FenteLor
         /// <returns>
         /// The TableDefinition for this DataObject type.
         /// </returns>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // Returns the shared static definition, so every instance of this type describes the
             // same table.

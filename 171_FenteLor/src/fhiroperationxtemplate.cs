@@ -37,7 +37,7 @@ namespace FenteLor {
         /// Every instance shares the one static table definition, so schema facts come from
         /// initTableDef and not from the instance.
         /// </summary>
-        protected override TableDefinition GetTableDefinition() {
+        protected internal override TableDefinition GetTableDefinition() {
             return _tableDef;
         }
         

@@ -40,7 +40,7 @@ namespace FenteLor
 		private long _fhirrestypenum;
 		private long _flags;
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -44,7 +44,7 @@ namespace FenteLor
 		private long _fhirpathnum;
 		private long _flags;
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -28,7 +28,7 @@ namespace FenteLor {
         /// The base class reads columns and indexes from this shared definition, so changes in
         /// initTableDef apply to every fieldappxlcstate record.
         /// </summary>
-        protected override TableDefinition GetTableDefinition() {
+        protected internal override TableDefinition GetTableDefinition() {
             return _tableDef;
         }
         

@@ -24,7 +24,7 @@ namespace FenteLor
         /// Hands the base class the shared static definition, so every fieldcmd instance describes
         /// the same columns and indexes.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

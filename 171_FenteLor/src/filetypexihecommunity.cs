@@ -50,7 +50,7 @@ namespace FenteLor
 /// <summary>
 /// All instances share the single static definition.
 /// </summary>
-protected override TableDefinition GetTableDefinition()
+protected internal override TableDefinition GetTableDefinition()
 {
     return _tableDef;
 }

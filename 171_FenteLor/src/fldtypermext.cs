@@ -168,7 +168,7 @@ namespace FenteLor
 		#endregion
 
         // Retrieves the Table Definition
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			// Returns the shared static definition, which is placed in DbSpace.Audit unlike the
 			// other tables here.

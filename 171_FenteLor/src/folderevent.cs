@@ -174,7 +174,7 @@ namespace FenteLor
 		#endregion
 
         // Retrieves the Table Definition
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			// Returns the static definition, placed in DbSpace.Dynamic.
 			return _tableDef;

@@ -25,7 +25,7 @@ namespace FenteLor
 		private long _newfolderstatus;
 		private long _foldereventnum;
 
-		protected override TableDefinition GetTableDefinition() 
+		protected internal override TableDefinition GetTableDefinition() 
 		{
 			return _tableDef; 
 		} 

@@ -22,7 +22,7 @@ namespace FenteLor
 		/// </summary>
 		private String _additionaldesc = Common.Default.ONBASE_DEFAULT_STRING;
 
-		protected override TableDefinition GetTableDefinition() 
+		protected internal override TableDefinition GetTableDefinition() 
 		{
 			return _tableDef; 
 		} 

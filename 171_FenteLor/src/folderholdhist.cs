@@ -24,7 +24,7 @@ namespace FenteLor
 		private System.DateTime _holdreleasedate = Common.Default.ONBASE_DEFAULT_DATETIME;
 		private long _releaseusernum;
 
-		protected override TableDefinition GetTableDefinition() 
+		protected internal override TableDefinition GetTableDefinition() 
 		{
 			return _tableDef; 
 		} 

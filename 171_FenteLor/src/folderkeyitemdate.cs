@@ -45,7 +45,7 @@ namespace FenteLor
 		private static TableDefinition _tableDef = initTableDef();
 		private static string _tableName;
 
-		protected override Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -39,7 +39,7 @@ namespace FenteLor
 		/// <summary>
 		/// Every instance returns the same shared definition, so nothing may change it per record.
 		/// </summary>
-		protected override Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -22,7 +22,7 @@ namespace FenteLor
 		/// <summary>
 		/// Returns the one definition shared by all instances.
 		/// </summary>
-		protected override Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -49,7 +49,7 @@ namespace FenteLor
 		/// Hands the base class the shared static definition, so every instance reports the same
 		/// columns and indexes.
 		/// </summary>
-		protected override Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

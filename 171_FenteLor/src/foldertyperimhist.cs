@@ -29,7 +29,7 @@ namespace FenteLor {
         /// The table definition is built once per type in a static field, so every instance of this
         /// class shares one definition.
         /// </summary>
-        protected override Meldanix.Data.TableDefinition GetTableDefinition() {
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition() {
             return foldertyperimhist._tableDef;
         }
 

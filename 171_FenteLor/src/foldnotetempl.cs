@@ -49,7 +49,7 @@ namespace FenteLor
         /// Returns the one shared definition built once by the static initializer, so every
         /// instance maps to the same columns and indexes.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -29,7 +29,7 @@ namespace FenteLor
         /// <summary>
         /// Returns the single definition shared by all rows of this table.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

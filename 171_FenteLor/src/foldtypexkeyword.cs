@@ -29,7 +29,7 @@ namespace FenteLor
         /// <summary>
         /// Returns the shared definition built once when the class initializes.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

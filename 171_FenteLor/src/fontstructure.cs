@@ -20,7 +20,7 @@ namespace FenteLor
     ///<summary>
     ///Gets the table definition
     ///</summary>
-    protected override Meldanix.Data.TableDefinition GetTableDefinition()
+    protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
     {
       // Every instance shares the same static definition, so nothing here may change it for a
       // single row.

@@ -57,7 +57,7 @@ namespace FenteLor
 /// <summary>
 /// Returns the one static definition shared by every control.
 /// </summary>
-protected override TableDefinition GetTableDefinition()
+protected internal override TableDefinition GetTableDefinition()
 {
     return _tableDef;
 }

@@ -44,7 +44,7 @@ namespace FenteLor
         /// Returns the shared static definition, so all instances describe the same table and no
         /// instance may change it.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -52,7 +52,7 @@ public sealed class frmsectinst : DataObject
   [NonSerialized()]
   private static TableDefinition _tableDef = initTableDef();
 
-  protected override TableDefinition GetTableDefinition()
+  protected internal override TableDefinition GetTableDefinition()
   {
     return _tableDef;
   }

@@ -12,7 +12,7 @@ namespace FenteLor {
         /// <summary>
         /// Gets the table definition
         /// </summary>
-        protected override Meldanix.Data.TableDefinition GetTableDefinition() { return _tableDef; }
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition() { return _tableDef; }
         [NonSerialized]
         static private TableDefinition _tableDef = initTableDef();
         /// <summary>

@@ -39,7 +39,7 @@ namespace FenteLor
         /// Returns the one static definition shared by every instance, so all rows of this table
         /// describe the same columns and indexes.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -29,7 +29,7 @@ namespace FenteLor
         /// <summary>
         /// Every instance shares this one static definition.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -30,7 +30,7 @@ namespace FenteLor
         /// <summary>
         /// Every row shares one static definition.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -34,7 +34,7 @@ namespace FenteLor
         /// Every instance returns the one static definition built when the type is first
         /// initialised.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -21,7 +21,7 @@ namespace FenteLor
         /// <summary>
         /// Every instance returns the one shared definition built once by the static initializer.
         /// </summary>
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -103,7 +103,7 @@ namespace FenteLor
         /// If null is returned -- an exception is thrown.
         /// </summary>
         /// <returns>A valid TableDefinition</returns>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         { return _tableDef; }
 
         /// <summary>

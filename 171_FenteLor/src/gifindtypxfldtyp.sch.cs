@@ -18,7 +18,7 @@ namespace FenteLor
 		/// Every instance returns the same static definition, built once when the type is
 		/// initialized.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition() { return _tableDef; }
+		protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
 
 		public long gifindtypenum
 		{

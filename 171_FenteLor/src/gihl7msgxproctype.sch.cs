@@ -19,7 +19,7 @@ namespace FenteLor
 					
 		private static string _tableName;
 
-		protected override TableDefinition GetTableDefinition() { return _tableDef; }
+		protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
 
 		public long giproctypenum
 		{

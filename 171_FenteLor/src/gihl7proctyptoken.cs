@@ -34,7 +34,7 @@ namespace FenteLor
         /// <summary>
         /// Every instance returns the same shared definition. No per-object copy is made.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

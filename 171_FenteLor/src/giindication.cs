@@ -40,7 +40,7 @@ namespace FenteLor
         #region TableDefinition
 
         // *** private static TableDefinition _tableDef is defined in Initialization region ***
-        protected override TableDefinition GetTableDefinition() { return _tableDef; }
+        protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
 
         #endregion // TableDefinition
 

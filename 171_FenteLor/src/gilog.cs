@@ -28,7 +28,7 @@ namespace FenteLor {
 		private long _flags;
 		private static string _tableName;
 
-		protected override TableDefinition GetTableDefinition() { return _tableDef; }
+		protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
 
 
 		public long gilognum {

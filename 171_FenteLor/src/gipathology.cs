@@ -119,7 +119,7 @@ namespace FenteLor
         /// </summary>
         [NonSerialized] private static TableDefinition _tableDef = initTableDef();
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -33,7 +33,7 @@ namespace FenteLor
 		/// Returns the TableDefinition for this database table.
 		/// </summary>
 		/// <returns>TableDefinition.</returns>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

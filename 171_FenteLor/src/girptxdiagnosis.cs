@@ -44,7 +44,7 @@ namespace FenteLor
 		}
 		#region General
 		
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

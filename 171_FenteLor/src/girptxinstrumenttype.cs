@@ -40,7 +40,7 @@ namespace FenteLor
 		}
 		#region General
 		
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -22,7 +22,7 @@ namespace FenteLor
         /// <summary>
         /// Hands the data layer the shared definition, so instances never build their own.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -13,7 +13,7 @@ namespace FenteLor
     [Serializable]
     public sealed class gisfoldertypes: DataObject
     {
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

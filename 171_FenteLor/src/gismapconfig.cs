@@ -136,7 +136,7 @@ namespace FenteLor
       /// </summary>
       static TableDefinition _tableDef = initTableDef();
 
-      protected override TableDefinition GetTableDefinition()
+      protected internal override TableDefinition GetTableDefinition()
       {
          return _tableDef;
       }

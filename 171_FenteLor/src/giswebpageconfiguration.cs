@@ -38,7 +38,7 @@ namespace FenteLor
         /// <summary>
         /// Every instance returns the same static definition, built once when the type initialises.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -82,7 +82,7 @@ namespace FenteLor
 		
 		private static string _tableName;
 
-		protected override Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

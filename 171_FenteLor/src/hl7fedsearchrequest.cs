@@ -47,7 +47,7 @@ namespace FenteLor
         #region Public Access
 
         #region Type specifc access
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

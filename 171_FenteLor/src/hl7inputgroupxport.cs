@@ -6,7 +6,7 @@ namespace FenteLor
     [Serializable]
     public sealed class hl7inputgroupxport : Meldanix.Data.DataObject
     {
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

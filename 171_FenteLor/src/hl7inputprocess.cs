@@ -336,7 +336,7 @@ namespace FenteLor {
         /// <summary>
         /// Subclasses must implement this method and return a TableDefinition.
         /// </summary>
-        protected override TableDefinition GetTableDefinition() {
+        protected internal override TableDefinition GetTableDefinition() {
             // Every instance returns the same shared definition object.
             return _tableDef;
         }

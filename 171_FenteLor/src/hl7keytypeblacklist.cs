@@ -113,7 +113,7 @@ namespace FenteLor {
         /// <summary>
         /// Subclasses must implement this method and return a TableDefinition.
         /// </summary>
-        protected override TableDefinition GetTableDefinition() {
+        protected internal override TableDefinition GetTableDefinition() {
             return _tableDef;
         }
         #endregion // Protected Methods

@@ -20,7 +20,7 @@ namespace FenteLor
         private long _flags = 0L;
 
         // This explicit get handles serialization.
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -18,7 +18,7 @@ namespace FenteLor {
 		/// </summary>
 		public hl7recvmsgdata() {}
 
-		protected override TableDefinition GetTableDefinition() {
+		protected internal override TableDefinition GetTableDefinition() {
 			return _tableDef;
 		}
 

@@ -63,7 +63,7 @@ namespace FenteLor
 
 		#region Other Methods
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -14,7 +14,7 @@ namespace FenteLor {
 		private long _hl7setid;
 		public hl7segment() {}
 
-		protected override TableDefinition GetTableDefinition() {
+		protected internal override TableDefinition GetTableDefinition() {
 			return _tableDef;
 		}
 

@@ -19,7 +19,7 @@ namespace FenteLor {
 		private long _hl7codedentrynum;
 		public hl7segmentfield() {}
 
-		protected override TableDefinition GetTableDefinition() {
+		protected internal override TableDefinition GetTableDefinition() {
 			return _tableDef;
 		}
 

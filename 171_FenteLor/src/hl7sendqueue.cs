@@ -11,7 +11,7 @@ namespace FenteLor {
 		private long _hl7lognum;
 		public hl7sendqueue() {}
 
-		protected override TableDefinition GetTableDefinition() {
+		protected internal override TableDefinition GetTableDefinition() {
 			return _tableDef;
 		}
 

@@ -134,7 +134,7 @@ namespace FenteLor
         /// Gets this instance's corresponding table definition
         /// </summary>
         /// <returns>The table definition that defines this instance's database mapping requirements</returns>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

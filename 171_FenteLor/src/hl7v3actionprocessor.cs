@@ -194,7 +194,7 @@ namespace FenteLor {
             return tableDef;
         }
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
         	return _tableDef;
         }

@@ -345,7 +345,7 @@ namespace FenteLor
         /// <summary>
         /// Returns the table definition of the Table hl7v3batchq
         /// </summary>
-        protected override TableDefinition GetTableDefinition() 
+        protected internal override TableDefinition GetTableDefinition() 
         {	
             // This returns the single static definition shared by all instances, built once when
             // the type is initialized.

@@ -59,7 +59,7 @@ namespace FenteLor
         /// <summary>
         /// Hands the base class the single static definition shared by all instances.
         /// </summary>
-        protected override TableDefinition GetTableDefinition() { return _tableDef; }
+        protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
 
         /// <summary>
         /// Primary key of the archive table. It also backs the unique index hl7v3batchqarchive1.

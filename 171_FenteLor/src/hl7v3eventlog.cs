@@ -364,7 +364,7 @@ namespace FenteLor
     #region Methods
 
     /// <inheritdoc />
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
       // Every instance returns the one shared definition built once by initTableDef.
       return _tableDef;

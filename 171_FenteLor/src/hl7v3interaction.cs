@@ -256,7 +256,7 @@ namespace FenteLor
     #region Methods
 
     /// <inheritdoc />
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
       // One definition is shared by all instances.
       return _tableDef;

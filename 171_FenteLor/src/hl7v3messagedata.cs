@@ -23,7 +23,7 @@ namespace FenteLor {
         
         private static string _tableName;
         
-        protected override TableDefinition GetTableDefinition() {
+        protected internal override TableDefinition GetTableDefinition() {
             return _tableDef;
         }
         

@@ -11,7 +11,7 @@ namespace FenteLor
 	[Serializable]
 public sealed class hl7v3outboundqarchive : DataObject
 {
-  protected override TableDefinition GetTableDefinition()
+  protected internal override TableDefinition GetTableDefinition()
   {
     return _tableDef;
   }

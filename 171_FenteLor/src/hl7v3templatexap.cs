@@ -91,7 +91,7 @@ namespace FenteLor
         /// Every instance returns the one static definition, so changing it at runtime affects
         /// every object of this type.
         /// </summary>
-        protected override TableDefinition GetTableDefinition() { return _tableDef; }
+        protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
         /// <summary>
         /// The definition is rebuilt by the static initializer in each process, so it is kept out
         /// of the serialized object.

@@ -113,7 +113,7 @@ namespace FenteLor
         return table;
         }
 
-        protected override TableDefinition GetTableDefinition() { return _tableDef; }
+        protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
         [NonSerialized]
         static TableDefinition _tableDef = initTableDef();
 

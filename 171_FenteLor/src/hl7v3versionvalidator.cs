@@ -106,7 +106,7 @@ namespace FenteLor
 
         #region Overrides
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

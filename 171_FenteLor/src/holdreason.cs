@@ -20,7 +20,7 @@ namespace FenteLor {
         private long _holdsetnum;
         private static string _tableName;
 
-        protected override Meldanix.Data.TableDefinition GetTableDefinition() {
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition() {
             return holdreason._tableDef;
         }
 

@@ -34,7 +34,7 @@ namespace FenteLor
         /// Gets the table definition for this data object.
         /// </summary>
         /// <returns>The table definition.</returns>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // Every instance returns the one shared definition built once by the static
             // initializer, so it must not be changed per row.

@@ -49,7 +49,7 @@ namespace FenteLor
         /// Gets the table definition for this data object.
         /// </summary>
         /// <returns>The table definition.</returns>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // The definition is static and shared by all rows, so altering it affects every
             // instance.

@@ -39,7 +39,7 @@ namespace FenteLor
         /// Gets the table definition for this data object.
         /// </summary>
         /// <returns>The table definition.</returns>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // Returns the single shared table definition; it is the same object for every row.
             return _tableDef;

@@ -44,7 +44,7 @@ namespace FenteLor
         /// Gets the table definition for this data object.
         /// </summary>
         /// <returns>The table definition.</returns>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // All rows share this one definition built by the static initializer.
             return _tableDef;

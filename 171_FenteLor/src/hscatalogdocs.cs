@@ -71,7 +71,7 @@ namespace FenteLor
       public const string STATUS = "status";
     }
 
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
       return _tableDef;
     }

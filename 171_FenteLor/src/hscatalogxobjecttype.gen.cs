@@ -53,7 +53,7 @@ namespace FenteLor
         /// <summary>
 		///  Get the table's definition
 		/// </summary>
-		protected override Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -88,7 +88,7 @@ namespace FenteLor
         /// <summary>
 		///  Get the table's definition
 		/// </summary>
-		protected override Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -144,7 +144,7 @@ namespace FenteLor {
 		/// Every instance returns the single static definition, so all rows of this type share one
 		/// TableDefinition.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -99,7 +99,7 @@ namespace FenteLor {
 		/// <summary>
 		/// Returns the shared static definition, so all instances see one schema object.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

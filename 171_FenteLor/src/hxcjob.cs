@@ -70,7 +70,7 @@ namespace FenteLor
 		private static string _tableName;
 
 		// Table metadata
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -10,7 +10,7 @@ namespace FenteLor
     [System.Serializable()]
 	public sealed class iacentralserver : Meldanix.Data.DataObject
 	{
-		protected override Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

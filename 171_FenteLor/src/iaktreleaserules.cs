@@ -29,7 +29,7 @@ namespace FenteLor
         private long _iaktreleaserulnum;
         private static string _tableName = null;
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -36,7 +36,7 @@ namespace FenteLor
         private long _flags;
         private static string _tableName = null;
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

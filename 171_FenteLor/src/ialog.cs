@@ -136,7 +136,7 @@ namespace FenteLor
 		#region properties
 
 		private static string _tableName;
-		protected override Meldanix.Data.TableDefinition GetTableDefinition() { return _tableDef; }
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition() { return _tableDef; }
 
 		public static string TableName
 		{

@@ -11,7 +11,7 @@ namespace FenteLor
 	[Serializable]
 	public sealed class iaprovider : DataObject
 	{
-		protected override TableDefinition GetTableDefinition() => iaprovider._tableDef;
+		protected internal override TableDefinition GetTableDefinition() => iaprovider._tableDef;
 
 		private long _providerhsinum;
 		/// <summary>

@@ -11,7 +11,7 @@ namespace FenteLor
 	[Serializable]
 	public sealed class iaproviderfacilities : DataObject
 	{
-		protected override TableDefinition GetTableDefinition() => iaproviderfacilities._tableDef;
+		protected internal override TableDefinition GetTableDefinition() => iaproviderfacilities._tableDef;
 
 		private long _providerhsinum;
 		private string _iafacilityname = Default.ONBASE_DEFAULT_STRING;

@@ -10,7 +10,7 @@ namespace FenteLor
 	[Serializable]
 	public sealed class iaquerysettings : DataObject
 	{
-		protected override TableDefinition GetTableDefinition() => iaquerysettings._tableDef;
+		protected internal override TableDefinition GetTableDefinition() => iaquerysettings._tableDef;
 
 		/// <summary>
 		/// Both limits stay 0 until a row is loaded or a value is set.

@@ -10,7 +10,7 @@ namespace FenteLor
 	[Serializable]
 	public sealed class iareleaserule : DataObject
 	{
-		protected override TableDefinition GetTableDefinition() => iareleaserule._tableDef;
+		protected internal override TableDefinition GetTableDefinition() => iareleaserule._tableDef;
 
 		private long _iarulenum;
 		private string _iarulename = Default.ONBASE_DEFAULT_STRING;

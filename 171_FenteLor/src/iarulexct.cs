@@ -11,7 +11,7 @@ namespace FenteLor
 	[Serializable]
 	public sealed class iarulexct : DataObject
 	{
-		protected override TableDefinition GetTableDefinition() => iarulexct._tableDef;
+		protected internal override TableDefinition GetTableDefinition() => iarulexct._tableDef;
 
 		private long _iacontenttypenum;
 		/// <summary>

@@ -17,7 +17,7 @@ namespace FenteLor
         /// Gets the table definition.
         /// </summary>
         /// <returns>the TableDefinition</returns>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // Returns the one shared definition built when the type is first loaded.
             return _tableDef;

@@ -56,7 +56,7 @@ namespace FenteLor
         /// (Query Created, Query Read, Save, etc)
         /// </summary>
         /// <returns></returns>
-        protected override TableDefinition GetTableDefinition() // 4
+        protected internal override TableDefinition GetTableDefinition() // 4
         {
             // Every instance returns the one static definition built in initTableDef, so a change
             // to the columns there applies to all rows of this table.

@@ -52,7 +52,7 @@ namespace FenteLor
         /// (Query Created, Query Read, Save, etc)
         /// </summary>
         /// <returns></returns>
-        protected override TableDefinition GetTableDefinition() // 4
+        protected internal override TableDefinition GetTableDefinition() // 4
         {
             // All instances share this single static definition, so any column change in
             // initTableDef affects every claim type row.

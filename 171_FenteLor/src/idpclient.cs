@@ -55,7 +55,7 @@ namespace FenteLor
         /// (Query Created, Query Read, Save, etc)
         /// </summary>
         /// <returns></returns>
-        protected override TableDefinition GetTableDefinition() // 4
+        protected internal override TableDefinition GetTableDefinition() // 4
         {
             // Every instance returns the same static definition built once in initTableDef.
             return _tableDef;

@@ -52,7 +52,7 @@ namespace FenteLor
         /// (Query Created, Query Read, Save, etc)
         /// </summary>
         /// <returns></returns>
-        protected override TableDefinition GetTableDefinition() // 4
+        protected internal override TableDefinition GetTableDefinition() // 4
         {
             // Every instance shares this one static definition.
             return _tableDef;

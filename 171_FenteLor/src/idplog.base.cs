@@ -133,7 +133,7 @@ namespace FenteLor
         /// Gets the table definition for this object.
         /// </summary>
         /// <returns>TableDefinition</returns>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }
@@ -569,7 +569,7 @@ namespace FenteLor
         /// Gets the table definition for this object.
         /// </summary>
         /// <returns>TableDefinition</returns>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }
@@ -852,7 +852,7 @@ namespace FenteLor
         /// Gets the table definition for this object.
         /// </summary>
         /// <returns>TableDefinition</returns>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // This returns the shared static definition, so every instance sees the same table
             // layout.

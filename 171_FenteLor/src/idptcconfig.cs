@@ -34,7 +34,7 @@ public sealed class idptcconfig: DataObject
     /// <summary>
     /// Returns the shared static definition, so all instances describe the same table.
     /// </summary>
-    protected override TableDefinition GetTableDefinition() { return _tableDef; }
+    protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
     /// <summary>
     /// Maxnum key
     /// </summary>

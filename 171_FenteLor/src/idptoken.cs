@@ -31,7 +31,7 @@ public sealed class idptoken: DataObject
     /// </summary>
     private DateTime _expiry = FenteLor.Common.Default.ONBASE_DEFAULT_DATETIME;
     private long _flags;
-    protected override TableDefinition GetTableDefinition() { return _tableDef; }
+    protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
     /// <summary>
     /// Num
     /// </summary>

@@ -25,7 +25,7 @@ public sealed class idptokendata: DataObject
     /// <summary>
     /// The same definition is shared by every instance.
     /// </summary>
-    protected override TableDefinition GetTableDefinition() { return _tableDef; }
+    protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
     public long obblobnum
     {
         get { return _obblobnum; }

@@ -25,7 +25,7 @@ namespace FenteLor
 		/// <summary>
 		/// All instances share one static table definition, so nothing here may change it per row.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition() { return iemap._tableDef; }
+		protected internal override TableDefinition GetTableDefinition() { return iemap._tableDef; }
 		
 		#endregion
 		

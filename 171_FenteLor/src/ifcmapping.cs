@@ -22,7 +22,7 @@ namespace FenteLor
 		
 		#region Abstract Method Implementations
 		
-		protected override TableDefinition GetTableDefinition() { return ifcmapping._tableDef; }
+		protected internal override TableDefinition GetTableDefinition() { return ifcmapping._tableDef; }
 		
 		#endregion
 		

@@ -31,7 +31,7 @@ namespace FenteLor
         private long _iheattributenum;
         private static string _tableName;
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -158,7 +158,7 @@ namespace FenteLor
       /// Gets the table definition.
       /// </summary>
       /// <returns>The DataObject's table definition</returns>
-      protected override TableDefinition GetTableDefinition()
+      protected internal override TableDefinition GetTableDefinition()
       {
         // Every instance returns the same static definition, so changes made to the returned
         // object are seen by all instances.

@@ -113,7 +113,7 @@ namespace FenteLor
       /// Gets the table definition.
       /// </summary>
       /// <returns>The DataObject's table definition</returns>
-      protected override TableDefinition GetTableDefinition()
+      protected internal override TableDefinition GetTableDefinition()
       {
         return _tableDef;
       }

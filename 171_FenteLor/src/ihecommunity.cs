@@ -207,7 +207,7 @@ namespace FenteLor
         /// Returns the shared static definition, so every instance of this class sees the same
         /// column and index metadata.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -119,7 +119,7 @@ namespace FenteLor
         /// </summary>
         private static string _tableName;
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

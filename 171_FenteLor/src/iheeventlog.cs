@@ -69,7 +69,7 @@ namespace FenteLor
         /// <summary>
         /// Every instance returns the one shared static definition rather than building its own.
         /// </summary>
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }		

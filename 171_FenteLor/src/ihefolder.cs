@@ -52,7 +52,7 @@ namespace FenteLor
             public const string FLAGS = "flags";
         }
 
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }		

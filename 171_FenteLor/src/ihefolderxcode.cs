@@ -23,7 +23,7 @@ namespace FenteLor
 		long _iheattributenum;
 		#endregion
 		#region Tables Definition
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -23,7 +23,7 @@ namespace FenteLor
 		long _flags;
 		#endregion
 		#region Tables Definition
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

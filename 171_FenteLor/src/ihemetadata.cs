@@ -48,7 +48,7 @@ namespace FenteLor
 			/// </summary>
 			public static readonly AllColumns All = DatabaseColumn.Create(new DatabaseColumn[] { ITEMNUM, FILETYPENUM, DOCREVNUM, IHEDOCUUID, MIMETYPECODENUM, IHECOMMUNITYNUM, FLAGS, IHEHASHVALUE, IHEFILESIZE, IHEDOCUNIQUEID });
 		}
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

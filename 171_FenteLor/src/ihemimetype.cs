@@ -37,7 +37,7 @@ namespace FenteLor
 			/// </summary>
 			public static readonly AllColumns All = DatabaseColumn.Create(new DatabaseColumn[] { IHEMIMETYPENUM, IHECOMMUNITYNUM, FILETYPENUM, MIMETYPE, FLAGS });
 		}
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

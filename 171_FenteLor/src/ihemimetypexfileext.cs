@@ -33,7 +33,7 @@ namespace FenteLor
 			/// </summary>
 			public static readonly AllColumns All = DatabaseColumn.Create(new DatabaseColumn[] { IHEMIMETYPENUM, FILEEXTENSION, FLAGS });
 		}
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

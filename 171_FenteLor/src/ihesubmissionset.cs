@@ -60,7 +60,7 @@ public sealed class ihesubmissionset : DataObject
 	[NonSerialized]
 	private static TableDefinition _tableDef = initTableDef();
 
-	protected override TableDefinition GetTableDefinition()
+	protected internal override TableDefinition GetTableDefinition()
 	{
 		return _tableDef;
 	}

@@ -34,7 +34,7 @@ public sealed class ihesubmissionsetxcode : DataObject
 	[NonSerialized]
 	private static TableDefinition _tableDef = initTableDef();
 
-	protected override TableDefinition GetTableDefinition()
+	protected internal override TableDefinition GetTableDefinition()
 	{
 		return _tableDef;
 	}

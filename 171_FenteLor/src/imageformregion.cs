@@ -165,7 +165,7 @@ namespace FenteLor
     }
 
     /// <inheritdoc />
-    protected override Meldanix.Data.TableDefinition GetTableDefinition()
+    protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
     {
       // Every instance shares the one static definition built once by initTableDef, so a change to
       // the definition affects all rows of this type.

@@ -55,7 +55,7 @@ namespace FenteLor
 			public const string PAGENUM = "pagenum";
 		}
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

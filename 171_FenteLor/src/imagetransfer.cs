@@ -28,7 +28,7 @@ namespace FenteLor
 			public const string LOANKEYTYPENUM = "loankeytypenum";
 		}
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -33,7 +33,7 @@ namespace FenteLor
 			public const string EXPORTNAME = "exportname";
 		}
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -32,7 +32,7 @@ public sealed class installationfld : DataObject
 	[NonSerialized]
 	private static TableDefinition _tableDef = initTableDef();
 
-	protected override TableDefinition GetTableDefinition()
+	protected internal override TableDefinition GetTableDefinition()
 	{
 		return _tableDef;
 	}

@@ -231,7 +231,7 @@ namespace FenteLor
 			}
 		}
 
-		protected override TableDefinition GetTableDefinition() 
+		protected internal override TableDefinition GetTableDefinition() 
 		{
 			return _tableDef;
 		}

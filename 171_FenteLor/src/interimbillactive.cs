@@ -21,7 +21,7 @@ namespace FenteLor
         /// <summary>
         /// Every instance returns the same static definition, built once when the type initializes.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

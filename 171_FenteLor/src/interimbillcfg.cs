@@ -20,7 +20,7 @@ namespace FenteLor
         /// <summary>
         /// Returns the shared static definition rather than building one per instance.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

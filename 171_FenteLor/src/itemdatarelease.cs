@@ -65,7 +65,7 @@ namespace FenteLor {
       public const string STATUS = "status";
     }
 
-    protected override TableDefinition GetTableDefinition() { return _tableDef; }
+    protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
     #endregion
 
     #region constructors

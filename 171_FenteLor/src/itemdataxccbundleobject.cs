@@ -41,7 +41,7 @@ namespace FenteLor {
       public const string CCPROCESSNUM = "ccprocessnum";
     }
 
-    protected override TableDefinition GetTableDefinition() { return _tableDef; }
+    protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
     #endregion
 
     #region constructors

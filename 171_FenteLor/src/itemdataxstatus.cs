@@ -51,7 +51,7 @@ namespace FenteLor {
       public const string DOCUMENTSETNUM = "documentsetnum";
     }
 
-    protected override TableDefinition GetTableDefinition() { return _tableDef; }
+    protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
     #endregion
 
     #region constructors

@@ -8,7 +8,7 @@ namespace FenteLor
     public sealed class itemlc : DataObject
     {
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -72,7 +72,7 @@ namespace FenteLor {
         /// Hands the base class the shared static definition, so all instances report the same
         /// schema.
         /// </summary>
-        protected override TableDefinition GetTableDefinition () {
+        protected internal override TableDefinition GetTableDefinition () {
             return _tableDef;
         }
 

@@ -87,7 +87,7 @@ public sealed class itemtypegroup : DataObject
         /// Every instance returns the same static definition, so the table layout is built once per
         /// type.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

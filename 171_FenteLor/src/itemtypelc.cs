@@ -49,7 +49,7 @@ public sealed class itemtypelc : DataObject
 
         #region Overriden properties
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -50,7 +50,7 @@ public sealed class itemtypeorderxuserxsq : DataObject
 
         #region Overriden properties
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -24,7 +24,7 @@ namespace FenteLor
     /// Every instance shares the one static definition, so changes to column or index layout belong
     /// in initTableDef and not on an instance.
     /// </summary>
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
       return _tableDef;
     }

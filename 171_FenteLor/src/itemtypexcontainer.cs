@@ -20,7 +20,7 @@ namespace FenteLor
         /// <summary>
         /// Returns the single static definition shared by all instances.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -54,7 +54,7 @@ namespace FenteLor
         /// Access the TableDefinition for the class
         /// </summary>
         /// <returns>Returns the TableDefinition for the class</returns>
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             // The definition is built once per type in a static initializer and shared by every
             // instance, so changes to it affect all rows of this table.

@@ -316,7 +316,7 @@ namespace FenteLor
         #region Public Methods
 
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return itemtypexkeyword._tableDef;
         }

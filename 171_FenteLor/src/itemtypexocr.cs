@@ -89,7 +89,7 @@ namespace FenteLor
         #region Public Methods
 
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return itemtypexocr._tableDef;
         }

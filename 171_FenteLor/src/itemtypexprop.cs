@@ -139,7 +139,7 @@ namespace FenteLor
         #region Public Methods
 
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return itemtypexprop._tableDef;
         }

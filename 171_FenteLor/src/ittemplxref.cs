@@ -33,7 +33,7 @@ namespace FenteLor
         /// Every instance returns the same shared definition built once in the static initializer,
         /// so the definition must not be changed per record.
         /// </summary>
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

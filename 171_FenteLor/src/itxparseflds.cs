@@ -25,7 +25,7 @@ namespace FenteLor
         /// <summary>
         /// Returns the one static definition shared by all instances.
         /// </summary>
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

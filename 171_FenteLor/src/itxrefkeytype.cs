@@ -46,7 +46,7 @@ namespace FenteLor
         /// <summary>
         /// All instances share this single definition, so it must be treated as read-only.
         /// </summary>
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -44,7 +44,7 @@ namespace FenteLor
         /// <remarks>If access to the static definition for TableDefinition is still desired, it can be 
         /// accessed directly from its class instance member: ivsettings._tableDef</remarks>
         /// <returns>instance of the table def for this Data Object</returns>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

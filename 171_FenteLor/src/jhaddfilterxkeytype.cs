@@ -80,7 +80,7 @@ namespace FenteLor
 		#endregion
 
 		#nullable enable
-		protected override TableDefinition? GetTableDefinition()
+		protected internal override TableDefinition? GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -72,7 +72,7 @@ namespace FenteLor
 		#endregion
 
 		#nullable enable
-		protected override TableDefinition? GetTableDefinition()
+		protected internal override TableDefinition? GetTableDefinition()
 		{
 			return _tableDef;
 		}

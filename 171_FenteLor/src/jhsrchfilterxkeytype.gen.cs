@@ -13,7 +13,7 @@ namespace FenteLor {
 		private long _keytypenum;
 		private long _flags;
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

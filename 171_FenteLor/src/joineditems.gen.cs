@@ -11,7 +11,7 @@ namespace FenteLor {
 		private long _itemnuml;
 		private long _itemnumr;
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -74,7 +74,7 @@ namespace FenteLor
         /// <summary>
         /// Provides access to all of the columns in the row.
         /// </summary>
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

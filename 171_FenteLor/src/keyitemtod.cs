@@ -39,7 +39,7 @@ namespace FenteLor
 
     #region Required Functions
 
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
       // Returns the single static definition built once per type, so every instance shares the
       // same table metadata.

@@ -12,7 +12,7 @@ namespace FenteLor {
 		private long _keynum;
 		private long _maxnum;
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -31,7 +31,7 @@ namespace FenteLor
 
     #region Required Functions
 
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
       return _tableDef;
     }

@@ -17,7 +17,7 @@ namespace FenteLor {
 		private string _keyseparator = Common.Default.ONBASE_DEFAULT_STRING;
 		private long _flags;
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

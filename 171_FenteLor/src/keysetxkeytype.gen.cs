@@ -17,7 +17,7 @@ namespace FenteLor {
 		private long _seqnum;
 		private long _configseqnum;
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

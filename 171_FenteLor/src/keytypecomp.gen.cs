@@ -20,7 +20,7 @@ namespace FenteLor {
 		private long _ordernum;
 		private long _compkeytypenum;
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

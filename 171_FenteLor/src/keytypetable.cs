@@ -194,7 +194,7 @@ namespace FenteLor {
       public const string SECURITYMASK = "securitymask";
     }
 
-    protected override TableDefinition GetTableDefinition() {
+    protected internal override TableDefinition GetTableDefinition() {
       return _tableDef;
     }
 

@@ -14,7 +14,7 @@ namespace FenteLor
     private long _parsefilenum;
     private long _processingflag;
 
-    protected override TableDefinition GetTableDefinition() => _tableDef;
+    protected internal override TableDefinition GetTableDefinition() => _tableDef;
 
     public static class Columns
     {

@@ -34,7 +34,7 @@ namespace FenteLor
     private string _initvectordata = Default.ONBASE_DEFAULT_STRING;
     private long _cryptotype;
 
-    protected override TableDefinition GetTableDefinition() => _tableDef;
+    protected internal override TableDefinition GetTableDefinition() => _tableDef;
 
     public static class Columns
     {

@@ -26,7 +26,7 @@ namespace FenteLor
 
 		#region AccessType Sets and Gets (public interface)
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

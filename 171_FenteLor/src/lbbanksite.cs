@@ -32,7 +32,7 @@ namespace FenteLor
 
 		#region AccessType Sets and Gets (public interface)
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -40,7 +40,7 @@ namespace FenteLor
         // This method allows the record to return to the base the
         // definition that it refers to.
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // Returns the shared static definition. Every instance reports the same table, so
             // per-record changes must not touch it.

@@ -36,7 +36,7 @@ namespace FenteLor
         // This method allows the record to return to the base the
         // definition that it refers to.
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // Shared static definition; every instance returns the same object.
             return _tableDef;

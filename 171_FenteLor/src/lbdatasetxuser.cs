@@ -32,7 +32,7 @@ namespace FenteLor
         // This method allows the record to return to the base the
         // definition that it refers to.
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // Shared static definition; the same object is returned for every instance.
             return _tableDef;

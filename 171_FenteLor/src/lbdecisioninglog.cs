@@ -299,7 +299,7 @@ namespace FenteLor
 		#endregion
 		#region methods
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

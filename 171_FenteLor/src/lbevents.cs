@@ -33,7 +33,7 @@ namespace FenteLor
         // This method allows the record to return to the base the
         // definition that it refers to.
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // Returns the single static definition shared by all instances.
             return _tableDef;

@@ -216,7 +216,7 @@ namespace FenteLor
 		#endregion
 		#region methods
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

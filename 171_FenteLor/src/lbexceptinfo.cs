@@ -48,7 +48,7 @@ namespace FenteLor
         private static TableDefinition _tableDef = initTableDef();
 
         /// <summary>Get the TableDefinition for this DataObject.</summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

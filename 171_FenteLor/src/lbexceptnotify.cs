@@ -35,7 +35,7 @@ namespace FenteLor
     /// Every instance returns the one static definition built once per type; instances never hold
     /// their own copy.
     /// </summary>
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
       return lbexceptnotify._tableDef;
     }

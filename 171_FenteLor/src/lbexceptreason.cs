@@ -23,7 +23,7 @@ namespace FenteLor
     private string _exreasondesc = FenteLor.Common.Default.ONBASE_DEFAULT_STRING;
     private static string _tableName;
 
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
       return lbexceptreason._tableDef;
     }

@@ -23,7 +23,7 @@ namespace FenteLor
     private long _exceptinfonum;
     private static string _tableName;
 
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
       return lbexfieldupdate._tableDef;
     }

@@ -18,7 +18,7 @@ namespace FenteLor
     private long _exreasonnum;
     private static string _tableName;
 
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
       return lbexinforeason._tableDef;
     }

@@ -453,7 +453,7 @@ namespace FenteLor
         /// Returns the single static definition rather than building one, so every instance
         /// describes the same table and indexes.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -15,7 +15,7 @@ namespace FenteLor
 		/// Overrides the GetTableDefinition function to return the generated table definition.
 		/// </summary>
 		/// <returns>The generated TableDefinition.</returns>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			// The same static definition is returned for every instance, so every record of this
 			// type shares one column, index and space layout.

@@ -156,7 +156,7 @@ namespace FenteLor
         /// <summary>
         /// Every instance shares the single static definition, so nothing here varies per row.
         /// </summary>
-        protected override global::Meldanix.Data.TableDefinition GetTableDefinition() { return _tableDef; }
+        protected internal override global::Meldanix.Data.TableDefinition GetTableDefinition() { return _tableDef; }
 
         public long itemnum
         {

@@ -79,7 +79,7 @@ namespace FenteLor
         /// <summary>
         /// Shared static definition for every instance.
         /// </summary>
-        protected override global::Meldanix.Data.TableDefinition GetTableDefinition() { return _tableDef; }
+        protected internal override global::Meldanix.Data.TableDefinition GetTableDefinition() { return _tableDef; }
 
         public long datafileversion
         {

@@ -23,7 +23,7 @@ namespace FenteLor
         /// Every instance returns the same static definition, so all rows of this type share one
         /// column layout.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -22,7 +22,7 @@ namespace FenteLor
         /// <summary>
         /// Shared static definition, the same for every instance.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -42,7 +42,7 @@ namespace FenteLor
 		{}
 		#endregion  // Constructors
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{ return _tableDef; }
 
         #region Properties

@@ -12,7 +12,7 @@ public sealed class lbimslockbox : Meldanix.Data.DataObject {
 	/// Returns the shared static definition, so every instance describes the same table and the
 	/// definition is built only once per type.
 	/// </summary>
-	protected override Meldanix.Data.TableDefinition GetTableDefinition()
+	protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 	{
 		return _tableDef;
 	}

@@ -12,7 +12,7 @@ public sealed class lbimslockboxlog : Meldanix.Data.DataObject {
 	/// <summary>
 	/// Returns the single shared definition built once when the type is initialized.
 	/// </summary>
-	protected override Meldanix.Data.TableDefinition GetTableDefinition()
+	protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 	{
 		return _tableDef;
 	}

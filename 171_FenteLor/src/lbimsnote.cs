@@ -11,7 +11,7 @@ public sealed class lbimsnote : Meldanix.Data.DataObject {
 	/// <summary>
 	/// Returns the shared definition built once per type.
 	/// </summary>
-	protected override Meldanix.Data.TableDefinition GetTableDefinition()
+	protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 	{
 		return _tableDef;
 	}

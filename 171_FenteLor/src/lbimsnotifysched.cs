@@ -61,7 +61,7 @@ public static class ColumnNames {
 
 
 /// <summary>Get the table definition for this table object</summary>
-protected override Meldanix.Data.TableDefinition GetTableDefinition()
+protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 {
 	return _tableDef;
 }

@@ -85,7 +85,7 @@ namespace FenteLor
         /// <summary>
         /// Every instance returns the one shared definition built by initTableDef.
         /// </summary>
-        protected override TableDefinition GetTableDefinition() { return _tableDef; }
+        protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
 
 		/// <summary>
 		/// Every numeric column in this table is held as long but declared INTEGER. Values outside

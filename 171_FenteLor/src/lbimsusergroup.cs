@@ -55,7 +55,7 @@ namespace FenteLor
             public const string MAXRESULTS = "maxresults";
             public const string MAXDOCRESULTS = "maxdocresults";
         }
-        protected override TableDefinition GetTableDefinition() { return _tableDef; }
+        protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
 
 		private long _usergroupnum = default;
         public long usergroupnum

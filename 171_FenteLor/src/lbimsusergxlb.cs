@@ -36,7 +36,7 @@ namespace FenteLor
             public const string USERGROUPNUM = "usergroupnum";
             public const string LOCKBOXNUM = "lockboxnum";
         }
-        protected override TableDefinition GetTableDefinition() { return _tableDef; }
+        protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
 
 		private long _usergroupnum = default;
         public long usergroupnum

@@ -101,7 +101,7 @@ namespace FenteLor
         /// <summary>
         /// Protected method to return the TableDefinition object 
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -23,7 +23,7 @@ namespace FenteLor
 		/// </summary>
 		[NonSerialized]
 		private static TableDefinition _tableDef = initTableDef();
-		protected override Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -79,7 +79,7 @@ namespace FenteLor
         /// Every instance returns the one static definition, so changes to it affect every row
         /// object of this type.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

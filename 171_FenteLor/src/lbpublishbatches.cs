@@ -80,7 +80,7 @@ namespace FenteLor
         /// <summary>
         /// One static definition is shared by every instance of this type.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

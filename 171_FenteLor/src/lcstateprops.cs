@@ -51,7 +51,7 @@ namespace FenteLor {
 
         #endregion // Constructors
 
-        protected override TableDefinition GetTableDefinition() { return _tableDef; }
+        protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
 
         #region Public Properties
 

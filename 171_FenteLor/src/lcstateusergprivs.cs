@@ -34,7 +34,7 @@ namespace FenteLor
         /// Returns the one shared definition built by initTableDef, so every instance describes the
         /// same table, columns and indexes.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -34,7 +34,7 @@ namespace FenteLor
         /// <summary>
         /// Returns the shared static definition, so all instances agree on the table layout.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

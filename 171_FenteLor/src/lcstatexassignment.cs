@@ -34,7 +34,7 @@ namespace FenteLor
         /// <summary>
         /// Every instance shares this one static table definition.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

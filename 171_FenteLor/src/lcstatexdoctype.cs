@@ -33,7 +33,7 @@ namespace FenteLor
         /// <summary>
         /// Returns the shared static definition used by every instance.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -33,7 +33,7 @@ namespace FenteLor
         /// <summary>
         /// All instances share this static definition.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -39,7 +39,7 @@ namespace FenteLor
     [NonSerialized] 
     private static TableDefinition _tableDef = initTableDef();
 
-    protected override TableDefinition GetTableDefinition() { return _tableDef; }
+    protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
 
     public long statenum
     {

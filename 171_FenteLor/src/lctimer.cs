@@ -55,7 +55,7 @@ namespace FenteLor
 
 		#region Protected 
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -40,7 +40,7 @@ namespace FenteLor
 
 		#region Protected 
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -99,7 +99,7 @@ namespace FenteLor {
 
 		#region abstract methods
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -42,7 +42,7 @@ namespace FenteLor
 			public const string NUMUNITS = "numunits";
 			public const string FLAGS = "flags";
 		}
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

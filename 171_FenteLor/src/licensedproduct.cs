@@ -54,7 +54,7 @@ namespace FenteLor
 			public const string LICENSEMODE = "licensemode";
 			public const string FLAGS = "flags";
 		}
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -50,7 +50,7 @@ namespace FenteLor
 			public const string LICENSECOUNT = "licensecount";
 			public const string FLAGS = "flags";
 		}
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -35,7 +35,7 @@ namespace FenteLor
 			public const string LICENSELISTNAME = "licenselistname";
 			public const string FLAGS = "flags";
 		}
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

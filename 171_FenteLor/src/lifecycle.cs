@@ -261,7 +261,7 @@ namespace FenteLor {
         /// <summary>
         /// Returns the table DDL
         /// </summary>
-        protected override TableDefinition GetTableDefinition() {
+        protected internal override TableDefinition GetTableDefinition() {
             // Returns the one shared static definition; every instance shares it, so it must not
             // be modified per object.
             return _tableDef; 

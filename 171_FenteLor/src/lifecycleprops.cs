@@ -136,7 +136,7 @@ namespace FenteLor {
         /// <summary>
         /// Returns the table DDL
         /// </summary>
-        protected override TableDefinition GetTableDefinition() {
+        protected internal override TableDefinition GetTableDefinition() {
             return _tableDef; 
         }
         

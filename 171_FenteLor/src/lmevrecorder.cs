@@ -59,7 +59,7 @@ namespace FenteLor
 		private long _flags;
 		
 		static private string _tableName;
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -77,7 +77,7 @@ namespace FenteLor
 		private long _cryptotype;
 		
 		static private string _tableName;
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

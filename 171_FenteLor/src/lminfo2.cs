@@ -54,7 +54,7 @@ namespace FenteLor
 		private long _cryptotype;
 		
 		static private string _tableName;
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -29,7 +29,7 @@ namespace FenteLor
 
 		/// <summary> Returns the object metadata. </summary>
 		/// <returns> Object Metadata as TableDefinition type. </returns>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -26,7 +26,7 @@ namespace FenteLor
 
 		/// <summary> Returns the object metadata. </summary>
 		/// <returns> Object Metadata as TableDefinition type. </returns>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -11,7 +11,7 @@ namespace FenteLor{
 		#region Table Definition
 		[NonSerialized]
 		private static TableDefinition _tableDef = initTableDef();
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

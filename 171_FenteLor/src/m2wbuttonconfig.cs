@@ -51,7 +51,7 @@ namespace FenteLor
             public const string SEQNUM = "seqnum";
             public const string FLAGS = "flags";
         }
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

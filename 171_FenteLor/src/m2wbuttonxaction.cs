@@ -30,7 +30,7 @@ namespace FenteLor
             public const string MWBUTTONNUM = "mwbuttonnum";
             public const string MWACTIONNUM = "mwactionnum";
         }
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -49,7 +49,7 @@ namespace FenteLor
             public const string AXISCODE = "axiscode";
             public const string FLAGS = "flags";
         }
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

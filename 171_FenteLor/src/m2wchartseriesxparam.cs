@@ -25,7 +25,7 @@ namespace FenteLor
         /// <summary>
         /// Gets the table definition
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // Every instance returns this one shared static definition, so any change to it is
             // seen by all instances of this type.

@@ -35,7 +35,7 @@ namespace FenteLor
         /// <summary>
         /// Gets the table definition
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // Every instance returns the same static definition, so changing it affects all rule
             // objects.

@@ -45,7 +45,7 @@ namespace FenteLor
         /// <summary>
         /// Gets the table definition
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // All instances share this one static definition, so a change to it reaches every
             // column configuration.

@@ -25,7 +25,7 @@ namespace FenteLor
         /// <summary>
         /// Gets the table definition
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // Every instance returns the same static definition, so a change to it reaches all
             // link objects.

@@ -25,7 +25,7 @@ namespace FenteLor
 		/// Every instance returns the same static definition, so nothing here may be changed per
 		/// record.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 				return _tableDef;
 		}

@@ -24,7 +24,7 @@ namespace FenteLor
 		/// <summary>
 		/// One static definition is shared by all dictionary records.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 				return _tableDef;
 		}

@@ -16,7 +16,7 @@ namespace FenteLor
         /// Returns the TableDefinition for the class. The value is built once and cached
         /// </summary>
         /// <returns></returns>
-        protected override TableDefinition GetTableDefinition(){ return _tableDef; }
+        protected internal override TableDefinition GetTableDefinition(){ return _tableDef; }
         #endregion
 
         #region Columns

@@ -10,7 +10,7 @@ namespace FenteLor
         /// Every instance returns the same shared static definition, so nothing here may be altered
         /// per record.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

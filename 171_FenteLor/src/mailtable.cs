@@ -325,7 +325,7 @@ namespace FenteLor
         /// <para>When serializing, we need access to the column definition.  DatabaseColumn uses lots of other data, some system and some user defined.  This allows us to serialize
         /// just the columns without also bringing in the dbms, username/password and user defined data.</para>
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // Returns the one static definition shared by every instance, so serializing a row
             // carries column metadata without per-connection state.

@@ -58,7 +58,7 @@ namespace FenteLor {
 			public const string DATATYPE = "datatype";
 		}
 
-		protected override TableDefinition GetTableDefinition(){
+		protected internal override TableDefinition GetTableDefinition(){
 			return _tableDef;
 		}
 

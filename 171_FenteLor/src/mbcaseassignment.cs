@@ -48,7 +48,7 @@ namespace FenteLor
      private static string _tableName;
 
      // **************** Methods ****************
-     protected override Meldanix.Data.TableDefinition GetTableDefinition()
+     protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
      {
         return _tableDef;
      }

@@ -42,7 +42,7 @@ namespace FenteLor
         /// Access the TableDefinition for the class
         /// </summary>
         /// <returns>Returns the TableDefinition for the class</returns>
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

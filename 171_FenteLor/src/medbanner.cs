@@ -48,7 +48,7 @@ namespace FenteLor
         /// Access the TableDefinition for the class
         /// </summary>
         /// <returns>Returns the TableDefinition for the class</returns>
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

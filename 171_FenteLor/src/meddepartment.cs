@@ -14,7 +14,7 @@ namespace FenteLor
 		/// The table definition is built once per type and shared by every instance, so this never
 		/// allocates.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

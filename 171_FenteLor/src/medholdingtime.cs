@@ -24,7 +24,7 @@ namespace FenteLor
         /// Gets the definition of this DataObject's table.
         /// </summary>
         /// <returns></returns>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -42,7 +42,7 @@ namespace FenteLor
             return new TableDefinition("medpopusersearch", columns, indexes, DbSpace.Space1, typeof(medpopusersearch), "dranerel");
         }
 
-        protected override TableDefinition GetTableDefinition() => _tableDef;
+        protected internal override TableDefinition GetTableDefinition() => _tableDef;
 
         #region database Columns
         private long _obblobnum;

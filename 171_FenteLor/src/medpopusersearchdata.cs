@@ -37,7 +37,7 @@ namespace FenteLor
             return new TableDefinition("medpopusersearchdata", columns, indexes, DbSpace.Space1, typeof(medpopusersearchdata), "dranerel");
         }
 
-        protected override TableDefinition GetTableDefinition() => _tableDef;
+        protected internal override TableDefinition GetTableDefinition() => _tableDef;
 
         #region database Columns
         private long _obblobnum;

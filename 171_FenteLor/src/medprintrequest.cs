@@ -40,7 +40,7 @@ namespace FenteLor
             return new TableDefinition("medprintrequest", columns, new IndexDefinition[0], DbSpace.Space1, typeof(medprintrequest), "dranerel");
         }
 
-        protected override TableDefinition GetTableDefinition() => _tableDef;
+        protected internal override TableDefinition GetTableDefinition() => _tableDef;
 
         #region database Columns
         private long _usernum;

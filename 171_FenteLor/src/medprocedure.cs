@@ -39,7 +39,7 @@ namespace FenteLor
             return new TableDefinition("medprocedure", columns, indexes, DbSpace.Space8, typeof(medprocedure), "dranerel");
         }
 
-        protected override TableDefinition GetTableDefinition() => _tableDef;
+        protected internal override TableDefinition GetTableDefinition() => _tableDef;
 
         #region database Columns
         private long _medprocnum;

@@ -37,7 +37,7 @@ namespace FenteLor
             return new TableDefinition("medqueuextask", columns, indexes, DbSpace.Space1, typeof(medqueuextask), "dranerel");
         }
 
-        protected override TableDefinition GetTableDefinition() => _tableDef;
+        protected internal override TableDefinition GetTableDefinition() => _tableDef;
 
         #region database Columns
         private long _queuenum;

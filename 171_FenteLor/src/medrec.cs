@@ -64,7 +64,7 @@ namespace FenteLor
 		/// <summary>
 		/// Accessor for the database table definition
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			// Every instance returns the one shared definition built once by initTableDef, so
 			// changes to it affect all medrec objects.

@@ -37,7 +37,7 @@ namespace FenteLor
 		/// <summary>
 		/// Accessor for the database table definition
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

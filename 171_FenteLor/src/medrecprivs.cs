@@ -27,7 +27,7 @@ namespace FenteLor
 
 		#region Public Properties
 
-		protected override Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 		{
 		    return _tableDef;
 		}

@@ -9,7 +9,7 @@ namespace FenteLor
         /// <summary>
         /// Gets the definition of this table.
         /// </summary>
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             // This returns the shared static definition, so every instance sees the same column
             // list and limits.

@@ -29,7 +29,7 @@ namespace FenteLor
 		//Table definition
 		[NonSerialized]
 		private static TableDefinition _tableDef = initTableDef();
-		protected override Meldanix.Data.TableDefinition GetTableDefinition() { return _tableDef; }
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition() { return _tableDef; }
 
 		/// <summary>
 		/// Provides a short, static means of referencing all of the columns of the 'phoenixmemberid' table.  This could

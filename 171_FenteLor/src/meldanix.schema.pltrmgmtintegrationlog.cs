@@ -84,7 +84,7 @@ namespace FenteLor {
 		/// Every instance returns the same shared definition built once by initTableDef, so nothing
 		/// done per instance can change the table layout.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition() {
+		protected internal override TableDefinition GetTableDefinition() {
 			return _tableDef;
 		}
 

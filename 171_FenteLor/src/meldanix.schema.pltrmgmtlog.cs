@@ -88,7 +88,7 @@ namespace FenteLor {
 		/// <summary>
 		/// Every instance returns the same shared definition built once by initTableDef.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition() {
+		protected internal override TableDefinition GetTableDefinition() {
 			return _tableDef;
 		}
 

@@ -36,7 +36,7 @@ namespace FenteLor {
 			public const string SETTINGVALUE = "settingvalue";
 		}
 
-		protected override TableDefinition GetTableDefinition(){
+		protected internal override TableDefinition GetTableDefinition(){
 			return _tableDef;
 		}
 

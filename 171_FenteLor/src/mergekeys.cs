@@ -25,7 +25,7 @@ namespace FenteLor
     /// <summary>
     /// Every instance returns the one shared definition built once by initTableDef.
     /// </summary>
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
       return _tableDef;
     }

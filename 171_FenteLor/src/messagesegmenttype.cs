@@ -21,7 +21,7 @@ namespace FenteLor
     /// <summary>
     /// Returns the shared static definition, not a copy for each instance.
     /// </summary>
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
       return _tableDef;
     }

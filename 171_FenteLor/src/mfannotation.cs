@@ -16,7 +16,7 @@ namespace FenteLor
         /// Returns the single shared definition built once by initTableDef, so every instance sees
         /// the same columns and indexes.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

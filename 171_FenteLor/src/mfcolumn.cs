@@ -12,7 +12,7 @@ namespace FenteLor
     [Serializable]
     public sealed class mfcolumn : DataObject
     {
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -35,7 +35,7 @@ namespace FenteLor
         /// _tableDef must exist before Columns is initialised, because each column is created from
         /// it.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -53,7 +53,7 @@ namespace FenteLor
 		/// Gets the defintion of the database table for this object.
 		/// </summary>
 		/// <returns>The table definition.</returns>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -31,7 +31,7 @@ private static TableDefinition _tableDef = initTableDef();
 
   #region Table definition
 
-  protected override TableDefinition GetTableDefinition() {
+  protected internal override TableDefinition GetTableDefinition() {
     return _tableDef;
   }
 

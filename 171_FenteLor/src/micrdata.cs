@@ -48,7 +48,7 @@ namespace FenteLor
         /// <summary>
         /// This method returns the TableDefinition for this DataObject
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // Returns the one static definition shared by every instance, built once when the
             // class is first used.

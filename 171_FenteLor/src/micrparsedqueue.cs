@@ -32,7 +32,7 @@ namespace FenteLor
         /// <summary>
         /// This method returns the TableDefinition for this DataObject
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // Shared static definition, built once for the type.
             return _tableDef;

@@ -37,7 +37,7 @@ namespace FenteLor
         /// <summary>
         /// This method returns the TableDefinition for this DataObject
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // Shared static definition for all instances.
             return _tableDef;

@@ -12,7 +12,7 @@ namespace FenteLor {
         /// Every instance returns the one static definition built once by initTableDef, so all rows
         /// share the same column and index layout.
         /// </summary>
-        protected override Meldanix.Data.TableDefinition GetTableDefinition() {
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition() {
             return _tableDef;
         }
 

@@ -8,7 +8,7 @@ namespace FenteLor {
     [Serializable]
     public sealed class mkplactivity
     : Meldanix.Data.DataObject {
-        protected override Meldanix.Data.TableDefinition GetTableDefinition() {
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition() {
             return _tableDef;
         }
 

@@ -17,7 +17,7 @@ namespace FenteLor
 	public sealed class mkplbid : Meldanix.Data.DataObject
 	{
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

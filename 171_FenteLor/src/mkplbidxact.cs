@@ -16,7 +16,7 @@ namespace FenteLor
 	public sealed class mkplbidxact : Meldanix.Data.DataObject
 	{
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

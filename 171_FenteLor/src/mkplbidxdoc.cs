@@ -15,7 +15,7 @@ namespace FenteLor
 	public sealed class mkplbidxdoc : Meldanix.Data.DataObject
 	{
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

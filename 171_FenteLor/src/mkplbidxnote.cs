@@ -37,7 +37,7 @@ private long _mkplnotenum;
 
 //******************************** Public Properties ********************************************
 
-protected override TableDefinition GetTableDefinition()
+protected internal override TableDefinition GetTableDefinition()
 {
   return _tableDef;
 }

@@ -79,7 +79,7 @@ private long _usernum;
 
 //******************************** Public Properties ********************************************
 
-protected override TableDefinition GetTableDefinition()
+protected internal override TableDefinition GetTableDefinition()
 {
   return _tableDef;
 }

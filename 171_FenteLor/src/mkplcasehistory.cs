@@ -56,7 +56,7 @@ private long _flags;
 
 //******************************** Public Properties ********************************************
 
-protected override TableDefinition GetTableDefinition()
+protected internal override TableDefinition GetTableDefinition()
 {
   return _tableDef;
 }

@@ -33,7 +33,7 @@ private long _mkplactnum;
 
 //******************************** Public Properties ********************************************
 
-protected override TableDefinition GetTableDefinition()
+protected internal override TableDefinition GetTableDefinition()
 {
   return _tableDef;
 }

@@ -65,7 +65,7 @@ namespace FenteLor {
 		/// Gets the underlying TableDefinition for mkplcasexdoc class objects.
 		/// </summary>
 		/// <returns>TableDefinition for this mkplcasexdoc instance</returns>
-		protected override TableDefinition GetTableDefinition() {
+		protected internal override TableDefinition GetTableDefinition() {
 			return _tableDef;
 		}
 

@@ -52,7 +52,7 @@ namespace FenteLor {
 		/// Gets the underlying TableDefinition for mkplcasexnote class objects.
 		/// </summary>
 		/// <returns>TableDefinition for this mkplcasexnote instance</returns>
-		protected override TableDefinition GetTableDefinition() {
+		protected internal override TableDefinition GetTableDefinition() {
 			return _tableDef;
 		}
 

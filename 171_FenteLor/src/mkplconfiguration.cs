@@ -55,7 +55,7 @@ namespace FenteLor {
 		/// Gets the underlying TableDefinition for mkplconfiguration class objects.
 		/// </summary>
 		/// <returns>TableDefinition for this mkplconfiguration instance</returns>
-		protected override TableDefinition GetTableDefinition() {
+		protected internal override TableDefinition GetTableDefinition() {
 			return _tableDef;
 		}
 

@@ -93,7 +93,7 @@ namespace FenteLor {
 		/// Gets the underlying TableDefinition for mkplcontact class objects.
 		/// </summary>
 		/// <returns>TableDefinition for this mkplcontact instance</returns>
-		protected override TableDefinition GetTableDefinition() {
+		protected internal override TableDefinition GetTableDefinition() {
 			return _tableDef;
 		}
 

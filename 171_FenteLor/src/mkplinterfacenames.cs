@@ -116,7 +116,7 @@ namespace FenteLor
         /// Returns the shared static definition, so every instance describes the same columns,
         /// indexes and storage area.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -140,7 +140,7 @@ namespace FenteLor
         /// <summary>
         /// All instances return the same static definition.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -18,7 +18,7 @@ namespace FenteLor
     /// Gets the base table definition for the mkpltemplates table.
     /// </summary>
     /// <returns>Table definition</returns>
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
       return _tableDef;
     }

@@ -50,7 +50,7 @@ namespace FenteLor
         /// Null means not yet computed. TableName fills it on first read.
         /// </summary>
         private static string _tableName = null;
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -23,7 +23,7 @@ namespace FenteLor
         private string _categoryid = FenteLor.Common.Default.ONBASE_DEFAULT_STRING;
         private string _categoryname = FenteLor.Common.Default.ONBASE_DEFAULT_STRING;
         private static string _tableName = null;
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

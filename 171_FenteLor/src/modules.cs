@@ -36,7 +36,7 @@ namespace FenteLor
         private string _coreapiversion = FenteLor.Common.Default.ONBASE_DEFAULT_STRING;
         private string _dbversion = FenteLor.Common.Default.ONBASE_DEFAULT_STRING;
         private static string _tableName = null;
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -25,7 +25,7 @@ namespace FenteLor
         private System.DateTime _expirationtime = Default.ONBASE_DEFAULT_DATETIME;
         private long _usernum;
         
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -27,7 +27,7 @@ namespace FenteLor
         private string _mpdistaddress = Default.ONBASE_DEFAULT_STRING;
         private long _flags;
         
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

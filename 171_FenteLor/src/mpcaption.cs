@@ -25,7 +25,7 @@ namespace FenteLor
         private System.DateTime _endtime = Default.ONBASE_DEFAULT_DATETIME;
         private string _mpcaption = Default.ONBASE_DEFAULT_STRING;
         
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -300,7 +300,7 @@ namespace FenteLor
 		/// <summary>
 		/// Every instance shares one static table definition built when the type is first used.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition() {return _tableDef;}
+		protected internal override TableDefinition GetTableDefinition() {return _tableDef;}
 		private static string _tableName;
 		public static string TableName
 		{

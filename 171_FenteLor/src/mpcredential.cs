@@ -130,7 +130,7 @@ namespace FenteLor
 		/* DataObject Overrides/Implemented Interfaces/Other functions */
 		[global::System.NonSerialized]
 		private static TableDefinition _tableDef = initTableDef();
-		protected override TableDefinition GetTableDefinition() {return _tableDef;}
+		protected internal override TableDefinition GetTableDefinition() {return _tableDef;}
 		private static string _tableName;
 		public static string TableName
 		{

@@ -13,7 +13,7 @@ namespace FenteLor
 	public sealed class mpencoderdevice : DataObject
 	{
 		#region Properties
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

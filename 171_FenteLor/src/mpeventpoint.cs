@@ -23,7 +23,7 @@ namespace FenteLor
         /// Every instance returns the same shared definition, so any change to it affects all
         /// mpeventpoint objects.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

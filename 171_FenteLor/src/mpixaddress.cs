@@ -29,7 +29,7 @@ public sealed class mpixaddress : DataObject {
     private Int64 _mpixaddressnum;
     private static String _tableName;
 
-    protected override TableDefinition GetTableDefinition() {
+    protected internal override TableDefinition GetTableDefinition() {
         return _tableDef;
     }
 

@@ -41,7 +41,7 @@ public sealed class mpixallergy : DataObject {
     /// Every instance returns the one shared static definition. Nothing here builds a separate copy
     /// per object.
     /// </summary>
-    protected override TableDefinition GetTableDefinition() {
+    protected internal override TableDefinition GetTableDefinition() {
         return _tableDef;
     }
 

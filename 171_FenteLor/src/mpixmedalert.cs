@@ -14,7 +14,7 @@ namespace FenteLor
         /// Every instance returns the one static definition built by initTableDef, so the schema is
         /// shared, not per object.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -21,7 +21,7 @@ namespace FenteLor
         /// <summary>
         /// All instances share this one definition object.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -52,7 +52,7 @@ namespace FenteLor
 		/// All instances share the one static definition built by initTableDef. Nothing here is
 		/// built per object.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

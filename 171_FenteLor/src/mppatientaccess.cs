@@ -13,7 +13,7 @@ namespace FenteLor
 	[Serializable]
 	public sealed class mppatientaccess : DataObject
 	{
-		protected override TableDefinition GetTableDefinition() { return _tableDef; }
+		protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
 		public static class Columns
 		{
 			/// <summary>

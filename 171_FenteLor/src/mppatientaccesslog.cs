@@ -12,7 +12,7 @@ namespace FenteLor
 	[Serializable]
 	public sealed class mppatientaccesslog : DataObject
 	{
-		protected override TableDefinition GetTableDefinition() { return _tableDef; }
+		protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
 		public static class Columns
 		{
 			/// <summary>

@@ -12,7 +12,7 @@ namespace FenteLor
 	[Serializable]
 	public sealed class mppatientlist : DataObject
 	{
-		protected override TableDefinition GetTableDefinition() { return _tableDef; }
+		protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
 		public static class Columns
 		{
 			public static readonly IntegerColumn PATLISTNUM = DatabaseColumn.Create<IntegerColumn>("patlistnum", _tableDef);

@@ -12,7 +12,7 @@ namespace FenteLor
 	[Serializable]
 	public sealed class mppublishstate : DataObject
 	{
-		protected override TableDefinition GetTableDefinition() { return _tableDef; }
+		protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
 		/// <summary>
 		/// Definition for the mppublishstate table
 		/// </summary>

@@ -15,7 +15,7 @@ namespace FenteLor
 	[Serializable]
 	public sealed class mprequest : DataObject
 	{
-		protected override TableDefinition GetTableDefinition() { return _tableDef; }
+		protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
 		/// <summary>
 		/// Definition for the mprequest table
 		/// </summary>

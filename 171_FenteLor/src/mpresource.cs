@@ -17,7 +17,7 @@ namespace FenteLor{
         /// <summary>
         /// Returns the shared definition, so all instances describe the same table and indexes.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

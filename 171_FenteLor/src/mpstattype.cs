@@ -82,7 +82,7 @@ namespace FenteLor
             public const string MPSTATTYPENAME = "mpstattypename";
         }
 
-        protected override TableDefinition GetTableDefinition() {
+        protected internal override TableDefinition GetTableDefinition() {
             return _tableDef;
         }
 

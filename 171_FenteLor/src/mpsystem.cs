@@ -68,7 +68,7 @@ namespace FenteLor
             public const string MPAPPSERVER = "mpappserver";
         }
 
-        protected override TableDefinition GetTableDefinition() {
+        protected internal override TableDefinition GetTableDefinition() {
             return _tableDef;
         }
 

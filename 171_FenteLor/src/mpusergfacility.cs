@@ -25,7 +25,7 @@ namespace FenteLor {
         private long _mpugfacilitynum;
         #endregion
         #region Table Definition
-        protected override Meldanix.Data.TableDefinition GetTableDefinition() {
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition() {
             return _tableDef;
         }
         public long facilitynum {

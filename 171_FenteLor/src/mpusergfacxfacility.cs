@@ -22,7 +22,7 @@ namespace FenteLor {
         private long _facilitynum;
         #endregion
         #region Table Definition
-        protected override Meldanix.Data.TableDefinition GetTableDefinition() {
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition() {
             return _tableDef;
         }
         public long mpugfacilitynum {

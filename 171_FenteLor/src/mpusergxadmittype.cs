@@ -23,7 +23,7 @@ namespace FenteLor {
         private long _flags;
         #endregion
         #region Table Definition
-        protected override Meldanix.Data.TableDefinition GetTableDefinition() {
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition() {
             return _tableDef;
         }
         public long admittypenum {

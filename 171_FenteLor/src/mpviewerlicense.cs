@@ -61,7 +61,7 @@ namespace FenteLor
             public const string MPVIEWERKEY = "mpviewerkey";
         }
 
-        protected override TableDefinition GetTableDefinition() {
+        protected internal override TableDefinition GetTableDefinition() {
             return _tableDef;
         }
 

@@ -18,7 +18,7 @@ namespace FenteLor
 		private static TableDefinition _tableDef = initTableDef();
 		#endregion
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -79,7 +79,7 @@ namespace FenteLor
         /// <summary>
         /// Gets the table definition of this data object.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
 			return _tableDef;
         }

@@ -47,7 +47,7 @@ namespace FenteLor
         /// Gets the definition of the table this object references.
         /// </summary>
         /// <returns>The table definition.</returns>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // The definition is built once per type by the static initializer, so every instance
             // shares the same object.

@@ -69,7 +69,7 @@ namespace FenteLor
         /// Gets the definition of the table this object references.
         /// </summary>
         /// <returns>The table definition.</returns>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // All instances share the single definition built once in the static initializer.
             return _tableDef;

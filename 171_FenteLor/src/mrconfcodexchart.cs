@@ -45,7 +45,7 @@ namespace FenteLor
         /// Gets the definition of the table this object references.
         /// </summary>
         /// <returns>The table definition.</returns>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // The definition is built once by the static initializer and shared by all instances.
             return _tableDef;

@@ -45,7 +45,7 @@ namespace FenteLor
         /// Gets the definition of the table this object references.
         /// </summary>
         /// <returns>The table definition.</returns>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // One shared definition per type is built at type initialization.
             return _tableDef;

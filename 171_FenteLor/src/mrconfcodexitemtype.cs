@@ -15,7 +15,7 @@ namespace FenteLor
 
         private static string _tableName;
 
-        protected sealed override TableDefinition GetTableDefinition()
+        protected internal sealed override TableDefinition GetTableDefinition()
         {
             // Every instance returns the one shared definition built once by initTableDef when the
             // type is first used.

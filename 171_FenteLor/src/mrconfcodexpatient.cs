@@ -19,7 +19,7 @@ namespace FenteLor
         /// <summary>
         /// All instances share one table definition, built once when the type is first used.
         /// </summary>
-        protected sealed override TableDefinition GetTableDefinition()
+        protected internal sealed override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -20,7 +20,7 @@ namespace FenteLor
 
         private static string _tableName;
 
-        protected sealed override TableDefinition GetTableDefinition()
+        protected internal sealed override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

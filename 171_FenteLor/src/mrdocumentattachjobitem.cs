@@ -18,7 +18,7 @@ namespace FenteLor
         [NonSerialized]
         private static TableDefinition _tableDef = initTableDef();
         #region DataObject implementation
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -272,7 +272,7 @@ namespace FenteLor
 
     #region Methods
 
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
       return _tableDef;
     }

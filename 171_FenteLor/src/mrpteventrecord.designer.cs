@@ -154,7 +154,7 @@ namespace FenteLor {
         /// <summary>
         ///Gets a TableDefinition value that represents the schema of this table in the database.
         ///</summary>
-        protected override Meldanix.Data.TableDefinition GetTableDefinition() {
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition() {
             return _tableDef;
         }
         

@@ -15,7 +15,7 @@ namespace FenteLor
     [Serializable]
     public sealed class mrsysnotification: DataObject
     {
-        override protected TableDefinition GetTableDefinition()
+        override protected internal TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -11,7 +11,7 @@ namespace FenteLor
 		/// Returns the single shared definition built once in the static initializer, so every
 		/// instance reports the same table metadata.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return mruserxitemdata._tableDef;
 		}

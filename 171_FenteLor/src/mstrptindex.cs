@@ -8,7 +8,7 @@ public sealed partial class mstrptindex : DataObject {
     /// <summary>
     /// Returns the shared definition built once in the static initializer.
     /// </summary>
-    protected override TableDefinition GetTableDefinition() {
+    protected internal override TableDefinition GetTableDefinition() {
         return mstrptindex._tableDef;
     }
     

@@ -14,7 +14,7 @@ namespace FenteLor
     [Serializable]
     public sealed class multikeysetmaxnum: DataObject
     {
-        override protected TableDefinition GetTableDefinition()
+        override protected internal TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -71,7 +71,7 @@ namespace FenteLor
 		/// Every instance returns the same static definition, so nothing per-instance is stored in
 		/// it.
 		/// </summary>
-		protected override  TableDefinition GetTableDefinition()
+		protected internal override  TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -48,7 +48,7 @@ namespace FenteLor
         #region Table Definition
 
         //returns the TableDefinition for this table
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -41,7 +41,7 @@ namespace FenteLor
 		/// <summary>
 		/// Every instance returns the same static definition.
 		/// </summary>
-		protected override Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -73,7 +73,7 @@ namespace FenteLor {
 
 		[System.NonSerialized()]
         private static Meldanix.Data.TableDefinition _tableDef = initTableDef();
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -46,7 +46,7 @@ namespace FenteLor
         /// Every instance returns the same static definition, so changes made to it would affect
         /// all rows of this type.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -22,7 +22,7 @@ namespace FenteLor
         private string _description = Default.ONBASE_DEFAULT_STRING;
         private long _isobexamtype;
         private static string _tableName;
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -39,7 +39,7 @@ namespace FenteLor
         /// Every instance returns the same shared definition. The definition describes the table
         /// layout, not any one row.
         /// </summary>
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

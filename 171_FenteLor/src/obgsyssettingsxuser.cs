@@ -24,7 +24,7 @@ namespace FenteLor
         /// <summary>
         /// Get the metadata definition for the base table
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // This returns the one shared static definition built by initTableDef, so every
             // instance reports the same columns and index.

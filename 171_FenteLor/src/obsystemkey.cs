@@ -144,7 +144,7 @@ namespace FenteLor
         /// <summary>
         /// This method returns the TableDefinition.
         /// </summary> 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

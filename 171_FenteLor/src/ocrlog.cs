@@ -14,7 +14,7 @@ namespace FenteLor
 		/// Every instance returns the one shared definition built once by initTableDef, so the
 		/// schema is fixed per type and never varies per row.
 		/// </summary>
-		protected override Meldanix.Data.TableDefinition GetTableDefinition() { return _tableDef; }
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition() { return _tableDef; }
 		/// <summary>
 		/// This initializer must run before anything in Columns reads _tableDef. Touching Columns
 		/// reads this field, which starts this class's static initialization first.

@@ -13,7 +13,7 @@ namespace FenteLor
 		/// <summary>
 		/// All ocrtype instances share this single table definition.
 		/// </summary>
-		protected override Meldanix.Data.TableDefinition GetTableDefinition() { return _tableDef; }
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition() { return _tableDef; }
 		[NonSerialized()]private static TableDefinition _tableDef = initTableDef();
 		public static class Columns
 		{

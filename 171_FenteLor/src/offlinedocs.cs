@@ -64,7 +64,7 @@ namespace FenteLor
         private string _localinstanceid = global::FenteLor.Common.Default.ONBASE_DEFAULT_STRING;
         private static string _tableName = null;
 
-        protected override global::Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override global::Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }
@@ -284,7 +284,7 @@ namespace FenteLor
         private global::System.DateTime _ecreqdate = global::FenteLor.Common.Default.ONBASE_DEFAULT_DATETIME;
         private static string _tableName = null;
 
-        protected override global::Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override global::Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }
@@ -483,7 +483,7 @@ namespace FenteLor
         private long _canview;
         private static string _tableName = null;
 
-        protected override global::Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override global::Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -70,7 +70,7 @@ namespace FenteLor
         /// Gets the table definition for olisdiagnosis.
         /// </summary>
         /// <returns>The table definition for olisdiagnosis.</returns>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // Returns the single static definition, so every instance shares one schema
             // description.

@@ -80,7 +80,7 @@ namespace FenteLor
         /// Gets the table definition for olisnote.
         /// </summary>
         /// <returns>The table definition for olisnote.</returns>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

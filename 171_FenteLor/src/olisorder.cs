@@ -60,7 +60,7 @@ namespace FenteLor
 		/// Every instance returns the same shared definition, so changing it would affect all
 		/// records of this type.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -45,7 +45,7 @@ namespace FenteLor
         #endregion
 
     /// <returns>Table definition object describing this type.</returns>
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
         // Every instance returns the same shared definition object, so callers must not change it.
         return _tableDef;

@@ -134,7 +134,7 @@ namespace FenteLor
         private static TableDefinition _tableDef = initTableDef();
 
         /// <inheritdoc />
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -31,7 +31,7 @@ namespace FenteLor
         /// <summary>
         /// Every instance returns the one shared static definition. Nothing per row is kept in it.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }
@@ -272,7 +272,7 @@ namespace FenteLor
         /// <summary>
         /// This returns the shared static definition of the subserverlog table.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }
@@ -613,7 +613,7 @@ namespace FenteLor
         /// <summary>
         /// This returns the shared static definition of the sysdoctype table.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }
@@ -775,7 +775,7 @@ namespace FenteLor
         /// <summary>
         /// This returns the shared static definition of the systemactions table.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -26,7 +26,7 @@ namespace FenteLor
 		private long _flags;
 
 		/// <summary>Read-Only access to the Database Table Definition.</summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}
@@ -269,7 +269,7 @@ namespace FenteLor
 		private long _flags;
 
 		/// <summary>Read-Only access to the Database Table Definition.</summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}
@@ -514,7 +514,7 @@ namespace FenteLor
 		private long _seqnum;
 
 		/// <summary>Read-Only access to the Database Table Definition.</summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}
@@ -676,7 +676,7 @@ namespace FenteLor
 		private DateTime _starttime = Default.ONBASE_DEFAULT_DATETIME;
 
 		/// <summary>Read-Only access to the Database Table Definition.</summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}
@@ -872,7 +872,7 @@ namespace FenteLor
 		private long _seqnum;
 
 		/// <summary>Read-Only access to the Database Table Definition.</summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

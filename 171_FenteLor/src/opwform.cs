@@ -10,7 +10,7 @@ namespace FenteLor
 		/// <summary>
 		/// Returns the shared definition built once in the static initializer.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return opwform._tableDef;
 		}

@@ -84,7 +84,7 @@ public sealed partial class opwusrdoccontaineroptn:DataObject
     private long _containernum;
     private long _containertype;
     private long _documentview;
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
         return _tableDef;
     }

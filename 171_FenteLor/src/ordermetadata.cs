@@ -101,7 +101,7 @@ public sealed partial class ordermetadata:DataObject
     private long _fieldnum;
     private long _keytypenum;
     private long _flags;
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
         return _tableDef;
     }

@@ -61,7 +61,7 @@ namespace FenteLor
         ///<summary>
         /// Gets the table definition for this object
         ///</summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // All instances share one static definition, so changes made to it affect every
             // parsefields object.

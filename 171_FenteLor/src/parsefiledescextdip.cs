@@ -24,7 +24,7 @@ namespace FenteLor
 		[NonSerialized]
 		private static Meldanix.Data.TableDefinition _tableDef = initTableDef();
 
-		protected override Meldanix.Data.TableDefinition GetTableDefinition() => _tableDef;
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition() => _tableDef;
 
 		public static class Columns
 		{

@@ -66,7 +66,7 @@ private long _imageprocess3;
 	/// Every instance returns the same static definition, so anything changed on it affects every
 	/// payeelineconfig object.
 	/// </summary>
-	protected override TableDefinition GetTableDefinition()
+	protected internal override TableDefinition GetTableDefinition()
 	{
 		return _tableDef;
 	}

@@ -70,7 +70,7 @@ public sealed partial class personxcodedentry:DataObject
     private long _usernum;
     private long _physnum;
     private long _personcodenum;
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
         return _tableDef;
     }

@@ -70,7 +70,7 @@ public sealed partial class phrenvconfig:DataObject
     }
 
     private long _encryptionkey;
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
         return _tableDef;
     }

@@ -73,7 +73,7 @@ public sealed partial class phritemtypemapping:DataObject
 
     private long _itemtypenum;
     private long _flags;
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
         return _tableDef;
     }

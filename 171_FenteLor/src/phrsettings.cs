@@ -18,7 +18,7 @@ namespace FenteLor
         private string _phrprimarycolor = Common.Default.ONBASE_DEFAULT_STRING;
         private string _phrsecondarycolor = Common.Default.ONBASE_DEFAULT_STRING;
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

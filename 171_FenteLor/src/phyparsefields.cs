@@ -87,7 +87,7 @@ public sealed partial class phyparsefields:DataObject
     private long _parsefilenum;
     private long _keytypenum;
     private long _ordernum;
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
         return _tableDef;
     }

@@ -116,7 +116,7 @@ namespace FenteLor
         /// Returns the TableDefinition for this type.
         /// </summary>
         /// <returns>A valid TableDefinition instance.</returns>
-        protected override global::Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override global::Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -267,7 +267,7 @@ namespace FenteLor
 			public static readonly Meldanix.Data.AllColumns All = Meldanix.Data.DatabaseColumn.Create(new Meldanix.Data.DatabaseColumn[] { PHYSICALPLATTERNUM, LOGICALPLATTERNUM, DISKGROUPNUM, PLATTERTYPE, DISKIDALIAS, DISKIDFILENAME, DISKIDFLAG, DISKIDSIZE, LASTUSEDDRIVE, SPACEFREE, SPACEUSED, DISKSEARCHORDER, BLOCKSIZE, MAXCACHEPLATTERS, PLATTERDELETED, ONBACKUPQUEUE, MAXLOGICALPLATTER, MINLOGICALPLATTER, DBNUM, PLATTERCREATED, ONDELETEQUEUE, PLATTERTYPE2, STORAGESYSTEM, S3BUCKETNUM });
         }
 
-		protected override Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}
@@ -697,7 +697,7 @@ namespace FenteLor
 			public static readonly Meldanix.Data.AllColumns All = Meldanix.Data.DatabaseColumn.Create(new Meldanix.Data.DatabaseColumn[] { PHYSICALPLATTERNUM, LOGICALPLATTERNUM, DISKGROUPNUM, LASTUSEDDRIVE });
         }
 
-		protected override Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -62,7 +62,7 @@ namespace FenteLor{
             public const string STORAGESYSTEM = "storagesystem";
         }
 
-        protected override TableDefinition GetTableDefinition() {
+        protected internal override TableDefinition GetTableDefinition() {
             return _tableDef;
         }
 

@@ -713,7 +713,7 @@ namespace FenteLor {
 		/// Gets the table definition for this table
 		/// </summary>
 		/// <returns>The table definition</returns>
-		protected override TableDefinition GetTableDefinition() {
+		protected internal override TableDefinition GetTableDefinition() {
 			return _tableDef;
 		}
 

@@ -39,7 +39,7 @@ namespace FenteLor {
     /// Every instance returns the one static definition built by initTableDef, so all rows share
     /// one column and index layout.
     /// </summary>
-    protected override TableDefinition GetTableDefinition() {
+    protected internal override TableDefinition GetTableDefinition() {
       return _tableDef;
     }
 

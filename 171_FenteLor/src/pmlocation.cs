@@ -24,7 +24,7 @@ namespace FenteLor {
     /// <summary>
     /// Returns the shared static definition, so every instance uses the same layout.
     /// </summary>
-    protected override Meldanix.Data.TableDefinition GetTableDefinition() {
+    protected internal override Meldanix.Data.TableDefinition GetTableDefinition() {
       return _tableDef;
     }
 

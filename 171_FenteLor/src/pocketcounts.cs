@@ -18,7 +18,7 @@ namespace FenteLor
       /// Gets the table definition.
       /// </summary>
       /// <returns>Table definition.</returns>
-      protected override TableDefinition GetTableDefinition() 
+      protected internal override TableDefinition GetTableDefinition() 
       {
          // Every instance returns the same static definition.
          return _tableDef; 

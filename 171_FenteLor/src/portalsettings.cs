@@ -148,7 +148,7 @@ namespace FenteLor
 		/// <summary>
 		/// Every instance shares the single static definition.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

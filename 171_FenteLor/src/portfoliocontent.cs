@@ -30,7 +30,7 @@ namespace FenteLor {
     /// <summary>
     /// Returns the one static definition shared by every instance.
     /// </summary>
-    protected override TableDefinition GetTableDefinition() {
+    protected internal override TableDefinition GetTableDefinition() {
       return _tableDef;
     }
 

@@ -44,7 +44,7 @@ namespace FenteLor
         /// Access GetTableDefinition
         /// </summary>
         /// <returns>tableDef</returns>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -42,7 +42,7 @@ namespace FenteLor
         /// Access GetTableDefinition
         /// </summary>
         /// <returns>tableDef</returns>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

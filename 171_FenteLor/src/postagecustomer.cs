@@ -45,7 +45,7 @@ namespace FenteLor {
 		private long _isdefault = Common.Default.ONBASE_DEFAULT_INT;
 		private string _email = Common.Default.ONBASE_DEFAULT_STRING;
 
-		protected override TableDefinition GetTableDefinition() {
+		protected internal override TableDefinition GetTableDefinition() {
 			return _tableDef;
 		}
 		/// <summary>

@@ -32,7 +32,7 @@ namespace FenteLor {
 		private long _customerunitkey = Common.Default.ONBASE_DEFAULT_INT;
 		private long _flags = Common.Default.ONBASE_DEFAULT_INT;
 
-		protected override TableDefinition GetTableDefinition() {
+		protected internal override TableDefinition GetTableDefinition() {
 			return _tableDef;
 		}
 		public long customerunitkey {

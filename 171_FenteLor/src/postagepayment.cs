@@ -44,7 +44,7 @@ namespace FenteLor {
 		private DateTime _paymentdate = Common.Default.ONBASE_DEFAULT_DATETIME;
 		private long _paymentamount = Common.Default.ONBASE_DEFAULT_INT;
 
-		protected override TableDefinition GetTableDefinition() {
+		protected internal override TableDefinition GetTableDefinition() {
 			return _tableDef;
 		}
 		public long popurchasenum {

@@ -40,7 +40,7 @@ namespace FenteLor {
 		/// </summary>
 		private DateTime _acknowledgedate = Common.Default.ONBASE_DEFAULT_DATETIME;
 
-		protected override TableDefinition GetTableDefinition() {
+		protected internal override TableDefinition GetTableDefinition() {
 			return _tableDef;
 		}
 		/// <summary>

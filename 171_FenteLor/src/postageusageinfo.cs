@@ -50,7 +50,7 @@ namespace FenteLor {
 		private long _daysleft = Common.Default.ONBASE_DEFAULT_INT;
 		private string _postagevalid = Common.Default.ONBASE_DEFAULT_STRING;
 
-		protected override TableDefinition GetTableDefinition() {
+		protected internal override TableDefinition GetTableDefinition() {
 			return _tableDef;
 		}
 		public long pocustomernum {

@@ -16,7 +16,7 @@ public sealed partial class ppsmsaccounts : DataObject {
     private long _nonissue;
     private static string _tableName;
 
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
         return _tableDef;
     }

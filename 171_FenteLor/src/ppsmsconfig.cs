@@ -19,7 +19,7 @@ public sealed partial class ppsmsconfig : DataObject {
     private long _flags;
     private static string _tableName;
 
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
         return _tableDef;
     }

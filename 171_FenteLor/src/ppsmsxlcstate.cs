@@ -18,7 +18,7 @@ public sealed partial class ppsmsxlcstate : DataObject {
     private long _sourceid;
     private static string _tableName;
 
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
         return _tableDef;
     }

@@ -53,7 +53,7 @@ namespace FenteLor
         /// Every instance returns the one shared definition built once per type, so changing it
         /// affects all instances.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -46,7 +46,7 @@ namespace FenteLor
         /// <summary>
         /// Every instance shares this single definition.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -27,7 +27,7 @@ namespace FenteLor
             return tdef;
         }
 
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

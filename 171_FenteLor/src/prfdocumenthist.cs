@@ -17,7 +17,7 @@ namespace FenteLor
         /// </summary>
         private DateTime _datesigned = Common.Default.ONBASE_DEFAULT_DATETIME;
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

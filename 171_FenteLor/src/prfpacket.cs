@@ -15,7 +15,7 @@ namespace FenteLor
         /// </summary>
         private string _prfpacketname = Common.Default.ONBASE_DEFAULT_STRING;
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

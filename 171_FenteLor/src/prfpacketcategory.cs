@@ -29,7 +29,7 @@ namespace FenteLor
 		/// Returns the one table definition shared by every instance, built once when the type is
 		/// first used.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition() {
+		protected internal override TableDefinition GetTableDefinition() {
 			return _tableDef;
 		}
 		// DataObject and IDataObject member

@@ -26,7 +26,7 @@ namespace FenteLor
 		/// <summary>
 		/// Returns the shared table definition built once by initTableDef.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition() {
+		protected internal override TableDefinition GetTableDefinition() {
 			return _tableDef;
 		}
 		// DataObject and IDataObject member

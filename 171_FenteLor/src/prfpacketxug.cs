@@ -7,7 +7,7 @@ namespace FenteLor {
         private long _prfpacketnum;
         private long _flags;
         private static string _tableName;
-        protected override Meldanix.Data.TableDefinition GetTableDefinition() {
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition() {
             return _tableDef;
         }
         

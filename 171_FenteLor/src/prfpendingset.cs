@@ -34,7 +34,7 @@ namespace FenteLor {
         private long _flags;
         private long _patientchtnum;
         private static string _tableName;
-        protected override Meldanix.Data.TableDefinition GetTableDefinition() {
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition() {
             return _tableDef;
         }
         

@@ -59,7 +59,7 @@ public sealed class prfpendingsetxitem : DataObject
     /// </summary>
     [NonSerialized()]
     private static TableDefinition _tableDef = initTableDef();
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
         return _tableDef;
     }

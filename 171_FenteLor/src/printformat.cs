@@ -48,7 +48,7 @@ namespace FenteLor
 
         #endregion Member variables
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -13,7 +13,7 @@ namespace FenteLor
     [Serializable]
     public sealed class printsetconfig : Meldanix.Data.DataObject
     {
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

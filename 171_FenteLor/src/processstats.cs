@@ -18,7 +18,7 @@ namespace FenteLor
 		/// This returns the statically-created TableDefinition of this table
 		/// </summary>
 		/// <returns>The fully-filled TableDefinition </returns>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			// Returns the single definition built once per type, so every instance shares the same
 			// column and index objects.

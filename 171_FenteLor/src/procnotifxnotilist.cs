@@ -28,7 +28,7 @@ namespace FenteLor
 		/// <summary>
 		/// The definition is shared by every instance, because _tableDef is static.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition() { return _tableDef; }
+		protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
         
 		public long procnotifnum {
 			get { return _procnotifnum; }

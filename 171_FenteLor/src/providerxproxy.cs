@@ -32,7 +32,7 @@ namespace FenteLor
 		[global::System.NonSerialized]
 		private static global::Meldanix.Data.TableDefinition _tableDef = initTableDef();
 
-		protected override global::Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override global::Meldanix.Data.TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -27,7 +27,7 @@ namespace FenteLor
 
         private static string _tableName = null;
 
-        protected override TableDefinition GetTableDefinition() { return _tableDef; }
+        protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
         public long usernum
         {
             get { return _usernum; }

@@ -746,7 +746,7 @@ namespace FenteLor
     /// Gets the <see cref="TableDefinition" /> for this <see cref="DataObject" />.
     /// </summary>
     /// <returns>The <see cref="TableDefinition" />.</returns>
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
       // Every instance returns the same static definition, so the definition must not be changed
       // for one object.

@@ -46,7 +46,7 @@ namespace FenteLor
 
         private static string _tableName = null;
 
-        protected override TableDefinition GetTableDefinition() { return _tableDef; }
+        protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
         public long requestnum
         {
             get { return _requestnum; }

@@ -42,7 +42,7 @@ namespace FenteLor
             public const string SECQUESTIONSETNUM = "secquestionsetnum";
 		}
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

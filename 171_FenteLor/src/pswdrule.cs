@@ -35,7 +35,7 @@ namespace FenteLor
             public const string PSWDPOLICYNUM = "pswdpolicynum";
 		}
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

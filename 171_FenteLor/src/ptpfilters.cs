@@ -29,7 +29,7 @@ namespace FenteLor
 		/// Returns a table definition that represents the ptpfilters table.
 		/// </summary>
 		/// <returns>DataObjects.TableDefinition</returns>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

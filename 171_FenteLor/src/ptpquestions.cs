@@ -22,7 +22,7 @@ namespace FenteLor
 		/// Returns a table definition that represents the ptpquestions table.
 		/// </summary>
 		/// <returns>DataObjects.TableDefinition</returns>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

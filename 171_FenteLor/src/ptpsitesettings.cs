@@ -24,7 +24,7 @@ namespace FenteLor
 		/// Returns a table definition that represents the ptpsitesettings table.
 		/// </summary>
 		/// <returns>DataObjects.TableDefinition</returns>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

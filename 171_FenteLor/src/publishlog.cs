@@ -369,7 +369,7 @@ namespace FenteLor
         /// Every instance returns the one static definition built at type load. Nothing here builds
         /// a copy per object.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

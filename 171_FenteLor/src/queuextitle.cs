@@ -65,7 +65,7 @@ namespace FenteLor {
         /// <summary>
         /// Get the static table definition object.
         /// </summary>
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -70,7 +70,7 @@ namespace FenteLor
     /// Implentation of abstract method for getting table definition of the object
     /// </summary>
     /// <returns>The TableDefinition the object represents</returns>
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
       // Returns the one static definition shared by every instance, so all raauditcontractor
       // objects describe the same columns and index.

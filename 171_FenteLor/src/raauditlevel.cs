@@ -80,7 +80,7 @@ namespace FenteLor
     /// Implentation of abstract method for getting table definition of the object
     /// </summary>
     /// <returns>The TableDefinition the object represents</returns>
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
       // Returns the static definition shared by all raauditlevel objects.
       return _tableDef;

@@ -49,7 +49,7 @@ namespace FenteLor
     /// Implentation of abstract method for getting table definition of the object
     /// </summary>
     /// <returns>The TableDefinition the object represents</returns>
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
       // Returns the static definition shared by all raaudittypelevel objects.
       return _tableDef;

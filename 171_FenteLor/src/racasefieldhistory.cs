@@ -128,7 +128,7 @@ namespace FenteLor
         
         public racasefieldhistory() : base() { }
 
-        protected override TableDefinition GetTableDefinition() => _tableDef;
+        protected internal override TableDefinition GetTableDefinition() => _tableDef;
 
         #endregion
 

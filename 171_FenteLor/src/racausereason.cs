@@ -86,7 +86,7 @@ namespace FenteLor
         
         public racausereason() : base() { }
 
-        protected override TableDefinition GetTableDefinition() => _tableDef;
+        protected internal override TableDefinition GetTableDefinition() => _tableDef;
 
         #endregion
 

@@ -1107,7 +1107,7 @@ namespace FenteLor
 		/// Every instance returns the same shared definition. Changing it at runtime would affect
 		/// all claims.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

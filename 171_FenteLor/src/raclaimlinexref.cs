@@ -52,7 +52,7 @@ namespace FenteLor
         
         #region Table Properties
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

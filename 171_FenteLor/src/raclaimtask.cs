@@ -93,7 +93,7 @@ namespace FenteLor
         
         #region Table Properties
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

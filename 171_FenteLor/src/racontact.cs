@@ -123,7 +123,7 @@ namespace FenteLor
         /// <summary>
         /// Every instance returns the one shared definition built once at type load.
         /// </summary>
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -32,7 +32,7 @@ namespace FenteLor
         private long _racoutputgroupnum;
         private static string _tableName;
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

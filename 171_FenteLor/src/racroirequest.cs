@@ -31,7 +31,7 @@ namespace FenteLor
 		private static string _tableName = null;
 
 
-		protected override Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -97,7 +97,7 @@ namespace FenteLor
             TableDefinition t = new TableDefinition("radoclinkitemtype", cols, idxs, DbSpace.DATA, typeof(radoclinkitemtype), "dranerel");
             return t;
         }
-        protected override TableDefinition GetTableDefinition() {
+        protected internal override TableDefinition GetTableDefinition() {
             return _tableDef;
         }
 

@@ -121,7 +121,7 @@ namespace FenteLor
             TableDefinition t = new TableDefinition("radoclinkkeytype", cols, idxs, DbSpace.DATA, typeof(radoclinkkeytype), "dranerel");
             return t;
         }
-        protected override TableDefinition GetTableDefinition() {
+        protected internal override TableDefinition GetTableDefinition() {
             return _tableDef;
         }
 

@@ -66,7 +66,7 @@ namespace FenteLor
             Meldanix.Data.TableDefinition t = new Meldanix.Data.TableDefinition("raediconfig", cols, idxs, Meldanix.Data.DbSpace.DATA, typeof(raediconfig), "dranerel");
             return t;
         }
-        protected override TableDefinition GetTableDefinition() {
+        protected internal override TableDefinition GetTableDefinition() {
             return _tableDef;
         }
 

@@ -107,7 +107,7 @@ namespace FenteLor
             Meldanix.Data.TableDefinition t = new Meldanix.Data.TableDefinition("rafacility", cols, idxs, Meldanix.Data.DbSpace.DATA, typeof(rafacility), "dranerel");
             return t;
         }
-        protected override TableDefinition GetTableDefinition() {
+        protected internal override TableDefinition GetTableDefinition() {
             return _tableDef;
         }
 

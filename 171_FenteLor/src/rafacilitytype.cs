@@ -121,7 +121,7 @@ namespace FenteLor
             Meldanix.Data.TableDefinition t = new Meldanix.Data.TableDefinition("rafacilitytype", cols, idxs, Meldanix.Data.DbSpace.DATA, typeof(rafacilitytype), "dranerel");
             return t;
         }
-        protected override TableDefinition GetTableDefinition() {
+        protected internal override TableDefinition GetTableDefinition() {
             return _tableDef;
         }
 

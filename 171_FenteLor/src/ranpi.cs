@@ -30,7 +30,7 @@ namespace FenteLor
         private static Meldanix.Data.TableDefinition         _tableDef = initTableDef();
         #endregion
 
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return ranpi._tableDef;
         }

@@ -26,7 +26,7 @@ namespace FenteLor
         private static Meldanix.Data.TableDefinition         _tableDef = initTableDef();
         #endregion
 
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return raoutcomecode._tableDef;
         }

@@ -71,7 +71,7 @@ namespace FenteLor {
                 /// <summary>
                 /// Every instance shares the one static definition built by initTableDef.
                 /// </summary>
-                protected override Meldanix.Data.TableDefinition GetTableDefinition() {
+                protected internal override Meldanix.Data.TableDefinition GetTableDefinition() {
                         return _tableDef;
                 }
                 public long raptbillingrecnum {

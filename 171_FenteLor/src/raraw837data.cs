@@ -38,7 +38,7 @@ namespace FenteLor {
 
     /// <summary>Returns the table definition of this type.</summary>
     /// <returns>The table definition of this type.</returns>
-    protected override TableDefinition GetTableDefinition() { return _tableDef; }
+    protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
 
     #region COLUMN PROPERTIES
     public long raraw837datanum {

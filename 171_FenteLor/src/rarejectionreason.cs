@@ -59,7 +59,7 @@ namespace FenteLor {
 		[NonSerialized]
 		private static TableDefinition _tableDef = initTableDef();
 		private static String _tableName;
-		protected override TableDefinition GetTableDefinition() {
+		protected internal override TableDefinition GetTableDefinition() {
 			return _tableDef;
 		}
 

@@ -585,7 +585,7 @@ namespace FenteLor
      /// <summary>
      /// Every instance returns the same static definition; no per-instance schema exists.
      /// </summary>
-     protected override TableDefinition GetTableDefinition() 
+     protected internal override TableDefinition GetTableDefinition() 
      {
  	   return _tableDef;
      }

@@ -67,7 +67,7 @@ namespace FenteLor
         }
         #endregion
 
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -16,7 +16,7 @@ namespace FenteLor
         private long _postprocreturn;
         private long _archivedoctypenum;
         private static string _tableName;
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             // Every instance returns the same shared static definition.
             return _tableDef;

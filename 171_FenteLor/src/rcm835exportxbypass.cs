@@ -161,7 +161,7 @@ namespace FenteLor
         #endregion
         
         #region Overrides
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

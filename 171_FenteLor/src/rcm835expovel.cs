@@ -310,7 +310,7 @@ namespace FenteLor
         #endregion
         
         #region Overrides
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -51,7 +51,7 @@ namespace FenteLor
         /// Returns the table definition associated with this type.
         /// </summary>
         /// <returns>The table definition for this type of data object.</returns>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // Every instance returns the same static definition built once by initTableDef.
             // Changing it at runtime would affect all rcmactivityhistory objects.

@@ -31,7 +31,7 @@ namespace FenteLor
         /// Returns the table definition associated with this type.
         /// </summary>
         /// <returns>The table definition for this type of data object.</returns>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -63,7 +63,7 @@ namespace FenteLor
 		}
 
 		/// <inheritdoc />
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

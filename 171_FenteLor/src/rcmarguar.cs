@@ -107,7 +107,7 @@ namespace FenteLor
 		}
 
 		/// <inheritdoc />
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

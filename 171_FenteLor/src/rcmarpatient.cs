@@ -130,7 +130,7 @@ namespace FenteLor
         #endregion
 
         /// <returns>The TableDefinition for this DataObject</returns>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

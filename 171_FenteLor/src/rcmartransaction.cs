@@ -438,7 +438,7 @@ namespace FenteLor
         /// Every instance returns the one static definition, so all instances describe the same
         /// table.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -183,7 +183,7 @@ public sealed class rcmbai01 : DataObject
         }
 
         /// <inheritdoc/>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // All instances share the one static definition rather than building their own.
             return _tableDef;

@@ -173,7 +173,7 @@ public sealed class rcmbai02 : DataObject
         }
 
         /// <inheritdoc/>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // All instances share the one static definition.
             return _tableDef;

@@ -103,7 +103,7 @@ namespace FenteLor
 		/// Every instance returns the one static definition, so changes made to it at run time
 		/// affect all records of this type.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return rcmbai03tcdtl._tableDef;
 		}

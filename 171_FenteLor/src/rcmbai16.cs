@@ -33,7 +33,7 @@ namespace FenteLor {
         /// Every instance shares the single static definition, so all rcmbai16 objects map to the
         /// same table and columns.
         /// </summary>
-        protected override TableDefinition GetTableDefinition() {
+        protected internal override TableDefinition GetTableDefinition() {
             return _tableDef;
         }
 

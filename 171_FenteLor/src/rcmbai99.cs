@@ -17,7 +17,7 @@ namespace FenteLor
 
 		/// <summary> Returns the table definition for the rcmbai99 object
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -17,7 +17,7 @@ namespace FenteLor
 
 		/// <summary> Returns the table definition for the rcmbairuleconfig object
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

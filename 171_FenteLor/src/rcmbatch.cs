@@ -21,7 +21,7 @@ namespace FenteLor
         /// <summary>
         /// Returns the table definition
         /// </summary>
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -18,7 +18,7 @@ namespace FenteLor
         /// Returns the single static definition shared by every instance, so changes to it affect
         /// all rows.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

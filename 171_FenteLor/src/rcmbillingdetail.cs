@@ -98,7 +98,7 @@ public sealed partial class rcmbillingdetail : DataObject {
 	}
 	#endregion CONSTRUCTOR
 	#region PROPERTIES
-	protected override TableDefinition GetTableDefinition(){
+	protected internal override TableDefinition GetTableDefinition(){
 		return _tableDef;
 	}
 	

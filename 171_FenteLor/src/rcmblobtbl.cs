@@ -34,7 +34,7 @@ public sealed partial class rcmblobtbl : DataObject {
 	}
 	#endregion CONSTRUCTOR
 	#region PROPERTIES
-	protected override TableDefinition GetTableDefinition(){
+	protected internal override TableDefinition GetTableDefinition(){
 		return _tableDef;
 	}
 	

@@ -56,7 +56,7 @@ public sealed class rcmbypasscode
   /// Returns the single static definition built once by initTableDef, so every instance shares one
   /// column and index layout.
   /// </summary>
-  protected override Meldanix.Data.TableDefinition GetTableDefinition()
+  protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
   {
     return _tableDef;
   }

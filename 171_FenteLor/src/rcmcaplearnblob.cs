@@ -42,7 +42,7 @@ public sealed class rcmcaplearnblob
 
   #region GetTableDefinition method
 
-  protected override Meldanix.Data.TableDefinition GetTableDefinition()
+  protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
   {
     return _tableDef;
   }

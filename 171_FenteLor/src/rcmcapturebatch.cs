@@ -37,7 +37,7 @@ public sealed class rcmcapturebatch
 
   #region GetTableDefinition method
 
-  protected override Meldanix.Data.TableDefinition GetTableDefinition()
+  protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
   {
     return _tableDef;
   }

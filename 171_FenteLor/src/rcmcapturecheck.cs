@@ -19,7 +19,7 @@ namespace FenteLor {
 		/// Gets this table's definition
 		/// </summary>
 		/// <returns>Meldanix.Data.TableDefinition describing the DataObject</returns>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

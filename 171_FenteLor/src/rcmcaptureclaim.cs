@@ -98,7 +98,7 @@ namespace FenteLor
         /// Every instance returns the one shared static definition, so the table layout is fixed
         /// per type and cannot vary between records.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -44,7 +44,7 @@ namespace FenteLor
 #endregion
 
 		#region DataObject Implementation
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
       return _tableDef;
     }

@@ -47,7 +47,7 @@ namespace FenteLor {
     /// <returns>
     /// Reference to the table definition for this class.
     /// </returns>
-    protected override Meldanix.Data.TableDefinition GetTableDefinition()
+    protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
     {
         // Every instance returns the same static definition, built once when the type is first
         // used.

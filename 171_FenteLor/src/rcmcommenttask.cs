@@ -42,7 +42,7 @@ namespace FenteLor {
     /// <returns>
     /// Reference to the table definition for this class.
     /// </returns>
-    protected override Meldanix.Data.TableDefinition GetTableDefinition()
+    protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
     {
         // This is the shared static definition, built once per type.
         return _tableDef;

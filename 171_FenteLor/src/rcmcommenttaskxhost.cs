@@ -20,7 +20,7 @@ namespace FenteLor
         /// <summary>
         /// Gets TableDefinition instance.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // Every instance shares this one definition, so changes to it affect all rows of this
             // type.

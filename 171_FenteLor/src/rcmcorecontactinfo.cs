@@ -20,7 +20,7 @@ namespace FenteLor
         /// <summary>
         /// Gets TableDefinition instance.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // One definition is shared by every instance of this class.
             return _tableDef;

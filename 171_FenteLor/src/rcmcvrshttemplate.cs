@@ -20,7 +20,7 @@ namespace FenteLor
         /// <summary>
         /// Gets TableDefinition instance.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // A single definition is shared across all instances.
             return _tableDef;

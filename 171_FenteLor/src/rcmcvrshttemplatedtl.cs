@@ -26,7 +26,7 @@ namespace FenteLor {
 		private string _rcmfieldcolname = Default.ONBASE_DEFAULT_STRING;
 		private long _rcmcvrshttpldtnum;
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}
@@ -256,7 +256,7 @@ namespace FenteLor {
 		private string _rcmfieldcolname = Default.ONBASE_DEFAULT_STRING;
 		private long _rcmfieldcoltype;
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}
@@ -385,7 +385,7 @@ namespace FenteLor {
 		private long _userdefinednum;
 		private string _rcmcolumnname = Default.ONBASE_DEFAULT_STRING;
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -284,7 +284,7 @@ namespace FenteLor
 		/// Every instance returns the same shared definition object, so changes made to it affect
 		/// all rcmdetail records.
 		/// </summary>
-		protected override Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

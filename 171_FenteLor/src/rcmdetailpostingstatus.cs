@@ -49,7 +49,7 @@ namespace FenteLor {
 			public const string RCMPOSTSTATNUM = "rcmpoststatnum";
 		}
 		private static string _tableName = null;
-		protected sealed override TableDefinition GetTableDefinition() {
+		protected internal sealed override TableDefinition GetTableDefinition() {
 			return _tableDef;
 		}
 		/// <summary>

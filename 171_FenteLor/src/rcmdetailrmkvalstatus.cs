@@ -62,7 +62,7 @@ namespace FenteLor {
 			public const string RCMERRORMSG = "rcmerrormsg";
 		}
 		private static string _tableName = null;
-		protected sealed override TableDefinition GetTableDefinition() {
+		protected internal sealed override TableDefinition GetTableDefinition() {
 			return _tableDef;
 		}
 		public static string TableName {

@@ -29,7 +29,7 @@ namespace FenteLor
         /// This method returns the static TableDefinition object for the class.
         /// </summary>
         /// <returns>The TableDefinition of the class.</returns>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

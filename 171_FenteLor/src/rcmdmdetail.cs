@@ -37,7 +37,7 @@ namespace FenteLor
 		#endregion // variables
 
         /// <summary> GetTableDefinition implements the abstract definition in the base class referenced later. </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // Every instance returns the same shared definition, so nothing here should change it
             // per instance.

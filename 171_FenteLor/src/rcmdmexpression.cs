@@ -36,7 +36,7 @@ namespace FenteLor
 		#endregion // variables
 
         /// <summary> GetTableDefinition implements the abstract definition in the base class referenced later. </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // This is one shared, static definition for all rows of this type.
             return rcmdmexpression._tableDef;

@@ -37,7 +37,7 @@ namespace FenteLor
 		#endregion // variables
 
         /// <summary> GetTableDefinition implements the abstract definition in the base class referenced later. </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // The same definition instance is shared by every row of this type.
             return rcmdmrmkcategorymaster._tableDef;

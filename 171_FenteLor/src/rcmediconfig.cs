@@ -168,7 +168,7 @@ RCMSEFCONFIGNUM
 		/// Returns the Table Definition. Implementation of DataObject.GetTableDefinition()
 		/// </summary>
 		/// <returns>The Table Definition</returns>
-		protected override TableDefinition GetTableDefinition() => _tableDef;
+		protected internal override TableDefinition GetTableDefinition() => _tableDef;
 
 		/// <summary>
 		/// Zero is the unsaved state for this key. SetMaxnumKey only generates a key while it is

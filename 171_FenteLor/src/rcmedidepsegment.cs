@@ -113,7 +113,7 @@ DEPVALUE
 		/// Returns the Table Definition. Implementation of DataObject.GetTableDefinition()
 		/// </summary>
 		/// <returns>The Table Definition</returns>
-		protected override TableDefinition GetTableDefinition() => _tableDef;
+		protected internal override TableDefinition GetTableDefinition() => _tableDef;
 
 		/// <summary>
 		/// Zero marks a record that has not been saved yet. SetMaxnumKey replaces the key only

@@ -84,7 +84,7 @@ namespace FenteLor {
         /// <summary>
         /// Returns the shared static definition, so every instance reports the same schema.
         /// </summary>
-        protected override global::Meldanix.Data.TableDefinition GetTableDefinition() {
+        protected internal override global::Meldanix.Data.TableDefinition GetTableDefinition() {
             return _tableDef;
         }
         

@@ -45,7 +45,7 @@ namespace FenteLor
         /// <summary>
         /// Every instance shares the one static definition built at type load.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -58,7 +58,7 @@ namespace FenteLor
         /// <summary>
         /// One static definition is shared by every instance.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -59,7 +59,7 @@ namespace FenteLor
 
 
     /// <exclude/>
-    protected override Meldanix.Data.TableDefinition GetTableDefinition()
+    protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
     {
       return _tableDef;
     }

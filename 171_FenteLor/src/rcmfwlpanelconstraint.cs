@@ -14,7 +14,7 @@ namespace FenteLor
 public sealed class rcmfwlpanelconstraint
 				: DataObject				{
 						
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

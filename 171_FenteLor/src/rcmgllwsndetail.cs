@@ -15,7 +15,7 @@ namespace FenteLor
 public sealed class rcmgllwsndetail
 				: DataObject				{
 						
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

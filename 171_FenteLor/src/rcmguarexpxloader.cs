@@ -21,7 +21,7 @@ namespace FenteLor
 		private long _rcmguarexpldrnum = new long();
 		private long _rcminsuranceconum = new long();
 		private static string _tableName = null;
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

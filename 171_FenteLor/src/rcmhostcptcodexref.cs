@@ -27,7 +27,7 @@ namespace FenteLor
 		private String _rcmhostcptcodedesc = Schema.Common.Default.ONBASE_DEFAULT_STRING;
 		private String _rcmhostcptcodegroup = Schema.Common.Default.ONBASE_DEFAULT_STRING;
 		private static string _tableName = null;
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

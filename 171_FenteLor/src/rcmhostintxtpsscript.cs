@@ -23,7 +23,7 @@ namespace FenteLor
 		private long _sequence = new long();
 		private long _tpsscriptnum = new long();
 		private static string _tableName = null;
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

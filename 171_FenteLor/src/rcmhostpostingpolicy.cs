@@ -24,7 +24,7 @@ namespace FenteLor
         /// Returns the shared static layout, so all instances see the same column and index
         /// definitions.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -25,7 +25,7 @@ namespace FenteLor
         /// <summary>
         /// Every instance returns the same static layout built by initTableDef.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -102,7 +102,7 @@ namespace FenteLor {
         /// <summary>
         /// Hands back the single static schema, so instances never build their own copy.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -34,7 +34,7 @@ namespace FenteLor {
 		[NonSerialized()]
 		private static TableDefinition _tableDef = rcmindexmpconfig.initTableDef();
 		private static string _tableName;
-		protected override TableDefinition GetTableDefinition() {
+		protected internal override TableDefinition GetTableDefinition() {
 			return _tableDef;
 		}
 		
@@ -216,7 +216,7 @@ namespace FenteLor {
 		[NonSerialized()]
 		private static TableDefinition _tableDef = rcminsuranceco.initTableDef();
 		private static string _tableName;
-		protected override TableDefinition GetTableDefinition() {
+		protected internal override TableDefinition GetTableDefinition() {
 			return _tableDef;
 		}
 		
@@ -515,7 +515,7 @@ namespace FenteLor {
 		[NonSerialized()]
 		private static TableDefinition _tableDef = rcmlayoutxgroup.initTableDef();
 		private static string _tableName;
-		protected override TableDefinition GetTableDefinition() {
+		protected internal override TableDefinition GetTableDefinition() {
 			return _tableDef;
 		}
 		

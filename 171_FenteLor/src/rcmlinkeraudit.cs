@@ -58,7 +58,7 @@ namespace FenteLor
         /// Every instance returns the same static definition, so changes to it affect all rows of
         /// this table.
         /// </summary>
-        protected override TableDefinition GetTableDefinition() => _tableDef;
+        protected internal override TableDefinition GetTableDefinition() => _tableDef;
 
         public long rcmlinkerauditnum
         {

@@ -43,7 +43,7 @@ namespace FenteLor
         /// <summary>
         /// Every instance returns the same static definition for this table.
         /// </summary>
-        protected override TableDefinition GetTableDefinition() => _tableDef;
+        protected internal override TableDefinition GetTableDefinition() => _tableDef;
 
         public long rcmlockboxnum
         {

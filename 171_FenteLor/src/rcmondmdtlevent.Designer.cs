@@ -77,7 +77,7 @@ namespace FenteLor
 
 			#region Protected Methods
 
-			protected override TableDefinition GetTableDefinition()
+			protected internal override TableDefinition GetTableDefinition()
 			{
 				return _tableDef;
 			}

@@ -25,7 +25,7 @@ namespace FenteLor
 		#endregion
 
 		#region Properties
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef; 
 		}

@@ -19,7 +19,7 @@ namespace FenteLor {
         /// Gets the column definitions for this data object model.
         /// </summary>
         /// <returns>The table definition</returns>
-        protected override Meldanix.Data.TableDefinition GetTableDefinition() {
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition() {
             return _tableDef;
         }
 

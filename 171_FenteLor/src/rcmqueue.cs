@@ -13,7 +13,7 @@ namespace FenteLor
 		/// Returns the single shared definition built once in the static initializer, so every
 		/// instance reports the same table layout.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

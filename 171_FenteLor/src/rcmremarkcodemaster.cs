@@ -9,7 +9,7 @@ namespace FenteLor
 	{
 		#region IDataObjectInfo Methods
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -18,7 +18,7 @@ namespace FenteLor
 		[NonSerialized()] private static TableDefinition _tableDef = initTableDef();
 		//This method is used to define the database table and all its columns (with the desired types) and indexes along with some
 		//book keeping values for syncing with the database.
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

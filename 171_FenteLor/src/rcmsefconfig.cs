@@ -44,7 +44,7 @@ namespace FenteLor
         #endregion
 
         #region Protected Methods
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -69,7 +69,7 @@ namespace FenteLor
 		private static string _tableName;
 
 		/// <inheritdoc cref="DataObject.GetTableDefinition" />
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{ 
 			return _tableDef;
 		}

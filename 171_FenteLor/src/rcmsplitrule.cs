@@ -16,7 +16,7 @@ namespace FenteLor
         /// Every instance shares the one static table definition built by initTableDef, so nothing
         /// per object can alter the schema.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -15,7 +15,7 @@ namespace FenteLor
         /// <summary>
         /// The shared static definition describes a two-column table that has no primary key.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -15,7 +15,7 @@ namespace FenteLor
         /// <summary>
         /// Every instance shares the one static table definition.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

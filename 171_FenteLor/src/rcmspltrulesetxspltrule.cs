@@ -26,7 +26,7 @@ namespace FenteLor
 		/// Every instance returns the same shared definition; it is built once per type, not once
 		/// per row.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -271,7 +271,7 @@ namespace FenteLor {
     /// <summary>
     /// Every instance returns the shared definition built once for the type.
     /// </summary>
-    protected override TableDefinition GetTableDefinition() {
+    protected internal override TableDefinition GetTableDefinition() {
       return _tableDef;
     }
 

@@ -311,7 +311,7 @@ namespace FenteLor {
     /// Every instance returns the one shared definition built when the type is first initialized,
     /// so nothing here may change it per row.
     /// </summary>
-    protected override TableDefinition GetTableDefinition() {
+    protected internal override TableDefinition GetTableDefinition() {
       return _tableDef;
     }
 

@@ -48,7 +48,7 @@ namespace FenteLor
 		/// <summary>
 		/// Every instance shares one static definition; changing it affects all rows of this type.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -42,7 +42,7 @@ namespace FenteLor
 		[NonSerialized]
 		
 		private static Meldanix.Data.TableDefinition _tableDef = initTableDef();
-		protected override Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -47,7 +47,7 @@ namespace FenteLor {
       /// Gets the database table definition that describes the data stored in this
       /// object.
       /// </summary>
-      protected override TableDefinition GetTableDefinition() {
+      protected internal override TableDefinition GetTableDefinition() {
          return _tableDef;
       }
       

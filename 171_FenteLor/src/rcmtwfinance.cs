@@ -487,7 +487,7 @@ namespace FenteLor
     private static TableDefinition _tableDef = initTableDef();
 
     /// <summary>Gets or sets the tableDefinition</summary>
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
       // Returns the one shared static definition. Instances must not change it, since every other
       // instance sees the same object.

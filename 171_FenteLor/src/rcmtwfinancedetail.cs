@@ -61,7 +61,7 @@ namespace FenteLor
         /// <summary>
         /// Overridden method that returns the table definition for this data object.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // Every instance returns the same static definition, which is built once when the type
             // is initialized.

@@ -59,7 +59,7 @@ namespace FenteLor
         /// <summary>
         /// Overridden method that returns the table definition for this data object.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // All instances share one definition, which is built when the type is initialized.
             return _tableDef;

@@ -64,7 +64,7 @@ namespace FenteLor
 
         #region Instance Methods
         // Instance Table Definition Access for abstract DataObject
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

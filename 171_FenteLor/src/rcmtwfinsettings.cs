@@ -204,7 +204,7 @@ namespace FenteLor
       get { return _tableName ?? (_tableName = typeof(FenteLor.rcmtwfinsettings).Name); }
     }
 
-    protected override Meldanix.Data.TableDefinition GetTableDefinition()
+    protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
     {
       return _tableDef;
     }

@@ -59,7 +59,7 @@ namespace FenteLor
         /// <summary>
         /// Every instance returns the same static definition, so nothing is built per record.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

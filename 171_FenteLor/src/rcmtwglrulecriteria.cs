@@ -85,7 +85,7 @@ namespace FenteLor
         private static TableDefinition _tableDef = initTableDef();
         
         // GetTableDefinition methods
-        protected override TableDefinition GetTableDefinition() 
+        protected internal override TableDefinition GetTableDefinition() 
         {
             return _tableDef;
         }

@@ -90,7 +90,7 @@ namespace FenteLor
 		/// <summary>
 		/// Gets the table definition.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			// Every instance returns the same shared definition object, so it must be treated as
 			// read-only. Any change to it would affect every rcmtwhost in the process.

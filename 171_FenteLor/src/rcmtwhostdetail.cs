@@ -75,7 +75,7 @@ private static string _tableName;
 /// <summary>
 /// Every instance returns the one shared static definition, so nothing per instance is built here.
 /// </summary>
-protected override TableDefinition GetTableDefinition()
+protected internal override TableDefinition GetTableDefinition()
 {
 return _tableDef;
 }

@@ -74,7 +74,7 @@ namespace FenteLor
         /// <summary>
         /// Returns the Table Definition for this data object type
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

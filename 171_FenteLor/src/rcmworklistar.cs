@@ -39,7 +39,7 @@ namespace FenteLor {
 		/// <returns>
 		/// The table definition used to create the specified DataObject class.
 		/// </returns>
-		protected override TableDefinition GetTableDefinition() {
+		protected internal override TableDefinition GetTableDefinition() {
 			// Hands back the shared static definition, so every instance reports the same table
 			// layout.
 			return _tableDef;

@@ -39,7 +39,7 @@ namespace FenteLor {
 		/// <returns>
 		/// The table definition used to create the specified DataObject class.
 		/// </returns>
-		protected override TableDefinition GetTableDefinition() {
+		protected internal override TableDefinition GetTableDefinition() {
 			// Every instance returns the same static definition.
 			return _tableDef;
 		}

@@ -47,7 +47,7 @@ namespace FenteLor {
 		/// <returns>
 		/// The table definition used to create the specified DataObject class.
 		/// </returns>
-		protected override TableDefinition GetTableDefinition() {
+		protected internal override TableDefinition GetTableDefinition() {
 			// Returns the one static definition for all instances.
 			return _tableDef;
 		}

@@ -53,7 +53,7 @@ namespace FenteLor {
 		/// <returns>
 		/// The table definition used to create the specified DataObject class.
 		/// </returns>
-		protected override TableDefinition GetTableDefinition() {
+		protected internal override TableDefinition GetTableDefinition() {
 			// Returns the static definition shared by all instances.
 			return _tableDef;
 		}

@@ -78,7 +78,7 @@ namespace FenteLor
 		public rcmworklistconstraints()
 		{}
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -42,7 +42,7 @@ namespace FenteLor
 		public rcmworklistdenial()
 		{}
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

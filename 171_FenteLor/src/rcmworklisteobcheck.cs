@@ -41,7 +41,7 @@ namespace FenteLor
 		public rcmworklisteobcheck()
 		{}
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

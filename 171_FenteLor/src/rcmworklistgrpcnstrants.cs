@@ -68,7 +68,7 @@ namespace FenteLor
 		public rcmworklistgrpcnstrants()
 		{}
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

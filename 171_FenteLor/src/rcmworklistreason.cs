@@ -51,7 +51,7 @@ namespace FenteLor
 		public rcmworklistreason()
 		{}
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -48,7 +48,7 @@ namespace FenteLor {
         /// <summary>
         /// Returns the one shared definition rather than building a new one per object.
         /// </summary>
-        protected override Meldanix.Data.TableDefinition GetTableDefinition() {
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition() {
             return _tableDef;
         }
 

@@ -24,7 +24,7 @@ namespace FenteLor
 		/// All instances share the one static table definition built by initTableDef, so the
 		/// mapping is fixed for the type and never per object.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition() => _tableDef;
+		protected internal override TableDefinition GetTableDefinition() => _tableDef;
 
 		public long recipientnum
 		{

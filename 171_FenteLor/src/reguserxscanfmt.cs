@@ -11,7 +11,7 @@ namespace FenteLor
 		private long _scanqueuenum;
 		private long _scanformatnum;
 		private static string _tableName;
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

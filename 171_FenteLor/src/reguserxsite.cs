@@ -13,7 +13,7 @@ namespace FenteLor
 		/// </summary>
 		private string _sitecode = Common.Default.ONBASE_DEFAULT_STRING;
 		private static string _tableName;
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

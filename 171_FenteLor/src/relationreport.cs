@@ -20,7 +20,7 @@ namespace FenteLor
 		private long _envelopenum;
 		private long _lcnum;
 		private static string _tableName;
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -23,7 +23,7 @@ namespace FenteLor
         /// Gets the definition of the table associated with this item.
         /// </summary>
         /// <returns>The table for this item.</returns>
-        protected override TableDefinition GetTableDefinition() { return _tableDef; }
+        protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
 
         /// <summary>
         /// Gets or sets the availabilityid.

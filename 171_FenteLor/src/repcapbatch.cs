@@ -32,7 +32,7 @@ namespace FenteLor
         /// Every instance returns the same static definition, so a change to the schema built in
         /// initTableDef reaches every repcapbatch object.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

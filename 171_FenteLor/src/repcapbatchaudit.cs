@@ -31,7 +31,7 @@ namespace FenteLor
         /// <summary>
         /// Every instance returns the same static definition built in initTableDef.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

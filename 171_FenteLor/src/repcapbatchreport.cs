@@ -25,7 +25,7 @@ public sealed class repcapbatchreport : Meldanix.Data.DataObject
     // static tablename
     private static String _tableName;
 
-    protected override Meldanix.Data.TableDefinition GetTableDefinition()
+    protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         { return _tableDef; }
     
     public long rcbatchnum

@@ -31,7 +31,7 @@ public sealed class repcapdocmetadata : Meldanix.Data.DataObject
     // static tablename
     private static String _tableName;
 
-    protected override Meldanix.Data.TableDefinition GetTableDefinition()
+    protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         { return _tableDef; }
     
     public long rcmetadatanum

@@ -48,7 +48,7 @@ public sealed class repcapdocument : Meldanix.Data.DataObject
     // static tablename
     private static String _tableName;
 
-    protected override Meldanix.Data.TableDefinition GetTableDefinition()
+    protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         { return _tableDef; }
     
     public long rcdocumentnum

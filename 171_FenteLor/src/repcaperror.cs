@@ -43,7 +43,7 @@ namespace FenteLor
 
     #endregion
 
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
       return _tableDef;
     }

@@ -25,7 +25,7 @@ public sealed class repcapprocess : DataObject
 
         #region DataObject overrides
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -38,7 +38,7 @@ public sealed class repcaprequest : DataObject
 
         #region DataObject overrides
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -19,7 +19,7 @@ namespace FenteLor
 		[NonSerialized] private static TableDefinition _tableDef = initTableDef();
 		private static string _tableName;
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 		    return _tableDef;
 		}

@@ -28,7 +28,7 @@ namespace FenteLor
 
         #region Virtual Methods
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -25,7 +25,7 @@ namespace FenteLor
 		/// <summary>
 		/// Returns the table definition for this object
 		/// </summary>
-		protected override Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 		{
 			return ((Meldanix.Data.TableDefinition)(_tableDef));
 		}

@@ -33,7 +33,7 @@ namespace FenteLor
         private string _reporttypename = Common.Default.ONBASE_DEFAULT_STRING;
         private long _flags;
 
-        protected override Data.TableDefinition GetTableDefinition()      
+        protected internal override Data.TableDefinition GetTableDefinition()      
         {                                                                 
             return _tableDef;                                             
         }

@@ -586,7 +586,7 @@ namespace FenteLor
 		/// Returns the single definition shared by every instance, built once when the type is
 		/// first initialised.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -38,7 +38,7 @@ namespace FenteLor
         /// Every instance shares the one static definition, so changes made to it affect all rows
         /// of this type.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -45,7 +45,7 @@ namespace FenteLor
         private DateTime _effectivedate = Common.Default.ONBASE_DEFAULT_DATETIME;
         private DateTime _supercededdate = Common.Default.ONBASE_DEFAULT_DATETIME;
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -24,7 +24,7 @@ namespace FenteLor
         private long _usernum;
         private long _userprivilege0;
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -195,7 +195,7 @@ namespace FenteLor
 
         public rgagusers() { }
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         { return _tableDef; }
 
         public static class Columns

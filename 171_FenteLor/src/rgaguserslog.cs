@@ -190,7 +190,7 @@ namespace FenteLor
 
         public rgaguserslog() { }
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         { return _tableDef; }
 
         public static class Columns

@@ -200,7 +200,7 @@ namespace FenteLor
 
         public rgapprovalgroup() { }
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         { return _tableDef; }
 
         public static class Columns

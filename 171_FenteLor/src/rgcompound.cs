@@ -151,7 +151,7 @@ namespace FenteLor
 
         public rgcompound() { }
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         { return _tableDef; }
 
         public static class Columns

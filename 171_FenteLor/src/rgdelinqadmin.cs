@@ -134,7 +134,7 @@ namespace FenteLor
         /// </summary>
         public rgdelinqadmin() { }
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         { return _tableDef; }
 
         public static class Columns

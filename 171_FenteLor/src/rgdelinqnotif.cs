@@ -54,7 +54,7 @@ namespace FenteLor {
     private string _additionaltext = Common.Default.ONBASE_DEFAULT_STRING;
     private static string _tableName;
 
-    protected override Meldanix.Data.TableDefinition GetTableDefinition()
+    protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
     {
       return _tableDef;
     }

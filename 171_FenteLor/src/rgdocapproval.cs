@@ -45,7 +45,7 @@ namespace FenteLor {
     private DateTime _decisiondate = Common.Default.ONBASE_DEFAULT_DATETIME;
     private static string _tableName;
 
-    protected override Meldanix.Data.TableDefinition GetTableDefinition()
+    protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
     {
       return _tableDef;
     }

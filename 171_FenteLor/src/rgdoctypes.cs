@@ -40,7 +40,7 @@ namespace FenteLor {
     private long _readinggroupnum, _itemtypenum, _primaryagnum, _secondaryagnum;
     private static string _tableName;
 
-    protected override Meldanix.Data.TableDefinition GetTableDefinition()
+    protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
     {
       return _tableDef;
     }

@@ -54,7 +54,7 @@ namespace FenteLor
         /// <summary>
         /// Returns the table definition for this data object.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

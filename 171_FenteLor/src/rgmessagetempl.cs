@@ -47,7 +47,7 @@ namespace FenteLor
         /// <summary>
         /// Returns the table definition for this data object.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

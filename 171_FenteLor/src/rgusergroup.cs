@@ -171,7 +171,7 @@ namespace FenteLor
         /// <summary>
         /// Every instance shares the single static definition built once by initTableDef.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -228,7 +228,7 @@ namespace FenteLor
         /// <summary>
         /// All instances share the one static definition.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

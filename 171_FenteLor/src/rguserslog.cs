@@ -224,7 +224,7 @@ namespace FenteLor
         /// <summary>
         /// Every instance returns the one shared static definition.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

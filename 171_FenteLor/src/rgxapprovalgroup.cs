@@ -8,7 +8,7 @@ namespace FenteLor
         /// Every instance returns the one shared static definition, so the schema is built once per
         /// type and never per object.
         /// </summary>
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

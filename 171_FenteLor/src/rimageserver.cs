@@ -4,7 +4,7 @@ namespace FenteLor
     [System.Serializable]
     public sealed class rimageserver : Meldanix.Data.DataObject
     {
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

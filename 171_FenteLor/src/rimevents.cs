@@ -72,7 +72,7 @@ namespace FenteLor
         /// <summary>
         /// Every instance returns the same shared definition, built once per type.
         /// </summary>
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

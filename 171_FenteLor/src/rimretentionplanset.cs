@@ -10,7 +10,7 @@ namespace FenteLor
         /// Each instance returns the one shared static table definition, so every row object
         /// describes the same schema.
         /// </summary>
-        protected override TableDefinition GetTableDefinition() { return _tableDef; }
+        protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
         long _rimretplansetnum;
         public long rimretplansetnum { 
             get { return _rimretplansetnum; }

@@ -6,7 +6,7 @@ namespace FenteLor
     [Serializable()]
     public sealed class rimretplansetplan : DataObject
     {
-        protected override TableDefinition GetTableDefinition() { return _tableDef; }
+        protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
         long _rimretplansetnum;
         public long rimretplansetnum { 
             get { return _rimretplansetnum; }

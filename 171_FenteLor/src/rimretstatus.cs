@@ -11,7 +11,7 @@ namespace FenteLor
         /// Columns fields read _tableDef, first touching Columns also runs this type's static
         /// initializer.
         /// </summary>
-        protected override TableDefinition GetTableDefinition() { return _tableDef; }
+        protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
         long _foldernum;
         public long foldernum { 
             get { return _foldernum; }

@@ -24,7 +24,7 @@ namespace FenteLor
         /// <summary>
         /// Returns the shared static definition, not a per-instance copy.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -61,7 +61,7 @@ namespace FenteLor
         /// Returns the table definition associated with this instance.
         /// </summary>
         /// <returns>Returns the table definition associated with this instance.</returns>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

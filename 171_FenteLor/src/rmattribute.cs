@@ -268,7 +268,7 @@ namespace FenteLor {
         /// <summary>
         /// This returns the one static definition; instances never get a copy of their own.
         /// </summary>
-        protected override Meldanix.Data.TableDefinition GetTableDefinition() {
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition() {
             return _tableDef;
         }
 

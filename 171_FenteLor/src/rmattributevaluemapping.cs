@@ -21,7 +21,7 @@ namespace FenteLor
         /// Every instance shares the one static definition, so a change to it affects all rows of
         /// this type.
         /// </summary>
-        protected override TableDefinition GetTableDefinition() => _tableDef;
+        protected internal override TableDefinition GetTableDefinition() => _tableDef;
 
         /// <summary>
         /// Maps to the primary-key column. It holds 0 until it is set or loaded.

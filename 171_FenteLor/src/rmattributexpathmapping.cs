@@ -19,7 +19,7 @@ namespace FenteLor
         /// <summary>
         /// One static definition is shared by every instance of this type.
         /// </summary>
-        protected override TableDefinition GetTableDefinition() => _tableDef;
+        protected internal override TableDefinition GetTableDefinition() => _tableDef;
 
         /// <summary>
         /// Primary-key value. It is 0 until it is set or loaded.

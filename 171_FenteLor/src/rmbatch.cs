@@ -18,7 +18,7 @@ namespace FenteLor
         /// <summary>
         /// All rmbatch instances share this single definition.
         /// </summary>
-        protected override TableDefinition GetTableDefinition() => _tableDef;
+        protected internal override TableDefinition GetTableDefinition() => _tableDef;
 
         /// <summary>
         /// Batch id. It is not flagged as primary in initTableDef; only the unique index rmbatch1

@@ -19,7 +19,7 @@ namespace FenteLor
         /// <summary>
         /// One definition serves every instance.
         /// </summary>
-        protected override TableDefinition GetTableDefinition() => _tableDef;
+        protected internal override TableDefinition GetTableDefinition() => _tableDef;
 
         /// <summary>
         /// Refers to a batch by id. No foreign-key constraint to rmbatch is declared in this

@@ -18,7 +18,7 @@ namespace FenteLor
         /// <summary>
         /// All instances share this definition.
         /// </summary>
-        protected override TableDefinition GetTableDefinition() => _tableDef;
+        protected internal override TableDefinition GetTableDefinition() => _tableDef;
 
         /// <summary>
         /// Key field. It is 0 until it is assigned or loaded.

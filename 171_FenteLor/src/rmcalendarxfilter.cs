@@ -14,7 +14,7 @@ namespace FenteLor
 	
     	private long _sequenceid;
 		
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

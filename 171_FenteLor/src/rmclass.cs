@@ -115,7 +115,7 @@ namespace FenteLor
         /// <summary>
         /// Every instance returns the same shared definition, so it must never be changed per row.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -13,7 +13,7 @@ namespace FenteLor
 	[Serializable]
 	public sealed class rmclassaggbucket: DataObject	{
 
-		protected override TableDefinition     GetTableDefinition()	{ return _tableDef; }
+		protected internal override TableDefinition     GetTableDefinition()	{ return _tableDef; }
 
 
 		/// <summary>

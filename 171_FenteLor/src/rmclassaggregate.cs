@@ -12,7 +12,7 @@ namespace FenteLor
 	[Serializable]
 	public sealed class rmclassaggregate: DataObject	{
 
-		protected override TableDefinition     GetTableDefinition()	{ return _tableDef; }
+		protected internal override TableDefinition     GetTableDefinition()	{ return _tableDef; }
 
 
 		/// <summary>

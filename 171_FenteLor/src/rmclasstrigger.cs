@@ -47,7 +47,7 @@ namespace FenteLor
     /// Every instance returns the one static definition, so all rows of this type share the same
     /// column and index metadata.
     /// </summary>
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
       return _tableDef;
     }

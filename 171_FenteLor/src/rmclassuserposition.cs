@@ -29,7 +29,7 @@ namespace FenteLor
     /// <summary>
     /// All instances share the single static definition built by initTableDef.
     /// </summary>
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
       return _tableDef;
     }

@@ -64,7 +64,7 @@ namespace FenteLor
 		private static TableDefinition _tableDef = initTableDef();
 
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

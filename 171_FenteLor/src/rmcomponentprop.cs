@@ -30,7 +30,7 @@ namespace FenteLor
 		/// Every instance returns the one static definition, so whatever initTableDef builds
 		/// applies to all rows of this type.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -21,7 +21,7 @@ namespace FenteLor
 		}
 
 		#region DataObject Properties
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			// All instances share the single static definition built by initTableDef.
 			return _tableDef;

@@ -20,7 +20,7 @@ namespace FenteLor
 		}
 
 		#region DataObject Properties
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			// This returns the shared static definition; it is not built per instance.
 			return _tableDef;

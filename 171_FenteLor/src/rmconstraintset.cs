@@ -24,7 +24,7 @@ namespace FenteLor {
         long _bgrouplikeconstraints;
         long _flags;
 
-        protected override TableDefinition GetTableDefinition() { return _tableDef; }
+        protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
 
         public long constraintsetid {
             get { return _constraintsetid;  }

@@ -23,7 +23,7 @@ namespace FenteLor {
         long _parentid;
         long _flags;
 
-        protected override TableDefinition GetTableDefinition() { return _tableDef; }
+        protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
 
         public long datasetid {
             get { return _datasetid;  }

@@ -22,7 +22,7 @@ namespace FenteLor {
         long _sequenceid;
         long _rmnumericvalue;
 
-        protected override TableDefinition GetTableDefinition() { return _tableDef; }
+        protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
 
         public long dsvalueid {
             get { return _dsvalueid;  }

@@ -21,7 +21,7 @@ namespace FenteLor {
         /// </summary>
         string _rmlongdescription = Common.Default.ONBASE_DEFAULT_STRING;
 
-        protected override TableDefinition GetTableDefinition() { return _tableDef; }
+        protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
 
         public long rmdescriptionid {
             get { return _rmdescriptionid;  }

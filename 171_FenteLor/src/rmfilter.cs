@@ -34,7 +34,7 @@ public sealed class rmfilter : DataObject
   private string _friendlyname = Default.ONBASE_DEFAULT_STRING;
   private string _objnamepattern = Default.ONBASE_DEFAULT_STRING;
 
-  protected override TableDefinition GetTableDefinition()
+  protected internal override TableDefinition GetTableDefinition()
   {
     return _tableDef;
   }

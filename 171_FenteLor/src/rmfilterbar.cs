@@ -26,7 +26,7 @@ public sealed class rmfilterbar : DataObject
   private string _rmdescription = Default.ONBASE_DEFAULT_STRING;
   private string _filterbartitle = Default.ONBASE_DEFAULT_STRING;
 
-  protected override TableDefinition GetTableDefinition()
+  protected internal override TableDefinition GetTableDefinition()
   {
     return _tableDef;
   }

@@ -22,7 +22,7 @@ public sealed class rmfilterbaraction : DataObject
 #pragma warning restore IDE0051 // Remove unused private members
 
 
-  protected override TableDefinition GetTableDefinition()
+  protected internal override TableDefinition GetTableDefinition()
   {
     return _tableDef;
   }

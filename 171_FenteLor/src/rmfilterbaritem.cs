@@ -71,7 +71,7 @@ namespace FenteLor
     /// <summary>
     /// Hands the framework the shared static definition, so no instance builds its own copy.
     /// </summary>
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
       return _tableDef;
     }

@@ -107,7 +107,7 @@ namespace FenteLor
         /// Returns the single shared definition; every instance of this type sees the same schema
         /// object.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -125,7 +125,7 @@ namespace FenteLor
         /// <summary>
         /// Every instance returns the same shared schema object.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -50,7 +50,7 @@ namespace FenteLor
 		/// Provides access to the definition of the database table this class represents.
 		/// </summary>
 		/// <returns>Returns the table definition.</returns>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			// All instances share one definition, built once per type.
 			return _tableDef;

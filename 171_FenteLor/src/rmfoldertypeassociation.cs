@@ -51,7 +51,7 @@ namespace FenteLor
 		/// Provides access to the definition of the database table this class represents.
 		/// </summary>
 		/// <returns>Returns the table definition.</returns>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -37,7 +37,7 @@ namespace FenteLor
         /// Return the TableDefinition for this object
         /// </summary>
         /// <returns>The TableDefinition for this object</returns>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -74,7 +74,7 @@ namespace FenteLor
         }
         
         /// <inheritdoc//>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -51,7 +51,7 @@ namespace FenteLor
 			public const string USERNAME = "username";
 		}
 		
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -54,7 +54,7 @@ namespace FenteLor
 
 		#region DataObject Implementation
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -77,7 +77,7 @@ namespace FenteLor
         /// Gets the server table definition for the rmmobilecomponentprop table
         /// </summary>
         /// <returns>The server table definition for this table</returns>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // This returns the one shared definition built when the type is first used, so every
             // instance describes the table the same way. Changing the returned object would affect

@@ -78,7 +78,7 @@ namespace FenteLor
         /// Gets the server table definition for the rmmobilefab table
         /// </summary>
         /// <returns>The server table definition for this table</returns>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

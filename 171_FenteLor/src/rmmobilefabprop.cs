@@ -66,7 +66,7 @@ namespace FenteLor
         /// Gets the server table definition for the rmmobilefabprop table
         /// </summary>
         /// <returns>The server table definition for this table</returns>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -84,7 +84,7 @@ namespace FenteLor
         /// Gets the server table definition for the rmmoduleassociation table
         /// </summary>
         /// <returns>The server table definition for this table</returns>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -116,7 +116,7 @@ namespace FenteLor
 			public const string TEMPLATERESOURCEID = "templateresourceid";
 		}
 
-		protected override Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}
@@ -416,7 +416,7 @@ namespace FenteLor
 			public const string APPLICATIONID = "applicationid";
 		}
 
-		protected override Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

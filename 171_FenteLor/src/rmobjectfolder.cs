@@ -30,7 +30,7 @@ namespace FenteLor
             public const string OBJECTID = "objectid";
         }
 
-        protected override Data.TableDefinition GetTableDefinition()
+        protected internal override Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

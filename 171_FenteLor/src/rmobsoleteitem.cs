@@ -38,7 +38,7 @@ namespace FenteLor
         /// Returns the shared static definition, so every instance reports the same table, columns
         /// and index.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

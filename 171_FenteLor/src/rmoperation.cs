@@ -44,7 +44,7 @@ namespace FenteLor
 
         #region Table Definition Methods
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -89,7 +89,7 @@ namespace FenteLor {
         /// </summary>
         private static string _tableName;
 
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -54,7 +54,7 @@ namespace FenteLor {
         private long _sectionid;
         private static string _tableName;
 
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

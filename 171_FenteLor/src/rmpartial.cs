@@ -37,7 +37,7 @@ namespace FenteLor
         /// <returns>
         ///  The table definition for the table associated with this data object.
         /// </returns>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }    

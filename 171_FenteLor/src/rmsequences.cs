@@ -53,7 +53,7 @@ namespace FenteLor
         private long _keyvalue;
         private static string _tableName;
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

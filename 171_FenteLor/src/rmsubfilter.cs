@@ -37,7 +37,7 @@ namespace FenteLor
 		/// <summary>
 		/// Every instance returns the one shared static definition built by initTableDef.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition() { return _tableDef; }
+		protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
 		#endregion
 
 		#region Public Parameters

@@ -34,7 +34,7 @@ namespace FenteLor
 		/// <summary>
 		/// Returns the one static definition that all instances share.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition() { return _tableDef; }
+		protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
 		#endregion
 
 		#region Public Parameters

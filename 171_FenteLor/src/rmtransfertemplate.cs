@@ -93,7 +93,7 @@ namespace FenteLor
 		/// <summary>
 		/// Gets the table definition for this class.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			// Returns the one definition built once per type by initTableDef, so every instance
 			// shares the same column and index description.

@@ -126,7 +126,7 @@ namespace FenteLor
 		/// <summary>
 		/// Gets the table definition for this class.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			// Returns the one definition built once per type by initTableDef, so all rows of this
 			// type share it.

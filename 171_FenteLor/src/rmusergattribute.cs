@@ -104,7 +104,7 @@ namespace FenteLor
 		/// <summary>
 		/// Gets the table definition for this class.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			// Returns the single per-type definition made by initTableDef when the class is first
 			// used.

@@ -104,7 +104,7 @@ namespace FenteLor
 		/// <summary>
 		/// Gets the table definition for this class.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			// Returns the one definition built by initTableDef and shared by all instances.
 			return _tableDef;

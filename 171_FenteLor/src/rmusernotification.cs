@@ -106,7 +106,7 @@ namespace FenteLor
     /// </summary>
     [NonSerialized] private static TableDefinition _tableDef = initTableDef();
     private static string _tableName = null;
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
       return _tableDef;
     }

@@ -12,7 +12,7 @@ namespace FenteLor {
         /// <summary>
         /// Every instance returns the same static definition built once by initTableDef.
         /// </summary>
-        protected override TableDefinition GetTableDefinition() {
+        protected internal override TableDefinition GetTableDefinition() {
             return _tableDef;
         }
         
@@ -301,7 +301,7 @@ namespace FenteLor {
     /// </summary>
     [Serializable()]
     public sealed class rmviewitem : DataObject {
-        protected override TableDefinition GetTableDefinition() {
+        protected internal override TableDefinition GetTableDefinition() {
             return _tableDef;
         }
         
@@ -595,7 +595,7 @@ namespace FenteLor {
     /// </summary>
     [Serializable()]
     public sealed class rmviewitemattribute : DataObject {
-        protected override TableDefinition GetTableDefinition() {
+        protected internal override TableDefinition GetTableDefinition() {
             return _tableDef;
         }
         
@@ -786,7 +786,7 @@ namespace FenteLor {
     /// </summary>
     [Serializable()]
     public sealed class rmviewitembutton : DataObject {
-        protected override TableDefinition GetTableDefinition() {
+        protected internal override TableDefinition GetTableDefinition() {
             return _tableDef;
         }
         

@@ -13,7 +13,7 @@ namespace FenteLor
 		/// Every instance shares the one static definition, so per-object state never lives in the
 		/// TableDefinition.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition() { return _tableDef; }
+		protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
 
 		// When updating the data model, please ensure that the static column variables below match the columns of the table
 		[NonSerialized]

@@ -24,7 +24,7 @@ namespace FenteLor
 		[NonSerialized]
 		private static TableDefinition _tableDef = initTableDef();
 			
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}
@@ -164,7 +164,7 @@ namespace FenteLor
 		[NonSerialized]
 		private static TableDefinition _tableDef = initTableDef();
 			
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}
@@ -319,7 +319,7 @@ namespace FenteLor
 		[NonSerialized]
 		private static TableDefinition _tableDef = initTableDef();
 			
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -12,7 +12,7 @@ namespace FenteLor
 		/// <summary>
 		/// Every instance returns the same shared static definition.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition() { return _tableDef; }
+		protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
 
 		// When updating the data model, please ensure that the static column variables below match the columns of the table
 		[NonSerialized]

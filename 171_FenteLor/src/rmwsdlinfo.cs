@@ -203,7 +203,7 @@ namespace FenteLor
 		/// Gets the table definition for the database table represented in this data class.
 		/// </summary>
 		///<returns>The definition of the database table, or null if it doesn't exist.</returns>
-		protected override Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 		{
 			// The same static definition object is returned for every instance; it is never
 			// rebuilt per object.
@@ -673,7 +673,7 @@ private static Meldanix.Data.TableDefinition _tableDef = initTableDef();
 		/// Gets the table definition for the database table represented in this data class.
 		/// </summary>
 		///<returns>The definition of the database table, or null if it doesn't exist.</returns>
-		protected override Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

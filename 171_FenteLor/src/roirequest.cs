@@ -86,7 +86,7 @@ public sealed class roirequest : DataObject
     [NonSerialized]
     static TableDefinition _tableDef = initTableDef();
 
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
         return _tableDef;
     }

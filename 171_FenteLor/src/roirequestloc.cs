@@ -185,7 +185,7 @@ namespace FenteLor {
     /// Table Definition
     /// </summary>
     /// 
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     { 
       // Every instance returns the same shared definition, so changes made to it through one row
       // are seen by all rows.

@@ -138,7 +138,7 @@ namespace FenteLor {
     /// Table Definition
     /// </summary>
     /// 
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     { 
       return _tableDef;
     }

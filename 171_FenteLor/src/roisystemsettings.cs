@@ -46,7 +46,7 @@ namespace FenteLor {
 		/// All instances share the one static definition built once per type, so this returns the
 		/// same object for every record.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition() {
+		protected internal override TableDefinition GetTableDefinition() {
 			return _tableDef;
 		}
 

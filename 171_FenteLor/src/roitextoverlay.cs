@@ -66,7 +66,7 @@ public sealed class roitextoverlay : DataObject
     [NonSerialized()]
     private static TableDefinition _tableDef = initTableDef();
 
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
         return _tableDef;
     }

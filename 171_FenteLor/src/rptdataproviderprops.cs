@@ -28,7 +28,7 @@ namespace FenteLor
         /// Returns the one static definition built at type load, so every instance shares the same
         /// schema object.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -27,7 +27,7 @@ namespace FenteLor
         /// <summary>
         /// Returns the shared static definition that is built once at type load.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

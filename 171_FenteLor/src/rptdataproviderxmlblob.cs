@@ -27,7 +27,7 @@ namespace FenteLor
         /// <summary>
         /// Returns the shared static definition for this chunk table.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

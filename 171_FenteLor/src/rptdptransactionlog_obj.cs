@@ -36,7 +36,7 @@ namespace FenteLor
         {
         }
         #endregion
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
         return _tableDef;
         }
@@ -399,7 +399,7 @@ namespace FenteLor
         {
         }
         #endregion
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
         return _tableDef;
         }

@@ -48,7 +48,7 @@ namespace FenteLor
 		/// <summary>
 		/// Returns the TableDefinition
 		/// </summary>
-		protected override TableDefinition GetTableDefinition() {
+		protected internal override TableDefinition GetTableDefinition() {
 			return _tableDef;
 		}
 

@@ -60,7 +60,7 @@ namespace FenteLor
 		/// <summary>
 		/// Returns the TableDefinition
 		/// </summary>
-		protected override TableDefinition GetTableDefinition() {
+		protected internal override TableDefinition GetTableDefinition() {
 			return _tableDef;
 		}
 

@@ -26,7 +26,7 @@ namespace FenteLor
 		private static string _tableName;
 
 
-		protected override Meldanix.Data.TableDefinition GetTableDefinition() => _tableDef;
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition() => _tableDef;
 
 		public static class Columns
 		{

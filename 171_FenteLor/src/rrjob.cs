@@ -16,7 +16,7 @@ namespace FenteLor
     public sealed class
         rrjob : DataObject
     {
-        protected override TableDefinition GetTableDefinition() => _tableDef;
+        protected internal override TableDefinition GetTableDefinition() => _tableDef;
 
         /// <summary>
         /// Zero means no key has been assigned yet. SetMaxnumKey relies on this and replaces 0 with

@@ -9,7 +9,7 @@ namespace FenteLor {
     /// </summary>
     [Serializable]
     public sealed class rsaccount : DataObject {
-        protected override TableDefinition GetTableDefinition() {
+        protected internal override TableDefinition GetTableDefinition() {
             return _tableDef;
         }
         private long _rsaccountnum;

@@ -54,7 +54,7 @@ namespace FenteLor
 		#endregion
 
 		#region "Abstract Overrides"
-		protected override TableDefinition GetTableDefinition() {
+		protected internal override TableDefinition GetTableDefinition() {
 			return _tableDef;
 		}
 

@@ -11,7 +11,7 @@ namespace FenteLor
 		private long	_currecptnumui;
 		private long	_curpostinstrnumui;
 
-		protected override Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -23,7 +23,7 @@ namespace FenteLor
 		/// </summary>
 		private long	_usernum;
 
-		protected override Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -18,7 +18,7 @@ namespace FenteLor
 		private long	_instrtypeflags;
 		private long	_pricemodeltypenum;
 
-		protected override Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

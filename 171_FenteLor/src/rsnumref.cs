@@ -34,7 +34,7 @@ namespace FenteLor
         /// it through initTableDef when the type initializes.
         /// </summary>
         [NonSerialized]private static TableDefinition _tableDef = initTableDef();
-        protected override TableDefinition GetTableDefinition() { return _tableDef; }
+        protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
 
         /// <summary>
         /// The string fields start at the library default rather than null, so an object that is

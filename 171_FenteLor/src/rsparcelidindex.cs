@@ -34,7 +34,7 @@ namespace FenteLor
         }
 
         [NonSerialized]private static TableDefinition _tableDef = initTableDef();
-        protected override TableDefinition GetTableDefinition() { return _tableDef; }
+        protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
 
         /// <summary>
         /// A value of 0 marks the key as not yet assigned. SetMaxnumKey relies on this to decide

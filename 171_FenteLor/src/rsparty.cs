@@ -60,7 +60,7 @@ namespace FenteLor
         /// it once through initTableDef.
         /// </summary>
         [NonSerialized]private static TableDefinition _tableDef = initTableDef();
-        protected override TableDefinition GetTableDefinition() { return _tableDef; }
+        protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
 
         /// <summary>
         /// A value of 0 marks the party key as unassigned. SetMaxnumKey fills it only in that

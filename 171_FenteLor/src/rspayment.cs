@@ -22,7 +22,7 @@ namespace FenteLor
         private string _checknumber = Default.ONBASE_DEFAULT_STRING;
         private string _cclastfourdigits = Default.ONBASE_DEFAULT_STRING;
 
-        protected override TableDefinition GetTableDefinition() => _tableDef;
+        protected internal override TableDefinition GetTableDefinition() => _tableDef;
 
         /// <summary>
         /// Typed column handles for building queries. Each handle is created against _tableDef, and

@@ -23,7 +23,7 @@ namespace FenteLor
         private string _landtract = Default.ONBASE_DEFAULT_STRING;
         private string _platname = Default.ONBASE_DEFAULT_STRING;
 
-        protected override TableDefinition GetTableDefinition() => _tableDef;
+        protected internal override TableDefinition GetTableDefinition() => _tableDef;
 
         public static class Columns
         {

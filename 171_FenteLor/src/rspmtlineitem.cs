@@ -53,7 +53,7 @@ namespace FenteLor
 		/// Returns the shared static definition; nothing here builds a per-instance copy, so
 		/// changes to it affect every rspmtlineitem.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

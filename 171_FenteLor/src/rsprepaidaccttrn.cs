@@ -49,7 +49,7 @@ namespace FenteLor
 		/// <summary>
 		/// All instances return the same static definition.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -40,7 +40,7 @@ namespace FenteLor
 		/// <summary>
 		/// Returns the shared definition used by every instance.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

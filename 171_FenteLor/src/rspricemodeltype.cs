@@ -38,7 +38,7 @@ namespace FenteLor
 
 		#region Public Methods
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -81,7 +81,7 @@ namespace FenteLor
 		/// <summary>
 		/// Gets the definition of the table represented by rsProplegaldesc
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 			{
 				return _tableDef;
 			}

@@ -82,7 +82,7 @@ namespace FenteLor
 		/// <summary>
 		/// Gets the definition of the table represented by rsRecinstrtype
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 			{
 				return _tableDef;
 			}

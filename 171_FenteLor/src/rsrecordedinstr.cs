@@ -19,7 +19,7 @@ namespace FenteLor
         /// This returns the single shared definition built by initTableDef, so every instance
         /// reports the same columns and indexes.
         /// </summary>
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -147,7 +147,7 @@ namespace FenteLor
 		/// Returns information about the rsrecorder table
 		/// </summary>
 		/// <returns>Instance of this type's TableDefinition</returns>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			// The definition is built once per type by the static initializer and shared by every
 			// instance, so it must not be altered per record.

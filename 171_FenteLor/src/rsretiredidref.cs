@@ -116,7 +116,7 @@ namespace FenteLor
 		/// Returns information about the rsretiredidref table
 		/// </summary>
 		/// <returns>Instance of this type's TableDefinition</returns>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -192,7 +192,7 @@ namespace FenteLor
         /// </summary>
         #endregion
 
-        protected override TableDefinition GetTableDefinition() {
+        protected internal override TableDefinition GetTableDefinition() {
             // Every instance returns the same shared definition, so nothing may change it after
             // the type is initialized.
             return _tableDef;
@@ -747,7 +747,7 @@ namespace FenteLor
         /// </summary>
         #endregion
 
-        protected override TableDefinition GetTableDefinition() {
+        protected internal override TableDefinition GetTableDefinition() {
             // Shared, static definition. Instances must not modify it.
             return _tableDef;
         }
@@ -1145,7 +1145,7 @@ namespace FenteLor
         /// </summary>
         #endregion
 
-        protected override TableDefinition GetTableDefinition() {
+        protected internal override TableDefinition GetTableDefinition() {
             return _tableDef;
         }
         #endregion
@@ -1573,7 +1573,7 @@ namespace FenteLor
         /// </summary>
         #endregion
 
-        protected override TableDefinition GetTableDefinition() {
+        protected internal override TableDefinition GetTableDefinition() {
             // Shared definition. It places the table and its indexes in DbSpace.Sln, not in the
             // default space.
             return _tableDef;
@@ -2114,7 +2114,7 @@ namespace FenteLor
         /// </summary>
         #endregion
 
-        protected override TableDefinition GetTableDefinition() {
+        protected internal override TableDefinition GetTableDefinition() {
             // Shared definition, placed in DbSpace.Sln.
             return _tableDef;
         }

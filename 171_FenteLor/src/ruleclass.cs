@@ -70,7 +70,7 @@ namespace FenteLor {
         #endregion
 
         #region Accessors
-        protected override TableDefinition GetTableDefinition() {
+        protected internal override TableDefinition GetTableDefinition() {
             return _tableDef;
         }
         public long ruleclassnum {

@@ -49,7 +49,7 @@ namespace FenteLor {
         #endregion
 
         #region Accessors
-        protected override TableDefinition GetTableDefinition() {
+        protected internal override TableDefinition GetTableDefinition() {
             return _tableDef;
         }
         public long functionnum {

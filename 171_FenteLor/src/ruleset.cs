@@ -27,7 +27,7 @@ namespace FenteLor
         private long _rsversionnum;
         private static string _tableName;
 
-        protected override TableDefinition GetTableDefinition() { return _tableDef; }
+        protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
 
         public long rulesetnum
         {

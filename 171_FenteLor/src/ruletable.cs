@@ -18,7 +18,7 @@ namespace FenteLor
       /// Returns the shared static definition built once per type, so every instance describes the
       /// same table.
       /// </summary>
-      protected override Meldanix.Data.TableDefinition GetTableDefinition()
+      protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
       {
          return _tableDef;
       }

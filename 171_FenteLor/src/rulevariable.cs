@@ -12,7 +12,7 @@ namespace FenteLor
    [Serializable]
    public sealed class rulevariable : Meldanix.Data.DataObject
    {
-      protected override Meldanix.Data.TableDefinition GetTableDefinition()
+      protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
       {
          return _tableDef;
       }

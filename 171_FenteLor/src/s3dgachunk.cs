@@ -50,7 +50,7 @@ namespace FenteLor {
 			public const string MISSINGCHECKSUMS = "missingchecksums";
 		}
 
-		protected override TableDefinition GetTableDefinition() {
+		protected internal override TableDefinition GetTableDefinition() {
 			return _tableDef;
 		}
 

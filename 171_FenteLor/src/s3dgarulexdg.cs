@@ -52,7 +52,7 @@ namespace FenteLor
         private long _diskgroupnum = 0;
         private static String _tableName;
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -61,7 +61,7 @@ namespace FenteLor
         private DateTime _endcriteria = FenteLor.Common.Default.ONBASE_DEFAULT_DATETIME;
         private static String _tableName;
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -67,7 +67,7 @@ namespace FenteLor
         private DateTime _lastactivity = FenteLor.Common.Default.ONBASE_DEFAULT_DATETIME;
         private static String _tableName;
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

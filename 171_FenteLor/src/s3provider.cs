@@ -88,7 +88,7 @@ namespace FenteLor
         private string _s3region = FenteLor.Common.Default.ONBASE_DEFAULT_STRING;
         private static String _tableName;
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -151,7 +151,7 @@ namespace FenteLor
         /// Gets the table definition object that contains information about the table this class maps to.
         /// </summary>
         /// <returns>The TableDefinition object for this class.</returns>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

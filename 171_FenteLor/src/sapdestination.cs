@@ -612,7 +612,7 @@ namespace FenteLor
         /// <summary>
         /// Always returns the one static definition, never a per-instance copy.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
 			return _tableDef;
         }

@@ -398,7 +398,7 @@ namespace FenteLor
         /// <summary>
         /// Always returns the shared static definition.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
 			return _tableDef;
         }

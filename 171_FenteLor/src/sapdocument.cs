@@ -19,7 +19,7 @@ namespace FenteLor
     private long _retentionactive;
     private static string _tableName;
     
-    protected override TableDefinition GetTableDefinition() => _tableDef;
+    protected internal override TableDefinition GetTableDefinition() => _tableDef;
 
     /// <summary>
     /// Gets or Sets the value of ArchivelinkDocnum

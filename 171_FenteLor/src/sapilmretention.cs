@@ -333,7 +333,7 @@ namespace FenteLor
         /// Gets the TableDefinition for this row.
         /// </summary>
         /// <returns>The TableDefinition.</returns>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // Every instance hands back the one static definition, so changes to it would affect
             // all rows of this type.

@@ -110,7 +110,7 @@ namespace FenteLor
         /// Gets the TableDefinition for this row.
         /// </summary>
         /// <returns>The TableDefinition.</returns>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -122,7 +122,7 @@ namespace FenteLor
         /// </summary>
         [NonSerialized]
         private static TableDefinition _tableDef = initTableDef();
-        protected override TableDefinition GetTableDefinition() => _tableDef;
+        protected internal override TableDefinition GetTableDefinition() => _tableDef;
 
         #endregion
 

@@ -56,7 +56,7 @@ namespace FenteLor
 
         [NonSerialized]
         private static TableDefinition _tableDef = initTableDef();
-        protected override TableDefinition GetTableDefinition() => _tableDef;
+        protected internal override TableDefinition GetTableDefinition() => _tableDef;
 
         #endregion
 

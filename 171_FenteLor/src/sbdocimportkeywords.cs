@@ -53,7 +53,7 @@ namespace FenteLor {
             public const string NORMKEYVALUE = "normkeyvalue";
         }
 
-        protected override TableDefinition GetTableDefinition() {
+        protected internal override TableDefinition GetTableDefinition() {
             return _tableDef;
         }
 

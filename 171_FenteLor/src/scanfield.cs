@@ -54,7 +54,7 @@ namespace FenteLor
         /// Every instance returns the same shared static definition, so the schema is built only
         /// once per process.
         /// </summary>
-        protected override TableDefinition GetTableDefinition() 
+        protected internal override TableDefinition GetTableDefinition() 
         { 
             return _tableDef; 
         } 

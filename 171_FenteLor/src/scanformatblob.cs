@@ -77,7 +77,7 @@ namespace FenteLor
 		/// enabling use in a query where templating is required.
 		/// </summary>
 		/// <returns>TableDefinition object for this DataObject type</returns>
-		protected override TableDefinition GetTableDefinition() {
+		protected internal override TableDefinition GetTableDefinition() {
 			return _tableDef;
 		}
 

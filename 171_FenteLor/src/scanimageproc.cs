@@ -63,7 +63,7 @@ namespace FenteLor
 			public const string YVAL3 = "yval3";
 		}
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

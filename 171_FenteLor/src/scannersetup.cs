@@ -18,7 +18,7 @@ namespace FenteLor
     /// Every instance returns the one shared static definition built by initTableDef, so changes to
     /// it affect all rows.
     /// </summary>
-    protected override global::Meldanix.Data.TableDefinition GetTableDefinition()
+    protected internal override global::Meldanix.Data.TableDefinition GetTableDefinition()
     {
       return _tableDef;
     }

@@ -103,7 +103,7 @@ namespace FenteLor
         /// <returns>
         /// The table definition.
         /// </returns>
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             // Every instance returns the same object built once by initTableDef.
             return _tableDef;

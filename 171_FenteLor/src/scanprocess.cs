@@ -59,7 +59,7 @@ namespace FenteLor
         /// <returns>
         /// The table definition.
         /// </returns>
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             // All instances share this single definition.
             return _tableDef;

@@ -54,7 +54,7 @@ namespace FenteLor
         /// <returns>
         /// The table definition.
         /// </returns>
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -15,7 +15,7 @@ namespace FenteLor
         /// Returns the single static definition built by initTableDef, so every instance shares the
         /// same columns, key and index.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -11,7 +11,7 @@ namespace FenteLor
         /// </summary>
         private static string _tableName;
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -30,7 +30,7 @@ namespace FenteLor
 		/// <summary>
 		/// Returns the table definition to use with this data object instance
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			// Every instance returns the same shared static definition, so per-row state must
 			// never be kept in it.

@@ -37,7 +37,7 @@ namespace FenteLor
 		/// <summary>
 		/// Returns the table definition to use with this data object instance
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			// The shared static definition is returned for every instance.
 			return _tableDef;

@@ -27,7 +27,7 @@ namespace FenteLor
         /// <summary>
         /// The same shared definition is returned for every instance.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

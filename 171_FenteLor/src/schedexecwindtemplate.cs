@@ -34,7 +34,7 @@ public sealed class schedexecwindtemplate : DataObject
     private static TableDefinition _tableDef = initTableDef();
     private static String _tableName;
 
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
         return _tableDef;
     }

@@ -25,7 +25,7 @@ public sealed class schedfolderorphans : DataObject
     private static TableDefinition _tableDef = initTableDef();
     private static String _tableName;
 
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
         return _tableDef;
     }

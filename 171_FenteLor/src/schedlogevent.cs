@@ -366,7 +366,7 @@ namespace FenteLor
         /// is initalized via the static constructor if the class.
         /// </summary>
         /// <returns>The table definition.</returns>
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             // Every instance returns the same shared definition object, so nothing should mutate
             // it per instance.

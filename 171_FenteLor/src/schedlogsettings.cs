@@ -122,7 +122,7 @@ namespace FenteLor
         /// is initalized via the static constructor if the class.
         /// </summary>
         /// <returns>The table definition.</returns>
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

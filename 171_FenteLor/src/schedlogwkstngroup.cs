@@ -20,7 +20,7 @@ private long _retaindays;
 private long _flags;
 private static string _tableName;
 
-protected override TableDefinition GetTableDefinition() {
+protected internal override TableDefinition GetTableDefinition() {
 	return _tableDef;
 }
 

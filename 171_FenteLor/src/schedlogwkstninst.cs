@@ -33,7 +33,7 @@ private long _processid;
 private long _peakseverity;
 private static string _tableName;
 
-protected override TableDefinition GetTableDefinition() {
+protected internal override TableDefinition GetTableDefinition() {
 	return _tableDef;
 }
 

@@ -15,7 +15,7 @@ private long _purgetype;
 private long _flags;
 private static string _tableName;
 
-protected override TableDefinition GetTableDefinition() {
+protected internal override TableDefinition GetTableDefinition() {
 	return _tableDef;
 }
 

@@ -15,7 +15,7 @@ namespace FenteLor
         /// Hands back the one static definition that every instance shares, built once in
         /// initTableDef. Nothing in this class changes it afterward.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

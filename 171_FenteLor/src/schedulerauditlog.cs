@@ -23,7 +23,7 @@ namespace FenteLor
         private static readonly TableDefinition _tableDef = initTableDef();
 
         #endregion member variables
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

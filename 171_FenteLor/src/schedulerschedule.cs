@@ -185,7 +185,7 @@ namespace FenteLor
         /// <summary>
         ///  Returns the TableDefinition for this object
         /// </summary>
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             // Returns the single static definition built once by initTableDef, so every instance
             // shares it.

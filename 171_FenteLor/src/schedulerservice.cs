@@ -81,7 +81,7 @@ namespace FenteLor
 		/// Every instance returns the one static definition, so the schema is never rebuilt for
 		/// each row.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -95,7 +95,7 @@ namespace FenteLor
 		#endregion
 
 		#region Public Properties
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -34,7 +34,7 @@ namespace FenteLor
         [NonSerialized]
         private static TableDefinition _tableDef = schedulertaskxschedule.initTableDef();
         
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef ;
         }

@@ -35,7 +35,7 @@ namespace FenteLor
         [NonSerialized]
         private static TableDefinition _tableDef = schedulerworkerpool.initTableDef();
         
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef ;
         }

@@ -43,7 +43,7 @@ namespace FenteLor
         [NonSerialized]
         private static TableDefinition _tableDef = scheduletemplate.initTableDef();
         
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef ;
         }

@@ -68,7 +68,7 @@ namespace FenteLor {
 			public const string CHECKAMOUNT ="checkamount";
 			public const string CLAIMCOUNT ="claimcount";
 		}
-		protected override TableDefinition GetTableDefinition() {
+		protected internal override TableDefinition GetTableDefinition() {
 			return _tableDef;
 		}
 		public long splitcheckinnum {
@@ -326,7 +326,7 @@ namespace FenteLor {
 			public const string CLAIMCOUNT ="claimcount";
 			public const string SPLITCHECKINNUM ="splitcheckinnum";
 		}
-		protected override TableDefinition GetTableDefinition() {
+		protected internal override TableDefinition GetTableDefinition() {
 			return _tableDef;
 		}
 		public long splitcheckoutnum {
@@ -568,7 +568,7 @@ namespace FenteLor {
 			public const string DEPCOLUMNNUMBER ="depcolumnnumber";
 			public const string DEPVALUE ="depvalue";
 		}
-		protected override TableDefinition GetTableDefinition() {
+		protected internal override TableDefinition GetTableDefinition() {
 			return _tableDef;
 		}
 		public long rcmsplitdepsegnum {

@@ -15,7 +15,7 @@ namespace FenteLor
       /// writes the same string.
       /// </summary>
       private static string _tableName;
-      protected override Meldanix.Data.TableDefinition GetTableDefinition()
+      protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
       {
           return _tableDef;
       }

@@ -14,7 +14,7 @@ namespace FenteLor
       /// Cached on first read of TableName; concurrent first reads all store the same class name.
       /// </summary>
       private static string _tableName;
-      protected override Meldanix.Data.TableDefinition GetTableDefinition()
+      protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
       {
           return _tableDef;
       }

@@ -50,7 +50,7 @@ namespace FenteLor
 		private long _flags;
 		private static string _tableName;
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -108,7 +108,7 @@ namespace FenteLor {
             public const string CRYPTOTYPE = "cryptotype";
         }
 
-        protected override TableDefinition GetTableDefinition() {
+        protected internal override TableDefinition GetTableDefinition() {
             return _tableDef;
         }
 

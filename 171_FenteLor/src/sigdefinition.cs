@@ -20,7 +20,7 @@ namespace FenteLor
 		public sigdefinition()
 		{ }
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -20,7 +20,7 @@ namespace FenteLor
 		public sigfield()
 		{ }
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -18,7 +18,7 @@ namespace FenteLor
 		public sigfiledesc()
 		{ }
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

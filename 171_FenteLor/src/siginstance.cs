@@ -24,7 +24,7 @@ namespace FenteLor
 		public siginstance()
 		{ }
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

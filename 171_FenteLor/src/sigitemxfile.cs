@@ -17,7 +17,7 @@ namespace FenteLor
 		public sigitemxfile()
 		{ }
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

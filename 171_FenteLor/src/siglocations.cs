@@ -68,7 +68,7 @@ namespace FenteLor
         private long _sigflags;               
         private long _seqnum;              //key  
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

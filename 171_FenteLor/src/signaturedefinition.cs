@@ -68,7 +68,7 @@ namespace FenteLor
         private string _sigtext           = Default.ONBASE_DEFAULT_STRING;   
         private long _siglocationnum;            
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

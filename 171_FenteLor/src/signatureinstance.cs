@@ -18,7 +18,7 @@ namespace FenteLor
         /// Every instance returns the same static definition, so nothing should change it after a
         /// row is created.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -17,7 +17,7 @@ namespace FenteLor
         /// <summary>
         /// Returns the single static definition built when the type is first used.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -17,7 +17,7 @@ namespace FenteLor
         /// <summary>
         /// Every instance shares the one static definition.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -19,7 +19,7 @@ namespace FenteLor
   {
     #region Data Access Layer
 
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
       return _tableDef;
     }

@@ -42,7 +42,7 @@ namespace FenteLor
 		/// Every instance returns the one static definition, so changes to it are seen by all rows
 		/// of this table.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -85,7 +85,7 @@ namespace FenteLor
 
         static string _tableName;
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

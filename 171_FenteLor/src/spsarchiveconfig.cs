@@ -12,7 +12,7 @@ namespace FenteLor
 	public sealed class spsarchiveconfig : DataObject
 	{
 		#region Replication Code
-		protected override Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 		{
             return _tableDef;
 		}

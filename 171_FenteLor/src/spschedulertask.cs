@@ -26,7 +26,7 @@ namespace FenteLor
         private long _schedtasknum;
         private long _sptimernum;
         private static string _tableName;
-        protected override TableDefinition GetTableDefinition() => 
+        protected internal override TableDefinition GetTableDefinition() => 
             _tableDef;
 
         public long schedtasknum

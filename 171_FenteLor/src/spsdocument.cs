@@ -118,7 +118,7 @@ namespace FenteLor
         /// <summary>
         /// Every instance returns the one shared static definition. No per-instance copy is built.
         /// </summary>
-        protected sealed override TableDefinition GetTableDefinition()
+        protected internal sealed override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

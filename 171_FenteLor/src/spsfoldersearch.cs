@@ -82,7 +82,7 @@ namespace FenteLor
 
         #region GetTableDefinition
 
-        protected sealed override TableDefinition GetTableDefinition()
+        protected internal sealed override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

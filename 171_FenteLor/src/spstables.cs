@@ -18,7 +18,7 @@ namespace FenteLor
         private string _spsfieldtype = FenteLor.Common.Default.ONBASE_DEFAULT_STRING;
         private static string _tableName;
 
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }
@@ -220,7 +220,7 @@ namespace FenteLor
         private string _fieldvalue = FenteLor.Common.Default.ONBASE_DEFAULT_STRING;
         private static string _tableName;
 
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }
@@ -364,7 +364,7 @@ namespace FenteLor
         private System.DateTime _lastrundate = FenteLor.Common.Default.ONBASE_DEFAULT_DATETIME;
         private static string _tableName;
 
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }
@@ -569,7 +569,7 @@ namespace FenteLor
         private long _flags;
         private static string _tableName;
 
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

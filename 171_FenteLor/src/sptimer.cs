@@ -47,7 +47,7 @@ namespace FenteLor
         private long _active;
         private long _obblobnum;
         private static string _tableName;
-        protected override TableDefinition GetTableDefinition() => 
+        protected internal override TableDefinition GetTableDefinition() => 
             _tableDef;
 
         public long sptimernum

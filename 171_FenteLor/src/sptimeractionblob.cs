@@ -33,7 +33,7 @@ namespace FenteLor
         /// </summary>
         private string _obblobdata = Default.ONBASE_DEFAULT_STRING;
         private static string _tableName;
-        protected override TableDefinition GetTableDefinition() => 
+        protected internal override TableDefinition GetTableDefinition() => 
             _tableDef;
 
         public long obblobnum

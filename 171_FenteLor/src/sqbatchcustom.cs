@@ -94,7 +94,7 @@ namespace FenteLor
 
 		#endregion MEMBERS
 
-		protected override TableDefinition GetTableDefinition() {
+		protected internal override TableDefinition GetTableDefinition() {
 			return _tableDef;
 		}
 

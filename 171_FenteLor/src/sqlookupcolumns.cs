@@ -81,7 +81,7 @@ namespace FenteLor
 
 		#endregion MEMBERS
 
-		protected override TableDefinition GetTableDefinition() {
+		protected internal override TableDefinition GetTableDefinition() {
 			return _tableDef;
 		}
 

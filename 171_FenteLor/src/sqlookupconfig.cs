@@ -36,7 +36,7 @@ namespace FenteLor {
         /// Returns the one static definition built by initTableDef, so every instance shares the
         /// same column and index layout.
         /// </summary>
-        protected override TableDefinition GetTableDefinition() {
+        protected internal override TableDefinition GetTableDefinition() {
             return _tableDef;
         }
 

@@ -22,7 +22,7 @@ namespace FenteLor {
         private long _sqlookupnum;
         private static string _tableName;
 
-        protected override TableDefinition GetTableDefinition() {
+        protected internal override TableDefinition GetTableDefinition() {
             return _tableDef;
         }
 

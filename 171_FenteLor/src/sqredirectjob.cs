@@ -13,7 +13,7 @@ namespace FenteLor
         /// Every instance returns the same static definition, built once when the type is first
         /// used, so the columns and indexes are shared and never rebuilt per object.
         /// </summary>
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

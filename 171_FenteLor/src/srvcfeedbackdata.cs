@@ -9,7 +9,7 @@ namespace FenteLor
     {
         #region Data Object Abstract Methods
 
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -29,7 +29,7 @@ namespace FenteLor
 		/// <summary>
 		/// TableDefinition for caching
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

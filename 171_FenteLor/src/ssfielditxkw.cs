@@ -53,7 +53,7 @@ namespace FenteLor
             public const string SSFIELDID = "ssfieldid";
             public const string SSFIELDNAME = "ssfieldname";
         }
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

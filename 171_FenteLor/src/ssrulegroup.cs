@@ -105,7 +105,7 @@ namespace FenteLor
 		/// <summary>
 		/// More efficient version of GetTableDefinition which is required to build a DataObject
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -269,7 +269,7 @@ namespace FenteLor {
             return result;
         }
 
-        protected override TableDefinition GetTableDefinition() {
+        protected internal override TableDefinition GetTableDefinition() {
             return _tableDef;
         }
         

@@ -125,7 +125,7 @@ namespace FenteLor
 		/// Every instance returns the one shared static definition. Treat it as read-only, because
 		/// a change through one record would be seen by all.
 		/// </summary>
-		protected override Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -45,7 +45,7 @@ namespace FenteLor
 		/// <summary>
 		/// Every instance returns the one shared static definition.
 		/// </summary>
-		protected override Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -76,7 +76,7 @@ namespace FenteLor
 		/// <summary>
 		/// Every instance returns the same shared definition, which is built once per type.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 		    return _tableDef;
 		}

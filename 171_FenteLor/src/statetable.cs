@@ -47,7 +47,7 @@ namespace FenteLor
             public const string STATEABBR = "stateabbr";
         }
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -80,7 +80,7 @@ namespace FenteLor
             public const string TARGETSIDE = "targetside";
         }
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -52,7 +52,7 @@ namespace FenteLor
             public const string OBBLOBNUM = "obblobnum";
         }
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

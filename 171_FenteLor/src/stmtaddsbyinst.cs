@@ -25,7 +25,7 @@ namespace FenteLor {
 
 
 		#region "Class Interface"
-		protected override TableDefinition GetTableDefinition() {
+		protected internal override TableDefinition GetTableDefinition() {
 			return _tableDef;
 		}
 

@@ -63,7 +63,7 @@ namespace FenteLor
         /// <summary>
         /// Gets the Table Definition.
         /// </summary>
-        protected override TableDefinition GetTableDefinition() => _tableDef;
+        protected internal override TableDefinition GetTableDefinition() => _tableDef;
 
         /// <summary>
         /// The three fields are the whole row. All of them are longs and start at zero until the

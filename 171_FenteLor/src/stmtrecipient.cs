@@ -232,7 +232,7 @@ namespace FenteLor
         /// <summary>
         /// Gets the Table Definition.
         /// </summary>
-        protected override TableDefinition GetTableDefinition() => _tableDef;
+        protected internal override TableDefinition GetTableDefinition() => _tableDef;
 
         private long _recipientnum;
         /// <summary>

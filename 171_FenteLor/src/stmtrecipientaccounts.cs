@@ -17,7 +17,7 @@ namespace FenteLor
         /// The definition is built once per type in a static initializer and shared by every
         /// instance, so nothing here may depend on instance state.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -17,7 +17,7 @@ namespace FenteLor
         /// Returns the shared definition built once by initTableDef; the table has no primary key
         /// column and no index.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

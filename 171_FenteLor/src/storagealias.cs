@@ -15,7 +15,7 @@ namespace FenteLor
 	public sealed class storagealias: DataObject
 	{
 		#region Base Class Members
-		protected override Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

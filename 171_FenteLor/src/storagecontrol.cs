@@ -14,7 +14,7 @@ namespace FenteLor
 	public sealed class storagecontrol: DataObject
 	{
 		#region Base Class Members
-		protected override Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

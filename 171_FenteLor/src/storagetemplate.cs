@@ -13,7 +13,7 @@ namespace FenteLor
     [Serializable]
     public sealed class storagetemplate : DataObject
     {
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             // This returns the shared static definition, so every instance has the same layout.
             return _tableDef;

@@ -21,7 +21,7 @@ namespace FenteLor
     /// Every instance returns the same static definition, so the columns and indexes must not be
     /// changed through this reference.
     /// </summary>
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
       return _tableDef;
     }

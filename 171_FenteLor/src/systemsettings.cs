@@ -35,7 +35,7 @@ namespace FenteLor
         #endregion static metadata
 
         #region instance metadata
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

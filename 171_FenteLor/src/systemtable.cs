@@ -53,7 +53,7 @@ namespace FenteLor
         /// This returns the single static definition built by initTableDef. Every instance shares
         /// it, so changing it affects all systemtable objects.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -299,7 +299,7 @@ namespace FenteLor {
         /// Returns the shared definition rather than building a new one, so every row object
         /// reports the same layout.
         /// </summary>
-        protected override Meldanix.Data.TableDefinition GetTableDefinition() {
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition() {
                     return _tableDef;
         }
 

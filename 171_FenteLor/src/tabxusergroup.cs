@@ -122,7 +122,7 @@ namespace FenteLor {
             return result;
         }
 
-        protected override TableDefinition GetTableDefinition() {
+        protected internal override TableDefinition GetTableDefinition() {
             return _tableDef;
         }
 

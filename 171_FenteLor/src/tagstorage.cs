@@ -12,7 +12,7 @@ namespace FenteLor
     [Serializable]
     public sealed class tagstorage : DataObject
     {
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             // This returns the shared static definition, so every instance has the same layout.
             return _tableDef;

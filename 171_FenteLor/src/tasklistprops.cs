@@ -22,7 +22,7 @@ namespace FenteLor
 		/// DataObject represented by this class
 		/// </summary>
 		/// <returns>An instance of Meldanix.Data.TableDefinition</returns>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

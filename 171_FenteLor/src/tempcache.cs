@@ -37,7 +37,7 @@ namespace FenteLor
 
     #region Data Object
 
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
       return _tableDef;
     }

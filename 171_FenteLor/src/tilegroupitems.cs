@@ -54,7 +54,7 @@ namespace FenteLor
         /// Implements the base <see cref="DataObject"/>s abstract method that gets the <see cref="TableDefinition"/> for the DataObject.
         /// </summary>
         /// <returns>Returns the <see cref="TableDefinition"/> for the DataObject.</returns>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // Returns the one static definition that every instance shares, so nothing per
             // instance should ever change it.

@@ -29,7 +29,7 @@ namespace FenteLor
         /// Implements the base <see cref="DataObject"/>s abstract method that gets the <see cref="TableDefinition"/> for the DataObject.
         /// </summary>
         /// <returns>Returns the <see cref="TableDefinition"/> for the DataObject.</returns>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // Returns the shared static definition; every instance sees the same one.
             return _tableDef;

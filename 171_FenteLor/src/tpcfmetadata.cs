@@ -113,7 +113,7 @@ namespace FenteLor {
         [NonSerialized]
         private static TableDefinition _tableDef = initTableDef();
         private static string _tableName = null;
-        protected override TableDefinition GetTableDefinition() {
+        protected internal override TableDefinition GetTableDefinition() {
             return _tableDef;
         }
 

@@ -52,7 +52,7 @@ namespace FenteLor
 		/// This method is part of the DataObject inheritance and should not be called.
 		/// </summary>
 		/// <returns>A TableDefinition containing the columns needed to persist this object to the database.</returns>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

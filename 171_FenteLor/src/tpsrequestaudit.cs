@@ -44,7 +44,7 @@ namespace FenteLor
         /// Every instance returns the one shared definition, so changing a column here changes it
         /// for all tpsrequestaudit objects.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

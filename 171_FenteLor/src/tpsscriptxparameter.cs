@@ -35,7 +35,7 @@ public sealed class tpsscriptxparameter : DataObject
 
    #region DataObject members
 
-   protected override TableDefinition GetTableDefinition() { return _tableDef; }
+   protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
 
    #endregion
    

@@ -32,7 +32,7 @@ public sealed class tpsscriptxscreenshot : DataObject
 
    #region DataObject members
 
-   protected override TableDefinition GetTableDefinition() { return _tableDef; }
+   protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
 
    #endregion
    

@@ -38,7 +38,7 @@ public sealed class tpsscriptxusergroup : DataObject
 
    #region DataObject members
 
-   protected override TableDefinition GetTableDefinition() { return _tableDef; }
+   protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
 
    #endregion
    

@@ -53,7 +53,7 @@ public sealed class tpsstudioexecaudit : DataObject
 
    #region DataObject members
 
-   protected override TableDefinition GetTableDefinition() { return _tableDef; }
+   protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
 
    #endregion
    

@@ -31,7 +31,7 @@ public sealed class tpssystemsettings : DataObject
 
    #region DataObject members
 
-   protected override TableDefinition GetTableDefinition() { return _tableDef; }
+   protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
 
    #endregion
    

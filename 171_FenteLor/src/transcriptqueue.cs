@@ -218,7 +218,7 @@ namespace FenteLor
                 return _tableName;
             }
         }
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

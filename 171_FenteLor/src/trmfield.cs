@@ -108,7 +108,7 @@ namespace FenteLor
         /// No initializer. TableName fills this on first read.
         /// </summary>
         private static string _tableName;
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

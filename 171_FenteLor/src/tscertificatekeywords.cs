@@ -12,7 +12,7 @@ namespace FenteLor
     public sealed class tscertificatekeywords :
         DataObject
     {
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

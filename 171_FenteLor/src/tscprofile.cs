@@ -61,7 +61,7 @@ namespace FenteLor
         private long _maxresults;
         private long _evmsetnum;
         private static string _tableName;
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -11,7 +11,7 @@ namespace FenteLor
     public sealed class tsnotifications :
         DataObject
     {
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -31,7 +31,7 @@ namespace FenteLor
         private long _authornum;
         // End member variables
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

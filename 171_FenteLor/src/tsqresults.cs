@@ -34,7 +34,7 @@ namespace FenteLor
         private long _feedbackviewed;
         // End member variables
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -47,7 +47,7 @@ namespace FenteLor
         private string _tags = Default.BELVIZA_DEFAULT_STRING;
         // End member variables
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

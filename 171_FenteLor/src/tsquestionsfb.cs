@@ -26,7 +26,7 @@ namespace FenteLor
         private string _feedbacktext = Default.BELVIZA_DEFAULT_STRING;
         // End member variables
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -26,7 +26,7 @@ namespace FenteLor
         /// <summary>
         /// Returns the shared static definition, so every instance reports the same table layout.
         /// </summary>
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return (_tableDef);
         }

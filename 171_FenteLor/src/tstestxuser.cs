@@ -25,7 +25,7 @@ namespace FenteLor
         /// <summary>
         /// Every instance returns the same shared definition.
         /// </summary>
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return (_tableDef);
         }

@@ -16,7 +16,7 @@ namespace FenteLor
         /// <summary>
         /// Every instance returns the same static definition, built once when the type initializes.
         /// </summary>
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -13,7 +13,7 @@ namespace FenteLor
         private long _ufdatasetnum;
         private static string _tableName;
 
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -28,7 +28,7 @@ namespace FenteLor
         /// <summary>
         /// Every instance shares the one static definition, so nothing per instance may change it.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

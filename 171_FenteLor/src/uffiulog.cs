@@ -70,7 +70,7 @@ namespace FenteLor
         /// <summary>
         /// Gets the underlying table definition for the <see cref="uffiulog"/> schema object.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -52,7 +52,7 @@ namespace FenteLor
         /// <summary>
         /// Gets the underlying table definition for the <see cref="ufform"/> schema object.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

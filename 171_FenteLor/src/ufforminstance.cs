@@ -32,7 +32,7 @@ namespace FenteLor
 		/// Every instance returns the same static definition, so the table layout is shared by
 		/// every row object of this type.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -36,7 +36,7 @@ namespace FenteLor
 		/// <summary>
 		/// All instances share one static definition.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -29,7 +29,7 @@ namespace FenteLor
 		/// <summary>
 		/// Every instance returns the single static table definition.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -10,7 +10,7 @@ namespace FenteLor {
 	[Serializable]
 	public sealed class uflog : DataObject {
 		#region TableDefintion
-		protected override TableDefinition GetTableDefinition() { return _tableDef; }
+		protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
 		#endregion
 
 		#region Columns

@@ -81,7 +81,7 @@ namespace FenteLor
     private static string _tableName;
 
     /// <inheritdoc />
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
       // Every instance returns the same shared definition, so nothing here may hold per-row state.
       return _tableDef;

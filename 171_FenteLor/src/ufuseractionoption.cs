@@ -84,7 +84,7 @@ namespace FenteLor
     private static string _tableName;
 
     /// <inheritdoc />
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
       return _tableDef;
     }

@@ -99,7 +99,7 @@ namespace FenteLor
     private static string _tableName;
 
     /// <inheritdoc />
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
       // All instances share this one definition, so it must not carry per-row state.
       return _tableDef;

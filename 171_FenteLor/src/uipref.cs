@@ -177,7 +177,7 @@ namespace FenteLor {
         /// </summary>
         private System.DateTime _revisiondate = Default.ONBASE_DEFAULT_DATETIME;
 
-        protected override TableDefinition GetTableDefinition() {
+        protected internal override TableDefinition GetTableDefinition() {
             return _tableDef;
         }
 

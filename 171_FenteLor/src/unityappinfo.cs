@@ -21,7 +21,7 @@ namespace FenteLor
         /// Returns the table definition for unityappinfo.
         /// </summary>
         /// <returns>The table definition</returns>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // The definition is built once per process by the static initializer, so every
             // instance shares it; changes to column or index settings apply to all rows of this

@@ -21,7 +21,7 @@ namespace FenteLor
         /// Returns the table definition for unityassemblyinfo.
         /// </summary>
         /// <returns>The table definition</returns>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -21,7 +21,7 @@ namespace FenteLor
         /// Returns the table definition for unityassemblyref.
         /// </summary>
         /// <returns>The table definition</returns>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // The definition is shared by every instance through the static initializer.
             return _tableDef;

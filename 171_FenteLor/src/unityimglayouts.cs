@@ -28,7 +28,7 @@ namespace FenteLor
 		private long _selectedlayout = (long)0;
 		private static string _tableName = null;
 		/// <summary>Provide access to the table definition object. For internal use.</summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -32,7 +32,7 @@ namespace FenteLor
 		private string _unityprojectguid = Default.ONBASE_DEFAULT_STRING;
 		private static string _tableName = null;
 		/// <summary>Provide access to the table definition object. For internal use.</summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -20,7 +20,7 @@ namespace FenteLor
 		/// Returns the definition shared by every instance, which is built once when the type is
 		/// first used.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -49,7 +49,7 @@ namespace FenteLor {
         public unitysourcedata() {
         }
         
-        protected override TableDefinition GetTableDefinition() {
+        protected internal override TableDefinition GetTableDefinition() {
             return _tableDef;
         }
         

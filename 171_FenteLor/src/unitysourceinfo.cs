@@ -24,7 +24,7 @@ namespace FenteLor {
         public unitysourceinfo() {
         }
         
-        protected override TableDefinition GetTableDefinition() {
+        protected internal override TableDefinition GetTableDefinition() {
             return _tableDef;
         }
         

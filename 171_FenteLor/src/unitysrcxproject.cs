@@ -31,7 +31,7 @@ namespace FenteLor {
         public unitysrcxproject() {
         }
         
-        protected override TableDefinition GetTableDefinition() {
+        protected internal override TableDefinition GetTableDefinition() {
             return _tableDef;
         }
         

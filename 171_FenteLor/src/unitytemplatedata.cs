@@ -38,7 +38,7 @@ namespace FenteLor {
         public unitytemplatedata() {
         }
         
-        protected override TableDefinition GetTableDefinition() {
+        protected internal override TableDefinition GetTableDefinition() {
             return _tableDef;
         }
         

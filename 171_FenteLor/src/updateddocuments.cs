@@ -26,7 +26,7 @@ namespace FenteLor {
         public updateddocuments() {
         }
         
-        protected override TableDefinition GetTableDefinition() {
+        protected internal override TableDefinition GetTableDefinition() {
             return _tableDef;
         }
         

@@ -79,7 +79,7 @@ namespace FenteLor
             set { setFieldIfDifferent(ref _datemodified, value, ColumnNames.DATEMODIFIED); }
         }
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

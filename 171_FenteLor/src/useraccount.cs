@@ -75,7 +75,7 @@ namespace FenteLor
     /// <summary>
     /// Every instance returns the same shared definition that was built once per process.
     /// </summary>
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
         return _tableDef;
     }

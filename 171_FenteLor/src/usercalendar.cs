@@ -45,7 +45,7 @@ namespace FenteLor {
         /// This returns the shared static definition, so every instance reports the same columns
         /// and indexes.
         /// </summary>
-        protected override TableDefinition GetTableDefinition() {
+        protected internal override TableDefinition GetTableDefinition() {
             return _tableDef;
         }
         

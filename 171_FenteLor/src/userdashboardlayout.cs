@@ -62,7 +62,7 @@ public sealed class userdashboardlayout : Meldanix.Data.DataObject {
      public userdashboardlayout() : base() {
      }
      private static string _tableName;
-     protected override TableDefinition GetTableDefinition() {
+     protected internal override TableDefinition GetTableDefinition() {
           return _tableDef;
      }
 

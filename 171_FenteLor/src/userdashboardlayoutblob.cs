@@ -42,7 +42,7 @@ public sealed class userdashboardlayoutblob : Meldanix.Data.DataObject {
      public userdashboardlayoutblob() : base() {
      }
      private static string _tableName;
-     protected override TableDefinition GetTableDefinition() {
+     protected internal override TableDefinition GetTableDefinition() {
           return _tableDef;
      }
 

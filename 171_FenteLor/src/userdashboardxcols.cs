@@ -71,7 +71,7 @@ public sealed class userdashboardxcols : Meldanix.Data.DataObject {
      public userdashboardxcols() : base() {
      }
      private static string _tableName;
-     protected override TableDefinition GetTableDefinition() {
+     protected internal override TableDefinition GetTableDefinition() {
           return _tableDef;
      }
 

@@ -10,7 +10,7 @@ namespace FenteLor
         private static Meldanix.Data.TableDefinition _tableDef = initTableDef();
 
          ///<summary>Member function for GetTableDefinition</summary>
-        protected override Meldanix.Data.TableDefinition GetTableDefinition() {
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition() {
             // Returns the definition built once by initTableDef when the type is first used, so
             // every instance shares the same column and index metadata.
             return _tableDef;

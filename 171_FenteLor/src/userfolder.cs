@@ -10,7 +10,7 @@ namespace FenteLor
         private static Meldanix.Data.TableDefinition _tableDef = initTableDef();
 
          ///<summary>Member function for GetTableDefinition</summary>
-        protected override Meldanix.Data.TableDefinition GetTableDefinition() {
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition() {
             return _tableDef;
         }
 

@@ -21,7 +21,7 @@ namespace FenteLor
         /// Every instance returns the one shared definition, so changing it at run time affects all
         /// records of this table.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -20,7 +20,7 @@ namespace FenteLor
         /// <summary>
         /// One shared definition for all user-share rows of a bookmark.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -20,7 +20,7 @@ namespace FenteLor
         /// <summary>
         /// Returns the one definition shared by all folder entries.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -20,7 +20,7 @@ namespace FenteLor
         /// <summary>
         /// All folder-share rows use this one shared definition.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

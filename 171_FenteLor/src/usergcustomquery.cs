@@ -10,7 +10,7 @@ namespace FenteLor
 [Serializable]
 	public sealed class usergcustomquery: DataObject
 	{
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

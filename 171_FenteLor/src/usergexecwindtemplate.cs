@@ -16,7 +16,7 @@ namespace FenteLor
         private long _flags;
         private static string _tableName;
 
-        protected override global::Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override global::Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

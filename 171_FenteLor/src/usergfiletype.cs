@@ -17,7 +17,7 @@ namespace FenteLor
         private long _itemtypenum;
         private static string _tableName;
 
-        protected override global::Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override global::Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

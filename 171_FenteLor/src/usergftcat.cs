@@ -15,7 +15,7 @@ namespace FenteLor
         private long _catalognum;
         private static string _tableName;
 
-        protected override global::Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override global::Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -18,7 +18,7 @@ namespace FenteLor
         private long _configrights;
         private static string _tableName;
 
-        protected override global::Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override global::Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

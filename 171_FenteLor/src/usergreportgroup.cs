@@ -58,7 +58,7 @@ namespace FenteLor
             get { return false; }
         }
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

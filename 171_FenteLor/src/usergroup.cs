@@ -7,7 +7,7 @@ namespace FenteLor
 [Serializable]
 public  sealed  class usergroup: DataObject
 {
-    protected override TableDefinition GetTableDefinition() => _tableDef;
+    protected internal override TableDefinition GetTableDefinition() => _tableDef;
 
     /// <summary>
     /// 0 marks a group number that has not been assigned yet; SetMaxnumKey relies on it.

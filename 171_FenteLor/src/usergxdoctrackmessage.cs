@@ -89,7 +89,7 @@ namespace FenteLor
             TableDefinition tableDef = new TableDefinition(@"usergxdoctrackmessage", columns, indexes, DbSpace.Primary, typeof(usergxdoctrackmessage), "dranerel");
             return tableDef;
         }
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

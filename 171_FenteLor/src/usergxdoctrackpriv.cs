@@ -72,7 +72,7 @@ namespace FenteLor
             TableDefinition tableDef = new TableDefinition(@"usergxdoctrackpriv", columns, indexes, DbSpace.Primary, typeof(usergxdoctrackpriv), "dranerel");
             return tableDef;
         }
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

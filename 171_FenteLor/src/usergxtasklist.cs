@@ -19,7 +19,7 @@ namespace FenteLor
 		private static string _tableName;
 		#endregion
 		
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

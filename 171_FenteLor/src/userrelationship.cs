@@ -22,7 +22,7 @@ namespace FenteLor {
     /// Acquires table definition which represents the database physical layout for this object.
     /// </summary>
     /// <returns>Static definition of the table.</returns>
-    protected override TableDefinition GetTableDefinition() {
+    protected internal override TableDefinition GetTableDefinition() {
       return _tableDef;
     }
 

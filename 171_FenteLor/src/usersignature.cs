@@ -13,7 +13,7 @@ namespace FenteLor
 		/// Every instance returns the one shared static definition, so the definition must not be
 		/// changed per instance.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -38,7 +38,7 @@ namespace FenteLor {
 	    {
 	    }
 
-	    protected override TableDefinition GetTableDefinition()
+	    protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -66,7 +66,7 @@ namespace FenteLor {
 	    {
 	    }
 
-	    protected override TableDefinition GetTableDefinition()
+	    protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -17,7 +17,7 @@ namespace FenteLor
 	{
 
 		/// <summary> Gets the given table's definition. </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 		    // Returns the one shared definition built once per type by initTableDef.
 		    return _tableDef;

@@ -50,7 +50,7 @@ namespace FenteLor
         /// <summary>
         /// Every instance shares the one static definition, so it must never be mutated per record.
         /// </summary>
-        protected override TableDefinition GetTableDefinition() => _tableDef;
+        protected internal override TableDefinition GetTableDefinition() => _tableDef;
 
         public static class Columns
         {

@@ -30,7 +30,7 @@ namespace FenteLor
         private static TableDefinition _tableDef = initTableDef();
         private static string _tableName = null;
 
-        protected override TableDefinition GetTableDefinition() => _tableDef;
+        protected internal override TableDefinition GetTableDefinition() => _tableDef;
 
         public static class Columns
         {

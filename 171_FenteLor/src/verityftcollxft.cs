@@ -29,7 +29,7 @@ namespace FenteLor
         /// </summary>
         private static string _tableName = null;
 
-        protected override TableDefinition GetTableDefinition() => _tableDef;
+        protected internal override TableDefinition GetTableDefinition() => _tableDef;
 
         public static class Columns
         {

@@ -56,7 +56,7 @@ namespace FenteLor
 			public const string VFTSRVRFLAGS = "vftsrvrflags";
 		}
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -81,7 +81,7 @@ namespace FenteLor
 			public const string PENDINGITEMNUM = "pendingitemnum";
 		}
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

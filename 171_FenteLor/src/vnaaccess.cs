@@ -19,7 +19,7 @@ namespace FenteLor
 		/// Returns the shared definition rather than a new one, so all instances see the same
 		/// columns and indexes.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -35,7 +35,7 @@ namespace FenteLor
 		private long _vnaaccessnumfailures;
 		private long _vnaaccessnumkbytes;
 		private static string _tableName;
-		protected override Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

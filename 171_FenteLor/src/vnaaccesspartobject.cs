@@ -28,7 +28,7 @@ namespace FenteLor
 		private long _vnapartobjsubtype;
 		private long _vnapartobjsubtypenum;
 		private static string _tableName;
-		protected override Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -17,7 +17,7 @@ namespace FenteLor
 		private long _vnaaccessnumitems;
 		private long _vnaaccessnumkbytes;
 		private static string _tableName;
-		protected override Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -53,7 +53,7 @@ namespace FenteLor
 		/// Returns the the table definition
 		/// </summary>
 		/// <returns>The table definition</returns>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			// Every instance returns the same shared definition, so nothing here may change it per
 			// record.

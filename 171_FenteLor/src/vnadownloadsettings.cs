@@ -41,7 +41,7 @@ namespace FenteLor
 		/// Returns the the table definition
 		/// </summary>
 		/// <returns>The table definition</returns>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			// The same definition is returned for every instance.
 			return _tableDef;

@@ -41,7 +41,7 @@ namespace FenteLor
 		/// Returns the the table definition
 		/// </summary>
 		/// <returns>The table definition</returns>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			// The definition is shared by all instances.
 			return _tableDef;

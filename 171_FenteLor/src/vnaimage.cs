@@ -50,7 +50,7 @@ namespace FenteLor
 		/// Returns the the table definition
 		/// </summary>
 		/// <returns>The table definition</returns>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			// All instances share this one definition.
 			return _tableDef;

@@ -15,7 +15,7 @@ namespace FenteLor
         /// Gets the TableDefinition for vnaimagextag.
         /// </summary>
         /// <returns>The TableDefinition for this instance.</returns>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // The definition is static and shared by every vnaimagextag instance, so changes to it
             // affect all rows of this type.

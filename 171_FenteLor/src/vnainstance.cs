@@ -15,7 +15,7 @@ namespace FenteLor
         /// Gets the TableDefinition for vnainstance.
         /// </summary>
         /// <returns>The TableDefinition for this instance.</returns>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // Shared by every vnainstance; the key columns and unique indexes declared there
             // govern all rows.

@@ -15,7 +15,7 @@ namespace FenteLor
         /// Gets the TableDefinition for vnaonbaseae.
         /// </summary>
         /// <returns>The TableDefinition for this instance.</returns>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // Static and shared by every vnaonbaseae row; its primary key definition drives the
             // key generation below.

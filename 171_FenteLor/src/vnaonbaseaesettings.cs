@@ -17,7 +17,7 @@ namespace FenteLor
 		/// Every instance returns the same static definition, so column and index metadata is
 		/// shared across all rows of this table.
 		/// </summary>
-		protected override Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 		{
 			return _tableDef; // *** Start programmer edit section *** (vnaonbaseaesettings GetTableDefinition) // *** End programmer edit section *** (vnaonbaseaesettings GetTableDefinition)
 		}

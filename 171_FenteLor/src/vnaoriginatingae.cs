@@ -16,7 +16,7 @@ namespace FenteLor
 		/// <summary>
 		/// All instances share one static table definition.
 		/// </summary>
-		protected override Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 		{
 			return _tableDef; // *** Start programmer edit section *** (vnaoriginatingae GetTableDefinition) // *** End programmer edit section *** (vnaoriginatingae GetTableDefinition)
 		}

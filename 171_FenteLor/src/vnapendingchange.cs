@@ -16,7 +16,7 @@ namespace FenteLor
 		/// <summary>
 		/// All instances share one static definition.
 		/// </summary>
-		protected override Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 		{
 			return _tableDef; // *** Start programmer edit section *** (vnapendingchange GetTableDefinition) // *** End programmer edit section *** (vnapendingchange GetTableDefinition)
 		}

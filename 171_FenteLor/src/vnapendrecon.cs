@@ -68,7 +68,7 @@ namespace FenteLor
         /// <summary>
         /// Returns the Table Information.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // Returns the shared static definition; no instance owns or alters its own copy.
             return vnapendrecon._tableDef;

@@ -57,7 +57,7 @@ namespace FenteLor
         /// <summary>
         /// Returns the Table Information.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // Returns the shared static definition that every instance uses.
             return vnarecontemplate._tableDef;

@@ -64,7 +64,7 @@ namespace FenteLor
         /// <summary>
         /// Returns the Table Information.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // Returns the shared static definition that every instance uses.
             return vnarevision._tableDef;

@@ -162,7 +162,7 @@ namespace FenteLor
 		private long _flags;
 		#endregion
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -133,7 +133,7 @@ namespace FenteLor
 		private long _maxresultcount;
 		#endregion
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -115,7 +115,7 @@ public vnastudy()
         /// Every instance shares the one static definition, so all vnastudy objects use the same
         /// schema metadata.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return vnastudy._tableDef;
         }

@@ -49,7 +49,7 @@ public vnastudyhashtag()
 
         #region Data Object interface
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return vnastudyhashtag._tableDef;
         }

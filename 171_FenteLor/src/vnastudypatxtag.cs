@@ -40,7 +40,7 @@ namespace FenteLor
         /// Gets the definition of the underlying table.
         /// </summary>
         /// <returns>Table definition</returns>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -17,7 +17,7 @@ namespace FenteLor
         /// </summary>
         [NonSerialized]
         static TableDefinition _tableDef = initTableDef();
-        override protected TableDefinition GetTableDefinition() { return _tableDef; }
+        override protected internal TableDefinition GetTableDefinition() { return _tableDef; }
 
         /// <summary>
         /// Column handles are built from _tableDef, so _tableDef must be initialized before this

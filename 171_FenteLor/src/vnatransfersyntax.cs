@@ -13,7 +13,7 @@ namespace FenteLor
     {
         [NonSerialized]
         static TableDefinition _tableDef = initTableDef();
-        override protected TableDefinition GetTableDefinition() { return _tableDef; }
+        override protected internal TableDefinition GetTableDefinition() { return _tableDef; }
 
         /// <summary>
         /// These handles read _tableDef during static initialization, so they rely on the outer

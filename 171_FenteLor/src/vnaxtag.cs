@@ -13,7 +13,7 @@ namespace FenteLor
     {
         [NonSerialized]
         static TableDefinition _tableDef = initTableDef();
-        override protected TableDefinition GetTableDefinition() { return _tableDef; }
+        override protected internal TableDefinition GetTableDefinition() { return _tableDef; }
 
         /// <summary>
         /// Column handles depend on _tableDef already being built by the outer static initializer.

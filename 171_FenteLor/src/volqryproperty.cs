@@ -28,7 +28,7 @@ namespace FenteLor
         {
         }
 
-        protected override TableDefinition GetTableDefinition() =>
+        protected internal override TableDefinition GetTableDefinition() =>
             _tableDef;
 
         public long fieldnum

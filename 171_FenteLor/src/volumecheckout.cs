@@ -49,7 +49,7 @@ namespace FenteLor
         {
         }
 
-        protected override TableDefinition GetTableDefinition() =>
+        protected internal override TableDefinition GetTableDefinition() =>
             _tableDef;
 
         public long checkoutnum

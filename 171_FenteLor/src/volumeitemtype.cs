@@ -29,7 +29,7 @@ namespace FenteLor
         /// Every instance returns the same shared definition, so changes to it affect all
         /// volumeitemtype objects.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -118,7 +118,7 @@ namespace FenteLor
         /// Every instance shares the one static definition, so there is no need to build a layout
         /// for each record.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

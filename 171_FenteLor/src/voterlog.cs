@@ -55,7 +55,7 @@ namespace FenteLor {
 		private static string _tableName = null;
 		#endregion
 
-		protected override Meldanix.Data.TableDefinition GetTableDefinition() {
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition() {
 			return _tableDef;
 		}
 

@@ -89,7 +89,7 @@ namespace FenteLor
 		/// Gets the <see cref="TableDefinition"/> of this instance.
 		/// </summary>
 		/// <returns>The <see cref="TableDefinition"/> of this instance.</returns>
-		protected override TableDefinition GetTableDefinition() 
+		protected internal override TableDefinition GetTableDefinition() 
 		{
 			// The null-forgiving operator is sound because the static initializer has already run
 			// before any instance exists.

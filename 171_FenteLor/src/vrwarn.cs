@@ -99,7 +99,7 @@ namespace FenteLor
 		/// Gets the <see cref="TableDefinition"/> of this instance.
 		/// </summary>
 		/// <returns>The <see cref="TableDefinition"/> of this instance.</returns>
-		protected override TableDefinition GetTableDefinition() 
+		protected internal override TableDefinition GetTableDefinition() 
 		{
 			return _tableDef!;
 		}

@@ -22,7 +22,7 @@ namespace FenteLor
 		/// Every instance shares the one definition built by initTableDef when the type is first
 		/// touched, so changes to it affect all records of this table.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

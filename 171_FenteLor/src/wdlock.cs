@@ -14,7 +14,7 @@ namespace FenteLor
         /// Every instance shares the one static definition built at type load, so this never
         /// rebuilds it.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

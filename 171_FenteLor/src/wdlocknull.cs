@@ -13,7 +13,7 @@ namespace FenteLor
         /// <summary>
         /// Returns the shared static definition; it is built once at type load, never per call.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -18,7 +18,7 @@ namespace FenteLor
         /// DataObject override to get Table Definition for this data object
         /// </summary>
         /// <returns>table definition</returns>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // Shared, once-built definition, as in wfform.
             return _tableDef;

@@ -20,7 +20,7 @@ namespace FenteLor
         private static string                  _tableName                  ;
         [NonSerialized]
         private static TableDefinition         _tableDef                   =   initTableDef();
-        protected override TableDefinition GetTableDefinition() { return _tableDef; }
+        protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
         public static class Columns
         {
             /// <summary>

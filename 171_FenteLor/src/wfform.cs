@@ -17,7 +17,7 @@ namespace FenteLor
         /// DataObject override to get Table Definition for this data object
         /// </summary>
         /// <returns>table definition</returns>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // The definition is built once per type by initTableDef and shared by every instance.
             return _tableDef;

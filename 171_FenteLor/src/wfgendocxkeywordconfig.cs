@@ -81,7 +81,7 @@ namespace FenteLor
         private long _currencyformatnum;
         private long _genkeyprefixlen;
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -70,7 +70,7 @@ namespace FenteLor
         private long _flags;
         private DateTime _entrytoqueuedate2 = FenteLor.Common.Default.ONBASE_DEFAULT_DATETIME;
 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

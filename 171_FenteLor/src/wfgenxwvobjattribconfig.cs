@@ -19,7 +19,7 @@ namespace FenteLor
         /// The same static definition instance is returned for every row, so it must not be
         /// modified per instance.
         /// </summary>
-        protected override global::Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override global::Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

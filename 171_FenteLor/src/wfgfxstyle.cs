@@ -55,7 +55,7 @@ namespace FenteLor
 		/// <summary>
 		/// The TableDefinition for the wfgfxstyle table.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition() 
+		protected internal override TableDefinition GetTableDefinition() 
 		{
 			return _tableDef;
 		}

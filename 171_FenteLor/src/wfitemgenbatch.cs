@@ -38,7 +38,7 @@ namespace FenteLor
 		/// <summary>
 		/// The TableDefinition for the wfitemgenbatch table.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition() 
+		protected internal override TableDefinition GetTableDefinition() 
 		{
 			return _tableDef;
 		}

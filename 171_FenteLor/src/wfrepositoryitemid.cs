@@ -32,7 +32,7 @@ namespace FenteLor
     /// <summary>
     /// Retrieves the table definition of this object
     /// </summary>
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
       return _tableDef;
     }

@@ -12,7 +12,7 @@ namespace FenteLor {
 		/// Every instance returns the same static definition built once by initTableDef, so the
 		/// layout cannot differ between records.
 		/// </summary>
-		protected override Meldanix.Data.TableDefinition
+		protected internal override Meldanix.Data.TableDefinition
 		GetTableDefinition() {
 				return _tableDef;
 		}

@@ -11,7 +11,7 @@ namespace FenteLor {
 		/// <summary>
 		/// Returns the single static definition shared by all task records.
 		/// </summary>
-		protected override Meldanix.Data.TableDefinition
+		protected internal override Meldanix.Data.TableDefinition
 		GetTableDefinition() {
 				return _tableDef;
 		}

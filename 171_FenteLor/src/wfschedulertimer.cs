@@ -12,7 +12,7 @@ namespace FenteLor {
 		/// <summary>
 		/// All timer records share the one definition built by the type initializer.
 		/// </summary>
-		protected override Meldanix.Data.TableDefinition
+		protected internal override Meldanix.Data.TableDefinition
 		GetTableDefinition() {
 				return _tableDef;
 		}

@@ -11,7 +11,7 @@ namespace FenteLor {
 		/// <summary>
 		/// The one static definition is shared by every property bag record.
 		/// </summary>
-		protected override Meldanix.Data.TableDefinition
+		protected internal override Meldanix.Data.TableDefinition
 		GetTableDefinition() {
 				return _tableDef;
 		}

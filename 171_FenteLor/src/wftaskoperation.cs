@@ -99,7 +99,7 @@ namespace FenteLor {
 		private static TableDefinition _tableDef = initTableDef();
 
 		/// <summary>Gets the definition that represents the table.</summary>		
-		protected override TableDefinition GetTableDefinition() {
+		protected internal override TableDefinition GetTableDefinition() {
 			return _tableDef;
 		}
 

@@ -249,7 +249,7 @@ namespace FenteLor
 		private long _contentclassnum;
 		private static string _tableName;
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -55,7 +55,7 @@ public sealed class wfuserevents : DataObject
 	[NonSerialized]
 	private static TableDefinition _tableDef = initTableDef();
 
-	protected override TableDefinition GetTableDefinition()
+	protected internal override TableDefinition GetTableDefinition()
 	{
 		return _tableDef;
 	}

@@ -33,7 +33,7 @@ public sealed class wfuserfavorites : DataObject
 	[NonSerialized]
 	private static TableDefinition _tableDef = initTableDef();
 
-	protected override TableDefinition GetTableDefinition()
+	protected internal override TableDefinition GetTableDefinition()
 	{
 		return _tableDef;
 	}

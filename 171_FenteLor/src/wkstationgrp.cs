@@ -12,7 +12,7 @@ namespace FenteLor
 		/// <summary>
 		/// Returns the TableDefinition object that describes the database table into which this class is mapped.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

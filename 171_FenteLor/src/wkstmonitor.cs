@@ -53,7 +53,7 @@ namespace FenteLor
         /// <summary>
         /// Get the table definition for the <see cref="wkstmonitor"/>.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -27,7 +27,7 @@ namespace FenteLor
         /// <summary>
         /// Get the table definition for the <see cref="wkstndalocation"/>.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -122,7 +122,7 @@ namespace FenteLor
 		#endregion
 
         // Retrieves the Table Definition
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			// Every instance returns the same static definition, built once when the type
 			// initializes.

@@ -63,7 +63,7 @@ namespace FenteLor
 		/// Gets this object's TableDefinition object, representing the table associated
 		/// with this data object in the data source.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			// Every instance returns the same static definition. Changing it affects all
 			// wopisettings objects at once.

@@ -80,7 +80,7 @@ namespace FenteLor
 		/// Gets this object's TableDefinition object, representing the table associated
 		/// with this data object in the data source.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			// This is a single static definition shared by every workcalendar instance.
 			return _tableDef;

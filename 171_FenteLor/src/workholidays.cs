@@ -67,7 +67,7 @@ namespace FenteLor
 		/// Gets this object's TableDefinition object, representing the table associated
 		/// with this data object in the data source.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			// This is one static definition shared by all instances.
 			return _tableDef;

@@ -47,7 +47,7 @@ namespace FenteLor
 
         #region PROPERTIES
 
-      protected override TableDefinition GetTableDefinition()
+      protected internal override TableDefinition GetTableDefinition()
       {
           return _tableDef;
       }

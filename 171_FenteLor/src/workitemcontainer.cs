@@ -37,7 +37,7 @@ namespace FenteLor
       /// <summary>
       /// Gets the used TableDefinition
       /// </summary>
-      protected override TableDefinition GetTableDefinition()
+      protected internal override TableDefinition GetTableDefinition()
       {
          return _tableDef;
       }

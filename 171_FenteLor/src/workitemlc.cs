@@ -98,7 +98,7 @@ namespace FenteLor
         }
         #endregion Constructors
 
-        protected override TableDefinition GetTableDefinition() { return _tableDef; }
+        protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
 
         #region Properties
         public long lcnum

@@ -37,7 +37,7 @@ namespace FenteLor
         [NonSerialized] private static TableDefinition _tableDef = initTableDef();
 
         /// <returns>The table definition for this table.</returns>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // Every instance returns the same shared definition, so it must not be changed per
             // row.

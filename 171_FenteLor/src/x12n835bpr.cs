@@ -13,7 +13,7 @@ namespace FenteLor
         ///Standard properties
         ///</summary>
         #region StandardStuff
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -14,7 +14,7 @@ namespace FenteLor {
 		/// Returns the single static definition, not a per-instance copy, so changes made to it are
 		/// seen by every instance.
 		/// </summary>
-		protected override TableDefinition GetTableDefinition() { return _tableDef; }
+		protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
 
 		#region Simple Properties
 

@@ -354,7 +354,7 @@ namespace FenteLor
         /// GetTableDefinition - retrieve table definition that defines this data object.
         /// </summary>
         /// <returns>table definition defining this data object</returns>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

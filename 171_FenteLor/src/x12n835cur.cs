@@ -153,7 +153,7 @@ namespace FenteLor
         /// GetTableDefinition - retrieve table definition that defines this data object.
         /// </summary>
         /// <returns>table definition defining this data object</returns>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // Every instance returns the one shared static definition.
             return _tableDef;

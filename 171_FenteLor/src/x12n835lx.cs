@@ -126,7 +126,7 @@ namespace FenteLor
         /// <summary>
         /// Returns the table definition.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

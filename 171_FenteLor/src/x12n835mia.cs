@@ -157,7 +157,7 @@ namespace FenteLor
         /// <summary>
         /// Hands the shared static definition to the base class; every instance uses the same one.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -62,7 +62,7 @@ public sealed class x12n835moa : DataObject
     ///
     /// This is used to simulate virtual statics because C# doesn't believe in them (yet).
     /// </summary>
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
         // Returns the single static definition, so every instance of this class shares one table
         // description.

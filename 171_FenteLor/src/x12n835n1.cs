@@ -42,7 +42,7 @@ public sealed class x12n835n1 : DataObject
     ///
     /// This is used to simulate virtual statics because C# doesn't believe in them (yet).
     /// </summary>
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
         // Returns the shared static definition, so all instances describe the same table.
         return _tableDef;

@@ -47,7 +47,7 @@ namespace FenteLor
         /// Returns the shared static definition, so every instance maps to the same table and
         /// columns.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

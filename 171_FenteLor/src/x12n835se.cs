@@ -45,7 +45,7 @@ namespace FenteLor
         // The definition for this table and index set up
         [NonSerialized]
         static TableDefinition _tableDef = initTableDef();
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // Every instance returns the one shared static definition, built once when the type
             // initializes.

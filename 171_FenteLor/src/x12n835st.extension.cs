@@ -45,7 +45,7 @@ namespace FenteLor
         // The definition for this table and index set up
         [NonSerialized]
         static TableDefinition _tableDef = initTableDef();
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // The same static definition is shared by all instances; it is built before the
             // Columns class reads it.

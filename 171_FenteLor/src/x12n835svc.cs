@@ -19,7 +19,7 @@ namespace FenteLor
         /// The Table Definition used for classes generated for the OnBase database schema.
         /// </summary>
         /// <returns>Definition for the x12n835svc table.</returns>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // Returns the single static definition shared by every instance rather than building a
             // new one each time.

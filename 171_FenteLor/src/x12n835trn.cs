@@ -10,7 +10,7 @@ namespace FenteLor
     [Serializable]
     public sealed class x12n835trn : DataObject
     {
-        protected override TableDefinition GetTableDefinition() { return _tableDef; }
+        protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
         #region Public Class Columns
 
         public static class Columns

@@ -193,7 +193,7 @@ namespace FenteLor
 		/// Returns the one shared static definition, so every instance sees the same column and
 		/// index layout. Changes made to it at run time would affect every record of this type.
 		/// </summary>
-		protected override Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 		{
             return _tableDef;
 		}

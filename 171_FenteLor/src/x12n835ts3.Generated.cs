@@ -147,7 +147,7 @@ namespace FenteLor
         /// Every instance returns the single static definition, so metadata is shared rather than
         /// built per object.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -12,7 +12,7 @@ namespace FenteLor
     [System.Serializable()]
 	public sealed class x12n835ts3r : Meldanix.Data.DataObject
 	{
-		protected override Meldanix.Data.TableDefinition GetTableDefinition()
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -14,7 +14,7 @@ namespace FenteLor
 		string _codespath = Default.ONBASE_DEFAULT_STRING;
 
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -15,7 +15,7 @@ namespace FenteLor
 		long _flags;
 
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

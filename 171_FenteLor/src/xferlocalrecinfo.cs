@@ -27,7 +27,7 @@ namespace FenteLor
 		long _browsebyall;
 
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -19,7 +19,7 @@ namespace FenteLor
         /// against a null definition.
         /// </summary>
         [System.NonSerialized] private static Meldanix.Data.TableDefinition _tableDef = initTableDef(); 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

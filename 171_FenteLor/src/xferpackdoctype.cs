@@ -17,7 +17,7 @@ namespace FenteLor
         /// type loads.
         /// </summary>
         [System.NonSerialized] private static Meldanix.Data.TableDefinition _tableDef = initTableDef(); 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

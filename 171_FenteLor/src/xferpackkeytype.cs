@@ -16,7 +16,7 @@ namespace FenteLor
         /// Shared, non-serialized definition. Columns depends on it being set when the type loads.
         /// </summary>
         [System.NonSerialized] private static Meldanix.Data.TableDefinition _tableDef = initTableDef(); 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -17,7 +17,7 @@ namespace FenteLor
         /// Shared, non-serialized definition that Columns reads when the type loads.
         /// </summary>
         [System.NonSerialized] private static Meldanix.Data.TableDefinition _tableDef = initTableDef(); 
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -8,7 +8,7 @@ namespace FenteLor {
     /// </summary>
     [Serializable]
     public sealed class xferreceiverinfo : DataObject {
-        protected override TableDefinition GetTableDefinition() {
+        protected internal override TableDefinition GetTableDefinition() {
             return _tableDef;
         }
         private long _xferreceivernum;

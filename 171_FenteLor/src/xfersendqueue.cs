@@ -21,7 +21,7 @@ namespace FenteLor
         /// The base class reads table, column and index layout from here, so every instance reports
         /// the same shared definition.
         /// </summary>
-        protected override TableDefinition GetTableDefinition() { return _tableDef; }
+        protected internal override TableDefinition GetTableDefinition() { return _tableDef; }
         /// <summary>
         /// Typed column handles for building queries; each one is bound to the shared table
         /// definition by its lowercase column name.

@@ -8,7 +8,7 @@ namespace FenteLor {
     /// </summary>
     [Serializable]
     public sealed class xmldataport : DataObject {
-        protected override TableDefinition GetTableDefinition() {
+        protected internal override TableDefinition GetTableDefinition() {
             return _tableDef;
         }
         private long _portfmtnum;

@@ -395,7 +395,7 @@ namespace FenteLor
       var tableDef = new TableDefinition("xmldipparseflds", columns, indexes, DbSpace.Default, typeof(xmldipparseflds), "dranerel");
       return tableDef;
     }
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
       return _tableDef;
     }

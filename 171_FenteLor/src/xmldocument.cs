@@ -206,7 +206,7 @@ namespace FenteLor
       var tableDef = new TableDefinition("xmldocument", columns, indexes, DbSpace.DRANEREL, typeof(xmldocument), "dranerel");
       return tableDef;
     }
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
       return _tableDef;
     }

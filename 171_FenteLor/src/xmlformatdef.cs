@@ -202,7 +202,7 @@ namespace FenteLor
       var tableDef = new TableDefinition("xmlformatdef", columns, indexes, DbSpace.Default, typeof(xmlformatdef), "dranerel");
       return tableDef;
     }
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
       return _tableDef;
     }

@@ -16,7 +16,7 @@ namespace FenteLor
         ///<summary>
         /// Dynamically infer table definition defined by db object model attributes.
         ///</summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -35,7 +35,7 @@ namespace FenteLor
         /// Every instance returns the same static definition, which is built once when the type is
         /// first used.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

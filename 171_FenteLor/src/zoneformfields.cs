@@ -19,7 +19,7 @@ namespace FenteLor
         #endregion   // Constructors
 
         #region DataObject implementation
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -58,7 +58,7 @@ namespace FenteLor
         private long _flags2;
 
         /// <inheritdoc/>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // Every instance returns the one shared definition built once during static
             // initialization, so per-object changes to it would affect all rows of this type.

@@ -20,7 +20,7 @@ namespace FenteLor
         private long _flags;
 
         /// <inheritdoc/>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             // Returns the single static definition shared by all instances. It is built once when
             // the type is first used.

@@ -20,7 +20,7 @@ namespace FenteLor
     /// **THIS METHOD IS FOR INTERNAL USE ONLY** Returns this object's table definition.
     /// </summary>
     /// <returns>The TableDefinition.</returns>
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
       return _tableDef;
     }

@@ -58,7 +58,7 @@ namespace FenteLor
 		/// <summary>
 		/// Gets the table definition for this DataObject
 		/// </summary>
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

@@ -19,7 +19,7 @@ namespace FenteLor
         /// Hands back the shared static definition rather than building a new one, so every
         /// instance of this type reports the same columns and indexes.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -19,7 +19,7 @@ namespace FenteLor
         /// <summary>
         /// Returns the one definition shared by all instances of this type.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -18,7 +18,7 @@ namespace FenteLor
         /// <summary>
         /// Returns the shared layout, which declares no indexes.
         /// </summary>
-        protected override TableDefinition GetTableDefinition()
+        protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

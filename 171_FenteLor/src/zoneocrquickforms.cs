@@ -201,7 +201,7 @@ namespace FenteLor
         /// <summary>
         /// Provide the TableDefinition for this object. Will be used by the DataObject.GetTable() method internally.
         /// </summary>
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

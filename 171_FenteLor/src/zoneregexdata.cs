@@ -183,7 +183,7 @@ namespace FenteLor
         /// Returns the structural definition of this table
         /// </summary>
         /// <returns>Meldanix.Data.TableDefinition</returns>
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             // Returns the one static definition shared by every instance. Changing it affects all
             // zoneregexdata objects.

@@ -90,7 +90,7 @@ namespace FenteLor
         /// Returns the structural definition of this table
         /// </summary>
         /// <returns>Meldanix.Data.TableDefinition</returns>
-        protected override Meldanix.Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             // The returned definition is the static one shared across all zydbtable instances.
             return _tableDef;

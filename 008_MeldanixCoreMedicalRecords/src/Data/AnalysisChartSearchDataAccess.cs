@@ -515,7 +515,7 @@ namespace Meldanix.Core.MedicalRecords.Data
         /// The session is handed to the session state only when one is attached; otherwise the
         /// state is left untouched.
         /// </summary>
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             if (Session != null)
             {

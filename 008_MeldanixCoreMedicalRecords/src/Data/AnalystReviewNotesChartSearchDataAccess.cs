@@ -192,7 +192,7 @@ namespace Meldanix.Core.MedicalRecords.Data
                 out distinctCountColumnName);
         }
 
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             // The session is handed on only when one is attached; otherwise SessionObject is left
             // as it was.

@@ -22,7 +22,7 @@ namespace Meldanix.Core.MedicalRecords.Data
         /// When built from a Session, that session is attached to each operation. The
         /// datasource-name constructor leaves the session unset.
         /// </summary>
-        protected override void OnSessionAttach(Meldanix.Data.Legacy.ISessionState obj)
+        protected internal override void OnSessionAttach(Meldanix.Data.Legacy.ISessionState obj)
         {
             if (null != _session)
             {

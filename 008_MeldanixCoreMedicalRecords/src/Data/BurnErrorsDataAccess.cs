@@ -45,7 +45,7 @@ namespace Meldanix.Core.MedicalRecords.Data
         /// with a session; with the data source name constructor the state keeps its own session
         /// object.
         /// </summary>
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             //Setting the Legacy session object
             if (_session != null)

@@ -78,7 +78,7 @@ namespace Meldanix.Core.MedicalRecords.Data
     /// Only a session-built instance supplies its session. One built from a datasource name leaves
     /// the session state unchanged.
     /// </summary>
-    protected override void OnSessionAttach(ISessionState obj)
+    protected internal override void OnSessionAttach(ISessionState obj)
     {
       if (_session != null)
       {

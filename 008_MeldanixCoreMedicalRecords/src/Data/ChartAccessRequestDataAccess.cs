@@ -31,7 +31,7 @@ namespace Meldanix.Core.MedicalRecords.Data
       get { return _session; }
     }
 
-    protected override void OnSessionAttach(ISessionState obj)
+    protected internal override void OnSessionAttach(ISessionState obj)
     {
       if (_session != null)
       {

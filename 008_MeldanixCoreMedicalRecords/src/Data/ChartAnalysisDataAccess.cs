@@ -516,7 +516,7 @@ namespace Meldanix.Core.MedicalRecords.Data
         /// The session object is attached only when this instance was built with a Session. The
         /// datasource-name constructor leaves it unset.
         /// </summary>
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             if (_session != null)
             {

@@ -31,7 +31,7 @@ namespace Meldanix.Core.MedicalRecords.Data
         /// <summary>
         /// Objects attach to the session only when this instance was built from one.
         /// </summary>
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             if (_session != null)
             {

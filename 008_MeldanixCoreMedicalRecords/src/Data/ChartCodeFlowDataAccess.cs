@@ -516,7 +516,7 @@ namespace Meldanix.Core.MedicalRecords.Data
             return isAllowUpdate;
         }
 
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             if (_session != null)
             {

@@ -195,7 +195,7 @@ namespace Meldanix.Core.MedicalRecords.Data
 
         #region Protected Methods
 
-        protected override void OnSessionAttach(
+        protected internal override void OnSessionAttach(
             ISessionState obj)
         {
             // Only a data access built with a session passes it on; one built from a data source

@@ -98,7 +98,7 @@ namespace Meldanix.Core.MedicalRecords.Data
         /// When overridden in a derived class, allows defining the value of the object used for the session.
         /// </summary>
         /// <param name="obj">The object state.</param>
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             // Data objects created by this instance are given the session when one exists. Without
             // it they are left unchanged.

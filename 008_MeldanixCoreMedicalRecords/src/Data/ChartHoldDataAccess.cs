@@ -33,7 +33,7 @@ namespace Meldanix.Core.MedicalRecords.Data
         /// Passes this instance's session to each session state, so data operations run under the
         /// same session as the caller.
         /// </summary>
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             obj.SessionObject = this._session;
         }

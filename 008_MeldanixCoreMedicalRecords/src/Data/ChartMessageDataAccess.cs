@@ -132,7 +132,7 @@ namespace Meldanix.Core.MedicalRecords.Data
       _updateChartIDForDocumentID.Execute(NewDataOperation(), chartID, documentID);
     }
 
-    protected override void OnSessionAttach(ISessionState obj)
+    protected internal override void OnSessionAttach(ISessionState obj)
     {
       if (_session != null)
       {

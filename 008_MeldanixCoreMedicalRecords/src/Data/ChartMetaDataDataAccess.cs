@@ -24,7 +24,7 @@ namespace Meldanix.Core.MedicalRecords.Data
       _session = session;
     }
     protected Session Session => _session;
-    protected override void OnSessionAttach(ISessionState obj)
+    protected internal override void OnSessionAttach(ISessionState obj)
     {
       if (_session != null)
       {

@@ -371,7 +371,7 @@ namespace Meldanix.Core.MedicalRecords.Data
         /// Hands this instance's session, when one was given, to each object the base class
         /// attaches.
         /// </summary>
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             if (_session != null)
             {

@@ -43,7 +43,7 @@ namespace Meldanix.Core.MedicalRecords.Data
         /// Objects are attached to the session only when this instance was built with one; the
         /// datasource constructor leaves them unattached.
         /// </summary>
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             if (_session != null)
             {

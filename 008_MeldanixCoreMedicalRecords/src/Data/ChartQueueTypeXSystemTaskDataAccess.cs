@@ -38,7 +38,7 @@ namespace Meldanix.Core.MedicalRecords.Data
         /// Passes the constructor session to attached objects; there is no session when the
         /// datasource constructor was used.
         /// </summary>
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             if (_session != null)
             {

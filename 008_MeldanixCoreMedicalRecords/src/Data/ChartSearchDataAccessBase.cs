@@ -372,7 +372,7 @@ namespace Meldanix.Core.MedicalRecords.Data
             return charts1;
         }
 
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             if (Session != null)
             {

@@ -459,7 +459,7 @@ namespace Meldanix.Core.MedicalRecords.Data
         /// Passes the session on only when this instance was built from one; otherwise
         /// SessionObject is left as it was.
         /// </summary>
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             if (_session != null)
             {

@@ -73,7 +73,7 @@ namespace Meldanix.Core.MedicalRecords.Data
     /// <summary>
     /// Leaves the session state untouched when this instance was built without a session.
     /// </summary>
-    protected override void OnSessionAttach(ISessionState obj)
+    protected internal override void OnSessionAttach(ISessionState obj)
     {
       if (_session != null)
       {

@@ -18,7 +18,7 @@ namespace Meldanix.Core.MedicalRecords.Data
         /// Only a session-built instance attaches its session; a data-source-only instance leaves
         /// the state untouched.
         /// </summary>
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             if (_session != null)
             {

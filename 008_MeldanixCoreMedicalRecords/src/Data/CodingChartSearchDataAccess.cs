@@ -455,7 +455,7 @@ namespace Meldanix.Core.MedicalRecords.Data
         /// <summary>
         /// Called when the session state is attached to this data access.
         /// </summary>
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             // The session object is copied only when one is attached, so an existing value on obj
             // is not overwritten with null.

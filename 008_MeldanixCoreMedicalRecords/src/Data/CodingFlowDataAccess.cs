@@ -49,7 +49,7 @@ namespace Meldanix.Core.MedicalRecords.Data
             return NewDataOperation().SelectList<CodingFlowList>();
         }
 
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             if (_session != null)
             {

@@ -83,7 +83,7 @@ namespace Meldanix.Core.MedicalRecords.Data
             return cjl;
         }
 
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             if (_session != null)
             {

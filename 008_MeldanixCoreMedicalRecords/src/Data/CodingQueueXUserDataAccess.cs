@@ -48,7 +48,7 @@ namespace Meldanix.Core.MedicalRecords.Data
                 .ExecuteListAs<CodingQueueXUserList>(this.NewDataOperation(), queueID);
         }
 
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             if (_session != null)
             {

@@ -41,7 +41,7 @@ namespace Meldanix.Core.MedicalRecords.Data
             return NewDataOperation().Delete<CompletedChartDeficiency>(cmdWhere);
         }
 
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             if (__Session != null)
             {

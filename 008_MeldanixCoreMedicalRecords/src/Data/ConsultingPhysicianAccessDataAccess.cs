@@ -22,7 +22,7 @@ namespace Meldanix.Core.MedicalRecords.Data
         /// <summary>
         /// Attaches the session given to the constructor to every operation this class starts.
         /// </summary>
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             obj.SessionObject = _session;
         }

@@ -38,7 +38,7 @@ namespace Meldanix.Core.MedicalRecords.Data
         /// Attaches the stored session only when one was given, so operations from the
         /// datasource-name constructor run without it.
         /// </summary>
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             if (null != _session)
             {

@@ -351,7 +351,7 @@ namespace Meldanix.Core.MedicalRecords.Data
         /// Objects attached through the base class get the same session as tasks loaded by this
         /// class.
         /// </summary>
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             if (_session != null)
                 obj.SessionObject = _session;

@@ -156,7 +156,7 @@ namespace Meldanix.Core.MedicalRecords.Data
         /// Hands this object's session to the attaching state; with no session, the state is left
         /// unchanged.
         /// </summary>
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             if (Session != null)
                 obj.SessionObject = Session;

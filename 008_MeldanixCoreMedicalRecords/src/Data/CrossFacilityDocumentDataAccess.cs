@@ -333,7 +333,7 @@ namespace Meldanix.Core.MedicalRecords.Data
             return docs;
         }
 
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             // The session is attached only when one was captured at construction.
             if (_session != null)

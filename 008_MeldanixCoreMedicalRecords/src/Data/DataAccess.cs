@@ -175,7 +175,7 @@ internal class DataAccess : DataAccessBase
     /// A Session is attached only when this instance was built from one. The data-source
     /// constructor leaves the session state untouched.
     /// </summary>
-    protected override void OnSessionAttach(ISessionState obj)
+    protected internal override void OnSessionAttach(ISessionState obj)
     {
         if (_session != null)
         {

@@ -271,7 +271,7 @@ namespace Meldanix.Core.MedicalRecords.Data
         /// Hands this object's session to the attaching state; with no session, the state is left
         /// unchanged.
         /// </summary>
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             if (base.Session != null)
                 obj.SessionObject = base.Session;

@@ -100,7 +100,7 @@ namespace Meldanix.Core.MedicalRecords.Data
         /// Log attachment.
         /// </summary>
         /// <param name="obj">a <see cref="DataOperation" />.</param>
-        protected override void OnSessionAttach(Meldanix.Data.Legacy.ISessionState obj)
+        protected internal override void OnSessionAttach(Meldanix.Data.Legacy.ISessionState obj)
         {
             // Attaches the session to every new data operation.
             if (this.Session != null)

@@ -80,7 +80,7 @@ namespace Meldanix.Core.MedicalRecords.Data
         /// Log attachment.
         /// </summary>
         /// <param name="obj">a <see cref="DataOperation" />.</param>
-        protected override void OnSessionAttach(Meldanix.Data.Legacy.ISessionState obj)
+        protected internal override void OnSessionAttach(Meldanix.Data.Legacy.ISessionState obj)
         {
             // Only attaches when a session was supplied.
             if (this._session != null)

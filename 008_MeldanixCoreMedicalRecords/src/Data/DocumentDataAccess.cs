@@ -89,7 +89,7 @@ namespace Meldanix.Core.MedicalRecords.Data
         /// The session is attached only when this instance was built from a session; the
         /// data-source constructor leaves the state untouched.
         /// </summary>
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             if (Session != null)
             {

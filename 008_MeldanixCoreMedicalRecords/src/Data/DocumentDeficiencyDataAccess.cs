@@ -105,7 +105,7 @@ namespace Meldanix.Core.MedicalRecords.Data
 
 		#region IDataAccess Members
 
-		protected override void OnSessionAttach(ISessionState obj)
+		protected internal override void OnSessionAttach(ISessionState obj)
 		{
 			// Instances built from a datasource name alone do not attach a session object.
 			if (_session != null)

@@ -56,7 +56,7 @@ namespace Meldanix.Core.MedicalRecords.Data
         /// The base class calls this when a data operation attaches. With no stored session, the
         /// state object is left untouched.
         /// </summary>
-        protected override void OnSessionAttach(
+        protected internal override void OnSessionAttach(
             Meldanix.Data.Legacy.ISessionState obj)
         {
             if (_session != null) obj.SessionObject = _session;

@@ -55,7 +55,7 @@ namespace Meldanix.Core.MedicalRecords.Data
         /// <summary>
         /// A null session leaves the state object's session unchanged.
         /// </summary>
-        protected override void OnSessionAttach(
+        protected internal override void OnSessionAttach(
             Meldanix.Data.Legacy.ISessionState obj)
         {
             if (_session != null) obj.SessionObject = _session;

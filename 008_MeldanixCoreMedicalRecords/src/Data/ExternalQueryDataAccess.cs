@@ -68,7 +68,7 @@ namespace Meldanix.Core.MedicalRecords.Data
 
         #region Overrides
 
-        protected override void OnSessionAttach(
+        protected internal override void OnSessionAttach(
             Meldanix.Data.Legacy.ISessionState obj)
         {
             if (_session != null) obj.SessionObject = _session;

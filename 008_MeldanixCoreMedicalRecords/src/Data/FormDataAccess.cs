@@ -21,7 +21,7 @@ namespace Meldanix.Core.MedicalRecords.Data
             _session = session;
         }
 
-        protected override void OnSessionAttach(
+        protected internal override void OnSessionAttach(
             Meldanix.Data.Legacy.ISessionState obj)
         {
             if (_session != null) obj.SessionObject = _session;

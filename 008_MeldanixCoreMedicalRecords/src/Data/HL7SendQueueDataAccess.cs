@@ -26,7 +26,7 @@ namespace Meldanix.Core.MedicalRecords.Data
 
     internal void Insert( HL7SendQueue queue ) => this.NewDataOperation().Insert<HL7SendQueue>( queue );
 
-    protected override void OnSessionAttach( ISessionState obj )
+    protected internal override void OnSessionAttach( ISessionState obj )
     {
       // Built from a data source name alone, no session is attached and the operation keeps its
       // own state.

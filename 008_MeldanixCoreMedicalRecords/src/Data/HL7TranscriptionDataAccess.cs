@@ -31,7 +31,7 @@ namespace Meldanix.Core.MedicalRecords.Data
       return this.NewDataOperation().Select<HL7Transcription>( (IWhereClause) filterClause );
     }
 
-    protected override void OnSessionAttach( ISessionState obj )
+    protected internal override void OnSessionAttach( ISessionState obj )
     {
       if ( this._session == null )
         return;

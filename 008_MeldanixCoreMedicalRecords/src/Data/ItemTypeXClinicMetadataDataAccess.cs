@@ -36,7 +36,7 @@ namespace Meldanix.Core.MedicalRecords.Data
       return _getItemTypeClinicMetadata.ExecuteListAs<ItemTypeXClinicMetadataList>(NewDataOperation(), new object[0]);
     }
 
-    protected override void OnSessionAttach( ISessionState obj )
+    protected internal override void OnSessionAttach( ISessionState obj )
     {
       if ( this._session == null )
         return;

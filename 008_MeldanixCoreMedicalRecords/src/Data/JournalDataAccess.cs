@@ -28,7 +28,7 @@ namespace Meldanix.Core.MedicalRecords.Data
     public JournalList GetJournalEntries(long objectId, long objectTypeId) => _getJournalEntries.ExecuteListAs<JournalList>(NewDataOperation(), (object)objectId, (object)objectTypeId);
 
 
-    protected override void OnSessionAttach( ISessionState obj )
+    protected internal override void OnSessionAttach( ISessionState obj )
     {
       if ( this._session == null )
         return;

@@ -1124,7 +1124,7 @@ namespace Meldanix.Core.MedicalRecords.Data
         /// Puts this instance's Session into the session state only when one was supplied.
         /// Otherwise the state is left as it was.
         /// </summary>
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             if (_session != null)
             {

@@ -21,7 +21,7 @@ namespace Meldanix.Core.MedicalRecords.Data
       this.__Session = session;
     }
 
-    protected override void OnSessionAttach( ISessionState obj )
+    protected internal override void OnSessionAttach( ISessionState obj )
     {
       if ( this.__Session == null )
         return;

@@ -25,7 +25,7 @@ namespace Meldanix.Core.MedicalRecords.Data
             this._session = session;
         }
 
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             if (this._session != null)
             {

@@ -20,7 +20,7 @@ namespace Meldanix.Core.MedicalRecords.Data
         /// <summary>
         /// Attaches the held session to each new session state.
         /// </summary>
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             obj.SessionObject = _session;
         }

@@ -22,7 +22,7 @@ namespace Meldanix.Core.MedicalRecords.Data
         /// Sessions are attached only when the Session constructor was used; the data source
         /// constructor leaves _session null.
         /// </summary>
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             if (_session != null)
                 obj.SessionObject = _session;

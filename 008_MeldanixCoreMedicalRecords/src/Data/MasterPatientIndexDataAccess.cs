@@ -19,7 +19,7 @@ namespace Meldanix.Core.MedicalRecords.Data
     /// <summary>
     /// Protected so subclasses share the same session binding; with no session nothing is attached.
     /// </summary>
-    protected override void OnSessionAttach(ISessionState obj)
+    protected internal override void OnSessionAttach(ISessionState obj)
     {
       if (this._session == null)
         return;

@@ -66,7 +66,7 @@ namespace Meldanix.Core.MedicalRecords.Data
 
         #endregion
 
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             if(this._session != null)
             {

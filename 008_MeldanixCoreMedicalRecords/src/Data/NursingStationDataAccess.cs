@@ -14,7 +14,7 @@ namespace Meldanix.Core.MedicalRecords.Data
         {
             __Session = session;
         }
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             if (__Session != null)
                 obj.SessionObject = __Session;

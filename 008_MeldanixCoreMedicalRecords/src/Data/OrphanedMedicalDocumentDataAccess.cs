@@ -19,7 +19,7 @@ namespace Meldanix.Core.MedicalRecords.Data
         /// <summary>
         /// Attaches a session only when the Session constructor was used.
         /// </summary>
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             if (_session != null)
                 obj.SessionObject = _session;

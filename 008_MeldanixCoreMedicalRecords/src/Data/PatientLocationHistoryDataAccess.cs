@@ -25,7 +25,7 @@ namespace Meldanix.Core.MedicalRecords.Data
         /// <summary>
         /// A session is attached only when one was passed in; otherwise the state keeps its own.
         /// </summary>
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             if (_session != null)
                 obj.SessionObject = _session;

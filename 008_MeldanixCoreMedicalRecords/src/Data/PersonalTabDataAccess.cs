@@ -156,7 +156,7 @@ namespace Meldanix.Core.MedicalRecords.Data
         /// The session object is attached only when one was supplied. Otherwise the state is left
         /// untouched.
         /// </summary>
-        protected override void OnSessionAttach(ISessionState state)
+        protected internal override void OnSessionAttach(ISessionState state)
         {
             if (_session != null)
             {

@@ -406,7 +406,7 @@ namespace Meldanix.Core.MedicalRecords.Data
         /// Attaches the session only when one was given, so datasource-only instances run without
         /// it.
         /// </summary>
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             if (_session != null)
                 obj.SessionObject = _session;

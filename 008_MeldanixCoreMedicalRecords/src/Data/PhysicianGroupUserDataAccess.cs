@@ -11,7 +11,7 @@ namespace Meldanix.Core.MedicalRecords.Data
 
         private Session _session;
         public PhysicianGroupUserDataAccess(Session session) : base(session.DataSourceName) => _session = session;
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             // for PHI logging purposes
             if (_session != null)

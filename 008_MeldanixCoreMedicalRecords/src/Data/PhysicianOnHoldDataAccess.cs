@@ -13,7 +13,7 @@ namespace Meldanix.Core.MedicalRecords.Data
         private Session _session;
         public PhysicianOnHoldDataAccess(Session session) : base(session.DataSourceName) => _session = session;
         protected Session Session => _session;
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             // for PHI logging purposes
             if (_session != null)

@@ -204,7 +204,7 @@ internal class PhysicianSearchDataAccess
         return filter;
     }
 
-    protected override void OnSessionAttach(ISessionState obj)
+    protected internal override void OnSessionAttach(ISessionState obj)
     {
         // With no session kept, the session object set by the caller is left as it is.
         if (_session is not null)

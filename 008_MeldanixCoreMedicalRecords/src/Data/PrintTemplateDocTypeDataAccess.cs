@@ -9,7 +9,7 @@ namespace Meldanix.Core.MedicalRecords.Data
 
         private Session __Session;
         public PrintTemplateDocTypeDataAccess(Session session) : base(session.DataSourceName) => __Session = session;
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             if (__Session != null)
                 obj.SessionObject = __Session;

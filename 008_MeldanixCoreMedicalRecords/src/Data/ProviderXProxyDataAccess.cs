@@ -30,7 +30,7 @@ namespace Meldanix.Core.MedicalRecords.Data
         /// </summary>
         private Session _session;
         protected Session Session => _session;
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             // for PHI logging purposes
             if (_session != null)

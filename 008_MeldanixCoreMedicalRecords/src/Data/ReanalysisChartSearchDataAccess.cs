@@ -430,7 +430,7 @@ namespace Meldanix.Core.MedicalRecords.Data
             return joinWhereClause;
         }
 
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             // The session is only handed on when this instance was given one; otherwise the state
             // object is left unchanged.

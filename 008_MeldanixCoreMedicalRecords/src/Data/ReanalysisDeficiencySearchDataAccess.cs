@@ -253,7 +253,7 @@ namespace Meldanix.Core.MedicalRecords.Data
 
 		#region Constraint Methods
 
-		protected override void OnSessionAttach(ISessionState obj)
+		protected internal override void OnSessionAttach(ISessionState obj)
 		{
 			if (Session != null)
 			{

@@ -140,7 +140,7 @@ namespace Meldanix.Core.MedicalRecords.Data
 			distinctCountTable = jChart;
 		}
 
-		protected override void OnSessionAttach(ISessionState obj)
+		protected internal override void OnSessionAttach(ISessionState obj)
 		{
 			if (Session != null)
 			{

@@ -28,7 +28,7 @@ namespace Meldanix.Core.MedicalRecords.Data
         /// Attaches the session only when one was given. Instances built from a data source name
         /// leave SessionObject untouched.
         /// </summary>
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             if (this._session != null)
             {

@@ -24,7 +24,7 @@ namespace Meldanix.Core.MedicalRecords.Data
 
         protected Session Session => this._session;
 
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             if (this._session != null)
             {

@@ -32,7 +32,7 @@ namespace Meldanix.Core.MedicalRecords.Data
             return result.SelectList<UITabList>(where, order);
         }
 
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             if (this._session != null)
             {

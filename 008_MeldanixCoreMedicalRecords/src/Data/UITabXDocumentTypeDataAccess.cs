@@ -29,7 +29,7 @@ namespace Meldanix.Core.MedicalRecords.Data
             return result.SelectList<UITabXDocumentTypeList>();
         }
 
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             if (this.__Session != null)
             {

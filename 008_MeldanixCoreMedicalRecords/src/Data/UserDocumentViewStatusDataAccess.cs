@@ -20,7 +20,7 @@ namespace Meldanix.Core.MedicalRecords.Data
             _session = session;
         }
 
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             if (this._session != null)
             {

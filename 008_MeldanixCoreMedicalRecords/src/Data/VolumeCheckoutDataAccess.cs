@@ -63,7 +63,7 @@ namespace Meldanix.Core.MedicalRecords.Data
             return result;
         }
 
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             if (this._session != null)
             {

@@ -78,7 +78,7 @@ namespace Meldanix.Core.MedicalRecords.Data
             return volumes;
         }
 
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             if (this._session != null)
             {

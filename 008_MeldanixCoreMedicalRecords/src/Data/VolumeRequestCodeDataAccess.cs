@@ -28,7 +28,7 @@ namespace Meldanix.Core.MedicalRecords.Data
             return result.SelectList<VolumeRequestCodeList>();
         }
 
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             if (this._session != null)
             {

@@ -46,7 +46,7 @@ namespace Meldanix.Core.MedicalRecords.Data
             this.NewDataOperation().Update<VolumeRequest>(request);
         }
 
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             if (this._session != null)
             {

@@ -41,7 +41,7 @@ namespace Meldanix.Core.MedicalRecords.Data
 			return empty;
 		}
 
-		protected override void OnSessionAttach(ISessionState obj)
+		protected internal override void OnSessionAttach(ISessionState obj)
 		{
 			if (_session != null)
 			{

@@ -36,7 +36,7 @@ namespace Meldanix.Core.MedicalRecords.Kiosk
         /// When implemented by a derivee, performs the operation to attach this object 
         /// to the given session.
         /// </summary>
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             // Each loaded object gets this access object's session so it can issue further
             // queries.

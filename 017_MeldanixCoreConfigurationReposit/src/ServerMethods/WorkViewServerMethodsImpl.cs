@@ -1213,7 +1213,7 @@ namespace Meldanix.Core.Configuration.Repository.ServerMethods
                 _session = session;
             }
 
-            protected override void OnSessionAttach(ISessionState obj)
+            protected internal override void OnSessionAttach(ISessionState obj)
             {
                 obj.SessionObject = _session;
             }

@@ -39,7 +39,7 @@ namespace Meldanix.Core.Healthcare.Data
 
 		#region DataAccessBase
 
-		protected override void OnSessionAttach(ISessionState obj)
+		protected internal override void OnSessionAttach(ISessionState obj)
 		{
 			// With no session, the session state is left as the base class set it.
 			if (_session != null)

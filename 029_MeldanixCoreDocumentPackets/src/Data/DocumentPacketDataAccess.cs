@@ -656,7 +656,7 @@ namespace Meldanix.Core.DocumentPackets.Data
         /// Binds this instance's session to data objects. An instance made with only a data source
         /// name has no session and cannot attach one.
         /// </summary>
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             if (_session == null)
             {

@@ -104,7 +104,7 @@ namespace Meldanix.Core.Data
         /// Called when session attach.
         /// </summary>
         /// <param name="obj">The object.</param>
-        protected override void OnSessionAttach(Meldanix.Data.Legacy.ISessionState obj)
+        protected internal override void OnSessionAttach(Meldanix.Data.Legacy.ISessionState obj)
         {
             // Attaches the session given at construction to the data operation's state.
             obj.SessionObject = _session;

@@ -332,7 +332,7 @@ namespace Meldanix.Core.Data
         /// Called when a session is attached
         /// </summary>
         /// <param name="obj">The session state.</param>
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             // Stops an instance built from a data source name alone, whose _session is null, from
             // attaching a session.

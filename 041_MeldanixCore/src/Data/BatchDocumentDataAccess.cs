@@ -1048,7 +1048,7 @@ namespace Meldanix.Core.Data
         /// Attaches this instance's session to each session state, so operations run under the
         /// caller's user.
         /// </summary>
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             if (_session != null)
             {

@@ -93,7 +93,7 @@ namespace Meldanix.Core.Data
         /// Attach the batch process to a new session.
         /// </summary>
         /// <param name="obj">The object state</param>
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             // Hands each loaded object this instance's session, which is null after the
             // data-source-name constructor.

@@ -395,7 +395,7 @@ namespace Meldanix.Core.Data
         /// Attaches this object's session to each data operation's state. The session is null when
         /// the instance was built from a name.
         /// </summary>
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             obj.SessionObject = _session;
         }

@@ -68,7 +68,7 @@ namespace Meldanix.Core.Data
             _session = session;
         }
 
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             // Attaches the constructing session to every data operation this access opens.
             obj.SessionObject = _session;

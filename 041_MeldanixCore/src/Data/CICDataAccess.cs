@@ -598,7 +598,7 @@ namespace Meldanix.Core.Data
         /// Attaches the stored session to the session state. When the data-source-name constructor
         /// was used, the attached object is null.
         /// </summary>
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             obj.SessionObject = _session;
         }

@@ -35,7 +35,7 @@ namespace Meldanix.Core.Data
 			_session = session;
 		}
 
-		protected override void OnSessionAttach(ISessionState obj)
+		protected internal override void OnSessionAttach(ISessionState obj)
 		{
 			// With the data source constructor, _session is never assigned, so null is attached.
 			obj.SessionObject = _session;

@@ -132,7 +132,7 @@ internal class CompositeDocumentDataAccess : DataAccessBase, ICompositeDocumentD
 		_session = session;
 	}
 
-	protected override void OnSessionAttach(ISessionState obj)
+	protected internal override void OnSessionAttach(ISessionState obj)
 	{
 		obj.SessionObject = _session;
 	}

@@ -154,7 +154,7 @@ namespace Meldanix.Core.Data
         }
         #endregion
 
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             // Each data operation needs the session attached, so a missing session stops the
             // operation here rather than running without one.

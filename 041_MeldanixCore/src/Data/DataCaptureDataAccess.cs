@@ -42,7 +42,7 @@ namespace Meldanix.Core.Data
         /// method.  Sets the specific session object for this instance.
         /// </summary>
         /// <param name="obj">The object to be set; can be null</param>
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             obj.SessionObject = _session;
         }

@@ -569,7 +569,7 @@ namespace Meldanix.Core.Data
         /// This method is invoked after the session is attached to the data access base object. It stores
         /// the session itself on the session state object.
         /// </summary>
-        protected override void OnSessionAttach( Meldanix.Data.Legacy.ISessionState obj )
+        protected internal override void OnSessionAttach( Meldanix.Data.Legacy.ISessionState obj )
         {
             obj.SessionObject = _session;
         }

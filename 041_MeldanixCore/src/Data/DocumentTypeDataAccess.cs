@@ -46,7 +46,7 @@ namespace Meldanix.Core.Data
         /// Attaches the session to the data operation.
         /// </summary>
         /// <param name="obj">the session state</param>
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             // This runs for each data operation, so every query from this instance carries the
             // session given at construction.

@@ -248,7 +248,7 @@ namespace Meldanix.Core.Data
         /// Logon Session Initializer
         /// </summary>
         /// <param name="obj">state information for a logon session</param>
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             // Attaches the stored session, which is null for objects built from a data source
             // name.

@@ -43,7 +43,7 @@ namespace Meldanix.Core.Data
 		/// Attaches the Session supplied by FolderManager to the session state.
 		/// </summary>
 		/// <param name="obj"></param>
-		protected override void OnSessionAttach( ISessionState obj )
+		protected internal override void OnSessionAttach( ISessionState obj )
         {
 			// A null session stops the attach here, before a null is stored in the session state.
 			if ( _session == null )

@@ -30,7 +30,7 @@ namespace Meldanix.Core.Data
 		/// Without a Session-based construction, _session stays null and the attached state gets no
 		/// session object.
 		/// </summary>
-		protected override void OnSessionAttach(ISessionState obj)
+		protected internal override void OnSessionAttach(ISessionState obj)
 		{
 			obj.SessionObject = _session;
 		}

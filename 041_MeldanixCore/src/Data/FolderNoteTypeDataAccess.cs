@@ -25,7 +25,7 @@ namespace Meldanix.Core.Data
 			this._session = session;   //Set the session on this object entering the OnSessionAttach sequence
 		}
 
-		protected override void OnSessionAttach(ISessionState obj)
+		protected internal override void OnSessionAttach(ISessionState obj)
 		{
 			// Passes _session down to the SessionState object created in DataAccessBase        
 			obj.SessionObject = _session;

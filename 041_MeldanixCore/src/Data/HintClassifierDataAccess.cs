@@ -84,7 +84,7 @@ namespace Meldanix.Core.Data
 			_session = session;
 		}
 
-		protected override void OnSessionAttach(ISessionState obj)
+		protected internal override void OnSessionAttach(ISessionState obj)
 		{
 			// Each data operation gets this session; when built from a data source name only, it
 			// gets null.

@@ -43,7 +43,7 @@ namespace Meldanix.Core.Data
         /// Overrides the on attach session to attach session to dataaccess.
         /// </summary>
         /// <param name="obj">The object to attach the session to.</param>
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             // Every object this data access loads is given the session it was built with, which
             // may be null.

@@ -180,7 +180,7 @@ namespace Meldanix.Core.Data
 
         #endregion Message methods
 
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             obj.SessionObject = _session;
         }

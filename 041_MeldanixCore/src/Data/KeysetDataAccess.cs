@@ -751,7 +751,7 @@ namespace Meldanix.Core.Data
             return count.HasValue ? (long)count : 0;
         }
 
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             // A session is needed here, so an instance built with only a data source name fails
             // when it is attached.

@@ -125,7 +125,7 @@ namespace Meldanix.Core.Data
             return NewDataOperation().Select<keyworddataset>(whereClause);
         }
 
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             obj.SessionObject = _session;
         }

@@ -31,7 +31,7 @@ namespace Meldanix.Core.Data
         /// Attaches the session given at construction; with the data-source constructor this is
         /// null.
         /// </summary>
-        protected override void OnSessionAttach(Meldanix.Data.Legacy.ISessionState obj)
+        protected internal override void OnSessionAttach(Meldanix.Data.Legacy.ISessionState obj)
         {
             obj.SessionObject = _session;
         }

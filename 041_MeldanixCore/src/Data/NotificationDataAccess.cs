@@ -197,7 +197,7 @@ namespace Meldanix.Core.Data
 			return operation.SelectList<NotificationList>(whereClause);
 		}
 
-		protected override void OnSessionAttach(ISessionState obj)
+		protected internal override void OnSessionAttach(ISessionState obj)
 		{
 			// A session is required here; an instance made with only a data source name has none
 			// and cannot attach.

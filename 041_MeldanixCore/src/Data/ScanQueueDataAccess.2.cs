@@ -793,7 +793,7 @@ namespace Meldanix.Core.Data
         /// for the concrete data access class, attach an additional object for Session ourselves.
         /// </summary>
         /// <param name="obj">The ISessionState to operate on</param>
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             // The session constructor must have been used. A data access built from only a data
             // source name has no session to attach.

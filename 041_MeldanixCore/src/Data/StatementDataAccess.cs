@@ -124,7 +124,7 @@ namespace Meldanix.Core.Data
 		/// <summary>
 		/// Attaches this instance's session to the session state handed in.
 		/// </summary>
-		protected override void OnSessionAttach(ISessionState obj)
+		protected internal override void OnSessionAttach(ISessionState obj)
 		{
 			obj.SessionObject = _session;
 		}

@@ -176,7 +176,7 @@ namespace Meldanix.Core.Data
 			_dataSourceName = session.DataSourceName;
 		}
 
-		protected override void OnSessionAttach(ISessionState obj)
+		protected internal override void OnSessionAttach(ISessionState obj)
 		{
 			obj.SessionObject = _session;
 		}

@@ -86,7 +86,7 @@ namespace Meldanix.Core.Data
         /// <summary>
         /// Attaching fails if no session was stored, rather than running the operation without one.
         /// </summary>
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             if (_session == null)
             {

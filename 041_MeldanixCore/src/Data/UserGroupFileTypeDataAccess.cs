@@ -89,7 +89,7 @@ namespace Meldanix.Core.Data
             _session = session;
         }
 
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             // When built without a session, this attaches null.
             obj.SessionObject = _session;

@@ -131,7 +131,7 @@ namespace Meldanix.Core.Data
         }
 
         /// <inheritdoc />
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             obj.SessionObject = _session;
         }

@@ -28,7 +28,7 @@ namespace Meldanix.Applications.PlanReview.Data
 
     #endregion
 
-    protected override void OnSessionAttach(ISessionState obj)
+    protected internal override void OnSessionAttach(ISessionState obj)
     {
       // Attaches the session only when one was given; otherwise the object keeps whatever session
       // state it already has.

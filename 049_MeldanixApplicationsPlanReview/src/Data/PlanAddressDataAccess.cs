@@ -25,7 +25,7 @@ namespace Meldanix.Applications.PlanReview.Data
     }
 
     #endregion
-    protected override void OnSessionAttach(ISessionState obj)
+    protected internal override void OnSessionAttach(ISessionState obj)
     {
       if (_session != null)
         obj.SessionObject = _session;

@@ -35,7 +35,7 @@ namespace Meldanix.Applications.PlanReview.Data
     /// Hands the owning session to the session state only when one was supplied, so a null session
     /// leaves the state's object untouched.
     /// </summary>
-    protected override void OnSessionAttach( ISessionState obj )
+    protected internal override void OnSessionAttach( ISessionState obj )
     {
       if( this._session != null )
         obj.SessionObject = ( object ) this._session;

@@ -27,7 +27,7 @@ namespace Meldanix.Applications.PlanReview.Data
 
     #region Public Methods
 
-    protected override void OnSessionAttach(ISessionState obj)
+    protected internal override void OnSessionAttach(ISessionState obj)
     {
       if (_session != null)
         obj.SessionObject = _session;

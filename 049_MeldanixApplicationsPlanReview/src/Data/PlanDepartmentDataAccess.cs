@@ -124,7 +124,7 @@ namespace Meldanix.Applications.PlanReview.Data
             return result;
         }
 
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             // Attaches the owning session to the operation when one is held.
             if (_session != null)

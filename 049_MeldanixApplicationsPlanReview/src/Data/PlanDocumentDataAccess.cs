@@ -23,7 +23,7 @@ namespace Meldanix.Applications.PlanReview.Data
             _session = session;
         }
 
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {            
             // The session is attached only when one was supplied.
             if(_session != null) 

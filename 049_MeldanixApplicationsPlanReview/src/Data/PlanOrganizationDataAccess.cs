@@ -40,7 +40,7 @@ namespace Meldanix.Applications.PlanReview.Data
         /// <summary>
         /// Hands the application session to the data layer's session state when one was given.
         /// </summary>
-        protected override void OnSessionAttach( ISessionState obj )
+        protected internal override void OnSessionAttach( ISessionState obj )
         {
             // Set session on the IEF session object
             if ( _session != null )

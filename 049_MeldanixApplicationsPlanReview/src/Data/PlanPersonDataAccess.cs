@@ -38,7 +38,7 @@ namespace Meldanix.Applications.PlanReview.Data
         /// Hands the session given to the constructor to each attached session state, so that
         /// helper objects share it.
         /// </summary>
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             if (_session != null)
             {

@@ -24,7 +24,7 @@ namespace Meldanix.Applications.PlanReview.Data
             _session = session;
         }
 
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             // The session is handed to session state only when one was provided.
             if (_session != null)

@@ -24,7 +24,7 @@ namespace Meldanix.Applications.PlanReview.Data
         /// Hands the session to each attached state object so the objects it loads are tied to the
         /// same session; with no session the objects are left unchanged.
         /// </summary>
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             if (_session != null)
             {

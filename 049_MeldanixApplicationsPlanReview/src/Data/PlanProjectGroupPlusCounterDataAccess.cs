@@ -24,7 +24,7 @@ namespace Meldanix.Applications.PlanReview.Data
         /// <summary>
         /// Hands the session to each attached state object so loaded objects share it.
         /// </summary>
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             if (_session != null)
             {

@@ -22,7 +22,7 @@ namespace Meldanix.Applications.PlanReview.Data
     /// Attaches the session given to the constructor to each session-aware object, when there is
     /// one.
     /// </summary>
-    protected override void OnSessionAttach(ISessionState obj)
+    protected internal override void OnSessionAttach(ISessionState obj)
     {
       if (_session != null)
         obj.SessionObject = _session;

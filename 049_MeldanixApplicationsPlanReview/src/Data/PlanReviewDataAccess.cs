@@ -23,7 +23,7 @@ namespace Meldanix.Applications.PlanReview.Data
         /// A session passed to the constructor is handed to every attached session state. With the
         /// data source name constructor nothing is set.
         /// </summary>
-        protected override void OnSessionAttach(Meldanix.Data.Legacy.ISessionState obj)
+        protected internal override void OnSessionAttach(Meldanix.Data.Legacy.ISessionState obj)
         {
             if (_session != null)
             {

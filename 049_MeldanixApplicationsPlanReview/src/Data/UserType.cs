@@ -74,7 +74,7 @@ namespace Meldanix.Applications.PlanReview.Data
 			_session = session;
 		}
 
-		protected override void OnSessionAttach(Meldanix.Data.Legacy.ISessionState obj)
+		protected internal override void OnSessionAttach(Meldanix.Data.Legacy.ISessionState obj)
 		{
 			if (_session != null)
 			{

@@ -2578,7 +2578,7 @@ namespace Meldanix.Core.ReportServices.Data
 		/// Needs the constructor that takes a session. An instance built from a data source name
 		/// alone throws here.
 		/// </summary>
-		protected override void OnSessionAttach( ISessionState obj )
+		protected internal override void OnSessionAttach( ISessionState obj )
 		{
 			if( this.Session == null )
 			{

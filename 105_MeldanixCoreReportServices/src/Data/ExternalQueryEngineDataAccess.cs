@@ -28,7 +28,7 @@ namespace Meldanix.Core.ReportServices.Data
 		/// <summary>
 		/// Gets the underlying <see cref="OnBaseDatabase"/>.
 		/// </summary>
-		protected override OnBaseDatabase Database
+		protected internal override OnBaseDatabase Database
 		{
 			get
 			{

@@ -108,7 +108,7 @@ public class QueryEngineDataAccess: ReportingDataAccessBase
 	/// <summary>
 	/// Gets the underlying <see cref="OnBaseDatabase"/>.
 	/// </summary>
-	protected override OnBaseDatabase Database
+	protected internal override OnBaseDatabase Database
 	{
 		get
 		{

@@ -36,7 +36,7 @@ namespace Meldanix.Core.Unity.ConfigurationItems
         /// </summary>
         public class Created : LogItem
         {
-            protected override Meldanix.Core.Audit.ConfigLogEvent LogAction
+            protected internal override Meldanix.Core.Audit.ConfigLogEvent LogAction
             {
                 // Create, change and delete of a configuration item all carry the Added flag, so
                 // only the message key tells them apart.
@@ -61,7 +61,7 @@ namespace Meldanix.Core.Unity.ConfigurationItems
         /// </summary>
         public class Changed : LogItem
         {
-            protected override Meldanix.Core.Audit.ConfigLogEvent LogAction
+            protected internal override Meldanix.Core.Audit.ConfigLogEvent LogAction
             {
                 get { return Meldanix.Core.Audit.ConfigLogEvent.UnityBase | Meldanix.Core.Audit.ConfigLogEvent.Added; }
             }
@@ -84,7 +84,7 @@ namespace Meldanix.Core.Unity.ConfigurationItems
         /// </summary>
         public class Deleted : LogItem
         {
-            protected override Meldanix.Core.Audit.ConfigLogEvent LogAction
+            protected internal override Meldanix.Core.Audit.ConfigLogEvent LogAction
             {
                 // A deletion is flagged Added like the others, so a filter on Deleted will not
                 // find it.

@@ -36,7 +36,7 @@ namespace Meldanix.Core.Unity.ConnectionStrings
         /// </summary>
         public class Created : LogItem
         {
-            protected override Meldanix.Core.Audit.ConfigLogEvent LogAction
+            protected internal override Meldanix.Core.Audit.ConfigLogEvent LogAction
             {
                 get { return Meldanix.Core.Audit.ConfigLogEvent.UnityBase | Meldanix.Core.Audit.ConfigLogEvent.Changed; }
             }
@@ -65,7 +65,7 @@ namespace Meldanix.Core.Unity.ConnectionStrings
             /// Create, change and delete all use UnityBase|Changed, so only the message key tells
             /// them apart.
             /// </summary>
-            protected override Meldanix.Core.Audit.ConfigLogEvent LogAction
+            protected internal override Meldanix.Core.Audit.ConfigLogEvent LogAction
             {
                 get { return Meldanix.Core.Audit.ConfigLogEvent.UnityBase | Meldanix.Core.Audit.ConfigLogEvent.Changed; }
             }
@@ -86,7 +86,7 @@ namespace Meldanix.Core.Unity.ConnectionStrings
         /// </summary>
         public class Deleted : LogItem
         {
-            protected override Meldanix.Core.Audit.ConfigLogEvent LogAction
+            protected internal override Meldanix.Core.Audit.ConfigLogEvent LogAction
             {
                 get { return Meldanix.Core.Audit.ConfigLogEvent.UnityBase | Meldanix.Core.Audit.ConfigLogEvent.Changed; }
             }

@@ -44,7 +44,7 @@ namespace Meldanix.Core.Unity.ImportedAssemblies
             /// </summary>
             public string FullName { get; set; }
 
-            protected override Meldanix.Core.Audit.ConfigLogEvent LogAction
+            protected internal override Meldanix.Core.Audit.ConfigLogEvent LogAction
             {
                 // Adding an assembly is logged as Imported, not Added.
                 get { return Meldanix.Core.Audit.ConfigLogEvent.UnityBase | Meldanix.Core.Audit.ConfigLogEvent.Imported; }

@@ -81,7 +81,7 @@ namespace Meldanix.Core.Unity.Integrations
         /// </summary>
         public class IntegrationCreated : IntegrationConfigLogItem
         {
-            protected override Meldanix.Core.Audit.ConfigLogEvent LogAction
+            protected internal override Meldanix.Core.Audit.ConfigLogEvent LogAction
             {
                 get
                 {
@@ -115,7 +115,7 @@ namespace Meldanix.Core.Unity.Integrations
             /// </summary>
             public string OldName { get; set; }
 
-            protected override Meldanix.Core.Audit.ConfigLogEvent LogAction
+            protected internal override Meldanix.Core.Audit.ConfigLogEvent LogAction
             {
                 get
                 {
@@ -154,7 +154,7 @@ namespace Meldanix.Core.Unity.Integrations
             /// A status change uses the Added flag, unlike the other integration changes, which use
             /// Changed.
             /// </summary>
-            protected override Meldanix.Core.Audit.ConfigLogEvent LogAction
+            protected internal override Meldanix.Core.Audit.ConfigLogEvent LogAction
             {
                 get
                 {
@@ -192,7 +192,7 @@ namespace Meldanix.Core.Unity.Integrations
             /// </summary>
             public UserInfo OldOwner { get; set; }
 
-            protected override Meldanix.Core.Audit.ConfigLogEvent LogAction
+            protected internal override Meldanix.Core.Audit.ConfigLogEvent LogAction
             {
                 get
                 {
@@ -241,7 +241,7 @@ namespace Meldanix.Core.Unity.Integrations
             /// </summary>
             public string OldIdentityName { get; set; }
 
-            protected override Meldanix.Core.Audit.ConfigLogEvent LogAction
+            protected internal override Meldanix.Core.Audit.ConfigLogEvent LogAction
             {
                 get
                 {

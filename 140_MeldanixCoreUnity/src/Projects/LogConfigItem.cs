@@ -67,7 +67,7 @@ namespace Meldanix.Core.Unity.Projects
             /// Creation is logged with the Updated flag, not Added, so a filter on Added will not
             /// find project creations.
             /// </summary>
-            protected override Meldanix.Core.Audit.ConfigLogEvent LogAction
+            protected internal override Meldanix.Core.Audit.ConfigLogEvent LogAction
             {
                 get { return Meldanix.Core.Audit.ConfigLogEvent.UnityBase | Meldanix.Core.Audit.ConfigLogEvent.Updated; }
             }
@@ -100,7 +100,7 @@ namespace Meldanix.Core.Unity.Projects
             /// Publication shares the UnityBase|Updated action with creation, activation, deletion
             /// and recovery, so only the message key tells them apart.
             /// </summary>
-            protected override Meldanix.Core.Audit.ConfigLogEvent LogAction
+            protected internal override Meldanix.Core.Audit.ConfigLogEvent LogAction
             {
                 get { return Meldanix.Core.Audit.ConfigLogEvent.UnityBase | Meldanix.Core.Audit.ConfigLogEvent.Updated; }
             }
@@ -133,7 +133,7 @@ namespace Meldanix.Core.Unity.Projects
             /// Activation uses the same action flags as publication, so a filter on LogAction
             /// cannot separate the two.
             /// </summary>
-            protected override Meldanix.Core.Audit.ConfigLogEvent LogAction
+            protected internal override Meldanix.Core.Audit.ConfigLogEvent LogAction
             {
                 get { return Meldanix.Core.Audit.ConfigLogEvent.UnityBase | Meldanix.Core.Audit.ConfigLogEvent.Updated; }
             }
@@ -160,7 +160,7 @@ namespace Meldanix.Core.Unity.Projects
             /// Deletion is flagged Updated rather than as a removal, which keeps it with the other
             /// project lifecycle entries.
             /// </summary>
-            protected override Meldanix.Core.Audit.ConfigLogEvent LogAction
+            protected internal override Meldanix.Core.Audit.ConfigLogEvent LogAction
             {
                 get { return Meldanix.Core.Audit.ConfigLogEvent.UnityBase | Meldanix.Core.Audit.ConfigLogEvent.Updated; }
             }
@@ -183,7 +183,7 @@ namespace Meldanix.Core.Unity.Projects
             /// Recovery uses the same UnityBase|Updated action as deletion, so the message key
             /// alone marks it as a recovery.
             /// </summary>
-            protected override Meldanix.Core.Audit.ConfigLogEvent LogAction
+            protected internal override Meldanix.Core.Audit.ConfigLogEvent LogAction
             {
                 get { return Meldanix.Core.Audit.ConfigLogEvent.UnityBase | Meldanix.Core.Audit.ConfigLogEvent.Updated; }
             }
@@ -211,7 +211,7 @@ namespace Meldanix.Core.Unity.Projects
             /// Property edits such as a rename use Modified, which keeps them apart from the
             /// lifecycle events flagged Updated.
             /// </summary>
-            protected override Meldanix.Core.Audit.ConfigLogEvent LogAction
+            protected internal override Meldanix.Core.Audit.ConfigLogEvent LogAction
             {
                 get { return Meldanix.Core.Audit.ConfigLogEvent.UnityBase | Meldanix.Core.Audit.ConfigLogEvent.Modified; }
             }
@@ -249,7 +249,7 @@ namespace Meldanix.Core.Unity.Projects
             /// An owner change is filed under the project through ProjectID in ExtraInfo1, not
             /// under either owner.
             /// </summary>
-            protected override Meldanix.Core.Audit.ConfigLogEvent LogAction
+            protected internal override Meldanix.Core.Audit.ConfigLogEvent LogAction
             {
                 get { return Meldanix.Core.Audit.ConfigLogEvent.UnityBase | Meldanix.Core.Audit.ConfigLogEvent.Modified; }
             }
@@ -282,7 +282,7 @@ namespace Meldanix.Core.Unity.Projects
             /// <summary>
             /// The entry records only the affected user group and not which permissions changed.
             /// </summary>
-            protected override Meldanix.Core.Audit.ConfigLogEvent LogAction
+            protected internal override Meldanix.Core.Audit.ConfigLogEvent LogAction
             {
                 get { return Meldanix.Core.Audit.ConfigLogEvent.UnityBase | Meldanix.Core.Audit.ConfigLogEvent.Modified; }
             }
@@ -311,7 +311,7 @@ namespace Meldanix.Core.Unity.Projects
             /// Command items get their Id from the log record, but this class never sets
             /// ExtraInfo1, so it keeps whatever value it had before.
             /// </summary>
-            protected override Meldanix.Core.Audit.ConfigLogEvent LogAction
+            protected internal override Meldanix.Core.Audit.ConfigLogEvent LogAction
             {
                 get { return Meldanix.Core.Audit.ConfigLogEvent.UnityBase | Meldanix.Core.Audit.ConfigLogEvent.Modified; }
             }
@@ -342,7 +342,7 @@ namespace Meldanix.Core.Unity.Projects
             /// Adding and removing a permission share the same Modified action, so only the message
             /// key tells them apart.
             /// </summary>
-            protected override Meldanix.Core.Audit.ConfigLogEvent LogAction
+            protected internal override Meldanix.Core.Audit.ConfigLogEvent LogAction
             {
                 get { return Meldanix.Core.Audit.ConfigLogEvent.UnityBase | Meldanix.Core.Audit.ConfigLogEvent.Modified; }
             }
@@ -373,7 +373,7 @@ namespace Meldanix.Core.Unity.Projects
             /// Removal is logged with the same flags as addition, so any filtering has to use the
             /// message key.
             /// </summary>
-            protected override Meldanix.Core.Audit.ConfigLogEvent LogAction
+            protected internal override Meldanix.Core.Audit.ConfigLogEvent LogAction
             {
                 get { return Meldanix.Core.Audit.ConfigLogEvent.UnityBase | Meldanix.Core.Audit.ConfigLogEvent.Modified; }
             }

@@ -156,7 +156,7 @@ namespace Meldanix.ADCU.Migration
     /// </summary>
     public override void SetMaxnumKey(string dataSourceName) { }
 
-    protected override TableDefinition GetTableDefinition()
+    protected internal override TableDefinition GetTableDefinition()
     {
       return _tableDefinition;
     }

@@ -56,7 +56,7 @@ namespace Meldanix.Data.Legacy
 			// Not used
 		}
 
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDef;
 		}

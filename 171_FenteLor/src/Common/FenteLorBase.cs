@@ -56,7 +56,7 @@ namespace FenteLor.Common
 		/// with at the end of database creation.
 		/// </summary>
 		/// <returns>Name of the migration to stamp database with.</returns>
-		protected override string GetInitialMigrationName()
+		protected internal override string GetInitialMigrationName()
 		{
 			// The database is stamped with the newest known migration, so upgrades later start
 			// after it; no migration at all throws.
@@ -74,7 +74,7 @@ namespace FenteLor.Common
 		/// Gets the tables for the database schema
 		/// </summary>
 		/// <param name="builder">DatabaseTableBuilder to add Tables to</param>
-		protected override void GetTables(DatabaseTableBuilder builder)
+		protected internal override void GetTables(DatabaseTableBuilder builder)
 		{
 			// Fixed tables first, then keyword tables, which the derived schema supplies.
 			builder.AddTableRange(this.GetSchemaTables());
@@ -85,7 +85,7 @@ namespace FenteLor.Common
 		/// Sets the static info for the database schema
 		/// </summary>
 		/// <param name="defaultSchemaData">Staticdatabaseinfo that should be used for schema compare</param>
-		protected override void SetStaticDatabaseInfo(StaticDatabaseInfo defaultSchemaData)
+		protected internal override void SetStaticDatabaseInfo(StaticDatabaseInfo defaultSchemaData)
 		{
 			GetSecurityInfo(defaultSchemaData.DatabaseSecurityBuilder);
 			this.getTablespaces(defaultSchemaData.TablespaceBuilder);
@@ -163,7 +163,7 @@ namespace FenteLor.Common
 		/// <summary>
 		/// Sets unicode flag
 		/// </summary>
-		protected override void OnCreatingUnicodeSchema()
+		protected internal override void OnCreatingUnicodeSchema()
 		{
 			this.Unicode = true;
 		}

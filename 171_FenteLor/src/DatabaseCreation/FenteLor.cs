@@ -107,7 +107,7 @@ namespace FenteLor.DatabaseCreation
 		/// Gets the table data for the database schema
 		/// </summary>
 		/// <param name="dataBuilder">TableDataBuilder for populating table data</param>
-		protected override void GetTableData(DataBuilder dataBuilder)
+		protected internal override void GetTableData(DataBuilder dataBuilder)
 		{
 			// Default data is skipped entirely for test-system and transfer-database creation.
 			if (!this.DoNotInsertDefaultData)
@@ -148,7 +148,7 @@ namespace FenteLor.DatabaseCreation
 		/// This method is called after all migrations are run.
 		/// </summary>
 		/// <param name="context">Context containing information about the migration.</param>
-		protected override void OnPostCreation(PostCreationContext context)
+		protected internal override void OnPostCreation(PostCreationContext context)
 		{
 			// Only full creations get the licence event and the flag updates; the two
 			// stripped-down modes leave systemtableex untouched here.

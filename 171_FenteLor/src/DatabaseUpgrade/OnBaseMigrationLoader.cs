@@ -34,7 +34,7 @@ namespace FenteLor.DatabaseUpgrade
       }
     }
 
-    protected override IEnumerable<DatabaseMigration> LoadMigrations(string lastCompletedName)
+    protected internal override IEnumerable<DatabaseMigration> LoadMigrations(string lastCompletedName)
     {
       var allMigrations = AllMigrations;    //Cache the value of all of the migrations
       var migrationFrom = checkMigrationExists(lastCompletedName);

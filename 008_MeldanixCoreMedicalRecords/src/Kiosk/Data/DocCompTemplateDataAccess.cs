@@ -50,7 +50,7 @@ namespace Meldanix.Core.MedicalRecords.Kiosk.Data
         /// When implemented by a derivee, performs the operation to attach this object 
         /// to the given session.
         /// </summary>
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             // Attaches the session to every loaded template.
             obj.SessionObject = _session;

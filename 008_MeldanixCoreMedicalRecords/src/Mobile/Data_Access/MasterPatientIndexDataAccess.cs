@@ -29,7 +29,7 @@ namespace Meldanix.Core.MedicalRecords.Mobile.Data_Access
         /// only detected here, although the constructor already dereferences it for the data source
         /// name.
         /// </summary>
-        protected override void OnSessionAttach(ISessionState sessionState)
+        protected internal override void OnSessionAttach(ISessionState sessionState)
         {
             if (_session == null)
             {

@@ -16,7 +16,7 @@ namespace Meldanix.Core.MedicalRecords.ROI.Data {
 			_session = session;
 		}
 
-		protected override void OnSessionAttach(ISessionState obj) {
+		protected internal override void OnSessionAttach(ISessionState obj) {
 			obj.SessionObject = _session;
 		}
 

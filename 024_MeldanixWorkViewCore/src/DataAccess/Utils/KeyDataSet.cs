@@ -59,7 +59,7 @@ namespace Meldanix.WorkView.Core.DataAccess.Utils
 		{
 			//do nothing because the key table does not contain a sequence
 		}
-		protected override TableDefinition GetTableDefinition()
+		protected internal override TableDefinition GetTableDefinition()
 		{
 			return _tableDefinition;
 		}

@@ -101,7 +101,7 @@ namespace Meldanix.Core.BusinessCalendars.Data
         /// Only valid for instances created with a Session; the string constructor leaves _session
         /// null.
         /// </summary>
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             if (_session == null)
             {

@@ -48,7 +48,7 @@ namespace Meldanix.Core.Collaboration.Data
 
 		#region Overridden Attach method
 
-		protected override void OnSessionAttach(ISessionState obj)
+		protected internal override void OnSessionAttach(ISessionState obj)
 		{
 			obj.SessionObject = _session;
 		}

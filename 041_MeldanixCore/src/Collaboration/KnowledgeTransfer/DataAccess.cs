@@ -64,7 +64,7 @@ namespace Meldanix.Core.Collaboration.KnowledgeTransfer
     /// Attaches the session object to the object being attached.
     /// </summary>
     /// <param name="obj"> The attaching object.</param>
-    protected override void OnSessionAttach(
+    protected internal override void OnSessionAttach(
       Meldanix.Data.Legacy.ISessionState obj)
     {
       // The attached object receives this instance's session, which may be null for

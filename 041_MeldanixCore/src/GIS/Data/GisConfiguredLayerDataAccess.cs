@@ -26,7 +26,7 @@ namespace Meldanix.Core.GIS.Data
         /// Hands the stored session to each state object attached to this data access, so loaded
         /// and saved objects work against the same session.
         /// </summary>
-        protected override void OnSessionAttach(Meldanix.Data.Legacy.ISessionState obj)
+        protected internal override void OnSessionAttach(Meldanix.Data.Legacy.ISessionState obj)
         {
             obj.SessionObject = _session;
         }

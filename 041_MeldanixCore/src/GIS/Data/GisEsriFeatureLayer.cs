@@ -54,7 +54,7 @@ namespace Meldanix.Core.GIS.Data
             _session = session;
         }
 
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             obj.SessionObject = _session;
         }

@@ -240,7 +240,7 @@ namespace Meldanix.Core.GIS.Data
             _session = null;
         }
 
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             obj.SessionObject = _session;
         }

@@ -212,7 +212,7 @@ namespace Meldanix.Core.GIS.Data
 			}
 		}
 
-		protected override void OnSessionAttach(ISessionState obj)
+		protected internal override void OnSessionAttach(ISessionState obj)
 		{
 			obj.SessionObject = _session;
 		}

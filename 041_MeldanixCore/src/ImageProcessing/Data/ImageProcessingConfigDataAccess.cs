@@ -46,7 +46,7 @@ namespace Meldanix.Core.ImageProcessing.Data
         /// Gives each data operation this instance's session, so calls run under the caller's
         /// session rather than a new one.
         /// </summary>
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             Guard.VerifyArgumentNotNull(_session, "Session");
             obj.SessionObject = _session;

@@ -25,7 +25,7 @@ namespace Meldanix.Core.Media.Data
         /// <summary>
         /// Attaches the owning session to each session state so that objects loaded here carry it.
         /// </summary>
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             if (_session != null)
             {

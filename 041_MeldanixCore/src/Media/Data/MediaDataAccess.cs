@@ -42,7 +42,7 @@ namespace Meldanix.Core.Media.Data
         /// Attaches the session given to the public constructor to each session state the base
         /// class hands in.
         /// </summary>
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             obj.SessionObject = _session;
         }

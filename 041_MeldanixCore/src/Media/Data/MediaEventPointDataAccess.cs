@@ -28,7 +28,7 @@ namespace Meldanix.Core.Media.Data
 		/// Hands the owning session to each attached operation; without a session nothing is set
 		/// and the base behavior applies.
 		/// </summary>
-		protected override void OnSessionAttach(ISessionState obj)
+		protected internal override void OnSessionAttach(ISessionState obj)
 		{
 			if (_session != null)
 			{

@@ -56,7 +56,7 @@ namespace Meldanix.Core.Media.Data
         /// <summary>
         /// Hands the caller's session to each data operation so queries run under that session.
         /// </summary>
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             obj.SessionObject = this._session;
         }

@@ -145,7 +145,7 @@ namespace Meldanix.Core.Scanning.Data
     /// <summary>
     /// Gives the data layer this object's session when one was supplied.
     /// </summary>
-    protected override void OnSessionAttach(ISessionState session)
+    protected internal override void OnSessionAttach(ISessionState session)
     {
       if (_session != null)
       {

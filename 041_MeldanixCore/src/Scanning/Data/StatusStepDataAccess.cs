@@ -410,7 +410,7 @@ namespace Meldanix.Core.Scanning.Data
     /// An instance built from a data source name has no session, so nothing is attached to the
     /// session state.
     /// </summary>
-    protected override void OnSessionAttach(ISessionState obj)
+    protected internal override void OnSessionAttach(ISessionState obj)
     {
       if (this._session == null)
         return;

@@ -43,7 +43,7 @@ namespace Meldanix.Core.UnityForms.Data
                 .Select(x => x.GetDataObject<uflog>()));
         }
 
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
         }
 

@@ -1399,7 +1399,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 
         #region DataAccessBase Overrides
 
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             obj.SessionObject = _session;
         }

@@ -366,7 +366,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
         /// <summary>
         /// Attaches this data access's session to each session-aware object it handles.
         /// </summary>
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             obj.SessionObject = _session;
         }

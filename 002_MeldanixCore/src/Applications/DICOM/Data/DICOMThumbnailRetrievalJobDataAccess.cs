@@ -25,7 +25,7 @@ namespace Meldanix.Core.Applications.DICOM.Data
         /// <summary>
         /// Attaches this instance's session to the data operation state.
         /// </summary>
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             // initially in place for legacy reasons.. 
             obj.SessionObject = _session;

@@ -92,7 +92,7 @@ namespace Meldanix.Core.MedicalRecords.ROI.Search.Data
       });
     }
 
-    protected override void OnSessionAttach(ISessionState obj)
+    protected internal override void OnSessionAttach(ISessionState obj)
     {
       // Only the constructors that take a Session set it; built from a data source name alone, no
       // session is attached.

@@ -283,7 +283,7 @@ namespace Meldanix.Core.MedicalRecords.ROI.Search.Data
             });
         }
 
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             // Only a session given to the constructor is attached; the datasource-name constructor
             // leaves Session null, and Search reads Session directly.

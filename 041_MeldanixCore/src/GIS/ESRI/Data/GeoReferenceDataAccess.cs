@@ -28,7 +28,7 @@ namespace Meldanix.Core.GIS.ESRI.Data
 		/// Hands the session that was passed to the constructor to each session-aware object this
 		/// data access attaches, so those objects run under the same user and data source.
 		/// </summary>
-		protected override void OnSessionAttach(ISessionState obj)
+		protected internal override void OnSessionAttach(ISessionState obj)
 		{
 			obj.SessionObject = _session;
 		}

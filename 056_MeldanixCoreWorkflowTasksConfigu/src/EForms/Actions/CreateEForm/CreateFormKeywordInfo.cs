@@ -101,7 +101,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.EForms.Actions.CreateEForm
             }
         }
 
-        protected override string[] propertyNames()
+        protected internal override string[] propertyNames()
         {
             return new string[]
             { 

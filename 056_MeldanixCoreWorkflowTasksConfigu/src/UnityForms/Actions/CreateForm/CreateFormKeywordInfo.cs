@@ -93,7 +93,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.UnityForms.Actions.CreateFo
         }
 
         #region MultiValueType overrides
-        protected override string[] propertyNames()
+        protected internal override string[] propertyNames()
         {
             // Keys the base class handles for this type. They must match the keys used by the
             // properties above.
