@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Meldanix.Types.Serialization;
 using Meldanix.Public;
 using Meldanix.Public.Generic;
-using Diagnostics;
 
 namespace Meldanix.Types.Serialization
 {

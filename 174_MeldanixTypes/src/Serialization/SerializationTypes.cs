@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Reflection;
 using System.Reflection.Emit;
 using Meldanix.Public;
-using Meldanix.Types.Metadata.Serialization;
 
 
 

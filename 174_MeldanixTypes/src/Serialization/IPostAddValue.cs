@@ -1,0 +1,9 @@
+namespace Meldanix.Types.Serialization
+{
+    /// <summary>
+    /// Follows AddValue.
+    /// </summary>
+    public interface IPostAddValue<T> : IPostAddBase<T>
+    {
+    }
+}

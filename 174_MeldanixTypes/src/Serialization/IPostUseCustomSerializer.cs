@@ -1,0 +1,9 @@
+namespace Meldanix.Types.Serialization
+{
+    /// <summary>
+    /// Follows WithCustomSerializer.
+    /// </summary>
+    public interface IPostUseCustomSerializer<T> : IPostAddBase<T>
+    {
+    }
+}
