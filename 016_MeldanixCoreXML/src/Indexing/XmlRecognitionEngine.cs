@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Xml;
 using Meldanix.Core.XML.FormatProvider;
+using XmlDocument = System.Xml.XmlDocument;
 using Meldanix.Types;
 using Meldanix;
 namespace Meldanix.Core.XML.Indexing
