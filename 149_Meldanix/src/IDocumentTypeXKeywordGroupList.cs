@@ -1,0 +1,9 @@
+namespace Meldanix
+{
+    /// <summary>
+    /// The keyword groups of each document type, in order.
+    /// </summary>
+    public interface IDocumentTypeXKeywordGroupList
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Meldanix
+{
+    /// <summary>
+    /// Gives the credentials that a session was authenticated with.
+    /// </summary>
+    public interface ISessionCredentialsProvider
+    {
+    }
+}

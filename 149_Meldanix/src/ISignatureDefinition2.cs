@@ -1,0 +1,9 @@
+namespace Meldanix
+{
+    /// <summary>
+    /// A signature definition as the signature provider gives it.
+    /// </summary>
+    public interface ISignatureDefinition2
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Meldanix.Keywords
+{
+    /// <summary>
+    /// The system keyword types of a data source, by type.
+    /// </summary>
+    public interface ISystemKeywordTypeDictionary
+    {
+    }
+}
