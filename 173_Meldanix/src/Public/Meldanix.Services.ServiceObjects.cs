@@ -641,9 +641,9 @@ namespace Meldanix.Public {
 
 		/// <summary>
 		/// ReadXml(object) calls Copy, instead of parsing XML, when given an object of this same
-		/// runtime type.
+		/// runtime type. A type that does not override it cannot be copied.
 		/// </summary>
-		public abstract void Copy(object o);
+		public virtual void Copy(object o) { throw new NotSupportedException(); }
 
 
         #region ReadXmlInitial

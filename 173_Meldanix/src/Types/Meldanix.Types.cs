@@ -6,6 +6,7 @@ using System.Xml;
 using System.Globalization;
 #region |   Namespaces   |
 using Meldanix.Public;
+using IQueryRecord = Meldanix.Public.IQueryRecord;
 #endregion //Using Statements
 
 namespace Meldanix.Types

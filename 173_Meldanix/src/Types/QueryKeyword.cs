@@ -1,6 +1,7 @@
 using System;
 using System.Xml;
 using Meldanix.Public;
+using IQueryKeyword = Meldanix.Public.IQueryKeyword;
 
 namespace Meldanix.Types
 {

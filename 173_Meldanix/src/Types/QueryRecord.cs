@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Xml;
 using Meldanix.Public;
+using IQueryRecord = Meldanix.Public.IQueryRecord;
 
 namespace Meldanix.Types
 {
