@@ -1,3 +1,8 @@
+using System.Linq;
+using Meldanix;
+using Meldanix.Common.Core.Healthcare;
+using Meldanix.Core.Healthcare;
+using Meldanix.Logging.Audit;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,3 +1,7 @@
+using Meldanix;
+using Meldanix.Core.Healthcare;
+using Meldanix.Logging;
+using Meldanix.Logging.Audit;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,3 +1,7 @@
+using Meldanix.Common.Core.Healthcare;
+using Meldanix.Data;
+using Meldanix.Data.StaticQuery;
+using Meldanix.Logging.Audit;
 using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Common.MedicalRecords;

@@ -1,3 +1,8 @@
+using Meldanix;
+using Meldanix.Data.StaticQuery;
+using Meldanix.Logging;
+using Meldanix.Logging.Audit;
+using FenteLor;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,3 +1,6 @@
+using Meldanix.Common.Core.Healthcare;
+using Meldanix.Data.StaticQuery;
+using Meldanix.Logging.Audit;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,3 +1,9 @@
+using System.Linq;
+using Meldanix;
+using Meldanix.Common.Core.Healthcare;
+using Meldanix.Core.Healthcare;
+using Meldanix.Data.StaticQuery;
+using Meldanix.Logging.Audit;
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;

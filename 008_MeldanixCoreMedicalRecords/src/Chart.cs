@@ -1,3 +1,9 @@
+using System.Collections.Generic;
+using Meldanix;
+using Meldanix.Common.Core.Healthcare;
+using Meldanix.Data.StaticQuery;
+using Meldanix.Logging.Audit;
+using FenteLor;
 using System;
 using System.Linq;
 using System.Diagnostics;

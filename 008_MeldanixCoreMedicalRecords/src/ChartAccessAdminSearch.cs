@@ -1,3 +1,12 @@
+using System;
+using System.Linq;
+using Meldanix;
+using Meldanix.Data;
+using Meldanix.Data.Legacy;
+using Meldanix.Data.StaticQuery;
+using Meldanix.Logging;
+using Meldanix.Logging.Audit;
+using FenteLor;
 using System.Collections.Generic;
 using Meldanix.Common.Core.Healthcare;
 using Meldanix.Core.MedicalRecords.Data;

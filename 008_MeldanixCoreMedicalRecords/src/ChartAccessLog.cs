@@ -1,3 +1,11 @@
+using System.Collections.Generic;
+using System.Linq;
+using Meldanix;
+using Meldanix.Common.Core.Healthcare;
+using Meldanix.Data;
+using Meldanix.Data.StaticQuery;
+using Meldanix.Logging;
+using Meldanix.Logging.Audit;
 using System;
 using System.Data.SqlClient;
 using Meldanix.Core.MedicalRecords.Data;

@@ -1,3 +1,9 @@
+using Meldanix;
+using Meldanix.Common.Core.Healthcare;
+using Meldanix.Data;
+using Meldanix.Data.StaticQuery;
+using Meldanix.Logging;
+using Meldanix.Logging.Audit;
 using FenteLor;
 using Meldanix.Common;
 using Meldanix.Common.Core;

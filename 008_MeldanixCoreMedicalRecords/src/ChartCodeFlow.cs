@@ -1,3 +1,6 @@
+using Meldanix;
+using Meldanix.Data.StaticQuery;
+using Meldanix.Logging.Audit;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Healthcare;
 using Meldanix.Common.MedicalRecords;

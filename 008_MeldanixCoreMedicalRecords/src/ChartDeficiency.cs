@@ -1,3 +1,4 @@
+using Meldanix.Logging.Audit;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

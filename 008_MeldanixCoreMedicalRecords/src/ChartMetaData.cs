@@ -1,3 +1,6 @@
+using Meldanix;
+using Meldanix.Data.StaticQuery;
+using Meldanix.Logging.Audit;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,3 +1,8 @@
+using Meldanix.Common.Core.Healthcare;
+using Meldanix.Core.Healthcare;
+using Meldanix.Data;
+using Meldanix.Data.StaticQuery;
+using Meldanix.Logging.Audit;
 namespace Meldanix.Core.MedicalRecords
 {
     using System;

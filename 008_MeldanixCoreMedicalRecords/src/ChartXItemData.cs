@@ -1,3 +1,9 @@
+using System;
+using Meldanix;
+using Meldanix.Common.Core.Healthcare;
+using Meldanix.Data.StaticQuery;
+using Meldanix.Logging;
+using Meldanix.Logging.Audit;
 using Meldanix.Common;
 using Meldanix.Common.MedicalRecords;
 using Meldanix.Core.Healthcare;

@@ -1,3 +1,11 @@
+using System.Collections.Generic;
+using System.Linq;
+using Meldanix;
+using Meldanix.Core.Healthcare;
+using Meldanix.Data;
+using Meldanix.Data.Legacy;
+using Meldanix.Data.StaticQuery;
+using Meldanix.Logging.Audit;
 using System;
 using System.Runtime.CompilerServices;
 using Meldanix.Common;

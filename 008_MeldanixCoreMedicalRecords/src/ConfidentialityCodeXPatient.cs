@@ -1,3 +1,10 @@
+using System;
+using Meldanix;
+using Meldanix.Common.Core.Healthcare;
+using Meldanix.Data;
+using Meldanix.Data.StaticQuery;
+using Meldanix.Logging;
+using Meldanix.Logging.Audit;
 using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Data.Legacy;

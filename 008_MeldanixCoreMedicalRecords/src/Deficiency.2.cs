@@ -1,3 +1,7 @@
+using Meldanix;
+using Meldanix.Data.Legacy;
+using Meldanix.Data.StaticQuery;
+using Meldanix.Logging.Audit;
 using Meldanix.Data;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Healthcare;

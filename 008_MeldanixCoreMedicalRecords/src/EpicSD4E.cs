@@ -1,3 +1,9 @@
+using Meldanix.Common.Core.Healthcare;
+using Meldanix.Core.MedicalRecords.Data;
+using Meldanix.Data;
+using Meldanix.Data.StaticQuery;
+using Meldanix.Logging.Audit;
+using FenteLor;
 using System;
 using System.Linq;
 using System.Security;

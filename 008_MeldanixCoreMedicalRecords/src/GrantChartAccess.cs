@@ -1,3 +1,12 @@
+using System.Linq;
+using Meldanix;
+using Meldanix.Common.Core.Healthcare;
+using Meldanix.Core.Healthcare;
+using Meldanix.Core.MedicalRecords.Data;
+using Meldanix.Data.Legacy;
+using Meldanix.Data.StaticQuery;
+using Meldanix.Logging.Audit;
+using FenteLor;
 using Meldanix.Common;
 using Meldanix.Common.Core.Document;
 using Meldanix.Common.MedicalRecords;

@@ -1,3 +1,7 @@
+using Meldanix;
+using Meldanix.Data.StaticQuery;
+using Meldanix.Logging.Audit;
+using FenteLor;
 using System;
 using System.Collections.Generic;
 using System.Linq;

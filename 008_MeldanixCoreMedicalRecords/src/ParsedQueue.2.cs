@@ -1,3 +1,15 @@
+using System.Collections.Generic;
+using System.Linq;
+using Meldanix;
+using Meldanix.Common.Core.Healthcare;
+using Meldanix.Core.Healthcare;
+using Meldanix.Core.MedicalRecords.Data;
+using Meldanix.Data;
+using Meldanix.Data.Legacy;
+using Meldanix.Data.StaticQuery;
+using Meldanix.Logging;
+using Meldanix.Logging.Audit;
+using FenteLor;
 using System;using System.Collections.Generic;using System.Text;using Meldanix.Common.MedicalRecords;using Meldanix.Data;using Meldanix.Data.Core;using Meldanix.Data.Legacy;using Meldanix.Epic;using Meldanix.Epic.ReportCapture;using Meldanix.Localization;using Microsoft.Extensions.Logging;using LoggingStrings = Meldanix.Logging.Configuration.Strings;namespace Meldanix.Core.MedicalRecords {
 
     #region enums

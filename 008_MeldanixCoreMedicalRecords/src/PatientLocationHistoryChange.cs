@@ -1,3 +1,8 @@
+using Meldanix;
+using Meldanix.Data;
+using Meldanix.Data.StaticQuery;
+using Meldanix.Logging;
+using Meldanix.Logging.Audit;
 using Meldanix.Common.Core.Healthcare;
 using Meldanix.Core.MedicalRecords.Facade;
 using Meldanix.Core.Healthcare;

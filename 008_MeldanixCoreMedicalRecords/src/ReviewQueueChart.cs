@@ -1,3 +1,11 @@
+using System;
+using System.Linq;
+using Meldanix;
+using Meldanix.Common.Core.Healthcare;
+using Meldanix.Core.Healthcare;
+using Meldanix.Data.StaticQuery;
+using Meldanix.Logging;
+using Meldanix.Logging.Audit;
 using Meldanix.Collections;
 using System.Collections.Generic;
 using Meldanix.Core.MedicalRecords.Data;

@@ -1,3 +1,10 @@
+using System.Collections.Generic;
+using System.Linq;
+using Meldanix;
+using Meldanix.Data;
+using Meldanix.Data.StaticQuery;
+using Meldanix.Logging;
+using Meldanix.Logging.Audit;
 using System;
 using Meldanix.Core.MedicalRecords.Common;
 using Meldanix.Core.MedicalRecords.Data;

@@ -1,3 +1,9 @@
+using System;
+using System.Linq;
+using Meldanix;
+using Meldanix.Common.Core.Healthcare;
+using Meldanix.Data.StaticQuery;
+using Meldanix.Logging.Audit;
 using System.Collections.Generic;
 using Meldanix.Data.Legacy;
 using System.Xml;

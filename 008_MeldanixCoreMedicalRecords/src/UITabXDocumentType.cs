@@ -1,3 +1,8 @@
+using Meldanix;
+using Meldanix.Common.Core.Healthcare;
+using Meldanix.Data.StaticQuery;
+using Meldanix.Logging;
+using Meldanix.Logging.Audit;
 using System;
 using System.Data;
 using System.Collections.Generic;

@@ -1,3 +1,12 @@
+using System;
+using System.Linq;
+using Meldanix;
+using Meldanix.Common.Core.Healthcare;
+using Meldanix.Core.Healthcare;
+using Meldanix.Data;
+using Meldanix.Data.StaticQuery;
+using Meldanix.Logging;
+using Meldanix.Logging.Audit;
 using System.Collections.Generic;
 
 using Meldanix.Core.MedicalRecords.Data;

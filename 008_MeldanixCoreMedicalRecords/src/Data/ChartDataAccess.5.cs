@@ -1,3 +1,8 @@
+using System.Collections.Generic;
+using Meldanix;
+using Meldanix.Core.MedicalRecords.Data;
+using Meldanix.Logging;
+using Meldanix.Logging.Audit;
 using Meldanix.Common.Core.Healthcare;
 using Meldanix.Common.MedicalRecords;
 using Meldanix.Core.Healthcare;

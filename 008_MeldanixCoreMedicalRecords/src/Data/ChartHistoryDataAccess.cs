@@ -1,3 +1,8 @@
+using System;
+using Meldanix;
+using Meldanix.Core.MedicalRecords.Data;
+using Meldanix.Logging;
+using Meldanix.Logging.Audit;
 using Meldanix.Core.Healthcare;
 using Meldanix.Core.MedicalRecords.MedicalIdentifiers.ExternalMedicalIdentifier;
 using Meldanix.Data;

@@ -1,3 +1,9 @@
+using System.Linq;
+using Meldanix;
+using Meldanix.Core.Healthcare;
+using Meldanix.Core.MedicalRecords.Data;
+using Meldanix.Logging;
+using Meldanix.Logging.Audit;
 namespace Meldanix.Core.MedicalRecords.Data
 {
     using System;

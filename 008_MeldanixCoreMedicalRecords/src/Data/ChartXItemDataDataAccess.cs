@@ -1,3 +1,8 @@
+using System.Linq;
+using Meldanix;
+using Meldanix.Core.MedicalRecords.Data;
+using Meldanix.Logging;
+using Meldanix.Logging.Audit;
 using Meldanix.Data;
 using Meldanix.Data.StaticQuery;
 using Meldanix.Data.StaticQuery.Extensions;

@@ -1,3 +1,10 @@
+using System.Linq;
+using Meldanix;
+using Meldanix.Core.Healthcare;
+using Meldanix.Core.MedicalRecords.Data;
+using Meldanix.Data.StaticQuery;
+using Meldanix.Logging;
+using Meldanix.Logging.Audit;
 using Meldanix.Core.MedicalRecords;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;

@@ -1,3 +1,8 @@
+using System;
+using Meldanix;
+using Meldanix.Core.MedicalRecords.Data;
+using Meldanix.Logging;
+using Meldanix.Logging.Audit;
 using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Core.Healthcare;

@@ -1,3 +1,8 @@
+using Meldanix;
+using Meldanix.Core.MedicalRecords.Data;
+using Meldanix.Data.StaticQuery;
+using Meldanix.Logging;
+using Meldanix.Logging.Audit;
 using Meldanix.Core.MedicalRecords;
 using Meldanix.Core.Healthcare;
 using Meldanix.Common.Core.Healthcare;

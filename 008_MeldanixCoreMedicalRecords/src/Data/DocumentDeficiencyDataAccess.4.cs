@@ -1,3 +1,10 @@
+using System.Collections.Generic;
+using System.Linq;
+using Meldanix;
+using Meldanix.Common.Core.Healthcare;
+using Meldanix.Core.Healthcare;
+using Meldanix.Logging;
+using Meldanix.Logging.Audit;
 using Meldanix.Common.MedicalRecords;
 using Meldanix.Core.MedicalRecords;
 using Meldanix.Core.MedicalRecords.Data;

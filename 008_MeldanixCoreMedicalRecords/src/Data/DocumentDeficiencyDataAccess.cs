@@ -1,3 +1,5 @@
+using Meldanix.Core.MedicalRecords.Data;
+using Meldanix.Logging.Audit;
 using System;
 using System.Collections;
 using System.Collections.Generic;

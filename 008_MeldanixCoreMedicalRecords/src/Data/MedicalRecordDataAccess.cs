@@ -1,3 +1,10 @@
+using System;
+using System.Linq;
+using Meldanix;
+using Meldanix.Common.Core.Healthcare;
+using Meldanix.Core.MedicalRecords.Data;
+using Meldanix.Logging;
+using Meldanix.Logging.Audit;
 using Meldanix.Collections;
 using Meldanix.Core.Healthcare;
 using Meldanix.Data;

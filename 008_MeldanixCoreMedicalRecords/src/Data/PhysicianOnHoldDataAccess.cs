@@ -1,3 +1,11 @@
+using System.Collections.Generic;
+using System.Linq;
+using Meldanix;
+using Meldanix.Common.Core.Healthcare;
+using Meldanix.Core.Healthcare;
+using Meldanix.Core.MedicalRecords.Data;
+using Meldanix.Logging;
+using Meldanix.Logging.Audit;
 namespace Meldanix.Core.MedicalRecords.Data
 {
     using Meldanix.Data;

@@ -1,3 +1,8 @@
+using Meldanix;
+using Meldanix.Core.Healthcare;
+using Meldanix.Core.MedicalRecords.Data;
+using Meldanix.Logging;
+using Meldanix.Logging.Audit;
 using System;
 using System.Collections.Generic;
 using System.Linq;

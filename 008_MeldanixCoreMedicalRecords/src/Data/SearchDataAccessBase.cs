@@ -1,3 +1,7 @@
+using Meldanix.Core.MedicalRecords.Data;
+using Meldanix.Data.StaticQuery;
+using Meldanix.Logging;
+using Meldanix.Logging.Audit;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;

@@ -1,3 +1,9 @@
+using Meldanix;
+using Meldanix.Core.MedicalRecords.Data;
+using Meldanix.Data;
+using Meldanix.Data.StaticQuery;
+using Meldanix.Logging.Audit;
+using FenteLor;
 using Meldanix.Common.Canvas;
 using Meldanix.Common.MedicalRecords;
 using Meldanix.Core.MedicalRecords.Serialization;

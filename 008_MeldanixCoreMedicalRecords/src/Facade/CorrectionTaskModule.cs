@@ -1,3 +1,12 @@
+using System.Collections.Generic;
+using Meldanix;
+using Meldanix.Common.Core.Healthcare;
+using Meldanix.Core.MedicalRecords.Data;
+using Meldanix.Data;
+using Meldanix.Data.StaticQuery;
+using Meldanix.Logging;
+using Meldanix.Logging.Audit;
+using FenteLor;
 using Meldanix.Common.Canvas;
 using Meldanix.Common.MedicalRecords;
 using Meldanix.Core.Healthcare;

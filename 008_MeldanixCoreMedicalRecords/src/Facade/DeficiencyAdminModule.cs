@@ -1,3 +1,11 @@
+using System.Linq;
+using Meldanix;
+using Meldanix.Core.MedicalRecords.Data;
+using Meldanix.Data;
+using Meldanix.Data.StaticQuery;
+using Meldanix.Logging;
+using Meldanix.Logging.Audit;
+using FenteLor;
 using Meldanix.Common.Canvas;
 using Meldanix.Common.Core.Healthcare;
 using Meldanix.Common.MedicalRecords;

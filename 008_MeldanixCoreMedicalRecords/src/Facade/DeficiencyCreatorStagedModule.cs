@@ -1,3 +1,11 @@
+using System.Collections.Generic;
+using System.Linq;
+using Meldanix;
+using Meldanix.Core.MedicalRecords.Data;
+using Meldanix.Data.StaticQuery;
+using Meldanix.Logging;
+using Meldanix.Logging.Audit;
+using FenteLor;
 using System;
 using Meldanix.Common;
 using Meldanix.Common.Util;

@@ -1,3 +1,12 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Meldanix;
+using Meldanix.Core.MedicalRecords.Data;
+using Meldanix.Data.StaticQuery;
+using Meldanix.Logging;
+using Meldanix.Logging.Audit;
+using FenteLor;
 using Meldanix.Common;
 using Meldanix.Common.Util;
 using Meldanix.Common.Core;

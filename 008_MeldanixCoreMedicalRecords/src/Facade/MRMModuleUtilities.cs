@@ -1,3 +1,10 @@
+using Meldanix;
+using Meldanix.Core.MedicalRecords.Data;
+using Meldanix.Data;
+using Meldanix.Data.Legacy;
+using Meldanix.Data.StaticQuery;
+using Meldanix.Logging.Audit;
+using FenteLor;
 using Meldanix.Common.Canvas;
 using Meldanix.Common.Collections;
 using Meldanix.Common.Core.Healthcare;

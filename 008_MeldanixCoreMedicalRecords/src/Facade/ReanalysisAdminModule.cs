@@ -1,3 +1,12 @@
+using System.Linq;
+using Meldanix;
+using Meldanix.Core.MedicalRecords.Data;
+using Meldanix.Data;
+using Meldanix.Data.Legacy;
+using Meldanix.Data.StaticQuery;
+using Meldanix.Logging;
+using Meldanix.Logging.Audit;
+using FenteLor;
 namespace Meldanix.Core.MedicalRecords.Facade {
 	using System;
 	using System.Collections.Generic;

@@ -1,3 +1,9 @@
+using System.Linq;
+using Meldanix;
+using Meldanix.Core.MedicalRecords.Data;
+using Meldanix.Logging;
+using Meldanix.Logging.Audit;
+using FenteLor;
 using System;
 using System.Collections.Generic;
 using System.Globalization;

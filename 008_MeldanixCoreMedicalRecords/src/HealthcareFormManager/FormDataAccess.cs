@@ -1,3 +1,8 @@
+using System.Linq;
+using Meldanix;
+using Meldanix.Core.MedicalRecords.Data;
+using Meldanix.Logging;
+using Meldanix.Logging.Audit;
 using System;
 using System.Collections.Generic;
 

@@ -1,3 +1,11 @@
+using Meldanix;
+using Meldanix.Common.Core.Healthcare;
+using Meldanix.Core.MedicalRecords.Data;
+using Meldanix.Data;
+using Meldanix.Data.Legacy;
+using Meldanix.Data.StaticQuery;
+using Meldanix.Logging.Audit;
+using FenteLor;
 using Meldanix.Common.Core.HealthcareFormManager;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Common.Forms;

@@ -1,3 +1,13 @@
+using System;
+using Meldanix;
+using Meldanix.Common.Core.Healthcare;
+using Meldanix.Core.Healthcare;
+using Meldanix.Core.MedicalRecords.Data;
+using Meldanix.Data;
+using Meldanix.Data.Legacy;
+using Meldanix.Data.StaticQuery;
+using Meldanix.Logging;
+using Meldanix.Logging.Audit;
 using BRARENEX.Interop.MedicalRecords.IHE;
 using BRARENEX.Interop.Utilities;
 using Meldanix.Common;

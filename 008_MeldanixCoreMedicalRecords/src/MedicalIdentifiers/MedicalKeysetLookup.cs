@@ -1,3 +1,5 @@
+using Meldanix;
+using Meldanix.Logging.Audit;
 namespace Meldanix.Core.MedicalRecords.MedicalIdentifiers
 {
     using System;

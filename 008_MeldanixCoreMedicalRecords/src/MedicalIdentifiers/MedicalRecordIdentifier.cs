@@ -1,3 +1,13 @@
+using System;
+using System.Linq;
+using Meldanix;
+using Meldanix.Common.Core.Healthcare;
+using Meldanix.Core.MedicalRecords.Data;
+using Meldanix.Data;
+using Meldanix.Data.Legacy;
+using Meldanix.Data.StaticQuery;
+using Meldanix.Logging;
+using Meldanix.Logging.Audit;
 namespace Meldanix.Core.MedicalRecords.MedicalIdentifiers
 {
     using System.Collections.Generic;

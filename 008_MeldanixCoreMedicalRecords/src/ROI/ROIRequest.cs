@@ -1,3 +1,8 @@
+using Meldanix;
+using Meldanix.Core.MedicalRecords.Data;
+using Meldanix.Data;
+using Meldanix.Data.StaticQuery;
+using Meldanix.Logging.Audit;
 using System;
 using System.Collections.Generic;
 using System.IO;

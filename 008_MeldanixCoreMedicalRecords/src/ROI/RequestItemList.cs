@@ -1,3 +1,10 @@
+using Meldanix;
+using Meldanix.Common.Core.Healthcare;
+using Meldanix.Core.Healthcare;
+using Meldanix.Core.MedicalRecords.Data;
+using Meldanix.Data;
+using Meldanix.Data.StaticQuery;
+using Meldanix.Logging.Audit;
 using Meldanix.CollectionUtils;
 using Meldanix.Common;
 using Meldanix.Common.MedicalRecords.ROI;

@@ -229,15 +229,6 @@ namespace Meldanix.Data.StaticQuery
     }
 
     [EditorBrowsable(EditorBrowsableState.Never)]
-    public interface IEndOfQuery
-    {
-        /// <summary>
-        /// Complete the query and provide access to the query object.
-        /// </summary>
-        IQuery EndOfQuery { get; }
-    }
-
-    [EditorBrowsable(EditorBrowsableState.Never)]
     public interface IWhereColumnValue
     {
         /// <summary>

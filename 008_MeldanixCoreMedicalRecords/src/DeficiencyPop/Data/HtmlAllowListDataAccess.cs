@@ -1,3 +1,10 @@
+using System;
+using Meldanix;
+using Meldanix.Common.Core.Healthcare;
+using Meldanix.Core.Healthcare;
+using Meldanix.Core.MedicalRecords.Data;
+using Meldanix.Data.Legacy;
+using Meldanix.Logging.Audit;
 using Meldanix.Core.MedicalRecords.DeficiencyPop.Interfaces;
 using Meldanix.Data;
 using Meldanix.Data.StaticQuery;

@@ -1,3 +1,10 @@
+using Meldanix;
+using Meldanix.Common.Core.Healthcare;
+using Meldanix.Core.Healthcare;
+using Meldanix.Core.MedicalRecords.Data;
+using Meldanix.Data.Legacy;
+using Meldanix.Logging;
+using Meldanix.Logging.Audit;
 using Meldanix.Common;
 using Meldanix.Core.MedicalRecords.IHE.Data.Interfaces;
 using Meldanix.Data;

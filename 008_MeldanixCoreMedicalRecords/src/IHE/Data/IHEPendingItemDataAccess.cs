@@ -1,3 +1,9 @@
+using Meldanix;
+using Meldanix.Core.Healthcare;
+using Meldanix.Core.MedicalRecords.Data;
+using Meldanix.Data.Legacy;
+using Meldanix.Logging;
+using Meldanix.Logging.Audit;
 using Meldanix.Common.Core.Healthcare;
 using Meldanix.Common.Core.MedicalRecords.IHE;
 using Meldanix.Common.MedicalRecords.IHE;

@@ -1,3 +1,11 @@
+using System;
+using Meldanix;
+using Meldanix.Common.Core.Healthcare;
+using Meldanix.Core.Healthcare;
+using Meldanix.Core.MedicalRecords.Data;
+using Meldanix.Data.Legacy;
+using Meldanix.Logging;
+using Meldanix.Logging.Audit;
 using Meldanix.Common.Core.MedicalRecords.IHE;
 using Meldanix.Core.MedicalRecords.IHE.Data.Interfaces;
 using Meldanix.Core.MedicalRecords.IHE.Interfaces;

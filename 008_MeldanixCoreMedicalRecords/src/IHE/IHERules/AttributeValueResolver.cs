@@ -1,3 +1,14 @@
+using System;
+using Meldanix;
+using Meldanix.Common.Core.Healthcare;
+using Meldanix.Core.Healthcare;
+using Meldanix.Core.MedicalRecords.Data;
+using Meldanix.Data;
+using Meldanix.Data.Legacy;
+using Meldanix.Data.StaticQuery;
+using Meldanix.Logging;
+using Meldanix.Logging.Audit;
+using FenteLor;
 using Meldanix.Common.Core.MedicalRecords.IHE.EbRIMObjectModels;
 using Meldanix.Common.Core.MedicalRecords.IHE.EbRIMObjectModels.Interfaces;
 using Meldanix.Core.MedicalRecords.IHE.Extensions;

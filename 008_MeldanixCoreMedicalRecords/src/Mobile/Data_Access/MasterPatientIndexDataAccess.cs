@@ -1,3 +1,10 @@
+using System.Collections.Generic;
+using Meldanix;
+using Meldanix.Common.Core.Healthcare;
+using Meldanix.Core.Healthcare;
+using Meldanix.Core.MedicalRecords.Data;
+using Meldanix.Logging;
+using Meldanix.Logging.Audit;
 using System;
 using System.Linq;
 using Meldanix.Data;

@@ -1,3 +1,10 @@
+using System;
+using Meldanix;
+using Meldanix.Core.Healthcare;
+using Meldanix.Core.MedicalRecords.Data;
+using Meldanix.Data;
+using Meldanix.Logging;
+using Meldanix.Logging.Audit;
 using Meldanix.Core.MedicalRecords;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,3 +1,16 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Meldanix;
+using Meldanix.Common.Core.Healthcare;
+using Meldanix.Core.Healthcare;
+using Meldanix.Core.MedicalRecords.Data;
+using Meldanix.Data;
+using Meldanix.Data.Legacy;
+using Meldanix.Data.StaticQuery;
+using Meldanix.Logging;
+using Meldanix.Logging.Audit;
+using FenteLor;
 namespace Meldanix.Core.MedicalRecords.ROI.Data{using Meldanix.Common.Core.Healthcare;using Meldanix.Data;using Meldanix.Data.Legacy;using Meldanix.Data.StaticQuery;using FenteLor;using System.Collections.Generic;/// <summary>Provides the ability to retrieve comments for release of information requests</summary>
 /// <summary>
 /// Request IDs are split into slices, and each slice runs as its own IN query, with the results

@@ -1,3 +1,9 @@
+using Meldanix;
+using Meldanix.Common.Core.Healthcare;
+using Meldanix.Core.Healthcare;
+using Meldanix.Core.MedicalRecords.Data;
+using Meldanix.Data;
+using Meldanix.Data.StaticQuery;
 using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Scheduler;

@@ -1,3 +1,11 @@
+using Meldanix;
+using Meldanix.Core.MedicalRecords.Data;
+using Meldanix.Data;
+using Meldanix.Data.Legacy;
+using Meldanix.Data.StaticQuery;
+using Meldanix.Logging;
+using Meldanix.Logging.Audit;
+using FenteLor;
 namespace Meldanix.Core.MedicalRecords.ROI.Search
 {
   using Meldanix.Common.Canvas;

@@ -1,3 +1,10 @@
+using Meldanix;
+using Meldanix.Common.Core.Healthcare;
+using Meldanix.Core.Healthcare;
+using Meldanix.Data;
+using Meldanix.Data.StaticQuery;
+using Meldanix.Logging;
+using Meldanix.Logging.Audit;
 using BRARENEX.Interop.LeaseLocks.LeaseLock;
 using BRARENEX.Interop.Utilities;
 using Meldanix.Common;

@@ -1,3 +1,7 @@
+using Meldanix;
+using Meldanix.Core.Healthcare;
+using Meldanix.Data;
+using Meldanix.Data.StaticQuery;
 using BRARENEX.Interop.LeaseLocks.LeaseLock;
 using BRARENEX.Interop.OnBaseLeaseLocks.Extensions;
 using BRARENEX.Interop.Utilities;

@@ -1,3 +1,10 @@
+using Meldanix;
+using Meldanix.Common.Core.Healthcare;
+using Meldanix.Core.Healthcare;
+using Meldanix.Core.MedicalRecords.Data;
+using Meldanix.Data.StaticQuery;
+using Meldanix.Logging;
+using Meldanix.Logging.Audit;
 using Meldanix.Common.Core.Scheduler;
 using Meldanix.Common.Core.Scheduler.Healthcare.Models.Interfaces;
 using Meldanix.Common.MedicalRecords;

@@ -1,3 +1,9 @@
+using Meldanix;
+using Meldanix.Core.Healthcare;
+using Meldanix.Data;
+using Meldanix.Data.StaticQuery;
+using Meldanix.Logging;
+using Meldanix.Logging.Audit;
 using Meldanix.Common;
 using Meldanix.Common.Core.Healthcare;
 using Meldanix.Common.Core.Scheduler;

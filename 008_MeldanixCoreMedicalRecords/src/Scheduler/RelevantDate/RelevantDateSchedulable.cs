@@ -1,3 +1,12 @@
+using System.Collections.Generic;
+using Meldanix;
+using Meldanix.Common.Core.Healthcare;
+using Meldanix.Core.Healthcare;
+using Meldanix.Data;
+using Meldanix.Data.Legacy;
+using Meldanix.Data.StaticQuery;
+using Meldanix.Logging.Audit;
+using FenteLor;
 using System;
 using System.Diagnostics;
 using System.Linq;

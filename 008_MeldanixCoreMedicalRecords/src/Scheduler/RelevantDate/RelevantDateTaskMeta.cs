@@ -1,3 +1,11 @@
+using System.Collections.Generic;
+using Meldanix;
+using Meldanix.Core.Healthcare;
+using Meldanix.Data;
+using Meldanix.Data.StaticQuery;
+using Meldanix.Logging;
+using Meldanix.Logging.Audit;
+using FenteLor;
 using System;
 using System.Linq;
 using Meldanix.Common;

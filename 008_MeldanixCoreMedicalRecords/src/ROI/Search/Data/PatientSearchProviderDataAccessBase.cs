@@ -1,3 +1,12 @@
+using System.Collections.Generic;
+using System.Linq;
+using Meldanix;
+using Meldanix.Common.Core.Healthcare;
+using Meldanix.Core.MedicalRecords.Data;
+using Meldanix.Data.StaticQuery;
+using Meldanix.Logging;
+using Meldanix.Logging.Audit;
+using FenteLor;
 using Meldanix.Common.MedicalRecords;
 using Meldanix.Common.MedicalRecords.ROI;
 using Meldanix.Core.Healthcare;

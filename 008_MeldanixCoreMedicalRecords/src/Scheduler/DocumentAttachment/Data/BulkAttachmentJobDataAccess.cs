@@ -1,3 +1,7 @@
+using Meldanix;
+using Meldanix.Common.Core.Healthcare;
+using Meldanix.Core.Healthcare;
+using Meldanix.Core.MedicalRecords.Data;
 using BRARENEX.Interop.LeaseLocks.LeaseLock;
 using BRARENEX.Interop.OnBaseLeaseLocks.Extensions;
 using BRARENEX.Interop.Utilities;

@@ -1,3 +1,12 @@
+using System;
+using System.Collections.Generic;
+using Meldanix;
+using Meldanix.Common.Core.Healthcare;
+using Meldanix.Core.Healthcare;
+using Meldanix.Core.MedicalRecords.Data;
+using Meldanix.Data.Legacy;
+using Meldanix.Logging;
+using Meldanix.Logging.Audit;
 using System.Linq;
 using Meldanix.Common;
 using Meldanix.Common.Core.MedicalRecords.DocumentAttachment;

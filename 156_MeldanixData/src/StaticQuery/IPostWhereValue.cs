@@ -1,0 +1,12 @@
+using System.ComponentModel;
+
+namespace Meldanix.Data.StaticQuery
+{
+    /// <summary>
+    /// Follows a completed WHERE condition: another condition, the end of a scope, or the rest of the query.
+    /// </summary>
+    [EditorBrowsable(EditorBrowsableState.Never)]
+    public interface IPostWhereValue : IWhereConnector, IWhereEndScopedConstraint
+    {
+    }
+}
