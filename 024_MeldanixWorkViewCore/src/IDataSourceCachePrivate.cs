@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
 using Meldanix.WorkView.Internal;
 
 namespace Meldanix.WorkView.Core;

@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
 namespace Meldanix.WorkView.Core;
 
 /// <summary>

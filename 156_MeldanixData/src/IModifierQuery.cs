@@ -9,4 +9,11 @@ namespace Meldanix.Data
         /// <inheritdoc cref="StaticQuery.FluentInterfaceQuery.SuppressParameterization"/>
         bool SuppressParameterization { get; set; }
     }
+
+	/// <summary>
+	/// A finished UPDATE or DELETE of the rows of T.
+	/// </summary>
+	public interface IModifierQuery<T> : IModifierQuery where T : DataObject
+	{
+	}
 }

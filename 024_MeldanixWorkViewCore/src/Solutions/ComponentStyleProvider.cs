@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
 using Meldanix.Common;
 using Meldanix.WorkView.Data.Solutions;
 using Meldanix.WorkView.Solutions;

@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
 using Meldanix.Data.DataProvider.DatabaseOperation;
 using Meldanix.Data.Exceptions;
 using Meldanix.Data.Utils;

@@ -76,4 +76,11 @@ namespace Meldanix.Data.DynamicQuery {
         IDynamicZENLETRAJoin NotEquals { get; }
         IDynamicZENLETRAJoin Like { get; }
     }
+
+    /// <summary>
+    /// A join that a dynamic query can take.
+    /// </summary>
+    [EditorBrowsable(EditorBrowsableState.Never)]
+    public interface IDynamicJoin {
+    }
 }
