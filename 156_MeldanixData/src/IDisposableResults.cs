@@ -7,7 +7,7 @@ namespace Meldanix.Data
     /// Results over a database query.
     /// </summary>
    /// <remarks>
-   /// Note that instances of this interface are returned by <see cref="Database.ExecuteForwardOnlyQuery(Meldanix.Data.StaticQuery.ISubQuery, Meldanix.Data.StaticQuery.AggregateDataObject, DBLockType, DatabaseLocations)"/>.  These methods specify a locktype parameter, which defaults to <see cref="DBLockType.Plain"/>, but should typically be specified with a different value.
+   /// Note that instances of this interface are returned by <see cref="Database.ExecuteForwardOnlyQuery(Meldanix.Data.ISubQuery, Meldanix.Data.StaticQuery.AggregateDataObject, DBLockType, DatabaseLocations)"/>.  These methods specify a locktype parameter, which defaults to <see cref="DBLockType.Plain"/>, but should typically be specified with a different value.
    /// </remarks>
     public interface IDisposableResults : System.Collections.Generic.IEnumerable<StaticQuery.AggregateDataObject>, System.Collections.IEnumerable, System.IDisposable, IEnumerator<StaticQuery.AggregateDataObject>, System.Collections.IEnumerator
     {

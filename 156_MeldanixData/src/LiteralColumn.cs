@@ -54,6 +54,12 @@ namespace Meldanix.Data
             return HashCodeHelper.Combine(this.DataType, this.Value);
         }
 
+        public bool Equals(LiteralColumn<T> other)
+        {
+            // Equal when the data type and the value are, as GetHashCode combines them.
+            return other != null && DataType == other.DataType && Equals(Value, other.Value);
+        }
+
         internal static DatabaseColumn CreateWithConstantValue(DataType dataType, object argumentValue)
         {
             switch (dataType)

@@ -13,6 +13,7 @@ namespace Meldanix.Data {
         Support_Unicode = 2,
         IsReadOnlyUser = 4,
         VerifyNextAvailableItemnum = 8,
-        UseKeyStoredProcedure = 16
+        UseKeyStoredProcedure = 16,
+        NotSpecified = 0
     }
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using Meldanix.Data.Database;
-using Meldanix.Data.DataObjects;
 using Meldanix.Data.DataProvider.DatabaseOperation;
 using Meldanix.Data.Utils;
 

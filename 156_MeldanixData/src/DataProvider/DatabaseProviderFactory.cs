@@ -1,6 +1,5 @@
 using Meldanix.Data.DataProvider.DatabaseManagement;
 using Meldanix.Data.DataProvider.DatabaseOperation;
-using Meldanix.Data.DataProvider.PropertyRetrievers;
 using Meldanix.Data.DataProvider.QueryBuilder;
 using Meldanix.Data.Database;
 using Meldanix.Data.Utils;

@@ -3,7 +3,7 @@ namespace Meldanix.Data.Exceptions
   using System;
   using System.Data.SqlClient;
   using System.Linq;
-  using Oracle.ManagedDataAccess.Client;
+  using global::Oracle.ManagedDataAccess.Client;
 
   /// <summary>
   /// A single error reported by the database, as held in <see cref="DatabaseException.Errors"/>.

@@ -4,7 +4,7 @@ namespace Meldanix.Data.Exceptions
   using System.Collections.Generic;
   using System.Data.SqlClient;
   using System.Linq;
-  using Oracle.ManagedDataAccess.Client;
+  using global::Oracle.ManagedDataAccess.Client;
 
   /// <summary>
   /// Consider using <see cref="SqlServer.DatabaseOperation.SqlServerDatabaseException"/> or <see cref="Oracle.DatabaseOperation.OracleDatabaseException"/> instead.<br/>

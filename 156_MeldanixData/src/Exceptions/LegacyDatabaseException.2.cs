@@ -6,10 +6,8 @@ using Oracle.ManagedDataAccess.Client;
 namespace Meldanix.Data.Exceptions
 {
     [System.Obsolete("Implemented only for the DatabaseException.IsDatabaseException should not be used")]
-    internal class LegacyDatabaseException : DatabaseException
+    partial class LegacyDatabaseException : DatabaseException
     {
-        protected override Dictionary<DatabaseExceptionCode, int> NativeExceptionCodeMap { get; } = new Dictionary<DatabaseExceptionCode, int>();
-
         /// <summary>
         /// Constructs a LegacyDatabaseException for the passed in SqlException
         /// </summary>

@@ -11,7 +11,7 @@ namespace Meldanix.Data.Exceptions
   /// Exception that is thrown during application operations.
   /// </summary>
   [Serializable]
-  public sealed class LegacyDatabaseException : DatabaseException
+  public sealed partial class LegacyDatabaseException : DatabaseException
   {
     /// <summary>
     /// Returns empty dictionary because provider exceptions are not available

@@ -1,6 +1,6 @@
 using Meldanix.Data.DataProvider.QueryBuilder;
 
-namespace Meldanix.Data.StaticQuery
+namespace Meldanix.Data
 {
    /// <summary>
    /// Interface defining a sub-query (aka a query that is used as input

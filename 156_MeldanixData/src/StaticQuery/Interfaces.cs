@@ -6,7 +6,6 @@ namespace Meldanix.Data.StaticQuery
     using System.Collections.Generic;
     using System.ComponentModel;
     using Meldanix.Data;
-    using Meldanix.Data.SqlDataEngine;
 
     /// <summary>
     /// BeginScope opens a nested group of where constraints, which is then closed through EndScope.

@@ -37,7 +37,7 @@ namespace Meldanix.Data.Legacy
         /// </summary>
         /// <see cref="Transaction"/>
         [System.Obsolete("This class has been deprecated. Use DatabaseContext.BeginTransaction(), or UseTransaction() in Meldanix.Data")]
-        protected internal abstract Meldanix.Data.Legacy.TransactionScope ObtainTransactionScope();
+        protected internal abstract Meldanix.Data.TransactionScope ObtainTransactionScope();
 
 
         /// <summary>
@@ -71,7 +71,7 @@ namespace Meldanix.Data.Legacy
         /// This constructor must only be called by DataOperation (legacy DAO's).
         /// </summary>
         [System.Obsolete("This class has been deprecated. Use corresponding functionality in DatabaseContext in Meldanix.Data")]
-        protected AccessBase(Meldanix.Data.Legacy.TransactionScope scope)
+        protected AccessBase(Meldanix.Data.TransactionScope scope)
         {
             // Checked before any member is read, so a null scope fails here rather than as a null
             // dereference on the next line.

@@ -9,7 +9,6 @@ using System.Threading;
 
 using Meldanix.Data;
 
-using StaticQueryExt;
 
 namespace Meldanix.Data.Legacy
 {

@@ -1,4 +1,3 @@
-using Meldanix.Data.Model;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -70,7 +69,7 @@ namespace Meldanix.Data.Legacy
 			return _reader.GetValue(ordinal);
 		}
 
-		public object GetValue(Model.DatabaseColumn column)
+		public object GetValue(DatabaseColumn column)
 		{
 			string colName = column.Name;
 			Int32 ordinal = 0;

@@ -1,4 +1,3 @@
-using Meldanix.Data.Model;
 using System;
 using System.Collections;
 using System.Collections.Generic;

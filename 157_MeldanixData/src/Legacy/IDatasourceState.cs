@@ -1,5 +1,4 @@
 using System;
-using Meldanix.Data.DbProvider;
 
 namespace Meldanix.Data.Legacy
 {

@@ -477,6 +477,19 @@ namespace Meldanix.Data.Legacy
 
             return ordinal;
         }
+        /// <summary>
+        /// Reads the value as GetValue does; a date without an offset is taken as local time.
+        /// </summary>
+        public DateTimeOffset GetDateTimeOffset(int ordinal)
+        {
+            object value = GetValue(ordinal);
+            return value is DateTime dateTime ? new DateTimeOffset(dateTime) : (DateTimeOffset)value;
+        }
+
+        public string GetName(int ordinal)
+        {
+            return _reader != null ? _reader.GetName(ordinal) : _dispReader.GetName(ordinal);
+        }
         #endregion IDataResult implementation
     }
 }

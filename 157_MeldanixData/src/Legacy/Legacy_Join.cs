@@ -5,8 +5,6 @@ using System.Globalization;
 using Meldanix.Data;
 using Meldanix.Types;
 using System.Data.Common;
-using Meldanix.Data.Provider;
-using Meldanix.Data.Adapter;
 
 namespace Meldanix.Data.Legacy
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Meldanix.Data.Request;
 
 namespace Meldanix.Data.Legacy
 {

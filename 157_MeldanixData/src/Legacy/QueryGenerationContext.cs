@@ -1,6 +1,4 @@
 using Meldanix.Data.Database;
-using Meldanix.Data.DB2ConnectClient;
-using Meldanix.Data.SqlServerClient;
 using System.Collections.Generic;
 using System.Text;
 

@@ -4,14 +4,10 @@ using System.Linq;
 using System.Text;
 using System.Collections.Generic;
 
-using Meldanix.SystemInfrastructure;
-using Meldanix.SystemInfrastructure.Database;
 using Meldanix.Types;
-using Meldanix.ACLFramework;
 using Meldanix.Data.Database;
 using Meldanix.Data.DatabaseTableFactory;
 using Meldanix.Data.DynamicQuery;
-using Meldanix.Data.EFormsSqlClient;
 using Meldanix.Data.Oracle;
 using Meldanix.Data.SqlServer;
 using Meldanix.Data.StaticQuery;

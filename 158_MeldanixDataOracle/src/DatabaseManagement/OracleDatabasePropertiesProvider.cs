@@ -2,7 +2,6 @@ using System;
 using System.Configuration;
 using System.Data;
 using Meldanix.Data.DataProvider.DatabaseManagement;
-using Meldanix.Data.DataProvider.Utils;
 using Meldanix.Data.Oracle.DatabaseOperation;
 using Meldanix.Data.Oracle.Utils;
 using Oracle.ManagedDataAccess.Client;

@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using Meldanix.Data.DataProvider.DatabaseOperation;
 using Meldanix.Data.DataProvider.DatabaseManagement;
-using Meldanix.Data.DataProvider.Utils;
 
 namespace Meldanix.Data.Oracle.DatabaseManagement
 {

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Data.Database;
 using Meldanix.Data.DataProvider.DatabaseManagement;
-using Meldanix.Data.DataProvider.Security;
 
 namespace Meldanix.Data.Oracle.DatabaseManagement
 {

@@ -2,7 +2,6 @@ using Meldanix.Data.DataProvider.DatabaseOperation;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Meldanix.Data.ConnectionPlugin;
 using System.Globalization;
 using Meldanix.Data.DataProvider.QueryBuilder;
 using Meldanix.Data.Oracle.DatabaseOperation;

@@ -1,5 +1,4 @@
 using Meldanix.Data.DataProvider.QueryBuilder;
-using DataType = Meldanix.Data.Query.Expressions.DataType;
 
 namespace Meldanix.Data.Oracle.QueryBuilder
 {

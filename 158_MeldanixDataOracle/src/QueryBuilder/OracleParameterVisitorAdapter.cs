@@ -1,6 +1,4 @@
-using Meldanix.Data.Configuration;
 using Meldanix.Data.DataProvider.QueryBuilder;
-using Meldanix.Data.Query.Enum;
 using Meldanix.Data.Query.Expressions;
 using System;
 using Meldanix.Data.Query.Functions;

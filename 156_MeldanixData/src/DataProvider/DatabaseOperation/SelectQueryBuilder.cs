@@ -2,8 +2,9 @@ using System.Collections.Generic;
 using Meldanix.Data.DataOperation;
 using Meldanix.Data.Query;
 using Meldanix.Data.Tables;
+using Meldanix.Data.DataProvider.DatabaseOperation;
 
-namespace Meldanix.Data.DataProvider.DatabaseOperation
+namespace Meldanix.Data.DataProvider.QueryBuilder
 {
 	/// <summary>
 	/// Provides a clean API to build a <see cref="Select"/> query against the database.

@@ -1,4 +1,4 @@
-namespace Meldanix.Data.DataProvider.DatabaseOperation
+namespace Meldanix.Data.DataProvider.QueryBuilder
 {
 	/// <summary>
 	/// Configures one side of a UNION, including whether it is UNION ALL.

@@ -5,7 +5,6 @@ using Meldanix.Data.Database;
 using Meldanix.Data.DataProvider.DatabaseOperation;
 using Meldanix.Data.DataProvider.QueryBuilder;
 using Meldanix.Data.Utils;
-using Meldanix.Data.DataProvider.PropertyRetrievers;
 
 namespace Meldanix.Data.DataProvider.QueryBuilder
 {

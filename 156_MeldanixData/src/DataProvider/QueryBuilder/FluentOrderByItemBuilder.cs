@@ -1,5 +1,4 @@
 using Meldanix.Data.Database;
-using Meldanix.Data.DataProvider.PropertyRetrievers;
 
 namespace Meldanix.Data.DataProvider.QueryBuilder
 {

@@ -1,6 +1,4 @@
 using Meldanix.Data.DataOperation;
-using Meldanix.Data.DataProvider.OperatorsNow;
-using Meldanix.Data.DataProvider.QueryBuilder.OperatorClassHelpers;
 using Meldanix.Data.Query;
 using Meldanix.Data.Query.Functions;
 using Meldanix.Data.Utils;

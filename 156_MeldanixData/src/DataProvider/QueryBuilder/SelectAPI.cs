@@ -4,12 +4,12 @@ using System.Linq;
 
 using Meldanix.Data.DataOperation;
 using Meldanix.Data.Database;
-using Meldanix.Data.DataProvider.DatabaseManagement.Schema;
 using Meldanix.Data.DataProvider.DatabaseOperation;
 using Meldanix.Data.DataProvider.QueryBuilder;
-using Meldanix.Data.Resources.SQL;
 using Meldanix.Data.StaticQuery;
 using Meldanix.Data.Utils;
+using IWhereConnector = Meldanix.Data.StaticQuery.IWhereConnector;
+using IHavingConnector = Meldanix.Data.StaticQuery.IHavingConnector;
 
 namespace Meldanix.Data.DataProvider.QueryBuilder
 {

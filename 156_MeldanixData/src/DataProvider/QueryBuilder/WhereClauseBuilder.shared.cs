@@ -1,4 +1,3 @@
-using Meldanix.Data.DataProvider.SqlStatementBuilders;
 using Meldanix.Data.Tables.Comparers;
 using Meldanix.Data.Utils;
 using System;

@@ -1,4 +1,3 @@
-using Meldanix.Data.Resources;
 using Meldanix.Data.Utils;
 using System;
 using System.Globalization;

@@ -1,5 +1,4 @@
 using System;
-using Meldanix.Data.Query.ExpressionVisitors;
 using Meldanix.Data.DataProvider.QueryBuilder;
 using Meldanix.Data.Utils;
 using System.Collections.Generic;

@@ -1,9 +1,6 @@
 using System.Data;
-using Meldanix.Data.DataProvider.Columns;
 using Meldanix.Data.DataProvider.QueryBuilder;
-using Meldanix.Data.DataProvider.Query.Columns.Internal;
 using Meldanix.Data.Utils;
-using Meldanix.Data.DataProvider.Query.Compiler;
 
 namespace Meldanix.Data.Query.Functions
 {
