@@ -6,7 +6,6 @@ using System.Xml;
 using System.Globalization;
 #region |   Namespaces   |
 using Meldanix.Public;
-using IQueryRecord = Meldanix.Public.IQueryRecord;
 #endregion //Using Statements
 
 namespace Meldanix.Types
@@ -163,7 +162,7 @@ namespace Meldanix.Types
             AddQueryKeywordOpByName(strName, val, EQUALS, AND);
         }
 
-        public void AddQueryRecord(IQueryRecord qr)
+        public void AddQueryRecord(Meldanix.Public.IQueryRecord qr)
         {
             _keywords.Add(qr);
         }

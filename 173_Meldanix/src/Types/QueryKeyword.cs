@@ -1,11 +1,10 @@
 using System;
 using System.Xml;
 using Meldanix.Public;
-using IQueryKeyword = Meldanix.Public.IQueryKeyword;
 
 namespace Meldanix.Types
 {
-    public class QueryKeyword : Keyword, IQueryKeyword
+    public class QueryKeyword : Keyword, Meldanix.Public.IQueryKeyword
     {
         public QueryKeyword()
         {

@@ -2,12 +2,11 @@ using System;
 using System.Collections;
 using System.Xml;
 using Meldanix.Public;
-using IQueryRecord = Meldanix.Public.IQueryRecord;
 
 namespace Meldanix.Types
 {
     [Serializable]
-    public class QueryRecord : ServiceObject, IQueryRecord, IQueryKeywordCollection
+    public class QueryRecord : ServiceObject, Meldanix.Public.IQueryRecord, IQueryKeywordCollection
     {
         private long _recordId;
         private String _recordName;

@@ -8,8 +8,6 @@ using Meldanix.Data.DataProvider.DatabaseOperation;
 using Meldanix.Data.DataProvider.QueryBuilder;
 using Meldanix.Data.StaticQuery;
 using Meldanix.Data.Utils;
-using IWhereConnector = Meldanix.Data.StaticQuery.IWhereConnector;
-using IHavingConnector = Meldanix.Data.StaticQuery.IHavingConnector;
 
 namespace Meldanix.Data.DataProvider.QueryBuilder
 {
@@ -37,7 +35,7 @@ namespace Meldanix.Data.DataProvider.QueryBuilder
     IWhereBeginScopedConstraint,
     IPostWhereValue,
     IWhereEndScopedConstraint,
-    IWhereConnector,
+    Meldanix.Data.StaticQuery.IWhereConnector,
     IUnion,
     ISortOrder,
     IEndOfQuery,
@@ -65,7 +63,7 @@ namespace Meldanix.Data.DataProvider.QueryBuilder
     IHavingOperator,
     IHavingValue,
     IPostHaving,
-    IHavingConnector
+    Meldanix.Data.StaticQuery.IHavingConnector
   {
     /// <summary>
     /// The fluent builders hold the item being assembled (column and operator) until a value,
@@ -740,8 +738,8 @@ namespace Meldanix.Data.DataProvider.QueryBuilder
     /// <summary>
     /// HAVING connectors are likewise added without checking whether the clause already has items.
     /// </summary>
-    IJoinColumn<IHavingOperator> IHavingConnector.And { get { _havingBuilder.AddAndConnector(); return this; } }
-    IJoinColumn<IHavingOperator> IHavingConnector.Or { get { _havingBuilder.AddOrConnector(); return this; } }
+    IJoinColumn<IHavingOperator> Meldanix.Data.StaticQuery.IHavingConnector.And { get { _havingBuilder.AddAndConnector(); return this; } }
+    IJoinColumn<IHavingOperator> Meldanix.Data.StaticQuery.IHavingConnector.Or { get { _havingBuilder.AddOrConnector(); return this; } }
     #endregion Having
 
     #region Properties
