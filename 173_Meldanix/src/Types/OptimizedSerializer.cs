@@ -4,7 +4,6 @@ using System.IO;
 using System.Text;
 using System.Security.Cryptography;
 using Meldanix.Public;
-using Meldanix.Public.Error;
 
 namespace Meldanix.Types
 {

@@ -1,0 +1,67 @@
+using System;
+using System.Security.Cryptography;
+using System.Text;
+
+namespace Meldanix.Types.Security.Cryptography.Legacy
+{
+	/// <summary>
+	/// Decrypts Base64 text with a symmetric key. RC4 is a stream cipher, so the cipher mode and
+	/// the initialization vector do not change its output.
+	/// </summary>
+	internal sealed class SymmetricCryptoProvider : IDisposable
+	{
+		private byte[] _key;
+		private readonly CryptoAlgorithm _algorithm;
+
+		internal SymmetricCryptoProvider(Key key, CryptoAlgorithm algorithm)
+		{
+			_key = key.Bytes;
+			_algorithm = algorithm;
+		}
+
+		internal CipherMode Cipher { get; set; }
+
+		internal Encoding Encoding { get; set; } = Encoding.UTF8;
+
+		internal string Decrypt(string cipherText, byte[] iv)
+		{
+			if (_key == null)
+			{
+				throw new ObjectDisposedException(nameof(SymmetricCryptoProvider));
+			}
+			if (_algorithm != CryptoAlgorithm.RC4)
+			{
+				throw new NotSupportedException(_algorithm.ToString());
+			}
+			return Encoding.GetString(rc4(_key, Convert.FromBase64String(cipherText)));
+		}
+
+		public void Dispose()
+		{
+			_key = null;
+		}
+
+		private static byte[] rc4(byte[] key, byte[] data)
+		{
+			byte[] s = new byte[256];
+			for (int i = 0; i < 256; i++)
+			{
+				s[i] = (byte)i;
+			}
+			for (int i = 0, j = 0; i < 256; i++)
+			{
+				j = (j + s[i] + key[i % key.Length]) & 0xFF;
+				byte t = s[i]; s[i] = s[j]; s[j] = t;
+			}
+			byte[] output = new byte[data.Length];
+			for (int n = 0, i = 0, j = 0; n < data.Length; n++)
+			{
+				i = (i + 1) & 0xFF;
+				j = (j + s[i]) & 0xFF;
+				byte t = s[i]; s[i] = s[j]; s[j] = t;
+				output[n] = (byte)(data[n] ^ s[(s[i] + s[j]) & 0xFF]);
+			}
+			return output;
+		}
+	}
+}
