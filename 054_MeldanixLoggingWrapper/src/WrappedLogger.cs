@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Meldanix.Logging.Abstractions;
 using Meldanix.Logging.Audit;
 using Microsoft.Extensions.Logging;
 

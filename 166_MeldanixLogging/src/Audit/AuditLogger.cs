@@ -126,21 +126,21 @@ namespace Meldanix.Logging.Audit
 
         public void WriteSuccess(AuditMessage message)
         {
-            message.SeverityFlag = (Severity | AuditSeverity.AUDIT_SUCCESS);
+            message.SeverityFlag = (Severity | AuditSeverity.Success);
             message.LogLevel = LogLevel.Information;
             this.Write(message);
         }
 
         public void WriteWarning(AuditMessage message)
         {
-            message.SeverityFlag = (Severity | AuditSeverity.AUDIT_WARNING);
+            message.SeverityFlag = (Severity | AuditSeverity.Warning);
             message.LogLevel = LogLevel.Warning;
             this.Write(message);
         }
 
         public void WriteFailure(AuditMessage message)
         {
-            message.SeverityFlag = (Severity | AuditSeverity.AUDIT_FAILURE);
+            message.SeverityFlag = (Severity | AuditSeverity.Failure);
             message.LogLevel = LogLevel.Error;
             this.Write(message);
         }

@@ -61,7 +61,7 @@ namespace Meldanix.Logging.LoggerProviders
                         output.Write($"{property.Key}: ");
                         // Non-scalar values, such as structures or sequences, are written as an
                         // empty line.
-                        var stringValue = (property.Value as Serilog.Events.ScalarValue)?.Value?.ToString();
+                        var stringValue = (property.Value as global::Serilog.Events.ScalarValue)?.Value?.ToString();
                         output.WriteLine(stringValue);
                     }
                 }

@@ -279,7 +279,7 @@ namespace Meldanix.Logging.Configuration
 				// The writer is wrapped as synchronized so SelfLog can be written from several
 				// threads. If CreateText fails, SelfLogPath keeps the path but SelfLog is not
 				// enabled here.
-				Serilog.Debugging.SelfLog.Enable(TextWriter.Synchronized(File.CreateText(settings.SelfLogPath)));
+				global::Serilog.Debugging.SelfLog.Enable(TextWriter.Synchronized(File.CreateText(settings.SelfLogPath)));
 				SelfLogUtility.Write("Serilog SelfLog enabled.");
 			}
 			catch { }

@@ -49,7 +49,7 @@ namespace Meldanix.Logging.Routing
 		/// </summary>
 		/// <param name="appConfiguration">The app configuration to parse: ex) Startup.Configuration</param>
 		/// <param name="sectionName">The Meldanix configuration section name to parse: ex) Meldanix.Logging:Routes</param>
-		public static Dictionary<string, Dictionary<string, string>> GetRouteDictionaryFromConfig(IConfiguration appConfiguration, string sectionName)
+		public static Dictionary<string, Dictionary<string, string>> GetRouteDictionaryFromConfig(this IConfiguration appConfiguration, string sectionName)
 		{
 			IEnumerable<KeyValuePair<string, string>> section = appConfiguration.GetSection(sectionName).AsEnumerable();
 
@@ -448,7 +448,7 @@ namespace Meldanix.Logging.Routing
 			return minimumLevel;
 		}
 
-		public static LogLevel GetMinimumLevel(IConfiguration config)
+		public static LogLevel GetMinimumLevel(this IConfiguration config)
 		{
 			var minimumLevel = LogLevel.None;
 			// Reads the fixed section "Meldanix.Logging:Routes" without an event log source.
