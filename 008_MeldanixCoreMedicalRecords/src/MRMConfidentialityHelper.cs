@@ -1,6 +1,5 @@
 using Meldanix.Common;
 using Meldanix.Core.Healthcare;
-using Meldanix.Logging.Abstractions;
 using System.Collections.Generic;
 using System.Linq;
 

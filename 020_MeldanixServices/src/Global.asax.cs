@@ -28,7 +28,6 @@ using Meldanix.Logging.Configuration;
 using Meldanix.Logging.LoggerProviders;
 using Meldanix.Core;
 using Newtonsoft.Json;
-using Meldanix.Logging.Abstractions;
 using Meldanix.Core.PDF.Datalogics;
 
 namespace Meldanix.Services

@@ -20,7 +20,6 @@ using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Keywords;
 using Meldanix.Logging;
-using Meldanix.Logging.Abstractions;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Internal;
 using Meldanix.WorkView.Core.FilterQuery;

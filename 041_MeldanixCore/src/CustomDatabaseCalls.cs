@@ -7,7 +7,6 @@ using Meldanix.Data.Legacy;
 using Meldanix.Data.Database;
 using Meldanix.Data.DatabaseTableFactory;
 using FenteLor;
-using Meldanix.Logging.Abstractions;
 using Meldanix.Types;
 using Meldanix.ServiceModel;
 using Meldanix.Common;

@@ -13,7 +13,6 @@ using Meldanix.Common.Core.Keywords;
 using Meldanix.Common.TempFileStorage;
 using Microsoft.Extensions.Logging;
 using Meldanix.Logging;
-using Meldanix.Logging.Abstractions;
 
 namespace Meldanix.Core
 {

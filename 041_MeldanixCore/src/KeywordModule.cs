@@ -10,7 +10,6 @@ using Meldanix.Keywords;
 using Meldanix.PlatformRuntimeServices;
 using Meldanix.StateStore.Abstractions;
 using Meldanix.Core.PlatformRuntimeServicesExtensions;
-using Meldanix.Logging.Abstractions;
 
 namespace Meldanix.Core
 {

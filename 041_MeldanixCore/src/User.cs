@@ -10,8 +10,6 @@ using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Data.Legacy.Sql;
 using Meldanix.Logging;
-using Meldanix.Logging.Legacy.Extensions;
-using Meldanix.Logging.Legacy.Interop;
 using Meldanix.Oem;
 using FenteLor;
 using Meldanix.Types;

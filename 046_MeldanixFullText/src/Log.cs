@@ -1,7 +1,6 @@
 using Meldanix.Logging;
 using Meldanix.Logging.Audit;
 using Meldanix.Logging.Legacy;
-using Meldanix.Logging.Legacy.Logging;
 using System;
 using System.Collections.Generic;
 using System.Configuration;

@@ -22,7 +22,6 @@ using Meldanix.Common;
 using Meldanix.Runtime.Remoting;
 using Meldanix.Common.Security;
 using System.Threading.Tasks;
-using Meldanix.Logging.Abstractions;
 using Meldanix.Logging;
 using Meldanix.Common.Utility;
 using Meldanix.Logging.Legacy;

@@ -4,7 +4,6 @@ using System.IO;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using Meldanix.Logging;
-using Meldanix.Logging.Abstractions;
 using Meldanix;
 using Meldanix.ReportingDashboards.Services;
 using Microsoft.Extensions.Logging;

@@ -10,7 +10,6 @@ using Meldanix.Common.Core.ReportServices.Flags;
 using Meldanix.Common.TempFileStorage;
 using Meldanix.Data;
 using Meldanix.Localization;
-using Meldanix.Logging.Abstractions;
 using Meldanix.ReportingDashboards;
 using Meldanix.ReportingDashboards.Providers;
 using Meldanix.ReportingDashboards.Services;

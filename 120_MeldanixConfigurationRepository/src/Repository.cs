@@ -17,7 +17,6 @@ using Meldanix.Configuration.Repository.ServerMethods.Converters;
 using Meldanix.Configuration.Repository.ServerMethods.Legacy;
 using Meldanix.Core;
 using Meldanix.Core.Workflow.Common.Enumerations;
-using Meldanix.Logging.Abstractions;
 using Meldanix.Logging.Legacy;
 using Meldanix.Localization;
 using FenteLor;

@@ -18,7 +18,6 @@ using Meldanix.Configuration.Repository.Items;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Logging;
-using Meldanix.Logging.Abstractions;
 using Meldanix.Public;
 using FenteLor;
 using Meldanix.Types;

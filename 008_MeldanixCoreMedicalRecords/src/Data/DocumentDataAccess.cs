@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Meldanix.Core.Healthcare;
 using Meldanix.Data.Legacy;
 using Meldanix.Data;
-using Meldanix.Logging.Abstractions;
 using FenteLor;
 using Meldanix.Storage;
 using Meldanix.Types;

@@ -25,7 +25,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using Meldanix.Logging.Abstractions;
 
 #nullable disable
 namespace Meldanix.Workflow.Core.Events

@@ -15,7 +15,6 @@ using Meldanix.Workflow.LoadBalancer;
 using Meldanix.Workflow.Providers;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Shared;
-using Meldanix.Logging.Abstractions;
 
 namespace Meldanix.Workflow.Core.Services
 {

@@ -15,7 +15,6 @@ namespace Meldanix.Core.Data
   using Meldanix.Data.Legacy;
   using FenteLor;
   using Meldanix.Common.DataCapture;
-  using Meldanix.Logging.Abstractions;
 
   /// <summary>
   /// Object that contains all the DB level methods related to DataCapture

@@ -13,7 +13,6 @@ using FenteLor;
 using Meldanix.Types;
 using Meldanix.WorkView;
 using Meldanix.Core.Configuration.Repository.Items.WorkView;
-using Meldanix.Logging.Abstractions;
 using Microsoft.Extensions.Logging;
 using Meldanix.Core.Configuration.Repository.Items.WorkView.DataObjectContainer;
 using Meldanix.Core.Configuration.Repository.Items.WorkView.WVDataBaseValidation;

@@ -10,7 +10,6 @@ using Meldanix.Core.PlatterManagement.ConversionDiskGroups.PluginIntfImpl;
 using Meldanix.Core.PlatterManagement.ConversionDiskGroups.QueueProcessing;
 using Meldanix.Core.PlatterManagement.Dependencies;
 using Meldanix.Data;
-using Meldanix.Logging.Abstractions;
 using Meldanix.PlatterManagement;
 using Meldanix.PlatterManagement.DataAccess;
 using Meldanix.PlatterManagement.F3;

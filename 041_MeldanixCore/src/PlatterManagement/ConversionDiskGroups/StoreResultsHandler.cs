@@ -4,7 +4,6 @@ using Meldanix.ThirdPartyConversionFramework.Common.Interfaces;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using Meldanix.Logging.Abstractions;
 
 namespace Meldanix.Core.PlatterManagement.ConversionDiskGroups
 {

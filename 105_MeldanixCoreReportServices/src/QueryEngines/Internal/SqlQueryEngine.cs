@@ -12,7 +12,6 @@ using Meldanix.Data;
 using Meldanix.Data.Database;
 using Meldanix.Data.Legacy;
 using Meldanix.Localization;
-using Meldanix.Logging.Abstractions;
 using Meldanix.ReportingDashboards;
 using Meldanix.ReportingDashboards.Core;
 using Meldanix.ReportingDashboards.CoreAbstractions.Meldanix.Core;

@@ -16,7 +16,6 @@ using Meldanix.Data.Legacy;
 using Meldanix.Logging;
 using static Meldanix.Core.Applications.AgendaMinutes.DocumentGeneration.TemplateTables;
 using DataAccess = Meldanix.Core.Applications.AgendaMinutes.Data.DataAccess;
-using Meldanix.Logging.Abstractions;
 
 namespace Meldanix.Core.Applications.AgendaMinutes.DocumentGeneration {
   public class SupportingDocumentGeneration {

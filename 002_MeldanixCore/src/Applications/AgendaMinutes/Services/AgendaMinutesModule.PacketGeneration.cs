@@ -4,7 +4,6 @@ using Meldanix.Core.Applications.AgendaMinutes.Data;
 using Meldanix.Core.Applications.AgendaMinutes.DocumentGeneration;
 using Meldanix.Core.Applications.AgendaMinutes.MeetingTree;
 using Meldanix.Logging;
-using Meldanix.Logging.Abstractions;
 using Meldanix.PDF;
 using Meldanix.Workflow;
 using System;

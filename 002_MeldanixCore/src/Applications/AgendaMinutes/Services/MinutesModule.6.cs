@@ -17,7 +17,6 @@ using QueryMacros = Meldanix.OnBaseAPI.QueryMacros;
 using MeldanixCollections = Meldanix.Collections;
 using MeldanixCore = Meldanix.Core.Applications.AgendaMinutes.Data;
 using Meldanix.Common.Core.AgendaMinutes.UnityForms;
-using Meldanix.Logging.Abstractions;
 using Meldanix.Client.Model.Document;
 using Meldanix.Common.Core.AgendaMinutes.Notification;
 using Meldanix.Core.Applications.AgendaMinutes.Data.UnityForms;

@@ -5,7 +5,6 @@ using Meldanix.Core.Media.Data;
 using Meldanix.Core.Session;
 using Meldanix.Logging;
 using Meldanix.Core.Applications.AgendaMinutes.Data;
-using Meldanix.Logging.Abstractions;
 using Meldanix.Applications.Minutes.Common;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.AgendaMinutes;

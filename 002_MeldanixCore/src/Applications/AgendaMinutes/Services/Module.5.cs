@@ -14,7 +14,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Data.Legacy;
-using Meldanix.Logging.Abstractions;
 using AgendaItem = Meldanix.Core.Applications.AgendaMinutes.Data.AgendaItem;
 
 namespace Meldanix.Core.Applications.AgendaMinutes.Services

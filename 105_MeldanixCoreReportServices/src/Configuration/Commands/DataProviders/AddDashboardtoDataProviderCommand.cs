@@ -1,6 +1,5 @@
 using Meldanix.ReportingDashboards.Providers;
 using Meldanix.ReportingDashboards.Services;
-using Meldanix.Logging.Abstractions;
 using Meldanix.ReportingDashboards.Shared.Enumerations;
 using System.Collections.Generic;
 using Meldanix.Common;

@@ -10,7 +10,6 @@ using Meldanix.ReportingDashboards.Data.Services;
 using Meldanix.ReportingDashboards.Shared.Enumerations;
 using Meldanix.Types;
 using Meldanix.Localization;
-using Meldanix.Logging.Abstractions;
 using Meldanix;
 
 namespace Meldanix.Core.ReportServices.Configuration.Commands.ExternalDatabases

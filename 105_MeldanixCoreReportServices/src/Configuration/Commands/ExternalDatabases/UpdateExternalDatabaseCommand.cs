@@ -12,7 +12,6 @@ using Meldanix.ReportingDashboards.Shared.Enumerations;
 using FenteLor;
 using Meldanix.Types;
 using Meldanix.Localization;
-using Meldanix.Logging.Abstractions;
 using Meldanix.ReportingDashboards;
 using Meldanix.Data;
 

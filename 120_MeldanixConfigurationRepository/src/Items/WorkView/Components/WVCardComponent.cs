@@ -13,7 +13,6 @@ using Meldanix.Common.Core.WorkView.Attributes;
 using Meldanix.Configuration.Repository.Items.Helpers;
 using Meldanix.Configuration.Repository.Items.Interfaces;
 using Meldanix.Localization;
-using Meldanix.Logging.Abstractions;
 using Meldanix.Unity.IceLog;
 using Meldanix.WorkView;
 using Microsoft.Extensions.Logging;
