@@ -1,9 +1,13 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
 using Meldanix.Logging.Core;
+using Meldanix.Logging.LoggerProviders;
 using Meldanix.Logging.Routing;
 using Microsoft.Extensions.Logging;
 using Serilog;
+using Serilog.Configuration;
 using Serilog.Events;
 using Serilog.Parsing;
 
@@ -30,10 +34,17 @@ namespace Meldanix.Logging
 
             try
             {
-                _logger = new LoggerConfiguration()
+                var pairs = new Dictionary<string, string>(options.SerilogPairs ?? new Dictionary<string, string>());
+                var ownSinks = TakeOwnSinks(pairs);
+                var configuration = new LoggerConfiguration()
                     .MinimumLevel.Verbose()
-                    .ReadFrom.KeyValuePairs(options.SerilogPairs ?? new Dictionary<string, string>())
-                    .CreateLogger();
+                    .ReadFrom.KeyValuePairs(pairs);
+                foreach (var sink in ownSinks)
+                {
+                    sink(configuration);
+                }
+
+                _logger = configuration.CreateLogger();
             }
             catch (Exception ex)
             {
@@ -92,6 +103,52 @@ namespace Meldanix.Logging
             var template = new MessageTemplateParser().Parse((Truncate(text) ?? string.Empty).Replace("{", "{{").Replace("}", "}}"));
             var timestamp = message.GetValue("Timestamp", null) is DateTimeOffset t ? t : DateTimeOffset.Now;
             _logger.Write(new LogEvent(timestamp, level.AsLogEventLevel(), message.Exception, template, properties));
+        }
+
+        /// <summary>
+        /// The sinks of this library (event log, Splunk) are set up here rather than by Serilog's
+        /// settings reader, which would have to load every exported type of this assembly. Their
+        /// "using:" and "write-to:" pairs are taken out of the pairs.
+        /// </summary>
+        private static List<Action<LoggerConfiguration>> TakeOwnSinks(Dictionary<string, string> pairs)
+        {
+            var sinks = new List<Action<LoggerConfiguration>>();
+            var ownAssembly = typeof(Route).Assembly.GetName().Name;
+            var usings = pairs.Where(p => p.Key.StartsWith("using:", StringComparison.Ordinal) && p.Value == ownAssembly).Select(p => p.Key).ToList();
+            if (usings.Count == 0)
+            {
+                return sinks;
+            }
+
+            usings.ForEach(key => pairs.Remove(key));
+            var methods = typeof(MeldanixEventLoggerConfigurationExtensions).GetMethods()
+                .Concat(typeof(global::Serilog.MeldanixSplunkLoggingConfigurationExtensions).GetMethods())
+                .Where(m => m.IsStatic && m.GetParameters().FirstOrDefault()?.ParameterType == typeof(LoggerSinkConfiguration));
+            foreach (var method in methods)
+            {
+                var prefix = "write-to:" + method.Name;
+                var arguments = pairs.Where(p => p.Key == prefix || p.Key.StartsWith(prefix + ".", StringComparison.Ordinal)).ToList();
+                if (arguments.Count == 0)
+                {
+                    continue;
+                }
+
+                arguments.ForEach(p => pairs.Remove(p.Key));
+                var values = method.GetParameters().Skip(1).Select(parameter =>
+                {
+                    var text = arguments.FirstOrDefault(p => p.Key == prefix + "." + parameter.Name).Value;
+                    if (text == null)
+                    {
+                        return parameter.HasDefaultValue ? parameter.DefaultValue : null;
+                    }
+
+                    var type = Nullable.GetUnderlyingType(parameter.ParameterType) ?? parameter.ParameterType;
+                    return type.IsEnum ? Enum.Parse(type, text, true) : Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
+                }).ToArray();
+                sinks.Add(configuration => method.Invoke(null, new object[] { configuration.WriteTo }.Concat(values).ToArray()));
+            }
+
+            return sinks;
         }
 
         private string Truncate(string value) =>
