@@ -3,7 +3,6 @@ namespace Meldanix.Integrations.GIS
     using Meldanix.Integrations.GIS.Services;
     using Meldanix.Keywords;
     using Meldanix.Logging;
-    using Meldanix.Logging.Extensions;
     using Meldanix.Serialization;
     using Meldanix.SourceData;
     using System;

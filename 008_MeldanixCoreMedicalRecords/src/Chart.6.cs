@@ -55,7 +55,6 @@ using WorkflowProperties = Meldanix.Common.Workflow.WorkflowProperties;
 using Meldanix.SmartOnFhir;
 using Meldanix.Epic.Common.Extensions.Notices;
 using Meldanix.Epic.Common;
-using Meldanix.Logging.Common;
 using Meldanix.Epic.Common.Models;
 using Meldanix.Epic.Common.Components;
 using Microsoft.Extensions.Logging;

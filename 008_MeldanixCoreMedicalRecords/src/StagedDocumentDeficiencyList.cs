@@ -22,7 +22,6 @@ using Meldanix.Types;
 using Meldanix.Services;
 using Meldanix.Core.MedicalRecords.Settings;
 using Meldanix.Logging;
-using Meldanix.Logging.Utility;
 using Meldanix.Services.Common;
 
 namespace Meldanix.Core.MedicalRecords

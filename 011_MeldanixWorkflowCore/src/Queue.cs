@@ -15,7 +15,6 @@ using Meldanix.Keywords;
 using Meldanix.Logging;
 using Meldanix.Logging.Audit;
 using Meldanix.Logging.Legacy;
-using Meldanix.Logging.Translations;
 using FenteLor;
 using Meldanix.Types;
 using Meldanix.Unity;

@@ -17,7 +17,6 @@ using System.ServiceModel.Web;
 using System.Web;
 using Meldanix.Core;
 using Meldanix.Core.Extensions;
-using Meldanix.Logging.Diagnostics.Extensions;
 using Meldanix.Server.Diagnostics;
 using Meldanix.Server.Diagnostics.Extensions;
 using Meldanix.Services.Common.Services.Http;

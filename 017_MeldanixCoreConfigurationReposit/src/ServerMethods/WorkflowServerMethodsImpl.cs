@@ -38,7 +38,6 @@ using Meldanix.Core.Unity;
 using Meldanix.Core.Workview;
 using Meldanix.Data;
 using Meldanix.Logging;
-using Meldanix.Logging.DataAccessException;
 using Meldanix.ShareBaseClient;
 using Meldanix.ShareBaseSdk;
 using Meldanix.ShareBaseSdk.Models;

@@ -13,7 +13,6 @@ using Meldanix.Common.Data;
 using Meldanix.Configuration.Repository.Items.Helpers;
 using Meldanix.Configuration.Repository.Items.Interfaces;
 using Meldanix.Common.Data.Legacy;
-using Meldanix.Logging.Extensions;
 using FenteLor;
 using Meldanix.Unity.Common.Client.ConfigData;
 

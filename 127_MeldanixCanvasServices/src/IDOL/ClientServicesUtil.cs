@@ -21,7 +21,6 @@ using Meldanix.Localization.Client;
 
 using Microsoft.Extensions.Logging;
 using Meldanix.Services.Canvas;
-using Meldanix.Logging.Extensions;
 
 
 namespace Meldanix.Canvas.Services.IDOL

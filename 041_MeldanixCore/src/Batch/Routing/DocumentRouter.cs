@@ -8,7 +8,6 @@ using Meldanix.Core.Data;
 using Meldanix.Core.Scanning.Data;
 using Meldanix.Data;
 using Meldanix.Logging;
-using Meldanix.Logging.Events;
 using Meldanix.Types;
 using Environment = Meldanix.Common.Environment;
 

@@ -6,8 +6,6 @@ using System.Threading.Tasks;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Configuration.Repository;
 using Meldanix.Configuration.Repository.Items;
-using Meldanix.Logging.Common.ActivityLog;
-using Meldanix.Logging.Common.ActivityLog.Providers;
 
 namespace Meldanix.Configuration.Repository.Commands.Workflow
 {

@@ -27,7 +27,6 @@ using Meldanix.Applications.AgendaMinutes.Common.Model;
 using AgendaMinutes = Meldanix.Common.Core.AgendaMinutes;
 using Meldanix.Core.Applications.AgendaMinutes.Data.Exceptions;
 using Meldanix.Logging;
-using Meldanix.Logging.Extensions;
 using Meldanix.Services.Common.Logging;
 
 namespace Meldanix.Core.Applications.AgendaMinutes.Services

@@ -44,7 +44,6 @@ using Meldanix.Common.Core.AgendaMinutes.Data.Messaging;
 using Meldanix.Core.Applications.AgendaMinutes.Data.Messaging;
 using Meldanix.Logging;
 using Meldanix.Logging.Legacy;
-using Meldanix.Logging.Types;
 using Meldanix.Core.Applications.AgendaMinutes.Services.MiscHelpers;
 using Meldanix.Common.Core.AgendaMinutes.UnityForms.Forms;
 using Meldanix.Core.Applications.AgendaMinutes.Data.UnityForms.Forms;

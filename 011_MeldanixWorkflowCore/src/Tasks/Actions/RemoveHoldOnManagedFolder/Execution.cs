@@ -3,7 +3,6 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.RemoveHoldOnManagedFolder;
 using System;
 using System.Linq;
 
-using Meldanix.Logging.Extensions;
 using Meldanix.Workflow.Shared;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Actions.RemoveHoldOnManagedFolder;

@@ -3,7 +3,6 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.RemoveItemFromAllLifeCycles;
 
 using Meldanix.Data;
 using Meldanix.Logging;
-using Meldanix.Logging.Extensions;
 using Meldanix.Types;
 using Meldanix.Workflow.Internal;
 using Meldanix.Workflow.Providers;

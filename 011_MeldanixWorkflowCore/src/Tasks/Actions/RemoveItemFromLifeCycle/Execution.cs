@@ -2,7 +2,6 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.RemoveItemFromLifeCycle;
 
 
 using Meldanix.Logging;
-using Meldanix.Logging.Extensions;
 using Meldanix.Workflow.Internal;
 using Meldanix.Workflow.PropertyBags;
 using Meldanix.Workflow.Providers;

@@ -12,7 +12,6 @@ using Meldanix.Meditech.Services;
 using Meldanix.Common;
 using static Meldanix.Core.EventManager;
 using Meldanix.Core.Meditech;
-using Meldanix.Logging.TraceEvents;
 
 using Meldanix.Common.Core.Keywords;
 

@@ -14,7 +14,6 @@ using System.Web.Services.Discovery;
 using System.Xml;
 using System.Xml.Schema;
 
-using Meldanix.Logging.Helpers;
 
 using WorkflowObjectsLibraryPrivate;
 using CompilerResults = System.CodeDom.Compiler.CompilerResults;
