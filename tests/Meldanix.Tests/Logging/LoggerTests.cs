@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Security.Principal;
 using Meldanix.Logging;
 using Meldanix.Logging.Configuration;
 using Meldanix.Logging.EventLog;
@@ -14,7 +15,7 @@ namespace Meldanix.Tests.Logging
     public class LoggerTests
     {
         [Fact]
-        public void EventLogRouteFromTheConfigurationWritesTheMessage()
+        public void EventLogRouteFromTheConfigurationWritesTheMessageWithItsContext()
         {
             var directory = Path.Combine(Path.GetTempPath(), "meldanix-log-" + Guid.NewGuid().ToString("N"));
             EventLogWriter.EventLog = new FileBasedEventLogWriter(directory, 20, 10, 10);
@@ -24,6 +25,7 @@ namespace Meldanix.Tests.Logging
             };
 
             Logger.CloseLoggers();
+            OnBaseContext.Current = new OnBaseContext(new GenericPrincipal(new GenericIdentity("jo"), null), "Main DS", string.Empty, 7);
             Logger.ConfigurationSource = new ClientConfigurationSettings { Routes = routes, AuditRoutes = routes, TruncateLogValues = 2048 };
             try
             {
@@ -31,6 +33,7 @@ namespace Meldanix.Tests.Logging
             }
             finally
             {
+                OnBaseContext.Clear();
                 MeldanixTrace.DisableTracing();
                 Logger.CloseLoggers();
                 Logger.ConfigurationSource = null;
@@ -41,6 +44,7 @@ namespace Meldanix.Tests.Logging
                 var text = new StreamReader(stream).ReadToEnd();
                 Assert.Contains("Hello world", text);
                 Assert.Contains("<![CDATA[Warning]]>", text);
+                Assert.Contains("Username: jo", text);
             }
         }
     }
