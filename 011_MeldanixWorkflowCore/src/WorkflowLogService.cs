@@ -109,7 +109,7 @@ namespace Meldanix.Workflow.Core
 						: $"Exited queue {logItem.QueueID}";
 					message.SessionId = item_Info.Session.ID;
 					message.UserId = item_Info.Session.UserID;
-					message.SeverityFlag = AuditSeverity.Informational;
+					message.SeverityFlag = AuditSeverity.Success;
 
 					message["QueueID"] = logItem.QueueID;
 					message["LifeCycleID"] = logItem.LifeCycleID;

@@ -24,6 +24,21 @@ namespace Meldanix.Logging
         /// </summary>
         private const string CURRENT_CLASS = "Meldanix.Logging.Legacy";
 
+        /// <summary>
+        /// Error code of the entries written by the workflow system processes. No caller or data
+        /// gives it a number of its own, so it is the 0 that general entries carry.
+        /// </summary>
+        public const int WfSystemProcessSource = 0;
+
+        /// <summary>
+        /// Error codes that callers name. No caller or data gives them numbers of their own, so
+        /// they carry the 0 of general entries.
+        /// </summary>
+        public static class EventID
+        {
+            public const int GeneralException = 0;
+        }
+
         #region Constructors
         public ErrorViewerWriter()
         {

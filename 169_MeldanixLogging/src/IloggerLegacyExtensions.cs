@@ -11,6 +11,16 @@ namespace Meldanix.Logging
     public static class ILoggerLegacyExtensions
     {
         /// <summary>
+        /// The trace profile, which LogTraceProfile writes to.
+        /// </summary>
+        public const string ProfileTrace = "trace";
+
+        /// <summary>
+        /// The warnings profile, which LogWarningsProfile writes to.
+        /// </summary>
+        public const string ProfileWarnings = "warnings";
+
+        /// <summary>
         /// Adds the specified trace message and profile to the trace profile.
         /// </summary>
         /// <param name="logger">The logger instance to log to</param>

@@ -13,6 +13,32 @@ namespace Meldanix.Logging
         }
 
         /// <summary>
+        /// Receives the text of each trace message written here while it is bound.
+        /// </summary>
+        public interface ITraceLogListener
+        {
+            void Write(string message);
+        }
+
+        private static ITraceLogListener _listener;
+
+        /// <summary>
+        /// Binds the listener that receives the trace messages, in place of any bound before.
+        /// </summary>
+        public static void BindListener(ITraceLogListener listener)
+        {
+            _listener = listener;
+        }
+
+        /// <summary>
+        /// Releases whatever listener is bound.
+        /// </summary>
+        public static void ReleaseListener()
+        {
+            _listener = null;
+        }
+
+        /// <summary>
         /// One-line method that writes a formattable trace message with parameters.
         /// </summary>
         /// <param name="message">The trace message that may contain formattable parameters.</param>
@@ -55,6 +81,7 @@ namespace Meldanix.Logging
             try
             {
                 Logger.ILogger.LogMessage(traceMessage);
+                _listener?.Write(traceMessage.Message);
                 return true;
             }
             catch (System.Exception ex)
@@ -80,6 +107,7 @@ namespace Meldanix.Logging
                 traceMessage["Legacy"] = true;
 
                 Logger.ILogger.LogMessage(traceMessage);
+                _listener?.Write(message);
                 return true;
             }
             catch (System.Exception ex)

@@ -176,7 +176,7 @@ namespace Meldanix.Workflow.Core.Transactions
                     message.Message = StringUtils.IsNullOrEmpty(item.Message) ? GetObjectTypeName(log.ObjectType) : item.Message;
                     message.SessionId = item.Session.ID;
                     message.UserId = item.Session.UserID;
-                    message.SeverityFlag = AuditSeverity.Information;
+                    message.SeverityFlag = AuditSeverity.Success;
                     // The object type is reused as the audit action code, and the sub-action is
                     // always zero.
                     message.Action = (long)log.ObjectType;
