@@ -6,6 +6,7 @@ using System.Runtime.Remoting.Contexts;
 using System.Runtime.Remoting.Messaging;
 using Meldanix.Core;
 using Meldanix.Logging;
+using IMessage = System.Runtime.Remoting.Messaging.IMessage;
 
 namespace Meldanix.Services
 {

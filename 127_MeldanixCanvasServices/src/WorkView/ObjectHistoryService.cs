@@ -17,6 +17,7 @@ namespace Meldanix.Canvas.Services.WorkView
     using Meldanix.Logging;
 	using Meldanix.Common;
     using Meldanix.Types.Emit;
+	using IEventLog = Meldanix.WorkView.IEventLog;
 
 	/// <summary>
 	/// Returns the history and event log of objects.
