@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Text;
 using Meldanix.Logging.Core;
 using Meldanix.Logging.LoggerProviders;
 using Meldanix.Logging.Routing;
@@ -83,11 +84,17 @@ namespace Meldanix.Logging
             }
 
             var text = message.MessageArguments != null
-                ? LegacyLoggingUtils.GetMessage(message.Message, message.MessageArguments)
+                ? Render(message.Message, message.MessageArguments)
                 : message.Message;
             values["Message"] = text;
 
-            LoggingContext.Current?.Apply(values, new ContextFormattingOptions { DisableIPAddressMasking = DisableIPAddressMasking });
+            // The user's address is masked whether the message or the context carries it.
+            var formatting = new ContextFormattingOptions { DisableIPAddressMasking = DisableIPAddressMasking };
+            LoggingContext.Current?.Apply(values, formatting);
+            if (values.TryGetValue(nameof(IMessage.SourceIP), out var sourceIP) && sourceIP is string address)
+            {
+                values[nameof(IMessage.SourceIP)] = formatting.FormatIPAddress(address);
+            }
 
             var properties = new List<LogEventProperty>();
             foreach (var pair in values)
@@ -103,6 +110,41 @@ namespace Meldanix.Logging
             var template = new MessageTemplateParser().Parse((Truncate(text) ?? string.Empty).Replace("{", "{{").Replace("}", "}}"));
             var timestamp = message.GetValue("Timestamp", null) is DateTimeOffset t ? t : DateTimeOffset.Now;
             _logger.Write(new LogEvent(timestamp, level.AsLogEventLevel(), message.Exception, template, properties));
+        }
+
+        /// <summary>
+        /// Fills a format string ("{0}") with its arguments, or, for a template with named holes
+        /// ("{Method}"), the holes with the arguments in their order.
+        /// </summary>
+        private string Render(string format, object[] arguments)
+        {
+            try
+            {
+                return string.Format(format, arguments);
+            }
+            catch (FormatException)
+            {
+                if (!_logger.BindMessageTemplate(format, arguments, out var template, out var bound))
+                {
+                    return format;
+                }
+
+                var values = bound.GroupBy(p => p.Name).ToDictionary(g => g.Key, g => g.First().Value);
+                var text = new StringBuilder();
+                foreach (var token in template.Tokens)
+                {
+                    if (token is PropertyToken hole && values.TryGetValue(hole.PropertyName, out var value))
+                    {
+                        text.Append(value is ScalarValue scalar ? Convert.ToString(scalar.Value, CultureInfo.CurrentCulture) : value.ToString());
+                    }
+                    else
+                    {
+                        text.Append(token is TextToken literal ? literal.Text : token.ToString());
+                    }
+                }
+
+                return text.ToString();
+            }
         }
 
         /// <summary>
