@@ -1,0 +1,137 @@
+using System;
+using Meldanix.Core.Providers;
+using Meldanix.Keywords;
+
+namespace Meldanix.Core
+{
+    public partial class Session
+    {
+        #region Security
+
+        private SessionSecurity _security;
+        private PrivilegeProviderCore _privilegeProvider;
+        private SecurityManager _securityManager;
+
+        /// <summary>
+        /// The security overrides of this session.
+        /// </summary>
+        internal SessionSecurity SecurityOverrides
+        {
+            get
+            {
+                if (_security == null)
+                {
+                    lock (_syncLock)
+                    {
+                        if (_security == null)
+                        {
+                            _security = new SessionSecurity();
+                        }
+                    }
+                }
+                return _security;
+            }
+        }
+
+        /// <summary>
+        /// The object that opens and answers the security overrides of this session.
+        /// </summary>
+        public ISecurityOverride Security
+        {
+            get { return SecurityOverrides; }
+        }
+
+        /// <summary>
+        /// Answers document and keyword privilege questions for the session's user.
+        /// </summary>
+        public IPrivilegeProvider PrivilegeProvider
+        {
+            get { return _privilegeProvider ?? (_privilegeProvider = new PrivilegeProviderCore(this)); }
+        }
+
+        /// <summary>
+        /// Manages the security keywords of the session's users and user groups.
+        /// </summary>
+        public SecurityManager SecurityManager
+        {
+            get { return _securityManager ?? (_securityManager = new SecurityManager(this)); }
+        }
+
+        ISecurityManager Meldanix.ISession.SecurityManager
+        {
+            get { return SecurityManager; }
+        }
+
+        /// <summary>
+        /// Whether the session's user holds the client privilege. Session overrides are not
+        /// counted; see <see cref="IsClientPrivilegeOverridden"/>.
+        /// </summary>
+        public bool HasPermission(ClientPrivilege privilege)
+        {
+            return User.AccessPermissions(this, privilege);
+        }
+
+        /// <summary>
+        /// Whether the session's user holds the configuration right, or it is overridden for the
+        /// session.
+        /// </summary>
+        public bool HasPermission(ConfigurationRight privilege)
+        {
+            return User.AccessPermissions(this, privilege);
+        }
+
+        /// <summary>
+        /// Whether a client privilege override is open on the session.
+        /// </summary>
+        public bool IsClientPrivilegeOverridden(ClientPrivilege privilege)
+        {
+            return SecurityOverrides.IsClientPrivilegeOverridden(privilege);
+        }
+
+        /// <summary>
+        /// Returns the value as given when the keyword type and mode call for no encryption. Values of
+        /// encrypted keyword types are encrypted by the keyword, not by the session.
+        /// </summary>
+        public T EncryptValueIfNecessary<T>(T unencryptedValue, IKeywordType keywordType, KeywordEncryption encryptionMode)
+        {
+            if (encryptionMode == KeywordEncryption.None || keywordType == null || !keywordType.IsEncrypted)
+            {
+                return unencryptedValue;
+            }
+            throw new NotSupportedException(
+                "Keyword type '" + keywordType.Name + "' is encrypted; its values are encrypted by the keyword itself.");
+        }
+
+        #endregion Security
+
+        #region Nested types
+
+        /// <summary>
+        /// The user a session user override puts in place of the session's own user.
+        /// </summary>
+        public class OverrideSessionUserProperties : IOverrideSessionUserProperties
+        {
+            /// <summary>
+            /// Creates the properties of an override that acts as the given user.
+            /// </summary>
+            public OverrideSessionUserProperties(User user)
+            {
+                if (user == null)
+                {
+                    throw new ArgumentNullException(nameof(user));
+                }
+                User = user;
+            }
+
+            /// <summary>The user the session acts as while the override is open.</summary>
+            public User User { get; }
+
+            IUser IOverrideSessionUserProperties.User
+            {
+                get { return User; }
+            }
+        }
+
+        #endregion Nested types
+    }
+}

@@ -1,0 +1,9 @@
+namespace Meldanix
+{
+    /// <summary>
+    /// Supplies the credentials of a session apart from its authentication properties.
+    /// </summary>
+    public interface ISessionCredentialsProvider
+    {
+    }
+}
