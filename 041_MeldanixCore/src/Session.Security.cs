@@ -125,11 +125,6 @@ namespace Meldanix.Core
 
             /// <summary>The user the session acts as while the override is open.</summary>
             public User User { get; }
-
-            IUser IOverrideSessionUserProperties.User
-            {
-                get { return User; }
-            }
         }
 
         #endregion Nested types

@@ -214,7 +214,8 @@ namespace Meldanix.Core
             get
             {
                 OverrideScope scope = lastOpen(OverrideKind.SessionUser);
-                return scope == null || scope.SessionUser == null ? null : scope.SessionUser.User as User;
+                var props = scope == null ? null : scope.SessionUser as Session.OverrideSessionUserProperties;
+                return props == null ? null : props.User;
             }
         }
 

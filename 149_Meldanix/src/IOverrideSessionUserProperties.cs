@@ -1,13 +1,9 @@
 namespace Meldanix
 {
     /// <summary>
-    /// What a session user override puts in place of the session's own user.
+    /// Describes the user that a session acts as while a user override is in force.
     /// </summary>
     public interface IOverrideSessionUserProperties
     {
-        /// <summary>
-        /// The user the session acts as while the override is open.
-        /// </summary>
-        IUser User { get; }
     }
 }

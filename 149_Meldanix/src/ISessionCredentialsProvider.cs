@@ -1,7 +1,7 @@
 namespace Meldanix
 {
     /// <summary>
-    /// Supplies the credentials of a session apart from its authentication properties.
+    /// Gives the credentials that a session was authenticated with.
     /// </summary>
     public interface ISessionCredentialsProvider
     {
