@@ -131,7 +131,7 @@ namespace Meldanix.Workflow.Core
 
             // This entry point builds a trace from the session; the cast requires a concrete
             // Session.
-            Server.Workflow.IWorkflowTraceByRef trace = new Trace.WorkflowTraceByRef((Session)session);
+            Server.Workflow.IWorkflowTraceByRef trace = new Trace.WorkflowTraceByRef((Meldanix.Core.Session)session);
 
             return GetProxyAssembly(trace, metadataProtocol, serviceLocation, credentials, requestTimeout);
         } // End:GetProxyAssembly

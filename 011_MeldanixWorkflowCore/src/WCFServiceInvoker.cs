@@ -31,7 +31,7 @@ namespace Meldanix.Workflow.Core
 
             // Every invoker traces to the session it was created with; the cast requires a
             // concrete Session.
-            Meldanix.Workflow.Core.Trace.WorkflowTraceByRef trace = new Trace.WorkflowTraceByRef((Session)session);
+            Meldanix.Workflow.Core.Trace.WorkflowTraceByRef trace = new Trace.WorkflowTraceByRef((Meldanix.Core.Session)session);
 
             _serviceInvokeHelper = new H(trace, assembly, serviceClientTypeName, endPoint);
         } // End constructor

@@ -140,7 +140,7 @@ namespace Meldanix.Workflow.Core
             Guard.DoNotVerify(proxyCredentials);
             Guard.DoNotVerify(credentials);
 
-            Server.Workflow.IWorkflowTraceByRef trace = new Trace.WorkflowTraceByRef((Session)session);
+            Server.Workflow.IWorkflowTraceByRef trace = new Trace.WorkflowTraceByRef((Meldanix.Core.Session)session);
 
             return GetProxyAssembly(trace, protocol, wsdlUri, proxyServer, proxyCredentials, credentials);
         } // End:GetProxyAssembly
@@ -214,7 +214,7 @@ namespace Meldanix.Workflow.Core
             Guard.DoNotVerify(session);
             Guard.DoNotVerify(wsdlContent);
 
-            Server.Workflow.IWorkflowTraceByRef trace = new Trace.WorkflowTraceByRef((Session)session);
+            Server.Workflow.IWorkflowTraceByRef trace = new Trace.WorkflowTraceByRef((Meldanix.Core.Session)session);
 
             // Only the WSDL text is set; other WsdlInfo fields keep their defaults.
             Server.Workflow.CallWebServiceHelpers.WsdlInfo wsdlInfo = new Server.Workflow.CallWebServiceHelpers.WsdlInfo()

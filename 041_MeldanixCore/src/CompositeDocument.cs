@@ -25,7 +25,7 @@ namespace Meldanix.Core
     /// The representation of a Composite document within the current session.
     /// </summary>
     public class CompositeDocument
-        : Legacy.CoreDataObjectContainerSessionBased<Schema.originalfilename>, ILockable
+        : CoreDataObjectContainerSessionBased<Schema.originalfilename>, ILockable
     {
         #region "Static & Public Interface"
 

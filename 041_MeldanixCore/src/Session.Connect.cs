@@ -131,19 +131,6 @@ namespace Meldanix.Core
             return token;
         }
 
-        /// <summary>
-        /// Gets the session registered under an auth token ID.
-        /// </summary>
-        /// <param name="authTokenID">The auth token ID.</param>
-        /// <param name="dataSourceName">The data source the session belongs to.</param>
-        /// <returns>The session, or null if the token is unknown or has expired.</returns>
-        public static Session GetSessionFromAuthToken(string authTokenID, string dataSourceName)
-        {
-            Guard.StringIsNotNullOrWhitespace(authTokenID, nameof(authTokenID));
-            Guard.StringIsNotNullOrWhitespace(dataSourceName, nameof(dataSourceName));
-            return SessionDataAccessRegistry.Instance.GetService().Create(dataSourceName).GetSession(authTokenID) as Session;
-        }
-
         #endregion Connect
     }
 }

@@ -173,6 +173,24 @@ namespace Meldanix.Core
             get { return _primaryProduct != null; }
         }
 
+        /// <summary>
+        /// Counts a query against the query meter of the session's data source, unless metering is
+        /// off for the login or overridden for the session.
+        /// </summary>
+        public void ConsumeQuery()
+        {
+            AuthenticationProperties auth = Authentication;
+            if ((auth != null && !auth.SignedProperties.QueryMetering) || Security.IsDocumentQueryMeterOverridden())
+            {
+                return;
+            }
+            QueryMeter meter = QueryMeter.GetMeter(_dataSourceName);
+            if (meter != null && meter.IsMetering)
+            {
+                meter.Tick(this);
+            }
+        }
+
         #endregion Workstation and licensing
 
         #region Services

@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Common;
@@ -133,6 +134,16 @@ namespace Meldanix.Core
             public IEnumerable<IUserGroup> GetAllUserGroups()
             {
                 return UserGroup.GetUserGroups(_session.DataSourceName).Cast<IUserGroup>();
+            }
+
+            public IEnumerator<IUserGroup> GetEnumerator()
+            {
+                return GetUserGroups().GetEnumerator();
+            }
+
+            IEnumerator IEnumerable.GetEnumerator()
+            {
+                return GetEnumerator();
             }
         }
     }

@@ -391,7 +391,7 @@ namespace Meldanix.Core
 
 			// MemoryCache.Add does not replace an existing entry; a second add with the same id
 			// keeps the first token and its original expiry.
-			getCache(dataSourceName).Add(new CacheItem(token.authtokenid, token), policy);
+			getCache(dataSourceName).Add(new System.Runtime.Caching.CacheItem(token.authtokenid, token), policy);
 		}
 
 		/// <summary>

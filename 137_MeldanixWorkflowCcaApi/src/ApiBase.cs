@@ -86,12 +86,12 @@ namespace Meldanix.Workflow.Cca.Api
         /// <summary>
         /// Session-bound services take the whole session rather than just the data source name.
         /// </summary>
-        public IDocumentArchivalService GetDocumentArchivalService(Core.Session session)
+        public IDocumentArchivalService GetDocumentArchivalService(Meldanix.Core.Session session)
         {
             return new DocumentArchivalService(session);
         }
 
-        public IPermissionsService GetPermissionsService(Core.Session session)
+        public IPermissionsService GetPermissionsService(Meldanix.Core.Session session)
         {
             // The permission service is resolved from the global service provider on each call, so
             // it must be registered before any API that checks permissions is built, or this
@@ -119,7 +119,7 @@ namespace Meldanix.Workflow.Cca.Api
             return new TimerDataAccess(dataSourceName);
         }
 
-        public IUnitySchedulerAdministration GetUnitySchedulerAdministration(Core.Session session)
+        public IUnitySchedulerAdministration GetUnitySchedulerAdministration(Meldanix.Core.Session session)
         {
             return new UnitySchedulerAdministration(session);
         }
@@ -158,7 +158,7 @@ namespace Meldanix.Workflow.Cca.Api
         /// This data access also captures the current user's ID, so it reads the session's user at
         /// construction; a session without a user cannot reach this line.
         /// </summary>
-        public ILifeCycleQueueDataAccess GetLifeCycleQueueDataAccess(Core.Session session)
+        public ILifeCycleQueueDataAccess GetLifeCycleQueueDataAccess(Meldanix.Core.Session session)
         {
             return new LifeCycleQueueDataAccess(session.DataSourceName, session.User.ID);
         }

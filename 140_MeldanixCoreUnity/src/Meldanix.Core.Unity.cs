@@ -35,7 +35,7 @@ namespace Meldanix.Core.Unity
 			Version = projectVersion.Version;
 		}
 
-		protected Meldanix.Core.Unity.Session Session
+		protected Meldanix.Core.Session Session
 		{
 			get { return _session; }
 		}

@@ -297,10 +297,9 @@ namespace Meldanix
         System.DateTime GetDataSourceTime();
     }
     
-    public interface ISession
+    public partial interface ISession
     {
         
-        string DataSourceName { get; }
 
         /// <summary>
         /// Unique identifier representing the session.

@@ -6,7 +6,7 @@ namespace Meldanix
     /// A signed-in user's connection to one data source, giving access to security, privileges and
     /// formatting.
     /// </summary>
-    public interface ISession
+    public partial interface ISession
     {
         string ID { get; }
 

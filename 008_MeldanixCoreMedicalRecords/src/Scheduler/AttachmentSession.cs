@@ -13,7 +13,7 @@ using Meldanix.Logging.Audit;
 using FenteLor;
 using Microsoft.Extensions.DependencyInjection;
 using DocumentAttachmentCode = Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment;
-using CoreSession = Meldanix.Common.UnityApp.Session;
+using CoreSession = Meldanix.Core.Session;
 using Meldanix.Common;
 
 namespace Meldanix.Core.MedicalRecords.Scheduler

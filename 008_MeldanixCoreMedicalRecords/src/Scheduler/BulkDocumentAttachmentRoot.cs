@@ -154,7 +154,7 @@ namespace Meldanix.Core.MedicalRecords.Scheduler
             }
         }
 
-        private ServiceProvider getServiceProvider(Common.UnityApp.Session session)
+        private ServiceProvider getServiceProvider(Meldanix.Core.Session session)
         {
 
             IServiceCollection serviceCollection = new ServiceCollection();

@@ -6,7 +6,6 @@ using Meldanix.Workflow.Data;
 using Meldanix.Workflow.DatabaseFlags;
 using Meldanix.Workflow.MedicalRecords;
 using Meldanix.Workflow.Services;
-using Session = Meldanix.Unity.Session;
 using Meldanix.Providers;
 using Meldanix.Workflow.Internal;
 using Meldanix.Workflow.Shared;

@@ -8,7 +8,6 @@ using Meldanix.Workflow.DatabaseFlags;
 using Meldanix.Workflow.Internal;
 using Meldanix.Workflow.MedicalRecords;
 using Meldanix.Workflow.Services;
-using Session = Meldanix.Unity.Session;
 using Meldanix.Workflow.Shared;
 
 namespace Meldanix.Workflow.Core.MedicalRecords;

@@ -61,7 +61,6 @@ using Meldanix.Workflow.Core.OpenExternal.Impl;
 using Meldanix.Workflow.Core.Scheduler.Conversion;
 using Meldanix.Workflow.Core.Scheduler.Query;
 using Meldanix.Workflow.Core.Scheduler.Query.Selectors;
-using Meldanix.Workflow.Core.Scheduler.Session;
 using Meldanix.Workflow.Core.Scheduler.Sorting;
 using Meldanix.Workflow.Core.UnityLifeCycles;
 using Meldanix.Workflow.Core.WAM;

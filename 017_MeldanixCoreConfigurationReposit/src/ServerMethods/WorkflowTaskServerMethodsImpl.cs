@@ -7,7 +7,7 @@ namespace Meldanix.Core.Configuration.Repository.ServerMethods
   //Workflow task server method module implementation
   internal class WorkflowTaskServerMethodsImpl: IWorkflowTaskServerMethods
   {
-    private Meldanix.Core.Configuration.Repository.ServerMethods.Session _session;
+    private Meldanix.Core.Session _session;
     private Meldanix.Configuration.Repository.ServerMethods.IServerMethods _serverMethods;
 
     public WorkflowTaskServerMethodsImpl(

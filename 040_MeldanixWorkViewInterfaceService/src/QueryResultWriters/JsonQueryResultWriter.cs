@@ -198,7 +198,7 @@ namespace Meldanix.WorkView.InterfaceServices.QueryResultWriters
         private Element _currentRowElement;
         private bool? _is64bitDatabase;
 
-        public JsonQueryResultWriter(Core.Session session, StringBuilder sb) : base(session)
+        public JsonQueryResultWriter(Meldanix.Core.Session session, StringBuilder sb) : base(session)
         {
             _results = sb;
             _result = new WriterResult();

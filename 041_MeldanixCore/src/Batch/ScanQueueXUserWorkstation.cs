@@ -12,7 +12,7 @@ namespace Meldanix.Core.Batch
 	/// </summary>
 	[System.Diagnostics.CodeAnalysis.SuppressMessage("Meldanix.StyleCop.CSharp.DocumentationRules", "SA1649:Documentation file must match first type", Justification = "Partial class.")]
 	[System.Diagnostics.CodeAnalysis.SuppressMessage("Meldanix.StyleCop.CSharp.DocumentationRules", "SA1652:EnableXmlDocumentationOutput", Justification = "This is a generated file.")]
-	public class ScanQueueXUserWorkstation : Meldanix.Data.Legacy.CoreDataObjectContainerSessionBased<FenteLor.scanqueuexusrxws>, Meldanix.Data.Legacy.IDataIndexedById
+	public class ScanQueueXUserWorkstation : Meldanix.Core.CoreDataObjectContainerSessionBased<FenteLor.scanqueuexusrxws>, Meldanix.Data.Legacy.IDataIndexedById
 	{
         /// <summary>
 		/// Creates a ScanQueueXUserWorkstation object.

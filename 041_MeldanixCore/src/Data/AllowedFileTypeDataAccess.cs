@@ -79,7 +79,7 @@ namespace Meldanix.Core.Data
     /// <seealso cref="Meldanix.Core.Data.IAllowedFileTypeDataAccess" />
     public sealed class AllowedFileTypeDataAccess : DataAccessBase, IAllowedFileTypeDataAccess
     {
-        private readonly global::Meldanix.Core.Data.Session _session;
+        private readonly global::Meldanix.Core.Session _session;
 
         /// <summary>
         /// Initializes a new instance of the <see cref="AllowedFileTypeDataAccess" /> class.

@@ -11,7 +11,7 @@ namespace Meldanix.Core.Scanning
         /// Always asks for a TIFF rendition backed by a stream over the backing file, whatever
         /// format the page is stored in.
         /// </summary>
-        public static Stream RetrievePageDataStream(Session session, DocumentPage page)
+        public static Stream RetrievePageDataStream(this Session session, DocumentPage page)
         {
             GetPageProperties getPageProperties = new GetPageProperties();
             getPageProperties.GeneralProperties.ForceToBackingFileStream = true;

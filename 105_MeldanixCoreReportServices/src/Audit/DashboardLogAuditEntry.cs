@@ -60,7 +60,7 @@ namespace Meldanix.Core.ReportServices.Audit
 
             // A full session is attached as-is; any other ISession contributes only its data
             // source name.
-            if (session is Meldanix.Session)
+            if (session is Meldanix.Core.Session)
             {
                 logEntry.SessionObject = session;
             }

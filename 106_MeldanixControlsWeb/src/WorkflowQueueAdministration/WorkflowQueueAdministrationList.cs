@@ -11,7 +11,6 @@ using Meldanix.Controls.Web.WorkflowSelectList;
 using MeldanixData = Meldanix.Controls.Web.Data;
 using System;
 using System.Web.UI;
-using Meldanix.Applications.Web.Session;
 using Infragistics.Web.UI.GridControls;
 using Meldanix.Controls.Web.UniversalListControl.Columns;
 using Meldanix.Controls.Web.UniversalListControl.Configuration.Export;

@@ -7,7 +7,6 @@ using System.Data;
 using System.Text;
 using System.Web;
 using Meldanix.Applications.Utilities;
-using Meldanix.Applications.Web.Session;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using Meldanix.Applications.Web;

@@ -1,3 +1,5 @@
+using Meldanix.Core;
+
 namespace Meldanix.Canvas.Services.BatchScanningIndexing
 {
   using System.Linq;

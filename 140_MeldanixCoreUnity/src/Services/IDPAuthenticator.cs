@@ -84,7 +84,7 @@ namespace Meldanix.Core.Unity.Services
         /// <summary>
         /// Connects with the token's properties and turns the returned token into a session.
         /// </summary>
-        private static Meldanix.Services.Session AuthenicateIdPToken(AuthenticationProperties authenticationProperties)
+        private static Meldanix.Core.Session AuthenicateIdPToken(AuthenticationProperties authenticationProperties)
         {
             string authToken = null;
             var appServices = new AppServices();

@@ -88,7 +88,7 @@ namespace Meldanix.Core.Briefcase.Sync
         }
 
         public static IEnumerable<Meldanix.Disconnected.Core.DisconnectedObject> GetIconDocumentInfo(this Meldanix.Document document,
-           Meldanix.Session session, SyncTypeProcessorFactory factory)
+           Meldanix.Core.Session session, SyncTypeProcessorFactory factory)
         {
             if (document == null)
             {

@@ -99,7 +99,7 @@ namespace Meldanix.Core.Canvas.Tiles
         /// Scans row by row, left to right, for the first empty cell. With isLarge, the cell below
         /// must also be empty. An empty tile list yields (0, 0).
         /// </summary>
-        public static TileRepository.Cell GetNextAvailableCell(Session session, IEnumerable<ITile> items, bool isLarge)
+        public static TileRepository.Cell GetNextAvailableCell(this Session session, IEnumerable<ITile> items, bool isLarge)
         {
             var tiles = items as ITile[] ?? items.ToArray();
             if (!tiles.Any())

@@ -52,7 +52,7 @@ namespace Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment
 		/// <summary>
 		/// Executed in the execute phase of a standard task flow.
 		/// </summary>
-		public long Execute(Meldanix.Session session, IProgress<ExecuteTaskProgressInfo>? progress)
+		public long Execute(Meldanix.Core.Session session, IProgress<ExecuteTaskProgressInfo>? progress)
         {
             //Clear was canceled flag
             WasCancelled = false;

@@ -21,7 +21,7 @@ using Meldanix.Common.Core.Scheduler;
 using Meldanix.Data.Exceptions;
 using Meldanix.Common.MedicalRecords;
 using Meldanix.Core.MedicalRecords.Scheduler.Processing.Interfaces;
-using Session = Meldanix.Core.Scheduler.Session;
+using Session = Meldanix.Core.Session;
 using Meldanix.Logging;
 using Microsoft.Extensions.Logging;
 

@@ -28,7 +28,7 @@ namespace Meldanix.Core.Configuration.Repository.Items.WorkView
     {
         public WVActionHandler(RepositoryItemAttribute attrib) : base(attrib) { }
 
-        public override RepositoryItemDataList Serialize(Meldanix.Types.Session session, RepositoryDataAccess dataAccess, SerializationContext context)
+        public override RepositoryItemDataList Serialize(Meldanix.Core.Session session, RepositoryDataAccess dataAccess, SerializationContext context)
         {
             RepositoryItemDataList itemList = new RepositoryItemDataList(this.ItemType);
 
@@ -82,7 +82,7 @@ namespace Meldanix.Core.Configuration.Repository.Items.WorkView
             return itemList;
         }
 
-        public override RepositoryRelationshipItemDataList SerializeRelationships(Meldanix.Types.Session session, RepositoryDataAccess dataAccess, SerializationContext context, RepositoryRelationshipKey relationshipKey)
+        public override RepositoryRelationshipItemDataList SerializeRelationships(Meldanix.Core.Session session, RepositoryDataAccess dataAccess, SerializationContext context, RepositoryRelationshipKey relationshipKey)
         {
             // Only the user-group relationship is handled here; every other key falls through to
             // the base class.

@@ -60,7 +60,7 @@ namespace Meldanix.Core.Configuration.Repository.Items.WorkView
         /// </summary>
         /// <param name="session">The session SDK object associated with the context for this operation.</param>
         /// <param name="context">The serialization context for this operation.</param>
-        public override RepositoryItemDataList Serialize(Meldanix.Unity.Session session, RepositoryDataAccess dataAccess, SerializationContext context)
+        public override RepositoryItemDataList Serialize(Meldanix.Core.Session session, RepositoryDataAccess dataAccess, SerializationContext context)
         {
             RepositoryItemDataList list = new RepositoryItemDataList(this.ItemType);
 
@@ -96,7 +96,7 @@ namespace Meldanix.Core.Configuration.Repository.Items.WorkView
         /// <param name="session">The session SDK object associated with the context for this operation.</param>
         /// <param name="context">The serialization context for this operation.</param>
         /// <param name="relationshipKey">The key for the relationship to be serialized.</param>
-        public override RepositoryRelationshipItemDataList SerializeRelationships(Unity.Session session, RepositoryDataAccess dataAccess, SerializationContext context, RepositoryRelationshipKey relationshipKey)
+        public override RepositoryRelationshipItemDataList SerializeRelationships(Meldanix.Core.Session session, RepositoryDataAccess dataAccess, SerializationContext context, RepositoryRelationshipKey relationshipKey)
         {
             RepositoryRelationshipItemDataList list = null;
 

@@ -215,13 +215,13 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
             return clone;
         }
 
-        public static AgendaItem GetItemByID(Meldanix.Session session, long itemID)
+        public static AgendaItem GetItemByID(Meldanix.Core.Session session, long itemID)
         {
             MinutesDataAccess dataAccess = new MinutesDataAccess(session);
             return dataAccess.GetAgendaItemByID(itemID);
         }
 
-        public static AgendaItem GetItemWithVirtualDataById(Meldanix.Session session, long itemId)
+        public static AgendaItem GetItemWithVirtualDataById(Meldanix.Core.Session session, long itemId)
         {
             DataAccess dataAccess = new DataAccess(session);
             return dataAccess.GetAgendaItemWithVirtualData(itemId);
@@ -230,31 +230,31 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
         /// <summary>
         /// False when the lookup returns null; agendaItem is then null too.
         /// </summary>
-        public static bool TryGetItemById(Meldanix.Session session, long itemId, out AgendaItem agendaItem)
+        public static bool TryGetItemById(Meldanix.Core.Session session, long itemId, out AgendaItem agendaItem)
         {
             agendaItem = GetItemByID(session, itemId);
             return agendaItem != null;
         }
 
-        public static bool TryGetItemWithVirtualDataById(Meldanix.Session session, long itemId, out AgendaItem agendaItem)
+        public static bool TryGetItemWithVirtualDataById(Meldanix.Core.Session session, long itemId, out AgendaItem agendaItem)
         {
             agendaItem = GetItemWithVirtualDataById(session, itemId);
             return agendaItem != null;
         }
 
-        public static AgendaItem GetItemByUnityFormDocumentId(Meldanix.Session session, long unityFormDocumentId)
+        public static AgendaItem GetItemByUnityFormDocumentId(Meldanix.Core.Session session, long unityFormDocumentId)
         {
             DataAccess dataAccess = new DataAccess(session);
             return dataAccess.GetItemByUnityFormDocumentId(unityFormDocumentId);
         }
 
-        public static long Add(Meldanix.Session session, AgendaItem agendaItem)
+        public static long Add(Meldanix.Core.Session session, AgendaItem agendaItem)
         {
             MinutesDataAccess dataAccess = new MinutesDataAccess(session);
             return dataAccess.AddAgendaItem(agendaItem);
         }
 
-        public static void Delete(Meldanix.Session session, long itemID)
+        public static void Delete(Meldanix.Core.Session session, long itemID)
         {
             MinutesDataAccess dataAccess = new MinutesDataAccess(session);
             dataAccess.DeleteAgendaItem(itemID);
@@ -264,61 +264,61 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
         /// Goes through DataAccess, while UpdateFromMinutes and UpdateFromUnityForm use other
         /// access classes for the same kind of update.
         /// </summary>
-        public static void Update(Meldanix.Session session, AgendaItem agendaItem)
+        public static void Update(Meldanix.Core.Session session, AgendaItem agendaItem)
         {
             DataAccess dataAccess = new DataAccess(session);
             dataAccess.UpdateAgendaItem(agendaItem);
         }
 
-        public static void UpdateFromMinutes(Meldanix.Session session, AgendaItem agendaItem)
+        public static void UpdateFromMinutes(Meldanix.Core.Session session, AgendaItem agendaItem)
         {
             MinutesDataAccess dataAccess = new MinutesDataAccess(session);
             dataAccess.UpdateAgendaItem(agendaItem);
         }
 
-        public static void UpdateFromUnityForm(Meldanix.Session session, AgendaItem agendaItem)
+        public static void UpdateFromUnityForm(Meldanix.Core.Session session, AgendaItem agendaItem)
         {
             Meldanix.Core.Applications.AgendaMinutes.UnityForms.AgendaUnityFormsDataAccess dataAccess = new Meldanix.Core.Applications.AgendaMinutes.UnityForms.AgendaUnityFormsDataAccess(session);
             dataAccess.UpdateAgendaItem(agendaItem);
         }
 
-        public static void UpdateTargetMeeting(Meldanix.Session session, AgendaItem agendaItem)
+        public static void UpdateTargetMeeting(Meldanix.Core.Session session, AgendaItem agendaItem)
         {
             MinutesDataAccess dataAccess = new MinutesDataAccess(session);
             dataAccess.UpdateAgendaItemTargetMeeting(agendaItem);
         }
 
-        public static void UpdateAgendaItemNumber(Meldanix.Session session, AgendaItem agendaItem)
+        public static void UpdateAgendaItemNumber(Meldanix.Core.Session session, AgendaItem agendaItem)
         {
             DataAccess dataAccess = new DataAccess(session);
             dataAccess.UpdateAgendaItemNumber(agendaItem);
         }
 
-        public static void UpdateAgendaItemEventPoint(Meldanix.Session session, AgendaItem agendaItem)
+        public static void UpdateAgendaItemEventPoint(Meldanix.Core.Session session, AgendaItem agendaItem)
         {
             MinutesDataAccess dataAccess = new MinutesDataAccess(session);
             dataAccess.UpdateAgendaItemEventPoint(agendaItem);
         }
 
-        public static void UpdateNumberAndTitle(Meldanix.Session session, long itemId, string newNumber, string newTitle)
+        public static void UpdateNumberAndTitle(Meldanix.Core.Session session, long itemId, string newNumber, string newTitle)
         {
             MinutesDataAccess dataAccess = new MinutesDataAccess(session);
             dataAccess.UpdateItemNumberAndTitle(itemId, newNumber, newTitle);
         }
 
-        public static void UpdateEformId(Meldanix.Session session, AgendaItem agendaItem)
+        public static void UpdateEformId(Meldanix.Core.Session session, AgendaItem agendaItem)
         {
             DataAccess dataAccess = new DataAccess(session);
             dataAccess.UpdateEformId(agendaItem);
         }
 
-        public static long GetEventPointIdByItemId(Meldanix.Session session, long itemId)
+        public static long GetEventPointIdByItemId(Meldanix.Core.Session session, long itemId)
         {
             // Throws NullReferenceException when no item has this id.
             return GetItemByID(session, itemId).EventPointID;
         }
 
-        public static void ActivateItem(Meldanix.Session session, long itemId, long eventPointId, System.DateTime eventTime)
+        public static void ActivateItem(Meldanix.Core.Session session, long itemId, long eventPointId, System.DateTime eventTime)
         {
             // A negative or zero id is sent as 0; only the id, event point and time are set on
             // this temporary item.
@@ -327,7 +327,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
             dataAccess.UpdateAgendaItemEventTime(agendaItem);
         }
 
-        public static void LinkEventPoint(Meldanix.Session session, long itemId, long eventPointId)
+        public static void LinkEventPoint(Meldanix.Core.Session session, long itemId, long eventPointId)
         {
             // Same id rule as ActivateItem; only the event point is set.
             AgendaItem agendaItem = new AgendaItem { ID = itemId > 0L ? itemId : 0L, EventPointID = eventPointId };
@@ -335,13 +335,13 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
             dataAccess.UpdateAgendaItemEventPoint(agendaItem);
         }
 
-        public static long GetNextSupportingDocumentSequenceNumber(Meldanix.Session session, long agendaItemId)
+        public static long GetNextSupportingDocumentSequenceNumber(Meldanix.Core.Session session, long agendaItemId)
         {
             MinutesDataAccess dataAccess = new MinutesDataAccess(session);
             return dataAccess.GetNextSupportingDocumentSequenceNumber(agendaItemId);
         }
 
-        public static bool SupportingDocumentExistsForAgendaItem(Meldanix.Session session, long agendaItemId, long supportingDocumentId)
+        public static bool SupportingDocumentExistsForAgendaItem(Meldanix.Core.Session session, long agendaItemId, long supportingDocumentId)
         {
             MinutesDataAccess dataAccess = new MinutesDataAccess(session);
             return dataAccess.SupportingDocumentExistsForAgendaItem(agendaItemId, supportingDocumentId);

@@ -50,25 +50,25 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
             set { dataObject.ufobjectnum = value; }
         }
 
-        public static AgendaItemFormInstance GetFormInstanceForItem(Meldanix.Session session, long itemId)
+        public static AgendaItemFormInstance GetFormInstanceForItem(Meldanix.Core.Session session, long itemId)
         {
             DataAccess dataAccess = new DataAccess(session);
             return dataAccess.GetItemLegacyFormInstance(itemId);
         }
 
-        public static void Add(Meldanix.Session session, AgendaItemFormInstance itemFormInstance)
+        public static void Add(Meldanix.Core.Session session, AgendaItemFormInstance itemFormInstance)
         {
             MinutesDataAccess dataAccess = new MinutesDataAccess(session);
             dataAccess.AddAgendaItemFormInstance(itemFormInstance);
         }
 
-        public static void Delete(Meldanix.Session session, AgendaItemFormInstance itemFormInstance)
+        public static void Delete(Meldanix.Core.Session session, AgendaItemFormInstance itemFormInstance)
         {
             MinutesDataAccess dataAccess = new MinutesDataAccess(session);
             dataAccess.DeleteAgendaItemFormInstance(itemFormInstance);
         }
 
-        public static void Update(Meldanix.Session session, AgendaItemFormInstance itemFormInstance)
+        public static void Update(Meldanix.Core.Session session, AgendaItemFormInstance itemFormInstance)
         {
             MinutesDataAccess dataAccess = new MinutesDataAccess(session);
             dataAccess.UpdateAgendaItemFormInstance(itemFormInstance);
@@ -77,7 +77,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
         /// <summary>
         /// Loads the form instances for all items of a meeting under the given outline type.
         /// </summary>
-        public static AgendaItemFormInstanceList GetListForMeeting(Meldanix.Session session, long meetingID, Meldanix.Applications.AgendaMinutes.Common.OutlineType outlineType)
+        public static AgendaItemFormInstanceList GetListForMeeting(Meldanix.Core.Session session, long meetingID, Meldanix.Applications.AgendaMinutes.Common.OutlineType outlineType)
         {
             MinutesDataAccess dataAccess = new MinutesDataAccess(session);
             return dataAccess.GetAgendaItemFormInstanceListForMeeting(meetingID, outlineType);

@@ -85,7 +85,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
         /// <summary>
         /// Only adding is offered; history entries are not updated or deleted here.
         /// </summary>
-        public static void Add(Meldanix.Session session, AgendaItemHistory agendaItemHistory)
+        public static void Add(Meldanix.Core.Session session, AgendaItemHistory agendaItemHistory)
         {
             DataAccess dataAccess = new DataAccess(session);
             dataAccess.AddAgendaItemHistory(agendaItemHistory);

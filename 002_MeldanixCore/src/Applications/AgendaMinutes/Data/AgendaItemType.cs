@@ -44,19 +44,19 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
             return element;
         }
 
-        public static bool DoesTypeUseSupportingDocumentType(Meldanix.Session session, long agendaItemTypeId, long supportingDocumentTypeId)
+        public static bool DoesTypeUseSupportingDocumentType(Meldanix.Core.Session session, long agendaItemTypeId, long supportingDocumentTypeId)
         {
             DataAccess dataAccess = new DataAccess(session);
             return dataAccess.DoesAgendaItemTypeUseSupportingDocumentType(agendaItemTypeId, supportingDocumentTypeId);
         }
 
-        public static AgendaItemTypeKeywordMapList GetAgendaItemTypeKeywordMaps(Meldanix.Session session, long agendaItemTypeId)
+        public static AgendaItemTypeKeywordMapList GetAgendaItemTypeKeywordMaps(Meldanix.Core.Session session, long agendaItemTypeId)
         {
             DataAccess dataAccess = new DataAccess(session);
             return dataAccess.GetAgendaItemFieldMappings(agendaItemTypeId);
         }
 
-        public static AgendaItemTextTypeKeywordMappingList GetAgendaItemTextTypeMappings(Meldanix.Session session, long agendaItemTypeId)
+        public static AgendaItemTextTypeKeywordMappingList GetAgendaItemTextTypeMappings(Meldanix.Core.Session session, long agendaItemTypeId)
         {
             DataAccess dataAccess = new DataAccess(session);
             return dataAccess.GetAgendaTextTypeFieldMappings(agendaItemTypeId);
@@ -66,7 +66,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
         /// Case-insensitive match by name using invariant culture; null or empty names return null
         /// without loading the list.
         /// </summary>
-        public static AgendaItemType FromName(Meldanix.Session session, string typeName)
+        public static AgendaItemType FromName(Meldanix.Core.Session session, string typeName)
         {
             AgendaItemType result = null;
             if (Meldanix.StringUtils.IsNotNullOrEmpty(typeName))
@@ -84,7 +84,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
             return result;
         }
 
-        public static AgendaItemType FromId(Meldanix.Session session, long id)
+        public static AgendaItemType FromId(Meldanix.Core.Session session, long id)
         {
             AgendaItemType result = null;
             // Ids of 0 or below return null without touching the cache.

@@ -16,7 +16,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
             return elementList;
         }
 
-        public static AgendaItemTypeList GetList(Meldanix.Session session)
+        public static AgendaItemTypeList GetList(Meldanix.Core.Session session)
         {
             AgendaItemTypeList itemTypes = null;
             // Cached per session; the first call loads from the database and later calls reuse
@@ -34,7 +34,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
         /// <summary>
         /// Not cached: each call queries the types allowed for the meeting type.
         /// </summary>
-        public static AgendaItemTypeList GetFromMeetingTypeId(Meldanix.Session session, long meetingTypeId)
+        public static AgendaItemTypeList GetFromMeetingTypeId(Meldanix.Core.Session session, long meetingTypeId)
         {
             Meldanix.Core.Applications.AgendaMinutes.UnityForms.AgendaUnityFormsDataAccess dataAccess = new Meldanix.Core.Applications.AgendaMinutes.UnityForms.AgendaUnityFormsDataAccess(session);
             return dataAccess.GetAgendaItemTypesForMeetingType(meetingTypeId);

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Core.Media.Data;
-using Meldanix.Core.Session;
 using Meldanix.Logging;
 using Meldanix.Core.Applications.AgendaMinutes.Data;
 using Meldanix.Logging.Abstractions;

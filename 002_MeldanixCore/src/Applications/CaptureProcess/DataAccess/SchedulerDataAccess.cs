@@ -8,7 +8,7 @@ using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Data.StaticQuery;
 using FenteLor;
-using Session = Meldanix.Types.Session;
+using Session = Meldanix.Core.Session;
 
 namespace Meldanix.Core.Applications.CaptureProcess.DataAccess
 {

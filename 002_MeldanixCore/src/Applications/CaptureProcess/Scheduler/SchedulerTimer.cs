@@ -17,7 +17,7 @@ using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Logging;
 using FenteLor;
-using Session = Meldanix.Types.Session;
+using Session = Meldanix.Core.Session;
 
 namespace Meldanix.Core.Applications.CaptureProcess.Scheduler
 {

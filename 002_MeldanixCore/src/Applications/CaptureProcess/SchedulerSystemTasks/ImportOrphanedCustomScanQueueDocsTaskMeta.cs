@@ -9,7 +9,7 @@ using Meldanix.Core.Scheduler.Interfaces;
 using Meldanix.Core.Scheduler.Reports;
 using Meldanix.Data;
 using Meldanix.Localization;
-using Session = Meldanix.Types.Session;
+using Session = Meldanix.Core.Session;
 using Element = Meldanix.Types.Element;
 
 namespace Meldanix.Core.Applications.CaptureProcess.SchedulerSystemTasks

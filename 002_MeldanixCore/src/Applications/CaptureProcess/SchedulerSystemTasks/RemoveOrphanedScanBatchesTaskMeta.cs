@@ -10,7 +10,7 @@ using Meldanix.Core.Scheduler.Reports;
 using Meldanix.Data;
 using Meldanix.Localization;
 using Meldanix.Logging;
-using Session = Meldanix.Types.Session;
+using Session = Meldanix.Core.Session;
 using Element = Meldanix.Types.Element;
 
 namespace Meldanix.Core.Applications.CaptureProcess.SchedulerSystemTasks

@@ -25,7 +25,7 @@ namespace Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.Data
         /// Returns the database session object associated with this data access mechanism.
         /// </summary>
         /// <returns></returns>
-        Meldanix.Session Session { get; }
+        Meldanix.Core.Session Session { get; }
 
 
         /// <summary>

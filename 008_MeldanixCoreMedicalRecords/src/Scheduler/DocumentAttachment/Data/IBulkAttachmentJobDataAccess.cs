@@ -72,7 +72,7 @@ namespace Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.Data
         /// <param name="session"></param>
         /// <param name="leaseLockProvider"></param>
         /// <returns></returns>
-        ILoadJobLeaseLock GetNextJob(long taskID, Meldanix.Session session, ILeaseLockProvider leaseLockProvider);
+        ILoadJobLeaseLock GetNextJob(long taskID, Meldanix.Core.Session session, ILeaseLockProvider leaseLockProvider);
 
         /// <summary>
         /// retrieves the lockk for an active procss job or creates the requested process jobif it did not exist
@@ -81,7 +81,7 @@ namespace Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.Data
         /// <param name="session"></param>
         /// <param name="job"></param>
         /// <returns></returns>
-        ILeaseLock GetProcessLock(ILeaseLockProvider leaseLockProvider, Meldanix.Session session, IDocumentAttachmentJob job);
+        ILeaseLock GetProcessLock(ILeaseLockProvider leaseLockProvider, Meldanix.Core.Session session, IDocumentAttachmentJob job);
 
         /// <summary>
         /// Retrieves a job from the database with the corresponding ID.

@@ -1,5 +1,4 @@
 using Meldanix.Core;
-using Meldanix.Core.Session;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Internal;
 using Meldanix.Workflow.Shared;

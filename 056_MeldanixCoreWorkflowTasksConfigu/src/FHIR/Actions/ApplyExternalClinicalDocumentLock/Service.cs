@@ -8,7 +8,6 @@ using Meldanix.Localization;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;
 using ISession = Meldanix.ISession;
-using ServerSession = Meldanix.Server.Session;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.FHIR.Actions.ApplyExternalClinicalDocumentLock
 {

@@ -10,7 +10,6 @@ using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Localization;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;
-using ServerSession = Meldanix.Server.Session;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.FHIR.Actions.RemoveExternalClinicalDocumentLock
 {

@@ -52,7 +52,7 @@ namespace Meldanix.Core.Workflow.Tasks.MedicalChart.Rules.CheckDateData
             Guard.VerifyArgumentNotNull(configuration, nameof(configuration));
             Guard.VerifyArgumentNotNull(args, nameof(args));
 
-            Meldanix.Core.MedicalRecords.Session session = (Session)sessionIn;
+            Meldanix.Core.Session session = (Meldanix.Core.Session)sessionIn;
 
             ExecutionResult result = ExecutionResult.False;
 

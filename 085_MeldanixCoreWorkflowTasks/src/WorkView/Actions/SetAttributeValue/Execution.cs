@@ -57,7 +57,7 @@ namespace Meldanix.Core.Workflow.Tasks.WorkView.Actions.SetAttributeValue
             Guard.VerifyArgumentNotNull(configuration, nameof(configuration));
             Guard.VerifyArgumentNotNull(args, nameof(args));
 
-            Meldanix.WorkView.Session session = (Meldanix.WorkView.Session)sessionIn;
+            Meldanix.Core.Session session = (Meldanix.Core.Session)sessionIn;
             SessionDiagnosticsHelper loggingHelper = GetLoggingHelper(session, "SetAttributeValue");
 
             try

@@ -52,7 +52,7 @@ namespace Meldanix.Core.ReportServices.Configuration.Commands.DataProviders
             PurgeDataProviderHistoryLogEntry purgeLogEntry = new PurgeDataProviderHistoryLogEntry();
             // A full Session object is attached when there is one; any other session type gives
             // only its data source name to the log entry.
-            if (args.Session is global::Meldanix.Session)
+            if (args.Session is global::Meldanix.Core.Session)
             {
                 purgeLogEntry.SessionObject = args.Session;
             }
