@@ -14,9 +14,10 @@ namespace Meldanix.Core
         #region Connect
 
         /// <summary>
-        /// The last session number handed out by this process.
+        /// The last session number handed out by this process; it starts at a random point so
+        /// that processes serving one data source do not hand out the same numbers.
         /// </summary>
-        private static long _lastSessionNumber = DateTime.UtcNow.Ticks / TimeSpan.TicksPerSecond;
+        private static long _lastSessionNumber = new Random().Next(1, int.MaxValue / 2);
 
         /// <summary>
         /// Connects a new session to the data source named in the properties.

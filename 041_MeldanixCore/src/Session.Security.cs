@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using Meldanix.Core.Providers;
 using Meldanix.Keywords;
 
@@ -10,7 +11,6 @@ namespace Meldanix.Core
 
         private SessionSecurity _security;
         private PrivilegeProviderCore _privilegeProvider;
-        private SecurityManager _securityManager;
 
         /// <summary>
         /// The security overrides of this session.
@@ -50,11 +50,12 @@ namespace Meldanix.Core
         }
 
         /// <summary>
-        /// Manages the security keywords of the session's users and user groups.
+        /// Manages the security keywords of the session's users and user groups; one instance is
+        /// kept in the session cache.
         /// </summary>
         public SecurityManager SecurityManager
         {
-            get { return _securityManager ?? (_securityManager = new SecurityManager(this)); }
+            get { return SecurityManager.GetSecurityManager(this); }
         }
 
         ISecurityManager Meldanix.ISession.SecurityManager
@@ -89,17 +90,25 @@ namespace Meldanix.Core
         }
 
         /// <summary>
-        /// Returns the value as given when the keyword type and mode call for no encryption. Values of
-        /// encrypted keyword types are encrypted by the keyword, not by the session.
+        /// Returns the value encrypted when the keyword type is encrypted and the mode asks for
+        /// encryption (upper-cased first for <see cref="KeywordEncryption.Uppercase"/>), otherwise
+        /// returns it as given.
         /// </summary>
         public T EncryptValueIfNecessary<T>(T unencryptedValue, IKeywordType keywordType, KeywordEncryption encryptionMode)
         {
-            if (encryptionMode == KeywordEncryption.None || keywordType == null || !keywordType.IsEncrypted)
+            if (encryptionMode == KeywordEncryption.None || keywordType == null || !keywordType.IsEncrypted
+                || unencryptedValue == null)
             {
                 return unencryptedValue;
             }
-            throw new NotSupportedException(
-                "Keyword type '" + keywordType.Name + "' is encrypted; its values are encrypted by the keyword itself.");
+
+            string plain = Convert.ToString(unencryptedValue, CultureInfo.InvariantCulture);
+            if (encryptionMode == KeywordEncryption.Uppercase)
+            {
+                plain = plain.ToUpperInvariant();
+            }
+            object encrypted = Meldanix.Common.Core.EncryptedKeywordUtility.Encrypt(plain, keywordType);
+            return (T)encrypted;
         }
 
         #endregion Security

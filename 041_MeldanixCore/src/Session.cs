@@ -104,7 +104,9 @@ namespace Meldanix.Core
             get
             {
                 verifyNotDisposed();
-                return SecurityOverrides.OverridingUser ?? _user;
+                SessionSecurity security = _security;
+                User overridingUser = security == null ? null : security.OverridingUser;
+                return overridingUser ?? _user;
             }
             internal set { _user = value; }
         }
@@ -183,7 +185,12 @@ namespace Meldanix.Core
         /// </summary>
         public CultureInfo CurrentCultureInfo
         {
-            get { return SecurityOverrides.OverridingCulture ?? _currentCultureInfo ?? CultureInfo.CurrentCulture; }
+            get
+            {
+                SessionSecurity security = _security;
+                CultureInfo overridingCulture = security == null ? null : security.OverridingCulture;
+                return overridingCulture ?? _currentCultureInfo ?? CultureInfo.CurrentCulture;
+            }
             set { _currentCultureInfo = value; }
         }
 
@@ -279,7 +286,8 @@ namespace Meldanix.Core
         }
 
         /// <summary>
-        /// Called when the session is disposed.
+        /// Called when the session is disposed: a session this object connected is ended in the
+        /// data source (see <see cref="cleanUpSessionResources"/>), then its memory is dropped.
         /// </summary>
         /// <param name="disposing">True if managed resources should be released.</param>
         protected virtual void Dispose(bool disposing)
@@ -288,7 +296,14 @@ namespace Meldanix.Core
             {
                 if (disposing)
                 {
-                    cleanUpVariables();
+                    try
+                    {
+                        cleanUpSessionResources();
+                    }
+                    finally
+                    {
+                        cleanUpVariables();
+                    }
                 }
                 _isDisposed = true;
             }
