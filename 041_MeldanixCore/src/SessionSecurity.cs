@@ -14,8 +14,8 @@ namespace Meldanix.Core
     /// </summary>
     /// <remarks>
     /// Scopes kept with <see cref="AddKeyToSecurityMapList"/> last until the session ends. A scope
-    /// with a validation callback counts only while the callback returns true; a document privilege
-    /// scope with a re-evaluation callback covers the privileges the callback returns.
+    /// with a validation callback counts only while the callback returns true; once it fails, a
+    /// scope with a re-evaluation callback covers the privileges that callback returns instead.
     /// </remarks>
     internal sealed class SessionSecurity : ISecurityOverride, IDisposable
     {
@@ -90,23 +90,28 @@ namespace Meldanix.Core
                 {
                     return false;
                 }
+                long[] values = Values;
                 if (Validation != null && !Validation())
                 {
-                    return false;
+                    // A scope that is no longer valid covers only what its re-evaluation grants
+                    // now; without one it covers nothing.
+                    if (ReEvaluation == null)
+                    {
+                        return false;
+                    }
+                    values = new[] { (long)ReEvaluation() };
                 }
-                long[] values = ReEvaluation != null ? new[] { (long)ReEvaluation() } : Values;
                 if (values == null)
                 {
                     return true;
                 }
-                foreach (long granted in values)
+                if (IsFlags)
                 {
-                    if (IsFlags ? (value != 0 && (granted & value) == value) : granted == value)
-                    {
-                        return true;
-                    }
+                    // The privileges of one scope are taken together.
+                    long granted = values.Aggregate(0L, (all, v) => all | v);
+                    return value != 0 && (granted & value) == value;
                 }
-                return false;
+                return values.Contains(value);
             }
 
             public void Dispose()
@@ -175,14 +180,17 @@ namespace Meldanix.Core
 
         private bool isOverridden(OverrideKind kind, long value = 0, long documentID = -1)
         {
+            OverrideScope[] open;
             lock (_sync)
             {
-                foreach (OverrideScope scope in _scopes)
+                open = _scopes.ToArray();
+            }
+            // Callbacks run outside the lock: a re-evaluation may end its own scope.
+            foreach (OverrideScope scope in open)
+            {
+                if (scope.Covers(kind, value, documentID))
                 {
-                    if (scope.Covers(kind, value, documentID))
-                    {
-                        return true;
-                    }
+                    return true;
                 }
             }
             return false;
