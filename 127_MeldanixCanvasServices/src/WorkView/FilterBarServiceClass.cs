@@ -18,7 +18,7 @@ using CORE = Meldanix.Core;
 namespace Meldanix.Canvas.Services.WorkView
 {
     [ServiceClass(typeof(CanvasProvider), "WorkView\\FilterBars")]
-    public class FilterBarServiceClass : HWVC.WorkViewService
+    public class FilterBarServiceClass : WorkViewService
     {
         [ServiceMethod("GetFilterBars")]
         [ServiceParameter("ApplicationID", true, ServiceParameterDirection.In)]

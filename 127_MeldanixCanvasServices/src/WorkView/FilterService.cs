@@ -29,7 +29,7 @@ using System.Linq;
 namespace Meldanix.Canvas.Services.WorkView
 {
     [ServiceClass(typeof(CanvasProvider), @"WorkView\Filters")]
-    public class FilterService : Meldanix.WorkView.Core.WorkViewService
+    public class FilterService : WorkViewService
     {
         private class FilterAttributesSortCompare : IComparer
         {

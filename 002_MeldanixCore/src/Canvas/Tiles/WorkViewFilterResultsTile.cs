@@ -40,18 +40,18 @@ namespace Meldanix.Core.Canvas.Tiles
             var filterid = GetRequiredValue<long>("filterid");
             //Takes a filterid and return a Filter object with all the filter query names.
             var filter = Common.Core.ServiceProvider.GetRequiredService<WorkView.Providers.IFilterProvider>().FromID(
-                Session, filterid, false);
+                session, filterid, false);
             //Initializes a security resolver with the provided data source and a context of none.
             var securityResolver = Common.Core.ServiceProvider.GetRequiredService<WorkView.ISecurityResolverFactory>().CreateSecurityResolver(
-                Session.DataSourceName,
+                session.DataSourceName,
                 WorkView.SecurityContext.None);
             //Checks to see the user has access to the query.
-            if (filter != null && securityResolver.HasAccessToFilter(Session.User, filterid, false,
+            if (filter != null && securityResolver.HasAccessToFilter(session.User, filterid, false,
                                                                     WorkView.ModuleType.Unspecified))
             {
                 //Creates and executes the query and returns all the view objects that belong to the query.
                 var filterQuery = Common.Core.ServiceProvider.GetRequiredService<WorkView.Services.IFilterQueryService>().CreateFilterQuery(
-                    new global::Meldanix.WorkView.Core.FilterQuery.CreateFilterQueryProps(Session,
+                    new global::Meldanix.WorkView.Core.FilterQuery.CreateFilterQueryProps(session,
                                                                                            filter));
 
                 // The ODBC and EIS WorkView modules only support view attributes so we shouldn't add the DisplayName

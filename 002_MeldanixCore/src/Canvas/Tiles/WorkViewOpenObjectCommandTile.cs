@@ -44,7 +44,7 @@ namespace Meldanix.Core.Canvas.Tiles
             if (objectId != 0 && classid != 0)
             {
                 var MyObject =
-                    Common.Core.ServiceProvider.GetRequiredService<WorkView.Providers.IObjectProvider>().GetObject(Session, classid,
+                    Common.Core.ServiceProvider.GetRequiredService<WorkView.Providers.IObjectProvider>().GetObject(session, classid,
                         objectId, WorkView.GetObjectFlags.Column);
                 // Objects in the wastebasket or deleted count as gone, the same as a missing
                 // object.
