@@ -14,7 +14,7 @@ namespace Meldanix.Canvas.Foundation.Services.Modules
     /// Exposes the institutions of the session's data source as models, and reads and changes which
     /// institutions a user may belong to.
     /// </summary>
-    public class InstitutionsModule : Module
+    public class InstitutionsModule : Meldanix.Core.Canvas.Module
     {
         private const short _superUserID = 99;
         /// <summary>

@@ -13,7 +13,7 @@ namespace Meldanix.Canvas.Foundation.Services.Modules
     /// <summary>
     /// Module for SearchResults
     /// </summary>
-    internal sealed class SearchResultsModule : Module
+    internal sealed class SearchResultsModule : Meldanix.Core.Canvas.Module
     {
         public SearchResultsModule(Session session) : base(session)
         {
