@@ -65,14 +65,16 @@ namespace Meldanix.Core
                 }
                 session._isInitialized = true;
 
+                // Registered before the licence is taken: the licence manager first checks that
+                // the session has not been revoked, which looks for its auth token.
+                store.Register(session);
+
                 LicenseManager licenseManager = LicenseManager.GetLicenseManager(dataSourceName);
                 licenseManager.AttachSession(session);
                 // None lets the licence manager pick the client product from the login's
                 // classification; it throws when no licence can be had. A deferred licence is
                 // taken as a transitory seat and consumed later.
                 licenseManager.AcquireClientLicense(session, ClientProductCode.None);
-
-                store.Register(session);
             }
             catch
             {

@@ -39,7 +39,6 @@ using Meldanix.Workflow;
 using Meldanix.Core.FullText;
 using Meldanix.Core.Work;
 using Meldanix.Core.Work.WorkType;
-using SessionManager = Meldanix.Core.SessionManager;
 using Convert = System.Convert;
 using Math = System.Math;
 using String = System.String;

@@ -1920,7 +1920,7 @@ namespace Meldanix.Entity
                         {
                             DateTime dt = System.Convert.ToDateTime(value);
                             if (applyClientTimeOffset)
-                                dt += Meldanix.Core.SessionData.GetClientTimeOffset(Session);
+                                dt += SessionData.GetClientTimeOffset(Session);
                             if (convertToEpochTime)
                             {
                                 value = Meldanix.Public.Utility.DateTimeToEpoch(dt);

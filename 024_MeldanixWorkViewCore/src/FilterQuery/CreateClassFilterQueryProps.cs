@@ -11,30 +11,30 @@ namespace Meldanix.WorkView.Core.FilterQuery
     {
         public IClass Class { get; set; }
         public IEnumerable<string> DataAddresses { get; set; }
-        public CreateClassFilterQueryProps(Meldanix.ISession.ISession session, IClass wvClass)
+        public CreateClassFilterQueryProps(Meldanix.ISession session, IClass wvClass)
             : base(session,  false)
         {
             this.Class = wvClass;
         }
-        public CreateClassFilterQueryProps(Meldanix.ISession.ISession session, IClass wvClass, ObjectStatus activeStatusMatch)
+        public CreateClassFilterQueryProps(Meldanix.ISession session, IClass wvClass, ObjectStatus activeStatusMatch)
             : base(session, false)
         {
             this.Class = wvClass;
             ActiveStatusMatch = activeStatusMatch;
         }
-        public CreateClassFilterQueryProps(Meldanix.ISession.ISession session, IClass wvClass, bool supressDefaultSort)
+        public CreateClassFilterQueryProps(Meldanix.ISession session, IClass wvClass, bool supressDefaultSort)
             : base(session, false)
         {
             SuppressDefaultSort = supressDefaultSort;
             this.Class = wvClass;
         }
-        public CreateClassFilterQueryProps(Meldanix.ISession.ISession session, IClass wvClass, long baseClassId, long baseObjectId)
+        public CreateClassFilterQueryProps(Meldanix.ISession session, IClass wvClass, long baseClassId, long baseObjectId)
             : base(session, baseClassId, baseObjectId, false)
         {
             this.Class = wvClass;
         }
         public bool SuppressDefaultViewAttributes { get; set; }
-        public CreateClassFilterQueryProps(Meldanix.ISession.ISession session, IClass wvClass, IEnumerable<string> dataAddresses)
+        public CreateClassFilterQueryProps(Meldanix.ISession session, IClass wvClass, IEnumerable<string> dataAddresses)
             : base(session, false)
         {
             this.Class = wvClass;
@@ -44,7 +44,7 @@ namespace Meldanix.WorkView.Core.FilterQuery
         /// A null queryConstructionProps is replaced with a fresh default instance, so the property
         /// is never null after this constructor.
         /// </summary>
-        public CreateClassFilterQueryProps(Meldanix.ISession.ISession session, IClass wvClass, IEnumerable<string> dataAddresses, ObjectStatus activeStatusMatch, IQueryConstructionProps queryConstructionProps = null)
+        public CreateClassFilterQueryProps(Meldanix.ISession session, IClass wvClass, IEnumerable<string> dataAddresses, ObjectStatus activeStatusMatch, IQueryConstructionProps queryConstructionProps = null)
             : base(session, false)
         {
             this.Class = wvClass;

@@ -11,7 +11,7 @@ namespace Meldanix.WorkView.Core.FilterQuery
         public IDocTypeAssociation DocTypeAssociation { get; private set; }
         public long DocumentId { get; private set; }
 
-        public CreateDocTypeAssocFilterQueryProps(Meldanix.ISession.ISession session, IDocTypeAssociation docTypeAssociation, long documentId)
+        public CreateDocTypeAssocFilterQueryProps(Meldanix.ISession session, IDocTypeAssociation docTypeAssociation, long documentId)
             : base(session, false)
         {
             DocTypeAssociation = docTypeAssociation;

@@ -13,7 +13,7 @@ namespace Meldanix.WorkView.Core.FilterQuery
         public string SearchTerm { get; private set; }
         public IFilter SavedFilter { get; private set; }
 
-        public CreateFilterDataSetFilterQueryProps(Meldanix.ISession.ISession session, IDataSet dataSet, IFilter dataSetFilter, string searchTerm, PseudoObjectModel pseudoObject)
+        public CreateFilterDataSetFilterQueryProps(Meldanix.ISession session, IDataSet dataSet, IFilter dataSetFilter, string searchTerm, PseudoObjectModel pseudoObject)
             : base(session, pseudoObject, false)
         {
             SearchTerm = searchTerm;

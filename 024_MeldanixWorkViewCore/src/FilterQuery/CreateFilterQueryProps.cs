@@ -1,4 +1,3 @@
-using Meldanix.ISession;
 using Meldanix.WorkView.FilterQuery;
 
 namespace Meldanix.WorkView.Core.FilterQuery

@@ -1,4 +1,3 @@
-using Meldanix.ISession;
 using Meldanix.WorkView.FilterQuery;
 using MeldanixSession = Meldanix.ISession;
 

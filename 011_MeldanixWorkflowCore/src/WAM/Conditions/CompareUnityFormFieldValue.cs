@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Common.Forms;
 using Meldanix.Core.Forms;
-using Meldanix.ISession;
 using FenteLor;
 using Meldanix.Unity;
 using Meldanix.Workflow.Core.Trace;
@@ -43,7 +42,7 @@ namespace Meldanix.Workflow.Core.WAM.Conditions
 		/// <param name="scopedPropertyBag">scopedPropertyBag</param>
 		/// <param name="content">ApprovalQueueEntry being evaluated</param>
 		/// <returns>The condition evaluation result</returns>
-		public override ConditionEvalResult Evaluate(ISession.ISession session, IApprovalRule rule, IApprovalQueue approvalQueue, IPropertyBag scopedPropertyBag, IWorkItem content)
+		public override ConditionEvalResult Evaluate(Meldanix.ISession session, IApprovalRule rule, IApprovalQueue approvalQueue, IPropertyBag scopedPropertyBag, IWorkItem content)
 		{
 			//argument checking
 			Guard.VerifyArgumentNotNull(session, "session");

@@ -1,5 +1,4 @@
 using Meldanix.Core;
-using Meldanix.ISession;
 using FenteLor;
 using Meldanix.Unity;
 using Meldanix.Unity.Scripts.Engine.Core;
@@ -39,7 +38,7 @@ namespace Meldanix.Workflow.Core.WAM.Conditions
 		/// <param name="scopedPropertyBag">propertyBag</param>
 		/// <param name="content"><see cref="Meldanix.Types.IWorkItem"/> being evaluated</param>
 		/// <returns>The condition evaluation result</returns>
-		public override ConditionEvalResult Evaluate(Meldanix.ISession.ISession sessionIn, IApprovalRule rule, IApprovalQueue approvalQueue, IPropertyBag scopedPropertyBag, IWorkItem content)
+		public override ConditionEvalResult Evaluate(Meldanix.ISession sessionIn, IApprovalRule rule, IApprovalQueue approvalQueue, IPropertyBag scopedPropertyBag, IWorkItem content)
 		{
 			//argument checking
 			Guard.VerifyArgumentNotNull(sessionIn, "sessionIn");

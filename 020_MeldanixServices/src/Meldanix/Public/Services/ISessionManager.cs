@@ -1,9 +1,7 @@
 using Meldanix.Core;
 using Meldanix.Common;
-using Meldanix.Core.AuthenticationProperties;
 using Meldanix.Server;
 using Meldanix.Logging;
-using Meldanix.Core.Auth;
 
 namespace Meldanix.Public.Services
 {
