@@ -1,0 +1,11 @@
+namespace Meldanix.Common.Core.Workflow.Enumerations
+{
+    /// <summary>
+    /// Whether a launch mapping takes a constant or a property value.
+    /// </summary>
+    public enum LaunchTypeMappingType : long
+    {
+        Const = 0,
+        Property = 1,
+    }
+}

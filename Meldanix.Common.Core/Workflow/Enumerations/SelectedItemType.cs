@@ -1,0 +1,14 @@
+namespace Meldanix.Common.Core.Workflow.Enumerations
+{
+    /// <summary>
+    /// The kind of item selected.
+    /// </summary>
+    public enum SelectedItemType : long
+    {
+        Document = 0,
+        Unity = 1,
+        UnityForm = 2,
+        Workview = 3,
+        WorkviewObject = 4,
+    }
+}

@@ -1,0 +1,12 @@
+namespace Meldanix.Core.Workflow.Common.Enumerations
+{
+    /// <summary>
+    /// The unit of a document retention period.
+    /// </summary>
+    public enum DocumentRetentionTimeUnit : long
+    {
+        Day = 0,
+        Month = 1,
+        Year = 2,
+    }
+}

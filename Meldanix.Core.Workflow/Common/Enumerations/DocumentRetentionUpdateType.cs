@@ -1,0 +1,14 @@
+namespace Meldanix.Core.Workflow.Common.Enumerations
+{
+    /// <summary>
+    /// How a document retention action updates the retention.
+    /// </summary>
+    public enum DocumentRetentionUpdateType : long
+    {
+        NoChange = 0,
+        Value = 1,
+        Keyword = 2,
+        Property = 3,
+        DocumentType = 4,
+    }
+}
