@@ -2,8 +2,6 @@ using Meldanix.Common.Core.Integrations;
 using Meldanix.Common.Core.Studio.Services;
 using Meldanix.Common.Core.Workflow;
 using Meldanix.Common.Core.Workflow.Tasks;
-using Meldanix.Common.Core.Workflow.Tasks.Attributes.AgendaManager;
-using Meldanix.Common.Core.Workflow.Tasks.Attributes.PlanReview;
 using Meldanix.Common.Core.Workflow.Tasks.Implementation;
 using Meldanix.Common.Core.Workflow.Tasks.Services;
 using Meldanix.Core.Workflow.Tasks.Configuration.ExternalAccess;

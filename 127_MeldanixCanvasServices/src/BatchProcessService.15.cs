@@ -17,8 +17,6 @@ using Meldanix.Common.Core.Scanning.BatchScanning.Steps;
 using Meldanix.Common.Core.Scanning.BatchScanning.Steps.Status;
 using Meldanix.Common.Core.Scanning.DocumentImaging;
 using Meldanix.Common.Core.Workflow;
-using Meldanix.Common.Core.Workflow.ProcessManager;
-using Meldanix.Common.Core.Workflow.ProcessManager.Exceptions;
 using Meldanix.Core;
 using Meldanix.Core.Batch;
 using Meldanix.Core.Batch.Commands;

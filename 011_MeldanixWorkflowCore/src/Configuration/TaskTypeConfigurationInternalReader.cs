@@ -8,7 +8,6 @@ using Meldanix.Common.Core.Repository.Items;
 using Meldanix.Common.Core.Repository.Services;
 using Meldanix.Common.Core.Serialization;
 using Meldanix.Common.Core.Workflow;
-using Meldanix.Common.Core.Workflow.Queue;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Data;
 using FenteLor;

@@ -1,5 +1,4 @@
 using Meldanix.Common.Core;
-using Meldanix.Common.Core.Workflow.Exceptions;
 using Meldanix.Core;
 using Meldanix.Core.Scheduler.Exceptions;
 using Meldanix.Core.Scheduler.Interfaces;

@@ -21,7 +21,6 @@ using Meldanix.Core.Workflow.Models;
 using Meldanix.Common.Core.Repository;
 using Meldanix.ServiceModel.Serialization;
 
-using Meldanix.Core.Workflow.Common.Encoders;
 using Meldanix.Core.Workflow.Common.Flags;
 using System.Configuration.Provider;
 using Meldanix.Common.Core.Configuration;

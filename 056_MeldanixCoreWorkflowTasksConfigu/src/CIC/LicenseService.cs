@@ -12,14 +12,14 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.CIC
         {
         }
 
-        public override bool IsLicensed(Common.Core.Repository.Services.ILicenseService licenseService)
+        public override bool IsLicensed(Meldanix.Common.Core.Repository.Services.ILicenseService licenseService)
         {
             // Both CIC task types, the PackageSigned rule and the UploadToCIC action, share this
             // licence check on the PackageSentToCIC product.
             return licenseService.IsProductLicensed(ProductType.PackageSentToCIC);
         }
 
-        public override bool IsSessionLicensed(ISession session, Common.Core.Repository.Services.ILicenseService licenseService)
+        public override bool IsSessionLicensed(ISession session, Meldanix.Common.Core.Repository.Services.ILicenseService licenseService)
         {
             // Same product as IsLicensed, checked per session.
             return licenseService.IsSessionLicensedForProduct(session, ProductType.PackageSentToCIC);

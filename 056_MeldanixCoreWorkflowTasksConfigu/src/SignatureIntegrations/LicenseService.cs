@@ -9,12 +9,12 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.SignatureIntegrations
         /// <summary>
         /// Requires a signature integrations license.
         /// </summary>
-        public override bool IsLicensed(Common.Core.Repository.Services.ILicenseService licenseService)
+        public override bool IsLicensed(Meldanix.Common.Core.Repository.Services.ILicenseService licenseService)
         {
             return licenseService.IsProductLicensed(sdkProductType: ProductTypes.ProductTypes.SIGNATURE_INTEGRATIONS);
         }
 
-        public override bool IsSessionLicensed(Meldanix.ISession session, Common.Core.Repository.Services.ILicenseService licenseService)
+        public override bool IsSessionLicensed(Meldanix.ISession session, Meldanix.Common.Core.Repository.Services.ILicenseService licenseService)
         {
             return licenseService.IsSessionLicensedForProduct(session, sdkProductType: ProductTypes.ProductTypes.SIGNATURE_INTEGRATIONS);
         }

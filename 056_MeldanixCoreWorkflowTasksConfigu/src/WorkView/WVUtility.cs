@@ -31,7 +31,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView
         /// Gets the list of WorkView attributes from a number in Dotted String Notation.
         /// </summary>
         /// <param name="dottedAttributes">The dotted attributes string.</param>
-        public static IEnumerable<Common.Core.Configuration.ItemID> GetWVAttributesFromDottedStringNotation(string dottedAttributes)
+        public static IEnumerable<Meldanix.Common.Core.Configuration.ItemID> GetWVAttributesFromDottedStringNotation(string dottedAttributes)
         {
             // Null or whitespace ends the sequence at once; being an iterator, nothing runs until
             // enumeration.
@@ -46,7 +46,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView
                 // Empty segments from "1..2" and any non-numeric ones are skipped without error.
                 if (long.TryParse(attribute, out attributeId))
                 {
-                    yield return new Common.Core.Configuration.ItemID(Common.Core.Repository.RepositoryItemType.Attribute, attributeId);
+                    yield return new Meldanix.Common.Core.Configuration.ItemID(Meldanix.Common.Core.Repository.RepositoryItemType.Attribute, attributeId);
                 }
             }
         }

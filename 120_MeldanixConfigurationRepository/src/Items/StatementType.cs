@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using Meldanix.Core.Workflow.Common;
 using Meldanix.Core.Workflow.Common.Flags;
-using Meldanix.Core.Workflow.Common.Interfaces;
 using Meldanix.Types;
 using Meldanix.Common;
 using Meldanix.Common.Core.Configuration;

@@ -8,7 +8,6 @@ using Meldanix.Configuration.Repository.Items.Helpers;
 using FenteLor;
 using Meldanix.Types;
 using Meldanix.Workflow.Tasks;
-using Meldanix.Core.Workflow.Common.ObjectModel;
 using Meldanix.Common;
 using System.Threading;
 

@@ -10,7 +10,6 @@ using Meldanix.Common.Core.Repository.Services;
 using Meldanix.Common.Core.Workflow;
 using Meldanix.Common.Core.Workflow.Enumerations;
 using Meldanix.Common.Core.Workflow.Tasks;
-using Meldanix.Common.Core.Workflow.Utils;
 using Meldanix.Configuration.Repository.ConfigReport;
 using Meldanix.Configuration.Repository.Diff;
 using Meldanix.Configuration.Repository.Items.Helpers;

@@ -12,7 +12,6 @@ using Meldanix.Configuration.Repository.ConfigReport;
 using Meldanix.Configuration.Repository.Items.Helpers;
 using Meldanix.Configuration.Repository.Items.Interfaces;
 using Meldanix.Core.Workflow.Common.Enumerations;
-using Meldanix.Core.Workflow.Common.Interfaces;
 using Meldanix.Localization;
 using Meldanix.Logging;
 using FenteLor;

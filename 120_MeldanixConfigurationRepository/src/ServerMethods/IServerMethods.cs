@@ -9,7 +9,6 @@ using Meldanix.Common.Core.Notifications;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.TaskDialog;
 using Meldanix.Common.Core.WorkView;
-using Meldanix.Common.Core.Workflow.Datasets;
 using Meldanix.Public;
 using FenteLor;
 using Meldanix.Types;

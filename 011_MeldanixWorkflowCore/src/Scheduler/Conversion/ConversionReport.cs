@@ -4,7 +4,6 @@ using System.IO;
 using System.Text;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Keywords;
-using Meldanix.Common.Core.Workflow.Exceptions;
 using Meldanix.Core;
 using Meldanix.Data.Legacy;
 using Meldanix.Keywords;

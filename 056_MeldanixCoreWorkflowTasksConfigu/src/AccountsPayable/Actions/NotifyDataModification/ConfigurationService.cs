@@ -14,7 +14,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.AccountsPayable.Actions.Not
 
         public override bool SupportsPropertyBags { get => true; }
 
-        public override void SetDefaultConfiguration(Common.Core.Workflow.Tasks.ConfigurationArgs args)
+        public override void SetDefaultConfiguration(Meldanix.Common.Core.Workflow.Tasks.ConfigurationArgs args)
         {
             args.Configuration.Set(TaskConfiguration.TaskConfigurationConstants.IdpIssuer, "");
             args.Configuration.Set(TaskConfiguration.TaskConfigurationConstants.IdpTenant, "");

@@ -14,7 +14,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.AccountsPayable.Actions.Not
 
         public override bool SupportsPropertyBags { get => true; }
 
-        public override void SetDefaultConfiguration(Common.Core.Workflow.Tasks.ConfigurationArgs args)
+        public override void SetDefaultConfiguration(Meldanix.Common.Core.Workflow.Tasks.ConfigurationArgs args)
         {
             // All settings default to empty, so validation flags each one until it is configured.
             args.Configuration.Set(TaskConfiguration.TaskConfigurationConstants.IdpIssuer, "");

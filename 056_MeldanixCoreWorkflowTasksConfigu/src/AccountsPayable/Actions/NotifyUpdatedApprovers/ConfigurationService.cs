@@ -13,7 +13,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.AccountsPayable.Actions.Not
 
         public override bool SupportsPropertyBags { get => true; }
 
-        public override void SetDefaultConfiguration(Common.Core.Workflow.Tasks.ConfigurationArgs args)
+        public override void SetDefaultConfiguration(Meldanix.Common.Core.Workflow.Tasks.ConfigurationArgs args)
         {
             // Every setting starts empty, so a new action fails validation until each is filled
             // in.

@@ -245,7 +245,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.AgendaManager.Actions.Creat
         /// <summary>
         /// Constructor helper for the mapping info.
         /// </summary>
-        public MappingInfo( Meldanix.Configuration.Repository.Items.Helpers.UnityFormField unityFormField, enumMapTo type, Common.Core.Configuration.ItemID itemID, long id, string strVal,
+        public MappingInfo( Meldanix.Configuration.Repository.Items.Helpers.UnityFormField unityFormField, enumMapTo type, Meldanix.Common.Core.Configuration.ItemID itemID, long id, string strVal,
                             string propGetFrom, string propKeyType, string propVal ) {
             // -1 matches none of the column cases, so the display strings fall back to the field
             // key and FieldItemType depends on BackingUnityFormField.
@@ -256,7 +256,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.AgendaManager.Actions.Creat
             this._value = strVal;
             // unityFormField must not be null; its key becomes the display name.
             this._name = unityFormField.Key;
-            this.FieldSourceParameter = Common.Core.AgendaMinutes.UnityForms.AgendaFormsUtility.GetAgendaItemFormFieldTypeFromFieldSourceParameter( unityFormField.FieldSourceParameter );
+            this.FieldSourceParameter = Meldanix.Common.Core.AgendaMinutes.UnityForms.AgendaFormsUtility.GetAgendaItemFormFieldTypeFromFieldSourceParameter( unityFormField.FieldSourceParameter );
 
             this.BackingUnityFormField = unityFormField;
 
@@ -268,7 +268,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.AgendaManager.Actions.Creat
         /// <summary>
         /// Constructor helper for the mapping info.
         /// </summary>
-        public MappingInfo( enumAgendaItemCol col, MappingInfo.enumMapTo type, Common.Core.Configuration.ItemID itemID, long id, string strVal,
+        public MappingInfo( enumAgendaItemCol col, MappingInfo.enumMapTo type, Meldanix.Common.Core.Configuration.ItemID itemID, long id, string strVal,
                             string propGetFrom, string propKeyType, string propVal ) { //base constructor.
             // This constructor ignores the three property-name arguments, so those names stay null
             // and FieldItemType reports LegacyField.
@@ -284,7 +284,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.AgendaManager.Actions.Creat
         /// col is expected to be above ConfidentialAttachment so that FieldItemType reports
         /// LegacyAdHocField; name is shown as the label.
         /// </summary>
-        public MappingInfo( long col, string name, MappingInfo.enumMapTo type, Common.Core.Configuration.ItemID itemID, long id, string strVal,
+        public MappingInfo( long col, string name, MappingInfo.enumMapTo type, Meldanix.Common.Core.Configuration.ItemID itemID, long id, string strVal,
                                     string propGetFrom, string propKeyType, string propVal ) { //adhoc constructor.
             this.AgItemColumn = col;
             this._name = name;
@@ -337,7 +337,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.AgendaManager.Actions.Creat
         public long AgItemColumn { get; set; }
 
         // this is used to set either the Keyword Id, the property name, or the field.
-        public Common.Core.Configuration.ItemID ItemID { get; set; }
+        public Meldanix.Common.Core.Configuration.ItemID ItemID { get; set; }
 
         //used in the binding to write a value to the "date type" field in the mapping.
         private string _value;
@@ -513,7 +513,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.AgendaManager.Actions.Creat
             }
         }
 
-        public Common.Core.AgendaMinutes.UnityForms.AgendaItemFormFieldType FieldSourceParameter { get; private set; }
+        public Meldanix.Common.Core.AgendaMinutes.UnityForms.AgendaItemFormFieldType FieldSourceParameter { get; private set; }
         
         public bool IsRequired {
             get {
@@ -547,7 +547,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.AgendaManager.Actions.Creat
             this.BackingUnityFormField = unityFormField;
             // Keep this in step with the form-field constructor, which sets the same three
             // members.
-            this.FieldSourceParameter = Common.Core.AgendaMinutes.UnityForms.AgendaFormsUtility.GetAgendaItemFormFieldTypeFromFieldSourceParameter( unityFormField.FieldSourceParameter );
+            this.FieldSourceParameter = Meldanix.Common.Core.AgendaMinutes.UnityForms.AgendaFormsUtility.GetAgendaItemFormFieldTypeFromFieldSourceParameter( unityFormField.FieldSourceParameter );
             this._name = unityFormField.Key;
         }
 

@@ -13,12 +13,12 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.AgendaManager.Actions.Creat
     [CommonTaskTypeAttributes.SupportsWorkItemContentType( Meldanix.Workflow.WorkItemType.Document )]
     [WorkflowTaskTypeAttributes.SuspendedTaskType( WorkflowTaskTypeAttributes.SuspendedTaskType.ApplicationDataCapture )]
     [WorkflowTaskTypeAttributes.TaskTypeOwner( WorkflowTaskTypeAttributes.TaskTypeOwner.AgendaMinutes )]
-    class Service : Common.ServiceBase {
+    class Service : ServiceBase {
         public Service( ConfigurationModule module ) : base( module, ActionTypeID, LocalizationStrings.GetString( "STR_RC_WFACTION_SYS_CREATE_UPDATE_AGENDA_ITEM" ), WorkflowTaskTypeAttributes.TaskType.Action ) {
 
         }
 
-        public static readonly Guid ActionTypeID = Common.Core.WorkflowUtils.GetActionTypeID( WorkflowTaskTypeAttributes.ActionType.WFActionAgendaItemCreateUpdate );
+        public static readonly Guid ActionTypeID = Meldanix.Common.Core.WorkflowUtils.GetActionTypeID( WorkflowTaskTypeAttributes.ActionType.WFActionAgendaItemCreateUpdate );
 
         public override long HelpTopicID {
             get {
@@ -26,41 +26,41 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.AgendaManager.Actions.Creat
             }
         }
 
-        public override Common.Core.Workflow.Tasks.TaskTypeRelatedConfigurationInfo RelatedConfigurationInfo {
+        public override Meldanix.Common.Core.Workflow.Tasks.TaskTypeRelatedConfigurationInfo RelatedConfigurationInfo {
             get {
-                return Common.Core.Workflow.Tasks.TaskTypeRelatedConfigurationInfo.Create( WorkflowTaskTypeAttributes.TaskTypeRelatedConfigurationInfoMode.DatasetCategory, this.SupportedWorkItemContentTypes );
+                return Meldanix.Common.Core.Workflow.Tasks.TaskTypeRelatedConfigurationInfo.Create( WorkflowTaskTypeAttributes.TaskTypeRelatedConfigurationInfoMode.DatasetCategory, this.SupportedWorkItemContentTypes );
             }
         }
 
-        protected override Common.Core.Workflow.Tasks.ITaskTypeConfigurationService2 GetConfigurationService() {
+        protected override Meldanix.Common.Core.Workflow.Tasks.ITaskTypeConfigurationService2 GetConfigurationService() {
             return new ConfigurationService( Module, this );
         }
 
-        protected override Common.Core.Workflow.Tasks.ITaskTypeValidationService GetValidationService() {
+        protected override Meldanix.Common.Core.Workflow.Tasks.ITaskTypeValidationService GetValidationService() {
             return new ValidationService( Module );
         }
 
-        protected override Common.Core.Workflow.Tasks.ITaskTypeDependencyService GetDependencyService() {
+        protected override Meldanix.Common.Core.Workflow.Tasks.ITaskTypeDependencyService GetDependencyService() {
             return new DependencyService( Module );
         }
 
-        protected override Common.Core.Workflow.Tasks.ITaskTypeLicenseService GetLicenseService() {
+        protected override Meldanix.Common.Core.Workflow.Tasks.ITaskTypeLicenseService GetLicenseService() {
             return new LicenseService( Module );
         }
 
-        protected override Common.Core.Workflow.Tasks.ITaskTypeConfigurationReportService GetConfigurationReportService() {
+        protected override Meldanix.Common.Core.Workflow.Tasks.ITaskTypeConfigurationReportService GetConfigurationReportService() {
             return new ConfigurationReportService( Module, this );
         }
     }
 
-    class ValidationService : Common.ValidationServiceBase {
+    class ValidationService : ValidationServiceBase {
 
         public ValidationService( ConfigurationModule module ) : base( module ) {
         }
 
-        public override async Task<Common.Core.Workflow.Tasks.IValidationResult> ValidateAsync( Common.Core.Repository.ValidationArgs args, CancellationToken cancellation ) {
+        public override async Task<Meldanix.Common.Core.Workflow.Tasks.IValidationResult> ValidateAsync( Meldanix.Common.Core.Repository.ValidationArgs args, CancellationToken cancellation ) {
             
-            Common.Core.Workflow.Tasks.IValidationResult result = Create<Common.Core.Workflow.Tasks.IValidationResult>();
+            Meldanix.Common.Core.Workflow.Tasks.IValidationResult result = Create<Meldanix.Common.Core.Workflow.Tasks.IValidationResult>();
             // Configurations without the form-type key are treated as legacy, so older setups keep
             // validating.
             var amFormType = MappingInfo.AMFormTypeEnum.LegacyForm;
@@ -81,7 +81,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.AgendaManager.Actions.Creat
             return result;
         }
 
-        public override async Task<IEnumerable<Meldanix.Workflow.Tasks.SuspendedTaskType>> GetSuspendedTaskTypesImplAsync( Common.Core.Repository.ValidationArgs args, CancellationToken cancellation ) {
+        public override async Task<IEnumerable<Meldanix.Workflow.Tasks.SuspendedTaskType>> GetSuspendedTaskTypesImplAsync( Meldanix.Common.Core.Repository.ValidationArgs args, CancellationToken cancellation ) {
             List<Meldanix.Workflow.Tasks.SuspendedTaskType> result = new List<Meldanix.Workflow.Tasks.SuspendedTaskType>();
 
             var amFormType = MappingInfo.AMFormTypeEnum.LegacyForm;
@@ -101,7 +101,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.AgendaManager.Actions.Creat
             return result;
         }
         
-        private void ValidateLegacyForm( Common.Core.Repository.ValidationArgs args, Common.Core.Workflow.Tasks.IValidationResult result ) {
+        private void ValidateLegacyForm( Meldanix.Common.Core.Repository.ValidationArgs args, Meldanix.Common.Core.Workflow.Tasks.IValidationResult result ) {
             // An item passes if either a constant value or a keyword type is configured; the four
             // checks add their errors independently.
             if ( !args.Configuration.ContainsKey( MappingInfo.AMItemTypeValue ) && !args.Configuration.ContainsKey( MappingInfo.AMItemTypeKeyType ) ) {
@@ -121,7 +121,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.AgendaManager.Actions.Creat
             }
         }
 
-        private async Task ValidateUnityForm( Common.Core.Repository.ValidationArgs args, Common.Core.Workflow.Tasks.IValidationResult result ) {
+        private async Task ValidateUnityForm( Meldanix.Common.Core.Repository.ValidationArgs args, Meldanix.Common.Core.Workflow.Tasks.IValidationResult result ) {
             var unityFormNotConfigured = false;
             if ( !args.Configuration.TryGetValue( MappingInfo.AMFormId, out Meldanix.Workflow.Tasks.IItemID formIdObject ) ) {
                 unityFormNotConfigured = true;
@@ -143,10 +143,10 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.AgendaManager.Actions.Creat
         }
 
         private async Task<Meldanix.Configuration.Repository.Items.UnityForm> LoadUnityForm( long formId, Meldanix.Configuration.Repository.Repository repository ) {
-            return await Meldanix.Configuration.Repository.Items.UnityForm.FromIDAsync( repository, new Common.Core.Configuration.ItemID( Common.Core.Repository.RepositoryItemType.UnityForm, formId ) );
+            return await Meldanix.Configuration.Repository.Items.UnityForm.FromIDAsync( repository, new Meldanix.Common.Core.Configuration.ItemID( Meldanix.Common.Core.Repository.RepositoryItemType.UnityForm, formId ) );
         }
 
-        private void ValidateRequiredFormFields( Common.Core.Repository.ValidationArgs args, Meldanix.Configuration.Repository.Items.UnityForm form, Common.Core.Workflow.Tasks.IValidationResult result ) {
+        private void ValidateRequiredFormFields( Meldanix.Common.Core.Repository.ValidationArgs args, Meldanix.Configuration.Repository.Items.UnityForm form, Meldanix.Common.Core.Workflow.Tasks.IValidationResult result ) {
 
             // Only required keyword fields of the newest revision whose source is a form field
             // need a mapping; earlier revisions are ignored.
@@ -160,21 +160,21 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.AgendaManager.Actions.Creat
                 .ToList();
             
             foreach(var field in toValidate) {
-                var filterParameter = Common.Core.AgendaMinutes.UnityForms.AgendaFormsUtility.GetAgendaItemFormFieldTypeFromFieldSourceParameter( field.FieldSourceParameter );
+                var filterParameter = Meldanix.Common.Core.AgendaMinutes.UnityForms.AgendaFormsUtility.GetAgendaItemFormFieldTypeFromFieldSourceParameter( field.FieldSourceParameter );
                 string mapToKey;
                 string mapToValue;
                 // The three known field types use fixed keys; any other field uses per-field keys
                 // built from its Key.
                 switch (filterParameter) {
-                    case Common.Core.AgendaMinutes.UnityForms.AgendaItemFormFieldType.AgendaItemType:
+                    case Meldanix.Common.Core.AgendaMinutes.UnityForms.AgendaItemFormFieldType.AgendaItemType:
                         mapToKey = MappingInfo.AMUnityItemTypeKeyType;
                         mapToValue = MappingInfo.AMUnityItemTypeValue;
                         break;
-                    case Common.Core.AgendaMinutes.UnityForms.AgendaItemFormFieldType.MeetingType:
+                    case Meldanix.Common.Core.AgendaMinutes.UnityForms.AgendaItemFormFieldType.MeetingType:
                         mapToKey = MappingInfo.AMUnityMeetingTypeKeyType;
                         mapToValue = MappingInfo.AMUnityMeetingTypeValue;
                         break;
-                    case Common.Core.AgendaMinutes.UnityForms.AgendaItemFormFieldType.OwnerGroup:
+                    case Meldanix.Common.Core.AgendaMinutes.UnityForms.AgendaItemFormFieldType.OwnerGroup:
                         mapToKey = MappingInfo.AMUnityOwnerGroupKeyType;
                         mapToValue = MappingInfo.AMUnityOwnerGroupValue;
                         break;
@@ -193,7 +193,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.AgendaManager.Actions.Creat
 
         }
 
-        private void ValidateAttachmentFormFields(  Common.Core.Repository.ValidationArgs args, Meldanix.Configuration.Repository.Items.UnityForm form, Common.Core.Workflow.Tasks.IValidationResult result ) {
+        private void ValidateAttachmentFormFields(  Meldanix.Common.Core.Repository.ValidationArgs args, Meldanix.Configuration.Repository.Items.UnityForm form, Meldanix.Common.Core.Workflow.Tasks.IValidationResult result ) {
             var attachmentFormFields = form.Fields
                 .Where( x => x.RevisionID == form.MaxRevisionNumber && x.Type == (long)Meldanix.Configuration.Repository.Items.Helpers.UnityFormField.FieldType.Attachment )
                 .ToList();
@@ -228,9 +228,9 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.AgendaManager.Actions.Creat
             }
         }
 
-        private void AddErrorToValidationResult( string message, Common.Core.Workflow.Tasks.IValidationResult validationResult ) {
+        private void AddErrorToValidationResult( string message, Meldanix.Common.Core.Workflow.Tasks.IValidationResult validationResult ) {
             // Every issue is MustFix, so any message added here fails validation.
-            validationResult.AddIssue( Meldanix.Configuration.Repository.ValidationCategories.TaskConfigurationIssue, message, Common.Core.Repository.ValidationIssueSeverity.MustFix, LocalizationStrings.GetString( "STR_AM_WORKFLOW_DOCTOR_CONTEXT" ) );
+            validationResult.AddIssue( Meldanix.Configuration.Repository.ValidationCategories.TaskConfigurationIssue, message, Meldanix.Common.Core.Repository.ValidationIssueSeverity.MustFix, LocalizationStrings.GetString( "STR_AM_WORKFLOW_DOCTOR_CONTEXT" ) );
         }
     }
 }

@@ -9,7 +9,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Capture.Actions.QueueDocume
         {
         }
 
-        public override bool IsLicensed(Common.Core.Repository.Services.ILicenseService licenseService)
+        public override bool IsLicensed(Meldanix.Common.Core.Repository.Services.ILicenseService licenseService)
         {
             // Any one of the four capture products unlocks this task.
             return licenseService.IsProductLicensed(ProductType.Capture) ||
@@ -18,7 +18,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Capture.Actions.QueueDocume
                    licenseService.IsProductLicensed(ProductType.Advanced_Data_Capture_Florida);
         }
 
-        public override bool IsSessionLicensed(ISession session, Common.Core.Repository.Services.ILicenseService licenseService)
+        public override bool IsSessionLicensed(ISession session, Meldanix.Common.Core.Repository.Services.ILicenseService licenseService)
         {
             // The same four-product check is applied per session, and any one licensed product is
             // enough.

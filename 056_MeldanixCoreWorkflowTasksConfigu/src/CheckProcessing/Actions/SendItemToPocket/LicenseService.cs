@@ -12,14 +12,14 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.CheckProcessing.Actions.Sen
         {
         }
 
-        public override bool IsLicensed(Common.Core.Repository.Services.ILicenseService licenseService)
+        public override bool IsLicensed(Meldanix.Common.Core.Repository.Services.ILicenseService licenseService)
         {
             // Check Processing unlocks this task only when Image Auto Index is not also licensed.
             // Adding that licence hides the task.
             return licenseService.IsProductLicensed(ProductType.CheckProcessing) && !licenseService.IsProductLicensed(ProductType.ImageAutoIndex);
         }
 
-        public override bool IsSessionLicensed(ISession session, Common.Core.Repository.Services.ILicenseService licenseService)
+        public override bool IsSessionLicensed(ISession session, Meldanix.Common.Core.Repository.Services.ILicenseService licenseService)
         {
             // The same exclusion is applied per session.
             return licenseService.IsSessionLicensedForProduct(session, ProductType.CheckProcessing) && !licenseService.IsSessionLicensedForProduct(session, ProductType.ImageAutoIndex);

@@ -15,12 +15,12 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Collaboration.Actions.Creat
         /// Only the Collaboration product unlocks this task, both for the server as a whole and for
         /// a single session.
         /// </summary>
-        public override bool IsLicensed(Common.Core.Repository.Services.ILicenseService licenseService)
+        public override bool IsLicensed(Meldanix.Common.Core.Repository.Services.ILicenseService licenseService)
         {
             return licenseService.IsProductLicensed(ProductType.Collaboration);
         }
 
-        public override bool IsSessionLicensed(ISession session, Common.Core.Repository.Services.ILicenseService licenseService)
+        public override bool IsSessionLicensed(ISession session, Meldanix.Common.Core.Repository.Services.ILicenseService licenseService)
         {
             // The session check is separate from the overall check, so a licensed server can still
             // deny a session that lacks Collaboration.

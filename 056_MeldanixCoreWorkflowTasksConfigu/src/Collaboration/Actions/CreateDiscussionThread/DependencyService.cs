@@ -42,9 +42,9 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Collaboration.Actions.Creat
         /// Runs synchronously and returns a completed task. Items referenced by tokens in the
         /// subject and body are combined, and duplicates are not removed.
         /// </summary>
-        public override Task<IEnumerable<Common.Core.Configuration.ItemID>> GetDependenciesAsync(Common.Core.Repository.IRepository repository, ITaskConfiguration configuration, CancellationToken cancellation)
+        public override Task<IEnumerable<Meldanix.Common.Core.Configuration.ItemID>> GetDependenciesAsync(Meldanix.Common.Core.Repository.IRepository repository, ITaskConfiguration configuration, CancellationToken cancellation)
         {
-            var dependencies = new List<Common.Core.Configuration.ItemID>();
+            var dependencies = new List<Meldanix.Common.Core.Configuration.ItemID>();
             if (configuration.TryGetValue(PropertyName.SubjectProperty, out string subject))
             {
                 dependencies.AddRange(GetDependenciesFromTokens(subject));

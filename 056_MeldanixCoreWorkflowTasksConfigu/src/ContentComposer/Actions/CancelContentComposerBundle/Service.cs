@@ -40,14 +40,14 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.ContentComposer.Actions.Can
 
         public override long HelpTopicID => 1151;
 
-        protected override Common.Core.Workflow.Tasks.ITaskTypeConfigurationService2 GetConfigurationService() => new ConfigurationService(Module, this);
+        protected override Meldanix.Common.Core.Workflow.Tasks.ITaskTypeConfigurationService2 GetConfigurationService() => new ConfigurationService(Module, this);
 
-        protected override Common.Core.Workflow.Tasks.ITaskTypeValidationService GetValidationService() => new ValidationService(Module);
+        protected override Meldanix.Common.Core.Workflow.Tasks.ITaskTypeValidationService GetValidationService() => new ValidationService(Module);
 
-        protected override Common.Core.Workflow.Tasks.ITaskTypeLicenseService GetLicenseService() => new LicenseService(Module);
+        protected override Meldanix.Common.Core.Workflow.Tasks.ITaskTypeLicenseService GetLicenseService() => new LicenseService(Module);
 
-        protected override Common.Core.Workflow.Tasks.ITaskTypeConfigurationReportService GetConfigurationReportService() => new ConfigurationReportService(Module, this);
+        protected override Meldanix.Common.Core.Workflow.Tasks.ITaskTypeConfigurationReportService GetConfigurationReportService() => new ConfigurationReportService(Module, this);
 
-        protected override Common.Core.Workflow.Tasks.ITaskTypeDependencyService GetDependencyService() => new DependencyService(Module);
+        protected override Meldanix.Common.Core.Workflow.Tasks.ITaskTypeDependencyService GetDependencyService() => new DependencyService(Module);
     }
 }

@@ -28,7 +28,7 @@ internal class ConfigurationReportService : ConfigurationReportServiceBase
         {
         }
 
-        public override async Task<IEnumerable<ConfigReportSetting>> GetSettingItemsAsync(Common.Core.Workflow.Tasks.ConfigurationArgs args)
+        public override async Task<IEnumerable<ConfigReportSetting>> GetSettingItemsAsync(Meldanix.Common.Core.Workflow.Tasks.ConfigurationArgs args)
         {
             var settingItems = new List<ConfigReportSetting>();
             bool autoGenerateForm = false;
@@ -71,7 +71,7 @@ internal class ConfigurationReportService : ConfigurationReportServiceBase
                 var resultConfig = new ConfigReportSettingTable(Strings.GetString("STR_KEYWORD_TYPES_PROPERTY_NAMES"), new[] { Strings.GetString("STR_OS_NAME"), Strings.GetString("STR_OS_TYPE"), Strings.GetString("STR_RC_READ_DASH_ONLY"), Strings.GetString("STR_REQUIRED"), Strings.GetString("STR_ROWS"), Strings.GetString("STR_RC_DISPLAY_NAME") });
                 if (args.Configuration.FormFieldsConfiguration != null)
                 {
-                    foreach (Common.Core.Configuration.FormField field in args.Configuration.FormFieldsConfiguration)
+                    foreach (Meldanix.Common.Core.Configuration.FormField field in args.Configuration.FormFieldsConfiguration)
                     {
                         var strReadonlyVal = field.IsReadOnly ? Strings.GetString("STR_RC_YES") : Strings.GetString("STR_RC_NO");
                         var strRequired = field.IsRequired ? Strings.GetString("STR_RC_YES") : Strings.GetString("STR_RC_NO");

@@ -8,7 +8,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.EISWorkflowMessaging.Action
     /// <summary>
     /// Supplies default values for a new REST call action.
     /// </summary>
-    internal class ConfigurationService : ConfigurationServiceBase<Common.Core.Workflow.Tasks.Configuration>
+    internal class ConfigurationService : ConfigurationServiceBase<Configuration>
     {
         public ConfigurationService(ConfigurationModule module, Meldanix.Workflow.Tasks.ITaskTypeService taskTypeService)
             : base(module, taskTypeService)

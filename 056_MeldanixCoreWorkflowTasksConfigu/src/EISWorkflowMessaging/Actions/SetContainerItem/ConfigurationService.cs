@@ -1,6 +1,5 @@
 using Meldanix.Common;
 using Meldanix.Common.Core.Repository;
-using Meldanix.Common.Core.Workflow.Packaging;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Core.Workflow.Tasks.Configuration.EISWorkflowMessaging.Actions.SetContainerItem;
 using Meldanix.Workflow;

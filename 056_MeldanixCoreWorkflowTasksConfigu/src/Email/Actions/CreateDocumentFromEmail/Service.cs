@@ -1,6 +1,5 @@
 using System;
 using Meldanix.Common.Core.Workflow.Tasks;
-using Meldanix.Common.Core.Workflow.Tasks.ContainerItem;
 using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Meldanix.Common.Core.Workflow.Configuration;
-using Meldanix.Common.Core.Workflow.Configuration.Dependencies;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Configuration.Repository;
 using Meldanix.Workflow.Tasks;

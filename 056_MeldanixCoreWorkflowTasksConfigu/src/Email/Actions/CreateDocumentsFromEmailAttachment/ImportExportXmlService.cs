@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using System.Xml;
-using Meldanix.Common.Core.Workflow.Configuration;
-using Meldanix.Common.Core.Workflow.Configuration.Dependencies;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Configuration.Repository;
 using Meldanix.Workflow.Tasks;
@@ -46,7 +44,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Email.Actions.CreateDocumen
         /// <summary>
         /// Remaps the inherited keyword of each keyword mapping to its imported ID.
         /// </summary>
-        public override string UpdateXmlDependencies(IDictionary<ImportId, long> mappings, string xml, string dataSource, IEnumerable<Common.Core.ChangeControl.Engine.ImportRow> importRows, Common.Core.ChangeControl.Engine.ImportRow xmlItem)
+        public override string UpdateXmlDependencies(IDictionary<ImportId, long> mappings, string xml, string dataSource, IEnumerable<Meldanix.Common.Core.ChangeControl.Engine.ImportRow> importRows, Meldanix.Common.Core.ChangeControl.Engine.ImportRow xmlItem)
         {
             try
             {

@@ -25,7 +25,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Email.Actions.CreateDocumen
 		/// Both checks always run, so a configuration can report two errors at once. The last
 		/// argument of each issue names the setting it refers to.
 		/// </summary>
-		public override Task<IValidationResult> ValidateAsync( Common.Core.Repository.ValidationArgs args, CancellationToken cancellation )
+		public override Task<IValidationResult> ValidateAsync( Meldanix.Common.Core.Repository.ValidationArgs args, CancellationToken cancellation )
 		{
 			var result = Create<IValidationResult>();
 

@@ -3,7 +3,6 @@ using Meldanix.Common.Core.Email;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Workflow;
 using Meldanix.Common.Core.Workflow.Tasks;
-using Meldanix.Common.Core.Workflow.Tasks.Version;
 using Meldanix.Common.Core.Repository.ImportExport;
 using Meldanix.Workflow.Tasks;
 

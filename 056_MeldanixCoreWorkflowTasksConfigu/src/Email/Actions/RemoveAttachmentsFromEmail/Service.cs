@@ -1,6 +1,4 @@
 using Meldanix.Common.Core.Workflow.Tasks;
-using Meldanix.Common.Core.Workflow.Tasks.RelatedItems;
-using Meldanix.Common.Core.Workflow.Tasks.Version;
 
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Configuration;
@@ -8,7 +6,6 @@ using Meldanix.Localization;
 using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
 using Meldanix.Workflow;
 using Meldanix.Workflow.WorkItems;
-using Meldanix.Common.Core.Workflow.Tasks.RelatedItems.CustomXpath;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Core.Workflow.Tasks.Configuration;
 using Meldanix.Core.Workflow.Tasks.Configuration.Email.Actions.RemoveAttachmentsFromEmail;

@@ -16,7 +16,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Entity.Rules.CheckValue
 
         public override bool SupportsPropertyBags => true;
 
-        public override void SetDefaultConfiguration( Common.Core.Workflow.Tasks.ConfigurationArgs args )
+        public override void SetDefaultConfiguration( Meldanix.Common.Core.Workflow.Tasks.ConfigurationArgs args )
         {
             args.Configuration.Set( "FieldToCheck", string.Empty );
             args.Configuration.Set( "SourceType", (long)Common.Enumerations.EntityValueSourceType.Const );

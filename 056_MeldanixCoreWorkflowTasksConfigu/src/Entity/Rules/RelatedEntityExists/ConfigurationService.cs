@@ -17,7 +17,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Entity.Rules.RelatedEntityE
 
         public override bool SupportsPropertyBags => true;
 
-        public override void SetDefaultConfiguration( Common.Core.Workflow.Tasks.ConfigurationArgs args )
+        public override void SetDefaultConfiguration( Meldanix.Common.Core.Workflow.Tasks.ConfigurationArgs args )
         {
             // ItemID.None is unsaved, so the context service will not narrow the launch context
             // until a type is chosen.

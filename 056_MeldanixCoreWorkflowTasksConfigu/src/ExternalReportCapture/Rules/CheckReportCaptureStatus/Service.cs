@@ -1,7 +1,6 @@
 using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Repository.Services;
-using Meldanix.Common.Core.Workflow.Language;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Localization;
 using Meldanix.Workflow.Tasks;

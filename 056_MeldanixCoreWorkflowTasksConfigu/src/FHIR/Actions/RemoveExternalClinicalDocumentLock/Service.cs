@@ -5,7 +5,6 @@ using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Repository.Services;
 using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
 using ISession = Meldanix.ISession;
-using Meldanix.Common.Core.Workflow.Language;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Localization;
 using Meldanix.Workflow;

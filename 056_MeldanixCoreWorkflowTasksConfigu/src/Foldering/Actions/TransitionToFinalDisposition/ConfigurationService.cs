@@ -1,9 +1,6 @@
 using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
 using Meldanix.Common.Core.Repository.Services;
 using Meldanix.Common.Core.Workflow.Tasks;
-using Meldanix.Common.Core.Workflow.Tasks.ConfigUI;
-using Meldanix.Common.Core.Workflow.Tasks.ConfigUI.Definitions;
-using Meldanix.Common.Core.Workflow.Tasks.Models;
 using Meldanix.Workflow.Tasks;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Foldering.Actions.TransitionToFinalDisposition

@@ -93,9 +93,9 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foldering.Rules.CheckDocume
       //Translate enums into strings so the config report doesn't show the enum value:
       if (args.Configuration.ContainsKey(ConfigurationService.DOC_TRACK_STATUS_KEY))
       {
-        IEnumerable<KeyValuePair<Common.Core.DocTrackStatus, string>> features = buildDocTrackStatusDict();
+        IEnumerable<KeyValuePair<Meldanix.Common.Core.DocTrackStatus, string>> features = buildDocTrackStatusDict();
         // The stored status is cast to the enum and shown through the dictionary's labels.
-        outList.Add(new ConfigReportSettingEnumNameValue<Common.Core.DocTrackStatus>(Strings.GetString("STR_RC_STATUS"), (Common.Core.DocTrackStatus) args.Configuration[ConfigurationService.DOC_TRACK_STATUS_KEY], features.ToArray()));
+        outList.Add(new ConfigReportSettingEnumNameValue<Meldanix.Common.Core.DocTrackStatus>(Strings.GetString("STR_RC_STATUS"), (Meldanix.Common.Core.DocTrackStatus) args.Configuration[ConfigurationService.DOC_TRACK_STATUS_KEY], features.ToArray()));
       }
       else
       {
@@ -105,17 +105,17 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foldering.Rules.CheckDocume
       return outList;
     }
 
-    private Dictionary<Common.Core.DocTrackStatus, string> buildDocTrackStatusDict()
+    private Dictionary<Meldanix.Common.Core.DocTrackStatus, string> buildDocTrackStatusDict()
     {
       // NONE maps to an empty label, so an unconfigured status appears blank in the report.
-      var features = new Dictionary<Common.Core.DocTrackStatus, string>
+      var features = new Dictionary<Meldanix.Common.Core.DocTrackStatus, string>
       {
-        {Common.Core.DocTrackStatus.NONE, string.Empty},
-        {Common.Core.DocTrackStatus.COMPLIANT, Strings.GetString("STR_UC_COMPLIANT")},
-        {Common.Core.DocTrackStatus.COMPLIANT_GRACE, Strings.GetString("STR_RC_WF_COMPLIANTGRACE")},
-        {Common.Core.DocTrackStatus.NONCOMPLIANT, Strings.GetString("STR_UC_COMPLIANCE_NONCOMPLIANT")},
-        {Common.Core.DocTrackStatus.PENDING, Strings.GetString("STR_UC_COMPLIANCE_PENDINGUPDATE")},
-        {Common.Core.DocTrackStatus.WARNING, Strings.GetString("STR_RC_WARNING")}
+        {Meldanix.Common.Core.DocTrackStatus.NONE, string.Empty},
+        {Meldanix.Common.Core.DocTrackStatus.COMPLIANT, Strings.GetString("STR_UC_COMPLIANT")},
+        {Meldanix.Common.Core.DocTrackStatus.COMPLIANT_GRACE, Strings.GetString("STR_RC_WF_COMPLIANTGRACE")},
+        {Meldanix.Common.Core.DocTrackStatus.NONCOMPLIANT, Strings.GetString("STR_UC_COMPLIANCE_NONCOMPLIANT")},
+        {Meldanix.Common.Core.DocTrackStatus.PENDING, Strings.GetString("STR_UC_COMPLIANCE_PENDINGUPDATE")},
+        {Meldanix.Common.Core.DocTrackStatus.WARNING, Strings.GetString("STR_RC_WARNING")}
       };
 
       return features;

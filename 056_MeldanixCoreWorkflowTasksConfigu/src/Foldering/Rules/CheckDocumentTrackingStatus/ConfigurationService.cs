@@ -3,9 +3,6 @@ using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Repository.Services;
 using Meldanix.Common.Core.Workflow.Tasks;
-using Meldanix.Common.Core.Workflow.Tasks.ConfigUI;
-using Meldanix.Common.Core.Workflow.Tasks.ConfigUI.Definitions;
-using Meldanix.Common.Core.Workflow.Tasks.Models;
 using Meldanix.Common.Workflow.Tasks;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Foldering.Rules.CheckDocumentTrackingStatus

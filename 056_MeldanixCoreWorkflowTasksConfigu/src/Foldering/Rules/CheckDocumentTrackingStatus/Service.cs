@@ -2,7 +2,6 @@ using Meldanix.Types;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
 using Meldanix.Common.Core.Repository.Services;
-using Meldanix.Common.Core.Workflow.Language;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Localization;
 using Meldanix.Workflow.Tasks;

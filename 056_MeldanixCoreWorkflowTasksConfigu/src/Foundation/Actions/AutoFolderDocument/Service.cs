@@ -32,14 +32,14 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.AutoFold
         /// <summary>
         /// Related configuration is allowed for the content types this action supports.
         /// </summary>
-        public override Common.Core.Workflow.Tasks.TaskTypeRelatedConfigurationInfo RelatedConfigurationInfo { get { return Common.Core.Workflow.Tasks.TaskTypeRelatedConfigurationInfo.Create(TaskTypeRelatedConfigurationInfoMode.Allowed, SupportedWorkItemContentTypes); } }
+        public override Meldanix.Common.Core.Workflow.Tasks.TaskTypeRelatedConfigurationInfo RelatedConfigurationInfo { get { return Meldanix.Common.Core.Workflow.Tasks.TaskTypeRelatedConfigurationInfo.Create(TaskTypeRelatedConfigurationInfoMode.Allowed, SupportedWorkItemContentTypes); } }
 
-        protected override Common.Core.Workflow.Tasks.ITaskTypeConfigurationService2 GetConfigurationService()
+        protected override Meldanix.Common.Core.Workflow.Tasks.ITaskTypeConfigurationService2 GetConfigurationService()
 		{
 			return new ConfigurationService(Module, this);
 		}
 
-		protected override Common.Core.Workflow.Tasks.ITaskTypeValidationService GetValidationService()
+		protected override Meldanix.Common.Core.Workflow.Tasks.ITaskTypeValidationService GetValidationService()
 		{
 			return new ValidationService(Module);
 		}
@@ -52,7 +52,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.AutoFold
             return WorkflowUtils.GetActionTypeID(ActionType.FolderDocumentExtraction).AsEnumerable();
         }
 
-        protected override Common.Core.Workflow.Tasks.ITaskTypeConfigurationReportService GetConfigurationReportService()
+        protected override Meldanix.Common.Core.Workflow.Tasks.ITaskTypeConfigurationReportService GetConfigurationReportService()
 		{
 			return new ConfigurationReportService(Module, this);
 		}

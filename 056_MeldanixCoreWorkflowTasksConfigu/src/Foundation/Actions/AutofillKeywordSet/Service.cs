@@ -24,17 +24,17 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.Autofill
 
 		public override Int64 HelpTopicID { get { return 1006; } }
 
-		protected override Common.Core.Workflow.Tasks.ITaskTypeConfigurationService2 GetConfigurationService()
+		protected override Meldanix.Common.Core.Workflow.Tasks.ITaskTypeConfigurationService2 GetConfigurationService()
 		{
 			return new ConfigurationService(Module, this);
 		}
 
-		protected override Common.Core.Workflow.Tasks.ITaskTypeValidationService GetValidationService()
+		protected override Meldanix.Common.Core.Workflow.Tasks.ITaskTypeValidationService GetValidationService()
 		{
 			return new ValidationService(Module);
 		}
 
-		protected override Common.Core.Workflow.Tasks.ITaskTypeConfigurationReportService GetConfigurationReportService()
+		protected override Meldanix.Common.Core.Workflow.Tasks.ITaskTypeConfigurationReportService GetConfigurationReportService()
 		{
 			return new ConfigurationReportService(Module, this);
 		}

@@ -35,22 +35,22 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.BeginKey
 		/// The configuration and report services get this instance as their task type service;
 		/// validation and dependency services take only the module.
 		/// </summary>
-		protected override Common.Core.Workflow.Tasks.ITaskTypeConfigurationService2 GetConfigurationService()
+		protected override Meldanix.Common.Core.Workflow.Tasks.ITaskTypeConfigurationService2 GetConfigurationService()
 		{
 			return new ConfigurationService(Module, this);
 		}
 
-		protected override Common.Core.Workflow.Tasks.ITaskTypeValidationService GetValidationService()
+		protected override Meldanix.Common.Core.Workflow.Tasks.ITaskTypeValidationService GetValidationService()
 		{
 			return new ValidationService(Module);
 		}
 
-		protected override Common.Core.Workflow.Tasks.ITaskTypeDependencyService GetDependencyService()
+		protected override Meldanix.Common.Core.Workflow.Tasks.ITaskTypeDependencyService GetDependencyService()
 		{
 			return new DependencyService(Module);
 		}
 
-		protected override Common.Core.Workflow.Tasks.ITaskTypeConfigurationReportService GetConfigurationReportService()
+		protected override Meldanix.Common.Core.Workflow.Tasks.ITaskTypeConfigurationReportService GetConfigurationReportService()
 		{
 			return new ConfigurationReportService(Module, this);
 		}

@@ -1,6 +1,5 @@
 using Meldanix.Common.Core.Workflow;
 using Meldanix.Common.Core.Workflow.Tasks;
-using Meldanix.Common.Core.Workflow.Tasks.Configuration;
 using Meldanix.Localization;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.DeleteAutoFillValue

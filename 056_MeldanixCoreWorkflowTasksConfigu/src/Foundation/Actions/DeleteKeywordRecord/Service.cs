@@ -1,7 +1,5 @@
 using Meldanix.Common.Core.Workflow;
-using Meldanix.Common.Core.Workflow.Configuration.Attributes;
 using Meldanix.Common.Core.Workflow.Tasks;
-using Meldanix.Common.Core.Workflow.Tasks.Configuration;
 using Meldanix.Common.Core.Workflow.Tasks.Services;
 using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
 using Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.DeleteKeywordRecord;

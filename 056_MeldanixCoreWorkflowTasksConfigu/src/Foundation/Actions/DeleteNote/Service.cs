@@ -42,12 +42,12 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.DeleteNo
         }
 
         #region Overrides
-        protected override Common.Core.Workflow.Tasks.ITaskTypeConfigurationService2 GetConfigurationService()
+        protected override Meldanix.Common.Core.Workflow.Tasks.ITaskTypeConfigurationService2 GetConfigurationService()
         {
             return new ConfigurationService(this.Module, this);
         }
 
-        protected override Common.Core.Workflow.Tasks.ITaskTypeValidationService GetValidationService()
+        protected override Meldanix.Common.Core.Workflow.Tasks.ITaskTypeValidationService GetValidationService()
         {
             return new ValidationService(this.Module);
         }
@@ -60,12 +60,12 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.DeleteNo
             return WorkflowUtils.GetActionTypeID(ActionType.RemoveFromQueue).AsEnumerable();
         }
 
-        protected override Common.Core.Workflow.Tasks.ITaskTypeDependencyService GetDependencyService()
+        protected override Meldanix.Common.Core.Workflow.Tasks.ITaskTypeDependencyService GetDependencyService()
         {
             return new DependencyService(Module);
         }
 
-        protected override Common.Core.Workflow.Tasks.ITaskTypeConfigurationReportService GetConfigurationReportService()
+        protected override Meldanix.Common.Core.Workflow.Tasks.ITaskTypeConfigurationReportService GetConfigurationReportService()
         {
             return new ConfigurationReportService(this.Module, this);
         }

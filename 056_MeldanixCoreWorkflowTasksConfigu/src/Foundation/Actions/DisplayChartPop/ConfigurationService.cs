@@ -35,7 +35,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.DisplayC
         /// A new task starts with empty settings, so validation reports the missing server name and
         /// virtual root until they are filled in.
         /// </summary>
-        public override void SetDefaultConfiguration(Common.Core.Workflow.Tasks.ConfigurationArgs args)
+        public override void SetDefaultConfiguration(Meldanix.Common.Core.Workflow.Tasks.ConfigurationArgs args)
         {
             args.Configuration.Xml = ConfigurationService.DEFAULT_XML;
         }

@@ -4,7 +4,6 @@ using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Externalization.Migration;
 using Meldanix.Common.Core.Repository.Assemblies;
 using Meldanix.Common.Core.Workflow;
-using Meldanix.Common.Core.Workflow.Assemblies;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
 using Meldanix.Core.Workflow.Tasks.Configuration.Rendering;

@@ -11,7 +11,6 @@ using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Repository.Assemblies;
 using Meldanix.Common.Core.Serializer;
 using Meldanix.Common.Core.Workflow;
-using Meldanix.Common.Core.Workflow.Assemblies;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
 using Meldanix.Core.Workflow.Tasks.Configuration.Rendering;

@@ -98,7 +98,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.ExportTo
       {
         if ( _fieldType == FieldType.Keyword )
         {
-          Common.Core.Configuration.ItemID itemId = Meldanix.Configuration.Repository.Utility.GetPropertyAsItemID( RepositoryItemType.KeywordType, _value );
+          Meldanix.Common.Core.Configuration.ItemID itemId = Meldanix.Configuration.Repository.Utility.GetPropertyAsItemID( RepositoryItemType.KeywordType, _value );
           if ( _repository.TryGetRepositoryItem( itemId, out var keywordType ) )
           {
             return keywordType.Name;
@@ -106,7 +106,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.ExportTo
         }
         else if ( _fieldType == FieldType.KeywordGroup )
         {
-          Common.Core.Configuration.ItemID itemId = Meldanix.Configuration.Repository.Utility.GetPropertyAsItemID( RepositoryItemType.KeywordTypeGroup, _value );
+          Meldanix.Common.Core.Configuration.ItemID itemId = Meldanix.Configuration.Repository.Utility.GetPropertyAsItemID( RepositoryItemType.KeywordTypeGroup, _value );
           if ( _repository.TryGetRepositoryItem( itemId, out var keywordGroupType ) )
           {
             return keywordGroupType.Name;
@@ -123,7 +123,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.ExportTo
     /// <summary>
     /// Gets the value as an item id for comparison purposes (this allows us to keep track if the value changes)
     /// </summary>
-    public Common.Core.Configuration.ItemID ValueAsItemId
+    public Meldanix.Common.Core.Configuration.ItemID ValueAsItemId
     {
       // Properties and constants have no item ID, so null is returned for them.
       get

@@ -38,19 +38,19 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.ImportDo
 		/// </summary>
 		public override long HelpTopicID => 1052;
 
-		protected override Common.Core.Workflow.Tasks.ITaskTypeConfigurationService2 GetConfigurationService()
+		protected override Meldanix.Common.Core.Workflow.Tasks.ITaskTypeConfigurationService2 GetConfigurationService()
 		{
 			return new ConfigurationService(this.Module, this);
 		}
-		protected override Common.Core.Workflow.Tasks.ITaskTypeValidationService GetValidationService()
+		protected override Meldanix.Common.Core.Workflow.Tasks.ITaskTypeValidationService GetValidationService()
 		{
 			return new ValidationService(this.Module);
 		}
-		protected override Common.Core.Workflow.Tasks.ITaskTypeConfigurationReportService GetConfigurationReportService()
+		protected override Meldanix.Common.Core.Workflow.Tasks.ITaskTypeConfigurationReportService GetConfigurationReportService()
 		{
 			return new Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.ImportDocument.ConfigurationReportService(this.Module, this);
 		}
-		protected override Common.Core.Workflow.Tasks.ITaskTypeDependencyService GetDependencyService()
+		protected override Meldanix.Common.Core.Workflow.Tasks.ITaskTypeDependencyService GetDependencyService()
 		{
 			return new DependencyService(Module);
 		}
@@ -67,13 +67,13 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.ImportDo
 		}
 		public override bool SupportsPropertyBags => true;
 
-		public override void SetDefaultConfiguration(Common.Core.Workflow.Tasks.ConfigurationArgs args)
+		public override void SetDefaultConfiguration(Meldanix.Common.Core.Workflow.Tasks.ConfigurationArgs args)
 		{
 			// Both IDs are stored explicitly as None rather than left out, so the key exists from
 			// the start. The ContainsKey check in ValidateAsync therefore passes even though no
 			// document type has been picked.
 			args.Configuration.Set(TaskConfiguration.DefaultDocumentTypeIDKey, Meldanix.Common.Core.Configuration.ItemID.None);
-			args.Configuration.Set(TaskConfiguration.NewKeywordTypeIDKey, Common.Core.Configuration.ItemID.None);
+			args.Configuration.Set(TaskConfiguration.NewKeywordTypeIDKey, Meldanix.Common.Core.Configuration.ItemID.None);
 
 			// This replaces any earlier flags with just this one bit, so every other import option
 			// starts off.
@@ -88,7 +88,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.ImportDo
 			}
 		}
 
-		public override IEnumerable<Common.Core.Workflow.Tasks.ITaskTypeConfigurationPage> GetPages(Common.Core.Workflow.Tasks.ConfigurationArgs args)
+		public override IEnumerable<Meldanix.Common.Core.Workflow.Tasks.ITaskTypeConfigurationPage> GetPages(Meldanix.Common.Core.Workflow.Tasks.ConfigurationArgs args)
 		{
 			foreach (var page in base.GetPages(args))
 			{
@@ -115,9 +115,9 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.ImportDo
 		}
 
 		#region GetSettingsItemsAsync
-		public override async Task<IEnumerable<Common.Core.Repository.ConfigReport.ConfigReportSetting>> GetSettingItemsAsync(Common.Core.Workflow.Tasks.ConfigurationArgs args)
+		public override async Task<IEnumerable<Meldanix.Common.Core.Repository.ConfigReport.ConfigReportSetting>> GetSettingItemsAsync(Meldanix.Common.Core.Workflow.Tasks.ConfigurationArgs args)
 		{
-			var results = new List<Common.Core.Repository.ConfigReport.ConfigReportSetting>();
+			var results = new List<Meldanix.Common.Core.Repository.ConfigReport.ConfigReportSetting>();
 
 			// When the flags key is missing, flags stays 0 and every flag reads as clear in the
 			// report.
@@ -290,7 +290,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.ImportDo
 			long mappingType = 0;
 			if (args.Configuration.TryGetValue(TaskConfiguration.MappingTypeKey, out mappingType))
 			{
-				var mappingTypeRepositoryItemType = (Common.Core.Repository.RepositoryItemType)mappingType;
+				var mappingTypeRepositoryItemType = (Meldanix.Common.Core.Repository.RepositoryItemType)mappingType;
 				workviewSection.Items.Add(new Configuration.Repository.ConfigReport.ConfigReportSettingNameValuePair(
 					Strings.GetString("STR_RC_WV_OUTLOOKCONSTRAINTMAPPINGTYPE"),
 					mappingTypeRepositoryItemType.ToString()));
@@ -365,9 +365,9 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.ImportDo
 		{
 		}
 
-		public override Task<Common.Core.Workflow.Tasks.IValidationResult> ValidateAsync(Common.Core.Repository.ValidationArgs args, CancellationToken cancellation)
+		public override Task<Meldanix.Common.Core.Workflow.Tasks.IValidationResult> ValidateAsync(Meldanix.Common.Core.Repository.ValidationArgs args, CancellationToken cancellation)
 		{
-			var result = this.Create<Common.Core.Workflow.Tasks.IValidationResult>();
+			var result = this.Create<Meldanix.Common.Core.Workflow.Tasks.IValidationResult>();
 
 			// Only the presence of the key is checked, not whether it holds ItemID.None.
 			if (!args.Configuration.ContainsKey(TaskConfiguration.DefaultDocumentTypeIDKey))
@@ -384,7 +384,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.ImportDo
 			if (FlagUtility.IsFlagSet(flags, DatabaseFlags.ActionFlags.IMPORT_INHERIT_KEYWORDS) &&
 				FlagUtility.IsFlagSet(flags, DatabaseFlags.ActionFlags.IMPORT_INHERIT_WF_KEYWORDS))
 			{
-				if (!args.Configuration.TryGetValue(TaskConfiguration.InheritSelectedKeywordTypesKey, out Common.Core.Configuration.ItemID[] selectedKeywordTypes) || selectedKeywordTypes.Length == 0)
+				if (!args.Configuration.TryGetValue(TaskConfiguration.InheritSelectedKeywordTypesKey, out Meldanix.Common.Core.Configuration.ItemID[] selectedKeywordTypes) || selectedKeywordTypes.Length == 0)
 				{
 					result.AddIssue(new ValidationIssues.NoKeywordTypesSelectedIssue(TaskConfiguration.InheritSelectedKeywordTypesKey));
 				}
@@ -407,34 +407,34 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.ImportDo
 
 			// Check setting for attach criterion if Workview Outlook plus is turned on for this action
 			// Either Doctype Association or Attribute Keytype Map is needed, depending on the criterion type
-			var criterionType = (Common.Core.Repository.RepositoryItemType)(-1);
+			var criterionType = (Meldanix.Common.Core.Repository.RepositoryItemType)(-1);
 			if (args.Configuration.ContainsKey(TaskConfiguration.MappingTypeKey))
 			{
 				// Convert.ToInt64 is used because the stored value is not read back through a
 				// typed TryGetValue here, so it may be any numeric boxed type. A value that is not
 				// numeric throws instead of being skipped.
-				criterionType = (Common.Core.Repository.RepositoryItemType)Convert.ToInt64(args.Configuration[TaskConfiguration.MappingTypeKey]);
+				criterionType = (Meldanix.Common.Core.Repository.RepositoryItemType)Convert.ToInt64(args.Configuration[TaskConfiguration.MappingTypeKey]);
 			}
 
-			if (criterionType == Common.Core.Repository.RepositoryItemType.WorkViewDocTypeAssociation)
+			if (criterionType == Meldanix.Common.Core.Repository.RepositoryItemType.WorkViewDocTypeAssociation)
 			{
 				// Doctype association is needed since it is the mapping type
-				if (!args.Configuration.TryGetValue(TaskConfiguration.WVDocTypeAssociationIDKey, out Common.Core.Configuration.ItemID _))
+				if (!args.Configuration.TryGetValue(TaskConfiguration.WVDocTypeAssociationIDKey, out Meldanix.Common.Core.Configuration.ItemID _))
 				{
 					result.AddIssue(Configuration.Repository.ValidationCategories.TaskConfigurationIssue,
 						Strings.GetString("STR_OS_DTA_NOT_CONFIG"),
-						Common.Core.Repository.ValidationIssueSeverity.Error,
+						Meldanix.Common.Core.Repository.ValidationIssueSeverity.Error,
 						Workflow.Tasks.Actions.ImportDocument.TaskConfiguration.WVDocTypeAssociationIDKey);
 				}
 			}
-			else if (criterionType == Common.Core.Repository.RepositoryItemType.WorkViewAttributeKeytypeMap)
+			else if (criterionType == Meldanix.Common.Core.Repository.RepositoryItemType.WorkViewAttributeKeytypeMap)
 			{
 				// Attribute keytype map is needed since it is the mapping type
-				if (!args.Configuration.TryGetValue(TaskConfiguration.WVAttributeKeyTypeMapIDKey, out Common.Core.Configuration.ItemID _))
+				if (!args.Configuration.TryGetValue(TaskConfiguration.WVAttributeKeyTypeMapIDKey, out Meldanix.Common.Core.Configuration.ItemID _))
 				{
 					result.AddIssue(Configuration.Repository.ValidationCategories.TaskConfigurationIssue,
 						Strings.GetString("STR_OS_ATTRIBKEYTYPEMAP_NOT_CONFIG"),
-						Common.Core.Repository.ValidationIssueSeverity.Error,
+						Meldanix.Common.Core.Repository.ValidationIssueSeverity.Error,
 						Workflow.Tasks.Actions.ImportDocument.TaskConfiguration.WVAttributeKeyTypeMapIDKey);
 				}
 			}
@@ -451,7 +451,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.ImportDo
 				{
 					result.AddIssue(Configuration.Repository.ValidationCategories.TaskConfigurationIssue,
 						Strings.GetString("STR_OS_DOCATTRIB_NOT_CONFIG"),
-						Common.Core.Repository.ValidationIssueSeverity.Error,
+						Meldanix.Common.Core.Repository.ValidationIssueSeverity.Error,
 						Workflow.Tasks.Actions.ImportDocument.TaskConfiguration.DocumentAttributeAddressKey);
 				}
 			}
@@ -459,7 +459,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.ImportDo
 			return Task.FromResult(result);
 		}
 
-		public override Task<System.Collections.Generic.IEnumerable<SuspendedTaskType>> GetSuspendedTaskTypesImplAsync(Common.Core.Repository.ValidationArgs args, CancellationToken cancellation)
+		public override Task<System.Collections.Generic.IEnumerable<SuspendedTaskType>> GetSuspendedTaskTypesImplAsync(Meldanix.Common.Core.Repository.ValidationArgs args, CancellationToken cancellation)
 		{
 			var list = new System.Collections.Generic.List<SuspendedTaskType>();
 			list.Add(SuspendedTaskType.OnBaseThin);

@@ -17,7 +17,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.Incremen
         /// Derived from the action type enum, so it follows whatever WorkflowUtils maps that value
         /// to.
         /// </summary>
-        public static readonly System.Guid ActionTypeID = Common.Core.WorkflowUtils.GetActionTypeID(ActionType.IncrementDecrementKeyword);
+        public static readonly System.Guid ActionTypeID = Meldanix.Common.Core.WorkflowUtils.GetActionTypeID(ActionType.IncrementDecrementKeyword);
 
         public Service(ConfigurationModule module)
             : base(module, ActionTypeID, Meldanix.Localization.Strings.GetString("STR_RC_WFACTION_KEY_INCREMENT_DECREMENT_KEYWORD"), TaskType.Action)
@@ -30,25 +30,25 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.Incremen
         /// Related types are offered only if they support the same content types, documents and
         /// folders, as this action.
         /// </summary>
-        public override Common.Core.Workflow.Tasks.TaskTypeRelatedConfigurationInfo RelatedConfigurationInfo
-            => Common.Core.Workflow.Tasks.TaskTypeRelatedConfigurationInfo.Create(
+        public override Meldanix.Common.Core.Workflow.Tasks.TaskTypeRelatedConfigurationInfo RelatedConfigurationInfo
+            => Meldanix.Common.Core.Workflow.Tasks.TaskTypeRelatedConfigurationInfo.Create(
                 TaskTypeRelatedConfigurationInfoMode.RelatedTypesSupportingSameContentTypes,
                 SupportedWorkItemContentTypes);
 
-        protected override Common.Core.Workflow.Tasks.ITaskTypeConfigurationService2 GetConfigurationService() => new ConfigurationService(Module, this);
+        protected override Meldanix.Common.Core.Workflow.Tasks.ITaskTypeConfigurationService2 GetConfigurationService() => new ConfigurationService(Module, this);
 
         /// <summary>
         /// Lists the other single-keyword actions shown as alternatives to this one.
         /// </summary>
         protected override IEnumerable<System.Guid> GetRelatedTaskTypes()
         {
-            yield return Common.Core.WorkflowUtils.GetActionTypeID(ActionType.SetSingleKeywordValue);
-            yield return Common.Core.WorkflowUtils.GetActionTypeID(ActionType.NullKeyword);
-            yield return Common.Core.WorkflowUtils.GetActionTypeID(ActionType.EditKeyword);
+            yield return Meldanix.Common.Core.WorkflowUtils.GetActionTypeID(ActionType.SetSingleKeywordValue);
+            yield return Meldanix.Common.Core.WorkflowUtils.GetActionTypeID(ActionType.NullKeyword);
+            yield return Meldanix.Common.Core.WorkflowUtils.GetActionTypeID(ActionType.EditKeyword);
         }
 
-        protected override Common.Core.Workflow.Tasks.ITaskTypeValidationService GetValidationService() => new ValidationService(Module);
+        protected override Meldanix.Common.Core.Workflow.Tasks.ITaskTypeValidationService GetValidationService() => new ValidationService(Module);
 
-        protected override Common.Core.Workflow.Tasks.ITaskTypeConfigurationReportService GetConfigurationReportService() => new ConfigurationReportService(Module, this);
+        protected override Meldanix.Common.Core.Workflow.Tasks.ITaskTypeConfigurationReportService GetConfigurationReportService() => new ConfigurationReportService(Module, this);
     }
 }

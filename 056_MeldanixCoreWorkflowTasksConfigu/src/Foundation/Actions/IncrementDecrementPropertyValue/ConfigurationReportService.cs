@@ -20,7 +20,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.Incremen
         /// A missing value reports as its default: an empty property, increment checked, and an
         /// amount of 0.
         /// </summary>
-        public override IEnumerable<ConfigReportSetting> GetSettingItems(Common.Core.Workflow.Tasks.ConfigurationArgs args)
+        public override IEnumerable<ConfigReportSetting> GetSettingItems(Meldanix.Common.Core.Workflow.Tasks.ConfigurationArgs args)
         {
             args.Configuration.TryGetValue("SrcProperty", out string property);
 

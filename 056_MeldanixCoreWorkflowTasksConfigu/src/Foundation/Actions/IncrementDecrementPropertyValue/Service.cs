@@ -21,7 +21,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.Incremen
         /// Derived from the action type enum, so it follows whatever WorkflowUtils maps that value
         /// to.
         /// </summary>
-        public static readonly Guid ActionTypeID = Common.Core.WorkflowUtils.GetActionTypeID(ActionType.IncrementDecrementPropertyValue);
+        public static readonly Guid ActionTypeID = Meldanix.Common.Core.WorkflowUtils.GetActionTypeID(ActionType.IncrementDecrementPropertyValue);
 
         public Service(ConfigurationModule module)
             : base(module, ActionTypeID, Meldanix.Localization.Strings.GetString("STR_RC_WFACTION_PROP_INCREMENT_DECREMENT_PROP_VALUE"), TaskType.Action)
@@ -30,12 +30,12 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.Incremen
 
         public override long HelpTopicID => 1054L;
 
-        protected override Common.Core.Workflow.Tasks.ITaskTypeConfigurationService2 GetConfigurationService() => new ConfigurationService(Module, this);
+        protected override Meldanix.Common.Core.Workflow.Tasks.ITaskTypeConfigurationService2 GetConfigurationService() => new ConfigurationService(Module, this);
 
-        protected override Common.Core.Workflow.Tasks.ITaskTypeValidationService GetValidationService() => new ValidationService(Module);
+        protected override Meldanix.Common.Core.Workflow.Tasks.ITaskTypeValidationService GetValidationService() => new ValidationService(Module);
 
-        protected override Common.Core.Workflow.Tasks.ITaskTypeDependencyService GetDependencyService() => new DependencyService(Module);
+        protected override Meldanix.Common.Core.Workflow.Tasks.ITaskTypeDependencyService GetDependencyService() => new DependencyService(Module);
 
-        protected override Common.Core.Workflow.Tasks.ITaskTypeConfigurationReportService GetConfigurationReportService() => new ConfigurationReportService(Module, this);
+        protected override Meldanix.Common.Core.Workflow.Tasks.ITaskTypeConfigurationReportService GetConfigurationReportService() => new ConfigurationReportService(Module, this);
     }
 }

@@ -22,12 +22,12 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.ModifyKe
         /// Builds the report lines in a fixed order: keyword record type, search criteria, then
         /// modification settings.
         /// </summary>
-        public override async Task<IEnumerable<Meldanix.Common.Core.Repository.ConfigReport.ConfigReportSetting>> GetSettingItemsAsync(Common.Core.Workflow.Tasks.ConfigurationArgs args)
+        public override async Task<IEnumerable<Meldanix.Common.Core.Repository.ConfigReport.ConfigReportSetting>> GetSettingItemsAsync(Meldanix.Common.Core.Workflow.Tasks.ConfigurationArgs args)
         {
             TaskConfiguration config = new TaskConfiguration();
             // The typed configuration is needed for the search criteria and keyword value
             // settings; the record type ID is read from the raw configuration.
-            config.ConvertFromStudioTaskConfiguration(Common.Core.Workflow.TaskConfigurationSerializationContext.Instance, args.Configuration);
+            config.ConvertFromStudioTaskConfiguration(Meldanix.Common.Core.Workflow.TaskConfigurationSerializationContext.Instance, args.Configuration);
 
             List<Meldanix.Common.Core.Repository.ConfigReport.ConfigReportSetting> resultList = new List<Meldanix.Common.Core.Repository.ConfigReport.ConfigReportSetting>();
             var repository = (Config.Repository)args.Repository;
@@ -36,7 +36,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.ModifyKe
             Config.Items.KeywordRecordType krt = null;
             // A missing ID, or one that no longer resolves to an item, leaves krt null and the
             // report shows an empty value instead of failing.
-            if (args.Configuration.TryGetValue("SearchKeyRecordID", out Common.Core.Configuration.ItemID keyRecID))
+            if (args.Configuration.TryGetValue("SearchKeyRecordID", out Meldanix.Common.Core.Configuration.ItemID keyRecID))
             {
                 krt = await repository.TryGetRepositoryItemAsync<Config.Items.KeywordRecordType>(keyRecID);
             }

@@ -21,15 +21,15 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.ModifyKe
         /// Defaults to the first keyword record type flagged IsMIKG, by display name, so the choice
         /// stays stable across calls.
         /// </summary>
-        public override async Task SetDefaultConfigurationAsync(Common.Core.Workflow.Tasks.ConfigurationArgs args)
+        public override async Task SetDefaultConfigurationAsync(Meldanix.Common.Core.Workflow.Tasks.ConfigurationArgs args)
         {
             var repo = (Config.Repository)args.Repository;
-            var krts = await repo.GetAllItemsAsync<KeywordRecordType>(Common.Core.Repository.RepositoryItemType.KeywordRecordType);
+            var krts = await repo.GetAllItemsAsync<KeywordRecordType>(Meldanix.Common.Core.Repository.RepositoryItemType.KeywordRecordType);
             var krt = krts.Where(kg => kg.IsMIKG).OrderBy(kg => kg.DisplayName).FirstOrDefault();
 
             // With no matching type, ItemID.None is stored so the key is always present;
             // validation then reports the record type as not configured.
-            args.Configuration.Set("SearchKeyRecordID", (IItemID)krt?.ID ?? Common.Core.Configuration.ItemID.None);
+            args.Configuration.Set("SearchKeyRecordID", (IItemID)krt?.ID ?? Meldanix.Common.Core.Configuration.ItemID.None);
             // Search criteria start at zero.
             args.Configuration.Set("SearchCriteria", 0L);
         }

@@ -33,14 +33,14 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.ModifyKe
         /// This action also supplies an import/export service, so keyword types are carried across
         /// export and remapped on import.
         /// </summary>
-        protected override Common.Core.Workflow.Tasks.ITaskTypeConfigurationService2 GetConfigurationService() => new ConfigurationService(Module, this);
+        protected override Meldanix.Common.Core.Workflow.Tasks.ITaskTypeConfigurationService2 GetConfigurationService() => new ConfigurationService(Module, this);
 
-        protected override Common.Core.Workflow.Tasks.ITaskTypeValidationService GetValidationService() => new ValidationService(Module);
+        protected override Meldanix.Common.Core.Workflow.Tasks.ITaskTypeValidationService GetValidationService() => new ValidationService(Module);
 
-        protected override Common.Core.Workflow.Tasks.ITaskTypeDependencyService GetDependencyService() => new DependencyService(Module);
+        protected override Meldanix.Common.Core.Workflow.Tasks.ITaskTypeDependencyService GetDependencyService() => new DependencyService(Module);
 
-        protected override Common.Core.Workflow.Tasks.ITaskTypeConfigurationReportService GetConfigurationReportService() => new ConfigurationReportService(Module, this);
+        protected override Meldanix.Common.Core.Workflow.Tasks.ITaskTypeConfigurationReportService GetConfigurationReportService() => new ConfigurationReportService(Module, this);
 
-        protected override Common.Core.Workflow.Tasks.Services.ITaskTypeImportExportService GetImportExportService() => new ImportExportService(Module);
+        protected override Meldanix.Common.Core.Workflow.Tasks.Services.ITaskTypeImportExportService GetImportExportService() => new ImportExportService(Module);
     }
 }

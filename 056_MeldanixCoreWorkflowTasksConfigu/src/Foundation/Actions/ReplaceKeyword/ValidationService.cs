@@ -22,7 +22,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.ReplaceK
         {
         }
 
-        public override Task<IValidationResult> ValidateAsync(Common.Core.Repository.ValidationArgs args, System.Threading.CancellationToken cancellation)
+        public override Task<IValidationResult> ValidateAsync(Meldanix.Common.Core.Repository.ValidationArgs args, System.Threading.CancellationToken cancellation)
         {
             var validationResult = Create<Meldanix.Common.Core.Workflow.Tasks.IValidationResult>();
             // Only the presence of the key is checked here, not whether its ID resolves to a
@@ -48,7 +48,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.ReplaceK
                     {
                         args.Configuration.TryGetValue("KeywordValue", out string keywordValue);
                         if (string.IsNullOrWhiteSpace(keywordValue))
-                            validationResult.AddIssue(ValidationCategories.TaskConfigurationIssue, Strings.GetString("STR_RC_OLD_KEYWORD_VALUE_WAS_NOT_SPECIFIED"), Common.Core.Repository.ValidationIssueSeverity.Error, TaskConfiguration.KeywordValueConfigurationKey);
+                            validationResult.AddIssue(ValidationCategories.TaskConfigurationIssue, Strings.GetString("STR_RC_OLD_KEYWORD_VALUE_WAS_NOT_SPECIFIED"), Meldanix.Common.Core.Repository.ValidationIssueSeverity.Error, TaskConfiguration.KeywordValueConfigurationKey);
                     }
                 }
                 bool useSystemValue = false;
@@ -68,7 +68,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.ReplaceK
                 {
                     args.Configuration.TryGetValue("NewKeywordValue", out string newKeywordValue);
                     if (string.IsNullOrWhiteSpace(newKeywordValue))
-                        validationResult.AddIssue(ValidationCategories.TaskConfigurationIssue, Strings.GetString("STR_RC_NEW_KEYWORD_VALUE_WAS_NOT_CONFIGURED"), Common.Core.Repository.ValidationIssueSeverity.Error, TaskConfiguration.NewKeywordValueConfigurationKey);
+                        validationResult.AddIssue(ValidationCategories.TaskConfigurationIssue, Strings.GetString("STR_RC_NEW_KEYWORD_VALUE_WAS_NOT_CONFIGURED"), Meldanix.Common.Core.Repository.ValidationIssueSeverity.Error, TaskConfiguration.NewKeywordValueConfigurationKey);
                 }
             }
             // The checks are synchronous, so an already-completed task is returned.

@@ -7,7 +7,6 @@ using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;
 using Strings = Meldanix.Localization.Strings;
-using Meldanix.Core.Workflow.Common.Extensions;
 using Meldanix.Workflow.Tasks.Actions.SetKeywordFromPropertyValue;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.SetKeywordFromPropertyValue

@@ -38,6 +38,6 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.SetPrope
         protected override ITaskTypeValidationService GetValidationService() => new ValidationService(Module);
         protected override ITaskTypeDependencyService GetDependencyService() => new DependencyService(Module);
         protected override ITaskTypeConfigurationReportService GetConfigurationReportService() => new ConfigurationReportService(Module, this);
-        protected override Common.Core.Workflow.Tasks.Services.ITaskTypeImportExportService GetImportExportService() => new ImportExportService(Module);
+        protected override Meldanix.Common.Core.Workflow.Tasks.Services.ITaskTypeImportExportService GetImportExportService() => new ImportExportService(Module);
     }
 }

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Workflow;
-using Meldanix.Common.Core.Workflow.Services;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Configuration;
 using Meldanix.Configuration.Repository.Utilities;

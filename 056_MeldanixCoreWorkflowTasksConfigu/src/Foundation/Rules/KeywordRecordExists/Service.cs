@@ -1,6 +1,5 @@
 using Meldanix.Common.Core.Workflow;
 using Meldanix.Common.Core.Workflow.Tasks;
-using Meldanix.Common.Core.Workflow.Tasks.Search;
 using Meldanix.Configuration.Repository;
 using Meldanix.Configuration.Repository.ConfigReport;
 using Meldanix.Configuration.Repository.Items;
@@ -101,7 +100,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Rules.KeywordRec
         /// Reports a missing keyword record type, then validates the search criteria against the
         /// repository.
         /// </summary>
-        public override async System.Threading.Tasks.Task<Common.Core.Workflow.Tasks.IValidationResult> ValidateAsync(Common.Core.Repository.ValidationArgs args, System.Threading.CancellationToken cancellation)
+        public override async System.Threading.Tasks.Task<Meldanix.Common.Core.Workflow.Tasks.IValidationResult> ValidateAsync(Meldanix.Common.Core.Repository.ValidationArgs args, System.Threading.CancellationToken cancellation)
         {
             var taskConfig = new TaskConfiguration();
             // The typed configuration is built first so the search criteria and keyword value

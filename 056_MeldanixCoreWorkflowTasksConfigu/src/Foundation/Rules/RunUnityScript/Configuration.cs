@@ -2,7 +2,6 @@
 
 using System;
 using Meldanix.Common;
-using Meldanix.Common.Core.Workflow.Configuration;
 using Meldanix.Configuration;
 using Meldanix.Data;
 using Meldanix.Localization;

@@ -3,7 +3,6 @@
 using System;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Configuration;
-using Meldanix.Common.Core.Workflow.Configuration;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Configuration;
 using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;

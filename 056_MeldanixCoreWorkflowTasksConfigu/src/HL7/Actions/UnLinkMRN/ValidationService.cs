@@ -13,7 +13,6 @@ using System.Linq;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
-using Meldanix.Common.Core.Workflow.Services;
 using Meldanix.Localization;
 
 #nullable disable

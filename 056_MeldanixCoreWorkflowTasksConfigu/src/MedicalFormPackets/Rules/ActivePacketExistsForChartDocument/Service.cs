@@ -1,7 +1,6 @@
 namespace Meldanix.Core.Workflow.Tasks.Configuration.MedicalFormPackets.Rules.ActivePacketExistsForChartDocument
 {
     using System.Reflection;
-    using Meldanix.Common.Core.Workflow.Interfaces;
     using Meldanix.Common.Core.Workflow.Tasks;
     using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
     using Meldanix.Localization;

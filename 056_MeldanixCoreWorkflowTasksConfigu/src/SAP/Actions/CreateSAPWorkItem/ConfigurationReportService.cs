@@ -11,7 +11,6 @@ using Meldanix.Workflow.Tasks;
 using Meldanix.Localization;
 using Meldanix.Common;
 using System;
-using Meldanix.Common.Core.Workflow.Tasks.Constants.Parameter;
 using Meldanix.Common.Core.Workflow;
 using Meldanix.Configuration.Repository.ConfigReport;
 

@@ -10,12 +10,12 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.SMS.Actions.SendSmsNotifica
         /// <summary>
         /// The action is available only when the SMS server product is licensed.
         /// </summary>
-        public override bool IsLicensed(Common.Core.Repository.Services.ILicenseService licenseService)
+        public override bool IsLicensed(Meldanix.Common.Core.Repository.Services.ILicenseService licenseService)
         {
             return licenseService.IsProductLicensed(sdkProductType: ProductTypes.ProductTypes.SMS_SERVER);
         }
 
-        public override bool IsSessionLicensed(Meldanix.ISession session, Common.Core.Repository.Services.ILicenseService licenseService)
+        public override bool IsSessionLicensed(Meldanix.ISession session, Meldanix.Common.Core.Repository.Services.ILicenseService licenseService)
         {
             return licenseService.IsSessionLicensedForProduct(session, sdkProductType: ProductTypes.ProductTypes.SMS_SERVER);
         }

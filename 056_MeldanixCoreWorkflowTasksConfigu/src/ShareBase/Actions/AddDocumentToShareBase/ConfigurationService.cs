@@ -60,7 +60,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.ShareBase.Actions.AddDocume
         /// Drops the setting that is inactive for the path source, so only one of ShareBasePath and
         /// PathPropertyName is stored. Returns true if a key was removed.
         /// </summary>
-        public override bool OnPreDatabaseSaveConfiguration(Common.Core.Workflow.Tasks.PreDatabaseSaveConfigurationArgs args)
+        public override bool OnPreDatabaseSaveConfiguration(Meldanix.Common.Core.Workflow.Tasks.PreDatabaseSaveConfigurationArgs args)
         {
             bool wasEmptied = false;
 

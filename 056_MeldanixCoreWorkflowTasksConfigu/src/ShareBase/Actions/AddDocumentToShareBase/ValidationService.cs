@@ -45,7 +45,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.ShareBase.Actions.AddDocume
         /// <param name="args">The validation args.</param>
         /// <param name="cancellation">The cancellation.</param>
         /// <returns></returns>
-        public async override System.Threading.Tasks.Task<IValidationResult> ValidateAsync(Common.Core.Repository.ValidationArgs args, System.Threading.CancellationToken cancellation)
+        public async override System.Threading.Tasks.Task<IValidationResult> ValidateAsync(Meldanix.Common.Core.Repository.ValidationArgs args, System.Threading.CancellationToken cancellation)
         {
             IValidationResult result = Create<IValidationResult>();
 

@@ -38,7 +38,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.ShareBase.Actions.CreateSha
         /// <param name="mappings">The import mappings.</param>
         /// <param name="configuration">The configuration being imported.</param>
         /// <param name="updatedConfiguration">The configuration the new values will be stored in.</param>
-        public override void GetUpdatedConfiguration(string dataSourceName, IDictionary<Common.Core.Workflow.Tasks.Services.ImportId, long> mappings, ITaskConfiguration configuration, ITaskConfiguration updatedConfiguration)
+        public override void GetUpdatedConfiguration(string dataSourceName, IDictionary<Meldanix.Common.Core.Workflow.Tasks.Services.ImportId, long> mappings, ITaskConfiguration configuration, ITaskConfiguration updatedConfiguration)
         {
             // Only the modification keyword settings are remapped into updatedConfiguration; no
             // other setting of this action holds an imported ID.

@@ -1,7 +1,6 @@
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Repository.ConfigReport;
-using Meldanix.Common.Core.Workflow.Common.Enumerations;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Configuration.Repository.ConfigReport;
 using Meldanix.Configuration.Repository.Items;
@@ -9,7 +8,6 @@ using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
 using Meldanix.Localization;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;
-using IModule = Meldanix.Common.Core.Workflow.IModule;
 using Repository = Meldanix.Configuration.Repository.Repository;
 using Meldanix.ADCU;
 using Meldanix.Workflow.Configuration;

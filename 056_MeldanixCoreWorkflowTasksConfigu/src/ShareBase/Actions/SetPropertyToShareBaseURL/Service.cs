@@ -1,6 +1,5 @@
 using System;
 using Meldanix.Common.Core.Configuration;
-using Meldanix.Common.Core.Workflow.Common.Enumerations;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
 using Meldanix.Localization;

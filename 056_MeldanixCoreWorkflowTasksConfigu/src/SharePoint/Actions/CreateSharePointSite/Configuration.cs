@@ -1,6 +1,5 @@
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Workflow;
-using Meldanix.Common.Core.Workflow.Tasks.Configuration.WorkItemParameters;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Common;
 using Meldanix.Common.Core.Configuration.PropertyReferences;

@@ -5,7 +5,7 @@ using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
 using Meldanix.Core.Workflow.Tasks.Configuration.SignatureIntegrations.Rules.CheckAgreementStatus;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;
-using static Meldanix.Common.Core.Workflow.Tasks.TaskType;
+using static Meldanix.Core.Workflow.Tasks.Configuration.TaskType;
 using Strings = Meldanix.Localization.Strings;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.SignatureIntegrations.Rules.CheckAgreementStatus

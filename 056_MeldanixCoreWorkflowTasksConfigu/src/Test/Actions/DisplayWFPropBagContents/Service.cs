@@ -7,7 +7,7 @@ using Meldanix.Workflow.Tasks.Test.Actions.DisplayWFPropBagContents;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
-using static Meldanix.Common.Core.Workflow.Tasks.TaskType;
+using static Meldanix.Core.Workflow.Tasks.Configuration.TaskType;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Test.Actions.DisplayWFPropBagContents
 {

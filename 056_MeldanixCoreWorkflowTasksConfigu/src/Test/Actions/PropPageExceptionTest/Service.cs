@@ -1,7 +1,7 @@
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
 using Meldanix.Workflow;
-using static Meldanix.Common.Core.Workflow.Tasks.TaskType;
+using static Meldanix.Core.Workflow.Tasks.Configuration.TaskType;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Test.Actions.PropPageExceptionTest
 {

@@ -2,8 +2,8 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.WAM.Actions.CustomApprovalL
 {
     using Meldanix.Common.Core.Configuration;
     using Meldanix.Common.Core.Workflow;
-    using Common.Core.Repository.ConfigReport;
-    using Common.Core.Workflow.Tasks;
+    using Meldanix.Common.Core.Repository.ConfigReport;
+    using Meldanix.Common.Core.Workflow.Tasks;
     using Meldanix.Configuration.Repository.ConfigReport;
     using Meldanix.Workflow.Tasks;
     using Localization;

@@ -1,7 +1,7 @@
 namespace Meldanix.Core.Workflow.Tasks.Configuration.WAM.Actions.EscalateExpiredApprovals
 {
-    using Common.Core.Repository.ConfigReport;
-    using Common.Core.Workflow.Tasks;
+    using Meldanix.Common.Core.Repository.ConfigReport;
+    using Meldanix.Common.Core.Workflow.Tasks;
     using Meldanix.Configuration.Repository.ConfigReport;
     using Meldanix.Workflow.Tasks;
     using Localization;

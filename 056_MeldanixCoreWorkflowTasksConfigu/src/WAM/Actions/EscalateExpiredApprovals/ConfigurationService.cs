@@ -1,7 +1,7 @@
 namespace Meldanix.Core.Workflow.Tasks.Configuration.WAM.Actions.EscalateExpiredApprovals
 {
     using Meldanix.Common.Core.Configuration;
-    using Common.Core.Workflow.Tasks;
+    using Meldanix.Common.Core.Workflow.Tasks;
     using Meldanix.Workflow.Tasks;
     using Meldanix.Workflow.Tasks.WAM.Actions.EscalateExpiredApprovals;
 

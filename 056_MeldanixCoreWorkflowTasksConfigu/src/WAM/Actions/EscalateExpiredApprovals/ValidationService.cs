@@ -1,7 +1,7 @@
 namespace Meldanix.Core.Workflow.Tasks.Configuration.WAM.Actions.EscalateExpiredApprovals
 {
-    using Common.Core.Repository;
-    using Common.Core.Workflow.Tasks;
+    using Meldanix.Common.Core.Repository;
+    using Meldanix.Common.Core.Workflow.Tasks;
     using Meldanix.Configuration.Repository;
     using Meldanix.Common.Core.Configuration;
     using Meldanix.Core.Workflow.Tasks.Configuration.ValidationIssues;

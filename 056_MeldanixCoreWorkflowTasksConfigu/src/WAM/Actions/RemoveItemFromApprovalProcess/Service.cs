@@ -1,6 +1,6 @@
 namespace Meldanix.Core.Workflow.Tasks.Configuration.WAM.Actions.RemoveItemFromApprovalProcess
 {
-    using Common.Core.Workflow.Tasks;
+    using Meldanix.Common.Core.Workflow.Tasks;
     using Configuration.Attributes;
     using Meldanix.Workflow;
     using Meldanix.Workflow.Tasks;

@@ -1,7 +1,7 @@
 namespace Meldanix.Core.Workflow.Tasks.Configuration.WAM.Actions.RemoveItemFromApprovalProcess
 {
-    using Common.Core.Repository;
-    using Common.Core.Workflow.Tasks;
+    using Meldanix.Common.Core.Repository;
+    using Meldanix.Common.Core.Workflow.Tasks;
     using Meldanix.Common.Core.Configuration;
     using Meldanix.Common.Core.Workflow;
     using Meldanix.Core.Workflow.Tasks.Configuration.ValidationIssues;

@@ -4,7 +4,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.WAM.Actions.ReplaceApproval
     using Meldanix.Common.Core.Workflow;
     using Meldanix.Configuration.Repository;
     using Meldanix.Common.Core.Repository;
-    using Common.Core.Workflow.Tasks;
+    using Meldanix.Common.Core.Workflow.Tasks;
     using Meldanix.Core.Workflow.Tasks.Configuration.ValidationIssues;
     using Meldanix.Localization;
     using System.Threading;

@@ -1,5 +1,4 @@
 using Meldanix.Common.Core.Workflow.Tasks;
-using Meldanix.Common.Core.Workflow.Tasks.WorkView;
 using Meldanix.Workflow.Tasks;
 using System.Xml;
 using static Meldanix.Configuration.WorkView.SortInfo;

@@ -1,6 +1,5 @@
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Repository;
-using Meldanix.Common.Core.Workflow.Tasks.WorkView;
 using Meldanix.Configuration.Repository;
 using Meldanix.WorkView;
 using Meldanix.Workflow.Tasks;

@@ -41,26 +41,26 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Actions.SetFilterO
             }
         }
 
-        protected override Common.Core.Workflow.Tasks.ITaskTypeConfigurationService2 GetConfigurationService()
+        protected override Meldanix.Common.Core.Workflow.Tasks.ITaskTypeConfigurationService2 GetConfigurationService()
         {
             return new ConfigurationService(Module, this);
         }
 
-        protected override Common.Core.Workflow.Tasks.ITaskTypeValidationService GetValidationService()
+        protected override Meldanix.Common.Core.Workflow.Tasks.ITaskTypeValidationService GetValidationService()
         {
             return new ValidationService(Module);
         }
-        protected override Common.Core.Workflow.Tasks.Services.ITaskTypeImportExportXmlService GetImportExportXmlService()
+        protected override Meldanix.Common.Core.Workflow.Tasks.Services.ITaskTypeImportExportXmlService GetImportExportXmlService()
         {
             return new ImportExportXmlService(Module);
         }
 
-        protected override Common.Core.Workflow.Tasks.ITaskTypeLicenseService GetLicenseService()
+        protected override Meldanix.Common.Core.Workflow.Tasks.ITaskTypeLicenseService GetLicenseService()
         {
             return new LicenseService(Module);
         }
 
-        protected override Common.Core.Workflow.Tasks.ITaskTypeConfigurationReportService GetConfigurationReportService()
+        protected override Meldanix.Common.Core.Workflow.Tasks.ITaskTypeConfigurationReportService GetConfigurationReportService()
         {
             return new ConfigurationReportService(Module, this);
         }

@@ -1,6 +1,5 @@
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Workflow.Tasks;
-using Meldanix.Common.Core.Workflow.Tasks.WorkView;
 using System.Threading;
 using System.Threading.Tasks;
 

@@ -5,7 +5,6 @@ using Meldanix.Common.Core.Repository.ImportExport;
 using Meldanix.Common.Core.Utility;
 using Meldanix.Common.Core.Workflow;
 using Meldanix.Common.Core.Workflow.Tasks.Services;
-using Meldanix.Common.Core.Workflow.WorkView.ImportExport;
 using Meldanix.Common.Workflow;
 using Meldanix.Configuration.ADCU.Impex;
 using Meldanix.Configuration.ADCU.Workflow.Tasks.Configuration.WorkView.Actions.SetMultiplePropertyValues;

@@ -5,7 +5,6 @@ using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.ChangeControl.Engine;
 using Meldanix.Common.Core.Workflow.Tasks.Services;
-using Meldanix.Common.Core.Workflow.WorkView.ADCU;
 using Meldanix.Common.Workflow;
 using Meldanix.Configuration.Repository;
 using Meldanix.Configuration.Repository.Items;

@@ -1,7 +1,6 @@
 using Meldanix.Common;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Workflow.Tasks;
-using Meldanix.Common.Core.Workflow.Tasks.WorkView;
 using Meldanix.Configuration.Repository;
 using Meldanix.Localization;
 using System;

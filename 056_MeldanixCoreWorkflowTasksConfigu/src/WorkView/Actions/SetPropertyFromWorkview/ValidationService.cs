@@ -6,7 +6,6 @@ using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Repository.Security;
-using Meldanix.Common.Core.Workflow.Parameters.Parsers;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Configuration.Repository;
 using Meldanix.Configuration.Repository.Items;

@@ -50,7 +50,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Rules.CheckAttribu
             return new LicenseService(this.Module);
         }
 
-        protected override Common.Core.Workflow.Tasks.Services.ITaskTypeImportExportService GetImportExportService()
+        protected override Meldanix.Common.Core.Workflow.Tasks.Services.ITaskTypeImportExportService GetImportExportService()
         {
             return new ImportExportService(this.Module);
         }

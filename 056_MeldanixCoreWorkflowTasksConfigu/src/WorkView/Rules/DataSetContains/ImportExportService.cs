@@ -58,7 +58,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Rules.DataSetConta
 		/// </remarks>
 		public override void GetUpdatedConfiguration(
 			string dataSourceName,
-			IDictionary<Common.Core.Workflow.Tasks.Services.ImportId, long> mappings,
+			IDictionary<Meldanix.Common.Core.Workflow.Tasks.Services.ImportId, long> mappings,
 			ITaskConfiguration configuration,
 			ITaskConfiguration updatedConfiguration)
 		{

@@ -154,16 +154,16 @@ namespace Meldanix.Core.Workflow.Tasks.Foldering.Rules.CheckDocumentTrackingStat
     /// <summary>
     /// Get our KeywordTypes from the configuration.
     /// </summary>
-    private Common.Core.Keywords.KeywordTypeList getKeywordTypes(ITaskConfiguration configuration, Session session)
+    private Meldanix.Common.Core.Keywords.KeywordTypeList getKeywordTypes(ITaskConfiguration configuration, Session session)
     {
-      var keywordTypes = configuration["KeywordTypeIDs"] as Common.Core.Configuration.ItemID[];
+      var keywordTypes = configuration["KeywordTypeIDs"] as Meldanix.Common.Core.Configuration.ItemID[];
 
       if (keywordTypes == null)
       {
         throw new Meldanix.Workflow.Tasks.TaskTypeConfigurationException("Required property 'Selected Keywords' not set.");
       }
 
-      return new Common.Core.Keywords.KeywordTypeList(keywordTypes.Select(itemID => KeywordType.FromID(session.DataSourceName, itemID.DatabaseID)));
+      return new Meldanix.Common.Core.Keywords.KeywordTypeList(keywordTypes.Select(itemID => KeywordType.FromID(session.DataSourceName, itemID.DatabaseID)));
     }
 
     /// <summary>

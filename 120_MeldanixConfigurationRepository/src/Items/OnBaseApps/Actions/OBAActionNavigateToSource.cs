@@ -29,7 +29,6 @@ using Meldanix.Configuration.Repository.Items.OnBaseApps.Attributes;
 using Meldanix.Configuration.Repository.Items.Roles;
 using Meldanix.Configuration.Repository.Items.Flattening;
 using Meldanix.Common.Core.Workflow;
-using Meldanix.Common.Core.Workflow.Xml;
 
 using Meldanix.OnBaseApps;
 using Meldanix.OnBaseApps.Attributes;
@@ -82,7 +81,6 @@ using Meldanix.Configuration.Repository.Items.Helpers;
 using Meldanix.Configuration.Repository.Items.Helpers.Serializable;
 using Meldanix.Configuration.Repository.Items.Roles;
 using Meldanix.Common.Core.Workflow.Tasks;
-using Meldanix.Common.Core.Workflow.Xml;
 using Meldanix.Configuration.Repository.Items.OnBaseApps;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Repository.Client.V1;
