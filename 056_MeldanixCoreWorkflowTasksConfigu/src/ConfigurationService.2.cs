@@ -7,6 +7,7 @@ using Meldanix.Types;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks.Actions;
 using Meldanix.Workflow.Tasks.Actions.CopyKeywordToRelatedItems;
+using Meldanix.Workflow.Tasks;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.
     Foundation.Actions.CopyKeywordToRelatedDocument

@@ -159,7 +159,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration {
 			get => RelatedConfigurationInfo.Mode;
 		}
 
-		public MeldanixTaskService.SupportedWorkItemType[] SupportedRelatedWorkItemContentTypes {
+		public SupportedWorkItemType[] SupportedRelatedWorkItemContentTypes {
 			get => RelatedConfigurationInfo.SupportedRelatedContentTypes;
 		}
 
@@ -276,11 +276,11 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration {
 						// concrete types that SupportContentType can match exactly.
 						if (item != WorkItemType.Any && item != WorkItemType.All && item != WorkItemType.Unknown &&
 						    attr.ExceptWorkItemType != item) {
-							result.Add(MeldanixTaskService.SupportedWorkItemType.Create(item));
+							result.Add(SupportedWorkItemType.Create(item));
 						}
 					}
 				} else {
-					result.Add(MeldanixTaskService.SupportedWorkItemType.Create(attr.WorkItemType, attr.ContentClassID));
+					result.Add(SupportedWorkItemType.Create(attr.WorkItemType, attr.ContentClassID));
 				}
 			}
 

@@ -36,6 +36,7 @@ using System.Linq;
 using System.Threading;
 using TriggerInfo = Meldanix.Common.Core.Scheduler.Triggers.TriggerInfo;
 using LogLevel = Microsoft.Extensions.Logging.LogLevel;
+using Meldanix.Common.Core.Workflow;
 
 namespace Meldanix.Core.Scheduler
 {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using Meldanix.Data;
+using Meldanix.Workflow;
 
 namespace Meldanix.Common.Core.Workflow
 {

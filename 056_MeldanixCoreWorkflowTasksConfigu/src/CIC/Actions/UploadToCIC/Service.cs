@@ -6,6 +6,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.CIC.Actions.UploadToCIC
     using Meldanix.Common.Core.Workflow.Tasks;
     using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
     using Meldanix.Workflow.Tasks;
+    using Meldanix.Workflow;
 
     /// <summary>
     /// The configuration service is the task type service component for the task.

@@ -22,6 +22,7 @@ using Meldanix.Workflow.Configuration;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Common.Core.Workflow;
 using Meldanix.Configuration.Repository;
+using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.DocumentRetention.Actions.UpdateDocumentRetentionStatus
 {

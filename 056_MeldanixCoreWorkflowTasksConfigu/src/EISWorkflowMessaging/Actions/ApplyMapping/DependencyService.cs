@@ -4,6 +4,7 @@ using System.Collections.Generic;
 
 using Meldanix.Common;
 using Meldanix.Common.Core.Workflow.Tasks;
+using Meldanix.Workflow.Tasks;
 
 internal class DependencyService : DependencyServiceBase
 {

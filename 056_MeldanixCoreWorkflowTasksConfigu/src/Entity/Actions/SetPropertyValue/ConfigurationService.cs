@@ -1,5 +1,6 @@
 using Meldanix.Core.Workflow.Tasks.Configuration.Entity.Common;
 using Meldanix.Workflow.Tasks;
+using Meldanix.Common.Core.Workflow.Tasks;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Entity.Actions.SetPropertyValue
 {

@@ -7,6 +7,7 @@ using Meldanix.Localization;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Meldanix.Common.Core.Repository;
+using Meldanix.Workflow.Tasks;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Epic.Actions.LaunchLinkDocumentActivities
 {

@@ -9,6 +9,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.CreatePD
     using Meldanix.Configuration.Repository.ConfigReport;
     using Meldanix.Localization;
     using Meldanix.Workflow.Tasks.Actions.CreatePdfTiffFile;
+    using Meldanix.Workflow.Tasks;
 
     /// <summary>
     /// Builds the configuration report rows from the flags, in the order they appear in the dialog.

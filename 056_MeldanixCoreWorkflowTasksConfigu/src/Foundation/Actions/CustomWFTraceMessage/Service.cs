@@ -17,6 +17,7 @@ using Meldanix.Localization;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Actions;
 using Meldanix.Workflow.Tasks.Actions.CustomWFTraceMessage;
+using Meldanix.Workflow;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.CustomWFTraceMessage
 {

@@ -4,6 +4,7 @@ using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
 using Meldanix.Localization;
 using Meldanix.Workflow.Tasks.Actions.DeleteAllChildWorkItems;
+using Meldanix.Workflow;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.DeleteAllChildWorkItems
 {

@@ -19,6 +19,7 @@ using Meldanix.Localization;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Actions;
 using Meldanix.Workflow.Tasks.Actions.DeleteAllKeywordsOfCertainType;
+using Meldanix.Workflow;
 
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.DeleteAllKeywordsOfCertainType

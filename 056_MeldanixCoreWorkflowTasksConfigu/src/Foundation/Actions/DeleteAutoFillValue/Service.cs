@@ -11,6 +11,7 @@ using Meldanix.Localization;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Actions;
 using Meldanix.Workflow.Tasks.Actions.DeleteAutoFillValue;
+using Meldanix.Workflow;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.DeleteAutoFillValue
 {

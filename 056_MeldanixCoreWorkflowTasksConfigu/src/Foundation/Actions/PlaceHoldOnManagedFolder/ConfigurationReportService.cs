@@ -6,6 +6,7 @@ using Meldanix.Configuration.Repository.ConfigReport;
 using Meldanix.Configuration.Repository.Items;
 using Meldanix.Localization;
 using Meldanix.Workflow.Tasks;
+using Meldanix.Common.Core.Workflow.Tasks;
 
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.PlaceHoldOnManagedFolder

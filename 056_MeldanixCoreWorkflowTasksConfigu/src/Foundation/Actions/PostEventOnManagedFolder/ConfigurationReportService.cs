@@ -9,6 +9,7 @@ using Meldanix.Localization;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Actions.PostEventOnManagedFolder;
+using Meldanix.Common.Core.Workflow.Tasks;
 
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.PostEventOnManagedFolder

@@ -1,6 +1,7 @@
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Workflow;
 using Meldanix.Common.Core.Workflow.Tasks;
+using Meldanix.Workflow.Tasks;
 
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.PostEventOnManagedFolder

@@ -12,6 +12,7 @@ using Meldanix.Configuration.Repository;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Workflow;
+using Meldanix.Workflow;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.SetEntryToQueueDateEqualToAutoFillValue
 {

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Actions.StoreRelatedDocumentCountInProperty;
+using Meldanix.Workflow.Tasks;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.StoreRelatedDocumentCountInProperty
 {

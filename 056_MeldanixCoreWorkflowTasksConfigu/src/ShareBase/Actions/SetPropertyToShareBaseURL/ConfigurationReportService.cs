@@ -17,6 +17,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using ConfigurationValidationException = Meldanix.ADCU.ConfigurationValidationException;
 using SessionRepository = Meldanix.Configuration.Repository.Repository;
+using Meldanix.Workflow.Tasks;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.ShareBase.Actions.SetPropertyToShareBaseURL
 {

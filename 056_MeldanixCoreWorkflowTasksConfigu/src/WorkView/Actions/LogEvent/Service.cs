@@ -7,6 +7,7 @@ using Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Actions.LogEvent;
 using Meldanix.Localization;
 using Meldanix.Types.Workflow;
 using Meldanix.Workflow.Tasks;
+using Meldanix.Workflow;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Actions.LogEvent {
 	[SupportsWorkItemContentType(WorkItemType.Any)]

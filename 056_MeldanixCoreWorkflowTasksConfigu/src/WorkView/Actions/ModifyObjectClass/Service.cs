@@ -3,6 +3,7 @@ using Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Actions.ModifyObjectCl
 using Meldanix.Localization;
 using Meldanix.Types.Workflow;
 using Meldanix.Workflow.Tasks;
+using Meldanix.Workflow;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Actions.ModifyObjectClass {
     [SupportsWorkItemContentType(WorkItemType.Any)]

@@ -7,6 +7,7 @@ using Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Actions.SendNotificati
 using Meldanix.Localization;
 using Meldanix.Types.Workflow;
 using Meldanix.Workflow.Tasks;
+using Meldanix.Workflow;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Actions.SendNotification {
 

@@ -3,6 +3,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Rules.CheckObjectC
 	using Meldanix.Common.Core.Workflow.Tasks;
 	using Meldanix.Core.Workflow.Tasks;
 	using Meldanix.WorkView;
+	using Meldanix.Workflow.Tasks;
 
 	/// <summary>
 	/// Configuration service for WorkView rule "CheckObjectClass".

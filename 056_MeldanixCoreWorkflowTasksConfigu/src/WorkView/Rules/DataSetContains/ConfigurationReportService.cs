@@ -6,6 +6,7 @@ using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Repository.ConfigReport;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Localization;
+using Meldanix.Workflow.Tasks;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Rules.DataSetContains
 {

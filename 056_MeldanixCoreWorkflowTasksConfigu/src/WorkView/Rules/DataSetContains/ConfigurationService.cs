@@ -10,6 +10,7 @@ using Meldanix.WorkView;
 using System;
 using System.Collections.Generic;
 using System.Text;
+using Meldanix.Workflow.Tasks;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Rules.DataSetContains
 {

@@ -1,5 +1,6 @@
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Workflow.Tasks;
+using Meldanix.Workflow.Tasks;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Rules.WorkViewObjectExists
 {

@@ -39,6 +39,7 @@ using Meldanix.Workflow.Entity;
 using Meldanix.Workflow.WorkqueueSync;
 using Meldanix.Workflow.Internal;
 using Meldanix.Common.Core.Workflow.Enumerations;
+using Meldanix.Workflow.Core.TaskExecution.SuspendedTasks;
 
 namespace Meldanix.Core.Workflow.Tasks.EForms.Actions.CreateNewForm
 {

@@ -1,4 +1,4 @@
-namespace Meldanix.Common.Core.Workflow
+namespace Meldanix.Workflow
 {
     /// <summary>
     /// The configuration properties (name and value rows) of a workflow item: a queue, a
