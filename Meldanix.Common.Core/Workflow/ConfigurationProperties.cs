@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using Meldanix.Common.Core.Configuration;
+using Meldanix.Common.Core.Repository;
 using Meldanix.Data;
 using Meldanix.Workflow;
 
@@ -9,12 +11,14 @@ namespace Meldanix.Common.Core.Workflow
 {
     /// <summary>
     /// The configuration properties of a workflow item, read from its property rows (the
-    /// propertyname and propertyvalue columns of lcstateprops, lctransitionprops, tasklistprops and
-    /// the like). Names are compared without regard to case.
+    /// propertyname, propertyvalue and propertytype columns of lcstateprops, lctransitionprops,
+    /// tasklistprops, actionprops and the like). Names are compared without regard to case. An
+    /// item ID is stored as its database ID, with its item type in propertytype.
     /// </summary>
     public class ConfigurationProperties : IConfigurationProperties
     {
-        private readonly Dictionary<string, string> _properties = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+        private readonly Dictionary<string, KeyValuePair<string, long>> _properties =
+            new Dictionary<string, KeyValuePair<string, long>>(StringComparer.OrdinalIgnoreCase);
 
         /// <summary>Creates an empty property set.</summary>
         public ConfigurationProperties()
@@ -31,25 +35,27 @@ namespace Meldanix.Common.Core.Workflow
 
             foreach (DataObject row in rows)
             {
-                string name = ReadColumn(row, "propertyname");
+                string name = Convert.ToString(ReadColumn(row, "propertyname"), CultureInfo.InvariantCulture);
                 if (!String.IsNullOrEmpty(name))
                 {
-                    _properties[name.Trim()] = ReadColumn(row, "propertyvalue");
+                    string value = Convert.ToString(ReadColumn(row, "propertyvalue"), CultureInfo.InvariantCulture);
+                    object type = ReadColumn(row, "propertytype");
+                    _properties[name.Trim()] = new KeyValuePair<string, long>(value, type == null ? 0L : Convert.ToInt64(type, CultureInfo.InvariantCulture));
                 }
             }
         }
 
-        public bool ContainsProperty(string name)
+        public bool Contains(string name)
         {
             return name != null && _properties.ContainsKey(name);
         }
 
         public long GetPropertyAsLong(string name, long defaultValue = 0)
         {
-            string value;
+            KeyValuePair<string, long> property;
             long result;
-            if (name != null && _properties.TryGetValue(name, out value) &&
-                Int64.TryParse(value, NumberStyles.Integer, CultureInfo.InvariantCulture, out result))
+            if (name != null && _properties.TryGetValue(name, out property) &&
+                Int64.TryParse(property.Key, NumberStyles.Integer, CultureInfo.InvariantCulture, out result))
             {
                 return result;
             }
@@ -58,26 +64,37 @@ namespace Meldanix.Common.Core.Workflow
 
         public string GetPropertyAsString(string name, string defaultValue = null)
         {
-            string value;
-            if (name != null && _properties.TryGetValue(name, out value))
+            KeyValuePair<string, long> property;
+            if (name != null && _properties.TryGetValue(name, out property))
             {
-                return value;
+                return property.Key;
             }
             return defaultValue;
         }
 
-        /// <summary>Gets the properties whose names start with the prefix, by name.</summary>
+        public ItemID GetPropertyAsItemID(string name, ItemID defaultValue)
+        {
+            KeyValuePair<string, long> property;
+            long databaseID;
+            if (name != null && _properties.TryGetValue(name, out property) &&
+                Int64.TryParse(property.Key, NumberStyles.Integer, CultureInfo.InvariantCulture, out databaseID))
+            {
+                return new ItemID((RepositoryItemType)property.Value, databaseID);
+            }
+            return defaultValue;
+        }
+
+        /// <summary>Gets the values of the properties whose names start with the prefix, by name.</summary>
         public IDictionary<string, object> GetAllPropertiesNamedLike(string prefix)
         {
             return _properties.Where(o => o.Key.StartsWith(prefix ?? String.Empty, StringComparison.OrdinalIgnoreCase))
-                .ToDictionary(o => o.Key, o => (object)o.Value, StringComparer.OrdinalIgnoreCase);
+                .ToDictionary(o => o.Key, o => (object)o.Value.Key, StringComparer.OrdinalIgnoreCase);
         }
 
-        private static string ReadColumn(DataObject row, string column)
+        private static object ReadColumn(DataObject row, string column)
         {
             var property = row.GetType().GetProperty(column);
-            object value = property != null ? property.GetValue(row, null) : null;
-            return value == null ? null : Convert.ToString(value, CultureInfo.InvariantCulture);
+            return property != null ? property.GetValue(row, null) : null;
         }
     }
 }

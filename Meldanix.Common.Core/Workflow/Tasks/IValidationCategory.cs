@@ -13,6 +13,9 @@ namespace Meldanix.Common.Core.Workflow.Tasks
         /// <summary>Gets the name of the category.</summary>
         string Name { get; }
 
+        /// <summary>Gets the description of the category.</summary>
+        string Description { get; }
+
         /// <summary>Gets the severity an issue of this category has when none is given.</summary>
         ValidationIssueSeverity DefaultSeverity { get; }
     }

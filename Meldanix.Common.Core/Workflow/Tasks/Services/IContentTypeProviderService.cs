@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace Meldanix.Common.Core.Workflow.Tasks.Services
 {
     /// <summary>
@@ -5,5 +7,7 @@ namespace Meldanix.Common.Core.Workflow.Tasks.Services
     /// </summary>
     public interface IContentTypeProviderService
     {
+        /// <summary>Gets the content types.</summary>
+        IEnumerable<IContentType> ContentTypes { get; }
     }
 }
