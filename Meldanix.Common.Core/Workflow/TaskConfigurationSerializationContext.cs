@@ -10,9 +10,8 @@ namespace Meldanix.Common.Core.Workflow
 {
     /// <summary>
     /// The serialization context the configuration services use to convert a task's studio
-    /// configuration: it makes task configurations and item IDs, and merges the configurations
-    /// of several tasks into one (each value becoming an array with one element per task) or
-    /// splits one into several (element i of each array going to task i).
+    /// configuration: it makes task configurations and item IDs, and merges or splits
+    /// configurations as <see cref="TaskConfigurationUtils"/> does.
     /// </summary>
     public sealed class TaskConfigurationSerializationContext : ITaskConfigurationSerializationContext
     {
@@ -34,78 +33,12 @@ namespace Meldanix.Common.Core.Workflow
 
         public void MergeMultipleIntoSingle(IEnumerable<ITaskConfiguration> mergeConfigList, ITaskConfiguration mergeIntoConfig)
         {
-            List<ITaskConfiguration> configurations = mergeConfigList.ToList();
-            var names = configurations.SelectMany(o => o.Select(p => p.Key)).Distinct().ToList();
-            foreach (string name in names)
-            {
-                object[] values = configurations.Select(o => o.ContainsKey(name) ? o[name] : null).ToArray();
-                Type elementType = values.Where(o => o != null).Select(o => o.GetType()).FirstOrDefault();
-                if (elementType == null || elementType.IsArray)
-                {
-                    continue;
-                }
-                SetArray(mergeIntoConfig, name, elementType, values);
-            }
+            TaskConfigurationUtils.MergeMultipleIntoSingle(mergeConfigList, mergeIntoConfig);
         }
 
         public IEnumerable<ITaskConfiguration> SplitSingleIntoMultiple(ITaskConfiguration splitFromConfig, Func<ITaskConfiguration> fnCreateInitialTaskConfig)
         {
-            var arrays = splitFromConfig.Where(o => o.Value is Array).ToList();
-            int count = arrays.Count == 0 ? 1 : arrays.Max(o => ((Array)o.Value).Length);
-            var result = new List<ITaskConfiguration>();
-            for (int i = 0; i < count; i++)
-            {
-                ITaskConfiguration configuration = fnCreateInitialTaskConfig();
-                foreach (KeyValuePair<string, object> entry in splitFromConfig)
-                {
-                    if (entry.Value is Array array)
-                    {
-                        if (i < array.Length && array.GetValue(i) != null)
-                        {
-                            configuration[entry.Key] = array.GetValue(i);
-                        }
-                    }
-                    else
-                    {
-                        configuration[entry.Key] = entry.Value;
-                    }
-                }
-                result.Add(configuration);
-            }
-            return result;
-        }
-
-        private static void SetArray(ITaskConfiguration configuration, string name, Type elementType, object[] values)
-        {
-            if (elementType == typeof(bool))
-            {
-                configuration.Set(name, values.Select(o => o is bool b && b).ToArray());
-            }
-            else if (elementType == typeof(long))
-            {
-                configuration.Set(name, values.Select(o => o is long l ? l : 0L).ToArray());
-            }
-            else if (elementType == typeof(string))
-            {
-                configuration.Set(name, values.Select(o => o as string).ToArray());
-            }
-            else if (elementType == typeof(DateTime))
-            {
-                configuration.Set(name, values.Select(o => o is DateTime d ? d : default(DateTime)).ToArray());
-            }
-            else if (typeof(IItemID).IsAssignableFrom(elementType))
-            {
-                configuration.Set(name, values.Select(o => o as IItemID).ToArray());
-            }
-            else
-            {
-                Array array = Array.CreateInstance(elementType, values.Length);
-                for (int i = 0; i < values.Length; i++)
-                {
-                    array.SetValue(values[i], i);
-                }
-                configuration[name] = array;
-            }
+            return TaskConfigurationUtils.SplitSingleIntoMultiple(splitFromConfig, fnCreateInitialTaskConfig);
         }
 
         /// <summary>Makes the item IDs of a studio configuration.</summary>

@@ -27,7 +27,6 @@ namespace Meldanix.Common.Core.Workflow.Tasks
         private string _xml;
         private IRelatedTaskConfiguration _relatedConfiguration;
         private IFormField[] _formFieldsConfiguration;
-        private PropertyBagType _wfPropertyBagType;
         private bool _isReadOnly;
         private int _suspendCount;
         private bool _changedWhileSuspended;
@@ -131,10 +130,11 @@ namespace Meldanix.Common.Core.Workflow.Tasks
             }
         }
 
+        /// <summary>Gets or sets the property bag type, held under WFPropBagType.</summary>
         public PropertyBagType WFPropertyBagType
         {
-            get => _wfPropertyBagType;
-            set => _wfPropertyBagType = value;
+            get => WorkflowCommonUtils.GetWFPropertyBagType(this);
+            set => Set(WorkflowCommonUtils.WFPropBagTypeKey, (long)value);
         }
 
         /// <summary>Gets or sets a value indicating whether changes are refused.</summary>
