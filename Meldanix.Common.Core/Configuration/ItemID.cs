@@ -1,0 +1,79 @@
+using System;
+using System.Globalization;
+using Meldanix.Common.Core.Repository;
+
+namespace Meldanix.Common.Core.Configuration
+{
+    /// <summary>
+    /// Identifies one configuration item: its item type and its number in the database. Two IDs
+    /// are equal when both parts are equal. None, All and Any are markers with no item behind
+    /// them; their database numbers are negative, so a positive number is always a real item.
+    /// </summary>
+    [Serializable]
+    public sealed class ItemID : IEquatable<ItemID>
+    {
+        /// <summary>
+        /// No item selected.
+        /// </summary>
+        public static readonly ItemID None = new ItemID(RepositoryItemType.None, -1L);
+
+        /// <summary>
+        /// Every item of a kind.
+        /// </summary>
+        public static readonly ItemID All = new ItemID(RepositoryItemType.None, -2L);
+
+        /// <summary>
+        /// Whichever item applies.
+        /// </summary>
+        public static readonly ItemID Any = new ItemID(RepositoryItemType.None, -3L);
+
+        private readonly RepositoryItemType _type;
+        private readonly long _databaseID;
+
+        public ItemID(RepositoryItemType type, long databaseID)
+        {
+            _type = type;
+            _databaseID = databaseID;
+        }
+
+        public RepositoryItemType Type
+        {
+            get { return _type; }
+        }
+
+        public long DatabaseID
+        {
+            get { return _databaseID; }
+        }
+
+        public bool Equals(ItemID other)
+        {
+            return !ReferenceEquals(other, null) && _type == other._type && _databaseID == other._databaseID;
+        }
+
+        public override bool Equals(object obj)
+        {
+            return Equals(obj as ItemID);
+        }
+
+        public override int GetHashCode()
+        {
+            return ((int)_type * 397) ^ _databaseID.GetHashCode();
+        }
+
+        public static bool operator ==(ItemID left, ItemID right)
+        {
+            return ReferenceEquals(left, null) ? ReferenceEquals(right, null) : left.Equals(right);
+        }
+
+        public static bool operator !=(ItemID left, ItemID right)
+        {
+            return !(left == right);
+        }
+
+        public override string ToString()
+        {
+            return _type + ":" + _databaseID.ToString(CultureInfo.InvariantCulture);
+        }
+    }
+}

@@ -1,0 +1,35 @@
+namespace Meldanix.Common.Core.Repository.Items
+{
+    public enum RepositoryItemRelationshipType
+    {
+        Alert = 0,
+        CaptureProcess = 1,
+        Child = 2,
+        Child_Of = 3,
+        Children = 4,
+        DependentEntityTypes = 5,
+        DocTypeGroupToDocumentType = 6,
+        EIS_MessageTypes = 7,
+        EISMessageItemTypeMap_Child = 8,
+        EISMessageItemTypeMapping_Child = 9,
+        EISMessageItemTypeXPath_Child = 10,
+        EISMsgTypeMapping = 11,
+        FilterSource = 12,
+        HasDependentItem = 13,
+        HasPredecessorDependentItem = 14,
+        HasSuccessorDependentItem = 15,
+        HoldReason = 16,
+        IndexSequence = 17,
+        IntegrationDependency = 18,
+        IntegrationDependencyWithWorkflowArtifact = 19,
+        MobileAppComponent = 20,
+        Parent = 21,
+        ParentWithNoWorkflowArtifact = 22,
+        ParentWithWorkflowArtifact = 23,
+        PossiblyUsesItem = 24,
+        PossiblyUsingItem = 25,
+        ReadingGroupApproval = 26,
+        RelatedEntityTypes = 27,
+        Subview = 28,
+    }
+}
