@@ -10,7 +10,7 @@ namespace Meldanix.Common.Core.Configuration
     /// them; their database numbers are negative, so a positive number is always a real item.
     /// </summary>
     [Serializable]
-    public sealed class ItemID : IEquatable<ItemID>
+    public sealed class ItemID : IEquatable<ItemID>, IComparable<ItemID>
     {
         /// <summary>
         /// No item selected.
@@ -69,6 +69,20 @@ namespace Meldanix.Common.Core.Configuration
         public static bool operator !=(ItemID left, ItemID right)
         {
             return !(left == right);
+        }
+
+        /// <summary>
+        /// Orders by item type, then by database number; a null ID comes first.
+        /// </summary>
+        public int CompareTo(ItemID other)
+        {
+            if (ReferenceEquals(other, null))
+            {
+                return 1;
+            }
+
+            int result = _type.CompareTo(other._type);
+            return result != 0 ? result : _databaseID.CompareTo(other._databaseID);
         }
 
         public override string ToString()

@@ -1,9 +1,13 @@
 namespace Meldanix.Common.Core.Repository.Services
 {
     /// <summary>
-    /// Tells which products the connected system is licensed for.
+    /// Tells whether the connected system, or a given session, holds the licence for a product.
+    /// The repository answers it from the server's licence data.
     /// </summary>
     public interface ILicenseService
     {
+        bool IsProductLicensed(ProductType productType);
+
+        bool IsSessionLicensedForProduct(ISession session, ProductType productType);
     }
 }
