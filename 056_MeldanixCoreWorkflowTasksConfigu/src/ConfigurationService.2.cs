@@ -1,8 +1,6 @@
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Workflow.Tasks;
-using Meldanix.Configuration.Repository.Core.ReferencedRepositoryItems;
 using Meldanix.Configuration.Repository.Items;
-using Meldanix.Configuration.Repository.Items.Search;
 using Meldanix.Types;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks.Actions;

@@ -15,7 +15,7 @@ using Meldanix.Configuration.Repository.Items;
 using Meldanix.Configuration.Repository.Items.Helpers;
 using Meldanix.Configuration.Repository.Items.Interfaces;
 using Meldanix.Configuration.Repository.Items.Workflow;
-using Meldanix.Configuration.Repository.ServerMethods.SaveRepositoryResults;
+using static Meldanix.Configuration.Repository.ServerMethods.SaveRepositoryResults;
 using Meldanix.Data;
 using Meldanix.Types;
 

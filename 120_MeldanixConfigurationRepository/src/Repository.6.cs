@@ -15,12 +15,8 @@ using Meldanix.Types;
 using Meldanix.Core;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Data.Legacy;
-using Meldanix.Configuration.Repository.ItemValidators;
 using CallBackAction = System.Action;
 using CallBackActionAsync = System.Func<System.Threading.Tasks.Task>;
-using Meldanix.Common.Core.Repository.Items.Layout;
-using Meldanix.Configuration.Repository.Properties;
-using Meldanix.Common.Core.Repository.Streaming;
 using Meldanix.Common.Core.License;
 using Note = Meldanix.Types.Note;
 

@@ -10,7 +10,6 @@ using Meldanix.Common.Core.Logon;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Repository.Items;
 using Meldanix.Common.Core.Utility;
-using Meldanix.Configuration.Repository.Conversion;
 using Meldanix.Configuration.Repository.Items;
 using Meldanix.Configuration.Repository.Items.Helpers;
 using Meldanix.Configuration.Repository.Items.WorkView;

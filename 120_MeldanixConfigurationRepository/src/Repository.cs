@@ -1,20 +1,15 @@
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Configuration.Repository;
 using Meldanix.Common.Core.Repository;
-using Meldanix.Common.Core.Repository.Handlers;
 using Meldanix.Common.Core.Repository.Services;
 using Meldanix.Common.Core.Studio.Services;
-using Meldanix.Common.Core.Studio.Services.Handlers;
 using Meldanix.Common.Services.Handlers;
 using Meldanix.Configuration.Repository.Commands;
 using Meldanix.Configuration.Repository.Events;
 using Meldanix.Configuration.Repository.Items;
 using Meldanix.Configuration.Repository.Items.Helpers;
 using Meldanix.Configuration.Repository.Items.Interfaces;
-using Meldanix.Configuration.Repository.QueryInterfaces.DataTypes;
 using Meldanix.Configuration.Repository.ServerMethods;
-using Meldanix.Configuration.Repository.ServerMethods.Converters;
-using Meldanix.Configuration.Repository.ServerMethods.Legacy;
 using Meldanix.Core;
 using Meldanix.Core.Workflow.Common.Enumerations;
 using Meldanix.Logging.Abstractions;
@@ -41,8 +36,6 @@ using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using Meldanix.Common.Extensions;
-using Meldanix.Configuration.Repository.Events.Args;
-using Meldanix.Configuration.Repository.LegacyServerMethods;
 using Meldanix.OnBaseInterfaces;
 using Meldanix.Types.Extensions;
 using Meldanix.Unity;
@@ -50,7 +43,6 @@ using Meldanix.Unity.Configuration.WorkItemProperties;
 using Meldanix.Unity.DBDriver;
 using Meldanix.Workflow;
 using ErrorLogger = Meldanix.Core.ErrorLogger;
-using RepositoryCallbackInfo = Meldanix.Configuration.Repository.QueryInterfaces.RepositoryCallbackInfo;
 
 namespace Meldanix.Configuration.Repository
 {

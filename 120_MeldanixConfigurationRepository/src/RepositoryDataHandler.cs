@@ -1,7 +1,6 @@
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Repository.Items;
-using Meldanix.Configuration.Repository.Extensions;
 using Meldanix.Configuration.Repository.Items;
 using Meldanix.Configuration.Repository.Items.Helpers;
 using System;

@@ -9,6 +9,7 @@ using Meldanix.Common.Core.OnBaseStudio;
 using Meldanix.Common.Core.Repository;
 
 using Meldanix.Configuration.Repository.Items;
+using Meldanix.Common.Core.Configuration;
 
 namespace Meldanix.Configuration.Repository
 {

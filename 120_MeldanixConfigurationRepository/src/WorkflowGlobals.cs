@@ -11,7 +11,6 @@ using Meldanix.Services.Client;
 using Meldanix.Types;
 using Meldanix.Unity.Configuration;
 using Meldanix.Workflow;
-using DataType = Meldanix.Common.Core.Repository.DataType;
 using IRepository = Meldanix.Services.Client.IRepository;
 
 namespace Meldanix.Configuration.Repository

@@ -18,7 +18,6 @@ using Meldanix.Workflow;
 using Meldanix.Core.Canvas;
 using System.ServiceModel;
 using Meldanix.Common.Core.DocumentPackets.Model.Parameters;
-using Meldanix.Common.Core.Configuration.Model.Account;
 
 namespace Meldanix.Canvas.Services
 {

@@ -4,6 +4,7 @@ using Meldanix.Configuration.Repository;
 using Meldanix.Core.Configuration.Repository.Data;
 using System;
 using System.Threading;
+using Meldanix.Common.Core.Repository;
 
 namespace Meldanix.Core.Configuration.Repository.Items {
 	/// <summary>

@@ -10,7 +10,6 @@ using Meldanix.Common.Core;
 using Meldanix.Common.Core.Configuration.Repository;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Configuration.Repository;
-using Meldanix.Configuration.Repository.SoftwareBuilderRepository;
 using Meldanix.Data.Legacy;
 using FenteLor;
 

@@ -4,6 +4,7 @@ using Meldanix.Configuration.Repository;
 using Meldanix.Core.Configuration.Repository.Data;
 using Meldanix.Data;
 using FenteLor;
+using Meldanix.Common.Core.Repository;
 
 namespace Meldanix.Core.Configuration.Repository.Items
 {

@@ -1,7 +1,7 @@
 using System;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Configuration.Repository;
-using Meldanix.Configuration.Repository.Items.User;
+using static Meldanix.Configuration.Repository.Items.User;
 using Meldanix.Core.Configuration.Repository.Data;
 using Meldanix.Core.Configuration.Repository.Exceptions;
 using Meldanix.Data;

@@ -1,6 +1,5 @@
 using System;
 using Meldanix.Configuration.Repository;
-using Meldanix.Configuration.Repository.Serialization;
 using Meldanix.Core.Configuration.Repository.Data;
 using FenteLor;
 using Meldanix.Data;

@@ -15,7 +15,6 @@ using System.Web;
 using Meldanix.Authentication;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Configuration;
-using Meldanix.Common.Core.Configuration.ItemGenerators;
 using Meldanix.Common.Core.Configuration.Repository;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Scheduler.Enumerations;

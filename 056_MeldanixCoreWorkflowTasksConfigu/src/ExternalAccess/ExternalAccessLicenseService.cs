@@ -2,7 +2,6 @@ using Meldanix.Common.Core.Repository.Services;
 using Meldanix.Localization;
 using Meldanix.Configuration.Repository;
 using Meldanix.Workflow.Tasks;
-using Meldanix.Common.Core.Repository.Validation;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.ExternalAccess
 {

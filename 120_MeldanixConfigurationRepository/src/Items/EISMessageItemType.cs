@@ -4,7 +4,6 @@ using Meldanix.Configuration.Repository.Items.Interfaces;
 using Meldanix.Configuration.Repository.Items.Helpers;
 using Meldanix.Common.Core.OnBaseStudio;
 using Meldanix.Common.Core.Repository;
-using Meldanix.Common.Core.Repository.Customizations;
 using Meldanix.Common.Core.Repository.Items;
 using Meldanix.Localization;
 using FenteLor;

@@ -1,5 +1,4 @@
 using Meldanix.Configuration.Repository.Commands;
-using Meldanix.Configuration.Repository.Commands.Helpers;
 using Meldanix.Configuration.Repository.Items.Helpers;
 using Meldanix.Configuration.Repository.Items.Interfaces;
 using FenteLor;
@@ -7,7 +6,6 @@ using Meldanix.Common;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.OnBaseStudio;
 using Meldanix.Common.Core.Repository;
-using Meldanix.Common.Core.Repository.Events;
 using Meldanix.Common.Core.Repository.Items;
 using System;
 using System.ComponentModel;

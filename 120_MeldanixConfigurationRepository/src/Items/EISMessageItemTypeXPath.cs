@@ -6,7 +6,6 @@ using Meldanix.Common;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.OnBaseStudio;
 using Meldanix.Common.Core.Repository;
-using Meldanix.Common.Core.Repository.Events;
 using Meldanix.Common.Core.Repository.Items;
 using System;
 using System.ComponentModel;

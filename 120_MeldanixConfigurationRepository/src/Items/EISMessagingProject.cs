@@ -9,7 +9,6 @@ using Meldanix.Common.Core.Repository.Items;
 using Meldanix.Configuration.Repository.Events;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Configuration.Repository.Commands.EISMessaging;
-using Meldanix.Configuration.Repository.Commands.MessageTypes;
 using Meldanix.Configuration.Repository.Items.Helpers;
 using Meldanix.Localization;
 using FenteLor;

@@ -24,8 +24,6 @@ using Meldanix.Configuration.Repository.Commands.EISMessaging;
 using Meldanix.Configuration.Repository.Events;
 using Meldanix.Configuration.Repository.Items.Helpers;
 using Meldanix.Configuration.Repository.Items.Interfaces;
-using Meldanix.Configuration.Repository.Queries;
-using Meldanix.Configuration.Repository.Services;
 using Meldanix.Localization;
 using FenteLor;
 using Meldanix.Types;

@@ -23,7 +23,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Threading;
 using FenteLor;
-using Meldanix.Configuration.Repository.Commands.EISAdmin;
 using Meldanix.Localization;
 
 namespace Meldanix.Configuration.Repository.Items

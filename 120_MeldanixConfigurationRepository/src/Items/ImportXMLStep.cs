@@ -3,7 +3,6 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows.Input;
 using Meldanix.Common;
-using Meldanix.Configuration.Repository.Common;
 
 namespace Meldanix.Configuration.Repository.Items
 {

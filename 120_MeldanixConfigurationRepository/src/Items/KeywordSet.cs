@@ -13,13 +13,9 @@ using Meldanix.Common.FlowControl;
 using System.Threading;
 using System.Collections;
 using Meldanix.Common.Core.Workflow;
-using Meldanix.Common.Core.Configuration.Settings;
-using Meldanix.Common.Core.Repository.AOFactory;
 using Meldanix.Localization;
 using System.Reflection;
 using Meldanix.Common.ObjectPriority;
-using Meldanix.Common.Core.Repository.Security.AccessControl;
-using Meldanix.Common.Core.Repository.Security.AccessControl.EvaluationContext.Types;
 
 using static Meldanix.Common.Guard;
 using static Meldanix.Configuration.Repository.Items.Helpers.PropertyHelper;

@@ -8,12 +8,8 @@ using Meldanix.Common;
 using Meldanix.Common.Core.OnBaseStudio;
 using Meldanix.Common.FlowControl;
 using Meldanix.Common.Core.Workflow;
-using Meldanix.Common.Core.Configuration.Settings;
-using Meldanix.Common.Core.Repository.AOFactory;
 using Meldanix.Localization;
 using Meldanix.Common.ObjectPriority;
-using Meldanix.Common.Core.Repository.Security.AccessControl;
-using Meldanix.Common.Core.Repository.Security.AccessControl.EvaluationContext.Types;
 
 using static Meldanix.Common.Guard;
 using static Meldanix.Configuration.Repository.Items.Helpers.PropertyHelper;

@@ -12,7 +12,6 @@ using FenteLor;
 using System.Threading.Tasks;
 using System.ComponentModel;
 using static Meldanix.Configuration.Repository.Items.Helpers.PropertyHelper;
-using Meldanix.Common.Core.Configuration.Helpers;
 using System.Linq.Expressions;
 using System.Threading;
 

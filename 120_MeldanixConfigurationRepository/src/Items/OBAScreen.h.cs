@@ -1,6 +1,5 @@
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Configuration.Repository.Items.Interfaces;
-using Meldanix.Configuration.Repository.Items.Validate;
 using Meldanix.Localization;
 using Meldanix.OnBaseApps;
 using System;

@@ -15,6 +15,7 @@ using System.Linq;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
+using Meldanix.Common.Core.Repository.Items;
 namespace Meldanix.Configuration.Repository.Items
 {
 

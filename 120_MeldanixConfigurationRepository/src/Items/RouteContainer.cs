@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using Meldanix.Common.Core;
-using Meldanix.Common.Core.Repository.Items.Concrete.Scanning;
 using Meldanix.Common.Core.Routing;
 
 namespace Meldanix.Configuration.Repository.Items

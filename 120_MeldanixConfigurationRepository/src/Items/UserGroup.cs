@@ -1,7 +1,6 @@
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Repository.Items;
-using Meldanix.Common.Core.Repository.Relationships;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using FenteLor;

@@ -20,8 +20,6 @@ using Meldanix.Configuration.Repository.ConfigReport;
 using Meldanix.Configuration.Repository.Items.Helpers;
 using Meldanix.Configuration.Repository.Items.Interfaces;
 using Meldanix.Configuration.Repository.Items.Workflow;
-using Meldanix.Configuration.Repository.ItemValidation;
-using Meldanix.Configuration.Repository.Serialization.Actions;
 using Meldanix.Configuration.Util;
 using Meldanix.ProcessManager.ApiTasks;
 using Meldanix.Common;

@@ -12,7 +12,6 @@ using Meldanix.Common.Core.Repository.Items;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Configuration.Repository.Commands.WFApprovals;
 using Meldanix.Configuration.Repository.Diff;
-using Meldanix.Configuration.Repository.Items.Attributes;
 using Meldanix.Configuration.Repository.Items.Helpers;
 using Meldanix.Configuration.Repository.Items.Interfaces;
 using Meldanix.Configuration.Repository.Interfaces;

@@ -5,24 +5,17 @@ using System.ComponentModel;
 using System.Linq.Expressions;
 using System.Threading;
 using System.Threading.Tasks;
-
-using Meldanix.Configuration.Repository.Extensions;
 using Meldanix.Configuration.Repository.Items.Helpers;
 using Meldanix.Configuration.Repository.Items.Interfaces;
-using Meldanix.Configuration.Repository.Items.Properties;
 using FenteLor;
 using Meldanix.Types;
 
 using Meldanix.Workflow;
 using Meldanix.Workflow.LoadBalancer;
-using Meldanix.Configuration.Repository.Key_Classes;
-using Meldanix.Configuration.Repository.Queries;
 using Meldanix.Common.Core.Configuration; using RepositoryItemType = Meldanix.Common.Core.Repository.RepositoryItemType;
 
 using Meldanix.Logging;
 using Meldanix.Common.Core.Repository;
-using Meldanix.Common.Core.Repository.Legacy;
-using Meldanix.Common.Core.Repository.CancellationToken;
 using Meldanix.Common.Core.Repository.Items;
 
 namespace Meldanix.Configuration.Repository.Items

@@ -11,8 +11,6 @@ using Meldanix.Configuration.Repository.Enums;
 using Meldanix.Configuration.Repository.Events;
 using Meldanix.Configuration.Repository.Items.Helpers;
 using Meldanix.Configuration.Repository.Items.Interfaces;
-using Meldanix.Configuration.Repository.Queries;
-using Meldanix.Configuration.Repository.Utilities;
 using Meldanix.Configuration.Workflow;
 using Meldanix.Configuration.Workflow.Providers;
 using Meldanix.Data;
@@ -30,7 +28,6 @@ using System.Threading;
 using Meldanix.Common.Core.Workflow.Enumerations;
 using Meldanix.Configuration.OrgUnits;
 using Meldanix.Configuration.Repository.Interfaces;
-using Meldanix.Configuration.Repository.Utilities.Workflow;
 using Meldanix.Configuration.Utilities;
 using Meldanix.Unity.Data;
 

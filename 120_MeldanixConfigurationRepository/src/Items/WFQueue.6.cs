@@ -5,7 +5,6 @@ using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Repository.Items;
 using Meldanix.Configuration.Repository.Items.Interfaces;
 using Meldanix.Configuration.Repository.Interfaces;
-using Meldanix.Configuration.Repository.PropCollections;
 using FenteLor;
 using Meldanix.Workflow;
 using Meldanix.Workflow.LoadBalancer;

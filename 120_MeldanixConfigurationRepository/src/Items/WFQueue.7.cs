@@ -1,7 +1,6 @@
 using Meldanix.Common;
 using Meldanix.Core.Workflow.Common.Enumerations;
 using Meldanix.Configuration.Repository.ConfigReport;
-using Meldanix.Configuration.Repository.Internal;
 using Meldanix.Configuration.Repository.Items.Helpers;
 using Meldanix.Configuration.Repository.Items.Interfaces;
 using Meldanix.Identity.UserLookup;
@@ -16,19 +15,17 @@ using Meldanix.Workflow.Schema;
 using Meldanix.Workflow.SystemMaintenance.Configuration;
 using Meldanix.Workflow.SystemMaintenance.Configuration.ItemCleanup;
 using MRMQueueType = Meldanix.Configuration.Repository.MRMQueueType;
-using PortFolioType = Meldanix.Configuration.Repository.PortFolioType;
 using Meldanix.Common.Core.Repository.Items;
 using Microsoft.Extensions.Logging.Abstractions;
-using Meldanix.Configuration.Repository.Items.Query;
 using Meldanix.Common.Core.Configuration;
 using System.Threading.Tasks;
 using System.Threading;
 using System.Collections.Generic;
-using Meldanix.Configuration.Repository.Items.Model;
 using Meldanix.Logging;
 using System.Linq;
 using Meldanix.Configuration.Repository.Interfaces;
 using System.Diagnostics.CodeAnalysis;
+using Meldanix.Common.Core.Repository.ConfigReport;
 
 namespace Meldanix.Configuration.Repository.Items
 {

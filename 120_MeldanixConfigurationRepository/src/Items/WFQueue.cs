@@ -7,8 +7,6 @@ using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.OnBaseStudio;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Repository.Items;
-using Meldanix.Common.Core.Repository.Queries;
-using Meldanix.Configuration.Repository.Dependencies;
 using Meldanix.Configuration.Repository.Interfaces;
 using Meldanix.Configuration.Repository.Items.Helpers;
 using Meldanix.Configuration.Repository.Items.Interfaces;

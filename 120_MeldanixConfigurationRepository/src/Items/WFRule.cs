@@ -16,7 +16,6 @@ using Meldanix.Common.Core.Tasks;
 using Meldanix.Common.Core.Workflow;
 using Meldanix.Common.Core.Workflow.Enumerations;
 using Meldanix.Common.Core.Workflow.Tasks;
-using Meldanix.Configuration.Repository.Attributes;
 using Meldanix.Configuration.Repository.Commands.Workflow;
 using Meldanix.Configuration.Repository.Diff;
 using Meldanix.Configuration.Repository.ConfigReport;

@@ -12,7 +12,6 @@ using Meldanix.Configuration.Repository.Diff;
 using Meldanix.Configuration.Repository.Interfaces;
 using Meldanix.Configuration.Repository.Items.Helpers;
 using Meldanix.Configuration.Repository.Items.Interfaces;
-using Meldanix.Configuration.Repository.Upgrade;
 using Meldanix.Data;
 using Meldanix.Localization;
 using FenteLor;

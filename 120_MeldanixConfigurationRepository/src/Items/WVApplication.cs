@@ -20,7 +20,6 @@ using Meldanix.WorkView;
 using Meldanix.Logging;
 
 using Meldanix.Configuration.Repository.Commands.WorkView;
-using Meldanix.Configuration.Repository.Data;
 using Meldanix.Configuration.Repository.Events;
 using Meldanix.Configuration.Repository.Events.WorkView;
 using Meldanix.Configuration.Repository.Items.Helpers;
@@ -1106,8 +1105,8 @@ namespace Meldanix.Configuration.Repository.Items
         #region ISupportWorkViewEvents
 
         private static WorkViewSupportedEventType[] _supportedEvents = new WorkViewSupportedEventType[] {
-            new WorkViewSupportedEventType(Meldanix.WorkView.EventType.Create, Workflow.WorkflowEventSource.None, true, false),
-            new WorkViewSupportedEventType(Meldanix.WorkView.EventType.Delete, Workflow.WorkflowEventSource.None, true, false)
+            new WorkViewSupportedEventType(Meldanix.WorkView.EventType.Create, Meldanix.Workflow.WorkflowEventSource.None, true, false),
+            new WorkViewSupportedEventType(Meldanix.WorkView.EventType.Delete, Meldanix.Workflow.WorkflowEventSource.None, true, false)
         };
 
         public IEnumerable<WorkViewSupportedEventType> SupportedEventTypes { get { return _supportedEvents; } }
@@ -1134,11 +1133,11 @@ namespace Meldanix.Configuration.Repository.Items
             }
         }
 
-        public Workflow.WorkflowEventSource WorkflowEventSource
+        public Meldanix.Workflow.WorkflowEventSource WorkflowEventSource
         {
             get
             {
-                return Workflow.WorkflowEventSource.None;
+                return Meldanix.Workflow.WorkflowEventSource.None;
             }
         }
 

@@ -3,7 +3,6 @@ using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.OnBaseStudio;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Repository.Items;
-using Meldanix.Common.Core.Repository.Items.Helpers;
 using Meldanix.Configuration.Repository.Items.Helpers;
 using Meldanix.Data;
 using FenteLor;

@@ -1,5 +1,4 @@
 using Meldanix.Configuration.Repository.Commands.WorkView;
-using Meldanix.Configuration.Repository.Enums.WorkView;
 using Meldanix.Configuration.Repository.Events.WorkView;
 using Meldanix.Configuration.Repository.Items.Helpers;
 using Meldanix.Configuration.Repository.Items.Interfaces;

@@ -16,7 +16,6 @@ namespace Meldanix.Configuration.Repository.Items
     using Meldanix.Configuration.Repository.Commands.WorkView;
     using Meldanix.Configuration.Repository.Events;
     using Meldanix.Configuration.Repository.Events.WorkView;
-    using Meldanix.Configuration.Repository.ItemData;
     using Meldanix.Configuration.Repository.Items.Interfaces;
     using Meldanix.Configuration.Repository.Items.WorkView.Components;
     using Meldanix.EDM.Types;
@@ -27,10 +26,7 @@ namespace Meldanix.Configuration.Repository.Items
     using Meldanix.Unity;
     using Meldanix.Unity.DataStructures;
     using Meldanix.WorkView;
-    using AccessGroupAttribute = Meldanix.Configuration.Repository.Items.WorkView.Grouping.AccessGroupAttribute;
-    using ActionGroupAttribute = Meldanix.Configuration.Repository.Items.WorkView.Grouping.ActionGroupAttribute;
     using ActionIconSource = Meldanix.Unity.WorkView.ActionIconSource;
-    using ContextGroupAttribute = Meldanix.Configuration.Repository.Items.WorkView.Grouping.ContextGroupAttribute;
     using Db = Meldanix.Types.Database;
 
     public partial class WVClass :

@@ -17,7 +17,6 @@ using Meldanix.Configuration.Repository.Events.WorkView;
 using Meldanix.Configuration.Repository.Items.Helpers;
 using Meldanix.Configuration.Repository.Items.Interfaces;
 using Meldanix.Configuration.Repository.Items.WorkView.Components;
-using Meldanix.Configuration.Repository.Items.WorkView.Keywording;
 using Meldanix.Localization;
 using FenteLor;
 using Meldanix.WorkView;

@@ -2,7 +2,6 @@ using Meldanix.Common.Core;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.OnBaseStudio;
 using Meldanix.Common.Core.Repository;
-using Meldanix.Common.Core.Repository.Events;
 using Meldanix.Common.Core.Repository.Items;
 using Meldanix.Configuration.Repository.Events;
 using Meldanix.Configuration.Repository.Items.Helpers;

@@ -8,7 +8,6 @@ namespace Meldanix.Configuration.Repository.Items
     using Meldanix.Common;
     using Meldanix.Common.Core.Configuration;
     using Meldanix.Common.Core.Repository;
-    using Meldanix.Common.Core.Repository.Commands;
     using Meldanix.Common.Core.Repository.Items;
     using Meldanix.Common.OperationResult;
     using Meldanix.Configuration.Repository.Items.Helpers;

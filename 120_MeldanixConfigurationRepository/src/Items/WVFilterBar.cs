@@ -2,7 +2,6 @@ using Meldanix.Common;
 using Meldanix.Common.Core.OnBaseStudio;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Repository.Items;
-using Meldanix.Configuration.Repository.Database;
 using Meldanix.Configuration.Repository.Events;
 using Meldanix.Configuration.Repository.Items.Helpers;
 using Meldanix.Configuration.Repository.Items.Interfaces;

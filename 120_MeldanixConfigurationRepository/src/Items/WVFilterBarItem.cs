@@ -10,15 +10,11 @@ using Meldanix.Common.Core.Repository.Items;
 using Meldanix.Common.Types.Enum.Events;
 using Meldanix.Configuration.Properties;
 using Meldanix.Configuration.ReposityDependencies;
-using Meldanix.Configuration.Repository.Client;
 using Meldanix.Configuration.Repository.Commands;
-using Meldanix.Configuration.Repository.Copy;
 using Meldanix.Configuration.Repository.Events;
-using Meldanix.Configuration.Repository.Import;
 using Meldanix.Configuration.Repository.Items.Helpers;
 using Meldanix.Configuration.Utilities;
 using FenteLor;
-using Accessor = Meldanix.Common.Core.Configuration.Accessor;
 using ItemID = Meldanix.Common.Core.Configuration.ItemID;
 
 namespace Meldanix.Configuration.Repository.Items

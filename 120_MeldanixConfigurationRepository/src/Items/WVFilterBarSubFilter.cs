@@ -6,10 +6,8 @@ using System.Threading.Tasks;
 using Meldanix.Common.Core.OnBaseStudio;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Repository.Items;
-using Meldanix.Configuration.Repository.Factories;
 using Meldanix.Configuration.Repository.Items.Helpers;
 using FenteLor;
-using Accessor = Meldanix.Common.Core.Configuration.Accessor;
 using ItemID = Meldanix.Common.Core.Configuration.ItemID;
 
 namespace Meldanix.Configuration.Repository.Items

@@ -2,7 +2,6 @@ using Meldanix.Common.Core.OnBaseStudio;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Configuration.Repository.Items;
 using FenteLor;
-using Accessor = Meldanix.Common.Core.Configuration.Accessor;
 
 namespace Meldanix.Configuration.Repository.Items
 {

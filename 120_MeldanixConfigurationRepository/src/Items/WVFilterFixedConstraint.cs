@@ -4,7 +4,6 @@ using Meldanix.Common.Core.Repository;
 using Meldanix.Configuration.Repository.Items;
 using FenteLor;
 using Meldanix.WorkView;
-using Accessor = Meldanix.Common.Core.Configuration.Accessor;
 
 namespace Meldanix.Configuration.Repository.Items
 {

@@ -4,7 +4,6 @@ using Meldanix.Configuration.Repository.Events.WorkView;
 using Meldanix.Configuration.Repository.Items.Helpers;
 using Meldanix.Configuration.Repository.Items.Interfaces;
 using Meldanix.Configuration.Repository.Items.WorkView;
-using Meldanix.Configuration.Repository.WorkView;
 using Meldanix.Localization;
 using Meldanix.Common;
 using Meldanix.Common.ConfigurationShared.Repository;

@@ -5,7 +5,6 @@ namespace Meldanix.Configuration.Repository.Items
     using Meldanix.Common.Core.Configuration;
     using Meldanix.Common.Core.Repository;
     using Meldanix.Common.Core.Repository.Items;
-    using Meldanix.Configuration.Repository.Items.Event_Args;
     using Meldanix.Configuration.Repository.Items.Helpers;
     using Meldanix.Configuration.Repository.Items.Interfaces;
     using Meldanix.Configuration.Repository.Items.WorkView;
@@ -55,7 +54,7 @@ namespace Meldanix.Configuration.Repository.Items
         public WVMobileComponent Component { get; private set; }
 
         [Obsolete("You must use RepositoryItemFactory.CreateAsync to create this item", true)]
-        public WVMobileFloatingActionButton(Meldanix.Configuration.Repository.Items.Repository repository, RepositoryItemType itemType, RepositoryItemData itemData)
+        public WVMobileFloatingActionButton(Meldanix.Configuration.Repository.Repository repository, RepositoryItemType itemType, RepositoryItemData itemData)
             : base(repository, itemType, itemData, rmmobilefab.Columns.MOBILEFABID, rmmobilefab.Columns.FABTITLE, fnGetID, fnSetID, fnGetName, fnSetName)
         {
         }
@@ -361,7 +360,7 @@ namespace Meldanix.Configuration.Repository.Items
             return await WVOperation.FromIDAsync(Repository, OperationID, cancellation).ConfigureAwait(false);
         }
 
-        public static Task<WVMobileFloatingActionButton> FromIDAsync(Meldanix.Configuration.Repository.Items.Repository repository, ItemID id,
+        public static Task<WVMobileFloatingActionButton> FromIDAsync(Meldanix.Configuration.Repository.Repository repository, ItemID id,
         CancellationToken cancellation = default)
         {
             return repository.TryGetRepositoryItemAsync<WVMobileFloatingActionButton>(id, cancellation);
@@ -373,7 +372,7 @@ namespace Meldanix.Configuration.Repository.Items
         }
 
         public static async Task<WVMobileFloatingActionButton> CreateAsync(
-            Meldanix.Configuration.Repository.Items.Repository repository, WVMobileComponent parentComponent, string name, Func<WVMobileFloatingActionButton, Task<ItemID>> fnGetOpID, string displayName = "")
+            Meldanix.Configuration.Repository.Repository repository, WVMobileComponent parentComponent, string name, Func<WVMobileFloatingActionButton, Task<ItemID>> fnGetOpID, string displayName = "")
         {
             Guard.VerifyArgumentNotNull(repository);
             Guard.VerifyArgumentNotNull(parentComponent);

@@ -9,7 +9,6 @@ using Meldanix.Core.Configuration.Repository.Data;
 using Meldanix.Core.License;
 using Meldanix.Data.Legacy;
 using FenteLor;
-using Configuration = Meldanix.Common.Core.Repository.Configuration;
 
 namespace Meldanix.Core.Configuration.Repository.Items.EISGateway
 {

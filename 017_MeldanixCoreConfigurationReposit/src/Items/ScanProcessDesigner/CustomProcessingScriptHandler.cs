@@ -26,7 +26,7 @@ namespace Meldanix.Core.Configuration.Repository.Items.ScanProcessDesigner
     /// Each queue script becomes its own item holding only its unityscriptedoper row; an empty
     /// result gives an empty list.
     /// </summary>
-    public override RepositoryItemDataList Serialize(Meldanix.Configuration.Repository.Session session, RepositoryDataAccess dataAccess, SerializationContext context)
+    public override RepositoryItemDataList Serialize(Meldanix.Core.Session session, RepositoryDataAccess dataAccess, SerializationContext context)
     {
       var retList = new RepositoryItemDataList(this.ItemType);
 

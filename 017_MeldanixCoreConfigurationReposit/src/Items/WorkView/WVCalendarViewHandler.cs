@@ -8,6 +8,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
+using Meldanix.Common.Core.Configuration.Repository;
+using Meldanix.Common.Core.Repository;
 
 namespace Meldanix.Core.Configuration.Repository.Items.WorkView
 {

@@ -8,7 +8,6 @@ using Meldanix.Configuration.Repository.Commands;
 using Meldanix.Core.Configuration.Repository.Data;
 using Meldanix.Core.Configuration.Repository.Items.WorkView.WVDataBaseValidation;
 using Meldanix.Common;
-using Meldanix.Common.Core.Configuration.Repository.WorkView;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Data;
 using Meldanix.Data.DynamicQuery;
@@ -16,6 +15,7 @@ using Meldanix.Data.Legacy;
 using FenteLor;
 using Meldanix.Types;
 using Meldanix.WorkView;
+using Meldanix.Common.Core.Configuration.Repository;
 
 using IDataAccess = Meldanix.Core.Configuration.Repository.Data.WVRepositoryDataAccess;
 

@@ -20,6 +20,7 @@ using Meldanix.Core.Configuration.Repository.Items.WorkView.Helpers;
 using Meldanix.Core.Configuration.Repository.Items.WorkView.WVDataBaseValidation;
 using Meldanix.Common.Core.WorkView;
 using Meldanix.WorkView.Toolkit;
+using Meldanix.Common.Core.Configuration.Repository;
 
 namespace Meldanix.Core.Configuration.Repository.Items.WorkView
 {

@@ -24,6 +24,7 @@ using Meldanix.Unity;
 using Meldanix.WorkView;
 using Meldanix.WorkView.Connection;
 using Meldanix.WorkView.Providers;
+using Meldanix.Common.Core.Configuration.Repository;
 using DynamicQuery = Meldanix.Data.DynamicQuery.DynamicQuery;
 using static Meldanix.Common.Core.ServiceProvider;
 

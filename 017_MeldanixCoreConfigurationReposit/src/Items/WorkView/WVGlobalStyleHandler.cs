@@ -20,7 +20,7 @@ namespace Meldanix.Core.Configuration.Repository.Items.WorkView
         }
 
         public override RepositoryItemDataList Serialize(Meldanix.Core.Session session, RepositoryDataAccess dataAccess,
-                                                         Meldanix.Common.Core.Configuration.Repository.SerializationContext
+                                                         Meldanix.Core.Configuration.Repository.SerializationContext
                                                          context)
         {
             return SerializeAllRows<rmglobalstyles>(session, dataAccess, context);

@@ -5,7 +5,6 @@ using System.Threading;
 using Meldanix.Common.Core.Configuration.Repository;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Configuration.Repository;
-using Meldanix.Configuration.Repository.Data;
 using Meldanix.Core.Configuration.Repository.Data;
 using Meldanix.Data;
 using Meldanix.Data.DynamicQuery;

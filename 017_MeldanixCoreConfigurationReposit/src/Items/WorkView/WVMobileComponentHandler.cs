@@ -13,6 +13,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
+using Meldanix.Common.Core.Configuration.Repository;
 
 namespace Meldanix.Core.Configuration.Repository.Items.WorkView
 {

@@ -21,7 +21,7 @@ namespace Meldanix.Core.Configuration.Repository.Items.WorkView
         {
         }
 
-        public override Meldanix.Configuration.Repository.RepositoryItemDataList Serialize(Meldanix.Configuration.Repository.Session session, Meldanix.Core.Configuration.Repository.Data.RepositoryDataAccess dataAccess, SerializationContext context)
+        public override Meldanix.Configuration.Repository.RepositoryItemDataList Serialize(Meldanix.Core.Session session, Meldanix.Core.Configuration.Repository.Data.RepositoryDataAccess dataAccess, SerializationContext context)
         {
             var wvCtx = context.GetDataAccess<WVRepositoryDataAccess>();
             var rimdl = new Meldanix.Configuration.Repository.RepositoryItemDataList(ItemType);

@@ -1,3 +1,4 @@
+using Meldanix.Common.Core.Configuration.Repository;
 namespace Meldanix.Core.Configuration.Repository.Items.WorkView
 {
     using System;

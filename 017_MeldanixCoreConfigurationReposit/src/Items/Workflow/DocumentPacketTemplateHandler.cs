@@ -6,7 +6,6 @@ using Meldanix.Core.Configuration.Repository.Data;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using FenteLor;
-using Configuration = Meldanix.Common.Core.Repository.Configuration;
 
 namespace Meldanix.Core.Configuration.Repository.Items.Workflow
 {

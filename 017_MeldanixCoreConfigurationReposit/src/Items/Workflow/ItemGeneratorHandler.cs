@@ -9,7 +9,6 @@ using Meldanix.Core.Configuration.Repository.Exceptions;
 using Meldanix.Core.Configuration.Repository.ServerMethods;
 using Meldanix.Data.Legacy;
 using FenteLor;
-using Configuration = Meldanix.Common.Core.Repository.Configuration;
 using Meldanix;
 using Meldanix.Logging;
 using Microsoft.Extensions.Logging;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Threading;
 using Meldanix.Common.Core.Configuration.Repository;
 using Meldanix.Configuration.Repository;
-using Meldanix.Configuration.Repository.Data;
 using Meldanix.Core.Configuration.Repository.Data;
 using Meldanix.Core.Configuration.Repository.Exceptions;
 using Meldanix.Data.SaveStrategies;

@@ -1,5 +1,4 @@
 using Meldanix.Common.Core.Configuration;
-using Meldanix.Common.Core.Configuration.Items;
 using Meldanix.Common.Core.Configuration.Repository;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Configuration.Repository;
@@ -11,7 +10,6 @@ using Meldanix.Configuration.Repository.Items.WorkView.Components;
 
 using System.Linq;
 using System.Collections.Generic;
-using Meldanix.Common.Core.Configuration.Repository.Items;
 using System.Threading;
 using System.Threading.Tasks;
 

@@ -1,7 +1,5 @@
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Configuration.Repository;
-using Meldanix.Configuration.Repository.ClientData;
-using Meldanix.Configuration.Repository.Commands.Base;
 using Meldanix.Configuration.Repository.Items;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,7 +1,6 @@
 using System.Threading;
 using System.Threading.Tasks;
 using Meldanix.Common.Core.Configuration.Repository;
-using Meldanix.Configuration.Repository.Commands.Base;
 using Meldanix.Configuration.Repository.Items;
 
 namespace Meldanix.Configuration.Repository.Commands.Workflow

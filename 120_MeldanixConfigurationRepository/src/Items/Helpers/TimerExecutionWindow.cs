@@ -1,6 +1,5 @@
 using Meldanix.Common;
 using Meldanix.Common.Core.Repository;
-using Meldanix.Common.Core.Repository.Interfaces;
 using Meldanix.Localization;
 using Meldanix.Workflow;
 using System;

@@ -1,6 +1,5 @@
 using Meldanix.Common;
 using Meldanix.Common.Core.Repository;
-using Meldanix.Common.Core.Repository.Interfaces;
 using Meldanix.Configuration.Cloud;
 using Meldanix.Workflow;
 using System;

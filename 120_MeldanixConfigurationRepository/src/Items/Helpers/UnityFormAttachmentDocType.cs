@@ -1,7 +1,6 @@
 using Meldanix.Common;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Forms;
-using Meldanix.Configuration.Repository.Items.Forms;
 using FenteLor;
 using System;
 

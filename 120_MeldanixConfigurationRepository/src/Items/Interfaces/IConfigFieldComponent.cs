@@ -3,7 +3,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Repository;
-using Meldanix.Configuration.Repository.Items.Helpers.WVStyleDisplayer;
+using static Meldanix.Configuration.Repository.Items.Helpers.WVStyleDisplayer;
 using Meldanix.Common.Core.WorkView;
 using Meldanix.WorkView.Internal;
 

@@ -2,7 +2,7 @@ using System.ComponentModel;
 using System.Threading;
 using System.Threading.Tasks;
 using Meldanix.Common.Core.Configuration;
-using Meldanix.Configuration.Repository.Items.Helpers.WVStyleDisplayer;
+using static Meldanix.Configuration.Repository.Items.Helpers.WVStyleDisplayer;
 using Meldanix.WorkView;
 
 namespace Meldanix.Configuration.Repository.Items.Interfaces

@@ -1,5 +1,5 @@
 using System.ComponentModel;
-using Meldanix.Configuration.Repository.Items.Helpers.WVStyleDisplayer;
+using static Meldanix.Configuration.Repository.Items.Helpers.WVStyleDisplayer;
 using Meldanix.WorkView;
 
 namespace Meldanix.Configuration.Repository.Items.Interfaces

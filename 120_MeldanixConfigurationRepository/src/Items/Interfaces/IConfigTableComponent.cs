@@ -1,7 +1,7 @@
 using System.ComponentModel;
 using System.Threading;
 using System.Threading.Tasks;
-using Meldanix.Configuration.Repository.Items.Helpers.WVStyleDisplayer;
+using static Meldanix.Configuration.Repository.Items.Helpers.WVStyleDisplayer;
 using Meldanix.WorkView;
 
 namespace Meldanix.Configuration.Repository.Items.Interfaces

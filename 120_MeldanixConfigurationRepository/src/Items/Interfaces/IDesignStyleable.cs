@@ -1,7 +1,8 @@
 using System;
 using System.Collections.Generic;
 using Meldanix.Configuration.Repository.Events.WorkView;
-using Meldanix.Configuration.Repository.Items.Helpers.WVStyleDisplayer;
+using Meldanix.Configuration.Repository.Items.Helpers;
+using static Meldanix.Configuration.Repository.Items.Helpers.WVStyleDisplayer;
 
 namespace Meldanix.Configuration.Repository.Items.Interfaces
 {

@@ -22,6 +22,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using Meldanix.Common.Core.Repository.ConfigReport;
 
 namespace Meldanix.Configuration.Repository.Items.Workflow
 {

@@ -6,7 +6,6 @@ using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Scheduler;
 using Meldanix.Common.Core.Security;
 using Meldanix.Common.Core.Workflow;
-using Meldanix.Configuration.Repository.AppServer;
 using Meldanix.Configuration.Repository.Server;
 using Meldanix.Data;
 using Meldanix.Public;

@@ -5,7 +5,6 @@ using Meldanix.Common.Core.Reporting;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Repository.ConfigReport;
 using Meldanix.Common.Core.Repository.Services;
-using Meldanix.Common.Core.Repository.SmartRender;
 using Meldanix.Common.Core.Workflow;
 using Meldanix.Common.Core.Workflow.SmartRender;
 using Meldanix.Common.Core.Workflow.Tasks;

@@ -1,4 +1,3 @@
-using Meldanix.Common.Core.Repository.XmlSerialization;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Common.Repository.KeywordTypes;
 using Meldanix.Workflow.Configuration;

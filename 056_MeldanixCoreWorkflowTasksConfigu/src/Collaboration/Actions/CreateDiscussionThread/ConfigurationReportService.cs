@@ -4,7 +4,6 @@ using Meldanix.Workflow.Tasks;
 using System.Collections.Generic;
 
 using Meldanix.Common;
-using Meldanix.Common.Core.Repository.ObjectPrinter;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Configuration.Common.ObjectPrinter;
 using Meldanix.Localization;

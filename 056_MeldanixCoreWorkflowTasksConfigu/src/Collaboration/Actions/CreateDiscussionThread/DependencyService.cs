@@ -3,8 +3,6 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using Meldanix.Common.Core.Configuration;
-using Meldanix.Common.Core.Repository.OrQueries;
-using Meldanix.Common.Core.Repository.SearchQueries;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Common.Repository.KeywordTypes;
 using Meldanix.Common.Repository.SearchQueries;

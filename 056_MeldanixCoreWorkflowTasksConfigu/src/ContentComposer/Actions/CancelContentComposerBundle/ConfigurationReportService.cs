@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Repository.ConfigReport;
-using Meldanix.Common.Core.Repository.ObjectPrinter;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Common.Utility;
 using Meldanix.Configuration.Repository.ConfigReport;

@@ -1,5 +1,4 @@
 using Meldanix.Common.Core.Repository;
-using Meldanix.Common.Core.Repository.Licensing;
 using Meldanix.Common.Core.Repository.Services;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Core.Workflow.Tasks;

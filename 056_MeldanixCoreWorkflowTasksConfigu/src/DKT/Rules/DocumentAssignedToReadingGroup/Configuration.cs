@@ -1,5 +1,4 @@
 using Meldanix.Common.Core.Configuration;
-using Meldanix.Common.Core.Configuration.Expressions;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Configuration.Repository;
 using Meldanix.Core.Types;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Meldanix.Configuration.Repository.Essentials;
 using Meldanix.Common;
 using Meldanix.Core.Workflow.Tasks.Configuration.DigitalSignatures.Actions.SendToSecurePackage;
 using Meldanix.Workflow.Tasks;

@@ -1,6 +1,4 @@
 using Meldanix.Common.Core.Configuration;
-using Meldanix.Common.Core.Configuration.Mobile;
-using Meldanix.Common.Core.Configuration.Mobile.Serialization.Xml;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Configuration.Repository.Items;
 using Meldanix.Workflow;

@@ -1,5 +1,4 @@
 using Meldanix.Common;
-using Meldanix.Configuration.Repository.Resolvers;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Configuration;
 using Meldanix.Workflow.Tasks;

@@ -5,7 +5,6 @@ using Meldanix.Common.Core.Workflow.Configuration.Dependencies;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Configuration.Repository;
 using Meldanix.Workflow.Tasks;
-using Meldanix.Common.Core.Repository.ImportExport;
 using Meldanix.Core.Workflow.Tasks.Configuration.Email.Actions.CreateDocumentsFromAttachments;
 using Meldanix.Common.Core.Email.Mapping;
 

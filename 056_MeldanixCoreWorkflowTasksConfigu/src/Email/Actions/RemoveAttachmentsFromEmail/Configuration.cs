@@ -4,7 +4,6 @@ using Meldanix.Common.Core.Repository;
 using Meldanix.Workflow;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Common.Core.Workflow.Tasks.Version;
-using Meldanix.Common.Core.Repository.ImportExport;
 using Meldanix.Workflow.Tasks;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Email.Actions.RemoveAttachmentsFromEmail

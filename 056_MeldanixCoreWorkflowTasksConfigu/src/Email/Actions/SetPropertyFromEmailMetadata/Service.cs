@@ -3,7 +3,6 @@ using System.Text;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Repository.ConfigReport;
-using Meldanix.Common.Core.Repository.ImportExport;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Common.Core.Workflow.Tasks.RelatedItems;
 using Meldanix.Common.Core.Workflow.Tasks.Version;

@@ -4,7 +4,6 @@ using Meldanix.Common.Collections;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Serialization;
 using Meldanix.Common.Core.Workflow.Enumerations;
-using Meldanix.Common.Core.Configuration.Enumerations;
 using Meldanix.Core.Workflow.Common.Enumerations;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Configuration;

@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Repository.ConfigReport;
-using Meldanix.Common.Core.Repository.ReferenceTypes;
 using Meldanix.Common.Core.Repository.Services;
 using Meldanix.Common.Core.Workflow;
 using Meldanix.Common.Core.Workflow.Tasks;

@@ -6,7 +6,6 @@ using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Common.Core.Workflow.Tasks.ConfigUI;
 using Meldanix.Common.Core.Workflow.Tasks.ConfigUI.Definitions;
 using Meldanix.Common.Core.Workflow.Tasks.Models;
-using Meldanix.Configuration.Repository.ConfigUI;
 using Meldanix.Configuration.Repository.Items;
 using Meldanix.Workflow.API.Server;
 using Meldanix.Workflow.Tasks;

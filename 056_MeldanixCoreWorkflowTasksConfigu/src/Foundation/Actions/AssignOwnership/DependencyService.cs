@@ -1,4 +1,3 @@
-using Meldanix.Common.Core.Repository.Dependency;
 using Meldanix.Workflow.Tasks;
 using System.Collections.Generic;
 

@@ -1,4 +1,3 @@
-using Meldanix.Common.Core.Repository.Customizations;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
 using Meldanix.Workflow.Tasks;

@@ -2,7 +2,6 @@ using System;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Externalization.Migration;
-using Meldanix.Common.Core.Repository.Assemblies;
 using Meldanix.Common.Core.Workflow;
 using Meldanix.Common.Core.Workflow.Assemblies;
 using Meldanix.Common.Core.Workflow.Tasks;

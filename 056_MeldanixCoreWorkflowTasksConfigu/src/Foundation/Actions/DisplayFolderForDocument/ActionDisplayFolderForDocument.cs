@@ -8,7 +8,6 @@ using Meldanix.Common.Core;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Externalization.Migration;
 using Meldanix.Common.Core.Repository;
-using Meldanix.Common.Core.Repository.Assemblies;
 using Meldanix.Common.Core.Serializer;
 using Meldanix.Common.Core.Workflow;
 using Meldanix.Common.Core.Workflow.Assemblies;

@@ -1,12 +1,10 @@
 using System.Collections.Generic;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Repository;
-using Meldanix.Common.Core.Repository.Accessors;
 using Meldanix.Common.Core.Repository.ConfigReport;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Common.Core.Workflow.Tasks.Services;
 using Meldanix.Configuration.Repository.Exceptions;
-using Meldanix.Configuration.Repository.ExportImport;
 using Meldanix.Configuration.Repository.ConfigReport;
 using Meldanix.Workflow.Tasks.Actions.ExecuteProgram;
 using Meldanix.Localization;

@@ -1,11 +1,9 @@
 using System;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Repository;
-using Meldanix.Common.Core.Repository.Accessors;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Common.Core.Workflow.Tasks.Services;
 using Meldanix.Configuration.Repository.Exceptions;
-using Meldanix.Configuration.Repository.ExportImport;
 using Meldanix.ESignatureService.Common.Utility;
 using Meldanix.Workflow.Tasks.Actions.ExecuteProgram;
 using Meldanix.Configuration.Repository;

@@ -8,6 +8,7 @@ using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Actions.ReplaceKeyword;
 using System.Threading.Tasks;
+using Meldanix.Common.Core.Repository;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.ReplaceKeyword
 {

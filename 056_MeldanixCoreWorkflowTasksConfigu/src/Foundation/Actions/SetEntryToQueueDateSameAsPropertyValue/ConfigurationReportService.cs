@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using Meldanix.Common.Core.Repository.ConfigReport;
 using Meldanix.Common.Core.Workflow.Tasks;
-using Meldanix.Configuration.Repository.Actions;
 using Meldanix.Configuration.Repository.ConfigReport;
-using Meldanix.Configuration.Repository.Services;
 using Meldanix.Localization;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Actions.SetEntryToQueueDateSameAsPropertyValue;

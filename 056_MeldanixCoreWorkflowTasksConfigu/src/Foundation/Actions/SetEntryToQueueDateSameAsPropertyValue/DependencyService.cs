@@ -2,7 +2,6 @@ using System.Collections.Generic;
 
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Workflow.Tasks;
-using Meldanix.Configuration.Repository.Actions;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Actions.SetEntryToQueueDateSameAsPropertyValue;
 

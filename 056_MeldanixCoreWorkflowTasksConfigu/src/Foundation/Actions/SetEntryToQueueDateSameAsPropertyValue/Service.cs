@@ -1,8 +1,6 @@
 using System;
 using Meldanix.Common.Core.Security;
 using Meldanix.Common.Core.Workflow.Tasks;
-using Meldanix.Configuration.Repository.Actions;
-using Meldanix.Configuration.Repository.Services;
 using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
 using Meldanix.Localization;
 using Meldanix.Types;

@@ -3,8 +3,6 @@ using System.Threading.Tasks;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Workflow;
 using Meldanix.Common.Core.Workflow.Tasks;
-using Meldanix.Configuration.Repository.Actions;
-using Meldanix.Configuration.Repository.Services;
 using Meldanix.Core.Workflow.Tasks.Configuration.ValidationIssues;
 using Meldanix.Localization;
 using Meldanix.Workflow.Tasks;

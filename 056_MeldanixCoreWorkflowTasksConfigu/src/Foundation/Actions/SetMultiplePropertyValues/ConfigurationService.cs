@@ -1,6 +1,5 @@
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Configuration.Repository;
-using Meldanix.Configuration.Repository.Services.Actions;
 using Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.SetPropertyValue;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Actions.SetMultiplePropertyValues;

@@ -1,7 +1,6 @@
 using System;
 using Meldanix.Common;
 using Meldanix.Common.Core.Configuration;
-using Meldanix.Common.Core.Configuration.Content;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Configuration.Repository.Items;

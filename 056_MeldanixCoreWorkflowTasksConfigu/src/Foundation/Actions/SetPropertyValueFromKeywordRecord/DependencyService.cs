@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Meldanix.Common.Core.Configuration.Content;
 using Meldanix.Common.Core.Workflow;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Workflow.Tasks;

@@ -4,7 +4,6 @@ using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Workflow;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Configuration.Repository;
-using Meldanix.Configuration.Repository.Configuration;
 using Meldanix.Configuration.Repository.Items;
 using Meldanix.Security.Localization;
 using Meldanix.Settings;

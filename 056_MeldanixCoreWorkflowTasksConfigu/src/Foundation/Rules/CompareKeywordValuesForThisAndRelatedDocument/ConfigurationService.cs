@@ -1,4 +1,3 @@
-using Meldanix.Common.Core.Configuration.V2;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Core.Common.Handlers.V2;
 using Meldanix.ControlForms.Services;

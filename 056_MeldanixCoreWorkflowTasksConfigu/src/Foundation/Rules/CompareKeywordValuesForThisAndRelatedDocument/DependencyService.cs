@@ -4,7 +4,6 @@ using Meldanix.Common.Core.Workflow;
 using Meldanix.Common.Core.Workflow.Services;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Configuration;
-using Meldanix.Configuration.Repository.Utilities;
 using Meldanix.Core.Common.Handlers.V2;
 using Meldanix.Core.Workflow.Tasks.Attributes;
 using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;

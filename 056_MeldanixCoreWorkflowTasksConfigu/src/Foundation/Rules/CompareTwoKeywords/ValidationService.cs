@@ -5,7 +5,6 @@ using Meldanix.Common.Core.DataStore.DTO;
 using Meldanix.Common.Core.DataStore.Exceptions;
 using Meldanix.Common.Core.Workflow;
 using Meldanix.Common.Core.Repository;
-using Meldanix.Common.Core.Repository.V2;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Configuration.Repository.Items;
 using Meldanix.Core.Common.Handlers.V2;

@@ -1,8 +1,6 @@
 using System;
 using Meldanix.Common;
-using Meldanix.Common.Core.Configuration.V2;
 using Meldanix.Common.Core.Workflow.Tasks;
-using Meldanix.Configuration.Repository.Utilities;
 using Meldanix.Core.Common.Handlers.V2;
 using Meldanix.ControlForms.Services;
 using Meldanix.Workflow;

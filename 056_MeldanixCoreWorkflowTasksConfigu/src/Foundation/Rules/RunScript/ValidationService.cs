@@ -11,7 +11,6 @@ using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Configuration;
 using Meldanix.Configuration.Repository;
 using Meldanix.Configuration.Repository.Items;
-using Meldanix.Configuration.Repository.Workflow.Tasks;
 using Meldanix.Core.Workflow.Tasks.Configuration.ValidationIssues;
 using Meldanix.Localization;
 using Meldanix.Workflow.Tasks;

@@ -2,7 +2,6 @@
 
 using System.Collections.Generic;
 using Meldanix.Common.Core.Workflow.Tasks;
-using Meldanix.Configuration.Repository.Config.Analysis;
 using Meldanix.Workflow.Tasks;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Rules.RunUnityScript

@@ -9,7 +9,6 @@ using Meldanix.Common.Core.Workflow;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Configuration;
 using Meldanix.Configuration.Repository.Items;
-using Meldanix.Configuration.Repository.Workflow.Tasks;
 using Meldanix.Core.Workflow.Tasks.Configuration.ValidationIssues;
 using Meldanix.Workflow.Tasks;
 

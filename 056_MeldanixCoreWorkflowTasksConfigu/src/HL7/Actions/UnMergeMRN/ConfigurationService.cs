@@ -1,10 +1,8 @@
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Repository;
-using Meldanix.Common.Core.Repository.QueryModel;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Configuration.Repository;
 using Meldanix.Configuration.Repository.Items;
-using Meldanix.Configuration.Repository.QueryModel;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Core.Workflow.Tasks.Configuration.WorkView;
 

@@ -13,7 +13,6 @@ using Meldanix.Workflow.Definitions;
 using Meldanix.Common.Core.Workflow.Enumerations;
 using Meldanix.Configuration.Repository.Items;
 using Meldanix.Common.Core.Workflow.Services;
-using Meldanix.Configuration.Repository.QueryModel;
 using Meldanix.Localization;
 
 #nullable disable

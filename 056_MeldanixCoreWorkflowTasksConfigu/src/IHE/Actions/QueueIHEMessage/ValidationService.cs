@@ -4,7 +4,6 @@ using Meldanix.Common.Core.Workflow.Services;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Configuration.Repository;
 using Meldanix.Configuration.Repository.Items;
-using Meldanix.Configuration.Repository.QueryModel;
 using Meldanix.Core.Workflow.Tasks.Configuration.ValidationIssues;
 using System.Text;
 using System.Threading;

@@ -3,7 +3,6 @@ using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Configuration.Repository;
 using Meldanix.Configuration.Repository.Items;
-using Meldanix.Configuration.Repository.QueryModel;
 using Meldanix.Core.Workflow.Tasks.Configuration.ValidationIssues;
 using Meldanix.Localization;
 using Meldanix.Workflow;

@@ -1,8 +1,6 @@
 using Meldanix.Common;
 using Meldanix.Common.Core.Configuration;
-using Meldanix.Common.Core.Repository.Templates;
 using Meldanix.Configuration.Repository;
-using Meldanix.Configuration.Repository.CIView;
 using Meldanix.Configuration.Repository.Items;
 using Meldanix.Core.Workflow.Tasks.Configuration.Interfaces;
 using Meldanix.Core;

@@ -1,14 +1,11 @@
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Repository;
-using Meldanix.Common.Core.Repository.Validation;
 using Meldanix.Common.Core.Workflow.Definition;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Common.Core.Workflow.Tasks.Configuration.NativeWorkItemParameters;
 using Meldanix.Common.Core.Workflow.Tasks.Content;
 using Meldanix.Common.Core.Workflow.Tasks.Status;
-using Meldanix.Configuration.Repository.Configuration;
 using Meldanix.Configuration.Repository.Items;
-using Meldanix.Configuration.Repository.Validation;
 using Meldanix.Core.PageLayoutDesigner.Configuration.SystemPages;
 using Meldanix.Core.PageLayoutDesigner.Configuration.WorkItems.DataFormBuilder;
 using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;

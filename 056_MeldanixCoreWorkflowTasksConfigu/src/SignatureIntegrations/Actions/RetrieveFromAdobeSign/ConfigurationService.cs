@@ -1,12 +1,10 @@
 using Meldanix.Common;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Repository;
-using Meldanix.Common.Core.Repository.Validation;
 using Meldanix.Common.Core.Scripting;
 using Meldanix.Common.Core.Scripting.Ssjs;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Configuration.Repository.Items;
-using Meldanix.Configuration.Repository.Validation;
 using Meldanix.Core.PageLayoutDesigner.Configuration.GenericPages;
 using Meldanix.Core.Workflow.Tasks.Configuration.Documents.Actions.CreateDocument;
 using Meldanix.Core.Workflow.Tasks.Configuration.Documents.Actions.CreateDocumentStep2;

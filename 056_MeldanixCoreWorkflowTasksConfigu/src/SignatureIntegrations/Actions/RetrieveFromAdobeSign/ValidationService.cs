@@ -4,7 +4,6 @@ using Meldanix.Common.Core.Workflow;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Common.Core.Workflow.Tasks.Services;
 using Meldanix.Configuration.Repository.Items;
-using Meldanix.Configuration.Repository.Validation;
 using Meldanix.Core.Workflow.Tasks.Configuration;
 using Meldanix.Core.Workflow.Tasks.Configuration.ModuleService.ActionRegistry;
 using Meldanix.Core.Workflow.Tasks.Configuration.Services.EISWorkflowMessage;

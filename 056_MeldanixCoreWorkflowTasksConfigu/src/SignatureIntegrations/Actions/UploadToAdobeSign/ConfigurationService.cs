@@ -3,7 +3,6 @@ using Meldanix.Workflow.Tasks;
 using Meldanix.Configuration.Repository.Items;
 using Meldanix.Workflow;
 using Meldanix.Core.Workflow.Tasks.Configuration.Documents.Actions.CloneDocument;
-using Meldanix.Configuration.Repository.Validation;
 using Meldanix.Common.Core.Repository;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.SignatureIntegrations.Actions.UploadToAdobeSign

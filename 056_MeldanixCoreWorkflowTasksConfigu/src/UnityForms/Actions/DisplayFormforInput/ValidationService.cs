@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Configuration.Repository;
-using Meldanix.Configuration.Repository.Types;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;
 

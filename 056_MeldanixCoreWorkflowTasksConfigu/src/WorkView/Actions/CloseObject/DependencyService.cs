@@ -1,7 +1,6 @@
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Workflow.Tasks.Services;
 using Meldanix.Configuration.Repository;
-using Meldanix.Configuration.Repository.Query;
 using Meldanix.Workflow.Tasks;
 using Meldanix.WorkView;
 using System.Collections.Generic;

@@ -5,7 +5,6 @@ using Meldanix.Localization;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Configuration.Repository;
-using Meldanix.Configuration.Repository.Query;
 using Meldanix.Workflow.Tasks.UI;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Actions.CloseObject

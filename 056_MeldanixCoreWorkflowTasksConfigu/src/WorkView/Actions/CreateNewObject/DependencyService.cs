@@ -1,7 +1,6 @@
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Workflow.Tasks.Services;
-using Meldanix.Configuration.Repository.Query;
 using Meldanix.Workflow.Tasks;
 using System;
 using System.Collections.Generic;

@@ -4,7 +4,6 @@ using Meldanix.CoreUI;
 using Meldanix.Common.Core.ChangeControl.Engine;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Repository;
-using Meldanix.Common.Core.Repository.WebApp;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Common.Core.Workflow.Tasks.Services;
 using Meldanix.Localization;

@@ -1,7 +1,6 @@
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.CoreUI;
 using Meldanix.Common.Core.Repository;
-using Meldanix.Common.Core.Repository.WebApp;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Configuration.Repository;
 using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;

@@ -7,7 +7,6 @@ using Meldanix.Workflow.Tasks;
 using Meldanix.Common.Core.Repository;
 using FenteLor;
 using Meldanix.Types;
-using Meldanix.Common.Core.Repository.Database;
 using Meldanix.Common.Core.Security;
 using Meldanix.Core.Workflow.Tasks.Configuration.Authentication;
 using Meldanix.Common.Core.Workflow;

@@ -9,8 +9,6 @@ using Meldanix.Configuration;
 using Meldanix.Configuration.Repository;
 using Meldanix.Configuration.Repository.ConfigReport;
 using Meldanix.Configuration.Repository.Items;
-using Meldanix.Configuration.Repository.Logging;
-using Meldanix.Configuration.Repository.Workflow;
 using Meldanix.Localization;
 using Meldanix.Types;
 using Meldanix.Workflow.Tasks;

@@ -6,8 +6,6 @@ using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Configuration.Repository;
 using Meldanix.Configuration.Repository.Items;
-using Meldanix.Configuration.Repository.Workflow.ConfigTypes;
-using Meldanix.Configuration.Repository.Workflow.Dependencies;
 using Meldanix.Workflow.Configuration;
 using Meldanix.Workflow.Tasks;
 

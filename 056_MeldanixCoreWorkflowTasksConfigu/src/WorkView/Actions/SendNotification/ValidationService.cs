@@ -8,7 +8,6 @@ using Meldanix.Common.Core.Workflow;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Configuration.Repository;
 using Meldanix.Configuration.Repository.ConfigReport;
-using Meldanix.Configuration.Repository.Display;
 using Meldanix.Localization;
 using Meldanix.Types;
 

@@ -5,8 +5,6 @@ using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Configuration.Repository;
 using Meldanix.Configuration.Repository.ConfigReport;
 using Meldanix.Configuration.Repository.Items;
-using Meldanix.Configuration.Repository.Workflow.Tasks.Configuration;
-using Meldanix.Configuration.Repository.Workflow.Tasks.Services;
 using Meldanix.Localization;
 using Meldanix.Workflow.Tasks;
 using Meldanix.WorkView.Enumerations;
@@ -15,7 +13,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using WorkViewConfigurationRepo = Meldanix.Configuration.Repository.Items.WVConfiguration;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Actions.SetMultiplePropertyValues
 {

@@ -27,7 +27,6 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using System.Xml;
-using WorkViewConfigurationRepo = Meldanix.Configuration.Repository.Items.WVConfiguration;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Actions.SetMultiplePropertyValues
 {

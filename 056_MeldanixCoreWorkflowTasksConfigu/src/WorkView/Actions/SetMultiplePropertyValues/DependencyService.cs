@@ -1,7 +1,5 @@
 using Meldanix.Common.Core.Expressions.Parser;
 using Meldanix.Common.Core.Repository;
-using Meldanix.Common.Core.Repository.Rules;
-using Meldanix.Common.Core.Repository.Security;
 using Meldanix.Common.Core.Workflow;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Common.Core.Workflow.Tasks.Services;
@@ -9,8 +7,6 @@ using Meldanix.Common.Core.Workflow.Utils;
 using Meldanix.Common.Core.Workflow.WorkView;
 using Meldanix.Common.Core.Workflow.WorkView.Services;
 using Meldanix.Configuration.Repository.Items;
-using Meldanix.Configuration.Repository.Workflow.Parameters;
-using Meldanix.Configuration.Repository.Workflow.Tasks.Services;
 using Meldanix.Workflow.Tasks;
 using Meldanix.WorkView.Enumerations;
 using Meldanix.WorkView.Repository.Security;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Common.Core.Configuration;
-using Meldanix.Common.Core.Repository.ImportExport;
 using Meldanix.Common.Core.Utility;
 using Meldanix.Common.Core.Workflow;
 using Meldanix.Common.Core.Workflow.Tasks.Services;
@@ -10,7 +9,6 @@ using Meldanix.Common.Workflow;
 using Meldanix.Configuration.ADCU.Impex;
 using Meldanix.Configuration.ADCU.Workflow.Tasks.Configuration.WorkView.Actions.SetMultiplePropertyValues;
 using Meldanix.Configuration.Repository.Items;
-using Meldanix.Configuration.Repository.Workflow.Tasks.Services;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;
 using Meldanix.WorkView.Enumerations;

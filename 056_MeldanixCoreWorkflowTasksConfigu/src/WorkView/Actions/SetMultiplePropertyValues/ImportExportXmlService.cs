@@ -9,7 +9,6 @@ using Meldanix.Common.Core.Workflow.WorkView.ADCU;
 using Meldanix.Common.Workflow;
 using Meldanix.Configuration.Repository;
 using Meldanix.Configuration.Repository.Items;
-using Meldanix.Configuration.Repository.Workflow.Parameters.Transformers;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;
 using Meldanix.WorkView.Enumerations;

@@ -18,11 +18,6 @@ using Meldanix.Configuration.Configuration.Workflow.Tasks.Services.SetPropertyFr
 using Meldanix.Configuration.Repository;
 using Meldanix.Configuration.Repository.ConfigReport;
 using Meldanix.Configuration.Repository.Items;
-using Meldanix.Configuration.Repository.Workflow;
-using Meldanix.Configuration.Repository.Workflow.Parameters.Transformers;
-using Meldanix.Configuration.Repository.Workflow.Tasks.Configuration;
-using Meldanix.Configuration.Repository.Workflow.Tasks.Configuration.Attributes;
-using Meldanix.Configuration.Repository.Workflow.Tasks.Services;
 using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
 using Meldanix.Core.Workflow.Tasks.Configuration.WorkView;
 using Meldanix.Localization;

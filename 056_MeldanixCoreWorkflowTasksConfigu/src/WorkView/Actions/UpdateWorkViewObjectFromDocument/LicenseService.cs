@@ -3,7 +3,6 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Actions.UpdateWork
     using Meldanix.Common.Core.Configuration;
     using Meldanix.Common.Core.Repository;
     using Meldanix.Common.Core.Repository.Services;
-    using Meldanix.Common.Core.Repository.Validation;
     using Meldanix.Common.Core.Workflow.Tasks;
     using Meldanix.Workflow.Tasks;
 

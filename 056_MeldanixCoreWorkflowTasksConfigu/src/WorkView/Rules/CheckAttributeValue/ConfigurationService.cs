@@ -3,7 +3,6 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Rules.CheckAttribu
     using Meldanix.Common.Core.Repository;
     using Meldanix.Common.Core.Repository.Items;
     using Meldanix.Common.Core.Workflow.Tasks;
-    using Meldanix.Configuration.Repository.Workflow;
     using Meldanix.Workflow.Tasks;
     using Meldanix.WorkView;
     using System;

@@ -1,7 +1,6 @@
 namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Rules.CheckAttributeValue
 {
     using Meldanix.Common.Core.Workflow.Tasks;
-    using Meldanix.Configuration.Repository.Workflow;
     using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
     using Meldanix.Workflow.Tasks;
     using Meldanix.Localization;

@@ -5,7 +5,6 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Rules.CheckAttribu
     using System.Threading.Tasks;
     using Meldanix.Common.Core.Repository;
     using Meldanix.Common.Core.Workflow.Tasks;
-    using Meldanix.Configuration.Repository.Validation;
     using Meldanix.Localization;
     using Meldanix.Workflow.Tasks;
     using Meldanix.WorkView;

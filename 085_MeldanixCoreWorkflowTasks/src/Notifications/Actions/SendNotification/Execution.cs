@@ -1,6 +1,5 @@
 using Meldanix.Common;
 using Meldanix.Common.Core.Configuration;
-using Meldanix.Common.Core.Configuration.Item;
 using Meldanix.Common.Core.Notifications;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Workflow;

@@ -12,6 +12,7 @@ using Meldanix.Localization;
 
 using static Meldanix.Common.Core.Logging.MeldanixLogger;
 using Meldanix.Common.Core.WorkView;
+using Meldanix.Common.Core.Configuration;
 
 namespace Meldanix.Configuration.Repository.Items.WorkView.Components
 {

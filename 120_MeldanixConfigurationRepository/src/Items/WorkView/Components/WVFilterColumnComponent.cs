@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.WorkView;
-using Meldanix.Configuration.Repository.Common;
 using Meldanix.Configuration.Repository.Items.Helpers;
 using Meldanix.Configuration.Repository.Items.Interfaces;
 using Meldanix.WorkView;

@@ -4,7 +4,6 @@ using Meldanix.Common;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.WorkView;
-using Meldanix.Configuration.Repository.Common;
 using Meldanix.Configuration.Repository.Items.Interfaces;
 using Meldanix.WorkView;
 

@@ -10,7 +10,7 @@ using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Common.Core.WorkView;
 using Meldanix.Common.Core.WorkView.Attributes;
 using Meldanix.Configuration.Repository.Items.Helpers;
-using Meldanix.Configuration.Repository.Items.Helpers.WVStyleDisplayer;
+using static Meldanix.Configuration.Repository.Items.Helpers.WVStyleDisplayer;
 using Meldanix.Configuration.Repository.Items.Interfaces;
 using Meldanix.Localization;
 using Meldanix.WorkView;

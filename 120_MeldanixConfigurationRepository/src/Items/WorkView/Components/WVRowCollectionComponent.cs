@@ -1,7 +1,7 @@
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.WorkView.Repository.CompInfo;
 using Meldanix.Configuration.Repository.Items.Helpers;
-using Meldanix.Configuration.Repository.Items.Helpers.WVStyleDisplayer;
+using static Meldanix.Configuration.Repository.Items.Helpers.WVStyleDisplayer;
 using Meldanix.Configuration.Repository.Items.Interfaces;
 using Meldanix.WorkView;
 using System;

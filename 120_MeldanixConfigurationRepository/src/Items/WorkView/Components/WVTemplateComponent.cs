@@ -17,7 +17,7 @@ namespace Meldanix.Configuration.Repository.Items.WorkView.Components
     using Meldanix.Configuration.Repository.Items.Interfaces;
     using Meldanix.Localization;
     using Meldanix.WorkView;
-    using Utility = Meldanix.Configuration.Repository.Helpers.Utility;
+    using Utility = Meldanix.Configuration.Repository.Utility;
 
     /// <summary>
     /// Represents a WorkView Template component.

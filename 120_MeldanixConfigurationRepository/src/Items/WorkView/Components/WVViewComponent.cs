@@ -1,7 +1,6 @@
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Repository.Items;
-using Meldanix.Common.Core.Repository.Relationships;
 using Meldanix.Common.Core.WorkView;
 using Meldanix.Configuration.Repository.Commands.WorkView;
 using Meldanix.Configuration.Repository.Events;
