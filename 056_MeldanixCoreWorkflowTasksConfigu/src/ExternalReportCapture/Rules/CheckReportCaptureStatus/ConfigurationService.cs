@@ -3,7 +3,6 @@ using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Repository.Services;
 using Meldanix.Common.Core.Workflow.Tasks;
-using Meldanix.Configuration.Repository.ConfigUI;
 using Meldanix.Configuration.Repository.Items;
 using Meldanix.Workflow.API.Server;
 using Meldanix.Workflow.Tasks;
