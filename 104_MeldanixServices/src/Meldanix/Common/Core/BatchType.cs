@@ -1,0 +1,16 @@
+namespace Meldanix.Common.Core
+{
+    public enum BatchType
+    {
+        BATCH_SCAN,
+        ScanProcess,
+        Scan,
+        BATCH_PROCESSOR,
+        Scan_Batch,
+        Scanning,
+        Index,
+        Export,
+        Import,
+        CommittedBatchScan,
+    }
+}

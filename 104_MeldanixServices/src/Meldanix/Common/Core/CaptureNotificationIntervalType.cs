@@ -1,0 +1,10 @@
+namespace Meldanix.Common.Core
+{
+    public enum CaptureNotificationIntervalType
+    {
+        Minutes,
+        Hours,
+        Days,
+        Undefined,
+    }
+}

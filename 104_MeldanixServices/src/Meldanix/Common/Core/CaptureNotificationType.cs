@@ -1,0 +1,10 @@
+namespace Meldanix.Common.Core
+{
+    public enum CaptureNotificationType
+    {
+        TimeBased,
+        QuantityBased,
+        IntervalActivity,
+        Undefined,
+    }
+}

@@ -1,0 +1,14 @@
+namespace Meldanix.Common.Core
+{
+    public enum CompletionStatus
+    {
+        DeficiencyReassigned,
+        EHRCommunicationError,
+        InvalidHtmlTranscription,
+        DictationJobIDNotSet,
+        MissingInformationRequired,
+        AwaitingPin,
+        AwaitingSecondary,
+        Success,
+    }
+}

@@ -1,0 +1,30 @@
+namespace Meldanix.Common.Core
+{
+    public enum CoreAccessTokenProduct
+    {
+        Core,
+        MeldanixIdentityService,
+        IdP,
+        WebDav,
+        ACB,
+        DocumentPrivileges,
+        Canvas,
+        Native,
+        UniversalCapture,
+        Unknown,
+        OnBaseClient,
+        Administration,
+        AAI,
+        AppServer,
+        DOCUMENT_COMPOSITION,
+        Services,
+        ProcessAutomation,
+        Applications,
+        IndexingServer,
+        RCDIR,
+        WebClient,
+        FullText,
+        DocumentComposition,
+        DocumentPackager,
+    }
+}

@@ -1,0 +1,9 @@
+namespace Meldanix.Common.Core
+{
+    public enum DocTrackActiveStatus
+    {
+        Active,
+        Inactive,
+        Enabled,
+    }
+}

@@ -1,0 +1,11 @@
+namespace Meldanix.Common.Core
+{
+    public enum DocTrackExpirationType
+    {
+        NONE,
+        Cycle,
+        Period,
+        Keyword,
+        Date,
+    }
+}

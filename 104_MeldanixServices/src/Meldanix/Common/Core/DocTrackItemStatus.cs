@@ -1,0 +1,32 @@
+namespace Meldanix.Common.Core
+{
+    public enum DocTrackItemStatus
+    {
+        None,
+        Expired,
+        Compliant,
+        Missing,
+        NonConforming,
+        SoonToExpire,
+        NotYet,
+        Exempt,
+        NotExempt,
+        OutOfOrder,
+        NonConformingException,
+        Exception,
+        Delayed,
+        NotImported,
+        NotIndexed,
+        NotSigned,
+        Valid,
+        Pending,
+        NotStarted,
+        Warning,
+        Rejected,
+        Waived,
+        DocTrackFalsePositive,
+        DocTrackNoncompliant,
+        DocTrackRejected,
+        OutOfDate,
+    }
+}

@@ -1,0 +1,9 @@
+namespace Meldanix.Common.Core
+{
+    public enum EncryptionSuite
+    {
+
+        Fips,
+        FipsApproved,
+    }
+}

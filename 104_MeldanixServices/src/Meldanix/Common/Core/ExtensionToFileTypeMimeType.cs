@@ -1,0 +1,9 @@
+namespace Meldanix.Common.Core
+{
+    public class ExtensionToFileTypeMimeType
+    {
+        public string Extension { get; set; }
+        public long FileTypeID { get; set; }
+        public string MimeType { get; set; }
+    }
+}

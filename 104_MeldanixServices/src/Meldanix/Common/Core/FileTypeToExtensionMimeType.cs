@@ -1,0 +1,11 @@
+namespace Meldanix.Common.Core
+{
+    public class FileTypeToExtensionMimeType
+    {
+        public string DisplayExtension { get; set; }
+        public string DisplayMimeType { get; set; }
+        public string FileExtension { get; set; }
+        public object FileTypeID { get; set; }
+        public string MimeType { get; set; }
+    }
+}

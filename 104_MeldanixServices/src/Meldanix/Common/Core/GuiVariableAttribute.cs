@@ -1,0 +1,8 @@
+using System;
+
+namespace Meldanix.Common.Core
+{
+    public class GuiVariableAttribute : Attribute
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace Meldanix.Common.Core
+{
+    public interface ILanguageDefinition
+    {
+        void AddVariable(string xPathResultExpressionTag, object getStringValue, object uiProvider);
+    }
+}

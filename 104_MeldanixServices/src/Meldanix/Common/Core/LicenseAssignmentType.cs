@@ -1,0 +1,12 @@
+namespace Meldanix.Common.Core
+{
+    public enum LicenseAssignmentType
+    {
+        UserInitiated,
+        Customer,
+        Implicit,
+        Concurrent,
+        Explicit,
+        Manual,
+    }
+}

@@ -1,0 +1,35 @@
+namespace Meldanix.Common.Core
+{
+    public enum LoginClientType
+    {
+        None,
+        UnityClient,
+        Generic,
+        DisconnectedScanning,
+        FrontOfficeScanning,
+        Console,
+        WebClientActiveX,
+        WebClientHtml,
+        ManagementConsole,
+        UnityApi,
+        UnitySchedulerService,
+        RevenueCycleManagement,
+        WebServerPopIntegration,
+        WebServerWorkflowPopIntegration,
+        WebServerWorkViewPopIntegration,
+        DeficiencyPopModule,
+        PatientWindow,
+        ExternalAccess,
+        WebServerSharedFormModule,
+        WebServerLoginFormProcModule,
+        ReportingDashboardsModule,
+        Html,
+        ActiveX,
+        UnityForm,
+        FormPro,
+        Desktop,
+        Repository,
+        Unknown,
+        Unity,
+    }
+}

@@ -1,0 +1,9 @@
+namespace Meldanix.Common.Core
+{
+    public enum MarkupType
+    {
+        Document,
+        Cloud,
+        Polygon,
+    }
+}

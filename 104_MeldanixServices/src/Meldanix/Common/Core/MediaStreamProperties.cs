@@ -1,0 +1,20 @@
+namespace Meldanix.Common.Core
+{
+    public class MediaStreamProperties
+    {
+        public long AudioBitRate { get; set; }
+        public object AudioObjectType { get; set; }
+        public object AudioSubType { get; set; }
+        public MediaFile.MediaCleanupStatus CleanupStatus { get; set; }
+        public long DurationInMilliseconds { get; set; }
+        public object FileType { get; set; }
+        public object FrameRate { get; set; }
+        public bool IsPlaceholderDocument { get; set; }
+        public object Language { get; set; }
+        public string MediaIdentifier { get; set; }
+        public object Resolution { get; set; }
+        public int VideoBitRate { get; set; }
+        public int VideoBitsPerPixel { get; set; }
+        public object VideoSubtype { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Meldanix.Common.Core
+{
+    public class ModelBase
+    {
+        public System.DateTime BackingElement { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Meldanix.Common.Core
+{
+    public enum RequestListFilter
+    {
+        AllRequests,
+        AssignedRequests,
+        UnassignedRequests,
+        BillingRequests,
+    }
+}

@@ -1,0 +1,10 @@
+namespace Meldanix.Common.Core
+{
+    public enum RetentionSource
+    {
+        None,
+        Keyword,
+        DateStored,
+        DocDate,
+    }
+}

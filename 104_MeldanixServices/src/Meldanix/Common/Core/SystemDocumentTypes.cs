@@ -1,0 +1,31 @@
+namespace Meldanix.Common.Core
+{
+    public enum SystemDocumentTypes
+    {
+        NotificationTemplate,
+        Unindexed,
+        RedactionBitmap,
+        DocTrackReport,
+        UnityForm,
+        ArchivedOnBaseGraphicFile,
+        ArchivedOnBaseImageFile,
+        EtudeRegionFile,
+        File,
+        Report,
+        TestAndSurveyCertificate,
+        Signature,
+        WorkflowConfigurationReport,
+        SystemConfigurationInfoSiteWide,
+        Markup,
+        System,
+        SYS_ConfigurationReports,
+        OnBase_ImportedDocuments,
+        OnBaseSystemDocumentTypeGroup,
+        FormTemplate,
+        PlatterManagementReports,
+        PlatterManagementReportDocType,
+        SystemDocumentReport,
+        Forms,
+        Default,
+    }
+}

@@ -1,0 +1,11 @@
+namespace Meldanix.Common.Core
+{
+    public enum TimerActionParentType
+    {
+        SPTimer,
+        SchedulerTask,
+        CenteraClipStoreActionSet,
+        RetentionAdvancedSetActions,
+        DocType,
+    }
+}

@@ -1,0 +1,37 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+
+namespace Meldanix.Common.Core
+{
+    /// <summary>
+    /// The settings of one timer action, by name.
+    /// </summary>
+    public class TimerActionSettings
+    {
+        public TimerActionSettings()
+        {
+            Settings = new Dictionary<string, object>();
+        }
+
+        public Dictionary<string, object> Settings { get; set; }
+
+        /// <summary>
+        /// The named setting as a flag; a setting that is not there reads as false.
+        /// </summary>
+        public bool GetSetting(string name)
+        {
+            return GetSetting(name, false);
+        }
+
+        public bool GetSetting(string name, bool defaultValue)
+        {
+            object value;
+            if (Settings == null || !Settings.TryGetValue(name, out value) || value == null)
+            {
+                return defaultValue;
+            }
+            return Convert.ToBoolean(value, CultureInfo.InvariantCulture);
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Meldanix.Common.Core
+{
+    public enum TimerActionType
+    {
+
+        Transition,
+        Reevaluate,
+        Notify,
+    }
+}

@@ -1,0 +1,7 @@
+namespace Meldanix.Common.Core
+{
+    public class TimerSettings
+    {
+        public object Configurations { get; set; }
+    }
+}

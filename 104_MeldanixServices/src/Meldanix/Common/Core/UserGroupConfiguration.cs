@@ -1,0 +1,7 @@
+namespace Meldanix.Common.Core
+{
+    public class UserGroupConfiguration
+    {
+        public long UserGroupId { get; set; }
+    }
+}

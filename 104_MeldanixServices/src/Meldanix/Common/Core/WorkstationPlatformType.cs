@@ -1,0 +1,11 @@
+namespace Meldanix.Common.Core
+{
+    public enum WorkstationPlatformType
+    {
+        Unknown,
+        Native,
+        ApplicationServer,
+        WindowsClient,
+        WindowsTerminalClient,
+    }
+}

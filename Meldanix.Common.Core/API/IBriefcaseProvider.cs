@@ -1,0 +1,6 @@
+namespace Meldanix.Common.Core.API
+{
+    public interface IBriefcaseProvider
+    {
+    }
+}

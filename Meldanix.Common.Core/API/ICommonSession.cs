@@ -1,0 +1,8 @@
+namespace Meldanix.Common.Core.API
+{
+    public interface ICommonSession
+    {
+        string DataSourceName { get; set; }
+        long UserID { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace Meldanix.Common.Core.Data.Briefcase
+{
+    public interface IBriefcaseProviderDataAccess
+    {
+    }
+}

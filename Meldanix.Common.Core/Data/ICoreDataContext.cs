@@ -1,0 +1,7 @@
+namespace Meldanix.Common.Core.Data
+{
+    public interface ICoreDataContext
+    {
+        Meldanix.Common.Core.Data.IUserDataObject CurrentUserDataObject { get; set; }
+    }
+}

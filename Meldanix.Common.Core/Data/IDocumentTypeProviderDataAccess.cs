@@ -1,0 +1,9 @@
+namespace Meldanix.Common.Core.Data
+{
+    public interface IDocumentTypeProviderDataAccess
+    {
+        System.Collections.Generic.IEnumerable<Meldanix.Common.Core.Data.IDocumentTypeDataObject> DocumentTypeDataObjects { get; set; }
+        System.Collections.Generic.IEnumerable<Meldanix.Common.Core.Data.IDocumentTypeDataObject> GetAllDocumentTypeDataObjects();
+        long GetIconIDForDocumentTypeID(long iD);
+    }
+}

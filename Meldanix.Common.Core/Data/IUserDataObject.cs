@@ -1,0 +1,10 @@
+namespace Meldanix.Common.Core.Data
+{
+    public interface IUserDataObject
+    {
+        string EmailAddress { get; set; }
+        string realname { get; set; }
+        string username { get; set; }
+        long usernum { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Meldanix.Common.Core.Email.Mapping
+{
+    public enum BodyContentType
+    {
+
+    }
+}

@@ -1,0 +1,12 @@
+namespace Meldanix.Common.Core.Email.Mapping
+{
+    public enum MailImportance
+    {
+        MailNormal,
+        MailLow,
+        MailHigh,
+        High,
+        Low,
+        Normal,
+    }
+}

@@ -1,0 +1,7 @@
+namespace Meldanix.Common.Core.Enumerations
+{
+    public enum UserCommandContextType
+    {
+
+    }
+}

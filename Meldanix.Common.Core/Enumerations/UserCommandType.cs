@@ -1,0 +1,8 @@
+namespace Meldanix.Common.Core.Enumerations
+{
+    public enum UserCommandType
+    {
+        System,
+        DefaultSystemTask,
+    }
+}

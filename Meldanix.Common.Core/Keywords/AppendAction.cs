@@ -1,0 +1,11 @@
+namespace Meldanix.Common.Core.Keywords
+{
+    public enum AppendAction
+    {
+        AppendPage,
+        AppendInsert,
+        AppendAfterSelected,
+        AppendDocument,
+        DoNotAppend,
+    }
+}

@@ -1,0 +1,6 @@
+namespace Meldanix.Common.Core.Keywords
+{
+    public interface IKeywordPackageCallback
+    {
+    }
+}

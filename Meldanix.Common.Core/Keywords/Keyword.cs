@@ -1,0 +1,413 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using Meldanix.Keywords;
+
+namespace Meldanix.Common.Core.Keywords
+{
+    /// <summary>
+    /// One value of a <see cref="KeywordType"/>. The value is kept in its normalized (invariant)
+    /// form; the localized form is read and written with the current culture. A keyword with no
+    /// value is blank.
+    /// </summary>
+    public class Keyword : ICloneable, IKeyword
+    {
+        private string _value;
+        private string _oldValue;
+
+        protected Keyword(KeywordType keywordType)
+        {
+            KeywordType = keywordType;
+            IsNew = true;
+        }
+
+        public KeywordType KeywordType { get; private set; }
+
+        public KeywordDataType DataType
+        {
+            get { return KeywordType.DataType; }
+        }
+
+        public long CurrencyFormatID { get; set; }
+
+        public CurrencyFormat CurrencyFormat { get; set; }
+
+        public bool HasCurrencyFormat
+        {
+            get { return CurrencyFormat != null || CurrencyFormatID != 0; }
+        }
+
+        public CurrencyFormat OldCurrencyFormat { get; private set; }
+
+        public long KeywordNum { get; set; }
+
+        public long KeysetInstanceID { get; set; }
+
+        public bool IsNew { get; set; }
+
+        public bool IsDirty { get; set; }
+
+        public bool IsBlank
+        {
+            get { return string.IsNullOrEmpty(_value); }
+        }
+
+        public bool IsMasked
+        {
+            get { return KeywordType.Masked; }
+        }
+
+        public object RawValue
+        {
+            get { return IsBlank ? null : ToTyped(_value, CultureInfo.InvariantCulture); }
+        }
+
+        public string NormalizedString
+        {
+            get { return GetNormalizedString(); }
+        }
+
+        public string LocalizedString
+        {
+            get { return GetLocalizedString(); }
+        }
+
+        public string LocalizedStringWithSecurityMasking
+        {
+            get { return GetLocalizedString(ForceSecurityMask.ForceMask); }
+        }
+
+        public string LocalizedStringWithoutSecurityMasking
+        {
+            get { return GetLocalizedString(ForceSecurityMask.Default); }
+        }
+
+        public static Keyword CreateNewKeyword(ISession session, KeywordType keywordType)
+        {
+            if (keywordType == null)
+            {
+                throw new ArgumentNullException(nameof(keywordType));
+            }
+            return new Keyword(keywordType);
+        }
+
+        public static Keyword CreateKeywordForKeywordType(ISession session, KeywordType keywordType, string localizedValue)
+        {
+            Keyword keyword = CreateNewKeyword(session, keywordType);
+            keyword.SetLocalizedString(localizedValue);
+            return keyword;
+        }
+
+        public string GetNormalizedString()
+        {
+            return _value ?? string.Empty;
+        }
+
+        public string GetNormalizedString(ForceSecurityMask forceSecurityMask)
+        {
+            return forceSecurityMask == ForceSecurityMask.ForceMask ? ApplySecurityMask(GetNormalizedString()) : GetNormalizedString();
+        }
+
+        public string GetLocalizedString()
+        {
+            if (IsBlank)
+            {
+                return string.Empty;
+            }
+            object typed = ToTyped(_value, CultureInfo.InvariantCulture);
+            switch (DataType)
+            {
+                case KeywordDataType.Date:
+                    return ((DateTime)typed).ToString("d", CultureInfo.CurrentCulture);
+                case KeywordDataType.DateTime:
+                    return ((DateTime)typed).ToString("G", CultureInfo.CurrentCulture);
+                default:
+                    return Convert.ToString(typed, CultureInfo.CurrentCulture);
+            }
+        }
+
+        public string GetLocalizedString(ForceSecurityMask forceSecurityMask)
+        {
+            return forceSecurityMask == ForceSecurityMask.ForceMask ? ApplySecurityMask(GetLocalizedString()) : GetLocalizedString();
+        }
+
+        public string GetValue()
+        {
+            return GetNormalizedString();
+        }
+
+        public T GetValue<T>()
+        {
+            object raw = RawValue;
+            if (raw == null)
+            {
+                return default(T);
+            }
+            return (T)Convert.ChangeType(raw, typeof(T), CultureInfo.InvariantCulture);
+        }
+
+        public void SetValue<T>(T value)
+        {
+            if (value == null)
+            {
+                SetBlank();
+                return;
+            }
+            SetNormalizedString(Convert.ToString(value, CultureInfo.InvariantCulture));
+        }
+
+        public string GetOldValue()
+        {
+            return _oldValue ?? string.Empty;
+        }
+
+        /// <summary>
+        /// Keeps the current value as the old value, so that a later change can be compared with it.
+        /// </summary>
+        public void CopyValueToOld()
+        {
+            _oldValue = _value;
+            OldCurrencyFormat = CurrencyFormat;
+        }
+
+        public void SetBlank()
+        {
+            Assign(null);
+        }
+
+        public void SetNormalizedString(string value)
+        {
+            if (!TrySetNormalizedString(value))
+            {
+                throw new FormatException(string.Format("'{0}' is not a valid value for keyword type {1}.", value, KeywordType.Name));
+            }
+        }
+
+        public bool TrySetNormalizedString(string value)
+        {
+            if (string.IsNullOrEmpty(value))
+            {
+                Assign(null);
+                return true;
+            }
+            object typed;
+            if (!TryParse(value, CultureInfo.InvariantCulture, out typed))
+            {
+                return false;
+            }
+            Assign(Normalize(typed));
+            return true;
+        }
+
+        public void SetLocalizedString(string value)
+        {
+            if (!TrySetLocalizedString(value))
+            {
+                throw new FormatException(string.Format("'{0}' is not a valid value for keyword type {1}.", value, KeywordType.Name));
+            }
+        }
+
+        public bool TrySetLocalizedString(string value)
+        {
+            if (string.IsNullOrEmpty(value))
+            {
+                Assign(null);
+                return true;
+            }
+            object typed;
+            if (!TryParse(value, CultureInfo.CurrentCulture, out typed))
+            {
+                return false;
+            }
+            Assign(Normalize(typed));
+            return true;
+        }
+
+        public bool TrySetLocalizedString(string value, FailureOptions options)
+        {
+            if (TrySetLocalizedString(value))
+            {
+                return true;
+            }
+            if (options == FailureOptions.ThrowException)
+            {
+                throw new FormatException(string.Format("'{0}' is not a valid value for keyword type {1}.", value, KeywordType.Name));
+            }
+            return false;
+        }
+
+        public void CopyValueFrom(Keyword keyword)
+        {
+            Assign(keyword._value);
+            CurrencyFormatID = keyword.CurrencyFormatID;
+            CurrencyFormat = keyword.CurrencyFormat;
+        }
+
+        public bool TryCopyValueFrom(Keyword keyword)
+        {
+            if (keyword == null || keyword.DataType != DataType)
+            {
+                return false;
+            }
+            CopyValueFrom(keyword);
+            return true;
+        }
+
+        public System.Collections.Generic.IEnumerable<Keyword> AsEnumerable()
+        {
+            yield return this;
+        }
+
+        public Keyword Clone()
+        {
+            return (Keyword)MemberwiseClone();
+        }
+
+        object ICloneable.Clone()
+        {
+            return Clone();
+        }
+
+        public int CompareTo(Keyword other)
+        {
+            if (other == null)
+            {
+                return 1;
+            }
+            object mine = RawValue;
+            object theirs = other.RawValue;
+            if (mine == null || theirs == null)
+            {
+                return (mine == null ? 0 : 1) - (theirs == null ? 0 : 1);
+            }
+            if (mine is IComparable comparable && mine.GetType() == theirs.GetType())
+            {
+                return comparable.CompareTo(theirs);
+            }
+            return string.CompareOrdinal(GetNormalizedString(), other.GetNormalizedString());
+        }
+
+        public override bool Equals(object obj)
+        {
+            Keyword other = obj as Keyword;
+            return other != null
+                && other.KeywordType?.ID == KeywordType?.ID
+                && string.Equals(GetNormalizedString(), other.GetNormalizedString(), StringComparison.Ordinal)
+                && other.CurrencyFormatID == CurrencyFormatID;
+        }
+
+        public override int GetHashCode()
+        {
+            return ((KeywordType?.ID ?? 0).GetHashCode() * 31 + GetNormalizedString().GetHashCode()) * 31 + CurrencyFormatID.GetHashCode();
+        }
+
+        public override string ToString()
+        {
+            return GetLocalizedString();
+        }
+
+        private void Assign(string normalized)
+        {
+            if (!string.Equals(_value, normalized, StringComparison.Ordinal))
+            {
+                _value = normalized;
+                IsDirty = true;
+            }
+        }
+
+        private string ApplySecurityMask(string value)
+        {
+            if (!KeywordType.IsSecurityMasked || string.IsNullOrEmpty(value))
+            {
+                return value;
+            }
+            return new string(KeywordType.SecurityMaskCharacter, value.Length);
+        }
+
+        private static string Normalize(object typed)
+        {
+            if (typed is DateTime)
+            {
+                return ((DateTime)typed).ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
+            }
+            return Convert.ToString(typed, CultureInfo.InvariantCulture);
+        }
+
+        private object ToTyped(string value, CultureInfo culture)
+        {
+            object typed;
+            return TryParse(value, culture, out typed) ? typed : value;
+        }
+
+        private bool TryParse(string value, CultureInfo culture, out object typed)
+        {
+            typed = null;
+            switch (DataType)
+            {
+                case KeywordDataType.LargeNumeric:
+                case KeywordDataType.SmallNumeric:
+                    long number;
+                    if (!long.TryParse(value, NumberStyles.Integer | NumberStyles.AllowThousands, culture, out number))
+                    {
+                        return false;
+                    }
+                    typed = number;
+                    return true;
+                case KeywordDataType.Currency:
+                case KeywordDataType.SpecificCurrency:
+                    decimal amount;
+                    if (!decimal.TryParse(value, NumberStyles.Number | NumberStyles.AllowCurrencySymbol, culture, out amount))
+                    {
+                        return false;
+                    }
+                    typed = amount;
+                    return true;
+                case KeywordDataType.Float:
+                    double real;
+                    if (!double.TryParse(value, NumberStyles.Float | NumberStyles.AllowThousands, culture, out real))
+                    {
+                        return false;
+                    }
+                    typed = real;
+                    return true;
+                case KeywordDataType.Date:
+                case KeywordDataType.DateTime:
+                    DateTime date;
+                    if (!DateTime.TryParse(value, culture, DateTimeStyles.None, out date))
+                    {
+                        return false;
+                    }
+                    typed = DataType == KeywordDataType.Date ? date.Date : date;
+                    return true;
+                default:
+                    if (KeywordType.DataLength > 0 && value.Length > KeywordType.DataLength)
+                    {
+                        return false;
+                    }
+                    typed = value;
+                    return true;
+            }
+        }
+
+        IKeywordType IKeyword.KeywordType
+        {
+            get { return KeywordType; }
+        }
+
+        string IKeyword.NormalizedValue
+        {
+            get { return GetNormalizedString(); }
+        }
+
+        ICurrencyFormat IKeyword.CurrencyFormat
+        {
+            get { return CurrencyFormat as ICurrencyFormat; }
+            set { CurrencyFormat = value as CurrencyFormat; CurrencyFormatID = value == null ? 0 : value.ID; }
+        }
+
+        void IKeyword.CopyValueFrom(IKeyword keyword)
+        {
+            CopyValueFrom((Keyword)keyword);
+        }
+    }
+}

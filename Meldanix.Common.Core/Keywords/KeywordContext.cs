@@ -1,0 +1,8 @@
+namespace Meldanix.Common.Core.Keywords
+{
+    public enum KeywordContext
+    {
+        Store,
+        ViewSave,
+    }
+}

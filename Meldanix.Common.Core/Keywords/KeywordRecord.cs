@@ -1,0 +1,193 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Meldanix.Keywords;
+
+namespace Meldanix.Common.Core.Keywords
+{
+    /// <summary>
+    /// The keywords of one instance of a <see cref="KeywordRecordType"/>.
+    /// </summary>
+    public class KeywordRecord : ICloneable, IKeywordRecord
+    {
+        private KeywordList _keywords = new KeywordList();
+
+        public KeywordRecord()
+            : this(KeywordRecordType.StandaloneKeywordRecordType)
+        {
+        }
+
+        public KeywordRecord(KeywordRecordType keywordRecordType)
+        {
+            KeywordRecordType = keywordRecordType;
+            IsNew = true;
+        }
+
+        public KeywordRecordType KeywordRecordType { get; private set; }
+
+        public long KeywordRecordTypeID
+        {
+            get { return KeywordRecordType.ID; }
+        }
+
+        public long ID { get; set; }
+
+        public Guid? InstanceID { get; set; }
+
+        public bool IsNew { get; set; }
+
+        public KeywordStorageType Type
+        {
+            get { return KeywordRecordType.Type; }
+        }
+
+        public KeywordList Keywords
+        {
+            get { return _keywords; }
+        }
+
+        public bool IsBlank
+        {
+            get { return _keywords.All(keyword => keyword.IsBlank); }
+        }
+
+        public bool AddKeyword(Keyword keyword)
+        {
+            if (keyword == null)
+            {
+                return false;
+            }
+            _keywords.Add(keyword);
+            return true;
+        }
+
+        /// <summary>
+        /// Puts the keyword in place of the first keyword of its type, or adds it.
+        /// </summary>
+        public bool SetKeyword(Keyword keyword)
+        {
+            if (keyword == null)
+            {
+                return false;
+            }
+            for (int i = 0; i < _keywords.Count; i++)
+            {
+                if (_keywords[i].KeywordType.ID == keyword.KeywordType.ID)
+                {
+                    _keywords[i] = keyword;
+                    return true;
+                }
+            }
+            _keywords.Add(keyword);
+            return true;
+        }
+
+        public bool RemoveKeyword(Keyword keyword)
+        {
+            return _keywords.Remove(keyword);
+        }
+
+        public bool IsKeywordOfTypePresent(KeywordType keywordType)
+        {
+            return keywordType != null && _keywords.Any(keyword => keyword.KeywordType.ID == keywordType.ID);
+        }
+
+        public KeywordRecord Clone()
+        {
+            KeywordRecord clone = (KeywordRecord)MemberwiseClone();
+            clone._keywords = new KeywordList(_keywords.Select(keyword => keyword.Clone()));
+            return clone;
+        }
+
+        object ICloneable.Clone()
+        {
+            return Clone();
+        }
+
+        public static KeywordRecordList CreateRecordListFromKeywordListFillRecordsWithBlankKeywords(ISession session, IKeywordTypeContainer keywordTypeContainer, KeywordList keywords)
+        {
+            return CreateRecordList(session, keywordTypeContainer, keywords, true);
+        }
+
+        public static KeywordRecordList CreateRecordListFromKeywordListDoNotFillRecordsWithBlankKeywords(ISession session, IKeywordTypeContainer keywordTypeContainer, KeywordList keywords)
+        {
+            return CreateRecordList(session, keywordTypeContainer, keywords, false);
+        }
+
+        /// <summary>
+        /// Sorts the keywords into records of their record types: one record for the standalone
+        /// keywords and one for each single instance group; each keyword of a multiple instance
+        /// group goes into the first record of that group that has no keyword of its type yet.
+        /// </summary>
+        private static KeywordRecordList CreateRecordList(ISession session, IKeywordTypeContainer keywordTypeContainer, KeywordList keywords, bool fillWithBlanks)
+        {
+            var records = new KeywordRecordList();
+            var recordTypes = keywordTypeContainer.KeywordRecordTypes;
+            foreach (Keyword keyword in keywords ?? new KeywordList())
+            {
+                IKeywordRecordType recordType;
+                if (!KeywordRecordType.GetKeywordRecordTypeForKeywordType(recordTypes, keyword.KeywordType, out recordType))
+                {
+                    recordType = KeywordRecordType.StandaloneKeywordRecordType;
+                }
+                KeywordRecord record = records.FirstOrDefault(r => r.KeywordRecordType.ID == recordType.ID
+                    && (recordType.Type != KeywordStorageType.MultiInstance || !r.IsKeywordOfTypePresent(keyword.KeywordType)));
+                if (record == null)
+                {
+                    record = ((KeywordRecordType)recordType).CreateKeywordRecord(session);
+                    records.Add(record);
+                }
+                record.AddKeyword(keyword);
+            }
+            if (fillWithBlanks)
+            {
+                foreach (KeywordRecord record in records)
+                {
+                    foreach (KeywordType keywordType in record.KeywordRecordType.KeywordTypes)
+                    {
+                        if (!record.IsKeywordOfTypePresent(keywordType))
+                        {
+                            record.AddKeyword(Keyword.CreateNewKeyword(session, keywordType));
+                        }
+                    }
+                }
+            }
+            return records;
+        }
+
+        IKeywordRecordType IKeywordRecord.KeywordRecordType
+        {
+            get { return KeywordRecordType; }
+        }
+
+        System.Collections.Generic.IEnumerable<IKeyword> IKeywordRecord.Keywords
+        {
+            get { return _keywords; }
+        }
+
+        System.Collections.Generic.IEnumerable<IKeyword> IKeywordRecord.KeywordsForComparison
+        {
+            get { return _keywords.Where(keyword => !keyword.IsBlank); }
+        }
+
+        long IKeywordRecord.ID
+        {
+            get { return ID; }
+        }
+
+        bool IKeywordRecord.AddKeyword(IKeyword key)
+        {
+            return AddKeyword((Keyword)key);
+        }
+
+        bool IKeywordRecord.SetKeyword(IKeyword key)
+        {
+            return SetKeyword((Keyword)key);
+        }
+
+        bool IKeywordRecord.RemoveKeyword(IKeyword key)
+        {
+            return RemoveKeyword((Keyword)key);
+        }
+    }
+}

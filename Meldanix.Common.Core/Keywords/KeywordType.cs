@@ -1,0 +1,463 @@
+using System;
+using System.Collections.Generic;
+using FenteLor;
+using Meldanix.Core.Data;
+using Meldanix.Data.Legacy;
+using Meldanix.Keywords;
+
+namespace Meldanix.Common.Core.Keywords
+{
+    /// <summary>
+    /// One keyword type of a data source: a row of keytypetable. Lists of keyword types are loaded
+    /// and cached per data source by <see cref="KeywordTypeDataAccess"/>.
+    /// </summary>
+    public class KeywordType : CoreDataObjectContainerDataSourceBased<keytypetable>, ICoreObjectIndexedById, ICoreObjectIndexedByName, INameLocalized, IKeywordType
+    {
+        /// <summary>
+        /// Mask bits of keytypeflags.
+        /// </summary>
+        [Flags]
+        public enum MaskOptions : long
+        {
+            PerformsMasking = 1L,
+            Store = 2L,
+            FullFieldRequired = 8L
+        }
+
+        /// <summary>
+        /// Option bits of keytypeflags.
+        /// </summary>
+        [Flags]
+        internal enum OptionFlags : long
+        {
+            Hidden = 4096L,
+            AutoDisplay = 8192L,
+            Restrictions = 196608L,
+            RestrictionsNone = 65536L,
+            RestrictionsUnique = 131072L,
+            RestrictionsMustExist = 196608L,
+            DropDownDescendingSort = 1048576L,
+            InformationOnly = 16777216L,
+            KeyDataSet = 33554432L,
+            DropDownList = 67108864L,
+            NotForRetrieval = 134217728L,
+            CustomKeyDataSetSort = 536870912L,
+            ExternalDataSet = -2147483648L
+        }
+
+        public KeywordType()
+        {
+        }
+
+        public KeywordType(keytypetable dataObject)
+            : base(dataObject)
+        {
+        }
+
+        public long ID
+        {
+            get { return dataObject.keytypenum; }
+            set { dataObject.keytypenum = value; }
+        }
+
+        public string Name
+        {
+            get { return dataObject.keytype; }
+            set { dataObject.keytype = value; }
+        }
+
+        public string NameLocalized
+        {
+            get { return Name; }
+        }
+
+        public string GetLocalizedName()
+        {
+            return NameLocalized;
+        }
+
+        public KeywordDataType DataType
+        {
+            get { return (KeywordDataType)dataObject.datatype; }
+            set { dataObject.datatype = (long)value; }
+        }
+
+        public long DataLength
+        {
+            get { return dataObject.keytypelen; }
+            set { dataObject.keytypelen = value; }
+        }
+
+        public long MaximumLength
+        {
+            get { return DataLength; }
+        }
+
+        public string Mask
+        {
+            get { return dataObject.keytypemask; }
+            set { dataObject.keytypemask = value; }
+        }
+
+        public bool Masked
+        {
+            get { return !string.IsNullOrEmpty(Mask) && (RawKeyTypeFlags & (long)MaskOptions.PerformsMasking) != 0; }
+        }
+
+        public bool StoreMask
+        {
+            get { return (RawKeyTypeFlags & (long)MaskOptions.Store) != 0; }
+        }
+
+        public bool FullFieldRequired
+        {
+            get { return (RawKeyTypeFlags & (long)MaskOptions.FullFieldRequired) != 0; }
+        }
+
+        /// <summary>
+        /// The static characters of the mask; the stored string keeps a space as \32.
+        /// </summary>
+        public string Static
+        {
+            get { return (dataObject.staticstring ?? string.Empty).Replace("\\32", " "); }
+            set { dataObject.staticstring = value; }
+        }
+
+        public string MaskStatics
+        {
+            get { return Static; }
+        }
+
+        public MaskedString MaskedString
+        {
+            get
+            {
+                if (!Masked)
+                {
+                    return null;
+                }
+                var maskedString = new MaskedString();
+                maskedString.SetMask(Mask, Static, default(MaskedString.Style), FullFieldRequired);
+                return maskedString;
+            }
+        }
+
+        public string SecurityMask
+        {
+            get { return dataObject.securitymask; }
+            set { dataObject.securitymask = value; }
+        }
+
+        public bool IsSecurityMasked
+        {
+            get { return !string.IsNullOrEmpty(SecurityMask); }
+        }
+
+        public char SecurityMaskCharacter
+        {
+            get { return IsSecurityMasked ? SecurityMask[0] : '\0'; }
+        }
+
+        public long KeysetID
+        {
+            get { return dataObject.keywordsetnum; }
+            set { dataObject.keywordsetnum = value; }
+        }
+
+        public long CurrencyFormatID
+        {
+            get { return dataObject.currencyformatnum; }
+            set { dataObject.currencyformatnum = value; }
+        }
+
+        public CurrencyFormat CurrencyFormat { get; set; }
+
+        public long DistributionType
+        {
+            get { return dataObject.disttype; }
+            set { dataObject.disttype = value; }
+        }
+
+        public long RawKeyTypeFlags
+        {
+            get { return dataObject.keytypeflags; }
+            set { dataObject.keytypeflags = value; }
+        }
+
+        public long RawKeyTypeFlags2
+        {
+            get { return dataObject.keytypeflags2; }
+            set { dataObject.keytypeflags2 = value; }
+        }
+
+        private bool HasOption(OptionFlags flag)
+        {
+            return (RawKeyTypeFlags & (long)flag) == (long)flag;
+        }
+
+        public bool Invisible
+        {
+            get { return HasOption(OptionFlags.Hidden); }
+        }
+
+        public bool AutoDisplay
+        {
+            get { return HasOption(OptionFlags.AutoDisplay); }
+        }
+
+        public bool InformationOnly
+        {
+            get { return HasOption(OptionFlags.InformationOnly); }
+        }
+
+        public bool UsesDataSet
+        {
+            get { return HasOption(OptionFlags.KeyDataSet); }
+        }
+
+        public bool DropDownList
+        {
+            get { return HasOption(OptionFlags.DropDownList); }
+        }
+
+        public bool DropDownDescending
+        {
+            get { return HasOption(OptionFlags.DropDownDescendingSort); }
+        }
+
+        public bool CustomDataSetSort
+        {
+            get { return HasOption(OptionFlags.CustomKeyDataSetSort); }
+        }
+
+        public bool NotForRetrieval
+        {
+            get { return HasOption(OptionFlags.NotForRetrieval); }
+        }
+
+        public bool ExternalDataSet
+        {
+            get { return HasOption(OptionFlags.ExternalDataSet); }
+        }
+
+        public bool MustBeUnique
+        {
+            get { return (RawKeyTypeFlags & (long)OptionFlags.Restrictions) == (long)OptionFlags.RestrictionsUnique; }
+        }
+
+        public bool MustExist
+        {
+            get { return (RawKeyTypeFlags & (long)OptionFlags.Restrictions) == (long)OptionFlags.RestrictionsMustExist; }
+        }
+
+        public bool CaseSensitive { get; set; }
+
+        public bool IsSynonym { get; set; }
+
+        public bool IsEncrypted { get; set; }
+
+        public bool IsAutoIncrement { get; set; }
+
+        public bool ProcessFileName { get; set; }
+
+        public bool ForceLeftToRight { get; set; }
+
+        public bool SupportsCaseSensitiveSearching
+        {
+            get { return IsAlphanumericKind && CaseSensitive; }
+        }
+
+        public bool IsAlphanumericKind
+        {
+            get
+            {
+                switch (DataType)
+                {
+                    case KeywordDataType.AlphaNumeric:
+                    case KeywordDataType.AlphaNumericSingleTable:
+                    case KeywordDataType.AlphaNumericCSInsensitiveSearch:
+                    case KeywordDataType.AlphaNumericSingleTableCSInsensitiveSearch:
+                        return true;
+                }
+                return false;
+            }
+        }
+
+        public bool IsCurrencyKind
+        {
+            get { return DataType == KeywordDataType.Currency || DataType == KeywordDataType.SpecificCurrency; }
+        }
+
+        /// <summary>
+        /// Synonym values of this keyword type, loaded once per data source.
+        /// </summary>
+        public Thesaurus SynonymLookup
+        {
+            get { return (Thesaurus)new KeywordTypeDataAccess(DataSourceName).GetKeywordTypeSynonyms(this); }
+        }
+
+        public static KeywordTypeList GetKeywordTypes(string dataSourceName)
+        {
+            return (KeywordTypeList)new KeywordTypeDataAccess(dataSourceName).GetKeywordTypesFromDataSource();
+        }
+
+        public static KeywordType FromID(string dataSourceName, long keywordTypeID)
+        {
+            return GetKeywordTypes(dataSourceName).Find(keywordTypeID);
+        }
+
+        public static KeywordType GetSystemKeywordType(string dataSourceName, SystemKeywordTypes type)
+        {
+            return (KeywordType)new KeywordTypeDataAccess(dataSourceName).GetSystemKeywordType(type);
+        }
+
+        public static Keyword CreateKeyword(ISession session, KeywordType keywordType)
+        {
+            return Keyword.CreateNewKeyword(session, keywordType);
+        }
+
+        public static Keyword CreateKeyword(ISession session, KeywordType keywordType, string value)
+        {
+            Keyword keyword = Keyword.CreateNewKeyword(session, keywordType);
+            keyword.SetLocalizedString(value);
+            return keyword;
+        }
+
+        public KeywordType Clone()
+        {
+            return (KeywordType)MemberwiseClone();
+        }
+
+        /// <summary>
+        /// Keyword types of the data source that the document type holds.
+        /// </summary>
+        public static KeywordTypeList GetKeywordTypes(string dataSourceName, Meldanix.Core.DocumentType documentType)
+        {
+            return (KeywordTypeList)new KeywordTypeDataAccess(dataSourceName).GetKeywordTypesForContainer(documentType);
+        }
+
+        // The settings below belong to one document type (itemtypexkeyword); this class does not
+        // load them, so asking for them fails rather than answering with a guess.
+
+        public bool IsHidden(IDocumentType documentType)
+        {
+            throw new NotSupportedException("Document type keyword settings are not loaded by KeywordType.");
+        }
+
+        public bool IsReadOnly(IDocumentType documentType)
+        {
+            throw new NotSupportedException("Document type keyword settings are not loaded by KeywordType.");
+        }
+
+        public bool RequiredForRetrieval(IDocumentType documentType)
+        {
+            throw new NotSupportedException("Document type keyword settings are not loaded by KeywordType.");
+        }
+
+        public bool RequiredForArchival(IDocumentType documentType)
+        {
+            throw new NotSupportedException("Document type keyword settings are not loaded by KeywordType.");
+        }
+
+        public bool ExcludeFromDoubleBlindIndexing(IDocumentType documentType)
+        {
+            throw new NotSupportedException("Document type keyword settings are not loaded by KeywordType.");
+        }
+
+        public bool ExcludeFromInteractiveDataCapture(IDocumentType documentType)
+        {
+            throw new NotSupportedException("Document type keyword settings are not loaded by KeywordType.");
+        }
+
+        public bool ForUniqueDocumentCheck(IDocumentType documentType)
+        {
+            throw new NotSupportedException("Document type keyword settings are not loaded by KeywordType.");
+        }
+
+        public string DefaultValue(ISession session, IDocumentType documentType)
+        {
+            throw new NotSupportedException("Document type keyword settings are not loaded by KeywordType.");
+        }
+
+        public override string ToString()
+        {
+            return Name;
+        }
+
+        /// <summary>
+        /// Synonym entries of one keyword type, keyed by keyword number.
+        /// </summary>
+        public class Thesaurus : System.Collections.Generic.Dictionary<long, Thesaurus.Entry>
+        {
+            public Thesaurus(KeywordType keywordType)
+            {
+                KeywordType = keywordType;
+            }
+
+            public KeywordType KeywordType { get; private set; }
+
+            /// <summary>
+            /// Finds the keyword number whose value in any locale equals the given normalized value.
+            /// </summary>
+            public bool TryGetKeywordNum(string value, bool caseSensitive, ref long? keywordNum)
+            {
+                StringComparison comparison = caseSensitive ? StringComparison.Ordinal : StringComparison.OrdinalIgnoreCase;
+                foreach (Entry entry in Values)
+                {
+                    foreach (string entryValue in entry.Values)
+                    {
+                        if (string.Equals(entryValue, value, comparison))
+                        {
+                            keywordNum = entry.KeywordNum;
+                            return true;
+                        }
+                    }
+                }
+                return false;
+            }
+
+            /// <summary>
+            /// The values of one keyword number, keyed by locale ID.
+            /// </summary>
+            public class Entry : System.Collections.Generic.Dictionary<long, string>
+            {
+                public Entry(KeywordType keywordType, long keywordNum)
+                {
+                    KeywordType = keywordType;
+                    KeywordNum = keywordNum;
+                }
+
+                public KeywordType KeywordType { get; private set; }
+
+                public long KeywordNum { get; private set; }
+            }
+        }
+
+        /// <summary>
+        /// Rows of keysetxkeytype: which keyword types each keyword group holds.
+        /// </summary>
+        public class KeywordGroupXKeywordTypeList : DataObjectList<keysetxkeytype>
+        {
+        }
+
+        ICurrencyFormat IKeywordType.CurrencyFormat
+        {
+            get { return CurrencyFormat as ICurrencyFormat; }
+        }
+
+        IMaskedString IKeywordType.MaskedString
+        {
+            get { return MaskedString; }
+        }
+
+        KeywordEncryptionType IKeywordType.KeywordEncryptionType
+        {
+            get { return new KeywordTypeDataAccess(DataSourceName).GetKeywordTypeEncryptionType(this); }
+        }
+
+        IKeyword IKeywordType.CreateKeyword(ISession session)
+        {
+            return Keyword.CreateNewKeyword(session, this);
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Meldanix.Common.Core.Keywords
+{
+    public class RestrictedKeywordRecords
+    {
+        public string InstanceID { get; set; }
+        public long KeywordRecordId { get; set; }
+        public long KeywordRecordTypeId { get; set; }
+        public object KeywordValues { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Meldanix.Common.Core.Model.Document
+{
+    public class ImageDetailsModel
+    {
+        public string FileId { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace Meldanix.Common.Core.Model.Document
+{
+    public class SignatureLocationModel
+    {
+    }
+}

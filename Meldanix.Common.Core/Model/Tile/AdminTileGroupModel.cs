@@ -1,0 +1,9 @@
+namespace Meldanix.Common.Core.Model.Tile
+{
+    public class AdminTileGroupModel
+    {
+        public System.DateTime BackingElement { get; set; }
+        public System.DateTime TileGroupId { get; set; }
+        public object Tiles { get; set; }
+    }
+}

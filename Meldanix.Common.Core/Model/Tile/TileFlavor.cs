@@ -1,0 +1,10 @@
+namespace Meldanix.Common.Core.Model.Tile
+{
+    public enum TileFlavor
+    {
+        Linked,
+        Default,
+        Personal,
+        Admin,
+    }
+}

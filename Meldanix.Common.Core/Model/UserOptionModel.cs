@@ -1,0 +1,7 @@
+namespace Meldanix.Common.Core.Model
+{
+    public class UserOptionModel
+    {
+        public object Properties { get; set; }
+    }
+}

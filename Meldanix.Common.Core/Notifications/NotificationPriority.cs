@@ -1,0 +1,11 @@
+namespace Meldanix.Common.Core.Notifications
+{
+    public enum NotificationPriority
+    {
+        High,
+        Low,
+        Normal,
+        HighPriority,
+        LowPriority,
+    }
+}

@@ -1,0 +1,26 @@
+namespace Meldanix.Common.Core.Notifications
+{
+    public enum NotificationProcessScope
+    {
+        ClientNotification,
+        DocumentTransferInbountComplete,
+        DocumentTransferOutboundComplete,
+        nfProcessScopeCloud,
+        Email,
+        CapturePlugins,
+        DocumentTracking,
+        ECSubmit,
+        WorkflowReminder,
+        WorkflowNotification,
+        WorkflowEscalationReminder,
+        WorkflowEscalationNotification,
+        WorkflowEscalation,
+        Workflow,
+        XmlForms,
+        ClientServerMessage,
+        Processor,
+        DocTrack,
+        RecDoc,
+        None,
+    }
+}

@@ -1,0 +1,9 @@
+namespace Meldanix.Common.Core.UnityForms.Translations
+{
+    public class TranslationLocale
+    {
+        public long FormID { get; set; }
+        public long LCID { get; set; }
+        public string LocaleName { get; set; }
+    }
+}

@@ -1,0 +1,24 @@
+namespace Meldanix.Common.Core.UnityForms.Translations
+{
+    public class TranslationReference
+    {
+        public long AttachedDocTypeId { get; set; }
+        public static object Create(object iD, object revisionNum, long attachedDocTypeNum, Meldanix.Common.Core.UnityForms.Translations.UnityFormStringType attachmentButtonText)
+        {
+            throw new System.NotImplementedException();
+        }
+        public long CustomActionOptionId { get; set; }
+        public string ElementId { get; set; }
+        public long FormId { get; set; }
+        public static bool GetIsElementReference(Meldanix.Common.Core.UnityForms.Translations.UnityFormStringType type)
+        {
+            throw new System.NotImplementedException();
+        }
+        public object IdToString()
+        {
+            throw new System.NotImplementedException();
+        }
+        public long ReferenceType { get; set; }
+        public long RevisionNum { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Meldanix.Common.Core.UnityForms.Translations
+{
+    public class TranslationUsage
+    {
+        public object Revisions { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace Meldanix.Common.Core.UnityForms.Translations
+{
+    public class UnityScriptReference
+    {
+    }
+}
