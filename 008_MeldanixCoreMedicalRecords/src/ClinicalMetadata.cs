@@ -10,7 +10,6 @@ using System;
 using System.Runtime.CompilerServices;
 using Meldanix.Common;
 using Meldanix.Common.Core;
-using Meldanix.Common.Core.Documents;
 using Meldanix.Common.Core.Healthcare;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Common.MedicalRecords;

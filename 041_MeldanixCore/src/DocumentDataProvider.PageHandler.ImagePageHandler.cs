@@ -3,7 +3,6 @@ using System.Drawing.Imaging;
 using System.IO;
 using Meldanix.Common;
 using Meldanix.Common.Core;
-using Meldanix.Common.Core.Security;
 using Meldanix.Diagnostics;
 using Meldanix.Drawing;
 using Meldanix.Keywords;

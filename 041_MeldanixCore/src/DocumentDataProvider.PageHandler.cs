@@ -8,7 +8,6 @@ using System.Runtime.InteropServices;
 using Meldanix.Authentication;
 using Meldanix.Common;
 using Meldanix.Common.Core;
-using Meldanix.Common.Core.Security;
 using Meldanix.Configuration;
 using Meldanix.Core.IRD;
 using Meldanix.Data.Legacy;

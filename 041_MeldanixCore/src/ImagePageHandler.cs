@@ -7,7 +7,6 @@ using System.Threading;
 using Meldanix.Core.CommonLogging;
 using Meldanix.Common;
 using Meldanix.Common.Core;
-using Meldanix.Common.Core.Logging;
 using Meldanix.Common.Core.Utility;
 using Meldanix.Common.PdfSupport;
 using Meldanix.Common.PdfSupport.PDFL;

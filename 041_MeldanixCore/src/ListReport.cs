@@ -1,6 +1,5 @@
 using Meldanix.Common;
 using Meldanix.Common.Core;
-using Meldanix.Common.Core.Documents;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Core.Reporting;
 using Meldanix.Data.Legacy;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Meldanix.Common.Core.Documents;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Data.Legacy;
 using Meldanix.Keywords;

@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Data;
 using Meldanix.Common.Core.Licensing;
-using Meldanix.Common.Core.Logging;
 using Meldanix.Common.Core.Logon;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Repository.Items;

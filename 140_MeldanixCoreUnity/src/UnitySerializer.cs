@@ -7,7 +7,6 @@ using System.Linq;
 using Meldanix.Common;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Common.Core;
-using Meldanix.Common.Core.Documents;
 using Meldanix.Core.Audit;
 using Meldanix.Core.Audit.LogTransactionItem;
 using Meldanix.Core.Gateway;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Meldanix.Common.Core.Logging.DebugLogging;
 using Meldanix.Data.Legacy;
 using Meldanix.PlatterManagement.Core.PlatterAccess;
 using Meldanix.PlatterManagement.Core.StorageImpl.ReplicatedStorage;

@@ -17,5 +17,7 @@ namespace Meldanix.Common.Core.Enumerations
         CanAddOrRemoveDocFromEnvelope = 1 << 8,
         AddOrRemove = 1 << 9,
         UpdateEnvelope = 1 << 10,
+        Owner = 1 << 11,
+        CanShare = 1 << 12,
     }
 }

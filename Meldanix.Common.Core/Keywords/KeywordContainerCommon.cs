@@ -57,5 +57,11 @@ namespace Meldanix.Common.Core.Keywords
         {
             throw new System.NotImplementedException();
         }
+        public KeywordContainerCommon()
+        {
+        }
+        public KeywordContainerCommon(object session, object arg1)
+        {
+        }
     }
 }

@@ -9,5 +9,11 @@ namespace Meldanix.Common.Core.Model
         public string Name { get; set; }
         public long Priority { get; set; }
         public Meldanix.Common.Core.ModelListBase<Meldanix.Common.Core.Model.PolicyOptionModel> UserOptions { get; set; }
+        public UserOptionPolicyModel()
+        {
+        }
+        public UserOptionPolicyModel(Meldanix.Types.Element e)
+        {
+        }
     }
 }

@@ -28,7 +28,6 @@ using Meldanix.Logging;
 using FenteLor;
 using Meldanix.Workflow;
 using EventManager.ReportCaptureEventProperties;
-using Meldanix.Common.Core.Authentication;
 using Meldanix.Common.Core.Healthcare;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Common.Core.Sequence;

@@ -1,6 +1,5 @@
 using System;
 using Meldanix.Common.Core;
-using Meldanix.Common.Core.Authentication;
 using Meldanix.Configuration.Repository;
 using Meldanix.Configuration.Repository.ServerMethods;
 using Meldanix.Core.Batch;

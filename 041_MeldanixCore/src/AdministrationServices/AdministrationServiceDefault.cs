@@ -4,7 +4,7 @@ using System.Text;
 
 using Meldanix.Common;
 using Meldanix.Common.Core;
-using Meldanix.Common.Core.Utility.HashingUtility;
+using static Meldanix.Common.Core.Utility.HashingUtility;
 using Meldanix.Core.Audit;
 using Meldanix.Core.Audit.LogConfigItem;
 using Meldanix.Core.Audit.LogSecurityItem;

@@ -3,7 +3,6 @@ using System.Data.SqlClient;
 using Meldanix.Authentication;
 using Meldanix.Data.Legacy;
 using Meldanix.Common.Core;
-using Meldanix.Common.Core.Authentication;
 using Meldanix.Core.Data;
 
 namespace Meldanix.Core.Authentication

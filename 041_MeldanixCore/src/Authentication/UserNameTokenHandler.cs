@@ -3,7 +3,6 @@ using System.Collections;
 using Meldanix.Authentication;
 using Meldanix.Core.Log;
 using Meldanix.Common.Core;
-using Meldanix.Common.Core.Authentication;
 using Meldanix.Data.Legacy;
 using Meldanix.Security;
 

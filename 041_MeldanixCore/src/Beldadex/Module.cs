@@ -2,7 +2,6 @@ using System;
 
 using Meldanix.Common;
 using Meldanix.Common.Core;
-using Meldanix.Common.Core.Security;
 using Meldanix.Configuration;
 using Meldanix.Core.Security;
 

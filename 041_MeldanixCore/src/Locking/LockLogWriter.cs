@@ -4,7 +4,6 @@ using FenteLor;
 using System;
 using System.Collections.Generic;
 
-using Meldanix.Common.Core.Logging;
 using Microsoft.Extensions.Logging;
 
 namespace Meldanix.Core.Locking

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Security.Principal;
 using Meldanix.Common.Core.Interfaces;
-using Meldanix.Common.Core.Utilities;
 using Meldanix.Common.Core.ChangeControl;
 using Meldanix.Configuration.ChangeRecorder;
 using Meldanix.Core;

@@ -2,7 +2,6 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using Meldanix.Common.Core.ChangeControl;
 using Meldanix.Common.Core.Log;
-using Meldanix.Common.Core.Utilities;
 
 namespace Meldanix.ChangeControl.Shared.TypeDefinitionHelpers
 {

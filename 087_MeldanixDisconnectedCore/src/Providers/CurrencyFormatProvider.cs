@@ -28,7 +28,7 @@ namespace Meldanix.Disconnected.Core.Providers
 			return currencyFormatList.Find(id);
 		}
 
-		public Meldanix.Common.Core.API.ICoreObjectList<Meldanix.Common.Core.API.ICurrencyFormat> GetCurrencyFormatsFromDataSource()
+		public Meldanix.ICoreObjectList<Meldanix.ICurrencyFormat> GetCurrencyFormatsFromDataSource()
 		{
 			var formatIDs = OnBaseDataContext.GetCollection<CurrencyFormat>();
 
@@ -40,7 +40,7 @@ namespace Meldanix.Disconnected.Core.Providers
 		/// <summary>
 		/// Same result as GetCurrencyFormatsFromDataSource.
 		/// </summary>
-		public Meldanix.Common.Core.API.ICoreObjectList<Meldanix.Common.Core.API.ICurrencyFormat> GetCurrencyFormats()
+		public Meldanix.ICoreObjectList<Meldanix.ICurrencyFormat> GetCurrencyFormats()
 		{
 			return GetCurrencyFormatsFromDataSource();
 		}

@@ -25,7 +25,7 @@ namespace Meldanix.Disconnected.Core.Providers
         }
 
         #region Implementation of ICoreContext
-        public Meldanix.Common.Core.API.ISession Session
+        public Meldanix.ISession Session
         {
             get { return _session; }
         }
@@ -35,19 +35,19 @@ namespace Meldanix.Disconnected.Core.Providers
             get { return _dataContext; }
         }
 
-        public Meldanix.Common.Core.API.ILicenseProvider LicenseProvider
+        public Meldanix.ILicenseProvider LicenseProvider
         {
             // The providers use OnBaseDataContext.Current at the moment of each read, not a
             // context stored here.
             get { return new Meldanix.Disconnected.Core.Providers.Licensing.LicenseProvider(OnBaseDataContext.Current); }
         }
 
-        public Meldanix.Common.Core.API.IPermissionProvider PermissionProvider
+        public Meldanix.IPermissionProvider PermissionProvider
         {
             get { return new Meldanix.Disconnected.Core.Providers.Auth.PermissionProvider(OnBaseDataContext.Current); }
         }
 
-        public Meldanix.Common.Core.API.IUserGroupProvider UserGroupProvider
+        public Meldanix.IUserGroupProvider UserGroupProvider
         {
             get { return new Meldanix.Disconnected.Core.Providers.UserGroupProvider(OnBaseDataContext.Current); }
         }
@@ -59,18 +59,18 @@ namespace Meldanix.Disconnected.Core.Providers
             get { throw new NotSupportedException(); }
         }
 
-        public Meldanix.Common.Core.API.IKeywordRecordTypeProvider KeywordRecordTypeProvider
+        public Meldanix.IKeywordRecordTypeProvider KeywordRecordTypeProvider
         {
             get { return new DisconnectedKeywordRecordTypeProvider(DisconnectedSession.Current.DataSource); }
         }
 
-        public Meldanix.Common.Core.API.IUser CurrentUser
+        public Meldanix.IUser CurrentUser
         {
             // Wraps the current user data object taken from the data context held here.
             get { return new Meldanix.Disconnected.Core.Providers.Internal.UserImpl(this, DataContext.CurrentUserDataObject); }
         }
 
-        public Meldanix.Common.Core.API.ICurrencyFormatProvider CurrencyFormatProvider
+        public Meldanix.ICurrencyFormatProvider CurrencyFormatProvider
         {
             get
             {
@@ -83,17 +83,17 @@ namespace Meldanix.Disconnected.Core.Providers
             get { return new Meldanix.Disconnected.Core.Providers.Briefcase.BriefcaseProvider(this); }
         }
 
-        public Meldanix.Common.Core.API.IDocumentTypeProvider DocumentTypeProvider
+        public Meldanix.IDocumentTypeProvider DocumentTypeProvider
         {
             get { return new Meldanix.Disconnected.Core.Providers.Internal.DocumentTypeProviderImpl(this); }
         }
 
-        public Meldanix.Common.Core.API.IKeysetProvider Keysets
+        public Meldanix.IKeysetProvider Keysets
         {
             get { return new Meldanix.Disconnected.Core.Providers.Internal.KeysetProviderImpl(this); }
         }
 
-        public Meldanix.Common.Core.API.IDocumentTypeGroupProvider DocumentTypeGroupProvider
+        public Meldanix.IDocumentTypeGroupProvider DocumentTypeGroupProvider
         {
             get { return new Meldanix.Disconnected.Core.Providers.Internal.DocumentTypeGroupProviderImpl(this); }
         }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Common.Core.Keywords;
-using Meldanix.Common.Core.Security.Permissions;
 using Meldanix.Data.Legacy;
 using Meldanix.Data.Legacy.Extensions;
 using Meldanix.Disconnected.Core.Data;

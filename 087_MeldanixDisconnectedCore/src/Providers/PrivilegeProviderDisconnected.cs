@@ -1,5 +1,4 @@
 using Meldanix.Common.Core;
-using Meldanix.Common.Core.Security.Permissions;
 
 namespace Meldanix.Disconnected.Core.Providers
 {

@@ -1,6 +1,5 @@
 using System.Threading;
 using System.Threading.Tasks;
-using Meldanix.Common.Core.Logging;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Repository.Items;
 using Meldanix.Configuration.Repository.Commands;

@@ -15,7 +15,6 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using Meldanix.Common.Core.Configuration;
-using Meldanix.Common.Core.Logging;
 
 namespace Meldanix.Configuration.Repository.Items
 {

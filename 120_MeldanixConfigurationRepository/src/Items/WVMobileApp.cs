@@ -12,7 +12,6 @@ using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Repository.Items;
 using Meldanix.Common.Core.Repository.Merge;
 using Meldanix.Common.Core.Repository.RelationshipKeys.WorkView;
-using Meldanix.Common.Core.Security;
 using Meldanix.Configuration.Repository.Commands.WorkView;
 using Meldanix.Configuration.Repository.Events.WorkView;
 using Meldanix.Configuration.Repository.Items.Helpers;

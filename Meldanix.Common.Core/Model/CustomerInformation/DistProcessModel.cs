@@ -7,5 +7,11 @@ namespace Meldanix.Common.Core.Model.CustomerInformation
         public long ID { get; set; }
         public bool IsDefault { get; set; }
         public string Name { get; set; }
+        public DistProcessModel()
+        {
+        }
+        public DistProcessModel(Meldanix.Types.Element arg0)
+        {
+        }
     }
 }

@@ -13,5 +13,11 @@ namespace Meldanix.Common.Core.Model.CustomerInformation
         public long StatementNum { get; set; }
         public long StmtDelivInfoNum { get; set; }
         public long StmtFormatNum { get; set; }
+        public ProcessClassModel()
+        {
+        }
+        public ProcessClassModel(Meldanix.Types.Element arg0)
+        {
+        }
     }
 }

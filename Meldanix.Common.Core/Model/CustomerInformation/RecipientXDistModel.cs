@@ -13,5 +13,11 @@ namespace Meldanix.Common.Core.Model.CustomerInformation
         public long RecipientNum { get; set; }
         public string SiteCode { get; set; }
         public long StmtDelivInfoNum { get; set; }
+        public RecipientXDistModel()
+        {
+        }
+        public RecipientXDistModel(Meldanix.Types.Element recipientXDist)
+        {
+        }
     }
 }

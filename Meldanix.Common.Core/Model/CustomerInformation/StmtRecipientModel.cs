@@ -26,5 +26,11 @@ namespace Meldanix.Common.Core.Model.CustomerInformation
         public long RecipientNum { get; set; }
         public long StatementNum { get; set; }
         public long StmtDelivInfoNum { get; set; }
+        public StmtRecipientModel()
+        {
+        }
+        public StmtRecipientModel(Meldanix.Types.Element recipient)
+        {
+        }
     }
 }

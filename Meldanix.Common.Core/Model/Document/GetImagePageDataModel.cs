@@ -10,5 +10,11 @@ namespace Meldanix.Common.Core.Model.Document
         public long RevisionID { get; set; }
         public int TextEncoding { get; set; }
         public bool UseOverlay { get; set; }
+        public GetImagePageDataModel()
+        {
+        }
+        public GetImagePageDataModel(Meldanix.Types.Element arg0)
+        {
+        }
     }
 }

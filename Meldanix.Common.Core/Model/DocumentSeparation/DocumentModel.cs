@@ -16,5 +16,11 @@ namespace Meldanix.Common.Core.Model.DocumentSeparation
         public string KeywordGUID { get; set; }
         public object Keywords { get; set; }
         public object Modifications { get; set; }
+        public DocumentModel()
+        {
+        }
+        public DocumentModel(Meldanix.Types.Element arg0)
+        {
+        }
     }
 }

@@ -2,7 +2,7 @@ namespace Meldanix.Common.Core.UnityForms.Attachments
 {
     public class AttachmentCollection
     {
-        public void Add(Meldanix.Common.Core.UnityForms.Translations.AttachmentFieldValue attachmentFieldValue)
+        public void Add(Meldanix.Common.Core.UnityForms.Attachments.AttachmentFieldValue attachmentFieldValue)
         {
             throw new System.NotImplementedException();
         }

@@ -1,6 +1,6 @@
 namespace Meldanix.Common.Core.UnityForms.Translations
 {
-    public class TrackingTranslationReference
+    public class TrackingTranslationReference : TranslationReference
     {
         public object FormId { get; set; }
         public bool IsModified { get; set; }
@@ -17,6 +17,14 @@ namespace Meldanix.Common.Core.UnityForms.Translations
         public void SetNew()
         {
             throw new System.NotImplementedException();
+        }
+        public TrackingTranslationReference()
+        {
+        }
+        public long RevisionNum { get; set; }
+        public TrackingTranslationReference(long formId, long rev, long pageId, long dataElementId, string elementId, Meldanix.Common.Core.UnityForms.Translations.UnityFormStringType stringType)
+        {
+            FormId = formId;
         }
     }
 }

@@ -22,5 +22,11 @@ namespace Meldanix.Common.Core.UnityForms.Translations
             throw new System.NotImplementedException();
         }
         public string Value { get; set; }
+        public TrackingTranslationString()
+        {
+        }
+        internal TrackingTranslationString(long ufstringnum, long exportlcid, string ufstringvalue, Meldanix.Core.UnityForms.Translations.TranslationReferenceIdentityEquality<Meldanix.Common.Core.UnityForms.Translations.TrackingTranslationReference> refEquality, bool arg4)
+        {
+        }
     }
 }

@@ -10,5 +10,11 @@ namespace Meldanix.Common.Core.UnityForms.Translations
         public bool IsElementReference { get; set; }
         public object LCID { get; set; }
         public object ReferenceType { get; set; }
+        public TranslationProviderKey()
+        {
+        }
+        public TranslationProviderKey(object iD, object revisionNum, long languageID, int dbObjectID, int dbObjectID4, string fieldID, Meldanix.Common.Core.UnityForms.Translations.UnityFormStringType stringType)
+        {
+        }
     }
 }

@@ -20,5 +20,11 @@ namespace Meldanix.Common.Core.UnityForms.Translations
         }
         public long ReferenceType { get; set; }
         public long RevisionNum { get; set; }
+        public TranslationReference()
+        {
+        }
+        public TranslationReference(long ufformnum, long formrevnum, long ufattachdtnum, long ufuseractoptnum, string uffieldkey, Meldanix.Common.Core.UnityForms.Translations.UnityFormStringType arg5)
+        {
+        }
     }
 }

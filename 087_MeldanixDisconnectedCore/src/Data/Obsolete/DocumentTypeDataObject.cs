@@ -5,7 +5,6 @@ using System.Linq;
 using System.Data.Linq.Mapping;
 using Meldanix.Common;
 using Meldanix.Common.Core.Data;
-using Meldanix.Common.Core.Security;
 using Meldanix.Disconnected.Core.Data.Obsolete.Interfaces;
 using Meldanix.Disconnected.Core.Data.Obsolete.Security;
 using Meldanix.Disconnected.Core.Data.Obsolete.TypeConverters;

@@ -2,7 +2,6 @@ using System.Threading.Tasks;
 using Meldanix.Configuration.Repository;
 using Meldanix.Configuration.Repository.Items;
 using Meldanix.Common.Core.Configuration.Repository;
-using Meldanix.Common.Core.Logging;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core;
 

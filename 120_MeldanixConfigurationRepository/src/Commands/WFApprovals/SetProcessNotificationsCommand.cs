@@ -6,7 +6,6 @@ using Meldanix.Configuration.Repository;
 using Meldanix.Configuration.Repository.Items;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Configuration.Repository;
-using Meldanix.Common.Core.Logging;
 
 #nullable enable
 

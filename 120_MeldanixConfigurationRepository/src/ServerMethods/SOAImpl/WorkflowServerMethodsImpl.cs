@@ -4,7 +4,6 @@ using Meldanix.Common.Core.Configuration.Repository;
 using Meldanix.Common.Core.Core;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Scheduler;
-using Meldanix.Common.Core.Security;
 using Meldanix.Common.Core.Workflow;
 using Meldanix.Configuration.Repository.AppServer;
 using Meldanix.Configuration.Repository.Server;

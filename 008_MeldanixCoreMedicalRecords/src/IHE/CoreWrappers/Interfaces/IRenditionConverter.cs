@@ -11,7 +11,6 @@ using Meldanix.Data.StaticQuery;
 using Meldanix.Logging;
 using Meldanix.Logging.Audit;
 using FenteLor;
-using Meldanix.Common.Core.Documents;
 using Meldanix.Core.MedicalRecords.IHE.CoreWrappers.RenditionConversion;
 
 namespace Meldanix.Core.MedicalRecords.IHE.CoreWrappers.Interfaces

@@ -2,7 +2,6 @@ using Meldanix.Common;
 using Meldanix.Common.Core.BiometricScanning;
 using Meldanix.Common.Core.BiometricScanning.Enumerations;
 using Meldanix.Common.Core.Configuration;
-using Meldanix.Common.Core.Documents;
 using Meldanix.Common.Core.HelpCenter;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Repository.ConfigReport;

@@ -1,5 +1,4 @@
 using Meldanix.Common.Core.Configuration;
-using Meldanix.Common.Core.Documents;
 using Meldanix.Common.Core.HelpCenter;
 using Meldanix.Common.Core.Reporting;
 using Meldanix.Common.Core.Repository;

@@ -1,5 +1,4 @@
 using System;
-using Meldanix.Common.Core.Security;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Configuration.Repository.Actions;
 using Meldanix.Configuration.Repository.Services;

@@ -3,7 +3,6 @@ using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Common.Core.Repository.Database;
-using Meldanix.Common.Core.Security;
 using Meldanix.Core.Workflow.Tasks.Configuration.Loader;
 using Meldanix.Localization;
 using Meldanix.Core.Workflow.Tasks.Configuration.Authentication;

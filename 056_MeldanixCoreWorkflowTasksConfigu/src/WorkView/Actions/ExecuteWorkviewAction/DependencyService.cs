@@ -8,7 +8,6 @@ using Meldanix.Common.Core.Repository;
 using FenteLor;
 using Meldanix.Types;
 using Meldanix.Common.Core.Repository.Database;
-using Meldanix.Common.Core.Security;
 using Meldanix.Core.Workflow.Tasks.Configuration.Authentication;
 using Meldanix.Common.Core.Workflow;
 using Meldanix.Configuration;

@@ -13,7 +13,6 @@ using Meldanix.Workflow.Tasks;
 using Meldanix.Core.Workflow.Tasks.Configuration.Extensions;
 using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
 using Meldanix.Common.Core.Repository.Database;
-using Meldanix.Common.Core.Security;
 using Meldanix.Core.Workflow.Tasks.Configuration.Authentication;
 using Meldanix.Workflow.Configuration;
 

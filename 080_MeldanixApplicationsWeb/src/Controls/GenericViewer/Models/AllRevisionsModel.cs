@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Meldanix.Common.Core.Logging;
 using Meldanix.Public;
 using Meldanix.Types;
 using Meldanix.Types.Emit;

@@ -1,4 +1,3 @@
-using Meldanix.Common.Core.Logging;
 using Meldanix.Common.Core.Model;
 using Meldanix.Keywords;
 using Meldanix.Public;

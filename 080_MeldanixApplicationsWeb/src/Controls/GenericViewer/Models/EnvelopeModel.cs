@@ -1,5 +1,4 @@
 using Meldanix.Common.Core.Enumerations;
-using Meldanix.Common.Core.Logging;
 using Meldanix.Public;
 using Meldanix.Types;
 using Meldanix.Types.Emit;

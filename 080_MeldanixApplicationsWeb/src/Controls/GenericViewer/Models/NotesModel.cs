@@ -1,4 +1,3 @@
-using Meldanix.Common.Core.Logging;
 using Meldanix.Public;
 using Meldanix.Types;
 using Meldanix.Types.Emit;

@@ -4,7 +4,6 @@ using System.Net.Http;
 using System.Threading;
 using System.Threading.Tasks;
 using Meldanix.Common;
-using Meldanix.Common.Core.Logging;
 using Meldanix.Core.SmartOnFhir;
 using Meldanix.Core.Workflow.Tasks.Configuration.Epic.Actions.LaunchLinkDocumentActivities;
 using Meldanix.Epic.OEMO;

@@ -5,5 +5,12 @@ namespace Meldanix.Common.Core
         public string Extension { get; set; }
         public long FileTypeID { get; set; }
         public string MimeType { get; set; }
+        public ExtensionToFileTypeMimeType()
+        {
+        }
+        public ExtensionToFileTypeMimeType(string extension, long iD, string empty)
+        {
+            Extension = extension;
+        }
     }
 }

@@ -19,5 +19,12 @@ namespace Meldanix.Common.Core
         {
             throw new System.NotImplementedException();
         }
+        public KeysetValueSkeleton()
+        {
+        }
+        public KeysetValueSkeleton(Meldanix.Common.Core.API.ICommonSession session, Meldanix.Common.Core.Keywords.KeywordType keywordType)
+        {
+            KeywordType = keywordType;
+        }
     }
 }

@@ -1,22 +1,35 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
 namespace Meldanix.Common.Core
 {
-    public class PageDataList
+    /// <summary>
+    /// The pages of one store call. Disposing the list disposes each page it holds.
+    /// </summary>
+    public class PageDataList : List<PageData>, IDisposable
     {
-        public void Add(object pageData)
+        public PageDataList()
         {
-            throw new System.NotImplementedException();
         }
+
+        public PageDataList(PageData pageData)
+        {
+            Add(pageData);
+        }
+
+        public PageDataList(IEnumerable<PageData> pages)
+            : base(pages ?? Enumerable.Empty<PageData>())
+        {
+        }
+
         public void Dispose()
         {
-            throw new System.NotImplementedException();
-        }
-        public object First()
-        {
-            throw new System.NotImplementedException();
-        }
-        public void Insert(object destination, object pageData)
-        {
-            throw new System.NotImplementedException();
+            foreach (PageData pageData in this)
+            {
+                (pageData as IDisposable)?.Dispose();
+            }
+            Clear();
         }
     }
 }

@@ -20,7 +20,6 @@ using Microsoft.Extensions.Logging;
 
 using ComponentProperty = Meldanix.WorkView.ComponentProperty;
 using ComponentType = Meldanix.WorkView.ComponentType;
-using static Meldanix.Common.Core.Logging.MeldanixLogger;
 
 namespace Meldanix.Configuration.Repository.Items.WorkView.Components
 {

@@ -6,7 +6,6 @@ using Meldanix.Configuration.Repository.Items.Interfaces;
 using Meldanix.Localization;
 using Meldanix.WorkView;
 
-using static Meldanix.Common.Core.Logging.MeldanixLogger;
 
 
 namespace Meldanix.Configuration.Repository.Items.WorkView.Components

@@ -11,7 +11,6 @@ using Meldanix.Configuration.Repository.Items.Helpers;
 using Meldanix.Configuration.Repository.Items.Interfaces;
 using Meldanix.Localization;
 
-using static Meldanix.Common.Core.Logging.MeldanixLogger;
 using Meldanix.Common.Core.WorkView;
 
 namespace Meldanix.Configuration.Repository.Items.WorkView.Components

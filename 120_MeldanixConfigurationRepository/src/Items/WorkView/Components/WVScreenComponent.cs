@@ -3,7 +3,6 @@ using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Repository.Items;
 using Meldanix.Common.Core.Repository.Items.Helpers;
-using Meldanix.Common.Core.Security;
 using Meldanix.Common.Core.WorkView;
 using Meldanix.Configuration.Repository.Commands.ConfigurationFile;
 using Meldanix.Configuration.Repository.Commands.Processor;

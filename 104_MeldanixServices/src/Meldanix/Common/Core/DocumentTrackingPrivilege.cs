@@ -1,7 +1,7 @@
-namespace Meldanix.Common.Core.Data
+namespace Meldanix.Common.Core
 {
     public enum DocumentTrackingPrivilege
     {
-
+        None,
     }
 }

@@ -1,4 +1,4 @@
-namespace Meldanix.Common.Core.Keywords
+namespace Meldanix.Common.Core.Data
 {
     public interface IDocumentDataObject
     {

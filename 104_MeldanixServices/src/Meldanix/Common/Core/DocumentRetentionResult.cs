@@ -1,0 +1,7 @@
+namespace Meldanix.Common.Core
+{
+    public class DocumentRetentionResult
+    {
+        public object DestroyedDate { get; set; }
+    }
+}

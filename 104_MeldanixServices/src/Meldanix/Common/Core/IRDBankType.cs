@@ -1,0 +1,8 @@
+namespace Meldanix.Common.Core
+{
+    public enum IRDBankType
+    {
+
+        ItemAETransfer,
+    }
+}

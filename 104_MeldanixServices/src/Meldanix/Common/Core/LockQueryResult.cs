@@ -1,0 +1,7 @@
+namespace Meldanix.Common.Core
+{
+    public class LockQueryResult
+    {
+        public object Items { get; set; }
+    }
+}

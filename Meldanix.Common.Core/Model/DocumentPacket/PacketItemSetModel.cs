@@ -1,0 +1,7 @@
+namespace Meldanix.Common.Core.Model.DocumentPacket
+{
+    public class PacketItemSetModel
+    {
+        public Meldanix.Public.IElement BackingElement { get; set; }
+    }
+}

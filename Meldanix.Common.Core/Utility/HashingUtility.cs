@@ -1,0 +1,85 @@
+using System;
+using System.IO;
+using System.Security.Cryptography;
+using System.Text;
+
+namespace Meldanix.Common.Core.Utility
+{
+    /// <summary>
+    /// Digests of strings, byte arrays and streams. Strings are hashed as their UTF-8 bytes; a null
+    /// input gives a null digest.
+    /// </summary>
+    public static class HashingUtility
+    {
+        public static byte[] HashToSHA512(string text)
+        {
+            return text == null ? null : HashToSHA512(Encoding.UTF8.GetBytes(text));
+        }
+
+        public static byte[] HashToSHA512(byte[] data)
+        {
+            return Hash(SHA512.Create(), data);
+        }
+
+        public static byte[] HashToSHA256(byte[] data)
+        {
+            return Hash(SHA256.Create(), data);
+        }
+
+        public static byte[] HashToSHA256(Stream stream)
+        {
+            if (stream == null)
+            {
+                return null;
+            }
+            using (HashAlgorithm algorithm = SHA256.Create())
+            {
+                return algorithm.ComputeHash(stream);
+            }
+        }
+
+        public static byte[] HashToSHA1(byte[] data)
+        {
+            return Hash(SHA1.Create(), data);
+        }
+
+        public static byte[] HashToMD5(byte[] data)
+        {
+            return Hash(MD5.Create(), data);
+        }
+
+        /// <summary>
+        /// 128 random bits from the cryptographic random number generator.
+        /// </summary>
+        public static byte[] Generate128BitEntropy()
+        {
+            var entropy = new byte[16];
+            using (var generator = RandomNumberGenerator.Create())
+            {
+                generator.GetBytes(entropy);
+            }
+            return entropy;
+        }
+
+        // The licence tables are checked against digests made by the product's own algorithm,
+        // which is not known here: these refuse rather than produce a digest that could pass.
+
+        public static string HashProductSoldTable(string productSoldTable)
+        {
+            throw new NotSupportedException("The product sold table digest is not available.");
+        }
+
+        public static string HashRegisterdWorkstationProduct(string registeredWorkstationProduct)
+        {
+            throw new NotSupportedException("The registered workstation product digest is not available.");
+        }
+
+        private static byte[] Hash(HashAlgorithm algorithm, byte[] data)
+        {
+            using (algorithm)
+            {
+                return data == null ? null : algorithm.ComputeHash(data);
+            }
+        }
+    }
+}
