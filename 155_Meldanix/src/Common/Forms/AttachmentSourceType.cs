@@ -1,0 +1,10 @@
+namespace Meldanix.Common.Forms
+{
+    public enum AttachmentSourceType
+    {
+        NewAttachment,
+        LocalUploaded,
+        OnBase,
+        None
+    }
+}

@@ -1,0 +1,10 @@
+namespace Meldanix.Common.Forms
+{
+    public enum DataSourceType
+    {
+        LocalForm,
+        IndexedRecord,
+        Item,
+        RULE
+    }
+}

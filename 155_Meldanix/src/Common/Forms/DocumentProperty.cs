@@ -1,0 +1,42 @@
+namespace Meldanix.Common.Forms
+{
+    public enum DocumentProperty
+    {
+        CreatedByID,
+        CreatedBy,
+        CreatedByRealName,
+        CreatedByEmailAddress,
+        Creator,
+        CreatorID,
+        CreatorRealName,
+        CreatorDisplayName,
+        CreatorEmailAddress,
+        DateCreated,
+        DocumentDate,
+        FileDate,
+        ID,
+        Locale,
+        CurrentUserDisplayName,
+        CurrentUserID,
+        CurrentUserLocale,
+        CurrentUserName,
+        CurrentUserRealName,
+        CurrentUserEmail,
+        dp_RevisionNumber,
+        dp_Creator,
+        dp_CurrentUser,
+        dp_CurrentUserID,
+        dp_CurrentUserLoginName,
+        dp_CurrentUserDisplayName,
+        dp_CurrentUserEmailAddress,
+        dp_FileDate,
+        dp_DocumentDate,
+        dp_DocumentID,
+        dp_FileTime,
+        dp_CurrentCultureName,
+        dp_CurrentUserRealName,
+        dp_CreatorEmailAddress,
+        dp_WorkItemDate,
+        dp_WorkItemID
+    }
+}

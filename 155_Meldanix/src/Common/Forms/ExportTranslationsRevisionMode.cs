@@ -1,0 +1,8 @@
+namespace Meldanix.Common.Forms
+{
+    public enum ExportTranslationsRevisionMode
+    {
+        ActiveOnly,
+        MultipleRevisions
+    }
+}

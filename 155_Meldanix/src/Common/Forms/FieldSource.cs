@@ -1,0 +1,11 @@
+namespace Meldanix.Common.Forms
+{
+    public enum FieldSource
+    {
+        Keywords,
+        WorkItemPropertyBag,
+        DocumentProperty,
+        External,
+        Keyword
+    }
+}

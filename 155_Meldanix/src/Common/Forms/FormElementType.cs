@@ -1,0 +1,9 @@
+namespace Meldanix.Common.Forms
+{
+    public enum FormElementType
+    {
+        Button,
+        ReverseLookup,
+        AutoFill
+    }
+}

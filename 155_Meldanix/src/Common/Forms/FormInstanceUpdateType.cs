@@ -1,0 +1,11 @@
+namespace Meldanix.Common.Forms
+{
+    public enum FormInstanceUpdateType
+    {
+        Specific,
+        Previous,
+        Original,
+        SelectedRevision,
+        Unknown
+    }
+}

@@ -1,0 +1,10 @@
+namespace Meldanix.Common.Forms
+{
+    public enum FormResult
+    {
+        Continue,
+        ContinueDefault,
+        ContinueYes,
+        ContinueNo
+    }
+}

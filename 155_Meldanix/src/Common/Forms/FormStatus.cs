@@ -1,0 +1,11 @@
+namespace Meldanix.Common.Forms
+{
+    public enum FormStatus
+    {
+        Saved,
+        Active,
+        Published,
+        Retired,
+        Deleted
+    }
+}

@@ -1,0 +1,14 @@
+namespace Meldanix.Common.Forms
+{
+    public enum FormType
+    {
+        UnityForm,
+        UnityWorkflowStep,
+        WorkflowUnityForm,
+        ImageForm,
+        InternetForm,
+        BaseForm,
+        LegacyFormsManagerForm,
+        Item
+    }
+}

@@ -1,0 +1,10 @@
+namespace Meldanix.Common.Forms
+{
+    public enum TemplateRevisionType
+    {
+        Draft,
+        Publish,
+        DraftVersion,
+        Maximum
+    }
+}

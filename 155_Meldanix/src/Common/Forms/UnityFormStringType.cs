@@ -1,0 +1,11 @@
+namespace Meldanix.Common.Forms
+{
+    public enum UnityFormStringType
+    {
+        ActionOption,
+        AttachmentName,
+        AttachmentInstructions,
+        Forms,
+        Application
+    }
+}

@@ -1,0 +1,35 @@
+namespace Meldanix.Common.Core.Canvas
+{
+    public enum TileType
+    {
+        HardLinked,
+        MailBoxListTile,
+        FullTextSearchTile,
+        DocumentCommandTile,
+        FormCommandTile,
+        ShowLayoutCommandTile,
+        FavoriteListTile,
+        WorkflowListTile,
+        FormListTile,
+        FolderListTile,
+        DocumentTaskListTile,
+        FolderCommandTile,
+        CustomQueryListTile,
+        CustomQueryRecordTile,
+        EnvelopeTile,
+        EnvelopeListTile,
+        WorkFlowAutoFeedQueueTile,
+        CustomQuerySearchResultsTile,
+        DocumentTemplateCommandTile,
+        DocTrackListTile,
+        DocTrackCommandTile,
+        DocTrackFolderListTile,
+        DocTrackDataTrackingDashboardTile,
+        DocTrackQueryView,
+        WorkViewFilterResultsTile,
+        WorkViewOpenObjectCommandTile,
+        WorkViewOpenUserEntryFilterCommandTile,
+        CaseViewer,
+        Widget
+    }
+}

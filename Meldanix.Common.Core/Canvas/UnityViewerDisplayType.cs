@@ -1,0 +1,14 @@
+namespace Meldanix.Common.Core.Canvas
+{
+    public enum UnityViewerDisplayType
+    {
+        Document,
+        HTML,
+        OLEObject,
+        OfficeIntegration,
+        Excel,
+        DestroyedObject,
+        DicomVna,
+        CloudDicom
+    }
+}

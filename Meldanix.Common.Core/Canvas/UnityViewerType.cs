@@ -1,0 +1,37 @@
+namespace Meldanix.Common.Core.Canvas
+{
+    public enum UnityViewerType
+    {
+        DestroyedDoc,
+        Html,
+        UnityForm,
+        Ole,
+        ZippedHtmlArchive,
+        Text,
+        DefaultViewer,
+        OleObject,
+        Dicom,
+        IBMNotes,
+        MediaStream,
+        FullText,
+        Outlook,
+        GeolocationMapState,
+        CADViewer,
+        OutlookImage,
+        PrintStream,
+        EForm,
+        Wopi,
+        Google,
+        OleAsPDF,
+        Pdf,
+        PhysicalRecord,
+        Image,
+        VnaDicom,
+        EngineeringDrawing,
+        Media,
+        ZipCompressionArchive,
+        OpenExternally,
+        Oba,
+        PdfWithSignature
+    }
+}

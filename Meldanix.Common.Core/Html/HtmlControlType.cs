@@ -1,0 +1,11 @@
+namespace Meldanix.Common.Core.Html
+{
+    public enum HtmlControlType
+    {
+        Select,
+        Radio,
+        CheckBox,
+        Other,
+        Image
+    }
+}

@@ -1,0 +1,11 @@
+namespace Meldanix.Common.Core.Html
+{
+    public enum HtmlFormType
+    {
+        CustomQueryForm,
+        HtmlDocument,
+        EventForm,
+        EdmsForm,
+        EdmsFormTemplate
+    }
+}

@@ -1,0 +1,10 @@
+namespace Meldanix.Common.Core.Media
+{
+    public enum MediaStatus
+    {
+        Encoded,
+        DoNotPublish,
+        ReadyToUpload,
+        Created
+    }
+}

@@ -1,0 +1,7 @@
+namespace Meldanix.Common.Core.Media
+{
+    public enum PublishedStreamType
+    {
+
+    }
+}

@@ -1,0 +1,7 @@
+namespace Meldanix.Common.Core.ProcessMonitor
+{
+    public enum ServerRole
+    {
+
+    }
+}

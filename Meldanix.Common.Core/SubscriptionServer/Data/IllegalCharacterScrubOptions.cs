@@ -1,0 +1,12 @@
+using System;
+
+namespace Meldanix.Common.Core.SubscriptionServer.Data
+{
+    [Flags]
+    public enum IllegalCharacterScrubOptions
+    {
+        None = 0,
+        ScrubFileName = 1,
+        ScrubExtension = 2
+    }
+}

@@ -1,0 +1,7 @@
+namespace Meldanix.Common.DataCapture
+{
+    public enum CaptureDataTypes
+    {
+        DataNoMatch
+    }
+}

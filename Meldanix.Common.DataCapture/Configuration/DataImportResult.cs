@@ -1,0 +1,9 @@
+namespace Meldanix.Common.DataCapture.Configuration
+{
+    public enum DataImportResult
+    {
+        Failed,
+        Added,
+        Updated
+    }
+}

@@ -1,0 +1,9 @@
+namespace Meldanix.Common.DataCapture
+{
+    public enum ConfigurationType
+    {
+        ScanqueueCaptureCPDefinition,
+        ERPLOBBrokerDefinition,
+        ScanqueueCaptureLOBBrokerDefinition
+    }
+}

@@ -1,0 +1,11 @@
+namespace Meldanix.Common.DataCapture
+{
+    public enum ERPConfigurationStatus
+    {
+        InvalidName,
+        NameAlreadyExists,
+        Success,
+        UnsuccessfulUpdate,
+        ERPIdNotFound
+    }
+}

@@ -1,0 +1,8 @@
+namespace Meldanix.Common.DataCapture
+{
+    public enum ERPVendorUpdateStatus
+    {
+        Unlocked,
+        Locked
+    }
+}

@@ -1,0 +1,10 @@
+using System;
+
+namespace Meldanix.Common.DataCapture
+{
+    [Flags]
+    public enum OCRFormatLogFlags
+    {
+        None = 0
+    }
+}

@@ -1,0 +1,29 @@
+namespace Meldanix.Common.DataCapture
+{
+    public enum ProductContext
+    {
+        AccountsPayable,
+        AnalyzeText,
+        DocumentClassification,
+        ImageProcessing,
+        IC,
+        COB,
+        ICBL,
+        EOB,
+        ICEOB_B,
+        FPOCR,
+        FPOC,
+        IHLP,
+        FN,
+        OCRAE,
+        BCR,
+        ERA,
+        ERROR_RESOLUTION,
+        GENERAL_BATCH,
+        EPROCESSING,
+        EPROCESSING_KEYING,
+        EPROCESSING_VERIFY,
+        PAYMENT_POSTING,
+        RemittanceAdvice
+    }
+}
