@@ -9,7 +9,7 @@ using System.Runtime.InteropServices;
 using System.Drawing;
 using System.Data;
 using System.IO;
-using Meldanix.Common.TempFileStorage;
+using static Meldanix.Common.TempFileStorage;
 using Meldanix.Common.Core;
 using Meldanix.Core.PlatterManagement;
 using System.Threading.Tasks;

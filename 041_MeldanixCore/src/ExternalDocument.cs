@@ -10,7 +10,7 @@ using Meldanix.Common.Core;
 using Meldanix.Factories;
 using Meldanix.Data.Legacy;
 using Meldanix.Common.Core.Keywords;
-using Meldanix.Common.TempFileStorage;
+using static Meldanix.Common.TempFileStorage;
 using Microsoft.Extensions.Logging;
 using Meldanix.Logging;
 using Meldanix.Logging.Abstractions;

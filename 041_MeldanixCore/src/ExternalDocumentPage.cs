@@ -1,7 +1,7 @@
 namespace Meldanix.Core
 {
     using System;
-    using Meldanix.Common.TempFileStorage;
+    using static Meldanix.Common.TempFileStorage;
     using Meldanix.Core.Compression;
     using Meldanix.Core.Data;
     using Meldanix.Core.License;

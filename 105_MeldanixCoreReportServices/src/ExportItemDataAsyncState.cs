@@ -1,7 +1,7 @@
 using Meldanix.Common;
 using Meldanix.Common.Core.ReportServices;
 using Meldanix.Common.Core.ReportServices.Utility;
-using Meldanix.Common.TempFileStorage;
+using static Meldanix.Common.TempFileStorage;
 using Meldanix.Core.ReportServices.Exceptions;
 using Meldanix.ReportingDashboards;
 using Meldanix.ReportingDashboards.CoreAbstractions.Meldanix.Core;

@@ -7,7 +7,7 @@ using DocumentFormat.OpenXml.Packaging;
 using Meldanix.Common;
 using Meldanix.Common.Core.ReportServices;
 using Meldanix.Common.Core.ReportServices.Flags;
-using Meldanix.Common.TempFileStorage;
+using static Meldanix.Common.TempFileStorage;
 using Meldanix.Data;
 using Meldanix.Localization;
 using Meldanix.Logging.Abstractions;

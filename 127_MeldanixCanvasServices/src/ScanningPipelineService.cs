@@ -9,7 +9,7 @@ using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Common.Core.Scanning.Model;
-using Meldanix.Common.TempFileStorage;
+using static Meldanix.Common.TempFileStorage;
 using Meldanix.Core;
 using Meldanix.Core.BarcodeRecognition;
 using Meldanix.Core.Batch;

@@ -24,7 +24,7 @@ using Meldanix.Common.Core.Serialization;
 using Meldanix.Common.Core.SignatureFields;
 using Meldanix.Common.Core.Validation;
 using Meldanix.Common.Encryption;
-using Meldanix.Common.TempFileStorage;
+using static Meldanix.Common.TempFileStorage;
 using Meldanix.Core;
 using Meldanix.Core.Audit;
 using Meldanix.Core.Audit.LogTransactionItem;

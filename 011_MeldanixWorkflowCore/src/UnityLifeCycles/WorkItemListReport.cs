@@ -7,7 +7,7 @@ namespace Meldanix.Workflow.Core.UnityLifeCycles
 
 	using Meldanix.Common;
 	using Meldanix.Common.Core;
-	using Meldanix.Common.TempFileStorage;
+	using static Meldanix.Common.TempFileStorage;
 	using Meldanix.Core;
 	using Meldanix.Core.GUID;
 	using Meldanix.Core.WorkList;

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using Meldanix.Common;
 using Meldanix.Common.Forms;
 using Meldanix.Common.Forms.Security;
-using Meldanix.Common.TempFileStorage;
+using static Meldanix.Common.TempFileStorage;
 using Meldanix.Data.Legacy;
 using Meldanix.Impersonation;
 using Meldanix.Logging.Legacy;

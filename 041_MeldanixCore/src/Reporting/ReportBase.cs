@@ -1,4 +1,4 @@
-using Meldanix.Common.TempFileStorage;
+using static Meldanix.Common.TempFileStorage;
 using System;
 using System.IO;
 using System.Text;

@@ -1,6 +1,6 @@
 using Meldanix.BarCodes;
 using Meldanix.Common;
-using Meldanix.Common.TempFileStorage;
+using static Meldanix.Common.TempFileStorage;
 using Meldanix.Impersonation;
 using Meldanix.Scanning;
 using Meldanix.Scanning.OnBase;

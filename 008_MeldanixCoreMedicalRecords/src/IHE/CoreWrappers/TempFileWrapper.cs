@@ -1,5 +1,5 @@
 using Meldanix.Common;
-using Meldanix.Common.TempFileStorage;
+using static Meldanix.Common.TempFileStorage;
 using Meldanix.Core.MedicalRecords.IHE.CoreWrappers.Interfaces;
 
 using System;

@@ -7,7 +7,7 @@ using Microsoft.Extensions.Logging;
 using Meldanix;
 using Meldanix.Core;
 using Meldanix.Common;
-using Meldanix.Common.TempFileStorage;
+using static Meldanix.Common.TempFileStorage;
 using Meldanix.Services;
 using Meldanix.Utility;
 using Meldanix.Core.Collaboration;

@@ -18,7 +18,7 @@ using System.Web;
 using System.IO;
 using Meldanix.Logging;
 using Microsoft.Extensions.Logging;
-using Meldanix.Common.TempFileStorage;
+using static Meldanix.Common.TempFileStorage;
 
 namespace Meldanix.Core.SignatureIntegrations.Services
 {

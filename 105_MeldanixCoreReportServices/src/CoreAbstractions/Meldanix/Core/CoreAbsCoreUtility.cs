@@ -1,4 +1,4 @@
-using Meldanix.Common.TempFileStorage;
+using static Meldanix.Common.TempFileStorage;
 using Meldanix.ReportingDashboards.CoreAbstractions.Meldanix.Core;
 
 namespace Meldanix.Core.ReportServices.CoreAbstractions.Meldanix.Core

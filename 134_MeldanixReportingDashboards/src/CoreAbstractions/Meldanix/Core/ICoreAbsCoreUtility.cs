@@ -1,4 +1,4 @@
-using Meldanix.Common.TempFileStorage;
+using static Meldanix.Common.TempFileStorage;
 
 namespace Meldanix.ReportingDashboards.CoreAbstractions.Meldanix.Core
 {

@@ -1,0 +1,8 @@
+using System;
+
+namespace Meldanix.Common.Forms
+{
+    public class ReferenceRemovedEventArgs<T> : EventArgs
+    {
+    }
+}

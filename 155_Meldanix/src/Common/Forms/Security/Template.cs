@@ -1,0 +1,6 @@
+namespace Meldanix.Common.Forms.Security
+{
+    public class Template
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Meldanix.Common.Forms.Services
+{
+    public class StorageError
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Meldanix.Common.Forms
+{
+    public class UnityFormResource
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Meldanix.Common.Forms.Views.Html
+{
+    public class FormContext
+    {
+    }
+}

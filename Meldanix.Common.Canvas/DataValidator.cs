@@ -1,0 +1,6 @@
+namespace Meldanix.Common.Canvas
+{
+    public class DataValidator
+    {
+    }
+}

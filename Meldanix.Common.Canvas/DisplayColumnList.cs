@@ -1,0 +1,8 @@
+using System.Collections.Generic;
+
+namespace Meldanix.Common.Canvas
+{
+    public class DisplayColumnList : List<DisplayColumn>
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Meldanix.Common.Core.Adapters
+{
+    public abstract class NoteAdapterBase<T>
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Meldanix.Common.Core.DICOM
+{
+    public class VNAInstanceSeriesStudyList
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Meldanix.Common.Core.ExtensionMethods
+{
+    public class ResourceDescription
+    {
+    }
+}

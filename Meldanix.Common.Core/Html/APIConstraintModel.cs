@@ -1,0 +1,6 @@
+namespace Meldanix.Common.Core.Html
+{
+    public class APIConstraintModel
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using System;
+
+namespace Meldanix.Common.Core.Integrations
+{
+    public sealed class EISMessagingCategoryAttribute : Attribute
+    {
+    }
+}

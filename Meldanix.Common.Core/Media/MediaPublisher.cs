@@ -1,0 +1,6 @@
+namespace Meldanix.Common.Core.Media
+{
+    public class MediaPublisher
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Meldanix.Common.Core.ProcessMonitor
+{
+    public class HeartbeatChannel
+    {
+    }
+}

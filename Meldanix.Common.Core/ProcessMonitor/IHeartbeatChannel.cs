@@ -1,0 +1,6 @@
+namespace Meldanix.Common.Core.ProcessMonitor
+{
+    public interface IHeartbeatChannel
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Meldanix.Common.Core.Routing
+{
+    public class BatchDocumentStepSettings
+    {
+    }
+}

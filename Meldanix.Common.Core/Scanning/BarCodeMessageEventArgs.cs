@@ -1,0 +1,8 @@
+using System;
+
+namespace Meldanix.Common.Core.Scanning
+{
+    public class BarCodeMessageEventArgs : EventArgs
+    {
+    }
+}

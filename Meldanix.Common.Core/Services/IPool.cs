@@ -1,0 +1,6 @@
+namespace Meldanix.Common.Core.Services
+{
+    public interface IPool<T>
+    {
+    }
+}

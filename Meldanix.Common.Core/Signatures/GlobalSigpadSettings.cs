@@ -1,0 +1,6 @@
+namespace Meldanix.Common.Core.Signatures
+{
+    public class GlobalSigpadSettings
+    {
+    }
+}

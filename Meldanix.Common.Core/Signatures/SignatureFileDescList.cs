@@ -1,0 +1,8 @@
+using System.Collections.Generic;
+
+namespace Meldanix.Common.Core.Signatures
+{
+    public class SignatureFileDescList : List<SignatureFileDesc>
+    {
+    }
+}

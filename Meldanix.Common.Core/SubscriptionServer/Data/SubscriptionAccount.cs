@@ -1,0 +1,6 @@
+namespace Meldanix.Common.Core.SubscriptionServer.Data
+{
+    public class SubscriptionAccount
+    {
+    }
+}

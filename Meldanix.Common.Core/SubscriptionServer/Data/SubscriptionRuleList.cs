@@ -1,0 +1,8 @@
+using System.Collections.Generic;
+
+namespace Meldanix.Common.Core.SubscriptionServer.Data
+{
+    public class SubscriptionRuleList : List<SubscriptionRule>
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Meldanix.Common.Core.SubscriptionServer
+{
+    public class SSLogEvent
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using System;
+
+namespace Meldanix.Common.DataCapture
+{
+    public class CaptureBatchEventArgs : EventArgs
+    {
+    }
+}

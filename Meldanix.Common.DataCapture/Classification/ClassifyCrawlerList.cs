@@ -1,0 +1,8 @@
+using System.Collections.Generic;
+
+namespace Meldanix.Common.DataCapture.Classification
+{
+    public class ClassifyCrawlerList : List<ClassifyCrawler>
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Meldanix.Common.DataCapture.Configuration
+{
+    public class IdentifierInsertResult
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Meldanix.Common.DataCapture.Interface
+{
+    public interface IAIFormField
+    {
+    }
+}
