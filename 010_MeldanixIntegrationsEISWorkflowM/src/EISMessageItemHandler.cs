@@ -479,7 +479,7 @@ namespace Meldanix.Integrations.EISWorkflowMessaging
 
         public long SetMessageItemResponse(EISMessageItem messageItem, string responseMessageString)
         {
-            using (Stream stream = Meldanix.Common.Core.Integrations.MessagingUtilities.GenerateStreamFromString(responseMessageString, false, false))
+            using (Stream stream = Meldanix.Integrations.MessagingUtilities.GenerateStreamFromString(responseMessageString, false, false))
                 return SetMessageItemResponse(messageItem, stream);
         }
         /// <summary>

@@ -3,8 +3,6 @@ using Meldanix.Common.Core.Data;
 using Meldanix.Common.Core.Expressions;
 using Meldanix.Common.Core.Expressions.Core;
 using Meldanix.Common.Core.Imaging;
-using Meldanix.Common.Core.Integrations.LOBBroker;
-using Meldanix.Common.Core.Integrations.LOBBroker.Schemas;
 using Meldanix.Common.Core.Interop.Native;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Common.Core.Properties;

@@ -2,7 +2,6 @@ using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Types;
 using FenteLor;
-using Meldanix.Common.Core.Acquisition;
 using Meldanix.Core.Data;
 
 namespace Meldanix.Core.Batch

@@ -1,7 +1,6 @@
 using System;
 
 
-using Meldanix.Common.Core.Acquisition;
 using Meldanix.Core.Data;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;

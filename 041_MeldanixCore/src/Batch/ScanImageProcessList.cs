@@ -1,4 +1,3 @@
-using Meldanix.Common.Core.Acquisition;
 using Meldanix.Data;
 
 namespace Meldanix.Core.Batch

@@ -6,7 +6,6 @@ using Meldanix.Config;
 using Meldanix.Data;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Keywords;
-using Meldanix.Common.Core.Environment;
 using Meldanix.Core.ShareBase;
 using Meldanix.Core.ShareBase.Data;
 using Meldanix.Data.Legacy;

@@ -2,7 +2,6 @@ using System;
 using Meldanix.Common;
 using Meldanix.Config;
 using Meldanix.Common.Core.Keywords;
-using Meldanix.Common.Core.Environment;
 using FenteLor;
 
 namespace Meldanix.Core.TestsAndSurveys

@@ -2,7 +2,6 @@ using System;
 using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Keywords;
-using Meldanix.Common.Core.Environment;
 using Meldanix.Logging;
 using System.IO;
 using System.Xml;

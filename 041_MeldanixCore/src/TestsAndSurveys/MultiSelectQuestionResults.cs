@@ -1,6 +1,5 @@
 using Meldanix.Common;
 using Meldanix.Common.Core.Keywords;
-using Meldanix.Common.Core.Environment;
 using Meldanix.Data.Legacy;
 using FenteLor;
 

@@ -3,7 +3,6 @@ using Meldanix.Config;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Common.Core.Keywords;
-using Meldanix.Common.Core.Environment;
 using Meldanix.Core.ShareBase.Data;
 using FenteLor;
 using Meldanix.Types.Emit;

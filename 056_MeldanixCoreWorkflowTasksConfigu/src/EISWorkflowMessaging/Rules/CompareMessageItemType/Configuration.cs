@@ -1,7 +1,6 @@
 using Meldanix.Common;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Integrations;
-using Meldanix.Common.Core.Integrations.Configuration;
 using Meldanix.Common.Core.Repository.Items;
 using Meldanix.Common.Core.Workflow;
 using Meldanix.Workflow;

@@ -72,16 +72,16 @@ namespace Meldanix.Core.Workflow.Tasks.EISWorkflowMessaging.Actions.ApplyMapping
 
             Integrations.EISWorkflowMessaging.EISMessageItemType itemType 
                 = Integrations.EISWorkflowMessaging.EISMessageItemType.FromID(session.DataSourceName, eisItemTypeId);
-            Common.Core.Integrations.MessagingUtilities.VerifyArgumentNotNull(itemType, "EISMessageItemType", eisItemTypeId);
+            Meldanix.Integrations.MessagingUtilities.VerifyArgumentNotNull(itemType, "EISMessageItemType", eisItemTypeId);
 
             Integrations.EISWorkflowMessaging.EISMessageItemMapping mapping = itemType.GetMapping(eisItemTypeMappingId);
-            Common.Core.Integrations.MessagingUtilities.VerifyArgumentNotNull(mapping, "EISMessageItemMapping", eisItemTypeMappingId);
+            Meldanix.Integrations.MessagingUtilities.VerifyArgumentNotNull(mapping, "EISMessageItemMapping", eisItemTypeMappingId);
 
             // The work item must be a MessageItemWorkItem; this reports a clear error rather than
             // letting the cast below yield null.
-            Common.Core.Integrations.MessagingUtilities.VerifyArgumentNotNull(item as Integrations.EISWorkflowMessaging.Workflow.MessageItemWorkItem, "MessageItemWorkItem");
+            Meldanix.Integrations.MessagingUtilities.VerifyArgumentNotNull(item as Integrations.EISWorkflowMessaging.Workflow.MessageItemWorkItem, "MessageItemWorkItem");
             Integrations.EISWorkflowMessaging.EISMessageItem sourceMessageItem = (item as Integrations.EISWorkflowMessaging.Workflow.MessageItemWorkItem).MessageItem;
-            Common.Core.Integrations.MessagingUtilities.VerifyArgumentNotNull(sourceMessageItem, "EISMessageItem");
+            Meldanix.Integrations.MessagingUtilities.VerifyArgumentNotNull(sourceMessageItem, "EISMessageItem");
 
             // The mapping must belong to the same message item type as the item; otherwise its
             // XPath expressions would be evaluated against XML of another shape.
@@ -92,7 +92,7 @@ namespace Meldanix.Core.Workflow.Tasks.EISWorkflowMessaging.Actions.ApplyMapping
 
             // Grab the blob from the EIS message item
             System.IO.Stream stream = sourceMessageItem.GetMessageBlob(session);
-            Common.Core.Integrations.MessagingUtilities.VerifyArgumentNotNull(stream, "EISMessageItem.DataBlobNum", sourceMessageItem.DataBlobNum);
+            Meldanix.Integrations.MessagingUtilities.VerifyArgumentNotNull(stream, "EISMessageItem.DataBlobNum", sourceMessageItem.DataBlobNum);
 
             // let's load the mapping into a mapper tool to build out the mapping tree
             IPropertyBag propertyBag;
@@ -108,7 +108,7 @@ namespace Meldanix.Core.Workflow.Tasks.EISWorkflowMessaging.Actions.ApplyMapping
                     // The mapper is built or fetched only after the message has loaded, so
                     // malformed message XML fails before the mapping blob is read.
                     XmlToOnBaseMapper mapperTool = GetMapperConfiguration(session, mapping, args);
-                    Common.Core.Integrations.MessagingUtilities.VerifyArgumentNotNull(mapperTool, "EISMessageItemMapping.BlobId", mapping.BlobId);
+                    Meldanix.Integrations.MessagingUtilities.VerifyArgumentNotNull(mapperTool, "EISMessageItemMapping.BlobId", mapping.BlobId);
                     // Any exception from here on is turned into an error message and a False
                     // result rather than being thrown out of the task.
                     exeResult = ProcessMapping(session, item, configuration, args, xmlDocument, mapperTool, mapping);

@@ -1,5 +1,5 @@
 using Meldanix.Integrations;
-using static Meldanix.Common.Core.Integrations.MessagingUtilities;
+using static Meldanix.Integrations.MessagingUtilities;
 using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix;

@@ -43,10 +43,10 @@ namespace Meldanix.Core.Workflow.Tasks.EISWorkflowMessaging.Actions.ApplyXPath
             string errorMessage = string.Empty;
 
             var currentWorkItem = item as MessageItemWorkItem;
-            Meldanix.Common.Core.Integrations.MessagingUtilities.VerifyArgumentNotNull(currentWorkItem, "MessageItemWorkItem");
+            Meldanix.Integrations.MessagingUtilities.VerifyArgumentNotNull(currentWorkItem, "MessageItemWorkItem");
 
             var msgItem = currentWorkItem.MessageItem;
-            Meldanix.Common.Core.Integrations.MessagingUtilities.VerifyArgumentNotNull(msgItem, "EISMessageItem");
+            Meldanix.Integrations.MessagingUtilities.VerifyArgumentNotNull(msgItem, "EISMessageItem");
 
             var props = _taskExecutionUtils.PropertyBags.GetPropertyBag(args.Session, configuration.PropertyBagType, item, args);
 
@@ -58,10 +58,10 @@ namespace Meldanix.Core.Workflow.Tasks.EISWorkflowMessaging.Actions.ApplyXPath
             foreach (var info in configuration.XPathInfoCollection.XPaths)
             {
                 var msgItemType = EISMessageItemType.FromID(session.DataSourceName, info.MsgItemTypeID);
-                Meldanix.Common.Core.Integrations.MessagingUtilities.VerifyArgumentNotNull(msgItemType, "EISMessageItemType", info.MsgItemTypeID);
+                Meldanix.Integrations.MessagingUtilities.VerifyArgumentNotNull(msgItemType, "EISMessageItemType", info.MsgItemTypeID);
 
                 var xPath = msgItemType.GetXPath(info.XPathID);
-                Meldanix.Common.Core.Integrations.MessagingUtilities.VerifyArgumentNotNull(xPath, "EISMessageItemXPath", info.XPathID);
+                Meldanix.Integrations.MessagingUtilities.VerifyArgumentNotNull(xPath, "EISMessageItemXPath", info.XPathID);
                 // XPaths defined on another message item type are traced and left out, so their
                 // properties are not set at all.
                 if (msgItem.MessageItemTypeId == xPath.MessageItemTypeId)

@@ -74,10 +74,10 @@ namespace Meldanix.Core.Workflow.Tasks.EISWorkflowMessaging.Actions.CreateMessag
             long lifecycleID = configuration.LifeCycleID;
 
             ILifeCycle lifeCycle = _lifeCycleProvider.GetLifeCycle(session.DataSourceName, lifecycleID);
-            Common.Core.Integrations.MessagingUtilities.VerifyArgumentNotNull(lifeCycle, "LifeCycle", lifecycleID);
+            Meldanix.Integrations.MessagingUtilities.VerifyArgumentNotNull(lifeCycle, "LifeCycle", lifecycleID);
 
             Document sourceDocument = item as Document;
-            Common.Core.Integrations.MessagingUtilities.VerifyArgumentNotNull(sourceDocument, "Document");
+            Meldanix.Integrations.MessagingUtilities.VerifyArgumentNotNull(sourceDocument, "Document");
             Rendition contentRendition = null;
 
             DocumentDataProvider documentDataProvider = new DocumentDataProvider(session);
@@ -112,7 +112,7 @@ namespace Meldanix.Core.Workflow.Tasks.EISWorkflowMessaging.Actions.CreateMessag
                 EISMessageItem eisMessageItem = EISMessageItemHandler.GetMessageItemHandler(session.DataSourceName).CreateMessageItem(session, args2);
 
                 MessageItemWorkItem newWorkItem = MessageItemWorkItem.CreateNewMessageItemWorkItem(session, eisMessageItem, ContainerItemSource.Manual);
-                Common.Core.Integrations.MessagingUtilities.VerifyArgumentNotNull(newWorkItem, "MessageItemWorkItem cannot be null.");
+                Meldanix.Integrations.MessagingUtilities.VerifyArgumentNotNull(newWorkItem, "MessageItemWorkItem cannot be null.");
                 // The container is stored before adding to the lifecycle, so workflow sees a
                 // stored item.
                 newWorkItem.Container.StoreContainer(session);
@@ -159,7 +159,7 @@ namespace Meldanix.Core.Workflow.Tasks.EISWorkflowMessaging.Actions.CreateMessag
             else
             {
                 eisMessageItemType = EISMessageItemType.FromID(session.DataSourceName, eismsgitemtypenum);
-                Common.Core.Integrations.MessagingUtilities.VerifyArgumentNotNull(eisMessageItemType, "EISMessageItemType", eismsgitemtypenum);
+                Meldanix.Integrations.MessagingUtilities.VerifyArgumentNotNull(eisMessageItemType, "EISMessageItemType", eismsgitemtypenum);
             }
             return eisMessageItemType;
         }

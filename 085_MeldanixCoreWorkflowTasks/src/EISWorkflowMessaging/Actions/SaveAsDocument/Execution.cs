@@ -86,9 +86,9 @@ namespace Meldanix.Core.Workflow.Tasks.EISWorkflowMessaging.Actions.SaveAsDocume
 
             // The work item must be a MessageItemWorkItem; any other item type fails here, before
             // any storage happens.
-            Common.Core.Integrations.MessagingUtilities.VerifyArgumentNotNull((item as MessageItemWorkItem), "MessageItemWorkItem");
+            Meldanix.Integrations.MessagingUtilities.VerifyArgumentNotNull((item as MessageItemWorkItem), "MessageItemWorkItem");
             EISMessageItem messageItem = (item as MessageItemWorkItem).MessageItem;
-            Common.Core.Integrations.MessagingUtilities.VerifyArgumentNotNull(messageItem, "EISMessageItem");
+            Meldanix.Integrations.MessagingUtilities.VerifyArgumentNotNull(messageItem, "EISMessageItem");
 
             string extension;
             FileType defaultFileType;
@@ -146,7 +146,7 @@ namespace Meldanix.Core.Workflow.Tasks.EISWorkflowMessaging.Actions.SaveAsDocume
             {
 
                 Stream blobStream = messageItem.GetMessageBlob(session);
-                Common.Core.Integrations.MessagingUtilities.VerifyArgumentNotNull(blobStream, "EISMessageItem.DataBlobNum", messageItem.DataBlobNum);
+                Meldanix.Integrations.MessagingUtilities.VerifyArgumentNotNull(blobStream, "EISMessageItem.DataBlobNum", messageItem.DataBlobNum);
                 pageData = new PageData(blobStream, extension);
 
             }
