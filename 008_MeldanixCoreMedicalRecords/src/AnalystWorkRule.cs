@@ -10,7 +10,6 @@ using Meldanix.Core.MedicalRecords.Abstractions.Services;
 using Meldanix.Core.MedicalRecords.Data;
 using Meldanix.Core.MedicalRecords.Interfaces;
 using Meldanix.Core.MedicalRecords.Lease_Lock;
-using Meldanix.Core.MedicalRecords.Properties;
 using Meldanix.Core.MedicalRecords.Serialization;
 using Meldanix.Core.MedicalRecords.Settings;
 using Meldanix.Data;

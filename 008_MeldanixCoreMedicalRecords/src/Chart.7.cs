@@ -25,7 +25,6 @@ using Meldanix.Core.MedicalRecords.MedicalIdentifiers.Interfaces;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Core;
 using Meldanix.Workflow.Providers;
-using Meldanix.Common.MedicalRecords.MRM;
 using Meldanix.Core.MedicalRecords.MRM;
 using Meldanix.Core.Common.String;
 

@@ -9,7 +9,6 @@ using Meldanix.Validation;
 using Meldanix.Core.Healthcare;
 using Meldanix.Core.MedicalRecords.Data;
 using Meldanix.Core.Healthcare.Gender;
-using Meldanix.Core.MedicalRecords.Properties;
 using Meldanix.Common.MedicalRecords;
 using Meldanix.Common;
 using Meldanix.Common.Core;

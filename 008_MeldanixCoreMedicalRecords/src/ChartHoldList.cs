@@ -3,7 +3,6 @@ namespace Meldanix.Core.MedicalRecords
     using System.Collections.Generic;
     using Meldanix.Common;
     using Meldanix.Common.MedicalRecords;
-    using Meldanix.Common.MedicalRecords.Document;
     using Meldanix.Data.Legacy;
 
     /// <summary>

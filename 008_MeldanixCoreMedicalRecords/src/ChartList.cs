@@ -7,7 +7,6 @@ using Meldanix.Core.MedicalRecords.Data;
 using Meldanix.Core.MedicalRecords.Extensions;
 using Meldanix.Core.MedicalRecords.MedicalIdentifiers;
 using Meldanix.Core.MedicalRecords.Queue;
-using Meldanix.Core.MedicalRecords.Workflow.Service;
 using Meldanix.Data.Legacy;
 using Meldanix.Core.Healthcare;
 

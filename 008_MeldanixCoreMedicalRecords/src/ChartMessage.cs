@@ -14,7 +14,6 @@ using FenteLor;
 using Meldanix.Types.Core.Lock;
 using Meldanix.Common.Core;
 using Meldanix.Localization;
-using Meldanix.Common.MedicalRecords.Document;
 using Meldanix.Workflow.Providers;
 
 namespace Meldanix.Core.MedicalRecords

@@ -1,4 +1,3 @@
-using Meldanix.Core.MedicalRecords.Tasks;
 
 namespace Meldanix.Core.MedicalRecords
 {

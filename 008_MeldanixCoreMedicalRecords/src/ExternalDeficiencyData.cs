@@ -1,8 +1,6 @@
 using System;
 using Meldanix.Common.Logging;
 using Meldanix.Common.MedicalRecords;
-using Meldanix.Common.MedicalRecords.MedRecCommon.Logging;
-using Meldanix.Common.MedicalRecords.MedRecCommon.SynchDfcy;
 using Meldanix.Core.MedicalRecords.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Logging;

@@ -2,7 +2,6 @@ using Meldanix.Common;
 using Meldanix.Common.Core.PatientWindow;
 using Meldanix.Common.MedicalRecords;
 using Meldanix.Common.MedicalRecords.DataConstants;
-using Meldanix.Common.MedicalRecords.OnBaseFacade;
 using Meldanix.Core.MedicalRecords;
 using Meldanix.Core.MedicalRecords.Data;
 using Meldanix.Data;

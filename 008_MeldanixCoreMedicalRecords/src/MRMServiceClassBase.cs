@@ -2,7 +2,6 @@
 
 using Meldanix.Common.MedicalRecords;
 using Meldanix.Common.MedicalRecords.DataConstants;
-using Meldanix.Common.MedicalRecords.OnBaseFacade;
 using Meldanix.Core.MedicalRecords.Facade;
 using Meldanix.Core.MedicalRecords.Data;
 using Meldanix.Data;

@@ -3,7 +3,6 @@ using Meldanix.Types;
 using Meldanix.Unity;
 using Meldanix.Logging;
 using Meldanix.Core.MedicalRecords.Data;
-using Meldanix.Core.MedicalRecords.Tasks;
 using Microsoft.Extensions.Logging;
 
 namespace Meldanix.Core.MedicalRecords

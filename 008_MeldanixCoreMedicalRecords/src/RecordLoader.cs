@@ -1,6 +1,7 @@
 using Meldanix.Common;
 using Meldanix.Common.Core.Healthcare;
 using Meldanix.Core.MedicalRecords.MedicalIdentifiers;
+using Meldanix.Core.MedicalRecords.MedicalIdentifiers.Cache;
 using Meldanix.Core.MedicalRecords.MedicalIdentifiers.ExternalMedicalIdentifier;
 
 namespace Meldanix.Core.MedicalRecords

@@ -5,7 +5,6 @@ using System.Xml;
 using Meldanix.Core.MedicalRecords.BusinessObjects;
 using Meldanix.Core.MedicalRecords.Data;
 using Meldanix.Core.MedicalRecords.Utilities;
-using Meldanix.Core.MedicalRecords.Workflow;
 using Meldanix.Core.Healthcare;
 using FenteLor;
 using Meldanix.Data;

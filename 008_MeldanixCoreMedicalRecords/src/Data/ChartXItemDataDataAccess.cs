@@ -1,7 +1,6 @@
 using Meldanix.Data;
 using Meldanix.Data.StaticQuery;
 using Meldanix.Data.StaticQuery.Extensions;
-using Meldanix.Common.Core.Healthcare.Abstractions;
 using Meldanix.Core.Healthcare;
 using Meldanix.Data.DynamicQuery;
 using Meldanix.EnumerableUtils;

@@ -1,6 +1,5 @@
 using System;
 
-using Meldanix.Core.MedicalRecords.Properties;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using FenteLor;

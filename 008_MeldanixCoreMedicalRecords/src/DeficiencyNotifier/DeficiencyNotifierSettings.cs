@@ -1,7 +1,6 @@
 #region
 
 using Meldanix.Common;
-using Meldanix.Common.Core.MedicalRecords.DeficiencyNotifier;
 using Meldanix.Core.MedicalRecords.DeficiencyNotifier.Data;
 using Meldanix.Data.Legacy;
 using FenteLor;

@@ -14,6 +14,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using DeficiencyStatus = Meldanix.Common.MedicalRecords.DeficiencyStatus;
+using DeficiencyType = Meldanix.Common.MedicalRecords.DeficiencyType;
 using EhrDeficiencyStatus = Meldanix.Core.MedicalRecords.Abstractions.DeficiencyAdapter.DeficiencyStatus;
 
 namespace Meldanix.Core.MedicalRecords.DeficiencyPop

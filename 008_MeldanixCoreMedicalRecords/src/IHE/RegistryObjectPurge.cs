@@ -1,6 +1,7 @@
 using Meldanix.Common;
 using Meldanix.Common.Core.MedicalRecords.IHE;
 using Meldanix.Common.Core.MedicalRecords.IHE.Model;
+using Meldanix.Common.Core.MedicalRecords.IHE.Model.Interfaces;
 using Meldanix.Common.MedicalRecords.IHE;
 using Meldanix.Core.MedicalRecords.IHE.Data.Interfaces;
 using Meldanix.Core.MedicalRecords.IHE.Interfaces;

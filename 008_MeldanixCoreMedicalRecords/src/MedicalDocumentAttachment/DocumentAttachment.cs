@@ -8,6 +8,7 @@ using Meldanix.Common.Core.Healthcare;
 using Meldanix.Core.Audit;
 using Meldanix.Core.MedicalRecords.Audit.ConfidentialityCodes.DocumentLogItem;
 using Meldanix.Core.MedicalRecords.MedicalIdentifiers;
+using Meldanix.Core.MedicalRecords.MedicalIdentifiers.Cache;
 using Meldanix.Core.MedicalRecords.MedicalIdentifiers.ExternalMedicalIdentifier;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;

@@ -1,6 +1,5 @@
 using Meldanix.Core.MedicalRecords.MedicalDocumentAttachment;
 using Meldanix.Core.MedicalRecords.MedicalIdentifiers;
-using Meldanix.Common.Core.MedicalRecords.ExceptionHandling;
 using Meldanix.Common.Core.Healthcare;
 using Meldanix.Core.MedicalRecords.MedicalIdentifiers.Cache;
 using Meldanix.IO;

@@ -1,4 +1,5 @@
 using System.Linq;
+using Meldanix.Core.MedicalRecords.MedicalIdentifiers.Cache;
 using Meldanix.Core.MedicalRecords.MedicalIdentifiers.ExternalMedicalIdentifier;
 
 namespace Meldanix.Core.MedicalRecords.MedicalIdentifiers

@@ -2,6 +2,7 @@ namespace Meldanix.Core.MedicalRecords.MedicalIdentifiers
 {
     using Meldanix.Common;
     using Meldanix.Core.Healthcare;
+    using Meldanix.Core.MedicalRecords.MedicalIdentifiers.Cache;
     using Meldanix.Core.MedicalRecords.MedicalIdentifiers.ExternalMedicalIdentifier;
     using FenteLor;
 

@@ -1,4 +1,3 @@
-using Meldanix.Common.MedicalRecords.PIN.Service;
 using Meldanix.Core.Healthcare;
 using Meldanix.Core.PasswordPolicy;
 using Meldanix.Localization;

@@ -8,7 +8,6 @@ using Meldanix.Core.Healthcare;
 using Meldanix.Common.MedicalRecords;
 using Meldanix.Common.Core;
 using Meldanix.Common.MedicalRecords.ROI;
-using Meldanix.Common.MedicalRecords.ROI.Serialized;
 
 namespace Meldanix.Core.MedicalRecords.ROI
 {

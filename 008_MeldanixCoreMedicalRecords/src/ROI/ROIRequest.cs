@@ -7,7 +7,6 @@ using Meldanix.Common.Core;
 using Meldanix.Common.Core.MedicalRecords.ROI;
 using Meldanix.Common.Core.ReportCapture;
 using Meldanix.Common.MedicalRecords;
-using Meldanix.Common.MedicalRecords.Common;
 using Meldanix.Common.MedicalRecords.ROI;
 using Meldanix.Core;
 using Meldanix.Core.MedicalRecords.Common;

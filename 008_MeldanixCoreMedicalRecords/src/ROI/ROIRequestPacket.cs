@@ -8,7 +8,6 @@ namespace Meldanix.Core.MedicalRecords.ROI
   using Common.MedicalRecords.ROI;
   using Meldanix;
   using Meldanix.Common;
-  using Meldanix.Common.Core.MedicalRecords.ROI.Comparers;
   using Meldanix.Common.Core.MedicalRecords.ROI;
   using Meldanix.Common.Core;
   using Meldanix.Common.Core.Keywords;

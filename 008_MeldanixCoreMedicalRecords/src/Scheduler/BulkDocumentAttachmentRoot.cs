@@ -17,7 +17,6 @@ using Meldanix.PDF;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.DependencyInjection.Extensions;
 using Microsoft.Extensions.Logging;
-using Meldanix.Common.MedicalRecords.DocumentAttachment;
 using Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.PreAttach;
 using BRARENEX.Interop.LeaseLocks.LeaseLock;
 using System.Diagnostics.CodeAnalysis;

@@ -1,7 +1,6 @@
 using Meldanix.Common.MedicalRecords;
 using System.Collections.Generic;
 using Meldanix.Workflow;
-using Meldanix.Common.MedicalRecords.WorkflowIntegrations;
 using Meldanix.Workflow.Providers;
 using Meldanix.Types;
 using Meldanix.Common.Core;

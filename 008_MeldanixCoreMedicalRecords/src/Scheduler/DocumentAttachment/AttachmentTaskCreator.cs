@@ -5,6 +5,7 @@ using System.Linq;
 using Meldanix.Common;
 using Meldanix.Common.Core.MedicalRecords.DocumentAttachment;
 using Meldanix.Core.MedicalRecords.MedicalIdentifiers;
+using Meldanix.Core.MedicalRecords.MedicalIdentifiers.Cache;
 using Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.Data;
 using Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.Job;
 using Meldanix.Core.MedicalRecords.Scheduler.Processing;

@@ -1,6 +1,7 @@
 using Meldanix.Common.Core.MedicalRecords.DocumentAttachment;
 using Meldanix.Core.MedicalRecords.MedicalDocumentAttachment;
 using Meldanix.Core.MedicalRecords.MedicalIdentifiers;
+using Meldanix.Core.MedicalRecords.MedicalIdentifiers.Cache;
 using Meldanix.Core.MedicalRecords.Scheduler.Processing.Interfaces;
 
 namespace Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment

@@ -1,7 +1,6 @@
 using System.Linq;
 using Meldanix.Common;
 using Meldanix.Common.Core.MedicalRecords.DocumentAttachment;
-using Meldanix.Common.Core.MedicalRecords.DocumentTrackingLog;
 using Meldanix.Data;
 using Meldanix.Data.StaticQuery;
 using FenteLor;

@@ -1,0 +1,6 @@
+namespace Meldanix.Core.MedicalRecords.IHE.HL7Template.API.Interfaces
+{
+    public interface IFieldValueRelationship
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Meldanix.Core.MedicalRecords.IHE.IHERules.Interfaces
+{
+    public interface IRuleValueRelationship
+    {
+    }
+}

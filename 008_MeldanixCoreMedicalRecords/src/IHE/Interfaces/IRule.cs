@@ -1,0 +1,6 @@
+namespace Meldanix.Core.MedicalRecords.IHE.Interfaces
+{
+    public interface IRule
+    {
+    }
+}

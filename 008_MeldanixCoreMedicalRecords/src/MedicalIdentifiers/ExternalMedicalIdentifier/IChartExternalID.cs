@@ -1,0 +1,6 @@
+namespace Meldanix.Core.MedicalRecords.MedicalIdentifiers.ExternalMedicalIdentifier
+{
+    internal interface IChartExternalID : IExternalMedicalIdentifier
+    {
+    }
+}

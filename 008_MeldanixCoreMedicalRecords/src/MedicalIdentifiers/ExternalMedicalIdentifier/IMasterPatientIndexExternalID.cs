@@ -1,0 +1,6 @@
+namespace Meldanix.Core.MedicalRecords.MedicalIdentifiers.ExternalMedicalIdentifier
+{
+    internal interface IMasterPatientIndexExternalID : IExternalMedicalIdentifier
+    {
+    }
+}

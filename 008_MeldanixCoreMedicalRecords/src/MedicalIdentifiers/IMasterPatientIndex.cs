@@ -1,0 +1,6 @@
+namespace Meldanix.Core.MedicalRecords.MedicalIdentifiers
+{
+    public interface IMasterPatientIndex
+    {
+    }
+}

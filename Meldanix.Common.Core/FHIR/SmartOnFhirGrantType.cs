@@ -1,0 +1,7 @@
+namespace Meldanix.Common.Core.FHIR
+{
+    public enum SmartOnFhirGrantType
+    {
+
+    }
+}

@@ -1,0 +1,9 @@
+namespace Meldanix.Common.Core.Healthcare
+{
+    public enum AppointmentDateRangeType
+    {
+        Today,
+        NextSevenDays,
+        NextThirtyDays
+    }
+}

@@ -1,0 +1,10 @@
+namespace Meldanix.Common.Core.Healthcare
+{
+    public enum ContactInfoType
+    {
+        CellPhone,
+        Email,
+        HomePhone,
+        WorkPhone
+    }
+}

@@ -1,0 +1,6 @@
+namespace Meldanix.Common.Core.Healthcare
+{
+    public class DisplayColumnList
+    {
+    }
+}

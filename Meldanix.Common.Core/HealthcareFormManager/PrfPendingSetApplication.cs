@@ -1,0 +1,8 @@
+namespace Meldanix.Common.Core.HealthcareFormManager
+{
+    public enum PrfPendingSetApplication
+    {
+        HFMFormManager,
+        Rules
+    }
+}

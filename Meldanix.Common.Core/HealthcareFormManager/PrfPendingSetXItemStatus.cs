@@ -1,0 +1,9 @@
+namespace Meldanix.Common.Core.HealthcareFormManager
+{
+    public enum PrfPendingSetXItemStatus
+    {
+        InProgress,
+        Done,
+        Pending
+    }
+}

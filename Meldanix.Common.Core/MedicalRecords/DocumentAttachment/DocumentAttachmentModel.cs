@@ -1,0 +1,6 @@
+namespace Meldanix.Common.Core.MedicalRecords.DocumentAttachment
+{
+    public class DocumentAttachmentModel
+    {
+    }
+}

@@ -1,0 +1,39 @@
+namespace Meldanix.Common.Core.MedicalRecords.IHE
+{
+    public enum AssociationType
+    {
+        None,
+        PartialAppend,
+        HasMember,
+        APND,
+        RPLC,
+        XFRM,
+        XFRM_RPLC,
+        XFRM_APND,
+        Signs,
+        Unknown,
+        NoAssociation,
+        Replace,
+        TransformAndReplace,
+        Transform,
+        Addendum,
+        Snapshot,
+        TRFM,
+        TRFM_RPLC,
+        HasMemberFolder,
+        HasMemberOverwrite,
+        Other,
+        Member,
+        Origin,
+        Predecessor,
+        Summarizes,
+        RPLC_XFRM,
+        Replaces,
+        Transforms,
+        HasTransformReference,
+        HasQueryTransform,
+        HasSummaryReference,
+        BelongsTo,
+        ContainedIn
+    }
+}

@@ -1,0 +1,8 @@
+namespace Meldanix.Common.Core.MedicalRecords.IHE
+{
+    public enum AvailabilityStatusType
+    {
+        Approved,
+        Deprecated
+    }
+}

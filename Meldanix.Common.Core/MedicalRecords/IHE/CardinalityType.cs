@@ -1,0 +1,11 @@
+namespace Meldanix.Common.Core.MedicalRecords.IHE
+{
+    public enum CardinalityType
+    {
+        Prohibited,
+        OptionalSingular,
+        OptionalAny,
+        RequiredSingle,
+        RequiredAtLeastOne
+    }
+}

@@ -1,0 +1,6 @@
+namespace Meldanix.Common.Core.MedicalRecords.IHE.EbRIMObjectModels.Interfaces
+{
+    public interface IExternalIdentifier
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace Meldanix.Common.Core.MedicalRecords.IHE.EbRIMObjectModels.Interfaces
+{
+    public enum IIHEDocumentResponse
+    {
+
+    }
+}

@@ -1,0 +1,6 @@
+namespace Meldanix.Common.Core.MedicalRecords.IHE.EbRIMObjectModels
+{
+    public class XmlAttributeModel
+    {
+    }
+}

@@ -1,0 +1,11 @@
+namespace Meldanix.Common.Core.MedicalRecords.IHE
+{
+    public enum IHEEndPointType
+    {
+        Registry,
+        Recipient,
+        Xds,
+        DISPLAY,
+        CCDADISPLAY
+    }
+}

@@ -1,0 +1,7 @@
+namespace Meldanix.Common.Core.MedicalRecords.IHE
+{
+    public enum IHESettingType
+    {
+
+    }
+}

@@ -1,0 +1,6 @@
+namespace Meldanix.Common.Core.MedicalRecords.IHE.Interfaces
+{
+    public interface ICodedValue
+    {
+    }
+}

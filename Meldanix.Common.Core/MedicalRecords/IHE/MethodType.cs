@@ -1,0 +1,37 @@
+namespace Meldanix.Common.Core.MedicalRecords.IHE
+{
+    public enum MethodType
+    {
+        Default,
+        Code,
+        CodingScheme,
+        DisplayName,
+        DocumentTypeCodedValueDefault,
+        StaticCodedValueDefault,
+        StaticValue,
+        Template,
+        CodedValueMapDefault,
+        GetParentID,
+        EmbeddedSourceStaticAttributeValue,
+        GetKeywordValues,
+        SourceId,
+        Repository,
+        GenerateOID,
+        GeneratedId,
+        AvailabilityStatus,
+        TransactionTime,
+        DocumentDate,
+        DocumentDateStored,
+        GetHash,
+        GetSize,
+        CodeDisplayName,
+        HomeCommunityId,
+        GetObjectType,
+        GetMimeType,
+        GetClassifiedObject,
+        GetAssociationType,
+        FindSourceUUID,
+        FindTargetUUID,
+        GetHl7OpeningMessage
+    }
+}

@@ -1,0 +1,7 @@
+namespace Meldanix.Common.Core.MedicalRecords.IHE.Model.Interfaces
+{
+    public enum IIHEDocument
+    {
+
+    }
+}

@@ -1,0 +1,6 @@
+namespace Meldanix.Common.Core.MedicalRecords.IHE.Model.Interfaces
+{
+    public interface ITransactionRecord
+    {
+    }
+}

@@ -1,0 +1,10 @@
+namespace Meldanix.Common.Core.MedicalRecords.IHE
+{
+    public enum SourceTransactionStatusType
+    {
+        SourceInternalError,
+        SourceError,
+        SourcePendingConversion,
+        SourcePendingXDSCommit
+    }
+}

@@ -1,0 +1,6 @@
+namespace Meldanix.Common.Core.MedicalRecords.Physician
+{
+    public interface IPhysicianSearchResults
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Meldanix.Common.Core.MedicalRecords.ROI.Interfaces
+{
+    public interface IROIPacket
+    {
+    }
+}

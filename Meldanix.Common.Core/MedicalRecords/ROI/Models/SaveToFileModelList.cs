@@ -1,0 +1,6 @@
+namespace Meldanix.Common.Core.MedicalRecords.ROI.Models
+{
+    public class SaveToFileModelList
+    {
+    }
+}

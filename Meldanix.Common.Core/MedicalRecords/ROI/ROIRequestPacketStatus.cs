@@ -1,0 +1,7 @@
+namespace Meldanix.Common.Core.MedicalRecords.ROI
+{
+    public enum ROIRequestPacketStatus
+    {
+        Uploaded
+    }
+}

@@ -1,0 +1,9 @@
+namespace Meldanix.Common.MedicalRecords
+{
+    public enum AnalystReviewNoteStatus
+    {
+        Closed,
+        Unassigned,
+        Open
+    }
+}

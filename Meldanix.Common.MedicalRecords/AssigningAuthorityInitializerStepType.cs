@@ -1,0 +1,11 @@
+namespace Meldanix.Common.MedicalRecords
+{
+    public enum AssigningAuthorityInitializerStepType
+    {
+        AutofillKeywordSets,
+        DocumentUpdating,
+        PatientIDValue,
+        MedicalRecordValue,
+        EncounterNumberValue
+    }
+}

@@ -1,0 +1,33 @@
+namespace Meldanix.Common.MedicalRecords
+{
+    public enum BurnFailureReason
+    {
+        Unknown,
+        PageNotFound,
+        TextBurnFailed,
+        InvalidNotePosition,
+        ConversionMismatch,
+        PhysicianAccountPassword,
+        ResidentAccountPassword,
+        InactivePhysician,
+        PasswordBurn,
+        PostCoword,
+        SystemCompletedWithDictation,
+        PrimaryGroupNotAssigned,
+        PrimaryGroupNotInCurrentGroup,
+        DocumentNotFound,
+        DocumentAccess,
+        FailedVerificationResidentNotEditable,
+        FailedVerificationResidentEnteredPhysician,
+        ConflictingSecondaryEdit,
+        DocumentChartCannotBeIdentified,
+        DeficiencySignatureToOrFromWrongDocument,
+        OnlyAttachmentSucceeded,
+        OnlyDocumentSucceeded,
+        DocumentAlreadySigned,
+        CreateDocumentFailure,
+        ResidentAttestationAddendum,
+        DictatedAddendum,
+        CreateAttachmentFailure
+    }
+}

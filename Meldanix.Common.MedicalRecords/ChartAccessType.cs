@@ -1,0 +1,10 @@
+namespace Meldanix.Common.MedicalRecords
+{
+    public enum ChartAccessType
+    {
+        AccessGranted,
+        AccessEmergency,
+        AccessRequested,
+        AccessNotGranted
+    }
+}

@@ -1,0 +1,10 @@
+namespace Meldanix.Common.MedicalRecords
+{
+    public enum ChartHistoryStatus
+    {
+        Active,
+        Processed,
+        Open,
+        Complete
+    }
+}

@@ -1,0 +1,12 @@
+namespace Meldanix.Common.MedicalRecords
+{
+    public enum ChartHoldStatus
+    {
+        Hold,
+        Added,
+        Pending,
+        Completed,
+        HeldStatus,
+        ChartOnHold
+    }
+}

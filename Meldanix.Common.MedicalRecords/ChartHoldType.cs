@@ -1,0 +1,12 @@
+namespace Meldanix.Common.MedicalRecords
+{
+    public enum ChartHoldType
+    {
+        ReviewNote,
+        Correction,
+        Deficiency,
+        DocumentDeficiency,
+        External,
+        PhysicianQuery
+    }
+}

@@ -1,0 +1,10 @@
+namespace Meldanix.Common.MedicalRecords
+{
+    public enum ChartNoteType
+    {
+        Default,
+        AnalystReview,
+        Analyst,
+        AllNotes
+    }
+}

@@ -1,0 +1,11 @@
+namespace Meldanix.Common.MedicalRecords
+{
+    public enum ChartXItemDataCodingStatus
+    {
+        UNCODED,
+        Incomplete,
+        Unnecessary,
+        Completed,
+        New
+    }
+}

@@ -1,0 +1,10 @@
+namespace Meldanix.Common.MedicalRecords
+{
+    public enum ClinicalMetadataMethodType
+    {
+        Keyword,
+        ChartMetadata,
+        ItemDate,
+        StoredDate
+    }
+}

@@ -1,0 +1,41 @@
+namespace Meldanix.Common.MedicalRecords
+{
+    public enum CorrectionType
+    {
+        FQCorrect,
+        PayorCSNLink,
+        PayorCSNLinkOverride,
+        PayorIDLink,
+        CSNCorrection,
+        CSNUpdateRequest,
+        PayorCSNUpdateRequest,
+        VisitCorrect,
+        OrphanedVisitCorrect,
+        DocCorrect,
+        RejectedCorrection,
+        RemovePage,
+        RemoveDislodgePage,
+        MoveToCover,
+        MoveDocBetweenCharts,
+        NoteToStandalone,
+        TranscriptionToStandalone,
+        MedRecVoiceAddendum,
+        MedViewVoiceAddendum,
+        Amendment,
+        ReprintDocument,
+        ReprintNote,
+        Invalid,
+        AddDocument,
+        TranscribeDocument,
+        ChangeDocumentType,
+        ChangeDocumentDate,
+        ChangeDocumentImage,
+        ChangeDocumentKeyword,
+        DeleteDocument,
+        IndexedCorrection,
+        ScanningCorrection,
+        TranscriptionCorrection,
+        DeficiencyCorrection,
+        AddDocumentDeficiency
+    }
+}

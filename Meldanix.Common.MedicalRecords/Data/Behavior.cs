@@ -1,0 +1,8 @@
+namespace Meldanix.Common.MedicalRecords.Data
+{
+    public enum Behavior
+    {
+        None,
+        Runtime
+    }
+}

@@ -1,0 +1,13 @@
+namespace Meldanix.Common.MedicalRecords
+{
+    public enum DeficiencyFailureReason
+    {
+        Valid,
+        InvalidType,
+        RequiredSignature,
+        NoDualSignature,
+        NoEditableTranscription,
+        SignatureNotRequired,
+        MissingNote
+    }
+}

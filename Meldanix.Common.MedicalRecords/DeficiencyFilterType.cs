@@ -1,0 +1,10 @@
+namespace Meldanix.Common.MedicalRecords
+{
+    public enum DeficiencyFilterType
+    {
+        PhysicianQuery,
+        UnknownDeficiency,
+        ProcedureReportNeeded,
+        AllReports
+    }
+}

@@ -1,0 +1,8 @@
+namespace Meldanix.Common.MedicalRecords
+{
+    public enum DocumentViewType
+    {
+        PatientDocument,
+        Chart
+    }
+}

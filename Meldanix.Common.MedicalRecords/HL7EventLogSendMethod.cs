@@ -1,0 +1,9 @@
+namespace Meldanix.Common.MedicalRecords
+{
+    public enum HL7EventLogSendMethod
+    {
+        ByDocument,
+        ByDeficiency,
+        ManualRetrying
+    }
+}

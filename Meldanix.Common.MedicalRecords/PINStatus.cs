@@ -1,0 +1,12 @@
+namespace Meldanix.Common.MedicalRecords
+{
+    public enum PINStatus
+    {
+        Exceeded,
+        ResetNeeded,
+        Expired,
+        Verified,
+        Required,
+        Locked
+    }
+}

@@ -1,0 +1,6 @@
+namespace Meldanix.Common.MedicalRecords.ROI
+{
+    public enum DeliveryMethod
+    {
+    }
+}

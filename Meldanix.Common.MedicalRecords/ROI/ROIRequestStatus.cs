@@ -1,0 +1,34 @@
+namespace Meldanix.Common.MedicalRecords.ROI
+{
+    public enum ROIRequestStatus
+    {
+        OnHold,
+        Initiated,
+        Released,
+        WorkInProgress,
+        PendingApproval,
+        ReturnedToSubmitter,
+        Deleted,
+        Cancelled,
+        FinalPrint,
+        Locked,
+        ReleasedComplete,
+        PendingPacket,
+        PendingTransferPacket,
+        Completed,
+        Assigned,
+        Late,
+        AdHoc,
+        Closed,
+        Canceled,
+        Fulfilled,
+        Finalized,
+        Rejected,
+        GENERATINGPACKET,
+        Billed,
+        Approved,
+        PendingBilling,
+        Hold,
+        Paid
+    }
+}

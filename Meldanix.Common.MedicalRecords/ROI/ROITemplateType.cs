@@ -1,0 +1,11 @@
+namespace Meldanix.Common.MedicalRecords.ROI
+{
+    public enum ROITemplateType
+    {
+        BillingStatement,
+        CoverSheet,
+        Inventory,
+        BILL,
+        BillStatement
+    }
+}

@@ -1,0 +1,7 @@
+namespace Meldanix.Common.MedicalRecords.ROI
+{
+    public enum ROIUIContextType
+    {
+
+    }
+}

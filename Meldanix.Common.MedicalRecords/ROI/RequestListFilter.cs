@@ -1,0 +1,10 @@
+namespace Meldanix.Common.MedicalRecords.ROI
+{
+    public enum RequestListFilter
+    {
+        AllRequests,
+        AssignedRequests,
+        UnassignedRequests,
+        BillingRequests
+    }
+}

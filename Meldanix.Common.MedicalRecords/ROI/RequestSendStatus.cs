@@ -1,0 +1,8 @@
+namespace Meldanix.Common.MedicalRecords.ROI
+{
+    public enum RequestSendStatus
+    {
+        CompleteSent,
+        Released
+    }
+}

@@ -1,0 +1,12 @@
+namespace Meldanix.Common.MedicalRecords.ROI
+{
+    public enum RequestTypeSort
+    {
+        None,
+        Single,
+        MultiplePP,
+        Keyword,
+        DateAdded,
+        DocumentDate
+    }
+}

@@ -1,0 +1,10 @@
+namespace Meldanix.Common.MedicalRecords.ROI
+{
+    public enum VPDDocumentListDateRangeFilter
+    {
+        Weekly,
+        MonthtoDate,
+        All,
+        AllDocuments
+    }
+}

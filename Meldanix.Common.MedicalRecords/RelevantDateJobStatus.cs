@@ -1,0 +1,12 @@
+namespace Meldanix.Common.MedicalRecords
+{
+    public enum RelevantDateJobStatus
+    {
+        Code1_Pending,
+        Pending,
+        Processing,
+        Complete,
+        Active,
+        Suspended
+    }
+}

@@ -1,0 +1,6 @@
+namespace Meldanix.Common.MedicalRecords
+{
+    public class RelevantDateTaskConfiguration
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace Meldanix.Common.MedicalRecords
+{
+    public enum ReviewQueueChartStatus
+    {
+        Completed
+    }
+}

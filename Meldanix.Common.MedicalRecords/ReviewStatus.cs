@@ -1,0 +1,10 @@
+namespace Meldanix.Common.MedicalRecords
+{
+    public enum ReviewStatus
+    {
+        Reviewed,
+        NeedsReview,
+        ReviewAccepted,
+        New
+    }
+}

@@ -1,0 +1,8 @@
+namespace Meldanix.Common.MedicalRecords
+{
+    public enum SearchFieldConnector
+    {
+        None,
+        And
+    }
+}
