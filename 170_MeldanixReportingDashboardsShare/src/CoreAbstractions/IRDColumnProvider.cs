@@ -1,0 +1,6 @@
+using System;
+
+namespace Meldanix.ReportingDashboards.Shared.CoreAbstractions {
+    public interface IRDColumnProvider {
+    }
+}

@@ -1,0 +1,10 @@
+using System;
+using System.Collections.Generic;
+
+namespace Meldanix.ReportingDashboards.Shared.CoreAbstractions {
+    public interface IRelativeDateTime {
+        RelativeDateTimeRange RelativeRangeType { get; set; }
+        IEnumerable<long> GetParameters();
+        string GetDatesLocalizedString();
+    }
+}

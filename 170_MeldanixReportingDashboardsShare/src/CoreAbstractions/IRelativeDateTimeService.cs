@@ -1,0 +1,11 @@
+using System;
+using System.Collections.Generic;
+
+namespace Meldanix.ReportingDashboards.Shared.CoreAbstractions {
+    public interface IRelativeDateTimeService {
+        string[] GetStringComponentsAndType(string value, out RelativeDateTimeRange dateRangeType);
+        IEnumerable<DateTime> GetDates(IRelativeDateTime relativeDateTime, params long[] parameters);
+        DateTime EndOfDayHelper(DateTime initValue);
+        string GetLocalizedString(IRelativeDateTime relativeDateTime, ICoreAbsStrings coreAbsStrings);
+    }
+}

@@ -1,0 +1,6 @@
+namespace Meldanix.ReportingDashboards.Shared.Enumerations {
+    public enum BinaryOperator {
+        And = 0,
+        Or = 1,
+    }
+}

@@ -1,0 +1,8 @@
+using System;
+
+namespace Meldanix.ReportingDashboards.Shared.Enumerations {
+    [Flags]
+    public enum CategoryXUserFlags {
+        ADMIN = 0x1,
+    }
+}

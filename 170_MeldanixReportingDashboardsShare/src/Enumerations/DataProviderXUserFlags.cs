@@ -1,0 +1,8 @@
+using System;
+
+namespace Meldanix.ReportingDashboards.Shared.Enumerations {
+    [Flags]
+    public enum DataProviderXUserFlags {
+        READ_ACCESS = 0x1,
+    }
+}

@@ -1,0 +1,12 @@
+namespace Meldanix.ReportingDashboards.Shared.Enumerations {
+    public enum ItemAccessLevel {
+        Full = 0,
+        None = 1,
+        Administrator = 2,
+        ReadOnlyWrite = 3,
+        ReadOnly = 4,
+        View = 5,
+        Administer = 6,
+        Read = 7,
+    }
+}

@@ -1,0 +1,4 @@
+namespace Meldanix.ReportingDashboards.Shared.Enumerations {
+    public enum MemberTypes {
+    }
+}

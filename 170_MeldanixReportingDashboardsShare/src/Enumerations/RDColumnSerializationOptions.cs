@@ -1,0 +1,8 @@
+using System;
+
+namespace Meldanix.ReportingDashboards.Shared.Enumerations {
+    public enum RDColumnSerializationOptions {
+        SerializeDateTimeAsEpochTicks = 0,
+        DefaultSerialization = 1,
+    }
+}

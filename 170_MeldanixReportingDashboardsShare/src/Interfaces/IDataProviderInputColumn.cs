@@ -1,0 +1,6 @@
+using System;
+
+namespace Meldanix.ReportingDashboards.Shared.Interfaces {
+    public interface IDataProviderInputColumn {
+    }
+}

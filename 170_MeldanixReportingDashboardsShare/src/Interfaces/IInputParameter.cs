@@ -1,0 +1,21 @@
+using System;
+
+namespace Meldanix.ReportingDashboards.Shared.Interfaces {
+    public interface IInputParameter {
+        void SaveUserXmlLayout(object arg1, object arg2, object arg3);
+        long ID { get; set; }
+        object Value { get; set; }
+        object Item1 { get; set; }
+        object Item2 { get; set; }
+        object Clone(object arg1);
+        object LogicalOperator { get; set; }
+        object BinaryOperator { get; set; }
+        object DataType { get; set; }
+        object OrderNumber { get; set; }
+        bool HasItems();
+        bool Any();
+        bool First();
+        object RemoveAt(int arg1);
+        object Where(Delegate arg1);
+    }
+}

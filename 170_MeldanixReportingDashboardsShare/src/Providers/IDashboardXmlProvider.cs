@@ -1,0 +1,15 @@
+using System;
+using System.Xml;
+using Meldanix.ReportingDashboards.Shared.XmlLayout.Dashboard;
+
+namespace Meldanix.ReportingDashboards.Shared.Providers {
+    public interface IDashboardXmlProvider {
+        ITitleXmlElement CreateTitleXmlElement(XmlReader reader);
+        ILayoutDataProviderXmlElement CreateLayoutDataProviderXmlElement(XmlReader reader);
+        IDashboardItemXmlElement CreateDashboardItemXmlElement(IDashboardXmlLayout parent, XmlReader reader);
+        IDashboardGroupsXmlElement CreateDashboardGroupsXmlElement(XmlReader reader);
+        ILayoutGroupXmlElement CreateLayoutGroupXmlElement(XmlReader reader, ILayoutGroupXmlElement parentGroup = null);
+        IDashboardColorSchemeXmlElement CreateDashboardColorSchemeXmlElement(XmlReader reader);
+        ILayoutItemPositionXmlElement CreateLayoutItemPositionXmlElement(XmlReader reader);
+    }
+}

@@ -1,0 +1,8 @@
+using System;
+using Meldanix.ReportingDashboards.Shared.SqlQueryEngine;
+
+namespace Meldanix.ReportingDashboards.Shared.Providers.SqlQueryEngine {
+    public interface ISqlQueryXmlConfigProvider {
+        ISqlQueryXmlConfig CreateSqlQueryXmlConfig(string xmlDoc);
+    }
+}

@@ -1,0 +1,7 @@
+using System.Globalization;
+
+namespace Meldanix.ReportingDashboards.Shared.Services {
+    public interface ICultureInfoService {
+        CultureInfo CurrentCulture { get; }
+    }
+}

@@ -1,0 +1,13 @@
+using System;
+
+namespace Meldanix.Applications.AgendaMinutes.Common {
+    public class AgendaItemPacketTemplate {
+        public int DocumentTypeId { get; set; }
+        public object DocGenType { get; set; }
+        public int DocumentTypeID { get; set; }
+        public object Type { get; set; }
+        public long ClosedDocumentTypeID { get; set; }
+        public long FileTypeID { get; set; }
+        public object SelectedTextOverlays { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+using System;
+
+namespace Meldanix.Applications.AgendaMinutes.Common {
+    public class AgendaItemTypeCollection {
+        public AgendaItemTypeCollection(object arg1) { }
+    }
+}

@@ -1,0 +1,7 @@
+using System;
+
+namespace Meldanix.Applications.AgendaMinutes.Common {
+    public class AgendaTextCollection {
+        public AgendaTextCollection(object arg1) { }
+    }
+}

@@ -1,0 +1,8 @@
+namespace Meldanix.Applications.AgendaMinutes.Common {
+    public enum AttendanceStatus {
+        Present = 0,
+        Absent = 1,
+        Excused = 2,
+        Remote = 3,
+    }
+}

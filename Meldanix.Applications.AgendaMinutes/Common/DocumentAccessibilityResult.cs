@@ -1,0 +1,13 @@
+namespace Meldanix.Applications.AgendaMinutes.Common {
+    public enum DocumentAccessibilityResult {
+        DoesNotExist = 0,
+        NoSecurity = 1,
+        Deleted = 2,
+        Success = 3,
+        DocumentIsUnauthorized = 4,
+        DocumentHasBeenPurged = 5,
+        LegacyFormData = 6,
+        DocumentHasBeenFlagged = 7,
+        Available = 8,
+    }
+}

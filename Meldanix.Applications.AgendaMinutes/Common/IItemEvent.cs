@@ -1,0 +1,7 @@
+using System;
+
+namespace Meldanix.Applications.AgendaMinutes.Common {
+    public interface IItemEvent {
+        object EventOrder { get; set; }
+    }
+}

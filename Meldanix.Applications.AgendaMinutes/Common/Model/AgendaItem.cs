@@ -1,0 +1,24 @@
+using System;
+
+namespace Meldanix.Applications.AgendaMinutes.Common.Model {
+    public class AgendaItem {
+        public AgendaItem(object arg1) { }
+        public string Title { get; set; }
+        public bool IsClosedSession { get; set; }
+        public bool IsCurrentUserAnItemOwner { get; set; }
+        public long SectionId { get; set; }
+        public long MeetingId { get; set; }
+        public object SequenceNumber { get; set; }
+        public long AgendaItemTypeNum { get; set; }
+        public int MeetingTypeMeetingCount { get; set; }
+        public object AgendaTextList { get; set; }
+        public long Id { get; set; }
+        public object SupportingDocumentList { get; set; }
+        public object Motions { get; set; }
+        public object Minutes { get; set; }
+        public object RollCalls { get; set; }
+        public object Number { get; set; }
+        public bool IsSection { get; set; }
+        public long ID { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+using System;
+
+namespace Meldanix.Applications.AgendaMinutes.Common.Model {
+    public class MeetingBodyMember {
+    }
+}

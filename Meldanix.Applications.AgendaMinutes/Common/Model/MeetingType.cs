@@ -1,0 +1,4 @@
+namespace Meldanix.Applications.AgendaMinutes.Common.Model {
+    public enum MeetingType {
+    }
+}

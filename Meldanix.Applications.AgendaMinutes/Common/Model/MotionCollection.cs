@@ -1,0 +1,7 @@
+using System;
+
+namespace Meldanix.Applications.AgendaMinutes.Common.Model {
+    public class MotionCollection {
+        public MotionCollection(object arg1) { }
+    }
+}

@@ -1,0 +1,25 @@
+namespace Meldanix.Applications.AgendaMinutes.Common {
+    public enum PublishType {
+        publishPacketOnly = 0,
+        publishPacketPlusAttachedMtgs = 1,
+        publishPacketPlusDocs = 2,
+        publishSelectedItem = 3,
+        publishMeetingItemAndAttachments = 4,
+        publishSupportingDocumentOnlyCombined = 5,
+        PublishAgenda = 6,
+        PublishAgendaPacket = 7,
+        PublishMinutesPacket = 8,
+        PublishMinutes = 9,
+        PublishSummary = 10,
+        PublicAgenda = 11,
+        PublicMinutes = 12,
+        AgendaToGo = 13,
+        PublicMeetingPacket = 14,
+        PublicAgendaPacket = 15,
+        Attachment = 16,
+        Minutes = 17,
+        Summary = 18,
+        Meeting = 19,
+        MinutesDocument = 20,
+    }
+}

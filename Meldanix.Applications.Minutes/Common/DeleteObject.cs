@@ -1,0 +1,9 @@
+using System;
+
+namespace Meldanix.Applications.Minutes.Common {
+    public class DeleteObject {
+        public long ParentId { get; set; }
+        public long ObjectId { get; set; }
+        public object ObjectType { get; set; }
+    }
+}

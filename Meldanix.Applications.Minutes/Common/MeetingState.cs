@@ -1,0 +1,4 @@
+namespace Meldanix.Applications.Minutes.Common {
+    public enum MeetingState {
+    }
+}

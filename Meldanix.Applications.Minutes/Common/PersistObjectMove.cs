@@ -1,0 +1,6 @@
+using System;
+
+namespace Meldanix.Applications.Minutes.Common {
+    public class PersistObjectMove {
+    }
+}

@@ -1,0 +1,23 @@
+using System;
+
+namespace Meldanix.Applications.Minutes.Common {
+    public class RollCallItem {
+        public RollCallItem() { }
+        public RollCallItem(bool arg1) { }
+        public void Clean() { throw new NotImplementedException(); }
+        public long MemberID { get; set; }
+        public long RoleID { get; set; }
+        public object AttendanceType { get; set; }
+        public object Sequence { get; set; }
+        public bool IsNew { get; set; }
+        public void SetAsSaved() { throw new NotImplementedException(); }
+        public bool IsDeleted { get; set; }
+        public bool IsAltered { get; set; }
+        public static object Add(object arg1, object arg2) { throw new NotImplementedException(); }
+        public static object DeleteList(object arg1, object arg2) { throw new NotImplementedException(); }
+        public static object AddList(object arg1, object arg2) { throw new NotImplementedException(); }
+        public static object UpdateList(object arg1, object arg2) { throw new NotImplementedException(); }
+        public long AttendanceTypeID { get; set; }
+        public long RollCallID { get; set; }
+    }
+}

@@ -1,0 +1,15 @@
+namespace Meldanix.Common.Core.AgendaMinutes.UnityForms {
+    public enum AgendaItemFormFieldType {
+        AgendaType = 0,
+        MeetingType = 1,
+        OwnerGroup = 2,
+        AgendaItemType = 3,
+        ShortName = 4,
+        LongName = 5,
+        TargetMeeting = 6,
+        AgendaItemTitle = 7,
+        OwnershipGroup = 8,
+        Unknown = 9,
+        AgendaItemDescription = 10,
+    }
+}

@@ -1,0 +1,18 @@
+namespace Meldanix.Common.Core.Briefcase {
+    public enum FieldApplicationSettingType {
+        View_KeywordList_DefaultKeyset_ID = 0,
+        View_DocumentList_DefaultMaxResults = 1,
+        View_DocumentList_ThumbnailPixelWidth = 2,
+        View_DocumentList_MaximumPageDataStreamSize = 3,
+        View_DocumentList_AutoOpenFirstDocument = 4,
+        Thread_OnBase_ConnectUsingSessionKeyOnly = 5,
+        SyncEngine_OnBase_ThreadCount = 6,
+        Sync_Desktop_EnableOnDemandAppSync = 7,
+        Sync_Desktop_AddDataEnableDragAndDrop = 8,
+        Sync_Desktop_AddDataDefaultDocumentTypeID = 9,
+        Sync_Desktop_AddDataIncludeSubfolders = 10,
+        Sync_Desktop_AddDataUploadImportTimerInterval = 11,
+        Sync_Desktop_AddDataMaximumUploadThreads = 12,
+        ConfigurationHash = 13,
+    }
+}

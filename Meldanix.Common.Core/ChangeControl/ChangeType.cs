@@ -1,0 +1,7 @@
+namespace Meldanix.Common.Core.ChangeControl {
+    public enum ChangeType {
+        Unknown = 0,
+        Create = 1,
+        Edit = 2,
+    }
+}

@@ -1,0 +1,4 @@
+namespace Meldanix.Common.Core.ChangeControl {
+    public enum EventSeverity {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Meldanix.Common.Core.ChangeControl {
+    public enum ImportErrorType {
+        MissingLinkedParent = 0,
+        MissingLinkedDocMapKeyword = 1,
+        ReferenceUnknown = 2,
+        ParentFailedToDecision = 3,
+        LifecycleRemovedDocType = 4,
+    }
+}

@@ -1,0 +1,36 @@
+using System;
+
+namespace Meldanix.Common.Core.ChangeControl {
+    public enum MigrationItemType {
+        Dataset = 0,
+        None = 1,
+        DISPROCESSOR = 2,
+        IDXPROCESSOR = 3,
+        WorkViewClass = 4,
+        KeywordDataSetSimple = 5,
+        RPTSchedulerTask = 6,
+        ExternalConfigSQL = 7,
+        ActionCallExport = 8,
+        ActionLinkedExport = 9,
+        ActionQuickExportToFile = 10,
+        ActionQuickExportUnversioned = 11,
+        Unknown = 12,
+        ApplicationRoleDef = 13,
+        ConstantDef = 14,
+        WfLogicDef = 15,
+        SignalDef = 16,
+        LifeCycleDef = 17,
+        LifeCycleStatusDef = 18,
+        QueueDef = 19,
+        Keywordset = 20,
+        Action = 21,
+        Element = 22,
+        EventHandler = 23,
+        Coordination = 24,
+        PolicyStep = 25,
+        PolicyDecision = 26,
+        WFEventAssignment = 27,
+        WFEventAttribute = 28,
+        WFEvent = 29,
+    }
+}

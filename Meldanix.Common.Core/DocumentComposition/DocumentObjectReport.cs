@@ -1,0 +1,7 @@
+using System;
+
+namespace Meldanix.Common.Core.DocumentComposition {
+    public class DocumentObjectReport {
+        public static object ObjectInformationBuilder(object arg1) { throw new NotImplementedException(); }
+    }
+}

@@ -1,0 +1,7 @@
+using System;
+
+namespace Meldanix.Common.Core.DocumentComposition {
+    [Flags]
+    public enum RepeaterFlags {
+    }
+}

@@ -1,0 +1,7 @@
+using System;
+
+namespace Meldanix.Common.Core.DocumentComposition {
+    public class TemplateInfoList {
+        public void Add(object arg1) { throw new NotImplementedException(); }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Meldanix.Common.Core.DocumentComposition {
+    public enum TemplateType {
+        Any = 0,
+        XmlTestDataAsRequestXml = 1,
+        WordOpenXml = 2,
+        V1 = 3,
+        LabelExpress = 4,
+        Office = 5,
+    }
+}

@@ -1,0 +1,8 @@
+namespace Meldanix.Common.Core.FullText {
+    public enum ContentType {
+        XML = 0,
+        ContentText = 1,
+        TabbedFields = 2,
+        Native = 3,
+    }
+}

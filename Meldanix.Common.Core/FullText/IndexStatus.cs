@@ -1,0 +1,4 @@
+namespace Meldanix.Common.Core.FullText {
+    public enum IndexStatus {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Meldanix.Common.Core.FullText {
+    public enum ProviderType {
+        Document = 0,
+        SERVER = 1,
+    }
+}

@@ -1,0 +1,8 @@
+using System;
+
+namespace Meldanix.Common.Core.IDOL {
+    [Flags]
+    public enum IntegrationFlags {
+        Thumbnail = 0x1,
+    }
+}

@@ -1,0 +1,7 @@
+using System;
+
+namespace Meldanix.Common.Core.IDOL {
+    public class ServerResultGroup {
+        public ServerResult HighestScore { get; set; }
+    }
+}

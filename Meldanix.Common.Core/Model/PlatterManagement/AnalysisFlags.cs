@@ -1,0 +1,7 @@
+using System;
+
+namespace Meldanix.Common.Core.Model.PlatterManagement {
+    [Flags]
+    public enum AnalysisFlags {
+    }
+}

@@ -1,0 +1,8 @@
+namespace Meldanix.Common.Core.Model.PlatterManagement {
+    public enum AnalysisType {
+        NONE = 0,
+        FILESIZE = 1,
+        ENHANCED = 2,
+        EXTENDED = 3,
+    }
+}

@@ -1,0 +1,7 @@
+namespace Meldanix.Common.Core.Model.PlatterManagement {
+    public enum AutoDeletionRuleType {
+        ClosedVolumes = 0,
+        ClosedDuration = 1,
+        Invalid = 2,
+    }
+}

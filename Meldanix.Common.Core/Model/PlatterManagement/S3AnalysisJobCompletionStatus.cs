@@ -1,0 +1,7 @@
+namespace Meldanix.Common.Core.Model.PlatterManagement {
+    public enum S3AnalysisJobCompletionStatus {
+        Unknown = 0,
+        Cancelled = 1,
+        Running = 2,
+    }
+}

@@ -1,0 +1,4 @@
+namespace Meldanix.Common.Core.Model.PlatterManagement {
+    public enum S3AnalysisType {
+    }
+}

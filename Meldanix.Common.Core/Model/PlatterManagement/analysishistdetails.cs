@@ -1,0 +1,6 @@
+using System;
+
+namespace Meldanix.Common.Core.Model.PlatterManagement {
+    public class analysishistdetails {
+    }
+}

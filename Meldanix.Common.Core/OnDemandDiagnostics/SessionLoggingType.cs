@@ -1,0 +1,6 @@
+namespace Meldanix.Common.Core.OnDemandDiagnostics {
+    public enum SessionLoggingType {
+        slNone = 0,
+        slView = 1,
+    }
+}

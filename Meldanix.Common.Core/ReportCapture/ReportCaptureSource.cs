@@ -1,0 +1,9 @@
+namespace Meldanix.Common.Core.ReportCapture {
+    public enum ReportCaptureSource {
+        Undefined = 0,
+        Unset = 1,
+        None = 2,
+        Unknown = 3,
+        Null = 4,
+    }
+}

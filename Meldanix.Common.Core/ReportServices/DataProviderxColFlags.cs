@@ -1,0 +1,7 @@
+using System;
+
+namespace Meldanix.Common.Core.ReportServices {
+    [Flags]
+    public enum DataProviderxColFlags {
+    }
+}

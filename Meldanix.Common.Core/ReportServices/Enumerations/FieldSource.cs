@@ -1,0 +1,9 @@
+namespace Meldanix.Common.Core.ReportServices.Enumerations {
+    public enum FieldSource {
+        Keywords = 0,
+        WorkItemPropertyBag = 1,
+        DocumentProperty = 2,
+        External = 3,
+        Keyword = 4,
+    }
+}

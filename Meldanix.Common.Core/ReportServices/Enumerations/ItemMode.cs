@@ -1,0 +1,5 @@
+namespace Meldanix.Common.Core.ReportServices.Enumerations {
+    public enum ItemMode {
+        Public = 0,
+    }
+}

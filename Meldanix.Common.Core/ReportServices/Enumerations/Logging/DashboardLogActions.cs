@@ -1,0 +1,26 @@
+namespace Meldanix.Common.Core.ReportServices.Enumerations.Logging {
+    public enum DashboardLogActions {
+        DATA_RETRIEVED = 0,
+        DASHBOARD_LAYOUT_RETRIEVED = 1,
+        INPUT_PARAMETER_USED = 2,
+        DashboardShareRightsUpdate = 3,
+        DashboardUpdated = 4,
+        DashboardRemovedFromCategory = 5,
+        DashboardUpdatedLayoutConfig = 6,
+        DashboardDeleted = 7,
+        DisplayActionRemoved = 8,
+        DashboardUnShared = 9,
+        DisplayActionUpdated = 10,
+        DisplayActionAdded = 11,
+        DashboardImported = 12,
+        DashboardShared = 13,
+        DashboardAddedToCategory = 14,
+        DataProviderAdded = 15,
+        DataProviderRemoved = 16,
+        DashboardUnshared = DashboardUnShared,
+        DashboardViewed = 17,
+        DataRefreshed = 18,
+        DashboardCreated = 19,
+        ParameterUpdated = 20,
+    }
+}

@@ -1,0 +1,7 @@
+using System;
+
+namespace Meldanix.Common.Core.ReportServices.Flags {
+    [Flags]
+    public enum DataProviderFlags {
+    }
+}

@@ -1,0 +1,16 @@
+using System;
+
+namespace Meldanix.Common.Core.ReportServices {
+    public class InputParameter {
+        public InputParameter(object arg1) { }
+        public InputParameter(object arg1, object arg2) { }
+        public long ID { get; set; }
+        public long DataProviderID { get; set; }
+        public object Count() { throw new NotImplementedException(); }
+        public object LogicalOperator { get; set; }
+        public object BinaryOperator { get; set; }
+        public object Value { get; set; }
+        public object DataType { get; set; }
+        public int OrderNumber { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+using System;
+
+namespace Meldanix.Common.Core.ReportServices {
+    public class ReportingDashboardsProvider {
+    }
+}

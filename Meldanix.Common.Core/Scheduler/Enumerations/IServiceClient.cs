@@ -1,0 +1,6 @@
+using System;
+
+namespace Meldanix.Common.Core.Scheduler.Enumerations {
+    public interface IServiceClient {
+    }
+}

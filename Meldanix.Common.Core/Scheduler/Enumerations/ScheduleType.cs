@@ -1,0 +1,13 @@
+namespace Meldanix.Common.Core.Scheduler.Enumerations {
+    public enum ScheduleType {
+        EveryNMinutes = 0,
+        EveryNHours = 1,
+        EveryNDays = 2,
+        EveryNBusinessDays = 3,
+        SpecificDaysOfWeek = 4,
+        SpecificDaysOfMonth = 5,
+        SpecificWeekDaysOfMonth = 6,
+        SpecificDaysOfYear = 7,
+        SpecificDate = 8,
+    }
+}

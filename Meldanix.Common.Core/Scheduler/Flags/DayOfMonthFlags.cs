@@ -1,0 +1,7 @@
+using System;
+
+namespace Meldanix.Common.Core.Scheduler.Flags {
+    [Flags]
+    public enum DayOfMonthFlags {
+    }
+}

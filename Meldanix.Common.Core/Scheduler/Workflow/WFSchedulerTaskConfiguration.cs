@@ -1,0 +1,7 @@
+using System;
+
+namespace Meldanix.Common.Core.Scheduler.Workflow {
+    public class WFSchedulerTaskConfiguration {
+        public int QueueID { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace Meldanix.Common.Core.WorkView {
+    public class FilterObjectModelBase {
+        public object ColumnValue { get; set; }
+        public object CompositeKey { get; set; }
+        public void Add(object arg1) { throw new NotImplementedException(); }
+        public long TypesByFilterViewAttributeID { get; set; }
+        public static object FilterObjectModelBaseList() { throw new NotImplementedException(); }
+    }
+}

@@ -1,0 +1,7 @@
+using System;
+
+namespace Meldanix.Common.Core.WorkView.Models {
+    public interface IPostAddBase<T> {
+        object CreateSerializer();
+    }
+}

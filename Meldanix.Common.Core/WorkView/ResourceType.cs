@@ -1,0 +1,4 @@
+namespace Meldanix.Common.Core.WorkView {
+    public enum ResourceType {
+    }
+}
