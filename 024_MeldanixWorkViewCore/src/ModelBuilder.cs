@@ -10,9 +10,7 @@ namespace Meldanix.WorkView.Core
 	using Meldanix.Common;
 	using Meldanix.Common.Core.WorkView;
 	using Meldanix.Common.Core.WorkView.Models;
-	using Meldanix.Common.Core.WorkView.Models.FilterColumnModels;
 	using Meldanix.Common.Core.WorkView.Models.FilterModels;
-	using Meldanix.Common.Core.WorkView.Models.FilterObjectModels;
 	using Meldanix.Core;
 	using Meldanix.Core.FullText;
 	using Meldanix.WorkView.Providers;

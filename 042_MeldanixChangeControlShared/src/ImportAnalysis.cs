@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using Meldanix.ChangeControl.Shared.Import;
 using Meldanix.ChangeControl.Shared.Tags;
 using Meldanix.ChangeControl.Shared.TypeDefinitionHelpers;
 using Meldanix.Common.Core.ChangeControl;

@@ -1,8 +1,6 @@
 using Meldanix.ChangeControl.Shared.Import;
 using Meldanix.Common.Core.ChangeControl;
-using Meldanix.Common.Core.ChangeControl.Engine.Logging;
 using Meldanix.Common.Core.ChangeControl;
-using Meldanix.Common.Core.ChangeControl.DocumentImport;
 using System.Collections.Generic;
 using System.Linq;
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Xml;
 using Meldanix.ReportingDashboards.Shared.CoreAbstractions;
-using Meldanix.ReportingDashboards.Shared.XmlLayout.Shared;
 
 namespace Meldanix.ReportingDashboards.Shared.XmlLayout.Dashboard
 {

@@ -13,7 +13,6 @@ using Meldanix.ReportingDashboards.Configuration;
 using Meldanix.ReportingDashboards.Providers;
 using Meldanix.ReportingDashboards.Shared.Enumerations;
 using Meldanix.ReportingDashboards.Shared.Interfaces;
-using Meldanix.ReportingDashboards.Shared.Utilities.Extensions;
 using FenteLor;
 using Microsoft.Extensions.Logging;
 using System;

@@ -7,6 +7,7 @@ using Meldanix.Common.Core.ReportServices.Flags;
 using Meldanix.ReportingDashboards.Shared.Enumerations;
 using Meldanix.ReportingDashboards.Shared.Interfaces;
 using Meldanix.Core.ReportServices.QueryEngines;
+using Meldanix.ReportingDashboards.Enumerations;
 
 namespace Meldanix.Core.ReportServices
 {

@@ -1,13 +1,11 @@
 using Meldanix.Common;
 using Meldanix.Common.Core.ReportServices;
-using Meldanix.Common.Core.ReportServices.Utility;
 using Meldanix.Common.TempFileStorage;
 using Meldanix.Core.ReportServices.Exceptions;
 using Meldanix.ReportingDashboards;
 using Meldanix.ReportingDashboards.CoreAbstractions.Meldanix.Core;
 using Meldanix.ReportingDashboards.Services;
 using Meldanix.ReportingDashboards.Shared.Enumerations;
-using Meldanix.ReportingDashboards.Shared.Utilities.Extensions;
 using Meldanix.Types;
 using Microsoft.Extensions.Logging;
 using System;

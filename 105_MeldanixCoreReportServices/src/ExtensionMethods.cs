@@ -7,7 +7,6 @@ using Meldanix.Core.ReportServices.CoreAbstractions.Meldanix.Interfaces;
 using Meldanix.Core.ReportServices.Data;
 using Meldanix.ReportingDashboards.Shared.CoreAbstractions;
 using Meldanix.ReportingDashboards.Shared.CoreAbstractions.Meldanix.Core;
-using Meldanix.Common.Core.ReportServices.CoreAbstractions.Meldanix.Localization;
 using Microsoft.Extensions.DependencyInjection;
 
 namespace Meldanix.Core.ReportServices

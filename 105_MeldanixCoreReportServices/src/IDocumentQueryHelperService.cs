@@ -2,9 +2,6 @@ using System. Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 
 using Meldanix.Common.Core.ReportServices;
-using Meldanix.Common.Core.ReportServices.Data;
-using Meldanix.Common.Core.ReportServices.ForSerialization;
-using Meldanix.Common.Core.ReportServices.ForSerialization.DataProviders;
 using Meldanix.Localization;
 using Meldanix.ReportingDashboards.Core;
 using Meldanix.ReportingDashboards.Shared.Structs;

@@ -42,7 +42,6 @@ using Meldanix.ReportingDashboards.Shared;
 using Meldanix.ReportingDashboards.Shared.ConfigurationPropertyBag;
 using Meldanix.ReportingDashboards.Shared.Data;
 using Meldanix.ReportingDashboards.Shared.Enumerations;
-using Meldanix.ReportingDashboards.Shared.Extensions;
 using Meldanix.ReportingDashboards.Shared.Interfaces;
 using Meldanix.ReportingDashboards.Shared.Providers.Data;
 using Meldanix.ReportingDashboards.Shared.Structs;

@@ -8,8 +8,6 @@ using Meldanix.Common;
 using Meldanix.Common.Core.ReportServices;
 using Meldanix.Common.Core.ReportServices.Flags;
 using Meldanix.Common.Core.ReportServices.XmlLayout;
-using Meldanix.Common.Core.ReportServices.XmlLayout.Report;
-using Meldanix.Common.Core.ReportServices.XmlLayout.Templates;
 using Meldanix.Core.ReportServices.Configuration;
 using Meldanix.Core.ReportServices.Data;
 using Meldanix.Core.ReportServices.ServiceErrors;

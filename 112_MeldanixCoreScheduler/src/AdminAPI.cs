@@ -3,18 +3,9 @@ using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Contracts;
 using Meldanix.Common.Core.Keywords;
-using Meldanix.Common.Core.Scheduler.Data;
 using Meldanix.Common.Core.Scheduler;
 using Meldanix.Common.Core.Scheduler.Enumerations;
-using Meldanix.Common.Core.Scheduler.ExecWindows;
-using Meldanix.Common.Core.Scheduler.Exceptions;
-using Meldanix.Common.Core.Scheduler.Filters;
-using Meldanix.Common.Core.Scheduler.History;
 using Meldanix.Core.Scheduler.Interfaces;
-using Meldanix.Common.Core.Scheduler.ProgressInfo;
-using Meldanix.Common.Core.Scheduler.Reports;
-using Meldanix.Common.Core.Scheduler.Schedules;
-using Meldanix.Common.Core.Scheduler.Triggers;
 using Meldanix.Core.AdvancedAdmin.Common;
 using Meldanix.Core.Scheduler.Audit;
 using Meldanix.Core.Scheduler.Data;
@@ -34,7 +25,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
-using TriggerInfo = Meldanix.Common.Core.Scheduler.Triggers.TriggerInfo;
 using LogLevel = Microsoft.Extensions.Logging.LogLevel;
 
 namespace Meldanix.Core.Scheduler

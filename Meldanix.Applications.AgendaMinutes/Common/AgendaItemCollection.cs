@@ -1,9 +1,10 @@
 using System;
+using System.Collections.Generic;
+using Meldanix.Applications.AgendaMinutes.Common.Model;
 
 namespace Meldanix.Applications.AgendaMinutes.Common {
-    public class AgendaItemCollection {
+    public class AgendaItemCollection : List<AgendaItem> {
         public AgendaItemCollection() { }
-        public AgendaItemCollection(object arg1) { }
-        public void Add(object arg1) { throw new NotImplementedException(); }
+        public AgendaItemCollection(IEnumerable<AgendaItem> collection) : base(collection) { }
     }
 }

@@ -1,7 +1,10 @@
 using System;
+using System.Collections.Generic;
+using Meldanix.Applications.AgendaMinutes.Common.Model;
 
 namespace Meldanix.Applications.AgendaMinutes.Common {
-    public class AgendaItemTypeCollection {
-        public AgendaItemTypeCollection(object arg1) { }
+    public class AgendaItemTypeCollection : List<AgendaItemType> {
+        public AgendaItemTypeCollection() { }
+        public AgendaItemTypeCollection(IEnumerable<AgendaItemType> collection) : base(collection) { }
     }
 }

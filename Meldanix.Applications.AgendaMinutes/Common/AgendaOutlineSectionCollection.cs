@@ -1,7 +1,10 @@
 using System;
+using System.Collections.Generic;
+using Meldanix.Applications.AgendaMinutes.Common.Model;
 
 namespace Meldanix.Applications.AgendaMinutes.Common {
-    public class AgendaOutlineSectionCollection {
-        public AgendaOutlineSectionCollection(object arg1) { }
+    public class AgendaOutlineSectionCollection : List<AgendaOutlineSection> {
+        public AgendaOutlineSectionCollection() { }
+        public AgendaOutlineSectionCollection(IEnumerable<AgendaOutlineSection> collection) : base(collection) { }
     }
 }

@@ -1,11 +1,11 @@
 using System;
+using System.Collections.Generic;
+using Meldanix.Applications.AgendaMinutes.Common.Model;
 
 namespace Meldanix.Applications.AgendaMinutes.Common {
-    public class AgendaOutlineTempSectionCollection {
+    public class AgendaOutlineTempSectionCollection : List<AgendaOutlineTempSection> {
         public AgendaOutlineTempSectionCollection() { }
-        public AgendaOutlineTempSectionCollection(object arg1) { }
-        public void Add(object arg1) { throw new NotImplementedException(); }
+        public AgendaOutlineTempSectionCollection(IEnumerable<AgendaOutlineTempSection> collection) : base(collection) { }
         public object BackingElementList { get; set; }
-        public object Cast() { throw new NotImplementedException(); }
     }
 }

@@ -1,7 +1,10 @@
 using System;
+using System.Collections.Generic;
+using Meldanix.Applications.AgendaMinutes.Common.Model;
 
 namespace Meldanix.Applications.AgendaMinutes.Common {
-    public class AgendaTextCollection {
-        public AgendaTextCollection(object arg1) { }
+    public class AgendaTextCollection : List<AgendaText> {
+        public AgendaTextCollection() { }
+        public AgendaTextCollection(IEnumerable<AgendaText> collection) : base(collection) { }
     }
 }

@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
+using Meldanix.Applications.Minutes.Common;
 
 namespace Meldanix.Applications.AgendaMinutes.Common {
-    public class DeleteObjects {
+    public class DeleteObjects : List<DeleteObject> {
         public bool ContainsSectionDeletes() { throw new NotImplementedException(); }
         public object GetSectionDeletes() { throw new NotImplementedException(); }
         public bool ContainsItemDeletes() { throw new NotImplementedException(); }

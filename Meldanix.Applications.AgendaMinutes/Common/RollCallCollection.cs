@@ -1,7 +1,10 @@
 using System;
+using System.Collections.Generic;
+using Meldanix.Applications.AgendaMinutes.Common.Model;
 
 namespace Meldanix.Applications.AgendaMinutes.Common {
-    public class RollCallCollection {
-        public RollCallCollection(object arg1) { }
+    public class RollCallCollection : List<RollCall> {
+        public RollCallCollection() { }
+        public RollCallCollection(IEnumerable<RollCall> collection) : base(collection) { }
     }
 }

@@ -1,7 +1,10 @@
 using System;
+using System.Collections.Generic;
+using Meldanix.Applications.AgendaMinutes.Common.Model;
 
 namespace Meldanix.Applications.AgendaMinutes.Common {
-    public class SupportingDocumentTypeCollection {
-        public SupportingDocumentTypeCollection(object arg1) { }
+    public class SupportingDocumentTypeCollection : List<SupportingDocumentType> {
+        public SupportingDocumentTypeCollection() { }
+        public SupportingDocumentTypeCollection(IEnumerable<SupportingDocumentType> collection) : base(collection) { }
     }
 }

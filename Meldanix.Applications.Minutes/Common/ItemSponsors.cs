@@ -1,6 +1,7 @@
 using System;
+using System.Collections.Generic;
 
 namespace Meldanix.Applications.Minutes.Common {
-    public class ItemSponsors {
+    public class ItemSponsors : List<ItemSponsor> {
     }
 }

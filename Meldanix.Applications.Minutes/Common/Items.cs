@@ -1,6 +1,7 @@
 using System;
+using System.Collections.Generic;
 
 namespace Meldanix.Applications.Minutes.Common {
-    public class Items {
+    public class Items : List<Item> {
     }
 }

@@ -1,6 +1,7 @@
 using System;
+using System.Collections.Generic;
 
 namespace Meldanix.Applications.Minutes.Common {
-    public class MemberItemSpeakers {
+    public class MemberItemSpeakers : List<MemberItemSpeaker> {
     }
 }

@@ -1,9 +1,7 @@
 using System;
-using Meldanix.Applications.AgendaMinutes.Common.Model;
+using System.Collections.Generic;
 
 namespace Meldanix.Applications.Minutes.Common {
-    public class Motions {
-        public int Count { get; set; }
-        public Motion FirstOrDefault() { throw new NotImplementedException(); }
+    public class Motions : List<Motion> {
     }
 }

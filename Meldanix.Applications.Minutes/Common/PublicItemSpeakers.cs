@@ -1,6 +1,7 @@
 using System;
+using System.Collections.Generic;
 
 namespace Meldanix.Applications.Minutes.Common {
-    public class PublicItemSpeakers {
+    public class PublicItemSpeakers : List<PublicItemSpeaker> {
     }
 }

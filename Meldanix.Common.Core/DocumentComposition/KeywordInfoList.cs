@@ -1,8 +1,7 @@
 using System;
+using System.Collections.Generic;
 
 namespace Meldanix.Common.Core.DocumentComposition {
-    public class KeywordInfoList {
-        public void Add(object arg1) { throw new NotImplementedException(); }
-        public int Count { get; set; }
+    public class KeywordInfoList : List<KeywordInfo> {
     }
 }

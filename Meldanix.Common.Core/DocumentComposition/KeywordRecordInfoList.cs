@@ -1,9 +1,7 @@
 using System;
+using System.Collections.Generic;
 
 namespace Meldanix.Common.Core.DocumentComposition {
-    public class KeywordRecordInfoList {
-        public object Find(Delegate arg1) { throw new NotImplementedException(); }
-        public void Add(object arg1) { throw new NotImplementedException(); }
-        public object FindAll(Delegate arg1) { throw new NotImplementedException(); }
+    public class KeywordRecordInfoList : List<KeywordRecordInfo> {
     }
 }

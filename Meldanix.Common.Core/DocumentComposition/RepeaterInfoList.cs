@@ -1,7 +1,7 @@
 using System;
+using System.Collections.Generic;
 
 namespace Meldanix.Common.Core.DocumentComposition {
-    public class RepeaterInfoList {
-        public void Add(object arg1) { throw new NotImplementedException(); }
+    public class RepeaterInfoList : List<RepeaterInfo> {
     }
 }

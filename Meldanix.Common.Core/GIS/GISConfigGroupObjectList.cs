@@ -1,9 +1,8 @@
 using System;
+using System.Collections.Generic;
 
 namespace Meldanix.Common.Core.GIS {
-    public class GISConfigGroupObjectList {
-        public void Add(object arg1) { throw new NotImplementedException(); }
-        public void Add(object arg1, object arg2) { throw new NotImplementedException(); }
+    public class GISConfigGroupObjectList : List<GISConfigGroupObject> {
         public bool ContainsKey(object arg1) { throw new NotImplementedException(); }
     }
 }

@@ -1,6 +1,7 @@
 using System;
+using System.Collections.Generic;
 
 namespace Meldanix.Common.Core.GIS {
-    public class GeocodedWorkViewObjectList {
+    public class GeocodedWorkViewObjectList : List<GeocodedWorkViewObject> {
     }
 }

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 
 namespace Meldanix.Common.Core.IDOL {
-    public class ServerResults {
+    public class ServerResults : List<ServerResult> {
         public List<ServerResultGroup> GetAsList() { throw new NotImplementedException(); }
         public void Dispose() { throw new NotImplementedException(); }
         public object DisplayItems { get; set; }
@@ -10,6 +10,5 @@ namespace Meldanix.Common.Core.IDOL {
         public void RemoveRange(int arg1, object arg2) { throw new NotImplementedException(); }
         public string HitText { get; set; }
         public bool HitOverflow { get; set; }
-        public int Count { get; set; }
     }
 }

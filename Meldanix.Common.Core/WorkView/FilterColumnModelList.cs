@@ -1,7 +1,7 @@
 using System;
+using System.Collections.Generic;
 
 namespace Meldanix.Common.Core.WorkView {
-    public class FilterColumnModelList {
-        public void Add(object arg1) { throw new NotImplementedException(); }
+    public class FilterColumnModelList : List<FilterColumnModel> {
     }
 }

@@ -2,7 +2,6 @@ using System;
 using System.Reflection;
 using Meldanix.Common;
 using Meldanix.Common.Core.Scheduler;
-using Meldanix.Common.Core.Scheduler.MRM;
 using Meldanix.Core.License;
 using Meldanix.Core.Scheduler.Interfaces;
 using Meldanix.Logging;

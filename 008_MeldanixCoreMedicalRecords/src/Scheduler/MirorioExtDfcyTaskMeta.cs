@@ -1,6 +1,5 @@
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Scheduler;
-using Meldanix.Common.Core.Scheduler.MRM;
 using Meldanix.Core.License;
 using Meldanix.Core.Scheduler.Interfaces;
 using Meldanix.Core.Scheduler.Reports;

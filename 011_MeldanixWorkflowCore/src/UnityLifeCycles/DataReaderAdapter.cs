@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using Meldanix.Common.Core.WorkView.Helper;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Workflow.Shared;

@@ -1,6 +1,5 @@
 using System;
 using System.Text;
-using Meldanix.Common.Core.WorkView.LegacyResources;
 using Meldanix.Logging;
 using Meldanix.Rendering.Convertors;
 using Meldanix.Types;

@@ -1,6 +1,5 @@
 using Meldanix.Common;
 using Meldanix.Common.Core.WorkView.Attributes;
-using Meldanix.Common.Core.WorkView.Utilities;
 using Meldanix.Data.Legacy;
 using Meldanix.Types;
 using System;

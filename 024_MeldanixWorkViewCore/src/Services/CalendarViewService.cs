@@ -5,7 +5,6 @@ using System.Linq;
 using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.WorkView.Models.FilterModels;
-using Meldanix.Common.Core.WorkView.Models.FilterObjectModels;
 using Meldanix.WorkView.CoreAbstractions.Meldanix.Localization;
 using Meldanix.WorkView;
 using Meldanix.WorkView.Core.FilterQuery;

@@ -25,8 +25,6 @@ using Meldanix.Core;
 using Meldanix.Core.Collaboration.KnowledgeTransfer;
 using Meldanix.Core.Collaboration.KnowledgeTransfer.Notifications;
 
-using Meldanix.ReportingDashboards.Shared.ModelDefinitions.EntityModels;
-using Meldanix.ReportingDashboards.Shared.ModelDefinitions.RowModels;
 using Meldanix.Records;
 
 namespace Meldanix.Core.TestsAndSurveys {

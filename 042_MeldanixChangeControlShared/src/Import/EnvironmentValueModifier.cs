@@ -8,7 +8,6 @@ using Meldanix.ChangeControl.Shared.EnvironmentValue.Definitions;
 using Meldanix.ChangeControl.Shared.EnvironmentValue.Definitions.Helpers;
 using Meldanix.ChangeControl.Shared.EnvironmentValue.ValueLocator;
 using Meldanix.Common.Core.ChangeControl;
-using Meldanix.Common.Core.ChangeControl.BusinessLayer;
 using FenteLor;
 
 namespace Meldanix.ChangeControl.Shared.Import {

@@ -6,7 +6,6 @@ namespace Meldanix.ChangeControl.Shared.Import
     using Meldanix.ChangeControl.Shared.TypeDefinitionHelpers;
     using Meldanix.Common.Core.ChangeControl;
     using Meldanix.Common.Core.ChangeTracking;
-    using Meldanix.Common.Core.ChangeControl.BusinessLayer;
     using Meldanix.Configuration.ChangeRecorder;
     using Meldanix.Localization;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Meldanix.ReportingDashboards.Shared.Extensions;
 using Meldanix.Common;
 using Meldanix.Common.Core.ReportServices.Enumerations;
 using Meldanix.Data;

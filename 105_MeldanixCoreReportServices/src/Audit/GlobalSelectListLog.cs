@@ -6,7 +6,6 @@ using Meldanix.Core.Audit;
 using Meldanix.Core.ReportServices.Enumerations.ORM.Columns;
 using Meldanix.Data;
 using Meldanix.Localization;
-using Meldanix.ReportingDashboards.Shared.Enumerations.Logging;
 using FenteLor;
 using BusinessLayer = Meldanix.ReportingDashboards;
 using CoreEnumerations = Meldanix.Core.ReportServices.Enumerations;

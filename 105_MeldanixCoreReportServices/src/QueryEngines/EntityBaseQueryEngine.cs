@@ -16,7 +16,6 @@ using Meldanix.ReportingDashboards.Shared.ConfigurationPropertyBag;
 using Meldanix.ReportingDashboards.Shared.Data;
 using Meldanix.ReportingDashboards.Shared.Enumerations;
 using Meldanix.ReportingDashboards.Shared.Interfaces;
-using Meldanix.ReportingDashboards.Shared.QueryEngines;
 using Meldanix.ReportingDashboards.Shared.RelativeDateTimes;
 using Meldanix.ReportingDashboards.Shared.Services;
 using Meldanix.ReportingDashboards.Shared.Structs;

@@ -1,5 +1,4 @@
 using Meldanix.Common.Core.ReportServices;
-using Meldanix.Common.Core.Scheduler.ReportServices;
 using Meldanix.Localization;
 using Meldanix.Logging;
 using Meldanix.ReportingDashboards.QueryEngines;

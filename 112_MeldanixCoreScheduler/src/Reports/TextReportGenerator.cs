@@ -6,7 +6,6 @@ using System.Text;
 
 using Meldanix.Common;
 using Meldanix.Common.Core.Scheduler;
-using Meldanix.Common.Core.Scheduler.ProgressInfo;
 
 namespace Meldanix.Core.Scheduler.Reports
 {

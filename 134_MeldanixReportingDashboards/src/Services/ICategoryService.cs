@@ -1,7 +1,6 @@
 namespace Meldanix.ReportingDashboards.Services
 {
     using Meldanix.ReportingDashboards.Shared.Enumerations;
-    using Meldanix.ReportingDashboards.Shared.Resources;
     using Meldanix.ReportingDashboards.Shared;
     using Meldanix.Public;
     using FenteLor;

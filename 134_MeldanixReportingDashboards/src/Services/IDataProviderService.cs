@@ -2,7 +2,6 @@ namespace Meldanix.ReportingDashboards.Services
 {
     using Configuration;
     using Meldanix.ReportingDashboards.Shared.Enumerations;
-    using Meldanix.ReportingDashboards.Shared.Resources;
     using Meldanix.Public;
     using Schema;
 

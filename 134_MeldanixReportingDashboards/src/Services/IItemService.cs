@@ -2,7 +2,6 @@ namespace Meldanix.ReportingDashboards.Services
 {
     using System.Collections.Generic;
     using Shared.Enumerations;
-    using Shared.Resources;
     using Meldanix.Common.Core.ReportServices.XmlLayout.Dashboard;
     using Meldanix.Public;
     using Schema;

@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Xml;
-using Meldanix.ReportingDashboards.Shared.Enumerations;
 using Meldanix.ReportingDashboards.Shared.Interfaces;
+using Meldanix.ReportingDashboards.Shared.SqlQueryEngine;
 
 namespace Meldanix.ReportingDashboards.Shared.ConfigurationPropertyBag {
     public interface IConfigurationPropertyBag {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Meldanix.ReportingDashboards.Shared.Interfaces;
+using Meldanix.ReportingDashboards.Shared.SqlQueryEngine;
 
 namespace Meldanix.ReportingDashboards.Shared.Enumerations {
     public interface IParameterizedSqlVisitor {

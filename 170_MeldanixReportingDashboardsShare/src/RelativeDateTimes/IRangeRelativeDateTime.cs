@@ -1,5 +1,6 @@
 using System;
 using Meldanix.ReportingDashboards.Shared.CoreAbstractions;
+using Meldanix.ReportingDashboards.Shared.Providers.RelativeDateTimeProviders;
 using Meldanix.ReportingDashboards.Shared.Services;
 
 namespace Meldanix.ReportingDashboards.Shared.RelativeDateTimes {

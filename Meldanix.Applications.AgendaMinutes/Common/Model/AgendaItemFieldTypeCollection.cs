@@ -1,11 +1,10 @@
 using System;
+using System.Collections.Generic;
 
 namespace Meldanix.Applications.AgendaMinutes.Common.Model {
-    public class AgendaItemFieldTypeCollection {
-        public AgendaItemFieldTypeCollection(object arg1) { }
-        public object Find(object arg1) { throw new NotImplementedException(); }
-        public void Remove(object arg1) { throw new NotImplementedException(); }
-        public AgendaItemFieldType FirstOrDefault(Delegate arg1) { throw new NotImplementedException(); }
+    public class AgendaItemFieldTypeCollection : List<AgendaItemFieldType> {
+        public AgendaItemFieldTypeCollection() { }
+        public AgendaItemFieldTypeCollection(IEnumerable<AgendaItemFieldType> collection) : base(collection) { }
         public object BackingElementList { get; set; }
     }
 }

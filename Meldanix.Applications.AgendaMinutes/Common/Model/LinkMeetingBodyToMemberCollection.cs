@@ -1,10 +1,9 @@
 using System;
+using System.Collections.Generic;
 
 namespace Meldanix.Applications.AgendaMinutes.Common.Model {
-    public class LinkMeetingBodyToMemberCollection {
+    public class LinkMeetingBodyToMemberCollection : List<LinkMeetingBodyToMember> {
         public LinkMeetingBodyToMemberCollection() { }
-        public LinkMeetingBodyToMemberCollection(object arg1) { }
-        public object OrderBy(Delegate arg1) { throw new NotImplementedException(); }
-        public object Select(Delegate arg1) { throw new NotImplementedException(); }
+        public LinkMeetingBodyToMemberCollection(IEnumerable<LinkMeetingBodyToMember> collection) : base(collection) { }
     }
 }

@@ -1,10 +1,10 @@
 using System;
+using System.Collections.Generic;
 
 namespace Meldanix.Applications.AgendaMinutes.Common.Model {
-    public class MeetingBodyMemberCollection {
-        public MeetingBodyMemberCollection(object arg1) { }
-        public MeetingBodyMemberCollection(object arg1, bool arg2) { }
-        public void Add(object arg1) { throw new NotImplementedException(); }
+    public class MeetingBodyMemberCollection : List<MeetingBodyMember> {
+        public MeetingBodyMemberCollection() { }
+        public MeetingBodyMemberCollection(IEnumerable<MeetingBodyMember> collection) : base(collection) { }
         public object BackingElementList { get; set; }
     }
 }

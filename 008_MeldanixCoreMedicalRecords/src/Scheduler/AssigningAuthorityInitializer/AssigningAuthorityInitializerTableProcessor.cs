@@ -1,5 +1,4 @@
 using Meldanix.Common.Core.Scheduler;
-using Meldanix.Common.Core.Scheduler.Healthcare.Models.Interfaces;
 using Meldanix.Common.MedicalRecords;
 using Meldanix.Core.MedicalRecords.Data.AssigningAuthorityInitializer;
 using Meldanix.Core.MedicalRecords.Scheduler.AssigningAuthorityInitializer.Interfaces;

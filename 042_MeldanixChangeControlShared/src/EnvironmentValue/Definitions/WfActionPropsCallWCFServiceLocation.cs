@@ -5,7 +5,6 @@ using Meldanix.ChangeControl.Shared.EnvironmentValue.Models;
 using Meldanix.ChangeControl.Shared.TestSystemCreation;
 using Meldanix.Common.Core.ChangeControl;
 using Meldanix.Common.Core.ChangeControl.EnvironmentValue;
-using Meldanix.Common.Core.ChangeControl.TestSystemCreation;
 using FenteLor;
 
 namespace Meldanix.ChangeControl.Shared.EnvironmentValue.Definitions

@@ -4,7 +4,6 @@ using System.Data;
 using System.Linq;
 using Meldanix.Common;
 using Meldanix.Common.Core.ReportServices;
-using Meldanix.Common.Core.ReportServices.Internal;
 using Meldanix.Core.Collaboration.KnowledgeTransfer;
 using Meldanix.Core.License;
 using Meldanix.Core.ReportServices;
@@ -26,7 +25,6 @@ using Meldanix.ReportingDashboards.Configuration;
 using Meldanix.ReportingDashboards.QueryEngines;
 using Meldanix.ReportingDashboards.Shared.Enumerations;
 using QueryColumn = Meldanix.ReportingDashboards.QueryEngines.QueryColumn;
-using static Meldanix.Common.Core.ReportServices.Utilities;
 
 namespace Meldanix.Core.ReportServices.QueryEngines.Internal
 {

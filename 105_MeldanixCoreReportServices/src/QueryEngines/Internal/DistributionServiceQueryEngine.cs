@@ -1,8 +1,6 @@
 using Meldanix.Common;
 using Meldanix.Common.Core.ReportServices;
-using Meldanix.Common.Core.ReportServices.Constants;
 using Meldanix.Common.Core.ReportServices.Enumerations;
-using Meldanix.Common.Core.ReportServices.Internal;
 using Meldanix.Configuration;
 using Meldanix.Core.ReportServices.QueryEngines.Implementations;
 using Meldanix.Data;
@@ -11,7 +9,6 @@ using Meldanix.Localization;
 using Meldanix.ReportingDashboards.Configuration;
 using Meldanix.ReportingDashboards.QueryEngines;
 using Meldanix.ReportingDashboards.Serialization;
-using Meldanix.ReportingDashboards.Shared.Converters;
 using Meldanix.ReportingDashboards.Shared.Data;
 using Meldanix.ReportingDashboards.Shared.Enumerations;
 using Meldanix.ReportingDashboards.Shared.Interfaces;

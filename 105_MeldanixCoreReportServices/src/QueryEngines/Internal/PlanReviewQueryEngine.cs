@@ -4,7 +4,6 @@ using System.Data;
 using System.Linq;
 using Meldanix.Common;
 using Meldanix.Common.Core.ReportServices;
-using Meldanix.Common.Core.ReportServices.Internal;
 using Meldanix.Configuration.FeatureServices.API;
 using Meldanix.Configuration.FeatureServices.Features.PlanReview;
 using Meldanix.Impersonation;
@@ -15,9 +14,7 @@ using Meldanix.ReportingDashboards.Interop.Exceptions;
 using Meldanix.ReportingDashboards.QueryEngines;
 using Meldanix.ReportingDashboards.Server.Diagnostics;
 using Meldanix.ReportingDashboards.Shared.Data;
-using Meldanix.ReportingDashboards.Shared.Elements;
 using Meldanix.ReportingDashboards.Shared.Enumerations;
-using Meldanix.ReportingDashboards.Shared.Serialization;
 using Meldanix.Types;
 using Meldanix.Types.UserManager;
 

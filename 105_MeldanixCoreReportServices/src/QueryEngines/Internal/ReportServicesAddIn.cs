@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Meldanix.Common.Core.ReportServices;
-using Meldanix.Common.Core.ReportServices.Internal;
 using Meldanix.Configuration.FeatureServices.API;
 using Meldanix.Configuration.FeatureServices.Features.PlanReview;
 using Meldanix.Configuration.FeatureServices.Features.Integrations;

@@ -1,6 +1,5 @@
 namespace Meldanix.Core.ReportServices.QueryEngines.Internal
 {
-    using Meldanix.Common.Core.ReportServices.Collections;
     using Meldanix.Core.ReportServices.Data;
     using Meldanix.Data.Legacy.Caching;
 

@@ -4,7 +4,6 @@ using FenteLor;
 using Meldanix.Types.Emit;
 using Meldanix.Common;
 using Meldanix.Applications.AgendaMinutes.Common;
-using Meldanix.Applications.AgendaMinutes.Data;
 
 namespace Meldanix.Core.Applications.AgendaMinutes.Data
 {

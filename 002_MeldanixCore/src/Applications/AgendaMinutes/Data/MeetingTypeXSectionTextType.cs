@@ -1,5 +1,4 @@
 using Meldanix.Applications.AgendaMinutes.Common;
-using Meldanix.Applications.AgendaMinutes.Data;
 using Meldanix.Data.Legacy;
 using FenteLor;
 

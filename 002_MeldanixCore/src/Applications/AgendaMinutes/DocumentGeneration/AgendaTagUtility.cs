@@ -2,6 +2,8 @@ using Meldanix.Core.Applications.AgendaMinutes.Data;
 using Meldanix.Common.Core.AgendaMinutes.UnityForms;
 using Meldanix.Common.Forms;
 using Meldanix.Applications.AgendaMinutes.Common.Model;
+using AgendaItem = Meldanix.Core.Applications.AgendaMinutes.Data.AgendaItem;
+using Meeting = Meldanix.Core.Applications.AgendaMinutes.Data.Meeting;
 
 namespace Meldanix.Core.Applications.AgendaMinutes.DocumentGeneration
 {

@@ -7,7 +7,6 @@ using System.Text.RegularExpressions;
 using System.Threading;
 using Meldanix.Applications.AgendaMinutes.Common;
 using Meldanix.Applications.AgendaMinutes.Common.Model;
-using Meldanix.Common.Core.AgendaMinutes.Constants;
 using Meldanix.Common.Core.AgendaMinutes.UnityForms;
 using Meldanix.Common.Forms;
 using Meldanix.Core.Applications.AgendaMinutes.Data;
@@ -17,6 +16,8 @@ using Meldanix.Logging;
 using static Meldanix.Core.Applications.AgendaMinutes.DocumentGeneration.TemplateTables;
 using DataAccess = Meldanix.Core.Applications.AgendaMinutes.Data.DataAccess;
 using Meldanix.Logging.Abstractions;
+using AgendaItem = Meldanix.Core.Applications.AgendaMinutes.Data.AgendaItem;
+using Meeting = Meldanix.Core.Applications.AgendaMinutes.Data.Meeting;
 
 namespace Meldanix.Core.Applications.AgendaMinutes.DocumentGeneration {
   public class SupportingDocumentGeneration {

@@ -3,6 +3,8 @@ using Meldanix.Applications.AgendaMinutes.Common.Model;
 using Meldanix.Core.Applications.AgendaMinutes.Data;
 using System;
 using System.Collections.Generic;
+using AgendaItem = Meldanix.Core.Applications.AgendaMinutes.Data.AgendaItem;
+using Meeting = Meldanix.Core.Applications.AgendaMinutes.Data.Meeting;
 
 namespace Meldanix.Core.Applications.AgendaMinutes.DocumentGeneration
 {

@@ -3,6 +3,7 @@ using Meldanix.Common.Canvas;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Meldanix.Entity;
 
 namespace Meldanix.Core.Applications.AgendaMinutes.Entity
 {

@@ -29,6 +29,7 @@ using Meldanix.Core.Applications.AgendaMinutes.Data.Exceptions;
 using Meldanix.Logging;
 using Meldanix.Logging.Extensions;
 using Meldanix.Services.Common.Logging;
+using AgendaItem = Meldanix.Core.Applications.AgendaMinutes.Data.AgendaItem;
 
 namespace Meldanix.Core.Applications.AgendaMinutes.Services
 {

@@ -23,6 +23,7 @@ using Meldanix.Core.Applications.AgendaMinutes.WebApp;
 using Meldanix.Core;
 using System.Linq;
 using Meldanix.Applications.Minutes;
+using RollCallItem = Meldanix.Core.Applications.AgendaMinutes.Data.RollCallItem;
 
 namespace Meldanix.Core.Applications.AgendaMinutes.Services
 {

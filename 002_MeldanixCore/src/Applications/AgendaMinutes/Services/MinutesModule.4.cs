@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Applications.Minutes.Common;
 using Meldanix.Common.Core.AgendaMinutes;
-using Meldanix.Common.Core.AgendaMinutes.Enums;
-using Meldanix.Common.Core.AgendaMinutes.MeetingUpdatePolicies;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Core.Applications.AgendaMinutes.Common;
 using Meldanix.Core.Applications.AgendaMinutes.Common.Enums;

@@ -21,6 +21,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Services
 
 	using FileType = Meldanix.Core.FileType;
 	using LogLevel = Microsoft.Extensions.Logging.LogLevel;
+	using AgendaItem = Meldanix.Core.Applications.AgendaMinutes.Data.AgendaItem;
 
 	#region Module
 

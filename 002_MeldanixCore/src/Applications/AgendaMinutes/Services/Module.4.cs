@@ -9,7 +9,6 @@ using System.Xml;
 using System.Xml.Xsl;
 using Meldanix.Applications.AgendaMinutes.Common;
 using Meldanix.Applications.AgendaMinutes.Common.Model;
-using Meldanix.Applications.AgendaMinutes.DTO;
 using Meldanix.Applications.Services.Modules;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.AgendaMinutes.UnityForms;
@@ -32,6 +31,7 @@ using Meldanix.Workflow.Services;
 using Microsoft.Extensions.Logging;
 using AgendaItem = Meldanix.Applications.AgendaMinutes.Common.Model.AgendaItem;
 using Meeting = Meldanix.Applications.AgendaMinutes.Common.Model.Meeting;
+using AgendaOutlineSection = Meldanix.Applications.AgendaMinutes.Common.Model.AgendaOutlineSection;
 
 namespace Meldanix.Core.Applications.AgendaMinutes.Services
 {

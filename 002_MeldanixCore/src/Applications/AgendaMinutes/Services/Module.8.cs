@@ -14,6 +14,8 @@ using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
 using LogLevel = Microsoft.Extensions.Logging.LogLevel;
+using AgendaItem = Meldanix.Core.Applications.AgendaMinutes.Data.AgendaItem;
+using Meeting = Meldanix.Core.Applications.AgendaMinutes.Data.Meeting;
 
 namespace Meldanix.Core.Applications.AgendaMinutes.Services
 {

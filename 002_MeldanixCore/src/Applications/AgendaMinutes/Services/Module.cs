@@ -14,6 +14,7 @@ using Meldanix.Impersonation;
 using Meldanix.Localization;
 using Meldanix.Workflow;
 using Meldanix.Data.Legacy;
+using AgendaOutline = Meldanix.Applications.AgendaMinutes.Common.Model.AgendaOutline;
 
 namespace Meldanix.Core.Applications.AgendaMinutes.Services
 {

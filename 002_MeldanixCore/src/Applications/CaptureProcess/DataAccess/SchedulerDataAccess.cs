@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Common.Core.Scheduler;
-using Meldanix.Common.Core.Scheduler.CaptureProcessDesigner;
 using Meldanix.Core.Applications.CaptureProcess.Scheduler;
 using Meldanix.Core.Applications.CaptureProcess.SchedulerSystemTasks;
 using Meldanix.Data;

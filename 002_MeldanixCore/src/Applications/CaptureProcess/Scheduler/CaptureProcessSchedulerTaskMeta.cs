@@ -1,6 +1,5 @@
 using Meldanix.Common;
 using Meldanix.Common.Core.Scheduler;
-using Meldanix.Common.Core.Scheduler.CaptureProcessDesigner;
 using Meldanix.Core.Applications.CaptureProcess.DataAccess;
 using Meldanix.Core.Batch;
 using Meldanix.Core.Batch.Routing;

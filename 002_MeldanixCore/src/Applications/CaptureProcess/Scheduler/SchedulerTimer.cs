@@ -6,7 +6,6 @@ using Meldanix.Base.net.DataAccess;
 using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Scheduler;
-using Meldanix.Common.Core.Scheduler.CaptureProcessDesigner;
 using Meldanix.Core.Applications.CaptureProcess.DataAccess;
 using Meldanix.Core.Batch;
 using Meldanix.Core.Batch.Routing;

@@ -3,7 +3,6 @@ using System.Threading;
 using Meldanix.Base.net.DataAccess;
 using Meldanix.Common;
 using Meldanix.Common.Core.Scheduler;
-using Meldanix.Common.Core.Scheduler.CaptureProcessDesigner;
 using Meldanix.Core.Data;
 using Meldanix.Core.Scheduler.Interfaces;
 using Meldanix.Core.Scheduler.Reports;

@@ -1,5 +1,4 @@
 using Meldanix.Common.Core.ReportServices.Enumerations;
-using Meldanix.Common.Core.ReportServices.XmlLayout.Report;
 using Meldanix.Core.ReportServices;
 using Meldanix.Core.ReportServices.Audit;
 using Meldanix.Core.ReportServices.ServiceErrors;

@@ -7,7 +7,6 @@ using Meldanix.Common.Core.ReportServices.Enumerations;
 using Meldanix.Common.Core.ReportServices.Flags;
 using Meldanix.Common.Core.ReportServices.XmlLayout;
 using Meldanix.Common.Core.ReportServices.XmlLayout.Dashboard;
-using Meldanix.Common.Core.ReportServices.XmlLayout.Report;
 using Meldanix.Core.ReportServices.Audit;
 using Meldanix.Core.ReportServices.ServiceErrors;
 using Meldanix.Data;

@@ -3,7 +3,6 @@ using Meldanix.Common.Core;
 using Meldanix.Common.Core.ReportServices;
 using Meldanix.Common.Core.ReportServices.Enumerations;
 using Meldanix.Common.Core.ReportServices.Flags;
-using Meldanix.Common.Core.ReportServices.XmlLayout.Report;
 using Meldanix.Core.ReportServices.Audit;
 using Meldanix.Core.ReportServices.ServiceErrors;
 using Meldanix.Localization;

@@ -1,5 +1,4 @@
 using System.Linq;
-using Meldanix.Common.Core.ReportServices.Extensions;
 using Meldanix.Core.ReportServices.Configuration.Commands;
 using Meldanix.Core.ReportServices.Data;
 using Meldanix.Core.ReportServices.ServiceErrors;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Meldanix.Common.Core;
-using Meldanix.Common.Core.ReportServices.Extensions;
 using Meldanix.Core.ReportServices.Configuration.Commands;
 using Meldanix.Data;
 using Meldanix.ReportingDashboards.Shared.Enumerations;

@@ -9,7 +9,6 @@ using Meldanix.Core.ReportServices.Audit;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Logging;
-using Meldanix.ReportingDashboards.Shared.Auditing;
 using Meldanix.ReportingDashboards.Shared.Enumerations;
 using FenteLor;
 using Meldanix.Types;

@@ -3,7 +3,6 @@ using Meldanix;
 using Meldanix.Common;
 using Meldanix.Common.Core.ReportServices;
 using Meldanix.Common.Core.ReportServices.Enumerations;
-using Meldanix.Common.Core.ReportServices.Extensions;
 using Meldanix.Common.Core.ReportServices.Flags;
 using Meldanix.Core.Audit;
 using Meldanix.Core.Audit.LogAdminItem;

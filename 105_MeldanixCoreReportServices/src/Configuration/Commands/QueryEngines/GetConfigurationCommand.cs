@@ -18,6 +18,7 @@ using Meldanix.ReportServices.RSCommon;
 using FenteLor;
 using Meldanix.Types;
 using Convert = System.Convert;
+using ConfigurationPropertyBag = Meldanix.ReportingDashboards.Shared.ConfigurationPropertyBag;
 
 namespace Meldanix.Core.ReportServices.Configuration.Commands.QueryEngines
 {

@@ -24,6 +24,7 @@ using Meldanix.Types;
 using Microsoft.Extensions.Logging;
 using Convert = System.Convert;
 using Strings = Meldanix.Localization.Strings;
+using ConfigurationPropertyBag = Meldanix.ReportingDashboards.Shared.ConfigurationPropertyBag;
 
 namespace Meldanix.Core.ReportServices.Configuration.Commands.QueryEngines
 {

@@ -4,7 +4,6 @@ using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Common.Core.WorkView;
 using Meldanix.Common.Core.WorkView.Attributes;
-using Meldanix.Common.Core.WorkView.Strings;
 using Meldanix.Configuration.Repository.Items.Helpers;
 using Meldanix.Configuration.Repository.Items.Interfaces;
 using Meldanix.Localization;

@@ -9,7 +9,6 @@ using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.WorkView;
 using Meldanix.Common.Core.WorkView.Attributes;
-using Meldanix.Common.Core.WorkView.Serialization;
 using Meldanix.Configuration.Repository.Items.Helpers;
 using Meldanix.Configuration.Repository.Items.Interfaces;
 using Meldanix.WorkView;

@@ -1,7 +1,6 @@
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.WorkView;
 using Meldanix.Common.Core.WorkView.Attributes;
-using Meldanix.Common.Core.WorkView.Repository.CompInfo;
 using Meldanix.Configuration.Repository.Items.Helpers;
 using Meldanix.Configuration.Repository.Items.Helpers.WVStyleDisplayer;
 using Meldanix.Configuration.Repository.Items.Interfaces;

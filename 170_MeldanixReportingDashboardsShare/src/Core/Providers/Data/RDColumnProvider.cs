@@ -1,7 +1,6 @@
 using System;
 using Meldanix.Common;
 using Meldanix.ReportingDashboards.Shared.CoreAbstractions;
-using Meldanix.ReportingDashboards.Shared.CoreAbstractions.Meldanix.Common.Core;
 using Meldanix.ReportingDashboards.Shared.Core.Data;
 using Meldanix.ReportingDashboards.Shared.Data;
 using Meldanix.ReportingDashboards.Shared.Enumerations;

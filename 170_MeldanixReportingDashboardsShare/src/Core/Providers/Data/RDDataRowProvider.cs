@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Xml;
 using Meldanix.Common;
 using Meldanix.ReportingDashboards.Shared.Core.Data;
-using Meldanix.ReportingDashboards.Shared.CoreAbstractions.Meldanix.Common.Core;
 using Meldanix.ReportingDashboards.Shared.Data;
 using Meldanix.ReportingDashboards.Shared.Enumerations;
 using Meldanix.ReportingDashboards.Shared.Providers.Data;

@@ -1,0 +1,6 @@
+using System;
+
+namespace Meldanix.FullText.Models {
+    public class ServerList {
+    }
+}

@@ -1,9 +1,0 @@
-using System;
-using Meldanix.ReportingDashboards.Shared.Enumerations;
-
-namespace Meldanix.ReportingDashboards.Shared.CoreAbstractions {
-    public interface IInputDataTypeService {
-        object GetValueThatMeansAllValues(InputDataType dataType);
-        InputDataType ConvertReportServicesDataType(string rsDataType);
-    }
-}

@@ -1,8 +1,0 @@
-using System;
-using Meldanix.ReportingDashboards.Shared.RelativeDateTimes;
-
-namespace Meldanix.ReportingDashboards.Shared.CoreAbstractions {
-    public interface IRangeRelativeDateTimeProvider {
-        bool TryConvertFromString(string value, out IRangeRelativeDateTime relativeDate);
-    }
-}

@@ -1,6 +1,0 @@
-using System;
-
-namespace Meldanix.ReportingDashboards.Shared.CoreAbstractions {
-    public interface ITestProvider {
-    }
-}

@@ -1,8 +1,0 @@
-using System;
-using System.Collections.Generic;
-
-namespace Meldanix.ReportingDashboards.Shared.Data {
-    public interface IRDColumnCollectionProvider {
-        IRDColumnCollection FromColumns(IEnumerable<IRDColumn> columns);
-    }
-}

@@ -1,6 +1,0 @@
-using System;
-
-namespace Meldanix.ReportingDashboards.Shared.Enumerations {
-    public interface ISelectListItem {
-    }
-}

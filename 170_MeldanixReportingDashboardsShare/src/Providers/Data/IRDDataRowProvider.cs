@@ -1,0 +1,6 @@
+using System;
+
+namespace Meldanix.ReportingDashboards.Shared.Providers.Data {
+    public interface IRDDataRowProvider {
+    }
+}

@@ -1,0 +1,6 @@
+using System;
+
+namespace Meldanix.ReportingDashboards.Shared.SqlQueryEngine {
+    public interface ISelectListItem {
+    }
+}

@@ -1,0 +1,6 @@
+using System.Collections.Generic;
+
+namespace Meldanix.Applications.Minutes.Common {
+    public class Minutes : List<Minute> {
+    }
+}

@@ -1,0 +1,24 @@
+using System;
+
+namespace Meldanix.Applications.Minutes.Common {
+    public class Motion {
+        public string Text { get; set; }
+        public DateTime EventTime { get; set; }
+        public long TypeID { get; set; }
+        public object MovedBy { get; set; }
+        public object SecondBy { get; set; }
+        public object VoteType { get; set; }
+        public long ResultTypeID { get; set; }
+        public bool IsDeleted { get; set; }
+        public long ID { get; set; }
+        public bool IsNew { get; set; }
+        public bool IsAltered { get; set; }
+        public void Clean() { throw new NotImplementedException(); }
+        public object MotionVote { get; set; }
+        public long EventOrder { get; set; }
+        public object IsActivated() { throw new NotImplementedException(); }
+        public long MotionSeriesID { get; set; }
+        public void SetId(object arg1) { throw new NotImplementedException(); }
+        public long ParentID { get; set; }
+    }
+}

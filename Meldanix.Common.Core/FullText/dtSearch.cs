@@ -1,5 +1,0 @@
-namespace Meldanix.Common.Core.FullText {
-    public enum dtSearch {
-        Engine = 0,
-    }
-}

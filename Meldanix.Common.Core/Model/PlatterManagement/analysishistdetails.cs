@@ -1,6 +1,0 @@
-using System;
-
-namespace Meldanix.Common.Core.Model.PlatterManagement {
-    public class analysishistdetails {
-    }
-}

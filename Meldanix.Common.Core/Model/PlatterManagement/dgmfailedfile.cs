@@ -1,7 +1,0 @@
-using System;
-
-namespace Meldanix.Common.Core.Model.PlatterManagement {
-    public class dgmfailedfile {
-        public static object Columns { get; set; }
-    }
-}

@@ -1,5 +1,0 @@
-namespace Meldanix.Common.Core.Model.PlatterManagement {
-    public enum fileobject {
-        Columns = 0,
-    }
-}

@@ -1,7 +1,0 @@
-using System;
-
-namespace Meldanix.Common.Core.ReportServices {
-    [Flags]
-    public enum DataProviderxColFlags {
-    }
-}
