@@ -1,6 +1,4 @@
-using System;
-
 namespace Meldanix.Common.Core.WorkView {
-    public class LibUtil {
+    public enum DesignerTags {
     }
 }

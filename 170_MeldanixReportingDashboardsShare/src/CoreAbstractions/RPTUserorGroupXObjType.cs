@@ -1,0 +1,5 @@
+namespace Meldanix.ReportingDashboards.Shared.CoreAbstractions {
+    public enum RPTUserorGroupXObjType {
+        RPOXT_USER = 0,
+    }
+}

@@ -1,0 +1,6 @@
+namespace Meldanix.ReportingDashboards.Shared.Enumerations {
+    public enum Modes {
+        Normal = 0,
+        Public = 1,
+    }
+}

@@ -1,0 +1,5 @@
+namespace Meldanix.ReportingDashboards.Shared.Enumerations {
+    public enum ReadState {
+        Interactive = 0,
+    }
+}

@@ -1,0 +1,6 @@
+namespace Meldanix.Applications.AgendaMinutes.Common {
+    public enum DocumentGenerationTypes {
+        AgendaPacket = 0,
+        MinutesPacket = 1,
+    }
+}

@@ -1,0 +1,6 @@
+namespace Meldanix.Applications.AgendaMinutes.Common {
+    public enum DocumentKWDataTypes {
+        Icon = 0,
+        WinObject = 1,
+    }
+}

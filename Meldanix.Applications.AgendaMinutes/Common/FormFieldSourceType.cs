@@ -1,0 +1,6 @@
+namespace Meldanix.Applications.AgendaMinutes.Common {
+    public enum FormFieldSourceType {
+        Custom = 0,
+        CommonKeyword = 1,
+    }
+}

@@ -1,0 +1,8 @@
+using System;
+
+namespace Meldanix.Applications.AgendaMinutes.Common {
+    [Flags]
+    public enum MeetingFlags {
+        IsRecording = 0x1,
+    }
+}

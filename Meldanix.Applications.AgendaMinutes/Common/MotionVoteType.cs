@@ -1,0 +1,4 @@
+namespace Meldanix.Applications.AgendaMinutes.Common {
+    public enum MotionVoteType {
+    }
+}

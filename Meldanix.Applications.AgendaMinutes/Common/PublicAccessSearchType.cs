@@ -1,0 +1,5 @@
+namespace Meldanix.Applications.AgendaMinutes.Common {
+    public enum PublicAccessSearchType {
+        FullText = 0,
+    }
+}

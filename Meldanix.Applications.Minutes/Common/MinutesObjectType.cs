@@ -1,0 +1,5 @@
+namespace Meldanix.Applications.Minutes.Common {
+    public enum MinutesObjectType {
+        Section = 0,
+    }
+}

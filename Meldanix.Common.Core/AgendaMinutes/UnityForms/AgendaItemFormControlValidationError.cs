@@ -1,0 +1,6 @@
+using System;
+
+namespace Meldanix.Common.Core.AgendaMinutes.UnityForms {
+    public class AgendaItemFormControlValidationError {
+    }
+}

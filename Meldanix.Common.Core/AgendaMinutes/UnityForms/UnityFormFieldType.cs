@@ -1,0 +1,5 @@
+namespace Meldanix.Common.Core.AgendaMinutes.UnityForms {
+    public enum UnityFormFieldType {
+        UnityField = 0,
+    }
+}

@@ -1,0 +1,5 @@
+namespace Meldanix.Common.Core.Briefcase {
+    public enum FieldApplicationDataAccess {
+        cs = 0,
+    }
+}

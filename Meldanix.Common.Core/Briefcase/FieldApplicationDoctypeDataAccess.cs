@@ -1,0 +1,5 @@
+namespace Meldanix.Common.Core.Briefcase {
+    public enum FieldApplicationDoctypeDataAccess {
+        cs = 0,
+    }
+}

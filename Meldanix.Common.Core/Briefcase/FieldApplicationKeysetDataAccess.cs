@@ -1,0 +1,5 @@
+namespace Meldanix.Common.Core.Briefcase {
+    public enum FieldApplicationKeysetDataAccess {
+        cs = 0,
+    }
+}

@@ -1,0 +1,6 @@
+namespace Meldanix.Common.Core.ChangeControl {
+    public enum BackupResultsReturnValue {
+        InternalError = 0,
+        Successful = 1,
+    }
+}

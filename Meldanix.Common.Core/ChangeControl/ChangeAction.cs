@@ -1,0 +1,6 @@
+namespace Meldanix.Common.Core.ChangeControl {
+    public enum ChangeAction {
+        Create = 0,
+        Update = 1,
+    }
+}

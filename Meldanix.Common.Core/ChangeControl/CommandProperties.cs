@@ -1,0 +1,5 @@
+namespace Meldanix.Common.Core.ChangeControl {
+    public enum CommandProperties {
+        WorkflowEvent = 0,
+    }
+}

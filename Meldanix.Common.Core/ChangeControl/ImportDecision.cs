@@ -1,0 +1,5 @@
+namespace Meldanix.Common.Core.ChangeControl {
+    public enum ImportDecision {
+        Ignore = 0,
+    }
+}

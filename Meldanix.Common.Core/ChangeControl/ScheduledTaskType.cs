@@ -1,0 +1,6 @@
+namespace Meldanix.Common.Core.ChangeControl {
+    public enum ScheduledTaskType {
+        SystemID = 0,
+        RepTask = 1,
+    }
+}

@@ -1,0 +1,4 @@
+namespace Meldanix.Common.Core.DocumentComposition {
+    public enum LegacyFieldType {
+    }
+}

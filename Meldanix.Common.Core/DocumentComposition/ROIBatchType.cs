@@ -1,0 +1,5 @@
+namespace Meldanix.Common.Core.DocumentComposition {
+    public enum ROIBatchType {
+        GatherExternalMedicalRecord = 0,
+    }
+}

@@ -1,0 +1,5 @@
+namespace Meldanix.Common.Core.FullText {
+    public enum IndexedTypeOptions {
+        MetadataOnly = 0,
+    }
+}

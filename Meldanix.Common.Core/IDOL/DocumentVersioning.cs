@@ -1,0 +1,5 @@
+namespace Meldanix.Common.Core.IDOL {
+    public enum DocumentVersioning {
+        Versions = 0,
+    }
+}

@@ -1,0 +1,5 @@
+namespace Meldanix.Common.Core.Model.PlatterManagement {
+    public enum AnalysisLogger {
+        AnalysisLogType = 0,
+    }
+}

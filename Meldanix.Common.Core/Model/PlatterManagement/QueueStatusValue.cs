@@ -1,0 +1,6 @@
+namespace Meldanix.Common.Core.Model.PlatterManagement {
+    public enum QueueStatusValue {
+        InProgress = 0,
+        NotInProgress = 1,
+    }
+}

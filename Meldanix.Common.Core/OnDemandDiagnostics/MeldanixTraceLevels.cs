@@ -1,0 +1,5 @@
+namespace Meldanix.Common.Core.OnDemandDiagnostics {
+    public enum MeldanixTraceLevels {
+        Error = 0,
+    }
+}

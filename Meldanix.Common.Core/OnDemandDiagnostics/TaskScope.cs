@@ -1,0 +1,5 @@
+namespace Meldanix.Common.Core.OnDemandDiagnostics {
+    public enum TaskScope {
+        System = 0,
+    }
+}

@@ -1,0 +1,5 @@
+namespace Meldanix.Common.Core.ReportCapture {
+    public enum RCBatchState {
+        Processing = 0,
+    }
+}

@@ -1,0 +1,6 @@
+namespace Meldanix.Common.Core.ReportCapture {
+    public enum RequestParam {
+        Name = 0,
+        Value = 1,
+    }
+}

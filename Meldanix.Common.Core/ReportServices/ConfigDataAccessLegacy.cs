@@ -1,0 +1,5 @@
+namespace Meldanix.Common.Core.ReportServices {
+    public enum ConfigDataAccessLegacy {
+        ConfigurationMode = 0,
+    }
+}

@@ -1,0 +1,4 @@
+namespace Meldanix.Common.Core.ReportServices.Enumerations {
+    public enum DashboardEventTypes {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Meldanix.Common.Core.ReportServices.Enumerations {
+    public enum ObjectTypeConstants {
+        REPORT = 0,
+        DASHBOARD = 1,
+    }
+}

@@ -1,0 +1,5 @@
+namespace Meldanix.Common.Core.ReportServices {
+    public enum ItemTypeConstants {
+        DashboardReport = 0,
+    }
+}

@@ -1,0 +1,5 @@
+namespace Meldanix.Common.Core.ReportServices.XmlLayout {
+    public enum DashboardMode {
+        Public = 0,
+    }
+}

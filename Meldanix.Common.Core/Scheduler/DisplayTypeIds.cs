@@ -1,0 +1,5 @@
+namespace Meldanix.Common.Core.Scheduler {
+    public enum DisplayTypeIds {
+        None = 0,
+    }
+}

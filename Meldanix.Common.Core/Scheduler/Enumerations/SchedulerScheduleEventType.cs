@@ -1,0 +1,5 @@
+namespace Meldanix.Common.Core.Scheduler.Enumerations {
+    public enum SchedulerScheduleEventType {
+        Created = 0,
+    }
+}

@@ -1,0 +1,6 @@
+namespace Meldanix.Common.Core.Scheduler.Enumerations {
+    public enum SchedulerTaskStatus {
+        Enabled = 0,
+        Idle = 1,
+    }
+}

@@ -1,0 +1,12 @@
+using System;
+
+namespace Meldanix.Common.Core.Scheduler.Flags {
+    [Flags]
+    public enum ScheduleFlags {
+        ScheduleBeingDeleted = 0x1,
+        Enabled = 0x2,
+        AdHocSchedule = 0x4,
+        AdHoc = 0x8,
+        Adhoc = AdHoc,
+    }
+}

@@ -1,0 +1,4 @@
+namespace Meldanix.Common.Core.Scheduler {
+    public enum LoggerFilterOptions {
+    }
+}

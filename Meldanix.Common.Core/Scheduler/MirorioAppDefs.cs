@@ -1,0 +1,5 @@
+namespace Meldanix.Common.Core.Scheduler {
+    public enum MirorioAppDefs {
+        ExternalSystemType = 0,
+    }
+}

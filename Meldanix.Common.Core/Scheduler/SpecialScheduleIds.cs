@@ -1,0 +1,5 @@
+namespace Meldanix.Common.Core.Scheduler {
+    public enum SpecialScheduleIds {
+        ForceRunSchedule = 0,
+    }
+}

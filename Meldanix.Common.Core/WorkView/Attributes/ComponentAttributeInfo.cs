@@ -1,0 +1,6 @@
+using System;
+
+namespace Meldanix.Common.Core.WorkView.Attributes {
+    public class ComponentAttributeInfo {
+    }
+}

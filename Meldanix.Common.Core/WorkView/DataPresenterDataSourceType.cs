@@ -1,0 +1,6 @@
+namespace Meldanix.Common.Core.WorkView {
+    public enum DataPresenterDataSourceType {
+        LegacyView = 0,
+        WorkFlowQueueSpecific = 1,
+    }
+}

@@ -1,0 +1,5 @@
+namespace Meldanix.Common.Core.WorkView {
+    public enum DataSourceTypes {
+        Filter = 0,
+    }
+}

@@ -1,0 +1,5 @@
+namespace Meldanix.Common.Core.WorkView.Models {
+    public enum ApixCacheKeys {
+        QueryCursor = 0,
+    }
+}

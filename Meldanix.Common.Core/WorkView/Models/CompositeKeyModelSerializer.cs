@@ -1,0 +1,8 @@
+using System;
+
+namespace Meldanix.Common.Core.WorkView.Models {
+    public class CompositeKeyModelSerializer {
+        public static object CreateElementList(object arg1) { throw new NotImplementedException(); }
+        public static object CreateFromElementList(object arg1) { throw new NotImplementedException(); }
+    }
+}

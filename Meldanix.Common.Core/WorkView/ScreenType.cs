@@ -1,0 +1,5 @@
+namespace Meldanix.Common.Core.WorkView {
+    public enum ScreenType {
+        TaskTabs = 0,
+    }
+}

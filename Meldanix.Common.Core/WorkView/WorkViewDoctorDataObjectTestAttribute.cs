@@ -1,0 +1,6 @@
+using System;
+
+namespace Meldanix.Common.Core.WorkView {
+    public class WorkViewDoctorDataObjectTestAttribute : Attribute {
+    }
+}
