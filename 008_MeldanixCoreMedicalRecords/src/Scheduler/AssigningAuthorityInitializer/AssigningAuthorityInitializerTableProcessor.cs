@@ -6,7 +6,6 @@ using Meldanix.Data.StaticQuery;
 using Meldanix.Logging;
 using Meldanix.Logging.Audit;
 using Meldanix.Common.Core.Scheduler;
-using Meldanix.Common.Core.Scheduler.Healthcare.Models.Interfaces;
 using Meldanix.Common.MedicalRecords;
 using Meldanix.Core.MedicalRecords.Data.AssigningAuthorityInitializer;
 using Meldanix.Core.MedicalRecords.Scheduler.AssigningAuthorityInitializer.Interfaces;

@@ -1,0 +1,7 @@
+using System;
+using System.Collections.Generic;
+
+namespace Meldanix.Common.Core.DocumentComposition {
+    public class KeywordRecordInfoList : List<KeywordRecordInfo> {
+    }
+}
