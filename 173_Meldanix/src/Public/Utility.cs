@@ -13,9 +13,8 @@ namespace Meldanix.Public
    /// <summary>
    /// A class for miscellaneous utility methods.
    /// </summary>
-   public sealed class Utility
+   public static class Utility
    {
-      private Utility() { } // Prevent constructor use.
 
       /// <summary>
       /// Indexed by the numeric value of ArchivalTokenAction, so each slot must match its enum
@@ -124,7 +123,7 @@ namespace Meldanix.Public
          return ServiceObjectToXml(so, Meldanix.Types.SerializationContext.Empty);
       }
 
-      public static string ServiceObjectToXml(ServiceObject serviceObject, Meldanix.Types.SerializationContext context)
+      public static string ServiceObjectToXml(this ServiceObject serviceObject, Meldanix.Types.SerializationContext context)
       {
          if (serviceObject == null)
          {

@@ -39,7 +39,7 @@ namespace Meldanix.Types
         /// STORE acts as the "unset" value: WriteXml writes a non-STORE action ahead of
         /// _actionString.
         /// </summary>
-        private ArchivalTokenAction _action = ArchivalTokenAction.STORE;
+        private ArchivalTokenAction _action = ArchivalTokenAction.None;
         private String _actionString = null;
         private String _date = null;
         private String _dateFormat = null;
@@ -355,14 +355,14 @@ namespace Meldanix.Types
             writer.WriteStartElement( ArchivalTokenName );
 
             writer.WriteStartElement( "Action" );
-            // Priority: a token property named ActionName, then a non-STORE _action, then
+            // Priority: a token property named ActionName, then an _action other than None, then
             // _actionString. The "Action" element is always written, empty if none applies.
             String actionString = _tokenProps[ActionName] as String;
             if (actionString != null)
             {
                 writer.WriteString(actionString);
             }
-            else if (_action != ArchivalTokenAction.STORE)
+            else if (_action != ArchivalTokenAction.None)
             {
                 writer.WriteString(Utility.ArchivalTokenActionToString(_action));
             }

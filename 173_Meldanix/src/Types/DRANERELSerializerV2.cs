@@ -85,7 +85,7 @@ namespace Meldanix.Types
 			}
 			catch (Exception er)
 			{
-				DiagnosticInvoker.WriteErrorMessage("Error during serialization of request: {0}", er.Message);
+				Meldanix.Diagnostics.DiagnosticsLogger.WriteErrorMessage("Error during serialization of request: {0}", er.Message);
 				throw er;
 			}
 		}
@@ -100,7 +100,7 @@ namespace Meldanix.Types
 			}
 			catch (Exception er)
 			{
-				DiagnosticInvoker.WriteErrorMessage("Error during serialization of response: {0}", er.Message);
+				Meldanix.Diagnostics.DiagnosticsLogger.WriteErrorMessage("Error during serialization of response: {0}", er.Message);
 				throw er;
 			}
 		}
@@ -428,7 +428,7 @@ namespace Meldanix.Types
 			}
 			catch (Exception er)
 			{
-				DiagnosticInvoker.WriteErrorMessage("Error during deserialization of request: {0}", er.Message);
+				Meldanix.Diagnostics.DiagnosticsLogger.WriteErrorMessage("Error during deserialization of request: {0}", er.Message);
 				throw er;
 			}
 		}
@@ -456,7 +456,7 @@ namespace Meldanix.Types
 			}
 			catch (Exception er)
 			{
-				DiagnosticInvoker.WriteErrorMessage("Error during deserialization of response: {0}", er.Message);
+				Meldanix.Diagnostics.DiagnosticsLogger.WriteErrorMessage("Error during deserialization of response: {0}", er.Message);
 				throw er;
 			}
 		}

@@ -161,7 +161,7 @@ namespace Meldanix.Types
             }
             catch (FileNotFoundException fnfe)
             {
-                DiagnosticInvoker.WriteErrorMessage("File not found.  Could not compute checksum. Exception: " + fnfe.Message);
+                Meldanix.Diagnostics.DiagnosticsLogger.WriteErrorMessage("File not found.  Could not compute checksum. Exception: " + fnfe.Message);
                 return false;
             }
         }
@@ -417,7 +417,7 @@ namespace Meldanix.Types
             }
             catch (Exception e)
             {
-                DiagnosticInvoker.WriteErrorMessage(e.Message);
+                Meldanix.Diagnostics.DiagnosticsLogger.WriteErrorMessage(e.Message);
             }
 
             _webStream = _request.GetRequestStream();
@@ -579,7 +579,7 @@ namespace Meldanix.Types
                             }
                             catch (Exception exception)
                             {
-                                DiagnosticInvoker.WriteErrorMessage(
+                                Meldanix.Diagnostics.DiagnosticsLogger.WriteErrorMessage(
                                     exception.Message);
                             }
                             using (request.GetResponse())
@@ -592,7 +592,7 @@ namespace Meldanix.Types
             }
             catch (Exception e)
             {
-                DiagnosticInvoker.WriteErrorMessage(e.Message);
+                Meldanix.Diagnostics.DiagnosticsLogger.WriteErrorMessage(e.Message);
                 // Any failure during cleanup is logged and swallowed, so Close and Dispose do not
                 // throw from here.
                 _webStream = null;

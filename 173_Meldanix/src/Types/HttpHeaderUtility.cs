@@ -96,7 +96,7 @@ namespace Meldanix.Types
             }
             catch (Exception e)
             {
-                DiagnosticInvoker.WriteErrorMessage(e.Message);
+                Meldanix.Diagnostics.DiagnosticsLogger.WriteErrorMessage(e.Message);
             }
         }
 

@@ -107,7 +107,7 @@ namespace Meldanix.Types
             // Each response keeps the context it was produced with, so it can be read later.
             for (int i = 0; i < returnValue.Count; i++)
             {
-                returnValue[i].SerializationContext = this.SerializationContext;
+                ((Response)returnValue[i]).SerializationContext = this.SerializationContext;
             }
 
             return returnValue;

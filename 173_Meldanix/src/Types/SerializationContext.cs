@@ -190,7 +190,7 @@ namespace Meldanix.Types
 			}
 			catch (Exception ex)
 			{
-				DiagnosticInvoker.WriteErrorMessage("Unable to acquire SerializationContext from url '{0}'. Error: '{1}'.", uriString, ex.Message);
+				Meldanix.Diagnostics.DiagnosticsLogger.WriteErrorMessage("Unable to acquire SerializationContext from url '{0}'. Error: '{1}'.", uriString, ex.Message);
 
 				throw ex; // Any exception from above means we don't want to continue.
 			}

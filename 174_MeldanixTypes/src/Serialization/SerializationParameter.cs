@@ -16,7 +16,7 @@ namespace Meldanix.Types.Serialization
 
         private Dictionary<string, FieldBuilder> _fieldToBuilder = new Dictionary<string, FieldBuilder>();
 
-        internal SerializationParameter(string property, string rename, object customDelegate, SerializerKey? serializerHash)
+        internal SerializationParameter(string property, string rename, object customDelegate = null, SerializerKey? typeCode = null)
         {
             // A dotted path such as "Address.City" is split into segments. When no rename is
             // given, the element key is the first segment, so "Address.City" is stored under
@@ -27,7 +27,7 @@ namespace Meldanix.Types.Serialization
             else
                 _renameValue = rename;
 
-            _serializerHash = serializerHash;
+            _serializerHash = typeCode;
             _customDelegate = customDelegate;
         }
 
