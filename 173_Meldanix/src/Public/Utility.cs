@@ -61,7 +61,7 @@ namespace Meldanix.Public
       /// <param name="val">The string to compare the ending of</param>
       /// <param name="ending">The ending string to compare</param>
       /// <returns>True if the given ending string is the end of the val string</returns>
-      public static bool CaseInsensitiveEndsWith(string val, string ending)
+      public static bool CaseInsensitiveEndsWith(this string val, string ending)
       {
          // Both arguments must be non-null; a null throws NullReferenceException here.
          int valLength = val.Length;
@@ -99,7 +99,7 @@ namespace Meldanix.Public
       /// <summary>
       /// Gets the index of the last appearance of the given string
       /// </summary>
-      public static int CaseInsensitiveLastIndexOf(string val, string ending)
+      public static int CaseInsensitiveLastIndexOf(this string val, string ending)
       {
          // Searches backwards from the last character over the whole string. An empty val makes
          // the start index -1 with length 0.
@@ -136,7 +136,7 @@ namespace Meldanix.Public
             {
                // The string is read while the writer is still open, so only what WriteXml has
                // already pushed to the StringWriter is returned.
-               serviceObject.WriteXml(writer, context);
+               serviceObject.WriteXml((XmlWriter)writer, context);
                return stringWriter.ToString();
             }
          }

@@ -148,7 +148,7 @@ namespace Meldanix.Public.Generic
 			set { this[index] = (T)value; }
 		}
 
-		int IList.Add(object value)
+		public int Add(object value)
 		{
 			Add((T)value);
 			return _items.Count - 1;
@@ -164,7 +164,7 @@ namespace Meldanix.Public.Generic
 			return value is T ? IndexOf((T)value) : -1;
 		}
 
-		void IList.Insert(int index, object value)
+		public void Insert(int index, object value)
 		{
 			Insert(index, (T)value);
 		}
