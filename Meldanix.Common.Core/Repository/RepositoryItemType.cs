@@ -728,5 +728,8 @@ namespace Meldanix.Common.Core.Repository
         WVWSDLATTRIBUTEMAP = 1576,
         WVWSDLINFO = 1577,
         ZoneOCRTemplateGroup = 1578,
+        WVClassEvent = 106,
+        WVClassFolderAssociation = 109,
+        WVFolderType = 104,
     }
 }

@@ -100,13 +100,13 @@ namespace Meldanix.Core.Configuration.Repository.Items
 			{
 				switch (command)
 				{
-					case RepositoryCommands.AddEvaluator:
+					case RepositoryCommandType.AddEvaluator:
 						createStatusEvaluator(data, commandData, context);
 						break;
-					case RepositoryCommands.UpdateEvaluator:
+					case RepositoryCommandType.UpdateEvaluator:
 						updateStatusEvaluator(data, commandData, context);
 						break;
-					case RepositoryCommands.DeleteEvaluator:
+					case RepositoryCommandType.DeleteEvaluator:
 						deleteStatusEvaluator(data, commandData, context);
 						break;
 				}

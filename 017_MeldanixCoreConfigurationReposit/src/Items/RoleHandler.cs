@@ -20,11 +20,11 @@ namespace Meldanix.Core.Configuration.Repository.Items
 	/// Handles serialization of Roles
 	/// </summary>
 	[RepositoryItem(RepositoryItemTypeGroup.All, RepositoryItemType.Role, typeof(rolestable), "rolenum", "rolename")]
-	[RepositoryCommand(RepositoryCommands.AddUserToRole)]
-	[RepositoryCommand(RepositoryCommands.RemoveUserFromRole)]
-	[RepositoryCommand(RepositoryCommands.AddUser)]
-	[RepositoryCommand(RepositoryCommands.DeleteUser)]
-	[RepositoryCommand(RepositoryCommands.UpdateUser)]
+	[RepositoryCommand(RepositoryCommandType.AddUserToRole)]
+	[RepositoryCommand(RepositoryCommandType.RemoveUserFromRole)]
+	[RepositoryCommand(RepositoryCommandType.AddUser)]
+	[RepositoryCommand(RepositoryCommandType.DeleteUser)]
+	[RepositoryCommand(RepositoryCommandType.UpdateUser)]
 	class RoleHandler : RepositoryItemBase
 	{
 		/// <summary>
@@ -99,7 +99,7 @@ namespace Meldanix.Core.Configuration.Repository.Items
 		{
 			// Unique role names are checked only when adding or updating; delete and membership
 			// commands need no name check.
-			if (command == RepositoryCommands.AddUser || command == RepositoryCommands.UpdateUser)
+			if (command == RepositoryCommandType.AddUser || command == RepositoryCommandType.UpdateUser)
 			{
 				if (IsUniqueNameViolation<rolestable>(context, commandData, out var validationError))
 				{
@@ -135,19 +135,19 @@ namespace Meldanix.Core.Configuration.Repository.Items
 
 			switch (command)
 			{
-				case RepositoryCommands.AddUser:
+				case RepositoryCommandType.AddUser:
 					dataAccess.Insert(role);
 					break;
-				case RepositoryCommands.UpdateUser:
+				case RepositoryCommandType.UpdateUser:
 					dataAccess.Update(role);
 					break;
-				case RepositoryCommands.DeleteUser:
+				case RepositoryCommandType.DeleteUser:
 					dataAccess.Delete(role);
 					break;
-				case RepositoryCommands.AddUserToRole:
+				case RepositoryCommandType.AddUserToRole:
 					AddUserToRole(context, commandData);
 					break;
-				case RepositoryCommands.RemoveUserFromRole:
+				case RepositoryCommandType.RemoveUserFromRole:
 					RemoveUserFromRole(context, commandData);
 					break;
 			}

@@ -14,9 +14,9 @@ namespace Meldanix.Core.Configuration.Repository.Items
 	/// Repository Item to allow serialization of SAP Content Server Configurations
 	/// </summary>
 	[RepositoryItem(RepositoryItemTypeGroup.All, RepositoryItemType.SAPContentServer, typeof(sapserver), "sapservernum", "aliasname")]
-	[RepositoryCommand(RepositoryCommands.AddSAPContentServer)]
-	[RepositoryCommand(RepositoryCommands.DeleteSAPContentServer)]
-	[RepositoryCommand(RepositoryCommands.UpdateSAPContentServer)]
+	[RepositoryCommand(RepositoryCommandType.AddSAPContentServer)]
+	[RepositoryCommand(RepositoryCommandType.DeleteSAPContentServer)]
+	[RepositoryCommand(RepositoryCommandType.UpdateSAPContentServer)]
 	class SAPContentServerHandler : RepositoryItemBase
 	{
 		/// <summary>
@@ -89,13 +89,13 @@ namespace Meldanix.Core.Configuration.Repository.Items
 			// Commands other than add, delete and update do nothing and still return no results.
 			switch (command)
 			{
-				case RepositoryCommands.AddSAPContentServer:
+				case RepositoryCommandType.AddSAPContentServer:
 					dataAccess.Insert(serverConfiguration);
 					break;
-				case RepositoryCommands.DeleteSAPContentServer:
+				case RepositoryCommandType.DeleteSAPContentServer:
 					dataAccess.Delete(serverConfiguration);
 					break;
-				case RepositoryCommands.UpdateSAPContentServer:
+				case RepositoryCommandType.UpdateSAPContentServer:
 					dataAccess.Update(serverConfiguration);
 					break;
 			}

@@ -573,5 +573,12 @@ namespace Meldanix.Common.Core.Configuration.Repository
         WV_Modify = 1560,
         WV_ScreenAddUserGroup = 1561,
         WV_ViewAddUserGroup = 1562,
+        AddEvaluator = 1563,
+        AddUser = 1564,
+        DeleteEvaluator = 1565,
+        DeleteUser = 1566,
+        RemoveUserFromRole = 1567,
+        UpdateEvaluator = 1568,
+        UpdateUser = 1569,
     }
 }

@@ -2,11 +2,20 @@ using System;
 using System.Linq.Expressions;
 using System.Text;
 using System.ComponentModel;
+using Meldanix.Common.Core.Repository;
 
 namespace Meldanix.Configuration.Repository.Items.Helpers
 {
     public static class PropertyHelper
     {
+        /// <summary>
+        /// The item types of OnBase Apps components and their properties, for the attributes of the
+        /// component classes that import this class.
+        /// </summary>
+        public const RepositoryItemType OBAComponentRepositoryItemType = RepositoryItemType.OBAComponent;
+
+        public const RepositoryItemType OBAComponentPropertyRepositoryItemType = RepositoryItemType.OBAComponentProperty;
+
         /// <summary>
         /// Returns the member name from a lambda such as o =&gt; o.Name. A Convert node appears
         /// when a value-type member is boxed to the lambda's result type, so it is unwrapped first.
