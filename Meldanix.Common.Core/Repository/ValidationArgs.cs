@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Workflow.Tasks;
+using Meldanix.Workflow.Tasks;
 
 namespace Meldanix.Common.Core.Repository
 {

@@ -1,7 +1,6 @@
 using System.Threading;
 using System.Threading.Tasks;
 using Meldanix.Common.Core.Workflow.Tasks;
-using Meldanix.Common.Core.Repository;
 
 namespace Meldanix.Configuration.Repository.Items.Interfaces
 {
