@@ -10,6 +10,7 @@ using System.Linq;
 using System.Threading;
 using Meldanix.Common.Core.Configuration.Repository;
 using Meldanix.Common.Core.Repository;
+using Meldanix.Configuration.Repository;
 
 namespace Meldanix.Core.Configuration.Repository.Items.WorkView
 {
