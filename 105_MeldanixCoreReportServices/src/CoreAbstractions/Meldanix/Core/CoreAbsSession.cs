@@ -113,5 +113,31 @@ namespace Meldanix.Core.ReportServices.CoreAbstractions.Meldanix.Core
 		{
 			return ((ISession)InnerSession).DisconnectIfRevoked();
 		}
+		string ISession.SessionID
+		{
+			get { return ((ISession)InnerSession).SessionID; }
+		}
+		public string Username
+		{
+			get { return InnerSession.Username; }
+		}
+		public string[] CollectionSpecifierList
+		{
+			get { return InnerSession.CollectionSpecifierList; }
+		}
+		public System.Globalization.CultureInfo CurrentCultureInfo
+		{
+			get { return InnerSession.CurrentCultureInfo; }
+			set { InnerSession.CurrentCultureInfo = value; }
+		}
+		public global::Meldanix.ISessionCredentialsProvider CredentialsProvider
+		{
+			get { return InnerSession.CredentialsProvider; }
+		}
+		public object VarcharEncodingCodePage
+		{
+			get { return InnerSession.VarcharEncodingCodePage; }
+			set { InnerSession.VarcharEncodingCodePage = value; }
+		}
 	}
 }
