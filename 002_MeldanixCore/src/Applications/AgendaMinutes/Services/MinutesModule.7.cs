@@ -4,7 +4,6 @@ using System.Linq;
 using Meldanix.Core.Media.Data;
 using Meldanix.Logging;
 using Meldanix.Core.Applications.AgendaMinutes.Data;
-using Meldanix.Logging.Abstractions;
 using Meldanix.Applications.Minutes.Common;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.AgendaMinutes;
