@@ -64,6 +64,9 @@ namespace Meldanix.Core
                         authProps.Username, dataSourceName);
                 }
                 session._isInitialized = true;
+                // From here on the session's authentication properties are read only; code that
+                // must change them (the licence manager, background sessions) lifts this itself.
+                authProps.ReadOnly = true;
 
                 // Registered before the licence is taken: the licence manager first checks that
                 // the session has not been revoked, which looks for its auth token.
