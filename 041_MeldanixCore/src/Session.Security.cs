@@ -64,8 +64,8 @@ namespace Meldanix.Core
         }
 
         /// <summary>
-        /// Whether the session's user holds the client privilege. Session overrides are not
-        /// counted; see <see cref="IsClientPrivilegeOverridden"/>.
+        /// Whether the session's user holds the client privilege, as
+        /// <see cref="User.AccessPermissions(Session, ClientPrivilege)"/> answers it.
         /// </summary>
         public bool HasPermission(ClientPrivilege privilege)
         {
@@ -73,8 +73,8 @@ namespace Meldanix.Core
         }
 
         /// <summary>
-        /// Whether the session's user holds the configuration right, or it is overridden for the
-        /// session.
+        /// Whether the session's user holds the configuration right, as
+        /// <see cref="User.AccessPermissions(Session, ConfigurationRight)"/> answers it.
         /// </summary>
         public bool HasPermission(ConfigurationRight privilege)
         {
