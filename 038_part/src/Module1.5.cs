@@ -381,11 +381,11 @@ partial class Module1
         return (CKeysetDataInstance*)jht((CObList*)f);
     }
     [SecuritySafeCritical]
-    internal static unsafe Session iol(amn* f)
+    internal static unsafe Meldanix.Core.Session iol(amn* f)
     {
-        return (Session)GCHandle.FromIntPtr(new IntPtr(f->m_member)).Target;
+        return (Meldanix.Core.Session)GCHandle.FromIntPtr(new IntPtr(f->m_member)).Target;
     }
-    internal static unsafe amn* iom(amn* f, Session t)
+    internal static unsafe amn* iom(amn* f, Meldanix.Core.Session t)
     {
         f->m_member = GCHandle.ToIntPtr(GCHandle.Alloc(t)).ToPointer();
 
