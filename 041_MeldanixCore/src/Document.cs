@@ -698,7 +698,7 @@ namespace Meldanix.Core
             List<DocumentPrivilege> list = new List<DocumentPrivilege>();
             list.Add(DocumentPrivilege.PurgeRevisionOfVersionDocument);
             list.Add(DocumentPrivilege.ViewVersionedDoc);
-            ISecurityOverride securityOverride = security.OverrideDocumentTypePrivilegeChecks(list);
+            IDisposable securityOverride = security.OverrideDocumentTypePrivilegeChecks(list);
             try
             {
                 getRevision(0L);
@@ -988,7 +988,7 @@ namespace Meldanix.Core
             List<DocumentPrivilege> list = new List<DocumentPrivilege>();
             list.Add(DocumentPrivilege.ViewVersionedDoc);
             list.Add(DocumentPrivilege.PurgeRevisionOfVersionDocument);
-            ISecurityOverride securityOverride = security.OverrideDocumentTypePrivilegeChecks(list);
+            IDisposable securityOverride = security.OverrideDocumentTypePrivilegeChecks(list);
             try
             {
                 // pageID is zero-based. Valid values run from 0 to Pages.Count - 1.
@@ -1059,7 +1059,7 @@ namespace Meldanix.Core
             List<DocumentPrivilege> list = new List<DocumentPrivilege>();
             list.Add(DocumentPrivilege.ViewVersionedDoc);
             list.Add(DocumentPrivilege.PurgeRevisionOfVersionDocument);
-            ISecurityOverride securityOverride = security.OverrideDocumentTypePrivilegeChecks(list);
+            IDisposable securityOverride = security.OverrideDocumentTypePrivilegeChecks(list);
             try
             {
                 foreach (DocumentPage page in DefaultRenditionOfLatestRevision.Pages)
@@ -1092,7 +1092,7 @@ namespace Meldanix.Core
             List<DocumentPrivilege> list = new List<DocumentPrivilege>();
             list.Add(DocumentPrivilege.ViewVersionedDoc);
             list.Add(DocumentPrivilege.PurgeRevisionOfVersionDocument);
-            ISecurityOverride securityOverride = security.OverrideDocumentTypePrivilegeChecks(list);
+            IDisposable securityOverride = security.OverrideDocumentTypePrivilegeChecks(list);
             try
             {
                 foreach (DocumentPage page in DefaultRenditionOfLatestRevision.Pages)
@@ -1155,7 +1155,7 @@ namespace Meldanix.Core
             List<DocumentPrivilege> list = new List<DocumentPrivilege>();
             list.Add(DocumentPrivilege.ViewVersionedDoc);
             list.Add(DocumentPrivilege.PurgeRevisionOfVersionDocument);
-            ISecurityOverride securityOverride = security.OverrideDocumentTypePrivilegeChecks(list);
+            IDisposable securityOverride = security.OverrideDocumentTypePrivilegeChecks(list);
             try
             {
                 if (pageID > -1 && DefaultRenditionOfLatestRevision.Pages.Count > pageID)
@@ -2044,7 +2044,7 @@ namespace Meldanix.Core
                 List<DocumentPrivilege> list = new List<DocumentPrivilege>();
                 list.Add(DocumentPrivilege.ViewVersionedDoc);
                 list.Add(DocumentPrivilege.PurgeRevisionOfVersionDocument);
-                ISecurityOverride securityOverride = security.OverrideDocumentTypePrivilegeChecks(list);
+                IDisposable securityOverride = security.OverrideDocumentTypePrivilegeChecks(list);
                 try
                 {
                     foreach (DocumentPage page in DefaultRenditionOfLatestRevision.Pages)
