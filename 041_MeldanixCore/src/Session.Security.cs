@@ -13,9 +13,9 @@ namespace Meldanix.Core
         private PrivilegeProviderCore _privilegeProvider;
 
         /// <summary>
-        /// The security overrides of this session.
+        /// The object that opens and answers the security overrides of this session.
         /// </summary>
-        internal SessionSecurity SecurityOverrides
+        public SessionSecurity Security
         {
             get
             {
@@ -33,12 +33,9 @@ namespace Meldanix.Core
             }
         }
 
-        /// <summary>
-        /// The object that opens and answers the security overrides of this session.
-        /// </summary>
-        public ISecurityOverride Security
+        ISecurityOverride Meldanix.ISession.Security
         {
-            get { return SecurityOverrides; }
+            get { return Security; }
         }
 
         /// <summary>
@@ -86,7 +83,7 @@ namespace Meldanix.Core
         /// </summary>
         public bool IsClientPrivilegeOverridden(ClientPrivilege privilege)
         {
-            return SecurityOverrides.IsClientPrivilegeOverridden(privilege);
+            return Security.IsClientPrivilegeOverridden(privilege);
         }
 
         /// <summary>

@@ -17,7 +17,7 @@ namespace Meldanix.Core
     /// with a validation callback counts only while the callback returns true; once it fails, a
     /// scope with a re-evaluation callback covers the privileges that callback returns instead.
     /// </remarks>
-    internal sealed class SessionSecurity : ISecurityOverride, IDisposable
+    public sealed class SessionSecurity : ISecurityOverride, IDisposable
     {
         #region Scope
 
@@ -157,6 +157,13 @@ namespace Meldanix.Core
         private bool _documentQueryRequiredForRetrieval;
 
         #endregion Fields
+
+        /// <summary>
+        /// Created by its <see cref="Session"/> only.
+        /// </summary>
+        internal SessionSecurity()
+        {
+        }
 
         #region Scope handling
 
@@ -372,8 +379,34 @@ namespace Meldanix.Core
             return beginScope(OverrideKind.DocumentTypePrivilege, (privs ?? new List<DocumentPrivilege>()).Select(p => (long)p).ToArray(), true);
         }
 
+        /// <summary>
+        /// Overrides the document type privileges given, taken together; with none given, every
+        /// document type privilege is overridden.
+        /// </summary>
+        public IDisposable OverrideDocumentTypePrivilegeChecks(params DocumentPrivilege[] privs)
+        {
+            return beginScope(OverrideKind.DocumentTypePrivilege, allOrGiven(privs, p => (long)p), true);
+        }
+
         public IDisposable OverrideFolderTypePrivilegeChecks(FolderPrivilege privs) => beginScope(OverrideKind.FolderTypePrivilege, new[] { (long)privs }, true);
         public IDisposable OverrideNoteTypePrivilegeChecks(NoteTypePrivilege privs) => beginScope(OverrideKind.NoteTypePrivilege, new[] { (long)privs }, true);
+
+        /// <summary>
+        /// Overrides the note type privileges given, taken together; with none given, every note
+        /// type privilege is overridden.
+        /// </summary>
+        public IDisposable OverrideNoteTypePrivilegeChecks(params NoteTypePrivilege[] privs)
+        {
+            return beginScope(OverrideKind.NoteTypePrivilege, allOrGiven(privs, p => (long)p), true);
+        }
+
+        /// <summary>
+        /// The flags given, or every flag when none is given.
+        /// </summary>
+        private static long[] allOrGiven<T>(T[] privs, Func<T, long> toLong)
+        {
+            return privs == null || privs.Length == 0 ? new[] { -1L } : privs.Select(toLong).ToArray();
+        }
         public IDisposable OverrideFolderNoteTypePrivilegeChecks(FolderNoteTypePrivilege privs) => beginScope(OverrideKind.FolderNoteTypePrivilege, new[] { (long)privs }, true);
         public IDisposable OverrideConfigurationRightChecks(ConfigurationRight rights) => beginScope(OverrideKind.ConfigurationRight, new[] { (long)rights });
         public IDisposable OverrideDiscussionThreadPrivilegeChecks(DiscussionThreadPrivilege privs) => beginScope(OverrideKind.DiscussionThreadPrivilege, new[] { (long)privs }, true);
