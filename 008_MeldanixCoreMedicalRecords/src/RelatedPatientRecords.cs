@@ -11,6 +11,7 @@ using Meldanix.Logging;
 using Meldanix.Logging.Audit;
 using FenteLor;
 using Meldanix.Common;
+using Meldanix.Core.MedicalRecords.MedicalIdentifiers;
 using System.Collections.Generic;
 
 namespace Meldanix.Core.MedicalRecords

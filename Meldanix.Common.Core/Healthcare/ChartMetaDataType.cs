@@ -348,6 +348,7 @@ namespace Meldanix.Common.Core.Healthcare
         PatientSocialSecurityNumber,
         InternalTnValue,
         MedicalUnit,
+        PatientMPI,
         Financialclass = FinancialClass,
         Admitsource = AdmitSource,
         Mrn = MRN,

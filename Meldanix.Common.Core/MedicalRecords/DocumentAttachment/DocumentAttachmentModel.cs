@@ -1,6 +1,106 @@
+using System;
+using Meldanix.Common.MedicalRecords;
+
 namespace Meldanix.Common.Core.MedicalRecords.DocumentAttachment
 {
-    public class DocumentAttachmentModel
+    /// <summary>
+    /// A changeable copy of a document attachment job. The attachment mode and the job's settings
+    /// are kept in Flags, the same way the stored job keeps them.
+    /// </summary>
+    public class DocumentAttachmentModel : IDocumentAttachmentJob, IDocumentAttachmentFlags
     {
+        private static readonly DocumentAttachmentModeFlags _attachmentModeFlags = new DocumentAttachmentModeFlags();
+
+        public DocumentAttachmentModel(long taskID)
+        {
+            TaskID = taskID;
+        }
+
+        public DocumentAttachmentModel(IDocumentAttachmentJob job)
+        {
+            ID = job.ID;
+            TaskID = job.TaskID;
+            DocumentTypeID = job.DocumentTypeID;
+            JobType = job.JobType;
+            Status = job.Status;
+            ProcessedCount = job.ProcessedCount;
+            StartTime = job.StartTime;
+            EndTime = job.EndTime;
+            ElapsedTime = job.ElapsedTime;
+            FromDate = job.FromDate;
+            ToDate = job.ToDate;
+            IDocumentAttachmentFlags flags = job as IDocumentAttachmentFlags;
+            if (flags != null)
+            {
+                Flags = flags.Flags;
+            }
+            else
+            {
+                AttachmentMode = job.AttachmentMode;
+                RespectToDateEnabled = job.RespectToDateEnabled;
+                RespectFromDateEnabled = job.RespectFromDateEnabled;
+                UseInactiveIdentifiers = job.UseInactiveIdentifiers;
+                PerformAFKSExpansion = job.PerformAFKSExpansion;
+            }
+        }
+
+        public long ID { get; set; }
+
+        public long TaskID { get; set; }
+
+        public long DocumentTypeID { get; set; }
+
+        public DocumentAttachmentJobType JobType { get; set; }
+
+        public DocumentAttachmentJobStatus Status { get; set; }
+
+        public long ProcessedCount { get; set; }
+
+        public DateTime StartTime { get; set; }
+
+        public DateTime EndTime { get; set; }
+
+        public long ElapsedTime { get; set; }
+
+        public DateTime FromDate { get; set; }
+
+        public DateTime ToDate { get; set; }
+
+        public long Flags { get; set; }
+
+        public DocumentAttachmentJobAttachmentMode AttachmentMode
+        {
+            get { return _attachmentModeFlags.GetCurrentAttachmentMode(this); }
+            set { Flags = _attachmentModeFlags.GetNewFlagValueForMode(this, value); }
+        }
+
+        public bool RespectToDateEnabled
+        {
+            get { return this.IsRespectToDateSettingEnabled(); }
+            set { SetFlag(DocumentAttachmentFlags.RespectToDate, value); }
+        }
+
+        public bool RespectFromDateEnabled
+        {
+            get { return this.IsRespectFromDateSettingEnabled(); }
+            set { SetFlag(DocumentAttachmentFlags.RespectFromDate, value); }
+        }
+
+        public bool UseInactiveIdentifiers
+        {
+            get { return this.IsUseInactiveIdentifierSettingEnabled(); }
+            set { SetFlag(DocumentAttachmentFlags.UseInactiveIdentifiers, value); }
+        }
+
+        public bool PerformAFKSExpansion
+        {
+            get { return this.IsPerformAFKSExpansionEnabled(); }
+            set { SetFlag(DocumentAttachmentFlags.PerformAFKSExpansion, value); }
+        }
+
+        private void SetFlag(DocumentAttachmentFlags flag, bool on)
+        {
+            Flags = on ? Flags | (long)flag : Flags & ~(long)flag;
+        }
     }
 }

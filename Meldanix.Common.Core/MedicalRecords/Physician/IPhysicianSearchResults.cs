@@ -1,6 +1,9 @@
+using System.Collections.Generic;
+
 namespace Meldanix.Common.Core.MedicalRecords.Physician
 {
-    public interface IPhysicianSearchResults
+    /// <summary>The physicians a physician search found.</summary>
+    public interface IPhysicianSearchResults : IEnumerable<IPhysician>
     {
     }
 }

@@ -27,6 +27,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
+using Meldanix.Core.MedicalRecords.Scheduler.AssigningAuthorityInitializer.Interfaces;
 
 namespace Meldanix.Core.MedicalRecords.Scheduler.AssigningAuthorityInitializer
 {

@@ -1,6 +1,22 @@
+using System.Collections.Generic;
+using System.Linq;
+using Meldanix.Common.Core.MedicalRecords.IHE.EbRIMObjectModels.Interfaces;
+
 namespace Meldanix.Common.Core.MedicalRecords.IHE.EbRIMObjectModels
 {
-    public class EbRIMClassificationTypeModel
+    /// <summary>An ebRIM classification, as the rules build it.</summary>
+    public class EbRIMClassificationTypeModel : IClassificationType
     {
+        public EbRIMClassificationTypeModel()
+        {
+            XmlAttributes = Enumerable.Empty<IXmlAttribute>();
+            Slots = Enumerable.Empty<ISlot>();
+        }
+
+        public string Name { get; set; }
+
+        public IEnumerable<IXmlAttribute> XmlAttributes { get; set; }
+
+        public IEnumerable<ISlot> Slots { get; set; }
     }
 }

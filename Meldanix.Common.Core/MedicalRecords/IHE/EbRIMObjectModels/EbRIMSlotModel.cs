@@ -1,6 +1,39 @@
+using System.Collections.Generic;
+using System.Linq;
+using Meldanix.Common.Core.MedicalRecords.IHE.EbRIMObjectModels.Interfaces;
+
 namespace Meldanix.Common.Core.MedicalRecords.IHE.EbRIMObjectModels
 {
-    public class EbRIMSlotModel
+    /// <summary>An ebRIM slot: a name and the values added to it, in order.</summary>
+    public class EbRIMSlotModel : ISlot
     {
+        private readonly List<ISlotValue> _values = new List<ISlotValue>();
+
+        public string Name { get; set; }
+
+        public IEnumerable<ISlotValue> ValueList
+        {
+            get { return _values.ToList(); }
+        }
+
+        public void AddValue(string value)
+        {
+            _values.Add(new SlotValue(value));
+        }
+
+        public void ClearValues()
+        {
+            _values.Clear();
+        }
+
+        private sealed class SlotValue : ISlotValue
+        {
+            public SlotValue(string value)
+            {
+                Value = value;
+            }
+
+            public string Value { get; private set; }
+        }
     }
 }

@@ -1,6 +1,12 @@
+using Meldanix.Common.Core.MedicalRecords.IHE.EbRIMObjectModels.Interfaces;
+
 namespace Meldanix.Common.Core.MedicalRecords.IHE.EbRIMObjectModels
 {
-    public class XmlAttributeModel
+    /// <summary>An XML attribute of an ebRIM element, as the rules build it.</summary>
+    public class XmlAttributeModel : IXmlAttribute
     {
+        public string Name { get; set; }
+
+        public string Value { get; set; }
     }
 }

@@ -1,4 +1,4 @@
-namespace Meldanix.Common.MedicalRecords
+namespace Meldanix.Common.Core.Healthcare
 {
     public enum AssigningAuthorityInitializerStepType
     {

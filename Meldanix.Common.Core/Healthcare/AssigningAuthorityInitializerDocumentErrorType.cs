@@ -1,0 +1,9 @@
+namespace Meldanix.Common.Core.Healthcare
+{
+    public enum AssigningAuthorityInitializerDocumentErrorType
+    {
+        LockError,
+        StorageError,
+        None
+    }
+}

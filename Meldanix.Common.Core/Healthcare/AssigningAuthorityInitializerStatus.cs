@@ -1,0 +1,11 @@
+namespace Meldanix.Common.Core.Healthcare
+{
+    public enum AssigningAuthorityInitializerStatus
+    {
+        Started,
+        Canceled,
+        Completed,
+        Complete,
+        Cancelled
+    }
+}

@@ -1,6 +1,0 @@
-namespace Meldanix.Common.Core.Healthcare
-{
-    public class DisplayColumn
-    {
-    }
-}

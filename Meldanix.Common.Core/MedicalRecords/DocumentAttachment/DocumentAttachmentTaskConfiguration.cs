@@ -1,6 +1,0 @@
-namespace Meldanix.Common.Core.MedicalRecords.DocumentAttachment
-{
-    public class DocumentAttachmentTaskConfiguration
-    {
-    }
-}

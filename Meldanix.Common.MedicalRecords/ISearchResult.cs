@@ -1,6 +1,0 @@
-namespace Meldanix.Common.MedicalRecords
-{
-    public interface ISearchResult
-    {
-    }
-}

@@ -1,6 +1,0 @@
-namespace Meldanix.Common.MedicalRecords.ROI
-{
-    public class FacilityXml
-    {
-    }
-}
