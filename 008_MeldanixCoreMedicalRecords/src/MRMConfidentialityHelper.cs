@@ -10,7 +10,6 @@ using Meldanix.Logging.Audit;
 using FenteLor;
 using Meldanix.Common;
 using Meldanix.Core.Healthcare;
-using Meldanix.Logging.Abstractions;
 using System.Collections.Generic;
 using System.Linq;
 
