@@ -1,6 +1,9 @@
+using System.Collections.Generic;
+
 namespace Meldanix.Common.Core.Healthcare
 {
-    public class SortColumnList
+    /// <summary>The sort columns of a list, the first one sorting first.</summary>
+    public class SortColumnList : List<SortColumn>
     {
     }
 }

@@ -1,4 +1,5 @@
 using Meldanix.Common.Core.MedicalRecords.IHE;
+using Meldanix.Core.MedicalRecords.IHE.IHERules.Interfaces;
 
 namespace Meldanix.Core.MedicalRecords.IHE.Interfaces
 {
@@ -6,17 +7,11 @@ namespace Meldanix.Core.MedicalRecords.IHE.Interfaces
     /// One IHE metadata rule of a community: which attribute it fills or reads, how the value is
     /// found, and the direction it applies to.
     /// </summary>
-    public interface IRule : ICardinality
+    public interface IRule : IRuleValueRelationship
     {
-        CardinalityType Cardinality { get; }
-
-        long ID { get; }
-
         long RuleSetID { get; }
 
         long CommunityID { get; }
-
-        long AttributeID { get; }
 
         long Sequence { get; }
 

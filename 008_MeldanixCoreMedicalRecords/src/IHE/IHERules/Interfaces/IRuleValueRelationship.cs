@@ -1,6 +1,15 @@
+using Meldanix.Core.MedicalRecords.IHE.Interfaces;
+
 namespace Meldanix.Core.MedicalRecords.IHE.IHERules.Interfaces
 {
-    public interface IRuleValueRelationship
+    /// <summary>
+    /// A configured rule as rule value validation sees it: its ID, the attribute it applies to and
+    /// how many values it allows.
+    /// </summary>
+    public interface IRuleValueRelationship : ICardinality
     {
+        long ID { get; }
+
+        long AttributeID { get; }
     }
 }
