@@ -23,14 +23,12 @@ using Meldanix.Core.Services;
 using System.Runtime.CompilerServices;
 using FenteLor;
 using Microsoft.Extensions.Logging;
-using Meldanix.Core.MedicalRecords.Core;
 using Meldanix.Core.MedicalRecords.MedicalIdentifiers;
 using System.Linq;
 using Meldanix.Core.MedicalRecords.MedicalIdentifiers.Interfaces;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Core;
 using Meldanix.Workflow.Providers;
-using Meldanix.Core.MedicalRecords.MRM;
 using Meldanix.Core.Common.String;
 
 namespace Meldanix.Core.MedicalRecords

@@ -22,7 +22,6 @@ using Meldanix.Services;
 using Microsoft.Extensions.Logging;
 using Meldanix.Common.Licensing;
 using Meldanix.Core.MedicalRecords.Abstractions;
-using Meldanix.Core.MedicalRecords.Abstractions.Findable;
 using Meldanix.Core.MedicalRecords.MedicalIdentifiers;
 
 namespace Meldanix.Core.MedicalRecords

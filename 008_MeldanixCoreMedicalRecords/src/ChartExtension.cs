@@ -10,7 +10,6 @@ using Meldanix.Logging.Audit;
 using System;
 using System.Data.SqlClient;
 using Meldanix.Core.MedicalRecords.Data;
-using Meldanix.Core.MedicalRecords.Lookups;
 using Meldanix.Data.Legacy;
 using FenteLor;
 

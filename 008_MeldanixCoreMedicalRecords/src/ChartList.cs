@@ -11,9 +11,7 @@ using System.Data.SqlClient;
 using System.Linq;
 using Meldanix.Common;
 using Meldanix.Core.MedicalRecords.Data;
-using Meldanix.Core.MedicalRecords.Extensions;
 using Meldanix.Core.MedicalRecords.MedicalIdentifiers;
-using Meldanix.Core.MedicalRecords.Queue;
 using Meldanix.Data.Legacy;
 using Meldanix.Core.Healthcare;
 

@@ -15,7 +15,6 @@ using Meldanix.Common.Core.Healthcare;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Common.MedicalRecords;
 using Meldanix.Core.MedicalRecords.Data;
-using Meldanix.Core.MedicalRecords.Domain;
 using Meldanix.Logging;
 using FenteLor;
 

@@ -11,7 +11,6 @@ using System;
 
 using Meldanix.Core.MedicalRecords.Data;
 using Meldanix.Common.MedicalRecords;
-using Meldanix.Core.MedicalRecords.Exceptions;
 using Meldanix.Data.Legacy;
 using Meldanix.Localization;
 using FenteLor;

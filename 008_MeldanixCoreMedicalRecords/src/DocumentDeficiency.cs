@@ -1266,7 +1266,7 @@ namespace Meldanix.Core.MedicalRecords
         /// </summary>
         /// <param name="session"></param>
         /// <param name="note"></param>
-        public static void OnUpdateNote(Session session, MedicalRecords.Note note)
+        public static void OnUpdateNote(Session session, Meldanix.Core.Note note)
         {
             DocumentDeficiency ddef = GetDeficiencyForNote(session, note.ID);
             if (ddef != null)
@@ -2421,7 +2421,7 @@ namespace Meldanix.Core.MedicalRecords
         // Re-homes a copy of the row onto another note: it is saved as a new row with ID 0, the
         // note's document and a one-based page. The original IDs are captured before the copy
         // changes the shared row object.
-        internal static docdeficiency CloneDocumentDeficiency(docdeficiency def, MedicalRecords.Note note)
+        internal static docdeficiency CloneDocumentDeficiency(docdeficiency def, Meldanix.Core.Note note)
         {
             var original_dfcynum = def.dfcynum;
             var original_itemnum = def.itemnum;
@@ -3198,7 +3198,7 @@ namespace Meldanix.Core.MedicalRecords
                 if (newDeficiency.NoteID != 0)
                 {
                     //the deficiency should have the new note
-                    MedicalRecords.Note newNote = CreateCloneNote();
+                    Meldanix.Core.Note newNote = CreateCloneNote();
                     newDeficiency.NoteID = newNote.ID;
                 }
 
@@ -3621,10 +3621,10 @@ namespace Meldanix.Core.MedicalRecords
             return name;
         }
 
-        private MedicalRecords.Note CreateCloneNote()
+        private Meldanix.Core.Note CreateCloneNote()
         {
-            MedicalRecords.Note oldNote = Note.Note;
-            MedicalRecords.Note newNote = oldNote.NoteType.CreateNote(Session, true, NoteDisplayFlags.PositionAbsolute);
+            Meldanix.Core.Note oldNote = Note.Note;
+            Meldanix.Core.Note newNote = oldNote.NoteType.CreateNote(Session, true, NoteDisplayFlags.PositionAbsolute);
             newNote.Text = oldNote.Text;
             newNote.Title = oldNote.Title;
             newNote.Name = oldNote.Name;

@@ -11,7 +11,6 @@ using System.Collections.Generic;
 using Meldanix;
 using Meldanix.Common;
 using Meldanix.Common.Core;
-using Meldanix.Common.Healthcare;
 using Meldanix.Core.ReportCapture;
 using Meldanix.Core.Healthcare;
 using Meldanix.Core.MedicalRecords.DeficiencyPop;

@@ -19,7 +19,6 @@ using Meldanix.Common.MedicalRecords;
 using Meldanix.Core.Healthcare;
 using Meldanix.Workflow;
 using FenteLor.Extensions;
-using Meldanix.Core.MedicalRecords.Phonetics;
 using Meldanix.Core.MedicalRecords.MedicalIdentifiers.Interfaces;
 using Meldanix.Core.MedicalRecords;
 

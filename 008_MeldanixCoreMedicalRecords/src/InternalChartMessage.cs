@@ -13,7 +13,6 @@ using System.Collections.Generic;
 using Meldanix.Common.Core;
 using Meldanix.Common.MedicalRecords;
 using Meldanix.Core.MedicalRecords.Data;
-using Meldanix.Core.MedicalRecords.Data.SessionInternal;
 using Meldanix.Data.Legacy;
 using Meldanix.Types;
 

@@ -11,7 +11,6 @@ using Meldanix.Advantage.Utilities;
 using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Core.MedicalRecords.Data;
-using Meldanix.Core.MedicalRecords.EventHandlers;
 using Meldanix.Data.Legacy;
 using FenteLor;
 using Meldanix.Types;

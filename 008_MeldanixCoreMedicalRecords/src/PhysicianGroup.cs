@@ -11,7 +11,6 @@ using Meldanix.Logging.Audit;
 namespace Meldanix.Core.MedicalRecords
 {
     using Meldanix.Core.MedicalRecords.Data;
-    using Meldanix.Core.MedicalRecords.Resources;
     using Meldanix.Data.Legacy;
     using FenteLor;
 

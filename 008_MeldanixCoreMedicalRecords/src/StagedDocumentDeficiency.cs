@@ -6,7 +6,6 @@ using Meldanix.Data.StaticQuery;
 using Meldanix.Logging;
 using Meldanix.Logging.Audit;
 using System;
-using Meldanix.Core.MedicalRecords.Common;
 using Meldanix.Core.MedicalRecords.Data;
 using Meldanix.Core.MedicalRecords.Scheduler;
 using Meldanix.Common;

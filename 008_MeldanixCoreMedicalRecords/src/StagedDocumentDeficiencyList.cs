@@ -8,18 +8,12 @@ using System.Collections.Generic;
 using Meldanix.Data.Legacy;
 using System.Xml;
 
-using Meldanix.Core.MedicalRecords.BusinessObjects;
 using Meldanix.Core.MedicalRecords.Data;
-using Meldanix.Core.MedicalRecords.Utilities;
 using Meldanix.Core.Healthcare;
 using FenteLor;
 using Meldanix.Data;
-using Meldanix.Core.MedicalRecords.State;
-using Meldanix.Core.MedicalRecords.Enums;
-using Meldanix.Core.MedicalRecords.Configuration.Settings;
 using Meldanix.Types;
 using Meldanix.Services;
-using Meldanix.Core.MedicalRecords.Settings;
 using Meldanix.Logging;
 using Meldanix.Services.Common;
 

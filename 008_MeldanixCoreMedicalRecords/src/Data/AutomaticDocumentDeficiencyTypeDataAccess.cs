@@ -8,7 +8,6 @@ using Meldanix.Core.MedicalRecords.Data;
 using Meldanix.Data;
 using Meldanix.Logging;
 using Meldanix.Logging.Audit;
-using Meldanix.Core.MedicalRecords.TypedLists;
 using Meldanix.Data.Legacy;
 using Meldanix.Data.StaticQuery;
 using FenteLor;

@@ -9,7 +9,6 @@ using Meldanix.Data.StaticQuery;
 using Meldanix.Logging;
 using Meldanix.Logging.Audit;
 using FenteLor;
-using Meldanix.Core.MedicalRecords.Operators;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using FenteLor.Data; 

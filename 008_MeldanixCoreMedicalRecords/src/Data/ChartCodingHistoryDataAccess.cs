@@ -6,7 +6,6 @@ using Meldanix.Core.Healthcare;
 using Meldanix.Logging;
 using Meldanix.Logging.Audit;
 using System;
-using Meldanix.Core.MedicalRecords.Queues;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using FenteLor;

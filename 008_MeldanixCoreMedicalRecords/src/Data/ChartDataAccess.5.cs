@@ -6,7 +6,6 @@ using Meldanix.Logging.Audit;
 using Meldanix.Common.Core.Healthcare;
 using Meldanix.Common.MedicalRecords;
 using Meldanix.Core.Healthcare;
-using Meldanix.Core.MedicalRecords.Dao;
 using Meldanix.Data;
 using Meldanix.Data.Database;
 using Meldanix.Data.Legacy;

@@ -8,7 +8,6 @@ using Meldanix.Logging.Audit;
 using Meldanix.Common.MedicalRecords;
 using Meldanix.Core.MedicalRecords;
 using Meldanix.Core.MedicalRecords.Data;
-using Meldanix.Core.MedicalRecords.Security;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Data.StaticQuery;

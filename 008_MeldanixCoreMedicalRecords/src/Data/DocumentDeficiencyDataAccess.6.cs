@@ -6,8 +6,6 @@ using Meldanix.Core.MedicalRecords.Data;
 using Meldanix.Logging.Audit;
 using System;
 using System.Linq;
-using Meldanix.Core.MedicalRecords.Extensions;
-using Meldanix.Core.MedicalRecords.Helpers;
 using Meldanix.Data;
 using Meldanix.Data.Extensions;
 using Meldanix.Data.Legacy;

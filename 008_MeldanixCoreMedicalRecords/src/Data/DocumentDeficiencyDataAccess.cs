@@ -17,7 +17,6 @@ using Meldanix.Logging;
 using Meldanix.DocumentComposition.Shared;
 using Meldanix.Localization;
 using FenteLor;
-using Meldanix.Core.MedicalRecords.Abstractions.Utilities;
 using Meldanix.Common.MedicalRecords;
 
 using Meldanix.Core.Healthcare;

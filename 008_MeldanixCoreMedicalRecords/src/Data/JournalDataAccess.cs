@@ -7,7 +7,6 @@ using Meldanix.Core.Healthcare;
 using Meldanix.Core.MedicalRecords.Data;
 using Meldanix.Logging;
 using Meldanix.Logging.Audit;
-using Meldanix.Core.MedicalRecords.Services;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Data.StaticQuery;

@@ -14,7 +14,6 @@ using Meldanix.Data.Legacy;
 using Meldanix.Core.Healthcare;
 using Meldanix.Core.MedicalRecords.Search.SearchFields;
 using Meldanix.Common.Core.Healthcare;
-using Meldanix.Core.MedicalRecords.Data.Utilities;
 using Meldanix.Common.MedicalRecords;
 
 namespace Meldanix.Core.MedicalRecords.Data

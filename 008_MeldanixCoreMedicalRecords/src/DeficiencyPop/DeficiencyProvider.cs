@@ -10,7 +10,6 @@ using Meldanix.Logging;
 using Meldanix.Logging.Audit;
 using FenteLor;
 using Meldanix.Common;
-using Meldanix.Core.MedicalRecords.MedicalRecords;
 using System.Collections.Generic;
 using System.Linq;
 

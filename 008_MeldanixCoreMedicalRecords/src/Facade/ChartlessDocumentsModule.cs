@@ -12,7 +12,6 @@ using System.Linq;
 using Meldanix.Common.Canvas;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Healthcare;
-using Meldanix.Common.Healthcare;
 using Meldanix.Common.MedicalRecords;
 using Meldanix.Core.MedicalRecords.Interfaces;
 using Meldanix.Core.MedicalRecords.Serialization;

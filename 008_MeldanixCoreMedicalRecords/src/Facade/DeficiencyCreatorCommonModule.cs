@@ -15,7 +15,7 @@ using System.Collections.Generic;
 
 namespace Meldanix.Core.MedicalRecords.Facade
 {
-  using Common.Core;
+  using Meldanix.Common.Core;
   using System.Collections.Generic;
   using Types;
 

@@ -15,7 +15,7 @@ using System;
 
 namespace Meldanix.Core.MedicalRecords.Facade
 {
-    using Common.Core;
+    using Meldanix.Common.Core;
 
     using System;
     /// <summary>

@@ -209,7 +209,7 @@ namespace Meldanix.Core.MedicalRecords.Facade {
 		/// Gets the display columns for physician admin.
 		/// </summary>
 		/// <returns>The static display columns.</returns>
-		internal Common.Canvas.DisplayColumnList GetDisplayColumnsForPhysicianAdmin() {
+		internal Meldanix.Common.Canvas.DisplayColumnList GetDisplayColumnsForPhysicianAdmin() {
 			return DisplayColumns.PhysicianAdmin;
 		}
 

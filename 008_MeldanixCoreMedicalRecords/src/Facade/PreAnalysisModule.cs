@@ -25,7 +25,7 @@ namespace Meldanix.Core.MedicalRecords.Facade {
 		/// <summary>
 		/// Specify the display columns that this module supports.
 		/// </summary>
-		protected override Common.Core.Healthcare.UIContextType[] AllowedDisplayColumns => new[] {
+		protected override Meldanix.Common.Core.Healthcare.UIContextType[] AllowedDisplayColumns => new[] {
 			Common.Core.Healthcare.UIContextType.PreAnalysis ,
 			Common.Core.Healthcare.UIContextType.PreAnalysisDocumentList
 		};

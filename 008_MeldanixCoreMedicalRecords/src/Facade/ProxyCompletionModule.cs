@@ -18,7 +18,7 @@ namespace Meldanix.Core.MedicalRecords.Facade {
 	/// Provide a module to handle the ProxyCompletion functionality.
 	/// </summary>
 	internal class ProxyCompletionModule : MRMModuleBase {
-		protected override Common.Core.Healthcare.UIContextType[] AllowedDisplayColumns => new[] {
+		protected override Meldanix.Common.Core.Healthcare.UIContextType[] AllowedDisplayColumns => new[] {
 			Common.Core.Healthcare.UIContextType.Deficiencies
 		};
 

@@ -28,7 +28,7 @@ namespace Meldanix.Core.MedicalRecords.HealthcareFormManager
     /// <summary>
     /// See <see cref="CoreDataObjectContainerDataSourceBased{TDataObject}" />.
     /// </summary>
-    public class FormSet : Data.Legacy.CoreDataObjectContainerDataSourceBased<Schema.prfpendingset>
+    public class FormSet : Meldanix.Data.Legacy.CoreDataObjectContainerDataSourceBased<Schema.prfpendingset>
     {
         /// <summary>
         /// Each backing object gets a fresh instance, so packet and chart properties can be read
@@ -506,7 +506,7 @@ namespace Meldanix.Core.MedicalRecords.HealthcareFormManager
         }
     }
 
-    public class FormSetList : Data.Legacy.DataObjectList<FormSet>
+    public class FormSetList : Meldanix.Data.Legacy.DataObjectList<FormSet>
     {
     }
 }

@@ -12,7 +12,6 @@ using FenteLor;
 using Meldanix.Core.MedicalRecords;
 using System;
 using Meldanix.Core.Healthcare;
-using Meldanix.Core.Healthcare.SmartOnFhir;
 
 namespace Meldanix.Core.MedicalRecords.HealthcareFormManager
 {

@@ -16,11 +16,7 @@ using System.Linq;
 using Meldanix.Common.Core.MedicalRecords.IHE;
 using Meldanix.Common.Core.MedicalRecords.IHE.Model.Interfaces;
 using Meldanix.Common.MedicalRecords.IHE;
-using Meldanix.Core.MedicalRecords.IHE.Activities.Model.Interfaces;
 using Meldanix.Core.MedicalRecords.IHE.Data.Interfaces;
-using Meldanix.Core.MedicalRecords.IHE.MedicalData.Interfaces;
-using Meldanix.Core.MedicalRecords.IHE.Model.Interfaces;
-using Meldanix.Core.MedicalRecords.IHE.Model.Transactions;
 using Meldanix.Core.MedicalRecords.IHE.Processing.DocumentRetrieval.Interfaces;
 
 namespace Meldanix.Core.MedicalRecords.IHE

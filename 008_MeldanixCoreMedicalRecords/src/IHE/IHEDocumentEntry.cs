@@ -28,8 +28,6 @@ using Meldanix.Common.Core.MedicalRecords.IHE.Model;
 using Meldanix.Common.Core.MedicalRecords.IHE.Model.Interfaces;
 using Meldanix.Common.MedicalRecords.IHE;
 using Meldanix.Core.MedicalRecords.IHE.CoreWrappers;
-using Meldanix.Core.MedicalRecords.IHE.IHERules.RuleSets;
-using Meldanix.Core.MedicalRecords.IHE.SchemaWrappers;
 namespace Meldanix.Core.MedicalRecords.IHE
 {
     /// <summary>

@@ -10,7 +10,6 @@ using Meldanix.Data.StaticQuery;
 using Meldanix.Logging;
 using Meldanix.Logging.Audit;
 using FenteLor;
-using BRARENEX.Interop.MedicalRecords.IHE;
 using Meldanix.Core.MedicalRecords.IHE.Data.Interfaces;
 using System.Collections.Generic;
 

@@ -7,7 +7,6 @@ using Meldanix.Core.MedicalRecords.Data;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Data.StaticQuery;
-using BRARENEX.Interop.MedicalRecords.IHE;
 using BRARENEX.Interop.Utilities;
 using Meldanix.Common;
 using Meldanix.Common.Core.MedicalRecords.IHE;

@@ -8,7 +8,6 @@ using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Data.StaticQuery;
 using FenteLor;
-using BRARENEX.Interop.MedicalRecords.IHE;
 using BRARENEX.Interop.Utilities;
 using Meldanix.Common;
 using Meldanix.Common.Core.MedicalRecords.IHE.EbRIMObjectModels.Interfaces;

@@ -13,7 +13,6 @@ namespace Meldanix.Core.MedicalRecords.IHE
     using System;
     using System.Collections.Generic;
     using System.Linq;
-    using common.Extensions;
     using Common;
     using Common.Core.MedicalRecords.IHE;
     using Common.Core.MedicalRecords.IHE.EbRIMObjectModels;

@@ -13,7 +13,6 @@ using Meldanix.Core.MedicalRecords.IHE.CoreWrappers.Interfaces;
 using Meldanix.Core.MedicalRecords.IHE.Interfaces;
 using Meldanix.Common;
 using Meldanix.Common.Core.MedicalRecords.IHE;
-using Meldanix.Core.MedicalRecords.IHE.Interfaces.Items;
 using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Common.Core.MedicalRecords.IHE.Model;

@@ -9,7 +9,6 @@ using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Data.StaticQuery;
 using FenteLor;
-using Meldanix.Core.MedicalRecords.ExceptionHandling;
 using Meldanix.Core.MedicalRecords.MedicalIdentifiers;
 using Meldanix.Core.MedicalRecords.MedicalIdentifiers.Cache;
 using Meldanix.Core.MedicalRecords.MedicalIdentifiers.ExternalMedicalIdentifier;

@@ -15,7 +15,6 @@ using Meldanix.Core.MedicalRecords.MedicalIdentifiers;
 using Meldanix.Core.MedicalRecords.MedicalIdentifiers.Cache;
 using Meldanix;
 using Meldanix.IO;
-using Meldanix.Core.MedicalRecords.ExceptionHandling;
 using Meldanix.Core.MedicalRecords.MedicalIdentifiers.ExternalMedicalIdentifier;
 
 namespace Meldanix.Core.MedicalRecords.MedicalDocumentAttachment

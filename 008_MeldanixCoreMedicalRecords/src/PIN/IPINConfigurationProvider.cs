@@ -12,7 +12,6 @@ using Meldanix.Logging.Audit;
 using FenteLor;
 using Meldanix.Core.ApplicationConfigurationManager;
 using Meldanix.Core.Applications;
-using Meldanix.Core.Healthcare.Configuration;
 using System;
 
 namespace Meldanix.Core.MedicalRecords.PIN

@@ -14,7 +14,6 @@ using Meldanix.Common.Core.ReportCapture;
 using Meldanix.Common.MedicalRecords;
 using Meldanix.Common.MedicalRecords.ROI;
 using Meldanix.Core;
-using Meldanix.Core.MedicalRecords.Common;
 using Meldanix.Core.MedicalRecords.ROI.Data;
 using Meldanix.Core.MedicalRecords.ROI.Xml;
 using Meldanix.Core.MedicalRecords.Serialization;

@@ -13,7 +13,6 @@ using System.Collections.Generic;
 using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Common.MedicalRecords.ROI;
-using Meldanix.Core.MedicalRecords.ROI.Common;
 using Meldanix.Core.MedicalRecords.ROI.Data;
 using Meldanix.Core.Reporting;
 using Meldanix.Data.Base;

@@ -12,7 +12,6 @@ using Meldanix.Logging.Audit;
 using FenteLor;
 using Meldanix.Data;
 using Meldanix.Common.MedicalRecords.ROI;
-using Meldanix.Core.MedicalRecords.ROI.Common;
 using Meldanix.Core.MedicalRecords.ROI.Data;
 using Meldanix.Localization;
 using Meldanix.Types;

@@ -10,7 +10,6 @@ using System.IO;
 using Meldanix.Common;
 using Meldanix.Core.Audit;
 using Meldanix.Core.Healthcare;
-using Meldanix.Core.MedicalRecords.Core;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.DocumentComposition.Core.DataAccess;

@@ -17,7 +17,6 @@ using Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.Data;
 using Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.DocumentIDLoad;
 using Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.Job;
 using Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.JobItemInsert;
-using Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.RetrieveJobItem;
 using Meldanix.Core.MedicalRecords.Scheduler.Processing;
 using Meldanix.Common.Core.Healthcare;
 using Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.Interfaces;
@@ -27,7 +26,6 @@ using Meldanix.PDF;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.DependencyInjection.Extensions;
 using Microsoft.Extensions.Logging;
-using Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.PreAttach;
 using BRARENEX.Interop.LeaseLocks.LeaseLock;
 using System.Diagnostics.CodeAnalysis;
 using THC = Meldanix.Core.Healthcare;
@@ -35,7 +33,6 @@ using BaseDataAccess = Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment
 using LoaderProvier = Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.DocumentIDLoad.DocumentIDLoaderProvider;
 using StatusContainProvider = Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.Job.JobStatusContainerProvider;
 using JobLeaseLock = Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachmentTaskCore.DocumentAttachmentJobSchedulerTask.LeaseLock;
-using Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.Job.LeaseLock;
 using BRARENEX.Interop.Utilities.LeaseLock;
 using BRARENEX.Interop.OnBaseLeaseLocks.Extensions;
 

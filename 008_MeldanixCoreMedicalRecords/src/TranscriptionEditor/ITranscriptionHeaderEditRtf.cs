@@ -14,8 +14,6 @@ using FenteLor;
 #region Using Directives
 
 
-using Meldanix.Core.MedicalRecords.Configuration;
-using Meldanix.Core.MedicalRecords.TranscriptionEditor.TranscriptionHeaders;
 
 #endregion
 

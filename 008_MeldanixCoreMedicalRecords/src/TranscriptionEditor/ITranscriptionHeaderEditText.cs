@@ -13,8 +13,6 @@ using Meldanix.Logging.Audit;
 using FenteLor;
 #region Using Directives
 
-using Meldanix.Core.MedicalRecords.Configuration;
-using Meldanix.Core.MedicalRecords.TranscriptionEditor.TranscriptionHeaders;
 
 #endregion
 

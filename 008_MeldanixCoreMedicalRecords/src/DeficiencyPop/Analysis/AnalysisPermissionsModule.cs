@@ -12,7 +12,6 @@ using Meldanix.Logging.Audit;
 using FenteLor;
 using Meldanix.Common;
 using Meldanix.Common.Core;
-using Meldanix.Core.MedicalRecords.MedicalRecords;
 using Meldanix.Localization;
 using System.Linq;
 

@@ -12,7 +12,6 @@ using Meldanix.Common;
 using Meldanix.Common.Canvas;
 using Meldanix.Common.Core.Healthcare;
 using Meldanix.Common.MedicalRecords;
-using Meldanix.Core.MedicalRecords.Canvas;
 using Meldanix.Types;
 using System.Collections.Generic;
 using System.Linq;

@@ -105,7 +105,7 @@ namespace Meldanix.Core.MedicalRecords.IHE.Processing
         }
 
         /// <inheritdoc/>
-        public IRelationshipBuilder GetRelationshipBuilder(IHEDocumentGenerationData.TransactionRoot root,
+        public IRelationshipBuilder GetRelationshipBuilder(TransactionRoot root,
             IRepositoryDocument relatedDocument, IDocumentEntry documentEntry, IAssociationTypeResult type)
         {
             Guard.VerifyArgumentNotNull(root, nameof(root));

@@ -9,7 +9,6 @@ using System.Linq;
 using Meldanix.Common.Core.Healthcare;
 using Meldanix.Core.MedicalRecords.ROI;
 using Meldanix.Core.MedicalRecords.ROI.Data;
-using Meldanix.Core.MedicalRecords.ROI.Extensions;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Data.Legacy.Extensions;

@@ -9,7 +9,6 @@ using Meldanix.Common.Core;
 using Meldanix.Common.Core.Scheduler;
 using Meldanix.Common.MedicalRecords.ROI;
 using Meldanix.Core.DocumentComposition.Server;
-using Meldanix.Core.MedicalRecords.ROI.Interfaces;
 using Meldanix.Core.PDF.Datalogics;
 using Meldanix.Core.ReportCapture.ImageImport;
 using Meldanix.Core.Scheduler.Interfaces;

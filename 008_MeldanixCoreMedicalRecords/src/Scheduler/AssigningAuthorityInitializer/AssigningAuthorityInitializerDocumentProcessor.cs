@@ -12,7 +12,6 @@ using Meldanix.Common.Core.Scheduler;
 using Meldanix.Common.MedicalRecords;
 using Meldanix.Core.MedicalRecords.Data;
 using Meldanix.Core.MedicalRecords.Data.AssigningAuthorityInitializer;
-using Meldanix.Core.MedicalRecords.Resources;
 using Meldanix.Core.MedicalRecords.Scheduler.AssigningAuthorityInitializer.Interfaces;
 using Meldanix.Core.MedicalRecords.Scheduler.Processing;
 using Meldanix.Core.MedicalRecords.Scheduler.Processing.Interfaces;

@@ -10,7 +10,6 @@ using Meldanix.Common.Core.Healthcare;
 using Meldanix.Common.Core.Scheduler;
 using Meldanix.Common.MedicalRecords;
 using Meldanix.Core.MedicalRecords.Data;
-using Meldanix.Core.MedicalRecords.Resources;
 using Meldanix.Core.Scheduler;
 using Meldanix.Core.Scheduler.Interfaces;
 using Meldanix.Data.Legacy;

@@ -14,7 +14,6 @@ using System.Linq;
 using Meldanix.Common.Core.MedicalRecords.IHE;
 using Meldanix.Common.Core.MedicalRecords.IHE.EbRIMObjectModels.Interfaces;
 using Meldanix.Common.Core.MedicalRecords.IHE.Interfaces;
-using Meldanix.Core.MedicalRecords.IHE.Core;
 using Meldanix.Core.MedicalRecords.IHE.Interfaces;
 using Meldanix.Core.MedicalRecords.IHE.IHERules.Interfaces;
 using Meldanix.Types;

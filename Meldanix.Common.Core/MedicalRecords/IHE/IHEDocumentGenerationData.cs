@@ -1,6 +1,0 @@
-namespace Meldanix.Common.Core.MedicalRecords.IHE
-{
-    public class IHEDocumentGenerationData
-    {
-    }
-}

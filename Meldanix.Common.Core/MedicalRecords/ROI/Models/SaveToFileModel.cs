@@ -1,0 +1,8 @@
+namespace Meldanix.Common.Core.MedicalRecords.ROI.Models
+{
+    /// <summary>A document of a release of information request that is saved to a file.</summary>
+    public class SaveToFileModel
+    {
+        public long DocumentID { get; set; }
+    }
+}
