@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Meldanix.Common;
-using Meldanix.Core.Healthcare.DocumentPool;
 
 namespace Meldanix.Core.Healthcare
 {
