@@ -27,10 +27,6 @@ using Meldanix.Foldering;
 using Meldanix.Scanning;
 using Meldanix.Scanning.Pipeline;
 using Meldanix.Logging;
-using IdentityRelationships = Meldanix.Core.MedicalRecords.CongenitalIdentification.IdentityRelationships;
-using OCRMethod = Meldanix.Core.MedicalRecords.CongenitalIdentification.OCRMethod;
-using CongenitalFeatures = Meldanix.Core.MedicalRecords.OBTrans.CongenitalFeatures;
-using OBPermissions = Meldanix.Core.MedicalRecords.OBTrans.OBPermissions;
 
 using ScanImage = Meldanix.Scanning.Image;
 using ConnectConfig = Meldanix.Common.ConnectConfig;

@@ -18,7 +18,7 @@ using Meldanix.Core.Healthcare;
 using Meldanix.Core.MedicalRecords.ROI;
 using DocumentType = Meldanix.Core.ReferenceObjects.DocumentType;
 using Meldanix.Core.MedicalRecords.Search;
-using UserInfo = Meldanix.Core.MedicalRecords.Modularization.ExternalServices.UserInfo;
+using UserInfo = Meldanix.Core.UserInfo;
 using Meldanix.Core.Legacy;
 using Meldanix.Common.Core.Interfaces.ReferenceObjects.DocumentTypes;
 

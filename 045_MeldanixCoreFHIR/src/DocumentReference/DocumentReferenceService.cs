@@ -5,7 +5,6 @@ using Meldanix.Core.FHIR.Binary.Data;
 using Meldanix.Core.FHIR.DocumentReference.Data;
 using Meldanix.Core.FHIR.DocumentReference.Validation;
 using Meldanix.Core.FHIR.Logging;
-using Meldanix.Core.FHIR.Logging.Model;
 using Meldanix.Core.FHIR.Wrappers;
 using Meldanix.Logging;
 using Meldanix.Security;
@@ -13,7 +12,7 @@ using System;
 using System.Linq;
 using System.Threading.Tasks;
 using Microsoft.Owin.Logging;
-using static Meldanix.Core.FHIR.Logging.Model.IssueType;
+using static Meldanix.Core.FHIR.IssueType;
 
 namespace Meldanix.Core.FHIR.DocumentReference
 {

@@ -8,7 +8,6 @@ using Meldanix.Core.Audit.LogTransactionItem;
 using Meldanix.Core.Document.Data;
 using Meldanix.Core.FHIR.DocumentReference.Data;
 using Meldanix.Core.FHIR.Logging;
-using Meldanix.Core.FHIR.Wrappers.DocumentReference;
 using Meldanix.Core.FHIR.Wrappers.Keywords;
 using Meldanix.Data.Legacy;
 using Meldanix.DocLock;

@@ -2,7 +2,7 @@ using Meldanix.Common;
 using Meldanix.Core.FHIR.Logging;
 using Meldanix.Logging;
 using Microsoft.Owin.Logging;
-using static Meldanix.Core.FHIR.Logging.Model.IssueType;
+using static Meldanix.Core.FHIR.IssueType;
 using System;
 
 namespace Meldanix.Core.FHIR.DocumentReference.Validation

@@ -3,7 +3,7 @@ using Meldanix.Core.FHIR.Logging;
 using Meldanix.Logging;
 using Microsoft.Owin.Logging;
 using System;
-using static Meldanix.Core.FHIR.Logging.Model.IssueType;
+using static Meldanix.Core.FHIR.IssueType;
 
 namespace Meldanix.Core.FHIR.DocumentReference.Validation
 {
