@@ -149,7 +149,7 @@ namespace Meldanix.Core.MedicalRecords.Scheduler
             }
         }
 
-        private ServiceProvider getServiceProvider(Common.UnityApp.Session session)
+        private ServiceProvider getServiceProvider(Meldanix.Core.Session session)
         {
 
             IServiceCollection serviceCollection = new ServiceCollection();

@@ -1,8 +1,5 @@
 using System;
-using Meldanix.Common.Core.Security;
 using Meldanix.Common.Core.Workflow.Tasks;
-using Meldanix.Configuration.Repository.Actions;
-using Meldanix.Configuration.Repository.Services;
 using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
 using Meldanix.Localization;
 using Meldanix.Types;
@@ -12,6 +9,7 @@ using Meldanix.Configuration.Repository;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Workflow;
+using Meldanix.Workflow;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.SetEntryToQueueDateSameAsPropertyValue
 {

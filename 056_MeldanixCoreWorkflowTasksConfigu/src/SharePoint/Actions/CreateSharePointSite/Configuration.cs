@@ -1,12 +1,8 @@
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Workflow;
-using Meldanix.Common.Core.Workflow.Tasks.Configuration.WorkItemParameters;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Common;
-using Meldanix.Common.Core.Configuration.PropertyReferences;
-using Meldanix.Configuration.Repository.Configuration;
 using Meldanix.Configuration.Repository.Items;
-using Meldanix.Configuration.Repository.Validation;
 using Meldanix.Configuration.Repository;
 using Meldanix.Core.PageLayoutDesigner.Configuration.GenericPages;
 using Meldanix.Core.Workflow.Tasks.Configuration.Additionals.SPS.Actions.CreateSiteFromTemplate.Tokens;

@@ -10,8 +10,8 @@ using Meldanix.Configuration.Repository.Items.Helpers;
 using Meldanix.Configuration.Repository.Items.Interfaces;
 using Meldanix.Localization;
 
-using static Meldanix.Common.Core.Logging.MeldanixLogger;
 using Meldanix.Common.Core.WorkView;
+using Meldanix.Common.Core.Configuration;
 
 namespace Meldanix.Configuration.Repository.Items.WorkView.Components
 {
