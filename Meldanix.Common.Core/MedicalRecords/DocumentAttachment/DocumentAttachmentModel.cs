@@ -7,7 +7,7 @@ namespace Meldanix.Common.Core.MedicalRecords.DocumentAttachment
     /// A changeable copy of a document attachment job. The attachment mode and the job's settings
     /// are kept in Flags, the same way the stored job keeps them.
     /// </summary>
-    public class DocumentAttachmentModel : IDocumentAttachmentJob, IDocumentAttachmentFlags
+    public class DocumentAttachmentModel : IDocumentAttachmentJob
     {
         private static readonly DocumentAttachmentModeFlags _attachmentModeFlags = new DocumentAttachmentModeFlags();
 
@@ -29,19 +29,7 @@ namespace Meldanix.Common.Core.MedicalRecords.DocumentAttachment
             ElapsedTime = job.ElapsedTime;
             FromDate = job.FromDate;
             ToDate = job.ToDate;
-            IDocumentAttachmentFlags flags = job as IDocumentAttachmentFlags;
-            if (flags != null)
-            {
-                Flags = flags.Flags;
-            }
-            else
-            {
-                AttachmentMode = job.AttachmentMode;
-                RespectToDateEnabled = job.RespectToDateEnabled;
-                RespectFromDateEnabled = job.RespectFromDateEnabled;
-                UseInactiveIdentifiers = job.UseInactiveIdentifiers;
-                PerformAFKSExpansion = job.PerformAFKSExpansion;
-            }
+            Flags = job.Flags;
         }
 
         public long ID { get; set; }
@@ -61,6 +49,11 @@ namespace Meldanix.Common.Core.MedicalRecords.DocumentAttachment
         public DateTime EndTime { get; set; }
 
         public long ElapsedTime { get; set; }
+
+        /// <summary>
+        /// Set when the elapsed time was too large for the store and was saved as Int32.MinValue.
+        /// </summary>
+        public bool ElapsedTimeOverflow { get; set; }
 
         public DateTime FromDate { get; set; }
 

@@ -7,7 +7,7 @@ namespace Meldanix.Common.Core.MedicalRecords.DocumentAttachment
     /// A bulk document attachment job: one document type of a scheduler task, with its state and
     /// the settings held in its flags.
     /// </summary>
-    public interface IDocumentAttachmentJob
+    public interface IDocumentAttachmentJob : IDocumentAttachmentFlags
     {
         long ID { get; }
 
