@@ -13,7 +13,6 @@ using Meldanix.Data;
 using Meldanix.Data.StaticQuery;
 using Meldanix.Data.Legacy;
 
-using HL7;
 
 
 namespace Meldanix.Core.MedicalRecords.HealthcareFormManager
