@@ -13,6 +13,8 @@ namespace Meldanix.Core.MedicalRecords.MedicalIdentifiers
 {
     using Meldanix.Common;
     using Meldanix.Core.Healthcare;
+    using MasterPatientIndex = Meldanix.Core.MedicalRecords.MasterPatientIndex;
+    using MedicalRecord = Meldanix.Core.MedicalRecords.MedicalRecord;
     using Meldanix.Core.MedicalRecords.MedicalIdentifiers.Cache;
     using Meldanix.Core.MedicalRecords.MedicalIdentifiers.ExternalMedicalIdentifier;
     using FenteLor;
