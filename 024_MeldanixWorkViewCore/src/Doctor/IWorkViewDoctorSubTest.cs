@@ -1,3 +1,4 @@
+using System.Threading.Tasks;
 using Meldanix.Common.Core.WorkView;
 
 namespace Meldanix.WorkView.Core.Doctor;

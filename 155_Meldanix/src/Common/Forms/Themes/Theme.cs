@@ -1,6 +1,0 @@
-namespace Meldanix.Common.Forms.Themes
-{
-    public class Theme
-    {
-    }
-}
