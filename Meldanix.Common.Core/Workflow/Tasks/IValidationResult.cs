@@ -28,5 +28,11 @@ namespace Meldanix.Common.Core.Workflow.Tasks
 
         /// <summary>Gets the issues of one context.</summary>
         IEnumerable<IValidationIssue> GetIssuesForContext(IConfigurationContext context);
+
+        /// <summary>
+        /// Gets the issues by context, leaving out the issues of the excluded categories and the
+        /// contexts left with none.
+        /// </summary>
+        Dictionary<IConfigurationContext, List<IValidationIssue>> ToDictionary(IEnumerable<long> exclueCategoryIDList);
     }
 }
