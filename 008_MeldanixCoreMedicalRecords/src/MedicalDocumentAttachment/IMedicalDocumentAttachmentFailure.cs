@@ -12,7 +12,6 @@ using Meldanix.Logging.Audit;
 using FenteLor;
 using Meldanix.Core.MedicalRecords.MedicalDocumentAttachment;
 using Meldanix.Core.MedicalRecords.MedicalIdentifiers;
-using Meldanix.Common.Core.MedicalRecords.ExceptionHandling;
 using Meldanix.Common.Core.Healthcare;
 using Meldanix.Core.MedicalRecords.MedicalIdentifiers.Cache;
 using Meldanix.IO;

@@ -8,7 +8,6 @@ using Meldanix.Data.StaticQuery;
 using Meldanix.Logging;
 using Meldanix.Logging.Audit;
 using FenteLor;
-using Meldanix.Common.MedicalRecords.PIN.Service;
 using Meldanix.Core.Healthcare;
 using Meldanix.Core.PasswordPolicy;
 using Meldanix.Localization;

@@ -1,11 +1,9 @@
 using Meldanix.Common.Core.Configuration;
-using Meldanix.Common.Core.Documents;
 using Meldanix.Common.Core.HelpCenter;
 using Meldanix.Common.Core.Reporting;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Repository.ConfigReport;
 using Meldanix.Common.Core.Repository.Services;
-using Meldanix.Common.Core.Repository.SmartRender;
 using Meldanix.Common.Core.Workflow;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Configuration.Repository;

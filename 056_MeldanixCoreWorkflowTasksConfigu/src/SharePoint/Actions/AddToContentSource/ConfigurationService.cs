@@ -1,10 +1,7 @@
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Repository;
-using Meldanix.Common.Core.Repository.Validation;
 using Meldanix.Common.Core.Workflow.Tasks;
-using Meldanix.Configuration.Repository.Configuration;
 using Meldanix.Configuration.Repository.Items;
-using Meldanix.Configuration.Repository.Validation;
 using Meldanix.Core.PageLayoutDesigner.Configuration.SystemPages;
 using Meldanix.Core.PageLayoutDesigner.Configuration.WorkItems.DataFormBuilder;
 using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
