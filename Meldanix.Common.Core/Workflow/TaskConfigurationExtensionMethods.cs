@@ -15,27 +15,16 @@ namespace Meldanix.Common.Core.Workflow
         /// <summary>Gets the item ID stored under the key.</summary>
         public static bool TryGetValue(this ITaskConfiguration configuration, string key, out ItemID value)
         {
-            IItemID id;
-            if (configuration.TryGetValue(key, out id))
-            {
-                value = id as ItemID;
-                return value != null;
-            }
-            value = null;
-            return false;
+            value = configuration.ContainsKey(key) ? configuration[key] as ItemID : null;
+            return value != null;
         }
 
         /// <summary>Gets the item IDs stored under the key.</summary>
         public static bool TryGetValue(this ITaskConfiguration configuration, string key, out ItemID[] value)
         {
-            IItemID[] ids;
-            if (configuration.TryGetValue(key, out ids) && ids != null)
-            {
-                value = ids.OfType<ItemID>().ToArray();
-                return true;
-            }
-            value = null;
-            return false;
+            object raw = configuration.ContainsKey(key) ? configuration[key] : null;
+            value = raw as ItemID[] ?? (raw as IEnumerable<object>)?.OfType<ItemID>().ToArray();
+            return value != null;
         }
 
         /// <summary>Gets the property bag type the task uses.</summary>

@@ -1,5 +1,5 @@
 using Meldanix.Common.Core.Configuration;
-using Meldanix.Common.Core.Portfolio;
+using Meldanix.Common.Core.Repository.Items;
 using Meldanix.Workflow.Tasks;
 
 namespace Meldanix.Common.Core.Workflow.Tasks

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Meldanix.Common.Core.Configuration;
-using Meldanix.Common.Core.Portfolio;
+using Meldanix.Common.Core.Repository.Items;
 using Meldanix.Workflow.Tasks;
 
 namespace Meldanix.Common.Core.Workflow.Tasks

@@ -6,14 +6,14 @@ namespace Meldanix.Core.Workflow.Common.Enumerations
     public enum DocumentCompositionTemplateSource : long
     {
         DocumentTemplate = 0,
+        Template = DocumentTemplate,
         KeywordTable = 1,
+        Keyword = KeywordTable,
         Property = 2,
         User = 3,
-        Template = DocumentTemplate,
-        Keyword = KeywordTable,
-        KeywordBased = 4,
-        RelatedKeywordBased = 5,
-        PropertyBased = 6,
-        StaticValue = 7,
+        StaticValue = 4,
+        KeywordBased = 5,
+        RelatedKeywordBased = 6,
+        PropertyBased = 7,
     }
 }
