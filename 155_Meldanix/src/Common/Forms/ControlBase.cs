@@ -1,6 +1,14 @@
 namespace Meldanix.Common.Forms
 {
-    public abstract class ControlBase
+    public class ControlBase
     {
+        /// <summary>
+        /// The direction in which a control's text runs.
+        /// </summary>
+        public enum ContentDirection
+        {
+            LeftToRight,
+            RightToLeft
+        }
     }
 }

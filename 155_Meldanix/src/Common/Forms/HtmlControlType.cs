@@ -1,4 +1,4 @@
-namespace Meldanix.Common.Core.Html
+namespace Meldanix.Common.Forms
 {
     public enum HtmlControlType
     {

@@ -1,4 +1,4 @@
-namespace Meldanix.Common.Forms.Views.Html
+namespace Meldanix.Common.Forms
 {
     public class FormContext
     {

@@ -1,6 +1,0 @@
-namespace Meldanix.Common.Forms.Views.Html
-{
-    public class FormWriterSettings
-    {
-    }
-}

@@ -1,6 +1,0 @@
-namespace Meldanix.Common.Core.ExtensionMethods
-{
-    public class ResourceDescription
-    {
-    }
-}

@@ -1,6 +1,0 @@
-namespace Meldanix.Common.Core.Html
-{
-    public class KeywordRecordMapping
-    {
-    }
-}

@@ -1,8 +1,0 @@
-using System.Collections.Generic;
-
-namespace Meldanix.Common.Core.Media
-{
-    public class MediaPublisherList : List<MediaPublisher>
-    {
-    }
-}

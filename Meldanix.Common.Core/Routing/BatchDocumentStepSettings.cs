@@ -1,6 +1,0 @@
-namespace Meldanix.Common.Core.Routing
-{
-    public class BatchDocumentStepSettings
-    {
-    }
-}

@@ -1,6 +1,0 @@
-namespace Meldanix.Common.Core.Signatures
-{
-    public interface ISignatureDefinition2
-    {
-    }
-}
