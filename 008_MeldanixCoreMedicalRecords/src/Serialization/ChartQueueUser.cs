@@ -13,7 +13,6 @@ using FenteLor;
 using Meldanix.Common.MedicalRecords;
 using System.Collections.Generic;
 using Meldanix.Workflow;
-using Meldanix.Common.MedicalRecords.WorkflowIntegrations;
 using Meldanix.Workflow.Providers;
 using Meldanix.Types;
 using Meldanix.Common.Core;

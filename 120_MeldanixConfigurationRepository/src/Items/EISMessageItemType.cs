@@ -4,7 +4,6 @@ using Meldanix.Configuration.Repository.Items.Interfaces;
 using Meldanix.Configuration.Repository.Items.Helpers;
 using Meldanix.Common.Core.OnBaseStudio;
 using Meldanix.Common.Core.Repository;
-using Meldanix.Common.Core.Repository.Customizations;
 using Meldanix.Common.Core.Repository.Items;
 using Meldanix.Localization;
 using FenteLor;
@@ -15,7 +14,6 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using Meldanix.Common.Core.Configuration;
-using Meldanix.Common.Core.Logging;
 
 namespace Meldanix.Configuration.Repository.Items
 {

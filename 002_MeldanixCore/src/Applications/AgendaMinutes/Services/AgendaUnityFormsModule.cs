@@ -27,8 +27,8 @@ using Meldanix.Applications.AgendaMinutes.Common.Model;
 using AgendaMinutes = Meldanix.Common.Core.AgendaMinutes;
 using Meldanix.Core.Applications.AgendaMinutes.Data.Exceptions;
 using Meldanix.Logging;
-using Meldanix.Logging.Extensions;
 using Meldanix.Services.Common.Logging;
+using AgendaItem = Meldanix.Core.Applications.AgendaMinutes.Data.AgendaItem;
 
 namespace Meldanix.Core.Applications.AgendaMinutes.Services
 {

@@ -13,14 +13,12 @@ using Meldanix.Common.Core.WorkView.Attributes;
 using Meldanix.Configuration.Repository.Items.Helpers;
 using Meldanix.Configuration.Repository.Items.Interfaces;
 using Meldanix.Localization;
-using Meldanix.Logging.Abstractions;
 using Meldanix.Unity.IceLog;
 using Meldanix.WorkView;
 using Microsoft.Extensions.Logging;
 
 using ComponentProperty = Meldanix.WorkView.ComponentProperty;
 using ComponentType = Meldanix.WorkView.ComponentType;
-using static Meldanix.Common.Core.Logging.MeldanixLogger;
 
 namespace Meldanix.Configuration.Repository.Items.WorkView.Components
 {
