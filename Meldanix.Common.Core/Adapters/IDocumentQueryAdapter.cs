@@ -1,6 +1,17 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Text;
+using Meldanix.Common.Core.Keywords;
+using Meldanix.Common.Forms;
+
 namespace Meldanix.Common.Core.Adapters
 {
     public interface IDocumentQueryAdapter
     {
+        void AddDocumentType(long typeid);
+        IDocumentResultsAdapter Execute();
+        void AddDateRange(DateTime start, DateTime end);
     }
 }

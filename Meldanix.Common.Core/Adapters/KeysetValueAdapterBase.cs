@@ -1,6 +1,26 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Text;
+using Meldanix.Common.Core.Keywords;
+using Meldanix.Common.Forms;
+
 namespace Meldanix.Common.Core.Adapters
 {
-    public abstract class KeysetValueAdapterBase<T>
+    public abstract class KeysetValueAdapterBase<T> : IKeysetValueAdapter
     {
+        protected KeysetValueAdapterBase(T dataObject)
+        {
+            DataObject = dataObject;
+        }
+
+        /// <summary>
+        /// The object this adapter stands for.
+        /// </summary>
+        protected T DataObject { get; }
+
+        public abstract Keyword CreateKeyword();
+        public abstract KeywordType KeywordType { get; }
     }
 }

@@ -1,6 +1,19 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Text;
+using Meldanix.Common.Core.Keywords;
+using Meldanix.Common.Forms;
+
 namespace Meldanix.Common.Core.Html
 {
-    public class ServiceProviderInitializer
+    public abstract class ServiceProviderInitializer
     {
+        protected ServiceProviderInitializer()
+        {
+        }
+
+        public abstract void Initialize(TextWriter writer);
     }
 }

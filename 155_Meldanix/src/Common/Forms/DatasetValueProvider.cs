@@ -1,6 +1,14 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Meldanix;
+using Meldanix.Common.Core.Keywords;
+using Meldanix.Common.Forms.Services;
+
 namespace Meldanix.Common.Forms
 {
-    public class DatasetValueProvider
+    public abstract class DatasetValueProvider
     {
+        public abstract GetDatasetValuesResult GetDatasetValues(string searchTerm);
     }
 }

@@ -1,6 +1,14 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Meldanix;
+using Meldanix.Common.Core.Keywords;
+using Meldanix.Common.Forms.Services;
+
 namespace Meldanix.Common.Forms
 {
-    public class SignatureFieldValue
+    public abstract class SignatureFieldValue
     {
+        public abstract Stream ImageStream { get; }
     }
 }

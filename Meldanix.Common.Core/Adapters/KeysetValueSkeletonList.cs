@@ -1,6 +1,0 @@
-namespace Meldanix.Common.Core.Adapters
-{
-    public class KeysetValueSkeletonList
-    {
-    }
-}
