@@ -4,6 +4,7 @@ using System.IO;
 using Meldanix;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Common.Forms.Services;
+using Meldanix.Common.Core.UnityForms.Attachments;
 
 namespace Meldanix.Common.Forms
 {

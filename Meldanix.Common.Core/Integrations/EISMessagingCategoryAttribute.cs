@@ -1,8 +1,0 @@
-using System;
-
-namespace Meldanix.Common.Core.Integrations
-{
-    public sealed class EISMessagingCategoryAttribute : Attribute
-    {
-    }
-}

@@ -1,6 +1,0 @@
-namespace Meldanix.Common.Core.Media
-{
-    public class MediaStreamProperties
-    {
-    }
-}

@@ -1,6 +1,0 @@
-namespace Meldanix.Common.Core.Services
-{
-    public class OCRResponse
-    {
-    }
-}

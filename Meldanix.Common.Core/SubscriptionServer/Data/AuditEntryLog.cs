@@ -1,6 +1,0 @@
-namespace Meldanix.Common.Core.SubscriptionServer.Data
-{
-    public class AuditEntryLog
-    {
-    }
-}

@@ -1,6 +1,0 @@
-namespace Meldanix.Common.DataCapture
-{
-    public class StreamedResponse
-    {
-    }
-}
