@@ -10,7 +10,6 @@ using Meldanix.Disconnected.Core.DataContexts;
 using Meldanix.Common.Core.Adapters;
 using Meldanix.Common.Core.PostData;
 using Meldanix.Common.Forms;
-using Meldanix.Common.Forms.Adapter;
 
 namespace Meldanix.Disconnected.Core
 {     

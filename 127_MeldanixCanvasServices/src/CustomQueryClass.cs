@@ -16,7 +16,6 @@ using Meldanix.Data.Legacy;
 using Meldanix.Types;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Forms;
-using Meldanix.Common.Core.Canvas.DisplayColumnPropertyProviders;
 using Meldanix.Types.Generic;
 using Meldanix.Types.Serialization;
 

@@ -6,7 +6,6 @@ using Meldanix.Common.Core.Keywords;
 using Meldanix.Common.Core.Model.Form;
 using Meldanix.Common.Core.Model.Servers;
 using Meldanix.Common.Forms;
-using Meldanix.Common.Forms.v2;
 using Meldanix.Common.Security;
 using Meldanix.Common.Security.DocumentRightData.Shared;
 using Meldanix.Core;

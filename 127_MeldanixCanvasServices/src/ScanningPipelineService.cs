@@ -8,7 +8,6 @@ using Meldanix.BarCodes.Detection;
 using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Keywords;
-using Meldanix.Common.Core.Scanning.Model;
 using static Meldanix.Common.TempFileStorage;
 using Meldanix.Core;
 using Meldanix.Core.BarcodeRecognition;

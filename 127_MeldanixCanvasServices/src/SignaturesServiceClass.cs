@@ -14,7 +14,6 @@ using FenteLor;
 using Meldanix.Common;
 using Meldanix.Public.Generic;
 using Meldanix.Core.Canvas;
-using Meldanix.Common.Core.Signatures.Model;
 using Meldanix.Types.Serialization;
 using Meldanix.Common.Core.Signatures;
 using Meldanix.Core.Audit.LogTransactionItem;

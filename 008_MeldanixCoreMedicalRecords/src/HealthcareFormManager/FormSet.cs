@@ -10,7 +10,6 @@ using Meldanix.Common.Core.HealthcareFormManager;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Common.Forms;
 using Meldanix.Common.Forms.Services;
-using Meldanix.Common.Forms.Validation;
 using Meldanix.Core.Forms;
 using Meldanix.Core.Healthcare;
 using Meldanix.Core.UnityForms;

@@ -10,7 +10,6 @@ using Meldanix.Data.StaticQuery;
 using Meldanix.Logging.Audit;
 using FenteLor;
 using Meldanix.Common;
-using Meldanix.Common.Core.Exceptions;
 using Meldanix.Core.MedicalRecords.ROI;
 using Meldanix.Core.MedicalRecords;
 using Meldanix.Logging;

@@ -21,7 +21,6 @@ using Meldanix.Core.MedicalRecords.Search;
 using UserInfo = Meldanix.Core.MedicalRecords.Modularization.ExternalServices.UserInfo;
 using Meldanix.Core.Legacy;
 using Meldanix.Core.MedicalRecords.Abstractions.Services;
-using Meldanix.Common.Core.Interfaces.ReferenceObjects.DocumentTypes;
 
 namespace Meldanix.Core.MedicalRecords.Serialization
 {

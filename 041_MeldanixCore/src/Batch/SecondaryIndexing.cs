@@ -5,7 +5,6 @@ using Meldanix;
 using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Keywords;
-using Meldanix.Common.Core.Search;
 using Meldanix.Common.Forms;
 using Meldanix.Context;
 using Meldanix.Core.Data.Keywords;

@@ -8,7 +8,6 @@ using Meldanix.Common;
 using Meldanix.Common.Core.ExtensionMethods;
 using Meldanix.Common.Core.UnityForms;
 using Meldanix.Common.Forms;
-using Meldanix.Common.Forms.Integrations;
 using Meldanix.Common.Forms.Services;
 using Meldanix.Core.Forms.Data;
 using Meldanix.Data.Legacy;

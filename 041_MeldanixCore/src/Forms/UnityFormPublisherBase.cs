@@ -10,8 +10,6 @@ using Meldanix.Common.Core.AgendaMinutes.UnityForms;
 using Meldanix.Common.Core.UnityForms;
 using Meldanix.Common.Core.UnityForms.Translations;
 using Meldanix.Common.Forms;
-using Meldanix.Common.Forms.Integrations;
-using Meldanix.Common.Forms.Metadata;
 using Meldanix.Common.Forms.Security;
 using Meldanix.Core.Configuration;
 using Meldanix.Core.Forms.Data;

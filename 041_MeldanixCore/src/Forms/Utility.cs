@@ -4,8 +4,6 @@ using System.Data;
 using System.Text;
 using System.Linq;
 
-using Meldanix.Common.Forms.Client;
-using Meldanix.Common.Forms.UnityPlatformTypes;
 using Meldanix.Core;
 using Guard = Meldanix.Common.Guard;
 

@@ -1,5 +1,3 @@
-using Meldanix.Common.Forms.Client;
-using Meldanix.Common.Forms.UnityPlatformTypes;
 
 namespace Meldanix.Core.Forms
 {

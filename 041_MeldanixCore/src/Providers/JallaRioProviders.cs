@@ -6,7 +6,6 @@ using Meldanix.Authentication;
 using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Keywords;
-using Meldanix.Common.Core.ScanningOnBase;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.ESignatureService.Common;

@@ -9,7 +9,6 @@ namespace Meldanix.Core.Scanning
 	using Meldanix.Common.Core;
 	using Meldanix.Common.Core.Keywords;
 	using Meldanix.Common.Core.Scanning;
-	using Meldanix.Common.Core.Scanning.Model;
 	using Meldanix.Core.Batch;
 	using Meldanix.Core.Batch.Routing;
 	using Meldanix.Impersonation;

@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.Security.Principal;
-using Meldanix.Common.Core.Interfaces;
 using Meldanix.Common.Core.ChangeControl;
 using Meldanix.Configuration.ChangeRecorder;
 using Meldanix.Core;

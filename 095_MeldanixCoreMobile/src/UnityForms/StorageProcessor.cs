@@ -2,7 +2,6 @@ using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Common.Forms;
-using Meldanix.Common.Forms.Integrations;
 using Meldanix.Common.Forms.Services;
 using Meldanix.Common.Forms.Themes;
 using Meldanix.Core.Forms;

@@ -1,5 +1,4 @@
 using Meldanix.Common.Core.Enumerations;
-using Meldanix.Common.Core.Interfaces;
 
 namespace Meldanix.Canvas.Common.Modules.DocumentViewer.Interfaces
 {

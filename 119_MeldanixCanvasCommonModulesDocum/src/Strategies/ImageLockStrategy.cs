@@ -1,7 +1,6 @@
 using Meldanix.Canvas.Common.Modules.DocumentViewer.Interfaces;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Enumerations;
-using Meldanix.Common.Core.Interfaces;
 
 namespace Meldanix.Canvas.Common.Modules.DocumentViewer.Strategies
 {

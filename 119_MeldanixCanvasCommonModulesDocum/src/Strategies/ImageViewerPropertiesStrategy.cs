@@ -1,7 +1,6 @@
 using Meldanix.Canvas.Common.Modules.DocumentViewer.Interfaces;
 using Meldanix.Common;
 using Meldanix.Common.Core;
-using Meldanix.Common.Core.Interfaces;
 using Meldanix.Common.Core.Model;
 using Meldanix.Common.Core.Model.Document;
 

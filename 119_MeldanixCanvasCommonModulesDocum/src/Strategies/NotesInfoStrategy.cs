@@ -6,7 +6,6 @@ using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Canvas;
 using Meldanix.Common.Core.Enumerations;
-using Meldanix.Common.Core.Interfaces;
 using Meldanix.Common.Core.Model.Document;
 
 namespace Meldanix.Canvas.Common.Modules.DocumentViewer.Strategies

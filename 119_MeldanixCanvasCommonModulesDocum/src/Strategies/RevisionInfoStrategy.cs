@@ -1,6 +1,5 @@
 using Meldanix.Canvas.Common.Modules.DocumentViewer.Interfaces;
 using Meldanix.Common.Core;
-using Meldanix.Common.Core.Interfaces;
 using Meldanix.Common.Core.Model.Document;
 using Meldanix.Types;
 

@@ -2,7 +2,6 @@ using System.Linq;
 using Meldanix.Canvas.Common.Modules.DocumentViewer.Interfaces;
 using Meldanix.Common;
 using Meldanix.Common.Core;
-using Meldanix.Common.Core.Interfaces;
 using Meldanix.Common.Core.Model.Document;
 
 namespace Meldanix.Canvas.Common.Modules.DocumentViewer.Strategies

@@ -3,7 +3,6 @@ using Meldanix.Common.Core.ChangeControl;
 using Meldanix.Common.Core.ChangeTracking;
 using Meldanix.Common.Core.UnityForms;
 using Meldanix.Common.Forms;
-using Meldanix.Common.Forms.Integrations;
 using Meldanix.Configuration.ChangeRecorder;
 using Meldanix.Configuration.Core.ChangeManagement;
 using Meldanix.Data;

@@ -7,7 +7,6 @@ namespace Meldanix.Configuration.Repository.Commands.Workflow
 
     using Meldanix.Common.Core.Configuration;
     using Meldanix.Common.Core.Configuration.Repository;
-    using Meldanix.Common.Core.Exceptions;
     using Meldanix.Configuration.Repository.Items;
 
     /// <summary>

@@ -3,7 +3,6 @@ using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Repository.Items;
 using Meldanix.Common.Core.Repository.Services;
-using Meldanix.Common.Core.Search;
 
 
 namespace Meldanix.Configuration.Repository.Items.WorkView

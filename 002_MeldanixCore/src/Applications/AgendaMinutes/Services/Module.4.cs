@@ -13,7 +13,6 @@ using Meldanix.Applications.Services.Modules;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.AgendaMinutes.UnityForms;
 using Meldanix.Common.Core.Keywords;
-using Meldanix.Common.Core.Services.MeetingDocumentGeneration;
 using Meldanix.Core.Applications.AgendaMinutes.Data;
 using Meldanix.Core.Applications.AgendaMinutes.DocumentGeneration;
 using Meldanix.Core.Applications.AgendaMinutes.Utility;

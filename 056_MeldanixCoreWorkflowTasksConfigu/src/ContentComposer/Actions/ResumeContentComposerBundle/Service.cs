@@ -1,7 +1,6 @@
 using System;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Repository.Items;
-using Meldanix.Common.Core.Search;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
 using Meldanix.Localization;

@@ -1,7 +1,6 @@
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Repository.Items;
-using Meldanix.Common.Core.Search;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Configuration.Essentials;
 using Meldanix.Configuration.Types;

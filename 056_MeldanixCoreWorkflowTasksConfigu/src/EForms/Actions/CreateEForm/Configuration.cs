@@ -4,7 +4,6 @@ using System.Linq;
 using System.Diagnostics.CodeAnalysis;
 using Meldanix.Common;
 using Meldanix.Common.Core.CreateWizard;
-using Meldanix.Common.Core.Interfaces;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Workflow.Enumerations;
 using FenteLor;

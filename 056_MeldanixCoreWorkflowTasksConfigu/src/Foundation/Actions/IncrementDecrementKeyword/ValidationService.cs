@@ -1,5 +1,4 @@
 using Meldanix.Common.Core.Repository;
-using Meldanix.Common.Core.ResultTypes;
 using Meldanix.Common.Core.Workflow;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Common.Core.Workflow.Tasks.Services;

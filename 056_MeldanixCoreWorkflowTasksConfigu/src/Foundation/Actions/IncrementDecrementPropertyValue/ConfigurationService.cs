@@ -1,4 +1,3 @@
-using Meldanix.Common.Core.ResultTypes;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Core.Workflow.Tasks.Configuration.Controls;
 using Meldanix.Workflow.Tasks;

@@ -1,4 +1,3 @@
-using Meldanix.Common.Core.ResultTypes;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Actions.ModifyKeywordRecord;
 using System.Collections.Generic;

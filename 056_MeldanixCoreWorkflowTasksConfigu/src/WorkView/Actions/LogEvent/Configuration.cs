@@ -4,7 +4,6 @@ using System.Xml;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Configuration;
-using Meldanix.Common.Core.Interfaces;
 using Meldanix.Common;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Actions.LogEvent {

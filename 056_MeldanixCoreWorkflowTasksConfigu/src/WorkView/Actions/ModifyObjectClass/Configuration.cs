@@ -4,7 +4,6 @@ using Meldanix.Common;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Configuration;
-using Meldanix.Common.Core.Interfaces;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Actions.ModifyObjectClass {
 	/// <summary>

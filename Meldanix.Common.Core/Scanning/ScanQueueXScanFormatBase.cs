@@ -1,0 +1,6 @@
+namespace Meldanix.Common.Core.Scanning
+{
+    public class ScanQueueXScanFormatBase
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Meldanix.Common.DataCapture.Client
+{
+    public class ChosenVendorInformation
+    {
+    }
+}
