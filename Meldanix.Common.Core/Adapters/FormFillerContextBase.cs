@@ -45,8 +45,8 @@ namespace Meldanix.Common.Core.Adapters
         public abstract Stream GetPageStream(IDocumentPageAdapter page);
         public abstract Stream GetSkeletonStream();
         public abstract KeywordTypeList KeywordTypes { get; }
-        public abstract IDocumentPageAdapter Page { get; }
-        public abstract IDocumentType DocumentType { get; }
+        public virtual IDocumentPageAdapter Page { get; set; }
+        public virtual IDocumentType DocumentType { get; set; }
         public abstract long? InstitutionID { get; }
         public abstract bool HasInstitutions { get; }
         public abstract bool CheckReadOnly(bool desiredRO);

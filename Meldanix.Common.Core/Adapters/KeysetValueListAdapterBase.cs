@@ -20,11 +20,47 @@ namespace Meldanix.Common.Core.Adapters
         /// </summary>
         protected T DataObject { get; }
 
-        public abstract void Add(IKeysetValueAdapter keysetvalue);
-        public abstract void Clear();
-        public abstract long Count { get; }
-        public abstract void RemoveDuplicates();
-        public abstract IEnumerator<IKeysetValueAdapter> GetEnumerator();
+        private readonly List<IKeysetValueAdapter> _values = new List<IKeysetValueAdapter>();
+
+        // By default the adapter keeps the keyset values it is given in a list of its own; an
+        // adapter over a list type of its own overrides these members to work on that list.
+        public virtual void Add(IKeysetValueAdapter keysetvalue)
+        {
+            _values.Add(keysetvalue);
+        }
+
+        public virtual void Clear()
+        {
+            _values.Clear();
+        }
+
+        public virtual long Count
+        {
+            get { return _values.Count; }
+        }
+
+        /// <summary>
+        /// Removes every later occurrence of a value already in the list.
+        /// </summary>
+        public virtual void RemoveDuplicates()
+        {
+            List<IKeysetValueAdapter> distinct = new List<IKeysetValueAdapter>();
+            foreach (IKeysetValueAdapter value in _values)
+            {
+                if (!distinct.Contains(value))
+                {
+                    distinct.Add(value);
+                }
+            }
+
+            _values.Clear();
+            _values.AddRange(distinct);
+        }
+
+        public virtual IEnumerator<IKeysetValueAdapter> GetEnumerator()
+        {
+            return _values.GetEnumerator();
+        }
 
         System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
         {

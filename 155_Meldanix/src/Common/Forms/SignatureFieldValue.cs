@@ -9,6 +9,6 @@ namespace Meldanix.Common.Forms
 {
     public abstract class SignatureFieldValue
     {
-        public abstract Stream ImageStream { get; }
+        public virtual Stream ImageStream { get; set; }
     }
 }
