@@ -1,6 +1,6 @@
 namespace Meldanix.Common.DataCapture
 {
-    public class StreamedResponse
+    public class ERPLOBBrokerConfiguration
     {
     }
 }

@@ -1,6 +1,6 @@
 namespace Meldanix.Common.Forms
 {
-    public class AttachmentFieldValue
+    public class FormWriterSettings
     {
     }
 }
