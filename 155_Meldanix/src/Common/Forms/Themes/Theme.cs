@@ -1,4 +1,4 @@
-namespace Meldanix.Common.Core.UnityForms.Themes
+namespace Meldanix.Common.Forms.Themes
 {
     public class Theme
     {
@@ -7,6 +7,6 @@ namespace Meldanix.Common.Core.UnityForms.Themes
         public long ID { get; set; }
         public bool IsEditable { get; set; }
         public string Name { get; set; }
-        public static System.Collections.Generic.IEnumerable<Meldanix.Common.Core.UnityForms.Themes.Theme> SystemThemes { get; set; }
+        public static System.Collections.Generic.IEnumerable<Meldanix.Common.Forms.Themes.Theme> SystemThemes { get; set; }
     }
 }
