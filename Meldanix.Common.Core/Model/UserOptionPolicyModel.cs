@@ -1,18 +1,42 @@
 namespace Meldanix.Common.Core.Model
 {
-    public class UserOptionPolicyModel
+    public class UserOptionPolicyModel : ModelBase
     {
-        public System.DateTime BackingElement { get; set; }
-        public string Description { get; set; }
-        public long Flags { get; set; }
-        public object Id { get; set; }
-        public string Name { get; set; }
-        public long Priority { get; set; }
-        public Meldanix.Common.Core.ModelListBase<Meldanix.Common.Core.Model.PolicyOptionModel> UserOptions { get; set; }
+        public string Description
+        {
+            get { return GetValue<string>("Description"); }
+            set { SetValue("Description", value); }
+        }
+        public long Flags
+        {
+            get { return GetValue<long>("Flags"); }
+            set { SetValue("Flags", value); }
+        }
+        public object Id
+        {
+            get { return GetValue<object>("Id"); }
+            set { SetValue("Id", value); }
+        }
+        public string Name
+        {
+            get { return GetValue<string>("Name"); }
+            set { SetValue("Name", value); }
+        }
+        public long Priority
+        {
+            get { return GetValue<long>("Priority"); }
+            set { SetValue("Priority", value); }
+        }
+        public Meldanix.Common.Core.ModelListBase<Meldanix.Common.Core.Model.PolicyOptionModel> UserOptions
+        {
+            get { return GetValue<Meldanix.Common.Core.ModelListBase<Meldanix.Common.Core.Model.PolicyOptionModel>>("UserOptions"); }
+            set { SetValue("UserOptions", value); }
+        }
         public UserOptionPolicyModel()
         {
         }
         public UserOptionPolicyModel(Meldanix.Types.Element e)
+            : base(e)
         {
         }
     }

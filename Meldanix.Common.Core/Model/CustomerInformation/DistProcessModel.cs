@@ -1,16 +1,32 @@
 namespace Meldanix.Common.Core.Model.CustomerInformation
 {
-    public class DistProcessModel
+    public class DistProcessModel : ModelBase
     {
-        public Meldanix.Public.IElement BackingElement { get; set; }
-        public long Flags { get; set; }
-        public long ID { get; set; }
-        public bool IsDefault { get; set; }
-        public string Name { get; set; }
+        public long Flags
+        {
+            get { return GetValue<long>("Flags"); }
+            set { SetValue("Flags", value); }
+        }
+        public long ID
+        {
+            get { return GetValue<long>("ID"); }
+            set { SetValue("ID", value); }
+        }
+        public bool IsDefault
+        {
+            get { return GetValue<bool>("IsDefault"); }
+            set { SetValue("IsDefault", value); }
+        }
+        public string Name
+        {
+            get { return GetValue<string>("Name"); }
+            set { SetValue("Name", value); }
+        }
         public DistProcessModel()
         {
         }
         public DistProcessModel(Meldanix.Types.Element arg0)
+            : base(arg0)
         {
         }
     }

@@ -1,19 +1,52 @@
 namespace Meldanix.Common.Core.Model.Document
 {
-    public class GetImagePageDataModel
+    public class GetImagePageDataModel : ModelBase
     {
-        public long DocumentID { get; set; }
-        public long PageID { get; set; }
-        public long RenditionID { get; set; }
-        public object RequestedHeight { get; set; }
-        public int RequestedWidth { get; set; }
-        public long RevisionID { get; set; }
-        public int TextEncoding { get; set; }
-        public bool UseOverlay { get; set; }
+        public long DocumentID
+        {
+            get { return GetValue<long>("DocumentID"); }
+            set { SetValue("DocumentID", value); }
+        }
+        public long PageID
+        {
+            get { return GetValue<long>("PageID"); }
+            set { SetValue("PageID", value); }
+        }
+        public long RenditionID
+        {
+            get { return GetValue<long>("RenditionID"); }
+            set { SetValue("RenditionID", value); }
+        }
+        public object RequestedHeight
+        {
+            get { return GetValue<object>("RequestedHeight"); }
+            set { SetValue("RequestedHeight", value); }
+        }
+        public int RequestedWidth
+        {
+            get { return GetValue<int>("RequestedWidth"); }
+            set { SetValue("RequestedWidth", value); }
+        }
+        public long RevisionID
+        {
+            get { return GetValue<long>("RevisionID"); }
+            set { SetValue("RevisionID", value); }
+        }
+        public int TextEncoding
+        {
+            get { return GetValue<int>("TextEncoding"); }
+            set { SetValue("TextEncoding", value); }
+        }
+        public bool UseOverlay
+        {
+            get { return GetValue<bool>("UseOverlay"); }
+            set { SetValue("UseOverlay", value); }
+        }
         public GetImagePageDataModel()
         {
         }
         public GetImagePageDataModel(Meldanix.Types.Element arg0)
+            : base(arg0)
         {
         }
     }

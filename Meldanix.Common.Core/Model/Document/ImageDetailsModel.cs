@@ -1,7 +1,11 @@
 namespace Meldanix.Common.Core.Model.Document
 {
-    public class ImageDetailsModel
+    public class ImageDetailsModel : ModelBase
     {
-        public string FileId { get; set; }
+        public string FileId
+        {
+            get { return GetValue<string>("FileId"); }
+            set { SetValue("FileId", value); }
+        }
     }
 }

@@ -1,6 +1,6 @@
 namespace Meldanix.Common.Core.Model.Document
 {
-    public class SignatureLocationModel
+    public class SignatureLocationModel : ModelBase
     {
     }
 }

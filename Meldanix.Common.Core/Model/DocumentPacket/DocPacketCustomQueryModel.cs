@@ -1,7 +1,6 @@
 namespace Meldanix.Common.Core.Model.DocumentPacket
 {
-    public class DocPacketCustomQueryModel
+    public class DocPacketCustomQueryModel : ModelBase
     {
-        public Meldanix.Public.IElement BackingElement { get; set; }
     }
 }

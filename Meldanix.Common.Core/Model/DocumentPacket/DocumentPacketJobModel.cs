@@ -1,10 +1,21 @@
 namespace Meldanix.Common.Core.Model.DocumentPacket
 {
-    public class DocumentPacketJobModel
+    public class DocumentPacketJobModel : ModelBase
     {
-        public string ArchiveDocTypeName { get; set; }
-        public Meldanix.Types.Element BackingElement { get; set; }
-        public string TemplateName { get; set; }
-        public object UserName { get; set; }
+        public string ArchiveDocTypeName
+        {
+            get { return GetValue<string>("ArchiveDocTypeName"); }
+            set { SetValue("ArchiveDocTypeName", value); }
+        }
+        public string TemplateName
+        {
+            get { return GetValue<string>("TemplateName"); }
+            set { SetValue("TemplateName", value); }
+        }
+        public object UserName
+        {
+            get { return GetValue<object>("UserName"); }
+            set { SetValue("UserName", value); }
+        }
     }
 }

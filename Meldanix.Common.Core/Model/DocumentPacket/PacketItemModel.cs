@@ -1,23 +1,67 @@
 namespace Meldanix.Common.Core.Model.DocumentPacket
 {
-    public class PacketItemModel
+    public class PacketItemModel : ModelBase
     {
         public PacketItemModel()
         {
         }
-        public Meldanix.Public.IElement BackingElement { get; set; }
-        public System.DateTime Date { get; set; }
-        public System.DateTime FilterDateValue { get; set; }
-        public long Id { get; set; }
-        public bool ImmuneToDateFiltering { get; set; }
-        public object InvalidFileType { get; set; }
-        public long ItemSetID { get; set; }
-        public string ItemSetName { get; set; }
-        public long ItemSetSeqNum { get; set; }
-        public string Name { get; set; }
-        public long RenditionId { get; set; }
-        public long RevisionId { get; set; }
+        public System.DateTime Date
+        {
+            get { return GetValue<System.DateTime>("Date"); }
+            set { SetValue("Date", value); }
+        }
+        public System.DateTime FilterDateValue
+        {
+            get { return GetValue<System.DateTime>("FilterDateValue"); }
+            set { SetValue("FilterDateValue", value); }
+        }
+        public long Id
+        {
+            get { return GetValue<long>("Id"); }
+            set { SetValue("Id", value); }
+        }
+        public bool ImmuneToDateFiltering
+        {
+            get { return GetValue<bool>("ImmuneToDateFiltering"); }
+            set { SetValue("ImmuneToDateFiltering", value); }
+        }
+        public object InvalidFileType
+        {
+            get { return GetValue<object>("InvalidFileType"); }
+            set { SetValue("InvalidFileType", value); }
+        }
+        public long ItemSetID
+        {
+            get { return GetValue<long>("ItemSetID"); }
+            set { SetValue("ItemSetID", value); }
+        }
+        public string ItemSetName
+        {
+            get { return GetValue<string>("ItemSetName"); }
+            set { SetValue("ItemSetName", value); }
+        }
+        public long ItemSetSeqNum
+        {
+            get { return GetValue<long>("ItemSetSeqNum"); }
+            set { SetValue("ItemSetSeqNum", value); }
+        }
+        public string Name
+        {
+            get { return GetValue<string>("Name"); }
+            set { SetValue("Name", value); }
+        }
+        public long RenditionId
+        {
+            get { return GetValue<long>("RenditionId"); }
+            set { SetValue("RenditionId", value); }
+        }
+        public long RevisionId
+        {
+            get { return GetValue<long>("RevisionId"); }
+            set { SetValue("RevisionId", value); }
+        }
         public PacketItemModel(Meldanix.Types.Element document)
+            : base(document)
         {
         }
     }

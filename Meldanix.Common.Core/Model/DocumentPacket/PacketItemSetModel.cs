@@ -1,7 +1,6 @@
 namespace Meldanix.Common.Core.Model.DocumentPacket
 {
-    public class PacketItemSetModel
+    public class PacketItemSetModel : ModelBase
     {
-        public Meldanix.Public.IElement BackingElement { get; set; }
     }
 }

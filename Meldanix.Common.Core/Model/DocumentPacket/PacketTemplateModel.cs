@@ -1,10 +1,21 @@
 namespace Meldanix.Common.Core.Model.DocumentPacket
 {
-    public class PacketTemplateModel
+    public class PacketTemplateModel : ModelBase
     {
-        public System.DateTime BackingElement { get; set; }
-        public int DocumentTypeId { get; set; }
-        public object FileType { get; set; }
-        public object Privileges { get; set; }
+        public int DocumentTypeId
+        {
+            get { return GetValue<int>("DocumentTypeId"); }
+            set { SetValue("DocumentTypeId", value); }
+        }
+        public object FileType
+        {
+            get { return GetValue<object>("FileType"); }
+            set { SetValue("FileType", value); }
+        }
+        public object Privileges
+        {
+            get { return GetValue<object>("Privileges"); }
+            set { SetValue("Privileges", value); }
+        }
     }
 }

@@ -1,25 +1,66 @@
 namespace Meldanix.Common.Core.Model.DocumentSeparation
 {
-    public class DocumentModel
+    public class DocumentModel : ModelBase
     {
         public Meldanix.Common.Core.ModelListBase<Meldanix.Common.Core.Model.DocumentSeparation.DocumentModel> AsEnumerable()
         {
             throw new System.NotImplementedException();
         }
-        public long BatchId { get; set; }
-        public System.Reflection.Assembly ClientName { get; set; }
-        public string Comments { get; set; }
-        public System.DateTime DocumentDate { get; set; }
-        public long DocumentId { get; set; }
-        public long DocumentTypeId { get; set; }
-        public long FileTypeId { get; set; }
-        public string KeywordGUID { get; set; }
-        public object Keywords { get; set; }
-        public object Modifications { get; set; }
+        public long BatchId
+        {
+            get { return GetValue<long>("BatchId"); }
+            set { SetValue("BatchId", value); }
+        }
+        public System.Reflection.Assembly ClientName
+        {
+            get { return GetValue<System.Reflection.Assembly>("ClientName"); }
+            set { SetValue("ClientName", value); }
+        }
+        public string Comments
+        {
+            get { return GetValue<string>("Comments"); }
+            set { SetValue("Comments", value); }
+        }
+        public System.DateTime DocumentDate
+        {
+            get { return GetValue<System.DateTime>("DocumentDate"); }
+            set { SetValue("DocumentDate", value); }
+        }
+        public long DocumentId
+        {
+            get { return GetValue<long>("DocumentId"); }
+            set { SetValue("DocumentId", value); }
+        }
+        public long DocumentTypeId
+        {
+            get { return GetValue<long>("DocumentTypeId"); }
+            set { SetValue("DocumentTypeId", value); }
+        }
+        public long FileTypeId
+        {
+            get { return GetValue<long>("FileTypeId"); }
+            set { SetValue("FileTypeId", value); }
+        }
+        public string KeywordGUID
+        {
+            get { return GetValue<string>("KeywordGUID"); }
+            set { SetValue("KeywordGUID", value); }
+        }
+        public object Keywords
+        {
+            get { return GetValue<object>("Keywords"); }
+            set { SetValue("Keywords", value); }
+        }
+        public object Modifications
+        {
+            get { return GetValue<object>("Modifications"); }
+            set { SetValue("Modifications", value); }
+        }
         public DocumentModel()
         {
         }
         public DocumentModel(Meldanix.Types.Element arg0)
+            : base(arg0)
         {
         }
     }

@@ -1,11 +1,15 @@
 namespace Meldanix.Common.Core.Model.DocumentSeparation
 {
-    public class OptionalParams
+    public class OptionalParams : ModelBase
     {
         public static object FromElement(Meldanix.Types.Element arg0)
         {
             throw new System.NotImplementedException();
         }
-        public object ParamType { get; set; }
+        public object ParamType
+        {
+            get { return GetValue<object>("ParamType"); }
+            set { SetValue("ParamType", value); }
+        }
     }
 }

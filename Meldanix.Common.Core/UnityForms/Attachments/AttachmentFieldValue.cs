@@ -9,5 +9,8 @@ namespace Meldanix.Common.Core.UnityForms.Attachments
         public AttachmentFieldValue(object configuration, long id, string name, object status, long seqNum, object document, bool arg6, bool arg7)
         {
         }
+        public object AttachmentType { get; set; }
+        public long DocumentID { get; set; }
+        public long SequenceNumber { get; set; }
     }
 }

@@ -2,7 +2,7 @@ namespace Meldanix.Common.Core.UnityForms.Translations
 {
     public class ExportedString
     {
-        public Meldanix.Common.Core.UnityForms.Translations.TranslationExportResult BaseValue { get; set; }
+        public string BaseValue { get; set; }
         public object ID { get; set; }
         public object StringType { get; set; }
         public ExportedString()

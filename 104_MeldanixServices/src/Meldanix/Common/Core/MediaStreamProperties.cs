@@ -13,13 +13,13 @@ namespace Meldanix.Common.Core
         public object Language { get; set; }
         public string MediaIdentifier { get; set; }
         public object Resolution { get; set; }
-        public int VideoBitRate { get; set; }
+        public long VideoBitRate { get; set; }
         public int VideoBitsPerPixel { get; set; }
         public object VideoSubtype { get; set; }
         public MediaStreamProperties()
         {
         }
-        public MediaStreamProperties(System.Windows.Size arg0, int arg1)
+        public MediaStreamProperties(System.Windows.Size arg0, long arg1)
         {
         }
         public MediaStreamProperties(System.Windows.Size arg0, long audioBitrate, long videoBitrate)

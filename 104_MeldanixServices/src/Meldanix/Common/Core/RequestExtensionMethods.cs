@@ -36,7 +36,7 @@ namespace Meldanix.Common.Core
 				// A purely numeric value is treated as an epoch and converted by
 				// Utility.EpochToDateTime.
 				if (Int64.TryParse(o.ToString(), out d))
-					value = (T) Convert.ChangeType(Utility.EpochToDateTime(d), typeof (T));
+					value = (T) Convert.ChangeType(Meldanix.Public.Utility.EpochToDateTime(d), typeof (T));
 				else
 				{
 					DateTime dateTime;

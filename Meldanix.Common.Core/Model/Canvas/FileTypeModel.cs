@@ -1,0 +1,6 @@
+namespace Meldanix.Common.Core.Model.Canvas
+{
+    public class FileTypeModel : ModelBase
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Meldanix.Common.Core.Model.CheckoutManagement
+{
+    public class UserInformation
+    {
+    }
+}
