@@ -1,22 +1,51 @@
+using System.Collections.Generic;
+using System.Linq;
+using Meldanix.Data.Legacy;
+
 namespace Meldanix.Common.Core
 {
-    public class CurrencyFormatList
+    /// <summary>
+    /// A list of <see cref="CurrencyFormat"/> objects, found by ID or by name.
+    /// </summary>
+    public class CurrencyFormatList : DataObjectList<CurrencyFormat>, ICoreObjectList<ICurrencyFormat>
     {
-        public void AddRange(object arg0)
+        public CurrencyFormatList()
         {
-            throw new System.NotImplementedException();
         }
-        public Meldanix.ICurrencyFormat Find(long id)
+
+        public CurrencyFormatList(IEnumerable<CurrencyFormat> items)
+            : base(items)
         {
-            throw new System.NotImplementedException();
         }
-        public void Load(object arg0)
+
+        public void AddRange(IEnumerable<ICurrencyFormat> items)
         {
-            throw new System.NotImplementedException();
+            AddRange(items.Cast<CurrencyFormat>());
         }
-        public void SortByNameLocalized()
+
+        ICurrencyFormat ICoreObjectList<ICurrencyFormat>.this[int index]
         {
-            throw new System.NotImplementedException();
+            get { return this[index]; }
+        }
+
+        ICurrencyFormat ICoreObjectList<ICurrencyFormat>.Find(long id)
+        {
+            return Find(id);
+        }
+
+        ICurrencyFormat ICoreObjectList<ICurrencyFormat>.Find(string name)
+        {
+            return Find(name);
+        }
+
+        int ICoreObjectList<ICurrencyFormat>.IndexOf(ICurrencyFormat item)
+        {
+            return IndexOf(item as CurrencyFormat);
+        }
+
+        IEnumerator<ICurrencyFormat> IEnumerable<ICurrencyFormat>.GetEnumerator()
+        {
+            return this.Cast<ICurrencyFormat>().GetEnumerator();
         }
     }
 }
