@@ -11,7 +11,6 @@ using Meldanix.Data.StaticQuery;
 using Meldanix.Logging;
 using Meldanix.Logging.Audit;
 using FenteLor;
-using Meldanix.Core.MedicalRecords.Tasks;
 
 namespace Meldanix.Core.MedicalRecords
 {

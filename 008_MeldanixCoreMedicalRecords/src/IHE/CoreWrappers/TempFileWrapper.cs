@@ -11,7 +11,7 @@ using Meldanix.Logging;
 using Meldanix.Logging.Audit;
 using FenteLor;
 using Meldanix.Common;
-using Meldanix.Common.TempFileStorage;
+using static Meldanix.Common.TempFileStorage;
 using Meldanix.Core.MedicalRecords.IHE.CoreWrappers.Interfaces;
 
 using System;

@@ -28,6 +28,7 @@ using AgendaMinutes = Meldanix.Common.Core.AgendaMinutes;
 using Meldanix.Core.Applications.AgendaMinutes.Data.Exceptions;
 using Meldanix.Logging;
 using Meldanix.Services.Common.Logging;
+using AgendaItem = Meldanix.Core.Applications.AgendaMinutes.Data.AgendaItem;
 
 namespace Meldanix.Core.Applications.AgendaMinutes.Services
 {

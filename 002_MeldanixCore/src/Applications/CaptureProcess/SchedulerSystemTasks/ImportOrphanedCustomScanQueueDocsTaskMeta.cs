@@ -3,13 +3,12 @@ using System.Threading;
 using Meldanix.Base.net.DataAccess;
 using Meldanix.Common;
 using Meldanix.Common.Core.Scheduler;
-using Meldanix.Common.Core.Scheduler.CaptureProcessDesigner;
 using Meldanix.Core.Batch.Routing;
 using Meldanix.Core.Scheduler.Interfaces;
 using Meldanix.Core.Scheduler.Reports;
 using Meldanix.Data;
 using Meldanix.Localization;
-using Session = Meldanix.Types.Session;
+using Session = Meldanix.Core.Session;
 using Element = Meldanix.Types.Element;
 
 namespace Meldanix.Core.Applications.CaptureProcess.SchedulerSystemTasks

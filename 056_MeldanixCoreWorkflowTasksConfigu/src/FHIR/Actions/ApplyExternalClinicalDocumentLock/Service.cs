@@ -2,13 +2,11 @@ using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
 using Meldanix.Types;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Repository.Services;
-using Meldanix.Common.Core.Workflow.Language;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Localization;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;
 using ISession = Meldanix.ISession;
-using ServerSession = Meldanix.Server.Session;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.FHIR.Actions.ApplyExternalClinicalDocumentLock
 {

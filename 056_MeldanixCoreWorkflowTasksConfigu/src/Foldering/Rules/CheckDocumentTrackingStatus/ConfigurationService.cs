@@ -3,10 +3,8 @@ using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Repository.Services;
 using Meldanix.Common.Core.Workflow.Tasks;
-using Meldanix.Common.Core.Workflow.Tasks.ConfigUI;
-using Meldanix.Common.Core.Workflow.Tasks.ConfigUI.Definitions;
-using Meldanix.Common.Core.Workflow.Tasks.Models;
 using Meldanix.Common.Workflow.Tasks;
+using Meldanix.Workflow.Tasks;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Foldering.Rules.CheckDocumentTrackingStatus
 {

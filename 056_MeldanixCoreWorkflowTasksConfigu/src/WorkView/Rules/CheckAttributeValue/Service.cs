@@ -1,7 +1,6 @@
 namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Rules.CheckAttributeValue
 {
     using Meldanix.Common.Core.Workflow.Tasks;
-    using Meldanix.Configuration.Repository.Workflow;
     using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
     using Meldanix.Workflow.Tasks;
     using Meldanix.Localization;
@@ -50,7 +49,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Rules.CheckAttribu
             return new LicenseService(this.Module);
         }
 
-        protected override Common.Core.Workflow.Tasks.Services.ITaskTypeImportExportService GetImportExportService()
+        protected override Meldanix.Common.Core.Workflow.Tasks.Services.ITaskTypeImportExportService GetImportExportService()
         {
             return new ImportExportService(this.Module);
         }

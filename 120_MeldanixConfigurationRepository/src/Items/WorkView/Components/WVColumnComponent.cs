@@ -11,6 +11,7 @@ using Meldanix.Configuration.Repository.Items.Interfaces;
 using Meldanix.Localization;
 
 using Meldanix.Common.Core.WorkView;
+using Meldanix.Common.Core.Configuration;
 
 namespace Meldanix.Configuration.Repository.Items.WorkView.Components
 {
