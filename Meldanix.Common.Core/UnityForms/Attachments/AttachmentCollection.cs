@@ -2,7 +2,7 @@ namespace Meldanix.Common.Core.UnityForms.Attachments
 {
     public class AttachmentCollection
     {
-        public void Add(Meldanix.Common.Core.UnityForms.Attachments.AttachmentFieldValue attachmentFieldValue)
+        public void Add(Meldanix.Common.Forms.AttachmentFieldValue attachmentFieldValue)
         {
             throw new System.NotImplementedException();
         }
@@ -10,7 +10,7 @@ namespace Meldanix.Common.Core.UnityForms.Attachments
         {
             throw new System.NotImplementedException();
         }
-        public System.Collections.Generic.IList<AttachmentFieldValue> GetAttachmentsForType(object type)
+        public System.Collections.Generic.IList<Meldanix.Common.Forms.AttachmentFieldValue> GetAttachmentsForType(object type)
         {
             throw new System.NotImplementedException();
         }

@@ -13,7 +13,7 @@ namespace Meldanix.Common.Core.UnityForms.Translations
         public TranslationProviderKey()
         {
         }
-        public TranslationProviderKey(object iD, object revisionNum, long languageID, int dbObjectID, int dbObjectID4, string fieldID, Meldanix.Common.Core.UnityForms.Translations.UnityFormStringType stringType)
+        public TranslationProviderKey(object iD, object revisionNum, long languageID, int dbObjectID, int dbObjectID4, string fieldID, Meldanix.Common.Forms.UnityFormStringType stringType)
         {
         }
     }

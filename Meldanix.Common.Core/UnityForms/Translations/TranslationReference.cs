@@ -3,14 +3,14 @@ namespace Meldanix.Common.Core.UnityForms.Translations
     public class TranslationReference
     {
         public long AttachedDocTypeId { get; set; }
-        public static object Create(object iD, object revisionNum, long attachedDocTypeNum, Meldanix.Common.Core.UnityForms.Translations.UnityFormStringType attachmentButtonText)
+        public static object Create(object iD, object revisionNum, long attachedDocTypeNum, Meldanix.Common.Forms.UnityFormStringType attachmentButtonText)
         {
             throw new System.NotImplementedException();
         }
         public long CustomActionOptionId { get; set; }
         public string ElementId { get; set; }
         public long FormId { get; set; }
-        public static bool GetIsElementReference(Meldanix.Common.Core.UnityForms.Translations.UnityFormStringType type)
+        public static bool GetIsElementReference(Meldanix.Common.Forms.UnityFormStringType type)
         {
             throw new System.NotImplementedException();
         }
@@ -23,7 +23,7 @@ namespace Meldanix.Common.Core.UnityForms.Translations
         public TranslationReference()
         {
         }
-        public TranslationReference(long ufformnum, long formrevnum, long ufattachdtnum, long ufuseractoptnum, string uffieldkey, Meldanix.Common.Core.UnityForms.Translations.UnityFormStringType arg5)
+        public TranslationReference(long ufformnum, long formrevnum, long ufattachdtnum, long ufuseractoptnum, string uffieldkey, Meldanix.Common.Forms.UnityFormStringType arg5)
         {
         }
     }

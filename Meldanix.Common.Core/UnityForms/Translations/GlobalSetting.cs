@@ -1,7 +1,0 @@
-namespace Meldanix.Common.Core.UnityForms.Translations
-{
-    public enum GlobalSetting
-    {
-
-    }
-}

@@ -1,6 +1,0 @@
-namespace Meldanix.Common.Core.UnityForms.Translations
-{
-    public class UnityScriptReference
-    {
-    }
-}
