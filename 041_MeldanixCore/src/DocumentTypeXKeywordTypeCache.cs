@@ -1,5 +1,6 @@
 using System;
 using Meldanix.Common.Core;
+using Meldanix.Common.Core.Keywords;
 using Meldanix.Data.Legacy;
 using Meldanix.Core.Data;
 using FenteLor;

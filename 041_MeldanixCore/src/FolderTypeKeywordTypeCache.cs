@@ -1,6 +1,8 @@
 using System.Linq;
 using Meldanix.Core.Data;
 using Meldanix.Common;
+using Meldanix.Common.Core;
+using Meldanix.Common.Core.Keywords;
 using Meldanix.Data.Legacy;
 
 namespace Meldanix.Core

@@ -5,6 +5,7 @@ using Meldanix.Common;
 using Meldanix.Data.Legacy;
 using Meldanix;
 using Meldanix.Common.Core;
+using Meldanix.Common.Core.Keywords;
 
 namespace Meldanix.Core
 {

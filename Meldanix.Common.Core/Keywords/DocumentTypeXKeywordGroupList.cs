@@ -6,7 +6,7 @@ namespace Meldanix.Common.Core.Keywords
     /// <summary>
     /// Rows of doctypekeyset: the keyword groups of each type.
     /// </summary>
-    public class DocumentTypeXKeywordGroupList : DataObjectList<doctypekeyset>
+    public class DocumentTypeXKeywordGroupList : DataObjectList<doctypekeyset>, IDocumentTypeXKeywordGroupList
     {
     }
 }

@@ -6,7 +6,7 @@ namespace Meldanix.Common.Core.Keywords
     /// <summary>
     /// Rows of foldertypekeyset: the keyword groups of each type.
     /// </summary>
-    public class FolderTypeXKeywordGroupList : DataObjectList<foldertypekeyset>
+    public class FolderTypeXKeywordGroupList : DataObjectList<foldertypekeyset>, IFolderTypeXKeywordGroupList
     {
     }
 }

@@ -306,6 +306,11 @@ namespace Meldanix.Common.Core.Keywords
             return GetKeywordTypes(dataSourceName).Find(keywordTypeID);
         }
 
+        public static SystemKeywordTypeDictionary GetSystemKeywordTypes(string dataSourceName)
+        {
+            return (SystemKeywordTypeDictionary)new KeywordTypeDataAccess(dataSourceName).GetSystemKeywordTypesFromDataSource();
+        }
+
         public static KeywordType GetSystemKeywordType(string dataSourceName, SystemKeywordTypes type)
         {
             return (KeywordType)new KeywordTypeDataAccess(dataSourceName).GetSystemKeywordType(type);
@@ -336,47 +341,84 @@ namespace Meldanix.Common.Core.Keywords
             return (KeywordTypeList)new KeywordTypeDataAccess(dataSourceName).GetKeywordTypesForContainer(documentType);
         }
 
-        // The settings below belong to one document type (itemtypexkeyword); this class does not
-        // load them, so asking for them fails rather than answering with a guess.
+        /// <summary>
+        /// The settings of this keyword type on the document type (itemtypexkeyword), or null when
+        /// the document type does not hold it.
+        /// </summary>
+        public DocumentTypeXKeywordType GetDTKeywordType(IDocumentType documentType)
+        {
+            foreach (DocumentTypeXKeywordType map in Meldanix.Core.DocumentTypeXKeywordTypeCache.GetKeywordTypesForDocumentType(DataSourceName, (Meldanix.Core.DocumentType)documentType))
+            {
+                if (map.KeywordTypeID == ID)
+                {
+                    return map;
+                }
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// The settings of this keyword type on the folder type (foldtypexkeyword), or null when
+        /// the folder type does not hold it.
+        /// </summary>
+        public FolderTypeXKeywordType GetFTKeywordType(long folderTypeID)
+        {
+            foreach (FolderTypeXKeywordType map in Meldanix.Core.FolderTypeKeywordTypeCache.GetFolderTypesForKeywordType(DataSourceName, this))
+            {
+                if (map.FolderTypeID == folderTypeID)
+                {
+                    return map;
+                }
+            }
+            return null;
+        }
 
         public bool IsHidden(IDocumentType documentType)
         {
-            throw new NotSupportedException("Document type keyword settings are not loaded by KeywordType.");
-        }
-
-        public bool IsReadOnly(IDocumentType documentType)
-        {
-            throw new NotSupportedException("Document type keyword settings are not loaded by KeywordType.");
+            DocumentTypeXKeywordType map = GetDTKeywordType(documentType);
+            return map != null && map.Hidden;
         }
 
         public bool RequiredForRetrieval(IDocumentType documentType)
         {
-            throw new NotSupportedException("Document type keyword settings are not loaded by KeywordType.");
+            DocumentTypeXKeywordType map = GetDTKeywordType(documentType);
+            return map != null && map.RequiredForRetrieval;
         }
 
         public bool RequiredForArchival(IDocumentType documentType)
         {
-            throw new NotSupportedException("Document type keyword settings are not loaded by KeywordType.");
-        }
-
-        public bool ExcludeFromDoubleBlindIndexing(IDocumentType documentType)
-        {
-            throw new NotSupportedException("Document type keyword settings are not loaded by KeywordType.");
-        }
-
-        public bool ExcludeFromInteractiveDataCapture(IDocumentType documentType)
-        {
-            throw new NotSupportedException("Document type keyword settings are not loaded by KeywordType.");
+            DocumentTypeXKeywordType map = GetDTKeywordType(documentType);
+            return map != null && map.RequiredForArchival;
         }
 
         public bool ForUniqueDocumentCheck(IDocumentType documentType)
         {
-            throw new NotSupportedException("Document type keyword settings are not loaded by KeywordType.");
+            DocumentTypeXKeywordType map = GetDTKeywordType(documentType);
+            return map != null && map.NewDocUnique;
         }
 
         public string DefaultValue(ISession session, IDocumentType documentType)
         {
-            throw new NotSupportedException("Document type keyword settings are not loaded by KeywordType.");
+            DocumentTypeXKeywordType map = GetDTKeywordType(documentType);
+            return map == null ? null : map.DefaultValue;
+        }
+
+        // The settings below depend on rights or columns this class does not read, so asking for
+        // them fails rather than answering with a guess.
+
+        public bool IsReadOnly(IDocumentType documentType)
+        {
+            throw new NotSupportedException("Read-only keyword types depend on the session's rights, which KeywordType does not read.");
+        }
+
+        public bool ExcludeFromDoubleBlindIndexing(IDocumentType documentType)
+        {
+            throw new NotSupportedException("Double-blind indexing settings are not read by KeywordType.");
+        }
+
+        public bool ExcludeFromInteractiveDataCapture(IDocumentType documentType)
+        {
+            throw new NotSupportedException("Interactive data capture settings are not read by KeywordType.");
         }
 
         public override string ToString()
@@ -387,7 +429,7 @@ namespace Meldanix.Common.Core.Keywords
         /// <summary>
         /// Synonym entries of one keyword type, keyed by keyword number.
         /// </summary>
-        public class Thesaurus : System.Collections.Generic.Dictionary<long, Thesaurus.Entry>
+        public class Thesaurus : Dictionary<long, Thesaurus.Entry>, IThesaurus
         {
             public Thesaurus(KeywordType keywordType)
             {
@@ -419,7 +461,7 @@ namespace Meldanix.Common.Core.Keywords
             /// <summary>
             /// The values of one keyword number, keyed by locale ID.
             /// </summary>
-            public class Entry : System.Collections.Generic.Dictionary<long, string>
+            public class Entry : Dictionary<long, string>
             {
                 public Entry(KeywordType keywordType, long keywordNum)
                 {
@@ -436,7 +478,7 @@ namespace Meldanix.Common.Core.Keywords
         /// <summary>
         /// Rows of keysetxkeytype: which keyword types each keyword group holds.
         /// </summary>
-        public class KeywordGroupXKeywordTypeList : DataObjectList<keysetxkeytype>
+        public class KeywordGroupXKeywordTypeList : DataObjectList<keysetxkeytype>, IKeywordGroupXKeywordTypeList
         {
         }
 

@@ -1,10 +1,12 @@
+using Meldanix.Data.Legacy;
+using Meldanix.Keywords;
+
 namespace Meldanix.Common.Core
 {
-    public class DocumentTypeXKeywordTypeList
+    /// <summary>
+    /// A list of <see cref="DocumentTypeXKeywordType"/> rows.
+    /// </summary>
+    public class DocumentTypeXKeywordTypeList : DataObjectList<DocumentTypeXKeywordType>, IDocumentTypeXKeywordTypeList
     {
-        public void Add(object map)
-        {
-            throw new System.NotImplementedException();
-        }
     }
 }
