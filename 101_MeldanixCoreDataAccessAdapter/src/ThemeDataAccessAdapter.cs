@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Meldanix.Common.Core.UnityForms.Themes;
 using Meldanix.Common.Forms.Themes;
 using Meldanix.Core.Forms.Data;
 using Meldanix.Core.Infrastructure;

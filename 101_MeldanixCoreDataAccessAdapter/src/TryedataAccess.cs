@@ -3,7 +3,6 @@ using Meldanix.Core.Data;
 using Meldanix.Core.Infrastructure;
 using FenteLor;
 using Meldanix.Core.TestsAndSurveys;
-using Meldanix.Common.Core.UnityForms.Themes;
 using Meldanix.Common.Forms.Themes;
 using Meldanix.Core.Collaboration.KnowledgeTransfer.Notifications;
 using Meldanix.Core.Topaz;

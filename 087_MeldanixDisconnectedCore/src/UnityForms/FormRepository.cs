@@ -1,6 +1,5 @@
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Common.Core.UnityForms;
-using Meldanix.Common.Core.UnityForms.Themes;
 using Meldanix.Common.Forms;
 using Meldanix.Common.Forms.Integrations;
 using Meldanix.Common.Forms.Services;

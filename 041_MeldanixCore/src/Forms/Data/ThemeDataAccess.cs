@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Meldanix.Common.Core.UnityForms.Themes;
 using Meldanix.Common.Forms.Themes;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
