@@ -1,4 +1,5 @@
 using System;
+using Meldanix.Common.Core.Keywords;
 using System.IO;
 using System.Collections.Generic;
 using Meldanix.Core;

@@ -1,4 +1,5 @@
 using Meldanix;
+using Meldanix.Common.Core.Keywords;
 using Meldanix.Data.StaticQuery;
 using Meldanix.Logging.Audit;
 using System;

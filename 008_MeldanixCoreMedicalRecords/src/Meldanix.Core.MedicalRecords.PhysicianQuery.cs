@@ -1,4 +1,5 @@
 using Meldanix.Common.Core.Healthcare;
+using Meldanix.Common.Core.Keywords;
 using Meldanix.Core.Healthcare;
 using Meldanix.Core.MedicalRecords.Data;
 using Meldanix.Data.StaticQuery;

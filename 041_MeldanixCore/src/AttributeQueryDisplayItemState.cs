@@ -1,4 +1,5 @@
 using Meldanix.Common;
+using Meldanix.Common.Core.Keywords;
 using Meldanix.Common.Core;
 using Meldanix.Keywords;
 using Meldanix.Localization;

@@ -1,6 +1,7 @@
 namespace Meldanix.Core
 {
     using System;
+    using Meldanix.Common.Core.Keywords;
 	
     using Meldanix.Common;
     using Meldanix.Core.Text;

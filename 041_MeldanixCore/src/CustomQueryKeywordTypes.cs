@@ -1,4 +1,5 @@
 using Meldanix.Common.Core;
+using Meldanix.Common.Core.Keywords;
 using Meldanix.Data.Legacy;
 using Meldanix.Core.Data;
 using FenteLor;

@@ -5,6 +5,7 @@ namespace Meldanix.Core
     using Meldanix.Data.Legacy;
     using FenteLor;
     using System;
+    using Meldanix.Common.Core.Keywords;
 
     /// <summary>
     /// Maps a tracking key concept to the keyword type configured for it.

@@ -1,4 +1,5 @@
 using System.Runtime.InteropServices;
+using Meldanix.Common.Core.Keywords;
 
 namespace Meldanix.Core
 {

@@ -1,4 +1,5 @@
 using System.Linq;
+using Meldanix.Common.Core.Keywords;
 
 namespace Meldanix.Core
 {

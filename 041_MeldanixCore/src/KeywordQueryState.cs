@@ -1,4 +1,5 @@
 using Meldanix.Common.Core;
+using Meldanix.Common.Core.Keywords;
 
 namespace Meldanix.Core
 {

@@ -1,6 +1,7 @@
 namespace Meldanix.Core
 {
 	using System;
+	using Meldanix.Common.Core.Keywords;
 	using System.Collections.Concurrent;
 
 	using Meldanix.Data.DynamicQuery;

@@ -1,4 +1,5 @@
 using Microsoft.Extensions.Logging;
+using Meldanix.Common.Core.Keywords;
 using System;
 using System.Collections.Generic;
 using Meldanix.Common.Core;

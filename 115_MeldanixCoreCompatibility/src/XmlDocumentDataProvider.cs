@@ -1,4 +1,5 @@
 using Meldanix.Common;
+using Meldanix.Common.Core.Keywords;
 using System;
 using System.IO;
 using System.Text;

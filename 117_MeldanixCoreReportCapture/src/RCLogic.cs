@@ -1,4 +1,5 @@
 using Meldanix.Core.ReportCapture.Handlers;
+using Meldanix.Common.Core.Keywords;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,5 @@
 using System;
+using Meldanix.Common.Core.Keywords;
 using Meldanix;
 using Meldanix.Common.Core.Healthcare;
 using Meldanix.Core.Healthcare;

@@ -1,4 +1,5 @@
 using Meldanix;
+using Meldanix.Common.Core.Keywords;
 using Meldanix.Logging.Audit;
 namespace Meldanix.Core.MedicalRecords.MedicalIdentifiers
 {

@@ -1,4 +1,5 @@
 using System;
+using Meldanix.Common.Core.Keywords;
 using Meldanix.Core;
 using Meldanix.Data;
 using Meldanix.Workflow;

@@ -1,4 +1,5 @@
 using System;
+using Meldanix.Common.Core.Keywords;
 using Meldanix.Common.Core.Adapters;
 using Meldanix.Common.Core.KeywordTypes;
 using Meldanix.Core;

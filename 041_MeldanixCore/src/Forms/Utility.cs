@@ -1,4 +1,5 @@
 using System;
+using Meldanix.Common.Core.Keywords;
 using System.Collections.Generic;
 using System.Data;
 using System.Text;

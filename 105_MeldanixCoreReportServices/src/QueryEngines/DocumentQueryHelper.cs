@@ -1,6 +1,7 @@
 #region
 
 using System;
+using Meldanix.Common.Core.Keywords;
 using System.Collections.Generic;
 using System.Linq;
 using Meldanix.ReportingDashboards.Configuration;

@@ -1,4 +1,5 @@
 using Meldanix.Applications.Web;
+using Meldanix.Common.Core.Keywords;
 using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Core;

@@ -1,4 +1,5 @@
 using Meldanix;
+using Meldanix.Common.Core.Keywords;
 using Meldanix.Core.MedicalRecords.Data;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Meldanix.Common.Core.Keywords;
 using System.Text;
 using Meldanix.Core;
 using Meldanix.Data;

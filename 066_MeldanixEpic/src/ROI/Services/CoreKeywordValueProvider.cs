@@ -1,4 +1,5 @@
 using System;
+using Meldanix.Common.Core.Keywords;
 using System.Globalization;
 using Meldanix.Common;
 using Meldanix.Common.Core;

@@ -1,4 +1,5 @@
 using Meldanix.Common.Forms;
+using Meldanix.Common.Core.Keywords;
 using Meldanix.Core;
 using System.Collections.Generic;
 using System.Linq;

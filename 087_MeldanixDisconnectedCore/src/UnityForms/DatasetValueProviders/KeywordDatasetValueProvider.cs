@@ -1,4 +1,5 @@
 using Meldanix.Common.Forms;
+using Meldanix.Common.Core.Keywords;
 using Meldanix.Core;
 
 namespace Meldanix.Disconnected.Core.UnityForms.DatasetValueProviders

@@ -1,4 +1,5 @@
 using System.Linq;
+using Meldanix.Common.Core.Keywords;
 using Meldanix.Core;
 using Meldanix.Common.Forms;
 using System.Collections.Generic;

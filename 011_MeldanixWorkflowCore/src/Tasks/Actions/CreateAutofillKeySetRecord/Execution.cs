@@ -1,4 +1,5 @@
 using System;
+using Meldanix.Common.Core.Keywords;
 using System.Linq;
 using System.Text;
 using System.Collections.Generic;
