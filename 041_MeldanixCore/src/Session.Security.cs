@@ -13,9 +13,9 @@ namespace Meldanix.Core
         private PrivilegeProviderCore _privilegeProvider;
 
         /// <summary>
-        /// The security overrides of this session.
+        /// The object that opens and answers the security overrides of this session.
         /// </summary>
-        internal SessionSecurity SecurityOverrides
+        public SessionSecurity Security
         {
             get
             {
@@ -33,12 +33,9 @@ namespace Meldanix.Core
             }
         }
 
-        /// <summary>
-        /// The object that opens and answers the security overrides of this session.
-        /// </summary>
-        public ISecurityOverride Security
+        ISecurityOverride Meldanix.ISession.Security
         {
-            get { return SecurityOverrides; }
+            get { return Security; }
         }
 
         /// <summary>
@@ -64,8 +61,8 @@ namespace Meldanix.Core
         }
 
         /// <summary>
-        /// Whether the session's user holds the client privilege. Session overrides are not
-        /// counted; see <see cref="IsClientPrivilegeOverridden"/>.
+        /// Whether the session's user holds the client privilege, as
+        /// <see cref="User.AccessPermissions(Session, ClientPrivilege)"/> answers it.
         /// </summary>
         public bool HasPermission(ClientPrivilege privilege)
         {
@@ -73,8 +70,8 @@ namespace Meldanix.Core
         }
 
         /// <summary>
-        /// Whether the session's user holds the configuration right, or it is overridden for the
-        /// session.
+        /// Whether the session's user holds the configuration right, as
+        /// <see cref="User.AccessPermissions(Session, ConfigurationRight)"/> answers it.
         /// </summary>
         public bool HasPermission(ConfigurationRight privilege)
         {
@@ -86,7 +83,7 @@ namespace Meldanix.Core
         /// </summary>
         public bool IsClientPrivilegeOverridden(ClientPrivilege privilege)
         {
-            return SecurityOverrides.IsClientPrivilegeOverridden(privilege);
+            return Security.IsClientPrivilegeOverridden(privilege);
         }
 
         /// <summary>
