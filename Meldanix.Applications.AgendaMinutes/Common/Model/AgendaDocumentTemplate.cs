@@ -1,6 +1,10 @@
 using System;
 
 namespace Meldanix.Applications.AgendaMinutes.Common.Model {
-    public class AgendaDocumentTemplate {
+    public class AgendaDocumentTemplate : AmModelBase {
+        public override string TableName {
+            get { return "amdocgentemplate"; }
+        }
+
     }
 }

@@ -1,7 +1,11 @@
 using System;
 
 namespace Meldanix.Applications.AgendaMinutes.Common.Model {
-    public class AgendaItem {
+    public class AgendaItem : AmModelBase {
+        public override string TableName {
+            get { return "amagendaitem"; }
+        }
+
         public AgendaItem(object arg1) { }
         public string Title { get; set; }
         public bool IsClosedSession { get; set; }
@@ -12,7 +16,6 @@ namespace Meldanix.Applications.AgendaMinutes.Common.Model {
         public long AgendaItemTypeNum { get; set; }
         public int MeetingTypeMeetingCount { get; set; }
         public object AgendaTextList { get; set; }
-        public long Id { get; set; }
         public object SupportingDocumentList { get; set; }
         public object Motions { get; set; }
         public object Minutes { get; set; }

@@ -1,6 +1,10 @@
 using System;
 
 namespace Meldanix.Applications.AgendaMinutes.Common.Model {
-    public class AgendaItemAttachment {
+    public class AgendaItemAttachment : AmModelBase {
+        public override string TableName {
+            get { return "amagendaitemact"; }
+        }
+
     }
 }

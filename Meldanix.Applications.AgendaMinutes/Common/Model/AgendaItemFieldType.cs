@@ -1,8 +1,10 @@
 using System;
 
 namespace Meldanix.Applications.AgendaMinutes.Common.Model {
-    public class AgendaItemFieldType {
-        public long Id { get; set; }
+    public class AgendaItemFieldType : AmModelBase {
+        public override string TableName {
+            get { return "amaitypextexttype"; }
+        }
         public bool FieldType { get; set; }
     }
 }

@@ -1,6 +1,10 @@
 using System;
 
 namespace Meldanix.Applications.AgendaMinutes.Common.Model {
-    public class AgendaItemHistoryTracking {
+    public class AgendaItemHistoryTracking : AmModelBase {
+        public override string TableName {
+            get { return "amaihistory"; }
+        }
+
     }
 }

@@ -1,6 +1,10 @@
 using System;
 
 namespace Meldanix.Applications.AgendaMinutes.Common.Model {
-    public class AgendaOutline {
+    public class AgendaOutline : AmModelBase {
+        public override string TableName {
+            get { return "amagendaoutline"; }
+        }
+
     }
 }

@@ -1,10 +1,13 @@
 using System;
 
 namespace Meldanix.Applications.AgendaMinutes.Common.Model {
-    public class AgendaOutlineSection {
+    public class AgendaOutlineSection : AmModelBase {
+        public override string TableName {
+            get { return "amagendasection"; }
+        }
+
         public bool IsClosedSession { get; set; }
         public bool IsParentHideIfEmpty { get; set; }
-        public long Id { get; set; }
         public object Sections { get; set; }
         public bool IsHideIfEmpty { get; set; }
         public object SectionTextList { get; set; }

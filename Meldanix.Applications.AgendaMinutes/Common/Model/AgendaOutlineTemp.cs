@@ -1,6 +1,10 @@
 using System;
 
 namespace Meldanix.Applications.AgendaMinutes.Common.Model {
-    public class AgendaOutlineTemp {
+    public class AgendaOutlineTemp : AmModelBase {
+        public override string TableName {
+            get { return "amagendaouttemp"; }
+        }
+
     }
 }

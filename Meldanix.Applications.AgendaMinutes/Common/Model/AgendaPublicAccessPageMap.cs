@@ -1,6 +1,10 @@
 using System;
 
 namespace Meldanix.Applications.AgendaMinutes.Common.Model {
-    public class AgendaPublicAccessPageMap {
+    public class AgendaPublicAccessPageMap : AmModelBase {
+        public override string TableName {
+            get { return "amwpagemap"; }
+        }
+
     }
 }

@@ -1,6 +1,10 @@
 using System;
 
 namespace Meldanix.Applications.AgendaMinutes.Common.Model {
-    public class AgendaText {
+    public class AgendaText : AmModelBase {
+        public override string TableName {
+            get { return "amagendatext"; }
+        }
+
     }
 }

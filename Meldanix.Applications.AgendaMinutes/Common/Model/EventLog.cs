@@ -1,6 +1,10 @@
 using System;
 
 namespace Meldanix.Applications.AgendaMinutes.Common.Model {
-    public class EventLog {
+    public class EventLog : AmModelBase {
+        public override string TableName {
+            get { return "ameventlog"; }
+        }
+
     }
 }

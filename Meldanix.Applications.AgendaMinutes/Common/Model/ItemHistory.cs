@@ -1,6 +1,10 @@
 using System;
 
 namespace Meldanix.Applications.AgendaMinutes.Common.Model {
-    public class ItemHistory {
+    public class ItemHistory : AmModelBase {
+        public override string TableName {
+            get { return "amitemhistory"; }
+        }
+
     }
 }

@@ -1,6 +1,10 @@
 using System;
 
 namespace Meldanix.Applications.AgendaMinutes.Common.Model {
-    public class LinkMeetingBodyToMember {
+    public class LinkMeetingBodyToMember : AmModelBase {
+        public override string TableName {
+            get { return "amorganxmember"; }
+        }
+
     }
 }

@@ -1,13 +1,16 @@
 using System;
 
 namespace Meldanix.Applications.AgendaMinutes.Common.Model {
-    public class Meeting {
+    public class Meeting : AmModelBase {
+        public override string TableName {
+            get { return "ammeeting"; }
+        }
+
         public string Name { get; set; }
         public object Location { get; set; }
         public object Organizer { get; set; }
         public long MeetingTypeId { get; set; }
         public DateTime Time { get; set; }
-        public long Id { get; set; }
         public long NextMeetingTypeId { get; set; }
         public long SeriesId { get; set; }
     }

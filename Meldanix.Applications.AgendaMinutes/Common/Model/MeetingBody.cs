@@ -1,6 +1,10 @@
 using System;
 
 namespace Meldanix.Applications.AgendaMinutes.Common.Model {
-    public class MeetingBody {
+    public class MeetingBody : AmModelBase {
+        public override string TableName {
+            get { return "amorganization"; }
+        }
+
     }
 }

@@ -1,6 +1,10 @@
 using System;
 
 namespace Meldanix.Applications.AgendaMinutes.Common.Model {
-    public class MeetingBodyMember {
+    public class MeetingBodyMember : AmModelBase {
+        public override string TableName {
+            get { return "amcontactinfo"; }
+        }
+
     }
 }

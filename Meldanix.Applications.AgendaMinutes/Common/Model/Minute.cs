@@ -1,6 +1,10 @@
 using System;
 
 namespace Meldanix.Applications.AgendaMinutes.Common.Model {
-    public class Minute {
+    public class Minute : AmModelBase {
+        public override string TableName {
+            get { return "amaieventorder"; }
+        }
+
     }
 }

@@ -1,7 +1,11 @@
 using System;
 
 namespace Meldanix.Applications.AgendaMinutes.Common.Model {
-    public class Motion {
+    public class Motion : AmModelBase {
+        public override string TableName {
+            get { return "ammotion"; }
+        }
+
         public string Text { get; set; }
         public DateTime EventTime { get; set; }
         public long TypeID { get; set; }
@@ -11,7 +15,6 @@ namespace Meldanix.Applications.AgendaMinutes.Common.Model {
         public long ResultTypeID { get; set; }
         public bool IsDeleted { get; set; }
         public long ID { get; set; }
-        public bool IsNew { get; set; }
         public bool IsAltered { get; set; }
         public void Clean() { throw new NotImplementedException(); }
         public object MotionVote { get; set; }

@@ -1,6 +1,10 @@
 using System;
 
 namespace Meldanix.Applications.AgendaMinutes.Common.Model {
-    public class NumberTypeItem {
+    public class NumberTypeItem : AmModelBase {
+        public override string TableName {
+            get { return "amnumbertypeitem"; }
+        }
+
     }
 }

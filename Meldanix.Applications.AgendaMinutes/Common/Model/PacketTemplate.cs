@@ -1,6 +1,10 @@
 using System;
 
 namespace Meldanix.Applications.AgendaMinutes.Common.Model {
-    public class PacketTemplate {
+    public class PacketTemplate : AmModelBase {
+        public override string TableName {
+            get { return "ampackettemplate"; }
+        }
+
     }
 }

@@ -1,6 +1,10 @@
 using System;
 
 namespace Meldanix.Applications.AgendaMinutes.Common.Model {
-    public class RollCall {
+    public class RollCall : AmModelBase {
+        public override string TableName {
+            get { return "amrollcall"; }
+        }
+
     }
 }

@@ -1,6 +1,10 @@
 using System;
 
 namespace Meldanix.Applications.AgendaMinutes.Common.Model {
-    public class SectionText {
+    public class SectionText : AmModelBase {
+        public override string TableName {
+            get { return "amsectiontext"; }
+        }
+
     }
 }

@@ -1,7 +1,11 @@
 using System;
 
 namespace Meldanix.Applications.AgendaMinutes.Common.Model {
-    public class SupportingDocumentType {
+    public class SupportingDocumentType : AmModelBase {
+        public override string TableName {
+            get { return "amsupportdoctype"; }
+        }
+
         public int DocumentId { get; set; }
         public object StyleSheet { get; set; }
         public object DocumentType { get; set; }

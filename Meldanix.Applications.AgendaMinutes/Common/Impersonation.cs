@@ -1,5 +1,0 @@
-namespace Meldanix.Applications.AgendaMinutes.Common {
-    public enum Impersonation {
-        WindowsIdentityImpersonationHelper = 0,
-    }
-}

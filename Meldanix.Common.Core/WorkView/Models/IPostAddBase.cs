@@ -1,7 +1,0 @@
-using System;
-
-namespace Meldanix.Common.Core.WorkView.Models {
-    public interface IPostAddBase<T> {
-        object CreateSerializer();
-    }
-}
