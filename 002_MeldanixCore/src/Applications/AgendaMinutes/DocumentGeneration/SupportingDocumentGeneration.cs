@@ -7,6 +7,8 @@ using System.Text.RegularExpressions;
 using System.Threading;
 using Meldanix.Applications.AgendaMinutes.Common;
 using Meldanix.Applications.AgendaMinutes.Common.Model;
+using AgendaItem = Meldanix.Core.Applications.AgendaMinutes.Data.AgendaItem;
+using Meeting = Meldanix.Core.Applications.AgendaMinutes.Data.Meeting;
 using Meldanix.Common.Core.AgendaMinutes.UnityForms;
 using Meldanix.Common.Forms;
 using Meldanix.Core.Applications.AgendaMinutes.Data;
@@ -16,8 +18,6 @@ using Meldanix.Logging;
 using static Meldanix.Core.Applications.AgendaMinutes.DocumentGeneration.TemplateTables;
 using DataAccess = Meldanix.Core.Applications.AgendaMinutes.Data.DataAccess;
 using Meldanix.Logging.Abstractions;
-using AgendaItem = Meldanix.Core.Applications.AgendaMinutes.Data.AgendaItem;
-using Meeting = Meldanix.Core.Applications.AgendaMinutes.Data.Meeting;
 
 namespace Meldanix.Core.Applications.AgendaMinutes.DocumentGeneration {
   public class SupportingDocumentGeneration {
