@@ -1,29 +1,56 @@
 using System;
+using System.Collections.Generic;
+using Meldanix.Common.Core.ReportServices.Flags;
+using Meldanix.ReportingDashboards.Shared.Enumerations;
+using Meldanix.ReportingDashboards.Shared.Structs;
 
 namespace Meldanix.Common.Core.ReportServices {
+    /// <summary>
+    /// Describes one input a query engine asks for: the column it filters, the kind of value, how the
+    /// user may enter it (domain of values, multiple selections or instances, operators) and the
+    /// texts shown with it.
+    /// </summary>
     public class InputDefinition {
-        public InputDefinition(object arg1, object arg2) { }
-        public object DataType { get; set; }
-        public long ID { get; set; }
+        public InputDefinition(string id, InputDataType dataType) {
+            ID = id;
+            DataType = dataType;
+            LogicalOperatorSet = LogicalOperatorFlags.All;
+            ValuesDomain = new List<LabeledValue>();
+            ReverseAutoFillSources = new List<string>();
+        }
+
+        /// <summary>Returns the ID when it can name an input; an empty ID is refused.</summary>
+        public static string GuardValidateID(string id) {
+            if (string.IsNullOrWhiteSpace(id)) throw new ArgumentException("An input ID must not be empty.", nameof(id));
+            return id;
+        }
+
+        /// <summary>The column (or keyword) the input filters; inputs are looked up by it.</summary>
+        public string ID { get; }
+
+        public InputDataType DataType { get; set; }
         public string Caption { get; set; }
         public string HelpText { get; set; }
-        public void Add(object arg1) { throw new NotImplementedException(); }
-        public object ReverseAutoFillSources { get; set; }
-        public object ValuesDomain { get; set; }
-        public object LogicalOperatorSet { get; set; }
-        public object PromptForValuesDomain { get; set; }
+
+        /// <summary>The values offered to the user.</summary>
+        public IEnumerable<LabeledValue> ValuesDomain { get; set; }
+
+        /// <summary>True when the values domain is to be asked for when the user picks a value.</summary>
+        public bool PromptForValuesDomain { get; set; }
+
+        /// <summary>The IDs of the inputs whose values fill this input's values domain.</summary>
+        public IEnumerable<string> ReverseAutoFillSources { get; set; }
+
+        public LogicalOperatorFlags LogicalOperatorSet { get; set; }
         public bool AllowMultipleSelections { get; set; }
         public bool EnableMultipleInstances { get; set; }
-        public object DefaultValue { get; set; }
         public bool AllowMultipleInstanceBinaryOp { get; set; }
         public bool AllowSelectibleLogicalOperator { get; set; }
-        public object CaseSensitive { get; set; }
-        public bool InputRequired { get; set; }
         public bool RestrictUserInputToDomain { get; set; }
-        public object MaxLength { get; set; }
-        public object Item1 { get; set; }
-        public object Item2 { get; set; }
-        public static object GuardValidateID(object arg1) { throw new NotImplementedException(); }
+        public bool InputRequired { get; set; }
+        public bool CaseSensitive { get; set; }
+        public int MaxLength { get; set; }
+        public object DefaultValue { get; set; }
         public long CurrencyFormatID { get; set; }
         public int DisplayOrder { get; set; }
         public bool IsDisabled { get; set; }

@@ -1,15 +1,38 @@
 using System;
+using System.Diagnostics;
+using System.Globalization;
+using System.Linq;
+using System.Text.RegularExpressions;
 
 namespace Meldanix.Common.Core.WorkView {
     public class WorkViewUtilities {
-        public static object ConvertDottedStringToInt64Array(object arg1) { throw new NotImplementedException(); }
+        private static readonly Regex PlainIdentifier = new Regex("^[A-Za-z_][A-Za-z0-9_]*$", RegexOptions.Compiled);
+
+        /// <summary>Splits a dotted address such as "12.34.56" into its IDs; empty parts are skipped.</summary>
+        public static long[] ConvertDottedStringToInt64Array(string dottedString) {
+            if (string.IsNullOrEmpty(dottedString)) return new long[0];
+            return dottedString.Split(new[] { '.' }, StringSplitOptions.RemoveEmptyEntries)
+                .Select(part => long.Parse(part.Trim(), CultureInfo.InvariantCulture)).ToArray();
+        }
         public static object CreateUniversalDocumentId(object arg1, object arg2) { throw new NotImplementedException(); }
         public static object HasRightsToDirectoryEx(object arg1) { throw new NotImplementedException(); }
         public static object GetWorkViewDatabaseProvider(object arg1) { throw new NotImplementedException(); }
-        public static object EscapeDBNamePartsIfNecessary(object arg1) { throw new NotImplementedException(); }
+        /// <summary>Quotes the name's parts only when one of them is not a plain identifier.</summary>
+        public static string EscapeDBNamePartsIfNecessary(string name) {
+            return DBIdentifierShouldBeEscaped(name) ? EscapeDBNameParts(name) : name;
+        }
         public static object GetTextAlignValue(object arg1) { throw new NotImplementedException(); }
         public static object GetHtmlVAlignValue(object arg1) { throw new NotImplementedException(); }
-        public static object EnsureStringIsPresent(object arg1, object arg2, string arg3) { throw new NotImplementedException(); }
+        /// <summary>
+        /// Returns the separated list with the value in it: the list as it is when it already holds the
+        /// value, else the list with the value appended after the separator.
+        /// </summary>
+        public static string EnsureStringIsPresent(string value, string list, string separator) {
+            if (string.IsNullOrEmpty(value)) return list;
+            if (string.IsNullOrEmpty(list)) return value;
+            string[] parts = list.Split(new[] { separator }, StringSplitOptions.RemoveEmptyEntries);
+            return parts.Contains(value) ? list : list + separator + value;
+        }
         public static object ConvertLegacyDateFormat(object arg1, object arg2) { throw new NotImplementedException(); }
         public static object TestAndReportIfIllegalSQLCharacters(object arg1, object arg2) { throw new NotImplementedException(); }
         public static object GetBorderStyleValue(object arg1) { throw new NotImplementedException(); }
@@ -17,24 +40,49 @@ namespace Meldanix.Common.Core.WorkView {
         public static object StringOperatorToWvOperator(object arg1) { throw new NotImplementedException(); }
         public static object StringConnectorToWvConnector(object arg1) { throw new NotImplementedException(); }
         public static object StringGroupingToWvGrouping(object arg1) { throw new NotImplementedException(); }
-        public static object IgnoreException() { throw new NotImplementedException(); }
+        /// <summary>Marks a catch block whose exception is deliberately ignored.</summary>
+        public static void IgnoreException() {
+        }
         public static object IsValidTextForWorkviewObjectName(object arg1) { throw new NotImplementedException(); }
         public static object GetMaxPrecisionForType(object arg1) { throw new NotImplementedException(); }
         public static object GetMinPrecisionForType(object arg1) { throw new NotImplementedException(); }
         public static object OperatorToString(object arg1) { throw new NotImplementedException(); }
-        public static object LogAndIgnoreException(object arg1) { throw new NotImplementedException(); }
+        /// <summary>Writes the exception to the trace and goes on.</summary>
+        public static void LogAndIgnoreException(Exception exception) {
+            if (exception != null) Trace.TraceWarning(exception.ToString());
+        }
         public static object GetColumnName(object arg1) { throw new NotImplementedException(); }
-        public static object DBIdentifierShouldBeEscaped(object arg1) { throw new NotImplementedException(); }
-        public static object EscapeDBNameParts(object arg1) { throw new NotImplementedException(); }
+        /// <summary>True when a (possibly dotted) database name has a part that is not a plain identifier.</summary>
+        public static bool DBIdentifierShouldBeEscaped(string identifier) {
+            if (string.IsNullOrEmpty(identifier)) return false;
+            return identifier.Split('.').Any(part => !PlainIdentifier.IsMatch(part));
+        }
+        /// <summary>Quotes each part of a dotted database name, doubling any quote inside a part.</summary>
+        public static string EscapeDBNameParts(string name) {
+            if (string.IsNullOrEmpty(name)) return name;
+            return string.Join(".", name.Split('.').Select(part =>
+                part.Length > 1 && part.StartsWith("\"") && part.EndsWith("\"") ? part : "\"" + part.Replace("\"", "\"\"") + "\""));
+        }
         public static object GetDefaultColumnWidth(object arg1, object arg2, object arg3) { throw new NotImplementedException(); }
         public static object RemoveSpecialCharacters(object arg1) { throw new NotImplementedException(); }
         public static object GetDescriptionTypeFromComponentProperty(object arg1) { throw new NotImplementedException(); }
-        public static object AppendStringIfValueIsLong(object arg1, string arg2) { throw new NotImplementedException(); }
+        /// <summary>Appends the suffix (a unit such as "px") when the value is a whole number.</summary>
+        public static string AppendStringIfValueIsLong(object value, string suffix) {
+            string text = Convert.ToString(value, CultureInfo.InvariantCulture);
+            return long.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out _) ? text + suffix : text;
+        }
         public static object GetPropertyNameForStyleName(object arg1) { throw new NotImplementedException(); }
         public static object GetLayoutTypeForExecutionContext(object arg1) { throw new NotImplementedException(); }
         public static object WVDataTypeToKeywordDataType(object arg1) { throw new NotImplementedException(); }
         public static object GetObjectTypeForRepoItemType(object arg1) { throw new NotImplementedException(); }
-        public static object GetSanitizedExcelValue(object arg1) { throw new NotImplementedException(); }
+        /// <summary>
+        /// Keeps a text cell from being read as a formula by Excel: a value starting with =, +, - or @
+        /// gets a leading apostrophe. Item1 tells whether the value was changed, Item2 is the value.
+        /// </summary>
+        public static Tuple<bool, string> GetSanitizedExcelValue(string value) {
+            if (!string.IsNullOrEmpty(value) && "=+-@".IndexOf(value[0]) >= 0) return Tuple.Create(true, "'" + value);
+            return Tuple.Create(false, value);
+        }
         public static object GetExecutionContextForLayoutType(object arg1) { throw new NotImplementedException(); }
         public static object GetRepoItemTypeForObjectType(object arg1) { throw new NotImplementedException(); }
         public static object GetBorderCollapseValue(object arg1) { throw new NotImplementedException(); }

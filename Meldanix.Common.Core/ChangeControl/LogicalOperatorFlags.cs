@@ -1,8 +1,0 @@
-using System;
-
-namespace Meldanix.Common.Core.ChangeControl {
-    [Flags]
-    public enum LogicalOperatorFlags {
-        All = 0x1,
-    }
-}

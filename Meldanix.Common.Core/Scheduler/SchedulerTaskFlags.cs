@@ -1,8 +1,0 @@
-using System;
-
-namespace Meldanix.Common.Core.Scheduler {
-    [Flags]
-    public enum SchedulerTaskFlags {
-        LogFailures = 0x1,
-    }
-}
