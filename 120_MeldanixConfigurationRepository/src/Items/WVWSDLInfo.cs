@@ -13,6 +13,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Threading.Tasks;
 using System.Xml;
+using static Meldanix.Common.Core.WorkView.XmlMappingUtility;
 
 namespace Meldanix.Configuration.Repository.Items
 {

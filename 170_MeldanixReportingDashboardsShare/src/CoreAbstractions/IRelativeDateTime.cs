@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace Meldanix.ReportingDashboards.Shared.CoreAbstractions {
     public interface IRelativeDateTime {
-        RelativeDateTimeRange RelativeRangeType { get; set; }
+        RelativeDateTimeRange RelativeRangeType { get; }
         IEnumerable<long> GetParameters();
         string GetDatesLocalizedString();
     }

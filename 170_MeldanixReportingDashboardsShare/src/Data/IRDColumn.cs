@@ -1,20 +1,19 @@
 using System;
-using Meldanix.ReportingDashboards.Shared.Core.Data;
+using System.ComponentModel;
+using Meldanix.Common;
+using Meldanix.ReportingDashboards.Shared.CoreAbstractions;
 using Meldanix.ReportingDashboards.Shared.Enumerations;
+using Meldanix.ReportingDashboards.Shared.Services;
+using Meldanix.ReportingDashboards.Shared.Services.Data;
+
+using Meldanix.ReportingDashboards.Shared.Core.Data;
 
 namespace Meldanix.ReportingDashboards.Shared.Data {
     public interface IRDColumn {
-        string Name { get; set; }
-        Type PropertyType { get; set; }
-        RDColumnSerializationOptions ColumnSerialization { get; set; }
-        object FieldSource { get; set; }
-        bool AddToXmlConfigOnInitNew { get; set; }
-        bool IsLicensed(object arg1);
-        long ColumnID { get; set; }
-        string DisplayName { get; set; }
-        object InputDataType { get; set; }
-        ReportDataTypeCode ReportDataTypeCode { get; set; }
-        object Length { get; set; }
+        Type PropertyType { get; }
+        RDColumnSerializationOptions ColumnSerialization { get; }
+        string DisplayName { get; }
+        ReportDataTypeCode ReportDataTypeCode { get; }
         RDColumn CloneWithOnlyDisplayName();
     }
 }

@@ -1,10 +1,14 @@
-using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Xml;
 
 namespace Meldanix.ReportingDashboards.Shared.Data {
-    public interface IRDColumnCollection {
+    /// <summary>The ordered columns of report data, found by position or by name.</summary>
+    public interface IRDColumnCollection : IList<IRDColumn> {
+        IRDColumn this[string columnName] { get; }
         IRDColumn Find(string columnName);
         bool Contains(string columnName);
-        object GetPropertyDescriptors();
-        object Cast();
+        PropertyDescriptorCollection GetPropertyDescriptors();
+        void WriteXml(XmlWriter writer);
     }
 }

@@ -1,8 +1,18 @@
 using System;
+using FenteLor;
+using Meldanix.Common;
+using Meldanix.Common.Core;
+using Meldanix.Common.Core.ReportServices;
+using Meldanix.Common.Core.ReportServices.Flags;
+using Meldanix.Core.ReportServices.QueryEngines;
+using Meldanix.Data;
+using Meldanix.Public;
+using Meldanix.ReportingDashboards;
+using Meldanix.ReportingDashboards.Enumerations;
+using Meldanix.ReportingDashboards.Shared.Enumerations;
 
 namespace Meldanix.ReportingDashboards.Shared.Interfaces {
     public interface IDataProviderDisplayColumn {
-        string ColumnID { get; set; }
-        object DisplayName { get; set; }
+        String DisplayName { get; set; }
     }
 }

@@ -1,11 +1,17 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Xml;
+using Meldanix.Common;
 using Meldanix.ReportingDashboards.Shared.ConfigurationPropertyBag;
+using Meldanix.ReportingDashboards.Shared.Core.ConfigurationPropertyBag;
+using Meldanix.Types;
 
 namespace Meldanix.ReportingDashboards.Shared.Services {
     public interface IConfigurationPropertyBagService {
-        bool Get(object arg1, object arg2);
-        ConfigurationPropertyTypeCode GetConfigurationPropertyTypeCode(Type type);
-        object GetList(object arg1, object arg2);
-        void SetList(object arg1, object arg2, object arg3);
+        T Get<T>(IConfigurationPropertyBag propBag, string key) where T : IConvertible;
+        IEnumerable<T> GetList<T>(IConfigurationPropertyBag propBag, string key) where T : IConvertible;
+        void SetList<T>(IConfigurationPropertyBag propBag, string key, IEnumerable<T> list) where T : IConvertible;
     }
 }

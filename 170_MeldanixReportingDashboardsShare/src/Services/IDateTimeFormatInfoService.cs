@@ -1,8 +1,9 @@
 using System;
+using System.Globalization;
 
 namespace Meldanix.ReportingDashboards.Shared.Services {
     public interface IDateTimeFormatInfoService {
-        object FirstDayOfWeek { get; set; }
-        string DayOfWeekName(object dayOfWeek);
+        DayOfWeek FirstDayOfWeek { get; }
+        string DayOfWeekName(DayOfWeek dayOfWeek);
     }
 }

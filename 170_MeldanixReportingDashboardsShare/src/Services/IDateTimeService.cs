@@ -2,7 +2,7 @@ using System;
 
 namespace Meldanix.ReportingDashboards.Shared.Services {
     public interface IDateTimeService {
-        DateTime Today { get; set; }
-        DateTime Now { get; set; }
+        DateTime Today { get; }
+        DateTime Now { get; }
     }
 }

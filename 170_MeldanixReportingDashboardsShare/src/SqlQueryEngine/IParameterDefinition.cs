@@ -1,6 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Xml;
+using Meldanix.ReportingDashboards.Shared.Core;
 using Meldanix.ReportingDashboards.Shared.Enumerations;
+using Meldanix.ReportingDashboards.Shared.Structs;
 
 namespace Meldanix.ReportingDashboards.Shared.SqlQueryEngine {
     public interface IParameterDefinition {
@@ -8,7 +12,7 @@ namespace Meldanix.ReportingDashboards.Shared.SqlQueryEngine {
         string SelectListName { get; set; }
         long SelectListID { get; set; }
         InputDataType DataType { get; set; }
-        string Symbol { get; set; }
+        string Symbol { get; }
         bool PromptForValuesDomain { get; set; }
         bool AllowRuntimeOperator { get; set; }
         string Caption { get; set; }
@@ -17,7 +21,6 @@ namespace Meldanix.ReportingDashboards.Shared.SqlQueryEngine {
         int DisplayOrder { get; set; }
         bool RestrictUserInputToSelectList { get; set; }
         bool AllowLikeOperator { get; set; }
-        object _xmlElem { get; set; }
-        IEnumerable<TextMatchInfo> MatchIndices { get; set; }
+        IEnumerable<TextMatchInfo> MatchIndices { get; }
     }
 }

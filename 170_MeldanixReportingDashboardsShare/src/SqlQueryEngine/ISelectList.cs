@@ -1,6 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Text.RegularExpressions;
 using System.Xml;
+using Meldanix.ReportingDashboards.Shared;
+using Meldanix.ReportingDashboards.Shared.Core;
+using Meldanix.ReportingDashboards.Shared.Core.SqlQueryEngine;
+using Meldanix.ReportingDashboards.Shared.Enumerations;
 
 namespace Meldanix.ReportingDashboards.Shared.SqlQueryEngine {
     public interface ISelectList {
@@ -8,11 +14,11 @@ namespace Meldanix.ReportingDashboards.Shared.SqlQueryEngine {
         string SelectSql { get; set; }
         string Name { get; set; }
         bool IsGlobalList { get; set; }
-        object Source { get; set; }
-        IEnumerable<ISelectListItem> Items { get; set; }
-        IEnumerable<string> ReverseAutoFillSources { get; set; }
+        SelectListSource Source { get; set; }
+        IEnumerable<ISelectListItem> Items { get; }
+        IEnumerable<string> ReverseAutoFillSources { get; }
         long ID { get; set; }
         long Flags { get; set; }
-        XmlElement XmlElem { get; set; }
+        XmlElement XmlElem { get; }
     }
 }

@@ -25,6 +25,7 @@ using Meldanix.ReportingDashboards.Configuration;
 using Meldanix.ReportingDashboards.QueryEngines;
 using Meldanix.ReportingDashboards.Shared.Enumerations;
 using QueryColumn = Meldanix.ReportingDashboards.QueryEngines.QueryColumn;
+using static Meldanix.Common.Core.ReportServices.Utilities;
 
 namespace Meldanix.Core.ReportServices.QueryEngines.Internal
 {

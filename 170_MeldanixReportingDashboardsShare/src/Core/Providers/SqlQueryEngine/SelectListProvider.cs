@@ -5,7 +5,6 @@ namespace Meldanix.ReportingDashboards.Shared.Core.Providers.SqlQueryEngine
     using System.Xml;
 
     using Enumerations;
-    using Globals;
 
     using ReportingDashboards.Shared.Providers.SqlQueryEngine;
     using Meldanix.ReportingDashboards.Shared.SqlQueryEngine;

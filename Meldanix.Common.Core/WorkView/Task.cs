@@ -1,6 +1,0 @@
-using System;
-
-namespace Meldanix.Common.Core.WorkView {
-    public class Task<T> {
-    }
-}
