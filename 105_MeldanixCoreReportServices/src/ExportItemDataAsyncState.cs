@@ -1,6 +1,5 @@
 using Meldanix.Common;
 using Meldanix.Common.Core.ReportServices;
-using Meldanix.Common.TempFileStorage;
 using Meldanix.Core.ReportServices.Exceptions;
 using Meldanix.ReportingDashboards;
 using Meldanix.ReportingDashboards.CoreAbstractions.Meldanix.Core;

@@ -26,6 +26,7 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using LogLevel = Microsoft.Extensions.Logging.LogLevel;
+using Meldanix.Common.Core.Workflow;
 
 namespace Meldanix.Core.Scheduler
 {

@@ -1,16 +1,11 @@
 using Meldanix.Common.Core.Configuration;
-using Meldanix.Common.Core.Documents;
 using Meldanix.Common.Core.HelpCenter;
 using Meldanix.Common.Core.Reporting;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Repository.ConfigReport;
 using Meldanix.Common.Core.Repository.Services;
-using Meldanix.Common.Core.Repository.SmartRender;
 using Meldanix.Common.Core.Workflow;
-using Meldanix.Common.Core.Workflow.SmartRender;
 using Meldanix.Common.Core.Workflow.Tasks;
-using Meldanix.Common.Core.Workflow.Tasks.GroupBy;
-using Meldanix.Common.Core.Workflow.Versioning;
 using Meldanix.Configuration.Repository;
 using Meldanix.Configuration.Repository.ConfigReport;
 using Meldanix.Core.Workflow.Rendering;

@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Workflow;
-using Meldanix.Common.Core.Workflow.Services;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Configuration;
-using Meldanix.Configuration.Repository.Utilities;
 using Meldanix.Core.Common.Handlers.V2;
 using Meldanix.Core.Workflow.Tasks.Attributes;
 using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
