@@ -6,7 +6,10 @@ namespace Meldanix.Applications.Minutes.Common {
         public long OutlineID { get; set; }
         public long ParentSectionID { get; set; }
         public long SectionID { get; set; }
-        public void Clean() { throw new NotImplementedException(); }
+        /// <summary>Marks the object as saved: not altered since.</summary>
+        public void Clean() {
+            IsAltered = false;
+        }
         public bool HasField() { throw new NotImplementedException(); }
         public object Fields { get; set; }
         public long ID { get; set; }
@@ -43,7 +46,11 @@ namespace Meldanix.Applications.Minutes.Common {
         public long TargetMeetingID { get; set; }
         public long UserGroupID { get; set; }
         public long CopySourceId { get; set; }
-        public void SetId(object arg1) { throw new NotImplementedException(); }
+        /// <summary>Gives the object the ID of its stored row; it is no longer new.</summary>
+        public void SetId(long id) {
+            ID = id;
+            IsNew = false;
+        }
         public bool HasPublicSpeakers { get; set; }
         public PublicItemSpeakers PublicSpeakers { get; set; }
         public bool HasRollCall() { throw new NotImplementedException(); }

@@ -6,7 +6,10 @@ namespace Meldanix.Applications.Minutes.Common {
         public long ID { get; set; }
         public bool IsNew { get; set; }
         public bool IsAltered { get; set; }
-        public void Clean() { throw new NotImplementedException(); }
+        /// <summary>Marks the object as saved: not altered since.</summary>
+        public void Clean() {
+            IsAltered = false;
+        }
         public long ConstituentId { get; set; }
         public DateTime RemainingTime { get; set; }
         public DateTime ElapsedTime { get; set; }
@@ -18,7 +21,11 @@ namespace Meldanix.Applications.Minutes.Common {
         public long MemberID { get; set; }
         public object Flags { get; set; }
         public object Sequence { get; set; }
-        public void SetId(object arg1) { throw new NotImplementedException(); }
+        /// <summary>Gives the object the ID of its stored row; it is no longer new.</summary>
+        public void SetId(long id) {
+            ID = id;
+            IsNew = false;
+        }
         public long ParentID { get; set; }
     }
 }

@@ -13,12 +13,19 @@ namespace Meldanix.Applications.Minutes.Common {
         public long ID { get; set; }
         public bool IsNew { get; set; }
         public bool IsAltered { get; set; }
-        public void Clean() { throw new NotImplementedException(); }
+        /// <summary>Marks the object as saved: not altered since.</summary>
+        public void Clean() {
+            IsAltered = false;
+        }
         public object MotionVote { get; set; }
         public long EventOrder { get; set; }
         public object IsActivated() { throw new NotImplementedException(); }
         public long MotionSeriesID { get; set; }
-        public void SetId(object arg1) { throw new NotImplementedException(); }
+        /// <summary>Gives the object the ID of its stored row; it is no longer new.</summary>
+        public void SetId(long id) {
+            ID = id;
+            IsNew = false;
+        }
         public long ParentID { get; set; }
     }
 }

@@ -10,7 +10,10 @@ namespace Meldanix.Applications.Minutes.Common {
         public long MotionID { get; set; }
         public bool IsNew { get; set; }
         public bool IsAltered { get; set; }
-        public void Clean() { throw new NotImplementedException(); }
+        /// <summary>Marks the object as saved: not altered since.</summary>
+        public void Clean() {
+            IsAltered = false;
+        }
         public object Votes { get; set; }
         public object Sequence { get; set; }
         public long EventOrderID { get; set; }

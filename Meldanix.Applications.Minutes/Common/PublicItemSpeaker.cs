@@ -2,16 +2,28 @@ using System;
 
 namespace Meldanix.Applications.Minutes.Common {
     public class PublicItemSpeaker {
+        /// <summary>Where a public speaker stands on the item; stored as its integer value.</summary>
+        public enum PositionEnum {
+            None = 0,
+        }
+
         public long ConstituentId { get; set; }
-        public DateTime RemainingTime { get; set; }
-        public DateTime ElapsedTime { get; set; }
+        public TimeSpan RemainingTime { get; set; }
+        public TimeSpan ElapsedTime { get; set; }
         public DateTime OriginalTime { get; set; }
         public DateTime EventTime { get; set; }
         public object DateCreated { get; set; }
         public object Notes { get; set; }
-        public object Position { get; set; }
-        public void SetId(object arg1) { throw new NotImplementedException(); }
-        public void Clean() { throw new NotImplementedException(); }
+        public PositionEnum Position { get; set; }
+        /// <summary>Gives the object the ID of its stored row; it is no longer new.</summary>
+        public void SetId(long id) {
+            ID = id;
+            IsNew = false;
+        }
+        /// <summary>Marks the object as saved: not altered since.</summary>
+        public void Clean() {
+            IsAltered = false;
+        }
         public bool IsDeleted { get; set; }
         public long ID { get; set; }
         public bool IsNew { get; set; }
@@ -19,6 +31,5 @@ namespace Meldanix.Applications.Minutes.Common {
         public long MemberID { get; set; }
         public object Flags { get; set; }
         public object Sequence { get; set; }
-        public static object PositionEnum { get; set; }
     }
 }

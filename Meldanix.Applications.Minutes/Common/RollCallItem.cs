@@ -4,7 +4,10 @@ namespace Meldanix.Applications.Minutes.Common {
     public class RollCallItem {
         public RollCallItem() { }
         public RollCallItem(bool arg1) { }
-        public void Clean() { throw new NotImplementedException(); }
+        /// <summary>Marks the object as saved: not altered since.</summary>
+        public void Clean() {
+            IsAltered = false;
+        }
         public long MemberID { get; set; }
         public long RoleID { get; set; }
         public object AttendanceType { get; set; }

@@ -1,7 +1,63 @@
-using System;
-
 namespace Meldanix.Common.Core.ReportServices {
-    public class CommandType {
-        public object GetCustomAttributes(object arg1, bool arg2) { throw new NotImplementedException(); }
+    /// <summary>
+    /// The report services configuration commands. Each command handler names its command with
+    /// CommandHandlerAttribute; members carry implicit values in declaration order.
+    /// </summary>
+    public enum CommandType {
+        AddDashboardDisplayAction,
+        AddDashboardToCategory,
+        AddDashboardToDataProvider,
+        AddReportDisplayAction,
+        AddReportToCategory,
+        AddUserToCategory,
+        AddUserToDashboard,
+        AddUserToDataProvider,
+        AddUserToReport,
+        CopyDataProvider,
+        CreateCategory,
+        CreateDashboard,
+        CreateDataProvider,
+        CreateExternalDatabaseConfigurations,
+        CreateGlobalSelectList,
+        CreateReport,
+        DeleteCategory,
+        DeleteDashboard,
+        DeleteDataProvider,
+        DeleteExternalDatabaseConfiguration,
+        DeleteGlobalSelectList,
+        DeleteReport,
+        GET_CONFIGURATION,
+        GET_DATA_PROVIDER_RESULTS_XML,
+        GET_INPUT_PARAMETERS_DEFINITION,
+        HandleConfigurationCommand,
+        PurgeDashboardHistory,
+        PurgeDataProviderHistory,
+        PurgeExecutionHistory,
+        PurgeReportHistory,
+        RemoveDashboardDisplayAction,
+        RemoveDashboardFromCategory,
+        RemoveDashboardFromDataProvider,
+        RemoveReportDisplayAction,
+        RemoveReportFromCategory,
+        RemoveUserFromCategory,
+        RemoveUserFromDashboard,
+        RemoveUserFromDataProvider,
+        RemoveUserFromReport,
+        ResolveValuesDomainCommand,
+        SaveConfigurationCommand,
+        SaveDashboardXML,
+        SetDataProviderForReport,
+        UpdateCategory,
+        UpdateDashboard,
+        UpdateDashboardDisplayAction,
+        UpdateDataProvider,
+        UpdateExternalDatabaseConfiguration,
+        UpdateGlobalSelectList,
+        UpdateReport,
+        UpdateReportDisplayAction,
+        UpdateUserForCategory,
+        UpdateUserForDashboard,
+        UpdateUserForDataProvider,
+        UpdateUserForReport,
     }
 }

@@ -6,6 +6,7 @@ namespace Meldanix.Applications.AgendaMinutes.Common.Model {
             get { return "amagendaitem"; }
         }
 
+        public AgendaItem() { }
         public AgendaItem(object arg1) { }
         public string Title { get; set; }
         public bool IsClosedSession { get; set; }

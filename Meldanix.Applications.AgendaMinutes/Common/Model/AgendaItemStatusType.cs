@@ -1,4 +1,7 @@
 namespace Meldanix.Applications.AgendaMinutes.Common.Model {
-    public enum AgendaItemStatusType {
+    public class AgendaItemStatusType : AmModelBase {
+        public override string TableName {
+            get { return "amaistatustype"; }
+        }
     }
 }

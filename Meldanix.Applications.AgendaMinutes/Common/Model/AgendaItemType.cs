@@ -1,4 +1,7 @@
 namespace Meldanix.Applications.AgendaMinutes.Common.Model {
-    public enum AgendaItemType {
+    public class AgendaItemType : AmModelBase {
+        public override string TableName {
+            get { return "amagendaitemtype"; }
+        }
     }
 }

@@ -1,4 +1,7 @@
 namespace Meldanix.Applications.AgendaMinutes.Common.Model {
-    public enum AttendanceType {
+    public class AttendanceType : AmModelBase {
+        public override string TableName {
+            get { return "amattendtype"; }
+        }
     }
 }

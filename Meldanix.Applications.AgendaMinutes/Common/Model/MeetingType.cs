@@ -1,4 +1,7 @@
 namespace Meldanix.Applications.AgendaMinutes.Common.Model {
-    public enum MeetingType {
+    public class MeetingType : AmModelBase {
+        public override string TableName {
+            get { return "ammeetingtype"; }
+        }
     }
 }

@@ -1,4 +1,7 @@
 namespace Meldanix.Applications.AgendaMinutes.Common.Model {
-    public enum MotionResultType {
+    public class MotionResultType : AmModelBase {
+        public override string TableName {
+            get { return "ammotionrslttype"; }
+        }
     }
 }

@@ -1,6 +1,7 @@
 namespace Meldanix.Applications.AgendaMinutes.Common.Model {
-    public enum TextOverlay {
-        TextOccurrence = 0,
-        TextAnchor = 1,
+    public class TextOverlay : AmModelBase {
+        public override string TableName {
+            get { return "amtextoverlay"; }
+        }
     }
 }

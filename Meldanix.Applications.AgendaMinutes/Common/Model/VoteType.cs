@@ -1,4 +1,7 @@
 namespace Meldanix.Applications.AgendaMinutes.Common.Model {
-    public enum VoteType {
+    public class VoteType : AmModelBase {
+        public override string TableName {
+            get { return "amvotetype"; }
+        }
     }
 }

@@ -1,6 +1,0 @@
-using System;
-
-namespace Meldanix.Common.Core.ReportServices {
-    public class ExecuteResultParams {
-    }
-}

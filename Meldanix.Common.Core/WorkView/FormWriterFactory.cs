@@ -1,5 +1,0 @@
-namespace Meldanix.Common.Core.WorkView {
-    public enum FormWriterFactory {
-        WriterMode = 0,
-    }
-}
