@@ -6,6 +6,7 @@ using Meldanix.Common.Core.Keywords;
 using Meldanix.Common.Core.Scheduler;
 using Meldanix.Common.Core.Scheduler.Enumerations;
 using Meldanix.Core.Scheduler.Interfaces;
+using Meldanix.Common.Core.Scheduler.ProgressInfo;
 using Meldanix.Core.AdvancedAdmin.Common;
 using Meldanix.Core.Scheduler.Audit;
 using Meldanix.Core.Scheduler.Data;

@@ -12,6 +12,7 @@ using Meldanix.Core.Scheduler.Meta;
 using Meldanix.Common.Core.Scheduler;
 using Meldanix.Common.Core.Scheduler.Enumerations;
 using Meldanix.Common.Core.Scheduler.Flags;
+using ProgressInfo = Meldanix.Common.Core.Scheduler.ProgressInfo;
 using System.Threading;
 
 namespace Meldanix.Core.Scheduler.Reports

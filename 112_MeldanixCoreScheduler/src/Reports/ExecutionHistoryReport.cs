@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using Meldanix.Common.Core.Scheduler;
 using Meldanix.Common.Core.Scheduler.Enumerations;
+using Meldanix.Common.Core.Scheduler.ProgressInfo;
 using Meldanix.Core.Scheduler.Data;
 using Meldanix.Core.Scheduler.Meta;
 using Meldanix.Localization;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Meldanix.Common.Core.Scheduler;
+using Meldanix.Common.Core.Scheduler.ProgressInfo;
 using Meldanix.Core.Scheduler;
 using Meldanix.Core.Scheduler.Data;
 using Meldanix.Localization;

@@ -6,6 +6,7 @@ using System.Text;
 
 using Meldanix.Common;
 using Meldanix.Common.Core.Scheduler;
+using Meldanix.Common.Core.Scheduler.ProgressInfo;
 
 namespace Meldanix.Core.Scheduler.Reports
 {

@@ -12,8 +12,6 @@ using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.MedicalRecords.DocumentAttachment;
 using Meldanix.Common.Core.Scheduler;
-using Meldanix.Common.Core.Scheduler.Healthcare;
-using Meldanix.Common.Core.Scheduler.Healthcare.Models;
 using Meldanix.Common.MedicalRecords;
 using Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.Data;
 using Meldanix.Core.Scheduler.Interfaces;

@@ -14,7 +14,6 @@ using System.Linq;
 
 using Meldanix.Common;
 using Meldanix.Common.Core.Scheduler;
-using Meldanix.Common.Core.Scheduler.Healthcare;
 using Meldanix.Common.MedicalRecords;
 using Meldanix.Core.License;
 using Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.Data;

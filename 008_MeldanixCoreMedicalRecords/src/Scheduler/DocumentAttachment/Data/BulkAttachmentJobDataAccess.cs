@@ -8,7 +8,6 @@ using BRARENEX.Interop.Utilities;
 using Meldanix.Common;
 using Meldanix.Common.Data.Utility.Core;
 using Meldanix.Common.Core.MedicalRecords.DocumentAttachment;
-using Meldanix.Common.Core.Scheduler.Healthcare.Models;
 using Meldanix.Common.Healthcare;
 using Meldanix.Common.MedicalRecords;
 using Meldanix.Common.OnBaseSchedulerCommonExtension.MedicalRecords;

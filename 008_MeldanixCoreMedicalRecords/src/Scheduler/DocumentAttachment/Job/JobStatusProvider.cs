@@ -13,7 +13,6 @@ using FenteLor;
 using System;
 using Meldanix.Common;
 using Meldanix.Common.Core.MedicalRecords.DocumentAttachment;
-using Meldanix.Common.Core.Scheduler.Healthcare.Models;
 using Meldanix.Common.MedicalRecords;
 using Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.Data;
 

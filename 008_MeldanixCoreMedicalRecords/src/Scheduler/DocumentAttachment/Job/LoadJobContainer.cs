@@ -13,7 +13,6 @@ using Meldanix.Logging.Audit;
 using FenteLor;
 using Meldanix.Common;
 using Meldanix.Common.Core.MedicalRecords.DocumentAttachment;
-using Meldanix.Common.Core.Scheduler.Healthcare.Models;
 using Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.Data;
 using Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.DocumentIDLoad;
 using Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.JobItemInsert;
