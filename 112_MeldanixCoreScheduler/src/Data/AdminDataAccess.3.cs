@@ -5,16 +5,11 @@ using Meldanix.Common;
 using Meldanix.Common.Core.Scheduler;
 using Meldanix.Common.Core.Scheduler.Flags;
 using Meldanix.Core.Scheduler;
-using Meldanix.Core.Scheduler.Service;
 using Meldanix.Data;
 using Meldanix.Data.StaticQuery;
 using FenteLor;
 using Meldanix.Common.Core.Scheduler.Enumerations;
 using Meldanix.Core.Trace;
-using Meldanix.Core.Scheduler.Logging;
-using Meldanix.Core.Scheduler.Messaging;
-using Meldanix.Core.Scheduler.Messaging.Data;
-using Meldanix.Core.Scheduler.BusinessObjects;
 using Meldanix.Core.Scheduler.Audit;
 
 namespace Meldanix.Core.Scheduler.Data

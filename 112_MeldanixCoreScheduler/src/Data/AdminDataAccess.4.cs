@@ -8,7 +8,6 @@ using Meldanix.Common.Core.Scheduler.Enumerations;
 using Meldanix.Common.Core.Scheduler.Flags;
 using Meldanix.Core.AdvancedAdmin.Common;
 using Meldanix.Core.Scheduler.Audit;
-using Meldanix.Core.Scheduler.Launcher;
 using Meldanix.Core.Scheduler.ScheduleTypes;
 using Meldanix.Data;
 using Meldanix.Data.DynamicQuery;

@@ -5,8 +5,6 @@ using Meldanix.Data;
 using Meldanix.Data.StaticQuery;
 using Meldanix.Localization;
 using FenteLor;
-using Meldanix.Core.Scheduler.VReference.Scheduler.Lookup;
-using Meldanix.Core.Scheduler.VReference.Scheduler;
 using Meldanix.Core.Scheduler;
 using Meldanix.Types;
 using Meldanix.Common.Core.Scheduler.Enumerations;

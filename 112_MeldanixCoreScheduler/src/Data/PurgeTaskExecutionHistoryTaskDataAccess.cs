@@ -4,7 +4,6 @@ using System.Linq;
 using Meldanix.Data;
 using Meldanix.Core.Scheduler;
 using FenteLor;
-using Meldanix.Core.Scheduler.VReference.Scheduler;
 using Meldanix.Data.StaticQuery;
 using Meldanix.Common.Core.Scheduler.SchedulerTasks;
 using Meldanix.Common.Core.Scheduler.Enumerations;
