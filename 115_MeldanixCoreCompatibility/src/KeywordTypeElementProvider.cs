@@ -1,6 +1,5 @@
 using System;
 using Meldanix.Common;
-using Meldanix.Core.Compatibility.ElementProviderCriteria;
 using Meldanix.Keywords;
 
 namespace Meldanix.Core.Compatibility
