@@ -14,7 +14,7 @@ using System.Text;
 
 namespace Meldanix.Core.Applications.AgendaMinutes.Data
 {
-    internal class MinutesDataAccess : DataAccessBase
+    internal partial class MinutesDataAccess : DataAccessBase
     {
         private readonly Session _session;
         #region Static constants
