@@ -176,6 +176,11 @@ namespace Meldanix.Core.Scheduler.Meta
 		/// </summary>
 		private static ISchedulerTaskMeta CreateMetaInstance( SchedulerTaskMetaInfo info )
 		{
+			// Every part is built into this one assembly, so the provider type is looked up here first.
+			Type builtInType = typeof( SchedulerTaskMetaController ).Assembly.GetType( info.TypeName );
+			if ( builtInType != null )
+				return ( ISchedulerTaskMeta )Activator.CreateInstance( builtInType );
+
 			string assemblyPath;
 			if ( !AssemblyUtils.TryGetFullPathToAssembly( info.AssemblyName, out assemblyPath ) )
 			{

@@ -31,7 +31,10 @@ namespace Meldanix.Core.ERS
         ERSConfig config = loadFromNvc(appSettings);
         // Single throws if the plugin exports none or more than one direct subclass; the subclass
         // needs a public parameterless constructor for Activator.
-        factory = (ERSFactoryBase)Activator.CreateInstance(Assembly.LoadFrom(config.PluginAssembly).GetExportedTypes().Single(t => t.BaseType == typeof(ERSFactoryBase)));
+        // Every plugin is built into this one assembly: the plugin's factory is the subclass in the
+        // namespace that the plugin assembly is named after.
+        string plugin = System.IO.Path.GetFileNameWithoutExtension(config.PluginAssembly.Replace('\\', '/'));
+        factory = (ERSFactoryBase)Activator.CreateInstance(typeof(ERSFactoryBase).Assembly.GetExportedTypes().Single(t => t.BaseType == typeof(ERSFactoryBase) && t.Namespace.StartsWith(plugin)));
         // Config is assigned after construction, so a plugin constructor cannot read it.
         factory.Config = config;
 

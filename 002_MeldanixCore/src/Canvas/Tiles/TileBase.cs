@@ -157,7 +157,8 @@ namespace Meldanix.Core.Canvas.Tiles
 			{
 				// Loaded lazily, once; concurrent first calls may each load it and the result is
 				// the same assembly.
-				return _canvasCommonAssembly ?? (_canvasCommonAssembly = Assembly.Load("Meldanix.Common.Core"));
+				// Meldanix.Common.Core is built into this one assembly with every other part.
+				return _canvasCommonAssembly ?? (_canvasCommonAssembly = typeof(TileBase).Assembly);
 			}
 		}
 

@@ -75,7 +75,8 @@ namespace Meldanix.Core.Applications.Unity.Scheduler
         void createProxyObject()
         {
             //This has to be created in a different domain. Don't edit this as this is used inside our Unity program.
-            ObjectHandle objHandle = Activator.CreateInstance("Meldanix.Unity", "Meldanix.Unity.CancelExecuteProxy");
+            // Meldanix.Unity is built into this one assembly with every other part.
+            ObjectHandle objHandle = Activator.CreateInstance(typeof(SchedulableUnityScript).Assembly.FullName, "Meldanix.Unity.CancelExecuteProxy");
             _proxyObject = objHandle.Unwrap();
         }
 
