@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Common;
 using Meldanix.Core.ERS;
-using Meldanix.Core.EventManager;
+using static Meldanix.Core.EventManager;
 using Meldanix.Core.ERS.Messaging;
 using Meldanix.Core.ERS.Data;
 using Meldanix.Data;

@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using Meldanix.Core.ERS;
-using Meldanix.Core.EventManager;
+using static Meldanix.Core.EventManager;
 using Meldanix.Core.ERS.Data;
 using Meldanix.Data;
 using Meldanix.Core.Meditech;
