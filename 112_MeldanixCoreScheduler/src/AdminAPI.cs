@@ -373,7 +373,7 @@ namespace Meldanix.Core.Scheduler
     /// </summary>
     /// <param name="workflowTimerId">ID of the workflow timer used by the Scheduler for backwards compatibility</param>
     /// <returns></returns>
-    public IEnumerable<WFTaskInfo> GetAllTasksUsingWorkflowTimer(long workflowTimerId)
+    public IEnumerable<Meldanix.Common.Core.Workflow.WFTaskInfo> GetAllTasksUsingWorkflowTimer(long workflowTimerId)
     {
       // The task context is shared across the lazy loop. Results are produced only as the caller
       // enumerates, and each task is loaded with runtime info.
@@ -383,7 +383,7 @@ namespace Meldanix.Core.Scheduler
       foreach (long taskId in scheduledTaskIds)
       {
         TaskInfo task = _dataAccess.GetTaskByID(taskId, true, context);
-        yield return new WFTaskInfo(task);
+        yield return new Meldanix.Common.Core.Workflow.WFTaskInfo(task);
       }
     }
 

@@ -59,7 +59,7 @@ namespace Meldanix.Core.Scheduler.Reports
         /// Returns a fully built list, not a lazy sequence, so all data access and cancellation
         /// checks happen before text generation starts.
         /// </summary>
-        private IEnumerable<ReportItemBase> BuildReport(CancellationToken cancellation, IProgress<ProgressInfo.TaskReportProgressInfo>? progress)
+        private IEnumerable<ReportItemBase> BuildReport(CancellationToken cancellation, IProgress<TaskReportProgressInfo>? progress)
         {
             var items = new List<ReportItemBase>();
 
@@ -84,7 +84,7 @@ namespace Meldanix.Core.Scheduler.Reports
                 cancellation.ThrowIfCancellationRequested();
 
                 if (progress != null)
-                    progress.Report(new ProgressInfo.TaskReportProgressInfo(taskInfo.Name));
+                    progress.Report(new TaskReportProgressInfo(taskInfo.Name));
 
                 var taskSection = ReportItemSection.Create(Strings.GetString("STR_RC_TASK_COLON_PARAM", taskInfo.Name)); 
                 items.Add(taskSection);
@@ -738,7 +738,7 @@ namespace Meldanix.Core.Scheduler.Reports
         /// instance. The same cancellation token and progress sink are passed on to text
         /// generation.
         /// </summary>
-        public Stream CreateReport(bool includeUserGroups, bool includeSchedules, bool includeExecutionWindows, bool includeLastNextExecution, CancellationToken cancellation, IProgress<ProgressInfo.TaskReportProgressInfo>? progress)
+        public Stream CreateReport(bool includeUserGroups, bool includeSchedules, bool includeExecutionWindows, bool includeLastNextExecution, CancellationToken cancellation, IProgress<TaskReportProgressInfo>? progress)
         {
             this._includeUserGroups = includeUserGroups;
             this._includeSchedules = includeSchedules;
