@@ -16,7 +16,7 @@ namespace Meldanix.Core.Canvas
         /// <param name="kwdElem">The keyword element to extract the Keyword type id and value from.</param>
         /// <param name = "isLocalized">Is the keyword element value localized?</param>
         /// <returns>A keyword built from the Keyword Element</returns>
-        public static Keyword GetKeywordFromElement(Session session, Element kwdElem, bool isLocalized = false)
+        public static Meldanix.Common.Core.Keywords.Keyword GetKeywordFromElement(Session session, Element kwdElem, bool isLocalized = false)
         {
             // The element must carry "ID" and "Value". A missing or non-numeric ID makes
             // Convert.ToInt64 throw, or Convert turns a null into 0.

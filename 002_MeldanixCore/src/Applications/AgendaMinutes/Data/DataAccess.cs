@@ -573,7 +573,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
         }
 
         public Document CreateDocumentInDMS(Stream pageDataStream, long sourceDocTypeID, 
-            KeywordRecordList sourceKeywords, 
+            Meldanix.Common.Core.Keywords.KeywordRecordList sourceKeywords, 
             long targetDocTypeID, FileType targetFileType)
         {
             StorageProvider provider = null;

@@ -17,6 +17,9 @@ using Meldanix.Localization;
 
 namespace Meldanix.Core.Applications.AgendaMinutes.DocumentGeneration
 {
+    // The Wordprocessing Text element; Meldanix.Core.Text, a namespace, would hide it otherwise.
+    using Text = DocumentFormat.OpenXml.Wordprocessing.Text;
+
     public class OpenXML : IDisposable
     {
         #region Constants

@@ -8,6 +8,9 @@ using Meldanix.Localization;
 
 namespace Meldanix.Core.Applications.Marketplace.Notifier
 {
+    // The Core notification template that NotifierBase works with, not the entity one.
+    using Notification = Meldanix.Core.Notifications.Notification;
+
     public class MarketplaceNotifier : NotifierBase
     {
         private Bid _bid;

@@ -5,6 +5,9 @@ using System.Collections.Generic;
 
 namespace Meldanix.Applications.ShareBase
 {
+    // The Core profile (a data object of the sharebaseprofile table), not the ShareBase client's.
+    using ShareBaseProfile = Meldanix.Core.ShareBase.ShareBaseProfile;
+
     /// <summary>
     /// Represents the ShareBase Repository
     /// </summary>

@@ -19,6 +19,9 @@ using System.Threading.Tasks;
 
 namespace Meldanix.Applications.ShareBase
 {
+    // The Core profile (a data object of the sharebaseprofile table), not the ShareBase client's.
+    using ShareBaseProfile = Meldanix.Core.ShareBase.ShareBaseProfile;
+
     /// <summary>
     /// ShareBase module. This class provides implementation for the ShareBaseClient interface. 
     /// </summary>

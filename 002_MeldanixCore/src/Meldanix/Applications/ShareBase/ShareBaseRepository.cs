@@ -17,6 +17,9 @@ using Meldanix.Core.ShareBase;
 
 namespace Meldanix.Applications.ShareBase
 {
+    // The Core profile (a data object of the sharebaseprofile table), not the ShareBase client's.
+    using ShareBaseProfile = Meldanix.Core.ShareBase.ShareBaseProfile;
+
 	/// <summary>
 	/// Repository for ShareBase
 	/// </summary>
