@@ -12,6 +12,9 @@ using Meldanix.Types;
 
 namespace Meldanix.Core.Compatibility
 {
+	// The Core keyword types that KeywordType and the keyword records of a session give.
+	using KeywordRecord = Meldanix.Common.Core.Keywords.KeywordRecord;
+
 	/// <summary>
 	///	Abstract base class for different types of element providers.
 	/// </summary>

@@ -4,7 +4,7 @@ using System.Linq;
 using Meldanix.Common;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Core.Audit;
-using Meldanix.Core.Audit.LogTransactionItem;
+using static Meldanix.Core.Audit.LogTransactionItem;
 using Meldanix.Data.Legacy;
 using Meldanix.Keywords;
 using Meldanix.Public;

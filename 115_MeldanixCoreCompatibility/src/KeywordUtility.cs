@@ -10,6 +10,9 @@ using Meldanix.Types;
 
 namespace Meldanix.Core.Compatibility
 {
+    // The Core keyword types that KeywordType and the keyword records of a session give.
+    using Keyword = Meldanix.Common.Core.Keywords.Keyword;
+
     public class KeywordUtility
     {
         public static KeywordRecordList GetDocumentKeywordRecordListFromXml(Session session, string keywordXml, long docTypeId)
