@@ -1,7 +1,6 @@
 using Meldanix.Applications.AgendaMinutes.Common;
 using Meldanix.Applications.AgendaMinutes.Common.Model;
 using Meldanix.Common.Canvas;
-using Meldanix.Core.Applications.AgendaMinutes.Common;
 using Meldanix.Entity;
 using Meldanix.Localization;
 using Meldanix.Types;

@@ -4,7 +4,7 @@ using System.Linq;
 using Meldanix.Applications.Minutes.Common;
 using Meldanix.Common.Core.AgendaMinutes;
 using Meldanix.Common.Core.Configuration;
-using Meldanix.Core.Applications.AgendaMinutes.Common;
+using Meldanix.Applications.AgendaMinutes.Common;
 using Meldanix.Core.Applications.AgendaMinutes.Common.Enums;
 using Meldanix.Core.Applications.AgendaMinutes.Data;
 using Meldanix.Core.Applications.AgendaMinutes.Data.Interfaces;
