@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Meldanix.Data.Legacy;
 using Meldanix.Common.DataCapture.Interface;
+using Schema = FenteLor;
 
 namespace Meldanix.Core
 {

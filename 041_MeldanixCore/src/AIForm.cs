@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Meldanix.Data.Legacy;
 using Meldanix.Core.Data;
+using Schema = FenteLor;
 
 namespace Meldanix.Core
 {

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Meldanix.Data.Legacy;
 using Meldanix.Common.DataCapture.Interface;
 using Meldanix.Core.Data;
+using Schema = FenteLor;
 
 namespace Meldanix.Core
 {

@@ -2,6 +2,7 @@ using System;
 using Meldanix.Data.Legacy;
 using Meldanix.Common.DataCapture.Interface;
 using Meldanix.Core.Data;
+using Schema = FenteLor;
 
 namespace Meldanix.Core
 {

@@ -6,7 +6,7 @@ using Meldanix;
 using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Core.Audit;
-using Meldanix.Core.Audit.LogTransactionItem;
+using static Meldanix.Core.Audit.LogTransactionItem;
 using Meldanix.Core.Data;
 using FenteLor;
 

@@ -10,7 +10,7 @@ using Data = Meldanix.Core.Data;
 using HydDa = Meldanix.Data;
 
 using Meldanix.Core.Audit;
-using Meldanix.Core.Audit.LogTransactionItem;
+using static Meldanix.Core.Audit.LogTransactionItem;
 using Meldanix.Core.PlatterManagement;
 using Meldanix.Public.Generic;
 
@@ -18,6 +18,7 @@ using Meldanix.Security.Cryptography;
 using Meldanix.Types;
 using Meldanix.Types.Emit;
 using Legacy = Meldanix.Data.Legacy;
+using Schema = FenteLor;
 
 namespace Meldanix.Core
 {

@@ -1,7 +1,7 @@
 using Meldanix.Common;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Core.Audit;
-using Meldanix.Core.Audit.LogTransactionItem;
+using static Meldanix.Core.Audit.LogTransactionItem;
 using Meldanix.Core.Batch;
 using Meldanix.Core.Data;
 using Meldanix.Core.PlatterManagement.ConversionDiskGroups.ServiceLocators;

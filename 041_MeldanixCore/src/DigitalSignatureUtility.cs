@@ -2,8 +2,6 @@ using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Utility;
 using Meldanix.Core.Audit;
-using Meldanix.Core.Compression;
-using Meldanix.Core.IO;
 using Meldanix.Core.PlatterManagement;
 using Meldanix.Security.Cryptography.Legacy;
 using Meldanix.Logging;

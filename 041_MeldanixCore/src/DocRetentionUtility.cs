@@ -3,7 +3,7 @@ namespace Meldanix.Core
     using System;
 
     using Meldanix.Common.Core;
-    using Meldanix.Core.Audit.LogDocRetentionConfigItem;
+    using static Meldanix.Core.Audit.LogDocRetentionConfigItem;
     using Meldanix.Data;
 
     /// <summary>

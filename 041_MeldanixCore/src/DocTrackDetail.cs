@@ -1,7 +1,6 @@
 using System;
 using Meldanix.Common.Core;
 using Meldanix.Core.Audit;
-using Meldanix.Core.Audit.Categories;
 using Meldanix.Core.Data;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
@@ -9,15 +8,11 @@ using Meldanix.Entities;
 using Meldanix.Extensions;
 using Meldanix.Logging;
 using Meldanix.Core.Audit;
-using Meldanix.Core.Audit.EventArgs;
-using Meldanix.Core.Logging;
 using Meldanix.Entities;
 using Meldanix.Workflow;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Common.Core.Utility.Extensions;
-using Meldanix.Core.Audit.Categories;
-using Meldanix.Core.Keywords;
 using Meldanix.Core.Security;
 using Meldanix.Data.Legacy;
 using Meldanix.Entities;
@@ -26,15 +21,6 @@ using FenteLor;
 using Meldanix.Types;
 using Meldanix.Common.Core.Extensions;
 using Meldanix.Common.Core.Utility;
-using Meldanix.Core.Audit.ChangeAnalyzers;
-using Meldanix.Core.Audit.EventArgs;
-using Meldanix.Core.Structures;
-using Meldanix.Core.Utilities.AuditHistory;
-using Meldanix.Core.Utilities.ExceptionWrappers;
-using Meldanix.Core.Utilities.Interop;
-using Meldanix.Core.Utility;
-using Meldanix.Core.Utility.FileTransfer;
-using Meldanix.Core.Utility.Trouble;
 
 
 namespace Meldanix.Core

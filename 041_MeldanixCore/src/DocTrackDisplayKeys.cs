@@ -11,7 +11,6 @@ using Meldanix.Data.Legacy;
 using Meldanix.Logging;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Utility.Extensions;
-using Meldanix.Core.Audit.EventArgs;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Entities;

@@ -4,7 +4,7 @@ using Meldanix.Common.Core;
 using Meldanix.Common.Core.Data;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Core.Audit;
-using Meldanix.Core.Audit.LogTransactionItem;
+using static Meldanix.Core.Audit.LogTransactionItem;
 using Meldanix.Core.Data;
 using Meldanix.Core.DocLock;
 using Meldanix.Core.ESig;
@@ -35,6 +35,7 @@ using System.Globalization;
 using System.IO.Compression;
 using System.Linq;
 using System.Text.RegularExpressions;
+using Keyword = Meldanix.Common.Core.Keywords.Keyword;
 
 namespace Meldanix.Core
 {

@@ -1,4 +1,5 @@
 using DLLic = Datalogics;
+using Schema = FenteLor;
 
 namespace Meldanix.Core
 {

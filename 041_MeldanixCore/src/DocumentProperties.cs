@@ -3,11 +3,8 @@ using System.Collections.Generic;
 using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Logging;
-using Meldanix.Core.Activity.RetentionManagement;
-using Meldanix.Core.Activity.RetentionManagement.Data;
 using Meldanix.Core.Data;
 using Meldanix.Core.Media.Data;
-using Meldanix.Core.Search;
 using Meldanix.Core.Configuration;
 using Meldanix.Types;
 using Meldanix.Types.Emit;
@@ -17,9 +14,6 @@ using Meldanix.Core.License;
 using Meldanix.Rendering;
 using Meldanix.Rendering.Common;
 using Meldanix.Rendering.PrintEngine;
-using Meldanix.Core.RecordsManagement;
-using Meldanix.Core.UDCQ;
-using Meldanix.Core.RecordsManagement.Services;
 using Meldanix.Impersonation;
 
 namespace Meldanix.Core

@@ -8,6 +8,8 @@ using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Keywords;
+using Keyword = Meldanix.Common.Core.Keywords.Keyword;
+using KeywordRecord = Meldanix.Common.Core.Keywords.KeywordRecord;
 
 namespace Meldanix.Core
 {

@@ -1,8 +1,8 @@
 using System;
 using Meldanix.Common.Core.Enumerations;
 using Meldanix.Core.Audit;
-using Meldanix.Core.Audit.LogSecurityItem;
-using Meldanix.Core.Audit.LogTransactionItem;
+using static Meldanix.Core.Audit.LogSecurityItem;
+using static Meldanix.Core.Audit.LogTransactionItem;
 using Meldanix.Core.Data;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;

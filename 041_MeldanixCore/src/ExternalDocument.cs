@@ -13,6 +13,9 @@ using Meldanix.Common.Core.Keywords;
 using static Meldanix.Common.TempFileStorage;
 using Microsoft.Extensions.Logging;
 using Meldanix.Logging;
+using Schema = FenteLor;
+using Keyword = Meldanix.Common.Core.Keywords.Keyword;
+using KeywordRecord = Meldanix.Common.Core.Keywords.KeywordRecord;
 
 namespace Meldanix.Core
 {

@@ -6,7 +6,6 @@ namespace Meldanix.Core
 	using Meldanix.Common;
 	using Meldanix.Common.Core.Keywords;
 	using Meldanix.Core.Data;
-	using Meldanix.Core.Error;
 	using Meldanix.Core.License;
 	using Meldanix.Core.Security.CryptoFactory;
 	using Meldanix.Data;

@@ -1,9 +1,7 @@
 using Meldanix.Common;
 using Meldanix.Common.Core.Keywords;
-using Meldanix.Core.Audit.LogTransactionItem;
+using static Meldanix.Core.Audit.LogTransactionItem;
 using Meldanix.Core.Data;
-using Meldanix.Core.ExternalAuth.Membership;
-using Meldanix.Core.Licensing;
 using Meldanix.Data.Legacy;
 using Meldanix.Foldering;
 using Meldanix.Keywords;

@@ -14,6 +14,7 @@ using Meldanix.Keywords;
 using Meldanix.Localization;
 using Meldanix.Workflow;
 using System.Text.RegularExpressions;
+using Schema = FenteLor;
 
 #endregion
 

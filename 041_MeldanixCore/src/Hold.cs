@@ -1,6 +1,5 @@
 using System;
 using System.Xml.Serialization;
-using Meldanix.Core.Common;
 
 using Meldanix.Data.DynamicQuery;
 using Meldanix.Data;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Meldanix.Core.Common;
 
 using Meldanix.Core.Data;
 

@@ -1,5 +1,6 @@
 using Meldanix.Data.Legacy;
 using Meldanix.Core.Data;
+using Schema = FenteLor;
 
 namespace Meldanix.Core
 {

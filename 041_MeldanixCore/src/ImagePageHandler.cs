@@ -4,13 +4,11 @@ using System.Drawing;
 using System.IO;
 using System.Threading;
 
-using Meldanix.Core.CommonLogging;
 using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Utility;
 using Meldanix.Common.PdfSupport;
 using Meldanix.Common.PdfSupport.PDFL;
-using Meldanix.Core.Logging;
 using Meldanix.Data;
 using Meldanix.DG;
 using Meldanix.Drawing;
@@ -19,7 +17,7 @@ using FenteLor;
 using Meldanix.Types;
 using Meldanix.Common.Core;
 using DocumentPage = Meldanix.Core.DocumentPage;
-using Meldanix.Rendering.RenderEngine;
+using static Meldanix.Rendering.RenderEngine;
 using Doc = Meldanix.Core.Document;
 
 namespace Meldanix.Core

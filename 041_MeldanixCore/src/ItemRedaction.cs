@@ -1,6 +1,5 @@
 using Meldanix.Common;
 using Meldanix.Core.Data;
-using Meldanix.Core.Native;
 using Meldanix.Data.Legacy;
 using FenteLor;
 using Meldanix.Types.Emit;

@@ -1,6 +1,5 @@
 using System;
 using Meldanix.Common.Core.Keywords;
-using Meldanix.Core.Modules.Core.Caching;
 using Meldanix.Core.Data;
 using System.Runtime.CompilerServices;
 using FenteLor;

@@ -4,7 +4,7 @@ using Meldanix.Common.Core;
 using Meldanix.Common.Core.Audit;
 using Meldanix.Common.Core.Data;
 using Meldanix.Common.Core.Keywords;
-using Meldanix.Core.Audit.LogTransactionItem;
+using static Meldanix.Core.Audit.LogTransactionItem;
 using Meldanix.Core.Audit;
 
 namespace Meldanix.Core

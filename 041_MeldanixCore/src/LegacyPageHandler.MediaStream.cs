@@ -5,7 +5,6 @@ using Meldanix.Configuration;
 using Meldanix.Core.License;
 using Meldanix.Core.Media;
 using Meldanix.Core.Media.Data;
-using Meldanix.Core.Media.Messages;
 using Meldanix.Core.Media.Twistage;
 using Meldanix.Localization;
 using Meldanix.Logging;

@@ -19,6 +19,7 @@ using Meldanix.Core.Data;
 using Meldanix.Core.License;
 using Meldanix.Impersonation.Core;
 using FenteLor;
+using Schema = FenteLor;
 
 #pragma warning disable CS0618 // Type or member is obsolete
 

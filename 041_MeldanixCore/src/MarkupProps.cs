@@ -1,5 +1,4 @@
 using Meldanix.Common.Core;
-using Meldanix.Core.Annotations;
 using System;
 
 namespace Meldanix.Core {

@@ -7,6 +7,7 @@ using Meldanix.Common.Core;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Core.Data;
 using Meldanix.Core.PlatterManagement;
+using Schema = FenteLor;
 
 namespace Meldanix.Core
 {

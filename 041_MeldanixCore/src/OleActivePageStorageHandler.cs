@@ -5,8 +5,6 @@ using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Media;
 using Meldanix.Core.PlatterManagement;
-using Meldanix.Core.Services.Service;
-using Meldanix.Core.Utilities;
 using Meldanix.Logging;
 using Meldanix.Threading;
 using Meldanix.Rendering.Convertors;

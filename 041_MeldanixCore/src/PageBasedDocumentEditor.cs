@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using Meldanix.Common;
 using Meldanix.Common.Core;
-using Meldanix.Core.Audit.LogTransactionItem;
+using static Meldanix.Core.Audit.LogTransactionItem;
 using Meldanix.Core.Exceptions;
 using Meldanix.Drawing;
 using Meldanix.Logging;

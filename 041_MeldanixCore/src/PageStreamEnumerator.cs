@@ -4,6 +4,7 @@ using System.Collections;
 using System.IO;
 using Meldanix.Core.PlatterManagement;
 using Meldanix.PlatterManagement;
+using IRetrieval = Meldanix.Core.PlatterManagement.IRetrieval;
 
 namespace Meldanix.Core
 {

@@ -2,9 +2,6 @@ using System;
 using System.Collections.Generic;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Keywords;
-using Meldanix.Core.PQL.SQLTree;
-using Meldanix.Core.PQL.Optimizer;
-using Meldanix.Core.PQL.Parser;
 
 namespace Meldanix.Core
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Meldanix.Core.PQL.SQLTree;
 using Meldanix.Data;
 
 namespace Meldanix.Core

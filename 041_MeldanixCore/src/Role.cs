@@ -1,5 +1,4 @@
 using Meldanix.Core.Data;
-using Meldanix.Core.Data.StaticQuery;
 using Meldanix.Data.Legacy;
 using FenteLor;
 using Meldanix.Types;

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using Meldanix.Common;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Core.Audit;
-using Meldanix.Core.Audit.LogSecurityItem;
+using static Meldanix.Core.Audit.LogSecurityItem;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Keywords;

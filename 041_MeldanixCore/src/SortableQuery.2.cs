@@ -1,7 +1,6 @@
 using System;
 using System.Text;
 using System.Collections.Generic;
-using Meldanix.Core.Common;
 
 using Meldanix.Data;
 using Meldanix.Data.StaticQuery;

@@ -1,5 +1,4 @@
 using Meldanix.Common.Core.Keywords;
-using Meldanix.Core.PQL.SQLTree;
 using Meldanix.Data.Legacy;
 using Meldanix.Keywords;
 using Meldanix.Logging;

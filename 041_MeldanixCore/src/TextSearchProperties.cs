@@ -1,5 +1,4 @@
 using System;
-using Meldanix.Core.Compression;
 using Meldanix.Core.Text;
 using Meldanix.Drawing;
 

@@ -4,7 +4,6 @@ using Meldanix.WebBrowser.HtmlObjects;
 using Meldanix.Localization;
 using Meldanix.Core.License;
 using Meldanix.Common;
-using Meldanix.Core.System.SingleSignOn;
 using Meldanix.Authentication;
 
 

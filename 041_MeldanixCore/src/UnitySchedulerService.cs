@@ -5,7 +5,6 @@ using Meldanix.Logging;
 using Microsoft.Extensions.Logging;
 using System;
 using Meldanix.Common;
-using Meldanix.Core.Services.Deprecation;
 
 namespace Meldanix.Core
 {

@@ -19,8 +19,6 @@ using Meldanix.UserDefinedCustomQuery.Client;
 using Meldanix.Core.UserDefinedCustomQuery;
 using Meldanix.Workflow;
 using Meldanix.Core.Registration;
-using Meldanix.Core.DataAccess;
-using Meldanix.Core.UserManagement;
 using Meldanix.Cryptography;
 using Meldanix.Impersonation;
 using System.Linq;

@@ -12,7 +12,6 @@ using Meldanix.Common.Core.Data;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Core.Collaboration;
 using Meldanix.Core.Data;
-using Meldanix.Core.Keywords;
 using Meldanix.Core.License;
 using Meldanix.Core.PasswordPolicy;
 using Meldanix.Data;

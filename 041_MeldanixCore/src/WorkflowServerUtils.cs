@@ -2,6 +2,7 @@ using Meldanix.Core.License;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Schema = FenteLor;
 
 namespace Meldanix.Core
 {

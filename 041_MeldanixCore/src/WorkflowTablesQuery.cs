@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Text;
-using Meldanix.Core.Common;
 using Meldanix.Data;
 using Meldanix.Data.StaticQuery;
 using Meldanix.Common;

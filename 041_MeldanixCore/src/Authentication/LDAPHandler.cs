@@ -4,8 +4,6 @@ using Meldanix.Common;
 using Meldanix.Core.AdministrationServices;
 using Meldanix.Core.Authentication.AutoLogon;
 using Meldanix.Core.Authentication.Ldap;
-using Meldanix.Core.AuthenticationUsers;
-using Meldanix.Core.Logging;
 using Meldanix.Logging;
 using Meldanix.Types;
 namespace Meldanix.Core.Authentication

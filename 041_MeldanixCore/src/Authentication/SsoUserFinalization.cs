@@ -1,5 +1,4 @@
 using Meldanix.Authentication.Legacy;
-using Meldanix.Core.Authentication.Legacy;
 using Meldanix.Core.Data;
 using Meldanix.Core.Security;
 

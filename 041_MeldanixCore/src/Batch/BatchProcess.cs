@@ -2,7 +2,6 @@ using Meldanix.Common.Core;
 using Meldanix.Core.Data;
 using FenteLor;
 using System;
-using Meldanix.Core.Processor;
 
 namespace Meldanix.Core.Batch
 {

@@ -3,6 +3,7 @@ using Meldanix.Core.License;
 using Meldanix.Core.Routing.Processors;
 using Meldanix.Scanning.OnBase;
 using System.Security.Cryptography;
+using Schema = FenteLor;
 
 namespace Meldanix.Core.Batch
 {

@@ -8,13 +8,7 @@ using Meldanix.Encoding;
 using Meldanix.Imaging;
 
 using Meldanix.Core.Data;
-using Meldanix.Core.Barcodes;
-using Meldanix.Core.Documents;
-using Meldanix.Core.Documents.Splitting;
-using Meldanix.Core.R5Options;
 using Meldanix.Core.Scanning;
-using Meldanix.Core.Scanning.Batches;
-using Meldanix.Core.Scanning.Document;
 
 
 #endregion

@@ -4,7 +4,6 @@ using Meldanix;
 using Meldanix.Core;
 using Meldanix.Core.Routing;
 using Meldanix.Core.Scanning;
-using Meldanix.Core.Routing.Actions;
 
 using Meldanix.Common;
 using Meldanix.Common.Core;

@@ -6,7 +6,6 @@ using Meldanix.Core;
 using Meldanix.Core.Routing;
 using Meldanix.Core.Batch.Audit;
 using Meldanix.Core.Scanning;
-using Meldanix.Core.Routing.Actions;
 
 using Meldanix.Common;
 using Meldanix.Common.Core;

@@ -7,7 +7,7 @@ using Meldanix.Common.Core;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Common.Core.Scanning;
 using Meldanix.Core.Audit;
-using Meldanix.Core.Audit.LogTransactionItem;
+using static Meldanix.Core.Audit.LogTransactionItem;
 using Meldanix.Core.Batch.Audit;
 using Meldanix.Core.Batch.Routing;
 using Meldanix.Core.CoreServices;

@@ -2,6 +2,7 @@ using System;
 using Meldanix;
 using Meldanix.Data.Legacy;
 using Meldanix.Common.Core.Scanning;
+using Schema = FenteLor;
 
 namespace Meldanix.Core.Batch
 {

@@ -5,6 +5,7 @@ using Meldanix.Common.Legacy;
 using Meldanix.Data.Legacy;
 using Meldanix.Common;
 using Meldanix.Common.Core;
+using Schema = FenteLor;
 
 namespace Meldanix.Core.Batch
 {

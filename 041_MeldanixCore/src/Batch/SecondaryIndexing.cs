@@ -8,16 +8,15 @@ using Meldanix.Common.Core.Keywords;
 using Meldanix.Common.Core.Search;
 using Meldanix.Common.Forms;
 using Meldanix.Context;
-using Meldanix.Core.Data.Keywords;
-using Meldanix.Core.Diagnostics;
 using Meldanix.Core.Forms;
-using Meldanix.Core.Search;
 using Meldanix.Globalization.Culture;
 using Meldanix.Keywords;
 using Meldanix.Types;
 using Meldanix.Types.Emit;
 using Meldanix.Utility;
 using Meldanix.Utility.Serialization;
+using Keyword = Meldanix.Common.Core.Keywords.Keyword;
+using KeywordRecord = Meldanix.Common.Core.Keywords.KeywordRecord;
 
 namespace Meldanix.Core.Batch
 {

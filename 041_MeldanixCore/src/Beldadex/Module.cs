@@ -7,7 +7,6 @@ using Meldanix.Core.Security;
 
 
 //Don't remove this usings section!
-using Meldanix.Core.Beldadex.BeldadexConstants;
 
 namespace Meldanix.Core.Beldadex
 {

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using Meldanix.Core.Audit;
 using Meldanix.Core.Collaboration.Data;
+using Schema = FenteLor;
 
 namespace Meldanix.Core.Collaboration {
     /// <summary>

@@ -12,6 +12,7 @@ using Meldanix.Data.Legacy;
 using Meldanix.Localization;
 using Meldanix.Message;
 using Meldanix.Types;
+using Schema = FenteLor;
 
 namespace Meldanix.Core.Collaboration {
     [Serializable]

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Meldanix.Common;
 using Meldanix.Types;
-using Meldanix.Core.Renditions;
 
 namespace Meldanix.Core.CoreServices
 {

@@ -1,4 +1,3 @@
-using Meldanix.Core.Events;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -6,7 +5,6 @@ using Meldanix.Types;
 using Meldanix.Data.Legacy;
 using Meldanix.Data.StaticQuery;
 using FenteLor;
-using Meldanix.Core.Data.Query;
 using Meldanix.Common.Core.Model;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Model.DocumentSeparation;
@@ -14,10 +12,8 @@ using Meldanix.Common.Acquisition;
 using Meldanix.Logging;
 using Meldanix.SystemProperties;
 using Meldanix.Data;
-using Meldanix.Core.Data.Extensions;
 using Meldanix.Core.Batch.Audit;
 using Meldanix.Core.Batch;
-using Meldanix.Core.Data.Legacy.Extensions;
 using Meldanix.Core;
 using Meldanix.Core.Batch.Routing;
 

@@ -5,12 +5,9 @@ using Meldanix.Data.StaticQuery;
 using Meldanix.Types;
 using Meldanix.Data;
 using FenteLor;
-using Meldanix.Core.Cache;
-using Meldanix.Core.EDS;
 using Meldanix.Core.Data;
 using Meldanix.Core.HostedSigning.Data;
 using Meldanix.Core.CIC;
-using Meldanix.Core.OB_Connector;
 
 namespace Meldanix.Core.Data
 {

@@ -1,4 +1,3 @@
-using Meldanix.Core.Server.Queryables.CrossReferences;
 using Meldanix.Data.Legacy;
 using Meldanix.Data.StaticQuery;
 using FenteLor;

@@ -1,8 +1,6 @@
 using System;
 using Meldanix.Application;
 using Meldanix.Common;
-using Meldanix.Core.Server.Queryables;
-using Meldanix.Core.Server.Queryables.KeywordTypeLists;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Data.StaticQuery;

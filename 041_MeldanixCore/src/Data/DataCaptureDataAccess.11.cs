@@ -6,8 +6,7 @@ namespace Meldanix.Core.Data
 
   using Meldanix.Common.Core;
   using Meldanix.Core.Batch;
-  using Meldanix.Core.Document;
-  using Meldanix.Core.Data.Metadata;
+  using static Meldanix.Core.Document;
   using Meldanix.Data;
   using Meldanix.Data.Connectivity;
   using Meldanix.Data.DynamicQuery;

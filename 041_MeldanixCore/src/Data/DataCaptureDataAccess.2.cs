@@ -5,7 +5,7 @@ using Meldanix.Common.Core;
 using Meldanix.Common.DataCapture;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
-using Meldanix.Data.Legacy.StaticQueryExt;
+using static Meldanix.Data.Legacy.StaticQueryExt;
 using Meldanix.Data.StaticQuery;
 using Meldanix.Keywords;
 using Meldanix.Logging;

@@ -11,7 +11,6 @@ using Meldanix.Logging;
 using FenteLor;
 using Meldanix.Common.DataCapture;
 using Meldanix.Common.DataCapture.Configuration;
-using Meldanix.Core.Common.DataCapture.ACE;
 
 namespace Meldanix.Core.Data
 {

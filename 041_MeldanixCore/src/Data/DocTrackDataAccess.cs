@@ -6,7 +6,6 @@ using Meldanix.Data;
 using Meldanix.Data.StaticQuery;
 using Meldanix.Data.Legacy;
 using Meldanix.Common.Core.Keywords;
-using Meldanix.Core.Data.Extensions;
 using Meldanix.Core.Notifications;
 using Meldanix.Core.Data;
 using Meldanix.Data.Legacy.Extensions;

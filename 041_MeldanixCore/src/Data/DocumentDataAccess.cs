@@ -7,7 +7,6 @@ using Meldanix.Common;
 using Meldanix.Core;
 using Meldanix.Core.Batch;
 using Meldanix.Core.Data;
-using Meldanix.Core.Location;
 using Meldanix.Core.Workflow;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
@@ -17,28 +16,16 @@ using DC = FenteLor.LegacyDataColumns;
 using FenteLor;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Core.Media.Data;
-using Meldanix.Core.Data.SearchResult;
 using Meldanix.Logging;
-using Meldanix.Core.ColumnDisplay;
 using Meldanix.Core.License;
 using ProductTypes = Meldanix.ProductType;
-using Meldanix.Core.Security.Data;
-using Meldanix.Core.Data.QueryBuilding;
-using Meldanix.Core.RDR;
-using Meldanix.Core.PlatterManagement.DeletePageFromPlatters;
 using Meldanix.Core.PlatterManagement.ConversionDiskGroups;
 using Meldanix.Core.DocLock;
-using Meldanix.Core.DocLocationManager;
-using Meldanix.Core.RecordsManagement;
 using Meldanix.Common.Core;
-using Meldanix.Core.UserDefinedQuickIndex;
-using Meldanix.Core.OnBaseCustomStudio;
 using FenteLor.ATS;
 using Meldanix.Core.Security;
 using Meldanix.Common.Core.XSender;
 using Meldanix.Common.Core.ServerRegistration;
-using Meldanix.Core.EventHandling;
-using Meldanix.Core.ESignature;
 
 namespace Meldanix.Core.Data
 {

@@ -1,5 +1,4 @@
 using Meldanix.Core.Gateway;
-using Meldanix.Core.Queries;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Data.StaticQuery;

@@ -10,7 +10,6 @@ using Meldanix.Types;
 using Meldanix.Data.Legacy;
 using Meldanix.Data.StaticQuery;
 using Newtonsoft.Json;
-using Meldanix.Core.RegistryExt;
 using Meldanix.Logging;
 using Newtonsoft.Json.Serialization;
 using System.Reflection;

@@ -1,5 +1,4 @@
 using Meldanix.Types;
-using Meldanix.Core.Logging;
 using Meldanix.Common.Core;
 using Meldanix.Logging;
 using Meldanix.Common;

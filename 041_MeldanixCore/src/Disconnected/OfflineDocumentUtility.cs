@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Types;
-using Meldanix.Core.Logging;
 using Meldanix.Common.Core;
 using Meldanix.Logging;
 using Meldanix.Common;

@@ -24,6 +24,7 @@ using Meldanix.Common.Core;
 using System.Data;
 using System.IO;
 using AsposeEmail = Aspose.Email;
+using KeywordRecord = Meldanix.Common.Core.Keywords.KeywordRecord;
 
 namespace Meldanix.Core.Distribution
 {

@@ -7,7 +7,6 @@ using Meldanix.Data.Legacy;
 using Meldanix.DocumentRetention.Common;
 using Meldanix.Localization;
 using FenteLor;
-using Meldanix.Core.Logging;
 using Meldanix.Logging;
 using Meldanix.Types;
 using SourceFilter = Meldanix.DocumentRetention.Common.SourceFilter;

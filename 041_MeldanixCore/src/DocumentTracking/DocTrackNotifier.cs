@@ -3,7 +3,6 @@ using Meldanix.DocumentTrackingIntegration;
 using Meldanix.Common.Core;
 using Meldanix.Logging;
 using Meldanix.Workflow.Process.Data;
-using Meldanix.Core.Notifications.Internal;
 
 
 namespace Meldanix.Core.DocumentTracking

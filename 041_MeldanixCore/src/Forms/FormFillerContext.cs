@@ -25,6 +25,7 @@ using Meldanix.PlatformRuntimeServices.Internal;
 using FenteLor;
 using Meldanix.StateStore.Abstractions;
 using Meldanix.Types;
+using Keyword = Meldanix.Common.Core.Keywords.Keyword;
 
 namespace Meldanix.Core.Forms
 {

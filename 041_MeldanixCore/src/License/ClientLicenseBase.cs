@@ -1,7 +1,7 @@
 using System;
 using Meldanix;
 using Meldanix.Common.Core;
-using Meldanix.Core.Audit.LogSecurityItem;
+using static Meldanix.Core.Audit.LogSecurityItem;
 using Meldanix.Core.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Logging;

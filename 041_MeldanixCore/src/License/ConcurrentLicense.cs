@@ -1,6 +1,6 @@
 using Meldanix.Common.Core;
 using Meldanix.Core.Audit;
-using Meldanix.Core.Audit.LogSecurityItem;
+using static Meldanix.Core.Audit.LogSecurityItem;
 using Meldanix.Core.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Localization;

@@ -3,7 +3,7 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Common.Core;
-using Meldanix.Core.Audit.LogSecurityItem;
+using static Meldanix.Core.Audit.LogSecurityItem;
 using Meldanix.Core.Data;
 using Meldanix.Logging;
 

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 
 using Meldanix.Core.Audit;
-using Meldanix.Core.Audit.LogSecurityItem;
+using static Meldanix.Core.Audit.LogSecurityItem;
 using Meldanix.Core.Data;
 using Meldanix.Core.License;
 using Meldanix.Common.Core;

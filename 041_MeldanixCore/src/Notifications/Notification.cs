@@ -6,6 +6,7 @@ using Meldanix.Core.Data;
 using Meldanix.Data.Legacy;
 using FenteLor;
 using System;
+using Schema = FenteLor;
 
 namespace Meldanix.Core.Notifications
 {

@@ -1,8 +1,6 @@
 using System.Text;
 using System.Security.Cryptography;
 using System.Security;
-using Meldanix.Core.Logging;
-using Meldanix.Core.Server.Security;
 using Meldanix.Logging;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Utility.FileIO;

@@ -4,7 +4,7 @@ using System.IO;
 using Aspose.Email;
 using Meldanix.Core.Batch;
 using Meldanix.Core.Batch.Routing;
-using Meldanix.Core.Document;
+using static Meldanix.Core.Document;
 using Meldanix.Core.Document.Storage;
 using Meldanix.Core.Utility.Validation;
 using Meldanix.Logging;

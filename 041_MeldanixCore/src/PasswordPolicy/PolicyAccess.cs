@@ -1,13 +1,13 @@
 using System;
 using System.Collections.Generic;
 using Meldanix.Common;
-using Meldanix.Core.Rule;
 using Meldanix.Data;
 using Meldanix.Core.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Types;
 using FenteLor;
 using StaticQuery = Meldanix.Data.StaticQuery;
+using Schema = FenteLor;
 
 namespace Meldanix.Core.PasswordPolicy
 {

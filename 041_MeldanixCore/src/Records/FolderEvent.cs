@@ -1,4 +1,5 @@
 using System;
+using Schema = FenteLor;
 
 namespace Meldanix.Core.Records
 {

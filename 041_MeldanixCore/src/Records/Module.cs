@@ -11,8 +11,8 @@ using Meldanix.Logging;
 using Microsoft.Extensions.Logging;
 
 using Meldanix.Core.Audit;
-using Meldanix.Core.Audit.LogRimItem;
-using Meldanix.Core.Audit.LogTransactionItem;
+using static Meldanix.Core.Audit.LogRimItem;
+using static Meldanix.Core.Audit.LogTransactionItem;
 
 namespace Meldanix.Core.Records
 {

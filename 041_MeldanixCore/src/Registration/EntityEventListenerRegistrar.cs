@@ -1,4 +1,3 @@
-using Meldanix.Core.WorkItemMeta.Entity;
 using System;
 
 namespace Meldanix.Core.Registration

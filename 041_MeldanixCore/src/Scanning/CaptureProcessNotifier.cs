@@ -1,7 +1,6 @@
 using Meldanix.Common;
 using Meldanix.Common.Resources;
 using Meldanix.Common.Core.Keywords;
-using Meldanix.Core.Common;
 using Meldanix.Core.Notifications;
 using Meldanix.Logging;
 using Meldanix.Types;

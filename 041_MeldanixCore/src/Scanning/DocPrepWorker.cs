@@ -17,6 +17,8 @@ using Meldanix.Types;
 using static Meldanix.EnumerableUtils;
 using static Meldanix.CollectionUtils;
 using Meldanix.Core.DataCapture;
+using Keyword = Meldanix.Common.Core.Keywords.Keyword;
+using KeywordRecord = Meldanix.Common.Core.Keywords.KeywordRecord;
 
 namespace Meldanix.Core.Scanning
 {

@@ -12,7 +12,6 @@ using System.Linq;
 using System.Security.Cryptography;
 using Meldanix.Common.Core;
 using System.Threading;
-using Meldanix.Core.Common;
 using Meldanix.Core.Security;
 
 namespace Meldanix.Core.Scanning

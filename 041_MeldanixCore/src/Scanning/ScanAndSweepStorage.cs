@@ -22,6 +22,8 @@ namespace Meldanix.Core.Scanning
 	using Meldanix.ServiceModel.Messages;
 	using Meldanix.Types;
 	using OnBase = Meldanix.Scanning.OnBase;
+	using Keyword = Meldanix.Common.Core.Keywords.Keyword;
+	using KeywordRecord = Meldanix.Common.Core.Keywords.KeywordRecord;
 
 	/// <summary>
 	/// Stores scanned pages into OnBase.

@@ -1,5 +1,4 @@
 using System;
-using Meldanix.Core.Text.Structs;
 using Meldanix.Types;
 
 namespace Meldanix.Core.Statement

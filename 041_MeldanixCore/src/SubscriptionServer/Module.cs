@@ -29,6 +29,8 @@ using Meldanix.Core.Batch.Routing;
 using Meldanix.Core.SubscriptionServer.Data;
 using Meldanix.Common.Core.Generic;
 using FenteLor;
+using Keyword = Meldanix.Common.Core.Keywords.Keyword;
+using KeywordRecord = Meldanix.Common.Core.Keywords.KeywordRecord;
 
 namespace Meldanix.Core.SubscriptionServer
 {

@@ -1,8 +1,6 @@
 using System.IO;
 
 using Meldanix.Logging.Legacy;
-using Meldanix.Core.Compression;
-using Meldanix.Core.IO;
 
 namespace Meldanix.Core.Text
 {

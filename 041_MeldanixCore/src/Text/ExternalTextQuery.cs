@@ -1,4 +1,3 @@
-using Meldanix.Core.Compression;
 using Meldanix.Types;
 using Meldanix.Config;
 using Meldanix.Core.PlatterManagement;
@@ -8,7 +7,6 @@ using Meldanix.Keywords;
 using System;
 using System.Collections.Generic;
 using Keyword = Meldanix.Common.Core.Keywords.Keyword;
-using Meldanix.Core.IO;
 
 namespace Meldanix.Core.Text
 {

@@ -1,5 +1,3 @@
-using Meldanix.Core.Compression;
-using Meldanix.Core.IO;
 using Meldanix.Common;
 
 namespace Meldanix.Core.Text

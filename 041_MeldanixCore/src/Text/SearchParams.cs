@@ -1,7 +1,6 @@
 using System;
 using System.Text;
 using Meldanix.Core;
-using Meldanix.Core.Compression;
 
 namespace Meldanix.Core.Text
 {

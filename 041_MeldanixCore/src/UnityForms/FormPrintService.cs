@@ -14,7 +14,7 @@ namespace Meldanix.Core.UnityForms
     using Meldanix.Common.Core.WorkView;
     using Meldanix.Common.Forms;
     using Meldanix.Core.Forms;
-    using Meldanix.Core.Forms.Utility;
+    using static Meldanix.Core.Forms.Utility;
     using Meldanix.Core.PDF.Datalogics;
     using Meldanix.Drawing;
     using Meldanix.Logging;

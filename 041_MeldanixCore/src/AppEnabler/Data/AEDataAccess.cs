@@ -3,7 +3,7 @@ using System.Text;
 using Meldanix.Logging;
 using Microsoft.Extensions.Logging;
 using Meldanix.Core.Audit;
-using Meldanix.Core.Audit.LogSecurityItem;
+using static Meldanix.Core.Audit.LogSecurityItem;
 
 namespace Meldanix.Core.AppEnabler.Data
 {

@@ -1,4 +1,3 @@
-using Meldanix.Core.Audit.Model;
 using Meldanix.Types;
 
 namespace Meldanix.Core.Audit.EnterpriseIntegrationServer

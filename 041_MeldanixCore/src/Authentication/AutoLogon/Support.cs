@@ -8,8 +8,6 @@ using System.Security.Permissions;
 using Meldanix.Common;
 using Meldanix.Authentication;
 using Meldanix.Core.Security;
-using Meldanix.Core.Users;
-using Meldanix.Core.Data.SqlDataAccess;
 
 namespace Meldanix.Core.Authentication.AutoLogon
 {

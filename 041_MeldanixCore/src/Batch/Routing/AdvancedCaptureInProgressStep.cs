@@ -1,5 +1,4 @@
 using Meldanix.Common.Core;
-using Meldanix.Core.LockManagement;
 
 namespace Meldanix.Core.Batch.Routing
 {

@@ -1,6 +1,5 @@
 using System;
 using Meldanix.Common.Core;
-using Meldanix.Core.LockManagement;
 
 namespace Meldanix.Core.Batch.Routing
 {

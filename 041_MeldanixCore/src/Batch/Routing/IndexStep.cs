@@ -4,8 +4,6 @@ using Meldanix.Common.Core;
 using Meldanix.Core.Configuration;
 using Meldanix.Core.Data;
 using Meldanix.PersistableObjects;
-using Meldanix.Core.Search;
-using Meldanix.Core.Search.Types;
 using Meldanix.Core.Audit;
 using Meldanix.Core.Batch.Audit;
 using Meldanix.Types;

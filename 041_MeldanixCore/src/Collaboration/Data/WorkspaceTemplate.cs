@@ -1,6 +1,7 @@
 using Meldanix.Data.Legacy;
 using System;
 using System.Xml.Serialization;
+using Schema = FenteLor;
 
 namespace Meldanix.Core.Collaboration.Data
 {

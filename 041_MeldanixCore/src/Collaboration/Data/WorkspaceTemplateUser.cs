@@ -1,5 +1,6 @@
 using System;
 using System.Xml.Serialization;
+using Schema = FenteLor;
 
 namespace Meldanix.Core.Collaboration.Data
 {

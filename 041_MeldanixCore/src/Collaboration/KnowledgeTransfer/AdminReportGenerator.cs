@@ -2,7 +2,6 @@ using System;
 using System.Text;
 
 using Meldanix.Types;
-using Meldanix.Core.KnowledgeTransfer.WebServices;
 using Meldanix.Localization;
 using Meldanix.Core;
 using Meldanix.Core.Collaboration;

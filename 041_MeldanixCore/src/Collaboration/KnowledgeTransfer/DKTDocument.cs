@@ -1,3 +1,5 @@
+using Schema = FenteLor;
+
 namespace Meldanix.Core.Collaboration.KnowledgeTransfer
 {
     /// <summary>

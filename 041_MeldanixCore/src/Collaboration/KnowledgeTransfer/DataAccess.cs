@@ -11,7 +11,6 @@ namespace Meldanix.Core.Collaboration.KnowledgeTransfer
   using System.Text.RegularExpressions;
   using Meldanix.Authorization;
   using Meldanix.Core.Distribution;
-  using Meldanix.Core.KeywordSearchData;
   using Meldanix.Data;
   using Meldanix.Data.Legacy;
   using Meldanix.Logging;

@@ -1,6 +1,7 @@
 using System;
 
 using Meldanix.Data;
+using Schema = FenteLor;
 
 namespace Meldanix.Core.Collaboration.KnowledgeTransfer
 {

@@ -4,6 +4,7 @@ using Meldanix;
 using Meldanix.Data;
 
 using Meldanix.Common.Core;
+using Schema = FenteLor;
 
 namespace Meldanix.Core.Collaboration.KnowledgeTransfer
 {

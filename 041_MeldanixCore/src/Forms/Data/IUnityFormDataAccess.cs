@@ -8,7 +8,6 @@ using Meldanix.Common.Forms.Security;
 using Meldanix.Common.Forms.Services;
 using Meldanix.Configuration;
 using Meldanix.Configuration.ChangeRecorder;
-using Meldanix.Core.Rendering.RenditionGeneration.JavaScript;
 using Meldanix.Data.Legacy;
 using Meldanix.Data.StaticQuery;
 using FenteLor;

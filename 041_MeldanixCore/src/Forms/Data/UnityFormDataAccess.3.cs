@@ -19,7 +19,6 @@ using Meldanix.Common.Forms.Views.ExportView;
 using Meldanix.Common.Forms.Views.View;
 using Meldanix.Configuration.ChangeRecorder;
 using Meldanix.Core;
-using Meldanix.Core.UnityForms.Workflow;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Data.StaticQuery;

@@ -7,7 +7,6 @@ namespace Meldanix.Core.Forms.Data
 	using Meldanix.Common.Extensions;
 	using Meldanix.Common.Forms;
 	using Meldanix.Core.UnityForms.Data;
-	using Meldanix.Core.Workflow.Data;
 	using Meldanix.Data;
 	using Meldanix.Data.Legacy;
 	using Meldanix.Data.StaticQuery;

@@ -5,6 +5,7 @@ using Meldanix.Core.Forms.Data;
 using Meldanix.Common;
 using Meldanix.Common.Forms;
 using TranslationProviderKeyComparer = Meldanix.Core.UnityForms.Translations.TranslationProviderKeyComparer;
+using Schema = FenteLor;
 
 
 namespace Meldanix.Core.Forms.Translations

@@ -33,9 +33,7 @@ using Meldanix.SystemServices.Impl.Generic;
 using Meldanix.NCODData;
 using Meldanix.Core;
 using Meldanix;
-using Meldanix.Core.Workflow.Functions;
 using Meldanix.Data;
-using Meldanix.Core.GIS.Utility;
 using Meldanix.IdentityMarshal;
 
 namespace Meldanix.Core.GIS.Data

@@ -7,6 +7,7 @@ using Meldanix.GIS.Common.Models.Configuration;
 using Meldanix.GIS.Common.Models.Logging;
 using Meldanix.Logging;
 using FenteLor;
+using Schema = FenteLor;
 
 namespace Meldanix.Core.GIS.Data
 {

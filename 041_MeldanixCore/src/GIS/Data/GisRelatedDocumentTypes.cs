@@ -34,12 +34,9 @@ using Meldanix.SystemServices.Impl.Generic;
 using Meldanix.NCODData;
 using Meldanix.Core;
 using Meldanix;
-using Meldanix.Core.Workflow.Functions;
 using Meldanix.Data;
 using FileAccess = Meldanix.DataAccess.FileAccess;
 using Meldanix.Common.ExceptionHandling;
-using Meldanix.Core.Diagnostics;
-using Meldanix.Core.DocumentProcessing;
 using Meldanix.Data.Database;
 using Meldanix.Edm.Client.Exceptions;
 

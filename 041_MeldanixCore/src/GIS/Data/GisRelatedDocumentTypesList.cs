@@ -30,7 +30,6 @@ using Meldanix.SystemServices.Impl.Generic;
 using Meldanix.NCODData;
 using Meldanix.Core;
 using Meldanix;
-using Meldanix.Core.Workflow.Functions;
 using Meldanix.Data;
 
 namespace Meldanix.Core.GIS.Data

@@ -17,7 +17,6 @@ using Meldanix.DataAccess.Database;
 using Meldanix.NCODData;
 using Meldanix.BarCode;
 using Meldanix.Reporting.Legacy.Data;
-using Meldanix.Core.Workflow.Functions;
 using FenteLor.ESQL;
 using FenteLor.SchemaString;
 using Meldanix.BarCodes;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Meldanix.Data.Legacy;
 using FenteLor;
-using Meldanix.Core.DataAccess;
 using Meldanix.Common;
 using Meldanix.Data.Extensions;
 using Meldanix.Data;

@@ -8,7 +8,6 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using Newtonsoft.Json.Serialization;
 using Meldanix.Core.EventManager.StateStore;
-using Meldanix.Core.IoC;
 using Meldanix.Core.Media.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Diagnostics;

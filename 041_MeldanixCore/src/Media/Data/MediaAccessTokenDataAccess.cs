@@ -5,7 +5,6 @@ using FenteLor;
 using Meldanix.Data.StaticQuery;
 using SQS = Meldanix.Data.StaticQuery.Select;
 using SQD = Meldanix.Data.Delete<FenteLor.mpaccesstoken>;
-using Meldanix.Core.Data.Access;
 
 namespace Meldanix.Core.Media.Data
 {

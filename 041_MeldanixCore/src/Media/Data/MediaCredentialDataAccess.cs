@@ -1,4 +1,3 @@
-using Meldanix.Core.Data.Access;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Data.StaticQuery;

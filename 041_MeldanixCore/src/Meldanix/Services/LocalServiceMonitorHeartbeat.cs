@@ -1,6 +1,5 @@
 using Meldanix.Common.Core.ProcessMonitor;
 using Meldanix.Core;
-using Meldanix.Core.Diagnostics;
 using Meldanix.Logging;
 using Meldanix.Services.Interfaces;
 using System;

@@ -1,5 +1,4 @@
 using Meldanix.Core.PageHandler.Context.Interfaces;
-using Meldanix.Core.PageHandler.RenditionHandling;
 
 namespace Meldanix.Core.PageHandler.Context
 {

@@ -1,6 +1,5 @@
 using Meldanix.Core.HTML;
 using Meldanix.Core.PageHandler.Context.Interfaces;
-using Meldanix.Core.PageHandler.RenditionHandling;
 
 namespace Meldanix.Core.PageHandler.Context
 {

@@ -1,4 +1,3 @@
-using Meldanix.Core.Logging;
 using Meldanix.Core.PlatterManagement.ConversionDiskGroups.Adapters;
 using Meldanix.PlatterManagement.F3;
 using Meldanix.ThirdPartyConversionFramework.Common.Interfaces;

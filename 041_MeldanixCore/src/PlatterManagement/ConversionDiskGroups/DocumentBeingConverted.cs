@@ -1,3 +1,5 @@
+using Schema = FenteLor;
+
 namespace Meldanix.Core.PlatterManagement.ConversionDiskGroups
 {
     using Data;

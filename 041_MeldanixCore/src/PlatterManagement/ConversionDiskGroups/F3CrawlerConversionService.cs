@@ -1,7 +1,7 @@
-using Meldanix.Core.Logging;
 using Meldanix.PlatterManagement;
 using System;
 using System.Linq;
+using Schema = FenteLor;
 
 namespace Meldanix.Core.PlatterManagement.ConversionDiskGroups
 {

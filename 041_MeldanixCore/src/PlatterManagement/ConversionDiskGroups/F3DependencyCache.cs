@@ -2,7 +2,6 @@ using Meldanix.Core.PlatterManagement.ConversionDiskGroups.Dependencies;
 using Meldanix.Core.PlatterManagement.ConversionDiskGroups.Diagnostics;
 using Meldanix.Core.PlatterManagement.ConversionDiskGroups.PluginIntfImpl;
 using Meldanix.Core.PlatterManagement.ConversionDiskGroups.QueueProcessing;
-using Meldanix.Core.PlatterManagement.Logging;
 using Meldanix.PlatterManagement;
 using Meldanix.PlatterManagement.DataAccess;
 using Meldanix.ThirdPartyConversionFramework;

@@ -3,6 +3,7 @@ using System.Linq;
 using System.Threading;
 
 using Meldanix.ThirdPartyConversionFramework.Common;
+using Schema = FenteLor;
 
 namespace Meldanix.Core.PlatterManagement.ConversionDiskGroups
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Threading;
-using Meldanix.Core.PlatterManagement.ConversionDiskGroups.Plugins;
 using Meldanix.PlatterManagement;
 
 namespace Meldanix.Core.PlatterManagement.ConversionDiskGroups

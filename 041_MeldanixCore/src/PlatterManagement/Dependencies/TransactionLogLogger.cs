@@ -1,4 +1,4 @@
-using Meldanix.Core.Audit.LogTransactionItem;
+using static Meldanix.Core.Audit.LogTransactionItem;
 using Meldanix.PlatterManagement.Dependencies;
 
 namespace Meldanix.Core.PlatterManagement.Dependencies

@@ -4,7 +4,6 @@ using System.Linq;
 using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Core.Batch;
-using Meldanix.Core.Batch.Configuration;
 using Meldanix.Core.Batch.Routing;
 using Meldanix.Core.Scanning.Data;
 using Meldanix.Logging;

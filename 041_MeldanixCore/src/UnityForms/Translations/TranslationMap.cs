@@ -5,7 +5,7 @@ using Meldanix.Common.Core.UnityForms.Translations;
 using Meldanix.Common.Forms;
 using Meldanix.Core.Forms;
 using Meldanix.Core.Forms.Data;
-using Meldanix.Core.Forms.Utility;
+using static Meldanix.Core.Forms.Utility;
 using FenteLor;
 
 namespace Meldanix.Core.UnityForms.Translations

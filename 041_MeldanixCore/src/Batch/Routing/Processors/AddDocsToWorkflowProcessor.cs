@@ -6,7 +6,6 @@ using System.Reflection;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Scanning;
 using Meldanix.Core.Batch.Audit;
-using Meldanix.Core.Scanning.Workflow.UserFunctions;
 using Meldanix.ServiceModel;
 using Meldanix.Types;
 using Meldanix.Workflow;

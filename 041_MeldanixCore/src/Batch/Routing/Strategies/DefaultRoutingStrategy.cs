@@ -1,6 +1,5 @@
 using System.Linq;
 using System.Collections.Generic;
-using Meldanix.Core.Queueing.BatchDocumentStepStrategies;
 
 namespace Meldanix.Core.Batch.Routing.Strategies
 {

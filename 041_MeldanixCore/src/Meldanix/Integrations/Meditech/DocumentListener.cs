@@ -1,13 +1,11 @@
 using Meldanix.Core;
 using Meldanix.Runtime;
 using Meldanix.Types;
-using Meldanix.Core.TaskDispatcher;
 using Meldanix.BarCodes;
 using Meldanix.Coding;
 using Meldanix.Logging;
 using Meldanix.Keywords;
 using EventManager = Meldanix.Core.EventManager;
-using Meldanix.Core.InternalView;
 using Meldanix.Meditech.Services;
 using Meldanix.Common;
 using static Meldanix.Core.EventManager;

@@ -1,6 +1,4 @@
 using Meldanix.Core;
-using Meldanix.Core.Diagnostics;
-using Meldanix.Core.SystemManagement;
 using Meldanix.Core.Workflow;
 using Meldanix.Logging;
 using FenteLor;
