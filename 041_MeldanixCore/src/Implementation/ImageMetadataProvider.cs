@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Text;
-using Meldanix.Core.Model;
 
 namespace Meldanix.Core.Implementation
 {
