@@ -1,7 +1,7 @@
 using System;using System.IO;using Meldanix.StateStore.Abstractions;using Meldanix.Data.Legacy;using Meldanix.ServiceModel;
     
 namespace Meldanix.Core {
-    public class EditSession : Data.Legacy.DataObjectContainer<global::FenteLor.editsession>{
+    public class EditSession : Meldanix.Data.Legacy.DataObjectContainer<global::FenteLor.editsession>{
             
         public static readonly Int64 LockTimeout = 30; //30 min expiration by default for new Edit Sessions
         Session session;
@@ -339,7 +339,7 @@ namespace Meldanix.Core {
         }
     }
     
-        public class EditSessionList : Data.Legacy.DataObjectList<EditSession> {
+        public class EditSessionList : Meldanix.Data.Legacy.DataObjectList<EditSession> {
         public EditSessionList() {
         }
     }

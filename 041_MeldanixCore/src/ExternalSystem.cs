@@ -79,10 +79,10 @@ namespace Meldanix.Core
     /// Represents an external system
     /// </summary>
     public class ExternalSystem :
-        Data.Legacy.DataObjectContainer<Schema.externalsystem>,
-        Data.Legacy.IDataIndexed,
-        Data.Legacy.IDataIndexedById,
-        Data.Legacy.IDataIndexedByName
+        Meldanix.Data.Legacy.DataObjectContainer<Schema.externalsystem>,
+        Meldanix.Data.Legacy.IDataIndexed,
+        Meldanix.Data.Legacy.IDataIndexedById,
+        Meldanix.Data.Legacy.IDataIndexedByName
     {
         #region member attributes
         private string _dataSourceName;
@@ -242,10 +242,10 @@ namespace Meldanix.Core
     /// Serves as a mapping between HPF, doctype and extsystem
     /// </summary>
     public class ExternalSystemDocumentType : 
-        Data.Legacy.DataObjectContainer<Schema.doctypexextsystem>,
-        Data.Legacy.IDataIndexed,
-        Data.Legacy.IDataIndexedById,
-        Data.Legacy.IDataIndexedByName
+        Meldanix.Data.Legacy.DataObjectContainer<Schema.doctypexextsystem>,
+        Meldanix.Data.Legacy.IDataIndexed,
+        Meldanix.Data.Legacy.IDataIndexedById,
+        Meldanix.Data.Legacy.IDataIndexedByName
     {
         private string _dataSourceName;
         DocumentType _documentType;
@@ -381,10 +381,10 @@ namespace Meldanix.Core
     /// Serves as a mapping between HPF, keytype, doctype and extsystem
     /// </summary>
     public class ExternalSystemKeywordType :
-        Data.Legacy.DataObjectContainer<Schema.keytypexextsystem>,
-        Data.Legacy.IDataIndexed,
-        Data.Legacy.IDataIndexedById,
-        Data.Legacy.IDataIndexedByName
+        Meldanix.Data.Legacy.DataObjectContainer<Schema.keytypexextsystem>,
+        Meldanix.Data.Legacy.IDataIndexed,
+        Meldanix.Data.Legacy.IDataIndexedById,
+        Meldanix.Data.Legacy.IDataIndexedByName
     {
         private string _dataSourceName;
         KeywordType _keywordType;

@@ -2,7 +2,7 @@ using System;using Meldanix.Data.Legacy;
     
 namespace Meldanix.Core {
     
-    public class UserXEditSession : Data.Legacy.DataObjectContainer<global::FenteLor.userxeditsession>{
+    public class UserXEditSession : Meldanix.Data.Legacy.DataObjectContainer<global::FenteLor.userxeditsession>{
     
 
         
@@ -46,7 +46,7 @@ namespace Meldanix.Core {
         }
     }
     
-    public class UserXEditSessionList : Data.Legacy.DataObjectList<UserXEditSession> {
+    public class UserXEditSessionList : Meldanix.Data.Legacy.DataObjectList<UserXEditSession> {
         public UserXEditSessionList() {
         }
     }

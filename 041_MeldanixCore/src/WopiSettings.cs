@@ -1,7 +1,7 @@
 using System;using System.Collections.Generic;using Meldanix.Data.Legacy;
     
 namespace Meldanix.Core {
-    public class WopiSettings : Data.Legacy.DataObjectContainer<global::FenteLor.wopisettings>{
+    public class WopiSettings : Meldanix.Data.Legacy.DataObjectContainer<global::FenteLor.wopisettings>{
         Session session;
         String dataSourceName;
             
@@ -102,7 +102,7 @@ namespace Meldanix.Core {
         }
     }
         
-    public class WopiSettingsList : Data.Legacy.DataObjectList<WopiSettings> {
+    public class WopiSettingsList : Meldanix.Data.Legacy.DataObjectList<WopiSettings> {
         public WopiSettingsList() {
         }
     }

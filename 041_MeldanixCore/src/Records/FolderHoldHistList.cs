@@ -3,7 +3,7 @@ namespace Meldanix.Core.Records
     /// <summary>
     /// Typed list of folder hold history rows, with no members beyond the base list.
     /// </summary>
-    public class FolderHoldHistList : Data.Legacy.DataObjectList<FolderHoldHist>
+    public class FolderHoldHistList : Meldanix.Data.Legacy.DataObjectList<FolderHoldHist>
     {
     }
 }
