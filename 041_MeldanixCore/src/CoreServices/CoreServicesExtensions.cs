@@ -111,8 +111,8 @@ namespace Meldanix.Core.CoreServices
 
         private static MethodInfo FindCoreCompositionRootMethod(string methodName, Type[] types)
         {
-            // Assembly.Load throws when the assembly cannot be found.
-            var type = Assembly.Load("Meldanix.Core.Root")?
+            // Every library part, Meldanix.Core.Root too, is built into this one assembly.
+            var type = typeof(CoreServicesExtensions).Assembly
                                .GetType("Meldanix.Core.Root.CoreServicesExtensions");
             // The parameter types must match exactly, because each overload is selected by its
             // signature.

@@ -24,8 +24,11 @@ namespace Meldanix.Core.Registration
             foreach (var type in Types)
             {
                 var motherAsmName = ObjectToAssemblyString(type);
+                // Every library part is built into this one assembly, so a class string that names
+                // a part's own assembly is looked for here as well.
                 if (!string.IsNullOrEmpty(motherAsmName) &&
-                    string.Compare(Path.GetFileNameWithoutExtension(assembly.Location), motherAsmName, StringComparison.OrdinalIgnoreCase) == 0)
+                    (string.Compare(Path.GetFileNameWithoutExtension(assembly.Location), motherAsmName, StringComparison.OrdinalIgnoreCase) == 0 ||
+                     assembly == typeof(Registrar).Assembly))
                 {
                     List<string> list;
                     if (!_asmToTypes.TryGetValue(assembly, out list))

@@ -1789,7 +1789,8 @@ namespace Meldanix.Core.Scanning
         {
             // The script engine is loaded by name and driven through dynamic calls, so the engine
             // assembly must be present when a script runs.
-            var engineAssembly = System.Reflection.Assembly.Load("Meldanix.Unity.Scripts.Engine.Core");
+            // The engine part is built into this one assembly with every other library part.
+            var engineAssembly = typeof(BarcodeProcessor).Assembly;
 
             // create a dynamic object to avoid compile-time dependency
             dynamic barcodeScriptDescriptor =
