@@ -30,6 +30,7 @@ using FenteLor;
 using Meldanix.SchemaOperators;
 using Meldanix.Types.Attributes;
 using Meldanix.Types.Emit;
+using UserDataAccess = Meldanix.Core.Data.UserDataAccess;
 
 namespace Meldanix.Core
 {

@@ -14,6 +14,7 @@ using Meldanix.Core.Collaboration.Data;
 using Meldanix.Logging;
 using Meldanix.Core.Collaboration.KnowledgeTransfer;
 using Microsoft.Extensions.Logging;
+using DataAccess = Meldanix.Core.Collaboration.Data.DataAccess;
 
 #endregion
 
