@@ -699,7 +699,7 @@ namespace Meldanix.Core
             List<DocumentPrivilege> list = new List<DocumentPrivilege>();
             list.Add(DocumentPrivilege.PurgeRevisionOfVersionDocument);
             list.Add(DocumentPrivilege.ViewVersionedDoc);
-            ISecurityOverride securityOverride = security.OverrideDocumentTypePrivilegeChecks(list);
+            IDisposable securityOverride = security.OverrideDocumentTypePrivilegeChecks(list);
             try
             {
                 getRevision(0L);
@@ -989,7 +989,7 @@ namespace Meldanix.Core
             List<DocumentPrivilege> list = new List<DocumentPrivilege>();
             list.Add(DocumentPrivilege.ViewVersionedDoc);
             list.Add(DocumentPrivilege.PurgeRevisionOfVersionDocument);
-            ISecurityOverride securityOverride = security.OverrideDocumentTypePrivilegeChecks(list);
+            IDisposable securityOverride = security.OverrideDocumentTypePrivilegeChecks(list);
             try
             {
                 // pageID is zero-based. Valid values run from 0 to Pages.Count - 1.
@@ -1060,7 +1060,7 @@ namespace Meldanix.Core
             List<DocumentPrivilege> list = new List<DocumentPrivilege>();
             list.Add(DocumentPrivilege.ViewVersionedDoc);
             list.Add(DocumentPrivilege.PurgeRevisionOfVersionDocument);
-            ISecurityOverride securityOverride = security.OverrideDocumentTypePrivilegeChecks(list);
+            IDisposable securityOverride = security.OverrideDocumentTypePrivilegeChecks(list);
             try
             {
                 foreach (DocumentPage page in DefaultRenditionOfLatestRevision.Pages)
@@ -1093,7 +1093,7 @@ namespace Meldanix.Core
             List<DocumentPrivilege> list = new List<DocumentPrivilege>();
             list.Add(DocumentPrivilege.ViewVersionedDoc);
             list.Add(DocumentPrivilege.PurgeRevisionOfVersionDocument);
-            ISecurityOverride securityOverride = security.OverrideDocumentTypePrivilegeChecks(list);
+            IDisposable securityOverride = security.OverrideDocumentTypePrivilegeChecks(list);
             try
             {
                 foreach (DocumentPage page in DefaultRenditionOfLatestRevision.Pages)
@@ -1156,7 +1156,7 @@ namespace Meldanix.Core
             List<DocumentPrivilege> list = new List<DocumentPrivilege>();
             list.Add(DocumentPrivilege.ViewVersionedDoc);
             list.Add(DocumentPrivilege.PurgeRevisionOfVersionDocument);
-            ISecurityOverride securityOverride = security.OverrideDocumentTypePrivilegeChecks(list);
+            IDisposable securityOverride = security.OverrideDocumentTypePrivilegeChecks(list);
             try
             {
                 if (pageID > -1 && DefaultRenditionOfLatestRevision.Pages.Count > pageID)
@@ -2045,7 +2045,7 @@ namespace Meldanix.Core
                 List<DocumentPrivilege> list = new List<DocumentPrivilege>();
                 list.Add(DocumentPrivilege.ViewVersionedDoc);
                 list.Add(DocumentPrivilege.PurgeRevisionOfVersionDocument);
-                ISecurityOverride securityOverride = security.OverrideDocumentTypePrivilegeChecks(list);
+                IDisposable securityOverride = security.OverrideDocumentTypePrivilegeChecks(list);
                 try
                 {
                     foreach (DocumentPage page in DefaultRenditionOfLatestRevision.Pages)
