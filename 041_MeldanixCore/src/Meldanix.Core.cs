@@ -236,7 +236,7 @@ return ret;
 ///<exception cref="CoreException">Thrown if session invalid or call denied.</exception>
 public static UserInfoList GetUserInfoByUserGroup(Session session, long groupId)
 {
-UserGroupInfoList gil = CachedUserGroupInfoProvider.GetCachedUserInfoGroups(session.DataSourceName);
+UserGroupInfoList gil = CachedUserGroupInfoProvider.GetCachedUserInfoGroups(session.DataSourceName).AllUserGroups;
 // gi is used without a null check, so an unknown groupId fails at the next call.
 UserGroupInfo gi = gil.Find(groupId);
 SystemProperties props = SystemProperties.GetSystemProperties(session.DataSourceName);
@@ -253,7 +253,7 @@ return ul;
 ///<returns>The UserInfoList of users that match the given criteria.</returns>
 public static UserInfoList GetUserInfoForUserGroupAndInstitution(Session session, long groupId)
 {
-UserGroupInfoList gil = CachedUserGroupInfoProvider.GetCachedUserInfoGroups(session.DataSourceName);
+UserGroupInfoList gil = CachedUserGroupInfoProvider.GetCachedUserInfoGroups(session.DataSourceName).AllUserGroups;
 UserGroupInfo gi = gil.Find(groupId);
 SystemProperties props = SystemProperties.GetSystemProperties(session.DataSourceName);
 UserInfoList ul = gi.GetMemberUserInfo(props.InstitutionLevel, session.User.Settings.InstitutionalSuperUser, session.User.InstitutionID);
