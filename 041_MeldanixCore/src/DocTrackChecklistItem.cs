@@ -47,6 +47,7 @@ using Meldanix.Core.Audit.ImportExport;
 using Meldanix.Core.Utility.Find;
 using Meldanix.Core.StateStore;
 using Meldanix.Core.AltRenditions;
+using Keyword = Meldanix.Common.Core.Keywords.Keyword;
 
 namespace Meldanix.Core
 {

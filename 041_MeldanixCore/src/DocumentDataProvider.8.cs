@@ -10,6 +10,7 @@ using Meldanix.Core.PlatterManagement;
 using Meldanix.Core.Text;
 using Meldanix.Drawing;
 using Meldanix.Logging;
+using Schema = FenteLor;
 
 namespace Meldanix.Core
 {

@@ -27,6 +27,8 @@ using FenteLor;
 using Meldanix.Security.Legacy;
 using Meldanix.Types;
 using Meldanix.Workflow;
+using Keyword = Meldanix.Common.Core.Keywords.Keyword;
+using KeywordRecord = Meldanix.Common.Core.Keywords.KeywordRecord;
 
 namespace Meldanix.Core
 {

@@ -17,6 +17,7 @@ using Meldanix.Types;
 using IIdentifiable = Meldanix.Keywords.IIdentifiable;
 
 using FenteLor;
+using Schema = FenteLor;
 
 namespace Meldanix.Core
 {

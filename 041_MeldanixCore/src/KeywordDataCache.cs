@@ -11,6 +11,7 @@ using Meldanix.Data.Legacy;
 using System.Text;
 using System.Linq;
 using Meldanix.Localization;
+using KeywordRecord = Meldanix.Common.Core.Keywords.KeywordRecord;
 
 namespace Meldanix.Core
 {

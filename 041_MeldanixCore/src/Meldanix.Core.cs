@@ -78,6 +78,8 @@ using Meldanix.Scanning;
 using Meldanix.Scanning.BarcodeReading;
 using Meldanix.Scanning.Pipeline;
 using DocuSignService;
+using Keyword = Meldanix.Common.Core.Keywords.Keyword;
+using KeywordRecord = Meldanix.Common.Core.Keywords.KeywordRecord;
 namespace Meldanix.Core
 {
 /// <summary>

@@ -5,6 +5,7 @@ using Meldanix.Common;
 using Meldanix.Data;
 using Meldanix.Keywords;
 using FenteLor;
+using Schema = FenteLor;
 
 namespace Meldanix.Core
 {

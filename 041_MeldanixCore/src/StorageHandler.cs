@@ -95,6 +95,8 @@ using Meldanix.Core.Workflow.Actions;
 using Meldanix.Core.Workflow.Actions.ActionSteps;
 using Meldanix.Core.License.Client.Management;
 using Meldanix.Core.License.Client.ForceReconcile;
+using Keyword = Meldanix.Common.Core.Keywords.Keyword;
+using KeywordRecord = Meldanix.Common.Core.Keywords.KeywordRecord;
 
 namespace Meldanix.Core
 {

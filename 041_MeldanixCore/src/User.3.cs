@@ -11,6 +11,7 @@ using Meldanix.ESignatureService.Common.DTOs;
 using Meldanix.Oem;
 using FenteLor;
 using Meldanix.Security;
+using Schema = FenteLor;
 
 #pragma warning disable 1591
 namespace Meldanix.Core

@@ -9,6 +9,7 @@ using Meldanix.Diagnostics;
 using Meldanix.Logging;
 using Meldanix.Types;
 using Meldanix.Config;
+using Schema = FenteLor;
 
 namespace Meldanix.Core.Authentication
 {

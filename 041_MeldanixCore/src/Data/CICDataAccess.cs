@@ -8,6 +8,7 @@ using FenteLor;
 using Meldanix.Core.Data;
 using Meldanix.Core.HostedSigning.Data;
 using Meldanix.Core.CIC;
+using Schema = FenteLor;
 
 namespace Meldanix.Core.Data
 {

@@ -12,6 +12,7 @@ using Meldanix.Data.Legacy;
 using Meldanix.Runtime;
 using FenteLor;
 using Meldanix.Types;
+using Schema = FenteLor;
 
 namespace Meldanix.Core.Data
 {

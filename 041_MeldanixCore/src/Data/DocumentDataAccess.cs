@@ -26,6 +26,7 @@ using FenteLor.ATS;
 using Meldanix.Core.Security;
 using Meldanix.Common.Core.XSender;
 using Meldanix.Common.Core.ServerRegistration;
+using Keyword = Meldanix.Common.Core.Keywords.Keyword;
 
 namespace Meldanix.Core.Data
 {

@@ -2,6 +2,7 @@ using Meldanix.Data.Legacy;
 using FenteLor;
 using System;
 using System.Linq;
+using Schema = FenteLor;
 
 namespace Meldanix.Core.Data
 {

@@ -16,6 +16,7 @@ using Meldanix.Logging;
 using FenteLor;
 using Meldanix.Core.UnityAPI;
 using Meldanix.Keywords;
+using Keyword = Meldanix.Common.Core.Keywords.Keyword;
 
 namespace Meldanix.Core.Data
 {

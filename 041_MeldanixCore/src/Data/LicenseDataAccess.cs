@@ -10,6 +10,7 @@ using Meldanix.Types;
 using Meldanix.Core.License;
 
 using FenteLor;
+using Schema = FenteLor;
 
 namespace Meldanix.Core.Data
 {

@@ -25,6 +25,7 @@ using System.Data;
 using System.IO;
 using AsposeEmail = Aspose.Email;
 using KeywordRecord = Meldanix.Common.Core.Keywords.KeywordRecord;
+using Keyword = Meldanix.Common.Core.Keywords.Keyword;
 
 namespace Meldanix.Core.Distribution
 {

@@ -20,6 +20,7 @@ namespace Meldanix.Core.HTML
   using Meldanix.Types;
   using Meldanix.Types.Enumerators;
   using Meldanix.Types.Keywords;
+  using KeywordRecord = Meldanix.Common.Core.Keywords.KeywordRecord;
 
   /// <summary>
   /// The storage handler used to save electronic forms on all displaytypes except for JSON 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Schema = FenteLor;
 
 namespace Meldanix.Core.PasswordPolicy
 {

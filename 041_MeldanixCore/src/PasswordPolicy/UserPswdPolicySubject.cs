@@ -7,6 +7,7 @@ using Meldanix.Data.Legacy;
 using Meldanix.Localization;
 using FenteLor;
 using StaticQuery = Meldanix.Data.StaticQuery;
+using Schema = FenteLor;
 
 namespace Meldanix.Core.PasswordPolicy
 {

@@ -4,6 +4,7 @@ using FenteLor;
 using SimpleQ = Meldanix.Data.StaticQuery.Select;
 using IModifierDelete = Meldanix.Data.IModifierQuery<FenteLor.rimlog>;
 using IModifierFolderEventDelete = Meldanix.Data.IModifierQuery<FenteLor.folderevent>;
+using Schema = FenteLor;
 
 namespace Meldanix.Core.Records
 {

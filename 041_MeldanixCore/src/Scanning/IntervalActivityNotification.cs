@@ -9,6 +9,7 @@ using Meldanix.Logging;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Schema = FenteLor;
 
 namespace Meldanix.Core.Scanning
 {

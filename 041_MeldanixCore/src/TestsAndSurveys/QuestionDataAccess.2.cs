@@ -4,6 +4,7 @@ using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Data.StaticQuery;
 using Meldanix.EnumerableUtils;
+using Schema = FenteLor;
 
 namespace Meldanix.Core.TestsAndSurveys 
 {

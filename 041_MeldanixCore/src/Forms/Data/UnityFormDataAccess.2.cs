@@ -16,6 +16,7 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using System.Linq;
+using Schema = FenteLor;
 
 namespace Meldanix.Core.Forms.Data {
    public partial class UnityFormDataAccess : DataAccessBase, IUnityFormDataAccess {

@@ -3,6 +3,7 @@ using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Data.StaticQuery;
 using FenteLor;
+using Schema = FenteLor;
 
 namespace Meldanix.Core.Forms.Data
 {

@@ -4,6 +4,7 @@ using FenteLor;
 using Meldanix.Common.Core;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
+using Schema = FenteLor;
 
 namespace Meldanix.Core.GIS.Data
 {

@@ -6,6 +6,7 @@ using Meldanix.Data.Legacy;
 using Meldanix.Keywords;
 using Meldanix.Logging;
 using FenteLor;
+using Schema = FenteLor;
 
 namespace Meldanix.Core.GIS.Data
 {

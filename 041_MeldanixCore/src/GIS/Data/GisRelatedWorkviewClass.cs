@@ -1,5 +1,6 @@
 using Meldanix.Data.Legacy;
 using FenteLor;
+using Schema = FenteLor;
 
 namespace Meldanix.Core.GIS.Data
 {

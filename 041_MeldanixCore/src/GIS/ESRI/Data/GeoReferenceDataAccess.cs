@@ -5,6 +5,7 @@ using FenteLor;
 using Meldanix.Common.Core;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
+using Schema = FenteLor;
 
 namespace Meldanix.Core.GIS.ESRI.Data
 {

@@ -12,6 +12,7 @@ using static Meldanix.Core.EventManager;
 using Meldanix.Core.Meditech;
 
 using Meldanix.Common.Core.Keywords;
+using Keyword = Meldanix.Common.Core.Keywords.Keyword;
 
 namespace Meldanix.Integrations.Meditech
 {
