@@ -1,7 +1,6 @@
 using System;
 using Meldanix.Common.Core.Keywords;
 using System.Collections.Generic;
-using Meldanix.Core.PQL.SQLTree;
 using Meldanix.Data;
 
 namespace Meldanix.Core

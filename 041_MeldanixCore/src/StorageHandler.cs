@@ -9,7 +9,7 @@ using Meldanix.Common.Core;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Common.Core.Keywords.Xml;
 using Meldanix.Core.Audit;
-using Meldanix.Core.Audit.LogTransactionItem;
+using static Meldanix.Core.Audit.LogTransactionItem;
 using Meldanix.Core.Batch;
 using Meldanix.Core.Configuration;
 using Meldanix.Core.Data;
@@ -27,7 +27,7 @@ using Meldanix.Core.License;
 using Meldanix.Core.Metadata.Exif;
 using Meldanix.Core.PlatterManagement;
 using Meldanix.Core.Text;
-using Meldanix.Core.User;
+using static Meldanix.Core.User;
 using Meldanix.Core.WebBrowser;
 using Meldanix.Data;
 using Meldanix.Drawing;
@@ -95,6 +95,8 @@ using Meldanix.Core.Workflow.Actions;
 using Meldanix.Core.Workflow.Actions.ActionSteps;
 using Meldanix.Core.License.Client.Management;
 using Meldanix.Core.License.Client.ForceReconcile;
+using Keyword = Meldanix.Common.Core.Keywords.Keyword;
+using KeywordRecord = Meldanix.Common.Core.Keywords.KeywordRecord;
 
 namespace Meldanix.Core
 {
