@@ -1,5 +1,0 @@
-namespace Meldanix.Common.Core.DocumentComposition {
-    public enum ROIBatchType {
-        GatherExternalMedicalRecord = 0,
-    }
-}
