@@ -6,6 +6,7 @@ using Meldanix.Services;
 using Meldanix.Types;
 using Meldanix.Types.Serialization;
 using Meldanix.Unity;
+using PageData = Meldanix.Core.PageData;
 using System;
 using System.Collections.Generic;
 using System.Configuration;

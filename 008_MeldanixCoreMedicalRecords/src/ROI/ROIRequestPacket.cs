@@ -23,7 +23,7 @@ namespace Meldanix.Core.MedicalRecords.ROI
   using Meldanix.Errors;
   using Meldanix.Logging;
   using FenteLor;
-  using static Meldanix.PageData;
+  using static Meldanix.Core.PageData;
   using System.IO;
   using Meldanix.PDF;
 

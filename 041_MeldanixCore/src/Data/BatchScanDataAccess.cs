@@ -12,7 +12,6 @@ using Meldanix.Common.Core;
 using Meldanix.Common.Core.Model.DocumentSeparation;
 using Meldanix.Common.Acquisition;
 using Meldanix.Logging;
-using Meldanix.SystemProperties;
 using Meldanix.Data;
 using Meldanix.Core.Data.Extensions;
 using Meldanix.Core.Batch.Audit;

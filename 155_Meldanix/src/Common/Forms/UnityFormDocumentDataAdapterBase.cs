@@ -11,7 +11,7 @@ namespace Meldanix.Common.Forms
     public abstract class UnityFormDocumentDataAdapterBase : KeywordDataAdapterBase
     {
         protected abstract KeywordRecordList StoreDocument( List<Tuple<string, RepeaterFieldChangeTracker>> newMikgTrackers, bool initiateWorkflow, FormInstance formInstance);
-        protected abstract PageData GetDocumentPageData();
+        protected abstract Meldanix.Core.PageData GetDocumentPageData();
         protected abstract void OnBeforeSetField(out bool preserveOldValue);
         protected abstract void OnAfterSetField(bool setSuccessful, FieldChangeInfo changeInfo);
         protected abstract void OnBeforeSetRepeater(out bool preserveOldValue);

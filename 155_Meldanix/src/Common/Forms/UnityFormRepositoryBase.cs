@@ -12,6 +12,6 @@ namespace Meldanix.Common.Forms
         protected abstract DatasetValueProvider CreateEntityDatasetValueProvider(FormField field);
         protected abstract DatasetValueProvider CreateAgendaItemDataSetValueProvider(FormField field, List<string> parentValues);
         protected abstract DatasetValueProvider CreateUnityFormDatasetValueProvider(FormField field);
-        protected abstract PageData GetResourceDocumentPageData(long resourceDocumentID);
+        protected abstract Meldanix.Core.PageData GetResourceDocumentPageData(long resourceDocumentID);
     }
 }

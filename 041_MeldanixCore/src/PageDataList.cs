@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace Meldanix.Common.Core
+namespace Meldanix.Core
 {
     /// <summary>
     /// The pages of one store call. Disposing the list disposes each page it holds.
