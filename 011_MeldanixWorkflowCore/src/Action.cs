@@ -6,6 +6,7 @@ using Meldanix.Workflow.Core.Options;
 using Meldanix.Workflow.Providers;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.Tasks;
 
 using Microsoft.Extensions.Options;

@@ -6,6 +6,7 @@ using Meldanix.Data.Legacy;
 using Meldanix.Keywords;
 using Meldanix.Types;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 
 namespace Meldanix.Workflow.Core {
   /// <summary>

@@ -5,6 +5,7 @@ using Meldanix.Data.Legacy;
 using Meldanix.Keywords;
 using FenteLor;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using System;
 
 namespace Meldanix.Workflow.Core

@@ -2,6 +2,7 @@ using Meldanix.Core;
 using Meldanix.Keywords;
 using FenteLor;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 
 namespace Meldanix.Workflow.Core
 {

@@ -11,12 +11,14 @@ using Meldanix.Workflow.Providers;
 using Meldanix.Workflow.Readiness;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.WFLogs;
 
 #endregion
 
 namespace Meldanix.Workflow.Core
 {
+	using static Meldanix.Workflow.Shared.FlagUtility;
 	#region LoadBalancer
 
 	namespace LoadBalancer

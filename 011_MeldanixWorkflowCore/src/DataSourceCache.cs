@@ -29,6 +29,7 @@ using Meldanix.Workflow.MedicalRecords;
 using Meldanix.Workflow.Portfolios;
 using Meldanix.Workflow.Providers;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.WAM;
 using Meldanix.Workflow.WAM.Standalone;

@@ -3,6 +3,7 @@ using Meldanix.Core.EventManager;
 using Meldanix.Types;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Common.Services;
 using Meldanix.Common.Core;
 

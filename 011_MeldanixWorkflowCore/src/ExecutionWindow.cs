@@ -3,6 +3,8 @@ using Meldanix.Common;
 using Meldanix.Data.Legacy;
 using FenteLor;
 using Meldanix.Workflow.Shared;
+using FlagUtility = Meldanix.Workflow.Shared.FlagUtility;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using System.Text;
 
 namespace Meldanix.Workflow.Core

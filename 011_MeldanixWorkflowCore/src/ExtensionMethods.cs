@@ -6,6 +6,7 @@ using System.Linq;
 using Meldanix.Common.Core;
 using Meldanix.Keywords;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Common;
 using Meldanix.Core;
 

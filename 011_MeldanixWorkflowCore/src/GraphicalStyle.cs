@@ -10,6 +10,7 @@ namespace Meldanix.Workflow.Core
     using Meldanix.Workflow.Internal;
     using System.Globalization;
     using Meldanix.Workflow.Shared;
+    using Guard = Meldanix.Workflow.Shared.Guard;
 
     /// <summary>
     /// Core implementation of <see cref="IGraphicalStyle"/> interface.

@@ -5,6 +5,7 @@ using Meldanix.Types;
 using Meldanix.Workflow;
 using Meldanix.Providers;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.Core;
 using Meldanix.Workflow.Internal;
 using Meldanix.Workflow.Data;

@@ -19,6 +19,7 @@ using Meldanix.Workflow.LoadBalancer;
 using Meldanix.Workflow.CoreAbstractions.Meldanix.Core.Unity;
 using Meldanix.Workflow.Internal;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using IQueue = Meldanix.Workflow.IQueue;
 
 namespace Meldanix.Workflow.Core

@@ -19,6 +19,7 @@ using Meldanix.Workflow.Exceptions;
 using Meldanix.Workflow.LoadBalancer;
 using Meldanix.Workflow.Providers;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.Shared.Logging;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.WFLogs;

@@ -6,6 +6,7 @@ using Meldanix.Workflow.Providers;
 
 using Meldanix.Common.Core;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.Internal;
 
 namespace Meldanix.Workflow.Core

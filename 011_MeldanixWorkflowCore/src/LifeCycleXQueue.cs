@@ -5,6 +5,7 @@ using Meldanix.Workflow.Providers;
 
 using Meldanix.Common.Core;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.Internal;
 
 using Meldanix.Workflow.Core.Events;

@@ -4,6 +4,7 @@ using Meldanix.Workflow.Core.Trace;
 using Meldanix.Workflow.DatabaseFlags;
 using Meldanix.Workflow.Exceptions;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.Core.Events;
 using Meldanix.Workflow.Tasks;
 

@@ -3,6 +3,7 @@ using System.Linq;
 using FenteLor;
 using Meldanix.Workflow.Data;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Data.Legacy;
 using Meldanix;
 using Meldanix.Common.Core;

@@ -39,6 +39,7 @@ using Meldanix.Workflow.LoadBalancer;
 using Meldanix.Workflow.Portfolios;
 using Meldanix.Workflow.PropertyBags;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.Shared.Resources.Logging;
 using Meldanix.Workflow.TaskExecution;
 using Meldanix.Workflow.Tasks;

@@ -2,6 +2,7 @@ using Meldanix.Data.Legacy;
 using Meldanix.Common.Core;
 using Meldanix.Workflow.Data;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using FenteLor;
 
 namespace Meldanix.Workflow.Core

@@ -1,4 +1,5 @@
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using FenteLor;
 using Meldanix.Data.Legacy;
 

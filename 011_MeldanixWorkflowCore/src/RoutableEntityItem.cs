@@ -2,6 +2,7 @@ using Meldanix.Core;
 using Meldanix.Entity;
 using Meldanix.Entity.Common;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Types;
 using System;

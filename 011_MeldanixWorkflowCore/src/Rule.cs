@@ -9,6 +9,7 @@ using Microsoft.Extensions.Options;
 using Meldanix.Workflow.DatabaseFlags;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Core.Options;
 using Meldanix.Workflow.Providers;

@@ -3,6 +3,7 @@ using Meldanix.Core;
 using Meldanix.Core.BusinessCalendars;
 using Meldanix.Workflow.Core.Trace;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using System;
 using System.Collections.Generic;
 using System.Text;

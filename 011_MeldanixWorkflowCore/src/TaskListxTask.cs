@@ -3,6 +3,7 @@ using System;
 using FenteLor;
 using Meldanix.Workflow.Internal;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 
 namespace Meldanix.Workflow.Core
 {

@@ -12,6 +12,7 @@ using Meldanix.Providers;
 using Meldanix.Workflow.Data;
 using Meldanix.Workflow.Providers;
 using Meldanix.Workflow.Shared;
+using FlagUtility = Meldanix.Workflow.Shared.FlagUtility;
 using iPD = Meldanix.Pipeline.Debugger;
 
 namespace Meldanix.Workflow.Core

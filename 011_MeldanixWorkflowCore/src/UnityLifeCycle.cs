@@ -8,6 +8,7 @@ using FenteLor;
 using Meldanix.Workflow.Attributes;
 using Meldanix.Workflow.Internal;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.Validation;
 using Meldanix.Common;
 using iDHA = Meldanix.Document.History.Audit;

@@ -16,6 +16,7 @@ using Meldanix.Workflow.LoadBalancer;
 using Meldanix.Workflow.Portfolios;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.TaskExecution;
 using Meldanix.Workflow.WorkItemQuery;

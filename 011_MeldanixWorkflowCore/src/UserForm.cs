@@ -8,6 +8,7 @@ using FenteLor;
 using Meldanix.Security;
 using Meldanix.Workflow.HelperClasses;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Core.Trace;
 using Meldanix.Workflow.CLI.Services;

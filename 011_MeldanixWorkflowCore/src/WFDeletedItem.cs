@@ -1,6 +1,7 @@
 using Meldanix.Core;
 using FenteLor;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 
 namespace Meldanix.Workflow.Core
 {

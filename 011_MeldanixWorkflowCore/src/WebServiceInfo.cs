@@ -3,6 +3,7 @@ using FenteLor;
 using Meldanix.Server.Workflow;
 using Meldanix.Workflow.Attributes;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using System;
 using System.Net;
 using System.Reflection;

@@ -17,6 +17,8 @@ using Meldanix.Workflow.PropertyBags;
 using Meldanix.Workflow.Providers;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Shared;
+using FlagUtility = Meldanix.Workflow.Shared.FlagUtility;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.Tasks;
 using Microsoft.Extensions.DependencyInjection;
 using System;

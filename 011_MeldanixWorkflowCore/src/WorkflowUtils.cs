@@ -27,6 +27,8 @@ using Meldanix.Types;
 using Meldanix.Workflow.Actions;
 using Meldanix.Workflow.Providers;
 using Meldanix.Workflow.Shared;
+using FlagUtility = Meldanix.Workflow.Shared.FlagUtility;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.Core;
 using Meldanix.Workflow.Core.Conditions;
 using Meldanix.Workflow.Core.Contracts;

@@ -27,6 +27,7 @@ using Meldanix.Logging;
 using FenteLor;
 using FenteLor.rmProc;
 using Meldanix.Workflow.Shared;
+using FlagUtility = Meldanix.Workflow.Shared.FlagUtility;
 using WFTaskFlags = Meldanix.Workflow.DatabaseFlags.TaskListFlags;
 using WFEventFlags = Meldanix.Workflow.DatabaseFlags.EventFlags;
 using WFSequenceFlags = Meldanix.Workflow.DatabaseFlags.SequenceFlags;

@@ -1,5 +1,6 @@
 using System;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 
 using Meldanix.Core;
 using Meldanix.Data;

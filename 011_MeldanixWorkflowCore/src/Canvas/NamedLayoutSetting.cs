@@ -9,6 +9,7 @@ using Meldanix.Unity;
 using Meldanix.Workflow.Canvas;
 using Meldanix.Workflow.Data;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 
 namespace Meldanix.Workflow.Core.Canvas
 {

@@ -10,6 +10,7 @@ using Meldanix.Unity;
 using Meldanix.Workflow.Canvas;
 using Meldanix.Workflow.Data;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Strings = Meldanix.Localization.Strings;
 
 namespace Meldanix.Workflow.Core.Canvas

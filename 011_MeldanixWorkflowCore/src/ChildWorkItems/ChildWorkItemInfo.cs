@@ -2,6 +2,7 @@ using System;
 using FenteLor;
 using Meldanix.Workflow.ChildWorkItems;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 
 namespace Meldanix.Workflow.Core.ChildWorkItems
 {

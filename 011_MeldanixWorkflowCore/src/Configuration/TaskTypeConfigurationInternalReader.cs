@@ -17,6 +17,7 @@ using Meldanix.Workflow.IDs;
 using Meldanix.Workflow.LifeCycle;
 using Meldanix.Workflow.Queue;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.DatabaseFlags;
 using Meldanix.Workflow.LoadBalancer;

@@ -15,6 +15,7 @@ using FenteLor;
 using Meldanix.Workflow.Core.Data;
 using Meldanix.Workflow.DatabaseFlags;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.Tasks;
 using GenAction = FenteLor.action;
 using Ruletable = FenteLor.ruletable;

@@ -3,6 +3,7 @@ using FenteLor;
 using Meldanix.Workflow.Attributes;
 using Meldanix.Workflow.Data;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using System.Collections.Generic;
 
 namespace Meldanix.Workflow.Core.Data

@@ -6,6 +6,7 @@ using FenteLor;
 using Meldanix.Workflow.Data;
 using Meldanix.Workflow.Providers;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Microsoft.Extensions.DependencyInjection;
 using System;
 using System.Linq;

@@ -7,6 +7,7 @@ using FenteLor;
 using Meldanix.Workflow.Attributes;
 using Meldanix.Workflow.Data;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.Shared.Utility;
 using Meldanix.Workflow.Shared.WAM;
 using Meldanix.Workflow.WAM;

@@ -12,6 +12,7 @@ using Meldanix.Workflow.Core.WAM;
 using Meldanix.Workflow.Core.WAM.Conditions;
 using Meldanix.Workflow.Data;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.Shared.WAM;
 using Meldanix.Workflow.WAM;
 

@@ -8,6 +8,7 @@ using Meldanix.Workflow.Attributes;
 using Meldanix.Workflow.Core.WAM;
 using Meldanix.Workflow.Data;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.Shared.WAM;
 using Meldanix.Workflow.WAM;
 using Meldanix.Workflow.WAM.Providers;

@@ -7,6 +7,7 @@ using Meldanix.Workflow.Core.ChildWorkItems;
 using Meldanix.Workflow.DatabaseFlags;
 using Meldanix.Workflow.Data;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Microsoft.Extensions.DependencyInjection;
 using System;
 using System.Collections.Generic;

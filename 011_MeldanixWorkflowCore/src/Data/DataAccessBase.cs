@@ -5,6 +5,7 @@ using Meldanix.Data.Legacy;
 using FenteLor;
 using Meldanix.Workflow.Attributes;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 
 namespace Meldanix.Workflow.Core.Data
 {

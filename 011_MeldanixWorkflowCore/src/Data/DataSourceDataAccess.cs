@@ -3,6 +3,7 @@ using Meldanix.Data.Legacy;
 
 using Meldanix.Workflow.Attributes;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 
 namespace Meldanix.Workflow.Core.Data
 {

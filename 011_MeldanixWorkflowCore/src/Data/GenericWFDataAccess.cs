@@ -11,6 +11,7 @@ using Meldanix.Common.Core;
 using Meldanix.Workflow.Data;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 
 using Meldanix.Workflow.Core.History;
 using Meldanix.Workflow.Core.Trace;

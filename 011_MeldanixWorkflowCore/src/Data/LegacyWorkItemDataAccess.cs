@@ -14,6 +14,7 @@ using FenteLor;
 using Meldanix.Workflow.Attributes;
 using Meldanix.Workflow.Data;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.Shared.Data;
 using Meldanix.WorkView;
 #endregion Using Directives

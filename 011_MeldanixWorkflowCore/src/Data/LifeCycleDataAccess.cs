@@ -11,6 +11,7 @@ using Meldanix.Workflow.DatabaseFlags;
 using Meldanix.Workflow.Providers;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Microsoft.Extensions.DependencyInjection;
 
 namespace Meldanix.Workflow.Core.Data

@@ -13,6 +13,7 @@ using Meldanix.Workflow.Core.Trace;
 using Meldanix.Workflow.Data;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.WFLogs;
 using Microsoft.Extensions.DependencyInjection;
 

@@ -7,6 +7,7 @@ using FenteLor;
 using Meldanix.Workflow.Data;
 using Meldanix.Workflow.Portfolios;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Microsoft.Extensions.DependencyInjection;
 
 namespace Meldanix.Workflow.Core.Data

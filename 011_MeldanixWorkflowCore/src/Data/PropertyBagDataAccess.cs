@@ -11,6 +11,7 @@ using Meldanix.Workflow.Core.PropertyBags;
 using Meldanix.Workflow.Data;
 using Meldanix.Workflow.PropertyBags;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 
 namespace Meldanix.Workflow.Core.Data
 {

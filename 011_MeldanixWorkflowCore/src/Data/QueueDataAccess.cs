@@ -17,6 +17,7 @@ using Meldanix.Data.StaticQuery;
 using FenteLor;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.Core;
 using Meldanix.Workflow.Core.MedicalRecords;
 using Meldanix.Workflow.Core.WAM;

@@ -9,6 +9,7 @@ using Meldanix.Workflow.Core.LoadBalancer;
 using Meldanix.Workflow.Data;
 using Meldanix.Workflow.LoadBalancer;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 
 namespace Meldanix.Workflow.Core.Data
 {

@@ -11,6 +11,7 @@ using RoleFlags = Meldanix.RoleFlags;
 using Meldanix.Workflow.Attributes;
 using Meldanix.Workflow.Data;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Microsoft.Extensions.DependencyInjection;
 
 namespace Meldanix.Workflow.Core.Data;

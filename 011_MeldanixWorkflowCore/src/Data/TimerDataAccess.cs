@@ -10,6 +10,7 @@ using Meldanix.Workflow.Data;
 using Meldanix.Workflow.Core.Timers;
 using Meldanix.Workflow.DatabaseFlags;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Microsoft.Extensions.DependencyInjection;
 
 namespace Meldanix.Workflow.Core.Data

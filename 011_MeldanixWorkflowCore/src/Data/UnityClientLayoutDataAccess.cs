@@ -11,6 +11,7 @@ using Meldanix.Workflow.Canvas;
 using Meldanix.Workflow.Data;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Microsoft.Extensions.DependencyInjection;
 using cvswfuserlayoutsettings = FenteLor.cvswfuserlayoutsettings;
 using System.IO;

@@ -7,6 +7,7 @@ using Meldanix.Providers;
 using FenteLor;
 using Meldanix.Workflow.Data;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.Shared.Data;
 using Microsoft.Extensions.DependencyInjection;
 using UserQueryClassifier = Meldanix.UserType;

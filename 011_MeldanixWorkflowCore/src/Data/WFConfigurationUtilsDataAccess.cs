@@ -11,10 +11,12 @@ using Meldanix.Unity;
 using Meldanix.Workflow;
 using Meldanix.Workflow.DatabaseFlags;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Select = Meldanix.Data.DynamicQuery.Select;
 
 namespace Meldanix.Workflow.Core.Data
 {
+	using static Meldanix.Workflow.Shared.FlagUtility;
 	/// <summary>
 	/// This class is used to access the database to acquire information about Workflow configuration (e.g. queues, lifecycles, and users) or do validation checks to ensure that user doesn't do something illegal (e.g. delete a queue that has items in the queue)
 	/// </summary>

@@ -14,6 +14,7 @@ using Meldanix.Data.StaticQuery;
 using Meldanix.Workflow.Core.Events;
 using FenteLor;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.Shared.WAM;
 
 namespace Meldanix.Workflow.Core.Data

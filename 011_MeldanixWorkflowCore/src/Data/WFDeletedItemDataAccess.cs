@@ -3,6 +3,7 @@ using Meldanix.Data;
 using Meldanix.Data.StaticQuery;
 using Meldanix.Workflow.Data;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Microsoft.Extensions.DependencyInjection;
 using System.Linq;
 using Meldanix.Workflow.Attributes;

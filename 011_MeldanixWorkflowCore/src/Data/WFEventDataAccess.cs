@@ -2,6 +2,7 @@ using Meldanix.Workflow.Data;
 using Meldanix.Data;
 using Meldanix.Data.StaticQuery;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using System.Collections.Generic;
 using Meldanix.Workflow.Attributes;
 using FenteLor;

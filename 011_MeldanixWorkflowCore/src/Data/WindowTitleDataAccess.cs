@@ -3,6 +3,7 @@ using Meldanix.Data;
 using Meldanix.Workflow.Data;
 using Microsoft.Extensions.DependencyInjection;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.Attributes;
 using FenteLor;
 using Meldanix.Data.StaticQuery;

@@ -1,6 +1,7 @@
 using System.Diagnostics.CodeAnalysis;
 using Meldanix.Data;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Microsoft.Extensions.DependencyInjection;
 using Meldanix.Workflow.SchemaObjects.Extensions;
 

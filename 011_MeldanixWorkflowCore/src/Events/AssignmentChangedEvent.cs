@@ -7,6 +7,7 @@ using Meldanix.ServiceModel;
 using Meldanix.Types;
 using Meldanix.Workflow.Core.Trace;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 
 namespace Meldanix.Workflow.Core.Events
 {

@@ -2,6 +2,7 @@ using Meldanix.ServiceModel;
 using Meldanix.Common.Core.Workflow;
 using Meldanix.Types;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 
 namespace Meldanix.Workflow.Core.Events
 {

@@ -4,6 +4,7 @@ using Meldanix.ServiceModel;
 using Meldanix.Types;
 using Meldanix.Workflow.Core.Trace;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using System.Collections.Generic;
 using System.Linq;
 

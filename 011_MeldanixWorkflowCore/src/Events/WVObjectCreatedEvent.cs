@@ -2,6 +2,7 @@ using Meldanix.Common.Core.Workflow;
 using Meldanix.Types;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 
 namespace Meldanix.Workflow.Core.Events
 {

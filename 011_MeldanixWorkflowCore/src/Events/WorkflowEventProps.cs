@@ -1,6 +1,7 @@
 using Meldanix.Data.Legacy;
 using FenteLor;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using System;
 
 namespace Meldanix.Workflow.Core.Events

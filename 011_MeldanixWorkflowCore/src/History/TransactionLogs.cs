@@ -15,6 +15,8 @@ using Meldanix.Workflow.WFLogs;
 using Meldanix.Workflow.Providers;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Shared;
+using FlagUtility = Meldanix.Workflow.Shared.FlagUtility;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.Tasks;
 using TraceLevel = Meldanix.Logging.Legacy.TraceLevel;
 

@@ -9,6 +9,7 @@ using Meldanix.Workflow.Internal;
 using Meldanix.Workflow.MedicalRecords;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 
 namespace Meldanix.Workflow.Core.MedicalRecords;
 

@@ -5,6 +5,7 @@ using Meldanix.Data.Legacy;
 using FenteLor;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using System;
 using Meldanix;
 using Meldanix.Workflow.Core;

@@ -5,6 +5,7 @@ using Meldanix.Data.Legacy;
 using FenteLor;
 using Meldanix.Workflow.Data;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using System;
 using Meldanix.Workflow.Portfolios;
 using Meldanix.Workflow.Internal;

@@ -6,6 +6,7 @@ using Meldanix.Workflow.Core.PropertyBags.RowIdentifiers;
 using Meldanix.Workflow.Data;
 using Meldanix.Workflow.PropertyBags;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using System;
 using System.Collections.Generic;
 using System.Globalization;

@@ -3,6 +3,7 @@ using Meldanix.Types;
 using Meldanix.Workflow.Internal;
 using Meldanix.Workflow.PropertyBags;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 
 namespace Meldanix.Workflow.Core.PropertyBags
 {

@@ -2,6 +2,7 @@ using Meldanix.Data;
 using FenteLor;
 using Meldanix.Workflow.PropertyBags;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 
 namespace Meldanix.Workflow.Core.PropertyBags
 {

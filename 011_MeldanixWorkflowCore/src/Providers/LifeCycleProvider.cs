@@ -5,6 +5,7 @@ using Meldanix.Workflow.Providers;
 using System.Linq;
 using Microsoft.Extensions.DependencyInjection;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 
 namespace Meldanix.Workflow.Core.Providers
 {

@@ -5,6 +5,7 @@ using Meldanix.Workflow.DatabaseFlags;
 using Meldanix.Workflow.Internal;
 using Meldanix.Workflow.Providers;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -4,6 +4,7 @@ using Meldanix.Workflow.Core.Canvas;
 using Meldanix.Workflow.Data;
 using Meldanix.Workflow.Providers;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 
 namespace Meldanix.Workflow.Core.Providers
 {

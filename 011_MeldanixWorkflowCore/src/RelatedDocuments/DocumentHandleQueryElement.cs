@@ -7,6 +7,7 @@ using Meldanix.Core.ExtensionMethods;
 using Meldanix.Data;
 using Meldanix.Keywords;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 
 namespace Meldanix.Workflow.Core.RelatedDocuments
 {

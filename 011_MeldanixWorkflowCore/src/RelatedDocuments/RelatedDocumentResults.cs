@@ -14,6 +14,7 @@ using Meldanix.Workflow.CoreAbstractions.Meldanix.Core;
 using Meldanix.Workflow.Providers;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.WorkItemQuery.Results;
 
 namespace Meldanix.Workflow.Core.RelatedDocuments

@@ -5,6 +5,7 @@ using Meldanix.Data.Database;
 using Meldanix.Data.Legacy;
 using FenteLor;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 
 namespace Meldanix.Workflow.Core.RelatedDocuments
 {

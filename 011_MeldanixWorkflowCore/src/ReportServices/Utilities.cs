@@ -18,6 +18,7 @@ using Meldanix.Types;
 using Meldanix.Workflow.LoadBalancer;
 using Meldanix.Workflow.Providers;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.WAM;
 using Meldanix.Workflow.WAM.Providers;

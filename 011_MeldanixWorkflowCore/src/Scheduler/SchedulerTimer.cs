@@ -27,6 +27,8 @@ using Meldanix.Workflow.Providers;
 using Meldanix.Workflow.Scheduler;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Shared;
+using FlagUtility = Meldanix.Workflow.Shared.FlagUtility;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.WorkItemQuery;
 using System;

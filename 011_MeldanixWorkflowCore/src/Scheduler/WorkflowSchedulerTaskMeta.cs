@@ -12,6 +12,7 @@ using Meldanix.Workflow.Providers;
 using Meldanix.Workflow.Scheduler;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 
 namespace Meldanix.Workflow.Core.Scheduler
 {

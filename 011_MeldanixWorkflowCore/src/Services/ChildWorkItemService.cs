@@ -9,6 +9,7 @@ using Meldanix.Workflow.PropertyBags;
 using Meldanix.Workflow.Providers;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.Tasks;
 using Microsoft.Extensions.DependencyInjection;
 

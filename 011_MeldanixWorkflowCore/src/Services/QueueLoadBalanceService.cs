@@ -9,6 +9,7 @@ using Meldanix.Workflow;
 using Meldanix.Workflow.LoadBalancer;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 
 namespace Meldanix.Workflow.Core.Services
 {

@@ -3,6 +3,7 @@ using Meldanix.Providers;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 
 namespace Meldanix.Workflow.Core.Services
 {

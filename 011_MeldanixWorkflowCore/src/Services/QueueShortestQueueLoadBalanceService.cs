@@ -8,6 +8,7 @@ using Meldanix.Workflow;
 using Meldanix.Workflow.LoadBalancer;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.WorkItemQuery;
 
 namespace Meldanix.Workflow.Core.Services

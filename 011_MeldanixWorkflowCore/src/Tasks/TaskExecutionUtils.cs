@@ -6,6 +6,7 @@ using Meldanix.Common.Core.Keywords;
 using Meldanix.Core;
 using Meldanix.Data;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.Tasks;
 using Microsoft.Extensions.DependencyInjection;
 using KeywordType = Meldanix.Core.KeywordType;

@@ -3,6 +3,7 @@ using Meldanix.Core.BusinessCalendars;
 using FenteLor;
 using Meldanix.Workflow.WorkItemQuery;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using System;
 using Meldanix.Common;
 

@@ -3,6 +3,8 @@ using Meldanix.Core;
 using FenteLor;
 using Meldanix.Core.BusinessCalendars;
 using Meldanix.Workflow.Shared;
+using FlagUtility = Meldanix.Workflow.Shared.FlagUtility;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using System;
 
 namespace Meldanix.Workflow.Core.Timers

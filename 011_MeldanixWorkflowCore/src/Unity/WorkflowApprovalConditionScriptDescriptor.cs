@@ -10,6 +10,7 @@ using Meldanix.Workflow.Core.Adapters;
 using Meldanix.Workflow.Core.Client;
 using Meldanix.Workflow.Core.Handles;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.Unity;
 using Meldanix.Types;
 using System;

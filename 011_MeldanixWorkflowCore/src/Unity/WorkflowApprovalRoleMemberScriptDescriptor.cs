@@ -8,6 +8,7 @@ using Meldanix.Workflow.Core;
 using Meldanix.Workflow.Core.Handles;
 using Meldanix.Workflow.Core.Portfolios;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.Unity;
 using Meldanix.Types;
 using System;

@@ -3,6 +3,7 @@ using System.Data;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 
 namespace Meldanix.Workflow.Core.UnityLifeCycles
 {

@@ -21,6 +21,8 @@ using Meldanix.Workflow.Models.LoadBalancing;
 using Meldanix.Workflow.Providers;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Shared;
+using FlagUtility = Meldanix.Workflow.Shared.FlagUtility;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.Shared.Messages;
 using Meldanix.Workflow.Tasks;
 

@@ -11,6 +11,7 @@ using Meldanix.Workflow.Core.Data;
 using Meldanix.Workflow.Core.Trace;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 
 namespace Meldanix.Workflow.Core.UnityLifeCycles
 {

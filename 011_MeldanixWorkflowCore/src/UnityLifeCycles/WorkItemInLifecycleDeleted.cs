@@ -4,6 +4,7 @@ using Meldanix.Data.Legacy;
 using FenteLor;
 using Meldanix.Workflow.Core.Data;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 
 namespace Meldanix.Workflow.Core.UnityLifeCycles
 {

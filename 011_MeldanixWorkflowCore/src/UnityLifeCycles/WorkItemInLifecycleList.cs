@@ -5,6 +5,7 @@ using Meldanix.Core;
 using Meldanix.Data.Legacy;
 using FenteLor;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 
 namespace Meldanix.Workflow.Core.UnityLifeCycles
 {

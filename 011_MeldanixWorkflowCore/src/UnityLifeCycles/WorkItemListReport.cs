@@ -22,6 +22,7 @@ namespace Meldanix.Workflow.Core.UnityLifeCycles
 	using Meldanix.Workflow.Core.WorkItemQuery.Results;
 	using Meldanix.Workflow.Providers;
 	using Meldanix.Workflow.Shared;
+	using Guard = Meldanix.Workflow.Shared.Guard;
 
 	/// <summary>
 	/// Helper class that creates a list report of user inbox, queues, or related items

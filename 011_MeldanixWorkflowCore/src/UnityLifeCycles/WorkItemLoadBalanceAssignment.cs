@@ -8,6 +8,7 @@ using Meldanix.Workflow.Core.Utility;
 using Meldanix.Workflow.LoadBalancer;
 using Meldanix.Workflow.Providers;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using System;
 
 namespace Meldanix.Workflow.Core.UnityLifeCycles

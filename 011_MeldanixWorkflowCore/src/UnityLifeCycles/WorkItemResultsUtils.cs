@@ -11,6 +11,7 @@ using FenteLor;
 using Meldanix.Workflow.Core.Security;
 using Meldanix.Workflow.Core.WorkItemQuery.Query;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.WorkItemQuery;
 
 namespace Meldanix.Workflow.Core.UnityLifeCycles

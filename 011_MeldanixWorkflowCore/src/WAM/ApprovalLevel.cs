@@ -4,6 +4,7 @@ using System.Linq;
 using Meldanix.Data.Legacy;
 using FenteLor;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.Shared.WAM;
 using Meldanix.Workflow.WAM;
 using Meldanix.Workflow.WAM.Providers;

@@ -8,6 +8,8 @@ using FenteLor;
 using Meldanix.Workflow.Core.Notifications;
 using Meldanix.Workflow.Core.Trace;
 using Meldanix.Workflow.Shared;
+using FlagUtility = Meldanix.Workflow.Shared.FlagUtility;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.Shared.WAM;
 using Meldanix.Workflow.WAM;
 using Meldanix.Workflow.WAM.Providers;

@@ -16,6 +16,8 @@ using FenteLor;
 using Meldanix.Workflow.Data;
 using Meldanix.Workflow.PropertyBags;
 using Meldanix.Workflow.Shared;
+using FlagUtility = Meldanix.Workflow.Shared.FlagUtility;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.Shared.WAM;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.WAM;

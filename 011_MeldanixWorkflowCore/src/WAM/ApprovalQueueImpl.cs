@@ -8,6 +8,7 @@ using Meldanix.Workflow.Core.Tasks.Service;
 using Meldanix.Workflow.Core.WAM.Providers;
 using Meldanix.Workflow.Providers;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.Shared.WAM;
 using Meldanix.Workflow.TaskExecution;
 using Meldanix.Workflow.Tasks;

@@ -17,6 +17,8 @@ using Meldanix.Workflow.Core.Trace;
 using Meldanix.Workflow.Core.Unity;
 using Meldanix.Workflow.PropertyBags;
 using Meldanix.Workflow.Shared;
+using FlagUtility = Meldanix.Workflow.Shared.FlagUtility;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.Shared.WAM;
 using Meldanix.Workflow.Unity;
 using Meldanix.Workflow.WAM;

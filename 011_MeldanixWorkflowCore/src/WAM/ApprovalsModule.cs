@@ -8,6 +8,7 @@ using FenteLor;
 using Meldanix.Workflow.Core;
 using Meldanix.Workflow.Core.WAM.QueryElements;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.Shared.WAM;
 using Meldanix.Workflow.WAM;
 using Meldanix.Workflow.WAM.Services;

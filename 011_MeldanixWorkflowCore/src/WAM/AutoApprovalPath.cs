@@ -1,6 +1,7 @@
 using Meldanix.Data.Legacy;
 using FenteLor;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.WAM;
 
 namespace Meldanix.Workflow.Core.WAM

@@ -1,5 +1,6 @@
 using FenteLor;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.Shared.WAM;
 using Meldanix.Workflow.WAM;
 using Meldanix.Workflow.WAM.Providers;

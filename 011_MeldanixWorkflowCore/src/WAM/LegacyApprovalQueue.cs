@@ -5,6 +5,7 @@ using Meldanix.Workflow.Internal;
 using Meldanix.Workflow.PropertyBags;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.TaskExecution;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.WAM;

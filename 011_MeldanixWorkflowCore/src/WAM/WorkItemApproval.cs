@@ -4,6 +4,7 @@ using Meldanix.Unity.Patterns;
 using Meldanix.Workflow.Core.Trace;
 using Meldanix.Workflow.Providers;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.Shared.WAM;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Users.Models;

@@ -13,6 +13,7 @@ using Meldanix.Workflow.Core.WorkItemQuery.Query;
 using Meldanix.Workflow.Core.WorkItemQuery.Results;
 using Meldanix.Workflow.LoadBalancer;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.WorkItemQuery;
 
 namespace Meldanix.Workflow.Core.WorkItemQuery

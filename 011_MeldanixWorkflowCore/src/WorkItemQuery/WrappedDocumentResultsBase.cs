@@ -12,6 +12,7 @@ using Meldanix.Workflow.CoreAbstractions.Meldanix.Core;
 using Meldanix.Workflow.CoreAbstractions.Meldanix.WorkItemQuery;
 using Meldanix.Workflow.Providers;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 
 namespace Meldanix.Workflow.Core.WorkItemQuery
 {

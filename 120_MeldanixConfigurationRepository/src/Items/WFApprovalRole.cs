@@ -15,6 +15,7 @@ using Meldanix.Configuration.Repository.Items.Helpers;
 using FenteLor;
 using Meldanix.Types;
 using Meldanix.Workflow.Shared;
+using FlagUtility = Meldanix.Workflow.Shared.FlagUtility;
 using Meldanix.Workflow.Shared.WAM;
 
 namespace Meldanix.Configuration.Repository.Items

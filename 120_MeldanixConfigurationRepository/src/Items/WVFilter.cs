@@ -17,9 +17,11 @@ using FenteLor;
 using Meldanix.WorkView;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Shared;
+using FlagUtility = Meldanix.Workflow.Shared.FlagUtility;
 
 namespace Meldanix.Configuration.Repository.Items
 {
+    using static Meldanix.Workflow.Shared.FlagUtility;
     /// <summary>
     /// Workview filters.
     /// </summary>

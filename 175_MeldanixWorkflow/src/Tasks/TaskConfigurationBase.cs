@@ -3,6 +3,7 @@ using System.Linq;
 using Meldanix.Core;
 using Meldanix.Data;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.Configuration;
 
 namespace Meldanix.Workflow.Tasks

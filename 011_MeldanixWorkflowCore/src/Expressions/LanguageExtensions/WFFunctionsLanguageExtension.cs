@@ -12,6 +12,7 @@ using Meldanix.Workflow.Core.Expressions.Functions;
 using Meldanix.Workflow.Core.Internal;
 using Meldanix.Workflow.Core.Utilities;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using BusinessCalendar = Meldanix.Core.BusinessCalendars.BusinessCalendar;
 
 namespace Meldanix.Workflow.Core.Expressions.LanguageExtensions

@@ -3,6 +3,7 @@ using System.Linq;
 using Meldanix.Data;
 using Meldanix.Workflow.PropertyBags;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 
 namespace Meldanix.Workflow.Core.PropertyBags.RowIdentifiers
 {

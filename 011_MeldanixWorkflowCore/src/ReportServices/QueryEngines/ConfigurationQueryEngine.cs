@@ -21,12 +21,14 @@ using Meldanix.ReportingDashboards.Shared.Interfaces;
 using Meldanix.ReportingDashboards.Shared.Services;
 using Meldanix.ReportingDashboards.Shared.Structs;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Common.Core.ChangeControl;
 using FenteLor;
 using Meldanix.Workflow.Tasks;
 
 namespace Meldanix.Workflow.Core.ReportServices.QueryEngines
 {
+    using static Meldanix.Workflow.Shared.FlagUtility;
     public class ConfigurationQueryEngine : InMemoryQueryEngine, ISupportConfigurationImportExport
     {
 

@@ -30,10 +30,12 @@ using Meldanix.Workflow.Core.WorkItemQuery;
 using Meldanix.Workflow.Core.WorkItemQuery.Query;
 using Meldanix.Workflow.LoadBalancer;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.WorkItemQuery;
 
 namespace Meldanix.Workflow.Core.ReportServices.QueryEngines
 {
+    using static Meldanix.Workflow.Shared.FlagUtility;
     /// <summary>Query engine for the full list of SupportesQueues</summary>
     public class InboxQueryEngine : InMemoryQueryEngine, ISupportConfigurationImportExport
     {

@@ -7,6 +7,7 @@ using Meldanix.Workflow.Core.Trace;
 using Meldanix.Workflow.PropertyBags;
 using Meldanix.Workflow.Providers;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.TaskExecution;
 

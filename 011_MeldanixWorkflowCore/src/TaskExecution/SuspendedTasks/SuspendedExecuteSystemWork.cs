@@ -9,6 +9,7 @@ using Meldanix.Logging;
 using Meldanix.Types;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.TaskExecution;
 using Microsoft.Extensions.Logging;

@@ -14,6 +14,7 @@ using Meldanix.Workflow.Core.TaskExecution.SuspendedTasks.TaskConfiguration;
 using Meldanix.Workflow.Runtime;
 using Meldanix.Workflow.Security.WorkflowSecurity;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.SuspendedTasks;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Actions.CreateNote.TaskConfiguration;

@@ -14,6 +14,7 @@ using Meldanix.Workflow.Services;
 
 
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Microsoft.Extensions.Logging;
 using FenteLor;
 using Newtonsoft.Json;

@@ -18,6 +18,8 @@ using Meldanix.Logging.Legacy;
 using Meldanix.Providers;
 using Meldanix.Workflow.Providers;
 using Meldanix.Workflow.Shared;
+using FlagUtility = Meldanix.Workflow.Shared.FlagUtility;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.Shared.WAM;
 using Meldanix.Workflow.Shared.WAM.ApprovalAuditLog;
 using Meldanix.Workflow.WAM;

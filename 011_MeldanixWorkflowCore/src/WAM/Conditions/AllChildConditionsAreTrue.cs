@@ -6,6 +6,7 @@ namespace Meldanix.Workflow.Core.WAM.Conditions
     using Meldanix.Workflow;
     using Meldanix.Workflow.PropertyBags;
     using Meldanix.Workflow.Shared;
+    using Guard = Meldanix.Workflow.Shared.Guard;
     using Meldanix.Workflow.Shared.WAM;
 
     /// <summary>Condition that verifies if all the child conditions are evaluated as true.</summary>

@@ -10,6 +10,7 @@ namespace Meldanix.Workflow.Core.WAM.Conditions
     using Meldanix.Workflow;
     using Meldanix.Workflow.PropertyBags;
     using Meldanix.Workflow.Shared;
+    using Guard = Meldanix.Workflow.Shared.Guard;
     using Meldanix.Workflow.Shared.WAM;
 
     /// <summary>Represents a <see cref="IApprovalRuleCondition"/> in the database.</summary>

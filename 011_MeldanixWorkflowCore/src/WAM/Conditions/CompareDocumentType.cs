@@ -8,6 +8,7 @@ namespace Meldanix.Workflow.Core.WAM.Conditions
     using Meldanix.Workflow.Core.Trace;
     using Meldanix.Workflow.PropertyBags;
     using Meldanix.Workflow.Shared;
+    using Guard = Meldanix.Workflow.Shared.Guard;
     using Meldanix.Workflow.Shared.WAM;
 
     /// <summary>Condition that verifies if an IDocument is of a specified document type.</summary>

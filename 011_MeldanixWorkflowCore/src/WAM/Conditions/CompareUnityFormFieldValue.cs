@@ -8,6 +8,7 @@ using Meldanix.Unity;
 using Meldanix.Workflow.Core.Trace;
 using Meldanix.Workflow.PropertyBags;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.Shared.WAM;
 using Meldanix.Workflow.WAM;
 using Meldanix.Workflow.WAM.Providers;

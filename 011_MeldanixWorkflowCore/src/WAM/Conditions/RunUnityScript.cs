@@ -5,6 +5,7 @@ using Meldanix.Unity.Scripts.Engine.Core;
 using Meldanix.Workflow.Core.Unity;
 using Meldanix.Workflow.PropertyBags;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.Shared.WAM;
 using Meldanix.Workflow.Unity;
 using Meldanix.Workflow.WAM;

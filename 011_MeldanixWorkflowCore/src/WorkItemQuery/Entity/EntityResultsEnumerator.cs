@@ -13,6 +13,7 @@ using FenteLor;
 
 using Session = Meldanix.ISession;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 
 namespace Meldanix.Workflow.Core.WorkItemQuery.Entity
 {

@@ -5,6 +5,7 @@ using Meldanix.Data.Legacy;
 using Meldanix.Entity;
 using Meldanix.Workflow.Core.WorkflowTablesQuery;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.WorkItemQuery;
 using System;
 using System.Collections.Generic;

@@ -4,6 +4,7 @@ using Meldanix.Entity;
 using Meldanix.Types;
 using Meldanix.Workflow.CoreAbstractions.Meldanix.Core;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.WorkItemQuery;
 using System;
 using System.Collections;

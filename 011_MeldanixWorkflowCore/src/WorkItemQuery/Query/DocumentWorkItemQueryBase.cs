@@ -5,6 +5,7 @@ using Meldanix;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.WorkItemQuery;
 
 namespace Meldanix.Workflow.Core.WorkItemQuery.Query

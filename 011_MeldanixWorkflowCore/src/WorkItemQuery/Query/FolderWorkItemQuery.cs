@@ -7,6 +7,7 @@ using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Keywords;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.WorkItemQuery;
 
 namespace Meldanix.Workflow.Core.WorkItemQuery.Query

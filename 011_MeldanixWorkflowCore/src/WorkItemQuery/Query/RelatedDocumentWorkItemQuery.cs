@@ -13,6 +13,7 @@ using Meldanix.Workflow.Portfolios;
 using Meldanix.Workflow.PropertyBags;
 using Meldanix.Workflow.Security.Workgroup;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.WorkItemQuery.Query;
 using Meldanix.Workflow.WorkItemQuery.Results;
 using Newtonsoft.Json.Linq;

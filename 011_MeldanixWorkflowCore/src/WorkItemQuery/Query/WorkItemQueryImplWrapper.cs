@@ -7,6 +7,7 @@ using Meldanix.Workflow.Core.Trace;
 using Meldanix.Workflow.Core.WorkflowTablesQuery;
 using Meldanix.Workflow.Core.WorkItemQuery.Results;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.WorkItemQuery;
 using Meldanix.Workflow.WorkItemQuery.Results;
 using ISession = Meldanix.ISession;

@@ -2,6 +2,7 @@ using System;
 using Meldanix.Core;
 using Meldanix.Data;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.WorkItemQuery;
 using ISession = Meldanix.ISession;
 

@@ -12,6 +12,7 @@ using WorkItemTableInfo = Meldanix.Workflow.WorkItemQuery.TableInfo.WorkflowMain
 using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.WorkItemMeta;
 

@@ -1,6 +1,7 @@
 using System;
 using Meldanix.Core;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Types;
 using Meldanix.Data;
 using Meldanix.Workflow.WorkItemQuery.TableInfo;

@@ -1,6 +1,7 @@
 using Meldanix.Core;
 using Meldanix.Types;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using System.Collections.Generic;
 using QueueQueryElementStrategy = Meldanix.Workflow.WorkItemQuery.IQueueQueryStrategy;
 

@@ -8,6 +8,7 @@ using Meldanix.Workflow;
 using Meldanix.Workflow.Portfolios;
 using Meldanix.Core;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Oracle.ManagedDataAccess.Client;
 using Meldanix.Data.Legacy;
 

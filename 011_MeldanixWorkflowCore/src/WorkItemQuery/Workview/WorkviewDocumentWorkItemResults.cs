@@ -21,6 +21,7 @@ using Meldanix.Workflow.History;
 using Meldanix.Workflow.Portfolios;
 using Meldanix.Workflow.Queues;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.WorkItemQuery.Results;
 using Meldanix.Workflow.WorkItemQuery.Results.Events;
 using Oracle.ManagedDataAccess.Client;

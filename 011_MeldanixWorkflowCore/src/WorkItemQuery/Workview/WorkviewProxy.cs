@@ -5,6 +5,7 @@ using System.Linq;
 using Meldanix.Core;
 using Meldanix.Workflow.Core;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.ChangeControl.Shared;
 using Meldanix.Workflow;
 using Meldanix.Types;

@@ -34,6 +34,7 @@ using Meldanix.Workflow;
 using Meldanix.Workflow.Cca.Api;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Shared;
+using FlagUtility = Meldanix.Workflow.Shared.FlagUtility;
 using Meldanix.WorkView;
 using System;
 using System.Collections;

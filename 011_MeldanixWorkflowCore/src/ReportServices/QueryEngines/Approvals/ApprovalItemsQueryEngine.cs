@@ -17,6 +17,7 @@ using Meldanix.Data;
 using Meldanix.Types;
 using Meldanix.Workflow.Core.WAM;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.Shared.WAM;
 using Meldanix.Localization;
 using Meldanix.ReportingDashboards.Configuration;

@@ -26,6 +26,7 @@ using Meldanix.Common.Core.ReportServices;
 using Meldanix.Core;
 using Meldanix.Core.Auditing;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Core.License;
 
 namespace Meldanix.Workflow.Core.ReportServices.QueryEngines.Approvals

@@ -7,6 +7,7 @@ using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Actions.DeleteNote;
 using Meldanix.Workflow.WorkItemQuery.Results;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.Internal;
 using Meldanix.Providers;
 using Meldanix.Workflow.PropertyBags;

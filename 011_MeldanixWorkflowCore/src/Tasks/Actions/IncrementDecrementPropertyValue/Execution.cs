@@ -6,6 +6,7 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.IncrementDecrementPropertyValue
     using Meldanix.Workflow.PropertyBags;
     using Meldanix.Workflow.Services;
     using Meldanix.Workflow.Shared;
+    using Guard = Meldanix.Workflow.Shared.Guard;
     using Meldanix.Workflow.Tasks;
     using Meldanix.Workflow.Tasks.Actions.IncrementDecrementPropertyValue;
     using IWorkflowExecutionArgs = Meldanix.Unity.Workflow.IWorkflowExecutionArgs;

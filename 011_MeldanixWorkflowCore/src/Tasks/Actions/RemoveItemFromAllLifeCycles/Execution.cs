@@ -8,6 +8,7 @@ using Meldanix.Workflow.Internal;
 using Meldanix.Workflow.Providers;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Actions.RemoveItemFromAllLifeCycles;
 using Meldanix.Workflow.WorkItemQuery.Results;

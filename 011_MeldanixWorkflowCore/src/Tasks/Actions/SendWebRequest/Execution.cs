@@ -15,6 +15,7 @@ using Meldanix.Workflow.PropertyBags;
 using Meldanix.Workflow.Providers;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.Tasks;
 
 namespace Meldanix.Workflow.Core.Tasks.Actions.SendWebRequest

@@ -21,6 +21,7 @@ using Meldanix.Unity.WorkflowFrameworkServices.Core.Meta;
 using Meldanix.Unity.WorkflowFrameworkServices.Core.Meta.Questions;
 using Meldanix.Workflow.Internal;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.Tasks.Utilities;
 using Meldanix.Logging;
 using Meldanix.Data;

@@ -11,6 +11,7 @@ using Meldanix.Data.Legacy;
 using Meldanix.Localization;
 using Meldanix.Types;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 
 using Meldanix.Data;
 using Meldanix.Core.AgendaMinutes;

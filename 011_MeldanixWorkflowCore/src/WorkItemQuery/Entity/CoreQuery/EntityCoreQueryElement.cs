@@ -4,6 +4,7 @@ using Meldanix.Common.Canvas;
 using Meldanix.Core;
 using Meldanix.Types;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 
 namespace Meldanix.Workflow.Core.WorkItemQuery.Entity.CoreQuery
 {

@@ -13,6 +13,7 @@ using Meldanix.Types;
 using Meldanix.Unity.Logging;
 using Meldanix.Data; 
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Core.Concurrent.ISDK.PlugIn;
 using Meldanix.Logging.Audit;
 

@@ -6,6 +6,7 @@ using Meldanix.Core;
 using Meldanix.Types;
 using Meldanix.Types.Mutable;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 
 #endregion
 

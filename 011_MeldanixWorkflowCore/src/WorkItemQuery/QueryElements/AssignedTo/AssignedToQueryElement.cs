@@ -6,6 +6,7 @@ using Meldanix.Workflow.LoadBalancer;
 using Meldanix.Workflow.WorkItemQuery;
 using QueryGeneratorState = Meldanix.Core.QueryGeneratorState;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 
 namespace Meldanix.Workflow.Core.WorkItemQuery.QueryElements.AssignedTo
 {

@@ -8,6 +8,7 @@ using Meldanix.Workflow.WorkItemQuery;
 using QueryGeneratorState = Meldanix.Core.QueryGeneratorState;
 using Session = Meldanix.ISession;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 
 namespace Meldanix.Workflow.Core.WorkItemQuery.QueryElements.AssignedTo
 {

@@ -6,6 +6,7 @@ using Meldanix.Data.Database;
 using Meldanix.Types;
 using Meldanix.Workflow.Core.WorkflowTablesQuery;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.LoadBalancer;
 using Meldanix.Workflow.WorkItemQuery;
 

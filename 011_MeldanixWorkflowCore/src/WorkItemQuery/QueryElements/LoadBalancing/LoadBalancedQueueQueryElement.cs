@@ -6,6 +6,7 @@ using Meldanix.Data;
 using Meldanix.Workflow;
 using Meldanix.Workflow.LoadBalancer;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.WorkItemQuery;
 using Meldanix.Workflow.WorkItemQuery.TableInfo;
 

@@ -8,6 +8,7 @@ using Meldanix.Data;
 using Meldanix.Keywords;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.WorkItemQuery;
 using Meldanix.Workflow.WorkItemQuery.TableInfo;
 

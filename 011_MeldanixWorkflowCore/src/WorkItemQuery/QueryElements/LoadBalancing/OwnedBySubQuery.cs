@@ -2,6 +2,7 @@ using Meldanix.Core;
 using Meldanix.Data;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.WorkItemQuery;
 using Meldanix.Workflow.WorkItemQuery.TableInfo;
 using Meldanix.Workflow.Core.WorkflowTablesQuery;

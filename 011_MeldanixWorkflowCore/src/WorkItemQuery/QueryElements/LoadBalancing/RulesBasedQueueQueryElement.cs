@@ -6,6 +6,7 @@ using Meldanix.Common;
 using Meldanix.Core;
 using Meldanix.Data;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.WorkItemQuery;
 
 namespace Meldanix.Workflow.Core.WorkItemQuery.QueryElements.LoadBalancing

@@ -8,6 +8,7 @@ using Meldanix.Core;
 using Meldanix.Data;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.WorkItemMeta;
 using Meldanix.Workflow.WorkItemQuery;
 using Meldanix.Workflow.Core.WorkflowTablesQuery;

@@ -7,6 +7,7 @@ using Meldanix.Core;
 using Meldanix.Data;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.Shared.WAM;
 using Meldanix.Workflow.WorkItemMeta;
 using Meldanix.Workflow.WorkItemQuery;

@@ -11,6 +11,8 @@ using Meldanix.Workflow.DatabaseFlags;
 using Meldanix.Workflow.PropertyBags;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Shared;
+using FlagUtility = Meldanix.Workflow.Shared.FlagUtility;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.SuspendedTasks;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Core.Data;

@@ -7,6 +7,7 @@ using Meldanix.Workflow;
 using Meldanix.Workflow.Core;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 
 namespace Meldanix.Core.Workflow.Tasks.FHIR.Actions.RemoveExternalClinicalDocumentLock
 {

@@ -19,6 +19,7 @@ using Meldanix.Types;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.SuspendedTasks;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Configuration;

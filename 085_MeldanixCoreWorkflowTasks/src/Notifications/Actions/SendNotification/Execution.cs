@@ -16,6 +16,7 @@ using Meldanix.Workflow.Core.Trace;
 using Meldanix.Workflow.PropertyBags;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.Shared.Enums;
 using Meldanix.Workflow.Shared.Tasks;
 using Meldanix.Workflow.Tasks;
@@ -27,6 +28,7 @@ using System.Linq;
 
 namespace Meldanix.Core.Workflow.Tasks.Notifications.Actions.SendNotification
 {
+  using static Meldanix.Workflow.Shared.FlagUtility;
   /// <summary>
   /// Workflow action that sends a notification for the work item, optionally with attachments, and
   /// can record the resulting distribution IDs in a property or keyword.

@@ -2,6 +2,7 @@ using System;
 using Meldanix.Workflow.Configuration;
 using FenteLor;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 
 namespace Meldanix.Workflow.Tasks.Actions.BeginKeywordRecord
 {

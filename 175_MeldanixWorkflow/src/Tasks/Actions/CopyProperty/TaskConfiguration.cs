@@ -3,6 +3,7 @@ using System.Runtime.Serialization;
 using Meldanix.Workflow.Configuration;
 using Meldanix.Workflow.DatabaseFlags;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 
 using FenteLor;
 

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Workflow.Configuration;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Convert = System.Convert;
 using FenteLor;
 using System;

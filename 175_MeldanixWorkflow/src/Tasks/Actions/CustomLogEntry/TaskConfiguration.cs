@@ -3,6 +3,7 @@ namespace Meldanix.Workflow.Tasks.Actions.CustomLogEntry
     using FenteLor;
     using Meldanix.Workflow.Configuration;
     using Meldanix.Workflow.Shared;
+    using Guard = Meldanix.Workflow.Shared.Guard;
 
     /// <summary>
     /// Settings for writing a custom log entry. The text is stored in the KEYVALUECHAR column.

@@ -3,6 +3,7 @@ namespace Meldanix.Workflow.Tasks.Actions.DeleteAllKeywordsOfCertainType
     using FenteLor;
     using Meldanix.Workflow.Configuration;
     using Meldanix.Workflow.Shared;
+    using Guard = Meldanix.Workflow.Shared.Guard;
 
     /// <summary>
     /// Deletes all keywords of one type. The type is either fixed or taken from a property, and

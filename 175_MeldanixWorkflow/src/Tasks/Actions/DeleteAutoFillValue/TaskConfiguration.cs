@@ -4,6 +4,7 @@ namespace Meldanix.Workflow.Tasks.Actions.DeleteAutoFillValue
     using Meldanix.Workflow.Configuration;
     using Meldanix.Workflow.DatabaseFlags;
     using Meldanix.Workflow.Shared;
+    using Guard = Meldanix.Workflow.Shared.Guard;
 
     /// <summary>
     /// Settings for deleting an autofill entry. The primary key value comes from a specific value,

@@ -4,6 +4,7 @@ namespace Meldanix.Workflow.Tasks.Actions.DeleteDocument
     using Meldanix.Workflow.Configuration;
     using Meldanix.Workflow.DatabaseFlags;
     using Meldanix.Workflow.Shared;
+    using Guard = Meldanix.Workflow.Shared.Guard;
 
     /// <summary>
     /// Settings for deleting a document. The only option is whether to stop processing after the

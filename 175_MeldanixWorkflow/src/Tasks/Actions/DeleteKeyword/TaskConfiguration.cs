@@ -5,6 +5,7 @@ namespace Meldanix.Workflow.Tasks.Actions.DeleteKeyword
     using Meldanix.Workflow.Configuration;
     using Meldanix.Workflow.DatabaseFlags;
     using Meldanix.Workflow.Shared;
+    using Guard = Meldanix.Workflow.Shared.Guard;
 
     /// <summary>
     /// Holds the delete-keyword settings. They are stored partly in action table columns and partly

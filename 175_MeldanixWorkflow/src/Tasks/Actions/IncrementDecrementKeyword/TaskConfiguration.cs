@@ -3,6 +3,7 @@ using System.Diagnostics.CodeAnalysis;
 
 using Meldanix.Workflow.Configuration;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using FenteLor;
 
 namespace Meldanix.Workflow.Tasks.Actions.IncrementDecrementKeyword

@@ -1,5 +1,6 @@
 using Meldanix.Workflow.Configuration;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;

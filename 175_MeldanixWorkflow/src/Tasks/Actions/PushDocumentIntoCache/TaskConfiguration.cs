@@ -1,6 +1,7 @@
 using Meldanix.Workflow.Configuration;
 using FenteLor;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 
 namespace Meldanix.Workflow.Tasks.Actions.PushDocumentIntoCache
 {

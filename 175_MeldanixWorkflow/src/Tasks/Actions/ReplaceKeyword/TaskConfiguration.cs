@@ -2,6 +2,7 @@ using System;
 using FenteLor;
 using Meldanix.Workflow.Configuration;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 
 // ReSharper disable SuggestBaseTypeForParameter
 

@@ -2,6 +2,7 @@ using FenteLor;
 using Meldanix.Workflow.Configuration;
 using Meldanix.Workflow.DatabaseFlags;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using System;
 
 namespace Meldanix.Workflow.Tasks.Actions.SetAutoFillValue

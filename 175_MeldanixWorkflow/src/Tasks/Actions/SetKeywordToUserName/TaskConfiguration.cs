@@ -2,6 +2,7 @@ using System;
 using Meldanix.Workflow.Configuration;
 using Meldanix.Workflow.DatabaseFlags;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using FenteLor;
 
 namespace Meldanix.Workflow.Tasks.Actions.SetKeywordToUserName

@@ -1,5 +1,6 @@
 using Meldanix.Workflow.Configuration;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using FenteLor;
 
 namespace Meldanix.Workflow.Tasks.Actions.SetKeywordValueFromAutoFillValue

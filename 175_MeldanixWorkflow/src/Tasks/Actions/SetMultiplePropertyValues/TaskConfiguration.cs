@@ -4,6 +4,7 @@ using System.Linq;
 using Meldanix.Workflow.Configuration;
 using Meldanix.Workflow.DatabaseFlags;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 
 using SetPropertyValueTask = Meldanix.Workflow.Tasks.Actions.SetPropertyValue;
 using FenteLor;

@@ -3,6 +3,7 @@ namespace Meldanix.Workflow.Tasks.Rules.CheckAutoFillValue
     using FenteLor;
     using Meldanix.Workflow.Configuration;
     using Meldanix.Workflow.Shared;
+    using Guard = Meldanix.Workflow.Shared.Guard;
     using Meldanix.Workflow.Studio;
     using System;
     using System.Linq;

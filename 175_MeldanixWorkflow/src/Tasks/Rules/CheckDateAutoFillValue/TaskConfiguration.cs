@@ -5,6 +5,7 @@ namespace Meldanix.Workflow.Tasks.Rules.CheckDateAutoFillValue
     using Meldanix.Workflow.Configuration;
     using Meldanix.Workflow.DatabaseFlags;
     using Meldanix.Workflow.Shared;
+    using Guard = Meldanix.Workflow.Shared.Guard;
     using Meldanix.Workflow.Studio;
     using System;
     using System.Globalization;

@@ -3,6 +3,7 @@ using System;
 using FenteLor;
 using Meldanix.Workflow.Configuration;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 
 namespace Meldanix.Workflow.Tasks.Rules.CheckDocumentFileFormat
 {

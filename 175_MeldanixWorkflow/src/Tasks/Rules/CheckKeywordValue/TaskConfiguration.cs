@@ -5,6 +5,7 @@ using Meldanix.Data;
 using Meldanix.Workflow.Configuration;
 using Meldanix.Workflow.DatabaseFlags;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using FenteLor;
 
 namespace Meldanix.Workflow.Tasks.Rules.CheckKeywordValue

@@ -2,6 +2,7 @@ using System.Runtime.CompilerServices;
 using FenteLor;
 using Meldanix.Workflow.Configuration;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 
 namespace Meldanix.Workflow.Tasks.Rules.NoteExists {
   /// <summary>

@@ -1,6 +1,7 @@
 using FenteLor;
 using Meldanix.Workflow.Configuration;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 
 namespace Meldanix.Workflow.Tasks.Rules.RunScript
 {

@@ -1,6 +1,7 @@
 using Meldanix.Localization;
 using Meldanix.Types;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.Shared.WAM;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.SuspendedTasks;

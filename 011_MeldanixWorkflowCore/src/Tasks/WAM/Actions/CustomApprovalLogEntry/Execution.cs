@@ -7,6 +7,7 @@ namespace Meldanix.Workflow.Core.Tasks.WAM.Actions.CustomApprovalLogEntry
     using Meldanix.Workflow.PropertyBags;
     using Meldanix.Workflow.Providers;
     using Meldanix.Workflow.Shared;
+    using Guard = Meldanix.Workflow.Shared.Guard;
     using Meldanix.Workflow.Tasks;
     using Meldanix.Workflow.Tasks.WAM.Actions.CustomApprovalLogEntry;
     using Meldanix.Workflow.WAM;

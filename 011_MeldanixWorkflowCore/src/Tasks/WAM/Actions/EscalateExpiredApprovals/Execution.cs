@@ -13,6 +13,7 @@ namespace Meldanix.Workflow.Core.Tasks.WAM.Actions.EscalateExpiredApprovals
     using Meldanix.Workflow.PropertyBags;
     using Meldanix.Workflow.Services;
     using Meldanix.Workflow.Shared;
+    using Guard = Meldanix.Workflow.Shared.Guard;
     using Meldanix.Workflow.Shared.WAM;
     using Meldanix.Workflow.SuspendedTasks;
     using Meldanix.Workflow.Tasks;

@@ -5,6 +5,7 @@ namespace Meldanix.Workflow.Core.Tasks.WAM.Actions.RemoveItemFromApprovalProcess
     using Meldanix.Types;
     using Meldanix.Workflow.Internal;
     using Meldanix.Workflow.Shared;
+    using Guard = Meldanix.Workflow.Shared.Guard;
     using Meldanix.Workflow.Tasks;
     using Meldanix.Workflow.Tasks.WAM.Actions.RemoveItemFromApprovalProcess;
     using Meldanix.Workflow.WAM;

@@ -9,6 +9,7 @@ using Meldanix.Workflow.Internal;
 using Meldanix.Workflow.Providers;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.Shared.WAM;
 using Meldanix.Workflow.SuspendedTasks;
 using Meldanix.Workflow.Tasks;
