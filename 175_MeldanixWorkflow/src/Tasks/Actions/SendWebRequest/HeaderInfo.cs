@@ -1,4 +1,5 @@
 using System;
+using Guard = Meldanix.Workflow.Shared.Guard;
 
 namespace Meldanix.Workflow.Tasks.Actions.SendWebRequest
 {
