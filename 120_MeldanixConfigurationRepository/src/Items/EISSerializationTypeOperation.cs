@@ -385,7 +385,7 @@ namespace Meldanix.Configuration.Repository.Items
             };
             // The flag bit records whether the operation came from ContentComposer.
             if (source == SerializationTypeSource.ContentComposer)
-                dobj.flags = Workflow.Shared.FlagUtility.SetFlag(dobj.flags, EISGWOperationFlags.ContentComposerSerialization, true);
+                dobj.flags = Meldanix.Workflow.Shared.FlagUtility.SetFlag(dobj.flags, EISGWOperationFlags.ContentComposerSerialization, true);
 
             itemData.AddDataObject<eisgwoperation>(dobj);
 
