@@ -5,6 +5,7 @@ using System.Text;
 using Meldanix.Common;
 using System.Configuration;
 using Meldanix.Types;
+using Guard = Meldanix.Types.Guard;
 namespace Meldanix.Core.License
 {
     internal class LicenseMeterUtility
