@@ -1,6 +1,5 @@
 using System;
 using System.Xml.Serialization;
-using Meldanix.Core.Common;
 
 using Meldanix.Data.DynamicQuery;
 using Meldanix.Data;
@@ -18,6 +17,7 @@ using Meldanix.Types;
 using IIdentifiable = Meldanix.Keywords.IIdentifiable;
 
 using FenteLor;
+using Schema = FenteLor;
 
 namespace Meldanix.Core
 {

@@ -1,4 +1,5 @@
 using System;
+using Meldanix.Common.Core.Keywords;
 using System.Collections.Generic;
 using System.Text;
 
@@ -6,8 +7,8 @@ using Meldanix.Common;
 using Meldanix.Common.Core;
 using static Meldanix.Common.Core.Utility.HashingUtility;
 using Meldanix.Core.Audit;
-using Meldanix.Core.Audit.LogConfigItem;
-using Meldanix.Core.Audit.LogSecurityItem;
+using static Meldanix.Core.Audit.LogConfigItem;
+using static Meldanix.Core.Audit.LogSecurityItem;
 using Meldanix.Core.ClientLicense;
 using Meldanix.Core.Data;
 using Meldanix.Core.Security;

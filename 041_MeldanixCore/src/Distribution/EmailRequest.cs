@@ -24,6 +24,8 @@ using Meldanix.Common.Core;
 using System.Data;
 using System.IO;
 using AsposeEmail = Aspose.Email;
+using KeywordRecord = Meldanix.Common.Core.Keywords.KeywordRecord;
+using Keyword = Meldanix.Common.Core.Keywords.Keyword;
 
 namespace Meldanix.Core.Distribution
 {

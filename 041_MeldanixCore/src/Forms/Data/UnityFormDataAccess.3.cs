@@ -15,7 +15,6 @@ using Meldanix.Common.Forms;
 using Meldanix.Common.Forms.Services;
 using Meldanix.Configuration.ChangeRecorder;
 using Meldanix.Core;
-using Meldanix.Core.UnityForms.Workflow;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Data.StaticQuery;

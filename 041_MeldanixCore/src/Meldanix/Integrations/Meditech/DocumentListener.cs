@@ -1,19 +1,18 @@
 using Meldanix.Core;
 using Meldanix.Runtime;
 using Meldanix.Types;
-using Meldanix.Core.TaskDispatcher;
 using Meldanix.BarCodes;
 using Meldanix.Coding;
 using Meldanix.Logging;
 using Meldanix.Keywords;
 using EventManager = Meldanix.Core.EventManager;
-using Meldanix.Core.InternalView;
 using Meldanix.Meditech.Services;
 using Meldanix.Common;
 using static Meldanix.Core.EventManager;
 using Meldanix.Core.Meditech;
 
 using Meldanix.Common.Core.Keywords;
+using Keyword = Meldanix.Common.Core.Keywords.Keyword;
 
 namespace Meldanix.Integrations.Meditech
 {
