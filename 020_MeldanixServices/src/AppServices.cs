@@ -13,7 +13,7 @@ using Meldanix.Common;
 using Meldanix.Core;
 using Meldanix.Data.Database;
 using Meldanix.Logging;
-using Meldanix.Services.Configuration;
+using static Meldanix.Services.Configuration;
 using Microsoft.Extensions.Logging;
 
 // ThreadSafe.

@@ -20,7 +20,7 @@ using Meldanix.Core.Extensions;
 using Meldanix.Server.Diagnostics;
 using Meldanix.Server.Diagnostics.Extensions;
 using Meldanix.Services.Common.Services.Http;
-using Meldanix.Services.Configuration;
+using static Meldanix.Services.Configuration;
 using Meldanix.Services.Web;
 using HttpRequest = System.Web.HttpRequest;
 using HttpResponse = System.Web.HttpResponse;

@@ -4,7 +4,7 @@ using System.Security.Principal;
 using Meldanix.Core;
 using Meldanix.Logging;
 using Meldanix.Server.Diagnostics;
-using Meldanix.Services.Configuration;
+using static Meldanix.Services.Configuration;
 using Meldanix.Types;
 using Meldanix.Types.Exceptions;
 using System.Web.Services;

@@ -276,7 +276,7 @@ namespace Meldanix.Server
 				using (ServerManager sm = new ServerManager())
 				{
 					// Access the applicationHost.config file
-					Configuration config = sm.GetApplicationHostConfiguration();
+					Microsoft.Web.Administration.Configuration config = sm.GetApplicationHostConfiguration();
 					ConfigurationElement appPoolElement = GetAppPoolElement(config);
 
 					if (appPoolElement == null)
@@ -443,7 +443,7 @@ namespace Meldanix.Server
 				using (ServerManager sm = new ServerManager())
 				{
 					// The applicationHost.config file
-					Configuration config = sm.GetApplicationHostConfiguration();
+					Microsoft.Web.Administration.Configuration config = sm.GetApplicationHostConfiguration();
 					ConfigurationElement appPoolElement = GetAppPoolElement(config);
 
 					if (appPoolElement == null)
@@ -488,7 +488,7 @@ namespace Meldanix.Server
 		/// </summary>
 		/// <param name="config">The config.</param>
 		/// <returns></returns>
-		private static ConfigurationElement GetAppPoolElement(Configuration config)
+		private static ConfigurationElement GetAppPoolElement(Microsoft.Web.Administration.Configuration config)
 		{
 			ConfigurationElement result = null;
 			try

@@ -1,0 +1,52 @@
+// Stand-in for Microsoft.Web.Administration (not served by any registry here).
+using System;
+using System.IO;
+using System.Xml.Linq;
+
+namespace Microsoft.Web.Administration
+{
+    /// <summary>
+    /// Reads IIS's applicationHost.config (under %windir%\System32\inetsrv\config). The file is
+    /// read on first use; when it is absent, that use throws <see cref="FileNotFoundException"/>.
+    /// Attribute values are the strings the file holds.
+    /// </summary>
+    public sealed class ServerManager : IDisposable
+    {
+        private XDocument _document;
+
+        /// <summary>
+        /// The path of the applicationHost.config file read.
+        /// </summary>
+        public static string ApplicationHostConfigurationPath
+        {
+            get
+            {
+                string windir = Environment.GetEnvironmentVariable("windir") ?? string.Empty;
+                return Path.Combine(windir, "System32", "inetsrv", "config", "applicationHost.config");
+            }
+        }
+
+        /// <summary>
+        /// The sites of system.applicationHost/sites.
+        /// </summary>
+        public SiteCollection Sites
+        {
+            get { return new SiteCollection(GetApplicationHostConfiguration().GetSection("system.applicationHost/sites")); }
+        }
+
+        public Configuration GetApplicationHostConfiguration()
+        {
+            if (_document == null)
+            {
+                _document = XDocument.Load(ApplicationHostConfigurationPath);
+            }
+
+            return new Configuration(_document);
+        }
+
+        public void Dispose()
+        {
+            _document = null;
+        }
+    }
+}
