@@ -1,5 +1,4 @@
 using Meldanix.Server;
-using Meldanix.Server.Security;
 using Meldanix.Logging;
 using Meldanix.Types;
 

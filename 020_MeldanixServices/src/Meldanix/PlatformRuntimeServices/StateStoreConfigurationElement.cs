@@ -5,6 +5,11 @@ namespace Meldanix.PlatformRuntimeServices
 {
 	public class PlatformRuntimeServicesConfigurationSection : ConfigurationSection, IPlatformRuntimeServicesConfiguration
 	{
+		/// <summary>
+		/// The name the section is registered under in Web.config.
+		/// </summary>
+		public const string SectionName = "Meldanix.PlatformRuntimeServices";
+
 		[ConfigurationProperty("StateStore", DefaultValue = null, IsRequired = false)]
 		public StateStoreConfigurationElement StateStore
 		{

@@ -1,0 +1,1 @@
+<%@ Application Language="C#" Inherits="Meldanix.Services.Global" %>
