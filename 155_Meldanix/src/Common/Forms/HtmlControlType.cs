@@ -1,0 +1,11 @@
+namespace Meldanix.Common.Forms
+{
+    public enum HtmlControlType
+    {
+        Select,
+        Radio,
+        CheckBox,
+        Other,
+        Image
+    }
+}
