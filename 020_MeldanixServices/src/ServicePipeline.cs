@@ -1,4 +1,3 @@
-using Meldanix.ServersRoot.WebServer.Services.Common;
 using Meldanix.Services.Common;
 using Meldanix.Logging;
 using System;

@@ -6,13 +6,9 @@ using Meldanix.Common;
 using Meldanix.Common.Core.Utility;
 using Meldanix.Core;
 using Meldanix.Core.Root;
-using Meldanix.Core.UtilityDT;
 using Meldanix.Data;
 using Meldanix.Logging;
-using Meldanix.ServersRoot;
-using Meldanix.ServersRoot.WebServer.Services.Common;
 using Meldanix.Services.Common;
-using Meldanix.Services.Common.Authentication;
 using Meldanix.Types;
 
 namespace Meldanix.Services

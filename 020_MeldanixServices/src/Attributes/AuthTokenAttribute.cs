@@ -7,7 +7,7 @@ using System.Configuration;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using Meldanix.Core.AuthenticationProperties;
+using static Meldanix.Core.AuthenticationProperties;
 using System.Web.Http.Filters;
 using System.Web;
 using System.Security.Principal;

@@ -6,14 +6,10 @@ using Meldanix.Logging;
 using Meldanix.Server.Diagnostics;
 using static Meldanix.Services.Configuration;
 using Meldanix.Types;
-using Meldanix.Types.Exceptions;
 using System.Web.Services;
 using System.ComponentModel;
 using System.Web;
 using System.Threading;
-using Meldanix.UserSettings;
-using Meldanix.Data.Server;
-using Meldanix.Services.ProductIntegration;
 
 namespace Meldanix.Services.Web {
 	/// <summary>

@@ -4,12 +4,10 @@ using Meldanix.Logging;
 using Meldanix.ResponsiveApps.Services.Exceptions;
 using Meldanix.ResponsiveApps.Services.Models;
 using Meldanix.ResponsiveApps.Services.Services;
-using Meldanix.Services.Content;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Microsoft.Extensions.Logging;
-using Meldanix.Services.IAService;
 
 
 namespace Meldanix.ResponsiveApps.Services.Core.Services
@@ -19,10 +17,10 @@ namespace Meldanix.ResponsiveApps.Services.Core.Services
         private static readonly ContextualTraceLogWriter Logger = new ContextualTraceLogWriter(categoryName: "AppServerOwinPipeline", type: nameof(ContentService));
         
         private readonly IImageContentService _imageContentService;
-        private readonly Meldanix.Services.Content.IDocumentService _docService;
+        private readonly Meldanix.IDocumentService _docService;
         
         
-        public ContentService(IImageContentService imageContentService, Meldanix.Services.Content.IDocumentService docService)
+        public ContentService(IImageContentService imageContentService, Meldanix.IDocumentService docService)
         {
             if (imageContentService == null) throw new ArgumentNullException(nameof(imageContentService));
             if (docService == null) throw new ArgumentNullException(nameof(docService));

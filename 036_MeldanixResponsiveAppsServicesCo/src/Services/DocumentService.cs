@@ -7,13 +7,13 @@ using System.Threading.Tasks;
 
 namespace Meldanix.ResponsiveApps.Services.Core.Services
 {
-    internal class DocumentService : IDocumentService
+    internal class DocumentService : Meldanix.ResponsiveApps.Services.Services.IDocumentService
     {
         private static readonly ContextualTraceLogWriter Logger = new ContextualTraceLogWriter(categoryName: "AppServerOwinPipeline", type: nameof(DocumentService));
         
-        private readonly Meldanix.Services.Content.IDocumentService _documentService;
+        private readonly Meldanix.IDocumentService _documentService;
 
-        public DocumentService(Meldanix.Services.Content.IDocumentService documentService)
+        public DocumentService(Meldanix.IDocumentService documentService)
         {
             if (documentService == null) throw new ArgumentNullException(nameof(documentService));
 
