@@ -1,7 +1,7 @@
 using System;
+using Meldanix.Common.Core.Keywords;
 using System.Text;
 using System.Collections.Generic;
-using Meldanix.Core.Common;
 
 using Meldanix.Data;
 using Meldanix.Data.StaticQuery;
