@@ -109,7 +109,8 @@ namespace Meldanix.ResponsiveApps.Services.Core.Services
                 Logger.WriteInfo($"Getting content page {part.Value} for {documentId}");
                 try
                 {
-                    imageContentStream = _imageContentService.GetImageContent(rendition, part.Value);
+                    // A page image that the browser shows.
+                    imageContentStream = _imageContentService.GetImageContent(rendition, part.Value, ConversionFormat.PNG);
                     pageCount = _imageContentService.GetPageCount(rendition);
                 }
                 catch (Exception ex)

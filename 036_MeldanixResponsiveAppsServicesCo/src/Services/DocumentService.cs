@@ -24,7 +24,7 @@ namespace Meldanix.ResponsiveApps.Services.Core.Services
         {
             Logger.WriteInfo("Getting document " + documentId);
             
-            Meldanix.Core.IDocument doc = null;
+            Meldanix.IDocument doc = null;
             try
             {
                 doc = _documentService.GetDocument(Int64.Parse(documentId));
