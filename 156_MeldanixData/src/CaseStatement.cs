@@ -7,7 +7,7 @@ namespace Meldanix.Data
     /// <summary>
     /// Builds a case expression, both searched and simple, in the database.  Supports nested case expressions
     /// </summary>
-    public abstract class CaseStatement : SQLExpression, ICloneable, ICaseStatement
+    public abstract class CaseStatement : SQLExpression, ICloneable, ICaseStatement, ISqlExpression
     {
         internal CaseStatement(DatabaseColumn column)
             : base(column)

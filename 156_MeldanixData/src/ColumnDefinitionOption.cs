@@ -34,5 +34,9 @@ namespace Meldanix.Data
       /// Includes column name and column index sort direction.
       /// </summary>
       ColumnIndexSortDirection = 0x20,
+      /// <summary>
+      /// No column property.
+      /// </summary>
+      None = 0,
    }
 }

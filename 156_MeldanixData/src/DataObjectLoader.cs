@@ -87,7 +87,7 @@ namespace Meldanix.Data
             if (!_loaded)
             {
                 // The whole row is fetched once on first access and reused until the next Read.
-                _ = _reader.GetValues(_values);
+                _reader.GetValues(_values);
                 _loaded = true;
             }
 

@@ -94,7 +94,7 @@ namespace Meldanix.Data
         /// <param name="dsname">The data source name used to acquire cache-able settings.</param>
         /// <param name="reader">The data reader to wrap.</param>
         /// <param name="overridenMaxResults">Used to override the configuration default which will be used if this parameter is null.</param>
-        public static IDataReader Create(string dsname, IDataReader reader, int? overridenMaxResults)
+        public static IDataReader Create(string dsname, IDataReader reader, int? overridenMaxResults = null)
         {
             Guard.StringIsNotNullOrEmpty(dsname, nameof(dsname));
             Guard.VerifyArgumentNotNull(reader);

@@ -53,5 +53,9 @@ namespace Meldanix.Data
       /// Date without a time.
       /// </summary>
       Date = 11,
+      /// <summary>
+      /// The data type is not known: the same value as <see cref="Undefined"/>.
+      /// </summary>
+      Unknown = Undefined,
    }
 }

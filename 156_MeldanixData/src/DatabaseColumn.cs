@@ -60,6 +60,18 @@ namespace Meldanix.Data
             this.SetInternalState(columnName, alias, tableDef);
         }
 
+        /// <summary>
+        /// A column computed from another column (a function or an expression): it takes that
+        /// column's name, with the table alias and table definition given. A null column gives a
+        /// column with no name.
+        /// </summary>
+        private protected DatabaseColumn(DatabaseColumn column, string tableAlias, TableDefinition tableDef)
+        {
+            this.Name = column?.Name;
+            this.TableDefinition = tableDef;
+            this.TableAlias = tableAlias;
+        }
+
         private static void validateDataType(DataType dataType, string columnName, TableDefinition tableDef)
         {
             Guard.StringIsNotNullOrEmpty(columnName, nameof(columnName));

@@ -66,7 +66,7 @@ namespace Meldanix.Data
             Guard.VerifyArgumentNotNull(column, "column");
             // Builds a new column from the name and table definition of the given one rather than
             // returning the same instance.
-            return IntegerColumn.Create(column.Name, column.TableDefinition);
+            return IntegerColumn.Create(column.Name, column.TableDefinition, null);
         }
 
         /// <summary>
@@ -81,7 +81,7 @@ namespace Meldanix.Data
         {
             Guard.VerifyArgumentNotNull(column, "column");
             // Only the name and table definition carry over to the new column.
-            return CharColumn.Create(column.Name, column.TableDefinition);
+            return CharColumn.Create(column.Name, column.TableDefinition, null);
         }
 
         /// <summary>
@@ -96,7 +96,7 @@ namespace Meldanix.Data
         {
             Guard.VerifyArgumentNotNull(column, "column");
             // Only the name and table definition carry over to the new column.
-            return VarcharColumn.Create(column.Name, column.TableDefinition);
+            return VarcharColumn.Create(column.Name, column.TableDefinition, null);
         }
 
         /// <summary>
@@ -111,7 +111,7 @@ namespace Meldanix.Data
         {
             Guard.VerifyArgumentNotNull(column, "column");
             // Only the name and table definition carry over to the new column.
-            return DateTimeOffsetColumn.Create(column.Name, column.TableDefinition);
+            return DateTimeOffsetColumn.Create(column.Name, column.TableDefinition, null);
         }
 
         /// <summary>
@@ -126,7 +126,7 @@ namespace Meldanix.Data
         {
             Guard.VerifyArgumentNotNull(column, "column");
             // Only the name and table definition carry over to the new column.
-            return DateTimeColumn.Create(column.Name, column.TableDefinition);
+            return DateTimeColumn.Create(column.Name, column.TableDefinition, null);
         }
 
         /// <summary>
@@ -141,7 +141,7 @@ namespace Meldanix.Data
         {
             Guard.VerifyArgumentNotNull(column, "column");
             // Only the name and table definition carry over to the new column.
-            return FloatColumn.Create(column.Name, column.TableDefinition);
+            return FloatColumn.Create(column.Name, column.TableDefinition, null);
         }
 
         /// <summary>
@@ -156,7 +156,7 @@ namespace Meldanix.Data
         {
             Guard.VerifyArgumentNotNull(column, "column");
             // Only the name and table definition carry over to the new column.
-            return NumericColumn.Create(column.Name, column.TableDefinition);
+            return NumericColumn.Create(column.Name, column.TableDefinition, null);
         }
 
         /// <summary>
@@ -171,7 +171,7 @@ namespace Meldanix.Data
         {
             Guard.VerifyArgumentNotNull(column, "column");
             // Only the name and table definition carry over to the new column.
-            return DecimalColumn.Create(column.Name, column.TableDefinition);
+            return DecimalColumn.Create(column.Name, column.TableDefinition, null);
         }
 
         /// <summary>
@@ -186,7 +186,7 @@ namespace Meldanix.Data
         {
             Guard.VerifyArgumentNotNull(column, "column");
             // Only the name and table definition carry over to the new column.
-            return DateColumn.Create(column.Name, column.TableDefinition);
+            return DateColumn.Create(column.Name, column.TableDefinition, null);
         }
 
         /// <summary>
@@ -201,7 +201,7 @@ namespace Meldanix.Data
         {
             Guard.VerifyArgumentNotNull(column, "column");
             // Only the name and table definition carry over to the new column.
-            return CurrencyColumn.Create(column.Name, column.TableDefinition);
+            return CurrencyColumn.Create(column.Name, column.TableDefinition, null);
         }
     }
 }

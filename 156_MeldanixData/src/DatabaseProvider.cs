@@ -17,5 +17,9 @@ namespace Meldanix.Data
       /// Oracle.
       /// </summary>
       Oracle = 2,
+      /// <summary>
+      /// No supported provider: the same value as <see cref="Unknown"/>.
+      /// </summary>
+      None = Unknown,
    }
 }

@@ -120,7 +120,7 @@ namespace Meldanix.Data
             if (column.DataType == DataType.Decimal)
                 return column;
 
-            return CastFunction.Create(column, DataType.Decimal, precision, scale);
+            return CastFunction.Create(column, DataType.Decimal, precision, scale, 0);
         }
 
         /// <summary>

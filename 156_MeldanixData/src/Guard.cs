@@ -166,5 +166,25 @@ namespace Meldanix.Data
         throw new ArgumentException("Must be of type " + typeof(T).Name, argumentName);
       }
     }
-  }
+  
+    /// <summary>
+    /// Casts a database column to one of the column interfaces it implements.
+    /// </summary>
+    /// <typeparam name="T">The column interface to cast to.</typeparam>
+    /// <param name="column">The column to cast.</param>
+    /// <param name="columnDescription">What the column is used for, for the exception if it fails.</param>
+    /// <returns>The same column, casted to <typeparamref name="T"/>.</returns>
+    /// <exception cref="InvalidCastException">Thrown if the column does not implement <typeparamref name="T"/>.</exception>
+    internal static T CastDatabaseColumnTo<T>(DatabaseColumn column, string columnDescription) where T : class
+    {
+      VerifyArgumentNotNull(column, nameof(column), "{0} is null.", columnDescription);
+      if (column is T value)
+      {
+        return value;
+      }
+
+      throw new InvalidCastException(StringFormatter.Invariant(
+        "{0} of type '{1}' is not a {2}.", columnDescription, column.GetType().Name, typeof(T).Name));
+    }
+}
 }

@@ -12,6 +12,10 @@ namespace Meldanix.Data {
         All = 7,
         IndexName = 1,
         IsIndexUnique = 2,
-        IsIndexClustered = 4
+        IsIndexClustered = 4,
+        /// <summary>
+        /// No part of the index definition.
+        /// </summary>
+        None = 0
     }
 }

@@ -10,6 +10,14 @@ namespace Meldanix.Data {
         Inner = 1,
         LeftOuter = 2,
         RightOuter = 3,
-        DrivingTable = 4
+        DrivingTable = 4,
+        /// <summary>
+        /// A left outer join.
+        /// </summary>
+        Left = LeftOuter,
+        /// <summary>
+        /// A right outer join.
+        /// </summary>
+        Right = RightOuter
     }
 }

@@ -7,6 +7,14 @@ namespace Meldanix.Data {
         /// Ascending is zero, so an unset sort direction is ascending.
         /// </summary>
         Ascending = 0,
-        Descending = 1
+        Descending = 1,
+        /// <summary>
+        /// Ascending, under its SQL keyword.
+        /// </summary>
+        ASC = Ascending,
+        /// <summary>
+        /// Descending, under its SQL keyword.
+        /// </summary>
+        DESC = Descending
     }
 }

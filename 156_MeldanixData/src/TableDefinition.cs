@@ -55,7 +55,7 @@ namespace Meldanix.Data
         /// <exception cref="ArgumentException"> If tableName or schemaName are empty strings</exception>
         public TableDefinition(
             string tableName, ColumnDefinition[] columns, IndexDefinition[] indexes,
-            DbSpace dbspace, Type dataObjectType, string schemaName = DefaultSchemaName)
+            DbSpace dbspace, Type dataObjectType = null, string schemaName = DefaultSchemaName)
         {
             // The data object type is the only reference argument allowed to be null.
             Guard.StringIsNotNullOrEmpty(tableName, nameof(tableName));

@@ -220,7 +220,7 @@ namespace Meldanix.Data.Database
         {
             Guard.VerifyArgumentNotNull(context, nameof(context));
 
-            return context.DatabaseProperties.CreateDatabaseManagementProvider().CreateDatabaseServices(new ExecutionContext(context))
+            return context.DatabaseProperties.CreateDatabaseManagementProvider().CreateDatabaseServices(new DataProvider.DatabaseManagement.ExecutionContext(context))
                 .GetCurrentLoggedUser();
         }
 
@@ -317,7 +317,7 @@ namespace Meldanix.Data.Database
             Guard.VerifyArgumentNotNull(databaseContext);
 
             return databaseContext.DatabaseProperties.CreateDatabaseManagementProvider()
-                .CreateDatabaseServices(new ExecutionContext(databaseContext)).IsValidDatabaseCollation();
+                .CreateDatabaseServices(new DataProvider.DatabaseManagement.ExecutionContext(databaseContext)).IsValidDatabaseCollation();
         }
 
         internal static bool AddDatabasePropertiesToCache(DatabaseProperties props)

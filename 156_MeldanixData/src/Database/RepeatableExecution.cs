@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using Meldanix.Data.DataProvider.DatabaseOperation;
 using Meldanix.Data.Exceptions;
 using Meldanix.Data.Utils;

@@ -66,8 +66,8 @@ namespace Meldanix.Data.StaticQuery
             QueryBuilderProvider queryProvider = databaseProperties.CreateQueryBuilderProvider();
             // Every cached entry is created with logging turned on and a new query id of its own.
             cached = new LoggedCompiledQuery(
-                queryCompiled: BuildCompiledQuery(queryBuilderProvider: queryProvider, identityProvider: databaseProperties.IdentityProvider),
-                logQuery: true,
+                rootCompiledQuery: BuildCompiledQuery(queryProvider: queryProvider, identityProvider: databaseProperties.IdentityProvider),
+                needsCopied: true,
                 queryId: new QueryId());
             // A false result only means another thread added the key first, so it is discarded.
             _ = _dbTypeSpecificCompiledQueries.TryAdd(key, cached);

@@ -37,7 +37,7 @@ namespace Meldanix.Data.StaticQuery
             }
             // Column order is kept as given, with expanded columns taking the place of their
             // marker.
-            return SelectAPI.Create(cols);
+            return SelectAPI.Create(cols, false);
         }
 
         /// <summary>
@@ -49,7 +49,7 @@ namespace Meldanix.Data.StaticQuery
         public static IJoinType From<T>(string tableAlias = null) where T : DataObject, new()
         {
             // A fresh instance is created only to supply the table mapping for the type.
-            return SelectAPI.Create(new T(), tableAlias);
+            return SelectAPI.Create(new T(), tableAlias, false);
         }
 
         /// <summary>
@@ -61,7 +61,7 @@ namespace Meldanix.Data.StaticQuery
         public static IJoinType From(DataObject dataObject, string tableAlias = null)
         {
             Guard.VerifyArgumentNotNull(dataObject, nameof(dataObject));
-            return SelectAPI.Create(dataObject, tableAlias);
+            return SelectAPI.Create(dataObject, tableAlias, false);
         }
 
         /// <summary>
@@ -87,7 +87,7 @@ namespace Meldanix.Data.StaticQuery
                 // The builder holds the inner query's builder and does not copy it.
                 builder.SetQuery(selectAPI.SelectBuilder);
 
-                return SelectAPI.Create(builder);
+                return SelectAPI.Create(builder, false);
             }
             const string error = "A SelectAPI must be used as an inline view.";
             throw new InvalidOperationException(error);

@@ -26,7 +26,7 @@ namespace Meldanix.Data.DataProvider.QueryBuilder
         /// later still reach Build.
         /// </summary>
         internal DeleteAPI()
-            : base(TableDefinitionManager.GetTableDefinition<T>(configureTableMap: false))
+            : base(TableDefinitionManager.GetTableDefinition<T>(false))
         {
             this._whereClauseBuilder = new WhereClauseBuilder(Logger.Instance);
             this.DeleteBuilder.AddWhereClause(this._whereClauseBuilder);

@@ -38,7 +38,7 @@ internal class SearchedCaseBuilder
 
     // A null ELSE, or one with Undefined type (such as ELSE NULL), skips validation. Otherwise
     // every THEN must match the ELSE data type.
-    if (_elseColumn is not null && _elseColumn.DataType != Types.ItemDataType.Undefined)
+    if (_elseColumn is not null && _elseColumn.DataType != DataType.Undefined)
     {
       foreach (var searchedCaseExpression in _searchedCaseExpressions)
       {

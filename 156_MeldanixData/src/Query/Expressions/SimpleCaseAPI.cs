@@ -62,7 +62,7 @@ namespace Meldanix.Data.Query.Expressions
 
         IWhenValue IDrivingColumnWhen.Column(DatabaseColumn column)
         {
-            Meldanix.Core.Guard.VerifyArgumentNotNull(column);
+            Guard.VerifyArgumentNotNull(column);
             _fluentCaseExpressionBuilder.SetWhen(column);
             return this;
         }
@@ -73,7 +73,7 @@ namespace Meldanix.Data.Query.Expressions
         /// </summary>
         IThenValue IThenStart.Column(DatabaseColumn thenColumn)
         {
-            Meldanix.Core.Guard.VerifyArgumentNotNull(thenColumn);
+            Guard.VerifyArgumentNotNull(thenColumn);
             _fluentCaseExpressionBuilder.SetThen(thenColumn);
             // The pair must be added before the builder is replaced, or this WHEN/THEN would be
             // lost.
@@ -127,7 +127,7 @@ namespace Meldanix.Data.Query.Expressions
         /// </summary>
         IPostElse IElseState.Column(DatabaseColumn column)
         {
-            Meldanix.Core.Guard.VerifyArgumentNotNull(column);
+            Guard.VerifyArgumentNotNull(column);
             _simpleCaseBuilder.SetElse(column);
             return this;
         }
@@ -197,7 +197,7 @@ namespace Meldanix.Data.Query.Expressions
         /// </summary>
         IWhenValue IDrivingColumnWhen.ConstantValue(string value)
         {
-            Meldanix.Core.Guard.VerifyArgumentNotNull(value);
+            Guard.VerifyArgumentNotNull(value);
             setWhen(value);
             return this;
         }
@@ -216,7 +216,7 @@ namespace Meldanix.Data.Query.Expressions
 
         IWhenValue IDrivingColumnWhen.ConstantValue(Enum value)
         {
-            Meldanix.Core.Guard.VerifyArgumentNotNull(value);
+            Guard.VerifyArgumentNotNull(value);
             setWhen(value);
             return this;
         }
@@ -289,7 +289,7 @@ namespace Meldanix.Data.Query.Expressions
 
         IThenValue IThenStart.ConstantValue(string thenValue)
         {
-            Meldanix.Core.Guard.VerifyArgumentNotNull(thenValue);
+            Guard.VerifyArgumentNotNull(thenValue);
             setThen(thenValue);
             return this;
         }
@@ -383,7 +383,7 @@ namespace Meldanix.Data.Query.Expressions
 
         IPostElse IElseState.ConstantValue(string elseValue)
         {
-            Meldanix.Core.Guard.VerifyArgumentNotNull(elseValue);
+            Guard.VerifyArgumentNotNull(elseValue);
             setElse(elseValue);
             return this;
         }
@@ -402,7 +402,7 @@ namespace Meldanix.Data.Query.Expressions
 
         IPostElse IElseState.ConstantValue(Enum elseValue)
         {
-            Meldanix.Core.Guard.VerifyArgumentNotNull(elseValue);
+            Guard.VerifyArgumentNotNull(elseValue);
             setElse(elseValue);
             return this;
         }

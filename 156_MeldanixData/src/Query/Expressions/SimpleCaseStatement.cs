@@ -93,7 +93,7 @@ namespace Meldanix.Data.Query.Expressions
             // A missing driving column is passed as a null IDatabaseColumn instead of going
             // through the DrivingColumn getter. Case expressions are compared in sequence, so the
             // same pairs in another order are not equal.
-            return CaseExpressions.SequenceEqualTo(other.CaseExpressions) && ElseColumn.EqualTo(other.ElseColumn) && (DrivingDatabaseColumn == null ? null as IDatabaseColumn : DrivingColumn).EqualTo(other.DrivingDatabaseColumn == null ? null as IDatabaseColumn : other.DrivingColumn);
+            return EqualsHelper.SequenceEqualTo(CaseExpressions, other.CaseExpressions) && EqualsHelper.EqualTo(ElseColumn, other.ElseColumn) && EqualsHelper.EqualTo(DrivingDatabaseColumn == null ? null as IDatabaseColumn : DrivingColumn, other.DrivingDatabaseColumn == null ? null as IDatabaseColumn : other.DrivingColumn);
         }
 
         /// <summary>

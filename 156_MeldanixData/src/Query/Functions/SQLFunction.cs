@@ -1,3 +1,5 @@
+using System;
+using System.Linq;
 using System.Data;
 using Meldanix.Data.DataProvider.QueryBuilder;
 using Meldanix.Data.Utils;
