@@ -175,7 +175,7 @@ namespace Meldanix.Data
     /// <param name="columnDescription">What the column is used for, for the exception if it fails.</param>
     /// <returns>The same column, casted to <typeparamref name="T"/>.</returns>
     /// <exception cref="InvalidCastException">Thrown if the column does not implement <typeparamref name="T"/>.</exception>
-    internal static T CastDatabaseColumnTo<T>(DatabaseColumn column, string columnDescription) where T : class
+    internal static T CastDatabaseColumnTo<T>(object column, string columnDescription) where T : class
     {
       VerifyArgumentNotNull(column, nameof(column), "{0} is null.", columnDescription);
       if (column is T value)

@@ -1,6 +1,4 @@
 using Meldanix.Data;
-using Meldanix.Data.DatabaseObjects;
-using Meldanix.KeyGenerator;
 using System;
 namespace FenteLor
 {

@@ -86,19 +86,19 @@ namespace FenteLor
         internal static TableDefinition initTableDef() 
 		{ 
 			ColumnDefinition[] columnDefinitions = new ColumnDefinition[3];
-			columnDefinitions[0] = new ColumnDefinition(@"obblobnum", (Data.DataType)1);
+			columnDefinitions[0] = new ColumnDefinition(@"obblobnum", (Meldanix.Data.DataType)1);
 			columnDefinitions[0].Property = "_obblobnum";
 			columnDefinitions[0].IsPrimary = false;
 			columnDefinitions[0].IsIdentity = false;
 			columnDefinitions[0].MaxNumKey = 0;
-			columnDefinitions[1] = new ColumnDefinition(@"seqnum", (Data.DataType)1);
+			columnDefinitions[1] = new ColumnDefinition(@"seqnum", (Meldanix.Data.DataType)1);
 			columnDefinitions[1].Property = "_seqnum";
 			columnDefinitions[1].IsPrimary = false;
 			columnDefinitions[1].IsIdentity = false;
 			columnDefinitions[1].MaxNumKey = 0;
 			// Blob text is stored as type 2 with a length of 64000; longer content has no other
 			// column to go into.
-			columnDefinitions[2] = new ColumnDefinition(@"obblobdata", (Data.DataType)2, 64000);
+			columnDefinitions[2] = new ColumnDefinition(@"obblobdata", (Meldanix.Data.DataType)2, 64000);
 			columnDefinitions[2].Property = "_obblobdata";
 			columnDefinitions[2].IsPrimary = false;
 			columnDefinitions[2].IsIdentity = false;
@@ -109,8 +109,8 @@ namespace FenteLor
 			// unique, so duplicate pairs are not rejected here.
 			indexDefinitions[0] = new IndexDefinition(@"aicapconfigblob1", new ColumnDefinition[] {
 				columnDefinitions[0],
-				columnDefinitions[1]}, Data.DbSpace.Schedule);
-			TableDefinition table = new TableDefinition(@"aicapconfigblob", columnDefinitions, indexDefinitions, Data.DbSpace.Schedule, typeof(FenteLor.aicapconfigblob), @"dranerel");
+				columnDefinitions[1]}, Meldanix.Data.DbSpace.Schedule);
+			TableDefinition table = new TableDefinition(@"aicapconfigblob", columnDefinitions, indexDefinitions, Meldanix.Data.DbSpace.Schedule, typeof(FenteLor.aicapconfigblob), @"dranerel");
 			return table;
         }
 

@@ -75,31 +75,31 @@ namespace FenteLor
         internal static TableDefinition initTableDef() 
 		{ 
 			ColumnDefinition[] columnDefinitions = new ColumnDefinition[3];
-			columnDefinitions[0] = new ColumnDefinition(@"aiconfignum", (Data.DataType)1);
+			columnDefinitions[0] = new ColumnDefinition(@"aiconfignum", (Meldanix.Data.DataType)1);
 			columnDefinitions[0].Property = "_aiconfignum";
 			// This is the single primary key, and its MaxNumKey of 982 marks it as taking a
 			// generated key.
 			columnDefinitions[0].IsPrimary = true;
 			columnDefinitions[0].IsIdentity = false;
 			columnDefinitions[0].MaxNumKey = 982;
-			columnDefinitions[1] = new ColumnDefinition(@"obblobdata", (Data.DataType)2, 64000);
+			columnDefinitions[1] = new ColumnDefinition(@"obblobdata", (Meldanix.Data.DataType)2, 64000);
 			columnDefinitions[1].Property = "_obblobdata";
 			columnDefinitions[1].IsPrimary = false;
 			columnDefinitions[1].IsIdentity = false;
 			columnDefinitions[1].MaxNumKey = 0;
 			// The aggregate GUID is a fixed char column of 50 so values shorter than that may come
 			// back padded.
-			columnDefinitions[2] = new ColumnDefinition(@"aggregateguid", (Data.DataType)3, 50);
+			columnDefinitions[2] = new ColumnDefinition(@"aggregateguid", (Meldanix.Data.DataType)3, 50);
 			columnDefinitions[2].Property = "_aggregateguid";
 			columnDefinitions[2].IsPrimary = false;
 			columnDefinitions[2].IsIdentity = false;
 			columnDefinitions[2].MaxNumKey = 0;
 			IndexDefinition[] indexDefinitions = new IndexDefinition[1];
 			indexDefinitions[0] = new IndexDefinition(@"aiconfigdata1", new ColumnDefinition[] {
-				columnDefinitions[0]}, Data.DbSpace.Schedule);
+				columnDefinitions[0]}, Meldanix.Data.DbSpace.Schedule);
 			// The unique index on aiconfignum enforces one row per configuration number.
 			indexDefinitions[0].IsUnique = true;
-			TableDefinition table = new TableDefinition(@"aiconfigdata", columnDefinitions, indexDefinitions, Data.DbSpace.Schedule, typeof(FenteLor.aiconfigdata), @"dranerel");
+			TableDefinition table = new TableDefinition(@"aiconfigdata", columnDefinitions, indexDefinitions, Meldanix.Data.DbSpace.Schedule, typeof(FenteLor.aiconfigdata), @"dranerel");
 			return table;
         }
 

@@ -6,7 +6,6 @@ using System;
 
 using Meldanix.Types;
 using Meldanix.Data;
-using Meldanix.Data.DBAccess;
 
 namespace FenteLor
 {

@@ -103,15 +103,15 @@ namespace FenteLor
         /// </summary>
         public static class Columns
         {
-            public static readonly Meldanix.Data.IntegerColumn MPPROVIDERNUM = Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("mpprovidernum", _tableDef);
-            public static readonly Meldanix.Data.IntegerColumn ITEMTYPENUM = Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("itemtypenum", _tableDef);
-            public static readonly Meldanix.Data.CharColumn MPLIBRARYNAME = Data.DatabaseColumn.Create<Meldanix.Data.CharColumn>("mplibraryname", _tableDef);
-            public static readonly Meldanix.Data.IntegerColumn FLAGS = Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("flags", _tableDef);
+            public static readonly Meldanix.Data.IntegerColumn MPPROVIDERNUM = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("mpprovidernum", _tableDef);
+            public static readonly Meldanix.Data.IntegerColumn ITEMTYPENUM = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("itemtypenum", _tableDef);
+            public static readonly Meldanix.Data.CharColumn MPLIBRARYNAME = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.CharColumn>("mplibraryname", _tableDef);
+            public static readonly Meldanix.Data.IntegerColumn FLAGS = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("flags", _tableDef);
             /// <summary>
             /// Must list every column in table order. A column left out of All is missing from
             /// queries built on All.
             /// </summary>
-            public static readonly Meldanix.Data.AllColumns All = Data.DatabaseColumn.Create(new Meldanix.Data.DatabaseColumn[]
+            public static readonly Meldanix.Data.AllColumns All = Meldanix.Data.DatabaseColumn.Create(new Meldanix.Data.DatabaseColumn[]
 			{
 				 MPPROVIDERNUM,  ITEMTYPENUM,  MPLIBRARYNAME,  FLAGS});
         }
@@ -255,18 +255,18 @@ namespace FenteLor
         /// </summary>
         public static class Columns
         {
-            public static readonly Meldanix.Data.IntegerColumn MPPUBLISHERNUM = Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("mppublishernum", _tableDef);
-            public static readonly Meldanix.Data.IntegerColumn USERNUM = Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("usernum", _tableDef);
-            public static readonly Meldanix.Data.IntegerColumn TRANSFERALLOWANCE = Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("transferallowance", _tableDef);
-            public static readonly Meldanix.Data.IntegerColumn MAXUPLOADBITRATE = Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("maxuploadbitrate", _tableDef);
-            public static readonly Meldanix.Data.IntegerColumn MAXSTREAMS = Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("maxstreams", _tableDef);
-            public static readonly Meldanix.Data.IntegerColumn FLAGS = Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("flags", _tableDef);
-            public static readonly Meldanix.Data.CharColumn MPPUBLISHERALIAS = Data.DatabaseColumn.Create<Meldanix.Data.CharColumn>("mppublisheralias", _tableDef);
+            public static readonly Meldanix.Data.IntegerColumn MPPUBLISHERNUM = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("mppublishernum", _tableDef);
+            public static readonly Meldanix.Data.IntegerColumn USERNUM = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("usernum", _tableDef);
+            public static readonly Meldanix.Data.IntegerColumn TRANSFERALLOWANCE = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("transferallowance", _tableDef);
+            public static readonly Meldanix.Data.IntegerColumn MAXUPLOADBITRATE = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("maxuploadbitrate", _tableDef);
+            public static readonly Meldanix.Data.IntegerColumn MAXSTREAMS = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("maxstreams", _tableDef);
+            public static readonly Meldanix.Data.IntegerColumn FLAGS = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("flags", _tableDef);
+            public static readonly Meldanix.Data.CharColumn MPPUBLISHERALIAS = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.CharColumn>("mppublisheralias", _tableDef);
             /// <summary>
             /// Must list every column in table order. A column left out of All is missing from
             /// queries built on All.
             /// </summary>
-            public static readonly Meldanix.Data.AllColumns All = Data.DatabaseColumn.Create(new Meldanix.Data.DatabaseColumn[]
+            public static readonly Meldanix.Data.AllColumns All = Meldanix.Data.DatabaseColumn.Create(new Meldanix.Data.DatabaseColumn[]
 			{
 				 MPPUBLISHERNUM,  USERNUM,  TRANSFERALLOWANCE,  MAXUPLOADBITRATE,  MAXSTREAMS,  FLAGS,  MPPUBLISHERALIAS});
         }
@@ -362,9 +362,9 @@ namespace FenteLor
         /// </summary>
         public static class Columns
         {
-            public static readonly Meldanix.Data.IntegerColumn MPCREDENTIALNUM = Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("mpcredentialnum", _tableDef);
-            public static readonly Meldanix.Data.IntegerColumn MPPUBLISHERNUM = Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("mppublishernum", _tableDef);
-            public static readonly Meldanix.Data.AllColumns All = Data.DatabaseColumn.Create(new[]
+            public static readonly Meldanix.Data.IntegerColumn MPCREDENTIALNUM = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("mpcredentialnum", _tableDef);
+            public static readonly Meldanix.Data.IntegerColumn MPPUBLISHERNUM = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("mppublishernum", _tableDef);
+            public static readonly Meldanix.Data.AllColumns All = Meldanix.Data.DatabaseColumn.Create(new[]
 			{
 				 MPCREDENTIALNUM,  MPPUBLISHERNUM});
         }
@@ -462,10 +462,10 @@ namespace FenteLor
         /// </summary>
         public static class Columns
         {
-            public static readonly Meldanix.Data.IntegerColumn MPPUBLISHERNUM = Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("mppublishernum", _tableDef);
-            public static readonly Meldanix.Data.IntegerColumn MPRESOURCEGRPNUM = Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("mpresourcegrpnum", _tableDef);
-            public static readonly Meldanix.Data.IntegerColumn STREAMTYPE = Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("streamtype", _tableDef);
-            public static readonly Meldanix.Data.AllColumns All = Data.DatabaseColumn.Create(new[]
+            public static readonly Meldanix.Data.IntegerColumn MPPUBLISHERNUM = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("mppublishernum", _tableDef);
+            public static readonly Meldanix.Data.IntegerColumn MPRESOURCEGRPNUM = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("mpresourcegrpnum", _tableDef);
+            public static readonly Meldanix.Data.IntegerColumn STREAMTYPE = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("streamtype", _tableDef);
+            public static readonly Meldanix.Data.AllColumns All = Meldanix.Data.DatabaseColumn.Create(new[]
 			{
 				 MPPUBLISHERNUM,  MPRESOURCEGRPNUM,  STREAMTYPE});
         }
@@ -586,17 +586,17 @@ namespace FenteLor
         /// </summary>
         public static class Columns
         {
-            public static readonly Meldanix.Data.IntegerColumn MPPUBLISHSRVRNUM = Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("mppublishsrvrnum", _tableDef);
-            public static readonly Meldanix.Data.CharColumn MPPUBLISHSERVERNAME = Data.DatabaseColumn.Create<Meldanix.Data.CharColumn>("mppublishservername", _tableDef);
-            public static readonly Meldanix.Data.CharColumn MPDISPLAYNAME = Data.DatabaseColumn.Create<Meldanix.Data.CharColumn>("mpdisplayname", _tableDef);
-            public static readonly Meldanix.Data.CharColumn MPADDRESS = Data.DatabaseColumn.Create<Meldanix.Data.CharColumn>("mpaddress", _tableDef);
-            public static readonly Meldanix.Data.CharColumn MPSTORAGELOCATION = Data.DatabaseColumn.Create<Meldanix.Data.CharColumn>("mpstoragelocation", _tableDef);
-            public static readonly Meldanix.Data.IntegerColumn FLAGS = Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("flags", _tableDef);
+            public static readonly Meldanix.Data.IntegerColumn MPPUBLISHSRVRNUM = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("mppublishsrvrnum", _tableDef);
+            public static readonly Meldanix.Data.CharColumn MPPUBLISHSERVERNAME = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.CharColumn>("mppublishservername", _tableDef);
+            public static readonly Meldanix.Data.CharColumn MPDISPLAYNAME = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.CharColumn>("mpdisplayname", _tableDef);
+            public static readonly Meldanix.Data.CharColumn MPADDRESS = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.CharColumn>("mpaddress", _tableDef);
+            public static readonly Meldanix.Data.CharColumn MPSTORAGELOCATION = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.CharColumn>("mpstoragelocation", _tableDef);
+            public static readonly Meldanix.Data.IntegerColumn FLAGS = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("flags", _tableDef);
             /// <summary>
             /// Must list every column in table order. A column left out of All is missing from
             /// queries built on All.
             /// </summary>
-            public static readonly Meldanix.Data.AllColumns All = Data.DatabaseColumn.Create(new Meldanix.Data.DatabaseColumn[]
+            public static readonly Meldanix.Data.AllColumns All = Meldanix.Data.DatabaseColumn.Create(new Meldanix.Data.DatabaseColumn[]
 			{
 				 MPPUBLISHSRVRNUM,  MPPUBLISHSERVERNAME,  MPDISPLAYNAME,  MPADDRESS,  MPSTORAGELOCATION,  FLAGS});
         }

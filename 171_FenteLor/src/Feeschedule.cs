@@ -1,6 +1,5 @@
 using System;
 
-using Meldanix.CustomerDataCompatibility;
 using Meldanix.Data;
 using Meldanix.Data.Oracle;
 using Meldanix.Data.SqlServer;

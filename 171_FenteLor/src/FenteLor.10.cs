@@ -8,9 +8,7 @@ namespace FenteLor
     using System.Security.Cryptography;
     using System.Security.Principal;
     using Meldanix.Data;
-    using ADCU;
     using Microsoft.Extensions.Logging;
-    using OnBase;
 
     /// <summary>
     /// Each record class maps one table; the table's name is the class name itself (see TableName),

@@ -1,5 +1,4 @@
 using Meldanix.Data;
-using Meldanix.Data.DataAccess;
 using System;
 
 /// <summary>
@@ -159,7 +158,7 @@ namespace FenteLor
             }
         }
 
-        protected override void InitializeColumns(Data.DatabaseColumnBuilder builder)
+        protected override void InitializeColumns(Meldanix.Data.DatabaseColumnBuilder builder)
         {
             // Each ref binds a private field to its column, so reads and writes skip the property
             // setters and their change tracking.
@@ -483,7 +482,7 @@ namespace FenteLor
             }
         }
 
-        protected override void InitializeColumns(Data.DatabaseColumnBuilder builder)
+        protected override void InitializeColumns(Meldanix.Data.DatabaseColumnBuilder builder)
         {
             // Every field in Columns.All is mapped here. A column left out would not be read or
             // written through this object.

@@ -637,7 +637,7 @@ namespace FenteLor
 			#endregion
 
 			#region Constructors + Destructor
-	        internal static Data.TableDefinition initTableDef()
+	        internal static Meldanix.Data.TableDefinition initTableDef()
 			{
 				// The array size must equal the number of columns defined below (20). The order
 				// here matches Columns.All and the map action, so a new column needs an entry in
@@ -1067,7 +1067,7 @@ namespace FenteLor
 			#endregion
 
 			#region Constructors + Destructor
-	        internal static Data.TableDefinition initTableDef()
+	        internal static Meldanix.Data.TableDefinition initTableDef()
 			{
 				// Six columns, in the same order as Columns.All and the map action; the first four
 				// form the primary key.

@@ -2,9 +2,7 @@ using System;
 using Meldanix.Data;
 using Meldanix.Data.SqlServer;
 using Meldanix.Data.Oracle;
-using Meldanix.DiskUtils;
 using Meldanix.Types;
-using Meldanix.Stream;
 using Common=FenteLor.Common;
 namespace FenteLor
 {

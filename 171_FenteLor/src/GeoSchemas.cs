@@ -2,7 +2,6 @@ using System;
 using System.Data.SqlTypes;
 using Meldanix.Data;
 using Meldanix.Data.Oracle;
-using Meldanix.Data.SqlClient;
 namespace FenteLor
 {
 	/// <summary>

@@ -1,6 +1,5 @@
 using System;
 using Meldanix.Data;
-using Meldanix.Data.Common.Utility;
 using System.Collections.Generic;
 using Meldanix.Data.SqlServer;
 using Meldanix.Data.Oracle;

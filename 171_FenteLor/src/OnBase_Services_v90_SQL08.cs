@@ -3,10 +3,8 @@ using Meldanix.Data;
 using Meldanix.Data.SqlServer;
 using Meldanix.Data.Oracle;
 using Meldanix.Types;
-using Meldanix.OnBaseAttributes;
 using Meldanix.ADCU;
 using Meldanix.ADCU.Common;
-using Meldanix.ADCU.Core.AutoDocObjects;
 
 namespace FenteLor {
     /// <summary>

@@ -1,7 +1,6 @@
 using System;
 using Meldanix.Data;
 using Meldanix.ADCU;
-using Meldanix.ADCU.Sql;
 using FenteLor.Common;
 
 namespace FenteLor {

@@ -2,7 +2,6 @@ using System;
 using Meldanix.Data;
 using Meldanix.Data.SqlServer;
 using Meldanix.Types;
-using Meldanix.Undo;
 
 
 

@@ -4,7 +4,6 @@
 namespace FenteLor {
 	using Meldanix.Data;
 	using System;
-	using ADCU = Meldanix.Data.ADCU;
 	using Oracle = Meldanix.Data.Oracle;
 	using SqlServer = Meldanix.Data.SqlServer;
 	

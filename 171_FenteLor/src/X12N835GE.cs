@@ -4,7 +4,6 @@ using Meldanix.Data;
 using Meldanix.Data.SqlServer;
 using Meldanix.Data.Oracle;
 using Microsoft.Extensions.Logging;
-using Meldanix.Data.SessionCore;
 using FenteLor.Common;
 
 namespace FenteLor

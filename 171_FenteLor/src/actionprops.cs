@@ -18,19 +18,19 @@ namespace FenteLor
 		/// </summary>
 		public static class Columns
 		{
-			public static readonly Data.IntegerColumn ACTIONNUM = DatabaseColumn.Create<IntegerColumn>("actionnum", _tableDef);
-			public static readonly Data.CharColumn PROPERTYNAME = DatabaseColumn.Create<CharColumn>("propertyname", _tableDef);
-			public static readonly Data.CharColumn PROPERTYVALUE = DatabaseColumn.Create<CharColumn>("propertyvalue", _tableDef);
-			public static readonly Data.IntegerColumn PROPERTYTYPE = DatabaseColumn.Create<IntegerColumn>("propertytype", _tableDef);
-			public static readonly Data.IntegerColumn ELEMENTLOC = DatabaseColumn.Create<IntegerColumn>("elementloc", _tableDef);
-			public static readonly Data.IntegerColumn FLAGS = DatabaseColumn.Create<IntegerColumn>("flags", _tableDef);
-			public static readonly Data.IntegerColumn PROPERTYVALUELEN = DatabaseColumn.Create<IntegerColumn>("propertyvaluelen", _tableDef);
-			public static readonly Data.IntegerColumn SEQNUM = DatabaseColumn.Create<IntegerColumn>("seqnum", _tableDef);
+			public static readonly Meldanix.Data.IntegerColumn ACTIONNUM = DatabaseColumn.Create<IntegerColumn>("actionnum", _tableDef);
+			public static readonly Meldanix.Data.CharColumn PROPERTYNAME = DatabaseColumn.Create<CharColumn>("propertyname", _tableDef);
+			public static readonly Meldanix.Data.CharColumn PROPERTYVALUE = DatabaseColumn.Create<CharColumn>("propertyvalue", _tableDef);
+			public static readonly Meldanix.Data.IntegerColumn PROPERTYTYPE = DatabaseColumn.Create<IntegerColumn>("propertytype", _tableDef);
+			public static readonly Meldanix.Data.IntegerColumn ELEMENTLOC = DatabaseColumn.Create<IntegerColumn>("elementloc", _tableDef);
+			public static readonly Meldanix.Data.IntegerColumn FLAGS = DatabaseColumn.Create<IntegerColumn>("flags", _tableDef);
+			public static readonly Meldanix.Data.IntegerColumn PROPERTYVALUELEN = DatabaseColumn.Create<IntegerColumn>("propertyvaluelen", _tableDef);
+			public static readonly Meldanix.Data.IntegerColumn SEQNUM = DatabaseColumn.Create<IntegerColumn>("seqnum", _tableDef);
 			/// <summary>
 			/// Keep this list in the same order as the MapColumn calls and the ColumnDefinition
 			/// array, so every place that walks the columns sees them in one order.
 			/// </summary>
-			public static readonly Data.AllColumns All = DatabaseColumn.Create(new DatabaseColumn[] { ACTIONNUM, PROPERTYNAME, PROPERTYVALUE, PROPERTYTYPE, ELEMENTLOC, FLAGS, PROPERTYVALUELEN, SEQNUM });
+			public static readonly Meldanix.Data.AllColumns All = DatabaseColumn.Create(new DatabaseColumn[] { ACTIONNUM, PROPERTYNAME, PROPERTYVALUE, PROPERTYTYPE, ELEMENTLOC, FLAGS, PROPERTYVALUELEN, SEQNUM });
 		}
 
 		/// <summary>

@@ -17,16 +17,16 @@ namespace FenteLor
 		/// </summary>
 		public static class Columns
 		{
-			public static readonly Data.IntegerColumn KEYTYPENUM = DatabaseColumn.Create<IntegerColumn>("keytypenum", _tableDef);
-			public static readonly Data.IntegerColumn ACTIONNUM = DatabaseColumn.Create<IntegerColumn>("actionnum", _tableDef);
-			public static readonly Data.IntegerColumn KEYWORDNUM = DatabaseColumn.Create<IntegerColumn>("keywordnum", _tableDef);
-			public static readonly Data.IntegerColumn KEYSETNUM = DatabaseColumn.Create<IntegerColumn>("keysetnum", _tableDef);
-			public static readonly Data.IntegerColumn FLAGS = DatabaseColumn.Create<IntegerColumn>("flags", _tableDef);
-			public static readonly Data.CharColumn KEYVALUECHAR = DatabaseColumn.Create<CharColumn>("keyvaluechar", _tableDef);
+			public static readonly Meldanix.Data.IntegerColumn KEYTYPENUM = DatabaseColumn.Create<IntegerColumn>("keytypenum", _tableDef);
+			public static readonly Meldanix.Data.IntegerColumn ACTIONNUM = DatabaseColumn.Create<IntegerColumn>("actionnum", _tableDef);
+			public static readonly Meldanix.Data.IntegerColumn KEYWORDNUM = DatabaseColumn.Create<IntegerColumn>("keywordnum", _tableDef);
+			public static readonly Meldanix.Data.IntegerColumn KEYSETNUM = DatabaseColumn.Create<IntegerColumn>("keysetnum", _tableDef);
+			public static readonly Meldanix.Data.IntegerColumn FLAGS = DatabaseColumn.Create<IntegerColumn>("flags", _tableDef);
+			public static readonly Meldanix.Data.CharColumn KEYVALUECHAR = DatabaseColumn.Create<CharColumn>("keyvaluechar", _tableDef);
 			/// <summary>
 			/// Keep this list in the same order as the MapColumn calls and the definition array.
 			/// </summary>
-			public static readonly Data.AllColumns All = DatabaseColumn.Create(new DatabaseColumn[] { KEYTYPENUM, ACTIONNUM, KEYWORDNUM, KEYSETNUM, FLAGS, KEYVALUECHAR });
+			public static readonly Meldanix.Data.AllColumns All = DatabaseColumn.Create(new DatabaseColumn[] { KEYTYPENUM, ACTIONNUM, KEYWORDNUM, KEYSETNUM, FLAGS, KEYVALUECHAR });
 		}
 
 		/// <summary>

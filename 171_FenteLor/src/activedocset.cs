@@ -15,10 +15,10 @@ namespace FenteLor
 		/// </summary>
 		public static class Columns
 		{
-			public static readonly Data.IntegerColumn DOCUMENTSETNUM = DatabaseColumn.Create<IntegerColumn>("documentsetnum", _tableDef);
-			public static readonly Data.IntegerColumn BATCHNUM = DatabaseColumn.Create<IntegerColumn>("batchnum", _tableDef);
-			public static readonly Data.IntegerColumn STATUSSTEPNUM = DatabaseColumn.Create<IntegerColumn>("statusstepnum", _tableDef);
-			public static readonly Data.AllColumns All = DatabaseColumn.Create(new DatabaseColumn[] { DOCUMENTSETNUM, BATCHNUM, STATUSSTEPNUM });
+			public static readonly Meldanix.Data.IntegerColumn DOCUMENTSETNUM = DatabaseColumn.Create<IntegerColumn>("documentsetnum", _tableDef);
+			public static readonly Meldanix.Data.IntegerColumn BATCHNUM = DatabaseColumn.Create<IntegerColumn>("batchnum", _tableDef);
+			public static readonly Meldanix.Data.IntegerColumn STATUSSTEPNUM = DatabaseColumn.Create<IntegerColumn>("statusstepnum", _tableDef);
+			public static readonly Meldanix.Data.AllColumns All = DatabaseColumn.Create(new DatabaseColumn[] { DOCUMENTSETNUM, BATCHNUM, STATUSSTEPNUM });
 		}
 
 		/// <summary>

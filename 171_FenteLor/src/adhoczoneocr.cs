@@ -15,11 +15,11 @@ namespace FenteLor
 		/// </summary>
 		public static class Columns
 		{
-			public static readonly Data.IntegerColumn ITEMNUM = DatabaseColumn.Create<IntegerColumn>("itemnum", _tableDef);
-			public static readonly Data.IntegerColumn PROCESSTYPE = DatabaseColumn.Create<IntegerColumn>("processtype", _tableDef);
-			public static readonly Data.IntegerColumn FLAGS = DatabaseColumn.Create<IntegerColumn>("flags", _tableDef);
-			public static readonly Data.IntegerColumn REGISTERNUM = DatabaseColumn.Create<IntegerColumn>("registernum", _tableDef);
-			public static readonly Data.AllColumns All = DatabaseColumn.Create(new DatabaseColumn[] { ITEMNUM, PROCESSTYPE, FLAGS, REGISTERNUM });
+			public static readonly Meldanix.Data.IntegerColumn ITEMNUM = DatabaseColumn.Create<IntegerColumn>("itemnum", _tableDef);
+			public static readonly Meldanix.Data.IntegerColumn PROCESSTYPE = DatabaseColumn.Create<IntegerColumn>("processtype", _tableDef);
+			public static readonly Meldanix.Data.IntegerColumn FLAGS = DatabaseColumn.Create<IntegerColumn>("flags", _tableDef);
+			public static readonly Meldanix.Data.IntegerColumn REGISTERNUM = DatabaseColumn.Create<IntegerColumn>("registernum", _tableDef);
+			public static readonly Meldanix.Data.AllColumns All = DatabaseColumn.Create(new DatabaseColumn[] { ITEMNUM, PROCESSTYPE, FLAGS, REGISTERNUM });
 		}
 
 		/// <summary>

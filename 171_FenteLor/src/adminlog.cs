@@ -1,7 +1,6 @@
 using System;
 using Meldanix.Data;
 using Meldanix.Types;
-using Meldanix.Types.SpecTypes;
 using Meldanix.ADCU;
 using FenteLor.Common;
 

@@ -70,12 +70,12 @@ namespace FenteLor
         internal static TableDefinition initTableDef() 
 		{ 
 			ColumnDefinition[] columnDefinitions = new ColumnDefinition[2];
-			columnDefinitions[0] = new ColumnDefinition(@"aicapconfignum", (Data.DataType)1);
+			columnDefinitions[0] = new ColumnDefinition(@"aicapconfignum", (Meldanix.Data.DataType)1);
 			columnDefinitions[0].Property = "_aicapconfignum";
 			columnDefinitions[0].IsPrimary = false;
 			columnDefinitions[0].IsIdentity = false;
 			columnDefinitions[0].MaxNumKey = 0;
-			columnDefinitions[1] = new ColumnDefinition(@"scanqueuenum", (Data.DataType)1);
+			columnDefinitions[1] = new ColumnDefinition(@"scanqueuenum", (Meldanix.Data.DataType)1);
 			columnDefinitions[1].Property = "_scanqueuenum";
 			columnDefinitions[1].IsPrimary = false;
 			columnDefinitions[1].IsIdentity = false;
@@ -83,7 +83,7 @@ namespace FenteLor
 			// No indexes are declared, so duplicate links are not prevented by this definition and
 			// lookups in either direction scan the table.
 			IndexDefinition[] indexDefinitions = {};
-			TableDefinition table = new TableDefinition(@"aicapconfigxscanq", columnDefinitions, indexDefinitions, Data.DbSpace.Schedule, typeof(FenteLor.aicapconfigxscanq), @"dranerel");
+			TableDefinition table = new TableDefinition(@"aicapconfigxscanq", columnDefinitions, indexDefinitions, Meldanix.Data.DbSpace.Schedule, typeof(FenteLor.aicapconfigxscanq), @"dranerel");
 			return table;
         }
 

@@ -183,58 +183,58 @@ namespace FenteLor
 			// The array size must equal the number of columns defined below; a column added
 			// without resizing throws at type initialization.
 			ColumnDefinition[] columnDefinitions = new ColumnDefinition[11];
-			columnDefinitions[0] = new ColumnDefinition(@"configtype", (Data.DataType)1);
+			columnDefinitions[0] = new ColumnDefinition(@"configtype", (Meldanix.Data.DataType)1);
 			columnDefinitions[0].Property = "_configtype";
 			columnDefinitions[0].IsPrimary = false;
 			columnDefinitions[0].IsIdentity = false;
 			columnDefinitions[0].MaxNumKey = 0;
-			columnDefinitions[1] = new ColumnDefinition(@"aiconfignum", (Data.DataType)1);
+			columnDefinitions[1] = new ColumnDefinition(@"aiconfignum", (Meldanix.Data.DataType)1);
 			columnDefinitions[1].Property = "_aiconfignum";
 			columnDefinitions[1].IsPrimary = false;
 			columnDefinitions[1].IsIdentity = false;
 			columnDefinitions[1].MaxNumKey = 0;
-			columnDefinitions[2] = new ColumnDefinition(@"seqnum", (Data.DataType)1);
+			columnDefinitions[2] = new ColumnDefinition(@"seqnum", (Meldanix.Data.DataType)1);
 			columnDefinitions[2].Property = "_seqnum";
 			columnDefinitions[2].IsPrimary = false;
 			columnDefinitions[2].IsIdentity = false;
 			columnDefinitions[2].MaxNumKey = 0;
-			columnDefinitions[3] = new ColumnDefinition(@"productflag", (Data.DataType)1);
+			columnDefinitions[3] = new ColumnDefinition(@"productflag", (Meldanix.Data.DataType)1);
 			columnDefinitions[3].Property = "_productflag";
 			columnDefinitions[3].IsPrimary = false;
 			columnDefinitions[3].IsIdentity = false;
 			columnDefinitions[3].MaxNumKey = 0;
-			columnDefinitions[4] = new ColumnDefinition(@"queuenum", (Data.DataType)1);
+			columnDefinitions[4] = new ColumnDefinition(@"queuenum", (Meldanix.Data.DataType)1);
 			columnDefinitions[4].Property = "_queuenum";
 			columnDefinitions[4].IsPrimary = false;
 			columnDefinitions[4].IsIdentity = false;
 			columnDefinitions[4].MaxNumKey = 0;
-			columnDefinitions[5] = new ColumnDefinition(@"ailayoutnum", (Data.DataType)1);
+			columnDefinitions[5] = new ColumnDefinition(@"ailayoutnum", (Meldanix.Data.DataType)1);
 			columnDefinitions[5].Property = "_ailayoutnum";
 			columnDefinitions[5].IsPrimary = false;
 			columnDefinitions[5].IsIdentity = false;
 			columnDefinitions[5].MaxNumKey = 0;
-			columnDefinitions[6] = new ColumnDefinition(@"itemtypenum", (Data.DataType)1);
+			columnDefinitions[6] = new ColumnDefinition(@"itemtypenum", (Meldanix.Data.DataType)1);
 			columnDefinitions[6].Property = "_itemtypenum";
 			columnDefinitions[6].IsPrimary = false;
 			columnDefinitions[6].IsIdentity = false;
 			columnDefinitions[6].MaxNumKey = 0;
-			columnDefinitions[7] = new ColumnDefinition(@"keytypenum", (Data.DataType)1);
+			columnDefinitions[7] = new ColumnDefinition(@"keytypenum", (Meldanix.Data.DataType)1);
 			columnDefinitions[7].Property = "_keytypenum";
 			columnDefinitions[7].IsPrimary = false;
 			columnDefinitions[7].IsIdentity = false;
 			columnDefinitions[7].MaxNumKey = 0;
 			// Fixed char column of 50, matching aggregateguid in aiconfigdata.
-			columnDefinitions[8] = new ColumnDefinition(@"aggregateguid", (Data.DataType)3, 50);
+			columnDefinitions[8] = new ColumnDefinition(@"aggregateguid", (Meldanix.Data.DataType)3, 50);
 			columnDefinitions[8].Property = "_aggregateguid";
 			columnDefinitions[8].IsPrimary = false;
 			columnDefinitions[8].IsIdentity = false;
 			columnDefinitions[8].MaxNumKey = 0;
-			columnDefinitions[9] = new ColumnDefinition(@"recordnum", (Data.DataType)1);
+			columnDefinitions[9] = new ColumnDefinition(@"recordnum", (Meldanix.Data.DataType)1);
 			columnDefinitions[9].Property = "_recordnum";
 			columnDefinitions[9].IsPrimary = false;
 			columnDefinitions[9].IsIdentity = false;
 			columnDefinitions[9].MaxNumKey = 0;
-			columnDefinitions[10] = new ColumnDefinition(@"capturetypenum", (Data.DataType)1);
+			columnDefinitions[10] = new ColumnDefinition(@"capturetypenum", (Meldanix.Data.DataType)1);
 			columnDefinitions[10].Property = "_capturetypenum";
 			columnDefinitions[10].IsPrimary = false;
 			columnDefinitions[10].IsIdentity = false;
@@ -246,8 +246,8 @@ namespace FenteLor
 			// productflag pair.
 			indexDefinitions[0] = new IndexDefinition(@"aiconfigxitem1", new ColumnDefinition[] {
 				columnDefinitions[0],
-				columnDefinitions[3]}, Data.DbSpace.Schedule);
-			TableDefinition table = new TableDefinition(@"aiconfigxitem", columnDefinitions, indexDefinitions, Data.DbSpace.Schedule, typeof(FenteLor.aiconfigxitem), @"dranerel");
+				columnDefinitions[3]}, Meldanix.Data.DbSpace.Schedule);
+			TableDefinition table = new TableDefinition(@"aiconfigxitem", columnDefinitions, indexDefinitions, Meldanix.Data.DbSpace.Schedule, typeof(FenteLor.aiconfigxitem), @"dranerel");
 			return table;
         }
 

@@ -2,9 +2,6 @@ using System;
 using System.Collections.Generic;
 using Meldanix.Types;
 using Meldanix.Data;
-using Meldanix.SystemServices;
-using Meldanix.SystemServices.DTO;
-using Meldanix.SystemServices.Common;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 

@@ -3,9 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Types;
 using Meldanix.Data;
-using Meldanix.SystemServices;
-using Meldanix.SystemServices.DTO;
-using Meldanix.SystemServices.Common;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 

@@ -2,14 +2,9 @@ using System;
 using System.ComponentModel;
 using System.IO;
 using Meldanix.Data;
-using Meldanix.Utility;
-using Meldanix.Utility.Collections;
-using Meldanix.Core.Common;
 using Meldanix.Core.Configuration;
-using Meldanix.Core.Logging;
 using Meldanix.Core.Security;
 using Meldanix.Core.Services;
-using Meldanix.ADCU.DataObjects;
 using System.Collections.Concurrent;
 
 namespace FenteLor

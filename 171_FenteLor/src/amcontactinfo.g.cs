@@ -4,7 +4,6 @@ using System.Linq;
 using Meldanix.ADCU;
 using Meldanix.Data;
 using FenteLor.Common;
-using Meldanix.Utils;
 
 using Microsoft.Extensions.Logging;
 

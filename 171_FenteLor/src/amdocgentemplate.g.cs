@@ -3,7 +3,6 @@ using System;
 using Meldanix.ADCU;
 using Meldanix.Data;
 using FenteLor.Common;
-using Meldanix.Utils;
 
 using Microsoft.Extensions.Logging;
 

@@ -1,11 +1,8 @@
 using System;
 using Meldanix.ADCU.Common;
-using Meldanix.ADCU.XML;
 using Meldanix.Data;
-using Meldanix.Data.Serializer;
 using Meldanix.Data.SqlServer;
 using Meldanix.Types;
-using Meldanix.Utility;
 
 namespace FenteLor
 {

@@ -1,7 +1,5 @@
 using System;
 using Meldanix.Data;
-using Meldanix.Extended.Types;
-using Meldanix.Extended.Alerts;
 namespace FenteLor 
 {
     /// <summary>

@@ -1,9 +1,6 @@
 using System;
 using Meldanix.Types;
-using Meldanix.Utilities;
 using Meldanix.Data;
-using Meldanix.Data.Source;
-using Meldanix.ChangeLog;
 using Meldanix.Logging;
 
 namespace FenteLor

@@ -1,7 +1,5 @@
 using System;
 using Meldanix.Data;
-using Meldanix.ADCU.Security;
-using Meldanix.Utilities.String;
 
 namespace FenteLor
 {

@@ -1,7 +1,6 @@
 namespace FenteLor {
   using System;
   using Meldanix.Data;
-  using Meldanix.Data.DataAccess;
   using FenteLor.Common;
 
   /// <summary>

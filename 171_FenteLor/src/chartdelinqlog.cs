@@ -1,8 +1,6 @@
 using System;
 using Meldanix.Data;
 using Meldanix.Types;
-using Meldanix.ADCLog;
-using Meldanix.ADCU.Manager;
 using FenteLor;
 using FenteLor.Common;
 

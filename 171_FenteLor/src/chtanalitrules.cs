@@ -4,7 +4,6 @@ using System;
 
 
 using Meldanix.Data;
-using Meldanix.Utility;
 
 #endregion using statements
 

@@ -1,8 +1,5 @@
 using System;
 using Meldanix.Data;
-using Meldanix.ApplicationModeling;
-using Meldanix.Dranerel.Tasks;
-using Meldanix.Shared;
 using FenteLor.Common;
 
 namespace FenteLor

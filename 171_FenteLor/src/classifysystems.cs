@@ -1,7 +1,6 @@
 namespace FenteLor {
     using System;
     using Meldanix.Data;
-    using FenteLor.Explorers;
         
     
     /// <summary>

@@ -1,7 +1,6 @@
 using System;
 using Meldanix.Data;
 using Meldanix.ADCU;
-using static Meldanix.Data.ParameterQueryExpressions;
 
 namespace FenteLor
 {

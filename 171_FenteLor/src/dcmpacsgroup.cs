@@ -1,5 +1,4 @@
 using Meldanix.Data;
-using FenteLor.Table;
 using System;
 using System.Collections.Generic;
 

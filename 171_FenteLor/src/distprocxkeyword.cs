@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using Meldanix.Data;
 using Meldanix.Types;
-using Meldanix.BMT;
 
 namespace FenteLor
 {

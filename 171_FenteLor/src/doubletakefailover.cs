@@ -1,3 +1,4 @@
+using System;
 using Meldanix.Data;
 using FenteLor;
 using static FenteLor.Common.Default;

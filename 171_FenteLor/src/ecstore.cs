@@ -1,7 +1,5 @@
 using System;
 using Meldanix.Data;
-using Meldanix.Errors;
-using Meldanix.ObjectModel;
 using Meldanix.Logging;
 using Meldanix.ADCU;
 using FenteLor;

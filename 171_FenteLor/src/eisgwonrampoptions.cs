@@ -1,5 +1,4 @@
 using System;
-using Meldanix.ADCU.Interfaces;
 using Common = FenteLor.Common;
 using Meldanix.Data;
 

@@ -226,14 +226,14 @@ public sealed class entityrepository : Meldanix.Data.DataObject
 		get { return false; }
 	}
 
-	internal static Data.TableDefinition initTableDef()
+	internal static Meldanix.Data.TableDefinition initTableDef()
 	{
 		// Column order matters: the index below picks its column by position (cols[0]), so
 		// inserting a column ahead of the key would move the unique index onto the wrong column.
 		ColumnDefinition[] cols = new ColumnDefinition[]{
 			new ColumnDefinition ( 
 				"etrepositorynum" , 
-				Data.DataType.Integer )
+				Meldanix.Data.DataType.Integer )
 			{
 				// MaxNumKey is nonzero only on the primary key column, tying that column to its
 				// legacy sequence; the other columns use 0.
@@ -244,7 +244,7 @@ public sealed class entityrepository : Meldanix.Data.DataObject
 			},
 			new ColumnDefinition ( 
 				"seqnum" , 
-				Data.DataType.Integer )
+				Meldanix.Data.DataType.Integer )
 			{
 				Property = "_seqnum",
 				IsPrimary = false,
@@ -253,7 +253,7 @@ public sealed class entityrepository : Meldanix.Data.DataObject
 			},
 			new ColumnDefinition ( 
 				"etsourcetype" , 
-				Data.DataType.Integer )
+				Meldanix.Data.DataType.Integer )
 			{
 				Property = "_etsourcetype",
 				IsPrimary = false,
@@ -262,7 +262,7 @@ public sealed class entityrepository : Meldanix.Data.DataObject
 			},
 			new ColumnDefinition ( 
 				"clrassemblyname" , 
-				Data.DataType.Varchar , 
+				Meldanix.Data.DataType.Varchar , 
 				255 )
 			{
 				Property = "_clrassemblyname",
@@ -272,7 +272,7 @@ public sealed class entityrepository : Meldanix.Data.DataObject
 			},
 			new ColumnDefinition ( 
 				"etresourcename" , 
-				Data.DataType.Varchar , 
+				Meldanix.Data.DataType.Varchar , 
 				255 )
 			{
 				Property = "_etresourcename",
@@ -282,7 +282,7 @@ public sealed class entityrepository : Meldanix.Data.DataObject
 			},
 			new ColumnDefinition ( 
 				"eteddcontent" , 
-				Data.DataType.LongVarchar , 
+				Meldanix.Data.DataType.LongVarchar , 
 				64000 )
 			{
 				Property = "_eteddcontent",
@@ -292,7 +292,7 @@ public sealed class entityrepository : Meldanix.Data.DataObject
 			},
 			new ColumnDefinition ( 
 				"producttype" , 
-				Data.DataType.Integer )
+				Meldanix.Data.DataType.Integer )
 			{
 				Property = "_producttype",
 				IsPrimary = false,
@@ -301,7 +301,7 @@ public sealed class entityrepository : Meldanix.Data.DataObject
 			},
 			new ColumnDefinition ( 
 				"versionnum" , 
-				Data.DataType.Integer )
+				Meldanix.Data.DataType.Integer )
 			{
 				Property = "_versionnum",
 				IsPrimary = false,
@@ -310,7 +310,7 @@ public sealed class entityrepository : Meldanix.Data.DataObject
 			},
 			new ColumnDefinition ( 
 				"flags" , 
-				Data.DataType.Integer )
+				Meldanix.Data.DataType.Integer )
 			{
 				Property = "_flags",
 				IsPrimary = false,
@@ -320,9 +320,9 @@ public sealed class entityrepository : Meldanix.Data.DataObject
 		};
 		// A unique index on the key column alone, kept in the same storage area as the table.
 		IndexDefinition[] indices = new IndexDefinition[]{
-			new IndexDefinition ( "entityrepository1" , new ColumnDefinition[]{ cols[0] } , Data.DbSpace.SearchData ) { IsUnique = true }
+			new IndexDefinition ( "entityrepository1" , new ColumnDefinition[]{ cols[0] } , Meldanix.Data.DbSpace.SearchData ) { IsUnique = true }
 		};
-		Data.TableDefinition tableDef = new Data.TableDefinition( "entityrepository" , cols , indices , Data.DbSpace.SearchData , typeof(entityrepository), "dranerel"  );
+		Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition( "entityrepository" , cols , indices , Meldanix.Data.DbSpace.SearchData , typeof(entityrepository), "dranerel"  );
 		return tableDef;
 	}
 
@@ -331,7 +331,7 @@ public sealed class entityrepository : Meldanix.Data.DataObject
 	/// separate nested class and is initialized on its own first use, by which point _tableDef is
 	/// already set.
 	/// </summary>
-	[NonSerialized] private static Data.TableDefinition _tableDef = initTableDef();
+	[NonSerialized] private static Meldanix.Data.TableDefinition _tableDef = initTableDef();
 	#endregion
 
 	#region columns
@@ -341,24 +341,24 @@ public sealed class entityrepository : Meldanix.Data.DataObject
 	/// </summary>
 	public static class Columns
 	{
-		public static readonly Data.IntegerColumn ETREPOSITORYNUM = Data.DatabaseColumn.Create<Data.IntegerColumn>( "etrepositorynum" ,  _tableDef );
-		public static readonly Data.IntegerColumn SEQNUM = Data.DatabaseColumn.Create<Data.IntegerColumn>( "seqnum" ,  _tableDef );
-		public static readonly Data.IntegerColumn ETSOURCETYPE = Data.DatabaseColumn.Create<Data.IntegerColumn>( "etsourcetype" ,  _tableDef );
-		public static readonly Data.CharColumn CLRASSEMBLYNAME = Data.DatabaseColumn.Create<Data.CharColumn>( "clrassemblyname" ,  _tableDef );
-		public static readonly Data.CharColumn ETRESOURCENAME = Data.DatabaseColumn.Create<Data.CharColumn>( "etresourcename" ,  _tableDef );
+		public static readonly Meldanix.Data.IntegerColumn ETREPOSITORYNUM = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>( "etrepositorynum" ,  _tableDef );
+		public static readonly Meldanix.Data.IntegerColumn SEQNUM = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>( "seqnum" ,  _tableDef );
+		public static readonly Meldanix.Data.IntegerColumn ETSOURCETYPE = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>( "etsourcetype" ,  _tableDef );
+		public static readonly Meldanix.Data.CharColumn CLRASSEMBLYNAME = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.CharColumn>( "clrassemblyname" ,  _tableDef );
+		public static readonly Meldanix.Data.CharColumn ETRESOURCENAME = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.CharColumn>( "etresourcename" ,  _tableDef );
 		/// <summary>
 		/// The long content column uses VarcharColumn while the 255-wide name columns use
 		/// CharColumn, so the two kinds are filtered through different column types.
 		/// </summary>
-		public static readonly Data.VarcharColumn ETEDDCONTENT = Data.DatabaseColumn.Create<Data.VarcharColumn>( "eteddcontent" ,  _tableDef );
-		public static readonly Data.IntegerColumn PRODUCTTYPE = Data.DatabaseColumn.Create<Data.IntegerColumn>( "producttype" ,  _tableDef );
-		public static readonly Data.IntegerColumn VERSIONNUM = Data.DatabaseColumn.Create<Data.IntegerColumn>( "versionnum" ,  _tableDef );
-		public static readonly Data.IntegerColumn FLAGS = Data.DatabaseColumn.Create<Data.IntegerColumn>( "flags" ,  _tableDef );
+		public static readonly Meldanix.Data.VarcharColumn ETEDDCONTENT = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.VarcharColumn>( "eteddcontent" ,  _tableDef );
+		public static readonly Meldanix.Data.IntegerColumn PRODUCTTYPE = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>( "producttype" ,  _tableDef );
+		public static readonly Meldanix.Data.IntegerColumn VERSIONNUM = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>( "versionnum" ,  _tableDef );
+		public static readonly Meldanix.Data.IntegerColumn FLAGS = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>( "flags" ,  _tableDef );
 		/// <summary>
 		/// All lists the columns in the same order as initTableDef, so callers that select every
 		/// column get them in table order.
 		/// </summary>
-		public static readonly Data.AllColumns All = Data.DatabaseColumn.Create( new System.Collections.Generic.List<Data.DatabaseColumn>{ ETREPOSITORYNUM, SEQNUM, ETSOURCETYPE, CLRASSEMBLYNAME, ETRESOURCENAME, ETEDDCONTENT, PRODUCTTYPE, VERSIONNUM, FLAGS } );
+		public static readonly Meldanix.Data.AllColumns All = Meldanix.Data.DatabaseColumn.Create( new System.Collections.Generic.List<Meldanix.Data.DatabaseColumn>{ ETREPOSITORYNUM, SEQNUM, ETSOURCETYPE, CLRASSEMBLYNAME, ETRESOURCENAME, ETEDDCONTENT, PRODUCTTYPE, VERSIONNUM, FLAGS } );
 	}
 
 	/// <summary>

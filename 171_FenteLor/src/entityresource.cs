@@ -246,12 +246,12 @@ public sealed class entityresource : Meldanix.Data.DataObject
 		get { return false; }
 	}
 
-	internal static Data.TableDefinition initTableDef()
+	internal static Meldanix.Data.TableDefinition initTableDef()
 	{
 		ColumnDefinition[] cols = new ColumnDefinition[]{
 			new ColumnDefinition ( 
 				"etresourcenum" , 
-				Data.DataType.Integer )
+				Meldanix.Data.DataType.Integer )
 			{
 				// This is the only column with a nonzero MaxNumKey; it marks the key column as
 				// filled from a legacy sequence instead of by the database.
@@ -262,7 +262,7 @@ public sealed class entityresource : Meldanix.Data.DataObject
 			},
 			new ColumnDefinition ( 
 				"etdisplayname" , 
-				Data.DataType.Varchar , 
+				Meldanix.Data.DataType.Varchar , 
 				100 )
 			{
 				Property = "_etdisplayname",
@@ -272,7 +272,7 @@ public sealed class entityresource : Meldanix.Data.DataObject
 			},
 			new ColumnDefinition ( 
 				"etdescription" , 
-				Data.DataType.Varchar , 
+				Meldanix.Data.DataType.Varchar , 
 				255 )
 			{
 				Property = "_etdescription",
@@ -282,7 +282,7 @@ public sealed class entityresource : Meldanix.Data.DataObject
 			},
 			new ColumnDefinition ( 
 				"etownertype" , 
-				Data.DataType.Integer )
+				Meldanix.Data.DataType.Integer )
 			{
 				Property = "_etownertype",
 				IsPrimary = false,
@@ -291,7 +291,7 @@ public sealed class entityresource : Meldanix.Data.DataObject
 			},
 			new ColumnDefinition ( 
 				"contenttype" , 
-				Data.DataType.Varchar , 
+				Meldanix.Data.DataType.Varchar , 
 				80 )
 			{
 				Property = "_contenttype",
@@ -301,7 +301,7 @@ public sealed class entityresource : Meldanix.Data.DataObject
 			},
 			new ColumnDefinition ( 
 				"entitytext" , 
-				Data.DataType.LongVarchar , 
+				Meldanix.Data.DataType.LongVarchar , 
 				64000 )
 			{
 				Property = "_entitytext",
@@ -311,7 +311,7 @@ public sealed class entityresource : Meldanix.Data.DataObject
 			},
 			new ColumnDefinition ( 
 				"flags" , 
-				Data.DataType.Integer )
+				Meldanix.Data.DataType.Integer )
 			{
 				Property = "_flags",
 				IsPrimary = false,
@@ -320,7 +320,7 @@ public sealed class entityresource : Meldanix.Data.DataObject
 			},
 			new ColumnDefinition ( 
 				"etownerid" , 
-				Data.DataType.Integer )
+				Meldanix.Data.DataType.Integer )
 			{
 				Property = "_etownerid",
 				IsPrimary = false,
@@ -329,7 +329,7 @@ public sealed class entityresource : Meldanix.Data.DataObject
 			},
 			new ColumnDefinition ( 
 				"etminschemaver" , 
-				Data.DataType.Integer )
+				Meldanix.Data.DataType.Integer )
 			{
 				Property = "_etminschemaver",
 				IsPrimary = false,
@@ -338,7 +338,7 @@ public sealed class entityresource : Meldanix.Data.DataObject
 			},
 			new ColumnDefinition ( 
 				"etmaxschemaver" , 
-				Data.DataType.Integer )
+				Meldanix.Data.DataType.Integer )
 			{
 				Property = "_etmaxschemaver",
 				IsPrimary = false,
@@ -347,7 +347,7 @@ public sealed class entityresource : Meldanix.Data.DataObject
 			},
 			new ColumnDefinition ( 
 				"etpatchverdelta" , 
-				Data.DataType.Integer )
+				Meldanix.Data.DataType.Integer )
 			{
 				Property = "_etpatchverdelta",
 				IsPrimary = false,
@@ -358,10 +358,10 @@ public sealed class entityresource : Meldanix.Data.DataObject
 		// Indexes refer to columns by position: cols[0] is etresourcenum and cols[3] is
 		// etownertype, so reordering the column array changes which columns are indexed.
 		IndexDefinition[] indices = new IndexDefinition[]{
-			new IndexDefinition ( "entityresource1" , new ColumnDefinition[]{ cols[0] } , Data.DbSpace.SearchData ) { IsUnique = true },
-			new IndexDefinition ( "entityresource2" , new ColumnDefinition[]{ cols[3] } , Data.DbSpace.SearchData )
+			new IndexDefinition ( "entityresource1" , new ColumnDefinition[]{ cols[0] } , Meldanix.Data.DbSpace.SearchData ) { IsUnique = true },
+			new IndexDefinition ( "entityresource2" , new ColumnDefinition[]{ cols[3] } , Meldanix.Data.DbSpace.SearchData )
 		};
-		Data.TableDefinition tableDef = new Data.TableDefinition( "entityresource" , cols , indices , Data.DbSpace.SearchData , typeof(entityresource), "dranerel"  );
+		Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition( "entityresource" , cols , indices , Meldanix.Data.DbSpace.SearchData , typeof(entityresource), "dranerel"  );
 		return tableDef;
 	}
 
@@ -369,7 +369,7 @@ public sealed class entityresource : Meldanix.Data.DataObject
 	/// Table definitions are static and built once per type; they are marked NonSerialized so they
 	/// are not carried along when a record is serialized.
 	/// </summary>
-	[NonSerialized] private static Data.TableDefinition _tableDef = initTableDef();
+	[NonSerialized] private static Meldanix.Data.TableDefinition _tableDef = initTableDef();
 	#endregion
 
 	#region columns
@@ -379,22 +379,22 @@ public sealed class entityresource : Meldanix.Data.DataObject
 	/// </summary>
 	public static class Columns
 	{
-		public static readonly Data.IntegerColumn ETRESOURCENUM = Data.DatabaseColumn.Create<Data.IntegerColumn>( "etresourcenum" ,  _tableDef );
-		public static readonly Data.CharColumn ETDISPLAYNAME = Data.DatabaseColumn.Create<Data.CharColumn>( "etdisplayname" ,  _tableDef );
-		public static readonly Data.CharColumn ETDESCRIPTION = Data.DatabaseColumn.Create<Data.CharColumn>( "etdescription" ,  _tableDef );
-		public static readonly Data.IntegerColumn ETOWNERTYPE = Data.DatabaseColumn.Create<Data.IntegerColumn>( "etownertype" ,  _tableDef );
-		public static readonly Data.CharColumn CONTENTTYPE = Data.DatabaseColumn.Create<Data.CharColumn>( "contenttype" ,  _tableDef );
-		public static readonly Data.VarcharColumn ENTITYTEXT = Data.DatabaseColumn.Create<Data.VarcharColumn>( "entitytext" ,  _tableDef );
-		public static readonly Data.IntegerColumn FLAGS = Data.DatabaseColumn.Create<Data.IntegerColumn>( "flags" ,  _tableDef );
-		public static readonly Data.IntegerColumn ETOWNERID = Data.DatabaseColumn.Create<Data.IntegerColumn>( "etownerid" ,  _tableDef );
-		public static readonly Data.IntegerColumn ETMINSCHEMAVER = Data.DatabaseColumn.Create<Data.IntegerColumn>( "etminschemaver" ,  _tableDef );
-		public static readonly Data.IntegerColumn ETMAXSCHEMAVER = Data.DatabaseColumn.Create<Data.IntegerColumn>( "etmaxschemaver" ,  _tableDef );
-		public static readonly Data.IntegerColumn ETPATCHVERDELTA = Data.DatabaseColumn.Create<Data.IntegerColumn>( "etpatchverdelta" ,  _tableDef );
+		public static readonly Meldanix.Data.IntegerColumn ETRESOURCENUM = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>( "etresourcenum" ,  _tableDef );
+		public static readonly Meldanix.Data.CharColumn ETDISPLAYNAME = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.CharColumn>( "etdisplayname" ,  _tableDef );
+		public static readonly Meldanix.Data.CharColumn ETDESCRIPTION = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.CharColumn>( "etdescription" ,  _tableDef );
+		public static readonly Meldanix.Data.IntegerColumn ETOWNERTYPE = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>( "etownertype" ,  _tableDef );
+		public static readonly Meldanix.Data.CharColumn CONTENTTYPE = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.CharColumn>( "contenttype" ,  _tableDef );
+		public static readonly Meldanix.Data.VarcharColumn ENTITYTEXT = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.VarcharColumn>( "entitytext" ,  _tableDef );
+		public static readonly Meldanix.Data.IntegerColumn FLAGS = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>( "flags" ,  _tableDef );
+		public static readonly Meldanix.Data.IntegerColumn ETOWNERID = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>( "etownerid" ,  _tableDef );
+		public static readonly Meldanix.Data.IntegerColumn ETMINSCHEMAVER = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>( "etminschemaver" ,  _tableDef );
+		public static readonly Meldanix.Data.IntegerColumn ETMAXSCHEMAVER = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>( "etmaxschemaver" ,  _tableDef );
+		public static readonly Meldanix.Data.IntegerColumn ETPATCHVERDELTA = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>( "etpatchverdelta" ,  _tableDef );
 		/// <summary>
 		/// This list must contain every column once, in table order, and must be updated whenever a
 		/// column is added to initTableDef.
 		/// </summary>
-		public static readonly Data.AllColumns All = Data.DatabaseColumn.Create( new System.Collections.Generic.List<Data.DatabaseColumn>{ ETRESOURCENUM, ETDISPLAYNAME, ETDESCRIPTION, ETOWNERTYPE, CONTENTTYPE, ENTITYTEXT, FLAGS, ETOWNERID, ETMINSCHEMAVER, ETMAXSCHEMAVER, ETPATCHVERDELTA } );
+		public static readonly Meldanix.Data.AllColumns All = Meldanix.Data.DatabaseColumn.Create( new System.Collections.Generic.List<Meldanix.Data.DatabaseColumn>{ ETRESOURCENUM, ETDISPLAYNAME, ETDESCRIPTION, ETOWNERTYPE, CONTENTTYPE, ENTITYTEXT, FLAGS, ETOWNERID, ETMINSCHEMAVER, ETMAXSCHEMAVER, ETPATCHVERDELTA } );
 	}
 
 	/// <summary>

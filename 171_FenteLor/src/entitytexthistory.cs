@@ -99,12 +99,12 @@ public sealed class entitytexthistory : Meldanix.Data.DataObject
 		get { return false; }
 	}
 
-	internal static Data.TableDefinition initTableDef()
+	internal static Meldanix.Data.TableDefinition initTableDef()
 	{
 		ColumnDefinition[] cols = new ColumnDefinition[]{
 			new ColumnDefinition ( 
 				"ettextnum" , 
-				Data.DataType.Integer )
+				Meldanix.Data.DataType.Integer )
 			{
 				Property = "_ettextnum",
 				IsPrimary = true,
@@ -113,7 +113,7 @@ public sealed class entitytexthistory : Meldanix.Data.DataObject
 			},
 			new ColumnDefinition ( 
 				"entitytext" , 
-				Data.DataType.LongVarchar , 
+				Meldanix.Data.DataType.LongVarchar , 
 				64000 )
 			{
 				Property = "_entitytext",
@@ -125,16 +125,16 @@ public sealed class entitytexthistory : Meldanix.Data.DataObject
 		// Both the table and its unique key index are placed in the ApplicationHistory storage
 		// area, apart from the SearchData area used by the live entity tables.
 		IndexDefinition[] indices = new IndexDefinition[]{
-			new IndexDefinition ( "entitytexthistory1" , new ColumnDefinition[]{ cols[0] } , Data.DbSpace.ApplicationHistory ) { IsUnique = true }
+			new IndexDefinition ( "entitytexthistory1" , new ColumnDefinition[]{ cols[0] } , Meldanix.Data.DbSpace.ApplicationHistory ) { IsUnique = true }
 		};
 		// The schema name "dranerel" and the table name are fixed literals here, while TableName is
 		// derived from the class name; the two agree only while the class keeps the name
 		// entitytexthistory.
-		Data.TableDefinition tableDef = new Data.TableDefinition( "entitytexthistory" , cols , indices , Data.DbSpace.ApplicationHistory , typeof(entitytexthistory), "dranerel"  );
+		Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition( "entitytexthistory" , cols , indices , Meldanix.Data.DbSpace.ApplicationHistory , typeof(entitytexthistory), "dranerel"  );
 		return tableDef;
 	}
 
-	[NonSerialized] private static Data.TableDefinition _tableDef = initTableDef();
+	[NonSerialized] private static Meldanix.Data.TableDefinition _tableDef = initTableDef();
 	#endregion
 
 	#region columns
@@ -144,13 +144,13 @@ public sealed class entitytexthistory : Meldanix.Data.DataObject
 	/// </summary>
 	public static class Columns
 	{
-		public static readonly Data.IntegerColumn ETTEXTNUM = Data.DatabaseColumn.Create<Data.IntegerColumn>( "ettextnum" ,  _tableDef );
+		public static readonly Meldanix.Data.IntegerColumn ETTEXTNUM = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>( "ettextnum" ,  _tableDef );
 		/// <summary>
 		/// The archived text is a LongVarchar of up to 64000 characters, the same size as
 		/// entitytext on entityresource, so text copied from a resource into history fits.
 		/// </summary>
-		public static readonly Data.VarcharColumn ENTITYTEXT = Data.DatabaseColumn.Create<Data.VarcharColumn>( "entitytext" ,  _tableDef );
-		public static readonly Data.AllColumns All = Data.DatabaseColumn.Create( new System.Collections.Generic.List<Data.DatabaseColumn>{ ETTEXTNUM, ENTITYTEXT } );
+		public static readonly Meldanix.Data.VarcharColumn ENTITYTEXT = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.VarcharColumn>( "entitytext" ,  _tableDef );
+		public static readonly Meldanix.Data.AllColumns All = Meldanix.Data.DatabaseColumn.Create( new System.Collections.Generic.List<Meldanix.Data.DatabaseColumn>{ ETTEXTNUM, ENTITYTEXT } );
 	}
 
 	/// <summary>

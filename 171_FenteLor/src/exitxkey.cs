@@ -1,9 +1,7 @@
 using System;
 using Meldanix.Data;
-using Meldanix.Data.Schema;
 using FenteLor.Common;
 using Meldanix.Logging;
-using Meldanix.Productivity.Security;
 
 namespace FenteLor
 {

@@ -2,7 +2,6 @@
 
 using System;
 using Meldanix.Data;
-using FenteLor.Audit;
 
 namespace FenteLor
 {

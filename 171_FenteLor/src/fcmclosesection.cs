@@ -1,8 +1,5 @@
 using System;
 using Meldanix.Data;
-using Meldanix.Data.DataTypes;
-using Meldanix.Data.Selection;
-using Meldanix.Data.Output;
 using FenteLor;
 namespace FenteLor
 {

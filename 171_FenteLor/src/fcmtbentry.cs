@@ -122,18 +122,18 @@ namespace FenteLor
 
         internal static Meldanix.Data.TableDefinition initTableDef()
         {
-            Data.ColumnDefinition[] cols = new Data.ColumnDefinition[] {
+            Meldanix.Data.ColumnDefinition[] cols = new Meldanix.Data.ColumnDefinition[] {
                     new Meldanix.Data.ColumnDefinition("fctbentrynum", Meldanix.Data.DataType.LONG) {Property="_fctbentrynum", IsPrimary=true, IsIdentity=false, MaxNumKey=683},
                     new Meldanix.Data.ColumnDefinition("fcaccountcode", Meldanix.Data.DataType.STRING, 50L) {Property="_fcaccountcode", IsPrimary=false, IsIdentity=false, MaxNumKey=0},
                     new Meldanix.Data.ColumnDefinition("fcbalance", Meldanix.Data.DataType.CURRENCY) {Property="_fcbalance", IsPrimary=false, IsIdentity=false, MaxNumKey=0},
                     new Meldanix.Data.ColumnDefinition("fctbimportnum", Meldanix.Data.DataType.LONG) {Property="_fctbimportnum", IsPrimary=false, IsIdentity=false, MaxNumKey=0}};
             Meldanix.Data.ColumnDefinition descCol3 = (Meldanix.Data.ColumnDefinition)cols[3].Clone();
             descCol3.IndexSortDirection = Meldanix.Data.OrderType.DESCENDING;
-            Data.IndexDefinition[] indices = new Data.IndexDefinition[] {
+            Meldanix.Data.IndexDefinition[] indices = new Meldanix.Data.IndexDefinition[] {
                     new Meldanix.Data.IndexDefinition("fcmtbentry1", new Meldanix.Data.ColumnDefinition[] {cols[0] }) {IsUnique=true },
                     new Meldanix.Data.IndexDefinition("fcmtbentry2", new Meldanix.Data.ColumnDefinition[] {cols[3] }),
                     new Meldanix.Data.IndexDefinition("fcmtbentry3", new Meldanix.Data.ColumnDefinition[] {cols[1], descCol3 })};
-            Data.TableDefinition retDef = new Meldanix.Data.TableDefinition("fcmtbentry", cols, indices, Data.DbSpace.APPLICATION_TABLE, typeof(Schema.fcmtbentry), "dranerel");
+            Meldanix.Data.TableDefinition retDef = new Meldanix.Data.TableDefinition("fcmtbentry", cols, indices, Meldanix.Data.DbSpace.APPLICATION_TABLE, typeof(Schema.fcmtbentry), "dranerel");
             return retDef;
         }
 
@@ -143,22 +143,22 @@ namespace FenteLor
             /// <summary>
             /// Represents the fctbentrynum column.
             /// </summary>
-            public static readonly Data.IntegerColumn FCTBENTRYNUM = Data.DatabaseColumn.Create<Data.IntegerColumn>("fctbentrynum", _tableDef);
+            public static readonly Meldanix.Data.IntegerColumn FCTBENTRYNUM = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("fctbentrynum", _tableDef);
 
             /// <summary>
             /// Represents the fcaccountcode column.
             /// </summary>
-            public static readonly Data.CharColumn FCACCOUNTCODE = Data.DatabaseColumn.Create<Data.CharColumn>("fcaccountcode", _tableDef);
+            public static readonly Meldanix.Data.CharColumn FCACCOUNTCODE = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.CharColumn>("fcaccountcode", _tableDef);
 
             /// <summary>
             /// Represents the fcbalance column.
             /// </summary>
-            public static readonly Data.CurrencyColumn FCBALANCE = Data.DatabaseColumn.Create<Data.CurrencyColumn>("fcbalance", _tableDef);
+            public static readonly Meldanix.Data.CurrencyColumn FCBALANCE = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.CurrencyColumn>("fcbalance", _tableDef);
 
             /// <summary>
             /// Represents the fctbimportnum column.
             /// </summary>
-            public static readonly Data.IntegerColumn FCTBIMPORTNUM = Data.DatabaseColumn.Create<Data.IntegerColumn>("fctbimportnum", _tableDef);
+            public static readonly Meldanix.Data.IntegerColumn FCTBIMPORTNUM = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("fctbimportnum", _tableDef);
 
             /// <summary>
             /// Represents all columns.

@@ -167,7 +167,7 @@ namespace FenteLor
 
         internal static Meldanix.Data.TableDefinition initTableDef()
         {
-            Data.ColumnDefinition[] cols = new Data.ColumnDefinition[] {
+            Meldanix.Data.ColumnDefinition[] cols = new Meldanix.Data.ColumnDefinition[] {
                     new Meldanix.Data.ColumnDefinition("fctbimportnum", Meldanix.Data.DataType.LONG) {Property="_fctbimportnum", IsPrimary=true, IsIdentity=false, MaxNumKey=682},
                     new Meldanix.Data.ColumnDefinition("fctitle", Meldanix.Data.DataType.STRING, 255L) {Property="_fctitle", IsPrimary=false, IsIdentity=false, MaxNumKey=0},
                     new Meldanix.Data.ColumnDefinition("fcimportdate", Meldanix.Data.DataType.DATETIME) {Property="_fcimportdate", IsPrimary=false, IsIdentity=false, MaxNumKey=0},
@@ -177,10 +177,10 @@ namespace FenteLor
                     new Meldanix.Data.ColumnDefinition("flags", Meldanix.Data.DataType.LONG) {Property="_flags", IsPrimary=false, IsIdentity=false, MaxNumKey=0}};
             Meldanix.Data.ColumnDefinition descCol0 = (Meldanix.Data.ColumnDefinition)cols[0].Clone();
             descCol0.IndexSortDirection = Meldanix.Data.OrderType.DESCENDING;
-            Data.IndexDefinition[] indices = new Data.IndexDefinition[] {
+            Meldanix.Data.IndexDefinition[] indices = new Meldanix.Data.IndexDefinition[] {
                     new Meldanix.Data.IndexDefinition("fcmtbimport1", new Meldanix.Data.ColumnDefinition[] {cols[0] }) {IsUnique=true },
                     new Meldanix.Data.IndexDefinition("fcmtbimport2", new Meldanix.Data.ColumnDefinition[] {descCol0, cols[4] })};
-            Data.TableDefinition retDef = new Meldanix.Data.TableDefinition("fcmtbimport", cols, indices, Data.DbSpace.APPLICATION_TABLE, typeof(Schema.fcmtbimport), "dranerel");
+            Meldanix.Data.TableDefinition retDef = new Meldanix.Data.TableDefinition("fcmtbimport", cols, indices, Meldanix.Data.DbSpace.APPLICATION_TABLE, typeof(Schema.fcmtbimport), "dranerel");
             return retDef;
         }
 
@@ -190,37 +190,37 @@ namespace FenteLor
             /// <summary>
             /// Represents the fctbimportnum column.
             /// </summary>
-            public static readonly Data.IntegerColumn FCTBIMPORTNUM = Data.DatabaseColumn.Create<Data.IntegerColumn>("fctbimportnum", _tableDef);
+            public static readonly Meldanix.Data.IntegerColumn FCTBIMPORTNUM = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("fctbimportnum", _tableDef);
 
             /// <summary>
             /// Represents the fctitle column.
             /// </summary>
-            public static readonly Data.CharColumn FCTITLE = Data.DatabaseColumn.Create<Data.CharColumn>("fctitle", _tableDef);
+            public static readonly Meldanix.Data.CharColumn FCTITLE = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.CharColumn>("fctitle", _tableDef);
 
             /// <summary>
             /// Represents the fcimportdate column.
             /// </summary>
-            public static readonly Data.DateTimeColumn FCIMPORTDATE = Data.DatabaseColumn.Create<Data.DateTimeColumn>("fcimportdate", _tableDef);
+            public static readonly Meldanix.Data.DateTimeColumn FCIMPORTDATE = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.DateTimeColumn>("fcimportdate", _tableDef);
 
             /// <summary>
             /// Represents the fcaccttypenum column.
             /// </summary>
-            public static readonly Data.IntegerColumn FCACCTTYPENUM = Data.DatabaseColumn.Create<Data.IntegerColumn>("fcaccttypenum", _tableDef);
+            public static readonly Meldanix.Data.IntegerColumn FCACCTTYPENUM = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("fcaccttypenum", _tableDef);
 
             /// <summary>
             /// Represents the fccloseeventnum column.
             /// </summary>
-            public static readonly Data.IntegerColumn FCCLOSEEVENTNUM = Data.DatabaseColumn.Create<Data.IntegerColumn>("fccloseeventnum", _tableDef);
+            public static readonly Meldanix.Data.IntegerColumn FCCLOSEEVENTNUM = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("fccloseeventnum", _tableDef);
 
             /// <summary>
             /// Represents the itemnum column.
             /// </summary>
-            public static readonly Data.IntegerColumn ITEMNUM = Data.DatabaseColumn.Create<Data.IntegerColumn>("itemnum", _tableDef);
+            public static readonly Meldanix.Data.IntegerColumn ITEMNUM = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("itemnum", _tableDef);
 
             /// <summary>
             /// Represents the flags column.
             /// </summary>
-            public static readonly Data.IntegerColumn FLAGS = Data.DatabaseColumn.Create<Data.IntegerColumn>("flags", _tableDef);
+            public static readonly Meldanix.Data.IntegerColumn FLAGS = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("flags", _tableDef);
 
             /// <summary>
             /// Represents all columns.

@@ -152,17 +152,17 @@ namespace FenteLor
 
         internal static Meldanix.Data.TableDefinition initTableDef()
         {
-            Data.ColumnDefinition[] cols = new Data.ColumnDefinition[] {
+            Meldanix.Data.ColumnDefinition[] cols = new Meldanix.Data.ColumnDefinition[] {
                     new Meldanix.Data.ColumnDefinition("fcproposalnum", Meldanix.Data.DataType.LONG) {Property="_fcproposalnum", IsPrimary=true, IsIdentity=false, MaxNumKey=668},
                     new Meldanix.Data.ColumnDefinition("fctemplatenum", Meldanix.Data.DataType.LONG) {Property="_fctemplatenum", IsPrimary=false, IsIdentity=false, MaxNumKey=0},
                     new Meldanix.Data.ColumnDefinition("fcdescriptionnum", Meldanix.Data.DataType.LONG) {Property="_fcdescriptionnum", IsPrimary=false, IsIdentity=false, MaxNumKey=0},
                     new Meldanix.Data.ColumnDefinition("fccreatedby", Meldanix.Data.DataType.LONG) {Property="_fccreatedby", IsPrimary=false, IsIdentity=false, MaxNumKey=0},
                     new Meldanix.Data.ColumnDefinition("fccreateddate", Meldanix.Data.DataType.DATETIME) {Property="_fccreateddate", IsPrimary=false, IsIdentity=false, MaxNumKey=0},
                     new Meldanix.Data.ColumnDefinition("fcproposalinfonum", Meldanix.Data.DataType.LONG) {Property="_fcproposalinfonum", IsPrimary=false, IsIdentity=false, MaxNumKey=0}};
-            Data.IndexDefinition[] indices = new Data.IndexDefinition[] {
+            Meldanix.Data.IndexDefinition[] indices = new Meldanix.Data.IndexDefinition[] {
                     new Meldanix.Data.IndexDefinition("fcmtemplateproposal1", new Meldanix.Data.ColumnDefinition[] {cols[0] }) {IsUnique=true },
                     new Meldanix.Data.IndexDefinition("fcmtemplateproposal2", new Meldanix.Data.ColumnDefinition[] {cols[1] })};
-            Data.TableDefinition retDef = new Meldanix.Data.TableDefinition("fcmtemplateproposal", cols, indices, Data.DbSpace.APPLICATION_TABLE, typeof(Schema.fcmtemplateproposal), "dranerel");
+            Meldanix.Data.TableDefinition retDef = new Meldanix.Data.TableDefinition("fcmtemplateproposal", cols, indices, Meldanix.Data.DbSpace.APPLICATION_TABLE, typeof(Schema.fcmtemplateproposal), "dranerel");
             return retDef;
         }
 
@@ -172,32 +172,32 @@ namespace FenteLor
             /// <summary>
             /// Represents the fcproposalnum column.
             /// </summary>
-            public static readonly Data.IntegerColumn FCPROPOSALNUM = Data.DatabaseColumn.Create<Data.IntegerColumn>("fcproposalnum", _tableDef);
+            public static readonly Meldanix.Data.IntegerColumn FCPROPOSALNUM = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("fcproposalnum", _tableDef);
 
             /// <summary>
             /// Represents the fctemplatenum column.
             /// </summary>
-            public static readonly Data.IntegerColumn FCTEMPLATENUM = Data.DatabaseColumn.Create<Data.IntegerColumn>("fctemplatenum", _tableDef);
+            public static readonly Meldanix.Data.IntegerColumn FCTEMPLATENUM = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("fctemplatenum", _tableDef);
 
             /// <summary>
             /// Represents the fcdescriptionnum column.
             /// </summary>
-            public static readonly Data.IntegerColumn FCDESCRIPTIONNUM = Data.DatabaseColumn.Create<Data.IntegerColumn>("fcdescriptionnum", _tableDef);
+            public static readonly Meldanix.Data.IntegerColumn FCDESCRIPTIONNUM = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("fcdescriptionnum", _tableDef);
 
             /// <summary>
             /// Represents the fccreatedby column.
             /// </summary>
-            public static readonly Data.IntegerColumn FCCREATEDBY = Data.DatabaseColumn.Create<Data.IntegerColumn>("fccreatedby", _tableDef);
+            public static readonly Meldanix.Data.IntegerColumn FCCREATEDBY = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("fccreatedby", _tableDef);
 
             /// <summary>
             /// Represents the fccreateddate column.
             /// </summary>
-            public static readonly Data.DateTimeColumn FCCREATEDDATE = Data.DatabaseColumn.Create<Data.DateTimeColumn>("fccreateddate", _tableDef);
+            public static readonly Meldanix.Data.DateTimeColumn FCCREATEDDATE = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.DateTimeColumn>("fccreateddate", _tableDef);
 
             /// <summary>
             /// Represents the fcproposalinfonum column.
             /// </summary>
-            public static readonly Data.IntegerColumn FCPROPOSALINFONUM = Data.DatabaseColumn.Create<Data.IntegerColumn>("fcproposalinfonum", _tableDef);
+            public static readonly Meldanix.Data.IntegerColumn FCPROPOSALINFONUM = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("fcproposalinfonum", _tableDef);
 
             /// <summary>
             /// Represents all columns.

@@ -3,7 +3,6 @@ namespace FenteLor
     using System;
 
     using Meldanix.Data;
-    using Meldanix.Common.Constants;
     using FenteLor.Common;
 
     [Serializable]

@@ -4,7 +4,6 @@ namespace FenteLor
     using System.Collections.Generic;
     using System.Linq;
     using Meldanix.Data;
-    using Meldanix.Data.OnBaseDb;
     using FenteLor.Common;
     
     #region Data Object

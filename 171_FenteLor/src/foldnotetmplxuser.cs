@@ -3,7 +3,6 @@ namespace FenteLor
     using System;
     using System.Linq;
     using Meldanix.Data;
-    using Meldanix.Data.OnBaseDb;
     using FenteLor.Common;
     
     #region Data Object

@@ -1,10 +1,7 @@
 using System;
 
 using Meldanix.Data;
-using Meldanix.Boxes;
 using Meldanix.Types;
-using Meldanix.ApplicationServices;
-using Meldanix.ApplicationServices.Data;
 using Meldanix.Logging;
 
 namespace FenteLor

@@ -1,6 +1,5 @@
 using System;
 using Meldanix.Data;
-using FenteLor.Data;
 using FenteLor.Common;
 
 namespace FenteLor {

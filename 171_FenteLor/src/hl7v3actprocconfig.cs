@@ -1,7 +1,6 @@
 using Meldanix.Data;
 using Meldanix.ADCU;
 using System;
-using Meldanix.UnityUtil;
 
 namespace FenteLor {
 /// <summary>

@@ -2,11 +2,8 @@ namespace FenteLor
 {
     using System;
     using Meldanix.ADCU;
-    using Meldanix.Data.Common;
-    using Meldanix.Data.AR;
     using Meldanix.Data;
     using Meldanix.Logging;
-    using Meldanix.Platform;
     using FenteLor;
 
     /// <summary>

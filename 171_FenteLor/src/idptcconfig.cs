@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Meldanix.Data;
 using Meldanix.Types;
 using Meldanix.ADCU;
-using Meldanix.ADCU.Utilities;
 using FenteLor.Common;
 
 namespace FenteLor

@@ -1,7 +1,6 @@
 namespace FenteLor
 {
   using Meldanix.Data;
-  using Meldanix.Data.Utility;
 
   /// <summary>
   /// iheclassificationrule

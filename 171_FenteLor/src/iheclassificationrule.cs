@@ -3,7 +3,6 @@ namespace FenteLor
     using System;
     using System.Collections.Generic;
     using Meldanix.Data;
-    using Meldanix.Data.Utility;
 
     /// <summary>
     /// An object to represent the information in the database table iheclassificationrule.

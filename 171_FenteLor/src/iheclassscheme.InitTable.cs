@@ -2,7 +2,6 @@ namespace FenteLor
 {
   using System;
   using Meldanix.Data;
-  using Meldanix.Data.Utility;
 
   /// <summary>
   /// iheclassscheme

@@ -3,10 +3,6 @@
 using System;
 using System.ComponentModel;
 using Meldanix.Data;
-using Meldanix.ADCU.OnBaseConnection;
-using Meldanix.ADCU.Common.AccessConnection;
-using Meldanix.ADCU.ServerConnection;
-using Meldanix.ADCU.TransportActions;
 
 namespace FenteLor
 {

@@ -271,22 +271,22 @@ namespace FenteLor
 		internal static TableDefinition initTableDef()
 		{
 			ColumnDefinition[] columndefs = new ColumnDefinition[10]{
-				new ColumnDefinition("imagemasknum", Data.DataType.Integer) { Property = "_imagemasknum", IsPrimary = true, IsIdentity = false, MaxNumKey = 618 },
-				new ColumnDefinition("itemtypenum", Data.DataType.Integer) { Property = "_itemtypenum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-				new ColumnDefinition("keytypenum", Data.DataType.Integer) { Property = "_keytypenum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-				new ColumnDefinition("keyvaluechar", Data.DataType.Char, 250) { Property = "_keyvaluechar", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-				new ColumnDefinition("masktop", Data.DataType.Integer) { Property = "_masktop", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-				new ColumnDefinition("maskbottom", Data.DataType.Integer) { Property = "_maskbottom", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-				new ColumnDefinition("maskleft", Data.DataType.Integer) { Property = "_maskleft", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-				new ColumnDefinition("maskright", Data.DataType.Integer) { Property = "_maskright", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-				new ColumnDefinition("flags", Data.DataType.Integer) { Property = "_flags", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-				new ColumnDefinition("pagenum", Data.DataType.Integer) { Property = "_pagenum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }};
+				new ColumnDefinition("imagemasknum", Meldanix.Data.DataType.Integer) { Property = "_imagemasknum", IsPrimary = true, IsIdentity = false, MaxNumKey = 618 },
+				new ColumnDefinition("itemtypenum", Meldanix.Data.DataType.Integer) { Property = "_itemtypenum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+				new ColumnDefinition("keytypenum", Meldanix.Data.DataType.Integer) { Property = "_keytypenum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+				new ColumnDefinition("keyvaluechar", Meldanix.Data.DataType.Char, 250) { Property = "_keyvaluechar", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+				new ColumnDefinition("masktop", Meldanix.Data.DataType.Integer) { Property = "_masktop", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+				new ColumnDefinition("maskbottom", Meldanix.Data.DataType.Integer) { Property = "_maskbottom", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+				new ColumnDefinition("maskleft", Meldanix.Data.DataType.Integer) { Property = "_maskleft", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+				new ColumnDefinition("maskright", Meldanix.Data.DataType.Integer) { Property = "_maskright", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+				new ColumnDefinition("flags", Meldanix.Data.DataType.Integer) { Property = "_flags", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+				new ColumnDefinition("pagenum", Meldanix.Data.DataType.Integer) { Property = "_pagenum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }};
 			// imagemask1 makes the key unique. imagemask2 is a non-unique lookup by itemtypenum,
 			// so many masks may share one item type.
 			IndexDefinition[] indexdefs = new IndexDefinition[2]{
-				new IndexDefinition("imagemask1", new ColumnDefinition[]{columndefs[0]}, Data.DbSpace.Default) { IsUnique = true },
-				new IndexDefinition("imagemask2", new ColumnDefinition[]{columndefs[1]}, Data.DbSpace.Default)};
-			TableDefinition tdef = new TableDefinition("imagemask", columndefs, indexdefs, Data.DbSpace.Default, typeof(imagemask), "dranerel");
+				new IndexDefinition("imagemask1", new ColumnDefinition[]{columndefs[0]}, Meldanix.Data.DbSpace.Default) { IsUnique = true },
+				new IndexDefinition("imagemask2", new ColumnDefinition[]{columndefs[1]}, Meldanix.Data.DbSpace.Default)};
+			TableDefinition tdef = new TableDefinition("imagemask", columndefs, indexdefs, Meldanix.Data.DbSpace.Default, typeof(imagemask), "dranerel");
 			return tdef;
 		}
 	}

@@ -127,12 +127,12 @@ namespace FenteLor
 		internal static TableDefinition initTableDef()
 		{
 			ColumnDefinition[] columndefs = new ColumnDefinition[3]{
-				new ColumnDefinition("itemtypenum", Data.DataType.Integer) { Property = "_itemtypenum", IsPrimary = true, IsIdentity = false, MaxNumKey = 0 },
-				new ColumnDefinition("extdoctypeid", Data.DataType.Char, 5) { Property = "_extdoctypeid", IsPrimary = true, IsIdentity = false, MaxNumKey = 0 },
-				new ColumnDefinition("loankeytypenum", Data.DataType.Integer) { Property = "_loankeytypenum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }};
+				new ColumnDefinition("itemtypenum", Meldanix.Data.DataType.Integer) { Property = "_itemtypenum", IsPrimary = true, IsIdentity = false, MaxNumKey = 0 },
+				new ColumnDefinition("extdoctypeid", Meldanix.Data.DataType.Char, 5) { Property = "_extdoctypeid", IsPrimary = true, IsIdentity = false, MaxNumKey = 0 },
+				new ColumnDefinition("loankeytypenum", Meldanix.Data.DataType.Integer) { Property = "_loankeytypenum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }};
 			// No indexes are declared beyond the primary key.
 			IndexDefinition[] indexdefs = new IndexDefinition[0];
-			TableDefinition tdef = new TableDefinition("imagetransfer", columndefs, indexdefs, Data.DbSpace.Default, typeof(imagetransfer), "dranerel");
+			TableDefinition tdef = new TableDefinition("imagetransfer", columndefs, indexdefs, Meldanix.Data.DbSpace.Default, typeof(imagetransfer), "dranerel");
 			return tdef;
 		}
 	}

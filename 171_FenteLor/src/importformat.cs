@@ -152,14 +152,14 @@ namespace FenteLor
 			// columndefs[0] must remain importformatnum, because the importformat1 index refers to
 			// it by position.
 			ColumnDefinition[] columndefs = new ColumnDefinition[4]{
-				new ColumnDefinition("importformatnum", Data.DataType.Integer) { Property = "_importformatnum", IsPrimary = true, IsIdentity = false, MaxNumKey = 298 },
-				new ColumnDefinition("formatname", Data.DataType.Char, 60) { Property = "_formatname", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-				new ColumnDefinition("companyname", Data.DataType.Char, 200) { Property = "_companyname", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-				new ColumnDefinition("flags", Data.DataType.Integer) { Property = "_flags", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }};
+				new ColumnDefinition("importformatnum", Meldanix.Data.DataType.Integer) { Property = "_importformatnum", IsPrimary = true, IsIdentity = false, MaxNumKey = 298 },
+				new ColumnDefinition("formatname", Meldanix.Data.DataType.Char, 60) { Property = "_formatname", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+				new ColumnDefinition("companyname", Meldanix.Data.DataType.Char, 200) { Property = "_companyname", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+				new ColumnDefinition("flags", Meldanix.Data.DataType.Integer) { Property = "_flags", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }};
 			// importformat1 is not marked unique, unlike imagemask1, even though it covers the
 			// primary key column.
-			IndexDefinition[] indexdefs = new IndexDefinition[1]{new IndexDefinition("importformat1", new ColumnDefinition[]{columndefs[0]}, Data.DbSpace.Default)};
-			TableDefinition tdef = new TableDefinition("importformat", columndefs, indexdefs, Data.DbSpace.Default, typeof(importformat), "dranerel");
+			IndexDefinition[] indexdefs = new IndexDefinition[1]{new IndexDefinition("importformat1", new ColumnDefinition[]{columndefs[0]}, Meldanix.Data.DbSpace.Default)};
+			TableDefinition tdef = new TableDefinition("importformat", columndefs, indexdefs, Meldanix.Data.DbSpace.Default, typeof(importformat), "dranerel");
 			return tdef;
 		}
 	}

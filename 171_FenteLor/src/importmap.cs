@@ -148,13 +148,13 @@ namespace FenteLor
 		internal static TableDefinition initTableDef()
 		{
 			ColumnDefinition[] columndefs = new ColumnDefinition[4]{
-				new ColumnDefinition("importformatnum", Data.DataType.Integer) { Property = "_importformatnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-				new ColumnDefinition("keykeytype", Data.DataType.Integer) { Property = "_keykeytype", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-				new ColumnDefinition("keynum", Data.DataType.Integer) { Property = "_keynum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
-				new ColumnDefinition("exportname", Data.DataType.Char, 255) { Property = "_exportname", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }};
+				new ColumnDefinition("importformatnum", Meldanix.Data.DataType.Integer) { Property = "_importformatnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+				new ColumnDefinition("keykeytype", Meldanix.Data.DataType.Integer) { Property = "_keykeytype", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+				new ColumnDefinition("keynum", Meldanix.Data.DataType.Integer) { Property = "_keynum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+				new ColumnDefinition("exportname", Meldanix.Data.DataType.Char, 255) { Property = "_exportname", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }};
 			// Non-unique index on importformatnum, the lookup of all mappings for one format.
-			IndexDefinition[] indexdefs = new IndexDefinition[1]{new IndexDefinition("importmap1", new ColumnDefinition[]{columndefs[0]}, Data.DbSpace.Default)};
-			TableDefinition tdef = new TableDefinition("importmap", columndefs, indexdefs, Data.DbSpace.Default, typeof(importmap), "dranerel");
+			IndexDefinition[] indexdefs = new IndexDefinition[1]{new IndexDefinition("importmap1", new ColumnDefinition[]{columndefs[0]}, Meldanix.Data.DbSpace.Default)};
+			TableDefinition tdef = new TableDefinition("importmap", columndefs, indexdefs, Meldanix.Data.DbSpace.Default, typeof(importmap), "dranerel");
 			return tdef;
 		}
 	}

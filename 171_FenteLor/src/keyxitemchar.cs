@@ -1,6 +1,5 @@
 using System;
 using Meldanix.Data;
-using FenteLor.Code;
 using FenteLor.Common;
 
 namespace FenteLor

@@ -1,7 +1,6 @@
 using System;
 using Meldanix.ADCU;
 using Meldanix.Data;
-using Meldanix.Utility;
 
 namespace FenteLor
 {

@@ -1,7 +1,5 @@
 using System; using System.Collections.Generic; using System.Linq; using System.Text; using Meldanix.Data; using Meldanix.Types; 
 
-using Meldanix.Core.Server;
-using Meldanix.Core.Server.Services;
 namespace FenteLor {
 /// <summary>
 /// A data class containing all the persistent properties

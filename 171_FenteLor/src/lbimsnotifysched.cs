@@ -3,7 +3,6 @@ using System.Data;
 using Meldanix.Data;
 using Meldanix.Data.SqlServer;
 using FenteLor.Common;
-using IDbTransaction = Meldanix.Data.IDbTransaction;
 
 namespace FenteLor
 {

@@ -1,7 +1,5 @@
 using System;
 using Meldanix.Data;
-using Meldanix.SDK.Common;
-using Meldanix.SDK.Common.FilePathUtilities;
 
 namespace FenteLor
 {

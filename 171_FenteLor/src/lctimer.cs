@@ -1,8 +1,6 @@
 using System;
 
 using Meldanix.Data;
-using Meldanix.Data.DialectQuery;
-using Meldanix.Data.DialectQuery.QueryGeneration;
 
 namespace FenteLor
 {

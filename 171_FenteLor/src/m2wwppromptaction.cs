@@ -1,6 +1,5 @@
 using System;
 using Meldanix.ADCU;
-using Meldanix.ADCU.Compatibility;
 using Meldanix.Data;
 
 namespace FenteLor {

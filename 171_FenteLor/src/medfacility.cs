@@ -1,8 +1,6 @@
 using System;
 
 using Meldanix.Data;
-using Meldanix.Data.Internal;
-using Meldanix.Database.Migration;
 
 namespace FenteLor
 {

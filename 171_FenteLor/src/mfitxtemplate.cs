@@ -1,4 +1,3 @@
-using Meldanix.ADCU.Server;
 using Meldanix.Data;
 using System;
 using Meldanix.ADCU;

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Data;
 using Meldanix.Data;
-using Meldanix.Data.Util;
 
 namespace FenteLor
 {

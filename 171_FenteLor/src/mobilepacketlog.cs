@@ -5,7 +5,6 @@ using System.IO;
 using System.ComponentModel;
 using Meldanix.Data;
 using Meldanix.Types;
-using Meldanix.Utility;
 using Meldanix.ADCU;
 
 

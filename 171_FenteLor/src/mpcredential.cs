@@ -1,5 +1,4 @@
 using Meldanix.Data;
-using Meldanix.ADCU.BL;
 using FenteLor;
 using FenteLor.Common;
 

@@ -1,8 +1,5 @@
 using System;
 using Meldanix.Data;
-using Meldanix.Data.Broker;
-using Meldanix.Data.DTO;
-using Meldanix.ADCU.Deepsea.DMD;
 
 namespace FenteLor
 {

@@ -2,7 +2,6 @@ using System;
 using FenteLor.Common;
 using Meldanix.Data;
 using Meldanix.ADCU;
-using Meldanix.Keystore;
 
 namespace FenteLor
 {

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using Meldanix.Data;
-using Meldanix.Data.SqlClient;
-using Meldanix.Data.OracleClient;
 using FenteLor.Common;
  
 namespace FenteLor

@@ -112,7 +112,6 @@ public sealed partial class mstrptindex : DataObject {
 }
 }
 namespace FenteLor {
-[Serializable]
 public sealed partial class mstrptindex : DataObject {
     
     private long _mpinum;

@@ -57,7 +57,6 @@ public sealed partial class nursingstation : DataObject {
 }
 }
 namespace FenteLor {
-[Serializable]
 public sealed partial class nursingstation : DataObject {
     
     private long _nursestationnum;

@@ -50,7 +50,6 @@ namespace FenteLor
 }
 namespace FenteLor
 {
-	[Serializable]
 	public sealed partial class opwform : DataObject
 	{
 

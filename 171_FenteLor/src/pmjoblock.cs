@@ -4,7 +4,6 @@ namespace FenteLor {
 
   using Meldanix.Data;
   using Meldanix.ADCU;
-  using Meldanix.ADCU_ByteStream;
 
   [Serializable()]
   public sealed class pmjoblock : Meldanix.Data.DataObject {

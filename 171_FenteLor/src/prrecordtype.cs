@@ -2,7 +2,6 @@ using System;
 using Meldanix.Data;
 using Meldanix.ADCU;
 using Meldanix.Types;
-using Meldanix.MeldanixObjectEngine;
 namespace FenteLor
 {
 	/// <summary>

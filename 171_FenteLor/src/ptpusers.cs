@@ -3,7 +3,6 @@ namespace FenteLor
     using System;
 	using Meldanix.Data;
 	using FenteLor.Common;
-	using FenteLor.Common.Converters;
 	
 	/// <summary>
 	/// Record for one row of ptpusers, holding one portal account per medical record number with

@@ -3,7 +3,6 @@ namespace FenteLor
     using System;
 	using Meldanix.Data;
 	using FenteLor.Common;
-	using FenteLor.Common.Converters;
 	
 	/// <summary>
 	/// Record for one row of ptpuserslinkedmrns, linking a user to a further medical record number

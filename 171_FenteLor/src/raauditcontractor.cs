@@ -5,7 +5,6 @@ namespace FenteLor
   using Meldanix.Logging;
   using Meldanix.Data;
   using Meldanix.Common;
-  using Meldanix.Data.Message;
 
 
 

@@ -1,5 +1,4 @@
 using System;
-using Meldanix.Console;
 using Meldanix.Data;
 
 namespace FenteLor

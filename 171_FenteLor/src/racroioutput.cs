@@ -3,8 +3,6 @@ using System.ComponentModel.DataAnnotations;
 using System.ComponentModel;
 using System.ComponentModel.DataAnnotations.Schema;
 using Meldanix.Data;
-using Meldanix.Data.Connection;
-using Meldanix.Data.OnBase.ODBC.OForm;
 using FenteLor.Common;
 
 namespace FenteLor

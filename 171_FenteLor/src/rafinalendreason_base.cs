@@ -1,10 +1,8 @@
 using System;
 using Meldanix.Data;
-using Meldanix.Global;
 
 namespace FenteLor
 {
-    [System.Serializable]
     public sealed partial class rafinalendreason : DataObject
     {
         #region SchemaSetup 

@@ -1,6 +1,5 @@
 using System;
 using Meldanix.Data;
-using SqlTable = Meldanix.Data.SqlServer.SqlTable;
 
 namespace FenteLor
 {

@@ -183,11 +183,11 @@ namespace FenteLor
 
         }
         public static class Columns { 
-			public static readonly Data.IntegerColumn RCM837EDICFGNUM = Data.DatabaseColumn.Create<Data.IntegerColumn>("rcm837edicfgnum", _tableDef);
-			public static readonly Data.IntegerColumn PARSEFILENUM = Data.DatabaseColumn.Create<Data.IntegerColumn>("parsefilenum", _tableDef);
-			public static readonly Data.IntegerColumn RCMSEFCONFIGNUM = Data.DatabaseColumn.Create<Data.IntegerColumn>("rcmsefconfignum", _tableDef);
-			public static readonly Data.IntegerColumn RCMHOSTSYSTEMNUM = Data.DatabaseColumn.Create<Data.IntegerColumn>("rcmhostsystemnum", _tableDef);
-            public static readonly AllColumns All = Data.DatabaseColumn.Create((IEnumerable<Data.DatabaseColumn>)new Data.DatabaseColumn[] { RCM837EDICFGNUM, PARSEFILENUM, RCMSEFCONFIGNUM, RCMHOSTSYSTEMNUM });
+			public static readonly Meldanix.Data.IntegerColumn RCM837EDICFGNUM = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("rcm837edicfgnum", _tableDef);
+			public static readonly Meldanix.Data.IntegerColumn PARSEFILENUM = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("parsefilenum", _tableDef);
+			public static readonly Meldanix.Data.IntegerColumn RCMSEFCONFIGNUM = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("rcmsefconfignum", _tableDef);
+			public static readonly Meldanix.Data.IntegerColumn RCMHOSTSYSTEMNUM = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("rcmhostsystemnum", _tableDef);
+            public static readonly AllColumns All = Meldanix.Data.DatabaseColumn.Create((IEnumerable<Meldanix.Data.DatabaseColumn>)new Meldanix.Data.DatabaseColumn[] { RCM837EDICFGNUM, PARSEFILENUM, RCMSEFCONFIGNUM, RCMHOSTSYSTEMNUM });
         }
 		public static class ColumnNames
 		{

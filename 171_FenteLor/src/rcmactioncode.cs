@@ -179,11 +179,11 @@ namespace FenteLor
 
         }
         public static class Columns { 
-			public static readonly Data.IntegerColumn RCMACTIONNUM = Data.DatabaseColumn.Create<Data.IntegerColumn>("rcmactionnum", _tableDef);
-			public static readonly Data.IntegerColumn RCMTRANSACTTYPE = Data.DatabaseColumn.Create<Data.IntegerColumn>("rcmtransacttype", _tableDef);
-			public static readonly Data.CharColumn RCMOVERRIDECODE = Data.DatabaseColumn.Create<Data.CharColumn>("rcmoverridecode", _tableDef);
-			public static readonly Data.CharColumn RCMCOMMENTS = Data.DatabaseColumn.Create<Data.CharColumn>("rcmcomments", _tableDef);
-            public static readonly AllColumns All = Data.DatabaseColumn.Create((IEnumerable<Data.DatabaseColumn>)new Data.DatabaseColumn[] { RCMACTIONNUM, RCMTRANSACTTYPE, RCMOVERRIDECODE, RCMCOMMENTS });
+			public static readonly Meldanix.Data.IntegerColumn RCMACTIONNUM = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("rcmactionnum", _tableDef);
+			public static readonly Meldanix.Data.IntegerColumn RCMTRANSACTTYPE = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("rcmtransacttype", _tableDef);
+			public static readonly Meldanix.Data.CharColumn RCMOVERRIDECODE = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.CharColumn>("rcmoverridecode", _tableDef);
+			public static readonly Meldanix.Data.CharColumn RCMCOMMENTS = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.CharColumn>("rcmcomments", _tableDef);
+            public static readonly AllColumns All = Meldanix.Data.DatabaseColumn.Create((IEnumerable<Meldanix.Data.DatabaseColumn>)new Meldanix.Data.DatabaseColumn[] { RCMACTIONNUM, RCMTRANSACTTYPE, RCMOVERRIDECODE, RCMCOMMENTS });
         }
 		public static class ColumnNames
 		{

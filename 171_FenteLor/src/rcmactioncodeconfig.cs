@@ -227,17 +227,17 @@ namespace FenteLor
 
         }
         public static class Columns { 
-			public static readonly Data.IntegerColumn RCMACTIONCFGNUM = Data.DatabaseColumn.Create<Data.IntegerColumn>("rcmactioncfgnum", _tableDef);
-			public static readonly Data.IntegerColumn RCMACTIONCODENUM = Data.DatabaseColumn.Create<Data.IntegerColumn>("rcmactioncodenum", _tableDef);
-			public static readonly Data.IntegerColumn RCMTRANSACTTYPE = Data.DatabaseColumn.Create<Data.IntegerColumn>("rcmtransacttype", _tableDef);
-			public static readonly Data.CharColumn RCMOVERRIDECODE = Data.DatabaseColumn.Create<Data.CharColumn>("rcmoverridecode", _tableDef);
-			public static readonly Data.DateTimeColumn ACTIONCFGEFFECTDATE = Data.DatabaseColumn.Create<Data.DateTimeColumn>("actioncfgeffectdate", _tableDef);
-			public static readonly Data.DateTimeColumn ACTIONCFGTERMDATE = Data.DatabaseColumn.Create<Data.DateTimeColumn>("actioncfgtermdate", _tableDef);
+			public static readonly Meldanix.Data.IntegerColumn RCMACTIONCFGNUM = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("rcmactioncfgnum", _tableDef);
+			public static readonly Meldanix.Data.IntegerColumn RCMACTIONCODENUM = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("rcmactioncodenum", _tableDef);
+			public static readonly Meldanix.Data.IntegerColumn RCMTRANSACTTYPE = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("rcmtransacttype", _tableDef);
+			public static readonly Meldanix.Data.CharColumn RCMOVERRIDECODE = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.CharColumn>("rcmoverridecode", _tableDef);
+			public static readonly Meldanix.Data.DateTimeColumn ACTIONCFGEFFECTDATE = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.DateTimeColumn>("actioncfgeffectdate", _tableDef);
+			public static readonly Meldanix.Data.DateTimeColumn ACTIONCFGTERMDATE = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.DateTimeColumn>("actioncfgtermdate", _tableDef);
             /// <summary>
             /// The All set lists the columns in the same order as initTableDef. Any new column has
             /// to be added here, in Columns, in ColumnNames and in the mapper.
             /// </summary>
-            public static readonly AllColumns All = Data.DatabaseColumn.Create((IEnumerable<Data.DatabaseColumn>)new Data.DatabaseColumn[] { RCMACTIONCFGNUM, RCMACTIONCODENUM, RCMTRANSACTTYPE, RCMOVERRIDECODE, ACTIONCFGEFFECTDATE, ACTIONCFGTERMDATE });
+            public static readonly AllColumns All = Meldanix.Data.DatabaseColumn.Create((IEnumerable<Meldanix.Data.DatabaseColumn>)new Meldanix.Data.DatabaseColumn[] { RCMACTIONCFGNUM, RCMACTIONCODENUM, RCMTRANSACTTYPE, RCMOVERRIDECODE, ACTIONCFGEFFECTDATE, ACTIONCFGTERMDATE });
         }
 		public static class ColumnNames
 		{

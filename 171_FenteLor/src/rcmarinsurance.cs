@@ -3,7 +3,6 @@ using System.Linq;
 using Meldanix.Data;
 using Meldanix.Logging;
 using FenteLor.Common;
-using Meldanix.Utility;
 
 namespace FenteLor
 {

@@ -1,7 +1,5 @@
 using System;
 using Meldanix.Data;
-using Meldanix.Utils;
-using Meldanix.Utils.Logging;
 using FenteLor.Common;
 // NOTE: if project does not support nullable string declarations (string?), comment out the next line
 #nullable enable

@@ -1,9 +1,7 @@
 using System;
 using Meldanix.Data;
 using Meldanix.Types;
-using Meldanix.Core.Logging;
 using Meldanix.Core.Data;
-using Meldanix.Types.Procedural;
 using Meldanix.ADCU;
 namespace FenteLor
 {

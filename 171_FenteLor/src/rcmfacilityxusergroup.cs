@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Meldanix.Data;
-using Meldanix.ConfigParams;
 
 namespace FenteLor
 {

@@ -2,23 +2,6 @@ using System;
 using System.Linq;
 using System.Runtime.Serialization.Formatters.Binary;
 using Meldanix.Data;
-using Meldanix.ADCU.Core;
-using Meldanix.ADCU.Core.SystemSetup;
-using Meldanix.ADCU.Core.OnBaseUser;
-using Meldanix.ADCU.Core.ProcessBuilder;
-using Meldanix.ADCU.Core.SetNavigation;
-using Meldanix.ADCU.Core.Record;
-using Meldanix.ADCU.Core.Image;
-using Meldanix.ADCU.Core.DocumentHandle;
-using Meldanix.ADCU.Core.Library;
-using Meldanix.ADCU.Core.Query;
-using Meldanix.ADCU.Core.Annotations;
-using Meldanix.ADCU.Core.File;
-using Meldanix.ADCU.Core.Print;
-using Meldanix.ADCU.Core.Search;
-using Meldanix.ADCU.Core.Cabinet;
-using Meldanix.ADCU.Core.Document;
-using Meldanix.ADCU.Core.FormXT.Search;
 using Microsoft.Extensions.Logging;
 
 #pragma warning disable 1591

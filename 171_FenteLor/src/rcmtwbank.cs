@@ -3,7 +3,6 @@ using System;
 using Meldanix.ADCU;
 using Meldanix.Data;
 using Meldanix.Types;
-using Meldanix.Utils;
 using FenteLor;
 
 namespace FenteLor

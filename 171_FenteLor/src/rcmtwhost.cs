@@ -1,8 +1,6 @@
 using System;
 
 using Meldanix.Data;
-using Meldanix.Data.DbUtil;
-using Meldanix.Utility;
 using FenteLor.Common;
 
 namespace FenteLor

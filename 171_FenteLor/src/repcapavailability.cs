@@ -1,6 +1,5 @@
 using System;
 using Meldanix.Data;
-using Meldanix.Data.Providers;
 
 namespace FenteLor
 {

@@ -2,11 +2,7 @@ using System;
 
 using Meldanix.Data;
 using Meldanix.Diagnostics;
-using Meldanix.Platform;
-using Meldanix.Platform.Utility;
-using Meldanix.Data.Common;
 using Meldanix.Core.Data;
-using Meldanix.UnityLog;
 
 using FenteLor.Common;
     

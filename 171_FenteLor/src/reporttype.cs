@@ -33,7 +33,7 @@ namespace FenteLor
         private string _reporttypename = Common.Default.ONBASE_DEFAULT_STRING;
         private long _flags;
 
-        protected internal override Data.TableDefinition GetTableDefinition()      
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()      
         {                                                                 
             return _tableDef;                                             
         }
@@ -60,7 +60,7 @@ namespace FenteLor
         }
 
         [System.NonSerialized]
-        private static Data.TableDefinition _tableDef = initTableDef();
+        private static Meldanix.Data.TableDefinition _tableDef = initTableDef();
         private static string _tableName;
 
         public static string TableName
@@ -77,9 +77,9 @@ namespace FenteLor
             }
         }
 
-        protected override void InitializeColumns(Data.DatabaseColumnBuilder builder)
+        protected override void InitializeColumns(Meldanix.Data.DatabaseColumnBuilder builder)
         {
-            builder.SetMapAction((Data.IDataObjectMapper objectMapper) =>
+            builder.SetMapAction((Meldanix.Data.IDataObjectMapper objectMapper) =>
             {
                 // The mapper reads and writes the backing fields by ref. This skips
                 // setFieldIfDifferent, so loading a row records no field changes.
@@ -106,10 +106,10 @@ namespace FenteLor
             get { return false; }
         }
 
-        internal static Data.TableDefinition initTableDef()
+        internal static Meldanix.Data.TableDefinition initTableDef()
         {
-            Data.TableDefinition tableDef = new
-                Data.TableDefinition("reporttype",
+            Meldanix.Data.TableDefinition tableDef = new
+                Meldanix.Data.TableDefinition("reporttype",
                     new Meldanix.Data.ColumnDefinition[] {
 new Meldanix.Data.ColumnDefinition("reporttypenum", Meldanix.Data.DataType.LONG)
             {

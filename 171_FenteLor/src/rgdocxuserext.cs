@@ -24,7 +24,7 @@ namespace FenteLor
 		private static string _tableName;
 
 		/// <summary>Override the default implementation of this function in the DataObject base class.</summary>
-		protected internal override Data.TableDefinition GetTableDefinition()
+		protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
 		{
 			// Returns the shared static definition, used by all instances.
 			return _tableDef;

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using Meldanix.Data;
-using Meldanix.Data.Linq;
 
 namespace FenteLor {
     /// <summary>

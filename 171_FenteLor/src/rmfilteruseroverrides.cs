@@ -2,8 +2,6 @@ namespace FenteLor
 {
 	using System;
 	using Meldanix.Data;
-	using Meldanix.ADCU.DataObjects;
-	using Meldanix.Data.Collections;
 	using Meldanix.Data.SqlServer;
 
 	/// <summary>

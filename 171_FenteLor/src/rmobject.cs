@@ -58,7 +58,7 @@ namespace FenteLor
         /// Every instance returns the one shared definition built once per type, so nothing here
         /// may be changed per row.
         /// </summary>
-        protected internal override Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

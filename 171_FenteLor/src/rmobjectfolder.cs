@@ -30,7 +30,7 @@ namespace FenteLor
             public const string OBJECTID = "objectid";
         }
 
-        protected internal override Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

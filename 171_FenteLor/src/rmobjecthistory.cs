@@ -49,7 +49,7 @@ namespace FenteLor
             public const string CLASSID = "classid";
         }
 
-        protected internal override Data.TableDefinition GetTableDefinition()
+        protected internal override Meldanix.Data.TableDefinition GetTableDefinition()
         {
             return _tableDef;
         }

@@ -3,8 +3,6 @@ using System.Data.Common;
 
 using Meldanix.Types;
 using Meldanix.Data;
-using Meldanix.ADCU.Appview;
-using Meldanix.ADCU.Schema;
 
 namespace FenteLor
 {

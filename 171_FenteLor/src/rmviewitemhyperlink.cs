@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using Meldanix.Data;
 using FenteLor;
-using Meldanix.Utility;
 using Meldanix.ADCU;
 
 namespace FenteLor

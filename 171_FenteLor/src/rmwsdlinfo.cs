@@ -93,7 +93,7 @@ namespace FenteLor
 			/// <summary>
 			/// Represents represents all columns in the database table.
 			/// </summary>
-			public static readonly Data.AllColumns All = Meldanix.Data.DatabaseColumn.Create(new Meldanix.Data.DatabaseColumn[] {
+			public static readonly Meldanix.Data.AllColumns All = Meldanix.Data.DatabaseColumn.Create(new Meldanix.Data.DatabaseColumn[] {
 				WSDLCONFIGID,
 				BASECONFIGID,
 				OBJECTTYPE,
@@ -643,7 +643,7 @@ private static Meldanix.Data.TableDefinition _tableDef = initTableDef();
 			/// <summary>
 			/// Represents represents all columns in the database table.
 			/// </summary>
-			public static readonly Data.AllColumns All = Meldanix.Data.DatabaseColumn.Create(new Meldanix.Data.DatabaseColumn[] {
+			public static readonly Meldanix.Data.AllColumns All = Meldanix.Data.DatabaseColumn.Create(new Meldanix.Data.DatabaseColumn[] {
 				OBBLOBNUM,
 				SEQNUM,
 				OBBLOBDATA });

@@ -3,7 +3,6 @@ namespace FenteLor
     using System;
     using Meldanix.Data;
     using Meldanix.Types;
-    using Meldanix.SysUtils;
 
     [Serializable]
     
@@ -369,7 +368,6 @@ namespace FenteLor
     using System;
     using Meldanix.Data;
     using Meldanix.Types;
-    using Meldanix.SysUtils;
 
     [Serializable]
     public sealed class rptreportlog : DataObject

@@ -2,7 +2,6 @@ using System;
 using System.Data.Common;
 using System.Linq;
 using Meldanix.Data;
-using Meldanix.UnityCore;
 using static System.FormattableString;
 
 #nullable disable

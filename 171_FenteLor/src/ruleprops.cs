@@ -3,9 +3,7 @@ using System.IO;
 
 using Meldanix.ADCU;
 using Meldanix.Data;
-using Meldanix.Data.Extensions;
 using FenteLor.Common;
-using FenteLor.IO;
 
 namespace FenteLor {
     /// <summary>

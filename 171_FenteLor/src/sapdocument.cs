@@ -1,7 +1,5 @@
 using System;
 using Meldanix.Data;
-using Meldanix.Type;
-using Meldanix.Type.Exceptions;
 
 namespace FenteLor
 {

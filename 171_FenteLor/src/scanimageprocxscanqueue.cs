@@ -3,9 +3,6 @@ using System;
 using Meldanix.Types;
 using Meldanix.Data;
 using Meldanix.ADCU;
-using Meldanix.Errors;
-using Meldanix.SDK.Common;
-using Meldanix.SDK.Contracts;
 using FenteLor.Common;
 
 namespace FenteLor

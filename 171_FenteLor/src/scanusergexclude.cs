@@ -2,7 +2,6 @@ using System;
 
 using Meldanix.Data;
 using Meldanix.ADCU;
-using C = FenteLor.Common;
 
 namespace FenteLor 
 {
@@ -42,19 +41,19 @@ namespace FenteLor
             get { return _usergroupnum; }
             // setFieldIfDifferent stores the value and records a change only when it differs.
             // Assigning the current value leaves the field untracked.
-            set { setFieldIfDifferent(ref _usergroupnum, value, C.usergroupnum); }
+            set { setFieldIfDifferent(ref _usergroupnum, value, "usergroupnum"); }
         }
 
         public long queuestatus
         {
             get { return _queuestatus; }
-            set { setFieldIfDifferent(ref _queuestatus, value, C.queuestatus); }
+            set { setFieldIfDifferent(ref _queuestatus, value, "queuestatus"); }
         }
 
         public long flags
         {
             get { return _flags; }
-            set { setFieldIfDifferent(ref _flags, value, C.flags); }
+            set { setFieldIfDifferent(ref _flags, value, "flags"); }
         }
         #endregion
 
@@ -65,9 +64,9 @@ namespace FenteLor
             /// Columns reads _tableDef, so the outer type's static initializer must have run first.
             /// Touching Columns triggers it.
             /// </summary>
-            public static readonly IntegerColumn USERGROUPNUM = DatabaseColumn.Create<IntegerColumn>(C.usergroupnum, _tableDef);
-            public static readonly IntegerColumn QUEUESTATUS = DatabaseColumn.Create<IntegerColumn>(C.queuestatus, _tableDef);
-            public static readonly IntegerColumn FLAGS = DatabaseColumn.Create<IntegerColumn>(C.flags, _tableDef);
+            public static readonly IntegerColumn USERGROUPNUM = DatabaseColumn.Create<IntegerColumn>("usergroupnum", _tableDef);
+            public static readonly IntegerColumn QUEUESTATUS = DatabaseColumn.Create<IntegerColumn>("queuestatus", _tableDef);
+            public static readonly IntegerColumn FLAGS = DatabaseColumn.Create<IntegerColumn>("flags", _tableDef);
             /// <summary>
             /// All lists the columns in declaration order. A new column must be added here as well
             /// as in initTableDef and the map action.
@@ -77,9 +76,9 @@ namespace FenteLor
 
         public static class ColumnNames
         {
-            public const string USERGROUPNUM = C.usergroupnum;
-            public const string QUEUESTATUS = C.queuestatus;
-            public const string FLAGS = C.flags;
+            public const string USERGROUPNUM = "usergroupnum";
+            public const string QUEUESTATUS = "queuestatus";
+            public const string FLAGS = "flags";
         }
 
         private static string _tableName;

@@ -2,7 +2,6 @@ using System;
 
 using Meldanix.Data;
 using Meldanix.ADCU;
-using C = FenteLor.Common;
 
 namespace FenteLor 
 {
@@ -40,19 +39,19 @@ namespace FenteLor
             get { return _scanfilenum; }
             // Changes are tracked by column name through setFieldIfDifferent. Equal values are not
             // marked dirty.
-            set { setFieldIfDifferent(ref _scanfilenum, value, C.scanfilenum); }
+            set { setFieldIfDifferent(ref _scanfilenum, value, "scanfilenum"); }
         }
 
         public long itemtypenum
         {
             get { return _itemtypenum; }
-            set { setFieldIfDifferent(ref _itemtypenum, value, C.itemtypenum); }
+            set { setFieldIfDifferent(ref _itemtypenum, value, "itemtypenum"); }
         }
 
         public long itrevnum
         {
             get { return _itrevnum; }
-            set { setFieldIfDifferent(ref _itrevnum, value, C.itrevnum); }
+            set { setFieldIfDifferent(ref _itrevnum, value, "itrevnum"); }
         }
         #endregion
 
@@ -63,9 +62,9 @@ namespace FenteLor
             /// Creating these columns reads _tableDef, so the outer static initializer runs before
             /// the column objects exist.
             /// </summary>
-            public static readonly IntegerColumn SCANFILENUM = DatabaseColumn.Create<IntegerColumn>(C.scanfilenum, _tableDef);
-            public static readonly IntegerColumn ITEMTYPENUM = DatabaseColumn.Create<IntegerColumn>(C.itemtypenum, _tableDef);
-            public static readonly IntegerColumn ITREVNUM = DatabaseColumn.Create<IntegerColumn>(C.itrevnum, _tableDef);
+            public static readonly IntegerColumn SCANFILENUM = DatabaseColumn.Create<IntegerColumn>("scanfilenum", _tableDef);
+            public static readonly IntegerColumn ITEMTYPENUM = DatabaseColumn.Create<IntegerColumn>("itemtypenum", _tableDef);
+            public static readonly IntegerColumn ITREVNUM = DatabaseColumn.Create<IntegerColumn>("itrevnum", _tableDef);
             /// <summary>
             /// All must stay in step with the column definitions and the map action in
             /// InitializeColumns.
@@ -75,9 +74,9 @@ namespace FenteLor
 
         public static class ColumnNames
         {
-            public const string SCANFILENUM = C.scanfilenum;
-            public const string ITEMTYPENUM = C.itemtypenum;
-            public const string ITREVNUM = C.itrevnum;
+            public const string SCANFILENUM = "scanfilenum";
+            public const string ITEMTYPENUM = "itemtypenum";
+            public const string ITREVNUM = "itrevnum";
         }
 
         private static string _tableName;

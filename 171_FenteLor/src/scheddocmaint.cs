@@ -2,7 +2,6 @@ using System;
 
 using Meldanix.Data;
 using Meldanix.ADCU;
-using C = FenteLor.Common;
 
 namespace FenteLor 
 {
@@ -42,38 +41,38 @@ namespace FenteLor
         public long schedprocnum
         {
             get { return _schedprocnum; }
-            set { setFieldIfDifferent(ref _schedprocnum, value, C.schedprocnum); }
+            set { setFieldIfDifferent(ref _schedprocnum, value, "schedprocnum"); }
         }
 
         public long flags
         {
             get { return _flags; }
-            set { setFieldIfDifferent(ref _flags, value, C.flags); }
+            set { setFieldIfDifferent(ref _flags, value, "flags"); }
         }
 
         public long maxdocs
         {
             get { return _maxdocs; }
             // Changes are recorded only when the new value differs from the stored one.
-            set { setFieldIfDifferent(ref _maxdocs, value, C.maxdocs); }
+            set { setFieldIfDifferent(ref _maxdocs, value, "maxdocs"); }
         }
 
         public long maxtime
         {
             get { return _maxtime; }
-            set { setFieldIfDifferent(ref _maxtime, value, C.maxtime); }
+            set { setFieldIfDifferent(ref _maxtime, value, "maxtime"); }
         }
 
         public long mindocage
         {
             get { return _mindocage; }
-            set { setFieldIfDifferent(ref _mindocage, value, C.mindocage); }
+            set { setFieldIfDifferent(ref _mindocage, value, "mindocage"); }
         }
 
         public long itemtypegroupnum
         {
             get { return _itemtypegroupnum; }
-            set { setFieldIfDifferent(ref _itemtypegroupnum, value, C.itemtypegroupnum); }
+            set { setFieldIfDifferent(ref _itemtypegroupnum, value, "itemtypegroupnum"); }
         }
         #endregion
 
@@ -84,12 +83,12 @@ namespace FenteLor
             /// These column objects depend on _tableDef, which the outer static initializer sets
             /// before they are created.
             /// </summary>
-            public static readonly IntegerColumn SCHEDPROCNUM = DatabaseColumn.Create<IntegerColumn>(C.schedprocnum, _tableDef);
-            public static readonly IntegerColumn FLAGS = DatabaseColumn.Create<IntegerColumn>(C.flags, _tableDef);
-            public static readonly IntegerColumn MAXDOCS = DatabaseColumn.Create<IntegerColumn>(C.maxdocs, _tableDef);
-            public static readonly IntegerColumn MAXTIME = DatabaseColumn.Create<IntegerColumn>(C.maxtime, _tableDef);
-            public static readonly IntegerColumn MINDOCAGE = DatabaseColumn.Create<IntegerColumn>(C.mindocage, _tableDef);
-            public static readonly IntegerColumn ITEMTYPEGROUPNUM = DatabaseColumn.Create<IntegerColumn>(C.itemtypegroupnum, _tableDef);
+            public static readonly IntegerColumn SCHEDPROCNUM = DatabaseColumn.Create<IntegerColumn>("schedprocnum", _tableDef);
+            public static readonly IntegerColumn FLAGS = DatabaseColumn.Create<IntegerColumn>("flags", _tableDef);
+            public static readonly IntegerColumn MAXDOCS = DatabaseColumn.Create<IntegerColumn>("maxdocs", _tableDef);
+            public static readonly IntegerColumn MAXTIME = DatabaseColumn.Create<IntegerColumn>("maxtime", _tableDef);
+            public static readonly IntegerColumn MINDOCAGE = DatabaseColumn.Create<IntegerColumn>("mindocage", _tableDef);
+            public static readonly IntegerColumn ITEMTYPEGROUPNUM = DatabaseColumn.Create<IntegerColumn>("itemtypegroupnum", _tableDef);
             /// <summary>
             /// The order here follows the column definitions. Keep All, the map action and
             /// initTableDef in step when adding a column.
@@ -99,12 +98,12 @@ namespace FenteLor
 
         public static class ColumnNames
         {
-            public const string SCHEDPROCNUM = C.schedprocnum;
-            public const string FLAGS = C.flags;
-            public const string MAXDOCS = C.maxdocs;
-            public const string MAXTIME = C.maxtime;
-            public const string MINDOCAGE = C.mindocage;
-            public const string ITEMTYPEGROUPNUM = C.itemtypegroupnum;
+            public const string SCHEDPROCNUM = "schedprocnum";
+            public const string FLAGS = "flags";
+            public const string MAXDOCS = "maxdocs";
+            public const string MAXTIME = "maxtime";
+            public const string MINDOCAGE = "mindocage";
+            public const string ITEMTYPEGROUPNUM = "itemtypegroupnum";
         }
 
         private static string _tableName;

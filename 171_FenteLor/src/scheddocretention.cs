@@ -2,7 +2,6 @@ using System;
 
 using Meldanix.Data;
 using Meldanix.ADCU;
-using C = FenteLor.Common;
 
 namespace FenteLor 
 {
@@ -41,25 +40,25 @@ namespace FenteLor
         {
             get { return _schedprocnum; }
             // Setters go through setFieldIfDifferent, so only real changes are tracked.
-            set { setFieldIfDifferent(ref _schedprocnum, value, C.schedprocnum); }
+            set { setFieldIfDifferent(ref _schedprocnum, value, "schedprocnum"); }
         }
 
         public long maxdocs
         {
             get { return _maxdocs; }
-            set { setFieldIfDifferent(ref _maxdocs, value, C.maxdocs); }
+            set { setFieldIfDifferent(ref _maxdocs, value, "maxdocs"); }
         }
 
         public long maxtime
         {
             get { return _maxtime; }
-            set { setFieldIfDifferent(ref _maxtime, value, C.maxtime); }
+            set { setFieldIfDifferent(ref _maxtime, value, "maxtime"); }
         }
 
         public long flags
         {
             get { return _flags; }
-            set { setFieldIfDifferent(ref _flags, value, C.flags); }
+            set { setFieldIfDifferent(ref _flags, value, "flags"); }
         }
         #endregion
 
@@ -70,10 +69,10 @@ namespace FenteLor
             /// Initializing these columns reads _tableDef and therefore depends on the outer static
             /// initializer.
             /// </summary>
-            public static readonly IntegerColumn SCHEDPROCNUM = DatabaseColumn.Create<IntegerColumn>(C.schedprocnum, _tableDef);
-            public static readonly IntegerColumn MAXDOCS = DatabaseColumn.Create<IntegerColumn>(C.maxdocs, _tableDef);
-            public static readonly IntegerColumn MAXTIME = DatabaseColumn.Create<IntegerColumn>(C.maxtime, _tableDef);
-            public static readonly IntegerColumn FLAGS = DatabaseColumn.Create<IntegerColumn>(C.flags, _tableDef);
+            public static readonly IntegerColumn SCHEDPROCNUM = DatabaseColumn.Create<IntegerColumn>("schedprocnum", _tableDef);
+            public static readonly IntegerColumn MAXDOCS = DatabaseColumn.Create<IntegerColumn>("maxdocs", _tableDef);
+            public static readonly IntegerColumn MAXTIME = DatabaseColumn.Create<IntegerColumn>("maxtime", _tableDef);
+            public static readonly IntegerColumn FLAGS = DatabaseColumn.Create<IntegerColumn>("flags", _tableDef);
             /// <summary>
             /// All must list every column. Keep it in step with the definitions and the map action.
             /// </summary>
@@ -82,10 +81,10 @@ namespace FenteLor
 
         public static class ColumnNames
         {
-            public const string SCHEDPROCNUM = C.schedprocnum;
-            public const string MAXDOCS = C.maxdocs;
-            public const string MAXTIME = C.maxtime;
-            public const string FLAGS = C.flags;
+            public const string SCHEDPROCNUM = "schedprocnum";
+            public const string MAXDOCS = "maxdocs";
+            public const string MAXTIME = "maxtime";
+            public const string FLAGS = "flags";
         }
 
         private static string _tableName;

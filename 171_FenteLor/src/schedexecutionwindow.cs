@@ -2,7 +2,6 @@ using System;
 
 using Meldanix.Data;
 using Meldanix.ADCU;
-using C = FenteLor.Common;
 
 namespace FenteLor 
 {
@@ -44,48 +43,48 @@ namespace FenteLor
         public long execwindtemplnum
         {
             get { return _execwindtemplnum; }
-            set { setFieldIfDifferent(ref _execwindtemplnum, value, C.execwindtemplnum); }
+            set { setFieldIfDifferent(ref _execwindtemplnum, value, "execwindtemplnum"); }
         }
 
         public long daysofweek
         {
             get { return _daysofweek; }
             // daysofweek is stored as a plain integer. The setter does no range checking.
-            set { setFieldIfDifferent(ref _daysofweek, value, C.daysofweek); }
+            set { setFieldIfDifferent(ref _daysofweek, value, "daysofweek"); }
         }
 
         public DateTime schedexecutionstart
         {
             get { return _schedexecutionstart; }
             // No check ties start to end, so a start after the end is stored as given.
-            set { setFieldIfDifferent(ref _schedexecutionstart, value, C.schedexecutionstart); }
+            set { setFieldIfDifferent(ref _schedexecutionstart, value, "schedexecutionstart"); }
         }
 
         public DateTime schedexecutionend
         {
             get { return _schedexecutionend; }
-            set { setFieldIfDifferent(ref _schedexecutionend, value, C.schedexecutionend); }
+            set { setFieldIfDifferent(ref _schedexecutionend, value, "schedexecutionend"); }
         }
 
         public long flags
         {
             get { return _flags; }
-            set { setFieldIfDifferent(ref _flags, value, C.flags); }
+            set { setFieldIfDifferent(ref _flags, value, "flags"); }
         }
         #endregion
 
         #region Data Access
         public static class Columns
         {
-            public static readonly IntegerColumn EXECWINDTEMPLNUM = DatabaseColumn.Create<IntegerColumn>(C.execwindtemplnum, _tableDef);
-            public static readonly IntegerColumn DAYSOFWEEK = DatabaseColumn.Create<IntegerColumn>(C.daysofweek, _tableDef);
+            public static readonly IntegerColumn EXECWINDTEMPLNUM = DatabaseColumn.Create<IntegerColumn>("execwindtemplnum", _tableDef);
+            public static readonly IntegerColumn DAYSOFWEEK = DatabaseColumn.Create<IntegerColumn>("daysofweek", _tableDef);
             /// <summary>
             /// The two time columns use DateTimeColumn, matching DataType.DateTime in initTableDef.
             /// The other columns are integers.
             /// </summary>
-            public static readonly DateTimeColumn SCHEDEXECUTIONSTART = DatabaseColumn.Create<DateTimeColumn>(C.schedexecutionstart, _tableDef);
-            public static readonly DateTimeColumn SCHEDEXECUTIONEND = DatabaseColumn.Create<DateTimeColumn>(C.schedexecutionend, _tableDef);
-            public static readonly IntegerColumn FLAGS = DatabaseColumn.Create<IntegerColumn>(C.flags, _tableDef);
+            public static readonly DateTimeColumn SCHEDEXECUTIONSTART = DatabaseColumn.Create<DateTimeColumn>("schedexecutionstart", _tableDef);
+            public static readonly DateTimeColumn SCHEDEXECUTIONEND = DatabaseColumn.Create<DateTimeColumn>("schedexecutionend", _tableDef);
+            public static readonly IntegerColumn FLAGS = DatabaseColumn.Create<IntegerColumn>("flags", _tableDef);
             /// <summary>
             /// Keep All in step with the column definitions and the map action.
             /// </summary>
@@ -94,11 +93,11 @@ namespace FenteLor
 
         public static class ColumnNames
         {
-            public const string EXECWINDTEMPLNUM = C.execwindtemplnum;
-            public const string DAYSOFWEEK = C.daysofweek;
-            public const string SCHEDEXECUTIONSTART = C.schedexecutionstart;
-            public const string SCHEDEXECUTIONEND = C.schedexecutionend;
-            public const string FLAGS = C.flags;
+            public const string EXECWINDTEMPLNUM = "execwindtemplnum";
+            public const string DAYSOFWEEK = "daysofweek";
+            public const string SCHEDEXECUTIONSTART = "schedexecutionstart";
+            public const string SCHEDEXECUTIONEND = "schedexecutionend";
+            public const string FLAGS = "flags";
         }
 
         private static string _tableName;

@@ -3,7 +3,6 @@ using System;
 
 // Common Imports
 using FenteLor.Common;
-using Meldanix.Transactions;
 
 namespace FenteLor
 {

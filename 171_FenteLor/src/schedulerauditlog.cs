@@ -1,7 +1,6 @@
 using System;
 using Meldanix.Data;
 using FenteLor;
-using Meldanix.Internal.Utility;
 
 namespace FenteLor 
 {

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Xml.Serialization;
 using Meldanix.Data;
 using Meldanix.ADCU;
-using Meldanix.Data.Sdk.Vector;
 
 namespace FenteLor
 {

@@ -2,7 +2,6 @@ using System;
 using System.Xml.Serialization;
 using Meldanix.Data;
 using Meldanix.ADCU;
-using Meldanix.Data.Sdk.Vector;
 
 namespace FenteLor
 {

@@ -1,10 +1,6 @@
 using System;
 using Meldanix.Data;
-using Meldanix.Data.Criteria;
-using Meldanix.Data.Iterators;
 using Meldanix.Logging;
-using Meldanix.Platform.Utilities;
-using Meldanix.Utility;
 
 
 namespace FenteLor

@@ -1,6 +1,5 @@
 using System;
 using Meldanix.Data;
-using Meldanix.Data.Attributes;
 using FenteLor.Common;
 
 namespace FenteLor

@@ -1,7 +1,6 @@
 using System;
 
 using Meldanix.Data;
-using Meldanix.Data.Common;
 using FenteLor;
 using FenteLor.Common;
 

@@ -3,7 +3,6 @@ using System.Data.Common;
 
 using Meldanix.Types;
 using Meldanix.Data;
-using Meldanix.Core.DBModel;
 using Meldanix.ADCU;
 namespace FenteLor
 {

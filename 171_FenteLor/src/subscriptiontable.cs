@@ -2,7 +2,6 @@ using System;
 using Meldanix.Data;
 using Meldanix.Data.SqlServer;
 using Meldanix.Data.Oracle;
-using FenteLor.ManagedDataObjects;
 using static Meldanix.Data.DatabaseColumn;
 
 namespace FenteLor

@@ -4,9 +4,6 @@ using System.Collections.Generic;
 using Meldanix.Data;
 using FenteLor.Common;
 
-using SchemaCache = FenteLor.Common.SchemaCache;
-using TableRelation = FenteLor.Common.TableRelation;
-using FileGroup = FenteLor.Common.FileGroup;
 
 namespace FenteLor
 {

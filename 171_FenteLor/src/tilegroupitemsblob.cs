@@ -1,8 +1,6 @@
 using System;
 using Meldanix.Data;
-using Meldanix.Data.Extensions;
 using Meldanix.ADCU;
-using Meldanix.ADCU.Runtime;
 
 namespace FenteLor
 {

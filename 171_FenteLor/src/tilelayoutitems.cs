@@ -2,8 +2,6 @@ namespace FenteLor
 {
     using System;
     using Meldanix.Data;
-    using Meldanix.DBA;
-    using Meldanix.Adcu;
     
     /// <summary>
     /// One row per dashboard tile. Its key, tilenum, comes from the legacy key counter in

@@ -2,8 +2,6 @@ namespace FenteLor
 {
     using System;
     using Meldanix.Data;
-    using Meldanix.DBA;
-    using Meldanix.Adcu;
     
     /// <summary>
     /// One chunk of long text. There is no primary key: rows sharing an obblobnum form one value,

@@ -2,8 +2,6 @@ namespace FenteLor
 {
     using System;
     using Meldanix.Data;
-    using Meldanix.DBA;
-    using Meldanix.Adcu;
     
     /// <summary>
     /// Named parameters attached to a tile. The table has no primary key and both of its indexes

@@ -3,7 +3,6 @@ using Meldanix.Data;
 using Meldanix.Data.SqlServer;
 using Meldanix.Core;
 using Microsoft.Extensions.Logging;
-using Meldanix.Specification;
 using Meldanix.Types;
 using System.Data.Common;
 using FenteLor.Common;

@@ -1,8 +1,6 @@
 using System;
 using System.Runtime.CompilerServices;
 using Meldanix.Data;
-using FenteLor.Security;
-using FenteLor.Settings;
 using FenteLor.Common;
 
 namespace FenteLor {

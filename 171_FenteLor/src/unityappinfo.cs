@@ -1,6 +1,5 @@
 using System;
 using Meldanix.Data;
-using Meldanix.Data.Common.Constants;
 using Meldanix.Diagnostics;
 
 namespace FenteLor
@@ -183,7 +182,7 @@ namespace FenteLor
         /// <param name="builder">The column builder</param>
         /// Table Description
         /// This is a table to store the Unity Applications.
-        protected override void InitializeColumns(Data.DatabaseColumnBuilder builder)
+        protected override void InitializeColumns(Meldanix.Data.DatabaseColumnBuilder builder)
         {
             // Each MapColumn call ties a backing field to its column by reference, so the fields
             // named here must match the Property strings set in initTableDef.

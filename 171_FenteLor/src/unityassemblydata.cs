@@ -1,6 +1,5 @@
 using System;
 using Meldanix.Data;
-using Meldanix.Data.Common.Constants;
 using Meldanix.Diagnostics;
 
 namespace FenteLor
@@ -138,7 +137,7 @@ namespace FenteLor
         /// Table Description
         /// This is a table to store the chunks of data that make up the assembly. Since the assembly can be arbitrarely long, the assembly is broken in chunks
         /// and stored as rows in this table, so that when it is downloaded it is written to a byte array in its proper order.
-        protected override void InitializeColumns(Data.DatabaseColumnBuilder builder)
+        protected override void InitializeColumns(Meldanix.Data.DatabaseColumnBuilder builder)
         {
             builder.SetMapAction(objectMapper =>
             {

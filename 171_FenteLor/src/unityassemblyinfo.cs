@@ -1,6 +1,5 @@
 using System;
 using Meldanix.Data;
-using Meldanix.Data.Common.Constants;
 using Meldanix.Diagnostics;
 
 namespace FenteLor
@@ -221,7 +220,7 @@ namespace FenteLor
         /// <param name="builder">The column builder</param>
         /// Table Description
         /// This is a table to store information about unity assemblies.
-        protected override void InitializeColumns(Data.DatabaseColumnBuilder builder)
+        protected override void InitializeColumns(Meldanix.Data.DatabaseColumnBuilder builder)
         {
             builder.SetMapAction(objectMapper =>
             {

@@ -1,6 +1,5 @@
 using System;
 using Meldanix.Data;
-using Meldanix.Data.Common.Constants;
 using Meldanix.Diagnostics;
 
 namespace FenteLor
@@ -84,7 +83,7 @@ namespace FenteLor
         /// specified in the table definition.
         /// </summary>
         /// <param name="builder">The column builder</param>
-        protected override void InitializeColumns(Data.DatabaseColumnBuilder builder)
+        protected override void InitializeColumns(Meldanix.Data.DatabaseColumnBuilder builder)
         {
             builder.SetMapAction(objectMapper =>
             {

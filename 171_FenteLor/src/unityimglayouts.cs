@@ -3,10 +3,6 @@ using System.IO;
 using System.Xml.Serialization;
 using Meldanix.Data;
 using FenteLor;
-using FenteLor.ObjProvider;
-using FenteLor.ObjProvider.Bin;
-using FenteLor.ObjProvider.Xml;
-using FenteLor.ObjProvider.Exception;
 namespace FenteLor
 {
 	/// <summary>This class represents a single row of data from the table defined in the schema as "unityimglayouts".</summary>

@@ -1,9 +1,7 @@
 using System;
 using Meldanix.Data;
 using Logger = Microsoft.Extensions.Logging.ILogger;
-using Meldanix.SerializationSchema;
 using FenteLor.Common;
-using FenteLor.Internal;
 namespace FenteLor
 {
     /// <summary>

@@ -5,7 +5,6 @@ using Meldanix.Data.SqlServer;
 
 using Column = Meldanix.Data.DatabaseColumn;
 
-using SortOrder = Meldanix.Data.SortOrder;
 
 namespace FenteLor
 {

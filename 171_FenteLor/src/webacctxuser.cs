@@ -1,7 +1,5 @@
 using System;
 using Meldanix.Data;
-using Meldanix.Data.Utility;
-using Meldanix.ADCU.Data;
 
 namespace FenteLor {
 #region webacctxuser data object

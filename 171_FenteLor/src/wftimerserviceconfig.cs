@@ -2,8 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using Meldanix.Data;
-using Meldanix.Data.SqlClient;
-using Meldanix.Data.OleDb;
 using FenteLor.Common;
 using Meldanix.Data.Oracle;
 

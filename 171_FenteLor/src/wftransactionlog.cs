@@ -3,8 +3,6 @@ using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using Meldanix.Data;
-using Meldanix.Data.SqlClient;
-using Meldanix.Data.OleDb;
 using FenteLor.Common;
 using Meldanix.Data.Oracle;
 

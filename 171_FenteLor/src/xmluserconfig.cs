@@ -5,7 +5,6 @@ namespace FenteLor
     using System;
 
     using Meldanix.Data;
-    using Meldanix.Data.Sql;
 
     #endregion using directives
 

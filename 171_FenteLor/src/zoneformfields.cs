@@ -1,8 +1,6 @@
 using System;
 using System.IO;
 using Meldanix.Data;
-using Meldanix.Data.Functions;
-using Meldanix.Data.SqlTypes;
 
 using FenteLor.Common;
 

@@ -1,7 +1,5 @@
 using System;
 using Meldanix.Data;
-using Meldanix.Data.Actions;
-using Meldanix.Data.Actions.Schema;
 using Meldanix.Types;
 
 namespace FenteLor

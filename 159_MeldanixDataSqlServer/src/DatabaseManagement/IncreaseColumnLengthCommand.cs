@@ -1,5 +1,4 @@
 using Meldanix.Data.Database;
-using Meldanix.Data.SqlServer.DataTypes;
 using System;
 using System.Linq;
 

@@ -1,6 +1,5 @@
 using Meldanix.Data.Database;
 using Meldanix.Data.DataProvider.DatabaseManagement;
-using Meldanix.Data.SqlServer.DataTypes;
 using System;
 using System.Collections.Generic;
 using System.Linq;

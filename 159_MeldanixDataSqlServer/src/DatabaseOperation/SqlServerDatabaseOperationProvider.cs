@@ -2,7 +2,6 @@ using System.Data.Common;
 using System.Data.SqlClient;
 using Meldanix.Data.DataProvider.DatabaseOperation;
 using Meldanix.Data.Exceptions;
-using Meldanix.Data.Indexing;
 
 namespace Meldanix.Data.SqlServer.DatabaseOperation
 {

@@ -1,6 +1,5 @@
 using System.Data;
 using Meldanix.Data.SqlServer.QueryBuilder;
-using Meldanix.Data.Utility;
 
 namespace Meldanix.Data.SqlServer.QueryBuilder
 {

@@ -1,7 +1,6 @@
 using Meldanix.Data.DataProvider.DatabaseOperation;
 using Meldanix.Data.DataProvider.QueryBuilder;
 using Meldanix.Data.SqlServer.DatabaseOperation;
-using Meldanix.Data.SqlServer.DatabaseOperation.OnBase;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;

@@ -48,7 +48,7 @@ namespace FenteLor.Common
 		/// </summary>
 		internal static Meldanix.Data.Database.Schema DRANERELSchema
 		{
-			get{ return new Data.Database.Schema( "dranerel", DRANERELUser ); }
+			get{ return new Meldanix.Data.Database.Schema( "dranerel", DRANERELUser ); }
 		}
 
 		/// <summary>

@@ -3,7 +3,6 @@ using Meldanix.ADCU.Migration;
 using Meldanix.ADCU.Comparison;
 using Meldanix.Data;
 using FenteLor.Common;
-using FenteLor.ConditionalKeyWords;
 using FenteLor.DynamicDataObjectsBuilders;
 using System;
 using System.Collections.Generic;

@@ -1,3 +1,4 @@
+using Meldanix.ADCU;
 using Meldanix.ADCU.Migration;
 using Meldanix.Data;
 using Meldanix.Data.StaticQuery;

@@ -5,7 +5,6 @@ using Meldanix.ADCU.Migration;
 using Meldanix.Data;
 using Meldanix.Data.StaticQuery;
 using FenteLor.DatabaseUpgrade;
-using FenteLor.Upgrade.TableChanges;
 
 namespace FenteLor.Migrations
 {

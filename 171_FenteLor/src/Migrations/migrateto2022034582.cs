@@ -5,7 +5,6 @@ using Meldanix.ADCU.Migration;
 using Meldanix.Data;
 using Meldanix.Data.StaticQuery;
 using FenteLor.Attributes;
-using FenteLor.BulkInsert;
 using FenteLor.DatabaseUpgrade;
 
 namespace FenteLor.Migrations
