@@ -8,7 +8,6 @@ using Meldanix.Common.Core;
 using Meldanix.Core.Notifications;
 using Meldanix.Core.Workflow;
 using Meldanix.Data.Legacy.Extensions;
-using Meldanix.Data.StaticQuery.Fragments;
 
 namespace Meldanix.Core.DataAccessAdapter
 {

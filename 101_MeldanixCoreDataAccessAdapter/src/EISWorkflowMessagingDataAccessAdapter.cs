@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Data.StaticQuery;
 using Meldanix.Data.Legacy;
-using Meldanix.Data.Legacy.Extensions.UtilClasses;
 using Meldanix.Data.Legacy.Extensions;
 
 namespace Meldanix.Core.DataAccessAdapter

@@ -5,7 +5,6 @@ using System;
 using System.Collections.Generic;
 using Meldanix.Data.StaticQuery;
 using Meldanix.Data.Legacy;
-using Meldanix.Data.Legacy.Extensions.UtilClasses;
 using Meldanix.Data.Legacy.Extensions;
 
 namespace Meldanix.Core.DataAccessAdapter

@@ -4,7 +4,6 @@ using FenteLor;
 using System;
 using Meldanix.Data.StaticQuery;
 using Meldanix.Data.Legacy;
-using Meldanix.Data.Legacy.Extensions.UtilClasses;
 using Meldanix.Data.Legacy.Extensions;
 
 namespace Meldanix.Core.DataAccessAdapter

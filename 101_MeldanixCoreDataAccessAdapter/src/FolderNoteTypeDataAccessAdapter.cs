@@ -3,7 +3,6 @@ using Meldanix.Core.Infrastructure;
 using FenteLor;
 using Meldanix.Data.StaticQuery;
 using Meldanix.Data.Legacy;
-using Meldanix.Data.Legacy.Extensions.UtilClasses;
 using Meldanix.Data.Legacy.Extensions;
 
 namespace Meldanix.Core.DataAccessAdapter

@@ -2,7 +2,6 @@ using Meldanix.Core.UnityForms.Data;
 using Meldanix.Core.Infrastructure;
 using Meldanix.Data.StaticQuery;
 using Meldanix.Data.Legacy;
-using Meldanix.Data.Legacy.Extensions.UtilClasses;
 using Meldanix.Data.Legacy.Extensions;
 using System.Collections.Generic;
 using FenteLor;

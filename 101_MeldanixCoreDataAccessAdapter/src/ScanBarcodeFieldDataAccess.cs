@@ -3,7 +3,6 @@ using Meldanix.Core.Batch;
 using Meldanix.Core.Data;
 using Meldanix.Core.Infrastructure;
 using Meldanix.Data;
-using Meldanix.Data.LazyLoad;
 using Meldanix.Data.StaticQuery;
 using FenteLor;
 using Meldanix.Data.Legacy;

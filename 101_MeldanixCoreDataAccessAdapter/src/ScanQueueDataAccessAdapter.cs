@@ -5,7 +5,6 @@ namespace Meldanix.Core.DataAccessAdapter
     using System.Collections.Generic;
     using System.Linq;
     using Meldanix;
-    using Meldanix.Adcu;
     using Meldanix.Builders.AC;
     using Meldanix.Common;
     using Meldanix.Core;

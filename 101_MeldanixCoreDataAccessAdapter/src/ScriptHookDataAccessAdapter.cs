@@ -2,7 +2,6 @@ namespace Meldanix.Core.DataAccessAdapter
 {
     using System;
     using Meldanix;
-    using Meldanix.Adcu;
     using Meldanix.Builders.AC;
     using Meldanix.Core;
     using Meldanix.Core.Data;

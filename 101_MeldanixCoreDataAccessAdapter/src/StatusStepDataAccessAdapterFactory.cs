@@ -6,7 +6,6 @@ using Meldanix.Core.Infrastructure;
 using Meldanix.Core.Scanning.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Data.Legacy.Extensions;
-using Meldanix.Data.Legacy.Queries;
 using Meldanix.Logging;
 using FenteLor;
 

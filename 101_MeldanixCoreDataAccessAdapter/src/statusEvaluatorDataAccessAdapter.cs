@@ -5,7 +5,6 @@ using Meldanix.Core.Infrastructure;
 using Meldanix.Core.Scanning.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Data.Legacy.Extensions;
-using Meldanix.Data.Legacy.Queries;
 using FenteLor;
 
 namespace Meldanix.Core.DataAccessAdapter

@@ -1,5 +1,4 @@
 using System;
-using Meldanix.Entity.Common;
 using Meldanix.Types;
 using System.Collections.Generic;
 using Meldanix.Types.Streaming;

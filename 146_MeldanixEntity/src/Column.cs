@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Meldanix.Entity;
-using Meldanix.Entity.Common;
 using Meldanix.Types;
 
 namespace Meldanix.Entity

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Text;
 using Meldanix.Data;
 using Meldanix.Common;
-using Meldanix.Entity.Common;
 
 namespace Meldanix.Entity
 {

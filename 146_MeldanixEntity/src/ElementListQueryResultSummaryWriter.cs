@@ -1,4 +1,3 @@
-using Meldanix.Entity.Common;
 using Meldanix.Types;
 using System.Collections.Generic;
 using Meldanix.Public;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Meldanix.Types;
-using Meldanix.Entity.Common;
 using Meldanix.Logging.Legacy;
 using Meldanix.Public;
 

@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
-using Meldanix.Entity.Common;
 using Meldanix.Logging;
 using Microsoft.Extensions.Logging;
 

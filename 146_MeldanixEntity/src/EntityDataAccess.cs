@@ -10,7 +10,6 @@ using Meldanix.Core;
 using Meldanix.Data;
 using Meldanix.Data.Database;
 using Meldanix.Data.Legacy;
-using Meldanix.Entity.Common;
 using Meldanix.Logging;
 using FenteLor;
 using Meldanix.Types;

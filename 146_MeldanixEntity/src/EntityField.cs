@@ -5,7 +5,6 @@ using System.Text;
 
 using Meldanix.Core;
 using Meldanix.Data;
-using Meldanix.Entity.Common;
 using Meldanix.Logging;
 using FenteLor;
 using Meldanix.Security;

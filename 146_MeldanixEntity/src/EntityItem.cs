@@ -9,7 +9,6 @@ using System.Globalization;
 using System.Xml;
 
 using Meldanix.Data;
-using Meldanix.Data.Command;
 using Meldanix.Logging;
 using Meldanix.Localization;
 using Meldanix.Workflow.Common;
@@ -17,7 +16,6 @@ using Meldanix.Workflow.Common;
 using Meldanix.Types;
 using Meldanix.Workflow;
 
-using Meldanix.Entity.Common;
 using Meldanix.Security.Common.ConcreteClasses;
 using Meldanix.Public;
 using Meldanix.Workflow.Extensibility;

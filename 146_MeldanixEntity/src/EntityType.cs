@@ -2,7 +2,6 @@ using Meldanix;
 using Meldanix.Core;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
-using Meldanix.Entity.Common;
 using Meldanix.Localization;
 using Meldanix.Logging;
 using Meldanix.Types;

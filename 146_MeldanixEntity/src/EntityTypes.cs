@@ -3,7 +3,6 @@ using System.Collections;
 using System.Data;
 using System.Diagnostics;
 using Meldanix.Core;
-using Meldanix.Entity.Common;
 using Meldanix.Security;
 using Meldanix.Types;
 using Meldanix.Workflow.WorkFlowModel;

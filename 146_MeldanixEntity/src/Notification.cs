@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using Meldanix.Entity.Common;
 using Meldanix.Core;
 using Meldanix.Core.Distribution;
 using Meldanix.Types;

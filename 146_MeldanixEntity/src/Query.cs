@@ -5,10 +5,8 @@ using System.Text;
 using Meldanix.Common.Core;
 using Meldanix.Core;
 using Meldanix.Data;
-using Meldanix.Data.Common;
 using Meldanix.Data.Database;
 using Meldanix.Data.Legacy;
-using Meldanix.Entity.Common;
 using Meldanix.Types;
 
 namespace Meldanix.Entity

@@ -6,7 +6,6 @@ using System.Xml.Serialization;
 
 using Meldanix.Types;
 using Meldanix.Data;
-using Meldanix.Entity.Common;
 
 namespace Meldanix.Entity
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 using Meldanix.Types;
 using Meldanix.Data;
-using Meldanix.Entity.Common;
 
 namespace Meldanix.Entity
 {

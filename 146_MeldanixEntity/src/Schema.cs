@@ -3,7 +3,6 @@ namespace Meldanix.Entity {
     using Meldanix.Types;
     using Meldanix.Common;
     using Meldanix.Data;
-    using Meldanix.Entity.Common;
 
     public class Schema {
         

@@ -1,4 +1,3 @@
-using Meldanix.Entity.Common;
 using System.Collections.Generic;
 
 

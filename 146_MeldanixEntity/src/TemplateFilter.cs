@@ -6,8 +6,6 @@ using System.Net;
 using System.Text;
 using Meldanix.Data;
 using Meldanix.Diagnostics;
-using Meldanix.Entity.Common;
-using Meldanix.Entity.Internal;
 using Meldanix.Logging;
 using Meldanix.Types;
 using Meldanix.Utility;

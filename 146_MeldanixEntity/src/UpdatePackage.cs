@@ -1,5 +1,4 @@
 using Meldanix.Data;
-using Meldanix.Entity.Common;
 using Meldanix.Types;
 using System;
 using System.IO;

@@ -1,5 +1,4 @@
 using Meldanix.Entity;
-using Meldanix.Entity.Common;
 using Meldanix.Localization;
 using Meldanix.Public;
 using Meldanix.Security.Cryptography.Legacy;

@@ -1,5 +1,4 @@
 using Meldanix.Entity;
-using Meldanix.Entity.Common;
 using System;
 using System.Collections.Generic;
 using System.Text;

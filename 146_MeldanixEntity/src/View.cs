@@ -1,5 +1,4 @@
 using System;
-using Meldanix.Entity.Common;
 using Meldanix.Types;
 using Meldanix.Data;
 using System.Collections.Generic;

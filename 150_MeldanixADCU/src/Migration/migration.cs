@@ -1,5 +1,4 @@
 using Meldanix.Data;
-using Meldanix.Data.Schema;
 
 namespace Meldanix.ADCU.Migration
 {
