@@ -9,8 +9,6 @@ using Meldanix.Logging.Audit;
 using System;
 using Meldanix.Common.Logging;
 using Meldanix.Common.MedicalRecords;
-using Meldanix.Common.MedicalRecords.MedRecCommon.Logging;
-using Meldanix.Common.MedicalRecords.MedRecCommon.SynchDfcy;
 using Meldanix.Core.MedicalRecords.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Logging;

@@ -1,12 +1,11 @@
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Workflow.Tasks;
-using Meldanix.Configuration.Repository.Core.ReferencedRepositoryItems;
 using Meldanix.Configuration.Repository.Items;
-using Meldanix.Configuration.Repository.Items.Search;
 using Meldanix.Types;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks.Actions;
 using Meldanix.Workflow.Tasks.Actions.CopyKeywordToRelatedItems;
+using Meldanix.Workflow.Tasks;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.
     Foundation.Actions.CopyKeywordToRelatedDocument

@@ -9,7 +9,6 @@ using Meldanix.Logging;
 using Meldanix.Logging.Audit;
 using System;
 
-using Meldanix.Core.MedicalRecords.Properties;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using FenteLor;

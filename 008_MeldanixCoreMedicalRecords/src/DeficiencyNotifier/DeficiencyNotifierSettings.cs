@@ -12,7 +12,6 @@ using Meldanix.Logging.Audit;
 #region
 
 using Meldanix.Common;
-using Meldanix.Common.Core.MedicalRecords.DeficiencyNotifier;
 using Meldanix.Core.MedicalRecords.DeficiencyNotifier.Data;
 using Meldanix.Data.Legacy;
 using FenteLor;

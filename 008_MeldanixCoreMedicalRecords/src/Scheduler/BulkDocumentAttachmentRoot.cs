@@ -27,7 +27,6 @@ using Meldanix.PDF;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.DependencyInjection.Extensions;
 using Microsoft.Extensions.Logging;
-using Meldanix.Common.MedicalRecords.DocumentAttachment;
 using Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.PreAttach;
 using BRARENEX.Interop.LeaseLocks.LeaseLock;
 using System.Diagnostics.CodeAnalysis;
@@ -154,7 +153,7 @@ namespace Meldanix.Core.MedicalRecords.Scheduler
             }
         }
 
-        private ServiceProvider getServiceProvider(Common.UnityApp.Session session)
+        private ServiceProvider getServiceProvider(Meldanix.Core.Session session)
         {
 
             IServiceCollection serviceCollection = new ServiceCollection();

@@ -7,7 +7,6 @@ using System.Text.RegularExpressions;
 using System.Threading;
 using Meldanix.Applications.AgendaMinutes.Common;
 using Meldanix.Applications.AgendaMinutes.Common.Model;
-using Meldanix.Common.Core.AgendaMinutes.Constants;
 using Meldanix.Common.Core.AgendaMinutes.UnityForms;
 using Meldanix.Common.Forms;
 using Meldanix.Core.Applications.AgendaMinutes.Data;

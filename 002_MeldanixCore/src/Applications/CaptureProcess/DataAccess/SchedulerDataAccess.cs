@@ -1,14 +1,13 @@
 using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Common.Core.Scheduler;
-using Meldanix.Common.Core.Scheduler.CaptureProcessDesigner;
 using Meldanix.Core.Applications.CaptureProcess.Scheduler;
 using Meldanix.Core.Applications.CaptureProcess.SchedulerSystemTasks;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Data.StaticQuery;
 using FenteLor;
-using Session = Meldanix.Types.Session;
+using Session = Meldanix.Core.Session;
 
 namespace Meldanix.Core.Applications.CaptureProcess.DataAccess
 {

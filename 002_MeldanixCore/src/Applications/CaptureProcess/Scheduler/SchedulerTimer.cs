@@ -6,7 +6,6 @@ using Meldanix.Base.net.DataAccess;
 using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Scheduler;
-using Meldanix.Common.Core.Scheduler.CaptureProcessDesigner;
 using Meldanix.Core.Applications.CaptureProcess.DataAccess;
 using Meldanix.Core.Batch;
 using Meldanix.Core.Batch.Routing;
@@ -17,7 +16,7 @@ using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Logging;
 using FenteLor;
-using Session = Meldanix.Types.Session;
+using Session = Meldanix.Core.Session;
 
 namespace Meldanix.Core.Applications.CaptureProcess.Scheduler
 {

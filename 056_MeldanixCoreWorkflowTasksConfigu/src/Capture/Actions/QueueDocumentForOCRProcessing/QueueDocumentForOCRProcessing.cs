@@ -1,14 +1,10 @@
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Configuration;
-using Meldanix.Common.Core.Documents;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Repository.ConfigReport;
 using Meldanix.Common.Core.Repository.Services;
-using Meldanix.Common.Core.Repository.SmartRender;
 using Meldanix.Common.Core.Workflow;
-using Meldanix.Common.Core.Workflow.SmartRender;
 using Meldanix.Common.Core.Workflow.Tasks;
-using Meldanix.Common.Core.Workflow.Tasks.GroupBy;
 using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
 using Meldanix.Core.Workflow.Tasks.Configuration.Groupings.GroupDefinitions;
 using Meldanix.Core.Workflow.Tasks.Configuration.Helpers;

@@ -3,13 +3,7 @@ using Meldanix.Common.Core.Annotations;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Utility;
 using Meldanix.Common.Core.Workflow;
-using Meldanix.Common.Core.Workflow.Events;
-using Meldanix.Common.Core.Workflow.Parameters.Parsers;
-using Meldanix.Common.Core.Workflow.Parameters.Rules;
-using Meldanix.Common.Core.Workflow.Rules;
 using Meldanix.Common.Core.Workflow.Tasks;
-using Meldanix.Common.Core.Workflow.Tasks.Events;
-using Meldanix.Common.Core.Workflow.WorkView;
 using Meldanix.Common.Workflow;
 using Meldanix.Common.Workflow.WorkView;
 using Meldanix.Common.Workflow.WorkView.Evaluators;
@@ -27,7 +21,6 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using System.Xml;
-using WorkViewConfigurationRepo = Meldanix.Configuration.Repository.Items.WVConfiguration;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Actions.SetMultiplePropertyValues
 {

@@ -3,7 +3,6 @@ using Meldanix;
 using Meldanix.Common;
 using Meldanix.Common.Core.ReportServices;
 using Meldanix.Common.Core.ReportServices.Enumerations;
-using Meldanix.Common.Core.ReportServices.Extensions;
 using Meldanix.Common.Core.ReportServices.Flags;
 using Meldanix.Core.Audit;
 using Meldanix.Core.Audit.LogAdminItem;
@@ -52,7 +51,7 @@ namespace Meldanix.Core.ReportServices.Configuration.Commands.DataProviders
             PurgeDataProviderHistoryLogEntry purgeLogEntry = new PurgeDataProviderHistoryLogEntry();
             // A full Session object is attached when there is one; any other session type gives
             // only its data source name to the log entry.
-            if (args.Session is global::Meldanix.Session)
+            if (args.Session is global::Meldanix.Core.Session)
             {
                 purgeLogEntry.SessionObject = args.Session;
             }
