@@ -100,7 +100,7 @@ namespace Meldanix.ADCU.Comparison
 				case DataType.Currency:
 					dataTypeStr.Append("numeric(15, 2)");
 					break;
-				case DataType.Number:
+				case DataType.Numeric:
 					dataTypeStr.Append($"numeric({ColumnDefinition.Precision}, {ColumnDefinition.Scale})");
 					break;
 				case DataType.Decimal:

@@ -432,7 +432,7 @@ namespace Meldanix.Data.Legacy
 								break;
 							}
 						case Meldanix.Data.DataType.Char:
-						case Meldanix.Data.DataType.VarChar:
+						case Meldanix.Data.DataType.String:
 						case Meldanix.Data.DataType.Text:
 							{
 								where.Add(primaryCol.ColumnName, GetColumnValue<T, string>(obj, primaryCol).ToString());

@@ -108,7 +108,7 @@ namespace Meldanix.Data.Legacy
             return typeof(double);
 
           case DataType.Decimal:
-          case DataType.Int64:
+          case DataType.Currency:
           case DataType.Bool:
             return typeof(decimal);
 

@@ -53,7 +53,7 @@ namespace Meldanix.Data.Oracle.DatabaseManagement
                     }
                 case DataType.Currency:
                     return "number(15, 2)";
-                case DataType.Long:
+                case DataType.Numeric:
                     return "number(20, 0)";
                 case DataType.Double2DP:
                     {
