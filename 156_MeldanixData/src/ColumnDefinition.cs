@@ -18,7 +18,7 @@ namespace Meldanix.Data
         private int      _scale;
         private string   _propertyName;
         private bool     _isPrimary;
-        private int      _maxNumKey;
+        private long     _maxNumKey;
         private bool     _isIdentity;
         private object   _defaultValue;
         private string   _alias;
@@ -175,7 +175,7 @@ namespace Meldanix.Data
         /// When auto incrementing is turned off, the next value for the column will be equal
         /// to the maximum value + 1.
         /// </summary>
-        public int MaxNumKey { get => _maxNumKey; set => _maxNumKey = value; }
+        public long MaxNumKey { get => _maxNumKey; set => _maxNumKey = value; }
 
         /// <summary>
         /// Gets a flag indicating whether this column is a foriegn key.

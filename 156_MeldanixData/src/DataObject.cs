@@ -5,6 +5,7 @@ using System.Data;
 using System.Diagnostics.CodeAnalysis;
 using System.Globalization;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using Meldanix.Data.DataOperation;
 using Meldanix.Data.DataProvider.DatabaseOperation;
 using Meldanix.Data.Query.Functions;
@@ -684,7 +685,7 @@ namespace Meldanix.Data
         /// <param name="originalValue">Original value.  Will be set to <paramref name="newValue"/> if they are different.</param>
         /// <param name="newValue">New value to compare against <paramref name="originalValue"/>.</param>
         /// <param name="columnName">The database column name that maps to the code inside DataObject</param>
-        protected void setFieldIfDifferent<T>(ref T originalValue, T newValue, string columnName) where T : IEquatable<T>
+        protected void setFieldIfDifferent<T>(ref T originalValue, T newValue, [CallerMemberName] string columnName = null) where T : IEquatable<T>
         {
             // Writes when the value changed or the column has never been set, so assigning a
             // default value to an unset column still marks it as set and dirty.

@@ -420,6 +420,15 @@ namespace Meldanix.Data
         }
 
         /// <summary>
+        /// Creates the <see cref="AllColumns"/> of a table from every one of its columns.
+        /// </summary>
+        /// <param name="columns">Every column of the table.</param>
+        public static AllColumns Create(params DatabaseColumn[] columns)
+        {
+            return Create((IEnumerable<DatabaseColumn>)columns);
+        }
+
+        /// <summary>
         /// Creates a new<see cref="DatabaseColumn" /> that represents the specified<see cref="ICaseStatement" /> or
         /// <see cref="DatabaseColumn" />.
         /// </summary>

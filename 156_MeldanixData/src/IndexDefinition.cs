@@ -19,7 +19,7 @@ namespace Meldanix.Data
     /// The columns array is stored by reference, not copied, so changes the caller later makes to
     /// that array show through Columns.
     /// </summary>
-    public IndexDefinition( string indexName, ColumnDefinition[] columns, DbSpace dbspace )
+    public IndexDefinition( string indexName, ColumnDefinition[] columns, DbSpace dbspace = DbSpace.None )
     {
       _indexName = indexName;
       _columns = columns;

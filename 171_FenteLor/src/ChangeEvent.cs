@@ -71,10 +71,10 @@ namespace FenteLor
         /// key.
         /// </summary>
         private long _changeeventnum;
-        private DateTime _datechanged = Schema.Common.Default.ONBASE_DEFAULT_DATETIME;
+        private DateTime _datechanged = Common.Default.ONBASE_DEFAULT_DATETIME;
         private long _usernum;
         private long _eventsource;
-        private string _description = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+        private string _description = Common.Default.ONBASE_DEFAULT_STRING;
         /// <summary>
         /// The definition is rebuilt per process by the static initializer, so it is kept out of
         /// serialized copies.

@@ -69,15 +69,15 @@ namespace FenteLor
         /// The width is fixed at 36 characters by initTableDef. Longer values do not fit the
         /// column.
         /// </summary>
-        private string _itemchangedid = Schema.Common.Default.ONBASE_DEFAULT_STRING;
-        private string _itemchangedname = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+        private string _itemchangedid = Common.Default.ONBASE_DEFAULT_STRING;
+        private string _itemchangedname = Common.Default.ONBASE_DEFAULT_STRING;
         private long _itemchangedtype;
         private long _changetype;
         /// <summary>
         /// This is the only unbounded column. Its length is declared as int.MaxValue (2147483647),
         /// unlike the 36- and 255-character columns.
         /// </summary>
-        private string _changedetail = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+        private string _changedetail = Common.Default.ONBASE_DEFAULT_STRING;
         [NonSerialized()]
         private static TableDefinition _tableDef = initTableDef();
         #endregion Fields

@@ -122,12 +122,12 @@ namespace FenteLor
 			// above must appear here, or that column is neither read nor written.
 			builder.SetMapAction(delegate(IDataObjectMapper objectMapper)
 			{
-				objectMapper.MapColumn<Int64>(ref _obimportnum, Columns.OBIMPORTNUM);
-				objectMapper.MapColumn<DateTime>(ref _dateimported, Columns.DATEIMPORTED);
-				objectMapper.MapColumn<Int64>(ref _usernum, Columns.USERNUM);
-				objectMapper.MapColumn<Int64>(ref _flags, Columns.FLAGS);
-				objectMapper.MapColumn<Int64>(ref _obpurged, Columns.OBPURGED);
-				objectMapper.MapColumn<Int64>(ref _importcontext, Columns.IMPORTCONTEXT);
+				objectMapper.MapColumn(ref _obimportnum, Columns.OBIMPORTNUM);
+				objectMapper.MapColumn(ref _dateimported, Columns.DATEIMPORTED);
+				objectMapper.MapColumn(ref _usernum, Columns.USERNUM);
+				objectMapper.MapColumn(ref _flags, Columns.FLAGS);
+				objectMapper.MapColumn(ref _obpurged, Columns.OBPURGED);
+				objectMapper.MapColumn(ref _importcontext, Columns.IMPORTCONTEXT);
 			});
 		}
 
@@ -320,9 +320,9 @@ namespace FenteLor
 		{
 			builder.SetMapAction(delegate(IDataObjectMapper objectMapper)
 			{
-				objectMapper.MapColumn<Int64>(ref _obimportnum, Columns.OBIMPORTNUM);
-				objectMapper.MapColumn<String>(ref _obtablename, Columns.OBTABLENAME);
-				objectMapper.MapColumn<String>(ref _backuptablename, Columns.BACKUPTABLENAME);
+				objectMapper.MapColumn(ref _obimportnum, Columns.OBIMPORTNUM);
+				objectMapper.MapColumn(ref _obtablename, Columns.OBTABLENAME);
+				objectMapper.MapColumn(ref _backuptablename, Columns.BACKUPTABLENAME);
 			});
 		}
 
@@ -508,13 +508,13 @@ namespace FenteLor
 		{
 			builder.SetMapAction(delegate(IDataObjectMapper objectMapper)
 			{
-				objectMapper.MapColumn<Int64>(ref _objectnum, Columns.OBJECTNUM);
-				objectMapper.MapColumn<Int64>(ref _objecttype, Columns.OBJECTTYPE);
-				objectMapper.MapColumn<String>(ref _objectcomment, Columns.OBJECTCOMMENT);
-				objectMapper.MapColumn<Int64>(ref _usernum, Columns.USERNUM);
-				objectMapper.MapColumn<Int64>(ref _objcommenttype, Columns.OBJCOMMENTTYPE);
-				objectMapper.MapColumn<Int64>(ref _obblobnum, Columns.OBBLOBNUM);
-				objectMapper.MapColumn<Int64>(ref _flags, Columns.FLAGS);
+				objectMapper.MapColumn(ref _objectnum, Columns.OBJECTNUM);
+				objectMapper.MapColumn(ref _objecttype, Columns.OBJECTTYPE);
+				objectMapper.MapColumn(ref _objectcomment, Columns.OBJECTCOMMENT);
+				objectMapper.MapColumn(ref _usernum, Columns.USERNUM);
+				objectMapper.MapColumn(ref _objcommenttype, Columns.OBJCOMMENTTYPE);
+				objectMapper.MapColumn(ref _obblobnum, Columns.OBBLOBNUM);
+				objectMapper.MapColumn(ref _flags, Columns.FLAGS);
 			});
 		}
 
@@ -700,9 +700,9 @@ namespace FenteLor
 		{
 			builder.SetMapAction(delegate(IDataObjectMapper objectMapper)
 			{
-				objectMapper.MapColumn<Int64>(ref _obblobnum, Columns.OBBLOBNUM);
-				objectMapper.MapColumn<Int64>(ref _seqnum, Columns.SEQNUM);
-				objectMapper.MapColumn<String>(ref _obblobdata, Columns.OBBLOBDATA);
+				objectMapper.MapColumn(ref _obblobnum, Columns.OBBLOBNUM);
+				objectMapper.MapColumn(ref _seqnum, Columns.SEQNUM);
+				objectMapper.MapColumn(ref _obblobdata, Columns.OBBLOBDATA);
 			});
 		}
 
@@ -850,9 +850,9 @@ namespace FenteLor
 		{
 			builder.SetMapAction(delegate(IDataObjectMapper objectMapper)
 			{
-				objectMapper.MapColumn<Int64>(ref _obmacronum, Columns.OBMACRONUM);
-				objectMapper.MapColumn<String>(ref _obmacroname, Columns.OBMACRONAME);
-				objectMapper.MapColumn<Int64>(ref _virtkey, Columns.VIRTKEY);
+				objectMapper.MapColumn(ref _obmacronum, Columns.OBMACRONUM);
+				objectMapper.MapColumn(ref _obmacroname, Columns.OBMACRONAME);
+				objectMapper.MapColumn(ref _virtkey, Columns.VIRTKEY);
 			});
 		}
 

@@ -194,7 +194,7 @@ namespace FenteLor
 			// legacy key.
 			if (mrreviewqueuenum == 0)
 			{
-				long nextKey = LegacyData.KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MRReviewQueueNum);
+				long nextKey = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MRReviewQueueNum);
 				// Going through the property rather than the field lets setFieldIfDifferent see
 				// the new key the same way it sees any other edit.
 				mrreviewqueuenum = nextKey;
@@ -893,7 +893,7 @@ namespace FenteLor
 			// a key keeps it, and repeated calls do not consume more legacy keys.
 			if (userchtholdnum == 0)
 			{
-				long nextKey = LegacyData.KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.UserChtHoldNum);
+				long nextKey = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.UserChtHoldNum);
 				userchtholdnum = nextKey;
 			}
 		}

@@ -26,7 +26,7 @@ namespace FenteLor
     /// String fields start at the shared schema default rather than null, so an object that has not
     /// been loaded still reads as that default.
     /// </summary>
-    private string _dblogicalname = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+    private string _dblogicalname = Common.Default.ONBASE_DEFAULT_STRING;
     public string dblogicalname
     {
       get
@@ -44,7 +44,7 @@ namespace FenteLor
     /// Date fields start at the shared default date, so an unset start date cannot be told apart
     /// from a stored value equal to that default.
     /// </summary>
-    private DateTime _startdate = Schema.Common.Default.ONBASE_DEFAULT_DATETIME;
+    private DateTime _startdate = Common.Default.ONBASE_DEFAULT_DATETIME;
     public DateTime startdate
     {
       get
@@ -60,7 +60,7 @@ namespace FenteLor
     /// Nothing here checks that enddate is after startdate; any range check has to happen in the
     /// caller.
     /// </summary>
-    private DateTime _enddate = Schema.Common.Default.ONBASE_DEFAULT_DATETIME;
+    private DateTime _enddate = Common.Default.ONBASE_DEFAULT_DATETIME;
     public DateTime enddate
     {
       get
@@ -72,7 +72,7 @@ namespace FenteLor
         setFieldIfDifferent<DateTime>(ref _enddate, value, "enddate");
       }
     }
-    private string _address = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+    private string _address = Common.Default.ONBASE_DEFAULT_STRING;
     public string address
     {
       get
@@ -84,7 +84,7 @@ namespace FenteLor
         setFieldIfDifferent<string>(ref _address, value, "address");
       }
     }
-    private string _city = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+    private string _city = Common.Default.ONBASE_DEFAULT_STRING;
     public string city
     {
       get
@@ -96,7 +96,7 @@ namespace FenteLor
         setFieldIfDifferent<string>(ref _city, value, "city");
       }
     }
-    private string _companyname = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+    private string _companyname = Common.Default.ONBASE_DEFAULT_STRING;
     public string companyname
     {
       get
@@ -108,7 +108,7 @@ namespace FenteLor
         setFieldIfDifferent<string>(ref _companyname, value, "companyname");
       }
     }
-    private string _country = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+    private string _country = Common.Default.ONBASE_DEFAULT_STRING;
     public string country
     {
       get
@@ -120,7 +120,7 @@ namespace FenteLor
         setFieldIfDifferent<string>(ref _country, value, "country");
       }
     }
-    private string _customername = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+    private string _customername = Common.Default.ONBASE_DEFAULT_STRING;
     public string customername
     {
       get
@@ -136,7 +136,7 @@ namespace FenteLor
     /// Customer and dealer numbers are stored as text of up to 100 characters, so leading zeros and
     /// letters are kept as entered.
     /// </summary>
-    private string _customernumber = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+    private string _customernumber = Common.Default.ONBASE_DEFAULT_STRING;
     public string customernumber
     {
       get
@@ -151,7 +151,7 @@ namespace FenteLor
     /// <summary>
     /// dbversion holds at most 8 characters, per its column definition.
     /// </summary>
-    private string _dbversion = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+    private string _dbversion = Common.Default.ONBASE_DEFAULT_STRING;
     public string dbversion
     {
       get
@@ -163,7 +163,7 @@ namespace FenteLor
         setFieldIfDifferent<string>(ref _dbversion, value, "dbversion");
       }
     }
-    private string _dealername = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+    private string _dealername = Common.Default.ONBASE_DEFAULT_STRING;
     public string dealername
     {
       get
@@ -175,7 +175,7 @@ namespace FenteLor
         setFieldIfDifferent<string>(ref _dealername, value, "dealername");
       }
     }
-    private string _dealernum = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+    private string _dealernum = Common.Default.ONBASE_DEFAULT_STRING;
     public string dealernum
     {
       get
@@ -187,7 +187,7 @@ namespace FenteLor
         setFieldIfDifferent<string>(ref _dealernum, value, "dealernum");
       }
     }
-    private DateTime _installdate = Schema.Common.Default.ONBASE_DEFAULT_DATETIME;
+    private DateTime _installdate = Common.Default.ONBASE_DEFAULT_DATETIME;
     public DateTime installdate
     {
       get
@@ -203,7 +203,7 @@ namespace FenteLor
     /// serialnum is the shortest text column in this table, at 25 characters; longer values may be
     /// rejected or cut off by the database.
     /// </summary>
-    private string _serialnum = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+    private string _serialnum = Common.Default.ONBASE_DEFAULT_STRING;
     public string serialnum
     {
       get
@@ -215,7 +215,7 @@ namespace FenteLor
         setFieldIfDifferent<string>(ref _serialnum, value, "serialnum");
       }
     }
-    private string _state = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+    private string _state = Common.Default.ONBASE_DEFAULT_STRING;
     public string state
     {
       get
@@ -227,7 +227,7 @@ namespace FenteLor
         setFieldIfDifferent<string>(ref _state, value, "state");
       }
     }
-    private string _zip = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+    private string _zip = Common.Default.ONBASE_DEFAULT_STRING;
     public string zip
     {
       get

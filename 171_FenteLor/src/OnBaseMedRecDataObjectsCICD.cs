@@ -148,15 +148,15 @@ namespace FenteLor
         protected override void InitializeColumns(DatabaseColumnBuilder builder)
         {
             builder.SetMapAction((objectMapper) => {
-						objectMapper.MapColumn<long>(ref _mrpatienteventnum, Columns.MRPATIENTEVENTNUM);
-						objectMapper.MapColumn<string>(ref _mrptcorrelationid, Columns.MRPTCORRELATIONID);
-						objectMapper.MapColumn<long>(ref _usernum, Columns.USERNUM);
-						objectMapper.MapColumn<long>(ref _mrptclient, Columns.MRPTCLIENT);
-						objectMapper.MapColumn<string>(ref _mrptagentaddress, Columns.MRPTAGENTADDRESS);
-						objectMapper.MapColumn<string>(ref _mrptsourceaddress, Columns.MRPTSOURCEADDRESS);
-						objectMapper.MapColumn<System.DateTimeOffset>(ref _logdateoffset, Columns.LOGDATEOFFSET);
-						objectMapper.MapColumn<long>(ref _mrpteventtype, Columns.MRPTEVENTTYPE);
-						objectMapper.MapColumn<long>(ref _mrptoutcome, Columns.MRPTOUTCOME);
+						objectMapper.MapColumn(ref _mrpatienteventnum, Columns.MRPATIENTEVENTNUM);
+						objectMapper.MapColumn(ref _mrptcorrelationid, Columns.MRPTCORRELATIONID);
+						objectMapper.MapColumn(ref _usernum, Columns.USERNUM);
+						objectMapper.MapColumn(ref _mrptclient, Columns.MRPTCLIENT);
+						objectMapper.MapColumn(ref _mrptagentaddress, Columns.MRPTAGENTADDRESS);
+						objectMapper.MapColumn(ref _mrptsourceaddress, Columns.MRPTSOURCEADDRESS);
+						objectMapper.MapColumn(ref _logdateoffset, Columns.LOGDATEOFFSET);
+						objectMapper.MapColumn(ref _mrpteventtype, Columns.MRPTEVENTTYPE);
+						objectMapper.MapColumn(ref _mrptoutcome, Columns.MRPTOUTCOME);
 						});
         }
 
@@ -313,9 +313,9 @@ namespace FenteLor
         protected override void InitializeColumns(DatabaseColumnBuilder builder)
         {
             builder.SetMapAction((objectMapper) => {
-						objectMapper.MapColumn<long>(ref _usernum, Columns.USERNUM);
-						objectMapper.MapColumn<long>(ref _mpinum, Columns.MPINUM);
-						objectMapper.MapColumn<System.DateTime>(ref _lastlogindate, Columns.LASTLOGINDATE);
+						objectMapper.MapColumn(ref _usernum, Columns.USERNUM);
+						objectMapper.MapColumn(ref _mpinum, Columns.MPINUM);
+						objectMapper.MapColumn(ref _lastlogindate, Columns.LASTLOGINDATE);
 						});
         }
 
@@ -445,8 +445,8 @@ namespace FenteLor
         protected override void InitializeColumns(DatabaseColumnBuilder builder)
         {
             builder.SetMapAction((objectMapper) => {
-						objectMapper.MapColumn<long>(ref _itemnum, Columns.ITEMNUM);
-						objectMapper.MapColumn<long>(ref _usernum, Columns.USERNUM);
+						objectMapper.MapColumn(ref _itemnum, Columns.ITEMNUM);
+						objectMapper.MapColumn(ref _usernum, Columns.USERNUM);
 						});
         }
 
@@ -586,9 +586,9 @@ namespace FenteLor
         protected override void InitializeColumns(DatabaseColumnBuilder builder)
         {
             builder.SetMapAction((objectMapper) => {
-						objectMapper.MapColumn<long>(ref _usernum, Columns.USERNUM);
-						objectMapper.MapColumn<long>(ref _itemnum, Columns.ITEMNUM);
-						objectMapper.MapColumn<long>(ref _ccstatus, Columns.CCSTATUS);
+						objectMapper.MapColumn(ref _usernum, Columns.USERNUM);
+						objectMapper.MapColumn(ref _itemnum, Columns.ITEMNUM);
+						objectMapper.MapColumn(ref _ccstatus, Columns.CCSTATUS);
 						});
         }
 
@@ -731,9 +731,9 @@ namespace FenteLor
         protected override void InitializeColumns(DatabaseColumnBuilder builder)
         {
             builder.SetMapAction((objectMapper) => {
-						objectMapper.MapColumn<long>(ref _mrpatienteventnum, Columns.MRPATIENTEVENTNUM);
-						objectMapper.MapColumn<long>(ref _seqnum, Columns.SEQNUM);
-						objectMapper.MapColumn<string>(ref _mrpteventdetail, Columns.MRPTEVENTDETAIL);
+						objectMapper.MapColumn(ref _mrpatienteventnum, Columns.MRPATIENTEVENTNUM);
+						objectMapper.MapColumn(ref _seqnum, Columns.SEQNUM);
+						objectMapper.MapColumn(ref _mrpteventdetail, Columns.MRPTEVENTDETAIL);
 						});
         }
 

@@ -56,7 +56,7 @@ namespace FenteLor
     /// basepath and extserveraddr allow 255 characters each, the longest text columns in this
     /// table.
     /// </summary>
-    private string _basepath = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+    private string _basepath = Common.Default.ONBASE_DEFAULT_STRING;
     public string basepath
     {
       get
@@ -71,7 +71,7 @@ namespace FenteLor
     /// <summary>
     /// extservertype is limited to 20 characters.
     /// </summary>
-    private string _extservertype = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+    private string _extservertype = Common.Default.ONBASE_DEFAULT_STRING;
     public string extservertype
     {
       get
@@ -83,7 +83,7 @@ namespace FenteLor
         setFieldIfDifferent<string>(ref _extservertype, value, "extservertype");
       }
     }
-    private string _extserveraddr = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+    private string _extserveraddr = Common.Default.ONBASE_DEFAULT_STRING;
     public string extserveraddr
     {
       get
@@ -114,7 +114,7 @@ namespace FenteLor
     /// <summary>
     /// The username and the password columns each allow only 32 characters.
     /// </summary>
-    private string _extserverusername = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+    private string _extserverusername = Common.Default.ONBASE_DEFAULT_STRING;
     public string extserverusername
     {
       get
@@ -130,7 +130,7 @@ namespace FenteLor
     /// The password column is plain char_type in the definition and in the mapping, and no
     /// conversion is applied between the field and the column here.
     /// </summary>
-    private string _extserveruserpwd = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+    private string _extserveruserpwd = Common.Default.ONBASE_DEFAULT_STRING;
     public string extserveruserpwd
     {
       get

@@ -13,12 +13,12 @@ public sealed class olisquerylog:DataObject {
 	/// Fields start at the product-wide defaults rather than null or DateTime.MinValue, so a column
 	/// that is never set is saved with the standard default value.
 	/// </summary>
-	private System.DateTime _logdate=Schema.Common.Default.ONBASE_DEFAULT_DATETIME;
-	private string _ptfullname=Schema.Common.Default.ONBASE_DEFAULT_STRING;
-	private string _olispatientid=Schema.Common.Default.ONBASE_DEFAULT_STRING;
-	private string _practitionerfullname=Schema.Common.Default.ONBASE_DEFAULT_STRING;
-	private string _practitionerid=Schema.Common.Default.ONBASE_DEFAULT_STRING;
-	private string _overridecomment=Schema.Common.Default.ONBASE_DEFAULT_STRING;
+	private System.DateTime _logdate=Common.Default.ONBASE_DEFAULT_DATETIME;
+	private string _ptfullname=Common.Default.ONBASE_DEFAULT_STRING;
+	private string _olispatientid=Common.Default.ONBASE_DEFAULT_STRING;
+	private string _practitionerfullname=Common.Default.ONBASE_DEFAULT_STRING;
+	private string _practitionerid=Common.Default.ONBASE_DEFAULT_STRING;
+	private string _overridecomment=Common.Default.ONBASE_DEFAULT_STRING;
 	private long _overridereason;
 
 	private static string _tableName;
@@ -90,14 +90,14 @@ public sealed class olisquerylog:DataObject {
 		builder.SetMapAction(( IDataObjectMapper objectMapper )=> {
 			// Each field is handed by reference so the mapper can read and write it directly when
 			// loading or saving a row; the field and its column must share the same type.
-			objectMapper.MapColumn<long>(ref _olissessionnum,Columns.OLISSESSIONNUM);
-			objectMapper.MapColumn<System.DateTime>(ref _logdate,Columns.LOGDATE);
-			objectMapper.MapColumn<string>(ref _ptfullname,Columns.PTFULLNAME);
-			objectMapper.MapColumn<string>(ref _olispatientid,Columns.OLISPATIENTID);
-			objectMapper.MapColumn<string>(ref _practitionerfullname,Columns.PRACTITIONERFULLNAME);
-			objectMapper.MapColumn<string>(ref _practitionerid,Columns.PRACTITIONERID);
-			objectMapper.MapColumn<string>(ref _overridecomment,Columns.OVERRIDECOMMENT);
-			objectMapper.MapColumn<long>(ref _overridereason,Columns.OVERRIDEREASON);
+			objectMapper.MapColumn(ref _olissessionnum,Columns.OLISSESSIONNUM);
+			objectMapper.MapColumn(ref _logdate,Columns.LOGDATE);
+			objectMapper.MapColumn(ref _ptfullname,Columns.PTFULLNAME);
+			objectMapper.MapColumn(ref _olispatientid,Columns.OLISPATIENTID);
+			objectMapper.MapColumn(ref _practitionerfullname,Columns.PRACTITIONERFULLNAME);
+			objectMapper.MapColumn(ref _practitionerid,Columns.PRACTITIONERID);
+			objectMapper.MapColumn(ref _overridecomment,Columns.OVERRIDECOMMENT);
+			objectMapper.MapColumn(ref _overridereason,Columns.OVERRIDEREASON);
 		});
 
 	}
@@ -170,25 +170,25 @@ public sealed class olisquerylog:DataObject {
 public sealed class olisqueryrequest:DataObject {
 	private long _olisquerynum;
 	private long _olissessionnum;
-	private string _olispatientid=Schema.Common.Default.ONBASE_DEFAULT_STRING;
-	private string _patientidtypecode=Schema.Common.Default.ONBASE_DEFAULT_STRING;
-	private string _jurisdictionid=Schema.Common.Default.ONBASE_DEFAULT_STRING;
-	private string _jurisdictiontext=Schema.Common.Default.ONBASE_DEFAULT_STRING;
-	private string _idtypecode=Schema.Common.Default.ONBASE_DEFAULT_STRING;
-	private string _ptlastname=Schema.Common.Default.ONBASE_DEFAULT_STRING;
-	private string _ptfirstname=Schema.Common.Default.ONBASE_DEFAULT_STRING;
-	private string _ptmiddlename=Schema.Common.Default.ONBASE_DEFAULT_STRING;
+	private string _olispatientid=Common.Default.ONBASE_DEFAULT_STRING;
+	private string _patientidtypecode=Common.Default.ONBASE_DEFAULT_STRING;
+	private string _jurisdictionid=Common.Default.ONBASE_DEFAULT_STRING;
+	private string _jurisdictiontext=Common.Default.ONBASE_DEFAULT_STRING;
+	private string _idtypecode=Common.Default.ONBASE_DEFAULT_STRING;
+	private string _ptlastname=Common.Default.ONBASE_DEFAULT_STRING;
+	private string _ptfirstname=Common.Default.ONBASE_DEFAULT_STRING;
+	private string _ptmiddlename=Common.Default.ONBASE_DEFAULT_STRING;
 	private long _ptsex;
 	/// <summary>
 	/// The date fields start at the product default date, so an unset birth date or query time is
 	/// stored as that default rather than as DateTime.MinValue.
 	/// </summary>
-	private System.DateTime _ptdob=Schema.Common.Default.ONBASE_DEFAULT_DATETIME;
-	private System.DateTime _querybegintime=Schema.Common.Default.ONBASE_DEFAULT_DATETIME;
-	private System.DateTime _queryendtime=Schema.Common.Default.ONBASE_DEFAULT_DATETIME;
+	private System.DateTime _ptdob=Common.Default.ONBASE_DEFAULT_DATETIME;
+	private System.DateTime _querybegintime=Common.Default.ONBASE_DEFAULT_DATETIME;
+	private System.DateTime _queryendtime=Common.Default.ONBASE_DEFAULT_DATETIME;
 	private long _status;
 	private long _overridereason;
-	private string _overridecomment=Schema.Common.Default.ONBASE_DEFAULT_STRING;
+	private string _overridecomment=Common.Default.ONBASE_DEFAULT_STRING;
 
 	private static string _tableName;
 
@@ -300,23 +300,23 @@ public sealed class olisqueryrequest:DataObject {
 		builder.SetMapAction(( IDataObjectMapper objectMapper )=> {
 			// The mapper must cover every column in initTableDef with a field of the matching
 			// type, or that column is not read or written.
-			objectMapper.MapColumn<long>(ref _olisquerynum,Columns.OLISQUERYNUM);
-			objectMapper.MapColumn<long>(ref _olissessionnum,Columns.OLISSESSIONNUM);
-			objectMapper.MapColumn<string>(ref _olispatientid,Columns.OLISPATIENTID);
-			objectMapper.MapColumn<string>(ref _patientidtypecode,Columns.PATIENTIDTYPECODE);
-			objectMapper.MapColumn<string>(ref _jurisdictionid,Columns.JURISDICTIONID);
-			objectMapper.MapColumn<string>(ref _jurisdictiontext,Columns.JURISDICTIONTEXT);
-			objectMapper.MapColumn<string>(ref _idtypecode,Columns.IDTYPECODE);
-			objectMapper.MapColumn<string>(ref _ptlastname,Columns.PTLASTNAME);
-			objectMapper.MapColumn<string>(ref _ptfirstname,Columns.PTFIRSTNAME);
-			objectMapper.MapColumn<string>(ref _ptmiddlename,Columns.PTMIDDLENAME);
-			objectMapper.MapColumn<long>(ref _ptsex,Columns.PTSEX);
-			objectMapper.MapColumn<System.DateTime>(ref _ptdob,Columns.PTDOB);
-			objectMapper.MapColumn<System.DateTime>(ref _querybegintime,Columns.QUERYBEGINTIME);
-			objectMapper.MapColumn<System.DateTime>(ref _queryendtime,Columns.QUERYENDTIME);
-			objectMapper.MapColumn<long>(ref _status,Columns.STATUS);
-			objectMapper.MapColumn<long>(ref _overridereason,Columns.OVERRIDEREASON);
-			objectMapper.MapColumn<string>(ref _overridecomment,Columns.OVERRIDECOMMENT);
+			objectMapper.MapColumn(ref _olisquerynum,Columns.OLISQUERYNUM);
+			objectMapper.MapColumn(ref _olissessionnum,Columns.OLISSESSIONNUM);
+			objectMapper.MapColumn(ref _olispatientid,Columns.OLISPATIENTID);
+			objectMapper.MapColumn(ref _patientidtypecode,Columns.PATIENTIDTYPECODE);
+			objectMapper.MapColumn(ref _jurisdictionid,Columns.JURISDICTIONID);
+			objectMapper.MapColumn(ref _jurisdictiontext,Columns.JURISDICTIONTEXT);
+			objectMapper.MapColumn(ref _idtypecode,Columns.IDTYPECODE);
+			objectMapper.MapColumn(ref _ptlastname,Columns.PTLASTNAME);
+			objectMapper.MapColumn(ref _ptfirstname,Columns.PTFIRSTNAME);
+			objectMapper.MapColumn(ref _ptmiddlename,Columns.PTMIDDLENAME);
+			objectMapper.MapColumn(ref _ptsex,Columns.PTSEX);
+			objectMapper.MapColumn(ref _ptdob,Columns.PTDOB);
+			objectMapper.MapColumn(ref _querybegintime,Columns.QUERYBEGINTIME);
+			objectMapper.MapColumn(ref _queryendtime,Columns.QUERYENDTIME);
+			objectMapper.MapColumn(ref _status,Columns.STATUS);
+			objectMapper.MapColumn(ref _overridereason,Columns.OVERRIDEREASON);
+			objectMapper.MapColumn(ref _overridecomment,Columns.OVERRIDECOMMENT);
 		});
 
 	}

@@ -82,11 +82,11 @@ namespace FenteLor
             // MapColumn line together.
             builder.SetMapAction(objectMapper =>
             {
-                objectMapper.MapColumn<Int64>(ref _parsefilenum, Columns.PARSEFILENUM);
-                objectMapper.MapColumn<Int64>(ref _rcmhostsystemnum, Columns.RCMHOSTSYSTEMNUM);
-                objectMapper.MapColumn<Int64>(ref _rcmfacilitynum, Columns.RCMFACILITYNUM);
-                objectMapper.MapColumn<Int64>(ref _rcmbillingtypenum, Columns.RCMBILLINGTYPENUM);
-                objectMapper.MapColumn<Int64>(ref _flags, Columns.FLAGS);
+                objectMapper.MapColumn(ref _parsefilenum, Columns.PARSEFILENUM);
+                objectMapper.MapColumn(ref _rcmhostsystemnum, Columns.RCMHOSTSYSTEMNUM);
+                objectMapper.MapColumn(ref _rcmfacilitynum, Columns.RCMFACILITYNUM);
+                objectMapper.MapColumn(ref _rcmbillingtypenum, Columns.RCMBILLINGTYPENUM);
+                objectMapper.MapColumn(ref _flags, Columns.FLAGS);
 
             });
         }
@@ -217,8 +217,8 @@ namespace FenteLor
         {
             builder.SetMapAction(objectMapper =>
             {
-                objectMapper.MapColumn<Int64>(ref _rcmartransactnum, Columns.RCMARTRANSACTNUM);
-                objectMapper.MapColumn<String>(ref _rcmartransacthash, Columns.RCMARTRANSACTHASH);
+                objectMapper.MapColumn(ref _rcmartransactnum, Columns.RCMARTRANSACTNUM);
+                objectMapper.MapColumn(ref _rcmartransacthash, Columns.RCMARTRANSACTHASH);
 
             });
         }

@@ -52,12 +52,12 @@ namespace FenteLor {
         /// <summary>
         /// Backing field for learnedtagdata property
         /// </summary>
-        private string _learnedtagdata = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+        private string _learnedtagdata = Common.Default.ONBASE_DEFAULT_STRING;
 
         /// <summary>
         /// Backing field for aggregateguid property
         /// </summary>
-        private string _aggregateguid = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+        private string _aggregateguid = Common.Default.ONBASE_DEFAULT_STRING;
 
         /// <summary>
         /// Statically accessible string for referring to the table name of the database

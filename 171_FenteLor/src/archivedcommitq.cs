@@ -66,7 +66,7 @@ namespace FenteLor
         /// String fields start from the shared default string rather than null, so a new record
         /// carries that default until it is set or loaded.
         /// </summary>
-        private string _queuename = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+        private string _queuename = Common.Default.ONBASE_DEFAULT_STRING;
 
         /// <summary>
         /// Gets/sets the value for the _queuename member.
@@ -84,7 +84,7 @@ namespace FenteLor
         }
         #endregion
         #region [ batchname ]
-        private string _batchname = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+        private string _batchname = Common.Default.ONBASE_DEFAULT_STRING;
 
         /// <summary>
         /// Gets/sets the value for the _batchname member.
@@ -196,7 +196,7 @@ namespace FenteLor
         /// Date fields start from the shared default date rather than DateTime.MinValue, so unset
         /// dates hold that default until they are set or loaded.
         /// </summary>
-        private System.DateTime _datestarted = Schema.Common.Default.ONBASE_DEFAULT_DATETIME;
+        private System.DateTime _datestarted = Common.Default.ONBASE_DEFAULT_DATETIME;
 
         /// <summary>
         /// Gets/sets the value for the _datestarted member.
@@ -214,7 +214,7 @@ namespace FenteLor
         }
         #endregion
         #region [ dateended ]
-        private System.DateTime _dateended = Schema.Common.Default.ONBASE_DEFAULT_DATETIME;
+        private System.DateTime _dateended = Common.Default.ONBASE_DEFAULT_DATETIME;
 
         /// <summary>
         /// Gets/sets the value for the _dateended member.
@@ -340,7 +340,7 @@ namespace FenteLor
         }
         #endregion
         #region [ printeddate ]
-        private System.DateTime _printeddate = Schema.Common.Default.ONBASE_DEFAULT_DATETIME;
+        private System.DateTime _printeddate = Common.Default.ONBASE_DEFAULT_DATETIME;
 
         /// <summary>
         /// Gets/sets the value for the _printeddate member.
@@ -376,7 +376,7 @@ namespace FenteLor
         }
         #endregion
         #region [ commitdate ]
-        private System.DateTime _commitdate = Schema.Common.Default.ONBASE_DEFAULT_DATETIME;
+        private System.DateTime _commitdate = Common.Default.ONBASE_DEFAULT_DATETIME;
 
         /// <summary>
         /// Gets/sets the value for the _commitdate member.

@@ -191,13 +191,13 @@ namespace FenteLor
 		/// Text and date fields start from the shared defaults rather than null or
 		/// DateTime.MinValue, so an unset field is written as the system's default value.
 		/// </summary>
-		private string _userprompt = Schema.Common.Default.ONBASE_DEFAULT_STRING;
-		private string _alternatepath = Schema.Common.Default.ONBASE_DEFAULT_STRING;
-		private string _alternatefilename = Schema.Common.Default.ONBASE_DEFAULT_STRING;
-		private string _destpath = Schema.Common.Default.ONBASE_DEFAULT_STRING;
-		private DateTime _parsedate = Schema.Common.Default.ONBASE_DEFAULT_DATETIME;
-		private DateTime _todate = Schema.Common.Default.ONBASE_DEFAULT_DATETIME;
-		private DateTime _starttime = Schema.Common.Default.ONBASE_DEFAULT_DATETIME;
+		private string _userprompt = Common.Default.ONBASE_DEFAULT_STRING;
+		private string _alternatepath = Common.Default.ONBASE_DEFAULT_STRING;
+		private string _alternatefilename = Common.Default.ONBASE_DEFAULT_STRING;
+		private string _destpath = Common.Default.ONBASE_DEFAULT_STRING;
+		private DateTime _parsedate = Common.Default.ONBASE_DEFAULT_DATETIME;
+		private DateTime _todate = Common.Default.ONBASE_DEFAULT_DATETIME;
+		private DateTime _starttime = Common.Default.ONBASE_DEFAULT_DATETIME;
 		private long _startnotilist;
 		private long _printformatnum;
 		private long _exportmgrnum;

@@ -26,8 +26,8 @@ private long _height;
 /// String columns start from the shared default string rather than null, so a new, unmapped object
 /// never holds a null caption, state or font face.
 /// </summary>
-private string _caption = Schema.Common.Default.ONBASE_DEFAULT_STRING;
-private string _elementstate = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+private string _caption = Common.Default.ONBASE_DEFAULT_STRING;
+private string _elementstate = Common.Default.ONBASE_DEFAULT_STRING;
 private long _seqnum;
 private long _filltype;
 private long _fillcolor1;
@@ -36,7 +36,7 @@ private long _fillcolor3;
 private long _stroketype;
 private long _strokecolor;
 private long _fontsize;
-private string _fontface = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+private string _fontface = Common.Default.ONBASE_DEFAULT_STRING;
 private long _flags;
 private long _stylenum;
 /// <summary>

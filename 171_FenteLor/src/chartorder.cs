@@ -139,7 +139,7 @@ namespace FenteLor
         {
                             if(chartordernum == 0) 
                 {
-                    long maxnumval = Meldanix.Data.KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ChartOrderNum);
+                    long maxnumval = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ChartOrderNum);
                     chartordernum = maxnumval;
                 }
                         }

@@ -102,7 +102,7 @@ namespace FenteLor
         {
                             if(chtqueuetxnum == 0) 
                 {
-                    long maxnumval = Meldanix.Data.KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ChtQueueTxNum);
+                    long maxnumval = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.ChtQueueTxNum);
                     chtqueuetxnum = maxnumval;
                 }
                         }

@@ -38,7 +38,7 @@ namespace FenteLor
         /// Starts at the shared default string rather than null, so a record that was never loaded
         /// or assigned still holds that default.
         /// </summary>
-        private string _cicfieldname = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+        private string _cicfieldname = Common.Default.ONBASE_DEFAULT_STRING;
         private long _cicnamekeytype;
         private long _cicemailkeytype;
         private long _versionid;

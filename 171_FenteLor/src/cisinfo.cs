@@ -24,8 +24,8 @@ namespace FenteLor
         /// <summary>
         /// String fields start at the shared default string rather than null.
         /// </summary>
-        private string _customername = Schema.Common.Default.ONBASE_DEFAULT_STRING;
-        private string _emailto = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+        private string _customername = Common.Default.ONBASE_DEFAULT_STRING;
+        private string _emailto = Common.Default.ONBASE_DEFAULT_STRING;
         private long _flags;
         #endregion
         

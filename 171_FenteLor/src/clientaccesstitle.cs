@@ -23,7 +23,7 @@ namespace FenteLor
         /// <summary>
         /// Starts at the shared default string rather than null.
         /// </summary>
-        private string _catitle = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+        private string _catitle = Common.Default.ONBASE_DEFAULT_STRING;
         #endregion
         
         #region Constructors

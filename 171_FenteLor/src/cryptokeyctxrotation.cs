@@ -92,10 +92,10 @@ namespace FenteLor
             {
     			// Each field is bound to its column by reference, so the mapper reads and writes
     			// these fields directly and skips the property setters and their change tracking.
-    			objectMapper.MapColumn<long>(ref _cryptkeyprvdrnum, cryptokeyctxrotation.Columns.CRYPTKEYPRVDRNUM);
-    			objectMapper.MapColumn<long>(ref _dynkeycontext, cryptokeyctxrotation.Columns.DYNKEYCONTEXT);
-    			objectMapper.MapColumn<long>(ref _expirydays, cryptokeyctxrotation.Columns.EXPIRYDAYS);
-    			objectMapper.MapColumn<long>(ref _flags, cryptokeyctxrotation.Columns.FLAGS);
+    			objectMapper.MapColumn(ref _cryptkeyprvdrnum, cryptokeyctxrotation.Columns.CRYPTKEYPRVDRNUM);
+    			objectMapper.MapColumn(ref _dynkeycontext, cryptokeyctxrotation.Columns.DYNKEYCONTEXT);
+    			objectMapper.MapColumn(ref _expirydays, cryptokeyctxrotation.Columns.EXPIRYDAYS);
+    			objectMapper.MapColumn(ref _flags, cryptokeyctxrotation.Columns.FLAGS);
             });
         }
 

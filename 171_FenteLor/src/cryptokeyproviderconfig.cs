@@ -151,18 +151,18 @@ namespace FenteLor
             {
     			// Binding by ref lets the mapper fill the fields straight from a row without
     			// raising the field-change tracking done by the setters.
-    			objectMapper.MapColumn<long>(ref _cryptkeyprvdrnum, cryptokeyproviderconfig.Columns.CRYPTKEYPRVDRNUM);
-    			objectMapper.MapColumn<string>(ref _keyprovidername, cryptokeyproviderconfig.Columns.KEYPROVIDERNAME);
-    			objectMapper.MapColumn<string>(ref _keyproviderprefix, cryptokeyproviderconfig.Columns.KEYPROVIDERPREFIX);
-    			objectMapper.MapColumn<long>(ref _keyprovidernum, cryptokeyproviderconfig.Columns.KEYPROVIDERNUM);
-    			objectMapper.MapColumn<long>(ref _dynkeytype, cryptokeyproviderconfig.Columns.DYNKEYTYPE);
-    			objectMapper.MapColumn<long>(ref _isdefault, cryptokeyproviderconfig.Columns.ISDEFAULT);
-    			objectMapper.MapColumn<long>(ref _keylength, cryptokeyproviderconfig.Columns.KEYLENGTH);
-    			objectMapper.MapColumn<string>(ref _keyparams, cryptokeyproviderconfig.Columns.KEYPARAMS);
-    			objectMapper.MapColumn<long>(ref _keyparamsfmt, cryptokeyproviderconfig.Columns.KEYPARAMSFMT);
-    			objectMapper.MapColumn<long>(ref _expirydays, cryptokeyproviderconfig.Columns.EXPIRYDAYS);
-    			objectMapper.MapColumn<long>(ref _flags, cryptokeyproviderconfig.Columns.FLAGS);
-    			objectMapper.MapColumn<long>(ref _isolationid, cryptokeyproviderconfig.Columns.ISOLATIONID);
+    			objectMapper.MapColumn(ref _cryptkeyprvdrnum, cryptokeyproviderconfig.Columns.CRYPTKEYPRVDRNUM);
+    			objectMapper.MapColumn(ref _keyprovidername, cryptokeyproviderconfig.Columns.KEYPROVIDERNAME);
+    			objectMapper.MapColumn(ref _keyproviderprefix, cryptokeyproviderconfig.Columns.KEYPROVIDERPREFIX);
+    			objectMapper.MapColumn(ref _keyprovidernum, cryptokeyproviderconfig.Columns.KEYPROVIDERNUM);
+    			objectMapper.MapColumn(ref _dynkeytype, cryptokeyproviderconfig.Columns.DYNKEYTYPE);
+    			objectMapper.MapColumn(ref _isdefault, cryptokeyproviderconfig.Columns.ISDEFAULT);
+    			objectMapper.MapColumn(ref _keylength, cryptokeyproviderconfig.Columns.KEYLENGTH);
+    			objectMapper.MapColumn(ref _keyparams, cryptokeyproviderconfig.Columns.KEYPARAMS);
+    			objectMapper.MapColumn(ref _keyparamsfmt, cryptokeyproviderconfig.Columns.KEYPARAMSFMT);
+    			objectMapper.MapColumn(ref _expirydays, cryptokeyproviderconfig.Columns.EXPIRYDAYS);
+    			objectMapper.MapColumn(ref _flags, cryptokeyproviderconfig.Columns.FLAGS);
+    			objectMapper.MapColumn(ref _isolationid, cryptokeyproviderconfig.Columns.ISOLATIONID);
             });
         }
 

@@ -137,16 +137,16 @@ namespace FenteLor
             {
     			// Fields are bound by reference so the mapper reads and writes them without going
     			// through the change-tracking setters.
-    			objectMapper.MapColumn<long>(ref _keyrotationnum, cryptoschedrotation.Columns.KEYROTATIONNUM);
-    			objectMapper.MapColumn<long>(ref _rotationtype, cryptoschedrotation.Columns.ROTATIONTYPE);
-    			objectMapper.MapColumn<long>(ref _keyprovidernum, cryptoschedrotation.Columns.KEYPROVIDERNUM);
-    			objectMapper.MapColumn<long>(ref _isolationid, cryptoschedrotation.Columns.ISOLATIONID);
-    			objectMapper.MapColumn<string>(ref _cryptokeyguid, cryptoschedrotation.Columns.CRYPTOKEYGUID);
-    			objectMapper.MapColumn<DateTime>(ref _rotationdate, cryptoschedrotation.Columns.ROTATIONDATE);
-    			objectMapper.MapColumn<DateTime>(ref _lastmodifieddate, cryptoschedrotation.Columns.LASTMODIFIEDDATE);
-    			objectMapper.MapColumn<long>(ref _status, cryptoschedrotation.Columns.STATUS);
-    			objectMapper.MapColumn<long>(ref _schedtasknum, cryptoschedrotation.Columns.SCHEDTASKNUM);
-    			objectMapper.MapColumn<long>(ref _flags, cryptoschedrotation.Columns.FLAGS);
+    			objectMapper.MapColumn(ref _keyrotationnum, cryptoschedrotation.Columns.KEYROTATIONNUM);
+    			objectMapper.MapColumn(ref _rotationtype, cryptoschedrotation.Columns.ROTATIONTYPE);
+    			objectMapper.MapColumn(ref _keyprovidernum, cryptoschedrotation.Columns.KEYPROVIDERNUM);
+    			objectMapper.MapColumn(ref _isolationid, cryptoschedrotation.Columns.ISOLATIONID);
+    			objectMapper.MapColumn(ref _cryptokeyguid, cryptoschedrotation.Columns.CRYPTOKEYGUID);
+    			objectMapper.MapColumn(ref _rotationdate, cryptoschedrotation.Columns.ROTATIONDATE);
+    			objectMapper.MapColumn(ref _lastmodifieddate, cryptoschedrotation.Columns.LASTMODIFIEDDATE);
+    			objectMapper.MapColumn(ref _status, cryptoschedrotation.Columns.STATUS);
+    			objectMapper.MapColumn(ref _schedtasknum, cryptoschedrotation.Columns.SCHEDTASKNUM);
+    			objectMapper.MapColumn(ref _flags, cryptoschedrotation.Columns.FLAGS);
             });
         }
 

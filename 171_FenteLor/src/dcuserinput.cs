@@ -66,7 +66,7 @@ namespace FenteLor
 		/// <summary>
 		/// String fields start at the shared default instead of null.
 		/// </summary>
-		private string _inputname= Schema.Common.Default.ONBASE_DEFAULT_STRING ;
+		private string _inputname= Common.Default.ONBASE_DEFAULT_STRING ;
 		
 		/// <summary>
 		/// Property for _inputname with change tracking
@@ -77,7 +77,7 @@ namespace FenteLor
 			set { setFieldIfDifferent(ref _inputname, value, "inputname");}
 		}
 		
-		private string _prompttext= Schema.Common.Default.ONBASE_DEFAULT_STRING ;
+		private string _prompttext= Common.Default.ONBASE_DEFAULT_STRING ;
 		
 		/// <summary>
 		/// Property for _prompttext with change tracking

@@ -555,7 +555,7 @@ namespace FenteLor
             {
                 // The key comes from the legacy counter for disk group numbers in the named data
                 // source, not from a database identity column, because IsIdentity is false.
-                long key = Meldanix.Data.KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DiskGroupNum);
+                long key = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.DiskGroupNum);
                 diskgroupnum = key;                
             }
         }

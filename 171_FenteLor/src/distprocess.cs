@@ -52,7 +52,7 @@ objectMapper.MapColumn(ref _distprocessnum, Columns.DISTPROCESSNUM);
 		/// Starts from the shared schema default string rather than null, so a new unsaved row
 		/// already holds the value the schema treats as its default.
 		/// </summary>
-		private string _distprocessname = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+		private string _distprocessname = Common.Default.ONBASE_DEFAULT_STRING;
 		/// <summary>
 		/// The friendly name of the distributed storage process.
 		/// </summary>

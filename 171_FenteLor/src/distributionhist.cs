@@ -73,7 +73,7 @@ objectMapper.MapColumn(ref _distrequestnum, Columns.DISTREQUESTNUM);
 		/// Starts from the shared schema default date rather than DateTime.MinValue, so a request
 		/// not yet completed carries that default until a completion date is set.
 		/// </summary>
-		private DateTime _completiondate = Schema.Common.Default.ONBASE_DEFAULT_DATETIME;
+		private DateTime _completiondate = Common.Default.ONBASE_DEFAULT_DATETIME;
 		/// <summary>
 		/// Date on which this request was completed.
 		/// </summary>

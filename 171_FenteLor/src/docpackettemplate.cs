@@ -16,15 +16,15 @@ namespace FenteLor
         /// whether to generate a new key.
         /// </summary>
         private long _docpackettmplnum = 0;
-        private string _docpackettmplname = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+        private string _docpackettmplname = Common.Default.ONBASE_DEFAULT_STRING;
         private long _itemtypenum = 0;
         private long _filetypenum = 0;
         private long _maxcontentsetitems = 0;
-        private string _headertext = Schema.Common.Default.ONBASE_DEFAULT_STRING;
-        private string _footertext = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+        private string _headertext = Common.Default.ONBASE_DEFAULT_STRING;
+        private string _footertext = Common.Default.ONBASE_DEFAULT_STRING;
         private long _watermarktype = 0;
-        private string _watermarktext = Schema.Common.Default.ONBASE_DEFAULT_STRING;
-        private string _watermarkfilepath = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+        private string _watermarktext = Common.Default.ONBASE_DEFAULT_STRING;
+        private string _watermarkfilepath = Common.Default.ONBASE_DEFAULT_STRING;
         private long _watermarkitemnum = 0;
         private long _privilegesflags = 0;
         private long _versionid = 0;

@@ -17,7 +17,7 @@ namespace FenteLor
         /// </summary>
         private long _docpackettmplnum = 0;
         private long _keytypenum = 0;
-        private string _keyvaluetokenstring = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+        private string _keyvaluetokenstring = Common.Default.ONBASE_DEFAULT_STRING;
         private long _flags = 0;
         private static string _tableName = null;
 

@@ -63,7 +63,7 @@ namespace FenteLor
 		/// Starts at the shared default string rather than null, so an unset name still has a value
 		/// to save. The column allows up to 150 characters.
 		/// </summary>
-		private string _printautoname = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+		private string _printautoname = Common.Default.ONBASE_DEFAULT_STRING;
 		/// <summary>
 		/// Gets or sets the printautoname property for the doctypeext type.
 		/// The printautoname property type is string.
@@ -211,7 +211,7 @@ namespace FenteLor
 		/// Starts at the shared default string. The column allows only 35 characters, far fewer
 		/// than printautoname's 150, so longer values do not fit.
 		/// </summary>
-		private string _itemdataname = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+		private string _itemdataname = Common.Default.ONBASE_DEFAULT_STRING;
 		/// <summary>
 		/// Gets or sets the itemdataname property for the doctypeext type.
 		/// The itemdataname property type is string.

@@ -41,7 +41,7 @@ namespace FenteLor
 		/// The four text fields start at the shared default string instead of null. Each maps to a
 		/// 255-character column.
 		/// </summary>
-		private string _departmentuse = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+		private string _departmentuse = Common.Default.ONBASE_DEFAULT_STRING;
 		/// <summary>
 		/// Gets or sets the departmentuse property for the doctypeinfo type.
 		/// The departmentuse property type is string.
@@ -57,7 +57,7 @@ namespace FenteLor
 				base.setFieldIfDifferent<String>(ref this._departmentuse, value, "departmentuse");
 			}
 		}
-		private string _documentsource = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+		private string _documentsource = Common.Default.ONBASE_DEFAULT_STRING;
 		/// <summary>
 		/// Gets or sets the documentsource property for the doctypeinfo type.
 		/// The documentsource property type is string.
@@ -73,7 +73,7 @@ namespace FenteLor
 				base.setFieldIfDifferent<String>(ref this._documentsource, value, "documentsource");
 			}
 		}
-		private string _businessapp = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+		private string _businessapp = Common.Default.ONBASE_DEFAULT_STRING;
 		/// <summary>
 		/// Gets or sets the businessapp property for the doctypeinfo type.
 		/// The businessapp property type is string.
@@ -89,7 +89,7 @@ namespace FenteLor
 				base.setFieldIfDifferent<String>(ref this._businessapp, value, "businessapp");
 			}
 		}
-		private string _workflowuse = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+		private string _workflowuse = Common.Default.ONBASE_DEFAULT_STRING;
 		/// <summary>
 		/// Gets or sets the workflowuse property for the doctypeinfo type.
 		/// The workflowuse property type is string.

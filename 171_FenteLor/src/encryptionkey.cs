@@ -40,7 +40,7 @@ namespace FenteLor
         /// Starts at the schema default string rather than null, so a new object that never sets
         /// the key data still holds the shared default.
         /// </summary>
-        private string _encryptkeydata = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+        private string _encryptkeydata = Common.Default.ONBASE_DEFAULT_STRING;
         public string encryptkeydata
         {
             get { return _encryptkeydata; }

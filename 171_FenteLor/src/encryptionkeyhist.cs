@@ -37,7 +37,7 @@ namespace FenteLor
             set { setFieldIfDifferent(ref _encryptkeynum, value, "encryptkeynum"); }
         }
 
-        private string _encryptkeydata = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+        private string _encryptkeydata = Common.Default.ONBASE_DEFAULT_STRING;
         public string encryptkeydata
         {
             get { return _encryptkeydata; }

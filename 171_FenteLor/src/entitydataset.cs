@@ -116,7 +116,7 @@ namespace FenteLor
 		{
 			if (etdatasetnum == 0)
 			{
-			  long maxnum = Meldanix.Data.KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EtDatasetNum);
+			  long maxnum = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EtDatasetNum);
 			  etdatasetnum = maxnum;
 			}
 		}

@@ -107,7 +107,7 @@ namespace FenteLor
 		{
 			if (etdatasetvaluenum == 0)
 			{
-			  long maxnum = Meldanix.Data.KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EtDatasetValueNum);
+			  long maxnum = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.EtDatasetValueNum);
 			  etdatasetvaluenum = maxnum;
 			}
 		}

@@ -25,12 +25,12 @@ namespace FenteLor
 		/// String fields start from the shared default rather than null, so a new record maps a
 		/// non-null value before any setter runs.
 		/// </summary>
-		private string _epexternalidentifier = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+		private string _epexternalidentifier = Common.Default.ONBASE_DEFAULT_STRING;
 		private long _epreviewcyclenum;
 		private long _eptypeplandoc;
 		private long _ispublished;
 		private long _deleteditem;
-		private string _epdescription = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+		private string _epdescription = Common.Default.ONBASE_DEFAULT_STRING;
 		private static string _tableName = null;
 
 		/// <summary>

@@ -20,10 +20,10 @@ namespace FenteLor
 		/// eventdate starts from the shared default DateTime, not DateTime.MinValue, so an unset
 		/// date maps that default.
 		/// </summary>
-		private DateTime _eventdate = Schema.Common.Default.ONBASE_DEFAULT_DATETIME;
+		private DateTime _eventdate = Common.Default.ONBASE_DEFAULT_DATETIME;
 		private long _usernum;
 		private long _eplogactionnum;
-		private string _eventdetail = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+		private string _eventdetail = Common.Default.ONBASE_DEFAULT_STRING;
 		private static string _tableName = null;
 
 		/// <summary>

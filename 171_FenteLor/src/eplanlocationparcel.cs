@@ -11,7 +11,7 @@ namespace FenteLor
     public sealed class eplanlocationparcel : DataObject
     {
         private long _eplocationnum;
-        private string _epparcelidentifier = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+        private string _epparcelidentifier = Common.Default.ONBASE_DEFAULT_STRING;
         [NonSerialized]
         private static readonly TableDefinition _tableDef = initTableDef();
         private static string _tableName;

@@ -11,17 +11,17 @@ namespace FenteLor
     public sealed class eplanlog : DataObject
     {
         private long _eplognum;
-        private DateTime _logdate = Schema.Common.Default.ONBASE_DEFAULT_DATETIME;
+        private DateTime _logdate = Common.Default.ONBASE_DEFAULT_DATETIME;
         private long _usernum;
         private long _logaction;
-        private string _portaluser = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+        private string _portaluser = Common.Default.ONBASE_DEFAULT_STRING;
         private long _success;
         private long _objectnum;
         private long _objecttype;
-        private string _serverip = Schema.Common.Default.ONBASE_DEFAULT_STRING;
-        private string _sourceip = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+        private string _serverip = Common.Default.ONBASE_DEFAULT_STRING;
+        private string _sourceip = Common.Default.ONBASE_DEFAULT_STRING;
 
-        private string _epmessagetext = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+        private string _epmessagetext = Common.Default.ONBASE_DEFAULT_STRING;
         [NonSerialized]
         private static readonly TableDefinition _tableDef = initTableDef();
         private static string _tableName;

@@ -11,7 +11,7 @@ namespace FenteLor
     public sealed class eplanlogaction : DataObject
     {
         private long _eplogactionnum;
-        private string _epactionname = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+        private string _epactionname = Common.Default.ONBASE_DEFAULT_STRING;
         private long _eplogactiontype;
         private long _epsubactiontype;
         private long _hide;

@@ -10,7 +10,7 @@ namespace FenteLor
     public sealed class eplanorg : DataObject
     {
         private long _eporgnum;
-        private string _eporgname = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+        private string _eporgname = Common.Default.ONBASE_DEFAULT_STRING;
         [NonSerialized]
         private static readonly TableDefinition _tableDef = initTableDef();
         private static string _tableName;

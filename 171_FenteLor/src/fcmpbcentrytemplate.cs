@@ -224,22 +224,22 @@ namespace FenteLor
 		{
 			builder.SetMapAction(objectMapper =>
 			{
-				objectMapper.MapColumn<long>(ref _fcpbcentrynum, Columns.FCPBCENTRYNUM);
-				objectMapper.MapColumn<string>(ref _fctitle, Columns.FCTITLE);
-				objectMapper.MapColumn<string>(ref _fccategory, Columns.FCCATEGORY);
-				objectMapper.MapColumn<long>(ref _fcpbclistnum, Columns.FCPBCLISTNUM);
-				objectMapper.MapColumn<long>(ref _fcduedays, Columns.FCDUEDAYS);
-				objectMapper.MapColumn<long>(ref _fcdescriptionnum, Columns.FCDESCRIPTIONNUM);
-				objectMapper.MapColumn<long>(ref _fcmnotenum, Columns.FCMNOTENUM);
-				objectMapper.MapColumn<long>(ref _fcentitynum, Columns.FCENTITYNUM);
-				objectMapper.MapColumn<long>(ref _fccompanynum, Columns.FCCOMPANYNUM);
-				objectMapper.MapColumn<long>(ref _preparerusernum, Columns.PREPARERUSERNUM);
-				objectMapper.MapColumn<long>(ref _reviewerusernum, Columns.REVIEWERUSERNUM);
-				objectMapper.MapColumn<long>(ref _reviewer2usernum, Columns.REVIEWER2USERNUM);
-				objectMapper.MapColumn<long>(ref _status, Columns.STATUS);
-				objectMapper.MapColumn<long>(ref _flags, Columns.FLAGS);
-				objectMapper.MapColumn<string>(ref _fcpbcauditorid, Columns.FCPBCAUDITORID);
-				objectMapper.MapColumn<long>(ref _fccreatedfrom, Columns.FCCREATEDFROM);
+				objectMapper.MapColumn(ref _fcpbcentrynum, Columns.FCPBCENTRYNUM);
+				objectMapper.MapColumn(ref _fctitle, Columns.FCTITLE);
+				objectMapper.MapColumn(ref _fccategory, Columns.FCCATEGORY);
+				objectMapper.MapColumn(ref _fcpbclistnum, Columns.FCPBCLISTNUM);
+				objectMapper.MapColumn(ref _fcduedays, Columns.FCDUEDAYS);
+				objectMapper.MapColumn(ref _fcdescriptionnum, Columns.FCDESCRIPTIONNUM);
+				objectMapper.MapColumn(ref _fcmnotenum, Columns.FCMNOTENUM);
+				objectMapper.MapColumn(ref _fcentitynum, Columns.FCENTITYNUM);
+				objectMapper.MapColumn(ref _fccompanynum, Columns.FCCOMPANYNUM);
+				objectMapper.MapColumn(ref _preparerusernum, Columns.PREPARERUSERNUM);
+				objectMapper.MapColumn(ref _reviewerusernum, Columns.REVIEWERUSERNUM);
+				objectMapper.MapColumn(ref _reviewer2usernum, Columns.REVIEWER2USERNUM);
+				objectMapper.MapColumn(ref _status, Columns.STATUS);
+				objectMapper.MapColumn(ref _flags, Columns.FLAGS);
+				objectMapper.MapColumn(ref _fcpbcauditorid, Columns.FCPBCAUDITORID);
+				objectMapper.MapColumn(ref _fccreatedfrom, Columns.FCCREATEDFROM);
 			});
 		}
 

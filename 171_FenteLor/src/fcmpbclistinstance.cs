@@ -151,15 +151,15 @@ namespace FenteLor
 		{
 			builder.SetMapAction(objectMapper =>
 			{
-				objectMapper.MapColumn<long>(ref _fcpbclistinstnum, Columns.FCPBCLISTINSTNUM);
-				objectMapper.MapColumn<long>(ref _fcentitynum, Columns.FCENTITYNUM);
-				objectMapper.MapColumn<string>(ref _fctitle, Columns.FCTITLE);
-				objectMapper.MapColumn<long>(ref _fcdescriptionnum, Columns.FCDESCRIPTIONNUM);
-				objectMapper.MapColumn<long>(ref _fcpbclistnum, Columns.FCPBCLISTNUM);
-				objectMapper.MapColumn<long>(ref _fcparentlistnum, Columns.FCPARENTLISTNUM);
-				objectMapper.MapColumn<long>(ref _status, Columns.STATUS);
-				objectMapper.MapColumn<DateTime>(ref _fcstartdate, Columns.FCSTARTDATE);
-				objectMapper.MapColumn<DateTime>(ref _fccompleteddate, Columns.FCCOMPLETEDDATE);
+				objectMapper.MapColumn(ref _fcpbclistinstnum, Columns.FCPBCLISTINSTNUM);
+				objectMapper.MapColumn(ref _fcentitynum, Columns.FCENTITYNUM);
+				objectMapper.MapColumn(ref _fctitle, Columns.FCTITLE);
+				objectMapper.MapColumn(ref _fcdescriptionnum, Columns.FCDESCRIPTIONNUM);
+				objectMapper.MapColumn(ref _fcpbclistnum, Columns.FCPBCLISTNUM);
+				objectMapper.MapColumn(ref _fcparentlistnum, Columns.FCPARENTLISTNUM);
+				objectMapper.MapColumn(ref _status, Columns.STATUS);
+				objectMapper.MapColumn(ref _fcstartdate, Columns.FCSTARTDATE);
+				objectMapper.MapColumn(ref _fccompleteddate, Columns.FCCOMPLETEDDATE);
 			});
 		}
 

@@ -15,7 +15,7 @@ namespace FenteLor
 		/// Starts at the shared default string instead of null, so a new row that never sets the
 		/// text still writes that default.
 		/// </summary>
-		private string _gifragmenttext = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+		private string _gifragmenttext = Common.Default.ONBASE_DEFAULT_STRING;
 		private long _flags;
 					
 		private static string _tableName;

@@ -15,8 +15,8 @@ namespace FenteLor
 		/// <summary>
 		/// Both text fields start at the shared default string, so unset values are never null.
 		/// </summary>
-		private string _obtermcode = Schema.Common.Default.ONBASE_DEFAULT_STRING;
-		private string _obtermdescription = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+		private string _obtermcode = Common.Default.ONBASE_DEFAULT_STRING;
+		private string _obtermdescription = Common.Default.ONBASE_DEFAULT_STRING;
 		private long _gidatatypeid;
 		private long _flags;
 		private long _giproctypenum;

@@ -34,9 +34,9 @@ namespace FenteLor
         /// String and date fields start at the shared schema defaults rather than null, so a new
         /// record that is never set still maps to a column value.
         /// </summary>
-        private string _giordercode = Schema.Common.Default.ONBASE_DEFAULT_STRING;
-        private string _giorderdescription = Schema.Common.Default.ONBASE_DEFAULT_STRING;
-        private System.DateTime _orderdate = Schema.Common.Default.ONBASE_DEFAULT_DATETIME;
+        private string _giordercode = Common.Default.ONBASE_DEFAULT_STRING;
+        private string _giorderdescription = Common.Default.ONBASE_DEFAULT_STRING;
+        private System.DateTime _orderdate = Common.Default.ONBASE_DEFAULT_DATETIME;
         private long _flags;
         private long _itemnum;
         private long _rptrevnum;

@@ -29,8 +29,8 @@ namespace FenteLor
         /// </summary>
         private long _gipthologytypenum;
         private long _giproctypenum;
-        private string _giordercode = Schema.Common.Default.ONBASE_DEFAULT_STRING;
-        private string _giorderdescription = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+        private string _giordercode = Common.Default.ONBASE_DEFAULT_STRING;
+        private string _giorderdescription = Common.Default.ONBASE_DEFAULT_STRING;
         private long _itemtypenum;
         private long _flags;
         /// <summary>

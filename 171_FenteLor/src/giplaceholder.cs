@@ -29,7 +29,7 @@ namespace FenteLor
         /// Starts at the schema default string instead of null. The column holds up to 50
         /// characters.
         /// </summary>
-        private string _giplaceholdername = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+        private string _giplaceholdername = Common.Default.ONBASE_DEFAULT_STRING;
         private long _flags;
 
         public long giplaceholdernum

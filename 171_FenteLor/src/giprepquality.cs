@@ -28,7 +28,7 @@ namespace FenteLor
         /// The label column holds up to 100 characters. Its default is the shared schema string,
         /// never null.
         /// </summary>
-        private string _prepquality = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+        private string _prepquality = Common.Default.ONBASE_DEFAULT_STRING;
         private long _flags;
         /// <summary>
         /// No index covers seqnum, so ordering by it sorts without index support.

@@ -30,7 +30,7 @@ namespace FenteLor {
         /// <summary>
         /// Maintains HL7 V3  Action Processor Name
         /// </summary>
-        private string _hl7v3actionname = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+        private string _hl7v3actionname = Common.Default.ONBASE_DEFAULT_STRING;
        
         /// <summary>
         /// (getter/setter) Column mapped to hl7v3actionname - maintains HL7 V3  Action Processor Name
@@ -47,7 +47,7 @@ namespace FenteLor {
         /// <summary>
         /// Maintains Class name for Action Processor
         /// </summary>
-        private string _hl7v3classname = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+        private string _hl7v3classname = Common.Default.ONBASE_DEFAULT_STRING;
        
         /// <summary>
         /// (getter/setter) Column mapped to hl7v3classname - maintains Class name for Action Processor
@@ -98,7 +98,7 @@ namespace FenteLor {
         /// <summary>
         /// Maintains the Activity Type for Action Processors
         /// </summary>
-        private string _hl7v3actiontype = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+        private string _hl7v3actiontype = Common.Default.ONBASE_DEFAULT_STRING;
        
         /// <summary>
         /// (getter/setter) Column mapped to hl7v3actiontype - maintains the Activity Type for Action Processors
@@ -115,7 +115,7 @@ namespace FenteLor {
         /// <summary>
         /// Maintains the last modified date
         /// </summary>
-        private DateTime _lastmodifieddate = Schema.Common.Default.ONBASE_DEFAULT_DATETIME;
+        private DateTime _lastmodifieddate = Common.Default.ONBASE_DEFAULT_DATETIME;
        
         /// <summary>
         /// (getter/setter) Column mapped to lastmodifieddate - maintains the last modified date

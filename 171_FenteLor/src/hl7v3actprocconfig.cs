@@ -46,7 +46,7 @@ namespace FenteLor {
         /// <summary>
         /// Maintains HL7 V3 act processor configuration name
         /// </summary>
-        private string _hl7v3name = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+        private string _hl7v3name = Common.Default.ONBASE_DEFAULT_STRING;
        
         /// <summary>
         /// (getter/setter) Column mapped to hl7v3name - maintains HL7 V3 act processor configuration name
@@ -63,7 +63,7 @@ namespace FenteLor {
         /// <summary>
         /// Maintains HL7 V3 act processor configuration value
         /// </summary>
-        private string _hl7v3value = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+        private string _hl7v3value = Common.Default.ONBASE_DEFAULT_STRING;
        
         /// <summary>
         /// (getter/setter) Column mapped to hl7v3value - maintains HL7 V3 act processor configuration value
@@ -97,7 +97,7 @@ namespace FenteLor {
         /// <summary>
         /// Maintains last modified date
         /// </summary>
-        private DateTime _lastmodifieddate = Schema.Common.Default.ONBASE_DEFAULT_DATETIME;
+        private DateTime _lastmodifieddate = Common.Default.ONBASE_DEFAULT_DATETIME;
        
         /// <summary>
         /// (getter/setter) Column mapped to lastmodifieddate - maintains last modified date

@@ -28,7 +28,7 @@ namespace FenteLor {
         /// <summary>
         /// Maintains the HL7 V3 App config Name
         /// </summary>
-        private string _hl7v3name = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+        private string _hl7v3name = Common.Default.ONBASE_DEFAULT_STRING;
        
         /// <summary>
         /// (getter/setter) Column mapped to hl7v3name - maintains the HL7 V3 App config Name
@@ -45,7 +45,7 @@ namespace FenteLor {
         /// <summary>
         /// Maintains the HL7 V3 app Config Value
         /// </summary>
-        private string _hl7v3value = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+        private string _hl7v3value = Common.Default.ONBASE_DEFAULT_STRING;
        
         /// <summary>
         /// (getter/setter) Column mapped to hl7v3value - maintains the HL7 V3 app Config Value
@@ -79,7 +79,7 @@ namespace FenteLor {
         /// <summary>
         /// Maintains HL7 V3 app configuration type
         /// </summary>
-        private string _hl7v3apptype = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+        private string _hl7v3apptype = Common.Default.ONBASE_DEFAULT_STRING;
        
         /// <summary>
         /// (getter/setter) Column mapped to hl7v3apptype - maintains HL7 V3 app configuration type
@@ -96,7 +96,7 @@ namespace FenteLor {
         /// <summary>
         /// Maintains HL7 V3 app configuration mode
         /// </summary>
-        private string _hl7v3configtype = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+        private string _hl7v3configtype = Common.Default.ONBASE_DEFAULT_STRING;
        
         /// <summary>
         /// (getter/setter) Column mapped to hl7v3configtype - maintains HL7 V3 app configuration mode

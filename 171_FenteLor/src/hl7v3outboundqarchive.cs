@@ -252,7 +252,7 @@ public static readonly AllColumns All = DatabaseColumn.Create(
 	{
 		// Keys come from a counter named per data source rather than from a database identity,
 		// which is why IsIdentity is false on the key column.
-		long key = Schema.Common.KeyGenerator.GenerateLegacyKey(dataSourceName, Schema.Common.LegacyKeys.HL7v3ObQArchivNum); 
+		long key = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, Schema.Common.LegacyKeys.HL7v3ObQArchivNum); 
 		hl7v3obqarchivnum = key;
 	}
  }  

@@ -203,7 +203,7 @@ public static readonly AllColumns All = DatabaseColumn.Create(
  {
 	if (hl7v3templatenum == 0)
 	{
-		long key = Schema.Common.KeyGenerator.GenerateLegacyKey(dataSourceName, Schema.Common.LegacyKeys.HL7v3TemplateNum); 
+		long key = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, Schema.Common.LegacyKeys.HL7v3TemplateNum); 
 		hl7v3templatenum = key;
 	}
  }  

@@ -416,12 +416,12 @@ public sealed class itemtypegroup : DataObject
         /// String fields start at the shared default rather than null, so a new record that never
         /// sets them still writes the default value.
         /// </summary>
-        private string _itemtypegroupname = Schema.Common.Default.ONBASE_DEFAULT_STRING;
-        private string _dmasourcename = Schema.Common.Default.ONBASE_DEFAULT_STRING;
-        private string _dmausername = Schema.Common.Default.ONBASE_DEFAULT_STRING;
-        private string _dmauserpassword = Schema.Common.Default.ONBASE_DEFAULT_STRING;
-        private string _dmasystemname = Schema.Common.Default.ONBASE_DEFAULT_STRING;
-        private string _initvectordata = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+        private string _itemtypegroupname = Common.Default.ONBASE_DEFAULT_STRING;
+        private string _dmasourcename = Common.Default.ONBASE_DEFAULT_STRING;
+        private string _dmausername = Common.Default.ONBASE_DEFAULT_STRING;
+        private string _dmauserpassword = Common.Default.ONBASE_DEFAULT_STRING;
+        private string _dmasystemname = Common.Default.ONBASE_DEFAULT_STRING;
+        private string _initvectordata = Common.Default.ONBASE_DEFAULT_STRING;
         #endregion
     } // class
 

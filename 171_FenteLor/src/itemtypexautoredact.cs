@@ -72,9 +72,9 @@ namespace FenteLor
             // means updating this delegate and the Property string in initTableDef.
             builder.SetMapAction(delegate(Meldanix.Data.IDataObjectMapper objectMapper)
                 {
-                    objectMapper.MapColumn<long>(ref _itemtypenum, Columns.ITEMTYPENUM);
-                    objectMapper.MapColumn<long>(ref _autoredactdictnum, Columns.AUTOREDACTDICTNUM);
-                    objectMapper.MapColumn<long>(ref _seqnum, Columns.SEQNUM);
+                    objectMapper.MapColumn(ref _itemtypenum, Columns.ITEMTYPENUM);
+                    objectMapper.MapColumn(ref _autoredactdictnum, Columns.AUTOREDACTDICTNUM);
+                    objectMapper.MapColumn(ref _seqnum, Columns.SEQNUM);
                 });
         }
 

@@ -68,9 +68,9 @@ namespace FenteLor
         {
             builder.SetMapAction(delegate(Meldanix.Data.IDataObjectMapper objectMapper)
                 {
-                    objectMapper.MapColumn<long>(ref _itemtypenum, Columns.ITEMTYPENUM);
-                    objectMapper.MapColumn<long>(ref _filetypenum, Columns.FILETYPENUM);
-                    objectMapper.MapColumn<long>(ref _flags, Columns.FLAGS);
+                    objectMapper.MapColumn(ref _itemtypenum, Columns.ITEMTYPENUM);
+                    objectMapper.MapColumn(ref _filetypenum, Columns.FILETYPENUM);
+                    objectMapper.MapColumn(ref _flags, Columns.FLAGS);
                 });
         }
 

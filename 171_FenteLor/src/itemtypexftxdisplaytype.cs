@@ -70,9 +70,9 @@ namespace FenteLor
             // property, a Columns entry and a definition here.
             builder.SetMapAction(delegate(Meldanix.Data.IDataObjectMapper objectMapper)
                 {
-                    objectMapper.MapColumn<long>(ref _itemtypenum, Columns.ITEMTYPENUM);
-                    objectMapper.MapColumn<long>(ref _filetypenum, Columns.FILETYPENUM);
-                    objectMapper.MapColumn<long>(ref _displaytypenum, Columns.DISPLAYTYPENUM);
+                    objectMapper.MapColumn(ref _itemtypenum, Columns.ITEMTYPENUM);
+                    objectMapper.MapColumn(ref _filetypenum, Columns.FILETYPENUM);
+                    objectMapper.MapColumn(ref _displaytypenum, Columns.DISPLAYTYPENUM);
                 });
         }
 

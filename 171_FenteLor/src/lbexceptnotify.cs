@@ -228,16 +228,16 @@ namespace FenteLor
     {
       builder.SetMapAction((Action<IDataObjectMapper>) (objectMapper =>
       {
-        objectMapper.MapColumn<long>(ref this._exceptnotifynum, lbexceptnotify.Columns.EXCEPTNOTIFYNUM);
-        objectMapper.MapColumn<long>(ref this._decisionduration, lbexceptnotify.Columns.DECISIONDURATION);
-        objectMapper.MapColumn<long>(ref this._notifyinterval, lbexceptnotify.Columns.NOTIFYINTERVAL);
-        objectMapper.MapColumn<long>(ref this._leadtime, lbexceptnotify.Columns.LEADTIME);
-        objectMapper.MapColumn<long>(ref this._lockboxnum, lbexceptnotify.Columns.LOCKBOXNUM);
-        objectMapper.MapColumn<string>(ref this._exceptemail, lbexceptnotify.Columns.EXCEPTEMAIL);
-        objectMapper.MapColumn<string>(ref this._escalateemail, lbexceptnotify.Columns.ESCALATEEMAIL);
-        objectMapper.MapColumn<long>(ref this._exnotifyflag, lbexceptnotify.Columns.EXNOTIFYFLAG);
-        objectMapper.MapColumn<DateTime>(ref this._emailtime, lbexceptnotify.Columns.EMAILTIME);
-        objectMapper.MapColumn<long>(ref this._flags, lbexceptnotify.Columns.FLAGS);
+        objectMapper.MapColumn(ref this._exceptnotifynum, lbexceptnotify.Columns.EXCEPTNOTIFYNUM);
+        objectMapper.MapColumn(ref this._decisionduration, lbexceptnotify.Columns.DECISIONDURATION);
+        objectMapper.MapColumn(ref this._notifyinterval, lbexceptnotify.Columns.NOTIFYINTERVAL);
+        objectMapper.MapColumn(ref this._leadtime, lbexceptnotify.Columns.LEADTIME);
+        objectMapper.MapColumn(ref this._lockboxnum, lbexceptnotify.Columns.LOCKBOXNUM);
+        objectMapper.MapColumn(ref this._exceptemail, lbexceptnotify.Columns.EXCEPTEMAIL);
+        objectMapper.MapColumn(ref this._escalateemail, lbexceptnotify.Columns.ESCALATEEMAIL);
+        objectMapper.MapColumn(ref this._exnotifyflag, lbexceptnotify.Columns.EXNOTIFYFLAG);
+        objectMapper.MapColumn(ref this._emailtime, lbexceptnotify.Columns.EMAILTIME);
+        objectMapper.MapColumn(ref this._flags, lbexceptnotify.Columns.FLAGS);
       }));
     }
 

@@ -93,9 +93,9 @@ namespace FenteLor
     {
       builder.SetMapAction((Action<IDataObjectMapper>) (objectMapper =>
       {
-        objectMapper.MapColumn<long>(ref this._exreasonnum, lbexceptreason.Columns.EXREASONNUM);
-        objectMapper.MapColumn<long>(ref this._exreasoncode, lbexceptreason.Columns.EXREASONCODE);
-        objectMapper.MapColumn<string>(ref this._exreasondesc, lbexceptreason.Columns.EXREASONDESC);
+        objectMapper.MapColumn(ref this._exreasonnum, lbexceptreason.Columns.EXREASONNUM);
+        objectMapper.MapColumn(ref this._exreasoncode, lbexceptreason.Columns.EXREASONCODE);
+        objectMapper.MapColumn(ref this._exreasondesc, lbexceptreason.Columns.EXREASONDESC);
       }));
     }
 

@@ -107,10 +107,10 @@ namespace FenteLor
     {
       builder.SetMapAction((Action<IDataObjectMapper>) (objectMapper =>
       {
-        objectMapper.MapColumn<long>(ref this._exfieldupdatenum, lbexfieldupdate.Columns.EXFIELDUPDATENUM);
-        objectMapper.MapColumn<long>(ref this._exceptfieldnum, lbexfieldupdate.Columns.EXCEPTFIELDNUM);
-        objectMapper.MapColumn<string>(ref this._newvalue, lbexfieldupdate.Columns.NEWVALUE);
-        objectMapper.MapColumn<long>(ref this._exceptinfonum, lbexfieldupdate.Columns.EXCEPTINFONUM);
+        objectMapper.MapColumn(ref this._exfieldupdatenum, lbexfieldupdate.Columns.EXFIELDUPDATENUM);
+        objectMapper.MapColumn(ref this._exceptfieldnum, lbexfieldupdate.Columns.EXCEPTFIELDNUM);
+        objectMapper.MapColumn(ref this._newvalue, lbexfieldupdate.Columns.NEWVALUE);
+        objectMapper.MapColumn(ref this._exceptinfonum, lbexfieldupdate.Columns.EXCEPTINFONUM);
       }));
     }
 

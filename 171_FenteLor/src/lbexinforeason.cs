@@ -74,8 +74,8 @@ namespace FenteLor
     {
       builder.SetMapAction((Action<IDataObjectMapper>) (objectMapper =>
       {
-        objectMapper.MapColumn<long>(ref this._exceptinfonum, lbexinforeason.Columns.EXCEPTINFONUM);
-        objectMapper.MapColumn<long>(ref this._exreasonnum, lbexinforeason.Columns.EXREASONNUM);
+        objectMapper.MapColumn(ref this._exceptinfonum, lbexinforeason.Columns.EXCEPTINFONUM);
+        objectMapper.MapColumn(ref this._exreasonnum, lbexinforeason.Columns.EXREASONNUM);
       }));
     }
 

@@ -74,8 +74,8 @@ namespace FenteLor
     {
       builder.SetMapAction((Action<IDataObjectMapper>) (objectMapper =>
       {
-        objectMapper.MapColumn<long>(ref this._lockboxgroupnum, lbgroupxlockbox.Columns.LOCKBOXGROUPNUM);
-        objectMapper.MapColumn<long>(ref this._lockboxnum, lbgroupxlockbox.Columns.LOCKBOXNUM);
+        objectMapper.MapColumn(ref this._lockboxgroupnum, lbgroupxlockbox.Columns.LOCKBOXGROUPNUM);
+        objectMapper.MapColumn(ref this._lockboxnum, lbgroupxlockbox.Columns.LOCKBOXNUM);
       }));
     }
 

@@ -48,7 +48,7 @@ namespace FenteLor
         /// Starts at the shared default string rather than null, so a new unsaved object already
         /// holds a value for the character column.
         /// </summary>
-        private string _docname = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+        private string _docname = Common.Default.ONBASE_DEFAULT_STRING;
         
         public long datafileversion
         { 

@@ -44,11 +44,11 @@ namespace FenteLor
         /// <summary>
         /// The character fields start at the shared default string instead of null.
         /// </summary>
-        private string _imsfieldname = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+        private string _imsfieldname = Common.Default.ONBASE_DEFAULT_STRING;
         private long _minlength;
         private long _maxlength;
-        private string _imsfieldtype = Schema.Common.Default.ONBASE_DEFAULT_STRING;
-        private string _fieldmask = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+        private string _imsfieldtype = Common.Default.ONBASE_DEFAULT_STRING;
+        private string _fieldmask = Common.Default.ONBASE_DEFAULT_STRING;
         private long _issearchkey;
         /// <summary>
         /// searchorder and resultsorder are plain integers. Nothing here ties them to issearchkey

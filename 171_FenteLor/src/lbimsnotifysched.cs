@@ -169,12 +169,12 @@ protected override void InitializeColumns(Meldanix.Data.DatabaseColumnBuilder bu
 	builder.SetMapAction((objectMapper) => {
 								// Every column in Columns needs a matching line here, or that
 								// field is never filled from a row.
-								objectMapper.MapColumn<long>(ref this._imsschednum, Columns.IMSSCHEDNUM);
-								objectMapper.MapColumn<long>(ref this._imsnotifynum, Columns.IMSNOTIFYNUM);
-								objectMapper.MapColumn<System.DateTime>(ref this._fromdate, Columns.FROMDATE);
-								objectMapper.MapColumn<System.DateTime>(ref this._todate, Columns.TODATE);
-								objectMapper.MapColumn<System.DateTime>(ref this._processingdate, Columns.PROCESSINGDATE);
-								objectMapper.MapColumn<long>(ref this._status, Columns.STATUS);
+								objectMapper.MapColumn(ref this._imsschednum, Columns.IMSSCHEDNUM);
+								objectMapper.MapColumn(ref this._imsnotifynum, Columns.IMSNOTIFYNUM);
+								objectMapper.MapColumn(ref this._fromdate, Columns.FROMDATE);
+								objectMapper.MapColumn(ref this._todate, Columns.TODATE);
+								objectMapper.MapColumn(ref this._processingdate, Columns.PROCESSINGDATE);
+								objectMapper.MapColumn(ref this._status, Columns.STATUS);
 							}
 							);
 }

@@ -328,23 +328,23 @@ protected override void InitializeColumns(Meldanix.Data.DatabaseColumnBuilder bu
 	// Each mapping writes straight into the backing field by ref, so loading a row bypasses
 	// setFieldIfDifferent.
 	builder.SetMapAction((objectMapper) => {
-								objectMapper.MapColumn<long>(ref this._pocketcutnum, Columns.POCKETCUTNUM);
-								objectMapper.MapColumn<long>(ref this._lockboxnum, Columns.LOCKBOXNUM);
-								objectMapper.MapColumn<string>(ref this._pocketcutid, Columns.POCKETCUTID);
-								objectMapper.MapColumn<long>(ref this._imsbankid, Columns.IMSBANKID);
-								objectMapper.MapColumn<long>(ref this._checkcount, Columns.CHECKCOUNT);
+								objectMapper.MapColumn(ref this._pocketcutnum, Columns.POCKETCUTNUM);
+								objectMapper.MapColumn(ref this._lockboxnum, Columns.LOCKBOXNUM);
+								objectMapper.MapColumn(ref this._pocketcutid, Columns.POCKETCUTID);
+								objectMapper.MapColumn(ref this._imsbankid, Columns.IMSBANKID);
+								objectMapper.MapColumn(ref this._checkcount, Columns.CHECKCOUNT);
 								// The decimal type here must agree with checktotal's backing field
 								// and its Currency column.
-								objectMapper.MapColumn<decimal>(ref this._checktotal, Columns.CHECKTOTAL);
-								objectMapper.MapColumn<System.DateTime>(ref this._consolidationdate, Columns.CONSOLIDATIONDATE);
-								objectMapper.MapColumn<long>(ref this._consolidationnum, Columns.CONSOLIDATIONNUM);
-								objectMapper.MapColumn<long>(ref this._consolidationid, Columns.CONSOLIDATIONID);
-								objectMapper.MapColumn<System.DateTime>(ref this._cutdate, Columns.CUTDATE);
-								objectMapper.MapColumn<System.DateTime>(ref this._depositdate, Columns.DEPOSITDATE);
-								objectMapper.MapColumn<long>(ref this._imsdepositid, Columns.IMSDEPOSITID);
-								objectMapper.MapColumn<long>(ref this._imsdepositnum, Columns.IMSDEPOSITNUM);
-								objectMapper.MapColumn<string>(ref this._p2operatorid, Columns.P2OPERATORID);
-								objectMapper.MapColumn<long>(ref this._p2stationid, Columns.P2STATIONID);
+								objectMapper.MapColumn(ref this._checktotal, Columns.CHECKTOTAL);
+								objectMapper.MapColumn(ref this._consolidationdate, Columns.CONSOLIDATIONDATE);
+								objectMapper.MapColumn(ref this._consolidationnum, Columns.CONSOLIDATIONNUM);
+								objectMapper.MapColumn(ref this._consolidationid, Columns.CONSOLIDATIONID);
+								objectMapper.MapColumn(ref this._cutdate, Columns.CUTDATE);
+								objectMapper.MapColumn(ref this._depositdate, Columns.DEPOSITDATE);
+								objectMapper.MapColumn(ref this._imsdepositid, Columns.IMSDEPOSITID);
+								objectMapper.MapColumn(ref this._imsdepositnum, Columns.IMSDEPOSITNUM);
+								objectMapper.MapColumn(ref this._p2operatorid, Columns.P2OPERATORID);
+								objectMapper.MapColumn(ref this._p2stationid, Columns.P2STATIONID);
 							}
 							);
 }

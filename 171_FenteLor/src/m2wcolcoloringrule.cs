@@ -15,13 +15,13 @@ namespace FenteLor
         /// <summary>Field definition for comparisonoperator</summary>
         private long _comparisonoperator;
         /// <summary>Field definition for comparisonvalue</summary>
-        private string _comparisonvalue = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+        private string _comparisonvalue = Common.Default.ONBASE_DEFAULT_STRING;
         /// <summary>Field definition for forecolor</summary>
-        private string _forecolor = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+        private string _forecolor = Common.Default.ONBASE_DEFAULT_STRING;
         /// <summary>Field definition for backgroundcolor</summary>
-        private string _backgroundcolor = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+        private string _backgroundcolor = Common.Default.ONBASE_DEFAULT_STRING;
         /// <summary>Field definition for alternatingcolor</summary>
-        private string _alternatingcolor = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+        private string _alternatingcolor = Common.Default.ONBASE_DEFAULT_STRING;
 
         /// <summary>Table name</summary>
         private static string _tableName;

@@ -13,13 +13,13 @@ namespace FenteLor
         /// <summary>Field definition for columntype</summary>
         private long _columntype;
         /// <summary>Field definition for querycolumnname</summary>
-        private string _querycolumnname = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+        private string _querycolumnname = Common.Default.ONBASE_DEFAULT_STRING;
         /// <summary>Field definition for mwcolumnwidth</summary>
-        private string _mwcolumnwidth = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+        private string _mwcolumnwidth = Common.Default.ONBASE_DEFAULT_STRING;
         /// <summary>Field definition for displayname</summary>
-        private string _displayname = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+        private string _displayname = Common.Default.ONBASE_DEFAULT_STRING;
         /// <summary>Field definition for tooltip</summary>
-        private string _tooltip = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+        private string _tooltip = Common.Default.ONBASE_DEFAULT_STRING;
         /// <summary>Field definition for sortdirection</summary>
         private long _sortdirection;
         /// <summary>Field definition for sortseqnum</summary>
@@ -29,7 +29,7 @@ namespace FenteLor
         /// <summary>Field definition for headeralignmentcode</summary>
         private long _headeralignmentcode;
         /// <summary>Field definition for dataformatstring</summary>
-        private string _dataformatstring = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+        private string _dataformatstring = Common.Default.ONBASE_DEFAULT_STRING;
         /// <summary>Field definition for flags</summary>
         private long _flags;
 

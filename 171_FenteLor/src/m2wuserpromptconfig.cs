@@ -314,20 +314,20 @@ namespace FenteLor
         /// The string and date fields start at the shared schema defaults rather than null, so a
         /// new record holds those defaults until it is set or loaded.
         /// </summary>
-        private string _calendardefaulttext = Schema.Common.Default.ONBASE_DEFAULT_STRING;
-        private string _errormsg = Schema.Common.Default.ONBASE_DEFAULT_STRING;
-        private string _datavalidationexp = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+        private string _calendardefaulttext = Common.Default.ONBASE_DEFAULT_STRING;
+        private string _errormsg = Common.Default.ONBASE_DEFAULT_STRING;
+        private string _datavalidationexp = Common.Default.ONBASE_DEFAULT_STRING;
         private long _minvalue;
         private long _maxvalue;
         private long _validationtypecode;
-        private string _dateinputformat = Schema.Common.Default.ONBASE_DEFAULT_STRING;
-        private System.DateTime _dateinputmaxvalue = Schema.Common.Default.ONBASE_DEFAULT_DATETIME;
-        private System.DateTime _dateinputminvalue = Schema.Common.Default.ONBASE_DEFAULT_DATETIME;
-        private string _dictionaryname = Schema.Common.Default.ONBASE_DEFAULT_STRING;
-        private string _itemseperator = Schema.Common.Default.ONBASE_DEFAULT_STRING;
-        private string _formatstring = Schema.Common.Default.ONBASE_DEFAULT_STRING;
-        private string _promptlabel = Schema.Common.Default.ONBASE_DEFAULT_STRING;
-        private string _tooltip = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+        private string _dateinputformat = Common.Default.ONBASE_DEFAULT_STRING;
+        private System.DateTime _dateinputmaxvalue = Common.Default.ONBASE_DEFAULT_DATETIME;
+        private System.DateTime _dateinputminvalue = Common.Default.ONBASE_DEFAULT_DATETIME;
+        private string _dictionaryname = Common.Default.ONBASE_DEFAULT_STRING;
+        private string _itemseperator = Common.Default.ONBASE_DEFAULT_STRING;
+        private string _formatstring = Common.Default.ONBASE_DEFAULT_STRING;
+        private string _promptlabel = Common.Default.ONBASE_DEFAULT_STRING;
+        private string _tooltip = Common.Default.ONBASE_DEFAULT_STRING;
         private long _flags;
         private long _mwdictnum;
         private long _seqnum;

@@ -38,7 +38,7 @@ namespace FenteLor
 		}
 		
 		private long _mftemplatenum;
-		private string _mffieldid = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+		private string _mffieldid = Common.Default.ONBASE_DEFAULT_STRING;
 		
 		private long _keytypenum;
 		

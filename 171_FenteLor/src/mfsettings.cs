@@ -87,7 +87,7 @@ namespace FenteLor
 		/// Starts at the shared default string rather than null, as mfmapping._mffieldid does. A
 		/// new record therefore writes that default unless the value is set.
 		/// </summary>
-		private string _commonfilespath = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+		private string _commonfilespath = Common.Default.ONBASE_DEFAULT_STRING;
 		
 		private long _wflcnum;
 		

@@ -20,9 +20,9 @@ namespace FenteLor
         public mkplinterfacenames() : base () 
         {
 
-            _mkplobjecttype = Schema.Common.Default.ONBASE_DEFAULT_STRING;
-            _mkplobjkey = Schema.Common.Default.ONBASE_DEFAULT_STRING;
-            _mkplobjval = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+            _mkplobjecttype = Common.Default.ONBASE_DEFAULT_STRING;
+            _mkplobjkey = Common.Default.ONBASE_DEFAULT_STRING;
+            _mkplobjval = Common.Default.ONBASE_DEFAULT_STRING;
         }
 
 		#region Fields

@@ -20,10 +20,10 @@ namespace FenteLor
         public mkplnotes() : base () 
         {
 
-            _mkplnotetitle = Schema.Common.Default.ONBASE_DEFAULT_STRING;
-            _createddate = Schema.Common.Default.ONBASE_DEFAULT_DATETIME;
-            _datemodified = Schema.Common.Default.ONBASE_DEFAULT_DATETIME;
-            _mkplnotetext = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+            _mkplnotetitle = Common.Default.ONBASE_DEFAULT_STRING;
+            _createddate = Common.Default.ONBASE_DEFAULT_DATETIME;
+            _datemodified = Common.Default.ONBASE_DEFAULT_DATETIME;
+            _mkplnotetext = Common.Default.ONBASE_DEFAULT_STRING;
         }
 
 		#region Fields

@@ -20,7 +20,7 @@ namespace FenteLor
         public mkplprospect() : base () 
         {
 
-            _mkplprospectname = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+            _mkplprospectname = Common.Default.ONBASE_DEFAULT_STRING;
         }
 
 		#region Fields

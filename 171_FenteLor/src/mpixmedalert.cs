@@ -183,17 +183,17 @@ namespace FenteLor
         {
             builder.SetMapAction(objectMapper =>
             {
-                objectMapper.MapColumn<long>(ref this._mpinum, Columns.MPINUM);
-                objectMapper.MapColumn<long>(ref this._medalertnum, Columns.MEDALERTNUM);
-                objectMapper.MapColumn<long>(ref this._observationid, Columns.OBSERVATIONID);
-                objectMapper.MapColumn<long>(ref this._abnormalflag, Columns.ABNORMALFLAG);
-                objectMapper.MapColumn<System.DateTime>(ref this._daterecognized, Columns.DATERECOGNIZED);
-                objectMapper.MapColumn<string>(ref this._responsibleobserver, Columns.RESPONSIBLEOBSERVER);
-                objectMapper.MapColumn<System.DateTime>(ref this._startdate, Columns.STARTDATE);
-                objectMapper.MapColumn<System.DateTime>(ref this._enddate, Columns.ENDDATE);
-                objectMapper.MapColumn<string>(ref this._remarks, Columns.REMARKS);
-                objectMapper.MapColumn<string>(ref this._updatereason, Columns.UPDATEREASON);
-                objectMapper.MapColumn<long>(ref this._flags, Columns.FLAGS);
+                objectMapper.MapColumn(ref this._mpinum, Columns.MPINUM);
+                objectMapper.MapColumn(ref this._medalertnum, Columns.MEDALERTNUM);
+                objectMapper.MapColumn(ref this._observationid, Columns.OBSERVATIONID);
+                objectMapper.MapColumn(ref this._abnormalflag, Columns.ABNORMALFLAG);
+                objectMapper.MapColumn(ref this._daterecognized, Columns.DATERECOGNIZED);
+                objectMapper.MapColumn(ref this._responsibleobserver, Columns.RESPONSIBLEOBSERVER);
+                objectMapper.MapColumn(ref this._startdate, Columns.STARTDATE);
+                objectMapper.MapColumn(ref this._enddate, Columns.ENDDATE);
+                objectMapper.MapColumn(ref this._remarks, Columns.REMARKS);
+                objectMapper.MapColumn(ref this._updatereason, Columns.UPDATEREASON);
+                objectMapper.MapColumn(ref this._flags, Columns.FLAGS);
             });
         }
 

@@ -80,9 +80,9 @@ namespace FenteLor
         {
             builder.SetMapAction(objectMapper =>
             {
-                objectMapper.MapColumn<long>(ref this._mpinum, Columns.MPINUM);
-                objectMapper.MapColumn<long>(ref this._noticenum, Columns.NOTICENUM);
-                objectMapper.MapColumn<long>(ref this._facilitynum, Columns.FACILITYNUM);
+                objectMapper.MapColumn(ref this._mpinum, Columns.MPINUM);
+                objectMapper.MapColumn(ref this._noticenum, Columns.NOTICENUM);
+                objectMapper.MapColumn(ref this._facilitynum, Columns.FACILITYNUM);
             });
         }
 

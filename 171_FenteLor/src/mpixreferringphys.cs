@@ -86,10 +86,10 @@ namespace FenteLor
             // Binding by ref means loaded rows bypass the setters.
             builder.SetMapAction(objectMapper =>
             {
-                objectMapper.MapColumn<long>(ref this._mpinum, Columns.MPINUM);
-                objectMapper.MapColumn<long>(ref this._referringphysnum, Columns.REFERRINGPHYSNUM);
-                objectMapper.MapColumn<System.DateTime>(ref this._referdatetime, Columns.REFERDATETIME);
-                objectMapper.MapColumn<long>(ref this._flags, Columns.FLAGS);
+                objectMapper.MapColumn(ref this._mpinum, Columns.MPINUM);
+                objectMapper.MapColumn(ref this._referringphysnum, Columns.REFERRINGPHYSNUM);
+                objectMapper.MapColumn(ref this._referdatetime, Columns.REFERDATETIME);
+                objectMapper.MapColumn(ref this._flags, Columns.FLAGS);
             });
         }
 

@@ -72,9 +72,9 @@ namespace FenteLor
         {
             builder.SetMapAction(objectMapper =>
             {
-                objectMapper.MapColumn<long>(ref this._keytypenum, Columns.KEYTYPENUM);
-                objectMapper.MapColumn<long>(ref this._seqnum, Columns.SEQNUM);
-                objectMapper.MapColumn<long>(ref this._flags, Columns.FLAGS);
+                objectMapper.MapColumn(ref this._keytypenum, Columns.KEYTYPENUM);
+                objectMapper.MapColumn(ref this._seqnum, Columns.SEQNUM);
+                objectMapper.MapColumn(ref this._flags, Columns.FLAGS);
             });
         }
 

@@ -75,9 +75,9 @@ namespace FenteLor
         {
             builder.SetMapAction(objectMapper =>
             {
-                objectMapper.MapColumn<long>(ref this._mpnoticenum, Columns.MPNOTICENUM);
-                objectMapper.MapColumn<string>(ref this._mpnoticename, Columns.MPNOTICENAME);
-                objectMapper.MapColumn<string>(ref this._noticedesc, Columns.NOTICEDESC);
+                objectMapper.MapColumn(ref this._mpnoticenum, Columns.MPNOTICENUM);
+                objectMapper.MapColumn(ref this._mpnoticename, Columns.MPNOTICENAME);
+                objectMapper.MapColumn(ref this._noticedesc, Columns.NOTICEDESC);
             });
         }
 

@@ -105,13 +105,13 @@ namespace FenteLor
         /// Date fields start at the shared default date rather than DateTime.MinValue, so unset
         /// dates hold the same value the other schema objects use.
         /// </summary>
-        private DateTime _starttime = Schema.Common.Default.ONBASE_DEFAULT_DATETIME;
-        private DateTime _endtime = Schema.Common.Default.ONBASE_DEFAULT_DATETIME;
+        private DateTime _starttime = Common.Default.ONBASE_DEFAULT_DATETIME;
+        private DateTime _endtime = Common.Default.ONBASE_DEFAULT_DATETIME;
         private long _elapsedtime;
         private long _flags;
-        private DateTime _forcedate = Schema.Common.Default.ONBASE_DEFAULT_DATETIME;
-        private DateTime _todate = Schema.Common.Default.ONBASE_DEFAULT_DATETIME;
-        private DateTime _fromdate = Schema.Common.Default.ONBASE_DEFAULT_DATETIME;
+        private DateTime _forcedate = Common.Default.ONBASE_DEFAULT_DATETIME;
+        private DateTime _todate = Common.Default.ONBASE_DEFAULT_DATETIME;
+        private DateTime _fromdate = Common.Default.ONBASE_DEFAULT_DATETIME;
         
         public long mrdocattachjobnum
         {
@@ -238,7 +238,7 @@ namespace FenteLor
             {
                 // The key comes from the legacy key generator for this table's counter. That
                 // counter is the one that MaxNumKey = 1294 on the primary column also refers to.
-                long mrattachId = Meldanix.Data.KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MedicalRecordsDocumentAttachJob);
+                long mrattachId = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.MedicalRecordsDocumentAttachJob);
                 mrdocattachjobnum = mrattachId;
             }
         }

@@ -120,19 +120,19 @@ public sealed partial class mstrptindex : DataObject {
     /// String fields start at the shared default string rather than null, so an unset field maps to
     /// the common default.
     /// </summary>
-    private string _mpinumber = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+    private string _mpinumber = Common.Default.ONBASE_DEFAULT_STRING;
 
-    private string _ptfirstname = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+    private string _ptfirstname = Common.Default.ONBASE_DEFAULT_STRING;
 
-    private string _ptlastname = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+    private string _ptlastname = Common.Default.ONBASE_DEFAULT_STRING;
 
     /// <summary>
     /// Dates start at the shared default date; a record with no birth or death date keeps that
     /// value.
     /// </summary>
-    private DateTime _ptdob = Schema.Common.Default.ONBASE_DEFAULT_DATETIME;
+    private DateTime _ptdob = Common.Default.ONBASE_DEFAULT_DATETIME;
 
-    private string _ptssn = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+    private string _ptssn = Common.Default.ONBASE_DEFAULT_STRING;
 
     /// <summary>
     /// Numeric fields default to 0, which for mpinum also means no key has been assigned yet.
@@ -141,15 +141,15 @@ public sealed partial class mstrptindex : DataObject {
 
     private long _primecarephysnum;
 
-    private string _ptmiddlename = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+    private string _ptmiddlename = Common.Default.ONBASE_DEFAULT_STRING;
 
-    private string _ptspecialinst = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+    private string _ptspecialinst = Common.Default.ONBASE_DEFAULT_STRING;
 
-    private DateTime _ptdeceaseddate = Schema.Common.Default.ONBASE_DEFAULT_DATETIME;
+    private DateTime _ptdeceaseddate = Common.Default.ONBASE_DEFAULT_DATETIME;
 
     private long _ptracenum;
 
-    private string _hl7root = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+    private string _hl7root = Common.Default.ONBASE_DEFAULT_STRING;
 
     /// <summary>
     /// System generated key.

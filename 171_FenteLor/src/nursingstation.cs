@@ -64,9 +64,9 @@ public sealed partial class nursingstation : DataObject {
     /// <summary>
     /// Both text fields start at the shared default string rather than null.
     /// </summary>
-    private string _nursestationname = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+    private string _nursestationname = Common.Default.ONBASE_DEFAULT_STRING;
 
-    private string _nursestationhl7 = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+    private string _nursestationhl7 = Common.Default.ONBASE_DEFAULT_STRING;
 
     /// <summary>
     /// System generated key.

@@ -46,7 +46,7 @@ namespace FenteLor
 		/// The three text fields start at the shared default rather than null, and together they
 		/// make up the unique triple.
 		/// </summary>
-		private string _oraclesid= Schema.Common.Default.ONBASE_DEFAULT_STRING ;
+		private string _oraclesid= Common.Default.ONBASE_DEFAULT_STRING ;
 		
 		/// <summary>
 		/// Property for _oraclesid with change tracking
@@ -57,7 +57,7 @@ namespace FenteLor
 			set { setFieldIfDifferent(ref _oraclesid, value, "oraclesid");}
 		}
 		
-		private string _oracleform= Schema.Common.Default.ONBASE_DEFAULT_STRING ;
+		private string _oracleform= Common.Default.ONBASE_DEFAULT_STRING ;
 		
 		/// <summary>
 		/// Property for _oracleform with change tracking
@@ -68,7 +68,7 @@ namespace FenteLor
 			set { setFieldIfDifferent(ref _oracleform, value, "oracleform");}
 		}
 		
-		private string _oracleblock= Schema.Common.Default.ONBASE_DEFAULT_STRING ;
+		private string _oracleblock= Common.Default.ONBASE_DEFAULT_STRING ;
 		
 		/// <summary>
 		/// Property for _oracleblock with change tracking

@@ -319,11 +319,11 @@ namespace FenteLor
 		/// String fields start from a shared default rather than null; no setter trims them to the
 		/// CHAR lengths of 30, 60 or 255 declared above.
 		/// </summary>
-		private string _diskidalias = Schema.Common.Default.ONBASE_DEFAULT_STRING;
-		private string _diskidfilename = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+		private string _diskidalias = Common.Default.ONBASE_DEFAULT_STRING;
+		private string _diskidfilename = Common.Default.ONBASE_DEFAULT_STRING;
 		private long _diskidflag;
 		private long _diskidsize;
-		private string _lastuseddrive = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+		private string _lastuseddrive = Common.Default.ONBASE_DEFAULT_STRING;
 		private long _spacefree;
 		private long _spaceused;
 		private long _disksearchorder;
@@ -720,7 +720,7 @@ namespace FenteLor
 		/// Same 255-length CHAR column as lastuseddrive on physicalplatter, with no length check in
 		/// the setter.
 		/// </summary>
-		private string _lastuseddrive = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+		private string _lastuseddrive = Common.Default.ONBASE_DEFAULT_STRING;
 		public physicalplatterpaths()
 		{
 		}

@@ -138,16 +138,16 @@ namespace FenteLor {
     /// </summary>
     protected override void InitializeColumns(DatabaseColumnBuilder builder) {
       builder.SetMapAction(objectMapper => {
-          objectMapper.MapColumn<long>(ref this._pmlocktype, Columns.PMLOCKTYPE);
-          objectMapper.MapColumn<long>(ref this._keypart1, Columns.KEYPART1);
-          objectMapper.MapColumn<long>(ref this._keypart2, Columns.KEYPART2);
-          objectMapper.MapColumn<long>(ref this._keypart3, Columns.KEYPART3);
-          objectMapper.MapColumn<System.DateTime>(ref this._acquiretime, Columns.ACQUIRETIME);
-          objectMapper.MapColumn<System.DateTime>(ref this._lastheartbeat, Columns.LASTHEARTBEAT);
-          objectMapper.MapColumn<long>(ref this._updateseq, Columns.UPDATESEQ);
-          objectMapper.MapColumn<long>(ref this._registernum, Columns.REGISTERNUM);
-          objectMapper.MapColumn<long>(ref this._usernum, Columns.USERNUM);
-          objectMapper.MapColumn<long>(ref this._sessionid, Columns.SESSIONID);
+          objectMapper.MapColumn(ref this._pmlocktype, Columns.PMLOCKTYPE);
+          objectMapper.MapColumn(ref this._keypart1, Columns.KEYPART1);
+          objectMapper.MapColumn(ref this._keypart2, Columns.KEYPART2);
+          objectMapper.MapColumn(ref this._keypart3, Columns.KEYPART3);
+          objectMapper.MapColumn(ref this._acquiretime, Columns.ACQUIRETIME);
+          objectMapper.MapColumn(ref this._lastheartbeat, Columns.LASTHEARTBEAT);
+          objectMapper.MapColumn(ref this._updateseq, Columns.UPDATESEQ);
+          objectMapper.MapColumn(ref this._registernum, Columns.REGISTERNUM);
+          objectMapper.MapColumn(ref this._usernum, Columns.USERNUM);
+          objectMapper.MapColumn(ref this._sessionid, Columns.SESSIONID);
       });
     }
 

@@ -72,9 +72,9 @@ namespace FenteLor {
 
     protected override void InitializeColumns(DatabaseColumnBuilder builder) {
       builder.SetMapAction(objectMapper => {
-          objectMapper.MapColumn<long>(ref this._pmlocationnum, Columns.PMLOCATIONNUM);
-          objectMapper.MapColumn<string>(ref this._pmlocationname, Columns.PMLOCATIONNAME);
-          objectMapper.MapColumn<long>(ref this._flags, Columns.FLAGS);
+          objectMapper.MapColumn(ref this._pmlocationnum, Columns.PMLOCATIONNUM);
+          objectMapper.MapColumn(ref this._pmlocationname, Columns.PMLOCATIONNAME);
+          objectMapper.MapColumn(ref this._flags, Columns.FLAGS);
       });
     }
 

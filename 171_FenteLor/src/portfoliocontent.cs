@@ -103,12 +103,12 @@ namespace FenteLor {
     /// </summary>
     protected override void InitializeColumns(DatabaseColumnBuilder builder) {
       builder.SetMapAction(objectMapper => {
-          objectMapper.MapColumn<long>(ref this._sourcecontenttype, Columns.SOURCECONTENTTYPE);
-          objectMapper.MapColumn<long>(ref this._sourcecontentid, Columns.SOURCECONTENTID);
-          objectMapper.MapColumn<long>(ref this._wfcontenttype, Columns.WFCONTENTTYPE);
-          objectMapper.MapColumn<long>(ref this._contentnum, Columns.CONTENTNUM);
-          objectMapper.MapColumn<long>(ref this._flags, Columns.FLAGS);
-          objectMapper.MapColumn<long>(ref this._srccontclassnum, Columns.SRCCONTCLASSNUM);
+          objectMapper.MapColumn(ref this._sourcecontenttype, Columns.SOURCECONTENTTYPE);
+          objectMapper.MapColumn(ref this._sourcecontentid, Columns.SOURCECONTENTID);
+          objectMapper.MapColumn(ref this._wfcontenttype, Columns.WFCONTENTTYPE);
+          objectMapper.MapColumn(ref this._contentnum, Columns.CONTENTNUM);
+          objectMapper.MapColumn(ref this._flags, Columns.FLAGS);
+          objectMapper.MapColumn(ref this._srccontclassnum, Columns.SRCCONTCLASSNUM);
       });
     }
 

@@ -270,17 +270,17 @@ namespace FenteLor
             // fields directly and skips setFieldIfDifferent's change tracking.
             builder.SetMapAction((objectMapper) =>
             {
-                objectMapper.MapColumn<long>(ref _printsetnum, printsetconfig.Columns.PRINTSETNUM);
-                objectMapper.MapColumn<String>(ref _printsetname, printsetconfig.Columns.PRINTSETNAME);
-                objectMapper.MapColumn<long>(ref _itemtypenum, printsetconfig.Columns.ITEMTYPENUM);
-                objectMapper.MapColumn<long>(ref _customerkey, printsetconfig.Columns.CUSTOMERKEY);
-                objectMapper.MapColumn<long>(ref _accountnumkey, printsetconfig.Columns.ACCOUNTNUMKEY);
-                objectMapper.MapColumn<long>(ref _namekey, printsetconfig.Columns.NAMEKEY);
-                objectMapper.MapColumn<long>(ref _fromdatekey, printsetconfig.Columns.FROMDATEKEY);
-                objectMapper.MapColumn<long>(ref _todatekey, printsetconfig.Columns.TODATEKEY);
-                objectMapper.MapColumn<long>(ref _omrmarkerkey, printsetconfig.Columns.OMRMARKERKEY);
-                objectMapper.MapColumn<long>(ref _postnetkey, printsetconfig.Columns.POSTNETKEY);
-                objectMapper.MapColumn<long>(ref _institutionkey, printsetconfig.Columns.INSTITUTIONKEY);
+                objectMapper.MapColumn(ref _printsetnum, printsetconfig.Columns.PRINTSETNUM);
+                objectMapper.MapColumn(ref _printsetname, printsetconfig.Columns.PRINTSETNAME);
+                objectMapper.MapColumn(ref _itemtypenum, printsetconfig.Columns.ITEMTYPENUM);
+                objectMapper.MapColumn(ref _customerkey, printsetconfig.Columns.CUSTOMERKEY);
+                objectMapper.MapColumn(ref _accountnumkey, printsetconfig.Columns.ACCOUNTNUMKEY);
+                objectMapper.MapColumn(ref _namekey, printsetconfig.Columns.NAMEKEY);
+                objectMapper.MapColumn(ref _fromdatekey, printsetconfig.Columns.FROMDATEKEY);
+                objectMapper.MapColumn(ref _todatekey, printsetconfig.Columns.TODATEKEY);
+                objectMapper.MapColumn(ref _omrmarkerkey, printsetconfig.Columns.OMRMARKERKEY);
+                objectMapper.MapColumn(ref _postnetkey, printsetconfig.Columns.POSTNETKEY);
+                objectMapper.MapColumn(ref _institutionkey, printsetconfig.Columns.INSTITUTIONKEY);
             });
         }
         /// <summary>

@@ -256,16 +256,16 @@ namespace FenteLor
             // change tracking.
             builder.SetMapAction((objectMapper) =>
             {
-                objectMapper.MapColumn<long>(ref _processclassnum, processclass.Columns.PROCESSCLASSNUM);
-                objectMapper.MapColumn<String>(ref _processclassname, processclass.Columns.PROCESSCLASSNAME);
-                objectMapper.MapColumn<long>(ref _institution, processclass.Columns.INSTITUTION);
-                objectMapper.MapColumn<long>(ref _distprocessnum, processclass.Columns.DISTPROCESSNUM);
-                objectMapper.MapColumn<long>(ref _distributionflags, processclass.Columns.DISTRIBUTIONFLAGS);
-                objectMapper.MapColumn<long>(ref _stmtdelivinfonum, processclass.Columns.STMTDELIVINFONUM);
-                objectMapper.MapColumn<long>(ref _statementnum, processclass.Columns.STATEMENTNUM);
-                objectMapper.MapColumn<long>(ref _stmtformatnum, processclass.Columns.STMTFORMATNUM);
-                objectMapper.MapColumn<String>(ref _externalclassname, processclass.Columns.EXTERNALCLASSNAME);
-                objectMapper.MapColumn<String>(ref _sitecode, processclass.Columns.SITECODE);
+                objectMapper.MapColumn(ref _processclassnum, processclass.Columns.PROCESSCLASSNUM);
+                objectMapper.MapColumn(ref _processclassname, processclass.Columns.PROCESSCLASSNAME);
+                objectMapper.MapColumn(ref _institution, processclass.Columns.INSTITUTION);
+                objectMapper.MapColumn(ref _distprocessnum, processclass.Columns.DISTPROCESSNUM);
+                objectMapper.MapColumn(ref _distributionflags, processclass.Columns.DISTRIBUTIONFLAGS);
+                objectMapper.MapColumn(ref _stmtdelivinfonum, processclass.Columns.STMTDELIVINFONUM);
+                objectMapper.MapColumn(ref _statementnum, processclass.Columns.STATEMENTNUM);
+                objectMapper.MapColumn(ref _stmtformatnum, processclass.Columns.STMTFORMATNUM);
+                objectMapper.MapColumn(ref _externalclassname, processclass.Columns.EXTERNALCLASSNAME);
+                objectMapper.MapColumn(ref _sitecode, processclass.Columns.SITECODE);
             });
         }
         /// <summary>

@@ -174,12 +174,12 @@ namespace FenteLor
             // Maps by ref into the private fields, bypassing change tracking on load.
             builder.SetMapAction((objectMapper) =>
             {
-                objectMapper.MapColumn<long>(ref _processclassnum, processclassxit.Columns.PROCESSCLASSNUM);
-                objectMapper.MapColumn<long>(ref _itemtypenum, processclassxit.Columns.ITEMTYPENUM);
-                objectMapper.MapColumn<long>(ref _distributionflags, processclassxit.Columns.DISTRIBUTIONFLAGS);
-                objectMapper.MapColumn<long>(ref _stmtdelivinfonum, processclassxit.Columns.STMTDELIVINFONUM);
-                objectMapper.MapColumn<long>(ref _statementnum, processclassxit.Columns.STATEMENTNUM);
-                objectMapper.MapColumn<long>(ref _stmtformatnum, processclassxit.Columns.STMTFORMATNUM);
+                objectMapper.MapColumn(ref _processclassnum, processclassxit.Columns.PROCESSCLASSNUM);
+                objectMapper.MapColumn(ref _itemtypenum, processclassxit.Columns.ITEMTYPENUM);
+                objectMapper.MapColumn(ref _distributionflags, processclassxit.Columns.DISTRIBUTIONFLAGS);
+                objectMapper.MapColumn(ref _stmtdelivinfonum, processclassxit.Columns.STMTDELIVINFONUM);
+                objectMapper.MapColumn(ref _statementnum, processclassxit.Columns.STATEMENTNUM);
+                objectMapper.MapColumn(ref _stmtformatnum, processclassxit.Columns.STMTFORMATNUM);
             });
         }
         /// <summary>

@@ -167,10 +167,10 @@ public sealed class raraw837linedata : DataObject
     /// Non-numeric fields start from the shared defaults rather than null, so a new row carries
     /// those defaults for any field left unset. Numeric fields start at 0.
     /// </summary>
-    private System.DateTime _datebilled = Schema.Common.Default.ONBASE_DEFAULT_DATETIME;
+    private System.DateTime _datebilled = Common.Default.ONBASE_DEFAULT_DATETIME;
     private System.Decimal _totalcharges;
-    private string _revenuecode = Schema.Common.Default.ONBASE_DEFAULT_STRING;
-    private string _diagnosiscode = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+    private string _revenuecode = Common.Default.ONBASE_DEFAULT_STRING;
+    private string _diagnosiscode = Common.Default.ONBASE_DEFAULT_STRING;
     private long _diagnosiscodeid;
     private static string _tableName;
 

@@ -246,14 +246,14 @@ public sealed class rarecordreqletter : DataObject
     /// A new row therefore carries those defaults for every date it does not set, for example when
     /// no date sent has been recorded. Integer fields start at 0.
     /// </summary>
-    private string _rarequestletterid = Schema.Common.Default.ONBASE_DEFAULT_STRING;
-    private System.DateTime _dateappearsonletter = Schema.Common.Default.ONBASE_DEFAULT_DATETIME;
-    private System.DateTime _datereceived = Schema.Common.Default.ONBASE_DEFAULT_DATETIME;
-    private System.DateTime _dateenteredonbase = Schema.Common.Default.ONBASE_DEFAULT_DATETIME;
+    private string _rarequestletterid = Common.Default.ONBASE_DEFAULT_STRING;
+    private System.DateTime _dateappearsonletter = Common.Default.ONBASE_DEFAULT_DATETIME;
+    private System.DateTime _datereceived = Common.Default.ONBASE_DEFAULT_DATETIME;
+    private System.DateTime _dateenteredonbase = Common.Default.ONBASE_DEFAULT_DATETIME;
     private long _letterenteredbyuser;
     private long _itemnum;
-    private string _requestcomment = Schema.Common.Default.ONBASE_DEFAULT_STRING;
-    private System.DateTime _datesent = Schema.Common.Default.ONBASE_DEFAULT_DATETIME;
+    private string _requestcomment = Common.Default.ONBASE_DEFAULT_STRING;
+    private System.DateTime _datesent = Common.Default.ONBASE_DEFAULT_DATETIME;
     private long _shippedbyuserid;
     private long _seqnum;
     private static string _tableName;

@@ -276,21 +276,21 @@ namespace FenteLor
 		{
 			builder.SetMapAction(delegate(IDataObjectMapper objectMapper)
 			{
-				objectMapper.MapColumn<long>(ref this._rcmbai03tcdtlnum, rcmbai03tcdtl.Columns.RCMBAI03TCDTLNUM);
-				objectMapper.MapColumn<long>(ref this._rcmbai03num, rcmbai03tcdtl.Columns.RCMBAI03NUM);
-				objectMapper.MapColumn<long>(ref this._rcmbai01num, rcmbai03tcdtl.Columns.RCMBAI01NUM);
+				objectMapper.MapColumn(ref this._rcmbai03tcdtlnum, rcmbai03tcdtl.Columns.RCMBAI03TCDTLNUM);
+				objectMapper.MapColumn(ref this._rcmbai03num, rcmbai03tcdtl.Columns.RCMBAI03NUM);
+				objectMapper.MapColumn(ref this._rcmbai01num, rcmbai03tcdtl.Columns.RCMBAI01NUM);
 				// The string mappings use the non-generic overload. The other types pass their CLR
 				// type explicitly.
 				objectMapper.MapColumn(ref this._baitypecode, rcmbai03tcdtl.Columns.BAITYPECODE);
-				objectMapper.MapColumn<decimal>(ref this._baiamt, rcmbai03tcdtl.Columns.BAIAMT);
-				objectMapper.MapColumn<long>(ref this._baiitemcount, rcmbai03tcdtl.Columns.BAIITEMCOUNT);
+				objectMapper.MapColumn(ref this._baiamt, rcmbai03tcdtl.Columns.BAIAMT);
+				objectMapper.MapColumn(ref this._baiitemcount, rcmbai03tcdtl.Columns.BAIITEMCOUNT);
 				objectMapper.MapColumn(ref this._baifundstype, rcmbai03tcdtl.Columns.BAIFUNDSTYPE);
-				objectMapper.MapColumn<decimal>(ref this._baiimmedavailamt, rcmbai03tcdtl.Columns.BAIIMMEDAVAILAMT);
-				objectMapper.MapColumn<decimal>(ref this._baionedayavailamt, rcmbai03tcdtl.Columns.BAIONEDAYAVAILAMT);
-				objectMapper.MapColumn<decimal>(ref this._baigtonedayavailamt, rcmbai03tcdtl.Columns.BAIGTONEDAYAVAILAMT);
-				objectMapper.MapColumn<DateTime>(ref this._baivaluedate, rcmbai03tcdtl.Columns.BAIVALUEDATE);
-				objectMapper.MapColumn<long>(ref this._baivaluetime, rcmbai03tcdtl.Columns.BAIVALUETIME);
-				objectMapper.MapColumn<long>(ref this._bainumavaildistr, rcmbai03tcdtl.Columns.BAINUMAVAILDISTR);
+				objectMapper.MapColumn(ref this._baiimmedavailamt, rcmbai03tcdtl.Columns.BAIIMMEDAVAILAMT);
+				objectMapper.MapColumn(ref this._baionedayavailamt, rcmbai03tcdtl.Columns.BAIONEDAYAVAILAMT);
+				objectMapper.MapColumn(ref this._baigtonedayavailamt, rcmbai03tcdtl.Columns.BAIGTONEDAYAVAILAMT);
+				objectMapper.MapColumn(ref this._baivaluedate, rcmbai03tcdtl.Columns.BAIVALUEDATE);
+				objectMapper.MapColumn(ref this._baivaluetime, rcmbai03tcdtl.Columns.BAIVALUETIME);
+				objectMapper.MapColumn(ref this._bainumavaildistr, rcmbai03tcdtl.Columns.BAINUMAVAILDISTR);
 			});
 		}
 		/// <summary>

@@ -21,11 +21,11 @@ namespace FenteLor
 		/// Strings start at the shared default string rather than null, so unset values are not
 		/// written as null.
 		/// </summary>
-		private String _rcmhostcptcodexrefcode = Schema.Common.Default.ONBASE_DEFAULT_STRING;
-		private String _rcmhostsptcodexrefalt1 = Schema.Common.Default.ONBASE_DEFAULT_STRING;
-		private String _rcmhostsptcodexrefalt2 = Schema.Common.Default.ONBASE_DEFAULT_STRING;
-		private String _rcmhostcptcodedesc = Schema.Common.Default.ONBASE_DEFAULT_STRING;
-		private String _rcmhostcptcodegroup = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+		private String _rcmhostcptcodexrefcode = Common.Default.ONBASE_DEFAULT_STRING;
+		private String _rcmhostsptcodexrefalt1 = Common.Default.ONBASE_DEFAULT_STRING;
+		private String _rcmhostsptcodexrefalt2 = Common.Default.ONBASE_DEFAULT_STRING;
+		private String _rcmhostcptcodedesc = Common.Default.ONBASE_DEFAULT_STRING;
+		private String _rcmhostcptcodegroup = Common.Default.ONBASE_DEFAULT_STRING;
 		private static string _tableName = null;
 		protected internal override TableDefinition GetTableDefinition()
 		{

@@ -227,8 +227,8 @@ namespace FenteLor
 		/// The string fields start at the shared default value rather than null, so a new object
 		/// has a value in every character column before anything is assigned.
 		/// </summary>
-		private string _remarkcode = Schema.Common.Default.ONBASE_DEFAULT_STRING;
-		private string _rcmcomments = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+		private string _remarkcode = Common.Default.ONBASE_DEFAULT_STRING;
+		private string _rcmcomments = Common.Default.ONBASE_DEFAULT_STRING;
 		private long _rmkpostingpriority;
 		private long _rcmdmrmkctgmstnum;
 		private long _rcmdmrulegrpnum;

@@ -177,7 +177,7 @@ namespace FenteLor
 		/// The field starts at the shared default string, so a new object already has a value
 		/// before optvalue is set.
 		/// </summary>
-		private string _optvalue = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+		private string _optvalue = Common.Default.ONBASE_DEFAULT_STRING;
 		private long _seqnum;
 
 		public rcmruleconditionoption() {}

@@ -29,7 +29,7 @@ namespace FenteLor
     /// This field starts at the shared default string, not at null, so a new row already has a
     /// value for this column. The column is declared as Char of length 5.
     /// </summary>
-    private string _arbatchnoprefix = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+    private string _arbatchnoprefix = Common.Default.ONBASE_DEFAULT_STRING;
     public string arbatchnoprefix
     {
       get

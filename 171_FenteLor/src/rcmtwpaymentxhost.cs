@@ -187,7 +187,7 @@ namespace FenteLor
             {
                 // Each call takes a new value from the legacy counter for this table, so a key
                 // drawn for a record that is never saved is not reused.
-                long newKey = Meldanix.Data.KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementTWPaymentXHostNum);
+                long newKey = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementTWPaymentXHostNum);
                 this.rcmtwpmtxhostnum = newKey;
             }
         }

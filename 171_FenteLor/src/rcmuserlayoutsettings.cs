@@ -265,7 +265,7 @@ namespace FenteLor
             {
                 // This uses the user-layout-settings counter, not the one for payment links. Each
                 // table draws keys from its own counter.
-                long newKey = Meldanix.Data.KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementUserLayoutSettingsNum);
+                long newKey = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.RevenueCycleManagementUserLayoutSettingsNum);
                 this.rcmuserlosetnum = newKey;
             }
         }

@@ -21,7 +21,7 @@ namespace FenteLor
         /// Starting from the shared default string instead of null keeps every string column
         /// holding a value before the first load or set.
         /// </summary>
-        string _appgroupname = Schema.Common.Default.ONBASE_DEFAULT_STRING; // 51
+        string _appgroupname = Common.Default.ONBASE_DEFAULT_STRING; // 51
         Int64 _appsessionscriptid;
         /// <summary>
         /// btrackchanges and btrackmemochanges are stored as 64-bit integers, not booleans. Any
@@ -42,9 +42,9 @@ namespace FenteLor
         /// The length note here must stay equal to the Char length given for rmapplicationname in
         /// initTableDef.
         /// </summary>
-        string _rmapplicationname = Schema.Common.Default.ONBASE_DEFAULT_STRING; // 100
-        string _useridentity = Schema.Common.Default.ONBASE_DEFAULT_STRING; // 100
-        string _globalid = Schema.Common.Default.ONBASE_DEFAULT_STRING; // 40
+        string _rmapplicationname = Common.Default.ONBASE_DEFAULT_STRING; // 100
+        string _useridentity = Common.Default.ONBASE_DEFAULT_STRING; // 100
+        string _globalid = Common.Default.ONBASE_DEFAULT_STRING; // 40
         /// <summary>
         /// flags is one integer column. This class sets no bit meanings on it.
         /// </summary>
@@ -52,7 +52,7 @@ namespace FenteLor
         /// <summary>
         /// Starts at the shared default string like the other text columns.
         /// </summary>
-        string _encryptedpassword = Schema.Common.Default.ONBASE_DEFAULT_STRING; // 255
+        string _encryptedpassword = Common.Default.ONBASE_DEFAULT_STRING; // 255
         Int64 _encryptiontype;
         Int64 _obuniqueid;
         Int64 _rmdescriptionid;

@@ -19,10 +19,10 @@ namespace FenteLor
 		[NonSerialized]
 		private static TableDefinition _tableDef=initTableDef();
 		private long _classid;
-		private string _dataaddress = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+		private string _dataaddress = Common.Default.ONBASE_DEFAULT_STRING;
 		private long _rmoperator;
 		private long _sequenceid;
-		private string _tokenname = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+		private string _tokenname = Common.Default.ONBASE_DEFAULT_STRING;
 		private long _flags;
 		
 		

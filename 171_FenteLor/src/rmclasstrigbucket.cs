@@ -20,8 +20,8 @@ namespace FenteLor
 		private static TableDefinition _tableDef=initTableDef();
 		private long _clastriggerid;
 		private long _sequenceid;
-		private string _testvalue = Schema.Common.Default.ONBASE_DEFAULT_STRING;
-		private string _targetaddress = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+		private string _testvalue = Common.Default.ONBASE_DEFAULT_STRING;
+		private string _targetaddress = Common.Default.ONBASE_DEFAULT_STRING;
 		private long _testoperator;
 		private long _flags;
 		

@@ -69,12 +69,12 @@ namespace FenteLor
 		{
 			builder.SetMapAction( (Meldanix.Data.IDataObjectMapper objectMapper) =>
 			{
-				objectMapper.MapColumn<long>(ref this._useruideffilterid, rmuseruidefaultfilters.Columns.USERUIDEFFILTERID);
-				objectMapper.MapColumn<long>(ref this._applicationid, rmuseruidefaultfilters.Columns.APPLICATIONID);
-				objectMapper.MapColumn<long>(ref this._filterbarid, rmuseruidefaultfilters.Columns.FILTERBARID);
-				objectMapper.MapColumn<long>(ref this._filterid, rmuseruidefaultfilters.Columns.FILTERID);
-				objectMapper.MapColumn<long>(ref this._usernum, rmuseruidefaultfilters.Columns.USERNUM);
-				objectMapper.MapColumn<long>(ref this._flags, rmuseruidefaultfilters.Columns.FLAGS);
+				objectMapper.MapColumn(ref this._useruideffilterid, rmuseruidefaultfilters.Columns.USERUIDEFFILTERID);
+				objectMapper.MapColumn(ref this._applicationid, rmuseruidefaultfilters.Columns.APPLICATIONID);
+				objectMapper.MapColumn(ref this._filterbarid, rmuseruidefaultfilters.Columns.FILTERBARID);
+				objectMapper.MapColumn(ref this._filterid, rmuseruidefaultfilters.Columns.FILTERID);
+				objectMapper.MapColumn(ref this._usernum, rmuseruidefaultfilters.Columns.USERNUM);
+				objectMapper.MapColumn(ref this._flags, rmuseruidefaultfilters.Columns.FLAGS);
 			});
 		}
 		/// <summary>

@@ -62,11 +62,11 @@ namespace FenteLor
 			// Changing a column's type means changing it here and in initTableDef together.
 			builder.SetMapAction( (Meldanix.Data.IDataObjectMapper objectMapper) =>
 			{
-				objectMapper.MapColumn<long>(ref this._useruiid, rmuseruisettings.Columns.USERUIID);
-				objectMapper.MapColumn<long>(ref this._setting, rmuseruisettings.Columns.SETTING);
-				objectMapper.MapColumn<long>(ref this._usernum, rmuseruisettings.Columns.USERNUM);
-				objectMapper.MapColumn<string>(ref this._value, rmuseruisettings.Columns.VALUE);
-				objectMapper.MapColumn<long>(ref this._flags, rmuseruisettings.Columns.FLAGS);
+				objectMapper.MapColumn(ref this._useruiid, rmuseruisettings.Columns.USERUIID);
+				objectMapper.MapColumn(ref this._setting, rmuseruisettings.Columns.SETTING);
+				objectMapper.MapColumn(ref this._usernum, rmuseruisettings.Columns.USERNUM);
+				objectMapper.MapColumn(ref this._value, rmuseruisettings.Columns.VALUE);
+				objectMapper.MapColumn(ref this._flags, rmuseruisettings.Columns.FLAGS);
 			});
 		}
 		/// <summary>

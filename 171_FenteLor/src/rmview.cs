@@ -97,17 +97,17 @@ namespace FenteLor
 			// to DATETIME.
 			builder.SetMapAction( (Meldanix.Data.IDataObjectMapper objectMapper) =>
 			{
-				objectMapper.MapColumn<long>(ref this._viewid, rmview.Columns.VIEWID);
-				objectMapper.MapColumn<string>(ref this._rmdescription, rmview.Columns.RMDESCRIPTION);
-				objectMapper.MapColumn<long>(ref this._editorversion, rmview.Columns.EDITORVERSION);
-				objectMapper.MapColumn<long>(ref this._screenid, rmview.Columns.SCREENID);
-				objectMapper.MapColumn<long>(ref this._sequenceid, rmview.Columns.SEQUENCEID);
-				objectMapper.MapColumn<string>(ref this._stylesheetpath, rmview.Columns.STYLESHEETPATH);
-				objectMapper.MapColumn<string>(ref this._rmtitle, rmview.Columns.RMTITLE);
-				objectMapper.MapColumn<long>(ref this._parentviewid, rmview.Columns.PARENTVIEWID);
-				objectMapper.MapColumn<long>(ref this._lcid, rmview.Columns.LCID);
-				objectMapper.MapColumn<long>(ref this._stylesheetresourceid, rmview.Columns.STYLESHEETRESOURCEID);
-				objectMapper.MapColumn<System.DateTime>(ref this._lastmodified, rmview.Columns.LASTMODIFIED);
+				objectMapper.MapColumn(ref this._viewid, rmview.Columns.VIEWID);
+				objectMapper.MapColumn(ref this._rmdescription, rmview.Columns.RMDESCRIPTION);
+				objectMapper.MapColumn(ref this._editorversion, rmview.Columns.EDITORVERSION);
+				objectMapper.MapColumn(ref this._screenid, rmview.Columns.SCREENID);
+				objectMapper.MapColumn(ref this._sequenceid, rmview.Columns.SEQUENCEID);
+				objectMapper.MapColumn(ref this._stylesheetpath, rmview.Columns.STYLESHEETPATH);
+				objectMapper.MapColumn(ref this._rmtitle, rmview.Columns.RMTITLE);
+				objectMapper.MapColumn(ref this._parentviewid, rmview.Columns.PARENTVIEWID);
+				objectMapper.MapColumn(ref this._lcid, rmview.Columns.LCID);
+				objectMapper.MapColumn(ref this._stylesheetresourceid, rmview.Columns.STYLESHEETRESOURCEID);
+				objectMapper.MapColumn(ref this._lastmodified, rmview.Columns.LASTMODIFIED);
 			});
 		}
 		/// <summary>

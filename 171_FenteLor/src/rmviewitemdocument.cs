@@ -27,7 +27,7 @@ namespace FenteLor
 		/// Starts at the shared default rather than null, so a new row has a defined value here
 		/// before any property is set.
 		/// </summary>
-		private string _dataaddress = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+		private string _dataaddress = Common.Default.ONBASE_DEFAULT_STRING;
 		private long _viewitemid;
 		private long _viewtype;
 		private long _flags;

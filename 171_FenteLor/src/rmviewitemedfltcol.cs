@@ -24,7 +24,7 @@ namespace FenteLor
 		/// <summary>
 		/// Starts at the shared default rather than null.
 		/// </summary>
-		private string _dataaddress = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+		private string _dataaddress = Common.Default.ONBASE_DEFAULT_STRING;
 		private long _filterid;
 		private long _viewitemid;
 		private long _flags;

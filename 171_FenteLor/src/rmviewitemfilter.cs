@@ -27,8 +27,8 @@ namespace FenteLor
 		/// Both address fields start at the shared default rather than null, so unset values still
 		/// have a defined value.
 		/// </summary>
-		private string _linkedaddress = Schema.Common.Default.ONBASE_DEFAULT_STRING;
-		private string _sourceaddress = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+		private string _linkedaddress = Common.Default.ONBASE_DEFAULT_STRING;
+		private string _sourceaddress = Common.Default.ONBASE_DEFAULT_STRING;
 		private long _viewitemid;
 		private long _flags;
 		private long _atlviewastype;

@@ -590,15 +590,15 @@ namespace FenteLor
 		/// String fields start from the shared default instead of null, so a new object carries
 		/// that default into every text column until it is set.
 		/// </summary>
-		private string _servicelocation = Schema.Common.Default.ONBASE_DEFAULT_STRING; 
-		private string _wsdlusername = Schema.Common.Default.ONBASE_DEFAULT_STRING; 
-		private string _wsdlpassword = Schema.Common.Default.ONBASE_DEFAULT_STRING; 
-		private string _customendpoint = Schema.Common.Default.ONBASE_DEFAULT_STRING; 
-		private string _selectedcontract = Schema.Common.Default.ONBASE_DEFAULT_STRING; 
-		private string _selectedmethod = Schema.Common.Default.ONBASE_DEFAULT_STRING; 
-		private string _selectedendpoint = Schema.Common.Default.ONBASE_DEFAULT_STRING; 
-		private string _rmdescription = Schema.Common.Default.ONBASE_DEFAULT_STRING; 
-		private string _initvectordata = Schema.Common.Default.ONBASE_DEFAULT_STRING; 
+		private string _servicelocation = Common.Default.ONBASE_DEFAULT_STRING; 
+		private string _wsdlusername = Common.Default.ONBASE_DEFAULT_STRING; 
+		private string _wsdlpassword = Common.Default.ONBASE_DEFAULT_STRING; 
+		private string _customendpoint = Common.Default.ONBASE_DEFAULT_STRING; 
+		private string _selectedcontract = Common.Default.ONBASE_DEFAULT_STRING; 
+		private string _selectedmethod = Common.Default.ONBASE_DEFAULT_STRING; 
+		private string _selectedendpoint = Common.Default.ONBASE_DEFAULT_STRING; 
+		private string _rmdescription = Common.Default.ONBASE_DEFAULT_STRING; 
+		private string _initvectordata = Common.Default.ONBASE_DEFAULT_STRING; 
 		#endregion
 
 		#region static vars
@@ -808,7 +808,7 @@ private static Meldanix.Data.TableDefinition _tableDef = initTableDef();
 		/// <summary>
 		/// The chunk data starts from the same shared default as the settings strings, not null.
 		/// </summary>
-		private string _obblobdata = Schema.Common.Default.ONBASE_DEFAULT_STRING; 
+		private string _obblobdata = Common.Default.ONBASE_DEFAULT_STRING; 
 		#endregion
 
 		#region static vars

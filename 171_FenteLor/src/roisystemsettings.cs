@@ -33,11 +33,11 @@ namespace FenteLor {
 		/// String fields start from the shared default rather than null, so a freshly constructed
 		/// record already holds a defined value for each CHAR column before anything is loaded.
 		/// </summary>
-		private string					_roipatientidtitle			= Schema.Common.Default.ONBASE_DEFAULT_STRING;
+		private string					_roipatientidtitle			= Common.Default.ONBASE_DEFAULT_STRING;
 		private long					_rejectitemtypenum;
 		private long					_rejectrequestkt;
-		private string					_phonemask					= Schema.Common.Default.ONBASE_DEFAULT_STRING;
-		private string					_staticstring				= Schema.Common.Default.ONBASE_DEFAULT_STRING;
+		private string					_phonemask					= Common.Default.ONBASE_DEFAULT_STRING;
+		private string					_staticstring				= Common.Default.ONBASE_DEFAULT_STRING;
 		[NonSerialized]
 		private static TableDefinition	_tableDef					= initTableDef();
 		private static string			_tableName;

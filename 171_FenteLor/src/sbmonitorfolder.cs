@@ -137,7 +137,7 @@ namespace FenteLor {
 			    // The key comes from the legacy counter named ShareBaseMonitorNum, so it must not
 			    // be filled in some other way, or it could clash with keys the counter hands out
 			    // later.
-			    long primary = KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.Common.LegacyKeys.ShareBaseMonitorNum);
+			    long primary = KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.ShareBaseMonitorNum);
 			    this.sbmonitornum = primary;
             }
         }

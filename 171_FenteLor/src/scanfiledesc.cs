@@ -203,33 +203,33 @@ namespace FenteLor
 			// neither loaded nor saved.
 			builder.SetMapAction((IDataObjectMapper objectMapper) => 
 			{
-				objectMapper.MapColumn<long>(ref this._scanfilenum, Columns.SCANFILENUM);
-				objectMapper.MapColumn<string>(ref this._scanfilename, Columns.SCANFILENAME);
-				objectMapper.MapColumn<long>(ref this._barcodetype, Columns.BARCODETYPE);
-				objectMapper.MapColumn<long>(ref this._barsizex, Columns.BARSIZEX);
-				objectMapper.MapColumn<long>(ref this._barsizey, Columns.BARSIZEY);
-				objectMapper.MapColumn<string>(ref this._ciddatamatch, Columns.CIDDATAMATCH);
-				objectMapper.MapColumn<long>(ref this._ciddeltax, Columns.CIDDELTAX);
-				objectMapper.MapColumn<long>(ref this._ciddeltay, Columns.CIDDELTAY);
-				objectMapper.MapColumn<long>(ref this._cidtopx, Columns.CIDTOPX);
-				objectMapper.MapColumn<long>(ref this._cidtopy, Columns.CIDTOPY);
-				objectMapper.MapColumn<long>(ref this._commonidflags, Columns.COMMONIDFLAGS);
-				objectMapper.MapColumn<long>(ref this._density, Columns.DENSITY);
-				objectMapper.MapColumn<long>(ref this._diskgroupnum, Columns.DISKGROUPNUM);
-				objectMapper.MapColumn<string>(ref this._filename, Columns.FILENAME);
-				objectMapper.MapColumn<long>(ref this._interpretbarcode, Columns.INTERPRETBARCODE);
-				objectMapper.MapColumn<long>(ref this._inuse, Columns.INUSE);
-				objectMapper.MapColumn<long>(ref this._itemtypenum, Columns.ITEMTYPENUM);
-				objectMapper.MapColumn<long>(ref this._itrevnum, Columns.ITREVNUM);
-				objectMapper.MapColumn<long>(ref this._maxbarcodesline, Columns.MAXBARCODESLINE);
-				objectMapper.MapColumn<long>(ref this._maxbarcodespage, Columns.MAXBARCODESPAGE);
-				objectMapper.MapColumn<long>(ref this._mincharsincode, Columns.MINCHARSINCODE);
-				objectMapper.MapColumn<long>(ref this._processtype, Columns.PROCESSTYPE);
-				objectMapper.MapColumn<long>(ref this._quality, Columns.QUALITY);
-				objectMapper.MapColumn<long>(ref this._scanmethod, Columns.SCANMETHOD);
-				objectMapper.MapColumn<long>(ref this._searchdirection, Columns.SEARCHDIRECTION);
-				objectMapper.MapColumn<long>(ref this._skewness, Columns.SKEWNESS);
-				objectMapper.MapColumn<long>(ref this._verychecksum, Columns.VERYCHECKSUM);
+				objectMapper.MapColumn(ref this._scanfilenum, Columns.SCANFILENUM);
+				objectMapper.MapColumn(ref this._scanfilename, Columns.SCANFILENAME);
+				objectMapper.MapColumn(ref this._barcodetype, Columns.BARCODETYPE);
+				objectMapper.MapColumn(ref this._barsizex, Columns.BARSIZEX);
+				objectMapper.MapColumn(ref this._barsizey, Columns.BARSIZEY);
+				objectMapper.MapColumn(ref this._ciddatamatch, Columns.CIDDATAMATCH);
+				objectMapper.MapColumn(ref this._ciddeltax, Columns.CIDDELTAX);
+				objectMapper.MapColumn(ref this._ciddeltay, Columns.CIDDELTAY);
+				objectMapper.MapColumn(ref this._cidtopx, Columns.CIDTOPX);
+				objectMapper.MapColumn(ref this._cidtopy, Columns.CIDTOPY);
+				objectMapper.MapColumn(ref this._commonidflags, Columns.COMMONIDFLAGS);
+				objectMapper.MapColumn(ref this._density, Columns.DENSITY);
+				objectMapper.MapColumn(ref this._diskgroupnum, Columns.DISKGROUPNUM);
+				objectMapper.MapColumn(ref this._filename, Columns.FILENAME);
+				objectMapper.MapColumn(ref this._interpretbarcode, Columns.INTERPRETBARCODE);
+				objectMapper.MapColumn(ref this._inuse, Columns.INUSE);
+				objectMapper.MapColumn(ref this._itemtypenum, Columns.ITEMTYPENUM);
+				objectMapper.MapColumn(ref this._itrevnum, Columns.ITREVNUM);
+				objectMapper.MapColumn(ref this._maxbarcodesline, Columns.MAXBARCODESLINE);
+				objectMapper.MapColumn(ref this._maxbarcodespage, Columns.MAXBARCODESPAGE);
+				objectMapper.MapColumn(ref this._mincharsincode, Columns.MINCHARSINCODE);
+				objectMapper.MapColumn(ref this._processtype, Columns.PROCESSTYPE);
+				objectMapper.MapColumn(ref this._quality, Columns.QUALITY);
+				objectMapper.MapColumn(ref this._scanmethod, Columns.SCANMETHOD);
+				objectMapper.MapColumn(ref this._searchdirection, Columns.SEARCHDIRECTION);
+				objectMapper.MapColumn(ref this._skewness, Columns.SKEWNESS);
+				objectMapper.MapColumn(ref this._verychecksum, Columns.VERYCHECKSUM);
 			});
 		}
 

@@ -1,7 +1,7 @@
 using System;
 using Meldanix.Data;
 using FenteLor.Common;
-using LegacyKeys = Meldanix.Types.LegacyKeys;
+using LegacyKeys = FenteLor.LegacyKeys;
 
 namespace FenteLor
 {
@@ -426,7 +426,7 @@ namespace FenteLor
 			{
                 // The legacy counter used is ScheduleJobNum. This is separate from the
                 // schedulerschedule table, which uses ScheduleNum.
-                long generatedKey = Meldanix.Application.KeyGenerator.GenerateLegacyKey(dataSourceName, global::Meldanix.Types.LegacyKeys.ScheduleJobNum);
+                long generatedKey = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, global::FenteLor.LegacyKeys.ScheduleJobNum);
                 // The assignment goes through the property setter, so the new key is recorded as a
                 // change to the schedjobnum column.
                 this.schedjobnum = generatedKey;

@@ -1,7 +1,7 @@
 using System;
 using Meldanix.Data;
 using FenteLor.Common;
-using LegacyKeys = Meldanix.Types.LegacyKeys;
+using LegacyKeys = FenteLor.LegacyKeys;
 
 namespace FenteLor
 {
@@ -371,7 +371,7 @@ namespace FenteLor
 			{
                 // The legacy counter used is ScheduleNum, which is different from the
                 // ScheduleJobNum counter used by schedulerjob.
-                long generatedKey = Meldanix.Application.KeyGenerator.GenerateLegacyKey(dataSourceName, global::Meldanix.Types.LegacyKeys.ScheduleNum);
+                long generatedKey = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, global::FenteLor.LegacyKeys.ScheduleNum);
                 this.schedulenum = generatedKey;
 			}
 		}

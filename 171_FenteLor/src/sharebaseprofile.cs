@@ -196,7 +196,7 @@ namespace FenteLor {
             if (this.sbprofilenum == 0) { //if primary key is default value(0)
 			    // Uses the ShareBaseProfileNum legacy counter, which is separate from the counter
 			    // used for monitor numbers.
-			    long primary = KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.Common.LegacyKeys.ShareBaseProfileNum);
+			    long primary = KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.ShareBaseProfileNum);
 			    this.sbprofilenum = primary;
             }
         }

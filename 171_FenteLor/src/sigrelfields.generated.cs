@@ -39,7 +39,7 @@ namespace FenteLor
 		/// String fields start from the shared default string rather than null, so an unsaved row
 		/// maps a defined value.
 		/// </summary>
-		private string _sigfieldname = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+		private string _sigfieldname = Common.Default.ONBASE_DEFAULT_STRING;
 		private long _seqnum;
 		
 		/// <summary>

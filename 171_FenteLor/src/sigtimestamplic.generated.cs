@@ -32,12 +32,12 @@ namespace FenteLor
 		}
 	
 		private long _sigtslicensenum;
-		private string _sigtsusername = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+		private string _sigtsusername = Common.Default.ONBASE_DEFAULT_STRING;
 		/// <summary>
 		/// The password, initialization vector and crypto type are stored as plain columns; this
 		/// class does no encryption or decryption of them.
 		/// </summary>
-		private string _sigtspassword = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+		private string _sigtspassword = Common.Default.ONBASE_DEFAULT_STRING;
 		private long _expired;
 		private long _flags;
 		/// <summary>
@@ -45,7 +45,7 @@ namespace FenteLor
 		/// this class.
 		/// </summary>
 		private long _sigcount;
-		private string _initvectordata = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+		private string _initvectordata = Common.Default.ONBASE_DEFAULT_STRING;
 		private long _cryptotype;
 		
 		/// <summary>

@@ -28,8 +28,8 @@ namespace FenteLor
 		/// <summary>
 		/// Both addresses start as the shared default string, not null, until loaded or set.
 		/// </summary>
-		private string _serverurl = Schema.Common.Default.ONBASE_DEFAULT_STRING;
-		private string _testurl = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+		private string _serverurl = Common.Default.ONBASE_DEFAULT_STRING;
+		private string _testurl = Common.Default.ONBASE_DEFAULT_STRING;
 		private long _flags;
 		
 		[NonSerialized]

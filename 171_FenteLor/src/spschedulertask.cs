@@ -65,8 +65,8 @@ namespace FenteLor
         protected override void InitializeColumns(DatabaseColumnBuilder builder)
         {
             builder.SetMapAction(delegate (IDataObjectMapper objectMapper) {
-                objectMapper.MapColumn<long>(ref this._schedtasknum, Columns.SCHEDTASKNUM);
-                objectMapper.MapColumn<long>(ref this._sptimernum, Columns.SPTIMERNUM);
+                objectMapper.MapColumn(ref this._schedtasknum, Columns.SCHEDTASKNUM);
+                objectMapper.MapColumn(ref this._sptimernum, Columns.SPTIMERNUM);
             });
         }
 

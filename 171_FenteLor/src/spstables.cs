@@ -97,7 +97,7 @@ namespace FenteLor
                 // The new key is drawn from the SPSMAPPINGNUM counter of the given data source.
                 // Keys drawn from another source's counter can collide with that source's existing
                 // rows.
-                this.spsmappingnum = KeyGenerator.GenerateLegacyKey(dataSourceName, Meldanix.Types.LegacyKeys.SPSMAPPINGNUM);
+                this.spsmappingnum = KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.SPSMAPPINGNUM);
             }
         } //SetMaxnumKey
 
@@ -631,7 +631,7 @@ namespace FenteLor
                              
                 // The key comes from the SPSWebNum counter of the named data source. The unique
                 // index spsweb1 rejects a second row with the same number.
-                this.spswebnum = KeyGenerator.GenerateLegacyKey(dataSourceName, Meldanix.Types.LegacyKeys.SPSWebNum);
+                this.spswebnum = KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.SPSWebNum);
             }
         } //SetMaxnumKey
 

@@ -126,13 +126,13 @@ namespace FenteLor
             // Every persisted field must be mapped here by reference; a field left out is neither
             // loaded nor saved.
             builder.SetMapAction(delegate (IDataObjectMapper objectMapper) {
-                objectMapper.MapColumn<long>(ref this._sptimernum, Columns.SPTIMERNUM);
-                objectMapper.MapColumn<string>(ref this._sptimername, Columns.SPTIMERNAME);
-                objectMapper.MapColumn<long>(ref this._parenttype, Columns.PARENTTYPE);
-                objectMapper.MapColumn<long>(ref this._parentnum, Columns.PARENTNUM);
-                objectMapper.MapColumn<long>(ref this._displayorder, Columns.DISPLAYORDER);
-                objectMapper.MapColumn<long>(ref this._active, Columns.ACTIVE);
-                objectMapper.MapColumn<long>(ref this._obblobnum, Columns.OBBLOBNUM);
+                objectMapper.MapColumn(ref this._sptimernum, Columns.SPTIMERNUM);
+                objectMapper.MapColumn(ref this._sptimername, Columns.SPTIMERNAME);
+                objectMapper.MapColumn(ref this._parenttype, Columns.PARENTTYPE);
+                objectMapper.MapColumn(ref this._parentnum, Columns.PARENTNUM);
+                objectMapper.MapColumn(ref this._displayorder, Columns.DISPLAYORDER);
+                objectMapper.MapColumn(ref this._active, Columns.ACTIVE);
+                objectMapper.MapColumn(ref this._obblobnum, Columns.OBBLOBNUM);
             });
         }
 

@@ -141,14 +141,14 @@ namespace FenteLor
             // The map action binds fields by reference in the same order as the Columns list; add
             // new fields both here and to All.
             builder.SetMapAction(delegate (IDataObjectMapper objectMapper) {
-                objectMapper.MapColumn<long>(ref this._sptimeractionnum, Columns.SPTIMERACTIONNUM);
-                objectMapper.MapColumn<string>(ref this._sptimeractionname, Columns.SPTIMERACTIONNAME);
-                objectMapper.MapColumn<long>(ref this._parenttype, Columns.PARENTTYPE);
-                objectMapper.MapColumn<long>(ref this._parentnum, Columns.PARENTNUM);
-                objectMapper.MapColumn<long>(ref this._actiontype, Columns.ACTIONTYPE);
-                objectMapper.MapColumn<long>(ref this._displayorder, Columns.DISPLAYORDER);
-                objectMapper.MapColumn<long>(ref this._active, Columns.ACTIVE);
-                objectMapper.MapColumn<long>(ref this._obblobnum, Columns.OBBLOBNUM);
+                objectMapper.MapColumn(ref this._sptimeractionnum, Columns.SPTIMERACTIONNUM);
+                objectMapper.MapColumn(ref this._sptimeractionname, Columns.SPTIMERACTIONNAME);
+                objectMapper.MapColumn(ref this._parenttype, Columns.PARENTTYPE);
+                objectMapper.MapColumn(ref this._parentnum, Columns.PARENTNUM);
+                objectMapper.MapColumn(ref this._actiontype, Columns.ACTIONTYPE);
+                objectMapper.MapColumn(ref this._displayorder, Columns.DISPLAYORDER);
+                objectMapper.MapColumn(ref this._active, Columns.ACTIVE);
+                objectMapper.MapColumn(ref this._obblobnum, Columns.OBBLOBNUM);
             });
         }
 

@@ -76,9 +76,9 @@ namespace FenteLor
         protected override void InitializeColumns(DatabaseColumnBuilder builder)
         {
             builder.SetMapAction(delegate (IDataObjectMapper objectMapper) {
-                objectMapper.MapColumn<long>(ref this._obblobnum, Columns.OBBLOBNUM);
-                objectMapper.MapColumn<long>(ref this._seqnum, Columns.SEQNUM);
-                objectMapper.MapColumn<string>(ref this._obblobdata, Columns.OBBLOBDATA);
+                objectMapper.MapColumn(ref this._obblobnum, Columns.OBBLOBNUM);
+                objectMapper.MapColumn(ref this._seqnum, Columns.SEQNUM);
+                objectMapper.MapColumn(ref this._obblobdata, Columns.OBBLOBDATA);
             });
         }
 

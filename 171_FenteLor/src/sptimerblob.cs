@@ -75,9 +75,9 @@ namespace FenteLor
             // Field order matches the Columns list; a field missing here is not read from or
             // written to the table.
             builder.SetMapAction(delegate (IDataObjectMapper objectMapper) {
-                objectMapper.MapColumn<long>(ref this._obblobnum, Columns.OBBLOBNUM);
-                objectMapper.MapColumn<long>(ref this._seqnum, Columns.SEQNUM);
-                objectMapper.MapColumn<string>(ref this._obblobdata, Columns.OBBLOBDATA);
+                objectMapper.MapColumn(ref this._obblobnum, Columns.OBBLOBNUM);
+                objectMapper.MapColumn(ref this._seqnum, Columns.SEQNUM);
+                objectMapper.MapColumn(ref this._obblobdata, Columns.OBBLOBDATA);
             });
         }
 

@@ -82,13 +82,13 @@ namespace FenteLor
 		/// String fields start at the shared schema default rather than null, so an unloaded row
 		/// has a defined value.
 		/// </summary>
-		private string _sqprocessname = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+		private string _sqprocessname = Common.Default.ONBASE_DEFAULT_STRING;
 		private long _processtype;
 		private long _seqnum;
 		private long _vbscriptnum;
-		private string _processconfig = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+		private string _processconfig = Common.Default.ONBASE_DEFAULT_STRING;
 		private long _flags;
-		private string _processconfig2 = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+		private string _processconfig2 = Common.Default.ONBASE_DEFAULT_STRING;
 		private long _statusstepnum;
 		private long _unityscriptnum;
 

@@ -102,7 +102,7 @@ namespace FenteLor
         /// Text fields start at the shared schema default rather than null, so a new row always has
         /// a value for the 75-character column.
         /// </summary>
-        private string _sqprocessname = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+        private string _sqprocessname = Common.Default.ONBASE_DEFAULT_STRING;
         public string sqprocessname
         {
             get

@@ -70,7 +70,7 @@ namespace FenteLor
         /// <summary>
         /// Starts at the shared default string; the column holds up to 250 characters.
         /// </summary>
-        private string _keyvaluechar = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+        private string _keyvaluechar = Common.Default.ONBASE_DEFAULT_STRING;
         public string keyvaluechar
         {
             get

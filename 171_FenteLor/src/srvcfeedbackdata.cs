@@ -22,7 +22,7 @@ namespace FenteLor
         /// Starts at the shared default string; the column is VARCHAR of up to 64000 characters,
         /// too long to index, so rows are found through srvcrequesthash instead.
         /// </summary>
-        private string _srvcrequest = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+        private string _srvcrequest = Common.Default.ONBASE_DEFAULT_STRING;
         public string srvcrequest
         {
             get
@@ -54,7 +54,7 @@ namespace FenteLor
         /// Starts at the shared default date rather than DateTime.MinValue, so an unsaved row has a
         /// value the database column can take.
         /// </summary>
-        private System.DateTime _lastcalled = Schema.Common.Default.ONBASE_DEFAULT_DATETIME;
+        private System.DateTime _lastcalled = Common.Default.ONBASE_DEFAULT_DATETIME;
         public System.DateTime lastcalled
         {
             get
@@ -68,7 +68,7 @@ namespace FenteLor
             }
         }
 
-        private string _srvcrequesthash = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+        private string _srvcrequesthash = Common.Default.ONBASE_DEFAULT_STRING;
         public string srvcrequesthash
         {
             get

@@ -53,7 +53,7 @@ namespace FenteLor
 		/// Unlike the numeric fields, the string and date fields start from the shared defaults
 		/// rather than null or DateTime.MinValue.
 		/// </summary>
-		private string _schedname = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+		private string _schedname = Common.Default.ONBASE_DEFAULT_STRING;
 
 		public string schedname
 		{
@@ -67,7 +67,7 @@ namespace FenteLor
 			set{ setFieldIfDifferent( ref _schedtype, value, "schedtype" ); }
 		}
 
-		private DateTime _dtlastprocdate = Schema.Common.Default.ONBASE_DEFAULT_DATETIME;
+		private DateTime _dtlastprocdate = Common.Default.ONBASE_DEFAULT_DATETIME;
 
 		public DateTime dtlastprocdate
 		{

@@ -179,11 +179,11 @@ namespace FenteLor
       // database fills these fields directly, bypassing the change tracking in the setters.
       builder.SetMapAction((objectMapper) =>
       {
-        objectMapper.MapColumn<long>(ref this._ufuseractionnum, ufuseraction.Columns.UFUSERACTIONNUM);
-        objectMapper.MapColumn<long>(ref this._ufcustomactionnum, ufuseraction.Columns.UFCUSTOMACTIONNUM);
-        objectMapper.MapColumn<long>(ref this._ufactiontype, ufuseraction.Columns.UFACTIONTYPE);
-        objectMapper.MapColumn<long>(ref this._seqnum, ufuseraction.Columns.SEQNUM);
-        objectMapper.MapColumn<long>(ref this._flags, ufuseraction.Columns.FLAGS);
+        objectMapper.MapColumn(ref this._ufuseractionnum, ufuseraction.Columns.UFUSERACTIONNUM);
+        objectMapper.MapColumn(ref this._ufcustomactionnum, ufuseraction.Columns.UFCUSTOMACTIONNUM);
+        objectMapper.MapColumn(ref this._ufactiontype, ufuseraction.Columns.UFACTIONTYPE);
+        objectMapper.MapColumn(ref this._seqnum, ufuseraction.Columns.SEQNUM);
+        objectMapper.MapColumn(ref this._flags, ufuseraction.Columns.FLAGS);
       });
     }
 

@@ -181,11 +181,11 @@ namespace FenteLor
       // tracked setters.
       builder.SetMapAction((objectMapper) =>
       {
-        objectMapper.MapColumn<long>(ref this._ufuseractoptnum, ufuseractionoption.Columns.UFUSERACTOPTNUM);
-        objectMapper.MapColumn<long>(ref this._ufuseractionnum, ufuseractionoption.Columns.UFUSERACTIONNUM);
-        objectMapper.MapColumn<string>(ref this._ufoptionname, ufuseractionoption.Columns.UFOPTIONNAME);
-        objectMapper.MapColumn<string>(ref this._ufoptionvalue, ufuseractionoption.Columns.UFOPTIONVALUE);
-        objectMapper.MapColumn<string>(ref this._optionvalue, ufuseractionoption.Columns.OPTIONVALUE);
+        objectMapper.MapColumn(ref this._ufuseractoptnum, ufuseractionoption.Columns.UFUSERACTOPTNUM);
+        objectMapper.MapColumn(ref this._ufuseractionnum, ufuseractionoption.Columns.UFUSERACTIONNUM);
+        objectMapper.MapColumn(ref this._ufoptionname, ufuseractionoption.Columns.UFOPTIONNAME);
+        objectMapper.MapColumn(ref this._ufoptionvalue, ufuseractionoption.Columns.UFOPTIONVALUE);
+        objectMapper.MapColumn(ref this._optionvalue, ufuseractionoption.Columns.OPTIONVALUE);
       });
     }
 

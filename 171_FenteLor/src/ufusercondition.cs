@@ -221,13 +221,13 @@ namespace FenteLor
       // through the setters' change tracking; the order matches the Columns list.
       builder.SetMapAction((objectMapper) =>
       {
-        objectMapper.MapColumn<long>(ref this._ufusercondnum, ufusercondition.Columns.UFUSERCONDNUM);
-        objectMapper.MapColumn<long>(ref this._ufcustomactionnum, ufusercondition.Columns.UFCUSTOMACTIONNUM);
-        objectMapper.MapColumn<long>(ref this._ufuserconditiontype, ufusercondition.Columns.UFUSERCONDITIONTYPE);
-        objectMapper.MapColumn<long>(ref this._connector, ufusercondition.Columns.CONNECTOR);
-        objectMapper.MapColumn<long>(ref this._ufparentnum, ufusercondition.Columns.UFPARENTNUM);
-        objectMapper.MapColumn<long>(ref this._seqnum, ufusercondition.Columns.SEQNUM);
-        objectMapper.MapColumn<long>(ref this._flags, ufusercondition.Columns.FLAGS);
+        objectMapper.MapColumn(ref this._ufusercondnum, ufusercondition.Columns.UFUSERCONDNUM);
+        objectMapper.MapColumn(ref this._ufcustomactionnum, ufusercondition.Columns.UFCUSTOMACTIONNUM);
+        objectMapper.MapColumn(ref this._ufuserconditiontype, ufusercondition.Columns.UFUSERCONDITIONTYPE);
+        objectMapper.MapColumn(ref this._connector, ufusercondition.Columns.CONNECTOR);
+        objectMapper.MapColumn(ref this._ufparentnum, ufusercondition.Columns.UFPARENTNUM);
+        objectMapper.MapColumn(ref this._seqnum, ufusercondition.Columns.SEQNUM);
+        objectMapper.MapColumn(ref this._flags, ufusercondition.Columns.FLAGS);
       });
     }
 

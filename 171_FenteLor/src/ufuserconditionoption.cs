@@ -178,11 +178,11 @@ namespace FenteLor
       // setters.
       builder.SetMapAction((objectMapper) =>
       {
-        objectMapper.MapColumn<long>(ref this._ufusercondoptnum, ufuserconditionoption.Columns.UFUSERCONDOPTNUM);
-        objectMapper.MapColumn<long>(ref this._ufusercondnum, ufuserconditionoption.Columns.UFUSERCONDNUM);
-        objectMapper.MapColumn<string>(ref this._ufoptionname, ufuserconditionoption.Columns.UFOPTIONNAME);
-        objectMapper.MapColumn<string>(ref this._ufoptionvalue, ufuserconditionoption.Columns.UFOPTIONVALUE);
-        objectMapper.MapColumn<string>(ref this._optionvalue, ufuserconditionoption.Columns.OPTIONVALUE);
+        objectMapper.MapColumn(ref this._ufusercondoptnum, ufuserconditionoption.Columns.UFUSERCONDOPTNUM);
+        objectMapper.MapColumn(ref this._ufusercondnum, ufuserconditionoption.Columns.UFUSERCONDNUM);
+        objectMapper.MapColumn(ref this._ufoptionname, ufuserconditionoption.Columns.UFOPTIONNAME);
+        objectMapper.MapColumn(ref this._ufoptionvalue, ufuserconditionoption.Columns.UFOPTIONVALUE);
+        objectMapper.MapColumn(ref this._optionvalue, ufuserconditionoption.Columns.OPTIONVALUE);
       });
     }
 

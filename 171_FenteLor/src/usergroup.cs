@@ -26,7 +26,7 @@ public  sealed  class usergroup: DataObject
     /// Text fields start from the shared default string rather than null, so a new record already
     /// has a value to store for these columns.
     /// </summary>
-    private string _usergroupname = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+    private string _usergroupname = Common.Default.ONBASE_DEFAULT_STRING;
 
     public string usergroupname
     {
@@ -114,7 +114,7 @@ public  sealed  class usergroup: DataObject
         set { this.setFieldIfDifferent<long>(ref this._passwordexpires, value, "passwordexpires"); }
     }
 
-    private string _passworddllpath = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+    private string _passworddllpath = Common.Default.ONBASE_DEFAULT_STRING;
 
     public string passworddllpath
     {

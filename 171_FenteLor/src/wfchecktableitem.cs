@@ -457,17 +457,17 @@ namespace FenteLor
         /// Part of the primary key; the non-null default means an unset name still maps to a value,
         /// and two rows left unset under the same generator number share a key.
         /// </summary>
-        private string _wffieldname = Schema.Common.Default.ONBASE_DEFAULT_STRING; 
-        private string _genkeyconstant = Schema.Common.Default.ONBASE_DEFAULT_STRING; 
+        private string _wffieldname = Common.Default.ONBASE_DEFAULT_STRING; 
+        private string _genkeyconstant = Common.Default.ONBASE_DEFAULT_STRING; 
         private long _genkeystartrange; 
         private long _genkeyendrange; 
-        private string _genkeyprefix = Schema.Common.Default.ONBASE_DEFAULT_STRING; 
+        private string _genkeyprefix = Common.Default.ONBASE_DEFAULT_STRING; 
         private long _flags; 
         /// <summary>
         /// Date fields start at the shared default date-time so unset values map consistently.
         /// </summary>
-        private DateTime _genkeystartdaterange = Schema.Common.Default.ONBASE_DEFAULT_DATETIME; 
-        private DateTime _genkeyenddaterange = Schema.Common.Default.ONBASE_DEFAULT_DATETIME; 
+        private DateTime _genkeystartdaterange = Common.Default.ONBASE_DEFAULT_DATETIME; 
+        private DateTime _genkeyenddaterange = Common.Default.ONBASE_DEFAULT_DATETIME; 
         private long _currencyformatnum; 
         private long _genkeyprefixlen; 
 

@@ -344,9 +344,9 @@ namespace FenteLor
         /// String columns start at the shared default string rather than null, so an unset field
         /// still maps to a value.
         /// </summary>
-        private string _formname = Schema.Common.Default.ONBASE_DEFAULT_STRING; 
+        private string _formname = Common.Default.ONBASE_DEFAULT_STRING; 
         private long _itemnum; 
-        private string _pathtofile = Schema.Common.Default.ONBASE_DEFAULT_STRING; 
+        private string _pathtofile = Common.Default.ONBASE_DEFAULT_STRING; 
         private long _flags; 
         private long _scope; 
         private long _configversion; 

@@ -400,7 +400,7 @@ namespace FenteLor
 		public override void SetMaxnumKey(string dataSourceName)
 		{
 			if(this.stylenum == 0)
-				this.stylenum = Meldanix.Data.KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.StyleNum);
+				this.stylenum = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.StyleNum);
 		}
 
 		public static class Columns

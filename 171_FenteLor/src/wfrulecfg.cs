@@ -82,7 +82,7 @@ namespace FenteLor {
 		/// Starts at the shared default string rather than null, like every string field in these
 		/// records.
 		/// </summary>
-		private string _configxml = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+		private string _configxml = Common.Default.ONBASE_DEFAULT_STRING;
 		public string configxml
 		{
 			get {

@@ -66,7 +66,7 @@ namespace FenteLor {
 		/// The name defaults to the shared default string, and its column is fixed-width Char of
 		/// 100.
 		/// </summary>
-		private string _wfschedtimername = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+		private string _wfschedtimername = Common.Default.ONBASE_DEFAULT_STRING;
 		public string wfschedtimername
 		{
 			get {
@@ -146,7 +146,7 @@ namespace FenteLor {
 					// The key comes from the named data source under the WorkflowSchedulerTimerNum
 					// legacy counter, and is then assigned through the setter so it is tracked as
 					// a change.
-					long key = Meldanix.Core.KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.WorkflowSchedulerTimerNum);
+					long key = FenteLor.KeyGenerator.GenerateLegacyKey( dataSourceName, LegacyKeys.WorkflowSchedulerTimerNum);
 					this.wfschedtimernum = key;
 				}
 			}

@@ -93,7 +93,7 @@ namespace FenteLor {
 		/// propertybagguid is fixed-width Char of 32. Together with sessionid it forms the only
 		/// index on this table.
 		/// </summary>
-		private string _propertybagguid = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+		private string _propertybagguid = Common.Default.ONBASE_DEFAULT_STRING;
 		public string propertybagguid
 		{
 			get {
@@ -104,7 +104,7 @@ namespace FenteLor {
 			}
 		}
 
-		private string _propertyname = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+		private string _propertyname = Common.Default.ONBASE_DEFAULT_STRING;
 		public string propertyname
 		{
 			get {
@@ -115,7 +115,7 @@ namespace FenteLor {
 			}
 		}
 
-		private string _wfpropertyvalue = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+		private string _wfpropertyvalue = Common.Default.ONBASE_DEFAULT_STRING;
 		/// <summary>
 		/// The value is VarChar of 64000, and its length is stored separately in
 		/// wfpropertyvaluelen. Nothing here keeps the two in step, so whoever sets the value must
@@ -200,7 +200,7 @@ namespace FenteLor {
 		/// <summary>
 		/// The timestamp starts at the shared default date and is stored as DateTime2.
 		/// </summary>
-		private DateTime _proptimestamp = Schema.Common.Default.ONBASE_DEFAULT_DATETIME;
+		private DateTime _proptimestamp = Common.Default.ONBASE_DEFAULT_DATETIME;
 		public DateTime proptimestamp
 		{
 			get {
@@ -215,7 +215,7 @@ namespace FenteLor {
 		/// propertynameuc has the same Char 64 width as propertyname. Nothing in this class fills
 		/// it from propertyname, so callers must set both.
 		/// </summary>
-		private string _propertynameuc = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+		private string _propertynameuc = Common.Default.ONBASE_DEFAULT_STRING;
 		public string propertynameuc
 		{
 			get {

@@ -270,14 +270,14 @@ namespace FenteLor
             builder.SetMapAction(
                 (objectMapper) =>
                     {
-                        objectMapper.MapColumn<long>(ref this._batchnum, Columns.BATCHNUM);
-                        objectMapper.MapColumn<long>(ref this._st835num, Columns.ST835NUM);
-                        objectMapper.MapColumn<long>(ref this._svc835num, Columns.SVC835NUM);
-                        objectMapper.MapColumn<string>(ref this._loopid, Columns.LOOPID);
-                        objectMapper.MapColumn<long>(ref this._segposition, Columns.SEGPOSITION);
-                        objectMapper.MapColumn<long>(ref this._setposition, Columns.SETPOSITION);
-                        objectMapper.MapColumn<string>(ref this._lq01codelist, Columns.LQ01CODELIST);
-                        objectMapper.MapColumn<string>(ref this._lq02code, Columns.LQ02CODE);
+                        objectMapper.MapColumn(ref this._batchnum, Columns.BATCHNUM);
+                        objectMapper.MapColumn(ref this._st835num, Columns.ST835NUM);
+                        objectMapper.MapColumn(ref this._svc835num, Columns.SVC835NUM);
+                        objectMapper.MapColumn(ref this._loopid, Columns.LOOPID);
+                        objectMapper.MapColumn(ref this._segposition, Columns.SEGPOSITION);
+                        objectMapper.MapColumn(ref this._setposition, Columns.SETPOSITION);
+                        objectMapper.MapColumn(ref this._lq01codelist, Columns.LQ01CODELIST);
+                        objectMapper.MapColumn(ref this._lq02code, Columns.LQ02CODE);
                     });
         }
         

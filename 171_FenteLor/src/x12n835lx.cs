@@ -246,13 +246,13 @@ namespace FenteLor
             builder.SetMapAction(
                 (objectMapper) =>
                     {
-                        objectMapper.MapColumn<long>(ref this._lx835num, Columns.LX835NUM);
-                        objectMapper.MapColumn<long>(ref this._batchnum, Columns.BATCHNUM);
-                        objectMapper.MapColumn<long>(ref this._st835num, Columns.ST835NUM);
-                        objectMapper.MapColumn<string>(ref this._loopid, Columns.LOOPID);
-                        objectMapper.MapColumn<long>(ref this._segposition, Columns.SEGPOSITION);
-                        objectMapper.MapColumn<long>(ref this._setposition, Columns.SETPOSITION);
-                        objectMapper.MapColumn<string>(ref this._lx01number, Columns.LX01NUMBER);
+                        objectMapper.MapColumn(ref this._lx835num, Columns.LX835NUM);
+                        objectMapper.MapColumn(ref this._batchnum, Columns.BATCHNUM);
+                        objectMapper.MapColumn(ref this._st835num, Columns.ST835NUM);
+                        objectMapper.MapColumn(ref this._loopid, Columns.LOOPID);
+                        objectMapper.MapColumn(ref this._segposition, Columns.SEGPOSITION);
+                        objectMapper.MapColumn(ref this._setposition, Columns.SETPOSITION);
+                        objectMapper.MapColumn(ref this._lx01number, Columns.LX01NUMBER);
                     });
         }
         

@@ -69,7 +69,7 @@ namespace FenteLor
 		/// <summary>
 		/// This field starts from the shared default string rather than null.
 		/// </summary>
-		private string _keyvaluechar = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+		private string _keyvaluechar = Common.Default.ONBASE_DEFAULT_STRING;
 
 		/// <summary>
 		/// The value is limited to 250 characters by its ColumnDefinition.

@@ -61,7 +61,7 @@ namespace FenteLor
 		/// <summary>
 		/// This field starts from the shared default string rather than null.
 		/// </summary>
-		private string _recitemtypename = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+		private string _recitemtypename = Common.Default.ONBASE_DEFAULT_STRING;
 
 		/// <summary>
 		/// The value is limited to 100 characters by its ColumnDefinition.

@@ -88,7 +88,7 @@ namespace FenteLor
         /// A new record starts with the shared default values, so the primary key holds the default
         /// until SetMaxnumKey or a database load replaces it.
         /// </summary>
-        private long _xfersendnum = Schema.Common.Default.ONBASE_DEFAULT_INT;
+        private long _xfersendnum = Common.Default.ONBASE_DEFAULT_INT;
         public long xfersendnum
         {
             get { return _xfersendnum; }
@@ -97,21 +97,21 @@ namespace FenteLor
             set { this.setFieldIfDifferent(ref _xfersendnum, value, "xfersendnum"); }
         }
 
-        private long _xferpackagenum = Schema.Common.Default.ONBASE_DEFAULT_INT;
+        private long _xferpackagenum = Common.Default.ONBASE_DEFAULT_INT;
         public long xferpackagenum
         {
             get { return _xferpackagenum; }
             set { this.setFieldIfDifferent(ref _xferpackagenum, value, "xferpackagenum"); }
         }
 
-        private string _serverpackageid = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+        private string _serverpackageid = Common.Default.ONBASE_DEFAULT_STRING;
         public string serverpackageid
         {
             get { return _serverpackageid; }
             set { this.setFieldIfDifferent(ref _serverpackageid, value, "serverpackageid"); }
         }
 
-        private long _xfersitenum = Schema.Common.Default.ONBASE_DEFAULT_INT;
+        private long _xfersitenum = Common.Default.ONBASE_DEFAULT_INT;
         public long xfersitenum
         {
             get { return _xfersitenum; }
@@ -122,56 +122,56 @@ namespace FenteLor
         /// Stored as a whole number; the table pairs it with the creation date in one index so rows
         /// can be looked up by status in date order.
         /// </summary>
-        private long _status = Schema.Common.Default.ONBASE_DEFAULT_INT;
+        private long _status = Common.Default.ONBASE_DEFAULT_INT;
         public long status
         {
             get { return _status; }
             set { this.setFieldIfDifferent(ref _status, value, "status"); }
         }
 
-        private DateTime _datecreated = Schema.Common.Default.ONBASE_DEFAULT_DATETIME;
+        private DateTime _datecreated = Common.Default.ONBASE_DEFAULT_DATETIME;
         public DateTime datecreated
         {
             get { return _datecreated; }
             set { this.setFieldIfDifferent(ref _datecreated, value, "datecreated"); }
         }
 
-        private DateTime _laststatusupdate = Schema.Common.Default.ONBASE_DEFAULT_DATETIME;
+        private DateTime _laststatusupdate = Common.Default.ONBASE_DEFAULT_DATETIME;
         public DateTime laststatusupdate
         {
             get { return _laststatusupdate; }
             set { this.setFieldIfDifferent(ref _laststatusupdate, value, "laststatusupdate"); }
         }
 
-        private string _xfersendname = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+        private string _xfersendname = Common.Default.ONBASE_DEFAULT_STRING;
         public string xfersendname
         {
             get { return _xfersendname; }
             set { this.setFieldIfDifferent(ref _xfersendname, value, "xfersendname"); }
         }
 
-        private long _totaldocs = Schema.Common.Default.ONBASE_DEFAULT_INT;
+        private long _totaldocs = Common.Default.ONBASE_DEFAULT_INT;
         public long totaldocs
         {
             get { return _totaldocs; }
             set { this.setFieldIfDifferent(ref _totaldocs, value, "totaldocs"); }
         }
 
-        private long _pagecount = Schema.Common.Default.ONBASE_DEFAULT_INT;
+        private long _pagecount = Common.Default.ONBASE_DEFAULT_INT;
         public long pagecount
         {
             get { return _pagecount; }
             set { this.setFieldIfDifferent(ref _pagecount, value, "pagecount"); }
         }
 
-        private long _batchnum = Schema.Common.Default.ONBASE_DEFAULT_INT;
+        private long _batchnum = Common.Default.ONBASE_DEFAULT_INT;
         public long batchnum
         {
             get { return _batchnum; }
             set { this.setFieldIfDifferent(ref _batchnum, value, "batchnum"); }
         }
 
-        private long _usernum = Schema.Common.Default.ONBASE_DEFAULT_INT;
+        private long _usernum = Common.Default.ONBASE_DEFAULT_INT;
         public long usernum
         {
             get { return _usernum; }

@@ -103,7 +103,7 @@ namespace FenteLor
         /// A new record starts with the shared default values, so the primary key holds the default
         /// until SetMaxnumKey or a database load replaces it.
         /// </summary>
-        private long _xfersitenum = Schema.Common.Default.ONBASE_DEFAULT_INT;
+        private long _xfersitenum = Common.Default.ONBASE_DEFAULT_INT;
         public long xfersitenum
         {
             get { return _xfersitenum; }
@@ -112,63 +112,63 @@ namespace FenteLor
             set { this.setFieldIfDifferent(ref _xfersitenum, value, "xfersitenum"); }
         }
 
-        private string _xfersitename = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+        private string _xfersitename = Common.Default.ONBASE_DEFAULT_STRING;
         public string xfersitename
         {
             get { return _xfersitename; }
             set { this.setFieldIfDifferent(ref _xfersitename, value, "xfersitename"); }
         }
 
-        private string _serverid = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+        private string _serverid = Common.Default.ONBASE_DEFAULT_STRING;
         public string serverid
         {
             get { return _serverid; }
             set { this.setFieldIfDifferent(ref _serverid, value, "serverid"); }
         }
 
-        private string _reccontactname = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+        private string _reccontactname = Common.Default.ONBASE_DEFAULT_STRING;
         public string reccontactname
         {
             get { return _reccontactname; }
             set { this.setFieldIfDifferent(ref _reccontactname, value, "reccontactname"); }
         }
 
-        private string _phonenumber = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+        private string _phonenumber = Common.Default.ONBASE_DEFAULT_STRING;
         public string phonenumber
         {
             get { return _phonenumber; }
             set { this.setFieldIfDifferent(ref _phonenumber, value, "phonenumber"); }
         }
 
-        private string _address1 = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+        private string _address1 = Common.Default.ONBASE_DEFAULT_STRING;
         public string address1
         {
             get { return _address1; }
             set { this.setFieldIfDifferent(ref _address1, value, "address1"); }
         }
 
-        private string _city = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+        private string _city = Common.Default.ONBASE_DEFAULT_STRING;
         public string city
         {
             get { return _city; }
             set { this.setFieldIfDifferent(ref _city, value, "city"); }
         }
 
-        private string _state = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+        private string _state = Common.Default.ONBASE_DEFAULT_STRING;
         public string state
         {
             get { return _state; }
             set { this.setFieldIfDifferent(ref _state, value, "state"); }
         }
 
-        private string _zipcode = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+        private string _zipcode = Common.Default.ONBASE_DEFAULT_STRING;
         public string zipcode
         {
             get { return _zipcode; }
             set { this.setFieldIfDifferent(ref _zipcode, value, "zipcode"); }
         }
 
-        private string _country = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+        private string _country = Common.Default.ONBASE_DEFAULT_STRING;
         public string country
         {
             get { return _country; }
@@ -178,28 +178,28 @@ namespace FenteLor
         /// <summary>
         /// The column holds at most 40 characters, as set in initTableDef.
         /// </summary>
-        private string _dtipaddress = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+        private string _dtipaddress = Common.Default.ONBASE_DEFAULT_STRING;
         public string dtipaddress
         {
             get { return _dtipaddress; }
             set { this.setFieldIfDifferent(ref _dtipaddress, value, "dtipaddress"); }
         }
 
-        private long _commport = Schema.Common.Default.ONBASE_DEFAULT_INT;
+        private long _commport = Common.Default.ONBASE_DEFAULT_INT;
         public long commport
         {
             get { return _commport; }
             set { this.setFieldIfDifferent(ref _commport, value, "commport"); }
         }
 
-        private long _issender = Schema.Common.Default.ONBASE_DEFAULT_INT;
+        private long _issender = Common.Default.ONBASE_DEFAULT_INT;
         public long issender
         {
             get { return _issender; }
             set { this.setFieldIfDifferent(ref _issender, value, "issender"); }
         }
 
-        private long _isreceiver = Schema.Common.Default.ONBASE_DEFAULT_INT;
+        private long _isreceiver = Common.Default.ONBASE_DEFAULT_INT;
         public long isreceiver
         {
             get { return _isreceiver; }
@@ -209,7 +209,7 @@ namespace FenteLor
         /// <summary>
         /// Stored as a plain whole number; this type gives no meaning to any of its values.
         /// </summary>
-        private long _flags = Schema.Common.Default.ONBASE_DEFAULT_INT;
+        private long _flags = Common.Default.ONBASE_DEFAULT_INT;
         public long flags
         {
             get { return _flags; }
@@ -219,7 +219,7 @@ namespace FenteLor
         /// <summary>
         /// The column holds at most 255 characters, the longest string in this table.
         /// </summary>
-        private string _dturl = Schema.Common.Default.ONBASE_DEFAULT_STRING;
+        private string _dturl = Common.Default.ONBASE_DEFAULT_STRING;
         public string dturl
         {
             get { return _dturl; }

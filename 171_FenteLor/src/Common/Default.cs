@@ -16,5 +16,16 @@ namespace FenteLor.Common
 		/// Default string value for OnBase string types. Default value is String.Empty.
 		/// </summary>
 		static internal readonly string ONBASE_DEFAULT_STRING = String.Empty;
+
+		// The names the table objects also read these defaults by; a number column starts at 0.
+		static internal readonly long ONBASE_DEFAULT_INT = 0;
+
+		static internal readonly long ONBASE_DEFAULT_INTEGER = 0;
+
+		static internal readonly long ONBASE_DEFAULT_NUMBER = 0;
+
+		static internal readonly DateTime BELVIZA_DEFAULT_DATETIME = ONBASE_DEFAULT_DATETIME;
+
+		static internal readonly string BELVIZA_DEFAULT_STRING = ONBASE_DEFAULT_STRING;
 	}
 }
