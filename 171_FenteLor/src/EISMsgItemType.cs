@@ -383,9 +383,9 @@ namespace FenteLor{
                     tableName : "eismsgitemtype" , 
                     columns : columns, 
                     indexes : indexDefinitions, 
-                    dbSpace : Meldanix.Data.DbSpace.Default, 
+                    dbspace : Meldanix.Data.DbSpace.Default, 
                     dataObjectType : typeof(eismsgitemtype),
-                    owner : "dranerel");
+                    schemaName : "dranerel");
 			return tableDef;
         }
     }

@@ -121,9 +121,9 @@ namespace FenteLor{
                     tableName : "eismsgitemtypexusergrp" , 
                     columns : columns, 
                     indexes : indexDefinitions, 
-                    dbSpace : Meldanix.Data.DbSpace.Default, 
+                    dbspace : Meldanix.Data.DbSpace.Default, 
                     dataObjectType : typeof(eismsgitemtypexusergrp),
-                    owner : "dranerel");
+                    schemaName : "dranerel");
 			return tableDef;
         }
     }

@@ -179,9 +179,9 @@ namespace FenteLor{
                     tableName : "eismsgitemxpath" , 
                     columns : columns, 
                     indexes : indexDefinitions, 
-                    dbSpace : Meldanix.Data.DbSpace.Default, 
+                    dbspace : Meldanix.Data.DbSpace.Default, 
                     dataObjectType : typeof(eismsgitemxpath),
-                    owner : "dranerel");
+                    schemaName : "dranerel");
 			return tableDef;
         }
     }

@@ -326,7 +326,7 @@ namespace FenteLor
 ColumnDefinition[] cols = new ColumnDefinition[]
             {
                 new ColumnDefinition("imsnotifynum", DataType.Integer) { Property = "_imsnotifynum",IsPrimary = true, IsIdentity = false, MaxNumKey = 260 },
-                new ColumnDefinition("imsnotifyname", DataType.Char, length:60) { Property = "_imsnotifyname",IsPrimary = false, IsIdentity = false },
+                new ColumnDefinition("imsnotifyname", DataType.Char, columnLength:60) { Property = "_imsnotifyname",IsPrimary = false, IsIdentity = false },
                 new ColumnDefinition("lockboxnum", DataType.Integer) { Property = "_lockboxnum",IsPrimary = false, IsIdentity = false },
                 new ColumnDefinition("itemtypenum", DataType.Integer) { Property = "_itemtypenum",IsPrimary = false, IsIdentity = false },
                 new ColumnDefinition("begindate", DataType.DateTime) { Property = "_begindate",IsPrimary = false, IsIdentity = false },
@@ -338,7 +338,7 @@ ColumnDefinition[] cols = new ColumnDefinition[]
                 new ColumnDefinition("flags", DataType.Integer) { Property = "_flags",IsPrimary = false, IsIdentity = false },
                 new ColumnDefinition("lastintervaldate", DataType.DateTime) { Property = "_lastintervaldate",IsPrimary = false, IsIdentity = false },
                 new ColumnDefinition("externalusernum", DataType.Integer) { Property = "_externalusernum",IsPrimary = false, IsIdentity = false },
-                new ColumnDefinition("emailaddresslist", DataType.Varchar, length:1000) { Property = "_emailaddresslist",IsPrimary = false, IsIdentity = false },
+                new ColumnDefinition("emailaddresslist", DataType.Varchar, columnLength:1000) { Property = "_emailaddresslist",IsPrimary = false, IsIdentity = false },
                 new ColumnDefinition("hitfromdate", DataType.DateTime) { Property = "_hitfromdate",IsPrimary = false, IsIdentity = false },
                 new ColumnDefinition("hittodate", DataType.DateTime) { Property = "_hittodate",IsPrimary = false, IsIdentity = false },
             };
@@ -573,7 +573,7 @@ ColumnDefinition[] cols = new ColumnDefinition[]
                 new ColumnDefinition("imsnotifynum", DataType.Integer) { Property = "_imsnotifynum",IsPrimary = true, IsIdentity = false, MaxNumKey = 0 },
                 new ColumnDefinition("itemtypenum", DataType.Integer) { Property = "_itemtypenum",IsPrimary = true, IsIdentity = false, MaxNumKey = 0 },
                 new ColumnDefinition("keytypenum", DataType.Integer) { Property = "_keytypenum",IsPrimary = true, IsIdentity = false, MaxNumKey = 0 },
-                new ColumnDefinition("keyvaluechar", DataType.Char, length:250) { Property = "_keyvaluechar",IsPrimary = false, IsIdentity = false },
+                new ColumnDefinition("keyvaluechar", DataType.Char, columnLength:250) { Property = "_keyvaluechar",IsPrimary = false, IsIdentity = false },
                 new ColumnDefinition("keyoperator", DataType.Integer) { Property = "_keyoperator",IsPrimary = false, IsIdentity = false },
                 new ColumnDefinition("seqnum", DataType.Integer) { Property = "_seqnum",IsPrimary = false, IsIdentity = false },
                 new ColumnDefinition("connector", DataType.Integer) { Property = "_connector",IsPrimary = false, IsIdentity = false },

@@ -168,7 +168,7 @@ namespace FenteLor
 			// This unique index covers exactly the three primary key columns, cols[0], cols[1] and
 			// cols[4], so duplicate key triples are rejected.
 			IndexDefinition[] index_defs = new IndexDefinition[] {
-					new IndexDefinition("lctransitionprops1", dataspace: DbSpace.Search,
+					new IndexDefinition("lctransitionprops1", dbspace: DbSpace.Search,
 						column: new ColumnDefinition[] {
 							cols[0],
 							cols[1],
@@ -334,7 +334,7 @@ namespace FenteLor
 			// This index covers both key columns in key order but is not marked unique. Uniqueness
 			// of the pair rests only on the primary key flags.
 			IndexDefinition[] index_defs = new IndexDefinition[] {
-					new IndexDefinition("lcuseroptions1", dataspace: DbSpace.Search,
+					new IndexDefinition("lcuseroptions1", dbspace: DbSpace.Search,
 						column: new ColumnDefinition[] {
 							cols[0],
 							cols[1],
@@ -469,7 +469,7 @@ namespace FenteLor
 			// This index is on lcnum alone and is not unique. It serves lookups of all calendar
 			// links for one lcnum.
 			IndexDefinition[] index_defs = new IndexDefinition[] {
-					new IndexDefinition("lcxcalendar1", dataspace: DbSpace.Search,
+					new IndexDefinition("lcxcalendar1", dbspace: DbSpace.Search,
 						column: new ColumnDefinition[] {
 							cols[0],
 						})
@@ -600,7 +600,7 @@ namespace FenteLor
 			// This index is on lcnum alone and is not unique. It serves lookups of all org chart
 			// links for one lcnum.
 			IndexDefinition[] index_defs = new IndexDefinition[] {
-					new IndexDefinition("lcxorgchart1", dataspace: DbSpace.Search,
+					new IndexDefinition("lcxorgchart1", dbspace: DbSpace.Search,
 						column: new ColumnDefinition[] {
 							cols[0],
 						})
@@ -776,7 +776,7 @@ namespace FenteLor
 			// This index lists lcnum first and statenum second, the reverse of the column order.
 			// That way a lookup by lcnum alone can use it. It is not marked unique.
 			IndexDefinition[] index_defs = new IndexDefinition[] {
-					new IndexDefinition("lcxstate1", dataspace: DbSpace.Search,
+					new IndexDefinition("lcxstate1", dbspace: DbSpace.Search,
 						column: new ColumnDefinition[] {
 							cols[1],
 							cols[0],

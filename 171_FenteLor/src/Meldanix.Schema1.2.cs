@@ -244,8 +244,8 @@ namespace FenteLor
 				"coreaccesstoken", 
 				columns,
 				new IndexDefinition[] { new IndexDefinition("coreaccesstoken1", new ColumnDefinition[] { columns[0], columns[3] },
-					dbSpace:Meldanix.Data.DbSpace.DRANEREL_INDEXSPACE) },
-				dbSpace:Meldanix.Data.DbSpace.DRANEREL_INDEXSPACE,
+					dbspace:Meldanix.Data.DbSpace.DRANEREL_INDEXSPACE) },
+				dbspace:Meldanix.Data.DbSpace.DRANEREL_INDEXSPACE,
 				classType:typeof(coreaccesstoken),
 				schemaSource: "dranerel");
 			return tableDef;
@@ -358,7 +358,7 @@ namespace FenteLor
 						   MaxNumKey = (int)(Common.KeyInfo.NOT_MAXNUMKEY),
 						} },
 				new IndexDefinition[] {  },
-				dbSpace:Meldanix.Data.DbSpace.DEFAULT_SPACE,
+				dbspace:Meldanix.Data.DbSpace.DEFAULT_SPACE,
 				classType:typeof(coreaccesstokenconfig),
 				schemaSource: "dranerel");
 			return tableDef;
@@ -597,8 +597,8 @@ namespace FenteLor
 				"cqquerytokens", 
 				columns,
 				new IndexDefinition[] { new IndexDefinition("cqquerytokens1", new ColumnDefinition[] { columns[0] },
-					dbSpace:Meldanix.Data.DbSpace.DEFAULT_SPACE) },
-				dbSpace:Meldanix.Data.DbSpace.DEFAULT_SPACE,
+					dbspace:Meldanix.Data.DbSpace.DEFAULT_SPACE) },
+				dbspace:Meldanix.Data.DbSpace.DEFAULT_SPACE,
 				classType:typeof(cqquerytokens),
 				schemaSource: "dranerel");
 			return tableDef;
@@ -760,8 +760,8 @@ namespace FenteLor
 				"cqusercolumns", 
 				columns,
 				new IndexDefinition[] { new IndexDefinition("cqusercolumns1", new ColumnDefinition[] { columns[0], columns[1] },
-					dbSpace:Meldanix.Data.DbSpace.DEFAULT_SPACE) },
-				dbSpace:Meldanix.Data.DbSpace.DEFAULT_SPACE,
+					dbspace:Meldanix.Data.DbSpace.DEFAULT_SPACE) },
+				dbspace:Meldanix.Data.DbSpace.DEFAULT_SPACE,
 				classType:typeof(cqusercolumns),
 				schemaSource: "dranerel");
 			return tableDef;

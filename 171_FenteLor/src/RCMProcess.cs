@@ -145,7 +145,7 @@ namespace FenteLor {
           new ColumnDefinition("rcmbillingtypenum", DataType.Integer) {Property = "_rcmbillingtypenum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
         },
         indexes: new IndexDefinition[0],
-        dbSpace: DbSpace.STANDARD_TABLE,
+        dbspace: DbSpace.STANDARD_TABLE,
         type: typeof(rcmprocess),
         moduleName: "dranerel"
       );

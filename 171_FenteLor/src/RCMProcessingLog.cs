@@ -277,10 +277,10 @@ namespace FenteLor {
         indexes: new IndexDefinition[] {
           new IndexDefinition("rcmprocessinglog1",
             columns: new ColumnDefinition[]{ columns[0] },
-            dbSpace: DbSpace.NON_STANDARD_INDEX
+            dbspace: DbSpace.NON_STANDARD_INDEX
             ) {IsUnique = true}
         },
-        dbSpace: DbSpace.NON_STANDARD_INDEX,
+        dbspace: DbSpace.NON_STANDARD_INDEX,
         type: typeof(rcmprocessinglog),
         moduleName: "dranerel"
       );

@@ -191,10 +191,10 @@ namespace FenteLor {
         indexes: new IndexDefinition[] {
           new IndexDefinition("rcmprocessinglogdet1",
             columns: new ColumnDefinition[]{ columns[0] },
-            dbSpace: DbSpace.NON_STANDARD_INDEX
+            dbspace: DbSpace.NON_STANDARD_INDEX
             ) {IsUnique = true}
         },
-        dbSpace: DbSpace.NON_STANDARD_INDEX,
+        dbspace: DbSpace.NON_STANDARD_INDEX,
         type: typeof(rcmprocessinglogdet),
         moduleName: "dranerel"
       );

@@ -385,7 +385,7 @@ public sealed class webintegrationsettings : DataObject {
                     new IndexDefinition("webintegrationsettings1", new ColumnDefinition[]{coldefs[0]}, DbSpace.DATA) { IsUnique = true },
                     new IndexDefinition("webintegrationsettings2", new ColumnDefinition[]{coldefs[1]}, DbSpace.DATA),
             };
-            TableDefinition def = new TableDefinition("webintegrationsettings", coldefs, idxdefs, DbSpace.DATA, typeof(webintegrationsettings), databaseOwner: "dranerel");
+            TableDefinition def = new TableDefinition("webintegrationsettings", coldefs, idxdefs, DbSpace.DATA, typeof(webintegrationsettings), schemaName: "dranerel");
 
             return def;
         }

@@ -244,12 +244,12 @@ namespace FenteLor
 			// columnPrefix is passed to the table definition for all columns here, alongside the
 			// bare names from ColumnNames.
 			TableDefinition tableDef = new TableDefinition(
-				name: "x12n835dtm",
+				tableName: "x12n835dtm",
 				columns: columnsDef,
 				indexes: indexesDef,
 				DbSpace.Default,
 				typeof(x12n835dtm),
-				columnPrefix: "dranerel"
+				schemaName: "dranerel"
 			);
 
 			return tableDef;

@@ -189,12 +189,12 @@ namespace FenteLor
 				new IndexDefinition("x12n835ge3", columnsDef[1]),
 			};
 			TableDefinition tableDef = new TableDefinition(
-				name: "x12n835ge",
+				tableName: "x12n835ge",
 				columns: columnsDef,
 				indexes: indexesDef,
 				DbSpace.Default,
 				typeof(x12n835ge),
-				columnPrefix: "dranerel"
+				schemaName: "dranerel"
 			);
 
 			return tableDef;

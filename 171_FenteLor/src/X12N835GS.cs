@@ -268,12 +268,12 @@ namespace FenteLor
 				new IndexDefinition("x12n835gs3", columnsDef[1]),
 			};
 			TableDefinition tableDef = new TableDefinition(
-				name: "x12n835gs",
+				tableName: "x12n835gs",
 				columns: columnsDef,
 				indexes: indexesDef,
 				DbSpace.Default,
 				typeof(x12n835gs),
-				columnPrefix: "dranerel"
+				schemaName: "dranerel"
 			);
 
 			return tableDef;

@@ -173,10 +173,10 @@ namespace FenteLor
 			};
 
 			var tableDefinition = new TableDefinition(
-				name: "amaitypexdoctype",
+				tableName: "amaitypexdoctype",
 				columns: columns,
 				indexes: indexes,
-				dbSpace: DbSpace.SYSTEMAPP,
+				dbspace: DbSpace.SYSTEMAPP,
 				dataObjectType: typeof(amaitypexdoctype),
 				serverVersion: "dranerel");
 			

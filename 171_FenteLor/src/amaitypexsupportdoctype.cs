@@ -145,10 +145,10 @@ namespace FenteLor
 			};
 
 			var tableDefinition = new TableDefinition(
-				name: "amaitypexsupportdoctype",
+				tableName: "amaitypexsupportdoctype",
 				columns: columns,
 				indexes: indexes,
-				dbSpace: DbSpace.SYSTEMAPP,
+				dbspace: DbSpace.SYSTEMAPP,
 				dataObjectType: typeof(amaitypexsupportdoctype),
 				serverVersion: "dranerel");
 			

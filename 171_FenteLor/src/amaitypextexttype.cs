@@ -224,10 +224,10 @@ namespace FenteLor
 			};
 
 			var tableDefinition = new TableDefinition(
-				name: "amaitypextexttype",
+				tableName: "amaitypextexttype",
 				columns: columns,
 				indexes: indexes,
-				dbSpace: DbSpace.SYSTEMAPP,
+				dbspace: DbSpace.SYSTEMAPP,
 				dataObjectType: typeof(amaitypextexttype),
 				serverVersion: "dranerel");
 			

@@ -152,10 +152,10 @@ namespace FenteLor
 			};
 
 			var tableDefinition = new TableDefinition(
-				name: "amattendtype",
+				tableName: "amattendtype",
 				columns: columns,
 				indexes: indexes,
-				dbSpace: DbSpace.SYSTEMAPP,
+				dbspace: DbSpace.SYSTEMAPP,
 				dataObjectType: typeof(amattendtype),
 				serverVersion: "dranerel");
 			

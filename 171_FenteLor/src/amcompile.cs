@@ -171,10 +171,10 @@ namespace FenteLor
 			};
 
 			var tableDefinition = new TableDefinition(
-				name: "amcompile",
+				tableName: "amcompile",
 				columns: columns,
 				indexes: indexes,
-				dbSpace: DbSpace.SYSTEMAPP,
+				dbspace: DbSpace.SYSTEMAPP,
 				dataObjectType: typeof(amcompile),
 				serverVersion: "dranerel");
 			

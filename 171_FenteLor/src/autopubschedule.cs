@@ -515,7 +515,7 @@ namespace FenteLor {
 			};
 			// The table lives in the tables space under the schema owner "dranerel"; the index
 			// definitions above are placed in the same space.
-			return new TableDefinition("autopubschedule", columns, indexes, DbSpace.Tables, typeof(autopubschedule), schemaOwnerName: "dranerel");
+			return new TableDefinition("autopubschedule", columns, indexes, DbSpace.Tables, typeof(autopubschedule), schemaName: "dranerel");
 		}
 
 		public static class Columns {

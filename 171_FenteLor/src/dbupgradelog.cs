@@ -463,7 +463,7 @@ namespace FenteLor
 			{
 				new Meldanix.Data.IndexDefinition("dbupgradelog1",
 					new Meldanix.Data.ColumnDefinition[] {columns[0]},
-						dbSpace: Meldanix.Data.DbSpace.Primary)
+						dbspace: Meldanix.Data.DbSpace.Primary)
 				{
 					IsUnique = true,
 				},
@@ -471,10 +471,10 @@ namespace FenteLor
 
 			// The table lives in the Primary dbspace and belongs to the "dranerel" module.
 			Meldanix.Data.TableDefinition td = new Meldanix.Data.TableDefinition(
-				name: "dbupgradelog",
+				tableName: "dbupgradelog",
 						columns: columns,
 						indexes: indexes,
-						dbSpace: Meldanix.Data.DbSpace.Primary,
+						dbspace: Meldanix.Data.DbSpace.Primary,
 						dataObjectTypeInfo: typeof(FenteLor.dbupgradelog),
 						module: "dranerel");
 			return td;

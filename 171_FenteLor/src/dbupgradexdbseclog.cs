@@ -275,15 +275,15 @@ namespace FenteLor
 			{
 				new Meldanix.Data.IndexDefinition("dbupgradexdbseclog1",
 					new Meldanix.Data.ColumnDefinition[] {columns[0]},
-						dbSpace: Meldanix.Data.DbSpace.Primary),
+						dbspace: Meldanix.Data.DbSpace.Primary),
 			};
 
 			// Kept in the same Primary dbspace and "dranerel" module as dbupgradelog.
 			Meldanix.Data.TableDefinition td = new Meldanix.Data.TableDefinition(
-				name: "dbupgradexdbseclog",
+				tableName: "dbupgradexdbseclog",
 						columns: columns,
 						indexes: indexes,
-						dbSpace: Meldanix.Data.DbSpace.Primary,
+						dbspace: Meldanix.Data.DbSpace.Primary,
 						dataObjectTypeInfo: typeof(FenteLor.dbupgradexdbseclog),
 						module: "dranerel");
 			return td;

@@ -280,7 +280,7 @@ namespace FenteLor
 			{
 				new Meldanix.Data.IndexDefinition("dcmabssynxdoctype1",
 					new Meldanix.Data.ColumnDefinition[] {columns[0], columns[1]},
-						dbSpace: Meldanix.Data.DbSpace.DefaultPrimary)
+						dbspace: Meldanix.Data.DbSpace.DefaultPrimary)
 				{
 					IsUnique = true,
 				},
@@ -288,10 +288,10 @@ namespace FenteLor
 
 			// Placed in DefaultPrimary, not the Primary dbspace used by the upgrade log tables.
 			Meldanix.Data.TableDefinition td = new Meldanix.Data.TableDefinition(
-				name: "dcmabssynxdoctype",
+				tableName: "dcmabssynxdoctype",
 						columns: columns,
 						indexes: indexes,
-						dbSpace: Meldanix.Data.DbSpace.DefaultPrimary,
+						dbspace: Meldanix.Data.DbSpace.DefaultPrimary,
 						dataObjectTypeInfo: typeof(FenteLor.dcmabssynxdoctype),
 						module: "dranerel");
 			return td;

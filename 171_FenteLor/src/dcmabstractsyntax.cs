@@ -244,7 +244,7 @@ namespace FenteLor
 			{
 				new Meldanix.Data.IndexDefinition("dcmabstractsyntax1",
 					new Meldanix.Data.ColumnDefinition[] {columns[0]},
-						dbSpace: Meldanix.Data.DbSpace.DefaultPrimary)
+						dbspace: Meldanix.Data.DbSpace.DefaultPrimary)
 				{
 					IsUnique = true,
 				},
@@ -252,10 +252,10 @@ namespace FenteLor
 
 			// DefaultPrimary dbspace, like the other imaging tables.
 			Meldanix.Data.TableDefinition td = new Meldanix.Data.TableDefinition(
-				name: "dcmabstractsyntax",
+				tableName: "dcmabstractsyntax",
 						columns: columns,
 						indexes: indexes,
-						dbSpace: Meldanix.Data.DbSpace.DefaultPrimary,
+						dbspace: Meldanix.Data.DbSpace.DefaultPrimary,
 						dataObjectTypeInfo: typeof(FenteLor.dcmabstractsyntax),
 						module: "dranerel");
 			return td;

@@ -202,10 +202,10 @@ namespace FenteLor
 
 			// Stored in DefaultPrimary under the "dranerel" module.
 			Meldanix.Data.TableDefinition td = new Meldanix.Data.TableDefinition(
-				name: "dcmaexpacsgroup",
+				tableName: "dcmaexpacsgroup",
 						columns: columns,
 						indexes: indexes,
-						dbSpace: Meldanix.Data.DbSpace.DefaultPrimary,
+						dbspace: Meldanix.Data.DbSpace.DefaultPrimary,
 						dataObjectTypeInfo: typeof(FenteLor.dcmaexpacsgroup),
 						module: "dranerel");
 			return td;

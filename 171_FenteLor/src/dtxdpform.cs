@@ -348,7 +348,7 @@ namespace FenteLor
             // null.
             ColumnDefinition[] columns = new ColumnDefinition[] {
                 new ColumnDefinition(
-                    name: ColumnNames.ITEMTYPENUM,
+                    columnName: ColumnNames.ITEMTYPENUM,
                     dataType: DataType.Int)
                 {
                     // This must spell the private backing field exactly, including the underscore.
@@ -359,7 +359,7 @@ namespace FenteLor
                     MaxNumKey = 0
                 },
                 new ColumnDefinition(
-                    name: ColumnNames.ITREVNUM,
+                    columnName: ColumnNames.ITREVNUM,
                     dataType: DataType.Int)
                 {
                     Property = "_itrevnum",
@@ -368,7 +368,7 @@ namespace FenteLor
                     MaxNumKey = 0
                 },
                 new ColumnDefinition(
-                    name: ColumnNames.INSTITUTION,
+                    columnName: ColumnNames.INSTITUTION,
                     dataType: DataType.Int)
                 {
                     Property = "_institution",
@@ -377,7 +377,7 @@ namespace FenteLor
                     MaxNumKey = 0
                 },
                 new ColumnDefinition(
-                    name: ColumnNames.FORMITEMNUM,
+                    columnName: ColumnNames.FORMITEMNUM,
                     dataType: DataType.Int)
                 {
                     Property = "_formitemnum",
@@ -386,7 +386,7 @@ namespace FenteLor
                     MaxNumKey = 0
                 },
                 new ColumnDefinition(
-                    name: ColumnNames.XMLFORMATNUM,
+                    columnName: ColumnNames.XMLFORMATNUM,
                     dataType: DataType.Int)
                 {
                     Property = "_xmlformatnum",
@@ -395,7 +395,7 @@ namespace FenteLor
                     MaxNumKey = 0
                 },
                 new ColumnDefinition(
-                    name: ColumnNames.FLAGS,
+                    columnName: ColumnNames.FLAGS,
                     dataType: DataType.Int)
                 {
                     Property = "_flags",
@@ -411,7 +411,7 @@ namespace FenteLor
                 new IndexDefinition(
                     indexName : "dtxdpform1",
                     columns: new ColumnDefinition[] { columns0[0] },
-                    dbSpace : DbSpace.Data
+                    dbspace : DbSpace.Data
                 )
             };
 
@@ -420,10 +420,10 @@ namespace FenteLor
             TableDefinition tableDef = new TableDefinition(
                 tableName: "dtxdpform",
                 columns: columns,
-                declaredIndexes: indexes,
-                dbSpace: DbSpace.Data,
+                indexes: indexes,
+                dbspace: DbSpace.Data,
                 type:typeof(dtxdpform),
-                owner: "dranerel");
+                schemaName: "dranerel");
 
             return tableDef;
         }

@@ -190,10 +190,10 @@ namespace FenteLor
             //
             tableDef = new TableDefinition(tableName: tableName,
                                     columns: tableDef.Columns,
-                                    declaredIndexes: tableDef.Indexes,
-                                    dbSpace: tableDef.DbSpace,
+                                    indexes: tableDef.Indexes,
+                                    dbspace: tableDef.DbSpace,
                                     type: tableDef.DataObjectType,
-                                    owner: "dranerel");
+                                    schemaName: "dranerel");
             // The result carries the per-index table name and "dranerel" as owner.
             return tableDef;
         }

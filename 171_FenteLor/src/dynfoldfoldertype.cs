@@ -310,7 +310,7 @@ namespace FenteLor
             // relies only on the ColumnNames constants.
             ColumnDefinition[] columns = new ColumnDefinition[] {
                 new ColumnDefinition(
-                    name: ColumnNames.FOLDERTYPENUM,
+                    columnName: ColumnNames.FOLDERTYPENUM,
                     dataType: DataType.Int)
                 {
                     // foldertypenum and dynfoldertypenum together form the primary key. A row is
@@ -321,7 +321,7 @@ namespace FenteLor
                     MaxNumKey = 0
                 },
                 new ColumnDefinition(
-                    name: ColumnNames.DYNFOLDERTYPENUM,
+                    columnName: ColumnNames.DYNFOLDERTYPENUM,
                     dataType: DataType.Int)
                 {
                     Property = "_dynfoldertypenum",
@@ -330,7 +330,7 @@ namespace FenteLor
                     MaxNumKey = 0
                 },
                 new ColumnDefinition(
-                    name: ColumnNames.SEQNUM,
+                    columnName: ColumnNames.SEQNUM,
                     dataType: DataType.Int)
                 {
                     Property = "_seqnum",
@@ -339,7 +339,7 @@ namespace FenteLor
                     MaxNumKey = 0
                 },
                 new ColumnDefinition(
-                    name: ColumnNames.ACTIONTYPE,
+                    columnName: ColumnNames.ACTIONTYPE,
                     dataType: DataType.Int)
                 {
                     Property = "_actiontype",
@@ -348,7 +348,7 @@ namespace FenteLor
                     MaxNumKey = 0
                 },
                 new ColumnDefinition(
-                    name: ColumnNames.FLAGS,
+                    columnName: ColumnNames.FLAGS,
                     dataType: DataType.Int)
                 {
                     Property = "_flags",
@@ -364,7 +364,7 @@ namespace FenteLor
                 new IndexDefinition(
                     indexName : "dynfoldfoldertype1",
                     columns: new ColumnDefinition[] { columns0[0] },
-                    dbSpace : DbSpace.Data
+                    dbspace : DbSpace.Data
                 )
             };
 
@@ -373,10 +373,10 @@ namespace FenteLor
             TableDefinition tableDef = new TableDefinition(
                 tableName: "dynfoldfoldertype",
                 columns: columns,
-                declaredIndexes: indexes,
-                dbSpace: DbSpace.Data,
+                indexes: indexes,
+                dbspace: DbSpace.Data,
                 type:typeof(dynfoldfoldertype),
-                owner: "dranerel");
+                schemaName: "dranerel");
 
             // This value is stored once in the static _tableDef and shared by every instance.
             return tableDef;

@@ -279,7 +279,7 @@ namespace FenteLor
             // depends on _tableDef.
             ColumnDefinition[] columns = new ColumnDefinition[] {
                 new ColumnDefinition(
-                    name: ColumnNames.FOLDERTYPENUM,
+                    columnName: ColumnNames.FOLDERTYPENUM,
                     dataType: DataType.Int)
                 {
                     // foldertypenum, dynfoldertypenum and keytypenum form a three-column primary
@@ -290,7 +290,7 @@ namespace FenteLor
                     MaxNumKey = 0
                 },
                 new ColumnDefinition(
-                    name: ColumnNames.DYNFOLDERTYPENUM,
+                    columnName: ColumnNames.DYNFOLDERTYPENUM,
                     dataType: DataType.Int)
                 {
                     Property = "_dynfoldertypenum",
@@ -299,7 +299,7 @@ namespace FenteLor
                     MaxNumKey = 0
                 },
                 new ColumnDefinition(
-                    name: ColumnNames.KEYTYPENUM,
+                    columnName: ColumnNames.KEYTYPENUM,
                     dataType: DataType.Int)
                 {
                     Property = "_keytypenum",
@@ -308,7 +308,7 @@ namespace FenteLor
                     MaxNumKey = 0
                 },
                 new ColumnDefinition(
-                    name: ColumnNames.FLAGS,
+                    columnName: ColumnNames.FLAGS,
                     dataType: DataType.Int)
                 {
                     Property = "_flags",
@@ -324,7 +324,7 @@ namespace FenteLor
                 new IndexDefinition(
                     indexName : "dynfoldfoldertypexkey1",
                     columns: new ColumnDefinition[] { columns0[0] },
-                    dbSpace : DbSpace.Data
+                    dbspace : DbSpace.Data
                 )
             };
 
@@ -332,10 +332,10 @@ namespace FenteLor
             TableDefinition tableDef = new TableDefinition(
                 tableName: "dynfoldfoldertypexkey",
                 columns: columns,
-                declaredIndexes: indexes,
-                dbSpace: DbSpace.Data,
+                indexes: indexes,
+                dbspace: DbSpace.Data,
                 type:typeof(dynfoldfoldertypexkey),
-                owner: "dranerel");
+                schemaName: "dranerel");
 
             return tableDef;
         }

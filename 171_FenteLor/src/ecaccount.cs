@@ -956,10 +956,10 @@ namespace FenteLor
             // Places the table in the "dranerel" schema and data space. dataObjectType ties the
             // definition back to this class.
             var tableDef = new TableDefinition(TableName,
-                schema: "dranerel",
+                schemaName: "dranerel",
                 columns: tableColumns,
                 indexes: tableIndexes,
-                dbSpace: Meldanix.Data.DbSpace.Data,
+                dbspace: Meldanix.Data.DbSpace.Data,
                 dataObjectType: typeof(ecaccount));
 
     		return tableDef;

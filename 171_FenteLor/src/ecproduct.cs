@@ -297,8 +297,8 @@ namespace FenteLor
 			TableDefinition newTableDefintion = new TableDefinition(
 				tableName: "ecproduct",
 				columns: columnArray,
-				indices: indexArray,
-				dbSpace: DbSpace.DranerelIndex,
+				indexes: indexArray,
+				dbspace: DbSpace.DranerelIndex,
 				dataObjectType: typeof(FenteLor.ecproduct),
 				schemaNamespace: "dranerel");
 			return newTableDefintion;

@@ -313,8 +313,8 @@ namespace FenteLor
 			TableDefinition newTableDefintion = new TableDefinition(
 				tableName: "ecproductitem",
 				columns: columnArray,
-				indices: indexArray,
-				dbSpace: DbSpace.DranerelIndex,
+				indexes: indexArray,
+				dbspace: DbSpace.DranerelIndex,
 				dataObjectType: typeof(FenteLor.ecproductitem),
 				schemaNamespace: "dranerel");
 			return newTableDefintion;

@@ -145,8 +145,8 @@ namespace FenteLor
 			TableDefinition newTableDefintion = new TableDefinition(
 				tableName: "ecproductxaction",
 				columns: columnArray,
-				indices: indexArray,
-				dbSpace: DbSpace.DataTablespace,
+				indexes: indexArray,
+				dbspace: DbSpace.DataTablespace,
 				dataObjectType: typeof(FenteLor.ecproductxaction),
 				schemaNamespace: "dranerel");
 			return newTableDefintion;

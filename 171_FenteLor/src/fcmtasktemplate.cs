@@ -632,8 +632,8 @@ namespace FenteLor
             ColumnDefinition[] columnList =
             [
                 new ColumnDefinition(
-                    name: ColumnNames.FCTASKTEMPLATENUM,
-                    type: DataType.Integer)
+                    columnName: ColumnNames.FCTASKTEMPLATENUM,
+                    dataType: DataType.Integer)
                 {
                     // Each Property string must equal a backing field name exactly, since it is
                     // plain text and not checked by the compiler.
@@ -643,8 +643,8 @@ namespace FenteLor
                     MaxNumKey = 574
                 },
                 new ColumnDefinition(
-                    name: ColumnNames.FCSECTIONNUM,
-                    type: DataType.Integer)
+                    columnName: ColumnNames.FCSECTIONNUM,
+                    dataType: DataType.Integer)
                 {
                     Property = "_fcsectionnum",
                     IsPrimary = false,
@@ -652,8 +652,8 @@ namespace FenteLor
                     MaxNumKey = 0
                 },
                 new ColumnDefinition(
-                    name: ColumnNames.FCCLOSEMONTHMAP,
-                    type: DataType.Integer)
+                    columnName: ColumnNames.FCCLOSEMONTHMAP,
+                    dataType: DataType.Integer)
                 {
                     Property = "_fcclosemonthmap",
                     IsPrimary = false,
@@ -661,8 +661,8 @@ namespace FenteLor
                     MaxNumKey = 0
                 },
                 new ColumnDefinition(
-                    name: ColumnNames.FCCOMPANYNUM,
-                    type: DataType.Integer)
+                    columnName: ColumnNames.FCCOMPANYNUM,
+                    dataType: DataType.Integer)
                 {
                     Property = "_fccompanynum",
                     IsPrimary = false,
@@ -670,9 +670,9 @@ namespace FenteLor
                     MaxNumKey = 0
                 },
                 new ColumnDefinition(
-                    name: ColumnNames.FCTASKNAME,
-                    type: DataType.Char,
-                    size: 200)
+                    columnName: ColumnNames.FCTASKNAME,
+                    dataType: DataType.Char,
+                    columnLength: 200)
                 {
                     Property = "_fctaskname",
                     IsPrimary = false,
@@ -680,9 +680,9 @@ namespace FenteLor
                     MaxNumKey = 0
                 },
                 new ColumnDefinition(
-                    name: ColumnNames.FCTASKTYPE,
-                    type: DataType.Char,
-                    size: 100)
+                    columnName: ColumnNames.FCTASKTYPE,
+                    dataType: DataType.Char,
+                    columnLength: 100)
                 {
                     Property = "_fctasktype",
                     IsPrimary = false,
@@ -690,8 +690,8 @@ namespace FenteLor
                     MaxNumKey = 0
                 },
                 new ColumnDefinition(
-                    name: ColumnNames.FCDESCRIPTIONNOTENUM,
-                    type: DataType.Integer)
+                    columnName: ColumnNames.FCDESCRIPTIONNOTENUM,
+                    dataType: DataType.Integer)
                 {
                     Property = "_fcdescriptionnotenum",
                     IsPrimary = false,
@@ -699,8 +699,8 @@ namespace FenteLor
                     MaxNumKey = 0
                 },
                 new ColumnDefinition(
-                    name: ColumnNames.PREPARERUSERNUM,
-                    type: DataType.Integer)
+                    columnName: ColumnNames.PREPARERUSERNUM,
+                    dataType: DataType.Integer)
                 {
                     Property = "_preparerusernum",
                     IsPrimary = false,
@@ -708,8 +708,8 @@ namespace FenteLor
                     MaxNumKey = 0
                 },
                 new ColumnDefinition(
-                    name: ColumnNames.REVIEWERUSERNUM,
-                    type: DataType.Integer)
+                    columnName: ColumnNames.REVIEWERUSERNUM,
+                    dataType: DataType.Integer)
                 {
                     Property = "_reviewerusernum",
                     IsPrimary = false,
@@ -717,8 +717,8 @@ namespace FenteLor
                     MaxNumKey = 0
                 },
                 new ColumnDefinition(
-                    name: ColumnNames.FCPARENTTASKNUM,
-                    type: DataType.Integer)
+                    columnName: ColumnNames.FCPARENTTASKNUM,
+                    dataType: DataType.Integer)
                 {
                     Property = "_fcparenttasknum",
                     IsPrimary = false,
@@ -726,8 +726,8 @@ namespace FenteLor
                     MaxNumKey = 0
                 },
                 new ColumnDefinition(
-                    name: ColumnNames.STATUS,
-                    type: DataType.Integer)
+                    columnName: ColumnNames.STATUS,
+                    dataType: DataType.Integer)
                 {
                     Property = "_status",
                     IsPrimary = false,
@@ -735,8 +735,8 @@ namespace FenteLor
                     MaxNumKey = 0
                 },
                 new ColumnDefinition(
-                    name: ColumnNames.FCSTAGENUM,
-                    type: DataType.Integer)
+                    columnName: ColumnNames.FCSTAGENUM,
+                    dataType: DataType.Integer)
                 {
                     Property = "_fcstagenum",
                     IsPrimary = false,
@@ -744,8 +744,8 @@ namespace FenteLor
                     MaxNumKey = 0
                 },
                 new ColumnDefinition(
-                    name: ColumnNames.FCTASKPERIOD,
-                    type: DataType.Integer)
+                    columnName: ColumnNames.FCTASKPERIOD,
+                    dataType: DataType.Integer)
                 {
                     Property = "_fctaskperiod",
                     IsPrimary = false,
@@ -753,8 +753,8 @@ namespace FenteLor
                     MaxNumKey = 0
                 },
                 new ColumnDefinition(
-                    name: ColumnNames.FCDESCRIPTIONNUM,
-                    type: DataType.Integer)
+                    columnName: ColumnNames.FCDESCRIPTIONNUM,
+                    dataType: DataType.Integer)
                 {
                     Property = "_fcdescriptionnum",
                     IsPrimary = false,
@@ -762,8 +762,8 @@ namespace FenteLor
                     MaxNumKey = 0
                 },
                 new ColumnDefinition(
-                    name: ColumnNames.FLAGS,
-                    type: DataType.Integer)
+                    columnName: ColumnNames.FLAGS,
+                    dataType: DataType.Integer)
                 {
                     Property = "_flags",
                     IsPrimary = false,
@@ -771,8 +771,8 @@ namespace FenteLor
                     MaxNumKey = 0
                 },
                 new ColumnDefinition(
-                    name: ColumnNames.FCSECUREENTRY,
-                    type: DataType.Integer)
+                    columnName: ColumnNames.FCSECUREENTRY,
+                    dataType: DataType.Integer)
                 {
                     Property = "_fcsecureentry",
                     IsPrimary = false,
@@ -780,8 +780,8 @@ namespace FenteLor
                     MaxNumKey = 0
                 },
                 new ColumnDefinition(
-                    name: ColumnNames.FCTIMESTOGENERATE,
-                    type: DataType.Integer)
+                    columnName: ColumnNames.FCTIMESTOGENERATE,
+                    dataType: DataType.Integer)
                 {
                     Property = "_fctimestogenerate",
                     IsPrimary = false,
@@ -789,8 +789,8 @@ namespace FenteLor
                     MaxNumKey = 0
                 },
                 new ColumnDefinition(
-                    name: ColumnNames.REVIEWER2USERNUM,
-                    type: DataType.Integer)
+                    columnName: ColumnNames.REVIEWER2USERNUM,
+                    dataType: DataType.Integer)
                 {
                     Property = "_reviewer2usernum",
                     IsPrimary = false,
@@ -798,8 +798,8 @@ namespace FenteLor
                     MaxNumKey = 0
                 },
                 new ColumnDefinition(
-                    name: ColumnNames.REVIEWER3USERNUM,
-                    type: DataType.Integer)
+                    columnName: ColumnNames.REVIEWER3USERNUM,
+                    dataType: DataType.Integer)
                 {
                     Property = "_reviewer3usernum",
                     IsPrimary = false,
@@ -807,8 +807,8 @@ namespace FenteLor
                     MaxNumKey = 0
                 },
                 new ColumnDefinition(
-                    name: ColumnNames.REVIEWER4USERNUM,
-                    type: DataType.Integer)
+                    columnName: ColumnNames.REVIEWER4USERNUM,
+                    dataType: DataType.Integer)
                 {
                     Property = "_reviewer4usernum",
                     IsPrimary = false,
@@ -816,8 +816,8 @@ namespace FenteLor
                     MaxNumKey = 0
                 },
                 new ColumnDefinition(
-                    name: ColumnNames.REVIEWER5USERNUM,
-                    type: DataType.Integer)
+                    columnName: ColumnNames.REVIEWER5USERNUM,
+                    dataType: DataType.Integer)
                 {
                     Property = "_reviewer5usernum",
                     IsPrimary = false,
@@ -825,9 +825,9 @@ namespace FenteLor
                     MaxNumKey = 0
                 },
                 new ColumnDefinition(
-                    name: ColumnNames.FCSPECIFICDATETEXT,
-                    type: DataType.Char,
-                    size: 50)
+                    columnName: ColumnNames.FCSPECIFICDATETEXT,
+                    dataType: DataType.Char,
+                    columnLength: 50)
                 {
                     Property = "_fcspecificdatetext",
                     IsPrimary = false,
@@ -835,8 +835,8 @@ namespace FenteLor
                     MaxNumKey = 0
                 },
                 new ColumnDefinition(
-                    name: ColumnNames.FCSPECIFICDUEDATE,
-                    type: DataType.DateTime)
+                    columnName: ColumnNames.FCSPECIFICDUEDATE,
+                    dataType: DataType.DateTime)
                 {
                     Property = "_fcspecificduedate",
                     IsPrimary = false,
@@ -844,8 +844,8 @@ namespace FenteLor
                     MaxNumKey = 0
                 },
                 new ColumnDefinition(
-                    name: ColumnNames.FCCLASSIFICATION,
-                    type: DataType.Integer)
+                    columnName: ColumnNames.FCCLASSIFICATION,
+                    dataType: DataType.Integer)
                 {
                     Property = "_fcclassification",
                     IsPrimary = false,
@@ -853,8 +853,8 @@ namespace FenteLor
                     MaxNumKey = 0
                 },
                 new ColumnDefinition(
-                    name: ColumnNames.FCMGRNOTENUM,
-                    type: DataType.Integer)
+                    columnName: ColumnNames.FCMGRNOTENUM,
+                    dataType: DataType.Integer)
                 {
                     Property = "_fcmgrnotenum",
                     IsPrimary = false,
@@ -862,8 +862,8 @@ namespace FenteLor
                     MaxNumKey = 0
                 },
                 new ColumnDefinition(
-                    name: ColumnNames.FCACCTINGNOTENUM,
-                    type: DataType.Integer)
+                    columnName: ColumnNames.FCACCTINGNOTENUM,
+                    dataType: DataType.Integer)
                 {
                     Property = "_fcacctingnotenum",
                     IsPrimary = false,
@@ -871,8 +871,8 @@ namespace FenteLor
                     MaxNumKey = 0
                 },
                 new ColumnDefinition(
-                    name: ColumnNames.RETURNTOREVIEWER,
-                    type: DataType.Integer)
+                    columnName: ColumnNames.RETURNTOREVIEWER,
+                    dataType: DataType.Integer)
                 {
                     Property = "_returntoreviewer",
                     IsPrimary = false,
@@ -880,8 +880,8 @@ namespace FenteLor
                     MaxNumKey = 0
                 },
                 new ColumnDefinition(
-                    name: ColumnNames.NUMADDREVIEWSREQ,
-                    type: DataType.Integer)
+                    columnName: ColumnNames.NUMADDREVIEWSREQ,
+                    dataType: DataType.Integer)
                 {
                     Property = "_numaddreviewsreq",
                     IsPrimary = false,
@@ -889,8 +889,8 @@ namespace FenteLor
                     MaxNumKey = 0
                 },
                 new ColumnDefinition(
-                    name: ColumnNames.NUMADDREVIEWSDONE,
-                    type: DataType.Integer)
+                    columnName: ColumnNames.NUMADDREVIEWSDONE,
+                    dataType: DataType.Integer)
                 {
                     Property = "_numaddreviewsdone",
                     IsPrimary = false,
@@ -898,8 +898,8 @@ namespace FenteLor
                     MaxNumKey = 0
                 },
                 new ColumnDefinition(
-                    name: ColumnNames.FCPROPOSALNUM,
-                    type: DataType.Integer)
+                    columnName: ColumnNames.FCPROPOSALNUM,
+                    dataType: DataType.Integer)
                 {
                     Property = "_fcproposalnum",
                     IsPrimary = false,
@@ -907,8 +907,8 @@ namespace FenteLor
                     MaxNumKey = 0
                 },
                 new ColumnDefinition(
-                    name: ColumnNames.FCCONTROLTYPE,
-                    type: DataType.Integer)
+                    columnName: ColumnNames.FCCONTROLTYPE,
+                    dataType: DataType.Integer)
                 {
                     Property = "_fccontroltype",
                     IsPrimary = false,
@@ -916,8 +916,8 @@ namespace FenteLor
                     MaxNumKey = 0
                 },
                 new ColumnDefinition(
-                    name: ColumnNames.POSTERUSERNUM,
-                    type: DataType.Integer)
+                    columnName: ColumnNames.POSTERUSERNUM,
+                    dataType: DataType.Integer)
                 {
                     Property = "_posterusernum",
                     IsPrimary = false,
@@ -925,8 +925,8 @@ namespace FenteLor
                     MaxNumKey = 0
                 },
                 new ColumnDefinition(
-                    name: ColumnNames.PARENTENTITYNUM,
-                    type: DataType.Integer)
+                    columnName: ColumnNames.PARENTENTITYNUM,
+                    dataType: DataType.Integer)
                 {
                     Property = "_parententitynum",
                     IsPrimary = false,
@@ -934,9 +934,9 @@ namespace FenteLor
                     MaxNumKey = 0
                 },
                 new ColumnDefinition(
-                    name: ColumnNames.FCSPAWNDUEDAYS,
-                    type: DataType.Char,
-                    size: 15)
+                    columnName: ColumnNames.FCSPAWNDUEDAYS,
+                    dataType: DataType.Char,
+                    columnLength: 15)
                 {
                     Property = "_fcspawnduedays",
                     IsPrimary = false,
@@ -944,8 +944,8 @@ namespace FenteLor
                     MaxNumKey = 0
                 },
                 new ColumnDefinition(
-                    name: ColumnNames.FCENTITYNUM,
-                    type: DataType.Integer)
+                    columnName: ColumnNames.FCENTITYNUM,
+                    dataType: DataType.Integer)
                 {
                     Property = "_fcentitynum",
                     IsPrimary = false,
@@ -953,8 +953,8 @@ namespace FenteLor
                     MaxNumKey = 0
                 },
                 new ColumnDefinition(
-                    name: ColumnNames.FCPRIORITY,
-                    type: DataType.Integer)
+                    columnName: ColumnNames.FCPRIORITY,
+                    dataType: DataType.Integer)
                 {
                     Property = "_fcpriority",
                     IsPrimary = false,
@@ -962,8 +962,8 @@ namespace FenteLor
                     MaxNumKey = 0
                 },
                 new ColumnDefinition(
-                    name: ColumnNames.FCLASTPROCUPDATE,
-                    type: DataType.DateTime)
+                    columnName: ColumnNames.FCLASTPROCUPDATE,
+                    dataType: DataType.DateTime)
                 {
                     Property = "_fclastprocupdate",
                     IsPrimary = false,
@@ -971,8 +971,8 @@ namespace FenteLor
                     MaxNumKey = 0
                 },
                 new ColumnDefinition(
-                    name: ColumnNames.FCCREATEDFROM,
-                    type: DataType.Integer)
+                    columnName: ColumnNames.FCCREATEDFROM,
+                    dataType: DataType.Integer)
                 {
                     Property = "_fccreatedfrom",
                     IsPrimary = false,
@@ -980,8 +980,8 @@ namespace FenteLor
                     MaxNumKey = 0
                 },
                 new ColumnDefinition(
-                    name: ColumnNames.FCATTACHMENTSREQ,
-                    type: DataType.Integer)
+                    columnName: ColumnNames.FCATTACHMENTSREQ,
+                    dataType: DataType.Integer)
                 {
                     Property = "_fcattachmentsreq",
                     IsPrimary = false,
@@ -989,8 +989,8 @@ namespace FenteLor
                     MaxNumKey = 0
                 },
                 new ColumnDefinition(
-                    name: ColumnNames.FCREVPROCNUM,
-                    type: DataType.Integer)
+                    columnName: ColumnNames.FCREVPROCNUM,
+                    dataType: DataType.Integer)
                 {
                     Property = "_fcrevprocnum",
                     IsPrimary = false,
@@ -998,8 +998,8 @@ namespace FenteLor
                     MaxNumKey = 0
                 },
                 new ColumnDefinition(
-                    name: ColumnNames.FCADDLREVIEWREQMAP,
-                    type: DataType.Integer)
+                    columnName: ColumnNames.FCADDLREVIEWREQMAP,
+                    dataType: DataType.Integer)
                 {
                     Property = "_fcaddlreviewreqmap",
                     IsPrimary = false,
@@ -1007,8 +1007,8 @@ namespace FenteLor
                     MaxNumKey = 0
                 },
                 new ColumnDefinition(
-                    name: ColumnNames.FCSUBSTITUTEARMAP,
-                    type: DataType.Integer)
+                    columnName: ColumnNames.FCSUBSTITUTEARMAP,
+                    dataType: DataType.Integer)
                 {
                     Property = "_fcsubstitutearmap",
                     IsPrimary = false,
@@ -1016,8 +1016,8 @@ namespace FenteLor
                     MaxNumKey = 0
                 },
                 new ColumnDefinition(
-                    name: ColumnNames.FCREVIEWTHRESHOLD,
-                    type: DataType.Integer)
+                    columnName: ColumnNames.FCREVIEWTHRESHOLD,
+                    dataType: DataType.Integer)
                 {
                     Property = "_fcreviewthreshold",
                     IsPrimary = false,
@@ -1025,8 +1025,8 @@ namespace FenteLor
                     MaxNumKey = 0
                 },
                 new ColumnDefinition(
-                    name: ColumnNames.FCMATERIALITY,
-                    type: DataType.Currency)
+                    columnName: ColumnNames.FCMATERIALITY,
+                    dataType: DataType.Currency)
                 {
                     Property = "_fcmateriality",
                     IsPrimary = false,
@@ -1034,9 +1034,9 @@ namespace FenteLor
                     MaxNumKey = 0
                 },
                 new ColumnDefinition(
-                    name: ColumnNames.FCFLEXNUMERIC1,
-                    type: DataType.Char,
-                    size: 30)
+                    columnName: ColumnNames.FCFLEXNUMERIC1,
+                    dataType: DataType.Char,
+                    columnLength: 30)
                 {
                     Property = "_fcflexnumeric1",
                     IsPrimary = false,
@@ -1044,8 +1044,8 @@ namespace FenteLor
                     MaxNumKey = 0
                 },
                 new ColumnDefinition(
-                    name: ColumnNames.FCFLEXDATE1,
-                    type: DataType.DateTime)
+                    columnName: ColumnNames.FCFLEXDATE1,
+                    dataType: DataType.DateTime)
                 {
                     Property = "_fcflexdate1",
                     IsPrimary = false,
@@ -1053,9 +1053,9 @@ namespace FenteLor
                     MaxNumKey = 0
                 },
                 new ColumnDefinition(
-                    name: ColumnNames.FCFLEXTEXT1,
-                    type: DataType.Char,
-                    size: 50)
+                    columnName: ColumnNames.FCFLEXTEXT1,
+                    dataType: DataType.Char,
+                    columnLength: 50)
                 {
                     Property = "_fcflextext1",
                     IsPrimary = false,
@@ -1063,9 +1063,9 @@ namespace FenteLor
                     MaxNumKey = 0
                 },
                 new ColumnDefinition(
-                    name: ColumnNames.FCSEQUENCESTR,
-                    type: DataType.Char,
-                    size: 25)
+                    columnName: ColumnNames.FCSEQUENCESTR,
+                    dataType: DataType.Char,
+                    columnLength: 25)
                 {
                     Property = "_fcsequencestr",
                     IsPrimary = false,
@@ -1073,8 +1073,8 @@ namespace FenteLor
                     MaxNumKey = 0
                 },
                 new ColumnDefinition(
-                    name: ColumnNames.FCINITSTAGENUM,
-                    type: DataType.Integer)
+                    columnName: ColumnNames.FCINITSTAGENUM,
+                    dataType: DataType.Integer)
                 {
                     Property = "_fcinitstagenum",
                     IsPrimary = false,
@@ -1082,9 +1082,9 @@ namespace FenteLor
                     MaxNumKey = 0
                 },
                 new ColumnDefinition(
-                    name: ColumnNames.FCIDENTIFIER,
-                    type: DataType.Char,
-                    size: 25)
+                    columnName: ColumnNames.FCIDENTIFIER,
+                    dataType: DataType.Char,
+                    columnLength: 25)
                 {
                     Property = "_fcidentifier",
                     IsPrimary = false,
@@ -1092,9 +1092,9 @@ namespace FenteLor
                     MaxNumKey = 0
                 },
                 new ColumnDefinition(
-                    name: ColumnNames.FCCOMPLETEOFFSET,
-                    type: DataType.Char,
-                    size: 20)
+                    columnName: ColumnNames.FCCOMPLETEOFFSET,
+                    dataType: DataType.Char,
+                    columnLength: 20)
                 {
                     Property = "_fccompleteoffset",
                     IsPrimary = false,
@@ -1108,26 +1108,26 @@ namespace FenteLor
             IndexDefinition[] indexList =
             [
                 new IndexDefinition(
-                    name: "fcmtasktemplate1",
+                    indexName: "fcmtasktemplate1",
                     columns: [columnList[0]],
-                    dbSpace: DbSpace.PrimaryIndexes)
+                    dbspace: DbSpace.PrimaryIndexes)
                 {
                     // Only the index on the primary key is unique. The other three allow duplicate
                     // rows for the same column values.
                     IsUnique = true
                 },
                 new IndexDefinition(
-                    name: "fcmtasktemplate2",
+                    indexName: "fcmtasktemplate2",
                     columns: [columnList[10], columnList[34], columnList[3]],
-                    dbSpace: DbSpace.PrimaryIndexes),
+                    dbspace: DbSpace.PrimaryIndexes),
                 new IndexDefinition(
-                    name: "fcmtasktemplate3",
+                    indexName: "fcmtasktemplate3",
                     columns: [columnList[9], columnList[3]],
-                    dbSpace: DbSpace.PrimaryIndexes),
+                    dbspace: DbSpace.PrimaryIndexes),
                 new IndexDefinition(
-                    name: "fcmtasktemplate4",
+                    indexName: "fcmtasktemplate4",
                     columns: [columnList[10], columnList[34], columnList[13], columnList[39], columnList[0]],
-                    dbSpace: DbSpace.PrimaryIndexes)
+                    dbspace: DbSpace.PrimaryIndexes)
             ];
 
             // The table, its indexes and its storage all go to DbSpace.PrimaryIndexes, and the

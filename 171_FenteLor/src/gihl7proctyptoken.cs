@@ -136,8 +136,8 @@ namespace FenteLor
         internal static TableDefinition initTableDef()
         {
             ColumnDefinition giproctypenum = new ColumnDefinition(
-                name: "giproctypenum",
-                type: DataType.Integer);
+                columnName: "giproctypenum",
+                dataType: DataType.Integer);
 
             // Holds the backing field's name as text, so renaming the field does not update it.
             giproctypenum.Property = "_giproctypenum";
@@ -148,9 +148,9 @@ namespace FenteLor
             giproctypenum.MaxNumKey = 0;
 
             ColumnDefinition hl7proctyptoken = new ColumnDefinition(
-                name: "hl7proctyptoken",
-                type: DataType.Char,
-                size: 20);
+                columnName: "hl7proctyptoken",
+                dataType: DataType.Char,
+                columnLength: 20);
 
             hl7proctyptoken.Property = "_hl7proctyptoken";
             hl7proctyptoken.IsPrimary = false;
@@ -158,8 +158,8 @@ namespace FenteLor
             hl7proctyptoken.MaxNumKey = 0;
 
             ColumnDefinition flags = new ColumnDefinition(
-                name: "flags",
-                type: DataType.Integer);
+                columnName: "flags",
+                dataType: DataType.Integer);
 
             flags.Property = "_flags";
             flags.IsPrimary = false;
@@ -171,7 +171,7 @@ namespace FenteLor
             // has no index to use.
             TableDefinition dt = new TableDefinition(
                 tableName: "gihl7proctyptoken",
-                columnDefinitions: new ColumnDefinition[]
+                columns: new ColumnDefinition[]
                 {
                     giproctypenum,
                     hl7proctyptoken,

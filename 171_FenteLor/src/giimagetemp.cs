@@ -138,8 +138,8 @@ namespace FenteLor
         internal static TableDefinition initTableDef()
         {
             ColumnDefinition giimagetempnum = new ColumnDefinition(
-                name: "giimagetempnum",
-                type: DataType.Integer);
+                columnName: "giimagetempnum",
+                dataType: DataType.Integer);
 
             // Holds the backing field's name as text, so renaming the field does not update it.
             giimagetempnum.Property = "_giimagetempnum";
@@ -150,8 +150,8 @@ namespace FenteLor
             giimagetempnum.MaxNumKey = 717;
 
             ColumnDefinition gifindtypenum = new ColumnDefinition(
-                name: "gifindtypenum",
-                type: DataType.Integer);
+                columnName: "gifindtypenum",
+                dataType: DataType.Integer);
 
             gifindtypenum.Property = "_gifindtypenum";
             gifindtypenum.IsPrimary = false;
@@ -159,8 +159,8 @@ namespace FenteLor
             gifindtypenum.MaxNumKey = 0;
 
             ColumnDefinition obblobnum = new ColumnDefinition(
-                name: "obblobnum",
-                type: DataType.Integer);
+                columnName: "obblobnum",
+                dataType: DataType.Integer);
 
             obblobnum.Property = "_obblobnum";
             obblobnum.IsPrimary = false;
@@ -168,8 +168,8 @@ namespace FenteLor
             obblobnum.MaxNumKey = 0;
 
             ColumnDefinition flags = new ColumnDefinition(
-                name: "flags",
-                type: DataType.Integer);
+                columnName: "flags",
+                dataType: DataType.Integer);
 
             flags.Property = "_flags";
             flags.IsPrimary = false;
@@ -179,7 +179,7 @@ namespace FenteLor
 
             TableDefinition dt = new TableDefinition(
                 tableName: "giimagetemp",
-                columnDefinitions: new ColumnDefinition[]
+                columns: new ColumnDefinition[]
                 {
                     giimagetempnum,
                     gifindtypenum,
@@ -190,7 +190,7 @@ namespace FenteLor
                 {
                     new IndexDefinition(
                         indexName: "giimagetemp1",
-                        columnDefinitions: new ColumnDefinition[]
+                        columns: new ColumnDefinition[]
                         {
                             giimagetempnum
                         },
@@ -202,7 +202,7 @@ namespace FenteLor
                     },
                     new IndexDefinition(
                         indexName: "giimagetemp2",
-                        columnDefinitions: new ColumnDefinition[]
+                        columns: new ColumnDefinition[]
                         {
                             gifindtypenum
                         },

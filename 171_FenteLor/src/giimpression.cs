@@ -193,8 +193,8 @@ namespace FenteLor
         internal static TableDefinition initTableDef()
         {
             ColumnDefinition giimpressionnum = new ColumnDefinition(
-                name: "giimpressionnum",
-                type: DataType.Integer);
+                columnName: "giimpressionnum",
+                dataType: DataType.Integer);
 
             // Holds the backing field's name as text, so renaming the field does not update it.
             giimpressionnum.Property = "_giimpressionnum";
@@ -204,8 +204,8 @@ namespace FenteLor
             giimpressionnum.MaxNumKey = 721;
 
             ColumnDefinition gireportnum = new ColumnDefinition(
-                name: "gireportnum",
-                type: DataType.Integer);
+                columnName: "gireportnum",
+                dataType: DataType.Integer);
 
             gireportnum.Property = "_gireportnum";
             gireportnum.IsPrimary = false;
@@ -213,8 +213,8 @@ namespace FenteLor
             gireportnum.MaxNumKey = 0;
 
             ColumnDefinition gifindtypenum = new ColumnDefinition(
-                name: "gifindtypenum",
-                type: DataType.Integer);
+                columnName: "gifindtypenum",
+                dataType: DataType.Integer);
 
             gifindtypenum.Property = "_gifindtypenum";
             gifindtypenum.IsPrimary = false;
@@ -222,8 +222,8 @@ namespace FenteLor
             gifindtypenum.MaxNumKey = 0;
 
             ColumnDefinition gifindingnum = new ColumnDefinition(
-                name: "gifindingnum",
-                type: DataType.Integer);
+                columnName: "gifindingnum",
+                dataType: DataType.Integer);
 
             gifindingnum.Property = "_gifindingnum";
             gifindingnum.IsPrimary = false;
@@ -232,9 +232,9 @@ namespace FenteLor
 
             // The only Varchar column here. Its 64000 size matches the summary on the property.
             ColumnDefinition giimpressiontext = new ColumnDefinition(
-                name: "giimpressiontext",
-                type: DataType.Varchar,
-                size: 64000);
+                columnName: "giimpressiontext",
+                dataType: DataType.Varchar,
+                columnLength: 64000);
 
             giimpressiontext.Property = "_giimpressiontext";
             giimpressiontext.IsPrimary = false;
@@ -242,8 +242,8 @@ namespace FenteLor
             giimpressiontext.MaxNumKey = 0;
 
             ColumnDefinition flags = new ColumnDefinition(
-                name: "flags",
-                type: DataType.Integer);
+                columnName: "flags",
+                dataType: DataType.Integer);
 
             flags.Property = "_flags";
             flags.IsPrimary = false;
@@ -251,8 +251,8 @@ namespace FenteLor
             flags.MaxNumKey = 0;
 
             ColumnDefinition giimpresstypenum = new ColumnDefinition(
-                name: "giimpresstypenum",
-                type: DataType.Integer);
+                columnName: "giimpresstypenum",
+                dataType: DataType.Integer);
 
             giimpresstypenum.Property = "_giimpresstypenum";
             giimpresstypenum.IsPrimary = false;
@@ -264,7 +264,7 @@ namespace FenteLor
             // likely because of the large text column.
             TableDefinition dt = new TableDefinition(
                 tableName: "giimpression",
-                columnDefinitions: new ColumnDefinition[]
+                columns: new ColumnDefinition[]
                 {
                     giimpressionnum,
                     gireportnum,
@@ -278,7 +278,7 @@ namespace FenteLor
                 {
                     new IndexDefinition(
                         indexName: "giimpression1",
-                        columnDefinitions: new ColumnDefinition[]
+                        columns: new ColumnDefinition[]
                         {
                             giimpressionnum
                         },
@@ -290,7 +290,7 @@ namespace FenteLor
                     },
                     new IndexDefinition(
                         indexName: "giimpression2",
-                        columnDefinitions: new ColumnDefinition[]
+                        columns: new ColumnDefinition[]
                         {
                             gireportnum
                         },

@@ -191,8 +191,8 @@ namespace FenteLor
         internal static TableDefinition initTableDef()
         {
             ColumnDefinition giimpresstypenum = new ColumnDefinition(
-                name: "giimpresstypenum",
-                type: DataType.Integer);
+                columnName: "giimpresstypenum",
+                dataType: DataType.Integer);
 
             // Holds the backing field's name as text, so renaming the field does not update it.
             giimpresstypenum.Property = "_giimpresstypenum";
@@ -203,8 +203,8 @@ namespace FenteLor
             giimpresstypenum.MaxNumKey = 697;
 
             ColumnDefinition giproctypenum = new ColumnDefinition(
-                name: "giproctypenum",
-                type: DataType.Integer);
+                columnName: "giproctypenum",
+                dataType: DataType.Integer);
 
             giproctypenum.Property = "_giproctypenum";
             giproctypenum.IsPrimary = false;
@@ -214,9 +214,9 @@ namespace FenteLor
             // Fixed-width Char of 100, matching the "(100)" on the property. giimpressiontext
             // below is Varchar 64000.
             ColumnDefinition impressiontype = new ColumnDefinition(
-                name: "impressiontype",
-                type: DataType.Char,
-                size: 100);
+                columnName: "impressiontype",
+                dataType: DataType.Char,
+                columnLength: 100);
 
             impressiontype.Property = "_impressiontype";
             impressiontype.IsPrimary = false;
@@ -224,8 +224,8 @@ namespace FenteLor
             impressiontype.MaxNumKey = 0;
 
             ColumnDefinition flags = new ColumnDefinition(
-                name: "flags",
-                type: DataType.Integer);
+                columnName: "flags",
+                dataType: DataType.Integer);
 
             flags.Property = "_flags";
             flags.IsPrimary = false;
@@ -233,8 +233,8 @@ namespace FenteLor
             flags.MaxNumKey = 0;
 
             ColumnDefinition gifindtypenum = new ColumnDefinition(
-                name: "gifindtypenum",
-                type: DataType.Integer);
+                columnName: "gifindtypenum",
+                dataType: DataType.Integer);
 
             gifindtypenum.Property = "_gifindtypenum";
             gifindtypenum.IsPrimary = false;
@@ -242,9 +242,9 @@ namespace FenteLor
             gifindtypenum.MaxNumKey = 0;
 
             ColumnDefinition giimpressiontext = new ColumnDefinition(
-                name: "giimpressiontext",
-                type: DataType.Varchar,
-                size: 64000);
+                columnName: "giimpressiontext",
+                dataType: DataType.Varchar,
+                columnLength: 64000);
 
             giimpressiontext.Property = "_giimpressiontext";
             giimpressiontext.IsPrimary = false;
@@ -252,8 +252,8 @@ namespace FenteLor
             giimpressiontext.MaxNumKey = 0;
 
             ColumnDefinition seqnum = new ColumnDefinition(
-                name: "seqnum",
-                type: DataType.Integer);
+                columnName: "seqnum",
+                dataType: DataType.Integer);
 
             seqnum.Property = "_seqnum";
             seqnum.IsPrimary = false;
@@ -263,7 +263,7 @@ namespace FenteLor
 
             TableDefinition dt = new TableDefinition(
                 tableName: "giimpressiontype",
-                columnDefinitions: new ColumnDefinition[]
+                columns: new ColumnDefinition[]
                 {
                     giimpresstypenum,
                     giproctypenum,
@@ -277,7 +277,7 @@ namespace FenteLor
                 {
                     new IndexDefinition(
                         indexName: "giimpressiontype1",
-                        columnDefinitions: new ColumnDefinition[]
+                        columns: new ColumnDefinition[]
                         {
                             giimpresstypenum
                         },
@@ -288,7 +288,7 @@ namespace FenteLor
                     },
                     new IndexDefinition(
                         indexName: "giimpressiontype2",
-                        columnDefinitions: new ColumnDefinition[]
+                        columns: new ColumnDefinition[]
                         {
                             giproctypenum
                         },

@@ -92,8 +92,8 @@ namespace FenteLor {
 			TableDefinition tableDef = new TableDefinition("jhsrchfilterxkeytype",
 				columns: columns,
 				indexes: indexes,
-				defaultDbSpace: DbSpace.HSIDATABASE_DATA,
-				owner: "dranerel",
+				dbspace: DbSpace.HSIDATABASE_DATA,
+				schemaName: "dranerel",
 				type: typeof(jhsrchfilterxkeytype)
 			);
 			

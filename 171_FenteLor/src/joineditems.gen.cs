@@ -71,8 +71,8 @@ namespace FenteLor {
 			TableDefinition tableDef = new TableDefinition("joineditems",
 				columns: columns,
 				indexes: indexes,
-				defaultDbSpace: DbSpace.HSIDATABASE_DEFAULT,
-				owner: "dranerel",
+				dbspace: DbSpace.HSIDATABASE_DEFAULT,
+				schemaName: "dranerel",
 				type: typeof(joineditems)
 			);
 			

@@ -82,8 +82,8 @@ namespace FenteLor {
 			TableDefinition tableDef = new TableDefinition("keymaxnumkeys",
 				columns: columns,
 				indexes: indexes,
-				defaultDbSpace: DbSpace.HSIDATABASE_DATA,
-				owner: "dranerel",
+				dbspace: DbSpace.HSIDATABASE_DATA,
+				schemaName: "dranerel",
 				type: typeof(keymaxnumkeys)
 			);
 			

@@ -90,8 +90,8 @@ namespace FenteLor {
 			TableDefinition tableDef = new TableDefinition("keysetprocess",
 				columns: columns,
 				indexes: indexes,
-				defaultDbSpace: DbSpace.HSIDATABASE_DATA,
-				owner: "dranerel",
+				dbspace: DbSpace.HSIDATABASE_DATA,
+				schemaName: "dranerel",
 				type: typeof(keysetprocess)
 			);
 			

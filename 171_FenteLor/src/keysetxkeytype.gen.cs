@@ -88,8 +88,8 @@ namespace FenteLor {
 			TableDefinition tableDef = new TableDefinition("keysetxkeytype",
 				columns: columns,
 				indexes: indexes,
-				defaultDbSpace: DbSpace.HSIDATABASE_DATA,
-				owner: "dranerel",
+				dbspace: DbSpace.HSIDATABASE_DATA,
+				schemaName: "dranerel",
 				type: typeof(keysetxkeytype)
 			);
 			

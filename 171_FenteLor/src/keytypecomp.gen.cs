@@ -98,8 +98,8 @@ namespace FenteLor {
 			TableDefinition tableDef = new TableDefinition("keytypecomp",
 				columns: columns,
 				indexes: indexes,
-				defaultDbSpace: DbSpace.HSIDATABASE_DATA,
-				owner: "dranerel",
+				dbspace: DbSpace.HSIDATABASE_DATA,
+				schemaName: "dranerel",
 				type: typeof(keytypecomp)
 			);
 			

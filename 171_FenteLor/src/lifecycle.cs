@@ -245,14 +245,14 @@ namespace FenteLor {
 				columns: columns,
 				indexes: new Meldanix.Data.IndexDefinition[] {
 					new Meldanix.Data.IndexDefinition(
-						name: "lifecycle1",
+						tableName: "lifecycle1",
 						indexedColumns: new Meldanix.Data.ColumnDefinition[] {
 					        columns[0]
 						},
 						indexLocation: DbSpace.Default
 					)
 				},
-				tableDbSpaceType: DbSpace.Default,
+				dbspace: DbSpace.Default,
 				owningType: typeof(FenteLor.lifecycle),
 				etabVersion: "dranerel"
 			);

@@ -120,14 +120,14 @@ namespace FenteLor {
 				columns: columns,
 				indexes: new Meldanix.Data.IndexDefinition[] {
 					new Meldanix.Data.IndexDefinition(
-						name: "lifecycleprops1",
+						tableName: "lifecycleprops1",
 						indexedColumns: new Meldanix.Data.ColumnDefinition[] {
 					        columns[0]
 						},
 						indexLocation: DbSpace.Default
 					)
 				},
-				tableDbSpaceType: DbSpace.Default,
+				dbspace: DbSpace.Default,
 				owningType: typeof(FenteLor.lifecycleprops),
 				etabVersion: "dranerel"
 			);

@@ -233,7 +233,7 @@ namespace FenteLor
 
             // The table and its primary index both sit in the CONFIG storage area.
             TableDefinition tableDef = new TableDefinition(
-                TableName: "mpstattype",
+                tableName: "mpstattype",
                 Columns: columns,
                 Indexes: indexes,
                 DbSpace: DbSpace.CONFIG,

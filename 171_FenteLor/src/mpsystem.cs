@@ -189,7 +189,7 @@ namespace FenteLor
 
             // Table and both indexes live in the CONFIG storage area.
             TableDefinition tableDef = new TableDefinition(
-                TableName: "mpsystem",
+                tableName: "mpsystem",
                 Columns: columns,
                 Indexes: indexes,
                 DbSpace: DbSpace.CONFIG,

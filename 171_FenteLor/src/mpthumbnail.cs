@@ -181,7 +181,7 @@ namespace FenteLor
 
             // The table itself is also placed in the DOCUMENT area, matching its indexes.
             TableDefinition tableDef = new TableDefinition(
-                TableName: "mpthumbnail",
+                tableName: "mpthumbnail",
                 Columns: columns,
                 Indexes: indexes,
                 DbSpace: DbSpace.DOCUMENT,

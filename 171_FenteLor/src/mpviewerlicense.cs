@@ -168,7 +168,7 @@ namespace FenteLor
 
             // Table and indexes are placed in the CONFIG storage area.
             TableDefinition tableDef = new TableDefinition(
-                TableName: "mpviewerlicense",
+                tableName: "mpviewerlicense",
                 Columns: columns,
                 Indexes: indexes,
                 DbSpace: DbSpace.CONFIG,

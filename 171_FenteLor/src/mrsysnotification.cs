@@ -294,7 +294,7 @@ namespace FenteLor
 	                MaxNumKey = 0
                     }
                 ,
-                new ColumnDefinition("notificationtext", DataType.TEXT, Size: 64000)
+                new ColumnDefinition("notificationtext", DataType.TEXT, columnLength: 64000)
                 {
                     Property = "_notificationtext",
 	                IsPrimary = false,
@@ -318,7 +318,7 @@ namespace FenteLor
 	                MaxNumKey = 0
                     }
                 ,
-                new ColumnDefinition("mrsysnotifyname", DataType.CHAR, Size: 100)
+                new ColumnDefinition("mrsysnotifyname", DataType.CHAR, columnLength: 100)
                 {
                     Property = "_mrsysnotifyname",
 	                IsPrimary = false,
@@ -334,7 +334,7 @@ namespace FenteLor
 	                MaxNumKey = 0
                     }
                 ,
-                new ColumnDefinition("notificationurl", DataType.CHAR, Size: 255)
+                new ColumnDefinition("notificationurl", DataType.CHAR, columnLength: 255)
                 {
                     Property = "_notificationurl",
 	                IsPrimary = false,

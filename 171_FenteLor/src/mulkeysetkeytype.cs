@@ -282,7 +282,7 @@ namespace FenteLor
 	                MaxNumKey = 0
                     }
                 ,
-                new ColumnDefinition("selectstring", DataType.TEXT, Size: 64000)
+                new ColumnDefinition("selectstring", DataType.TEXT, columnLength: 64000)
                 {
                     Property = "_selectstring",
 	                IsPrimary = false,
@@ -290,7 +290,7 @@ namespace FenteLor
 	                MaxNumKey = 0
                     }
                 ,
-                new ColumnDefinition("connectstring", DataType.CHAR, Size: 512)
+                new ColumnDefinition("connectstring", DataType.CHAR, columnLength: 512)
                 {
                     Property = "_connectstring",
 	                IsPrimary = false,

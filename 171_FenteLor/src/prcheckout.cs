@@ -439,10 +439,10 @@ namespace FenteLor
             // The table and all three indexes are placed in DbSpace.DataCfg under the "dranerel"
             // schema.
             var tableDef = new TableDefinition(
-                name: "prcheckout",
+                tableName: "prcheckout",
                 columns: _columns,
                 indexes: _indexes,
-                dbSpace: DbSpace.DataCfg,
+                dbspace: DbSpace.DataCfg,
                 type: typeof(prcheckout),
                 schemaName: "dranerel");
             return tableDef;

@@ -369,10 +369,10 @@ namespace FenteLor
             
             // Same storage area and schema as prcheckout.
             var tableDef = new TableDefinition(
-                name: "prcopy",
+                tableName: "prcopy",
                 columns: _columns,
                 indexes: _indexes,
-                dbSpace: DbSpace.DataCfg,
+                dbspace: DbSpace.DataCfg,
                 type: typeof(prcopy),
                 schemaName: "dranerel");
             return tableDef;

@@ -145,10 +145,10 @@ namespace FenteLor
             };
             
             var tableDef = new TableDefinition(
-                name: "prdeliverymethod",
+                tableName: "prdeliverymethod",
                 columns: _columns,
                 indexes: _indexes,
-                dbSpace: DbSpace.MetaCfg,
+                dbspace: DbSpace.MetaCfg,
                 type: typeof(prdeliverymethod),
                 schemaName: "dranerel");
             return tableDef;

@@ -142,7 +142,7 @@ namespace FenteLor
 				}, DbSpace.DATA) { IsUnique = true } // index
 				}; // indexList
 			var tableDef = new TableDefinition(
-				TableName: "prfpacketcategory",
+				tableName: "prfpacketcategory",
 				ColumnDefinitions: columnDefs,
 				IndexDefinitions: indexDefs,
 				Space: DbSpace.DATA,

@@ -167,7 +167,7 @@ namespace FenteLor
 			IndexDefinition[] indexDefs = new IndexDefinition[0] { 
 				}; // indexList
 			var tableDef = new TableDefinition(
-				TableName: "prfpacketoptions",
+				tableName: "prfpacketoptions",
 				ColumnDefinitions: columnDefs,
 				IndexDefinitions: indexDefs,
 				Space: DbSpace.DATA,

@@ -131,7 +131,7 @@ namespace FenteLor
 				}, DbSpace.DATA) { } // index
 				}; // indexList
 			var tableDef = new TableDefinition(
-				TableName: "prfpacketxcategory",
+				tableName: "prfpacketxcategory",
 				ColumnDefinitions: columnDefs,
 				IndexDefinitions: indexDefs,
 				Space: DbSpace.DATA,

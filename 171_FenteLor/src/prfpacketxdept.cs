@@ -127,7 +127,7 @@ namespace FenteLor
 				}, DbSpace.DATA) { } // index
 				}; // indexList
 			var tableDef = new TableDefinition(
-				TableName: "prfpacketxdept",
+				tableName: "prfpacketxdept",
 				ColumnDefinitions: columnDefs,
 				IndexDefinitions: indexDefs,
 				Space: DbSpace.DATA,

@@ -158,7 +158,7 @@ namespace FenteLor
 				}, DbSpace.DATA) { } // index
 				}; // indexList
 			var tableDef = new TableDefinition(
-				TableName: "prfpacketxitem",
+				tableName: "prfpacketxitem",
 				ColumnDefinitions: columnDefs,
 				IndexDefinitions: indexDefs,
 				Space: DbSpace.DATA,

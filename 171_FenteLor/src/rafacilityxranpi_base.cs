@@ -85,7 +85,7 @@ namespace FenteLor
 			ColumnDefinition[] columns = new ColumnDefinition[]
 			{
                  new ColumnDefinition(
-					name			: "rafacilitynum",
+					columnName			: "rafacilitynum",
 					type			: DataType.Integer
 					,Property		: "_rafacilitynum"
 					,IsPrimary		: false
@@ -93,7 +93,7 @@ namespace FenteLor
 					,MaxNumKey		: 0
 					)
 				,new ColumnDefinition(
-					name			: "ranpinum",
+					columnName			: "ranpinum",
 					type			: DataType.Integer
 					,Property		: "_ranpinum"
 					,IsPrimary		: false
@@ -108,20 +108,20 @@ namespace FenteLor
 			IndexDefinition[] indexes = new IndexDefinition[]
 			{
 				new IndexDefinition(
-					name		: "rafacilityxranpi1",
-					dbSpace		: DbSpace.RA2008_INDEX,
+					indexName		: "rafacilityxranpi1",
+					dbspace		: DbSpace.RA2008_INDEX,
 					columns		: new ColumnDefinition[] { columns[0] }
 				)
 ,				new IndexDefinition(
-					name		: "rafacilityxranpi2",
-					dbSpace		: DbSpace.RA2008_INDEX,
+					indexName		: "rafacilityxranpi2",
+					dbspace		: DbSpace.RA2008_INDEX,
 					columns		: new ColumnDefinition[] { columns[1] }
 				)
 			};
 
 			TableDefinition tableDef = new TableDefinition(
-					name		: "rafacilityxranpi",
-					dbSpace		: DbSpace.RA2008_INDEX,
+					tableName		: "rafacilityxranpi",
+					dbspace		: DbSpace.RA2008_INDEX,
 					columns		: columns,
 					indexes		: indexes,
 					schemaType	: typeof(rafacilityxranpi),

@@ -83,7 +83,7 @@ namespace FenteLor
 			ColumnDefinition[] columns = new ColumnDefinition[]
 			{
                  new ColumnDefinition(
-					name			: "rafinalreasonnum",
+					columnName			: "rafinalreasonnum",
 					type			: DataType.Integer
 					,Property		: "_rafinalreasonnum"
 					,IsPrimary		: true
@@ -91,9 +91,9 @@ namespace FenteLor
 					,MaxNumKey		: 447
 					)
 				,new ColumnDefinition(
-					name			: "finalreasonstring",
+					columnName			: "finalreasonstring",
 					type			: DataType.Char
-					,length			: 100
+					,columnLength			: 100
 					,Property		: "_finalreasonstring"
 					,IsPrimary		: false
 					,IsIdentity		: false
@@ -105,16 +105,16 @@ namespace FenteLor
 			IndexDefinition[] indexes = new IndexDefinition[]
 			{
 				new IndexDefinition(
-					name		: "rafinalendreason1",
-					dbSpace		: DbSpace.RA2008_INDEX,
+					indexName		: "rafinalendreason1",
+					dbspace		: DbSpace.RA2008_INDEX,
 					columns		: new ColumnDefinition[] { columns[0] },
 					isUnique	: true
 				)
 			};
 
 			TableDefinition tableDef = new TableDefinition(
-					name		: "rafinalendreason",
-					dbSpace		: DbSpace.RA2008_INDEX,
+					tableName		: "rafinalendreason",
+					dbspace		: DbSpace.RA2008_INDEX,
 					columns		: columns,
 					indexes		: indexes,
 					schemaType	: typeof(rafinalendreason),

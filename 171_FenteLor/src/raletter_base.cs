@@ -254,7 +254,7 @@ namespace FenteLor
 			ColumnDefinition[] columns = new ColumnDefinition[]
 			{
                  new ColumnDefinition(
-					name			: "raletternum",
+					columnName			: "raletternum",
 					type			: DataType.Integer
 					,Property		: "_raletternum"
 					,IsPrimary		: true
@@ -262,7 +262,7 @@ namespace FenteLor
 					,MaxNumKey		: 471
 					)
 				,new ColumnDefinition(
-					name			: "ralettertype",
+					columnName			: "ralettertype",
 					type			: DataType.Integer
 					,Property		: "_ralettertype"
 					,IsPrimary		: false
@@ -270,16 +270,16 @@ namespace FenteLor
 					,MaxNumKey		: 0
 					)
 				,new ColumnDefinition(
-					name			: "ralettercomment",
+					columnName			: "ralettercomment",
 					type			: DataType.Varchar
-					,length			: 64000
+					,columnLength			: 64000
 					,Property		: "_ralettercomment"
 					,IsPrimary		: false
 					,IsIdentity		: false
 					,MaxNumKey		: 0
 					)
 				,new ColumnDefinition(
-					name			: "racclaimnum",
+					columnName			: "racclaimnum",
 					type			: DataType.Integer
 					,Property		: "_racclaimnum"
 					,IsPrimary		: false
@@ -287,7 +287,7 @@ namespace FenteLor
 					,MaxNumKey		: 0
 					)
 				,new ColumnDefinition(
-					name			: "ralevel",
+					columnName			: "ralevel",
 					type			: DataType.Integer
 					,Property		: "_ralevel"
 					,IsPrimary		: false
@@ -295,7 +295,7 @@ namespace FenteLor
 					,MaxNumKey		: 0
 					)
 				,new ColumnDefinition(
-					name			: "letterdate",
+					columnName			: "letterdate",
 					type			: DataType.DateTime
 					,Property		: "_letterdate"
 					,IsPrimary		: false
@@ -303,7 +303,7 @@ namespace FenteLor
 					,MaxNumKey		: 0
 					)
 				,new ColumnDefinition(
-					name			: "sentdate",
+					columnName			: "sentdate",
 					type			: DataType.DateTime
 					,Property		: "_sentdate"
 					,IsPrimary		: false
@@ -311,7 +311,7 @@ namespace FenteLor
 					,MaxNumKey		: 0
 					)
 				,new ColumnDefinition(
-					name			: "receiveddate",
+					columnName			: "receiveddate",
 					type			: DataType.DateTime
 					,Property		: "_receiveddate"
 					,IsPrimary		: false
@@ -319,7 +319,7 @@ namespace FenteLor
 					,MaxNumKey		: 0
 					)
 				,new ColumnDefinition(
-					name			: "entereddate",
+					columnName			: "entereddate",
 					type			: DataType.DateTime
 					,Property		: "_entereddate"
 					,IsPrimary		: false
@@ -327,16 +327,16 @@ namespace FenteLor
 					,MaxNumKey		: 0
 					)
 				,new ColumnDefinition(
-					name			: "externalletterid",
+					columnName			: "externalletterid",
 					type			: DataType.Char
-					,length			: 50
+					,columnLength			: 50
 					,Property		: "_externalletterid"
 					,IsPrimary		: false
 					,IsIdentity		: false
 					,MaxNumKey		: 0
 					)
 				,new ColumnDefinition(
-					name			: "shippedbyuser",
+					columnName			: "shippedbyuser",
 					type			: DataType.Integer
 					,Property		: "_shippedbyuser"
 					,IsPrimary		: false
@@ -344,7 +344,7 @@ namespace FenteLor
 					,MaxNumKey		: 0
 					)
 				,new ColumnDefinition(
-					name			: "raletterresult",
+					columnName			: "raletterresult",
 					type			: DataType.Integer
 					,Property		: "_raletterresult"
 					,IsPrimary		: false
@@ -352,7 +352,7 @@ namespace FenteLor
 					,MaxNumKey		: 0
 					)
 				,new ColumnDefinition(
-					name			: "seqnum",
+					columnName			: "seqnum",
 					type			: DataType.Integer
 					,Property		: "_seqnum"
 					,IsPrimary		: false
@@ -360,7 +360,7 @@ namespace FenteLor
 					,MaxNumKey		: 0
 					)
 				,new ColumnDefinition(
-					name			: "estimatedcharges",
+					columnName			: "estimatedcharges",
 					type			: DataType.Currency
 					,Property		: "_estimatedcharges"
 					,IsPrimary		: false
@@ -368,7 +368,7 @@ namespace FenteLor
 					,MaxNumKey		: 0
 					)
 				,new ColumnDefinition(
-					name			: "actualcharges",
+					columnName			: "actualcharges",
 					type			: DataType.Currency
 					,Property		: "_actualcharges"
 					,IsPrimary		: false
@@ -376,7 +376,7 @@ namespace FenteLor
 					,MaxNumKey		: 0
 					)
 				,new ColumnDefinition(
-					name			: "rarejectreasonnum",
+					columnName			: "rarejectreasonnum",
 					type			: DataType.Integer
 					,Property		: "_rarejectreasonnum"
 					,IsPrimary		: false
@@ -384,7 +384,7 @@ namespace FenteLor
 					,MaxNumKey		: 0
 					)
 				,new ColumnDefinition(
-					name			: "enteredbyusernum",
+					columnName			: "enteredbyusernum",
 					type			: DataType.Integer
 					,Property		: "_enteredbyusernum"
 					,IsPrimary		: false
@@ -392,7 +392,7 @@ namespace FenteLor
 					,MaxNumKey		: 0
 					)
 				,new ColumnDefinition(
-					name			: "rafacilitytype",
+					columnName			: "rafacilitytype",
 					type			: DataType.Integer
 					,Property		: "_rafacilitytype"
 					,IsPrimary		: false
@@ -400,7 +400,7 @@ namespace FenteLor
 					,MaxNumKey		: 0
 					)
 				,new ColumnDefinition(
-					name			: "raservicetype",
+					columnName			: "raservicetype",
 					type			: DataType.Integer
 					,Property		: "_raservicetype"
 					,IsPrimary		: false
@@ -408,7 +408,7 @@ namespace FenteLor
 					,MaxNumKey		: 0
 					)
 				,new ColumnDefinition(
-					name			: "racausereasonnum",
+					columnName			: "racausereasonnum",
 					type			: DataType.Integer
 					,Property		: "_racausereasonnum"
 					,IsPrimary		: false
@@ -424,24 +424,24 @@ namespace FenteLor
 			IndexDefinition[] indexes = new IndexDefinition[]
 			{
 				new IndexDefinition(
-					name		: "raletter1",
-					dbSpace		: DbSpace.SESSIONS,
+					indexName		: "raletter1",
+					dbspace		: DbSpace.SESSIONS,
 					columns		: new ColumnDefinition[] { columns[0] },
 					isUnique	: true
 				)
 ,				new IndexDefinition(
-					name		: "raletter2",
-					dbSpace		: DbSpace.SESSIONS,
+					indexName		: "raletter2",
+					dbspace		: DbSpace.SESSIONS,
 					columns		: new ColumnDefinition[] { columns[1] }
 				)
 ,				new IndexDefinition(
-					name		: "raletter3",
-					dbSpace		: DbSpace.SESSIONS,
+					indexName		: "raletter3",
+					dbspace		: DbSpace.SESSIONS,
 					columns		: new ColumnDefinition[] { columns[3] }
 				)
 ,				new IndexDefinition(
-					name		: "raletter4",
-					dbSpace		: DbSpace.SESSIONS,
+					indexName		: "raletter4",
+					dbspace		: DbSpace.SESSIONS,
 					columns		: new ColumnDefinition[] { columns[19] }
 				)
 			};
@@ -449,8 +449,8 @@ namespace FenteLor
 			// The table and all its indexes use the SESSIONS space, unlike the other two tables
 			// here.
 			TableDefinition tableDef = new TableDefinition(
-					name		: "raletter",
-					dbSpace		: DbSpace.SESSIONS,
+					tableName		: "raletter",
+					dbspace		: DbSpace.SESSIONS,
 					columns		: columns,
 					indexes		: indexes,
 					schemaType	: typeof(raletter),

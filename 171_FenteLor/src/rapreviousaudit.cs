@@ -104,7 +104,7 @@ namespace FenteLor
       var columnDefinitions = new ColumnDefinition[]
       {
         new ColumnDefinition("raprevauditnum", DataType.INTEGER) { Property = "_raprevauditnum", IsPrimary=true, IsIdentity=false, MaxNumKey=460 },
-        new ColumnDefinition("rapreviousauditname", DataType.CHAR, length: 50) { Property = "_rapreviousauditname", IsPrimary=false, IsIdentity=false, MaxNumKey=0 },
+        new ColumnDefinition("rapreviousauditname", DataType.CHAR, columnLength: 50) { Property = "_rapreviousauditname", IsPrimary=false, IsIdentity=false, MaxNumKey=0 },
         new ColumnDefinition("rapreviousauditdate", DataType.DAY_TIME) { Property = "_rapreviousauditdate", IsPrimary=false, IsIdentity=false, MaxNumKey=0 },
       };
 

@@ -107,7 +107,7 @@ namespace FenteLor
 				new IndexDefinition("rcmincident5", new[] { columnDefs[1] }, DbSpace.Hsision )
 			};
             // The table and its indexes are placed in the same space under the dranerel schema.
-            TableDefinition tableDef = new TableDefinition("rcmincident", columnDefs, indDefs, DbSpace.Hsision, typeof(rcmincident), dbSchema: "dranerel");
+            TableDefinition tableDef = new TableDefinition("rcmincident", columnDefs, indDefs, DbSpace.Hsision, typeof(rcmincident), schemaName: "dranerel");
             return tableDef;
         }
     }

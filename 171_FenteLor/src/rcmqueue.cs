@@ -169,8 +169,8 @@ rcmqueuenum = maxnumKey;
 				{
 					new ColumnDefinition
 					(
-						name:         "rcmqueuenum",
-						type:          DataType.Long,
+						columnName:         "rcmqueuenum",
+						dataType:          DataType.Long,
 						property:     "_rcmqueuenum",
 						isPrimary:     true,
 						isIdentity:    false,
@@ -178,17 +178,17 @@ rcmqueuenum = maxnumKey;
 					),
 					new ColumnDefinition
 					(
-						name:        "rcmqueuename",
-						type:         DataType.Char,
-						size:         100,
+						columnName:        "rcmqueuename",
+						dataType:         DataType.Char,
+						columnLength:         100,
 						property:    "_rcmqueuename",
 						isPrimary:    false,
 						isIdentity:   false
 					),
 					new ColumnDefinition
 					(
-						name:         "seqnum",
-						type:          DataType.Long,
+						columnName:         "seqnum",
+						dataType:          DataType.Long,
 						property:     "_seqnum",
 						isPrimary:     false,
 						isIdentity:    false
@@ -205,16 +205,16 @@ rcmqueuenum = maxnumKey;
 							columns[0],
 						},
 						isUnique:  true,
-						dbSpace:    DbSpace.Data,
-						name:      "rcmqueue1",
+						dbspace:    DbSpace.Data,
+						indexName:      "rcmqueue1",
 						tableName: "rcmqueue"
 					),
 				};
 
-			var tableDef = new TableDefinition(name:        "rcmqueue",
+			var tableDef = new TableDefinition(tableName:        "rcmqueue",
 			                                   columns:      columns,
 			                                   indexes:      indexes,
-			                                   dbSpace:      DbSpace.Data,
+			                                   dbspace:      DbSpace.Data,
 			                                   classType:    typeof(rcmqueue),
 			                                   prefix:       "dranerel");
 			return tableDef;

@@ -131,16 +131,16 @@ namespace FenteLor
 				{
 					new ColumnDefinition
 					(
-						name:         "rcmqueuefromnum",
-						type:          DataType.Long,
+						columnName:         "rcmqueuefromnum",
+						dataType:          DataType.Long,
 						property:     "_rcmqueuefromnum",
 						isPrimary:     false,
 						isIdentity:    false
 					),
 					new ColumnDefinition
 					(
-						name:         "rcmqueuetonum",
-						type:          DataType.Long,
+						columnName:         "rcmqueuetonum",
+						dataType:          DataType.Long,
 						property:     "_rcmqueuetonum",
 						isPrimary:     false,
 						isIdentity:    false
@@ -154,10 +154,10 @@ namespace FenteLor
 				};
 
 			// Reuses the same data space and prefix as the other queue tables.
-			var tableDef = new TableDefinition(name:        "rcmqueueroutedest",
+			var tableDef = new TableDefinition(tableName:        "rcmqueueroutedest",
 			                                   columns:      columns,
 			                                   indexes:      indexes,
-			                                   dbSpace:      DbSpace.Data,
+			                                   dbspace:      DbSpace.Data,
 			                                   classType:    typeof(rcmqueueroutedest),
 			                                   prefix:       "dranerel");
 			return tableDef;

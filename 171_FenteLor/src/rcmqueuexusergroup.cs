@@ -150,24 +150,24 @@ namespace FenteLor
 				{
 					new ColumnDefinition
 					(
-						name:         "rcmqueuenum",
-						type:          DataType.Long,
+						columnName:         "rcmqueuenum",
+						dataType:          DataType.Long,
 						property:     "_rcmqueuenum",
 						isPrimary:     false,
 						isIdentity:    false
 					),
 					new ColumnDefinition
 					(
-						name:         "usergroupnum",
-						type:          DataType.Long,
+						columnName:         "usergroupnum",
+						dataType:          DataType.Long,
 						property:     "_usergroupnum",
 						isPrimary:     false,
 						isIdentity:    false
 					),
 					new ColumnDefinition
 					(
-						name:         "flags",
-						type:          DataType.Long,
+						columnName:         "flags",
+						dataType:          DataType.Long,
 						property:     "_flags",
 						isPrimary:     false,
 						isIdentity:    false
@@ -184,8 +184,8 @@ namespace FenteLor
 						{
 							columns[1],
 						},
-						dbSpace:   DbSpace.Data,
-						name:      "rcmqueuexusergroup1",
+						dbspace:   DbSpace.Data,
+						indexName:      "rcmqueuexusergroup1",
 						tableName: "rcmqueuexusergroup"
 					),
 					new IndexDefinition
@@ -194,16 +194,16 @@ namespace FenteLor
 						{
 							columns[0],
 						},
-						dbSpace:   DbSpace.Data,
-						name:      "rcmqueuexusergroup2",
+						dbspace:   DbSpace.Data,
+						indexName:      "rcmqueuexusergroup2",
 						tableName: "rcmqueuexusergroup"
 					),
 				};
 
-			var tableDef = new TableDefinition(name:        "rcmqueuexusergroup",
+			var tableDef = new TableDefinition(tableName:        "rcmqueuexusergroup",
 			                                   columns:      columns,
 			                                   indexes:      indexes,
-			                                   dbSpace:      DbSpace.Data,
+			                                   dbspace:      DbSpace.Data,
 			                                   classType:    typeof(rcmqueuexusergroup),
 			                                   prefix:       "dranerel");
 			return tableDef;

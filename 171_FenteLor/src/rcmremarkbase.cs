@@ -180,8 +180,8 @@ rcmremarkbasenum = maxnumKey;
 				{
 					new ColumnDefinition
 					(
-						name:         "rcmremarkbasenum",
-						type:          DataType.Long,
+						columnName:         "rcmremarkbasenum",
+						dataType:          DataType.Long,
 						property:     "_rcmremarkbasenum",
 						isPrimary:     true,
 						isIdentity:    false,
@@ -189,26 +189,26 @@ rcmremarkbasenum = maxnumKey;
 					),
 					new ColumnDefinition
 					(
-						name:        "remarkcode",
-						type:         DataType.Char,
-						size:         10,
+						columnName:        "remarkcode",
+						dataType:         DataType.Char,
+						columnLength:         10,
 						property:    "_remarkcode",
 						isPrimary:    false,
 						isIdentity:   false
 					),
 					new ColumnDefinition
 					(
-						name:        "rcmcomments",
-						type:         DataType.Char,
-						size:         255,
+						columnName:        "rcmcomments",
+						dataType:         DataType.Char,
+						columnLength:         255,
 						property:    "_rcmcomments",
 						isPrimary:    false,
 						isIdentity:   false
 					),
 					new ColumnDefinition
 					(
-						name:        "flags",
-						type:         DataType.Long,
+						columnName:        "flags",
+						dataType:         DataType.Long,
 						property:    "_flags",
 						isPrimary:    false,
 						isIdentity:   false
@@ -226,16 +226,16 @@ rcmremarkbasenum = maxnumKey;
 							columns[0],
 						},
 						isUnique:  true,
-						dbSpace:    DbSpace.Data,
-						name:      "rcmremarkbase1",
+						dbspace:    DbSpace.Data,
+						indexName:      "rcmremarkbase1",
 						tableName: "rcmremarkbase"
 					),
 				};
 
-			var tableDef = new TableDefinition(name:        "rcmremarkbase",
+			var tableDef = new TableDefinition(tableName:        "rcmremarkbase",
 			                                   columns:      columns,
 			                                   indexes:      indexes,
-			                                   dbSpace:      DbSpace.Data,
+			                                   dbspace:      DbSpace.Data,
 			                                   classType:    typeof(rcmremarkbase),
 			                                   prefix:       "dranerel");
 			return tableDef;

@@ -214,8 +214,8 @@ rcmrmkmasternum = maxnumKey;
 				{
 					new ColumnDefinition
 					(
-						name:         "rcmrmkmasternum",
-						type:          DataType.Long,
+						columnName:         "rcmrmkmasternum",
+						dataType:          DataType.Long,
 						property:     "_rcmrmkmasternum",
 						isPrimary:     true,
 						isIdentity:    false,
@@ -223,42 +223,42 @@ rcmrmkmasternum = maxnumKey;
 					),
 					new ColumnDefinition
 					(
-						name:         "rcmhostsystemnum",
-						type:          DataType.Long,
+						columnName:         "rcmhostsystemnum",
+						dataType:          DataType.Long,
 						property:     "_rcmhostsystemnum",
 						isPrimary:     false,
 						isIdentity:    false
 					),
 					new ColumnDefinition
 					(
-						name:         "rcminsconum",
-						type:          DataType.Long,
+						columnName:         "rcminsconum",
+						dataType:          DataType.Long,
 						property:     "_rcminsconum",
 						isPrimary:     false,
 						isIdentity:    false
 					),
 					new ColumnDefinition
 					(
-						name:        "remarkcode",
-						type:         DataType.Char,
-						size:         10,
+						columnName:        "remarkcode",
+						dataType:         DataType.Char,
+						columnLength:         10,
 						property:    "_remarkcode",
 						isPrimary:    false,
 						isIdentity:   false
 					),
 					new ColumnDefinition
 					(
-						name:        "rcmcomments",
-						type:         DataType.Char,
-						size:         255,
+						columnName:        "rcmcomments",
+						dataType:         DataType.Char,
+						columnLength:         255,
 						property:    "_rcmcomments",
 						isPrimary:    false,
 						isIdentity:   false
 					),
 					new ColumnDefinition
 					(
-						name:         "rcmactionnum",
-						type:          DataType.Long,
+						columnName:         "rcmactionnum",
+						dataType:          DataType.Long,
 						property:     "_rcmactionnum",
 						isPrimary:     false,
 						isIdentity:    false
@@ -276,8 +276,8 @@ rcmrmkmasternum = maxnumKey;
 							columns[0],
 						},
 						isUnique:  true,
-						dbSpace:    DbSpace.Index,
-						name:      "rcmremarkcodemaster1",
+						dbspace:    DbSpace.Index,
+						indexName:      "rcmremarkcodemaster1",
 						tableName: "rcmremarkcodemaster"
 					),
 					new IndexDefinition
@@ -286,16 +286,16 @@ rcmrmkmasternum = maxnumKey;
 						{
 							columns[1],
 						},
-						dbSpace:   DbSpace.Index,
-						name:      "rcmremarkcodemaster2",
+						dbspace:   DbSpace.Index,
+						indexName:      "rcmremarkcodemaster2",
 						tableName: "rcmremarkcodemaster"
 					),
 				};
 
-			var tableDef = new TableDefinition(name:        "rcmremarkcodemaster",
+			var tableDef = new TableDefinition(tableName:        "rcmremarkcodemaster",
 			                                   columns:      columns,
 			                                   indexes:      indexes,
-			                                   dbSpace:      DbSpace.Index,
+			                                   dbspace:      DbSpace.Index,
 			                                   classType:    typeof(rcmremarkcodemaster),
 			                                   prefix:       "dranerel");
 			return tableDef;

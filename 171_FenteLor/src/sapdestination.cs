@@ -197,7 +197,7 @@ namespace FenteLor
 				},
 				DbSpace.Index,
 				dataObjectType: typeof(sapdestination),
-                owner: "dranerel"
+                schemaName: "dranerel"
 			);
             // The table name, column list, index, space and owner are fixed here. Any schema
             // change needs a matching change in the database it describes.

@@ -138,7 +138,7 @@ namespace FenteLor
 				},
 				DbSpace.Default,
 				dataObjectType: typeof(sapdoccomponent),
-                owner: "dranerel"
+                schemaName: "dranerel"
 			);
             // Neither index sets IsUnique. Many components may share an itemnum, or the same
             // archivelinkdocnum and status pair.

@@ -412,7 +412,7 @@ namespace FenteLor
             // inserting or reordering a column here changes which columns they index.
             ColumnDefinition[] columns = new ColumnDefinition[]{
                 new ColumnDefinition(ColumnNames.TRANSACTIONNUM, DataType.Integer) { Property = "_transactionnum", IsPrimary = true, IsIdentity = true, MaxNumKey = 20 },
-                new ColumnDefinition(ColumnNames.TMESSAGE, DataType.Char, size: 200) { Property = "_tmessage" },
+                new ColumnDefinition(ColumnNames.TMESSAGE, DataType.Char, columnLength: 200) { Property = "_tmessage" },
                 new ColumnDefinition(ColumnNames.ACTION, DataType.Integer) { Property = "_action" },
                 new ColumnDefinition(ColumnNames.LOGDATE, DataType.DateTime) { Property = "_logdate" },
                 new ColumnDefinition(ColumnNames.NUM, DataType.Integer) { Property = "_num" },
@@ -437,7 +437,7 @@ namespace FenteLor
             };
 
             // The name given here is the one used for the table, independent of TableName above.
-            TableDefinition tableDef = new TableDefinition("transactionxlog", columns, indices, dbSpace: DbSpace.Default, dataObjectType: typeof(transactionxlog));
+            TableDefinition tableDef = new TableDefinition("transactionxlog", columns, indices, dbspace: DbSpace.Default, dataObjectType: typeof(transactionxlog));
             return tableDef;
         }
 

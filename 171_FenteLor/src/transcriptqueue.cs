@@ -292,7 +292,7 @@ namespace FenteLor
 
             };
 
-            TableDefinition tableDef = new TableDefinition("transcriptqueue", columns, indices, dbSpace: DbSpace.Default, dataObjectType: typeof(transcriptqueue));
+            TableDefinition tableDef = new TableDefinition("transcriptqueue", columns, indices, dbspace: DbSpace.Default, dataObjectType: typeof(transcriptqueue));
             return tableDef;
         }
 

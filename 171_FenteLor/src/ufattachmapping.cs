@@ -236,11 +236,11 @@ namespace FenteLor
 						// Non-unique lookup by form and revision. Several rows may share one
 						// (ufformnum, formrevnum), and no index here makes any row unique.
 						IndexDefinition[] ufattachmapping_indexDefs = new IndexDefinition[] {
-				new IndexDefinition("ufattachmapping1", new ColumnDefinition[] { ufattachmapping_columns[1],ufattachmapping_columns[2] }, probableDbSpace: DbSpace.DefaultPERM),
+				new IndexDefinition("ufattachmapping1", new ColumnDefinition[] { ufattachmapping_columns[1],ufattachmapping_columns[2] }, dbspace: DbSpace.DefaultPERM),
 			};
 			// Created in the default permanent space under owner "dranerel". The name string must equal
 			// the class name that TableName returns.
-			TableDefinition returnObject = new TableDefinition("ufattachmapping", ufattachmapping_columns, ufattachmapping_indexDefs, DbSpace.DefaultPERM, typeof(ufattachmapping), ownerName: "dranerel");
+			TableDefinition returnObject = new TableDefinition("ufattachmapping", ufattachmapping_columns, ufattachmapping_indexDefs, DbSpace.DefaultPERM, typeof(ufattachmapping), schemaName: "dranerel");
 			return returnObject;
 		}
 

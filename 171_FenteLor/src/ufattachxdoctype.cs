@@ -234,10 +234,10 @@ namespace FenteLor
 						// Index 1 keeps ufattachdtnum unique. Index 2 is a non-unique lookup by
 						// (ufformnum, formrevnum). Both pick columns by array position.
 						IndexDefinition[] ufattachxdoctype_indexDefs = new IndexDefinition[] {
-				new IndexDefinition("ufattachxdoctype1", new ColumnDefinition[] { ufattachxdoctype_columns[0] }, probableDbSpace: DbSpace.DefaultPERM) { IsUnique = true },
-				new IndexDefinition("ufattachxdoctype2", new ColumnDefinition[] { ufattachxdoctype_columns[1],ufattachxdoctype_columns[2] }, probableDbSpace: DbSpace.DefaultPERM),
+				new IndexDefinition("ufattachxdoctype1", new ColumnDefinition[] { ufattachxdoctype_columns[0] }, dbspace: DbSpace.DefaultPERM) { IsUnique = true },
+				new IndexDefinition("ufattachxdoctype2", new ColumnDefinition[] { ufattachxdoctype_columns[1],ufattachxdoctype_columns[2] }, dbspace: DbSpace.DefaultPERM),
 			};
-			TableDefinition returnObject = new TableDefinition("ufattachxdoctype", ufattachxdoctype_columns, ufattachxdoctype_indexDefs, DbSpace.DefaultPERM, typeof(ufattachxdoctype), ownerName: "dranerel");
+			TableDefinition returnObject = new TableDefinition("ufattachxdoctype", ufattachxdoctype_columns, ufattachxdoctype_indexDefs, DbSpace.DefaultPERM, typeof(ufattachxdoctype), schemaName: "dranerel");
 			return returnObject;
 		}
 

@@ -204,10 +204,10 @@ namespace FenteLor
 						// Index 1 keeps ufcustomactionnum unique. Index 2 is a non-unique lookup
 						// by (ufformnum, formrevnum), picked by array position.
 						IndexDefinition[] ufcustomaction_indexDefs = new IndexDefinition[] {
-				new IndexDefinition("ufcustomaction1", new ColumnDefinition[] { ufcustomaction_columns[0] }, probableDbSpace: DbSpace.DefaultPERM) { IsUnique = true },
-				new IndexDefinition("ufcustomaction2", new ColumnDefinition[] { ufcustomaction_columns[1],ufcustomaction_columns[2] }, probableDbSpace: DbSpace.DefaultPERM),
+				new IndexDefinition("ufcustomaction1", new ColumnDefinition[] { ufcustomaction_columns[0] }, dbspace: DbSpace.DefaultPERM) { IsUnique = true },
+				new IndexDefinition("ufcustomaction2", new ColumnDefinition[] { ufcustomaction_columns[1],ufcustomaction_columns[2] }, dbspace: DbSpace.DefaultPERM),
 			};
-			TableDefinition returnObject = new TableDefinition("ufcustomaction", ufcustomaction_columns, ufcustomaction_indexDefs, DbSpace.DefaultPERM, typeof(ufcustomaction), ownerName: "dranerel");
+			TableDefinition returnObject = new TableDefinition("ufcustomaction", ufcustomaction_columns, ufcustomaction_indexDefs, DbSpace.DefaultPERM, typeof(ufcustomaction), schemaName: "dranerel");
 			return returnObject;
 		}
 

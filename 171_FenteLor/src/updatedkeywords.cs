@@ -136,7 +136,7 @@ namespace FenteLor
                 new IndexDefinition("updatedkeywords2", new ColumnDefinition[] {
                     columns[1],
                 }),
-            }, fromType: typeof(updatedkeywords), Schema: "dranerel");
+            }, dataObjectType: typeof(updatedkeywords), Schema: "dranerel");
             return t;
         }
         public updatedkeywords()

@@ -408,7 +408,7 @@ namespace FenteLor
 			// The index covers only usernum and is not flagged unique, so it serves lookups of all
 			// fonts for one user and allows duplicate user numbers.
 			arrIndex[0] = new IndexDefinition("userfont1", new ColumnDefinition[] { arrCol[0] }, DbSpace.DEFAULT );			
-			tblDef = new TableDefinition("userfont", arrCol, arrIndex, DbSpace.DEFAULT, typeof(userfont),  tableOwner: "dranerel" );
+			tblDef = new TableDefinition("userfont", arrCol, arrIndex, DbSpace.DEFAULT, typeof(userfont),  schemaName: "dranerel" );
 			return tblDef;
 		}
 

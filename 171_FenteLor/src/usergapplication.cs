@@ -109,7 +109,7 @@ namespace FenteLor
 			// group.
 			arrIndex[0] = new IndexDefinition("usergapplication1", new ColumnDefinition[] { arrCol[0],  arrCol[1] }, DbSpace.DEFAULT ); 
 			arrIndex[0].IsUnique = true;
-			tblDef = new TableDefinition("usergapplication", arrCol, arrIndex, DbSpace.DEFAULT, typeof(usergapplication),  tableOwner: "dranerel" );
+			tblDef = new TableDefinition("usergapplication", arrCol, arrIndex, DbSpace.DEFAULT, typeof(usergapplication),  schemaName: "dranerel" );
 			return tblDef;
 		}
 

@@ -108,7 +108,7 @@ namespace FenteLor
 			// Indexing cqnum by itself covers lookups by query, such as finding every group that
 			// may use a given query, which the pair index, led by usergroupnum, cannot serve.
 			arrIndex[1] = new IndexDefinition("usergcustomquery2", new ColumnDefinition[] { arrCol[1] }, DbSpace.DEFAULT );			
-			tblDef = new TableDefinition("usergcustomquery", arrCol, arrIndex, DbSpace.DEFAULT, typeof(usergcustomquery),  tableOwner: "dranerel" );
+			tblDef = new TableDefinition("usergcustomquery", arrCol, arrIndex, DbSpace.DEFAULT, typeof(usergcustomquery),  schemaName: "dranerel" );
 			return tblDef;
 		}
 

@@ -109,7 +109,7 @@ namespace FenteLor
 			// The index is named with suffix 2 and lists arrCol[1] first, so it leads with
 			// usergroupnum even though the columns are declared report-first.
 			arrIndex[0] = new IndexDefinition("usergcustomrpt2", new ColumnDefinition[] { arrCol[1],  arrCol[0] }, DbSpace.DEFAULT );			
-			tblDef = new TableDefinition("usergcustomrpt", arrCol, arrIndex, DbSpace.DEFAULT, typeof(usergcustomrpt),  tableOwner: "dranerel" );
+			tblDef = new TableDefinition("usergcustomrpt", arrCol, arrIndex, DbSpace.DEFAULT, typeof(usergcustomrpt),  schemaName: "dranerel" );
 			return tblDef;
 		}
 

@@ -109,7 +109,7 @@ namespace FenteLor
 			// searches by template alone.
 			arrIndex[0] = new IndexDefinition("usergdoctemplate1", new ColumnDefinition[] { arrCol[0],  arrCol[1] }, DbSpace.DEFAULT ); 
 			arrIndex[0].IsUnique = true;
-			tblDef = new TableDefinition("usergdoctemplate", arrCol, arrIndex, DbSpace.DEFAULT, typeof(usergdoctemplate),  tableOwner: "dranerel" );
+			tblDef = new TableDefinition("usergdoctemplate", arrCol, arrIndex, DbSpace.DEFAULT, typeof(usergdoctemplate),  schemaName: "dranerel" );
 			return tblDef;
 		}
 

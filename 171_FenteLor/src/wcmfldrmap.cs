@@ -187,10 +187,10 @@ namespace FenteLor
 	        };
 
             TableDefinition tableDef = new TableDefinition(
-                name: "wcmfldrmap",
+                tableName: "wcmfldrmap",
                 columns: columns,
-                indices: indices,
-                dbSpace: DbSpace.TableDBSpace,
+                indexes: indices,
+                dbspace: DbSpace.TableDBSpace,
                 classType: typeof(wcmfldrmap),
                 database: "dranerel");
 

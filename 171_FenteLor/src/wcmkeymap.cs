@@ -187,10 +187,10 @@ namespace FenteLor
 	        };
 
             TableDefinition tableDef = new TableDefinition(
-                name: "wcmkeymap",
+                tableName: "wcmkeymap",
                 columns: columns,
-                indices: indices,
-                dbSpace: DbSpace.TableDBSpace,
+                indexes: indices,
+                dbspace: DbSpace.TableDBSpace,
                 classType: typeof(wcmkeymap),
                 database: "dranerel");
 

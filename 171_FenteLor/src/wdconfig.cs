@@ -165,10 +165,10 @@ namespace FenteLor
 	        };
 
             TableDefinition tableDef = new TableDefinition(
-                name: "wdconfig",
+                tableName: "wdconfig",
                 columns: columns,
-                indices: indices,
-                dbSpace: DbSpace.TableDBSpace,
+                indexes: indices,
+                dbspace: DbSpace.TableDBSpace,
                 classType: typeof(wdconfig),
                 database: "dranerel");
 

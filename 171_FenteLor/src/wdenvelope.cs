@@ -126,10 +126,10 @@ namespace FenteLor
 	        };
 
             TableDefinition tableDef = new TableDefinition(
-                name: "wdenvelope",
+                tableName: "wdenvelope",
                 columns: columns,
-                indices: indices,
-                dbSpace: DbSpace.TableDBSpace,
+                indexes: indices,
+                dbspace: DbSpace.TableDBSpace,
                 classType: typeof(wdenvelope),
                 database: "dranerel");
 

@@ -126,10 +126,10 @@ namespace FenteLor
 	        };
 
             TableDefinition tableDef = new TableDefinition(
-                name: "wdfoldering",
+                tableName: "wdfoldering",
                 columns: columns,
-                indices: indices,
-                dbSpace: DbSpace.TableDBSpace,
+                indexes: indices,
+                dbspace: DbSpace.TableDBSpace,
                 classType: typeof(wdfoldering),
                 database: "dranerel");
 
