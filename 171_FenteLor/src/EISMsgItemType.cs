@@ -243,7 +243,7 @@ namespace FenteLor{
                 // Keys come from the shared legacy counter for message item types, scoped by
                 // dataSourceName. They are not taken from a database identity column, since
                 // IsIdentity is false on the key column.
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, Schema.LegacyKeys.EISMessageItemTypeNum);
+                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.EISMessageItemTypeNum);
                 eismsgitemtypenum = key;
             }
             

@@ -106,7 +106,7 @@ namespace FenteLor{
             {
                 // This uses the path-expression counter, separate from the one that numbers
                 // message item types.
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, Schema.LegacyKeys.EISMessageItemXPathNum);
+                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.EISMessageItemXPathNum);
                 eismsgitemxpthnum = key;
             }
             

@@ -150,11 +150,11 @@ namespace FenteLor
         {
             builder.SetMapAction(objectMapper =>
             {
-                objectMapper.MapColumn(ref _spsblaqrulenum, Schema.spsblaqrule.Columns.SPSBLAQRULENUM);
-                objectMapper.MapColumn(ref _spsblaqactionnum, Schema.spsblaqrule.Columns.SPSBLAQACTIONNUM);
-                objectMapper.MapColumn(ref _keyid, Schema.spsblaqrule.Columns.KEYID);
-                objectMapper.MapColumn(ref _keywordvalue, Schema.spsblaqrule.Columns.KEYWORDVALUE);
-                objectMapper.MapColumn(ref _flags, Schema.spsblaqrule.Columns.FLAGS);
+                objectMapper.MapColumn(ref _spsblaqrulenum, FenteLor.spsblaqrule.Columns.SPSBLAQRULENUM);
+                objectMapper.MapColumn(ref _spsblaqactionnum, FenteLor.spsblaqrule.Columns.SPSBLAQACTIONNUM);
+                objectMapper.MapColumn(ref _keyid, FenteLor.spsblaqrule.Columns.KEYID);
+                objectMapper.MapColumn(ref _keywordvalue, FenteLor.spsblaqrule.Columns.KEYWORDVALUE);
+                objectMapper.MapColumn(ref _flags, FenteLor.spsblaqrule.Columns.FLAGS);
             });
         }
 
@@ -351,10 +351,10 @@ namespace FenteLor
             {
                 // Binds each private field to its column; keep this order the same as Columns.All
                 // and the table definition.
-                objectMapper.MapColumn(ref _spscolsearchnum, Schema.spscolumnsearch.Columns.SPSCOLSEARCHNUM);
-                objectMapper.MapColumn(ref _spsblaqactionnum, Schema.spscolumnsearch.Columns.SPSBLAQACTIONNUM);
-                objectMapper.MapColumn(ref _spsmappingnum, Schema.spscolumnsearch.Columns.SPSMAPPINGNUM);
-                objectMapper.MapColumn(ref _flags, Schema.spscolumnsearch.Columns.FLAGS);
+                objectMapper.MapColumn(ref _spscolsearchnum, FenteLor.spscolumnsearch.Columns.SPSCOLSEARCHNUM);
+                objectMapper.MapColumn(ref _spsblaqactionnum, FenteLor.spscolumnsearch.Columns.SPSBLAQACTIONNUM);
+                objectMapper.MapColumn(ref _spsmappingnum, FenteLor.spscolumnsearch.Columns.SPSMAPPINGNUM);
+                objectMapper.MapColumn(ref _flags, FenteLor.spscolumnsearch.Columns.FLAGS);
             });
         }
 
@@ -552,11 +552,11 @@ namespace FenteLor
             builder.SetMapAction(objectMapper =>
             {
                 // Every persisted field must be mapped here, in the same order as Columns.All.
-                objectMapper.MapColumn(ref _spsctconfignum, Schema.spsctconfig.Columns.SPSCTCONFIGNUM);
-                objectMapper.MapColumn(ref _itemtypenum, Schema.spsctconfig.Columns.ITEMTYPENUM);
-                objectMapper.MapColumn(ref _spssiteguid, Schema.spsctconfig.Columns.SPSSITEGUID);
-                objectMapper.MapColumn(ref _spscthashnum, Schema.spsctconfig.Columns.SPSCTHASHNUM);
-                objectMapper.MapColumn(ref _flags, Schema.spsctconfig.Columns.FLAGS);
+                objectMapper.MapColumn(ref _spsctconfignum, FenteLor.spsctconfig.Columns.SPSCTCONFIGNUM);
+                objectMapper.MapColumn(ref _itemtypenum, FenteLor.spsctconfig.Columns.ITEMTYPENUM);
+                objectMapper.MapColumn(ref _spssiteguid, FenteLor.spsctconfig.Columns.SPSSITEGUID);
+                objectMapper.MapColumn(ref _spscthashnum, FenteLor.spsctconfig.Columns.SPSCTHASHNUM);
+                objectMapper.MapColumn(ref _flags, FenteLor.spsctconfig.Columns.FLAGS);
             });
         }
 
@@ -736,9 +736,9 @@ namespace FenteLor
             builder.SetMapAction(objectMapper =>
             {
                 // Binds each private field to its column, in the same order as Columns.All.
-                objectMapper.MapColumn(ref _spscthashnum, Schema.spscthash.Columns.SPSCTHASHNUM);
-                objectMapper.MapColumn(ref _spscthashvalue, Schema.spscthash.Columns.SPSCTHASHVALUE);
-                objectMapper.MapColumn(ref _spscontenttypeid, Schema.spscthash.Columns.SPSCONTENTTYPEID);
+                objectMapper.MapColumn(ref _spscthashnum, FenteLor.spscthash.Columns.SPSCTHASHNUM);
+                objectMapper.MapColumn(ref _spscthashvalue, FenteLor.spscthash.Columns.SPSCTHASHVALUE);
+                objectMapper.MapColumn(ref _spscontenttypeid, FenteLor.spscthash.Columns.SPSCONTENTTYPEID);
             });
         }
 

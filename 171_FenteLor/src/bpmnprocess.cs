@@ -213,10 +213,10 @@ namespace FenteLor
         /// New objects start with the shared default string rather than null, and so does
         /// _description.
         /// </summary>
-        private String _bpmnprocessname = Schema.Common.Default
+        private String _bpmnprocessname = FenteLor.Common.Default
                 .ONBASE_DEFAULT_STRING;
         
-        private String _description = Schema.Common.Default
+        private String _description = FenteLor.Common.Default
                 .ONBASE_DEFAULT_STRING;
         
         //***************************************************************

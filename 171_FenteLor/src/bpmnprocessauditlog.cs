@@ -288,7 +288,7 @@ namespace FenteLor
         /// <summary>
         /// The default date is applied to new objects before any value is set.
         /// </summary>
-        private DateTime _eventdate = Schema.Common.Default
+        private DateTime _eventdate = FenteLor.Common.Default
                 .ONBASE_DEFAULT_DATETIME;
         
         //***************************************************************

@@ -163,7 +163,7 @@ namespace FenteLor
         /// <summary>
         /// New objects start with the default string rather than null.
         /// </summary>
-        private String _eventlogtext = Schema.Common.Default
+        private String _eventlogtext = FenteLor.Common.Default
                 .ONBASE_DEFAULT_STRING;
         
         //***************************************************************

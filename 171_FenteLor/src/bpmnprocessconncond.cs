@@ -299,10 +299,10 @@ namespace FenteLor
         /// Both string fields start with the default string, so new objects never begin with null
         /// here.
         /// </summary>
-        private String _variablepath = Schema.Common.Default
+        private String _variablepath = FenteLor.Common.Default
                 .ONBASE_DEFAULT_STRING;
         
-        private String _compareto = Schema.Common.Default
+        private String _compareto = FenteLor.Common.Default
                 .ONBASE_DEFAULT_STRING;
         
         //***************************************************************

@@ -13,22 +13,22 @@ namespace FenteLor {
             /// access to this nested class. Moving _tableDef into Columns would turn these into
             /// null references.
             /// </summary>
-            public static readonly IntegerColumn DCCONFIGLOGNUM = DatabaseColumn.Create<IntegerColumn>(nameof(Schema.dcconfiglog.dcconfiglognum), _tableDef);
-            public static readonly IntegerColumn DCCATEGORYNUM = DatabaseColumn.Create<IntegerColumn>(nameof(Schema.dcconfiglog.dccategorynum), _tableDef);
-            public static readonly IntegerColumn DCTEMPLATENUM = DatabaseColumn.Create<IntegerColumn>(nameof(Schema.dcconfiglog.dctemplatenum), _tableDef);
-            public static readonly IntegerColumn USERNUM = DatabaseColumn.Create<IntegerColumn>(nameof(Schema.dcconfiglog.usernum), _tableDef);
-            public static readonly IntegerColumn REGISTERNUM = DatabaseColumn.Create<IntegerColumn>(nameof(Schema.dcconfiglog.registernum), _tableDef);
-            public static readonly DateTimeColumn LOGDATE = DatabaseColumn.Create<DateTimeColumn>(nameof(Schema.dcconfiglog.logdate), _tableDef);
-            public static readonly IntegerColumn ACTIONNUM = DatabaseColumn.Create<IntegerColumn>(nameof(Schema.dcconfiglog.actionnum), _tableDef);
-            public static readonly IntegerColumn SUBACTIONNUM = DatabaseColumn.Create<IntegerColumn>(nameof(Schema.dcconfiglog.subactionnum), _tableDef);
+            public static readonly IntegerColumn DCCONFIGLOGNUM = DatabaseColumn.Create<IntegerColumn>(nameof(FenteLor.dcconfiglog.dcconfiglognum), _tableDef);
+            public static readonly IntegerColumn DCCATEGORYNUM = DatabaseColumn.Create<IntegerColumn>(nameof(FenteLor.dcconfiglog.dccategorynum), _tableDef);
+            public static readonly IntegerColumn DCTEMPLATENUM = DatabaseColumn.Create<IntegerColumn>(nameof(FenteLor.dcconfiglog.dctemplatenum), _tableDef);
+            public static readonly IntegerColumn USERNUM = DatabaseColumn.Create<IntegerColumn>(nameof(FenteLor.dcconfiglog.usernum), _tableDef);
+            public static readonly IntegerColumn REGISTERNUM = DatabaseColumn.Create<IntegerColumn>(nameof(FenteLor.dcconfiglog.registernum), _tableDef);
+            public static readonly DateTimeColumn LOGDATE = DatabaseColumn.Create<DateTimeColumn>(nameof(FenteLor.dcconfiglog.logdate), _tableDef);
+            public static readonly IntegerColumn ACTIONNUM = DatabaseColumn.Create<IntegerColumn>(nameof(FenteLor.dcconfiglog.actionnum), _tableDef);
+            public static readonly IntegerColumn SUBACTIONNUM = DatabaseColumn.Create<IntegerColumn>(nameof(FenteLor.dcconfiglog.subactionnum), _tableDef);
             /// <summary>
             /// Backed by a Char(200) column, so messages longer than 200 characters must be
             /// shortened by the caller or the database will reject them.
             /// </summary>
-            public static readonly CharColumn MESSAGETEXT = DatabaseColumn.Create<CharColumn>(nameof(Schema.dcconfiglog.messagetext), _tableDef);
-            public static readonly IntegerColumn SEVERITYFLAG = DatabaseColumn.Create<IntegerColumn>(nameof(Schema.dcconfiglog.severityflag), _tableDef);
-            public static readonly IntegerColumn TRACELVL = DatabaseColumn.Create<IntegerColumn>(nameof(Schema.dcconfiglog.tracelvl), _tableDef);
-            public static readonly IntegerColumn FLAGS = DatabaseColumn.Create<IntegerColumn>(nameof(Schema.dcconfiglog.flags), _tableDef);
+            public static readonly CharColumn MESSAGETEXT = DatabaseColumn.Create<CharColumn>(nameof(FenteLor.dcconfiglog.messagetext), _tableDef);
+            public static readonly IntegerColumn SEVERITYFLAG = DatabaseColumn.Create<IntegerColumn>(nameof(FenteLor.dcconfiglog.severityflag), _tableDef);
+            public static readonly IntegerColumn TRACELVL = DatabaseColumn.Create<IntegerColumn>(nameof(FenteLor.dcconfiglog.tracelvl), _tableDef);
+            public static readonly IntegerColumn FLAGS = DatabaseColumn.Create<IntegerColumn>(nameof(FenteLor.dcconfiglog.flags), _tableDef);
             /// <summary>
             /// The order here follows the column definitions in initTableDef. Keep the two lists
             /// aligned when adding a column.

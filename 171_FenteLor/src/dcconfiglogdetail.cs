@@ -11,32 +11,32 @@ namespace FenteLor {
         /// _tableDef a static field of dcconfiglogdetail.
         /// </summary>
         public static class Columns {
-            public static readonly IntegerColumn DCCONFIGLOGDTLNUM = DatabaseColumn.Create<IntegerColumn>(nameof(Schema.dcconfiglogdetail.dcconfiglogdtlnum), _tableDef);
+            public static readonly IntegerColumn DCCONFIGLOGDTLNUM = DatabaseColumn.Create<IntegerColumn>(nameof(FenteLor.dcconfiglogdetail.dcconfiglogdtlnum), _tableDef);
             /// <summary>
             /// Holds the parent header's dcconfiglognum. Nothing here enforces that the parent row
             /// exists, so the caller must insert the header first, or at least have assigned its
             /// key via SetMaxnumKey.
             /// </summary>
-            public static readonly IntegerColumn DCCONFIGLOGNUM = DatabaseColumn.Create<IntegerColumn>(nameof(Schema.dcconfiglogdetail.dcconfiglognum), _tableDef);
+            public static readonly IntegerColumn DCCONFIGLOGNUM = DatabaseColumn.Create<IntegerColumn>(nameof(FenteLor.dcconfiglogdetail.dcconfiglognum), _tableDef);
             /// <summary>
             /// Orders detail rows within one header entry. No index covers it, so sorting happens
             /// after the lookup by dcconfiglognum.
             /// </summary>
-            public static readonly IntegerColumn SEQUENCENUM = DatabaseColumn.Create<IntegerColumn>(nameof(Schema.dcconfiglogdetail.sequencenum), _tableDef);
-            public static readonly IntegerColumn DCCONFIGOBJECTNUM = DatabaseColumn.Create<IntegerColumn>(nameof(Schema.dcconfiglogdetail.dcconfigobjectnum), _tableDef);
-            public static readonly IntegerColumn DCCONFIGOBJECTTYPE = DatabaseColumn.Create<IntegerColumn>(nameof(Schema.dcconfiglogdetail.dcconfigobjecttype), _tableDef);
+            public static readonly IntegerColumn SEQUENCENUM = DatabaseColumn.Create<IntegerColumn>(nameof(FenteLor.dcconfiglogdetail.sequencenum), _tableDef);
+            public static readonly IntegerColumn DCCONFIGOBJECTNUM = DatabaseColumn.Create<IntegerColumn>(nameof(FenteLor.dcconfiglogdetail.dcconfigobjectnum), _tableDef);
+            public static readonly IntegerColumn DCCONFIGOBJECTTYPE = DatabaseColumn.Create<IntegerColumn>(nameof(FenteLor.dcconfiglogdetail.dcconfigobjecttype), _tableDef);
             /// <summary>
             /// Capacity is 255 characters, while newvalue allows only 250. A value that fits in
             /// oldvalue may therefore be too long to store as newvalue, so copy between them with
             /// care.
             /// </summary>
-            public static readonly CharColumn OLDVALUE = DatabaseColumn.Create<CharColumn>(nameof(Schema.dcconfiglogdetail.oldvalue), _tableDef);
+            public static readonly CharColumn OLDVALUE = DatabaseColumn.Create<CharColumn>(nameof(FenteLor.dcconfiglogdetail.oldvalue), _tableDef);
             /// <summary>
             /// Limited to 250 characters, which is 5 fewer than oldvalue and detailmessage.
             /// </summary>
-            public static readonly CharColumn NEWVALUE = DatabaseColumn.Create<CharColumn>(nameof(Schema.dcconfiglogdetail.newvalue), _tableDef);
-            public static readonly CharColumn DETAILMESSAGE = DatabaseColumn.Create<CharColumn>(nameof(Schema.dcconfiglogdetail.detailmessage), _tableDef);
-            public static readonly IntegerColumn FLAGS = DatabaseColumn.Create<IntegerColumn>(nameof(Schema.dcconfiglogdetail.flags), _tableDef);
+            public static readonly CharColumn NEWVALUE = DatabaseColumn.Create<CharColumn>(nameof(FenteLor.dcconfiglogdetail.newvalue), _tableDef);
+            public static readonly CharColumn DETAILMESSAGE = DatabaseColumn.Create<CharColumn>(nameof(FenteLor.dcconfiglogdetail.detailmessage), _tableDef);
+            public static readonly IntegerColumn FLAGS = DatabaseColumn.Create<IntegerColumn>(nameof(FenteLor.dcconfiglogdetail.flags), _tableDef);
             public static readonly AllColumns All = DatabaseColumn.Create(DCCONFIGLOGDTLNUM, DCCONFIGLOGNUM, SEQUENCENUM, DCCONFIGOBJECTNUM, DCCONFIGOBJECTTYPE, OLDVALUE, NEWVALUE, DETAILMESSAGE, FLAGS);
         }
 

@@ -103,14 +103,14 @@ namespace FenteLor
                 Property = "_hl7recvqueuenum",
                 IsPrimary = false,
                 IsIdentity = false,
-                MaxNumKey = Common.LegacyKeys.None
+                MaxNumKey = LegacyKeys.None
             };
             columns[1] = new ColumnDefinition("mpinum", DataType.Integer)
             {
                 Property = "_mpinum",
                 IsPrimary = false,
                 IsIdentity = false,
-                MaxNumKey = Common.LegacyKeys.None
+                MaxNumKey = LegacyKeys.None
             };
 
         

@@ -203,7 +203,7 @@ public static readonly AllColumns All = DatabaseColumn.Create(
  {
 	if (hl7v3templatenum == 0)
 	{
-		long key = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, Schema.Common.LegacyKeys.HL7v3TemplateNum); 
+		long key = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.HL7v3TemplateNum); 
 		hl7v3templatenum = key;
 	}
  }  
@@ -290,7 +290,7 @@ public static readonly AllColumns All = DatabaseColumn.Create(
     ind[0] = new IndexDefinition("hl7v3template1", new ColumnDefinition[]{cols[0]}, DbSpace.HL7_V3);
     ind[0].IsUnique = true;
 
-    TableDefinition ret = new TableDefinition("hl7v3template", cols, ind, DbSpace.HL7_V3, typeof(Schema.hl7v3template), "dranerel");
+    TableDefinition ret = new TableDefinition("hl7v3template", cols, ind, DbSpace.HL7_V3, typeof(FenteLor.hl7v3template), "dranerel");
     return ret;
  }
 }

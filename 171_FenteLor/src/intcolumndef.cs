@@ -22,18 +22,18 @@ namespace FenteLor
 		/// </summary>
 		public static class Columns
 		{
-			public static readonly CharColumn SZQUALIFIER = DatabaseColumn.Create<CharColumn>(Schema.intcolumndef.ColumnNames.SZQUALIFIER, _tableDef);
-			public static readonly CharColumn SZOWNER = DatabaseColumn.Create<CharColumn>(Schema.intcolumndef.ColumnNames.SZOWNER, _tableDef);
-			public static readonly CharColumn SZTABLENAME = DatabaseColumn.Create<CharColumn>(Schema.intcolumndef.ColumnNames.SZTABLENAME, _tableDef);
-			public static readonly CharColumn SZCOLNAME = DatabaseColumn.Create<CharColumn>(Schema.intcolumndef.ColumnNames.SZCOLNAME, _tableDef);
-			public static readonly IntegerColumn DATATYPE = DatabaseColumn.Create<IntegerColumn>(Schema.intcolumndef.ColumnNames.DATATYPE, _tableDef);
-			public static readonly CharColumn SZTYPENAME = DatabaseColumn.Create<CharColumn>(Schema.intcolumndef.ColumnNames.SZTYPENAME, _tableDef);
-			public static readonly IntegerColumn PRECISION = DatabaseColumn.Create<IntegerColumn>(Schema.intcolumndef.ColumnNames.PRECISION, _tableDef);
-			public static readonly IntegerColumn LENGTH = DatabaseColumn.Create<IntegerColumn>(Schema.intcolumndef.ColumnNames.LENGTH, _tableDef);
-			public static readonly IntegerColumn SCALE = DatabaseColumn.Create<IntegerColumn>(Schema.intcolumndef.ColumnNames.SCALE, _tableDef);
-			public static readonly IntegerColumn RADIX = DatabaseColumn.Create<IntegerColumn>(Schema.intcolumndef.ColumnNames.RADIX, _tableDef);
-			public static readonly IntegerColumn NULLABLE = DatabaseColumn.Create<IntegerColumn>(Schema.intcolumndef.ColumnNames.NULLABLE, _tableDef);
-			public static readonly CharColumn SZREMARKS = DatabaseColumn.Create<CharColumn>(Schema.intcolumndef.ColumnNames.SZREMARKS, _tableDef);
+			public static readonly CharColumn SZQUALIFIER = DatabaseColumn.Create<CharColumn>(FenteLor.intcolumndef.ColumnNames.SZQUALIFIER, _tableDef);
+			public static readonly CharColumn SZOWNER = DatabaseColumn.Create<CharColumn>(FenteLor.intcolumndef.ColumnNames.SZOWNER, _tableDef);
+			public static readonly CharColumn SZTABLENAME = DatabaseColumn.Create<CharColumn>(FenteLor.intcolumndef.ColumnNames.SZTABLENAME, _tableDef);
+			public static readonly CharColumn SZCOLNAME = DatabaseColumn.Create<CharColumn>(FenteLor.intcolumndef.ColumnNames.SZCOLNAME, _tableDef);
+			public static readonly IntegerColumn DATATYPE = DatabaseColumn.Create<IntegerColumn>(FenteLor.intcolumndef.ColumnNames.DATATYPE, _tableDef);
+			public static readonly CharColumn SZTYPENAME = DatabaseColumn.Create<CharColumn>(FenteLor.intcolumndef.ColumnNames.SZTYPENAME, _tableDef);
+			public static readonly IntegerColumn PRECISION = DatabaseColumn.Create<IntegerColumn>(FenteLor.intcolumndef.ColumnNames.PRECISION, _tableDef);
+			public static readonly IntegerColumn LENGTH = DatabaseColumn.Create<IntegerColumn>(FenteLor.intcolumndef.ColumnNames.LENGTH, _tableDef);
+			public static readonly IntegerColumn SCALE = DatabaseColumn.Create<IntegerColumn>(FenteLor.intcolumndef.ColumnNames.SCALE, _tableDef);
+			public static readonly IntegerColumn RADIX = DatabaseColumn.Create<IntegerColumn>(FenteLor.intcolumndef.ColumnNames.RADIX, _tableDef);
+			public static readonly IntegerColumn NULLABLE = DatabaseColumn.Create<IntegerColumn>(FenteLor.intcolumndef.ColumnNames.NULLABLE, _tableDef);
+			public static readonly CharColumn SZREMARKS = DatabaseColumn.Create<CharColumn>(FenteLor.intcolumndef.ColumnNames.SZREMARKS, _tableDef);
 			/// <summary>
 			/// All lists every handle in the same order as initTableDef and the map action. A new
 			/// column must be added to all three, or it will be missing from queries that select
@@ -224,7 +224,7 @@ namespace FenteLor
 			{
 				if (_tableName == null)
 				{
-					_tableName = typeof(Schema.intcolumndef).Name;
+					_tableName = typeof(FenteLor.intcolumndef).Name;
 				}
 
 				return _tableName;
@@ -244,18 +244,18 @@ namespace FenteLor
 		protected override void InitializeColumns(DatabaseColumnBuilder builder)
 		{
 			builder.SetMapAction(delegate(IDataObjectMapper objectMapper) {
-			            			objectMapper.MapColumn(ref _szqualifier, Schema.intcolumndef.Columns.SZQUALIFIER);
-			            			objectMapper.MapColumn(ref _szowner, Schema.intcolumndef.Columns.SZOWNER);
-			            			objectMapper.MapColumn(ref _sztablename, Schema.intcolumndef.Columns.SZTABLENAME);
-			            			objectMapper.MapColumn(ref _szcolname, Schema.intcolumndef.Columns.SZCOLNAME);
-			            			objectMapper.MapColumn(ref _datatype, Schema.intcolumndef.Columns.DATATYPE);
-			            			objectMapper.MapColumn(ref _sztypename, Schema.intcolumndef.Columns.SZTYPENAME);
-			            			objectMapper.MapColumn(ref _precision, Schema.intcolumndef.Columns.PRECISION);
-			            			objectMapper.MapColumn(ref _length, Schema.intcolumndef.Columns.LENGTH);
-			            			objectMapper.MapColumn(ref _scale, Schema.intcolumndef.Columns.SCALE);
-			            			objectMapper.MapColumn(ref _radix, Schema.intcolumndef.Columns.RADIX);
-			            			objectMapper.MapColumn(ref _nullable, Schema.intcolumndef.Columns.NULLABLE);
-			            			objectMapper.MapColumn(ref _szremarks, Schema.intcolumndef.Columns.SZREMARKS);
+			            			objectMapper.MapColumn(ref _szqualifier, FenteLor.intcolumndef.Columns.SZQUALIFIER);
+			            			objectMapper.MapColumn(ref _szowner, FenteLor.intcolumndef.Columns.SZOWNER);
+			            			objectMapper.MapColumn(ref _sztablename, FenteLor.intcolumndef.Columns.SZTABLENAME);
+			            			objectMapper.MapColumn(ref _szcolname, FenteLor.intcolumndef.Columns.SZCOLNAME);
+			            			objectMapper.MapColumn(ref _datatype, FenteLor.intcolumndef.Columns.DATATYPE);
+			            			objectMapper.MapColumn(ref _sztypename, FenteLor.intcolumndef.Columns.SZTYPENAME);
+			            			objectMapper.MapColumn(ref _precision, FenteLor.intcolumndef.Columns.PRECISION);
+			            			objectMapper.MapColumn(ref _length, FenteLor.intcolumndef.Columns.LENGTH);
+			            			objectMapper.MapColumn(ref _scale, FenteLor.intcolumndef.Columns.SCALE);
+			            			objectMapper.MapColumn(ref _radix, FenteLor.intcolumndef.Columns.RADIX);
+			            			objectMapper.MapColumn(ref _nullable, FenteLor.intcolumndef.Columns.NULLABLE);
+			            			objectMapper.MapColumn(ref _szremarks, FenteLor.intcolumndef.Columns.SZREMARKS);
 			            		});
 		}
 		
@@ -307,7 +307,7 @@ namespace FenteLor
 			 new ColumnDefinition(@"szremarks", DataType.Char, 255) 
 			 { Property = @"_szremarks" , IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 			},new IndexDefinition[]{			},DbSpace.Default, 
-			typeof(Schema.intcolumndef), "dranerel");
+			typeof(FenteLor.intcolumndef), "dranerel");
 			return tableDef;
 		}
 	}

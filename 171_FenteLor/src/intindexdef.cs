@@ -21,18 +21,18 @@ namespace FenteLor
 		/// </summary>
 		public static class Columns
 		{
-			public static readonly CharColumn SZQUALIFIER = DatabaseColumn.Create<CharColumn>(Schema.intindexdef.ColumnNames.SZQUALIFIER, _tableDef);
-			public static readonly CharColumn SZOWNER = DatabaseColumn.Create<CharColumn>(Schema.intindexdef.ColumnNames.SZOWNER, _tableDef);
-			public static readonly CharColumn SZTABLENAME = DatabaseColumn.Create<CharColumn>(Schema.intindexdef.ColumnNames.SZTABLENAME, _tableDef);
-			public static readonly IntegerColumn NONUNIQUE = DatabaseColumn.Create<IntegerColumn>(Schema.intindexdef.ColumnNames.NONUNIQUE, _tableDef);
-			public static readonly CharColumn SZINDEXQUALIFIER = DatabaseColumn.Create<CharColumn>(Schema.intindexdef.ColumnNames.SZINDEXQUALIFIER, _tableDef);
-			public static readonly CharColumn SZINDEXNAME = DatabaseColumn.Create<CharColumn>(Schema.intindexdef.ColumnNames.SZINDEXNAME, _tableDef);
-			public static readonly IntegerColumn DATATYPE = DatabaseColumn.Create<IntegerColumn>(Schema.intindexdef.ColumnNames.DATATYPE, _tableDef);
-			public static readonly IntegerColumn SEQUENCE = DatabaseColumn.Create<IntegerColumn>(Schema.intindexdef.ColumnNames.SEQUENCE, _tableDef);
-			public static readonly CharColumn SZCOLNAME = DatabaseColumn.Create<CharColumn>(Schema.intindexdef.ColumnNames.SZCOLNAME, _tableDef);
-			public static readonly CharColumn COLLATION = DatabaseColumn.Create<CharColumn>(Schema.intindexdef.ColumnNames.COLLATION, _tableDef);
-			public static readonly IntegerColumn CARDINALITY = DatabaseColumn.Create<IntegerColumn>(Schema.intindexdef.ColumnNames.CARDINALITY, _tableDef);
-			public static readonly IntegerColumn PAGES = DatabaseColumn.Create<IntegerColumn>(Schema.intindexdef.ColumnNames.PAGES, _tableDef);
+			public static readonly CharColumn SZQUALIFIER = DatabaseColumn.Create<CharColumn>(FenteLor.intindexdef.ColumnNames.SZQUALIFIER, _tableDef);
+			public static readonly CharColumn SZOWNER = DatabaseColumn.Create<CharColumn>(FenteLor.intindexdef.ColumnNames.SZOWNER, _tableDef);
+			public static readonly CharColumn SZTABLENAME = DatabaseColumn.Create<CharColumn>(FenteLor.intindexdef.ColumnNames.SZTABLENAME, _tableDef);
+			public static readonly IntegerColumn NONUNIQUE = DatabaseColumn.Create<IntegerColumn>(FenteLor.intindexdef.ColumnNames.NONUNIQUE, _tableDef);
+			public static readonly CharColumn SZINDEXQUALIFIER = DatabaseColumn.Create<CharColumn>(FenteLor.intindexdef.ColumnNames.SZINDEXQUALIFIER, _tableDef);
+			public static readonly CharColumn SZINDEXNAME = DatabaseColumn.Create<CharColumn>(FenteLor.intindexdef.ColumnNames.SZINDEXNAME, _tableDef);
+			public static readonly IntegerColumn DATATYPE = DatabaseColumn.Create<IntegerColumn>(FenteLor.intindexdef.ColumnNames.DATATYPE, _tableDef);
+			public static readonly IntegerColumn SEQUENCE = DatabaseColumn.Create<IntegerColumn>(FenteLor.intindexdef.ColumnNames.SEQUENCE, _tableDef);
+			public static readonly CharColumn SZCOLNAME = DatabaseColumn.Create<CharColumn>(FenteLor.intindexdef.ColumnNames.SZCOLNAME, _tableDef);
+			public static readonly CharColumn COLLATION = DatabaseColumn.Create<CharColumn>(FenteLor.intindexdef.ColumnNames.COLLATION, _tableDef);
+			public static readonly IntegerColumn CARDINALITY = DatabaseColumn.Create<IntegerColumn>(FenteLor.intindexdef.ColumnNames.CARDINALITY, _tableDef);
+			public static readonly IntegerColumn PAGES = DatabaseColumn.Create<IntegerColumn>(FenteLor.intindexdef.ColumnNames.PAGES, _tableDef);
 			/// <summary>
 			/// Same order as initTableDef and the map action. A column added to one list but not
 			/// the others drops out of All-based queries or out of mapping.
@@ -223,7 +223,7 @@ namespace FenteLor
 			{
 				if (_tableName == null)
 				{
-					_tableName = typeof(Schema.intindexdef).Name;
+					_tableName = typeof(FenteLor.intindexdef).Name;
 				}
 
 				return _tableName;
@@ -243,18 +243,18 @@ namespace FenteLor
 		protected override void InitializeColumns(DatabaseColumnBuilder builder)
 		{
 			builder.SetMapAction(delegate(IDataObjectMapper objectMapper) {
-			            			objectMapper.MapColumn(ref _szqualifier, Schema.intindexdef.Columns.SZQUALIFIER);
-			            			objectMapper.MapColumn(ref _szowner, Schema.intindexdef.Columns.SZOWNER);
-			            			objectMapper.MapColumn(ref _sztablename, Schema.intindexdef.Columns.SZTABLENAME);
-			            			objectMapper.MapColumn(ref _nonunique, Schema.intindexdef.Columns.NONUNIQUE);
-			            			objectMapper.MapColumn(ref _szindexqualifier, Schema.intindexdef.Columns.SZINDEXQUALIFIER);
-			            			objectMapper.MapColumn(ref _szindexname, Schema.intindexdef.Columns.SZINDEXNAME);
-			            			objectMapper.MapColumn(ref _datatype, Schema.intindexdef.Columns.DATATYPE);
-			            			objectMapper.MapColumn(ref _sequence, Schema.intindexdef.Columns.SEQUENCE);
-			            			objectMapper.MapColumn(ref _szcolname, Schema.intindexdef.Columns.SZCOLNAME);
-			            			objectMapper.MapColumn(ref _collation, Schema.intindexdef.Columns.COLLATION);
-			            			objectMapper.MapColumn(ref _cardinality, Schema.intindexdef.Columns.CARDINALITY);
-			            			objectMapper.MapColumn(ref _pages, Schema.intindexdef.Columns.PAGES);
+			            			objectMapper.MapColumn(ref _szqualifier, FenteLor.intindexdef.Columns.SZQUALIFIER);
+			            			objectMapper.MapColumn(ref _szowner, FenteLor.intindexdef.Columns.SZOWNER);
+			            			objectMapper.MapColumn(ref _sztablename, FenteLor.intindexdef.Columns.SZTABLENAME);
+			            			objectMapper.MapColumn(ref _nonunique, FenteLor.intindexdef.Columns.NONUNIQUE);
+			            			objectMapper.MapColumn(ref _szindexqualifier, FenteLor.intindexdef.Columns.SZINDEXQUALIFIER);
+			            			objectMapper.MapColumn(ref _szindexname, FenteLor.intindexdef.Columns.SZINDEXNAME);
+			            			objectMapper.MapColumn(ref _datatype, FenteLor.intindexdef.Columns.DATATYPE);
+			            			objectMapper.MapColumn(ref _sequence, FenteLor.intindexdef.Columns.SEQUENCE);
+			            			objectMapper.MapColumn(ref _szcolname, FenteLor.intindexdef.Columns.SZCOLNAME);
+			            			objectMapper.MapColumn(ref _collation, FenteLor.intindexdef.Columns.COLLATION);
+			            			objectMapper.MapColumn(ref _cardinality, FenteLor.intindexdef.Columns.CARDINALITY);
+			            			objectMapper.MapColumn(ref _pages, FenteLor.intindexdef.Columns.PAGES);
 			            		});
 		}
 		
@@ -304,7 +304,7 @@ namespace FenteLor
 			 new ColumnDefinition(@"pages", DataType.Int) 
 			 { Property = @"_pages" , IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 			},new IndexDefinition[]{			},DbSpace.Default, 
-			typeof(Schema.intindexdef), "dranerel");
+			typeof(FenteLor.intindexdef), "dranerel");
 			return tableDef;
 		}
 	}

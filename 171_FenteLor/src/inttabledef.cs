@@ -20,11 +20,11 @@ namespace FenteLor
 		/// </summary>
 		public static class Columns
 		{
-			public static readonly CharColumn SZQUALIFIER = DatabaseColumn.Create<CharColumn>(Schema.inttabledef.ColumnNames.SZQUALIFIER, _tableDef);
-			public static readonly CharColumn SZOWNER = DatabaseColumn.Create<CharColumn>(Schema.inttabledef.ColumnNames.SZOWNER, _tableDef);
-			public static readonly CharColumn SZTABLENAME = DatabaseColumn.Create<CharColumn>(Schema.inttabledef.ColumnNames.SZTABLENAME, _tableDef);
-			public static readonly CharColumn SZTYPENAME = DatabaseColumn.Create<CharColumn>(Schema.inttabledef.ColumnNames.SZTYPENAME, _tableDef);
-			public static readonly CharColumn SZREMARKS = DatabaseColumn.Create<CharColumn>(Schema.inttabledef.ColumnNames.SZREMARKS, _tableDef);
+			public static readonly CharColumn SZQUALIFIER = DatabaseColumn.Create<CharColumn>(FenteLor.inttabledef.ColumnNames.SZQUALIFIER, _tableDef);
+			public static readonly CharColumn SZOWNER = DatabaseColumn.Create<CharColumn>(FenteLor.inttabledef.ColumnNames.SZOWNER, _tableDef);
+			public static readonly CharColumn SZTABLENAME = DatabaseColumn.Create<CharColumn>(FenteLor.inttabledef.ColumnNames.SZTABLENAME, _tableDef);
+			public static readonly CharColumn SZTYPENAME = DatabaseColumn.Create<CharColumn>(FenteLor.inttabledef.ColumnNames.SZTYPENAME, _tableDef);
+			public static readonly CharColumn SZREMARKS = DatabaseColumn.Create<CharColumn>(FenteLor.inttabledef.ColumnNames.SZREMARKS, _tableDef);
 			/// <summary>
 			/// Must list the same columns in the same order as initTableDef and the map action.
 			/// </summary>
@@ -116,7 +116,7 @@ namespace FenteLor
 			{
 				if (_tableName == null)
 				{
-					_tableName = typeof(Schema.inttabledef).Name;
+					_tableName = typeof(FenteLor.inttabledef).Name;
 				}
 
 				return _tableName;
@@ -135,11 +135,11 @@ namespace FenteLor
 		protected override void InitializeColumns(DatabaseColumnBuilder builder)
 		{
 			builder.SetMapAction(delegate(IDataObjectMapper objectMapper) {
-			            			objectMapper.MapColumn(ref _szqualifier, Schema.inttabledef.Columns.SZQUALIFIER);
-			            			objectMapper.MapColumn(ref _szowner, Schema.inttabledef.Columns.SZOWNER);
-			            			objectMapper.MapColumn(ref _sztablename, Schema.inttabledef.Columns.SZTABLENAME);
-			            			objectMapper.MapColumn(ref _sztypename, Schema.inttabledef.Columns.SZTYPENAME);
-			            			objectMapper.MapColumn(ref _szremarks, Schema.inttabledef.Columns.SZREMARKS);
+			            			objectMapper.MapColumn(ref _szqualifier, FenteLor.inttabledef.Columns.SZQUALIFIER);
+			            			objectMapper.MapColumn(ref _szowner, FenteLor.inttabledef.Columns.SZOWNER);
+			            			objectMapper.MapColumn(ref _sztablename, FenteLor.inttabledef.Columns.SZTABLENAME);
+			            			objectMapper.MapColumn(ref _sztypename, FenteLor.inttabledef.Columns.SZTYPENAME);
+			            			objectMapper.MapColumn(ref _szremarks, FenteLor.inttabledef.Columns.SZREMARKS);
 			            		});
 		}
 		
@@ -170,7 +170,7 @@ namespace FenteLor
 			 new ColumnDefinition(@"szremarks", DataType.Char, 255) 
 			 { Property = @"_szremarks" , IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 			},new IndexDefinition[]{			},DbSpace.Default, 
-			typeof(Schema.inttabledef), "dranerel");
+			typeof(FenteLor.inttabledef), "dranerel");
 			return tableDef;
 		}
 	}

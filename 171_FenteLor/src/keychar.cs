@@ -26,17 +26,17 @@ namespace FenteLor
             /// <summary>
             /// The <see cref="keywordnum"/> column.
             /// </summary>
-            public static readonly Meldanix.Data.IntegerColumn KEYWORDNUM = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("keywordnum", Schema.keychar._tableDef);
+            public static readonly Meldanix.Data.IntegerColumn KEYWORDNUM = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("keywordnum", FenteLor.keychar._tableDef);
 
             /// <summary>
             /// The <see cref="keysetnum"/> column.
             /// </summary>
-            public static readonly Meldanix.Data.IntegerColumn KEYSETNUM = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("keysetnum", Schema.keychar._tableDef);
+            public static readonly Meldanix.Data.IntegerColumn KEYSETNUM = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("keysetnum", FenteLor.keychar._tableDef);
 
             /// <summary>
             /// The <see cref="keyvaluechar"/> column.
             /// </summary>
-            public static readonly Meldanix.Data.CharColumn KEYVALUECHAR = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.CharColumn>("keyvaluechar", Schema.keychar._tableDef);
+            public static readonly Meldanix.Data.CharColumn KEYVALUECHAR = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.CharColumn>("keyvaluechar", FenteLor.keychar._tableDef);
 
             /// <summary>
             /// Represents all of the table's columns; normally used with Select statements.

@@ -25,22 +25,22 @@ namespace FenteLor
             /// <summary>
             /// The <see cref="keywordnum"/> column.
             /// </summary>
-            public static readonly Meldanix.Data.IntegerColumn KEYWORDNUM = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("keywordnum", Schema.keycharcs._tableDef);
+            public static readonly Meldanix.Data.IntegerColumn KEYWORDNUM = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("keywordnum", FenteLor.keycharcs._tableDef);
 
             /// <summary>
             /// The <see cref="keysetnum"/> column.
             /// </summary>
-            public static readonly Meldanix.Data.IntegerColumn KEYSETNUM = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("keysetnum", Schema.keycharcs._tableDef);
+            public static readonly Meldanix.Data.IntegerColumn KEYSETNUM = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("keysetnum", FenteLor.keycharcs._tableDef);
 
             /// <summary>
             /// The <see cref="keyvaluechar"/> column.
             /// </summary>
-            public static readonly Meldanix.Data.CharColumn KEYVALUECHAR = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.CharColumn>("keyvaluechar", Schema.keycharcs._tableDef);
+            public static readonly Meldanix.Data.CharColumn KEYVALUECHAR = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.CharColumn>("keyvaluechar", FenteLor.keycharcs._tableDef);
 
             /// <summary>
             /// The <see cref="keyvaluecharcs"/> column.
             /// </summary>
-            public static readonly Meldanix.Data.CharColumn KEYVALUECHARCS = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.CharColumn>("keyvaluecharcs", Schema.keycharcs._tableDef);
+            public static readonly Meldanix.Data.CharColumn KEYVALUECHARCS = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.CharColumn>("keyvaluecharcs", FenteLor.keycharcs._tableDef);
 
             /// <summary>
             /// Represents all of the table's columns; normally used with Select statements.

@@ -24,7 +24,7 @@ namespace FenteLor
             /// <summary>
             /// The <see cref="itemnum"/> column.
             /// </summary>
-            public static readonly Meldanix.Data.IntegerColumn ITEMNUM = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("itemnum", Schema.keygroupdata._tableDef);
+            public static readonly Meldanix.Data.IntegerColumn ITEMNUM = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("itemnum", FenteLor.keygroupdata._tableDef);
 
             /// <summary>
             /// Represents all of the table's columns; normally used with Select statements.

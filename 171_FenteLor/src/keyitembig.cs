@@ -26,17 +26,17 @@ namespace FenteLor
             /// <summary>
             /// The <see cref="itemnum"/> column.
             /// </summary>
-            public static readonly Meldanix.Data.IntegerColumn ITEMNUM = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("itemnum", Schema.keyitembig._tableDef);
+            public static readonly Meldanix.Data.IntegerColumn ITEMNUM = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("itemnum", FenteLor.keyitembig._tableDef);
 
             /// <summary>
             /// The <see cref="keyvaluebig"/> column.
             /// </summary>
-            public static readonly Meldanix.Data.DecimalColumn KEYVALUEBIG = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.DecimalColumn>("keyvaluebig", Schema.keyitembig._tableDef);
+            public static readonly Meldanix.Data.DecimalColumn KEYVALUEBIG = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.DecimalColumn>("keyvaluebig", FenteLor.keyitembig._tableDef);
 
             /// <summary>
             /// The <see cref="keysetnum"/> column.
             /// </summary>
-            public static readonly Meldanix.Data.IntegerColumn KEYSETNUM = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("keysetnum", Schema.keyitembig._tableDef);
+            public static readonly Meldanix.Data.IntegerColumn KEYSETNUM = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("keysetnum", FenteLor.keyitembig._tableDef);
 
             /// <summary>
             /// Represents all of the table's columns; normally used with Select statements.

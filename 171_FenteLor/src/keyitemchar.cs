@@ -24,17 +24,17 @@ namespace FenteLor
             /// <summary>
             /// The <see cref="itemnum"/> column.
             /// </summary>
-            public static readonly Meldanix.Data.IntegerColumn ITEMNUM = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("itemnum", Schema.keyitemchar._tableDef);
+            public static readonly Meldanix.Data.IntegerColumn ITEMNUM = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("itemnum", FenteLor.keyitemchar._tableDef);
 
             /// <summary>
             /// The <see cref="keyvaluechar"/> column.
             /// </summary>
-            public static readonly Meldanix.Data.CharColumn KEYVALUECHAR = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.CharColumn>("keyvaluechar", Schema.keyitemchar._tableDef);
+            public static readonly Meldanix.Data.CharColumn KEYVALUECHAR = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.CharColumn>("keyvaluechar", FenteLor.keyitemchar._tableDef);
 
             /// <summary>
             /// The <see cref="keysetnum"/> column.
             /// </summary>
-            public static readonly Meldanix.Data.IntegerColumn KEYSETNUM = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("keysetnum", Schema.keyitemchar._tableDef);
+            public static readonly Meldanix.Data.IntegerColumn KEYSETNUM = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("keysetnum", FenteLor.keyitemchar._tableDef);
 
             /// <summary>
             /// Represents all of the table's columns; normally used with Select statements.

@@ -25,22 +25,22 @@ namespace FenteLor
             /// <summary>
             /// The <see cref="itemnum"/> column.
             /// </summary>
-            public static readonly Meldanix.Data.IntegerColumn ITEMNUM = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("itemnum", Schema.keyitemcharcs._tableDef);
+            public static readonly Meldanix.Data.IntegerColumn ITEMNUM = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("itemnum", FenteLor.keyitemcharcs._tableDef);
 
             /// <summary>
             /// The <see cref="keyvaluechar"/> column.
             /// </summary>
-            public static readonly Meldanix.Data.CharColumn KEYVALUECHAR = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.CharColumn>("keyvaluechar", Schema.keyitemcharcs._tableDef);
+            public static readonly Meldanix.Data.CharColumn KEYVALUECHAR = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.CharColumn>("keyvaluechar", FenteLor.keyitemcharcs._tableDef);
 
             /// <summary>
             /// The <see cref="keysetnum"/> column.
             /// </summary>
-            public static readonly Meldanix.Data.IntegerColumn KEYSETNUM = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("keysetnum", Schema.keyitemcharcs._tableDef);
+            public static readonly Meldanix.Data.IntegerColumn KEYSETNUM = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("keysetnum", FenteLor.keyitemcharcs._tableDef);
 
             /// <summary>
             /// The <see cref="keyvaluecharcs"/> column.
             /// </summary>
-            public static readonly Meldanix.Data.CharColumn KEYVALUECHARCS = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.CharColumn>("keyvaluecharcs", Schema.keyitemcharcs._tableDef);
+            public static readonly Meldanix.Data.CharColumn KEYVALUECHARCS = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.CharColumn>("keyvaluecharcs", FenteLor.keyitemcharcs._tableDef);
 
             /// <summary>
             /// Represents all of the table's columns; normally used with Select statements.

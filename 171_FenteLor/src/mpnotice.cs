@@ -91,7 +91,7 @@ namespace FenteLor
             {
                 // The key comes from the counter named by LegacyKeys.MPNoticeNum for the given
                 // data source; a different data source uses its own counter.
-                long tempKey = KeyGenerator.GenerateLegacyKey(dataSourceName, Schema.LegacyKeys.MPNoticeNum);
+                long tempKey = KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.MPNoticeNum);
                 this.mpnoticenum = tempKey;
             }
         }

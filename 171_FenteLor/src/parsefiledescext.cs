@@ -35,12 +35,12 @@ namespace FenteLor
 			/// The Columns fields are created from _tableDef, so _tableDef must be set before
 			/// Columns is first used; the static initializer above does this.
 			/// </summary>
-			public static readonly Meldanix.Data.IntegerColumn PARSEFILENUM = Meldanix.Data.DatabaseColumn.Create<Data.IntegerColumn>("parsefilenum", _tableDef);
-			public static readonly Meldanix.Data.IntegerColumn PREPROCCANCEL = Meldanix.Data.DatabaseColumn.Create<Data.IntegerColumn>("preproccancel", _tableDef);
-			public static readonly Meldanix.Data.IntegerColumn PREPROCCANCELOP = Meldanix.Data.DatabaseColumn.Create<Data.IntegerColumn>("preproccancelop", _tableDef);
-			public static readonly Meldanix.Data.IntegerColumn PROCESSINGFLAG = Meldanix.Data.DatabaseColumn.Create<Data.IntegerColumn>("processingflag", _tableDef);
-			public static readonly Meldanix.Data.IntegerColumn TEXTENCODING = Meldanix.Data.DatabaseColumn.Create<Data.IntegerColumn>("textencoding", _tableDef);
-			public static readonly Meldanix.Data.IntegerColumn HL7INPUTGROUPNUM = Meldanix.Data.DatabaseColumn.Create<Data.IntegerColumn>("hl7inputgroupnum", _tableDef);
+			public static readonly Meldanix.Data.IntegerColumn PARSEFILENUM = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("parsefilenum", _tableDef);
+			public static readonly Meldanix.Data.IntegerColumn PREPROCCANCEL = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("preproccancel", _tableDef);
+			public static readonly Meldanix.Data.IntegerColumn PREPROCCANCELOP = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("preproccancelop", _tableDef);
+			public static readonly Meldanix.Data.IntegerColumn PROCESSINGFLAG = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("processingflag", _tableDef);
+			public static readonly Meldanix.Data.IntegerColumn TEXTENCODING = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("textencoding", _tableDef);
+			public static readonly Meldanix.Data.IntegerColumn HL7INPUTGROUPNUM = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("hl7inputgroupnum", _tableDef);
 
 			/// <summary>
 			/// Lists every column in the same order as the map action and table definition; a new
@@ -146,7 +146,7 @@ namespace FenteLor
 			// The unique index on parsefilenum alone enforces one row per parse file; Property
 			// names must match the private field names exactly.
 			Meldanix.Data.TableDefinition table = new Meldanix.Data.TableDefinition("parsefiledescext", new Meldanix.Data.ColumnDefinition[] { col_0, col_1, col_2, col_3, col_4, col_5 },
-			new Meldanix.Data.IndexDefinition[] {new Data.IndexDefinition("parsefiledescext1", new Data.ColumnDefinition[]{col_0}, Meldanix.Data.DbSpace.System){IsUnique = true}}, Meldanix.Data.DbSpace.System, typeof(parsefiledescext), "dranerel");
+			new Meldanix.Data.IndexDefinition[] {new Meldanix.Data.IndexDefinition("parsefiledescext1", new Meldanix.Data.ColumnDefinition[]{col_0}, Meldanix.Data.DbSpace.System){IsUnique = true}}, Meldanix.Data.DbSpace.System, typeof(parsefiledescext), "dranerel");
 			return table;
 		}
 

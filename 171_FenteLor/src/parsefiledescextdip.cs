@@ -32,9 +32,9 @@ namespace FenteLor
 			/// Depends on _tableDef having been set by its static initializer before this nested
 			/// class is used.
 			/// </summary>
-			public static readonly Meldanix.Data.IntegerColumn PARSEFILENUM = Meldanix.Data.DatabaseColumn.Create<Data.IntegerColumn>("parsefilenum", _tableDef);
-			public static readonly Meldanix.Data.IntegerColumn PROCESSINGFLAG = Meldanix.Data.DatabaseColumn.Create<Data.IntegerColumn>("processingflag", _tableDef);
-			public static readonly Meldanix.Data.IntegerColumn SKIPLINES = Meldanix.Data.DatabaseColumn.Create<Data.IntegerColumn>("skiplines", _tableDef);
+			public static readonly Meldanix.Data.IntegerColumn PARSEFILENUM = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("parsefilenum", _tableDef);
+			public static readonly Meldanix.Data.IntegerColumn PROCESSINGFLAG = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("processingflag", _tableDef);
+			public static readonly Meldanix.Data.IntegerColumn SKIPLINES = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("skiplines", _tableDef);
 
 			public static readonly Meldanix.Data.AllColumns All = Meldanix.Data.DatabaseColumn.Create(
 				PARSEFILENUM,
@@ -118,7 +118,7 @@ namespace FenteLor
 			// Unlike parsefiledescext, this index does not set IsUnique, so uniqueness here rests
 			// on the primary key flag alone.
 			Meldanix.Data.TableDefinition table = new Meldanix.Data.TableDefinition("parsefiledescextdip", new Meldanix.Data.ColumnDefinition[] { col_0, col_1, col_2 },
-			new Meldanix.Data.IndexDefinition[] {new Data.IndexDefinition("parsefiledescextdip1", new Data.ColumnDefinition[]{col_0}, Meldanix.Data.DbSpace.System)}, Meldanix.Data.DbSpace.System, typeof(parsefiledescextdip), "dranerel");
+			new Meldanix.Data.IndexDefinition[] {new Meldanix.Data.IndexDefinition("parsefiledescextdip1", new Meldanix.Data.ColumnDefinition[]{col_0}, Meldanix.Data.DbSpace.System)}, Meldanix.Data.DbSpace.System, typeof(parsefiledescextdip), "dranerel");
 			return table;
 		}
 

@@ -30,8 +30,8 @@ namespace FenteLor
 			/// Built from _tableDef, which must be initialized before this nested class is first
 			/// touched.
 			/// </summary>
-			public static readonly Meldanix.Data.IntegerColumn PARSEFILENUM = Meldanix.Data.DatabaseColumn.Create<Data.IntegerColumn>("parsefilenum", _tableDef);
-			public static readonly Meldanix.Data.IntegerColumn ITEMTYPEGROUPNUM = Meldanix.Data.DatabaseColumn.Create<Data.IntegerColumn>("itemtypegroupnum", _tableDef);
+			public static readonly Meldanix.Data.IntegerColumn PARSEFILENUM = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("parsefilenum", _tableDef);
+			public static readonly Meldanix.Data.IntegerColumn ITEMTYPEGROUPNUM = Meldanix.Data.DatabaseColumn.Create<Meldanix.Data.IntegerColumn>("itemtypegroupnum", _tableDef);
 
 			public static readonly Meldanix.Data.AllColumns All = Meldanix.Data.DatabaseColumn.Create(
 				PARSEFILENUM,
@@ -106,7 +106,7 @@ namespace FenteLor
 			// The unique index covers both columns, so an attempt to store the same pairing twice
 			// is rejected while different pairings may share either value.
 			Meldanix.Data.TableDefinition table = new Meldanix.Data.TableDefinition("parsefilexitg", new Meldanix.Data.ColumnDefinition[] { col_0, col_1 },
-			new Meldanix.Data.IndexDefinition[] {new Data.IndexDefinition("parsefilexitg1", new Data.ColumnDefinition[]{col_0, col_1}, Meldanix.Data.DbSpace.System){IsUnique = true}}, Meldanix.Data.DbSpace.System, typeof(parsefilexitg), "dranerel");
+			new Meldanix.Data.IndexDefinition[] {new Meldanix.Data.IndexDefinition("parsefilexitg1", new Meldanix.Data.ColumnDefinition[]{col_0, col_1}, Meldanix.Data.DbSpace.System){IsUnique = true}}, Meldanix.Data.DbSpace.System, typeof(parsefilexitg), "dranerel");
 			return table;
 		}
 

@@ -86,7 +86,7 @@ namespace FenteLor
 			{
                  new ColumnDefinition(
 					columnName			: "rafacilitynum",
-					type			: DataType.Integer
+					dataType			: DataType.Integer
 					,Property		: "_rafacilitynum"
 					,IsPrimary		: false
 					,IsIdentity		: false
@@ -94,7 +94,7 @@ namespace FenteLor
 					)
 				,new ColumnDefinition(
 					columnName			: "ranpinum",
-					type			: DataType.Integer
+					dataType			: DataType.Integer
 					,Property		: "_ranpinum"
 					,IsPrimary		: false
 					,IsIdentity		: false

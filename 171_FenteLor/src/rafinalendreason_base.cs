@@ -84,7 +84,7 @@ namespace FenteLor
 			{
                  new ColumnDefinition(
 					columnName			: "rafinalreasonnum",
-					type			: DataType.Integer
+					dataType			: DataType.Integer
 					,Property		: "_rafinalreasonnum"
 					,IsPrimary		: true
 					,IsIdentity		: false
@@ -92,7 +92,7 @@ namespace FenteLor
 					)
 				,new ColumnDefinition(
 					columnName			: "finalreasonstring",
-					type			: DataType.Char
+					dataType			: DataType.Char
 					,columnLength			: 100
 					,Property		: "_finalreasonstring"
 					,IsPrimary		: false

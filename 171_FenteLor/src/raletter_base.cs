@@ -255,7 +255,7 @@ namespace FenteLor
 			{
                  new ColumnDefinition(
 					columnName			: "raletternum",
-					type			: DataType.Integer
+					dataType			: DataType.Integer
 					,Property		: "_raletternum"
 					,IsPrimary		: true
 					,IsIdentity		: false
@@ -263,7 +263,7 @@ namespace FenteLor
 					)
 				,new ColumnDefinition(
 					columnName			: "ralettertype",
-					type			: DataType.Integer
+					dataType			: DataType.Integer
 					,Property		: "_ralettertype"
 					,IsPrimary		: false
 					,IsIdentity		: false
@@ -271,7 +271,7 @@ namespace FenteLor
 					)
 				,new ColumnDefinition(
 					columnName			: "ralettercomment",
-					type			: DataType.Varchar
+					dataType			: DataType.Varchar
 					,columnLength			: 64000
 					,Property		: "_ralettercomment"
 					,IsPrimary		: false
@@ -280,7 +280,7 @@ namespace FenteLor
 					)
 				,new ColumnDefinition(
 					columnName			: "racclaimnum",
-					type			: DataType.Integer
+					dataType			: DataType.Integer
 					,Property		: "_racclaimnum"
 					,IsPrimary		: false
 					,IsIdentity		: false
@@ -288,7 +288,7 @@ namespace FenteLor
 					)
 				,new ColumnDefinition(
 					columnName			: "ralevel",
-					type			: DataType.Integer
+					dataType			: DataType.Integer
 					,Property		: "_ralevel"
 					,IsPrimary		: false
 					,IsIdentity		: false
@@ -296,7 +296,7 @@ namespace FenteLor
 					)
 				,new ColumnDefinition(
 					columnName			: "letterdate",
-					type			: DataType.DateTime
+					dataType			: DataType.DateTime
 					,Property		: "_letterdate"
 					,IsPrimary		: false
 					,IsIdentity		: false
@@ -304,7 +304,7 @@ namespace FenteLor
 					)
 				,new ColumnDefinition(
 					columnName			: "sentdate",
-					type			: DataType.DateTime
+					dataType			: DataType.DateTime
 					,Property		: "_sentdate"
 					,IsPrimary		: false
 					,IsIdentity		: false
@@ -312,7 +312,7 @@ namespace FenteLor
 					)
 				,new ColumnDefinition(
 					columnName			: "receiveddate",
-					type			: DataType.DateTime
+					dataType			: DataType.DateTime
 					,Property		: "_receiveddate"
 					,IsPrimary		: false
 					,IsIdentity		: false
@@ -320,7 +320,7 @@ namespace FenteLor
 					)
 				,new ColumnDefinition(
 					columnName			: "entereddate",
-					type			: DataType.DateTime
+					dataType			: DataType.DateTime
 					,Property		: "_entereddate"
 					,IsPrimary		: false
 					,IsIdentity		: false
@@ -328,7 +328,7 @@ namespace FenteLor
 					)
 				,new ColumnDefinition(
 					columnName			: "externalletterid",
-					type			: DataType.Char
+					dataType			: DataType.Char
 					,columnLength			: 50
 					,Property		: "_externalletterid"
 					,IsPrimary		: false
@@ -337,7 +337,7 @@ namespace FenteLor
 					)
 				,new ColumnDefinition(
 					columnName			: "shippedbyuser",
-					type			: DataType.Integer
+					dataType			: DataType.Integer
 					,Property		: "_shippedbyuser"
 					,IsPrimary		: false
 					,IsIdentity		: false
@@ -345,7 +345,7 @@ namespace FenteLor
 					)
 				,new ColumnDefinition(
 					columnName			: "raletterresult",
-					type			: DataType.Integer
+					dataType			: DataType.Integer
 					,Property		: "_raletterresult"
 					,IsPrimary		: false
 					,IsIdentity		: false
@@ -353,7 +353,7 @@ namespace FenteLor
 					)
 				,new ColumnDefinition(
 					columnName			: "seqnum",
-					type			: DataType.Integer
+					dataType			: DataType.Integer
 					,Property		: "_seqnum"
 					,IsPrimary		: false
 					,IsIdentity		: false
@@ -361,7 +361,7 @@ namespace FenteLor
 					)
 				,new ColumnDefinition(
 					columnName			: "estimatedcharges",
-					type			: DataType.Currency
+					dataType			: DataType.Currency
 					,Property		: "_estimatedcharges"
 					,IsPrimary		: false
 					,IsIdentity		: false
@@ -369,7 +369,7 @@ namespace FenteLor
 					)
 				,new ColumnDefinition(
 					columnName			: "actualcharges",
-					type			: DataType.Currency
+					dataType			: DataType.Currency
 					,Property		: "_actualcharges"
 					,IsPrimary		: false
 					,IsIdentity		: false
@@ -377,7 +377,7 @@ namespace FenteLor
 					)
 				,new ColumnDefinition(
 					columnName			: "rarejectreasonnum",
-					type			: DataType.Integer
+					dataType			: DataType.Integer
 					,Property		: "_rarejectreasonnum"
 					,IsPrimary		: false
 					,IsIdentity		: false
@@ -385,7 +385,7 @@ namespace FenteLor
 					)
 				,new ColumnDefinition(
 					columnName			: "enteredbyusernum",
-					type			: DataType.Integer
+					dataType			: DataType.Integer
 					,Property		: "_enteredbyusernum"
 					,IsPrimary		: false
 					,IsIdentity		: false
@@ -393,7 +393,7 @@ namespace FenteLor
 					)
 				,new ColumnDefinition(
 					columnName			: "rafacilitytype",
-					type			: DataType.Integer
+					dataType			: DataType.Integer
 					,Property		: "_rafacilitytype"
 					,IsPrimary		: false
 					,IsIdentity		: false
@@ -401,7 +401,7 @@ namespace FenteLor
 					)
 				,new ColumnDefinition(
 					columnName			: "raservicetype",
-					type			: DataType.Integer
+					dataType			: DataType.Integer
 					,Property		: "_raservicetype"
 					,IsPrimary		: false
 					,IsIdentity		: false
@@ -409,7 +409,7 @@ namespace FenteLor
 					)
 				,new ColumnDefinition(
 					columnName			: "racausereasonnum",
-					type			: DataType.Integer
+					dataType			: DataType.Integer
 					,Property		: "_racausereasonnum"
 					,IsPrimary		: false
 					,IsIdentity		: false

@@ -21,55 +21,55 @@ namespace FenteLor
 			/// The recordernum field of rsrecorder.
 			/// </summary>
 			public static readonly IntegerColumn RECORDERNUM = 
-				DatabaseColumn.Create<IntegerColumn>(Schema.rsrecorder.ColumnNames.RECORDERNUM,_tableDef );
+				DatabaseColumn.Create<IntegerColumn>(FenteLor.rsrecorder.ColumnNames.RECORDERNUM,_tableDef );
 
 			/// <summary>
 			/// The recofficename field of rsrecorder.
 			/// </summary>
 			public static readonly CharColumn RECOFFICENAME = 
-				DatabaseColumn.Create<CharColumn>(Schema.rsrecorder.ColumnNames.RECOFFICENAME,_tableDef );
+				DatabaseColumn.Create<CharColumn>(FenteLor.rsrecorder.ColumnNames.RECOFFICENAME,_tableDef );
 
 			/// <summary>
 			/// The recofficeloc field of rsrecorder.
 			/// </summary>
 			public static readonly CharColumn RECOFFICELOC = 
-				DatabaseColumn.Create<CharColumn>(Schema.rsrecorder.ColumnNames.RECOFFICELOC,_tableDef );
+				DatabaseColumn.Create<CharColumn>(FenteLor.rsrecorder.ColumnNames.RECOFFICELOC,_tableDef );
 
 			/// <summary>
 			/// The rsaddress1 field of rsrecorder.
 			/// </summary>
 			public static readonly CharColumn RSADDRESS1 = 
-				DatabaseColumn.Create<CharColumn>(Schema.rsrecorder.ColumnNames.RSADDRESS1,_tableDef );
+				DatabaseColumn.Create<CharColumn>(FenteLor.rsrecorder.ColumnNames.RSADDRESS1,_tableDef );
 
 			/// <summary>
 			/// The rsaddress2 field of rsrecorder.
 			/// </summary>
 			public static readonly CharColumn RSADDRESS2 = 
-				DatabaseColumn.Create<CharColumn>(Schema.rsrecorder.ColumnNames.RSADDRESS2,_tableDef );
+				DatabaseColumn.Create<CharColumn>(FenteLor.rsrecorder.ColumnNames.RSADDRESS2,_tableDef );
 
 			/// <summary>
 			/// The rscity field of rsrecorder.
 			/// </summary>
 			public static readonly CharColumn RSCITY = 
-				DatabaseColumn.Create<CharColumn>(Schema.rsrecorder.ColumnNames.RSCITY,_tableDef );
+				DatabaseColumn.Create<CharColumn>(FenteLor.rsrecorder.ColumnNames.RSCITY,_tableDef );
 
 			/// <summary>
 			/// The rsstate field of rsrecorder.
 			/// </summary>
 			public static readonly CharColumn RSSTATE = 
-				DatabaseColumn.Create<CharColumn>(Schema.rsrecorder.ColumnNames.RSSTATE,_tableDef );
+				DatabaseColumn.Create<CharColumn>(FenteLor.rsrecorder.ColumnNames.RSSTATE,_tableDef );
 
 			/// <summary>
 			/// The rszipcode field of rsrecorder.
 			/// </summary>
 			public static readonly CharColumn RSZIPCODE = 
-				DatabaseColumn.Create<CharColumn>(Schema.rsrecorder.ColumnNames.RSZIPCODE,_tableDef );
+				DatabaseColumn.Create<CharColumn>(FenteLor.rsrecorder.ColumnNames.RSZIPCODE,_tableDef );
 
 			/// <summary>
 			/// The reccounty field of rsrecorder.
 			/// </summary>
 			public static readonly CharColumn RECCOUNTY = 
-				DatabaseColumn.Create<CharColumn>(Schema.rsrecorder.ColumnNames.RECCOUNTY,_tableDef );
+				DatabaseColumn.Create<CharColumn>(FenteLor.rsrecorder.ColumnNames.RECCOUNTY,_tableDef );
 
 			/// <summary>
 			/// List of all columns of type rsrecorder.

@@ -26,37 +26,37 @@ namespace FenteLor
 			/// The prioridschemenum field of rsretiredidref.
 			/// </summary>
 			public static readonly IntegerColumn PRIORIDSCHEMENUM = 
-				DatabaseColumn.Create<IntegerColumn>(Schema.rsretiredidref.ColumnNames.PRIORIDSCHEMENUM,_tableDef );
+				DatabaseColumn.Create<IntegerColumn>(FenteLor.rsretiredidref.ColumnNames.PRIORIDSCHEMENUM,_tableDef );
 
 			/// <summary>
 			/// The effectivebegdate field of rsretiredidref.
 			/// </summary>
 			public static readonly DateTimeColumn EFFECTIVEBEGDATE = 
-				DatabaseColumn.Create<DateTimeColumn>(Schema.rsretiredidref.ColumnNames.EFFECTIVEBEGDATE,_tableDef );
+				DatabaseColumn.Create<DateTimeColumn>(FenteLor.rsretiredidref.ColumnNames.EFFECTIVEBEGDATE,_tableDef );
 
 			/// <summary>
 			/// The effectiveenddate field of rsretiredidref.
 			/// </summary>
 			public static readonly DateTimeColumn EFFECTIVEENDDATE = 
-				DatabaseColumn.Create<DateTimeColumn>(Schema.rsretiredidref.ColumnNames.EFFECTIVEENDDATE,_tableDef );
+				DatabaseColumn.Create<DateTimeColumn>(FenteLor.rsretiredidref.ColumnNames.EFFECTIVEENDDATE,_tableDef );
 
 			/// <summary>
 			/// The numberschemename field of rsretiredidref.
 			/// </summary>
 			public static readonly CharColumn NUMBERSCHEMENAME = 
-				DatabaseColumn.Create<CharColumn>(Schema.rsretiredidref.ColumnNames.NUMBERSCHEMENAME,_tableDef );
+				DatabaseColumn.Create<CharColumn>(FenteLor.rsretiredidref.ColumnNames.NUMBERSCHEMENAME,_tableDef );
 
 			/// <summary>
 			/// The field1name field of rsretiredidref.
 			/// </summary>
 			public static readonly CharColumn FIELD1NAME = 
-				DatabaseColumn.Create<CharColumn>(Schema.rsretiredidref.ColumnNames.FIELD1NAME,_tableDef );
+				DatabaseColumn.Create<CharColumn>(FenteLor.rsretiredidref.ColumnNames.FIELD1NAME,_tableDef );
 
 			/// <summary>
 			/// The field2name field of rsretiredidref.
 			/// </summary>
 			public static readonly CharColumn FIELD2NAME = 
-				DatabaseColumn.Create<CharColumn>(Schema.rsretiredidref.ColumnNames.FIELD2NAME,_tableDef );
+				DatabaseColumn.Create<CharColumn>(FenteLor.rsretiredidref.ColumnNames.FIELD2NAME,_tableDef );
 
 			/// <summary>
 			/// List of all columns of type rsretiredidref.

@@ -26,37 +26,37 @@ namespace FenteLor
 			/// The prioridschemenum field of rsrtrdidxinstrnum.
 			/// </summary>
 			public static readonly IntegerColumn PRIORIDSCHEMENUM = 
-				DatabaseColumn.Create<IntegerColumn>(Schema.rsrtrdidxinstrnum.ColumnNames.PRIORIDSCHEMENUM,_tableDef );
+				DatabaseColumn.Create<IntegerColumn>(FenteLor.rsrtrdidxinstrnum.ColumnNames.PRIORIDSCHEMENUM,_tableDef );
 
 			/// <summary>
 			/// The field1value field of rsrtrdidxinstrnum.
 			/// </summary>
 			public static readonly CharColumn FIELD1VALUE = 
-				DatabaseColumn.Create<CharColumn>(Schema.rsrtrdidxinstrnum.ColumnNames.FIELD1VALUE,_tableDef );
+				DatabaseColumn.Create<CharColumn>(FenteLor.rsrtrdidxinstrnum.ColumnNames.FIELD1VALUE,_tableDef );
 
 			/// <summary>
 			/// The field2value field of rsrtrdidxinstrnum.
 			/// </summary>
 			public static readonly CharColumn FIELD2VALUE = 
-				DatabaseColumn.Create<CharColumn>(Schema.rsrtrdidxinstrnum.ColumnNames.FIELD2VALUE,_tableDef );
+				DatabaseColumn.Create<CharColumn>(FenteLor.rsrtrdidxinstrnum.ColumnNames.FIELD2VALUE,_tableDef );
 
 			/// <summary>
 			/// The instrumentnum field of rsrtrdidxinstrnum.
 			/// </summary>
 			public static readonly IntegerColumn INSTRUMENTNUM = 
-				DatabaseColumn.Create<IntegerColumn>(Schema.rsrtrdidxinstrnum.ColumnNames.INSTRUMENTNUM,_tableDef );
+				DatabaseColumn.Create<IntegerColumn>(FenteLor.rsrtrdidxinstrnum.ColumnNames.INSTRUMENTNUM,_tableDef );
 
 			/// <summary>
 			/// The retinstrnumui field of rsrtrdidxinstrnum.
 			/// </summary>
 			public static readonly CharColumn RETINSTRNUMUI = 
-				DatabaseColumn.Create<CharColumn>(Schema.rsrtrdidxinstrnum.ColumnNames.RETINSTRNUMUI,_tableDef );
+				DatabaseColumn.Create<CharColumn>(FenteLor.rsrtrdidxinstrnum.ColumnNames.RETINSTRNUMUI,_tableDef );
 
 			/// <summary>
 			/// The rtrdinstrnum field of rsrtrdidxinstrnum.
 			/// </summary>
 			public static readonly IntegerColumn RTRDINSTRNUM = 
-				DatabaseColumn.Create<IntegerColumn>(Schema.rsrtrdidxinstrnum.ColumnNames.RTRDINSTRNUM,_tableDef );
+				DatabaseColumn.Create<IntegerColumn>(FenteLor.rsrtrdidxinstrnum.ColumnNames.RTRDINSTRNUM,_tableDef );
 
 			/// <summary>
 			/// List of all columns of type rsrtrdidxinstrnum.

@@ -25,13 +25,13 @@ namespace FenteLor
 			/// The serviceclassnum field of rsserviceclass.
 			/// </summary>
 			public static readonly IntegerColumn SERVICECLASSNUM = 
-				DatabaseColumn.Create<IntegerColumn>(Schema.rsserviceclass.ColumnNames.SERVICECLASSNUM,_tableDef );
+				DatabaseColumn.Create<IntegerColumn>(FenteLor.rsserviceclass.ColumnNames.SERVICECLASSNUM,_tableDef );
 
 			/// <summary>
 			/// The serviceclassname field of rsserviceclass.
 			/// </summary>
 			public static readonly CharColumn SERVICECLASSNAME = 
-				DatabaseColumn.Create<CharColumn>(Schema.rsserviceclass.ColumnNames.SERVICECLASSNAME,_tableDef );
+				DatabaseColumn.Create<CharColumn>(FenteLor.rsserviceclass.ColumnNames.SERVICECLASSNAME,_tableDef );
 
 			/// <summary>
 			/// List of all columns of type rsserviceclass.

@@ -102,7 +102,7 @@ namespace FenteLor
 			if (vnaaccesssitenum == 0)
 			{
 				// Draws a key from the legacy counter for access sites in the named data source.
-				long vnaaccesssitenumMaxNum = KeyGenerator.GenerateLegacyKey(dataSourceName, Schema.LegacyKeys.VendorNeutralArchiveAccessSiteNum);
+				long vnaaccesssitenumMaxNum = KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.VendorNeutralArchiveAccessSiteNum);
 				vnaaccesssitenum = vnaaccesssitenumMaxNum;
 			}
 		}

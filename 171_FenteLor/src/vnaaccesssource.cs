@@ -106,7 +106,7 @@ namespace FenteLor
 			{
 				// Uses the legacy counter for access sources, which is a separate counter from the
 				// one used for sites.
-				long vnaaccesssrcnumMaxNum = KeyGenerator.GenerateLegacyKey(dataSourceName, Schema.LegacyKeys.VendorNeutralArchiveAccessSourceNum);
+				long vnaaccesssrcnumMaxNum = KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.VendorNeutralArchiveAccessSourceNum);
 				vnaaccesssrcnum = vnaaccesssrcnumMaxNum;
 			}
 		}
