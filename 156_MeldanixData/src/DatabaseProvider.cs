@@ -21,5 +21,12 @@ namespace Meldanix.Data
       /// No supported provider: the same value as <see cref="Unknown"/>.
       /// </summary>
       None = Unknown,
+      // Other names callers give the two providers.
+      SqlServer = MSSqlServer,
+      SQLServer = MSSqlServer,
+      MsSql = MSSqlServer,
+      MSSQL = MSSqlServer,
+      SQL = MSSqlServer,
+      ORACLE = Oracle,
    }
 }

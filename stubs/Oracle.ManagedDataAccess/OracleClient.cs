@@ -68,7 +68,7 @@ namespace Oracle.ManagedDataAccess.Client
         public OracleErrorCollection Errors { get; }
     }
 
-    public sealed class OracleParameter : DbParameter
+    public sealed class OracleParameter : DbParameter, ICloneable
     {
         public OracleParameter() { }
 
@@ -88,6 +88,7 @@ namespace Oracle.ManagedDataAccess.Client
         public override bool SourceColumnNullMapping { get; set; }
         public override object Value { get; set; }
         public override void ResetDbType() => DbType = DbType.String;
+        public object Clone() => MemberwiseClone();
     }
 
     public sealed class OracleParameterCollection : DbParameterCollection
@@ -120,6 +121,8 @@ namespace Oracle.ManagedDataAccess.Client
         private ConnectionState _state = ConnectionState.Closed;
 
         public OracleConnection() { }
+
+        public new OracleCommand CreateCommand() => new OracleCommand { Connection = this };
 
         public OracleConnection(string connectionString)
         {
@@ -184,6 +187,7 @@ namespace Oracle.ManagedDataAccess.Client
         }
 
         public override string CommandText { get; set; }
+        public int InitialLONGFetchSize { get; set; }
         public override int CommandTimeout { get; set; } = 30;
         public override CommandType CommandType { get; set; } = CommandType.Text;
         public override bool DesignTimeVisible { get; set; }
@@ -212,6 +216,17 @@ namespace Oracle.ManagedDataAccess.Client
     public abstract class OracleDataReader : DbDataReader
     {
         public abstract OracleTimeStampTZ GetOracleTimeStampTZ(int i);
+    }
+
+    /// <summary>
+    /// The provider's process-wide settings; only the tracing settings are held.
+    /// </summary>
+    public static class OracleConfiguration
+    {
+        public static string TraceFileLocation { get; set; }
+        public static int TraceLevel { get; set; }
+        public static int TraceOption { get; set; }
+        public static int TraceFileMaxSize { get; set; }
     }
 
     public static class OracleCommandBuilder

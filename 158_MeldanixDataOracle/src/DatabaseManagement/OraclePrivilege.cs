@@ -15,7 +15,7 @@ namespace Meldanix.Data.Oracle.DatabaseManagement
         #endregion
 
         #region Constructor
-        internal OraclePrivilege(string privilege, bool withAdminOption)
+        internal OraclePrivilege(string privilege, bool withAdminOption = false)
             : base(privilege)
         {
             GrantWithAdminOption = withAdminOption;

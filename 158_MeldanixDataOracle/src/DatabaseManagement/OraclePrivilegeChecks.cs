@@ -8,6 +8,9 @@ namespace Meldanix.Data.Oracle.DatabaseManagement
         NotChecked,
         DoesNotHavePrivilege,
         DoesNotHaveAdminRights,
-        HasAdminRights
+        HasAdminRights,
+        // Other names callers give the state before the check runs.
+        HasNotBeenChecked = NotChecked,
+        Unknown = NotChecked
     }
 }

@@ -12,7 +12,7 @@ namespace Meldanix.Data.Oracle.DatabaseManagement
         /// <summary>Gets whether this system role should be granted with the admin option or not.</summary>
         public bool AdminOption { get; }
 
-        internal OracleSystemRole(string name, bool adminOption)
+        internal OracleSystemRole(string name, bool adminOption = false)
             : base(name)
         {
             AdminOption = adminOption;

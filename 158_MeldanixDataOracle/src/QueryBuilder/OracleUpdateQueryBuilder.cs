@@ -6,6 +6,7 @@ namespace Meldanix.Data.Oracle.QueryBuilder
     using System.Linq;
     using Meldanix.Data.DataProvider.DatabaseOperation;
     using Meldanix.Data.DataProvider.QueryBuilder;
+    using Meldanix.Data.Oracle.DatabaseOperation;
 
     /// <summary>
     /// Builds one Oracle UPDATE with a table alias, a SET list, an optional WHERE and an optional

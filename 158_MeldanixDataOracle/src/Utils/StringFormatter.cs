@@ -8,7 +8,7 @@ namespace Meldanix.Data.Oracle.Utils
         /// Formats with invariant culture so messages do not depend on the current locale.
         /// </summary>
         internal static string Invariant(
-        string format,
+        this string format,
         params object[] args)
         {
             return string.Format(CultureInfo.InvariantCulture, format, args);

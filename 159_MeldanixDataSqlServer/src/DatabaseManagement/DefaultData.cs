@@ -45,7 +45,7 @@ namespace Meldanix.Data.SqlServer.DatabaseManagement
 
             // If Add was never called the data is null and BulkInsert receives null. Properties
             // without a matching column are ignored.
-            return executionContext.BulkInsert(_data, ignoreNonColumnProperties: true);
+            return executionContext.BulkInsert(_data, true);
         }
     }
 }
