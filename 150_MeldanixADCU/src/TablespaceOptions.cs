@@ -5,6 +5,8 @@ namespace Meldanix.ADCU
 	/// </summary>
 	public enum TablespaceOptions
 	{
-		Single, Default, Custom
+		Single, Default, Custom,
+		// No table space option set: the same as Default.
+		None = Default
 	}	
 }

@@ -38,5 +38,20 @@ namespace Meldanix.Data
       /// No column property.
       /// </summary>
       None = 0,
+      /// <summary>
+      /// Includes whether the column is an identity column.
+      /// </summary>
+      IdIdentity = 0x40,
+      /// <summary>
+      /// Includes whether the column is part of the primary key.
+      /// </summary>
+      IsPrimary = 0x80,
+      // Other names callers give the properties above.
+      IdName = ColumnName,
+      IdDataType = ColumnDataType,
+      IdPrecision = ColumnPrecision,
+      IdScale = ColumnScale,
+      IdIndexSortDirection = ColumnIndexSortDirection,
+      SortOrder = ColumnIndexSortDirection,
    }
 }

@@ -16,6 +16,9 @@ namespace Meldanix.Data
 		/// <summary>
 		/// Combines another constraint with an OR
 		/// </summary>
-		Or = 2
+		Or = 2,
+		// Other names callers give the connectors.
+		AND = And,
+		OR = Or
 	}
 }

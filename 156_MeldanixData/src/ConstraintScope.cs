@@ -16,6 +16,13 @@ namespace Meldanix.Data
 		/// <summary>
 		/// Ends a scope
 		/// </summary>
-		EndScope = 2
+		EndScope = 2,
+		// Other names callers give the opening and the closing parenthesis.
+		Open = BeginScope,
+		OpenParenthesis = BeginScope,
+		On = BeginScope,
+		Close = EndScope,
+		CloseWhereParenthesis = EndScope,
+		Off = EndScope
 	}
 }

@@ -23,6 +23,31 @@ namespace Meldanix.Data {
         HasFlagSet = 14,
         FlagNotSet = 15,
         Is = 16,
-        IsNot = 17
+        IsNot = 17,
+        // The legacy query builders' own operators.
+        InLogic = 18,
+        Between = 19,
+        NotBetween = 20,
+        StartsWith = 21,
+        EndsWith = 22,
+        Contains = 23,
+        Any = 24,
+        All = 25,
+        Some = 26,
+        LikeNoWildCards = 27,
+        BitOn = 28,
+        BitOff = 29,
+        // Other names callers give the operators above.
+        NotEquals = NotEqual,
+        GreaterThanOrEqual = GreaterThanEqual,
+        LessThanOrEqual = LessThanEqual,
+        InStatement = In,
+        NotInStatement = NotIn,
+        IsOneOf = In,
+        IsNotOneOf = NotIn,
+        HasFlags = HasFlagSet,
+        NotHasFlags = FlagNotSet,
+        Starts = StartsWith,
+        Ends = EndsWith
     }
 }

@@ -15,6 +15,9 @@ namespace Meldanix.Data {
         /// <summary>
         /// Descending, under its SQL keyword.
         /// </summary>
-        DESC = Descending
+        DESC = Descending,
+        ASCENDING = Ascending,
+        DESCENDING = Descending,
+        Desc = Descending
     }
 }
