@@ -1,4 +1,5 @@
 using System;
+using Meldanix.Common.Core.Keywords;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
@@ -19,6 +20,7 @@ using Meldanix.Core.Data;
 using Meldanix.Core.License;
 using Meldanix.Impersonation.Core;
 using FenteLor;
+using Schema = FenteLor;
 
 #pragma warning disable CS0618 // Type or member is obsolete
 

@@ -6,6 +6,7 @@ using Meldanix.Common.Core.Keywords;
 using Meldanix.Common.Core.Scheduler;
 using Meldanix.Common.Core.Scheduler.Enumerations;
 using Meldanix.Core.Scheduler.Interfaces;
+using Meldanix.Common.Core.Scheduler.ProgressInfo;
 using Meldanix.Core.AdvancedAdmin.Common;
 using Meldanix.Core.Scheduler.Audit;
 using Meldanix.Core.Scheduler.Data;
@@ -373,7 +374,7 @@ namespace Meldanix.Core.Scheduler
     /// </summary>
     /// <param name="workflowTimerId">ID of the workflow timer used by the Scheduler for backwards compatibility</param>
     /// <returns></returns>
-    public IEnumerable<WFTaskInfo> GetAllTasksUsingWorkflowTimer(long workflowTimerId)
+    public IEnumerable<Meldanix.Common.Core.Workflow.WFTaskInfo> GetAllTasksUsingWorkflowTimer(long workflowTimerId)
     {
       // The task context is shared across the lazy loop. Results are produced only as the caller
       // enumerates, and each task is loaded with runtime info.
@@ -383,7 +384,7 @@ namespace Meldanix.Core.Scheduler
       foreach (long taskId in scheduledTaskIds)
       {
         TaskInfo task = _dataAccess.GetTaskByID(taskId, true, context);
-        yield return new WFTaskInfo(task);
+        yield return new Meldanix.Common.Core.Workflow.WFTaskInfo(task);
       }
     }
 
