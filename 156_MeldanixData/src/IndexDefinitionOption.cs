@@ -16,6 +16,13 @@ namespace Meldanix.Data {
         /// <summary>
         /// No part of the index definition.
         /// </summary>
-        None = 0
+        None = 0,
+        // Other names the schema comparers give the parts above: the SQL Server comparer takes
+        // all three, the Oracle one (which has no clustered indexes) the name and uniqueness.
+        IdName = IndexName,
+        InUse = IndexName,
+        IsUnique = IsIndexUnique,
+        IdTypes = IsIndexUnique,
+        IndexType = IsIndexClustered
     }
 }

@@ -75,7 +75,7 @@ namespace Meldanix.Data.Legacy
         {
             // Checked before any member is read, so a null scope fails here rather than as a null
             // dereference on the next line.
-            Meldanix.Data.Legacy.Guard.VerifyArgumentNotNull(scope, "scope");
+            Guard.VerifyArgumentNotNull(scope, "scope");
 
             // Adopts the scope's open transaction so every operation built from this object joins
             // it instead of running on its own.
