@@ -106,7 +106,7 @@ namespace FenteLor{
             {
                 // This uses the path-expression counter, separate from the one that numbers
                 // message item types.
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, Schema.LegacyKeys.EISMessageItemXPathNum);
+                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.EISMessageItemXPathNum);
                 eismsgitemxpthnum = key;
             }
             
@@ -179,9 +179,9 @@ namespace FenteLor{
                     tableName : "eismsgitemxpath" , 
                     columns : columns, 
                     indexes : indexDefinitions, 
-                    dbSpace : Meldanix.Data.DbSpace.Default, 
+                    dbspace : Meldanix.Data.DbSpace.Default, 
                     dataObjectType : typeof(eismsgitemxpath),
-                    owner : "dranerel");
+                    schemaName : "dranerel");
 			return tableDef;
         }
     }

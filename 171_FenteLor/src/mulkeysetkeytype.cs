@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using Meldanix.Data;
-using Meldanix.Data.SqlClient;
-using Meldanix.Data.OracleClient;
 using FenteLor.Common;
  
 namespace FenteLor
@@ -284,7 +282,7 @@ namespace FenteLor
 	                MaxNumKey = 0
                     }
                 ,
-                new ColumnDefinition("selectstring", DataType.TEXT, Size: 64000)
+                new ColumnDefinition("selectstring", DataType.TEXT, columnLength: 64000)
                 {
                     Property = "_selectstring",
 	                IsPrimary = false,
@@ -292,7 +290,7 @@ namespace FenteLor
 	                MaxNumKey = 0
                     }
                 ,
-                new ColumnDefinition("connectstring", DataType.CHAR, Size: 512)
+                new ColumnDefinition("connectstring", DataType.CHAR, columnLength: 512)
                 {
                     Property = "_connectstring",
 	                IsPrimary = false,
