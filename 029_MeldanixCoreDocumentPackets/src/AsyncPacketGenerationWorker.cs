@@ -6,7 +6,7 @@ using Meldanix.Logging;
 using Meldanix.Types;
 using System.Threading.Tasks;
 using Meldanix.Impersonation;
-using CacheMap = Meldanix.EnumerableUtils.DisposableConcurrentDictionary<System.String, System.Object>;
+using CacheMap = Meldanix.Core.DisposableConcurrentDictionary<System.String, System.Object>;
 
 namespace Meldanix.Core.DocumentPackets
 {

@@ -5,7 +5,7 @@ using Meldanix.Common.Core.FullText;
 using Meldanix.Core;
 using Meldanix.Core.Audit;
 using Meldanix.Data;
-using Meldanix.EnumerableUtils;
+using static Meldanix.EnumerableUtils;
 using Meldanix.FullText.Indexing;
 using Meldanix.FullText.Models;
 using Meldanix.Impersonation;

@@ -8,7 +8,7 @@ using Meldanix.Data.StaticQuery;
 using Meldanix.Data.StaticQuery.Extensions;
 using Meldanix.Core.Healthcare;
 using Meldanix.Data.DynamicQuery;
-using Meldanix.EnumerableUtils;
+using static Meldanix.EnumerableUtils;
 using FenteLor;
 using Meldanix.Common.MedicalRecords;
 using Meldanix.Data.Legacy;

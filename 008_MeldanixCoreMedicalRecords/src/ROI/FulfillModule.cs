@@ -14,7 +14,7 @@ using Meldanix.Common.ROI;
 using Meldanix.Core.Healthcare;
 using Meldanix.Core.ReportCapture;
 using Meldanix.Data.Legacy;
-using Meldanix.EnumerableUtils;
+using static Meldanix.EnumerableUtils;
 using Meldanix.Localization;
 using Meldanix.Types;
 using System;

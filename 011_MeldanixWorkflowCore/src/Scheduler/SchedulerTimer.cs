@@ -12,7 +12,7 @@ using Meldanix.Data.Legacy;
 using Meldanix.Data.Legacy.FilterCriteria;
 using Meldanix.Data.Legacy.Search;
 using Meldanix.DatabaseFlags;
-using Meldanix.EnumerableUtils;
+using static Meldanix.EnumerableUtils;
 using FenteLor.Enums.Scheduler;
 using Meldanix.Workflow.Core.TaskExecution;
 using Meldanix.Workflow.Core.Trace;

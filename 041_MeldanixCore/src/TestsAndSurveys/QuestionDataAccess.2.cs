@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Data.StaticQuery;
-using Meldanix.EnumerableUtils;
+using static Meldanix.EnumerableUtils;
 using Schema = FenteLor;
 
 namespace Meldanix.Core.TestsAndSurveys 

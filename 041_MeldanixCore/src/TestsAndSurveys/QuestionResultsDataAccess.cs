@@ -4,7 +4,7 @@ using System.Linq;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Data.StaticQuery;
-using Meldanix.EnumerableUtils;
+using static Meldanix.EnumerableUtils;
 using Schema = FenteLor;
 
 namespace Meldanix.Core.TestsAndSurveys

@@ -8,7 +8,7 @@ using Meldanix.DocumentComposition.Modules;
 using Meldanix.Logging;
 using Meldanix.Data;
 
-using StringUtils = Meldanix.Core.StringUtils;
+using StringUtils = Meldanix.StringUtils;
 
 namespace Meldanix.DocumentComposition.Core.Modules
 {

@@ -13,7 +13,7 @@ using Meldanix.Data;
 using Environment = System.Environment;
 using LogLevel = Microsoft.Extensions.Logging.LogLevel;
 
-using StringUtils = Meldanix.Core.StringUtils;
+using StringUtils = Meldanix.StringUtils;
 
 namespace Meldanix.DocumentComposition.Core.Modules
 {

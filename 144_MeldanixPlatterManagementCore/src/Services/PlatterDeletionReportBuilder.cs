@@ -1,6 +1,6 @@
 using Meldanix.Common;
 using Meldanix.Common.Core.Model.PlatterManagement;
-using Meldanix.EnumerableUtils;
+using static Meldanix.EnumerableUtils;
 using Meldanix.Localization;
 using Meldanix.PlatterManagement.Core.Utility;
 using Meldanix.PlatterManagement.Dependencies;

@@ -14,7 +14,7 @@ namespace Meldanix.Core.MedicalRecords.ROI.Search
   using Meldanix.Common.MedicalRecords.ROI;
   using Meldanix.Core.Healthcare;
   using Meldanix.Core.MedicalRecords.Serialization;
-  using Meldanix.EnumerableUtils;
+  using static Meldanix.EnumerableUtils;
   using Meldanix.Localization;
   using Meldanix.Types;
   using Meldanix.Types.Serialization;

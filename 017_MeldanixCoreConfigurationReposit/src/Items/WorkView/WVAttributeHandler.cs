@@ -12,7 +12,7 @@ using Meldanix.Data.DynamicQuery;
 using Meldanix.Localization;
 using FenteLor;
 using Meldanix.Services;
-using Meldanix.StringUtils;
+using static Meldanix.StringUtils;
 using Meldanix.WorkView;
 using Meldanix.WorkView.Core;
 using System;

@@ -80,7 +80,7 @@ namespace Meldanix.Configuration.Repository.Commands.Workflow
             // The first creator item decides the format. If it is a WVClass, a list of ID and flag
             // elements is sent; otherwise plain database IDs are sent. An empty list leaves friend
             // null and takes the plain-ID path.
-            EnumerableUtils.TryGetFirstItem(_lifeCycle.ContentTypeCreatorItems, ref friend);
+            EnumerableUtils.TryGetFirstItem(_lifeCycle.ContentTypeCreatorItems, out friend);
             if (friend is WVClass)
             {
                 var list = new ElementList();

@@ -12,7 +12,7 @@ using Meldanix.Common.MedicalRecords.ROI;
 using Meldanix.Core.Healthcare;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
-using Meldanix.EnumerableUtils;
+using static Meldanix.EnumerableUtils;
 using System;
 
 namespace Meldanix.Core.MedicalRecords.ROI.Search.Data

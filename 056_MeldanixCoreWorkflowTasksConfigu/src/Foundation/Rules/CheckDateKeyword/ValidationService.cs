@@ -27,7 +27,7 @@ using Meldanix.Types.Exceptions;
 using Meldanix.Unity;
 
 using ADCU = Meldanix.ADCU;
-using StringUtils = Meldanix.Common.Core.StringUtils;
+using StringUtils = Meldanix.StringUtils;
 
 using Meldanix.Workflow;
 using Meldanix.Workflow.Shared;
