@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
@@ -24,6 +25,14 @@ namespace Meldanix
         public static bool HasItems<T>(this IEnumerable<T> items)
         {
             return items != null && items.Any();
+        }
+
+        /// <summary>
+        /// Whether items is not null and holds at least one item.
+        /// </summary>
+        public static bool HasItems(IEnumerable items)
+        {
+            return items != null && items.GetEnumerator().MoveNext();
         }
 
         /// <summary>
@@ -112,7 +121,7 @@ namespace Meldanix
             return Slice(items, sliceSize);
         }
 
-        public static IReadOnlyCollection<T> ToReadOnlyCollection<T>(this IEnumerable<T> items)
+        public static ReadOnlyCollection<T> ToReadOnlyCollection<T>(this IEnumerable<T> items)
         {
             return new ReadOnlyCollection<T>(items.ToList());
         }
