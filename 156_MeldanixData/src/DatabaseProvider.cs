@@ -17,5 +17,16 @@ namespace Meldanix.Data
       /// Oracle.
       /// </summary>
       Oracle = 2,
+      /// <summary>
+      /// No supported provider: the same value as <see cref="Unknown"/>.
+      /// </summary>
+      None = Unknown,
+      // Other names callers give the two providers.
+      SqlServer = MSSqlServer,
+      SQLServer = MSSqlServer,
+      MsSql = MSSqlServer,
+      MSSQL = MSSqlServer,
+      SQL = MSSqlServer,
+      ORACLE = Oracle,
    }
 }

@@ -75,9 +75,9 @@ namespace FenteLor
         {
             builder.SetMapAction(objectMapper =>
             {
-                objectMapper.MapColumn<long>(ref this._mpnoticenum, Columns.MPNOTICENUM);
-                objectMapper.MapColumn<string>(ref this._mpnoticename, Columns.MPNOTICENAME);
-                objectMapper.MapColumn<string>(ref this._noticedesc, Columns.NOTICEDESC);
+                objectMapper.MapColumn(ref this._mpnoticenum, Columns.MPNOTICENUM);
+                objectMapper.MapColumn(ref this._mpnoticename, Columns.MPNOTICENAME);
+                objectMapper.MapColumn(ref this._noticedesc, Columns.NOTICEDESC);
             });
         }
 
@@ -91,7 +91,7 @@ namespace FenteLor
             {
                 // The key comes from the counter named by LegacyKeys.MPNoticeNum for the given
                 // data source; a different data source uses its own counter.
-                long tempKey = KeyGenerator.GenerateLegacyKey(dataSourceName, Schema.LegacyKeys.MPNoticeNum);
+                long tempKey = KeyGenerator.GenerateLegacyKey(dataSourceName, FenteLor.LegacyKeys.MPNoticeNum);
                 this.mpnoticenum = tempKey;
             }
         }

@@ -1,6 +1,5 @@
 using System;
 using Meldanix.Data;
-using Meldanix.Data.QueryProcessor;
 
 namespace FenteLor
 {
@@ -146,10 +145,10 @@ namespace FenteLor
             };
             
             var tableDef = new TableDefinition(
-                name: "prdeliverymethod",
+                tableName: "prdeliverymethod",
                 columns: _columns,
                 indexes: _indexes,
-                dbSpace: DbSpace.MetaCfg,
+                dbspace: DbSpace.MetaCfg,
                 type: typeof(prdeliverymethod),
                 schemaName: "dranerel");
             return tableDef;

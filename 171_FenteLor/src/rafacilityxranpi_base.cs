@@ -1,10 +1,8 @@
 using System;
 using Meldanix.Data;
-using Meldanix.Global;
 
 namespace FenteLor
 {
-    [System.Serializable]
     public sealed partial class rafacilityxranpi : DataObject
     {
         #region SchemaSetup 
@@ -87,16 +85,16 @@ namespace FenteLor
 			ColumnDefinition[] columns = new ColumnDefinition[]
 			{
                  new ColumnDefinition(
-					name			: "rafacilitynum",
-					type			: DataType.Integer
+					columnName			: "rafacilitynum",
+					dataType			: DataType.Integer
 					,Property		: "_rafacilitynum"
 					,IsPrimary		: false
 					,IsIdentity		: false
 					,MaxNumKey		: 0
 					)
 				,new ColumnDefinition(
-					name			: "ranpinum",
-					type			: DataType.Integer
+					columnName			: "ranpinum",
+					dataType			: DataType.Integer
 					,Property		: "_ranpinum"
 					,IsPrimary		: false
 					,IsIdentity		: false
@@ -110,20 +108,20 @@ namespace FenteLor
 			IndexDefinition[] indexes = new IndexDefinition[]
 			{
 				new IndexDefinition(
-					name		: "rafacilityxranpi1",
-					dbSpace		: DbSpace.RA2008_INDEX,
+					indexName		: "rafacilityxranpi1",
+					dbspace		: DbSpace.RA2008_INDEX,
 					columns		: new ColumnDefinition[] { columns[0] }
 				)
 ,				new IndexDefinition(
-					name		: "rafacilityxranpi2",
-					dbSpace		: DbSpace.RA2008_INDEX,
+					indexName		: "rafacilityxranpi2",
+					dbspace		: DbSpace.RA2008_INDEX,
 					columns		: new ColumnDefinition[] { columns[1] }
 				)
 			};
 
 			TableDefinition tableDef = new TableDefinition(
-					name		: "rafacilityxranpi",
-					dbSpace		: DbSpace.RA2008_INDEX,
+					tableName		: "rafacilityxranpi",
+					dbspace		: DbSpace.RA2008_INDEX,
 					columns		: columns,
 					indexes		: indexes,
 					schemaType	: typeof(rafacilityxranpi),

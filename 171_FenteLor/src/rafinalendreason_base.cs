@@ -1,10 +1,8 @@
 using System;
 using Meldanix.Data;
-using Meldanix.Global;
 
 namespace FenteLor
 {
-    [System.Serializable]
     public sealed partial class rafinalendreason : DataObject
     {
         #region SchemaSetup 
@@ -85,17 +83,17 @@ namespace FenteLor
 			ColumnDefinition[] columns = new ColumnDefinition[]
 			{
                  new ColumnDefinition(
-					name			: "rafinalreasonnum",
-					type			: DataType.Integer
+					columnName			: "rafinalreasonnum",
+					dataType			: DataType.Integer
 					,Property		: "_rafinalreasonnum"
 					,IsPrimary		: true
 					,IsIdentity		: false
 					,MaxNumKey		: 447
 					)
 				,new ColumnDefinition(
-					name			: "finalreasonstring",
-					type			: DataType.Char
-					,length			: 100
+					columnName			: "finalreasonstring",
+					dataType			: DataType.Char
+					,columnLength			: 100
 					,Property		: "_finalreasonstring"
 					,IsPrimary		: false
 					,IsIdentity		: false
@@ -107,16 +105,16 @@ namespace FenteLor
 			IndexDefinition[] indexes = new IndexDefinition[]
 			{
 				new IndexDefinition(
-					name		: "rafinalendreason1",
-					dbSpace		: DbSpace.RA2008_INDEX,
+					indexName		: "rafinalendreason1",
+					dbspace		: DbSpace.RA2008_INDEX,
 					columns		: new ColumnDefinition[] { columns[0] },
 					isUnique	: true
 				)
 			};
 
 			TableDefinition tableDef = new TableDefinition(
-					name		: "rafinalendreason",
-					dbSpace		: DbSpace.RA2008_INDEX,
+					tableName		: "rafinalendreason",
+					dbspace		: DbSpace.RA2008_INDEX,
 					columns		: columns,
 					indexes		: indexes,
 					schemaType	: typeof(rafinalendreason),

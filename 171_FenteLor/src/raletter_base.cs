@@ -1,10 +1,8 @@
 using System;
 using Meldanix.Data;
-using Meldanix.Global;
 
 namespace FenteLor
 {
-    [System.Serializable]
     public sealed partial class raletter : DataObject
     {
         #region SchemaSetup 
@@ -256,162 +254,162 @@ namespace FenteLor
 			ColumnDefinition[] columns = new ColumnDefinition[]
 			{
                  new ColumnDefinition(
-					name			: "raletternum",
-					type			: DataType.Integer
+					columnName			: "raletternum",
+					dataType			: DataType.Integer
 					,Property		: "_raletternum"
 					,IsPrimary		: true
 					,IsIdentity		: false
 					,MaxNumKey		: 471
 					)
 				,new ColumnDefinition(
-					name			: "ralettertype",
-					type			: DataType.Integer
+					columnName			: "ralettertype",
+					dataType			: DataType.Integer
 					,Property		: "_ralettertype"
 					,IsPrimary		: false
 					,IsIdentity		: false
 					,MaxNumKey		: 0
 					)
 				,new ColumnDefinition(
-					name			: "ralettercomment",
-					type			: DataType.Varchar
-					,length			: 64000
+					columnName			: "ralettercomment",
+					dataType			: DataType.Varchar
+					,columnLength			: 64000
 					,Property		: "_ralettercomment"
 					,IsPrimary		: false
 					,IsIdentity		: false
 					,MaxNumKey		: 0
 					)
 				,new ColumnDefinition(
-					name			: "racclaimnum",
-					type			: DataType.Integer
+					columnName			: "racclaimnum",
+					dataType			: DataType.Integer
 					,Property		: "_racclaimnum"
 					,IsPrimary		: false
 					,IsIdentity		: false
 					,MaxNumKey		: 0
 					)
 				,new ColumnDefinition(
-					name			: "ralevel",
-					type			: DataType.Integer
+					columnName			: "ralevel",
+					dataType			: DataType.Integer
 					,Property		: "_ralevel"
 					,IsPrimary		: false
 					,IsIdentity		: false
 					,MaxNumKey		: 0
 					)
 				,new ColumnDefinition(
-					name			: "letterdate",
-					type			: DataType.DateTime
+					columnName			: "letterdate",
+					dataType			: DataType.DateTime
 					,Property		: "_letterdate"
 					,IsPrimary		: false
 					,IsIdentity		: false
 					,MaxNumKey		: 0
 					)
 				,new ColumnDefinition(
-					name			: "sentdate",
-					type			: DataType.DateTime
+					columnName			: "sentdate",
+					dataType			: DataType.DateTime
 					,Property		: "_sentdate"
 					,IsPrimary		: false
 					,IsIdentity		: false
 					,MaxNumKey		: 0
 					)
 				,new ColumnDefinition(
-					name			: "receiveddate",
-					type			: DataType.DateTime
+					columnName			: "receiveddate",
+					dataType			: DataType.DateTime
 					,Property		: "_receiveddate"
 					,IsPrimary		: false
 					,IsIdentity		: false
 					,MaxNumKey		: 0
 					)
 				,new ColumnDefinition(
-					name			: "entereddate",
-					type			: DataType.DateTime
+					columnName			: "entereddate",
+					dataType			: DataType.DateTime
 					,Property		: "_entereddate"
 					,IsPrimary		: false
 					,IsIdentity		: false
 					,MaxNumKey		: 0
 					)
 				,new ColumnDefinition(
-					name			: "externalletterid",
-					type			: DataType.Char
-					,length			: 50
+					columnName			: "externalletterid",
+					dataType			: DataType.Char
+					,columnLength			: 50
 					,Property		: "_externalletterid"
 					,IsPrimary		: false
 					,IsIdentity		: false
 					,MaxNumKey		: 0
 					)
 				,new ColumnDefinition(
-					name			: "shippedbyuser",
-					type			: DataType.Integer
+					columnName			: "shippedbyuser",
+					dataType			: DataType.Integer
 					,Property		: "_shippedbyuser"
 					,IsPrimary		: false
 					,IsIdentity		: false
 					,MaxNumKey		: 0
 					)
 				,new ColumnDefinition(
-					name			: "raletterresult",
-					type			: DataType.Integer
+					columnName			: "raletterresult",
+					dataType			: DataType.Integer
 					,Property		: "_raletterresult"
 					,IsPrimary		: false
 					,IsIdentity		: false
 					,MaxNumKey		: 0
 					)
 				,new ColumnDefinition(
-					name			: "seqnum",
-					type			: DataType.Integer
+					columnName			: "seqnum",
+					dataType			: DataType.Integer
 					,Property		: "_seqnum"
 					,IsPrimary		: false
 					,IsIdentity		: false
 					,MaxNumKey		: 0
 					)
 				,new ColumnDefinition(
-					name			: "estimatedcharges",
-					type			: DataType.Currency
+					columnName			: "estimatedcharges",
+					dataType			: DataType.Currency
 					,Property		: "_estimatedcharges"
 					,IsPrimary		: false
 					,IsIdentity		: false
 					,MaxNumKey		: 0
 					)
 				,new ColumnDefinition(
-					name			: "actualcharges",
-					type			: DataType.Currency
+					columnName			: "actualcharges",
+					dataType			: DataType.Currency
 					,Property		: "_actualcharges"
 					,IsPrimary		: false
 					,IsIdentity		: false
 					,MaxNumKey		: 0
 					)
 				,new ColumnDefinition(
-					name			: "rarejectreasonnum",
-					type			: DataType.Integer
+					columnName			: "rarejectreasonnum",
+					dataType			: DataType.Integer
 					,Property		: "_rarejectreasonnum"
 					,IsPrimary		: false
 					,IsIdentity		: false
 					,MaxNumKey		: 0
 					)
 				,new ColumnDefinition(
-					name			: "enteredbyusernum",
-					type			: DataType.Integer
+					columnName			: "enteredbyusernum",
+					dataType			: DataType.Integer
 					,Property		: "_enteredbyusernum"
 					,IsPrimary		: false
 					,IsIdentity		: false
 					,MaxNumKey		: 0
 					)
 				,new ColumnDefinition(
-					name			: "rafacilitytype",
-					type			: DataType.Integer
+					columnName			: "rafacilitytype",
+					dataType			: DataType.Integer
 					,Property		: "_rafacilitytype"
 					,IsPrimary		: false
 					,IsIdentity		: false
 					,MaxNumKey		: 0
 					)
 				,new ColumnDefinition(
-					name			: "raservicetype",
-					type			: DataType.Integer
+					columnName			: "raservicetype",
+					dataType			: DataType.Integer
 					,Property		: "_raservicetype"
 					,IsPrimary		: false
 					,IsIdentity		: false
 					,MaxNumKey		: 0
 					)
 				,new ColumnDefinition(
-					name			: "racausereasonnum",
-					type			: DataType.Integer
+					columnName			: "racausereasonnum",
+					dataType			: DataType.Integer
 					,Property		: "_racausereasonnum"
 					,IsPrimary		: false
 					,IsIdentity		: false
@@ -426,24 +424,24 @@ namespace FenteLor
 			IndexDefinition[] indexes = new IndexDefinition[]
 			{
 				new IndexDefinition(
-					name		: "raletter1",
-					dbSpace		: DbSpace.SESSIONS,
+					indexName		: "raletter1",
+					dbspace		: DbSpace.SESSIONS,
 					columns		: new ColumnDefinition[] { columns[0] },
 					isUnique	: true
 				)
 ,				new IndexDefinition(
-					name		: "raletter2",
-					dbSpace		: DbSpace.SESSIONS,
+					indexName		: "raletter2",
+					dbspace		: DbSpace.SESSIONS,
 					columns		: new ColumnDefinition[] { columns[1] }
 				)
 ,				new IndexDefinition(
-					name		: "raletter3",
-					dbSpace		: DbSpace.SESSIONS,
+					indexName		: "raletter3",
+					dbspace		: DbSpace.SESSIONS,
 					columns		: new ColumnDefinition[] { columns[3] }
 				)
 ,				new IndexDefinition(
-					name		: "raletter4",
-					dbSpace		: DbSpace.SESSIONS,
+					indexName		: "raletter4",
+					dbspace		: DbSpace.SESSIONS,
 					columns		: new ColumnDefinition[] { columns[19] }
 				)
 			};
@@ -451,8 +449,8 @@ namespace FenteLor
 			// The table and all its indexes use the SESSIONS space, unlike the other two tables
 			// here.
 			TableDefinition tableDef = new TableDefinition(
-					name		: "raletter",
-					dbSpace		: DbSpace.SESSIONS,
+					tableName		: "raletter",
+					dbspace		: DbSpace.SESSIONS,
 					columns		: columns,
 					indexes		: indexes,
 					schemaType	: typeof(raletter),
