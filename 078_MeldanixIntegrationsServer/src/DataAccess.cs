@@ -14,6 +14,7 @@ using Meldanix.Types.ConnectionPool;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Data.Legacy.Extensions;
+using StaticQuery = Meldanix.Data.StaticQuery;
 using FenteLor;
 
 namespace Meldanix.Integrations.Server

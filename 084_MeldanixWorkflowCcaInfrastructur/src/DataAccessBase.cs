@@ -7,6 +7,7 @@ using Meldanix.Common;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Data;
 using Meldanix.Data.StaticQuery;
+using StaticQuery = Meldanix.Data.StaticQuery;
 using FenteLor;
 using Meldanix.Workflow.Cca.Data;
 using Meldanix.Workflow.Cca.Data.Enumerations;

@@ -1,4 +1,5 @@
 using Meldanix.Data;
+using StaticQuery = Meldanix.Data.StaticQuery;
 using FenteLor;
 using Meldanix.Workflow.Cca.Data;
 using System.Collections.Generic;

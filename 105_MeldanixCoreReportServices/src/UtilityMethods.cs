@@ -686,7 +686,7 @@ namespace Meldanix.Core.ReportServices
         /// <param name="executedQuery">Executed query results</param>
         /// <returns>The single data object, or the default if there is none</returns>
         /// <exception cref="System.InvalidOperationException">An exception is thrown if there are more than 1 data result in the <paramref name="executedQuery"/></exception>
-        internal static TDataObject GetSingleResult<TDataObject>(this IEnumerable<Data.StaticQuery.AggregateDataObject> executedQuery) where TDataObject : DataObject, new()
+        internal static TDataObject GetSingleResult<TDataObject>(this IEnumerable<Meldanix.Data.StaticQuery.AggregateDataObject> executedQuery) where TDataObject : DataObject, new()
         {
             // A null collection gives default; SingleOrDefault throws if there is more than one
             // row.
@@ -703,7 +703,7 @@ namespace Meldanix.Core.ReportServices
         /// <typeparam name="TDataObject">Type of the data objects to read</typeparam>
         /// <param name="executedQuery">Executed query results</param>
         /// <returns>The data objects, or null if there are no results</returns>
-        internal static IEnumerable<TDataObject> GetMultipleResults<TDataObject>(this IEnumerable<Data.StaticQuery.AggregateDataObject> executedQuery) where TDataObject : DataObject, new()
+        internal static IEnumerable<TDataObject> GetMultipleResults<TDataObject>(this IEnumerable<Meldanix.Data.StaticQuery.AggregateDataObject> executedQuery) where TDataObject : DataObject, new()
         {
             // A null collection returns null, not an empty sequence; the conversion is deferred
             // until enumeration.

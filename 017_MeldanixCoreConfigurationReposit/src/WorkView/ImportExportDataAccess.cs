@@ -29,8 +29,8 @@ namespace Meldanix.Core.Configuration.Repository.WorkView
         /// on rmapplication.RMAPPLICATIONID. Classes with no link to the application therefore drop
         /// out, even though the joins are outer joins.
         /// </summary>
-        private static Data.StaticQuery.IQuery _allClassesForTheApplication =
-            Data.StaticQuery.Select
+        private static Meldanix.Data.StaticQuery.IQuery _allClassesForTheApplication =
+            Meldanix.Data.StaticQuery.Select
                 .From<rmclass>()
                 .LeftOuterJoin<rmapplicationclasses>()
                 .On.Column(rmapplicationclasses.Columns.CLASSID)
@@ -47,8 +47,8 @@ namespace Meldanix.Core.Configuration.Repository.WorkView
         /// The WHERE clause filters on rmclass.CLASSID, so only attributes linked to the given
         /// class through rmclassattributes are returned.
         /// </summary>
-        private static Data.StaticQuery.IQuery _allAttributesOfAClass =
-           Data.StaticQuery.Select
+        private static Meldanix.Data.StaticQuery.IQuery _allAttributesOfAClass =
+           Meldanix.Data.StaticQuery.Select
                 .From<rmattribute>()
                 .LeftOuterJoin<rmclassattributes>()
                 .On.Column(rmclassattributes.Columns.ATTRIBUTEID)
@@ -65,8 +65,8 @@ namespace Meldanix.Core.Configuration.Repository.WorkView
         /// The WHERE clause filters on the link table's ATTRIBUTEID, so only classes linked to the
         /// given attribute are returned.
         /// </summary>
-        private static Data.StaticQuery.IQuery _classOfAttribute =
-          Data.StaticQuery.Select
+        private static Meldanix.Data.StaticQuery.IQuery _classOfAttribute =
+          Meldanix.Data.StaticQuery.Select
                .From<rmclass>()
                .LeftOuterJoin<rmclassattributes>()
                .On.Column(rmclassattributes.Columns.CLASSID)
@@ -80,21 +80,21 @@ namespace Meldanix.Core.Configuration.Repository.WorkView
                .EndQuery;
 
 
-        private static Data.StaticQuery.IQuery _filterQuery = Data.StaticQuery.Select
+        private static Meldanix.Data.StaticQuery.IQuery _filterQuery = Meldanix.Data.StaticQuery.Select
                .From<rmfilter>()
                .Where
                 .Column(rmfilter.Columns.FILTERID)
                .Equals.Value
                .EndQuery;
 
-        private static Data.StaticQuery.IQuery _filtersForClass = Data.StaticQuery.Select
+        private static Meldanix.Data.StaticQuery.IQuery _filtersForClass = Meldanix.Data.StaticQuery.Select
                .From<rmfilter>()
                .Where
                 .Column(rmfilter.Columns.CLASSID)
                .Equals.Value
                .EndQuery;
 
-        private static Data.StaticQuery.IQuery _filterViewQuery = Data.StaticQuery.Select
+        private static Meldanix.Data.StaticQuery.IQuery _filterViewQuery = Meldanix.Data.StaticQuery.Select
                .From<rmfilterviewattribute>()
                .Where
                 .Column(rmfilterviewattribute.Columns.FILTERID)
@@ -102,21 +102,21 @@ namespace Meldanix.Core.Configuration.Repository.WorkView
                .EndQuery;
 
 
-        private static Data.StaticQuery.IQuery _filterEntryQuery = Data.StaticQuery.Select
+        private static Meldanix.Data.StaticQuery.IQuery _filterEntryQuery = Meldanix.Data.StaticQuery.Select
                .From<rmfilterentryattribute>()
                .Where
                 .Column(rmfilterentryattribute.Columns.FILTERID)
                .Equals.Value
                .EndQuery;
 
-        private static Data.StaticQuery.IQuery _filterFixedQuery = Data.StaticQuery.Select
+        private static Meldanix.Data.StaticQuery.IQuery _filterFixedQuery = Meldanix.Data.StaticQuery.Select
                .From<rmfilterconstraint>()
                .Where
                 .Column(rmfilterconstraint.Columns.FILTERID)
                .Equals.Value
                .EndQuery;
 
-        private static Data.StaticQuery.IQuery _filterSortQuery = Data.StaticQuery.Select
+        private static Meldanix.Data.StaticQuery.IQuery _filterSortQuery = Meldanix.Data.StaticQuery.Select
                .From<rmfiltersort>()
                .Where
                 .Column(rmfiltersort.Columns.FILTERID)

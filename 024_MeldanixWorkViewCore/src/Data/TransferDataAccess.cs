@@ -2,6 +2,7 @@ namespace Meldanix.WorkView.Core.Data;
 
 using Meldanix.Common.Core;
 using Meldanix.Data.StaticQuery;
+using StaticQuery = Meldanix.Data.StaticQuery;
 using FenteLor;
 using Meldanix.WorkView.Data;
 using Meldanix.WorkView.Shared;

@@ -15,7 +15,7 @@ namespace Meldanix.WorkView.Core.DataAccess
     /// Shared parameterized query; the single placeholder takes the memo ID and every column of the
     /// row is returned.
     /// </summary>
-    private Data.StaticQuery.IQuery _getFormatlessTextByID = Data.StaticQuery.Select.Columns(Schema.rmformatlesstext.Columns.All)
+    private Meldanix.Data.StaticQuery.IQuery _getFormatlessTextByID = Meldanix.Data.StaticQuery.Select.Columns(Schema.rmformatlesstext.Columns.All)
                                                                                    .From<Schema.rmformatlesstext>()
                                                                                    .Where.Column(Schema.rmformatlesstext.Columns.MEMOID)
                                                                                          .Equals.Value

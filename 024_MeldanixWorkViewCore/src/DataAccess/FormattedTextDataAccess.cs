@@ -19,7 +19,7 @@ namespace Meldanix.WorkView.Core.DataAccess
     /// <summary>
     /// One placeholder, bound to the memo ID when the query runs.
     /// </summary>
-    private Data.StaticQuery.IQuery _getFormattedTextByID = Data.StaticQuery.Select.Columns(Schema.rmformattedtext.Columns.All)
+    private Meldanix.Data.StaticQuery.IQuery _getFormattedTextByID = Meldanix.Data.StaticQuery.Select.Columns(Schema.rmformattedtext.Columns.All)
                                                                .From<Schema.rmformattedtext>()
                                                                .Where.Column(Schema.rmformattedtext.Columns.MEMOID)
                                                                .Equals.Value

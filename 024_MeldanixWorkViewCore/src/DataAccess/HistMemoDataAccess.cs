@@ -9,7 +9,7 @@ namespace Meldanix.WorkView.Core.DataAccess
 	/// </summary>
 	class HistMemoDataAccess : DataAccessBase<Schema.rmhistmemo>, IHistMemoDataAccess
 	{
-		private Data.StaticQuery.IQuery _queryHistMemoById = Data.StaticQuery.Select.From<Schema.rmhistmemo>()
+		private Meldanix.Data.StaticQuery.IQuery _queryHistMemoById = Meldanix.Data.StaticQuery.Select.From<Schema.rmhistmemo>()
 																  .Where.Column(Schema.rmhistmemo.Columns.MEMOID)
 																  .Equals.Value.EndQuery;
 

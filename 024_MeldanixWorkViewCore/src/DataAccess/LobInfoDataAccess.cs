@@ -14,7 +14,7 @@ namespace Meldanix.WorkView.Core.DataAccess
     /// <summary>
     /// Placeholders bind in order: object type first, then object ID.
     /// </summary>
-    private Data.StaticQuery.IQuery _queryInfoByTypeAndId = Data.StaticQuery.Select.Columns(Schema.rmlobinfo.Columns.All)
+    private Meldanix.Data.StaticQuery.IQuery _queryInfoByTypeAndId = Meldanix.Data.StaticQuery.Select.Columns(Schema.rmlobinfo.Columns.All)
                                                              .From<Schema.rmlobinfo>()
                                                              .Where.Column(Schema.rmlobinfo.Columns.OBJECTTYPE)
                                                              .Equals.Value
@@ -22,7 +22,7 @@ namespace Meldanix.WorkView.Core.DataAccess
                                                              .Equals.Value
                                                              .EndQuery;
 
-    private Data.StaticQuery.IQuery _queryInfoByConfigId = Data.StaticQuery.Select.Columns(Schema.rmlobinfo.Columns.All)
+    private Meldanix.Data.StaticQuery.IQuery _queryInfoByConfigId = Meldanix.Data.StaticQuery.Select.Columns(Schema.rmlobinfo.Columns.All)
                                                                                   .From<Schema.rmlobinfo>()
                                                                                   .Where.Column(Schema.rmlobinfo.Columns.LOBCONFIGID)
                                                                                   .Equals.Value
@@ -31,7 +31,7 @@ namespace Meldanix.WorkView.Core.DataAccess
     /// <summary>
     /// No filter: every LOB info row in the data source is read.
     /// </summary>
-    private Data.StaticQuery.IQuery _queryAllLobInfos = Data.StaticQuery.Select.Columns(Schema.rmlobinfo.Columns.All)
+    private Meldanix.Data.StaticQuery.IQuery _queryAllLobInfos = Meldanix.Data.StaticQuery.Select.Columns(Schema.rmlobinfo.Columns.All)
                                                                                .From<Schema.rmlobinfo>()
                                                                                .EndQuery;
 

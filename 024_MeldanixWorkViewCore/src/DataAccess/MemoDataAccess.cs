@@ -12,7 +12,7 @@ namespace Meldanix.WorkView.Core.DataAccess
     #region Fields
 
     //This query is not optimal since it returns all the columns.
-    private Data.StaticQuery.IQuery _getMemoByID = Data.StaticQuery.Select.Columns(Schema.rmmemo.Columns.All)
+    private Meldanix.Data.StaticQuery.IQuery _getMemoByID = Meldanix.Data.StaticQuery.Select.Columns(Schema.rmmemo.Columns.All)
                                                               .From<Schema.rmmemo>()
                                                               .Where.Column(Schema.rmmemo.Columns.MEMOID)
                                                               .Equals.Value

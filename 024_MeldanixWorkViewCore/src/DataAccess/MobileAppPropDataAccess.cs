@@ -19,8 +19,8 @@ namespace Meldanix.WorkView.Core.DataAccess
     /// <summary>
     /// Returns all property rows for one app; the single placeholder takes the app ID.
     /// </summary>
-    private Data.StaticQuery.IQuery _getMobileAppPropListByAppId =
-      Data.StaticQuery.Select.From<Schema.rmmobileappprop>()
+    private Meldanix.Data.StaticQuery.IQuery _getMobileAppPropListByAppId =
+      Meldanix.Data.StaticQuery.Select.From<Schema.rmmobileappprop>()
                              .Where.Column(Schema.rmmobileappprop.Columns.MOBILEAPPID)
                              .Equals.Value
                              .EndQuery;
@@ -28,7 +28,7 @@ namespace Meldanix.WorkView.Core.DataAccess
     /// <summary>
     /// Placeholders bind in order: app ID, then the property as an int; at most one row comes back.
     /// </summary>
-    private Data.StaticQuery.IQuery _getMobileAppPropByAppId = Data.StaticQuery.Select.From<Schema.rmmobileappprop>()
+    private Meldanix.Data.StaticQuery.IQuery _getMobileAppPropByAppId = Meldanix.Data.StaticQuery.Select.From<Schema.rmmobileappprop>()
                                                                                       .Where.Column(Schema.rmmobileappprop.Columns.MOBILEAPPID)
                                                                                       .Equals.Value
                                                                                       .And.Column(Schema.rmmobileappprop.Columns.MOBILEAPPPROPERTY)
@@ -59,7 +59,7 @@ namespace Meldanix.WorkView.Core.DataAccess
     /// </summary>
     public ICoreObjectList<IMobileAppProp> GetMobileAppProps(string dataSourceName)
     {
-      Func<Data.StaticQuery.AggregateDataObject, IMobileAppProp> mobileAppPropFunc = aggObj => _helperObjectFactory.CreateMobileAppProp(dataSourceName, aggObj.GetDataObject<Schema.rmmobileappprop>());
+      Func<Meldanix.Data.StaticQuery.AggregateDataObject, IMobileAppProp> mobileAppPropFunc = aggObj => _helperObjectFactory.CreateMobileAppProp(dataSourceName, aggObj.GetDataObject<Schema.rmmobileappprop>());
 
       // All property rows are read, ordered by MOBILEAPPPROPID.
       return _dbCommandDataAccess.GetDataObjects<IMobileAppProp, Schema.rmmobileappprop>(dataSourceName, mobileAppPropFunc, Schema.rmmobileappprop.Columns.MOBILEAPPPROPID);
@@ -77,7 +77,7 @@ namespace Meldanix.WorkView.Core.DataAccess
     public ICoreObjectList<IMobileAppProp> GetMobileAppPropListByAppId(string dataSourceName, long mobileAppId)
     {
 
-      Func<Data.StaticQuery.AggregateDataObject, IMobileAppProp> mobileAppPropFunc = aggObj => _helperObjectFactory.CreateMobileAppProp(dataSourceName, aggObj.GetDataObject<Schema.rmmobileappprop>());
+      Func<Meldanix.Data.StaticQuery.AggregateDataObject, IMobileAppProp> mobileAppPropFunc = aggObj => _helperObjectFactory.CreateMobileAppProp(dataSourceName, aggObj.GetDataObject<Schema.rmmobileappprop>());
 
       // The app ID fills the single placeholder; an app with no properties gives an empty list.
       return _dbCommandDataAccess.GetDataObjects<IMobileAppProp>(dataSourceName, _getMobileAppPropListByAppId, 

@@ -21,7 +21,7 @@ namespace Meldanix.WorkView.Core.DataAccess
 		/// The property is fixed to ClassIDs, so only the component ID is bound when the query
 		/// runs.
 		/// </summary>
-		private Data.StaticQuery.IQuery _getClassIdFromComponent = Data.StaticQuery.Select.From<Schema.rmmobilecomponentprop>()
+		private Meldanix.Data.StaticQuery.IQuery _getClassIdFromComponent = Meldanix.Data.StaticQuery.Select.From<Schema.rmmobilecomponentprop>()
 																		.Where.Column(Schema.rmmobilecomponentprop.Columns.MOBILECOMPONENTID)
 																		.Equals.Value
 																		.And.Column(Schema.rmmobilecomponentprop.Columns.COMPONENTPROPERTY)
@@ -30,16 +30,16 @@ namespace Meldanix.WorkView.Core.DataAccess
 		/// <summary>
 		/// Placeholders bind in order: component ID, then the property as an int.
 		/// </summary>
-		private Data.StaticQuery.IQuery _getComponentPropertyFromComponentAndComponentProperty =
-			Data.StaticQuery.Select.From<Schema.rmmobilecomponentprop>()
+		private Meldanix.Data.StaticQuery.IQuery _getComponentPropertyFromComponentAndComponentProperty =
+			Meldanix.Data.StaticQuery.Select.From<Schema.rmmobilecomponentprop>()
 				.Where.Column(Schema.rmmobilecomponentprop.Columns.MOBILECOMPONENTID)
 				.Equals.Value
 				.And.Column(Schema.rmmobilecomponentprop.Columns.COMPONENTPROPERTY)
 				.Equals.Value.
 				EndQuery;
 
-		private Data.StaticQuery.IQuery _getMobileComponentPropByComponentId =
-			Data.StaticQuery.Select.From<Schema.rmmobilecomponentprop>()
+		private Meldanix.Data.StaticQuery.IQuery _getMobileComponentPropByComponentId =
+			Meldanix.Data.StaticQuery.Select.From<Schema.rmmobilecomponentprop>()
 				.Where.Column(Schema.rmmobilecomponentprop.Columns.MOBILECOMPONENTID)
 				.Equals.Value
 				.EndQuery;
@@ -67,7 +67,7 @@ namespace Meldanix.WorkView.Core.DataAccess
     public ICoreObjectList<IMobileComponentProp> GetMobileComponentProps(string dataSourceName)
     {
       Guard.StringIsNotNullOrWhitespace(dataSourceName, "dataSourceName");
-      Func<Data.StaticQuery.AggregateDataObject, IMobileComponentProp> mobileComponentPropFunc = aggObj => _helperObjectFactory.CreateMobileComponentProp(dataSourceName, aggObj.GetDataObject<Schema.rmmobilecomponentprop>());
+      Func<Meldanix.Data.StaticQuery.AggregateDataObject, IMobileComponentProp> mobileComponentPropFunc = aggObj => _helperObjectFactory.CreateMobileComponentProp(dataSourceName, aggObj.GetDataObject<Schema.rmmobilecomponentprop>());
 
       // All component property rows are read, ordered by MOBILECOMPPROPID.
       return _dbCommandDataAccess.GetDataObjects<IMobileComponentProp, Schema.rmmobilecomponentprop>(dataSourceName, mobileComponentPropFunc, Schema.rmmobilecomponentprop.Columns.MOBILECOMPPROPID);
@@ -127,7 +127,7 @@ namespace Meldanix.WorkView.Core.DataAccess
     public ICoreObjectList<IMobileComponentProp> GetMobileComponentPropByComponentId(string dataSourceName, long mobileComponentId)
     {
       Guard.StringIsNotNullOrWhitespace(dataSourceName, "dataSourceName");
-      Func<Data.StaticQuery.AggregateDataObject, IMobileComponentProp> mobileComponentPropFunc = aggObj => _helperObjectFactory.CreateMobileComponentProp(dataSourceName, aggObj.GetDataObject<Schema.rmmobilecomponentprop>());
+      Func<Meldanix.Data.StaticQuery.AggregateDataObject, IMobileComponentProp> mobileComponentPropFunc = aggObj => _helperObjectFactory.CreateMobileComponentProp(dataSourceName, aggObj.GetDataObject<Schema.rmmobilecomponentprop>());
 
       // The component ID fills the single placeholder; no matching rows gives an empty list.
       return _dbCommandDataAccess.GetDataObjects<IMobileComponentProp>(dataSourceName, 

@@ -6,6 +6,7 @@ using Meldanix.Core.Mobile.ConnectLog;
 using Meldanix.Core.Mobile.Format;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
+using StaticQuery = Meldanix.Data.StaticQuery;
 using Meldanix.Logging;
 using FenteLor;
 using Meldanix.Types;

@@ -3,6 +3,7 @@ using System.Linq;
 using Meldanix.Data;
 using Meldanix.Logging;
 using Meldanix.Data.Legacy;
+using StaticQuery = Meldanix.Data.StaticQuery;
 using FenteLor;
 
 namespace Meldanix.Core.WorkstationKey.Data

@@ -3,6 +3,7 @@ using System.Data.SqlClient;
 using System.IO;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
+using StaticQuery = Meldanix.Data.StaticQuery;
 using Meldanix.Logging;
 using Meldanix.Common.Core.Email;
 

@@ -40,8 +40,8 @@ namespace Meldanix.Core.ReportServices.QueryEngines.Internal
 	using FenteLor;
 	using Meldanix.Types;
 	using Document = Docs.Document;
-	using Query = Data.StaticQuery.IQuery;
-	using Select = Data.StaticQuery.Select;
+	using Query = Meldanix.Data.StaticQuery.IQuery;
+	using Select = Meldanix.Data.StaticQuery.Select;
 
 	#endregion Using Directives
 

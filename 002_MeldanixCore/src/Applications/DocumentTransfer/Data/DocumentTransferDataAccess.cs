@@ -1,5 +1,6 @@
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
+using StaticQuery = Meldanix.Data.StaticQuery;
 using FenteLor;
 
 
