@@ -1,3 +1,4 @@
+using Schema = FenteLor;
 using Meldanix.Core.Healthcare;
 using Meldanix.Core.MedicalRecords.Data;
 using Meldanix.Data.StaticQuery;

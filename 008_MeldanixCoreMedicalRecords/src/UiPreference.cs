@@ -1,3 +1,4 @@
+using Schema = FenteLor;
 using Meldanix;
 using Meldanix.Common.Core.Healthcare;
 using Meldanix.Core.MedicalRecords.Data;

@@ -1,3 +1,4 @@
+using Schema = FenteLor;
 using Meldanix.Core;
 using FenteLor;
 using Meldanix.Workflow.DatabaseFlags;

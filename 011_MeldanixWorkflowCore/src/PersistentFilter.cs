@@ -1,3 +1,4 @@
+using Schema = FenteLor;
 using Meldanix;
 using Meldanix.Data.Legacy;
 using Meldanix.Workflow.Shared;

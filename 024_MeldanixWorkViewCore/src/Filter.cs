@@ -1,3 +1,4 @@
+using Schema = FenteLor;
 using Meldanix.Common.Core;
 using System;
 using System.Linq;

@@ -1,3 +1,4 @@
+using Schema = FenteLor;
 namespace Meldanix.WorkView.Core;
 
 /// <summary>

@@ -1,3 +1,4 @@
+using Schema = FenteLor;
 using Meldanix.WorkView.Attributes;
 
 namespace Meldanix.WorkView.Core

@@ -1,3 +1,4 @@
+using Schema = FenteLor;
 using System;
 
 using Meldanix.Data;

@@ -1,3 +1,4 @@
+using Schema = FenteLor;
 using System.IO;
 using System.Text;
 using Meldanix.Common;

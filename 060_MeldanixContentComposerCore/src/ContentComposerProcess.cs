@@ -1,3 +1,4 @@
+using Schema = FenteLor;
 using Meldanix.Common;
 
 namespace Meldanix.ContentComposer.Core

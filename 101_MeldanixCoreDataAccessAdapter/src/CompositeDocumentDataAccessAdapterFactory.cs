@@ -1,3 +1,4 @@
+using Schema = FenteLor;
 using Meldanix.Core.Data;
 using Meldanix.Core.Infrastructure;
 using Meldanix.Data.Legacy;

@@ -1,3 +1,4 @@
+using Schema = FenteLor;
 using System.Linq;
 using Meldanix;
 using Meldanix.Core.MedicalRecords.Data;

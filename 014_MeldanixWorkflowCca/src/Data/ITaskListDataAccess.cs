@@ -1,3 +1,4 @@
+using Schema = FenteLor;
 using System.Data.Common;
 
 namespace Meldanix.Workflow.Cca.Data

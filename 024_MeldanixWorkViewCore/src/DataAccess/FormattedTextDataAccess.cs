@@ -1,3 +1,4 @@
+using Schema = FenteLor;
 using HtmlAgilityPack;
 using Meldanix.Common;
 

@@ -1,3 +1,4 @@
+using Schema = FenteLor;
 using Meldanix.Common;
 using Meldanix.WorkView.Data;
 using System.Linq;

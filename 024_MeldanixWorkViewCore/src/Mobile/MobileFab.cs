@@ -1,3 +1,4 @@
+using Schema = FenteLor;
 using System;
 using Meldanix.Types;
 using Meldanix.WorkView.Core.Guards;

@@ -1,3 +1,4 @@
+using Schema = FenteLor;
 using Meldanix.Common.Core.ChangeControl;
 using Meldanix.Common.Core.ChangeControl.EnvironmentValue;
 using FenteLor;

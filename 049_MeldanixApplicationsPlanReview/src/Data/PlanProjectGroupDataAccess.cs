@@ -1,3 +1,4 @@
+using Schema = FenteLor;
 using Meldanix.Core;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;

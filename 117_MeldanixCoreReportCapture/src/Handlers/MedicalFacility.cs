@@ -1,3 +1,4 @@
+using Schema = FenteLor;
 using Meldanix.Types;
 using Meldanix.Data;
 using Meldanix.Common;

@@ -1,3 +1,4 @@
+using Schema = FenteLor;
 using Meldanix.Core.ReportCapture.Handlers.RCDataAccessBase;
 using Meldanix.Data;
 using Meldanix.Common;

@@ -1,3 +1,4 @@
+using Schema = FenteLor;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.OnBaseApps;
 using Meldanix.OnBaseApps.Attributes;

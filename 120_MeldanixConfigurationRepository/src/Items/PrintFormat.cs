@@ -1,3 +1,4 @@
+using Schema = FenteLor;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Data;
 using FenteLor;

@@ -1,3 +1,4 @@
+using Schema = FenteLor;
 using Microsoft.Extensions.Logging;
 using System.Collections.Specialized;
 

@@ -1,3 +1,4 @@
+using Schema = FenteLor;
 using Meldanix.Types;
 using System;
 using System.Collections.Generic;

@@ -1,3 +1,4 @@
+using Schema = FenteLor;
 using Meldanix.Core.Applications.AgendaMinutes.Data;
 using Meldanix.Data.Legacy;
 using System.Collections.Generic;

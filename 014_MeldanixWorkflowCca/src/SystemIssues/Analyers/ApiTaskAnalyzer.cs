@@ -1,3 +1,4 @@
+using Schema = FenteLor;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;

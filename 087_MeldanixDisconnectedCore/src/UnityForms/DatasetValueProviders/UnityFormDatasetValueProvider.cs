@@ -1,3 +1,4 @@
+using Schema = FenteLor;
 using Meldanix.Public.UnityForms.Common;
 using FenteLor;
 using Meldanix.Common.Forms;

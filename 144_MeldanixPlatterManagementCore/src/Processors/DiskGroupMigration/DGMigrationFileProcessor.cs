@@ -1,3 +1,4 @@
+using Schema = FenteLor;
 using System;
 using System.Threading;
 using Meldanix.Common.Core.Model.PlatterManagement;
