@@ -94,6 +94,20 @@ namespace Meldanix.Services
 		private ServiceParameterDirection _direction;
 
 		/// <summary>
+		/// Required and Direction are then set by name.
+		/// </summary>
+		public ServiceParameterAttribute(string parameterName):this(parameterName, false, null, ServiceParameterDirection.In)
+		{
+		}
+
+		/// <summary>
+		/// IsOptional is then set by name.
+		/// </summary>
+		public ServiceParameterAttribute(string parameterName, ServiceParameterDirection direction):this(parameterName, false, null, direction)
+		{
+		}
+
+		/// <summary>
 		/// No default value is given here, so an absent optional parameter is not filled in.
 		/// </summary>
 		public ServiceParameterAttribute(string parameterName, bool isRequired, ServiceParameterDirection direction):this(parameterName, isRequired, null, direction)
@@ -127,6 +141,18 @@ namespace Meldanix.Services
 		{
 			get{return _required;}
 			set{_required = value;}
+		}
+
+		public bool Required
+		{
+			get{return _required;}
+			set{_required = value;}
+		}
+
+		public bool IsOptional
+		{
+			get{return !_required;}
+			set{_required = !value;}
 		}
 
 		public ServiceParameterDirection Direction
