@@ -3,6 +3,7 @@ using Meldanix.Workflow.Data;
 using Meldanix.Data;
 using Meldanix.Data.StaticQuery;
 using Meldanix.Workflow.Attributes;
+using Meldanix.Workflow.Shared;
 using FenteLor;
 using Microsoft.Extensions.DependencyInjection;
 
