@@ -94,16 +94,17 @@ namespace Meldanix.Services
 		private ServiceParameterDirection _direction;
 
 		/// <summary>
-		/// Required and Direction are then set by name.
+		/// The parameter is required unless Required, Optional or IsOptional is set by name to say
+		/// otherwise; Direction may be set by name too.
 		/// </summary>
-		public ServiceParameterAttribute(string parameterName):this(parameterName, false, null, ServiceParameterDirection.In)
+		public ServiceParameterAttribute(string parameterName):this(parameterName, true, null, ServiceParameterDirection.In)
 		{
 		}
 
 		/// <summary>
-		/// IsOptional is then set by name.
+		/// The parameter is required unless IsOptional is set by name.
 		/// </summary>
-		public ServiceParameterAttribute(string parameterName, ServiceParameterDirection direction):this(parameterName, false, null, direction)
+		public ServiceParameterAttribute(string parameterName, ServiceParameterDirection direction):this(parameterName, true, null, direction)
 		{
 		}
 
@@ -150,6 +151,12 @@ namespace Meldanix.Services
 		}
 
 		public bool IsOptional
+		{
+			get{return !_required;}
+			set{_required = !value;}
+		}
+
+		public bool Optional
 		{
 			get{return !_required;}
 			set{_required = !value;}
