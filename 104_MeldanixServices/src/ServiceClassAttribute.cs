@@ -109,6 +109,13 @@ namespace Meldanix.Services
 		}
 
 		/// <summary>
+		/// Direction is In unless it is set by name.
+		/// </summary>
+		public ServiceParameterAttribute(string parameterName, bool isRequired):this(parameterName, isRequired, null, ServiceParameterDirection.In)
+		{
+		}
+
+		/// <summary>
 		/// No default value is given here, so an absent optional parameter is not filled in.
 		/// </summary>
 		public ServiceParameterAttribute(string parameterName, bool isRequired, ServiceParameterDirection direction):this(parameterName, isRequired, null, direction)
