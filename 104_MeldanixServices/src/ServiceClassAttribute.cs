@@ -94,6 +94,28 @@ namespace Meldanix.Services
 		private ServiceParameterDirection _direction;
 
 		/// <summary>
+		/// The parameter is required unless Required, Optional or IsOptional is set by name to say
+		/// otherwise; Direction may be set by name too.
+		/// </summary>
+		public ServiceParameterAttribute(string parameterName):this(parameterName, true, null, ServiceParameterDirection.In)
+		{
+		}
+
+		/// <summary>
+		/// The parameter is required unless IsOptional is set by name.
+		/// </summary>
+		public ServiceParameterAttribute(string parameterName, ServiceParameterDirection direction):this(parameterName, true, null, direction)
+		{
+		}
+
+		/// <summary>
+		/// Direction is In unless it is set by name.
+		/// </summary>
+		public ServiceParameterAttribute(string parameterName, bool isRequired):this(parameterName, isRequired, null, ServiceParameterDirection.In)
+		{
+		}
+
+		/// <summary>
 		/// No default value is given here, so an absent optional parameter is not filled in.
 		/// </summary>
 		public ServiceParameterAttribute(string parameterName, bool isRequired, ServiceParameterDirection direction):this(parameterName, isRequired, null, direction)
@@ -127,6 +149,24 @@ namespace Meldanix.Services
 		{
 			get{return _required;}
 			set{_required = value;}
+		}
+
+		public bool Required
+		{
+			get{return _required;}
+			set{_required = value;}
+		}
+
+		public bool IsOptional
+		{
+			get{return !_required;}
+			set{_required = !value;}
+		}
+
+		public bool Optional
+		{
+			get{return !_required;}
+			set{_required = !value;}
 		}
 
 		public ServiceParameterDirection Direction
