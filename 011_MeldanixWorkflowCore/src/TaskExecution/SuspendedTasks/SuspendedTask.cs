@@ -142,12 +142,12 @@ namespace Meldanix.Workflow.Core.TaskExecution.SuspendedTasks
         /// When no "PostData" property exists, an empty set of form fields is returned rather than
         /// null.
         /// </summary>
-        public Meldanix.Common.Core.Workflow.Tasks.PostData GetPostData()
+        public Meldanix.PostData GetPostData()
         {
             var rawPostData = Properties.ContainsKey("PostData")
                 ? (Meldanix.PostData)Properties["PostData"]
                 : new Meldanix.PostData();
-            return new Meldanix.Common.Core.Workflow.Tasks.PostData(rawPostData.FormFields);
+            return new Meldanix.PostData(rawPostData.FormFields);
         }
 
         internal TaskExecutor TaskExecutor
