@@ -8,7 +8,6 @@ using Meldanix.Disconnected.Core.Data;
 using Meldanix.Disconnected.Core.Data.Obsolete;
 using Meldanix.Disconnected.Core.DataContexts;
 using Meldanix.Common.Core.Adapters;
-using Meldanix.Common.Core.PostData;
 using Meldanix.Common.Forms;
 
 namespace Meldanix.Disconnected.Core

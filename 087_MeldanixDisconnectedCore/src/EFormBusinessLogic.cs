@@ -8,7 +8,6 @@ using Meldanix.Common.Core;
 using Meldanix.Common.Core.Adapters;
 using Meldanix.Common.Core.Forms;
 using Meldanix.Common.Core.Keywords;
-using Meldanix.Common.Core.PostData;
 using Meldanix.Common.Forms;
 using Meldanix.Disconnected.Core.Data.Obsolete;
 using Meldanix.Disconnected.Core.DataContexts;
