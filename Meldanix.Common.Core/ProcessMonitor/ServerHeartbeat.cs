@@ -37,6 +37,14 @@ namespace Meldanix.Common.Core.ProcessMonitor
 
         public ServerRole Role { get; }
 
+        /// <summary>
+        /// Sends a heartbeat now, without waiting for the next tick.
+        /// </summary>
+        public void ForcePulse()
+        {
+            OnTimer(null);
+        }
+
         private void OnTimer(object state)
         {
             // A heartbeat still under way when the next tick comes makes that tick pass.
