@@ -6,14 +6,8 @@ using System.Web.Http;
 using System.Web.Http.Controllers;
 using Meldanix.Types;
 using Meldanix.Core;
-using Metadata = Meldanix.Types.Metadata;
-using MetadataValue = Meldanix.Types.MetadataValue;
 using Request = Meldanix.Types.Request;
-using Properties = Meldanix.Types.Properties;
-using MacroUtil = Meldanix.Core.MacroUtil;
-using WildcardEvaluator = Meldanix.Core.WildcardEvaluator;
 using Meldanix.Server;
-using Meldanix.Core.BulkUpdate;
 using Meldanix.Logging;
 using Meldanix.Runtime;
 
