@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Globalization;
 using System.Linq;
-using Meldanix.Unity.Utility;
+using static Meldanix.Unity.Utility;
 
 namespace Meldanix.Unity
 {

@@ -1,5 +1,5 @@
 using System.Linq;
-using Meldanix.Unity.Diagnostics;
+using static Meldanix.Unity.Diagnostics;
 
 namespace Meldanix.Unity
 {

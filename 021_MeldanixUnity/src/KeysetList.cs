@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Meldanix.Unity.Diagnostics;
+using static Meldanix.Unity.Diagnostics;
 using Meldanix.Unity.Extensions;
 
 namespace Meldanix.Unity

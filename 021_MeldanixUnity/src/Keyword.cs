@@ -1,6 +1,6 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
-using Meldanix.Unity.Diagnostics;
+using static Meldanix.Unity.Diagnostics;
 
 namespace Meldanix.Unity
 {

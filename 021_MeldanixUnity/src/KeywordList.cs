@@ -1,7 +1,7 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
-using Meldanix.Unity.Diagnostics;
+using static Meldanix.Unity.Diagnostics;
 
 namespace Meldanix.Unity
 {

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Meldanix.Unity.Extensions;
 using Meldanix.Unity.Services;
-using Meldanix.Unity.Utility;
+using static Meldanix.Unity.Utility;
 
 namespace Meldanix.Unity
 {

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Unity.Extensions;
 using Meldanix.Unity.Services;
-using Meldanix.Unity.Utility;
+using static Meldanix.Unity.Utility;
 
 namespace Meldanix.Unity
 {

@@ -6,6 +6,10 @@ namespace Meldanix.Unity
 	public enum ScanMode : long
 	{
 		/// <summary>
+		/// The scan mode was not given or not recognized.
+		/// </summary>
+		Unknown = -1,
+		/// <summary>
 		/// No scanning for this unique type.
 		/// </summary>
 		None = 0,
@@ -23,6 +27,10 @@ namespace Meldanix.Unity
 		/// <summary>
 		/// Activates Full Text indexing on the scan file.
 		/// </summary>
-		FullIndex = 3
+		FullIndex = 3,
+		/// <summary>
+		/// The document type and keywords are entered on the keyword panel before scanning.
+		/// </summary>
+		KeywordPanel = 4
 	}
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Meldanix.Unity.ModelBase;
 
 namespace Meldanix.Unity
 {

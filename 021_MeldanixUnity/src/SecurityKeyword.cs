@@ -1,6 +1,6 @@
 using Meldanix.Types;
 using Meldanix.Unity;
-using Meldanix.Unity.Utility;
+using static Meldanix.Unity.Utility;
 
 namespace Meldanix.Unity
 {

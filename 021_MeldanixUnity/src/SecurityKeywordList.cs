@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using System.Xml.Serialization;
 using Meldanix.Unity;
-using Meldanix.Unity.Utility;
+using static Meldanix.Unity.Utility;
 
 namespace Meldanix.Unity
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.Serialization;
 using Meldanix.Public;
-using Meldanix.Unity.ModelBase;
 using SerializationInfo = System.Runtime.Serialization.SerializationInfo;
 using StreamingContext = System.Runtime.Serialization.StreamingContext;
 

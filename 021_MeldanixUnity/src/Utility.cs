@@ -10,7 +10,6 @@ using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Xml.Serialization;
-using Res = Meldanix.Unity.Properties.Resources;
 
 #endregion
 

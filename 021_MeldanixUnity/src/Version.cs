@@ -3,7 +3,7 @@ using System.Runtime.Serialization;
 using System.Xml.Serialization;
 using Meldanix.Unity;
 using Meldanix.Unity.Services;
-using Meldanix.Unity.Utility;
+using static Meldanix.Unity.Utility;
 
 namespace Meldanix.Unity
 {

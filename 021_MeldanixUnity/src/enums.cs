@@ -1546,7 +1546,7 @@ namespace Meldanix.Unity
     /// <summary>
     /// Defines values that represent the integration server state of a batch.
     /// </summary>
-    public enum BatchStatus
+    public enum BatchStatus : long
     {
         /// <summary>
         /// The API does not recognize the batch status.

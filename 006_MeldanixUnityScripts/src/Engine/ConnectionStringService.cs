@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Meldanix.Unity.Scripts.Runtime.ApplicationConfigurationAccess;
+using static Meldanix.Unity.Scripts.Runtime.ApplicationConfigurationAccess;
 
 namespace Meldanix.Unity.Scripts.Engine
 {

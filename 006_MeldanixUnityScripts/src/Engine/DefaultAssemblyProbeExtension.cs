@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using Meldanix.Unity.Scripts.Runtime.AssemblyProbeExtensionPlug;
+using static Meldanix.Unity.Scripts.Runtime.AssemblyProbeExtensionPlug;
 using Meldanix.Unity.Scripts.Utilities;
 
 namespace Meldanix.Unity.Scripts.Engine

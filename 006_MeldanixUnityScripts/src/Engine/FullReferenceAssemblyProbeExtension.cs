@@ -1,7 +1,7 @@
 using System;
 using System.IO;
 using System.Reflection;
-using Meldanix.Unity.Scripts.Runtime.AssemblyProbeExtensionPlug;
+using static Meldanix.Unity.Scripts.Runtime.AssemblyProbeExtensionPlug;
 
 namespace Meldanix.Unity.Scripts.Engine
 {

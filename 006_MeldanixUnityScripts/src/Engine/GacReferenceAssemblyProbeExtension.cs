@@ -1,5 +1,5 @@
 using System.Reflection;
-using Meldanix.Unity.Scripts.Runtime.AssemblyProbeExtensionPlug;
+using static Meldanix.Unity.Scripts.Runtime.AssemblyProbeExtensionPlug;
 
 namespace Meldanix.Unity.Scripts.Engine
 {

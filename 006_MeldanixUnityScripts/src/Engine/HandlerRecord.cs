@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 
-using Meldanix.Unity.Scripts.Runtime.ApplicationConfigurationAccess;
+using static Meldanix.Unity.Scripts.Runtime.ApplicationConfigurationAccess;
 using Meldanix.Unity.Scripts.Utilities;
 
 namespace Meldanix.Unity.Scripts.Engine

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 
-using Meldanix.Unity.Scripts.Runtime.AssemblyProbeExtensionPlug;
+using static Meldanix.Unity.Scripts.Runtime.AssemblyProbeExtensionPlug;
 
 namespace Meldanix.Unity.Scripts.Engine
 {

@@ -1,4 +1,4 @@
-using Meldanix.Unity.Scripts.Runtime.ApplicationConfigurationAccess;
+using static Meldanix.Unity.Scripts.Runtime.ApplicationConfigurationAccess;
 
 namespace Meldanix.Unity.Scripts.Engine
 {

@@ -75,18 +75,18 @@ namespace Meldanix.Unity.EnterpriseIntegrationServer
     /// <summary> The execution status of the normalization request. </summary>
     public class EISMessageItemNormalizationScriptResult
     {
-        private readonly Meldanix.Unity.MessageItemNormalizationStatus _status;
+        private readonly Meldanix.Integrations.EISWorkflowMessaging.MessageItemNormalizationStatus _status;
         /// <summary>Flag to signal failed process of normalizing the message payload. </summary>
-        public static EISMessageItemNormalizationScriptResult Failure => new EISMessageItemNormalizationScriptResult(Meldanix.Unity.MessageItemNormalizationStatus.Failure);
+        public static EISMessageItemNormalizationScriptResult Failure => new EISMessageItemNormalizationScriptResult(Meldanix.Integrations.EISWorkflowMessaging.MessageItemNormalizationStatus.Failure);
         /// <summary>Flag to signal successful process of normalizing the message payload. </summary>
-        public static EISMessageItemNormalizationScriptResult Success => new EISMessageItemNormalizationScriptResult(Meldanix.Unity.MessageItemNormalizationStatus.Success);
-        internal static EISMessageItemNormalizationScriptResult Uninitialized => new EISMessageItemNormalizationScriptResult(Meldanix.Unity.MessageItemNormalizationStatus.Uninitialized);
+        public static EISMessageItemNormalizationScriptResult Success => new EISMessageItemNormalizationScriptResult(Meldanix.Integrations.EISWorkflowMessaging.MessageItemNormalizationStatus.Success);
+        internal static EISMessageItemNormalizationScriptResult Uninitialized => new EISMessageItemNormalizationScriptResult(Meldanix.Integrations.EISWorkflowMessaging.MessageItemNormalizationStatus.Uninitialized);
         /// <summary>
         /// The status enum is widened to long here.
         /// </summary>
         internal long ExecutionStatus { get { return (long)_status; } }
 
-        private EISMessageItemNormalizationScriptResult(Meldanix.Unity.MessageItemNormalizationStatus status)
+        private EISMessageItemNormalizationScriptResult(Meldanix.Integrations.EISWorkflowMessaging.MessageItemNormalizationStatus status)
         {
             _status = status;
         }

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using Meldanix.Unity.Services.MeldanixServices.Formatters;
-using Meldanix.Unity.Services.MeldanixServices.LocalFormatters;
-using Meldanix.Unity.Services.MeldanixServices.LocalParsers;
 
 namespace Meldanix.Unity.Services
 {

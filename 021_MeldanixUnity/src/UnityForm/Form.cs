@@ -2,7 +2,6 @@ namespace Meldanix.Unity.UnityForm
 {
     using System;
     using System.ComponentModel;
-    using Meldanix.Unity.TransactionResult;
     using Meldanix.Unity.UnityForm.Services;
 
     /// <summary>

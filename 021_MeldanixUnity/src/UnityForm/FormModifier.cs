@@ -4,8 +4,6 @@ namespace Meldanix.Unity.UnityForm
     using System.Collections.Generic;
     using System.ComponentModel;
     using System.Linq;
-    using Meldanix.Unity.TransactionResult;
-    using Meldanix.Unity.TransactionResult.Services;
     using Meldanix.Unity.UnityForm.Services;
 
     /// <summary>

@@ -6,7 +6,6 @@ namespace Meldanix.Unity.Upop
     using System.Collections.Generic;
     using System.Linq;
     using Meldanix.Canvas.Automation;
-    using Res = Meldanix.Unity.Properties.Resources;
 
     #endregion
 

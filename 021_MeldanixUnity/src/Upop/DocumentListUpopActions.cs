@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Canvas.Automation;
-using Res = Meldanix.Unity.Properties.Resources;
 
 #endregion
 

@@ -1,7 +1,6 @@
 #region Using Directives
 
 using Meldanix.Canvas.Automation;
-using Res = Meldanix.Unity.Properties.Resources;
 #endregion
 
 namespace Meldanix.Unity.Upop

@@ -1,6 +1,5 @@
 #region Using Directives
 
-using Res = Meldanix.Unity.Properties.Resources;
 #endregion
 
 namespace Meldanix.Unity.Upop

@@ -1,7 +1,6 @@
 namespace Meldanix.Unity.Upop
 {
     using System;
-  using Res = Meldanix.Unity.Properties.Resources;
 
     /// <summary>
     /// Contains UPOP action generators for a Unity WorkView Object.

@@ -2,7 +2,6 @@
 
 using System;
 using Meldanix.Canvas.Automation;
-using Res = Meldanix.Unity.Properties.Resources;
 
 #endregion
 

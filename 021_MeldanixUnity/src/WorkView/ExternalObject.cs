@@ -1,4 +1,4 @@
-using Meldanix.Unity.Utility;
+using static Meldanix.Unity.Utility;
 using System;
 
 namespace Meldanix.Unity.WorkView

@@ -20,7 +20,7 @@ using Meldanix.Unity.Common;
 using Meldanix.Unity.Common.Compilation;
 using Meldanix.Unity.Common.ScriptLegacy;
 using Meldanix.Unity.Common.ScriptLookup;
-using Meldanix.Unity.Diagnostics;
+using static Meldanix.Unity.Diagnostics;
 using Meldanix.Common.Core;
 using Microsoft.Extensions.Logging;
 

@@ -1,6 +1,4 @@
 using Meldanix.Unity.Services.MeldanixServices.Formatters;
-using Meldanix.Unity.Services.MeldanixServices.LocalFormatters;
-using Meldanix.Unity.Services.MeldanixServices.LocalParsers;
 
 namespace Meldanix.Unity.Collaboration.Services
 {

@@ -1,5 +1,3 @@
-using Meldanix.Unity.Services.MeldanixServices.LocalFormatters;
-using Meldanix.Unity.Services.MeldanixServices.LocalParsers;
 
 namespace Meldanix.Unity.EnterpriseIntegrationServer.Services
 {

@@ -12,7 +12,7 @@ namespace Meldanix.Unity.Services.MeldanixServices
     /// </summary>
     internal class DataProviderServiceAccess : ServiceAccessBase, IDataProviderServiceAccess
     {
-        public DataProviderServiceAccess(Application application, Meldanix.Unity.Services.MeldanixServices.UnityServiceClient serviceClient) : base(application, serviceClient)
+        public DataProviderServiceAccess(Application application, Meldanix.Unity.UnityServiceClient serviceClient) : base(application, serviceClient)
         {
         }
 

@@ -1,5 +1,4 @@
 using Meldanix.Unity.Services.MeldanixServices.Formatters.Deserializers;
-using Meldanix.Unity.Fluent;
 
 namespace Meldanix.Unity.Services.MeldanixServices
 {
@@ -9,7 +8,7 @@ namespace Meldanix.Unity.Services.MeldanixServices
     /// </summary>
     internal class DocumentPagingServiceAccess : ServiceAccessBase, IDocumentPagingServiceAccess
     {
-        public DocumentPagingServiceAccess(Application application, Meldanix.Unity.Services.MeldanixServices.UnityServiceClient serviceClient)
+        public DocumentPagingServiceAccess(Application application, Meldanix.Unity.UnityServiceClient serviceClient)
             : base(application, serviceClient)
         {
         }
@@ -29,7 +28,7 @@ namespace Meldanix.Unity.Services.MeldanixServices
         /// Fetches the next page of at most pagesize results for an existing paging GUID. The
         /// retrieve flags control which extra data the server includes with each item.
         /// </summary>
-        System.Collections.Generic.IEnumerable<Meldanix.Unity.Fluent.QueryResultItem> IDocumentPagingServiceAccess.GetNextPageForDocumentQuery(
+        System.Collections.Generic.IEnumerable<QueryResultItem> IDocumentPagingServiceAccess.GetNextPageForDocumentQuery(
             string pagingGuid,
             long pagesize,
             bool retrieveKeywords,

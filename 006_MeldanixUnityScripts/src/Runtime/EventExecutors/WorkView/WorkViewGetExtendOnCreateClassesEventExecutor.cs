@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using Meldanix.Unity.WorkView;
-using Meldanix.Unity.WorkView.Properties;
 using Meldanix.Unity.WorkView.Services.MeldanixServices.Formatters;
 using Meldanix.Unity.WorkView.Services.MeldanixServices.Formatters.Deserializers;
 using Meldanix.Unity.WorkView.Services.MeldanixServices.Formatters.Serializers;

@@ -8,7 +8,7 @@ namespace Meldanix.Unity.DocumentComposition.Services.MeldanixServices
 {
     internal class BatchServiceAccess : ServiceAccessBase, IBatchServiceAccess
     {
-        internal BatchServiceAccess(Application Application, Meldanix.Unity.Services.MeldanixServices.UnityServiceClient serviceClient) : base(Application, serviceClient) { }
+        internal BatchServiceAccess(Application Application, Meldanix.Unity.UnityServiceClient serviceClient) : base(Application, serviceClient) { }
         /// <summary>
         /// Template, sync and override flags are always sent. Optional fields are sent only when
         /// set, and an empty Xml is omitted.

@@ -1,4 +1,3 @@
-using Meldanix.Unity.KeywordRecords;
 
 namespace Meldanix.Unity.Services.MeldanixServices.Formatters.Deserializers
 {

@@ -1,7 +1,6 @@
 using System;
 using Meldanix.Public.Exceptions;
 using Meldanix.Unity.Extensions;
-using Meldanix.Unity.KeywordRecords;
 
 namespace Meldanix.Unity.Services.MeldanixServices.Formatters.Serializers
 {

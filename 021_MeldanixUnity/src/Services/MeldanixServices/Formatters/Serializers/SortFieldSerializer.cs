@@ -1,4 +1,4 @@
-using Meldanix.Unity.DocumentQuery;
+using static Meldanix.Unity.DocumentQuery;
 
 namespace Meldanix.Unity.Services.MeldanixServices.Formatters.Serializers
 {
