@@ -2,7 +2,6 @@ namespace Meldanix.Unity
 {
     using System.Collections.Generic;
     using Meldanix.Unity.Services;
-    using Meldanix.Utility;
 
     /// <summary>
     /// Represents a paged enumeration object containing the results for an

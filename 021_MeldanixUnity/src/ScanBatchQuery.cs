@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using Meldanix.Types;
-using Meldanix.Types.Reflection;
 
 namespace Meldanix.Unity
 {

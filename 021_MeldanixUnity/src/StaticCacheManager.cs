@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using Meldanix.Types;
-using Meldanix.Unity.CoreBase;
 
 namespace Meldanix.Unity
 {

@@ -3,7 +3,6 @@ namespace Meldanix.Unity
     using System;
     using System.Collections.Generic;
 
-    using Meldanix.Unity.Extension;
 
     /// <summary>
     /// A unity object for working with a library of Users and UserGroups,

@@ -1,7 +1,6 @@
 #region Using Directives
 
 using Meldanix.Canvas.Automation;
-using Meldanix.Unity.CoreService;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

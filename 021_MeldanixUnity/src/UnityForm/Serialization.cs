@@ -1,5 +1,4 @@
 using Meldanix.Types;
-using Meldanix.Unity.FormModifier;
 
 namespace Meldanix.Unity.UnityForm
 {

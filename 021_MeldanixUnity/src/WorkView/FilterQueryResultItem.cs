@@ -1,4 +1,3 @@
-using Meldanix.Unity.WorkView.Search;
 using System;
 using System.Collections.Generic;
 

@@ -15,7 +15,7 @@ namespace Meldanix.Unity.Workflow
     /// <example>Download the attached documents.
     /// <code><![CDATA[
     ///    Unity.Application unity = Unity.Application.ConnectWithIntegratedSecurity("unity", true);
-    ///    Unity.Workflow.Queue docQueue = unity.WorkflowQueues.Find("Document Processing");
+    ///    Unity.Queue docQueue = unity.WorkflowQueues.Find("Document Processing");
     ///    Unity.Workflow.QueueQueryOptions options = new Unity.Workflow.QueueQueryOptions(unity);
     ///    foreach (Unity.Workflow.Document doc in docQueue.GetDocumentList(options, 1, 
     ///        Unity.Workflow.DocumentRetrievalOptions.Default))
@@ -35,7 +35,7 @@ namespace Meldanix.Unity.Workflow
     ///
     /// <seealso cref="ITotalVision.IUnityApplication.WorkflowQueues"/>
     /// <seealso cref="Queue"/>
-    public class QueueList : SearchableIndexedList<Workflow.Queue>
+    public class QueueList : SearchableIndexedList<Queue>
     {
         internal Application _application;
 
@@ -61,7 +61,7 @@ namespace Meldanix.Unity.Workflow
     {
         internal QueueListImplementation(Application application) : base(application) { }
 
-        public IList<Workflow.Queue> GetQueueList()
+        public IList<Queue> GetQueueList()
         {
             // The full list is fetched from the service only when the cache has none, then stored,
             // so later Count, indexer and enumeration calls reuse one list.

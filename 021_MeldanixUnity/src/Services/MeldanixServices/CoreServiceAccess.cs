@@ -7,12 +7,9 @@ using System.Linq;
 using System.Text;
 using Meldanix.Public;
 using Meldanix.Types;
-using Meldanix.Unity.Services.MeldanixServices.Utilities;
 using Meldanix.Unity.Services.MeldanixServices.Formatters;
 using Meldanix.Unity.Services.MeldanixServices.Formatters.Deserializers;
 using Meldanix.Unity.Services.MeldanixServices.Formatters.Serializers;
-using Meldanix.Unity.Services.MeldanixServices.Extensions;
-using Meldanix.Unity.Services.MeldanixServices.EnumDictionaries;
 
 using HC = Meldanix.Types;
 

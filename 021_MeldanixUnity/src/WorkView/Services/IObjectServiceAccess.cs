@@ -28,7 +28,7 @@ namespace Meldanix.Unity.WorkView.Services
              long objectID,
              long classID);
 
-        Meldanix.Unity.WorkView.DocumentList GetDocuments(long objectID, long classID);
+        Meldanix.Unity.DocumentList GetDocuments(long objectID, long classID);
 
         Meldanix.Unity.WorkView.ObjectHistoryItemList GetHistory(long objectID, long classID);
 

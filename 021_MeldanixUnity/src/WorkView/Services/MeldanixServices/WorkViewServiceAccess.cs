@@ -250,7 +250,7 @@ namespace Meldanix.Unity.WorkView.Services.MeldanixServices
             return theElements.Parameters.AccessList("Notifications") as ElementList;
         }
 
-        Object IWorkViewServiceAccess.GetObject(Int64 objectID)
+        Meldanix.Unity.WorkView.Object IWorkViewServiceAccess.GetObject(Int64 objectID)
         {
             Request request = this.ServiceClient.CreateRequest(
                 "UnityWorkView", "Workview\\GetObject");

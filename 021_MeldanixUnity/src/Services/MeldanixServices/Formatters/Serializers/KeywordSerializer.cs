@@ -1,5 +1,4 @@
 using System;
-using Meldanix.Public.Exceptions;
 using Meldanix.Unity.Extensions;
 
 namespace Meldanix.Unity.Services.MeldanixServices.Formatters.Serializers
