@@ -142,7 +142,7 @@ namespace Meldanix.Unity
         /// </summary>
         /// <param name="app">An Application object.</param>
         /// <param name="args">The args relevent to the event.</param>
-        void OnClientWorkflowScriptExecute(Application app, ClientWorkflowEventArgs args);
+        void OnClientWorkflowScriptExecute(Application app, Workflow.ClientWorkflowEventArgs args);
     }
 
     /// <summary>
@@ -731,6 +731,6 @@ namespace Meldanix.Unity
         /// </summary>
         /// <param name="app">An Application object.</param>
         /// <param name="args">The args relevent to the event.</param>
-        void OnWorkflowScriptExecute(Application app, WorkflowEventArgs args);
+        void OnWorkflowScriptExecute(Application app, Workflow.WorkflowEventArgs args);
     }
 }

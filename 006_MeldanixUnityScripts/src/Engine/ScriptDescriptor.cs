@@ -97,7 +97,13 @@ namespace Meldanix.Unity.Scripts.Engine
             /// The script itself threw; the error comes from the results or from an
             /// UnhandledEventException.
             /// </summary>
-            UnhandledScriptError
+            UnhandledScriptError,
+
+            CannotGetRights,
+
+            ScriptException,
+
+            HostException
         }
     }
 }
