@@ -15,7 +15,7 @@ namespace Meldanix.Unity
     /// manipulating <c>Rendition</c> objects or their containers.
     /// </para>
     /// </summary>
-    public sealed class Rendition : UnityObject, IIndexed
+    public sealed class Rendition : UnityObject, IIndexed, IIndexedByID, IIndexedByName
     {
         #region Private Data Members
 

@@ -265,7 +265,7 @@ namespace Meldanix.Unity.Automation
         /// <returns>A <see cref="DisplayWorkflowProperties"/> object.</returns>
         /// <exception cref="ArgumentNullException">The <paramref name="queue"/> is <c>null</c>.</exception>
         /// <exception cref="ObjectDisposedException">The object has been disposed of.</exception>
-        public DisplayWorkflowProperties CreateDisplayWorkflowProperties(Queue queue)
+        public DisplayWorkflowProperties CreateDisplayWorkflowProperties(Meldanix.Unity.Workflow.Queue queue)
         {
             if (_isDisposed)
             {

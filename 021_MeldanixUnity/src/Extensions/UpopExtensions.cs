@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Meldanix.Unity.Upop;
 using Meldanix.Unity.UnityForm;
 using Meldanix.Unity.WorkView;
-using MeldanixObjectHelper;
 using Class = Meldanix.Unity.WorkView.Class;
 using Object = Meldanix.Unity.WorkView.Object;
 using Queue = Meldanix.Unity.Workflow.Queue;

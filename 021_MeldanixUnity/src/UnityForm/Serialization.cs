@@ -1,4 +1,5 @@
 using Meldanix.Types;
+using static Meldanix.Unity.UnityForm.FormModifier;
 
 namespace Meldanix.Unity.UnityForm
 {

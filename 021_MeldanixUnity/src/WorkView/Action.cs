@@ -1,5 +1,4 @@
 using Meldanix.Unity.WorkView.Services;
-using MeldanixObjectHelper;
 
 namespace Meldanix.Unity.WorkView
 {

@@ -1,4 +1,3 @@
-using MeldanixObjectHelper;
 
 namespace Meldanix.Unity.WorkView
 {

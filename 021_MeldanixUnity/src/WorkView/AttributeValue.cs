@@ -1,6 +1,5 @@
 using System;
 using Meldanix.Unity.Extensions;
-using MeldanixObjectHelper;
 
 
 namespace Meldanix.Unity.WorkView

@@ -34,6 +34,23 @@ namespace Meldanix.Unity.Services.MeldanixServices
 
 		#region ICoreServiceAccess Members
 
+		bool ICoreServiceAccess.CheckDocumentTypePermission(long documentTypeID, DocumentTypePrivileges privilegeFlags)
+		{
+			var req = ServiceClient.CreateRequest("Core\\CheckDocumentTypePermission");
+			req.AddParameter("DocumentTypeID", documentTypeID);
+			req.AddParameter("PrivilegeFlags", (long)privilegeFlags);
+			var resp = ServiceClient.Execute(req);
+			return Convert.ToBoolean(resp["IsAllowed"]);
+		}
+
+		DocumentTypePrivileges ICoreServiceAccess.GetDocumentTypePrivileges(long documentTypeID)
+		{
+			var req = ServiceClient.CreateRequest("Core\\GetDocumentTypePrivileges");
+			req.AddParameter("DocumentTypeID", documentTypeID);
+			var resp = ServiceClient.Execute(req);
+			return (DocumentTypePrivileges)Convert.ToInt64(resp["Privileges"]);
+		}
+
 		void ICoreServiceAccess.DeleteDocument(long documentID)
 		{
 			// Set up request

@@ -39,7 +39,7 @@ namespace Meldanix.Unity.Scripts.Runtime.EventExecutors.Indexing
         /// <summary>
         /// The revised document.
         /// </summary>
-        public Document RevisedDocument { get; set; }
+        public Meldanix.Unity.Document RevisedDocument { get; set; }
 
         /// <summary>
         /// Built in BeforeExecuteEvent only after every input check passes, so it stays null when

@@ -18,7 +18,7 @@ namespace Meldanix.Unity.Scripts.Runtime.EventExecutors.Indexing
         /// <summary>
         /// The document.
         /// </summary>
-        public Document Document { get; set; }
+        public Meldanix.Unity.Document Document { get; set; }
 
         /// <summary>
         /// Stays null if validation throws.

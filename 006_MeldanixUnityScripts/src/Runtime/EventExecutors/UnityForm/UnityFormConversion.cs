@@ -3,10 +3,9 @@ using System.Collections.Generic;
 using Meldanix.Common.Forms;
 using Meldanix.Unity;
 using Meldanix.Unity.UnityForm;
-using UnityFormSerialization;
+using static Meldanix.Unity.Scripts.Runtime.EventExecutors.UnityForm.UnityFormSerialization;
 using UnityFormRegular = Meldanix.Common.Forms.UnityForm;
 using UnityFormCustomAction = Meldanix.Unity.UnityForm.CustomActionForm;
-using UnityFormWorkflowTask = Meldanix.Unity.UnityForm.WorkflowTaskForm;
 
 namespace Meldanix.Unity.Scripts.Runtime.EventExecutors.UnityForm
 {

@@ -5,7 +5,7 @@ using ApiUnityFormModifier = Meldanix.Unity.UnityForm.CustomActionFormModifier;
 using ApiUnityFormCustomActionEventArgs = Meldanix.Unity.UnityForm.UnityFormCustomActionEventArgs;
 using System.Collections.Generic;
 using Meldanix.Unity.UnityForm;
-using UnityFormSerialization;
+using static Meldanix.Unity.Scripts.Runtime.EventExecutors.UnityForm.UnityFormSerialization;
 
 namespace Meldanix.Unity.Scripts.Runtime.EventExecutors.UnityForm
 {

@@ -4,7 +4,6 @@ using System.Linq;
 using Meldanix.Common.Forms;
 using Meldanix.Unity.UnityForm;
 using Meldanix.Unity.Scripts.Utilities;
-using Meldanix.Unity.Scripts.Runtime.UnityForm;
 
 namespace Meldanix.Unity.Scripts.Runtime.EventExecutors.UnityForm {
 	/// <summary>

@@ -7,6 +7,7 @@ using Meldanix.Unity.WorkView;
 using Meldanix.Unity.WorkView.Services.MeldanixServices.Formatters.Deserializers;
 using Meldanix.Unity.WorkView.Services.MeldanixServices.Formatters.Serializers;
 using Meldanix.Unity.Workflow;
+using PropertyBag = Meldanix.Unity.Workflow.PropertyBag;
 
 namespace Meldanix.Unity.Scripts.Runtime.EventExecutors.WorkView
 {

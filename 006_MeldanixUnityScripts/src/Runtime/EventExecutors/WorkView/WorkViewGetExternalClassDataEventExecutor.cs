@@ -251,7 +251,7 @@ namespace Meldanix.Unity.Scripts.Runtime.EventExecutors.WorkView
         /// <summary>
         /// Gets or sets ExternalObjectID passed to the script.
         /// </summary>
-        public Utilities.LongID ExternalObjectID { get; set; }
+        public Meldanix.Unity.Scripts.Utilities.LongID ExternalObjectID { get; set; }
 
         #endregion
 

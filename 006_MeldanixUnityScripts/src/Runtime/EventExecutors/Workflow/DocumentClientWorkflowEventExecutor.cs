@@ -8,7 +8,7 @@ namespace Meldanix.Unity.Scripts.Runtime.EventExecutors.Workflow
   /// </summary>
   internal class DocumentClientWorkflowEventExecutor : ClientWorkflowEventExecutor
   {
-    public Document Document { get; set; }
+    public Meldanix.Unity.Document Document { get; set; }
 
     public override void SetParameters(EventExecutor.ISetParametersCollection parameters)
     {

@@ -10,7 +10,7 @@ namespace Meldanix.Unity.Scripts.Runtime.EventExecutors.Workflow
   /// </summary>
   internal class DocumentWorkflowEventExecutor : WorkflowEventExecutor
   {
-    public Document Document { get; set; }
+    public Meldanix.Unity.Document Document { get; set; }
 
     private WorkflowEventArgs EventArgs { get; set; }
 

@@ -199,6 +199,13 @@ namespace Meldanix.Unity.WorkView.Services.MeldanixServices
                 new FullTextCatalogDeserializer(this.Application));
         }
 
+        ClassList IWorkViewServiceAccess.GetClasses()
+        {
+            return this.GetCachedList<Meldanix.Unity.Class, ClassList>(
+                "Workview\\GetClasses",
+                new ClassDeserializer(this.Application));
+        }
+
         DatasetList IWorkViewServiceAccess.GetDataSets()
         {
             return this.GetCachedList<Meldanix.Unity.Dataset, DatasetList>(

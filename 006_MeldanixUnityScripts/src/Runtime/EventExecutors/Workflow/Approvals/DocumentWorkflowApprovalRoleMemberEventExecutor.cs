@@ -1,5 +1,4 @@
 using Meldanix.Types;
-using Meldanix.Unity.Scripts.Runtime.EventExecutors.Mixins;
 
 namespace Meldanix.Unity.Scripts.Runtime.EventExecutors.Workflow.Approvals
 {
@@ -10,7 +9,7 @@ namespace Meldanix.Unity.Scripts.Runtime.EventExecutors.Workflow.Approvals
     {
 	    #region Properties
 
-	    public Document Document { get; set; }
+	    public Meldanix.Unity.Document Document { get; set; }
 
 	    private WorkflowApprovalArgs EventArgs { get; set; }
 

@@ -1,5 +1,4 @@
 using Meldanix.Types;
-using Meldanix.Unity.Scripts.Runtime.EventExecutors.Mixins;
 using Meldanix.Unity.Scripts.Utilities;
 using Meldanix.Unity.Services.MeldanixServices.Formatters;
 using Meldanix.Unity.Services.MeldanixServices.Formatters.Deserializers;

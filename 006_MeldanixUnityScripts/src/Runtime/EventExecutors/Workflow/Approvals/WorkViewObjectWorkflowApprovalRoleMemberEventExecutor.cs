@@ -1,5 +1,4 @@
 using Meldanix.Types;
-using Meldanix.Unity.Scripts.Runtime.EventExecutors.Mixins;
 using Meldanix.Unity.Scripts.Utilities;
 using Meldanix.Unity.Services.MeldanixServices.Formatters;
 using Meldanix.Unity.Services.MeldanixServices.Formatters.Deserializers;
@@ -15,7 +14,7 @@ namespace Meldanix.Unity.Scripts.Runtime.EventExecutors.Workflow.Approvals
     {
         #region Properties
 
-        public WorkView.Object WorkViewObject { get; set; }
+        public Meldanix.Unity.WorkView.Object WorkViewObject { get; set; }
 
         private WorkflowApprovalArgs EventArgs { get; set; }
 
@@ -36,7 +35,7 @@ namespace Meldanix.Unity.Scripts.Runtime.EventExecutors.Workflow.Approvals
             var dspc = new DefaultSetParametersCollection(parameters);
 
             var wvoElement = dspc.GetParameter<Element>("WorkViewObject");
-            WorkView.Object wvo = null;
+            Meldanix.Unity.WorkView.Object wvo = null;
             if (wvoElement != null)
             {
                 wvo = new WorkView.Services.MeldanixServices.Formatters.Deserializers

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Meldanix.Unity.Scripts.Runtime.EventExecutors.Mixins;
 using Meldanix.Unity.Workflow;
 
 namespace Meldanix.Unity.Scripts.Runtime.EventExecutors.Workflow.Approvals
