@@ -43,7 +43,7 @@ namespace Meldanix.Unity.WorkView
 		/// <summary>
 		/// Name and ID are set by library code after construction.
 		/// </summary>
-		internal Dataset(Application app) : base(app)
+		internal Dataset(Meldanix.Unity.Application app) : base(app)
 		{
 		}
 	}

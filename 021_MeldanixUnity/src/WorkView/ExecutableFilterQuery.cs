@@ -20,7 +20,7 @@ public class ExecutableFilterQuery : ModifiableFilterQuery
     /// <summary>
     /// Creates an ExecutableFilterQuery instance that queries on the given Application.
     /// </summary>
-    protected ExecutableFilterQuery(Application app)
+    protected ExecutableFilterQuery(Meldanix.Unity.Application app)
         : base( app )
     {
     }
@@ -28,7 +28,7 @@ public class ExecutableFilterQuery : ModifiableFilterQuery
     /// <summary>
     /// Creates an ExecutableFilterQuery instance that executes the specified Filter on the given Application.
     /// </summary>
-    protected ExecutableFilterQuery(Application app, Filter filter)
+    protected ExecutableFilterQuery(Meldanix.Unity.Application app, Filter filter)
         : base( app, filter )
     {
     }

@@ -613,12 +613,12 @@ public sealed class FilterConstraint : UnityObject
 
     #region Constructors
 
-    internal FilterConstraint(Application app)
+    internal FilterConstraint(Meldanix.Unity.Application app)
         : this( app, null, null )
     {
     }
 
-    internal FilterConstraint(Application app, Filter? filter, Class? wvClass)
+    internal FilterConstraint(Meldanix.Unity.Application app, Filter? filter, Class? wvClass)
         : base( app )
     {
         _class = wvClass;

@@ -25,7 +25,7 @@ public class FilterQueryBase : UnityObject, IIndexed, IIndexedByID, IIndexedByNa
     /// <summary>
     /// Creates a Query&lt;ExecutableFilterQuery&gt; instance that queries on the given Application.
     /// </summary>
-    protected FilterQueryBase(Application app)
+    protected FilterQueryBase(Meldanix.Unity.Application app)
         : base( app )
     {
     }
@@ -33,7 +33,7 @@ public class FilterQueryBase : UnityObject, IIndexed, IIndexedByID, IIndexedByNa
     /// <summary>
     /// Creates a Query&lt;ExecutableFilterQuery&gt; instance that queries on the given Filter on the given Application.
     /// </summary>
-    protected FilterQueryBase(Application app, Filter filter)
+    protected FilterQueryBase(Meldanix.Unity.Application app, Filter filter)
         : this( app )
     {
         // This sets only the filter. The view attributes, constraints and sorts still load lazily.

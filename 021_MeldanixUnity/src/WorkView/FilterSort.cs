@@ -25,7 +25,7 @@ public class FilterSort : UnityObject
     /// Instances are created only inside the library. Callers set the properties through object
     /// initializers.
     /// </summary>
-    internal FilterSort(Application app) : base( app )
+    internal FilterSort(Meldanix.Unity.Application app) : base( app )
     {
         
     }

@@ -21,7 +21,7 @@ public sealed class FilterViewAttribute : UnityObject
 
     #region Constructors
 
-    internal FilterViewAttribute(Application app) : base( app )
+    internal FilterViewAttribute(Meldanix.Unity.Application app) : base( app )
     {
         
     }
@@ -29,7 +29,7 @@ public sealed class FilterViewAttribute : UnityObject
     /// <summary>
     /// The display name is stored as Heading.
     /// </summary>
-    internal FilterViewAttribute(Application app,
+    internal FilterViewAttribute(Meldanix.Unity.Application app,
                                  string dottedAddress,
                                  string displayName)
         : this( app )

@@ -36,7 +36,7 @@ public sealed class FullTextCatalog : UnityObject, IIndexed, IIndexedByID, IInde
     /// <summary>
     /// ID and Name stay unset until the library assigns them.
     /// </summary>
-    internal FullTextCatalog(Application application) 
+    internal FullTextCatalog(Meldanix.Unity.Application application) 
         : base( application)
     {
     }

@@ -22,7 +22,7 @@ public class FullTextCatalogList : SearchableIndexedList<FullTextCatalog>
     /// This constructor does not call base() explicitly, but the parameterless base constructor
     /// still runs.
     /// </summary>
-    internal FullTextCatalogList(Application application)
+    internal FullTextCatalogList(Meldanix.Unity.Application application)
     {
         Application = application;
     }

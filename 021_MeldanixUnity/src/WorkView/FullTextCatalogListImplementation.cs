@@ -12,7 +12,7 @@ namespace Meldanix.Unity.WorkView
 	/// </summary>
 	internal class FullTextCatalogListImplementation : FullTextCatalogList, IEnumerable
 	{
-		public FullTextCatalogListImplementation(Application application)
+		public FullTextCatalogListImplementation(Meldanix.Unity.Application application)
 			: base(application)
 		{
 		}

@@ -33,7 +33,7 @@ namespace Meldanix.Unity.WorkView
 		/// Create a new instance of <see cref="FullTextQuery"/>.
 		/// </summary>
 		/// <param name="application">The user making the call.</param>
-		internal FullTextQuery(Application application)
+		internal FullTextQuery(Meldanix.Unity.Application application)
 			: base(application)
 		{
 			// Defaults are set before any constraint is added, so a new query searches all words,
@@ -46,7 +46,7 @@ namespace Meldanix.Unity.WorkView
 		/// </summary>
 		/// <param name="application">The user making the call.</param>
 		/// <param name="catalog">The catalog to search in.</param>
-		internal FullTextQuery(Application application, FullTextCatalog catalog)
+		internal FullTextQuery(Meldanix.Unity.Application application, FullTextCatalog catalog)
 			: base(application)
 		{
 			// The defaults are applied before the catalog is assigned; Execute reads

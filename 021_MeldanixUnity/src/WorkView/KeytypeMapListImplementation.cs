@@ -13,7 +13,7 @@ namespace Meldanix.Unity.WorkView
 	/// </summary>
 	internal class KeytypeMapListImplementation : KeytypeMapList, IEnumerable
 	{
-		public KeytypeMapListImplementation( Application application )
+		public KeytypeMapListImplementation( Meldanix.Unity.Application application )
 			: base( application )
 		{
 		}

@@ -12,7 +12,7 @@ namespace Meldanix.Unity.WorkView
 	{
 		#region ctors
 
-		internal Keytype(Application app) : base(app)
+		internal Keytype(Meldanix.Unity.Application app) : base(app)
 		{
 		}
 
@@ -67,7 +67,7 @@ namespace Meldanix.Unity.WorkView
 	{
 		#region Class ctor
 
-		internal KeytypeMap(Application app)
+		internal KeytypeMap(Meldanix.Unity.Application app)
 			: base(app)
 		{
 		}
@@ -118,7 +118,7 @@ namespace Meldanix.Unity.WorkView
 		/// The service-backed subclass passes the owning application in here, and it uses it for
 		/// caching and service calls.
 		/// </summary>
-		internal Application Application;
+		internal Meldanix.Unity.Application Application;
 
 		/// <summary>
 		/// Class constructor
@@ -129,7 +129,7 @@ namespace Meldanix.Unity.WorkView
 		/// <summary>
 		/// Class constructor
 		/// </summary>
-		internal KeytypeMapList(Application application)
+		internal KeytypeMapList(Meldanix.Unity.Application application)
 		{
 			Application = application;
 		}

@@ -29,7 +29,7 @@ public class ModifiableFilterQuery : FilterQueryBase
     /// <summary>
     /// Creates a ModifiableFilterQuery instance that executes the specified Filter on the given Application.
     /// </summary>
-    protected ModifiableFilterQuery(Application app)
+    protected ModifiableFilterQuery(Meldanix.Unity.Application app)
         : base( app )
     {
     }
@@ -37,7 +37,7 @@ public class ModifiableFilterQuery : FilterQueryBase
     /// <summary>
     /// Creates a ModifiableFilterQuery instance that executes the specified Filter on the given Application.
     /// </summary>
-    protected ModifiableFilterQuery(Application app, Filter filter)
+    protected ModifiableFilterQuery(Meldanix.Unity.Application app, Filter filter)
         : base( app, filter )
     {
     }

@@ -7,7 +7,7 @@ namespace Meldanix.Unity.WorkView
 	/// </summary>
 	public sealed class Notification : UnityObject, IIndexed, IIndexedByID, IIndexedByName
 	{
-		internal Notification(Application app)
+		internal Notification(Meldanix.Unity.Application app)
 			: base(app)
 		{
 		}
@@ -72,7 +72,7 @@ namespace Meldanix.Unity.WorkView
 		/// The service-backed subclass passes the owning application in here, and it uses it for
 		/// caching and service calls.
 		/// </summary>
-		internal Application Application;
+		internal Meldanix.Unity.Application Application;
 
 		/// <summary>
 		/// Class constructor
@@ -83,7 +83,7 @@ namespace Meldanix.Unity.WorkView
 		/// <summary>
 		/// Class constructor
 		/// </summary>
-		internal NotificationList(Application application)
+		internal NotificationList(Meldanix.Unity.Application application)
 		{
 			Application = application;
 		}

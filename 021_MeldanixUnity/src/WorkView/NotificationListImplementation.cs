@@ -13,7 +13,7 @@ namespace Meldanix.Unity.WorkView
 	/// </summary>
 	internal class NotificationListImplementation : NotificationList, IEnumerable
 	{
-		public NotificationListImplementation( Application application )
+		public NotificationListImplementation( Meldanix.Unity.Application application )
 			: base( application )
 		{
 		}

@@ -17,7 +17,7 @@ namespace Meldanix.Unity.WorkView
 		/// <summary>
 		/// Primary constructor used internally.
 		/// </summary>
-		internal Object(Application app)
+		internal Object(Meldanix.Unity.Application app)
 			: base(app)
 		{
 		}
@@ -408,7 +408,7 @@ namespace Meldanix.Unity.WorkView
 		/// <summary>
 		/// Primary constructor used internally.
 		/// </summary>
-		internal ObjectHistoryItem(Application app) : base(app)
+		internal ObjectHistoryItem(Meldanix.Unity.Application app) : base(app)
 		{
 		}
 

@@ -61,7 +61,7 @@ namespace Meldanix.Unity.WorkView
 		/// <exception cref="ArgumentNullException"><paramref name="app"/> is <see langword="null"/>.</exception>
 		/// <exclude/>
 		[SuppressMessage("Microsoft.Usage", "CA2214:DoNotCallOverridableMethodsInConstructors")]
-		internal SaveObject(Application app) : base(app) { }
+		internal SaveObject(Meldanix.Unity.Application app) : base(app) { }
 
 		/// <summary>
 		/// Initializes a new instance of the <see cref="SaveObject"/> class.
@@ -72,7 +72,7 @@ namespace Meldanix.Unity.WorkView
 		/// <exception cref="ArgumentNullException"><paramref name="app"/> is <see langword="null"/> or <paramref name="wvObject"/> is <see langword="null"/>.</exception>
 		/// <exclude/>
 		[SuppressMessage("Microsoft.Usage", "CA2214:DoNotCallOverridableMethodsInConstructors")]
-		internal SaveObject(Application app, Object wvObject, AttributeValueList modifiedAttributeValues)
+		internal SaveObject(Meldanix.Unity.Application app, Object wvObject, AttributeValueList modifiedAttributeValues)
 			: base(app, wvObject)
 		{
 			// Stays null when the app-only constructor is used, so every member that goes through

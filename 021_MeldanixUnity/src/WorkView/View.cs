@@ -36,7 +36,7 @@ namespace Meldanix.Unity.WorkView
 		/// <summary>
 		/// ID and Name are set later by internal code; the constructor leaves them at 0 and null.
 		/// </summary>
-		internal View(Application app ) : base(app ) { }
+		internal View(Meldanix.Unity.Application app ) : base(app ) { }
 	}
 
 	/// <exclude/>

@@ -26,7 +26,7 @@ namespace Meldanix.Unity.WorkView
 		/// <value>The name of the script the object represents.</value>
 		public string Name { get; internal set; }
 
-		internal ViewAction(Application app ) : base(app)
+		internal ViewAction(Meldanix.Unity.Application app ) : base(app)
 		{
 			// Actions start visible; a hidden action can still be called through the API.
 			this.Hide = false;

@@ -71,7 +71,7 @@ namespace Meldanix.Unity.WorkView
 			get { return _notifications ?? (_notifications = new NotificationListImplementation(this.Application)); }
 		}
 
-		internal WorkView(Application application)
+		internal WorkView(Meldanix.Unity.Application application)
 			: base(application) { }
 
 		internal Object GetObject(long classId, long objectId)

@@ -54,7 +54,7 @@ namespace Meldanix.Unity.WorkView
         /// because the same instance is exposed.
         /// </summary>
         internal WorkViewBeforeExecuteFilterEventArgs(
-            Application application,
+            Meldanix.Unity.Application application,
             ClientFilterQuery filterQuery,
             PropertyBag sessionPropertyBag) :
             base(application, sessionPropertyBag)

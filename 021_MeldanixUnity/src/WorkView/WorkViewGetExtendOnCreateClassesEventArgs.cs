@@ -77,7 +77,7 @@ namespace Meldanix.Unity.WorkView
         }
 
         internal WorkViewGetExtendOnCreateClassesEventArgs(
-            Application application,
+            Meldanix.Unity.Application application,
             ReadOnlyObject wvParentObject,
             ClassList defaultClasses,
             PropertyBag sessionPropertyBag) :

@@ -50,7 +50,7 @@ namespace Meldanix.Unity.WorkView
         }
 
         internal WorkViewGetTransformClassesEventArgs(
-            Application application,
+            Meldanix.Unity.Application application,
             ReadOnlyObject wvObject,
             ClassList defaultClasses,
             PropertyBag sessionPropertyBag) :

@@ -24,7 +24,7 @@ namespace Meldanix.Unity.WorkView
         internal List<long> DocumentIDs { get; } = new List<long>();
 
         internal WorkViewPopulateDocumentFolderEventArgs(
-            Application application,
+            Meldanix.Unity.Application application,
             PopulateDocumentFolderObject wvObject,
             DocumentFolder documentFolder,
             PropertyBag sessionPropertyBag) :

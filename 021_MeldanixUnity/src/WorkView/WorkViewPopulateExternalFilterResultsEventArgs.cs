@@ -24,7 +24,7 @@ namespace Meldanix.Unity.WorkView
         private Class Class { get; }
 
         internal WorkViewPopulateExternalFilterResultsEventArgs(
-            Application application, 
+            Meldanix.Unity.Application application, 
             Class wvClass, 
             PopulateExternalClassFilterQuery filterQuery,
             PropertyBag sessionPropertyBag) : 

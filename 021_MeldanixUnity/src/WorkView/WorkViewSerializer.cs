@@ -7,15 +7,15 @@ namespace Meldanix.Unity.WorkView
 {
 	internal class WorkViewSerializer
 	{
-		private readonly Application _application;
+		private readonly Meldanix.Unity.Application _application;
 
 		/// <exclude />
-		public Application Application
+		public Meldanix.Unity.Application Application
 		{
 			get { return _application; }
 		}
 
-		public WorkViewSerializer(Application application)
+		public WorkViewSerializer(Meldanix.Unity.Application application)
 		{
 			_application = application;
 		}

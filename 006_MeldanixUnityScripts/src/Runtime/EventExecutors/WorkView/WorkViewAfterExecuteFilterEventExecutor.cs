@@ -24,7 +24,7 @@ namespace Meldanix.Unity.Scripts.Runtime.EventExecutors.WorkView
         /// <summary>
         /// This property supplies the Application that executed the filter.
         /// </summary>
-        public Application WorkViewApplication
+        public Meldanix.Unity.WorkView.Application WorkViewApplication
         {
             get;
             set;

@@ -24,7 +24,7 @@ namespace Meldanix.Unity.Scripts.Runtime.EventExecutors.WorkView
         /// <summary>
         /// This property supplies the Application object to be used when executing any methods on objects in this script.
         /// </summary>
-        public Application WorkViewApplication
+        public Meldanix.Unity.WorkView.Application WorkViewApplication
         {
             get;
             set;

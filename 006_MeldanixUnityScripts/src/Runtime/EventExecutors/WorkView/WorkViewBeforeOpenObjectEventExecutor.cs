@@ -24,7 +24,7 @@ namespace Meldanix.Unity.Scripts.Runtime.EventExecutors.WorkView
         /// <summary>
         /// This property supplies the Unity <see cref="Meldanix.Unity.WorkView.Application"/> for the opening object event.
         /// </summary>
-        public Application WorkViewApplication
+        public Meldanix.Unity.WorkView.Application WorkViewApplication
         {
             get;
             set;

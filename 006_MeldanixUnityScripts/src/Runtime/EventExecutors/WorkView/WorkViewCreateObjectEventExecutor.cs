@@ -22,7 +22,7 @@ namespace Meldanix.Unity.Scripts.Runtime.EventExecutors.WorkView
         /// <summary>
         /// Gets or sets Application passed to the script.
         /// </summary>
-        public Application WorkViewApplication { get; set; }
+        public Meldanix.Unity.WorkView.Application WorkViewApplication { get; set; }
 
         /// <summary>
         /// Gets or sets CreateObject passed to the script.

@@ -23,7 +23,7 @@ namespace Meldanix.Unity.Scripts.Runtime.EventExecutors.WorkView
         /// <summary>
         /// Gets or sets Application passed to the script.
         /// </summary>
-        public Application WorkViewApplication { get; set; }
+        public Meldanix.Unity.WorkView.Application WorkViewApplication { get; set; }
 
         /// <summary>
         /// Gets or sets FilterQueryBaseObject passed to the script.

@@ -6,7 +6,7 @@ namespace Meldanix.Unity.WorkView.Services.MeldanixServices
 {
 	internal class ApplicationServiceAccess : WorkViewServiceAccessBase, IApplicationServiceAccess
 	{
-		public ApplicationServiceAccess(Application application, UnityServiceClient serviceClient)
+		public ApplicationServiceAccess(Meldanix.Unity.Application application, UnityServiceClient serviceClient)
 			: base(application, serviceClient)
 		{ }
 

@@ -10,7 +10,7 @@ namespace Meldanix.Unity.WorkView.Services.MeldanixServices.Formatters.Deseriali
     /// </summary>
     internal class ObjectHistoryItemDeserializer : FullDeserializer<ObjectHistoryItem, ObjectHistoryItemList>
     {
-        public ObjectHistoryItemDeserializer(Application application) : base(application){}
+        public ObjectHistoryItemDeserializer(Meldanix.Unity.Application application) : base(application){}
 
         public override ObjectHistoryItemList CreateItemList()
         {

@@ -7,7 +7,7 @@ namespace Meldanix.Unity.WorkView.Services.MeldanixServices.Formatters.Deseriali
 {
     internal class OpenObjectDeserializer : ItemDeserializer<OpenObject>
     {
-        public OpenObjectDeserializer(Application application) : base(application){}
+        public OpenObjectDeserializer(Meldanix.Unity.Application application) : base(application){}
 
         /// <summary>
         /// Reads the object fields straight from this element rather than from a nested child

@@ -7,7 +7,7 @@ namespace Meldanix.Unity.WorkView.Services.MeldanixServices.Formatters.Deseriali
 {
     internal class PopulateDocumentFolderObjectDeserializer : ItemDeserializer<PopulateDocumentFolderObject>
     {
-        public PopulateDocumentFolderObjectDeserializer(Application application) : base(application){}
+        public PopulateDocumentFolderObjectDeserializer(Meldanix.Unity.Application application) : base(application){}
 
         /// <summary>
         /// Same shape as an open-object response: the element itself carries the object fields,

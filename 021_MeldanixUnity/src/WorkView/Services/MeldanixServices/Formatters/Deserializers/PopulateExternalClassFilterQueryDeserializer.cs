@@ -11,9 +11,9 @@ namespace Meldanix.Unity.WorkView.Services.MeldanixServices.Formatters.Deseriali
     internal class PopulateExternalClassFilterQueryDeserializer : IElementDeserializer<PopulateExternalClassFilterQuery>
     {
 
-        private Application Application { get; }
+        private Meldanix.Unity.Application Application { get; }
 
-        public PopulateExternalClassFilterQueryDeserializer(Application application)
+        public PopulateExternalClassFilterQueryDeserializer(Meldanix.Unity.Application application)
         {
             Application = application;
         }

@@ -7,7 +7,7 @@ namespace Meldanix.Unity.WorkView.Services.MeldanixServices.Formatters.Deseriali
 {
     internal class SaveObjectDeserializer : ItemDeserializer<SaveObject>
     {
-        public SaveObjectDeserializer(Application application) : base(application){}
+        public SaveObjectDeserializer(Meldanix.Unity.Application application) : base(application){}
 
         public override SaveObject Deserialize(Element element)
         {

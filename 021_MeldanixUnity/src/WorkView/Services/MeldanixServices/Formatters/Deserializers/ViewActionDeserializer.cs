@@ -10,7 +10,7 @@ namespace Meldanix.Unity.WorkView.Services.MeldanixServices.Formatters.Deseriali
     /// </summary>
     internal class ViewActionDeserializer : FullDeserializer<ViewAction, ViewActionList>
     {
-        internal ViewActionDeserializer(Application app) : base(app) {}
+        internal ViewActionDeserializer(Meldanix.Unity.Application app) : base(app) {}
 
         public override ViewActionList CreateItemList()
         {

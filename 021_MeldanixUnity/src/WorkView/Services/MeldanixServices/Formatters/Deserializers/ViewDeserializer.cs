@@ -6,7 +6,7 @@ namespace Meldanix.Unity.WorkView.Services.MeldanixServices.Formatters.Deseriali
 {
     internal class ViewDeserializer : FullDeserializer<View, ViewList>
     {
-        public ViewDeserializer(Application application) : base(application){}
+        public ViewDeserializer(Meldanix.Unity.Application application) : base(application){}
 
         public override ViewList CreateItemList()
         {
