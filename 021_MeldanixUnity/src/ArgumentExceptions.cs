@@ -25,6 +25,15 @@ namespace Meldanix.Unity
             return new ArgumentNullException(paramName);
         }
 
+        /// <summary>
+        /// A property of an argument is null: names the argument and the property.
+        /// </summary>
+        public static Exception ObjectNull(string paramName, string propertyName)
+        {
+            return new ArgumentNullException(paramName,
+                string.Format(CultureInfo.CurrentCulture, "{0}.{1} must not be null.", paramName, propertyName));
+        }
+
         public static Exception OutOfRange(string paramName, object value, object minimum, object maximum)
         {
             return new ArgumentOutOfRangeException(paramName, value,
@@ -39,6 +48,17 @@ namespace Meldanix.Unity
             return value == null
                 ? new ArgumentNullException(paramName)
                 : new ArgumentException("The value must not be empty.", paramName);
+        }
+
+        /// <summary>
+        /// A string property of an argument is null or empty: names the argument and the property.
+        /// </summary>
+        public static Exception StringNullOrEmpty(string paramName, string propertyName, string value)
+        {
+            string message = string.Format(CultureInfo.CurrentCulture, "{0}.{1} must not be null or empty.", paramName, propertyName);
+            return value == null
+                ? new ArgumentNullException(paramName, message)
+                : new ArgumentException(message, paramName);
         }
 
         public static Exception UndefinedEnum(string paramName, object value)

@@ -10,10 +10,10 @@ namespace Meldanix.Unity
     /// </summary>
     internal sealed class IntegrationApplicationOptions : IApplicationOptions
     {
-        public IntegrationApplicationOptions(IServiceClient serviceClient, AuthenticationToken authToken)
+        public IntegrationApplicationOptions(IServiceClient serviceClient, IAuthenticationToken authToken)
         {
             ServiceClient = serviceClient;
-            AuthenticationToken = authToken;
+            AuthenticationToken = (AuthenticationToken)authToken;
         }
 
         public AuthenticationToken AuthenticationToken { get; }

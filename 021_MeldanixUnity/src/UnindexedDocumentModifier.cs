@@ -27,11 +27,11 @@ namespace Meldanix.Unity
         {
             get
             {
-                return Utility.EpochToDateTime(_documentDate);
+                return Meldanix.Public.Utility.EpochToDateTime(_documentDate);
             }
             set
             {
-                _documentDate = Utility.DateTimeToEpoch(value);
+                _documentDate = Meldanix.Public.Utility.DateTimeToEpoch(value);
             }
         }
 

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using Meldanix.Types;
+using Meldanix.Workflow.Shared;
 using Meldanix.Unity.Services.MeldanixServices.Formatters.Deserializers;
 using Meldanix.Unity.Services.MeldanixServices.Formatters.Serializers;
 

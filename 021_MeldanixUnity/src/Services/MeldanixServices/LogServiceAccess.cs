@@ -85,12 +85,12 @@ namespace Meldanix.Unity.Services.MeldanixServices
 
             if (options.StartDate.HasValue)
             {
-                // Dates are sent as epoch values produced by Utility.DateTimeToEpoch.
-                element.Properties.Add("frDt", Utility.DateTimeToEpoch(options.StartDate.Value));
+                // Dates are sent as epoch values produced by Meldanix.Public.Utility.DateTimeToEpoch.
+                element.Properties.Add("frDt", Meldanix.Public.Utility.DateTimeToEpoch(options.StartDate.Value));
             }
             if (options.EndDate.HasValue)
             {
-                element.Properties.Add("toDt", Utility.DateTimeToEpoch(options.EndDate.Value));
+                element.Properties.Add("toDt", Meldanix.Public.Utility.DateTimeToEpoch(options.EndDate.Value));
             }
             if (options.User != null)
             {

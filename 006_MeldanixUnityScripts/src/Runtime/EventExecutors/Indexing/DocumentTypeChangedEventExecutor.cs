@@ -33,18 +33,18 @@ namespace Meldanix.Unity.Scripts.Runtime.EventExecutors.Indexing
 
       var col = new DefaultSetParametersCollection( parameters );
 
-      DocumentTypeID = col.GetLongIDParameter( ParameterNames.DocumentTypeID );
-      LongID prevDocTypeID = col.GetLongIDParameter( ParameterNames.PreviousDocumentTypeID );
+      DocumentTypeID = col.GetLongIDParameter( ParameterNames.IScanQueueIndexDocumentTypeChangeEventScript.DocumentTypeID );
+      LongID prevDocTypeID = col.GetLongIDParameter( ParameterNames.IScanQueueIndexDocumentTypeChangeEventScript.PreviousDocumentTypeID );
       // A previous type that cannot be found stays null and is passed on as such; it is not
       // validated.
       PreviousDocumentType = Application.Core.DocumentTypes.Find( prevDocTypeID );
 
       DocumentDateEpoch = col.GetLongParameter( "DocumentDate" );
 
-      var kkrs = col.GetParameter<ElementList>( ParameterNames.KeywordRecords );
+      var kkrs = col.GetParameter<ElementList>( ParameterNames.IScanQueueIndexDocumentTypeChangeEventScript.KeywordRecords );
       KeywordRecords = KkrSerializer.CreateKeywordRecordList( Application, kkrs, (long)DocumentTypeID );
 
-      LongID documentID = col.GetLongIDParameter( ParameterNames.DocumentID );
+      LongID documentID = col.GetLongIDParameter( ParameterNames.IScanQueueIndexDocumentTypeChangeEventScript.DocumentID );
       // A document ID of zero or less means no stored document yet, so an empty list stands in for
       // existing keywords.
       if( documentID > 0 )
@@ -56,7 +56,7 @@ namespace Meldanix.Unity.Scripts.Runtime.EventExecutors.Indexing
         ExistingKeywordRecords = new KeywordRecordList();
       }
 
-      LongID scanQueueID = col.GetLongIDParameter( ParameterNames.ScanQueueID );
+      LongID scanQueueID = col.GetLongIDParameter( ParameterNames.IScanQueueIndexDocumentTypeChangeEventScript.ScanQueueID );
       ScanQueue = Application.Core.BatchManagement.ScanQueues.Find( scanQueueID );
     }
 
@@ -66,17 +66,17 @@ namespace Meldanix.Unity.Scripts.Runtime.EventExecutors.Indexing
 
       // A document type change always needs a positive new type and at least one keyword record.
       if( DocumentTypeID <= 0 )
-        throw new InvalidParameterException( ParameterNames.DocumentTypeID );
+        throw new InvalidParameterException( ParameterNames.IScanQueueIndexDocumentTypeChangeEventScript.DocumentTypeID );
 
       if( KeywordRecords == null || !KeywordRecords.Any() )
-        throw new InvalidParameterException( ParameterNames.KeywordRecords );
+        throw new InvalidParameterException( ParameterNames.IScanQueueIndexDocumentTypeChangeEventScript.KeywordRecords );
 
       // Reported as a DocumentID fault because the existing records come from that document.
       if( ExistingKeywordRecords == null )
-        throw new InvalidParameterException( ParameterNames.DocumentID );
+        throw new InvalidParameterException( ParameterNames.IScanQueueIndexDocumentTypeChangeEventScript.DocumentID );
 
       if( ScanQueue == null )
-        throw new InvalidParameterException( ParameterNames.ScanQueueID );
+        throw new InvalidParameterException( ParameterNames.IScanQueueIndexDocumentTypeChangeEventScript.ScanQueueID );
 
       Application.DocumentLocks.Clear();
       
@@ -97,11 +97,11 @@ namespace Meldanix.Unity.Scripts.Runtime.EventExecutors.Indexing
 
       if( EventArgs != null )
       {
-        results.SetResult( ResultNames.DocumentDate, EventArgs.Results.KeywordPanelUpdates.DocumentDate.DateTimeToEpoch() );
-        results.SetResult( ResultNames.DocumentTypeID, EventArgs.Results.KeywordPanelUpdates.DocumentType.SafeDocumentTypeID() );
-        results.SetResult( ResultNames.IsModified, EventArgs.Results.KeywordPanelUpdates.IsModified );
-        results.SetResult( ResultNames.KeywordRecords, new KeywordPanelKeywordRecordSerializer().SerializeList(EventArgs.Results.KeywordPanelUpdates.KeywordRecords) );
-        results.SetResult( ResultNames.ReverseKeysetLookupName, EventArgs.Results.KeywordPanelUpdates.ReverseKeysetLookupName );
+        results.SetResult( ResultNames.IScanQueueIndexDocumentTypeChangeEventScript.DocumentDate, EventArgs.Results.KeywordPanelUpdates.DocumentDate.DateTimeToEpoch() );
+        results.SetResult( ResultNames.IScanQueueIndexDocumentTypeChangeEventScript.DocumentTypeID, EventArgs.Results.KeywordPanelUpdates.DocumentType.SafeDocumentTypeID() );
+        results.SetResult( ResultNames.IScanQueueIndexDocumentTypeChangeEventScript.IsModified, EventArgs.Results.KeywordPanelUpdates.IsModified );
+        results.SetResult( ResultNames.IScanQueueIndexDocumentTypeChangeEventScript.KeywordRecords, new KeywordPanelKeywordRecordSerializer().SerializeList(EventArgs.Results.KeywordPanelUpdates.KeywordRecords) );
+        results.SetResult( ResultNames.IScanQueueIndexDocumentTypeChangeEventScript.ReverseKeysetLookupName, EventArgs.Results.KeywordPanelUpdates.ReverseKeysetLookupName );
       }
     }
   }

@@ -32,18 +32,18 @@ namespace Meldanix.Unity.Scripts.Runtime.EventExecutors.Indexing
 
       var col = new DefaultSetParametersCollection( parameters );
 
-      DocumentTypeID = col.GetLongIDParameter( ParameterNames.DocumentTypeID );
+      DocumentTypeID = col.GetLongIDParameter( ParameterNames.IScanQueueIndexAdHocEventScript.DocumentTypeID );
       DocumentDateEpoch = col.GetLongParameter( "DocumentDate" );
 
-      var kkrs = col.GetParameter<ElementList>( ParameterNames.KeywordRecords );
+      var kkrs = col.GetParameter<ElementList>( ParameterNames.IScanQueueIndexAdHocEventScript.KeywordRecords );
       KeywordRecords = KkrSerializer.CreateKeywordRecordList( Application, kkrs, (long)DocumentTypeID );
 
-      LongID documentID = col.GetLongIDParameter( ParameterNames.DocumentID );
+      LongID documentID = col.GetLongIDParameter( ParameterNames.IScanQueueIndexAdHocEventScript.DocumentID );
       // Unlike the document-type-change executor, existing keywords are looked up for any document
       // ID, including zero or less.
       ExistingKeywordRecords = ExecutorUtilities.GetExistingKeywordRecords(Application, documentID);
 
-      LongID scanQueueID = col.GetLongIDParameter( ParameterNames.ScanQueueID );
+      LongID scanQueueID = col.GetLongIDParameter( ParameterNames.IScanQueueIndexAdHocEventScript.ScanQueueID );
       ScanQueue = Application.Core.BatchManagement.ScanQueues.Find( scanQueueID );
     }
 
@@ -54,20 +54,20 @@ namespace Meldanix.Unity.Scripts.Runtime.EventExecutors.Indexing
       // Zero is allowed here and means no document type; only then may the keyword list be empty
       // or null.
       if( DocumentTypeID < 0 )
-        throw new InvalidParameterException( ParameterNames.DocumentTypeID );
+        throw new InvalidParameterException( ParameterNames.IScanQueueIndexAdHocEventScript.DocumentTypeID );
 
       if( DocumentTypeID != 0 )
       {
         if( KeywordRecords == null || !KeywordRecords.Any() )
-          throw new InvalidParameterException( ParameterNames.KeywordRecords );
+          throw new InvalidParameterException( ParameterNames.IScanQueueIndexAdHocEventScript.KeywordRecords );
       }
 
       // Reported as a DocumentID fault because the existing records come from that document.
       if( ExistingKeywordRecords == null )
-        throw new InvalidParameterException( ParameterNames.DocumentID );
+        throw new InvalidParameterException( ParameterNames.IScanQueueIndexAdHocEventScript.DocumentID );
 
       if( ScanQueue == null )
-        throw new InvalidParameterException( ParameterNames.ScanQueueID );
+        throw new InvalidParameterException( ParameterNames.IScanQueueIndexAdHocEventScript.ScanQueueID );
 
       Application.DocumentLocks.Clear();
 
@@ -89,12 +89,12 @@ namespace Meldanix.Unity.Scripts.Runtime.EventExecutors.Indexing
 
       if( EventArgs != null )
       {
-        results.SetResult( ResultNames.IsModified, EventArgs.Results.KeywordPanelUpdates.IsModified );
-        results.SetResult( ResultNames.DocumentTypeID, EventArgs.Results.KeywordPanelUpdates.DocumentType.SafeDocumentTypeID() );
-        results.SetResult( ResultNames.KeywordRecords, new KeywordPanelKeywordRecordSerializer().SerializeList(EventArgs.Results.KeywordPanelUpdates.KeywordRecords));
-        results.SetResult( ResultNames.DocumentDate, EventArgs.Results.KeywordPanelUpdates.DocumentDate.DateTimeToEpoch() );
-        results.SetResult( ResultNames.ReverseKeysetLookupName, EventArgs.Results.KeywordPanelUpdates.ReverseKeysetLookupName );
-        results.SetResult( ResultNames.ScriptResult, EventArgs.ScriptResult.ExecutionStatus );
+        results.SetResult( ResultNames.IScanQueueIndexAdHocEventScript.IsModified, EventArgs.Results.KeywordPanelUpdates.IsModified );
+        results.SetResult( ResultNames.IScanQueueIndexAdHocEventScript.DocumentTypeID, EventArgs.Results.KeywordPanelUpdates.DocumentType.SafeDocumentTypeID() );
+        results.SetResult( ResultNames.IScanQueueIndexAdHocEventScript.KeywordRecords, new KeywordPanelKeywordRecordSerializer().SerializeList(EventArgs.Results.KeywordPanelUpdates.KeywordRecords));
+        results.SetResult( ResultNames.IScanQueueIndexAdHocEventScript.DocumentDate, EventArgs.Results.KeywordPanelUpdates.DocumentDate.DateTimeToEpoch() );
+        results.SetResult( ResultNames.IScanQueueIndexAdHocEventScript.ReverseKeysetLookupName, EventArgs.Results.KeywordPanelUpdates.ReverseKeysetLookupName );
+        results.SetResult( ResultNames.IScanQueueIndexAdHocEventScript.ScriptResult, EventArgs.ScriptResult.ExecutionStatus );
       }
     }
   }

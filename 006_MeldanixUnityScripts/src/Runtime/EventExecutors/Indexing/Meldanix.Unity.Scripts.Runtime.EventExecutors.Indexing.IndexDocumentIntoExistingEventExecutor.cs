@@ -147,7 +147,7 @@ namespace Meldanix.Unity.Scripts.Runtime.EventExecutors.Indexing
             IndexKeywordPanel keywordPanel = new IndexKeywordPanel(
                 this.Application,
                 this.DocumentTypeID,
-                Utility.EpochToDateTime(this.DocumentDateEpoch),
+                Meldanix.Public.Utility.EpochToDateTime(this.DocumentDateEpoch),
                 this.KeywordRecords);
 
             this.EventArgs = new ScanQueueIndexDocumentIntoExistingEventArgs(

@@ -67,7 +67,7 @@ namespace Meldanix.Unity.Scripts.Runtime.EventExecutors.Indexing
             {
                 // The date goes back as an epoch value, in the same form as the DocumentDate
                 // parameter.
-                results.SetResult("DocumentDate", Utility.DateTimeToEpoch(EventArgs.Results.KeywordPanelUpdates.DocumentDate));
+                results.SetResult("DocumentDate", Meldanix.Public.Utility.DateTimeToEpoch(EventArgs.Results.KeywordPanelUpdates.DocumentDate));
                 // The value is passed through SafeDocumentTypeID rather than read directly from
                 // DocumentType.
                 results.SetResult("DocumentTypeID", ExecutorUtilities.SafeDocumentTypeID(EventArgs.Results.KeywordPanelUpdates.DocumentType));

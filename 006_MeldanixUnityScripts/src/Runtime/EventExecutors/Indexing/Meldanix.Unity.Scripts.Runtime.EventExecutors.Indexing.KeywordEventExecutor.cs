@@ -143,7 +143,7 @@ namespace Meldanix.Unity.Scripts.Runtime.EventExecutors.Indexing
             this.KeywordPanel = new IndexKeywordPanel(
                 this.Application,
                 this.DocumentTypeID,
-                Utility.EpochToDateTime(this.DocumentDateEpoch),
+                Meldanix.Public.Utility.EpochToDateTime(this.DocumentDateEpoch),
                 this.KeywordRecords);
         }
     }

@@ -138,7 +138,7 @@ namespace Meldanix.Unity.Scripts.Runtime.EventExecutors.Indexing
             IndexKeywordPanel keywordPanel = new IndexKeywordPanel(
                 this.Application,
                 this.DocumentTypeID,
-                Utility.EpochToDateTime(this.DocumentDateEpoch),
+                Meldanix.Public.Utility.EpochToDateTime(this.DocumentDateEpoch),
                 this.KeywordRecords);
 
             // Application and DocumentID are passed to the arguments directly; no Document object

@@ -124,7 +124,7 @@ namespace Meldanix.Unity.Scripts.Runtime.EventExecutors.Indexing
             IndexKeywordPanel keywordPanel = new IndexKeywordPanel(
                 this.Application,
                 this.DocumentTypeID,
-                Utility.EpochToDateTime(this.DocumentDateEpoch),
+                Meldanix.Public.Utility.EpochToDateTime(this.DocumentDateEpoch),
                 this.KeywordRecords);
 
             this.EventArgs = new ScanQueuePreIndexEventArgs(keywordPanel, this.ExistingKeywordRecords, this.ScanQueue);
@@ -154,7 +154,7 @@ namespace Meldanix.Unity.Scripts.Runtime.EventExecutors.Indexing
                 results.SetResult("DocumentTypeID", ExecutorUtilities.SafeDocumentTypeID(this.EventArgs.Results.KeywordPanelUpdates.DocumentType));
                 // The records are returned as the script left them in the panel.
                 results.SetResult("KeywordRecords", new KeywordPanelKeywordRecordSerializer().SerializeList(EventArgs.Results.KeywordPanelUpdates.KeywordRecords));
-                results.SetResult("DocumentDate", Utility.DateTimeToEpoch(this.EventArgs.Results.KeywordPanelUpdates.DocumentDate));
+                results.SetResult("DocumentDate", Meldanix.Public.Utility.DateTimeToEpoch(this.EventArgs.Results.KeywordPanelUpdates.DocumentDate));
                 results.SetResult("ReverseKeysetLookupName", EventArgs.Results.KeywordPanelUpdates.ReverseKeysetLookupName);
                 results.SetResult("ScriptResult", this.EventArgs.ScriptResult.ExecutionStatus);
             }

@@ -38,14 +38,14 @@ namespace Meldanix.Unity.Scripts.Runtime.EventExecutors.Scanning
       base.SetParameters( parameters );
 
       var col = new DefaultSetParametersCollection( parameters );
-      LongID scanBatchID = col.GetLongIDParameter( ParameterNames.ScanBatchID );
+      LongID scanBatchID = col.GetLongIDParameter( ParameterNames.IScanQueuePostSweepEventScript.ScanBatchID );
       ScanBatch = Application.Core.BatchManagement.GetBatchByID( scanBatchID, BatchType.Scan ) as ScanBatch;
 
-      LongID scanQueueID = col.GetLongIDParameter( ParameterNames.ScanQueueID );
+      LongID scanQueueID = col.GetLongIDParameter( ParameterNames.IScanQueuePostSweepEventScript.ScanQueueID );
       ScanQueue = Application.Core.BatchManagement.ScanQueues.Find( scanQueueID );
 
-      DocumentID = col.GetLongIDParameter( ParameterNames.DocumentID );
-      Files = col.GetParameter<List<FileInfo>>( ParameterNames.Files );
+      DocumentID = col.GetLongIDParameter( ParameterNames.IScanQueuePostSweepEventScript.DocumentID );
+      Files = col.GetParameter<List<FileInfo>>( ParameterNames.IScanQueuePostSweepEventScript.Files );
     }
 
     protected override void BeforeExecuteEvent()
@@ -53,15 +53,15 @@ namespace Meldanix.Unity.Scripts.Runtime.EventExecutors.Scanning
       base.BeforeExecuteEvent();
 
       if( ScanBatch == null )
-        throw new InvalidParameterException( ParameterNames.ScanBatchID );
+        throw new InvalidParameterException( ParameterNames.IScanQueuePostSweepEventScript.ScanBatchID );
 
       if( ScanQueue == null )
-        throw new InvalidParameterException( ParameterNames.ScanQueueID );
+        throw new InvalidParameterException( ParameterNames.IScanQueuePostSweepEventScript.ScanQueueID );
 
       // A single null entry rejects the whole list, so the script never has to guard against null
       // FileInfo items.
       if( Files == null || Files.Any( fi => fi == null ) )
-        throw new InvalidParameterException( ParameterNames.Files );
+        throw new InvalidParameterException( ParameterNames.IScanQueuePostSweepEventScript.Files );
       
       Application.DocumentLocks.Clear();
 
@@ -73,7 +73,7 @@ namespace Meldanix.Unity.Scripts.Runtime.EventExecutors.Scanning
       {
         var fullIndexDoc = Application.Core.GetDocumentByID( DocumentID );
         if( fullIndexDoc == null )
-        throw new InvalidParameterException( ParameterNames.DocumentID );
+        throw new InvalidParameterException( ParameterNames.IScanQueuePostSweepEventScript.DocumentID );
 
         FullIndexEventArgs = new ScanQueuePostSweepFullIndexEventArgs( ScanQueue, fullIndexDoc, Files );
       }

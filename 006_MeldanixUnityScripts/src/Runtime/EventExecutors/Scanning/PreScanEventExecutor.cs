@@ -34,18 +34,18 @@ namespace Meldanix.Unity.Scripts.Runtime.EventExecutors.Scanning
 
       var col = new DefaultSetParametersCollection( parameters );
 
-      DocumentTypeID = col.GetLongParameter( ParameterNames.DocumentTypeID );
+      DocumentTypeID = col.GetLongParameter( ParameterNames.IScanQueuePreScanEventScript.DocumentTypeID );
       // The document date arrives as an epoch number and is converted to a DateTime only when the
       // panel is built.
       DocumentDateEpoch = col.GetLongParameter( "DocumentDate" );
 
-      var kkrs = col.GetParameter<ElementList>( ParameterNames.KeywordRecords );
+      var kkrs = col.GetParameter<ElementList>( ParameterNames.IScanQueuePreScanEventScript.KeywordRecords );
       KeywordRecords = KkrSerializer.CreateKeywordRecordList( Application, kkrs, DocumentTypeID );
 
-      LongID scanQueueID = col.GetLongIDParameter( ParameterNames.ScanQueueID );
+      LongID scanQueueID = col.GetLongIDParameter( ParameterNames.IScanQueuePreScanEventScript.ScanQueueID );
       ScanQueue = Application.Core.BatchManagement.ScanQueues.Find( scanQueueID );
 
-      ScanMode = (ScanMode)col.GetLongParameter( ParameterNames.ScanMode );
+      ScanMode = (ScanMode)col.GetLongParameter( ParameterNames.IScanQueuePreScanEventScript.ScanMode );
       ScanFormatID = col.GetLongIDParameter( "ScanFormat" );
     }
 
@@ -54,35 +54,35 @@ namespace Meldanix.Unity.Scripts.Runtime.EventExecutors.Scanning
       base.BeforeExecuteEvent();
 
       if( KeywordRecords == null )
-        throw new InvalidParameterException( ParameterNames.KeywordRecords );
+        throw new InvalidParameterException( ParameterNames.IScanQueuePreScanEventScript.KeywordRecords );
 
       if( ScanQueue == null )
-        throw new InvalidParameterException( ParameterNames.ScanQueueID );
+        throw new InvalidParameterException( ParameterNames.IScanQueuePreScanEventScript.ScanQueueID );
 
       // Zero passes this check; only negative scan format IDs are rejected.
       if( ScanFormatID < 0 )
         throw new InvalidParameterException( "ScanFormat" );
 
       if( ScanMode == ScanMode.Unknown )
-        throw new InvalidParameterException( ParameterNames.ScanMode );
+        throw new InvalidParameterException( ParameterNames.IScanQueuePreScanEventScript.ScanMode );
 
       // Keyword panel mode must arrive with no document type and no keywords; every other mode
       // needs a positive document type and at least one keyword record.
       if( ScanMode == ScanMode.KeywordPanel )
       {
         if( DocumentTypeID > 0 )
-          throw new InvalidParameterException( ParameterNames.DocumentTypeID );
+          throw new InvalidParameterException( ParameterNames.IScanQueuePreScanEventScript.DocumentTypeID );
 
         if( KeywordRecords.Any() )
-          throw new InvalidParameterException( ParameterNames.KeywordRecords );
+          throw new InvalidParameterException( ParameterNames.IScanQueuePreScanEventScript.KeywordRecords );
       }
       else
       {
         if( DocumentTypeID <= 0 )
-          throw new InvalidParameterException( ParameterNames.DocumentTypeID );
+          throw new InvalidParameterException( ParameterNames.IScanQueuePreScanEventScript.DocumentTypeID );
 
         if( !KeywordRecords.Any() )
-          throw new InvalidParameterException( ParameterNames.KeywordRecords );
+          throw new InvalidParameterException( ParameterNames.IScanQueuePreScanEventScript.KeywordRecords );
       }
 
       Application.DocumentLocks.Clear();
@@ -105,9 +105,9 @@ namespace Meldanix.Unity.Scripts.Runtime.EventExecutors.Scanning
 
       if( EventArgs != null )
       {
-        results.SetResult( ResultNames.IsKeywordPanelModified, EventArgs.Results.KeywordPanelUpdates.IsModified );
+        results.SetResult( ResultNames.IScanQueuePreScanEventScript.IsKeywordPanelModified, EventArgs.Results.KeywordPanelUpdates.IsModified );
         // SafeDocumentTypeID is used because the script may leave the document type null.
-        results.SetResult( ResultNames.DocumentTypeID, EventArgs.Results.KeywordPanelUpdates.DocumentType.SafeDocumentTypeID() );
+        results.SetResult( ResultNames.IScanQueuePreScanEventScript.DocumentTypeID, EventArgs.Results.KeywordPanelUpdates.DocumentType.SafeDocumentTypeID() );
 
         ElementList requiredKeywordTypes, requiredKeywordRecordTypes;
         // With no document type there are no required keyword types or record types, so empty
@@ -123,26 +123,26 @@ namespace Meldanix.Unity.Scripts.Runtime.EventExecutors.Scanning
           requiredKeywordRecordTypes = new ElementList();
         }
 
-        results.SetResult( ResultNames.KeywordTypesRequiredForArchival, requiredKeywordTypes );
-        results.SetResult(ResultNames.KeywordRecordTypes, requiredKeywordRecordTypes);
-        results.SetResult( ResultNames.KeywordRecords, new KeywordPanelKeywordRecordSerializer().SerializeList(EventArgs.Results.KeywordPanelUpdates.KeywordRecords));
-        results.SetResult( ResultNames.DocumentDate, EventArgs.Results.KeywordPanelUpdates.DocumentDate.DateTimeToEpoch() );
-        results.SetResult( ResultNames.IsScanSettingsModified, EventArgs.Results.ScanSettingUpdates.IsModified );
-        results.SetResult( ResultNames.ScanMode, (long)EventArgs.Results.ScanSettingUpdates.ScanMode );
+        results.SetResult( ResultNames.IScanQueuePreScanEventScript.KeywordTypesRequiredForArchival, requiredKeywordTypes );
+        results.SetResult(ResultNames.IScanQueuePreScanEventScript.KeywordRecordTypes, requiredKeywordRecordTypes);
+        results.SetResult( ResultNames.IScanQueuePreScanEventScript.KeywordRecords, new KeywordPanelKeywordRecordSerializer().SerializeList(EventArgs.Results.KeywordPanelUpdates.KeywordRecords));
+        results.SetResult( ResultNames.IScanQueuePreScanEventScript.DocumentDate, EventArgs.Results.KeywordPanelUpdates.DocumentDate.DateTimeToEpoch() );
+        results.SetResult( ResultNames.IScanQueuePreScanEventScript.IsScanSettingsModified, EventArgs.Results.ScanSettingUpdates.IsModified );
+        results.SetResult( ResultNames.IScanQueuePreScanEventScript.ScanMode, (long)EventArgs.Results.ScanSettingUpdates.ScanMode );
         
         // If the script set no scan format, the incoming ScanFormatID is echoed back so the caller
         // always receives a value.
         if (EventArgs.Results.ScanSettingUpdates.ScanFormat != null)
         {
-          results.SetResult( ResultNames.ScanFormat, EventArgs.Results.ScanSettingUpdates.ScanFormat.ID );
+          results.SetResult( ResultNames.IScanQueuePreScanEventScript.ScanFormat, EventArgs.Results.ScanSettingUpdates.ScanFormat.ID );
         }
         else
         {
-          results.SetResult( ResultNames.ScanFormat, ScanFormatID );
+          results.SetResult( ResultNames.IScanQueuePreScanEventScript.ScanFormat, ScanFormatID );
         }
 
-        results.SetResult( ResultNames.ReverseKeysetLookupName, EventArgs.Results.KeywordPanelUpdates.ReverseKeysetLookupName );
-        results.SetResult( ResultNames.ScriptResult, EventArgs.ScriptResult.ExecutionStatus );
+        results.SetResult( ResultNames.IScanQueuePreScanEventScript.ReverseKeysetLookupName, EventArgs.Results.KeywordPanelUpdates.ReverseKeysetLookupName );
+        results.SetResult( ResultNames.IScanQueuePreScanEventScript.ScriptResult, EventArgs.ScriptResult.ExecutionStatus );
       }
     }
   }

@@ -36,20 +36,20 @@ namespace Meldanix.Unity.Scripts.Runtime.EventExecutors.Scanning
       base.SetParameters( parameters );
 
       var col = new DefaultSetParametersCollection( parameters );
-      DocumentTypeID = col.GetLongIDParameter( ParameterNames.DocumentTypeID );
+      DocumentTypeID = col.GetLongIDParameter( ParameterNames.IScanQueueProcessInputFileListEventScript.DocumentTypeID );
       DocumentDateEpoch = col.GetLongParameter( "DocumentDate" );
 
-      var kkrs = col.GetParameter<ElementList>( ParameterNames.KeywordRecords );
+      var kkrs = col.GetParameter<ElementList>( ParameterNames.IScanQueueProcessInputFileListEventScript.KeywordRecords );
       // Keyword records are resolved against the incoming document type, so DocumentTypeID must be
       // read before this line.
       KeywordRecords = KkrSerializer.CreateKeywordRecordList( Application, kkrs, (long)DocumentTypeID );
 
-      LongID scanQueueID = col.GetLongIDParameter( ParameterNames.ScanQueueID );
+      LongID scanQueueID = col.GetLongIDParameter( ParameterNames.IScanQueueProcessInputFileListEventScript.ScanQueueID );
       ScanQueue = Application.Core.BatchManagement.ScanQueues.Find( scanQueueID );
 
-      ScanMode = (ScanMode) col.GetLongParameter( ParameterNames.ScanMode );
-      ScanFormatID = col.GetLongIDParameter( ParameterNames.ScanFormatID );
-      Files = col.GetParameter<List<FileInfo>>( ParameterNames.Files );
+      ScanMode = (ScanMode) col.GetLongParameter( ParameterNames.IScanQueueProcessInputFileListEventScript.ScanMode );
+      ScanFormatID = col.GetLongIDParameter( ParameterNames.IScanQueueProcessInputFileListEventScript.ScanFormatID );
+      Files = col.GetParameter<List<FileInfo>>( ParameterNames.IScanQueueProcessInputFileListEventScript.Files );
     }
 
     protected override void BeforeExecuteEvent()
@@ -57,18 +57,18 @@ namespace Meldanix.Unity.Scripts.Runtime.EventExecutors.Scanning
       base.BeforeExecuteEvent();
 
       if( ScanQueue == null )
-        throw new InvalidParameterException( ParameterNames.ScanQueueID );
+        throw new InvalidParameterException( ParameterNames.IScanQueueProcessInputFileListEventScript.ScanQueueID );
 
       if( KeywordRecords == null )
-        throw new InvalidParameterException( ParameterNames.KeywordRecords );
+        throw new InvalidParameterException( ParameterNames.IScanQueueProcessInputFileListEventScript.KeywordRecords );
 
       if( Files == null || Files.Any( fi => fi == null ) )
-        throw new InvalidParameterException( ParameterNames.Files );
+        throw new InvalidParameterException( ParameterNames.IScanQueueProcessInputFileListEventScript.Files );
 
       // Unlike pre-scan, the document type and keywords are not checked against the scan mode
       // here; any mode but Unknown is accepted.
       if( ScanMode == ScanMode.Unknown )
-        throw new InvalidParameterException( ParameterNames.ScanMode );
+        throw new InvalidParameterException( ParameterNames.IScanQueueProcessInputFileListEventScript.ScanMode );
 
       Application.DocumentLocks.Clear();
 
@@ -114,10 +114,10 @@ namespace Meldanix.Unity.Scripts.Runtime.EventExecutors.Scanning
       {
         // ToList copies the script's list so the result does not share the collection held by the
         // event arguments.
-        results.SetResult( ResultNames.Files, EventArgs.FileInfoList.ToList() );
-        results.SetResult( ResultNames.IsKeywordPanelModified, EventArgs.Results.KeywordPanelUpdates.IsModified );
-        results.SetResult( ResultNames.DocumentTypeID, EventArgs.Results.KeywordPanelUpdates.DocumentType.SafeDocumentTypeID() );
-        results.SetResult( ResultNames.KeywordRecords, new KeywordPanelKeywordRecordSerializer().SerializeList(EventArgs.Results.KeywordPanelUpdates.KeywordRecords));
+        results.SetResult( ResultNames.IScanQueueProcessInputFileListEventScript.Files, EventArgs.FileInfoList.ToList() );
+        results.SetResult( ResultNames.IScanQueueProcessInputFileListEventScript.IsKeywordPanelModified, EventArgs.Results.KeywordPanelUpdates.IsModified );
+        results.SetResult( ResultNames.IScanQueueProcessInputFileListEventScript.DocumentTypeID, EventArgs.Results.KeywordPanelUpdates.DocumentType.SafeDocumentTypeID() );
+        results.SetResult( ResultNames.IScanQueueProcessInputFileListEventScript.KeywordRecords, new KeywordPanelKeywordRecordSerializer().SerializeList(EventArgs.Results.KeywordPanelUpdates.KeywordRecords));
 
         ElementList requiredKeywordTypes, requiredKeywordRecordTypes;
         // A null document type gives empty required-type lists instead of serializing from a
@@ -133,10 +133,10 @@ namespace Meldanix.Unity.Scripts.Runtime.EventExecutors.Scanning
           requiredKeywordRecordTypes = new ElementList();
         }
 
-        results.SetResult( ResultNames.KeywordTypesRequiredForArchival, requiredKeywordTypes );
-        results.SetResult(ResultNames.KeywordRecordTypes, requiredKeywordRecordTypes);
-        results.SetResult( ResultNames.DocumentDate, EventArgs.Results.KeywordPanelUpdates.DocumentDate.DateTimeToEpoch() );
-        results.SetResult( ResultNames.ReverseKeysetLookupName, EventArgs.Results.KeywordPanelUpdates.ReverseKeysetLookupName );
+        results.SetResult( ResultNames.IScanQueueProcessInputFileListEventScript.KeywordTypesRequiredForArchival, requiredKeywordTypes );
+        results.SetResult(ResultNames.IScanQueueProcessInputFileListEventScript.KeywordRecordTypes, requiredKeywordRecordTypes);
+        results.SetResult( ResultNames.IScanQueueProcessInputFileListEventScript.DocumentDate, EventArgs.Results.KeywordPanelUpdates.DocumentDate.DateTimeToEpoch() );
+        results.SetResult( ResultNames.IScanQueueProcessInputFileListEventScript.ReverseKeysetLookupName, EventArgs.Results.KeywordPanelUpdates.ReverseKeysetLookupName );
       }
     }
   }

@@ -26,11 +26,27 @@ namespace Meldanix.Unity.Scripts.Runtime.EventExecutors.Utilities
 		#region Public Static Methods
 
 	    /// <summary>
+	    /// The date of an epoch value, as Meldanix.Public.Utility reads it.
+	    /// </summary>
+	    public static DateTime EpochToDateTime(this long epoch)
+	    {
+		    return Meldanix.Public.Utility.EpochToDateTime(epoch);
+	    }
+
+	    /// <summary>
+	    /// The epoch value of a date, as Meldanix.Public.Utility writes it.
+	    /// </summary>
+	    public static long DateTimeToEpoch(this DateTime dateTime)
+	    {
+		    return Meldanix.Public.Utility.DateTimeToEpoch(dateTime);
+	    }
+
+	    /// <summary>
 	    /// Gets the Id of the Document Type. 
 	    /// </summary>
 	    /// <param name="docType">The Document Type to check for ID.</param>
 	    /// <returns>The Id of the Document Type. If the Document Type is null, -1 is returned to avoid side affects.</returns>
-	    public static long SafeDocumentTypeID(DocumentType docType)
+	    public static long SafeDocumentTypeID(this DocumentType docType)
 	    {
 		    return docType?.ID ?? -1;
 	    }
@@ -67,7 +83,7 @@ namespace Meldanix.Unity.Scripts.Runtime.EventExecutors.Utilities
 	    /// Adds a comma-separated "KeywordTypeIDs" property to each serialized record type, for
 	    /// example types 3 and 7 give "3,7", and no types give an empty string.
 	    /// </summary>
-	    public static ElementList GetScriptKeywordRecordTypes(KeywordRecordTypeList keyRecTypes)
+	    public static ElementList GetScriptKeywordRecordTypes(this KeywordRecordTypeList keyRecTypes)
 	    {
 		    var krtListElm = new KeywordRecordTypeSerializer().SerializeList(keyRecTypes);
 

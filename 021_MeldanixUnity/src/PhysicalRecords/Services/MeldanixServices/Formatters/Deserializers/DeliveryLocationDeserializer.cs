@@ -22,7 +22,7 @@ namespace Meldanix.Unity.PhysicalRecords.Services.MeldanixServices.Formatters.De
         {
             return new DeliveryLocation(Application)
             {
-                ID = GetID(element, "ID"),
+                ID = ElementExtensions.GetID(element, "ID"),
                 Name = GetName(element, "Name"),
             };
         }

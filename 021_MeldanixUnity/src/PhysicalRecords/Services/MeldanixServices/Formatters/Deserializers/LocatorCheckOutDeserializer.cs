@@ -23,15 +23,15 @@ namespace Meldanix.Unity.PhysicalRecords.Services.MeldanixServices.Formatters.De
         {
             return new LocatorCheckOut(Application)
             {
-                CheckedOutDate = GetDateTime(element, "CheckOutDate"),
-                CheckedOutUserID = GetID(element, "CheckOutUser"),
-                DeliveryLocationID = GetID(element, "DeliveryLocation"),
-                DocumentID = GetID(element, "DocID"),
-                ExpectedReturnDate = GetDateTime(element, "ReturnDate"),
-                Reason = GetString(element,"Reason"),
-                Status = GetEnum(element, "Status", LocatorCheckOutStatus.CheckedIn),
-                UniqueID = GetString(element,"UniqueID"),
-                UserWithPosessionID = GetID(element, "PosessionUser"),
+                CheckedOutDate = ElementExtensions.GetDateTime(element, "CheckOutDate"),
+                CheckedOutUserID = ElementExtensions.GetID(element, "CheckOutUser"),
+                DeliveryLocationID = ElementExtensions.GetID(element, "DeliveryLocation"),
+                DocumentID = ElementExtensions.GetID(element, "DocID"),
+                ExpectedReturnDate = ElementExtensions.GetDateTime(element, "ReturnDate"),
+                Reason = ElementExtensions.GetString(element,"Reason"),
+                Status = ElementExtensions.GetEnum(element, "Status", LocatorCheckOutStatus.CheckedIn),
+                UniqueID = ElementExtensions.GetString(element,"UniqueID"),
+                UserWithPosessionID = ElementExtensions.GetID(element, "PosessionUser"),
             };
         }
     }

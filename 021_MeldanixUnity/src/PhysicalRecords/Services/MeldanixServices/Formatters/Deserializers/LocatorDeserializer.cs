@@ -23,15 +23,15 @@ namespace Meldanix.Unity.PhysicalRecords.Services.MeldanixServices.Formatters.De
         {
             return new Locator(Application)
             {
-                ContentsDescription = GetString(element,"ContentsDesc"),
-                ID = GetID(element, "DocID"),
-                LocationDescription = GetString(element,"LocationDesc"),
-                RepositoryID = GetID(element, "repoID"),
-                SubLocation1 = GetString(element,"Subloc1"),
-                SubLocation2 = GetString(element,"Subloc2"),
-                SubLocation3 = GetString(element,"Subloc3"),
-                SubLocation4 = GetString(element,"Subloc4"),
-                UniqueID = GetString(element,"UniqueID")
+                ContentsDescription = ElementExtensions.GetString(element,"ContentsDesc"),
+                ID = ElementExtensions.GetID(element, "DocID"),
+                LocationDescription = ElementExtensions.GetString(element,"LocationDesc"),
+                RepositoryID = ElementExtensions.GetID(element, "repoID"),
+                SubLocation1 = ElementExtensions.GetString(element,"Subloc1"),
+                SubLocation2 = ElementExtensions.GetString(element,"Subloc2"),
+                SubLocation3 = ElementExtensions.GetString(element,"Subloc3"),
+                SubLocation4 = ElementExtensions.GetString(element,"Subloc4"),
+                UniqueID = ElementExtensions.GetString(element,"UniqueID")
             };
         }
     }

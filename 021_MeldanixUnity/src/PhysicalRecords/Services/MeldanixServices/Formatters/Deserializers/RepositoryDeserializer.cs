@@ -29,22 +29,22 @@ namespace Meldanix.Unity.PhysicalRecords.Services.MeldanixServices.Formatters.De
         {
             return new Repository(Application)
             {
-                ContentsDescription = GetString(element, "ContentsDescription"),
-                CustodyType = GetEnum(element, "CustodyType", DefaultCustodyType),
-                Description = GetString(element, "Description"),
-                ID = GetID(element, "ID"),
-                LocationDescriptionName = GetString(element, "LocationDescName"),
-                MaxCheckOutDays = GetLong(element, "MaxCheckOutDays"),
-                MaximumIsDefault = GetBool(element, "MaxIsDefault"),
+                ContentsDescription = ElementExtensions.GetString(element, "ContentsDescription"),
+                CustodyType = ElementExtensions.GetEnum(element, "CustodyType", DefaultCustodyType),
+                Description = ElementExtensions.GetString(element, "Description"),
+                ID = ElementExtensions.GetID(element, "ID"),
+                LocationDescriptionName = ElementExtensions.GetString(element, "LocationDescName"),
+                MaxCheckOutDays = ElementExtensions.GetLong(element, "MaxCheckOutDays"),
+                MaximumIsDefault = ElementExtensions.GetBool(element, "MaxIsDefault"),
                 Name = GetName(element, "Name"),
-                Rules = GetString(element, "Rules"),
-                SubLocation1Name = GetString(element, "SubLocation1Name"),
-                SubLocation2Name = GetString(element, "SubLocation2Name"),
-                SubLocation3Name = GetString(element, "SubLocation3Name"),
-                SubLocation4Name = GetString(element, "SubLocation4Name"),
-                SubLocationMaxLength = GetLong(element, "SubLocationMaxLength"),
-                TransferOfCustody = GetLong(element, "TransferOfCustody"),
-                UniqueID = GetString(element, "UniqueId")
+                Rules = ElementExtensions.GetString(element, "Rules"),
+                SubLocation1Name = ElementExtensions.GetString(element, "SubLocation1Name"),
+                SubLocation2Name = ElementExtensions.GetString(element, "SubLocation2Name"),
+                SubLocation3Name = ElementExtensions.GetString(element, "SubLocation3Name"),
+                SubLocation4Name = ElementExtensions.GetString(element, "SubLocation4Name"),
+                SubLocationMaxLength = ElementExtensions.GetLong(element, "SubLocationMaxLength"),
+                TransferOfCustody = ElementExtensions.GetLong(element, "TransferOfCustody"),
+                UniqueID = ElementExtensions.GetString(element, "UniqueId")
             };
         }
     }

@@ -20,8 +20,8 @@ namespace Meldanix.Unity.PhysicalRecords.Services.MeldanixServices.Formatters.De
         {
             return new Request(Application)
                          {
-                             ID = GetID(element, "ID"),
-                             Status = GetEnum(element, "Status", RequestStatus.Pending)
+                             ID = ElementExtensions.GetID(element, "ID"),
+                             Status = ElementExtensions.GetEnum(element, "Status", RequestStatus.Pending)
                          };
         }
     }
