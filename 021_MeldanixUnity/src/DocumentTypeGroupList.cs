@@ -157,7 +157,7 @@ namespace Meldanix.Unity
             Application.AddItemToCache(result);
             // The invalid entry is cached with updateList so that later lookups find it in the
             // cache and skip the server.
-            Application.AddItemToCache(invalidList?.Find(id), updateList: true);
+            Application.AddItemToCache(invalidList?.Find(id), isGlobal: true);
 
             return result;
         }
@@ -185,7 +185,7 @@ namespace Meldanix.Unity
             DocumentTypeGroup result = coreServiceAccess.GetDocumentTypeGroupsByIdsOrNames(null, new List<string> { name }, out DocumentTypeGroupList invalidList)?.Find(name);
 
             Application.AddItemToCache(result);
-            Application.AddItemToCache(invalidList?.Find(name), updateList: true);
+            Application.AddItemToCache(invalidList?.Find(name), isGlobal: true);
 
             return result;
         }
@@ -346,8 +346,8 @@ namespace Meldanix.Unity
 
             // Both results are cached, valid without and invalid with updateList, so the next
             // lookup for this ID skips the server.
-            Application.AddItemToCache(validList?.Find(id), updateList: false);
-            Application.AddItemToCache(invalidList?.Find(id), updateList: true);
+            Application.AddItemToCache(validList?.Find(id), isGlobal: false);
+            Application.AddItemToCache(invalidList?.Find(id), isGlobal: true);
 
             return result;
         }
@@ -378,8 +378,8 @@ namespace Meldanix.Unity
             // reports any invalid names.
             DocumentTypeGroup result = invalidList != null && invalidList.Count > 0 ? invalidList.Find(name) : validList?.Find(name);
 
-            Application.AddItemToCache(invalidList?.Find(name), updateList: true);
-            Application.AddItemToCache(validList?.Find(name), updateList: false);
+            Application.AddItemToCache(invalidList?.Find(name), isGlobal: true);
+            Application.AddItemToCache(validList?.Find(name), isGlobal: false);
 
             return result;
         }

@@ -259,7 +259,7 @@ namespace Meldanix.Unity
                 // Then add all "invalid" document types (so that other core clients need not look for them later).
                 foreach (DocumentType docType3 in invalidIDList)
                 {
-                    Application.AddItemToCache(docType3, updateList: true);
+                    Application.AddItemToCache(docType3, isGlobal: true);
                 }
             }
 
@@ -311,7 +311,7 @@ namespace Meldanix.Unity
                 // Then add all "invalid" document types (so that other core clients need not look for them later).
                 foreach (DocumentType docType3 in invalidIDList)
                 {
-                    Application.AddItemToCache(docType3, updateList: true);
+                    Application.AddItemToCache(docType3, isGlobal: true);
                 }
             }
 
@@ -485,7 +485,7 @@ namespace Meldanix.Unity
                 // Add all invalid entries to the client's global cache (so that other core clients need not look for them later).
                 foreach (DocumentType docType2 in invalidIDList)
                 {
-                    Application.AddItemToCache(docType2, updateList: true);
+                    Application.AddItemToCache(docType2, isGlobal: true);
                     result.Add(docType2);
                 }
 
@@ -535,7 +535,7 @@ namespace Meldanix.Unity
                 // Add all invalid entries to the client's global cache (so that other core clients need not look for them later).
                 foreach (DocumentType docType2 in invalidIDList)
                 {
-                    Application.AddItemToCache(docType2, updateList: true);
+                    Application.AddItemToCache(docType2, isGlobal: true);
                     result.Add(docType2);
                 }
 

@@ -83,9 +83,9 @@ namespace Meldanix.Unity.UnityForm
                 _nestedTableFieldDefinitions.Clear();
 
                 // The variable is named repeater, but it holds NestedTableDefinition entries.
-                foreach (var field in this)
+                foreach (var @field in this)
                 {
-                    var repeater = field as NestedTableDefinition;
+                    var repeater = @field as NestedTableDefinition;
                     if (repeater != null)
                     {
                         _nestedTableFieldDefinitions.Add(repeater);
@@ -108,9 +108,9 @@ namespace Meldanix.Unity.UnityForm
                 // returned references are refreshed as well.
                 _repeaterFieldDefinitions.Clear();
 
-                foreach (var field in this)
+                foreach (var @field in this)
                 {
-                    var repeater = field as RepeaterDefinition;
+                    var repeater = @field as RepeaterDefinition;
                     if (repeater != null)
                     {
                         _repeaterFieldDefinitions.Add(repeater);
@@ -132,11 +132,11 @@ namespace Meldanix.Unity.UnityForm
                 // The list is rebuilt on each access, and the same instance is returned each time.
                 _valueFieldDefinitions.Clear();
 
-                foreach (var field in this)
+                foreach (var @field in this)
                 {
-                    if (field is ValueFieldDefinition)
+                    if (@field is ValueFieldDefinition)
                     {
-                        _valueFieldDefinitions.Add(field as ValueFieldDefinition);
+                        _valueFieldDefinitions.Add(@field as ValueFieldDefinition);
                     }
                 }
 

@@ -24,9 +24,9 @@ namespace Meldanix.Unity.UnityForm
             {
                 _nestedTableFields.Clear();
 
-                foreach (Field field in this)
+                foreach (Field @field in this)
                 {
-                    if (field is NestedTable nestedTable)
+                    if (@field is NestedTable nestedTable)
                     {
                         _nestedTableFields.Add(nestedTable);
                     }
@@ -48,11 +48,11 @@ namespace Meldanix.Unity.UnityForm
             get
             {
                 _repeaterFields.Clear();
-                foreach (Field field in this)
+                foreach (Field @field in this)
                 {
-                    if (field is Repeater)
+                    if (@field is Repeater)
                     {
-                        _repeaterFields.Add(field as Repeater);
+                        _repeaterFields.Add(@field as Repeater);
                     }
                 }
                 return _repeaterFields;
@@ -68,11 +68,11 @@ namespace Meldanix.Unity.UnityForm
             get
             {
                 _valueFields.Clear();
-                foreach (Field field in this)
+                foreach (Field @field in this)
                 {
-                    if (field is ValueField)
+                    if (@field is ValueField)
                     {
-                        _valueFields.Add(field as ValueField);
+                        _valueFields.Add(@field as ValueField);
                     }
                 }
                 return _valueFields;
@@ -90,14 +90,14 @@ namespace Meldanix.Unity.UnityForm
                 }
                 _oldFields.Clear();
 #pragma warning disable CS0618 // Type or member is obsolete, InternalSource and FieldSource are noted as obsolete, but only for end developer consumption
-                foreach (Field field in this)
+                foreach (Field @field in this)
                 {
                     // Fields whose definition has no InternalSource are never treated as old.
-                    if (field.FieldDefinition.InternalSource is not null)
+                    if (@field.FieldDefinition.InternalSource is not null)
                     {
-                        if (field.FieldDefinition.InternalSource.Value == FieldSource.Old)
+                        if (@field.FieldDefinition.InternalSource.Value == FieldSource.Old)
                         {
-                            _oldFields.Add(field);
+                            _oldFields.Add(@field);
                         }
                     }
                 }
@@ -112,9 +112,9 @@ namespace Meldanix.Unity.UnityForm
             {
                 _oldRepeaterFields.Clear();
 #pragma warning disable CS0618 // Type or member is obsolete, InternalSource and FieldSource are noted as obsolete, but only for end developer consumption
-                foreach (Field field in this)
+                foreach (Field @field in this)
                 {
-                    if (field is Repeater repeater)
+                    if (@field is Repeater repeater)
                     {
                         if (repeater.FieldDefinition.InternalSource is not null)
                         {

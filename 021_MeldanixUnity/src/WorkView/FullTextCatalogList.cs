@@ -7,7 +7,7 @@ public class FullTextCatalogList : SearchableIndexedList<FullTextCatalog>
 {
     #region Inner Vars
 
-    internal Application? Application;
+    internal Meldanix.Unity.Application? Application;
 
     #endregion
 

@@ -13,14 +13,14 @@ namespace Meldanix.Unity.WorkView
         /// This class derives straight from EventArgs rather than WorkViewEventArgs, so it repeats
         /// the application guard and has no ScriptResult.
         /// </summary>
-        private readonly Meldanix.Unity.Application _application;
+        private readonly Application _application;
 
         /// <summary>
         /// The application that is creating the object.
         /// </summary>
         /// <exception cref="InvalidOperationException"> If the application was disabled.
         /// This can happen if the application is being accessed from a Unity Service or Unity Server when the application can only be accessed from a Unity client.</exception>
-        public Meldanix.Unity.Application Application
+        public Application Application
         {
             get
             {
@@ -55,7 +55,7 @@ namespace Meldanix.Unity.WorkView
         /// the Application getter fail with a NullReferenceException.
         /// </summary>
         internal WorkViewAfterExecuteFilterEventArgs(
-            Meldanix.Unity.Application application,
+            Application application,
             ClientFilterQueryResultItemList filterQueryResultItemList,
             PropertyBag sessionPropertyBag)
         {

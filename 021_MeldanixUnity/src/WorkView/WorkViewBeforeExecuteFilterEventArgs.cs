@@ -54,7 +54,7 @@ namespace Meldanix.Unity.WorkView
         /// because the same instance is exposed.
         /// </summary>
         internal WorkViewBeforeExecuteFilterEventArgs(
-            Meldanix.Unity.Application application,
+            Application application,
             ClientFilterQuery filterQuery,
             PropertyBag sessionPropertyBag) :
             base(application, sessionPropertyBag)

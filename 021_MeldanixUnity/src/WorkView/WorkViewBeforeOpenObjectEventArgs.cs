@@ -21,7 +21,7 @@ namespace Meldanix.Unity.WorkView
         /// The application and the session bag are stored by the base class.
         /// </summary>
         internal WorkViewBeforeOpenObjectEventArgs(
-            Meldanix.Unity.Application application,
+            Application application,
             OpenObject wvObject,
             ViewList views,
             PropertyBag sessionPropertyBag) :

@@ -12,14 +12,14 @@ namespace Meldanix.Unity.WorkView
         /// The application is checked when read, not when stored, so a -1 ID only fails once a
         /// handler touches Application.
         /// </summary>
-        private readonly Meldanix.Unity.Application _application;
+        private readonly Application _application;
 
         /// <summary>
         /// The application that is creating the object.
         /// </summary>
         /// <exception cref="InvalidOperationException"> If the application was disabled.
         /// This can happen if the application is being accessed from a Unity Service or Unity Server when the application can only be accessed from a Unity client.</exception>
-        public Meldanix.Unity.Application Application
+        public Application Application
         {
             get
             {
@@ -54,7 +54,7 @@ namespace Meldanix.Unity.WorkView
         /// </summary>
         /// <param name="application">The executing WorkView application.</param>
         /// <param name="sessionPropertyBag">The existing session property bag.</param>
-        protected WorkViewEventArgs(Meldanix.Unity.Application application, PropertyBag sessionPropertyBag)
+        protected WorkViewEventArgs(Application application, PropertyBag sessionPropertyBag)
         {
             // The application is stored without a null check; a null value makes the Application
             // getter throw a NullReferenceException.

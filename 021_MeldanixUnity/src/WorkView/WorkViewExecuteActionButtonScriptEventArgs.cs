@@ -32,7 +32,7 @@ namespace Meldanix.Unity.WorkView
         /// The Object parameter here is the WorkView object, because this file is inside the
         /// WorkView namespace.
         /// </summary>
-        internal WorkViewExecuteActionButtonScriptEventArgs(Meldanix.Unity.Application application,
+        internal WorkViewExecuteActionButtonScriptEventArgs(Application application,
             Object wvObject,
             PropertyBag sessionPropertyBag) :
             base(application, sessionPropertyBag)

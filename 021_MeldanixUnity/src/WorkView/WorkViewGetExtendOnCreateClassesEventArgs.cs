@@ -77,7 +77,7 @@ namespace Meldanix.Unity.WorkView
         }
 
         internal WorkViewGetExtendOnCreateClassesEventArgs(
-            Meldanix.Unity.Application application,
+            Application application,
             ReadOnlyObject wvParentObject,
             ClassList defaultClasses,
             PropertyBag sessionPropertyBag) :

@@ -50,7 +50,7 @@ namespace Meldanix.Unity.WorkView
         }
 
         internal WorkViewGetTransformClassesEventArgs(
-            Meldanix.Unity.Application application,
+            Application application,
             ReadOnlyObject wvObject,
             ClassList defaultClasses,
             PropertyBag sessionPropertyBag) :

@@ -11,7 +11,7 @@ namespace Meldanix.Unity.WorkView
         /// This event carries only the application and the session bag from the base class.
         /// </summary>
         internal WorkViewLoadApplicationGlobalEventArgs(
-            Meldanix.Unity.Application application,
+            Application application,
             PropertyBag sessionPropertyBag) :
             base(application, sessionPropertyBag)
         {

@@ -10,7 +10,7 @@ namespace Meldanix.Unity.WorkView
         /// <summary>
         /// Like the global load event, this one carries only the base-class data.
         /// </summary>
-        internal WorkViewLoadApplicationSessionEventArgs(Meldanix.Unity.Application application, 
+        internal WorkViewLoadApplicationSessionEventArgs(Application application, 
             PropertyBag sessionPropertyBag) : 
             base(application, sessionPropertyBag)
         {

@@ -24,7 +24,7 @@ namespace Meldanix.Unity.WorkView
         internal List<long> DocumentIDs { get; } = new List<long>();
 
         internal WorkViewPopulateDocumentFolderEventArgs(
-            Meldanix.Unity.Application application,
+            Application application,
             PopulateDocumentFolderObject wvObject,
             DocumentFolder documentFolder,
             PropertyBag sessionPropertyBag) :

@@ -24,7 +24,7 @@ namespace Meldanix.Unity.WorkView
         private Class Class { get; }
 
         internal WorkViewPopulateExternalFilterResultsEventArgs(
-            Meldanix.Unity.Application application, 
+            Application application, 
             Class wvClass, 
             PopulateExternalClassFilterQuery filterQuery,
             PropertyBag sessionPropertyBag) : 

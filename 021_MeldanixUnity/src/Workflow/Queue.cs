@@ -135,7 +135,7 @@ namespace Meldanix.Unity.Workflow
             set;
         }
 
-        internal Queue(Application app)
+        internal Queue(Meldanix.Unity.Application app)
             : base(app)
         { }
 

@@ -98,10 +98,10 @@ namespace Meldanix.Unity.Scripts.Runtime.EventExecutors.Scanning {
 		private ScriptResults ExecuteOnCustomProcessing(object target) {
 			ScanQueueCustomProcessingScriptResult result = null;
 
-			if (target is Document) {
+			if (target is Meldanix.Unity.Document) {
 				// Each item defaults to Continue, so a script that does not set a result lets the
 				// document continue.
-				ScanQueueCustomProcessingEventArgs itemEventArgs = new ScanQueueCustomProcessingEventArgs(ScanQueue, (Document)target){
+				ScanQueueCustomProcessingEventArgs itemEventArgs = new ScanQueueCustomProcessingEventArgs(ScanQueue, (Meldanix.Unity.Document)target){
 					ScriptResult = ScanQueueCustomProcessingScriptResult.Continue
 				};
 				TypedEvent.OnItemExecute(Application, itemEventArgs);

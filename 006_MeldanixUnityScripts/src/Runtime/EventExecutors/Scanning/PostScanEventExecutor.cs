@@ -54,7 +54,7 @@ namespace Meldanix.Unity.Scripts.Runtime.EventExecutors.Scanning {
 				//  In this case, we want to execute a full index script instead if it exists.  We
 				//  cannot do anything with the indexed document in a post-scan script since it
 				//  has already been indexed and saved.
-				Document indexedDocument = Application.Core.GetDocumentByID(DocumentID);
+				Meldanix.Unity.Document indexedDocument = Application.Core.GetDocumentByID(DocumentID);
 				if (indexedDocument == null) {
 					throw new EventExecutor.InvalidParameterException(ParameterNames.IScanQueuePostScanEventScript.DocumentID);
 				}

@@ -15,7 +15,7 @@ namespace Meldanix.Unity.Scripts.Runtime.EventExecutors.Workflow
 
       // The cast selects the Document overload of the constructor; a bare null would be ambiguous
       // between the content-type overloads.
-      this.EventArgs = new ClientWorkflowEventArgs((Document)null,
+      this.EventArgs = new ClientWorkflowEventArgs((Meldanix.Unity.Document)null,
                                                      this.Queue,
                                                      this.SessionPropertyBag,
                                                      this.ScopedPropertyBag,

@@ -16,7 +16,7 @@ namespace Meldanix.Unity.Scripts.Runtime.EventExecutors.Workflow
     {
       // The typed local picks the Document overload of the WorkflowEventArgs constructor for the
       // null content item.
-      Document document = null;
+      Meldanix.Unity.Document document = null;
 
       base.BeforeExecuteEvent();
 

@@ -18,7 +18,7 @@ namespace Meldanix.Unity.Scripts.Runtime.EventExecutors.Workflow.Approvals
 
       // The typed null picks the Document overload of the WorkflowApprovalConditionArgs
       // constructor.
-      Document document = null;
+      Meldanix.Unity.Document document = null;
 
       this.EventArgs = new WorkflowApprovalConditionArgs(document,
                                                            this.Queue,

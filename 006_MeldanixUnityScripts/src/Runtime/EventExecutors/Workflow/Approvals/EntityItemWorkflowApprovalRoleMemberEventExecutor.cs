@@ -24,7 +24,7 @@ namespace Meldanix.Unity.Scripts.Runtime.EventExecutors.Workflow.Approvals
 
             // The typed null local picks the Document constructor overload of
             // WorkflowApprovalArgs.
-            Document doc = null;
+            Meldanix.Unity.Document doc = null;
             EventArgs = new WorkflowApprovalArgs(doc, SessionPropertyBag, ScopedPropertyBag);
         }
 
