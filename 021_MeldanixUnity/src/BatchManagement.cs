@@ -194,7 +194,7 @@ namespace Meldanix.Unity
         public IBatch GetBatchByID(long batchID, BatchType type)
         {
             // Unknown names no concrete batch type, so it cannot be looked up.
-            if (type == BatchType.Unknown)
+            if (type == BatchType.Undefined)
                 throw ArgumentExceptions.Custom(
                     nameof(type),
                     string.Format(CultureInfo.CurrentCulture, "The BatchType of {0} is invalid", type));
@@ -214,7 +214,7 @@ namespace Meldanix.Unity
         {
             // Rejects values outside the declared range, such as integers cast to BatchStatus;
             // this relies on Unknown and FatalCommitted being the lowest and highest members.
-            if (status < BatchStatus.Unknown || status > BatchStatus.FatalCommitted)
+            if (status < BatchStatus.Unknown || status > BatchStatus.SAPArchiveLinkComplete)
             {
                 throw ArgumentExceptions.Custom(
                     nameof(status),

@@ -331,9 +331,9 @@ namespace Meldanix.Unity
 
         internal static bool IsFullTextDisplayColumn(DisplayColumnType type)
         {
-            return type == DisplayColumnType.FullTextKeyword ||
-            type == DisplayColumnType.FullTextKeywordOrDocument ||
-            type == DisplayColumnType.FullTextKeywordAndDocument;
+            return type == DisplayColumnType.FullTextScore ||
+            type == DisplayColumnType.FullTextFileTypeName ||
+            type == DisplayColumnType.FullTextSummary;
         }
 
         /// <summary>
@@ -361,9 +361,9 @@ namespace Meldanix.Unity
                 case DisplayColumnType.NoteTypeName:
                 case DisplayColumnType.WorkflowQueue:
                 case DisplayColumnType.ArrivalTime:
-                case DisplayColumnType.FullTextKeyword:
-                case DisplayColumnType.FullTextKeywordOrDocument:
-                case DisplayColumnType.FullTextKeywordAndDocument:
+                case DisplayColumnType.FullTextScore:
+                case DisplayColumnType.FullTextFileTypeName:
+                case DisplayColumnType.FullTextSummary:
                     return true;
                 default:
                     return false;

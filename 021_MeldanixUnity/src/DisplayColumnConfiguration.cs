@@ -47,9 +47,9 @@ namespace Meldanix.Unity
                         case DisplayColumnType.NoteContents:
                         case DisplayColumnType.NoteTypeName:
                         case DisplayColumnType.WorkflowQueue:
-                        case DisplayColumnType.FullTextKeyword:
-                        case DisplayColumnType.FullTextKeywordOrDocument:
-                        case DisplayColumnType.FullTextKeywordAndDocument:
+                        case DisplayColumnType.FullTextScore:
+                        case DisplayColumnType.FullTextFileTypeName:
+                        case DisplayColumnType.FullTextSummary:
                             return KeywordDataType.AlphaNumeric;
                         default:
                             // Any type not listed, such as one with no value mapping, throws here.

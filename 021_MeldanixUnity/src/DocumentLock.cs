@@ -56,7 +56,7 @@ namespace Meldanix.Unity
                     // "already locked by same user using same session" become
                     // "LockObtained" to ease exceptions when "ShareLocks" is
                     // enabled.
-                    _status = _statusInternal == DocumentLockStatusInternal.DocCheckoutLockNew ||
+                    _status = _statusInternal == DocumentLockStatusInternal.DocumentLockObtained ||
                               _statusInternal == DocumentLockStatusInternal.DocCheckoutLockSameSession
                         ? DocumentLockStatus.LockObtained
                         : DocumentLockStatus.AlreadyLocked;
@@ -132,7 +132,7 @@ namespace Meldanix.Unity
         {
             // Only a lock newly created by this object is unlocked. A lock found already held by
             // the same session is reported as obtained but left in place.
-            if (!_isDisposed && _statusInternal == DocumentLockStatusInternal.DocCheckoutLockNew)
+            if (!_isDisposed && _statusInternal == DocumentLockStatusInternal.DocumentLockObtained)
             {
                 UnlockDocument();
             }

@@ -185,8 +185,8 @@ namespace Meldanix.Unity
                 default:
                     // The error message names the type that owns the record. When editing a
                     // folder, DocumentType is not used.
-                    string type = TargetType == TargetType.Document ? "DocumentType" : "FolderType";
-                    string name = TargetType == TargetType.Document
+                    string type = TargetType == KeywordModifierTargetType.Document ? "DocumentType" : "FolderType";
+                    string name = TargetType == KeywordModifierTargetType.Document
                                       ? DocumentType.Name
                                       : Folder.FolderType.Name;
                     throw new InvalidOperationException(string.Format("RecordType ({0}) is not valid for this {1} ({2})",

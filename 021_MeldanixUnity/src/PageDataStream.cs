@@ -40,7 +40,7 @@ namespace Meldanix.Unity
         }
 
         internal PageDataStream(Application app, Guid id)
-            : base(app.ServiceClient.URL, app.ServiceClient.CookieContainer, id)
+            : base(((Meldanix.Public.IStandardSoapServiceClient)app.ServiceClient).URL, ((Meldanix.Public.IStandardSoapServiceClient)app.ServiceClient).CookieContainer, id)
         {
             _app = app;
         }

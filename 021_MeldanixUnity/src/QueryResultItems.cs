@@ -2,6 +2,7 @@ namespace Meldanix.Unity
 {
     using System.Collections.Generic;
     using Meldanix.Unity.Services;
+    using Meldanix.Workflow.Shared;
 
     /// <summary>
     /// Represents a paged enumeration object containing the results for an

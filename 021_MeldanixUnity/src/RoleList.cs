@@ -90,7 +90,7 @@ namespace Meldanix.Unity
             if (!_application.TryGetUserItem(id, out Role role))
             {
                 // A single-ID query; a null response or a missing match leaves role null.
-                role = _application.CoreContext.CoreServiceAccess.GetRolesByIdsOrNames(new List<long> { id })?.Find(id);
+                role = _application.CoreContext.CoreServiceAccess.GetRolesByIdsOrNames(new List<long> { id }, null)?.Find(id);
                 // Called even when role is null, so the cache must tolerate a null item.
                 _application.AddItemToCache(role);
             }

@@ -90,7 +90,7 @@ namespace Meldanix.Unity
             if (!Application.TryGetUserItem(id, out ScanQueue scanQueue))
             {
                 // Query a single ID; a null response or no match leaves scanQueue null.
-                scanQueue = Application.CoreContext.ScanQueueServiceAccess.GetScanQueuesByIdsOrNames(new System.Collections.Generic.List<long> { id })?.Find(id);
+                scanQueue = Application.CoreContext.ScanQueueServiceAccess.GetScanQueuesByIdsOrNames(new System.Collections.Generic.List<long> { id }, null)?.Find(id);
                 // Reached even for null, so the cache must accept a null item.
                 Application.AddItemToCache(scanQueue);
             }

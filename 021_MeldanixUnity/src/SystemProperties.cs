@@ -21,7 +21,7 @@ namespace Meldanix.Unity
             public bool IsApplicationServerGatewayLicensed { get; set; }
             public bool IsEDMLicensed { get; set; }
             public bool IsUnityServerControlLicensed { get; set; }
-            public Version ServerVersion { get; set; }
+            public System.Version ServerVersion { get; set; }
             public SystemType SystemType { get; set; }
             public bool UseUnicode { get; set; }
 
@@ -35,7 +35,7 @@ namespace Meldanix.Unity
         private const string UnknownInstallID = "<unknown>";
         private readonly string _datasourceName;
         private readonly string _installID;
-        private readonly Version _serverVersion;
+        private readonly System.Version _serverVersion;
         private readonly SystemType _systemType;
 
         /// <summary>
@@ -60,7 +60,7 @@ namespace Meldanix.Unity
         /// <summary>
         ///     Gets the version of the DMS server.
         /// </summary>
-        public Version ServerVersion
+        public System.Version ServerVersion
         {
             get { return _serverVersion; }
         }
@@ -89,7 +89,7 @@ namespace Meldanix.Unity
         {
             _datasourceName = UnknownDatasourceName;
             _installID = UnknownInstallID;
-            _serverVersion = new Version();
+            _serverVersion = new System.Version();
         }
 
         private SystemProperties( Builder builder )
@@ -99,7 +99,7 @@ namespace Meldanix.Unity
             _datasourceName = builder.DatasourceName ?? UnknownDatasourceName;
             _installID = builder.InstallID ?? UnknownInstallID;
             _systemType = builder.SystemType;
-            _serverVersion = builder.ServerVersion ?? new Version();
+            _serverVersion = builder.ServerVersion ?? new System.Version();
             UseUnicode = builder.UseUnicode;
             IsUnityServerControlLicensed = builder.IsUnityServerControlLicensed;
             IsEDMLicensed = builder.IsEDMLicensed;
@@ -121,7 +121,7 @@ namespace Meldanix.Unity
             {
                 InstallID = Convert.ToString( element.Properties["InstallId"] ),
                 SystemType = (SystemType)Convert.ToInt64( element.Properties["SystemType"] ),
-                ServerVersion = new Version( Convert.ToString( element.Properties["ServerVersion"] ) ),
+                ServerVersion = new System.Version( Convert.ToString( element.Properties["ServerVersion"] ) ),
                 IsUnityServerControlLicensed =
                     Convert.ToBoolean( element.Properties["IsUnityServerControlLicensed"] ),
                 IsEDMLicensed = Convert.ToBoolean( element.Properties["IsEDMLicensed"] ),

@@ -486,7 +486,7 @@ namespace Meldanix.Unity
             {
                 // Any integer can be cast to the enum, so values outside the declared span from
                 // None to RotatedAntiClockwise90Degrees are rejected here.
-                if (pageRotation < PageRotation.None || pageRotation > PageRotation.RotatedAntiClockwise90Degrees)
+                if (pageRotation < PageRotation.Rotate_0 || pageRotation > PageRotation.Rotate_270)
                 {
                     throw ArgumentExceptions.Custom("pageRotations", String.Format("Invalid page rotation specified: {0}", pageRotation));
                 }

@@ -187,7 +187,7 @@ namespace Meldanix.Unity
         {
             // Calls the service every time; the answer is not cached.
             DocumentProperties props = Application.CoreContext.DocumentServiceAccess.GetDocumentProperties(Revision.Document.ID,Revision.ID,FileType.ID);
-            if (props.IsNull())
+            if (props == null)
                 throw new InvalidOperationException("Failed to obtain AllowNativeFormat information from the server");
 
             return props.RenderingInfo.NativeFormatAllowed;

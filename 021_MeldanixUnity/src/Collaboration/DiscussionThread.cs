@@ -1,5 +1,6 @@
 using System;
 using Meldanix.Unity.Collaboration.Services;
+using Meldanix.Workflow.Shared;
 
 namespace Meldanix.Unity.Collaboration
 {

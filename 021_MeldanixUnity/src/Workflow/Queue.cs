@@ -318,7 +318,7 @@ namespace Meldanix.Unity.Workflow
 
             // Only basic life cycles support this call; other queues are expected to use portfolio
             // relations.
-            if (this.LifeCycle.Type != LifeCycleType.Basic)
+            if (this.LifeCycle.Type != LifeCycleTypes.Basic)
             {
                 throw new InvalidOperationException("GetRelatedDocumentList is only for a queue in a basic life cycle. Unity queue should use portfolio relation to retrieve related work items.");
             }

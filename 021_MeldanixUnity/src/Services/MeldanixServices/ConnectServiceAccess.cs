@@ -290,7 +290,7 @@ namespace Meldanix.Unity.Services.MeldanixServices
 		/// </summary>
 		private SystemProperties GetSystemPropertiesFromResponse(Response response)
 		{
-			return SystemProperties.Create(response.Parameters.AccessElement("SystemProperties"));
+			return SystemProperties.Create((Element)response.Parameters.AccessElement("SystemProperties"));
 		}
 
 		/// <summary>

@@ -7,7 +7,7 @@ namespace Meldanix.Unity.DigitalSignatures.Services.MeldanixServices
     /// <summary>
     /// Sends signature requests to the "UnityDigitalSignatures" service.
     /// </summary>
-    internal sealed class DigitalSignaturesServiceAccess : ServiceAccessBase, IDigitalSignaturesServiceAccess
+    internal sealed class DigitalSignaturesServiceAccess : ServiceAccessBase, Services.IDigitalSignaturesServiceAccess
     {
         #region Constructors
 
@@ -20,7 +20,7 @@ namespace Meldanix.Unity.DigitalSignatures.Services.MeldanixServices
 
         #region IDigitalSignatureServiceAccess Members
 
-        void IDigitalSignaturesServiceAccess.Sign(long docID, long revID, long fileTypeID)
+        void Services.IDigitalSignaturesServiceAccess.Sign(long docID, long revID, long fileTypeID)
         {
             Request request = ServiceClient.CreateRequest("UnityDigitalSignatures", "DigitalSignatures\\SignDocument");
             // The parameter names must match what the server expects. They are the same for
@@ -33,7 +33,7 @@ namespace Meldanix.Unity.DigitalSignatures.Services.MeldanixServices
             ServiceClient.Execute(request);
         }
 
-        SignatureValidity IDigitalSignaturesServiceAccess.VerifySignature(long docID, long revID, long fileTypeID)
+        SignatureValidity Services.IDigitalSignaturesServiceAccess.VerifySignature(long docID, long revID, long fileTypeID)
         {
             Request request = ServiceClient.CreateRequest("UnityDigitalSignatures", "DigitalSignatures\\VerifyDocumentSignature");
             request.AddParameter("DocumentID", docID);

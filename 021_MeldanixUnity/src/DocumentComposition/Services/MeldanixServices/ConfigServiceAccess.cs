@@ -8,7 +8,7 @@ namespace Meldanix.Unity.DocumentComposition.Services.MeldanixServices
     /// Sends configuration requests to the "UnityDocComp" service and maps the replies through the
     /// composition deserializers.
     /// </summary>
-    internal class ConfigServiceAccess : ServiceAccessBase, IConfigServiceAccess
+    internal class ConfigServiceAccess : ServiceAccessBase, Services.IConfigServiceAccess
     {
         #region Constructors
 
@@ -21,7 +21,7 @@ namespace Meldanix.Unity.DocumentComposition.Services.MeldanixServices
 
         #region Web Service Commands
 
-        CategoryList IConfigServiceAccess.GetCategories()
+        CategoryList Services.IConfigServiceAccess.GetCategories()
         {
             // The server reply lists the categories under "categories". The "as" cast gives null
             // if that entry is not an ElementList.
@@ -36,7 +36,7 @@ namespace Meldanix.Unity.DocumentComposition.Services.MeldanixServices
         /// Only one key is sent. A templateID of 0 or more is used and templateName is ignored. Any
         /// negative ID, for example -1, sends templateName alone.
         /// </summary>
-        DocumentTemplate IConfigServiceAccess.GetTemplate(long templateID, string templateName)
+        DocumentTemplate Services.IConfigServiceAccess.GetTemplate(long templateID, string templateName)
         {
             Request request = ServiceClient.CreateRequest("UnityDocComp", "Config\\GetTemplate");
             // Zero counts as a real ID here, so only negative values fall back to the name.
@@ -59,7 +59,7 @@ namespace Meldanix.Unity.DocumentComposition.Services.MeldanixServices
         /// <summary>
         /// Both filters are always sent, so the server receives the category and the type together.
         /// </summary>
-        DocumentTemplateList IConfigServiceAccess.GetTemplates(long categoryID, TemplateType templateType)
+        DocumentTemplateList Services.IConfigServiceAccess.GetTemplates(long categoryID, TemplateType templateType)
         {
             Request request = ServiceClient.CreateRequest("UnityDocComp", "Config\\GetTemplates");
             request.AddParameter("categoryID", categoryID);

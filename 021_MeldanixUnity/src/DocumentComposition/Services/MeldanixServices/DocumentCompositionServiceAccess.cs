@@ -6,7 +6,7 @@ namespace Meldanix.Unity.DocumentComposition.Services.MeldanixServices
     /// Creates each service accessor on first use and then reuses it. All of them share this
     /// object's Application and ServiceClient.
     /// </summary>
-    internal class DocumentCompositionServiceAccess : ServiceAccessBase, IDocumentCompositionServiceAccess
+    internal class DocumentCompositionServiceAccess : ServiceAccessBase, Services.IDocumentCompositionServiceAccess
     {
         #region Constructors
 
@@ -20,7 +20,7 @@ namespace Meldanix.Unity.DocumentComposition.Services.MeldanixServices
         #region Properties
 
         private IBatchServiceAccess _batchServiceAccess;
-        IBatchServiceAccess IDocumentCompositionServiceAccess.BatchServiceAccess
+        IBatchServiceAccess Services.IDocumentCompositionServiceAccess.BatchServiceAccess
         {
             get
             {
@@ -34,8 +34,8 @@ namespace Meldanix.Unity.DocumentComposition.Services.MeldanixServices
             }
         }
 
-        private IConfigServiceAccess _configServiceAccess;
-        IConfigServiceAccess IDocumentCompositionServiceAccess.ConfigServiceAccess
+        private Services.IConfigServiceAccess _configServiceAccess;
+        Services.IConfigServiceAccess Services.IDocumentCompositionServiceAccess.ConfigServiceAccess
         {
             get
             {
@@ -49,8 +49,8 @@ namespace Meldanix.Unity.DocumentComposition.Services.MeldanixServices
             }
         }
 
-        private IRuntimeServicesServiceAccess _runtimeServicesServiceAccess;
-        IRuntimeServicesServiceAccess IDocumentCompositionServiceAccess.RuntimeServicesServiceAccess
+        private Services.IRuntimeServicesServiceAccess _runtimeServicesServiceAccess;
+        Services.IRuntimeServicesServiceAccess Services.IDocumentCompositionServiceAccess.RuntimeServicesServiceAccess
         {
             get
             {

@@ -5,7 +5,7 @@ namespace Meldanix.Unity.DocumentComposition.Services.MeldanixServices
     /// <summary>
     /// Sends runtime requests to the "UnityDocComp" service.
     /// </summary>
-    internal class RuntimeServicesServiceAccess : ServiceAccessBase, IRuntimeServicesServiceAccess
+    internal class RuntimeServicesServiceAccess : ServiceAccessBase, Services.IRuntimeServicesServiceAccess
     {
         #region Constructors
 
@@ -18,7 +18,7 @@ namespace Meldanix.Unity.DocumentComposition.Services.MeldanixServices
 
         #region Web Service Commands
 
-        string IRuntimeServicesServiceAccess.GetPlaceholderValue(long id, string guid)
+        string Services.IRuntimeServicesServiceAccess.GetPlaceholderValue(long id, string guid)
         {
             Meldanix.Types.Request request = ServiceClient.CreateRequest("UnityDocComp", "RuntimeServices\\GetPlaceholderValue");
             // The wire names are "guid" and "pID". The id parameter is sent as "pID".

@@ -48,7 +48,7 @@ namespace Meldanix.Unity.Services.MeldanixServices.Formatters
 				return defaultValue;
 			}
 
-			return element.GetRequestProperty<DateTime>(propertyName, defaultValue);
+			return element.GetRequestProperty(propertyName, defaultValue);
 		}
 
 		public static decimal GetDecimal(this Meldanix.Types.Element element, string propertyName, decimal defaultValue = 0M)
@@ -97,7 +97,7 @@ namespace Meldanix.Unity.Services.MeldanixServices.Formatters
 			where TEnum : struct
 		{
 			TEnum enumSetting = defaultValue;
-			string requestProperty = element.GetRequestProperty<string>(propertyName, null);
+			string requestProperty = element.GetRequestProperty(propertyName, (string)null);
 
 			if (!string.IsNullOrEmpty(requestProperty))
 			{
@@ -117,7 +117,7 @@ namespace Meldanix.Unity.Services.MeldanixServices.Formatters
 		public static TFlags GetFlags<TFlags>(this Meldanix.Types.Element element, string propertyName, TFlags defaultValue = default(TFlags)) where TFlags : struct
 		{
 			TFlags flags = defaultValue;
-			string requestProperty = element.GetRequestProperty<string>(propertyName, null);
+			string requestProperty = element.GetRequestProperty(propertyName, (string)null);
 
 			if (!string.IsNullOrEmpty(requestProperty))
 			{
@@ -188,7 +188,7 @@ namespace Meldanix.Unity.Services.MeldanixServices.Formatters
 			where TObjectList : class, IList<TObject>
 		{
 			TObjectList items = deserializer.CreateItemList();
-			Meldanix.Types.ElementList requestProperty = element.GetRequestProperty<Meldanix.Types.ElementList>(propertyName, null);
+			Meldanix.Types.ElementList requestProperty = element.GetRequestProperty(propertyName, (Meldanix.Types.ElementList)null);
 
 			if (requestProperty != null)
 			{
@@ -200,7 +200,7 @@ namespace Meldanix.Unity.Services.MeldanixServices.Formatters
 
 		public static ICollection<long> GetIDListFromElementList(this Meldanix.Types.Element element, string propertyName)
 		{
-			Meldanix.Types.ElementList requestProperty = element.GetRequestProperty<Meldanix.Types.ElementList>(propertyName, null);
+			Meldanix.Types.ElementList requestProperty = element.GetRequestProperty(propertyName, (Meldanix.Types.ElementList)null);
 
 			List<long> iDs = new List<long>();
 			if (requestProperty != null)
@@ -247,7 +247,7 @@ namespace Meldanix.Unity.Services.MeldanixServices.Formatters
 
 		public static string GetName(this Meldanix.Types.Element element, string propertyName, string defaultValue = "")
 		{
-			return element.GetRequestProperty<string>(propertyName, defaultValue);
+			return element.GetRequestProperty(propertyName, defaultValue);
 		}
 
 		/// <summary>
@@ -281,7 +281,7 @@ namespace Meldanix.Unity.Services.MeldanixServices.Formatters
 			}
 
 			// Only reached when the value is non-blank.
-			return element.GetRequestProperty<DateTime>(propertyName, default(DateTime));
+			return element.GetRequestProperty(propertyName, default(DateTime));
 		}
 
 		public static DateTime? GetNullableDateTime(this Meldanix.Types.Element element, string propertyName, DateTime? defaultValue)
@@ -327,7 +327,7 @@ namespace Meldanix.Unity.Services.MeldanixServices.Formatters
 
 		public static string GetString(this Meldanix.Types.Element element, string propertyName, string defaultValue = null)
 		{
-			return element.GetRequestProperty<string>(propertyName, defaultValue);
+			return element.GetRequestProperty(propertyName, defaultValue);
 		}
 
 		private static void PopulateMatchedIDListProperty<TObject, TObjectList>(Meldanix.Types.ElementList idElements, TObjectList items, IGenericIndexedList candidates) 
