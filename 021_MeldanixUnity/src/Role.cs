@@ -6,7 +6,7 @@ namespace Meldanix.Unity
     /// <summary>
     /// Provides information about an available role.
     /// </summary>
-    public sealed class Role : UnityObject, IIndexed
+    public sealed class Role : UnityObject, IIndexed, IIndexedByID, IIndexedByName
     {
         /// <summary>
         /// Gets the task ID of the role.

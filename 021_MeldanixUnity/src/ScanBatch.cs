@@ -199,19 +199,19 @@ namespace Meldanix.Unity
                 case InternalBatchStatus.Custom:
                     return BatchStatus.Custom;
 
-                case InternalBatchStatus.AwaitingIndexing:
+                case InternalBatchStatus.Unarchived:
                     return BatchStatus.AwaitingIndex;
 
-                case InternalBatchStatus.IndexingInProgress:
+                case InternalBatchStatus.InProgress:
                     return BatchStatus.IndexingInProgress;
 
-                case InternalBatchStatus.Closed:
+                case InternalBatchStatus.Uncommitted:
                     return BatchStatus.Uncommitted;
 
-                case InternalBatchStatus.IncompleteCommit:
-                case InternalBatchStatus.IncompleteCommitIndexing:
-                case InternalBatchStatus.IncompleteCommitAutoIndexing:
-                case InternalBatchStatus.IncompleteCommitArchiveStaging:
+                case InternalBatchStatus.RecoveryPartialCopy:
+                case InternalBatchStatus.RecoveryFullCopy:
+                case InternalBatchStatus.RecoveryDocumentsUpdated:
+                case InternalBatchStatus.RecoveryPagesUpdated:
                     return BatchStatus.IncompleteCommit;
 
                 case InternalBatchStatus.Committed:
@@ -220,52 +220,52 @@ namespace Meldanix.Unity
                 case InternalBatchStatus.PurgeInProgress:
                     return BatchStatus.PurgeInProgress;
 
-                case InternalBatchStatus.AwaitingFullTextOCR:
+                case InternalBatchStatus.AwaitingOCR:
                     return BatchStatus.AwaitingFullTextOCR;
 
-                case InternalBatchStatus.DisconnectedScanningIncomplete:
+                case InternalBatchStatus.DSIncomplete:
                     return BatchStatus.DisconnectedScanningIncomplete;
 
                 case InternalBatchStatus.IncompleteArchive:
                     return BatchStatus.IncompleteArchive;
 
-                case InternalBatchStatus.AwaitingIndexSecondary:
+                case InternalBatchStatus.AwaitingIndex2:
                     return BatchStatus.AwaitingIndexSecondary;
 
-                case InternalBatchStatus.SecondaryIndexingInProgress:
+                case InternalBatchStatus.InProgress2:
                     return BatchStatus.SecondaryIndexingInProgress;
 
-                case InternalBatchStatus.FullPageOCRFailure:
+                case InternalBatchStatus.FailedOCR:
                     return BatchStatus.FailedFullTextOCR;
 
-                case InternalBatchStatus.ImageSeparationStaging:
+                case InternalBatchStatus.DocumentSlicer:
                     return BatchStatus.DocumentSeparationQueue;
 
-                case InternalBatchStatus.IncompleteArchiveSecondaryIndexing:
+                case InternalBatchStatus.EOBQueue:
                     return BatchStatus.ImageSegmentArchiverQueue;
 
-                case InternalBatchStatus.AwaitingReindexing:
+                case InternalBatchStatus.Reindex:
                     return BatchStatus.Reindex;
 
-                case InternalBatchStatus.ReindexingInProgress:
+                case InternalBatchStatus.ReindexInProgress:
                     return BatchStatus.ReindexInProgress;
 
-                case InternalBatchStatus.ImageQualityReview:
+                case InternalBatchStatus.QAImageQuality:
                     return BatchStatus.QAImageQuality;
 
-                case InternalBatchStatus.DocumentReview:
+                case InternalBatchStatus.QAReview:
                     return BatchStatus.QAReview;
 
-                case InternalBatchStatus.ExceptionsReview:
+                case InternalBatchStatus.QANeedRescan:
                     return BatchStatus.QANeedRescan;
 
                 case InternalBatchStatus.ManagerResolution:
                     return BatchStatus.ManagerResolution;
 
-                case InternalBatchStatus.QAReindexing:
+                case InternalBatchStatus.QAReindex:
                     return BatchStatus.QAReindex;
 
-                case InternalBatchStatus.QAReindexingInProgress:
+                case InternalBatchStatus.QAReindexInProgress:
                     return BatchStatus.QAReindexInProgress;
 
                 case InternalBatchStatus.PDFConversion:
@@ -289,31 +289,31 @@ namespace Meldanix.Unity
                 case InternalBatchStatus.CustomBatchProcess:
                     return BatchStatus.CustomBatchProcess;
 
-                case InternalBatchStatus.AwaitingAutoIndex:
+                case InternalBatchStatus.AwaitingAutomatedIndex:
                     return BatchStatus.AwaitingAutomatedIndex;
 
-                case InternalBatchStatus.DocumentReviewInProgress:
+                case InternalBatchStatus.QAReviewInProgress:
                     return BatchStatus.QAReviewInProgress;
 
-                case InternalBatchStatus.AwaitingPageClassification:
+                case InternalBatchStatus.AwaitingDocumentClassification:
                     return BatchStatus.AwaitingDocumentClassification;
 
-                case InternalBatchStatus.AwaitingAdvancedCaptureEOBIndexing:
+                case InternalBatchStatus.AwaitingIntelligentCaptureEOB:
                     return BatchStatus.AwaitingIntelligentCaptureEOB;
 
-                case InternalBatchStatus.AwaitingAdvancedCaptureAPIndexing:
+                case InternalBatchStatus.AwaitingIntelligentCaptureAP:
                     return BatchStatus.AwaitingIntelligentCaptureAP;
 
                 case InternalBatchStatus.AwaitingQueueSorting:
                     return BatchStatus.AwaitingQueueSorting;
 
-                case InternalBatchStatus.EISArchivePreIndex:
+                case InternalBatchStatus.ArchivePreindexEIS:
                     return BatchStatus.ArchivePreIndexEIS;
 
-                case InternalBatchStatus.EISArchivePostIndex:
+                case InternalBatchStatus.ArchivePostindexEIS:
                     return BatchStatus.ArchivePostIndexEIS;
 
-                case InternalBatchStatus.EISArchivePreCommit:
+                case InternalBatchStatus.ArchivePrecommitEIS:
                     return BatchStatus.ArchivePreCommitEIS;
 
                 case InternalBatchStatus.AwaitingPostIndexQueueSorting:
@@ -325,16 +325,16 @@ namespace Meldanix.Unity
                 case InternalBatchStatus.FullPageOCRInProgress:
                     return BatchStatus.FullPageOCRInProgress;
 
-                case InternalBatchStatus.PageClassificationInProgress:
+                case InternalBatchStatus.DocumentClassificationInProgress:
                     return BatchStatus.DocumentClassificationInProgress;
 
-                case InternalBatchStatus.AdvancedCaptureEOBIndexingInProgress:
+                case InternalBatchStatus.IntelligentEOBInProgress:
                     return BatchStatus.IntelligentEOBInProgress;
 
-                case InternalBatchStatus.AdvancedCaptureAPIndexingInProgress:
+                case InternalBatchStatus.IntelligentAPInProgress:
                     return BatchStatus.IntelligentAPInProgress;
 
-                case InternalBatchStatus.AdvancedCaptureIndexingInProgress:
+                case InternalBatchStatus.AdvancedCaptureInProgress:
                     return BatchStatus.AdvancedCaptureInProgress;
 
                 // Internal values with no mapping report as Unknown instead of throwing.

@@ -7,7 +7,7 @@ namespace Meldanix.Unity
     /// Provides information about an available scan queue.
     /// </summary>
     [DataContract(Namespace = EnhancedUnityObject.Namespace)]
-    public sealed class ScanQueue : UnityObject, IIndexed
+    public sealed class ScanQueue : UnityObject, IIndexed, IIndexedByID, IIndexedByName
     {
         private DocumentType _documentType = null;
 

@@ -12,6 +12,7 @@ using Meldanix.Unity.Services.MeldanixServices.Formatters.Deserializers;
 using Meldanix.Unity.Services.MeldanixServices.Formatters.Serializers;
 
 using HC = Meldanix.Types;
+using ServiceStream = Meldanix.Types.ServiceStream;
 
 namespace Meldanix.Unity.Services.MeldanixServices
 {
@@ -127,7 +128,7 @@ namespace Meldanix.Unity.Services.MeldanixServices
 			// default epoch value.
 			if (!resp.Parameters.Values.Contains("LockTime"))
 			{
-				return new DocumentLock(Application, doc, lockStatus, lockUser);
+				return new DocumentLock(Application, doc, lockStatus, lockUser, null);
 			}
 
 			// LockTime arrives as an epoch number and is converted to a DateTime.
@@ -225,7 +226,7 @@ namespace Meldanix.Unity.Services.MeldanixServices
 
 			if (!resp.Parameters.Values.Contains("LockTime"))
 			{
-				return new DocumentLock(Application, doc, lockStatus, lockUser);
+				return new DocumentLock(Application, doc, lockStatus, lockUser, null);
 			}
 
 			var lockTime = Public.Utility.EpochToDateTime(Convert.ToInt64(resp.Parameters.Values["LockTime"]));
@@ -531,7 +532,8 @@ namespace Meldanix.Unity.Services.MeldanixServices
 
 				// MarkupRevision is rejected only after its properties have been built, so a
 				// single such entry fails the whole call and nothing is sent.
-				if (imageModification.Flavor == RedactionFlavor.MarkupRevision)
+				// MarkupRevision (5) is named by value: its member is obsolete as an error.
+				if (imageModification.Flavor == (RedactionFlavor)5)
 				{
 					throw ArgumentExceptions.Custom("props", "RedactionFlavor.MarkupRevision is not supported . Please use RedactionFlavor.MarkupText flavor instead.");
 				}

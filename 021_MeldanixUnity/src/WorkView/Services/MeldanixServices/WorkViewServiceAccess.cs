@@ -194,35 +194,35 @@ namespace Meldanix.Unity.WorkView.Services.MeldanixServices
 
         FullTextCatalogList IWorkViewServiceAccess.GetCatalogs()
         {
-            return this.GetCachedList<Meldanix.Unity.FullTextCatalog, FullTextCatalogList>(
+            return this.GetCachedList<FullTextCatalog, FullTextCatalogList>(
                 "Workview\\GetCatalogs",
                 new FullTextCatalogDeserializer(this.Application));
         }
 
         ClassList IWorkViewServiceAccess.GetClasses()
         {
-            return this.GetCachedList<Meldanix.Unity.Class, ClassList>(
+            return this.GetCachedList<Class, ClassList>(
                 "Workview\\GetClasses",
                 new ClassDeserializer(this.Application));
         }
 
         DatasetList IWorkViewServiceAccess.GetDataSets()
         {
-            return this.GetCachedList<Meldanix.Unity.Dataset, DatasetList>(
+            return this.GetCachedList<Dataset, DatasetList>(
                 "Workview\\GetDataSets",
                 new DatasetDeserializer(this.Application));
         }
 
         FilterList IWorkViewServiceAccess.GetFilters()
         {
-            return this.GetCachedList<Meldanix.Unity.Filter, FilterList>(
+            return this.GetCachedList<Filter, FilterList>(
                 "Workview\\GetFilters",
                 new FilterDeserializer(this.Application));
         }
 
         ClassList IWorkViewServiceAccess.GetGlobalClasses()
         {
-            return this.GetCachedList<Meldanix.Unity.Class, ClassList>(
+            return this.GetCachedList<Class, ClassList>(
                 "Workview\\GetGlobalClasses",
                 new ClassDeserializer(this.Application));
         }
@@ -239,7 +239,7 @@ namespace Meldanix.Unity.WorkView.Services.MeldanixServices
         {
             // Cached under the type name of NotificationList, not under a service method, because
             // the response is read from "Notifications" rather than the default list key.
-            return this.GetCachedList<Meldanix.Unity.Notification, NotificationList>(
+            return this.GetCachedList<Notification, NotificationList>(
                 typeof(NotificationList).Name,
                 () => this.GetListNotificationNoCache("Workview\\GetNotifications", "UnityWorkView"),
                 new NotificationDeserializer(this.Application));
@@ -276,7 +276,7 @@ namespace Meldanix.Unity.WorkView.Services.MeldanixServices
             ElementList theObjectAttributeValues = (ElementList)response.
                 Parameters.AccessList("AttributeValues");
 
-            Object unityObject = new ObjectDeserializer(this.Application).Deserialize(theObject);
+            Meldanix.Unity.WorkView.Object unityObject = new ObjectDeserializer(this.Application).Deserialize(theObject);
             // A missing "AttributeValues" list becomes an empty list, so callers never see a null
             // AttributeValues on a returned object.
             unityObject.AttributeValues = (theObjectAttributeValues != null) ?
