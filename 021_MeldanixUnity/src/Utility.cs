@@ -1,7 +1,6 @@
 #region Using Directives
 
 using Meldanix.Canvas.Automation;
-using Meldanix.Unity.CoreService;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -10,7 +9,6 @@ using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Xml.Serialization;
-using Res = Meldanix.Unity.Properties.Resources;
 
 #endregion
 
