@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Expressions.Core.StandardFunctions;
+using Meldanix.Common;
 using Meldanix.Localization;
 
 namespace Meldanix.Expressions.Core.Impl

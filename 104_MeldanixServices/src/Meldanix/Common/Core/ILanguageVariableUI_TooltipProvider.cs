@@ -1,6 +1,0 @@
-namespace Meldanix.Common.Core
-{
-    public interface ILanguageVariableUI_TooltipProvider
-    {
-    }
-}

@@ -1,0 +1,7 @@
+namespace Meldanix.Expressions
+{
+    /// <summary>
+    /// Calls a language function.
+    /// </summary>
+    public delegate object CallLanguageFunctionDelegate(IEvaluateContext context, string functionName, object[] args);
+}

@@ -1,0 +1,10 @@
+namespace Meldanix.Expressions
+{
+    /// <summary>
+    /// An object that copies itself with all it holds.
+    /// </summary>
+    public interface IDeepCloneable<out T>
+    {
+        T DeepClone();
+    }
+}

@@ -1,0 +1,11 @@
+namespace Meldanix.Expressions
+{
+    public interface ILanguageDefinitionProvider
+    {
+        ILanguageDefinition CreateLanguageDefinition();
+
+        ILanguageDefinition CreateLanguageDefinition(CreateLanguageDefinitionOptions options);
+
+        ILanguageFunctionParameter CreateLanguageFunctionParameter(string name, bool isOptional);
+    }
+}

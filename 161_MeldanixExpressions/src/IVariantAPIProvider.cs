@@ -1,0 +1,7 @@
+namespace Meldanix.Expressions
+{
+    public interface IVariantAPIProvider
+    {
+        IVariantAPI GetVariantAPI();
+    }
+}
