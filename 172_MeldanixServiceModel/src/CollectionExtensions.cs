@@ -81,6 +81,19 @@ namespace Meldanix.ServiceModel
 		}
 
 		/// <summary>
+		/// True when every item of <paramref name="items"/> is in <paramref name="source"/>; an empty
+		/// <paramref name="items"/> is contained in any source.
+		/// </summary>
+		public static bool ContainsAll<T>(this IEnumerable<T> source, IEnumerable<T> items)
+		{
+			RContract.RequiresNotNull(source, nameof(source));
+			RContract.RequiresNotNull(items, nameof(items));
+
+			HashSet<T> set = new HashSet<T>(source);
+			return items.All(set.Contains);
+		}
+
+		/// <summary>
 		/// Returns the element that has the smallest value as determined by the specified selector.
 		/// </summary>
 		/// <typeparam name="T">The type of the elements to consider.</typeparam>

@@ -27,6 +27,15 @@ namespace Meldanix.Keywords
 
         AlphaNumericCSInsensitiveSearch = 12L,
 
-        AlphaNumericSingleTableCSInsensitiveSearch = 13L
+        AlphaNumericSingleTableCSInsensitiveSearch = 13L,
+
+        /// <summary>The name callers also use for <see cref="LargeNumeric"/>.</summary>
+        Numeric20 = LargeNumeric,
+
+        /// <summary>The name callers also use for <see cref="SmallNumeric"/>.</summary>
+        Numeric9 = SmallNumeric,
+
+        /// <summary>The name callers also use for <see cref="Float"/>.</summary>
+        FloatingPoint = Float
     }
 }

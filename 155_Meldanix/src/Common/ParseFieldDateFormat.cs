@@ -49,5 +49,9 @@ namespace Meldanix.Common
 		/// Value representing FULLMONTH FORMAT
 		/// </summary>
         FULLMONTH = 256,
+		/// <summary>
+		/// No known format: the name callers use for <see cref="None"/>
+		/// </summary>
+        UNKNOWN_DATE_FORMAT = None,
     }
 }
