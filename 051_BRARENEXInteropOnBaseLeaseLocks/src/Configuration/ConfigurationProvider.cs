@@ -7,6 +7,7 @@ using BRARENEX.Interop.Utilities;
 using Meldanix.Data;
 using FenteLor;
 using LeaseLock;
+using Guard = BRARENEX.Interop.Utilities.Guard;
 
 namespace BRARENEX.Interop.OnBaseLeaseLocks.Configuration
 {

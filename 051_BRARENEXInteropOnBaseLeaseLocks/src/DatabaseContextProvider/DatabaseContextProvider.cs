@@ -2,6 +2,7 @@ using BRARENEX.Interop.Utilities;
 using Meldanix.Data;
 using Meldanix.Data.Oracle;
 using Meldanix.Data.SqlServer;
+using Guard = BRARENEX.Interop.Utilities.Guard;
 
 namespace BRARENEX.Interop.OnBaseLeaseLocks.DatabaseContextProvider
 {

@@ -9,6 +9,7 @@ using FenteLor;
 using Microsoft.Extensions.Logging;
 using LeaseLock;
 using BRARENEX.Interop.OnBaseLeaseLocks.DatabaseContextProvider;
+using Guard = BRARENEX.Interop.Utilities.Guard;
 
 namespace BRARENEX.Interop.OnBaseLeaseLocks.StorageProvider
 {
@@ -135,7 +136,7 @@ namespace BRARENEX.Interop.OnBaseLeaseLocks.StorageProvider
             Guard.VerifyArgumentNotNull(actor, nameof(actor));
 
             // Different strings can hash to the same number, and then they share one lock.
-            return AcquireLocks(type, lockKeys.Select(s => _hasher.GetStringHashCode(s)), actor);
+            return AcquireLocks(type, lockKeys.Select(s => (long)_hasher.GetStringHashCode(s)), actor);
         }
 
         /// <inheritdoc />
