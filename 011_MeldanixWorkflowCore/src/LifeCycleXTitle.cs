@@ -3,7 +3,6 @@ using Meldanix.Core;
 using FenteLor;
 using Meldanix.Workflow.Core.Trace;
 using Meldanix.Workflow.DatabaseFlags;
-using Meldanix.Workflow.Exceptions;
 using Meldanix.Workflow.Shared;
 using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.Core.Events;

@@ -6,9 +6,6 @@ using Meldanix.Data.StaticQuery;
 using FenteLor;
 using Meldanix.Workflow.Cca.Data;
 using Meldanix.Workflow.Cca.Data.Flags;
-using Meldanix.Workflow.Cca.Enums.Common;
-using Meldanix.Workflow.Cca.Enums.User;
-using Meldanix.Workflow.Cca.Exceptions;
 
 namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
 {

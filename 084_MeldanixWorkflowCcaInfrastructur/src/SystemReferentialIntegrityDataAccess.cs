@@ -1,7 +1,6 @@
 using Meldanix.Data;
 using Meldanix.Data.StaticQuery;
 using FenteLor;
-using Meldanix.Workflow.Cca.Core.BusinessObjects;
 using Meldanix.Workflow.Cca.Data;
 using System;
 using System.Collections.Generic;

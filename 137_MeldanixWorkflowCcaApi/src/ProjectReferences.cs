@@ -7,10 +7,7 @@
 // cannot find certain types. It is important to note that the build is ultimately successful, but this file reduces
 // the number of scary build errors that are reported in Visual Studio.
 
-using Meldanix.Workflow.Cca.DataImporter;
-using Meldanix.Workflow.Cca.EncryptionService;
 using Meldanix.Workflow.Cca.Migrations;
-using Meldanix.Workflow.Cca.Monitoring;
 using Meldanix.Workflow.Cca.SystemIssues;
 
 namespace Meldanix.Workflow.Cca.Api

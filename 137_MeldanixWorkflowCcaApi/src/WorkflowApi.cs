@@ -1,5 +1,4 @@
 using Meldanix.Workflow.Cca.Api.Models;
-using Meldanix.Workflow.Cca.Api.Results;
 
 namespace Meldanix.Workflow.Cca.Api
 {

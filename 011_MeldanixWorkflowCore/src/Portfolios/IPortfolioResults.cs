@@ -1,18 +1,11 @@
 using Meldanix.Types;
 using Meldanix.Security;
 using Meldanix.Workflow.Core.Security;
-using Meldanix.Workflow.Extensions;
 using Meldanix.Workflow.Configuration;
 using Meldanix.Workflow.WorkItemQuery;
 using Meldanix.Workflow.WorkItemQuery.Results;
-using Meldanix.Workflow.Core.Extensions;
-using Meldanix.Workflow.Core.Interfaces;
-using Meldanix.Workflow.Core.WorkItemQuery.Factories;
 using Meldanix.Workflow.Core.WorkItemQuery.Results;
 using Meldanix.Workflow.Core.WorkItemQuery.Query;
-using Meldanix.Workflow.Core.WorkItemQuery.PropertySpecifications;
-using Meldanix.Workflow.Core.ConversionExtensions;
-using Meldanix.Workflow.WorkItemQuery.Extensions;
 
 namespace Meldanix.Workflow.Core.Portfolios
 {

@@ -1,4 +1,3 @@
-using Meldanix.Workflow.Core.BusinessCalendars;
 using Meldanix.Core;
 using Meldanix.Workflow.Shared;
 using System;

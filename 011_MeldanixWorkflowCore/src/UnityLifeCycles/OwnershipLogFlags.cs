@@ -2,8 +2,6 @@ using System.Linq;
 
 using Meldanix.Data;
 using Meldanix.Data.Common;
-using Meldanix.Workflow.Extensions;
-using Meldanix.Workflow.Core.Extensions;
 using Meldanix.Workflow.Core.Security;
 using Meldanix.Unity;
 

@@ -1,11 +1,7 @@
 using Meldanix.Core;
 using Meldanix.Workflow.WorkItemQuery;
-using Meldanix.Workflow.Core.Extensions;
 using Meldanix.Workflow.Core.WorkflowTablesQuery;
-using Meldanix.Workflow.Core.WorkItemQuery.QueryElements.StandardQuery;
 using Meldanix.Workflow.Core.WorkItemQuery.QueryElements.WAM;
-using Meldanix.Workflow.Core.WorkItemQuery.QueryElements.WAM.ApprovalQueue;
-using Meldanix.Workflow.Core.WorkItemQuery.QueryElements.WAMWSAutomation;
 
 namespace Meldanix.Workflow.Core.WorkItemQuery
 {

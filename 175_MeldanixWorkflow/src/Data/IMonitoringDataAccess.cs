@@ -5,24 +5,15 @@ using Meldanix.Data;
 using Meldanix.Logging;
 using FenteLor;
 using Meldanix.Types;
-using Meldanix.Workflow.InteroperationTasks;
 using Meldanix.Workflow.MedicalRecords;
 using Meldanix.Workflow.PropertyBags;
-using Meldanix.Workflow.SchemaEnums;
 using Meldanix.Workflow.Scheduler;
 using Meldanix.Workflow.Shared;
-using Meldanix.Workflow.StudioLogs;
-using Meldanix.Workflow.Plugins;
 using Meldanix.Workflow.Portfolios;
 using Meldanix.Workflow.WFLogs;
 using Meldanix.Workflow.LoadBalancer;
-using Meldanix.Workflow.ApplicationTask;
 using Meldanix.Workflow.Canvas;
-using Meldanix.Workflow.AuditTrail;
-using Meldanix.Workflow.IDE;
 using Meldanix.Workflow.Internal;
-using Meldanix.Notification;
-using Meldanix.Workflow.WorkItemQueue;
 
 #nullable enable
 

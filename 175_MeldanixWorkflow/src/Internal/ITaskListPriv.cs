@@ -1,7 +1,6 @@
 using Meldanix.Cpl;
 using Meldanix.Data;
 using Meldanix.Web;
-using Meldanix.Workflow.Cpl;
 using Meldanix.Workflow.Internal;
 using Meldanix.Workflow.Providers;
 using Meldanix.Workflow.Services;

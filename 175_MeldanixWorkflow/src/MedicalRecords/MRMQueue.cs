@@ -4,12 +4,10 @@ using Meldanix.Data;
 using FenteLor;
 using Meldanix.Text;
 using Meldanix.Utility;
-using Meldanix.Workflow.Cpl;
 using Meldanix.Workflow.Data;
 using Meldanix.Workflow.DatabaseFlags;
 using Meldanix.Workflow.Providers;
 using Meldanix.Workflow.Services;
-using Meldanix.Workflow.WFObjects;
 
 namespace Meldanix.Workflow.MedicalRecords
 {

@@ -6,13 +6,11 @@ using Meldanix.Data;
 using Meldanix.Keywords;
 using FenteLor;
 using Meldanix.Utility;
-using Meldanix.Workflow.Cpl;
 using Meldanix.Workflow.Data;
 using Meldanix.Workflow.Internal;
 using Meldanix.Workflow.Portfolios;
 using Meldanix.Workflow.PropertyBags;
 using Meldanix.Workflow.Services;
-using Meldanix.Workflow.Trim;
 
 namespace Meldanix.Workflow.Notifications
 {

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
-using Meldanix.Workflow.QueryHandling;
 using Meldanix.Workflow.Services;
-using Meldanix.Workflow.Services.Internal;
 using Meldanix.EIM.Nodes.Document;
 
 namespace Meldanix.Workflow.WAM

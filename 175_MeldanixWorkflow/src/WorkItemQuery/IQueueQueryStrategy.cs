@@ -1,7 +1,5 @@
-using Meldanix.Workflow.Database;
 using Meldanix.Workflow.LoadBalancer;
 using Meldanix.Workflow.Providers;
-using Meldanix.Workflow.WorkItemQuery.Security.Keyword;
 using Meldanix.Workflow.WorkItemQuery.TableInfo;
 using System.Collections.Generic;
 

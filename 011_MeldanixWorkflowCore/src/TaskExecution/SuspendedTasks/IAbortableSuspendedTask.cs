@@ -1,7 +1,6 @@
 using System;
 using Meldanix.Data.ConnectionManager;
 using Meldanix.Unity;
-using Meldanix.Workflow.Shared.Logging;
 
 namespace Meldanix.Workflow.Core.TaskExecution.SuspendedTasks
 {

@@ -5,7 +5,6 @@ using Meldanix.Providers;
 using Meldanix.Workflow.PropertyBags;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Shared;
-using Meldanix.Workflow.Shared.Diagnostics;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Actions;
 using Microsoft.Extensions.Logging;

@@ -7,7 +7,6 @@ using Meldanix.Logging;
 using Meldanix.Common.Core;
 using Meldanix.Workflow;
 using Meldanix.Workflow.PropertyBags;
-using Meldanix.Workflow.Parameters;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Actions;
 using Meldanix.Workflow.Services;

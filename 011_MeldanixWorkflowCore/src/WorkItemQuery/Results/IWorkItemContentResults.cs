@@ -2,20 +2,11 @@ using System;
 
 using Meldanix.IEntity;
 using Meldanix.Security;
-using Meldanix.Workflow.Factories;
-using Meldanix.Workflow.Core.Extensions;
 using Meldanix.Workflow.Core.WorkflowTablesQuery;
 using Meldanix.Workflow.Configuration;
-using Meldanix.Workflow.Metadata;
 using Meldanix.Workflow.WorkItemQuery;
-using Meldanix.Workflow.Core.WorkItemQuery.Factories;
 using Meldanix.Workflow.Core.WorkItemQuery.Query;
-using Meldanix.Workflow.Core.WorkItemQuery.PropertySpecifications;
-using Meldanix.Workflow.Core.Interfaces;
-using Meldanix.Workflow.Union;
 using Meldanix.Workflow.Core.WorkItemQuery.Entity.CoreQuery;
-using Meldanix.Workflow.Core.WorkItemQuery.QueryElements.StandardQuery;
-using Meldanix.Workflow.NextSet;
 
 namespace Meldanix.Workflow.Core.WorkItemQuery.Results
 {

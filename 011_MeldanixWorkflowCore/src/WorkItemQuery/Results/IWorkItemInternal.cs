@@ -2,7 +2,6 @@ using ReportExecution;
 
 using Meldanix.Workflow.Core.WorkflowTablesQuery;
 using Meldanix.Workflow.WorkItemQuery;
-using Meldanix.Workflow.Core.WorkItemQuery.Factories;
 using Meldanix.Workflow.Core.WorkItemQuery.Query;
 using Meldanix.Core;
 

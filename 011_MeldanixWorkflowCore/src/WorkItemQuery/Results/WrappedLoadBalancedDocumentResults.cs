@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Meldanix.Core;
-using Meldanix.Workflow.Core.WorkItemQuery.Impersonation;
 using Meldanix.Workflow.CoreAbstractions.Meldanix.Core;
 using Meldanix.Workflow.Shared;
 using Meldanix.Workflow;

@@ -5,7 +5,6 @@ using Meldanix.Cpl.Exceptions;
 using Meldanix.Types;
 using Meldanix.Utility;
 using Meldanix.Workflow.Services;
-using Meldanix.Workflow.Tasks.Actions.CallWCFService.TaskConfiguration;
 using Microsoft.CSharp;
 using System.Runtime;
 

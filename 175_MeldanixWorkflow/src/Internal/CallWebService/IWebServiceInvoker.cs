@@ -6,9 +6,7 @@ using Meldanix.Cpl;
 using Meldanix.Cpl.Exceptions;
 using Meldanix.IO;
 using Meldanix.Utility;
-using Meldanix.Workflow.Internal.CallWebService.WebServiceConfiguration;
 using Meldanix.Workflow.Services;
-using Meldanix.Workflow.WFObjects;
 
 namespace Meldanix.Workflow.Internal.CallWebService
 {

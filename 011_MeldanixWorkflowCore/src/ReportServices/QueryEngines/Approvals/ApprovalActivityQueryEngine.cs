@@ -11,7 +11,6 @@ using Meldanix.ReportingDashboards.Shared.Enumerations;
 using Meldanix.ReportingDashboards.Shared.RelativeDateTimes;
 using Meldanix.Workflow.Data;
 using Meldanix.Workflow.Shared;
-using Meldanix.Workflow.Shared.WAM.ApprovalAuditLog;
 using Meldanix.Workflow.WAM;
 using Meldanix.Workflow.WAM.Providers;
 using System;

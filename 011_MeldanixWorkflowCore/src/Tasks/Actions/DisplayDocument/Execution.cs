@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using Meldanix.Workflow.l10n;
-using Meldanix.Workflow.Queries;
 using Meldanix.Workflow.Tasks.Actions.DisplayDocument;
 using Meldanix.Workflow.Shared;
 using Meldanix.Workflow.Tasks;

@@ -1,7 +1,5 @@
 using System;
 
-using Meldanix.Workflow.l10n;
-using Meldanix.Workflow.Queries;
 using Meldanix.Workflow.Shared;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Actions.DisplayMedicalRecordChartPop;

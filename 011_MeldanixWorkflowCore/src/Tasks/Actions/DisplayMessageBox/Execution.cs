@@ -2,7 +2,6 @@ using Meldanix.Keywords;
 using Meldanix.Types;
 using Meldanix.Workflow.Internal;
 using Meldanix.Workflow.PropertyBags;
-using Meldanix.Workflow.Queries;
 using Meldanix.Workflow.Shared;
 using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.Tasks;

@@ -1,5 +1,4 @@
 using Meldanix.Workflow.Shared;
-using Meldanix.Workflow.Shared.Impersonation;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Actions.SetPropertyValue;
 using Meldanix.Workflow.Tasks.Utilities;

@@ -3,7 +3,6 @@ using Meldanix.Common.Core.Keywords;
 using Meldanix.Keywords;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Shared;
-using Meldanix.Workflow.Shared.Impersonation;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Actions.SetPropertyValueFromKeywordRecord;
 using System;

@@ -3,7 +3,6 @@ using System.Linq;
 using Meldanix.Providers;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Shared;
-using Meldanix.Workflow.Shared.Impersonation;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Actions.SetPropertyValueToNoteContent;
 

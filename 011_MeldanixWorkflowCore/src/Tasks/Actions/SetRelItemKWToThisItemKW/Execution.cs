@@ -1,7 +1,6 @@
 using Meldanix.Core;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Shared;
-using Meldanix.Workflow.Shared.Impersonation;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Actions.SetRelItemKWToThisItemKW;
 

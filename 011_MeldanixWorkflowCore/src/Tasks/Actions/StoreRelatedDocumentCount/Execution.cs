@@ -3,7 +3,6 @@ using Meldanix.Core;
 using Meldanix.Workflow.Shared;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Actions.StoreRelatedDocumentCount;
-using Meldanix.Workflow.Tasks.Utils;
 using Meldanix.Workflow.WorkItemQuery.Results;
 using ExecutionResult = Meldanix.Workflow.Tasks.ExecutionResult;
 using StorageType = Meldanix.Core.StorageType;

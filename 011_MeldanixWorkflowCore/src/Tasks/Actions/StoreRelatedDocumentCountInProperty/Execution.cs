@@ -2,7 +2,6 @@ using Meldanix.Workflow.Shared;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Actions.StoreRelatedDocumentCountInProperty;
 using Meldanix.Workflow.Services;
-using Meldanix.Workflow.Tasks.Utils;
 using Meldanix.Workflow.WorkItemQuery.Results;
 using LogLevel = Meldanix.Core.LogLevel;
 

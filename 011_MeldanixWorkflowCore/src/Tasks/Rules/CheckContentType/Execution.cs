@@ -1,4 +1,3 @@
-using Meldanix.Workflow.Expressions.Functions;
 using Meldanix.Workflow.Shared;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Rules.CheckContentType;

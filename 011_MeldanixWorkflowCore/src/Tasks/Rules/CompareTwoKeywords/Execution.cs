@@ -3,7 +3,6 @@ using Meldanix.Common.Core;
 using Meldanix.Logging;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Rules.CompareTwoKeywords;
-using Meldanix.Workflow.Keywords;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Shared;
 

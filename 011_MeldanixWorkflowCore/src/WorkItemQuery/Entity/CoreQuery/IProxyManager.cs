@@ -7,15 +7,7 @@ using Meldanix.Entity;
 using Meldanix.Types;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Configuration;
-using Meldanix.Workflow.Metadata;
-using Meldanix.Workflow.Extensions;
 using Meldanix.Workflow.WorkItemQuery;
-using Meldanix.Workflow.Core.Extensions;
-using Meldanix.Workflow.Exceptions;
-using Meldanix.Workflow.Core.WorkItemQuery.AsyncTaskManager;
-using Meldanix.Workflow.Core.WorkItemQuery.Extensions;
-using Meldanix.Workflow.Common.WorkItemQuery.Extensions;
-using Meldanix.Workflow.Core.RepositoryRetentionPolicy;
 using Meldanix.Common.Canvas;
 #endregion
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Threading;
-using Meldanix.Workflow.Cca.Analyzers;
 using Meldanix.Workflow.Cca.Data;
 using Meldanix.Workflow.Cca.ExternalDependencies;
 

@@ -2,7 +2,6 @@ namespace Meldanix.Workflow.Cca.SystemIssues.SystemReferentialIntegrity.Repairer
 {
 	using FenteLor;
 	using Meldanix.Workflow.Cca.ExternalDependencies;
-	using Meldanix.Workflow.Cca.Utilities;
 	using System;
 	using System.Collections.Generic;
 	using System.Linq;

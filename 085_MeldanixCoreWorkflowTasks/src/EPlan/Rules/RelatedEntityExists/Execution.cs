@@ -4,7 +4,6 @@ using System;
 using Meldanix.Common;
 using Meldanix.Core.Workflow.Tasks.Configuration.EPlan.Rules.RelatedEntityExists;
 using Meldanix.Workflow;
-using Meldanix.Workflow.Constants;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Tasks;
 

@@ -12,7 +12,6 @@ using Meldanix.Connect;
 using Meldanix.Core.Workflow.Tasks.Configuration;
 using Meldanix.Core.Workflow.Tasks.Configuration.Factory;
 using Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.CreateDocFromDocTemplate;
-using Meldanix.Core.Workflow.Tasks.Resources;
 using Meldanix.Data.Legacy;
 using Meldanix.Keywords;
 using Meldanix.Types;
@@ -22,8 +21,6 @@ using Meldanix.Workflow.Shared;
 using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.SuspendedTasks;
 using Meldanix.Workflow.Tasks;
-using Meldanix.Workflow.Tasks.Configuration;
-using Meldanix.Workflow.Tasks.Results;
 using Meldanix.Workflow.WorkItemQuery.Results;
 
 namespace Meldanix.Core.Workflow.Tasks.Foundation.Actions.CreateDocFromDocTemplate

@@ -9,9 +9,7 @@ using Meldanix.Workflow.WorkItemQuery;
 using Meldanix.Common;
 using Meldanix.Core.Workflow.Tasks.Configuration;
 using Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.DisplayFolderForDocument;
-using Meldanix.Core.Workflow.Tasks.Resources;
 using Meldanix.Workflow.SuspendedTasks;
-using Meldanix.Workflow.Tasks.Configuration;
 using Meldanix.Workflow.WorkItemQuery.Results;
 
 namespace Meldanix.Core.Workflow.Tasks.Foundation.Actions.DisplayFolderForDocument

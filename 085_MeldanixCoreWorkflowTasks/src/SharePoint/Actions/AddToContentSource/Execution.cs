@@ -7,7 +7,6 @@ using Meldanix.Entity;
 using Meldanix.Types;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;
-using Meldanix.Workflow.Tasks.CommonActions;
 using OBContentType = Meldanix.Applications.Sharepoint.SearchAdapter.OBContentType;
 using TaskTypeConfigurationException = Meldanix.Workflow.Tasks.TaskTypeConfigurationException;
 

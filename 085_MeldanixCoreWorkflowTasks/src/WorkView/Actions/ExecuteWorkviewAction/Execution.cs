@@ -4,7 +4,6 @@ using Meldanix.Core.Applications;
 using Meldanix.Core.OnDemandDiagnostics;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;
-using Meldanix.Workflow.Tasks.Configuration;
 using Meldanix.WorkView.Providers;
 
 namespace Meldanix.Core.Workflow.Tasks.WorkView.Actions.ExecuteWorkviewAction

@@ -4,7 +4,6 @@ using System.Linq;
 
 using Meldanix.Workflow.Configuration;
 using Meldanix.Workflow.Shared;
-using Meldanix.Workflow.Serialization;
 
 
 namespace Meldanix.Workflow.Tasks.Actions.CopyKeywordRecord

@@ -1,5 +1,4 @@
 using Meldanix.Workflow.Configuration;
-using Meldanix.Workflow.Schema;
 using FenteLor;
 using Meldanix.Workflow.Shared;
 using Guard = Meldanix.Workflow.Shared.Guard;

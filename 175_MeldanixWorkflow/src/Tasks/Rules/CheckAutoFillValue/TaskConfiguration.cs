@@ -4,7 +4,6 @@ namespace Meldanix.Workflow.Tasks.Rules.CheckAutoFillValue
     using Meldanix.Workflow.Configuration;
     using Meldanix.Workflow.Shared;
     using Guard = Meldanix.Workflow.Shared.Guard;
-    using Meldanix.Workflow.Studio;
     using System;
     using System.Linq;
 

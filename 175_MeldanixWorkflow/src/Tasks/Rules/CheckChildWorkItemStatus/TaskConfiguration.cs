@@ -2,7 +2,6 @@ namespace Meldanix.Workflow.Tasks.Rules.CheckChildWorkItemStatus
 {
     using Meldanix.Workflow.Configuration;
     using Meldanix.Workflow.Shared;
-    using Meldanix.Workflow.Studio;
 
     /// <summary>
     /// Settings for a rule that checks child work item status through one boolean.

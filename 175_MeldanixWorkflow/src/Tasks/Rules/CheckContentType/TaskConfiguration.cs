@@ -2,7 +2,6 @@ namespace Meldanix.Workflow.Tasks.Rules.CheckContentType
 {
     using Meldanix.Workflow.Configuration;
     using Meldanix.Workflow.Shared;
-    using Meldanix.Workflow.Studio;
 
     /// <summary>
     /// Settings for a rule that checks an item's content type, stored as one long value.

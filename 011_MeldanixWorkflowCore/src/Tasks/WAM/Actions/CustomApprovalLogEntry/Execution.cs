@@ -3,7 +3,6 @@ namespace Meldanix.Workflow.Core.Tasks.WAM.Actions.CustomApprovalLogEntry
     using System.Diagnostics.CodeAnalysis;
 
     using Meldanix.Types;
-    using Meldanix.Workflow.Core.Tasks.Utils;
     using Meldanix.Workflow.PropertyBags;
     using Meldanix.Workflow.Providers;
     using Meldanix.Workflow.Shared;
