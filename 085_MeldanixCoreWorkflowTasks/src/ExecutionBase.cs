@@ -81,5 +81,20 @@ namespace Meldanix.Core.Workflow.Tasks
 
 			return Resume(session, (Tworkitem)item, queue, configuration, args, resumedTask);
 		}
+
+		/// <summary>
+		/// Resumes a suspended task on a work item of the expected type. Tasks that suspend
+		/// override this; the base checks its arguments and throws NotImplementedException.
+		/// </summary>
+		/// <returns>A ExecutionResult detailing the result of the operation</returns>
+		public virtual ExecutionResult Resume(ISession session, Tworkitem item, IQueue queue, Tconfig configuration, ITaskExecutionArgs args, ISuspendedTask resumedTask)
+		{
+			Guard.VerifyArgumentNotNull(session, nameof(session));
+			Guard.VerifyArgumentNotNull(item, nameof(item));
+			Guard.VerifyArgumentNotNull(configuration, nameof(configuration));
+			Guard.VerifyArgumentNotNull(args, nameof(args));
+			Guard.VerifyArgumentNotNull(resumedTask, nameof(resumedTask));
+			throw new System.NotImplementedException();
+		}
 	}
 }

@@ -8,7 +8,6 @@ using Meldanix.Common;
 using Meldanix.Common.Core.Workflow.Enumerations;
 using Meldanix.ContentComposer.Providers;
 using Meldanix.ContentComposer.Wrappers;
-using Meldanix.Core.Workflow.Tasks.Configuration.ContentComposer.Actions.GenerateContentComposerBundle;
 using Meldanix.ESignatureService.Common;
 using Meldanix.Extensions.Common;
 using Meldanix.Integrations.Server;
@@ -26,6 +25,7 @@ using ContentComposerSource = Meldanix.Common.Core.Workflow.Enumerations.Content
 
 namespace Meldanix.Core.Workflow.Tasks.ContentComposer.Actions.GenerateBundle
 {
+    using Meldanix.Core.Workflow.Tasks.Configuration.ContentComposer.Actions.GenerateContentComposerBundle;
     internal class Execution : ExecutionBase<Configuration, IWorkItem>
     {
         private readonly ITaskExecutionUtils _taskExecutionUtils;

@@ -6,7 +6,6 @@ using System.Xml;
 using System.Xml.XPath;
 
 using Meldanix;
-using Meldanix.Core.Workflow.Tasks.Configuration.EISMessageBroker.Actions.DeQueueAndSendMessageToLOBBroker;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Workflow;
 using Meldanix.Integrations;
@@ -21,6 +20,7 @@ using Meldanix.Workflow.Providers;
 
 namespace Meldanix.Core.Workflow.Tasks.EISMessageBroker.Actions.DeQueueAndSendMessageToLOBBroker
 {
+	using Meldanix.Core.Workflow.Tasks.Configuration.EISMessageBroker.Actions.DeQueueAndSendMessageToLOBBroker;
 	/// <summary>
 	/// Workflow action that dequeues the message whose ID was stored by the publish action, sends
 	/// its payload to the LOB broker, and records the outcome on the message row.

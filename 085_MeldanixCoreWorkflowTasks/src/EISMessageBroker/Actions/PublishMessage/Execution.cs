@@ -1,7 +1,6 @@
 using System;
 
 using Meldanix;
-using Meldanix.Core.Workflow.Tasks.Configuration.EISMessageBroker.Actions.PublishMessage;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Workflow;
 using Meldanix.Integrations.MessageBroker;
@@ -17,6 +16,7 @@ using Meldanix.Workflow.WorkItemQuery.Results;
 
 namespace Meldanix.Core.Workflow.Tasks.EISMessageBroker.Actions.PublishMessage
 {
+	using Meldanix.Core.Workflow.Tasks.Configuration.EISMessageBroker.Actions.PublishMessage;
 	/// <summary>
 	/// Workflow action that publishes the current work item to the integration message broker and
 	/// records the new message ID in a workflow property, so that a later action can dequeue that

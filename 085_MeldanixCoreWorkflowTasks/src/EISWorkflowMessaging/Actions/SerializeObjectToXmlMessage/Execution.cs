@@ -1,6 +1,5 @@
 using Meldanix.Common;
 using Meldanix.Common.Core.Integrations;
-using Meldanix.Core.Workflow.Tasks.Configuration.EISWorkflowMessaging.Actions.SerializeObjectToXmlMessage;
 using Meldanix.Integrations.EISWorkflowMessaging;
 using Meldanix.Integrations.EISWorkflowMessaging.Workflow;
 using Meldanix.Integrations.Server;
@@ -19,6 +18,7 @@ using System.IO;
 
 namespace Meldanix.Core.Workflow.Tasks.EISWorkflowMessaging.Actions.SerializeObjectToXmlMessage
 {
+    using Meldanix.Core.Workflow.Tasks.Configuration.EISWorkflowMessaging.Actions.SerializeObjectToXmlMessage;
     internal class Execution : ExecutionBase<Configuration, IWorkItem>
     {
         #region Private data fields

@@ -1,5 +1,4 @@
 using System;
-using Configuration = Meldanix.Core.Workflow.Tasks.Configuration.ExternalReportCapture.Rules.CheckReportCaptureStatus.Configuration;
 
 using Meldanix;
 using Meldanix.Common;
@@ -15,6 +14,7 @@ using Meldanix.Workflow.Tasks;
 
 namespace Meldanix.Core.Workflow.Tasks.ExternalReportCapture.Rules.CheckReportCaptureStatus
 {
+  using Configuration = Meldanix.Core.Workflow.Tasks.Configuration.ExternalReportCapture.Rules.CheckReportCaptureStatus.Configuration;
   /// <summary>
   /// Methods used to implement the External Report Capture Status semantic component
   /// </summary>

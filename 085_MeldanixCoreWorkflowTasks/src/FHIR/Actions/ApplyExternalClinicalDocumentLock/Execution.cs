@@ -1,5 +1,4 @@
 using System;
-using Configuration = Meldanix.Core.Workflow.Tasks.Configuration.FHIR.Actions.ApplyExternalClinicalDocumentLock.Configuration;
 
 using Meldanix;
 using Meldanix.Common;
@@ -11,6 +10,7 @@ using Guard = Meldanix.Workflow.Shared.Guard;
 
 namespace Meldanix.Core.Workflow.Tasks.FHIR.Actions.ApplyExternalClinicalDocumentLock
 {
+  using Configuration = Meldanix.Core.Workflow.Tasks.Configuration.FHIR.Actions.ApplyExternalClinicalDocumentLock.Configuration;
   /// <summary>
   /// Methods used to implement the Apply External Clinical Document Lock semantic component
   /// </summary>

@@ -1,5 +1,4 @@
 using System;
-using Configuration = Meldanix.Core.Workflow.Tasks.Configuration.Foldering.Actions.TransitionToFinalDisposition.Configuration;
 using Meldanix.Core.Records;
 using Meldanix;
 using Meldanix.Common;
@@ -8,6 +7,7 @@ using Meldanix.Workflow.Tasks;
 
 namespace Meldanix.Core.Workflow.Tasks.Foldering.Actions.TransitionToFinalDisposition
 {
+    using Configuration = Meldanix.Core.Workflow.Tasks.Configuration.Foldering.Actions.TransitionToFinalDisposition.Configuration;
     /// <summary>
     /// Methods used to implement the Transition to Final Disposition semantic component
     /// </summary>

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Configuration = Meldanix.Core.Workflow.Tasks.Configuration.Foldering.Rules.CheckDocumentTrackingStatus.Configuration;
 using Meldanix;
 using Meldanix.Common;
 using Meldanix.Common.Core;
@@ -10,6 +9,7 @@ using Meldanix.Workflow.Tasks;
 
 namespace Meldanix.Core.Workflow.Tasks.Foldering.Rules.CheckDocumentTrackingStatus
 {
+  using Configuration = Meldanix.Core.Workflow.Tasks.Configuration.Foldering.Rules.CheckDocumentTrackingStatus.Configuration;
   /// <summary>
   /// Methods used to implement the Check Document Tracking Status semantic component
   /// </summary>

@@ -2,7 +2,6 @@ using System;
 using Collections = System.Collections;
 using System.Collections.Generic;
 using System.Drawing;
-using Configuration = Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.BurnRedactionNotes.Configuration;
 using System.Linq;
 
 using Drawing = Meldanix.Drawing;
@@ -22,6 +21,7 @@ using Meldanix.Data;
 
 namespace Meldanix.Core.Workflow.Tasks.Foundation.Actions.BurnRedactionNotes
 {
+  using Configuration = Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.BurnRedactionNotes.Configuration;
   /// <summary>
   /// Methods used to handle Redactions attached to a Document
   /// </summary>	

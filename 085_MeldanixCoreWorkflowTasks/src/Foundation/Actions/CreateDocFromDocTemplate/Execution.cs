@@ -11,7 +11,6 @@ using Meldanix.Common.Linq;
 using Meldanix.Connect;
 using Meldanix.Core.Workflow.Tasks.Configuration;
 using Meldanix.Core.Workflow.Tasks.Configuration.Factory;
-using Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.CreateDocFromDocTemplate;
 using Meldanix.Data.Legacy;
 using Meldanix.Keywords;
 using Meldanix.Types;
@@ -25,6 +24,7 @@ using Meldanix.Workflow.WorkItemQuery.Results;
 
 namespace Meldanix.Core.Workflow.Tasks.Foundation.Actions.CreateDocFromDocTemplate
 {
+    using Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.CreateDocFromDocTemplate;
     /// <summary>
     /// Workflow action that asks the client to create a new document from a configured template. It
     /// prefills index values taken from the work item and, on resume, can link the document and add

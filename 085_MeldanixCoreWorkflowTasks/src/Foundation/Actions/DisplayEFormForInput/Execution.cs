@@ -9,7 +9,6 @@ using Meldanix.Common.Core.Workflow;
 using Meldanix.Common.Linq;
 using Meldanix.Core.Workflow.Tasks.Configuration;
 using Meldanix.Core.Workflow.Tasks.Configuration.Factory;
-using Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.DisplayEFormForInput;
 using Meldanix.Core.Workflow.Tasks.Resources;
 using Meldanix.DocumentPages;
 using Meldanix.Keywords;
@@ -25,6 +24,7 @@ using Meldanix.Workflow.WorkItemQuery.Results;
 
 namespace Meldanix.Core.Workflow.Tasks.Foundation.Actions.DisplayEFormForInput
 {
+    using Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.DisplayEFormForInput;
     /// <summary>
     /// Workflow action that shows each related e-form to the user in turn. Each form is one
     /// suspended task, and the related-item cursor is carried from one task to the next.

@@ -8,12 +8,12 @@ using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.WorkItemQuery;
 using Meldanix.Common;
 using Meldanix.Core.Workflow.Tasks.Configuration;
-using Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.DisplayFolderForDocument;
 using Meldanix.Workflow.SuspendedTasks;
 using Meldanix.Workflow.WorkItemQuery.Results;
 
 namespace Meldanix.Core.Workflow.Tasks.Foundation.Actions.DisplayFolderForDocument
 {
+    using Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.DisplayFolderForDocument;
     /// <summary>
     /// Workflow action that asks the client to open the folder holding the work item's document. It
     /// does nothing on the server when the client cannot show that suspended task.

@@ -5,9 +5,10 @@ using Meldanix.Core.Gateway;
 using Meldanix.Core.Workflow.Tasks.Configuration.Gateway.Actions.AddDocumentToGateway;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;
-using Configuration = Meldanix.Core.Workflow.Tasks.Configuration.Gateway.Actions.AddDocumentToGateway.Configuration;
 
 namespace Meldanix.Core.Workflow.Tasks.Gateway.Actions.AddDocumentToGateway;
+
+using Configuration = Meldanix.Core.Workflow.Tasks.Configuration.Gateway.Actions.AddDocumentToGateway.Configuration;
 
 /// <summary>
 /// Workflow action that sends selected document renditions to gateway servers chosen statically,

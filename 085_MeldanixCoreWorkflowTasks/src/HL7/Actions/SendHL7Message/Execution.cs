@@ -13,9 +13,10 @@ using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Tasks;
 using Microsoft.Extensions.Options;
 using Meldanix.Workflow.Core.Options;
-using Configuration = Meldanix.Core.Workflow.Tasks.Configuration.HL7.Actions.SendHL7Message.Configuration;
 
 namespace Meldanix.Core.Workflow.Tasks.HL7.Actions.SendHL7Message;
+
+using Configuration = Meldanix.Core.Workflow.Tasks.Configuration.HL7.Actions.SendHL7Message.Configuration;
 
 /// <summary>
 /// Workflow action that queues an outbound HL7 message for a configured message definition and

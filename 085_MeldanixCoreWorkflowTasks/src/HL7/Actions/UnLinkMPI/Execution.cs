@@ -9,9 +9,10 @@ using Meldanix.Types;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;
 using Meldanix.WorkView;
-using Configuration = Meldanix.Core.Workflow.Tasks.Configuration.HL7.Actions.UnLinkMPI.Configuration;
 
 namespace Meldanix.Core.Workflow.Tasks.HL7.Actions.UnLinkMPI;
+
+using Configuration = Meldanix.Core.Workflow.Tasks.Configuration.HL7.Actions.UnLinkMPI.Configuration;
 
 /// <summary>
 /// Workflow action that removes a master patient index link, reading the MPI number (and, when the

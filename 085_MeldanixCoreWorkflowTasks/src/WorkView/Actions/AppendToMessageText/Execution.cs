@@ -2,7 +2,6 @@ using Meldanix.Common;
 using Meldanix.ConfigurationServices;
 using Meldanix.ConfigurationServices.Items;
 using Meldanix.Core.OnDemandDiagnostics;
-using Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Actions.AppendToMessageText;
 using Meldanix.WorkView;
 using Meldanix.WorkView.Providers;
 using Meldanix.Workflow;
@@ -13,6 +12,7 @@ using System.Collections.Generic;
 
 namespace Meldanix.Core.Workflow.Tasks.WorkView.Actions.AppendToMessageText
 {
+    using Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Actions.AppendToMessageText;
     /// <summary>
     /// Fills a text template from the WorkView object and a workflow property bag. The result is
     /// appended to the message kept in the session property bag under MessagePropertyName.

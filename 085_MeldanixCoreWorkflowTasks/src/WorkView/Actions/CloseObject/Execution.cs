@@ -1,6 +1,5 @@
 using Meldanix.Common;
 using Meldanix.Core.OnDemandDiagnostics;
-using Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Actions.CloseObject;
 using Meldanix.WorkView;
 using Meldanix.WorkView.Providers;
 using Meldanix.Workflow;
@@ -10,6 +9,7 @@ using System;
 
 namespace Meldanix.Core.Workflow.Tasks.WorkView.Actions.CloseObject
 {
+    using Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Actions.CloseObject;
     /// <summary>
     /// Closes a WorkView object. Execute finds the object and class IDs and suspends the item on a
     /// CloseWorkViewObjectSuspendedTask. Resume runs when that task comes back and only reports

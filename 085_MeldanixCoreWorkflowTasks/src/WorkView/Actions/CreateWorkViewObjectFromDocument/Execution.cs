@@ -11,9 +11,10 @@ using Meldanix.WorkView;
 using Meldanix.WorkView.Providers;
 using Meldanix.WorkView.Services;
 
-using Configuration = Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Actions.CreateWorkViewObjectFromDocument.Configuration;
 
 namespace Meldanix.Core.Workflow.Tasks.WorkView.Actions.CreateWorkViewObjectFromDocument;
+
+using Configuration = Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Actions.CreateWorkViewObjectFromDocument.Configuration;
 
 /// <summary>
 /// Default implementation of <see cref="IExecutionService" /> for the

@@ -9,9 +9,10 @@ using Meldanix.Workflow.PropertyBags;
 using Meldanix.Workflow.Tasks;
 using Meldanix.WorkView.ResultObjects;
 
-using Configuration = Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Actions.DeleteObject.Configuration;
 
 namespace Meldanix.Core.Workflow.Tasks.WorkView.Actions.DeleteObject;
+
+using Configuration = Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Actions.DeleteObject.Configuration;
 
 /// <summary>
 /// Default implementation of <see cref="IExecutionService" /> for the

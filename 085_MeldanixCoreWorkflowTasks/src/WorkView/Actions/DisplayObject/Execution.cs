@@ -9,9 +9,11 @@ using Meldanix.WorkView;
 using Meldanix.WorkView.Providers;
 using Meldanix.WorkView.Solutions;
 
-using Configuration = Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Actions.DisplayObject.Configuration;
 
 namespace Meldanix.Core.Workflow.Tasks.WorkView.Actions.DisplayObject;
+
+using Configuration = Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Actions.DisplayObject.Configuration;
+
 /// <summary>
 /// Default implementation of <see cref="IExecutionService" /> for the
 /// <see cref="Configuration" /> task.

@@ -9,9 +9,10 @@ using Meldanix.WorkView;
 using Meldanix.WorkView.Providers;
 using Meldanix.WorkView.Solutions;
 
-using Configuration = Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Actions.DisplayObjectForInput.Configuration;
 
 namespace Meldanix.Core.Workflow.Tasks.WorkView.Actions.DisplayObjectForInput;
+
+using Configuration = Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Actions.DisplayObjectForInput.Configuration;
 
 /// <summary>
 /// Default implementation of <see cref="IExecutionService" /> for the

@@ -4,7 +4,6 @@ using Meldanix.Common;
 using Meldanix.Common.Core.OnDemandDiagnostics;
 using Meldanix.Core.AppCore;
 using Meldanix.Core.OnDemandDiagnostics;
-using Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Rules.CheckObjectClass;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;
 using Meldanix.WorkView.Providers;
@@ -12,6 +11,7 @@ using IWorkItem = Meldanix.Workflow.IWorkItem;
 
 namespace Meldanix.Core.Workflow.Tasks.WorkView.Rules.CheckObjectClass
 {
+	using Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Rules.CheckObjectClass;
 	/// <summary>
 	/// Rule that matches the work item's record by class ID, optionally counting sibling and
 	/// extending classes, or else by class name or application.

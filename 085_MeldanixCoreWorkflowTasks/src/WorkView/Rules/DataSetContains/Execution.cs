@@ -4,7 +4,6 @@ using Meldanix.Common.Core;
 using Meldanix.Common.Core.OnDemandDiagnostics;
 using Meldanix.Core.AppCore;
 using Meldanix.Core.OnDemandDiagnostics;
-using Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Rules.DataSetContains;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;
 using Meldanix.WorkView;
@@ -14,6 +13,7 @@ using IWorkItem = Meldanix.Workflow.IWorkItem;
 
 namespace Meldanix.Core.Workflow.Tasks.WorkView.Rules.DataSetContains
 {
+	using Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Rules.DataSetContains;
 	/// <summary>
 	/// Check to see if the specified data set has a value that matches a value stored in a property.
 	/// </summary>

@@ -3,7 +3,6 @@ using Meldanix.Common;
 using Meldanix.Common.Core.OnDemandDiagnostics;
 using Meldanix.Core.AppCore;
 using Meldanix.Core.OnDemandDiagnostics;
-using Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Rules.ObjectIsNew;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;
 using Meldanix.WorkView.Providers;
@@ -11,6 +10,7 @@ using IWorkItem = Meldanix.Workflow.IWorkItem;
 
 namespace Meldanix.Core.Workflow.Tasks.WorkView.Rules.ObjectIsNew
 {
+	using Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Rules.ObjectIsNew;
 	/// <summary>
 	/// Determine if a WorkView object is new or not.
 	/// </summary>

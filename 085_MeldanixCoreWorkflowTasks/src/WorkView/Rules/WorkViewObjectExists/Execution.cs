@@ -3,7 +3,6 @@ using Meldanix.Common;
 using Meldanix.Common.Core.OnDemandDiagnostics;
 using Meldanix.Core.AppCore;
 using Meldanix.Core.OnDemandDiagnostics;
-using Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Rules.WorkViewObjectExists;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;
 using Meldanix.WorkView.Providers;
@@ -12,6 +11,7 @@ using IWorkItem = Meldanix.Workflow.IWorkItem;
 
 namespace Meldanix.Core.Workflow.Tasks.WorkView.Rules.WorkViewObjectExists
 {
+    using Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Rules.WorkViewObjectExists;
     using System.Linq;
 
     /// <summary>
