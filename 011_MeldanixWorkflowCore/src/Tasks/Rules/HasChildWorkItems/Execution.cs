@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Workflow.Tasks;
+using Meldanix.Workflow.Tasks.Rules.HasChildWorkItems;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Shared;
 

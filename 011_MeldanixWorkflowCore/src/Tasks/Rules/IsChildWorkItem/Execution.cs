@@ -2,6 +2,7 @@ using System.Linq;
 using Meldanix.Workflow.Shared;
 using Meldanix.Workflow.Services;
 using Tasks = Meldanix.Workflow.Tasks;
+using Meldanix.Workflow.Tasks.Rules.IsChildWorkItem;
 
 namespace Meldanix.Workflow.Core.Tasks.Rules.IsChildWorkItem
 {

@@ -1,5 +1,6 @@
 using Meldanix.Workflow.Shared;
 using Tasks = Meldanix.Workflow.Tasks;
+using Meldanix.Workflow.Tasks.Rules.IsUserInUserGroupOrRole;
 using Meldanix.Workflow.PropertyBags;
 
 namespace Meldanix.Workflow.Core.Tasks.Rules.IsUserInUserGroupOrRole

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Meldanix.Workflow.Shared;
 using Meldanix.Workflow.Providers;
 using Tasks = Meldanix.Workflow.Tasks;
+using Meldanix.Workflow.Tasks.Rules.ItemAssignedToUser;
 using WIQ = Meldanix.Workflow.WorkItemQuery;
 using WIQR = Meldanix.Workflow.WorkItemQuery.Results;
 

@@ -1,6 +1,7 @@
 using Meldanix.Workflow.Shared;
 using Meldanix.Workflow.Services;
 using Tasks = Meldanix.Workflow.Tasks;
+using Meldanix.Workflow.Tasks.Rules.ItemHasBeenInQueue;
 using WIQ = Meldanix.Workflow.WorkItemQuery;
 using WIQR = Meldanix.Workflow.WorkItemQuery.Results;
 

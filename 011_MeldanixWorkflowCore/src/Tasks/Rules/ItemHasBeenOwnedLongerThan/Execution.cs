@@ -1,6 +1,8 @@
 using System;
 using Meldanix.Workflow.Shared;
 using Tasks = Meldanix.Workflow.Tasks;
+using Meldanix.Workflow.Tasks.Rules.ItemHasBeenOwnedLongerThan;
+using Meldanix.Workflow.Shared.Tasks;
 using Meldanix.Workflow.Core.UnityLifeCycles;
 using Meldanix.Workflow.Providers;
 
