@@ -10,6 +10,7 @@ using Meldanix.Providers;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Shared;
 using Meldanix.Workflow.Tasks.Actions.CopyKeyword;
+using Meldanix.Workflow.Tasks;
 
 namespace Meldanix.Workflow.Core.Tasks.Actions.CopyKeyword
 {

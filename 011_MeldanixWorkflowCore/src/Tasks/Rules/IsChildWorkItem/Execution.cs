@@ -1,16 +1,17 @@
 using System.Linq;
 using Meldanix.Workflow.Shared;
 using Meldanix.Workflow.Services;
-using Tasks = Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Rules.IsChildWorkItem;
+using ITaskExecutionArgs = Meldanix.Workflow.Tasks.ITaskExecutionArgs;
 
 namespace Meldanix.Workflow.Core.Tasks.Rules.IsChildWorkItem
 {
+  using Tasks = Meldanix.Workflow.Tasks;
   /// <summary>
   /// Rule that is True when the item has a parent work item, and can optionally return that parent
   /// as the items for later tasks.
   /// </summary>
-  internal class Execution : Tasks.ExecutionBase<TaskConfiguration, IWorkItem>
+  internal class Execution : ExecutionBase<TaskConfiguration, IWorkItem>
   {
     private readonly IChildWorkItemService _childItemSrvs;
 

@@ -1,14 +1,15 @@
 using Meldanix.Workflow.Shared;
-using Tasks = Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Rules.IsFirstOrLastItem;
+using ITaskExecutionArgs = Meldanix.Workflow.Tasks.ITaskExecutionArgs;
 
 namespace Meldanix.Workflow.Core.Tasks.Rules.IsFirstOrLastItem
 {
+  using Tasks = Meldanix.Workflow.Tasks;
   /// <summary>
   /// Rule that checks the item's position in the batch being processed: last when LastItem is set,
   /// otherwise first.
   /// </summary>
-  internal class Execution : Tasks.ExecutionBase<TaskConfiguration, IWorkItem>
+  internal class Execution : ExecutionBase<TaskConfiguration, IWorkItem>
   {
     public Execution() { }
 

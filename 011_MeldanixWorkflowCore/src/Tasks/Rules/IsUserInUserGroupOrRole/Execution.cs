@@ -1,15 +1,16 @@
 using Meldanix.Workflow.Shared;
-using Tasks = Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Rules.IsUserInUserGroupOrRole;
 using Meldanix.Workflow.PropertyBags;
+using ITaskExecutionArgs = Meldanix.Workflow.Tasks.ITaskExecutionArgs;
 
 namespace Meldanix.Workflow.Core.Tasks.Rules.IsUserInUserGroupOrRole
 {
+  using Tasks = Meldanix.Workflow.Tasks;
   /// <summary>
   /// Rule that is True when a user, either the session user or a specific one, belongs to a
   /// configured user group or role, either of which may come from a property bag.
   /// </summary>
-  internal class Execution : Tasks.ExecutionBase<TaskConfiguration, IWorkItem>
+  internal class Execution : ExecutionBase<TaskConfiguration, IWorkItem>
   {
     private readonly Tasks.ITaskExecutionUtils _taskExecutionUtils;
 

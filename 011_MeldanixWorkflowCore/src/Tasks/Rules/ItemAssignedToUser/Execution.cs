@@ -1,18 +1,19 @@
 using System.Collections.Generic;
 using Meldanix.Workflow.Shared;
 using Meldanix.Workflow.Providers;
-using Tasks = Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Rules.ItemAssignedToUser;
 using WIQ = Meldanix.Workflow.WorkItemQuery;
 using WIQR = Meldanix.Workflow.WorkItemQuery.Results;
+using ITaskExecutionArgs = Meldanix.Workflow.Tasks.ITaskExecutionArgs;
 
 namespace Meldanix.Workflow.Core.Tasks.Rules.ItemAssignedToUser
 {
+  using Tasks = Meldanix.Workflow.Tasks;
   /// <summary>
   /// Rule that is True when the item, or any related item, is load balanced in the configured
   /// rule-based queue to the configured user, group or role.
   /// </summary>
-  internal class Execution : Tasks.ExecutionBase<TaskConfiguration, IWorkItem>
+  internal class Execution : ExecutionBase<TaskConfiguration, IWorkItem>
   {
     private readonly Tasks.ITaskExecutionUtils _taskExecutionUtils;
     private readonly IQueueProvider _queueProvider;

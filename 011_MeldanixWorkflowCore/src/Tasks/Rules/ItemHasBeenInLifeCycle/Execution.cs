@@ -1,17 +1,18 @@
 using Meldanix.Workflow.Shared;
 using Meldanix.Workflow.Services;
-using Tasks = Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Rules.ItemHasBeenInLifeCycle;
 using WIQ = Meldanix.Workflow.WorkItemQuery;
 using WIQR = Meldanix.Workflow.WorkItemQuery.Results;
+using ITaskExecutionArgs = Meldanix.Workflow.Tasks.ITaskExecutionArgs;
 
 namespace Meldanix.Workflow.Core.Tasks.Rules.ItemHasBeenInLifeCycle
 {
+  using Tasks = Meldanix.Workflow.Tasks;
   /// <summary>
   /// Rule that is True when the workflow log shows the item, or any related item, has been in the
   /// configured life cycle.
   /// </summary>
-  internal class Execution : Tasks.ExecutionBase<TaskConfiguration, IWorkItem>
+  internal class Execution : ExecutionBase<TaskConfiguration, IWorkItem>
   {
     private readonly Tasks.ITaskExecutionUtils _taskExecutionUtils;
     private readonly IWorkflowLogService _workflowLogService;

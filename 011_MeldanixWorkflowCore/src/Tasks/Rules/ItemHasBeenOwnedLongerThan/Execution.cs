@@ -1,18 +1,19 @@
 using System;
 using Meldanix.Workflow.Shared;
-using Tasks = Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Rules.ItemHasBeenOwnedLongerThan;
 using Meldanix.Workflow.Shared.Tasks;
 using Meldanix.Workflow.Core.UnityLifeCycles;
 using Meldanix.Workflow.Providers;
+using ITaskExecutionArgs = Meldanix.Workflow.Tasks.ITaskExecutionArgs;
 
 namespace Meldanix.Workflow.Core.Tasks.Rules.ItemHasBeenOwnedLongerThan
 {
+  using Tasks = Meldanix.Workflow.Tasks;
   /// <summary>
   /// Rule that is True when the item is owned in the resolved queue and has been owned for longer
   /// than the configured period.
   /// </summary>
-  internal class Execution : Tasks.ExecutionBase<TaskConfiguration, IWorkItem>
+  internal class Execution : ExecutionBase<TaskConfiguration, IWorkItem>
   {
     private readonly Tasks.ITaskExecutionUtils _taskExecutionUtils;
 
