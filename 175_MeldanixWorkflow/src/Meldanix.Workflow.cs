@@ -439,7 +439,7 @@ namespace Meldanix.Workflow {
     /// An interface representing a Document Pop URL (a.k.a. the Document Frame).  This is the URL that
     /// will be used when a user clicks on a Document Window for a LifeCycle Shape.
     /// </summary>
-    public interface IDocPopUrl : Meldanix.Workflow.ICoreObjectIndexed, Meldanix.Workflow.ICoreObjectIndexedById, Meldanix.Workflow.ICoreObjectIndexedByName {
+    public interface IDocPopUrl : Meldanix.ICoreObjectIndexed, Meldanix.ICoreObjectIndexedById, Meldanix.ICoreObjectIndexedByName {
         
         /// <summary>
         /// The ID, Name and URL of the frame shown for a LifeCycle shape's document window.
@@ -462,7 +462,7 @@ namespace Meldanix.Workflow {
     /// Represents an abstract class for a bundling mechanism of WorkItems such that 
     /// WorkItems could be executed based on the assigned timers for each event
     /// </summary>
-    public interface IEvent : Meldanix.Workflow.ICoreObjectIndexedById, Meldanix.Workflow.ICoreObjectIndexedByName {
+    public interface IEvent : Meldanix.ICoreObjectIndexedById, Meldanix.ICoreObjectIndexedByName {
         
         /// <summary>
         /// The task list that is run for the work items bundled under this event.
@@ -519,7 +519,7 @@ namespace Meldanix.Workflow {
     /// <summary>
     /// Represents the Unity 3.x Vector2. Workflow only needs the diagram object IDs.
     /// </summary>
-    public interface IGraphicalStyle : Meldanix.Workflow.ICoreObjectIndexedById {
+    public interface IGraphicalStyle : Meldanix.ICoreObjectIndexedById {
         
         /// <summary>
         /// Every colour, fill, angle and size below is a raw long whose encoding is not defined
@@ -740,7 +740,7 @@ namespace Meldanix.Workflow {
     /// The Queue acts as a container for TaskLists. Tasks are bundled together in a TaskList for 
     /// execution. A TaskList is created by the WorkItem's RulesEngine.
     /// </remarks>
-    public interface ILegacyQueue : Meldanix.Workflow.IQueue, Meldanix.Workflow.ICoreObjectIndexed, Meldanix.Workflow.ICoreObjectIndexedById, Meldanix.Workflow.ICoreObjectIndexedByName, Meldanix.Workflow.INameLocalized {
+    public interface ILegacyQueue : Meldanix.Workflow.IQueue, Meldanix.ICoreObjectIndexed, Meldanix.ICoreObjectIndexedById, Meldanix.ICoreObjectIndexedByName, Meldanix.INameLocalized {
         
         /// <summary>
         /// Returns the number of work items contained in this queue, using the original query logic.
@@ -935,7 +935,7 @@ namespace Meldanix.Workflow {
     /// <summary>
     /// Represents a LifeCycle object
     /// </summary>
-    public interface ILifeCycle : Meldanix.Workflow.ICoreObjectIndexed, Meldanix.Workflow.ICoreObjectIndexedById, Meldanix.Workflow.ICoreObjectIndexedByName, Meldanix.Workflow.INameLocalized {
+    public interface ILifeCycle : Meldanix.ICoreObjectIndexed, Meldanix.ICoreObjectIndexedById, Meldanix.ICoreObjectIndexedByName, Meldanix.INameLocalized {
         
         bool IsDisabled {
             get;
@@ -1146,7 +1146,7 @@ namespace Meldanix.Workflow {
     /// Represents the key ID for a shape that holds associated work item type with
     /// a LifeCycle shape.
     /// </summary>
-    public interface ILifeCycleShape : Meldanix.Workflow.ICoreObjectIndexedById {
+    public interface ILifeCycleShape : Meldanix.ICoreObjectIndexedById {
         
         /// <summary>
         /// Gets the LifeCycle ID for which this shape was created in
@@ -1198,7 +1198,7 @@ namespace Meldanix.Workflow {
     /// <summary>
     /// Represents the relationship between LifeCycle, Queue, and Window Title
     /// </summary>
-    public interface ILifeCycleXTitle : Meldanix.Workflow.ICoreObjectIndexedById {
+    public interface ILifeCycleXTitle : Meldanix.ICoreObjectIndexedById {
         
         long ID {
             get;
@@ -1218,7 +1218,7 @@ namespace Meldanix.Workflow {
     /// Represents the Organizational Chart being used by the LifeCycle.  The OrgChart
     /// contains a Collection of Users pertaining to represent the OrganizationalChart.
     /// </summary>
-    public interface IOrganizationalChart : Meldanix.Workflow.ICoreObjectIndexedById, Meldanix.Workflow.ICoreObjectIndexedByName {
+    public interface IOrganizationalChart : Meldanix.ICoreObjectIndexedById, Meldanix.ICoreObjectIndexedByName {
 
         /// <summary>
         /// A chart belongs to one institution, which matches ILifeCycle.GetOrganizationalChart
@@ -1326,7 +1326,7 @@ namespace Meldanix.Workflow {
     /// The Queue acts as a container for TaskLists. Tasks are bundled together in a Task List for 
     /// execution. A Task List is created by the WorkItem's RulesEngine.
     /// </remarks>
-    public interface IQueue : Meldanix.Workflow.ICoreObjectIndexed, Meldanix.Workflow.ICoreObjectIndexedById, Meldanix.Workflow.ICoreObjectIndexedByName, Meldanix.Workflow.INameLocalized {
+    public interface IQueue : Meldanix.ICoreObjectIndexed, Meldanix.ICoreObjectIndexedById, Meldanix.ICoreObjectIndexedByName, Meldanix.INameLocalized {
         
         /// <summary> 
         /// The Data Source that the queue, as well as all its related WorkItems, is stored in 
