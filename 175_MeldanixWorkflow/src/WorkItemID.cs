@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.Serialization;
 
-using Meldanix.Versioning;
 using Meldanix.Workflow.Shared;
 
 namespace Meldanix.Workflow
