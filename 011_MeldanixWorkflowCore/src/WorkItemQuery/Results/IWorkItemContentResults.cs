@@ -1,6 +1,5 @@
 using System;
 
-using Meldanix.IEntity;
 using Meldanix.Security;
 using Meldanix.Workflow.Core.WorkflowTablesQuery;
 using Meldanix.Workflow.Configuration;

@@ -1,4 +1,3 @@
-using ReportExecution;
 
 using Meldanix.Workflow.Core.WorkflowTablesQuery;
 using Meldanix.Workflow.WorkItemQuery;

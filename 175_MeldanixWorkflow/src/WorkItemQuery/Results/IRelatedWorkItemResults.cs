@@ -1,4 +1,3 @@
-using Meldanix.Workflow.Shared.WorkItem;
 
 using Meldanix.Workflow.WorkItemQuery;
 

@@ -1,8 +1,4 @@
-using Meldanix.Workflow.Security;
-using Meldanix.Workflow.Shared.SharedTaskDisplay;
-using Meldanix.Workflow.Shared.WorkItem;
 using System.Collections.Generic;
-using Meldanix.Workflow.WorkItemQuery.Models;
 
 namespace Meldanix.Workflow.WorkItemQuery.Results
 {
