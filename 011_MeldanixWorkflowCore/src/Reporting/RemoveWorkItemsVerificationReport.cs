@@ -4,7 +4,6 @@ using Meldanix.Common.Core;
 using Meldanix.Common.Core.Workflow;
 using Meldanix.Core.Reporting;
 using Meldanix.Core.Reporting.Sections;
-using Meldanix.ISessionExtensions;
 using Meldanix.Localization;
 using Meldanix.Workflow.Providers;
 using Meldanix.Workflow.Shared;

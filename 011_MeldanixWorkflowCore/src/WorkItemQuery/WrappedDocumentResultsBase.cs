@@ -9,7 +9,6 @@ using Meldanix.Workflow.Core.UnityLifeCycles;
 using Meldanix.Workflow.Core.WorkItemQuery.Query;
 using Meldanix.Workflow.Core.WorkItemQuery.Results;
 using Meldanix.Workflow.CoreAbstractions.Meldanix.Core;
-using Meldanix.Workflow.CoreAbstractions.Meldanix.WorkItemQuery;
 using Meldanix.Workflow.Providers;
 using Meldanix.Workflow.Shared;
 using Guard = Meldanix.Workflow.Shared.Guard;

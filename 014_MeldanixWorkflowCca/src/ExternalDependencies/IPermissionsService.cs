@@ -1,8 +1,6 @@
 namespace Meldanix.Workflow.Cca.ExternalDependencies;
 using Meldanix.Data;
 using FenteLor;
-using FenteLor.Factories;
-using FenteLor.Query;
 
 internal interface IPermissionsService
 {

@@ -1,7 +1,6 @@
 namespace Meldanix.Workflow.Cca.SystemIssues;
 
 using System.Threading;
-using Meldanix.Data.SPQL;
 using Meldanix.Workflow.Cca.SystemIssues.Analyers;
 /// <summary>
 /// Each Analyze call returns one item's results by id and stops when cancellation is requested.

@@ -3,8 +3,6 @@ using System;
 using System.Collections.Generic;
 using Meldanix.Data;
 using FenteLor;
-using FenteLor.Factories;
-using FenteLor.Query;
 using Meldanix.Workflow.Cca.SystemIssues.Analyers;
 /// <summary>
 /// Find only collects the affected items, while Repair changes them. Both return the items they

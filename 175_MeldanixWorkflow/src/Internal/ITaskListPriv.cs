@@ -1,4 +1,3 @@
-using Meldanix.Cpl;
 using Meldanix.Data;
 using Meldanix.Web;
 using Meldanix.Workflow.Internal;

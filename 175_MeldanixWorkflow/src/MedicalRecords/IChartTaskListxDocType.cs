@@ -1,4 +1,3 @@
-using Meldanix.Cpl;
 using FenteLor;
 using Meldanix.Workflow.Data;
 

@@ -1,5 +1,4 @@
 using Meldanix.Collections;
-using Meldanix.Cpl;
 using Meldanix.Data;
 using FenteLor;
 using Meldanix.Workflow.Data;

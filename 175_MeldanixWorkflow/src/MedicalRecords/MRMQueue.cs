@@ -1,8 +1,6 @@
 using System;
-using Meldanix.Cpl;
 using Meldanix.Data;
 using FenteLor;
-using Meldanix.Text;
 using Meldanix.Utility;
 using Meldanix.Workflow.Data;
 using Meldanix.Workflow.DatabaseFlags;

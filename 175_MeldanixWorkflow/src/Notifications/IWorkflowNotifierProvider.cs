@@ -1,4 +1,3 @@
-using Meldanix.Cpl;
 using Meldanix.Workflow.PropertyBags;
 
 namespace Meldanix.Workflow.Notifications

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Meldanix.Keywords;
 using Meldanix.Logging;
-using Meldanix.Workflow.QueryHandling;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Utilities;

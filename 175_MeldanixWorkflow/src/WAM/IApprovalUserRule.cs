@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Meldanix.Workflow.QueryHandling;
 using Meldanix.Workflow.Services;
-using Meldanix.Workflow.Services.Internal;
 using Meldanix.Workflow.Shared.WAM;
 
 namespace Meldanix.Workflow.WAM

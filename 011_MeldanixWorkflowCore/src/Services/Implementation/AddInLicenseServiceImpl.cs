@@ -1,5 +1,4 @@
 using Meldanix.Common.Core.Repository.Services;
-using Meldanix.Common.Trace;
 using Meldanix.Core.License;
 using Meldanix;
 using Meldanix.Workflow.Shared;

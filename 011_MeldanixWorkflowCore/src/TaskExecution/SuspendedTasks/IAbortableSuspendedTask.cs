@@ -1,5 +1,4 @@
 using System;
-using Meldanix.Data.ConnectionManager;
 using Meldanix.Unity;
 
 namespace Meldanix.Workflow.Core.TaskExecution.SuspendedTasks

@@ -25,22 +25,15 @@ using Meldanix.Workflow.Shared.WAM.ApprovalAuditLog;
 using Meldanix.Workflow.WAM;
 using Meldanix.Workflow.WAM.Providers;
 using Meldanix.Workflow.WAM.Services;
-using Meldanix.Workflow.WAM.XRef;
 using FenteLor;
 using Meldanix.Types;
-using Meldanix.Workflow.WAM.Entities;
-using Meldanix.Workflow.WAM.Schemata;
 using Meldanix.Logging.Audit.Entity.Impl;
-using Meldanix.Workflow.Core.Entities;
 using Meldanix.Entity;
 using LogAction = Meldanix.Workflow.Shared.WAM.ApprovalAuditLog.SubAction_Item;
 using LogAction_User = Meldanix.Workflow.Shared.WAM.ApprovalAuditLog.SubAction_User;
 using LogAction_StatusChanged = Meldanix.Workflow.Shared.WAM.ApprovalAuditLog.SubAction_StatusChanged;
-using Meldanix.Types.Emit.Expressions;
-using Meldanix.Workflow.Core.WAM.Entities;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Localization.Extensions;
-using Meldanix.Core.Audit.Entries;
 
 namespace Meldanix.Workflow.Core.WAM.Audit
 {

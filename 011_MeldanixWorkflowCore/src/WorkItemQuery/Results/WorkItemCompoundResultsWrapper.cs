@@ -7,7 +7,6 @@ using Meldanix.Core;
 using Meldanix.Unity;
 using Meldanix.Workflow;
 using Meldanix.Workflow.CoreAbstractions.Meldanix.Core;
-using Meldanix.Workflow.Core.WorkItemQuery.Impersonation;
 using Meldanix.Workflow.Core.WorkItemQuery.Query;
 using Meldanix.Workflow.Shared;
 using Meldanix.Workflow.WorkItemQuery.Results;

@@ -4,7 +4,6 @@ using Meldanix.Common.Core.Workflow;
 using Meldanix.Localization;
 using Meldanix.ReportingDashboards.Configuration;
 using Meldanix.ReportingDashboards.QueryEngines;
-using Meldanix.ReportingDashboards.QueryEngines.Utilities;
 using Meldanix.ReportingDashboards.Shared.ConfigurationPropertyBag;
 using Meldanix.ReportingDashboards.Shared.Data;
 using Meldanix.ReportingDashboards.Shared.Enumerations;

@@ -14,7 +14,6 @@ using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Providers;
 using Meldanix.Workflow.Shared;
 using Meldanix.Workflow.Core.TaskExecution.SuspendedTasks;
-using Meldanix.Workflow.Tasks.Utils;
 using Meldanix.Workflow.WorkItemQuery.Results;
 using Meldanix.Workflow.SuspendedTasks;
 using ExecutionResult = Meldanix.Workflow.Tasks.ExecutionResult;

@@ -1,4 +1,3 @@
-using Meldanix.ClientLogging;
 using Meldanix.Core;
 using Meldanix.Workflow.Shared;
 

@@ -2,7 +2,6 @@
 
 using System.Data;
 
-using Meldanix.IEntity;
 using Meldanix.Entity;
 using Meldanix.Types;
 using Meldanix.Workflow;

@@ -1,10 +1,8 @@
 #region Using directives
 
 using System.Collections.Generic;
-using Meldanix.ClientLogging;
 using Meldanix.Core;
 using Meldanix.Types;
-using Meldanix.Types.Mutable;
 using Meldanix.Workflow.Shared;
 using Guard = Meldanix.Workflow.Shared.Guard;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.Versioning;
 
-using Meldanix.ClientLogging;
 using Meldanix.Common.Core;
 using Meldanix.ISDK.PlugIn;
 using Meldanix.Workflow.Shared;

@@ -3,7 +3,6 @@ using Meldanix.Common.Core;
 using Meldanix.Common.Core.Collaboration.KnowledgeTransfer;
 using Meldanix.Common.Core.Workflow;
 using Meldanix.Common.Core.Workflow.Flags;
-using Meldanix.Common.Wv;
 using Meldanix.Core.Collaboration.KnowledgeTransfer;
 using Meldanix.Core.Workflow.Tasks.Configuration.DKT.Actions.RemoveDocumentFromReadingGroup;
 using Meldanix.Workflow;

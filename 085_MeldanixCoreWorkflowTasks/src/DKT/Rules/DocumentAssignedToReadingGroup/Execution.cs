@@ -2,7 +2,6 @@ using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Workflow;
-using Meldanix.Common.Wv;
 using Meldanix.Core.Collaboration.KnowledgeTransfer;
 using Meldanix.Core.Workflow.Common.Enumerations;
 using Meldanix.Core.Workflow.Tasks.Configuration.DKT.Rules.DocumentAssignedToReadingGroup;

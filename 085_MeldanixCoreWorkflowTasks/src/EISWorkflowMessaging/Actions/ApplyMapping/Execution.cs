@@ -1,9 +1,7 @@
 using Meldanix.Core.Audit;
 using Meldanix.Core.Workflow.Tasks.Configuration.EISWorkflowMessaging.Actions.ApplyMapping;
 using Meldanix.Core.Workflow.Tasks.WorkView;
-using Meldanix.Core.Workflow.Tasks.Configuration.EISWorkflowMessaging.Actions.ApplyMapping.Enums;
 using Meldanix.ESignatureService.Common.Constants;
-using Meldanix.Integrations.Constants;
 using Meldanix.Integrations.EISWorkflowMessaging.Workflow;
 using Meldanix.Integrations.EISWorkflowMessaging.Workflow.WorkflowTypes.ConnectToEnterprise.Actions.PatchOnBaseContent;
 using Meldanix.Integrations.EISWorkflowMessaging.Workflow.WorkflowTypes.ConnectToEnterprise.Actions.PatchWorkViewObject;
@@ -12,7 +10,6 @@ using Meldanix.Integrations.Server.EISWorkflowMessaging.Common.REST.Mapping.Core
 using Meldanix.SDK.Services.WorkflowMessagingApi.Sdk.Models.Mapping.Enums;
 using System;
 using System.Linq;
-using Meldanix.WorkView.AccessTokens;
 using Meldanix.Integrations.EISWorkflowMessaging.Patch.MessageItemMapping;
 using Meldanix.WorkView;
 using Meldanix.Workflow;

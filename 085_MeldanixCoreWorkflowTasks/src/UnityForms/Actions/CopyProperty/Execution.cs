@@ -1,5 +1,4 @@
 using Meldanix.Common;
-using Meldanix.Common.Core.WorkItems;
 using Meldanix.Common.Forms;
 using Meldanix.Config;
 using Meldanix.Core.Workflow.Tasks.Configuration.UnityForms.Actions.CopyProperty;

@@ -2,7 +2,6 @@ using System;
 using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.OnDemandDiagnostics;
-using Meldanix.Core.AppCore;
 using Meldanix.Core.OnDemandDiagnostics;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;

@@ -1,7 +1,5 @@
 using Meldanix.Keywords;
 using Meldanix.Providers;
-using Meldanix.ProviderServices;
-using Meldanix.Workflow.Core.Extensions;
 using Meldanix.Workflow.Internal;
 using Meldanix.Workflow.PropertyBags;
 using Meldanix.Workflow.Services;

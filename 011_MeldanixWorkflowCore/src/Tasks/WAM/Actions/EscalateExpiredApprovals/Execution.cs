@@ -7,7 +7,6 @@ namespace Meldanix.Workflow.Core.Tasks.WAM.Actions.EscalateExpiredApprovals
 
     using Meldanix.Providers;
     using Meldanix.Types;
-    using Meldanix.Workflow.Core.Tasks.Utils;
     using Meldanix.Workflow.Internal;
     using Meldanix.Workflow.Providers;
     using Meldanix.Workflow.PropertyBags;
