@@ -8,7 +8,6 @@ using FenteLor;
 using Meldanix.Workflow.Data;
 using Meldanix.Workflow.LoadBalancer;
 using Meldanix.Workflow.Providers;
-using Meldanix.Workflow.Readiness;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Shared;
 using Guard = Meldanix.Workflow.Shared.Guard;
@@ -29,12 +28,10 @@ namespace Meldanix.Workflow.Core
 		using Meldanix.Common;
 		using Meldanix.Common.Core;
 		using Meldanix.Core;
-		using Meldanix.Exceptions;
 		using Meldanix.Providers;
 		using Meldanix.Workflow.Core.Trace;
 		using Meldanix.Workflow.Data;
 		using Meldanix.Workflow.LoadBalancer;
-		using Meldanix.Workflow.ObjectIO;
 		using Meldanix.Workflow.Shared;
 
 		/// <summary>

@@ -6,7 +6,6 @@ using Meldanix.Core.PlatterManagement;
 using Meldanix.Data.Legacy;
 using FenteLor;
 using Meldanix.Security;
-using Meldanix.Workflow.HelperClasses;
 using Meldanix.Workflow.Shared;
 using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow;

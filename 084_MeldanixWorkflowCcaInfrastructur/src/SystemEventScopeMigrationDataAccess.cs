@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Meldanix.Data;
 using Meldanix.Data.StaticQuery;
-using Meldanix.Data.StaticQuery.InClause;
 using FenteLor;
 using Meldanix.Workflow.Cca.Data;
 using System.Linq;

@@ -6,7 +6,6 @@ using Meldanix.Data;
 
 using FenteLor;
 
-using Meldanix.Workflow.Cca.DataAccess;
 using Meldanix.Workflow.Cca.Data;
 using Meldanix.Workflow.Cca.Data.Flags;
 

@@ -2,7 +2,6 @@ using System.IO;
 using System.Xml;
 
 using Meldanix.Keywords;
-using Meldanix.Keywords.Sets;
 using Meldanix.Workflow.Shared;
 
 namespace Meldanix.Workflow

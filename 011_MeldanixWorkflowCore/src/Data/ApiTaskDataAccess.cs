@@ -1,4 +1,3 @@
-using Meldanix.ChangeControl.Shared.Extensions;
 using Meldanix.Common.Core;
 using Meldanix.Data.StaticQuery;
 using Meldanix.Logging;

@@ -8,7 +8,6 @@ using Meldanix.Workflow.Attributes;
 using Meldanix.Workflow.Data;
 using Meldanix.Workflow.Shared;
 using Guard = Meldanix.Workflow.Shared.Guard;
-using Meldanix.Workflow.Shared.Utility;
 using Meldanix.Workflow.Shared.WAM;
 using Meldanix.Workflow.WAM;
 

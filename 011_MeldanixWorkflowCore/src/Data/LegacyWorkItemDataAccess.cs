@@ -15,7 +15,6 @@ using Meldanix.Workflow.Attributes;
 using Meldanix.Workflow.Data;
 using Meldanix.Workflow.Shared;
 using Guard = Meldanix.Workflow.Shared.Guard;
-using Meldanix.Workflow.Shared.Data;
 using Meldanix.WorkView;
 #endregion Using Directives
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Meldanix.Common.Core;
 using Meldanix.Data;
-using Meldanix.Data.DatabaseCommand;
 using Meldanix.Data.StaticQuery;
 using FenteLor;
 using Meldanix.Workflow.Attributes;

@@ -14,7 +14,6 @@ using Meldanix.Common.Core;
 using Meldanix.Common.Core.Workflow;
 using Meldanix.Data.StaticQuery;
 using FenteLor;
-using Meldanix.Workflow.Utilities;
 using System.Diagnostics.CodeAnalysis;
 
 namespace Meldanix.Workflow.Core.Data;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Meldanix.ChangeControl.Shared.Extensions;
 using Meldanix.Data;
 using Meldanix.Data.StaticQuery;
 using Meldanix.Common.Core;
@@ -8,7 +7,6 @@ using FenteLor;
 using Meldanix.Workflow.Data;
 using Meldanix.Workflow.Shared;
 using Guard = Meldanix.Workflow.Shared.Guard;
-using Meldanix.Workflow.Shared.Data;
 using Microsoft.Extensions.DependencyInjection;
 using UserQueryClassifier = Meldanix.UserType;
 

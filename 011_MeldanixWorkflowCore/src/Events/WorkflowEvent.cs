@@ -14,7 +14,6 @@ using Meldanix.Workflow;
 using Meldanix.Workflow.Core.TaskExecution;
 using Meldanix.Workflow.Core.TaskExecution.SuspendedTasks;
 using Meldanix.Workflow.Core.Trace;
-using Meldanix.Workflow.Core.Transitions;
 using Meldanix.Workflow.Internal;
 using Meldanix.Workflow.PropertyBags;
 using Meldanix.Workflow.Providers;

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Xml;
-using Meldanix.Common.Core.Core1Overlays;
 
 using Meldanix;
 using Meldanix.Core;

@@ -10,7 +10,6 @@ using Meldanix.Providers;
 using Meldanix.Unity;
 using Meldanix.Unity.Scripts.Engine.Core;
 using Meldanix.Workflow;
-using Meldanix.Workflow.LegacyLoader;
 using Meldanix.Workflow.LoadBalancer;
 using Meldanix.Workflow.Providers;
 using Meldanix.Workflow.Services;

@@ -13,7 +13,6 @@ using Meldanix.Unity.Scripts.Engine.Core;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Data;
 using Meldanix.Workflow.Internal;
-using Meldanix.Workflow.LegacyLoader;
 using Meldanix.Workflow.LoadBalancer;
 using Meldanix.Workflow.Providers;
 using Meldanix.Workflow.Services;

@@ -1,4 +1,3 @@
-using Meldanix.Common.Core.Lock;
 using Meldanix.Core;
 using Meldanix.Workflow.Shared;
 using Microsoft.Extensions.DependencyInjection;

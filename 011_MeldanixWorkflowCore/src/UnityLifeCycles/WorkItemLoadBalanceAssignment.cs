@@ -4,7 +4,6 @@ using Meldanix.Core;
 using FenteLor;
 using Meldanix.Workflow.Core.Data;
 using Meldanix.Workflow.Core.Trace;
-using Meldanix.Workflow.Core.Utility;
 using Meldanix.Workflow.LoadBalancer;
 using Meldanix.Workflow.Providers;
 using Meldanix.Workflow.Shared;

@@ -11,7 +11,6 @@ using Meldanix.Core;
 using Meldanix.Data.Legacy;
 using Meldanix.Data;
 using Meldanix.Keywords;
-using Meldanix.Keywords.Types;
 using FenteLor;
 using Meldanix.Workflow.Data;
 using Meldanix.Workflow.PropertyBags;

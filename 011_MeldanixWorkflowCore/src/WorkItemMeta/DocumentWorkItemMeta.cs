@@ -1,4 +1,3 @@
-using Meldanix.Data.Creation;
 using FenteLor;
 using Meldanix.Workflow.Core.WorkItemQuery.Query;
 using Meldanix.Workflow.Portfolios;

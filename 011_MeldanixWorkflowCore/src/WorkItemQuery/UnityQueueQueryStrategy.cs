@@ -4,26 +4,19 @@ using System.Collections.Generic;
 using Meldanix.Workflow.Shared;
 using Meldanix.Workflow.LoadBalancer;
 using Meldanix.Workflow.Core.UnityLifeCycles;
-using Meldanix.Workflow.Core.WorkItemQuery.QueryElements.CheckOut;
 using Meldanix.Workflow.Core.WorkItemQuery.QueryElements.AssignedTo;
 using Meldanix.Workflow.Core.WorkItemQuery.QueryElements;
 using Meldanix.Workflow.Core.WorkItemQuery.QueryElements.LoadBalancing;
 using Meldanix.Workflow.Core.WorkItemQuery.QueryElements.WAM;
-using Meldanix.Workflow.Models;
 using Meldanix.Workflow.WorkItemQuery;
 using Meldanix.Core.Scheduler;
 using Meldanix.Workflow.Services;
 using Unity.Lifetime;
 using Unity.Injection;
-using Meldanix.Core.Unity.Injection;
 using System;
-using Meldanix.Workflow.WorkflowTableWriters;
-using Meldanix.Workflow.CoreHooks;
 using Meldanix.Workflow.Core.WorkflowTablesQuery;
 using Meldanix.Workflow.CoreAbstractions;
 using System.ServiceModel;
-using Meldanix.Workflow.Core.WorkItemQuery.QueryElements.NextInTransitions;
-using Meldanix.Workflow.LifeCycle;
 using Meldanix.Common.Core;
 
 namespace Meldanix.Workflow.Core.WorkItemQuery

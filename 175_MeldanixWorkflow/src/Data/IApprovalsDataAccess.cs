@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Meldanix.DataTier;
 using Meldanix.Keywords;
 using Meldanix.Types;
 using Meldanix.Workflow.Shared;

@@ -1,5 +1,4 @@
 using System;
-using Meldanix.Workflow.QueryHandling;
 using Meldanix.Workflow.Shared.WAM;
 
 namespace Meldanix.Workflow.WAM

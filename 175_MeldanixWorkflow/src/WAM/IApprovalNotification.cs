@@ -1,4 +1,3 @@
-using Meldanix.Workflow.QueryHandling;
 using Meldanix.Workflow.Services;
 
 namespace Meldanix.Workflow.WAM

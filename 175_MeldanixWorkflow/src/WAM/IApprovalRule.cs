@@ -1,8 +1,6 @@
-using Meldanix.Workflow.QueryHandling;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Internal;
 using Meldanix.Workflow.Shared.WAM;
-using Meldanix.Workflow.Services.Internal;
 
 namespace Meldanix.Workflow.WAM
 {

@@ -31,7 +31,6 @@ using Meldanix.Workflow.Shared;
 using FlagUtility = Meldanix.Workflow.Shared.FlagUtility;
 using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.Tasks;
-using Meldanix.Workflow.Tasks.Columns;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

@@ -1,7 +1,6 @@
 using System;
 using Meldanix.Types;
 using Meldanix.Workflow.Core.WorkItemQuery.Results;
-using Meldanix.Workflow.Core.WorkItemQuery.Impl;
 using Guard = Meldanix.Workflow.Shared.Guard;
 
 namespace Meldanix.Workflow.Core.WorkItemQuery.TableInfo

@@ -2,7 +2,6 @@ using System;
 
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Core;
-using Meldanix.Workflow.l10n;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Actions.DeleteKeyword;
 using Meldanix.Workflow.Shared;

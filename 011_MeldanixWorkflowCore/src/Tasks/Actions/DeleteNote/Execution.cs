@@ -2,7 +2,6 @@ using System.Collections.Generic;
 
 using Meldanix.Common;
 using Meldanix.Core;
-using Meldanix.Workflow.l10n;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Actions.DeleteNote;
 using Meldanix.Workflow.WorkItemQuery.Results;

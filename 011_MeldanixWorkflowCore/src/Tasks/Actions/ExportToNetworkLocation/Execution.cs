@@ -12,7 +12,6 @@ using Meldanix.Workflow.CLI.Services;
 using Meldanix.Workflow.PropertyBags;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Shared;
-using Meldanix.Workflow.Shared.Properties;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Actions.ExportToNetworkLocation;
 using Meldanix.Workflow.WorkItemQuery.Results;

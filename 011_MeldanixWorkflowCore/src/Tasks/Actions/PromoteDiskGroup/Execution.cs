@@ -5,7 +5,6 @@ using Meldanix.Workflow.Tasks.Actions.PromoteDiskGroup;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Meldanix.Controls.Win;
 using Meldanix.Keywords;
 using Meldanix.Providers;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using Meldanix.Common.Core.PropertyBags;
 using Meldanix.Keywords;
 using Meldanix.Types;
 using Meldanix.Workflow.PropertyBags;

@@ -2,7 +2,6 @@ namespace Meldanix.Workflow.Core.Tasks.Rules.PromptUserWithQuestionBox
 {
 	using Meldanix.Core;
 	using Meldanix.Keywords;
-	using Meldanix.Workflow.Core.Ui;
 	using Meldanix.Workflow.Providers;
 	using Meldanix.Workflow.Services;
 	using Meldanix.Workflow.Shared;

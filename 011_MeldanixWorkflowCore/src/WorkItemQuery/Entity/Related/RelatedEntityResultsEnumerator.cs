@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.Versioning;
 
-using Meldanix.ClientLogging;
 using Meldanix.Workflow.Shared;
 
 namespace Meldanix.Workflow.Core.WorkItemQuery.Entity.Related

@@ -9,7 +9,6 @@ using Meldanix.Common;
 using Meldanix.Core.Workflow.Tasks.Configuration.AccountsPayable.Actions.NotifyApproveReject;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;
-using Meldanix.Workflow.Tasks.Diagnostics;
 using Meldanix.Workflow.PropertyBags;
 using Meldanix.WorkView;
 

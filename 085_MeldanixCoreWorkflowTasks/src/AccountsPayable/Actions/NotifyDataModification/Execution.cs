@@ -10,7 +10,6 @@ using Meldanix.Common;
 using Meldanix.Core.Workflow.Tasks.Configuration.AccountsPayable.Actions.NotifyDataModification;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;
-using Meldanix.Workflow.Tasks.Diagnostics;
 using Meldanix.Workflow.PropertyBags;
 using Meldanix.WorkView;
 using Meldanix.WorkView.Providers;

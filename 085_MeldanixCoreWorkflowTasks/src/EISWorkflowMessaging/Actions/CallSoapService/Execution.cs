@@ -5,7 +5,6 @@ using Meldanix.Integrations.EISWorkflowMessaging.Workflow;
 using Meldanix.Integrations.Messaging.OffRamp;
 using Meldanix.Integrations.Messaging.Transport;
 using Meldanix.Integrations.Server;
-using Meldanix.StringResourceManager;
 using Meldanix.Workflow.PropertyBags;
 using Meldanix.Workflow.Tasks;
 using System;

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using Meldanix.Applications.Web.Security;
 using Meldanix.Core.SignatureIntegrations.Services;
-using Meldanix.SignatureService.Common.Enums;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;
 using MeldanixConfig = Meldanix.Core.Workflow.Tasks.Configuration.SignatureIntegrations.Rules.CheckAgreementStatus.Configuration;

@@ -1,6 +1,5 @@
 using System.Runtime.Serialization;
 
-using Meldanix.Workflow.Serialization;
 using Meldanix.Workflow.Configuration;
 
 namespace Meldanix.Workflow.Tasks.Actions.CopyKeyword

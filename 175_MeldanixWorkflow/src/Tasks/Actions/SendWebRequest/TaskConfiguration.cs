@@ -4,7 +4,6 @@ using System.Linq;
 using System.Xml;
 using Meldanix.Logging;
 using Meldanix.Workflow.Configuration;
-using Meldanix.Workflow.Services.Interfaces;
 using Meldanix.Workflow.Shared;
 using AuthType = Meldanix.Workflow.Tasks.Actions.SendWebRequest.TaskConfiguration.AuthType;
 

@@ -3,7 +3,6 @@ using System.Linq;
 using FenteLor;
 using Meldanix.Workflow.Configuration;
 using Meldanix.Workflow.DatabaseFlags;
-using Meldanix.Workflow.Diagnostics;
 using Meldanix.Workflow.Shared;
 using Guard = Meldanix.Workflow.Shared.Guard;
 

@@ -2,7 +2,6 @@ using System;
 using FenteLor;
 using Meldanix.Workflow.Configuration;
 using Meldanix.Workflow.DatabaseFlags;
-using Meldanix.Workflow.Diagnostics;
 using Meldanix.Workflow.Shared;
 using Guard = Meldanix.Workflow.Shared.Guard;
 

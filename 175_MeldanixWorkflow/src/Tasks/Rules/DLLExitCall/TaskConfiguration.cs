@@ -1,7 +1,6 @@
 using System;
 using FenteLor;
 using Meldanix.Workflow.Configuration;
-using Meldanix.Workflow.Diagnostics;
 using Meldanix.Workflow.Shared;
 using Guard = Meldanix.Workflow.Shared.Guard;
 

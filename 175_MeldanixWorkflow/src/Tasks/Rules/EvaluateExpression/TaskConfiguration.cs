@@ -1,6 +1,5 @@
 using System;
 using Meldanix.Workflow.Configuration;
-using Meldanix.Workflow.Diagnostics;
 using Meldanix.Workflow.Shared;
 
 namespace Meldanix.Workflow.Tasks.Rules.EvaluateExpression

@@ -1,6 +1,5 @@
 using FenteLor;
 using Meldanix.Workflow.Configuration;
-using Meldanix.Workflow.Diagnostics;
 using Meldanix.Workflow.Shared;
 using Guard = Meldanix.Workflow.Shared.Guard;
 
