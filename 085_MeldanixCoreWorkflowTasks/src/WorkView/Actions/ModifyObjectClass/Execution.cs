@@ -1,5 +1,4 @@
 using System;
-using Meldanix.Applications.Enumerations;
 using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Core.Applications;
@@ -7,7 +6,6 @@ using Meldanix.Core.OnDemandDiagnostics;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Core.Portfolios;
 using Meldanix.Workflow.Tasks;
-using Meldanix.Workflow.Tasks.Configuration;
 using Meldanix.WorkView;
 using Meldanix.WorkView.Enumerations;
 using Meldanix.WorkView.Providers;
