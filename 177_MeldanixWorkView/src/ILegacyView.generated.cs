@@ -6,7 +6,7 @@ namespace Meldanix.WorkView
     /// </summary>
     public interface ILegacyView : IView, IComponent, ICoreObjectIndexedById, IDataSourceContainer, ITemplatedComponent, IStyledComponent, IDataObjectContainer<FenteLor.rmview>
     {
-        Meldanix.WorkView.ICoreObjectList<Meldanix.WorkView.IV2ViewItem> ViewItems { get; }
+        Meldanix.ICoreObjectList<Meldanix.WorkView.IV2ViewItem> ViewItems { get; }
         long ScreenID { get; }
         string StyleSheet { get; }
         string StyleSheetPath { get; set; }

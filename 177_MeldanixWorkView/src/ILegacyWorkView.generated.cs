@@ -20,8 +20,8 @@ namespace Meldanix.WorkView
         /// <summary>
         /// Returns object so callers of this contract need no legacy converter types.
         /// </summary>
-        object ConverterFactory_GetConverter(Meldanix.WorkView.IFileType fileType);
-        object CoreUtility_GetTempFileStorage(Meldanix.WorkView.ISession session);
+        object ConverterFactory_GetConverter(Meldanix.IFileType fileType);
+        object CoreUtility_GetTempFileStorage(Meldanix.ISession session);
         IMobileComponentProp CreateMobileComponentProp(string dataSourceName, FenteLor.rmmobilecomponentprop dObj);
         byte[] Public_Utility_ReadFile(string filepath);
         /// <summary>
@@ -35,64 +35,64 @@ namespace Meldanix.WorkView
         /// <summary>
         /// Overloads accept a session or only a data source name, for callers without a session.
         /// </summary>
-        Meldanix.WorkView.Fake.ISessionDiagnosticsHelper GetSessionDiagnosticsHelper(Meldanix.WorkView.ISession session, Meldanix.WorkView.Fake.SessionLoggingType loggingType);
+        Meldanix.WorkView.Fake.ISessionDiagnosticsHelper GetSessionDiagnosticsHelper(Meldanix.ISession session, Meldanix.WorkView.Fake.SessionLoggingType loggingType);
         Meldanix.WorkView.Fake.ISessionDiagnosticsHelper GetSessionDiagnosticsHelper(string dataSourceName, Meldanix.WorkView.Fake.SessionLoggingType loggingType);
         bool GetShouldCheckForLogging();
-        Meldanix.WorkView.ICoreObjectList<Meldanix.WorkView.IDocTypeAssociation> GetFormsForClass(Meldanix.WorkView.ISession session, Meldanix.WorkView.IClass cls);
+        Meldanix.ICoreObjectList<Meldanix.WorkView.IDocTypeAssociation> GetFormsForClass(Meldanix.ISession session, Meldanix.WorkView.IClass cls);
         void FullText_Insert(string dataSourceName, object ftPendingItem);
         bool LicenseManager_IsProductLicensed(string dataSourceName, ServerProductCode productCode);
-        Meldanix.WorkView.ICoreObjectList<Meldanix.WorkView.IFilterUserOverrideModel> ElementList_CreateUserOverridesFromXml(string xml);
+        Meldanix.ICoreObjectList<Meldanix.WorkView.IFilterUserOverrideModel> ElementList_CreateUserOverridesFromXml(string xml);
         string ElementList_GetXmlString(System.Collections.Generic.IEnumerable<IFilterUserOverrideModel> models);
         /// <summary>
         /// Failure text comes back through the ref error parameter, not an exception.
         /// </summary>
-        long DocTypeAssociation_CreateEForm(Meldanix.WorkView.IDocTypeAssociation docTypeAssociation, Meldanix.WorkView.ISession session, Meldanix.WorkView.IObject wvObject, ref string error);
-        long DocTypeAssociation_CreateUnityForm(Meldanix.WorkView.IDocTypeAssociation docTypeAssociation, Meldanix.WorkView.ISession session, Meldanix.WorkView.IObject wvObject, ref string error);
+        long DocTypeAssociation_CreateEForm(Meldanix.WorkView.IDocTypeAssociation docTypeAssociation, Meldanix.ISession session, Meldanix.WorkView.IObject wvObject, ref string error);
+        long DocTypeAssociation_CreateUnityForm(Meldanix.WorkView.IDocTypeAssociation docTypeAssociation, Meldanix.ISession session, Meldanix.WorkView.IObject wvObject, ref string error);
         string WorkViewUtilities_EscapeDBNamePartsIfNecessary(string nameToCheck);
         Meldanix.WorkView.IUserInfo GetUser(string dataSourceName, string username);
         /// <summary>
         /// throwOnUnableToAcquireLicense decides between throwing and returning false when no
         /// license is free.
         /// </summary>
-        bool WorkViewContext_AquireLicense(Meldanix.WorkView.ISession session, bool consumeDeferredClientLicense, bool throwOnUnableToAcquireLicense);
+        bool WorkViewContext_AquireLicense(Meldanix.ISession session, bool consumeDeferredClientLicense, bool throwOnUnableToAcquireLicense);
         bool SecurityResolver_IsFilterAttachedToAnAutoFillKeywordSet(string dataSourceName, Meldanix.WorkView.IFilter filter);
-        bool Session_Authentication_SignedProperties_ServiceLogin(Meldanix.WorkView.ISession session);
+        bool Session_Authentication_SignedProperties_ServiceLogin(Meldanix.ISession session);
         /// <summary>
         /// maxResults sets the upper limit on how many IDs come back.
         /// </summary>
-        System.Collections.Generic.List<long> Module_GetObjectIDsByValue(Meldanix.WorkView.ISession session, Meldanix.WorkView.IAttribute attribute, string userName, long maxResults);
-        void Module_EnsureSessionDisconnectEventIsRegistered(Meldanix.WorkView.ISession session);
+        System.Collections.Generic.List<long> Module_GetObjectIDsByValue(Meldanix.ISession session, Meldanix.WorkView.IAttribute attribute, string userName, long maxResults);
+        void Module_EnsureSessionDisconnectEventIsRegistered(Meldanix.ISession session);
         Meldanix.Workflow.Portfolios.IRelatedItemQueryOptions Workflow_CreateRelatedItemQueryOptions();
-        Meldanix.Workflow.WorkItemQuery.Results.IRelatedWorkItemResults ReportProcessor_IteratePortfolioRelations_Setup(Meldanix.WorkView.ISession session, string portfolioName, Meldanix.WorkView.IObject obj);
-        object Document_GetMetadataValue(Meldanix.WorkView.IDocument doc, string metaName);
-        Meldanix.WorkView.IDocument ReportProcessor_PublishAsNew(Meldanix.WorkView.IReportProcessor rptProcessor, Meldanix.WorkView.IPageData data, Meldanix.WorkView.IFileType fileType, Meldanix.WorkView.IDocumentType documentType);
-        Meldanix.WorkView.IDocument ReportProcessor_PublishAsRevision(Meldanix.WorkView.IReportProcessor rptProcessor, Meldanix.WorkView.IPageData data, Meldanix.WorkView.IFileType fileType, Meldanix.WorkView.IDocument previousDocument, Meldanix.WorkView.IDocumentType documentType);
+        Meldanix.Workflow.WorkItemQuery.Results.IRelatedWorkItemResults ReportProcessor_IteratePortfolioRelations_Setup(Meldanix.ISession session, string portfolioName, Meldanix.WorkView.IObject obj);
+        object Document_GetMetadataValue(Meldanix.IDocument doc, string metaName);
+        Meldanix.IDocument ReportProcessor_PublishAsNew(Meldanix.WorkView.IReportProcessor rptProcessor, Meldanix.IPageData data, Meldanix.IFileType fileType, Meldanix.IDocumentType documentType);
+        Meldanix.IDocument ReportProcessor_PublishAsRevision(Meldanix.WorkView.IReportProcessor rptProcessor, Meldanix.IPageData data, Meldanix.IFileType fileType, Meldanix.IDocument previousDocument, Meldanix.IDocumentType documentType);
         /// <summary>
         /// The session cache is keyed by long; TryGetItem reports a miss by returning false.
         /// </summary>
-        bool SessionCache_TryGetItem(Meldanix.WorkView.ISession session, long key, out object objout);
-        bool SessionCache_AddItem(Meldanix.WorkView.ISession session, long key, object obj);
+        bool SessionCache_TryGetItem(Meldanix.ISession session, long key, out object objout);
+        bool SessionCache_AddItem(Meldanix.ISession session, long key, object obj);
         /// <summary>
         /// removeExisting decides whether an entry already under the key is replaced.
         /// </summary>
-        void SessionCache_AddItem(Meldanix.WorkView.ISession session, long key, object obj, bool removeExisting);
+        void SessionCache_AddItem(Meldanix.ISession session, long key, object obj, bool removeExisting);
         /// <summary>
         /// shouldDispose decides whether the removed item is disposed; the item is also returned.
         /// </summary>
-        object SessionCache_RemoveItem(Meldanix.WorkView.ISession session, long key, bool shouldDispose);
-        System.Collections.Generic.IReadOnlyDictionary<Meldanix.Workflow.ILifeCycle, Meldanix.Workflow.LifeCycleAssociatedItemType> WorkflowModule_GetLifeCyclesForWorkItemTypeWithAssociations(Meldanix.WorkView.ISession session, long classID);
-        bool WorkflowModule_RemoveDocumentFromLifeCycle(Meldanix.WorkView.ISession session, Meldanix.Workflow.IWorkItem item, Meldanix.Workflow.ILifeCycle lifeCycle);
-        bool WorkflowModule_IsThereWFEventForItem(Meldanix.WorkView.ISession session, long wfEventSource, long eventType, long ID);
-        System.Collections.Generic.List<Meldanix.Workflow.Tasks.ExecutionResult> WorkflowModule_ExecuteSystemEventForSourceCategoryAndID(Meldanix.WorkView.ISession session, Meldanix.Workflow.IWorkItem item, Meldanix.Workflow.Tasks.TaskExecutorSettings settings, long wfEventSource, long eventType, long itemTypeID);
-        string WorkviewWorkItemQuery_GetSQLForObjectIDsInWFQueue(Meldanix.WorkView.ISession session, Meldanix.Workflow.IQueue queue);
-        System.Collections.Generic.List<Meldanix.Workflow.IWorkItem> WorkflowUtility_GetWorkItemCollectionForWorkflow(Meldanix.WorkView.ISession session, Meldanix.Workflow.IWorkItem source, object collectionInfo);
+        object SessionCache_RemoveItem(Meldanix.ISession session, long key, bool shouldDispose);
+        System.Collections.Generic.IReadOnlyDictionary<Meldanix.Workflow.ILifeCycle, Meldanix.Workflow.LifeCycleAssociatedItemType> WorkflowModule_GetLifeCyclesForWorkItemTypeWithAssociations(Meldanix.ISession session, long classID);
+        bool WorkflowModule_RemoveDocumentFromLifeCycle(Meldanix.ISession session, Meldanix.Workflow.IWorkItem item, Meldanix.Workflow.ILifeCycle lifeCycle);
+        bool WorkflowModule_IsThereWFEventForItem(Meldanix.ISession session, long wfEventSource, long eventType, long ID);
+        System.Collections.Generic.List<Meldanix.Workflow.Tasks.ExecutionResult> WorkflowModule_ExecuteSystemEventForSourceCategoryAndID(Meldanix.ISession session, Meldanix.Workflow.IWorkItem item, Meldanix.Workflow.Tasks.TaskExecutorSettings settings, long wfEventSource, long eventType, long itemTypeID);
+        string WorkviewWorkItemQuery_GetSQLForObjectIDsInWFQueue(Meldanix.ISession session, Meldanix.Workflow.IQueue queue);
+        System.Collections.Generic.List<Meldanix.Workflow.IWorkItem> WorkflowUtility_GetWorkItemCollectionForWorkflow(Meldanix.ISession session, Meldanix.Workflow.IWorkItem source, object collectionInfo);
         /// <summary>
         /// Two PostLoad overloads take a raw IDataReader or disposable results for the same work.
         /// </summary>
-        void WorkViewWorkItem_WorkItemResultsUtils_PostLoad(Meldanix.WorkView.ISession session, IPropertyContainer workItem, System.Data.IDataReader reader, Meldanix.Workflow.IQueue queue, bool retrieveassignments);
-        System.Collections.Generic.List<long> WorkflowUtility_GetAllSystemTaskIDsForWorkview(Meldanix.WorkView.ISession session);
-        Meldanix.WorkView.ICoreObjectList<Meldanix.WorkView.IScreenAction> ScreenAction_GetScreenActionsByAction(string DataSourceName, long actionID);
-        Meldanix.Keywords.IKeyword KeywordType_CreateKeyword(Meldanix.WorkView.ISession session, Meldanix.Keywords.IKeywordType keytypeOfNewKey);
+        void WorkViewWorkItem_WorkItemResultsUtils_PostLoad(Meldanix.ISession session, IPropertyContainer workItem, System.Data.IDataReader reader, Meldanix.Workflow.IQueue queue, bool retrieveassignments);
+        System.Collections.Generic.List<long> WorkflowUtility_GetAllSystemTaskIDsForWorkview(Meldanix.ISession session);
+        Meldanix.ICoreObjectList<Meldanix.WorkView.IScreenAction> ScreenAction_GetScreenActionsByAction(string DataSourceName, long actionID);
+        Meldanix.Keywords.IKeyword KeywordType_CreateKeyword(Meldanix.ISession session, Meldanix.Keywords.IKeywordType keytypeOfNewKey);
         /// <summary>
         /// Lob conversion needs the runtime type in both directions so XML can map back to the same
         /// type.
@@ -106,12 +106,12 @@ namespace Meldanix.WorkView
         /// Script descriptors and parameters are passed as object so legacy scripting types stay
         /// out of this contract.
         /// </summary>
-        void UnityScriptServices_LegacyExecuteScript(Meldanix.WorkView.ISession session, long operationId, object descriptor);
+        void UnityScriptServices_LegacyExecuteScript(Meldanix.ISession session, long operationId, object descriptor);
         object UnitySerializer_Serialize(Meldanix.WorkView.IObject wvObject);
         object UnitySerializer_Serialize(Meldanix.WorkView.IObject wvObject, System.Collections.Generic.IEnumerable<Meldanix.WorkView.IAttributeValue> attributeValues);
         object UnitySerializer_Serialize(System.Collections.Generic.IEnumerable<Meldanix.WorkView.IAttributeValue> attributeValueList);
         object UnitySerializer_Serialize(Meldanix.WorkView.IAttributeValue attrValue);
-        Meldanix.WorkView.IAttributeValueList UnitySerializer_DeserializeAttributeValueList(Meldanix.WorkView.ISession session, Meldanix.WorkView.IClass wvClass, object elementList);
+        Meldanix.WorkView.IAttributeValueList UnitySerializer_DeserializeAttributeValueList(Meldanix.ISession session, Meldanix.WorkView.IClass wvClass, object elementList);
         /// <summary>
         /// Each descriptor has a GetParameters and SetResults pair: one copies inputs into the
         /// script parameters, the other copies script results back.
@@ -148,28 +148,28 @@ namespace Meldanix.WorkView
         /// Purge returns a count; count is the number of objects the caller expects the query to
         /// select.
         /// </summary>
-        long PurgeObjects(Meldanix.WorkView.ISession session, System.Collections.Generic.IEnumerable<long> classIDs, Meldanix.Data.StaticQuery.IQuery objectIDQuery, object[] queryParams, long count);
+        long PurgeObjects(Meldanix.ISession session, System.Collections.Generic.IEnumerable<long> classIDs, Meldanix.Data.StaticQuery.IQuery objectIDQuery, object[] queryParams, long count);
         void PurgeObjects(string dataSourceName, Meldanix.Data.StaticQuery.IQuery objectIDQuery, object[] queryParams);
         /// <summary>
         /// History is purged for the listed classes relative to the given transaction date.
         /// </summary>
-        long purgeObjectHistory(Meldanix.WorkView.ISession session, System.Collections.Generic.IEnumerable<long> classIDList, System.DateTime transcationDate, Meldanix.Data.StaticQuery.IQuery queryObjectHistory, long totalObjectsToPurge);
+        long purgeObjectHistory(Meldanix.ISession session, System.Collections.Generic.IEnumerable<long> classIDList, System.DateTime transcationDate, Meldanix.Data.StaticQuery.IQuery queryObjectHistory, long totalObjectsToPurge);
         bool UserSettings_InstitutionalSuperUser(string dataSourceName, long userId);
-        System.Collections.Hashtable SessionStateService_GetHashtable(Meldanix.WorkView.ISession session, string cacheKey);
+        System.Collections.Hashtable SessionStateService_GetHashtable(Meldanix.ISession session, string cacheKey);
         /// <summary>
         /// The value factory runs only when the key is absent; otherwise existingValue is returned.
         /// </summary>
-        bool SessionStateService_TryAddItem<T>(Meldanix.WorkView.ISession session, long key, System.Func<T> value, out T existingValue);
-        bool SessionCache_TryGetItem<T>(Meldanix.WorkView.ISession session, long key, out T objout);
-        void ItemCacher_SetItem(Meldanix.WorkView.ISession session, string key, object obj);
-        object ItemCacher_GetItem(Meldanix.WorkView.ISession session, string key);
+        bool SessionStateService_TryAddItem<T>(Meldanix.ISession session, long key, System.Func<T> value, out T existingValue);
+        bool SessionCache_TryGetItem<T>(Meldanix.ISession session, long key, out T objout);
+        void ItemCacher_SetItem(Meldanix.ISession session, string key, object obj);
+        object ItemCacher_GetItem(Meldanix.ISession session, string key);
         /// <summary>
         /// attachments defaults to empty and flags to 0 when not given.
         /// </summary>
-        bool EmailRequest_Enqueue(Meldanix.WorkView.ISession session, string from, string to, string subject, string body, string attachments = "", long flags = 0L);
-        bool EmailRequest_Enqueue(Meldanix.WorkView.ISession session, object request);
-        void WorkViewWorkItem_WorkItemResultsUtils_PostLoad(Meldanix.WorkView.ISession session, IPropertyContainer workItem, Meldanix.Data.IDisposableResults result, Meldanix.Workflow.IQueue queue, bool retrieveassignments);
-        bool User_GetDocumentTypePrivileges(Meldanix.WorkView.ISession session, Meldanix.WorkView.DocumentPrivilege privType, long docTypeID);
-        Meldanix.WorkView.IPageData DocumentDataProvider_GetDocument(Meldanix.WorkView.ISession session, Meldanix.WorkView.IRendition rendition, object ContentType);
+        bool EmailRequest_Enqueue(Meldanix.ISession session, string from, string to, string subject, string body, string attachments = "", long flags = 0L);
+        bool EmailRequest_Enqueue(Meldanix.ISession session, object request);
+        void WorkViewWorkItem_WorkItemResultsUtils_PostLoad(Meldanix.ISession session, IPropertyContainer workItem, Meldanix.Data.IDisposableResults result, Meldanix.Workflow.IQueue queue, bool retrieveassignments);
+        bool User_GetDocumentTypePrivileges(Meldanix.ISession session, Meldanix.WorkView.DocumentPrivilege privType, long docTypeID);
+        Meldanix.IPageData DocumentDataProvider_GetDocument(Meldanix.ISession session, Meldanix.WorkView.IRendition rendition, object ContentType);
     }
 }

@@ -2,11 +2,11 @@ namespace Meldanix.WorkView
 {
     public interface ILicenseManager
     {
-        bool AcquireLicense(Meldanix.WorkView.ISession session);
-        bool AcquireLicense(Meldanix.WorkView.ISession session, bool consumeDeferredClientLicense);
+        bool AcquireLicense(Meldanix.ISession session);
+        bool AcquireLicense(Meldanix.ISession session, bool consumeDeferredClientLicense);
         /// <summary>
         /// Shorter overloads leave out the deferred-client and throw options.
         /// </summary>
-        bool AcquireLicense(Meldanix.WorkView.ISession session, bool consumeDeferredClientLicense, bool throwOnUnableToAcquireLicense);
+        bool AcquireLicense(Meldanix.ISession session, bool consumeDeferredClientLicense, bool throwOnUnableToAcquireLicense);
     }
 }

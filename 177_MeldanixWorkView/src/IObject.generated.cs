@@ -52,7 +52,7 @@ namespace Meldanix.WorkView
         /// bypassSecurity is false by default, so attaching is subject to security unless the
         /// caller opts out.
         /// </summary>
-        void AttachDocument(Meldanix.WorkView.IDocument document, bool bypassSecurity = false);
+        void AttachDocument(Meldanix.IDocument document, bool bypassSecurity = false);
         string AttachDocument(long documentId);
         bool CheckSecurity(AccessRight operation);
         /// <summary>

@@ -36,9 +36,9 @@ namespace Meldanix.WorkView
         /// <summary>
         /// Makes a copy of a global section for the session's user.
         /// </summary>
-        Meldanix.WorkView.IOutlookTaskPaneSection CreateUserCloneOfGlobalSection(Meldanix.WorkView.ISession session);
+        Meldanix.WorkView.IOutlookTaskPaneSection CreateUserCloneOfGlobalSection(Meldanix.ISession session);
         ICoreObjectList<IOutlookTaskPaneSectionConstraint> GetConstraints();
-        Meldanix.WorkView.IFilter GetFilter(Meldanix.WorkView.ISession session);
+        Meldanix.WorkView.IFilter GetFilter(Meldanix.ISession session);
         ICoreObjectList<IOutlookTaskPaneSubSection> GetSubSections();
     }
 }

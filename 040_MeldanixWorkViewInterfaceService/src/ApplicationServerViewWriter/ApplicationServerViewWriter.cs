@@ -21,7 +21,7 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter
 	/// Lists resource names on a class; the order of the arguments is kept.
 	/// </summary>
 	[AttributeUsage(AttributeTargets.Class)]
-	internal class TranslatedStringResources : Attribute
+	internal class TranslatedStringResources : System.Attribute
 	{
 		internal List<string> ResourceNames;
 		/// <summary>
@@ -34,7 +34,7 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter
 	}
 
 	[AttributeUsage(AttributeTargets.Class)]
-	internal class ViewItemScript : Attribute
+	internal class ViewItemScript : System.Attribute
 	{
 		internal string Name;
 		internal string EmbeddedResourcePath;
@@ -51,14 +51,14 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter
 	/// Can be applied more than once to the same field, once for each date picker variable name.
 	/// </summary>
 	[AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
-	public class DatePickerVariableAttribute : Attribute
+	public class DatePickerVariableAttribute : System.Attribute
 	{
 		public DatePickerVariableAttribute(string varName) { this.varName = varName; }
 		public string varName { get; set; }
 	}
 
 	[AttributeUsage(AttributeTargets.Class)]
-	internal class JavaScriptResource : Attribute
+	internal class JavaScriptResource : System.Attribute
 	{
 		private string _assemblyName;
 		private string _fullResourcePath;

@@ -34,7 +34,7 @@ namespace Meldanix.WorkView.InterfaceServices.Providers
 
         #region Public Methods
 
-        public IUserLayoutSettings GetExistingSettings(string dataSourceName, long userNum, Meldanix.ObjectType objectType, long objectKey, Meldanix.WorkView.Enumerations.LayoutType layoutType)
+        public IUserLayoutSettings GetExistingSettings(string dataSourceName, long userNum, ObjectType objectType, long objectKey, LayoutType layoutType)
         {
             return _userLayoutSettingsDataAccess.GetUserLayoutSettings(dataSourceName, userNum, objectType, objectKey, layoutType);    
         }

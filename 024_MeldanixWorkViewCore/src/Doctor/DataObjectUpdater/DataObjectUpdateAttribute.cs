@@ -11,7 +11,7 @@ namespace Meldanix.WorkView.Core.Doctor.DataObjectUpdater
 	/// Marks an update class with the doctor test it implements; only one per class.
 	/// </summary>
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = false)]
-	internal class DataObjectUpdateAttribute : Attribute
+	internal class DataObjectUpdateAttribute : System.Attribute
 	{
 		public WorkViewDoctorTests ComponentTest { get; set; }
 
