@@ -10,7 +10,6 @@ using Meldanix.Workflow;
 using Meldanix.WorkView.Services;
 using Meldanix.WorkView.Data;
 using Meldanix.Common.Core;
-using Meldanix.WorkView.Core.Util;
 using Meldanix.WorkView.Core.Unity.ScriptDescriptors;
 using Meldanix.Workflow.Unity;
 using Meldanix.WorkView.Core.Unity;

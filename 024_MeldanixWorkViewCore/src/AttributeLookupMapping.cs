@@ -6,7 +6,6 @@ using Meldanix.Data;
 using Meldanix.Logging;
 using Meldanix.Providers;
 using FenteLor;
-using Meldanix.WorkView.Configuration;
 using Meldanix.WorkView.Internal;
 
 using AddressLiteral = Meldanix.WorkView.Internal.IDotAddress.AddressLiteral;

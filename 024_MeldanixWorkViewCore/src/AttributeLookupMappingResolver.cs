@@ -1,6 +1,5 @@
 using System;
 using Meldanix.Logging;
-using Meldanix.WorkView.Configuration;
 using Meldanix.WorkView.Internal;
 
 namespace Meldanix.WorkView.Core

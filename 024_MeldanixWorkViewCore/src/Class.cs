@@ -14,7 +14,6 @@ namespace Meldanix.WorkView.Core
     using Meldanix.WorkView.Core.FilterQuery;
     using Meldanix.WorkView.Core.Unity.ScriptDescriptors;
     using Meldanix.WorkView.Data;
-    using Meldanix.WorkView.Exceptions;
     using Meldanix.WorkView.Extensions;
     using Meldanix.WorkView.FilterQuery;
     using Meldanix.WorkView.Internal;

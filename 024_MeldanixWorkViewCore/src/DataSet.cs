@@ -7,8 +7,6 @@ using Meldanix.WorkView.Providers;
 using Meldanix.WorkView.Services;
 using Meldanix.WorkView.Core.FilterQuery;
 using Meldanix.WorkView.FilterQuery;
-using Meldanix.WorkView.Core.FilterQuery.Operators;
-using Meldanix.WorkView.Core.FilterQuery.Terms.Queryable.FilterDataset;
 using Meldanix.Core.Security.CryptoFactory;
 using System.Threading;
 

@@ -5,7 +5,6 @@ using Meldanix.Common;
 using Meldanix.Providers;
 using FenteLor;
 using Meldanix.WorkView.Attributes;
-using Meldanix.WorkView.Commands;
 using Meldanix.WorkView.Fake;
 using Meldanix.WorkView.Internal;
 using Meldanix.WorkView.Providers;

@@ -7,7 +7,6 @@ using Meldanix.Logging;
 using FenteLor;
 using Meldanix.Types;
 using Meldanix.WorkView.Attributes;
-using Meldanix.WorkView.CoreBrokers;
 using Meldanix.WorkView.Fake;
 using Meldanix.WorkView.Internal;
 using Meldanix.WorkView.Providers;

@@ -20,8 +20,6 @@ using Meldanix.WorkView.Fake;
 using Meldanix.WorkView.Extensions;
 using Meldanix.StringAlias;
 
-using Meldanix.WorkView.Core.Services.Reporting;
-using Meldanix.WorkView.Services.Reports;
 
 #endregion
 

@@ -34,7 +34,7 @@ namespace Meldanix.WorkView.Core
 
 		private readonly ISession _session;
 		private readonly Meldanix.WorkView.Services.IFilterQueryService _filterQueryService;
-		private readonly Providers.IFilterProvider _filterProvider;
+		private readonly Meldanix.WorkView.Providers.IFilterProvider _filterProvider;
 
 		private ExportOptions Options { get; set; }
 
@@ -42,7 +42,7 @@ namespace Meldanix.WorkView.Core
 		///     The session on which to export.
 		/// </summary>
 		private ISession Session => _session;
-		public ExportManager( ISession session, Meldanix.WorkView.Services.IFilterQueryService filterQueryService, Providers.IFilterProvider filterProvider )
+		public ExportManager( ISession session, Meldanix.WorkView.Services.IFilterQueryService filterQueryService, Meldanix.WorkView.Providers.IFilterProvider filterProvider )
 		{
 			_session = session;
 			_context = new Stack<IDataAddressable>();

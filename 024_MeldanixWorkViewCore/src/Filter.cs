@@ -4,8 +4,6 @@ using System;
 using System.Linq;
 using Meldanix.Common;
 using Meldanix.WorkView.Attributes;
-using Meldanix.WorkView.Cache;
-using Meldanix.WorkView.Util;
 using Meldanix.WorkView.Providers;
 
 namespace Meldanix.WorkView.Core

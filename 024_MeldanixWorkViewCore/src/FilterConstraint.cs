@@ -51,7 +51,7 @@ namespace Meldanix.WorkView.Core
 
 		public long Sequence { get { return SequenceID; } }
 		
-		public Data.Operator MeldanixDataOperator
+		public Meldanix.Data.Operator MeldanixDataOperator
 		{
 			get
 			{
@@ -59,7 +59,7 @@ namespace Meldanix.WorkView.Core
 			}
 		}
 
-		public Data.Connector MeldanixDataConnector
+		public Meldanix.Data.Connector MeldanixDataConnector
 		{
 			get
 			{

@@ -5,7 +5,6 @@ using Meldanix.Common;
 using Meldanix.Common.Resources;
 using Meldanix.Common.Core.WorkView;
 using FenteLor;
-using Meldanix.WorkView.Constants;
 using Meldanix.WorkView.Internal;
 using Meldanix.WorkView.Attributes;
 

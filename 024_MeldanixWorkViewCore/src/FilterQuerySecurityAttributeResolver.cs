@@ -2,8 +2,6 @@ using Meldanix.Common.Core;
 using FenteLor;
 using Meldanix.WorkView.Data;
 using Meldanix.WorkView.Providers;
-using Meldanix.WorkView.Shared.Resources;
-using Meldanix.WorkView.Utility;
 using System;
 using System.Collections.Generic;
 using System.Linq;

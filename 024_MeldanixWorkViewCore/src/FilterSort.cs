@@ -5,7 +5,6 @@ using Meldanix.WorkView.Internal;
 using Meldanix.Common;
 using Meldanix.Common.Core.WorkView;
 using Meldanix.Data;
-using Meldanix.WorkView.Constants;
 
 namespace Meldanix.WorkView.Core
 {

@@ -2,7 +2,6 @@ using System;
 using Meldanix.Common;
 using Meldanix.Common.Resources;
 using FenteLor;
-using Meldanix.WorkView.Constants;
 using Meldanix.WorkView.Internal;
 
 namespace Meldanix.WorkView.Core
@@ -40,7 +39,7 @@ namespace Meldanix.WorkView.Core
         /// <summary>
         /// Read through the helper on each use, not copied at construction.
         /// </summary>
-        private Providers.ILocalizedConfigItemProvider LocalizedConfigItemProvider => _dataObjectHelper.LocalizedConfigItemProvider;
+        private Meldanix.Providers.ILocalizedConfigItemProvider LocalizedConfigItemProvider => _dataObjectHelper.LocalizedConfigItemProvider;
 
         /// <inheritdoc />
         public long Sequence

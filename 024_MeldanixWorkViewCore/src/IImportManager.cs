@@ -1,4 +1,3 @@
-using Meldanix.WorkView.Doctor;
 
 using System.Threading;
 using System.Xml.XPath;

@@ -1,4 +1,3 @@
-using Meldanix.WorkView.Doctor;
 using Meldanix.WorkView.Core.FilterQuery;
 
 namespace Meldanix.WorkView.Core;

@@ -13,7 +13,6 @@ using Meldanix.Logging;
 using Meldanix.Types;
 using Meldanix.WorkView;
 using Meldanix.WorkView.CoreAbstractions.Meldanix.Localization;
-using Meldanix.WorkView.DataObjects;
 using Meldanix.WorkView.Providers;
 using Meldanix.WorkView.ResultObjects;
 using Meldanix.WorkView.Services;

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 
 using Meldanix.WorkView.Services;
-using Meldanix.WorkView.Telemetry;
-using Meldanix.WorkView.Telemetry.Constants;
 
 namespace Meldanix.WorkView.Core {
     /// <summary>

@@ -15,7 +15,6 @@ using Meldanix.WorkView.Fake;
 using Meldanix.Common.Core.WorkView;
 using Meldanix.Types;
 using WorkViewGroupping = Meldanix.Data.WorkViewGroupping;
-using Meldanix.WorkView.Filters;
 using Meldanix.WorkView.Internal;
 
 namespace Meldanix.WorkView.Core

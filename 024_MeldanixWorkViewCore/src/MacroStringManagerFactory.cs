@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Meldanix.Data;
 using Meldanix.ResultAssist;
 using Meldanix.WorkView.Internal;
-using Meldanix.WorkView.ResultAssist;
 using Meldanix.WorkView.Services;
 using LegacyQuery = Meldanix.WorkView.ResultAssist;
 using Meldanix.WorkView.Attributes;

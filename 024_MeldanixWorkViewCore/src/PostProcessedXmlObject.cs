@@ -2,11 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
-using Meldanix.WorkView.Exceptions;
 using Meldanix.WorkView.Fake;
 using Meldanix.WorkView.Providers;
 using Meldanix.WorkView.Services;
-using Meldanix.WorkView.XmlDataMap.Objects;
 
 namespace Meldanix.WorkView.Core
 {

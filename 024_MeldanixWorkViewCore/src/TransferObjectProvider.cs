@@ -1,13 +1,11 @@
 using System.Collections.Generic;
 using System.Xml;
-using Meldanix.WorkView.Localization;
 using Meldanix.Core;
 using FenteLor;
 using Meldanix.ErrorHandling;
 using System.Xml.XPath;
 using Meldanix.WorkView.Services;
 using Meldanix.WorkView.Providers;
-using Meldanix.WorkView.Database;
 
 namespace Meldanix.WorkView.Core
 {

@@ -4,7 +4,6 @@ using FenteLor;
 using Meldanix.WorkView.Core.FilterQuery;
 using Meldanix.WorkView.FilterQuery;
 using Meldanix.WorkView.Internal;
-using Meldanix.WorkView.Localization;
 using Meldanix.WorkView.Services;
 
 namespace Meldanix.WorkView.Core

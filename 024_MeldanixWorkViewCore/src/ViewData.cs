@@ -13,10 +13,7 @@ using Meldanix.Common;
 using Meldanix.Common.Core.Html;
 using Meldanix.WorkView.Services;
 using Meldanix.WorkView.Providers;
-using Meldanix.WorkView.Util;
-using Meldanix.WorkView.Properties;
 using Meldanix.WorkView.Solutions;
-using Meldanix.WorkView.CoreLayer;
 using Meldanix.WorkView.Internal;
 
 namespace Meldanix.WorkView.Core

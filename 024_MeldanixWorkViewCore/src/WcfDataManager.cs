@@ -5,10 +5,7 @@ using System.ServiceModel.Description;
 using System.Xml;
 using DocumentFormat.OpenXml.VariantTypes;
 using Meldanix.Common.Core.WorkView;
-using Meldanix.WorkView.Exceptions;
-using Meldanix.WorkView.XmlDataMap.Objects;
 using Meldanix.WorkView.XmlDataMapping;
-using Meldanix.WorkView.XmlDataMap;
 using Meldanix.Core;
 using System.Net;
 using Meldanix.Workflow.Internal.CallWCFService;
@@ -16,7 +13,6 @@ using Meldanix.WorkView.Fake;
 using Meldanix.Workflow.Tasks.Actions.CallWCFService;
 using Meldanix.WorkView.Services;
 using Meldanix.WorkView.Providers;
-using Meldanix.WorkView.Logging;
 using Meldanix.WorkView.Extensions;
 using Meldanix.Workflow.Providers;
 

@@ -2,8 +2,6 @@ using System;
 using System.Net;
 using System.ServiceModel.Description;
 using Meldanix.Workflow;
-using Meldanix.WorkView.XmlDataMap.Objects;
-using Meldanix.WorkView.Logging;
 using Meldanix.WorkView.Providers;
 using Meldanix.Workflow.Providers;
 

@@ -19,7 +19,6 @@ using LicenseState = Meldanix.WorkView.License.WvLicenseState;
 using AuditLog = Meldanix.WorkView.AuditLogging;
 using System.Linq;
 using Meldanix.Unity.Scripts.Engine;
-using Meldanix.WorkView.Core.Configuration;
 
 
 namespace Meldanix.WorkView.Core

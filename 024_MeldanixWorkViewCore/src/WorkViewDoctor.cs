@@ -6,7 +6,6 @@ using Meldanix.Common.Core.WorkView;
 using Meldanix.Types;
 using Meldanix.WorkView.CoreAbstractions.Meldanix.Localization;
 using Meldanix.WorkView.Core.Doctor;
-using Meldanix.WorkView.Doctor;
 
 namespace Meldanix.WorkView.Core
 {

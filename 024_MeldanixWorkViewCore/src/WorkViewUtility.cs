@@ -27,8 +27,6 @@ using Meldanix.WorkView.Extensions;
 using Meldanix.WorkView.Fake;
 using Meldanix.WorkView.Internal;
 using Meldanix.WorkView.Providers;
-using Meldanix.WorkView.Rendering;
-using Meldanix.WorkView.Rendering.Attributes;
 
 using IAttribute = Meldanix.WorkView.IAttribute;
 using IUser = Meldanix.IUser;

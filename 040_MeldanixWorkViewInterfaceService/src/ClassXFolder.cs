@@ -2,7 +2,6 @@ using Meldanix.Common;
 using Meldanix.Data;
 using Meldanix.Providers;
 using FenteLor;
-using Meldanix.WorkView.Configuration;
 using Meldanix.WorkView.Providers;
 using Meldanix.WorkView.InterfaceServices.Interfaces;
 using System;

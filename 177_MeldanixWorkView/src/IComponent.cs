@@ -25,6 +25,6 @@ namespace Meldanix.WorkView
     /// <summary>
     /// Yields pairs of data source type and key that are used for security checks.
     /// </summary>
-    IEnumerable<(ComponentDataSourceType dataSourceType, long privateKey)> GetReferencedConfigDataForSecurity();
+    IEnumerable<(ComponentDataSourceType Type, long Id)> GetReferencedConfigDataForSecurity();
   }
 }

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data.Common;
 using Meldanix.Data;
-using Meldanix.WorkView.Representations.Domain.ObjectManagement.FilterConstraintMacros;
-using Meldanix.WorkView.Resolvers.Objects.Abstracts.Constraints;
 using Meldanix.WorkView.Shared.Models;
 
 namespace Meldanix.WorkView

@@ -6,7 +6,6 @@ namespace Meldanix.WorkView
     using Meldanix.Data;
     using Meldanix.Data.Legacy;
     using Meldanix.WorkView.Internal;
-    using Meldanix.WorkView.Internal.Query;
 
     /// <summary>
     /// Results of a filter query; they can be enumerated as view data or read as generic data

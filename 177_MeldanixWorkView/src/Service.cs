@@ -15,35 +15,13 @@ using Meldanix.Utility.Constraints;
 using Meldanix.Utility.TableDataGateway;
 using Meldanix.WorkView;
 using Meldanix.WorkView.Attributes;
-using Meldanix.WorkView.BLLSecurityScript;
-using Meldanix.WorkView.Components.StyleSheets;
 using Meldanix.WorkView.Core.Services;
 using Meldanix.WorkView.Core.Unity.ScriptDescriptors;
 using Meldanix.WorkView.CoreAbstractions.Meldanix.Common.Canvas;
-using Meldanix.WorkView.Interface;
-using Meldanix.WorkView.Mobile;
-using Meldanix.WorkView.Objects;
-using Meldanix.WorkView.Client.QueryDesigner;
-using Meldanix.WorkView.External;
-using Meldanix.WorkView.Mobile.Authentication;
-using Meldanix.WorkView.ObjectViewer.ViewItems;
-using Meldanix.WorkView.ObjectViewer.ViewItems.Excel;
-using Meldanix.WorkView.OfflineServer;
-using Meldanix.WorkView.OfflineServer.OMS;
-using Meldanix.WorkView.Query;
-using Meldanix.WorkView.Security;
 using Meldanix.WorkView.Shared;
 using Meldanix.WorkView.Shared.Attributes;
-using Meldanix.WorkView.Shared.Progress;
-using Meldanix.WorkView.Shared.WVProcessEngine;
-using Meldanix.WorkView.Utility;
-using Meldanix.WorkView2.Mobile.Components.Models;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Core.Objects;
-using Meldanix.WorkView.ObjectViewer.ViewItems.Associations;
-using Meldanix.WorkView.Resources;
-using Meldanix.WorkView.Query.Legacy;
-using Meldanix.WorkView.Query.Legacy.Security;
 
 namespace Meldanix.WorkView
 {
@@ -830,6 +808,7 @@ namespace Meldanix.WorkView
     public enum SecurityContext : long
     {
         Normal = 0L,
+        None = Normal,
         Workflow = 1L
     }
 
@@ -942,6 +921,7 @@ namespace Meldanix.WorkView
     /// </summary>
     public enum StockResource
     {
+        None = 0,
         // values from 1-99 are reserved for standard resource objects
         customStylesheet = 1,
         scriptLibraries = 2

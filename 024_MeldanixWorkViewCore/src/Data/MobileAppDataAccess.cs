@@ -5,7 +5,6 @@ using FenteLor;
 using Meldanix.Types;
 using Meldanix.WorkView.Core.Data;
 using Meldanix.WorkView.Data;
-using Meldanix.WorkView.Helpers;
 using Meldanix.WorkView.Services;
 
 namespace Meldanix.WorkView.Core.Data

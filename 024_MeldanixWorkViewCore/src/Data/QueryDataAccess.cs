@@ -9,7 +9,6 @@ using Meldanix.Data.Database;
 using Meldanix.Data.Legacy;
 using Meldanix.Options;
 using Meldanix.Types;
-using Meldanix.WorkView.Core.Config;
 using Meldanix.WorkView.Core.Query;
 using Meldanix.WorkView.Data;
 using Meldanix.WorkView.Internal;

@@ -16,11 +16,9 @@ using Meldanix.WorkView.Core.Facades;
 using Meldanix.WorkView.Core.Providers;
 using Meldanix.WorkView.Core.Services;
 using Meldanix.WorkView.Data;
-using Meldanix.WorkView.Exceptions;
 using Meldanix.WorkView.Fake;
 using Meldanix.WorkView.Providers;
 using Meldanix.WorkView.Services;
-using Meldanix.WorkView.Services.Converters;
 using ObjectData = FenteLor.rmobject;
 using ObjectInstData = FenteLor.rmobjectinstance;
 

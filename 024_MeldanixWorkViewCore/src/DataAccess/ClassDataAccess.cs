@@ -4,7 +4,6 @@ using Meldanix.WorkView.Data;
 using Meldanix.Data.StaticQuery;
 using Meldanix.Common;
 using Meldanix.Common.Core;
-using Meldanix.WorkView.Configuration;
 using FenteLor;
 
 namespace Meldanix.WorkView.Core.DataAccess

@@ -5,7 +5,6 @@ using Meldanix.Common;
 using Meldanix.Logging;
 using FenteLor;
 using Meldanix.WorkView.Data;
-using Meldanix.WorkView.Exceptions;
 using Meldanix.Common.Core;
 
 namespace Meldanix.WorkView.Core.DataAccess

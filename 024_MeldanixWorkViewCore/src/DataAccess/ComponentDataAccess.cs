@@ -7,7 +7,6 @@ using Meldanix.Data.Legacy;
 using Meldanix.Data.StaticQuery;
 using Meldanix.Logging;
 using FenteLor;
-using Meldanix.WorkView.Common;
 using Meldanix.WorkView.Data;
 using Meldanix.WorkView.Services;
 using Meldanix.WorkView.Solutions;

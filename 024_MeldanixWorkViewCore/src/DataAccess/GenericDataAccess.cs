@@ -11,7 +11,7 @@ namespace Meldanix.WorkView.Core.DataAccess
     /// Gets the database properties.
     /// </summary>
     /// <returns>The database properties.</returns>
-    public Data.Database.DatabaseProperties GetDatabaseProperties(string dataSourceName)
+    public Meldanix.Data.Database.DatabaseProperties GetDatabaseProperties(string dataSourceName)
 		{
 			// Properties come from a shared cache keyed by data source name, not from a new query
 			// on each call.

@@ -13,7 +13,7 @@ namespace Meldanix.WorkView.Core.DataAccess
     {
         #region Private members
 
-        private readonly Data.IDBCommandDataAccess _dbCommandDataAccess;
+        private readonly Meldanix.WorkView.Data.IDBCommandDataAccess _dbCommandDataAccess;
         private IQuery _notificationBarItemsQuery;
         private IModifierQuery _deleteNotificationBarItemQuery;
 
@@ -23,7 +23,7 @@ namespace Meldanix.WorkView.Core.DataAccess
         /// <summary>
         /// Gets the db command
         /// </summary>
-        protected Data.IDBCommandDataAccess IDBCommandDataAccess
+        protected Meldanix.WorkView.Data.IDBCommandDataAccess IDBCommandDataAccess
         {
             get { return _dbCommandDataAccess; }
         }
@@ -33,7 +33,7 @@ namespace Meldanix.WorkView.Core.DataAccess
         /// <summary>
         /// Normal ctor
         /// </summary>
-        public NotificationBarItemDataAccess(Data.IDBCommandDataAccess dbCommandDataAccess)
+        public NotificationBarItemDataAccess(Meldanix.WorkView.Data.IDBCommandDataAccess dbCommandDataAccess)
         {
             // The left outer joins keep items that have no matching sender or filter. The where
             // clause on the joined user type still drops rows whose sender is a System user, and

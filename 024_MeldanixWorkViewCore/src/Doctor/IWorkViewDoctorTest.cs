@@ -3,7 +3,6 @@ using System.Threading;
 using System;
 
 using Meldanix.Common.Core.WorkView;
-using Meldanix.WorkView.Doctor;
 
 namespace Meldanix.WorkView.Core.Doctor;
 

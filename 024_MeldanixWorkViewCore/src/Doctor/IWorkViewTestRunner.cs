@@ -3,7 +3,6 @@ using System.Threading;
 using System.Threading.Tasks;
 
 using Meldanix.Common.Core.WorkView;
-using Meldanix.WorkView.Doctor;
 
 namespace Meldanix.WorkView.Core.Doctor;
 

@@ -2,7 +2,6 @@ namespace Meldanix.WorkView.Core.Doctor
 {
     using Meldanix.Common.Core.WorkView;
     using Meldanix.WorkView.CoreAbstractions.Meldanix.Localization;
-    using Meldanix.WorkView.Doctor;
 
     using System;
     using System.Collections.Generic;

@@ -4,7 +4,6 @@ namespace Meldanix.WorkView.Core.Doctor
     using Meldanix.Common.Core.WorkView;
     using Meldanix.Logging;
     using Meldanix.WorkView.Attributes;
-    using Meldanix.WorkView.Doctor;
     using Meldanix.WorkView.Providers;
 
     using System;

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Meldanix.Common.Core;
 using Meldanix.Data;
 using Meldanix.WorkView.Internal;
+using Meldanix.WorkView.Solutions;
 
 namespace Meldanix.WorkView.Core.Extensions
 {

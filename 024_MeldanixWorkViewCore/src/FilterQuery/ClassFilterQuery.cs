@@ -14,7 +14,6 @@ using Meldanix.WorkView.FilterQuery.DynamicQuery;
 using Meldanix.WorkView.Internal;
 using Meldanix.WorkView.Providers;
 using Meldanix.WorkView.Services;
-using Meldanix.WorkView.Shared.Messages;
 using Meldanix.WorkView.Shared.Models;
 using System;
 using System.Collections.Generic;

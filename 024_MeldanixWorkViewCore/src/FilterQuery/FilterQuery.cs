@@ -16,7 +16,6 @@ namespace Meldanix.WorkView.Core.FilterQuery
     using Meldanix.Workflow.OSW.ValueTuples;
     using Meldanix.WorkView.CoreAbstractions.Meldanix.Localization;
     using Meldanix.WorkView.FilterQuery;
-    using Meldanix.WorkView.Localization;
     using Meldanix.WorkView.Services;
     using Meldanix.WorkView.Shared.Models;
     using Meldanix.WorkView.Fake;

@@ -1,6 +1,5 @@
 using FenteLor;
 using Meldanix.WorkView.Core.Data;
-using Meldanix.WorkView.Core.DataObject;
 using Meldanix.WorkView.FilterQuery;
 using System;
 using System.Collections.Generic;

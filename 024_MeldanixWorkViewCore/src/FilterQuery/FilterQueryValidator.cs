@@ -1,5 +1,5 @@
 using Meldanix.WorkView.FilterQuery;
-using MeldanixSession = Meldanix.ISession;
+using MeldanixSession = Meldanix;
 
 namespace Meldanix.WorkView.Core.FilterQuery
 {

@@ -8,8 +8,6 @@ using Meldanix.Data.Database;
 using Meldanix.Data.Legacy;
 using Meldanix.WorkView;
 using Meldanix.WorkView.Core.Data;
-using Meldanix.WorkView.Core.DataObject;
-using Meldanix.WorkView.Core.EnterpriseLib;
 using Meldanix.WorkView.Core.FullText;
 using Meldanix.WorkView.FilterQuery;
 using System;

@@ -1,6 +1,4 @@
 using Meldanix.WorkView;
-using Meldanix.WorkView.Core.EnterpriseLib;
-using Meldanix.WorkView.Core.GenericWrapApi;
 using Meldanix.WorkView.FilterQuery;
 using Meldanix.WorkView.XmlDataMapping;
 using System;

@@ -4,7 +4,6 @@ using Meldanix.Core.FullText;
 using Meldanix.Logging;
 using Meldanix.Types;
 using Meldanix.WorkView.Core;
-using Meldanix.WorkView.Core.Diagnostics;
 using Meldanix.WorkView.Core.FilterQuery;
 using Meldanix.WorkView.Core.Services;
 using Meldanix.WorkView.Providers;

@@ -19,7 +19,6 @@ using Meldanix.Common.Core;
 using Meldanix.Common.Core.WorkView;
 using Meldanix.Unity.Common;
 using Meldanix.Logging;
-using Meldanix.WorkView.Shared.CommonFunctions;
 using Microsoft.Extensions.Logging;
 
 namespace Meldanix.WorkView.Core.FullText

@@ -7,7 +7,6 @@ using Meldanix.Logging;
 using FenteLor;
 using Meldanix.WorkView;
 using Meldanix.WorkView.Internal;
-using Meldanix.WorkView.Internal.Core;
 using Meldanix.WorkView.Providers;
 
 namespace Meldanix.WorkView.Core.Providers

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Meldanix.WorkView.Internal;
 using Meldanix.WorkView.Providers;
-using Meldanix.WorkView.Providers.Caching;
 using Meldanix.Common;
 using Meldanix.Common.Core;
 

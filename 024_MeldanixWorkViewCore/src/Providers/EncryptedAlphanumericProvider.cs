@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Meldanix.WorkView.Data;
 using Meldanix.WorkView.Internal;
 using Meldanix.WorkView.Providers;
-using Meldanix.WorkView.Providers.Caching;
 using Meldanix.Common;
 
 namespace Meldanix.WorkView.Core.Providers

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Meldanix.WorkView.Data;
 using Meldanix.WorkView.Providers;
-using Meldanix.WorkView.Providers.Caching;
 using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Data.StaticQuery;

@@ -10,13 +10,10 @@ using Meldanix.Data.StaticQuery;
 using Meldanix.WorkView.Core.DataAccess;
 using Meldanix.WorkView.Core.DataAccess.Utils;
 using Meldanix.WorkView.Core.Facades;
-using Meldanix.WorkView.Core.Facades.Offline;
 using Meldanix.WorkView.Core.Services;
 using Meldanix.WorkView.CoreAbstractions.Meldanix.Localization;
 using Meldanix.WorkView.Data;
-using Meldanix.WorkView.Data.Offline;
 using Meldanix.WorkView.Fake;
-using Meldanix.WorkView.Fake.Diagnostics;
 using Meldanix.WorkView.Providers;
 
 namespace Meldanix.WorkView.Core.Providers

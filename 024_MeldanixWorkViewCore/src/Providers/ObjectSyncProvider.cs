@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 using Meldanix.Common;
-using Meldanix.WorkView.Core.DataAccess.Offline;
 using Meldanix.WorkView.Core.Facades;
 using Meldanix.WorkView.Data;
 using Meldanix.WorkView.Fake;
-using Meldanix.WorkView.Fake.Diagnostics;
 using Meldanix.WorkView.Internal;
 using Meldanix.WorkView.Providers;
 

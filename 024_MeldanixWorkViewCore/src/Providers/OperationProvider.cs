@@ -1,8 +1,6 @@
 using System.Linq;
 using Meldanix.Common;
 using Meldanix.Data;
-using Meldanix.WorkView.Core.DataAccess.Databases;
-using Meldanix.WorkView.Core.Security;
 using Meldanix.WorkView.Data;
 using Meldanix.WorkView.Fake;
 using Meldanix.WorkView.Providers;

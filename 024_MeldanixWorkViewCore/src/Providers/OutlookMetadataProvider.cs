@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Common;
 using Meldanix.Common.Core;
-using Meldanix.WorkView.Core.Security;
 using Meldanix.WorkView.Internal;
 using Meldanix.WorkView.Providers;
 

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Meldanix.WorkView.Internal.ExtensionMethods;
 
 namespace Meldanix.WorkView.Core.Query
 {

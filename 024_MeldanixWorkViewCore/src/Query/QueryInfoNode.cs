@@ -13,8 +13,8 @@ namespace Meldanix.WorkView.Core.Query
     /// </summary>
     internal abstract class QueryInfoNode : IQueryInfoNode
     {
-        private readonly Providers.IClassProvider _classProvider;
-        private readonly Providers.IAttributeProvider _attributeProvider;
+        private readonly Meldanix.WorkView.Providers.IClassProvider _classProvider;
+        private readonly Meldanix.WorkView.Providers.IAttributeProvider _attributeProvider;
         private readonly IQueryItemService _queryItemService;
         private IAttribute _attribute;
 
@@ -33,7 +33,7 @@ namespace Meldanix.WorkView.Core.Query
         /// <summary>
         /// Attribute associated with this node
         /// </summary>
-        public QueryInfoNode(IAttribute attr, string alias, IQueryItemService queryItemService, Providers.IClassProvider classProvider, Providers.IAttributeProvider attributeProvider)
+        public QueryInfoNode(IAttribute attr, string alias, IQueryItemService queryItemService, Meldanix.WorkView.Providers.IClassProvider classProvider, Meldanix.WorkView.Providers.IAttributeProvider attributeProvider)
         {
             _attribute = attr;
             _alias = alias;
@@ -45,7 +45,7 @@ namespace Meldanix.WorkView.Core.Query
         /// <summary>
         /// Class associated with this node
         /// </summary>
-        public QueryInfoNode(IClass wvClass, IQueryItemService queryItemService, Providers.IClassProvider classProvider, Providers.IAttributeProvider attributeProvider)
+        public QueryInfoNode(IClass wvClass, IQueryItemService queryItemService, Meldanix.WorkView.Providers.IClassProvider classProvider, Meldanix.WorkView.Providers.IAttributeProvider attributeProvider)
         {
             _classProvider = classProvider;
             _attributeProvider = attributeProvider;
@@ -621,7 +621,7 @@ namespace Meldanix.WorkView.Core.Query
         /// <summary>
         /// Attribute associated with this node
         /// </summary>
-        public StockAttributeNode(IStockAttribute stockAttr, string alias, IQueryInfoNode parent, IQueryItemService queryItemService, Providers.IClassProvider classProvider, Providers.IAttributeProvider attributeProvider)
+        public StockAttributeNode(IStockAttribute stockAttr, string alias, IQueryInfoNode parent, IQueryItemService queryItemService, Meldanix.WorkView.Providers.IClassProvider classProvider, Meldanix.WorkView.Providers.IAttributeProvider attributeProvider)
             : base(stockAttr, alias, queryItemService, classProvider, attributeProvider)
         {
             appendStockAttribute(stockAttr, parent);
@@ -706,7 +706,7 @@ namespace Meldanix.WorkView.Core.Query
         /// <summary>
         /// Attribute associated with this node
         /// </summary>
-        public AttributeNode(IAttribute attr, string alias, IQueryItemService queryItemService, Providers.IClassProvider classProvider, Providers.IAttributeProvider attributeProvider)
+        public AttributeNode(IAttribute attr, string alias, IQueryItemService queryItemService, Meldanix.WorkView.Providers.IClassProvider classProvider, Meldanix.WorkView.Providers.IAttributeProvider attributeProvider)
             : base(attr, alias, queryItemService, classProvider, attributeProvider)
         {
         }
@@ -770,7 +770,7 @@ namespace Meldanix.WorkView.Core.Query
         /// <summary>
         /// Attribute associated with this node
         /// </summary>
-        public RelationshipNode(IAttribute attr, string alias, IQueryItemService queryItemService, Providers.IClassProvider classProvider, Providers.IAttributeProvider attributeProvider)
+        public RelationshipNode(IAttribute attr, string alias, IQueryItemService queryItemService, Meldanix.WorkView.Providers.IClassProvider classProvider, Meldanix.WorkView.Providers.IAttributeProvider attributeProvider)
             : base(attr, alias, queryItemService, classProvider, attributeProvider)
         {
             // Relationship nodes made for an attribute get a table for the related class, with an
@@ -781,7 +781,7 @@ namespace Meldanix.WorkView.Core.Query
         /// <summary>
         /// Class associated with this node
         /// </summary>
-        public RelationshipNode(IClass wvClass, IQueryItemService queryItemService, Providers.IClassProvider classProvider, Providers.IAttributeProvider attributeProvider)
+        public RelationshipNode(IClass wvClass, IQueryItemService queryItemService, Meldanix.WorkView.Providers.IClassProvider classProvider, Meldanix.WorkView.Providers.IAttributeProvider attributeProvider)
             : base(wvClass, queryItemService, classProvider, attributeProvider)
         {
 

@@ -6,7 +6,6 @@ using Meldanix.Data.Legacy;
 using Meldanix.WorkView.Providers;
 using Meldanix.WorkView.Services;
 using Meldanix.WorkView.Internal;
-using Meldanix.WorkView.Internal.ExtensionMethods;
 using Meldanix.Data;
 using Meldanix.Common.Core;
 

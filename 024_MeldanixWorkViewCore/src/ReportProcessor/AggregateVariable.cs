@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 
-using Meldanix.WorkView.Utilities;
 
 namespace Meldanix.WorkView.Core.ReportProcessor
 {

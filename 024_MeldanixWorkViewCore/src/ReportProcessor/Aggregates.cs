@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using Meldanix.WorkView.Utilities;
 
 namespace Meldanix.WorkView.Core.ReportProcessor
 {

@@ -1,6 +1,5 @@
 using Meldanix.WorkView.Internal;
 using Meldanix.WorkView.Services;
-using Meldanix.WorkView.Shared.Internal;
 namespace Meldanix.WorkView.Core.ReportProcessor
 {
   using System;

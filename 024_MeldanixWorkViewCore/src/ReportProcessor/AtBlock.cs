@@ -2,7 +2,6 @@ namespace Meldanix.WorkView.Core.ReportProcessor
 {
   using System;
   using Meldanix.WorkView.Shared;
-  using Meldanix.WorkView.Shared.Internal;
 
   internal class AtBlock : TemplateBlock
   {

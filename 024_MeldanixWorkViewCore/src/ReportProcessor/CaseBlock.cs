@@ -1,6 +1,5 @@
 namespace Meldanix.WorkView.Core.ReportProcessor
 {
-  using Meldanix.WorkView.Shared.Internal;
 
   internal class CaseBlock : ConditionalBlockBase
   {

@@ -8,13 +8,10 @@ using System.Data;
 using System.Windows.Forms.DataVisualization.Charting;
 using System.Drawing;
 using Meldanix.Types;
-using Meldanix.WorkView.Core.Analytics;
 using Meldanix.Diagnostics;
 using Meldanix.WorkView.Shared;
-using Meldanix.WorkView.Core.Cache;
 using Meldanix.BusinessObjects.Persistence;
 using Meldanix.Unity.Scripts.Definitions;
-using Meldanix.WorkView.Scripts.Definitions;
 using Meldanix.WorkView.Core.Extensions;
 
 #endregion Usings

@@ -7,7 +7,6 @@ using Meldanix.Unity;
 using Meldanix.Logging.Audit;
 
 using Meldanix.WorkView.Shared;
-using Meldanix.WorkView.Core.FilterProcessors;
 
 namespace Meldanix.WorkView.Core.ReportProcessor {
     internal class FormattedFilterBlock : FilterBlock

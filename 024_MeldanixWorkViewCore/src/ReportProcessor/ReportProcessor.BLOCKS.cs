@@ -15,7 +15,6 @@ using Meldanix.Entity;
 using Meldanix.Entity.Common;
 using Meldanix.WorkView;
 using Meldanix.Workflow;
-using Meldanix.WorkView.Query;
 
 namespace Meldanix.WorkView.Core.ReportProcessor
 {

@@ -12,7 +12,6 @@ using Meldanix.Attributes;
 using Meldanix.Dates;
 using Meldanix.Workflow.PropertyBags;
 using Meldanix.Workflow;
-using Meldanix.WorkView.Base;
 using Meldanix.WorkView.Core;
 using Meldanix.Rendering.Convertors;
 using Meldanix.WorkView.Fake;

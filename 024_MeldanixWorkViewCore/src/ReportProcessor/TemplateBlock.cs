@@ -15,24 +15,19 @@ using Meldanix;
 using Meldanix.Localization;
 using Meldanix.Data;
 using Meldanix.WorkView;
-using Meldanix.WorkView.BusinessLogic;
 using Meldanix.WorkView.FilterQuery;
 using Meldanix.WorkView.Providers;
 using Meldanix.WorkView.Internal;
 using Meldanix.WorkView.Core.Data;
-using Meldanix.WorkView.PortfolioModel;
 
 
 using Meldanix.WorkView.Core.FilterQuery;
-using Meldanix.WorkView.Core.Util;
 
 using Meldanix.Data.Legacy;
 using Meldanix.Workflow.Destination;
 
 using Point = Meldanix.WorkView.Point;
 using DateTime = System.DateTime;
-using Meldanix.WorkView.Shared.Legacy;
-using Meldanix.WorkView.PortfolioModel.Services;
 
 
 namespace Meldanix.WorkView.Core.ReportProcessor

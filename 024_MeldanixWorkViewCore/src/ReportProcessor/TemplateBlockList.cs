@@ -4,10 +4,6 @@ using Meldanix.Systems.Configuration;
 using Meldanix.Utility.Logging;
 using Meldanix.Data;
 using Meldanix.WorkView.Core.Query;
-using Meldanix.WorkView.Core.SearchManager;
-using Meldanix.WorkView.Primitives.External;
-using Meldanix.WorkView.Primitives;
-using Meldanix.WorkView.Renderers;
 
 namespace Meldanix.WorkView.Core.ReportProcessor
 {

@@ -4,8 +4,6 @@ using System.Text;
 using System.Security.Principal;
 using Meldanix.Shared.Primitives;
 using System.Data.SqlClient;
-using Meldanix.WorkView.Core.Messaging;
-using Meldanix.WorkView.Shared.ExtensionMethods;
 
 namespace Meldanix.WorkView.Core.ReportProcessor
 {

@@ -1,6 +1,5 @@
 using FenteLor;
 using Meldanix.WorkView.Services;
-using Meldanix.WorkView.Services.DataObjectServices;
 
 namespace Meldanix.WorkView.Core.Services
 {

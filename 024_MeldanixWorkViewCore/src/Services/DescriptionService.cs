@@ -2,7 +2,6 @@ using Meldanix.Data;
 using FenteLor;
 using Meldanix.WorkView.Data;
 using Meldanix.WorkView.Services;
-using Meldanix.WorkView.Services.DataObjectServices;
 
 namespace Meldanix.WorkView.Core.Services
 {

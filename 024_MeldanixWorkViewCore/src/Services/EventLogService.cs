@@ -4,7 +4,6 @@ using Meldanix.Logging;
 using Meldanix.Providers;
 using FenteLor;
 using Meldanix.Types;
-using Meldanix.WorkView.Operations;
 using Meldanix.WorkView.Data;
 using System;
 using System.Collections.Generic;

@@ -15,10 +15,8 @@ using Meldanix.WorkView.Core.Mobile;
 using Meldanix.WorkView.Core.Solutions;
 using Meldanix.WorkView.Core.Facades;
 using Meldanix.WorkView.Internal;
-using Meldanix.WorkView.ItemListQuery.Fake;
 using Meldanix.WorkView.Solutions;
 using Meldanix.WorkView.Services;
-using Meldanix.WorkView.Services.Fake;
 using Microsoft.Extensions.Logging;
 
 namespace Meldanix.WorkView.Core.Services

@@ -27,12 +27,12 @@ namespace Meldanix.WorkView.Core.Services
             _legacyWorkView = legacyWorkView;
         }
 
-        private Providers.IClassProvider ClassProvider
+        private Meldanix.WorkView.Providers.IClassProvider ClassProvider
         {
             get { return _providerAccess.ClassProvider; }
         }
 
-        private Providers.IObjectProvider ObjectProvider
+        private Meldanix.WorkView.Providers.IObjectProvider ObjectProvider
         {
             get { return _providerAccess.ObjectProvider; }
         }

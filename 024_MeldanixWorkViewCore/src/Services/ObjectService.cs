@@ -15,7 +15,6 @@ using Meldanix.Unity.Scripts.Engine.Core;
 using Meldanix.Unity.Scripts.Engine.Core.ScriptDescriptor;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Services;
-using Meldanix.WorkView.Core.Diagnostics;
 using Meldanix.WorkView.Core.FilterQuery;
 using Meldanix.WorkView.Core.Query;
 using Meldanix.WorkView.Core.Unity;

@@ -1,4 +1,3 @@
-using Meldanix.WorkView.Exceptions;
 using Meldanix.Common;
 using FenteLor;
 using Meldanix.WorkView.CoreAbstractions;

@@ -2,7 +2,6 @@ using Meldanix.Data;
 using Meldanix.WorkView.Internal;
 using Meldanix.WorkView.Providers;
 using Meldanix.WorkView.Data;
-using Meldanix.WorkView.Search;
 using Meldanix.Common.Core;
 using Meldanix;
 using MeldanixBase = Meldanix.WorkView;

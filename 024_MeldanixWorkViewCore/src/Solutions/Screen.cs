@@ -3,8 +3,6 @@ using Meldanix.Common;
 using Meldanix.Providers;
 using FenteLor;
 using Meldanix.WorkView.Solutions;
-using Meldanix.WorkView.Solutions.Interactive.Components;
-using Meldanix.WorkView.Solutions.Security;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -147,7 +145,7 @@ namespace Meldanix.WorkView.Core.Solutions
 
         #region Methods
         /// <inheritdoc />
-        public IEnumerable<(ComponentDataSourceType dataSourceType, long dataSourceID)> GetReferencedConfigDataForSecurity()
+        public IEnumerable<(ComponentDataSourceType Type, long Id)> GetReferencedConfigDataForSecurity()
         {
             // Empty: a legacy screen adds no extra data sources for security checks.
             return Enumerable.Empty<(ComponentDataSourceType, long)>();

@@ -3,7 +3,6 @@ using System.Diagnostics.CodeAnalysis;
 using Meldanix.Common.Core;
 using Meldanix.WorkView.Core.Providers;
 using Meldanix.WorkView.Data;
-using Meldanix.WorkView.Error;
 using Meldanix.WorkView.Extensions;
 using Meldanix.WorkView.Providers;
 using Meldanix.WorkView.Solutions;

@@ -7,7 +7,6 @@ using FenteLor;
 using Meldanix.WorkView;
 using Meldanix.WorkView.Core.Providers;
 using Meldanix.WorkView.Data;
-using Meldanix.WorkView.Error;
 using Meldanix.WorkView.Extensions;
 using Meldanix.WorkView.Providers;
 using Meldanix.WorkView.Solutions;

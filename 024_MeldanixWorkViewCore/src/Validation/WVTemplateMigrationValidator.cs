@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Meldanix.WorkView.Services.DataAccess;
 using Meldanix.Logging;
 
 namespace Meldanix.WorkView.Core.Validation

@@ -1,16 +1,12 @@
 using Meldanix;
-using Meldanix.WorkView.ObjectServices.Data;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.Linq;
 using System.Reflection;
 using ApplicationServerViewBuilder = Meldanix.WorkView.ObjectServices.Data.ApplicationServerViewBuilder;
-using Meldanix.WorkView.ObjectServices;
 using Microsoft.Extensions.Options;
-using Meldanix.WorkView.ObjectServices.Interfaces;
 using Microsoft.Extensions.Logging;
-using Meldanix.WorkView.ObjectServices.Data.AppServerHtmlGeneration;
 using Meldanix.Core.OnDemandDiagnostics;
 using Meldanix.WorkView.Core;
 using HtmlAgilityPack;

@@ -1,7 +1,4 @@
 using Meldanix.WorkView.Core;
-using Meldanix.WorkView.ObjectServices;
-using Meldanix.WorkView.ObjectServices.Data.AggregateObjects;
-using Meldanix.WorkView.ObjectServices.Interfaces;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Options;
 using System;

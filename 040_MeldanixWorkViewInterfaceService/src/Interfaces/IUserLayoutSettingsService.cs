@@ -1,4 +1,3 @@
-using Meldanix.WorkView.InterfaceServices.Models.Layouts;
 using System.Collections.Generic;
 
 namespace Meldanix.WorkView.InterfaceServices.Interfaces

@@ -4,7 +4,6 @@ using Meldanix.Common.Core;
 using Meldanix.WorkView.InterfaceServices.Enumerations;
 using Meldanix.WorkView.InterfaceServices.Interfaces;
 using Meldanix.WorkView.Providers;
-using Meldanix.WorkView.Structures.DataSource;
 
 namespace Meldanix.WorkView.InterfaceServices.Providers
 {

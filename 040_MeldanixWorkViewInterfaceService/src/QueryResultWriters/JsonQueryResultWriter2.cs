@@ -16,9 +16,7 @@ using Meldanix.Types.Factory;
 using Meldanix.Types.Public;
 using Meldanix.WebComponents.UI;
 using Meldanix.WorkView.Core;
-using Meldanix.WorkView.Core.Logging.Legacy;
 using Meldanix.WorkView.Providers;
-using Meldanix.WorkView.Structures.FilterView;
 
 namespace Meldanix.WorkView.InterfaceServices.QueryResultWriters
 {

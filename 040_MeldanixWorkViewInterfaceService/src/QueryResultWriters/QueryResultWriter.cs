@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Meldanix.WorkView.Structures.FilterView;
 using Meldanix.Public.Resources;
 
 namespace Meldanix.WorkView.InterfaceServices.QueryResultWriters

@@ -3,8 +3,6 @@ using Meldanix.WorkView.InterfaceServices.RuleBuilder.OperationTypes;
 using Meldanix.WorkView.Providers;
 using Meldanix.WorkView.RuleBuilder;
 using Meldanix.WorkView.Solutions;
-using Meldanix.WorkView.Solutions.ProviderServices.Components;
-using Meldanix.WorkView.Solutions.Services.Legacy.Components.ComponentDefinitions;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

@@ -15,7 +15,6 @@ using Meldanix.WorkView.FilterQuery;
 using Meldanix.WorkView.Providers;
 using Meldanix.WorkView.Services.Core.DataFeedServices.DTOs;
 using Meldanix.WorkView.Services.DataFeedModels;
-using Meldanix.WorkView.Services.Helpers;
 using Meldanix.WorkView.Core.FilterQuery;
 using System.Web;
 

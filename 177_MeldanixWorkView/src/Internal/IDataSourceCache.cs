@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Meldanix.WorkView.Solutions;
 
 namespace Meldanix.WorkView.Internal
 {

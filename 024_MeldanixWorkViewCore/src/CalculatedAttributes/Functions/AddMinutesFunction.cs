@@ -1,5 +1,4 @@
 using System;
-using Meldanix.WorkView.Core.CalculatedAttributes.Functions.Base;
 using Meldanix.WorkView.Internal;
 
 namespace Meldanix.WorkView.Core.CalculatedAttributes.Functions

@@ -3,7 +3,6 @@ using Meldanix.Common.Core.WorkView;
 using Meldanix.Data;
 
 using Meldanix.WorkView.Data;
-using Meldanix.WorkView.FlagUtilityCopy;
 
 namespace Meldanix.WorkView.Core.Doctor.DataObjectUpdater
 {

@@ -6,12 +6,10 @@ using System.Threading.Tasks;
 using Meldanix.Data;
 using Meldanix.Data.StaticQuery;
 using Meldanix.WorkView.Data;
-using Meldanix.WorkView.FlagUtilityCopy;
 using Meldanix.Common.Core.WorkView;
 using Meldanix.Integrations;
 using Meldanix.WorkView.CoreAbstractions;
 using Meldanix.WorkView.CoreAbstractions.Meldanix.Localization;
-using Meldanix.WorkView.Doctor;
 using Meldanix.WorkView.Core.Doctor;
 
 namespace Meldanix.WorkView.Core.Doctor.DataObjectUpdater

@@ -7,7 +7,6 @@ using System.Threading.Tasks;
 using Meldanix.Common.Core.WorkView;
 using Meldanix.K2.Shared;
 using Meldanix.WorkView.CoreAbstractions.Meldanix.Localization;
-using Meldanix.WorkView.Doctor;
 using Meldanix.WorkView.Providers;
 using Meldanix.WorkView.Services;
 

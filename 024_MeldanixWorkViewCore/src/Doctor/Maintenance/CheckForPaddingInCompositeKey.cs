@@ -20,7 +20,6 @@ using Meldanix.Common.Core;
 using Meldanix.Common.Core.WorkView;
 using Meldanix.WorkView.Core.Data;
 using Meldanix.WorkView.Core.Services;
-using Meldanix.WorkView.Doctor;
 using Meldanix.WorkView.Providers;
 using Meldanix.WorkView.Services;
 using Meldanix.WorkView.Data;

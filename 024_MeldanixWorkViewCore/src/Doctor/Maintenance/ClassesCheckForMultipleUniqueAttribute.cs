@@ -6,7 +6,6 @@ using Meldanix;
 using Meldanix.Common.Core.WorkView;
 using Meldanix.WorkView;
 using Meldanix.WorkView.CoreAbstractions.Meldanix.Localization;
-using Meldanix.WorkView.Doctor;
 using Meldanix.WorkView.Providers;
 
 namespace Meldanix.WorkView.Core.Doctor.Maintenance

@@ -10,7 +10,6 @@ using Meldanix.Data;
 using FenteLor;
 using Meldanix.WorkView;
 using Meldanix.WorkView.CoreAbstractions.Meldanix.Localization;
-using Meldanix.WorkView.Doctor;
 using Meldanix.WorkView.Extensions;
 using Meldanix.WorkView.Providers;
 using Meldanix.WorkView.Services;

@@ -7,7 +7,6 @@ using Meldanix.Common;
 using Meldanix.Common.Core.WorkView;
 using Meldanix.WorkView;
 using Meldanix.WorkView.CoreAbstractions.Meldanix.Localization;
-using Meldanix.WorkView.Doctor;
 using Meldanix.WorkView.Providers;
 
 namespace Meldanix.WorkView.Core.Doctor.Maintenance

@@ -8,7 +8,6 @@ using Meldanix.Common.Core.WorkView;
 using FenteLor;
 using Meldanix.WorkView;
 using Meldanix.WorkView.CoreAbstractions.Meldanix.Localization;
-using Meldanix.WorkView.Doctor;
 using Meldanix.WorkView.Extensions;
 using Meldanix.WorkView.Internal;
 using Meldanix.WorkView.Providers;

@@ -9,7 +9,6 @@ using Meldanix.WorkView;
 using Meldanix.WorkView.Providers;
 using Meldanix.WorkView.Core.Data;
 using Meldanix.WorkView.CoreAbstractions.Meldanix.Localization;
-using Meldanix.WorkView.Doctor;
 using Meldanix.WorkView.Core.Doctor;
 
 namespace Meldanix.WorkView.Core.Doctor.Maintenance

@@ -6,11 +6,9 @@ using Meldanix.WorkView.Data;
 using Meldanix.Common.Core.WorkView;
 using Meldanix.WorkView;
 using Meldanix.WorkView.CoreAbstractions.Meldanix.Localization;
-using Meldanix.WorkView.FlagUtilityCopy;
 using Meldanix.WorkView.Providers;
 using Meldanix.WorkView.Services;
 using Meldanix.WorkView.Solutions;
-using Meldanix.WorkView.Doctor;
 using Meldanix.WorkView.Core.Doctor;
 
 namespace Meldanix.WorkView.Core.Doctor.Maintenance

@@ -7,22 +7,17 @@ using System.Threading.Tasks;
 using System.Security.Claims;
 using HtmlAgilityPack;
 using Meldanix.Common.Core.WorkView;
-using Meldanix.WorkView.Database;
 using Meldanix.Logging;
 using Meldanix.WorkView.Extensions;
 using Meldanix.WorkView.Core.Doctor.ViewUpdater.SubTests;
 using Meldanix.WorkView.Core.Doctor.ViewUpdater.ConversionToV3;
-using Meldanix.WorkView.Doctor;
-using Meldanix.WorkView.PropertyPackages.DataPresenter;
 using Meldanix.Entity.Utilities;
-using Meldanix.WorkView.Core.DescriptionService;
 using Meldanix.WorkView.Extensions.Linq;
 using Meldanix.WorkView.Services;
 using Meldanix.WorkView.Providers;
-using Meldanix.WorkView.Providers.Linq;
 using Meldanix.WorkView.Internal;
+using Meldanix.WorkView.Solutions;
 using Meldanix.WorkView.Data;
-using Meldanix.WorkView.Security.UUIDMigration;
 using Meldanix.WorkView.CoreAbstractions.Meldanix.Localization;
 
 namespace Meldanix.WorkView.Core.Doctor.ViewUpdater

@@ -9,11 +9,7 @@ using Meldanix.Data.StaticQuery;
 using Meldanix.ErrorHandling;
 using Meldanix.Types;
 using Meldanix.Unity;
-using Meldanix.WorkView.Base;
 using Meldanix.WorkView.FilterQuery;
-using Meldanix.WorkView.FilterQuery.Exceptions;
-using Meldanix.WorkView.Security;
-using Meldanix.WorkView.Security.Authorization;
 using Meldanix.WorkView.FilterQuery.DynamicQuery;
 
 

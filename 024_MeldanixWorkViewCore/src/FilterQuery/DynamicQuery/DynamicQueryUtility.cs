@@ -11,8 +11,6 @@ using FenteLor;
 using Meldanix.Types;
 using Meldanix.WorkView;
 using Meldanix.WorkView.FilterQuery.DynamicQuery;
-using Meldanix.WorkView.FilterQuery.DynamicQuery.Basic;
-using Meldanix.WorkView.Globalization;
 
 namespace Meldanix.WorkView.Core.FilterQuery.DynamicQuery {
 	public static class DynamicQueryUtility {

@@ -1,6 +1,5 @@
 using Meldanix.WorkView;
 using Meldanix.WorkView.Providers;
-using Meldanix.WorkView.Core.FilterQuery.Scripting;
 using Meldanix.WorkView.Core.FilterQuery.DynamicQuery;
 using Meldanix.Data;
 using Meldanix.WorkView.FilterQuery.DynamicQuery;

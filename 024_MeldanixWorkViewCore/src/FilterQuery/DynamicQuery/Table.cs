@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.CodeDom;
 
-using Meldanix.WorkView.Core.FilterQuery.Scripting;
 using Meldanix.WorkView.Providers;
 using Meldanix.WorkView.Core.Providers;
 

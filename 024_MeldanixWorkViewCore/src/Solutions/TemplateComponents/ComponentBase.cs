@@ -46,7 +46,7 @@ namespace Meldanix.WorkView.Core.Solutions.TemplateComponents
 
 
 		// override as needed to add more sub data sources
-		public virtual IEnumerable<(ComponentDataSourceType DSType, long DSID)> GetReferencedConfigDataForSecurity()
+		public virtual IEnumerable<(ComponentDataSourceType Type, long Id)> GetReferencedConfigDataForSecurity()
 		{
 			// A zero data source ID means no data source, and then the address is not read either,
 			// since it is only checked inside this block.

@@ -5,10 +5,7 @@ using Meldanix.Common.Core.WorkView;
 using Meldanix.WorkView.CoreAbstractions.Meldanix.Core;
 using Meldanix.WorkView.Extensions;
 using Meldanix.WorkView.Solutions;
-using Meldanix.WorkView.Service;
-using Meldanix.WorkView.Service.Structures.Enumerations;
 using Meldanix.WorkView.Providers;
-using Meldanix.WorkView.Service.Structures.Solutions;
 
 namespace Meldanix.WorkView.Core.Solutions.TemplateComponents
 {

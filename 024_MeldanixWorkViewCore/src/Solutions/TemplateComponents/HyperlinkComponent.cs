@@ -1,9 +1,6 @@
 using Meldanix.WorkView.CoreAbstractions.Meldanix.Core;
 using Meldanix.WorkView.Extensions;
 using Meldanix.WorkView.Providers;
-using Meldanix.WorkView.Service;
-using Meldanix.WorkView.Service.Structures.Enumerations;
-using Meldanix.WorkView.Service.Structures.Solutions;
 using Meldanix.WorkView.Solutions;
 using System.Text;
 using System.Web;

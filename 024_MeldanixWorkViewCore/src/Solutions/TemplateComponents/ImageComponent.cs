@@ -1,8 +1,5 @@
 using Meldanix.WorkView.CoreAbstractions.Meldanix.Core;
 using Meldanix.WorkView.Extensions;
-using Meldanix.WorkView.Service;
-using Meldanix.WorkView.Service.Structures.Enumerations;
-using Meldanix.WorkView.Service.Structures.Solutions;
 using Meldanix.WorkView.Solutions;
 
 namespace Meldanix.WorkView.Core.Solutions.TemplateComponents

@@ -1,5 +1,4 @@
 using Meldanix.WorkView.Extensions;
-using Meldanix.WorkView.Service.Structures.Enumerations;
 using Meldanix.WorkView.Solutions;
 
 namespace Meldanix.WorkView.Core.Solutions.TemplateComponents

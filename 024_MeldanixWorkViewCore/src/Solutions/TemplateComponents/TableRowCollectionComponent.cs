@@ -1,5 +1,3 @@
-using Meldanix.WorkView.Service.Structures.Enumerations;
-using Meldanix.WorkView.Service.Structures.Solutions;
 
 namespace Meldanix.WorkView.Core.Solutions.TemplateComponents
 {

@@ -2,7 +2,6 @@ using Meldanix.Common;
 using Meldanix.Providers;
 using Meldanix.WorkView.Core.UniversalDocument.PerceptiveContent.DataContracts;
 using Meldanix.WorkView.Fake;
-using Meldanix.WorkView.Providers.Interfaces;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -85,7 +84,7 @@ namespace Meldanix.WorkView.Core.UniversalDocument.PerceptiveContent
         /// <summary>
         /// Provides access to the WorkView system properties
         /// </summary>
-        public Providers.ISystemPropertyProvider SystemPropertyProvider { get { return _providerAccess.SystemPropertyProvider; } }
+        public Meldanix.WorkView.Providers.ISystemPropertyProvider SystemPropertyProvider { get { return _providerAccess.SystemPropertyProvider; } }
 
         /// <summary>
         /// Returns the value of a system property for the specified session

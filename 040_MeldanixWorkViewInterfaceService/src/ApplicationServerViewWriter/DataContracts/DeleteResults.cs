@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Text;
-using Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.Resources;
 using System.Runtime.Serialization;
 using Meldanix.Localization;
 

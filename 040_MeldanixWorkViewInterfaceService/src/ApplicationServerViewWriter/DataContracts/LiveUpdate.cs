@@ -2,11 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.Serialization;
-using Meldanix.WorkView.Events;
 using Meldanix.Core;
-using Meldanix.WorkView.InterfaceServices.ViewData;
 using Meldanix.WorkView.InterfaceServices.Enumerations;
-using Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.Resources;
 using Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.ViewItemUtilities.Filter;
 
 namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.DataContracts

@@ -7,9 +7,6 @@ using Meldanix;
 using Meldanix.Types;
 using Meldanix.Logging;
 using Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.DataContracts;
-using Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.OnBaseServices;
-using Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.HTTPHandlers;
-using Meldanix.WorkView.Core.Models;
 using Meldanix.Core.Configuration;
 
 namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.DataContracts

@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using Meldanix.Common.Core.WorkView;
 using FenteLor;
 using Meldanix.WorkView.CoreAbstractions.Meldanix.Localization;
-using Meldanix.WorkView.Doctor;
 using Meldanix.WorkView.Core.Doctor;
 
 namespace Meldanix.WorkView.Core.Doctor.DataObjectUpdater.Updates

@@ -47,12 +47,12 @@ namespace Meldanix.WorkView.Core.Doctor.ViewUpdater.ConversionToV3
         /// <summary>
         /// Only one of these two data access fields is set, depending on which constructor is used.
         /// </summary>
-        private readonly Data.IMetadataListDataAccess _metadataListDataAccess;
-        private readonly Data.IDBCommandDataAccess _dbdataAccess;
+        private readonly Meldanix.WorkView.Data.IMetadataListDataAccess _metadataListDataAccess;
+        private readonly Meldanix.WorkView.Data.IDBCommandDataAccess _dbdataAccess;
         private readonly string _dataSourceName;
 
         public ConvertToVersion3BuilderBase(string dataSourceName, IViewUpdaterDataAccess dataAccess, string itemName, long itemId, EditorVersion editorVersion, ConcurrentDictionary<long, ViewTemplateUUID> viewToTemplateKeys, ICoreAbsStrings strings,
-                                            Data.IMetadataListDataAccess metadataListDataAccess)
+                                            Meldanix.WorkView.Data.IMetadataListDataAccess metadataListDataAccess)
         {
             _editorVersion = editorVersion;
             _viewPointers = viewToTemplateKeys;

@@ -5,6 +5,7 @@ using Meldanix.Common.Core.WorkView;
 using Meldanix.WorkView.Core.Doctor.ViewUpdater.ConversionToV3;
 using Meldanix.WorkView.CoreAbstractions.Meldanix.Localization;
 using Meldanix.WorkView.Data;
+using Meldanix.WorkView.Solutions;
 using Meldanix.WorkView.Services;
 using System;
 using System.Collections.Concurrent;

@@ -12,24 +12,13 @@ namespace Meldanix.WorkView.Core.Doctor.ViewUpdater.SubTests
     using System.Collections.Generic;
     using Meldanix.Common.Core.WorkView;
     using Meldanix.WorkView;
-    using Meldanix.WorkView.Assets;
-    using Meldanix.WorkView.Assets.Internal;
-    using Meldanix.WorkView.Contracts.Internal;
     using Meldanix.WorkView.Core.Doctor;
     using Meldanix.WorkView.Core.Doctor.ViewUpdater;
     using Meldanix.WorkView.CoreAbstractions.Meldanix.Localization;
-    using Meldanix.WorkView.DataObjects.Internal;
     using Meldanix.WorkView.Services;
-    using Meldanix.WorkView.Services.Internal;
-    using Meldanix.WorkView.Settings;
     using Meldanix.WorkView.Solutions;
-    using Meldanix.WorkView.Solutions.Internal;
-    using Meldanix.WorkView.Database;
-    using Meldanix.WorkView.Database.Internal;
-    using Meldanix.WorkView.DataObjects;
     using Meldanix.WorkView.Data;
     using Meldanix.WorkView.Providers;
-    using Meldanix.WorkView.ViewPermission;
     using Meldanix.Core;
     using Meldanix.WorkView.Core.Doctor.ViewUpdater.ConversionToV3;
 
@@ -58,7 +47,7 @@ namespace Meldanix.WorkView.Core.Doctor.ViewUpdater.SubTests
         /// The base class gets the view's name and ID so that errors are reported against this
         /// view.
         /// </summary>
-        public ConvertToVersion3BuilderView(ISession session, IViewUpdaterDataAccess dataAccess, ISecurityResolver securityResolver, HtmlDocument htmldocument, ILegacyView view, System.Collections.Concurrent.ConcurrentDictionary<long, ViewTemplateUUID> viewToTemplateKeys, ICoreAbsStrings strings, IMetadataListDataAccess metadataListDataAccess, Providers.IGlobalStyleProvider globalStyleProvider, Meldanix.WorkView.Services.IHelperObjectFactory helperObjectFactory, IDescriptionServicePrivate descriptionServicePrivate, IDataObjectHelper dataObjectHelper) : base(session.DataSourceName, dataAccess, view.DisplayName, view.ID, view.EditorVersion, viewToTemplateKeys, strings, metadataListDataAccess) // Passing in display name and ID to get message with WorkViewDoctor library, errors in the view object itself wont show
+        public ConvertToVersion3BuilderView(ISession session, IViewUpdaterDataAccess dataAccess, ISecurityResolver securityResolver, HtmlDocument htmldocument, ILegacyView view, System.Collections.Concurrent.ConcurrentDictionary<long, ViewTemplateUUID> viewToTemplateKeys, ICoreAbsStrings strings, IMetadataListDataAccess metadataListDataAccess, Meldanix.WorkView.Providers.IGlobalStyleProvider globalStyleProvider, Meldanix.WorkView.Services.IHelperObjectFactory helperObjectFactory, IDescriptionServicePrivate descriptionServicePrivate, IDataObjectHelper dataObjectHelper) : base(session.DataSourceName, dataAccess, view.DisplayName, view.ID, view.EditorVersion, viewToTemplateKeys, strings, metadataListDataAccess) // Passing in display name and ID to get message with WorkViewDoctor library, errors in the view object itself wont show
         {
             this._securityResolver = securityResolver;
             this._view = view;

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using HtmlAgilityPack;
 using Meldanix.WorkView.CoreAbstractions.Meldanix.Localization;
-using Meldanix.WorkView.Strings;
 using Meldanix.Common.Core.WorkView;
 using Meldanix.Common.Core.ExtensionMethods;
 

@@ -7,7 +7,6 @@ using Meldanix.WorkView.Services;
 using Meldanix.WorkView.CoreAbstractions.Meldanix.Localization;
 using Meldanix.WorkView.Solutions;
 using Meldanix.WorkView.Data;
-using Meldanix.WorkView.Strings;
 using Meldanix.Common.Core.WorkView;
 using Meldanix.Common.Core.ExtensionMethods;
 using FenteLor;

@@ -6,7 +6,6 @@ using Meldanix.WorkView;
 using Meldanix.WorkView.Data;
 using Meldanix.WorkView.CoreAbstractions.Meldanix.Localization;
 using Meldanix.WorkView.Enumerations;
-using Meldanix.WorkView.Strings;
 using Meldanix.Common.Core.WorkView;
 using Meldanix.Data;
 using Meldanix.WorkView.Core.Validation;

@@ -29,11 +29,11 @@ namespace Meldanix.WorkView.Core.Doctor.ViewUpdater.SubTests
         private readonly Meldanix.WorkView.Services.IResourceService _resourceService;
         private readonly IResourceProvider _resourceProvider;
         private readonly string _dataSourceName;
-        private readonly Data.IMetadataListDataAccess _metadataListDataAccess;
+        private readonly Meldanix.WorkView.Data.IMetadataListDataAccess _metadataListDataAccess;
         private readonly ICoreAbsStrings _strings;
 
         public ViewElementsUpdate(string dataSourceName, Services.IResourceService resourceService, IResourceProvider resourceProvider, IViewUpdaterDataAccess viewUpdaterDataAccess,
-            Data.IMetadataListDataAccess metadataListDataAccess, ICoreAbsStrings strings, HtmlAgilityPack.HtmlDocument htmldocument, ILegacyView view)
+            Meldanix.WorkView.Data.IMetadataListDataAccess metadataListDataAccess, ICoreAbsStrings strings, HtmlAgilityPack.HtmlDocument htmldocument, ILegacyView view)
         {
             _viewUpdaterDataAccess = viewUpdaterDataAccess;
             _htmlDocument = htmldocument;

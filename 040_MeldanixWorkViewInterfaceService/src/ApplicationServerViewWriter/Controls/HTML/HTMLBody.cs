@@ -1,9 +1,7 @@
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
 
-using Meldanix.WorkView.Core.Configuration;
 using Meldanix.Web.Resources.Scripts;
-using Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.DataContracts.Resources;
 using Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.Controls.HTML.Interfaces;
 
 namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.Controls.HTML

@@ -5,9 +5,6 @@ using Meldanix.Core;
 using Meldanix.Types;
 using Meldanix.Logging;
 using Meldanix.Localization;
-using Meldanix.WorkView.BLL;
-using Meldanix.WorkView.Core.Models;
-using Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.DataContainer;
 using System.Web.UI.HtmlControls;
 
 namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.Controls.HTML

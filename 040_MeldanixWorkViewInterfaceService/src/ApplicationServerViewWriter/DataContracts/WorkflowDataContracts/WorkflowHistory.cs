@@ -7,7 +7,6 @@ using Newtonsoft.Json;
 using Meldanix.Types;
 using Meldanix.Types.Serialization;
 using Meldanix.Common.Core.WorkView.Models;
-using Meldanix.WorkView.Core.Models;
 using Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.DataContracts;
 
 namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.DataContracts.WorkflowDataContracts

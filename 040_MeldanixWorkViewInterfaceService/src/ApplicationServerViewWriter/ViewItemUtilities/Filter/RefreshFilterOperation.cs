@@ -1,6 +1,5 @@
 using Meldanix.Core;
 using Meldanix.WorkView.InterfaceServices.Enumerations;
-using Meldanix.WorkView.InterfaceServices.Shared.Enumerations;
 
 namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.ViewItemUtilities.Filter
 {

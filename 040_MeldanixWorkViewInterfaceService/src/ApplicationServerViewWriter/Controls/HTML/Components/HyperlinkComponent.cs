@@ -1,6 +1,5 @@
 using Meldanix.Common;
 using Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.Controls.HTML.Interfaces;
-using Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.Controls.HTML.Static_Methods;
 using Meldanix.WorkView.Solutions;
 using System;
 using System.Web;

@@ -1,7 +1,6 @@
 using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Localization;
-using Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.Controls.HTML.Static_Methods;
 using Meldanix.WorkView.Providers;
 using Meldanix.WorkView.Solutions;
 using System.Web;

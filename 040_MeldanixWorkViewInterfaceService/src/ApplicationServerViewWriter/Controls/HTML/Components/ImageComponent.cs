@@ -3,7 +3,6 @@ using Meldanix.Common.Core;
 using Meldanix.Common.Core.OnDemandDiagnostics;
 using Meldanix.Core.OnDemandDiagnostics;
 using Meldanix.Logging;
-using Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.Controls.HTML.Static_Methods;
 using Meldanix.WorkView.Providers;
 using Meldanix.WorkView.Solutions;
 using System.Collections.Generic;

@@ -1,7 +1,6 @@
 using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.Controls.HTML.Interfaces;
-using Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.Controls.HTML.Models;
 using Meldanix.WorkView.Providers;
 using Meldanix.WorkView.Solutions;
 using System.Collections.Generic;

@@ -1,5 +1,4 @@
 using Meldanix.Common;
-using Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.Controls.HTML.Static_Methods;
 using Meldanix.WorkView.Solutions;
 
 namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.Controls.HTML.Components
