@@ -1,0 +1,11 @@
+// Stand-in for DSService.DocuSignWeb.AcknowledgeAuthoritativeCopyExportResponse (not served by any registry): a wrapped
+// message of the generated client proxy of the DocuSign e-signature web service.
+namespace DSService.DocuSignWeb
+{
+    [System.ServiceModel.MessageContract(WrapperName = "AcknowledgeAuthoritativeCopyExportResponse", WrapperNamespace = "http://www.docusign.net/API/3.0", IsWrapped = true)]
+    public class AcknowledgeAuthoritativeCopyExportResponse
+    {
+        [System.ServiceModel.MessageBodyMember(Namespace = "http://www.docusign.net/API/3.0", Order = 0)]
+        public AuthoritativeCopyExportStatus AcknowledgeAuthoritativeCopyExportResult;
+    }
+}
