@@ -24,8 +24,6 @@ using Meldanix.Core.Configuration.Repository.ChangeTracking;
 using Meldanix.Core.Configuration.Repository.Compare;
 using Meldanix.Core.Configuration.Repository.Data;
 using Meldanix.Core.Configuration.Repository.Synonyms;
-using Meldanix.ESignatureService.Common;
-using Meldanix.ESignatureService.Common.RepositoryItems;
 using Meldanix.Core.Configuration.Repository;
 using Meldanix.Core.Configuration.Repository.Items;
 using Meldanix.Core.Configuration.Repository.Items.General;

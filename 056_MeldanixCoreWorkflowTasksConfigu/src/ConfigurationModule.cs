@@ -6,7 +6,6 @@ using Meldanix.Common.Core.Workflow.Tasks.Implementation;
 using Meldanix.Common.Core.Workflow.Tasks.Services;
 using Meldanix.Core.Workflow.Tasks.Configuration.ExternalAccess;
 using Meldanix.Core.Workflow.Tasks.Configuration.Foldering;
-using Meldanix.Core.Workflow.Tasks.Configuration.Integrations;
 using Meldanix.Core.Workflow.Tasks.Configuration.Test;
 using Meldanix.Core.Workflow.Tasks.Configuration.WorkView;
 using Meldanix.Workflow;

@@ -2,7 +2,6 @@ using System;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
-using Meldanix.Core.Workflow.Tasks.Configuration.Contexts;
 using Meldanix.Localization;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;

@@ -8,7 +8,6 @@ using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Configuration.Repository;
 using Meldanix.Configuration.Repository.Items;
 using Meldanix.Core.Workflow.Tasks.Configuration.WorkView;
-using Meldanix.Core.Workflow.Utility;
 using Meldanix.Configuration;
 using Meldanix.Localization;
 using Meldanix.Workflow.Tasks;

@@ -7,7 +7,6 @@ using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Configuration.Repository;
 using Meldanix.Configuration.Repository.Items;
 using Meldanix.Core.Workflow.Tasks.Configuration.WorkView;
-using Meldanix.Core.Workflow.Utility;
 using Meldanix.Configuration;
 using Meldanix.Workflow.Tasks;
 using System;

@@ -8,7 +8,6 @@ using Meldanix.Common.Core;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
-using Meldanix.ESignatureService.Common;
 using Meldanix.Keywords;
 using Meldanix.Logging;
 using Meldanix.PlatterManagement.DataAccess;

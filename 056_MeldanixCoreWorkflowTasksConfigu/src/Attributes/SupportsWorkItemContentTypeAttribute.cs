@@ -1,5 +1,4 @@
 using System;
-using Meldanix.Core.Workflow.Tasks.Configuration.TypeConversion;
 using Meldanix.Workflow;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Attributes

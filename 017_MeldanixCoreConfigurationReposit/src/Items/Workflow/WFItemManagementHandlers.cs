@@ -20,7 +20,6 @@ using Meldanix.Core.Scheduler;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Data.ORM;
-using Meldanix.ESignatureService.Common;
 using Meldanix.Integrations;
 using Meldanix.Integrations.ESignatureService;
 using Meldanix.Integrations.MessageBroker;

@@ -32,8 +32,6 @@ using Meldanix.Core.Scanning.Data;
 using Meldanix.Cryptography;
 using Meldanix.Data;
 using Meldanix.DataSourceServices.RestClient;
-using Meldanix.ESignatureService.Common;
-using Meldanix.ESignatureService.Crypto;
 using Meldanix.Impersonation;
 using Meldanix.Logging;
 using Meldanix.Peer2Peer;

@@ -17,7 +17,6 @@ using Meldanix.Configuration.Repository.Items;
 using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
 using Meldanix.Core.Workflow.Tasks.Runtime;
 using Meldanix.Core.Workflow.Tasks.Configuration.ValidationIssues;
-using Meldanix.ESignatureService.Common.ComplexTypes;
 using Meldanix.Types;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Configuration;

@@ -2,7 +2,6 @@ using Meldanix.Common;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Configuration;
 using Meldanix.Workflow.Tasks;
-using Meldanix.Core.Workflow.Tasks.Configuration.Extensions;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.ContentComposer.Actions.GenerateContentComposerBundle
 {

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Workflow.Tasks;
-using Meldanix.Core.Workflow.Tasks.Configuration.EForms.Actions.CreateEForm.Properties;
 using Meldanix.Localization;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;

@@ -3,8 +3,6 @@ using Meldanix.Common.Core.Workflow;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Common.Core.Workflow.Tasks.Services;
 using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
-using Meldanix.Core.Workflow.Tasks.Configuration.Services;
-using Meldanix.Core.Workflow.Tasks.Configuration.Services.TaskType;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Services;

@@ -3,7 +3,6 @@ using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Workflow;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Configuration;
-using Meldanix.Core.Workflow.Tasks.Configuration.Services.TaskType;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.ConcurrentTask;
 using Meldanix.Workflow.Tasks.Services;

@@ -1,4 +1,3 @@
-using Meldanix.Core.Workflow.Tasks.Configuration.Email.Common;
 using Meldanix.Workflow.Tasks;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Email.Actions.SetPropertyFromEmailMetadata

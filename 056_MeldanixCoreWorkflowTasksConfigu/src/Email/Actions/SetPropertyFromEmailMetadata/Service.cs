@@ -17,7 +17,6 @@ using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
 using Meldanix.Workflow.WorkItems;
 using Meldanix.Core.Workflow.Tasks.Configuration.ValidationIssues;
 using Meldanix.Core.Workflow.Tasks.Configuration.Email.Actions.CreateDocumentsFromAttachments;
-using Meldanix.Core.Workflow.Tasks.Configuration.Email.Actions.RemoveRecipientsFromEmail;
 using Meldanix.Common.Core.Email.Mapping;
 using Meldanix.Core.Workflow.Tasks.Configuration.Email.Actions.SetPropertyFromEmailMetadata;
 

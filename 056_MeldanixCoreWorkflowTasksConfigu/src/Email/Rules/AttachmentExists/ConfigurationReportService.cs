@@ -1,6 +1,5 @@
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Configuration.Repository.ConfigReport;
-using Meldanix.Core.Workflow.Tasks.Configuration.Email.Common;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Localization;
 using System.Collections.Generic;

@@ -2,7 +2,6 @@ using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Common.Core.Workflow.Tasks;
-using Meldanix.Core.Workflow.Tasks.Configuration.Email.Common;
 using Meldanix.Localization;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Email.Rules.AttachmentExists

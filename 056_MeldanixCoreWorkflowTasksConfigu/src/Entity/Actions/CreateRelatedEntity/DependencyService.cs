@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Meldanix.Core.Workflow.Tasks.Configuration.Entity.Common;
 using Meldanix.Workflow.Tasks;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Entity.Actions.CreateRelatedEntity

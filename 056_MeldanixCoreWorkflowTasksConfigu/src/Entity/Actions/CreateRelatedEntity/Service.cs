@@ -1,5 +1,4 @@
 using Meldanix.Common.Core.Workflow.Tasks;
-using Meldanix.Core.Workflow.Tasks.Configuration.Entity.Common;
 using Meldanix.Workflow.Tasks;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Entity.Actions.CreateRelatedEntity

@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using Meldanix.Common.Core.Repository.ConfigReport;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Configuration.Repository.ConfigReport;
-using Meldanix.Core.Workflow.Tasks.Configuration.Entity.Common;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Localization;
 

@@ -1,4 +1,3 @@
-using Meldanix.Core.Workflow.Tasks.Configuration.Entity.Common;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Common.Core.Workflow.Tasks;
 

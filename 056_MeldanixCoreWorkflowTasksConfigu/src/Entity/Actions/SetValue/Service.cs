@@ -1,5 +1,4 @@
 using Meldanix.Common.Core.Workflow.Tasks;
-using Meldanix.Core.Workflow.Tasks.Configuration.Entity.Common;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Localization;
 

@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Configuration.Repository;
-using Meldanix.Core.Workflow.Tasks.Configuration.Entity.Common;
 using Meldanix.Localization;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Entity.Actions.SetValue

@@ -4,7 +4,6 @@ using Meldanix.Common.Core.Workflow;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Common.Core.Workflow.Tasks.Services;
 using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
-using Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Services;
 using Meldanix.Localization;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;

@@ -1,6 +1,5 @@
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
-using Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Services;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Actions.CopyKeywordRecordsFromRelatedDocument;
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
-using Meldanix.Core.Workflow.Tasks.Configuration.Extensions;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Actions.CopyKeywordRecordsFromRelatedDocument;
 

@@ -1,4 +1,3 @@
-using Meldanix.Core.Workflow.Tasks.Configuration.Services;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Actions.DLLExitCall;
 

@@ -5,8 +5,6 @@ using Meldanix.Common.Core.Externalization.Migration;
 using Meldanix.Common.Core.Workflow;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
-using Meldanix.Core.Workflow.Tasks.Configuration.Rendering;
-using Meldanix.Core.Workflow.Tasks.Configuration.TaskView;
 using Meldanix.Workflow;
 using Strings = Meldanix.Localization.Strings;
 using Meldanix.Workflow.Tasks;

@@ -14,8 +14,6 @@ using Meldanix.Common.Core.Workflow;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Configuration.Repository.ConfigReport;
 using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
-using Meldanix.Core.Workflow.Tasks.Configuration.Rendering;
-using Meldanix.Core.Workflow.Tasks.Configuration.TaskView;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Common.Runtime;
 using Meldanix.Workflow.Tasks;

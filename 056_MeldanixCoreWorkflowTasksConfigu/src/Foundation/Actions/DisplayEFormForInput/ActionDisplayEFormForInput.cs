@@ -15,8 +15,6 @@ using Meldanix.Common.Core.Workflow;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Configuration.Repository.ConfigReport;
 using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
-using Meldanix.Core.Workflow.Tasks.Configuration.Rendering;
-using Meldanix.Core.Workflow.Tasks.Configuration.TaskView;
 using FenteLor;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Common.Runtime;

@@ -12,8 +12,6 @@ using Meldanix.Common.Core.Serializer;
 using Meldanix.Common.Core.Workflow;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
-using Meldanix.Core.Workflow.Tasks.Configuration.Rendering;
-using Meldanix.Core.Workflow.Tasks.Configuration.TaskView;
 using FenteLor;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;

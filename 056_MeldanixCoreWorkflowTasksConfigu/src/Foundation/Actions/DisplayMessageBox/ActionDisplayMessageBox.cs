@@ -16,8 +16,6 @@ using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Configuration.Repository;
 using Meldanix.Configuration.Repository.ConfigReport;
 using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
-using Meldanix.Core.Workflow.Tasks.Configuration.Rendering;
-using Meldanix.Core.Workflow.Tasks.Configuration.TaskView;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Actions.DisplayMessageBox;

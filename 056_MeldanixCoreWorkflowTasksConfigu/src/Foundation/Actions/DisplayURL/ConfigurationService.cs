@@ -1,6 +1,5 @@
 using Meldanix.Common.Core.Serialization;
 using Meldanix.Common.Core.Workflow.Tasks;
-using Meldanix.Core.Workflow.Tasks.Configuration.Services;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Actions.DisplayURL;
 using System.Xml.Schema;

@@ -5,7 +5,6 @@ using System.Xml;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Configuration.Repository;
-using Meldanix.Core.Workflow.Tasks.Configuration.Services;
 using Meldanix.Workflow.Tasks;
 using System.Linq;
 

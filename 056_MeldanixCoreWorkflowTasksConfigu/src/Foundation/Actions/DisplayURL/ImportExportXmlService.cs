@@ -1,5 +1,4 @@
 using Meldanix.Common.Core.Configuration;
-using Meldanix.Core.Workflow.Tasks.Configuration.Services;
 using System.Collections.Generic;
 using System.Xml;
 using Meldanix.Configuration.Repository;

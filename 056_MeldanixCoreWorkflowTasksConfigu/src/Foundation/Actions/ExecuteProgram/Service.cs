@@ -4,7 +4,6 @@ using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Common.Core.Workflow.Tasks.Services;
 using Meldanix.Configuration.Repository.Exceptions;
-using Meldanix.ESignatureService.Common.Utility;
 using Meldanix.Workflow.Tasks.Actions.ExecuteProgram;
 using Meldanix.Configuration.Repository;
 using Meldanix.Localization;

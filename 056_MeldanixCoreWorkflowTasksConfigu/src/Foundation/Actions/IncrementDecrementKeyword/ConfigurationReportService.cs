@@ -1,7 +1,6 @@
 using Meldanix.Common.Core.Repository.ConfigReport;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Configuration.Repository.ConfigReport;
-using Meldanix.Core.Workflow.Tasks.Configuration.Localization;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Actions.IncrementDecrementKeyword;
 using System;

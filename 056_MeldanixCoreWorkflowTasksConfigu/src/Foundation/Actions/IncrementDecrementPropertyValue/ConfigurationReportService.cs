@@ -1,6 +1,5 @@
 using Meldanix.Common.Core.Repository.ConfigReport;
 using Meldanix.Configuration.Repository.ConfigReport;
-using Meldanix.Core.Workflow.Tasks.Configuration.Localization;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Actions.IncrementDecrementPropertyValue;
 using System.Collections.Generic;

@@ -1,7 +1,6 @@
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Common.Core.Workflow.Tasks.Services;
-using Meldanix.Core.Workflow.Tasks.Configuration.Localization;
 using Meldanix.Core.Workflow.Tasks.Configuration.ValidationIssues;
 using Meldanix.Workflow.Tasks.Actions.IncrementDecrementPropertyValue;
 using System.Text;

@@ -1,6 +1,5 @@
 using Meldanix.Common.Core.Workflow;
 using Meldanix.Configuration.Repository.ConfigReport;
-using Meldanix.Core.Workflow.Tasks.Configuration.Localization;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Actions.ModifyKeywordRecord;
 using System;

@@ -1,5 +1,4 @@
 using Meldanix.Configuration.Repository.Items;
-using Meldanix.Core.Workflow.Tasks.Configuration.Localization;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Actions.ModifyKeywordRecord;
 using System.Linq;

@@ -2,7 +2,6 @@ using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Workflow;
 using Meldanix.Common.Core.Workflow.Tasks;
-using Meldanix.Core.Workflow.Tasks.Configuration.Repository;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Actions.PrintBatch;
 

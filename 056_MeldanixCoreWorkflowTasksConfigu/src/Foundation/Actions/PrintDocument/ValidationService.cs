@@ -3,7 +3,6 @@ using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Workflow;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Configuration.Repository.Items;
-using Meldanix.Core.Workflow.Tasks.Configuration.Repository;
 using Meldanix.Workflow.DatabaseFlags;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Actions.PrintBatch;

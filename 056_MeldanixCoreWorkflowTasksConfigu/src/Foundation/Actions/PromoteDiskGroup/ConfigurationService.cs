@@ -1,6 +1,5 @@
 using Meldanix.Common.Core.Workflow;
 using Meldanix.Common.Core.Workflow.Tasks;
-using Meldanix.Core.Workflow.Tasks.Configuration.Repository;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Actions.PromoteDiskGroup;
 

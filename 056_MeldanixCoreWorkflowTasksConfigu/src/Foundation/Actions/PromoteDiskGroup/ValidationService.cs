@@ -2,7 +2,6 @@ using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Workflow;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Configuration.Repository;
-using Meldanix.Core.Workflow.Tasks.Configuration.Repository;
 using Meldanix.Core.Workflow.Tasks.Configuration.ValidationIssues;
 using Meldanix.Workflow.Tasks.Actions.PromoteDiskGroup;
 using System.Threading;

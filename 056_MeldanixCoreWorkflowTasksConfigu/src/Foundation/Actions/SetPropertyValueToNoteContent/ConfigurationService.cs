@@ -1,6 +1,5 @@
 using Meldanix.Common.Core.Workflow;
 using Meldanix.Common.Core.Workflow.Tasks;
-using Meldanix.Core.Workflow.Tasks.Configuration.Services;
 using Meldanix.Workflow.Configuration.Info;
 using Meldanix.Workflow.Procedure;
 using Meldanix.Workflow.Tasks;

@@ -1,4 +1,3 @@
-using Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Common.Services;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Repository.ConfigReport;
 using Meldanix.Common.Core.Workflow.Tasks;

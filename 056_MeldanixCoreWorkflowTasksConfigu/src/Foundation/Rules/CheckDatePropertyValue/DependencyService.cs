@@ -1,5 +1,4 @@
 using Meldanix.Common.Core.Workflow.Tasks;
-using Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Common.Services;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Rules.CheckDatePropertyValue;
 using System.Collections.Generic;

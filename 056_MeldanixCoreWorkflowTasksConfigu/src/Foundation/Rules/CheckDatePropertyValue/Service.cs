@@ -1,5 +1,4 @@
 using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
-using Meldanix.Core.Workflow.Tasks.Configuration.Common.Services;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common;

@@ -1,4 +1,3 @@
-using Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Common.Services;
 using Meldanix.Common;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Repository.ConfigReport;

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Text;
 using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
 using Meldanix.Workflow.Tasks;
-using Meldanix.Core.Workflow.Tasks.Configuration.Common.Services;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Common.Core.Workflow;
 using Meldanix.Common.Core.Repository;

@@ -1,7 +1,6 @@
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Workflow.Tasks;
-using Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Common.Services;
 using Meldanix.Core.Workflow.Tasks.Configuration.ValidationIssues;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Rules.CheckDocumentFileFormat;

@@ -3,7 +3,6 @@ using System;
 using System.Text;
 using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
 using Meldanix.Workflow.Tasks.Rules.CheckDocumentFileFormat;
-using Meldanix.Core.Workflow.Tasks.Configuration.Common.Services;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common;

@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
 using Meldanix.Workflow.Tasks;
-using Meldanix.Core.Workflow.Tasks.Configuration.Common.Services;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Common.Core.Workflow;
 using Meldanix.Common.Core.Repository;
@@ -13,7 +12,6 @@ using Meldanix.Workflow.Tasks.Rules.CheckDocumentTypeGroup;
 using Meldanix.Configuration;
 using Meldanix.Core.Workflow.Tasks.Configuration.ValidationIssues;
 using Meldanix.Workflow;
-using Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Common.Services;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Configuration.Repository;
 

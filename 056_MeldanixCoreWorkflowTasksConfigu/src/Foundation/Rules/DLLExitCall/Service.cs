@@ -17,7 +17,6 @@ using Meldanix.ControlForms.Services;
 using Meldanix.Core.Common.Handlers.V2;
 using Meldanix.Core.Workflow.Tasks.Attributes;
 using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
-using Meldanix.Core.Workflow.Tasks.Configuration.EventHandlers;
 using Meldanix.Core.Workflow.Tasks.Configuration.ValidationIssues;
 using Meldanix.Localization;
 using Meldanix.Types;

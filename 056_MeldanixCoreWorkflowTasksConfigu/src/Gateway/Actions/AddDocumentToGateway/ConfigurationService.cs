@@ -1,4 +1,3 @@
-using Meldanix.Core.Workflow.Tasks.Configuration.Common;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Workflow.Tasks;
 

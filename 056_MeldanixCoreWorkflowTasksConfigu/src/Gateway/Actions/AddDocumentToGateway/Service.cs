@@ -1,7 +1,6 @@
 using System;
 
 using Meldanix.Common.Core.Workflow.Tasks;
-using Meldanix.Core.Workflow.Tasks.Configuration.Common;
 using Meldanix.Localization;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Meldanix.Common;
 using Meldanix.Common.Core.Workflow.Tasks;
-using Meldanix.Core.Workflow.Tasks.Configuration.Interfaces;
 using Meldanix.Workflow.Tasks;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Notifications.Actions.SendNotification {

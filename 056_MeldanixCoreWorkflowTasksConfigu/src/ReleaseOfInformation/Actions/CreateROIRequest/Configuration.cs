@@ -2,7 +2,6 @@ using Meldanix.Common;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Configuration.Repository;
 using Meldanix.Configuration.Repository.Items;
-using Meldanix.Core.Workflow.Tasks.Configuration.Interfaces;
 using Meldanix.Core;
 using Meldanix.Utilities.Logging;
 using Meldanix.Workflow;

@@ -4,7 +4,6 @@ using Meldanix.Common.Core.Repository.ConfigReport;
 using Meldanix.Common.Core.Workflow;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Configuration.Repository.Items;
-using Meldanix.Core.Workflow.Tasks.Configuration.Documents.Actions.UpdateDocumentKeywords;
 using Meldanix.Workflow.Configuration;
 using Meldanix.Workflow.Logging;
 using Meldanix.Workflow.Tasks;

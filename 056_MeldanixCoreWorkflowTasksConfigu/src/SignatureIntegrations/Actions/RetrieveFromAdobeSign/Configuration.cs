@@ -1,13 +1,10 @@
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Configuration;
 using Meldanix.Workflow.Client;
-using Meldanix.Core.Workflow.Tasks.Configuration.Documents;
 using Meldanix.Configuration.Repository.Items;
 using Meldanix.Common;
-using Meldanix.Core.Workflow.Tasks.Configuration.Documents.Actions.TransferSigningDataToDocument;
 using Meldanix.Core.Workflow.Tasks.Configuration.SignatureIntegrations;
 using Meldanix.Core.Workflow.HolidayCalculator;
-using Meldanix.Core.Workflow.Tasks.Configuration.Documents.Actions.CloneDocument;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.SignatureIntegrations.Actions.RetrieveFromAdobeSign
 {

@@ -1,7 +1,5 @@
 using Meldanix.Common.Core.Workflow.Tasks.Services;
 using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
-using Meldanix.Core.Workflow.Tasks.Configuration.ModuleService.InstalledFeatures.Configuration;
-using Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Actions.UpdateFeature;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;
 using SerializeObjectToXmlMessageImportExportService = Meldanix.Core.Workflow.Tasks.Configuration.EISWorkflowMessaging.Actions.SerializeObjectToXmlMessage.ImportExportService;

@@ -2,7 +2,6 @@ using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Configuration.Repository.Items;
 using Meldanix.Workflow;
-using Meldanix.Core.Workflow.Tasks.Configuration.Documents.Actions.CloneDocument;
 using Meldanix.Common.Core.Repository;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.SignatureIntegrations.Actions.UploadToAdobeSign

@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using Meldanix.Common.Core.Repository.ConfigReport;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Configuration.Repository.ConfigReport;
-using Meldanix.Core.Workflow.Tasks.Configuration.Helpers;
 using Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Actions.DisplayObject;
 using Meldanix.Description;
 using Meldanix.Localization;

@@ -1,13 +1,9 @@
 using Meldanix.Common;
-using Meldanix.Core.Workflow.Tasks.Configuration.Core;
-using Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Actions.DisplayObject.Models;
-using Meldanix.Core.Workflow.Tasks.Configuration.WorkView.ConfigurationUI;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Configuration;
 using Meldanix.Workflow.Tasks;
 using Meldanix.WorkView;
 using Meldanix.Common.Core.Workflow.Tasks;
-using Meldanix.Core.Workflow.Tasks.Configuration.Helpers;
 
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Actions.DisplayObject

@@ -2,14 +2,12 @@ using System;
 using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
 using Meldanix.Core.Workflow.Tasks.Configuration.WorkView;
 using Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Actions.DisplayObject;
-using Meldanix.Core.Workflow.Tasks.Configuration.WorkView.ConfigurationUI;
 using Meldanix.Description;
 using Meldanix.Localization;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;
 using Meldanix.WorkView;
 using Meldanix.Common.Core.Workflow.Tasks;
-using Meldanix.Core.Workflow.Tasks.Configuration.Helpers;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Actions.DisplayObject
 {

@@ -1,14 +1,10 @@
 using Meldanix.Common;
-using Meldanix.Core.Workflow.Tasks.Configuration.Core;
-using Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Actions.DisplayObjectForInput.Models;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Configuration;
 using Meldanix.Workflow.Tasks;
 using Meldanix.WorkView;
 using Meldanix.Common.Core.Workflow.Tasks;
-using Meldanix.Core.Workflow.Tasks.Configuration.Helpers;
 using Meldanix.Core.Workflow.Tasks.Configuration.WorkView;
-using Meldanix.Core.Workflow.Tasks.Configuration.WorkView.ConfigurationUI;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Actions.DisplayObjectForInput
 {

@@ -1,7 +1,6 @@
 using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
 using Meldanix.Core.Workflow.Tasks.Configuration.WorkView;
 using Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Actions.DisplayObjectForInput;
-using Meldanix.Core.Workflow.Tasks.Configuration.WorkView.ConfigurationUI;
 using Meldanix.Description;
 using Meldanix.Localization;
 using Meldanix.Workflow;
@@ -9,7 +8,6 @@ using Meldanix.Workflow.Tasks;
 using Meldanix.WorkView;
 using System;
 using Meldanix.Common.Core.Workflow.Tasks;
-using Meldanix.Core.Workflow.Tasks.Configuration.Helpers;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Actions.DisplayObjectForInput
 {

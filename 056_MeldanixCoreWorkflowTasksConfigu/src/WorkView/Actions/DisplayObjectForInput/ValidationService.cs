@@ -7,7 +7,6 @@ using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Workflow;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Configuration.Repository;
-using Meldanix.Core.Workflow.Tasks.Configuration.Helpers;
 using Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Actions.DisplayObjectForInput;
 using Meldanix.Localization;
 using Meldanix.Workflow.Tasks;

@@ -7,7 +7,6 @@ using Meldanix.Workflow.Tasks;
 using Meldanix.Common.Core.Repository;
 using FenteLor;
 using Meldanix.Types;
-using Meldanix.Core.Workflow.Tasks.Configuration.Authentication;
 using Meldanix.Common.Core.Workflow;
 using Meldanix.Configuration;
 

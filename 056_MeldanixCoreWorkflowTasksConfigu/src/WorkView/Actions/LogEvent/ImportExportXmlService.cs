@@ -10,9 +10,7 @@ using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Common.Core.Workflow.Tasks.Services;
 using FenteLor;
 using Meldanix.Workflow.Tasks;
-using Meldanix.Core.Workflow.Tasks.Configuration.Extensions;
 using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
-using Meldanix.Core.Workflow.Tasks.Configuration.Authentication;
 using Meldanix.Workflow.Configuration;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Actions.LogEvent

@@ -8,12 +8,9 @@ using Meldanix.Common.Core.Workflow.Tasks.Services;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Configuration.Repository;
-using Meldanix.Core.Workflow.Tasks.Configuration.Extensions;
 using Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Actions;
 using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
-using Meldanix.Core.Workflow.Tasks.Configuration.AttributeMap;
 using Meldanix.Configuration;
-using Meldanix.Core.Workflow.Tasks.Configuration.EFormTasks;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Actions.LogEvent
 {

@@ -10,7 +10,6 @@ using Meldanix.Common.Workflow.WorkView.Evaluators;
 using Meldanix.Configuration.Repository;
 using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
 using Meldanix.Core.Workflow.Tasks.Configuration.WorkView;
-using Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Triggers;
 using Meldanix.Localization;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;

@@ -9,7 +9,6 @@ using Meldanix.Common.Core.Workflow.Enumerations;
 using Meldanix.ContentComposer.Providers;
 using Meldanix.ContentComposer.Wrappers;
 using Meldanix.Core.Workflow.Tasks.Configuration.ContentComposer.Actions.GenerateContentComposerBundle;
-using Meldanix.ESignatureService.Common;
 using Meldanix.Extensions.Common;
 using Meldanix.Integrations.Server;
 using Meldanix.Legacy.Linq;

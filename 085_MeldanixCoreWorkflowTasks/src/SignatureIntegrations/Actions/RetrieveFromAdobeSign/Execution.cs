@@ -18,7 +18,6 @@ using Meldanix.Common.Core.Configuration;
 using Meldanix.Core.Data.Connections;
 using Meldanix.Core.Applications;
 using Meldanix.Core.SmartOnFhir.Notification;
-using Meldanix.ESignatureService.Common;
 using Meldanix.Logging;
 using Microsoft.Extensions.Logging;
 
