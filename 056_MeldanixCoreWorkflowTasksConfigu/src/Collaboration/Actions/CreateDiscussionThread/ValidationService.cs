@@ -7,7 +7,6 @@ using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Common.Repository.SearchQueries;
 using Meldanix.Configuration.Repository;
-using Meldanix.Core.Workflow.Tasks.Configuration.Collaboration.ValidationIssues;
 using Meldanix.Workflow;
 using System.Diagnostics.CodeAnalysis;
 using Meldanix.Common;

@@ -5,7 +5,6 @@ using System.Text;
 using Meldanix.Configuration.Repository;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Workflow.Tasks;
-using Meldanix.Core.Workflow.Tasks.Configuration.EForms.Actions.CreateEForm.Properties;
 using Meldanix.Localization;
 using Meldanix.Workflow.Tasks;
 

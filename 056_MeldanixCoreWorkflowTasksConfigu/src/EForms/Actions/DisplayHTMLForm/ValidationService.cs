@@ -12,7 +12,6 @@ using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Configuration.Repository;
 using Meldanix.Configuration.Repository.Items;
 
-using Meldanix.Core.Workflow.Tasks.Configuration.Validation;
 using Meldanix.Localization;
 using Meldanix.Workflow.Tasks;
 

@@ -4,8 +4,6 @@ using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Diagnostics;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Configuration.Repository.Items;
-using Meldanix.Core.Workflow.Tasks.Configuration.Actions;
-using Meldanix.Core.Workflow.Tasks.Configuration.Configuration.Actions;
 using Meldanix.Types;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Configuration;

@@ -5,7 +5,6 @@ using Meldanix.Common.Core.Email.Mapping;
 using Meldanix.Common.Core.Repository.ConfigReport;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Configuration.Repository.ConfigReport;
-using Meldanix.Core.Workflow.Tasks.Configuration.Email.Common;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Localization;
 

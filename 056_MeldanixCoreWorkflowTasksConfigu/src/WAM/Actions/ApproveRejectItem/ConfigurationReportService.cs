@@ -7,7 +7,6 @@ using Meldanix.Common.Core.Workflow;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Configuration.Repository.ConfigReport;
 using Meldanix.Configuration.Repository.Items;
-using Meldanix.Core.Workflow.Tasks.Configuration.CallSites;
 using Meldanix.Workflow.Shared.WAM;
 using Meldanix.Workflow.Tasks.WAM.Actions.ApproveRejectItem;
 using Strings = Meldanix.Localization.Strings;

@@ -15,7 +15,6 @@ using Meldanix.Common.Core.Interface.Workflow;
 using Meldanix.Compression;
 using Meldanix.Core.HTML;
 using Meldanix.Core.Workflow.Tasks.Configuration.EForms.Actions.CreateEForm;
-using Meldanix.Core.Workflow.Tasks.Configuration.EForms.Actions.CreateEForm.CreateEFormEventLogData;
 using Meldanix.CoreObjects.Meta;
 using Meldanix.CoreObjects.Meta.Entities.Access;
 using Meldanix.Holding;

@@ -3,7 +3,6 @@ using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Workflow;
 using Meldanix.Core.Workflow.Tasks.Configuration.EISMessageBroker.Rules.CheckPublishedMessage;
 using Meldanix.Core.Workflow.Tasks.Configuration.EISMessageBroker.Enums;
-using Meldanix.Core.Workflow.Tasks.Configuration.EISMessageBroker.Rules.XMLMapping;
 using Meldanix.Integrations.EISWorkflowMessaging;
 using Meldanix.Integrations.EISWorkflowMessaging.Workflow;
 using Meldanix.Integrations.MessageBroker;

@@ -1,7 +1,6 @@
 using Meldanix.Core.Audit;
 using Meldanix.Core.Workflow.Tasks.Configuration.EISWorkflowMessaging.Actions.ApplyMapping;
 using Meldanix.Core.Workflow.Tasks.WorkView;
-using Meldanix.Core.Workflow.Tasks.Configuration.EISWorkflowMessaging.Actions.ApplyMapping.Enums;
 using Meldanix.Integrations.Constants;
 using Meldanix.Integrations.EISWorkflowMessaging.Workflow;
 using Meldanix.Integrations.EISWorkflowMessaging.Workflow.WorkflowTypes.ConnectToEnterprise.Actions.PatchOnBaseContent;

@@ -10,7 +10,6 @@ using Meldanix.Common.Core.Workflow;
 using Meldanix.Common.Linq;
 using Meldanix.Connect;
 using Meldanix.Core.Workflow.Tasks.Configuration;
-using Meldanix.Core.Workflow.Tasks.Configuration.Factory;
 using Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.CreateDocFromDocTemplate;
 using Meldanix.Core.Workflow.Tasks.Resources;
 using Meldanix.Data.Legacy;

@@ -8,7 +8,6 @@ using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Workflow;
 using Meldanix.Common.Linq;
 using Meldanix.Core.Workflow.Tasks.Configuration;
-using Meldanix.Core.Workflow.Tasks.Configuration.Factory;
 using Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.DisplayEFormForInput;
 using Meldanix.Core.Workflow.Tasks.Resources;
 using Meldanix.DocumentPages;

@@ -1,5 +1,4 @@
 using Meldanix.Common.Linq;
-using Meldanix.Core.Workflow.Tasks.Configuration.Factory;
 using Meldanix.Types;
 using Meldanix.Unity;
 using Meldanix.Workflow;

@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using Meldanix.Common;
 using Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Actions.CreateNewObject;
-using Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Actions.VariableAttributeValueMapping;
 using Meldanix.Types;
 using Meldanix.Workflow;
 using Meldanix.Workflow.PropertyBags;
