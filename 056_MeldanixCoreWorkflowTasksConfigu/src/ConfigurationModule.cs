@@ -4,6 +4,8 @@ using Meldanix.Common.Core.Workflow;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Common.Core.Workflow.Tasks.Implementation;
 using Meldanix.Common.Core.Workflow.Tasks.Services;
+using Meldanix.Core.Workflow.Tasks.Configuration.AgendaManager;
+using Meldanix.Core.Workflow.Tasks.Configuration.EPlan;
 using Meldanix.Core.Workflow.Tasks.Configuration.ExternalAccess;
 using Meldanix.Core.Workflow.Tasks.Configuration.Foldering;
 using Meldanix.Core.Workflow.Tasks.Configuration.Test;
