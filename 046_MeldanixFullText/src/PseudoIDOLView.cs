@@ -97,7 +97,7 @@ namespace Meldanix.FullText
             }
         }
 
-        public Common.DataCapture.StreamedResponse GetHighlightedPage(Rendition rend, long page, List<IImageModification> highlights)
+        public Meldanix.Common.Core.IDOL.StreamedResponse GetHighlightedPage(Rendition rend, long page, List<IImageModification> highlights)
         {
             throw new NotImplementedException("Call Highlight");
         }
