@@ -9,6 +9,7 @@ using Meldanix.Common.Core.Workflow.Enumerations;
 using Meldanix.ContentComposer.Providers;
 using Meldanix.ContentComposer.Wrappers;
 using Meldanix.ESignatureService.Common;
+using Meldanix.Core.Workflow.Tasks.Configuration.ContentComposer.Actions.GenerateContentComposerBundle;
 using Meldanix.Extensions.Common;
 using Meldanix.Integrations.Server;
 using Meldanix.Legacy.Linq;

@@ -2,6 +2,7 @@ using Meldanix.Core.Audit;
 using Meldanix.Core.Workflow.Tasks.Configuration.EISWorkflowMessaging.Actions.ApplyMapping;
 using Meldanix.Core.Workflow.Tasks.WorkView;
 using Meldanix.ESignatureService.Common.Constants;
+using Meldanix.Integrations.Constants;
 using Meldanix.Integrations.EISWorkflowMessaging.Workflow;
 using Meldanix.Integrations.EISWorkflowMessaging.Workflow.WorkflowTypes.ConnectToEnterprise.Actions.PatchOnBaseContent;
 using Meldanix.Integrations.EISWorkflowMessaging.Workflow.WorkflowTypes.ConnectToEnterprise.Actions.PatchWorkViewObject;

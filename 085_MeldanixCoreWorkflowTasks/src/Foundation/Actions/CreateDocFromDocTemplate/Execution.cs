@@ -9,6 +9,8 @@ using Meldanix.Common.Core.Keywords;
 using Meldanix.Common.Core.Workflow;
 using Meldanix.Common.Linq;
 using Meldanix.Core.Workflow.Tasks.Configuration;
+using Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.CreateDocFromDocTemplate;
+using Meldanix.Core.Workflow.Tasks.Resources;
 using Meldanix.Data.Legacy;
 using Meldanix.Keywords;
 using Meldanix.Types;
