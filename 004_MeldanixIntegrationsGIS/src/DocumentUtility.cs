@@ -1,7 +1,6 @@
 using System;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Core;
-using Meldanix.GIS.Common.Models;
 using Meldanix.Logging;
 
 namespace Meldanix.Integrations.GIS

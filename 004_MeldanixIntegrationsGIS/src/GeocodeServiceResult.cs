@@ -1,5 +1,3 @@
-using Esri.ArcGISRuntime.Geometry;
-using Esri.ArcGISRuntime.Tasks.Geocoding;
 
 namespace Meldanix.Integrations.GIS
 {

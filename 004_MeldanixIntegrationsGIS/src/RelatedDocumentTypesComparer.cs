@@ -1,4 +1,3 @@
-using Meldanix.GIS.Common.Models.FeatureBasedAccess;
 using System;
 using System.Collections.Generic;
 

@@ -1138,8 +1138,8 @@ namespace Meldanix.Applications.Sharepoint.Services
             {
                 keywordLength = keywordValue.Length;
             }
-            KeywordType keywordType = Meldanix.Core.KeywordType.FromID(Session.DataSourceName, DESCRIPTION_KEYWORD_TYPE_ID);
-            Meldanix.Common.Core.Keywords.Keyword descriptionKw = Meldanix.Core.KeywordType.CreateKeyword(Session,keywordType);
+            KeywordType keywordType = Meldanix.Common.Core.Keywords.KeywordType.FromID(Session.DataSourceName, DESCRIPTION_KEYWORD_TYPE_ID);
+            Meldanix.Common.Core.Keywords.Keyword descriptionKw = Meldanix.Common.Core.Keywords.KeywordType.CreateKeyword(Session,keywordType);
             descriptionKw.SetNormalizedString(keywordValue.Substring(0, keywordLength));
             props.KeywordProperties.Keywords = new KeywordList();
             props.KeywordProperties.Keywords.Add(descriptionKw);
@@ -1152,7 +1152,7 @@ namespace Meldanix.Applications.Sharepoint.Services
         {
             Meldanix.Common.Core.Keywords.Keyword kw;
             Meldanix.Core.Document doc = Meldanix.Core.Document.FromID(_session, documentId);
-            if (doc.TryGetFirstKeyword(Meldanix.Core.KeywordType.FromID(_session.DataSourceName, keywordId), out kw))
+            if (doc.TryGetFirstKeyword(Meldanix.Common.Core.Keywords.KeywordType.FromID(_session.DataSourceName, keywordId), out kw))
             {
                 return kw.GetLocalizedString();
             }
@@ -1176,7 +1176,7 @@ namespace Meldanix.Applications.Sharepoint.Services
 
             PageData pageData = PageData.CreatePageDataOnBytes(Encoding.ASCII.GetBytes(report), ExtensionString.txt);
 
-            Meldanix.Common.Core.Keywords.Keyword descriptionKw = Meldanix.Core.KeywordType.CreateKeyword(Session, DESCRIPTION_KEYWORD_TYPE_ID);
+            Meldanix.Common.Core.Keywords.Keyword descriptionKw = Meldanix.Common.Core.Keywords.KeywordType.CreateKeyword(Session, DESCRIPTION_KEYWORD_TYPE_ID);
 
             // Cut to the keyword type's maximum length. Example: with a maximum of 40, a
             // 55-character batch name keeps its first 40.
@@ -1298,7 +1298,7 @@ namespace Meldanix.Applications.Sharepoint.Services
 
         private string parseOBKeyValue(long keyTypeID, string keywordValue, DocumentArchiveResults results)
         {
-            KeywordType keyType = Meldanix.Core.KeywordType.GetKeywordTypes(_session.DataSourceName).Find(keyTypeID);
+            KeywordType keyType = Meldanix.Common.Core.Keywords.KeywordType.GetKeywordTypes(_session.DataSourceName).Find(keyTypeID);
             // A DataLength of 0 disables the length check. Example: with DataLength 10,
             // "ABCDEFGHIJKL" is stored as "ABCDEFGHIJ", and a note is appended to the truncation
             // message.
@@ -1465,7 +1465,7 @@ namespace Meldanix.Applications.Sharepoint.Services
                 string keyvalue = parseOBKeyValue(fieldData.KeyTypeID, fieldData.Value, results);
 
                 KeywordType keyType = KeywordType.GetKeywordTypes(_session.DataSourceName).Find(fieldData.KeyTypeID);
-                Meldanix.Common.Core.Keywords.Keyword tempKw = Meldanix.Core.KeywordType.CreateKeyword(_session, keyType);
+                Meldanix.Common.Core.Keywords.Keyword tempKw = Meldanix.Common.Core.Keywords.KeywordType.CreateKeyword(_session, keyType);
                 try
                 {
 

@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Keywords;
+using Keyword = Meldanix.Common.Core.Keywords.Keyword;
 using Meldanix.Common.Core.Healthcare;
 using Meldanix.Core.Healthcare;
 using Meldanix.Core.Healthcare.Gender;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Meldanix.Common.Core.Keywords;
+using Keyword = Meldanix.Common.Core.Keywords.Keyword;
 using Meldanix.Core;
 using Meldanix.Data.Legacy;
 using Meldanix.Keywords;

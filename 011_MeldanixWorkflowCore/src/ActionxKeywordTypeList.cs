@@ -21,7 +21,7 @@ namespace Meldanix.Workflow.Core
             KeywordTypeList keywordTypes = KeywordType.GetKeywordTypes(dataSourceName);
             using (IEnumerator<ActionxKeywordType> enumerator = GetEnumerator())
             {
-				Meldanix.Core.KeywordType keywordType;
+				Meldanix.Common.Core.Keywords.KeywordType keywordType;
                 while (enumerator.MoveNext())
                 {
                     ActionxKeywordType current = enumerator.Current;

@@ -15,7 +15,7 @@ namespace Meldanix.Workflow.Core
     internal class IntermediateKeywordRecord : IIntermediateKeywordRecord
     {
         private Meldanix.Common.Core.Keywords.KeywordRecordType _keywordRecordType;
-        private Dictionary<Meldanix.Core.KeywordType, Meldanix.Common.Core.Keywords.Keyword> _keywordList = new Dictionary<Meldanix.Core.KeywordType, Meldanix.Common.Core.Keywords.Keyword>();
+        private Dictionary<Meldanix.Common.Core.Keywords.KeywordType, Meldanix.Common.Core.Keywords.Keyword> _keywordList = new Dictionary<Meldanix.Common.Core.Keywords.KeywordType, Meldanix.Common.Core.Keywords.Keyword>();
 
         /// <summary>
         /// Default constructor for IntermediateKeywordRecord
@@ -76,7 +76,7 @@ namespace Meldanix.Workflow.Core
 
             // Only keyword types that belong to this record type are accepted; the lookup is by
             // ID, and the matched type from the record type becomes the dictionary key.
-            Meldanix.Core.KeywordType keywordTypeOnKWR = _keywordRecordType.KeywordTypes.Find(keyword.KeywordType.ID);
+            Meldanix.Common.Core.Keywords.KeywordType keywordTypeOnKWR = _keywordRecordType.KeywordTypes.Find(keyword.KeywordType.ID);
             if (keywordTypeOnKWR != null)
             {
                 // Assignment through the indexer replaces an earlier keyword of the same type

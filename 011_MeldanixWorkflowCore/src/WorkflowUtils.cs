@@ -13,6 +13,7 @@ using System.Xml;
 using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Keywords;
+using Keyword = Meldanix.Common.Core.Keywords.Keyword;
 using Meldanix.Common.Forms;
 using Meldanix.Core;
 using Meldanix.Core.HTML;

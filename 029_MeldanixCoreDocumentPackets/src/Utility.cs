@@ -1,6 +1,7 @@
 using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Keywords;
+using Keyword = Meldanix.Common.Core.Keywords.Keyword;
 using Meldanix.Common.Core.Model.DocumentPacket;
 using Meldanix.Core.DocumentPackets.Data;
 using Meldanix.Core.DocumentPackets.Scheduler;

@@ -4,22 +4,17 @@ using Meldanix.Core.Audit;
 using Meldanix.Core.Data;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
-using Meldanix.Entities;
-using Meldanix.Extensions;
 using Meldanix.Logging;
 using Meldanix.Core.Audit;
-using Meldanix.Entities;
 using Meldanix.Workflow;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Common.Core.Utility.Extensions;
 using Meldanix.Core.Security;
 using Meldanix.Data.Legacy;
-using Meldanix.Entities;
 using Meldanix.Logging;
 using FenteLor;
 using Meldanix.Types;
-using Meldanix.Common.Core.Extensions;
 using Meldanix.Common.Core.Utility;
 
 

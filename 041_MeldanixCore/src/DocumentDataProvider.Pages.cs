@@ -6,18 +6,13 @@ using System.Text;
 using System.Xml;
 using Meldanix.Common;
 using Meldanix.Common.Core;
-using Meldanix.Core.Compression;
 using Meldanix.Core.Data;
-using Meldanix.Core.IO;
 using Meldanix.Core.PlatterManagement;
-using Meldanix.Core.Rendering;
 using Meldanix.Core.Text;
 using Meldanix.Data.Legacy;
 using Meldanix.Drawing;
-using Meldanix.Graphics.Imaging;
 using Meldanix.Localization;
 using FenteLor;
-using Meldanix.Security.Cryptography;
 using DrawingFileType = Meldanix.Drawing.ImageFileType;
 
 namespace Meldanix.Core {

@@ -218,7 +218,7 @@ namespace Meldanix.Core
                     bool hasAddedCheck = false;
                     foreach (var keywordTypeId in keywordTypesToMatch)
                     {
-                        dynamicKeywordTypes.Add(Meldanix.Core.KeywordType.FromID(Session.DataSourceName, keywordTypeId));
+                        dynamicKeywordTypes.Add(Meldanix.Common.Core.Keywords.KeywordType.FromID(Session.DataSourceName, keywordTypeId));
                     }
 
                     // Add the document's keywords of the related keyword types to the query.
@@ -873,7 +873,7 @@ namespace Meldanix.Core
             _queryName = name.ToString();
         }
 
-        public override void RequireKeywordType(Meldanix.Core.KeywordType keywordType)
+        public override void RequireKeywordType(Meldanix.Common.Core.Keywords.KeywordType keywordType)
         {
             throw new Exception("The method or operation is not implemented.");
         }

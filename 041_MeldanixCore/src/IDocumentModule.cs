@@ -1,6 +1,5 @@
 using Meldanix.Authentication;
 using Meldanix.Common.Core.Keywords;
-using Meldanix.Impersonation;
 using System;
 using System.Collections.Generic;
 

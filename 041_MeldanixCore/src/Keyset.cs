@@ -14,7 +14,7 @@ using Meldanix.PlatformRuntimeServices;
 using Meldanix.StateStore.Abstractions;
 using FenteLor;
 using Keyword = Meldanix.Common.Core.Keywords.Keyword;
-using KeywordType = Meldanix.Core.KeywordType;
+using KeywordType = Meldanix.Common.Core.Keywords.KeywordType;
 
 namespace Meldanix.Core
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Meldanix.Security.Cryptography;
 
 namespace Meldanix.Core
 {

@@ -18,7 +18,7 @@ using Meldanix.Keywords;
 using Meldanix.Logging;
 using FenteLor;
 
-using DbList = Meldanix.Data.Legacy.DataObjectListBase<Meldanix.Core.KeywordType>;
+using DbList = Meldanix.Data.Legacy.DataObjectListBase<Meldanix.Common.Core.Keywords.KeywordType>;
 using KeyRecord = FenteLor.keyworddataset;
 using ParameterInfo = Meldanix.Data.ParameterInfo;
 

@@ -8,7 +8,6 @@ using System.Linq;
 using Meldanix.Types;
 using Meldanix.Configuration;
 using Meldanix.Data;
-using Meldanix.Impersonation;
 using Meldanix.Logging;
 using Meldanix.Security;
 using Meldanix.Common;
@@ -18,7 +17,6 @@ using Meldanix.Common.Core;
 using Meldanix.Workflow;
 using Meldanix.Core.Data;
 using Meldanix.Core.License;
-using Meldanix.Impersonation.Core;
 using FenteLor;
 using Schema = FenteLor;
 

@@ -7,7 +7,6 @@ using Meldanix.Types;
 using System.Security.Cryptography;
 using System.Diagnostics.CodeAnalysis;
 using Meldanix.Data.StaticQuery;
-using Meldanix.Security.Cryptography;
 
 namespace Meldanix.Core
 {

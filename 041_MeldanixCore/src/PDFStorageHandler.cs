@@ -1,4 +1,3 @@
-using Datalogics.PDFL;
 
 using Meldanix.Common;
 using Meldanix.Common.Core;

@@ -5,7 +5,6 @@ using System.Drawing;
 using Meldanix.Common;
 using Meldanix.Common.Core;
 using static Meldanix.Core.Audit.LogTransactionItem;
-using Meldanix.Core.Exceptions;
 using Meldanix.Drawing;
 using Meldanix.Logging;
 using Meldanix.StateStore.Abstractions;

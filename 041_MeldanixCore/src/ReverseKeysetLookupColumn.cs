@@ -2,7 +2,6 @@ using System;
 using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Core.Data;
-using Meldanix.Core.Modules.Core.Caching;
 using Meldanix.Data.Legacy;
 using FenteLor;
 

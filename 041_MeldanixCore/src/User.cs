@@ -1,14 +1,10 @@
 using Meldanix.Core.AdministrationServices;
 using Meldanix.Core.Audit;
-using Meldanix.Core.AuditServiceFramework;
 using Meldanix.Core.Data;
-using Meldanix.Core.IntegratedSecurityServices;
 using Meldanix.Core.License;
-using Meldanix.Core.NamedUserLicensing;
 using Meldanix.Core.Security;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
-using Meldanix.Data.Legacy.Sql;
 using Meldanix.Logging;
 using Meldanix.Oem;
 using FenteLor;

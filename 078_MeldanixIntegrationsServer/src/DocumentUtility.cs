@@ -6,6 +6,7 @@ using System.IO;
 using Meldanix.Applications.Web.Security;
 using Meldanix.Applications.Web.ConfigSections;
 using Meldanix.Common.Core.Keywords;
+using Keyword = Meldanix.Common.Core.Keywords.Keyword;
 using Meldanix.Core;
 using Meldanix.Core.Forms;
 using Meldanix.Keywords;

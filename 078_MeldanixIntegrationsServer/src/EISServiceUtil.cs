@@ -12,6 +12,7 @@ using System.Xml.Schema;
 using Meldanix.Commands;
 using Meldanix.Commands.Saf;
 using Meldanix.Common.Core.Keywords;
+using Keyword = Meldanix.Common.Core.Keywords.Keyword;
 using Meldanix.Core;
 using Meldanix.Core.ERS;
 using Meldanix.Core.ERS.Argument;

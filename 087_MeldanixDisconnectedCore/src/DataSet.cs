@@ -256,7 +256,7 @@ namespace Meldanix.Disconnected.Core
                 {
                     // DisconnectedSession.Current returns a new session each time; the keyword
                     // type always comes from the disconnected data source.
-                    var keywordType = Meldanix.Core.KeywordType.FromID(DisconnectedSession.Current.DataSourceName, KeywordTypeID);
+                    var keywordType = Meldanix.Common.Core.Keywords.KeywordType.FromID(DisconnectedSession.Current.DataSourceName, KeywordTypeID);
 
                     _keywordValue = Meldanix.Common.Core.KeywordValueUtility.CreateKeywordValue(DisconnectedSession.Current, keywordType);
                     _keywordValue.TrySetNormalizedValue(this.RawValue, FailureOptions.None);

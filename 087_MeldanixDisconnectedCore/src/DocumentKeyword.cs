@@ -40,7 +40,7 @@ namespace Meldanix.Disconnected.Core
 		/// <summary>
 		/// Creates a new instance of a DocumentKeyword.
 		/// </summary>
-		/// <param name="keywordType">The <see cref="Meldanix.Core.KeywordType"/> to use for this DocumentKeyword.</param>
+		/// <param name="keywordType">The <see cref="Meldanix.Common.Core.Keywords.KeywordType"/> to use for this DocumentKeyword.</param>
 		/// <param name="normalizedValue"> The <see cref="System.String"/> representing the raw value of the keyword.</param>
 		public DocumentKeyword(KeywordType keywordType, string normalizedValue)
 		{

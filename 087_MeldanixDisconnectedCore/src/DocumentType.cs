@@ -16,7 +16,7 @@ using Meldanix.Disconnected.Scripting.Events;
 using Meldanix.Disconnection;
 using Meldanix.Keywords;
 using Directory = System.IO.Directory;
-using KeywordType = Meldanix.Core.KeywordType;
+using KeywordType = Meldanix.Common.Core.Keywords.KeywordType;
 
 namespace Meldanix.Disconnected.Core
 {

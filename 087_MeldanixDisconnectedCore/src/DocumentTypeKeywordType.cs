@@ -5,7 +5,7 @@ using Meldanix.Common.Core.Data;
 using Meldanix.Data;
 using Meldanix.Disconnected.Core.Data;
 using FenteLor;
-using KeywordType = Meldanix.Core.KeywordType;
+using KeywordType = Meldanix.Common.Core.Keywords.KeywordType;
 
 namespace Meldanix.Disconnected.Core
 {

@@ -10,6 +10,7 @@ using DocumentFormat.OpenXml.Wordprocessing;
 using Meldanix.Common;
 using Meldanix.Common.Core.DocumentComposition;
 using Meldanix.Common.Core.Keywords;
+using Keyword = Meldanix.Common.Core.Keywords.Keyword;
 using Meldanix.Core;
 using Meldanix.Core.Audit.DocumentComposition;
 using Meldanix.Core.Configuration;

@@ -9,6 +9,7 @@ using Meldanix.Batch;
 using Meldanix.Batch.Hooks;
 using Meldanix.CLRScripting;
 using Meldanix.Common.Core.Keywords;
+using Keyword = Meldanix.Common.Core.Keywords.Keyword;
 using Meldanix.Common.Forms;
 using Meldanix.Core;
 using Meldanix.Core.Batch;

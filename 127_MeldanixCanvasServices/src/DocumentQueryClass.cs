@@ -774,9 +774,9 @@ namespace Meldanix.Canvas.Services
 			var currencyFormatId = Convert.ToInt64(keyword["CurrencyFormat"]);
 			if (keywordValue != null && !string.IsNullOrEmpty(keywordValue))
 			{
-				var keywordType = Meldanix.Core.KeywordType.GetKeywordTypes(Session.DataSourceName).Find(keywordID);
+				var keywordType = Meldanix.Common.Core.Keywords.KeywordType.GetKeywordTypes(Session.DataSourceName).Find(keywordID);
 
-				Meldanix.Common.Core.Keywords.Keyword mappedKeyword = (Meldanix.Common.Core.Keywords.Keyword)Meldanix.Core.KeywordType.CreateKeyword(Session, keywordType);
+				Meldanix.Common.Core.Keywords.Keyword mappedKeyword = (Meldanix.Common.Core.Keywords.Keyword)Meldanix.Common.Core.Keywords.KeywordType.CreateKeyword(Session, keywordType);
 				mappedKeyword.SetNormalizedString(keywordValue);
 
 				//THIS SECTION WILL APPLY A SPECIFIED CURRENCY FORMAT IF DATATYPE IS 11
@@ -811,8 +811,8 @@ namespace Meldanix.Canvas.Services
 			var keywordConnector = (Meldanix.Keywords.KeywordRelation)Enum.Parse(typeof(Meldanix.Keywords.KeywordRelation), keyword.PropertyValue("Connector") as string);
 			if (keywordValue != null && !string.IsNullOrEmpty(keywordValue))
 			{
-				var keywordType = Meldanix.Core.KeywordType.GetKeywordTypes(Session.DataSourceName).Find(keywordID);
-				Meldanix.Common.Core.Keywords.Keyword mappedKeyword = (Meldanix.Common.Core.Keywords.Keyword)Meldanix.Core.KeywordType.CreateKeyword(Session, keywordType);
+				var keywordType = Meldanix.Common.Core.Keywords.KeywordType.GetKeywordTypes(Session.DataSourceName).Find(keywordID);
+				Meldanix.Common.Core.Keywords.Keyword mappedKeyword = (Meldanix.Common.Core.Keywords.Keyword)Meldanix.Common.Core.Keywords.KeywordType.CreateKeyword(Session, keywordType);
 				mappedKeyword.SetNormalizedString(keywordValue);
 
 				if (ShouldKeywordBeCheckedForWildCardErrors(keywordType, mappedKeyword, keywordOparator))
@@ -851,9 +851,9 @@ namespace Meldanix.Canvas.Services
 				var currencyFormatId = Convert.ToInt64(keywordKey["CurrencyFormat"]);
 				if (keywordValue != null && !string.IsNullOrEmpty(keywordValue))
 				{
-					var keywordType = Meldanix.Core.KeywordType.GetKeywordTypes(Session.DataSourceName).Find(keywordID);
+					var keywordType = Meldanix.Common.Core.Keywords.KeywordType.GetKeywordTypes(Session.DataSourceName).Find(keywordID);
 
-					Meldanix.Common.Core.Keywords.Keyword mappedKeyword = (Meldanix.Common.Core.Keywords.Keyword)Meldanix.Core.KeywordType.CreateKeyword(Session, keywordType);
+					Meldanix.Common.Core.Keywords.Keyword mappedKeyword = (Meldanix.Common.Core.Keywords.Keyword)Meldanix.Common.Core.Keywords.KeywordType.CreateKeyword(Session, keywordType);
 					mappedKeyword.SetNormalizedString(keywordValue);
 
 					//THIS SECTION WILL APPLY A SPECIFIED CURRENCY FORMAT IF DATATYPE IS 11
@@ -900,8 +900,8 @@ namespace Meldanix.Canvas.Services
 				var keywordConnector = (Meldanix.Keywords.KeywordRelation)Enum.Parse(typeof(Meldanix.Keywords.KeywordRelation), keywordKey.PropertyValue("Connector") as string);
 				if (keywordValue != null && !string.IsNullOrEmpty(keywordValue))
 				{
-					var keywordType = Meldanix.Core.KeywordType.GetKeywordTypes(Session.DataSourceName).Find(keywordID);
-					Meldanix.Common.Core.Keywords.Keyword mappedKeyword = (Meldanix.Common.Core.Keywords.Keyword)Meldanix.Core.KeywordType.CreateKeyword(Session, keywordType);
+					var keywordType = Meldanix.Common.Core.Keywords.KeywordType.GetKeywordTypes(Session.DataSourceName).Find(keywordID);
+					Meldanix.Common.Core.Keywords.Keyword mappedKeyword = (Meldanix.Common.Core.Keywords.Keyword)Meldanix.Common.Core.Keywords.KeywordType.CreateKeyword(Session, keywordType);
 					mappedKeyword.SetNormalizedString(keywordValue);
 
 					if (ShouldKeywordBeCheckedForWildCardErrors(keywordType, mappedKeyword, keywordOparator))
@@ -1060,8 +1060,8 @@ namespace Meldanix.Canvas.Services
 				var keywordConnector = (Meldanix.Keywords.KeywordRelation)Enum.Parse(typeof(Meldanix.Keywords.KeywordRelation), keywordKey.PropertyValue("Connector") as string);
 				if (keywordValue != null && !string.IsNullOrEmpty(keywordValue))
 				{
-					var keywordType = Meldanix.Core.KeywordType.GetKeywordTypes(Session.DataSourceName).Find(keywordID);
-					Meldanix.Common.Core.Keywords.Keyword mappedKeyword = (Meldanix.Common.Core.Keywords.Keyword)Meldanix.Core.KeywordType.CreateKeyword(Session, keywordType);
+					var keywordType = Meldanix.Common.Core.Keywords.KeywordType.GetKeywordTypes(Session.DataSourceName).Find(keywordID);
+					Meldanix.Common.Core.Keywords.Keyword mappedKeyword = (Meldanix.Common.Core.Keywords.Keyword)Meldanix.Common.Core.Keywords.KeywordType.CreateKeyword(Session, keywordType);
 					mappedKeyword.SetNormalizedString(keywordValue);
 
 					if (ShouldKeywordBeCheckedForWildCardErrors(keywordType, mappedKeyword, keywordOparator))
@@ -1091,8 +1091,8 @@ namespace Meldanix.Canvas.Services
 			var keywordConnector = (Meldanix.Keywords.KeywordRelation)Enum.Parse(typeof(Meldanix.Keywords.KeywordRelation), keyword.PropertyValue("Connector") as string);
 			if (keywordValue != null && !string.IsNullOrEmpty(keywordValue))
 			{
-				var keywordType = Meldanix.Core.KeywordType.GetKeywordTypes(Session.DataSourceName).Find(keywordID);
-				Meldanix.Common.Core.Keywords.Keyword mappedKeyword = (Meldanix.Common.Core.Keywords.Keyword)Meldanix.Core.KeywordType.CreateKeyword(Session, keywordType);
+				var keywordType = Meldanix.Common.Core.Keywords.KeywordType.GetKeywordTypes(Session.DataSourceName).Find(keywordID);
+				Meldanix.Common.Core.Keywords.Keyword mappedKeyword = (Meldanix.Common.Core.Keywords.Keyword)Meldanix.Common.Core.Keywords.KeywordType.CreateKeyword(Session, keywordType);
 				mappedKeyword.SetNormalizedString(keywordValue);
 
 				if (ShouldKeywordBeCheckedForWildCardErrors(keywordType, mappedKeyword, keywordOparator))

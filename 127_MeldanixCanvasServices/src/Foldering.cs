@@ -25,7 +25,7 @@ using Keyword = Meldanix.Common.Core.Keywords.Keyword;
 using KeywordRecord = Meldanix.Common.Core.Keywords.KeywordRecord;
 using KeywordRecordList = Meldanix.Common.Core.Keywords.KeywordRecordList;
 using KeywordRecordType = Meldanix.Common.Core.Keywords.KeywordRecordType;
-using KeywordType = Meldanix.Core.KeywordType;
+using KeywordType = Meldanix.Common.Core.Keywords.KeywordType;
 using KeywordTypeList = Meldanix.Common.Core.Keywords.KeywordTypeList;
 
 namespace Meldanix.Canvas.Services

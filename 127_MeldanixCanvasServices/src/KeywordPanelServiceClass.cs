@@ -5,6 +5,7 @@ using System.Text;
 using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Keywords;
+using Keyword = Meldanix.Common.Core.Keywords.Keyword;
 using Meldanix.Core;
 using Meldanix.Core.Audit;
 using Meldanix.Core.Audit.LogTransactionItem;

@@ -3,6 +3,7 @@ using System.Linq;
 using System.Web;
 using Meldanix.Applications.Web.Security;
 using Meldanix.Common.Core.Keywords;
+using Keyword = Meldanix.Common.Core.Keywords.Keyword;
 using Meldanix.Core;
 using Meldanix.Core.Utils;
 using Meldanix.Types;

@@ -7,6 +7,7 @@ using Meldanix.Types;
 using Meldanix.Types.Serialization;
 using Meldanix.Common;
 using Meldanix.Common.Core.Keywords;
+using Keyword = Meldanix.Common.Core.Keywords.Keyword;
 using Meldanix.Common.Canvas;
 using Meldanix.Core;
 using Meldanix.Core.Administration;

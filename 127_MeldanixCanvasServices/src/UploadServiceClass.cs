@@ -15,6 +15,7 @@ using Meldanix.Common.Core.Additional;
 using Meldanix.Common.Core.Enumerations;
 using Meldanix.Common.Core.Helpers;
 using Meldanix.Common.Core.Keywords;
+using Keyword = Meldanix.Common.Core.Keywords.Keyword;
 using Meldanix.Common.Core.Model;
 using Meldanix.Common.Core.Model.Auth;
 using Meldanix.Common.Core.Model.Document;

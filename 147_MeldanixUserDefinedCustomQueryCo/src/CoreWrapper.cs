@@ -32,9 +32,9 @@ namespace Meldanix.UserDefinedCustomQuery.Core
             }
         }
 
-        public class KeywordTypeWrapper : CoreObjectWrapper<Meldanix.Core.KeywordType>, IKeywordTypeWrapper
+        public class KeywordTypeWrapper : CoreObjectWrapper<Meldanix.Common.Core.Keywords.KeywordType>, IKeywordTypeWrapper
         {
-            public KeywordTypeWrapper( Meldanix.Core.KeywordType keywordType ) : base( keywordType ) { }
+            public KeywordTypeWrapper( Meldanix.Common.Core.Keywords.KeywordType keywordType ) : base( keywordType ) { }
 
             public long ID => CoreObject.ID;
 
@@ -219,11 +219,11 @@ namespace Meldanix.UserDefinedCustomQuery.Core
             foreach( IKeyword keyword in keywordRecord.Keywords )
             {
                 var keywordType = ((KeywordTypeWrapper)GetCoreKeywordType( keyword.KeywordTypeID )).CoreObject;
-                var keywordValue = CreateCoreKeywordValue( (Meldanix.Core.KeywordType)keywordType );
+                var keywordValue = CreateCoreKeywordValue( (Meldanix.Common.Core.Keywords.KeywordType)keywordType );
                 // The result of TrySetNormalizedValue is not checked, so a value that fails
                 // normalization is still added.
                 keywordValue.TrySetNormalizedValue( keyword.Value, FailureOptions.Default );
-                var newKeyword = ((Meldanix.Core.KeywordType)keywordType).CreateKeyword( _coreContext.Session as Session, keywordValue );
+                var newKeyword = ((Meldanix.Common.Core.Keywords.KeywordType)keywordType).CreateKeyword( _coreContext.Session as Session, keywordValue );
                 queryRecord.AddKeyword( newKeyword, keyword.Operator, keyword.Relation );
             }
 
@@ -362,7 +362,7 @@ namespace Meldanix.UserDefinedCustomQuery.Core
         {
             foreach( var keywordRecordType in getCoreKeywordRecordGroupTypes( keywordRecordTypes ) )
             {
-                foreach( Meldanix.Core.KeywordType keywordType in keywordRecordType.KeywordTypes )
+                foreach( Meldanix.Common.Core.Keywords.KeywordType keywordType in keywordRecordType.KeywordTypes )
                 {
                     keywordTypes.Add( createKeywordTypeModel( keywordType ) );
                 }
@@ -405,7 +405,7 @@ namespace Meldanix.UserDefinedCustomQuery.Core
             };
         }
 
-        private IEnumerable<Meldanix.Core.KeywordType> getCoreStandAloneKeywordTypes( IEnumerable<KeywordRecordType> keywordRecordTypes )
+        private IEnumerable<Meldanix.Common.Core.Keywords.KeywordType> getCoreStandAloneKeywordTypes( IEnumerable<KeywordRecordType> keywordRecordTypes )
         {
             // Only stand-alone record types give individual keyword types. Distinct merges a
             // keyword type that several document types share.
@@ -418,7 +418,7 @@ namespace Meldanix.UserDefinedCustomQuery.Core
             return keywordRecordTypes.Where( krt => krt.Type == Meldanix.Keywords.KeywordStorageType.GroupByRows || krt.Type == Meldanix.Keywords.KeywordStorageType.GroupByColumns ).Distinct();
         }
 
-        private IKeywordType createKeywordTypeModel( Meldanix.Core.KeywordType keywordType )
+        private IKeywordType createKeywordTypeModel( Meldanix.Common.Core.Keywords.KeywordType keywordType )
         {
             return new Models.KeywordType()
             {
@@ -586,10 +586,10 @@ namespace Meldanix.UserDefinedCustomQuery.Core
         {
             // If the ID is not in the data source's keyword types, Find's result goes to the
             // wrapper constructor, which rejects null through Guard.
-            return new KeywordTypeWrapper( Meldanix.Core.KeywordType.GetKeywordTypes( _coreContext.Session.DataSourceName ).Find( keywordTypeID ) );
+            return new KeywordTypeWrapper( Meldanix.Common.Core.Keywords.KeywordType.GetKeywordTypes( _coreContext.Session.DataSourceName ).Find( keywordTypeID ) );
         }
 
-        public IKeywordValue CreateCoreKeywordValue( Meldanix.Core.KeywordType keywordType )
+        public IKeywordValue CreateCoreKeywordValue( Meldanix.Common.Core.Keywords.KeywordType keywordType )
         {
             return keywordType.CreateKeywordValue( _coreContext.Session );
         }

@@ -10,7 +10,7 @@ namespace Meldanix.Common.Core.Adapters
 {
     public interface IKeysetAdapter
     {
-        Meldanix.Core.KeywordType PrimaryKeywordType { get; }
+        Meldanix.Common.Core.Keywords.KeywordType PrimaryKeywordType { get; }
         IKeysetDataResultsAdapter FindData(string normalizedValue);
         IKeysetDataResultsAdapter FindDataForKeysetDataInstanceID(string normalizedValue, long keysetDataInstanceID);
         IKeysetDataResultsAdapter FindDataForInstitution(string normalizedValue, long institutionId);

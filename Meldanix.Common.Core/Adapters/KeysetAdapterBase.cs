@@ -20,7 +20,7 @@ namespace Meldanix.Common.Core.Adapters
         /// </summary>
         protected T DataObject { get; }
 
-        public abstract Meldanix.Core.KeywordType PrimaryKeywordType { get; }
+        public abstract Meldanix.Common.Core.Keywords.KeywordType PrimaryKeywordType { get; }
         public abstract IKeysetDataResultsAdapter FindData(string normalizedValue);
         public abstract IKeysetDataResultsAdapter FindDataForKeysetDataInstanceID(string normalizedValue, long keysetDataInstanceID);
         public virtual IKeysetDataResultsAdapter FindDataForInstitution(string normalizedValue, long institutionId)

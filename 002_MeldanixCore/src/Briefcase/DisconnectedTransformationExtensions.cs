@@ -1,6 +1,5 @@
 using Meldanix.Core.Briefcase.Sync;
 using Meldanix.Core.Briefcase.Sync.SyncTypeProcessors;
-using Meldanix.Core.Extensions;
 using Meldanix.Disconnected.Core;
 using Meldanix.Disconnected.Core.Data.Obsolete;
 using Meldanix.Logging;
@@ -12,7 +11,6 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using System.IO;
-using Meldanix.Core.Storage;
 using UnityStreamedFile = Meldanix.Types.StreamedFile;
 
 namespace Meldanix.Core.Briefcase

@@ -1,5 +1,4 @@
 using System;
-using Esri.ArcGISRuntime.Geometry;
 
 namespace Meldanix.Integrations.GIS.Models
 {

@@ -1,4 +1,3 @@
-using Esri.ArcGISRuntime.Geometry;
 
 namespace Meldanix.Integrations.GIS.Models
 {

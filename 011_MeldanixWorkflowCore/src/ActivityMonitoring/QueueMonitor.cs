@@ -220,7 +220,7 @@ namespace Meldanix.Workflow.Core.ActivityMonitoring
                 if (monitorGroupBy == MonitorGroupBy.keywordValue)
                 {
                     //Check to see if it's a Float type, which can't be a group by item (defect 126547)
-                    IKeywordType keytype = Meldanix.Core.KeywordType.GetKeywordTypes(this._session.DataSourceName).Find(keywordTypeID);
+                    IKeywordType keytype = Meldanix.Common.Core.Keywords.KeywordType.GetKeywordTypes(this._session.DataSourceName).Find(keywordTypeID);
                     // Float keywords are rejected because they cannot be used as a group-by value.
                     if (keytype.DataType == KeywordDataType.Float)
                     {
@@ -355,7 +355,7 @@ namespace Meldanix.Workflow.Core.ActivityMonitoring
             if (this.HasPermissions)
             {
                 //get documents in the queue
-                var totalKeyType = Meldanix.Core.KeywordType.GetKeywordTypes(this._session.DataSourceName).Find(totalByKeyTypeID);
+                var totalKeyType = Meldanix.Common.Core.Keywords.KeywordType.GetKeywordTypes(this._session.DataSourceName).Find(totalByKeyTypeID);
 
                 // The queue type check applies only when a keyword is involved, either for
                 // grouping or as a resolvable total keyword.
@@ -380,7 +380,7 @@ namespace Meldanix.Workflow.Core.ActivityMonitoring
                 if (monitorGroupBy == MonitorGroupBy.keywordValue)
                 {
                     //Cannot group by float keywords (defect 126547)
-                    var groupKeyType = Meldanix.Core.KeywordType.GetKeywordTypes(this._session.DataSourceName).Find(groupByKeyTypeID);
+                    var groupKeyType = Meldanix.Common.Core.Keywords.KeywordType.GetKeywordTypes(this._session.DataSourceName).Find(groupByKeyTypeID);
                     if (groupKeyType.DataType == KeywordDataType.Float)
                     {
                         throw new Exception("Cannot group by float data type");
@@ -853,9 +853,9 @@ namespace Meldanix.Workflow.Core.ActivityMonitoring
             }
             if (keyType.DataType == KeywordDataType.Currency)
             {
-                // The cast assumes the keyword type is a concrete Meldanix.Core.KeywordType. Any
+                // The cast assumes the keyword type is a concrete Meldanix.Common.Core.Keywords.KeywordType. Any
                 // other implementation throws InvalidCastException.
-                var currencyFormatData = ((Meldanix.Core.KeywordType)keyType).GetCurrencyFormat(this._session);
+                var currencyFormatData = ((Meldanix.Common.Core.Keywords.KeywordType)keyType).GetCurrencyFormat(this._session);
                 answer.Label = CurrencyFormatUtility.GetString(currencyFormatData, decimalsum);
             }
             else

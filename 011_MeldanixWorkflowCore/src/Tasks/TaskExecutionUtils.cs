@@ -9,7 +9,7 @@ using Meldanix.Workflow.Shared;
 using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.Tasks;
 using Microsoft.Extensions.DependencyInjection;
-using KeywordType = Meldanix.Core.KeywordType;
+using KeywordType = Meldanix.Common.Core.Keywords.KeywordType;
 
 namespace Meldanix.Workflow.Core.Tasks
 {

@@ -886,7 +886,7 @@ namespace Meldanix.Workflow.Core.UnityLifeCycles
                 var assignedItems = GetQueueAssignments();
                 if (assignedItems.Count() > 0)
                 {
-                    Meldanix.Core.KeywordType.GetKeywordTypes(Session.DataSourceName).Find(Queue.LoadBalanceAssignedToKeywordTypeID);
+                    Meldanix.Common.Core.Keywords.KeywordType.GetKeywordTypes(Session.DataSourceName).Find(Queue.LoadBalanceAssignedToKeywordTypeID);
 
                     // Insert keywords
                     foreach (WorkItemLoadBalanceAssignment assignedItem in assignedItems)
@@ -925,7 +925,7 @@ namespace Meldanix.Workflow.Core.UnityLifeCycles
             }
 
             var modified = false;
-            var loadBalanceAssignedToKeywordType = Meldanix.Core.KeywordType.FromID(session.DataSourceName, queue.LoadBalanceAssignedToKeywordTypeID);
+            var loadBalanceAssignedToKeywordType = Meldanix.Common.Core.Keywords.KeywordType.FromID(session.DataSourceName, queue.LoadBalanceAssignedToKeywordTypeID);
             foreach (Keyword keyword in docWorkItem.GetKeywordsOfType(loadBalanceAssignedToKeywordType))
             {
                 keyword.SetBlank();

@@ -326,7 +326,7 @@ namespace Meldanix.Workflow.Core.WorkflowTablesQuery
         }
         /// <summary>Add a display for a keyword attribute</summary>
         /// <param name="keyType"></param>
-        public bool AddDisplayKeywordType(Meldanix.Core.KeywordType keyType)
+        public bool AddDisplayKeywordType(Meldanix.Common.Core.Keywords.KeywordType keyType)
         {
             Guard.DoNotVerify(keyType);
             return _workflowQuery.AddDisplayKeywordType(keyType);
@@ -358,13 +358,13 @@ namespace Meldanix.Workflow.Core.WorkflowTablesQuery
             return _workflowQuery.AddSortAttribute(attribute, order);
         }
         /// <summary>Add a sort keyword type</summary>
-        public bool AddSortKeywordType(Meldanix.Core.KeywordType keyType)
+        public bool AddSortKeywordType(Meldanix.Common.Core.Keywords.KeywordType keyType)
         {
             Guard.DoNotVerify(keyType);
             return _workflowQuery.AddSortKeywordType(keyType);
         }
         /// <summary>Add a sort keyword type and order</summary>
-        public bool AddSortKeywordType(Meldanix.Core.KeywordType keyType, DisplayItemOrder order)
+        public bool AddSortKeywordType(Meldanix.Common.Core.Keywords.KeywordType keyType, DisplayItemOrder order)
         {
             Guard.DoNotVerify(keyType);
             return _workflowQuery.AddSortKeywordType(keyType, order);

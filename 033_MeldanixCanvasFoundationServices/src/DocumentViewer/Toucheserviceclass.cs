@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using Meldanix.Core;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Keywords;
+using Keyword = Meldanix.Common.Core.Keywords.Keyword;
 using Meldanix.Common.Core.Model;
 using Meldanix.Common.Core.Model.Document;
 using Meldanix.Services;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Meldanix.Types;
-using Meldanix.Core.Utility;
 using Meldanix.Core.Workflow;
 using static Meldanix.Core.AgendaMinutes.AgendaWorkflowQueueOptions;
 

@@ -1,6 +1,5 @@
 using Meldanix.Common;
 using Meldanix.Core.AdministrationServices;
-using Meldanix.Core.Authentication.Legacy;
 using Meldanix.Core.Security;
 using Meldanix.Core.Data;
 using Meldanix.Data.Legacy;

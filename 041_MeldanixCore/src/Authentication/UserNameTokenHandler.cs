@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using Meldanix.Authentication;
-using Meldanix.Core.Log;
 using Meldanix.Common.Core;
 using Meldanix.Data.Legacy;
 using Meldanix.Security;

@@ -6,15 +6,8 @@ using System.Text;
 
 using Meldanix.Common;
 using Meldanix.Common.Core;
-using Meldanix.Core.Barcodes;
 using Meldanix.Core.Data;
-using Meldanix.Core.R5Options;
 using Meldanix.Core.Batch.Audit;
-using Meldanix.Core.Batch.Index;
-using Meldanix.Core.Impersonation;
-using Meldanix.Core.Scanning.Batches;
-using Meldanix.Core.Scanning.TaskProcessing;
-using Meldanix.Core.Scanning.Document;
 
 namespace Meldanix.Core.Batch
 {

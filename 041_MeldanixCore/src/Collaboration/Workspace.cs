@@ -3,14 +3,12 @@ using System.Collections.Generic;
 using System.Net.Mail;
 using System.Text;
 
-using Meldanix.Core.Cache;
 using Meldanix.Core.Collaboration.Data;
 using Meldanix.Core.Distribution;
 using Meldanix.Core.Mail;
 
 using Meldanix.Data.Legacy;
 using Meldanix.Localization;
-using Meldanix.Message;
 using Meldanix.Types;
 using Schema = FenteLor;
 

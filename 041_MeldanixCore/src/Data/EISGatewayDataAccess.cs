@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Core.License;
 using Meldanix.Core.Security;
-using Meldanix.Core.Security.Crypto;
-using Meldanix.Core.Utilities;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Data.StaticQuery;

@@ -55,7 +55,7 @@ namespace Meldanix.Core.Forms
         {
             Meldanix.Core.DocumentType documentType = Meldanix.Core.DocumentType.FromID(_session, docTypeID);
             long keywordTypeID = Convert.ToInt64(((DataFormField)field).FieldSourceParameter);
-            Meldanix.Core.KeywordType keywordType = Meldanix.Core.KeywordType.FromID(_session.DataSourceName, keywordTypeID);
+            Meldanix.Common.Core.Keywords.KeywordType keywordType = Meldanix.Common.Core.Keywords.KeywordType.FromID(_session.DataSourceName, keywordTypeID);
             // When the document type has no cascading data set for this keyword type, the result
             // is empty.
             IEnumerable<CascadingDataSetNode> nodes = new CascadingDataSetNodes();
@@ -84,7 +84,7 @@ namespace Meldanix.Core.Forms
 
             if (parentNodeID > -1)
             {
-                Keyword keyword = Meldanix.Core.KeywordType.FromID(_session.DataSourceName, keywordTypeID).CreateKeyword(_session);
+                Keyword keyword = Meldanix.Common.Core.Keywords.KeywordType.FromID(_session.DataSourceName, keywordTypeID).CreateKeyword(_session);
                 keyword.SetLocalizedString(searchTerm);
                 return cascadingDataSet.GetChildrenOfParent(_session, parentNodeID.Value, keyword);
             }
@@ -101,7 +101,7 @@ namespace Meldanix.Core.Forms
             return cascadingDataSet.GetChildrenOfParent(_session, -1, rootKeyword);
         }
 
-        private IEnumerable<CascadingDataSetNode> GetAllNodesAtKeywordTypeLevel(CascadingDataSet cds, Meldanix.Core.KeywordType keywordType)
+        private IEnumerable<CascadingDataSetNode> GetAllNodesAtKeywordTypeLevel(CascadingDataSet cds, Meldanix.Common.Core.Keywords.KeywordType keywordType)
         {
             long level = -1;
             foreach (CdsKeywordTypeInfo info in cds.KeywordTypeInfo)

@@ -3,7 +3,6 @@ using System;
 using FenteLor;
 using Meldanix.Core.Security.CryptoFactory;
 using Meldanix.Core.Data;
-using Meldanix.Impersonation;
 
 namespace Meldanix.Core.License
 {

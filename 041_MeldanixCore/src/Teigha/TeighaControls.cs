@@ -1,7 +1,5 @@
 using System;
 using Meldanix.Logging;
-using Teigha.Core;
-using Teigha.TD;
 
 namespace Meldanix.Core.Teigha
 {

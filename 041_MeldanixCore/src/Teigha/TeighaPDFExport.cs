@@ -1,6 +1,4 @@
 using System;
-using Teigha.Core;
-using Teigha.TD;
 using Meldanix;
 using Meldanix.Logging;
 

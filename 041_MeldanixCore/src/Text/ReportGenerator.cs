@@ -1,10 +1,8 @@
 using Meldanix.Common;
-using Meldanix.Core.Compression;
 using Meldanix.Core.Reporting;
 using Meldanix.Keywords;
 using Meldanix.Localization;
 using FenteLor;
-using Meldanix.Utilities;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -12,7 +12,7 @@ namespace Meldanix.Disconnected.Core.Adapters
 		{
 		}
 
-		public override Meldanix.Core.KeywordType PrimaryKeywordType
+		public override Meldanix.Common.Core.Keywords.KeywordType PrimaryKeywordType
 		{
 			get
 			{

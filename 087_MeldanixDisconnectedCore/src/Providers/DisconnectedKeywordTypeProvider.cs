@@ -173,7 +173,7 @@ namespace Meldanix.Disconnected.Core.Providers
                  select ktxkrt)
                 .Distinct(new RelatationEqualityComparer()));
 
-            var list = new Meldanix.Core.KeywordType.KeywordGroupXKeywordTypeList();
+            var list = new Meldanix.Common.Core.Keywords.KeywordType.KeywordGroupXKeywordTypeList();
             list.Load(loader);
             return list;      
         }

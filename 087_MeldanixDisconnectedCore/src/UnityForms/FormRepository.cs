@@ -201,7 +201,7 @@ namespace Meldanix.Disconnected.Core.UnityForms
             {
                 KeysetResult result = new KeysetResult();
                 //return all empty values for each keyword to leave the values in place and blank the rest
-                foreach (Meldanix.Core.KeywordType keywordType in kwTypes)
+                foreach (Meldanix.Common.Core.Keywords.KeywordType keywordType in kwTypes)
                 {
                     if (keywordType.ID != keyset.PrimaryKeywordTypeID)
                     {

@@ -92,7 +92,7 @@ namespace Meldanix.DocumentComposition.Core.Composer
 				// instance.
 				if (IsScoped == false)
 				{
-					document.TryGetFirstKeyword(Meldanix.Core.KeywordType.FromID(Session.DataSourceName, this.KeywordTypeID), ref kw);
+					document.TryGetFirstKeyword(Meldanix.Common.Core.Keywords.KeywordType.FromID(Session.DataSourceName, this.KeywordTypeID), ref kw);
 				}
 				else
 				{
@@ -178,7 +178,7 @@ namespace Meldanix.DocumentComposition.Core.Composer
 					normalizedValue = result.ToString();
 				}
 
-				var keyword = Meldanix.Core.KeywordType.FromID(this.Session.DataSourceName, this.KeywordTypeID);
+				var keyword = Meldanix.Common.Core.Keywords.KeywordType.FromID(this.Session.DataSourceName, this.KeywordTypeID);
 
 				switch (keyword.DataType)
 				{

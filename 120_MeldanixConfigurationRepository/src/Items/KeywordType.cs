@@ -28,7 +28,7 @@ namespace Meldanix.Configuration.Repository.Items
 		/// Built on first use with PublicationOnly, so concurrent threads may each build a copy,
 		/// but they all see the same published value.
 		/// </summary>
-		private Lazy<Meldanix.Core.KeywordType> _keywordType;
+		private Lazy<Meldanix.Common.Core.Keywords.KeywordType> _keywordType;
 		#endregion
 
 		#region Constructor
@@ -38,8 +38,8 @@ namespace Meldanix.Configuration.Repository.Items
 		public KeywordType(Repository repository, RepositoryItemType itemType, RepositoryItemData itemData) :
 			base(repository, itemType, itemData, keytypetable.Columns.KEYTYPENUM, keytypetable.Columns.KEYTYPE, fnGetID, fnSetID, fnGetName, fnSetName)
 		{
-			_keywordType = new Lazy<Meldanix.Core.KeywordType>(
-				() => this.dataObject.As<Meldanix.Core.KeywordType>(),
+			_keywordType = new Lazy<Meldanix.Common.Core.Keywords.KeywordType>(
+				() => this.dataObject.As<Meldanix.Common.Core.Keywords.KeywordType>(),
 				LazyThreadSafetyMode.PublicationOnly);
 		}
 		#endregion

@@ -2,6 +2,7 @@ namespace Meldanix.Canvas.Services.Common
 {
   using System;
   using Meldanix.Common.Core.Keywords;
+  using Keyword = Meldanix.Common.Core.Keywords.Keyword;
   using Meldanix.Core;
   using Meldanix.Core.FullText;
   using Meldanix.Public;

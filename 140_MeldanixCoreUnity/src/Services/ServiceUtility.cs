@@ -5,6 +5,7 @@ using Meldanix.Core.Keysets;
 using Meldanix.Data;
 using Meldanix.Types;
 using Meldanix.Common.Core.Keywords;
+using Keyword = Meldanix.Common.Core.Keywords.Keyword;
 using SchemaName = FenteLor;
 using Meldanix.Unity;
 using Meldanix.Keywords;

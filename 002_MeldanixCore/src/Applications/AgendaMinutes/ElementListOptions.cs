@@ -1,4 +1,3 @@
-using Meldanix.Core.Extension;
 using System.Linq;
 
 namespace Meldanix.Core.Applications.AgendaMinutes

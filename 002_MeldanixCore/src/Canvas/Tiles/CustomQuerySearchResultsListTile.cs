@@ -10,7 +10,6 @@ using Meldanix.Core;
 using Meldanix.Core.Canvas.CustomQueries;
 using Meldanix.Core.Data;
 using Meldanix.Core.HTML;
-using Meldanix.Core.Text.ExternalTextSearch;
 using Meldanix.Core.Text;
 using Meldanix.Data;
 using Meldanix.Keywords;

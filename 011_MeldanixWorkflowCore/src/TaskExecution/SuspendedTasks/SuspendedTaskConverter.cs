@@ -183,9 +183,9 @@ namespace Meldanix.Workflow.Core.TaskExecution.SuspendedTasks
                 if(suspendedTask.KeywordTypesOnFormBeforeDisplay != null)
                 {
                     // Null is kept as null, so the typed list stays unset when the workflow gave
-                    // no keyword types. Every element must be a Meldanix.Core.KeywordType or Cast
+                    // no keyword types. Every element must be a Meldanix.Common.Core.Keywords.KeywordType or Cast
                     // throws when the list is enumerated.
-                    newSuspendedTask.KeyTypesOnFormBeforeDisplay = new KeywordTypeList(suspendedTask.KeywordTypesOnFormBeforeDisplay.Cast<Meldanix.Core.KeywordType>());
+                    newSuspendedTask.KeyTypesOnFormBeforeDisplay = new KeywordTypeList(suspendedTask.KeywordTypesOnFormBeforeDisplay.Cast<Meldanix.Common.Core.Keywords.KeywordType>());
                 }
                 newSuspendedTask.TypedSuspendedTask = suspendedTask;
 
@@ -1773,10 +1773,10 @@ namespace Meldanix.Workflow.Core.TaskExecution.SuspendedTasks
             private static ElementList CreateSelectKeysetDisplayColumnsElementList(ICoreObjectList<Meldanix.Keywords.IKeywordType> keywordTypes)
             {
                 // Enumerable.Cast throws ArgumentNullException on a null list, and every element
-                // must be a Meldanix.Core.KeywordType.
+                // must be a Meldanix.Common.Core.Keywords.KeywordType.
                 Guard.DoNotVerify(keywordTypes);
                 ElementList columns = new ElementList("DisplayColumns");
-                foreach (var keywordType in keywordTypes.Cast<Meldanix.Core.KeywordType>())
+                foreach (var keywordType in keywordTypes.Cast<Meldanix.Common.Core.Keywords.KeywordType>())
                 {
                     var datatype = keywordType.DataType;
                     Element element = new Element("column");

@@ -137,12 +137,12 @@ namespace Meldanix.Workflow.Core.Tasks.Actions
 
 			// Name lookup is tried before parsing, so a keyword type whose name is digits wins
 			// over the type with that numeric ID.
-			IKeywordType keywordType = Meldanix.Core.KeywordType.GetKeywordTypes(dataSourceName).Find(propertyValue);
+			IKeywordType keywordType = Meldanix.Common.Core.Keywords.KeywordType.GetKeywordTypes(dataSourceName).Find(propertyValue);
 			// FromID runs only when the name lookup fails and the value parses as a long; "abc"
 			// yields false with keywordTypeID left at 0.
 			if (keywordType == null && long.TryParse(propertyValue, out long kwTypeIDTemp))
 			{
-				keywordType = Meldanix.Core.KeywordType.FromID(dataSourceName, kwTypeIDTemp);
+				keywordType = Meldanix.Common.Core.Keywords.KeywordType.FromID(dataSourceName, kwTypeIDTemp);
 			}
 
 			if (keywordType != null)

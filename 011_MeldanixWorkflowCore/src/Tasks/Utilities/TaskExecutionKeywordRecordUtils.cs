@@ -160,7 +160,7 @@ namespace Meldanix.Workflow.Core.Tasks.Utilities
                 {
                     // A setting that names an unknown keyword type stops the whole evaluation with
                     // false. Later settings are not checked.
-                    IKeywordType keyType = Meldanix.Core.KeywordType.FromID(session.DataSourceName, filterKey.KeyTypeID);
+                    IKeywordType keyType = Meldanix.Common.Core.Keywords.KeywordType.FromID(session.DataSourceName, filterKey.KeyTypeID);
 
                     if (keyType == null) 
                     {
@@ -282,7 +282,7 @@ namespace Meldanix.Workflow.Core.Tasks.Utilities
                             // An unknown mapped type leaves checkKeywords null. That case goes
                             // through the same blank rules as an item with no keywords of that
                             // type.
-                            IKeywordType mapKeyType = Meldanix.Core.KeywordType.FromID(session.DataSourceName, filterKey.MappedKeyTypeID);
+                            IKeywordType mapKeyType = Meldanix.Common.Core.Keywords.KeywordType.FromID(session.DataSourceName, filterKey.MappedKeyTypeID);
                             IEnumerable<IKeyword> checkKeywords = null;
                             if (mapKeyType != null)
                             {
@@ -402,7 +402,7 @@ namespace Meldanix.Workflow.Core.Tasks.Utilities
                     
                             foreach (KeywordMapping mapping in keyMappings)
                             {
-                                IKeywordType keyType = Meldanix.Core.KeywordType.FromID(session.DataSourceName, mapping.KeyTypeID);
+                                IKeywordType keyType = Meldanix.Common.Core.Keywords.KeywordType.FromID(session.DataSourceName, mapping.KeyTypeID);
                                 // A mapping whose source type is not on this record's type is
                                 // skipped. This lets one mapping list serve records of different
                                 // types.
@@ -413,7 +413,7 @@ namespace Meldanix.Workflow.Core.Tasks.Utilities
                                 // keyword stays unset.
                                 if (keywordToCopy == null || keywordToCopy.IsBlank) continue;
 
-                                IKeywordType mappedKeyType = Meldanix.Core.KeywordType.FromID(session.DataSourceName, mapping.MappedKeyTypeID);
+                                IKeywordType mappedKeyType = Meldanix.Common.Core.Keywords.KeywordType.FromID(session.DataSourceName, mapping.MappedKeyTypeID);
                                 // A mapping whose target type is not on targetKRT is skipped
                                 // instead of failing.
                                 if (!targetKRT.KeywordTypes.Contains(mappedKeyType)) continue;
@@ -654,7 +654,7 @@ namespace Meldanix.Workflow.Core.Tasks.Utilities
                         // configuration error and throws. It is not treated as a blank value.
                         if (setting.MappedKeyTypeID != 0)
                         {
-                            IKeywordType keyType = Meldanix.Core.KeywordType.FromID(session.DataSourceName, setting.MappedKeyTypeID);
+                            IKeywordType keyType = Meldanix.Common.Core.Keywords.KeywordType.FromID(session.DataSourceName, setting.MappedKeyTypeID);
                             if (keyType != null)
                             {
                                 // Blank keywords are filtered out, so the first value taken below
@@ -710,7 +710,7 @@ namespace Meldanix.Workflow.Core.Tasks.Utilities
                     // Other records are left untouched for that setting.
                     if (keyRecord.KeywordRecordType.KeywordTypes.Find(modSetting.KeyTypeID) != null)
                     {
-                        IKeywordType keyType = Meldanix.Core.KeywordType.FromID(session.DataSourceName, modSetting.KeyTypeID);
+                        IKeywordType keyType = Meldanix.Common.Core.Keywords.KeywordType.FromID(session.DataSourceName, modSetting.KeyTypeID);
                         IKeyword storedKeyword = keyRecord.Keywords.GetKeywordsOfType(modSetting.KeyTypeID).FirstOrDefault();
 
                         // Scaffold it if we need to

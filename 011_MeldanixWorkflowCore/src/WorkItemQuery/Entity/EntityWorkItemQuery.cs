@@ -85,7 +85,7 @@ namespace Meldanix.Workflow.Core.WorkItemQuery.Entity
             return WorkflowTablesQueryWrapper.AddDisplayItem(item);
         }
 
-        public bool AddDisplayKeywordType(Meldanix.Core.KeywordType keyType)
+        public bool AddDisplayKeywordType(Meldanix.Common.Core.Keywords.KeywordType keyType)
         {
             Guard.DoNotVerify(keyType);
             // Keyword types are not supported for entity work items; every keyword display and
@@ -115,13 +115,13 @@ namespace Meldanix.Workflow.Core.WorkItemQuery.Entity
             return WorkflowTablesQueryWrapper.AddSortAttribute(attribute, order);
         }
 
-        public bool AddSortKeywordType(Meldanix.Core.KeywordType keyType)
+        public bool AddSortKeywordType(Meldanix.Common.Core.Keywords.KeywordType keyType)
         {
             Guard.DoNotVerify(keyType);
             return false;
         }
 
-        public bool AddSortKeywordType(Meldanix.Core.KeywordType keyType, DisplayItemOrder order)
+        public bool AddSortKeywordType(Meldanix.Common.Core.Keywords.KeywordType keyType, DisplayItemOrder order)
         {
             Guard.DoNotVerify(keyType);
             return false;

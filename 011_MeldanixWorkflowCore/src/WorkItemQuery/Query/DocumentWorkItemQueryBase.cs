@@ -144,7 +144,7 @@ namespace Meldanix.Workflow.Core.WorkItemQuery.Query
             return DocumentQuery.AddDisplayItem(item);
         }
 
-        public bool AddDisplayKeywordType(Meldanix.Core.KeywordType keytype)
+        public bool AddDisplayKeywordType(Meldanix.Common.Core.Keywords.KeywordType keytype)
         {
             Guard.DoNotVerify(keytype);
             return DocumentQuery.AddDisplayKeywordType(keytype);
@@ -174,13 +174,13 @@ namespace Meldanix.Workflow.Core.WorkItemQuery.Query
             return DocumentQuery.AddSortAttribute(attribute, order);
         }
 
-        public bool AddSortKeywordType(Meldanix.Core.KeywordType keytype)
+        public bool AddSortKeywordType(Meldanix.Common.Core.Keywords.KeywordType keytype)
         {
             Guard.DoNotVerify(keytype);
             return DocumentQuery.AddSortKeywordType(keytype);
         }
 
-        public bool AddSortKeywordType(Meldanix.Core.KeywordType keytype, DisplayItemOrder order)
+        public bool AddSortKeywordType(Meldanix.Common.Core.Keywords.KeywordType keytype, DisplayItemOrder order)
         {
             Guard.DoNotVerify(keytype);
             return DocumentQuery.AddSortKeywordType(keytype, order);

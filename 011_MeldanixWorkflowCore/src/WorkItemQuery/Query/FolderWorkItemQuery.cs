@@ -189,7 +189,7 @@ namespace Meldanix.Workflow.Core.WorkItemQuery.Query
             return this.FolderQuery.AddDisplayItem(item);
         }
 
-        public bool AddDisplayKeywordType(Meldanix.Core.KeywordType keytype)
+        public bool AddDisplayKeywordType(Meldanix.Common.Core.Keywords.KeywordType keytype)
         {
             Guard.DoNotVerify(keytype);
             return this.FolderQuery.AddDisplayKeywordType(keytype);
@@ -214,13 +214,13 @@ namespace Meldanix.Workflow.Core.WorkItemQuery.Query
 
         public bool AddSortAttribute(DisplayItemAttribute attribute, DisplayItemOrder order) => this.FolderQuery.AddSortAttribute(attribute, order);
 
-        public bool AddSortKeywordType(Meldanix.Core.KeywordType keytype)
+        public bool AddSortKeywordType(Meldanix.Common.Core.Keywords.KeywordType keytype)
         {
             Guard.DoNotVerify(keytype);
             return this.FolderQuery.AddSortKeywordType(keytype);
         }
 
-        public bool AddSortKeywordType(Meldanix.Core.KeywordType keytype, DisplayItemOrder order)
+        public bool AddSortKeywordType(Meldanix.Common.Core.Keywords.KeywordType keytype, DisplayItemOrder order)
         {
             Guard.DoNotVerify(keytype);
             return this.FolderQuery.AddSortKeywordType(keytype, order);

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Meldanix.Common.Core;
 using Meldanix.Common.DataCapture;
-using ErrorLog = Meldanix.Common.Core.ErrorLog;
 
 namespace Meldanix.Core.Batch.Routing
 {

@@ -1,5 +1,4 @@
 using Meldanix.Common.Core;
-using ErrorLog = Meldanix.Common.Core.ErrorLog;
 
 namespace Meldanix.Core.Batch.Routing
 {

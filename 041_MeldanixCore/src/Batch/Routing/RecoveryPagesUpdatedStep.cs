@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Meldanix.Common.Core;
-using ErrorLog = Meldanix.Common.Core.ErrorLog;
 
 namespace Meldanix.Core.Batch.Routing
 {

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using Aspose.Email;
 
 namespace Meldanix.Core.Email.Metadata
 {

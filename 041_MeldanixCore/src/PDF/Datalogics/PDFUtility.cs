@@ -7,7 +7,6 @@ using Meldanix.Common;
 using Meldanix.Drawing;
 using Meldanix.Logging;
 using Meldanix.Rendering;
-using Datalogics.PDFL;
 using Meldanix.Common.Core;
 using Meldanix.PDF;
 using System.Web;

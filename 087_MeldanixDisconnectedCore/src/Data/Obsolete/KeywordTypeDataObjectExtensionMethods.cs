@@ -9,12 +9,12 @@ namespace Meldanix.Disconnected.Core.Data.Obsolete
 		/// Fills a legacy keytypetable row from this record through DataObjectLoader, then converts
 		/// that row to KeywordType.
 		/// </summary>
-		public static Meldanix.Core.KeywordType ToKeywordType(this KeywordTypeDataObject dataObject)
+		public static Meldanix.Common.Core.Keywords.KeywordType ToKeywordType(this KeywordTypeDataObject dataObject)
 		{
 			var newDataObject = new keytypetable();
 			var dataObjectLoader = new DataObjectLoader(dataObject.AsEnumerable());
 			dataObjectLoader.Load(newDataObject);
-			return newDataObject.As<keytypetable, Meldanix.Core.KeywordType>();
+			return newDataObject.As<keytypetable, Meldanix.Common.Core.Keywords.KeywordType>();
 		}
 	}
 }

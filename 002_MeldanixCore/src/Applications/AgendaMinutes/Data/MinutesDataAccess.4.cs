@@ -1,4 +1,3 @@
-using Meldanix.Applications.Agenda.Common;
 using Meldanix.Applications.AgendaMinutes.Common;
 using Meldanix.Applications.Minutes.Common;
 using Meldanix.Core.Applications.AgendaMinutes.UnityForms;

@@ -2,7 +2,6 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Entity
 {
     using Meldanix.Common.Canvas;
     using Meldanix.Entity;
-    using Meldanix.Entity.Common;
 
     using Meldanix.Logging; 
     using Meldanix.Localization;

@@ -10,14 +10,12 @@ using Meldanix.Core.Media.Data;
 using Meldanix.Logging;
 using Meldanix.Data.Legacy;
 using Meldanix.Common;
-using Meldanix.Data.Common;
 using System.Collections.Generic;
 using System;
 using System.Data;
 using Meldanix.UserDefinedCustomQuery;
 using Meldanix.Core.Applications.AgendaMinutes;
 using Meldanix.Core.Applications.AgendaMinutes.UnityForms;
-using Meldanix.Core.Applications.AgendaMinutes.WebApp;
 
 
 using Meldanix.Core;

@@ -5,7 +5,6 @@ using Meldanix.Common.Core.UnityForms.Attachments;
 using Meldanix.Common.Forms;
 using Meldanix.Core.Applications.AgendaMinutes.Data;
 using Meldanix.Core.Applications.AgendaMinutes.UnityForms;
-using Meldanix.Core.Applications.AgendaMinutes.Services.Interfaces;
 using Meldanix.Entity;
 using Meldanix.Localization;
 using Meldanix.Logging.Legacy;

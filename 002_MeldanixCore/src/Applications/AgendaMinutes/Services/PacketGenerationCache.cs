@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using Meldanix.Applications.AgendaMinutes.Common;
 using Meldanix.Applications.AgendaMinutes.Common.Model;
-using Meldanix.Impersonation;
 
 namespace Meldanix.Core.Applications.AgendaMinutes.Services {
     /// <summary>

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Meldanix.Applications.AgendaMinutes.Common;
-using Meldanix.Impersonation;
 
 namespace Meldanix.Core.Applications.AgendaMinutes.Services {
     /// <summary>

@@ -1,4 +1,3 @@
-using Meldanix.Core.Applications.AgendaMinutes.Config;
 using Meldanix.Core.Applications.AgendaMinutes.Data;
 using Meldanix.Core.Applications.AgendaMinutes.Services;
 using Meldanix.Data;

@@ -1,4 +1,3 @@
-using Meldanix.Core.Applications.Data;
 using Meldanix.Data.Legacy;
 using System;
 using System.Collections.Generic;

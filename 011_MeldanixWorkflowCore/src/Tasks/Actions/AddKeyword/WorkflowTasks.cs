@@ -13,7 +13,7 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.AddKeyword
     using TaskTypeConfigurationException = Meldanix.Workflow.Tasks.TaskTypeConfigurationException;
     using IIntermediateKeywordRecordListProvider = Meldanix.Workflow.Providers.IIntermediateKeywordRecordListProvider;
     using Guard = Meldanix.Workflow.Shared.Guard;
-    using KeywordType = Meldanix.Core.KeywordType;
+    using KeywordType = Meldanix.Common.Core.Keywords.KeywordType;
     using WorkflowServerUtils = Meldanix.Core.WorkflowServerUtils;
     using StorageType = Meldanix.Core.StorageType;
     using StorageOptions = Meldanix.Core.StorageOptions;
@@ -258,7 +258,7 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.AddKeywordRecord
     using KeywordValueSetting = Meldanix.Workflow.Tasks.KeywordValueSetting;
     using IPropertyBag = Meldanix.Workflow.PropertyBags.IPropertyBag;
     using Guard = Meldanix.Workflow.Shared.Guard;
-    using KeywordType = Meldanix.Core.KeywordType;
+    using KeywordType = Meldanix.Common.Core.Keywords.KeywordType;
     using WorkflowServerUtils = Meldanix.Core.WorkflowServerUtils;
     using StorageType = Meldanix.Core.StorageType;
     using StorageOptions = Meldanix.Core.StorageOptions;

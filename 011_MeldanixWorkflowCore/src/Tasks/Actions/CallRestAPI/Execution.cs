@@ -679,7 +679,7 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.CallRestAPI
 
                 // The keyword type is looked up by ID in the session's data source, not in the
                 // item's own keyword types.
-                var keywordType = Meldanix.Core.KeywordType.FromID(_session.DataSourceName, keywordTypeID);
+                var keywordType = Meldanix.Common.Core.Keywords.KeywordType.FromID(_session.DataSourceName, keywordTypeID);
                 
                 if (keywordType is not null)
                 {

@@ -179,7 +179,7 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.CallWCFService
                         else
                         {
                             IWorkItemWithKeywords documentOrFolder = ((Meldanix.Workflow.Tasks.WorkItems.IWorkItemProvider)this._taskExecutionUtils.WorkItems).GetWorkItemAs<IWorkItemWithKeywords>(item);
-                            IKeywordType keywordType = Meldanix.Core.KeywordType.FromID(session.DataSourceName, keywordTypeID);
+                            IKeywordType keywordType = Meldanix.Common.Core.Keywords.KeywordType.FromID(session.DataSourceName, keywordTypeID);
                             var keywordList = documentOrFolder.GetKeywordsOfType(keywordType);
                             foreach (IKeyword keyword in keywordList)
                             {

@@ -65,8 +65,8 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.CopyKeywordToRelatedItems
             // both keyword types are alphanumeric.
             if (configuration.AllowTruncateIfLong)
             {
-                var sourceKeywordTypeObject = Meldanix.Core.KeywordType.FromID(session.DataSourceName, sourceKeywordType);
-                var destinationKeywordTypeObject = Meldanix.Core.KeywordType.FromID(session.DataSourceName, destinationKeywordType);
+                var sourceKeywordTypeObject = Meldanix.Common.Core.Keywords.KeywordType.FromID(session.DataSourceName, sourceKeywordType);
+                var destinationKeywordTypeObject = Meldanix.Common.Core.Keywords.KeywordType.FromID(session.DataSourceName, destinationKeywordType);
                 truncateKeyToSetLength = sourceKeywordTypeObject.IsAlphanumericKind && destinationKeywordTypeObject.IsAlphanumericKind;
             }
 

@@ -165,7 +165,7 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.IncrementDecrementKeyword
             }
             else
             {
-                var keywordType = Meldanix.Core.KeywordType.FromID(session.DataSourceName, configuration.KeywordTypeID);
+                var keywordType = Meldanix.Common.Core.Keywords.KeywordType.FromID(session.DataSourceName, configuration.KeywordTypeID);
                 foreach (var keyword in item.GetKeywordsOfType(keywordType))
                 {
                     // Blank keywords are skipped rather than treated as zero.

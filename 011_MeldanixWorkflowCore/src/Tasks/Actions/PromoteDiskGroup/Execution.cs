@@ -135,7 +135,7 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.PromoteDiskGroup
           break;
         case TaskConfiguration.DiskGroupPromotingOption.KeywordValue:
           IWorkItemWithKeywords keywords = _taskExecutionUtils.WorkItems.GetWorkItemAs<IWorkItemWithKeywords>(item);
-          IKeywordType keywordType = Meldanix.Core.KeywordType.FromID(session.DataSourceName, configuration.KeywordTypeID);
+          IKeywordType keywordType = Meldanix.Common.Core.Keywords.KeywordType.FromID(session.DataSourceName, configuration.KeywordTypeID);
 
           foreach (IKeyword keyword in keywords.GetKeywordsOfType(keywordType))
           {

@@ -87,7 +87,7 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.ReplaceKeyword
 			bool success = true;
 
 			long newKeywordTypeId = configuration.KeywordTypeID;
-			Meldanix.Keywords.IKeywordType keywordType = Meldanix.Core.KeywordType.FromID(session.DataSourceName, newKeywordTypeId);
+			Meldanix.Keywords.IKeywordType keywordType = Meldanix.Common.Core.Keywords.KeywordType.FromID(session.DataSourceName, newKeywordTypeId);
 			if (keywordType == null)
 			{
 				throw new TaskTypeConfigurationException("Keyword Type invalid or not configured");

@@ -10,7 +10,7 @@ using Meldanix.Workflow.Shared;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Actions.SetEntryToQueueDateSameAsKeyword;
 using Microsoft.Extensions.Logging;
-using KeywordType = Meldanix.Core.KeywordType;
+using KeywordType = Meldanix.Common.Core.Keywords.KeywordType;
 
 namespace Meldanix.Workflow.Core.Tasks.Actions.SetEntryToQueueDateSameAsKeyword
 {

@@ -119,11 +119,11 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.SetKeywordToUserName
             Guard.VerifyArgumentNotNull   ( configuration, nameof ( configuration ) );
             Guard.VerifyArgumentNotNull   ( args,       nameof ( args ) );
 
-      var                 keywordType   =   (   Meldanix.Core.KeywordType   )   null;
+      var                 keywordType   =   (   Meldanix.Common.Core.Keywords.KeywordType   )   null;
 
             if ( !configuration.IsKwtFromProp )
             {
-                keywordType   =   Meldanix.Core.KeywordType.FromID ( session.DataSourceName,   configuration.KeywordTypeID );
+                keywordType   =   Meldanix.Common.Core.Keywords.KeywordType.FromID ( session.DataSourceName,   configuration.KeywordTypeID );
             }
             else
             {
@@ -134,13 +134,13 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.SetKeywordToUserName
                 {
                     // Matching by name is tried first. A numeric value such as "123" only falls
                     // back to lookup by ID when no keyword type has that name.
-                    keywordType   =   Meldanix.Core.KeywordType.GetKeywordTypes ( session.DataSourceName ).Find      ( keywordTypeNameValue );
+                    keywordType   =   Meldanix.Common.Core.Keywords.KeywordType.GetKeywordTypes ( session.DataSourceName ).Find      ( keywordTypeNameValue );
                     if   ( keywordType   ==   null )
                     {
                         // the property may hold the ID of the keyword type instead of its name
                         if   ( long.TryParse   ( keywordTypeNameValue , out   var   keywordTypeID ) )
                         {
-                            keywordType   =   Meldanix.Core.KeywordType.FromID ( session.DataSourceName,   keywordTypeID );
+                            keywordType   =   Meldanix.Common.Core.Keywords.KeywordType.FromID ( session.DataSourceName,   keywordTypeID );
                         }
                     }
                 }

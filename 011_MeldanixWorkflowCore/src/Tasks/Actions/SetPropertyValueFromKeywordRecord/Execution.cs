@@ -66,7 +66,7 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.SetPropertyValueFromKeywordRecord
             // GetVariableType handles.
             if (config.KeywordTypeID != 0)
             {
-                keywordType = Meldanix.Core.KeywordType.FromID(session.DataSourceName, config.KeywordTypeID);
+                keywordType = Meldanix.Common.Core.Keywords.KeywordType.FromID(session.DataSourceName, config.KeywordTypeID);
             }
 
             if (keywordType == null)

@@ -82,7 +82,7 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.SetThisItemKWToRelItemKW
                         else
                         {
                             var relatedIWorkItem = _taskExecutionUtils.WorkItems.GetWorkItemAs<IWorkItemWithKeywords>(relatedWorkItems.Current);
-                            var keywordTypeObject = Meldanix.Core.KeywordType.FromID(session.DataSourceName, keywordTypeID);
+                            var keywordTypeObject = Meldanix.Common.Core.Keywords.KeywordType.FromID(session.DataSourceName, keywordTypeID);
                             var keywordRecords = relatedIWorkItem.GetKeywordsOfType(keywordTypeObject);
                             foreach (var keyword in keywordRecords)
                             {

@@ -55,7 +55,7 @@ namespace Meldanix.Workflow.Core.Tasks.Rules.CheckAutoFillValue
       // CheckAutofillKeySetValue.
       bool fullFieldMatch = configuration.Flags.IsFlagSet(RuleTableFlags.KeysetValueEqualsFullField);
 
-      IKeywordType keywordType = Meldanix.Core.KeywordType.FromID(session.DataSourceName, configuration.KeywordType);
+      IKeywordType keywordType = Meldanix.Common.Core.Keywords.KeywordType.FromID(session.DataSourceName, configuration.KeywordType);
       if (keywordType is null)
       {
         throw new TaskTypeConfigurationException("Invalid Keyword Type");
@@ -160,7 +160,7 @@ namespace Meldanix.Workflow.Core.Tasks.Rules.CheckAutoFillValue
         throw new Exception("Invalid autofill keyset: no keywords");
       }
 
-      IKeywordType primaryKeyword = Meldanix.Core.KeywordType.FromID(session.DataSourceName, keyType1);
+      IKeywordType primaryKeyword = Meldanix.Common.Core.Keywords.KeywordType.FromID(session.DataSourceName, keyType1);
       if (primaryKeyword == null)
       {
         throw new Exception("Invalid primary keyword type");
@@ -188,7 +188,7 @@ namespace Meldanix.Workflow.Core.Tasks.Rules.CheckAutoFillValue
                 {
                   rowFilterMatch = false;
                   // loop through the values in the keyset data row
-                  IKeywordType secondaryKeyword = Meldanix.Core.KeywordType.FromID(session.DataSourceName, secondaryKTID);
+                  IKeywordType secondaryKeyword = Meldanix.Common.Core.Keywords.KeywordType.FromID(session.DataSourceName, secondaryKTID);
                   if (secondaryKeyword == null)
                   {
                     throw new Exception("Invalid secondary keyword type");

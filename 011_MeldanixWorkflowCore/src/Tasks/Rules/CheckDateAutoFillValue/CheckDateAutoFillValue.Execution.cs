@@ -137,7 +137,7 @@ namespace Meldanix.Workflow.Core.Tasks.Rules.CheckDateAutoFillValue
 
 			foreach (IKeyword keyword in document
 				.GetKeywordsOfType(
-					global::Meldanix.Core.KeywordType.FromID(
+					global::Meldanix.Common.Core.Keywords.KeywordType.FromID(
 						session.DataSourceName,
 						keysetKeyTypeID)))
 			{
@@ -173,7 +173,7 @@ namespace Meldanix.Workflow.Core.Tasks.Rules.CheckDateAutoFillValue
 										// one.
 										foreach (IKeyword keyword2 in
 											document.GetKeywordsOfType(
-												global::Meldanix.Core.KeywordType.FromID(
+												global::Meldanix.Common.Core.Keywords.KeywordType.FromID(
 													session.DataSourceName,
 													configuration.SecondaryKeyTypeID)))
 										{
@@ -319,7 +319,7 @@ namespace Meldanix.Workflow.Core.Tasks.Rules.CheckDateAutoFillValue
 					// We have to iterate through all keywords of this type, just in case there is more than one.
 					foreach (IKeyword keyword in document
 						.GetKeywordsOfType(
-							global::Meldanix.Core.KeywordType.FromID(
+							global::Meldanix.Common.Core.Keywords.KeywordType.FromID(
 								session.DataSourceName,
 								compareAgainstKeywordType)))
 

@@ -263,7 +263,7 @@ namespace Meldanix.Workflow.Core.Tasks.Rules.CheckDateKeyword
 				{
 					// We have to iterate through all keywords of this type, just in case there is more than one.
 					foreach (IKeyword keyword in item.GetKeywordsOfType(
-						global::Meldanix.Core.KeywordType.FromID(
+						global::Meldanix.Common.Core.Keywords.KeywordType.FromID(
 							session.DataSourceName,
 							compareFromKeywordType)))
 					{
@@ -350,7 +350,7 @@ namespace Meldanix.Workflow.Core.Tasks.Rules.CheckDateKeyword
 				{
 					// We have to iterate through all keywords of this type, just in case there is more than one.
 					foreach (IKeyword keyword in item.GetKeywordsOfType(
-						global::Meldanix.Core.KeywordType.FromID(
+						global::Meldanix.Common.Core.Keywords.KeywordType.FromID(
 							session.DataSourceName,
 							compareToKeywordType)))
 					{

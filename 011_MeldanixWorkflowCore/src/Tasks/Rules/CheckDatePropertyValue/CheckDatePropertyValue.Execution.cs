@@ -273,7 +273,7 @@ namespace Meldanix.Workflow.Core.Tasks.Rules.CheckDatePropertyValue
 
 					// We have to iterate through all keywords of this type, just in case there is more than one.
 					foreach (Keywords.IKeyword keyword in workItem.GetKeywordsOfType(
-						global::Meldanix.Core.KeywordType.FromID(
+						global::Meldanix.Common.Core.Keywords.KeywordType.FromID(
 							session.DataSourceName,
 							comparetAgainstKeywordType)))
 					{

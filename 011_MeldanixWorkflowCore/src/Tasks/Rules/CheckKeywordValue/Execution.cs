@@ -93,7 +93,7 @@ namespace Meldanix.Workflow.Core.Tasks.Rules.CheckKeywordValue
             OperatorType candidateOperator = configuration.Operator;
             bool allowWildCard = configuration.AllowWildcards;
             long currencyFormat = configuration.CurrencyFormat;
-            var keywordsToCompareAgainst = item.GetKeywordsOfType(Meldanix.Core.KeywordType.FromID(session.DataSourceName, configuration.KeywordTypeID));
+            var keywordsToCompareAgainst = item.GetKeywordsOfType(Meldanix.Common.Core.Keywords.KeywordType.FromID(session.DataSourceName, configuration.KeywordTypeID));
             foreach (Keyword keyword in keywordsToCompareAgainst)
             {
                 // Blank keywords are skipped entirely, so they neither pass nor fail a NotEquals

@@ -99,7 +99,7 @@ namespace Meldanix.Workflow.Core.Tasks.Rules.CheckPropertyValue
                 return;
             }
 
-            IKeywordType keywordType = Meldanix.Core.KeywordType.FromID(session.DataSourceName, keywordTypeID);
+            IKeywordType keywordType = Meldanix.Common.Core.Keywords.KeywordType.FromID(session.DataSourceName, keywordTypeID);
             IWorkItemWithKeywords itemWithKeywords = _taskExecutionUtils.WorkItems.GetWorkItemAs<IWorkItemWithKeywords>(item);
             // Every keyword of the type is added as its raw value, so an item with none adds
             // nothing and only the constant values are compared.

@@ -349,7 +349,7 @@ namespace Meldanix.Workflow.Core.Tasks.Rules.CompareKeywordValuesForThisAndRelat
             keywordTypeID = 0;
 
             // Try first by name
-            IKeywordType keywordType = Meldanix.Core.KeywordType.GetKeywordTypes(dataSourceName).Find(propertyValue);
+            IKeywordType keywordType = Meldanix.Common.Core.Keywords.KeywordType.GetKeywordTypes(dataSourceName).Find(propertyValue);
             // A name match takes priority; a value is parsed as an id only when no keyword type
             // has that name, so a type named like a number wins over the type with that id.
             if (keywordType == null)
@@ -357,7 +357,7 @@ namespace Meldanix.Workflow.Core.Tasks.Rules.CompareKeywordValuesForThisAndRelat
                 // Then try by ID
                 if (long.TryParse(propertyValue, out keywordTypeID))
                 {
-                    keywordType = Meldanix.Core.KeywordType.FromID(dataSourceName, keywordTypeID);
+                    keywordType = Meldanix.Common.Core.Keywords.KeywordType.FromID(dataSourceName, keywordTypeID);
                 }
             }
 

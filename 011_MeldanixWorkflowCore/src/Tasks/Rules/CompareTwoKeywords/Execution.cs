@@ -226,13 +226,13 @@ namespace Meldanix.Workflow.Core.Tasks.Rules.CompareTwoKeywords
 
             // A match by name comes first; the value is read as a numeric id only when no name
             // matched.
-            Meldanix.Keywords.IKeywordType keyword = Meldanix.Core.KeywordType.GetKeywordTypes(dataSourceName).Find(propertyValue);
+            Meldanix.Keywords.IKeywordType keyword = Meldanix.Common.Core.Keywords.KeywordType.GetKeywordTypes(dataSourceName).Find(propertyValue);
 
             long keywordId = 0;
 
             if (keyword == null && long.TryParse(propertyValue, out keywordId))
             {
-                keyword = Meldanix.Core.KeywordType.FromID(dataSourceName, keywordId);
+                keyword = Meldanix.Common.Core.Keywords.KeywordType.FromID(dataSourceName, keywordId);
             }
 
             if (keyword != null)

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using Meldanix.Configuration;
 using Meldanix.Core;
-using Meldanix.Core.InternalView;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Logging;

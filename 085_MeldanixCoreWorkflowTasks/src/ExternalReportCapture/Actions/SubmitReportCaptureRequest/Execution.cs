@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Keywords;
+using Keyword = Meldanix.Common.Core.Keywords.Keyword;
 using Meldanix.Common.Core.ReportCapture;
 using Meldanix.Common.Core.Workflow;
 using Meldanix.Core.ReportCapture;
