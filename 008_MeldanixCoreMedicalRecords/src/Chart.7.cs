@@ -29,7 +29,6 @@ using Meldanix.Core.MedicalRecords.MedicalIdentifiers.Interfaces;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Core;
 using Meldanix.Workflow.Providers;
-using Meldanix.Core.Common.String;
 
 namespace Meldanix.Core.MedicalRecords
 {

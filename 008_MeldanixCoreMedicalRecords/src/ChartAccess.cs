@@ -10,8 +10,6 @@ using Meldanix.Logging.Audit;
 using System;
 using System.Data.SqlClient;
 using Meldanix.Core.MedicalRecords.Data;
-using Meldanix.Core.Queue.Interfaces;
-using Meldanix.Core.SmartOnFhir.Claims;
 using Meldanix.Data.Legacy;
 using FenteLor;
 

@@ -12,7 +12,6 @@ using Meldanix.Common.Core;
 using Meldanix.Common.MedicalRecords;
 using Meldanix.Core.Applications;
 using Meldanix.Core.MedicalRecords.Data;
-using Meldanix.Core.Common.Helpers.Distributable;
 using Meldanix.Data.Legacy;
 using FenteLor;
 

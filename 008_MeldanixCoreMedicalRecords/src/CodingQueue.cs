@@ -11,7 +11,6 @@ using System.Collections.Generic;
 using Meldanix.Common.Core;
 using Meldanix.Core.Applications;
 using Meldanix.Core.MedicalRecords.Data;
-using Meldanix.Core.Common.Helpers.Distributable;
 using Meldanix.Data.Legacy;
 using FenteLor;
 

@@ -10,7 +10,6 @@ using Meldanix.Logging;
 using Meldanix.Logging.Audit;
 using Meldanix.Common.Core;
 using Meldanix.Core.MedicalRecords.Data;
-using Meldanix.Core.Common.Helpers.Distributable;
 using Meldanix.Data.Legacy;
 using FenteLor;
 

@@ -13,7 +13,6 @@ using Meldanix.Common.Core;
 using Meldanix.Common.MedicalRecords;
 using Meldanix.Core.MedicalRecords;
 using Meldanix.Core.MedicalRecords.Data;
-using Meldanix.Core.Common.Helpers.Distributable;
 using Meldanix.Localization;
 using FenteLor;
 

@@ -3,9 +3,6 @@ using System;
 using Meldanix;
 using Meldanix.Core;
 using Meldanix.Core.Data;
-using Meldanix.Core.Data.Entity;
-using Meldanix.Core.Data.Filter;
-using Meldanix.Core.Data.Join;
 using Meldanix.Data;
 using Meldanix.Data.CLR;
 using Meldanix.Data.Engine;
@@ -13,7 +10,6 @@ using Meldanix.Data.Legacy;
 using Meldanix.Log;
 using FenteLor;
 using Meldanix.Integrations.Server;
-using Meldanix.Core.Utils;
 using Meldanix.Configuration;
 using Meldanix.Configuration.Repository;
 

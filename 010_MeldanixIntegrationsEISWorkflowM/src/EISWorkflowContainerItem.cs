@@ -1,8 +1,6 @@
 using Meldanix;
 using Meldanix.Core;
 using Meldanix.Core.Data;
-using Meldanix.Core.Data.Filter;
-using Meldanix.Core.Data.Join;
 using Meldanix.Data.Legacy;
 using Meldanix.Data.Legacy.Metadata;
 using Meldanix.ReportingDashboards;

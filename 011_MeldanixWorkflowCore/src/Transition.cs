@@ -1,5 +1,4 @@
 using Meldanix.Core;
-using Meldanix.Core.Utilities;
 using FenteLor;
 using System;
 using System.Collections.Generic;

@@ -6,7 +6,6 @@ using System.Security.Permissions;
 using Meldanix.Workflow.Core;
 using Meldanix.Core;
 using Meldanix.Common;
-using Meldanix.Core.Utilities;
 using Meldanix.Workflow;
 
 namespace Meldanix.Workflow.Core

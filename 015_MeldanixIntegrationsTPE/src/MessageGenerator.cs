@@ -15,7 +15,6 @@ using Meldanix.Common.Core.Keywords;
 using Meldanix.Common;
 using Meldanix.Core.EventManager;
 using LogLevel = Microsoft.Extensions.Logging.LogLevel;
-using Meldanix.Core.DARS;
 
 namespace Meldanix.Integrations.TPE
 {

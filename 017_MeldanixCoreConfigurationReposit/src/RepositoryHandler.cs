@@ -15,26 +15,16 @@ using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Collections;
 using Meldanix.Configuration.ChangeRecorder;
 using Meldanix.Core.Configuration.ChangeTracking;
-using Meldanix.Core.Configuration.Items.Security;
 using Meldanix.Core.Configuration.Repository.Items.Workflow;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.ChangeTracking;
-using Meldanix.Core.Configuration.Repository.ChangeTracking;
-using Meldanix.Core.Configuration.Repository.Compare;
 using Meldanix.Core.Configuration.Repository.Data;
-using Meldanix.Core.Configuration.Repository.Synonyms;
 using Meldanix.ESignatureService.Common;
 using Meldanix.ESignatureService.Common.RepositoryItems;
 using Meldanix.Core.Configuration.Repository;
 using Meldanix.Core.Configuration.Repository.Items;
-using Meldanix.Core.Configuration.Repository.Items.General;
-using Meldanix.Core.Configuration.Repository.Items.Unity;
-using Meldanix.Core.Configuration.Repository.Items.ViewMaker;
-using Meldanix.Core.Configuration.Repository.Items.Workview;
 using Meldanix.Core.Configuration.Repository.Items.WorkView;
-using Meldanix.Core.Configuration.Repository.Items.Workview.Reporting;
-using Meldanix.Core.Configuration.Repository.Items.Workview.ViewingServices;
 using Meldanix.Core.Workview;
 using Meldanix.Core.License;
 using Meldanix.Core.Batch;
@@ -48,8 +38,6 @@ using RepositoryCommandType = Meldanix.Common.Core.Configuration.Repository.Repo
 using System.Data;
 using Meldanix.Common.Core.Configuration.Repository;
 using Meldanix.Common.Core.ChangeControl;
-using Meldanix.Core.Batch.Task.RepositoryItems;
-using Meldanix.Core.Configuration.Repository.Items.Integrations;
 using Meldanix.Workflow.Services;
 
 

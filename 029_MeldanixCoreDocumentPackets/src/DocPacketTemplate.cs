@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 
 using Meldanix.Common;
-using Meldanix.Core.DocumentPackets.Providers;
 using Meldanix.Core.DocumentPackets.Data;
 using Meldanix.Data;
 using Meldanix.Data.Filtering;

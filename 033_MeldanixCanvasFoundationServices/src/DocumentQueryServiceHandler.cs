@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using Meldanix.Canvas.Foundation.Services.Modules;
 using Meldanix.Common.Core.Model.Document;
-using Meldanix.Common.Core.Model.Search;
 using Meldanix.Services;
 
 namespace Meldanix.Canvas.Foundation.Services

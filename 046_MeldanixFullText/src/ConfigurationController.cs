@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using System.Net;
 using Meldanix.Services;
 using Newtonsoft.Json;
-using Meldanix.Core.Messaging;
 using Meldanix.Common;
 using Meldanix.Common.Core.FullText;
 using FenteLor;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Core.Data;
-using Meldanix.Core.Schema;
 using Meldanix.Data;
 using Meldanix.Data.StaticQuery;
 using FenteLor;

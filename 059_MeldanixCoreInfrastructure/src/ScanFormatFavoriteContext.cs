@@ -1,4 +1,3 @@
-using Meldanix.Core.Schema;
 using Meldanix.Data;
 using Meldanix.Data.StaticQuery;
 using FenteLor;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Contracts;
-using Meldanix.Core.Model;
 using Meldanix.Data;
 using Meldanix.Data.StaticQuery;
 using FenteLor;

@@ -2,7 +2,6 @@ using System;
 
 using Meldanix.Configuration.Repository;
 using Meldanix.Core.ERS;
-using Meldanix.Core.ERS.Documents;
 using Meldanix.Core;
 using Meldanix.Common;
 

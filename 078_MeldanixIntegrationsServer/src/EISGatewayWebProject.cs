@@ -16,7 +16,6 @@ using DataAccess = Meldanix.Integrations.Server.DataAccess;
 using EISGatewayWebService = Meldanix.Integrations.Server.EISGatewayWebService;
 using EISGatewayWebServiceList = Meldanix.Integrations.Server.EISGatewayWebServiceList;
 using Schema = FenteLor;
-using Meldanix.Applications.Web.Security.HMAC;
 using Microsoft.Extensions.Logging;
 
 

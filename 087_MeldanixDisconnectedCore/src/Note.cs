@@ -1,7 +1,6 @@
 using System.ComponentModel;
 using System.Globalization;
 using Meldanix.Common;
-using Meldanix.Core.ObjectModel;
 
 namespace Meldanix.Disconnected.Core {
   /// <summary>

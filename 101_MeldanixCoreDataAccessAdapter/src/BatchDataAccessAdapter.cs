@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Transactions;
 using Meldanix.Core.Data;
 using Meldanix.Core.Infrastructure;
-using Meldanix.Core.ItemReferences;
-using Meldanix.Core.Logging;
 using Meldanix.Common;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;

@@ -3,8 +3,6 @@ namespace Meldanix.Core.DataAccessAdapter
     using System.Transactions;
     using Meldanix.Core.Data;
     using Meldanix.Core.Infrastructure;
-    using Meldanix.Core.ItemReferences;
-    using Meldanix.Core.Logging;
     using Meldanix.Common;
     using Meldanix.Data.Legacy;
     using Meldanix.Data.Legacy.Extensions;

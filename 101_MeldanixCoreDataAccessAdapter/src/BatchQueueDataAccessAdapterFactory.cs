@@ -1,7 +1,5 @@
 using Meldanix.Core.Data;
 using Meldanix.Core.Infrastructure;
-using Meldanix.Core.Queues;
-using Meldanix.Core.Resources;
 using Meldanix.Core.Security;
 using Meldanix.Data.Legacy;
 using Meldanix.Data.Legacy.Extensions;

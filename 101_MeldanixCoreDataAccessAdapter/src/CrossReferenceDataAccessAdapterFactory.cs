@@ -1,6 +1,5 @@
 using Meldanix.Core.Data;
 using Meldanix.Core.Infrastructure;
-using Meldanix.Core.Misc;
 using Meldanix.Data.Legacy;
 using FenteLor;
 

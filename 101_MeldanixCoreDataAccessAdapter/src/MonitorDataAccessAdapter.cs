@@ -3,7 +3,6 @@ using Meldanix.Core.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Core.Infrastructure;
 using FenteLor;
-using Meldanix.Core.Conversion;
 
 namespace Meldanix.Core.DataAccessAdapter
 {

@@ -1,12 +1,9 @@
 using Meldanix.Core.Data;
 using Meldanix.Data.Legacy;
-using Meldanix.Core.Data.MergeItems;
 using Meldanix.Core.Infrastructure;
 using Meldanix.Data.StaticQuery;
 using Meldanix.Core.Notifications;
 using Meldanix.Core.Security.CryptoFactory;
-using Meldanix.Core.Security.EncryptedValue;
-using Meldanix.Core.Security.Enumeration;
 using Meldanix.CryptoContext;
 using FenteLor;
 using Meldanix.Common.Core.Notifications;

@@ -1,7 +1,6 @@
 using Meldanix.Core.Batch;
 using Meldanix.Core.Data;
 using Meldanix.Core.Infrastructure;
-using Meldanix.Core.Logging;
 using Meldanix.Core.Scanning.Data;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;

@@ -1,5 +1,4 @@
 using Meldanix.Core.Data;
-using Meldanix.Core.Exporting;
 using Meldanix.Core.Infrastructure;
 using Meldanix.Core.TestsAndSurveys;
 

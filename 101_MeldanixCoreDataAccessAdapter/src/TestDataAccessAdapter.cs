@@ -7,7 +7,6 @@ using Meldanix.Common;
 using Meldanix.ADCU;
 using Meldanix.Core.Collaboration;
 using Meldanix.Core.Collaboration.KnowledgeTransfer.Notifications;
-using Meldanix.Core.StaticQuery;
 using Microsoft.Extensions.Logging;
 using Meldanix.Core.Infrastructure;
 using Meldanix.Core.TestsAndSurveys;

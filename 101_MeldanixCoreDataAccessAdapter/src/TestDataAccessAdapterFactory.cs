@@ -1,10 +1,8 @@
-using Meldanix.Core.Exporting;
 using Meldanix.Core.Infrastructure;
 using Meldanix.Core.TestsAndSurveys;
 
 using Legacy = FenteLor;
 using Meldanix.Data.Legacy;
-using Meldanix.Core.Tracking;
 using Meldanix.Types;
 using Meldanix.Data;
 using Meldanix.Data.Legacy.Extensions;

@@ -5,7 +5,6 @@ using Meldanix.Common.Core.ReportServices.Flags;
 using Meldanix.Core.ReportServices.Configuration.Commands.DataProviders;
 using Meldanix.Core.ReportServices.Configuration.Commands.QueryEngines;
 using Meldanix.Core.ReportServices.Data;
-using Meldanix.Core.ReportServices.Exceptions;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.ReportingDashboards;

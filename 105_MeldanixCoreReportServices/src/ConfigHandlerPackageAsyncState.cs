@@ -1,6 +1,5 @@
 using Meldanix.Core.ReportServices.Configuration;
 using Meldanix.Core.ReportServices.Data;
-using Meldanix.Core.ReportServices.Exceptions;
 using Meldanix.ReportingDashboards.Services;
 
 namespace Meldanix.Core.ReportServices

@@ -2,7 +2,6 @@ namespace Meldanix.Core.ReportServices
 {
     using Meldanix.Common.Core.ReportServices.Enumerations.Logging;
     using Meldanix.Core.ReportServices.Audit;
-    using Meldanix.Core.ReportServices.AuthenticationChecks;
     using Meldanix.Data;
     using Meldanix.Localization;
     using Meldanix.ReportingDashboards;

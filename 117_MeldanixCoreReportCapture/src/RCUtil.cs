@@ -1,8 +1,6 @@
 using Meldanix.Common.Core.Healthcare;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Common.Core.ReportCapture;
-using Meldanix.Core.ReportCapture.EventManager;
-using Meldanix.Core.ReportCapture.EventManager.ReportCaptureEventProperties;
 using Meldanix.Core.ReportCapture.Events;
 using Meldanix.Core.ReportCapture.Handlers;
 using Meldanix.Data.Legacy;

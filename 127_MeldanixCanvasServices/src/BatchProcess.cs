@@ -15,7 +15,6 @@ using Meldanix.Core.Scanning;
 using Meldanix.Core.Batch;
 using Meldanix.Core.BarcodeRecognition;
 using Meldanix.Core.Batch.Routing;
-using Meldanix.Core.PA.LOB;
 using Meldanix.Integrations.LOBBroker.Services;
 using Meldanix.WorkView;
 using Meldanix.WorkView.InterfaceServices;
@@ -23,7 +22,6 @@ using Meldanix.Integrations.Scanning.Pipeline.Core;
 using Core = Meldanix.Core;
 using Meldanix.Integrations.Scanning.Pipeline;
 using CommonCore = Meldanix.Common.Core;
-using Meldanix.Core.Scanning.BatchScanningIndexing;
 
 namespace Meldanix.Canvas.Services
 {

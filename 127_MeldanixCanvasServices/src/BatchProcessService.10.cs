@@ -16,7 +16,6 @@ using Meldanix.Core;
 using Meldanix.Common;
 using Meldanix.ServiceModel;
 using Meldanix.Data;
-using Meldanix.Core.WorkFlow;
 using Meldanix.Canvas.ServerControl;
 
 namespace Meldanix.Canvas.Services

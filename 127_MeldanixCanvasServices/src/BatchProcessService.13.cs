@@ -10,17 +10,12 @@ using Meldanix.Common.Core.Keywords;
 using Meldanix.Common.Core.UnityForms;
 using Meldanix.Common.Forms;
 using Meldanix.Core;
-using Meldanix.Core.Authorization;
 using Meldanix.Core.Batch;
 using Meldanix.Core.Batch.Audit;
 using Meldanix.Core.Batch.Routing;
-using Meldanix.Core.Data.Contracts;
 using Meldanix.Core.DocumentProperties;
 using Meldanix.Core.Forms;
-using Meldanix.Core.Forms.EncryptionProvider;
-using Meldanix.Core.IdentityServices;
 using Meldanix.Core.License;
-using Meldanix.Core.Migration;
 using Meldanix.Data.Common;
 using Meldanix.Integrations.LOBBroker.Schemas.Contracts;
 using Meldanix.Logging;
@@ -33,7 +28,6 @@ using Keyword = Meldanix.Common.Core.Keywords.Keyword;
 
 namespace Meldanix.Canvas.Services
 {
-  using Meldanix.Core.Batch.Routing.Helpers;
   using static Meldanix.Core.Batch.Routing.ScanProcessManager;
 
   internal partial class BatchProcessService : ServiceClassBase

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Collections.Concurrent;
 
-using Meldanix.Applications.Annotations;
-using Meldanix.Applications.Library.AppLibrary;
 using Meldanix.Batch;
 using Meldanix.Batch.Hooks;
 using Meldanix.CLRScripting;
@@ -14,7 +12,6 @@ using Meldanix.Common.Forms;
 using Meldanix.Core;
 using Meldanix.Core.Batch;
 using Meldanix.Core.Forms;
-using Meldanix.Core.Util;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Integrations.BatchProcessHelper;
@@ -39,12 +36,10 @@ using Newtonsoft.Json.Linq;
 using static Meldanix.Integrations.LOBBroker.LOBBrokerUtilities;
 using Meldanix.ServiceInvoke;
 using Meldanix.Core.MedicalRecords;
-using Meldanix.Core.TempStorage.LOBBroker;
 using System.IO;
 using System.Net;
 using Meldanix.Integrations.BatchProcessHelper.WorkflowServices;
 using Meldanix.Integrations.LOBBroker.Common;
-using Meldanix.Core.TempStorage;
 using System.Net.Http;
 
 namespace Meldanix.Canvas.Services

@@ -4,8 +4,6 @@ using System.Linq;
 
 using Meldanix.Core.Batch;
 using Meldanix.Core.Batch.Routing;
-using Meldanix.Core.System;
-using Meldanix.Core.FilterFolder;
 using Meldanix.Core.Data;
 using Meldanix.Core;
 using Meldanix.Core.Routing;
@@ -13,7 +11,6 @@ using Meldanix.Core.Workstation;
 using Meldanix.Data.Legacy;
 using Meldanix.Services;
 using Meldanix.Types;
-using Meldanix.Core.Batch.Scanning;
 using Meldanix.Public;
 using Meldanix.Common.Core;
 using Meldanix.Core.DocumentPacket;

@@ -10,7 +10,6 @@ using Meldanix.Types;
 using Meldanix.Core;
 using Meldanix.Core.Batch;
 using Meldanix.Core.Batch.Routing;
-using Meldanix.Core.Domain;
 using Meldanix.Core.Data;
 using Meldanix.Common.Core;
 

@@ -9,8 +9,6 @@ using Meldanix.Services.Attributes;
 using Meldanix.Core;
 using Meldanix.Core.Canvas.CustomQueries;
 using Meldanix.Core.FullText;
-using Meldanix.Core.FullText.Results.QueryResults;
-using Meldanix.Core.FullText.ServicePartElements;
 using Meldanix.Core.HTML;
 using Meldanix.Core.Text;
 using Meldanix.Data.Legacy;

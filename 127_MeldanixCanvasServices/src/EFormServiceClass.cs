@@ -4,7 +4,6 @@ using Meldanix.Types;
 using Meldanix.Common.Core.Adapters;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Common.Core.Model.Form;
-using Meldanix.Common.Core.Model.Servers;
 using Meldanix.Common.Forms;
 using Meldanix.Common.Security;
 using Meldanix.Common.Security.DocumentRightData.Shared;
@@ -16,7 +15,6 @@ using Meldanix.Core.DocumentPacket.V2;
 using Meldanix.Core.Forms;
 using Meldanix.Core.HTML;
 using Meldanix.Core.License;
-using Meldanix.Core.UserActions;
 using Meldanix.Data.Legacy;
 using Meldanix.Logging.Legacy;
 using Meldanix.Services;
@@ -36,7 +34,6 @@ using Meldanix.Applications.Web.Security;
 using Meldanix.Types.Emit;
 using DisplayColumn = Meldanix.Common.Canvas.DisplayColumn;
 using StorageMedium = Meldanix.Core.StorageMedium;
-using Meldanix.Core.Canvas.DocumentPacket;
 
 namespace Meldanix.Canvas.Services
 {

@@ -8,13 +8,10 @@ using System.Threading;
 using Meldanix.Services;
 using Meldanix.Core;
 using Meldanix.BarCodes;
-using Meldanix.Applications.MobileServices;
 using Meldanix.Core.Data;
 using Meldanix.Core.Scanning;
 using Meldanix.Core.Batch;
 using Meldanix.Drawing;
-using Meldanix.Core.WorkviewPackage.Models;
-using Meldanix.Core.Export;
 using Meldanix.WorkView;
 using Meldanix.WorkView.InterfaceServices;
 using Meldanix.WorkView.Core;
@@ -34,7 +31,6 @@ using Meldanix.Common.Core;
 using Meldanix.Integrations.LOBBroker;
 using Meldanix.Integrations.LOBBroker.Services;
 using System.Text.RegularExpressions;
-using Meldanix.Core.Fulltext;
 using System.Xml.Linq;
 
 namespace Meldanix.Canvas.Services

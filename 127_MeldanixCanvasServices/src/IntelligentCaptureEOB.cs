@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Meldanix.Core;
-using Meldanix.Core.Auditing;
 using Meldanix.Core.Data;
 using Meldanix.Services;
 using Meldanix.Core.WorkView;
@@ -12,11 +11,9 @@ using Meldanix.Common.DataCapture;
 using Meldanix.Common.Core;
 using Meldanix.Common.DataCapture.Client;
 using Meldanix.Common.DataCapture.Interface;
-using Meldanix.Core.Apps;
 using Meldanix.Core.DataCapture;
 using Meldanix.Core.DocumentPacket;
 using Meldanix.Core.License;
-using Meldanix.Core.WorkFlow;
 using Meldanix.Canvas.Services.BatchScanningIndexing;
 
 namespace Meldanix.Canvas.Services

@@ -11,7 +11,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Common.Forms;
-using Meldanix.Core.Expression;
 using Meldanix.Localization;
 using Meldanix.Workflow;
 using Meldanix.Common.Features;

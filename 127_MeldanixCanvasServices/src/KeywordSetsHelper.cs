@@ -5,7 +5,6 @@ using Meldanix.Applications.Web.Security;
 using Meldanix.Common.Core.Keywords;
 using Keyword = Meldanix.Common.Core.Keywords.Keyword;
 using Meldanix.Core;
-using Meldanix.Core.Utils;
 using Meldanix.Types;
 using Meldanix.Types.Serialization;
 using Meldanix.Keywords;

@@ -1,7 +1,6 @@
 using Meldanix.Core;
 using Meldanix.Core.Audit;
 using Meldanix.Core.Canvas;
-using Meldanix.Core.DisplayServer;
 using Meldanix.Services;
 using Meldanix.Types;
 using Meldanix.Types.Serialization;

@@ -27,21 +27,17 @@ namespace Meldanix.Canvas.Services
     using Meldanix.Common;
     using Meldanix.Core.Data;
     using Meldanix.Core.Batch;
-    using Meldanix.Core.Batch.Exception;
     using Meldanix.Core.Document;
     using Meldanix.Core.Configuration;
-    using Meldanix.Core.Database;
     using Meldanix.Core.License;
     using Meldanix.Core.Security;
     using Meldanix.Core.MedicalRecords;
     using Meldanix.Applications.Web.Security;
-    using Meldanix.Core.Security.WebService;
     using Meldanix.Types.Security;
     using System.Web.SessionState;
     using Meldanix.Integrations.LobBroker.Web;
     using Meldanix.Core.Applications;
     using Meldanix.Common.Logging;
-    using Meldanix.Core.SystemDatabase;
     using Meldanix.Applications.Web;
 
 	internal partial class BatchProcessService : ServiceClassBase

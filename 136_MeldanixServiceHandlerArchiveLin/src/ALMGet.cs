@@ -3,8 +3,6 @@ using Meldanix.Public;
 using Meldanix.Types;
 using Meldanix.Services;
 using Meldanix.Core;
-using Meldanix.Core.DocTypes;
-using Meldanix.Core.USR;
 using Meldanix.Logging;
 using Meldanix.SAPIntegration.Common;
 using Meldanix.SAPIntegration.Common.Data;

@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using System.Collections;
 using Meldanix.Core;
-using Meldanix.Core.USR;
 using Meldanix.Public;
 using Meldanix.Types;
 using Meldanix.SAPIntegration.Common.Data;

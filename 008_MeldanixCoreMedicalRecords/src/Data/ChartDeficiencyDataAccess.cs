@@ -10,7 +10,6 @@ using System.Linq;
 using Meldanix.Common.Core.Healthcare;
 using Meldanix.Common.MedicalRecords;
 using Meldanix.Core.MedicalRecords.Data;
-using Meldanix.Core.SqlTypes;
 using Meldanix.Data;
 using Meldanix.Common.Core;
 using Meldanix.Data.Legacy;

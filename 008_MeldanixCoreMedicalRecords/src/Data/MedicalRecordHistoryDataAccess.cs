@@ -4,7 +4,6 @@ using Meldanix.Core.MedicalRecords.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Logging;
 using Meldanix.Logging.Audit;
-using Meldanix.Common.Core.Extensions;
 using Meldanix.Core.MedicalRecords.MedicalIdentifiers;
 using Meldanix.Core.MedicalRecords.MedicalIdentifiers.ExternalMedicalIdentifier;
 using Meldanix.Data;

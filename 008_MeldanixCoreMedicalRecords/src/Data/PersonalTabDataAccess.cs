@@ -6,7 +6,6 @@ using Meldanix.Logging;
 using Meldanix.Logging.Audit;
 using System;
 using System.Collections.Generic;
-using Meldanix.Core.Application;
 using Meldanix.Core.Healthcare;
 using Meldanix.Data;
 using Meldanix.Data.DynamicQuery;

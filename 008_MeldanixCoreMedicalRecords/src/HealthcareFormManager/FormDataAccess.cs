@@ -6,7 +6,6 @@ using Meldanix.Logging.Audit;
 using System;
 using System.Collections.Generic;
 
-using Meldanix.Core.Search;
 using Meldanix.Data;
 using Meldanix.Data.StaticQuery;
 using Meldanix.Data.Legacy;

@@ -10,7 +10,6 @@ using Meldanix.Data.StaticQuery;
 using Meldanix.Logging;
 using Meldanix.Logging.Audit;
 using FenteLor;
-using Meldanix.Core.ApplicationConfigurationManager;
 using Meldanix.Core.Applications;
 using System;
 

@@ -13,7 +13,6 @@ using Meldanix.Data.Legacy;
 using Meldanix.Types;
 using Meldanix.Common;
 using Meldanix.Common.ROI;
-using Meldanix.Core.DocumentComposition.Sessions;
 using Meldanix.Core.Healthcare;
 using Meldanix.Common.MedicalRecords;
 using Meldanix.Common.Core;

@@ -18,7 +18,6 @@ using Meldanix.Common.MedicalRecords.ROI;
 using Meldanix.Common.Core;
 using Meldanix.Common.MedicalRecords;
 using Meldanix.Common.ROI;
-using Meldanix.Core.ROI.Serialization;
 using Meldanix.Localization;
 
 namespace Meldanix.Core.MedicalRecords.ROI

@@ -17,7 +17,6 @@ namespace Meldanix.Core.MedicalRecords.ROI
   using Meldanix.Common.Core.MedicalRecords.ROI;
   using Meldanix.Common.Core;
   using Meldanix.Common.Core.Keywords;
-  using Meldanix.Core.ROI.Data;
   using Meldanix.Core.MedicalRecords.ROI.Data;
   using Meldanix.Data.Legacy;
   using Meldanix.Errors;

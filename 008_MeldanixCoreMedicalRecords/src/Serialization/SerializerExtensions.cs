@@ -19,7 +19,6 @@ using Meldanix.Core.MedicalRecords.ROI;
 using DocumentType = Meldanix.Core.ReferenceObjects.DocumentType;
 using Meldanix.Core.MedicalRecords.Search;
 using UserInfo = Meldanix.Core.UserInfo;
-using Meldanix.Core.Legacy;
 
 namespace Meldanix.Core.MedicalRecords.Serialization
 {

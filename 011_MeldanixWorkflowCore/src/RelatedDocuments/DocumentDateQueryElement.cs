@@ -1,7 +1,6 @@
 using System;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Keywords;
-using Meldanix.Common.Core.Keywords.SearchTypes.Date;
 using Meldanix.Core;
 using Meldanix.Data;
 using Meldanix.Data.Database;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Core;
-using Meldanix.Core.ExtensionMethods;
 using Meldanix.Data;
 using Meldanix.Keywords;
 using Meldanix.Workflow.Shared;

@@ -9,8 +9,6 @@ namespace Meldanix.Workflow.Core.UnityLifeCycles
 	using Meldanix.Common.Core;
 	using static Meldanix.Common.TempFileStorage;
 	using Meldanix.Core;
-	using Meldanix.Core.GUID;
-	using Meldanix.Core.WorkList;
 	using Meldanix.Data;
 	using Meldanix.Data.Legacy;
 	using Meldanix.Data.QueryLanguage;

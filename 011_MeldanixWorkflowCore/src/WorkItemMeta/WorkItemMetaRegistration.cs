@@ -5,7 +5,6 @@ using System.Reflection;
 using Meldanix.Common.Core;
 using Meldanix.Common.Diagnostics;
 using Meldanix.Core;
-using Meldanix.Core.Integration;
 using Meldanix.Logging;
 using Meldanix.Workflow.Core.Trace;
 using Meldanix.Workflow.Core.WorkItemMeta.Entity;

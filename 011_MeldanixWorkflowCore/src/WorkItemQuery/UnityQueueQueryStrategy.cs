@@ -15,7 +15,6 @@ using Meldanix.Core.Scheduler;
 using Meldanix.Workflow.Services;
 using Unity.Lifetime;
 using Unity.Injection;
-using Meldanix.Core.Unity.Injection;
 using System;
 using Meldanix.Workflow.WorkflowTableWriters;
 using Meldanix.Workflow.CoreHooks;

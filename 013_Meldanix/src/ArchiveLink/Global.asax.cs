@@ -1,5 +1,4 @@
 using Meldanix;
-using Meldanix.Applications.Web.ClientBase;
 using Meldanix.Common.Core.ProcessMonitor;
 using Meldanix.Core;
 using Meldanix.Core.License;

@@ -1,8 +1,6 @@
 using Meldanix;
 using Meldanix.Common;
 using Meldanix.Core.FullText;
-using Meldanix.Core.FullText.Legacy;
-using Meldanix.Core.FullText.Results;
 using Meldanix.Data;
 using Meldanix.Data.Database;
 using Meldanix.Data.Legacy;

@@ -1,4 +1,3 @@
-using Meldanix.Core.FilterResolution;
 using Meldanix.Unity;
 
 namespace Meldanix.WorkView.Core.ReportProcessor

@@ -3,7 +3,6 @@ using Meldanix;
 using Meldanix.Logging;
 
 using Meldanix.Core;
-using Meldanix.Core.FilterResolution;
 using Meldanix.Unity;
 using Meldanix.Types;
 using System.Diagnostics;

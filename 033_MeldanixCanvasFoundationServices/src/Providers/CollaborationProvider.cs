@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Meldanix.Canvas.Common.Modules.DocumentViewer.Interfaces;
 using Meldanix.Common;
 using Meldanix.Core;
-using Meldanix.Core.Canvas.Extensions;
 using Meldanix.Core.Collaboration;
 
 namespace Meldanix.Canvas.Foundation.Services.Providers

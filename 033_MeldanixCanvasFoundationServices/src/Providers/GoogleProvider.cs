@@ -2,7 +2,6 @@ using Meldanix.Canvas.Common.Modules.DocumentViewer.Interfaces;
 using Meldanix.Common;
 using Meldanix.Common.Core.WebIntegrations;
 using Meldanix.Core;
-using Meldanix.Core.GoogleCloud;
 using Meldanix.Core.Security;
 using System;
 

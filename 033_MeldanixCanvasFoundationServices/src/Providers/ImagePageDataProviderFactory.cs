@@ -3,7 +3,6 @@ using Meldanix.Common;
 using Meldanix.Common.Core.Model.Document;
 using Meldanix.Core;
 using Meldanix.Core.Canvas;
-using Meldanix.Core.Canvas.DocumentLoaders;
 using Meldanix.Data.Legacy;
 using Meldanix.Drawing;
 using System;

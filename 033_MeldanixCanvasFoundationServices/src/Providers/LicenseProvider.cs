@@ -2,7 +2,6 @@ using Meldanix.Common;
 using Meldanix.Canvas.Common.Modules.DocumentViewer.Interfaces;
 using Meldanix.Core;
 using Meldanix.Core.License;
-using Meldanix.Core.Canvas.DocumentLoaders;
 
 namespace Meldanix.Canvas.Foundation.Services.Providers
 {

@@ -3,7 +3,6 @@ using Meldanix.Common.Core.Canvas;
 using Meldanix.Canvas.Common.Modules.DocumentViewer;
 using Meldanix.Canvas.Common.Modules.DocumentViewer.Interfaces;
 using Meldanix.Core;
-using Meldanix.Core.Presentation;
 using Meldanix.Logging;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,6 +1,5 @@
 using Meldanix.Common;
 using Meldanix.Core.Canvas;
-using Meldanix.Core.Canvas.Signatures;
 using Meldanix.Core.Signatures;
 using Meldanix.Canvas.Foundation.Services.DocumentViewer;
 using System.Collections.Generic;

@@ -9,7 +9,6 @@ using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Html;
 using Meldanix.Core;
-using Meldanix.Core.Logging;
 using Meldanix.Core.Providers;
 using Meldanix.Types;
 using Meldanix.Types.Factory;

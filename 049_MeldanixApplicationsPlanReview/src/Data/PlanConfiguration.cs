@@ -3,7 +3,6 @@ using System.Web;
 using Meldanix.Core;
 using Meldanix.Data.Legacy;
 using FenteLor;
-using Meldanix.Core.Integration;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Outcome;
 using Meldanix.Workflow.Core;
@@ -12,7 +11,6 @@ using Meldanix.Core.Data;
 using Meldanix.Core.Services;
 using Meldanix.Logging.Legacy;
 using Meldanix.Core.Configuration;
-using Meldanix.Core.SecurableEntity;
 
 namespace Meldanix.Applications.PlanReview.Data
 {

@@ -2,7 +2,6 @@ using System;
 using Meldanix.Core;
 using Meldanix.Data.Legacy;
 using FenteLor;
-using Meldanix.Core.Integration;
 using Meldanix.Types.Serialization;
 using Meldanix.Types.Emit;
 

@@ -2,7 +2,6 @@ using System.Web;
 using Meldanix.Core;
 using Meldanix.Data.Legacy;
 using FenteLor;
-using Meldanix.Core.Integration;
 namespace Meldanix.Applications.PlanReview.Data
 {
     /// <summary>

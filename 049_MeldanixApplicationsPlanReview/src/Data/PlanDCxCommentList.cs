@@ -1,7 +1,6 @@
 using Meldanix.Core;
 using Meldanix.Data.Legacy;
 using FenteLor;
-using Meldanix.Core.Integration;
 
 namespace Meldanix.Applications.PlanReview.Data
 {

@@ -1,4 +1,3 @@
-using Meldanix.Applications.PlanReview.Resources;
 using Meldanix.Localization;
 using Meldanix.Types.Emit;
 using System;

@@ -20,7 +20,6 @@ using Meldanix.Common.Core.UnityForms.Attachments;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Common.Core.Keywords;
-using Meldanix.Core.HandlingInstructions;
 using Meldanix.Disconnected.Core.Common;
 using Meldanix.Keywords;
 using Meldanix.Common.Storage;

@@ -1,4 +1,3 @@
-using Meldanix.Core.Mobile.Format;
 using Meldanix.Types;
 
 namespace Meldanix.Core.Mobile.Audit

@@ -2,8 +2,6 @@ using System;
 using System.Linq;
 using System.Security.Cryptography;
 using Meldanix.Core.Mobile;
-using Meldanix.Core.Mobile.ConnectLog;
-using Meldanix.Core.Mobile.Format;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using StaticQuery = Meldanix.Data.StaticQuery;

@@ -1,8 +1,6 @@
 using System.Reflection;
 using System.Security.Cryptography;
 using Meldanix.Core.Mobile;
-using Meldanix.Core.Mobile.ConnectLog;
-using Meldanix.Core.Mobile.Format;
 using Meldanix.Data;
 using Meldanix.Logging;
 using Meldanix.Types;

@@ -25,7 +25,6 @@ using Meldanix.Core.Distribution;
 using Meldanix.Core.License;
 using Meldanix.Core.PlatterManagement;
 using Meldanix.Core.Security;
-using Meldanix.Core.TextConverter;
 using Meldanix.DocumentComposition.Core.Composer;
 using Meldanix.DocumentComposition.Core.Data;
 using Meldanix.DocumentComposition.Core.Exceptions;

@@ -1,7 +1,6 @@
 using Meldanix.Audit;
 using Meldanix.Common.Core.ReportServices.Enumerations.Logging;
 using Meldanix.Core.Audit;
-using Meldanix.Core.Schema;
 using Meldanix.Core.Security;
 using Meldanix.Data;
 using Meldanix.Localization;

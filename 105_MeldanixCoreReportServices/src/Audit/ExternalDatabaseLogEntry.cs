@@ -3,7 +3,6 @@ using System.Globalization;
 
 using Meldanix;
 using Meldanix.Core.Audit;
-using Meldanix.Core.ReportServices.Enumerations.ORM.Columns;
 using Meldanix.Data;
 using Meldanix.Localization;
 using FenteLor;

@@ -8,7 +8,6 @@ namespace Meldanix.Core.ReportServices.Configuration
   using Meldanix.CoreTypes.Extensions;
   using Meldanix.Core.ReportServices.CoreAbstractions.Meldanix.Core;
   using Meldanix.Core.ReportServices.Data;
-  using Meldanix.Core.ReportServices.Properties;
   using Meldanix.Core.ReportServices.ServiceErrors;
   using Meldanix.Data.Legacy;
   using Meldanix.ImportExport;

@@ -15,17 +15,9 @@ using System.Web.Script.Serialization;
 using Meldanix.Applications.Web;
 using Meldanix.Public;
 
-using Meldanix.Applications.Intersection;
-using Meldanix.Applications.IntersectionManager;
-using Meldanix.Applications.Intersection.Common;
-using Meldanix.Applications.Intersection.Module.WorkView;
-using Meldanix.Applications.Intersection.Module.Document;
-using Meldanix.Applications.Intersection.Common.Document.WorkView;
-using Meldanix.Applications.Intersection.Data;
 
 using Meldanix.ApplicationServerCore.ServiceHandlers.Document;
 
-using Meldanix.Applications.Intersection.Common.Document.Document;
 
 using Meldanix.Controls.Web.DocumentTypeSelect;
 using Meldanix.Controls.Web.BriskSelect;
@@ -53,7 +45,6 @@ using Meldanix.Controls.Web.Authentication;
 
 
 
-using Meldanix.Applications.Intersection.Language;
 using System.Xml.Linq;
 using Meldanix.WorkView;
 using Newtonsoft.Json;

@@ -8,7 +8,6 @@ using System.Web.Http;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using Meldanix.Applications.Web;
-using Meldanix.Applications.Web.Http;
 using Meldanix.Authentication;
 using Meldanix.Common.Core.Enumerations;
 using Meldanix.Controls.Web.GenericViewer.Models;

@@ -18,7 +18,6 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.Script.Serialization;
-using Meldanix.Core.Privileges;
 using DocumentPrivilege = Meldanix.Core.ServiceHandlers.Enumerations.Privileges;
 
 namespace Meldanix.Controls.Web.GenericViewer

@@ -6,8 +6,6 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using Meldanix.Applications.Web;
-using Meldanix.Applications.Web.UI.DataBinding;
-using Meldanix.Applications.Web.UI.WebControlExtensions;
 using Meldanix.Types;
 using System.Web.SessionState;
 

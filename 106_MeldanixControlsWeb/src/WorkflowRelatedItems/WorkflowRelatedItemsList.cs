@@ -6,7 +6,6 @@ using System;
 using System.Data;
 using System.Text;
 using System.Web;
-using Meldanix.Applications.Utilities;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using Meldanix.Applications.Web;

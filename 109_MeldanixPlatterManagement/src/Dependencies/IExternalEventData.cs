@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Meldanix.Common.Core.Model.DocumentTypes;
 
 namespace Meldanix.PlatterManagement.Dependencies
 {

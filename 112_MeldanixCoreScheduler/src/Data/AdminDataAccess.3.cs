@@ -9,7 +9,6 @@ using Meldanix.Data;
 using Meldanix.Data.StaticQuery;
 using FenteLor;
 using Meldanix.Common.Core.Scheduler.Enumerations;
-using Meldanix.Core.Trace;
 using Meldanix.Core.Scheduler.Audit;
 
 namespace Meldanix.Core.Scheduler.Data

@@ -6,7 +6,6 @@ using Meldanix.Common.Core;
 using Meldanix.Types;
 using System.Windows.Input;
 using Meldanix.SDK.Common;
-using Meldanix.Core.Utils;
 using Meldanix.Localization;
 using Meldanix.Workflow;
 

@@ -8,7 +8,6 @@ using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.ImportExport;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Repository.Items;
-using Meldanix.Common.Core.Utility.Managers;
 using Meldanix.Common.Core.Workflow.Enumerations;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Configuration.Repository.ValidationIssues;

@@ -3,7 +3,6 @@ using System.Threading;
 using System.Threading.Tasks;
 
 using Meldanix.Configuration.Repository.Items.Helpers;
-using Meldanix.Core.Logging;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.OnBaseStudio;
 using Meldanix.Common.Core.Repository;

@@ -6,9 +6,7 @@ using Meldanix.WorkView;
 using Meldanix.Common.Core;
 using Meldanix.Common.Extensions;
 using Meldanix.Services;
-using Meldanix.Core.WorkView.Applications;
 using System.Linq.Expressions;
-using Meldanix.Core.WorkView.Searches;
 using Meldanix.Common.Canvas;
 using Meldanix.WorkView.Providers;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Core.Batch;
-using Meldanix.Core.Unity.Data.ProjectRefLibrary;
 using Meldanix.Data;
 using Meldanix.Data.StaticQuery;
 using Meldanix.Data.StaticQuery.Where;

@@ -1,9 +1,7 @@
 using Meldanix.Core.Batch;
-using Meldanix.Core.ReportingServices;
 using Meldanix.Services;
 using Meldanix.Types;
 using Meldanix.Common.Core;
-using Meldanix.Core.Plugins;
 
 namespace Meldanix.Core.Unity.ServiceModelLayer
 {

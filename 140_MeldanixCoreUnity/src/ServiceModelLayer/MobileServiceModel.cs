@@ -6,7 +6,6 @@ using Meldanix.Unity;
 using Meldanix.Data.Legacy;
 using Meldanix.Types.Serialization;
 using Meldanix.Common.Core;
-using Meldanix.Core.Annotations;
 using Meldanix.Core.Unity.Services;
 using Meldanix.Core.HTML;
 using Meldanix.Public.Generic;

@@ -18,9 +18,6 @@ using Meldanix.Common;
 using Meldanix.Core.Security;
 using Meldanix.Core.Unity;
 using Meldanix.Core.Unity.Services;
-using Meldanix.Core.Unity.Services.WorkView;
-using Meldanix.Core.Unity.Serialization;
-using Meldanix.Core.Unity.Serialization.WorkView;
 using Meldanix.Core.AdministrationServices;
 using Meldanix.Logging;
 using Meldanix.Types;
@@ -30,7 +27,6 @@ using Meldanix.Unity;
 using Meldanix.Common.Core.CoreServices.Annotations;
 using Meldanix.Core.Unity.ServiceModelLayer;
 using Meldanix.Core.Unity.Utilities;
-using Meldanix.Core.Unity.Utilities.WF;
 using Meldanix.Types.Serialization;
 
 namespace Meldanix.Core.Unity.Services

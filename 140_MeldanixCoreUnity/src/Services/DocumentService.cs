@@ -9,7 +9,6 @@ using Meldanix.Common.Core;
 using Meldanix.Common.Core.IDOL;
 using Meldanix.Core.Audit;
 using Meldanix.Core.PlatterManagement;
-using Meldanix.Core.Unity.Messages;
 using Meldanix.Core.Unity.Modules;
 using Meldanix.Core.Unity.ServiceModelLayer;
 using Meldanix.Logging;

@@ -2,7 +2,6 @@ using System;
 using Meldanix.Core.Audit;
 using Meldanix.Core.Unity.ServiceModelLayer;
 using Meldanix.Core.Unity.Modules;
-using Meldanix.Core.Search.SearchTypes;
 using Meldanix.Unity;
 
 namespace Meldanix.Core.Unity.Services

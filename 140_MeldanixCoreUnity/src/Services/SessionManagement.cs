@@ -11,7 +11,6 @@ using System.Xml.Serialization;
 using Meldanix.Authentication;
 using Meldanix.Common.Core;
 using Meldanix.Core.License;
-using Meldanix.Core.Unity.Compression;
 using Meldanix.Core.Unity.Modules;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;

@@ -5,7 +5,6 @@ using System.Web.Mail;
 using System.Xml.Serialization;
 using Meldanix.Common.Core;
 using Meldanix.Core.License;
-using Meldanix.Core.Unity.Compression;
 using Meldanix.Core.Unity.Modules;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;

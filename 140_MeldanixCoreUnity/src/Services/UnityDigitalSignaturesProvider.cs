@@ -4,7 +4,6 @@ using System.Security.Cryptography;
 using System.Xml.Serialization;
 using Meldanix.Common.Core;
 using Meldanix.Core.License;
-using Meldanix.Core.SecureDocument;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Diagnostics;

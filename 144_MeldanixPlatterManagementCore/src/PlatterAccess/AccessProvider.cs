@@ -1,7 +1,6 @@
 namespace Meldanix.PlatterManagement.Core.PlatterAccess
 {
     using Meldanix.PlatterManagement.DataObjects;
-    using Meldanix.Common.Core.Utility.Exceptions;
     using System;
     using System.Collections.Concurrent;
 

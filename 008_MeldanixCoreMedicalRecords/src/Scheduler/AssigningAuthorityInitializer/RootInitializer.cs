@@ -8,7 +8,6 @@ using Meldanix.Data.StaticQuery;
 using Meldanix.Logging;
 using Meldanix.Logging.Audit;
 using System;
-using Meldanix.Core.Metadata;
 using Meldanix.Core.MedicalRecords.Data;
 using Meldanix.Data.Legacy;
 using FenteLor;

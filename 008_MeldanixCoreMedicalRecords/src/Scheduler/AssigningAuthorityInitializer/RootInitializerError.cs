@@ -9,7 +9,6 @@ using Meldanix.Logging;
 using Meldanix.Logging.Audit;
 using System;
 using Meldanix.Common;
-using Meldanix.Core.Metadata;
 using Meldanix.Core.MedicalRecords.Data;
 using Meldanix.Data.Legacy;
 using FenteLor;

@@ -40,7 +40,6 @@ using Meldanix.Types.Emit.Expressions;
 using Meldanix.Workflow.Core.WAM.Entities;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Localization.Extensions;
-using Meldanix.Core.Audit.Entries;
 
 namespace Meldanix.Workflow.Core.WAM.Audit
 {

@@ -6,7 +6,6 @@ using Meldanix.Configuration.Repository;
 using Meldanix.Core.Configuration.Repository.Data;
 using Meldanix.Core.Configuration.Repository.Items.WorkView.WVDataBaseValidation;
 using Meldanix.Core.Data;
-using Meldanix.Core.Reference;
 using Meldanix.Core.Security.CryptoFactory;
 using Meldanix.Data;
 using Meldanix.Data.DynamicQuery;

@@ -9,7 +9,6 @@ using Meldanix.Configuration;
 using Meldanix.Configuration.Repository;
 using Meldanix.Core.Configuration.Repository.Data;
 using Meldanix.Core.Configuration.Repository.Items.WorkView.WVDataBaseValidation;
-using Meldanix.Core.WorkView.Connection;
 using Meldanix.Data;
 using Meldanix.Data.DynamicQuery;
 using Meldanix.Entity;

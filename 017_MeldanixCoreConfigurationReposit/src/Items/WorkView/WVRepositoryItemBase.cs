@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Meldanix.Common.Core.Configuration.Repository;
-using Meldanix.Common.Core.Extensions;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.WorkView;
 using Meldanix.Configuration.Repository;

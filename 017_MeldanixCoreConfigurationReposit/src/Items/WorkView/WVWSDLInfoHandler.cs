@@ -11,7 +11,6 @@ namespace Meldanix.Core.Configuration.Repository.Items.WorkView
     using Meldanix.Core.Configuration.Repository.Data;
     using Meldanix.Core.Data;
     using Meldanix.Core.Security.CryptoFactory;
-    using Meldanix.Core.Security.CryptoFactory.DESCrypto;
     using Meldanix.Data;
     using Meldanix.Data.DynamicQuery;
     using Meldanix.Logging;

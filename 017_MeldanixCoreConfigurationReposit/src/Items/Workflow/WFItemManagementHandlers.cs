@@ -5,7 +5,6 @@ using Meldanix.Common.Core;
 using Meldanix.Common.Core.ChangeTracking;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Configuration.Repository;
-using Meldanix.Common.Core.Data.ORM.Loading;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Services;
 using Meldanix.Configuration.Repository;

@@ -2,7 +2,6 @@ using Meldanix.Data;
 using Meldanix.Data.DynamicQuery;
 using FenteLor;
 using Meldanix.WorkView.Providers;
-using Meldanix.Core.Logger;
 
 namespace Meldanix.WorkView.Core.FilterQuery.DynamicQuery
 {

@@ -1,7 +1,6 @@
 using Meldanix.Data;
 using FenteLor;
 using Meldanix.WorkView.Providers;
-using Meldanix.Core.Logger;
 using Meldanix.WorkView.Core.FilterQuery.DynamicQuery;
 
 

@@ -1,7 +1,6 @@
 using Meldanix.WorkView.FilterQuery.DynamicQuery;
 using Meldanix.WorkView;
 using Meldanix.WorkView.Providers;
-using Meldanix.Core.Logger;
 using Meldanix.Data;
 
 namespace Meldanix.WorkView.Core.FilterQuery.DynamicQuery

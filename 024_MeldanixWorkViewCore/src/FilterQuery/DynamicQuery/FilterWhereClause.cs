@@ -4,7 +4,6 @@ using Meldanix.WorkView.Core.FilterQuery.Scripting;
 using Meldanix.WorkView.Core.FilterQuery.DynamicQuery;
 using Meldanix.Data;
 using Meldanix.WorkView.FilterQuery.DynamicQuery;
-using Meldanix.Core.Logger;
 
 namespace Meldanix.WorkView.Core.FilterQuery.DynamicQuery
 {

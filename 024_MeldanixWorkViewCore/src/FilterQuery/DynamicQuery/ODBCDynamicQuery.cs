@@ -1,4 +1,3 @@
-using Meldanix.Core.Logger;
 using Meldanix.Data;
 using Meldanix.Data.DynamicQuery;
 using Meldanix.Common.Core.WorkView;

@@ -1,6 +1,5 @@
 using Meldanix.Data;
 using Meldanix.Data.DynamicQuery;
-using Meldanix.Core.Logger;
 
 namespace Meldanix.WorkView.Core.FilterQuery.DynamicQuery
 {

@@ -11,7 +11,6 @@ using Meldanix.Data;
 using Meldanix.Data.DynamicQuery;
 using Meldanix.Types;
 using FenteLor;
-using Meldanix.Core.Logger;
 
 using Meldanix.Common.Core.WorkView;
 using Meldanix.Common.Core;

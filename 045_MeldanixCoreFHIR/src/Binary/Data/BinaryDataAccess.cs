@@ -5,7 +5,6 @@ using Meldanix;
 using Meldanix.Common;
 using Meldanix.Core.FHIR.Wrappers;
 using Meldanix.Core.FHIR.DocumentReference;
-using Meldanix.Core.OwinPlatform;
 using Meldanix.Data;
 using Meldanix.Data.StaticQuery;
 using FenteLor;

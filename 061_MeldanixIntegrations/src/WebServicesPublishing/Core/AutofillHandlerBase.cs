@@ -7,7 +7,6 @@ using System.Xml.Schema;
 
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Core;
-using Meldanix.Core.KeysetAutofill;
 using Meldanix.Integrations.Server;
 
 namespace Meldanix.Integrations.WebServicesPublishing.Core

@@ -1,5 +1,4 @@
 using Meldanix.Common.Constants;
-using Meldanix.Common.Core.Extensions;
 using Meldanix.Common.Core.Integrations.Exceptions;
 using Meldanix.Common.DocTypes;
 using Meldanix.Common.Extensions;

@@ -2,7 +2,6 @@ using System;
 using Meldanix.Common;
 using Meldanix.Core;
 using Meldanix.Core.License;
-using Meldanix.Core.Logging;
 
 namespace Meldanix.Integrations.WebServicesPublishing.Core
 {

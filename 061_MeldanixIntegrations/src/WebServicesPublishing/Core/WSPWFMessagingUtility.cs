@@ -8,7 +8,6 @@ using Meldanix.Core;
 using Meldanix.Integrations.EISWorkflowMessaging;
 using Meldanix.Integrations.Server;
 using Meldanix.Integrations.WebServicesPublishing;
-using Meldanix.Core.Logging;
 using MessagingUtilities = Meldanix.Integrations.EISWorkflowMessaging.MessagingUtilities;
 using Meldanix.Integrations.Messaging.OffRamp.REST;
 

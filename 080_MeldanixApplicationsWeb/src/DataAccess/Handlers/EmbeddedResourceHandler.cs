@@ -5,7 +5,6 @@ using System.Web;
 using Meldanix.Applications.Web.Security.AntiForgery;
 using System.Dynamic;
 using System.Security.Cryptography;
-using Meldanix.Applications.Infrastructure;
 using System.Web.UI;
 using Meldanix.Types;
 using Meldanix.Applications.Web.Controls;

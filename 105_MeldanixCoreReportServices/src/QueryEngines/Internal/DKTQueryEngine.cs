@@ -9,7 +9,6 @@ using Meldanix.Core.License;
 using Meldanix.Core.ReportServices;
 using Meldanix.Core.ReportServices.CoreAbstractions.Meldanix.Core;
 using Meldanix.Core.ReportServices.Data;
-using Meldanix.Core.ReportServices.Queries;
 using Meldanix.Core.ReportServices.QueryEngines.Implementations;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;

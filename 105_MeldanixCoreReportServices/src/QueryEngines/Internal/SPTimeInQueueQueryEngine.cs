@@ -4,7 +4,6 @@ using System.Data;
 using System.Linq;
 using Meldanix.Common;
 using Meldanix.Common.Core.ReportServices;
-using Meldanix.Core.CoreAbstractions;
 using Meldanix.Core.ReportServices.QueryEngines.Implementations;
 using Meldanix.Data;
 using Meldanix.Data.DynamicQuery;

@@ -1,11 +1,9 @@
 using System;
-using Meldanix.Applications.Web.Controls.DataGrid.ExtensionMethods;
 using Meldanix.Applications.Web.SOA;
 using Meldanix.Logging;
 using Meldanix.Applications.Web.Controls.DataGrid;
 using Meldanix.Applications.Web;
 using Meldanix.Public;
-using Meldanix.Applications.Web.Utilities.Extension;
 using Meldanix.Controls.Web.DocumentSelect;
 
 namespace Meldanix.Controls.Web.EmbeddedPageProvider.Pages

@@ -7,7 +7,6 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using Meldanix.Applications.Web;
-using Meldanix.Applications.Web.Services;
 using Meldanix.Controls.Web.EmbeddedPageProvider.Pages;
 using Meldanix.Logging;
 using Meldanix.Public;

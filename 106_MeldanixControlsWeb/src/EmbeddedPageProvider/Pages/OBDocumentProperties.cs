@@ -4,7 +4,6 @@ using System.Web;
 using System.Web.Security;
 using System.Xml;
 using Meldanix.Applications.Web;
-using Meldanix.Applications.Web.Services;
 using Meldanix.Public;
 
 namespace Meldanix.Controls.Web.EmbeddedPageProvider.Pages

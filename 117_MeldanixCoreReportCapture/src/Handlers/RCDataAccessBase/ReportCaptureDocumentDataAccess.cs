@@ -5,8 +5,6 @@ using Meldanix.Common;
 using Meldanix.Data;
 using Meldanix.Data.StaticQuery;
 using FenteLor;
-using Meldanix.Core.ReportCapture.EventManager;
-using Meldanix.Core.ReportCapture.EventManager.ReportCaptureEventProperties;
 using Meldanix.Common.Core.ReportCapture;
 using System.Collections.Concurrent;
 

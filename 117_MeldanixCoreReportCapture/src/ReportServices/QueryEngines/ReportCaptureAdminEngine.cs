@@ -8,7 +8,6 @@ using Meldanix.ReportingDashboards.DataProviders;
 using Meldanix.ReportingDashboards.Configuration;
 using Meldanix.ReportingDashboards.Shared.RelativeDateTimes;
 using Meldanix.ReportingDashboards.Data;
-using Meldanix.Core.ReportCapture.Configuration;
 using Meldanix.Common.Core.ReportServices;
 using Meldanix.Common.Core.ReportCapture;
 using Meldanix.Localization;

@@ -10,8 +10,6 @@ using Meldanix.Core;
 using Meldanix.Core.License;
 using Meldanix.Types;
 using Meldanix.Common.Core.Keywords;
-using Meldanix.Core.Search.SavedSearch;
-using Meldanix.Core.Search.SearchElements;
 using Meldanix.Logging;
 using Microsoft.Extensions.Logging;
 using Meldanix.SAPIntegration.Common.Core.Keywords;

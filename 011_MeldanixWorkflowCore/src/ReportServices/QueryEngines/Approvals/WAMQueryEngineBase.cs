@@ -24,7 +24,6 @@ using Meldanix.Types;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.ReportServices;
 using Meldanix.Core;
-using Meldanix.Core.Auditing;
 using Meldanix.Workflow.Shared;
 using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Core.License;

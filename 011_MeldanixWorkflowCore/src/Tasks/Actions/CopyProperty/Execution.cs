@@ -6,7 +6,6 @@ using System.Xml;
 
 using Meldanix.Core;
 using Meldanix.Core.Audit;
-using Meldanix.Core.Diagnostics.Debugging;
 using Meldanix.Core.PlatterManagement;
 using Meldanix.Logging;
 using Meldanix.StateStore.Abstractions;

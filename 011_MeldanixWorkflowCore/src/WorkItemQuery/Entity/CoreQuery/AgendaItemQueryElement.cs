@@ -16,7 +16,6 @@ using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Data;
 using Meldanix.Core.AgendaMinutes;
 using FenteLor;
-using Meldanix.Core.Concurrent.ISDK.PlugIn;
 using Meldanix.Unity.Logging;
 
 

@@ -1,7 +1,6 @@
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Configuration.Repository;
-using Meldanix.Core.Types;
 using Meldanix.Localization;
 using Meldanix.Types;
 using Meldanix.Workflow;

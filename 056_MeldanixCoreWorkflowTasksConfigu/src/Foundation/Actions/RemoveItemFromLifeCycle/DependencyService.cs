@@ -3,7 +3,6 @@ using ApplicationWorkflow = Meldanix.Types.Workflow;
 using ConfigurationTasks = Meldanix.Workflow.Tasks.Actions.RemoveItemFromLifeCycle;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Workflow.Tasks;
-using Meldanix.Core.Shared;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.RemoveItemFromLifeCycle
 {

@@ -7,7 +7,6 @@ using ApplicationWorkflowUtils = Meldanix.Common.Core.WorkflowUtils;
 using CoreTasks = Meldanix.Workflow.Tasks;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
-using Meldanix.Core.Shared;
 using Meldanix.Workflow;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.RemoveItemFromLifeCycle

@@ -2,7 +2,6 @@ using ApplicationWorkflow = Meldanix.Types.Workflow;
 using ConfigurationTasks = Meldanix.Workflow.Tasks.Actions.RemoveOwnership;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Workflow.Tasks;
-using Meldanix.Core.Shared;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.RemoveOwnership
 {

@@ -7,7 +7,6 @@ using Meldanix.Common.Core.Workflow;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Configuration.Repository.Items;
-using Meldanix.Core.Common.Handlers.V2;
 using Meldanix.Core.Workflow.Tasks.Configuration.ValidationIssues;
 using Meldanix.Localization;
 using Meldanix.Workflow;

@@ -1,7 +1,6 @@
 using System;
 using Meldanix.Common;
 using Meldanix.Common.Core.Workflow.Tasks;
-using Meldanix.Core.Common.Handlers.V2;
 using Meldanix.ControlForms.Services;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;

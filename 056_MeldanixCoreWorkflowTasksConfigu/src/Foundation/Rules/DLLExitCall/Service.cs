@@ -14,7 +14,6 @@ using Meldanix.Common.Framework;
 using Meldanix.Configuration;
 using Meldanix.Configuration.Repository.Items;
 using Meldanix.ControlForms.Services;
-using Meldanix.Core.Common.Handlers.V2;
 using Meldanix.Core.Workflow.Tasks.Attributes;
 using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
 using Meldanix.Core.Workflow.Tasks.Configuration.EventHandlers;

@@ -6,7 +6,6 @@ using Meldanix.Common.Core.DataStore.Exceptions;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Configuration.Repository.Items;
-using Meldanix.Core.Common.Handlers.V2;
 using Meldanix.Localization;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;

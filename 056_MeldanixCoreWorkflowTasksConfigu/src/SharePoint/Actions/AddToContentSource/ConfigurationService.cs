@@ -2,8 +2,6 @@ using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Configuration.Repository.Items;
-using Meldanix.Core.PageLayoutDesigner.Configuration.SystemPages;
-using Meldanix.Core.PageLayoutDesigner.Configuration.WorkItems.DataFormBuilder;
 using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
 using Meldanix.Core.Workflow.Tasks.Configuration.Content;
 using Meldanix.Core.Workflow.Tasks.Configuration.Documents;

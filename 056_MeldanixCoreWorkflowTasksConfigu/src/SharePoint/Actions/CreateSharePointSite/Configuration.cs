@@ -4,7 +4,6 @@ using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Common;
 using Meldanix.Configuration.Repository.Items;
 using Meldanix.Configuration.Repository;
-using Meldanix.Core.PageLayoutDesigner.Configuration.GenericPages;
 using Meldanix.Core.Workflow.Tasks.Configuration.Additionals.SPS.Actions.CreateSiteFromTemplate.Tokens;
 using Meldanix.Core.Workflow.Tasks.Configuration.Communication.SMTPService;
 using Meldanix.Core.Workflow.Tasks.Configuration.NativeConfiguration.FormData;

@@ -2,7 +2,6 @@ using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Repository.ConfigReport;
 using Meldanix.Common.Core.Workflow.Tasks;
-using Meldanix.Core.PageLayoutDesigner.Configuration.GenericPages;
 using Meldanix.Core.Workflow.Tasks.Configuration.ArrivedDocuments.Actions.RelateDocumentAction;
 using Meldanix.Core.Workflow.Tasks.Configuration.Documents.Actions.CreateDocument;
 using Meldanix.Core.Workflow.Tasks.Configuration.Documents.Actions.CreateDocumentStep2;

@@ -5,7 +5,6 @@ using Meldanix.Common.Core.Scripting;
 using Meldanix.Common.Core.Scripting.Ssjs;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Configuration.Repository.Items;
-using Meldanix.Core.PageLayoutDesigner.Configuration.GenericPages;
 using Meldanix.Core.Workflow.Tasks.Configuration.Documents.Actions.CreateDocument;
 using Meldanix.Core.Workflow.Tasks.Configuration.Documents.Actions.CreateDocumentStep2;
 using Meldanix.Core.Workflow.Tasks.Configuration.Documents.Actions.UpdateDocumentKeywords;

@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using Meldanix.Common.Core.Repository.ConfigReport;
 using Meldanix.Common.Core.Types;
 using Meldanix.Common.Core.Workflow.Tasks;
-using Meldanix.Common.Core.Extensions;
 using Meldanix.Common.Diagnostics;
 using Meldanix.Configuration;
 using Meldanix.Configuration.Repository;

@@ -1,4 +1,3 @@
-using Meldanix.Applications.Web.Controls.DocumentDisplay;
 using Meldanix.Public;
 using Meldanix.Types;
 using Meldanix.Types.Emit;

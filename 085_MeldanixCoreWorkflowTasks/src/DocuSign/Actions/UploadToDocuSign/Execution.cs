@@ -5,7 +5,6 @@ using System.Net;
 using System.Text;
 using Meldanix.Common;
 using Meldanix.Data.Legacy;
-using Meldanix.Applications.eSign;
 using Meldanix.Workflow;
 using Meldanix.Workflow.DatabaseFlags;
 using Meldanix.Workflow.PropertyBags;

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Meldanix.Core.Common;
 using Meldanix.Core.MedicalRecords;
 using Meldanix.Core.Workflow.Tasks.Configuration.HL7.Actions.UnLinkMPI;
 using Meldanix.Keywords;

@@ -1,6 +1,5 @@
 using System;
 using System.Threading.Tasks;
-using Meldanix.Applications.ShareBase.Workflow;
 using Meldanix.Common;
 using Meldanix.Core.Workflow.Tasks.Configuration.ShareBase.Actions.DeleteShareBaseFolder;
 using Meldanix.ShareBaseClient;

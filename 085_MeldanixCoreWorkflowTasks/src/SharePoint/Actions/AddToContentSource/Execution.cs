@@ -1,6 +1,5 @@
 using Meldanix.Applications.Sharepoint.SearchAdapter;
 using Meldanix.Applications.Sharepoint.SearchAdapter.Data;
-using Meldanix.Applications.Sharepoint.SearchAdapter.Enumerations;
 using Meldanix.Applications.Sharepoint.Services;
 using Meldanix.Drawing;
 using Meldanix.Entity;

@@ -5,7 +5,6 @@ using Meldanix.Common.Core.Keywords;
 using Meldanix.Common.Core.UnityForms;
 using Meldanix.Common.Forms;
 using Meldanix.Config;
-using Meldanix.Core.ESignature.Workflow;
 using Meldanix.Core.Forms;
 using Meldanix.Core.Workflow.Tasks.Configuration.UnityForms.Actions.CreateForm;
 using Meldanix.Keywords;

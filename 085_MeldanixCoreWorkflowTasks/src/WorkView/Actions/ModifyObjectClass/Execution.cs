@@ -1,5 +1,4 @@
 using System;
-using Meldanix.Applications.Enumerations;
 using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Core.Applications;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Meldanix.Applications.Enumerations;
 using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Core.Applications;

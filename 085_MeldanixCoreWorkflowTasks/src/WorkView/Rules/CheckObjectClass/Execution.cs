@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using Meldanix.Common;
 using Meldanix.Common.Core.OnDemandDiagnostics;
-using Meldanix.Core.AppCore;
 using Meldanix.Core.OnDemandDiagnostics;
 using Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Rules.CheckObjectClass;
 using Meldanix.Workflow;

@@ -2,7 +2,6 @@ using System;
 using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.OnDemandDiagnostics;
-using Meldanix.Core.AppCore;
 using Meldanix.Core.OnDemandDiagnostics;
 using Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Rules.DataSetContains;
 using Meldanix.Workflow;

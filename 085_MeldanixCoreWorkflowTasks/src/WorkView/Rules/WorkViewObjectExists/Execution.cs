@@ -1,7 +1,6 @@
 using System;
 using Meldanix.Common;
 using Meldanix.Common.Core.OnDemandDiagnostics;
-using Meldanix.Core.AppCore;
 using Meldanix.Core.OnDemandDiagnostics;
 using Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Rules.WorkViewObjectExists;
 using Meldanix.Workflow;

@@ -9,7 +9,6 @@ using Meldanix.Common.Core;
 using Meldanix.Common.Core.ReportServices.Enumerations;
 using Meldanix.Core.ReportServices;
 using Meldanix.Core.ReportServices.Audit;
-using Meldanix.Core.ReportServices.Commands;
 using Meldanix.Core.ReportServices.ServiceErrors;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;

@@ -8,7 +8,6 @@ using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.ReportServices.Enumerations;
 using Meldanix.Core.ReportServices.Audit;
-using Meldanix.Core.ReportServices.Commands;
 using Meldanix.Data.Legacy;
 using Meldanix.Public.Generic;
 using Meldanix.ReportingDashboards.Shared;

@@ -1,5 +1,4 @@
 using Meldanix.Applications.Web.Controls.GenericViewer.Models;
-using Meldanix.Applications.Web.UnityAJAX;
 using Meldanix.Controls.Web.GenericViewer.Models.Services;
 
 namespace Meldanix.Controls.Web.GenericViewer.Models.DataModels

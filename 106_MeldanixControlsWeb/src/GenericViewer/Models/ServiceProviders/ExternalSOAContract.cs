@@ -1,5 +1,4 @@
 using System;
-using Meldanix.Applications.Web.Controls.GenericViewer.Models.ServiceProviders;
 using Meldanix.Controls.Web.GenericViewer.Models.Interfaces;
 using Meldanix.Public;
 

@@ -6,7 +6,6 @@ using System.Globalization;
 using System.Web;
 using System.Web.UI;
 using Meldanix.Applications.Web;
-using Meldanix.Applications.Web.DocComposition;
 using Meldanix.Controls.Web.UniversalListControl.Configuration;
 using Meldanix.Controls.Web.UniversalListControl.Columns;
 using Meldanix.Controls.Web.ContextMenu;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using Meldanix.Core.Unity.Data;
-using Meldanix.Core.Unity.WowUtilities;
 using Meldanix.Localization;
 using Meldanix.Unity.Common;
 using Meldanix.Unity.Common.ScriptLookup;

@@ -7,7 +7,6 @@ using Meldanix.Common;
 using Meldanix.WorkView.Core;
 using Meldanix.Core;
 using Meldanix.WorkView.InterfaceServices.QueryResultWriters;
-using Meldanix.Core.Util;
 using Meldanix.Data;
 using Meldanix.Localization;
 
