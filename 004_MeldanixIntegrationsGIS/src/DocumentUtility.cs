@@ -1,6 +1,7 @@
 using System;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Core;
+using Meldanix.GIS.Common.Models;
 using Meldanix.Logging;
 
 namespace Meldanix.Integrations.GIS

@@ -7,6 +7,8 @@ using Meldanix.Core.Audit;
 using Meldanix.Core.GIS.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Logging;
+using Meldanix.GIS.Common.Models.Configuration;
+using Meldanix.GIS.Common.Models.FeatureBasedAccess;
 
 namespace Meldanix.Integrations.GIS
 {

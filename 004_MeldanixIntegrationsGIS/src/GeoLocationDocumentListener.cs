@@ -8,6 +8,7 @@ using Meldanix.Core.EventManager;
 using Meldanix.Core.GIS;
 using Meldanix.Core.GIS.Data;
 using Meldanix.Core.License;
+using Meldanix.GIS.Common.Models.Configuration;
 using Meldanix.Integrations.GIS.Services;
 using Meldanix.Logging;
 using static Meldanix.Core.GeoLocation;

@@ -1,3 +1,5 @@
+using Esri.ArcGISRuntime.Geometry;
+using Esri.ArcGISRuntime.Tasks.Geocoding;
 
 namespace Meldanix.Integrations.GIS
 {

@@ -1,3 +1,4 @@
+using Meldanix.GIS.Common.Models.FeatureBasedAccess;
 using System;
 using System.Collections.Generic;
 

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Xml;
 
 using Meldanix.Common.Core;
+using Meldanix.Core.General;
 
 
 

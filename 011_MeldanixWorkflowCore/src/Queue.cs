@@ -4,6 +4,7 @@ using System.Linq;
 using Meldanix.ChangeControl.Shared;
 using Meldanix.Common.Core;
 using Meldanix.Core;
+using Meldanix.Core.AttributeDefinitions;
 using Meldanix.Core.DocumentStorageProperties;
 using Meldanix.Core.ReportServices;
 using Meldanix.Data.Legacy;

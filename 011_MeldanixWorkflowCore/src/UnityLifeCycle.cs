@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Security.Permissions;
 using Meldanix.Core;
+using Meldanix.Core.Globalization;
 using Meldanix.Providers;
 using FenteLor;
 using Meldanix.Workflow.Attributes;

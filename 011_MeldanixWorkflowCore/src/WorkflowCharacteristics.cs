@@ -19,6 +19,7 @@ using Meldanix.Workflow.Options;
 using Meldanix.Workflow.Providers;
 using Meldanix.Workflow.WorkItemQuery;
 using Meldanix.Workflow.WorkItemQuery.Results;
+using Meldanix.Applications.Configuration.Infrastructure.Sources.Impersonation;
 using Microsoft.Extensions.Options;
 using Microsoft.Extensions.Logging;
 

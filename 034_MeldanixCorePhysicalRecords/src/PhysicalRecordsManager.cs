@@ -1,5 +1,6 @@
 using Meldanix.Common;
 using Meldanix.Core.Audit;
+using Meldanix.Core.Audit.AuditItemDefinitions;
 using Meldanix.Core.Audit.LogTransactionItem;
 using Meldanix.Entity;
 using FenteLor;

@@ -6,6 +6,7 @@ using Meldanix.Common.Core;
 using Meldanix.Core.PlatterManagement;
 using Meldanix.Drawing;
 using Meldanix.Rendering;
+using Meldanix.Rendering.PrintEngine;
 using Meldanix.Rendering.Common;
 
 namespace Meldanix.Core

@@ -14,6 +14,7 @@ using static Meldanix.Core.Audit.LogTransactionItem;
 using Meldanix.Core.PlatterManagement;
 using Meldanix.Public.Generic;
 
+using Meldanix.Security.Cryptography;
 using Meldanix.Types;
 using Meldanix.Types.Emit;
 using Legacy = Meldanix.Data.Legacy;

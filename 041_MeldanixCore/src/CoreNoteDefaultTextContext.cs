@@ -1,3 +1,4 @@
+using Meldanix.Common.Core.Notes;
 using System;
 using System.Globalization;
 

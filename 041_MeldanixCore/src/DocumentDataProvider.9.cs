@@ -3,9 +3,12 @@ using Schema = FenteLor;
 
 namespace Meldanix.Core
 {
+  using CoreExtensions;
+  using DataTransfer;
   using Drawing;
   using Meldanix.Common.Core;
   using Meldanix.Data.Legacy;
+  using Meldanix.Security.Legacy;
   using Logging;
   using Schema;
   using System;
@@ -19,6 +22,7 @@ namespace Meldanix.Core
   using System.Xml;
   using System.Xml.XPath;
   using System.Xml.Xsl;
+  using TextUtility;
 
 
   public sealed partial class DocumentDataProvider

@@ -1,9 +1,12 @@
+using Aspose.Pdf.Annotations;
 using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Drawing;
 using Meldanix.PDF;
 using Meldanix.Rendering;
 using Meldanix.Rendering.Common;
+using Meldanix.Rendering.Convertors.PDFService;
+using Meldanix.Rendering.PrintEngine;
 using Meldanix.StateStore;
 using Meldanix.Types;
 using System;

@@ -1,4 +1,5 @@
 using System;
+using Meldanix.ConfigurationItemServices;
 using Meldanix.Data.Legacy;
 using FenteLor;
 using s = FenteLor;

@@ -6,6 +6,7 @@ using Meldanix.Keywords;
 using Meldanix.Common;
 using Meldanix.Data;
 
+using Meldanix.Common.DateType;
 
 namespace Meldanix.Core
 {

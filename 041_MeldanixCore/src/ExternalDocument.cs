@@ -7,6 +7,7 @@ using Meldanix.Keywords;
 using Meldanix.DocLock;
 using Meldanix.Common;
 using Meldanix.Common.Core;
+using Meldanix.Factories;
 using Meldanix.Data.Legacy;
 using Meldanix.Common.Core.Keywords;
 using static Meldanix.Common.TempFileStorage;

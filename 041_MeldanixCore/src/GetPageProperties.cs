@@ -4,6 +4,7 @@ using System.Drawing;
 using Meldanix.PDF;
 using Meldanix.Core.Keysets;
 using Meldanix.Drawing;
+using Meldanix.UnityDbUtility.Forms;
 using Meldanix.Rendering.Common;
 
 namespace Meldanix.Core

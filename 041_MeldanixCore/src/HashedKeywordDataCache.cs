@@ -3,6 +3,7 @@ using System.Runtime.Caching;
 using Meldanix.Data.Legacy;
 using Meldanix.Keywords;
 using Meldanix.Common.Core.Keywords;
+using Meldanix.Common.Core.FullTextCache;
 using Meldanix.Core;
 using Meldanix.Logging;
 using Meldanix.Common.Core;

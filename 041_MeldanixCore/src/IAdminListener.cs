@@ -1,4 +1,5 @@
 using Meldanix.Diagnostics;
+using Meldanix.ModuleSupport;
 
 namespace Meldanix.Core
 {

@@ -1,4 +1,6 @@
 using Meldanix.Diagnostics;
+using Meldanix.ModuleSupport;
+using Meldanix.EventMessages;
 
 namespace Meldanix.Core
 {

@@ -1,5 +1,6 @@
 using Meldanix.Authentication;
 using Meldanix.Common.Core.Keywords;
+using Meldanix.Impersonation;
 using System;
 using System.Collections.Generic;
 

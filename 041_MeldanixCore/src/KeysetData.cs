@@ -4,6 +4,7 @@ using System.Linq;
 using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Data;
+using Meldanix.Data.DatabaseDrivers;
 using Meldanix.Data.Legacy;
 using Meldanix.Data.DynamicQuery;
 using Meldanix.Keywords;

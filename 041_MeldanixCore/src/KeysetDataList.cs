@@ -1,4 +1,5 @@
 using Meldanix.Common;
+using Meldanix.Data.DatabaseDrivers;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 

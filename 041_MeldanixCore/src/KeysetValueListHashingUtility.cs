@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Meldanix.Security.Cryptography;
 
 namespace Meldanix.Core
 {

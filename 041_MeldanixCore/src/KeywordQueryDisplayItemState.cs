@@ -1,6 +1,7 @@
 using Meldanix;
 using Meldanix.Common;
 using Meldanix.Common.Core.Keywords;
+using Meldanix.Common.Keywords;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Keywords;

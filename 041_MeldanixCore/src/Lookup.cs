@@ -8,6 +8,7 @@ using System.Linq;
 using Meldanix.Types;
 using Meldanix.Configuration;
 using Meldanix.Data;
+using Meldanix.Impersonation;
 using Meldanix.Logging;
 using Meldanix.Security;
 using Meldanix.Common;
@@ -17,6 +18,7 @@ using Meldanix.Common.Core;
 using Meldanix.Workflow;
 using Meldanix.Core.Data;
 using Meldanix.Core.License;
+using Meldanix.Impersonation.Core;
 using FenteLor;
 using Schema = FenteLor;
 

@@ -7,6 +7,7 @@ using Meldanix.Types;
 using System.Security.Cryptography;
 using System.Diagnostics.CodeAnalysis;
 using Meldanix.Data.StaticQuery;
+using Meldanix.Security.Cryptography;
 
 namespace Meldanix.Core
 {

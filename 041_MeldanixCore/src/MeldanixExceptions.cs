@@ -1,5 +1,6 @@
 using System;
 using Meldanix.Types;
+using Meldanix.Common.Core.Messages;
 
 namespace Meldanix.Core
 {	

@@ -1,6 +1,9 @@
+using Geometry;
 using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Enumerations;
+using Meldanix.Common.Core.Notes;
+using Meldanix.Common.Core.Text;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Drawing;
@@ -16,6 +19,7 @@ using System.Runtime.InteropServices;
 using static Meldanix.Core.Audit.LogTransactionItem;
 using Meldanix.Core.Audit;
 using Meldanix.Core.Data;
+using Meldanix.Core.Extensions;
 using Meldanix.Localization;
 using Microsoft.Extensions.Logging;
 using static Meldanix.Core.EventManager;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Common;
 using Meldanix.Data.Legacy;
+using Meldanix.Data.Legacy.MarkupUtil;
 
 namespace Meldanix.Core
 {

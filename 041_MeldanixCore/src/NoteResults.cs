@@ -1,5 +1,6 @@
 using Meldanix.Types;
 using Meldanix.Data.Legacy;
+using Meldanix.Security.Legacy;
 
 namespace Meldanix.Core
 {

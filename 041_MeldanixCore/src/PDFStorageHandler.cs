@@ -1,3 +1,4 @@
+using Datalogics.PDFL;
 
 using Meldanix.Common;
 using Meldanix.Common.Core;

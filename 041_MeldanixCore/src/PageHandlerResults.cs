@@ -1,4 +1,5 @@
 using System;
+using Meldanix.Common.Core.Page;
 using Meldanix.Drawing;
 
 namespace Meldanix.Core

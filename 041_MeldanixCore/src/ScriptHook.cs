@@ -1,5 +1,6 @@
 using Meldanix.Data.Legacy;
 using FenteLor;
+using Meldanix.Storage;
 
 namespace Meldanix.Core
 {

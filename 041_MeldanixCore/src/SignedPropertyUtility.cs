@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Text;
 using Meldanix.Core;
+using Meldanix.Security.Cryptography;
 using Meldanix.Common.Core.Utility;
 
 namespace Meldanix.Core

@@ -3,6 +3,7 @@ using Meldanix.Data.Legacy;
 using Meldanix.Keywords;
 using Meldanix.Logging;
 using Meldanix.Types;
+using PQLLib;
 
 namespace Meldanix.Core
 {

@@ -15,9 +15,12 @@ using Meldanix.Core.Configuration;
 using Meldanix.Core.Data;
 using Meldanix.Core.License;
 using Meldanix.Core.PasswordPolicy;
+using Meldanix.UserDefinedCustomQuery.Client;
 using Meldanix.Core.UserDefinedCustomQuery;
 using Meldanix.Workflow;
 using Meldanix.Core.Registration;
+using Meldanix.Cryptography;
+using Meldanix.Impersonation;
 using System.Linq;
 
 namespace Meldanix.Core

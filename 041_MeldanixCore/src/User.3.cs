@@ -7,6 +7,7 @@ using Meldanix.Common.Core.Data;
 using Meldanix.Configuration.ChangeRecorder;
 using Meldanix.Core.Authentication;
 using Meldanix.Data.Legacy;
+using Meldanix.ESignatureService.Common.DTOs;
 using Meldanix.Oem;
 using FenteLor;
 using Meldanix.Security;

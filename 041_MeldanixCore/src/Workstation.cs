@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
+using Meldanix.Common.Utility;
 using Meldanix.Data.Legacy;
 using FenteLor;
 using Meldanix.Core.License;

@@ -1,4 +1,5 @@
 using Meldanix.Core;
+using Meldanix.Core.Legacy;
 using Meldanix.FullText.Models;
 using FenteLor;
 using System;

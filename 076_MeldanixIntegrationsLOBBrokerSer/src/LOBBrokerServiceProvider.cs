@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using Meldanix.Core.Common;
 using Meldanix.Logging;
 using Meldanix.Services.Common;
 using Meldanix.Types;

@@ -1,3 +1,4 @@
+using Meldanix.Core.ReportServices.Exceptions;
 using Meldanix.Impersonation;
 using Meldanix.ReportingDashboards.Services;
 using Microsoft.Extensions.Logging;

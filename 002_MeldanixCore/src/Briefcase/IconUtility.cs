@@ -1,4 +1,5 @@
 using System;
+using Meldanix.Types.Extensions;
 using Meldanix.Types.Serialization;
 
 namespace Meldanix.Core.Briefcase

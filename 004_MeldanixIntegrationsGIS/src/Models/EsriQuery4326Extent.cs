@@ -1,4 +1,5 @@
 using System;
+using Esri.ArcGISRuntime.Geometry;
 
 namespace Meldanix.Integrations.GIS.Models
 {

@@ -1,3 +1,4 @@
+using Esri.ArcGISRuntime.Geometry;
 
 namespace Meldanix.Integrations.GIS.Models
 {

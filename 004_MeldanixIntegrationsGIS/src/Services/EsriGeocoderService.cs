@@ -4,8 +4,12 @@ using System.Threading.Tasks;
 using System.Linq;
 using System.Text;
 
+using Esri.ArcGISRuntime.Security;
 using Meldanix.Core;
+using Esri.ArcGISRuntime.Tasks.Geocoding;
 
+using Esri.ArcGISRuntime.Geometry;
+using Meldanix.GIS.Common.Interfaces;
 using Meldanix.Logging;
 using Microsoft.Extensions.Logging;
 using IGeocoderProperties = Meldanix.Integrations.GIS.Models.IGeocoderProperties;

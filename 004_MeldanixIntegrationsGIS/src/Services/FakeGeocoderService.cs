@@ -1,3 +1,4 @@
+using Esri.ArcGISRuntime.Tasks.Geocoding;
 using Meldanix.Integrations.GIS.Models;
 using System.Collections.Generic;
 using System.Threading.Tasks;

@@ -1,4 +1,15 @@
+using Esri.ArcGISRuntime;
+using Esri.ArcGISRuntime.Geometry;
+using Esri.ArcGISRuntime.Mapping;
+using Esri.ArcGISRuntime.Portal;
+using Esri.ArcGISRuntime.Security;
+using Esri.ArcGISRuntime.Tasks.Geocoding;
 using Meldanix.Core;
+using Meldanix.GIS.Common;
+using Meldanix.GIS.Common.Interfaces;
+using Meldanix.GIS.Common.Models.Configuration;
+using Meldanix.GIS.Common.Models.Datasource;
+using Meldanix.GIS.Common.Models.Geocoding;
 using Meldanix.Integrations.GIS.Models;
 using Meldanix.Logging;
 using System;

@@ -5,6 +5,7 @@ using Meldanix.Common.Core.Scheduler.Workflow;
 using Meldanix.Core;
 using Meldanix.Core.AdvancedAdmin.Common;
 using Meldanix.Core.BusinessCalendars;
+using Meldanix.Core.Database;
 using Meldanix.Core.Scheduler.Interfaces;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;

@@ -9,6 +9,8 @@ namespace Meldanix.Workflow.Core.UnityLifeCycles
 	using Meldanix.Common.Core;
 	using static Meldanix.Common.TempFileStorage;
 	using Meldanix.Core;
+	using Meldanix.Core.GUID;
+	using Meldanix.Core.WorkList;
 	using Meldanix.Data;
 	using Meldanix.Data.Legacy;
 	using Meldanix.Data.QueryLanguage;

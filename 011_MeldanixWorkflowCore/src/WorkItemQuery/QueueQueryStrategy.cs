@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Core;
 using Meldanix.Core.AdvancedAdmin;
+using Meldanix.Core.AdvancedSettings;
 using Meldanix.Data.Legacy;
 using Meldanix.Workflow.AdvancedSettings;
 using Meldanix.Workflow.Core.AdvancedSettings;

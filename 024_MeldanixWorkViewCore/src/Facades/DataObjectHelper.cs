@@ -3,6 +3,7 @@ using System.Threading;
 using Meldanix.Common;
 using Meldanix.Core;
 using Meldanix.Core.Data;
+using Meldanix.Core.Serialization;
 using Meldanix.WorkView.Fake;
 using Meldanix.WorkView.Fake.Enums;
 using Meldanix.WorkView.Internal;

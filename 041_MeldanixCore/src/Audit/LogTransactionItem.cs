@@ -11,6 +11,7 @@ using Meldanix.Localization;
 using Meldanix.Logging;
 using Meldanix.PDF;
 using Meldanix.Rendering.Common;
+using Meldanix.Security.Legacy;
 using Meldanix.Core.Security;
 using Meldanix.Core.Workflow.Common;
 using Meldanix.Core.Workflow.Common.Enumerations;

@@ -2,6 +2,7 @@ using System;
 using Meldanix.Common.Core.Keywords;
 using System.Linq;
 
+using Meldanix.Config;
 
 namespace Meldanix.Core.Audit
 {

@@ -1,5 +1,6 @@
 using System;
 using Meldanix.Authentication;
+using Meldanix.Authentication.ActiveDirectory;
 using Meldanix.Common.Core;
 using Meldanix.Core.Security;
 using Meldanix.Logging;

@@ -1,4 +1,5 @@
 using Meldanix.Authentication;
+using Meldanix.Authentication.Serialization;
 using Meldanix.Common;
 using Meldanix.Core.AdministrationServices;
 using Meldanix.Core.Authentication.AutoLogon;

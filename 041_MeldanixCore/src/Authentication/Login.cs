@@ -4,6 +4,7 @@ using Meldanix.Authentication;
 using Meldanix.Core.Security;
 using Meldanix.Logging;
 using Meldanix.Oem;
+using Meldanix.UnityW;
 using Microsoft.Extensions.Logging;
 
 namespace Meldanix.Core.Authentication

@@ -3,7 +3,9 @@
 using Meldanix.Common;
 using Meldanix.Common.Core;
 
+using Meldanix.Encoding;
 
+using Meldanix.Imaging;
 
 using Meldanix.Core.Data;
 using Meldanix.Core.Scanning;

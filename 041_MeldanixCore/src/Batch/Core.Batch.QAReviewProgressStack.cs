@@ -1,3 +1,4 @@
+using Meldanix.Core.Indexing;
 using System.Collections.Generic;
 
 namespace Meldanix.Core.Batch

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 
 using Meldanix;
 using Meldanix.Core.Audit;
+using Meldanix.Core.Indexing;
 using Meldanix.Core.PlatterManagement;
 using Meldanix.Common;
 using Meldanix.Types;

@@ -1,6 +1,7 @@
 using System;
 
 
+using Meldanix.ClassLibrary.Objects;
 using Meldanix.Common.Core.Scanning;
 using Meldanix.Data.Legacy;
 

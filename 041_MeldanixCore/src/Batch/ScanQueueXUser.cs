@@ -1,5 +1,6 @@
 using System;
 using Meldanix;
+using Meldanix.Common.Legacy;
 using Meldanix.Data.Legacy;
 using Meldanix.Common;
 using Meldanix.Common.Core;

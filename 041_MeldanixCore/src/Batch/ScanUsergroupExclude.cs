@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Meldanix;
+using Meldanix.Common.Legacy;
 using Meldanix.Data.Legacy;
 using Meldanix.Common;
 using Meldanix.Common.Core;

@@ -4,6 +4,7 @@ using Meldanix.Core.Collaboration;
 using System.Collections.Generic;
 
 using Meldanix;
+using Meldanix.DataStructures;
 
 namespace Meldanix.Core.Collaboration
 {

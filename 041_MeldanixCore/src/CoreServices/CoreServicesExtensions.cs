@@ -4,6 +4,7 @@ using System.Reflection;
 using System.Security.Authentication;
 using System.Security.Claims;
 using System.Security.Principal;
+using ConnectionStringProvider.Abstractions;
 using Meldanix.Common.Core;
 using Meldanix.Core.CoreServices.Logging;
 using Meldanix.Core.CoreServices.Options;

@@ -1,3 +1,4 @@
+using DmsResources.EngineInterface;
 using System.Linq;
 
 namespace Meldanix.Core.CustomerInformation

@@ -1,6 +1,7 @@
 using System;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
+using Meldanix.Errors;
 using FenteLor;
 using Meldanix.Types;
 

@@ -1,3 +1,4 @@
+using Meldanix.Common.Data.Scripting;
 using Meldanix.Common.DataCapture;
 using Meldanix.Common.DataCapture.Classification;
 using Meldanix.Data;

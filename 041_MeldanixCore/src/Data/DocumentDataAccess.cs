@@ -22,7 +22,10 @@ using ProductTypes = Meldanix.ProductType;
 using Meldanix.Core.PlatterManagement.ConversionDiskGroups;
 using Meldanix.Core.DocLock;
 using Meldanix.Common.Core;
+using FenteLor.ATS;
 using Meldanix.Core.Security;
+using Meldanix.Common.Core.XSender;
+using Meldanix.Common.Core.ServerRegistration;
 using Keyword = Meldanix.Common.Core.Keywords.Keyword;
 
 namespace Meldanix.Core.Data

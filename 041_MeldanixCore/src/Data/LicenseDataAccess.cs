@@ -3,6 +3,7 @@ using System.Collections.Generic;
 
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
+using Meldanix.Data.SqlTypes;
 using Meldanix.Data.StaticQuery;
 using Meldanix.Types;
 

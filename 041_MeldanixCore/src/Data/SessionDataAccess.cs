@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Data;
 using Meldanix.PlatformRuntimeServices;
+using Meldanix.ISchema;
 using FenteLor;
 using Meldanix.Common;
 using Meldanix.Types;

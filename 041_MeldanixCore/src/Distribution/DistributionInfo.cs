@@ -2,6 +2,7 @@ using System;
 using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Data.Legacy;
+using Meldanix.Data.SystemOperation;
 using FenteLor;
 
 namespace Meldanix.Core.Distribution

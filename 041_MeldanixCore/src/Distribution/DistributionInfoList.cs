@@ -1,4 +1,5 @@
 using Meldanix.Data.Legacy;
+using Meldanix.Canvas.Core;
 
 namespace Meldanix.Core.Distribution
 {

@@ -1,4 +1,5 @@
 using Meldanix.Common.Core;
+using Meldanix.Common.Core.CustomConfiguration;
 using Meldanix.Logging;
 
 namespace Meldanix.Core.DocumentComposition

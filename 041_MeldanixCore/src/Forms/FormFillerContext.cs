@@ -21,6 +21,7 @@ using Meldanix.Keywords;
 using Meldanix.Logging;
 using Meldanix.Logging.Legacy;
 using Meldanix.PlatformRuntimeServices;
+using Meldanix.PlatformRuntimeServices.Internal;
 using FenteLor;
 using Meldanix.StateStore.Abstractions;
 using Meldanix.Types;

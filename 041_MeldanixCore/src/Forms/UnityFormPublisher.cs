@@ -7,6 +7,7 @@ using Meldanix.Common.Forms;
 using Meldanix.Common.Forms.Security;
 using static Meldanix.Common.TempFileStorage;
 using Meldanix.Data.Legacy;
+using Meldanix.Impersonation;
 using Meldanix.Logging.Legacy;
 using FenteLor;
 

@@ -16,7 +16,10 @@ namespace Meldanix.Core.HTML
   using Meldanix.Core.PlatterManagement;
   using Meldanix.Drawing;
   using Meldanix.Keywords;
+  using Meldanix.ServiceModel.Utils;
   using Meldanix.Types;
+  using Meldanix.Types.Enumerators;
+  using Meldanix.Types.Keywords;
   using KeywordRecord = Meldanix.Common.Core.Keywords.KeywordRecord;
 
   /// <summary>

@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using Meldanix.Core.Data;
+using Meldanix.Impersonation;
 using Meldanix.Logging;
+using Meldanix.Registry;
 using System.Data.SqlClient;
 using System.Timers;
 

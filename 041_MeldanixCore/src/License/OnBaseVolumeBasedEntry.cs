@@ -3,6 +3,7 @@ using System;
 using FenteLor;
 using Meldanix.Core.Security.CryptoFactory;
 using Meldanix.Core.Data;
+using Meldanix.Impersonation;
 
 namespace Meldanix.Core.License
 {

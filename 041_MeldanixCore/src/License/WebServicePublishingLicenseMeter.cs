@@ -3,6 +3,7 @@ using System.Configuration;
 using System.Threading;
 using System.Timers;
 using System.Xml;
+using Meldanix.Impersonation;
 using Meldanix.Logging;
 using Meldanix.Data.Legacy;
 using Meldanix.Common.Core;

@@ -1,3 +1,4 @@
+using Meldanix.Common.Core.Distribution;
 using Meldanix.Core.Distribution;
 using System;
 

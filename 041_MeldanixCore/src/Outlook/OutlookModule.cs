@@ -1,15 +1,19 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using Aspose.Email;
 using Meldanix.Core.Batch;
 using Meldanix.Core.Batch.Routing;
 using static Meldanix.Core.Document;
 using Meldanix.Core.Document.Storage;
 using Meldanix.Logging;
 using Meldanix.Common.Core.Utility;
+using Meldanix.Common.Core.Batch.Linear;
 using Path = System.IO.Path;
 using Meldanix.Common.Core;
+using Meldanix.Common.Core.Document.Storage;
 using Meldanix.Common.Core.Configuration;
+using Meldanix.Common.Core.Document;
 
 namespace Meldanix.Core.Outlook
 {

@@ -6,7 +6,7 @@ namespace Meldanix.Core.PasswordPolicy
 	/// </summary>
 	internal abstract class ChangeAttemptRule : Rule
 	{
-		public new class Context : Rule.RuleEvalContext
+		public new class Context : RuleEvalContext
 		{
 			public Context(string dataSourceName, PolicySubject subject) : base(dataSourceName, subject)
 			{

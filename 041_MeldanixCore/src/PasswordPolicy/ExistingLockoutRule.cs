@@ -13,7 +13,7 @@ namespace Meldanix.Core.PasswordPolicy
 	{
 		private AccountLockoutReason _reason;
 
-		public new class Context : Rule.RuleEvalContext
+		public new class Context : RuleEvalContext
 		{
 			private bool _bSysLockout;
 

@@ -8,7 +8,7 @@ namespace Meldanix.Core.PasswordPolicy
 	/// </summary>
 	internal class FailedLoginLockoutRule : Rule
 	{
-		public new class Context : Rule.RuleEvalContext
+		public new class Context : RuleEvalContext
 		{
 			public Context(string dataSourceName, PolicySubject subject) : base(dataSourceName, subject)
 			{

@@ -8,11 +8,14 @@ using Meldanix.Common.Core;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
+using Meldanix.ESignatureService.Common;
 using Meldanix.Keywords;
 using Meldanix.Logging;
 using Meldanix.PlatterManagement.DataAccess;
 using Meldanix.PlatterManagement.DataObjects;
 using Meldanix.Providers;
+using Meldanix.Providers.Rendering;
+using Meldanix.Providers.Scanning;
 using Meldanix.Scanning;
 using Newtonsoft.Json;
 

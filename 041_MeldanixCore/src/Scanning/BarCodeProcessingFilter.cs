@@ -6,6 +6,7 @@ using Meldanix.Common.Core.Scanning;
 using Meldanix.Core.BarcodeRecognition;
 using Meldanix.Core.Batch;
 using Meldanix.Core.Batch.Routing;
+using Meldanix.Impersonation;
 using Meldanix.Public.Generic;
 using Meldanix.Scanning;
 using Meldanix.Scanning.Messages;

@@ -4,6 +4,7 @@ using System.Linq;
 using Meldanix.Common;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Core.BarcodeRecognition;
+using Meldanix.Impersonation;
 using Meldanix.Keywords;
 using Meldanix.Types;
 using Meldanix.Types.Serialization;

@@ -10,8 +10,10 @@ using System.Threading;
 using System.Threading.Tasks;
 using Meldanix.Core.BarcodeRecognition;
 using Meldanix.BarCodes.Detection;
+using Meldanix.Data.Abstractions.Services;
 using Meldanix.Logging;
 using Meldanix.Public;
+using Meldanix.Staging.Common;
 using Microsoft.Extensions.Logging;
 
 namespace Meldanix.Core.Scanning
@@ -25,13 +27,17 @@ namespace Meldanix.Core.Scanning
     using Common.Core;
     using Common.Core.Scanning;
 
+    using Core.Common;
 
+    using Extensions.DependencyInjection;
 
     using Keywords;
 
     using PlatterManagement;
 
+    using Scanning.OnBase;
 
+    using ScanPipeline;
 
     using Types;
 

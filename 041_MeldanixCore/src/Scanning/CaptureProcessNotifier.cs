@@ -1,10 +1,12 @@
 using Meldanix.Common;
+using Meldanix.Common.Resources;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Core.Notifications;
 using Meldanix.Logging;
 using Meldanix.Types;
 using System;
 using System.Net.Mail;
+using VirtualPrinting;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Notifications;
 

@@ -1,4 +1,5 @@
 using Meldanix.Common;
+using Meldanix.Common.Resources;
 using Meldanix.Core.Batch;
 using Meldanix.Core.Batch.Routing;
 using Meldanix.Core.Scanning.Data;

@@ -11,6 +11,7 @@ namespace Meldanix.Core.Scanning
 	using Meldanix.Common.Core.Scanning;
 	using Meldanix.Core.Batch;
 	using Meldanix.Core.Batch.Routing;
+	using Meldanix.Impersonation;
 	using Meldanix.Keywords;
 	using Meldanix.Logging;
 	using Meldanix.Scanning.Messages;

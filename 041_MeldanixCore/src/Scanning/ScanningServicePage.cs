@@ -1,6 +1,7 @@
 using Meldanix.BarCodes;
 using Meldanix.Common;
 using static Meldanix.Common.TempFileStorage;
+using Meldanix.Impersonation;
 using Meldanix.Scanning;
 using Meldanix.Scanning.OnBase;
 using Meldanix.Scanning.Pipeline;

@@ -5,6 +5,7 @@ using System.Text;
 using System.Linq;
 using System.Globalization;
 
+using Aspose.Email;
 
 using Microsoft.Extensions.Logging;
 
@@ -26,6 +27,7 @@ using Meldanix.Core.Audit;
 using Meldanix.Core.Batch;
 using Meldanix.Core.Batch.Routing;
 using Meldanix.Core.SubscriptionServer.Data;
+using Meldanix.Common.Core.Generic;
 using FenteLor;
 using Keyword = Meldanix.Common.Core.Keywords.Keyword;
 using KeywordRecord = Meldanix.Common.Core.Keywords.KeywordRecord;

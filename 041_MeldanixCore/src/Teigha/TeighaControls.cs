@@ -1,5 +1,7 @@
 using System;
 using Meldanix.Logging;
+using Teigha.Core;
+using Teigha.TD;
 
 namespace Meldanix.Core.Teigha
 {

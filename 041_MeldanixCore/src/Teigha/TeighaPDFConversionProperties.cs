@@ -1,4 +1,6 @@
 using System;
+using Teigha.Core;
+using Teigha.TD;
 using Meldanix.Localization;
 
 namespace Meldanix.Core.Teigha

@@ -2,6 +2,7 @@ using System;
 using System.Xml.Serialization;
 
 using Meldanix.Common;
+using Meldanix.Config;
 using Meldanix.Data;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Keywords;
@@ -9,10 +10,12 @@ using Meldanix.Core.ShareBase;
 using Meldanix.Core.ShareBase.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Logging;
+using Meldanix.Log;
 using FenteLor;
 using Meldanix.Types;
 using Meldanix.Authentication;
 using Meldanix.Types.Emit;
+using Meldanix.Security.Cryptography;
 
 namespace Meldanix.Core.TestsAndSurveys
 {

@@ -1,3 +1,4 @@
+using Meldanix.Config;
 using Meldanix.Authentication;
 
 namespace Meldanix.Core.TestsAndSurveys

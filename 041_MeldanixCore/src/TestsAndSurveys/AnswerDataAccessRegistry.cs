@@ -1,5 +1,6 @@
 using System;
 using Meldanix.Common;
+using Meldanix.Config;
 using Meldanix.Common.Core.Keywords;
 using FenteLor;
 

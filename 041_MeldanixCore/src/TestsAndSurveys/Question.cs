@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 
 using Meldanix.Common;
+using Meldanix.Config;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using FenteLor;

@@ -2,6 +2,8 @@ using System;
 using System.IO;
 
 using Meldanix.Logging.Legacy;
+using Meldanix.Core.Compression;
+using Meldanix.Core.IO;
 using Meldanix.Common;
 using Meldanix.Localization;
 

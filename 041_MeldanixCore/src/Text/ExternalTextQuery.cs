@@ -1,4 +1,5 @@
 using Meldanix.Types;
+using Meldanix.Config;
 using Meldanix.Core.PlatterManagement;
 using Meldanix.Common;
 using Meldanix.Common.Core.Keywords;

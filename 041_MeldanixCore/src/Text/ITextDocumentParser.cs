@@ -1,4 +1,7 @@
 using System.Text;
+using Meldanix.Core.Compression;
+using Meldanix.Core.Indexing.IndexingXML.FullTextEngine;
+using Meldanix.Core.Text.Structs;
 
 namespace Meldanix.Core.Text
 {

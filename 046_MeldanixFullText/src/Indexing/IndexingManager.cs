@@ -3,6 +3,8 @@ using Meldanix.Common.Core;
 using Meldanix.Common.Core.FullText;
 using Meldanix.Common.Core.Services;
 using Meldanix.Core;
+using Meldanix.Core.Tasks;
+using Meldanix.Core.Utility;
 using Meldanix.Data.Legacy;
 using Meldanix.Logging.Legacy;
 using Meldanix.FullText.Models;

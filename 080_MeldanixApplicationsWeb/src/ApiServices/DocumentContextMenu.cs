@@ -1,3 +1,4 @@
+using Meldanix.Applications.Data;
 using Meldanix.Types;
 using System;
 using System.Collections.Generic;

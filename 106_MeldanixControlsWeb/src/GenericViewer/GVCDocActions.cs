@@ -1,11 +1,14 @@
 using System;
 using System.Web;
 
+using Meldanix.Applications.BusinessLogic;
+using Meldanix.Applications.Entities;
 using Meldanix.Applications.Web;
 using Meldanix.Applications.Web.Extensions;
 using Meldanix.Applications.Web.Handlers;
 using Meldanix.Applications.Web.Locking.Extensions;
 using Meldanix.Applications.Web.Security;
+using Meldanix.Applications.Web.Thumbnails;
 using Meldanix.Applications.Web.Utilities;
 using Meldanix.Configuration.Replaceable;
 using Meldanix.Controls.Web.GenericViewer;

@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Data;
 using Meldanix.Applications.Web;
+using Meldanix.Applications.Web.Integrations;
 using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Services.Client;

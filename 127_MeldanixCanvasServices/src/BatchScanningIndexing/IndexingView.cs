@@ -11,6 +11,7 @@ using Meldanix.Common.Forms.Views.Html;
 using Meldanix.Common.Security;
 using Meldanix.Core;
 using Meldanix.Core.Batch;
+using Meldanix.Core.BatchClass;
 using Meldanix.Core.Data;
 using Meldanix.Keywords;
 using Meldanix.Types;

@@ -1,4 +1,5 @@
 using Meldanix.Core.Applications.PaperlessRegistrationForms.Data;
+using Meldanix.Global;
 
 namespace Meldanix.Core.Applications.PaperlessRegistrationForms
 {

@@ -5,6 +5,7 @@ using Meldanix.Common.Core.Briefcase;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Data.StaticQuery;
+using Meldanix.Impersonation;
 using FenteLor;
 using Meldanix.WorkView;
 using Meldanix.Core;

@@ -1,4 +1,5 @@
 using Meldanix.Common.Core.Model.DocumentSeparation;
+using Meldanix.DocumentSeparation.Contracts;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -1,3 +1,4 @@
+using Meldanix.App;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Canvas;
 using Meldanix.Core;

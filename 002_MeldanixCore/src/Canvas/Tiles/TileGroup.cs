@@ -5,6 +5,7 @@ using Meldanix.Data.Legacy;
 using Meldanix.Logging;
 using FenteLor;
 using Meldanix.Types;
+using Meldanix.UnityDI.Parameters;
 using Meldanix.Public;
 
 namespace Meldanix.Core.Canvas.Tiles

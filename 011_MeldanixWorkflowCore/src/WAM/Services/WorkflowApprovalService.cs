@@ -5,6 +5,7 @@ using System.Threading;
 using Meldanix;
 using Meldanix.Common.Core;
 using Meldanix.Common.Shared;
+using Meldanix.Core.Exceptions;
 using Meldanix.Localization;
 using Meldanix.Providers;
 using FenteLor;

@@ -4,6 +4,7 @@ using FenteLor;
 using Meldanix.Localization;
 using Meldanix.Rendering.Convertors;
 using Meldanix.Common;
+using Meldanix.Common.Core.Legacy;
 
 namespace Meldanix.Core.Audit.DocumentComposition
 {

@@ -4,6 +4,7 @@ using Meldanix.Common;
 using Meldanix.Authentication;
 using FenteLor;
 using Meldanix.Configuration;
+using Meldanix.Configuration.Settings;
 using Meldanix.Core.Configuration;
 using Meldanix.Data.Legacy;
 

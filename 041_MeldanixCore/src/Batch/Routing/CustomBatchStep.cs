@@ -74,7 +74,7 @@ namespace Meldanix.Core.Batch.Routing
         /// Evaluate the results that if the Custom Batch Processing steps is successful or not
         /// </summary>
         /// <remarks>This will call either <seealso cref="BatchScan.Close()"/> or <seealso cref="BatchScan.Close(bool,bool)"/></remarks>
-        public void EvaluateResults(Session session, BatchScan batch, bool result)
+        public override void EvaluateResults(Session session, BatchScan batch, bool result)
         {
             // True means custom processing succeeded; a plain Close hands the batch back to normal
             // routing.

@@ -84,7 +84,7 @@ namespace Meldanix.Core.Batch.Routing
         /// <summary>
         /// Evaluates whether the batch should be closed.
         /// </summary>
-        public void EvaluateResults(Session session, BatchScan batch, bool result)
+        public override void EvaluateResults(Session session, BatchScan batch, bool result)
         {
             // True means classification succeeded; a plain Close releases the batch for routing.
             if (result)

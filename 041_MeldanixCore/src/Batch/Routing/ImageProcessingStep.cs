@@ -85,7 +85,7 @@ namespace Meldanix.Core.Batch.Routing
         /// <summary>
         /// Evaluates whether the batch should be closed.
         /// </summary>
-        public void EvaluateResults(Session session, BatchScan batch, bool result)
+        public override void EvaluateResults(Session session, BatchScan batch, bool result)
         {
             // Route the batch manually if plug-in returns false
             if (result)

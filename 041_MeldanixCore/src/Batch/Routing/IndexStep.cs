@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Meldanix.Common.Core;
 using Meldanix.Core.Configuration;
 using Meldanix.Core.Data;
+using Meldanix.PersistableObjects;
 using Meldanix.Core.Audit;
 using Meldanix.Core.Batch.Audit;
 using Meldanix.Types;

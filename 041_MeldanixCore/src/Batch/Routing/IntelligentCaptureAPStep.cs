@@ -41,7 +41,7 @@ namespace Meldanix.Core.Batch.Routing
 		/// On success the batch is closed normally. On failure it is closed with both flags false
 		/// and then sent back to the unindexed state.
 		/// </summary>
-		public void EvaluateResults( Session session, BatchScan batch, bool result )
+		public override void EvaluateResults( Session session, BatchScan batch, bool result )
 		{
 			if ( result )
 			{

@@ -88,7 +88,7 @@ namespace Meldanix.Core.Batch.Routing
 		/// A failed result closes the batch with both flags false and returns it to the unindexed
 		/// state. A successful result only closes it.
 		/// </summary>
-		public void EvaluateResults( Session session, BatchScan batch, bool result )
+		public override void EvaluateResults( Session session, BatchScan batch, bool result )
 		{
 			if ( result )
 			{

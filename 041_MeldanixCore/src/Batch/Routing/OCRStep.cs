@@ -91,7 +91,7 @@ namespace Meldanix.Core.Batch.Routing
 		/// Unlike the capture steps, a failure here goes to the non-retry exception status instead
 		/// of the unindexed state.
 		/// </summary>
-		public void EvaluateResults( Session session, BatchScan batch, bool result )
+		public override void EvaluateResults( Session session, BatchScan batch, bool result )
 		{
 			if ( result )
 			{

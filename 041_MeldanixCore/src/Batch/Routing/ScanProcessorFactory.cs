@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 
 using Meldanix.Common.Core;
+using Meldanix.Common.Core.Settings;
 using Meldanix.Core.Data;
 using Meldanix.Core.Scanning;
 

@@ -16,6 +16,14 @@ namespace Meldanix.Core.Batch.Routing
 		public abstract bool ExecutePostProcessing( Session session, BatchScan batch );
 		public abstract void ForceTransitionAndReset();
 
+		/// <summary>
+		/// Steps whose work is done by a plug-in close and route the batch here; other steps have
+		/// nothing to evaluate.
+		/// </summary>
+		public virtual void EvaluateResults( Session session, BatchScan batch, bool result )
+		{
+		}
+
 		protected ScanStepBase()
 		{
 		}

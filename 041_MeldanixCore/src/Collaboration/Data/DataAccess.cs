@@ -16,7 +16,9 @@ using Meldanix.Localization;
 using Meldanix.Logging;
 using Meldanix.Logging.Legacy;
 using FenteLor;
+using Meldanix.Utilities;
 
+using Systems;
 using Task = System.Threading.Tasks.Task;
 using Meldanix.Diagnostics;
 

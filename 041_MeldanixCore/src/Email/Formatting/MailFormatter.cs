@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Text;
+using Aspose.Email.Mapi;
 using Meldanix.Common.Core;
 using Meldanix.Core.Email.Mapping;
 using Meldanix.Core.Email.Metadata;

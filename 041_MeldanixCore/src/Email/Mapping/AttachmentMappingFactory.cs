@@ -1,6 +1,7 @@
 using Meldanix.Common;
 using Meldanix.Common.Core.Email.Mapping;
 using Meldanix.Core.Email.Metadata;
+using Meldanix.Core.Email.Oms.Constants;
 using Meldanix.Logging;
 using System;
 using System.Collections.Generic;

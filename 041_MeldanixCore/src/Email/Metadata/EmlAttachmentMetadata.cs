@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using Aspose.Email;
 
 namespace Meldanix.Core.Email.Metadata
 {

@@ -1,3 +1,5 @@
+using Aspose.Email;
+using Aspose.Email.Mapi;
 using Meldanix.Common.Core.Email.Mapping;
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using Aspose.Email.Mapi;
 using Meldanix.Common.Core.Email.Mapping;
 
 namespace Meldanix.Core.Email.Metadata

@@ -1,3 +1,4 @@
+using Aspose.Email.Mapi;
 using System;
 using System.IO;
 

@@ -1,6 +1,9 @@
+using Aspose.Email.Mapi;
+using Aspose.Email.Storage.Pst;
 using Meldanix;
 using Meldanix.Common.Core.Email;
 using Meldanix.Common.Core.Email.Mapping;
+using Meldanix.Core.Email.Oms;
 using Meldanix.Logging;
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,5 @@
 using Meldanix.Common.Core.UnityForms;
+using Meldanix.Common.Core.UnityForms.Actions;
 using Meldanix.Common.Core.UnityForms.Attachments;
 using Meldanix.Common.Core.UnityForms.CustomActions;
 using Meldanix.Common.Core.UnityForms.Translations;

@@ -6,6 +6,7 @@ using Meldanix.Configuration;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Data.StaticQuery;
+using Meldanix.Impersonation;
 using FenteLor;
 using Meldanix.Types;
 using Meldanix.Workflow;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Meldanix.Common;
 using Meldanix.Common.Core.GIS;
 using Meldanix.Data.Legacy;
+using Meldanix.GIS.Common.Models.Geocoding;
 using Meldanix.Localization;
 using FenteLor;
 

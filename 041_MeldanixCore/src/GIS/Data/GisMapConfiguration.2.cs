@@ -3,10 +3,13 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using Meldanix.Core.GIS;
+using Meldanix.GIS.Common.Models.Configuration;
 using Meldanix.Common;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Logging;
+using Meldanix.GIS.Common.Models.Geocoding;
+using Meldanix.GIS.Common.Interfaces;
 using FenteLor;
 using Microsoft.Extensions.Logging;
 

@@ -1,3 +1,4 @@
+using Meldanix.Common.Gis;
 
 namespace Meldanix.Core.GIS.Data
 {

@@ -7,6 +7,7 @@ using Meldanix.Common;
 using Meldanix.Drawing;
 using Meldanix.Logging;
 using Meldanix.Rendering;
+using Datalogics.PDFL;
 using Meldanix.Common.Core;
 using Meldanix.PDF;
 using System.Web;

@@ -1,4 +1,5 @@
 using System;
+using Meldanix.Common.Core.Enums;
 using Meldanix.Common.Core.Model.PlatterManagement;
 
 namespace Meldanix.Core.PlatterManagement.ConversionDiskGroups

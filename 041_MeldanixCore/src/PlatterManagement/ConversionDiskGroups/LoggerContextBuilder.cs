@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Meldanix.ThirdPartyConversionFramework.Client;
 using Meldanix.ThirdPartyConversionFramework.Common.Interfaces;
 
 namespace Meldanix.Core.PlatterManagement.ConversionDiskGroups

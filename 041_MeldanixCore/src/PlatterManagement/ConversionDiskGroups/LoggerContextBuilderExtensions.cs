@@ -3,6 +3,7 @@ using System.IO;
 using Meldanix.PlatterManagement;
 using Meldanix.PlatterManagement.F3;
 using Meldanix.ThirdPartyConversionFramework.Common.Interfaces;
+using Meldanix.Utilities.Logging;
 
 namespace Meldanix.Core.PlatterManagement.ConversionDiskGroups
 {

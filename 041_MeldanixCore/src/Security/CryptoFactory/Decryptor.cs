@@ -1,4 +1,5 @@
 using System;
+using Meldanix.Core.Common;
 using Meldanix.Core.Data;
 using Meldanix.Logging;
 

@@ -1,4 +1,5 @@
 using Meldanix.Common.Core;
+using Meldanix.Core.Security.KeyValidator;
 using Meldanix.Logging;
 using Microsoft.Extensions.Logging;
 using System;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Common.Core.SubscriptionServer;
+using Meldanix.Common.Core.SubscriptionServer.Data;
 using Meldanix.Data.StaticQuery;
 using FenteLor;
 

@@ -1,4 +1,5 @@
 using System;
+using Meldanix.Common.Core.WorkstationKey;
 
 namespace Meldanix.Core.WorkstationKey.Data
 {

@@ -1,4 +1,5 @@
 using Meldanix.Common.Core.Email;
+using Meldanix.Common.Core.XMLUserConfig;
 
 namespace Meldanix.Core.XMLUserConfig.Data
 {

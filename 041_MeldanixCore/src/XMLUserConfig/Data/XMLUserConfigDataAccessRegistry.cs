@@ -1,5 +1,6 @@
 using System;
 using Meldanix.Common.Core.Email;
+using Meldanix.Common.Core.XMLUserConfig;
 
 namespace Meldanix.Core.XMLUserConfig.Data
 {

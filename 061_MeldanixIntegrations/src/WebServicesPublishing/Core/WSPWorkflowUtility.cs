@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Web;
 using Meldanix.Common;
 using Meldanix.Common.Resources;
+using Meldanix.Core.Logging;
 using Meldanix.Core;
 using Meldanix.Workflow;
 using Meldanix.Integrations.App;

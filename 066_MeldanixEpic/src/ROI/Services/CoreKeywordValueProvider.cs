@@ -4,6 +4,7 @@ using System.Globalization;
 using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Core;
+using Meldanix.Core.Search;
 using Meldanix.Keywords;
 
 namespace Meldanix.Epic.ROI.Services

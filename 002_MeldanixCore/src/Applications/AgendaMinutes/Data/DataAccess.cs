@@ -1,6 +1,7 @@
 using Meldanix.Core.Applications.AgendaMinutes.Services;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
+using Meldanix.Data.QueryContexts;
 using Meldanix.Data.StaticQuery;
 
 using System;

@@ -7,6 +7,7 @@ using Meldanix.Core.Applications.AgendaMinutes.UnityForms;
 using Meldanix.Common;
 using Meldanix.Common.Canvas;
 using Meldanix.Applications.AgendaMinutes.Common;
+using Meldanix.Entity.Common;
 
 namespace Meldanix.Core.Applications.AgendaMinutes.Entity
 {

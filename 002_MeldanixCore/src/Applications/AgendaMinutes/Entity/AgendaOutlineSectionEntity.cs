@@ -8,6 +8,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Entity
     using Meldanix.Applications.AgendaMinutes.Common.Model;
     using Meldanix.Common.Canvas;
     using Meldanix.Entity;
+    using Meldanix.Entity.Common;
     using Meldanix.Types;
 
     /// <summary>

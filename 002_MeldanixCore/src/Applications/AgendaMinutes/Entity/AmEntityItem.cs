@@ -5,6 +5,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Entity
 
     using Meldanix.Common.Canvas;
     using Meldanix.Entity;
+    using Meldanix.Entity.Common;
     using Meldanix.Types;
 
     using System;

@@ -2,6 +2,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Entity
 {
     using Meldanix.Common.Canvas;
     using Meldanix.Entity;
+    using Meldanix.Entity.Common;
 
     using Meldanix.Logging; 
     using Meldanix.Localization;

@@ -5,6 +5,7 @@ using System.Text;
 using Meldanix.Applications.AgendaMinutes.Common.Model;
 using Meldanix.Applications.Web.Security;
 using Meldanix.Entity;
+using Meldanix.Entity.Common;
 using Meldanix.Localization;
 using Meldanix.Types;
 

@@ -7,6 +7,7 @@ using Meldanix.Common;
 using Meldanix.Common.Canvas;
 using Meldanix.Core.Applications.AgendaMinutes.Services;
 using Meldanix.Entity;
+using Meldanix.Entity.Common;
 using Meldanix.Localization;
 using Meldanix.Types;
 

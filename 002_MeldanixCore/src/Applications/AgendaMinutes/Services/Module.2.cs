@@ -6,6 +6,7 @@ using Meldanix.Applications.AgendaMinutes.Common.Model;
 using Meldanix.Common.Core.AgendaMinutes;
 using Meldanix.Core.Applications.AgendaMinutes.Entity;
 using Meldanix.Entity;
+using Meldanix.Entity.Common;
 using Meldanix.Localization;
 using Meldanix.Public.Generic;
 using Meldanix.Types;

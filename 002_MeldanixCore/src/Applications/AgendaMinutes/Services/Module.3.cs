@@ -13,6 +13,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Services
 	using Meldanix.Core.Applications.AgendaMinutes.DocumentGeneration;
 	using Meldanix.Core.PDF.Datalogics;
 	using Meldanix.Entity;
+	using Meldanix.Impersonation;
 	using Meldanix.PDF;
 	using Meldanix.Rendering.Convertors;
 	using Meldanix.Types;

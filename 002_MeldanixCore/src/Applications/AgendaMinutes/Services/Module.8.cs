@@ -328,7 +328,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Services
             ObData.AddSupportingDocumentToAgendaItem(docToAdd); // Goes straight to service/db (no UOW involved when adding supporting doc this way)
         }
 
-        private class LegacyAgendaFieldToKeywordMappingList : KeyedCollection<long, LegacyAgendaFieldToKeywordMapping>
+        internal class LegacyAgendaFieldToKeywordMappingList : KeyedCollection<long, LegacyAgendaFieldToKeywordMapping>
         {
             public void AddKeywordMapping(long keywordTypeId, string fieldName, string fieldValue)
             {
@@ -353,7 +353,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Services
             }
         }
 
-        private class LegacyAgendaFieldToKeywordMapping
+        internal class LegacyAgendaFieldToKeywordMapping
         {
             public long KeywordTypeId { get; private set; }
             public List<AgendaField> AgendaFieldList { get; private set; } = new List<AgendaField>();

@@ -12,7 +12,6 @@ using ElementList = Meldanix.Types.ElementList;
 using Meldanix.Common.Core.Keywords;
 using Microsoft.Extensions.Logging;
 using Meldanix.PDF;
-using Meldanix.PDF.TextOverlay;
 using System.IO;
 using Meldanix.Rendering.Convertors;
 using FenteLor;

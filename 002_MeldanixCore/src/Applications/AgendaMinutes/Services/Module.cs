@@ -10,6 +10,7 @@ using Meldanix.Applications.AgendaMinutes.Common.Model;
 using Meldanix.Common.Core.AgendaMinutes; //AgendaTree
 using Meldanix.Rendering.Convertors;
 using Meldanix.Entity;
+using Meldanix.Impersonation;
 using Meldanix.Localization;
 using Meldanix.Workflow;
 using Meldanix.Data.Legacy;

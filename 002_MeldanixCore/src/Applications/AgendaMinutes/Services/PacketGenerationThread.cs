@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using Meldanix.Applications.AgendaMinutes.Common;
 using Meldanix.Applications.AgendaMinutes.Common.Model;
+using Meldanix.Impersonation;
 using Meldanix.Logging;
 
 namespace Meldanix.Core.Applications.AgendaMinutes.Services

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Meldanix.Applications.AgendaMinutes.Common;
+using Meldanix.Impersonation;
 
 namespace Meldanix.Core.Applications.AgendaMinutes.Services {
     /// <summary>

@@ -3,6 +3,7 @@ using System.Linq;
 using Meldanix.Common.Core.Reinsurance;
 using Meldanix.Core.Applications;
 using Meldanix.Entity;
+using Meldanix.Entity.Common;
 using Meldanix.Types;
 using Meldanix.Unity;
 

@@ -4,6 +4,7 @@ using Meldanix.Common.Core.Reinsurance;
 using Meldanix.Core.Applications;
 using Meldanix.Core.Canvas;
 using Meldanix.Entity;
+using Meldanix.Entity.Common;
 using Meldanix.Localization;
 using Meldanix.Types;
 using Meldanix.Unity;

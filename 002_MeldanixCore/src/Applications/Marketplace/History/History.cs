@@ -7,6 +7,7 @@ using Meldanix.Unity;
 using FenteLor;
 using Meldanix.Data.StaticQuery;
 using Meldanix.Entity;
+using Meldanix.Entity.Common;
 using Meldanix.Types;
 using Meldanix.Data;
 

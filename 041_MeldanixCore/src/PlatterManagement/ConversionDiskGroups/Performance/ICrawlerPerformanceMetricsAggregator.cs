@@ -1,4 +1,5 @@
 using System;
+using Meldanix.Common.Core.Annotations;
 
 namespace Meldanix.Core.PlatterManagement.ConversionDiskGroups.Performance
 {

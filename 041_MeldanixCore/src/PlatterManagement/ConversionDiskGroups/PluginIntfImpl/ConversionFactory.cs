@@ -1,5 +1,6 @@
 using Meldanix;
 using Meldanix.ConversionFrameworkPluginInterface;
+using Meldanix.CoreTypesEMIT;
 using Meldanix.Keywords;
 using Meldanix.PlatterManagement.DataObjects;
 using Meldanix.ThirdPartyConversionFramework;

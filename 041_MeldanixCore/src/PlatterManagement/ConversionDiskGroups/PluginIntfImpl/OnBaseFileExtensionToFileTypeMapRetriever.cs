@@ -1,4 +1,5 @@
 using Meldanix.Common.Core.Keywords;
+using Meldanix.CoreTypesEMIT;
 using System.Collections.Generic;
 using System.Linq;
 

@@ -1,3 +1,4 @@
+using Meldanix.Applications.ShareBase.Workflow;
 using Meldanix.Common;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;
