@@ -11,7 +11,6 @@ using Meldanix.Configuration.ChangeRecorder.Export;
 using Meldanix.Core.Batch;
 using Meldanix.Core.Batch.Routing;
 using Meldanix.Core.Data;
-using Meldanix.Core.Resources;
 using Meldanix.Core.Scanning.Data;
 using Meldanix.Data;
 using Meldanix.Localization;

@@ -1,5 +1,4 @@
 using Meldanix.Common.Core;
-using ErrorLog = Meldanix.Common.Core.ErrorLog;
 
 namespace Meldanix.Core.Batch.Routing
 {
@@ -16,6 +15,14 @@ namespace Meldanix.Core.Batch.Routing
 		public abstract void Process( Session session, BatchScan batch );
 		public abstract bool ExecutePostProcessing( Session session, BatchScan batch );
 		public abstract void ForceTransitionAndReset();
+
+		/// <summary>
+		/// Steps whose work is done by a plug-in close and route the batch here; other steps have
+		/// nothing to evaluate.
+		/// </summary>
+		public virtual void EvaluateResults( Session session, BatchScan batch, bool result )
+		{
+		}
 
 		protected ScanStepBase()
 		{

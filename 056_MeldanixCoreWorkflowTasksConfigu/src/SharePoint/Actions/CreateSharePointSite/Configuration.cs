@@ -4,7 +4,6 @@ using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Common;
 using Meldanix.Configuration.Repository.Items;
 using Meldanix.Configuration.Repository;
-using Meldanix.Core.PageLayoutDesigner.Configuration.GenericPages;
 using Meldanix.Types;
 using Meldanix.Workflow.Configuration;
 using Meldanix.Workflow.Configuration.StudioCompatible;

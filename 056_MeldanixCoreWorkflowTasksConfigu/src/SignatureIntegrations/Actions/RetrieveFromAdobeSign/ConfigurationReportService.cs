@@ -3,7 +3,6 @@ using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Repository.ConfigReport;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Configuration.Repository.Items;
-using Meldanix.Core.PageLayoutDesigner.Configuration.GenericPages;
 using Meldanix.Workflow.Configuration;
 using Meldanix.Workflow.Logging;
 using Meldanix.Workflow.Tasks;
