@@ -11,6 +11,14 @@ namespace Meldanix.Data
             Value = value;
         }
 
+        public ColumnValue(string tableName, string columnName, object value)
+            : this(columnName, value)
+        {
+            TableName = tableName;
+        }
+
+        public string TableName { get; }
+
         public string ColumnName { get; }
 
         public object Value { get; }

@@ -15,6 +15,26 @@ namespace Meldanix.Data
       /// Aggregate query loader, the loader from the disconnected query.
       /// </summary>
       Disconnected,
+      /// <summary>
+      /// The data object loads itself from the loader.
+      /// </summary>
+      Single,
+      /// <summary>
+      /// The loader loads the data object.
+      /// </summary>
+      Multiple,
+      /// <summary>
+      /// Loader over a data table's rows.
+      /// </summary>
+      Standard,
+      /// <summary>
+      /// Loader over a plain data reader.
+      /// </summary>
+      Basic,
+      /// <summary>
+      /// Loader of the disconnected core's pre-fetched rows, validated as they are read.
+      /// </summary>
+      PreFollowedByValidated,
    }
 
    /// <summary>

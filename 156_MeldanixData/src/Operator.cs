@@ -38,6 +38,7 @@ namespace Meldanix.Data {
         BitOn = 28,
         BitOff = 29,
         // Other names callers give the operators above.
+        Equals = Equal,
         NotEquals = NotEqual,
         GreaterThanOrEqual = GreaterThanEqual,
         LessThanOrEqual = LessThanEqual,

@@ -84,15 +84,15 @@ namespace Meldanix.Data.Database
                 // Provider errors are taken to mean the data source could not be reached or
                 // validated, so the name is logged before the exception details.
                 ErrorViewerWriter.Write(0, $"Unable to validate data source {connectionString.Name}", LogLevel.Error);
-                ErrorViewerWriter.Write(exc, logLevel: LogLevel.Error);
+                ErrorViewerWriter.Write(exc, level: LogLevel.Error);
             }
             catch (InvalidOperationException exc)
             {
-                ErrorViewerWriter.Write(exc, logLevel: LogLevel.Error);
+                ErrorViewerWriter.Write(exc, level: LogLevel.Error);
             }
             catch (Exception exc)
             {
-                ErrorViewerWriter.Write(exc, logLevel: LogLevel.Error);
+                ErrorViewerWriter.Write(exc, level: LogLevel.Error);
             }
 
             return false;

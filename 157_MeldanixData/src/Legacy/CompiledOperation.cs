@@ -53,9 +53,9 @@ namespace Meldanix.Data.Legacy
         /// specified in the appropriate order of the "?"s. If the database does not use parameters for the statement, these values will be 
         /// inserted directly into the SQL statement.</param>
         [Obsolete("CompiledOperation is exclusively used for hand-rolled SQL. Consider using Meldanix.Data's query API")]
-        public CompiledOperation(string sql, IEnumerable<ParameterInfo> values)
+        public CompiledOperation(string sql, IEnumerable<ParameterInfo> values = null)
         {
-            _rootItem = new QueryStringItem(new StringBuilder(sql), values);
+            _rootItem = new QueryStringItem(new StringBuilder(sql), values ?? new ParameterInfo[0]);
         }
 
         #region Constructors

@@ -141,7 +141,7 @@ namespace Meldanix.Data.Legacy
 				if (wc2 == null || wc2.IsEmpty) { throw new InvalidOperationException("Deletes must have a where clause."); }
 			}
 
-			LoggableCommandBuilder commandBuilder = QueryBuilder.GenerateDeleteSql(Database, tableDef, wc2).LoadCommand(Database);
+			LoggableCommandBuilder commandBuilder = QueryBuilder.GenerateDeleteSql(Database, tableDef, wc2, default(TopRowValue)).LoadCommand(Database);
 			return (executeNonQuery(commandBuilder) != 0);
 		}
 

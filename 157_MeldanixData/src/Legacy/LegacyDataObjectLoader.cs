@@ -30,7 +30,7 @@ namespace Meldanix.Data.Legacy
         /// <summary>
         /// A topRowCount of zero or less leaves the row cap unset, so every row is read.
         /// </summary>
-        internal LegacyDataObjectLoader(AccessBase dab, IDataReader reader, TableDefinition tableDef, object tag, IList<DatabaseColumn> specifiedColumns, long topRowCount)
+        internal LegacyDataObjectLoader(AccessBase dab, IDataReader reader, TableDefinition tableDef, object tag, IList<DatabaseColumn> specifiedColumns, long topRowCount = 0)
         {
             Guard.VerifyArgumentNotNull(dab);
             Guard.VerifyArgumentNotNull(reader);

@@ -21,7 +21,7 @@ namespace Meldanix.Data.Legacy
 
         public int ExecuteNonQuery()
         {
-            using (Meldanix.Data.LogContextFactory.Instance.Create(_logSql))
+            using (Meldanix.Data.Legacy.LogContextFactory.Instance.Create(_logSql))
             {
                 return _dbCommand.ExecuteNonQuery();
             }
@@ -31,7 +31,7 @@ namespace Meldanix.Data.Legacy
         {
             // For readers the context ends once the reader is returned, not when it is read to the
             // end, so only the execute step is covered.
-            using (Meldanix.Data.LogContextFactory.Instance.Create(_logSql))
+            using (Meldanix.Data.Legacy.LogContextFactory.Instance.Create(_logSql))
             {
                 return _dbCommand.ExecuteReader(cmdBehavior);
             }
@@ -39,7 +39,7 @@ namespace Meldanix.Data.Legacy
 
         public object ExecuteScalar()
         {
-            using (Meldanix.Data.LogContextFactory.Instance.Create(_logSql))
+            using (Meldanix.Data.Legacy.LogContextFactory.Instance.Create(_logSql))
             {
                 return _dbCommand.ExecuteScalar();
             }

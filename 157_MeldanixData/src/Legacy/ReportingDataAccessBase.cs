@@ -73,7 +73,7 @@ namespace Meldanix.Data.Legacy
         {
 
             // Every transaction scope from this class is marked as reporting.
-            return new TransactionScope( this, isReporting: true );
+            return new TransactionScope( this, true );
         }
 
         /// <summary>

@@ -308,8 +308,8 @@ namespace Meldanix.Data.Legacy
             {
                 selectColumns.AddRange( _tableDef.Columns.Select( c => DatabaseColumn.Create( c.ColumnName, _tableDef ) ).Skip( 1 ) );
             }
-            DynamicQuery query = new DynamicQuery();
-            Select select = Select.Columns( selectColumns.ToArray() ).From( _tempTable ).End;
+            DynamicQuery.DynamicQuery query = new DynamicQuery.DynamicQuery();
+            DynamicQuery.Select select = DynamicQuery.Select.Columns( selectColumns.ToArray() ).From( _tempTable ).End;
             query.Add( select );
             if ( !_disableBatching )
             {
