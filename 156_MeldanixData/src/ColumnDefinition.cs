@@ -45,6 +45,18 @@ namespace Meldanix.Data
                                                                                                 columnLength, null) { }
 
         /// <summary>
+        /// Constructor for the ColumnDefinition class. A null length means the column has none, as
+        /// for the types other than character columns.
+        /// </summary>
+        /// <param name="columnName">The name of the column.</param>
+        /// <param name="dataType">
+        /// The <see cref="Meldanix.Data.DataType"/> for the value to be stored in this column.
+        /// </param>
+        /// <param name="columnLength">The length for the column, or null.</param>
+        public ColumnDefinition(string columnName, DataType dataType, long? columnLength) : this(columnName, dataType,
+                                                                                                 columnLength ?? 0, null) { }
+
+        /// <summary>
         /// Constructor for the ColumnDefinition class. Used when building table designs.
         /// </summary>
         /// <param name="columnName">The name of the column.</param>

@@ -429,6 +429,14 @@ namespace Meldanix.Data
         }
 
         /// <summary>
+        /// The given columns as a sequence, for <see cref="Create(IEnumerable{DatabaseColumn})"/>.
+        /// </summary>
+        public static IEnumerable<DatabaseColumn> ConvertToEnumerable(params DatabaseColumn[] columns)
+        {
+            return columns;
+        }
+
+        /// <summary>
         /// Creates a new<see cref="DatabaseColumn" /> that represents the specified<see cref="ICaseStatement" /> or
         /// <see cref="DatabaseColumn" />.
         /// </summary>

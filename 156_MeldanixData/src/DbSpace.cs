@@ -756,5 +756,15 @@ namespace Meldanix.Data
       WorkView = 701,
       XModule = 702,
       XXVOLATILE_OR_SCRATCH_XX = 703,
+      DataDSpace = 704,
+      Users = 705,
+      DatabaseUserTable = 706,
+      SystemTable = 707,
+      DataDatabaseSpace = 708,
+      MainDbSpaceId = 709,
+      DEFAULT_DATASPACE = 710,
+      DB_SmallSpace = 711,
+      Scheduler = 712,
+      DocTypes = 713,
    }
 }

@@ -27,6 +27,22 @@ namespace Meldanix.Data
     }
 
     /// <summary>
+    /// An index on the given columns, in the default table space.
+    /// </summary>
+    public IndexDefinition( string indexName, params ColumnDefinition[] columns )
+      : this( indexName, columns, DbSpace.None )
+    {
+    }
+
+    /// <summary>
+    /// An index on one column.
+    /// </summary>
+    public IndexDefinition( string indexName, ColumnDefinition column, DbSpace dbspace )
+      : this( indexName, new[] { column }, dbspace )
+    {
+    }
+
+    /// <summary>
     /// Create an <see cref="T:System.Collections.Generic.IEqualityComparer`1" /> to compare two <see cref="IndexDefinition" /> instances.
     /// </summary>
     /// <returns>The requested <see cref="T:System.Collections.Generic.IEqualityComparer`1" />.

@@ -272,9 +272,9 @@ namespace FenteLor
             IndexDefinition[] idxs = new IndexDefinition[1];
             // Unique index on the primary key column alone, so duplicate gisproxypermisnum values
             // are rejected.
-            idxs[0] = new Meldanix.Data.IndexDefinition("gisproxypermis1", new ColumnDefinition[] { defs[0] }, Common.MainDbSpaceId);
+            idxs[0] = new Meldanix.Data.IndexDefinition("gisproxypermis1", new ColumnDefinition[] { defs[0] }, DbSpace.MainDbSpaceId);
             idxs[0].IsUnique = true;
-            TableDefinition tableDef = new TableDefinition("gisproxypermis", defs, idxs, Common.MainDbSpaceId, typeof(FenteLor.gisproxypermis), "dranerel");
+            TableDefinition tableDef = new TableDefinition("gisproxypermis", defs, idxs, DbSpace.MainDbSpaceId, typeof(FenteLor.gisproxypermis), "dranerel");
             return tableDef;
         }
 

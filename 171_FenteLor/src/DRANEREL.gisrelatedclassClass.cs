@@ -233,9 +233,9 @@ namespace FenteLor
             IndexDefinition[] idxs = new IndexDefinition[1];
             // The only index is unique on gisrelclassnum; lookups by gisconfiglayernum have no
             // index in this definition.
-            idxs[0] = new Meldanix.Data.IndexDefinition("gisrelatedclass1", new ColumnDefinition[] { defs[0] }, Common.MainDbSpaceId);
+            idxs[0] = new Meldanix.Data.IndexDefinition("gisrelatedclass1", new ColumnDefinition[] { defs[0] }, DbSpace.MainDbSpaceId);
             idxs[0].IsUnique = true;
-            TableDefinition tableDef = new TableDefinition("gisrelatedclass", defs, idxs, Common.MainDbSpaceId, typeof(FenteLor.gisrelatedclass), "dranerel");
+            TableDefinition tableDef = new TableDefinition("gisrelatedclass", defs, idxs, DbSpace.MainDbSpaceId, typeof(FenteLor.gisrelatedclass), "dranerel");
             return tableDef;
         }
 

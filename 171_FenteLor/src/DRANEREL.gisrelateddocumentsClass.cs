@@ -203,12 +203,12 @@ namespace FenteLor
             defs[3].MaxNumKey = 0;
             IndexDefinition[] idxs = new IndexDefinition[2];
             // Unique index on the key column.
-            idxs[0] = new Meldanix.Data.IndexDefinition("gisrelateddocuments1", new ColumnDefinition[] { defs[0] }, Common.MainDbSpaceId);
+            idxs[0] = new Meldanix.Data.IndexDefinition("gisrelateddocuments1", new ColumnDefinition[] { defs[0] }, DbSpace.MainDbSpaceId);
             idxs[0].IsUnique = true;
             // Second index on gisconfiglayernum is not marked unique, so many documents can share
             // one layer.
-            idxs[1] = new Meldanix.Data.IndexDefinition("gisrelateddocuments2", new ColumnDefinition[] { defs[1] }, Common.MainDbSpaceId);
-            TableDefinition tableDef = new TableDefinition("gisrelateddocuments", defs, idxs, Common.MainDbSpaceId, typeof(FenteLor.gisrelateddocuments), "dranerel");
+            idxs[1] = new Meldanix.Data.IndexDefinition("gisrelateddocuments2", new ColumnDefinition[] { defs[1] }, DbSpace.MainDbSpaceId);
+            TableDefinition tableDef = new TableDefinition("gisrelateddocuments", defs, idxs, DbSpace.MainDbSpaceId, typeof(FenteLor.gisrelateddocuments), "dranerel");
             return tableDef;
         }
 

@@ -252,7 +252,7 @@ namespace FenteLor
         {
           // This takes the class name, not the "licensecontrol" string given to the table
           // definition. Renaming the class would change TableName but not the real table name.
-          _tableName = typeof(Schema.licensecontrol).Name;
+          _tableName = typeof(licensecontrol).Name;
         }
         return _tableName;
       }

@@ -246,8 +246,8 @@ namespace FenteLor
 				new IndexDefinition[] { new IndexDefinition("coreaccesstoken1", new ColumnDefinition[] { columns[0], columns[3] },
 					dbspace:Meldanix.Data.DbSpace.DRANEREL_INDEXSPACE) },
 				dbspace:Meldanix.Data.DbSpace.DRANEREL_INDEXSPACE,
-				classType:typeof(coreaccesstoken),
-				schemaSource: "dranerel");
+				dataObjectType:typeof(coreaccesstoken),
+				schemaName: "dranerel");
 			return tableDef;
 		} // initTableDef
 
@@ -359,8 +359,8 @@ namespace FenteLor
 						} },
 				new IndexDefinition[] {  },
 				dbspace:Meldanix.Data.DbSpace.DEFAULT_SPACE,
-				classType:typeof(coreaccesstokenconfig),
-				schemaSource: "dranerel");
+				dataObjectType:typeof(coreaccesstokenconfig),
+				schemaName: "dranerel");
 			return tableDef;
 		} // initTableDef
 
@@ -599,8 +599,8 @@ namespace FenteLor
 				new IndexDefinition[] { new IndexDefinition("cqquerytokens1", new ColumnDefinition[] { columns[0] },
 					dbspace:Meldanix.Data.DbSpace.DEFAULT_SPACE) },
 				dbspace:Meldanix.Data.DbSpace.DEFAULT_SPACE,
-				classType:typeof(cqquerytokens),
-				schemaSource: "dranerel");
+				dataObjectType:typeof(cqquerytokens),
+				schemaName: "dranerel");
 			return tableDef;
 		} // initTableDef
 
@@ -762,8 +762,8 @@ namespace FenteLor
 				new IndexDefinition[] { new IndexDefinition("cqusercolumns1", new ColumnDefinition[] { columns[0], columns[1] },
 					dbspace:Meldanix.Data.DbSpace.DEFAULT_SPACE) },
 				dbspace:Meldanix.Data.DbSpace.DEFAULT_SPACE,
-				classType:typeof(cqusercolumns),
-				schemaSource: "dranerel");
+				dataObjectType:typeof(cqusercolumns),
+				schemaName: "dranerel");
 			return tableDef;
 		} // initTableDef
 

@@ -171,7 +171,7 @@ namespace FenteLor
         {
           // This is the class name, which matches the "physstorageunit" string in initTableDef
           // only while the two are kept identical.
-          _tableName = typeof(Schema.physstorageunit).Name;
+          _tableName = typeof(physstorageunit).Name;
         }
         return _tableName;
       }

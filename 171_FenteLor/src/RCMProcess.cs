@@ -146,8 +146,8 @@ namespace FenteLor {
         },
         indexes: new IndexDefinition[0],
         dbspace: DbSpace.STANDARD_TABLE,
-        type: typeof(rcmprocess),
-        moduleName: "dranerel"
+        dataObjectType: typeof(rcmprocess),
+        schemaName: "dranerel"
       );
     }
 

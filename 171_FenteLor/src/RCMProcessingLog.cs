@@ -281,8 +281,8 @@ namespace FenteLor {
             ) {IsUnique = true}
         },
         dbspace: DbSpace.NON_STANDARD_INDEX,
-        type: typeof(rcmprocessinglog),
-        moduleName: "dranerel"
+        dataObjectType: typeof(rcmprocessinglog),
+        schemaName: "dranerel"
       );
     }
 

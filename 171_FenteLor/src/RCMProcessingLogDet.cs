@@ -195,8 +195,8 @@ namespace FenteLor {
             ) {IsUnique = true}
         },
         dbspace: DbSpace.NON_STANDARD_INDEX,
-        type: typeof(rcmprocessinglogdet),
-        moduleName: "dranerel"
+        dataObjectType: typeof(rcmprocessinglogdet),
+        schemaName: "dranerel"
       );
     }
 

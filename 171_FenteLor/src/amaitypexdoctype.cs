@@ -178,7 +178,7 @@ namespace FenteLor
 				indexes: indexes,
 				dbspace: DbSpace.SYSTEMAPP,
 				dataObjectType: typeof(amaitypexdoctype),
-				serverVersion: "dranerel");
+				schemaName: "dranerel");
 			
 			return tableDefinition;
 		}

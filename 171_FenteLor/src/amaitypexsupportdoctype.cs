@@ -150,7 +150,7 @@ namespace FenteLor
 				indexes: indexes,
 				dbspace: DbSpace.SYSTEMAPP,
 				dataObjectType: typeof(amaitypexsupportdoctype),
-				serverVersion: "dranerel");
+				schemaName: "dranerel");
 			
 			return tableDefinition;
 		}

@@ -229,7 +229,7 @@ namespace FenteLor
 				indexes: indexes,
 				dbspace: DbSpace.SYSTEMAPP,
 				dataObjectType: typeof(amaitypextexttype),
-				serverVersion: "dranerel");
+				schemaName: "dranerel");
 			
 			return tableDefinition;
 		}

@@ -157,7 +157,7 @@ namespace FenteLor
 				indexes: indexes,
 				dbspace: DbSpace.SYSTEMAPP,
 				dataObjectType: typeof(amattendtype),
-				serverVersion: "dranerel");
+				schemaName: "dranerel");
 			
 			return tableDefinition;
 		}

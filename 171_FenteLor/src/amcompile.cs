@@ -176,7 +176,7 @@ namespace FenteLor
 				indexes: indexes,
 				dbspace: DbSpace.SYSTEMAPP,
 				dataObjectType: typeof(amcompile),
-				serverVersion: "dranerel");
+				schemaName: "dranerel");
 			
 			return tableDefinition;
 		}

@@ -258,7 +258,7 @@ namespace FenteLor
             // case definition, such as one per property name.
             indexDefs[1] = new IndexDefinition("caseuserprefs2", new ColumnDefinition[]{colDefs[1],colDefs[3]}, DbSpace.Primary);
 
-            TableDefinition tableDef = new TableDefinition("caseuserprefs", colDefs, indexDefs, DbSpace.Primary, typeof(Schema.caseuserprefs), "dranerel");
+            TableDefinition tableDef = new TableDefinition("caseuserprefs", colDefs, indexDefs, DbSpace.Primary, typeof(caseuserprefs), "dranerel");
             return tableDef;
         }
     }

@@ -406,7 +406,7 @@ namespace FenteLor
             // This index is not unique and supports lookups of a user's tabs by case instance.
             indexDefs[2] = new IndexDefinition("caseusertabs3", new ColumnDefinition[]{colDefs[2],colDefs[3]}, DbSpace.Primary);
 
-            TableDefinition tableDef = new TableDefinition("caseusertabs", colDefs, indexDefs, DbSpace.Primary, typeof(Schema.caseusertabs), "dranerel");
+            TableDefinition tableDef = new TableDefinition("caseusertabs", colDefs, indexDefs, DbSpace.Primary, typeof(caseusertabs), "dranerel");
             return tableDef;
         }
     }

@@ -276,7 +276,7 @@ namespace FenteLor {
             for (int i = 0; i < columns.Length; i = i + 1) {
                 // Binds each column to the private field named "_" plus the column name. Renaming
                 // a field without renaming its column breaks this link.
-                columns[i].Property = "_" + columns[i].Name;
+                columns[i].Property = "_" + columns[i].ColumnName;
                 // No column is primary or identity, so the database never generates a key for this
                 // table.
                 columns[i].IsPrimary = false;

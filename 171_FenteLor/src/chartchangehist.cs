@@ -155,7 +155,7 @@ namespace FenteLor {
             for (int i = 0; i < columns.Length; i = i + 1) {
                 // Links each column to its "_"-prefixed private field, so field and column names
                 // must change together.
-                columns[i].Property = "_" + columns[i].Name;
+                columns[i].Property = "_" + columns[i].ColumnName;
                 columns[i].IsPrimary = false;
                 columns[i].IsIdentity = false;
                 columns[i].MaxNumKey = 0;

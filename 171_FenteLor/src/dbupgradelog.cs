@@ -475,8 +475,8 @@ namespace FenteLor
 						columns: columns,
 						indexes: indexes,
 						dbspace: Meldanix.Data.DbSpace.Primary,
-						dataObjectTypeInfo: typeof(FenteLor.dbupgradelog),
-						module: "dranerel");
+						dataObjectType: typeof(FenteLor.dbupgradelog),
+						schemaName: "dranerel");
 			return td;
 		}
 	#endregion  Schema

@@ -284,8 +284,8 @@ namespace FenteLor
 						columns: columns,
 						indexes: indexes,
 						dbspace: Meldanix.Data.DbSpace.Primary,
-						dataObjectTypeInfo: typeof(FenteLor.dbupgradexdbseclog),
-						module: "dranerel");
+						dataObjectType: typeof(FenteLor.dbupgradexdbseclog),
+						schemaName: "dranerel");
 			return td;
 		}
 	#endregion  Schema

@@ -292,8 +292,8 @@ namespace FenteLor
 						columns: columns,
 						indexes: indexes,
 						dbspace: Meldanix.Data.DbSpace.DefaultPrimary,
-						dataObjectTypeInfo: typeof(FenteLor.dcmabssynxdoctype),
-						module: "dranerel");
+						dataObjectType: typeof(FenteLor.dcmabssynxdoctype),
+						schemaName: "dranerel");
 			return td;
 		}
 	#endregion  Schema

@@ -256,8 +256,8 @@ namespace FenteLor
 						columns: columns,
 						indexes: indexes,
 						dbspace: Meldanix.Data.DbSpace.DefaultPrimary,
-						dataObjectTypeInfo: typeof(FenteLor.dcmabstractsyntax),
-						module: "dranerel");
+						dataObjectType: typeof(FenteLor.dcmabstractsyntax),
+						schemaName: "dranerel");
 			return td;
 		}
 	#endregion  Schema

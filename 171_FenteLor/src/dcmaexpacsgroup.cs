@@ -206,8 +206,8 @@ namespace FenteLor
 						columns: columns,
 						indexes: indexes,
 						dbspace: Meldanix.Data.DbSpace.DefaultPrimary,
-						dataObjectTypeInfo: typeof(FenteLor.dcmaexpacsgroup),
-						module: "dranerel");
+						dataObjectType: typeof(FenteLor.dcmaexpacsgroup),
+						schemaName: "dranerel");
 			return td;
 		}
 	#endregion  Schema

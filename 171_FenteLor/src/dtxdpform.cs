@@ -422,7 +422,7 @@ namespace FenteLor
                 columns: columns,
                 indexes: indexes,
                 dbspace: DbSpace.Data,
-                type:typeof(dtxdpform),
+                dataObjectType:typeof(dtxdpform),
                 schemaName: "dranerel");
 
             return tableDef;

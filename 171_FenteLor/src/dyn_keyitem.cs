@@ -192,7 +192,7 @@ namespace FenteLor
                                     columns: tableDef.Columns,
                                     indexes: tableDef.Indexes,
                                     dbspace: tableDef.DbSpace,
-                                    type: tableDef.DataObjectType,
+                                    dataObjectType: tableDef.DataObjectType,
                                     schemaName: "dranerel");
             // The result carries the per-index table name and "dranerel" as owner.
             return tableDef;

@@ -375,7 +375,7 @@ namespace FenteLor
                 columns: columns,
                 indexes: indexes,
                 dbspace: DbSpace.Data,
-                type:typeof(dynfoldfoldertype),
+                dataObjectType:typeof(dynfoldfoldertype),
                 schemaName: "dranerel");
 
             // This value is stored once in the static _tableDef and shared by every instance.

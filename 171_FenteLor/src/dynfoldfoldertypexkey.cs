@@ -334,7 +334,7 @@ namespace FenteLor
                 columns: columns,
                 indexes: indexes,
                 dbspace: DbSpace.Data,
-                type:typeof(dynfoldfoldertypexkey),
+                dataObjectType:typeof(dynfoldfoldertypexkey),
                 schemaName: "dranerel");
 
             return tableDef;

@@ -300,7 +300,7 @@ namespace FenteLor
 				indexes: indexArray,
 				dbspace: DbSpace.DranerelIndex,
 				dataObjectType: typeof(FenteLor.ecproduct),
-				schemaNamespace: "dranerel");
+				schemaName: "dranerel");
 			return newTableDefintion;
 		} // END: initTableDef()
 

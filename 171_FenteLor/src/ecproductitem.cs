@@ -316,7 +316,7 @@ namespace FenteLor
 				indexes: indexArray,
 				dbspace: DbSpace.DranerelIndex,
 				dataObjectType: typeof(FenteLor.ecproductitem),
-				schemaNamespace: "dranerel");
+				schemaName: "dranerel");
 			return newTableDefintion;
 		} // END: initTableDef()
 

@@ -148,7 +148,7 @@ namespace FenteLor
 				indexes: indexArray,
 				dbspace: DbSpace.DataTablespace,
 				dataObjectType: typeof(FenteLor.ecproductxaction),
-				schemaNamespace: "dranerel");
+				schemaName: "dranerel");
 			return newTableDefintion;
 		} // END: initTableDef()
 

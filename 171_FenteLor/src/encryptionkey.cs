@@ -229,7 +229,7 @@ namespace FenteLor
             idxENCRYPTIONKEY[1] = new IndexDefinition("encryptionkey2", new ColumnDefinition[] { colsENCRYPTIONKEY[3], colsENCRYPTIONKEY[4], colsENCRYPTIONKEY[2] }, DbSpace.Data);
             idxENCRYPTIONKEY[1].IsUnique = true;
 
-            TableDefinition tableDef = new TableDefinition("encryptionkey", colsENCRYPTIONKEY, idxENCRYPTIONKEY, DbSpace.Data, typeof(Schema.encryptionkey), "dranerel");
+            TableDefinition tableDef = new TableDefinition("encryptionkey", colsENCRYPTIONKEY, idxENCRYPTIONKEY, DbSpace.Data, typeof(encryptionkey), "dranerel");
 
             return tableDef;
         }

@@ -301,7 +301,7 @@ namespace FenteLor
 				// compute the same string.
 				if (_tableName == null)
 				{
-					_tableName = typeof(Schema.eplandoc).Name;
+					_tableName = typeof(eplandoc).Name;
 				}
 				return _tableName;
 			}

@@ -186,7 +186,7 @@ namespace FenteLor
 			{
 				if (_tableName == null)
 				{
-					_tableName = typeof(Schema.eplaneventhistory).Name;
+					_tableName = typeof(eplaneventhistory).Name;
 				}
 				return _tableName;
 			}

@@ -97,7 +97,7 @@ namespace FenteLor
 			{
 				if (_tableName == null)
 				{
-					_tableName = typeof(Schema.eplangroupxorg).Name;
+					_tableName = typeof(eplangroupxorg).Name;
 				}
 				return _tableName;
 			}

@@ -97,7 +97,7 @@ namespace FenteLor
 			{
 				if (_tableName == null)
 				{
-					_tableName = typeof(Schema.eplangroupxperson).Name;
+					_tableName = typeof(eplangroupxperson).Name;
 				}
 				return _tableName;
 			}

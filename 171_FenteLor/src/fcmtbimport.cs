@@ -180,7 +180,7 @@ namespace FenteLor
             Meldanix.Data.IndexDefinition[] indices = new Meldanix.Data.IndexDefinition[] {
                     new Meldanix.Data.IndexDefinition("fcmtbimport1", new Meldanix.Data.ColumnDefinition[] {cols[0] }) {IsUnique=true },
                     new Meldanix.Data.IndexDefinition("fcmtbimport2", new Meldanix.Data.ColumnDefinition[] {descCol0, cols[4] })};
-            Meldanix.Data.TableDefinition retDef = new Meldanix.Data.TableDefinition("fcmtbimport", cols, indices, Meldanix.Data.DbSpace.APPLICATION_TABLE, typeof(Schema.fcmtbimport), "dranerel");
+            Meldanix.Data.TableDefinition retDef = new Meldanix.Data.TableDefinition("fcmtbimport", cols, indices, Meldanix.Data.DbSpace.APPLICATION_TABLE, typeof(fcmtbimport), "dranerel");
             return retDef;
         }
 

@@ -162,7 +162,7 @@ namespace FenteLor
             Meldanix.Data.IndexDefinition[] indices = new Meldanix.Data.IndexDefinition[] {
                     new Meldanix.Data.IndexDefinition("fcmtemplateproposal1", new Meldanix.Data.ColumnDefinition[] {cols[0] }) {IsUnique=true },
                     new Meldanix.Data.IndexDefinition("fcmtemplateproposal2", new Meldanix.Data.ColumnDefinition[] {cols[1] })};
-            Meldanix.Data.TableDefinition retDef = new Meldanix.Data.TableDefinition("fcmtemplateproposal", cols, indices, Meldanix.Data.DbSpace.APPLICATION_TABLE, typeof(Schema.fcmtemplateproposal), "dranerel");
+            Meldanix.Data.TableDefinition retDef = new Meldanix.Data.TableDefinition("fcmtemplateproposal", cols, indices, Meldanix.Data.DbSpace.APPLICATION_TABLE, typeof(fcmtemplateproposal), "dranerel");
             return retDef;
         }
 

@@ -177,12 +177,12 @@ namespace FenteLor
                     hl7proctyptoken,
                     flags
                 },
-                indexDefinitions: new IndexDefinition[]
+                indexes: new IndexDefinition[]
                 {
                 },
-                space: DbSpace.Int,
-                objType: typeof(gihl7proctyptoken),
-                user: "dranerel");
+                dbspace: DbSpace.Int,
+                dataObjectType: typeof(gihl7proctyptoken),
+                schemaName: "dranerel");
 
             return dt;
         }

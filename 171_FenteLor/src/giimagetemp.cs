@@ -186,7 +186,7 @@ namespace FenteLor
                     obblobnum,
                     flags
                 },
-                indexDefinitions: new IndexDefinition[]
+                indexes: new IndexDefinition[]
                 {
                     new IndexDefinition(
                         indexName: "giimagetemp1",
@@ -194,7 +194,7 @@ namespace FenteLor
                         {
                             giimagetempnum
                         },
-                        space: DbSpace.Int)
+                        dbspace: DbSpace.Int)
                     {
                         // Unique on the primary column, so a generated key that repeats makes the
                         // insert fail.
@@ -206,16 +206,16 @@ namespace FenteLor
                         {
                             gifindtypenum
                         },
-                        space: DbSpace.Int)
+                        dbspace: DbSpace.Int)
                     {
                         // Also unique, so at most one row may exist per gifindtypenum value. A
                         // second row with the same value is rejected.
                         IsUnique = true
                     }
                 },
-                space: DbSpace.Int,
-                objType: typeof(giimagetemp),
-                user: "dranerel");
+                dbspace: DbSpace.Int,
+                dataObjectType: typeof(giimagetemp),
+                schemaName: "dranerel");
 
             return dt;
         }

@@ -274,7 +274,7 @@ namespace FenteLor
                     flags,
                     giimpresstypenum
                 },
-                indexDefinitions: new IndexDefinition[]
+                indexes: new IndexDefinition[]
                 {
                     new IndexDefinition(
                         indexName: "giimpression1",
@@ -282,7 +282,7 @@ namespace FenteLor
                         {
                             giimpressionnum
                         },
-                        space: DbSpace.Text)
+                        dbspace: DbSpace.Text)
                     {
                         // Unique on the key, so two rows with the same giimpressionnum cannot both
                         // be stored.
@@ -294,11 +294,11 @@ namespace FenteLor
                         {
                             gireportnum
                         },
-                        space: DbSpace.Text)
+                        dbspace: DbSpace.Text)
                 },
-                space: DbSpace.Text,
-                objType: typeof(giimpression),
-                user: "dranerel");
+                dbspace: DbSpace.Text,
+                dataObjectType: typeof(giimpression),
+                schemaName: "dranerel");
 
             return dt;
         }

@@ -273,7 +273,7 @@ namespace FenteLor
                     giimpressiontext,
                     seqnum
                 },
-                indexDefinitions: new IndexDefinition[]
+                indexes: new IndexDefinition[]
                 {
                     new IndexDefinition(
                         indexName: "giimpressiontype1",
@@ -281,7 +281,7 @@ namespace FenteLor
                         {
                             giimpresstypenum
                         },
-                        space: DbSpace.Int)
+                        dbspace: DbSpace.Int)
                     {
                         // Unique on the primary column, so repeated keys are rejected on insert.
                         IsUnique = true
@@ -292,11 +292,11 @@ namespace FenteLor
                         {
                             giproctypenum
                         },
-                        space: DbSpace.Int)
+                        dbspace: DbSpace.Int)
                 },
-                space: DbSpace.Int,
-                objType: typeof(giimpressiontype),
-                user: "dranerel");
+                dbspace: DbSpace.Int,
+                dataObjectType: typeof(giimpressiontype),
+                schemaName: "dranerel");
 
             return dt;
         }

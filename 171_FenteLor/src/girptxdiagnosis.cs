@@ -150,10 +150,10 @@ namespace FenteLor
 			// indexed and lookups by diagnosis alone are not.
 			IndexDefinition[] idxgireportnumdiagnumseqnumflags = new IndexDefinition[]
 			{
-				new IndexDefinition("girptxdiagnosis1", new ColumnDefinition[] { colsgireportnumdiagnumseqnumflags[0] }, DSpaces.DataDSpace)
+				new IndexDefinition("girptxdiagnosis1", new ColumnDefinition[] { colsgireportnumdiagnumseqnumflags[0] }, DbSpace.DataDSpace)
 			};
 
-			TableDefinition tableDef = new TableDefinition("girptxdiagnosis", colsgireportnumdiagnumseqnumflags, idxgireportnumdiagnumseqnumflags, DSpaces.DataDSpace, typeof(@girptxdiagnosis), "dranerel");
+			TableDefinition tableDef = new TableDefinition("girptxdiagnosis", colsgireportnumdiagnumseqnumflags, idxgireportnumdiagnumseqnumflags, DbSpace.DataDSpace, typeof(@girptxdiagnosis), "dranerel");
 			return tableDef;
 		} 
 		#endregion //Internal

@@ -131,10 +131,10 @@ namespace FenteLor
 			// move the index to another column.
 			IndexDefinition[] idxgireportnumitemnumflags = new IndexDefinition[]
 			{
-				new IndexDefinition("girptxdiagram1", new ColumnDefinition[] { colsgireportnumitemnumflags[0] }, DSpaces.DataDSpace)
+				new IndexDefinition("girptxdiagram1", new ColumnDefinition[] { colsgireportnumitemnumflags[0] }, DbSpace.DataDSpace)
 			};
 
-			TableDefinition tableDef = new TableDefinition("girptxdiagram", colsgireportnumitemnumflags, idxgireportnumitemnumflags, DSpaces.DataDSpace, typeof(@girptxdiagram), "dranerel");
+			TableDefinition tableDef = new TableDefinition("girptxdiagram", colsgireportnumitemnumflags, idxgireportnumitemnumflags, DbSpace.DataDSpace, typeof(@girptxdiagram), "dranerel");
 			return tableDef;
 		} 
 		#endregion //Internal

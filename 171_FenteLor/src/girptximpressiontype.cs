@@ -131,10 +131,10 @@ namespace FenteLor
 			// array's order matters.
 			IndexDefinition[] idxgireportnumgiimpresstypenumflags = new IndexDefinition[]
 			{
-				new IndexDefinition("girptximpressiontype1", new ColumnDefinition[] { colsgireportnumgiimpresstypenumflags[0] }, DSpaces.DataDSpace)
+				new IndexDefinition("girptximpressiontype1", new ColumnDefinition[] { colsgireportnumgiimpresstypenumflags[0] }, DbSpace.DataDSpace)
 			};
 
-			TableDefinition tableDef = new TableDefinition("girptximpressiontype", colsgireportnumgiimpresstypenumflags, idxgireportnumgiimpresstypenumflags, DSpaces.DataDSpace, typeof(@girptximpressiontype), "dranerel");
+			TableDefinition tableDef = new TableDefinition("girptximpressiontype", colsgireportnumgiimpresstypenumflags, idxgireportnumgiimpresstypenumflags, DbSpace.DataDSpace, typeof(@girptximpressiontype), "dranerel");
 			return tableDef;
 		} 
 		#endregion //Internal

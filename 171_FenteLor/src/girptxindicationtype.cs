@@ -131,10 +131,10 @@ namespace FenteLor
 			// changes meaning.
 			IndexDefinition[] idxgireportnumgiindicattypenumflags = new IndexDefinition[]
 			{
-				new IndexDefinition("girptxindicationtype1", new ColumnDefinition[] { colsgireportnumgiindicattypenumflags[0] }, DSpaces.DataDSpace)
+				new IndexDefinition("girptxindicationtype1", new ColumnDefinition[] { colsgireportnumgiindicattypenumflags[0] }, DbSpace.DataDSpace)
 			};
 
-			TableDefinition tableDef = new TableDefinition("girptxindicationtype", colsgireportnumgiindicattypenumflags, idxgireportnumgiindicattypenumflags, DSpaces.DataDSpace, typeof(@girptxindicationtype), "dranerel");
+			TableDefinition tableDef = new TableDefinition("girptxindicationtype", colsgireportnumgiindicattypenumflags, idxgireportnumgiindicattypenumflags, DbSpace.DataDSpace, typeof(@girptxindicationtype), "dranerel");
 			return tableDef;
 		} 
 		#endregion //Internal

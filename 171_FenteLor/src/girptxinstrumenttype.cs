@@ -129,10 +129,10 @@ namespace FenteLor
 			// array moves the index.
 			IndexDefinition[] idxgireportnumgiinstrumtypenumflags = new IndexDefinition[]
 			{
-				new IndexDefinition("girptxinstrumenttype1", new ColumnDefinition[] { colsgireportnumgiinstrumtypenumflags[0] }, DSpaces.DataDSpace)
+				new IndexDefinition("girptxinstrumenttype1", new ColumnDefinition[] { colsgireportnumgiinstrumtypenumflags[0] }, DbSpace.DataDSpace)
 			};
 
-			TableDefinition tableDef = new TableDefinition("girptxinstrumenttype", colsgireportnumgiinstrumtypenumflags, idxgireportnumgiinstrumtypenumflags, DSpaces.DataDSpace, typeof(@girptxinstrumenttype), "dranerel");
+			TableDefinition tableDef = new TableDefinition("girptxinstrumenttype", colsgireportnumgiinstrumtypenumflags, idxgireportnumgiinstrumtypenumflags, DbSpace.DataDSpace, typeof(@girptxinstrumenttype), "dranerel");
 			return tableDef;
 		} 
 		#endregion //Internal

@@ -196,10 +196,10 @@ namespace FenteLor
 			// are not covered by an index.
 			IndexDefinition[] idxgireportnumitemnumgifindingnumgifindtypenumflagsimagelabelseqnum = new IndexDefinition[]
 			{
-				new IndexDefinition("girptxitemdata1", new ColumnDefinition[] { colsgireportnumitemnumgifindingnumgifindtypenumflagsimagelabelseqnum[0] }, DSpaces.DataDSpace)
+				new IndexDefinition("girptxitemdata1", new ColumnDefinition[] { colsgireportnumitemnumgifindingnumgifindtypenumflagsimagelabelseqnum[0] }, DbSpace.DataDSpace)
 			};
 
-			TableDefinition tableDef = new TableDefinition("girptxitemdata", colsgireportnumitemnumgifindingnumgifindtypenumflagsimagelabelseqnum, idxgireportnumitemnumgifindingnumgifindtypenumflagsimagelabelseqnum, DSpaces.DataDSpace, typeof(@girptxitemdata), "dranerel");
+			TableDefinition tableDef = new TableDefinition("girptxitemdata", colsgireportnumitemnumgifindingnumgifindtypenumflagsimagelabelseqnum, idxgireportnumitemnumgifindingnumgifindtypenumflagsimagelabelseqnum, DbSpace.DataDSpace, typeof(@girptxitemdata), "dranerel");
 			return tableDef;
 		} 
 		#endregion //Internal

@@ -144,8 +144,8 @@ namespace FenteLor
             IndexDefinition[] idxs = new IndexDefinition[1];
             // Non-unique index on gisrelateddocnum, so one related document can have many
             // attribute mappings; the pair itself is not kept unique.
-            idxs[0] = new Meldanix.Data.IndexDefinition("gisreldocxattrmapping1", new ColumnDefinition[] { defs[0] }, Common.MainDbSpaceId);
-            TableDefinition tableDef = new TableDefinition("gisreldocxattrmapping", defs, idxs, Common.MainDbSpaceId, typeof(FenteLor.gisreldocxattrmapping), "dranerel");
+            idxs[0] = new Meldanix.Data.IndexDefinition("gisreldocxattrmapping1", new ColumnDefinition[] { defs[0] }, DbSpace.MainDbSpaceId);
+            TableDefinition tableDef = new TableDefinition("gisreldocxattrmapping", defs, idxs, DbSpace.MainDbSpaceId, typeof(FenteLor.gisreldocxattrmapping), "dranerel");
             return tableDef;
         }
 

@@ -184,12 +184,12 @@ namespace FenteLor {
             // The unique index takes columns[0]. If the key stops being first in the array, the
             // index covers a different column.
             IndexDefinition[] indices = new IndexDefinition[] {
-                new IndexDefinition("hl7v3actionprocessor1", new ColumnDefinition[] { columns[0] }, FenteLor.Common.DefaultDbSpace.DATA) {IsUnique = true} 
+                new IndexDefinition("hl7v3actionprocessor1", new ColumnDefinition[] { columns[0] }, DbSpace.DATA) {IsUnique = true} 
             };
 
             // The table name string here matches the class name, which is also what TableName
             // returns.
-            TableDefinition tableDef = new TableDefinition("hl7v3actionprocessor", columns, indices, FenteLor.Common.DefaultDbSpace.DATA, typeof( hl7v3actionprocessor), "dranerel");
+            TableDefinition tableDef = new TableDefinition("hl7v3actionprocessor", columns, indices, DbSpace.DATA, typeof( hl7v3actionprocessor), "dranerel");
             return tableDef;
         }
 

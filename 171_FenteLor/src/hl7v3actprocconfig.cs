@@ -162,12 +162,12 @@ namespace FenteLor {
 
             // The unique index is on columns[0], which must stay the hl7v3actconfignum column.
             IndexDefinition[] indices = new IndexDefinition[] {
-                new IndexDefinition("hl7v3actprocconfig1", new ColumnDefinition[] { columns[0] }, FenteLor.Common.DefaultDbSpace.DATA) {IsUnique = true} 
+                new IndexDefinition("hl7v3actprocconfig1", new ColumnDefinition[] { columns[0] }, DbSpace.DATA) {IsUnique = true} 
             };
 
             // The table name string here matches the class name, which is also what TableName
             // returns.
-            TableDefinition tableDef = new TableDefinition("hl7v3actprocconfig", columns, indices, FenteLor.Common.DefaultDbSpace.DATA, typeof( hl7v3actprocconfig), "dranerel");
+            TableDefinition tableDef = new TableDefinition("hl7v3actprocconfig", columns, indices, DbSpace.DATA, typeof( hl7v3actprocconfig), "dranerel");
             return tableDef;
         }
 

@@ -142,12 +142,12 @@ namespace FenteLor {
 
             // The unique index on columns[0] depends on the key column being listed first.
             IndexDefinition[] indices = new IndexDefinition[] {
-                new IndexDefinition("hl7v3appconfig1", new ColumnDefinition[] { columns[0] }, FenteLor.Common.DefaultDbSpace.DATA) {IsUnique = true} 
+                new IndexDefinition("hl7v3appconfig1", new ColumnDefinition[] { columns[0] }, DbSpace.DATA) {IsUnique = true} 
             };
 
             // The table name string here matches the class name, which is also what TableName
             // returns.
-            TableDefinition tableDef = new TableDefinition("hl7v3appconfig", columns, indices, FenteLor.Common.DefaultDbSpace.DATA, typeof( hl7v3appconfig), "dranerel");
+            TableDefinition tableDef = new TableDefinition("hl7v3appconfig", columns, indices, DbSpace.DATA, typeof( hl7v3appconfig), "dranerel");
             return tableDef;
         }
 

@@ -171,7 +171,7 @@ namespace FenteLor
             
             for (var i = 0; i < columnDefinitions.Length; i++)
             {
-                columnDefinitions[i].Property = $"_{columnDefinitions[i].Name}";
+                columnDefinitions[i].Property = $"_{columnDefinitions[i].ColumnName}";
 			};
             
             // The index refers to columns by array position, 0 to 2, so reordering

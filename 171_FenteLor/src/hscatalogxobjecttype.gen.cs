@@ -153,7 +153,7 @@ namespace FenteLor
             
             for (var i = 0; i < columnDefinitions.Length; i++)
             {
-                columnDefinitions[i].Property = $"_{columnDefinitions[i].Name}";
+                columnDefinitions[i].Property = $"_{columnDefinitions[i].ColumnName}";
 			};
             
             // The index holds only position 0, hscatalognum, so lookups by object type alone are

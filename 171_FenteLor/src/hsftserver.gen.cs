@@ -310,7 +310,7 @@ namespace FenteLor
             
             for (var i = 0; i < columnDefinitions.Length; i++)
             {
-                columnDefinitions[i].Property = $"_{columnDefinitions[i].Name}";
+                columnDefinitions[i].Property = $"_{columnDefinitions[i].ColumnName}";
 			};
             
             // The index points at position 11, ftservernum. Inserting or removing a column before

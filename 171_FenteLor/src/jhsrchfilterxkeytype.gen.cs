@@ -94,7 +94,7 @@ namespace FenteLor {
 				indexes: indexes,
 				dbspace: DbSpace.HSIDATABASE_DATA,
 				schemaName: "dranerel",
-				type: typeof(jhsrchfilterxkeytype)
+				dataObjectType: typeof(jhsrchfilterxkeytype)
 			);
 			
 			return tableDef;

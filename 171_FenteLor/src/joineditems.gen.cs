@@ -73,7 +73,7 @@ namespace FenteLor {
 				indexes: indexes,
 				dbspace: DbSpace.HSIDATABASE_DEFAULT,
 				schemaName: "dranerel",
-				type: typeof(joineditems)
+				dataObjectType: typeof(joineditems)
 			);
 			
 			return tableDef;

@@ -84,7 +84,7 @@ namespace FenteLor {
 				indexes: indexes,
 				dbspace: DbSpace.HSIDATABASE_DATA,
 				schemaName: "dranerel",
-				type: typeof(keymaxnumkeys)
+				dataObjectType: typeof(keymaxnumkeys)
 			);
 			
 			return tableDef;

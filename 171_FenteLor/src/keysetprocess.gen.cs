@@ -92,7 +92,7 @@ namespace FenteLor {
 				indexes: indexes,
 				dbspace: DbSpace.HSIDATABASE_DATA,
 				schemaName: "dranerel",
-				type: typeof(keysetprocess)
+				dataObjectType: typeof(keysetprocess)
 			);
 			
 			return tableDef;

@@ -90,7 +90,7 @@ namespace FenteLor {
 				indexes: indexes,
 				dbspace: DbSpace.HSIDATABASE_DATA,
 				schemaName: "dranerel",
-				type: typeof(keysetxkeytype)
+				dataObjectType: typeof(keysetxkeytype)
 			);
 			
 			return tableDef;

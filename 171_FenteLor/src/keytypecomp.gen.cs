@@ -100,7 +100,7 @@ namespace FenteLor {
 				indexes: indexes,
 				dbspace: DbSpace.HSIDATABASE_DATA,
 				schemaName: "dranerel",
-				type: typeof(keytypecomp)
+				dataObjectType: typeof(keytypecomp)
 			);
 			
 			return tableDef;

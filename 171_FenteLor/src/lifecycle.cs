@@ -245,16 +245,16 @@ namespace FenteLor {
 				columns: columns,
 				indexes: new Meldanix.Data.IndexDefinition[] {
 					new Meldanix.Data.IndexDefinition(
-						tableName: "lifecycle1",
-						indexedColumns: new Meldanix.Data.ColumnDefinition[] {
+						indexName: "lifecycle1",
+						columns: new Meldanix.Data.ColumnDefinition[] {
 					        columns[0]
 						},
-						indexLocation: DbSpace.Default
+						dbspace: DbSpace.Default
 					)
 				},
 				dbspace: DbSpace.Default,
-				owningType: typeof(FenteLor.lifecycle),
-				etabVersion: "dranerel"
+				dataObjectType: typeof(FenteLor.lifecycle),
+				schemaName: "dranerel"
 			);
         }
 

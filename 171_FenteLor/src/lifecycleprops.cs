@@ -120,16 +120,16 @@ namespace FenteLor {
 				columns: columns,
 				indexes: new Meldanix.Data.IndexDefinition[] {
 					new Meldanix.Data.IndexDefinition(
-						tableName: "lifecycleprops1",
-						indexedColumns: new Meldanix.Data.ColumnDefinition[] {
+						indexName: "lifecycleprops1",
+						columns: new Meldanix.Data.ColumnDefinition[] {
 					        columns[0]
 						},
-						indexLocation: DbSpace.Default
+						dbspace: DbSpace.Default
 					)
 				},
 				dbspace: DbSpace.Default,
-				owningType: typeof(FenteLor.lifecycleprops),
-				etabVersion: "dranerel"
+				dataObjectType: typeof(FenteLor.lifecycleprops),
+				schemaName: "dranerel"
 			);
         }
 

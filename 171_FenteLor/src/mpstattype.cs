@@ -234,11 +234,11 @@ namespace FenteLor
             // The table and its primary index both sit in the CONFIG storage area.
             TableDefinition tableDef = new TableDefinition(
                 tableName: "mpstattype",
-                Columns: columns,
-                Indexes: indexes,
-                DbSpace: DbSpace.CONFIG,
-                Type: typeof(mpstattype),
-                TableCreatedVersion: "dranerel"
+                columns: columns,
+                indexes: indexes,
+                dbspace: DbSpace.CONFIG,
+                dataObjectType: typeof(mpstattype),
+                schemaName: "dranerel"
             );
 
             return tableDef;

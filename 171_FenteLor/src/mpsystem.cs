@@ -190,11 +190,11 @@ namespace FenteLor
             // Table and both indexes live in the CONFIG storage area.
             TableDefinition tableDef = new TableDefinition(
                 tableName: "mpsystem",
-                Columns: columns,
-                Indexes: indexes,
-                DbSpace: DbSpace.CONFIG,
-                Type: typeof(mpsystem),
-                TableCreatedVersion: "dranerel"
+                columns: columns,
+                indexes: indexes,
+                dbspace: DbSpace.CONFIG,
+                dataObjectType: typeof(mpsystem),
+                schemaName: "dranerel"
             );
 
             return tableDef;

@@ -182,11 +182,11 @@ namespace FenteLor
             // The table itself is also placed in the DOCUMENT area, matching its indexes.
             TableDefinition tableDef = new TableDefinition(
                 tableName: "mpthumbnail",
-                Columns: columns,
-                Indexes: indexes,
-                DbSpace: DbSpace.DOCUMENT,
-                Type: typeof(mpthumbnail),
-                TableCreatedVersion: "dranerel"
+                columns: columns,
+                indexes: indexes,
+                dbspace: DbSpace.DOCUMENT,
+                dataObjectType: typeof(mpthumbnail),
+                schemaName: "dranerel"
             );
 
             return tableDef;

@@ -169,11 +169,11 @@ namespace FenteLor
             // Table and indexes are placed in the CONFIG storage area.
             TableDefinition tableDef = new TableDefinition(
                 tableName: "mpviewerlicense",
-                Columns: columns,
-                Indexes: indexes,
-                DbSpace: DbSpace.CONFIG,
-                Type: typeof(mpviewerlicense),
-                TableCreatedVersion: "dranerel"
+                columns: columns,
+                indexes: indexes,
+                dbspace: DbSpace.CONFIG,
+                dataObjectType: typeof(mpviewerlicense),
+                schemaName: "dranerel"
             );
 
             return tableDef;

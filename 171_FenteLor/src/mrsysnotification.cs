@@ -350,7 +350,7 @@ namespace FenteLor
                 new IndexDefinition(
                     "mrsysnotification1",
                     new ColumnDefinition[]{ cols[0] },
-                    Space.DatabaseUserTable
+                    DbSpace.DatabaseUserTable
                 ) {
                     IsUnique = true
                 }
@@ -361,7 +361,7 @@ namespace FenteLor
                  "mrsysnotification",
                  cols, 
                  indexes, 
-                 Space.DatabaseUserTable,
+                 DbSpace.DatabaseUserTable,
                  typeof(mrsysnotification),
                  "dranerel"
                 );

@@ -331,7 +331,7 @@ namespace FenteLor
                 new IndexDefinition(
                     "mulkeysetkeytype1",
                     new ColumnDefinition[]{ cols[0], cols[1] },
-                    Space.DatabaseUserTable
+                    DbSpace.DatabaseUserTable
                 )
             };                     
                 
@@ -340,7 +340,7 @@ namespace FenteLor
                  "mulkeysetkeytype",
                  cols, 
                  indexes, 
-                 Space.DatabaseUserTable,
+                 DbSpace.DatabaseUserTable,
                  typeof(mulkeysetkeytype),
                  "dranerel"
                 );

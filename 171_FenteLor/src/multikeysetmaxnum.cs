@@ -144,7 +144,7 @@ namespace FenteLor
                  "multikeysetmaxnum",
                  cols, 
                  indexes, 
-                 Space.SystemTable,
+                 DbSpace.SystemTable,
                  typeof(multikeysetmaxnum),
                  "dranerel"
                 );

@@ -443,7 +443,7 @@ namespace FenteLor
                 columns: _columns,
                 indexes: _indexes,
                 dbspace: DbSpace.DataCfg,
-                type: typeof(prcheckout),
+                dataObjectType: typeof(prcheckout),
                 schemaName: "dranerel");
             return tableDef;
         }

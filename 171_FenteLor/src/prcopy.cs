@@ -373,7 +373,7 @@ namespace FenteLor
                 columns: _columns,
                 indexes: _indexes,
                 dbspace: DbSpace.DataCfg,
-                type: typeof(prcopy),
+                dataObjectType: typeof(prcopy),
                 schemaName: "dranerel");
             return tableDef;
         }

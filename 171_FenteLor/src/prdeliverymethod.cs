@@ -149,7 +149,7 @@ namespace FenteLor
                 columns: _columns,
                 indexes: _indexes,
                 dbspace: DbSpace.MetaCfg,
-                type: typeof(prdeliverymethod),
+                dataObjectType: typeof(prdeliverymethod),
                 schemaName: "dranerel");
             return tableDef;
         }

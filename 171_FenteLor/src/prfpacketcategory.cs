@@ -143,11 +143,11 @@ namespace FenteLor
 				}; // indexList
 			var tableDef = new TableDefinition(
 				tableName: "prfpacketcategory",
-				ColumnDefinitions: columnDefs,
-				IndexDefinitions: indexDefs,
-				Space: DbSpace.DATA,
-				ObjectType: typeof(prfpacketcategory),
-				ColumnPrefix: "dranerel");
+				columns: columnDefs,
+				indexes: indexDefs,
+				dbspace: DbSpace.DATA,
+				dataObjectType: typeof(prfpacketcategory),
+				schemaName: "dranerel");
 			return tableDef;
 		} // InitTableDef
 

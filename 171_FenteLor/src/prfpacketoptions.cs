@@ -168,11 +168,11 @@ namespace FenteLor
 				}; // indexList
 			var tableDef = new TableDefinition(
 				tableName: "prfpacketoptions",
-				ColumnDefinitions: columnDefs,
-				IndexDefinitions: indexDefs,
-				Space: DbSpace.DATA,
-				ObjectType: typeof(prfpacketoptions),
-				ColumnPrefix: "dranerel");
+				columns: columnDefs,
+				indexes: indexDefs,
+				dbspace: DbSpace.DATA,
+				dataObjectType: typeof(prfpacketoptions),
+				schemaName: "dranerel");
 			return tableDef;
 		} // InitTableDef
 

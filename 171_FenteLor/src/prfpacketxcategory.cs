@@ -132,11 +132,11 @@ namespace FenteLor
 				}; // indexList
 			var tableDef = new TableDefinition(
 				tableName: "prfpacketxcategory",
-				ColumnDefinitions: columnDefs,
-				IndexDefinitions: indexDefs,
-				Space: DbSpace.DATA,
-				ObjectType: typeof(prfpacketxcategory),
-				ColumnPrefix: "dranerel");
+				columns: columnDefs,
+				indexes: indexDefs,
+				dbspace: DbSpace.DATA,
+				dataObjectType: typeof(prfpacketxcategory),
+				schemaName: "dranerel");
 			return tableDef;
 		} // InitTableDef
 

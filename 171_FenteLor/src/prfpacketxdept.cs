@@ -128,11 +128,11 @@ namespace FenteLor
 				}; // indexList
 			var tableDef = new TableDefinition(
 				tableName: "prfpacketxdept",
-				ColumnDefinitions: columnDefs,
-				IndexDefinitions: indexDefs,
-				Space: DbSpace.DATA,
-				ObjectType: typeof(prfpacketxdept),
-				ColumnPrefix: "dranerel");
+				columns: columnDefs,
+				indexes: indexDefs,
+				dbspace: DbSpace.DATA,
+				dataObjectType: typeof(prfpacketxdept),
+				schemaName: "dranerel");
 			return tableDef;
 		} // InitTableDef
 

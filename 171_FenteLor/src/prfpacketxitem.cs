@@ -159,11 +159,11 @@ namespace FenteLor
 				}; // indexList
 			var tableDef = new TableDefinition(
 				tableName: "prfpacketxitem",
-				ColumnDefinitions: columnDefs,
-				IndexDefinitions: indexDefs,
-				Space: DbSpace.DATA,
-				ObjectType: typeof(prfpacketxitem),
-				ColumnPrefix: "dranerel");
+				columns: columnDefs,
+				indexes: indexDefs,
+				dbspace: DbSpace.DATA,
+				dataObjectType: typeof(prfpacketxitem),
+				schemaName: "dranerel");
 			return tableDef;
 		} // InitTableDef
 

@@ -38,7 +38,7 @@ public sealed partial class rcmbillingdetail : DataObject {
 		/// Columns.All lists the columns in the same order as initTableDef. Leaving a column out
 		/// here drops it from any query that selects all columns.
 		/// </summary>
-		public static readonly AllColumns All = DatabaseColumn.Create(new[]{RCMBILLINGDETNUM,RCMBILLINGNUM,RCMDETAILLINENO,RCMCPTCODE,RCMCPTMOD1,RCMCPTMOD2,RCMCPTMOD3,RCMCPTMOD4,DATEOFSERVICEFROM,DATEOFSERVICETO,BILLEDAMOUNT,CURRENTACCTBALANCE,TOTALCHARGES,EXPECTEDREIMBAMOUNT,NULLAMOUNTS,ORIGINALBATCHNUM,LASTBATCHNUM});
+		public static readonly AllColumns All = DatabaseColumn.Create(new DatabaseColumn[]{RCMBILLINGDETNUM,RCMBILLINGNUM,RCMDETAILLINENO,RCMCPTCODE,RCMCPTMOD1,RCMCPTMOD2,RCMCPTMOD3,RCMCPTMOD4,DATEOFSERVICEFROM,DATEOFSERVICETO,BILLEDAMOUNT,CURRENTACCTBALANCE,TOTALCHARGES,EXPECTEDREIMBAMOUNT,NULLAMOUNTS,ORIGINALBATCHNUM,LASTBATCHNUM});
 	}
 	/// <summary>
 	/// These are plain string copies of the column names, for use where a constant is needed. They

@@ -14,7 +14,7 @@ public sealed partial class rcmbillingtype : DataObject {
 		public static readonly IntegerColumn RCMBILLINGTYPENUM = DatabaseColumn.Create<IntegerColumn>("rcmbillingtypenum", _tableDef);
 		public static readonly CharColumn RCMBILLINGTYPENAME = DatabaseColumn.Create<CharColumn>("rcmbillingtypename", _tableDef);
 		public static readonly IntegerColumn ACTIVE = DatabaseColumn.Create<IntegerColumn>("active", _tableDef);
-		public static readonly AllColumns All = DatabaseColumn.Create(new[]{RCMBILLINGTYPENUM,RCMBILLINGTYPENAME,ACTIVE});
+		public static readonly AllColumns All = DatabaseColumn.Create(new DatabaseColumn[]{RCMBILLINGTYPENUM,RCMBILLINGTYPENAME,ACTIVE});
 	}
 	public static class ColumnNames {
 		public const string RCMBILLINGTYPENUM = "rcmbillingtypenum";

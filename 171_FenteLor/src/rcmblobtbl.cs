@@ -14,7 +14,7 @@ public sealed partial class rcmblobtbl : DataObject {
 		public static readonly IntegerColumn OBBLOBNUM = DatabaseColumn.Create<IntegerColumn>("obblobnum", _tableDef);
 		public static readonly IntegerColumn SEQNUM = DatabaseColumn.Create<IntegerColumn>("seqnum", _tableDef);
 		public static readonly VarcharColumn OBBLOBDATA = DatabaseColumn.Create<VarcharColumn>("obblobdata", _tableDef);
-		public static readonly AllColumns All = DatabaseColumn.Create(new[]{OBBLOBNUM,SEQNUM,OBBLOBDATA});
+		public static readonly AllColumns All = DatabaseColumn.Create(new DatabaseColumn[]{OBBLOBNUM,SEQNUM,OBBLOBDATA});
 	}
 	public static class ColumnNames {
 		public const string OBBLOBNUM = "obblobnum";

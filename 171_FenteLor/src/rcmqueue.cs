@@ -207,7 +207,7 @@ rcmqueuenum = maxnumKey;
 						isUnique:  true,
 						dbspace:    DbSpace.Data,
 						indexName:      "rcmqueue1",
-						tableName: "rcmqueue"
+						indexName: "rcmqueue"
 					),
 				};
 
@@ -215,8 +215,8 @@ rcmqueuenum = maxnumKey;
 			                                   columns:      columns,
 			                                   indexes:      indexes,
 			                                   dbspace:      DbSpace.Data,
-			                                   classType:    typeof(rcmqueue),
-			                                   prefix:       "dranerel");
+			                                   dataObjectType:    typeof(rcmqueue),
+			                                   schemaName:       "dranerel");
 			return tableDef;
 		}
 

@@ -158,8 +158,8 @@ namespace FenteLor
 			                                   columns:      columns,
 			                                   indexes:      indexes,
 			                                   dbspace:      DbSpace.Data,
-			                                   classType:    typeof(rcmqueueroutedest),
-			                                   prefix:       "dranerel");
+			                                   dataObjectType:    typeof(rcmqueueroutedest),
+			                                   schemaName:       "dranerel");
 			return tableDef;
 		}
 

@@ -186,7 +186,7 @@ namespace FenteLor
 						},
 						dbspace:   DbSpace.Data,
 						indexName:      "rcmqueuexusergroup1",
-						tableName: "rcmqueuexusergroup"
+						indexName: "rcmqueuexusergroup"
 					),
 					new IndexDefinition
 					(
@@ -196,7 +196,7 @@ namespace FenteLor
 						},
 						dbspace:   DbSpace.Data,
 						indexName:      "rcmqueuexusergroup2",
-						tableName: "rcmqueuexusergroup"
+						indexName: "rcmqueuexusergroup"
 					),
 				};
 
@@ -204,8 +204,8 @@ namespace FenteLor
 			                                   columns:      columns,
 			                                   indexes:      indexes,
 			                                   dbspace:      DbSpace.Data,
-			                                   classType:    typeof(rcmqueuexusergroup),
-			                                   prefix:       "dranerel");
+			                                   dataObjectType:    typeof(rcmqueuexusergroup),
+			                                   schemaName:       "dranerel");
 			return tableDef;
 		}
 

@@ -228,7 +228,7 @@ rcmremarkbasenum = maxnumKey;
 						isUnique:  true,
 						dbspace:    DbSpace.Data,
 						indexName:      "rcmremarkbase1",
-						tableName: "rcmremarkbase"
+						indexName: "rcmremarkbase"
 					),
 				};
 
@@ -236,8 +236,8 @@ rcmremarkbasenum = maxnumKey;
 			                                   columns:      columns,
 			                                   indexes:      indexes,
 			                                   dbspace:      DbSpace.Data,
-			                                   classType:    typeof(rcmremarkbase),
-			                                   prefix:       "dranerel");
+			                                   dataObjectType:    typeof(rcmremarkbase),
+			                                   schemaName:       "dranerel");
 			return tableDef;
 		}
 

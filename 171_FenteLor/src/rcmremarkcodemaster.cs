@@ -278,7 +278,7 @@ rcmrmkmasternum = maxnumKey;
 						isUnique:  true,
 						dbspace:    DbSpace.Index,
 						indexName:      "rcmremarkcodemaster1",
-						tableName: "rcmremarkcodemaster"
+						indexName: "rcmremarkcodemaster"
 					),
 					new IndexDefinition
 					(
@@ -288,7 +288,7 @@ rcmrmkmasternum = maxnumKey;
 						},
 						dbspace:   DbSpace.Index,
 						indexName:      "rcmremarkcodemaster2",
-						tableName: "rcmremarkcodemaster"
+						indexName: "rcmremarkcodemaster"
 					),
 				};
 
@@ -296,8 +296,8 @@ rcmrmkmasternum = maxnumKey;
 			                                   columns:      columns,
 			                                   indexes:      indexes,
 			                                   dbspace:      DbSpace.Index,
-			                                   classType:    typeof(rcmremarkcodemaster),
-			                                   prefix:       "dranerel");
+			                                   dataObjectType:    typeof(rcmremarkcodemaster),
+			                                   schemaName:       "dranerel");
 			return tableDef;
 		}
 

@@ -157,7 +157,7 @@ namespace FenteLor
 
             var returnTableDef = new TableDefinition(@"rcmtwgltype", columns, indexes,
 #pragma warning disable 612, 618
-                DbSpaceName.None,
+                DbSpace.None,
 #pragma warning restore 612, 618
                 typeof (rcmtwgltype), @"dranerel");
 

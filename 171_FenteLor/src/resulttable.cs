@@ -296,7 +296,7 @@ namespace FenteLor
             // every found line of one job and item.
             Meldanix.Data.IndexDefinition resulttable2 = new Meldanix.Data.IndexDefinition("resulttable2", new Meldanix.Data.ColumnDefinition[] {
                             jobnum,
-                            itemnum}, Meldanix.Data.PrimaryDbSpace.Data);
+                            itemnum}, Meldanix.Data.DbSpace.Data);
             Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("resulttable", new Meldanix.Data.ColumnDefinition[] {
                             offset,
                             jobnum,
@@ -307,7 +307,7 @@ namespace FenteLor
                             status,
                             textline,
                             searchheight}, new Meldanix.Data.IndexDefinition[] {
-                            resulttable2}, Meldanix.Data.PrimaryDbSpace.Data, typeof(resulttable), "dranerel");
+                            resulttable2}, Meldanix.Data.DbSpace.Data, typeof(resulttable), "dranerel");
             return tableDef;
         }
         #endregion

@@ -388,7 +388,7 @@ namespace FenteLor
             Meldanix.Data.IndexDefinition revnotetable1 = new Meldanix.Data.IndexDefinition("revnotetable1", new Meldanix.Data.ColumnDefinition[] {
                             itemnum,
                             docrevnum,
-                            filetypenum}, Meldanix.Data.CommonDbSpace.Data);
+                            filetypenum}, Meldanix.Data.DbSpace.Data);
             Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("revnotetable", new Meldanix.Data.ColumnDefinition[] {
                             filetypenum,
                             docrevnum,
@@ -403,7 +403,7 @@ namespace FenteLor
                             revisionnum,
                             effectivedate,
                             supercededdate}, new Meldanix.Data.IndexDefinition[] {
-                            revnotetable1}, Meldanix.Data.CommonDbSpace.Data, typeof(revnotetable), "dranerel");
+                            revnotetable1}, Meldanix.Data.DbSpace.Data, typeof(revnotetable), "dranerel");
             return tableDef;
         }
         #endregion

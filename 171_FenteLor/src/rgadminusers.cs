@@ -144,12 +144,12 @@ namespace FenteLor
             // administers can be found through the index.
             Meldanix.Data.IndexDefinition rgadminusers1 = new Meldanix.Data.IndexDefinition("rgadminusers1", new Meldanix.Data.ColumnDefinition[] {
                             usernum,
-                            readinggroupnum}, Meldanix.Data.PrimaryDbSpace.Index);
+                            readinggroupnum}, Meldanix.Data.DbSpace.Index);
             Meldanix.Data.TableDefinition tableDef = new Meldanix.Data.TableDefinition("rgadminusers", new Meldanix.Data.ColumnDefinition[] {
                             readinggroupnum,
                             usernum,
                             userprivilege0}, new Meldanix.Data.IndexDefinition[] {
-                            rgadminusers1}, Meldanix.Data.PrimaryDbSpace.Index, typeof(rgadminusers), "dranerel");
+                            rgadminusers1}, Meldanix.Data.DbSpace.Index, typeof(rgadminusers), "dranerel");
             return tableDef;
         }
         #endregion

@@ -242,7 +242,7 @@ namespace FenteLor
 								   new IndexDefinition("rmmobileapp1", new ColumnDefinition[]
 								   {
 								    defs[0]
-								   		 }, DataSpace.Default)
+								   		 }, DbSpace.Default)
 								   {
 									IsUnique = true
 								   },
@@ -251,7 +251,7 @@ namespace FenteLor
 
 			// The table name given here must stay equal to TableName and to the strings used in
 			// Columns.
-			TableDefinition tableDef  = new TableDefinition("rmmobileapp", defs, ixDefs, DataSpace.Default, typeof(rmmobileapp), "dranerel" );
+			TableDefinition tableDef  = new TableDefinition("rmmobileapp", defs, ixDefs, DbSpace.Default, typeof(rmmobileapp), "dranerel" );
 
 			return tableDef;
 		}

@@ -210,7 +210,7 @@ namespace FenteLor
 								   new IndexDefinition("rmmobileapppage1", new ColumnDefinition[]
 								   {
 								    defs[0]
-								   		 }, DataSpace.Default)
+								   		 }, DbSpace.Default)
 								   {
 									IsUnique = true
 								   },
@@ -218,7 +218,7 @@ namespace FenteLor
 
 
 			// Must agree with TableName and with the column strings above.
-			TableDefinition tableDef  = new TableDefinition("rmmobileapppage", defs, ixDefs, DataSpace.Default, typeof(rmmobileapppage), "dranerel" );
+			TableDefinition tableDef  = new TableDefinition("rmmobileapppage", defs, ixDefs, DbSpace.Default, typeof(rmmobileapppage), "dranerel" );
 
 			return tableDef;
 		}

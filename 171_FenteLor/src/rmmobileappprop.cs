@@ -211,7 +211,7 @@ namespace FenteLor
 								   new IndexDefinition("rmmobileappprop1", new ColumnDefinition[]
 								   {
 								    defs[0]
-								   		 }, DataSpace.Default)
+								   		 }, DbSpace.Default)
 								   {
 									IsUnique = true
 								   },
@@ -219,7 +219,7 @@ namespace FenteLor
 
 
 			// Must agree with TableName and with the Columns strings.
-			TableDefinition tableDef  = new TableDefinition("rmmobileappprop", defs, ixDefs, DataSpace.Default, typeof(rmmobileappprop), "dranerel" );
+			TableDefinition tableDef  = new TableDefinition("rmmobileappprop", defs, ixDefs, DbSpace.Default, typeof(rmmobileappprop), "dranerel" );
 
 			return tableDef;
 		}

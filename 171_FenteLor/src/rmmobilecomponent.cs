@@ -271,7 +271,7 @@ namespace FenteLor
 								   new IndexDefinition("rmmobilecomponent1", new ColumnDefinition[]
 								   {
 								    defs[0]
-								   		 }, DataSpace.Default)
+								   		 }, DbSpace.Default)
 								   {
 									IsUnique = true
 								   },
@@ -279,7 +279,7 @@ namespace FenteLor
 
 
 			// Must agree with TableName and with every column string in this file.
-			TableDefinition tableDef  = new TableDefinition("rmmobilecomponent", defs, ixDefs, DataSpace.Default, typeof(rmmobilecomponent), "dranerel" );
+			TableDefinition tableDef  = new TableDefinition("rmmobilecomponent", defs, ixDefs, DbSpace.Default, typeof(rmmobilecomponent), "dranerel" );
 
 			return tableDef;
 		}

@@ -208,7 +208,7 @@ namespace FenteLor
 
 			// Ties the definition to the data database space and to this class, so rows load as
 			// scanimageproc objects.
-			TableDefinition tableDef = new TableDefinition("scanimageproc", colDefs, idxDefs, Common.DatabaseSpaces.DataDatabaseSpace, typeof(scanimageproc), "dranerel");
+			TableDefinition tableDef = new TableDefinition("scanimageproc", colDefs, idxDefs, DbSpace.DataDatabaseSpace, typeof(scanimageproc), "dranerel");
 			return tableDef;
 		}
 		#endregion

@@ -148,11 +148,11 @@ namespace FenteLor
             // Index is on scanqueuenum alone, the lookup column for a queue's level settings.
             var indexes = new IndexDefinition[]
             {
-                new IndexDefinition( "scanqueuelevel1", new ColumnDefinition[] { columns[0] }, DBSpaceUsage.Users )
+                new IndexDefinition( "scanqueuelevel1", new ColumnDefinition[] { columns[0] }, DbSpace.Users )
             };
             // This table and its index are placed in the Users space, unlike the two queue tables
             // that use Index.
-            var td = new TableDefinition("scanqueuelevel", columns, indexes, DBSpaceUsage.Users, typeof(scanqueuelevel), "dranerel");
+            var td = new TableDefinition("scanqueuelevel", columns, indexes, DbSpace.Users, typeof(scanqueuelevel), "dranerel");
             
 
             return td;

@@ -195,10 +195,10 @@ namespace FenteLor
             // found through it while processtype narrows within that queue.
             var indexes = new IndexDefinition[]
             {
-                new IndexDefinition( "scanqueueprocess1", new ColumnDefinition[] { columns[0] }, DBSpaceUsage.Index )
+                new IndexDefinition( "scanqueueprocess1", new ColumnDefinition[] { columns[0] }, DbSpace.Index )
             };
             // Table and index both use the Index space.
-            var td = new TableDefinition("scanqueueprocess", columns, indexes, DBSpaceUsage.Index, typeof(scanqueueprocess), "dranerel");
+            var td = new TableDefinition("scanqueueprocess", columns, indexes, DbSpace.Index, typeof(scanqueueprocess), "dranerel");
             
 
             return td;

@@ -192,10 +192,10 @@ namespace FenteLor
             // lookups.
             var indexes = new IndexDefinition[]
             {
-                new IndexDefinition( "scanqueuesettings1", new ColumnDefinition[] { columns[0] }, DBSpaceUsage.Index )
+                new IndexDefinition( "scanqueuesettings1", new ColumnDefinition[] { columns[0] }, DbSpace.Index )
             };
             // Stored in the Index space like scanqueueprocess, whereas scanqueuelevel uses Users.
-            var td = new TableDefinition("scanqueuesettings", columns, indexes, DBSpaceUsage.Index, typeof(scanqueuesettings), "dranerel");
+            var td = new TableDefinition("scanqueuesettings", columns, indexes, DbSpace.Index, typeof(scanqueuesettings), "dranerel");
             
 
             return td;

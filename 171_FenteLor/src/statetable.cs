@@ -137,7 +137,7 @@ namespace FenteLor
                     IsIdentity = false,
                     MaxNumKey = 0}},
             new IndexDefinition[] {},
-            Extensions.Default.STATIC,
+            DbSpace.STATIC,
             typeof(statetable),
             "dranerel");
             return retVal;

@@ -283,10 +283,10 @@ namespace FenteLor
             // evaluatornum cannot both be stored.
             TableDefinition retVal = new TableDefinition("statusevaluator", columns,
             new IndexDefinition[] {new IndexDefinition("statusevaluator1", new ColumnDefinition[] {
-                            columns[0]}, Extensions.Default.ONBASE)
+                            columns[0]}, DbSpace.ONBASE)
                 {
                     IsUnique = true}},
-            Extensions.Default.ONBASE,
+            DbSpace.ONBASE,
             typeof(statusevaluator),
             "dranerel");
             return retVal;

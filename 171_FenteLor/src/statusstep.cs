@@ -193,14 +193,14 @@ namespace FenteLor
             // 3 statusnum and 4 actionnum. Reordering the array changes what each index covers.
             TableDefinition retVal = new TableDefinition("statusstep", columns,
             new IndexDefinition[] {new IndexDefinition("statusstep1", new ColumnDefinition[] {
-                            columns[0]}, Extensions.Default.ONBASE)
+                            columns[0]}, DbSpace.ONBASE)
                 {
                     // Only statusstep1 is unique; statusstep2, 3 and 4 allow duplicates.
                     IsUnique = true}, new IndexDefinition("statusstep2", new ColumnDefinition[] {
-                            columns[0], columns[2], columns[4]}, Extensions.Default.ONBASE), new IndexDefinition("statusstep3", new ColumnDefinition[] {
-                            columns[2], columns[3]}, Extensions.Default.ONBASE), new IndexDefinition("statusstep4", new ColumnDefinition[] {
-                            columns[4]}, Extensions.Default.ONBASE)},
-            Extensions.Default.ONBASE,
+                            columns[0], columns[2], columns[4]}, DbSpace.ONBASE), new IndexDefinition("statusstep3", new ColumnDefinition[] {
+                            columns[2], columns[3]}, DbSpace.ONBASE), new IndexDefinition("statusstep4", new ColumnDefinition[] {
+                            columns[4]}, DbSpace.ONBASE)},
+            DbSpace.ONBASE,
             typeof(statusstep),
             "dranerel");
             return retVal;

@@ -132,8 +132,8 @@ namespace FenteLor
             // an obblobnum can coexist.
             TableDefinition retVal = new TableDefinition("statusstepblob", columns,
             new IndexDefinition[] {new IndexDefinition("statusstepblob1", new ColumnDefinition[] {
-                            columns[0]}, Extensions.Default.ONBASE)},
-            Extensions.Default.ONBASE,
+                            columns[0]}, DbSpace.ONBASE)},
+            DbSpace.ONBASE,
             typeof(statusstepblob),
             "dranerel");
             return retVal;

@@ -136,7 +136,7 @@ namespace FenteLor
                 new IndexDefinition("updatedkeywords2", new ColumnDefinition[] {
                     columns[1],
                 }),
-            }, dataObjectType: typeof(updatedkeywords), Schema: "dranerel");
+            }, dataObjectType: typeof(updatedkeywords), schemaName: "dranerel");
             return t;
         }
         public updatedkeywords()

@@ -175,7 +175,7 @@ namespace FenteLor
                     columns[0],
                     columns[1],
                 }),
-            }, dataObjectType: typeof(urlxexternalevent), Schema: "dranerel");
+            }, dataObjectType: typeof(urlxexternalevent), schemaName: "dranerel");
             return t;
         }
         public urlxexternalevent()

@@ -227,12 +227,12 @@ namespace FenteLor
             var usercol7 = new ColumnDefinition("itempagenum", DataType.Integer) { Property = "_itempagenum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
             var usercol8 = new ColumnDefinition("flags", DataType.Integer) { Property = "_flags", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
             // Unique on the primary key, so two bookmarks with the same number are rejected.
-            var useridx1 = new IndexDefinition("userfolderbm1", new ColumnDefinition[]{ usercol1 }, DatabaseSchema.DEFAULT_DATASPACE) { IsUnique = true };
+            var useridx1 = new IndexDefinition("userfolderbm1", new ColumnDefinition[]{ usercol1 }, DbSpace.DEFAULT_DATASPACE) { IsUnique = true };
             // usercol3 is ownerusernum, so this index serves lookups by owner. The variable
             // numbering does not follow the index numbering.
-            var useridx2 = new IndexDefinition("userfolderbm2", new ColumnDefinition[]{ usercol3 }, DatabaseSchema.DEFAULT_DATASPACE);
+            var useridx2 = new IndexDefinition("userfolderbm2", new ColumnDefinition[]{ usercol3 }, DbSpace.DEFAULT_DATASPACE);
             // usercol2 is userfoldernum, so this index serves lookups of a folder's bookmarks.
-            var useridx3 = new IndexDefinition("userfolderbm3", new ColumnDefinition[]{ usercol2 }, DatabaseSchema.DEFAULT_DATASPACE);
+            var useridx3 = new IndexDefinition("userfolderbm3", new ColumnDefinition[]{ usercol2 }, DbSpace.DEFAULT_DATASPACE);
             
             //
             // Create the records definition
@@ -241,7 +241,7 @@ namespace FenteLor
                 "userfolderbm",
                 new ColumnDefinition[]{ usercol1, usercol2, usercol3, usercol4, usercol5, usercol6, usercol7, usercol8 },
                 new IndexDefinition[]{ useridx1, useridx2, useridx3 },
-                DatabaseSchema.DEFAULT_DATASPACE, 
+                DbSpace.DEFAULT_DATASPACE, 
                 typeof(userfolderbm), 
                 "dranerel" );
 

@@ -151,9 +151,9 @@ namespace FenteLor
             var usercol3 = new ColumnDefinition("userprivilege", DataType.Integer) { Property = "_userprivilege", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
             var usercol4 = new ColumnDefinition("flags", DataType.Integer) { Property = "_flags", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
             // Not unique: one bookmark has a row for each user it is shared with.
-            var useridx1 = new IndexDefinition("userfolderbmxuser1", new ColumnDefinition[]{ usercol1 }, DatabaseSchema.DEFAULT_DATASPACE);
+            var useridx1 = new IndexDefinition("userfolderbmxuser1", new ColumnDefinition[]{ usercol1 }, DbSpace.DEFAULT_DATASPACE);
             // Lists the bookmarks shared with one user. Not unique for the same reason.
-            var useridx2 = new IndexDefinition("userfolderbmxuser2", new ColumnDefinition[]{ usercol2 }, DatabaseSchema.DEFAULT_DATASPACE);
+            var useridx2 = new IndexDefinition("userfolderbmxuser2", new ColumnDefinition[]{ usercol2 }, DbSpace.DEFAULT_DATASPACE);
             
             //
             // Create the records definition
@@ -162,7 +162,7 @@ namespace FenteLor
                 "userfolderbmxuser",
                 new ColumnDefinition[]{ usercol1, usercol2, usercol3, usercol4 },
                 new IndexDefinition[]{ useridx1, useridx2 },
-                DatabaseSchema.DEFAULT_DATASPACE, 
+                DbSpace.DEFAULT_DATASPACE, 
                 typeof(userfolderbmxuser), 
                 "dranerel" );
 

@@ -182,7 +182,7 @@ namespace FenteLor
             var usercol6 = new ColumnDefinition("seqnum", DataType.Integer) { Property = "_seqnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
             // The only index, on the folder alone. Not unique, since a folder holds many items.
             // Lookups by item alone are not covered by an index.
-            var useridx1 = new IndexDefinition("userfolderxitem1", new ColumnDefinition[]{ usercol1 }, DatabaseSchema.DEFAULT_DATASPACE);
+            var useridx1 = new IndexDefinition("userfolderxitem1", new ColumnDefinition[]{ usercol1 }, DbSpace.DEFAULT_DATASPACE);
             
             //
             // Create the records definition
@@ -191,7 +191,7 @@ namespace FenteLor
                 "userfolderxitem",
                 new ColumnDefinition[]{ usercol1, usercol2, usercol3, usercol4, usercol5, usercol6 },
                 new IndexDefinition[]{ useridx1 },
-                DatabaseSchema.DEFAULT_DATASPACE, 
+                DbSpace.DEFAULT_DATASPACE, 
                 typeof(userfolderxitem), 
                 "dranerel" );
 

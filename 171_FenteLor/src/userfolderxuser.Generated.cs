@@ -150,10 +150,10 @@ namespace FenteLor
             var usercol3 = new ColumnDefinition("userprivilege", DataType.Integer) { Property = "_userprivilege", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
             var usercol4 = new ColumnDefinition("flags", DataType.Integer) { Property = "_flags", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
             // Not unique: a folder has one row for each user it is shared with.
-            var useridx1 = new IndexDefinition("userfolderxuser1", new ColumnDefinition[]{ usercol1 }, DatabaseSchema.DEFAULT_DATASPACE);
+            var useridx1 = new IndexDefinition("userfolderxuser1", new ColumnDefinition[]{ usercol1 }, DbSpace.DEFAULT_DATASPACE);
             // Lists the folders shared with one user. Not unique, because a user may share many
             // folders.
-            var useridx2 = new IndexDefinition("userfolderxuser2", new ColumnDefinition[]{ usercol2 }, DatabaseSchema.DEFAULT_DATASPACE);
+            var useridx2 = new IndexDefinition("userfolderxuser2", new ColumnDefinition[]{ usercol2 }, DbSpace.DEFAULT_DATASPACE);
             
             //
             // Create the records definition
@@ -162,7 +162,7 @@ namespace FenteLor
                 "userfolderxuser",
                 new ColumnDefinition[]{ usercol1, usercol2, usercol3, usercol4 },
                 new IndexDefinition[]{ useridx1, useridx2 },
-                DatabaseSchema.DEFAULT_DATASPACE, 
+                DbSpace.DEFAULT_DATASPACE, 
                 typeof(userfolderxuser), 
                 "dranerel" );
 

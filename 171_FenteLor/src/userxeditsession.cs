@@ -26,11 +26,11 @@ namespace FenteLor {
 			var indexArray = new IndexDefinition[2];
 			// Unique on accesstoken alone, so two sessions can never share a token even for
 			// different users or items.
-			indexArray[0] = new IndexDefinition("userxeditsession1", new ColumnDefinition[] {colArray[2]}, DB_SmallSpace);
+			indexArray[0] = new IndexDefinition("userxeditsession1", new ColumnDefinition[] {colArray[2]}, DbSpace.DB_SmallSpace);
 			indexArray[0].IsUnique = true;
 			// Non-unique index on itemnum, so several sessions may point at the same item.
-			indexArray[1] = new IndexDefinition("userxeditsession2", new ColumnDefinition[] {colArray[1]}, DB_SmallSpace);
-			TableDefinition tableDef = new TableDefinition("userxeditsession", colArray, indexArray, DB_SmallSpace, typeof(userxeditsession), "dranerel");
+			indexArray[1] = new IndexDefinition("userxeditsession2", new ColumnDefinition[] {colArray[1]}, DbSpace.DB_SmallSpace);
+			TableDefinition tableDef = new TableDefinition("userxeditsession", colArray, indexArray, DbSpace.DB_SmallSpace, typeof(userxeditsession), "dranerel");
             return tableDef;
         }
 

@@ -25,8 +25,8 @@ namespace FenteLor {
 			var indexArray = new IndexDefinition[1];
 			// Indexed on usernum only, the column used to find a user's institutions; the index is
 			// not unique.
-			indexArray[0] = new IndexDefinition("userxinstitution1", new ColumnDefinition[] {colArray[0]}, DB_SmallSpace);
-			TableDefinition tableDef = new TableDefinition("userxinstitution", colArray, indexArray, DB_SmallSpace, typeof(userxinstitution), "dranerel");
+			indexArray[0] = new IndexDefinition("userxinstitution1", new ColumnDefinition[] {colArray[0]}, DbSpace.DB_SmallSpace);
+			TableDefinition tableDef = new TableDefinition("userxinstitution", colArray, indexArray, DbSpace.DB_SmallSpace, typeof(userxinstitution), "dranerel");
             return tableDef;
         }
 

@@ -43,11 +43,11 @@ namespace FenteLor {
 			colArray[5].MaxNumKey = 0;
 			var indexArray = new IndexDefinition[2];
 			// Index on producttype alone serves queries across all users for one product.
-			indexArray[0] = new IndexDefinition("userxlicense2", new ColumnDefinition[] {colArray[1]}, DB_SmallSpace);
+			indexArray[0] = new IndexDefinition("userxlicense2", new ColumnDefinition[] {colArray[1]}, DbSpace.DB_SmallSpace);
 			// Composite index with usernum first serves lookups for a single user, optionally
 			// narrowed by producttype.
-			indexArray[1] = new IndexDefinition("userxlicense3", new ColumnDefinition[] {colArray[0], colArray[1]}, DB_SmallSpace);
-			TableDefinition tableDef = new TableDefinition("userxlicense", colArray, indexArray, DB_SmallSpace, typeof(userxlicense), "dranerel");
+			indexArray[1] = new IndexDefinition("userxlicense3", new ColumnDefinition[] {colArray[0], colArray[1]}, DbSpace.DB_SmallSpace);
+			TableDefinition tableDef = new TableDefinition("userxlicense", colArray, indexArray, DbSpace.DB_SmallSpace, typeof(userxlicense), "dranerel");
             return tableDef;
         }
 

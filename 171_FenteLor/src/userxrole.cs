@@ -24,12 +24,12 @@ namespace FenteLor {
 			colArray[2].MaxNumKey = 0;
 			var indexArray = new IndexDefinition[2];
 			// Index ordered rolenum then usernum serves lookups of all users holding a role.
-			indexArray[0] = new IndexDefinition("userxrole2", new ColumnDefinition[] {colArray[1], colArray[0]}, DB_SmallSpace);
+			indexArray[0] = new IndexDefinition("userxrole2", new ColumnDefinition[] {colArray[1], colArray[0]}, DbSpace.DB_SmallSpace);
 			// Unique index over all three key columns, matching the primary key flags in
 			// initTableDef.
-			indexArray[1] = new IndexDefinition("userxrole3", new ColumnDefinition[] {colArray[0], colArray[1], colArray[2]}, DB_SmallSpace);
+			indexArray[1] = new IndexDefinition("userxrole3", new ColumnDefinition[] {colArray[0], colArray[1], colArray[2]}, DbSpace.DB_SmallSpace);
 			indexArray[1].IsUnique = true;
-			TableDefinition tableDef = new TableDefinition("userxrole", colArray, indexArray, DB_SmallSpace, typeof(userxrole), "dranerel");
+			TableDefinition tableDef = new TableDefinition("userxrole", colArray, indexArray, DbSpace.DB_SmallSpace, typeof(userxrole), "dranerel");
             return tableDef;
         }
 

@@ -191,8 +191,8 @@ namespace FenteLor
                 columns: columns,
                 indexes: indices,
                 dbspace: DbSpace.TableDBSpace,
-                classType: typeof(wcmfldrmap),
-                database: "dranerel");
+                dataObjectType: typeof(wcmfldrmap),
+                schemaName: "dranerel");
 
             return tableDef;
         }

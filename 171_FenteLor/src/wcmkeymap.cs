@@ -191,8 +191,8 @@ namespace FenteLor
                 columns: columns,
                 indexes: indices,
                 dbspace: DbSpace.TableDBSpace,
-                classType: typeof(wcmkeymap),
-                database: "dranerel");
+                dataObjectType: typeof(wcmkeymap),
+                schemaName: "dranerel");
 
             return tableDef;
         }

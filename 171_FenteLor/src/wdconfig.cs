@@ -169,8 +169,8 @@ namespace FenteLor
                 columns: columns,
                 indexes: indices,
                 dbspace: DbSpace.TableDBSpace,
-                classType: typeof(wdconfig),
-                database: "dranerel");
+                dataObjectType: typeof(wdconfig),
+                schemaName: "dranerel");
 
             return tableDef;
         }

@@ -130,8 +130,8 @@ namespace FenteLor
                 columns: columns,
                 indexes: indices,
                 dbspace: DbSpace.TableDBSpace,
-                classType: typeof(wdenvelope),
-                database: "dranerel");
+                dataObjectType: typeof(wdenvelope),
+                schemaName: "dranerel");
 
             return tableDef;
         }

@@ -130,8 +130,8 @@ namespace FenteLor
                 columns: columns,
                 indexes: indices,
                 dbspace: DbSpace.TableDBSpace,
-                classType: typeof(wdfoldering),
-                database: "dranerel");
+                dataObjectType: typeof(wdfoldering),
+                schemaName: "dranerel");
 
             return tableDef;
         }
