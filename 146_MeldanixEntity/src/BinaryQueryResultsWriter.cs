@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using Meldanix.Types.Streaming;
 using System.IO;
 using Meldanix.Public;
+using Meldanix.Entity.Common;
 
 namespace Meldanix.Entity
 {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Meldanix.Entity;
 using Meldanix.Types;
+using Meldanix.Entity.Common;
 
 namespace Meldanix.Entity
 {

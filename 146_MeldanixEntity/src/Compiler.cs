@@ -4,6 +4,7 @@ using System.Linq;
 using System.Text;
 using Meldanix.Data;
 using Meldanix.Common;
+using Meldanix.Entity.Common;
 
 namespace Meldanix.Entity
 {

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Text;
 using Meldanix.Data;
 using Meldanix.Public;
+using Meldanix.Entity.Common;
 
 namespace Meldanix.Entity
 {

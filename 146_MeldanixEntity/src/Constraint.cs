@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Meldanix.Types;
+using Meldanix.Entity.Common;
 
 namespace Meldanix.Entity
 {

@@ -1,6 +1,7 @@
 using Meldanix.Types;
 using System.Collections.Generic;
 using Meldanix.Public;
+using Meldanix.Entity.Common;
 
 namespace Meldanix.Entity
 {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Meldanix.Types;
 using Meldanix.Logging.Legacy;
 using Meldanix.Public;
+using Meldanix.Entity.Common;
 
 namespace Meldanix.Entity
 {

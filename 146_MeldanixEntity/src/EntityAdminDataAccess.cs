@@ -4,6 +4,7 @@ using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Logging;
 using Microsoft.Extensions.Logging;
+using Meldanix.Entity.Common;
 
 
 namespace Meldanix.Entity

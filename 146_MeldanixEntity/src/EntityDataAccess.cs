@@ -13,6 +13,7 @@ using Meldanix.Data.Legacy;
 using Meldanix.Logging;
 using FenteLor;
 using Meldanix.Types;
+using Meldanix.Entity.Common;
 
 namespace Meldanix.Entity
 {

@@ -14,6 +14,7 @@ using Meldanix.XML;
 
 using Entities = Meldanix.Entity;
 using Meldanix.Localization;
+using Meldanix.Entity.Common;
 
 namespace Meldanix.Entity
 {

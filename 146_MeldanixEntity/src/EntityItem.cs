@@ -22,6 +22,7 @@ using Meldanix.Workflow.Extensibility;
 using Microsoft.Extensions.Logging;
 using Meldanix.Common.Utilities;
 using Meldanix.Core;
+using Meldanix.Entity.Common;
 
 namespace Meldanix.Entity
 {
@@ -932,7 +933,7 @@ namespace Meldanix.Entity
             }
         }
 
-        protected internal void SetSession(Meldanix.Entity.ISession session)
+        protected internal void SetSession(Meldanix.ISession session)
         {
             _session = session;
         }

@@ -11,6 +11,7 @@ using System.Reflection;
 using System.Reflection.Emit;
 using System.Resources;
 using System.Text;
+using Meldanix.Entity.Common;
 
 namespace Meldanix.Entity
 {

@@ -12,6 +12,7 @@ using System.Text;
 using Meldanix.Common;
 using Meldanix.Data;
 using Meldanix.Logging;
+using Meldanix.Entity.Common;
 
 namespace Meldanix.Entity
 {

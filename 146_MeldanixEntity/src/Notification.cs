@@ -7,6 +7,7 @@ using Meldanix.Types;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Public;
+using Meldanix.Entity.Common;
 
 namespace Meldanix.Entity
 {

@@ -8,6 +8,7 @@ using Meldanix.Data;
 using Meldanix.Data.Database;
 using Meldanix.Data.Legacy;
 using Meldanix.Types;
+using Meldanix.Entity.Common;
 
 namespace Meldanix.Entity
 {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 
 using Meldanix.Types;
 using Meldanix.Data;
+using Meldanix.Entity.Common;
 
 namespace Meldanix.Entity
 {

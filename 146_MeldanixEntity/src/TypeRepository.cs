@@ -21,6 +21,7 @@ using Meldanix.Workflow.Common;
 using Meldanix.Core.License;
 using System.Linq;
 using System.Runtime.InteropServices;
+using Meldanix.Entity.Common;
 using Utility=Meldanix.Core.Utility;
 
 namespace Meldanix.Entity

@@ -9,6 +9,7 @@ using System.Data;
 using System.IO;
 using System.Reflection;
 using System.Text;
+using Meldanix.Entity.Common;
 
 namespace Meldanix.Entity
 {
@@ -818,7 +819,7 @@ namespace Meldanix.Entity
             }
         }
 
-        public static Meldanix.Core.Session BadCast(this Meldanix.Entity.ISession session)
+        public static Meldanix.Core.Session BadCast(this Meldanix.ISession session)
         {
             // Only a Core.Session works here; any other ISession implementation throws.
             if (!(session is Meldanix.Core.Session rtnSession))

@@ -2,6 +2,7 @@ using Meldanix.Entity;
 using System;
 using System.Collections.Generic;
 using System.Text;
+using Meldanix.Entity.Common;
 
 namespace Meldanix.Entity
 {
