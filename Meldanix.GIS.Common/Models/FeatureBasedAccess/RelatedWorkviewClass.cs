@@ -1,0 +1,19 @@
+using System.Collections.Generic;
+
+namespace Meldanix.GIS.Common.Models.FeatureBasedAccess
+{
+    /// <summary>
+    /// A WorkView class related to a map layer, with the filter and attribute mappings that find
+    /// its objects.
+    /// </summary>
+    public class RelatedWorkviewClass
+    {
+        public List<AttributeMapping> AttributeMappings { get; set; }
+
+        public string ClassName { get; set; }
+
+        public long ClassId { get; set; }
+
+        public long FilterId { get; set; }
+    }
+}
