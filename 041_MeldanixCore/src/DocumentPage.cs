@@ -360,6 +360,17 @@ namespace Meldanix.Core
         }
 
         /// <summary>
+        /// The extension of the page's file type (see <see cref="FileTypeXExtensionMimeType"/>).
+        /// </summary>
+        public string FileExtension
+        {
+            get
+            {
+                return FileTypeXExtensionMimeType.FileExtension;
+            }
+        }
+
+        /// <summary>
         /// Page underlying image type
         /// </summary>
         /// <seealso cref="ImageType"/>

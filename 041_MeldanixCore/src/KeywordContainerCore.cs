@@ -667,6 +667,19 @@ namespace Meldanix.Core {
         #region Institution
 
         /// <summary>
+        /// The institution the container belongs to, 0 for none.
+        /// </summary>
+        public virtual long Institution { get; protected set; }
+
+        /// <summary>
+        /// Called once the institution is applied, so that a container can carry it into values it
+        /// keeps elsewhere; a container that keeps none does nothing.
+        /// </summary>
+        public virtual void SetInstitutionalValues()
+        {
+        }
+
+        /// <summary>
         /// If Institutions are turned on, apply the proper institution ID to the given keyword container
         /// via a system keyword (if the keywordtype for system is already in the container) or apply it
         /// via a KeywordRecord (if the keywordtype for system is not already in the container).

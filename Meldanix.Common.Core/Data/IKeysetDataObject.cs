@@ -4,6 +4,6 @@ namespace Meldanix.Common.Core.Data
     {
         string keysetname { get; set; }
         long keysettablenum { get; set; }
-        long primarykeywordtypeid { get; set; }
+        long primarykeywordtypeid { get; }
     }
 }
