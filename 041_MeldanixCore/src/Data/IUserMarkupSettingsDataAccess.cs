@@ -1,3 +1,5 @@
+using Meldanix.Common.Core;
+
 namespace Meldanix.Core.Data
 {
     /// <summary>

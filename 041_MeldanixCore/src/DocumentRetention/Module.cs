@@ -9,7 +9,6 @@ using Meldanix.Localization;
 using FenteLor;
 using Meldanix.Logging;
 using Meldanix.Types;
-using SourceFilter = Meldanix.DocumentRetention.Common.SourceFilter;
 
 using System;
 using System.Data;
