@@ -293,13 +293,13 @@ namespace Meldanix.Integrations.GIS
                                         // constraint.
                                         if (keyId > 0)
                                         {
-                                            Core.KeywordType keyType = Core.KeywordType.FromID(session.DataSourceName, keyId);
+                                            Meldanix.Common.Core.Keywords.KeywordType keyType = Meldanix.Common.Core.Keywords.KeywordType.FromID(session.DataSourceName, keyId);
                                             KeywordOperator op = GetKeywordOperatorFromWhereClause(keyType, whereKeyClause.Trim());
                                             string val = GetKeywordValueFromWhereClause(session.DataSourceName, keyType, whereKeyClause.Trim(), op);
                                             if (StringUtils.IsNotNullOrEmpty(val))
                                             {
                                                 bool isIncludeKeyword = true;
-                                                Keyword keyword = Core.KeywordType.CreateKeyword(session, keyType);
+                                                Keyword keyword = Meldanix.Common.Core.Keywords.KeywordType.CreateKeyword(session, keyType);
                                                 if (keyType.InformationOnly)
                                                 {
                                                     isIncludeKeyword = false;
@@ -532,7 +532,7 @@ namespace Meldanix.Integrations.GIS
 
             if (geoLocationKeywordTypes != null && geoLocationKeywordTypes.Count > 0)
             {
-                foreach (Core.KeywordType kt in geoLocationKeywordTypes)
+                foreach (Meldanix.Common.Core.Keywords.KeywordType kt in geoLocationKeywordTypes)
                 {
                     IEnumerable<Keyword> addrUnits = doc.GetKeywordsOfType(kt);
                     if (addrUnits != null && addrUnits.Count() > 0)
@@ -1205,7 +1205,7 @@ namespace Meldanix.Integrations.GIS
             return GeocoderServiceProviderFactory.CreateGeocoderService(geoProps, session, geocoderToken);
         }
 
-        private static KeywordOperator GetKeywordOperatorFromWhereClause(Core.KeywordType kt, string keyClause)
+        private static KeywordOperator GetKeywordOperatorFromWhereClause(Meldanix.Common.Core.Keywords.KeywordType kt, string keyClause)
         {
             // The operator is the text between the first and last space. For example, "KT_12 >= 5"
             // gives ">=" and "KT_12 IS NULL" gives "IS". This means a quoted value that contains
@@ -1266,7 +1266,7 @@ namespace Meldanix.Integrations.GIS
             return opr;
         }
 
-        private static string GetKeywordValueFromWhereClause(string dataSourceName, Core.KeywordType keyType, string keyClause, KeywordOperator keyOp)
+        private static string GetKeywordValueFromWhereClause(string dataSourceName, Meldanix.Common.Core.Keywords.KeywordType keyType, string keyClause, KeywordOperator keyOp)
         {
             int startIndex = 0;
             
@@ -1378,7 +1378,7 @@ namespace Meldanix.Integrations.GIS
             return isWildcardFound;
         }
 
-        private static bool ShouldKeywordBeCheckedForWildCardErrors(Core.KeywordType keywordType, Keyword keyword, KeywordOperator op)
+        private static bool ShouldKeywordBeCheckedForWildCardErrors(Meldanix.Common.Core.Keywords.KeywordType keywordType, Keyword keyword, KeywordOperator op)
         {
             if (keywordType.InformationOnly || !IsAlphaNumeric(keyword) || op == KeywordOperator.IsLike)
             {
@@ -1799,7 +1799,7 @@ namespace Meldanix.Integrations.GIS
             Queue<Keyword> keywordQueue = new Queue<Keyword>();
 
             string msg = @"Missing geolocation keyword type id '{0}' value.";
-            foreach (Core.KeywordType addrKT in addressKTs)
+            foreach (Meldanix.Common.Core.Keywords.KeywordType addrKT in addressKTs)
             {
                 // For each address keyword type in configured order, only the document's first
                 // value is taken, so the queue follows the configured order.

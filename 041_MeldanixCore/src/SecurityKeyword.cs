@@ -64,7 +64,7 @@ namespace Meldanix.Core
             {
                 if (_keywordType == null)
                 {
-                    KeywordTypeList keyTypes = Core.KeywordType.GetKeywordTypes(_session.DataSourceName);
+                    KeywordTypeList keyTypes = Meldanix.Common.Core.Keywords.KeywordType.GetKeywordTypes(_session.DataSourceName);
                     _keywordType = keyTypes.Find(this.KeywordTypeID);
                     if (_keywordType == null)
                     {
@@ -87,7 +87,7 @@ namespace Meldanix.Core
             {
                 if (_keyword == null)
                 {
-                    _keyword = Core.KeywordType.CreateKeyword(_session, this.KeywordType);
+                    _keyword = Meldanix.Common.Core.Keywords.KeywordType.CreateKeyword(_session, this.KeywordType);
 
                     if (!this.IsUserName)
                     {
@@ -277,7 +277,7 @@ namespace Meldanix.Core
         }
 
         protected SecurityKeywordUser(Session session, User user, KeywordType keywordType, SecurityKeywordType type, SecurityKeywordOperator op, SecurityKeywordAdvanced secFlag)
-            : base(session, Core.KeywordType.CreateKeyword(session, keywordType))
+            : base(session, Meldanix.Common.Core.Keywords.KeywordType.CreateKeyword(session, keywordType))
         {
             // The constructor and Create both require the UserName flag. Here a missing flag
             // throws InvalidOperationException; Create throws ArgumentException.
@@ -449,7 +449,7 @@ namespace Meldanix.Core
         }
 
         protected SecurityKeywordUserGroup(Session session, UserGroup usergroup, KeywordType keywordType, SecurityKeywordType type, SecurityKeywordOperator op, SecurityKeywordAdvanced secFlag)
-            : base(session, Core.KeywordType.CreateKeyword(session, keywordType))
+            : base(session, Meldanix.Common.Core.Keywords.KeywordType.CreateKeyword(session, keywordType))
         {
             if (!((long)secFlag).IsFlagSet((long)SecurityKeywordAdvanced.UserName))
             {

@@ -944,7 +944,7 @@ namespace Meldanix.Canvas.Services
 		/// <param name="keyword">The keyword with which the query data is to be stored in the query</param>
 		/// <param name="op">The keywords operator</param>
 		/// <returns></returns>
-		private bool ShouldKeywordBeCheckedForWildCardErrors(Core.KeywordType keywordType, Meldanix.Common.Core.Keywords.Keyword keyword, Meldanix.Keywords.KeywordOperator op)
+		private bool ShouldKeywordBeCheckedForWildCardErrors(Meldanix.Common.Core.Keywords.KeywordType keywordType, Meldanix.Common.Core.Keywords.Keyword keyword, Meldanix.Keywords.KeywordOperator op)
 		{
 			var shouldCheck = true;
 
@@ -1436,10 +1436,10 @@ namespace Meldanix.Canvas.Services
 			// source is returned.
 			var docTypeID = Convert.ToInt64(SoaRequest["doctypeid"]);
 
-			var keywordTypes = Core.KeywordType.GetKeywordTypes(Session.DataSourceName);
+			var keywordTypes = Meldanix.Common.Core.Keywords.KeywordType.GetKeywordTypes(Session.DataSourceName);
 
 			var keytypeArray = new ElementList("keytypes");
-			foreach (Core.KeywordType keyType in keywordTypes)
+			foreach (Meldanix.Common.Core.Keywords.KeywordType keyType in keywordTypes)
 			{
 				Element kElement = new Element();
 				kElement["ID"] = keyType.ID;

@@ -28,8 +28,8 @@ namespace Meldanix.Canvas.Services
             if (!string.IsNullOrEmpty(keyValue))
             {
                 // Use KeywordType ID to create the keyword to search for
-                KeywordType keyType = Core.KeywordType.GetKeywordTypes(session.DataSourceName).Find(keywordTypeID);
-                Meldanix.Common.Core.Keywords.Keyword key = Core.KeywordType.CreateKeyword(session, keyType);
+                KeywordType keyType = Meldanix.Common.Core.Keywords.KeywordType.GetKeywordTypes(session.DataSourceName).Find(keywordTypeID);
+                Meldanix.Common.Core.Keywords.Keyword key = Meldanix.Common.Core.Keywords.KeywordType.CreateKeyword(session, keyType);
                 // The value goes in as a normalized string, so the caller must send it in that
                 // form, not in display format.
                 key.SetNormalizedString(keyValue);
@@ -71,8 +71,8 @@ namespace Meldanix.Canvas.Services
                 if (!string.IsNullOrEmpty(keyValue))
                 {
                     // Use KeywordType ID to create the keyword to search for
-                    KeywordType keyType = Core.KeywordType.GetKeywordTypes(session.DataSourceName).Find(keywordTypeID);
-                    Meldanix.Common.Core.Keywords.Keyword key = Core.KeywordType.CreateKeyword(session, keyType);
+                    KeywordType keyType = Meldanix.Common.Core.Keywords.KeywordType.GetKeywordTypes(session.DataSourceName).Find(keywordTypeID);
+                    Meldanix.Common.Core.Keywords.Keyword key = Meldanix.Common.Core.Keywords.KeywordType.CreateKeyword(session, keyType);
                     key.SetNormalizedString(keyValue);
                     if (currencyFormatID != 0)
                     {

@@ -49,8 +49,8 @@ namespace Meldanix.Canvas.Services.BatchScanningIndexing
         /// than the enum name.
         /// </summary>
         [ServiceParameterSerializer("PerformLookupData", "KeywordType")]
-        private static ElementSerializer<Core.KeywordType> _keywordTypeSerializer = ElementSerializerFactory
-            .BuildSerializer<Core.KeywordType>()
+        private static ElementSerializer<Meldanix.Common.Core.Keywords.KeywordType> _keywordTypeSerializer = ElementSerializerFactory
+            .BuildSerializer<Meldanix.Common.Core.Keywords.KeywordType>()
             .AddProperty("ID")
             .AddValue("Name", (kt) => kt.NameLocalized)
             .AddValue("DataType", (kt) => (long)kt.DataType)
@@ -1408,7 +1408,7 @@ namespace Meldanix.Canvas.Services.BatchScanningIndexing
             {
                 if (kwrt.Type == Keywords.KeywordStorageType.SingleKeyword || kwrt.Type == Keywords.KeywordStorageType.Sik)
                 {
-                    foreach (Core.KeywordType kt in kwrt.KeywordTypes)
+                    foreach (Meldanix.Common.Core.Keywords.KeywordType kt in kwrt.KeywordTypes)
                     {
                         bool hasValue = false;
                         foreach (var kw in keywordList.GetKeywordsOfType(kt))
@@ -1454,7 +1454,7 @@ namespace Meldanix.Canvas.Services.BatchScanningIndexing
 
                             foreach (Common.Core.Keywords.Keyword kw in kr.Keywords)
                             {
-                                Core.KeywordType keywordType = kw.KeywordType;
+                                Meldanix.Common.Core.Keywords.KeywordType keywordType = kw.KeywordType;
                                 Element kwElement = _keywordTypeSerializer.CreateElement(keywordType);
                                 addContextInformationToKeywordTypeElement(session, kwElement, keywordType, typeContainer, casDataKeywordSupported, ContainerType.Workflow);
                                 kwElement.SetProperty("Value", kw.GetLocalizedString());
@@ -1471,7 +1471,7 @@ namespace Meldanix.Canvas.Services.BatchScanningIndexing
                         Element keywordElement = _keywordRecordTypeSerializer.CreateElement(kwrt);
                         ElementList values = new ElementList("Keywords");
 
-                        foreach (Core.KeywordType kt in kwrt.KeywordTypes)
+                        foreach (Meldanix.Common.Core.Keywords.KeywordType kt in kwrt.KeywordTypes)
                         {
                             Element kwElement = _keywordTypeSerializer.CreateElement(kt);
                             addContextInformationToKeywordTypeElement(session, kwElement, kt, typeContainer, casDataKeywordSupported, ContainerType.Workflow);
@@ -1487,7 +1487,7 @@ namespace Meldanix.Canvas.Services.BatchScanningIndexing
             return keywordRetVal;
         }
         
-        private static void addContextInformationToKeywordTypeElement(Meldanix.Core.Session session, Element targetElement, Core.KeywordType kt, Keywords.IKeywordTypeContainer typeId, ICascadingDataSetSupported supporter, ContainerType container)
+        private static void addContextInformationToKeywordTypeElement(Meldanix.Core.Session session, Element targetElement, Meldanix.Common.Core.Keywords.KeywordType kt, Keywords.IKeywordTypeContainer typeId, ICascadingDataSetSupported supporter, ContainerType container)
         {
             addContextInformationToKeywordTypeElement(session, targetElement, kt, typeId, supporter?.CascadingDataSetInfos, container);
         }
@@ -1496,7 +1496,7 @@ namespace Meldanix.Canvas.Services.BatchScanningIndexing
         /// The container parameter is passed along but does not change the result; the required
         /// flags come only from the document type.
         /// </summary>
-        private static void addContextInformationToKeywordTypeElement(Core.Session session, Element targetElement, Core.KeywordType kt, Keywords.IKeywordTypeContainer typeId, IEnumerable<CascadingDataSetInfo> cdsInfo, ContainerType container)
+        private static void addContextInformationToKeywordTypeElement(Core.Session session, Element targetElement, Meldanix.Common.Core.Keywords.KeywordType kt, Keywords.IKeywordTypeContainer typeId, IEnumerable<CascadingDataSetInfo> cdsInfo, ContainerType container)
         {
             targetElement.SetProperty("requiredForRetrieval", isRequiredForRetrieval(kt, typeId, container));
             targetElement.SetProperty("requiredForArchival", isRequiredForArchival(kt, typeId, container));
@@ -1507,13 +1507,13 @@ namespace Meldanix.Canvas.Services.BatchScanningIndexing
             targetElement.SetProperty("CascadingDataSetID", cdsInfo.GetCascadingDataSetID(kt));
         }
 
-        private static bool isRequiredForRetrieval(Core.KeywordType kt, Keywords.IKeywordTypeContainer typeContainer, ContainerType container)
+        private static bool isRequiredForRetrieval(Meldanix.Common.Core.Keywords.KeywordType kt, Keywords.IKeywordTypeContainer typeContainer, ContainerType container)
         {
             Core.DocumentType docType = typeContainer as Core.DocumentType;
             return kt.RequiredForRetrieval(docType);
         }
 
-        private static bool isRequiredForArchival(Core.KeywordType kt, Keywords.IKeywordTypeContainer typeContainer, ContainerType container)
+        private static bool isRequiredForArchival(Meldanix.Common.Core.Keywords.KeywordType kt, Keywords.IKeywordTypeContainer typeContainer, ContainerType container)
         {
             Core.DocumentType docType = typeContainer as Core.DocumentType;
             return kt.RequiredForArchival(docType);

@@ -256,9 +256,9 @@ namespace Meldanix.Workflow.Core.Tasks.Utilities
             }
             else
             {
-                Common.Core.Keywords.KeywordTypeList allKeywordTypes = Core.KeywordType.GetKeywordTypes(session.DataSourceName);
-                Core.KeywordType sourceKeywordType = allKeywordTypes.Find(sourceKeywordTypeID);
-                Core.KeywordType destinationKeywordType = allKeywordTypes.Find(destKeywordTypeID);
+                Common.Core.Keywords.KeywordTypeList allKeywordTypes = Meldanix.Common.Core.Keywords.KeywordType.GetKeywordTypes(session.DataSourceName);
+                Meldanix.Common.Core.Keywords.KeywordType sourceKeywordType = allKeywordTypes.Find(sourceKeywordTypeID);
+                Meldanix.Common.Core.Keywords.KeywordType destinationKeywordType = allKeywordTypes.Find(destKeywordTypeID);
                 foreach (Common.Core.Keywords.Keyword keywordToCopy in sourceDocument.GetKeywordsOfType(sourceKeywordType).Cast<Common.Core.Keywords.Keyword>())
                 {
                     if (keywordToCopy.IsBlank)
@@ -335,7 +335,7 @@ namespace Meldanix.Workflow.Core.Tasks.Utilities
 
             Core.Keyset keyset = Core.Keyset.GetKeysets(session.DataSourceName).Find(keysetID);
             
-            Core.KeywordType keytype = null;
+            Meldanix.Common.Core.Keywords.KeywordType keytype = null;
             if (keyset.KeywordTypes.Count > 0)                     
             {
                 keytype = keyset.KeywordTypes[0];
@@ -444,7 +444,7 @@ namespace Meldanix.Workflow.Core.Tasks.Utilities
                 throw new Tasks.TaskTypeConfigurationException("Invalid Autofill Set");
             }
 
-            Core.KeywordType keytype = null;
+            Meldanix.Common.Core.Keywords.KeywordType keytype = null;
             if (keyset.KeywordTypes.Count > 0)                     
             {
                 keytype = keyset.KeywordTypes[0];
@@ -474,7 +474,7 @@ namespace Meldanix.Workflow.Core.Tasks.Utilities
                                 {
                                     if (v.KeywordType.ID == secondaryKTID)
                                     {
-                                        Core.KeywordType sKeytype = Core.KeywordType.FromID(session.DataSourceName, secondaryKTID);
+                                        Meldanix.Common.Core.Keywords.KeywordType sKeytype = Meldanix.Common.Core.Keywords.KeywordType.FromID(session.DataSourceName, secondaryKTID);
 
                                         if (sKeytype == null)
                                         {
@@ -571,10 +571,10 @@ namespace Meldanix.Workflow.Core.Tasks.Utilities
             Guard.VerifyArgumentNotNull(keywordTypeIDList, nameof(keywordTypeIDList));
 
             Common.Core.CoreObjectList<Meldanix.Keywords.IKeywordType> keywordTypes = new Common.Core.CoreObjectList<Meldanix.Keywords.IKeywordType>();
-            Common.Core.Keywords.KeywordTypeList allKeywordTypes = Core.KeywordType.GetKeywordTypes(dataSourceName);
+            Common.Core.Keywords.KeywordTypeList allKeywordTypes = Meldanix.Common.Core.Keywords.KeywordType.GetKeywordTypes(dataSourceName);
             foreach (long keywordTypeID in keywordTypeIDList)
             {
-                Core.KeywordType keywordType = allKeywordTypes.Find(keywordTypeID);
+                Meldanix.Common.Core.Keywords.KeywordType keywordType = allKeywordTypes.Find(keywordTypeID);
                 if (keywordType != null)
                 {
                     keywordTypes.Add(keywordType);
@@ -1003,7 +1003,7 @@ namespace Meldanix.Workflow.Core.Tasks.Utilities
             {
                 throw new Exception("Invalid autofill keyset: no keywords");
             }
-            Core.KeywordType keytype = Core.KeywordType.FromID(session.DataSourceName, keytypeID);
+            Meldanix.Common.Core.Keywords.KeywordType keytype = Meldanix.Common.Core.Keywords.KeywordType.FromID(session.DataSourceName, keytypeID);
             if (keytype == null)
             {
                 throw new Exception("Invalid primary keyword type");
@@ -1025,7 +1025,7 @@ namespace Meldanix.Workflow.Core.Tasks.Utilities
                                 bool include = true;
                                 if (secondaryKTID > 0)
                                 {
-                                    Core.KeywordType skeytype = Core.KeywordType.FromID(session.DataSourceName, secondaryKTID);
+                                    Meldanix.Common.Core.Keywords.KeywordType skeytype = Meldanix.Common.Core.Keywords.KeywordType.FromID(session.DataSourceName, secondaryKTID);
 
                                     if (skeytype == null)
                                     {
@@ -1194,7 +1194,7 @@ namespace Meldanix.Workflow.Core.Tasks.Utilities
             }
             else
             {
-                Core.KeywordType keywordType = Core.KeywordType.FromID(session.DataSourceName, keywordTypeID);
+                Meldanix.Common.Core.Keywords.KeywordType keywordType = Meldanix.Common.Core.Keywords.KeywordType.FromID(session.DataSourceName, keywordTypeID);
                 values.AddRange(
                     workitem
                         .GetKeywordsOfType(keywordType)
