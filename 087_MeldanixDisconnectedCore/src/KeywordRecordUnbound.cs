@@ -139,7 +139,7 @@ namespace Meldanix.Disconnected.Core
             // the list is replaced with one holding cloned keywords.
             KeywordRecordUnbound kru = (KeywordRecordUnbound)this.MemberwiseClone();
 
-            kru._keywords = new Meldanix.Core.KeywordList();
+            kru._keywords = new Meldanix.Common.Core.Keywords.KeywordList();
             foreach (OnBaseCore.Keywords.Keyword kw in this._keywords)
             {
                 kru._keywords.Add((kw.Clone() as OnBaseCore.Keywords.Keyword)); ;
@@ -155,12 +155,12 @@ namespace Meldanix.Disconnected.Core
         /// <summary>
         /// Gets a collection of the keywords contained in this record.
         /// </summary>
-        public override Meldanix.Core.KeywordList Keywords
+        public override Meldanix.Common.Core.Keywords.KeywordList Keywords
         {
             get 
             { 
                 // Returns a copy of the list, so changes to it do not reach the record.
-                return new Meldanix.Core.KeywordList(_keywords);
+                return new Meldanix.Common.Core.Keywords.KeywordList(_keywords);
             }
         }
 
@@ -230,6 +230,6 @@ namespace Meldanix.Disconnected.Core
         /// </summary>
         private readonly bool _allowAddKeywords = true;
 
-        private Meldanix.Core.KeywordList _keywords = new Meldanix.Core.KeywordList();
+        private Meldanix.Common.Core.Keywords.KeywordList _keywords = new Meldanix.Common.Core.Keywords.KeywordList();
     }
 }

@@ -102,7 +102,7 @@ namespace Meldanix.Core.Forms {
                 DocumentProperties = { DocumentType = DocumentType.GetDocumentTypes(session.DataSourceName).Find(SYSTEM_DOCUMENTS_DOCTYPE_ID), },
                 SystemProperties = { FileType = FileType.GetFileTypesForSystem(session.DataSourceName).Find(FILE_TYPE_ID) }
             };
-            dsprops.KeywordProperties.Keywords = new Meldanix.Core.KeywordList {descriptionKeyword};
+            dsprops.KeywordProperties.Keywords = new Meldanix.Common.Core.Keywords.KeywordList {descriptionKeyword};
             return dsprops;
         }
 

@@ -8,7 +8,7 @@ namespace Meldanix.ContentComposer.Core.Providers{
             Meldanix.ISession session, 
             IKeywordTypeContainer keywordTypeContainer, 
             IEnumerable<IKeyword> keywords) {
-            var keywordList = new Meldanix.Core.KeywordList();
+            var keywordList = new Meldanix.Common.Core.Keywords.KeywordList();
             // Each keyword must be the concrete platform Keyword type, or the cast throws
             // InvalidCastException before any record is built.
             foreach (var keyword in keywords) {

@@ -58,7 +58,7 @@ namespace Meldanix.Workflow.Core.TaskExecution.SuspendedTasks
 
         /// <summary>The keywords that will be displayed for this suspended task in the WorkView Client.</summary>
         [Obsolete("Keyword clients should use KeywordRecords as it supports all keyword types.")]
-        public abstract Meldanix.Core.KeywordList Keywords { get; set; }
+        public abstract Meldanix.Common.Core.Keywords.KeywordList Keywords { get; set; }
 
         /// <summary>The keywords that will be displayed for this suspended task in the WorkView Client.</summary>
         public abstract KeywordRecordList KeywordRecords { get; set; }

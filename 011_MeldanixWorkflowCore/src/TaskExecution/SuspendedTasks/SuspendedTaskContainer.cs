@@ -69,7 +69,7 @@ namespace Meldanix.Workflow.Core.TaskExecution.SuspendedTasks
             set { _innerSuspendedTask.Form = value; }
         }
 
-        public override Meldanix.Core.KeywordList Keywords
+        public override Meldanix.Common.Core.Keywords.KeywordList Keywords
         {
             get { return _innerSuspendedTask.Keywords; }
             set { _innerSuspendedTask.Keywords = value; }

@@ -474,7 +474,7 @@ using Meldanix.Logging;
                                         if (keyword != null)
                                             {
                                             keyword.SetNormalizedString(keywordValue);
-                                            Meldanix.Core.KeywordList kwl = new KeywordList();
+                                            Meldanix.Common.Core.Keywords.KeywordList kwl = new KeywordList();
                                             kwl.Add(keyword);
                                             // Standard keysets are counted in the database.
                                             // External keysets are queried and their rows counted.

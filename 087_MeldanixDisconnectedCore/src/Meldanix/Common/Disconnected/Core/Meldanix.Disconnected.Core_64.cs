@@ -104,7 +104,7 @@ namespace Meldanix.Disconnected.Core
 		/// different path.
 		/// </summary>
 		KeywordStorageType Type { get; }
-		Meldanix.Core.KeywordList Keywords { get; }
+		Meldanix.Common.Core.Keywords.KeywordList Keywords { get; }
 		Meldanix.Common.Core.Keywords.KeywordRecordType KeywordRecordType { get; }
 	}
 }
