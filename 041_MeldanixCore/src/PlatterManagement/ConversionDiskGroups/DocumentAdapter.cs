@@ -55,7 +55,7 @@ namespace Meldanix.Core.PlatterManagement.ConversionDiskGroups
         /// Returns each distinct pair of disk group and path once, ordered by the first page that
         /// uses it. For example, pages 1 and 2 in a.tif and page 3 in b.tif give [a.tif, b.tif].
         /// </summary>
-        public List<(long DiskGroup, string RelativePath)> GetDistinctRelativePathsForRenditionInPageOrder(long revisionId, long fileTypeId)
+        public List<(long diskGroupNum, string relativePath)> GetDistinctRelativePathsForRenditionInPageOrder(long revisionId, long fileTypeId)
         {
             var rendition = _revisions.GetRenditionForRevision(revisionId, fileTypeId);
             // The file type check also rejects a rendition of a different file type returned for

@@ -11,7 +11,7 @@ namespace Meldanix.Core.PlatterManagement.ConversionDiskGroups
         /// <summary>
         /// Each pair holds a revision ID and a rendition ID for the document, with no duplicates.
         /// </summary>
-        IEnumerable<(long, long)> GetDistinctRevisionRenditionPairsForDocument(long itemnum);
+        IEnumerable<(long docRevNum, long fileTypeNum)> GetDistinctRevisionRenditionPairsForDocument(long itemnum);
 
         void DeleteRevNoteTableEntries(long itemNum);
 

@@ -588,7 +588,7 @@ namespace Meldanix.Applications.ShareBase
         /// <summary>
         /// Gets the minimum and maximum monitor number of the monitored folders.
         /// </summary>
-        public (long MinID, long MaxID) GetMinMaxMonitorID()
+        public (long min, long max) GetMinMaxMonitorID()
         {
             // The aggregate query yields one row, and only that row is read.
             var result = _dataContext.Execute(Queries.GetMinMaxOfMonitoredFolder).FirstOrDefault();
@@ -598,7 +598,7 @@ namespace Meldanix.Applications.ShareBase
         /// <summary>
         /// Gets the monitored folders with profiles within range.
         /// </summary>
-        public IEnumerable<(sbmonitorfolder MonitoredFolder, ShareBaseProfile Profile)> GetMonitoredFoldersWithProfilesWithinRange(long minNumber, long maxNumber)
+        public IEnumerable<(sbmonitorfolder monitorFolder, ShareBaseProfile profile)> GetMonitoredFoldersWithProfilesWithinRange(long minNumber, long maxNumber)
         {
             // The range query runs on the context that carries the configured command timeout.
             // Each row yields the folder and a new profile object, so a profile with several
