@@ -18,9 +18,9 @@ namespace Meldanix.Core.Briefcase
 {
     public static class DisconnectedTransformationExtensions
     {
-        public static Disconnected.Core.EForm ToDisconnected(this ElectronicForm form)
+        public static Meldanix.Disconnected.Core.EForm ToDisconnected(this ElectronicForm form)
         {
-            var ef = new Disconnected.Core.EForm()
+            var ef = new Meldanix.Disconnected.Core.EForm()
             {
                 LocalID = form.ID,
                 Name = form.Name,
@@ -33,9 +33,9 @@ namespace Meldanix.Core.Briefcase
             return ef;
         }
 
-        public static Disconnected.Core.FieldApplication ToDisconnected(this FieldApplication fieldApplication)
+        public static Meldanix.Disconnected.Core.FieldApplication ToDisconnected(this FieldApplication fieldApplication)
         {
-            var fa = new Disconnected.Core.FieldApplication()
+            var fa = new Meldanix.Disconnected.Core.FieldApplication()
             {
                 LocalID = fieldApplication.ID,
                 Name = fieldApplication.Name,

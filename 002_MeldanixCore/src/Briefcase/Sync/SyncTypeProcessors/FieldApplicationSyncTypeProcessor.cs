@@ -16,7 +16,7 @@ namespace Meldanix.Core.Briefcase.Sync.SyncTypeProcessors
     /// <summary>
     /// A Synchronization Type Processor for the <see cref="FieldApplication"/> type.
     /// </summary>
-    internal sealed class FieldApplicationSyncTypeProcessor : AbstractSyncTypeProcessor<FieldApplication, Disconnected.Core.FieldApplication>
+    internal sealed class FieldApplicationSyncTypeProcessor : AbstractSyncTypeProcessor<FieldApplication, Meldanix.Disconnected.Core.FieldApplication>
     {
         #region Fields
 
@@ -51,12 +51,12 @@ namespace Meldanix.Core.Briefcase.Sync.SyncTypeProcessors
         #region Methods
 
         /// <inheritdoc />
-        protected override Disconnected.Core.FieldApplication InnerBuildDisconnectedObject(SyncQuery query, FieldApplication fieldApplication)
+        protected override Meldanix.Disconnected.Core.FieldApplication InnerBuildDisconnectedObject(SyncQuery query, FieldApplication fieldApplication)
         {
             return fieldApplication.ToDisconnected();
         }
         
-        private IEnumerable<Disconnected.Core.FieldApplicationImportType> ConvertFieldApplicationImportTypesToDisconnected(IEnumerable<FieldApplicationImportType> fieldApplicationImportTypes)
+        private IEnumerable<Meldanix.Disconnected.Core.FieldApplicationImportType> ConvertFieldApplicationImportTypesToDisconnected(IEnumerable<FieldApplicationImportType> fieldApplicationImportTypes)
         {
             foreach (FieldApplicationImportType fat in fieldApplicationImportTypes)
             {
@@ -65,7 +65,7 @@ namespace Meldanix.Core.Briefcase.Sync.SyncTypeProcessors
                 if (fat.DocumentType is null || !User.GetDocumentTypePrivileges(Session, DocumentPrivilege.Add, fat.DocumentType.ID))
                     continue;
 
-                Disconnected.Core.FieldApplicationImportType fieldApplicationImportType = new Disconnected.Core.FieldApplicationImportType
+                Meldanix.Disconnected.Core.FieldApplicationImportType fieldApplicationImportType = new Meldanix.Disconnected.Core.FieldApplicationImportType
                 {
                     FieldAppID = fat.FieldApplicationID,
                     ItemTypeNum = fat.DocumentType.ID,
@@ -208,9 +208,9 @@ namespace Meldanix.Core.Briefcase.Sync.SyncTypeProcessors
         /// Callers must pass a setting whose name parses as a setting type; otherwise Enum.Parse
         /// throws.
         /// </summary>
-        internal static Disconnected.Core.FieldApplicationSetting ConvertCoreFieldApplicationSettingToDisconnectedFieldApplicationSetting(FieldApplicationSetting fas)
+        internal static Meldanix.Disconnected.Core.FieldApplicationSetting ConvertCoreFieldApplicationSettingToDisconnectedFieldApplicationSetting(FieldApplicationSetting fas)
         {
-            Disconnected.Core.FieldApplicationSetting setting = new Disconnected.Core.FieldApplicationSetting
+            Meldanix.Disconnected.Core.FieldApplicationSetting setting = new Meldanix.Disconnected.Core.FieldApplicationSetting
             {
                 FieldAppID = fas.FieldApplicationID,
                 DataType = fas.Type,

@@ -12,13 +12,13 @@ namespace Meldanix.Core.Briefcase.Sync.SyncTypeProcessors
     /// keyword types they use.
     /// </summary>
     internal sealed class SynchronizedKeySetSyncTypeProcessor
-        : AbstractSyncTypeProcessor<SynchronizedKeySet, Disconnected.Core.KeySet>
+        : AbstractSyncTypeProcessor<SynchronizedKeySet, Meldanix.Disconnected.Core.KeySet>
     {
         public SynchronizedKeySetSyncTypeProcessor() : base(WrappedObjectType.KeySet) { }
 
         public override bool ShouldBeCached => true;
 
-        protected override Disconnected.Core.KeySet InnerBuildDisconnectedObject(SyncQuery query, SynchronizedKeySet item)
+        protected override Meldanix.Disconnected.Core.KeySet InnerBuildDisconnectedObject(SyncQuery query, SynchronizedKeySet item)
         {
             KeysetList keysets = Keyset.GetKeysets(Session.DataSourceName);
             Keyset keyset = keysets.Find(item.KeysetID);
@@ -36,7 +36,7 @@ namespace Meldanix.Core.Briefcase.Sync.SyncTypeProcessors
             {
                 return null;
             }
-            return new Disconnected.Core.KeySet
+            return new Meldanix.Disconnected.Core.KeySet
             {
                 LocalID = keyset.ID,
                 Name = keyset.Name,
@@ -72,7 +72,7 @@ namespace Meldanix.Core.Briefcase.Sync.SyncTypeProcessors
                 List<KeysetValue> keysetValues = keysetData.KeysetValues;
                 foreach (KeysetValue keysetValue in keysetValues)
                 {
-                    yield return new Disconnected.Core.KeySetValue
+                    yield return new Meldanix.Disconnected.Core.KeySetValue
                     {
                         LocalID = keysetData.ID,
                         KeySetID = ks.ID,
