@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Core;
-using Meldanix.Core.Components.Security;
 using Meldanix.Core.License;
 using Meldanix.Core.Workflow.Common.Flags;
 using Meldanix.Logging;

@@ -3,7 +3,6 @@ using Meldanix.Data;
 using Meldanix.Workflow.Shared;
 using Guard = Meldanix.Workflow.Shared.Guard;
 using Microsoft.Extensions.DependencyInjection;
-using Meldanix.Workflow.SchemaObjects.Extensions;
 
 namespace Meldanix.Workflow.Core.Data
 {

@@ -16,14 +16,11 @@ using Meldanix.Workflow.Core.Trace;
 using Meldanix.Workflow.DatabaseFlags;
 using Meldanix.Workflow.Data;
 using Meldanix.Workflow.LoadBalancer;
-using Meldanix.Workflow.Messages;
-using Meldanix.Workflow.Models.LoadBalancing;
 using Meldanix.Workflow.Providers;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Shared;
 using FlagUtility = Meldanix.Workflow.Shared.FlagUtility;
 using Guard = Meldanix.Workflow.Shared.Guard;
-using Meldanix.Workflow.Shared.Messages;
 using Meldanix.Workflow.Tasks;
 
 namespace Meldanix.Workflow.Core.UnityLifeCycles

@@ -4,9 +4,7 @@ using System.IO;
 using System.Linq;
 using Meldanix.Data;
 using FenteLor;
-using Meldanix.Workflow.Cca.ClassExtensions.ItemlcCE;
 using Meldanix.Workflow.Cca.ExternalDependencies;
-using Meldanix.Workflow.Cca.SystemIssues.DuplicateIDs;
 
 namespace Meldanix.Workflow.Cca.SystemIssues
 {

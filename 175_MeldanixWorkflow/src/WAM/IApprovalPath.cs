@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Meldanix.Workflow.Services;
-using Meldanix.EIM.Nodes.Document;
 
 namespace Meldanix.Workflow.WAM
 {

@@ -1,5 +1,4 @@
 using Meldanix.Workflow.Services;
-using Meldanix.EIM.Nodes.Document;
 
 namespace Meldanix.Workflow.WAM
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using Meldanix.Common.Core;
-using Meldanix.Common.Core.WorkItemQuery.RelatedWork;
 using Meldanix.Core;
 using Meldanix.Workflow.Core.CoreAbstractions.Meldanix.Core;
 using Meldanix.Workflow.Core.UnityLifeCycles;

@@ -2,7 +2,6 @@ using System.Collections.Concurrent;
 using Meldanix.Data;
 using Meldanix.Workflow.Providers;
 using Meldanix.Workflow.Services;
-using Meldanix.Cpl.Exceptions;
 using System.Security.Principal;
 
 namespace Meldanix.Workflow.Internal.Security

@@ -1,9 +1,7 @@
 using System;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Core;
-using Meldanix.Core.Entities.Extensions;
 using Meldanix.Core.Security;
-using Meldanix.Core.Security.Elements;
 using Meldanix.StateStore.Abstractions;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Shared;

@@ -2,7 +2,6 @@ using Meldanix.Common.Core;
 using Meldanix.Data.Legacy;
 using Meldanix.Keywords;
 using Meldanix.Workflow.DatabaseFlags;
-using Meldanix.Workflow.Expressions.Functions;
 using Meldanix.Workflow.Shared;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Rules.CheckAutoFillValue;

@@ -4,7 +4,6 @@ using System.Data;
 using System.Linq;
 using System.Runtime.Versioning;
 
-using Meldanix.ClientLogging;
 using Meldanix.Common.Canvas;
 using Meldanix.Core;
 using Meldanix.Data.Legacy;
@@ -16,7 +15,6 @@ using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Data;
 using Meldanix.Core.AgendaMinutes;
 using FenteLor;
-using Meldanix.Core.Concurrent.ISDK.PlugIn;
 using Meldanix.Unity.Logging;
 
 

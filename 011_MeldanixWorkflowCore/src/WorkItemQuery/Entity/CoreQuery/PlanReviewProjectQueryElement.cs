@@ -14,7 +14,6 @@ using Meldanix.Unity.Logging;
 using Meldanix.Data; 
 using Meldanix.Workflow.Shared;
 using Guard = Meldanix.Workflow.Shared.Guard;
-using Meldanix.Core.Concurrent.ISDK.PlugIn;
 using Meldanix.Logging.Audit;
 
 

@@ -1,6 +1,5 @@
 using Meldanix.Common;
 using Meldanix.Common.Core;
-using Meldanix.Common.Core.Collaboration.KnowledgeTransfer;
 using Meldanix.Common.Core.Workflow;
 using Meldanix.Common.Core.Workflow.Flags;
 using Meldanix.Core.Collaboration.KnowledgeTransfer;

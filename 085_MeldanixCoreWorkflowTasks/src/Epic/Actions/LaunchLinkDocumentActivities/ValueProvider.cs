@@ -5,7 +5,6 @@ using System.Linq;
 using Meldanix.Common.Core.Workflow.Enumerations;
 using Meldanix.Core.Workflow.Tasks.Configuration.Epic.Actions.LaunchLinkDocumentActivities;
 using Meldanix.Core.Workflow.Tasks.Configuration.Epic.Actions.LaunchLinkDocumentActivities.Interfaces;
-using Meldanix.InternalShareBaseSdk.Core;
 using Meldanix.Keywords;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Services;

@@ -5,7 +5,6 @@ using Meldanix.Common.Core.Workflow;
 using Meldanix.Core.ReportCapture;
 using Meldanix.Entity;
 using Meldanix.Logging;
-using Meldanix.SMS.Service.ClientAPIs;
 using Meldanix.Types;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Core.Trace;

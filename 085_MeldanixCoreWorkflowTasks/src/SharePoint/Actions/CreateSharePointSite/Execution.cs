@@ -5,7 +5,6 @@ using System.Text;
 using Meldanix.Applications.Sharepoint.Services;
 using Meldanix.Common;
 using Meldanix.Common.Core.Keywords;
-using Meldanix.ContentComposer.Settings.V2.Enums;
 using Meldanix.Core.Data;
 using Meldanix.Core.Workflow.Common;
 using Meldanix.Entity;
@@ -13,7 +12,6 @@ using Meldanix.Keywords;
 using FenteLor;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;
-using Meldanix.Workflow.Tasks.CommonActions;
 
 namespace Meldanix.Core.Workflow.Tasks.SharePoint.Actions.CreateSharePointSite
 {

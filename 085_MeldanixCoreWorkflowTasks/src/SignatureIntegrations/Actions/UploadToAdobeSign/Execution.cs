@@ -12,7 +12,6 @@ using Meldanix.Core.Workflow.Tasks.Configuration.SignatureIntegrations.Actions.U
 using Meldanix.Data.Legacy;
 using Meldanix.SignatureService.Common.Interfaces;
 using Meldanix.SignatureService.Common.Models;
-using Meldanix.WorkView.BusinessRules.Actions;
 using Meldanix.Workflow;
 using Meldanix.Workflow.PropertyBags;
 using Meldanix.Workflow.Services;

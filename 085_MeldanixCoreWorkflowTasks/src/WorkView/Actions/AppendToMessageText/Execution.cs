@@ -1,6 +1,4 @@
 using Meldanix.Common;
-using Meldanix.ConfigurationServices;
-using Meldanix.ConfigurationServices.Items;
 using Meldanix.Core.OnDemandDiagnostics;
 using Meldanix.WorkView;
 using Meldanix.WorkView.Providers;

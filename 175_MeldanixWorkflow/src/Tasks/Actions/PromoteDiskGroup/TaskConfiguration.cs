@@ -1,7 +1,6 @@
 using Meldanix.Workflow.Configuration;
 using Meldanix.Workflow.DatabaseFlags;
 using Meldanix.Workflow.Shared;
-using Meldanix.Warhol.Validation;
 
 namespace Meldanix.Workflow.Tasks.Actions.PromoteDiskGroup {
     /// <summary>

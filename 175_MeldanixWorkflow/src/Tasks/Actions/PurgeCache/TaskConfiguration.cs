@@ -1,6 +1,5 @@
 using Meldanix.Workflow.Configuration;
 using Meldanix.Workflow.Shared;
-using Meldanix.Warhol.Validation;
 
 namespace Meldanix.Workflow.Tasks.Actions.PurgeCache {
     /// <summary>
