@@ -4,7 +4,6 @@ using System.Data;
 using System.Linq;
 using System.Runtime.Versioning;
 
-using Meldanix.ClientLogging;
 using Meldanix.Common.Canvas;
 using Meldanix.Core;
 using Meldanix.Data.Legacy;
