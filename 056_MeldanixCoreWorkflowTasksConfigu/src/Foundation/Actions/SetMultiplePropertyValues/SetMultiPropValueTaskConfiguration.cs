@@ -4,6 +4,7 @@ using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
 using Meldanix.Core.Workflow.Tasks.Configuration.ValidationIssues;
 using Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.SetPropertyValue;
+using SetPropertyValueTaskConfiguration = Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.SetPropertyValue.SetPropertyValueTaskConfiguration;
 using Meldanix.Localization;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;

@@ -7,7 +7,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Rules.PromptUser
 
 class ConfigurationService : ConfigurationServiceBase<TaskConfiguration>
 {
-    public ConfigurationService(Module.ConfigurationModule module, ITaskTypeService taskTypeService)
+    public ConfigurationService(ConfigurationModule module, ITaskTypeService taskTypeService)
         : base(module, taskTypeService)
     { }
 

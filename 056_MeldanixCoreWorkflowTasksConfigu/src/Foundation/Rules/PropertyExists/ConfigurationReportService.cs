@@ -8,7 +8,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Rules.PropertyEx
 
 class ConfigurationReportService : ConfigurationReportServiceBase
 {
-    public ConfigurationReportService(Module.ConfigurationModule module, ITaskTypeService taskTypeService)
+    public ConfigurationReportService(ConfigurationModule module, ITaskTypeService taskTypeService)
         : base(module, taskTypeService)
     { }
 

@@ -5,7 +5,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Rules.PropertyEx
 
 class DependencyService : DependencyServiceBase
 {
-    public DependencyService(Module.ConfigurationModule module) : base(module) { }
+    public DependencyService(ConfigurationModule module) : base(module) { }
 
     public override IEnumerable<string> GetPropertyNames(ITaskConfiguration configuration)
     {

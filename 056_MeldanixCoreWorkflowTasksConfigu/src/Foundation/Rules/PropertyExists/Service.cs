@@ -17,7 +17,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Rules.PropertyEx
 class Service : ServiceBase
 {
     public static readonly Guid RuleTypeID = WorkflowUtils.GetRuleTypeID(RuleType.CheckProperty);
-    public Service(Module.ConfigurationModule module) : base(module, RuleTypeID,
+    public Service(ConfigurationModule module) : base(module, RuleTypeID,
         Meldanix.Localization.Strings.GetString("STR_RC_WFRULE_PROP_PROPERTY_EXISTS"), TaskType.Rule)
     { }
 

@@ -8,7 +8,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Rules.PropertyEx
 
 class ValidationService : ValidationServiceBase
 {
-    public ValidationService(Module.ConfigurationModule module) : base(module) { }
+    public ValidationService(ConfigurationModule module) : base(module) { }
 
     public override Task<IValidationResult> ValidateAsync(ValidationArgs args, CancellationToken cancellation)
     {

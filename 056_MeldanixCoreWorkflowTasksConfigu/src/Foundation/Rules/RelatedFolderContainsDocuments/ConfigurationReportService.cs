@@ -14,7 +14,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Rules.RelatedFol
 /// </summary>
 class ConfigurationReportService : ConfigurationReportServiceBase
 {
-    public ConfigurationReportService(Module.ConfigurationModule module, ITaskTypeService taskTypeService)
+    public ConfigurationReportService(ConfigurationModule module, ITaskTypeService taskTypeService)
         : base(module, taskTypeService)
     { }
 

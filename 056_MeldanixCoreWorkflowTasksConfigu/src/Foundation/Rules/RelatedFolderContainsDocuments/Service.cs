@@ -18,7 +18,7 @@ class Service : ServiceBase
 {
     public static readonly Guid RuleTypeID = WorkflowUtils.GetRuleTypeID(RuleType.RelatedFolderContainsDocuments);
 
-    public Service(Module.ConfigurationModule module) : base(module, RuleTypeID,
+    public Service(ConfigurationModule module) : base(module, RuleTypeID,
         Meldanix.Localization.Strings.GetString("STR_RC_WFRULE_DOC_REL_FOLDER_CONTAINS_DOCUMENTS"), TaskType.Rule)
     { }
 

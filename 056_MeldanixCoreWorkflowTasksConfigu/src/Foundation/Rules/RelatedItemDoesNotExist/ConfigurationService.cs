@@ -8,7 +8,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Rules.RelatedIte
 /// </summary>
 class ConfigurationService : ConfigurationServiceBase<Meldanix.Workflow.Tasks.Rules.RelatedItemDoesNotExist.TaskConfiguration>
 {
-    public ConfigurationService(Module.ConfigurationModule module, ITaskTypeService taskTypeService)
+    public ConfigurationService(ConfigurationModule module, ITaskTypeService taskTypeService)
         : base(module, taskTypeService)
     { }
 

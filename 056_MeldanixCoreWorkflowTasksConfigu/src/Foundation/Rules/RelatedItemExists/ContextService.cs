@@ -20,7 +20,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Rules.RelatedIte
 /// </summary>
 class ContextService : ContextServiceBase
 {
-    public ContextService(Module.ConfigurationModule module) : base(module) { }
+    public ContextService(ConfigurationModule module) : base(module) { }
 
     public override async Task UpdateConfigurationContextAsync(IRepository repository, ITaskConfiguration configuration, IConfigurationContext context, UpdateConfigurationContextType updateContextType, CancellationToken cancellation)
     {

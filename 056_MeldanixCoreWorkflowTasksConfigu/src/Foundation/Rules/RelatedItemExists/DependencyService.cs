@@ -9,7 +9,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Rules.RelatedIte
 /// </summary>
 class DependencyService : DependencyServiceBase
 {
-    public DependencyService(Module.ConfigurationModule module) : base(module) { }
+    public DependencyService(ConfigurationModule module) : base(module) { }
 
     public override IEnumerable<string> GetPropertyNames(ITaskConfiguration configuration)
     {

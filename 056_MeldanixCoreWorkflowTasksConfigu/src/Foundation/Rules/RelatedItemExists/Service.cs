@@ -23,7 +23,7 @@ class Service : ServiceBase
 {
     public static readonly Guid RuleTypeID = WorkflowUtils.GetRuleTypeID(RuleType.RelatedItemExists);
 
-    public Service(Module.ConfigurationModule module) : base(module, RuleTypeID,
+    public Service(ConfigurationModule module) : base(module, RuleTypeID,
         Meldanix.Localization.Strings.GetString("STR_WFACTION_RELATED_ITEM_EXISTS"), TaskType.Rule)
     { }
 
