@@ -1,8 +1,0 @@
-namespace Meldanix.Common.Core
-{
-    public interface IWorkItemResults
-    {
-        Meldanix.Workflow.IWorkItem Current { get; set; }
-        bool MoveNext();
-    }
-}
