@@ -766,5 +766,6 @@ namespace Meldanix.Data
       DB_SmallSpace = 711,
       Scheduler = 712,
       DocTypes = 713,
+      DEFAULT_DATA_SPACE = 714,
    }
 }

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Collections.Generic;
 using Meldanix.Data.Tables.Comparers;
 
@@ -31,6 +32,14 @@ namespace Meldanix.Data
     /// </summary>
     public IndexDefinition( string indexName, params ColumnDefinition[] columns )
       : this( indexName, columns, DbSpace.None )
+    {
+    }
+
+    /// <summary>
+    /// An index on the listed columns.
+    /// </summary>
+    public IndexDefinition( string indexName, IEnumerable<ColumnDefinition> columns, DbSpace dbspace = DbSpace.None )
+      : this( indexName, columns?.ToArray(), dbspace )
     {
     }
 

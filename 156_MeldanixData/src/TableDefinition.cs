@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Meldanix.Data.Tables.Comparers;
 
 namespace Meldanix.Data
@@ -55,7 +56,7 @@ namespace Meldanix.Data
         /// <exception cref="ArgumentException"> If tableName or schemaName are empty strings</exception>
         public TableDefinition(
             string tableName, ColumnDefinition[] columns, IndexDefinition[] indexes,
-            DbSpace dbspace, Type dataObjectType = null, string schemaName = DefaultSchemaName)
+            DbSpace dbspace = DbSpace.None, Type dataObjectType = null, string schemaName = DefaultSchemaName)
         {
             // The data object type is the only reference argument allowed to be null.
             Guard.StringIsNotNullOrEmpty(tableName, nameof(tableName));
@@ -98,6 +99,14 @@ namespace Meldanix.Data
             // tables ends up pointing at the last one built.
             setTableOnColumns(_indexes);
         }
+
+        /// <summary>
+        /// TableDefinition Constructor taking the columns and indexes as lists.
+        /// </summary>
+        public TableDefinition(
+            string tableName, IEnumerable<ColumnDefinition> columns, IEnumerable<IndexDefinition> indexes,
+            DbSpace dbspace = DbSpace.None, Type dataObjectType = null, string schemaName = DefaultSchemaName)
+            : this(tableName, columns?.ToArray(), indexes?.ToArray(), dbspace, dataObjectType, schemaName) { }
 
         /// <summary>
         /// TableDefinition Constructor

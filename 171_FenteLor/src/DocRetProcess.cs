@@ -130,13 +130,13 @@ namespace FenteLor
 		/// </summary>
 		static public class Columns
 		{
-			public static readonly IntegerColumn PARSEFILENUM = Create<IntegerColumn>("parsefilenum", docretprocess._tableDef);
-			public static readonly IntegerColumn LCNUM = Create<IntegerColumn>("lcnum", docretprocess._tableDef);
-			public static readonly IntegerColumn VBSCRIPTNUM = Create<IntegerColumn>("vbscriptnum", docretprocess._tableDef);
-			public static readonly CharColumn PROCESSORPATH = Create<CharColumn>("processorpath", docretprocess._tableDef);
-			public static readonly IntegerColumn FLAGS = Create<IntegerColumn>("flags", docretprocess._tableDef);
+			public static readonly IntegerColumn PARSEFILENUM = DatabaseColumn.Create<IntegerColumn>("parsefilenum", docretprocess._tableDef);
+			public static readonly IntegerColumn LCNUM = DatabaseColumn.Create<IntegerColumn>("lcnum", docretprocess._tableDef);
+			public static readonly IntegerColumn VBSCRIPTNUM = DatabaseColumn.Create<IntegerColumn>("vbscriptnum", docretprocess._tableDef);
+			public static readonly CharColumn PROCESSORPATH = DatabaseColumn.Create<CharColumn>("processorpath", docretprocess._tableDef);
+			public static readonly IntegerColumn FLAGS = DatabaseColumn.Create<IntegerColumn>("flags", docretprocess._tableDef);
 
-			public static readonly AllColumns All = Create(new DatabaseColumn[]{PARSEFILENUM, LCNUM, VBSCRIPTNUM, PROCESSORPATH, FLAGS});
+			public static readonly AllColumns All = DatabaseColumn.Create(new DatabaseColumn[]{PARSEFILENUM, LCNUM, VBSCRIPTNUM, PROCESSORPATH, FLAGS});
 		}
 
 		static public class ColumnNames

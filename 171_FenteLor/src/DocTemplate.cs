@@ -135,13 +135,13 @@ namespace FenteLor
 			/// Every column is bound to doctemplate._tableDef, and reading it forces the outer
 			/// static initializer to run first.
 			/// </summary>
-			public static readonly IntegerColumn DOCTEMPLATENUM = Create<IntegerColumn>("doctemplatenum", doctemplate._tableDef);
-			public static readonly CharColumn DOCTEMPLATENAME = Create<CharColumn>("doctemplatename", doctemplate._tableDef);
-			public static readonly IntegerColumn ITEMTYPENUM = Create<IntegerColumn>("itemtypenum", doctemplate._tableDef);
-			public static readonly IntegerColumn ITEMNUM = Create<IntegerColumn>("itemnum", doctemplate._tableDef);
-			public static readonly IntegerColumn FLAGS = Create<IntegerColumn>("flags", doctemplate._tableDef);
+			public static readonly IntegerColumn DOCTEMPLATENUM = DatabaseColumn.Create<IntegerColumn>("doctemplatenum", doctemplate._tableDef);
+			public static readonly CharColumn DOCTEMPLATENAME = DatabaseColumn.Create<CharColumn>("doctemplatename", doctemplate._tableDef);
+			public static readonly IntegerColumn ITEMTYPENUM = DatabaseColumn.Create<IntegerColumn>("itemtypenum", doctemplate._tableDef);
+			public static readonly IntegerColumn ITEMNUM = DatabaseColumn.Create<IntegerColumn>("itemnum", doctemplate._tableDef);
+			public static readonly IntegerColumn FLAGS = DatabaseColumn.Create<IntegerColumn>("flags", doctemplate._tableDef);
 
-			public static readonly AllColumns All = Create(new DatabaseColumn[]{DOCTEMPLATENUM, DOCTEMPLATENAME, ITEMTYPENUM, ITEMNUM, FLAGS});
+			public static readonly AllColumns All = DatabaseColumn.Create(new DatabaseColumn[]{DOCTEMPLATENUM, DOCTEMPLATENAME, ITEMTYPENUM, ITEMNUM, FLAGS});
 		}
 
 		static public class ColumnNames

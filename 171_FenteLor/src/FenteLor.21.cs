@@ -444,7 +444,7 @@ namespace FenteLor
                 // The key comes from the legacy key counter for RAAppealTimeNum in the named data
                 // source, not from an identity column. This matches IsIdentity = false on the key
                 // column.
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName: dataSourceName, keyType: LegacyKeys.RAAppealTimeNum);
+                long key = KeyGenerator.GenerateLegacyKey(dataSourceName: dataSourceName, key: LegacyKeys.RAAppealTimeNum);
                 this.raappealtimenum = (long)key;
             }
         }
@@ -708,7 +708,7 @@ namespace FenteLor
         {
             if (this.raauditareanum == 0)
             {
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName: dataSourceName, keyType: LegacyKeys.RAAuditAreaNum);
+                long key = KeyGenerator.GenerateLegacyKey(dataSourceName: dataSourceName, key: LegacyKeys.RAAuditAreaNum);
                 this.raauditareanum = (long)key;
             }
         }

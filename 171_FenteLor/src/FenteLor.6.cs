@@ -681,7 +681,7 @@ namespace FenteLor {
                 // The key comes from the PPJobNum legacy counter of the named data source. That
                 // ties it to the MaxNumKey 205 entry on the ppjobnum column definition below, so
                 // renumbering one without the other makes the two disagree.
-                t = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, Meldanix.Data.LegacyKeys.PPJobNum);
+                t = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.PPJobNum);
                 this.ppjobnum = t;
             }
         }

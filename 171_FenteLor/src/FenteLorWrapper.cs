@@ -9,7 +9,6 @@ namespace FenteLor
 {
     using System;
     using System.Collections.Generic;
-    using Common = FenteLor.Common;
     using Meldanix.Data;
     
     /// <summary>

@@ -169,7 +169,7 @@ namespace FenteLor
 			// cols[4], so duplicate key triples are rejected.
 			IndexDefinition[] index_defs = new IndexDefinition[] {
 					new IndexDefinition("lctransitionprops1", dbspace: DbSpace.Search,
-						column: new ColumnDefinition[] {
+						columns: new ColumnDefinition[] {
 							cols[0],
 							cols[1],
 							cols[4],
@@ -335,7 +335,7 @@ namespace FenteLor
 			// of the pair rests only on the primary key flags.
 			IndexDefinition[] index_defs = new IndexDefinition[] {
 					new IndexDefinition("lcuseroptions1", dbspace: DbSpace.Search,
-						column: new ColumnDefinition[] {
+						columns: new ColumnDefinition[] {
 							cols[0],
 							cols[1],
 						})
@@ -470,7 +470,7 @@ namespace FenteLor
 			// links for one lcnum.
 			IndexDefinition[] index_defs = new IndexDefinition[] {
 					new IndexDefinition("lcxcalendar1", dbspace: DbSpace.Search,
-						column: new ColumnDefinition[] {
+						columns: new ColumnDefinition[] {
 							cols[0],
 						})
 			};
@@ -601,7 +601,7 @@ namespace FenteLor
 			// links for one lcnum.
 			IndexDefinition[] index_defs = new IndexDefinition[] {
 					new IndexDefinition("lcxorgchart1", dbspace: DbSpace.Search,
-						column: new ColumnDefinition[] {
+						columns: new ColumnDefinition[] {
 							cols[0],
 						})
 			};
@@ -777,7 +777,7 @@ namespace FenteLor
 			// That way a lookup by lcnum alone can use it. It is not marked unique.
 			IndexDefinition[] index_defs = new IndexDefinition[] {
 					new IndexDefinition("lcxstate1", dbspace: DbSpace.Search,
-						column: new ColumnDefinition[] {
+						columns: new ColumnDefinition[] {
 							cols[1],
 							cols[0],
 						})

@@ -305,7 +305,7 @@ namespace FenteLor
             };
             // The column order here must match the Columns and All lists and the mapping order
             // above.
-            return new TableDefinition("cicsigconfig",new ColumnDefinition[] { cicsignaturenum, itemtypenum, xpos, ypos, width, height, signaturemethod, itempagenum, cicfieldname, cicnamekeytype, cicemailkeytype, versionid, cicaccesskeytypenum, itemnum, flags, institution },aIndexes,typeof(cicsigconfig));
+            return new TableDefinition("cicsigconfig",new ColumnDefinition[] { cicsignaturenum, itemtypenum, xpos, ypos, width, height, signaturemethod, itempagenum, cicfieldname, cicnamekeytype, cicemailkeytype, versionid, cicaccesskeytypenum, itemnum, flags, institution },aIndexes,DbSpace.None,typeof(cicsigconfig));
         }
 #region java java.sql.Types
         public static class Columns

@@ -115,7 +115,7 @@ namespace FenteLor
             IndexDefinition[] aIndexes =
             {
             };
-            return new TableDefinition("cisinfo",new ColumnDefinition[] { customername, emailto, flags },aIndexes,typeof(cisinfo));
+            return new TableDefinition("cisinfo",new ColumnDefinition[] { customername, emailto, flags },aIndexes,DbSpace.None,typeof(cisinfo));
         }
 #region java java.sql.Types
         public static class Columns

@@ -90,7 +90,7 @@ namespace FenteLor
             IndexDefinition[] aIndexes =
             {
             };
-            return new TableDefinition("clientaccesstitle",new ColumnDefinition[] { catitle },aIndexes,typeof(clientaccesstitle));
+            return new TableDefinition("clientaccesstitle",new ColumnDefinition[] { catitle },aIndexes,DbSpace.None,typeof(clientaccesstitle));
         }
 #region java java.sql.Types
         public static class Columns

@@ -452,7 +452,7 @@ namespace FenteLor {
             // The unique index on the primary key column stops duplicate keys at the database,
             // even if two generators were to hand out the same value.
             var indexes = new[] {
-                new IndexDefinition("eplanconfig1", columns[0]) {IsUnique = true, Space = DbSpace.HandDataSpace}
+                new IndexDefinition("eplanconfig1", columns[0]) {IsUnique = true, DbSpace = DbSpace.HandDataSpace}
             };
             // The table and its index both live in HandDataSpace. The final argument is passed
             // through unchanged to TableDefinition.

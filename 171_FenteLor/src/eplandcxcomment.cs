@@ -143,8 +143,8 @@ namespace FenteLor {
             // columns by position, so changing the array order would change which columns they
             // cover.
             var indexes = new[] {
-                new IndexDefinition("eplandcxcomment1", columns[1]) {Space = DbSpace.HandDataSpace},
-                new IndexDefinition("eplandcxcomment2", columns[0], columns[1]) {Space = DbSpace.HandDataSpace}
+                new IndexDefinition("eplandcxcomment1", columns[1]) {DbSpace = DbSpace.HandDataSpace},
+                new IndexDefinition("eplandcxcomment2", columns[0], columns[1]) {DbSpace = DbSpace.HandDataSpace}
             };
             var table = new TableDefinition("eplandcxcomment", columns, indexes, DbSpace.HandDataSpace, typeof(eplandcxcomment), "dranerel");
             

@@ -21,7 +21,7 @@ public sealed class fcmriskctrltemplate : DataObject
 	/// </summary>
 	protected internal override TableDefinition GetTableDefinition()
     {
-        return this._tableDef;
+        return _tableDef;
     }
 	
 	/// <summary>

@@ -284,7 +284,7 @@ namespace FenteLor {
 
         public override void SetMaxnumKey(string dataSourceName) {
             if (fhirdocrefnum == 0){
-                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, Meldanix.Data.LegacyKeys.FhirDocumentReferenceNum);
+                long key = KeyGenerator.GenerateLegacyKey(dataSourceName, LegacyKeys.FhirDocumentReferenceNum);
                 fhirdocrefnum = key;
             }
         }

@@ -180,42 +180,42 @@ namespace FenteLor
                 Property = "_hl7eventlognum",
                 IsPrimary = false,
                 IsIdentity = false,
-                MaxNumKey = LegacyKeys.None
+                MaxNumKey = 0
             };
             columns[1] = new ColumnDefinition("itemnum", DataType.Integer)
             {
                 Property = "_itemnum",
                 IsPrimary = false,
                 IsIdentity = false,
-                MaxNumKey = LegacyKeys.None
+                MaxNumKey = 0
             };
             columns[2] = new ColumnDefinition("docrevnum", DataType.Integer)
             {
                 Property = "_docrevnum",
                 IsPrimary = false,
                 IsIdentity = false,
-                MaxNumKey = LegacyKeys.None
+                MaxNumKey = 0
             };
             columns[3] = new ColumnDefinition("filetypenum", DataType.Integer)
             {
                 Property = "_filetypenum",
                 IsPrimary = false,
                 IsIdentity = false,
-                MaxNumKey = LegacyKeys.None
+                MaxNumKey = 0
             };
             columns[4] = new ColumnDefinition("logdate", DataType.DateTime)
             {
                 Property = "_logdate",
                 IsPrimary = false,
                 IsIdentity = false,
-                MaxNumKey = LegacyKeys.None
+                MaxNumKey = 0
             };
             columns[5] = new ColumnDefinition("status", DataType.Integer)
             {
                 Property = "_status",
                 IsPrimary = false,
                 IsIdentity = false,
-                MaxNumKey = LegacyKeys.None
+                MaxNumKey = 0
             };
             // Message text is limited to 200 characters by the column definition.
             columns[6] = new ColumnDefinition("hl7messagetext", DataType.Char, 200L)
@@ -223,14 +223,14 @@ namespace FenteLor
                 Property = "_hl7messagetext",
                 IsPrimary = false,
                 IsIdentity = false,
-                MaxNumKey = LegacyKeys.None
+                MaxNumKey = 0
             };
             columns[7] = new ColumnDefinition("flags", DataType.Integer)
             {
                 Property = "_flags",
                 IsPrimary = false,
                 IsIdentity = false,
-                MaxNumKey = LegacyKeys.None
+                MaxNumKey = 0
             };
 
         

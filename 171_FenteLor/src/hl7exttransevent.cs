@@ -211,7 +211,7 @@ namespace FenteLor
                 Property = "_exttxeventnum",
                 IsPrimary = true,
                 IsIdentity = false,
-                MaxNumKey = LegacyKeys.ExtTxEventNum
+                MaxNumKey = (long)LegacyKeys.ExtTxEventNum
             };
             // External document ids are limited to 63 characters.
             columns[1] = new ColumnDefinition("hl7externaldocid", DataType.Char, 63L)
@@ -219,77 +219,77 @@ namespace FenteLor
                 Property = "_hl7externaldocid",
                 IsPrimary = false,
                 IsIdentity = false,
-                MaxNumKey = LegacyKeys.None
+                MaxNumKey = 0
             };
             columns[2] = new ColumnDefinition("physusernum", DataType.Integer)
             {
                 Property = "_physusernum",
                 IsPrimary = false,
                 IsIdentity = false,
-                MaxNumKey = LegacyKeys.None
+                MaxNumKey = 0
             };
             columns[3] = new ColumnDefinition("signphysnumber", DataType.Integer)
             {
                 Property = "_signphysnumber",
                 IsPrimary = false,
                 IsIdentity = false,
-                MaxNumKey = LegacyKeys.None
+                MaxNumKey = 0
             };
             columns[4] = new ColumnDefinition("chtnum", DataType.Integer)
             {
                 Property = "_chtnum",
                 IsPrimary = false,
                 IsIdentity = false,
-                MaxNumKey = LegacyKeys.None
+                MaxNumKey = 0
             };
             columns[5] = new ColumnDefinition("proceduredate", DataType.DateTime)
             {
                 Property = "_proceduredate",
                 IsPrimary = false,
                 IsIdentity = false,
-                MaxNumKey = LegacyKeys.None
+                MaxNumKey = 0
             };
             columns[6] = new ColumnDefinition("status", DataType.Integer)
             {
                 Property = "_status",
                 IsPrimary = false,
                 IsIdentity = false,
-                MaxNumKey = LegacyKeys.None
+                MaxNumKey = 0
             };
             columns[7] = new ColumnDefinition("itemnum", DataType.Integer)
             {
                 Property = "_itemnum",
                 IsPrimary = false,
                 IsIdentity = false,
-                MaxNumKey = LegacyKeys.None
+                MaxNumKey = 0
             };
             columns[8] = new ColumnDefinition("itemtypenum", DataType.Integer)
             {
                 Property = "_itemtypenum",
                 IsPrimary = false,
                 IsIdentity = false,
-                MaxNumKey = LegacyKeys.None
+                MaxNumKey = 0
             };
             columns[9] = new ColumnDefinition("processingstate", DataType.Integer)
             {
                 Property = "_processingstate",
                 IsPrimary = false,
                 IsIdentity = false,
-                MaxNumKey = LegacyKeys.None
+                MaxNumKey = 0
             };
             columns[10] = new ColumnDefinition("processtype", DataType.Integer)
             {
                 Property = "_processtype",
                 IsPrimary = false,
                 IsIdentity = false,
-                MaxNumKey = LegacyKeys.None
+                MaxNumKey = 0
             };
             columns[11] = new ColumnDefinition("dfcytype", DataType.Integer)
             {
                 Property = "_dfcytype",
                 IsPrimary = false,
                 IsIdentity = false,
-                MaxNumKey = LegacyKeys.None
+                MaxNumKey = 0
             };
 
         

@@ -103,14 +103,14 @@ namespace FenteLor
                 Property = "_hl7recvqueuenum",
                 IsPrimary = false,
                 IsIdentity = false,
-                MaxNumKey = LegacyKeys.None
+                MaxNumKey = 0
             };
             columns[1] = new ColumnDefinition("mpinum", DataType.Integer)
             {
                 Property = "_mpinum",
                 IsPrimary = false,
                 IsIdentity = false,
-                MaxNumKey = LegacyKeys.None
+                MaxNumKey = 0
             };
 
         

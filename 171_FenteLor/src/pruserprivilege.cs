@@ -117,27 +117,27 @@ namespace FenteLor
             columns[0].Property = "_usergroupnum";
             columns[0].IsPrimary = false;
             columns[0].IsIdentity = false;
-            columns[0].MaxNumKey = Common.MAXNUMKEY.UNSPECIFIED;
+            columns[0].MaxNumKey = 0;
             columns[1] = new ColumnDefinition("repositorynum", DataType.Integer);
             columns[1].Property = "_repositorynum";
             columns[1].IsPrimary = false;
             columns[1].IsIdentity = false;
-            columns[1].MaxNumKey = Common.MAXNUMKEY.UNSPECIFIED;
+            columns[1].MaxNumKey = 0;
             columns[2] = new ColumnDefinition("flags", DataType.Integer);
             columns[2].Property = "_flags";
             columns[2].IsPrimary = false;
             columns[2].IsIdentity = false;
-            columns[2].MaxNumKey = Common.MAXNUMKEY.UNSPECIFIED;
+            columns[2].MaxNumKey = 0;
 
             // Define indexes
             IndexDefinition[] indexes = new IndexDefinition[1];
             // The composite index covers usergroupnum then repositorynum, so lookups by group, or
             // by group and repository, can use it. Lookups by repository alone cannot.
-            indexes[0] = new IndexDefinition("pruserprivilege1", new ColumnDefinition[] { columns[0], columns[1] }, Common.DBSPACE.USER);
+            indexes[0] = new IndexDefinition("pruserprivilege1", new ColumnDefinition[] { columns[0], columns[1] }, DbSpace.USER);
 
             // Unlike the password tables, both the table and its index are placed in the USER
             // dbspace.
-            TableDefinition tableDef = new TableDefinition("pruserprivilege", columns, indexes, Common.DBSPACE.USER, typeof(pruserprivilege), "dranerel");
+            TableDefinition tableDef = new TableDefinition("pruserprivilege", columns, indexes, DbSpace.USER, typeof(pruserprivilege), "dranerel");
             return tableDef;
         }
         #endregion

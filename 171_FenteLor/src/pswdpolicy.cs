@@ -163,42 +163,42 @@ namespace FenteLor
             columns[0].IsIdentity = false;
             // This is the only column bound to a MAXNUMKEY counter, which matches the key
             // generated in SetMaxnumKey.
-            columns[0].MaxNumKey = Common.MAXNUMKEY.PSWDPOLICYNUM;
+            columns[0].MaxNumKey = (long)LegacyKeys.PswdPolicyNum;
             columns[1] = new ColumnDefinition("policytype", DataType.Integer);
             columns[1].Property = "_policytype";
             columns[1].IsPrimary = false;
             columns[1].IsIdentity = false;
-            columns[1].MaxNumKey = Common.MAXNUMKEY.UNSPECIFIED;
+            columns[1].MaxNumKey = 0;
             columns[2] = new ColumnDefinition("policyname", DataType.Character, 255);
             columns[2].Property = "_policyname";
             columns[2].IsPrimary = false;
             columns[2].IsIdentity = false;
-            columns[2].MaxNumKey = Common.MAXNUMKEY.UNSPECIFIED;
+            columns[2].MaxNumKey = 0;
             columns[3] = new ColumnDefinition("policydesc", DataType.Character, 200);
             columns[3].Property = "_policydesc";
             columns[3].IsPrimary = false;
             columns[3].IsIdentity = false;
-            columns[3].MaxNumKey = Common.MAXNUMKEY.UNSPECIFIED;
+            columns[3].MaxNumKey = 0;
             columns[4] = new ColumnDefinition("flags", DataType.Integer);
             columns[4].Property = "_flags";
             columns[4].IsPrimary = false;
             columns[4].IsIdentity = false;
-            columns[4].MaxNumKey = Common.MAXNUMKEY.UNSPECIFIED;
+            columns[4].MaxNumKey = 0;
             columns[5] = new ColumnDefinition("seqnum", DataType.Integer);
             columns[5].Property = "_seqnum";
             columns[5].IsPrimary = false;
             columns[5].IsIdentity = false;
-            columns[5].MaxNumKey = Common.MAXNUMKEY.UNSPECIFIED;
+            columns[5].MaxNumKey = 0;
             columns[6] = new ColumnDefinition("secquestionsetnum", DataType.Integer);
             columns[6].Property = "_secquestionsetnum";
             columns[6].IsPrimary = false;
             columns[6].IsIdentity = false;
-            columns[6].MaxNumKey = Common.MAXNUMKEY.UNSPECIFIED;
+            columns[6].MaxNumKey = 0;
 
             // Define indexes
             IndexDefinition[] indexes = new IndexDefinition[0];
 
-            TableDefinition tableDef = new TableDefinition("pswdpolicy", columns, indexes, Common.DBSPACE.DEFAULT, typeof(pswdpolicy), "dranerel");
+            TableDefinition tableDef = new TableDefinition("pswdpolicy", columns, indexes, DbSpace.DEFAULT, typeof(pswdpolicy), "dranerel");
             return tableDef;
         }
         #endregion

@@ -101,20 +101,20 @@ namespace FenteLor
             columns[0].Property = "_parpolicynum";
             columns[0].IsPrimary = false;
             columns[0].IsIdentity = false;
-            columns[0].MaxNumKey = Common.MAXNUMKEY.UNSPECIFIED;
+            columns[0].MaxNumKey = 0;
             columns[1] = new ColumnDefinition("childpolicynum", DataType.Integer);
             columns[1].Property = "_childpolicynum";
             columns[1].IsPrimary = false;
             columns[1].IsIdentity = false;
-            columns[1].MaxNumKey = Common.MAXNUMKEY.UNSPECIFIED;
+            columns[1].MaxNumKey = 0;
 
             // Define indexes
             IndexDefinition[] indexes = new IndexDefinition[1];
             // Only the parent column is indexed, so finding the children of a policy is indexed
             // but finding its parents is not. Nothing here prevents duplicate parent/child pairs.
-            indexes[0] = new IndexDefinition("pswdpolicyxpolicy1", new ColumnDefinition[] { columns[0] }, Common.DBSPACE.DEFAULT);
+            indexes[0] = new IndexDefinition("pswdpolicyxpolicy1", new ColumnDefinition[] { columns[0] }, DbSpace.DEFAULT);
 
-            TableDefinition tableDef = new TableDefinition("pswdpolicyxpolicy", columns, indexes, Common.DBSPACE.DEFAULT, typeof(pswdpolicyxpolicy), "dranerel");
+            TableDefinition tableDef = new TableDefinition("pswdpolicyxpolicy", columns, indexes, DbSpace.DEFAULT, typeof(pswdpolicyxpolicy), "dranerel");
             return tableDef;
         }
         #endregion

@@ -138,37 +138,37 @@ namespace FenteLor
             columns[0].IsIdentity = false;
             // The primary key is tied to the PSWDRULENUM counter, matching the sequence used in
             // SetMaxnumKey.
-            columns[0].MaxNumKey = Common.MAXNUMKEY.PSWDRULENUM;
+            columns[0].MaxNumKey = (long)LegacyKeys.PswdRuleNum;
             columns[1] = new ColumnDefinition("ruletype", DataType.Integer);
             columns[1].Property = "_ruletype";
             columns[1].IsPrimary = false;
             columns[1].IsIdentity = false;
-            columns[1].MaxNumKey = Common.MAXNUMKEY.UNSPECIFIED;
+            columns[1].MaxNumKey = 0;
             columns[2] = new ColumnDefinition("flags", DataType.Integer);
             columns[2].Property = "_flags";
             columns[2].IsPrimary = false;
             columns[2].IsIdentity = false;
-            columns[2].MaxNumKey = Common.MAXNUMKEY.UNSPECIFIED;
+            columns[2].MaxNumKey = 0;
             columns[3] = new ColumnDefinition("pswdcount", DataType.Integer);
             columns[3].Property = "_pswdcount";
             columns[3].IsPrimary = false;
             columns[3].IsIdentity = false;
-            columns[3].MaxNumKey = Common.MAXNUMKEY.UNSPECIFIED;
+            columns[3].MaxNumKey = 0;
             // This column is not a key and has no counter. Its value must be supplied from an
             // existing policy.
             columns[4] = new ColumnDefinition("pswdpolicynum", DataType.Integer);
             columns[4].Property = "_pswdpolicynum";
             columns[4].IsPrimary = false;
             columns[4].IsIdentity = false;
-            columns[4].MaxNumKey = Common.MAXNUMKEY.UNSPECIFIED;
+            columns[4].MaxNumKey = 0;
 
             // Define indexes
             IndexDefinition[] indexes = new IndexDefinition[1];
             // Indexed on pswdpolicynum, so loading all rules of one policy can use this index.
-            indexes[0] = new IndexDefinition("pswdrule1", new ColumnDefinition[] { columns[4] }, Common.DBSPACE.DEFAULT);
+            indexes[0] = new IndexDefinition("pswdrule1", new ColumnDefinition[] { columns[4] }, DbSpace.DEFAULT);
 
             // The table and its index both use the DEFAULT dbspace.
-            TableDefinition tableDef = new TableDefinition("pswdrule", columns, indexes, Common.DBSPACE.DEFAULT, typeof(pswdrule), "dranerel");
+            TableDefinition tableDef = new TableDefinition("pswdrule", columns, indexes, DbSpace.DEFAULT, typeof(pswdrule), "dranerel");
             return tableDef;
         }
         #endregion

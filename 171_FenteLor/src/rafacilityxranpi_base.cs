@@ -87,19 +87,11 @@ namespace FenteLor
                  new ColumnDefinition(
 					columnName			: "rafacilitynum",
 					dataType			: DataType.Integer
-					,Property		: "_rafacilitynum"
-					,IsPrimary		: false
-					,IsIdentity		: false
-					,MaxNumKey		: 0
-					)
+					) { Property = "_rafacilitynum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }
 				,new ColumnDefinition(
 					columnName			: "ranpinum",
 					dataType			: DataType.Integer
-					,Property		: "_ranpinum"
-					,IsPrimary		: false
-					,IsIdentity		: false
-					,MaxNumKey		: 0
-					)
+					) { Property = "_ranpinum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }
 					
 			};
 
@@ -124,8 +116,8 @@ namespace FenteLor
 					dbspace		: DbSpace.RA2008_INDEX,
 					columns		: columns,
 					indexes		: indexes,
-					schemaType	: typeof(rafacilityxranpi),
-					schemaGuid	: "dranerel"
+					dataObjectType	: typeof(rafacilityxranpi),
+					schemaName	: "dranerel"
 					);
 
 			return tableDef;

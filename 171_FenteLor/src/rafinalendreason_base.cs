@@ -85,20 +85,12 @@ namespace FenteLor
                  new ColumnDefinition(
 					columnName			: "rafinalreasonnum",
 					dataType			: DataType.Integer
-					,Property		: "_rafinalreasonnum"
-					,IsPrimary		: true
-					,IsIdentity		: false
-					,MaxNumKey		: 447
-					)
+					) { Property = "_rafinalreasonnum", IsPrimary = true, IsIdentity = false, MaxNumKey = 447 }
 				,new ColumnDefinition(
 					columnName			: "finalreasonstring",
 					dataType			: DataType.Char
 					,columnLength			: 100
-					,Property		: "_finalreasonstring"
-					,IsPrimary		: false
-					,IsIdentity		: false
-					,MaxNumKey		: 0
-					)
+					) { Property = "_finalreasonstring", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }
 					
 			};
 
@@ -107,9 +99,7 @@ namespace FenteLor
 				new IndexDefinition(
 					indexName		: "rafinalendreason1",
 					dbspace		: DbSpace.RA2008_INDEX,
-					columns		: new ColumnDefinition[] { columns[0] },
-					isUnique	: true
-				)
+					columns		: new ColumnDefinition[] { columns[0] }) { IsUnique = true }
 			};
 
 			TableDefinition tableDef = new TableDefinition(
@@ -117,8 +107,8 @@ namespace FenteLor
 					dbspace		: DbSpace.RA2008_INDEX,
 					columns		: columns,
 					indexes		: indexes,
-					schemaType	: typeof(rafinalendreason),
-					schemaGuid	: "dranerel"
+					dataObjectType	: typeof(rafinalendreason),
+					schemaName	: "dranerel"
 					);
 			return tableDef;
 		}

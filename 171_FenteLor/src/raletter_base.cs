@@ -256,165 +256,85 @@ namespace FenteLor
                  new ColumnDefinition(
 					columnName			: "raletternum",
 					dataType			: DataType.Integer
-					,Property		: "_raletternum"
-					,IsPrimary		: true
-					,IsIdentity		: false
-					,MaxNumKey		: 471
-					)
+					) { Property = "_raletternum", IsPrimary = true, IsIdentity = false, MaxNumKey = 471 }
 				,new ColumnDefinition(
 					columnName			: "ralettertype",
 					dataType			: DataType.Integer
-					,Property		: "_ralettertype"
-					,IsPrimary		: false
-					,IsIdentity		: false
-					,MaxNumKey		: 0
-					)
+					) { Property = "_ralettertype", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }
 				,new ColumnDefinition(
 					columnName			: "ralettercomment",
 					dataType			: DataType.Varchar
 					,columnLength			: 64000
-					,Property		: "_ralettercomment"
-					,IsPrimary		: false
-					,IsIdentity		: false
-					,MaxNumKey		: 0
-					)
+					) { Property = "_ralettercomment", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }
 				,new ColumnDefinition(
 					columnName			: "racclaimnum",
 					dataType			: DataType.Integer
-					,Property		: "_racclaimnum"
-					,IsPrimary		: false
-					,IsIdentity		: false
-					,MaxNumKey		: 0
-					)
+					) { Property = "_racclaimnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }
 				,new ColumnDefinition(
 					columnName			: "ralevel",
 					dataType			: DataType.Integer
-					,Property		: "_ralevel"
-					,IsPrimary		: false
-					,IsIdentity		: false
-					,MaxNumKey		: 0
-					)
+					) { Property = "_ralevel", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }
 				,new ColumnDefinition(
 					columnName			: "letterdate",
 					dataType			: DataType.DateTime
-					,Property		: "_letterdate"
-					,IsPrimary		: false
-					,IsIdentity		: false
-					,MaxNumKey		: 0
-					)
+					) { Property = "_letterdate", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }
 				,new ColumnDefinition(
 					columnName			: "sentdate",
 					dataType			: DataType.DateTime
-					,Property		: "_sentdate"
-					,IsPrimary		: false
-					,IsIdentity		: false
-					,MaxNumKey		: 0
-					)
+					) { Property = "_sentdate", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }
 				,new ColumnDefinition(
 					columnName			: "receiveddate",
 					dataType			: DataType.DateTime
-					,Property		: "_receiveddate"
-					,IsPrimary		: false
-					,IsIdentity		: false
-					,MaxNumKey		: 0
-					)
+					) { Property = "_receiveddate", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }
 				,new ColumnDefinition(
 					columnName			: "entereddate",
 					dataType			: DataType.DateTime
-					,Property		: "_entereddate"
-					,IsPrimary		: false
-					,IsIdentity		: false
-					,MaxNumKey		: 0
-					)
+					) { Property = "_entereddate", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }
 				,new ColumnDefinition(
 					columnName			: "externalletterid",
 					dataType			: DataType.Char
 					,columnLength			: 50
-					,Property		: "_externalletterid"
-					,IsPrimary		: false
-					,IsIdentity		: false
-					,MaxNumKey		: 0
-					)
+					) { Property = "_externalletterid", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }
 				,new ColumnDefinition(
 					columnName			: "shippedbyuser",
 					dataType			: DataType.Integer
-					,Property		: "_shippedbyuser"
-					,IsPrimary		: false
-					,IsIdentity		: false
-					,MaxNumKey		: 0
-					)
+					) { Property = "_shippedbyuser", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }
 				,new ColumnDefinition(
 					columnName			: "raletterresult",
 					dataType			: DataType.Integer
-					,Property		: "_raletterresult"
-					,IsPrimary		: false
-					,IsIdentity		: false
-					,MaxNumKey		: 0
-					)
+					) { Property = "_raletterresult", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }
 				,new ColumnDefinition(
 					columnName			: "seqnum",
 					dataType			: DataType.Integer
-					,Property		: "_seqnum"
-					,IsPrimary		: false
-					,IsIdentity		: false
-					,MaxNumKey		: 0
-					)
+					) { Property = "_seqnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }
 				,new ColumnDefinition(
 					columnName			: "estimatedcharges",
 					dataType			: DataType.Currency
-					,Property		: "_estimatedcharges"
-					,IsPrimary		: false
-					,IsIdentity		: false
-					,MaxNumKey		: 0
-					)
+					) { Property = "_estimatedcharges", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }
 				,new ColumnDefinition(
 					columnName			: "actualcharges",
 					dataType			: DataType.Currency
-					,Property		: "_actualcharges"
-					,IsPrimary		: false
-					,IsIdentity		: false
-					,MaxNumKey		: 0
-					)
+					) { Property = "_actualcharges", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }
 				,new ColumnDefinition(
 					columnName			: "rarejectreasonnum",
 					dataType			: DataType.Integer
-					,Property		: "_rarejectreasonnum"
-					,IsPrimary		: false
-					,IsIdentity		: false
-					,MaxNumKey		: 0
-					)
+					) { Property = "_rarejectreasonnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }
 				,new ColumnDefinition(
 					columnName			: "enteredbyusernum",
 					dataType			: DataType.Integer
-					,Property		: "_enteredbyusernum"
-					,IsPrimary		: false
-					,IsIdentity		: false
-					,MaxNumKey		: 0
-					)
+					) { Property = "_enteredbyusernum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }
 				,new ColumnDefinition(
 					columnName			: "rafacilitytype",
 					dataType			: DataType.Integer
-					,Property		: "_rafacilitytype"
-					,IsPrimary		: false
-					,IsIdentity		: false
-					,MaxNumKey		: 0
-					)
+					) { Property = "_rafacilitytype", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }
 				,new ColumnDefinition(
 					columnName			: "raservicetype",
 					dataType			: DataType.Integer
-					,Property		: "_raservicetype"
-					,IsPrimary		: false
-					,IsIdentity		: false
-					,MaxNumKey		: 0
-					)
+					) { Property = "_raservicetype", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }
 				,new ColumnDefinition(
 					columnName			: "racausereasonnum",
 					dataType			: DataType.Integer
-					,Property		: "_racausereasonnum"
-					,IsPrimary		: false
-					,IsIdentity		: false
-					,MaxNumKey		: 0
-					)
+					) { Property = "_racausereasonnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }
 					
 			};
 
@@ -426,9 +346,7 @@ namespace FenteLor
 				new IndexDefinition(
 					indexName		: "raletter1",
 					dbspace		: DbSpace.SESSIONS,
-					columns		: new ColumnDefinition[] { columns[0] },
-					isUnique	: true
-				)
+					columns		: new ColumnDefinition[] { columns[0] }) { IsUnique = true }
 ,				new IndexDefinition(
 					indexName		: "raletter2",
 					dbspace		: DbSpace.SESSIONS,
@@ -453,8 +371,8 @@ namespace FenteLor
 					dbspace		: DbSpace.SESSIONS,
 					columns		: columns,
 					indexes		: indexes,
-					schemaType	: typeof(raletter),
-					schemaGuid	: "dranerel"
+					dataObjectType	: typeof(raletter),
+					schemaName	: "dranerel"
 					);
 			return tableDef;
 		}

@@ -402,15 +402,15 @@ namespace FenteLor {
 			// rcmbai01num, 7 baibankrefno, 8 baicustrefno, 17 rcmtwbanknum. Reordering the columns
 			// array silently moves them.
 			IndexDefinition[] indices = new IndexDefinition[] {
-				new IndexDefinition("rcmbai161", new ColumnDefinition[] { columns[0] }, Common.Spaces.DEFAULT_DATA_SPACE) { IsUnique = true },
-				new IndexDefinition("rcmbai162", new ColumnDefinition[] { columns[1] }, Common.Spaces.DEFAULT_DATA_SPACE),
-				new IndexDefinition("rcmbai163", new ColumnDefinition[] { columns[2] }, Common.Spaces.DEFAULT_DATA_SPACE),
-				new IndexDefinition("rcmbai164", new ColumnDefinition[] { columns[7] }, Common.Spaces.DEFAULT_DATA_SPACE),
-				new IndexDefinition("rcmbai165", new ColumnDefinition[] { columns[8] }, Common.Spaces.DEFAULT_DATA_SPACE),
-				new IndexDefinition("rcmbai166", new ColumnDefinition[] { columns[17] }, Common.Spaces.DEFAULT_DATA_SPACE)
+				new IndexDefinition("rcmbai161", new ColumnDefinition[] { columns[0] }, DbSpace.DEFAULT_DATA_SPACE) { IsUnique = true },
+				new IndexDefinition("rcmbai162", new ColumnDefinition[] { columns[1] }, DbSpace.DEFAULT_DATA_SPACE),
+				new IndexDefinition("rcmbai163", new ColumnDefinition[] { columns[2] }, DbSpace.DEFAULT_DATA_SPACE),
+				new IndexDefinition("rcmbai164", new ColumnDefinition[] { columns[7] }, DbSpace.DEFAULT_DATA_SPACE),
+				new IndexDefinition("rcmbai165", new ColumnDefinition[] { columns[8] }, DbSpace.DEFAULT_DATA_SPACE),
+				new IndexDefinition("rcmbai166", new ColumnDefinition[] { columns[17] }, DbSpace.DEFAULT_DATA_SPACE)
 			};
 
-            TableDefinition table = new TableDefinition("rcmbai16", columns, indices, Common.Spaces.DEFAULT_DATA_SPACE, typeof(rcmbai16), "dranerel");
+            TableDefinition table = new TableDefinition("rcmbai16", columns, indices, DbSpace.DEFAULT_DATA_SPACE, typeof(rcmbai16), "dranerel");
             return table;
         }
 

@@ -165,12 +165,12 @@ namespace FenteLor {
 			// Indexes by array position: 0 is the unique primary key, 1 is rcmbai01num, 2 is
 			// rcmbai16num.
 			IndexDefinition[] indices = new IndexDefinition[] {
-				new IndexDefinition("rcmbai16881", new ColumnDefinition[] { columns[0] }, Common.Spaces.DEFAULT_DATA_SPACE) { IsUnique = true },
-				new IndexDefinition("rcmbai16882", new ColumnDefinition[] { columns[1] }, Common.Spaces.DEFAULT_DATA_SPACE),
-				new IndexDefinition("rcmbai16883", new ColumnDefinition[] { columns[2] }, Common.Spaces.DEFAULT_DATA_SPACE)
+				new IndexDefinition("rcmbai16881", new ColumnDefinition[] { columns[0] }, DbSpace.DEFAULT_DATA_SPACE) { IsUnique = true },
+				new IndexDefinition("rcmbai16882", new ColumnDefinition[] { columns[1] }, DbSpace.DEFAULT_DATA_SPACE),
+				new IndexDefinition("rcmbai16883", new ColumnDefinition[] { columns[2] }, DbSpace.DEFAULT_DATA_SPACE)
 			};
 
-            TableDefinition table = new TableDefinition("rcmbai1688", columns, indices, Common.Spaces.DEFAULT_DATA_SPACE, typeof(rcmbai1688), "dranerel");
+            TableDefinition table = new TableDefinition("rcmbai1688", columns, indices, DbSpace.DEFAULT_DATA_SPACE, typeof(rcmbai1688), "dranerel");
             return table;
         }
 

@@ -170,29 +170,16 @@ rcmqueuenum = maxnumKey;
 					new ColumnDefinition
 					(
 						columnName:         "rcmqueuenum",
-						dataType:          DataType.Long,
-						property:     "_rcmqueuenum",
-						isPrimary:     true,
-						isIdentity:    false,
-						maxnumKey:     1188
-					),
+						dataType:          DataType.Long) { Property = "_rcmqueuenum", IsPrimary = true, IsIdentity = false, MaxNumKey = 1188 },
 					new ColumnDefinition
 					(
 						columnName:        "rcmqueuename",
 						dataType:         DataType.Char,
-						columnLength:         100,
-						property:    "_rcmqueuename",
-						isPrimary:    false,
-						isIdentity:   false
-					),
+						columnLength:         100) { Property = "_rcmqueuename", IsPrimary = false, IsIdentity = false },
 					new ColumnDefinition
 					(
 						columnName:         "seqnum",
-						dataType:          DataType.Long,
-						property:     "_seqnum",
-						isPrimary:     false,
-						isIdentity:    false
-					)
+						dataType:          DataType.Long) { Property = "_seqnum", IsPrimary = false, IsIdentity = false }
 				};
 
 			// The unique index on the key column rejects a duplicate rcmqueuenum at insert time.
@@ -200,15 +187,13 @@ rcmqueuenum = maxnumKey;
 				{
 					new IndexDefinition
 					(
-						new ColumnDefinition[]
+						columns: new ColumnDefinition[]
 						{
 							columns[0],
 						},
-						isUnique:  true,
 						dbspace:    DbSpace.Data,
-						indexName:      "rcmqueue1",
-						indexName: "rcmqueue"
-					),
+						indexName:      "rcmqueue1"
+					) { IsUnique = true },
 				};
 
 			var tableDef = new TableDefinition(tableName:        "rcmqueue",

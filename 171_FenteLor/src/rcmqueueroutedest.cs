@@ -132,19 +132,11 @@ namespace FenteLor
 					new ColumnDefinition
 					(
 						columnName:         "rcmqueuefromnum",
-						dataType:          DataType.Long,
-						property:     "_rcmqueuefromnum",
-						isPrimary:     false,
-						isIdentity:    false
-					),
+						dataType:          DataType.Long) { Property = "_rcmqueuefromnum", IsPrimary = false, IsIdentity = false },
 					new ColumnDefinition
 					(
 						columnName:         "rcmqueuetonum",
-						dataType:          DataType.Long,
-						property:     "_rcmqueuetonum",
-						isPrimary:     false,
-						isIdentity:    false
-					)
+						dataType:          DataType.Long) { Property = "_rcmqueuetonum", IsPrimary = false, IsIdentity = false }
 				};
 
 			// No indexes are declared, so nothing here stops the same from/to pair being stored

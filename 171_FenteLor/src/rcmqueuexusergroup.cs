@@ -151,27 +151,15 @@ namespace FenteLor
 					new ColumnDefinition
 					(
 						columnName:         "rcmqueuenum",
-						dataType:          DataType.Long,
-						property:     "_rcmqueuenum",
-						isPrimary:     false,
-						isIdentity:    false
-					),
+						dataType:          DataType.Long) { Property = "_rcmqueuenum", IsPrimary = false, IsIdentity = false },
 					new ColumnDefinition
 					(
 						columnName:         "usergroupnum",
-						dataType:          DataType.Long,
-						property:     "_usergroupnum",
-						isPrimary:     false,
-						isIdentity:    false
-					),
+						dataType:          DataType.Long) { Property = "_usergroupnum", IsPrimary = false, IsIdentity = false },
 					new ColumnDefinition
 					(
 						columnName:         "flags",
-						dataType:          DataType.Long,
-						property:     "_flags",
-						isPrimary:     false,
-						isIdentity:    false
-					)
+						dataType:          DataType.Long) { Property = "_flags", IsPrimary = false, IsIdentity = false }
 				};
 
 			// Both indexes are non-unique, so one group can link to many queues and one queue to
@@ -180,23 +168,21 @@ namespace FenteLor
 				{
 					new IndexDefinition
 					(
-						new ColumnDefinition[]
+						columns: new ColumnDefinition[]
 						{
 							columns[1],
 						},
 						dbspace:   DbSpace.Data,
-						indexName:      "rcmqueuexusergroup1",
-						indexName: "rcmqueuexusergroup"
+						indexName:      "rcmqueuexusergroup1"
 					),
 					new IndexDefinition
 					(
-						new ColumnDefinition[]
+						columns: new ColumnDefinition[]
 						{
 							columns[0],
 						},
 						dbspace:   DbSpace.Data,
-						indexName:      "rcmqueuexusergroup2",
-						indexName: "rcmqueuexusergroup"
+						indexName:      "rcmqueuexusergroup2"
 					),
 				};
 

@@ -181,38 +181,21 @@ rcmremarkbasenum = maxnumKey;
 					new ColumnDefinition
 					(
 						columnName:         "rcmremarkbasenum",
-						dataType:          DataType.Long,
-						property:     "_rcmremarkbasenum",
-						isPrimary:     true,
-						isIdentity:    false,
-						maxnumKey:     1207
-					),
+						dataType:          DataType.Long) { Property = "_rcmremarkbasenum", IsPrimary = true, IsIdentity = false, MaxNumKey = 1207 },
 					new ColumnDefinition
 					(
 						columnName:        "remarkcode",
 						dataType:         DataType.Char,
-						columnLength:         10,
-						property:    "_remarkcode",
-						isPrimary:    false,
-						isIdentity:   false
-					),
+						columnLength:         10) { Property = "_remarkcode", IsPrimary = false, IsIdentity = false },
 					new ColumnDefinition
 					(
 						columnName:        "rcmcomments",
 						dataType:         DataType.Char,
-						columnLength:         255,
-						property:    "_rcmcomments",
-						isPrimary:    false,
-						isIdentity:   false
-					),
+						columnLength:         255) { Property = "_rcmcomments", IsPrimary = false, IsIdentity = false },
 					new ColumnDefinition
 					(
 						columnName:        "flags",
-						dataType:         DataType.Long,
-						property:    "_flags",
-						isPrimary:    false,
-						isIdentity:   false
-					)
+						dataType:         DataType.Long) { Property = "_flags", IsPrimary = false, IsIdentity = false }
 				};
 
 			// Unique index on the key column makes a second row with the same rcmremarkbasenum
@@ -221,15 +204,13 @@ rcmremarkbasenum = maxnumKey;
 				{
 					new IndexDefinition
 					(
-						new ColumnDefinition[]
+						columns: new ColumnDefinition[]
 						{
 							columns[0],
 						},
-						isUnique:  true,
 						dbspace:    DbSpace.Data,
-						indexName:      "rcmremarkbase1",
-						indexName: "rcmremarkbase"
-					),
+						indexName:      "rcmremarkbase1"
+					) { IsUnique = true },
 				};
 
 			var tableDef = new TableDefinition(tableName:        "rcmremarkbase",

@@ -215,54 +215,29 @@ rcmrmkmasternum = maxnumKey;
 					new ColumnDefinition
 					(
 						columnName:         "rcmrmkmasternum",
-						dataType:          DataType.Long,
-						property:     "_rcmrmkmasternum",
-						isPrimary:     true,
-						isIdentity:    false,
-						maxnumKey:     1060
-					),
+						dataType:          DataType.Long) { Property = "_rcmrmkmasternum", IsPrimary = true, IsIdentity = false, MaxNumKey = 1060 },
 					new ColumnDefinition
 					(
 						columnName:         "rcmhostsystemnum",
-						dataType:          DataType.Long,
-						property:     "_rcmhostsystemnum",
-						isPrimary:     false,
-						isIdentity:    false
-					),
+						dataType:          DataType.Long) { Property = "_rcmhostsystemnum", IsPrimary = false, IsIdentity = false },
 					new ColumnDefinition
 					(
 						columnName:         "rcminsconum",
-						dataType:          DataType.Long,
-						property:     "_rcminsconum",
-						isPrimary:     false,
-						isIdentity:    false
-					),
+						dataType:          DataType.Long) { Property = "_rcminsconum", IsPrimary = false, IsIdentity = false },
 					new ColumnDefinition
 					(
 						columnName:        "remarkcode",
 						dataType:         DataType.Char,
-						columnLength:         10,
-						property:    "_remarkcode",
-						isPrimary:    false,
-						isIdentity:   false
-					),
+						columnLength:         10) { Property = "_remarkcode", IsPrimary = false, IsIdentity = false },
 					new ColumnDefinition
 					(
 						columnName:        "rcmcomments",
 						dataType:         DataType.Char,
-						columnLength:         255,
-						property:    "_rcmcomments",
-						isPrimary:    false,
-						isIdentity:   false
-					),
+						columnLength:         255) { Property = "_rcmcomments", IsPrimary = false, IsIdentity = false },
 					new ColumnDefinition
 					(
 						columnName:         "rcmactionnum",
-						dataType:          DataType.Long,
-						property:     "_rcmactionnum",
-						isPrimary:     false,
-						isIdentity:    false
-					)
+						dataType:          DataType.Long) { Property = "_rcmactionnum", IsPrimary = false, IsIdentity = false }
 				};
 
 			// Unlike the other tables here, both indexes and the table itself sit in the Index
@@ -271,24 +246,21 @@ rcmrmkmasternum = maxnumKey;
 				{
 					new IndexDefinition
 					(
-						new ColumnDefinition[]
+						columns: new ColumnDefinition[]
 						{
 							columns[0],
 						},
-						isUnique:  true,
 						dbspace:    DbSpace.Index,
-						indexName:      "rcmremarkcodemaster1",
-						indexName: "rcmremarkcodemaster"
-					),
+						indexName:      "rcmremarkcodemaster1"
+					) { IsUnique = true },
 					new IndexDefinition
 					(
-						new ColumnDefinition[]
+						columns: new ColumnDefinition[]
 						{
 							columns[1],
 						},
 						dbspace:   DbSpace.Index,
-						indexName:      "rcmremarkcodemaster2",
-						indexName: "rcmremarkcodemaster"
+						indexName:      "rcmremarkcodemaster2"
 					),
 				};
 

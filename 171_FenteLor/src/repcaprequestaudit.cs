@@ -201,16 +201,16 @@ namespace FenteLor
 		ColumnDefinition _extsystemnumColumnDef = new ColumnDefinition("extsystemnum", DataType.INTEGER){Property = "_extsystemnum"};
 		// Character columns are fixed at 20 characters here. rcextuser also has 20, and
 		// changereason has 250. Longer values exceed the column width.
-		ColumnDefinition _rcimporternameColumnDef = new ColumnDefinition("rcimportername", DataType.CHAR){Property = "_rcimportername",Length = 20};
+		ColumnDefinition _rcimporternameColumnDef = new ColumnDefinition("rcimportername", DataType.CHAR, 20){Property = "_rcimportername"};
 		ColumnDefinition _extdoccountColumnDef = new ColumnDefinition("extdoccount", DataType.INTEGER){Property = "_extdoccount"};
 		ColumnDefinition _datecreatedColumnDef = new ColumnDefinition("datecreated", DataType.DATETIME){Property = "_datecreated"};
 		ColumnDefinition _lastmodifiedColumnDef = new ColumnDefinition("lastmodified", DataType.DATETIME){Property = "_lastmodified"};
-		ColumnDefinition _rcextuserColumnDef = new ColumnDefinition("rcextuser", DataType.CHAR){Property = "_rcextuser",Length = 20};
+		ColumnDefinition _rcextuserColumnDef = new ColumnDefinition("rcextuser", DataType.CHAR, 20){Property = "_rcextuser"};
 		ColumnDefinition _createdusernumColumnDef = new ColumnDefinition("createdusernum", DataType.INTEGER){Property = "_createdusernum"};
 		ColumnDefinition _lastmodifiedusernumColumnDef = new ColumnDefinition("lastmodifiedusernum", DataType.INTEGER){Property = "_lastmodifiedusernum"};
 		ColumnDefinition _availabilityidColumnDef = new ColumnDefinition("availabilityid", DataType.INTEGER){Property = "_availabilityid"};
 		ColumnDefinition _useractionidColumnDef = new ColumnDefinition("useractionid", DataType.INTEGER){Property = "_useractionid"};
-		ColumnDefinition _changereasonColumnDef = new ColumnDefinition("changereason", DataType.CHAR){Property = "_changereason",Length = 250};
+		ColumnDefinition _changereasonColumnDef = new ColumnDefinition("changereason", DataType.CHAR, 250){Property = "_changereason"};
 		ColumnDefinition _rcdeletedColumnDef = new ColumnDefinition("rcdeleted", DataType.INTEGER){Property = "_rcdeleted"};
 		ColumnDefinition _facilitynumColumnDef = new ColumnDefinition("facilitynum", DataType.INTEGER){Property = "_facilitynum"};
 		// This index is not unique and no column is marked primary. Several audit rows may share a

@@ -86,8 +86,8 @@ namespace FenteLor
 		ColumnDefinition _rcrequestnumColumnDef = new ColumnDefinition("rcrequestnum", DataType.INTEGER){Property = "_rcrequestnum",IsPrimary = true};
 		ColumnDefinition _seqnumColumnDef = new ColumnDefinition("seqnum", DataType.INTEGER){Property = "_seqnum",IsPrimary = true};
 		// Names are limited to 32 characters and values to 128.
-		ColumnDefinition _rcnameColumnDef = new ColumnDefinition("rcname", DataType.CHAR){Property = "_rcname",Length = 32};
-		ColumnDefinition _rcvalueColumnDef = new ColumnDefinition("rcvalue", DataType.CHAR){Property = "_rcvalue",Length = 128};
+		ColumnDefinition _rcnameColumnDef = new ColumnDefinition("rcname", DataType.CHAR, 32){Property = "_rcname"};
+		ColumnDefinition _rcvalueColumnDef = new ColumnDefinition("rcvalue", DataType.CHAR, 128){Property = "_rcvalue"};
 		// This unique index repeats the key, so a second row with the same rcrequestnum and seqnum
 		// pair is rejected.
 		IndexDefinition idx_repcaprequestparam_1 = new IndexDefinition( "repcaprequestparam1", new ColumnDefinition[]{_rcrequestnumColumnDef, _seqnumColumnDef}, DbSpace.INDEX ){IsUnique = true};

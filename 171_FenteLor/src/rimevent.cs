@@ -215,7 +215,7 @@ namespace FenteLor {
             // indexed here.
             indexDefinitions[0] = new Meldanix.Data.IndexDefinition("rimevent1", new Meldanix.Data.ColumnDefinition[] {
                         columnDefinitions[0]}, Meldanix.Data.DbSpace.Default);
-            Meldanix.Data.TableDefinition tableDefinition = new Meldanix.Data.TableDefinition("rimevent", columnDefinitions, indexDefinitions, Meldanix.Data.DbSpace.Default, typeof(rimevent), "dranerel", null);
+            Meldanix.Data.TableDefinition tableDefinition = new Meldanix.Data.TableDefinition("rimevent", columnDefinitions, indexDefinitions, Meldanix.Data.DbSpace.Default, typeof(rimevent), "dranerel");
             return tableDefinition;
         }
     }

@@ -277,37 +277,37 @@ namespace FenteLor
             colDefs[1].Property = "_spsconfignum";
             colDefs[1].IsPrimary = false;
             colDefs[1].IsIdentity = false;
-            colDefs[1].MaxNumKey = (int)LegacyKeys.None;
+            colDefs[1].MaxNumKey = 0;
             colDefs[2] = new ColumnDefinition(ColumnNames.SPSLISTITEMID, DataType.Integer);
             colDefs[2].Property = "_spslistitemid";
             colDefs[2].IsPrimary = false;
             colDefs[2].IsIdentity = false;
-            colDefs[2].MaxNumKey = (int)LegacyKeys.None;
+            colDefs[2].MaxNumKey = 0;
             colDefs[3] = new ColumnDefinition(ColumnNames.SPSITEMREV, DataType.Integer);
             colDefs[3].Property = "_spsitemrev";
             colDefs[3].IsPrimary = false;
             colDefs[3].IsIdentity = false;
-            colDefs[3].MaxNumKey = (int)LegacyKeys.None;
+            colDefs[3].MaxNumKey = 0;
             colDefs[4] = new ColumnDefinition(ColumnNames.ITEMNUM, DataType.Integer);
             colDefs[4].Property = "_itemnum";
             colDefs[4].IsPrimary = false;
             colDefs[4].IsIdentity = false;
-            colDefs[4].MaxNumKey = (int)LegacyKeys.None;
+            colDefs[4].MaxNumKey = 0;
             colDefs[5] = new ColumnDefinition(ColumnNames.FILETYPEEXT, DataType.Char, (long) 10);
             colDefs[5].Property = "_filetypeext";
             colDefs[5].IsPrimary = false;
             colDefs[5].IsIdentity = false;
-            colDefs[5].MaxNumKey = (int)LegacyKeys.None;
+            colDefs[5].MaxNumKey = 0;
             colDefs[6] = new ColumnDefinition(ColumnNames.FLAGS, DataType.Integer);
             colDefs[6].Property = "_flags";
             colDefs[6].IsPrimary = false;
             colDefs[6].IsIdentity = false;
-            colDefs[6].MaxNumKey = (int)LegacyKeys.None;
+            colDefs[6].MaxNumKey = 0;
             colDefs[7] = new ColumnDefinition(ColumnNames.LISTITEMUNIQUEID, DataType.Char, (long) 36);
             colDefs[7].Property = "_listitemuniqueid";
             colDefs[7].IsPrimary = false;
             colDefs[7].IsIdentity = false;
-            colDefs[7].MaxNumKey = (int)LegacyKeys.None;
+            colDefs[7].MaxNumKey = 0;
 
             // A single index on the primary key column, placed in the same SemData space as the
             // table.

@@ -222,22 +222,22 @@ namespace FenteLor
             colDefs[1].Property = "_spsblaqactionnum";
             colDefs[1].IsPrimary = false;
             colDefs[1].IsIdentity = false;
-            colDefs[1].MaxNumKey = (int)LegacyKeys.None;
+            colDefs[1].MaxNumKey = 0;
             colDefs[2] = new ColumnDefinition(ColumnNames.SPSROOTFOLDERURL, DataType.Char, (long) 255);
             colDefs[2].Property = "_spsrootfolderurl";
             colDefs[2].IsPrimary = false;
             colDefs[2].IsIdentity = false;
-            colDefs[2].MaxNumKey = (int)LegacyKeys.None;
+            colDefs[2].MaxNumKey = 0;
             colDefs[3] = new ColumnDefinition(ColumnNames.ITEMTYPENUM, DataType.Integer);
             colDefs[3].Property = "_itemtypenum";
             colDefs[3].IsPrimary = false;
             colDefs[3].IsIdentity = false;
-            colDefs[3].MaxNumKey = (int)LegacyKeys.None;
+            colDefs[3].MaxNumKey = 0;
             colDefs[4] = new ColumnDefinition(ColumnNames.FLAGS, DataType.Integer);
             colDefs[4].Property = "_flags";
             colDefs[4].IsPrimary = false;
             colDefs[4].IsIdentity = false;
-            colDefs[4].MaxNumKey = (int)LegacyKeys.None;
+            colDefs[4].MaxNumKey = 0;
 
             // Index 1 enforces one row per folder search number. Index 2 is not unique, so several
             // searches may share the same spsblaqactionnum.

@@ -236,7 +236,7 @@ namespace FenteLor
       ColumnDefinition tempcachenum = new ColumnDefinition("tempcachenum", DataType.IntType);
       tempcachenum.Property = "_tempcachenum";
 
-      ColumnDefinition dateadded = new ColumnDefinition("dateadded", DataType.DateTimeType);
+      ColumnDefinition dateadded = new ColumnDefinition("dateadded", DataType.DateTime);
       dateadded.Property = "_dateadded";
 
       ColumnDefinition flags = new ColumnDefinition("flags", DataType.IntType);

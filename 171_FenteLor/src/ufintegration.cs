@@ -150,7 +150,7 @@ namespace FenteLor
 			ufintegrationnum.Property = "_ufintegrationnum";
 			ufintegrationnum.IsPrimary = true;
 			ufintegrationnum.IsIdentity = false;
-			ufintegrationnum.MaxNumKey = LegacyKeys.UnityFormIntegrationNum;
+			ufintegrationnum.MaxNumKey = (long)LegacyKeys.UnityFormIntegrationNum;
 		// The width of 80 is a column length limit, so longer names do not fit the column.
 		ColumnDefinition ufintegrationname = new ColumnDefinition("ufintegrationname", DataType.Char, 80);
 			ufintegrationname.Property = "_ufintegrationname";

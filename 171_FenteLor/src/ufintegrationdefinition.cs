@@ -95,9 +95,9 @@ namespace FenteLor
     {
       builder.SetMapAction((IDataObjectMapper objectMapper) =>
       {
-        objectMapper.MapColumn(out _ufintdefnum, Columns.UFINTDEFNUM);
-        objectMapper.MapColumn(out _ufintegrationnum, Columns.UFINTEGRATIONNUM);
-        objectMapper.MapColumn(out _ufformnum, Columns.UFFORMNUM);
+        objectMapper.MapColumn(ref _ufintdefnum, Columns.UFINTDEFNUM);
+        objectMapper.MapColumn(ref _ufintegrationnum, Columns.UFINTEGRATIONNUM);
+        objectMapper.MapColumn(ref _ufformnum, Columns.UFFORMNUM);
       });
     }
 
@@ -127,17 +127,17 @@ namespace FenteLor
 			ufintdefnum.Property = "_ufintdefnum";
 			ufintdefnum.IsPrimary = true;
 			ufintdefnum.IsIdentity = false;
-			ufintdefnum.MaxNumKey = LegacyKeys.UnityFormIntegrationDefinitionNum;
+			ufintdefnum.MaxNumKey = (long)LegacyKeys.UnityFormIntegrationDefinitionNum;
 		ColumnDefinition ufintegrationnum = new ColumnDefinition("ufintegrationnum", DataType.Integer);
 			ufintegrationnum.Property = "_ufintegrationnum";
 			ufintegrationnum.IsPrimary = false;
 			ufintegrationnum.IsIdentity = false;
-			ufintegrationnum.MaxNumKey = (LegacyKeys) 0;
+			ufintegrationnum.MaxNumKey = 0;
 		ColumnDefinition ufformnum = new ColumnDefinition("ufformnum", DataType.Integer);
 			ufformnum.Property = "_ufformnum";
 			ufformnum.IsPrimary = false;
 			ufformnum.IsIdentity = false;
-			ufformnum.MaxNumKey = (LegacyKeys) 0;
+			ufformnum.MaxNumKey = 0;
 		// Only this index is unique, so one integration may be linked to the same form more than
 		// once unless other code prevents it.
 		IndexDefinition ufintegrationdefinition1 = new IndexDefinition("ufintegrationdefinition1", new ColumnDefinition[] { ufintdefnum }, DbSpace.Default);

@@ -82,8 +82,8 @@ namespace FenteLor
     {
       builder.SetMapAction((IDataObjectMapper objectMapper) =>
       {
-        objectMapper.MapColumn(out _ufintdefnum, Columns.UFINTDEFNUM);
-        objectMapper.MapColumn(out _uffieldkey, Columns.UFFIELDKEY);
+        objectMapper.MapColumn(ref _ufintdefnum, Columns.UFINTDEFNUM);
+        objectMapper.MapColumn(ref _uffieldkey, Columns.UFFIELDKEY);
       });
     }
 
@@ -108,13 +108,13 @@ namespace FenteLor
 			ufintdefnum.Property = "_ufintdefnum";
 			ufintdefnum.IsPrimary = false;
 			ufintdefnum.IsIdentity = false;
-			ufintdefnum.MaxNumKey = (LegacyKeys) 0;
+			ufintdefnum.MaxNumKey = 0;
 		// Field keys are limited to 75 characters.
 		ColumnDefinition uffieldkey = new ColumnDefinition("uffieldkey", DataType.Char, 75);
 			uffieldkey.Property = "_uffieldkey";
 			uffieldkey.IsPrimary = false;
 			uffieldkey.IsIdentity = false;
-			uffieldkey.MaxNumKey = (LegacyKeys) 0;
+			uffieldkey.MaxNumKey = 0;
 		// This is a non-unique index by link, so duplicate field keys for one link are not blocked
 		// here.
 		IndexDefinition ufintegrationfield1 = new IndexDefinition("ufintegrationfield1", new ColumnDefinition[] { ufintdefnum }, DbSpace.Default);

@@ -197,7 +197,7 @@ namespace FenteLor
             {
                 // The key comes from the UserFoldBMNum counter for the given data source.
                 // Different data sources keep separate sequences.
-                long key = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName,Meldanix.Data.LegacyKeys.UserFoldBMNum);
+                long key = FenteLor.KeyGenerator.GenerateLegacyKey(dataSourceName,LegacyKeys.UserFoldBMNum);
                 this.userfoldbmnum = key;
             }
         }

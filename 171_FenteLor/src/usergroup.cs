@@ -410,7 +410,7 @@ public  sealed  class usergroup: DataObject
         // cover.
         ColumnDefinition[] colDefs = new ColumnDefinition[26]
         { new ColumnDefinition("usergroupnum", DataType.Long)
-                    {Property = "_usergroupnum", IsPrimary = true, IsIdentity = false, MaxNumKey = KeyType.Group},
+                    {Property = "_usergroupnum", IsPrimary = true, IsIdentity = false, MaxNumKey = (long)LegacyKeys.Group},
     new ColumnDefinition("usergroupname", DataType.Char, 255){Property = "_usergroupname"},
     new ColumnDefinition("grouptoemulate", DataType.Long){Property = "_grouptoemulate"},
     new ColumnDefinition("mfaccessflag", DataType.Long){Property = "_mfaccessflag"},
