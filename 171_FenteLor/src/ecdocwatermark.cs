@@ -284,176 +284,135 @@ namespace FenteLor {
 		#region Table initialization
 		internal static Meldanix.Data.TableDefinition initTableDef() {
 			var columnDefs = new Meldanix.Data.ColumnDefinition[] {
-				new Meldanix.Data.ColumnDefinition{
+				new Meldanix.Data.ColumnDefinition("ecwatermarknum", Meldanix.Data.DataType.Integer) {
 					// MaxNumKey marks the key column with its legacy counter number. Every other
 					// column uses 0, which means it has no counter.
-					Name="ecwatermarknum",
-					Type= Meldanix.Data.DataType.Integer,
                Property="_ecwatermarknum",
 					IsPrimary=true,
 					IsIdentity=false,
                MaxNumKey=649
 				},
 
-				new Meldanix.Data.ColumnDefinition{
-					Name="ecname",
-					Type= Meldanix.Data.DataType.Char,
-					Length=50,
+				new Meldanix.Data.ColumnDefinition("ecname", Meldanix.Data.DataType.Char, 50) {
                Property="_ecname",
 					IsPrimary=false,
 					IsIdentity=false,
                MaxNumKey=0
 				},
 
-				new Meldanix.Data.ColumnDefinition{
-					Name="ecwatermarktext",
-					Type= Meldanix.Data.DataType.Char,
-					Length=250,
+				new Meldanix.Data.ColumnDefinition("ecwatermarktext", Meldanix.Data.DataType.Char, 250) {
                Property="_ecwatermarktext",
 					IsPrimary=false,
 					IsIdentity=false,
                MaxNumKey=0
 				},
 
-				new Meldanix.Data.ColumnDefinition{
-					Name="ecfontname",
-					Type= Meldanix.Data.DataType.Char,
-					Length=50,
+				new Meldanix.Data.ColumnDefinition("ecfontname", Meldanix.Data.DataType.Char, 50) {
                Property="_ecfontname",
 					IsPrimary=false,
 					IsIdentity=false,
                MaxNumKey=0
 				},
 
-				new Meldanix.Data.ColumnDefinition{
-					Name="ecfontsize",
-					Type= Meldanix.Data.DataType.Integer,
+				new Meldanix.Data.ColumnDefinition("ecfontsize", Meldanix.Data.DataType.Integer) {
                Property="_ecfontsize",
 					IsPrimary=false,
 					IsIdentity=false,
                MaxNumKey=0
 				},
 
-				new Meldanix.Data.ColumnDefinition{
-					Name="ecfontcolor",
-					Type= Meldanix.Data.DataType.Integer,
+				new Meldanix.Data.ColumnDefinition("ecfontcolor", Meldanix.Data.DataType.Integer) {
                Property="_ecfontcolor",
 					IsPrimary=false,
 					IsIdentity=false,
                MaxNumKey=0
 				},
 
-				new Meldanix.Data.ColumnDefinition{
-					Name="ectextalignment",
-					Type= Meldanix.Data.DataType.Integer,
+				new Meldanix.Data.ColumnDefinition("ectextalignment", Meldanix.Data.DataType.Integer) {
                Property="_ectextalignment",
 					IsPrimary=false,
 					IsIdentity=false,
                MaxNumKey=0
 				},
 
-				new Meldanix.Data.ColumnDefinition{
-					Name="echorizontalalignment",
-					Type= Meldanix.Data.DataType.Integer,
+				new Meldanix.Data.ColumnDefinition("echorizontalalignment", Meldanix.Data.DataType.Integer) {
                Property="_echorizontalalignment",
 					IsPrimary=false,
 					IsIdentity=false,
                MaxNumKey=0
 				},
 
-				new Meldanix.Data.ColumnDefinition{
-					Name="echorizontalvalue",
-					Type= Meldanix.Data.DataType.Integer,
+				new Meldanix.Data.ColumnDefinition("echorizontalvalue", Meldanix.Data.DataType.Integer) {
                Property="_echorizontalvalue",
 					IsPrimary=false,
 					IsIdentity=false,
                MaxNumKey=0
 				},
 
-				new Meldanix.Data.ColumnDefinition{
-					Name="ecverticalalignment",
-					Type= Meldanix.Data.DataType.Integer,
+				new Meldanix.Data.ColumnDefinition("ecverticalalignment", Meldanix.Data.DataType.Integer) {
                Property="_ecverticalalignment",
 					IsPrimary=false,
 					IsIdentity=false,
                MaxNumKey=0
 				},
 
-				new Meldanix.Data.ColumnDefinition{
-					Name="ecverticalvalue",
-					Type= Meldanix.Data.DataType.Integer,
+				new Meldanix.Data.ColumnDefinition("ecverticalvalue", Meldanix.Data.DataType.Integer) {
                Property="_ecverticalvalue",
 					IsPrimary=false,
 					IsIdentity=false,
                MaxNumKey=0
 				},
 
-				new Meldanix.Data.ColumnDefinition{
-					Name="ecstartpage",
-					Type= Meldanix.Data.DataType.Integer,
+				new Meldanix.Data.ColumnDefinition("ecstartpage", Meldanix.Data.DataType.Integer) {
                Property="_ecstartpage",
 					IsPrimary=false,
 					IsIdentity=false,
                MaxNumKey=0
 				},
 
-				new Meldanix.Data.ColumnDefinition{
-					Name="ecendpage",
-					Type= Meldanix.Data.DataType.Integer,
+				new Meldanix.Data.ColumnDefinition("ecendpage", Meldanix.Data.DataType.Integer) {
                Property="_ecendpage",
 					IsPrimary=false,
 					IsIdentity=false,
                MaxNumKey=0
 				},
 
-				new Meldanix.Data.ColumnDefinition{
-					Name="ecrangeoptions",
-					Type= Meldanix.Data.DataType.Integer,
+				new Meldanix.Data.ColumnDefinition("ecrangeoptions", Meldanix.Data.DataType.Integer) {
                Property="_ecrangeoptions",
 					IsPrimary=false,
 					IsIdentity=false,
                MaxNumKey=0
 				},
 
-				new Meldanix.Data.ColumnDefinition{
-					Name="ecopacity",
-					Type= Meldanix.Data.DataType.Integer,
+				new Meldanix.Data.ColumnDefinition("ecopacity", Meldanix.Data.DataType.Integer) {
                Property="_ecopacity",
 					IsPrimary=false,
 					IsIdentity=false,
                MaxNumKey=0
 				},
 
-				new Meldanix.Data.ColumnDefinition{
-					Name="ecrotation",
-					Type= Meldanix.Data.DataType.Integer,
+				new Meldanix.Data.ColumnDefinition("ecrotation", Meldanix.Data.DataType.Integer) {
                Property="_ecrotation",
 					IsPrimary=false,
 					IsIdentity=false,
                MaxNumKey=0
 				},
 
-				new Meldanix.Data.ColumnDefinition{
-					Name="ecscale",
-					Type= Meldanix.Data.DataType.Integer,
+				new Meldanix.Data.ColumnDefinition("ecscale", Meldanix.Data.DataType.Integer) {
                Property="_ecscale",
 					IsPrimary=false,
 					IsIdentity=false,
                MaxNumKey=0
 				},
 
-				new Meldanix.Data.ColumnDefinition{
-					Name="flags",
-					Type= Meldanix.Data.DataType.Integer,
+				new Meldanix.Data.ColumnDefinition("flags", Meldanix.Data.DataType.Integer) {
                Property="_flags",
 					IsPrimary=false,
 					IsIdentity=false,
                MaxNumKey=0
 				},
 
-				new Meldanix.Data.ColumnDefinition{
-					Name="itemnum",
-					Type= Meldanix.Data.DataType.Integer,
+				new Meldanix.Data.ColumnDefinition("itemnum", Meldanix.Data.DataType.Integer) {
                Property="_itemnum",
 					IsPrimary=false,
 					IsIdentity=false,
@@ -462,23 +421,14 @@ namespace FenteLor {
 			// The only index is unique on the primary key column, columnDefs[0]. Reordering
 			// columnDefs would silently change the column this index covers.
 			var indexDefs = new Meldanix.Data.IndexDefinition[] {
-				new Meldanix.Data.IndexDefinition {
-               Name="ecdocwatermark1",
-               Columns= new Meldanix.Data.ColumnDefinition[] {columnDefs[0]},
+				new Meldanix.Data.IndexDefinition(indexName: "ecdocwatermark1", columns: new Meldanix.Data.ColumnDefinition[] {columnDefs[0]}) {
                IsUnique=true,
                DbSpace=Meldanix.Data.DbSpace.Default
 					}
 			};
 			// The Name here is a literal and is separate from TableName above. The two agree only
 			// because the class has the same name as the table.
-			return new Meldanix.Data.TableDefinition {
-				Name="ecdocwatermark",
-				Columns = columnDefs,
-				Indices = indexDefs,
-				DbSpace = Meldanix.Data.DbSpace.Default,
-				ObjectType = typeof(ecdocwatermark),
-            DatabaseOwner = "dranerel",
-			};
+			return new Meldanix.Data.TableDefinition(tableName: "ecdocwatermark", columns: columnDefs, indexes: indexDefs, dbspace: Meldanix.Data.DbSpace.Default, dataObjectType: typeof(ecdocwatermark), schemaName: "dranerel");
 		}
 		#endregion
 		#endregion

@@ -113,28 +113,21 @@ namespace FenteLor {
 		#region Table initialization
 		internal static Meldanix.Data.TableDefinition initTableDef() {
 			var columnDefs = new Meldanix.Data.ColumnDefinition[] {
-				new Meldanix.Data.ColumnDefinition{
-					Name="failedtxnnum",
-					Type= Meldanix.Data.DataType.Integer,
+				new Meldanix.Data.ColumnDefinition("failedtxnnum", Meldanix.Data.DataType.Integer) {
                Property="_failedtxnnum",
 					IsPrimary=true,
 					IsIdentity=false,
                MaxNumKey=484
 				},
 
-				new Meldanix.Data.ColumnDefinition{
-					Name="ecpurchasenum",
-					Type= Meldanix.Data.DataType.Integer,
+				new Meldanix.Data.ColumnDefinition("ecpurchasenum", Meldanix.Data.DataType.Integer) {
                Property="_ecpurchasenum",
 					IsPrimary=true,
 					IsIdentity=false,
                MaxNumKey=0
 				},
 
-				new Meldanix.Data.ColumnDefinition{
-					Name="reasonfailed",
-					Type= Meldanix.Data.DataType.Char,
-					Length=250,
+				new Meldanix.Data.ColumnDefinition("reasonfailed", Meldanix.Data.DataType.Char, 250) {
                Property="_reasonfailed",
 					IsPrimary=false,
 					IsIdentity=false,
@@ -143,23 +136,14 @@ namespace FenteLor {
 			// The index is on ecpurchasenum alone (columnDefs[1]) and is not unique, so several
 			// failed entries can point to the same purchase.
 			var indexDefs = new Meldanix.Data.IndexDefinition[] {
-				new Meldanix.Data.IndexDefinition {
-               Name="ecfailedtransaction1",
-               Columns= new Meldanix.Data.ColumnDefinition[] {columnDefs[1]},
+				new Meldanix.Data.IndexDefinition(indexName: "ecfailedtransaction1", columns: new Meldanix.Data.ColumnDefinition[] {columnDefs[1]}) {
                IsUnique=false,
                DbSpace=Meldanix.Data.DbSpace.Index
 					}
 			};
 			// This table and its index both go in the Index db space, unlike the other tables in
 			// this set.
-			return new Meldanix.Data.TableDefinition {
-				Name="ecfailedtransaction",
-				Columns = columnDefs,
-				Indices = indexDefs,
-				DbSpace = Meldanix.Data.DbSpace.Index,
-				ObjectType = typeof(ecfailedtransaction),
-            DatabaseOwner = "dranerel",
-			};
+			return new Meldanix.Data.TableDefinition(tableName: "ecfailedtransaction", columns: columnDefs, indexes: indexDefs, dbspace: Meldanix.Data.DbSpace.Index, dataObjectType: typeof(ecfailedtransaction), schemaName: "dranerel");
 		}
 		#endregion
 		#endregion

@@ -121,46 +121,35 @@ namespace FenteLor {
 		#region Table initialization
 		internal static Meldanix.Data.TableDefinition initTableDef() {
 			var columnDefs = new Meldanix.Data.ColumnDefinition[] {
-				new Meldanix.Data.ColumnDefinition{
-					Name="ecgroupnum",
-					Type= Meldanix.Data.DataType.Integer,
+				new Meldanix.Data.ColumnDefinition("ecgroupnum", Meldanix.Data.DataType.Integer) {
                Property="_ecgroupnum",
 					IsPrimary=true,
 					IsIdentity=false,
                MaxNumKey=730
 				},
 
-				new Meldanix.Data.ColumnDefinition{
-					Name="ecgroupname",
-					Type= Meldanix.Data.DataType.Char,
-					Length=64,
+				new Meldanix.Data.ColumnDefinition("ecgroupname", Meldanix.Data.DataType.Char, 64) {
                Property="_ecgroupname",
 					IsPrimary=false,
 					IsIdentity=false,
                MaxNumKey=0
 				},
 
-				new Meldanix.Data.ColumnDefinition{
-					Name="ecownernum",
-					Type= Meldanix.Data.DataType.Integer,
+				new Meldanix.Data.ColumnDefinition("ecownernum", Meldanix.Data.DataType.Integer) {
                Property="_ecownernum",
 					IsPrimary=false,
 					IsIdentity=false,
                MaxNumKey=0
 				},
 
-				new Meldanix.Data.ColumnDefinition{
-					Name="datecreated",
-					Type= Meldanix.Data.DataType.DateTime,
+				new Meldanix.Data.ColumnDefinition("datecreated", Meldanix.Data.DataType.DateTime) {
                Property="_datecreated",
 					IsPrimary=false,
 					IsIdentity=false,
                MaxNumKey=0
 				},
 
-				new Meldanix.Data.ColumnDefinition{
-					Name="flags",
-					Type= Meldanix.Data.DataType.Integer,
+				new Meldanix.Data.ColumnDefinition("flags", Meldanix.Data.DataType.Integer) {
                Property="_flags",
 					IsPrimary=false,
 					IsIdentity=false,
@@ -169,21 +158,12 @@ namespace FenteLor {
 			// The index is unique on the key column, columnDefs[0]. Both the index and the table
 			// use the Base db space.
 			var indexDefs = new Meldanix.Data.IndexDefinition[] {
-				new Meldanix.Data.IndexDefinition {
-               Name="ecgroup1",
-               Columns= new Meldanix.Data.ColumnDefinition[] {columnDefs[0]},
+				new Meldanix.Data.IndexDefinition(indexName: "ecgroup1", columns: new Meldanix.Data.ColumnDefinition[] {columnDefs[0]}) {
                IsUnique=true,
                DbSpace=Meldanix.Data.DbSpace.Base
 					}
 			};
-			return new Meldanix.Data.TableDefinition {
-				Name="ecgroup",
-				Columns = columnDefs,
-				Indices = indexDefs,
-				DbSpace = Meldanix.Data.DbSpace.Base,
-				ObjectType = typeof(ecgroup),
-            DatabaseOwner = "dranerel",
-			};
+			return new Meldanix.Data.TableDefinition(tableName: "ecgroup", columns: columnDefs, indexes: indexDefs, dbspace: Meldanix.Data.DbSpace.Base, dataObjectType: typeof(ecgroup), schemaName: "dranerel");
 		}
 		#endregion
 		#endregion
