@@ -12,7 +12,6 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using System.IO;
-using Meldanix.Core.Storage;
 using UnityStreamedFile = Meldanix.Types.StreamedFile;
 
 namespace Meldanix.Core.Briefcase

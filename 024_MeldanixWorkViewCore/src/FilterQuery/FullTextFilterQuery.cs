@@ -1,15 +1,11 @@
 using Meldanix;
 using Meldanix.Common;
 using Meldanix.Core.FullText;
-using Meldanix.Core.FullText.Legacy;
-using Meldanix.Core.FullText.Results;
 using Meldanix.Data;
 using Meldanix.Data.Database;
 using Meldanix.Data.Legacy;
 using Meldanix.WorkView;
 using Meldanix.WorkView.Core.Data;
-using Meldanix.WorkView.Core.DataObject;
-using Meldanix.WorkView.Core.EnterpriseLib;
 using Meldanix.WorkView.Core.FullText;
 using Meldanix.WorkView.FilterQuery;
 using System;

@@ -1,16 +1,12 @@
 using Meldanix;
-using Meldanix.WorkView.ObjectServices.Data;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.Linq;
 using System.Reflection;
 using ApplicationServerViewBuilder = Meldanix.WorkView.ObjectServices.Data.ApplicationServerViewBuilder;
-using Meldanix.WorkView.ObjectServices;
 using Microsoft.Extensions.Options;
-using Meldanix.WorkView.ObjectServices.Interfaces;
 using Microsoft.Extensions.Logging;
-using Meldanix.WorkView.ObjectServices.Data.AppServerHtmlGeneration;
 using Meldanix.Core.OnDemandDiagnostics;
 using Meldanix.WorkView.Core;
 using HtmlAgilityPack;
@@ -21,7 +17,7 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter
 	/// Lists resource names on a class; the order of the arguments is kept.
 	/// </summary>
 	[AttributeUsage(AttributeTargets.Class)]
-	internal class TranslatedStringResources : Attribute
+	internal class TranslatedStringResources : System.Attribute
 	{
 		internal List<string> ResourceNames;
 		/// <summary>
@@ -34,7 +30,7 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter
 	}
 
 	[AttributeUsage(AttributeTargets.Class)]
-	internal class ViewItemScript : Attribute
+	internal class ViewItemScript : System.Attribute
 	{
 		internal string Name;
 		internal string EmbeddedResourcePath;
@@ -51,14 +47,14 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter
 	/// Can be applied more than once to the same field, once for each date picker variable name.
 	/// </summary>
 	[AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
-	public class DatePickerVariableAttribute : Attribute
+	public class DatePickerVariableAttribute : System.Attribute
 	{
 		public DatePickerVariableAttribute(string varName) { this.varName = varName; }
 		public string varName { get; set; }
 	}
 
 	[AttributeUsage(AttributeTargets.Class)]
-	internal class JavaScriptResource : Attribute
+	internal class JavaScriptResource : System.Attribute
 	{
 		private string _assemblyName;
 		private string _fullResourcePath;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Meldanix.Common.Core;
 using Meldanix.Common.DataCapture;
-using ErrorLog = Meldanix.Common.Core.ErrorLog;
 
 namespace Meldanix.Core.Batch.Routing
 {
@@ -89,7 +88,7 @@ namespace Meldanix.Core.Batch.Routing
 		/// A failed result closes the batch with both flags false and returns it to the unindexed
 		/// state. A successful result only closes it.
 		/// </summary>
-		public void EvaluateResults( Session session, BatchScan batch, bool result )
+		public override void EvaluateResults( Session session, BatchScan batch, bool result )
 		{
 			if ( result )
 			{

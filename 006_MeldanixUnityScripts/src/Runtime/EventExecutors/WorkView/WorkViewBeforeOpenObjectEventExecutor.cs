@@ -7,6 +7,7 @@ using Meldanix.Unity.WorkView;
 using Meldanix.Unity.WorkView.Services.MeldanixServices.Formatters.Deserializers;
 using Meldanix.Unity.WorkView.Services.MeldanixServices.Formatters.Serializers;
 using Meldanix.Unity.Workflow;
+using PropertyBag = Meldanix.Unity.Workflow.PropertyBag;
 
 namespace Meldanix.Unity.Scripts.Runtime.EventExecutors.WorkView
 {
@@ -23,7 +24,7 @@ namespace Meldanix.Unity.Scripts.Runtime.EventExecutors.WorkView
         /// <summary>
         /// This property supplies the Unity <see cref="Meldanix.Unity.WorkView.Application"/> for the opening object event.
         /// </summary>
-        public Application WorkViewApplication
+        public Meldanix.Unity.WorkView.Application WorkViewApplication
         {
             get;
             set;

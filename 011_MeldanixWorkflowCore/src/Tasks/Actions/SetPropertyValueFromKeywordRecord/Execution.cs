@@ -3,7 +3,6 @@ using Meldanix.Common.Core.Keywords;
 using Meldanix.Keywords;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Shared;
-using Meldanix.Workflow.Shared.Impersonation;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Actions.SetPropertyValueFromKeywordRecord;
 using System;
@@ -66,7 +65,7 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.SetPropertyValueFromKeywordRecord
             // GetVariableType handles.
             if (config.KeywordTypeID != 0)
             {
-                keywordType = Meldanix.Core.KeywordType.FromID(session.DataSourceName, config.KeywordTypeID);
+                keywordType = Meldanix.Common.Core.Keywords.KeywordType.FromID(session.DataSourceName, config.KeywordTypeID);
             }
 
             if (keywordType == null)
