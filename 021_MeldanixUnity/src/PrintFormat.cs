@@ -12,7 +12,7 @@ namespace Meldanix.Unity
     /// The following demonstrates how to add overlays to a form
     /// <code source="..\\..\\Doc_Snippets\\PrintExamples.cs" region="PrintWithOverlay" lang="cs"/>
     /// </example>
-    public sealed class PrintFormat : UnityObject, IIndexed
+    public sealed class PrintFormat : UnityObject, IIndexed, IIndexedByID, IIndexedByName
     {
         /// <summary>
         /// Backs OverlayDocument and is filled on first access by looking up OverlayDocumentID. A

@@ -5,7 +5,7 @@ namespace Meldanix.Unity
     /// <summary>
     /// Defines an object representing a Unity Print queue.
     /// </summary>
-    public sealed class PrintQueue : UnityObject, IIndexed
+    public sealed class PrintQueue : UnityObject, IIndexed, IIndexedByID, IIndexedByName
     {
         /// <summary>
         /// Backs Icon. It is built on first read from IconID and IconBitmapID, so those IDs must be

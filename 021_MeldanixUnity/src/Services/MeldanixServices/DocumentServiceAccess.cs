@@ -86,7 +86,7 @@ namespace Meldanix.Unity.Services.MeldanixServices
             var request = ServiceClient.CreateRequest("Document\\ApplyPropertyChanges");
             request.AddParameter("docID", modifier.Document.ID);
             // A missing DocumentDate is sent as 0.
-            request.AddParameter("DocumentDate", modifier.DocumentDate ?? 0);
+            request.AddParameter("DocumentDate", modifier.DocumentDate.HasValue ? Meldanix.Public.Utility.DateTimeToEpoch(modifier.DocumentDate.Value) : 0L);
 
             var response = ServiceClient.Execute(request);
 
@@ -128,7 +128,7 @@ namespace Meldanix.Unity.Services.MeldanixServices
 
             request.AddParameter("query", documentQueryElement);
 
-            Element responseElement = ((ParameterizedObject)ServiceClient.Execute(request)).Parameters;
+            var responseElement = ((ParameterizedObject)ServiceClient.Execute(request)).Parameters;
 
             return Convert.ToInt64(responseElement.Values["count"]);
         }

@@ -23,7 +23,7 @@ namespace Meldanix.Unity.Healthcare.Services.MeldanixServices
             // A missing element means no such field, so null is returned rather than an error.
             if (response.Parameters.Values.ContainsKey("ChartMetaData"))
             {
-                Element chartMetaData = response.Parameters.AccessElement("ChartMetaData");
+                Element chartMetaData = (Element)response.Parameters.AccessElement("ChartMetaData");
                 ChartDataFieldDeserializer deserializer = new ChartDataFieldDeserializer(this.Application);
                 ChartDataField chartDataField = deserializer.Deserialize(chartMetaData);
                 return chartDataField;

@@ -52,7 +52,7 @@ namespace Meldanix.Unity.Workflow.Services.MeldanixServices
 			// The "as" cast yields null if "results" is not an ElementList, and that null goes
 			// straight to the deserializer.
 			var documentList = ServiceClient.Execute( request ).Parameters.AccessList( "results" ) as ElementList;
-			DocumentDeserializer formatter = new DocumentDeserializer( this.Application );
+			Meldanix.Unity.Services.MeldanixServices.Formatters.Deserializers.DocumentDeserializer formatter = new Meldanix.Unity.Services.MeldanixServices.Formatters.Deserializers.DocumentDeserializer( this.Application );
 			return formatter.DeserializeList( documentList );
 		}
 
@@ -161,7 +161,7 @@ namespace Meldanix.Unity.Workflow.Services.MeldanixServices
 			request.AddParameter( "maxDocs", maxDocuments );
 
 			var documentList = ServiceClient.Execute( request ).Parameters.AccessList( "results" ) as ElementList;
-			DocumentDeserializer formatter = new DocumentDeserializer( this.Application );
+			Meldanix.Unity.Services.MeldanixServices.Formatters.Deserializers.DocumentDeserializer formatter = new Meldanix.Unity.Services.MeldanixServices.Formatters.Deserializers.DocumentDeserializer( this.Application );
 			return formatter.DeserializeList( documentList );
 		}
 
@@ -184,7 +184,7 @@ namespace Meldanix.Unity.Workflow.Services.MeldanixServices
 			request.AddParameter( "retrieveNotes", Utility.IsFlagSet( retrievalOptions, DocumentRetrievalOptions.LoadNotes ) );
 
 			var documentList = ServiceClient.Execute( request ).Parameters.AccessList( "results" ) as ElementList;
-			DocumentDeserializer formatter = new DocumentDeserializer( this.Application );
+			Meldanix.Unity.Services.MeldanixServices.Formatters.Deserializers.DocumentDeserializer formatter = new Meldanix.Unity.Services.MeldanixServices.Formatters.Deserializers.DocumentDeserializer( this.Application );
 			return formatter.DeserializeList( documentList );
 		}
 
