@@ -29,7 +29,7 @@ namespace Meldanix.Unity
 				throw ArgumentExceptions.ObjectNull(nameof(template));
 			}
 			this.Template = template;
-			this.Fields = new FieldList();
+			this.Fields = new UnityForm.FieldList();
 			this.NestedTables = new NestedTableList();
 			this.Repeaters = new RepeaterList();
 		}
@@ -136,7 +136,7 @@ namespace Meldanix.Unity
 		/// <summary>
 		/// A collection of fields for the new document.
 		/// </summary>
-		internal FieldList Fields { get; set; }
+		internal UnityForm.FieldList Fields { get; set; }
 
 		/// <summary>
 		/// A collection of nested tables for the new document.
@@ -221,7 +221,7 @@ namespace Meldanix.Unity
 		/// The specified field name is not a definition in the registered form template or the field was not of the value field type,
 		/// or an instance of the field already exists.
 		/// </exception>
-		public void AddField(Field field)
+		public void AddField(UnityForm.Field field)
 		{
 			if (field == null)
 			{
@@ -405,7 +405,7 @@ namespace Meldanix.Unity
 			return definition;
 		}
 
-		private void AddValidatedField(Field field)
+		private void AddValidatedField(UnityForm.Field field)
 		{
 			// A duplicate is detected by definition name, so each field can be added at most once
 			// per document.

@@ -57,7 +57,7 @@ namespace Meldanix.Unity.Services.MeldanixServices
 			var request = ServiceClient.CreateRequest( "Indexing\\GetBatchForIndexing" );
 			// Marks the request as a document indexing batch, so the server looks up the batch ID
 			// within that batch type.
-			request.AddParameter( "BatchTypeID", (long)InternalBatchType.DocumentIndexingBatch );
+			request.AddParameter( "BatchTypeID", (long)Meldanix.Common.Core.BatchType.Index );
 			request.AddParameter( "BatchID", batchID );
 			var response = ServiceClient.Execute( request );
 			var batchElement = response.Parameters.AccessElement( "IndexingBatch" ) as Element;

@@ -97,7 +97,7 @@ namespace Meldanix.Unity.UnityForm.Services.MeldanixServices
 				NestedTableDefinition nstDef = ntDefs.Find(nst.Name);
 				// The nested-table definitions are linked after deserialization so that the whole
 				// chain of child tables is connected.
-				Serialization.associateNestedTableDefinitions(nst, nstDef);
+				Serialization.associateNestedTableDefinitions(nst, nstDef, null, null);
 			}
 			
 			allFields = new FieldList(fields, repeaters, nestedTables);

@@ -183,7 +183,7 @@ namespace Meldanix.Unity.WorkView.Services.MeldanixServices
             // Only new objects, or those set to activate on save, keep their history flag.
             // Notifications also need SaveHistoryChanges: with both flags true both go out; with
             // SendNotifications true and SaveHistoryChanges false, notifications become false.
-            if (wvObject.ActivateObjectOnSaveWhenNew || wvObject.ActiveStatus == ActiveStatus.New)
+            if (wvObject.ActivateObjectOnSaveWhenNew || wvObject.ActiveStatus == ActiveStatus.Inactive)
             {
                 // Only case where we would potentially send notifications
                 if (modifier.SendNotifications)
