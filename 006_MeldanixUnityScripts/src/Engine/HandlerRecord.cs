@@ -52,8 +52,8 @@ namespace Meldanix.Unity.Scripts.Engine
             _diagnosticLevel = builder.DiagnosticLevel;
             // The inputs are copied, so later changes to the builder's sequences do not reach the
             // record.
-            ConfigurationItems = (builder.ConfigurationItems?.ToList() ?? new List<ConfigurationItem>()).AsReadOnly();
-            ConnectionStrings = (builder.ConnectionStrings?.ToList() ?? new List<ConnectionString>()).AsReadOnly();
+            ConfigurationItems = (builder.ConfigurationItems?.ToList() ?? new List<ApplicationConfigurationAccess.ConfigurationItem>()).AsReadOnly();
+            ConnectionStrings = (builder.ConnectionStrings?.ToList() ?? new List<ApplicationConfigurationAccess.ConnectionString>()).AsReadOnly();
         }
 
         public class Builder : Builder<HandlerRecord>

@@ -45,7 +45,7 @@ namespace Meldanix.Unity.Scripts.Runtime
                 }
             }
 
-            public Version Version { get; set; }
+            public System.Version Version { get; set; }
             public Boolean UseUnicode { get; set; }
             public Boolean IsUnityServerControlLicensed { get; set; }
             public Boolean IsEDMLicensed { get; set; }

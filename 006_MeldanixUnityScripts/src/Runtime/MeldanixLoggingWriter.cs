@@ -100,7 +100,7 @@ namespace Meldanix.Unity.Scripts.Runtime
                 CorrelationId = unityMessage.ContextId,
                 Message = unityMessage.MessageText,
                 ProcessId = unityMessage.ProcessID,
-                Profile = message.Type == MessageType.UnityAPI ? "Unity API" : message.Type.ToString(),
+                Profile = message.Type == MessageType.Unity ? "Unity API" : message.Type.ToString(),
                 ["ThreadId"] = unityMessage.ThreadID,
                 ["Timestamp"] = (DateTimeOffset)unityMessage.SourceTime
             };
@@ -124,10 +124,10 @@ namespace Meldanix.Unity.Scripts.Runtime
             {
                 return level switch
                 {
-                    Diagnostics.DiagnosticsLevel.All => LogLevel.Trace,
-                    Diagnostics.DiagnosticsLevel.Errors => LogLevel.Error,
-                    Diagnostics.DiagnosticsLevel.Warnings => LogLevel.Warning,
-                    Diagnostics.DiagnosticsLevel.Information => LogLevel.Information,
+                    Diagnostics.DiagnosticsLevel.Verbose => LogLevel.Trace,
+                    Diagnostics.DiagnosticsLevel.Error => LogLevel.Error,
+                    Diagnostics.DiagnosticsLevel.Warning => LogLevel.Warning,
+                    Diagnostics.DiagnosticsLevel.Info => LogLevel.Information,
                     _ => throw new NotSupportedException($"{nameof(LogLevel)} '{diagnosticLevel}' is not supported.")
                 };
             }

@@ -515,18 +515,18 @@ public sealed class FilterConstraint : UnityObject
                     {
                         if (workingClass != null)
                         {
-                            tempAttribute = workingClass.Attributes.Find( id ) ?? StockAttribute.FromID( id );
+                            tempAttribute = (AttributeBase)workingClass.Attributes.Find( id ) ?? StockAttribute.FromID( id );
                         }
                         else
                         {
-                            tempAttribute = Application.WorkView.GetAttributeByID( id ) ?? StockAttribute.FromID( id );
+                            tempAttribute = (AttributeBase)Application.WorkView.GetAttributeByID( id ) ?? StockAttribute.FromID( id );
                         }
                     }
                     else
                     {
                         if (workingClass != null)
                         {
-                            tempAttribute = workingClass.Attributes.Find( attrIdOrName ) ??
+                            tempAttribute = (AttributeBase)workingClass.Attributes.Find( attrIdOrName ) ??
                                             StockAttribute.FromName( attrIdOrName );
                         }
                         else
