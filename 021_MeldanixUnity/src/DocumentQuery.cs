@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Globalization;
 using System.Linq;
-using static Meldanix.Unity.Utility;
 
 namespace Meldanix.Unity
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Meldanix.Unity.Extensions;
 using Meldanix.Unity.Services;
-using static Meldanix.Unity.Utility;
 
 namespace Meldanix.Unity
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Unity.Extensions;
 using Meldanix.Unity.Services;
-using static Meldanix.Unity.Utility;
 
 namespace Meldanix.Unity
 {

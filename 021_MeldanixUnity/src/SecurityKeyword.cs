@@ -1,6 +1,5 @@
 using Meldanix.Types;
 using Meldanix.Unity;
-using static Meldanix.Unity.Utility;
 
 namespace Meldanix.Unity
 {

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Xml.Serialization;
 using Meldanix.Unity;
-using static Meldanix.Unity.Utility;
 
 namespace Meldanix.Unity
 {

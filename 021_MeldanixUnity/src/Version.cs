@@ -3,7 +3,6 @@ using System.Runtime.Serialization;
 using System.Xml.Serialization;
 using Meldanix.Unity;
 using Meldanix.Unity.Services;
-using static Meldanix.Unity.Utility;
 
 namespace Meldanix.Unity
 {

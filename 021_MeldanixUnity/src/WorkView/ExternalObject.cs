@@ -1,4 +1,3 @@
-using static Meldanix.Unity.Utility;
 using System;
 
 namespace Meldanix.Unity.WorkView
