@@ -9,16 +9,13 @@ using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Html;
 using Meldanix.Core;
-using Meldanix.Core.Logging;
 using Meldanix.Core.Providers;
 using Meldanix.Types;
 using Meldanix.Types.Factory;
 using Meldanix.Types.Public;
 using Meldanix.WebComponents.UI;
 using Meldanix.WorkView.Core;
-using Meldanix.WorkView.Core.Logging.Legacy;
 using Meldanix.WorkView.Providers;
-using Meldanix.WorkView.Structures.FilterView;
 
 namespace Meldanix.WorkView.InterfaceServices.QueryResultWriters
 {

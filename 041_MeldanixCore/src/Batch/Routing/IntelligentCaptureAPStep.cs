@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Meldanix.Common.Core;
 using Meldanix.Common.DataCapture;
-using ErrorLog = Meldanix.Common.Core.ErrorLog;
 
 namespace Meldanix.Core.Batch.Routing
 {
@@ -42,7 +41,7 @@ namespace Meldanix.Core.Batch.Routing
 		/// On success the batch is closed normally. On failure it is closed with both flags false
 		/// and then sent back to the unindexed state.
 		/// </summary>
-		public void EvaluateResults( Session session, BatchScan batch, bool result )
+		public override void EvaluateResults( Session session, BatchScan batch, bool result )
 		{
 			if ( result )
 			{

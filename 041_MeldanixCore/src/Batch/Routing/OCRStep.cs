@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Meldanix.Common.Core;
 using Meldanix.Common.DataCapture;
-using ErrorLog = Meldanix.Common.Core.ErrorLog;
 
 namespace Meldanix.Core.Batch.Routing
 {
@@ -92,7 +91,7 @@ namespace Meldanix.Core.Batch.Routing
 		/// Unlike the capture steps, a failure here goes to the non-retry exception status instead
 		/// of the unindexed state.
 		/// </summary>
-		public void EvaluateResults( Session session, BatchScan batch, bool result )
+		public override void EvaluateResults( Session session, BatchScan batch, bool result )
 		{
 			if ( result )
 			{

@@ -1,4 +1,3 @@
-using Meldanix.ApplicationsLogger;
 using Meldanix.Core.Applications.AgendaMinutes.Services;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;

@@ -1,9 +1,7 @@
 using System;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Core;
-using Meldanix.Core.Entities.Extensions;
 using Meldanix.Core.Security;
-using Meldanix.Core.Security.Elements;
 using Meldanix.StateStore.Abstractions;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Shared;
@@ -82,7 +80,7 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.SetThisItemKWToRelItemKW
                         else
                         {
                             var relatedIWorkItem = _taskExecutionUtils.WorkItems.GetWorkItemAs<IWorkItemWithKeywords>(relatedWorkItems.Current);
-                            var keywordTypeObject = Meldanix.Core.KeywordType.FromID(session.DataSourceName, keywordTypeID);
+                            var keywordTypeObject = Meldanix.Common.Core.Keywords.KeywordType.FromID(session.DataSourceName, keywordTypeID);
                             var keywordRecords = relatedIWorkItem.GetKeywordsOfType(keywordTypeObject);
                             foreach (var keyword in keywordRecords)
                             {

@@ -8,9 +8,7 @@ using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Common.Core.Workflow;
 using Meldanix.Common.Linq;
-using Meldanix.Connect;
 using Meldanix.Core.Workflow.Tasks.Configuration;
-using Meldanix.Core.Workflow.Tasks.Configuration.Factory;
 using Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.CreateDocFromDocTemplate;
 using Meldanix.Core.Workflow.Tasks.Resources;
 using Meldanix.Data.Legacy;
@@ -22,12 +20,11 @@ using Meldanix.Workflow.Shared;
 using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.SuspendedTasks;
 using Meldanix.Workflow.Tasks;
-using Meldanix.Workflow.Tasks.Configuration;
-using Meldanix.Workflow.Tasks.Results;
 using Meldanix.Workflow.WorkItemQuery.Results;
 
 namespace Meldanix.Core.Workflow.Tasks.Foundation.Actions.CreateDocFromDocTemplate
 {
+    using Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.CreateDocFromDocTemplate;
     /// <summary>
     /// Workflow action that asks the client to create a new document from a configured template. It
     /// prefills index values taken from the work item and, on resume, can link the document and add

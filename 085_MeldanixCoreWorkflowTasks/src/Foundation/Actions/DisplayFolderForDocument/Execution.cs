@@ -1,5 +1,4 @@
 using Meldanix.Common.Linq;
-using Meldanix.Core.Workflow.Tasks.Configuration.Factory;
 using Meldanix.Types;
 using Meldanix.Unity;
 using Meldanix.Workflow;
@@ -8,14 +7,12 @@ using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.WorkItemQuery;
 using Meldanix.Common;
 using Meldanix.Core.Workflow.Tasks.Configuration;
-using Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.DisplayFolderForDocument;
-using Meldanix.Core.Workflow.Tasks.Resources;
 using Meldanix.Workflow.SuspendedTasks;
-using Meldanix.Workflow.Tasks.Configuration;
 using Meldanix.Workflow.WorkItemQuery.Results;
 
 namespace Meldanix.Core.Workflow.Tasks.Foundation.Actions.DisplayFolderForDocument
 {
+    using Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.DisplayFolderForDocument;
     /// <summary>
     /// Workflow action that asks the client to open the folder holding the work item's document. It
     /// does nothing on the server when the client cannot show that suspended task.

@@ -15,10 +15,7 @@ using Meldanix.SignatureService.Common.Models;
 using Keyword = Meldanix.Common.Core.Keywords.Keyword;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Common.Core.Configuration;
-using Meldanix.Core.Data.Connections;
 using Meldanix.Core.Applications;
-using Meldanix.Core.SmartOnFhir.Notification;
-using Meldanix.ESignatureService.Common;
 using Meldanix.Logging;
 using Microsoft.Extensions.Logging;
 
