@@ -130,6 +130,12 @@ namespace Meldanix.Types
             set { _position = value; }
         }
 
+        /// <summary>
+        /// Size of the buffer that streamed output is copied through; the same size the web
+        /// application's stream server utility copies with.
+        /// </summary>
+        public const int StreamingOutputBufferSize = 81920;
+
         private int? _bufferSize;
         private byte[] _buffer;
         private ArraySegment<byte>? _leftOver;
