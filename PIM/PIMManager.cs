@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.IO;
 
 namespace PIM
@@ -88,6 +89,55 @@ namespace PIM
         public static string GetUniqueTempFile()
         {
             return Path.Combine(TempDirectory, Guid.NewGuid().ToString("N") + ".tmp");
+        }
+
+        /// <summary>
+        /// The directory holding the isolated processes' executables: the application's own.
+        /// </summary>
+        internal static string ExecutableDirectory
+        {
+            get { return AppDomain.CurrentDomain.RelativeSearchPath ?? AppDomain.CurrentDomain.BaseDirectory; }
+        }
+
+        /// <summary>
+        /// A worker that runs the isolated process for <paramref name="type"/>; the caller owns it
+        /// and disposes it, which ends the process.
+        /// </summary>
+        public static IPIMWorker<TSend, TReceive> GetWorker<TSend, TReceive>(PIMTYPE type = PIMTYPE.ProxyImage)
+            where TSend : TransmissionPacket
+            where TReceive : TransmissionPacket
+        {
+            switch (type)
+            {
+                case PIMTYPE.ProxyPDF:
+                    return new PIMWorker<TSend, TReceive>("Meldanix.Rendering.PDFService.exe");
+                case PIMTYPE.Browser:
+                    return new PIMWorker<TSend, TReceive>("Meldanix.Rendering.Chromium.exe");
+                default:
+                    return new PIMWorker<TSend, TReceive>("Meldanix.Rendering.ImageService.exe");
+            }
+        }
+
+        /// <summary>
+        /// True when the configuration's UseObImgLibPIM setting asks for image work in an isolated process.
+        /// </summary>
+        public static bool UseObImgLibPIM()
+        {
+            return readFlag("UseObImgLibPIM");
+        }
+
+        /// <summary>
+        /// True when the configuration's UseDataLogicsPIM setting asks for PDF work in an isolated process.
+        /// </summary>
+        public static bool UseDataLogicsPIM()
+        {
+            return readFlag("UseDataLogicsPIM");
+        }
+
+        private static bool readFlag(string key)
+        {
+            bool value;
+            return bool.TryParse(ConfigurationManager.AppSettings[key], out value) && value;
         }
     }
 }

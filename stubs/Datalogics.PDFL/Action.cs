@@ -1,0 +1,9 @@
+// Stand-in for Datalogics.PDFL.Action: a PDF action. No PDF engine stands behind it.
+using System;
+
+namespace Datalogics.PDFL
+{
+    public class Action
+    {
+    }
+}

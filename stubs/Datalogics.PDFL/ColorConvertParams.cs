@@ -1,0 +1,9 @@
+// Stand-in for Datalogics.PDFL.ColorConvertParams: colour conversion options. No PDF engine stands behind it.
+using System;
+
+namespace Datalogics.PDFL
+{
+    public class ColorConvertParams
+    {
+    }
+}

@@ -1,0 +1,14 @@
+// Stand-in for Datalogics.PDFL.Content: the content stream of a page or form. No PDF engine stands behind it.
+using System;
+
+namespace Datalogics.PDFL
+{
+    public class Content
+    {
+        public int NumElements { get { return 0; } }
+        public void AddElement(Element element) { }
+        public void AddElement(Element element, int index) { }
+        public void RemoveElement(int index) { }
+        public void NotifyEdited() { }
+    }
+}

@@ -1,0 +1,12 @@
+// Stand-in for Datalogics.PDFL.Font: a PDF font. No PDF engine stands behind it.
+using System;
+
+namespace Datalogics.PDFL
+{
+    public class Font
+    {
+        public Font(string name) { Name = name; }
+        public Font(string name, FontCreateFlags flags) { Name = name; }
+        public string Name { get; private set; }
+    }
+}

@@ -1,0 +1,13 @@
+// Stand-in for Datalogics.PDFL.Point: a point in PDF user space. No PDF engine stands behind it.
+using System;
+
+namespace Datalogics.PDFL
+{
+    public class Point
+    {
+        public Point() { }
+        public Point(double h, double v) { H = h; V = v; }
+        public double H { get; set; }
+        public double V { get; set; }
+    }
+}

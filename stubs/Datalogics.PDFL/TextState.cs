@@ -1,0 +1,12 @@
+// Stand-in for Datalogics.PDFL.TextState: the text state of a text run. No PDF engine stands behind it.
+using System;
+
+namespace Datalogics.PDFL
+{
+    public class TextState
+    {
+        public double FontSize { get; set; }
+        public double CharSpacing { get; set; }
+        public double WordSpacing { get; set; }
+    }
+}

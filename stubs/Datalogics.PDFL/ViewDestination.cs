@@ -1,0 +1,10 @@
+// Stand-in for Datalogics.PDFL.ViewDestination: a view destination. No PDF engine stands behind it.
+using System;
+
+namespace Datalogics.PDFL
+{
+    public class ViewDestination
+    {
+        public ViewDestination(Document document, int pageNumber, string fitType, Rect destRect, double zoom) { }
+    }
+}

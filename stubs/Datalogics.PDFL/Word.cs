@@ -1,0 +1,11 @@
+// Stand-in for Datalogics.PDFL.Word: a word found on a page. No PDF engine stands behind it.
+using System;
+
+namespace Datalogics.PDFL
+{
+    public class Word
+    {
+        public string Text { get; set; }
+        public System.Collections.Generic.IList<Quad> Quads { get; set; } = new System.Collections.Generic.List<Quad>();
+    }
+}

@@ -1,0 +1,12 @@
+// Stand-in for Datalogics.PDFL.WordFinder: the word finder of a document. No PDF engine stands behind it.
+using System;
+
+namespace Datalogics.PDFL
+{
+    public class WordFinder : IDisposable
+    {
+        public WordFinder(Document document, WordFinderVersion version, WordFinderConfig config) { }
+        public System.Collections.Generic.IList<Word> GetWordList(int pageNumber) { return new System.Collections.Generic.List<Word>(); }
+        public void Dispose() { }
+    }
+}
