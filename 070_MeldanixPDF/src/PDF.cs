@@ -55,7 +55,7 @@ namespace Meldanix.PDF
 
         Stream ConvertXPSToPDF(string XPSFilename);
         string CreatePDF(List<string> listOfFiles);
-        FileStream CreateTiffFromPDFStream(Stream stream, out int dpi);
+        FileStream CreateTiffFromPDFStream(Stream stream, ref int dpi);
         bool ProcessPDF(Stream stream, Stream output, List<PageAssemblyAttributes> pageAssemblyList, List<WatermarkAttributes> watermarkList);
         void GetPageInfo(Stream stream, PageInfoProperties props);
         string GetPDFFromStream(Stream stream, long pageNumber, PDFDocument.PDFContentType contentType);

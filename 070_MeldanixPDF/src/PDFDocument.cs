@@ -490,7 +490,7 @@ namespace Meldanix.PDF
 								// with the destination height. Example: destination 612x792 turned
 								// 90 and source 792x612 give deltaWidth 792-792 = 0 and
 								// deltaHeight 612-612 = 0.
-								if (destPage.Rotation == PageRotation.Clockwise || destPage.Rotation == PageRotation.Counterclockwise)
+								if (destPage.Rotation == Datalogics.PDFL.PageRotation.Clockwise || destPage.Rotation == Datalogics.PDFL.PageRotation.Counterclockwise)
 								{
 									deltaWidth = destPage.MediaBox.Height - sourcePage.MediaBox.Width;
 									deltaHeight = destPage.MediaBox.Width - sourcePage.MediaBox.Height;
@@ -515,7 +515,7 @@ namespace Meldanix.PDF
                                         // owning the original.
                                         element = element.Clone();
 
-                                        if (destPage.Rotation != PageRotation.TopLeft)
+                                        if (destPage.Rotation != Datalogics.PDFL.PageRotation.TopLeft)
                                         {
                                             RotateElementAroundPage(element, (int)destPage.Rotation, sourcePage.MediaBox, deltaWidth, deltaHeight);
                                         }
@@ -1047,25 +1047,25 @@ namespace Meldanix.PDF
 								// start at the bottom left. Each rotation maps the rendered box
 								// onto the crop box and sets the matching angle. A page with any
 								// other rotation value keeps 0,0 and no rotation.
-								if (page.Rotation == PageRotation.TopLeft)
+								if (page.Rotation == Datalogics.PDFL.PageRotation.TopLeft)
 								{
 									pdfStampLeft = page.CropBox.Left + convertedStampLeft;                // PDF X is Renderer page's left
 									pdfStampTop = page.CropBox.Top - convertedStampTop - convertedStampHeight;     // PDF Y is page's top minus Renderer page's top minus the height of the stamp (PDF Y is bottom left while Renderer Y is top left)
 									angle = 0;
 								}
-								else if (page.Rotation == PageRotation.Clockwise)
+								else if (page.Rotation == Datalogics.PDFL.PageRotation.Clockwise)
 								{
 									pdfStampLeft = page.CropBox.Left + convertedStampTop + convertedStampHeight;     // PDF X is left plus Rendered Y plus Rendered image height
 									pdfStampTop = page.CropBox.Bottom + convertedStampLeft;            // PDF Y is bottom plus Rendered X (PDF Y is bottom left while Renderer Y is top left)
 									angle = 90;
 								}
-								else if (page.Rotation == PageRotation.UpsideDown)
+								else if (page.Rotation == Datalogics.PDFL.PageRotation.UpsideDown)
 								{
 									pdfStampLeft = page.CropBox.Right - convertedStampLeft;            // PDF X is right minus the rendered image X
 									pdfStampTop = page.CropBox.Bottom + convertedStampTop + convertedStampHeight; // PDF Y is bottom plus the rendered image Y plus the rendered image height
 									angle = 180;
 								}
-								else if (page.Rotation == PageRotation.Counterclockwise)
+								else if (page.Rotation == Datalogics.PDFL.PageRotation.Counterclockwise)
 								{
 									pdfStampLeft = page.CropBox.Right - convertedStampTop - convertedStampHeight; // PDF X is right minus the rendered image Y minus the rendered image height
 									pdfStampTop = page.CropBox.Top - convertedStampLeft;              // PDF Y is top minus the rendered image X

@@ -219,7 +219,7 @@ namespace Meldanix.PDF
         _nCurFragmentPage = Page.PageNumber,
         _nCurFragmentTotalPages = TotalPages,
         _nCurPacketPage = Page.PageNumber,
-        _rotation = PageRotation.Rotate0,
+        _rotation = Datalogics.PDFL.PageRotation.Rotate0,
         _fontCache = new FontCache()
       };
     }

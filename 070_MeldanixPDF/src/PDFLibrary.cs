@@ -8,6 +8,7 @@ using System.Web.Hosting;
 using System.Threading.Tasks;
 using System.Web;
 using Datalogics.PDFL;
+using Path = System.IO.Path;
 using Meldanix.Logging;
 
 namespace Meldanix.PDF

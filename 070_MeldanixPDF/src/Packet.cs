@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using Datalogics.PDFL;
+using Path = System.IO.Path;
 using Meldanix.Common;
 using Meldanix.Logging;
 

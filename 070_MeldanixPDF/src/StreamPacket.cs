@@ -46,7 +46,7 @@ namespace Meldanix.PDF
         {
             get
             {
-                return Document.PermissionFlags;
+                return (PDFDocument.PDFPermissionsFlags)Document.PermissionFlags;
             }
         }
 

@@ -228,7 +228,7 @@ namespace Meldanix.PDF
                         // For 90 and 270 degrees the page rect is rotated so that width and height
                         // swap. Anchor positions are then computed in the rotated frame, and
                         // xOffset and yOffset2 move the origin back onto the page.
-                        if (ctx._rotation == PageRotation.Rotate90)
+                        if (ctx._rotation == Datalogics.PDFL.PageRotation.Rotate90)
                         {
                             angle = 90.0;
                             yOffset2 = -ctx._pageRect.Right;
@@ -237,7 +237,7 @@ namespace Meldanix.PDF
                                 pageRect = ctx._pageRect.Transform(xform);
                             }
                         }
-                        else if (ctx._rotation == PageRotation.Rotate180)
+                        else if (ctx._rotation == Datalogics.PDFL.PageRotation.Rotate180)
                         {
                             angle = 180.0;
                             // A 180 degree turn keeps the page dimensions, so only the origin
@@ -245,7 +245,7 @@ namespace Meldanix.PDF
                             xOffset = -ctx._pageRect.Right;
                             yOffset2 = -ctx._pageRect.Top;
                         }
-                        else if (ctx._rotation == PageRotation.Rotate270)
+                        else if (ctx._rotation == Datalogics.PDFL.PageRotation.Rotate270)
                         {
                             angle = 270.0;
                             xOffset = -ctx._pageRect.Top;

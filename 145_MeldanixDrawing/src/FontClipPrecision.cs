@@ -12,4 +12,5 @@ public enum FontClipPrecision
     CLIP_MASK = 15,
     CLIP_LH_ANGLES = 16,
     CLIP_TT_ALWAYS = 32,
+    Default = CLIP_DEFAULT_PRECIS,
 }

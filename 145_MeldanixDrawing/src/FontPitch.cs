@@ -10,4 +10,5 @@ public enum FontPitch
     FIXED_PITCH = 1,
     VARIABLE_PITCH = 2,
     FF_DONTCARE = 0,
+    Default = DEFAULT_PITCH,
 }

@@ -1,4 +1,3 @@
-using Meldanix.Expand;
 using Meldanix.Diagnostics;
 using System;
 using System.Collections.Generic;

@@ -8,6 +8,7 @@ public enum ImageFileType
 {
     UNKNOWN = -1,
     TIFF_UNCOMPRESSED = 0,
+    TIFF = TIFF_UNCOMPRESSED,
     BMP_UNCOMPRESSED = 1,
     PCX = 2,
     TARGA = 3,
@@ -51,6 +52,7 @@ public enum ImageFileType
     PHOTOSHOP = 41,
     IMNET = 42,
     PNG = 43,
+    Png = PNG,
     GIF_INTERLACED = 44,
     XEROX_EPS = 45,
     TIFF_ABIC = 46,

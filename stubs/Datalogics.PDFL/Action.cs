@@ -3,7 +3,8 @@ using System;
 
 namespace Datalogics.PDFL
 {
-    public class Action
+    public class Action : IDisposable
     {
+        public virtual void Dispose() { }
     }
 }

@@ -3,7 +3,7 @@ using System;
 
 namespace Datalogics.PDFL
 {
-    public class Color
+    public class Color : IDisposable
     {
         public Color() { }
         public Color(double gray) { R = G = B = gray; }
@@ -13,5 +13,6 @@ namespace Datalogics.PDFL
         public double B { get; set; }
         public static Color Black { get { return new Color(0, 0, 0); } }
         public static Color White { get { return new Color(1, 1, 1); } }
+        public virtual void Dispose() { }
     }
 }

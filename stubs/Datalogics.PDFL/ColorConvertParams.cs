@@ -3,7 +3,8 @@ using System;
 
 namespace Datalogics.PDFL
 {
-    public class ColorConvertParams
+    public class ColorConvertParams : IDisposable
     {
+        public virtual void Dispose() { }
     }
 }

@@ -3,12 +3,14 @@ using System;
 
 namespace Datalogics.PDFL
 {
-    public class Content
+    public class Content : IDisposable
     {
         public int NumElements { get { return 0; } }
         public void AddElement(Element element) { }
         public void AddElement(Element element, int index) { }
         public void RemoveElement(int index) { }
         public void NotifyEdited() { }
+        public virtual void Dispose() { }
+        public Element GetElement(int index) { throw new IndexOutOfRangeException(); }
     }
 }

@@ -3,10 +3,13 @@ using System;
 
 namespace Datalogics.PDFL
 {
-    public class Element
+    public class Element : IDisposable
     {
         public Matrix Matrix { get; set; }
         public void Translate(double h, double v) { }
         public void Scale(double h, double v) { }
+        public virtual void Dispose() { }
+        public Element Clone() { return (Element)MemberwiseClone(); }
+        public void Rotate(double degrees) { }
     }
 }

@@ -3,10 +3,12 @@ using System;
 
 namespace Datalogics.PDFL
 {
-    public class Font
+    public class Font : IDisposable
     {
         public Font(string name) { Name = name; }
         public Font(string name, FontCreateFlags flags) { Name = name; }
         public string Name { get; private set; }
+        public virtual void Dispose() { }
+        public bool Embedded { get; set; }
     }
 }

@@ -7,5 +7,6 @@ namespace Datalogics.PDFL
     {
         public Form(Content content) { Content = content; }
         public Content Content { get; set; }
+        public new Form Clone() { return (Form)MemberwiseClone(); }
     }
 }

@@ -3,10 +3,12 @@ using System;
 
 namespace Datalogics.PDFL
 {
-    public class GraphicState
+    public class GraphicState : IDisposable
     {
         public Color FillColor { get; set; }
         public Color StrokeColor { get; set; }
         public double Width { get; set; }
+        public virtual void Dispose() { }
+        public ExtendedGraphicState ExtendedGraphicState { get; set; }
     }
 }

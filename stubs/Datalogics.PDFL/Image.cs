@@ -3,13 +3,14 @@ using System;
 
 namespace Datalogics.PDFL
 {
-    public class Image : Element, IDisposable
+    public class Image : Element
     {
         public Image(System.IO.Stream stream) { }
         public Image(string fileName) { }
         public Image(string fileName, Document document) { }
         public int Width { get; set; }
         public int Height { get; set; }
-        public void Dispose() { }
+        public Rect BoundingBox { get { return new Rect(); } }
+        public Image SoftMask { get; set; }
     }
 }

@@ -8,5 +8,7 @@ namespace Datalogics.PDFL
         public LibraryException() { }
         public LibraryException(string message) : base(message) { }
         public int ErrorCode { get; set; }
+        public string ObjectName { get; set; }
+        public string AdditionalInfo { get; set; }
     }
 }

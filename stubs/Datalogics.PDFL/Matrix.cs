@@ -3,7 +3,7 @@ using System;
 
 namespace Datalogics.PDFL
 {
-    public class Matrix
+    public class Matrix : IDisposable
     {
         public Matrix() : this(1, 0, 0, 1, 0, 0) { }
         public Matrix(double a, double b, double c, double d, double h, double v) { A = a; B = b; C = c; D = d; H = h; V = v; }
@@ -15,5 +15,7 @@ namespace Datalogics.PDFL
         public double V { get; set; }
         public Matrix Translate(double h, double v) { return new Matrix(A, B, C, D, H + h, V + v); }
         public Matrix Scale(double h, double v) { return new Matrix(A * h, B * h, C * v, D * v, H, V); }
+        public virtual void Dispose() { }
+        public Matrix Rotate(double degrees) { double r = degrees * Math.PI / 180, c = Math.Cos(r), s = Math.Sin(r); return new Matrix(c * A + s * C, c * B + s * D, -s * A + c * C, -s * B + c * D, H, V); }
     }
 }

@@ -3,9 +3,10 @@ using System;
 
 namespace Datalogics.PDFL
 {
-    public class PDFObject
+    public class PDFObject : IDisposable
     {
         public Document Document { get; set; }
         public bool Indirect { get; set; }
+        public virtual void Dispose() { }
     }
 }

@@ -3,13 +3,17 @@ using System;
 
 namespace Datalogics.PDFL
 {
-    public class PageImageParams
+    public class PageImageParams : IDisposable
     {
         public ImageType ImageType { get; set; }
-        public int HorizontalResolution { get; set; }
-        public int VerticalResolution { get; set; }
+        public double HorizontalResolution { get; set; }
+        public double VerticalResolution { get; set; }
         public int PixelWidth { get; set; }
         public int PixelHeight { get; set; }
         public SmoothFlags Smoothing { get; set; }
+        public virtual void Dispose() { }
+        public ColorSpace ImageColorSpace { get; set; }
+        public DrawFlags PageDrawFlags { get; set; }
+        public bool BypassCopyPerm { get; set; }
     }
 }

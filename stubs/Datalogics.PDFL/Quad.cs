@@ -3,7 +3,7 @@ using System;
 
 namespace Datalogics.PDFL
 {
-    public class Quad
+    public class Quad : IDisposable
     {
         public Quad() { }
         public Quad(Point topLeft, Point topRight, Point bottomLeft, Point bottomRight) { TopLeft = topLeft; TopRight = topRight; BottomLeft = bottomLeft; BottomRight = bottomRight; }
@@ -11,5 +11,6 @@ namespace Datalogics.PDFL
         public Point TopRight { get; set; }
         public Point BottomLeft { get; set; }
         public Point BottomRight { get; set; }
+        public virtual void Dispose() { }
     }
 }

@@ -3,7 +3,7 @@ using System;
 
 namespace Datalogics.PDFL
 {
-    public class Rect
+    public class Rect : IDisposable
     {
         public Rect() { }
         public Rect(double llx, double lly, double urx, double ury) { LLx = llx; LLy = lly; URx = urx; URy = ury; }
@@ -17,5 +17,9 @@ namespace Datalogics.PDFL
         public double Top { get { return URy; } set { URy = value; } }
         public double Width { get { return URx - LLx; } }
         public double Height { get { return URy - LLy; } }
+        public virtual void Dispose() { }
+        public double RoundedWidth { get { return Math.Round(Width); } }
+        public double RoundedHeight { get { return Math.Round(Height); } }
+        public Rect Transform(Matrix matrix) { return new Rect(LLx, LLy, URx, URy); }
     }
 }

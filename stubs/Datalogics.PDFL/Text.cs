@@ -7,5 +7,6 @@ namespace Datalogics.PDFL
     {
         public void AddRun(TextRun run) { }
         public int NumberOfRuns { get { return 0; } }
+        public Point GetAdvanceForTextRun(int index) { return new Point(); }
     }
 }

@@ -3,10 +3,12 @@ using System;
 
 namespace Datalogics.PDFL
 {
-    public class TextState
+    public class TextState : IDisposable
     {
         public double FontSize { get; set; }
         public double CharSpacing { get; set; }
         public double WordSpacing { get; set; }
+        public virtual void Dispose() { }
+        public double TextRise { get; set; }
     }
 }

@@ -3,8 +3,10 @@ using System;
 
 namespace Datalogics.PDFL
 {
-    public class ViewDestination
+    public class ViewDestination : IDisposable
     {
-        public ViewDestination(Document document, int pageNumber, string fitType, Rect destRect, double zoom) { }
+        public ViewDestination(Document document, int pageNumber, string fitType, Rect destRect, double zoom) { PageNumber = pageNumber; }
+        public virtual void Dispose() { }
+        public int PageNumber { get; set; }
     }
 }

@@ -3,9 +3,10 @@ using System;
 
 namespace Datalogics.PDFL
 {
-    public class Word
+    public class Word : IDisposable
     {
         public string Text { get; set; }
         public System.Collections.Generic.IList<Quad> Quads { get; set; } = new System.Collections.Generic.List<Quad>();
+        public virtual void Dispose() { }
     }
 }

@@ -3,7 +3,7 @@ using System;
 
 namespace Datalogics.PDFL
 {
-    public class WordFinderConfig
+    public class WordFinderConfig : IDisposable
     {
         public bool IgnoreCharGaps { get; set; }
         public bool IgnoreLineGaps { get; set; }
@@ -13,5 +13,6 @@ namespace Datalogics.PDFL
         public bool NoLigatureExp { get; set; }
         public bool NoXYSort { get; set; }
         public bool PreserveSpaces { get; set; }
+        public virtual void Dispose() { }
     }
 }

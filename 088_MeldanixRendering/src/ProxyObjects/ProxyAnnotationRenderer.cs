@@ -57,7 +57,7 @@ namespace Meldanix.Rendering.ProxyObjects
         {
             var payload = new ImageProperties
             {
-                ImageCommand = Common.Command.Annotate,
+                ImageCommand = Common.Command.ProcessAnnotations,
                 ProxyAnnotations = new ProxyAnnotationCollection
                 {
                     RequireColorBitmap = annotations.RequireColorBitmap,

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Globalization;
 using Meldanix.WebBrowser.HtmlObjects;
 using Meldanix.Rendering.Common;
-using Meldanix.Shared;
 using Meldanix.Logging;
 
 namespace Meldanix.Rendering.ProxyObjects
@@ -53,7 +52,7 @@ namespace Meldanix.Rendering.ProxyObjects
 
         public void ChangeBrowserSize(System.Drawing.Size size)
         {
-            var properties = new BrowserProperties(_browserId.ToString(), BrowserCommand.ResizeBrowser);
+            var properties = new BrowserProperties(_browserId.ToString(), BrowserCommand.Resize);
             properties.BrowserResizeProperties = new BrowserResizeProperties(size);
             _worker.Send(properties);
         }

@@ -60,7 +60,7 @@ namespace Meldanix.Rendering.ProxyObjects
 		public Stream GeneratePDFPacket(Stream stream, PDFPacketProperties packetProps)
 		{
 			string outputFile = PIMManager.GetUniqueTempFile();
-			IssueProxyCommand(stream, PDFCommand.GeneratePDFPacket, delegate(PDFProperties props)
+			IssueProxyCommand(stream, PDFCommand.GeneratePacket, delegate(PDFProperties props)
 			{
 				props.PacketGenerationProperties = packetProps;
 				props.OutputFile = outputFile;
@@ -100,7 +100,7 @@ namespace Meldanix.Rendering.ProxyObjects
 			return filename;
 		}
 
-		public FileStream CreateTiffFromPDFStream(Stream stream, out int dpi)
+		public FileStream CreateTiffFromPDFStream(Stream stream, ref int dpi)
 		{
 			string outputFile = PIMManager.GetUniqueTempFile();
 			int tempDPI = 0;
@@ -230,7 +230,7 @@ namespace Meldanix.Rendering.ProxyObjects
 		{
 			PDFProperties pdfProp = new PDFProperties();
 			pdfProp.Key = _key;
-			pdfProp.PDFCommand = PDFCommand.DocumentDestroy;
+			pdfProp.PDFCommand = PDFCommand.Dispose;
 			_worker.Send(pdfProp);
 		}
 	}

@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using Font = Datalogics.PDFL.Font;
 using Color = System.Drawing.Color;
+using FreeTextAnnotation = Meldanix.PDF.Annotations.FreeTextAnnotation;
 
 namespace Meldanix.Rendering.Annotations.Drawers.Pdf
 {

@@ -6,7 +6,7 @@ using IAnnotation = Meldanix.Rendering.Annotations.IAnnotation;
 
 namespace Meldanix.Drawing
 {
-    public class PDFCanvas : Canvas, IDisposable
+    public class PDFCanvas : Rendering.Annotations.Canvas, IDisposable
     {
         PDFPage _page;
 
