@@ -1,6 +1,0 @@
-namespace Meldanix.Common.Core.Signatures
-{
-    public class ImageRenderingProperties
-    {
-    }
-}
