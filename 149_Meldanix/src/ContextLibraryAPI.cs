@@ -682,6 +682,8 @@ namespace Meldanix
         None = 0,
         ThrowException = 1,
         LogError = 2,
+        // Neither throws nor logs: the caller reports the failure by its return value.
+        NoException = None,
     }
     
     public interface IFileType

@@ -12,7 +12,7 @@ namespace Meldanix.Applications.PlanReview.Data
     /// <summary>
     /// Summary description for PlanContact
     /// </summary>
-    [ElementClass(default(ElementSerialization))]
+    [ElementClass(default(Meldanix.Types.Emit.ElementSerialization))]
     public class PlanContact : DataObjectContainer<eplancontact>
     {
         #region public Enums

@@ -10,7 +10,7 @@ namespace Meldanix.Applications.PlanReview.Data
     /// <summary>
     /// Summary description for PlanContactList
     /// </summary>
-    [ElementClass(default(ElementSerialization))]
+    [ElementClass(default(Meldanix.Types.Emit.ElementSerialization))]
     public class PlanContactList : DataObjectList<PlanContact>
     {
         /// <summary>

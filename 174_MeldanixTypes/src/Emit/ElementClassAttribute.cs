@@ -10,6 +10,11 @@ namespace Meldanix.Types.Emit
     {
         private ElementSerialization _serialization;
 
+        public ElementClassAttribute()
+            : this(ElementSerialization.Both)
+        {
+        }
+
         public ElementClassAttribute(ElementSerialization serialization)
         {
             _serialization = serialization;

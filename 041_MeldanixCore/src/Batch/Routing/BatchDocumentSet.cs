@@ -9,6 +9,7 @@ namespace Meldanix.Core.Batch.Routing
     using Meldanix.Core.Data;
     using Meldanix.Data.Legacy;
     using FenteLor;
+    using FailureOptions = Meldanix.FailureOptions;
 
     /// <summary>
     /// Class that represents a 
