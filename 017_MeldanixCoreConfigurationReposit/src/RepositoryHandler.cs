@@ -20,8 +20,6 @@ using Meldanix.Common.Core;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.ChangeTracking;
 using Meldanix.Core.Configuration.Repository.Data;
-using Meldanix.ESignatureService.Common;
-using Meldanix.ESignatureService.Common.RepositoryItems;
 using Meldanix.Core.Configuration.Repository;
 using Meldanix.Core.Configuration.Repository.Items;
 using Meldanix.Core.Configuration.Repository.Items.WorkView;

@@ -49,6 +49,7 @@ using Meldanix.Rendering.Common;
 using Meldanix.Rendering.Convertors;
 using Meldanix.ReportingDashboards.Shared;
 using DocumentFormat.OpenXml;
+using Meldanix.ScanRec;
 using Meldanix.Scanning.OnBase;
 using Meldanix.Scanning;
 using Meldanix.Scanning.Pipeline;

@@ -39,7 +39,7 @@ namespace Meldanix.Unity.Scripts.Runtime.EventExecutors.Indexing
         /// <summary>
         /// The revised document.
         /// </summary>
-        public Document RevisedDocument { get; set; }
+        public Meldanix.Unity.Document RevisedDocument { get; set; }
 
         /// <summary>
         /// Built in BeforeExecuteEvent only after every input check passes, so it stays null when
@@ -147,7 +147,7 @@ namespace Meldanix.Unity.Scripts.Runtime.EventExecutors.Indexing
             IndexKeywordPanel keywordPanel = new IndexKeywordPanel(
                 this.Application,
                 this.DocumentTypeID,
-                Utility.EpochToDateTime(this.DocumentDateEpoch),
+                Meldanix.Public.Utility.EpochToDateTime(this.DocumentDateEpoch),
                 this.KeywordRecords);
 
             this.EventArgs = new ScanQueueIndexDocumentIntoExistingEventArgs(

@@ -16,7 +16,6 @@ using Meldanix.Configuration.Repository.Items;
 using Meldanix.ControlForms.Services;
 using Meldanix.Core.Workflow.Tasks.Attributes;
 using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
-using Meldanix.Core.Workflow.Tasks.Configuration.EventHandlers;
 using Meldanix.Core.Workflow.Tasks.Configuration.ValidationIssues;
 using Meldanix.Localization;
 using Meldanix.Types;

@@ -16,7 +16,6 @@ using Keyword = Meldanix.Common.Core.Keywords.Keyword;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Core.Applications;
-using Meldanix.ESignatureService.Common;
 using Meldanix.Logging;
 using Microsoft.Extensions.Logging;
 
