@@ -1,4 +1,6 @@
+using System.Globalization;
 using System.Text.RegularExpressions;
+using Meldanix.Common;
 
 namespace Meldanix.Common.Core
 {
@@ -55,41 +57,90 @@ namespace Meldanix.Common.Core
                 RegexOptions.Compiled);
         }
 
-        public static string ExpandPopulatedRealTimeValues(Meldanix.Core.Folder arg0, string itemname, object folderPopulatedRealTime)
+        public static string ExpandPopulatedRealTimeValues(IAutoNameable item, string itemname, Regex populatedRealTime)
         {
             throw new System.NotImplementedException();
         }
-        public static string ExpandStandardKeyword(object match, Meldanix.Core.Document keywords, Meldanix.Disconnected.Core.DisconnectedSession session)
+        public static string ExpandStandardKeyword(Match match, object keywords, object session)
         {
             throw new System.NotImplementedException();
         }
-        public static string Generate(Meldanix.Disconnected.Core.Document arg0)
-        {
-            throw new System.NotImplementedException();
-        }
-        public static string Generate(Meldanix.Core.Document arg0, string printTitle)
-        {
-            throw new System.NotImplementedException();
-        }
-        public static string Generate(Meldanix.Core.Document arg0, string startString, object appendLiteral)
-        {
-            throw new System.NotImplementedException();
-        }
-        public static string Generate(Meldanix.Core.Document document, object appendLiteral, bool arg2, bool arg3, bool arg4)
-        {
-            throw new System.NotImplementedException();
-        }
-        public static string HandleRealTimeDates(object realTimeOption, System.DateTime documentDate)
-        {
-            throw new System.NotImplementedException();
-        }
-        public static string HandleRealTimeKeywords(object realTimeOption, object session, object match, Meldanix.Core.Document arg3)
+        public static string HandleRealTimeKeywords(RealTimeSymbolOption realTimeOption, object session, Match match, IAutoNameable item)
         {
             throw new System.NotImplementedException();
         }
         public static string StripDecorations(string itemname)
         {
             throw new System.NotImplementedException();
+        }
+
+        /// <summary>The item's name from its auto-name string, symbols and decorations kept as stored.</summary>
+        public static string Generate(IAutoNameable item)
+        {
+            return Generate(item, RealTimeSymbolOption.Default, false, false, false);
+        }
+
+        /// <summary>The name made from another auto-name string (a print title, a custom string).</summary>
+        public static string Generate(IAutoNameable item, string autoNameString)
+        {
+            return expand(item, autoNameString, RealTimeSymbolOption.Default, false);
+        }
+
+        /// <summary>Expands the symbols left in startString, real-time ones as the option says.</summary>
+        public static string Generate(IAutoNameable item, string startString, RealTimeSymbolOption realTimeOption)
+        {
+            return expand(item, startString, realTimeOption, false);
+        }
+
+        /// <summary>
+        /// The name from the item's auto-name string, or its localized one; localize gives the
+        /// symbols' localized values, stripDecorations the undecorated name.
+        /// </summary>
+        public static string Generate(IAutoNameable item, RealTimeSymbolOption realTimeOption, bool stripDecorations, bool useLocalizedString, bool localize)
+        {
+            string autoNameString = item.AutoNameString;
+            if (useLocalizedString && item.AutoNameStringLocalized != null)
+            {
+                autoNameString = item.AutoNameStringLocalized;
+            }
+
+            string name = expand(item, autoNameString, realTimeOption, localize);
+            return stripDecorations ? StripDecorations(name) : name;
+        }
+
+        /// <summary>
+        /// A real-time date gets its value when the name is processed (Process, AppendLiteral);
+        /// otherwise null keeps the symbol in the name, to be expanded when it is shown.
+        /// </summary>
+        public static string HandleRealTimeDates(RealTimeSymbolOption realTimeOption, System.DateTime date)
+        {
+            if (realTimeOption == RealTimeSymbolOption.Process || realTimeOption == RealTimeSymbolOption.AppendLiteral)
+            {
+                return DateTimeFormatUtility.ToString(CultureInfo.CurrentCulture, date, DateTimeFormat.SystemDate);
+            }
+
+            return null;
+        }
+
+        // Each symbol the item's pattern finds is replaced by its value; a symbol the item gives
+        // no value for (null) stays as written.
+        private static string expand(IAutoNameable item, string autoNameString, RealTimeSymbolOption realTimeOption, bool localize)
+        {
+            if (string.IsNullOrEmpty(autoNameString))
+            {
+                return string.Empty;
+            }
+
+            return item.AutoNameRegex.Replace(autoNameString, match =>
+            {
+                string value = item.GetAutoNameSymbolMember(new AutoNameSymbolExpansionOptions
+                {
+                    Match = match,
+                    RealTimeOption = realTimeOption,
+                    Localize = localize
+                });
+                return value ?? match.Value;
+            });
         }
     }
 }

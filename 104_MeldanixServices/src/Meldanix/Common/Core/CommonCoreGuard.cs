@@ -1,7 +1,7 @@
 using System;
 using System.Diagnostics;
-using Meldanix.Common.Core.Keywords;
 using Meldanix.Common.Core.Keywords.Exceptions;
+using Meldanix.Keywords;
 
 namespace Meldanix.Common.Core
 {
@@ -40,7 +40,7 @@ namespace Meldanix.Common.Core
             ThrowOptional(new ArgumentOutOfRangeException(paramName, actualValue, message), options);
         }
 
-        public static void ThrowOptionalInvalidKeywordValueException(string message, KeywordType keywordType, string value, FailureOptions options)
+        public static void ThrowOptionalInvalidKeywordValueException(string message, IKeywordType keywordType, string value, FailureOptions options)
         {
             ThrowOptional(new InvalidKeywordValueException(message + " (keyword type '" + keywordType.Name + "', value '" + value + "')"), options);
         }
