@@ -278,6 +278,6 @@ namespace Meldanix.ThirdPartyConversionFramework.Common
             _keywords.Add((keywordTypeID, value));
         }
 
-        public IReadOnlyList<(long keywordTypeID, string value)> Keywords => _keywords;
+        public IReadOnlyList<(long numericID, string displayName)> Keywords => _keywords;
     }
 }

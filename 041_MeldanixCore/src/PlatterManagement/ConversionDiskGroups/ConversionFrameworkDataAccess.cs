@@ -11,7 +11,6 @@ using Meldanix.PlatterManagement;
 using Meldanix.PlatterManagement.DataObjects;
 using FenteLor;
 using Meldanix.ServiceModel;
-using Meldanix.ThirdPartyConversionFramework.Common.Implementations;
 using Meldanix.ThirdPartyConversionFramework.Common.Interfaces;
 using Meldanix.Types;
 using System;

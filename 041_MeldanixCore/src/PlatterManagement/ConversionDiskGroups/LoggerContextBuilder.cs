@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Meldanix.ThirdPartyConversionFramework.Client;
 using Meldanix.ThirdPartyConversionFramework.Common.Interfaces;
 
 namespace Meldanix.Core.PlatterManagement.ConversionDiskGroups

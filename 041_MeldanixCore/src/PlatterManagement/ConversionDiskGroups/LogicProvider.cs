@@ -1,6 +1,5 @@
 using Meldanix.Core.PlatterManagement.ConversionDiskGroups.PluginIntfImpl;
 using Meldanix.ThirdPartyConversionFramework.Common.Interfaces;
-using Meldanix.ThirdPartyConversionFramework.DotNetPlugins;
 
 namespace Meldanix.Core.PlatterManagement.ConversionDiskGroups
 {
