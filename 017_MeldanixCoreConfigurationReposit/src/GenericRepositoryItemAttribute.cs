@@ -14,11 +14,11 @@ namespace Meldanix.Core.Configuration.Repository
         /// apart by attribute type.
         /// </summary>
         public GenericRepositoryItemAttribute(
+            string idColumnName,
+            string nameColumnName,
             RepositoryItemTypeGroup itemGroup,
             RepositoryItemType itemType,
-            Type dataObjectType,
-            string idColumnName,
-            string nameColumnName)
+            Type dataObjectType)
             : base(itemGroup, itemType, dataObjectType, idColumnName, nameColumnName)
         {
         }

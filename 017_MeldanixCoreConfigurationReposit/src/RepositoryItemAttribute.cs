@@ -75,6 +75,19 @@ namespace Meldanix.Core.Configuration.Repository {
         }
 
         /// <summary>
+        /// Attribute object used to denote that a particular class is a ServerRepository item type,
+        /// in the form that names the ID and name columns first.
+        /// </summary>
+        /// <param name="idColumnName">The name of the column holding the ID for the given item type.</param>
+        /// <param name="nameColumnName">The name of the column holding the name for the given item type.</param>
+        /// <param name="itemGroup">The list of groups a repository item type belongs to.</param>
+        /// <param name="itemType">The repository item type.</param>
+        /// <param name="dataObjectType">The dataobject used to identify the data object type</param>
+        public RepositoryItemAttribute(string idColumnName, string nameColumnName, RepositoryItemTypeGroup itemGroup, RepositoryItemType itemType, System.Type dataObjectType)
+            : this(itemGroup, itemType, dataObjectType, idColumnName, nameColumnName) {
+        }
+
+        /// <summary>
         /// Attribute object used to denote that a particular class is a ServerRepository item type
         /// </summary>
         /// <param name="itemGroup">The list of groups a repository item type belongs to.</param>

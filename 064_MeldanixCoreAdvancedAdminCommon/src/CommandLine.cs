@@ -6,7 +6,6 @@ using System.Text.RegularExpressions;
 
 using Meldanix.Core.AdvancedAdmin.Common.Exceptions;
 using Meldanix.Core.AdvancedAdmin.Common.Enumerations;
-using Meldanix.Core.AdvancedAdmin.Common.Config;
 using Meldanix.Common;
 using System.Linq;
 

@@ -26,6 +26,7 @@ using Meldanix.Common.Core.WorkView;
 using System.Web;
 using Meldanix.Configuration.Studio.Business;
 using Meldanix.Localization;
+using Meldanix.WorkView.Shared.Attributes;
 using Meldanix.Configuration.Repository.Items.WorkView.Components;
 
 namespace Meldanix.Configuration.Repository

@@ -15,8 +15,8 @@ namespace Meldanix.Configuration.Repository.Commands
 	/// <typeparam name="T">The type of repository item to be deleted.</typeparam>
 	/// <typeparam name="Tattach">The type of repository item to which the item is attached.</typeparam>
 	public class DeleteCommandAttachedToBase<T, Tattach> : CommandBase, ICommandInternal
-		where T : Repository.Items.RepositoryItem
-		where Tattach : Repository.Items.RepositoryItem
+		where T : Items.RepositoryItem
+		where Tattach : Items.RepositoryItem
 	{
 		/// <summary>
 		/// An empty or whitespace name leaves the deleted item's ID out of the serialized data.
@@ -46,7 +46,7 @@ namespace Meldanix.Configuration.Repository.Commands
 		private Tattach _attachToRepositoryItem;
 
 		/// <summary>Gets a list of dirty items that this command will change</summary>
-		public override Task<IEnumerable<Repository.Items.RepositoryItem>> GetDirtyItemsAsync(CancellationToken cancellation)
+		public override Task<IEnumerable<Items.RepositoryItem>> GetDirtyItemsAsync(CancellationToken cancellation)
 		{
 			// Reports the attached item and its ancestors, not the deleted item, because the
 			// change happens on the item the deleted one is attached to.
@@ -91,7 +91,7 @@ namespace Meldanix.Configuration.Repository.Commands
 			return false;
 		}
 
-		Task ICommandInternal.ExecuteAsync(Repository.Items.Repository repository, ExecuteCommandContext context, CancellationToken cancellation)
+		Task ICommandInternal.ExecuteAsync(Repository repository, ExecuteCommandContext context, CancellationToken cancellation)
 		{
 			// The execution context is not passed on; overrides get only the stored item pair.
 			return this.ExecuteOverrideAsync(repository, _repositoryItem, _attachToRepositoryItem, cancellation);
@@ -105,7 +105,7 @@ namespace Meldanix.Configuration.Repository.Commands
 		/// <param name="attachToRepositoryItem">The item to which the deleted item is attached.</param>
 		/// <param name="cancellation">The cancellation token.</param>
 		/// <returns>The completed task.</returns>
-		protected virtual Task ExecuteOverrideAsync(Repository.Items.Repository repository, T repositoryItem, Tattach attachToRepositoryItem, CancellationToken cancellation)
+		protected virtual Task ExecuteOverrideAsync(Repository repository, T repositoryItem, Tattach attachToRepositoryItem, CancellationToken cancellation)
 		{
 			return Task.CompletedTask;
 		}

@@ -14,7 +14,7 @@ namespace Meldanix.Configuration.Repository.Commands
 	/// Defines a base class for all repository delete commands.
 	/// </summary>
 	/// <typeparam name="T">The type of repository item to be deleted.</typeparam>
-	public class DeleteCommandBase<T>: CommandBase, ICommandInternal where T : Repository.Items.RepositoryItem
+	public class DeleteCommandBase<T>: CommandBase, ICommandInternal where T : Items.RepositoryItem
 	{
 		/// <summary>
 		/// An empty name, as most derived delete commands pass, leaves the item ID out of the
@@ -24,7 +24,7 @@ namespace Meldanix.Configuration.Repository.Commands
 		private T _repositoryItem;
 
 		/// <summary>
-		/// Command used to delete the given <see cref="Repository.Items.RepositoryItem" /> and serialize the appropriate parameters for a specific <see cref="Repository.Items.RepositoryItem" />.
+		/// Command used to delete the given <see cref="Items.RepositoryItem" /> and serialize the appropriate parameters for a specific <see cref="Items.RepositoryItem" />.
 		/// </summary>
 		/// <param name="commandRepositoryItemType">The <see cref="RepositoryItemType" />.</param>
 		/// <param name="commandType">The command type.</param>
@@ -38,7 +38,7 @@ namespace Meldanix.Configuration.Repository.Commands
 		}
 
 		/// <summary>
-		/// Command used to delete the given <see cref="Repository.Items.RepositoryItem" /> and serialize the appropriate parameters for a specific <see cref="Repository.Items.RepositoryItem" />.
+		/// Command used to delete the given <see cref="Items.RepositoryItem" /> and serialize the appropriate parameters for a specific <see cref="Items.RepositoryItem" />.
 		/// </summary>
 		/// <param name="commandType">The command type.</param>
 		/// <param name="serializedIdPropertyName">The name of the ID property to be serialized.</param>
@@ -51,7 +51,7 @@ namespace Meldanix.Configuration.Repository.Commands
 		}
 
 		/// <summary>Gets a list of dirty items that this command will change</summary>
-		public override Task<IEnumerable<Repository.Items.RepositoryItem>> GetDirtyItemsAsync(CancellationToken cancellation)
+		public override Task<IEnumerable<Items.RepositoryItem>> GetDirtyItemsAsync(CancellationToken cancellation)
 		{
 			// The deleted item and all its ancestors are marked dirty, since removing a child
 			// changes its parents.
@@ -94,7 +94,7 @@ namespace Meldanix.Configuration.Repository.Commands
 			return false;
 		}
 
-		Task ICommandInternal.ExecuteAsync(Repository.Items.Repository repository, ExecuteCommandContext context, CancellationToken cancellation)
+		Task ICommandInternal.ExecuteAsync(Repository repository, ExecuteCommandContext context, CancellationToken cancellation)
 		{
 			// The context is dropped; overrides see only the repository, the item and the token.
 			return this.ExecuteOverrideAsync(repository, _repositoryItem, cancellation);
@@ -107,7 +107,7 @@ namespace Meldanix.Configuration.Repository.Commands
     /// <param name="repositoryItem">The repository item to be deleted.</param>
     /// <param name="cancellation">The cancellation token.</param>
     /// <returns>The completed task.</returns>
-    protected virtual Task ExecuteOverrideAsync(Repository.Items.Repository repository, T repositoryItem, CancellationToken cancellation)
+    protected virtual Task ExecuteOverrideAsync(Repository repository, T repositoryItem, CancellationToken cancellation)
 		{
 			return Task.CompletedTask;
 		}

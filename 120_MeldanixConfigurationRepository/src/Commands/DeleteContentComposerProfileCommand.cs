@@ -6,16 +6,16 @@ using System.Threading;
 namespace Meldanix.Configuration.Repository.Commands
 {
 	/// <summary>
-	/// Command to remove the given <see cref="ContentComposerProfile"/> from the <see cref="Repository.Items.Repository" />.
+	/// Command to remove the given <see cref="ContentComposerProfile"/> from the <see cref="Repository" />.
 	/// </summary>
-	public class DeleteContentComposerProfileCommand : DeleteCommandBase<Repository.Items.ContentComposerProfile>
+	public class DeleteContentComposerProfileCommand : DeleteCommandBase<Items.ContentComposerProfile>
 	{
 		#region Constructor
 		/// <summary>
 		/// Create a command to remove the given <see cref="ContentComposerProfile"/>.
 		/// </summary>
 		/// <param name="ccProfile">The <see cref="ContentComposerProfile"/> to remove.</param>
-		public DeleteContentComposerProfileCommand(Repository.Items.ContentComposerProfile ccProfile)
+		public DeleteContentComposerProfileCommand(Items.ContentComposerProfile ccProfile)
 			: base(RepositoryCommandType.DeleteContentComposerProfile, string.Empty, ccProfile)
 		{
 
@@ -26,14 +26,14 @@ namespace Meldanix.Configuration.Repository.Commands
 		/// <summary>
 		/// Executes this command to remove the <see cref="ContentComposerProfile"/>.
 		/// </summary>
-		/// <param name="repository">The <see cref="Repository.Items.Repository" /> from which to remove the <see cref="ContentComposerProfile"/>.</param>
+		/// <param name="repository">The <see cref="Repository" /> from which to remove the <see cref="ContentComposerProfile"/>.</param>
 		/// <param name="ccProfile">The <see cref="ContentComposerProfile"/> to delete.</param>
 		/// <param name="cancellation">The cancellation token.</param>
-		protected override Task ExecuteOverrideAsync(Repository.Items.Repository repository, ContentComposerProfile ccProfile, CancellationToken cancellation)
+		protected override Task ExecuteOverrideAsync(Repository repository, ContentComposerProfile ccProfile, CancellationToken cancellation)
 		{
 			// An empty ID property name means the item itself is serialized instead. The token is
 			// not passed to DeleteAsync.
-			return Repository.Items.ContentComposerProfile.DeleteAsync(ccProfile);
+			return Items.ContentComposerProfile.DeleteAsync(ccProfile);
 		}
 
 		/// <summary>
@@ -42,7 +42,7 @@ namespace Meldanix.Configuration.Repository.Commands
 		/// <param name="ccProfile">The <see cref="ContentComposerProfile"/> to remove.</param>
 		/// <param name="command">The command data to serialize.</param>
 		/// <param name="cancellation">The cancellation token.</param>
-		protected override async Task SerializeOverrideAsync(RepositoryCommandData command, Repository.Items.ContentComposerProfile ccProfile, CancellationToken cancellation)
+		protected override async Task SerializeOverrideAsync(RepositoryCommandData command, Items.ContentComposerProfile ccProfile, CancellationToken cancellation)
 		{
 			// The whole profile travels as a data object, because no ID property is written for
 			// this command.

@@ -6,7 +6,7 @@ using System.Threading;
 namespace Meldanix.Configuration.Repository.Commands
 {
 	/// <summary>
-	/// Command to remove the given <see cref="WFRepositoryValue"/> from the <see cref="Repository.Items.Repository" />.
+	/// Command to remove the given <see cref="WFRepositoryValue"/> from the <see cref="Repository" />.
 	/// </summary>
 	public class DeleteRepositoryPropertyComand : DeleteCommandBase<WFRepositoryValue>
 	{
@@ -26,13 +26,13 @@ namespace Meldanix.Configuration.Repository.Commands
 		/// <summary>
 		/// Executes this command to remove the <see cref="WFRepositoryValue"/>.
 		/// </summary>
-		/// <param name="repository">The <see cref="Repository.Items.Repository" /> from which to remove the <see cref="WFRepositoryValue"/>.</param>
+		/// <param name="repository">The <see cref="Repository" /> from which to remove the <see cref="WFRepositoryValue"/>.</param>
 		/// <param name="repValue">The <see cref="WFRepositoryValue"/> to delete.</param>
 		/// <param name="cancellation">The cancellation token.</param>
-		protected override Task ExecuteOverrideAsync(Repository.Items.Repository repository, WFRepositoryValue repValue, CancellationToken cancellation)
+		protected override Task ExecuteOverrideAsync(Repository repository, WFRepositoryValue repValue, CancellationToken cancellation)
 		{
 			// The token is not passed to DeleteAsync, so this delete cannot be cancelled here.
-			return Repository.Items.Workflow.WFRepositoryValue.DeleteAsync(repValue);
+			return Items.Workflow.WFRepositoryValue.DeleteAsync(repValue);
 		}
 
 		/// <summary>

@@ -6,16 +6,16 @@ using System.Threading;
 namespace Meldanix.Configuration.Repository.Commands
 {
 	/// <summary>
-	/// Command to remove the given <see cref="SAPContentServer"/> from the <see cref="Repository.Items.Repository" />.
+	/// Command to remove the given <see cref="SAPContentServer"/> from the <see cref="Repository" />.
 	/// </summary>
-	public class DeleteSAPContentServerCommand : DeleteCommandBase<Repository.Items.SAPContentServer>
+	public class DeleteSAPContentServerCommand : DeleteCommandBase<Items.SAPContentServer>
 	{
 		#region Constructor
 		/// <summary>
 		/// Create a command to remove the given <see cref="SAPContentServer"/>.
 		/// </summary>
 		/// <param name="server">The <see cref="SAPContentServer"/> to remove.</param>
-		public DeleteSAPContentServerCommand(Repository.Items.SAPContentServer server)
+		public DeleteSAPContentServerCommand(Items.SAPContentServer server)
 			: base(RepositoryCommandType.DeleteSAPContentServer, string.Empty, server)
 		{
 
@@ -26,13 +26,13 @@ namespace Meldanix.Configuration.Repository.Commands
 		/// <summary>
 		/// Executes this command to remove the <see cref="SAPContentServer"/>.
 		/// </summary>
-		/// <param name="repository">The <see cref="Repository.Items.Repository" /> from which to remove the <see cref="SAPContentServer"/>.</param>
+		/// <param name="repository">The <see cref="Repository" /> from which to remove the <see cref="SAPContentServer"/>.</param>
 		/// <param name="server">The <see cref="SAPContentServer"/> to delete.</param>
 		/// <param name="cancellation">The cancellation token.</param>
-		protected override Task ExecuteOverrideAsync(Repository.Items.Repository repository, Repository.Items.SAPContentServer server, CancellationToken cancellation)
+		protected override Task ExecuteOverrideAsync(Repository repository, Items.SAPContentServer server, CancellationToken cancellation)
 		{
 			// The token is not passed to DeleteAsync, so this delete cannot be cancelled here.
-			return Repository.Items.SAPContentServer.DeleteAsync(server);
+			return Items.SAPContentServer.DeleteAsync(server);
 		}
 
 		/// <summary>
@@ -41,7 +41,7 @@ namespace Meldanix.Configuration.Repository.Commands
 		/// <param name="server">The <see cref="SAPContentServer"/> to remove.</param>
 		/// <param name="command">The command data to serialize.</param>
 		/// <param name="cancellation">The cancellation token.</param>
-		protected override async Task SerializeOverrideAsync(RepositoryCommandData command, Repository.Items.SAPContentServer server, CancellationToken cancellation)
+		protected override async Task SerializeOverrideAsync(RepositoryCommandData command, Items.SAPContentServer server, CancellationToken cancellation)
 		{
 			// The server object is sent whole, since the empty property name leaves out an ID
 			// property.

@@ -6,16 +6,16 @@ using System.Threading;
 namespace Meldanix.Configuration.Repository.Commands
 {
 	/// <summary>
-	/// Command to remove the given <see cref="ShareBaseProfile"/> from the <see cref="Repository.Items.Repository" />.
+	/// Command to remove the given <see cref="ShareBaseProfile"/> from the <see cref="Repository" />.
 	/// </summary>
-	public class DeleteShareBaseProfileCommand : DeleteCommandBase<Repository.Items.ShareBaseProfile>
+	public class DeleteShareBaseProfileCommand : DeleteCommandBase<Items.ShareBaseProfile>
 	{
 		#region Constructor
 		/// <summary>
 		/// Create a command to remove the given <see cref="ShareBaseProfile"/>.
 		/// </summary>
 		/// <param name="sbProfile">The <see cref="ShareBaseProfile"/> to remove.</param>
-		public DeleteShareBaseProfileCommand(Repository.Items.ShareBaseProfile sbProfile)
+		public DeleteShareBaseProfileCommand(Items.ShareBaseProfile sbProfile)
 			: base(RepositoryCommandType.DeleteShareBaseProfile, string.Empty, sbProfile)
 		{
 
@@ -26,13 +26,13 @@ namespace Meldanix.Configuration.Repository.Commands
 		/// <summary>
 		/// Executes this command to remove the <see cref="ShareBaseProfile"/>.
 		/// </summary>
-		/// <param name="repository">The <see cref="Repository.Items.Repository" /> from which to remove the <see cref="ShareBaseProfile"/>.</param>
+		/// <param name="repository">The <see cref="Repository" /> from which to remove the <see cref="ShareBaseProfile"/>.</param>
 		/// <param name="sbProfile">The <see cref="ShareBaseProfile"/> to delete.</param>
 		/// <param name="cancellation">The cancellation token.</param>
-		protected override Task ExecuteOverrideAsync(Repository.Items.Repository repository, Repository.Items.ShareBaseProfile sbProfile, CancellationToken cancellation)
+		protected override Task ExecuteOverrideAsync(Repository repository, Items.ShareBaseProfile sbProfile, CancellationToken cancellation)
 		{
 			// The token is not passed to DeleteAsync, so this delete cannot be cancelled here.
-			return Repository.Items.ShareBaseProfile.DeleteAsync(sbProfile);
+			return Items.ShareBaseProfile.DeleteAsync(sbProfile);
 		}
 
 		/// <summary>
@@ -41,7 +41,7 @@ namespace Meldanix.Configuration.Repository.Commands
 		/// <param name="sbProfile">The <see cref="ShareBaseProfile"/> to remove.</param>
 		/// <param name="command">The command data to serialize.</param>
 		/// <param name="cancellation">The cancellation token.</param>
-		protected override async Task SerializeOverrideAsync(RepositoryCommandData command, Repository.Items.ShareBaseProfile sbProfile, CancellationToken cancellation)
+		protected override async Task SerializeOverrideAsync(RepositoryCommandData command, Items.ShareBaseProfile sbProfile, CancellationToken cancellation)
 		{
 			// The profile object is sent whole, since no ID property is written for this command.
 			await command.AddDataObjectsAsync(sbProfile);

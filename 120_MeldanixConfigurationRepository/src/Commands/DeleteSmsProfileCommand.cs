@@ -7,16 +7,16 @@ using System.Threading;
 namespace Meldanix.Configuration.Repository.Commands
 {
 	/// <summary>
-	/// Command to remove the given <see cref="SmsProfile"/> from the <see cref="Repository.Items.Repository" />.
+	/// Command to remove the given <see cref="SmsProfile"/> from the <see cref="Repository" />.
 	/// </summary>
-	public class DeleteSmsProfileCommand : DeleteCommandBase<Repository.Items.SMS.SmsProfile>
+	public class DeleteSmsProfileCommand : DeleteCommandBase<Items.SMS.SmsProfile>
 	{
 		#region Constructor
 		/// <summary>
 		/// Create a command to remove the given <see cref="SmsProfile"/>.
 		/// </summary>
 		/// <param name="smsProfile">The <see cref="SmsProfile"/> to remove.</param>
-		public DeleteSmsProfileCommand(Repository.Items.SMS.SmsProfile smsProfile)
+		public DeleteSmsProfileCommand(Items.SMS.SmsProfile smsProfile)
 			: base(RepositoryCommandType.DeleteSmsProfile, string.Empty, smsProfile)
 		{
 
@@ -27,13 +27,13 @@ namespace Meldanix.Configuration.Repository.Commands
 		/// <summary>
 		/// Executes this command to remove the <see cref="SmsProfile"/>.
 		/// </summary>
-		/// <param name="repository">The <see cref="Repository.Items.Repository" /> from which to remove the <see cref="SmsProfile"/>.</param>
+		/// <param name="repository">The <see cref="Repository" /> from which to remove the <see cref="SmsProfile"/>.</param>
 		/// <param name="repositoryItem">The <see cref="SmsProfile"/> to delete.</param>
 		/// <param name="cancellation">The cancellation token.</param>
-		protected override Task ExecuteOverrideAsync(Repository.Items.Repository repository, Repository.Items.SMS.SmsProfile repositoryItem, CancellationToken cancellation)
+		protected override Task ExecuteOverrideAsync(Repository repository, Items.SMS.SmsProfile repositoryItem, CancellationToken cancellation)
 		{
 			// The token is not passed to DeleteAsync, so this delete cannot be cancelled here.
-			return Repository.Items.SMS.SmsProfile.DeleteAsync(repositoryItem);
+			return Items.SMS.SmsProfile.DeleteAsync(repositoryItem);
 		}
 
 		/// <summary>
@@ -42,7 +42,7 @@ namespace Meldanix.Configuration.Repository.Commands
 		/// <param name="smsProfile">The <see cref="SmsProfile"/> to remove.</param>
 		/// <param name="command">The command data to serialize.</param>
 		/// <param name="cancellation">The cancellation token.</param>
-		protected override async Task SerializeOverrideAsync(RepositoryCommandData command, Repository.Items.SMS.SmsProfile smsProfile, CancellationToken cancellation)
+		protected override async Task SerializeOverrideAsync(RepositoryCommandData command, Items.SMS.SmsProfile smsProfile, CancellationToken cancellation)
 		{
 			// The profile object is sent whole, since the empty property name leaves out an ID
 			// property.

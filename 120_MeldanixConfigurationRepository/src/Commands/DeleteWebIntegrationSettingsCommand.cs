@@ -6,16 +6,16 @@ using System.Threading;
 namespace Meldanix.Configuration.Repository.Commands
 {
 	/// <summary>
-	/// Command to remove the given <see cref="WebIntegrationSettings"/> from the <see cref="Repository.Items.Repository" />.
+	/// Command to remove the given <see cref="WebIntegrationSettings"/> from the <see cref="Repository" />.
 	/// </summary>
-	public class DeleteWebIntegrationSettingsCommand : DeleteCommandBase<Repository.Items.WebIntegrationSettings>
+	public class DeleteWebIntegrationSettingsCommand : DeleteCommandBase<Items.WebIntegrationSettings>
 	{
 		#region Constructor
 		/// <summary>
 		/// Create a command to remove the given <see cref="WebIntegrationSettings"/>.
 		/// </summary>
 		/// <param name="webIntSettings">The <see cref="WebIntegrationSettings"/> to remove.</param>
-		public DeleteWebIntegrationSettingsCommand(Repository.Items.WebIntegrationSettings webIntSettings)
+		public DeleteWebIntegrationSettingsCommand(Items.WebIntegrationSettings webIntSettings)
 			: base(RepositoryCommandType.DeleteWebIntegrationSettings, string.Empty, webIntSettings)
 		{
 
@@ -26,13 +26,13 @@ namespace Meldanix.Configuration.Repository.Commands
 		/// <summary>
 		/// Executes this command to remove the <see cref="WebIntegrationSettings"/>.
 		/// </summary>
-		/// <param name="repository">The <see cref="Repository.Items.Repository" /> from which to remove the <see cref="WebIntegrationSettings"/>.</param>
+		/// <param name="repository">The <see cref="Repository" /> from which to remove the <see cref="WebIntegrationSettings"/>.</param>
 		/// <param name="webIntSettings">The <see cref="WebIntegrationSettings"/> to delete.</param>
 		/// <param name="cancellation">The cancellation token.</param>
-		protected override Task ExecuteOverrideAsync(Repository.Items.Repository repository, Repository.Items.WebIntegrationSettings webIntSettings, CancellationToken cancellation)
+		protected override Task ExecuteOverrideAsync(Repository repository, Items.WebIntegrationSettings webIntSettings, CancellationToken cancellation)
 		{
 			// The token is not passed to DeleteAsync, so this delete cannot be cancelled here.
-			return Repository.Items.WebIntegrationSettings.DeleteAsync(webIntSettings);
+			return Items.WebIntegrationSettings.DeleteAsync(webIntSettings);
 		}
 
 		/// <summary>
@@ -41,7 +41,7 @@ namespace Meldanix.Configuration.Repository.Commands
 		/// <param name="ccProfile">The <see cref="WebIntegrationSettings"/> to remove.</param>
 		/// <param name="command">The command data to serialize.</param>
 		/// <param name="cancellation">The cancellation token.</param>
-		protected override async Task SerializeOverrideAsync(RepositoryCommandData command, Repository.Items.WebIntegrationSettings ccProfile, CancellationToken cancellation)
+		protected override async Task SerializeOverrideAsync(RepositoryCommandData command, Items.WebIntegrationSettings ccProfile, CancellationToken cancellation)
 		{
 			// The settings object is sent whole, since no ID property is written for this command.
 			await command.AddDataObjectsAsync(ccProfile);

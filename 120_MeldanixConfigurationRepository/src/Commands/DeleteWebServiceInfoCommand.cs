@@ -6,16 +6,16 @@ using System.Threading;
 namespace Meldanix.Configuration.Repository.Commands
 {
 	/// <summary>
-	/// Command to remove the given <see cref="WebServiceInfo"/> from the <see cref="Repository.Items.Repository" />.
+	/// Command to remove the given <see cref="WebServiceInfo"/> from the <see cref="Repository" />.
 	/// </summary>
-	public class DeleteWebServiceInfoCommand : DeleteCommandBase<Repository.Items.WebServiceInfo>
+	public class DeleteWebServiceInfoCommand : DeleteCommandBase<Items.WebServiceInfo>
 	{
 		#region Constructor
 		/// <summary>
 		/// Create a command to remove the given <see cref="WebServiceInfo"/>.
 		/// </summary>
 		/// <param name="webServiceInfo">The type of <see cref="WebServiceInfo"/> to remove.</param>
-		public DeleteWebServiceInfoCommand(Repository.Items.WebServiceInfo webServiceInfo)
+		public DeleteWebServiceInfoCommand(Items.WebServiceInfo webServiceInfo)
 			: base(RepositoryCommandType.DeleteWebServiceInfo, string.Empty, webServiceInfo)
 		{
 
@@ -26,13 +26,13 @@ namespace Meldanix.Configuration.Repository.Commands
 		/// <summary>
 		/// Executes this command to remove the <see cref="WebServiceInfo"/>.
 		/// </summary>
-		/// <param name="repository">The <see cref="Repository.Items.Repository" /> from which to remove the <see cref="WebServiceInfo"/>.</param>
+		/// <param name="repository">The <see cref="Repository" /> from which to remove the <see cref="WebServiceInfo"/>.</param>
 		/// <param name="webServiceInfo">The <see cref="WebServiceInfo"/> to delete.</param>
 		/// <param name="cancellation">The cancellation token.</param>
-		protected override Task ExecuteOverrideAsync(Repository.Items.Repository repository, Repository.Items.WebServiceInfo webServiceInfo, CancellationToken cancellation)
+		protected override Task ExecuteOverrideAsync(Repository repository, Items.WebServiceInfo webServiceInfo, CancellationToken cancellation)
 		{
 			// The token is not passed to DeleteAsync, so this delete cannot be cancelled here.
-			return Repository.Items.WebServiceInfo.DeleteAsync(webServiceInfo);
+			return Items.WebServiceInfo.DeleteAsync(webServiceInfo);
 		}
 
 		/// <summary>
@@ -41,7 +41,7 @@ namespace Meldanix.Configuration.Repository.Commands
 		/// <param name="webServiceInfo">The <see cref="WebServiceInfo"/> to remove.</param>
 		/// <param name="command">The command data to serialize.</param>
 		/// <param name="cancellation">The cancellation token.</param>
-		protected override async Task SerializeOverrideAsync(RepositoryCommandData command, Repository.Items.WebServiceInfo webServiceInfo, CancellationToken cancellation)
+		protected override async Task SerializeOverrideAsync(RepositoryCommandData command, Items.WebServiceInfo webServiceInfo, CancellationToken cancellation)
 		{
 			// The service info object is sent whole, since the empty property name leaves out an
 			// ID property.

@@ -1,4 +1,5 @@
 using Meldanix.Common.Core;
+using Meldanix.WorkView.Shared.Attributes;
 
 namespace Meldanix.Configuration.Repository.Enums
 {

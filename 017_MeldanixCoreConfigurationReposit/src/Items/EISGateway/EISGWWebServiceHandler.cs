@@ -16,7 +16,7 @@ namespace Meldanix.Core.Configuration.Repository.Items.EISGateway
     /// Registers this handler for web service items, keyed by eiswebservicenum with webservicename
     /// shown as the display name, and routes the add, update and delete web service commands here.
     /// </summary>
-    [RepositoryItemAttribute(RepositoryItemTypeGroup.EIS, RepositoryItemType.EISGWWebService, typeof(eisgwwebservice), idName: "eiswebservicenum", displayName: "webservicename")]
+    [RepositoryItemAttribute(RepositoryItemTypeGroup.EIS, RepositoryItemType.EISGWWebService, typeof(eisgwwebservice), "eiswebservicenum", "webservicename")]
     [RepositoryCommandAttribute(RepositoryCommandType.AddEISGWWebService)]
     [RepositoryCommandAttribute(RepositoryCommandType.UpdateEISGWWebService)]
     [RepositoryCommandAttribute(RepositoryCommandType.DeleteEISGWWebService)]

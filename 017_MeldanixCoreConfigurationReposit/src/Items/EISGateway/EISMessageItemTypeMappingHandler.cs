@@ -18,7 +18,7 @@ namespace Meldanix.Core.Configuration.Repository.Items.EISGateway
     /// Notes:
     ///		1) The ID field is eismsgitemmapnum.
     /// </summary>
-    [RepositoryItemAttribute(RepositoryItemTypeGroup.EIS, RepositoryItemType.EISMessageItemTypeMapping, typeof(eismsgitemmapping), idName: "eismsgitemmapnum", displayName: "mappingname")]
+    [RepositoryItemAttribute(RepositoryItemTypeGroup.EIS, RepositoryItemType.EISMessageItemTypeMapping, typeof(eismsgitemmapping), "eismsgitemmapnum", "mappingname")]
     [RepositoryCommandAttribute(RepositoryCommandType.AddEISMessageItemTypeMapping)]
     [RepositoryCommandAttribute(RepositoryCommandType.UpdateEISMessageItemTypeMapping)]
     [RepositoryCommandAttribute(RepositoryCommandType.DeleteEISMessageItemTypeMapping)]

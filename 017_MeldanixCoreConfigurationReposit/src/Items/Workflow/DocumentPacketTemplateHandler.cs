@@ -12,7 +12,7 @@ namespace Meldanix.Core.Configuration.Repository.Items.Workflow
 	/// <summary>
 	/// Handler for document packet template objects
 	/// </summary>
-	[RepositoryItem(default(RepositoryItemTypeGroup), RepositoryItemType.DocumentPacketTemplate, typeof(docpackettemplate), nameColumn: "docpackettmplname", idColumn: "docpackettmplnum")]
+	[RepositoryItem(default(RepositoryItemTypeGroup), RepositoryItemType.DocumentPacketTemplate, typeof(docpackettemplate), "docpackettmplnum", "docpackettmplname")]
 	internal class DocumentPacketTemplateHandler : RepositoryItemBase
 	{
 		/// <summary>

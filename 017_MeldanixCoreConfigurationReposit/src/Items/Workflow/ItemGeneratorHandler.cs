@@ -22,7 +22,7 @@ namespace Meldanix.Core.Configuration.Repository.Items.Workflow
 	/// <summary>
 	/// Handler for item generators
 	/// </summary>
-	[RepositoryItem(default(RepositoryItemTypeGroup), RepositoryItemType.ItemGenerator, typeof(wfgenerator), nameColumn: "generatorname", idColumn: "wfgeneratornum")]
+	[RepositoryItem(default(RepositoryItemTypeGroup), RepositoryItemType.ItemGenerator, typeof(wfgenerator), "wfgeneratornum", "generatorname")]
 	[RepositoryCommand(RepositoryCommandType.ItemAdd)]
 	[RepositoryCommand(RepositoryCommandType.ItemRemove)]
 	[RepositoryCommand(RepositoryCommandType.ItemEdit)]
