@@ -24,7 +24,6 @@ using Meldanix.Unity.Tracing;
 using Meldanix.Configuration.Repository.Items.Interfaces;
 using Meldanix.Common.Core.WorkView;
 using System.Web;
-using Meldanix.Configuration.Studio.Business;
 using Meldanix.Localization;
 using Meldanix.WorkView.Shared.Attributes;
 using Meldanix.Configuration.Repository.Items.WorkView.Components;

@@ -8,8 +8,6 @@ using Meldanix.Common.Core.Configuration.Repository;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Security;
 using Meldanix.Configuration.Repository;
-using Meldanix.Configuration.Catalog;
-using Meldanix.Configuration.Catalog.ObjectDefinition;
 using Meldanix.Core.Batch;
 using Meldanix.Core.Configuration.Repository.Data;
 using Meldanix.Core.Configuration.Repository.Items.Workflow;

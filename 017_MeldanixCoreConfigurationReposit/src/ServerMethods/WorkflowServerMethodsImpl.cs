@@ -28,7 +28,6 @@ using Meldanix.Core.Audit.Migration.WorkflowLifeCycles;
 using Meldanix.Core.Configuration.Repository.Data;
 using Meldanix.Core.Configuration.Repository.Workflow;
 using Meldanix.Core.Configuration.Repository.Workflow.Exceptions;
-using Meldanix.Core.Configuration.Repository.Workflow.ForcedActions;
 using Meldanix.Core.DocumentManagement;
 using Meldanix.Core.License;
 using Meldanix.Core.PlatterManagement;

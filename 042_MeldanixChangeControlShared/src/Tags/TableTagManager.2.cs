@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using Meldanix.ChangeControl.Shared.Database;
 using Meldanix.Common.Core.ChangeControl;
 using Meldanix.Data;
 using FenteLor;
@@ -121,6 +120,5 @@ namespace Meldanix.ChangeControl.Shared.Tags
 
 			return value;
 		}
-        private static Dictionary<string, TableTag> _tableNameToRelationships;
     }
 }

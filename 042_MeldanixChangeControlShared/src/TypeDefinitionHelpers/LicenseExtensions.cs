@@ -1,4 +1,3 @@
-using Meldanix.ChangeControl.Shared.CustomerLicense;
 
 namespace Meldanix.ChangeControl.Shared.TypeDefinitionHelpers
 {

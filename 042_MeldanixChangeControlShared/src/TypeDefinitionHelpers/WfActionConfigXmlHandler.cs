@@ -20,7 +20,7 @@ namespace Meldanix.ChangeControl.Shared.TypeDefinitionHelpers
         public const int WorkflowTextColumnOrdinal = 2;
 
         // EnvironmentValue to its xml path to the EnvironmentValue information.
-        private static readonly Dictionary<EnvironmentValue.EnvironmentValueType, string> _xmlPathToEnvironmentValue = new Dictionary<EnvironmentValue.EnvironmentValueType, string>()
+        private static readonly Dictionary<EnvironmentValueType, string> _xmlPathToEnvironmentValue = new Dictionary<EnvironmentValueType, string>()
         {
             { EnvironmentValueType.WebServicesUrl, "//WSDL/@location" },
             { EnvironmentValueType.WebServicesActivityUrl, "//WSDL/@location" },
@@ -50,7 +50,7 @@ namespace Meldanix.ChangeControl.Shared.TypeDefinitionHelpers
         /// <param name="xml">The config XML for the action.</param>
         /// <param name="valueType">Type of the value.</param>
         /// <returns>The environment value that was found.</returns>
-        public static string GetEnvironmentValue(string xml, EnvironmentValue.EnvironmentValueType valueType)
+        public static string GetEnvironmentValue(string xml, EnvironmentValueType valueType)
         {
             // Returns an empty string when the value type has no known path, the XML does not
             // parse, or the node is absent, so callers cannot tell those cases apart.

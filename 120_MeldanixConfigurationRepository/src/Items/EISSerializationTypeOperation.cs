@@ -18,14 +18,11 @@ using System.Collections.Generic;
 
 
 using System.Linq;
-using Meldanix.Configuration.Utility;
 
 using System.Threading;
 
 using System.Threading.Tasks;
 using FenteLor;
-using Meldanix.Configuration.Extensions;
-using Meldanix.Configuration.Cca.Models.Utility;
 
 namespace Meldanix.Configuration.Repository.Items
 

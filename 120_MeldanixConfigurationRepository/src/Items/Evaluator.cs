@@ -9,7 +9,6 @@ using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Repository.Items;
 using Meldanix.Configuration.Repository.Commands;
 using Meldanix.Configuration.Repository.Items.Helpers;
-using Meldanix.Configuration.SPI;
 using Meldanix.Data;
 using FenteLor;
 using Repository = Meldanix.Configuration.Repository.Repository;

@@ -1,11 +1,7 @@
 using System;
 using System.Linq;
-using Meldanix.Configuration.Infrastructure.Commands;
-using Meldanix.Configuration.Infrastructure.Helpers;
-using Meldanix.Configuration.Infrastructure.Wrappers;
 using Meldanix.Configuration.Properties;
 using Meldanix.Configuration.Repository.Items;
-using Meldanix.Configuration.Values;
 using Meldanix.Types;
 
 namespace Meldanix.Configuration.Repository.Items

@@ -2,7 +2,6 @@ using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Repository.Items;
 using Meldanix.Configuration.Repository.Interfaces;
 using Meldanix.Configuration.Repository.Items.Interfaces;
-using Meldanix.Configuration.WorkflowDefinition.ConfigLevel.PredicatesAndExpressions;
 using FenteLor;
 using System;
 using System.Threading.Tasks;

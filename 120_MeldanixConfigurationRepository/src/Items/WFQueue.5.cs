@@ -4,15 +4,12 @@ using Meldanix.Common.Core.OnBaseStudio;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Repository.Items;
 using Meldanix.Common.Core.Workflow.Tasks;
-using Meldanix.Configuration.Enums;
 using Meldanix.Configuration.Repository.Commands;
 using Meldanix.Configuration.Repository.Commands.Workflow;
 using Meldanix.Configuration.Repository.Enums;
 using Meldanix.Configuration.Repository.Events;
 using Meldanix.Configuration.Repository.Items.Helpers;
 using Meldanix.Configuration.Repository.Items.Interfaces;
-using Meldanix.Configuration.Workflow;
-using Meldanix.Configuration.Workflow.Providers;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Logging;
@@ -26,9 +23,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Threading;
 using Meldanix.Common.Core.Workflow.Enumerations;
-using Meldanix.Configuration.OrgUnits;
 using Meldanix.Configuration.Repository.Interfaces;
-using Meldanix.Configuration.Utilities;
 using Meldanix.Unity.Data;
 
 namespace Meldanix.Configuration.Repository.Items

@@ -21,7 +21,6 @@ using Meldanix.Configuration.Repository.Items.Helpers;
 using Meldanix.Configuration.Repository.Items.Interfaces;
 using Meldanix.Configuration.Repository.Interfaces;
 using Meldanix.Configuration.Repository.ConfigReport;
-using Meldanix.Configuration.WFSteps.RelationshipRole;
 using Meldanix.Configuration.Repository;
 using Meldanix.Data.ConfigurationSerialization.Models;
 using Meldanix.Types;

@@ -3,8 +3,6 @@ using Meldanix.Configuration.Repository.Events.WorkView;
 using Meldanix.Configuration.Repository.Items.Helpers;
 using Meldanix.Configuration.Repository.Items.Interfaces;
 using Meldanix.Configuration.Repository.Items.WorkView.Components;
-using Meldanix.Configuration.Utilities.Extensions;
-using Meldanix.Configuration.Utilities.Logging;
 using Meldanix.Logging;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Repository;

@@ -3,7 +3,6 @@ using Meldanix.Common.Core.Client;
 using Meldanix.Common.Core.Client.Transactions;
 using Meldanix.Common.Core.Repository.Items;
 using Meldanix.Common.Core.WorkView;
-using Meldanix.Configuration.Client;
 using Meldanix.Configuration.Repository.Items.Interfaces;
 using static Meldanix.Configuration.Repository.Items.User;
 using Meldanix.Configuration.Repository.Items.WorkView.Components;

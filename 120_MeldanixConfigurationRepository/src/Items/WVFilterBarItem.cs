@@ -9,11 +9,9 @@ using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Repository.Items;
 using Meldanix.Common.Types.Enum.Events;
 using Meldanix.Configuration.Properties;
-using Meldanix.Configuration.ReposityDependencies;
 using Meldanix.Configuration.Repository.Commands;
 using Meldanix.Configuration.Repository.Events;
 using Meldanix.Configuration.Repository.Items.Helpers;
-using Meldanix.Configuration.Utilities;
 using FenteLor;
 using ItemID = Meldanix.Common.Core.Configuration.ItemID;
 

@@ -4,7 +4,6 @@ using Meldanix.Core.Configuration.Repository.Data;
 using Meldanix.Common.Core.Configuration.Repository;
 using FenteLor;
 using Meldanix.Common.Core.Configuration;
-using Meldanix.Core.Configuration.Diagnostics;
 
 namespace Meldanix.Core.Configuration.Repository.Items.EISGateway
 {

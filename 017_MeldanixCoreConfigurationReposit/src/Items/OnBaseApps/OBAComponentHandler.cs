@@ -4,7 +4,6 @@ namespace Meldanix.Core.Configuration.Repository.Items.OnBaseApps
     using System.Collections.Generic;
     using System.Linq;
     using Data;
-    using Data.DynamicQuery;
     using Meldanix;
     using Meldanix.Common;
     using Meldanix.Common.Core;

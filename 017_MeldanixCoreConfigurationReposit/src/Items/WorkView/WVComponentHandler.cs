@@ -15,7 +15,6 @@ using Meldanix.Data.StaticQuery;
 using FenteLor;
 using Meldanix.WorkView;
 using Meldanix.Configuration.Repository.Commands.WorkView;
-using Meldanix.Core.Configuration.Repository.Items.WorkView.Helpers;
 
 using Meldanix.Core.Configuration.Repository.Items.WorkView.WVDataBaseValidation;
 using Meldanix.Common.Core.WorkView;

@@ -11,7 +11,6 @@ using FenteLor;
 using Meldanix.WorkView;
 using System.Linq;
 using System.Threading;
-using Meldanix.Core.Configuration.Repository.Items.WorkView.WVDataMigration;
 
 namespace Meldanix.Core.Configuration.Repository.Items.WorkView
 {

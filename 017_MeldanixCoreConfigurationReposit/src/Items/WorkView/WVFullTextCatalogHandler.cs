@@ -4,7 +4,6 @@ using Meldanix.Common.Core.Repository;
 using Meldanix.Core.Configuration.Repository;
 using Meldanix.Core.Configuration.Repository.Data;
 using Meldanix.Core.Configuration.Repository.Items.WorkView.WVDataBaseValidation;
-using Meldanix.Core.Configuration.Repository.Items.WorkView.WVDataBaseValidation.CrossReference;
 using Meldanix.Configuration.Repository;
 using Meldanix.Data.DynamicQuery;
 using FenteLor;

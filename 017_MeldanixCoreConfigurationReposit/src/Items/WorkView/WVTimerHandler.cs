@@ -11,7 +11,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using Meldanix.Core.Configuration;
-using Meldanix.Core.Configuration.Repository.Events;
 
 namespace Meldanix.Core.Configuration.Repository.Items.WorkView
 {

@@ -9,7 +9,6 @@ using Meldanix.Common.Core.Data.ORM.Loading;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Services;
 using Meldanix.Configuration.Repository;
-using Meldanix.Configuration.Security.Model.Values;
 using Meldanix.Core.Configuration.ChangeTracking;
 using Meldanix.Core.Configuration.Repository;
 using Meldanix.Core.Configuration.Repository.Data;

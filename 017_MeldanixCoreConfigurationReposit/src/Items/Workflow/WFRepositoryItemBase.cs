@@ -9,7 +9,6 @@ using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Configuration.Repository;
 using Meldanix.Core.Configuration.Repository.Data;
 using Meldanix.Core.Configuration.Repository.Exceptions;
-using Meldanix.Core.Configuration.Repository.Preview;
 using Meldanix.Core.Configuration.Repository.Workflow;
 using Meldanix.Data.Legacy;
 using FenteLor;

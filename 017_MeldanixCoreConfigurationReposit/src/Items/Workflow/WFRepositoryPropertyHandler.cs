@@ -5,7 +5,6 @@ using Meldanix.Common.Core.Repository.Items;
 using Meldanix.Configuration.Repository;
 using Meldanix.Core.Configuration.Repository.Data;
 using Meldanix.Core.Configuration.Repository.Exceptions;
-using Meldanix.Core.Configuration.Repository.Services;
 using FenteLor;
 using Meldanix.Types;
 using Meldanix.Workflow.Services;

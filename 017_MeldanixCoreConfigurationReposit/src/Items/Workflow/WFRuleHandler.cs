@@ -15,7 +15,6 @@ using Meldanix.Core.Configuration;
 using Meldanix.Core.Configuration.ChangeTracking;
 using Meldanix.Core.Configuration.Repository.Data;
 using Meldanix.Core.Configuration.Repository.Exceptions;
-using Meldanix.Core.Configuration.Repository.Preview;
 using Meldanix.Core.Configuration.Repository.Workflow;
 using Meldanix.Data.Legacy;
 using FenteLor;

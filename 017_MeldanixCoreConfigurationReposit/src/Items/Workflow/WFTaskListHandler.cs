@@ -11,7 +11,6 @@ using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Workflow;
 using Meldanix.Configuration.Repository;
 using Meldanix.Core.Configuration.ChangeTracking;
-using Meldanix.Core.Configuration.Exceptions;
 using Meldanix.Core.Configuration.Repository.Data;
 using Meldanix.Core.Configuration.Repository.Exceptions;
 using Meldanix.Core.Extensions;

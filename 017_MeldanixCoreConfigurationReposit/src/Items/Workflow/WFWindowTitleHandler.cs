@@ -10,7 +10,6 @@ using FenteLor;
 using Meldanix.Workflow;
 using Meldanix.Common.Core;
 using Meldanix.Workflow.Services;
-using Meldanix.Core.Configuration.Repository.Security;
 using Meldanix.Common.Core.Repository;
 
 namespace Meldanix.Core.Configuration.Repository.Items.Workflow

@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Configuration.Repository;
-using Meldanix.Configuration.EISMessaging;
 using Meldanix.Configuration.Repository.Items;
 
 namespace Meldanix.Configuration.Repository.Commands.EISMessaging

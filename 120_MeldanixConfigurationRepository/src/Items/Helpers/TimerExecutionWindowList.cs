@@ -1,6 +1,5 @@
 using Meldanix.Common;
 using Meldanix.Common.Core.Repository;
-using Meldanix.Configuration.Cloud;
 using Meldanix.Workflow;
 using System;
 using System.Collections.Generic;

@@ -4,7 +4,6 @@ using Meldanix.Common;
 using Meldanix.Configuration.Repository;
 using Meldanix.Core.Configuration.Repository;
 using Meldanix.Core.Configuration.Repository.Data;
-using Meldanix.Core.Configuration.Repository.Items.WorkView.WVLayouts;
 using Meldanix.Data;
 using FenteLor;
 using Meldanix.WorkView;

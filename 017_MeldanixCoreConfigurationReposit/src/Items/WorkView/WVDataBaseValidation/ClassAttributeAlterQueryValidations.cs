@@ -17,7 +17,6 @@ using Meldanix.Types;
 using Meldanix.WorkView;
 using Meldanix.WorkView.Core;
 using Meldanix.Workflow;
-using Meldanix.Configuration.Common.WorkView;
 using Meldanix.WorkView.Core.Workflow;
 using Meldanix.Core.Configuration.Repository.Items.WorkView.DataObjectContainer;
 using Meldanix.Common.Core;

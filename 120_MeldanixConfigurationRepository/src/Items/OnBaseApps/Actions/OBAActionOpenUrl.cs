@@ -13,7 +13,6 @@ using Meldanix.OnBaseApps.Attributes;
 using FenteLor;
 using Meldanix.Services.Client.Model;
 
-using Meldanix.Configuration.Package.Core.App;
 using Meldanix.Configuration.Repository.Items.Interfaces;
 using Meldanix.Configuration.Repository.Items.Helpers;
 using Meldanix.Services.Client;
@@ -44,7 +43,6 @@ using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Configuration.Repository.Items;
-using Meldanix.Configuration.Package.Core.App;
 using Meldanix.Configuration.Repository.Items.Helpers;
 using FenteLor;
 using Meldanix.OnBaseApps.Attributes;

@@ -15,7 +15,6 @@ using Meldanix.Common.Core.Workflow.Flags;
 using Meldanix.Common.Forms;
 using Meldanix.Common.Forms.Services;
 using Meldanix.Core.Configuration.ItemGenerators.Exceptions;
-using Meldanix.Core.Configuration.ItemGenerators.Utility;
 using Meldanix.Core.Configuration.ItemGenerators.DataAccess;
 using Meldanix.Core.Forms;
 using Meldanix.Core.HTML;
