@@ -17,6 +17,8 @@ using Meldanix.Core;
 
 namespace Meldanix.Configuration.Repository
 {
+    using ILockable = Items.Interfaces.ILockable;
+
     /// <summary>Implementation of the Repository class that uses the OnBase server via the various Studio Web API's for retrieve and save.</summary>
     public abstract partial class Repository : IRepository, IRepositoryTest
     {

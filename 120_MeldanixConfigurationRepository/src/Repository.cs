@@ -45,6 +45,12 @@ using ErrorLogger = Meldanix.Core.ErrorLogger;
 
 namespace Meldanix.Configuration.Repository
 {
+    using Cache = Items.Cache;
+    using DocumentType = Items.DocumentType;
+    using ILockable = Items.Interfaces.ILockable;
+    using KeywordType = Items.KeywordType;
+    using User = Items.User;
+
     public abstract partial class Repository : INotifyPropertyChanged, IRepository, ILicenseService, IService, IRepositoryTest, IDisposable
     {
         protected readonly CallBackTimer _callBackTimer;

@@ -33,6 +33,7 @@ using WFEventFlags = Meldanix.Workflow.DatabaseFlags.EventFlags;
 using WFSequenceFlags = Meldanix.Workflow.DatabaseFlags.SequenceFlags;
 
 namespace Meldanix.Configuration.Repository {
+    using ObjectType = Meldanix.WorkView.ObjectType;
     public static class RepositoryUtils {
         // Keep these constants in sync with wvutil.h SCOPE_xxx
         public const long SystemTaskScope = 0L;

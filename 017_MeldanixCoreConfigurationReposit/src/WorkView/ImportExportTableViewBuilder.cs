@@ -18,6 +18,7 @@ using Attribute = Meldanix.WorkView.Core.Attribute;
 
 namespace Meldanix.Core.Configuration.Repository.WorkView
 {
+	using Action = System.Action;
 	/// <summary>
 	/// Class to build (create or update) tables and views for workview classes that are being imported into a system
 	/// </summary>

@@ -20,6 +20,7 @@ using Meldanix.Common.Core.Repository.Items;
 
 namespace Meldanix.Configuration.Repository.Items
 {
+    using IQueue = Meldanix.Common.Core.Repository.Items.IQueue;
     /// <summary> Represents a repository queue item. </summary>
     public partial class WFQueue : RepositoryItem<lcstate>, ILifeCycleScope, IWFScope, ILifeCycleOrQueue, IUserGroupAccess, IQueue, ISmallImage, ILargeImage, IItemDocumentation, IConfigReportItem, IItemConfigVersion
     {

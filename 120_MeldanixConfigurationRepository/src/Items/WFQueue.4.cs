@@ -20,6 +20,7 @@ using lcstate = FenteLor.lcstate;
 
 namespace Meldanix.Configuration.Repository.Items
 {
+    using IQueue = Meldanix.Common.Core.Repository.Items.IQueue;
   /// <summary>
   /// Represents a repository object for a queue
   /// </summary>

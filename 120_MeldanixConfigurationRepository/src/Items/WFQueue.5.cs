@@ -28,6 +28,7 @@ using Meldanix.Unity.Data;
 
 namespace Meldanix.Configuration.Repository.Items
 {
+    using IQueue = Meldanix.Common.Core.Repository.Items.IQueue;
     public partial class WFQueue : RepositoryItem<lcstate>,
         ILifeCycleScope,
         IWFScope,

@@ -13,6 +13,7 @@ using Meldanix.Workflow.LoadBalancer;
 
 namespace Meldanix.Configuration.Repository.Items 
 {
+    using IQueue = Meldanix.Common.Core.Repository.Items.IQueue;
     public partial class WFQueue : RepositoryItem<lcstate>, ILifeCycleScope, IWFScope, ILifeCycleOrQueue, IUserGroupAccess, IQueue, ISmallImage, ILargeImage, IItemDocumentation, IConfigReportItem, IItemConfigVersion, IScopedUnder
     {
         private bool CoverageBecamePossible(LoadBalanceType oldType, LoadBalanceType newType, CoverageInfo coverage)

@@ -57,6 +57,7 @@ using System.Threading;
 
 namespace Meldanix.Configuration.Repository.Items
 {
+    using IQueue = Meldanix.Common.Core.Repository.Items.IQueue;
     /// <summary>
     /// This type is intended for internal Meldanix Software use.
     /// </summary>

@@ -21,6 +21,7 @@ using Meldanix.Workflow.LoadBalancer;
 
 namespace Meldanix.Configuration.Repository.Items
 {
+    using IQueue = Meldanix.Common.Core.Repository.Items.IQueue;
     public partial class WFQueue : RepositoryItem<lcstate>, ILifeCycleScope, IScope, IRepositoryItem, IComparable<IRepositoryItem>, IWFScope, ILifeCycleOrQueue, IUserGroupAccess, IQueue, ISmallImage, ILargeImage, IItemDocumentation, IConfigReportItem, IItemConfigVersion, IScopedUnder
     {
         private static readonly Func<lcstate, long> fnGetID = o => o.statenum;

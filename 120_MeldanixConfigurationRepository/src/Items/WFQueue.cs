@@ -17,6 +17,7 @@ using Meldanix.Workflow.LoadBalancer;
 
 namespace Meldanix.Configuration.Repository.Items
 {
+    using IQueue = Meldanix.Common.Core.Repository.Items.IQueue;
   [RepositoryItem(RepositoryItemType.Queue)]
   [RepositoryItemScopedTo(RepositoryItemType.Lifecycle)]
   public partial class WFQueue : RepositoryItem<lcstate>, ILifeCycleScope, IScope, IRepositoryItem, IComparable<IRepositoryItem>,

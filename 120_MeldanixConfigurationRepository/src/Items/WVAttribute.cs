@@ -23,6 +23,7 @@ using Meldanix.WorkView;
 
 namespace Meldanix.Configuration.Repository.Items
 {
+	using AttributeType = Meldanix.WorkView.AttributeType;
 	[RepositoryItem(RepositoryItemType.WVAttribute)]
 	[RepositoryItemScopedTo(RepositoryItemType.WVClass)]
 	public class WVAttribute

@@ -22,6 +22,7 @@ using Meldanix.Common.Core.OnBaseStudio;
 
 namespace Meldanix.Configuration.Repository.Items
 {
+    using AttributeType = Meldanix.WorkView.AttributeType;
     public partial class WVClass : RepositoryItem<rmclass>, IWVClass, IUserGroupAccessWithRights<AccessRight>
     {
         #region Properties

@@ -20,6 +20,7 @@ using Meldanix.Workflow;
 
 namespace Meldanix.Configuration.Repository.Items
 {
+    using ObjectType = Meldanix.WorkView.ObjectType;
     /// <summary>
     /// LOB Info that is found within RMLOBINFO
     /// </summary>

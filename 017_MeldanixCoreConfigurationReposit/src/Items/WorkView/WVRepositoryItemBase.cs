@@ -18,6 +18,7 @@ using Meldanix.WorkView;
 
 namespace Meldanix.Core.Configuration.Repository.Items.WorkView
 {
+    using ObjectType = Meldanix.WorkView.ObjectType;
     /// <summary>
     /// Handles the common configuration item operations for WorkView repository item types
     /// </summary>

@@ -24,6 +24,7 @@ using Meldanix.Core.Configuration.Repository.Data;
 
 namespace Meldanix.Core.Configuration.Repository.Items.WorkView
 {
+    using AttributeType = Meldanix.WorkView.AttributeType;
     #region WVUtilities
     /// <summary>
     /// <para>Utility class used to aggregate useful WorkView methods related to the WorkView ConfigurationRepositoryDataAccess layer.</para>
