@@ -13,7 +13,6 @@ using Meldanix.Configuration.Repository.Items;
 using Meldanix.Configuration.Repository.Items.Helpers;
 using Meldanix.Configuration.Repository.Items.WorkView;
 using Meldanix.Data;
-using Meldanix.Logon;
 using Meldanix.Types;
 using Meldanix.Unity;
 using System.Xml;

@@ -1,7 +1,6 @@
 using Meldanix.Common.Core.BusinessObjects;
 using Meldanix.Common.Core.Configuration.Repository;
 using Meldanix.Common.Core.Notifications;
-using Meldanix.Common.Notifications;
 using Meldanix.Configuration.Repository;
 using Meldanix.Core.Configuration.Repository.Data;
 using Meldanix.Core.Configuration.Repository.Items.Notifications;

@@ -17,7 +17,6 @@ using Meldanix.Common.Core.Scheduler;
 using Meldanix.Common.Core.Scheduler.Enumerations;
 using Meldanix.Common.Core.Windows;
 using Meldanix.Common.Core.Workflow;
-using Meldanix.Common.Localization;
 using Meldanix.Configuration.Repository;
 using Meldanix.Configuration.Repository.ServerMethods;
 using Meldanix.Core.Audit;

@@ -7,11 +7,9 @@ using System;
 using System.Collections.Generic;
 using Meldanix.Common;
 using Meldanix.Common.Core.OnBaseStudio;
-using Meldanix.Common.FlowControl;
 using System.Collections;
 using Meldanix.Common.Core.Workflow;
 using Meldanix.Localization;
-using Meldanix.Common.ObjectPriority;
 
 using static Meldanix.Common.Guard;
 using static Meldanix.Configuration.Repository.Items.Helpers.PropertyHelper;

@@ -9,13 +9,11 @@ using System.Linq;
 using System.Threading.Tasks;
 using Meldanix.Common;
 using Meldanix.Common.Core.OnBaseStudio;
-using Meldanix.Common.FlowControl;
 using System.Threading;
 using System.Collections;
 using Meldanix.Common.Core.Workflow;
 using Meldanix.Localization;
 using System.Reflection;
-using Meldanix.Common.ObjectPriority;
 
 using static Meldanix.Common.Guard;
 using static Meldanix.Configuration.Repository.Items.Helpers.PropertyHelper;

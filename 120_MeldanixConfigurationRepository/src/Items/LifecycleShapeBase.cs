@@ -1,7 +1,6 @@
 using Meldanix.Common;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Repository;
-using Meldanix.Common.Exceptions;
 using Meldanix.Configuration.Repository.Commands.Workflow;
 using Meldanix.Configuration.Repository.Items.Helpers;
 using FenteLor;

@@ -6,10 +6,8 @@ using FenteLor;
 using System;
 using Meldanix.Common;
 using Meldanix.Common.Core.OnBaseStudio;
-using Meldanix.Common.FlowControl;
 using Meldanix.Common.Core.Workflow;
 using Meldanix.Localization;
-using Meldanix.Common.ObjectPriority;
 
 using static Meldanix.Common.Guard;
 using static Meldanix.Configuration.Repository.Items.Helpers.PropertyHelper;

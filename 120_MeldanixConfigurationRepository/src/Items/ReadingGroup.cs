@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using Meldanix.ApplicationFramework;
 using Meldanix.Configuration.Repository.Items.Interfaces;
 using Meldanix.Common.Core.Repository.Items;
 using Meldanix.Common.Core.Configuration;

@@ -2,7 +2,6 @@ using System;
 using System.Xml.Serialization;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Repository.Items;
-using Meldanix.Common.XmlApi;
 using Meldanix.Configuration.Repository.Commands;
 using Meldanix.Configuration.Repository.Items.Helpers;
 using Meldanix.Logging;

@@ -19,7 +19,6 @@ using Meldanix.Configuration.Repository.ConfigReport;
 using Meldanix.Configuration.Repository.Items.Helpers;
 using Meldanix.Configuration.Repository.Items.Interfaces;
 using Meldanix.Configuration.Repository.Items.Workflow;
-using Meldanix.ProcessManager.ApiTasks;
 using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Configuration;

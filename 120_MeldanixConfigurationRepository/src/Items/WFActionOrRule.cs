@@ -1,5 +1,4 @@
 using Meldanix.Common;
-using Meldanix.Common.Abstractions;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.OnBaseStudio;

@@ -3,7 +3,6 @@ using Meldanix.Core.Workflow.Common.Enumerations;
 using Meldanix.Configuration.Repository.ConfigReport;
 using Meldanix.Configuration.Repository.Items.Helpers;
 using Meldanix.Configuration.Repository.Items.Interfaces;
-using Meldanix.Identity.UserLookup;
 using Meldanix.Localization;
 using FenteLor;
 using Meldanix.Workflow.Cca;

@@ -20,7 +20,6 @@ using FenteLor;
 using Meldanix.Workflow;
 using Meldanix.Workflow.DatabaseFlags;
 using static Meldanix.Configuration.Repository.Items.Helpers.PropertyHelper;
-using Meldanix.Common.Validators;
 
 namespace Meldanix.Configuration.Repository.Items
 {

@@ -18,9 +18,6 @@ namespace Meldanix.Configuration.Repository.Items
     using Meldanix.Configuration.Repository.Events.WorkView;
     using Meldanix.Configuration.Repository.Items.Interfaces;
     using Meldanix.Configuration.Repository.Items.WorkView.Components;
-    using Meldanix.EDM.Types;
-    using Meldanix.EDM.Types.Database;
-    using Meldanix.EDM.Types.Shared;
     using FenteLor;
     using Meldanix.Types;
     using Meldanix.Unity;

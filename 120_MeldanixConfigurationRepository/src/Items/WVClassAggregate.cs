@@ -9,7 +9,6 @@ namespace Meldanix.Configuration.Repository.Items
     using Meldanix.Common.Core.Configuration;
     using Meldanix.Common.Core.Repository;
     using Meldanix.Common.Core.Repository.Items;
-    using Meldanix.Common.OperationResult;
     using Meldanix.Configuration.Repository.Items.Helpers;
     using Meldanix.Configuration.Repository.Items.Interfaces;
     using Meldanix.Data;

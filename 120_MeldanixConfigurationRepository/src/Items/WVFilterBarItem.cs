@@ -7,7 +7,6 @@ using System.Threading.Tasks;
 using Meldanix.Common.Core.OnBaseStudio;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Repository.Items;
-using Meldanix.Common.Types.Enum.Events;
 using Meldanix.Configuration.Properties;
 using Meldanix.Configuration.Repository.Commands;
 using Meldanix.Configuration.Repository.Events;

@@ -11,6 +11,7 @@ using Meldanix.Common.Core.OnBaseStudio;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Repository.Items;
 using Meldanix.Configuration.Repository.Commands.WorkView;
+using Meldanix.Configuration.Repository.Events;
 using Meldanix.Configuration.Repository.Events.WorkView;
 using Meldanix.Configuration.Repository.Items.Helpers;
 using Meldanix.Configuration.Repository.Items.Interfaces;

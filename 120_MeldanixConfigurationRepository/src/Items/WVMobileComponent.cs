@@ -6,7 +6,6 @@ using Meldanix.Configuration.Repository.Items.Interfaces;
 using Meldanix.Configuration.Repository.Items.WorkView;
 using Meldanix.Localization;
 using Meldanix.Common;
-using Meldanix.Common.ConfigurationShared.Repository;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.OnBaseStudio;
 using Meldanix.Common.Core.Repository;

@@ -9,7 +9,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Types;
 using Meldanix.Data.Legacy;
-using Meldanix.EISGateway.Common;
 using Meldanix.Common.Core.Repository;
 
 namespace Meldanix.Core.Configuration.Repository.Items.EISGateway

@@ -7,7 +7,6 @@ using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Configuration.Repository;
 using Meldanix.Types;
 using Meldanix.Data.Legacy;
-using Meldanix.EISGateway.Common;
 using Meldanix.Common.Core.Repository;
 
 namespace Meldanix.Core.Configuration.Repository.Items.EISGateway

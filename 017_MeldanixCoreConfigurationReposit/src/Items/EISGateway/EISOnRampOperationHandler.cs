@@ -4,6 +4,7 @@ namespace Meldanix.Core.Configuration.Repository.Items.EISGateway
     using System.Collections.Generic;
     using System.Linq;
     using Meldanix.Configuration.Repository;
+    using Meldanix.Configuration.Shared;
     using Meldanix.Common.Core.Configuration.Repository;
     using Meldanix.Common.Core.Integrations;
     using Meldanix.Common.Core.Repository;

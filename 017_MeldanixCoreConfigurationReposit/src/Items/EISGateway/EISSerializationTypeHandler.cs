@@ -6,6 +6,7 @@ namespace Meldanix.Core.Configuration.Repository.Items.EISGateway
     using Meldanix.Common.Core.Configuration.Repository;
     using Meldanix.Common.Core.Repository;
     using Meldanix.Configuration.Repository;
+    using Meldanix.Configuration.Shared;
     using Meldanix.Core.Audit;
     using Meldanix.Core.Configuration.Repository.Data;
     using Meldanix.Data;

@@ -4,6 +4,7 @@ namespace Meldanix.Core.Configuration.Repository.Items.EISGateway
     using System.IO;
 
     using Meldanix.Configuration.Repository;
+    using Meldanix.Configuration.Shared;
     using Meldanix.Integrations.Messaging;
     using Meldanix.Integrations.Messaging.OffRamp;
     using Meldanix.Common.Core.Configuration.Repository;

@@ -7,7 +7,6 @@ using FenteLor;
 using System;
 using System.Linq;
 using System.Threading;
-using Meldanix.Integrations.Messaging.Core.Protocol;
 using Meldanix.Common.Core.Configuration.Repository;
 using IDataAccess = Meldanix.Core.Configuration.Repository.Data.WVRepositoryDataAccess;
 

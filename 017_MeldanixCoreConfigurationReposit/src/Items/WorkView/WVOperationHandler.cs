@@ -7,7 +7,6 @@ using Meldanix.Core.Configuration.Repository.Items.WorkView.WVDataBaseValidation
 using Meldanix.Core.Workflow.Common.Enumerations;
 using Meldanix.Data;
 using Meldanix.Data.StaticQuery;
-using Meldanix.EnumerableExtensionMethods.Linq;
 using FenteLor;
 using Meldanix.WorkView;
 using System;

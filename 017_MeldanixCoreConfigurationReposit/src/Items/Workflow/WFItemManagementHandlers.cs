@@ -21,7 +21,6 @@ using Meldanix.Data.Legacy;
 using Meldanix.Data.ORM;
 using Meldanix.ESignatureService.Common;
 using Meldanix.Integrations;
-using Meldanix.Integrations.ESignatureService;
 using Meldanix.Integrations.MessageBroker;
 using Meldanix.Integrations.Messaging.Core;
 using Meldanix.Logging;

@@ -8,7 +8,6 @@ using Meldanix.Data;
 using Meldanix.Configuration.Repository.Items;
 using Meldanix.Configuration.Repository;
 using Meldanix.Services.Client;
-using Meldanix.Common.Types;
 using Meldanix.Common.Core.Configuration;
 using System.Threading;
 

@@ -9,7 +9,6 @@ using Meldanix.Legacy;
 using Meldanix.Service;
 using System.Reflection;
 using Meldanix.Service.Messages;
-using Meldanix.Linq;
 using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Service.Services;
@@ -20,7 +19,6 @@ using Meldanix.WorkView.Platform;
 using System.Data;
 using Meldanix.Services.Client;
 using Meldanix.Public.Legacy;
-using Meldanix.Specialized.WorkView.ClientProcesses;
 using Meldanix.Common.Core.WorkView.Models.FilterModels;
 using Meldanix.Data;
 using Meldanix.Common.Core.TaskDialog;
@@ -34,7 +32,6 @@ using Meldanix.WorkView.Doctor;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Types.Proxies.ServiceRequestProxies.RepositoryProxies;
 using Meldanix.Common.Core.Configuration.Repository;
-using Meldanix.Linq.Extensions;
 
 namespace Meldanix.Configuration.Repository.ServerMethods.SOAImpl {
 	public  class WorkViewServerMethodsImpl : IWorkViewServerMethods {
