@@ -25,7 +25,7 @@ namespace Meldanix.Configuration.Repository.Items
         /// <summary>
         /// The child types of the action group.
         /// </summary>
-        public override IEnumerable<(Type type, int priority)> AllowedChildTypes
+        public override IEnumerable<(Type type, int max)> AllowedChildTypes
         {
             get
             {

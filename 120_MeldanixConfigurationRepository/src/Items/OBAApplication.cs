@@ -156,7 +156,7 @@ namespace Meldanix.Configuration.Repository.Items
         /// <summary>
         /// The allowed child types of the OBAApplication object.
         /// </summary>
-        public override IEnumerable<(Type type, int priority)> AllowedChildTypes
+        public override IEnumerable<(Type type, int max)> AllowedChildTypes
         {
             get
             {

@@ -52,7 +52,7 @@ namespace Meldanix.Configuration.Repository.Items
         /// <summary>
         /// Allows up to 10 sources per group. A new list is built on every read.
         /// </summary>
-        public override IEnumerable<(Type allowedType, int maximumItemCount)> AllowedChildTypes
+        public override IEnumerable<(Type type, int max)> AllowedChildTypes
         {
             get
             {

@@ -26,7 +26,7 @@ namespace Meldanix.Configuration.Repository.Items
         /// <summary>
         /// Allows up to 5 source groups per container.
         /// </summary>
-        public override IEnumerable<(Type allowedType, int maximumItemCount)> AllowedChildTypes
+        public override IEnumerable<(Type type, int max)> AllowedChildTypes
         {
             get
             {

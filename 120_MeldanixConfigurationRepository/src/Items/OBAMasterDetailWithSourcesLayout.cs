@@ -29,7 +29,7 @@ namespace Meldanix.Configuration.Repository.Items
         /// Allows at most one source-group container and one action group. A new list is built on
         /// every read.
         /// </summary>
-        public override IEnumerable<(Type allowedType, int maximumItemCount)> AllowedChildTypes
+        public override IEnumerable<(Type type, int max)> AllowedChildTypes
         {
             get
             {

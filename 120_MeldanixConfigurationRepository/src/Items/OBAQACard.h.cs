@@ -77,7 +77,7 @@ namespace Meldanix.Configuration.Repository.Items
         /// A card may hold at most one action group and one tile group. A new list is built on
         /// every read, so callers cannot change the limits.
         /// </summary>
-        public override System.Collections.Generic.IEnumerable<(System.Type type, int upperLimit)> AllowedChildTypes => new System.Collections.Generic.List<(System.Type type, int upperLimit)>()
+        public override System.Collections.Generic.IEnumerable<(System.Type type, int max)> AllowedChildTypes => new System.Collections.Generic.List<(System.Type type, int upperLimit)>()
         {
             (type : typeof(OBAActionGroup), upperLimit : 1),
             (type : typeof(OBAQATileGroup), upperLimit : 1)

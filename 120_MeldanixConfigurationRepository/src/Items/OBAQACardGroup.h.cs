@@ -19,7 +19,7 @@ namespace Meldanix.Configuration.Repository.Items
         /// <summary>
         /// A card group holds at most five cards.
         /// </summary>
-        public override System.Collections.Generic.IEnumerable<(System.Type type, int upperLimit)> AllowedChildTypes => new System.Collections.Generic.List<(System.Type type, int upperLimit)>()
+        public override System.Collections.Generic.IEnumerable<(System.Type type, int max)> AllowedChildTypes => new System.Collections.Generic.List<(System.Type type, int upperLimit)>()
         {
             (type : typeof(OBAQACard), upperLimit : 5)
         };

@@ -18,7 +18,7 @@ namespace Meldanix.Configuration.Repository.Items
         /// <summary>
         /// A tile group holds at most twelve source links.
         /// </summary>
-        public override System.Collections.Generic.IEnumerable<(System.Type type, int upperLimit)> AllowedChildTypes => new System.Collections.Generic.List<(System.Type type, int upperLimit)>()
+        public override System.Collections.Generic.IEnumerable<(System.Type type, int max)> AllowedChildTypes => new System.Collections.Generic.List<(System.Type type, int upperLimit)>()
         {
             (type : typeof(OBAQASourceLink), upperLimit : 12)
         };

@@ -76,7 +76,7 @@ namespace Meldanix.Configuration.Repository.Items
         /// <summary>
         /// The layout holds at most one card group.
         /// </summary>
-        public override System.Collections.Generic.IEnumerable<(System.Type type, int upperLimit)> AllowedChildTypes => new System.Collections.Generic.List<(System.Type type, int upperLimit)>()
+        public override System.Collections.Generic.IEnumerable<(System.Type type, int max)> AllowedChildTypes => new System.Collections.Generic.List<(System.Type type, int upperLimit)>()
         {
             (type : typeof(OBAQACardGroup), upperLimit : 1)
         };

@@ -57,7 +57,7 @@ namespace Meldanix.Configuration.Repository.Items
         /// <summary>
         /// A screen holds at most one quick access layout and one master-detail layout.
         /// </summary>
-        public override System.Collections.Generic.IEnumerable<(System.Type type, int upperLimit)> AllowedChildTypes => new List<(Type type, int upperLimit)>()
+        public override System.Collections.Generic.IEnumerable<(System.Type type, int max)> AllowedChildTypes => new List<(Type type, int upperLimit)>()
         {
             (type : typeof(OBAQuickAccessLayout), upperLimit : 1),
             (type : typeof(OBAMasterDetailWithSourcesLayout), upperLimit : 1)

@@ -290,6 +290,11 @@ namespace Meldanix.Configuration.Repository.Items
         private const string kDefaultHierarchyName = "";
 
         /// <summary>
+        /// The message of the Obsolete attribute that keeps item constructors for the repository factory.
+        /// </summary>
+        public const string UseFactoryToCreateThisItemMessage = "You must use RepositoryItemFactory.CreateAsync to create this item";
+
+        /// <summary>
         /// Get an underlying strongly typed <see cref="DataObject"/>.
         /// </summary>
         protected T GetDataObject<T>() where T : DataObject, new()

@@ -34,20 +34,20 @@ namespace Meldanix.Configuration.Repository.Items
         OwnedBy = RepositoryItemOwnership.ScanProcessDesigner)]
     [RepositoryItemDataObject(
         typeof(statusstep),
-        statusstep.Columns.SCANPROCESSXSQNUM,
+        statusstep.ColumnNames.SCANPROCESSXSQNUM,
         RepositoryItemType.ScanProcess)]
     [RepositoryItemDataObject(
         typeof(scanprocessxss),
-        scanprocessxss.Columns.SCANPROCESSXSQNUM,
+        scanprocessxss.ColumnNames.SCANPROCESSXSQNUM,
         RepositoryItemType.ScanProcess)]
     [RepositoryItemDataObject(
         typeof(scanprocessxss),
-        scanprocessxss.Columns.STATUSSTEPNUM,
+        scanprocessxss.ColumnNames.STATUSSTEPNUM,
         RepositoryItemType.ScanProcess_StatusStep)]
 
     [RepositoryItemDataObject(
         typeof(sqbatchcustom),
-        sqbatchcustom.Columns.STATUSSTEPNUM,
+        sqbatchcustom.ColumnNames.STATUSSTEPNUM,
         RepositoryItemType.ScanProcess_StatusStep)]
     [RepositoryItemScopedTo(RepositoryItemType.ScanProcess)]
     public class StatusStep : RepositoryItem<statusstep>,

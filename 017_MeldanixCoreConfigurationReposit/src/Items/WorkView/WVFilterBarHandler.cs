@@ -16,7 +16,7 @@ namespace Meldanix.Core.Configuration.Repository.Items.WorkView
     /// <summary>
     /// The repository item handler for filter bars.
     /// </summary>
-    [RepositoryItem(RepositoryItemTypeGroup.WorkView, RepositoryItemType.FilterBar, typeof(rmfilterbar), rmfilterbar.COLUMNNAME_FILTERBARID, rmfilterbar.COLUMNNAME_FILTERBARTITLE)]
+    [RepositoryItem(RepositoryItemTypeGroup.WorkView, RepositoryItemType.FilterBar, typeof(rmfilterbar), rmfilterbar.ColumnNames.FILTERBARID, rmfilterbar.ColumnNames.FILTERBARTITLE)]
     [RepositoryCommand(RepositoryCommandType.FilterBarMoveItemSequence)]
     internal class WVFilterBarHandler : WVRepositoryItemBase
     {

@@ -16,7 +16,7 @@ namespace Meldanix.Core.Configuration.Repository.Items.WorkView
     /// <summary>
     /// The repository item handler for filter bar items.
     /// </summary>
-    [RepositoryItem(RepositoryItemTypeGroup.WorkView, RepositoryItemType.FilterBarItem, typeof(rmfilterbaritem), rmfilterbaritem.COLUMNNAME_FILTERBARITEMID, rmfilterbaritem.COLUMNNAME_FILTERBARITEMNAME)]
+    [RepositoryItem(RepositoryItemTypeGroup.WorkView, RepositoryItemType.FilterBarItem, typeof(rmfilterbaritem), rmfilterbaritem.ColumnNames.FILTERBARITEMID, rmfilterbaritem.ColumnNames.FILTERBARITEMNAME)]
     internal class WVFilterBarItemHandler : WVRepositoryItemBase
     {
         /// <summary>

@@ -20,7 +20,7 @@ namespace Meldanix.Core.Configuration.Repository.Items.WorkView
     /// <summary>
     /// Provides the ability to handle the each RepositoryItemType.
     /// </summary>
-    [RepositoryItem(RepositoryItemTypeGroup.WorkView, RepositoryItemType.MobileComponent, typeof(rmmobilecomponent), rmmobilecomponent.Columns.MOBILECOMPONENTID)]
+    [RepositoryItem(RepositoryItemTypeGroup.WorkView, RepositoryItemType.MobileComponent, typeof(rmmobilecomponent), rmmobilecomponent.ColumnNames.MOBILECOMPONENTID)]
     class WVMobileComponentHandler : WVRepositoryItemBase
     {
         /// <summary>

@@ -17,8 +17,8 @@ namespace Meldanix.Core.Configuration.Repository.Items.WorkView
     [RepositoryItem(RepositoryItemTypeGroup.Workflow,
                     RepositoryItemType.TimerHandler,
                     typeof(timerinfo),
-                    timerinfo.Columns.TIMERINFONUM,
-                    timerinfo.Columns.TIMERINFONAME)]
+                    timerinfo.ColumnNames.TIMERINFONUM,
+                    timerinfo.ColumnNames.TIMERINFONAME)]
     internal class WVTimerHandler : WVRepositoryItemBase
     {
         public WVTimerHandler(RepositoryItemAttribute attrib)
