@@ -49,7 +49,7 @@ namespace Meldanix.Core.Configuration.Repository
          get;
          set;
       }
-      public SerializationContext(Workflow.Common.Session session)
+      public SerializationContext(Session session)
          : this(session.DataSourceName)
       { }
       /// <summary>

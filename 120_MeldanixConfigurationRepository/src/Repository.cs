@@ -45,7 +45,6 @@ using ErrorLogger = Meldanix.Core.ErrorLogger;
 
 namespace Meldanix.Configuration.Repository
 {
-    using Cache = Items.Cache;
     using DocumentType = Items.DocumentType;
     using ILockable = Items.Interfaces.ILockable;
     using KeywordType = Items.KeywordType;
