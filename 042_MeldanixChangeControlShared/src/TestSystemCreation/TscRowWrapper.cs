@@ -1,7 +1,6 @@
 using Meldanix.ChangeControl.Shared;
 using Meldanix.ChangeControl.Shared.Tags;
 using Meldanix.Data;
-using Meldanix.Data.Constraint;
 using Meldanix.Types;
 using System;
 using System.Collections.Generic;

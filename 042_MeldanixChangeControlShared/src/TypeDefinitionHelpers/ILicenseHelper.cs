@@ -1,4 +1,3 @@
-using Meldanix.Core.Systems;
 
 namespace Meldanix.ChangeControl.Shared.TypeDefinitionHelpers;
 

@@ -1,5 +1,4 @@
 using Meldanix.Common.Core.ChangeControl;
-using Meldanix.Common.Core.Log;
 using Meldanix.ChangeControl.Shared.Import;
 using Meldanix.Data;
 

@@ -1,7 +1,6 @@
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using Meldanix.Common.Core.ChangeControl;
-using Meldanix.Common.Core.Log;
 
 namespace Meldanix.ChangeControl.Shared.TypeDefinitionHelpers
 {

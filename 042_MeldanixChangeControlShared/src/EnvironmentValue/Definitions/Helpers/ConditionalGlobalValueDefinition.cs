@@ -2,7 +2,6 @@ using Meldanix.ChangeControl.Shared.EnvironmentValue.Models;
 using Meldanix.ChangeControl.Shared.EnvironmentValue.ValueLocator;
 using Meldanix.Common.Core.ChangeControl;
 using Meldanix.Common.Core.ChangeControl.EnvironmentValue;
-using Meldanix.Common.Core.Cloud.Core;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using System.Collections.Generic;
