@@ -21,7 +21,7 @@ using Meldanix.Configuration.Repository;
 using Meldanix.Configuration.Repository.ServerMethods;
 using Meldanix.Core.Audit;
 using Meldanix.Core.Audit.DocumentImport;
-using Meldanix.Core.Audit.LogSecurityItem;
+using static Meldanix.Core.Audit.LogSecurityItem;
 using Meldanix.Core.Audit.Migration.ProviderRegistration;
 using Meldanix.Core.Audit.Migration.WorkflowLifeCycles;
 using Meldanix.Core.Configuration.Repository.Data;

@@ -1,4 +1,4 @@
-using Meldanix.WorkView.Core.Mobile.MobileApp;
+using static Meldanix.WorkView.Core.Mobile.MobileApp;
 using CommonLockStatus = Meldanix.Common.Core.LockStatus;
 
 namespace Meldanix.Core.Configuration.Repository.WorkView

@@ -6,7 +6,7 @@ using Meldanix.Core.Configuration.Repository.Data;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Repository.Items;
 using Meldanix.Common.Core.Repository.Services;
-using Meldanix.Public.Utility;
+using static Meldanix.Public.Utility;
 using FenteLor;
 using Meldanix.Types;
 using Meldanix.Types.Serialization;

@@ -6,7 +6,7 @@ using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
 using System.Text;
 using System.Xml.Serialization;
-using Meldanix.Services.Configuration;
+using static Meldanix.Services.Configuration;
 using Meldanix.WorkView.Services;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Repository.Items;

@@ -6,8 +6,6 @@ using Meldanix.Core.Configuration;
 using Meldanix.Data.Legacy;
 using FenteLor;
 using Meldanix.Workflow.Core;
-using eisgw = FenteLor.eisgw;
-using system = FenteLor.system;
 
 using Meldanix.Common.Core.Configuration.Repository;
 using Meldanix.Common.Core.Repository;

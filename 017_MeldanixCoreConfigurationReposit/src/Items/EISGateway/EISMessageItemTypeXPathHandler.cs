@@ -10,8 +10,6 @@ using Meldanix.Data.Legacy;
 using FenteLor;
 using Meldanix.Logging;
 using Meldanix.Workflow.Core;
-using eisgw = FenteLor.eisgw;
-using system = FenteLor.system;
 
 namespace Meldanix.Core.Configuration.Repository.Items.EISGateway
 {

@@ -7,8 +7,6 @@ using Meldanix.Core.Configuration.Repository.Data;
 using Meldanix.Data.Legacy;
 using FenteLor;
 using Meldanix.Workflow.Core;
-using eisgw = FenteLor.eisgw;
-using system = FenteLor.system;
 
 using Meldanix.Common.Core.Configuration.Repository;
 using Meldanix.Common.Core.Repository;

@@ -1,4 +1,5 @@
 using Meldanix.Configuration;
+using Meldanix.Configuration.Repository;
 using Meldanix.Configuration.Repository.Commands;
 using Meldanix.Core.Configuration.Repository.Data;
 using Meldanix.Common.Core.Configuration.Repository;

@@ -21,7 +21,6 @@ using Meldanix.Data.Legacy;
 using Meldanix.Localization;
 using Meldanix.Types;
 
-using FenteLor             = FenteLor;
 using WFLifeCycleOrgChartAndCalendarData = Meldanix.Common.Core.Configuration.Repository.WFLifeCycleOrgChartAndCalendarData;
 using WorkflowServerUtils = Meldanix.Core.Workflow.WorkflowServerUtils;
 
