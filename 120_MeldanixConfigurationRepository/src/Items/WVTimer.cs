@@ -15,7 +15,6 @@ using Meldanix.Data;
 
 using OnBaseItems = Meldanix.Configuration.Repository.Items;
 using VerificationException = Meldanix.OnBaseStudio.VerificationException;
-using ComponentModel = Meldanix.Configuration.ComponentModel;
 
 namespace Meldanix.Configuration.Repository.Items
 {

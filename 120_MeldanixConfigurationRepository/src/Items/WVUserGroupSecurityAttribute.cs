@@ -2,7 +2,6 @@ using System;
 using System.Threading;
 using System.Threading.Tasks;
 
-using ComponentModel = Meldanix.Configuration.ComponentModel;
 using OnBaseItems = Meldanix.Configuration.Repository.Items;
 using VerificationException = Meldanix.OnBaseStudio.VerificationException;
 

@@ -1,0 +1,10 @@
+namespace Meldanix.OnBaseApps
+{
+    /// <summary>
+    /// The action group component's properties (the component type's flids). It holds child components;
+    /// no code names a property of its own.
+    /// </summary>
+    public enum OBAActionGroupProperties
+    {
+    }
+}
