@@ -20,8 +20,6 @@ using Meldanix.Common.Core;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.ChangeTracking;
 using Meldanix.Core.Configuration.Repository.Data;
-using Meldanix.ESignatureService.Common;
-using Meldanix.ESignatureService.Common.RepositoryItems;
 using Meldanix.Core.Configuration.Repository;
 using Meldanix.Core.Configuration.Repository.Items;
 using Meldanix.Core.Configuration.Repository.Items.WorkView;
@@ -38,7 +36,6 @@ using RepositoryCommandType = Meldanix.Common.Core.Configuration.Repository.Repo
 using System.Data;
 using Meldanix.Common.Core.Configuration.Repository;
 using Meldanix.Common.Core.ChangeControl;
-using Meldanix.Core.Batch.Task.RepositoryItems;
 using Meldanix.Workflow.Services;
 
 

@@ -13,7 +13,6 @@ using Meldanix.Keywords;
 using Meldanix.Keywords.Extensions;
 using Meldanix.Localization;
 using Meldanix.Types;
-using Meldanix.Unity.Core;
 using Meldanix.Utility;
 
 namespace Meldanix.Core.Applications.Reports

@@ -7,14 +7,12 @@ using System.Linq;
 using System.Text;
 using Meldanix.Public;
 using Meldanix.Types;
-using Meldanix.Unity.Services.MeldanixServices.Utilities;
 using Meldanix.Unity.Services.MeldanixServices.Formatters;
 using Meldanix.Unity.Services.MeldanixServices.Formatters.Deserializers;
 using Meldanix.Unity.Services.MeldanixServices.Formatters.Serializers;
-using Meldanix.Unity.Services.MeldanixServices.Extensions;
-using Meldanix.Unity.Services.MeldanixServices.EnumDictionaries;
 
 using HC = Meldanix.Types;
+using ServiceStream = Meldanix.Types.ServiceStream;
 
 namespace Meldanix.Unity.Services.MeldanixServices
 {
@@ -36,6 +34,23 @@ namespace Meldanix.Unity.Services.MeldanixServices
 		#region Members
 
 		#region ICoreServiceAccess Members
+
+		bool ICoreServiceAccess.CheckDocumentTypePermission(long documentTypeID, DocumentTypePrivileges privilegeFlags)
+		{
+			var req = ServiceClient.CreateRequest("Core\\CheckDocumentTypePermission");
+			req.AddParameter("DocumentTypeID", documentTypeID);
+			req.AddParameter("PrivilegeFlags", (long)privilegeFlags);
+			var resp = ServiceClient.Execute(req);
+			return Convert.ToBoolean(resp["IsAllowed"]);
+		}
+
+		DocumentTypePrivileges ICoreServiceAccess.GetDocumentTypePrivileges(long documentTypeID)
+		{
+			var req = ServiceClient.CreateRequest("Core\\GetDocumentTypePrivileges");
+			req.AddParameter("DocumentTypeID", documentTypeID);
+			var resp = ServiceClient.Execute(req);
+			return (DocumentTypePrivileges)Convert.ToInt64(resp["Privileges"]);
+		}
 
 		void ICoreServiceAccess.DeleteDocument(long documentID)
 		{
@@ -113,7 +128,7 @@ namespace Meldanix.Unity.Services.MeldanixServices
 			// default epoch value.
 			if (!resp.Parameters.Values.Contains("LockTime"))
 			{
-				return new DocumentLock(Application, doc, lockStatus, lockUser);
+				return new DocumentLock(Application, doc, lockStatus, lockUser, null);
 			}
 
 			// LockTime arrives as an epoch number and is converted to a DateTime.
@@ -211,7 +226,7 @@ namespace Meldanix.Unity.Services.MeldanixServices
 
 			if (!resp.Parameters.Values.Contains("LockTime"))
 			{
-				return new DocumentLock(Application, doc, lockStatus, lockUser);
+				return new DocumentLock(Application, doc, lockStatus, lockUser, null);
 			}
 
 			var lockTime = Public.Utility.EpochToDateTime(Convert.ToInt64(resp.Parameters.Values["LockTime"]));
@@ -517,7 +532,8 @@ namespace Meldanix.Unity.Services.MeldanixServices
 
 				// MarkupRevision is rejected only after its properties have been built, so a
 				// single such entry fails the whole call and nothing is sent.
-				if (imageModification.Flavor == RedactionFlavor.MarkupRevision)
+				// MarkupRevision (5) is named by value: its member is obsolete as an error.
+				if (imageModification.Flavor == (RedactionFlavor)5)
 				{
 					throw ArgumentExceptions.Custom("props", "RedactionFlavor.MarkupRevision is not supported . Please use RedactionFlavor.MarkupText flavor instead.");
 				}

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.CodeDom;
 
-using Meldanix.WorkView.Core.FilterQuery.Scripting;
 using Meldanix.WorkView.Providers;
 using Meldanix.WorkView.Core.Providers;
 
@@ -11,7 +10,6 @@ using Meldanix.Data;
 using Meldanix.Data.DynamicQuery;
 using Meldanix.Types;
 using FenteLor;
-using Meldanix.Core.Logger;
 
 using Meldanix.Common.Core.WorkView;
 using Meldanix.Common.Core;

@@ -17,7 +17,6 @@ using System.Data;
 using Meldanix.UserDefinedCustomQuery;
 using Meldanix.Core.Applications.AgendaMinutes;
 using Meldanix.Core.Applications.AgendaMinutes.UnityForms;
-using Meldanix.Core.Applications.AgendaMinutes.WebApp;
 
 
 using Meldanix.Core;

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using Meldanix.Common.Core.PropertyBags;
 using Meldanix.Keywords;
 using Meldanix.Types;
 using Meldanix.Workflow.PropertyBags;
@@ -99,7 +98,7 @@ namespace Meldanix.Workflow.Core.Tasks.Rules.CheckPropertyValue
                 return;
             }
 
-            IKeywordType keywordType = Meldanix.Core.KeywordType.FromID(session.DataSourceName, keywordTypeID);
+            IKeywordType keywordType = Meldanix.Common.Core.Keywords.KeywordType.FromID(session.DataSourceName, keywordTypeID);
             IWorkItemWithKeywords itemWithKeywords = _taskExecutionUtils.WorkItems.GetWorkItemAs<IWorkItemWithKeywords>(item);
             // Every keyword of the type is added as its raw value, so an item with none adds
             // nothing and only the constant values are compared.

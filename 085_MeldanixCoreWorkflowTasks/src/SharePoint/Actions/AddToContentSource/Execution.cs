@@ -1,13 +1,11 @@
 using Meldanix.Applications.Sharepoint.SearchAdapter;
 using Meldanix.Applications.Sharepoint.SearchAdapter.Data;
-using Meldanix.Applications.Sharepoint.SearchAdapter.Enumerations;
 using Meldanix.Applications.Sharepoint.Services;
 using Meldanix.Drawing;
 using Meldanix.Entity;
 using Meldanix.Types;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;
-using Meldanix.Workflow.Tasks.CommonActions;
 using OBContentType = Meldanix.Applications.Sharepoint.SearchAdapter.OBContentType;
 using TaskTypeConfigurationException = Meldanix.Workflow.Tasks.TaskTypeConfigurationException;
 

@@ -2,9 +2,7 @@ using System;
 using System.Linq;
 using Meldanix.Common;
 using Meldanix.Common.Core.OnDemandDiagnostics;
-using Meldanix.Core.AppCore;
 using Meldanix.Core.OnDemandDiagnostics;
-using Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Rules.CheckObjectClass;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;
 using Meldanix.WorkView.Providers;
@@ -12,6 +10,7 @@ using IWorkItem = Meldanix.Workflow.IWorkItem;
 
 namespace Meldanix.Core.Workflow.Tasks.WorkView.Rules.CheckObjectClass
 {
+	using Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Rules.CheckObjectClass;
 	/// <summary>
 	/// Rule that matches the work item's record by class ID, optionally counting sibling and
 	/// extending classes, or else by class name or application.

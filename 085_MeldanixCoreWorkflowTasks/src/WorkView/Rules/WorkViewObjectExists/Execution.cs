@@ -1,9 +1,7 @@
 using System;
 using Meldanix.Common;
 using Meldanix.Common.Core.OnDemandDiagnostics;
-using Meldanix.Core.AppCore;
 using Meldanix.Core.OnDemandDiagnostics;
-using Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Rules.WorkViewObjectExists;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;
 using Meldanix.WorkView.Providers;
@@ -12,6 +10,7 @@ using IWorkItem = Meldanix.Workflow.IWorkItem;
 
 namespace Meldanix.Core.Workflow.Tasks.WorkView.Rules.WorkViewObjectExists
 {
+    using Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Rules.WorkViewObjectExists;
     using System.Linq;
 
     /// <summary>
