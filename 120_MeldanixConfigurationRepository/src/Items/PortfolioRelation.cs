@@ -18,6 +18,7 @@ using System.Threading.Tasks;
 using Meldanix.Common.Core.Repository.Items;
 namespace Meldanix.Configuration.Repository.Items
 {
+    using IActionOrRule = Interfaces.IActionOrRule;
 
   /// <summary>
   /// Represents a portfolio relation in a repository.

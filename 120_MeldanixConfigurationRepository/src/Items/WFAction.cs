@@ -36,6 +36,7 @@ using DatabaseFlags = Meldanix.Workflow.DatabaseFlags;
 
 namespace Meldanix.Configuration.Repository.Items
 {
+    using IActionOrRule = Interfaces.IActionOrRule;
     [RepositoryItem(RepositoryItemType.Action)]
     public class WFAction : WFActionOrRule<action>, IConfigReportItem
     {

@@ -30,6 +30,7 @@ using Meldanix.Workflow.Tasks;
 
 namespace Meldanix.Configuration.Repository.Items
 {
+    using IActionOrRule = Interfaces.IActionOrRule;
     [RepositoryItem(RepositoryItemType.Rule)]
     public class WFRule : WFActionOrRule<ruletable>, IConfigReportItem
     {
