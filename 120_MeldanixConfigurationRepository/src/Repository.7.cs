@@ -13,7 +13,6 @@ using Meldanix.Configuration.Repository.Items;
 using Meldanix.Configuration.Repository.Items.Helpers;
 using Meldanix.Configuration.Repository.Items.WorkView;
 using Meldanix.Data;
-using Meldanix.Logon;
 using Meldanix.Types;
 using Meldanix.Unity;
 using System.Xml;
@@ -24,8 +23,8 @@ using Meldanix.Unity.Tracing;
 using Meldanix.Configuration.Repository.Items.Interfaces;
 using Meldanix.Common.Core.WorkView;
 using System.Web;
-using Meldanix.Configuration.Studio.Business;
 using Meldanix.Localization;
+using Meldanix.WorkView.Shared.Attributes;
 using Meldanix.Configuration.Repository.Items.WorkView.Components;
 
 namespace Meldanix.Configuration.Repository

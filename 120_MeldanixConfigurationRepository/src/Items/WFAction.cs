@@ -13,15 +13,12 @@ using System.ComponentModel;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using Meldanix.Configuration.Logging;
 using Meldanix.Configuration.Repository.Commands;
 using Meldanix.Configuration.Repository.Commands.Workflow;
 using Meldanix.Configuration.Repository.ConfigReport;
 using Meldanix.Configuration.Repository.Items.Helpers;
 using Meldanix.Configuration.Repository.Items.Interfaces;
 using Meldanix.Configuration.Repository.Items.Workflow;
-using Meldanix.Configuration.Util;
-using Meldanix.ProcessManager.ApiTasks;
 using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Configuration;
@@ -39,6 +36,7 @@ using DatabaseFlags = Meldanix.Workflow.DatabaseFlags;
 
 namespace Meldanix.Configuration.Repository.Items
 {
+    using IActionOrRule = Interfaces.IActionOrRule;
     [RepositoryItem(RepositoryItemType.Action)]
     public class WFAction : WFActionOrRule<action>, IConfigReportItem
     {

@@ -5,6 +5,7 @@ using System.ComponentModel;
 using System.Linq.Expressions;
 using System.Threading;
 using System.Threading.Tasks;
+using Meldanix.Configuration.Repository.Interfaces;
 using Meldanix.Configuration.Repository.Items.Helpers;
 using Meldanix.Configuration.Repository.Items.Interfaces;
 using FenteLor;
@@ -20,6 +21,7 @@ using Meldanix.Common.Core.Repository.Items;
 
 namespace Meldanix.Configuration.Repository.Items
 {
+    using IQueue = Meldanix.Common.Core.Repository.Items.IQueue;
     /// <summary> Represents a repository queue item. </summary>
     public partial class WFQueue : RepositoryItem<lcstate>, ILifeCycleScope, IWFScope, ILifeCycleOrQueue, IUserGroupAccess, IQueue, ISmallImage, ILargeImage, IItemDocumentation, IConfigReportItem, IItemConfigVersion
     {

@@ -6,7 +6,7 @@ using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
 using System.Text;
 using System.Xml.Serialization;
-using Meldanix.Services.Configuration;
+using static Meldanix.Services.Configuration;
 using Meldanix.WorkView.Services;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Repository.Items;
@@ -21,7 +21,6 @@ using Meldanix.Configuration.Repository.Items.Helpers;
 using Meldanix.Configuration.Repository.Items.Interfaces;
 using Meldanix.Configuration.Repository.Interfaces;
 using Meldanix.Configuration.Repository.ConfigReport;
-using Meldanix.Configuration.WFSteps.RelationshipRole;
 using Meldanix.Configuration.Repository;
 using Meldanix.Data.ConfigurationSerialization.Models;
 using Meldanix.Types;
@@ -58,6 +57,7 @@ using System.Threading;
 
 namespace Meldanix.Configuration.Repository.Items
 {
+    using IQueue = Meldanix.Common.Core.Repository.Items.IQueue;
     /// <summary>
     /// This type is intended for internal Meldanix Software use.
     /// </summary>

@@ -9,6 +9,7 @@ using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Repository.ConfigReport;
 using Meldanix.Common.Core.Repository.Items;
 using Meldanix.Configuration.Repository.ConfigReport;
+using Meldanix.Configuration.Repository.Interfaces;
 using Meldanix.Configuration.Repository.Items.Helpers;
 using Meldanix.Configuration.Repository.Items.Interfaces;
 using Meldanix.Core.Workflow.Common.Enumerations;
@@ -21,6 +22,7 @@ using Meldanix.Workflow.LoadBalancer;
 
 namespace Meldanix.Configuration.Repository.Items
 {
+    using IQueue = Meldanix.Common.Core.Repository.Items.IQueue;
     public partial class WFQueue : RepositoryItem<lcstate>, ILifeCycleScope, IScope, IRepositoryItem, IComparable<IRepositoryItem>, IWFScope, ILifeCycleOrQueue, IUserGroupAccess, IQueue, ISmallImage, ILargeImage, IItemDocumentation, IConfigReportItem, IItemConfigVersion, IScopedUnder
     {
         private static readonly Func<lcstate, long> fnGetID = o => o.statenum;

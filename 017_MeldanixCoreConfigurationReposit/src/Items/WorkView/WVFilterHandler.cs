@@ -12,11 +12,9 @@ using Meldanix.Core.Configuration.Repository.Items.WorkView.WVDataBaseValidation
 using Meldanix.Data;
 using Meldanix.Data.DynamicQuery;
 using Meldanix.Entity;
-using Meldanix.Integrations.MessageBroker.Common;
 using Meldanix.Localization;
 using Meldanix.Messaging;
 using FenteLor;
-using Meldanix.StringLookup;
 using Meldanix.Types;
 using Meldanix.Types.SqlExpress;
 using Meldanix.Unity;
