@@ -21,6 +21,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Xml;
+using ServiceProvider = Meldanix.Common.Core.ServiceProvider;
 
 namespace Meldanix.Workflow.Core
 {

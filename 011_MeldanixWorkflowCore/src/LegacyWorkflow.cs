@@ -21,6 +21,7 @@ using Meldanix.Workflow.Internal;
 using Meldanix.Workflow.Shared;
 using Guard = Meldanix.Workflow.Shared.Guard;
 using IQueue = Meldanix.Workflow.IQueue;
+using ServiceProvider = Meldanix.Common.Core.ServiceProvider;
 
 namespace Meldanix.Workflow.Core
 {

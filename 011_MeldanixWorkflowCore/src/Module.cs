@@ -32,6 +32,7 @@ using Meldanix.Expressions;
 using Meldanix.Expressions.Extensions.Core;
 using Meldanix.Expressions.Extensions.Workflow;
 using Meldanix.Expressions.Extensions.Xml;
+using ServiceProvider = Meldanix.Common.Core.ServiceProvider;
 
 namespace Meldanix.Workflow.Core
 {

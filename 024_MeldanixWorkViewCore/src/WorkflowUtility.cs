@@ -24,6 +24,7 @@ namespace Meldanix.WorkView.Core
     using Microsoft.Extensions.Logging;
 
     using CoreKeywordRecordType = Meldanix.Common.Core.Keywords.KeywordRecordType;
+    using ServiceProvider = Meldanix.Common.Core.ServiceProvider;
 
     /// <summary>
     /// Adapts object-store classes and objects to the workflow engine. Lifecycle associations are

@@ -83,6 +83,7 @@ using Meldanix.WorkView.XmlDataMapping;
 using Microsoft.Extensions.DependencyInjection;
 using DataAccessBase = Meldanix.WorkView.Core.DataAccess.DataAccessBase;
 using SessionLoggingType = Meldanix.WorkView.Fake.SessionLoggingType;
+using ServiceProvider = Meldanix.Common.Core.ServiceProvider;
 
 namespace Meldanix.Core.Workview
 {

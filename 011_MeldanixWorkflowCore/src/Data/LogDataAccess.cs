@@ -16,6 +16,7 @@ using Meldanix.Workflow.Shared;
 using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.WFLogs;
 using Microsoft.Extensions.DependencyInjection;
+using ServiceProvider = Meldanix.Common.Core.ServiceProvider;
 
 namespace Meldanix.Workflow.Core.Data
 {

@@ -11,6 +11,7 @@ using Meldanix.Workflow.Providers;
 using Meldanix.Workflow.Shared;
 using Guard = Meldanix.Workflow.Shared.Guard;
 using Microsoft.Extensions.DependencyInjection;
+using ServiceProvider = Meldanix.Common.Core.ServiceProvider;
 
 namespace Meldanix.Workflow.Core.Data
 {

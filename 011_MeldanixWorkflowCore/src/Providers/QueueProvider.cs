@@ -6,6 +6,7 @@ using Meldanix.Workflow.Internal;
 using Meldanix.Workflow.Providers;
 using Meldanix.Workflow.Shared;
 using Microsoft.Extensions.DependencyInjection;
+using ServiceProvider = Meldanix.Common.Core.ServiceProvider;
 
 namespace Meldanix.Workflow.Core.Providers
 {

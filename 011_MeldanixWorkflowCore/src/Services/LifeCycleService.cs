@@ -9,6 +9,7 @@ using Meldanix.Workflow.Internal;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Shared;
 using Microsoft.Extensions.DependencyInjection;
+using ServiceProvider = Meldanix.Common.Core.ServiceProvider;
 
 namespace Meldanix.Workflow.Core.Services
 {

@@ -20,6 +20,7 @@ using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Shared;
 using FlagUtility = Meldanix.Workflow.Shared.FlagUtility;
 using Guard = Meldanix.Workflow.Shared.Guard;
+using ServiceProvider = Meldanix.Common.Core.ServiceProvider;
 
 namespace Meldanix.Workflow.Core.Services
 {

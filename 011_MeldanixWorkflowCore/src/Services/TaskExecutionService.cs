@@ -21,6 +21,7 @@ using Meldanix.WorkView;
 using Meldanix.WorkView.ResultObjects;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
+using ServiceProvider = Meldanix.Common.Core.ServiceProvider;
 
 namespace Meldanix.Workflow.Core.Services
 {

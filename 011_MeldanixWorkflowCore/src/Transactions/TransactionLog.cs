@@ -13,6 +13,7 @@ using Meldanix.Common.Core;
 
 using FenteLor;
 using Meldanix.Workflow.Shared;
+using ServiceProvider = Meldanix.Common.Core.ServiceProvider;
 
 namespace Meldanix.Workflow.Core.Transactions
 {

@@ -12,6 +12,7 @@ using Meldanix.Workflow.WorkItemMeta;
 using Meldanix.Workflow.WorkItemQuery.Query;
 using Meldanix.WorkView.Providers;
 using Microsoft.Extensions.DependencyInjection;
+using ServiceProvider = Meldanix.Common.Core.ServiceProvider;
 
 namespace Meldanix.Core.Workview.Workflow
 {

@@ -9,6 +9,7 @@ using Meldanix.Core.Configuration.Repository.Services;
 using FenteLor;
 using Meldanix.Types;
 using Meldanix.Workflow.Services;
+using ServiceProvider = Meldanix.Common.Core.ServiceProvider;
 
 namespace Meldanix.Core.Configuration.Repository.Items.Workflow
 {

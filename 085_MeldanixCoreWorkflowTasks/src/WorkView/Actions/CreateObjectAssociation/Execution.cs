@@ -14,6 +14,7 @@ using Meldanix.WorkView.Providers;
 using Meldanix.WorkView.Security;
 using Meldanix.WorkView.Services;
 using IClassProvider = Meldanix.WorkView.Providers.IClassProvider;
+using ServiceProvider = Meldanix.Common.Core.ServiceProvider;
 
 internal class Execution : WorkViewExecutionServiceBase<Configuration, IWorkItem>
 {
