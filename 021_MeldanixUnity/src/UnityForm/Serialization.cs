@@ -1,5 +1,5 @@
 using Meldanix.Types;
-using Meldanix.Unity.FormModifier;
+using static Meldanix.Unity.UnityForm.FormModifier;
 
 namespace Meldanix.Unity.UnityForm
 {

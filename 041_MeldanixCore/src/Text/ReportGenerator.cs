@@ -1,5 +1,4 @@
 using Meldanix.Common;
-using Meldanix.Core.Compression;
 using Meldanix.Core.Reporting;
 using Meldanix.Keywords;
 using Meldanix.Localization;

@@ -18,7 +18,6 @@ using Meldanix.CommonModeling;
 using Meldanix.Core.Audit;
 using Meldanix.Core.Data;
 using Meldanix.Core.PlatterManagement;
-using Meldanix.Core.Rendering;
 using Meldanix.Core.Security;
 using Meldanix.Core.Services;
 using Meldanix.Common;

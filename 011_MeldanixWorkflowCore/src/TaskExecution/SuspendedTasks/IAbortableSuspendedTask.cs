@@ -1,7 +1,5 @@
 using System;
-using Meldanix.Data.ConnectionManager;
 using Meldanix.Unity;
-using Meldanix.Workflow.Shared.Logging;
 
 namespace Meldanix.Workflow.Core.TaskExecution.SuspendedTasks
 {

@@ -3,7 +3,6 @@ using Meldanix.Common.Core.WorkView;
 using Meldanix.Data;
 
 using Meldanix.WorkView.Data;
-using Meldanix.WorkView.FlagUtilityCopy;
 
 namespace Meldanix.WorkView.Core.Doctor.DataObjectUpdater
 {
@@ -11,7 +10,7 @@ namespace Meldanix.WorkView.Core.Doctor.DataObjectUpdater
 	/// Marks an update class with the doctor test it implements; only one per class.
 	/// </summary>
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = false)]
-	internal class DataObjectUpdateAttribute : Attribute
+	internal class DataObjectUpdateAttribute : System.Attribute
 	{
 		public WorkViewDoctorTests ComponentTest { get; set; }
 
