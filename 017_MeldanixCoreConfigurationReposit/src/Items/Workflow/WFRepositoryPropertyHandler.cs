@@ -8,6 +8,7 @@ using Meldanix.Core.Configuration.Repository.Exceptions;
 using FenteLor;
 using Meldanix.Types;
 using Meldanix.Workflow.Services;
+using ServiceProvider = Meldanix.Common.Core.ServiceProvider;
 
 namespace Meldanix.Core.Configuration.Repository.Items.Workflow
 {
