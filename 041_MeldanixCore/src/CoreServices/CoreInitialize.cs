@@ -13,13 +13,13 @@ using Microsoft.Extensions.Logging;
 
 namespace Meldanix.Core.CoreServices
 {
-    public class CoreInitialize
+    public static class CoreInitialize
     {
         /// <summary>
         /// Attach to the DI collection to resolve IDocumentService.
         /// </summary>
         /// <param name="collection">>Instance, that wrapps a collection of services</param>
-        public static void AddMeldanixCoreServices(IServiceCollection collection)
+        public static void AddMeldanixCoreServices(this IServiceCollection collection)
         {
             Guard.VerifyArgumentNotNull(collection, nameof(collection));
             // Scoped, so the session is resolved once per scope from the request's IPrincipal. The
@@ -49,7 +49,7 @@ namespace Meldanix.Core.CoreServices
         /// CoreInitialize.MeldanixCoreInitialize(serviceProvider, null);
         /// </code>
         /// </example>
-        public static void MeldanixCoreInitialize(IServiceProvider provider, CoreServicesOptions options)
+        public static void MeldanixCoreInitialize(this IServiceProvider provider, CoreServicesOptions options)
         {
             Guard.VerifyArgumentNotNull(provider, nameof(provider));
             // The static resolver is replaced only when one is supplied, so a null option keeps
