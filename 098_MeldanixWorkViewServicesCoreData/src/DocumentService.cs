@@ -8,7 +8,7 @@ using System.Linq;
 
 namespace Meldanix.WorkView.Services.Core.DataFeedServices
 {
-    public class DocumentService : IDocumentService
+    public class DocumentService : Meldanix.WorkView.Services.DataFeedServices.IDocumentService
     {
         /// <summary>
         /// Keep the empty constructor called always when a new instance of this class is hit in the Ioc

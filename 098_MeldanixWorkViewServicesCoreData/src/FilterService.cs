@@ -15,7 +15,7 @@ using static Meldanix.StringUtils;
 
 namespace Meldanix.WorkView.Services.Core.DataFeedServices
 {
-    public class FilterService : IFilterService
+    public class FilterService : Meldanix.WorkView.Services.DataFeedServices.IFilterService
     {
         /// <summary>
         /// Keep the empty constructor called always when a new instance of this class is hit in the Ioc

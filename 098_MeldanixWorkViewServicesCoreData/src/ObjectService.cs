@@ -14,7 +14,7 @@ using static Meldanix.StringUtils;
 
 namespace Meldanix.WorkView.Services.Core.DataFeedServices
 {
-    public class ObjectService : IObjectService
+    public class ObjectService : Meldanix.WorkView.Services.DataFeedServices.IObjectService
     {
         public ObjectService()
         {

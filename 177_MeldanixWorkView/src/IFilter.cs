@@ -1,6 +1,5 @@
 using Meldanix.Common;
 using FenteLor;
-using FenteLor.Model.Common;
 using Meldanix.Workflow;
 using System;
 

@@ -3,22 +3,6 @@ using Meldanix.Data;
 namespace Meldanix.WorkView
 {
     /// <summary>
-    /// Represent the fulltext entry attribute contraint object.
-    /// For more specific information on this object use the Schema Editor
-    /// provided with the Application Control Panel (WVCC).
-    /// </summary>
-    public enum FullTextEntryConstraintType
-    {
-        /// <summary>
-        /// Zero means the constraint is not full-text; Keyword and Phrase choose how the value is
-        /// matched.
-        /// </summary>
-        NotSet = 0,
-        Keyword,
-        Phrase
-    }
-
-    /// <summary>
     /// Encapsulates all of the properties that may be set for filter query constraint when creating via the IFilterQuery instance
     /// </summary>
     public interface IFilterQueryConstraintProps

@@ -49,7 +49,7 @@ namespace Meldanix.WorkView
         long DocTypeAssociation_CreateEForm(Meldanix.WorkView.IDocTypeAssociation docTypeAssociation, Meldanix.ISession session, Meldanix.WorkView.IObject wvObject, ref string error);
         long DocTypeAssociation_CreateUnityForm(Meldanix.WorkView.IDocTypeAssociation docTypeAssociation, Meldanix.ISession session, Meldanix.WorkView.IObject wvObject, ref string error);
         string WorkViewUtilities_EscapeDBNamePartsIfNecessary(string nameToCheck);
-        Meldanix.WorkView.IUserInfo GetUser(string dataSourceName, string username);
+        Meldanix.IUserInfo GetUser(string dataSourceName, string username);
         /// <summary>
         /// throwOnUnableToAcquireLicense decides between throwing and returning false when no
         /// license is free.
@@ -100,7 +100,7 @@ namespace Meldanix.WorkView
         string Lob_ConvertObjectToXml(object obj, System.Type objType);
         object Lob_ConvertXmlToObject(string xml, System.Type objType);
         System.Net.NetworkCredential Wcf_GetNetworkCredential(string userName, string plainTextPassword);
-        Meldanix.WorkView.WVInvokeResult Wcf_Execute(System.Xml.XmlDocument methodXMLDoc, System.ServiceModel.Description.ServiceEndpoint endPoint, System.Reflection.Assembly assembly, string serviceClient, Meldanix.WorkView.XmlDataMapping.IWcfServiceProperties serviceProperties);
+        Meldanix.Common.Core.OnDemandDiagnostics.WVInvokeResult Wcf_Execute(System.Xml.XmlDocument methodXMLDoc, System.ServiceModel.Description.ServiceEndpoint endPoint, System.Reflection.Assembly assembly, string serviceClient, Meldanix.WorkView.XmlDataMapping.IWcfServiceProperties serviceProperties);
         Meldanix.Workflow.Internal.CallWCFService.AssemblyAndEndPoints Wcf_GetProxyAssembly(string dataSourceName, Meldanix.WorkView.XmlDataMapping.IWcfServiceProperties properties);
         /// <summary>
         /// Script descriptors and parameters are passed as object so legacy scripting types stay
@@ -169,7 +169,7 @@ namespace Meldanix.WorkView
         bool EmailRequest_Enqueue(Meldanix.ISession session, string from, string to, string subject, string body, string attachments = "", long flags = 0L);
         bool EmailRequest_Enqueue(Meldanix.ISession session, object request);
         void WorkViewWorkItem_WorkItemResultsUtils_PostLoad(Meldanix.ISession session, IPropertyContainer workItem, Meldanix.Data.IDisposableResults result, Meldanix.Workflow.IQueue queue, bool retrieveassignments);
-        bool User_GetDocumentTypePrivileges(Meldanix.ISession session, Meldanix.WorkView.DocumentPrivilege privType, long docTypeID);
-        Meldanix.IPageData DocumentDataProvider_GetDocument(Meldanix.ISession session, Meldanix.WorkView.IRendition rendition, object ContentType);
+        bool User_GetDocumentTypePrivileges(Meldanix.ISession session, Meldanix.DocumentPrivilege privType, long docTypeID);
+        Meldanix.IPageData DocumentDataProvider_GetDocument(Meldanix.ISession session, Meldanix.IRendition rendition, object ContentType);
     }
 }

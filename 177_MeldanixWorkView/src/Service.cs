@@ -6,13 +6,8 @@ using System.Threading;
 using System.Xml.Serialization;
 
 using Meldanix;
-using Meldanix.Data.Connection;
-using Meldanix.Errors;
 using Meldanix.Logging;
 using FenteLor;
-using Meldanix.Utility;
-using Meldanix.Utility.Constraints;
-using Meldanix.Utility.TableDataGateway;
 using Meldanix.WorkView;
 using Meldanix.WorkView.Attributes;
 using Meldanix.WorkView.Core.Services;
@@ -21,7 +16,6 @@ using Meldanix.WorkView.CoreAbstractions.Meldanix.Common.Canvas;
 using Meldanix.WorkView.Shared;
 using Meldanix.WorkView.Shared.Attributes;
 using Meldanix.Workflow;
-using Meldanix.Workflow.Core.Objects;
 
 namespace Meldanix.WorkView
 {
@@ -1568,15 +1562,15 @@ namespace Meldanix.WorkView
         /// <summary>
         /// The attribute ties this test to the data-object type named in it.
         /// </summary>
-        [WorkViewDoctorDataObjectTest(typeof(rmcomponentstyles))]
+        [Meldanix.Common.Core.WorkView.WorkViewDoctorDataObjectTest(typeof(rmcomponentstyles))]
         ComponentStyles_AddPXWhenNoUnits = 0x00020000,
 
         CheckForAttributesWithMismatchedDatasetValueDatasource = 0x00040000,
 
-        [WorkViewDoctorDataObjectTest(typeof(rmcomponentscript))]
+        [Meldanix.Common.Core.WorkView.WorkViewDoctorDataObjectTest(typeof(rmcomponentscript))]
         RemoveOrphanedScripts = 0x00080000,
 
-        [WorkViewDoctorDataObjectTest(typeof(rmcomponentscript))]
+        [Meldanix.Common.Core.WorkView.WorkViewDoctorDataObjectTest(typeof(rmcomponentscript))]
         RemoveUnnecessaryWhiteSpaceFromScripts = 0x00100000,
 
         FixMissingDefaultScreenRightsForClass = 0x00200000,
@@ -1632,40 +1626,6 @@ namespace Meldanix.WorkView
         /// </summary>
         Light = 1,
         Verbose = 2
-    }
-
-    // Do not reorder these enums!  They come from the Excel database: do not alter!
-    public enum wvConnector
-    {
-        AndConnector = 0,
-        OrConnector
-    }
-
-    // Do not reorder these enums!  They come from the Excel database: do not alter!
-    public enum wvGrouping
-    {
-        NoParens = 0,
-        OpenParen,
-        CloseParen,
-        BothParens
-    }
-
-    // Do not reorder these enums!  They come from the Excel database: do not alter!
-    public enum wvOperator
-    {
-        Equal = 0,
-        LessThan,
-        GreaterThan,
-        LessThanEqual,
-        GreaterThanEqual,
-        NotEqual,
-        Soundex,
-        Like,
-        NotLike,
-        Null,
-        NotNull,
-        In,
-        NotIn
     }
 }
 

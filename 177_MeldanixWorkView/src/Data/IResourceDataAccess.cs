@@ -5,8 +5,8 @@ namespace Meldanix.WorkView.Data
     /// </summary>
     internal interface IResourceDataAccess
     {
-        Solutions.IResource GetResource(string dataSourceName, long resourceId);
-        Solutions.IResource GetFromResourceFileName(string dataSourceName, string resourceFileName);
+        Meldanix.WorkView.Solutions.IResource GetResource(string dataSourceName, long resourceId);
+        Meldanix.WorkView.Solutions.IResource GetFromResourceFileName(string dataSourceName, string resourceFileName);
         string GetStyleSheetPath(string dataSourceName);
         string GetResourcePath(string dataSourceName);
         string GetResourceBackupPath(string dataSourceName);

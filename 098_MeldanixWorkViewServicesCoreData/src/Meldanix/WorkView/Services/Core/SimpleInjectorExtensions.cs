@@ -18,11 +18,11 @@ namespace Meldanix.WorkView.Services.Core
             container.Register<Session>(() => GetSessionFromPrincipal(Thread.CurrentPrincipal), Lifestyle.Scoped);
             container.RegisterCoreServices();
 
-            container.RegisterSingleton<IObjectService, ObjectService>();
-            container.RegisterSingleton<IFilterService, FilterService>();
+            container.RegisterSingleton<Meldanix.WorkView.Services.DataFeedServices.IObjectService, ObjectService>();
+            container.RegisterSingleton<Meldanix.WorkView.Services.DataFeedServices.IFilterService, FilterService>();
             container.RegisterSingleton<IOperationService, OperationService>();
             container.RegisterSingleton<IDatasetService, DatasetService>();
-            container.RegisterSingleton<IDocumentService, DocumentService>();
+            container.RegisterSingleton<Meldanix.WorkView.Services.DataFeedServices.IDocumentService, DocumentService>();
             container.RegisterSingleton<IHeartbeatService, HeartbeatService>();
             container.RegisterSingleton<IStockService, StockService>();
         }
