@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Meldanix.Unity.Extensions;
 using Meldanix.Unity.Services;
-using Meldanix.Unity.Utility;
+using static Meldanix.Unity.Utility;
 
 namespace Meldanix.Unity
 {
@@ -90,7 +90,7 @@ namespace Meldanix.Unity
             if (!_application.TryGetUserItem(id, out Role role))
             {
                 // A single-ID query; a null response or a missing match leaves role null.
-                role = _application.CoreContext.CoreServiceAccess.GetRolesByIdsOrNames(new List<long> { id })?.Find(id);
+                role = _application.CoreContext.CoreServiceAccess.GetRolesByIdsOrNames(new List<long> { id }, null)?.Find(id);
                 // Called even when role is null, so the cache must tolerate a null item.
                 _application.AddItemToCache(role);
             }

@@ -15,7 +15,7 @@ namespace Meldanix.Unity
     /// manipulating <c>Rendition</c> objects or their containers.
     /// </para>
     /// </summary>
-    public sealed class Rendition : UnityObject, IIndexed
+    public sealed class Rendition : UnityObject, IIndexed, IIndexedByID, IIndexedByName
     {
         #region Private Data Members
 
@@ -187,7 +187,7 @@ namespace Meldanix.Unity
         {
             // Calls the service every time; the answer is not cached.
             DocumentProperties props = Application.CoreContext.DocumentServiceAccess.GetDocumentProperties(Revision.Document.ID,Revision.ID,FileType.ID);
-            if (props.IsNull())
+            if (props == null)
                 throw new InvalidOperationException("Failed to obtain AllowNativeFormat information from the server");
 
             return props.RenderingInfo.NativeFormatAllowed;

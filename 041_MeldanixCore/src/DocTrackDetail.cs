@@ -19,7 +19,6 @@ using Meldanix.Entities;
 using Meldanix.Logging;
 using FenteLor;
 using Meldanix.Types;
-using Meldanix.Common.Core.Extensions;
 using Meldanix.Common.Core.Utility;
 
 

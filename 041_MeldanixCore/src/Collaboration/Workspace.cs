@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Net.Mail;
 using System.Text;
 
-using Meldanix.Core.Cache;
 using Meldanix.Core.Collaboration.Data;
 using Meldanix.Core.Distribution;
 using Meldanix.Core.Mail;

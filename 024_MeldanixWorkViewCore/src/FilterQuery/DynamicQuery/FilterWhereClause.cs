@@ -3,7 +3,6 @@ using Meldanix.WorkView.Providers;
 using Meldanix.WorkView.Core.FilterQuery.DynamicQuery;
 using Meldanix.Data;
 using Meldanix.WorkView.FilterQuery.DynamicQuery;
-using Meldanix.Core.Logger;
 
 namespace Meldanix.WorkView.Core.FilterQuery.DynamicQuery
 {
