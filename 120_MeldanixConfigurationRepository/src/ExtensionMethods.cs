@@ -5,6 +5,7 @@ using Meldanix.Configuration.Repository.Items.Interfaces;
 using Meldanix.Localization;
 using Meldanix.Public;
 using Meldanix.Types;
+using Meldanix.WorkView;
 using System;
 using System.Collections.Generic;
 using System.IO;
