@@ -237,7 +237,7 @@ namespace Meldanix.Core.DocumentPackets
 
         #region Private Methods
 
-        private bool isValidContentType( Workflow.WorkItemType contenttype )
+        private bool isValidContentType( Meldanix.Workflow.WorkItemType contenttype )
         {
             return ( ( contenttype == Workflow.WorkItemType.Document ) || ( contenttype == Workflow.WorkItemType.None ) );
         }
@@ -280,6 +280,6 @@ namespace Meldanix.Core.DocumentPackets
         /// <summary>
         /// Shared by every item set: portfolio queries return only documents.
         /// </summary>
-        private static readonly List< Workflow.WorkItemType > _allowedContentTypes = new List< Meldanix.Workflow.WorkItemType >() { Workflow.WorkItemType.Document };
+        private static readonly List< Meldanix.Workflow.WorkItemType > _allowedContentTypes = new List< Meldanix.Workflow.WorkItemType >() { Meldanix.Workflow.WorkItemType.Document };
     }
 }

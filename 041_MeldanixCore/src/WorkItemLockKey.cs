@@ -52,7 +52,7 @@ namespace Meldanix.Core
         /// This gets the WFLockable content type for this lock.
         /// </summary>
         /// <returns>The specific content type this lock refers to</returns>
-        public Workflow.WorkItemType WFLockContentType 
+        public Meldanix.Workflow.WorkItemType WFLockContentType 
         {
             //No opportunity for error since WorkItemType could not have an invalid value
             get { return (Workflow.WorkItemType)this.dataObject.wfcontenttype; }

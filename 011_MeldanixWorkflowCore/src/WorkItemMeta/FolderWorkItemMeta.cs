@@ -3,7 +3,6 @@ using Meldanix.Core;
 using Meldanix.Data;
 using FenteLor;
 using Meldanix.Workflow.Core.WorkItemQuery.Query;
-using Meldanix.Workflow.WorkItemType;
 using Meldanix.Workflow.Portfolios;
 using Meldanix.Workflow.Shared;
 using Guard = Meldanix.Workflow.Shared.Guard;
@@ -25,7 +24,7 @@ namespace Meldanix.Workflow.Core.WorkItemMeta
         /// </summary>
         private static readonly WorkItemTypeTableInfo _workItemTypeTableInfo = new WorkItemTypeTableInfo("dranerel.folder", "ft", (string)folder.Columns.FOLDERNUM, 
             (string)folder.Columns.FOLDERTYPENUM, (string)folder.Columns.FOLDERNAME, true);
-        public Meldanix.Workflow.WorkItemType.WorkItemType WorkItemType => Meldanix.Workflow.WorkItemType.WorkItemType.Folder;
+        public Meldanix.Workflow.WorkItemType WorkItemType => Meldanix.Workflow.WorkItemType.Folder;
 
         public bool DoesWorkItemTypeRequireClassID(long classID)
         {

@@ -35,7 +35,7 @@ namespace Meldanix.Workflow.Core.WorkItemMeta
 
         public long ItemTypeID => 0;
 
-        public Meldanix.Workflow.WorkItemType.WorkItemType WorkItemType => Meldanix.Workflow.WorkItemType.WorkItemType.Json;
+        public Meldanix.Workflow.WorkItemType WorkItemType => Meldanix.Workflow.WorkItemType.Json;
 
         public long ID => 0;
 

@@ -3,7 +3,6 @@ using Meldanix.Workflow.Portfolios;
 using Meldanix.Workflow.WorkItemMeta;
 using Meldanix.Workflow.WorkItemQuery;
 using Meldanix.Workflow.WorkItemQuery.Query;
-using Meldanix.Workflow.WorkItemType;
 
 namespace Meldanix.Workflow.Core.WorkItemMeta
 {
@@ -13,7 +12,7 @@ namespace Meldanix.Workflow.Core.WorkItemMeta
     /// </summary>
     internal class JsonWorkItemMeta : IWorkItemMeta
     {
-        public Meldanix.Workflow.WorkItemType.WorkItemType WorkItemType => Meldanix.Workflow.WorkItemType.WorkItemType.Json;
+        public Meldanix.Workflow.WorkItemType WorkItemType => Meldanix.Workflow.WorkItemType.Json;
 
         /// <summary>
         /// JSON items have no item types, which matches ItemTypeID being 0 on JsonWorkItem.

@@ -1,6 +1,5 @@
 using Meldanix.Entity;
 using Meldanix.Workflow.Shared;
-using Meldanix.Workflow.WorkItemType;
 
 namespace Meldanix.Workflow.Core.WorkItemMeta.Entity
 {
@@ -18,7 +17,7 @@ namespace Meldanix.Workflow.Core.WorkItemMeta.Entity
             _entityType = entityType;
         }
 
-        public Meldanix.Workflow.WorkItemType.WorkItemType WorkItemType => Meldanix.Workflow.WorkItemType.WorkItemType.EntityWithContent;
+        public Meldanix.Workflow.WorkItemType WorkItemType => Meldanix.Workflow.WorkItemType.EntityWithContent;
 
         public long ID => _entityType.ID;
 

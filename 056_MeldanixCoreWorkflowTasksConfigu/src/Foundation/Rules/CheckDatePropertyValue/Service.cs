@@ -19,7 +19,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Rules.CheckDateP
     /// </summary>
     [TaskTypePropertyCategory]
 	[SupportsWorkItemContentType(WorkItemType.All)]
-	[TaskTypeOwner(Workflow.Tasks.TaskTypeOwner.Lpe)]
+	[TaskTypeOwner(Meldanix.Workflow.Tasks.TaskTypeOwner.Lpe)]
 	internal class Service : ServiceBase
 	{
 		#region Constructors

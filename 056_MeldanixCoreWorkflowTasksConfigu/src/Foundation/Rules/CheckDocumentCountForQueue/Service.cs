@@ -25,7 +25,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Rules.CheckDocum
     /// </summary>
     [TaskTypeSystemCategory]
 	[SupportsWorkItemContentType(WorkItemType.All)]
-	[TaskTypeOwner(Workflow.Tasks.TaskTypeOwner.Lpe)]
+	[TaskTypeOwner(Meldanix.Workflow.Tasks.TaskTypeOwner.Lpe)]
 	internal class Service : ServiceBase
 	{
 		#region Constructors

@@ -24,7 +24,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Rules.CheckDocum
 	/// </summary>
 	[TaskTypeDocumentCategory]
 	[SupportsWorkItemContentType(WorkItemType.Document)]
-	[TaskTypeOwner(Workflow.Tasks.TaskTypeOwner.Lpe)]
+	[TaskTypeOwner(Meldanix.Workflow.Tasks.TaskTypeOwner.Lpe)]
 	internal class Service : ServiceBase
 	{
 		#region Constructors
