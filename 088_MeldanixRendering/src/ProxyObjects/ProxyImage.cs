@@ -29,7 +29,7 @@ namespace Meldanix.Rendering.ProxyObjects
         /// so no command can be sent once the image is disposed.
         /// </summary>
         private IPIMWorker<ImageProperties, ImageProperties> _worker = PIMManager.GetWorker<ImageProperties, ImageProperties>();
-        private GDIRasterOpCode _roperation = GDIRasterOpCode.DEFAULT_OPERATION_SAVE_BITS;
+        private GDIRasterOpCode _roperation = GDIRasterOpCode.SrcCopy;
         /// <summary>
         /// Kept from the last worker reply so GetBitmapInfoHeader can answer without sending a
         /// command.
@@ -65,7 +65,7 @@ namespace Meldanix.Rendering.ProxyObjects
                     Key = _key,
                     ImageData = bmp,
                     PreventSizeReduction = PreventSizeReduction,
-                    ImageCommand = Command.INITIALIZE_BITMAP,
+                    ImageCommand = Command.FromBitmap,
                     ImageInformation = new ImageInformation()
                 };
 
@@ -101,7 +101,7 @@ namespace Meldanix.Rendering.ProxyObjects
                     Key = _key,
                     ImageData = bmp,
                     PreventSizeReduction = PreventSizeReduction,
-                    ImageCommand = Command.INITIALIZE_BITMAP,
+                    ImageCommand = Command.FromBitmap,
                     ImageInformation = new ImageInformation()
                 };
 
@@ -165,7 +165,7 @@ namespace Meldanix.Rendering.ProxyObjects
                     PageNumber = pageNumber,
                     ParseTiffHeader = shouldParseTiffHeader,
                     TiffHeaders = headers,
-                    ImageCommand = Command.ADD_NEW_IMAGE_FROM_IP,
+                    ImageCommand = Command.Load,
                     ImageInformation = new ImageInformation()
                 };
 
@@ -271,7 +271,7 @@ namespace Meldanix.Rendering.ProxyObjects
                 throw new Exception("Unable to cast as ProxyImage.");
             }
 
-            IssueProxyCommand(Command.MERGE_INTO_THIS_IMAGE, (ImageProperties props) =>
+            IssueProxyCommand(Command.MergeImage, (ImageProperties props) =>
             {
                 props.ParameterImageKey = mergeImage._key;
                 props.ImageOperation = rOp;
@@ -284,7 +284,7 @@ namespace Meldanix.Rendering.ProxyObjects
         {
             // The worker creates the copy under a new key. The returned proxy wraps that key and
             // does not share state with this instance.
-            var props =  IssueProxyCommand(Command.CREATE_COPY, null);
+            var props =  IssueProxyCommand(Command.CreateCopy, null);
             return new ProxyImage(props.Key, props.ImageInformation, props.BitmapInfoHeader);
         }
 
@@ -296,7 +296,7 @@ namespace Meldanix.Rendering.ProxyObjects
         // get image bitmap and palette information 
         public BITMAPINFO GetInfo()
         {
-            return IssueProxyCommand(Command.GET_INFO, null).BitmapInfo;
+            return IssueProxyCommand(Command.GetBitmapInfo, null).BitmapInfo;
         }
 
         public BITMAPINFOHEADER GetBitmapInfoHeader()
@@ -318,7 +318,7 @@ namespace Meldanix.Rendering.ProxyObjects
                 throw new Exception("Unable to cast as ProxyImage.");
             }
 
-            var overlayResult = IssueProxyCommand(Command.OVERLAY_IMAGE, (ImageProperties props) =>
+            var overlayResult = IssueProxyCommand(Command.OverlayImage, (ImageProperties props) =>
             {
                 props.ParameterImageKey = overlay._key;
                 props.OverlayProperties = properties;
@@ -332,7 +332,7 @@ namespace Meldanix.Rendering.ProxyObjects
 
         public void EraseRectangle(int xPosition, int yPosition, int width, int height, SD.Color color, bool eraseInsideRectangle)
         {
-            IssueProxyCommand(Command.ERASERECT, (ImageProperties props) =>
+            IssueProxyCommand(Command.EraseRectangle, (ImageProperties props) =>
             {
                 props.XPos = xPosition;
                 props.YPos = yPosition;
@@ -344,7 +344,7 @@ namespace Meldanix.Rendering.ProxyObjects
         }
         public void GetCropRectangle(ref int xOrigin, ref int yOrigin, ref int width, ref int height)
         {
-            var props = IssueProxyCommand(Command.GETCROP_RECTANGLE, null);
+            var props = IssueProxyCommand(Command.GetCropRectangle, null);
             xOrigin = props.CropRectangle.XOrigin;
             yOrigin = props.CropRectangle.YOrigin;
             width = props.CropRectangle.Width;
@@ -353,7 +353,7 @@ namespace Meldanix.Rendering.ProxyObjects
 
         public void SetCropRectangle(long xOrigin, long yOrigin, long width, long height)
         {
-            IssueProxyCommand(Command.CROP, (ImageProperties props) =>
+            IssueProxyCommand(Command.SetCropRectangle, (ImageProperties props) =>
             {
                 // The long arguments are narrowed with unchecked casts, so values above
                 // int.MaxValue wrap around.
@@ -363,24 +363,24 @@ namespace Meldanix.Rendering.ProxyObjects
 
         public void PromoteTo8Bits()
         {
-            IssueProxyCommand(Command.CONVERTTO8BITS, null);
+            IssueProxyCommand(Command.PromoteTo8Bits, null);
         }
 
         public void PromoteTo24Bits()
         {
-            IssueProxyCommand(Command.CONVERTTO24BITS, null);
+            IssueProxyCommand(Command.PromoteTo24Bits, null);
         }
 
         public void PromoteTo32Bits()
         {
-            IssueProxyCommand(Command.CONVERTTO32BITS, null);
+            IssueProxyCommand(Command.PromoteTo32Bits, null);
         }
         public byte[] SaveToMemory(ImageSaveProps isp)
         {
             // The worker writes the encoded image to this path. DeleteOnClose below removes the
             // file after it has been read back.
             string file = getTempFilePath();
-            IssueProxyCommand(Command.SAVETO_MEMORY, (props) =>
+            IssueProxyCommand(Command.SaveToMemoryStream, (props) =>
             {
                 props.File = file;
                 props.ImageFileType = isp.FileType;
@@ -402,7 +402,7 @@ namespace Meldanix.Rendering.ProxyObjects
         public MemoryStream SaveToMemoryStream(ImageSaveProps isp)
         {
             string file = getTempFilePath();
-            IssueProxyCommand(Command.SAVETO_MEMORY, (props) =>
+            IssueProxyCommand(Command.SaveToMemoryStream, (props) =>
             {
                 props.File = file;
                 props.ImageFileType = isp.FileType;
@@ -442,7 +442,7 @@ namespace Meldanix.Rendering.ProxyObjects
         /// </summary>
         private ImageProperties IssueSaveToFileCommand(ImageSaveProps isp)
         {
-            return IssueProxyCommand(Command.SAVETO_FILE, (props) =>
+            return IssueProxyCommand(Command.SaveToFile, (props) =>
             {
                 props.File = isp.FileName;
                 props.ImageFileType = isp.FileType;
@@ -453,17 +453,17 @@ namespace Meldanix.Rendering.ProxyObjects
 
         public void ColorGray()
         {
-            IssueProxyCommand(Command.COLORGRAY, null);
+            IssueProxyCommand(Command.ColorGray, null);
         }
 
         internal void ConvertToFaxableImage()
         {
-            IssueProxyCommand(Command.CONVERT_TO_FAXABLE, null);
+            IssueProxyCommand(Command.ConvertToFaxableImage, null);
         }
 
         public void CreateThumbnail(long newWidth, long newHeight)
         {
-            IssueProxyCommand(Command.CREATETHUMBNAIL, (props) =>
+            IssueProxyCommand(Command.CreateThumbnail, (props) =>
             {
                 props.Width = newWidth;
                 props.Height = newHeight;
@@ -473,7 +473,7 @@ namespace Meldanix.Rendering.ProxyObjects
         public int Deskew()
         {
             // The skew angle the worker detected. Its unit is defined by the worker.
-            return IssueProxyCommand(Command.DESKEW, null).SkewAngle;
+            return IssueProxyCommand(Command.Deskew, null).SkewAngle;
         }
 
         /// <summary>
@@ -481,7 +481,7 @@ namespace Meldanix.Rendering.ProxyObjects
         /// </summary>
         public void Despeckle(int despeckleValue = 0)
         {
-            IssueProxyCommand(Command.DESPECKLE, (props) =>
+            IssueProxyCommand(Command.Despeckle, (props) =>
             {
                 props.DespeckleValue = despeckleValue;
             });
@@ -489,37 +489,37 @@ namespace Meldanix.Rendering.ProxyObjects
 
         public BitDepth DetectColor()
         {
-            return IssueProxyCommand(Command.DETECTCOLOR, null).BitDepth;
+            return IssueProxyCommand(Command.DetectColor, null).BitDepth;
         }
 
         public void DiffusionColor()
         {
-            IssueProxyCommand(Command.DIFFUSIONCOLOR, null);
+            IssueProxyCommand(Command.DiffusionColor, null);
         }
 
         public void DiffusionMono()
         {
-            IssueProxyCommand(Command.DIFFUSIONMONO, null);
+            IssueProxyCommand(Command.DiffusionMono, null);
         }
 
         public void FlipX()
         {
-            IssueProxyCommand(Command.FLIPX, null);
+            IssueProxyCommand(Command.FlipX, null);
         }
 
         public void FlipY()
         {
-            IssueProxyCommand(Command.FLIPY, null);
+            IssueProxyCommand(Command.FlipY, null);
         }
 
         public void Invert()
         {
-            IssueProxyCommand(Command.INVERT, null);
+            IssueProxyCommand(Command.Invert, null);
         }
 
         public void SetRasterOp(GDIRasterOpCode rasterOP)
         {
-            IssueProxyCommand(Command.SETRASTEROP, (props) =>
+            IssueProxyCommand(Command.SetRasterOperation, (props) =>
             {
                 props.RasterOperation = rasterOP;
             });
@@ -527,7 +527,7 @@ namespace Meldanix.Rendering.ProxyObjects
 
         public void SetDPI(int xDPI, int yDPI)
         {
-            IssueProxyCommand(Command.SETDPI, (props) =>
+            IssueProxyCommand(Command.SetDPI, (props) =>
             {
                 props.SetYDPI = yDPI;
                 props.SetXDPI = xDPI;
@@ -536,7 +536,7 @@ namespace Meldanix.Rendering.ProxyObjects
 
         public void SetXDPI(long xDpi)
         {
-            IssueProxyCommand(Command.SETXDPI, (props) =>
+            IssueProxyCommand(Command.SetXDpi, (props) =>
             {
                 props.SetXDPI = (int)xDpi;
             });
@@ -544,7 +544,7 @@ namespace Meldanix.Rendering.ProxyObjects
 
         public void SetYDPI(long yDpi)
         {
-            IssueProxyCommand(Command.SETYDPI, (props) =>
+            IssueProxyCommand(Command.SetYDpi, (props) =>
             {
                 props.SetYDPI = (int)yDpi;
             });
@@ -555,7 +555,7 @@ namespace Meldanix.Rendering.ProxyObjects
         /// </summary>
         public void Rotate(long nHundredthDegrees)
         {
-            IssueProxyCommand(Command.ROTATE, (props) =>
+            IssueProxyCommand(Command.Rotate, (props) =>
             {
                 props.Rotation = nHundredthDegrees;
             });
@@ -563,12 +563,12 @@ namespace Meldanix.Rendering.ProxyObjects
 
         public void DitherBayerMono()
         {
-            IssueProxyCommand(Command.DITHERBAYERMONO, null);
+            IssueProxyCommand(Command.DitherBayerMono, null);
         }
 
         public void DitherOctreeColor(BitDepth bpp)
         {
-            IssueProxyCommand(Command.DITHEROCTREECOLOR, (props) =>
+            IssueProxyCommand(Command.DitherOctreeColor, (props) =>
             {
                 props.BitDepth = bpp;
             });
@@ -576,18 +576,18 @@ namespace Meldanix.Rendering.ProxyObjects
 
         public void DitherHalftoneMono()
         {
-            IssueProxyCommand(Command.DITHERHALFTONEMONO, null);
+            IssueProxyCommand(Command.DitherHalftoneMono, null);
         }
 
         public void DitherMedianCutColor()
         {
-            IssueProxyCommand(Command.DITHERMEDIANCUTCOLOR, null);
+            IssueProxyCommand(Command.DitherMedianCutColor, null);
         }
 
         public void DitherThresholdMono(int threshold)
         {
             // The threshold is carried in props.Threshold.
-            IssueProxyCommand(Command.DITHEROCTREECOLOR, (props) =>
+            IssueProxyCommand(Command.DitherThresholdMono, (props) =>
             {
                 props.Threshold = threshold;
             });
@@ -595,7 +595,7 @@ namespace Meldanix.Rendering.ProxyObjects
 
         public void Resize(long width, long height)
         {
-            IssueProxyCommand(Command.RESIZE, (props) =>
+            IssueProxyCommand(Command.ResizeHeightWidth, (props) =>
             {
                 props.ResizeInfo = new ResizeInfo()
                 {
@@ -607,7 +607,7 @@ namespace Meldanix.Rendering.ProxyObjects
 
         public void Resize(ResizeMethod method, long newWidth, long newHeight)
         {
-            IssueProxyCommand(Command.RESIZEWITHMETHOD, (props) =>
+            IssueProxyCommand(Command.Resize, (props) =>
             {
                 props.ResizeInfo = new ResizeInfo()
                 {
@@ -620,7 +620,7 @@ namespace Meldanix.Rendering.ProxyObjects
 
         public void ResizeBicubic(long width, long height)
         {
-            IssueProxyCommand(Command.RESIZEBICUBIC, (props) =>
+            IssueProxyCommand(Command.ResizeBicubic, (props) =>
             {
                 props.ResizeInfo = new ResizeInfo()
                 {
@@ -632,7 +632,7 @@ namespace Meldanix.Rendering.ProxyObjects
 
         public void ResizeOnBounds(ResizeMethod method, long newWidth, long newHeight)
         {
-            IssueProxyCommand(Command.RESIZE_ON_BOUNDS, (props) =>
+            IssueProxyCommand(Command.ResizeOnBounds, (props) =>
             {
                 props.ResizeInfo = new ResizeInfo()
                 {
@@ -645,7 +645,7 @@ namespace Meldanix.Rendering.ProxyObjects
 
         public void ResizeOnHeight(ResizeMethod method, long newHeight)
         {
-            IssueProxyCommand(Command.RESIZE_ON_HEIGHT, (props) =>
+            IssueProxyCommand(Command.ResizeOnHeight, (props) =>
             {
                 props.ResizeInfo = new ResizeInfo()
                 {
@@ -661,7 +661,7 @@ namespace Meldanix.Rendering.ProxyObjects
         /// </summary>
         public void ResizeOnPercentage(ResizeMethod method, long percentage)
         {
-            IssueProxyCommand(Command.RESIZE_ON_PERCENT, (props) =>
+            IssueProxyCommand(Command.ResizeOnPercentage, (props) =>
             {
                 props.ResizeInfo = new ResizeInfo()
                 {
@@ -673,7 +673,7 @@ namespace Meldanix.Rendering.ProxyObjects
 
         public void ResizeOnStyle(ResizeStyle style)
         {
-            IssueProxyCommand(Command.RESIZE2, (props) =>
+            IssueProxyCommand(Command.ResizeOnStyle, (props) =>
             {
                 props.ResizeStyle = style;
             });
@@ -681,7 +681,7 @@ namespace Meldanix.Rendering.ProxyObjects
 
         public void ResizeOnWidth(ResizeMethod method, long newWidth)
         {
-            IssueProxyCommand(Command.RESIZE_ON_WIDTH, (props) =>
+            IssueProxyCommand(Command.ResizeOnWidth, (props) =>
             {
                 props.ResizeInfo = new ResizeInfo()
                 {
@@ -693,7 +693,7 @@ namespace Meldanix.Rendering.ProxyObjects
 
         public void ResizeToGray(long width, long height)
         {
-            IssueProxyCommand(Command.RESIZETOGRAY, (props) =>
+            IssueProxyCommand(Command.ResizeToGray, (props) =>
             {
                 props.ResizeInfo = new ResizeInfo()
                 {
@@ -705,7 +705,7 @@ namespace Meldanix.Rendering.ProxyObjects
 
         public void ResizeWithInterpolation(long newWidth, long newHeight)
         {
-            IssueProxyCommand(Command.RESIZEWITHINTERPOLATION, (props) =>
+            IssueProxyCommand(Command.ResizeWithInterpolation, (props) =>
             {
                 props.ResizeInfo = new ResizeInfo()
                 {
@@ -730,7 +730,7 @@ namespace Meldanix.Rendering.ProxyObjects
                 {
                     // CLEANUP must be sent before the worker channel is disposed, because the
                     // command travels over that channel.
-                    IssueProxyCommand(Command.CLEANUP, null);
+                    IssueProxyCommand(Command.Dispose, null);
                     _worker.Dispose();
                 }
                 // Set even when disposing is false, so a second call does nothing.
