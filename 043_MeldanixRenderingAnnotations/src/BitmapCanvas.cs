@@ -45,7 +45,7 @@ namespace Meldanix.Rendering.Annotations
             // left as it is.
             if ((_info.BitCount > 1 && _info.BitCount < 16) || (_requireColor && _info.BitCount < 16) )
             {
-                toReturn.DitherOctreeColor(BitDepth.FORMAT_8BPP_RGB);
+                toReturn.DitherOctreeColor(BitDepth.EightBitsPerPixel);
             }
 
             var tifInfo = toReturn.GetBitmapInfoHeader();
@@ -90,7 +90,7 @@ namespace Meldanix.Rendering.Annotations
                 {
                     using (new SaveRestore<uint>(_renderingDC, (uint)ColorTranslator.ToWin32(Color.Black), GDI32.SetTextColor))
                     {
-                        using (new SaveRestore<int>(_renderingDC, (int)BackgroundMode.TRANSPARENT, GDI32.SetBkMode))
+                        using (new SaveRestore<int>(_renderingDC, (int)GDIBackgroundMode.Transparent, GDI32.SetBkMode))
                         {
                             // The HFONT created from the font is deleted when it is deselected.
                             using (new SaveRestore<IntPtr>(_renderingDC, f, GDI32.SelectObject, v => { GDI32.DeleteObject(v); }))

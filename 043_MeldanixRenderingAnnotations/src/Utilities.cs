@@ -34,7 +34,7 @@ namespace Meldanix.Rendering.Annotations
             }
             else
             {
-                hBitmap = Utils.CreateHBitmap(hDCDisplay, info.Width, info.Height, 1, info.XPelsPerMeter, info.YPelsPerMeter, hColorTable: Utils.BlackAndWhitePalette);
+                hBitmap = Utils.CreateHBitmap(hDCDisplay, info.Width, info.Height, 1, info.XPelsPerMeter, info.YPelsPerMeter, palette: Utils.BlackAndWhitePalette);
             }
         }
 

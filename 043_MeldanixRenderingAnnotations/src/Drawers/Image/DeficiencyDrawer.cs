@@ -36,7 +36,7 @@ namespace Meldanix.Rendering.Annotations.Drawers.Image
             IntPtr hfont = createMedicalDeficiencyFont(drawerProps.Handle, drawerProps.Annotation.Properties.IsRotated, lines, targetImageInfoHeader.YPelsPerMeter);
             IntPtr hfontPrevious = GDI32.SelectObject(drawerProps.Handle, hfont);
             TEXTMETRICS metrics = new TEXTMETRICS();
-            GDI32.GetTextMetrics(drawerProps.Handle, ref metrics);
+            GDI32.GetTextMetrics(drawerProps.Handle, out metrics);
             // The font's full cell height is used as the line pitch in both layouts.
             int spacingBetweenLines = (int)metrics.tmHeight;
 
@@ -96,7 +96,7 @@ namespace Meldanix.Rendering.Annotations.Drawers.Image
             // degrees.
             logFont.Orientation = rotated ? 2700 : 0;
             logFont.Escapement = rotated ? 2700 : 0;
-            logFont.Weight = (int)FontWeight.Normal;
+            logFont.Weight = (int)FontWeight.REGULAR;
 
             System.IntPtr lpxLogFont = IntPtr.Zero;
             try
@@ -151,7 +151,7 @@ namespace Meldanix.Rendering.Annotations.Drawers.Image
             fn.Height = nSize;
             fn.FaceName = MEDICAL_DEFICIENCY_FONT;
             fn.PitchAndFamily = 0x10; // FF_DONTCARE
-            fn.Weight = (int)FontWeight.Normal;
+            fn.Weight = (int)FontWeight.REGULAR;
 
             IntPtr pSize = System.Runtime.InteropServices.Marshal.AllocHGlobal(System.Runtime.InteropServices.Marshal.SizeOf(typeof(Size)));
 
