@@ -323,7 +323,7 @@ namespace Meldanix.FullText
                 // A request identified by ID is treated as PNG page data; any other identifier
                 // type is treated as HTML.
                 result.PageData = PageData.CreatePageDataOnBytes(innerResult.RenderedFile,
-                    identifier.IdentifierType == ContentIndexIdentifier.ContentIndexIdentifierType.ID ? ExtensionString.png : ExtensionString.html);
+                    identifier.IdentifierType == ContentIndexIdentifier.ContentIndexIdentifierType.ID ? Meldanix.Common.Core.ExtensionString.png : Meldanix.Common.Core.ExtensionString.html);
                 result.Display = innerResult.DisplayType;
                 result.ResultingPage = innerResult.RenderedPage;
                 successful = true;

@@ -223,7 +223,7 @@ namespace Meldanix.Core.Compatibility.Services
             if (token.Pages.Count > 0)
             {
                 // translate all the pages
-                pages = RetrievePageDataListFromToken(session, token, ExtensionString.tif);
+                pages = RetrievePageDataListFromToken(session, token, Meldanix.Common.Core.ExtensionString.tif);
             }
             else
             {
@@ -403,7 +403,7 @@ namespace Meldanix.Core.Compatibility.Services
             if (token.Pages.Count > 0)
             {
                 // translate all the pages
-                pages = RetrievePageDataListFromToken(session, token, ExtensionString.tif);
+                pages = RetrievePageDataListFromToken(session, token, Meldanix.Common.Core.ExtensionString.tif);
             }
             else
             {
@@ -1099,7 +1099,7 @@ namespace Meldanix.Core.Compatibility.Services
             // document. Otherwise a new read-only document is stored.
             if (token.DocumentId > 0)
             {
-                using (PageDataList pages = RetrievePageDataListFromToken(session, token, ExtensionString.htm))
+                using (PageDataList pages = RetrievePageDataListFromToken(session, token, Meldanix.Common.Core.ExtensionString.htm))
                 {
                     // The post data here comes from token.PostData, while the new-document branch
                     // reads Behavior["PostData"].
