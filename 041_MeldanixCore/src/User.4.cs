@@ -7,7 +7,6 @@ using System.Security.Principal;
 
 using Meldanix.Common;
 using Meldanix.Common.Core;
-using Meldanix.Common.Core.Cryptography;
 using Meldanix.Common.Core.Data;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Core.Collaboration;
@@ -16,19 +15,11 @@ using Meldanix.Core.License;
 using Meldanix.Core.PasswordPolicy;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
-using Meldanix.Data.Queries;
 using Meldanix.Data.StaticQuery;
-using Meldanix.DocumentManagement.Barcodes.DataObject;
-using Meldanix.DocumentManagement.Workflow;
 using Meldanix.Foldering;
 using Meldanix.Oem;
-using Meldanix.OnBase.DataAccess;
-using Meldanix.OnBase.DataAccess.Exceptions;
-using Meldanix.Platform.Security.Store;
 using Meldanix.ReportingDashboards.Shared.Enumerations;
 using FenteLor;
-using Meldanix.SchemaOperators;
-using Meldanix.Types.Attributes;
 using Meldanix.Types.Emit;
 using UserDataAccess = Meldanix.Core.Data.UserDataAccess;
 

@@ -4,18 +4,16 @@ using System.Linq;
 using Meldanix.Common;
 using Meldanix.Core.Audit;
 using Meldanix.Core.AdministrationServices;
-using Meldanix.Core.Customization;
 using Meldanix.Core.Data;
-using Meldanix.Core.Licensing;
 using Meldanix.Core.License;
 using Meldanix.Core.Security;
 using Meldanix.Diagnostics;
-using Meldanix.Diagnostics.Tracing;
 using Meldanix.Logging;
 using Meldanix.Security;
 using Meldanix.Types;
 using Meldanix.Workflow;
 using Meldanix.Common.Core;
+using FenteLor;
 using LogSecurityItem = Meldanix.Core.Audit.LogSecurityItem;
 
 namespace Meldanix.Core

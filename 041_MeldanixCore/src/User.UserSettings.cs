@@ -5,7 +5,6 @@ using Meldanix.Core.Audit;
 using Meldanix.Core.Data;
 using Meldanix.Core.License;
 using Meldanix.Diagnostics;
-using Meldanix.Diagnostics.Tracing;
 using Meldanix.Logging;
 using Meldanix.Types.Emit;
 using System.Web;

@@ -5,7 +5,6 @@ using Meldanix.Core.License;
 using Meldanix.Core.Security;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
-using Meldanix.Data.Legacy.Sql;
 using Meldanix.Logging;
 using Meldanix.Oem;
 using FenteLor;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using Meldanix.Common.Utility;
 using Meldanix.Data.Legacy;
 using FenteLor;
 using Meldanix.Core.License;

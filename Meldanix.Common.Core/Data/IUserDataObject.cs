@@ -2,6 +2,7 @@ namespace Meldanix.Common.Core.Data
 {
     public interface IUserDataObject
     {
+        string DisplayName { get; set; }
         string EmailAddress { get; set; }
         string realname { get; set; }
         string username { get; set; }

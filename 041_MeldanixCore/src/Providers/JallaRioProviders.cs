@@ -12,9 +12,6 @@ using Meldanix.Keywords;
 using Meldanix.Logging;
 using Meldanix.PlatterManagement.DataAccess;
 using Meldanix.PlatterManagement.DataObjects;
-using Meldanix.Providers;
-using Meldanix.Providers.Rendering;
-using Meldanix.Providers.Scanning;
 using Meldanix.Scanning;
 using Newtonsoft.Json;
 
@@ -22,6 +19,9 @@ using MeldanixCore = Meldanix.Common.Core;
 
 namespace Meldanix.Core.Providers
 {
+    // Inside the namespace, so that these interfaces win over the same names in namespace Meldanix.
+    using Meldanix.Providers;
+
     /// <summary>
     /// Exposes custom queries through the interface types, wrapping the concrete list without
     /// copying it.
@@ -98,7 +98,7 @@ namespace Meldanix.Core.Providers
     /// <summary>
     /// Represents a <see cref="IDocumentProvider"/> for the meldanix core engine.
     /// </summary>
-    public class DocumentProvider : IDocumentProvider
+    public class DocumentProvider : Meldanix.IDocumentProvider
     {
         private readonly Session _session;
         /// <summary>
