@@ -4,7 +4,6 @@ using System.IO;
 using Meldanix.Data;
 using Meldanix.Core.Configuration;
 using Meldanix.Core.Security;
-using Meldanix.Core.Services;
 using System.Collections.Concurrent;
 
 namespace FenteLor
