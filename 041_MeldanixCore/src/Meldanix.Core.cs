@@ -52,7 +52,6 @@ using DocumentFormat.OpenXml;
 using Meldanix.Scanning.OnBase;
 using Meldanix.Scanning;
 using Meldanix.Scanning.Pipeline;
-using DocuSignService;
 using Keyword = Meldanix.Common.Core.Keywords.Keyword;
 using KeywordRecord = Meldanix.Common.Core.Keywords.KeywordRecord;
 namespace Meldanix.Core
