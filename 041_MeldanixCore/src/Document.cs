@@ -7,7 +7,6 @@ using Meldanix.Core.Audit;
 using static Meldanix.Core.Audit.LogTransactionItem;
 using Meldanix.Core.Data;
 using Meldanix.Core.DocLock;
-using Meldanix.Core.ESig;
 using Meldanix.Core.License;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;

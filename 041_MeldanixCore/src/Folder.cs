@@ -15,7 +15,6 @@ using Meldanix.Core.Data;
 using Meldanix.Core.License;
 using Meldanix.Core.Records;
 using Meldanix.Core.Security;
-using Meldanix.Core.Validation;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.DocLock;
