@@ -81,5 +81,16 @@ namespace Meldanix.Common.Core.Utility
                 return data == null ? null : algorithm.ComputeHash(data);
             }
         }
+
+        /// <summary>
+        /// A password hashed for storage: the entropy it was hashed with, the algorithm, and the
+        /// hash (what the administration service hands back after validating a new password).
+        /// </summary>
+        public class HashPasswordResults
+        {
+            public long UniqueID { get; set; }
+            public PasswordEncryptionAlgorithm EncryptionAlgorithm { get; set; }
+            public string HashedPassword { get; set; }
+        }
     }
 }
