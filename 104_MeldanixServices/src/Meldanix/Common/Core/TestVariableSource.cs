@@ -1,9 +1,0 @@
-namespace Meldanix.Common.Core
-{
-    public enum TestVariableSource
-    {
-        Resource,
-        Unknown,
-        Client,
-    }
-}
