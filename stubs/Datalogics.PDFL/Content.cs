@@ -9,7 +9,6 @@ namespace Datalogics.PDFL
         public void AddElement(Element element) { }
         public void AddElement(Element element, int index) { }
         public void RemoveElement(int index) { }
-        public void NotifyEdited() { }
         public virtual void Dispose() { }
         public Element GetElement(int index) { throw new IndexOutOfRangeException(); }
     }

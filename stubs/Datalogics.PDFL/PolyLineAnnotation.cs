@@ -7,7 +7,6 @@ namespace Datalogics.PDFL
     {
         public PolyLineAnnotation(Page page, Rect rect, System.Collections.Generic.IList<Point> vertices) : base(page, "PolyLine", rect) { Vertices = vertices; }
         public System.Collections.Generic.IList<Point> Vertices { get; set; }
-        public LineEndingStyle StartPointEndingStyle { get; set; }
         public LineEndingStyle EndPointEndingStyle { get; set; }
     }
 }

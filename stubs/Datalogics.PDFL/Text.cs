@@ -6,7 +6,6 @@ namespace Datalogics.PDFL
     public class Text : Element
     {
         public void AddRun(TextRun run) { }
-        public int NumberOfRuns { get { return 0; } }
         public Point GetAdvanceForTextRun(int index) { return new Point(); }
     }
 }

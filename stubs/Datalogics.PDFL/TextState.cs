@@ -6,8 +6,6 @@ namespace Datalogics.PDFL
     public class TextState : IDisposable
     {
         public double FontSize { get; set; }
-        public double CharSpacing { get; set; }
-        public double WordSpacing { get; set; }
         public virtual void Dispose() { }
         public double TextRise { get; set; }
     }

@@ -5,14 +5,8 @@ namespace Datalogics.PDFL
 {
     public class WordFinderConfig : IDisposable
     {
-        public bool IgnoreCharGaps { get; set; }
         public bool IgnoreLineGaps { get; set; }
-        public bool NoAnnots { get; set; }
-        public bool NoEncodingGuess { get; set; }
-        public bool NoHyphenDetection { get; set; }
-        public bool NoLigatureExp { get; set; }
         public bool NoXYSort { get; set; }
-        public bool PreserveSpaces { get; set; }
         public virtual void Dispose() { }
     }
 }
