@@ -3,8 +3,6 @@ namespace Meldanix.Integrations.GIS
     using Meldanix.Integrations.GIS.Services;
     using Meldanix.Keywords;
     using Meldanix.Logging;
-    using Meldanix.Serialization;
-    using Meldanix.SourceData;
     using System;
     using System.Collections.Concurrent;
     using System.Collections.Generic;

@@ -10,11 +10,8 @@ using FenteLor;
 using System.Linq;
 using System.Text;
 
-using Meldanix.Applications.Sharepoint.Services.Exceptions;
 using Meldanix.Core.XML.FormatProvider;
 
-using Meldanix.Applications.Sharepoint.Services.SiteManagement;
-using Meldanix.Applications.Sharepoint.Services.Data;
 using Meldanix.Core.ApplicationQueue;
 using Meldanix.Core.License;
 using Meldanix.Logging;

@@ -10,7 +10,6 @@ using Meldanix.Data.StaticQuery;
 using Meldanix.Logging.Audit;
 using FenteLor;
 using System;
-using Meldanix.Common.User;
 using Meldanix.Logging;
 using Microsoft.Extensions.Logging;
 

@@ -11,7 +11,6 @@ using Meldanix.Common.Core.Healthcare;
 using Meldanix.Core.MedicalRecords.Data;
 using Meldanix.Core.Healthcare;
 using Meldanix.Data.Legacy;
-using Meldanix.Common.Core.ProxyObjects.Traits;
 using Meldanix.Workflow;
 using Meldanix.Workflow.MedicalRecords;
 using Meldanix.Common.Core;

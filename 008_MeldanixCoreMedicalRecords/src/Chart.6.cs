@@ -14,47 +14,29 @@ using DevExpress.Data.Mask;
 using Meldanix;
 using Meldanix.Common;
 using Meldanix.Common.Core;
-using Meldanix.Common.Core.CodedNomenclature;
 using Meldanix.Common.Core.Keywords;
-using Meldanix.Common.Core.Notes;
-using Meldanix.Common.LayoutContext;
 using Meldanix.Common.MedicalRecords;
-using Meldanix.Common.NavigationContext;
-using Meldanix.Common.Security;
 using Meldanix.Data;
 
 using Meldanix.Data.Legacy;
 using Meldanix.Core.Healthcare;
-using Meldanix.Core.MedClasses;
 using Meldanix.Core.MedicalRecords;
 using Meldanix.Core.MedicalRecords.Data;
 using Meldanix.Core.MedicalRecords.MedicalIdentifiers;
-using Meldanix.Core.Storage;
 using Meldanix.DocumentComposition.Core;
 using Meldanix.Logging;
 using FenteLor;
 using Meldanix.Services;
 using Meldanix.Services.Common;
 using Meldanix.Workflow;
-using Meldanix.Workflow.Common;
 
 using Chart = Meldanix.Core.MedicalRecords.Chart;
 
 using Supremes;
 using Meldanix.Core.Scheduler;
 using Meldanix.Localization;
-using Meldanix.Services.Common.Interfaces;
-using Meldanix.Common.Core.UserPreferences;
-using Meldanix.Core.Common;
-using Meldanix.Workflow.Core.Interfaces.Providers;
 using Meldanix.Workflow.Providers;
-using Meldanix.Services.Common.Interfaces.Providers;
 using WorkflowProperties = Meldanix.Common.Workflow.WorkflowProperties;
-using Meldanix.SmartOnFhir;
-using Meldanix.Epic.Common.Extensions.Notices;
-using Meldanix.Epic.Common;
-using Meldanix.Epic.Common.Models;
-using Meldanix.Epic.Common.Components;
 using Microsoft.Extensions.Logging;
 
 namespace Meldanix.Core.MedicalRecords

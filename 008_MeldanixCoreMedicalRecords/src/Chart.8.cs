@@ -19,7 +19,6 @@ using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Epic;
 using Meldanix.Logging;
-using Meldanix.Extensions;
 using FenteLor;
 using Meldanix.Services.Common;
 using Meldanix.Types;

@@ -11,7 +11,6 @@ using Meldanix.Logging;
 using Meldanix.Types;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
-using Meldanix.Validation;
 using Meldanix.Core.Healthcare;
 using Meldanix.Core.MedicalRecords.Data;
 using Meldanix.Core.Healthcare.Gender;
@@ -20,7 +19,6 @@ using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Services;
 using Microsoft.Extensions.Logging;
-using Meldanix.Common.Licensing;
 using Meldanix.Core.MedicalRecords.Abstractions;
 using Meldanix.Core.MedicalRecords.MedicalIdentifiers;
 

@@ -13,7 +13,6 @@ using System;
 using System.Data.SqlClient;
 using Meldanix.Core.MedicalRecords.Data;
 using Meldanix.Common;
-using Meldanix.Common.Validation;
 
 namespace Meldanix.Core.MedicalRecords
 {

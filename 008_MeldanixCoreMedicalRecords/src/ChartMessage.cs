@@ -17,7 +17,6 @@ using Meldanix.Common;
 using Meldanix.Common.MedicalRecords;
 using Meldanix.Types;
 using FenteLor;
-using Meldanix.Types.Core.Lock;
 using Meldanix.Common.Core;
 using Meldanix.Localization;
 using Meldanix.Workflow.Providers;

@@ -17,9 +17,6 @@ using Meldanix.Types;
 using Meldanix.Logging;
 using Meldanix.Keywords;
 using Meldanix.Common;
-using Meldanix.Errors;
-using Meldanix.Errors.ApplicationErrors;
-using Meldanix.Errors.SystemErrors;
 using FenteLor;
 using Meldanix.Common.MedicalRecords;
 

@@ -12,13 +12,10 @@ namespace Meldanix.Core.MedicalRecords
     using Meldanix;
     using Meldanix.Common;
     using Meldanix.Common.Core;
-    using Meldanix.Common.Core.MedicalRecordSettings;
     using Meldanix.Common.MedicalRecords;
     using Meldanix.Core.MedicalRecords.MedicalIdentifiers;
-    using Meldanix.EnumerableExtensions;
     using Meldanix.Core.MedicalRecords.Data;
     using Meldanix.Data.Legacy;
-    using Meldanix.Extensions;
     using Meldanix.Logging;
     using FenteLor;
 

@@ -15,10 +15,8 @@ namespace Meldanix.Core.MedicalRecords
 
     using Meldanix.Common;
     using Meldanix.Common.Core;
-    using Meldanix.Common.Core.MedicalRecordSettings;
     using Meldanix.Common.MedicalRecords;
     using Meldanix.Data.Legacy;
-    using Meldanix.EnumerableExtensions;
 
     /// <summary>
     /// Collection of ChartNote objects.

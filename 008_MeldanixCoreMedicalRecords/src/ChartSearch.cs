@@ -11,7 +11,6 @@ using System.Collections.Generic;
 using Meldanix.Common.Core.Healthcare;
 using Meldanix.Core.MedicalRecords.Data;
 using Meldanix.Core.Healthcare;
-using Meldanix.Common.Core.ProxyObjects.Traits;
 
 namespace Meldanix.Core.MedicalRecords
 {

@@ -12,7 +12,6 @@ using FenteLor;
 using Meldanix;
 using Meldanix.Types;
 using Meldanix.Data.Legacy;
-using Meldanix.SDK.Common.TypeSystem;
 using Meldanix.Core.MedicalRecords.Data;
 
 namespace Meldanix.Core.MedicalRecords

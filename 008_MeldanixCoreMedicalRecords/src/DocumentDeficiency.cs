@@ -19,7 +19,6 @@ using Meldanix.Core.MedicalRecords.TranscriptionEditor;
 using Meldanix.Core.MedicalRecords.MedicalDocumentAttachment;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
-using Meldanix.Data.Legacy.Visitors;
 using Meldanix.Localization;
 using Meldanix.Logging;
 using FenteLor;

@@ -14,7 +14,6 @@ using System.IO;
 using System.Text;
 using Meldanix.Types;
 using Meldanix.Data;
-using Meldanix.Data.Misc;
 using Meldanix.Public;
 using System.Configuration;
 

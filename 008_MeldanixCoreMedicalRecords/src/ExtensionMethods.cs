@@ -18,7 +18,6 @@ using Meldanix.Common.Core.Keywords;
 using Meldanix.Common.MedicalRecords;
 using Meldanix.Core.Healthcare;
 using Meldanix.Workflow;
-using FenteLor.Extensions;
 using Meldanix.Core.MedicalRecords.MedicalIdentifiers.Interfaces;
 using Meldanix.Core.MedicalRecords;
 

@@ -7,7 +7,6 @@ using Meldanix.Data;
 using Meldanix.Data.StaticQuery;
 using Meldanix.Logging.Audit;
 using System;
-using Meldanix.Common.Logging;
 using Meldanix.Common.MedicalRecords;
 using Meldanix.Core.MedicalRecords.Data;
 using Meldanix.Data.Legacy;

@@ -7,7 +7,6 @@ using Meldanix.Data.StaticQuery;
 using Meldanix.Logging.Audit;
 using FenteLor;
 using Meldanix.Common;
-using Meldanix.Common.Core.PatientWindow;
 using Meldanix.Common.MedicalRecords;
 using Meldanix.Common.MedicalRecords.DataConstants;
 using Meldanix.Core.MedicalRecords;

@@ -7,7 +7,6 @@ using Meldanix.Data;
 using Meldanix.Data.StaticQuery;
 using Meldanix.Logging;
 using Meldanix.Logging.Audit;
-using Meldanix.Advantage.Utilities;
 using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Core.MedicalRecords.Data;

@@ -9,7 +9,6 @@ using Meldanix.Data;
 using Meldanix.Data.StaticQuery;
 using Meldanix.Logging;
 using Meldanix.Logging.Audit;
-using Meldanix.Advantage.Utilities;
 using Meldanix.Data.Legacy;
 using FenteLor;
 using Meldanix.Types;

@@ -5,7 +5,6 @@ using Meldanix.Data;
 using Meldanix.Data.StaticQuery;
 using Meldanix.Logging;
 using Meldanix.Logging.Audit;
-using Meldanix.Collections;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -15,8 +14,6 @@ using Meldanix.Common.Core;
 using Meldanix.Core.MedicalRecords.Data;
 using Meldanix.Data.Legacy;
 using FenteLor;
-using Meldanix.W3CDateTime;
-using Meldanix.XmlSchema;
 using Meldanix.Services.Common;
 using Meldanix.Types;
 

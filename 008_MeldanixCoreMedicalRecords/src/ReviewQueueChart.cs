@@ -6,7 +6,6 @@ using Meldanix.Core.Healthcare;
 using Meldanix.Data.StaticQuery;
 using Meldanix.Logging;
 using Meldanix.Logging.Audit;
-using Meldanix.Collections;
 using System.Collections.Generic;
 using Meldanix.Core.MedicalRecords.Data;
 using FenteLor;

@@ -17,7 +17,6 @@ using Meldanix.Common.Core;
 using Meldanix.Common.MedicalRecords;
 using Meldanix.Core.Healthcare;
 using Meldanix.Data.Legacy;
-using Meldanix.DocumentComposition.Common;
 using Meldanix.Logging;
 using Microsoft.Extensions.Logging;
 

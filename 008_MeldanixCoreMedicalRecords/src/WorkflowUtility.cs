@@ -20,8 +20,6 @@ using Meldanix.Workflow.Providers;
 using Meldanix.Workflow.MedicalRecords;
 using Meldanix.Workflow.Core.WorkItemQuery;
 using Meldanix.Workflow.Core;
-using Meldanix.Workflow.Core.State;
-using Meldanix.Workflow.Core.WorkItemQuery.Sorting;
 using Meldanix.Common.Core;
 
 namespace Meldanix.Core.MedicalRecords

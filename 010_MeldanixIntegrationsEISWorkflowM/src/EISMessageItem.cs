@@ -7,7 +7,6 @@ using Meldanix.Data.Legacy;
 using Meldanix.Integrations.Server;
 using Meldanix.Logging;
 using FenteLor;
-using Meldanix.Unity.Scripts.Engine.Logging;
 using System;
 using System.Collections.Generic;
 using System.Globalization;

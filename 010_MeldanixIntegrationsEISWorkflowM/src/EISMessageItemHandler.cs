@@ -5,7 +5,6 @@ using System.Linq;
 using System.Xml;
 
 using Meldanix.Common.Core;
-using Meldanix.Core.General;
 
 
 

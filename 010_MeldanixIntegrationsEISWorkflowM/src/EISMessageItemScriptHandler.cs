@@ -1,6 +1,5 @@
 using Meldanix.Core;
 using Meldanix.Unity.Scripts.Engine.Core;
-using Meldanix.Unity.Scripts.Engine.Core.Extensions;
 using Meldanix.Unity.Scripts.Runtime.EventExecutors.EnterpriseIntegrationServer;
 using Newtonsoft.Json;
 using System.Collections.Generic;

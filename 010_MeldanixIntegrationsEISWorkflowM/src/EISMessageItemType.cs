@@ -1,5 +1,4 @@
 using Meldanix.Common;
-using Meldanix.Common.Utilities;
 using Meldanix.Configuration.Repository;
 using System;
 using System.Collections.Generic;

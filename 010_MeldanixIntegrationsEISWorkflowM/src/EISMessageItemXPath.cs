@@ -1,4 +1,3 @@
-using Meldanix.Common.Utilities;
 using System;
 using System.Xml.XPath;
 using Meldanix.Data.Legacy;

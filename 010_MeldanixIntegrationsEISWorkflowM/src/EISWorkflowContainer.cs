@@ -2,17 +2,11 @@ using Meldanix;
 using Meldanix.Core;
 using Meldanix.Core.Data;
 using Meldanix.Data.Legacy;
-using Meldanix.Data.Legacy.Metadata;
 using Meldanix.ReportingDashboards;
 using Meldanix.ReportingDashboards.Shared;
-using Meldanix.Common.Data;
-using Meldanix.Common.Security.SecurityTemplates;
-using Meldanix.Common.Metadata;
 using Meldanix.Integrations.Server;
 using FenteLor;
-using Meldanix.UnityScripts4.Utility;
 using Meldanix.Workflow;
-using Meldanix.Workflow.Engine;
 
 
 namespace Meldanix.Integrations.EISWorkflowMessaging

@@ -1,7 +1,6 @@
 using Meldanix.Integrations.Server;
 using Meldanix.Logging;
 using Meldanix.Types;
-using Meldanix.Unity.Scripts.Engine.Core.OnRampEvents;
 
 namespace Meldanix.Integrations.EISWorkflowMessaging
 {

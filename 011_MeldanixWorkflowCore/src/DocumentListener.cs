@@ -4,7 +4,6 @@ using Meldanix.Types;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Shared;
 using Guard = Meldanix.Workflow.Shared.Guard;
-using Meldanix.Common.Services;
 using Meldanix.Common.Core;
 
 namespace Meldanix.Workflow.Core

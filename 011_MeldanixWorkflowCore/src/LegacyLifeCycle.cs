@@ -8,7 +8,6 @@ using Meldanix.Workflow.Internal;
 using Meldanix.Workflow.Providers;
 using Meldanix.Workflow.Shared;
 using Guard = Meldanix.Workflow.Shared.Guard;
-using Meldanix.Workflow.Shared.WorkItem;
 using ILifeCycleResource = Meldanix.Workflow.Shared.ILifeCycleResource;
 using ILifeCycleStage = Meldanix.Workflow.Shared.ILifeCycleStage;
 using LifeCycleAssociatedItemType = Meldanix.Workflow.Shared.LifeCycleAssociatedItemType;

@@ -6,12 +6,10 @@ using Meldanix.Common.Core;
 using Meldanix.Core;
 using Meldanix.Logging;
 using Meldanix.Workflow.Data;
-using Meldanix.Workflow.Expressions;
 using Meldanix.Workflow.Internal;
 using Meldanix.Workflow.PropertyBags;
 using Meldanix.Workflow.Shared;
 using Meldanix.Workflow.Tasks;
-using Meldanix.Workflow.Trace;
 
 namespace Meldanix.Workflow.Core
 {

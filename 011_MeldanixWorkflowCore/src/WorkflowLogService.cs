@@ -1,8 +1,6 @@
-using Meldanix.Cabinet.Processes.ProcessInstance;
 using Meldanix.Common.Core;
 using Meldanix.Logging.Audit;
 using Meldanix.Workflow.Data;
-using Meldanix.Workflow.Logging;
 using Meldanix.Workflow.Shared;
 using Meldanix.Workflow.Unity;
 using Meldanix.Workflow.WFLogs;

@@ -2,8 +2,6 @@ using System;
 
 using System.ServiceModel;
 using Meldanix.Types;
-using Meldanix.Types.ImageProcessingServlet;
-using Meldanix.ArcView;
 
 namespace Meldanix.Integrations.TPE
 {

@@ -3,7 +3,6 @@ using Meldanix.Core.Healthcare.Services;
 using Meldanix.Data.Legacy;
 using FenteLor;
 using System.Linq;
-using Meldanix.Common.Services;
 
 namespace Meldanix.Core.Healthcare
 {

@@ -9,7 +9,6 @@ using Meldanix.Common.Core;
 using Meldanix.Common.Core.Healthcare;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Common.MedicalRecords;
-using Meldanix.Common.Resources.Localization;
 using Meldanix.Core.Healthcare.QueryFields;
 using Meldanix.Data;
 using Meldanix.Keywords;

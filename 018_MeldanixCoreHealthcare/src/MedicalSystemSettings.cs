@@ -1,6 +1,5 @@
 using System;
 using Meldanix.Common;
-using Meldanix.Common.Core.PatientWindow;
 using Meldanix.Common.MedicalRecords;
 using Meldanix.Core.Healthcare.Data;
 using Meldanix.Data.Legacy;

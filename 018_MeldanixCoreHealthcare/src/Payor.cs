@@ -1,5 +1,4 @@
 using Meldanix.Data.Legacy;
-using Meldanix.ExtensionMethods;
 using Meldanix.Localization;
 using FenteLor;
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Meldanix.Data.Legacy;
-using Meldanix.ExtensionMethods;
 using FenteLor;
 
 namespace Meldanix.Core.Healthcare

@@ -4,7 +4,6 @@ using System.Net.Http.Headers;
 using System.Web.Configuration;
 using System.Web.Http;
 using Meldanix.Core;
-using FenteLor.Types;
 using Meldanix.Services.Interfaces;
 
 namespace Meldanix.Services

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using Meldanix.Data.Filter;
 using Meldanix.WorkView.Internal;
 
 namespace Meldanix.WorkView.Core

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
-using Meldanix.CoreObjectHelpers;
 using Meldanix.Data;
 using Meldanix.Data.StaticQuery;
 using FenteLor;

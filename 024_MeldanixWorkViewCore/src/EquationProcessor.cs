@@ -18,7 +18,6 @@ using Meldanix.WorkView.Providers;
 using Meldanix.WorkView.Core.CalculatedAttributes;
 using Meldanix.WorkView.Fake;
 using Meldanix.WorkView.Extensions;
-using Meldanix.StringAlias;
 
 
 #endregion

@@ -1,7 +1,6 @@
 using Meldanix.Common;
 using Meldanix.Data;
 using Meldanix.Entity;
-using Meldanix.Entity.Interfaces;
 using FenteLor;
 using Meldanix.Types;
 using Meldanix.WorkView.Core.Extensions;

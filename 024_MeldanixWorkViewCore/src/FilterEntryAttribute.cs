@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Text;
 using Meldanix.Common;
-using Meldanix.Common.Resources;
 using Meldanix.Common.Core.WorkView;
 using FenteLor;
 using Meldanix.WorkView.Internal;

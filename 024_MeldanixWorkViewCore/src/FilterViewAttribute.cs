@@ -1,6 +1,5 @@
 using System;
 using Meldanix.Common;
-using Meldanix.Common.Resources;
 using FenteLor;
 using Meldanix.WorkView.Internal;
 

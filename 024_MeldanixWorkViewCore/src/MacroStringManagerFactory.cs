@@ -1,12 +1,10 @@
 using System;
 using System.Collections.Generic;
 using Meldanix.Data;
-using Meldanix.ResultAssist;
 using Meldanix.WorkView.Internal;
 using Meldanix.WorkView.Services;
 using LegacyQuery = Meldanix.WorkView.ResultAssist;
 using Meldanix.WorkView.Attributes;
-using Meldanix.Shared;
 using Meldanix.Logging;
 using Meldanix.Common;
 using Meldanix.Common.Core;

@@ -4,8 +4,6 @@ using System.Linq;
 using System.Text;
 using Meldanix.Common;
 using Meldanix.Common.Core;
-using Meldanix.ErrorHandling;
-using Meldanix.Shared;
 using Meldanix.WorkView.Core.FilterQuery;
 using Meldanix.WorkView.Providers;
 using Meldanix.WorkView.Services;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Xml;
 using Meldanix.Core;
 using FenteLor;
-using Meldanix.ErrorHandling;
 using System.Xml.XPath;
 using Meldanix.WorkView.Services;
 using Meldanix.WorkView.Providers;

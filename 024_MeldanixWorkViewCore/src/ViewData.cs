@@ -7,7 +7,6 @@ using System.Globalization;
 using Meldanix;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
-using Meldanix.Data.Entities;
 using Meldanix.Types;
 using Meldanix.Common;
 using Meldanix.Common.Core.Html;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.IO;
-using Meldanix.Collections;
 using Meldanix.Common;
 using Meldanix.Common.Core.FullText;
 using Meldanix.Data;

@@ -1,6 +1,5 @@
 using System;
 using Meldanix.Common;
-using Meldanix.Common.Core.Status;
 using Meldanix.Common.Core.FullText;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;

@@ -6,9 +6,7 @@ using Meldanix.Common;
 using Meldanix.Common.Core.FullText;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
-using Meldanix.Error;
 using Meldanix.Logging;
-using Meldanix.Resources;
 using FenteLor;
 using dtSearch.Engine;
 

@@ -6,7 +6,6 @@ using Meldanix.Common.Core.FullText;
 using Meldanix.Core;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
-using Meldanix.Error;
 using Meldanix.Logging;
 using Meldanix.Types;
 using dtSearch.Engine;

@@ -4,7 +4,6 @@ using System.Text.RegularExpressions;
 using Meldanix.Data;
 using Meldanix.Data.StaticQuery;
 using FenteLor;
-using Meldanix.Server.Objects;
 using Meldanix.Types;
 using Meldanix.Types.Emit;
 using ISession = Meldanix.ISession;

@@ -6,7 +6,6 @@ using System.Linq;
 using Meldanix.Common;
 using Meldanix.Core.DocumentPackets.Data;
 using Meldanix.Data;
-using Meldanix.Data.Filtering;
 using Meldanix.Data.Legacy;
 using Meldanix.Logging;
 using FenteLor;

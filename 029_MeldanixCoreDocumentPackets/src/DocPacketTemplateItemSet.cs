@@ -5,7 +5,6 @@ using System.Linq;
 
 using Meldanix.Common;
 using Meldanix.Data;
-using Meldanix.Data.Filtering;
 using Meldanix.Data.Legacy;
 using Meldanix.Logging;
 using FenteLor;

@@ -12,7 +12,6 @@ using System.Text;
 using Meldanix.Common;
 using Meldanix.Core.Canvas;
 using Meldanix.Core.PlatformRuntimeServicesExtensions;
-using Meldanix.Systems.DocPacket;
 
 namespace Meldanix.Core.DocumentPackets
 {

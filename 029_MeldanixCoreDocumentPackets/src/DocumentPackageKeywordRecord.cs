@@ -1,6 +1,5 @@
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Keywords;
-using Meldanix.Systems.DocPacket;
 using Newtonsoft.Json;
 using System.Collections.Generic;
 using System.Linq;

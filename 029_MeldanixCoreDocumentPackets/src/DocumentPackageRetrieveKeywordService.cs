@@ -1,8 +1,5 @@
 using Meldanix.Common.Core.Keywords;
-using Meldanix.Common.Core.Reporting;
 using Meldanix.Keywords;
-using Meldanix.Systems.DocPacket;
-using Meldanix.PDFium.Managed;
 using Meldanix.PlatformRuntimeServices;
 using Newtonsoft.Json;
 using System;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Common.Core;
-using Meldanix.Common.Core.DocumentPackets;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Common.Core.Model.DocumentPacket;
 using Meldanix.Core.Applications;

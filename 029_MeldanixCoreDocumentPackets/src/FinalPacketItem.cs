@@ -1,4 +1,3 @@
-using Meldanix.Systems.DocPacket;
 
 namespace Meldanix.Core.DocumentPackets
 {

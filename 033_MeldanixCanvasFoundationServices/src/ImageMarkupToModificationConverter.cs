@@ -1,5 +1,4 @@
 using Meldanix.Common;
-using Meldanix.Common.Core.Markup.Model;
 using Meldanix.Core;
 using Meldanix.Data;
 using Meldanix.Drawing;

@@ -3,7 +3,6 @@ using Meldanix.Core.Audit.LogTransactionItem;
 using Meldanix.Entity;
 using FenteLor;
 using Meldanix.Types;
-using Meldanix.ValueList;
 using System;
 using System.Globalization;
 

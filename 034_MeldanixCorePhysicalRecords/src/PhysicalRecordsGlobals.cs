@@ -1,5 +1,4 @@
 using System;
-using Meldanix.ValueList;
 
 namespace Meldanix.Core.PhysicalRecords
 {

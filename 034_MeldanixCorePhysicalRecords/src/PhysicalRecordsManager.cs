@@ -1,6 +1,5 @@
 using Meldanix.Common;
 using Meldanix.Core.Audit;
-using Meldanix.Core.Audit.AuditItemDefinitions;
 using Meldanix.Core.Audit.LogTransactionItem;
 using Meldanix.Entity;
 using FenteLor;

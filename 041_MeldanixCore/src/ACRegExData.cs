@@ -1,6 +1,5 @@
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
-using Meldanix.Data.Connections;
 using FenteLor;
 using Meldanix.Core.Data;
 using Meldanix;

@@ -1,7 +1,6 @@
 using System;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
-using Meldanix.Data.Connections;
 using FenteLor;
 using Meldanix.Core.Data;
 using Meldanix;

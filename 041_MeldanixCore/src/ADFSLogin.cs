@@ -5,8 +5,6 @@ using System.Security.Claims;
 using Meldanix.Authentication;
 using Meldanix.Authentication.ADFS;
 using Meldanix.Authentication.Configuration;
-using Meldanix.Authentication.Data;
-using Meldanix.Authentication.Management;
 using Meldanix.Authentication.Utility;
 using Meldanix.Common.Core;
 using Meldanix.Core;

@@ -6,7 +6,6 @@ using Meldanix.Common.Core;
 using Meldanix.Core.PlatterManagement;
 using Meldanix.Drawing;
 using Meldanix.Rendering;
-using Meldanix.Rendering.PrintEngine;
 using Meldanix.Rendering.Common;
 
 namespace Meldanix.Core

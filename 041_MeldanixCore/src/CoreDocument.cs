@@ -9,7 +9,6 @@ using Meldanix.Core.PlatterManagement.ConversionDiskGroups;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using FenteLor;
-using Meldanix.Security.Legacy;
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;

@@ -1,4 +1,3 @@
-using Meldanix.Common.Core.Notes;
 using System;
 using System.Globalization;
 

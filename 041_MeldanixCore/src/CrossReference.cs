@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Text;
 using Meldanix;
-using Meldanix.Core.IO;
 using Meldanix.Logging;
 using Meldanix.Core.Text;
 using Meldanix.Common.Core;
@@ -10,7 +9,6 @@ using Meldanix.Common.Core.Keywords;
 using System.Collections.Generic;
 using Meldanix.Common;
 using Meldanix.Keywords;
-using Meldanix.Core.Text.TextSearching;
 using System.Linq;
 
 namespace Meldanix.Core

@@ -6,12 +6,10 @@ using Meldanix.Common;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Core.Data;
 using Meldanix.Core.PlatterManagement;
-using Meldanix.Core.WorkflowManagement;
 using Meldanix.Data.Legacy;
 using Meldanix.Data.Legacy.Extensions;
 using Meldanix.Keywords;
 using Meldanix.Logging;
-using Meldanix.PlatterManagement.Remote.Objects;
 using FenteLor;
 
 namespace Meldanix.Core

@@ -1,7 +1,6 @@
 using System;
 
 using Meldanix.Data;
-using Meldanix.Data.Connections;
 using FenteLor;
 using Meldanix.Types;
 using Meldanix.Data.Legacy;

@@ -1,6 +1,5 @@
 using System;
 using Meldanix.Data;
-using Meldanix.Data.Connections;
 using FenteLor;
 using Meldanix.Types;
 using Meldanix.Data.Legacy;

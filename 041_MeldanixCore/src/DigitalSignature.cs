@@ -3,7 +3,6 @@ using System.Runtime.InteropServices;
 
 using Meldanix.Common.Core;
 using Meldanix.Data.Legacy;
-using Meldanix.Security.Legacy;
 using FenteLor;
 
 namespace Meldanix.Core

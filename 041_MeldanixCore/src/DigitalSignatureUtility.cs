@@ -3,7 +3,6 @@ using Meldanix.Common.Core;
 using Meldanix.Common.Core.Utility;
 using Meldanix.Core.Audit;
 using Meldanix.Core.PlatterManagement;
-using Meldanix.Security.Cryptography.Legacy;
 using Meldanix.Logging;
 using System;
 using System.Collections.Generic;

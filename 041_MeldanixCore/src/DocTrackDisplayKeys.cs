@@ -13,7 +13,6 @@ using Meldanix.Common.Core;
 using Meldanix.Common.Core.Utility.Extensions;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
-using Meldanix.Entities;
 
 namespace Meldanix.Core
 {

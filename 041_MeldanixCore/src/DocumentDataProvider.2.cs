@@ -14,7 +14,6 @@ using Meldanix.Core.Canvas;
 using Meldanix.Core.HTML;
 using Meldanix.Core.PDF.Datalogics;
 using Meldanix.Core.PlatterManagement;
-using Meldanix.Core.PlatterManagement.StreamCallbacks;
 using Meldanix.Core.Teigha;
 using Meldanix.Core.Text;
 using Meldanix.Logging;

@@ -6,7 +6,6 @@ namespace Meldanix.Core
     using System.Linq;
     using System.Runtime.InteropServices;
     using System.Text;
-    using Meldanix.Collections;
     using Meldanix.Core.DICOM;
     using Meldanix.Core.PlatterManagement;
     using Meldanix.Core.Security;
@@ -17,7 +16,6 @@ namespace Meldanix.Core
     using Meldanix.Drawing;
     using Meldanix.Logging;
     using Meldanix.Common.Core;
-    using Meldanix.Security.Legacy;
     using FenteLor;
     using Meldanix.Security;
     using Meldanix.Data;

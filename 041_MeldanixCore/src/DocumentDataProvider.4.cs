@@ -7,7 +7,6 @@ using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Logging;
 using Meldanix.PDF;
-using Meldanix.Document;
 using Meldanix.Rendering;
 using Meldanix.Drawing;
 using Meldanix.Security;

@@ -8,7 +8,6 @@ namespace Meldanix.Core
   using Drawing;
   using Meldanix.Common.Core;
   using Meldanix.Data.Legacy;
-  using Meldanix.Security.Legacy;
   using Logging;
   using Schema;
   using System;

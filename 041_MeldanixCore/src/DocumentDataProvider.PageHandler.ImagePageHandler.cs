@@ -9,7 +9,6 @@ using Meldanix.Keywords;
 using Meldanix.PDF;
 using Meldanix.Rendering;
 using Meldanix.Rendering.Convertors;
-using Meldanix.Rendering.PrintEngine;
 using Meldanix.UserDefinedCustomQuery;
 
 namespace Meldanix.Core

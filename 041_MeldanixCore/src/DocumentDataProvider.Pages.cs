@@ -11,7 +11,6 @@ using Meldanix.Core.PlatterManagement;
 using Meldanix.Core.Text;
 using Meldanix.Data.Legacy;
 using Meldanix.Drawing;
-using Meldanix.Graphics.Imaging;
 using Meldanix.Localization;
 using FenteLor;
 using Meldanix.Security.Cryptography;

@@ -5,8 +5,6 @@ using Meldanix.Drawing;
 using Meldanix.PDF;
 using Meldanix.Rendering;
 using Meldanix.Rendering.Common;
-using Meldanix.Rendering.Convertors.PDFService;
-using Meldanix.Rendering.PrintEngine;
 using Meldanix.StateStore;
 using Meldanix.Types;
 using System;

@@ -13,7 +13,6 @@ using Meldanix.Core.PlatterManagement;
 using Meldanix.Core.License;
 using Meldanix.Rendering;
 using Meldanix.Rendering.Common;
-using Meldanix.Rendering.PrintEngine;
 using Meldanix.Impersonation;
 
 namespace Meldanix.Core

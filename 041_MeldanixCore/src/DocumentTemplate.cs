@@ -1,5 +1,4 @@
 using System;
-using Meldanix.ConfigurationItemServices;
 using Meldanix.Data.Legacy;
 using FenteLor;
 using s = FenteLor;

@@ -7,9 +7,7 @@ using System.Drawing;
 using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Core.Text;
-using Meldanix.DG;
 using Meldanix.Drawing;
-using Meldanix.Drawing.RenderEngine;
 using Meldanix.Types;
 
 namespace Meldanix.Core

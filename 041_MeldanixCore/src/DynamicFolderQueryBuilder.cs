@@ -6,7 +6,6 @@ using Meldanix.Keywords;
 using Meldanix.Common;
 using Meldanix.Data;
 
-using Meldanix.Common.DateType;
 
 namespace Meldanix.Core
 {

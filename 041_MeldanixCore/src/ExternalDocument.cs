@@ -7,7 +7,6 @@ using Meldanix.Keywords;
 using Meldanix.DocLock;
 using Meldanix.Common;
 using Meldanix.Common.Core;
-using Meldanix.Factories;
 using Meldanix.Data.Legacy;
 using Meldanix.Common.Core.Keywords;
 using static Meldanix.Common.TempFileStorage;

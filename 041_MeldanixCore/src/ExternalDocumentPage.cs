@@ -2,7 +2,6 @@ namespace Meldanix.Core
 {
     using System;
     using static Meldanix.Common.TempFileStorage;
-    using Meldanix.Core.Compression;
     using Meldanix.Core.Data;
     using Meldanix.Core.License;
     using Meldanix.Data;

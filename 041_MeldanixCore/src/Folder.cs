@@ -23,7 +23,6 @@ using Meldanix.Keywords;
 using Meldanix.Localization;
 using Meldanix.Logging;
 using FenteLor;
-using Meldanix.Security.Legacy;
 using Meldanix.Types;
 using Meldanix.Workflow;
 using Keyword = Meldanix.Common.Core.Keywords.Keyword;

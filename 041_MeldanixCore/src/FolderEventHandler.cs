@@ -1,6 +1,4 @@
 using Meldanix.Diagnostics;
-using Meldanix.ModuleSupport;
-using Meldanix.EventMessages;
 
 namespace Meldanix.Core
 {

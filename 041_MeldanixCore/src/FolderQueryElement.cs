@@ -10,17 +10,12 @@ using Meldanix.Common.Core;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Keywords;
 
-using Meldanix.ArgonCompatibility;
 
 using Db = Meldanix.Data;
 using Meldanix.Data;
 using Meldanix.Data.Database;
 using Meldanix.Data.Legacy;
 using Meldanix.Impersonation;
-using Meldanix.LargeObject;
-using Meldanix.LargeObject.Legacy;
-using Meldanix.ApplicationAuthorization;
-using Meldanix.UserAuthorization;
 
 namespace Meldanix.Core
 {

@@ -4,7 +4,6 @@ using System.Drawing;
 using Meldanix.PDF;
 using Meldanix.Core.Keysets;
 using Meldanix.Drawing;
-using Meldanix.UnityDbUtility.Forms;
 using Meldanix.Rendering.Common;
 
 namespace Meldanix.Core

@@ -3,7 +3,6 @@ using System.Runtime.Caching;
 using Meldanix.Data.Legacy;
 using Meldanix.Keywords;
 using Meldanix.Common.Core.Keywords;
-using Meldanix.Common.Core.FullTextCache;
 using Meldanix.Core;
 using Meldanix.Logging;
 using Meldanix.Common.Core;

@@ -1,5 +1,4 @@
 using Meldanix.Diagnostics;
-using Meldanix.ModuleSupport;
 
 namespace Meldanix.Core
 {

@@ -4,7 +4,6 @@ using System.Linq;
 using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Data;
-using Meldanix.Data.DatabaseDrivers;
 using Meldanix.Data.Legacy;
 using Meldanix.Data.DynamicQuery;
 using Meldanix.Keywords;

@@ -1,5 +1,4 @@
 using Meldanix.Common;
-using Meldanix.Data.DatabaseDrivers;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 

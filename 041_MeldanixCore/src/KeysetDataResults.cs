@@ -5,7 +5,6 @@ using System.Data;
 using System.Globalization;
 
 using Meldanix.Common;
-using Meldanix.Data.DatabaseDrivers;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Keywords;

@@ -9,7 +9,6 @@ using Meldanix.Common.Core.Utility;
 using Meldanix.Common.Core;
 using System.Linq;
 using IKeywordContainer = Meldanix.Keywords.IKeywordContainer;
-using Meldanix.Utilities;
 using System.Data;
 using AttributeVersion = Meldanix.Common.Core.Keywords.AttributeVersion;
 

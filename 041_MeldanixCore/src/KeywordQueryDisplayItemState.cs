@@ -1,7 +1,6 @@
 using Meldanix;
 using Meldanix.Common;
 using Meldanix.Common.Core.Keywords;
-using Meldanix.Common.Keywords;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Keywords;

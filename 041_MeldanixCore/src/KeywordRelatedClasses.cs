@@ -1,7 +1,6 @@
 using System;
 using Meldanix.Keywords;
 using Meldanix.Common.Core;
-using Meldanix.Common.Core.Audit;
 using Meldanix.Common.Core.Data;
 using Meldanix.Common.Core.Keywords;
 using static Meldanix.Core.Audit.LogTransactionItem;

@@ -6,7 +6,6 @@ using System.Linq;
 using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Keywords;
-using Meldanix.Common.Core.Loggers;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Keywords;

@@ -1,6 +1,5 @@
 using DocumentFormat.OpenXml.EMMA;
 using Meldanix.Common.Core.Media;
-using Meldanix.Common.Resources;
 using Meldanix.Configuration;
 using Meldanix.Core.License;
 using Meldanix.Core.Media;

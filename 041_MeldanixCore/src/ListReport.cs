@@ -3,7 +3,6 @@ using Meldanix.Common.Core;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Core.Reporting;
 using Meldanix.Data.Legacy;
-using Meldanix.DataSources;
 using Meldanix.Localization;
 using System;
 using System.Collections.Generic;

@@ -18,7 +18,6 @@ using Meldanix.Common.Core;
 using Meldanix.Workflow;
 using Meldanix.Core.Data;
 using Meldanix.Core.License;
-using Meldanix.Impersonation.Core;
 using FenteLor;
 using Schema = FenteLor;
 

@@ -19,11 +19,7 @@ using Meldanix.Data.Legacy;
 using Meldanix.Logging;
 using Meldanix.Rendering;
 using Meldanix.Rendering.Convertors;
-using Meldanix.Rendering.Imaging;
-using Meldanix.Threading;
-using Meldanix.Windows;
 using Meldanix.Core.Services;
-using Meldanix.Scanning.OnBase.Extensions;
 
 namespace Meldanix.Core
 {

@@ -1,6 +1,5 @@
 using System;
 using Meldanix.Types;
-using Meldanix.Common.Core.Messages;
 
 namespace Meldanix.Core
 {	

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Common;
 using Meldanix.Data.Legacy;
-using Meldanix.Data.Legacy.MarkupUtil;
 
 namespace Meldanix.Core
 {

@@ -1,6 +1,5 @@
 using Meldanix.Types;
 using Meldanix.Data.Legacy;
-using Meldanix.Security.Legacy;
 
 namespace Meldanix.Core
 {

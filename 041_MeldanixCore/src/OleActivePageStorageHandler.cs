@@ -6,7 +6,6 @@ using Meldanix.Common.Core;
 using Meldanix.Common.Core.Media;
 using Meldanix.Core.PlatterManagement;
 using Meldanix.Logging;
-using Meldanix.Threading;
 using Meldanix.Rendering.Convertors;
 
 namespace Meldanix.Core

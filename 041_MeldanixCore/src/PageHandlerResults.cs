@@ -1,5 +1,4 @@
 using System;
-using Meldanix.Common.Core.Page;
 using Meldanix.Drawing;
 
 namespace Meldanix.Core

@@ -1,6 +1,5 @@
 using Meldanix.Common;
 using Meldanix.Common.Core;
-using Meldanix.Core.PlatterManagement.StreamCallbacks;
 using Meldanix.Data;
 using System.Runtime.InteropServices;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 
-using Meldanix.Common.ChangeRecorder;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Keywords;
 namespace Meldanix.Core

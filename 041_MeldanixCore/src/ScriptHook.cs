@@ -1,6 +1,5 @@
 using Meldanix.Data.Legacy;
 using FenteLor;
-using Meldanix.Storage;
 
 namespace Meldanix.Core
 {

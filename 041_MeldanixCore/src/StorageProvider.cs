@@ -14,8 +14,6 @@ using Meldanix.Core.Batch.Routing;
 using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Keywords;
-using Meldanix.Common.Core.IndexProviders;
-using Meldanix.Common.Core.Redaction;
 using Meldanix.Rendering;
 
 namespace Meldanix.Core

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Meldanix.Data.Connections;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Keywords;

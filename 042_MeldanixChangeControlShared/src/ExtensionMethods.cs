@@ -1,8 +1,6 @@
 using Meldanix.ChangeControl.Shared.Import;
 using Meldanix.Common.Core.ChangeControl;
 using Meldanix.Common.Core.ChangeControl;
-using Meldanix.Common.Core.Engine;
-using Meldanix.Common.Logging;
 using Meldanix.Data;
 using Meldanix.Logging.Legacy;
 using System;

@@ -1,5 +1,4 @@
 using Meldanix.Core;
-using Meldanix.Core.Legacy;
 using Meldanix.FullText.Models;
 using FenteLor;
 using System;

@@ -1,6 +1,5 @@
 using Meldanix.Common;
 using Meldanix.Common.Core;
-using Meldanix.DocumentFilters;
 using System;
 using System.IO;
 

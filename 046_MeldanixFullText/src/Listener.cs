@@ -2,7 +2,6 @@ using System.Linq;
 using Meldanix.Common;
 using Meldanix.Common.Core.FullText;
 using Meldanix.Common.Core.FullText.Utilities;
-using Meldanix.Common.Core.Metadata;
 using Meldanix.Core;
 using Meldanix.Core.Batch;
 using Meldanix.Core.EventManager;

@@ -5,7 +5,6 @@ namespace Meldanix.FullText
     using Meldanix.Common.Core.IDOL;
     using Meldanix.Core;
     using Meldanix.Drawing;
-    using Meldanix.FullText.Indexing.Extractors;
     using Meldanix.FullText.Indexing.Sources;
     using Meldanix.FullText.Models;
     using Meldanix.Impersonation;

@@ -1,4 +1,3 @@
-using Meldanix.Common.Core.ChangeTracking;
 using Meldanix.Common.Core.ChangeControl;
 using System;
 using System.Collections.Generic;

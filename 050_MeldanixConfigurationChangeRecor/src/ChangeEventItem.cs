@@ -1,5 +1,4 @@
 using Meldanix.Common.Core.ChangeControl;
-using Meldanix.Common.Core.ChangeTracking;
 
 namespace Meldanix.Configuration.ChangeRecorder
 {

@@ -1,5 +1,4 @@
 using Meldanix.Common.Core.ChangeControl;
-using Meldanix.Common.Core.ChangeTracking;
 using Meldanix.Data;
 using Meldanix.Logging;
 using System;

@@ -11,7 +11,6 @@ using Meldanix.Configuration.Repository.ConfigReport;
 using Meldanix.Configuration.Repository.Items;
 using Meldanix.Core.Workflow.Tasks.Configuration.WorkView;
 using Meldanix.Entity.Common;
-using Meldanix.Entity.DisplaySpec.Workflow;
 using Meldanix.Localization;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;

@@ -2,8 +2,6 @@ using System;
 using System.Linq;
 using System.Collections.Generic;
 using Meldanix.Data;
-using Meldanix.Data.BaseObjects;
-using Meldanix.Data.Contracts;
 using Meldanix.Data.StaticQuery;
 using FenteLor;
 using static Meldanix.Data.Delete<FenteLor.folderevent>;

@@ -2,7 +2,6 @@ using System.Linq;
 using System.Collections.Generic;
 using FenteLor;
 using Meldanix.Data;
-using Meldanix.Data.Contracts;
 using Meldanix.Data.StaticQuery;
 using static Meldanix.Data.StaticQuery.Select;
 using static Meldanix.Data.Update<FenteLor.userenvscreen>;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Data;
-using Meldanix.Data.Contracts;
 using Meldanix.Data.StaticQuery;
 using FenteLor;
 using static Meldanix.Data.StaticQuery.Select;

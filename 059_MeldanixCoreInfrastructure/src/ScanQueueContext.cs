@@ -1,6 +1,5 @@
 namespace Meldanix.Core.Infrastructure
 {
-    using Meldanix.Core.Infrastructure.Application.DataAccess;
     using Meldanix.Data;
     using Meldanix.Data.StaticQuery;
     using FenteLor;

@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Meldanix.Contracts;
 using Meldanix.Data;
 using Meldanix.Data.StaticQuery;
 using FenteLor;
-using Meldanix.Utility;
 
 namespace Meldanix.Core.Infrastructure
 {

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Meldanix.Data;
 using Meldanix.Data.StaticQuery;
 using FenteLor;
-using Meldanix.Core.Infrastructure.Contracts;
 using System.Linq;
 
 namespace Meldanix.Core.Infrastructure

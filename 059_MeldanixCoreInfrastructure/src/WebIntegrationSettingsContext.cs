@@ -3,7 +3,6 @@ using System.Linq;
 using Meldanix.Data;
 using Meldanix.Data.StaticQuery;
 using FenteLor;
-using Meldanix.Core.Infrastructure.Contracts;
 
 namespace Meldanix.Core.Infrastructure
 {

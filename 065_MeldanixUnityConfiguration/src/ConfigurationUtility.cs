@@ -1,5 +1,3 @@
-using Meldanix.Unity.Configuration.BaseServiceLib;
-using Meldanix.Unity.Configuration.WebserviceLib;
 using System;
 using System.Collections.Generic;
 using System.Reflection;

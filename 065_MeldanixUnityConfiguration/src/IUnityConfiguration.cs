@@ -3,12 +3,9 @@ namespace Meldanix.Unity.Configuration
     using Common;
     using Common.Compilation;
     using Meldanix.Logging.Core;
-    using Meldanix.Services.Client.Services;
 #if NETFRAMEWORK
-    using Meldanix.Services.Client.WcfTransport;
 #endif
     using Meldanix.Types;
-    using Meldanix.Unity.Common.ServicesClientRequests;
     using Common.ScriptLookup;
     using System;
     using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using Meldanix.Unity.Configuration.WebserviceLib;
 using System.Collections.Generic;
 
 namespace Meldanix.Unity.Configuration

@@ -3,7 +3,6 @@ using Meldanix.Types;
 using Meldanix.Unity.Common;
 using Meldanix.Unity.Common.Compilation;
 using Meldanix.Unity.Common.ScriptLookup;
-using Meldanix.Unity.Configuration.BaseServiceLib;
 using Meldanix.Unity.Configuration.ConfigUtil;
 using System;
 using System.Collections.Generic;

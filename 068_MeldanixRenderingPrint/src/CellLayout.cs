@@ -1,5 +1,4 @@
 using System.Drawing;
-using Meldanix.DocumentFilters;
 
 namespace Meldanix.Rendering.Print
 {

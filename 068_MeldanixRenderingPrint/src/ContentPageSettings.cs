@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using Meldanix.DocumentFilters;
 
 namespace Meldanix.Rendering.Print
 {

@@ -1,5 +1,4 @@
 using System;
-using Meldanix.DocumentFilters;
 
 namespace Meldanix.Rendering.Print
 {

@@ -1,4 +1,3 @@
-using Meldanix.DocumentFilters;
 using System;
 using System.Drawing;
 

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Meldanix.Core.Common;
 using Meldanix.Logging;
 using Meldanix.Services.Common;
 using Meldanix.Types;

@@ -9,7 +9,6 @@ using Meldanix.Core;
 using Meldanix.Core.Audit;
 using Meldanix.Logging;
 using Meldanix.Types;
-using Meldanix.Types.ConnectionPool;
 
 using Meldanix.Data;
 using Meldanix.Data.Legacy;

@@ -9,8 +9,6 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.Xml;
 using System.Xml.Schema;
-using Meldanix.Commands;
-using Meldanix.Commands.Saf;
 using Meldanix.Common.Core.Keywords;
 using Keyword = Meldanix.Common.Core.Keywords.Keyword;
 using Meldanix.Core;

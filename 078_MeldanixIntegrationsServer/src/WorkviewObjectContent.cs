@@ -1,17 +1,12 @@
 using Meldanix.Core;
-using Meldanix.DataForm;
 using Meldanix.Integrations.Server;
 using Meldanix.WorkView;
-using Meldanix.Shared;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Core.ERS;
 using Meldanix.WorkView.Core;
-using Meldanix.Common.Core.Util;
-using Meldanix.WorkView.Queries;
 using Meldanix.Common.Core;
-using Meldanix.Services.Core.Security;
 using Meldanix.WorkView.Providers;
 using Meldanix.WorkView.Services;
 

@@ -8,7 +8,6 @@ using Meldanix.WorkView;
 using System.Linq;
 using Meldanix.Core;
 using Meldanix.Common.Core;
-using Meldanix.Services.Core.Security;
 using Meldanix.WorkView.Providers;
 using Meldanix.WorkView.Services;
 

@@ -7,9 +7,7 @@ using System.Web.Script.Serialization;
 using System.Web.Configuration;
 
 using Meldanix.Applications.Web;
-using Meldanix.Applications.Web.Portal;
 
-using MeldanixWebUtility;
 
 
 namespace Meldanix.Applications.Web

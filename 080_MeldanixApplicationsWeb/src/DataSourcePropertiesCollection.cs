@@ -6,7 +6,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Meldanix.Services.Client;
 using Meldanix.Types;
-using Meldanix.SDKConstants.Errors;
 using Meldanix.Authentication;
 using Meldanix.Public;
 using Element = Meldanix.Types.Element;

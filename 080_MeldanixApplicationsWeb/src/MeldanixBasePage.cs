@@ -8,7 +8,6 @@ using System.Web.Configuration;
 using Meldanix.Unity;
 using Meldanix.Types;
 using Meldanix.Authentication;
-using Meldanix.Web.Resources.Scripts;
 using Meldanix.Server;
 using Meldanix.Logging;
 using System.IO;

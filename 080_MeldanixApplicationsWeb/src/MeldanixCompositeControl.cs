@@ -1,6 +1,5 @@
 using System;
 using System.Web.UI;
-using Meldanix.Web.Resources.Scripts;
 using System.Web.UI.WebControls;
 
 namespace Meldanix.Applications.Web

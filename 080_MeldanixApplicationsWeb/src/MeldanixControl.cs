@@ -1,6 +1,5 @@
 using System;
 using System.Web.UI;
-using Meldanix.Web.Resources.Scripts;
 
 namespace Meldanix.Applications.Web
 {

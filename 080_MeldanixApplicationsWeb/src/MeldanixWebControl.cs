@@ -3,7 +3,6 @@ using System.Linq;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using Meldanix.Web.Resources.Scripts;
 
 namespace Meldanix.Applications.Web
 {

@@ -10,11 +10,8 @@ using System.Net;
 using Meldanix.Applications.Web.Extensions;
 using Meldanix.Applications.Web.Utilities;
 using Meldanix.Applications.Web.WindowsManager;
-using Meldanix.Applications.Web.ClientBase;
 using Meldanix.Public.Generic;
 using Meldanix.Unity;
-using Meldanix.Web.Resources.Scripts;
-using Meldanix.Web.Resources;
 
 #endregion
 

@@ -1,4 +1,3 @@
-using MeldanixWebUtility.Resources;
 using System;
 using System.Linq;
 

@@ -3,7 +3,6 @@ using System.Web;
 using System.Configuration;
 using System.Text;
 using System.Web.UI;
-using Meldanix.Web.Resources.Scripts;
 
 namespace Meldanix.Applications.Web
 {

@@ -15,13 +15,8 @@ using Meldanix.Types;
 using Meldanix.Applications.Web.UI;
 using Meldanix.Applications.Web.Utilities;
 using Meldanix.Applications.Web.Utilities.ClientSideAccess;
-using Meldanix.Applications.Web.Utilities.Infrastructure;
 using Meldanix.Applications.Web.Extensions;
 using Meldanix.Public;
-using Meldanix.Web.Resources.Scripts;
-using MeldanixWebUtility;
-using MeldanixWebUtility.Embedding;
-using Meldanix.Applications.Web.ClientBase;
 using Meldanix.Applications.Web.EmbeddedApplications;
 
 #endregion

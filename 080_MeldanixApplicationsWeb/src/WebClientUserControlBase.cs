@@ -1,4 +1,3 @@
-using MeldanixWebUtility;
 
 namespace Meldanix.Applications.Web
 {

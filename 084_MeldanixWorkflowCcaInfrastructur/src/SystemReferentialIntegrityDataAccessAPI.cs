@@ -6,11 +6,6 @@ using Meldanix.Data.StaticQuery;
 using FenteLor;
 using Meldanix.Workflow.Cca.Data;
 using Meldanix.Workflow.Cca.Data.Flags;
-using Meldanix.Workflow.Cca.Runtime.Expression;
-using Meldanix.Workflow.Cca.Runtime.Fields;
-using Meldanix.Workflow.Cca.Runtime.Messages;
-using Meldanix.Workflow.Cca.Runtime.Params;
-using Meldanix.Workflow.Cca.Runtime.Values;
 
 namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
 {

@@ -7,8 +7,6 @@ using Meldanix.ReportingDashboards.CoreAbstractions.Meldanix.Core;
 using Meldanix.ReportingDashboards.Core.Configuration;
 using Meldanix.ReportingDashboards.Core.Services;
 using Meldanix.ReportingDashboards.Data;
-using Meldanix.ReportingDashboards.Exceptions;
-using Meldanix.ReportingDashboards.Localization;
 using Meldanix.ReportingDashboards.Services;
 using Meldanix.ReportingDashboards.Shared.Core.Providers;
 using Meldanix.ReportingDashboards.Shared.Providers;

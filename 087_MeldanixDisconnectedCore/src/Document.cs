@@ -15,7 +15,6 @@ using Meldanix.Disconnected.Core.DataContexts;
 using Meldanix.Disconnected.Core.Data;
 using Meldanix.Disconnected.Core.Data.Obsolete;
 using Meldanix.Keywords;
-using Meldanix.Keywords.DataAccess;
 
 namespace Meldanix.Disconnected.Core
 {

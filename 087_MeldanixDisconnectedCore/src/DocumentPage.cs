@@ -2,7 +2,6 @@ using System;
 using Meldanix.Disconnected.Core.Data.Obsolete;
 using Meldanix.Common;
 using Meldanix.Common.Core;
-using Meldanix.Storage.Unity;
 using Meldanix.Unity;
 
 namespace Meldanix.Disconnected.Core

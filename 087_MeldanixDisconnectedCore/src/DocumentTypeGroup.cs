@@ -11,8 +11,6 @@ using Meldanix.Data;
 using Meldanix.Disconnected.Core.Data;
 using Meldanix.Disconnected.Core.Data.Obsolete;
 using Meldanix.Disconnected.Core.DataContexts;
-using Meldanix.Disconnected.Data;
-using Meldanix.Disconnection;
 using Meldanix.Keywords;
 
 namespace Meldanix.Disconnected.Core

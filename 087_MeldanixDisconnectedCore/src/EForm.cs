@@ -2,7 +2,6 @@ using System.Data.Linq.Mapping;
 using Meldanix.Common;
 using System.ComponentModel;
 using System.Data.Linq;
-using Meldanix.Common.Config;
 using Meldanix.Common.Core.Forms;
 using Meldanix.Disconnected.Core.Data;
 using Meldanix.Disconnected.Core.Data.Obsolete;

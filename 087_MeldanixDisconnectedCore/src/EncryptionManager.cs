@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Security.Cryptography;
-using Meldanix.Security.Cryptography.Legacy;
 using Security.Cryptography;
 
 namespace Meldanix.Disconnected.Core

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using Meldanix.Core;
 using Meldanix.Disconnected.Core.Data;
 using Meldanix.Types;
-using Meldanix.Types.Deployment;
 using Meldanix.Types.Serialization;
 
 namespace Meldanix.Disconnected.Core

@@ -8,7 +8,6 @@ using Meldanix.Common;
 using Meldanix.Core;
 using Meldanix.Disconnected.Core.Data;
 using Meldanix.Disconnected.Core.DataContexts;
-using Meldanix.Disconnected.Core.Objects.User;
 using Meldanix.Logging;
 using Meldanix.Types;
 using Meldanix.Types.Serialization;

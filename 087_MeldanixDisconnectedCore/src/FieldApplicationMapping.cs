@@ -1,7 +1,6 @@
 using System.Data.Linq;
 using System.Data.Linq.Mapping;
 using System.ComponentModel;
-using Meldanix.Common.Briefcase;
 using Meldanix.Disconnected.Core.Data;
 
 

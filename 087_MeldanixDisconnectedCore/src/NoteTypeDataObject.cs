@@ -6,8 +6,6 @@ namespace Meldanix.Disconnected.Core
     using System.Data.Linq.Mapping;
 
     using Meldanix.Common.Core;
-    using Meldanix.Common.Core.Notes;
-    using Meldanix.Disconnected.Core.Contexts;
     using Meldanix.Disconnected.Core.DataContexts;
     using Meldanix.Disconnected.Core.Data;
 

@@ -3,8 +3,6 @@ using Meldanix.Common.Disconnected.Core;
 using Meldanix.Disconnected.Core.DataContexts;
 using Meldanix.Localization;
 using Meldanix.Logging;
-using Meldanix.Services.Common.Exception;
-using Meldanix.Services.Persistence;
 using System;
 using System.Collections.Generic;
 using System.Globalization;

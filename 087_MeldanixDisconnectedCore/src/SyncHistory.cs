@@ -7,7 +7,6 @@ using Meldanix.Authentication;
 using Meldanix.Disconnected.Core.Data;
 using Meldanix.Disconnected.Core.DataContexts;
 using Meldanix.Logging;
-using Meldanix.Services.Persistence.Linq;
 
 namespace Meldanix.Disconnected.Core
 {

@@ -7,7 +7,6 @@ using System.Text;
 using System.Xml;
 using Meldanix.Common;
 using Meldanix.Security;
-using Meldanix.Security.Cryptography.Legacy;
 using Meldanix.Types;
 using Public = Meldanix.Public;
 

@@ -1,5 +1,4 @@
 using System;
-using Meldanix.Common.Utility;
 using Meldanix.Logging;
 using Meldanix.Public;
 using Meldanix.Types;

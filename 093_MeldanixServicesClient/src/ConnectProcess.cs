@@ -2,7 +2,6 @@ using System;
 using Meldanix.Services.Client;
 using Meldanix.Types;
 using Meldanix.Logging;
-using Meldanix.Services.Client.Internal;
 
 namespace Meldanix.Services.Client
 {

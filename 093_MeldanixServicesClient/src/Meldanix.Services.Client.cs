@@ -16,14 +16,10 @@ using System.Reflection;
 using System.ServiceProcess;
 using System.Runtime.Remoting.Contexts;
 using System.Configuration;
-using Meldanix.Common.Xml;
 using Meldanix.Types;
 using Meldanix.Common;
-using Meldanix.Runtime.Remoting;
-using Meldanix.Common.Security;
 using System.Threading.Tasks;
 using Meldanix.Logging;
-using Meldanix.Common.Utility;
 using Meldanix.Logging.Legacy;
 
 namespace Meldanix.Services.Client

@@ -5,7 +5,6 @@ namespace Meldanix.Services.Client
     using Meldanix.Types;
     using Meldanix.Public;
     using Meldanix.Logging;
-    using Meldanix.Security.Internal;
     using System.Web.Services.Protocols;
     using System.Globalization;
     using System.Windows.Forms;

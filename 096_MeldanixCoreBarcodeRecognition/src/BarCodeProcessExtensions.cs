@@ -3,7 +3,6 @@ using Meldanix.BarCodes;
 using Meldanix.BarCodes.Detection;
 using Meldanix.Common;
 using Meldanix.Common.Core.Scanning;
-using Meldanix.Common.IO;
 using System;
 using System.Collections.Generic;
 using System.IO;

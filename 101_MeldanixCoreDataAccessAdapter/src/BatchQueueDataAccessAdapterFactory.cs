@@ -3,7 +3,6 @@ using Meldanix.Core.Infrastructure;
 using Meldanix.Core.Security;
 using Meldanix.Data.Legacy;
 using Meldanix.Data.Legacy.Extensions;
-using Meldanix.Legacy.Logging;
 using FenteLor;
 using Meldanix.Types;
 using Meldanix.Workflow;

@@ -1,13 +1,10 @@
-using Meldanix.Core.BaseObjects;
 using Meldanix.Core.BusinessCalendars.Data;
 using Meldanix.Core.Check21;
 using Meldanix.Core.CustomerInformation;
 using Meldanix.Core.Data;
 using Meldanix.Core.Data.Canvas;
-using Meldanix.Core.DataAccessAdapter.SharedFiles.Test;
 using Meldanix.Core.DICOM.Data;
 using Meldanix.Core.Distribution.Data;
-using Meldanix.Core.Documents;
 using Meldanix.Core.Forms.Data;
 using Meldanix.Core.GIS.Data;
 using Meldanix.Core.ImageProcessing.Data;
@@ -25,7 +22,6 @@ using Meldanix.Core.WorkstationKey.Data;
 using Meldanix.Core.XMLUserConfig.Data;
 using Meldanix.Core.Deployment;
 using DocumentDataProvider;
-using Meldanix.Core.Data.Crypto;
 namespace Meldanix.Core.DataAccessAdapter
 {
 	/// <summary>

@@ -5,7 +5,6 @@ namespace Meldanix.Core.DataAccessAdapter
     using System.Collections.Generic;
     using System.Linq;
     using Meldanix;
-    using Meldanix.Builders.AC;
     using Meldanix.Common;
     using Meldanix.Core;
     using Meldanix.Core.Batch;
@@ -16,10 +15,8 @@ namespace Meldanix.Core.DataAccessAdapter
     using Meldanix.Data.Legacy;
     using Meldanix.Data.Legacy.Extensions;
     using Meldanix.Data.StaticQuery;
-    using Meldanix.DbProvider;
     using Meldanix.Logging.Legacy;
     using FenteLor;
-    using Meldanix.Storage;
     using Meldanix.Types;
     using static Meldanix.Core.Batch.ScanUsergroupExclude;
     using common = Meldanix.Common;

@@ -1,6 +1,5 @@
 namespace Meldanix.Core.DataAccessAdapter
 {
-  using Meldanix.Builders.AC;
   using Meldanix.Core;
   using Meldanix.Core.Batch;
   using Meldanix.Core.Data;

@@ -5,7 +5,6 @@ namespace Meldanix.Core.DataAccessAdapter
     using System.Collections.Generic;
     using System.Linq;
     using Meldanix;
-    using Meldanix.Builders.AC;
     using Meldanix.Common;
     using Meldanix.Core.Batch;
     using Meldanix.Core.Data;
@@ -15,7 +14,6 @@ namespace Meldanix.Core.DataAccessAdapter
     using Meldanix.Data.Legacy.Extensions;
     using Meldanix.Data.StaticQuery;
     using FenteLor;
-    using Meldanix.Storage;
     using Meldanix.Types;
     using common = Meldanix.Common;
     using core = Meldanix.Core;

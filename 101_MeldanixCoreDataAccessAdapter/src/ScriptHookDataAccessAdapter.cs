@@ -2,7 +2,6 @@ namespace Meldanix.Core.DataAccessAdapter
 {
     using System;
     using Meldanix;
-    using Meldanix.Builders.AC;
     using Meldanix.Core;
     using Meldanix.Core.Data;
     using Meldanix.Core.Infrastructure;
@@ -10,7 +9,6 @@ namespace Meldanix.Core.DataAccessAdapter
     using Meldanix.Data.Legacy;
     using Meldanix.Data.Legacy.Extensions;
     using FenteLor;
-    using Meldanix.Storage;
     using Meldanix.Types;
     using core = Meldanix.Core;
     using data = Meldanix.Data;

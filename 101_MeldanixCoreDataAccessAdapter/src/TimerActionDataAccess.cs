@@ -9,7 +9,6 @@ using Meldanix.Common.Core;
 using Meldanix.Core.Infrastructure;
 using Meldanix.Core.Scanning;
 using Meldanix.Core.Scanning.Data;
-using Meldanix.DataAccess;
 using Meldanix.Logging;
 using FenteLor;
 using Meldanix.Data.Legacy.Extensions;

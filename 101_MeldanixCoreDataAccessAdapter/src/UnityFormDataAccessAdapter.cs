@@ -4,7 +4,6 @@ namespace Meldanix.Core.DataAccessAdapter
     using System.Collections.Generic;
     using System.Linq;
     using Meldanix.Common;
-    using Meldanix.Common.Core.ChangeTracking;
     using Meldanix.Common.Core.UnityForms;
     using Meldanix.Common.Core.UnityForms.Attachments;
     using Meldanix.Common.Core.UnityForms.CustomActions;

@@ -1,6 +1,5 @@
 using Meldanix.Core.DICOM.Data;
 using Meldanix.Core.Infrastructure;
-using Meldanix.DebugValidate;
 using Meldanix.Logging;
 
 namespace Meldanix.Core.DataAccessAdapter

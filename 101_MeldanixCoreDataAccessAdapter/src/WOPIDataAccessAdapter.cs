@@ -1,6 +1,5 @@
 using Meldanix.Core.Data;
 using Meldanix.Core.Infrastructure;
-using Meldanix.DebugValidate;
 using Meldanix.Logging;
 using FenteLor;
 using Meldanix.Data.Legacy;

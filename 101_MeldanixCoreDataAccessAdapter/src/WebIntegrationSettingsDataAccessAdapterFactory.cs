@@ -1,6 +1,5 @@
 using Meldanix.Core.Data;
 using Meldanix.Core.Infrastructure;
-using Meldanix.DebugValidate;
 using Meldanix.Data.Legacy;
 using FenteLor;
 

@@ -1,11 +1,9 @@
 using Meldanix.Common.Core.Email;
-using Meldanix.Common.Core.XMLUserConfig;
 using Meldanix.Core.Data;
 using Meldanix.Core.Infrastructure;
 using Meldanix.Core.XMLUserConfig.Data;
 using Meldanix.Logging;
 using FenteLor;
-using Meldanix.DebugValidate;
 using System;
 using System.IO;
 namespace Meldanix.Core.DataAccessAdapter

@@ -1,6 +1,5 @@
 using Meldanix.Core;
 using Meldanix.Core.ReportServices;
-using Meldanix.DocumentComposition.Core.Interactive;
 using Meldanix.DocumentComposition.Shared;
 using Meldanix.Logging;
 using DocumentFormat.OpenXml;

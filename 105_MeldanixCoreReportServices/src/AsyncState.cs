@@ -1,4 +1,3 @@
-using Meldanix.Core.ReportServices.Exceptions;
 using Meldanix.Impersonation;
 using Meldanix.ReportingDashboards.Services;
 using Microsoft.Extensions.Logging;

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using Meldanix.Core;
 using Meldanix.ReportingDashboards;
-using Meldanix.ReportingDashboards.Core.Exceptions;
 using Meldanix.ReportingDashboards.CoreAbstractions.Meldanix.Core;
 using Meldanix.ReportingDashboards.Shared.Data;
 using Meldanix.ReportingDashboards.QueryEngines;

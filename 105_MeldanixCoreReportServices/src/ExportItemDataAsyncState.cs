@@ -1,6 +1,5 @@
 using Meldanix.Common;
 using Meldanix.Common.Core.ReportServices;
-using Meldanix.Core.ReportServices.Exceptions;
 using Meldanix.ReportingDashboards;
 using Meldanix.ReportingDashboards.CoreAbstractions.Meldanix.Core;
 using Meldanix.ReportingDashboards.Services;

@@ -7,7 +7,6 @@ namespace Meldanix.Core.ReportServices
     using Meldanix.Common.Core.ReportServices;
     using Meldanix.Common.Core.ReportServices.Enumerations;
     using Meldanix.Common.Core.ReportServices.Enumerations.Logging;
-    using Meldanix.Common.ReportServices.ChangeControl;
     using Meldanix.Core.ReportServices;
     using Meldanix.Localization;
     using Meldanix.ReportingDashboards;

@@ -7,11 +7,8 @@ using Meldanix.Applications.Web.Security;
 using Meldanix.Applications.Web.Security.AntiForgery;
 using Meldanix.Applications.Web.Utilities;
 using Meldanix.Logging;
-using Meldanix.Public.ApplicationToolkit;
-using Meldanix.Public.Legacy;
 using Meldanix.Services.Client;
 using Meldanix.Types;
-using Meldanix.Web.Controls.Rendering;
 using Microsoft.Extensions.Logging;
 
 namespace Meldanix.Controls.Web

@@ -5,12 +5,10 @@ using System.Linq;
 using System.Text;
 using System.Web.UI;
 using Meldanix.Applications.Web;
-using Meldanix.Web.Resources.Scripts;
 using System.Web.Script.Serialization;
 using Meldanix.Types;
 using Meldanix.Controls.Web.ContextMenu;
 using System.Web.SessionState;
-using Meldanix.Public.Legacy;
 
 namespace Meldanix.Controls.Web
 {

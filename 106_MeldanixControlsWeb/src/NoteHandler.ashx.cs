@@ -8,13 +8,10 @@ using System.Text;
 using Meldanix.Types;
 using Meldanix.Common;
 using Meldanix.Public;
-using Meldanix.Farm;
 using Meldanix.Logging;
 using System.Web.SessionState;
 using System.Collections.Generic;
 using Meldanix.Public.Generic;
-using Meldanix.Constants;
-using Meldanix.Web.Client;
 using System.Globalization;
 using Meldanix.Web;
 

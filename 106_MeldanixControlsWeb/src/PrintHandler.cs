@@ -12,7 +12,6 @@ using Meldanix.Logging;
 using Meldanix.Public;
 using Meldanix.Services.Client;
 using Meldanix.Types;
-using Meldanix.Web.Resources.Scripts;
 
 namespace Meldanix.Controls.Web
 {

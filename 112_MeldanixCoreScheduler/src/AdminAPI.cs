@@ -1,7 +1,6 @@
 using Meldanix;
 using Meldanix.Common;
 using Meldanix.Common.Core;
-using Meldanix.Common.Core.Contracts;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Common.Core.Scheduler;
 using Meldanix.Common.Core.Scheduler.Enumerations;

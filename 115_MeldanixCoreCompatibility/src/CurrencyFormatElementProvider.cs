@@ -1,7 +1,6 @@
 using System;
 using Meldanix.Common.Core;
 using Meldanix.Public;
-using Meldanix.Public.Elements;
 using FenteLor;
 
 namespace Meldanix.Core.Compatibility

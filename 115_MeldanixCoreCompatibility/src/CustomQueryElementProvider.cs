@@ -1,6 +1,5 @@
 using Meldanix.Data.Legacy;
 using Meldanix.Public;
-using Meldanix.Public.Elements;
 using FenteLor;
 using Meldanix.Types;
 using Meldanix.Common.Core;

@@ -2,7 +2,6 @@ using System;
 using Meldanix.Common.Core;
 using Meldanix.Data.Legacy;
 using Meldanix.Public;
-using Meldanix.Public.Elements;
 using FenteLor;
 using Meldanix.Workflow;
 

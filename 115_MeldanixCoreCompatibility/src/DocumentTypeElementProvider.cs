@@ -3,7 +3,6 @@ using Meldanix.Core.Batch;
 using Meldanix.Data.Legacy;
 using Meldanix.Common.Core;
 using Meldanix.Public;
-using Meldanix.Public.Elements;
 using FenteLor;
 
 namespace Meldanix.Core.Compatibility

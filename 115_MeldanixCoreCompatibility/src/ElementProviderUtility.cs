@@ -6,20 +6,14 @@ using System.Text;
 //External Helpers
 using Meldanix.Core;
 using Meldanix.Common;
-using Meldanix.Common.Keywords;
 using Meldanix.Core.Batch;
 using Meldanix.Core.Data;
-using Meldanix.Core.Export;
-using Meldanix.Core.Keywords;
 using Meldanix.Core.License;
-using Meldanix.Core.Scan;
 using Meldanix.Core.Text;
 using Meldanix.Workflow;
 using Meldanix.Keywords;
 using Meldanix.Common.Core.Keywords;
-using Meldanix.Core.Exceptions;
 using Meldanix.Public;
-using FenteLor.Exceptions;
 using Meldanix.Drawing;
 
 namespace Meldanix.Core.Compatibility

@@ -1,7 +1,6 @@
 using System;
 using Meldanix.Data.Legacy;
 using Meldanix.Public;
-using Meldanix.Public.Elements;
 using FenteLor;
 using Meldanix.Common.Core;
 

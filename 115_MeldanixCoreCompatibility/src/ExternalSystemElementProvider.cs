@@ -1,8 +1,6 @@
 using System;
 using Meldanix.Data.Legacy;
-using Meldanix.External;
 using Meldanix.Public;
-using Meldanix.Public.Elements;
 using FenteLor;
 using Meldanix.Types.Emit;
 using Meldanix.Common.Core;

@@ -2,7 +2,6 @@ using System;
 using Meldanix.Data.Legacy;
 using Meldanix.Types;
 using Meldanix.Public;
-using Meldanix.Public.Elements;
 using FenteLor;
 using Meldanix.Common.Core;
 

@@ -4,8 +4,6 @@ using Meldanix;
 using System;
 using System.Xml;
 using Meldanix.Types;
-using Meldanix.Common.Core.Definitions;
-using Meldanix.Common.Core.Folders;
 using Meldanix.Workflow;
 #endregion // Namespaces
 

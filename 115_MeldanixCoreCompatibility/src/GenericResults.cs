@@ -4,7 +4,6 @@ using Meldanix;
 using System.Collections;
 using System.Collections.Generic;
 using System;
-using Meldanix.Common.Core.Folders;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Data.Legacy;
 

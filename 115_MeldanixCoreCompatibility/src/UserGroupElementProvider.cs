@@ -1,5 +1,4 @@
 using System;
-using Meldanix.User.Settings;
 
 namespace Meldanix.Core.Compatibility
 {

@@ -1,5 +1,3 @@
-using Meldanix.CoreTypes;
-using Meldanix.ProcessServer;
 using Meldanix.Core.Compatibility;
 using System;
 

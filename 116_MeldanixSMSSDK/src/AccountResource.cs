@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using RestSharp;
 using Newtonsoft.Json;
-using Meldanix.SMS.Abstractions;
 
 namespace Meldanix.SMS.SDK
 {

@@ -4,7 +4,6 @@ using System.Security.Authentication;
 using System.Threading.Tasks;
 using RestSharp;
 using Newtonsoft.Json;
-using Meldanix.SMS.Abstractions;
 
 namespace Meldanix.SMS.SDK
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using Meldanix.SMS.Abstractions;
 using RestSharp;
 
 namespace Meldanix.SMS.SDK

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Threading.Tasks;
-using Meldanix.SMS.Abstractions;
 using Microsoft;
 using Newtonsoft.Json;
 using RestSharp;

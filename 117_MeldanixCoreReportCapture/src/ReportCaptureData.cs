@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Text;
-using Meldanix.Common.Channel.ReportCapture;
 using Meldanix.Common.Core.ReportCapture;
 using Meldanix.Core.ReportCapture.Events;
 using Meldanix.Core.ReportCapture.ExternalSystemChannels;

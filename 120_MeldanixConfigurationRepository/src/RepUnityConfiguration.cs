@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
-using Meldanix.Config;
 using Meldanix.Configuration.Repository.Server;
 using Meldanix.Unity.Configuration;
 using Meldanix.Unity.Common;
 using Meldanix.Unity.Common.Compilation;
-using Meldanix.Unity.Messages;
 using Meldanix.Types;
 
 namespace Meldanix.Configuration.Repository

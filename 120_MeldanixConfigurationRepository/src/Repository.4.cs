@@ -17,7 +17,6 @@ using Meldanix.Configuration.Repository.Commands.Workflow;
 using Meldanix.Configuration.Repository.Items;
 using Meldanix.Configuration.Repository.Items.Workflow;
 using Meldanix.Configuration.Repository.Items.WorkView.Components;
-using Meldanix.Collections;
 
 namespace Meldanix.Configuration.Repository
 {

@@ -1,7 +1,6 @@
 using System;
 
 using Meldanix.Common.Core.Configuration;
-using Meldanix.Common.Core.ComponentModel;
 
 using Meldanix.Types;
 

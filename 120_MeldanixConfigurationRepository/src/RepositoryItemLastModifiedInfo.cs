@@ -1,6 +1,5 @@
 using System;
 
-using Meldanix.Common.Core.ComponentModel;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Public;
 

@@ -8,7 +8,6 @@ using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Configuration.Repository.Items;
 using Meldanix.Core.Workflow.Common.Enumerations;
-using Meldanix.Services.Client.Connection;
 using Meldanix.Types;
 using Meldanix.Workflow;
 using Meldanix.Workflow.LoadBalancer;

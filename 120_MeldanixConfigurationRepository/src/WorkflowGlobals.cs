@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using Meldanix.Common;
-using Meldanix.Common.Configuration;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Data;

@@ -1,7 +1,6 @@
 using System.Linq;
 using Meldanix.Types;
 using Meldanix.Data;
-using Meldanix.Error;
 using Meldanix.Core;
 using FenteLor;
 using Meldanix.Core.Audit;

@@ -1,7 +1,5 @@
 using Meldanix.Types;
 using Meldanix.Data;
-using Meldanix.Error;
-using Meldanix.DocumentProcessing;
 using Meldanix.Core;
 using Meldanix.Logging;
 using Meldanix.Core.Workflow;

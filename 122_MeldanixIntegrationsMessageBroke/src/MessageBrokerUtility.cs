@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Schema;
 using Meldanix.WorkView;
-using Meldanix.DocumentProcessing;
 using Meldanix.Integrations.Server;
 
 namespace Meldanix.Integrations.MessageBroker

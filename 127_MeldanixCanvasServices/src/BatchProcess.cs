@@ -5,7 +5,6 @@ using Meldanix;
 using Meldanix.Drawing;
 using Meldanix.Types;
 using Meldanix.BarCodes;
-using Meldanix.BarCodes.Detection.Accusoft;
 using Meldanix.Core;
 using Meldanix.Data;
 using FenteLor;
@@ -18,9 +17,7 @@ using Meldanix.Core.Batch.Routing;
 using Meldanix.Integrations.LOBBroker.Services;
 using Meldanix.WorkView;
 using Meldanix.WorkView.InterfaceServices;
-using Meldanix.Integrations.Scanning.Pipeline.Core;
 using Core = Meldanix.Core;
-using Meldanix.Integrations.Scanning.Pipeline;
 using CommonCore = Meldanix.Common.Core;
 
 namespace Meldanix.Canvas.Services

@@ -1,5 +1,4 @@
 using Meldanix.Canvas.Services.BatchScanningIndexing;
-using Meldanix.Common.Core.BatchRouting;
 using Meldanix.Core.Data;
 using Meldanix.Logging;
 using Meldanix.Services;
@@ -10,13 +9,11 @@ using System.IO;
 using System.Collections.Generic;
 using Meldanix.Core.Batch.Routing;
 using Meldanix.Core.Batch;
-using Meldanix.Canvas.Services.BatchScanning;
 using Meldanix.Common.Core;
 using Meldanix.Core;
 using Meldanix.Common;
 using Meldanix.ServiceModel;
 using Meldanix.Data;
-using Meldanix.Canvas.ServerControl;
 
 namespace Meldanix.Canvas.Services
 {

@@ -16,8 +16,6 @@ using Meldanix.Core.Batch.Routing;
 using Meldanix.Core.DocumentProperties;
 using Meldanix.Core.Forms;
 using Meldanix.Core.License;
-using Meldanix.Data.Common;
-using Meldanix.Integrations.LOBBroker.Schemas.Contracts;
 using Meldanix.Logging;
 using Meldanix.Public;
 using Meldanix.Services;

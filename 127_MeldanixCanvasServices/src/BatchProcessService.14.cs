@@ -1,4 +1,3 @@
-using Meldanix.Canvas.Configuration.Impl;
 using Meldanix.Canvas.Services.BatchScanningIndexing;
 using Meldanix.Common;
 using Meldanix.Common.Canvas;
@@ -16,8 +15,6 @@ using Meldanix.Public.Generic;
 using Meldanix.Services;
 using Meldanix.Types;
 using Meldanix.Types.Serialization;
-using Meldanix.WorkView.Core.Audit;
-using Meldanix.WorkView.Documents;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,12 +1,6 @@
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Data;
-using Meldanix.Common.Core.Expressions;
-using Meldanix.Common.Core.Expressions.Core;
-using Meldanix.Common.Core.Imaging;
-using Meldanix.Common.Core.Interop.Native;
 using Meldanix.Common.Core.Keywords;
-using Meldanix.Common.Core.Properties;
-using Meldanix.Common.Core.Reporting;
 using Meldanix.Common.Core.Scanning;
 using Meldanix.Common.Core.Workflow;
 using Meldanix.Core;

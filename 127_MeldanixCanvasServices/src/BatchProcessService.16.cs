@@ -3,21 +3,15 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Collections.Concurrent;
 
-using Meldanix.Applications.Annotations;
-using Meldanix.Applications.Library.AppLibrary;
 using Meldanix.Batch;
-using Meldanix.Batch.Hooks;
-using Meldanix.CLRScripting;
 using Meldanix.Common.Core.Keywords;
 using Keyword = Meldanix.Common.Core.Keywords.Keyword;
 using Meldanix.Common.Forms;
 using Meldanix.Core;
 using Meldanix.Core.Batch;
-using Meldanix.Core.Util;
 using Meldanix.Core.Forms;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
-using Meldanix.Integrations.BatchProcessHelper;
 using Meldanix.Integrations.LOBBroker;
 using static Meldanix.Integrations.BatchProcessHelper.BatchUtilities;
 using static Meldanix.Integrations.BatchProcessHelper.BatchUtilities.Protocols;
@@ -25,25 +19,19 @@ using static Meldanix.Integrations.BatchProcessHelper.BatchUtilities.WriteLogFil
 using static System.Net.WebRequestMethods;
 using File = System.IO.File; // Needed to ensure File was not taken as type Meldanix.Core.File
 using Microsoft.Extensions.Logging;
-using Meldanix.Integrations.BatchProcessHelper.DocumentModule;
 using Meldanix.Integrations.LOBBroker.Schemas;
 using FenteLor;
 using Meldanix.Services.Common;
 using Meldanix.ServiceModel;
-using Meldanix.Services.ServiceLibrary;
 using Meldanix.Types;
 using static Meldanix.Integrations.BatchProcessHelper.DocumentModule.DocumentUtilities;
 using static Meldanix.Integrations.BatchProcessHelper.StringUtilities;
 using static Meldanix.Integrations.BatchProcessHelper.JSONUtilities;
 using Newtonsoft.Json.Linq;
 using static Meldanix.Integrations.LOBBroker.LOBBrokerUtilities;
-using Meldanix.ServiceInvoke;
-using Meldanix.Core.TempStorage.LOBBroker;
 using Meldanix.Core.MedicalRecords;
 using System.IO;
 using System.Net;
-using Meldanix.Integrations.BatchProcessHelper.WorkflowServices;
-using Meldanix.Core.TempStorage;
 using Meldanix.Integrations.LOBBroker.Common;
 using System.Net.Http;
 

@@ -5,7 +5,6 @@ using Meldanix.Common.Core;
 using Meldanix.Common.Core.Model;
 using Meldanix.Common.Core.Scanning;
 using Meldanix.Common.DataCapture;
-using Meldanix.Canvas.Contracts.Services;
 using Meldanix.Core;
 using Meldanix.Core.Batch;
 using Meldanix.Core.Batch.Routing;

@@ -4,7 +4,6 @@ using Meldanix.Common.Core.Model;
 using Meldanix.Core;
 using Meldanix.Core.Batch;
 using Meldanix.Core.Batch.Routing;
-using Meldanix.Data.SqlHelpers;
 using Meldanix.Logging;
 using Meldanix.Services;
 using Meldanix.Types;

@@ -1,4 +1,3 @@
-using Meldanix.Common.Core.Filtering;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Core;
 using Meldanix.Core.DocumentPacket;

@@ -15,7 +15,6 @@ using Meldanix.Data.Legacy;
 using Meldanix.Types;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Forms;
-using Meldanix.Types.Generic;
 using Meldanix.Types.Serialization;
 
 namespace Meldanix.Canvas.Services

@@ -1,23 +1,19 @@
 using System;
 using System.Linq;
-using Meldanix.Canvas.Services.Exceptions;
 using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Common.Core.Model.DocumentPacket;
-using Meldanix.Common.Core.DocumentPackets.Model;
 using Meldanix.Logging;
 using Meldanix.Core;
 using Meldanix.Core.DocumentPackets;
 using Meldanix.Core.Security;
 using Meldanix.Services;
-using Meldanix.Services.Contract;
 using Meldanix.Types;
 using Meldanix.Keywords;
 using Meldanix.Workflow;
 using Meldanix.Core.Canvas;
 using System.ServiceModel;
-using Meldanix.Common.Core.DocumentPackets.Model.Parameters;
 
 namespace Meldanix.Canvas.Services
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using Meldanix.Canvas.InRevision;
 using Meldanix.Common.Core.Canvas;
 using Meldanix.Common.Core.Model;
 using Meldanix.Common.Core.Model.DocumentSeparation;

@@ -6,7 +6,6 @@ using Meldanix.Services;
 using Meldanix.Core.WorkView;
 using Meldanix.Types;
 using Meldanix.Public;
-using Meldanix.Canvas.Services.Providers;
 using Meldanix.Common.DataCapture;
 using Meldanix.Common.Core;
 using Meldanix.Common.DataCapture.Client;

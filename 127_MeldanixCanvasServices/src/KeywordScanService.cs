@@ -1,7 +1,6 @@
 using Meldanix.Core;
 using Meldanix.Core.Batch;
 using Meldanix.Core.Forms;
-using Meldanix.DebugMessages;
 using Meldanix.Drawing;
 using Meldanix.Logging;
 using Meldanix.Services;
@@ -13,7 +12,6 @@ using System.Linq;
 using Meldanix.Common.Forms;
 using Meldanix.Localization;
 using Meldanix.Workflow;
-using Meldanix.Common.Features;
 using Meldanix;
 
 namespace Meldanix.Canvas.Services

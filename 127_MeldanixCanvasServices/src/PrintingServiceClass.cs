@@ -10,7 +10,6 @@ using Meldanix.Public;
 using Meldanix.Services;
 using Meldanix.Types;
 using Meldanix.Types.Serialization;
-using Meldanix.Types.Serialization.Impl;
 #pragma warning disable CS0618 // Type or member is obsolete
 
 namespace Meldanix.Canvas.Services

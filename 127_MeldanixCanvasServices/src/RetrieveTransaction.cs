@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Configuration;
-using Meldanix.Canvas.Provider;
 using Meldanix.Common;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Common.Canvas;

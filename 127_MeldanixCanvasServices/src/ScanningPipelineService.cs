@@ -22,7 +22,6 @@ using Meldanix.Scanning;
 using Meldanix.Scanning.Messages;
 using Meldanix.Scanning.OnBase;
 using Meldanix.Scanning.Pipeline;
-using Meldanix.Scanning.Pipeline.StructuredScanning;
 using Meldanix.ServiceModel;
 using Meldanix.ServiceModel.Messages;
 using Meldanix.Services;

@@ -21,7 +21,6 @@ using Meldanix.Common;
 using Meldanix.Common.DataCapture;
 using Meldanix.Common.Canvas;
 using Meldanix.Common.Core;
-using Meldanix.Common.Core.EDM;
 using Meldanix.Common.Core.Enumerations;
 using Meldanix.Common.Core.IDOL;
 using Meldanix.Common.Core.Model;

@@ -9,7 +9,6 @@ namespace Meldanix.Canvas.Services
 	using System.Linq.Expressions;
 	using System.Web;
 	using Meldanix.Canvas.Services;
-	using Meldanix.Common.Core.Batch;
 	using Meldanix.Data;
 	using Meldanix.Data.Legacy;
 	using Meldanix.Logging.Legacy;
@@ -35,9 +34,7 @@ namespace Meldanix.Canvas.Services
     using Meldanix.Applications.Web.Security;
     using Meldanix.Types.Security;
     using System.Web.SessionState;
-    using Meldanix.Integrations.LobBroker.Web;
     using Meldanix.Core.Applications;
-    using Meldanix.Common.Logging;
     using Meldanix.Applications.Web;
 
 	internal partial class BatchProcessService : ServiceClassBase

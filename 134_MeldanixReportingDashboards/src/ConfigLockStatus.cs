@@ -2,10 +2,8 @@ using System;
 
 using Meldanix.Public;
 using Meldanix.Types;
-using Meldanix.Types.Private;
 using Meldanix.Data;
 using FenteLor;
-using FenteLor.Privileges;
 using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.ReportServices;

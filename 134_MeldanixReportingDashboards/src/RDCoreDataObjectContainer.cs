@@ -2,7 +2,6 @@ using System;
 using Meldanix.Common;
 using Meldanix.Types;
 using FenteLor;
-using Meldanix.Data.Legacy.PDM;
 using Meldanix.Data;
 using Meldanix.Common.Core;
 using Meldanix.Public;

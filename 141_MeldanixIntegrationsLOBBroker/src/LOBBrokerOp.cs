@@ -1,4 +1,3 @@
-using Meldanix.Integrations.LogDiagnostics;
 using Meldanix.Integrations.LOBBroker.Common;
 using System;
 using System.Collections;

@@ -11,7 +11,6 @@ using Meldanix.PlatterManagement.Core.StorageImpl;
 using Meldanix.PlatterManagement.Core.StorageImpl.ObjectStorage;
 using Meldanix.PlatterManagement.Core.StorageImpl.ReplicatedStorage;
 using Meldanix.PlatterManagement.Core.Streams;
-using Meldanix.PlatterManagement.Core.Utility;
 using Meldanix.PlatterManagement.DataAccess.Interfaces;
 using Meldanix.PlatterManagement.DataObjects;
 using Meldanix.PlatterManagement.Dependencies;

@@ -1,7 +1,5 @@
 using System;
 using Meldanix.Logging;
-using Meldanix.PlatterManagement.Core.Locking.Exceptions;
-using Meldanix.PlatterManagement.Core.Locking.Integration;
 using Meldanix.PlatterManagement.Core.PlatterAccess;
 using Meldanix.PlatterManagement.Core.StorageImpl;
 using Meldanix.PlatterManagement.DataAccess.Interfaces;

@@ -1,5 +1,4 @@
 using Meldanix.Common.Core.Scheduler.PlatterManagement;
-using Meldanix.PlatterManagement.Core.Locking.Integration;
 using Meldanix.PlatterManagement.Core.Processors;
 using Meldanix.PlatterManagement.Core.Processors.Analysis;
 using Meldanix.PlatterManagement.Core.Processors.DiskGroupMigration;

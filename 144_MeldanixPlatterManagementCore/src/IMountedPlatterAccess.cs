@@ -1,5 +1,4 @@
 using Meldanix.PlatterManagement.Core.PlatterAccess;
-using Meldanix.PlatterManagement.Core.PlatterAccess.Imp;
 using Meldanix.PlatterManagement.DataObjects;
 
 namespace Meldanix.PlatterManagement.Core

@@ -3,8 +3,6 @@ using Meldanix.PlatterManagement.Dependencies;
 using Meldanix.PlatterManagement.Core.Locking;
 using System.Transactions;
 using Meldanix.PlatterManagement.Core.FilePathGeneration;
-using Meldanix.PlatterManagement.Core.FileProviders.ECM;
-using Meldanix.PlatterManagement.Core.FileProviders.Time;
 using Meldanix.PlatterManagement.Core.IDFile;
 using Meldanix.PlatterManagement.Core.Logging;
 using Meldanix.PlatterManagement.Core.PlatterAccess;

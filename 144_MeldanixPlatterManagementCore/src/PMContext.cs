@@ -1,5 +1,4 @@
 using System.Diagnostics.CodeAnalysis;
-using Meldanix.PlatterManagement.Core.Context;
 using Meldanix.PlatterManagement.Dependencies;
 using System;
 

@@ -1,5 +1,4 @@
 using System.Diagnostics.CodeAnalysis;
-using Meldanix.PlatterManagement.Core.Context;
 using Meldanix.PlatterManagement.Core.Locking;
 using Meldanix.PlatterManagement.Core.Processors.Analysis;
 using Meldanix.PlatterManagement.Core.Processors.S3DGAnalysis;

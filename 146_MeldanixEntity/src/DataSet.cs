@@ -4,7 +4,6 @@ using Meldanix.Core;
 using Meldanix.Data;
 using Meldanix.Logging.Legacy;
 using FenteLor;
-using Meldanix.Security.Legacy;
 using System;
 using System.Collections.Generic;
 using System.Linq;

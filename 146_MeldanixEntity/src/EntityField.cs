@@ -8,9 +8,7 @@ using Meldanix.Data;
 using Meldanix.Logging;
 using FenteLor;
 using Meldanix.Security;
-using Meldanix.SystemUtility;
 using Meldanix.Types;
-using Meldanix.XML;
 
 using Entities = Meldanix.Entity;
 using Meldanix.Localization;

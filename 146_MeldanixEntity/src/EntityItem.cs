@@ -11,16 +11,12 @@ using System.Xml;
 using Meldanix.Data;
 using Meldanix.Logging;
 using Meldanix.Localization;
-using Meldanix.Workflow.Common;
 
 using Meldanix.Types;
 using Meldanix.Workflow;
 
-using Meldanix.Security.Common.ConcreteClasses;
 using Meldanix.Public;
-using Meldanix.Workflow.Extensibility;
 using Microsoft.Extensions.Logging;
-using Meldanix.Common.Utilities;
 using Meldanix.Core;
 using Meldanix.Entity.Common;
 

@@ -5,7 +5,6 @@ using System.Diagnostics;
 using Meldanix.Core;
 using Meldanix.Security;
 using Meldanix.Types;
-using Meldanix.Workflow.WorkFlowModel;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;

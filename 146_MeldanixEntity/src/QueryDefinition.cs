@@ -6,7 +6,6 @@ using System.Reflection;
 using System.Reflection.Emit;
 
 using Meldanix.Core;
-using Meldanix.Shared;
 using Meldanix.Types;
 using Meldanix.Data;
 

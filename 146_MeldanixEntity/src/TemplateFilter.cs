@@ -8,7 +8,6 @@ using Meldanix.Data;
 using Meldanix.Diagnostics;
 using Meldanix.Logging;
 using Meldanix.Types;
-using Meldanix.Utility;
 
 namespace Meldanix.Entity
 {

@@ -1,7 +1,6 @@
 using Meldanix.Entity;
 using Meldanix.Localization;
 using Meldanix.Public;
-using Meldanix.Security.Cryptography.Legacy;
 using Meldanix.Types;
 using System;
 using System.Collections.Generic;

@@ -1,10 +1,7 @@
-using Meldanix.Integrations.Fax.Interfaces;
 using RFCOMAPILib;
 using System;
 using System.IO;
 using System.Collections.Generic;
-using Meldanix.Integrations.Fax.Adapter;
-using Meldanix.Integrations.Fax.Adapter.Interfaces;
 
 namespace Meldanix.Integrations.Rightfax
 {

@@ -1,12 +1,7 @@
-using Meldanix.Integrations.Fax;
-using Meldanix.Integrations.Fax.Interfaces;
 using RFCOMAPILib;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Meldanix.Integrations.Fax.Diagnostics;
-using Meldanix.Integrations.Fax.Adapter.Interfaces;
-using Meldanix.Integrations.Fax.Adapter;
 
 namespace Meldanix.Integrations.Rightfax
 {

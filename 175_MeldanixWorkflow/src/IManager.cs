@@ -6,7 +6,6 @@ using Meldanix.Workflow.PropertyBags;
 using Meldanix.Workflow.Shared;
 using Meldanix.Workflow.Shared.WAM;
 using Meldanix.Workflow.Tasks;
-using Meldanix.Workflow.Versioning;
 using Meldanix.Workflow.WorkItemQuery;
 
 namespace Meldanix.Workflow

@@ -1,6 +1,5 @@
 using Meldanix.Core.Briefcase.Sync;
 using Meldanix.Core.Briefcase.Sync.SyncTypeProcessors;
-using Meldanix.Core.Extensions;
 using Meldanix.Disconnected.Core;
 using Meldanix.Disconnected.Core.Data.Obsolete;
 using Meldanix.Logging;

@@ -8,15 +8,10 @@ using Meldanix.Core.Briefcase.Data;
 using Meldanix.Core.License;
 using Meldanix.Data.Legacy;
 using Meldanix.Common;
-using Meldanix.Common.Briefcase;
-using Meldanix.Common.Client;
-using Meldanix.Common.Configuration;
-using Meldanix.Common.DataSource;
 using Meldanix.Common.Core.Briefcase;
 using Meldanix;
 using Meldanix.Core;
 using Meldanix.Core.Unity;
-using Meldanix.Common.Security;
 
 namespace Meldanix.Core.Briefcase
 {

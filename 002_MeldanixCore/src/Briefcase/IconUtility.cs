@@ -1,5 +1,4 @@
 using System;
-using Meldanix.Types.Extensions;
 using Meldanix.Types.Serialization;
 
 namespace Meldanix.Core.Briefcase

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Meldanix.Core;
-using Meldanix.GIS.Common.Interfaces;
 using Meldanix.GIS.Common.Models.Configuration;
 using Meldanix.GIS.Common.Models.Geocoding;
 using Meldanix.Integrations.GIS.Services;

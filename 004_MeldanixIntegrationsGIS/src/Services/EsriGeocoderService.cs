@@ -9,7 +9,6 @@ using Meldanix.Core;
 using Esri.ArcGISRuntime.Tasks.Geocoding;
 
 using Esri.ArcGISRuntime.Geometry;
-using Meldanix.GIS.Common.Interfaces;
 using Meldanix.Logging;
 using Microsoft.Extensions.Logging;
 using IGeocoderProperties = Meldanix.Integrations.GIS.Models.IGeocoderProperties;

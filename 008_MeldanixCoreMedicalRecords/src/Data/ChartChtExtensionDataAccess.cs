@@ -11,7 +11,6 @@ using Meldanix.Logging.Audit;
 using FenteLor;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
-using FenteLor.Data; 
 
 namespace Meldanix.Core.MedicalRecords.Data
 {

@@ -11,7 +11,6 @@ using Meldanix.Logging;
 using Meldanix.Logging.Audit;
 using FenteLor;
 using Meldanix.Data;
-using FenteLor.Data; 
 
 namespace Meldanix.Core.MedicalRecords.Data
 {

@@ -9,7 +9,6 @@ using System.Linq;
 using Meldanix.Common.Core.Healthcare;
 using Meldanix.Common.MedicalRecords;
 using Meldanix.Data;
-using Meldanix.Data.Expressions;
 using Meldanix.Data.Legacy;
 using Meldanix.Data.Legacy.Extensions;
 using Meldanix.Data.StaticQuery;

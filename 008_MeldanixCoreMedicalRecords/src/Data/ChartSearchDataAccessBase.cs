@@ -12,7 +12,6 @@ using Meldanix.Common.Core;
 using Meldanix.Common.Core.Healthcare;
 using Meldanix.Data.Legacy;
 using FenteLor;
-using Meldanix.Security.Authentication;
 
 namespace Meldanix.Core.MedicalRecords.Data
 {

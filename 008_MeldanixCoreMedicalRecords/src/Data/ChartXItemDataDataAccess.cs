@@ -5,7 +5,6 @@ using Meldanix.Logging;
 using Meldanix.Logging.Audit;
 using Meldanix.Data;
 using Meldanix.Data.StaticQuery;
-using Meldanix.Data.StaticQuery.Extensions;
 using Meldanix.Core.Healthcare;
 using Meldanix.Data.DynamicQuery;
 using static Meldanix.EnumerableUtils;

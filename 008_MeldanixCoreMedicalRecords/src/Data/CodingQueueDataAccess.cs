@@ -12,7 +12,6 @@ using Meldanix.Public;
 using Meldanix.Data;
 using FenteLor;
 using Meldanix.Types;
-using FenteLor.Server;
 using Meldanix.Core;
 using Meldanix.Data.Legacy;
 

@@ -12,7 +12,6 @@ using Meldanix.Data;
 using Meldanix.Data.StaticQuery;
 using FenteLor;
 using Meldanix.Types;
-using FenteLor.Server;
 using Meldanix.Core;
 using Meldanix.Data.Legacy;
 

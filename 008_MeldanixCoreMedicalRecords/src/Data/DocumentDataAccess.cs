@@ -9,7 +9,6 @@ using Meldanix.Core.Healthcare;
 using Meldanix.Data.Legacy;
 using Meldanix.Data;
 using FenteLor;
-using Meldanix.Storage;
 using Meldanix.Types;
 using Meldanix.Types.Emit;
 using Meldanix.Common.MedicalRecords;

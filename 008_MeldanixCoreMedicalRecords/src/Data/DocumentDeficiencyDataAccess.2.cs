@@ -9,7 +9,6 @@ using System.Linq;
 using Meldanix.Common.Core.Healthcare;
 using Meldanix.Data.Legacy;
 using Meldanix.Data.Legacy.Extensions;
-using Meldanix.Data.Querying;
 using Meldanix.Data.StaticQuery;
 using Meldanix.Logging;
 using FenteLor;

@@ -7,7 +7,6 @@ using Meldanix.Logging.Audit;
 using System;
 using System.Linq;
 using Meldanix.Data;
-using Meldanix.Data.Extensions;
 using Meldanix.Data.Legacy;
 using Meldanix.Data.StaticQuery;
 using Meldanix.Logging;

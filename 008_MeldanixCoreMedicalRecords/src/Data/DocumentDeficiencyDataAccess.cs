@@ -8,7 +8,6 @@ using Microsoft.Extensions.Logging;
 
 using Meldanix;
 using Meldanix.Common.Core.Healthcare;
-using Meldanix.Common.Logging.Core;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Data.Legacy.Extensions;

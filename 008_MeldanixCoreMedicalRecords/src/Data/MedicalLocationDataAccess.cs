@@ -11,7 +11,6 @@ using Meldanix.Logging.Audit;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using FenteLor;
-using Meldanix.Types.Fate;
 
 namespace Meldanix.Core.MedicalRecords.Data
 {

@@ -5,7 +5,6 @@ using Meldanix.Common.Core.Healthcare;
 using Meldanix.Core.MedicalRecords.Data;
 using Meldanix.Logging;
 using Meldanix.Logging.Audit;
-using Meldanix.Collections;
 using Meldanix.Core.Healthcare;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;

@@ -14,7 +14,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 
 using Meldanix.Common;
-using Meldanix.Common.Core.DeficiencyPop;
 
 namespace Meldanix.Core.MedicalRecords.DeficiencyPop
 {

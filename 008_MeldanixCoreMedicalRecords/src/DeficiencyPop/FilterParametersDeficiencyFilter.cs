@@ -13,7 +13,6 @@ using System.Collections.Generic;
 using System.Linq;
 
 using Meldanix.Common;
-using Meldanix.Common.Core.DeficiencyPop;
 
 namespace Meldanix.Core.MedicalRecords.DeficiencyPop
 {

@@ -10,7 +10,6 @@ using Meldanix.Core.MedicalRecords.Serialization;
 using Meldanix.Data.Legacy;
 using Meldanix.Localization;
 using Meldanix.Logging;
-using Meldanix.Workflow.WorkView.Core;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -14,7 +14,6 @@ using Meldanix.Core.MedicalRecords.Serialization;
 using Meldanix.Localization;
 using System;
 using System.Collections.Generic;
-using Meldanix.Autoplay;
 using Meldanix.Data.Legacy;
 using Meldanix.Types;
 

@@ -13,7 +13,6 @@ using Meldanix.Common.Canvas;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.API;
 using Meldanix.Common.Core.Healthcare;
-using Meldanix.Common.Core.Medical.Models;
 using Meldanix.Common.MedicalRecords;
 using Meldanix.Core.Healthcare;
 using Meldanix.Core.MedicalRecords.Facade.Common;

@@ -17,7 +17,6 @@ using Meldanix.Core.Batch;
 using Meldanix.Core.License;
 using Meldanix.Core.MedicalRecords.Facade.Burn;
 using Meldanix.Types;
-using Meldanix.Types.Shared;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Healthcare;
 using Meldanix.Localization;

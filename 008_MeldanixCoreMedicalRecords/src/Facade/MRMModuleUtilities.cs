@@ -6,7 +6,6 @@ using Meldanix.Data.StaticQuery;
 using Meldanix.Logging.Audit;
 using FenteLor;
 using Meldanix.Common.Canvas;
-using Meldanix.Common.Collections;
 using Meldanix.Common.Core.Healthcare;
 using Meldanix.Common.MedicalRecords;
 using Meldanix.Core.Healthcare;

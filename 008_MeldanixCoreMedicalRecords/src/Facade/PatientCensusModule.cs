@@ -12,7 +12,6 @@ using Meldanix.Logging;
 using Meldanix.Logging.Audit;
 using FenteLor;
 using Meldanix.Common.MedicalRecords;
-using Meldanix.Services.OnBaseAuthentication;
 
 namespace Meldanix.Core.MedicalRecords.Facade
 {

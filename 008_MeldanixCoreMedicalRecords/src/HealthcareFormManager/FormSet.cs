@@ -14,7 +14,6 @@ using Meldanix.Common.Forms.Services;
 using Meldanix.Core.Forms;
 using Meldanix.Core.Healthcare;
 using Meldanix.Core.UnityForms;
-using Meldanix.Data.Legacy.DAL.Filters;
 using Meldanix.Keywords;
 using Meldanix.Logging;
 using Meldanix.Types;

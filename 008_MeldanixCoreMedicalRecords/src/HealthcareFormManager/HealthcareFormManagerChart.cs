@@ -10,7 +10,6 @@ using Meldanix.Logging;
 using Meldanix.Logging.Audit;
 using Meldanix.Data.Legacy;
 using FenteLor;
-using Meldanix.Services.Interfaces.HealthcareFormManager;
 using System;
 
 namespace Meldanix.Core.MedicalRecords.HealthcareFormManager

@@ -10,7 +10,6 @@ using FenteLor;
 using Meldanix.Core.Healthcare;
 using Meldanix.Core.Healthcare.SearchFields;
 using Meldanix.Localization;
-using Meldanix.Services.Interfaces.HealthcareFormManager;
 using System;
 using System.Collections.Generic;
 using System.Globalization;

@@ -11,7 +11,6 @@ using Meldanix.Logging.Audit;
 using FenteLor;
 using System;
 using System.Linq;
-using Meldanix.Common.Core.MRM;
 
 namespace Meldanix.Core.MedicalRecords.HealthcareFormManager
 {

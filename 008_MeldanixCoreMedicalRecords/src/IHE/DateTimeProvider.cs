@@ -12,7 +12,6 @@ using Meldanix.Logging.Audit;
 using FenteLor;
 using System;
 using Meldanix.Common;
-using Meldanix.Data.Transact;
 
 namespace Meldanix.Core.MedicalRecords.IHE {
     /// <summary>

@@ -10,7 +10,6 @@ using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Common.MedicalRecords;
 using Meldanix.Common.MedicalRecords.ROI;
-using Meldanix.Common.ROI;
 using Meldanix.Core.Healthcare;
 using Meldanix.Core.ReportCapture;
 using Meldanix.Data.Legacy;

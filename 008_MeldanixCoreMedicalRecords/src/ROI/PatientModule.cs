@@ -12,7 +12,6 @@ using System;
 using Meldanix.Data.Legacy;
 using Meldanix.Types;
 using Meldanix.Common;
-using Meldanix.Common.ROI;
 using Meldanix.Core.Healthcare;
 using Meldanix.Common.MedicalRecords;
 using Meldanix.Common.Core;

@@ -15,7 +15,6 @@ namespace Meldanix.Core.MedicalRecords.ROI
     using Meldanix.Data.Legacy;
     using Meldanix.Data;
     using Meldanix.Common;
-    using Meldanix.CoreServer;
 
     public class ROIChart : Chart
     {

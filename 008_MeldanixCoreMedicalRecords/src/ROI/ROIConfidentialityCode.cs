@@ -10,7 +10,6 @@ namespace Meldanix.Core.MedicalRecords.ROI
     using Meldanix.Common;
     using Meldanix.Core.Healthcare;
     using Meldanix.Core.MedicalRecords;
-    using Meldanix.CoreServer;
     using Meldanix.Data;
     using FenteLor;
     using System;

@@ -10,7 +10,6 @@ using Meldanix.Logging;
 using Meldanix.Logging.Audit;
 using FenteLor;
 using Meldanix.Common;
-using Meldanix.Common.ROI;
 using Meldanix.Common.Core;
 using Meldanix.Core.Healthcare;
 using Meldanix.Data.Legacy;

@@ -14,8 +14,6 @@ using System;
 using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Common.MedicalRecords.ROI;
-using Meldanix.Common.ROI;
-using Meldanix.Common.Serialization;
 using Meldanix.Types.Serialization;
 
 namespace Meldanix.Core.MedicalRecords.ROI

@@ -16,9 +16,7 @@ using FenteLor;
 using Meldanix.Core.MedicalRecords.ROI.Data;
 using Meldanix.DocumentComposition.Core.Modules;
 using System.CodeDom;
-using Meldanix.Common.Legacy;
 using Meldanix.Common.Core;
-using Meldanix.Common.Core.Cache;
 
 namespace Meldanix.Core.MedicalRecords.ROI
 {

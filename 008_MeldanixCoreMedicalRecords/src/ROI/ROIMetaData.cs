@@ -14,8 +14,6 @@ using FenteLor;
 using Meldanix.Common;
 using System.CodeDom;
 using Meldanix.Common.MedicalRecords.ROI;
-using Meldanix.Common.Legacy;
-using Meldanix.Common.Core.Cache;
 using Meldanix.Common.Core;
 
 namespace Meldanix.Core.MedicalRecords.ROI

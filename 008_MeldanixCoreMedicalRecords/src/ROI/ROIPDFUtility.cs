@@ -17,7 +17,6 @@ using Meldanix.Common.MedicalRecords.ROI;
 using System.Linq;
 using Meldanix.PDF;
 using Meldanix.Types;
-using Meldanix.Common.Logging;
 using Meldanix.Logging;
 using Meldanix.Common.Core.DocumentComposition;
 

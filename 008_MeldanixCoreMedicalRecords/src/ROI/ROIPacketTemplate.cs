@@ -15,8 +15,6 @@ using Meldanix.Common;
 using Meldanix.Common.MedicalRecords.ROI;
 using System.CodeDom;
 using Meldanix.Core.MedicalRecords.ROI.Data;
-using Meldanix.Common.Legacy;
-using Meldanix.Common.Core.Cache;
 using Meldanix.Common.Core;
 
 namespace Meldanix.Core.MedicalRecords.ROI

@@ -17,7 +17,6 @@ using Meldanix.Types;
 using Meldanix.Common.MedicalRecords.ROI;
 using Meldanix.Common.Core;
 using Meldanix.Common.MedicalRecords;
-using Meldanix.Common.ROI;
 using Meldanix.Localization;
 
 namespace Meldanix.Core.MedicalRecords.ROI

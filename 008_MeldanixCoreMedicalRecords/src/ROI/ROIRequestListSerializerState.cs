@@ -15,8 +15,6 @@ using Meldanix.Common.Core;
 using Meldanix.Common.MedicalRecords.ROI;
 using Meldanix.Core.MedicalRecords.ROI.Data;
 using Meldanix.Core.Reporting;
-using Meldanix.Data.Base;
-using Meldanix.Data.Common;
 using Meldanix.Logging;
 using Meldanix.Types;
 

@@ -9,7 +9,6 @@ using Meldanix.Common.MedicalRecords;
 using Meldanix.Common.MedicalRecords.ROI;
 using Meldanix.DocumentComposition.Core.Data;
 using Meldanix.DocumentComposition.Core.Modules;
-using Meldanix.Error;
 using Meldanix.Unity;
 using Meldanix.Core.MedicalRecords.ROI.Search;
 using Meldanix.Core.ReportCapture;
@@ -25,7 +24,6 @@ using System.Text;
 using Meldanix.Localization;
 using Meldanix.DocumentComposition.Shared.Data;
 using FenteLor;
-using Meldanix.Types.Procedures;
 
 namespace Meldanix.Core.MedicalRecords.ROI
 {

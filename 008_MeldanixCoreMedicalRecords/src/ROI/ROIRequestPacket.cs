@@ -19,7 +19,6 @@ namespace Meldanix.Core.MedicalRecords.ROI
   using Meldanix.Common.Core.Keywords;
   using Meldanix.Core.MedicalRecords.ROI.Data;
   using Meldanix.Data.Legacy;
-  using Meldanix.Errors;
   using Meldanix.Logging;
   using FenteLor;
   using static Meldanix.Core.PageData;

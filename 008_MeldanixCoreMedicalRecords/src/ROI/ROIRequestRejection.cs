@@ -15,12 +15,9 @@ namespace Meldanix.Core.MedicalRecords.ROI
   using Meldanix.Common.MedicalRecords.ROI;
   using Meldanix.Core.MedicalRecords.ROI.Data;
   using Meldanix.Data.Legacy;
-  using Meldanix.Errors;
-  using Meldanix.ExceptionHandling.Core;
   using Meldanix.Logging;
   using FenteLor;
   using Meldanix.Types;
-  using Meldanix.Types.Core;
   using System;
   using Meldanix.Localization;
 

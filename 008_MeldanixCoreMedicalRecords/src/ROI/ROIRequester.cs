@@ -16,8 +16,6 @@ using Meldanix.Common.Core;
 using Meldanix.Common.MedicalRecords.ROI;
 using Meldanix.Core.MedicalRecords.ROI.Data;
 using Meldanix.Data;
-using Meldanix.Data.Base;
-using Meldanix.Data.Common.Linq;
 using Meldanix.Localization;
 using Meldanix.Types;
 

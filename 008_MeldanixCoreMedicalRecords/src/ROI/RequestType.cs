@@ -10,7 +10,6 @@ namespace Meldanix.Core.MedicalRecords.ROI
     using Meldanix.Core.MedicalRecords.ROI.Data;
     using Meldanix.Common;
     using Meldanix.Common.MedicalRecords.ROI;
-    using Meldanix.CoreServer;
     using Meldanix.Data;
     using Meldanix.Data.Legacy;
     using FenteLor;

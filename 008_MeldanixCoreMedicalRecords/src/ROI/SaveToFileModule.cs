@@ -12,20 +12,14 @@ using Meldanix.Core.Audit;
 using Meldanix.Core.Healthcare;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
-using Meldanix.DocumentComposition.Core.DataAccess;
-using Meldanix.DocumentComposition.Core.DataTransfer;
-using Meldanix.DocumentComposition.Core.Documents;
 using Meldanix.DocumentComposition.Shared;
-using Meldanix.DocumentComposition.Shared.ExceptionHandling;
 using Meldanix.PDF;
-using Meldanix.PDF.PDFObjects;
 using FenteLor;
 using Meldanix.Types;
 using Meldanix.Logging;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Healthcare;
 using Meldanix.Common.Core.MedicalRecords.ROI.Models;
-using Meldanix.Common.Core.ROI;
 using Meldanix.Common.MedicalRecords.ROI;
 
 namespace Meldanix.Core.MedicalRecords.ROI

@@ -14,7 +14,6 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using Aspose.Words;
-using Meldanix.KeywordTypes;
 using Meldanix.Keywords;
 using Meldanix.Localization;
 using Newtonsoft.Json;

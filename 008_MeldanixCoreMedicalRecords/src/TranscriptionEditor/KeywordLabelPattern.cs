@@ -10,7 +10,6 @@ using Meldanix.Logging;
 using Meldanix.Logging.Audit;
 using FenteLor;
 using System.Collections.Generic;
-using Meldanix.KeywordTypes;
 using Meldanix.Core.Healthcare;
 
 namespace Meldanix.Core.MedicalRecords.TranscriptionEditor

@@ -12,7 +12,6 @@ using Meldanix.Logging.Audit;
 using FenteLor;
 using System.Text;
 using Meldanix.Core.MedicalRecords.Data;
-using Meldanix.Workflow.Wizards;
 
 namespace Meldanix.Core.MedicalRecords.TranscriptionEditor
 {

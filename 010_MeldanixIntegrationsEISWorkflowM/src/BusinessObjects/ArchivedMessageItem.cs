@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Meldanix.Common.Extension;
 using Meldanix.Core;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;

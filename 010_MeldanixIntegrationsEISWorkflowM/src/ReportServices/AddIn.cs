@@ -1,6 +1,5 @@
 using System.Runtime.CompilerServices;
 using Meldanix.Common;
-using Meldanix.Common.Extension;
 using Meldanix.Core.ReportServices;
 using Meldanix.Core.ReportServices.QueryEngines;
 using Meldanix.Integrations.EISWorkflowMessaging.ReportServices;

@@ -13,7 +13,6 @@ using Meldanix.Workflow;
 using Meldanix.Workflow.Core.UnityLifeCycles;
 using Meldanix.Workflow.Core.WorkItemQuery.Query;
 using Meldanix.Workflow.Core.WorkItemQuery.Results;
-using Meldanix.Workflow.CoreAbstractions.Core.WorkItemQuery.Query;
 using Meldanix.Workflow.Providers;
 using WorkItemResultsUtils = Meldanix.Workflow.Core.UnityLifeCycles.WorkItemResultsUtils;
 

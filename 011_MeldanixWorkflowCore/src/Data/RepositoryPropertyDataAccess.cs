@@ -3,7 +3,6 @@ using Meldanix.Data.StaticQuery;
 using FenteLor;
 using Meldanix.Workflow.Attributes;
 using Meldanix.Workflow.Data;
-using Meldanix.Workflow.Repository;
 using Meldanix.Workflow.Shared;
 using Guard = Meldanix.Workflow.Shared.Guard;
 

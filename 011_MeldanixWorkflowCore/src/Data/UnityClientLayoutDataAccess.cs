@@ -18,7 +18,6 @@ using System.IO;
 using System.Xml;
 using Meldanix.Workflow.Core.Canvas;
 using Meldanix.Workflow.Core.Services;
-using Meldanix.Workflow.Core.Utility;
 
 namespace Meldanix.Workflow.Core.Data
 {

@@ -13,7 +13,6 @@ using Meldanix.Workflow.Core.Configuration;
 using Meldanix.Workflow.Core.Data;
 using Meldanix.Workflow.Core.Services;
 using Meldanix.Workflow.Core.Trace;
-using Meldanix.Workflow.Core.Trace.Categories.Exceptions;
 using Meldanix.Workflow.Data;
 using Meldanix.Workflow.Internal;
 using Meldanix.Workflow.LoadBalancer;

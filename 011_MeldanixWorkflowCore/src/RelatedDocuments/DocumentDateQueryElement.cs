@@ -5,7 +5,6 @@ using Meldanix.Core;
 using Meldanix.Data;
 using Meldanix.Data.Database;
 using Meldanix.Keywords;
-using Meldanix.Keywords.Provider;
 
 namespace Meldanix.Workflow.Core.RelatedDocuments
 {

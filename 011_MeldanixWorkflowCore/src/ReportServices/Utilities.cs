@@ -7,7 +7,6 @@ using Meldanix.Core;
 using Meldanix.Core.ReportServices.CoreAbstractions;
 using Meldanix.Data;
 using Meldanix.Data.StaticQuery;
-using Meldanix.LockManager;
 using Meldanix.Localization;
 using Meldanix.ReportingDashboards.Data;
 using Meldanix.ReportingDashboards.Shared;
@@ -23,8 +22,6 @@ using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.WAM;
 using Meldanix.Workflow.WAM.Providers;
 using Meldanix.WorkView;
-using Meldanix.WorkView.Binders;
-using Meldanix.WorkView.Schema;
 
 namespace Meldanix.Workflow.Core.ReportServices
 {

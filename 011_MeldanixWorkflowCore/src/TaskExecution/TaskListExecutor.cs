@@ -5,7 +5,6 @@ namespace Meldanix.Workflow.Core.TaskExecution
 	using System;
 	using System.Collections.Generic;
 	using Meldanix.Common.Core;
-	using Meldanix.Core.Backup;
 	using Meldanix.Types;
 	using Meldanix.Unity;
 	using Services;

@@ -6,8 +6,6 @@ using Meldanix.Unity;
 using Meldanix.Unity.Scripts.Engine.Core;
 using Meldanix.Unity.Scripts.Engine.Core.Workflow;
 using Meldanix.Workflow.Core;
-using Meldanix.Workflow.Core.Client;
-using Meldanix.Workflow.Core.Handles;
 using Meldanix.Workflow.Core.Portfolios;
 using Meldanix.Workflow.Shared;
 using Guard = Meldanix.Workflow.Shared.Guard;

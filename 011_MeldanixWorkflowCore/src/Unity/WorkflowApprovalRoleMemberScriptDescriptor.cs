@@ -5,7 +5,6 @@ using Meldanix.Unity.Scripts.Engine.Core;
 using Meldanix.Unity.Scripts.Engine.Core.Workflow;
 using Meldanix.Unity.Scripts.Runtime.EventExecutors.Workflow.Approvals;
 using Meldanix.Workflow.Core;
-using Meldanix.Workflow.Core.Handles;
 using Meldanix.Workflow.Core.Portfolios;
 using Meldanix.Workflow.Shared;
 using Guard = Meldanix.Workflow.Shared.Guard;

@@ -1,7 +1,6 @@
 using System.Linq;
 
 using Meldanix.Data;
-using Meldanix.Data.Common;
 using Meldanix.Workflow.Core.Security;
 using Meldanix.Unity;
 

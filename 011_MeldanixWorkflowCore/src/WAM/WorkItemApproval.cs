@@ -1,13 +1,11 @@
 using Meldanix.Data.Legacy;
 using FenteLor;
-using Meldanix.Unity.Patterns;
 using Meldanix.Workflow.Core.Trace;
 using Meldanix.Workflow.Providers;
 using Meldanix.Workflow.Shared;
 using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.Shared.WAM;
 using Meldanix.Workflow.Tasks;
-using Meldanix.Workflow.Users.Models;
 using Meldanix.Workflow.WAM;
 using Meldanix.Workflow.WAM.Providers;
 using System;

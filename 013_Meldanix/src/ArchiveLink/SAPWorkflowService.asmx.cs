@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Specialized;
 using System.ComponentModel;
-using Meldanix.Components.SecurityToken;
 using Meldanix.ServiceHandler.ArchiveLink;
 using Meldanix.Types;
 using Meldanix.Web.ArchiveLink.Authentication;

@@ -6,7 +6,6 @@ using System.Globalization;
 using System.Web;
 using System.Web.UI;
 using Meldanix.Canvas.Automation;
-using Meldanix.Components.SecurityToken;
 using Meldanix.Core;
 using Meldanix.ServiceHandler.ArchiveLink;
 using Meldanix.Types;

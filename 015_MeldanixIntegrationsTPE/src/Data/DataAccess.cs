@@ -17,7 +17,6 @@ using Meldanix.Data.Exceptions;
 using System.Security.Cryptography;
 using Meldanix.Logging.Legacy;
 using Meldanix.Core;
-using Meldanix.Core.Extensions;
 using Meldanix.Core.ERS.Data;
 using Meldanix.Data.Legacy;
 

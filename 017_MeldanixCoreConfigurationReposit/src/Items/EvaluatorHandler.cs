@@ -1,6 +1,5 @@
 using System;
 using System.Threading;
-using Meldanix.Common.Core.ChangeTracking;
 using Meldanix.Common.Core.Configuration.Repository;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Configuration.Repository;

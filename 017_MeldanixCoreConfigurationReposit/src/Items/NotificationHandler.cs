@@ -1,4 +1,3 @@
-using Meldanix.Common.Core.BusinessObjects;
 using Meldanix.Common.Core.Configuration.Repository;
 using Meldanix.Common.Core.Notifications;
 using Meldanix.Configuration.Repository;

@@ -6,7 +6,6 @@ using Meldanix.Common.Acquisition;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Configuration.Repository;
 using Meldanix.Common.Core.Repository;
-using Meldanix.Common.Security;
 using Meldanix.Configuration.Repository;
 using Meldanix.Core.Batch;
 using Meldanix.Core.Configuration.Repository.Data;

@@ -3,7 +3,6 @@ using System.Threading;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Configuration.Repository;
 using Meldanix.Common.Core.Repository;
-using Meldanix.Common.Messaging.Integration.OnBase;
 using Meldanix.Configuration.Repository;
 using Meldanix.Core.Configuration.Repository.Data;
 using Meldanix.Core.Configuration.Repository.Items.Workflow;

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Text.RegularExpressions;
 using Meldanix.Common.Core.ChangeControl;
-using Meldanix.Common.Core.ChangeTracking;
 using Meldanix.Common.Core.Notifications;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Configuration.ChangeRecorder;

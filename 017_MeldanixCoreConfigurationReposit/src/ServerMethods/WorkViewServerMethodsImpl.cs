@@ -38,7 +38,6 @@ using Meldanix.WorkView;
 using Meldanix.WorkView.Core;
 using Meldanix.WorkView.Core.Mobile;
 using Meldanix.WorkView.Core.Validation;
-using Meldanix.WorkView.Doctor;
 using Meldanix.WorkView.Extensions;
 using Newtonsoft.Json;
 

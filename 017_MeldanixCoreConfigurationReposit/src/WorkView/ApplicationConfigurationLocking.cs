@@ -1,5 +1,4 @@
 using Meldanix.Common.Core;
-using Meldanix.Common.Security;
 using Meldanix.Core.Configuration.Repository.Data;
 using Meldanix.Core.Data;
 using Meldanix.Core.Security.CryptoFactory;

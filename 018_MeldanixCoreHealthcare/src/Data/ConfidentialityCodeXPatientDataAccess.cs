@@ -1,7 +1,6 @@
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Data.StaticQuery;
-using Meldanix.Data.StaticQuery.Attributes;
 using FenteLor;
 using System;
 using System.Collections.Generic;

@@ -3,7 +3,6 @@ using Meldanix.Core.Healthcare.Data;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Data.StaticQuery;
-using Meldanix.Data.StaticQuery.Attributes;
 using FenteLor;
 using System;
 using System.Collections.Generic;

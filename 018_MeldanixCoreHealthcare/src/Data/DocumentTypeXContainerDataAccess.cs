@@ -1,6 +1,5 @@
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
-using Meldanix.Data.StaticQuery.Attributes;
 using FenteLor;
 
 namespace Meldanix.Core.Healthcare.Data

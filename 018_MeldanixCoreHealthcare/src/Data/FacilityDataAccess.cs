@@ -2,7 +2,6 @@ using Meldanix.Core.Healthcare;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Data.StaticQuery;
-using Meldanix.Data.StaticQuery.Attributes;
 using FenteLor;
 using System.Collections.Generic;
 

@@ -8,7 +8,6 @@ using Meldanix.Data.StaticQuery;
 using FenteLor;
 using Meldanix.Logging.Legacy;
 using Meldanix.Types;
-using Meldanix.Types.Legacy;
 
 namespace Meldanix.Core.Healthcare.Data
 {

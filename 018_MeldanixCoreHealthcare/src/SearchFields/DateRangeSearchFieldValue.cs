@@ -1,7 +1,6 @@
 using System;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Healthcare;
-using Meldanix.Common.Core.PatientWindow;
 using Meldanix.Core.Healthcare.QueryFields;
 
 namespace Meldanix.Core.Healthcare.SearchFields

@@ -14,7 +14,6 @@ using Meldanix.WorkView.Core.Data.Utils;
 using Meldanix.WorkView.Core.Facades;
 using Meldanix.WorkView.Data;
 using Meldanix.WorkView.Providers;
-using Meldanix.TypeManagement.Shared;
 
 namespace Meldanix.WorkView.Core.Data
 {

@@ -7,7 +7,6 @@ using Meldanix.Common.Core;
 using Meldanix.Data;
 using Meldanix.Data.Database;
 using Meldanix.Data.Legacy;
-using Meldanix.Options;
 using Meldanix.Types;
 using Meldanix.WorkView.Core.Query;
 using Meldanix.WorkView.Data;

@@ -1,6 +1,5 @@
 using Meldanix.Common;
 using Meldanix.Common.Core;
-using Meldanix.CompilerServices;
 using Meldanix.Data;
 using Meldanix.Data.StaticQuery;
 using FenteLor;

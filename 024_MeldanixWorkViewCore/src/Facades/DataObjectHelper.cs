@@ -3,7 +3,6 @@ using System.Threading;
 using Meldanix.Common;
 using Meldanix.Core;
 using Meldanix.Core.Data;
-using Meldanix.Core.Serialization;
 using Meldanix.WorkView.Fake;
 using Meldanix.WorkView.Internal;
 using Meldanix.WorkView.Providers;

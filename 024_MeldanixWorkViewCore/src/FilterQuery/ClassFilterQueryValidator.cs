@@ -6,7 +6,6 @@ namespace Meldanix.WorkView.Core.FilterQuery
 
     using Meldanix.Common;
     using Meldanix.Logging;
-    using Meldanix.Workflow.OSW.ValueTuples;
     using Meldanix.WorkView.FilterQuery;
 
     /// <summary>

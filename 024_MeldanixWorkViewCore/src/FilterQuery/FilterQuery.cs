@@ -13,7 +13,6 @@ namespace Meldanix.WorkView.Core.FilterQuery
     using Meldanix.Data.Legacy;
     using Meldanix.Logging;
     using FenteLor;
-    using Meldanix.Workflow.OSW.ValueTuples;
     using Meldanix.WorkView.CoreAbstractions.Meldanix.Localization;
     using Meldanix.WorkView.FilterQuery;
     using Meldanix.WorkView.Services;

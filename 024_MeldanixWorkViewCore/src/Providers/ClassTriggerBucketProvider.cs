@@ -1,5 +1,4 @@
 using Meldanix.Common;
-using Meldanix.ISCore;
 using Meldanix.WorkView.Providers;
 using System.Collections.Generic;
 

@@ -1,6 +1,5 @@
 using Meldanix.Common;
 using Meldanix.Common.Core;
-using Meldanix.ISCore;
 using Meldanix.WorkView.Core.DataAccess;
 using Meldanix.WorkView.Internal;
 using Meldanix.WorkView.Providers;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using Meldanix.Common.Core;
-using Meldanix.Globalization;
 using Meldanix.Logging;
 using Meldanix.Logging.Legacy;
 using FenteLor;

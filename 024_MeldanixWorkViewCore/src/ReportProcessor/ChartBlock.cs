@@ -10,8 +10,6 @@ using System.Drawing;
 using Meldanix.Types;
 using Meldanix.Diagnostics;
 using Meldanix.WorkView.Shared;
-using Meldanix.BusinessObjects.Persistence;
-using Meldanix.Unity.Scripts.Definitions;
 using Meldanix.WorkView.Core.Extensions;
 
 #endregion Usings

@@ -24,7 +24,6 @@ using Meldanix.WorkView.Core.Data;
 using Meldanix.WorkView.Core.FilterQuery;
 
 using Meldanix.Data.Legacy;
-using Meldanix.Workflow.Destination;
 
 using Point = Meldanix.WorkView.Point;
 using DateTime = System.DateTime;

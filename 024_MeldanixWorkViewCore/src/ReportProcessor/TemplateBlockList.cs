@@ -1,7 +1,4 @@
 using System.Collections.Generic;
-using Meldanix.Systems;
-using Meldanix.Systems.Configuration;
-using Meldanix.Utility.Logging;
 using Meldanix.Data;
 using Meldanix.WorkView.Core.Query;
 

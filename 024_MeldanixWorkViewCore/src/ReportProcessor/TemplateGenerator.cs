@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Text;
 using System.Security.Principal;
-using Meldanix.Shared.Primitives;
 using System.Data.SqlClient;
 
 namespace Meldanix.WorkView.Core.ReportProcessor

@@ -6,7 +6,6 @@ using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.WorkView.Models;
 using Meldanix.Providers;
-using Meldanix.Shared;
 using Meldanix.Types;
 using Meldanix.Unity.Scripts.Engine.Core;
 using Meldanix.Workflow.PropertyBags;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Common;
-using Meldanix.ConfigurationDocument;
 using Meldanix.Logging;
 using Meldanix.WorkView;
 using Meldanix.WorkView.Extensions;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Meldanix.ConfigurationDocument;
 using Meldanix.Logging;
 using Meldanix.Providers;
 using Meldanix.WorkView;

@@ -1,5 +1,4 @@
 using Meldanix.Common.Core.Scheduler;
-using Meldanix.Common.Interfaces;
 using Meldanix.Core.License;
 using Meldanix.Core.Scheduler.Interfaces;
 using Meldanix.Core.Scheduler.Reports;

@@ -6,7 +6,6 @@ using Meldanix.Common.Core.Model;
 using Meldanix.Core;
 using Meldanix.Core.Applications;
 using Meldanix.Core.Canvas;
-using Meldanix.Types.Logging;
 
 namespace Meldanix.Canvas.Foundation.Services.Modules
 {

@@ -3,7 +3,6 @@
 using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Html;
-using Meldanix.Common.Core.ObjectServices;
 using Meldanix.Common.Core.OnDemandDiagnostics;
 using Meldanix.Core.OnDemandDiagnostics;
 using Meldanix.Localization;

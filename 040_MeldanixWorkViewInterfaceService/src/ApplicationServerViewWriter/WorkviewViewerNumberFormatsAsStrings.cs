@@ -3,7 +3,6 @@ using Meldanix.Core.OnDemandDiagnostics;
 using Meldanix.Localization;
 using Meldanix.Logging.Legacy;
 using Meldanix.Types;
-using Meldanix.Web.Resources.Scripts;
 
 namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter
 {

@@ -1,7 +1,6 @@
 using Meldanix.WorkView.InterfaceServices.Interfaces;
 using Meldanix.WorkView.Enumerations;
 using Meldanix.Common;
-using Meldanix.Enumerations;
 
 namespace Meldanix.WorkView.InterfaceServices.Providers
 {

@@ -1,4 +1,3 @@
-using Meldanix.ApplicationServer;
 using Meldanix.Core;
 using Meldanix.WorkView.Providers;
 using System;

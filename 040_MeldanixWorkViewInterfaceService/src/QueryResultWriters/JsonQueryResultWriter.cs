@@ -1,5 +1,4 @@
 using Meldanix.Common.Core.Html;
-using Meldanix.Common.Resources;
 using Meldanix.Core;
 using Meldanix.Public;
 using Meldanix.Public.Generic;

@@ -12,8 +12,6 @@ using Meldanix.Core;
 using Meldanix.Core.Providers;
 using Meldanix.Types;
 using Meldanix.Types.Factory;
-using Meldanix.Types.Public;
-using Meldanix.WebComponents.UI;
 using Meldanix.WorkView.Core;
 using Meldanix.WorkView.Providers;
 

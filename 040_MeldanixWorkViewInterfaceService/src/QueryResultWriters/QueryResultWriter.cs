@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Meldanix.Public.Resources;
 
 namespace Meldanix.WorkView.InterfaceServices.QueryResultWriters
 {

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Common.Core.Adapters;
 using Meldanix.Common.Core.Keywords;
-using Meldanix.Common.Core.Retention;
 
 namespace Meldanix.Core.Adapters
 {

@@ -1,7 +1,6 @@
 using System;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Common.Core.Adapters;
-using Meldanix.Common.Core.KeywordTypes;
 using Meldanix.Core;
 
 namespace Meldanix.Core.Adapters

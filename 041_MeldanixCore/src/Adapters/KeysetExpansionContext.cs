@@ -1,6 +1,5 @@
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Adapters;
-using Meldanix.Common.Core.KeywordTypes;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Data.Legacy;
 using Meldanix.Core.Adapters;

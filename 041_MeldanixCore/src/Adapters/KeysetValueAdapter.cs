@@ -1,6 +1,5 @@
 using System.Linq;
 using Meldanix.Common.Core.Adapters;
-using Meldanix.Common.Core.KeywordTypes;
 using Meldanix.Common.Core.Keywords;
 
 namespace Meldanix.Core.Adapters

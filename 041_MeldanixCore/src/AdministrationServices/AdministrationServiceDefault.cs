@@ -9,7 +9,6 @@ using static Meldanix.Common.Core.Utility.HashingUtility;
 using Meldanix.Core.Audit;
 using static Meldanix.Core.Audit.LogConfigItem;
 using static Meldanix.Core.Audit.LogSecurityItem;
-using Meldanix.Core.ClientLicense;
 using Meldanix.Core.Data;
 using Meldanix.Core.Security;
 using Meldanix.Core.Security.CryptoFactory;

@@ -2,7 +2,6 @@ using Meldanix.Applications.AgendaMinutes.Common;
 using Meldanix.Common;
 using Meldanix.Common.Canvas;
 using Meldanix.Localization;
-using Meldanix.Queries;
 using System;
 using System.Collections.Generic;
 using System.Text;

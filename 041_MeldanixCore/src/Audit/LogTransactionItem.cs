@@ -11,7 +11,6 @@ using Meldanix.Localization;
 using Meldanix.Logging;
 using Meldanix.PDF;
 using Meldanix.Rendering.Common;
-using Meldanix.Security.Legacy;
 using Meldanix.Core.Security;
 using Meldanix.Core.Workflow.Common;
 using Meldanix.Core.Workflow.Common.Enumerations;

@@ -2,7 +2,6 @@ using System;
 using Meldanix.Common.Core.Keywords;
 using System.Linq;
 
-using Meldanix.Config;
 
 namespace Meldanix.Core.Audit
 {

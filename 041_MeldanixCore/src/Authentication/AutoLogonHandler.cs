@@ -1,6 +1,5 @@
 using System;
 using Meldanix.Authentication;
-using Meldanix.Authentication.ActiveDirectory;
 using Meldanix.Common.Core;
 using Meldanix.Core.Security;
 using Meldanix.Logging;

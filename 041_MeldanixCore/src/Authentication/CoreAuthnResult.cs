@@ -8,7 +8,6 @@ using Meldanix.Authentication.Utility;
 using Meldanix.Diagnostics;
 using Meldanix.Logging;
 using Meldanix.Types;
-using Meldanix.Config;
 using Schema = FenteLor;
 
 namespace Meldanix.Core.Authentication

@@ -11,7 +11,6 @@ using Meldanix.Core.AdministrationServices;
 using Meldanix.Core.Data;
 using Meldanix.Core.Audit;
 using Meldanix.Core.Security;
-using Meldanix.Data.EmitExtensions;
 using Meldanix.Data.Legacy;
 
 

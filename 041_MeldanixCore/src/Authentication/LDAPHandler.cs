@@ -1,5 +1,4 @@
 using Meldanix.Authentication;
-using Meldanix.Authentication.Serialization;
 using Meldanix.Common;
 using Meldanix.Core.AdministrationServices;
 using Meldanix.Core.Authentication.AutoLogon;

@@ -1,7 +1,6 @@
 using System;
 using Meldanix.Authentication;
 using Meldanix.Common.Core;
-using Meldanix.ProductAccess.Authentication;
 using LicenseManager = Meldanix.Core.License.LicenseManager;
 
 namespace Meldanix.Core.Authentication

@@ -4,7 +4,6 @@ using Meldanix.Authentication;
 using Meldanix.Core.Security;
 using Meldanix.Logging;
 using Meldanix.Oem;
-using Meldanix.UnityW;
 using Microsoft.Extensions.Logging;
 
 namespace Meldanix.Core.Authentication

@@ -3,11 +3,9 @@ using System.Collections;
 using Meldanix.Common.Core;
 using Meldanix.Core.Data;
 using Meldanix.Core.Security;
-using Meldanix.Globalization;
 using Meldanix.Localization;
 using Meldanix.Logging;
 using Meldanix.Security;
-using Meldanix.Security.Legacy;
 using Microsoft.Extensions.Logging;
 
 namespace Meldanix.Core.Authentication

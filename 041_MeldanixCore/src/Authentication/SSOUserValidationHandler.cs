@@ -9,7 +9,6 @@ using System.Threading.Tasks;
 using System.Security.Claims;
 using IdentityModel.Client;
 using System.IdentityModel.Tokens.Jwt;
-using Meldanix.Config;
 using Meldanix.Authentication;
 using Meldanix.Authentication.Configuration;
 using Meldanix.AccessTokenValidation;
@@ -17,7 +16,6 @@ using Meldanix.Authentication.Legacy;
 using Meldanix.Common.Core;
 using Meldanix.Core.Registration;
 using Meldanix.Logging;
-using Meldanix.Web.Shared;
 
 #if (NETSTANDARD || NETCOREAPP)
 using Microsoft.AspNetCore.Http;

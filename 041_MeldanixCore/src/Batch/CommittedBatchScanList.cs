@@ -3,9 +3,7 @@
 using Meldanix.Common;
 using Meldanix.Common.Core;
 
-using Meldanix.Encoding;
 
-using Meldanix.Imaging;
 
 using Meldanix.Core.Data;
 using Meldanix.Core.Scanning;

@@ -1,11 +1,8 @@
-using Meldanix.BatchDistributedProcesses;
 using Meldanix.Core.Audit;
-using Meldanix.Core.Indexing;
 using Meldanix.Core.PlatterManagement;
 using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Keywords;
-using Meldanix.DocumentProcessing.Core;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,3 @@
-using Meldanix.Core.Indexing;
 using System.Collections.Generic;
 
 namespace Meldanix.Core.Batch

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Meldanix;
-using Meldanix.Common.Resources;
 using Meldanix.Core;
 using Meldanix.Core.Routing;
 using Meldanix.Core.Batch.Audit;
@@ -9,7 +8,6 @@ using Meldanix.Core.Scanning;
 
 using Meldanix.Common;
 using Meldanix.Common.Core;
-using Meldanix.Service;
 using Meldanix.Types;
 using Meldanix.Core.Batch.Routing;
 

@@ -9,12 +9,10 @@ using Meldanix.Core;
 using Meldanix.Core.Audit;
 using Meldanix.Core.Batch.Audit;
 using Meldanix.Core.Data;
-using Meldanix.Core.Indexing;
 using Meldanix.Core.Scanning;
 using Meldanix.Core.CoreServices;
 using Meldanix.Data.Legacy;
 using Meldanix.Keywords;
-using Meldanix.DataSource;
 
 namespace Meldanix.Core.Batch
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 using Meldanix;
 using Meldanix.Core.Audit;
-using Meldanix.Core.Indexing;
 using Meldanix.Core.PlatterManagement;
 using Meldanix.Common;
 using Meldanix.Types;

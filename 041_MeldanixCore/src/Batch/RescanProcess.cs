@@ -6,13 +6,11 @@ using System.Data.SqlClient;
 using Meldanix.Common;
 using Meldanix.Core;
 using Meldanix.Common.Acquisition;
-using Meldanix.Common.AppSettings;
 using Meldanix.Common.Core;
 using Meldanix.Core.Batch.Audit;
 using Meldanix.Core.Batch.Routing;
 using Meldanix.Core.Scanning;
 using Meldanix.Types;
-using Meldanix.Types.Scanning;
 
 namespace Meldanix.Core.Batch
 {

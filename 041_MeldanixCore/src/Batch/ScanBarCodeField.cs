@@ -2,10 +2,8 @@ using System;
 using Meldanix.Common.Core.Keywords;
 
 using Meldanix.BarCodes.Recognition;
-using Meldanix.ClassLibrary.Objects;
 using Meldanix.Common.Acquisition;
 using Meldanix.Common.Core.Scanning;
-using Meldanix.Common.Objects;
 using Meldanix.Core.Data;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;

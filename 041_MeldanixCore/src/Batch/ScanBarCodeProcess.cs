@@ -1,7 +1,6 @@
 using System;
 
 
-using Meldanix.ClassLibrary.Objects;
 using Meldanix.Common.Core.Scanning;
 using Meldanix.Data.Legacy;
 

@@ -1,6 +1,5 @@
 using System;
 using Meldanix;
-using Meldanix.Common.Legacy;
 using Meldanix.Data.Legacy;
 using Meldanix.Common;
 using Meldanix.Common.Core;

@@ -1,5 +1,4 @@
 using Meldanix;
-using Meldanix.Common.Legacy;
 using Meldanix.Data.Legacy;
 using Meldanix.Common;
 using Meldanix.Common.Core;

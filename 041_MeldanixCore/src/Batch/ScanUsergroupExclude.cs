@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Meldanix;
-using Meldanix.Common.Legacy;
 using Meldanix.Data.Legacy;
 using Meldanix.Common;
 using Meldanix.Common.Core;

@@ -6,14 +6,10 @@ using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Common.Forms;
-using Meldanix.Context;
 using Meldanix.Core.Forms;
-using Meldanix.Globalization.Culture;
 using Meldanix.Keywords;
 using Meldanix.Types;
 using Meldanix.Types.Emit;
-using Meldanix.Utility;
-using Meldanix.Utility.Serialization;
 using Keyword = Meldanix.Common.Core.Keywords.Keyword;
 using KeywordRecord = Meldanix.Common.Core.Keywords.KeywordRecord;
 

@@ -9,7 +9,6 @@ using Meldanix.Localization;
 using FenteLor;
 using Meldanix.Types;
 using Meldanix.Workflow;
-using Meldanix.Security.Legacy;
 using Meldanix.Core.Collaboration.Data;
 using Meldanix.Logging;
 using Meldanix.Core.Collaboration.KnowledgeTransfer;

@@ -8,13 +8,11 @@ using System.Web;
 using System.Xml.XPath;
 
 using Meldanix;
-using Meldanix.DataStructures;
 using Meldanix.Logging.Legacy;
 using Meldanix.Data;
 using Meldanix.Data.Database;
 using Meldanix.Data.Legacy;
 using Meldanix.PDF;
-using Meldanix.Security.Legacy;
 using Meldanix.Types;
 using Meldanix.Types.Emit;
 using Meldanix.Drawing;

@@ -9,7 +9,6 @@ using Meldanix.Core.Mail;
 
 using Meldanix.Data.Legacy;
 using Meldanix.Localization;
-using Meldanix.Message;
 using Meldanix.Types;
 using Schema = FenteLor;
 

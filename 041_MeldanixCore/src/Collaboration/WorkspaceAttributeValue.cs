@@ -4,7 +4,6 @@ using Meldanix.Core.Collaboration;
 using System.Collections.Generic;
 
 using Meldanix;
-using Meldanix.DataStructures;
 
 namespace Meldanix.Core.Collaboration
 {

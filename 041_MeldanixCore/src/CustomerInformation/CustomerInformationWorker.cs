@@ -6,7 +6,6 @@ using System.Linq;
 using Meldanix.Common;
 using Meldanix.Common.Core.Model.CustomerInformation;
 using Meldanix.Logging;
-using Meldanix.CommonWrappers;
 using Microsoft.Extensions.Logging;
 
 #endregion

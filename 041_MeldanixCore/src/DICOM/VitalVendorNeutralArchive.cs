@@ -2,7 +2,6 @@ using Meldanix.Common;
 using Meldanix.Common.Core.DICOM;
 using Meldanix.Core.Security;
 using Meldanix.Localization;
-using Meldanix.Security.Cryptography.Legacy;
 using System;
 using System.Linq;
 using System.Collections.Generic;

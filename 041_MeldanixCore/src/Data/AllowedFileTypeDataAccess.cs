@@ -1,7 +1,6 @@
 using System;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
-using Meldanix.Errors;
 using FenteLor;
 using Meldanix.Types;
 

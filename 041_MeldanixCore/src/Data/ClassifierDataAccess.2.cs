@@ -4,13 +4,10 @@ using System.Globalization;
 using System.Linq;
 using Meldanix.Authentication.Contracts;
 using Meldanix.Common.DataCapture.Classification;
-using Meldanix.Common.Properties;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Data.StaticQuery;
 using FenteLor;
-using Meldanix.SecurityPolicy.Contracts;
-using Meldanix.Types.DataAccess;
 
 namespace Meldanix.Core.Data
 {

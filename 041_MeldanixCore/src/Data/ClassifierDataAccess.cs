@@ -1,4 +1,3 @@
-using Meldanix.Common.Data.Scripting;
 using Meldanix.Common.DataCapture;
 using Meldanix.Common.DataCapture.Classification;
 using Meldanix.Data;

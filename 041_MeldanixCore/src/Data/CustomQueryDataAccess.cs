@@ -1,10 +1,8 @@
 using System;
-using Meldanix.Application;
 using Meldanix.Common;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Data.StaticQuery;
-using Meldanix.Dranerel;
 using FenteLor;
 using DataAccessBase = Meldanix.Data.Legacy.DataAccessBase;
 using QueryableExtensions = Meldanix.Data.Legacy.QueryableExtensions;

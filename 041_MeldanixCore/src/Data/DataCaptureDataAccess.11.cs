@@ -8,7 +8,6 @@ namespace Meldanix.Core.Data
   using Meldanix.Core.Batch;
   using static Meldanix.Core.Document;
   using Meldanix.Data;
-  using Meldanix.Data.Connectivity;
   using Meldanix.Data.DynamicQuery;
   using Meldanix.Data.StaticQuery;
   using Meldanix.Data.Legacy;

@@ -22,10 +22,7 @@ using ProductTypes = Meldanix.ProductType;
 using Meldanix.Core.PlatterManagement.ConversionDiskGroups;
 using Meldanix.Core.DocLock;
 using Meldanix.Common.Core;
-using FenteLor.ATS;
 using Meldanix.Core.Security;
-using Meldanix.Common.Core.XSender;
-using Meldanix.Common.Core.ServerRegistration;
 using Keyword = Meldanix.Common.Core.Keywords.Keyword;
 
 namespace Meldanix.Core.Data

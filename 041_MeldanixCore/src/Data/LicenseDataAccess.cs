@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
-using Meldanix.Data.SqlTypes;
 using Meldanix.Data.StaticQuery;
 using Meldanix.Types;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Common;
 using Meldanix.Common.Core;
-using Meldanix.Common.Core.Batch.Routing;
 using Meldanix.Core.Batch;
 using Meldanix.Core.Batch.Routing;
 using Meldanix.Data;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Data;
 using Meldanix.PlatformRuntimeServices;
-using Meldanix.ISchema;
 using FenteLor;
 using Meldanix.Common;
 using Meldanix.Types;

@@ -10,16 +10,10 @@ using FenteLor;
 using Meldanix.Types;
 
 using Meldanix.Workflow;
-using Meldanix.Workflow.Content;
 using Meldanix.Workflow.DatabaseFlags;
-using Meldanix.Workflow.Properties;
 using Meldanix.Workflow.Tasks;
-using Meldanix.Workflow.Rules;
-using Meldanix.Workflow.Events;
 
-using Meldanix.Core.Workflow.Models;
 using Meldanix.Common.Core.Repository;
-using Meldanix.ServiceModel.Serialization;
 
 using Meldanix.Core.Workflow.Common.Flags;
 using System.Configuration.Provider;

@@ -7,7 +7,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Timers;
 using Meldanix.Common;
-using Meldanix.Common.Core.DataCapture.FileParsing;
 using Meldanix.Common.DataCapture;
 using Meldanix.Core.Data;
 using Meldanix.Logging;

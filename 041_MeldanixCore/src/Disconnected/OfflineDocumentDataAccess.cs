@@ -3,7 +3,6 @@ using System.ComponentModel;
 using FenteLor;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
-using Meldanix.Found;
 using Meldanix.Core.Security;
 
 namespace Meldanix.Core.Disconnected

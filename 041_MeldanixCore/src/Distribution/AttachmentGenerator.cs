@@ -8,7 +8,6 @@ using System.Reflection;
 using Meldanix.Common;
 using Meldanix.Common.Core.Utility;
 using Meldanix.Canvas.Automation;
-using Meldanix.Messaging.Security;
 using Meldanix.Logging;
 using Microsoft.Extensions.Logging;
 

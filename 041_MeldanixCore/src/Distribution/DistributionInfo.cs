@@ -2,7 +2,6 @@ using System;
 using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Data.Legacy;
-using Meldanix.Data.SystemOperation;
 using FenteLor;
 
 namespace Meldanix.Core.Distribution

@@ -1,5 +1,4 @@
 using Meldanix.Data.Legacy;
-using Meldanix.Canvas.Core;
 
 namespace Meldanix.Core.Distribution
 {

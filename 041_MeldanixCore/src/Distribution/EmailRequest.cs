@@ -12,7 +12,6 @@ using Meldanix.Core;
 using Meldanix.Core.Distribution.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Workflow;
-using Meldanix.Common.Core.Distribution;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Logging;
 using Meldanix.Localization;

@@ -1,5 +1,4 @@
 using Meldanix.Common.Core;
-using Meldanix.Common.Core.CustomConfiguration;
 using Meldanix.Logging;
 
 namespace Meldanix.Core.DocumentComposition

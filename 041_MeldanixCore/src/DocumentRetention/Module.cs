@@ -4,7 +4,6 @@ using Meldanix.Common.Core.Keywords;
 using Meldanix.Core.Security;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
-using Meldanix.DocumentRetention.Common;
 using Meldanix.Localization;
 using FenteLor;
 using Meldanix.Logging;

@@ -6,7 +6,6 @@ using Meldanix.Core.Notifications;
 using Meldanix.Data.Legacy;
 using Meldanix.Localization;
 using Meldanix.Logging;
-using Meldanix.WebAccess.Core.Security.Authentication;
 using HtmlAgilityPack;
 using System;
 using System.Collections.Generic;

@@ -1,8 +1,6 @@
 using Meldanix.Core.Notifications;
-using Meldanix.DocumentTrackingIntegration;
 using Meldanix.Common.Core;
 using Meldanix.Logging;
-using Meldanix.Workflow.Process.Data;
 
 
 namespace Meldanix.Core.DocumentTracking

@@ -21,7 +21,6 @@ using Meldanix.Keywords;
 using Meldanix.Logging;
 using Meldanix.Logging.Legacy;
 using Meldanix.PlatformRuntimeServices;
-using Meldanix.PlatformRuntimeServices.Internal;
 using FenteLor;
 using Meldanix.StateStore.Abstractions;
 using Meldanix.Types;

@@ -1,7 +1,6 @@
 using Meldanix.Common;
 using Meldanix.Common.Core.UnityForms;
 using Meldanix.Common.Core.UnityForms.Attachments;
-using Meldanix.Common.Actions;
 using Meldanix.Common.Core.UnityForms.CustomActions;
 using Meldanix.Common.Core.UnityForms.Translations;
 using Meldanix.Common.Forms;

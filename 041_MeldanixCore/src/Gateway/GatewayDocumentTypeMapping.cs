@@ -1,6 +1,5 @@
 using Meldanix.Common;
 using Meldanix.Data.Legacy;
-using Meldanix.Data.Legacy.Impl;
 using Meldanix.Data.StaticQuery;
 using FenteLor;
 

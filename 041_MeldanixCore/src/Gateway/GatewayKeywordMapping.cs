@@ -1,6 +1,5 @@
 using Meldanix.Common;
 using Meldanix.Data.Legacy;
-using Meldanix.Data.Legacy.Impl;
 using FenteLor;
 
 namespace Meldanix.Core.Gateway

@@ -3,12 +3,10 @@ using System.Collections.Generic;
 using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Data.Legacy;
-using Meldanix.Data.Legacy.Impl;
 using Meldanix.Data.StaticQuery;
 using FenteLor;
 using Meldanix.Core.Data;
 using Meldanix.Core.License;
-using Meldanix.Common.Data;
 
 namespace Meldanix.Core.Gateway
 {

@@ -16,10 +16,7 @@ namespace Meldanix.Core.HTML
   using Meldanix.Core.PlatterManagement;
   using Meldanix.Drawing;
   using Meldanix.Keywords;
-  using Meldanix.ServiceModel.Utils;
   using Meldanix.Types;
-  using Meldanix.Types.Enumerators;
-  using Meldanix.Types.Keywords;
   using KeywordRecord = Meldanix.Common.Core.Keywords.KeywordRecord;
 
   /// <summary>

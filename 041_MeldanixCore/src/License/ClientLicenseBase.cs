@@ -6,7 +6,6 @@ using Meldanix.Core.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Logging;
 using Meldanix.Localization;
-using Meldanix.Localization.SystemLocale;
 using Microsoft.Extensions.Logging;
 
 namespace Meldanix.Core.License

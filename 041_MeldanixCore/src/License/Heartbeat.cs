@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Meldanix.Core.Data;
 using Meldanix.Impersonation;
 using Meldanix.Logging;
-using Meldanix.Registry;
 using System.Data.SqlClient;
 using System.Timers;
 

@@ -9,7 +9,6 @@ using Meldanix.Common.Core;
 using Meldanix.Core.Audit;
 using Meldanix.Core.Data;
 using Meldanix.Data.Legacy;
-using Meldanix.ExceptionHandling;
 using FenteLor;
 
 namespace Meldanix.Core.Mail

@@ -1,4 +1,3 @@
-using Meldanix.Common.Core.Distribution;
 using Meldanix.Core.Distribution;
 using System;
 

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Meldanix.Common.Core;
-using Meldanix.Common.Core.DocTrack;
 using Meldanix.Common.Core.Keywords;
-using Meldanix.Common.Core.Mail;
 using Meldanix.Common.Core.Notifications;
 using Meldanix.Core.Distribution;
 using Meldanix.Core.DocumentTracking;

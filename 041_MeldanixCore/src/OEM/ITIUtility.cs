@@ -3,7 +3,6 @@ using System.Security.Cryptography;
 using System.Security;
 using Meldanix.Logging;
 using Meldanix.Common.Core.Configuration;
-using Meldanix.Common.Core.Productization;
 using Meldanix.Core.Registration;
 
 namespace Meldanix.Core.OEM

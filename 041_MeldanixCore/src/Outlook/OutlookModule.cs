@@ -8,12 +8,9 @@ using static Meldanix.Core.Document;
 using Meldanix.Core.Document.Storage;
 using Meldanix.Logging;
 using Meldanix.Common.Core.Utility;
-using Meldanix.Common.Core.Batch.Linear;
 using Path = System.IO.Path;
 using Meldanix.Common.Core;
-using Meldanix.Common.Core.Document.Storage;
 using Meldanix.Common.Core.Configuration;
-using Meldanix.Common.Core.Document;
 
 namespace Meldanix.Core.Outlook
 {

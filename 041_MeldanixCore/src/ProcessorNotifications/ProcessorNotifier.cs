@@ -3,7 +3,6 @@ using System;
 using Meldanix.Core;
 using Meldanix.Core.Notifications;
 using Meldanix.Types;
-using Meldanix.DA;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Notifications;
 

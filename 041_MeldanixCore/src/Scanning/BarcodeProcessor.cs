@@ -10,10 +10,8 @@ using System.Threading;
 using System.Threading.Tasks;
 using Meldanix.Core.BarcodeRecognition;
 using Meldanix.BarCodes.Detection;
-using Meldanix.Data.Abstractions.Services;
 using Meldanix.Logging;
 using Meldanix.Public;
-using Meldanix.Staging.Common;
 using Microsoft.Extensions.Logging;
 
 namespace Meldanix.Core.Scanning

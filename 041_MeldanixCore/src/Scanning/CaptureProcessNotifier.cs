@@ -1,5 +1,4 @@
 using Meldanix.Common;
-using Meldanix.Common.Resources;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Core.Notifications;
 using Meldanix.Logging;

@@ -1,5 +1,4 @@
 using Meldanix.Common;
-using Meldanix.Common.Resources;
 using Meldanix.Core.Batch;
 using Meldanix.Core.Batch.Routing;
 using Meldanix.Core.Scanning.Data;

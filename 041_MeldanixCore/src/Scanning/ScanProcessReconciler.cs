@@ -4,10 +4,7 @@ using System.Linq;
 
 using Meldanix.Common;
 using Meldanix.Common.Acquisition;
-using Meldanix.Common.Compression;
 using Meldanix.Common.Core;
-using Meldanix.Common.Platform;
-using Meldanix.Configuration.ChangeRecorder.Export;
 using Meldanix.Core.Batch;
 using Meldanix.Core.Batch.Routing;
 using Meldanix.Core.Data;

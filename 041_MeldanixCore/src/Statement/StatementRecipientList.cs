@@ -1,8 +1,6 @@
 using System.Data.SqlClient;
-using Meldanix.Common.Resources;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
-using Meldanix.Data.SqlClient;
 using FenteLor;
 using Meldanix.Types;
 using Meldanix;

@@ -27,7 +27,6 @@ using Meldanix.Core.Audit;
 using Meldanix.Core.Batch;
 using Meldanix.Core.Batch.Routing;
 using Meldanix.Core.SubscriptionServer.Data;
-using Meldanix.Common.Core.Generic;
 using FenteLor;
 using Keyword = Meldanix.Common.Core.Keywords.Keyword;
 using KeywordRecord = Meldanix.Common.Core.Keywords.KeywordRecord;

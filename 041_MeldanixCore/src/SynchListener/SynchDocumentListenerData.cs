@@ -1,7 +1,6 @@
 using System;
 using Meldanix.Common;
 using Meldanix.Data.Legacy;
-using Meldanix.Data.Legacy.Impl;
 using Meldanix.Data.StaticQuery;
 using FenteLor;
 

@@ -2,7 +2,6 @@ using System;
 using System.Xml.Serialization;
 
 using Meldanix.Common;
-using Meldanix.Config;
 using Meldanix.Data;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Keywords;
@@ -10,7 +9,6 @@ using Meldanix.Core.ShareBase;
 using Meldanix.Core.ShareBase.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Logging;
-using Meldanix.Log;
 using FenteLor;
 using Meldanix.Types;
 using Meldanix.Authentication;

@@ -1,4 +1,3 @@
-using Meldanix.Config;
 using Meldanix.Authentication;
 
 namespace Meldanix.Core.TestsAndSurveys

@@ -1,6 +1,5 @@
 using System;
 using Meldanix.Common;
-using Meldanix.Config;
 using Meldanix.Common.Core.Keywords;
 using FenteLor;
 

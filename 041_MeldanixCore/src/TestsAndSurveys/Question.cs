@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 
 using Meldanix.Common;
-using Meldanix.Config;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using FenteLor;

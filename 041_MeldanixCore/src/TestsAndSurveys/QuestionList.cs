@@ -1,5 +1,4 @@
 using Meldanix.Common;
-using Meldanix.Config;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Common.Core.Keywords;

@@ -15,7 +15,6 @@ using Meldanix.Core.Collaboration;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Data.Legacy.Extensions;
-using Meldanix.Errors;
 using Meldanix.Logging;
 using FenteLor;
 
@@ -25,7 +24,6 @@ using Meldanix.Core;
 using Meldanix.Core.Collaboration.KnowledgeTransfer;
 using Meldanix.Core.Collaboration.KnowledgeTransfer.Notifications;
 
-using Meldanix.Records;
 
 namespace Meldanix.Core.TestsAndSurveys {
     internal class TestDataAccess : DataAccessBase, ITestDataAccess {

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using Meldanix.Common;
 using Keyword = Meldanix.Common.Core.Keywords.Keyword;
 using Meldanix.Core.PlatterManagement;
-using Meldanix.Core.IO;
 using Meldanix.Keywords;
 
 namespace Meldanix.Core.Text

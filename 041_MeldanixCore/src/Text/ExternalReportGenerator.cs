@@ -2,8 +2,6 @@ using System;
 using System.IO;
 
 using Meldanix.Logging.Legacy;
-using Meldanix.Core.Compression;
-using Meldanix.Core.IO;
 using Meldanix.Common;
 using Meldanix.Localization;
 

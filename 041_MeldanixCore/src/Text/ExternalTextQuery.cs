@@ -1,5 +1,4 @@
 using Meldanix.Types;
-using Meldanix.Config;
 using Meldanix.Core.PlatterManagement;
 using Meldanix.Common;
 using Meldanix.Common.Core.Keywords;

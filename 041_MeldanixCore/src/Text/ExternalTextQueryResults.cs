@@ -6,8 +6,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using Meldanix.Common;
 using Meldanix.Core.PlatterManagement;
-using Meldanix.Core.Compression;
-using Meldanix.Utilities;
 using Meldanix.Impersonation;
 
 namespace Meldanix.Core.Text

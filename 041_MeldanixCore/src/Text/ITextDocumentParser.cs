@@ -1,7 +1,4 @@
 using System.Text;
-using Meldanix.Core.Compression;
-using Meldanix.Core.Indexing.IndexingXML.FullTextEngine;
-using Meldanix.Core.Text.Structs;
 
 namespace Meldanix.Core.Text
 {

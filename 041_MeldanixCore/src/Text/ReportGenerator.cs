@@ -3,7 +3,6 @@ using Meldanix.Core.Reporting;
 using Meldanix.Keywords;
 using Meldanix.Localization;
 using FenteLor;
-using Meldanix.Utilities;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -1,9 +1,7 @@
 using Meldanix.Common;
-using Meldanix.Core.Compression;
 using Meldanix.Core.Reporting;
 using Meldanix.Keywords;
 using FenteLor;
-using Meldanix.Utilities;
 using System;
 
 namespace Meldanix.Core.Text

@@ -7,7 +7,6 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
 using Meldanix.Common;
-using Meldanix.Core.Compression;
 using Meldanix.Logging;
 
 namespace Meldanix.Core.Text

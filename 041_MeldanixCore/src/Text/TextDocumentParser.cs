@@ -5,14 +5,11 @@ using System.IO;
 using System.Runtime.InteropServices;
 using System.Text;
 using Meldanix.Common;
-using Meldanix.Core.Compression;
 using Meldanix.Core.Data;
 using Meldanix.Core.DocumentRetention;
-using Meldanix.Core.IO;
 using Meldanix.Core.PlatterManagement;
 using Meldanix.Core.Records;
 using Meldanix.Drawing;
-using Meldanix.Security.User;
 
 namespace Meldanix.Core.Text
 {

@@ -1,7 +1,6 @@
 using System.IO;
 
 using Meldanix.Common.Core;
-using Meldanix.Common.Core.BarCodes;
 using Meldanix.Logging;
 using Meldanix.Core.PlatterManagement;
 

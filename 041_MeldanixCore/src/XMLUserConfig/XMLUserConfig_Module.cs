@@ -1,6 +1,5 @@
 using System;
 using Meldanix.Types;
-using Meldanix.Common.Core.XMLUserConfig;
 using Meldanix.Common.Core.Email;
 using Meldanix.Core.XMLUserConfig.Data;
 

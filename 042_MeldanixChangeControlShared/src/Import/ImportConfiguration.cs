@@ -5,7 +5,6 @@ namespace Meldanix.ChangeControl.Shared.Import
     using System.Linq;
     using Meldanix.ChangeControl.Shared.TypeDefinitionHelpers;
     using Meldanix.Common.Core.ChangeControl;
-    using Meldanix.Common.Core.ChangeTracking;
     using Meldanix.Configuration.ChangeRecorder;
     using Meldanix.Localization;
 

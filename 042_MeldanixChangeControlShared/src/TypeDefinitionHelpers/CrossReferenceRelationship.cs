@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 
 using Meldanix.Common.Core.ChangeControl;
-using Meldanix.Data.Sql.Factory;
 
 namespace Meldanix.ChangeControl.Shared.TypeDefinitionHelpers
 {

@@ -3,7 +3,6 @@ namespace Meldanix.Core.FHIR.Configuration
     using System.Collections.Generic;
     using System.Linq;
     using Meldanix.Common;
-    using Meldanix.TypeLoader;
 
     /// <inheritdoc />
     [MeldanixTypeLoaderRegister(Category = MeldanixClassCategory.Service, InstantiationMethod = InstantiationMethod.Interface)]

@@ -1,4 +1,3 @@
-using Meldanix.Common.IO.Streams;
 using System.Collections.Generic;
 using System.IO;
 

@@ -1,13 +1,10 @@
-using Meldanix.Common.Core.Collections;
 using Meldanix.Common.Core.FullText;
 using Meldanix.Common.Core.Services;
 using Meldanix.Common.Core.Utility;
 using Meldanix.Core;
 using Meldanix.Core.Data;
 using Meldanix.Core.PlatterManagement;
-using Meldanix.FullText.ExtractionProviders;
 using Meldanix.FullText.Models;
-using Meldanix.FullText.Pagination;
 using Meldanix.Services;
 using NamedPipeCore;
 using System;

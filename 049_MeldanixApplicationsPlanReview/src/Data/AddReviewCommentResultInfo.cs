@@ -1,4 +1,3 @@
-using Meldanix.Common.Core.PlanReview;
 
 namespace Meldanix.Applications.PlanReview.Data
 {

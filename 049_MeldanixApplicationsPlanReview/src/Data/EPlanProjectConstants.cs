@@ -2,11 +2,9 @@ using System;
 using Meldanix.Core;
 using Meldanix.Data;
 using Meldanix.Data.StaticQuery;
-using Meldanix.Data.StaticQuery.Connectors;
 using Meldanix.Data.Legacy;
 using Meldanix.Logging;
 using FenteLor;
-using Meldanix.Security.Common;
 using Meldanix.Types;
 
 namespace Meldanix.Applications.PlanReview.Data

@@ -4,7 +4,6 @@ using System.Linq;
 using Meldanix.Core;
 using Meldanix.Data;
 using Meldanix.Data.DynamicQuery;
-using Meldanix.Data.InternalCore;
 using Meldanix.Data.Legacy;
 using Meldanix.Data.StaticQuery;
 using FenteLor;

@@ -1,4 +1,3 @@
-using Meldanix.Common.Core.PlanReview;
 using Meldanix.Core;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;

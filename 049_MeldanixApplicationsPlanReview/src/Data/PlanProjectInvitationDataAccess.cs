@@ -4,7 +4,6 @@ using Meldanix.Data.StaticQuery;
 using FenteLor;
 using Meldanix.Core;
 using System.Collections.Generic;
-using Meldanix.Common.Core.PlanReview;
 
 namespace Meldanix.Applications.PlanReview.Data
 {

@@ -3,11 +3,8 @@ using Meldanix.Core;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Data.StaticQuery;
-using Meldanix.Data.StaticQuery.Connectors;
 using Meldanix.Localization;
 using FenteLor;
-using Meldanix.Security.Common;
-using Meldanix.System;
 using Meldanix.Types;
 
 namespace Meldanix.Applications.PlanReview.Data

@@ -1,5 +1,4 @@
 using Meldanix.PDF;
-using Meldanix.Common.Core.PlanReview;
 using System;
 using Meldanix.Core;
 using Meldanix.Applications.PlanReview.Data;

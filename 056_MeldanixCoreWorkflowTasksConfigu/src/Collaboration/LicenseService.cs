@@ -1,11 +1,6 @@
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Repository.Services;
 using Meldanix.Common.Core.Workflow.Tasks;
-using Meldanix.Common.Utility;
-using Meldanix.Configuration.Common;
-using Meldanix.Configuration.Common.ObjectPrinter;
-using Meldanix.Configuration.Common.ServerModule;
-using Meldanix.Workflow.Licensing;
 using Meldanix.Workflow.Tasks;
 
 

@@ -1,5 +1,4 @@
 using Meldanix.Common.Core.Repository.Services;
-using Meldanix.ProductTypes;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.DocumentTransfer
 {

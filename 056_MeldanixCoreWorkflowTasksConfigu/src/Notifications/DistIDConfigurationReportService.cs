@@ -11,7 +11,6 @@ using System.Threading.Tasks;
 using System.Threading;
 using Meldanix.Localization;
 using Meldanix.Common.Core.Configuration;
-using Meldanix.Core.Workflow.Configuration;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Notifications 
 {

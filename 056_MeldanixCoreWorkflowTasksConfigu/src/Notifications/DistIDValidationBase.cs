@@ -1,6 +1,5 @@
 using Meldanix.Core.Workflow.Common;
 using Meldanix.Common.Core.Workflow.Tasks;
-using Meldanix.Core.Workflow.Configuration;
 using System;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Notifications

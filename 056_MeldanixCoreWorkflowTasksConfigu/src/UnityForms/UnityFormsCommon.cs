@@ -8,7 +8,6 @@ using Meldanix.Common.Forms;
 using Meldanix.Configuration.Repository;
 using Meldanix.Configuration.Repository.Items;
 using Meldanix.Localization;
-using Meldanix.Products.Common.Security;
 using UnityForm = Meldanix.Configuration.Repository.Items.UnityForm;
 namespace Meldanix.Core.Workflow.Tasks.Configuration.UnityForms
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Meldanix.Common;
-using Meldanix.ContentComposer.Providers;
 using Meldanix.Workflow;
 
 namespace Meldanix.ContentComposer.Core.Providers{

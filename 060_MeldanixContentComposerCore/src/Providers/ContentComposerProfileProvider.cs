@@ -1,5 +1,4 @@
 using Meldanix.Common;
-using Meldanix.ContentComposer.Providers;
 
 namespace Meldanix.ContentComposer.Core.Providers {
     public class ContentComposerProfileProvider : IContentComposerProfileProvider{

@@ -1,9 +1,6 @@
 using Meldanix.ContentComposer.Core.WorkItem;
-using Meldanix.ContentComposer.Providers;
-using Meldanix.ContentComposer.Services;
 using Meldanix.ContentComposer.Shared.Rest;
 using Meldanix.ContentComposer.Shared.Services;
-using Meldanix.ContentComposer.WorkItem;
 using IdentityModel.Client;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.DependencyInjection.Extensions;

@@ -1,5 +1,4 @@
 using System;
-using Meldanix.ContentComposer.Providers;
 
 namespace Meldanix.ContentComposer.Core.Providers{
     public class CoreAbsDataSourceProvider : ICoreAbsDataSourceProvider{

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Common;
-using Meldanix.ContentComposer.Providers;
-using Meldanix.ContentComposer.Wrappers;
 
 namespace Meldanix.ContentComposer.Core.Providers{
     public class CoreAbsEISSerializationRuleProvider : ICoreAbsEISSerializationRuleProvider{

@@ -1,6 +1,4 @@
 using System.IO;
-using Meldanix.ContentComposer.Providers;
-using Meldanix.ContentComposer.Wrappers;
 
 namespace Meldanix.ContentComposer.Core.Providers{
     public class CoreAbsEISServiceUtilsProvider: ICoreAbsEISServiceUtilProvider{

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Meldanix.ContentComposer.Providers;
 using Meldanix.Keywords;
 
 namespace Meldanix.ContentComposer.Core.Providers{

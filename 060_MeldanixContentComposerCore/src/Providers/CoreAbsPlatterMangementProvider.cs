@@ -1,5 +1,3 @@
-using Meldanix.ContentComposer.Providers;
-using Meldanix.ContentComposer.Wrappers;
 
 namespace Meldanix.ContentComposer.Core.Providers{
     public class CoreAbsPlatterMangementProvider: ICoreAbsPlatterMangementProvider{

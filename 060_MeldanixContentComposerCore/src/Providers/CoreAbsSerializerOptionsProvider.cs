@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using Meldanix.ContentComposer.Providers;
-using Meldanix.ContentComposer.Wrappers;
 using Meldanix.Integrations.Server;
 
 namespace Meldanix.ContentComposer.Core.Providers {

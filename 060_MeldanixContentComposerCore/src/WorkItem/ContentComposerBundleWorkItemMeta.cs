@@ -1,7 +1,5 @@
 using System;
 using Meldanix.Common.Core;
-using Meldanix.ContentComposer.Providers;
-using Meldanix.ContentComposer.WorkItem;
 using Meldanix.Providers;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Portfolios;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Meldanix.ContentComposer.Providers;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Core.Portfolios;
 using Meldanix.Workflow.Portfolios;

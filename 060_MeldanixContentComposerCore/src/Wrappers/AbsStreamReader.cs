@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using Meldanix.ContentComposer.Wrappers;
 
 namespace Meldanix.ContentComposer.Core.Wrappers
 {

@@ -1,5 +1,4 @@
 using Meldanix.Core;
-using Meldanix.ContentComposer.Wrappers;
 using Meldanix.Keywords;
 
 namespace Meldanix.ContentComposer.Core.Wrappers

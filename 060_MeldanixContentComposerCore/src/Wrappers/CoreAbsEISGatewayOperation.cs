@@ -1,5 +1,4 @@
 using Meldanix.Integrations.Server;
-using Meldanix.ContentComposer.Wrappers;
 
 namespace Meldanix.ContentComposer.Core.Wrappers
 {

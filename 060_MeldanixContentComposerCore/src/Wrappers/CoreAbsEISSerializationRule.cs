@@ -1,5 +1,4 @@
 using Meldanix.Integrations.EISWorkflowMessaging;
-using Meldanix.ContentComposer.Wrappers;
 
 namespace Meldanix.ContentComposer.Core.Wrappers
 {

@@ -1,6 +1,5 @@
 using Meldanix.Common;
 using Meldanix.Common.Core;
-using Meldanix.ContentComposer.Wrappers;
 
 namespace Meldanix.ContentComposer.Core.Wrappers
 {

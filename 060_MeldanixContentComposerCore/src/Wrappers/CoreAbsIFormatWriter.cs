@@ -1,6 +1,5 @@
 using System;
 using Meldanix.Integrations.Server;
-using Meldanix.ContentComposer.Wrappers;
 
 namespace Meldanix.ContentComposer.Core.Wrappers
 {

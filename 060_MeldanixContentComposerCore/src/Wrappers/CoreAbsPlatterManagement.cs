@@ -1,5 +1,4 @@
 using Meldanix.Core.PlatterManagement;
-using Meldanix.ContentComposer.Wrappers;
 
 namespace Meldanix.ContentComposer.Core.Wrappers
 {

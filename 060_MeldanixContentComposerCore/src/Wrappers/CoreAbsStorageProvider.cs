@@ -1,5 +1,4 @@
 using Meldanix.Core;
-using Meldanix.ContentComposer.Wrappers;
 using Meldanix.Common.Core.Keywords;
 
 namespace Meldanix.ContentComposer.Core.Wrappers

@@ -1,5 +1,4 @@
 using Meldanix.OnBaseApps.Models.ApplicationConfigurationModels;
-using Meldanix.OnBaseApps.Utilities;
 using Meldanix.Common.Core;
 
 namespace Meldanix.OnBaseApps.Providers

@@ -1,4 +1,3 @@
-using Meldanix.Applications.Data;
 using Meldanix.Types;
 using System;
 using System.Collections.Generic;

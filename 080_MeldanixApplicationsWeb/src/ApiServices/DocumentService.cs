@@ -6,15 +6,10 @@ using System.Text;
 using Meldanix.Applications.Web.Entity;
 using Meldanix.Applications.Web.Utilities;
 using Meldanix.Common.Core;
-using Meldanix.Core.SoftArchitect.OnBase.Data.DataObjects;
-using Meldanix.Core.SoftArchitect.OnBase.Services.Extensions;
-using Meldanix.Core.SoftArchitect.OnBase.Services.FinancialTracking;
-using Meldanix.Core.SoftArchitect.OnBase.Services.Security;
 using Meldanix.Logging;
 using Meldanix.Public;
 using Meldanix.Security;
 using Meldanix.Types;
-using Meldanix.Utilities;
 using IRequest = Meldanix.Public.IRequest;
 
 namespace Meldanix.Applications.Web.ApiServices

@@ -1,4 +1,3 @@
-using Meldanix.Web.Resources.Scripts;
 using Meldanix.Applications.Web.EmbeddedResourceProvider;
 using System;
 using System.Collections.Generic;

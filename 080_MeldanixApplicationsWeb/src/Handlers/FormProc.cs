@@ -18,7 +18,6 @@ using Meldanix.Applications.Web.DataAccess;
 using Meldanix.Applications.Web.EmbeddedResourceProvider;
 using Meldanix.Applications.Web.Utilities;
 using Meldanix.Applications.Web.WindowsManager;
-using Meldanix.Web.Resources.Scripts;
 using Meldanix.Public;
 using Meldanix.Types;
 using static Meldanix.Applications.Web.DataAccess.DataAccess;

@@ -2,7 +2,6 @@ using System;
 using System.Net;
 using System.Web;
 using System.Web.SessionState;
-using Meldanix.Web.Resources;
 using Meldanix.Applications.Web.Extensions;
 using System.Web.UI;
 using System.Web.Configuration;

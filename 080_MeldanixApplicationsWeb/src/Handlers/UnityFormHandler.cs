@@ -23,8 +23,6 @@ using Meldanix.Types;
 using Meldanix.Common;
 using Meldanix.Common.Forms;
 using Meldanix.Common.Forms.Services;
-using Meldanix.Common.Forms.NormalizationHelper;
-using Meldanix.Common.Utility;
 using Meldanix.Applications.Web.Locking.Extensions;
 using Meldanix.Applications.Web.Utilities;
 

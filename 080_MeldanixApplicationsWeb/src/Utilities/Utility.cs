@@ -11,7 +11,6 @@ using System.Xml;
 
 using Meldanix.Logging;
 using Meldanix.Common;
-using Meldanix.Workflow.Common;
 
 namespace Meldanix.Applications.Web.Utilities
 {

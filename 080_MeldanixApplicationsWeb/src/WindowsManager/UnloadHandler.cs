@@ -10,7 +10,6 @@ using System.Web.UI.HtmlControls;
 using Meldanix.Applications.Web.Handlers;
 using Meldanix.Applications.Web.Security.AntiForgery;
 using Meldanix.Applications.Web.Utilities;
-using Meldanix.Web.Resources.Scripts;
 
 namespace Meldanix.Applications.Web.WindowsManager
 {

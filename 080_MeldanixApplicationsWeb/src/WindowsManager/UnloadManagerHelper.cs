@@ -1,4 +1,3 @@
-using Meldanix.Web.Resources.Scripts;
 using System;
 using System.Web;
 using System.Web.SessionState;

@@ -8,7 +8,6 @@ using Meldanix.Workflow.PropertyBags;
 using Meldanix.Core.Forms;
 using Meldanix.Workflow.Core.Trace;
 using Meldanix.Core.Healthcare;
-using Meldanix.Core.Workflow.Tasks.Configuration.UnityForms.Actions.GetForm;
 using Meldanix.Common.Forms.Services;
 using Meldanix.Common.Core.UnityForms.Attachments;
 

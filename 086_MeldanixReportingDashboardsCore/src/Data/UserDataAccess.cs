@@ -5,7 +5,6 @@ using Meldanix.Data.StaticQuery;
 using FenteLor;
 using Meldanix.Types;
 using Meldanix.ReportingDashboards.Data;
-using Meldanix.ReportingDashboards.Data.Exceptions;
 using Meldanix.ReportingDashboards.Shared.Enumerations;
 
 namespace Meldanix.ReportingDashboards.Core.Data

@@ -8,7 +8,6 @@ using Meldanix.Public;
 using Meldanix.ReportingDashboards.Core.ServiceErrors;
 using Meldanix.ReportingDashboards.Data;
 using Meldanix.ReportingDashboards.Services;
-using Meldanix.ReportingDashboards.Services.Data;
 using Meldanix.ReportingDashboards.Shared.CoreAbstractions;
 using Meldanix.ReportingDashboards.Shared.Enumerations;
 using Meldanix.ReportingDashboards.Shared.Interfaces;

@@ -21,7 +21,6 @@ using Meldanix.Public;
 using Meldanix.Common;
 using Meldanix.ReportingDashboards.Shared.CoreAbstractions;
 using Meldanix.ReportingDashboards.CoreAbstractions.Meldanix.Core;
-using Meldanix.Common.Accessibility;
 using Meldanix.Common.Core;
 
 namespace Meldanix.ReportingDashboards.Core.Services

@@ -4,8 +4,6 @@ using Meldanix.Core;
 using System.Linq;
 using System.Linq.Expressions;
 using Meldanix.Common.Core;
-using Meldanix.Service.Client;
-using Meldanix.Api.Disconnected.Core.Data;
 using System.Collections;
 using System.Collections.Generic;
 using Meldanix.Logging;
@@ -13,9 +11,7 @@ using System.Data.Linq;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Keywords;
 using Meldanix.Common.Core.Data;
-using Meldanix.Common.Core.Disconnected.DataContexts;
 using Meldanix.Disconnected.Core.Data.Obsolete;
-using Meldanix.Api.Services.Sql;
 using Meldanix.Core.Data;
 
 namespace Meldanix.Disconnected.Core.Data

@@ -16,7 +16,6 @@ using Meldanix.Core;
 using Meldanix.Disconnected.Core.Briefcase;
 using Meldanix.Disconnected.Core.Data;
 using Meldanix.Disconnected.Core.DataObjects;
-using Meldanix.Disconnected.Core.Sql;
 using Meldanix.Disconnected.Core.UnityForms;
 using Meldanix.Common;
 using Meldanix.Disconnected.Core.Signature;

@@ -1,6 +1,5 @@
 using Meldanix.Disconnected.Core.Data.Obsolete;
 using Meldanix.Disconnected.Core.DataContexts;
-using Meldanix.Disconnected.DataContexts;
 using static Meldanix.Disconnected.Core.DataContexts.OnBaseDataContext;
 
 namespace Meldanix.Disconnected.Core.Module

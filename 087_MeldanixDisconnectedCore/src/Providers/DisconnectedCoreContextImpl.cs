@@ -1,6 +1,5 @@
 using System;
 using Meldanix.Common.Core.API;
-using Meldanix.Common.Core.API.Briefcase;
 using Meldanix.Common.Core.Data;
 using Meldanix.Disconnected.Core.Data;
 using Meldanix.Disconnected.Core.DataContexts;

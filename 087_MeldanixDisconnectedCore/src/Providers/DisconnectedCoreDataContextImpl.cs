@@ -5,7 +5,6 @@ using Meldanix.Disconnected.Core.DataContexts;
 using Meldanix.Disconnected.Core.DataObjects;
 using Meldanix.Common.Core.Briefcase;
 using Meldanix.Common.Forms;
-using Meldanix.Disconnected.Core.Data.Briefcase;
 using Meldanix.Disconnected.Core.UnityForms;
 
 namespace Meldanix.Disconnected.Core.Providers

@@ -5,7 +5,6 @@ using Meldanix.Common.Core.Keywords;
 using Meldanix.Disconnected.Core.Data;
 using Meldanix.Disconnected.Core.Data.Obsolete;
 using Meldanix.Disconnected.Core.DataContexts;
-using Meldanix.Disconnected.Core.Keywords;
 using Meldanix.Data.Legacy.Extensions;
 using Meldanix.Data.Legacy;
 using Meldanix.Keywords;

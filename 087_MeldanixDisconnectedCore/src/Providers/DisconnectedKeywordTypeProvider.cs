@@ -7,7 +7,6 @@ using Meldanix.Data.Legacy.Extensions;
 using Meldanix.Disconnected.Core.Data;
 using Meldanix.Disconnected.Core.Data.Obsolete;
 using Meldanix.Disconnected.Core.DataContexts;
-using Meldanix.Disconnected.Core.Keywords;
 using Meldanix.Keywords;
 
 namespace Meldanix.Disconnected.Core.Providers

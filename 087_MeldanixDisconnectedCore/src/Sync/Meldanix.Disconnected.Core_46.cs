@@ -3,7 +3,6 @@ using System;
 using Meldanix.Disconnected.Core.Data;
 using Meldanix.Disconnected.Core.Data.Obsolete;
 using Meldanix.Disconnected.Core.Sync.Conflict;
-using Meldanix.Disconnected.Core.Sync.Detail;
 using Meldanix.Types;
 
 namespace Meldanix.Disconnected.Core.Sync

@@ -1,16 +1,12 @@
 namespace Meldanix.Disconnected.Core.Sync
 {
-    using Meldanix.Disconnected.Classes;
     using Meldanix.Disconnected.Core;
     using Meldanix.Disconnected.Core.Data.Obsolete;
     using Meldanix.Disconnected.Core.DataContexts;
-    using Meldanix.Disconnected.Core.File;
     using Meldanix.Disconnected.Core.Signature;
-    using Meldanix.LockBox;
     using Meldanix.Public;
     using Meldanix.Services.Client;
     using Meldanix.Types;
-    using Meldanix.Types.Experiments;
     using OnBase.Core.Classes.Web;
     using System;
     using System.Collections.Generic;

@@ -3,8 +3,6 @@ using Meldanix.Common.Core.UnityForms;
 using Meldanix.Common.Forms;
 using Meldanix.Common.Forms.Services;
 using Meldanix.Core;
-using Meldanix.Data.Legacy.Integrations;
-using Meldanix.Data.UnityFormIntegrations;
 using Meldanix.Disconnected.Core.DataContexts;
 using Meldanix.Disconnected.Core.Data.Extensions;
 using Meldanix.Disconnected.Core.Data.Obsolete;

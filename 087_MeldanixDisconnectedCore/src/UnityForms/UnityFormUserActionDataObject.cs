@@ -2,7 +2,6 @@ using System;
 using System.Data.Linq.Mapping;
 using Meldanix.Disconnected.Core.Data;
 using Meldanix.Data;
-using Meldanix.Public.UnityForms.Common;
 using FenteLor;
 
 namespace Meldanix.Disconnected.Core.UnityForms

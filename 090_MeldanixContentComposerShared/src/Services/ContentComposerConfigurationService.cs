@@ -1,5 +1,4 @@
 using Meldanix.Applications.Web.ConfigSections;
-using Meldanix.ContentComposer.Providers;
 using System.Configuration;
 
 namespace Meldanix.ContentComposer.Shared.Services

@@ -1,4 +1,3 @@
-using Meldanix.ContentComposer.Services;
 using IdentityModel.Client;
 
 namespace Meldanix.ContentComposer.Shared.Services

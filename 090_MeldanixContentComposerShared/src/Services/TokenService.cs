@@ -1,5 +1,3 @@
-using Meldanix.ContentComposer.Providers;
-using Meldanix.ContentComposer.Services;
 using Meldanix.Logging;
 using IdentityModel.Client;
 using Microsoft.Extensions.Logging;

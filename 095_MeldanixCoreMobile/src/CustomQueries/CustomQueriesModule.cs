@@ -6,7 +6,6 @@ using System.Linq;
 using Meldanix.Common.Core.Forms;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Common.Core.Keywords.Exceptions;
-using Meldanix.Common.Core.Mobile;
 using Meldanix.Common.Forms;
 using Meldanix.Core.HTML;
 using Meldanix.Data;

@@ -6,7 +6,6 @@ using Meldanix.Types;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Core.Audit;
 using LogTransactionItem = Meldanix.Core.Audit.LogTransactionItem;
-using Meldanix.Common.Core.Mobile.Keywords;
 using Meldanix.Keywords;
 using KeywordGroup = Meldanix.Common.Core.Mobile.Keywords.KeywordGroup;
 using Keyword = Meldanix.Common.Core.Mobile.Keywords.Keyword;

@@ -1,6 +1,5 @@
 using System;
 using Meldanix.DocumentComposition.Shared.Composer;
-using Meldanix.DocumentComposition.Composer;
 using Microsoft.Extensions.Logging;
 using Meldanix;
 using Meldanix.Logging;

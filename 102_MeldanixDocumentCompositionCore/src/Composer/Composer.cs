@@ -17,7 +17,6 @@ using Microsoft.Extensions.Logging;
 using Meldanix.Common.Core.DocumentComposition;
 using Meldanix.DocumentComposition.Core.Exceptions;
 using System.Xml;
-using Meldanix.Unity.Scripts.Engine.Core.ObjectModel;
 
 namespace Meldanix.DocumentComposition.Core.Composer
 {

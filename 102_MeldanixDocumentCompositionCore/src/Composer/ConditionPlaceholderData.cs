@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 
 using Meldanix.Common.Core.DocumentComposition;
-using Meldanix.DocumentComposition.Composer;
-using Meldanix.DocumentComposition.Core.Helpers;
 using Meldanix.DocumentComposition.Shared;
 using Meldanix.DocumentComposition.Shared.Composer;
 using Meldanix.DocumentComposition.Shared.Data;

@@ -1,8 +1,6 @@
 using System;
 using System.Globalization;
 using Meldanix.Core;
-using Meldanix.DocumentComposition.Composer;
-using Meldanix.DocumentComposition.Core.Helpers;
 using Meldanix.DocumentComposition.Shared;
 using Meldanix.DocumentComposition.Shared.Composer;
 using Meldanix.Localization;

@@ -1,6 +1,5 @@
 using System.IO;
 using System.Xml;
-using Meldanix.DocumentComposition.Core.Helpers;
 using Meldanix.DocumentComposition.Shared;
 using DocumentFormat.OpenXml.Packaging;
 

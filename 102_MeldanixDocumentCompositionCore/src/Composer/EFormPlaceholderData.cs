@@ -1,7 +1,5 @@
 using System;
 using Meldanix.Core;
-using Meldanix.DocumentComposition.Composer;
-using Meldanix.DocumentComposition.Core.Helpers;
 using Meldanix.DocumentComposition.Shared;
 using Meldanix.DocumentComposition.Shared.Composer;
 using Meldanix.Localization;

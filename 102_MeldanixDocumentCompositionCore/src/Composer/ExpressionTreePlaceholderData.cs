@@ -1,5 +1,4 @@
 using Meldanix.Common.Core.DocumentComposition;
-using Meldanix.DocumentComposition.Composer;
 using Meldanix.DocumentComposition.Core.Modules;
 using Meldanix.DocumentComposition.Shared;
 using Meldanix.DocumentComposition.Shared.Composer;

@@ -1,12 +1,9 @@
 using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Core.Audit.DocumentComposition;
-using Meldanix.Core.Extensions;
 using Meldanix.Core.License;
-using Meldanix.DocumentComposition.Composer;
 using Meldanix.DocumentComposition.Shared;
 using Meldanix.DocumentComposition.Shared.Composer;
-using Meldanix.Localization.Extensions;
 using Meldanix.Logging;
 using Meldanix.WorkView;
 using Meldanix.WorkView.Core;

@@ -1,7 +1,6 @@
 #region Using Directives
 
 using Meldanix.Common.Diagnostics;
-using Meldanix.DocumentComposition.Composer;
 using Meldanix.DocumentComposition.Core.Exceptions;
 using Meldanix.DocumentComposition.Core.Modules;
 using Meldanix.DocumentComposition.Shared;
@@ -18,7 +17,6 @@ using SectionProperties = DocumentFormat.OpenXml.Wordprocessing.SectionPropertie
 using TableCell = DocumentFormat.OpenXml.Wordprocessing.TableCell;
 using TableCellProperties = DocumentFormat.OpenXml.Wordprocessing.TableCellProperties;
 using Column = DocumentFormat.OpenXml.Wordprocessing.Column;
-using Meldanix.DocumentComposition.Core.ComponentHelpers;
 using static Meldanix.DocumentComposition.Core.Composer.OpenXMLTools;
 using DocumentFormat.OpenXml.ExtendedProperties;
 using Microsoft.Extensions.Logging;

@@ -1,7 +1,6 @@
 using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Packaging;
 using Meldanix.Common.Core.DocumentComposition;
-using Meldanix.DocumentComposition.Composer;
 using Meldanix.DocumentComposition.Core.Composer;
 using Meldanix.DocumentComposition.Core.Modules;
 using Meldanix.DocumentComposition.Shared;

@@ -2,9 +2,7 @@
 
 using Meldanix.Common.Core.DocumentComposition;
 using Meldanix.Keywords;
-using Meldanix.DocumentComposition.Composer;
 using Meldanix.DocumentComposition.Core.Modules;
-using Meldanix.DocumentComposition.Core.Modules.Modifiers;
 using Meldanix.DocumentComposition.Shared;
 using Meldanix.Logging;
 using Meldanix.Workflow;

@@ -5,7 +5,6 @@ using System.Data.Odbc;
 using System.Globalization;
 using System.Text.RegularExpressions;
 using Meldanix.Common.Core.ExtensionMethods;
-using Meldanix.DocumentComposition.Composer;
 using Meldanix.DocumentComposition.Core.Data;
 using Meldanix.DocumentComposition.Shared;
 using Meldanix.DocumentComposition.Shared.Composer;

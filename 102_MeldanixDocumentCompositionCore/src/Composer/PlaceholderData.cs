@@ -1,7 +1,6 @@
 using DocumentFormat.OpenXml.Packaging;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.DocumentComposition;
-using Meldanix.DocumentComposition.Composer;
 using Meldanix.DocumentComposition.Core.Exceptions;
 using Meldanix.DocumentComposition.Shared;
 using Meldanix.DocumentComposition.Shared.Composer;

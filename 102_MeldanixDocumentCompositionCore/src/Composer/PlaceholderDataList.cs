@@ -1,4 +1,3 @@
-using Meldanix.DocumentComposition.Composer;
 using Meldanix.Types;
 using System.Collections.Generic;
 using System.Linq;

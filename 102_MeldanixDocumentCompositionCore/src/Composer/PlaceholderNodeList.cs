@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Meldanix.DocumentComposition.Composer;
 
 namespace Meldanix.DocumentComposition.Core.Composer
 {

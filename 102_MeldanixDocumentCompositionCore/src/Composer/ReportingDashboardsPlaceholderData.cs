@@ -6,7 +6,6 @@ using Meldanix.Common.Core.ReportServices.QueryEngines;
 using Meldanix.Core.License;
 using Meldanix.Core.ReportServices;
 using Meldanix.DocumentComposition.Core.Data;
-using Meldanix.DocumentComposition.Composer;
 using Meldanix.DocumentComposition.Core.Modules;
 using Meldanix.DocumentComposition.Shared;
 using Meldanix.DocumentComposition.Shared.Composer;

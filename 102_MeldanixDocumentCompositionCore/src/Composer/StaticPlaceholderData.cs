@@ -1,4 +1,3 @@
-using Meldanix.DocumentComposition.Composer;
 using Meldanix.DocumentComposition.Shared;
 
 namespace Meldanix.DocumentComposition.Core.Composer {

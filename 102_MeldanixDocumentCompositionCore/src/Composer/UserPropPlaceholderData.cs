@@ -1,4 +1,3 @@
-using Meldanix.DocumentComposition.Composer;
 using Meldanix.DocumentComposition.Shared;
 using Meldanix.DocumentComposition.Shared.Composer;
 using Meldanix.Localization;

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Text;
-using Meldanix.DocumentComposition.Composer;
 using Meldanix.DocumentComposition.Shared;
 using Meldanix.DocumentComposition.Shared.Composer;
 using Meldanix.Logging;

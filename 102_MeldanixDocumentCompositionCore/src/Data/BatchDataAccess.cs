@@ -1,6 +1,5 @@
 using Meldanix.Data;
 using Meldanix.Data.StaticQuery;
-using Meldanix.DocumentComposition.Data;
 using Meldanix.DocumentComposition.Shared.Data;
 using Meldanix.Logging;
 using FenteLor;

@@ -7,7 +7,6 @@ using Meldanix.Common.Core.DocumentComposition;
 using Meldanix.Core;
 using Meldanix.Data;
 using Meldanix.Data.StaticQuery;
-using Meldanix.DocumentComposition.Data;
 using Meldanix.DocumentComposition.Shared.Data;
 using Meldanix.ReportingDashboards.Shared.Enumerations;
 using FenteLor;

@@ -1,7 +1,6 @@
 using System.Linq;
 using Meldanix.Data;
 using Meldanix.Data.StaticQuery;
-using Meldanix.DocumentComposition.Data;
 using Meldanix.DocumentComposition.Shared.Data;
 using FenteLor;
 

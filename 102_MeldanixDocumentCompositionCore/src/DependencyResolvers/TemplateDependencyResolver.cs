@@ -3,7 +3,6 @@ using System.Linq;
 using Meldanix.Common.Core.DocumentComposition;
 using Meldanix.DocumentComposition.Core.Exceptions;
 using Meldanix.DocumentComposition.Core.Modules;
-using Meldanix.DocumentComposition.DependencyResolvers;
 using Meldanix.DocumentComposition.Shared.Data;
 using Meldanix.Logging;
 using LogLevel = Microsoft.Extensions.Logging.LogLevel;

@@ -1,9 +1,6 @@
 using Meldanix.Common.Core.DocumentComposition;
 using Meldanix.Core;
 using Meldanix.Core.License;
-using Meldanix.DocumentComposition.Core.Extensions;
-using Meldanix.DocumentComposition.Core.Utilities;
-using Meldanix.DocumentComposition.Modules;
 using Meldanix.DocumentComposition.Shared.Data;
 using Meldanix.Logging;
 using System;

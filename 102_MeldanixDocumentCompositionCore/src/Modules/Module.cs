@@ -36,7 +36,6 @@ using Meldanix.Logging;
 using Meldanix.ReportingDashboards;
 using Meldanix.ReportingDashboards.Providers;
 using Meldanix.ReportingDashboards.Shared;
-using Meldanix.ReportingDashboards.iDashboards;
 using Meldanix.Rendering.Convertors;
 using Meldanix.Types;
 using Meldanix.Workflow;

@@ -4,7 +4,6 @@ using Meldanix.Common.Core.DocumentComposition;
 using Meldanix.Core;
 using Meldanix.Core.License;
 using Meldanix.DocumentComposition.Core.Exceptions;
-using Meldanix.DocumentComposition.Modules;
 using Meldanix.Logging;
 using Meldanix.Data;
 

@@ -6,7 +6,6 @@ using Meldanix.Core.License;
 using Meldanix.DocumentComposition.Core.Composer;
 using Meldanix.Types;
 using Meldanix.Logging;
-using Meldanix.DocumentComposition.Modules;
 using Meldanix.Unity.Scripts.Engine.Core;
 using Meldanix.DocumentComposition.Core.Scripting;
 using Meldanix.Data;

@@ -1,4 +1,3 @@
-using Meldanix.DocumentComposition.Scripting;
 using Meldanix.Services;
 using Meldanix.Types;
 using System;

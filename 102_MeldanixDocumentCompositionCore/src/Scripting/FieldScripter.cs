@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.InteropServices;
-using Meldanix.DocumentComposition.Scripting;
 
 namespace Meldanix.DocumentComposition.Core.Scripting
 {

@@ -1,7 +1,6 @@
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Core.License;
-using Meldanix.DocumentComposition.Scripting;
 using Meldanix.Types;
 using Meldanix.WorkView;
 using Meldanix.WorkView.Providers;

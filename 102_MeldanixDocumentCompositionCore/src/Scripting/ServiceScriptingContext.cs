@@ -1,4 +1,3 @@
-using Meldanix.DocumentComposition.Scripting;
 using System.Runtime.InteropServices;
 
 namespace Meldanix.DocumentComposition.Core.Scripting

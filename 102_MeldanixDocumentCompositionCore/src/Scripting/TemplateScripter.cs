@@ -1,7 +1,6 @@
 using Meldanix.Common.Core.DocumentComposition;
 using Meldanix.DocumentComposition.Core.Composer;
 using Meldanix.DocumentComposition.Core.Modules;
-using Meldanix.DocumentComposition.Scripting;
 using Meldanix.Unity.Scripts.Engine;
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using Meldanix.Audit;
 using Meldanix.Common.Core.ReportServices.Enumerations.Logging;
 using Meldanix.Core.Audit;
 using Meldanix.Core.Security;

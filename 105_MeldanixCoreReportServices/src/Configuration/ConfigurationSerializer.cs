@@ -1,24 +1,18 @@
 namespace Meldanix.Core.ReportServices.Configuration
 {
-  using Meldanix.Api.RFWebServices.Constants;
   using Meldanix.Common;
   using Meldanix.Common.Canvas;
   using Meldanix.Common.Core;
   using Meldanix.Common.Core.ReportServices;
-  using Meldanix.CoreTypes.Extensions;
   using Meldanix.Core.ReportServices.CoreAbstractions.Meldanix.Core;
   using Meldanix.Core.ReportServices.Data;
   using Meldanix.Core.ReportServices.ServiceErrors;
   using Meldanix.Data.Legacy;
-  using Meldanix.ImportExport;
   using Meldanix.Localization;
   using Meldanix.ReportingDashboards;
-  using Meldanix.ReportingDashboards.Constants;
   using Meldanix.ReportingDashboards.Services;
   using Meldanix.ReportingDashboards.Shared.Enumerations;
   using FenteLor;
-  using Meldanix.Services.Common.OptionalFeatures;
-  using Meldanix.Services.Common.ParameterValues;
   using Meldanix.Types;
   using Microsoft.Extensions.Logging;
   using System;

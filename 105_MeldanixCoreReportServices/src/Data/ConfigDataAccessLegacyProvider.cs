@@ -1,7 +1,4 @@
 using Meldanix.Core.ReportServices.Data;
-using Meldanix.ReportingDashboards.CoreAbstractions.ConfigDataAccessLegacy;
-using Meldanix.ReportingDashboards.Legacy.ConfigDataAccessLegacy;
-using Meldanix.Services.ServiceCore;
 
 namespace Meldanix.Core.ReportServices.Data;
 

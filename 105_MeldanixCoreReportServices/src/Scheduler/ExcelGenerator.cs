@@ -4,7 +4,6 @@ using Meldanix.Logging;
 using Meldanix.ReportingDashboards.QueryEngines;
 using Meldanix.ReportingDashboards.Shared.Data;
 using Meldanix.ReportingDashboards.Shared.Services;
-using Meldanix.StringUtilsDLL;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -2,7 +2,6 @@ using Meldanix.Applications.Web;
 using Meldanix.Applications.Web.Handlers;
 using Meldanix.Common;
 using Meldanix.Logging;
-using Meldanix.Web.Resources.Scripts;
 using System;
 using System.Collections;
 using System.Collections.Generic;

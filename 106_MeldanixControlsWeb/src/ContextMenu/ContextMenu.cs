@@ -6,7 +6,6 @@ namespace Meldanix.Controls.Web.ContextMenu
     using System.Web.UI;
     using Meldanix.Applications.Web;
     using Meldanix.Applications.Web.Utilities;
-    using Meldanix.Web.Resources.Scripts;
     using System.Globalization;
 
     /// <summary>

@@ -2,10 +2,7 @@ using Meldanix.Types;
 using Meldanix.Core.ServiceHandlers.Enumerations;
 using Meldanix.Controls.Web.UniversalListControl;
 using Meldanix.Controls.Web.UniversalListControl.Columns;
-using Meldanix.Controls.Web.UniversalListControl.Columns.Definitions;
 using Meldanix.Controls.Web.UniversalListControl.Configuration;
-using Meldanix.Controls.Web.UniversalListControl.Configuration.Builders;
-using Meldanix.Controls.Web.UniversalListControl.Visuals;
 
 namespace Meldanix.Controls.Web.DataSources
 {

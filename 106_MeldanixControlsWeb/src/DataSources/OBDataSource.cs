@@ -18,12 +18,7 @@ using System.Net.Http.Headers;
 using System.Xml.XPath;
 
 using Meldanix.Controls.Web.UniversalListControl.Columns;
-using Meldanix.Controls.Web.UniversalListControl.Pagination;
 using Meldanix.Types;
-using Meldanix.Web.Client.WebApi;
-using Meldanix.Web.Client.WebApi.Serialization;
-using Meldanix.Web.Controls;
-using Meldanix.Web.Integrations;
 using Meldanix.Logging;
 using Meldanix.Services.Client;
 using Meldanix.Applications.Web;

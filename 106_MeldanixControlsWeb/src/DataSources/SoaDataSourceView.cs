@@ -14,7 +14,6 @@ namespace Meldanix.Controls.Web.DataSources
     using Meldanix.Keywords;
     using Meldanix.Logging.Legacy;
     using Meldanix.Types;
-    using Meldanix.Web.Controls;
     using Meldanix.Workflow;
 
     /// <summary>

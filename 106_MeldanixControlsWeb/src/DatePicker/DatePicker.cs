@@ -10,7 +10,6 @@ using System.Web.UI.WebControls;
 using Meldanix.Applications.Web;
 using Meldanix.Controls.Web.Calendar;
 using Meldanix.Common;
-using Meldanix.Web.Resources.Scripts;
 
 namespace Meldanix.Controls.Web.DatePicker
 {

@@ -10,7 +10,6 @@ using Meldanix.Applications.Web;
 using Meldanix.Common;
 using Meldanix.Controls.Web.Calendar;
 using Meldanix.Controls.Web.DatePicker;
-using Meldanix.Web.Resources.Scripts;
 
 namespace Meldanix.Controls.Web.DateRangePicker
 {

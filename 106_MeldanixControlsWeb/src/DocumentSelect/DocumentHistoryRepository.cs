@@ -8,7 +8,6 @@ using Meldanix.Logging;
 using Meldanix.Public;
 using Meldanix.Public.Generic;
 using Meldanix.Types;
-using Meldanix.Web.Client.WebApi;
 using Meldanix.WorkView;
 using Meldanix.Workflow;
 using System;

@@ -13,8 +13,6 @@ using Meldanix.Applications.Web.Controls.DataGrid;
 using Meldanix.Common;
 using Meldanix.Logging;
 using Meldanix.Public;
-using Meldanix.Web.Controls;
-using Meldanix.Web.Controls.DocumentSelect;
 
 namespace Meldanix.Controls.Web.DocumentSelect
 {

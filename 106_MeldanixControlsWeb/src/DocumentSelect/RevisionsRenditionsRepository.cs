@@ -1,7 +1,6 @@
 using Meldanix.Applications.Web.Controls.DataGrid;
 using Meldanix.Common.Core;
 using Meldanix.Logging;
-using Meldanix.Web.Client.WebApi;
 using System;
 
 namespace Meldanix.Controls.Web.DocumentSelect

@@ -4,7 +4,6 @@ using Meldanix.Common;
 using Meldanix.Controls.Web.ContextMenu;
 using Meldanix.Controls.Web.DataSources;
 using Meldanix.Controls.Web.DocumentSelect;
-using Meldanix.Controls.Web.UniversalListControl.AppRights;
 using Meldanix.Controls.Web.UniversalListControl.Columns;
 using Meldanix.Controls.Web.UniversalListControl.Configuration;
 using Meldanix.Public;

@@ -16,7 +16,6 @@ using Meldanix.Applications.Web;
 using Meldanix.Public;
 
 
-using Meldanix.ApplicationServerCore.ServiceHandlers.Document;
 
 
 using Meldanix.Controls.Web.DocumentTypeSelect;
@@ -24,13 +23,8 @@ using Meldanix.Controls.Web.BriskSelect;
 using Meldanix.Controls.Web.KeywordPanel;
 using Meldanix.Controls.Web.Calendar;
 
-using Meldanix.Web.Controls;
-using Meldanix.Web.Integrations;
 
-using Meldanix.ApplicationServerCore.Public.Business;
-using Meldanix.ApplicationServerCore.Public.Data;
 
-using Meldanix.Web.Resources.Scripts;
 
 using Misc = Meldanix.Applications.Misc;
 
@@ -40,15 +34,12 @@ using DocHandler = Meldanix.ApplicationServerCore.BusinessObject.Document;
 using Meldanix.Controls.Web.DatePicker;
 
 
-using Meldanix.Web.Security;
-using Meldanix.Controls.Web.Authentication;
 
 
 
 using System.Xml.Linq;
 using Meldanix.WorkView;
 using Newtonsoft.Json;
-using Meldanix.Controls.Web.DropDownList;
 using Meldanix.Workflow;
 
 namespace Meldanix.Controls.Web.FileUploadEnhanced

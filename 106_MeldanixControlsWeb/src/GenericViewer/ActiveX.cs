@@ -1,4 +1,3 @@
-using Meldanix.Applications.ViewerControl;
 using Meldanix.Applications.Web.ConfigSections;
 using Meldanix.Applications.Web.Utilities;
 using Meldanix.Applications.Web;
@@ -7,7 +6,6 @@ using Meldanix.Common.Core.Enumerations;
 using Meldanix.Controls.Web.GenericViewer.Models.DataModels;
 using Meldanix.Controls.Web.GenericViewer.Models;
 using Meldanix.Core.ServiceHandlers.Enumerations;
-using Meldanix.Core.ServiceHandlers.Factories;
 using Meldanix.Core.ServiceHandlers;
 using Meldanix.Types;
 using Infragistics.Web.UI.NavigationControls;

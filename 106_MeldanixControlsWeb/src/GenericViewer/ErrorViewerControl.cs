@@ -3,10 +3,6 @@ using System.Web.UI.WebControls;
 using Meldanix.Applications.Web;
 using Meldanix.Controls.Web.GenericViewer.Models;
 using Meldanix.Controls.Web.GenericViewer.Models.DataModels;
-using Meldanix.Controls.Web.GenericViewer.Models.DataModels.MetadataModels;
-using Meldanix.Controls.Web.GenericViewer.Models.DataModels.MetadataModels.KeywordModels;
-using Meldanix.Controls.Web.GenericViewer.Models.LocalizationModels;
-using Meldanix.Controls.Web.GenericViewer.UtilityControls.Keywords;
 using Meldanix.Core.ServiceHandlers.Enumerations;
 
 namespace Meldanix.Controls.Web.GenericViewer

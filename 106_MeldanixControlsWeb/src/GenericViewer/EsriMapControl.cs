@@ -12,17 +12,7 @@ using Meldanix.Authentication;
 using Meldanix.Common.Core.Enumerations;
 using Meldanix.Controls.Web.GenericViewer.Models;
 using Meldanix.Controls.Web.GenericViewer.Models.DataModels;
-using Meldanix.Controls.Web.GenericViewer.Models.DataModels.MetadataModels;
-using Meldanix.Controls.Web.GenericViewer.Models.DataModels.MetadataModels.KeywordModels;
-using Meldanix.Controls.Web.GenericViewer.Models.LocalizationModels;
-using Meldanix.Controls.Web.GenericViewer.UtilityControls.Keywords;
-using Meldanix.Controls.Web.GenericViewer.UtilityControls.OleAndPdfControl;
-using Meldanix.Controls.Web.GenericViewer.UtilityControls.StapleAndStampControl;
-using Meldanix.Controls.Web.GenericViewer.UtilityControls.StapleAndStampControl.StapleAndStampCaptureControls;
-using Meldanix.Controls.Web.GenericViewer.Parameters;
-using Meldanix.Controls.Web.Internal;
 using Meldanix.Controls.Web.Viewer;
-using Meldanix.Controls.Web.Viewer.Handlers;
 using Meldanix.Core.ServiceHandlers.Enumerations;
 
 namespace Meldanix.Controls.Web.GenericViewer

@@ -15,7 +15,6 @@ using Meldanix.Controls.Web.GenericViewer.Models;
 using Meldanix.Controls.Web.GenericViewer.Models.DataModels;
 using Meldanix.Core.ServiceHandlers.Enumerations;
 using Meldanix.Logging;
-using Meldanix.Web.Client.WebApi.Extensions;
 
 #endregion
 

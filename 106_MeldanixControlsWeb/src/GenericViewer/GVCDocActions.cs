@@ -1,24 +1,17 @@
 using System;
 using System.Web;
 
-using Meldanix.Applications.BusinessLogic;
-using Meldanix.Applications.Entities;
 using Meldanix.Applications.Web;
 using Meldanix.Applications.Web.Extensions;
 using Meldanix.Applications.Web.Handlers;
 using Meldanix.Applications.Web.Locking.Extensions;
 using Meldanix.Applications.Web.Security;
-using Meldanix.Applications.Web.Thumbnails;
 using Meldanix.Applications.Web.Utilities;
-using Meldanix.Configuration.Replaceable;
 using Meldanix.Controls.Web.GenericViewer;
-using Meldanix.Controls.Web.GenericViewer.Properties;
 using Meldanix.Logging;
 using Meldanix.Public;
 using Meldanix.Services.Client;
 using Meldanix.Types;
-using Meldanix.Web.Controls.GenericViewer.Utility.Caching;
-using Meldanix.Workflow.BusinessLogic;
 
 using Microsoft.Extensions.Logging;
 

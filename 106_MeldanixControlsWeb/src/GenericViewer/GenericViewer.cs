@@ -16,9 +16,7 @@ using Meldanix.Controls.Web.GenericViewer.Models.Interfaces;
 using Meldanix.Applications.Web;
 using Meldanix.Applications.Web.ConfigSections;
 using Meldanix.Controls.Web.Viewer;
-using Meldanix.Web.Resources.Scripts;
 using Meldanix.Controls.Web.GenericViewer.UtilityControls.ImageViewer;
-using Meldanix.Controls.Web.GenericViewer.Scripts;
 using BasicControls = Meldanix.Controls.Web.GenericViewer;
 
 namespace Meldanix.Controls.Web.GenericViewer

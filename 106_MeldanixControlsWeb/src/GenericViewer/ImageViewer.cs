@@ -1,12 +1,9 @@
-using Meldanix.Application.Common.Collections;
 using Meldanix.Applications.Web;
 using Meldanix.Applications.Web.Controls;
 using Meldanix.Applications.Web.Controls.GenericViewer;
 using Meldanix.Applications.Web.Security;
 using Meldanix.Common;
 using Meldanix.Controls.Web.ContextMenu;
-using Meldanix.Controls.Web.Data;
-using Meldanix.Controls.Web.Extensions;
 using Meldanix.Controls.Web.GenericViewer.Models;
 using Meldanix.Controls.Web.GenericViewer.Models.DataModels;
 using Meldanix.Controls.Web.GenericViewer.UtilityControls;
@@ -14,7 +11,6 @@ using Meldanix.Controls.Web.GenericViewer.UtilityControls.ImageViewer;
 using Meldanix.Core;
 using Meldanix.Core.ServiceHandlers.Enumerations;
 using Meldanix.Logging;
-using Meldanix.Web.Resources.Scripts;
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -27,7 +23,6 @@ using Meldanix.Common;
 using Meldanix.Controls.Web.GenericViewer.Models.DataModels;
 using Meldanix.Controls.Web.GenericViewer.UtilityControls;
 using Meldanix.Core;
-using Meldanix.Web.Resources.Scripts;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -44,7 +39,6 @@ using Meldanix.Controls.Web.GenericViewer.UtilityControls;
 using Meldanix.Controls.Web.GenericViewer.UtilityControls.ImageViewer;
 using Meldanix.Controls.Web.Viewer;
 using Meldanix.Core;
-using Meldanix.Web.Resources.Scripts;
 
 namespace Meldanix.Controls.Web.GenericViewer
 {

@@ -2,7 +2,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using Meldanix.Controls.Web.GenericViewer.Models.DataModels;
-using Meldanix.Common.Core.MediaStream;
 using Meldanix.Controls.Web.GenericViewer.Models;
 using Meldanix.Common.Core;
 

@@ -11,7 +11,6 @@ using Meldanix.Logging;
 using Meldanix.Public;
 using Meldanix.Services.Client;
 using Meldanix.Types;
-using Meldanix.Web.Controls;
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;

@@ -8,7 +8,6 @@ using Meldanix.Controls.Web.GenericViewer.Models.DataModels;
 using Meldanix.Controls.Web.Viewer;
 using Meldanix.Core.ServiceHandlers.Enumerations;
 using Meldanix.Public.Generic;
-using Meldanix.Web.Resources.Scripts;
 using Meldanix.Workflow;
 using System;
 using System.Collections.Generic;

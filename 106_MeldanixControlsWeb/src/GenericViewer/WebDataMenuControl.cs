@@ -6,8 +6,6 @@ using System.Configuration;
 using Infragistics.Web.UI.NavigationControls;
 using Infragistics.WebUI.Shared.AppStyling;
 using Meldanix.Applications.Web.Controls.GenericViewer.Models;
-using Meldanix.Applications.Web.Controls.GenericViewer.Models.DataModels;
-using Meldanix.Applications.Web.Controls.GenericViewer.Utilities;
 using Meldanix.Applications.Web;
 using Meldanix.Controls.Web.GenericViewer.Models;
 using Meldanix.Controls.Web.GenericViewer.Models.DataModels;

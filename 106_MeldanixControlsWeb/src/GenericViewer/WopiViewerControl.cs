@@ -1,7 +1,6 @@
 using System.Web.UI.WebControls;
 using Meldanix.Applications.Web.Controls.GenericViewer.Models;
 using Meldanix.Controls.Web.GenericViewer.Models;
-using Meldanix.Controls.Web.GenericViewer.Models.viewer.Utilities;
 using Meldanix.Controls.Web.GenericViewer.Models.DataModels;
 
 namespace Meldanix.Controls.Web.GenericViewer

@@ -5,8 +5,6 @@ using System.Web.UI;
 using Meldanix.Applications.Web;
 using Meldanix.Applications.Web.Utilities;
 using Meldanix.Public;
-using Meldanix.Web.Authentication;
-using Meldanix.Web.Client.Client.WebApi;
 
 namespace Meldanix.Controls.Web.IDOL
 {

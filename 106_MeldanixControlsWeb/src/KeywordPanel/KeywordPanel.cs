@@ -9,7 +9,6 @@ using System.Web;
 using System.Web.UI;
 using System.Xml;
 using Meldanix.Applications.Web;
-using Meldanix.Web.Resources.Scripts;
 using Newtonsoft.Json;
 using Microsoft.Extensions.Logging;
 

@@ -9,7 +9,6 @@ using Meldanix.Public;
 using Meldanix.Public.Generic;
 using FenteLor;
 using Meldanix.Types;
-using Meldanix.Web.Resources.Scripts;
 using System;
 using System.Collections;
 using System.Collections.Generic;

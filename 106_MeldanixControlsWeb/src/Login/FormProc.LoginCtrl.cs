@@ -8,7 +8,6 @@ using Meldanix.Applications.Web;
 using Meldanix.Applications.Web.Handlers;
 using Meldanix.Controls.Web;
 using Meldanix.Controls.Web.Login;
-using Meldanix.Controls.Web.Menu;
 using Meldanix.Common.Core;
 
 

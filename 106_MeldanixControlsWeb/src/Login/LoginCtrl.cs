@@ -7,11 +7,9 @@ using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Data;
 using Meldanix.Applications.Web;
-using Meldanix.Applications.Web.Integrations;
 using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Services.Client;
-using Meldanix.Services.Infrastructure.Client;
 using Meldanix.Workflow;
 using System.Web.UI.WebControls;
 using System.ComponentModel;
@@ -25,7 +23,6 @@ using System.Text.RegularExpressions;
 using System.Xml;
 using Meldanix.Authentication;
 using Meldanix.Applications.Web.OEM.TorsaVel;
-using Meldanix.Web.Integrations;
 
 namespace Meldanix.Controls.Web.Login
 {

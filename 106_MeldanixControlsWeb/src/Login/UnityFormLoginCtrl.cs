@@ -8,7 +8,6 @@ using Meldanix.Applications.Web;
 
 using Meldanix.Controls.Web;
 using Meldanix.Controls.Web.Login;
-using Meldanix.Controls.Web.Menu;
 
 
 namespace Meldanix.Controls.Web.Login

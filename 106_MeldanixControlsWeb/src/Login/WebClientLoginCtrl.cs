@@ -7,15 +7,11 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using System.Web.Configuration;
 using Meldanix.Logging;
-using Meldanix.Cmrs.Client;
 using Meldanix.Public;
-using Meldanix.Cmrs.Client.Service;
 using Meldanix.Applications.Web;
 using Meldanix.Common.Core;
 
-using Meldanix.Controls.Web.Cmrs;
 using Meldanix.Controls.Web.Login;
-using Meldanix.Controls.Web.Menu;
 
 
 namespace Meldanix.Controls.Web.Login

@@ -1,5 +1,4 @@
 using Meldanix.Applications.Web;
-using Meldanix.Common.Core.Printing;
 using Meldanix.Types;
 using System.Web;
 

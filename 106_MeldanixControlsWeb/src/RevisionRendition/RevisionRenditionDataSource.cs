@@ -1,4 +1,3 @@
-using Meldanix.Controls.Web.Data;
 using Meldanix.Controls.Web.DataSources;
 using System;
 using System.Web.UI;

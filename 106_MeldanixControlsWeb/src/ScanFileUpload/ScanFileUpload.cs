@@ -12,7 +12,6 @@ using Meldanix.Controls.Web.GenericViewer.UtilityControls.ImageViewer;
 using Meldanix.Controls.Web.ScanFileUpload.Features;
 using Meldanix.Public;
 using Meldanix.Types;
-using Meldanix.Web.Resources.Scripts;
 
 namespace Meldanix.Controls.Web.ScanFileUpload
 {

@@ -3,7 +3,6 @@ using System.Web;
 using System.Collections.Generic;
 using System.Web.UI.WebControls;
 using Meldanix.Applications.Web.Utilities;
-using Meldanix.Applications.Web.Controls.FolderNavigation;
 using System.Data;
 using System.Drawing;
 using Meldanix.Applications.Web;

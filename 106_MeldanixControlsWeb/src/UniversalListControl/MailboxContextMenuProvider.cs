@@ -10,7 +10,6 @@ using Meldanix.Controls.Web.ContextMenu;
 using Meldanix.Controls.Web.DataSources;
 using Meldanix.Controls.Web.UniversalListControl;
 using Meldanix.Controls.Web.UniversalListControl.Columns;
-using Meldanix.Controls.Web.UniversalListControl.EventArgs;
 using Meldanix.Applications.Web;
 using Meldanix.Common;
 

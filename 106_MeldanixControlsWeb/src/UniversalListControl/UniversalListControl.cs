@@ -7,7 +7,6 @@ using Meldanix.Controls.Web.UniversalListControl.Columns;
 using Meldanix.Controls.Web.UniversalListControl.Configuration;
 using Meldanix.Controls.Web.UniversalListControl.Templates;
 using Meldanix.Common;
-using Meldanix.Workflow.Queries;
 using Infragistics.Web.UI.GridControls;
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,5 @@
 using Meldanix.Applications.Web;
 using Meldanix.Applications.Web.EmbeddedResourceProvider;
-using Meldanix.Web.Resources.Scripts;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -1,7 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
 using Meldanix.Applications.Web;
 using Meldanix.Controls.Web.UniversalListControl.Columns;
-using Meldanix.Interfaces.Schema;
 using System.Web.UI.WebControls;
 
 namespace Meldanix.Controls.Web.WorkflowQueueAdministration

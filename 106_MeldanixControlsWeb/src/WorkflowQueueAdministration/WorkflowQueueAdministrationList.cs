@@ -13,7 +13,6 @@ using System;
 using System.Web.UI;
 using Infragistics.Web.UI.GridControls;
 using Meldanix.Controls.Web.UniversalListControl.Columns;
-using Meldanix.Controls.Web.UniversalListControl.Configuration.Export;
 
 namespace Meldanix.Controls.Web.WorkflowQueueAdministration
 {

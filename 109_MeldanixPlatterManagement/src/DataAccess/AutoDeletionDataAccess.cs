@@ -6,7 +6,6 @@ using Meldanix.Common.Core.Model.PlatterManagement;
 using Meldanix.Common.Core.Scheduler;
 using Meldanix.Common.Core.Scheduler.PlatterManagement;
 using Meldanix.Data;
-using Meldanix.Data.DML;
 using Meldanix.Data.Legacy.Extensions;
 using Meldanix.Data.StaticQuery;
 using Meldanix.PlatterManagement.DataAccess.Extensions;

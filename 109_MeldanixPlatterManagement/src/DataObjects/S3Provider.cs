@@ -1,7 +1,6 @@
 using Meldanix.Common.Core;
 using Meldanix.Data.Legacy;
 using Meldanix.ObjectStorage;
-using Meldanix.PlatterManagement.Managers;
 using FenteLor;
 using System;
 

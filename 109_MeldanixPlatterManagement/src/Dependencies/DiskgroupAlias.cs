@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Meldanix.Common.Utility;
 
 namespace Meldanix.PlatterManagement.Dependencies
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Meldanix.PlatterManagement.DataAccess;
-using Meldanix.Common.Core.Constants;
 using Meldanix.Common.Core.Model.PlatterManagement;
 
 namespace Meldanix.PlatterManagement.Services

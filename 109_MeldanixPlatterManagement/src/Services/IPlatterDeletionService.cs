@@ -2,7 +2,6 @@ using Meldanix.Types;
 using System;
 using Meldanix.PlatterManagement.DataAccess;
 using Meldanix.Common.Core.Model.PlatterManagement;
-using Meldanix.Common.Core.Constants;
 using System.Threading;
 
 namespace Meldanix.PlatterManagement.Services

@@ -1,7 +1,6 @@
 using Meldanix.Types;
 using Meldanix.PlatterManagement.DataObjects;
 using Meldanix.PlatterManagement.DataAccess;
-using Meldanix.Common.Core.DependencyInjection;
 
 namespace Meldanix.PlatterManagement.Services
 {

@@ -1,4 +1,3 @@
-using Meldanix.SystemAdmin;
 using Meldanix.Types;
 using Meldanix.WorkView;
 using Meldanix.Workflow;

@@ -3,7 +3,6 @@ using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Data;
 using Meldanix.Data.StaticQuery;
-using Meldanix.SystemAdmin;
 using Meldanix.Types;
 using Meldanix.WorkView;
 using Meldanix.Workflow;

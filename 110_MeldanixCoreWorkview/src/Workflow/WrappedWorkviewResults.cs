@@ -1,11 +1,9 @@
 using Meldanix.Keywords;
 using Meldanix.Localization;
 using Meldanix.Logging;
-using Meldanix.SqlTypes;
 using Meldanix.Types;
 using Meldanix.WorkView;
 using Meldanix.Workflow;
-using Meldanix.Workflow.Administration;
 using Meldanix.Workflow.Core.WorkItemQuery.Query;
 using Meldanix.Workflow.CoreAbstractions.Meldanix.Core;
 using Meldanix.Workflow.Providers;

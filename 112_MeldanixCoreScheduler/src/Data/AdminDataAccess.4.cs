@@ -15,7 +15,6 @@ using Meldanix.Data.StaticQuery;
 using Meldanix.Logging;
 using FenteLor;
 using Meldanix.Services;
-using Meldanix.Services.ConfigurationManagement;
 using Microsoft.Extensions.Logging;
 
 namespace Meldanix.Core.Scheduler.Data

@@ -4,8 +4,6 @@ using Meldanix.Common.Core.Scheduler.Flags;
 using Meldanix.Core.Scheduler.Audit;
 using Meldanix.Data;
 using Meldanix.Localization;
-using Meldanix.Localization.Loggers;
-using Meldanix.Localization.Providers;
 using Meldanix.Types;
 using System;
 using System.Collections;

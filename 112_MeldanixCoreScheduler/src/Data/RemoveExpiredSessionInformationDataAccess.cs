@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 
-using Meldanix.AdvAdmin.Data;
-using Meldanix.Common.Core.AdvancedAdmin.SchedulerTask;
 using Meldanix.Core.Scheduler;
 using Meldanix.Data;
 using Meldanix.Data.StaticQuery;

@@ -4,7 +4,6 @@ using System.Text;
 
 using Meldanix.Common.Canvas;
 using Meldanix.Common.Core.ReportCapture;
-using Meldanix.Common.Schema.Consts;
 using Meldanix.Localization;
 using FenteLor;
 using Meldanix.Types;

@@ -3,7 +3,6 @@ namespace Meldanix.Canvas.Common.Modules.DocumentViewer.Initializers;
 using Meldanix.Canvas.Common.Modules.DocumentViewer.Strategies;
 using Meldanix.Common;
 using Meldanix.Common.Core.Canvas;
-using Meldanix.Common.Core.Enums;
 using System.Linq;
 
 /// <summary>

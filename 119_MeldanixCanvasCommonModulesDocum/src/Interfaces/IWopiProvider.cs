@@ -1,8 +1,6 @@
 using System;
 
 using Meldanix.Core;
-using Meldanix.Extensibility;
-using Meldanix.Wopi;
 
 namespace Meldanix.Canvas.Common.Modules.DocumentViewer.Interfaces
 {

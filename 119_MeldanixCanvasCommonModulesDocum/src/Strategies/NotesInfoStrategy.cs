@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using Meldanix.Canvas.Common.Modules.DocumentViewer.Interfaces;
-using Meldanix.ObjectModel;
 using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Canvas;

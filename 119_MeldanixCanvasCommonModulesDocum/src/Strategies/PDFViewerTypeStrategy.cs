@@ -1,5 +1,4 @@
 using Meldanix.Canvas.Common.Modules.DocumentViewer.Interfaces;
-using Meldanix.ObjectModel;
 using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Model.Document;

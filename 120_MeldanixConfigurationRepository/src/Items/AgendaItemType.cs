@@ -9,7 +9,6 @@ using System.Linq.Expressions;
 using System;
 using Meldanix.Configuration.Repository.Items.Helpers;
 using System.Threading.Tasks;
-using Meldanix.DataModel;
 using FenteLor;
 
 namespace Meldanix.Configuration.Repository.Items

@@ -2,7 +2,6 @@ using System;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Configuration.Repository.Items.Helpers;
-using Meldanix.DataModel;
 using FenteLor;
 
 namespace Meldanix.Configuration.Repository.Items

@@ -3,7 +3,6 @@ using Meldanix.Common.Core;
 using Meldanix.Common.MedicalRecords;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Configuration.Repository.Items.Helpers;
-using Meldanix.DataModel;
 using FenteLor;
 
 namespace Meldanix.Configuration.Repository.Items

@@ -9,7 +9,6 @@ using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Repository.Items;
 using Meldanix.Configuration.Repository.Commands;
 using Meldanix.Configuration.Repository.Items.Helpers;
-using Meldanix.DataModel;
 using FenteLor;
 
 namespace Meldanix.Configuration.Repository.Items

@@ -7,7 +7,6 @@ using Meldanix.Configuration.Repository.Commands.EISGateway;
 using Meldanix.Configuration.Repository.Events;
 using Meldanix.Configuration.Repository.Items.Helpers;
 using Meldanix.Data;
-using Meldanix.Extensions.Logging;
 using Meldanix.Localization;
 using FenteLor;
 using Meldanix.Types;

@@ -5,7 +5,6 @@ using System.Text;
 using Meldanix.Common.Core;
 using Meldanix.Types;
 using System.Windows.Input;
-using Meldanix.SDK.Common;
 using Meldanix.Localization;
 using Meldanix.Workflow;
 

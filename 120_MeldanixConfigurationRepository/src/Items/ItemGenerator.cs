@@ -8,12 +8,10 @@ using System.Threading.Tasks;
 using Meldanix.Common;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Repository;
-using Meldanix.Common.Core.Unity;
 using Meldanix.Common.Core.Workflow.Enumerations;
 using Meldanix.Common.Core.Workflow.Flags;
 using Meldanix.Configuration.Repository.Items.Helpers;
 using Meldanix.Data;
-using Meldanix.DataTransactionServices.Client.Data;
 using Meldanix.Localization;
 using FenteLor;
 

@@ -3,7 +3,6 @@ using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.OnBaseStudio;
 using Meldanix.Common.Core.Notifications;
 using Meldanix.Common.Core.Repository;
-using Meldanix.Common.Core.Utils;
 using Meldanix.Common.Core.Workflow.Enumerations;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Configuration.Repository.Commands.Notification;

@@ -7,7 +7,6 @@ using Meldanix.Common;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Configuration.Repository.Items;
-using Meldanix.DataStructures;
 using FenteLor;
 
 namespace Meldanix.Configuration.Repository.Items

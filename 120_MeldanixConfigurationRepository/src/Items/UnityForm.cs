@@ -10,7 +10,6 @@ using Meldanix.Common;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Configuration.Repository.Items;
-using Meldanix.DataStructures;
 using System.Threading.Tasks;
 using System.Threading;
 

@@ -2,7 +2,6 @@ using Meldanix.Configuration.Repository.Diff;
 using Meldanix.Configuration.Repository.Interfaces;
 using Meldanix.Core.Workflow.Common.Flags;
 using Meldanix.Data;
-using Meldanix.Data.Commands;
 using FenteLor;
 using Meldanix.Types;
 using Meldanix.Workflow;
@@ -22,8 +21,6 @@ using Meldanix.Configuration.Repository.Items.Workflow;
 using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Configuration;
-using Meldanix.Common.Core.LegacyUtilities;
-using Meldanix.Common.Core.OnBaseMessage.Enums;
 using Meldanix.Common.Core.OnBaseStudio;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Repository.ConfigReport;
@@ -31,7 +28,6 @@ using Meldanix.Common.Core.Repository.Items;
 using Meldanix.Common.Core.Workflow;
 using Meldanix.Common.Core.Workflow.Enumerations;
 using Meldanix.Common.Core.Workflow.Tasks;
-using Meldanix.Common.Core.WorkSessions;
 using DatabaseFlags = Meldanix.Workflow.DatabaseFlags;
 
 namespace Meldanix.Configuration.Repository.Items

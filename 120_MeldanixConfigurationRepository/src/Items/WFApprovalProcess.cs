@@ -9,7 +9,6 @@ using Meldanix.Configuration.Repository.Items.Helpers;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Repository.Items;
-using Meldanix.Common.Core.Helpers;
 using Meldanix.Common.Core.OnBaseStudio;
 using FenteLor;
 using System.Linq.Expressions;

@@ -17,7 +17,6 @@ using Meldanix.Types;
 using Meldanix.Workflow;
 using Meldanix.Workflow.DatabaseFlags;
 using Meldanix.Workflow.LoadBalancer;
-using Meldanix.Workflow.Repository;
 
 namespace Meldanix.Configuration.Repository.Items
 {

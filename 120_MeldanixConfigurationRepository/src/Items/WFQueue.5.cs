@@ -24,7 +24,6 @@ using System.Threading.Tasks;
 using System.Threading;
 using Meldanix.Common.Core.Workflow.Enumerations;
 using Meldanix.Configuration.Repository.Interfaces;
-using Meldanix.Unity.Data;
 
 namespace Meldanix.Configuration.Repository.Items
 {

@@ -5,7 +5,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using Meldanix.Common;
 using Meldanix.Common.Core.Configuration;
-using Meldanix.Common.Core.ImportExport;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Repository.Items;
 using Meldanix.Common.Core.Workflow.Enumerations;

@@ -11,14 +11,11 @@ using Meldanix.Common.Core.OnBaseStudio;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Repository.Items;
 using Meldanix.Common.Core.Utility;
-using Meldanix.Common.Core.Xml.Serialization;
-using Meldanix.Common.Services;
 using Meldanix.Configuration.Repository.Items.Interfaces;
 using Meldanix.Configuration.Repository.Items.WorkView.Components;
 using Meldanix.Core.Workflow.Common.Enumerations;
 using Meldanix.Localization;
 using Meldanix.Logging.Legacy;
-using Meldanix.Resources;
 using Meldanix.WorkView;
 
 namespace Meldanix.Configuration.Repository.Items

@@ -10,9 +10,7 @@ namespace Meldanix.Configuration.Repository.Items
     using Meldanix.Common.Core.OnBaseStudio;
     using Meldanix.Common.Core.Repository;
     using Meldanix.Common.Core.Repository.Items;
-    using Meldanix.Common.Core.ServiceInterface;
     using Meldanix.Common.Core.WorkView;
-    using Meldanix.Common.Extensions;
     using Meldanix.Configuration.Repository.Commands.WorkView;
     using Meldanix.Configuration.Repository.Events;
     using Meldanix.Configuration.Repository.Events.WorkView;
@@ -21,7 +19,6 @@ namespace Meldanix.Configuration.Repository.Items
     using FenteLor;
     using Meldanix.Types;
     using Meldanix.Unity;
-    using Meldanix.Unity.DataStructures;
     using Meldanix.WorkView;
     using ActionIconSource = Meldanix.Unity.WorkView.ActionIconSource;
     using Db = Meldanix.Types.Database;

@@ -10,7 +10,6 @@ using Meldanix.Common.Core.Configuration.Repository;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Repository.Items;
 using Meldanix.Common.Core.Workflow.Tasks;
-using Meldanix.Common.Extensions;
 using Meldanix.Configuration.Repository.Commands.WorkView;
 using Meldanix.Configuration.Repository.Events.WorkView;
 using Meldanix.Configuration.Repository.Items.Helpers;

@@ -1,6 +1,4 @@
 using Meldanix.Common.Core;
-using Meldanix.Common.Core.Client;
-using Meldanix.Common.Core.Client.Transactions;
 using Meldanix.Common.Core.Repository.Items;
 using Meldanix.Common.Core.WorkView;
 using Meldanix.Configuration.Repository.Items.Interfaces;

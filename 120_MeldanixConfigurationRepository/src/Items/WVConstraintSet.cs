@@ -9,12 +9,9 @@ using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.OnBaseStudio;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Repository.Items;
-using Meldanix.Common.Data;
 using Meldanix.Configuration.Repository.Items.Helpers;
 using Meldanix.Configuration.Repository.Items.Interfaces;
-using Meldanix.Common.Data.Legacy;
 using FenteLor;
-using Meldanix.Unity.Common.Client.ConfigData;
 
 namespace Meldanix.Configuration.Repository.Items
 {

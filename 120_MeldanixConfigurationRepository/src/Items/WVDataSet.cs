@@ -11,7 +11,6 @@ using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.OnBaseStudio;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.WorkView;
-using Meldanix.Common.Repository;
 using Meldanix.Configuration.Repository.Items.Helpers;
 using FenteLor;
 using Meldanix.WorkView;

@@ -8,7 +8,6 @@ namespace Meldanix.Configuration.Repository.Items
 {
 	using Meldanix.Common;
 	using Meldanix.Common.Core.Configuration;
-	using Meldanix.Common.Core.Extensions;
 	using Meldanix.Common.Core.OnBaseStudio;
 	using Meldanix.Common.Core.Repository;
 	using Meldanix.Common.Core.Utility;

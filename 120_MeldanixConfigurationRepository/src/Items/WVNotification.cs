@@ -2,7 +2,6 @@ using Meldanix.Common;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.OnBaseStudio;
 using Meldanix.Common.Core.Repository;
-using Meldanix.Common.Schema;
 using Meldanix.Configuration.Repository;
 using Meldanix.Configuration.Repository.Items.Helpers;
 using Meldanix.Data;

@@ -8,7 +8,6 @@ using Meldanix.Common.Core.OnBaseStudio;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.WorkView;
 using FenteLor;
-using Meldanix.Services.Client.BaseClient;
 using Meldanix.WorkView;
 
 namespace Meldanix.Configuration.Repository.Items

@@ -5,9 +5,7 @@ using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Repository.Items;
 using Meldanix.Common.Core.Repository.Services;
-using Meldanix.Common.Core.Log;
 using Meldanix.Common.Core.Workflow.Tasks;
-using Meldanix.Common.Core.Workspace.Session;
 
 
 using Meldanix.Types;

@@ -13,8 +13,6 @@ using Meldanix.Configuration.Repository.Events;
 using FenteLor;
 using Meldanix.Common.Core.Workflow;
 using Meldanix.Common.Core.Workflow.Tasks;
-using Meldanix.Common.Core.Dialog;
-using Meldanix.Common.Core.Obsolete;
 using Meldanix.Services.Client;
 
 namespace Meldanix.Configuration.Repository.Items

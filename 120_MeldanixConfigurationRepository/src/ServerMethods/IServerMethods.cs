@@ -13,7 +13,6 @@ using Meldanix.Public;
 using FenteLor;
 using Meldanix.Types;
 using Meldanix.WorkView;
-using Meldanix.WorkView.Doctor;
 
 namespace Meldanix.Configuration.Repository.ServerMethods
 {

@@ -18,7 +18,6 @@ using Meldanix.Core.DocumentPacket;
 using Meldanix.Core.MedicalRecords;
 using Meldanix.Core.Scanning;
 using Meldanix.Core.Scanning.Data;
-using Meldanix.Core.Schema.Keywords;
 using Meldanix.Localization;
 using Meldanix.Logging;
 using FenteLor;

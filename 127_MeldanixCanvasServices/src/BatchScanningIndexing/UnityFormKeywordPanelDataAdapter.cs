@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Meldanix.Canvas.Services.BatchScanningIndexing.Shared;
 using Meldanix.Core;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Common.Forms;

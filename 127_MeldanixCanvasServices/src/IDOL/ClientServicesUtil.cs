@@ -4,23 +4,18 @@ using System.Linq;
 
 using Meldanix.Common;
 using Meldanix.Common.Canvas;
-using Meldanix.Common.Core.CORBA;
 using Meldanix.Common.Core.IDOL;
 using Meldanix.Core;
 using Meldanix.Core.Canvas;
 using Meldanix.Core.IDOL;
 using Meldanix.Data;
-using Meldanix.ErrorHandling;
 using Meldanix.FullText;
-using Meldanix.FullText.Corba_Services;
 using Meldanix.Keywords;
 using Meldanix.Localization;
 using Meldanix.Logging;
 using Meldanix.Services;
-using Meldanix.Localization.Client;
 
 using Microsoft.Extensions.Logging;
-using Meldanix.Services.Canvas;
 
 
 namespace Meldanix.Canvas.Services.IDOL

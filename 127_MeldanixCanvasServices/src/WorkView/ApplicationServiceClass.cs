@@ -4,7 +4,6 @@ using Meldanix.Types;
 using Meldanix.Core;
 using Meldanix.WorkView;
 using Meldanix.Common.Core;
-using Meldanix.Common.Extensions;
 using Meldanix.Services;
 using System.Linq.Expressions;
 using Meldanix.Common.Canvas;

@@ -8,7 +8,6 @@ using Meldanix.Common;
 using Meldanix.Core.WorkView;
 using Meldanix.Common.Core;
 using Meldanix.Configuration;
-using Meldanix.Common.Extensions;
 using Meldanix.Types.Serialization;
 using Meldanix.WorkView.Providers;
 using Meldanix.Common.Canvas;

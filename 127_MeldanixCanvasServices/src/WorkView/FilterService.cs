@@ -1,4 +1,3 @@
-using Meldanix.Canvas.Core;
 using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.WorkView.Models;

@@ -10,12 +10,10 @@ namespace Meldanix.Canvas.Services.WorkView
 	using Meldanix.Services;
 	using Meldanix.Scanning.Pipeline;
 	using Meldanix.Scanning.OnBase;
-	using Meldanix.Scanning.OnBase.PluginSupport;
 	using Meldanix.Types;
 	using Meldanix.Types.Serialization;
 	using Meldanix.WorkView;
 	using Meldanix.WorkView.Providers;
-	using Meldanix.Utility;
 	using Meldanix.Configuration;
 	using FenteLor;
 	using Meldanix.Data;
@@ -24,7 +22,6 @@ namespace Meldanix.Canvas.Services.WorkView
 	using Meldanix.StateStore;
 	using System.Web.Security;
 	using System.Security.Principal;
-	using Meldanix.StateStore.Abstractions.Models;
 	using Meldanix.Common;
 	using System.Net.NetworkInformation;
 

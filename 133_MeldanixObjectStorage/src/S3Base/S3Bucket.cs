@@ -5,8 +5,6 @@ using Amazon.Runtime;
 using Amazon.S3;
 using Amazon.S3.Model;
 using Meldanix.ObjectStorage.Data;
-using Meldanix.ObjectStorage.S3.Util;
-using Meldanix.ObjectStorage.Util;
 
 namespace Meldanix.ObjectStorage.S3Base
 {

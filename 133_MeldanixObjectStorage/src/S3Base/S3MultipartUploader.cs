@@ -6,7 +6,6 @@ using System.Net;
 using Amazon.S3;
 using Amazon.S3.Model;
 using Meldanix.ObjectStorage.Data;
-using Meldanix.ObjectStorage.Util;
 
 namespace Meldanix.ObjectStorage.S3Base
 {

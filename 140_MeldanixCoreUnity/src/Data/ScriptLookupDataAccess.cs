@@ -4,7 +4,6 @@ using System.Linq;
 using Meldanix.Core.Batch;
 using Meldanix.Data;
 using Meldanix.Data.StaticQuery;
-using Meldanix.Data.StaticQuery.Where;
 using FenteLor;
 using Meldanix.Workflow.Shared.WAM;
 using Meldanix.Workflow.Tasks;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Core.Unity.ServiceModelLayer;
 using Meldanix.Core.Unity.Services;
-using Meldanix.SDK.Data;
 using Meldanix.Services;
 using Meldanix.Types;
 using Meldanix.Unity.Common;

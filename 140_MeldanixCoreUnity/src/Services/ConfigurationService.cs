@@ -18,7 +18,6 @@ using Meldanix.Types.Serialization;
 using Meldanix.Unity;
 using Meldanix.Unity.Common;
 using Meldanix.Unity.Common.Compilation;
-using Meldanix.Unity.Common.ScriptLegacy;
 using Meldanix.Unity.Common.ScriptLookup;
 using static Meldanix.Unity.Diagnostics;
 using Meldanix.Common.Core;

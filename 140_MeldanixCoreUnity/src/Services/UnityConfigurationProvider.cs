@@ -10,14 +10,11 @@ using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Diagnostics;
 using MeldanixDrawing = Meldanix.Drawing;
-using Meldanix.Globalization;
 using Meldanix.Localization;
 using Meldanix.Services;
 using Meldanix.Services.Common;
-using Meldanix.Services.Common.WorkView;
 using Meldanix.Types;
 using Meldanix.Types.Emit;
-using Meldanix.Public.ClientServices;
 using WindowsIdentity = System.Security.Principal.WindowsIdentity;
 using Meldanix.Unity;
 using Meldanix.Unity.Common;
@@ -25,7 +22,6 @@ using Meldanix.Authentication;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Shared;
 using Meldanix.WorkView;
-using Meldanix.Web.REST.Model;
 using Newtonsoft.Json;
 namespace Meldanix.Core.Unity.Services
 {

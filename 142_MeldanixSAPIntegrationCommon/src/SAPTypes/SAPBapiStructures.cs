@@ -3,7 +3,6 @@ namespace Meldanix.SAPIntegration.Common.SAPTypes
     using System;
     using System.Collections;
     using System.Xml.Serialization;
-    using Meldanix.Services.Connector.SapNetConnector;
 
     /// <summary>
     /// List of BAPIMEPOITEMX rows. GetElementType and CreateNewRow must keep naming the same row

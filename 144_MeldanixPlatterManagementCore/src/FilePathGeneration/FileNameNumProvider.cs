@@ -1,4 +1,3 @@
-using Meldanix.PlatterManagement.Core.Utility;
 using FenteLor;
 
 namespace Meldanix.PlatterManagement.Core.FilePathGeneration

@@ -1,4 +1,3 @@
-using Meldanix.PlatterManagement.Core.Utility;
 using Meldanix.PlatterManagement.DataObjects;
 using System;
 using System.Text.RegularExpressions;

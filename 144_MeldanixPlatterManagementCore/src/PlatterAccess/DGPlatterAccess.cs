@@ -1,7 +1,6 @@
 using Meldanix.ObjectStorage.Data;
 using Meldanix.PlatterManagement.Core.StorageImpl.DDS;
 using Meldanix.PlatterManagement.Core.StorageImpl.UNC;
-using Meldanix.PlatterManagement.Core.Utility;
 using Meldanix.PlatterManagement.DataObjects;
 using Meldanix.PlatterManagement.Dependencies;
 using Meldanix.PlatterManagement.Core.StorageImpl.ObjectStorage;

@@ -8,7 +8,6 @@ using Meldanix.PlatterManagement.Core.StorageImpl.FileNet;
 using Meldanix.PlatterManagement.Core.StorageImpl.ObjectStorage;
 using Meldanix.PlatterManagement.Core.StorageImpl.ReplicatedStorage;
 using Meldanix.PlatterManagement.Core.StorageImpl.Tivoli;
-using Meldanix.PlatterManagement.Core.Utility;
 using Meldanix.PlatterManagement.DataObjects;
 using Meldanix.PlatterManagement.Dependencies;
 using System;

@@ -1,5 +1,4 @@
 using Meldanix.ObjectStorage.Data;
-using Meldanix.ObjectStorage.Options;
 using Meldanix.PlatterManagement.DataObjects;
 
 namespace Meldanix.PlatterManagement.Core.PlatterAccess

@@ -1,7 +1,6 @@
 using Meldanix.Common.Core.Scheduler;
 using Meldanix.Localization;
 using Meldanix.PlatterManagement.Core.Locking;
-using Meldanix.PlatterManagement.Core.Utility;
 using Meldanix.PlatterManagement.DataAccess.Interfaces;
 using Meldanix.Types;
 using System;

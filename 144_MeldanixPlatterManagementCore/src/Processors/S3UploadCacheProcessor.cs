@@ -9,7 +9,6 @@ using Meldanix.Common.Core.Model.PlatterManagement;
 using Meldanix.Common.Core.Scheduler;
 using Meldanix.PlatterManagement.Core.Locking;
 using Meldanix.PlatterManagement.Core.StorageImpl.ObjectStorage;
-using Meldanix.PlatterManagement.Core.Utility;
 using Meldanix.PlatterManagement.DataAccess.Interfaces;
 using Meldanix.PlatterManagement.DataObjects;
 using Meldanix.PlatterManagement.Dependencies;

@@ -10,7 +10,6 @@ using Meldanix.PlatterManagement.DataAccess.Interfaces;
 using Meldanix.PlatterManagement.DataObjects;
 using Meldanix.PlatterManagement.Dependencies;
 using Meldanix.PlatterManagement.Services;
-using Meldanix.Privileges;
 using Meldanix.Types;
 
 namespace Meldanix.PlatterManagement.Core.Services

@@ -1,4 +1,3 @@
-using Meldanix.CollectionUtils;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Model.PlatterManagement;
 using Meldanix.Data;

@@ -2,7 +2,6 @@ using Meldanix.Common;
 using Meldanix.Common.Core.Model.PlatterManagement;
 using static Meldanix.EnumerableUtils;
 using Meldanix.Localization;
-using Meldanix.PlatterManagement.Core.Utility;
 using Meldanix.PlatterManagement.Dependencies;
 using System;
 using System.Collections.Generic;

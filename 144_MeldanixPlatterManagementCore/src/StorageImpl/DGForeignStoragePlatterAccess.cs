@@ -4,7 +4,6 @@ namespace Meldanix.PlatterManagement.Core.StorageImpl
     using System.IO;
     using Meldanix.PlatterManagement.Core.PlatterAccess;
     using Meldanix.PlatterManagement.Core.Streams;
-    using Meldanix.PlatterManagement.Core.Utility;
     using Meldanix.PlatterManagement.DataObjects;
 
     /// <summary>

@@ -1,7 +1,6 @@
 namespace Meldanix.PlatterManagement.Core.StorageImpl
 {
   using System.IO;
-  using Meldanix.PlatterManagement.Core.Utility;
   using Meldanix.PlatterManagement.Dependencies;
 
   /// <summary>

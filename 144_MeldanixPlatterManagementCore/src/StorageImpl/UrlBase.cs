@@ -1,6 +1,5 @@
 using Meldanix.PlatterManagement.DataObjects;
 using Meldanix.PlatterManagement.Core.PlatterAccess;
-using Meldanix.PlatterManagement.Core.Utility;
 using System.IO;
 
 namespace Meldanix.PlatterManagement.Core.StorageImpl

@@ -1,14 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Meldanix.Collections;
 using Meldanix.Core;
-using Meldanix.Cpl;
 using Meldanix.Data;
 using Meldanix.Keywords;
 using FenteLor;
 using Meldanix.Web;
-using Meldanix.Workflow.CoreAbstractions.Meldanix.Core.Unity;
 using Meldanix.Workflow.Internal;
 using Meldanix.Workflow.Internal.CallWCFService;
 using Meldanix.Workflow.Internal.CallWebService;
@@ -16,10 +13,8 @@ using Meldanix.Workflow.MedicalRecords;
 using Meldanix.Workflow.Notifications;
 using Meldanix.Workflow.Portfolios;
 using Meldanix.Workflow.PropertyBags;
-using Meldanix.Workflow.RepositoryProperties;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.WAM;
-using Meldanix.Workflow.WFObjects;
 
 namespace Meldanix.Workflow.Internal
 {

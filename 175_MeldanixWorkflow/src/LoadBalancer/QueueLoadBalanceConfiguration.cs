@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Meldanix.Collections;
 using Meldanix.Types;
 using Meldanix.Workflow.WAM;
 

@@ -1,4 +1,3 @@
-using Meldanix.Collections;
 using Meldanix.Data;
 using FenteLor;
 using Meldanix.Workflow.Data;

@@ -1,7 +1,6 @@
 using System;
 using Meldanix.Data;
 using FenteLor;
-using Meldanix.Utility;
 using Meldanix.Workflow.Data;
 using Meldanix.Workflow.DatabaseFlags;
 using Meldanix.Workflow.Providers;

@@ -1,11 +1,7 @@
-using Meldanix.Collections;
 using Meldanix.Core;
-using Meldanix.Cpl;
-using Meldanix.Cpl.Exceptions;
 using Meldanix.Data;
 using Meldanix.Keywords;
 using FenteLor;
-using Meldanix.Utility;
 using Meldanix.Workflow.Data;
 using Meldanix.Workflow.Internal;
 using Meldanix.Workflow.Portfolios;

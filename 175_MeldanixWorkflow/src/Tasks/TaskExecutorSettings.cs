@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Workflow.PropertyBags;
 using Meldanix.Workflow.Shared;
-using Meldanix.Workflow.Shared.Tasks;
 
 namespace Meldanix.Workflow.Tasks {
     /// <summary>

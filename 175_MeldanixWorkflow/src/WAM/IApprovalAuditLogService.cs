@@ -1,4 +1,3 @@
-using Meldanix.Workflow.QueryHandling;
 using Meldanix.Workflow.Shared.WAM;
 using Meldanix.Workflow.Services;
 

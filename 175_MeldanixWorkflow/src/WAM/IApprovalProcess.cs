@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Meldanix.Workflow.Exceptions;
 using Meldanix.Keywords;
-using Meldanix.Workflow.QueryHandling;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Shared;

@@ -1,11 +1,8 @@
 using System.Collections.Generic;
 using Meldanix.Types;
-using Meldanix.Workflow.DatabaseDefinition;
-using Meldanix.Workflow.QueryHandling;
 using Meldanix.Workflow.Internal;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Shared.WAM;
-using Meldanix.Workflow.Services.Internal;
 
 namespace Meldanix.Workflow.WAM
 {

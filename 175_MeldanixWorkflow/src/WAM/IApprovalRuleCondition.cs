@@ -1,11 +1,8 @@
 using Meldanix.Keywords;
-using Meldanix.Utils.Xml;
-using Meldanix.Workflow.QueryHandling;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Internal;
 using Meldanix.Workflow.Shared.WAM;
 using Meldanix.Workflow.PropertyBags;
-using Meldanix.Workflow.Services.Internal;
 
 namespace Meldanix.Workflow.WAM
 {

@@ -1,6 +1,4 @@
-using Meldanix.Workflow.QueryHandling;
 using System.Collections.Generic;
-using Meldanix.Workflow.Services.Internal;
 using Meldanix.Workflow.Shared.WAM;
 
 namespace Meldanix.Workflow.WAM

@@ -2,7 +2,6 @@ namespace Meldanix.WorkView.Fake
 {
     using System;
 
-    using Meldanix.Application.Diagnostics.Logging;
 
     /// <summary>
     /// A session-bound logging contract. Each helper exposes the session it writes for, and

@@ -1,5 +1,4 @@
 using Meldanix.Core.Applications.PaperlessRegistrationForms.Data;
-using Meldanix.Global;
 
 namespace Meldanix.Core.Applications.PaperlessRegistrationForms
 {

@@ -8,12 +8,9 @@ using Meldanix.Applications.Web.ConfigSections;
 using Meldanix.Applications.Web.Security;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Keywords;
-using Meldanix.Global;
 using Meldanix.Keywords;
-using Meldanix.Keywords.Extensions;
 using Meldanix.Localization;
 using Meldanix.Types;
-using Meldanix.Utility;
 
 namespace Meldanix.Core.Applications.Reports
 {

@@ -1,13 +1,9 @@
-using Meldanix.Autofac.Wrappers;
 using Meldanix.Common.Core;
 using Meldanix.Disconnected.Core;
-using Meldanix.Disconnected.Core.BriefcaseUpdate;
 using Meldanix.Disconnected.Core.Data.Obsolete;
 using Meldanix.Disconnected.Core.Sync;
-using Meldanix.Disconnected.Core.TransactionPackage;
 using Meldanix.Logging;
 using Meldanix.WorkView;
-using Meldanix.WorkView.Wrappers;
 using Microsoft.Extensions.Logging;
 using System;
 using System.Collections.Generic;

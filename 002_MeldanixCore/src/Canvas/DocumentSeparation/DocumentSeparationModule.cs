@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using Meldanix.Common;
-using Meldanix.Common.Core.Extensions;
 using Meldanix.Common.Core.Model.DocumentSeparation;
 using Meldanix.Common.Core.Model;
 using Meldanix.Common.Core;
@@ -15,14 +14,12 @@ using Meldanix.Core.Canvas.Viewer;
 using Meldanix.Core.DocumentProperties;
 using Meldanix.Core.License;
 using Meldanix.Core.PlatformRuntimeServicesExtensions;
-using Meldanix.Core.Traditional;
 using Meldanix.Impersonation;
 using Meldanix.Logging;
 using Meldanix.PlatformRuntimeServices;
 using Meldanix.Services;
 using Meldanix.Types;
 using TypesElement = Meldanix.Types.Element;
-using Meldanix.Core.Extensions;
 
 namespace Meldanix.Core.Canvas.DocumentSeparation
 {

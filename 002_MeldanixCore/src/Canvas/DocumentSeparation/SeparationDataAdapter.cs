@@ -1,5 +1,4 @@
 using Meldanix.Common.Core.Model.DocumentSeparation;
-using Meldanix.DocumentSeparation.Contracts;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

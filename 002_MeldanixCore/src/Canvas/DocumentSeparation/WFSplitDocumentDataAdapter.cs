@@ -1,7 +1,4 @@
 using Meldanix.Common.Core.Model.DocumentSeparation;
-using Meldanix.Common.Core.StoryModel;
-using Meldanix.DocumentSeparation.Contracts;
-using Meldanix.DocumentSeparation.Model;
 using System;
 using System.Collections.Generic;
 

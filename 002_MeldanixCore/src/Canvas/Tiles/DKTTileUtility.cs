@@ -1,4 +1,3 @@
-using Meldanix.App;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Canvas;
 using Meldanix.Core;

@@ -5,7 +5,6 @@ using Meldanix.Data.Legacy;
 using Meldanix.Logging;
 using FenteLor;
 using Meldanix.Types;
-using Meldanix.UnityDI.Parameters;
 using Meldanix.Public;
 
 namespace Meldanix.Core.Canvas.Tiles

@@ -3,13 +3,11 @@ using Meldanix.Common.Core.Canvas;
 using Meldanix.Common.Core.Model.Tile;
 using Meldanix.Core;
 using Meldanix.Types;
-using Meldanix.UnityDI;
 using Meldanix.Public;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using Meldanix.Localization;
-using Meldanix.Types.ImpersonationTools;
 
 namespace Meldanix.Core.Canvas.Tiles
 {

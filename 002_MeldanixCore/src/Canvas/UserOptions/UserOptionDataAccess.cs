@@ -10,7 +10,6 @@ using Meldanix.Core;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Model.UserOption;
 using Meldanix.Data;
-using Meldanix.Data.Generic;
 using Meldanix.Data.StaticQuery;
 using Meldanix.Data.Legacy;
 using FenteLor;

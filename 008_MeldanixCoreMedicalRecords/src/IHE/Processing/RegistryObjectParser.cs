@@ -11,7 +11,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
-using Meldanix.Collections;
 using Meldanix.Common.Core.MedicalRecords.IHE;
 using Meldanix.Common.Core.MedicalRecords.IHE.EbRIMObjectModels;
 using Meldanix.Common.Core.MedicalRecords.IHE.EbRIMObjectModels.Interfaces;
@@ -21,7 +20,6 @@ using Meldanix.Core.MedicalRecords.IHE.IHERules.Interfaces;
 using Meldanix.Core.MedicalRecords.IHE.Interfaces;
 using Meldanix.Core.MedicalRecords.IHE.Processing.Interfaces;
 using Meldanix.Data;
-using Meldanix.Diagnostics.Contracts;
 using Meldanix.Types;
 using ISymbolicIdRecord = Meldanix.Common.Core.MedicalRecords.IHE.Interfaces.ISymbolicIdRecord;
 

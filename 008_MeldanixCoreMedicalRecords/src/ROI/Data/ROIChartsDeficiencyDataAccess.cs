@@ -14,12 +14,8 @@ using Meldanix.Common;
 using Meldanix.Common.Core.Healthcare;
 using Meldanix.Common.MedicalRecords;
 using Meldanix.Data.Legacy;
-using Meldanix.Data.Legacy.DAG;
 using Meldanix.Data.Legacy.Extensions;
-using Meldanix.Data.Legacy.Internal;
-using Meldanix.Data.Legacy.Util;
 using Meldanix.Data.StaticQuery;
-using Meldanix.Data.Wrappers;
 using FenteLor;
 using Meldanix.Types;
 

@@ -9,8 +9,6 @@ using Meldanix.Logging;
 using Meldanix.Logging.Audit;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
-using Meldanix.Data.Legacy.Conditions;
-using Meldanix.Data.Legacy.Internal;
 using Meldanix.Data.StaticQuery;
 using FenteLor;
 using Meldanix.Common.MedicalRecords.ROI;

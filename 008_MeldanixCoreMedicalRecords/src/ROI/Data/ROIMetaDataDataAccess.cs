@@ -9,7 +9,6 @@ using Meldanix.Logging;
 using Meldanix.Logging.Audit;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
-using Meldanix.Data.Legacy.Conditions;
 using Meldanix.Data.StaticQuery;
 using FenteLor;
 using Meldanix.Common;

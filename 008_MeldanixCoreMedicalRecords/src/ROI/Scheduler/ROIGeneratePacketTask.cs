@@ -24,7 +24,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.IO;
-using Meldanix.Rendering.Convertors.DRenderer;
 using Microsoft.Extensions.Logging;
 using Meldanix.PDF;
 using Meldanix.Core.ReportCapture;

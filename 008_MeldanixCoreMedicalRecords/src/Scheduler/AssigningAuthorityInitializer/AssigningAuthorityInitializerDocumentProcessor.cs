@@ -18,7 +18,6 @@ using Meldanix.Core.MedicalRecords.Scheduler.Processing.Interfaces;
 using Meldanix.Data.Legacy;
 using Meldanix.Keywords;
 using FenteLor;
-using Meldanix.Services.Common.SDKHandleManagement;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;

@@ -12,12 +12,9 @@ using Meldanix.Core.MedicalRecords.Scheduler.AssigningAuthorityInitializer.Inter
 using Meldanix.Core.MedicalRecords.Scheduler.Processing;
 using Meldanix.Core.MedicalRecords.Scheduler.Processing.Interfaces;
 using Meldanix.Core.Scheduler;
-using Meldanix.Core.Scheduler.Models;
-using Meldanix.Core.Scheduler.Processing;
 using Meldanix.Data;
 using Meldanix.Data.Exceptions;
 using Meldanix.Data.Legacy;
-using Meldanix.Data.Queries;
 using BRARENEX.Interop.LeaseLocks.LeaseLock;
 using BRARENEX.Interop.Utilities;
 using Meldanix.Localization;

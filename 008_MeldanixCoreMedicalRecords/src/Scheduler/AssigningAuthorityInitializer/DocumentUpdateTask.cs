@@ -9,7 +9,6 @@ using Meldanix.Logging.Audit;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Meldanix.ApplicationServices.DataExchange.Processing;
 using Meldanix.Common;
 using Meldanix.Core.MedicalRecords.Scheduler.AssigningAuthorityInitializer.Interfaces;
 using Meldanix.Core.MedicalRecords.Scheduler.Processing.Interfaces;

@@ -12,7 +12,6 @@ using Meldanix.Logging.Audit;
 using FenteLor;
 using System;
 using Meldanix.Common;
-using Meldanix.Common.Logging;
 using Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.Job;
 
 namespace Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment

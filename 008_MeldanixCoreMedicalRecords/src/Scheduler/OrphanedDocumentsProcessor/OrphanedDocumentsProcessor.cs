@@ -16,7 +16,6 @@ using Meldanix.Common;
 using Meldanix.Common.Core.Healthcare;
 using Meldanix.Common.Core.Scheduler;
 using Meldanix.Common.MedicalRecords;
-using Meldanix.Common.Serialization;
 using Meldanix.Core.Healthcare;
 using Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment;
 using Meldanix.Core.MedicalRecords.Scheduler.Processing;

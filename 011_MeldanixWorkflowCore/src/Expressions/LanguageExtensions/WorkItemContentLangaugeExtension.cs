@@ -1,5 +1,4 @@
 using Meldanix.Expressions;
-using Meldanix.Workflow.Core.Expressions.Functions;
 using Meldanix.Workflow.Core.Exceptions;
 using Meldanix.Workflow.Shared;
 

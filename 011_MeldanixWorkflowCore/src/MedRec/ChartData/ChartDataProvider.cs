@@ -1,13 +1,10 @@
 using Meldanix.Core;
 using Meldanix.Core.Workflow.Common;
-using Meldanix.Core.Workflow.MedRec.ChartData;
-using Meldanix.Core.Workflow.Queries;
 using Meldanix.Keywords;
 using Meldanix.Workflow.Core.Trace;
 using Meldanix.Workflow.Shared;
 using Meldanix.Common.Core;
 using Meldanix.Workflow.Services;
-using Meldanix.Workflow.Trace;
 using System;
 using System.Text;
 using System.Text.RegularExpressions;

@@ -1,7 +1,5 @@
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Keywords;
-using Meldanix.Types.Workflow;
-using Meldanix.Workflow.Exceptions;
 using Meldanix.Workflow.PropertyBags;
 using Meldanix.Workflow.Shared;
 using Meldanix.Workflow.Tasks;

@@ -1,7 +1,5 @@
 namespace Meldanix.Workflow.Core.Tasks.Utilities
 {
-    using Meldanix.ModuleCore;
-    using Meldanix.Workflow.Services.Logging;
     using Meldanix.Workflow.Shared;
     using Meldanix.Workflow.Tasks.Utilities;
     using Microsoft.Extensions.DependencyInjection;

@@ -9,11 +9,6 @@ using Meldanix.Core.Audit;
 using Meldanix.Drawing;
 using Meldanix.Expressions.Extensions;
 using Meldanix.Localization;
-using Meldanix.Logging.Audit.Workflow.WAM;
-using Meldanix.Logging.Audit.Workflow.WAM.Entry.Item;
-using Meldanix.Logging.Audit.Workflow.WAM.Entry.Rule;
-using Meldanix.Logging.Audit.Workflow.WAM.Entry.StatusChanged;
-using Meldanix.Logging.Audit.Workflow.WAM.Entry.User;
 using Meldanix.Logging.Legacy;
 using Meldanix.Providers;
 using Meldanix.Workflow.Providers;
@@ -21,19 +16,16 @@ using Meldanix.Workflow.Shared;
 using FlagUtility = Meldanix.Workflow.Shared.FlagUtility;
 using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.Shared.WAM;
-using Meldanix.Workflow.Shared.WAM.ApprovalAuditLog;
 using Meldanix.Workflow.WAM;
 using Meldanix.Workflow.WAM.Providers;
 using Meldanix.Workflow.WAM.Services;
 using FenteLor;
 using Meldanix.Types;
-using Meldanix.Logging.Audit.Entity.Impl;
 using Meldanix.Entity;
 using LogAction = Meldanix.Workflow.Shared.WAM.ApprovalAuditLog.SubAction_Item;
 using LogAction_User = Meldanix.Workflow.Shared.WAM.ApprovalAuditLog.SubAction_User;
 using LogAction_StatusChanged = Meldanix.Workflow.Shared.WAM.ApprovalAuditLog.SubAction_StatusChanged;
 using Meldanix.Workflow.Tasks;
-using Meldanix.Localization.Extensions;
 
 namespace Meldanix.Workflow.Core.WAM.Audit
 {

@@ -4,8 +4,6 @@ using System.Linq;
 using System.Threading;
 using Meldanix;
 using Meldanix.Common.Core;
-using Meldanix.Common.Shared;
-using Meldanix.Core.Exceptions;
 using Meldanix.Localization;
 using Meldanix.Providers;
 using FenteLor;

@@ -11,7 +11,6 @@ using IEntityType = Meldanix.Entity.EntityType;
 using Meldanix.Workflow.Core.WorkItemQuery.Query;
 using Meldanix.Entity;
 using Meldanix.Workflow.Shared;
-using Meldanix.Workflow.Query;
 using Meldanix.Workflow.Core.WorkItemQuery.Entity.CoreQuery;
 
 namespace Meldanix.Workflow.Core.WorkItemMeta.Entity

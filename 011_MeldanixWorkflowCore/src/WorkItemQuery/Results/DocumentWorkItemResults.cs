@@ -9,14 +9,11 @@ using Meldanix.Common.Core.Repository;
 using Meldanix.Core;
 using Meldanix.Data.Legacy;
 using Meldanix.StateStore.Abstractions;
-using Meldanix.Workflow.Assignments;
 using Meldanix.Workflow.Core.CoreAbstractions.Meldanix.Core;
 using Meldanix.Workflow.Core.Data;
-using Meldanix.Workflow.Core.WorkItemQuery.Impl;
 using Meldanix.Workflow.Core.WorkItemQuery.Query;
 using Meldanix.Workflow.CoreAbstractions;
 using Meldanix.Workflow.CoreAbstractions.Meldanix.Core;
-using Meldanix.Workflow.Queues;
 using Meldanix.Workflow.Shared;
 using Meldanix.Workflow.WorkItemQuery.Results;
 

@@ -10,13 +10,6 @@ namespace Meldanix.Core.Configuration.Repository.Items.OnBaseApps
     using Meldanix.Common.Core.Configuration.Repository;
     using Meldanix.Common.Core.Keywords;
     using Meldanix.Common.Core.Repository;
-    using Meldanix.Common.Core.SessionTypes;
-    using Meldanix.Common.Core.StorageProvider;
-    using Meldanix.Common.Core.Structure;
-    using Meldanix.Common.Core.SystemDefinitions;
-    using Meldanix.Common.Core.SystemTables;
-    using Meldanix.Common.Core.TempFileStorage;
-    using Meldanix.Common.Core.VersionControl;
     using Meldanix.Configuration.Repository;
     using Meldanix.Configuration.Repository.Commands.OnBaseApps;
     using Meldanix.Configuration.Repository.Items.OnBaseApps;

@@ -18,7 +18,6 @@ using Meldanix.Configuration.Repository.Commands.WorkView;
 
 using Meldanix.Core.Configuration.Repository.Items.WorkView.WVDataBaseValidation;
 using Meldanix.Common.Core.WorkView;
-using Meldanix.WorkView.Toolkit;
 using Meldanix.Common.Core.Configuration.Repository;
 
 namespace Meldanix.Core.Configuration.Repository.Items.WorkView

@@ -13,7 +13,6 @@ using Meldanix.Logging;
 using Meldanix.Logging.Legacy;
 using FenteLor;
 using Meldanix.WorkView;
-using Meldanix.WorkView.Schema;
 using System;
 using System.Collections.Generic;
 using System.Linq;

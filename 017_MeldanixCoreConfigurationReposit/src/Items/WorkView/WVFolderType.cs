@@ -10,7 +10,6 @@ using Meldanix.Configuration.Repository;
 using Meldanix.Core.Configuration.Repository.Data;
 using Meldanix.Core.Configuration.Repository.Items.WorkView.WVDataBaseValidation;
 using Meldanix.Core.Data;
-using Meldanix.Core.Shared.Applications.Tasks;
 using Meldanix.Data;
 using Meldanix.Data.DynamicQuery;
 using FenteLor;

@@ -5,7 +5,6 @@ using System.Threading;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Configuration.Repository;
 using Meldanix.Common.Core.Repository;
-using Meldanix.Common.Logging;
 using Meldanix.Configuration.Repository;
 using Meldanix.Core.Configuration.Repository.Data;
 using Meldanix.Core.Configuration.Repository.Items.WorkView.WVDataBaseValidation;

@@ -13,7 +13,6 @@ using Meldanix;
 using Meldanix.Logging;
 using Microsoft.Extensions.Logging;
 using Meldanix.Core.Configuration.ChangeTracking;
-using Meldanix.Common.Core.ChangeTracking;
 using System.Threading;
 using System;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using Meldanix.Common.Core;
-using Meldanix.Common.Core.ChangeTracking;
 using Meldanix.Common.Core.Configuration.Repository;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Configuration.Repository;

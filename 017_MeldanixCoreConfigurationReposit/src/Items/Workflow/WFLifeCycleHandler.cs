@@ -5,7 +5,6 @@ using System.Threading;
 
 using Meldanix.Common;
 using Meldanix.Common.Core;
-using Meldanix.Common.Core.ChangeTracking;
 using Meldanix.Common.Core.Configuration.Repository;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Workflow;

@@ -13,7 +13,6 @@ using Meldanix.Core.Configuration.Repository.Workflow;
 using Meldanix.Data.Legacy;
 using FenteLor;
 using Meldanix.Types;
-using Meldanix.Types.Legacy;
 using Meldanix.Unity;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Providers;

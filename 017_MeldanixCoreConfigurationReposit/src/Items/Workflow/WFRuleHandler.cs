@@ -9,7 +9,6 @@ using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Repository.Items;
 using Meldanix.Common.Core.Workflow;
 using Meldanix.Common.Core.Workflow.Tasks;
-using Meldanix.Common.Data;
 using Meldanix.Configuration.Repository;
 using Meldanix.Core.Configuration;
 using Meldanix.Core.Configuration.ChangeTracking;
@@ -25,7 +24,6 @@ using Meldanix.Workflow.Core.Configuration;
 using Meldanix.Workflow.Core.Tasks;
 using Meldanix.Workflow.Providers;
 using Meldanix.Workflow.Services;
-using Meldanix.Workflow.Shared.Enum;
 using Meldanix.Workflow.Tasks;
 
 namespace Meldanix.Core.Configuration.Repository.Items.Workflow

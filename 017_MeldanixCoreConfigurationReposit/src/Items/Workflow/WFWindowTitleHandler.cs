@@ -5,7 +5,6 @@ using Meldanix.Common.Core.Configuration.Repository;
 using Meldanix.Configuration.Repository;
 using Meldanix.Core.Configuration.Repository.Data;
 using Meldanix.Core.Configuration.Repository.Exceptions;
-using Meldanix.Data.SaveStrategies;
 using FenteLor;
 using Meldanix.Workflow;
 using Meldanix.Common.Core;

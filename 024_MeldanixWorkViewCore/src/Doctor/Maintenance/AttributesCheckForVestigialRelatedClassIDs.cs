@@ -5,7 +5,6 @@ using System.Threading;
 using System.Threading.Tasks;
 
 using Meldanix.Common.Core.WorkView;
-using Meldanix.K2.Shared;
 using Meldanix.WorkView.CoreAbstractions.Meldanix.Localization;
 using Meldanix.WorkView.Providers;
 using Meldanix.WorkView.Services;

@@ -11,8 +11,6 @@ using Meldanix.Logging;
 using Meldanix.WorkView.Extensions;
 using Meldanix.WorkView.Core.Doctor.ViewUpdater.SubTests;
 using Meldanix.WorkView.Core.Doctor.ViewUpdater.ConversionToV3;
-using Meldanix.Entity.Utilities;
-using Meldanix.WorkView.Extensions.Linq;
 using Meldanix.WorkView.Services;
 using Meldanix.WorkView.Providers;
 using Meldanix.WorkView.Internal;

@@ -3,7 +3,6 @@ using Meldanix.Data;
 using Meldanix.Data.Database;
 using Meldanix.Data.Legacy;
 using Meldanix.Data.StaticQuery;
-using Meldanix.TypeManagement.Extensibility.PublicService;
 using Meldanix.WorkView;
 using Meldanix.WorkView.Core.Data;
 using Meldanix.WorkView.FilterQuery.DynamicQuery;

@@ -3,7 +3,6 @@ using Meldanix.WorkView.Extensions;
 using Meldanix.WorkView.Solutions;
 using System;
 using System.Text;
-using Meldanix.Extensions;
 using Meldanix.WorkView.Providers;
 
 namespace Meldanix.WorkView.Core.Solutions.TemplateComponents

@@ -1,7 +1,5 @@
 using Meldanix.Unity.Scripts.Engine.Core;
-using Meldanix.Unity.Scripts.Engine.Core.SetResultDescriptors;
 using Meldanix.Unity.Scripts.Runtime.EventExecutors.WorkView;
-using Meldanix.Unity.Scripts.Runtime.EventExecutors.WorkView.ScriptingEngines;
 using Meldanix.Workflow.Unity;
 using System;
 using System.Collections.Generic;

@@ -1,7 +1,4 @@
-using Meldanix.Unity.Scripts.Runtime.EventExecutors.OnScriptComplete;
-using Meldanix.Unity.Scripts.Runtime.EventExecutors.OnScriptComplete.ScriptingEngines;
 using Meldanix.Unity.Scripts.Runtime.EventExecutors.WorkView;
-using Meldanix.Unity.Scripts.Runtime.EventExecutors.WorkView.ScriptingEngines;
 using System;
 using System.Linq;
 

@@ -4,7 +4,6 @@ using FenteLor;
 using Meldanix.Localization;
 using Meldanix.Rendering.Convertors;
 using Meldanix.Common;
-using Meldanix.Common.Core.Legacy;
 
 namespace Meldanix.Core.Audit.DocumentComposition
 {

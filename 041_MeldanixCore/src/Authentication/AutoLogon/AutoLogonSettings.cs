@@ -4,7 +4,6 @@ using Meldanix.Common;
 using Meldanix.Authentication;
 using FenteLor;
 using Meldanix.Configuration;
-using Meldanix.Configuration.Settings;
 using Meldanix.Core.Configuration;
 using Meldanix.Data.Legacy;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Meldanix.Common.Core;
 using Meldanix.Core.Configuration;
 using Meldanix.Core.Data;
-using Meldanix.PersistableObjects;
 using Meldanix.Core.Audit;
 using Meldanix.Core.Batch.Audit;
 using Meldanix.Types;

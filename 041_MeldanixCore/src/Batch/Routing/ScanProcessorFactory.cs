@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 
 using Meldanix.Common.Core;
-using Meldanix.Common.Core.Settings;
 using Meldanix.Core.Data;
 using Meldanix.Core.Scanning;
 

@@ -16,7 +16,6 @@ using Meldanix.Localization;
 using Meldanix.Logging;
 using Meldanix.Logging.Legacy;
 using FenteLor;
-using Meldanix.Utilities;
 
 using Systems;
 using Task = System.Threading.Tasks.Task;

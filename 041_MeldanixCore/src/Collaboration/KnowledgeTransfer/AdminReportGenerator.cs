@@ -5,7 +5,6 @@ using Meldanix.Types;
 using Meldanix.Localization;
 using Meldanix.Core;
 using Meldanix.Core.Collaboration;
-using Meldanix.Web.UI.Controls.ReportingDashboard.Common;
 
 namespace Meldanix.Core.Collaboration.KnowledgeTransfer {
 	/// <summary>

@@ -9,13 +9,11 @@ namespace Meldanix.Core.Collaboration.KnowledgeTransfer
   using System.Resources;
   using System.Text;
   using System.Text.RegularExpressions;
-  using Meldanix.Authorization;
   using Meldanix.Core.Distribution;
   using Meldanix.Data;
   using Meldanix.Data.Legacy;
   using Meldanix.Logging;
   using FenteLor;
-  using Meldanix.Security.Legacy;
   using Meldanix.Types;
   using LogLevel = Microsoft.Extensions.Logging.LogLevel;
 

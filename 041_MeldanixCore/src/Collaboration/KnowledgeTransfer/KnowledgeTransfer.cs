@@ -9,7 +9,6 @@ using Meldanix.Core;
 using Meldanix.Common;
 using static Meldanix.Common.TempFileStorage;
 using Meldanix.Services;
-using Meldanix.Utility;
 using Meldanix.Core.Collaboration;
 using Meldanix.Logging;
 using Meldanix.Data;

@@ -5,7 +5,6 @@ using Microsoft.Extensions.Logging;
 
 using Meldanix;
 using Meldanix.Core.Text;
-using Meldanix.Utility;
 using Meldanix.Data.Legacy;
 using FenteLor;
 using Meldanix.Logging;

@@ -1,12 +1,10 @@
 using System.Collections.Generic;
 using System.Data;
 using System.IO;
-using Meldanix.Block;
 using Meldanix.Canvas;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Data.StaticQuery;
-using Meldanix.Diagnostics.Exceptions;
 using Meldanix.Drawing;
 using Meldanix.Logging;
 using Meldanix.Logging.Legacy;

@@ -1,7 +1,6 @@
 using Meldanix.Common;
 using Meldanix.Common.Core.Email.Mapping;
 using Meldanix.Core.Email.Metadata;
-using Meldanix.Core.Email.Oms.Constants;
 using Meldanix.Logging;
 using System;
 using System.Collections.Generic;

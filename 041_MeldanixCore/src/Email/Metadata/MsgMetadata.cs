@@ -3,7 +3,6 @@ using Aspose.Email.Storage.Pst;
 using Meldanix;
 using Meldanix.Common.Core.Email;
 using Meldanix.Common.Core.Email.Mapping;
-using Meldanix.Core.Email.Oms;
 using Meldanix.Logging;
 using System;
 using System.Collections.Generic;

@@ -1,10 +1,8 @@
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.ChangeControl;
-using Meldanix.Common.Core.ChangeTracking;
 using Meldanix.Common.Core.UnityForms;
 using Meldanix.Common.Forms;
 using Meldanix.Configuration.ChangeRecorder;
-using Meldanix.Configuration.Core.ChangeManagement;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Data.StaticQuery;

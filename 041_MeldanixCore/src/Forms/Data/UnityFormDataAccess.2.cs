@@ -2,7 +2,6 @@ using Meldanix.Common;
 using Meldanix.Common.Core.ChangeControl;
 using Meldanix.Common.Forms;
 using Meldanix.Common.Forms.Security;
-using Meldanix.Common.Core.ChangeTracking;
 using Meldanix.Configuration.ChangeRecorder;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;

@@ -11,7 +11,6 @@ using FenteLor;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.UnityForms;
 using Meldanix.Common.Core.ChangeControl;
-using Meldanix.Common.Core.ChangeTracking;
 using Meldanix.Common.Core.UnityForms.Attachments;
 using Meldanix.Common.Core.UnityForms.CustomActions;
 using Meldanix.Common.Core.UnityForms.Translations;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Common.Core;
-using Meldanix.Common.Core.ChangeTracking;
 using Meldanix.Common.Core.UnityForms;
 using Meldanix.Common.Forms;
 using Meldanix.Configuration.ChangeRecorder;

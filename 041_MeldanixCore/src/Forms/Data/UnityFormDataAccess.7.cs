@@ -3,8 +3,6 @@ namespace Meldanix.Core.Forms.Data
 	using Meldanix.Common;
 	using Meldanix.Common.Core.UnityForms;
 	using Meldanix.Common.Core.UnityForms.Attachments;
-	using Meldanix.Common.Enumerations;
-	using Meldanix.Common.Extensions;
 	using Meldanix.Common.Forms;
 	using Meldanix.Core.UnityForms.Data;
 	using Meldanix.Data;

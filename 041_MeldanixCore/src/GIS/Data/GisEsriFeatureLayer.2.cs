@@ -1,19 +1,13 @@
 using Meldanix.Common.Core.GIS;
 using Meldanix.Data.Legacy;
-using Meldanix.DataAccess.Database;
-using Meldanix.GIS.Legacy;
 using Meldanix.Keywords;
 using Meldanix.Logging;
 using FenteLor;
-using FenteLor.ESQL;
-using FenteLor.SchemaString;
 using Meldanix.Types;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Common;
-using Meldanix.UtilityPage.Security;
-using Meldanix.SystemServices;
 using Meldanix.Data;
 
 namespace Meldanix.Core.GIS.Data

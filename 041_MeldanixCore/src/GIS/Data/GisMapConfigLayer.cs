@@ -4,13 +4,11 @@ using System.Linq;
 using System.Xml;
 
 using Meldanix.Common;
-using Meldanix.Common.Core.Validation;
 using Meldanix.Core.Data;
 using Meldanix.Core.Security;
 using Meldanix.Core.Security.CryptoFactory;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
-using Meldanix.GIS.Common.Interfaces;
 using Meldanix.GIS.Common.Models.Configuration;
 using Meldanix.GIS.Common.Models.Geocoding;
 using Meldanix.Logging;

@@ -9,7 +9,6 @@ using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Logging;
 using Meldanix.GIS.Common.Models.Geocoding;
-using Meldanix.GIS.Common.Interfaces;
 using FenteLor;
 using Microsoft.Extensions.Logging;
 

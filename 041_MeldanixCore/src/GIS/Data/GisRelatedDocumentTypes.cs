@@ -1,44 +1,22 @@
 using Meldanix.Common.Core.GIS;
 using Meldanix.Data.Legacy;
-using Meldanix.DataAccess.Database;
 using Meldanix.Keywords;
 using Meldanix.Logging;
 using FenteLor;
 using System;
 using System.Data;
-using FenteLor.SchemaString;
 using Meldanix.Types;
-using FenteLor.ESQL;
 using Meldanix.Security;
-using Meldanix.Security.Legacy;
-using Meldanix.SystemServices.Types;
-using Meldanix.UtilityPage.Security;
 using System.IO;
 using System.Text;
 using System.Xml.XPath;
-using Meldanix.SystemServices.Impl;
 using Meldanix.Common;
-using Meldanix.Types.Coercion;
-using Meldanix.Types.EventRefs;
-using Meldanix.Types.Routing;
-using Meldanix.Types.Routing.Internal;
-using Meldanix.SystemServices;
-using Meldanix.SystemServices.ImportExport.Data;
-using Meldanix.SystemServices.ImportExport.Settings;
 using Meldanix.Workflow;
-using Meldanix.Workflow.Legacy;
-using Meldanix.Utility;
-using Meldanix.Reporting.Legacy.Data;
-using Meldanix.ObjectCache;
-using Meldanix.SystemServices.Impl.Generic;
-using Meldanix.NCODData;
 using Meldanix.Core;
 using Meldanix;
 using Meldanix.Data;
 using FileAccess = Meldanix.DataAccess.FileAccess;
-using Meldanix.Common.ExceptionHandling;
 using Meldanix.Data.Database;
-using Meldanix.Edm.Client.Exceptions;
 
 namespace Meldanix.Core.GIS.Data
 {

@@ -4,21 +4,9 @@ using Meldanix.Security;
 using Meldanix.Keywords;
 using Meldanix.Core.GIS;
 using Meldanix.Types;
-using Meldanix.GIS.RuleCommon;
 using Meldanix.Workflow;
-using Meldanix.Workflow.Legacy;
-using Meldanix.UtilityPage.Security;
-using Meldanix.ObjectCache;
-using Meldanix.SystemServices;
-using Meldanix.SystemServices.ImportExport.Data;
 using Meldanix.Common;
 using System.Collections.Generic;
-using Meldanix.DataAccess.Database;
-using Meldanix.NCODData;
-using Meldanix.BarCode;
-using Meldanix.Reporting.Legacy.Data;
-using FenteLor.ESQL;
-using FenteLor.SchemaString;
 using Meldanix.BarCodes;
 
 namespace Meldanix.Core.GIS.Data

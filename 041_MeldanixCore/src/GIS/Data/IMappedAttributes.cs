@@ -1,4 +1,3 @@
-using Meldanix.Common.Gis;
 
 namespace Meldanix.Core.GIS.Data
 {

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Meldanix.Data.Legacy;
 using FenteLor;
 using Meldanix.Common;
-using Meldanix.Data.Extensions;
 using Meldanix.Data;
 
 namespace Meldanix.Core.ImageProcessing.Data

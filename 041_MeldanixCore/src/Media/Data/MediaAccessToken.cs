@@ -3,7 +3,6 @@ using FenteLor;
 using Meldanix.Logging;
 using Logger = Meldanix.Core.Logging.Logger;
 using Meldanix.Common.Core.Media;
-using Meldanix.Common.Core.EventManager;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using Newtonsoft.Json.Serialization;

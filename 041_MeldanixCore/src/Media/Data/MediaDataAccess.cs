@@ -4,15 +4,12 @@ using Meldanix.Common.Core.Media;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Data.StaticQuery;
-using Meldanix.DocumentModelAttributes;
 using Meldanix.Core.Data;
 using FenteLor;
 using Delete = Meldanix.Data.StaticQuery.Delete;
 using Select = Meldanix.Data.StaticQuery.Select;
 using Update = Meldanix.Data.StaticQuery.Update;
 using static Meldanix.Data.StaticQuery.StaticQueryExtensions;
-using Meldanix.Core.Utilities;
-using Meldanix.Core.Services.WorkDistribution;
 using System.Linq;
 
 namespace Meldanix.Core.Media.Data

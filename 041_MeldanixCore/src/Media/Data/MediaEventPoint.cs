@@ -8,7 +8,6 @@ using Delete = Meldanix.Data.StaticQuery.Delete;
 using static Meldanix.Data.StaticQuery.StaticQueryExtensions;
 using Meldanix.Core.Data;
 using Meldanix.Types.Emit;
-using Meldanix.Impersonation.Utilities;
 
 namespace Meldanix.Core.Media.Data
 {

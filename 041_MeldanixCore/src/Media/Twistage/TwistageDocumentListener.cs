@@ -1,7 +1,6 @@
 using Meldanix.Core.Media.Data;
 using Meldanix.Diagnostics;
 using Meldanix.Logging;
-using Meldanix.Common.Core.License;
 
 namespace Meldanix.Core.Media.Twistage
 {

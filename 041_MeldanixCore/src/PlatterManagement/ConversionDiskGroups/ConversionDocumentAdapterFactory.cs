@@ -1,7 +1,6 @@
 using Meldanix.Core.PlatterManagement.ConversionDiskGroups.Adapters;
 using Meldanix.PlatterManagement.F3;
 using Meldanix.ThirdPartyConversionFramework.Common.Interfaces;
-using Meldanix.ImagingServices;
 
 namespace Meldanix.Core.PlatterManagement.ConversionDiskGroups
 {

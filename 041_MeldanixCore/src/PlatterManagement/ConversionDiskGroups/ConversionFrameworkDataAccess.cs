@@ -5,7 +5,6 @@ using Meldanix.Core.PlatterManagement.ConversionDiskGroups.QueueProcessing;
 using Meldanix.Data;
 using Meldanix.Data.DynamicQuery;
 using Meldanix.Data.Exceptions;
-using Meldanix.Data.ModifierQuery;
 using Meldanix.Data.StaticQuery;
 using Meldanix.PlatterManagement;
 using Meldanix.PlatterManagement.DataObjects;

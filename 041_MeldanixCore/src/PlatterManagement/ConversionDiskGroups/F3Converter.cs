@@ -6,7 +6,6 @@ using Meldanix.PlatterManagement.F3;
 using Meldanix.ThirdPartyConversionFramework.Common.Interfaces;
 using Meldanix.ThirdPartyConversionFramework;
 using System.IO;
-using Meldanix.Core.Internal;
 
 namespace Meldanix.Core.PlatterManagement.ConversionDiskGroups
 {

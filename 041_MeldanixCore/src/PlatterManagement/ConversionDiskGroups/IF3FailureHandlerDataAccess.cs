@@ -1,5 +1,4 @@
 using System;
-using Meldanix.Common.Core.Enums;
 using Meldanix.Common.Core.Model.PlatterManagement;
 
 namespace Meldanix.Core.PlatterManagement.ConversionDiskGroups

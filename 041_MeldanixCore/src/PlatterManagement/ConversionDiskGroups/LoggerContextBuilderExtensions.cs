@@ -3,7 +3,6 @@ using System.IO;
 using Meldanix.PlatterManagement;
 using Meldanix.PlatterManagement.F3;
 using Meldanix.ThirdPartyConversionFramework.Common.Interfaces;
-using Meldanix.Utilities.Logging;
 
 namespace Meldanix.Core.PlatterManagement.ConversionDiskGroups
 {

@@ -10,8 +10,6 @@ using Meldanix.Core.Data;
 using Meldanix.Core.Security.CryptoFactory;
 using Meldanix.Logging;
 using Meldanix.Security;
-using Meldanix.Security.Cryptography.Legacy;
-using Meldanix.Types.Encryption;
 
 namespace Meldanix.Core.Security.CryptoFactory
 {

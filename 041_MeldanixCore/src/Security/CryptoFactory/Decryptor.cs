@@ -1,5 +1,4 @@
 using System;
-using Meldanix.Core.Common;
 using Meldanix.Core.Data;
 using Meldanix.Logging;
 

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Security.Cryptography;
-using Meldanix.Core.Common.Configuration;
-using Meldanix.Core.Common.Constants;
 using Meldanix.Core.Data;
 using Meldanix.Logging;
 

@@ -1,5 +1,4 @@
 using Meldanix.Common.Core;
-using Meldanix.Core.Security.KeyValidator;
 using Meldanix.Logging;
 using Microsoft.Extensions.Logging;
 using System;

@@ -10,7 +10,6 @@ namespace Meldanix.Core.UnityForms.Translations
   using Meldanix;
   using Meldanix.Common;
   using Meldanix.Common.Core.UnityForms.CustomActions;
-  using Meldanix.Common.Core.UnityForms.RichText;
   using Meldanix.Common.Core.UnityForms.Translations;
   using Meldanix.Common.Core.Utility;
   using Meldanix.Common.Forms;

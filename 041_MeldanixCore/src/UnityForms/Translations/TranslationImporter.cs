@@ -7,7 +7,6 @@ using System.Threading.Tasks;
 using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.ChangeControl;
-using Meldanix.Common.Core.ChangeTracking;
 using Meldanix.Common.Core.UnityForms;
 using Meldanix.Common.Core.UnityForms.Translations;
 using Meldanix.Common.Core.Utility;

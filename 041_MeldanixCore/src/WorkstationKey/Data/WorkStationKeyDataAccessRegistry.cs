@@ -1,5 +1,4 @@
 using System;
-using Meldanix.Common.Core.WorkstationKey;
 
 namespace Meldanix.Core.WorkstationKey.Data
 {

@@ -8,8 +8,6 @@ using Meldanix.Logging;
 using Meldanix.Common.Core.Email;
 
 using FenteLor;
-using Meldanix.Common.Core.RecordType;
-using Meldanix.Common.Core.XMLUserConfig;
 
 namespace Meldanix.Core.XMLUserConfig.Data
 {

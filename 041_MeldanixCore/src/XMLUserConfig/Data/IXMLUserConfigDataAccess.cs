@@ -1,5 +1,4 @@
 using Meldanix.Common.Core.Email;
-using Meldanix.Common.Core.XMLUserConfig;
 
 namespace Meldanix.Core.XMLUserConfig.Data
 {

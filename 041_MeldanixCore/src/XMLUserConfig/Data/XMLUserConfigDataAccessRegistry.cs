@@ -1,6 +1,5 @@
 using System;
 using Meldanix.Common.Core.Email;
-using Meldanix.Common.Core.XMLUserConfig;
 
 namespace Meldanix.Core.XMLUserConfig.Data
 {

@@ -2,24 +2,17 @@ using System;
 using System.Collections.Generic;
 using System.Web;
 using Meldanix.Common;
-using Meldanix.Common.Resources;
-using Meldanix.Core.Logging;
 using Meldanix.Core;
 using Meldanix.Workflow;
-using Meldanix.Integrations.App;
 using Meldanix.Integrations.Server;
-using Meldanix.Integrations.Web;
 using Meldanix.Common.Core;
 using System.Linq;
 using Meldanix.Workflow.Services;
 using Workflow = Meldanix.Workflow;
-using Meldanix.Workflow.Client;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.TaskExecution;
 using Meldanix.Workflow.PropertyBags;
-using Meldanix.Workflow.PropertyBags.Scoping;
 using System.Diagnostics;
-using Meldanix.Workflow.Queues;
 using Meldanix.Workflow.Providers;
 
 namespace Meldanix.Integrations.WebServicesPublishing.Core

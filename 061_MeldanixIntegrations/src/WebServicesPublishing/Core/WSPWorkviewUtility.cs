@@ -6,8 +6,6 @@ using Meldanix.WorkView.Core;
 using Meldanix.WorkView.Core.FilterQuery;
 using Meldanix.WorkView.Core.QueryResults;
 using Meldanix.WorkView.ResultObjects;
-using Meldanix.WorkView.Tasks;
-using Meldanix.Common.Data;
 using System.Collections.Generic;
 using Meldanix.WorkView.Services;
 using Meldanix.WorkView.Providers;

@@ -4,7 +4,6 @@ using System.Globalization;
 using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Core;
-using Meldanix.Core.Search;
 using Meldanix.Keywords;
 
 namespace Meldanix.Epic.ROI.Services

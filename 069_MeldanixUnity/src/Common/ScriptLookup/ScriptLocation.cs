@@ -1,7 +1,5 @@
 using System;
 using System.Linq;
-using Meldanix.Unity.Common.Builders.Search;
-using Meldanix.Unity.Common.Scripting;
 
 namespace Meldanix.Unity.Common.ScriptLookup
 {

@@ -1,7 +1,6 @@
 using Meldanix.OnBaseApps.Components;
 using Meldanix.OnBaseApps.Rendering.ConfigurationCreator;
 using Meldanix.Logging;
-using Meldanix.OnBaseApps.Utilities;
 using Meldanix.Common.Core;
 namespace Meldanix.OnBaseApps.Rendering.Components
 {

@@ -2,18 +2,14 @@ using Meldanix.OnBaseApps.Components;
 using Meldanix.OnBaseApps.Controls;
 using Meldanix.OnBaseApps.DataAccess;
 using Meldanix.OnBaseApps.Enumerations;
-using Meldanix.OnBaseApps.Interfaces;
 using Meldanix.OnBaseApps.Models.ApplicationConfigurationModels;
 using Meldanix.OnBaseApps.Operations;
 using Meldanix.OnBaseApps.Rendering.Components;
 using Meldanix.OnBaseApps.TemplateWriter.Controls;
-using Meldanix.Base;
 using Meldanix.Logging;
-using Meldanix.OnBaseApps.Utillities;
 using System;
 using System.Collections.Generic;
 using System.Web;
-using Meldanix.OnBaseApps.Utilities;
 using Meldanix.Common.Core;
 namespace Meldanix.OnBaseApps.Rendering.ConfigurationCreator
 {

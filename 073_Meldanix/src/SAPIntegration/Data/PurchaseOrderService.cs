@@ -3,7 +3,6 @@ using SAP.Middleware.Connector;
 using System.IO;
 using Meldanix.SAPIntegration.Common;
 using Meldanix.SAPIntegration.Common.Data;
-using Meldanix.SAPIntegration.Common.Logger;
 using Meldanix.SAPIntegration.Common.SAPTypes;
 using Meldanix.SAPIntegration;
 

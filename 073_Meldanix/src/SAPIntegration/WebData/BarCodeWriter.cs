@@ -2,7 +2,6 @@ using System;
 using System.Net;
 using System.Web.Services.Protocols;
 
-using Meldanix.SAPIntegration.Interface;
 using Meldanix.SAPIntegration.Data;
 using Meldanix.SAPIntegration.Common;
 using Meldanix.SAPIntegration.Common.Data;

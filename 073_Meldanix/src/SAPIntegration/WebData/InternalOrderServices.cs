@@ -2,7 +2,6 @@ using Meldanix.Logging;
 using Meldanix.SAPIntegration.Common;
 using Meldanix.SAPIntegration.Common.Data;
 using Meldanix.SAPIntegration.Data;
-using Meldanix.SAPIntegration.Interface;
 using Meldanix.SAP.InternalOrderCreate;
 using Meldanix.SAP.InternalOrderDetails;
 using System;

@@ -1,5 +1,4 @@
 using Meldanix.Public;
-using Meldanix.Service;
 
 namespace Meldanix.Applications.Web.Client.Diagnostics
 {

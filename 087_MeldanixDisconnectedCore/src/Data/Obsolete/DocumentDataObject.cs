@@ -9,7 +9,6 @@ using Meldanix.Common.Core;
 using Meldanix.Common;
 using Meldanix.Common.Core.Data;
 using Meldanix.Common.Core.Keywords;
-using Meldanix.Common.Core.Types;
 using Meldanix.Data.Legacy;
 using Meldanix.Keywords;
 

@@ -1,5 +1,4 @@
 using Meldanix.Common.Core.API;
-using Meldanix.Common.Core.API.Briefcase;
 
 namespace Meldanix.Disconnected.Core.Providers.Briefcase
 {

@@ -1,7 +1,5 @@
 using Meldanix.Common.Core.API;
-using Meldanix.Common.Core.API.Briefcase;
 using Meldanix.Common.Core.Data;
-using Meldanix.Common.Core.Internal.Briefcase;
 using Meldanix.Keywords;
 
 namespace Meldanix.Disconnected.Core.Providers.Internal

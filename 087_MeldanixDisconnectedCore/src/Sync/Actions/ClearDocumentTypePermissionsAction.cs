@@ -1,8 +1,5 @@
 using System.Collections.ObjectModel;
 using System.Linq;
-using Meldanix.Common.Disconnected.Data;
-using Meldanix.Common.Linq;
-using Meldanix.Common.Object.Data;
 using Meldanix.Data;
 using Meldanix.Disconnected.Core.DataContexts;
 using Meldanix.Logging;

@@ -1,6 +1,5 @@
 using System.Collections.ObjectModel;
 using System.Linq;
-using Meldanix.Common.Disconnected.Data;
 using Meldanix.Disconnected.Core.DataContexts;
 using Meldanix.Disconnected.Core.Sync;
 using Meldanix.Logging;

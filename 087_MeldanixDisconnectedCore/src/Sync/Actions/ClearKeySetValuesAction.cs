@@ -3,7 +3,6 @@ using System.Collections.ObjectModel;
 using System.Data;
 using System.Data.Common;
 using System.Linq;
-using Meldanix.Common.Disconnected.Data;
 using Meldanix.Data;
 using Meldanix.Disconnected.Core.DataContexts;
 using Meldanix.Logging;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Disconnected.Core.Data.Obsolete;
-using Meldanix.Myles.Input;
 
 namespace Meldanix.Disconnected.Core.Sync.Conflict
 {

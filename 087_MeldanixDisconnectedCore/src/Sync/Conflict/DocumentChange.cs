@@ -3,7 +3,6 @@ using System.ComponentModel;
 using Meldanix.Disconnected.Core.Data.Obsolete;
 using Meldanix.Disconnected.Core.Sync.Managers;
 using Meldanix.Localization;
-using Meldanix.Myles.Input;
 
 namespace Meldanix.Disconnected.Core.Sync.Conflict
 {

@@ -3,8 +3,6 @@ using System.Linq;
 using System.Collections.Generic;
 using Meldanix.Disconnected.Core.Data.Obsolete;
 using Meldanix.Disconnected.Core.DataContexts;
-using Meldanix.Disconnected.Core.Keywords;
-using Meldanix.Disconnected.Core.Utils;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Disconnected.Core.Sync.Managers;
 

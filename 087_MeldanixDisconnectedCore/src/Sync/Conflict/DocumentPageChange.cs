@@ -4,9 +4,7 @@ using System.Linq;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Disconnected.Core.Data.Obsolete;
 using Meldanix.Disconnected.Core.DataContexts;
-using Meldanix.Disconnected.Core.Keywords;
 using Meldanix.Disconnected.Core.Signature;
-using Meldanix.Disconnected.Core.Utils;
 using System;
 
 namespace Meldanix.Disconnected.Core.Sync.Conflict

@@ -3,12 +3,10 @@ using System.Linq;
 using Meldanix.Common;
 using Meldanix.Common.Core.Data;
 using Meldanix.Common.Core.Keywords;
-using Meldanix.Common.Object.Data;
 using Meldanix.Data;
 using Meldanix.Disconnected.Core.Data.Obsolete;
 using Meldanix.Disconnected.Core.DataContexts;
 using Meldanix.Disconnected.Core.Signature;
-using Meldanix.Disconnected.Core.Web;
 using Meldanix.Logging;
 
 namespace Meldanix.Disconnected.Core.Sync.Conflict

@@ -3,7 +3,6 @@ using System.Linq;
 using Meldanix.Disconnected.Core.Data.Obsolete;
 using Meldanix.Disconnected.Core.DataContexts;
 using Meldanix.Disconnected.Core.Sync.Conflict;
-using Meldanix.Disconnected.Core.Web;
 
 namespace Meldanix.Disconnected.Core.Sync.Conflict
 {

@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Disconnected.Core.DataContexts;
 using Meldanix.Disconnected.Core.Data.Obsolete;
-using Meldanix.Disconnected.Core.Data.Obsolete.Extensions;
 using Meldanix.Disconnected.Core.Sync.Conflict;
-using Meldanix.Disconnected.Core.Sync.Managers.CleanupStrategies;
 using Meldanix.Services.Client;
 using Meldanix.Types;
 

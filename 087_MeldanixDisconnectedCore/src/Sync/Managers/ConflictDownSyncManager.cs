@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
-using Meldanix.Disconnected.Core.Data.Obsolete.Extensions;
 using Meldanix.Disconnected.Core.DataContexts;
 using Meldanix.Disconnected.Core.Data.Obsolete;
 using Meldanix.Disconnected.Core.Sync.Conflict;

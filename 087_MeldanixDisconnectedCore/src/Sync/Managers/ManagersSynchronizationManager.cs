@@ -1,4 +1,3 @@
-using Meldanix.Disconnected.Core.Configuration;
 using Meldanix.Disconnected.Core.DataContexts;
 using Meldanix.Localization;
 using Meldanix.Services.Client;

@@ -1,4 +1,3 @@
-using Meldanix.Disconnected.Core.Configuration;
 using System;
 using System.Collections.Generic;
 

@@ -3,7 +3,6 @@ using Meldanix.Common.Core.Keywords;
 using Meldanix.Core;
 using Meldanix.Common.Forms;
 using System.Collections.Generic;
-using Meldanix.Application.ApplicationServer;
 using Meldanix.Disconnected.Core.DataContexts;
 
 namespace Meldanix.Disconnected.Core.UnityForms.DatasetValueProviders

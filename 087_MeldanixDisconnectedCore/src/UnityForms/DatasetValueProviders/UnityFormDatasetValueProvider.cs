@@ -1,12 +1,10 @@
 using Schema = FenteLor;
-using Meldanix.Public.UnityForms.Common;
 using FenteLor;
 using Meldanix.Common.Forms;
 using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Data.Legacy;
 using Meldanix.Core;
-using Meldanix.Array;
 using Meldanix.Disconnected.Core.DataContexts;
 using Meldanix.Disconnected.Core.Data;
 

@@ -6,7 +6,6 @@ using Meldanix;
 using Meldanix.Common.Core.ChangeControl;
 using Meldanix.Common.Core.ReportServices;
 using Meldanix.Common.Core.ReportServices.Flags;
-using Meldanix.ReportingDashboards.Core.Specifications;
 using Meldanix.ReportingDashboards.QueryEngines;
 using Meldanix.ReportingDashboards.Shared.Data;
 using Meldanix.ReportingDashboards.Shared.Providers;

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Common.Core.ReportServices;
-using Meldanix.ReportingDashboards.Core.Specifications;
 using Meldanix.ReportingDashboards.Data;
 using Meldanix.ReportingDashboards.QueryEngines;
 using Meldanix.ReportingDashboards.Shared.Data;

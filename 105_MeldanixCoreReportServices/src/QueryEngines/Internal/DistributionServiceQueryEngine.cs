@@ -8,7 +8,6 @@ using Meldanix.Data.StaticQuery;
 using Meldanix.Localization;
 using Meldanix.ReportingDashboards.Configuration;
 using Meldanix.ReportingDashboards.QueryEngines;
-using Meldanix.ReportingDashboards.Serialization;
 using Meldanix.ReportingDashboards.Shared.Data;
 using Meldanix.ReportingDashboards.Shared.Enumerations;
 using Meldanix.ReportingDashboards.Shared.Interfaces;

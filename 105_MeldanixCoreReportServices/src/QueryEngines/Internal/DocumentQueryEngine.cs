@@ -10,18 +10,12 @@ namespace Meldanix.Core.ReportServices.QueryEngines.Internal
 	using Meldanix.Common;
 	using Meldanix.Common.Core;
 	using Meldanix.Common.Core.ChangeControl;
-	using Meldanix.Common.Core.DisplayItemAttributes;
 	using Meldanix.Common.Core.ReportServices;
 	using Meldanix.Common.Core.ReportServices.Enumerations;
 	using Meldanix.Common.Core.ReportServices.XmlConfig;
 	using Meldanix.Core.License;
-	using Meldanix.Core.ReportServices.CoreAbstractions.Meldanix.Common.Core.DisplayItemAttributes;
 	using Meldanix.Core.ReportServices.CoreAbstractions.Meldanix.Core;
-	using Meldanix.Core.ReportServices.Enumerations;
-	using Meldanix.Core.ReportServices.Interfaces;
 	using Meldanix.Core.ReportServices.QueryEngines.Implementations;
-	using Meldanix.Core.ReportServices.QueryEngines.Internal.Docs;
-	using Meldanix.Core.ReportServices.QueryEngines.Internal.Docs.TableDefs;
 	using Meldanix.Data;
 	using Meldanix.Data.Legacy;
 	using Meldanix.Data.StaticQuery;

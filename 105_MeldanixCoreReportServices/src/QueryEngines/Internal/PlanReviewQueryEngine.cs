@@ -4,19 +4,13 @@ using System.Data;
 using System.Linq;
 using Meldanix.Common;
 using Meldanix.Common.Core.ReportServices;
-using Meldanix.Configuration.FeatureServices.API;
-using Meldanix.Configuration.FeatureServices.Features.PlanReview;
 using Meldanix.Impersonation;
 using Meldanix.Localization;
 using Meldanix.ReportingDashboards.Configuration;
-using Meldanix.ReportingDashboards.Configuration.Exceptions;
-using Meldanix.ReportingDashboards.Interop.Exceptions;
 using Meldanix.ReportingDashboards.QueryEngines;
-using Meldanix.ReportingDashboards.Server.Diagnostics;
 using Meldanix.ReportingDashboards.Shared.Data;
 using Meldanix.ReportingDashboards.Shared.Enumerations;
 using Meldanix.Types;
-using Meldanix.Types.UserManager;
 
 namespace Meldanix.Core.ReportServices.QueryEngines.Internal {
     /// <summary>

@@ -1,15 +1,8 @@
 using System.Collections.Generic;
 using Meldanix.Common.Core.ReportServices;
-using Meldanix.Configuration.FeatureServices.API;
-using Meldanix.Configuration.FeatureServices.Features.PlanReview;
-using Meldanix.Configuration.FeatureServices.Features.Integrations;
-using Meldanix.Configuration.FeatureServices.Features.Integrations.Core;
-using Meldanix.Configuration.FeatureServices.Features.Integrations.Models.Core;
-using Meldanix.DistributionServices;
 using Meldanix.Impersonation;
 using Meldanix.Types;
 
-using Meldanix.Types.UserManager;
 
 namespace Meldanix.Core.ReportServices.QueryEngines.Internal {
     /// <summary>

@@ -1,7 +1,6 @@
 namespace Meldanix.Core.ReportServices.QueryEngines.Internal
 {
     using Meldanix.Core.ReportServices.Data;
-    using Meldanix.Data.Legacy.Caching;
 
     /// <summary>
     /// Keys for the cached data held by the SQL engine. The timestamp entry tracks the select list

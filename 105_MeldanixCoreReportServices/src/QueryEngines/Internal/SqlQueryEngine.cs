@@ -17,7 +17,6 @@ using Meldanix.ReportingDashboards.CoreAbstractions.Meldanix.Core;
 using Meldanix.ReportingDashboards.CoreAbstractions.Meldanix.Core.Enumerations;
 using Meldanix.ReportingDashboards.Data;
 using Meldanix.ReportingDashboards.Providers;
-using Meldanix.ReportingDashboards.Security;
 using Meldanix.ReportingDashboards.Services;
 using Meldanix.ReportingDashboards.Shared.ConfigurationPropertyBag;
 using Meldanix.ReportingDashboards.Shared.Data;

@@ -1,7 +1,6 @@
 using Meldanix.Applications.Web;
 using Meldanix.Applications.Web.Security;
 using Meldanix.Applications.Web.Utilities;
-using Meldanix.Common.Core.StatusView.DTO.Components;
 using Meldanix.Controls.Web.EmbeddedPageProvider.Resources;
 using System;
 using System.Web.UI;

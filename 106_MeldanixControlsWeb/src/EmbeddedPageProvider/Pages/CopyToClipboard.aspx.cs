@@ -10,7 +10,6 @@ using Meldanix.Logging;
 using Meldanix.Public;
 using Meldanix.Services.Client;
 using Meldanix.Types;
-using Meldanix.Web.Controls;
 
 namespace Meldanix.Controls.Web.EmbeddedPageProvider.Pages
 {

@@ -11,8 +11,6 @@ using Meldanix.Controls.Web.EmbeddedPageProvider.Pages;
 using Meldanix.Logging;
 using Meldanix.Public;
 using Meldanix.Services.Client;
-using Meldanix.WorkView.BusinessLogic.Contract.Services;
-using Meldanix.WorkView.BusinessLogic.DependencyInjection;
 
 namespace Meldanix.Controls.Web.EmbeddedPageProvider.Pages
 {

@@ -1,10 +1,8 @@
 using Meldanix.Applications.Web;
 using Meldanix.Applications.Web.SOA;
 using Meldanix.Applications.Web.WindowsManager;
-using Meldanix.Common.Core.Printing;
 using Meldanix.Controls.Web.EmbeddedPageProvider.Resources;
 using Meldanix.Controls.Web.Printing;
-using Meldanix.Web.Resources.Scripts;
 using Microsoft.Extensions.Logging;
 using Newtonsoft.Json;
 using System;

@@ -15,8 +15,6 @@ using Meldanix.Common;
 using Meldanix.Controls.Web.AppEnabler;
 using Meldanix.Controls.Web.DatePicker;
 using Meldanix.Controls.Web.KeywordPanel;
-using Meldanix.Errors;
-using Meldanix.Security.CryptographyProvider;
 using Meldanix.Applications.Web.Locking;
 using Meldanix.Applications.Web.Locking.Extensions;
 using Meldanix.Public;

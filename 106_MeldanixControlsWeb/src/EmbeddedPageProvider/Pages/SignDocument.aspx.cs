@@ -1,7 +1,5 @@
 using Meldanix.Applications.Web;
 using Meldanix.Controls.Web.EmbeddedPageProvider.Resources;
-using Meldanix.Web.Client.WebApi.ApiServices.DigitalSignatures;
-using Meldanix.Web.Controls;
 using System;
 
 namespace Meldanix.Controls.Web.EmbeddedPageProvider.Pages

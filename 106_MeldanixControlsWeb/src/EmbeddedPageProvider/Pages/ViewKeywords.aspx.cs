@@ -8,11 +8,9 @@ using Meldanix.Applications.Web.Locking.Extensions;
 using Meldanix.Controls.Web;
 using Meldanix.Controls.Web.DatePicker;
 using Meldanix.Controls.Web.KeywordPanel;
-using Meldanix.Controls.Web.KeywordTypePicker;
 using Meldanix.Common;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
-using Meldanix.Web.Client.WebApi.ApiServices.Documents;
 using Meldanix.Logging;
 using Newtonsoft.Json;
 

@@ -3,8 +3,6 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using Meldanix.Applications.Web;
-using Meldanix.Web.Client.WebApi.ApiServices.DigitalSignatures;
-using Meldanix.Web.Controls;
 
 namespace Meldanix.Controls.Web.EmbeddedPageProvider.Pages
 {

@@ -1,8 +1,4 @@
 using Meldanix.Controls.Web.UniversalListControl.Columns;
-using Meldanix.Controls.Web.UniversalListControl.Renderers.Buttons;
-using Meldanix.Controls.Web.UniversalListControl.Renderers.Objects;
-using Meldanix.Controls.Web.UniversalListControl.Renderers.Text;
-using Meldanix.Controls.Web.UniversalListControl.Search;
 
 namespace Meldanix.Controls.Web.UniversalListControl.Columns
 {

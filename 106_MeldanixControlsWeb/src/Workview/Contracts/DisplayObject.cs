@@ -1,6 +1,5 @@
 using Meldanix.Public;
 using Meldanix.WorkView;
-using Meldanix.WorkView.Objects;
 
 namespace Meldanix.Controls.Web.Workview.Contracts
 {

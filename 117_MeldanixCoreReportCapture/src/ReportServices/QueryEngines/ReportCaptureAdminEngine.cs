@@ -4,7 +4,6 @@ using System.Linq;
 using Meldanix.ReportingDashboards.QueryEngines;
 using Meldanix.ReportingDashboards.Shared.Interfaces;
 using Meldanix.ReportingDashboards.Shared.Enumerations;
-using Meldanix.ReportingDashboards.DataProviders;
 using Meldanix.ReportingDashboards.Configuration;
 using Meldanix.ReportingDashboards.Shared.RelativeDateTimes;
 using Meldanix.ReportingDashboards.Data;

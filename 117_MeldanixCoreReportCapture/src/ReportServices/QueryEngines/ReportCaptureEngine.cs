@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Meldanix.ReportingDashboards.Configuration;
-using Meldanix.ReportingDashboards.DataProviders;
 using Meldanix.ReportingDashboards.QueryEngines;
 using Meldanix.ReportingDashboards.Shared.Data;
 using Meldanix.Common.Core.ReportCapture;

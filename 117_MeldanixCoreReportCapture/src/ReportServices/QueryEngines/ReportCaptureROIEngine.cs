@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Common;
-using Meldanix.Config;
 using Meldanix.Core.License;
 using Meldanix.Core.ReportCapture.Handlers;
 using Meldanix.Core.ReportCapture.ReportServices.Data;

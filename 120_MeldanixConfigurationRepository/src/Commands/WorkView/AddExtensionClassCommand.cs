@@ -1,7 +1,6 @@
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Configuration.Repository;
 using Meldanix.Configuration.Repository.Items;
-using Meldanix.Data.Legacy.Data;
 using FenteLor;
 using System;
 using System.Linq;

@@ -1,6 +1,5 @@
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Configuration.Repository;
-using Meldanix.Common.Core.Libraries;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Configuration.Repository;
 using Meldanix.Configuration.Repository.Items;

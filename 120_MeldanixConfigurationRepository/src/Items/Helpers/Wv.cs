@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Meldanix.Unity.Workflow;
-using Meldanix.Workflow.Services.Client;
 using Meldanix.Types;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.WorkView;

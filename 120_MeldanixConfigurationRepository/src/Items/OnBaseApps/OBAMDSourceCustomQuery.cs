@@ -1,7 +1,6 @@
 using Meldanix.Common;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Model;
-using Meldanix.Common.Core.OnBaseApps.Flags;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Configuration.Repository.Items.Helpers;

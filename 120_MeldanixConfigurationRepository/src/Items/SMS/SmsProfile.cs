@@ -17,7 +17,6 @@ using Meldanix.Configuration.Repository.Commands;
 
 using Meldanix.Configuration.Repository.Items.Helpers;
 
-using Meldanix.Data.Legacy.Sql;
 
 using FenteLor;
 

@@ -16,7 +16,6 @@ using Meldanix.Common.Core;
 
 using Meldanix.Common.Core.Repository;
 
-using Meldanix.Data.Legacy.Sql;
 
 using Meldanix.Unity;
 

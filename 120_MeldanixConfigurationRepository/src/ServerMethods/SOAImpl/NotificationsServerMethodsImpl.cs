@@ -1,5 +1,4 @@
 using Meldanix.Common.Core.Notifications;
-using Meldanix.Common.Utility;
 using Meldanix.Configuration.Repository.Server;
 using Meldanix.Logging;
 using Meldanix.Services.Client;

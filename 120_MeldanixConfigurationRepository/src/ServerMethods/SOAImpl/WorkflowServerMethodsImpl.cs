@@ -1,7 +1,6 @@
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Configuration.Repository;
-using Meldanix.Common.Core.Core;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Scheduler;
 using Meldanix.Common.Core.Workflow;
@@ -14,7 +13,6 @@ using Meldanix.Types;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Cca;
 using Meldanix.Workflow.Cca.Api;
-using Meldanix.Workflow.Cca.Api.Settings;
 using Meldanix.Workflow.Cca.Api.SystemIssues;
 using Meldanix.Workflow.Shared;
 using Meldanix.Workflow.Shared.WAM;

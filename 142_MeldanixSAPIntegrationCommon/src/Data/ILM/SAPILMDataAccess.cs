@@ -4,7 +4,6 @@ using System.Globalization;
 using System.Linq;
 using System.Net;
 
-using Meldanix.Data.DbSchema;
 using Meldanix.Logging;
 using Meldanix.SAPIntegration.Common;
 using Meldanix.SAPIntegration.Common.Data;

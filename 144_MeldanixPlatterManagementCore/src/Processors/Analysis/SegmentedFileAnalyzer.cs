@@ -2,7 +2,6 @@ namespace Meldanix.PlatterManagement.Core.Processors.Analysis
 {
     using Meldanix.Common.Core.Model.PlatterManagement;
     using Meldanix.PlatterManagement.Core.Streams;
-    using Meldanix.PlatterManagement.Core.Utility;
     using Meldanix.PlatterManagement.DataObjects;
     using Meldanix.Localization;
     using System;

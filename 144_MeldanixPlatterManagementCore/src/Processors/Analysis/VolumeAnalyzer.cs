@@ -3,7 +3,6 @@ namespace Meldanix.PlatterManagement.Core.Processors.Analysis
     using Meldanix.Common.Core.Model.PlatterManagement;
     using Meldanix.Localization;
     using Meldanix.PlatterManagement.Core.PlatterAccess;
-    using Meldanix.PlatterManagement.Core.Utility;
     using Meldanix.PlatterManagement.DataAccess.Interfaces;
     using Meldanix.PlatterManagement.DataObjects;
     using FenteLor;

@@ -1,7 +1,6 @@
 using Meldanix.PlatterManagement.Core.PlatterAccess;
 using Meldanix.PlatterManagement.Core.StorageImpl;
 using Meldanix.PlatterManagement.Core.StorageImpl.DDS;
-using Meldanix.PlatterManagement.Core.Utility;
 using Meldanix.PlatterManagement.DataAccess.Interfaces;
 using Meldanix.PlatterManagement.DataObjects;
 using FenteLor;

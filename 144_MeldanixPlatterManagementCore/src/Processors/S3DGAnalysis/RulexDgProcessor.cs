@@ -5,7 +5,6 @@ using Meldanix.PlatterManagement.DataAccess.Interfaces;
 using Meldanix.PlatterManagement.DataObjects;
 using Meldanix.Common.Core.Model.PlatterManagement;
 using Meldanix.Common.Core.Scheduler;
-using Meldanix.PlatterManagement.Core.Utility;
 using System.Threading;
 using Meldanix.Localization;
 

@@ -1,5 +1,4 @@
 using Meldanix.PlatterManagement.Core.PlatterAccess;
-using Meldanix.PlatterManagement.Core.Utility;
 using Meldanix.PlatterManagement.DataObjects;
 using System;
 

@@ -5,8 +5,6 @@ using Meldanix.PlatterManagement.DataAccess.Extensions;
 using Meldanix.PlatterManagement.DataAccess.Interfaces;
 using Meldanix.PlatterManagement.DataObjects;
 using Meldanix.PlatterManagement.Core.PlatterAccess;
-using Meldanix.PlatterManagement.Monitoring;
-using Meldanix.PlatterManagement.Core.Utility;
 using Meldanix.PlatterManagement.Core.Logging;
 namespace Meldanix.PlatterManagement.Core.StorageImpl.FileNet
 {

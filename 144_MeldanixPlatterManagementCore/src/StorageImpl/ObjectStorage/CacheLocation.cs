@@ -4,7 +4,6 @@ using Meldanix.ObjectStorage;
 using Meldanix.ObjectStorage.Data;
 using System.IO;
 using System.Net;
-using Meldanix.ObjectStorage.Util;
 
 namespace Meldanix.PlatterManagement.Core.StorageImpl.ObjectStorage
 {

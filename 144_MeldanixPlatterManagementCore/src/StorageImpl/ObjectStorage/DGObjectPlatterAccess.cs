@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using Meldanix.ObjectStorage;
 using Meldanix.ObjectStorage.Data;
-using Meldanix.ObjectStorage.Util;
 using Meldanix.PlatterManagement.DataAccess.Interfaces;
 using Meldanix.PlatterManagement.DataObjects;
 using Meldanix.PlatterManagement.Core.PlatterAccess;

@@ -6,7 +6,6 @@ namespace Meldanix.PlatterManagement.Core.StorageImpl.ObjectStorage
     using System.Text;
     using Meldanix.PlatterManagement.DataAccess.Interfaces;
     using Meldanix.PlatterManagement.Dependencies;
-    using Meldanix.PlatterManagement.Dependencies.Cryptography;
 
     /// <summary>
     /// Gets the configured information from the platter management module to generate an ObjectStore encryption object

@@ -4,7 +4,6 @@ using System.IO;
 using Meldanix.ObjectStorage;
 using Meldanix.ObjectStorage.Data;
 using Meldanix.PlatterManagement.DataObjects;
-using Meldanix.PlatterManagement.Core.Utility;
 using Meldanix.PlatterManagement.DataAccess;
 using Core = Meldanix.PlatterManagement.Core;
 using Meldanix.PlatterManagement.Core.Streams;

@@ -2,7 +2,6 @@ using System;
 using System.Reflection;
 using Core = Meldanix.PlatterManagement.Core;
 using Meldanix.ObjectStorage;
-using Meldanix.PlatterManagement.DataAccess.Extensions.Common;
 using Meldanix.PlatterManagement.DataObjects;
 
 namespace Meldanix.PlatterManagement.Core.StorageImpl.ObjectStorage

@@ -3,7 +3,6 @@ using System.IO;
 using System.Security.Cryptography;
 using Meldanix.ObjectStorage;
 using Core = Meldanix.PlatterManagement.Core;
-using Meldanix.PlatterManagement.Core.Utility;
 using Meldanix.PlatterManagement.Core.Streams;
 
 namespace Meldanix.PlatterManagement.Core.StorageImpl.ObjectStorage

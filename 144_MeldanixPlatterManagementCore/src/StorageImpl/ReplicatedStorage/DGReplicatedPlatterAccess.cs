@@ -1,6 +1,5 @@
 using Meldanix.PlatterManagement.DataAccess.Interfaces;
 using Meldanix.PlatterManagement.Core.PlatterAccess;
-using Meldanix.PlatterManagement.Core.Utility;
 using Meldanix.PlatterManagement.DataObjects;
 
 namespace Meldanix.PlatterManagement.Core.StorageImpl.ReplicatedStorage

@@ -2,7 +2,6 @@ using System;
 
 using Meldanix.PlatterManagement.DataAccess.Interfaces;
 using Meldanix.PlatterManagement.Core.PlatterAccess;
-using Meldanix.PlatterManagement.Core.Utility;
 using Meldanix.PlatterManagement.DataObjects;
 
 namespace Meldanix.PlatterManagement.Core.StorageImpl.ThirdPartyECM

@@ -2,7 +2,6 @@ namespace Meldanix.PlatterManagement.Core.StorageImpl.Tivoli
 {
     using Meldanix.PlatterManagement.Core.PlatterAccess;
     using Meldanix.PlatterManagement.Core.StorageImpl;
-    using Meldanix.PlatterManagement.Core.Utility;
     using Meldanix.PlatterManagement.DataObjects;
 
     /// <summary>

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.Net;
-using Meldanix.Cpl.Exceptions;
 using Meldanix.Types;
-using Meldanix.Utility;
 using Meldanix.Workflow.Services;
 using Microsoft.CSharp;
 using System.Runtime;

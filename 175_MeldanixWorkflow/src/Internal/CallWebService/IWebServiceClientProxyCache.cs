@@ -4,8 +4,6 @@ using Meldanix.Workflow.Services;
 using ImgAppWebService;
 using System.Reflection;
 using System.Web.Services.Configuration;
-using Meldanix.Collections;
-using Meldanix.Collections.Extensions;
 
 namespace Meldanix.Workflow.Internal.CallWebService
 {

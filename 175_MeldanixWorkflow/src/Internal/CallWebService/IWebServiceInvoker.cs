@@ -2,10 +2,7 @@ using System;
 using System.Reflection;
 using System.Web.Services;
 using System.Xml;
-using Meldanix.Cpl;
-using Meldanix.Cpl.Exceptions;
 using Meldanix.IO;
-using Meldanix.Utility;
 using Meldanix.Workflow.Services;
 
 namespace Meldanix.Workflow.Internal.CallWebService

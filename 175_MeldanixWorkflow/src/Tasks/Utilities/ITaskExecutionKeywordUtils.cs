@@ -1,17 +1,8 @@
 using System.Collections.Generic;
 using Meldanix.Keywords;
-using Meldanix.Keywords.API;
-using Meldanix.Processing;
-using Meldanix.Processing.Indexing.Core.Validation;
 using Meldanix.Types;
-using Meldanix.Utils.Xml;
-using Meldanix.Workflow.Events.Services;
-using Meldanix.Workflow.Exceptions;
-using Meldanix.Workflow.Keywords.Types;
-using Meldanix.Workflow.QueryHandling;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Shared;
-using Meldanix.Workflow.Services.Internal;
 using Meldanix.Workflow.TaskExecution;
 using Meldanix.Workflow.WorkItemQuery;
 using Meldanix.Workflow.WorkItemQuery.Results;

@@ -1,4 +1,3 @@
-using Meldanix.Utils.Xml;
 using Meldanix.Workflow.PropertyBags;
 
 namespace Meldanix.Workflow.Tasks.Utilities

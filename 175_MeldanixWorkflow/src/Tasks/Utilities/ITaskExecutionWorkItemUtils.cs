@@ -1,27 +1,11 @@
 using System.Collections.Generic;
 using Meldanix.Types;
 using Meldanix.Logging;
-using Meldanix.WorkView.API;
-using Meldanix.WorkView.API.Constants;
-using Meldanix.Utils.Xml;
-using Meldanix.Workflow.Caching;
-using Meldanix.Workflow.EMIXmlParsers;
-using Meldanix.Workflow.Events.Services;
-using Meldanix.Workflow.NodeExecution;
-using Meldanix.Workflow.NodeExecution.ExecutionParameters;
-using Meldanix.Workflow.NodesPersistence.Database;
-using Meldanix.Workflow.QueryHandling;
-using Meldanix.Workflow.ServiceLink.APIUtils.DataTransferObjects;
 using Meldanix.Workflow.Services;
-using Meldanix.Workflow.Services.Exceptions;
 using Meldanix.Workflow.Shared;
-using Meldanix.Workflow.Services.Documents.ServerSide.Database;
-using Meldanix.Workflow.Services.Internal;
-using Meldanix.Workflow.Services.Legacy;
 using Meldanix.Workflow.TaskExecution;
 using Meldanix.Workflow.WorkItemQuery;
 using Meldanix.Workflow.WorkItemQuery.Results;
-using Meldanix.Workflow.WorkView.Interfaces;
 
 namespace Meldanix.Workflow.Tasks.Utilities
 {

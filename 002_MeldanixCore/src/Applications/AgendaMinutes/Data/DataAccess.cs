@@ -1,7 +1,6 @@
 using Meldanix.Core.Applications.AgendaMinutes.Services;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
-using Meldanix.Data.QueryContexts;
 using Meldanix.Data.StaticQuery;
 
 using System;

@@ -7,17 +7,12 @@ using Meldanix.Common.Core.AgendaMinutes;
 using Meldanix.Core.Applications.AgendaMinutes.Services;
 using Meldanix.Core.Applications.AgendaMinutes.UnityForms;
 using Meldanix.Core.Media.Data;
-using Meldanix.CultureLibrary;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
-using Meldanix.Data.Schema;
 using Meldanix.Entity;
-using Meldanix.Entity.Repository;
 using FenteLor;
-using Meldanix.SessionManagement;
 using Meldanix.Public;
 using Meldanix.StateStore.Abstractions;
-using Meldanix.StateStore.Scheduler;
 using Meldanix.Types;
 using Meldanix.Workflow;
 

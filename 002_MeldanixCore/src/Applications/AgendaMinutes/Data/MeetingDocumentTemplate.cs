@@ -1,6 +1,5 @@
 using System;
 using Meldanix.Data.Legacy;
-using Meldanix.Types.Legacy;
 using FenteLor;
 using Meldanix.Common;
 using Meldanix.Applications.AgendaMinutes.Common;

@@ -26,7 +26,6 @@ using DataSourceType = Meldanix.Common.Forms.DataSourceType;
 using Meldanix.Applications.AgendaMinutes.Common.Model;
 using AgendaMinutes = Meldanix.Common.Core.AgendaMinutes;
 using Meldanix.Logging;
-using Meldanix.Services.Common.Logging;
 using AgendaItem = Meldanix.Core.Applications.AgendaMinutes.Data.AgendaItem;
 
 namespace Meldanix.Core.Applications.AgendaMinutes.Services

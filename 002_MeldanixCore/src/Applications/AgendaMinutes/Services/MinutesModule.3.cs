@@ -10,7 +10,6 @@ using Meldanix.Core.Media.Data;
 using Meldanix.Logging;
 using Meldanix.Data.Legacy;
 using Meldanix.Common;
-using Meldanix.Data.Common;
 using System.Collections.Generic;
 using System;
 using System.Data;

@@ -6,7 +6,6 @@ using Meldanix.Common.Core.AgendaMinutes;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Applications.AgendaMinutes.Common;
 using Meldanix.Core.Applications.AgendaMinutes.Data;
-using Meldanix.DataProvider.Core;
 using Meldanix.Logging;
 using RollCall = Meldanix.Applications.Minutes.Common.RollCall;
 using RollCallItem = Meldanix.Core.Applications.AgendaMinutes.Data.RollCallItem;

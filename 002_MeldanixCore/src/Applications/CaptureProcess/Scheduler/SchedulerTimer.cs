@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Text;
 using System.Threading;
-using Meldanix.Base.net.DataAccess;
 using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Scheduler;

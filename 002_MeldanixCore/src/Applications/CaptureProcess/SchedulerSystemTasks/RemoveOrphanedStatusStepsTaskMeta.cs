@@ -1,6 +1,5 @@
 using System;
 using System.Threading;
-using Meldanix.Base.net.DataAccess;
 using Meldanix.Common;
 using Meldanix.Common.Core.Scheduler;
 using Meldanix.Core.Scanning.Data;

@@ -9,9 +9,6 @@ using Meldanix.Disconnected.Core.Signature;
 using Meldanix.Disconnected.Core.Sync;
 using Meldanix.Disconnected.Core.Sync.Actions;
 using Meldanix.Logging;
-using Meldanix.TS.Forms;
-using Meldanix.TS.Forms.Entities;
-using Meldanix.TS.Forms.Rendering;
 using Document = Meldanix.Document;
 
 namespace Meldanix.Core.Briefcase.Sync.SyncTypeProcessors

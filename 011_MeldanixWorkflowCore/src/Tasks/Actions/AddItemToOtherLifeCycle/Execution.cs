@@ -1,19 +1,14 @@
 using System;
 using Meldanix.Logging;
-using Meldanix.Service.Command.Client;
 using Meldanix.Workflow;
 using Meldanix.Workflow.PropertyBags;
 using Meldanix.Workflow.Providers;
 using Meldanix.Workflow.Shared;
-using Meldanix.Workflow.Sql;
 using Meldanix.Workflow.SuspendedTasks;
 using Meldanix.Workflow.Tasks;
-using Meldanix.Workflow.Tasks.Actions.AddItemToOtherLifeCycle;
 using Microsoft.Extensions.Logging;
 using Meldanix.Workflow.Internal;
 using Meldanix.Workflow.Services;
-using Meldanix.Workflow.Configurations;
-using Meldanix.Workflow.Expressions.PropertyBag;
 using Meldanix.Workflow.WorkItemQuery.Results;
 
 namespace Meldanix.Workflow.Core.Tasks.Actions.AddItemToOtherLifeCycle

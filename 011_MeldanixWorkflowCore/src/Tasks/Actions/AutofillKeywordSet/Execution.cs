@@ -6,7 +6,6 @@ using Meldanix.Common.Core.Keywords;
 using Meldanix.Core;
 using Meldanix.Core.Keysets;
 using Meldanix.Core.Unity;
-using Meldanix.EntityService;
 using Meldanix.Keywords;
 using Meldanix.Workflow.Shared;
 using Meldanix.Workflow.SuspendedTasks;

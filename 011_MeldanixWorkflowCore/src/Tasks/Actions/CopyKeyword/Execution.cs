@@ -2,8 +2,6 @@ using System;
 
 using Meldanix.Core;
 using Meldanix.Core.Audit;
-using Meldanix.Core.Common.Core.Unity;
-using Meldanix.Core.Diagnostics.Debugging;
 using Meldanix.Keywords;
 using Meldanix.Logging;
 using Meldanix.Providers;

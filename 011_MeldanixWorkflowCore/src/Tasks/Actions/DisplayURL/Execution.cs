@@ -1,15 +1,11 @@
 using System.Text;
 using System.Web;
-using Meldanix.Extensions;
 using Meldanix.Keywords;
 using Meldanix.Providers;
 using Meldanix.Server;
-using Meldanix.Service;
 using Meldanix.Workflow.Providers;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Shared;
-using Meldanix.Workflow.Shared.Security;
-using Meldanix.Workflow.Shared.Tasks;
 using Meldanix.Workflow.SuspendedTasks;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Actions.DisplayURL;

@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using Meldanix.Logging;
-using Meldanix.Service;
 using Meldanix.Workflow.CLI.Services;
 using Meldanix.Workflow.PropertyBags;
 using Meldanix.Workflow.Shared;

@@ -14,7 +14,6 @@ using Meldanix.Workflow.Internal;
 using Meldanix.Workflow.Internal.Security;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Shared;
-using Meldanix.Workflow.Shared.Fluent;
 using Meldanix.Workflow.SuspendedTasks;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Actions.ReIndexDocument;

@@ -4,21 +4,15 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Schema;
 using Meldanix;
-using Meldanix.UnityServices;
-using Meldanix.UnityServices.Security;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Actions;
-using Meldanix.Workflow.Rules;
 using Meldanix.Workflow.SuspendedTasks;
 using Meldanix.Workflow.WorkItemQuery.Results;
 using Meldanix.Core;
 using Meldanix.Types;
 using Meldanix.Unity.Configuration;
-using Meldanix.Unity.WorkflowFrameworkServices;
-using Meldanix.Unity.WorkflowFrameworkServices.Core.Meta;
-using Meldanix.Unity.WorkflowFrameworkServices.Core.Meta.Questions;
 using Meldanix.Workflow.Internal;
 using Meldanix.Workflow.Shared;
 using Guard = Meldanix.Workflow.Shared.Guard;
@@ -28,7 +22,6 @@ using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Expressions;
 using Microsoft.Extensions.Logging;
-using Meldanix.Caching;
 
 #region SetPriorityOnItem
 namespace Meldanix.Workflow.Core.Tasks.Actions.SetPriorityOnItem

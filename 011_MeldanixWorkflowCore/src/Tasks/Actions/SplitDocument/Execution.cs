@@ -5,7 +5,6 @@ using System;
 using System.Linq;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Keywords;
-using Meldanix.Core.Entities.Extensions;
 using Meldanix.Keywords;
 using Meldanix.Workflow.Core.Security;
 using Meldanix.Workflow.Internal;
@@ -15,7 +14,6 @@ using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Shared;
 using Meldanix.Workflow.SuspendedTasks;
 using Meldanix.Workflow.Tasks.Actions.SplitDocument;
-using Meldanix.Core.Security.Elements;
 
 namespace Meldanix.Workflow.Core.Tasks.Actions.SplitDocument
 {

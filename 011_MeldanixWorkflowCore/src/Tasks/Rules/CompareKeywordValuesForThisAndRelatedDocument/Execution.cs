@@ -3,10 +3,7 @@ namespace Meldanix.Workflow.Core.Tasks.Rules.CompareKeywordValuesForThisAndRelat
     using System.Collections.Generic;
 
     using Meldanix.Common.Core;
-    using Meldanix.EvalUtils;
     using Meldanix.Keywords;
-    using Meldanix.Patterns.Properties;
-    using Meldanix.Shared.Core;
     using Meldanix.Workflow;
     using Meldanix.Workflow.PropertyBags;
     using Meldanix.Workflow.Services;

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Runtime.Versioning;
 
 using Meldanix.Common.Core;
-using Meldanix.ISDK.PlugIn;
 using Meldanix.Workflow.Shared;
 using Meldanix.Workflow.WorkItemQuery.Results;
 using Meldanix.Entity;

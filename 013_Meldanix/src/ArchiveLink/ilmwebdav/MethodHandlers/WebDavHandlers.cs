@@ -4,7 +4,6 @@ using System.Web;
 using System.Xml;
 using Meldanix.Logging;
 using Microsoft.Extensions.Logging;
-using Meldanix.ArchiveLink.ilmwebdav.Enums;
 
 namespace Meldanix.ArchiveLink.ilmwebdav.MethodHandlers
 {

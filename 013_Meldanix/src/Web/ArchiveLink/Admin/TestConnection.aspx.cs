@@ -7,7 +7,6 @@ using System.Web.UI.WebControls;
 
 using Meldanix.SAPIntegration;
 using Meldanix.SAPIntegration.Common.Data;
-using Meldanix.SAPIntegration.Common.SAP;
 using Meldanix.SAPIntegration.Common.SAPTypes;
 using Meldanix.Logging;
 

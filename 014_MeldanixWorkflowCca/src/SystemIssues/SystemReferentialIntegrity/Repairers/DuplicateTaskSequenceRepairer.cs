@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
-using Meldanix.Api.Cca;
 using FenteLor;
 using Meldanix.Workflow.Cca.Data;
 

@@ -8,7 +8,6 @@ using Meldanix.FullText;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Data.StaticQuery;
-using Meldanix.Data.Workflow;
 using Meldanix.Logging;
 using FenteLor;
 using Meldanix.Services;

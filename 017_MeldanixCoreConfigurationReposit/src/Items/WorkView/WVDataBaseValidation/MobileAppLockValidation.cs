@@ -1,7 +1,6 @@
 using Meldanix.Configuration.Repository;
 using Meldanix.Core.Configuration.Repository.Data;
 using Meldanix.Core.Configuration.Repository.WorkView;
-using Meldanix.Data.StaticQuery.GeneratedColumns;
 using FenteLor;
 using Meldanix.WorkView;
 

@@ -1,4 +1,3 @@
-using Meldanix.Collections;
 using Meldanix.Common;
 using Meldanix.Common.Core.WorkView;
 using FenteLor;

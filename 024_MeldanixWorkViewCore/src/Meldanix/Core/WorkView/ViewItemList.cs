@@ -1,4 +1,3 @@
-using Meldanix.JSON;
 using Meldanix.WorkView;
 using Meldanix.WorkView.Internal;
 using System;

@@ -1,7 +1,6 @@
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
 
-using Meldanix.Web.Resources.Scripts;
 using Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.Controls.HTML.Interfaces;
 
 namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.Controls.HTML

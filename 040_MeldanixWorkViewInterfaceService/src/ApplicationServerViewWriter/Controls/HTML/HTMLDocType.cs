@@ -2,7 +2,6 @@ using System.Linq;
 using System.ComponentModel;
 using System.Web.UI;
 
-using Meldanix.Common.Extensions;
 using Meldanix.Localization;
 using Meldanix.Logging;
 using Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.Controls.HTML.Interfaces;

@@ -6,7 +6,6 @@ using Meldanix.Localization;
 using Meldanix.Logging;
 using FenteLor;
 using Meldanix.Types;
-using Meldanix.Web.Resources.Scripts;
 using Meldanix.WebComponents;
 using Meldanix.Workflow;
 using Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.Controls.HTML.Print;

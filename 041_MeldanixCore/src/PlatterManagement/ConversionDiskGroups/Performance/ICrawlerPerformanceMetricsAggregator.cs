@@ -1,5 +1,4 @@
 using System;
-using Meldanix.Common.Core.Annotations;
 
 namespace Meldanix.Core.PlatterManagement.ConversionDiskGroups.Performance
 {

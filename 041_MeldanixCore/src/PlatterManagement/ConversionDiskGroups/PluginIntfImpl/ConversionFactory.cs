@@ -1,6 +1,5 @@
 using Meldanix;
 using Meldanix.ConversionFrameworkPluginInterface;
-using Meldanix.CoreTypesEMIT;
 using Meldanix.Keywords;
 using Meldanix.PlatterManagement.DataObjects;
 using Meldanix.ThirdPartyConversionFramework;

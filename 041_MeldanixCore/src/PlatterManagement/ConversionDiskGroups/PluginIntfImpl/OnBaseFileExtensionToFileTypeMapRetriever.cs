@@ -1,5 +1,4 @@
 using Meldanix.Common.Core.Keywords;
-using Meldanix.CoreTypesEMIT;
 using System.Collections.Generic;
 using System.Linq;
 

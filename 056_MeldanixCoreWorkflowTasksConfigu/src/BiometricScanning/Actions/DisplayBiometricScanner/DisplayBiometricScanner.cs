@@ -1,20 +1,12 @@
 using Meldanix.Common;
-using Meldanix.Common.Core.BiometricScanning;
-using Meldanix.Common.Core.BiometricScanning.Enumerations;
 using Meldanix.Common.Core.Configuration;
-using Meldanix.Common.Core.HelpCenter;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Repository.ConfigReport;
 using Meldanix.Common.Core.Repository.Services;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
-using Meldanix.Core.Workflow.Tasks.Configuration.Groupings.GroupDefinitions;
-using Meldanix.Core.Workflow.Tasks.Configuration.Helpers;
-using Meldanix.Core.Workflow.Tasks.Configuration.Rules.PropertyRules;
 using Meldanix.Core.Workflow.Tasks.Configuration.ValidationIssues;
 using Meldanix.Localization;
-using Meldanix.Utility.UI.Wpf.Markup;
-using Meldanix.ValueObjects;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;
 using System;
@@ -25,8 +17,6 @@ using Meldanix.Configuration.Repository;
 using Meldanix.Configuration.Repository.ConfigReport;
 using Meldanix.Core.Workflow.Tasks.Configuration.BiometricScanning.Actions.DisplayBiometricScanner;
 using Meldanix.Common.Core.Workflow.Tasks;
-using Meldanix.Workflow.Tasks.GroupCondition;
-using Meldanix.Core.Workflow.Tasks.Configuration.BiometricScanning.Common.BiometricTaskTypes;
 
 
 

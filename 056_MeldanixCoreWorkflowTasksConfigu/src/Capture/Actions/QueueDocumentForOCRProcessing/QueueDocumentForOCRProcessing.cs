@@ -9,9 +9,7 @@ using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
 using Meldanix.Core.Workflow.Tasks.Configuration.Properties;
 using Meldanix.Core.Workflow.Tasks.Configuration.ValidationIssues;
 using Meldanix.Localization;
-using Meldanix.Utility.UI.Wpf.Markup;
 using Meldanix.Workflow.Tasks;
-using Meldanix.Workflow.Tasks.GroupCondition;
 using Meldanix.Workflow;
 using System;
 using System.Collections.Generic;
@@ -21,7 +19,6 @@ using System.Threading.Tasks;
 using Meldanix.Configuration.Repository;
 using Meldanix.Core.Workflow.Tasks.Configuration.Capture.Actions.QueueDocumentForOCRProcessing;
 using Meldanix.Common.Core.Workflow.Tasks;
-using Meldanix.Common.Core.HelpCenter;
 
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Capture.Actions.QueueDocumentForOCRProcessing

@@ -1,5 +1,4 @@
 using Meldanix.Common.Core.Workflow.Tasks;
-using Meldanix.Common.Repository.KeywordTypes;
 using Meldanix.Workflow.Configuration;
 using Meldanix.Workflow.Tasks;
 

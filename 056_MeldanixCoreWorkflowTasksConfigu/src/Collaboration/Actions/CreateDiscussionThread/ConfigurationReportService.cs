@@ -5,7 +5,6 @@ using System.Collections.Generic;
 
 using Meldanix.Common;
 using Meldanix.Common.Core.Workflow.Tasks;
-using Meldanix.Configuration.Common.ObjectPrinter;
 using Meldanix.Localization;
 using Meldanix.Workflow.DatabaseFlags;
 

@@ -4,8 +4,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Workflow.Tasks;
-using Meldanix.Common.Repository.KeywordTypes;
-using Meldanix.Common.Repository.SearchQueries;
 using Meldanix.Workflow.Tasks;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Collaboration.Actions.CreateDiscussionThread

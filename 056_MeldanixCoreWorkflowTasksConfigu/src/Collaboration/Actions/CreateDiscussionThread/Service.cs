@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using Meldanix.Common.Core.Workflow.Tasks;
-using Meldanix.Configuration.ServerModule;
 using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
 using Meldanix.Types;
 using Meldanix.Workflow;

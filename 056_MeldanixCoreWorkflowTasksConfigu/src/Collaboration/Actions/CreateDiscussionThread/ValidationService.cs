@@ -5,7 +5,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Workflow.Tasks;
-using Meldanix.Common.Repository.SearchQueries;
 using Meldanix.Configuration.Repository;
 using Meldanix.Workflow;
 using System.Diagnostics.CodeAnalysis;

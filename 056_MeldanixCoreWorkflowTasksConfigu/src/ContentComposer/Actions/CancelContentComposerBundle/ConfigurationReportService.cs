@@ -5,9 +5,7 @@ using Meldanix.Common.Core;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Repository.ConfigReport;
 using Meldanix.Common.Core.Workflow.Tasks;
-using Meldanix.Common.Utility;
 using Meldanix.Configuration.Repository.ConfigReport;
-using Meldanix.Configuration.Common.ObjectPrinter;
 using Meldanix.Localization;
 using Meldanix.Workflow.Tasks;
 

@@ -1,11 +1,8 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using Meldanix.Common.Core.Workflow.Tasks;
-using Meldanix.Configuration.ServerModule;
-using Meldanix.Configuration.Common.ObjectPrinter;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Configuration.Repository.Items;
-using Meldanix.Configuration.Common.ServerModule;
 using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
 using Meldanix.Types;
 using Meldanix.Workflow;

@@ -6,11 +6,9 @@ using Meldanix.Configuration.Repository.ValidationIssues;
 using Meldanix.Core.Workflow.Tasks.Configuration.ValidationIssues;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Repository;
-using Meldanix.Configuration.Common.ObjectPrinter;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow;
-using Meldanix.Common.Core.HyperMedia.WorkflowTask;
 using Meldanix.Localization;
 using Meldanix.Common;
 

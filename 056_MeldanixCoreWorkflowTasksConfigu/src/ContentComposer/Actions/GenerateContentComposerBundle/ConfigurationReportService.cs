@@ -3,7 +3,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using Meldanix.Common.Core.Workflow.Enumerations;
 using Meldanix.Common.Core.Workflow.Tasks;
-using Meldanix.Common.Core.State;
 using Meldanix.Localization;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Configuration.Repository.ConfigReport;

@@ -2,8 +2,6 @@ using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Repository.Items;
 using Meldanix.Common.Core.Workflow.Tasks;
-using Meldanix.Configuration.Essentials;
-using Meldanix.Configuration.Types;
 using Meldanix.Workflow.Configuration;
 using Meldanix.Workflow.Tasks;
 

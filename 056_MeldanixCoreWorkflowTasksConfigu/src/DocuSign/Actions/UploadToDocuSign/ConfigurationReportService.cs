@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Meldanix.Common;
-using Meldanix.Common.Core.AuditLog;
 using Meldanix.Common.Core.Repository.ConfigReport;
 using Meldanix.Common.Core.Workflow;
 using Meldanix.Common.Core.Workflow.Tasks;

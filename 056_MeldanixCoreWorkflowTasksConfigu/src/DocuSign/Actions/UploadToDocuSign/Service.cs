@@ -1,5 +1,4 @@
 using System;
-using Meldanix.Common.Core.AuditLog;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Workflow;
 using Meldanix.Common.Core.Workflow.Tasks;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Meldanix.Common;
-using Meldanix.Common.Core.AuditLog;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Repository.ConfigReport;
 using Meldanix.Common.Core.Workflow;

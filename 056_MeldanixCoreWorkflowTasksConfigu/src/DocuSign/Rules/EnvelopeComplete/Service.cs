@@ -1,4 +1,3 @@
-using Meldanix.Common.Core.AuditLog;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Workflow.Tasks;

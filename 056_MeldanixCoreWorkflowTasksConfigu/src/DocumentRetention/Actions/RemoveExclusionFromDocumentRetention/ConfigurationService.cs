@@ -1,11 +1,8 @@
 using System.Collections.Generic;
-using Meldanix.Core.WorkflowCommon;
-using Meldanix.Core.WorkflowCommon.ConfigurationItems;
 using Meldanix.Common.Core.Repository.ConfigReport;
 using Meldanix.Configuration.Repository.ConfigReport;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Common.Core.Repository.Services;
-using Meldanix.ProductTypes;
 using Meldanix.Configuration.Repository.Items;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Workflow;

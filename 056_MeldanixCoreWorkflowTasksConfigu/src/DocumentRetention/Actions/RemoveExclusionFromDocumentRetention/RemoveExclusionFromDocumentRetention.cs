@@ -1,14 +1,10 @@
 using System;
 using Meldanix.Common.Core;
 using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
-using Meldanix.Core.WorkflowCommon;
-using Meldanix.Core.WorkflowCommon.ConfigurationItems;
 using Meldanix.Common.Core.Repository.ConfigReport;
-using Meldanix.Common.Repository.ConfigReport;
 using Meldanix.Configuration.Repository.ConfigReport;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Common.Core.Repository.Services;
-using Meldanix.ProductTypes;
 using Meldanix.Localization;
 using Meldanix.Configuration.Repository.Items;
 using Meldanix.Core.Workflow.Common.Enumerations;

@@ -1,12 +1,9 @@
 using Meldanix.Core.Workflow.Common;
-using Meldanix.Core.WorkflowCommon;
-using Meldanix.Core.WorkflowCommon.ConfigurationItems;
 using Meldanix.Common.Core.Repository.ConfigReport;
 using Meldanix.Configuration.Repository.ConfigReport;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Repository.Services;
-using Meldanix.ProductTypes;
 using Meldanix.Localization;
 using Meldanix.Configuration.Repository.Items;
 using Meldanix.Core.Workflow.Common.Enumerations;

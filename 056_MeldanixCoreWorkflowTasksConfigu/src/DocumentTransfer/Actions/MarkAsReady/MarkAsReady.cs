@@ -5,10 +5,6 @@ using Meldanix.Core.Workflow.Common;
 using Meldanix.Core.Workflow.Common.Enumerations;
 using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
 using Meldanix.Core.Workflow.Tasks.Configuration.ValidationIssues;
-using Meldanix.Core.WorkflowCommon;
-using Meldanix.Core.WorkflowCommon.ConfigurationItems;
-using Meldanix.Common.Repository;
-using Meldanix.Common.Repository.ConfigReport;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Configuration.Repository.ConfigReport;
 using Meldanix.Common.Core.Repository.Services;
@@ -18,7 +14,6 @@ using Meldanix.Common;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Configuration;
 using Meldanix.Workflow.Tasks;
-using Meldanix.Workflow.Transformers;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.DocumentTransfer.Actions.MarkAsReady
 {

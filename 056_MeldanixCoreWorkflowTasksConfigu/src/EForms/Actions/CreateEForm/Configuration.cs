@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Diagnostics.CodeAnalysis;
 using Meldanix.Common;
-using Meldanix.Common.Core.CreateWizard;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Workflow.Enumerations;
 using FenteLor;

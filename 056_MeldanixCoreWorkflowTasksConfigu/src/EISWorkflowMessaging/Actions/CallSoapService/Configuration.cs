@@ -3,9 +3,7 @@ using Meldanix.Common.Core.Integrations;
 using Meldanix.Localization;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Configuration;
-using Meldanix.Workflow.Integration;
 using Meldanix.Workflow.Tasks;
-using Meldanix.Workflow.Tasks.Configuration;
 using System;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.EISWorkflowMessaging.Actions.CallSoapService

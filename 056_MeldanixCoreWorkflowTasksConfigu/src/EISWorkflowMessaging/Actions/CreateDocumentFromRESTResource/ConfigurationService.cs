@@ -5,7 +5,6 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.EISWorkflowMessaging.Action
 	using Meldanix.Common.Core.Workflow.Tasks;
 
 	using Meldanix.Workflow.Tasks;
-	using Meldanix.Workflow.Tasks.Configuration;
 
 	/// <summary>
 	/// Supplies the starting configuration for a new REST resource action.

@@ -1,6 +1,5 @@
 using Meldanix.Common.Core;
 using Meldanix.Workflow.Tasks;
-using Meldanix.Workflow.Tasks.Configuration;
 
 using System.Collections.Generic;
 

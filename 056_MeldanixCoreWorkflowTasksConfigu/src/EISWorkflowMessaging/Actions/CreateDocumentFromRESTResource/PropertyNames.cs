@@ -5,7 +5,6 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.EISWorkflowMessaging.Action
 	using Meldanix.Common.Core.Workflow.Tasks;
 
 	using Meldanix.Workflow.Tasks;
-	using Meldanix.Workflow.Tasks.Configuration;
 
 	/// <summary>
 	/// Storage keys for the REST action settings; renaming a value breaks reading of saved

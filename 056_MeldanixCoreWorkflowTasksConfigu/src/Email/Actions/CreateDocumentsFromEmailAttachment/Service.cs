@@ -5,8 +5,6 @@ using Meldanix.Common.Core.Workflow.Tasks.Services;
 using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;
-using Meldanix.Workflow.Tasks.Services;
-using Meldanix.Workflow.Tasks.WorkItemContext;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Email.Actions.CreateDocumentsFromEmailAttachment
 {

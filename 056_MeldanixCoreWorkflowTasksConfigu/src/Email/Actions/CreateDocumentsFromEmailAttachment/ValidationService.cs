@@ -4,8 +4,6 @@ using Meldanix.Common.Core.Workflow;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Configuration;
 using Meldanix.Workflow.Tasks;
-using Meldanix.Workflow.Tasks.ConcurrentTask;
-using Meldanix.Workflow.Tasks.Services;
 using Meldanix.Localization;
 using System.Threading;
 using System.Threading.Tasks;

@@ -5,7 +5,6 @@ using Meldanix.Common.Core.Configuration;
 using Meldanix.Localization;
 using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
 using Meldanix.Workflow;
-using Meldanix.Workflow.WorkItems;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Core.Workflow.Tasks.Configuration;
 using Meldanix.Core.Workflow.Tasks.Configuration.Email.Actions.RemoveAttachmentsFromEmail;

@@ -14,7 +14,6 @@ using Meldanix.Localization;
 using Meldanix.Configuration.Repository.ValidationIssues;
 using Meldanix.Common.Core.OnBaseStudio;
 using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
-using Meldanix.Workflow.WorkItems;
 using Meldanix.Core.Workflow.Tasks.Configuration.ValidationIssues;
 using Meldanix.Core.Workflow.Tasks.Configuration.Email.Actions.CreateDocumentsFromAttachments;
 using Meldanix.Common.Core.Email.Mapping;

@@ -3,7 +3,6 @@ using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Configuration.Repository.ConfigReport;
 using Meldanix.Types;
 using Meldanix.Workflow.Tasks;
-using Meldanix.Workflow.TaskTypeConfiguration.Common;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Entity.Actions.SetValue
 {

@@ -1,8 +1,6 @@
 using System.ComponentModel.DataAnnotations;
 using Meldanix.Common;
-using Meldanix.Common.Collections;
 using Meldanix.Common.Core.Configuration;
-using Meldanix.Common.Core.Serialization;
 using Meldanix.Common.Core.Workflow.Enumerations;
 using Meldanix.Core.Workflow.Common.Enumerations;
 using Meldanix.Workflow;

@@ -1,5 +1,4 @@
 using Meldanix.Common;
-using Meldanix.Common.Collections;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Workflow.Enumerations;
 using Meldanix.Workflow.Configuration;

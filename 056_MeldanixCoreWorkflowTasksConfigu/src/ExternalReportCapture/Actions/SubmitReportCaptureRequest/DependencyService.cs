@@ -1,4 +1,3 @@
-using Meldanix.Common.Core.Localization;
 using Meldanix.Common.Core.Workflow.Tasks;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.ExternalReportCapture.Actions.SubmitReportCaptureRequest

@@ -1,7 +1,6 @@
 using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
 using Meldanix.Common.Core.Repository.Services;
 using Meldanix.Common.Core.Workflow.Tasks;
-using Meldanix.Common.Workflow.Tasks;
 using Meldanix.Workflow.Tasks;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.FHIR.Actions.RemoveExternalClinicalDocumentLock

@@ -3,7 +3,6 @@ using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Repository.Services;
 using Meldanix.Common.Core.Workflow.Tasks;
-using Meldanix.Common.Workflow.Tasks;
 using Meldanix.Workflow.Tasks;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Foldering.Rules.CheckDocumentTrackingStatus

@@ -4,7 +4,6 @@ using Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.BurnRedactio
 using Meldanix.Localization;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;
-using Meldanix.Workflow.Tasks.Actions.BurnRedactionNotes;
 using System;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.BurnRedactionNotes

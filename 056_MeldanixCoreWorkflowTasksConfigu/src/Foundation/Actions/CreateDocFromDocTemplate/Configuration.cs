@@ -1,5 +1,4 @@
 using Meldanix.Workflow.Tasks;
-using Meldanix.Workflow.Tasks.Actions.CreateDocFromDocTemplate;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.CreateDocFromDocTemplate
 {

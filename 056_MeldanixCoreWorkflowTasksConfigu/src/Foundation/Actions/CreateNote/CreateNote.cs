@@ -15,7 +15,6 @@ using Meldanix.Configuration.Repository.Items;
 using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
 using Meldanix.Localization;
 using Meldanix.Workflow;
-using Meldanix.Workflow.Actions.CreateNote;
 using Meldanix.Workflow.DatabaseFlags;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Actions.CreateNote;

@@ -6,7 +6,6 @@ using System.Xml;
 using Meldanix.Common.Core.ChangeControl.Engine;
 using Meldanix.Common.Core.Workflow.Tasks.Services;
 using System;
-using Meldanix.Common.Core.Utils;
 using Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.DisplayChartPop

@@ -1,14 +1,12 @@
 using System;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Configuration;
-using Meldanix.Common.Core.Externalization.Migration;
 using Meldanix.Common.Core.Workflow;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
 using Meldanix.Workflow;
 using Strings = Meldanix.Localization.Strings;
 using Meldanix.Workflow.Tasks;
-using Meldanix.Workflow.Tasks.Actions.DisplayCustomInterface;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.DisplayCustomInterface
 {

@@ -4,25 +4,19 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using Meldanix.Common;
-using Meldanix.Common.Configuration;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Configuration;
-using Meldanix.Common.Core.Externalization.Migration;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Repository.ConfigReport;
-using Meldanix.Common.Core.Serializer;
 using Meldanix.Common.Core.Workflow;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Configuration.Repository.ConfigReport;
 using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
 using FenteLor;
 using Meldanix.Workflow;
-using Meldanix.Workflow.Common.Runtime;
 using Meldanix.Workflow.Configuration;
 using Meldanix.Workflow.DatabaseFlags;
-using Meldanix.Workflow.ObjectModel;
 using Meldanix.Workflow.Tasks;
-using Meldanix.Workflow.Tasks.Actions.DisplayEFormForInput;
 using Strings = Meldanix.Localization.Strings;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.DisplayEFormForInput

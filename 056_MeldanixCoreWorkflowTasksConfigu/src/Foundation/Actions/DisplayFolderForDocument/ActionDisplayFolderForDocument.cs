@@ -3,12 +3,9 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
 using Meldanix.Common;
-using Meldanix.Common.Configuration;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Configuration;
-using Meldanix.Common.Core.Externalization.Migration;
 using Meldanix.Common.Core.Repository;
-using Meldanix.Common.Core.Serializer;
 using Meldanix.Common.Core.Workflow;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
@@ -16,9 +13,6 @@ using FenteLor;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Configuration;
-using Meldanix.Workflow.ObjectModel;
-using Meldanix.Workflow.Common.Runtime;
-using Meldanix.Workflow.Tasks.Actions.DisplayFolderForDocument;
 using Strings = Meldanix.Localization.Strings;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.DisplayFolderForDocument

@@ -5,7 +5,6 @@ using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Configuration.Repository.ConfigReport;
 using Meldanix.Configuration.Repository.Items;
 using Meldanix.Localization;
-using Meldanix.Workflow.Shared.Tasks;
 using Meldanix.Workflow.Tasks;
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using Meldanix.Common.Core.Serialization;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Actions.DisplayURL;

@@ -1,5 +1,4 @@
 using Meldanix.Common.Core.Workflow.Tasks;
-using Meldanix.Workflow.Shared.Tasks;
 using System;
 using System.Collections.ObjectModel;
 using System.IO;

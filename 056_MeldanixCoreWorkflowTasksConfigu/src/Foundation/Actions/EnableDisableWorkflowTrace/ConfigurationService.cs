@@ -5,7 +5,6 @@ using Meldanix.Common.Core.Workflow.Tasks.Services;
 using Meldanix.Configuration.Repository.Exceptions;
 using Meldanix.Workflow.Tasks.Actions.EnableDisableWorkflowTrace;
 using Meldanix.Workflow.Tasks;
-using Meldanix.Workflow.Tasks.Configuration;
 using Meldanix.Configuration.Repository;
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.EnableDisableWorkflowTrace
 {

@@ -14,7 +14,6 @@ using Meldanix.Configuration.Repository.Exceptions;
 using Meldanix.Configuration.Repository.ConfigReport;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Actions.EndKeywordRecord;
-using Meldanix.Workflow.Tasks.Configuration;
 using Meldanix.Localization;
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.EndKeywordRecord
 {

@@ -7,7 +7,6 @@ using Meldanix.Configuration.Repository.Exceptions;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Actions.EndKeywordRecord;
 using Meldanix.Configuration.Repository;
-using Meldanix.Workflow.Tasks.Configuration;
 using System.Collections;
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.EndKeywordRecord
 {

@@ -10,7 +10,6 @@ using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Core.Workflow.Tasks.Configuration.ValidationIssues;
 using Meldanix.Configuration.Repository;
 using Meldanix.Localization;
-using Meldanix.Workflow.Tasks.Configuration;
 using Meldanix.Common.Core.Configuration;
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.EndKeywordRecord
 {

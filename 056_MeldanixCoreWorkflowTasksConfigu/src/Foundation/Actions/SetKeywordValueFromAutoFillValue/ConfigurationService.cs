@@ -2,7 +2,6 @@ using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Actions.SetKeywordValueFromAutoFillValue;
-using Meldanix.Workflow.Tasks.Services;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.SetKeywordValueFromAutoFillValue
 {

@@ -3,7 +3,6 @@ using Meldanix.Configuration.Repository;
 using Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.SetPropertyValue;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Actions.SetMultiplePropertyValues;
-using Meldanix.Workflow.Tasks.Services;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.SetMultiplePropertyValues
 {

@@ -3,7 +3,6 @@ using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Configuration.Repository;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Actions.SetPortfolioAndTemplate;
-using Meldanix.Workflow.Tasks.Services;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.SetPortfolioAndTemplate
 {

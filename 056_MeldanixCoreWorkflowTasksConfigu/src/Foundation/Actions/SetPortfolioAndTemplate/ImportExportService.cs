@@ -3,7 +3,6 @@ using Meldanix.Common.Core.Workflow;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Common.Core.Workflow.Tasks.Services;
 using Meldanix.Workflow.Tasks;
-using Meldanix.Workflow.Tasks.Services;
 using System.Collections.Generic;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.SetPortfolioAndTemplate

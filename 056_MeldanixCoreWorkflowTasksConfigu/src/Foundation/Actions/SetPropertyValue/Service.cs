@@ -8,8 +8,6 @@ using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Actions.SetPropertyValue;
-using Meldanix.Workflow.Tasks.Actions.SendForESignatureRequest;
-using Meldanix.Workflow.Tasks.Actions.ESign.CreateESigners;
 using Strings = Meldanix.Localization.Strings;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.SetPropertyValue {

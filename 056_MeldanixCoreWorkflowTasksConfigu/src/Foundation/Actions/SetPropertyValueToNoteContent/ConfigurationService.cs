@@ -1,7 +1,5 @@
 using Meldanix.Common.Core.Workflow;
 using Meldanix.Common.Core.Workflow.Tasks;
-using Meldanix.Workflow.Configuration.Info;
-using Meldanix.Workflow.Procedure;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Actions.SetPropertyValueToNoteContent;
 

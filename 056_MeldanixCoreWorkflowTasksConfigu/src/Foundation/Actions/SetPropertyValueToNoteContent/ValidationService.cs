@@ -8,7 +8,6 @@ using Meldanix.Workflow.Tasks.Actions.SetPropertyValueToNoteContent;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Core.Workflow.Tasks.Configuration.ValidationIssues;
-using Meldanix.Configuration.ObjectModel.Logging;
 using Meldanix.Configuration.Repository;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.SetPropertyValueToNoteContent

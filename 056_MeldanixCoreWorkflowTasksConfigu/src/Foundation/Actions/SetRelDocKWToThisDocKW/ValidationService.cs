@@ -5,7 +5,6 @@ using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Core.Workflow.Tasks.Configuration.ValidationIssues;
-using Meldanix.Workflow.Tasks.Actions.UpdateKeywordFromProperty;
 using Strings = Meldanix.Localization.Strings;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.SetRelDocKWToThisDocKW {

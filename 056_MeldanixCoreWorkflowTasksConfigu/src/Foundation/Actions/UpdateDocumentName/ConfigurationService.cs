@@ -8,7 +8,6 @@ using Meldanix.Core.Workflow.Tasks.Configuration;
 using Meldanix.Workflow.Tasks.Actions.UpdateItemName;
 using Meldanix.Workflow.Tasks.Rules.AutoFillRowExists;
 using Meldanix.Workflow.Tasks.Rules.CheckAutoFillValue;
-using Meldanix.Workflow.Tasks.Shared.Validation;
 using System.Collections.Generic;
 using System.Linq;
 

@@ -3,7 +3,6 @@ using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Workflow;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Configuration.Repository;
-using Meldanix.Workflow.Tasks.Extensions;
 using System.Threading;
 using System.Threading.Tasks;
 using Meldanix.Localization;

@@ -4,7 +4,6 @@ using Meldanix.Common.Core.Workflow;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Configuration.Repository;
 using Meldanix.Core.Workflow.Tasks.Configuration.ValidationIssues;
-using Meldanix.Workflow.Tasks.Extensions;
 using System.Threading;
 using System.Threading.Tasks;
 using Meldanix.Localization;

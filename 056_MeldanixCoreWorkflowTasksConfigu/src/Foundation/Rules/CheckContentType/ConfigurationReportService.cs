@@ -8,7 +8,6 @@ using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Configuration.Repository;
 using Meldanix.Configuration.Repository.ConfigReport;
 using Meldanix.Configuration.Repository.Items;
-using Meldanix.Settings;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;
 using Strings = Meldanix.Localization.Strings;

@@ -3,7 +3,6 @@
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Configuration.Repository;
-using Meldanix.Settings;
 using Meldanix.Workflow.Tasks;
 
 #endregion

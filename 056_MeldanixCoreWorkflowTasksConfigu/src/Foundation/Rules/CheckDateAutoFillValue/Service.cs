@@ -8,10 +8,7 @@ using Meldanix.Common.Core.Repository;
 
 using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
 
-using Meldanix.Security.Localization;
-using Meldanix.Settings;
 using Meldanix.Workflow;
-using Meldanix.SystemCore;
 
 using Strings = Meldanix.Localization.Strings;
 

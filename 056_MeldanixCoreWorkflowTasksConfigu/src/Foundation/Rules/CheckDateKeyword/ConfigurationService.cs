@@ -4,8 +4,6 @@ using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Configuration.Repository;
 using Meldanix.Configuration.Repository.Items;
-using Meldanix.Security.Localization;
-using Meldanix.Settings;
 using Meldanix.Workflow.Tasks;
 
 #endregion

@@ -11,8 +11,6 @@ using Meldanix.Common.Core.Repository;
 
 using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
 
-using Meldanix.Security.Localization;
-using Meldanix.Settings;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks.Rules.CheckDateKeyword;
 

@@ -9,20 +9,10 @@ using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Workflow;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Configuration.Repository;
-using Meldanix.Console;
 using Meldanix.Core.Workflow.Tasks.Configuration.ValidationIssues;
 using Meldanix.Data;
-using Meldanix.Documents;
-using Meldanix.Events;
-using Meldanix.Messages;
 using Meldanix.Security;
-using Meldanix.Security.Localization;
-using Meldanix.Sessions;
-using Meldanix.Settings;
-using Meldanix.SystemCore;
-using Meldanix.SystemCore.Resources;
 using Meldanix.Types;
-using Meldanix.Types.Exceptions;
 using Meldanix.Unity;
 
 using StringUtils = Meldanix.StringUtils;
@@ -30,7 +20,6 @@ using StringUtils = Meldanix.StringUtils;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Shared;
 using Meldanix.Workflow.Tasks;
-using Meldanix.Workflow.Tasks.Rules.CheckAttachments;
 
 using Log = Meldanix.ADCU.LogService;
 using Strings = Meldanix.Localization.Strings;

@@ -1,5 +1,4 @@
 using Meldanix.Common.Core.Workflow.Tasks;
-using Meldanix.ControlForms.Services;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Rules.CompareKeywordValuesForThisAndRelatedDocument;
 

@@ -3,7 +3,6 @@ using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Workflow;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Configuration;
-using Meldanix.Core.Workflow.Tasks.Attributes;
 using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
 using Meldanix.Localization;
 using Meldanix.Workflow.Tasks;

@@ -1,7 +1,6 @@
 using System;
 using Meldanix.Common.Core.Workflow;
 using Meldanix.Common.Core.Workflow.Tasks;
-using Meldanix.Core.Workflow.Tasks.Attributes;
 using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
 using Meldanix.Localization;
 using Meldanix.Workflow.Tasks;

@@ -1,6 +1,5 @@
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Configuration.Repository.Items;
-using Meldanix.ControlForms.Services;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Rules.CompareTwoKeywords;
 

@@ -1,7 +1,6 @@
 using System;
 using Meldanix.Common;
 using Meldanix.Common.Core.Workflow.Tasks;
-using Meldanix.ControlForms.Services;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Rules.CompareTwoProperties;

@@ -1,8 +1,6 @@
 using System.Threading;
 using System.Threading.Tasks;
 using Meldanix.Common.Core.Configuration;
-using Meldanix.Common.Core.DataStore.DTO;
-using Meldanix.Common.Core.DataStore.Exceptions;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Configuration.Repository.Items;

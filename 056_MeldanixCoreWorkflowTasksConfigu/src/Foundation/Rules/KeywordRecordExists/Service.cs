@@ -9,7 +9,6 @@ using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Rules;
 using Meldanix.Workflow.Tasks.Rules.KeywordRecordExists;
-using Meldanix.Workflow.Tasks.Search;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Rules.KeywordRecordExists
 {

@@ -9,7 +9,6 @@ using System;
 using System.Text;
 
 using Meldanix.Workflow;
-using Meldanix.Workflow.Definitions;
 using Meldanix.Common.Core.Workflow.Enumerations;
 using Meldanix.Configuration.Repository.Items;
 using Meldanix.Localization;

@@ -6,7 +6,6 @@ using Meldanix.Configuration.Repository.Items;
 using Meldanix.Core.Workflow.Tasks.Configuration.ValidationIssues;
 using Meldanix.Localization;
 using Meldanix.Workflow;
-using Meldanix.Workflow.Enumerations;
 using Meldanix.Workflow.Tasks;
 using System.Linq;
 using System.Text;

@@ -5,7 +5,6 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.MedicalFormPackets.Rules.Do
     using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
     using Meldanix.Localization;
     using Meldanix.Workflow;
-    using Meldanix.Workflow.Designer.Tasks;
     using Meldanix.Workflow.Tasks;
 
     /// <summary>

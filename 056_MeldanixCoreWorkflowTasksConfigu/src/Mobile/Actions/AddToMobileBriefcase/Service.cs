@@ -6,7 +6,6 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Mobile.Actions.AddToMobileB
     using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
     using Meldanix.Localization;
     using Meldanix.Workflow;
-    using Meldanix.Workflow.Designer.Tasks;
     using Meldanix.Workflow.Tasks;
 
     [TaskTypeSystemCategory()]

@@ -5,7 +5,6 @@ using Meldanix.Common.Core.Repository.ConfigReport;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Core.Workflow.Common.Enumerations;
 using Meldanix.Core.Workflow.Common.Flags;
-using Meldanix.Workflow.Shared.Tasks;
 using Meldanix.Workflow.Tasks;
 using ClientStrings = Meldanix.Localization.Strings;
 using ConfigurationItems = Meldanix.Common.Core.Configuration; 

@@ -12,7 +12,6 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Notifications.Actions.SendN
     using Meldanix.Configuration.Repository.Items;
     using Meldanix.Core.Workflow.Tasks.Configuration.ValidationIssues;
     using Meldanix.Localization;
-    using Meldanix.Workflow.Shared.Tasks;
     using Meldanix.Workflow.Tasks;
 
     /// <summary>

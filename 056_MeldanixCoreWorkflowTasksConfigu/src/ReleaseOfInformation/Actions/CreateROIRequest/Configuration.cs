@@ -3,7 +3,6 @@ using Meldanix.Common.Core.Configuration;
 using Meldanix.Configuration.Repository;
 using Meldanix.Configuration.Repository.Items;
 using Meldanix.Core;
-using Meldanix.Utilities.Logging;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Configuration;
 using Meldanix.Workflow.Tasks;

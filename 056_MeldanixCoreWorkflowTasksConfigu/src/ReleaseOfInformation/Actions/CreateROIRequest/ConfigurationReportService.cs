@@ -4,7 +4,6 @@ using Meldanix.Configuration.Repository;
 using Meldanix.Configuration.Repository.ConfigReport;
 using Meldanix.Configuration.Repository.Items;
 using Meldanix.Core.Workflow.Tasks.Configuration.ReleaseOfInformation.Actions.CreateROIRequest;
-using Meldanix.Utilities.Logging;
 using Meldanix.Workflow.Tasks;
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,5 @@
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Core.Workflow.Tasks.Configuration.ReleaseOfInformation.Actions.CreateROIRequest;
-using Meldanix.Utilities.Logging;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core;
 using Meldanix.Workflow.Tasks;

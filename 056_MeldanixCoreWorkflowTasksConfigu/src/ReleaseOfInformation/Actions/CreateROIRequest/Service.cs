@@ -3,7 +3,6 @@ using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
 using Meldanix.Core.Workflow.Tasks.Configuration.ReleaseOfInformation.Actions.CreateROIRequest;
 using Meldanix.Localization;
-using Meldanix.Utilities.Logging;
 using Meldanix.Workflow.Tasks;
 using System;
 using Meldanix.Common.Core.Workflow;

@@ -6,7 +6,6 @@ using Meldanix.Configuration.Repository;
 using Meldanix.Configuration.Repository.Items;
 using Meldanix.Core.Workflow.Tasks.Configuration.ReleaseOfInformation.Actions.CreateROIRequest;
 using Meldanix.Localization;
-using Meldanix.Utilities.Logging;
 using System;
 using System.Collections.Generic;
 using System.Linq;

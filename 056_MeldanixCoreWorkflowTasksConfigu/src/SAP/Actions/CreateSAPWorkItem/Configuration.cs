@@ -4,7 +4,6 @@ using Meldanix.Common.Core.Repository;
 using Meldanix.Configuration.Repository;
 using Meldanix.Configuration.Repository.Items;
 using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
-using Meldanix.Utilities.Logging;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Configuration;
 using Meldanix.Workflow.Tasks;

@@ -1,6 +1,5 @@
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Core.Workflow.Tasks.Configuration.SAP.Actions.CreateSAPWorkItem;
-using Meldanix.Utilities.Logging;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Meldanix.Configuration.Repository;

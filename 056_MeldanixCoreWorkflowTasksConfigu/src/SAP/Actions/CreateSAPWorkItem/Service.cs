@@ -4,7 +4,6 @@ using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
 using Meldanix.Core.Workflow.Tasks.Configuration.SAP.Actions.CreateSAPWorkItem;
 using Meldanix.Localization;
-using Meldanix.Utilities.Logging;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;
 using System;

@@ -5,7 +5,6 @@ using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Configuration.Repository;
 using Meldanix.Core.Workflow.Tasks.Configuration.SAP.Actions.CreateSAPWorkItem;
 using Meldanix.Localization;
-using Meldanix.Utilities.Logging;
 using System.Threading.Tasks;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.SAP.Actions.CreateSAPWorkItem

@@ -1,9 +1,7 @@
-using Meldanix.Core.Workflow.Tasks.UI.ViewModels;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Configuration;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Common.Core.Repository;
-using Meldanix.Workflow.Configuration.Validation;
 using Meldanix.Common.Core.Configuration;
 using System.Linq;
 

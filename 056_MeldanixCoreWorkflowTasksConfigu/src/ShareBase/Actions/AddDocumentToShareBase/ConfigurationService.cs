@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Meldanix.Core.Workflow.Tasks.UI.ViewModels;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Configuration;
 using Meldanix.Workflow.Tasks;

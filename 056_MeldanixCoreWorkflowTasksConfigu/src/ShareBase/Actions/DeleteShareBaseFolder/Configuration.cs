@@ -1,5 +1,4 @@
 using Meldanix.ADCU;
-using Meldanix.Core.Workflow.Tasks.UI.Utility;
 using Meldanix.Workflow.Configuration;
 using Meldanix.Workflow.Tasks;
 using System;

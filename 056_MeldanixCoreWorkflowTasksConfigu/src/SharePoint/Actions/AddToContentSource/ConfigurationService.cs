@@ -7,12 +7,7 @@ using Meldanix.Core.Workflow.Tasks.Configuration.ValidationIssues;
 using Meldanix.Types;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Configuration;
-using Meldanix.Workflow.Configuration.StudioCompatible;
-using Meldanix.Workflow.Execution.Types;
-using Meldanix.Workflow.Shared.Content;
 using Meldanix.Workflow.Tasks;
-using Meldanix.Workflow.Tasks.Content;
-using Meldanix.Workflow.Tasks.References;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.SharePoint.Actions.AddToContentSource
 {

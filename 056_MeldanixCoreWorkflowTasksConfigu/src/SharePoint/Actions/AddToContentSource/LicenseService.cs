@@ -1,5 +1,4 @@
 using Meldanix.Workflow.Tasks;
-using Meldanix.Workflow.Tasks.References;
 using Meldanix.Workflow;
 using declarations = Meldanix.Core.Workflow.Tasks.Configuration.SharePoint.Actions.AddToContentSource;
 using ProductType = Meldanix.ProductType;

@@ -6,9 +6,6 @@ using Meldanix.Configuration.Repository.Items;
 using Meldanix.Configuration.Repository;
 using Meldanix.Types;
 using Meldanix.Workflow.Configuration;
-using Meldanix.Workflow.Configuration.StudioCompatible;
-using Meldanix.Workflow.Tasks.Notifications;
-using Meldanix.Workflow.Tasks.References;
 using Meldanix.Workflow.Tasks;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.SharePoint.Actions.CreateSharePointSite

@@ -1,10 +1,8 @@
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Configuration;
-using Meldanix.Workflow.Client;
 using Meldanix.Configuration.Repository.Items;
 using Meldanix.Common;
 using Meldanix.Core.Workflow.Tasks.Configuration.SignatureIntegrations;
-using Meldanix.Core.Workflow.HolidayCalculator;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.SignatureIntegrations.Actions.RetrieveFromAdobeSign
 {

@@ -1,16 +1,12 @@
 using Meldanix.Common;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Repository;
-using Meldanix.Common.Core.Scripting;
-using Meldanix.Common.Core.Scripting.Ssjs;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Configuration.Repository.Items;
 using Meldanix.Core.Workflow.Tasks.Configuration.ValidationIssues;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Configuration;
-using Meldanix.Workflow.Logging;
 using Meldanix.Workflow.Tasks;
-using Meldanix.Workflow.Tasks.References;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.SignatureIntegrations.Actions.RetrieveFromAdobeSign
 {

@@ -1,6 +1,5 @@
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Workflow.Tasks;
-using Meldanix.Workflow.Exceptions;
 using Meldanix.Workflow.Shared.WAM;
 using Meldanix.Workflow.Tasks.WAM.Actions.ApproveRejectItem;
 

@@ -3,7 +3,6 @@ using System.Text;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Workflow;
 using Meldanix.Common.Core.Workflow.Tasks;
-using Meldanix.Localization.FormatProviders;
 using Strings = Meldanix.Localization.Strings;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.WAM.Actions.ApproveRejectItem;

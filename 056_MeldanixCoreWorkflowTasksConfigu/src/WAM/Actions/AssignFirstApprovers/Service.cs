@@ -1,7 +1,6 @@
 using System;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Workflow.Tasks;
-using Meldanix.Localization.FormatProviders;
 using Strings = Meldanix.Localization.Strings;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;

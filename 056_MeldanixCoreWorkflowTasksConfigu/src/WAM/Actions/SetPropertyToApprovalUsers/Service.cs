@@ -3,7 +3,6 @@ using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
 using Meldanix.Localization;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;
-using Meldanix.Workflow.Tasks.Module;
 using Meldanix.Workflow.Tasks.WAM.Actions.SetPropertyToApprovalUsers;
 using Meldanix.Workflow.WAM;
 

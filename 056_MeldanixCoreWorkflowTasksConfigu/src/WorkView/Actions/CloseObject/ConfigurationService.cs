@@ -1,10 +1,8 @@
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Common.Core.Workflow.Tasks.Services;
 using Meldanix.Configuration.Repository;
-using Meldanix.CoreUI;
 using Meldanix.Localization;
 using Meldanix.Workflow.Tasks;
-using Meldanix.Workflow.Tasks.UI;
 using Meldanix.WorkView;
 using System.Windows.Controls;
 using System.Xml;

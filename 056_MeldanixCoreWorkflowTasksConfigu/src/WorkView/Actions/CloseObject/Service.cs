@@ -1,11 +1,9 @@
 using Meldanix.Common.Core.Workflow.Tasks;
-using Meldanix.CoreUI;
 using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
 using Meldanix.Localization;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Configuration.Repository;
-using Meldanix.Workflow.Tasks.UI;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Actions.CloseObject
 {

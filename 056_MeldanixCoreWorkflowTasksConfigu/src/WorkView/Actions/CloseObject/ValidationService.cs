@@ -1,4 +1,3 @@
-using Meldanix.CoreUI;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Workflow;

@@ -3,7 +3,6 @@ using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Common.Core.Workflow.Tasks.Services;
 using Meldanix.Configuration.Repository;
 using Meldanix.Configuration.Repository.ConfigReport;
-using Meldanix.CoreUI;
 using Meldanix.Localization;
 using Meldanix.Workflow.Tasks;
 using System;

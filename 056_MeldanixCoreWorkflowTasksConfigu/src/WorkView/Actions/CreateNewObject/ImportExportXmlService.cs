@@ -1,6 +1,3 @@
-using Meldanix.ADCU.Workflow.Tasks.UI;
-using Meldanix.ADCU.Workflow.Tasks.UI.SetterPanels;
-using Meldanix.CoreUI;
 using Meldanix.Common.Core.ChangeControl.Engine;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Repository;
@@ -9,7 +6,6 @@ using Meldanix.Common.Core.Workflow.Tasks.Services;
 using Meldanix.Localization;
 using Meldanix.Workflow.Tasks;
 using Meldanix.WorkView;
-using Meldanix.Workflow.Tasks.Configuration;
 using System;
 using System.Collections.Generic;
 using System.Xml;

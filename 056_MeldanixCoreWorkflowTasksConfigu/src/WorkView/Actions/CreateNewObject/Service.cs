@@ -1,7 +1,4 @@
-using Meldanix.CoreUI;
-using Meldanix.Common.Core.CoreUI;
 using Meldanix.Common.Core.Configuration;
-using Meldanix.Common.Core.Log;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Common.Core.Workflow.Tasks.Services;
@@ -11,7 +8,6 @@ using Meldanix.Localization;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;
 using System;
-using Meldanix.ADCU.Workflow.Tasks.UI;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Actions.CreateNewObject
 {

@@ -1,5 +1,4 @@
 using Meldanix.Common.Core.Configuration;
-using Meldanix.Common.Core.CoreUI;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Configuration.Repository;

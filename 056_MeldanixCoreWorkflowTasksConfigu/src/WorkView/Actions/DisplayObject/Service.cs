@@ -2,7 +2,6 @@ using System;
 using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
 using Meldanix.Core.Workflow.Tasks.Configuration.WorkView;
 using Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Actions.DisplayObject;
-using Meldanix.Description;
 using Meldanix.Localization;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;

@@ -1,7 +1,6 @@
 using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
 using Meldanix.Core.Workflow.Tasks.Configuration.WorkView;
 using Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Actions.DisplayObjectForInput;
-using Meldanix.Description;
 using Meldanix.Localization;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Meldanix.Common.Core.Repository.ConfigReport;
-using Meldanix.Common.Core.Types;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Common.Diagnostics;
 using Meldanix.Configuration;

@@ -1,5 +1,3 @@
-using Meldanix.Common.Core.Auth;
-using Meldanix.Common.Core.Concurrency;
 using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
 using Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Actions.LogEvent;
 using Meldanix.Localization;

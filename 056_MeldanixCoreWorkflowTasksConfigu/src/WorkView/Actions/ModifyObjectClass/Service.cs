@@ -1,7 +1,6 @@
 using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
 using Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Actions.ModifyObjectClass;
 using Meldanix.Localization;
-using Meldanix.Types.Workflow;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow;
 

@@ -1,7 +1,6 @@
 using Meldanix.Common.Core.Repository.ConfigReport;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Configuration.Repository.ConfigReport;
-using Meldanix.Configuration.WorkView;
 using Meldanix.Localization;
 using Meldanix.Workflow.Tasks;
 using System.Collections.Generic;

@@ -2,7 +2,6 @@ using Meldanix.Common.Core.ChangeControl.Engine;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Workflow.Tasks.Services;
-using Meldanix.CSR;
 using Meldanix.WorkView;
 using System.Collections.Generic;
 using System.Xml;

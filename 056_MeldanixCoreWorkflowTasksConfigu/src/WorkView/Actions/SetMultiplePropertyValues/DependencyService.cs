@@ -1,4 +1,3 @@
-using Meldanix.Common.Core.Expressions.Parser;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Workflow;
 using Meldanix.Common.Core.Workflow.Tasks;
@@ -6,7 +5,6 @@ using Meldanix.Common.Core.Workflow.Tasks.Services;
 using Meldanix.Configuration.Repository.Items;
 using Meldanix.Workflow.Tasks;
 using Meldanix.WorkView.Enumerations;
-using Meldanix.WorkView.Repository.Security;
 using System.Collections.Generic;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Actions.SetMultiplePropertyValues

@@ -5,13 +5,10 @@ using Meldanix.Common.Core.Utility;
 using Meldanix.Common.Core.Workflow;
 using Meldanix.Common.Core.Workflow.Tasks.Services;
 using Meldanix.Common.Workflow;
-using Meldanix.Configuration.ADCU.Impex;
-using Meldanix.Configuration.ADCU.Workflow.Tasks.Configuration.WorkView.Actions.SetMultiplePropertyValues;
 using Meldanix.Configuration.Repository.Items;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;
 using Meldanix.WorkView.Enumerations;
-using Meldanix.WorkView.Repository.Security;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Actions.SetMultiplePropertyValues
 {

@@ -11,8 +11,6 @@ using Meldanix.Configuration.Repository.Items;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;
 using Meldanix.WorkView.Enumerations;
-using Meldanix.WorkView.Repository.Events.System;
-using Meldanix.WorkView.Repository.Security;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Actions.SetMultiplePropertyValues
 {

@@ -1,16 +1,12 @@
 using System;
 using System.Text;
 using Meldanix.Common;
-using Meldanix.Common.Core.Expressions.Formatters;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Repository.ConfigReport;
 using Meldanix.Common.Core.Workflow;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Common.Core.Workflow.Tasks.Services;
 using Meldanix.Common.Workflow;
-using Meldanix.Configuration.ADCU.Application;
-using Meldanix.Configuration.ADCU.Operations;
-using Meldanix.Configuration.Configuration.Workflow.Tasks.Services.SetPropertyFromWorkviewMigration;
 using Meldanix.Configuration.Repository;
 using Meldanix.Configuration.Repository.ConfigReport;
 using Meldanix.Configuration.Repository.Items;

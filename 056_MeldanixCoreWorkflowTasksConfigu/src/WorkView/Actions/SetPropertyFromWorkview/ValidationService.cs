@@ -12,7 +12,6 @@ using Meldanix.Localization;
 using Meldanix.Types;
 using Meldanix.Workflow.Tasks;
 using Meldanix.WorkView.Enumerations;
-using Meldanix.WorkView.Repository.Security;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Actions.SetPropertyFromWorkview
 {

@@ -1,4 +1,3 @@
-using Meldanix.Business.ConfigurationRules.Reports;
 using Meldanix.Common.Core.Repository.ConfigReport;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Common.Core.Workflow.Tasks.Services;

@@ -1,4 +1,3 @@
-using Meldanix.Business.ConfigurationRules.Validation;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Workflow;

@@ -2,7 +2,6 @@ using Meldanix.Common;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Configuration;
 using Meldanix.Workflow.Tasks;
-using Meldanix.Workflow.Tasks.Configuration;
 using Meldanix.WorkView.Enumerations;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Rules.DataSetContains

@@ -1,7 +1,6 @@
 using Meldanix.Common;
 using Meldanix.Workflow.Configuration;
 using Meldanix.Workflow.Tasks;
-using Meldanix.Workflow.Tasks.Configuration;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Rules.ObjectIsNew
 {

@@ -2,7 +2,6 @@ using Meldanix.Common;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Configuration;
 using Meldanix.Workflow.Tasks;
-using Meldanix.Workflow.Tasks.Configuration;
 using System;
 using System.Collections.Generic;
 using System.Linq;

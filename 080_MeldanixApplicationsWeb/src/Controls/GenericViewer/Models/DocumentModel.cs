@@ -1,4 +1,3 @@
-using Meldanix.Common.Core.Status;
 using Meldanix.Public;
 using Meldanix.Types;
 using Meldanix.Types.Emit;

@@ -5,8 +5,6 @@ using Meldanix.Workflow.Services;
 using Meldanix.Workflow.SuspendedTasks;
 using Meldanix.Workflow.Tasks;
 using System;
-using Meldanix.Common.Core.BiometricScanning.Enumerations;
-using Meldanix.Common.Core.BiometricScanning.Flags;
 
 namespace Meldanix.Core.Workflow.Tasks.BiometricScanning.Actions.DisplayBiometricScanner
 {

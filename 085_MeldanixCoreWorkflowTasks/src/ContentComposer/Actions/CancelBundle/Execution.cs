@@ -4,7 +4,6 @@ using System.ServiceModel;
 using System.Threading.Tasks;
 using Meldanix.Common;
 using Meldanix.ContentComposer;
-using Meldanix.ContentComposer.Providers;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;
 

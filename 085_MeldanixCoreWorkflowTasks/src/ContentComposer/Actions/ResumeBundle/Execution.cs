@@ -5,9 +5,6 @@ using System.Threading.Tasks;
 
 using Meldanix.Common;
 using Meldanix.ContentComposer;
-using Meldanix.ContentComposer.Providers;
-using Meldanix.ContentComposer.Types;
-using Meldanix.ContentComposer.Wrappers;
 using Meldanix.Core.Workflow.Tasks.Configuration.ContentComposer.Actions.ResumeContentComposerBundle;
 using Meldanix.Providers;
 using Meldanix.Types;

@@ -20,7 +20,6 @@ using System.Xml;
 using Meldanix.Core.Workflow.Tasks.WorkView;
 using Meldanix.WorkView.Providers;
 using Meldanix.Workflow.Internal;
-using Meldanix.Workflow.Tasks.Configuration;
 using ServiceProvider = Meldanix.Common.Core.ServiceProvider;
 
 #nullable enable

@@ -1,17 +1,9 @@
 using Meldanix.Core.Audit;
 using Meldanix.Core.Workflow.Tasks.Configuration.EISWorkflowMessaging.Actions.ApplyMapping;
 using Meldanix.Core.Workflow.Tasks.WorkView;
-using Meldanix.ESignatureService.Common.Constants;
-using Meldanix.Integrations.Constants;
 using Meldanix.Integrations.EISWorkflowMessaging.Workflow;
-using Meldanix.Integrations.EISWorkflowMessaging.Workflow.WorkflowTypes.ConnectToEnterprise.Actions.PatchOnBaseContent;
-using Meldanix.Integrations.EISWorkflowMessaging.Workflow.WorkflowTypes.ConnectToEnterprise.Actions.PatchWorkViewObject;
-using Meldanix.Integrations.Server.Common.REST.EISWorkflowMessaging.Mapping;
-using Meldanix.Integrations.Server.EISWorkflowMessaging.Common.REST.Mapping.Core;
-using Meldanix.SDK.Services.WorkflowMessagingApi.Sdk.Models.Mapping.Enums;
 using System;
 using System.Linq;
-using Meldanix.Integrations.EISWorkflowMessaging.Patch.MessageItemMapping;
 using Meldanix.WorkView;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using Meldanix.Common;
 using Meldanix.Common.Core.Integrations;
-using Meldanix.Config;
 using Meldanix.Core.Workflow.Tasks.Configuration.EISWorkflowMessaging.Actions.TransitionContainerItem;
 using Meldanix.Integrations.EISWorkflowMessaging;
 using Meldanix.Integrations.EISWorkflowMessaging.Workflow;

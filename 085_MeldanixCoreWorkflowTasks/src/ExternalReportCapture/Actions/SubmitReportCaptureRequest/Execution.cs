@@ -10,7 +10,6 @@ using Meldanix.Core.ReportCapture;
 using Meldanix.Core.ReportCapture.Handlers;
 using Meldanix.Entity;
 using Meldanix.Keywords;
-using Meldanix.SMS.Service.ClientAPIs;
 using Meldanix.Types;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;

@@ -1,4 +1,3 @@
-using Meldanix.Common.Linq;
 using Meldanix.Types;
 using Meldanix.Unity;
 using Meldanix.Workflow;

@@ -9,7 +9,6 @@ using Meldanix.Core.BusinessCalendars;
 using Meldanix.Core.MedicalRecords;
 using Meldanix.Core.MedicalRecords.WorkflowWrapper;
 using Meldanix.Core.Workflow.Common.Enumerations;
-using Meldanix.Core.Workflow.MedRec.ChartData;
 using Meldanix.Core.Workflow.Tasks.Configuration.MedicalChart.Rules.CheckDateData;
 using Meldanix.Keywords;
 using Meldanix.Workflow;
@@ -20,7 +19,6 @@ using Meldanix.Workflow.DatabaseFlags;
 using Meldanix.Workflow.Providers;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Tasks;
-using Meldanix.Workflow.Shared.Tasks;
 
 namespace Meldanix.Core.Workflow.Tasks.MedicalChart.Rules.CheckDateData
 {

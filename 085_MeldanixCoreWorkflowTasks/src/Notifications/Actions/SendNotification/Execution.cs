@@ -17,8 +17,6 @@ using Meldanix.Workflow.PropertyBags;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Shared;
 using Guard = Meldanix.Workflow.Shared.Guard;
-using Meldanix.Workflow.Shared.Enums;
-using Meldanix.Workflow.Shared.Tasks;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.WorkItemQuery.Results;
 using System;

@@ -4,7 +4,6 @@ namespace Meldanix.Core.Workflow.Tasks.Notifications.Actions.SetNotificationReci
     using System.Collections.Generic;
     using System.Linq;
 
-    using Meldanix.ApplicationServices.ImplicitImports;
     using Meldanix.Common;
     using Meldanix.Common.Core;
     using Meldanix.Common.Core.Workflow;

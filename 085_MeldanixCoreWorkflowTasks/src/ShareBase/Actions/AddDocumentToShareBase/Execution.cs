@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Threading.Tasks;
 using Meldanix.Applications.ShareBase;
-using Meldanix.Application.ShareBase.Utilities;
 using Meldanix.Common;
 using Meldanix.Core.ShareBase;
 using Meldanix.Localization;

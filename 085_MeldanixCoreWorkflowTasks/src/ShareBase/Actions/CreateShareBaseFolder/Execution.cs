@@ -1,4 +1,3 @@
-using Meldanix.Applications.ShareBase.Workflow;
 using Meldanix.Common;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;

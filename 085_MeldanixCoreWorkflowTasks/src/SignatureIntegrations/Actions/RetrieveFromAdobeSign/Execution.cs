@@ -9,7 +9,6 @@ using Meldanix.Core.Workflow.Tasks.Configuration.SignatureIntegrations.Actions.R
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;
 using MeldanixConfig = Meldanix.Core.Workflow.Tasks.Configuration.SignatureIntegrations.Actions.RetrieveFromAdobeSign.Configuration;
-using Meldanix.SignatureService.Common.Enums;
 using Meldanix.SignatureService.Common.Interfaces;
 using Meldanix.SignatureService.Common.Models;
 using Keyword = Meldanix.Common.Core.Keywords.Keyword;

@@ -1,5 +1,4 @@
 using Meldanix.Common;
-using Meldanix.Config;
 using Meldanix.Core.Workflow.Tasks.Configuration.Unicode.Actions.SetTextEncoding;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;

@@ -1,5 +1,4 @@
 using Meldanix.Common;
-using Meldanix.Config;
 using Meldanix.Core.Workflow.Tasks.Configuration.Unicode.Rules.CheckTextEncoding;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;

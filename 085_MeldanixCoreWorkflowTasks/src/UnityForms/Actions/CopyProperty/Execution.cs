@@ -1,6 +1,5 @@
 using Meldanix.Common;
 using Meldanix.Common.Forms;
-using Meldanix.Config;
 using Meldanix.Core.Workflow.Tasks.Configuration.UnityForms.Actions.CopyProperty;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Core;

@@ -7,7 +7,6 @@ using Meldanix.Workflow;
 using Meldanix.Workflow.Core.Security;
 using Meldanix.Workflow.SuspendedTasks;
 using Meldanix.Workflow.Tasks;
-using Meldanix.Workflow.WorkItemQuery.Specifications;
 using UnityForm = Meldanix.Common.Forms.UnityForm;
 using UnityFormDataAdapter = Meldanix.Common.Forms.UnityFormDataAdapter;
 

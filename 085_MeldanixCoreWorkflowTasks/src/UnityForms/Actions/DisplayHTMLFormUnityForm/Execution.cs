@@ -15,7 +15,6 @@ using Meldanix.Workflow.Services;
 using Meldanix.Workflow.SuspendedTasks;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.WorkItemQuery.Results;
-using Meldanix.Workflow.WorkItemQuery.Specifications;
 using IUnityFormRepository = Meldanix.Common.Forms.IUnityFormRepository;
 using UnityForm = Meldanix.Common.Forms.UnityForm;
 

@@ -13,7 +13,6 @@ using Meldanix.WorkView;
 using Meldanix.WorkView.Core;
 using Meldanix.WorkView.Core.Services;
 using Meldanix.WorkView.Providers;
-using Meldanix.WorkView.Security;
 using Meldanix.WorkView.Services;
 using IClassProvider = Meldanix.WorkView.Providers.IClassProvider;
 

@@ -11,7 +11,6 @@ using Meldanix.WorkView.Core;
 using Meldanix.WorkView.Core.Services;
 using Meldanix.WorkView.Enumerations;
 using Meldanix.WorkView.Providers;
-using Meldanix.WorkView.Security;
 using Meldanix.WorkView.Services;
 using IClassProvider = Meldanix.WorkView.Providers.IClassProvider;
 using ServiceProvider = Meldanix.Common.Core.ServiceProvider;

@@ -6,7 +6,6 @@ using Meldanix.Core.OnDemandDiagnostics;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Core.Portfolios;
 using Meldanix.Workflow.Tasks;
-using Meldanix.Workflow.Tasks.Configuration;
 using Meldanix.WorkView;
 using Meldanix.WorkView.Enumerations;
 using Meldanix.WorkView.Providers;

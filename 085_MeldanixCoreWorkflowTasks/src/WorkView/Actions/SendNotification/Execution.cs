@@ -14,7 +14,6 @@ using Meldanix.Workflow.Portfolios;
 using Meldanix.Workflow.Providers;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Tasks;
-using Meldanix.Workflow.Tasks.Configuration;
 using Meldanix.WorkView;
 using Meldanix.WorkView.Enumerations;
 using Meldanix.WorkView.Providers;

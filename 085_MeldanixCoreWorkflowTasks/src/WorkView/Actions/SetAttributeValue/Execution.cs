@@ -6,7 +6,6 @@ using Meldanix.Workflow.Tasks;
 using Meldanix.WorkView;
 using Meldanix.WorkView.Providers;
 using Meldanix.WorkView.Services;
-using Meldanix.WorkView.Tasks;
 using Meldanix.WorkView.Core;
 using Meldanix.WorkView.ResultObjects;
 

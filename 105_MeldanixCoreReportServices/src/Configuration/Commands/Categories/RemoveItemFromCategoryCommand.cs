@@ -1,7 +1,5 @@
 using Meldanix.Core.ReportServices.ServiceErrors;
-using Meldanix.CoreData;
 using Meldanix.ReportingDashboards;
-using Meldanix.ReportingDashboards.DataAccess;
 using Meldanix.ReportingDashboards.Providers;
 using Meldanix.ReportingDashboards.Shared.Enumerations;
 using FenteLor;

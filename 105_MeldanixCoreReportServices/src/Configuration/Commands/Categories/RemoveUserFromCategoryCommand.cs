@@ -1,6 +1,4 @@
-using Meldanix.CoreData;
 using Meldanix.ReportingDashboards;
-using Meldanix.ReportingDashboards.DataAccess;
 using Meldanix.ReportingDashboards.Providers;
 using Meldanix.ReportingDashboards.Services;
 using Meldanix.ReportingDashboards.Shared.Enumerations;

@@ -1,5 +1,4 @@
 using Meldanix.Core.ReportServices.ServiceErrors;
-using Meldanix.CoreData;
 using Meldanix.Data;
 using Meldanix.ReportingDashboards.Shared.Enumerations;
 using FenteLor;

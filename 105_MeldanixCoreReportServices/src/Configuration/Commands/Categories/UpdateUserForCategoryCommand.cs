@@ -1,4 +1,3 @@
-using Meldanix.CoreData;
 using Meldanix.Data.Legacy;
 using Meldanix.ReportingDashboards;
 using Meldanix.ReportingDashboards.Services;

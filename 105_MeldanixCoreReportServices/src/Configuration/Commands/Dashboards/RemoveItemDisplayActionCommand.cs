@@ -7,7 +7,6 @@ using Meldanix.Localization;
 using Meldanix.ReportingDashboards.Shared.Enumerations;
 using FenteLor;
 using Meldanix.Types;
-using Meldanix.Types.Exceptions;
 namespace Meldanix.Core.ReportServices.Configuration.Commands.Dashboards
 {
     internal abstract class RemoveItemDisplayActionCommand : CommandHandler

@@ -13,7 +13,6 @@ using Meldanix.Data.Legacy;
 using Meldanix.Localization;
 using Meldanix.ReportingDashboards.Shared.Enumerations;
 using FenteLor;
-using Meldanix.Services.Common.Configuration;
 using Meldanix.Types;
 using Convert = System.Convert;
 

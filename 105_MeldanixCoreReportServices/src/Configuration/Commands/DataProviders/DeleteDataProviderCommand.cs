@@ -5,7 +5,6 @@ using Meldanix.Core.ReportServices.Audit;
 using Meldanix.Core.ReportServices.Data;
 using Meldanix.Core.ReportServices.ServiceErrors;
 using Meldanix.Data;
-using Meldanix.Data.DBTransformation;
 using Meldanix.Localization;
 using Meldanix.ReportingDashboards;
 using Meldanix.ReportingDashboards.Providers;

@@ -6,7 +6,6 @@ using Meldanix.Core.ReportServices.Audit;
 using Meldanix.Common.Core.ReportServices;
 using Meldanix.Common.Core.ReportServices.Enumerations;
 using Meldanix.Core.ReportServices.ServiceErrors;
-using Meldanix.ReportingDashboards.Data.Services;
 using Meldanix.ReportingDashboards.Shared.Enumerations;
 using Meldanix.Types;
 using Meldanix.Localization;

@@ -13,8 +13,6 @@ using Meldanix.ReportingDashboards.Shared.Enumerations;
 using Meldanix.ReportingDashboards.Shared.Providers;
 using Meldanix.ReportingDashboards.Shared.Services;
 using Meldanix.ReportingDashboards.Shared.Structs;
-using Meldanix.ReportServices.ModuleSettings;
-using Meldanix.ReportServices.RSCommon;
 using FenteLor;
 using Meldanix.Types;
 using Convert = System.Convert;

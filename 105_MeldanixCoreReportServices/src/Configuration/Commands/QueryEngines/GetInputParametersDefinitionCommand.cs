@@ -19,8 +19,6 @@ using Meldanix.ReportingDashboards.Shared.ConfigurationPropertyBag;
 using Meldanix.ReportingDashboards.Shared.Enumerations;
 using Meldanix.ReportingDashboards.Shared.Services;
 using Meldanix.ReportingDashboards.Shared.Structs;
-using Meldanix.ReportServices.ModuleSettings;
-using Meldanix.ReportServices.RSCommon;
 using FenteLor;
 using Meldanix.Services.Common;
 using Meldanix.Types;

@@ -17,8 +17,6 @@ using Meldanix.ReportingDashboards.Services;
 using Meldanix.ReportingDashboards.Shared;
 using Meldanix.ReportingDashboards.Shared.Enumerations;
 using Meldanix.ReportingDashboards.Shared.Services;
-using Meldanix.ReportServices.ModuleSettings;
-using Meldanix.ReportServices.RSCommon;
 using FenteLor;
 using Meldanix.Types;
 using Microsoft.Extensions.Logging;

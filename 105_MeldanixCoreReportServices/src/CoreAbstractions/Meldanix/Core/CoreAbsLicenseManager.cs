@@ -1,5 +1,4 @@
 using Meldanix.Core.License;
-using Meldanix.ProductLicensing;
 using Meldanix.ReportingDashboards.Shared.CoreAbstractions.Meldanix.Core;
 
 namespace Meldanix.Core.ReportServices.CoreAbstractions.Meldanix.Core

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Meldanix.Controls.Web.GenericViewer.Models.Interfaces;
-using Meldanix.Applications.Web.Controls.GenericViewer.Models.ServiceProviders;
 using Meldanix.Public;
 using Meldanix.Applications.Web.MeldanixWebUtility;
 using Meldanix.Controls.Web.GenericViewer.Models.DataModels;

@@ -1,6 +1,5 @@
 using Meldanix.Applications.Web;
 using Meldanix.Applications.Web.Handlers;
-using Meldanix.Web.Controls.GenericViewer.Utility.Caching;
 using Meldanix.Services.Client;
 using Meldanix.Types;
 using System;

@@ -1,4 +1,3 @@
-using Meldanix.Controls.Web.ResxFiles;
 using System.Collections.Generic;
 
 #nullable enable

@@ -21,7 +21,6 @@ using CompilerResults = System.CodeDom.Compiler.CompilerResults;
 using Microsoft.CSharp;
 using System.CodeDom;
 using System.CodeDom.Compiler;
-using Meldanix.Types.Workflow;
 using System.ServiceModel.Channels;
 using System.Net;
 using System.ServiceModel.Description;

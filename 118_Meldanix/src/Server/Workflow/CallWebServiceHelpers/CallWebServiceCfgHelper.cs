@@ -7,7 +7,6 @@ using System.Security.Policy;
 using System.Threading;
 using System.Web.Services.Configuration;
 using System.Xml;
-using Meldanix.Server.Workflow.WorkflowTypes;
 
 namespace Meldanix.Server.Workflow.CallWebServiceHelpers
 {

@@ -12,7 +12,6 @@ using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.OnBaseApps;
 using Meldanix.OnBaseApps.Attributes;
 using FenteLor;
-using Meldanix.Services.Client.Model;
 using Meldanix.Configuration.Repository.Items.Interfaces;
 using Meldanix.Configuration.Repository.Items.Helpers;
 using Meldanix.Services.Client;
@@ -76,7 +75,6 @@ using Meldanix.Configuration.Repository.Items.Helpers;
 using Meldanix.Configuration.Repository.Items.Interfaces;
 using Meldanix.Configuration.Repository.Items.OnBaseApps.Attributes;
 using Meldanix.Configuration.Repository.Items.OnBaseApps;
-using Meldanix.OnBaseApps.ActivityTracking;
 using Meldanix.OnBaseApps.Attributes;
 using Meldanix.Localization;
 

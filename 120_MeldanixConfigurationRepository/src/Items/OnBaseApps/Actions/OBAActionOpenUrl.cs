@@ -11,12 +11,10 @@ using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.OnBaseApps;
 using Meldanix.OnBaseApps.Attributes;
 using FenteLor;
-using Meldanix.Services.Client.Model;
 
 using Meldanix.Configuration.Repository.Items.Interfaces;
 using Meldanix.Configuration.Repository.Items.Helpers;
 using Meldanix.Services.Client;
-using Meldanix.Unity.Configuration.Repository.Items;
 using Meldanix.Configuration.Repository.Items.OnBaseApps.Attributes;
 using Meldanix.Common.Core.Workflow;
 using Meldanix.Common.Core.Workflow.Tasks;
@@ -70,7 +68,6 @@ using Meldanix.Configuration.Repository.Items.Helpers;
 using Meldanix.Configuration.Repository.Items.Interfaces;
 using Meldanix.Configuration.Repository.Items.OnBaseApps.Attributes;
 using Meldanix.Configuration.Repository.Items.OnBaseApps;
-using Meldanix.OnBaseApps.ActivityTracking;
 using Meldanix.OnBaseApps.Attributes;
 using Meldanix.Localization;
 

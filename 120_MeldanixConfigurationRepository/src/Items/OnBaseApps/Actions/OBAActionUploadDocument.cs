@@ -11,7 +11,6 @@ using Meldanix.OnBaseApps.Attributes;
 using Meldanix.OnBaseApps;
 using FenteLor;
 using Meldanix.Services.Client;
-using Meldanix.Services.Client.Model;
 using System.Threading.Tasks;
 using System.Threading;
 using Meldanix.Configuration.Repository.Items.OnBaseApps.Attributes;

@@ -12,7 +12,6 @@ using Meldanix.OnBaseApps.Attributes;
 using Meldanix.OnBaseApps;
 using FenteLor;
 using Meldanix.Services.Client;
-using Meldanix.Services.Client.Model;
 using System.Reflection;
 using System.Threading.Tasks;
 using System.Threading;

@@ -5,15 +5,12 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using Meldanix.Common.Core.Configuration;
-using Meldanix.Common.Core.Factory;
-using Meldanix.Common.Core.Helpers;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.WorkView;
 using Meldanix.Common.Core.WorkView.Attributes;
 using Meldanix.Configuration.Repository.Items.Helpers;
 using Meldanix.Configuration.Repository.Items.Interfaces;
 using Meldanix.Localization;
-using Meldanix.Unity.IceLog;
 using Meldanix.WorkView;
 using Microsoft.Extensions.Logging;
 

@@ -7,7 +7,6 @@ using Meldanix.Configuration.Repository.Items.Helpers;
 using Meldanix.Configuration.Repository.Items.Interfaces;
 using Meldanix.Localization;
 using Meldanix.WorkView;
-using Meldanix.WorkView.Creators;
 using Meldanix.WorkView.Services;
 using System;
 using System.Collections.Generic;

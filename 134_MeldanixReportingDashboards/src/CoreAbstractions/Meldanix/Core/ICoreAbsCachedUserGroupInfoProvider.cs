@@ -1,4 +1,3 @@
-using Meldanix.ReportingDashboards.OBIntegration;
 
 namespace Meldanix.ReportingDashboards.CoreAbstractions.Meldanix.Core
 {

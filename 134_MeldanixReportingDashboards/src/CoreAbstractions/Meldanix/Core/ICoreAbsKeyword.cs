@@ -2,7 +2,6 @@ using Meldanix.ReportingDashboards.CoreAbstractions.Meldanix.Common.Core;
 using Meldanix.ReportingDashboards.CoreAbstractions.Meldanix.Core;
 using Meldanix.ReportingDashboards.CoreAbstractions.Meldanix.Data;
 using Meldanix.ReportingDashboards.CoreAbstractions.Meldanix.Logging;
-using Meldanix.ReportingDashboards.CoreAbstractions.Meldanix.Types;
 
 namespace Meldanix.ReportingDashboards.CoreAbstractions.Meldanix.Core
 {

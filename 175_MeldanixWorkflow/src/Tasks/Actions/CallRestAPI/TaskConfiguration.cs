@@ -6,8 +6,6 @@ using System.Text.RegularExpressions;
 using System.Threading;
 
 using Meldanix.Types;
-using Meldanix.Workflow.Tools;
-using Meldanix.Workflow.Tools.Resources;
 using Meldanix.Workflow.Configuration;
 using Type = Meldanix.Types.Type;
 

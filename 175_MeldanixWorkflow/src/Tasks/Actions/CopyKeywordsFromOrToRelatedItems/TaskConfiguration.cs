@@ -4,7 +4,6 @@ using System.Linq;
 using System.Runtime.Serialization;
 
 using Meldanix.Workflow.DatabaseFlags;
-using Meldanix.Workflow.Serialization;
 using Meldanix.Workflow.Shared;
 using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.Configuration;

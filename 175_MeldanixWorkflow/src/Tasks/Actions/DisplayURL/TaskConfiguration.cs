@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Xml;
 using Meldanix.Workflow.Configuration;
 using Meldanix.Workflow.Shared;
-using Meldanix.Workflow.Shared.Tasks;
 
 namespace Meldanix.Workflow.Tasks.Actions.DisplayURL
 {

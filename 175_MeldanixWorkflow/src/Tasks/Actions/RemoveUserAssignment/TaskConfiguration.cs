@@ -2,11 +2,9 @@ using System;
 
 using FenteLor;
 using Meldanix.Workflow.Configuration;
-using Meldanix.Workflow.LifeCycle.ActionTree;
 using Meldanix.Workflow.LoadBalancer;
 using Meldanix.Workflow.Shared;
 using Guard = Meldanix.Workflow.Shared.Guard;
-using Meldanix.Workflow.Tasks.StepDiscovery;
 
 namespace Meldanix.Workflow.Tasks.Actions.RemoveUserAssignment
 {

@@ -5,7 +5,6 @@ using FenteLor;
 using Meldanix.Workflow.Configuration;
 using Meldanix.Workflow.Shared;
 using Guard = Meldanix.Workflow.Shared.Guard;
-using Meldanix.Workflow.Shared.Tasks;
 
 namespace Meldanix.Workflow.Tasks.Actions.StampVersion
 {

@@ -6,7 +6,6 @@ namespace Meldanix.Workflow.Tasks.Rules.CheckDateAutoFillValue
     using Meldanix.Workflow.DatabaseFlags;
     using Meldanix.Workflow.Shared;
     using Guard = Meldanix.Workflow.Shared.Guard;
-    using Meldanix.Workflow.Studio;
     using System;
     using System.Globalization;
     using System.Linq;

@@ -4,7 +4,6 @@ using System.Linq;
 using Meldanix.Keywords;
 using FenteLor;
 using Meldanix.Workflow.Configuration;
-using Meldanix.Workflow.Shared.Configuration;
 
 namespace Meldanix.Workflow.Tasks.Rules.CheckDateKeyword
 {

@@ -1,7 +1,6 @@
 using Meldanix.Workflow.Configuration;
 using Meldanix.Workflow.DatabaseFlags;
 using Meldanix.Workflow.Shared;
-using Meldanix.Workflow.Shared.ComponentModel;
 
 namespace Meldanix.Workflow.Tasks.Rules.CheckDatePropertyValue
 {

@@ -8,7 +8,6 @@ using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.WAM.Actions.ApproveRejectItem;
 using Meldanix.Workflow.WAM.Providers;
 using Meldanix.Workflow.WAM;
-using Meldanix.Workflow.WorkItems;
 using System;
 using Meldanix.Workflow.Providers;
 using Meldanix.Workflow.Shared;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Common.Core;
-using Meldanix.Workflow.Core.Extensions;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Shared;
 using Meldanix.Workflow.Shared.WAM;
@@ -11,7 +10,6 @@ using Meldanix.Workflow.Tasks.WAM.Actions.AssignFirstApprovers;
 using Meldanix.Workflow.WAM;
 using Meldanix.Workflow.WAM.Providers;
 using Meldanix.Workflow.WAM.Services;
-using Meldanix.Workflow.WorkItems;
 using Meldanix.Providers;
 using Meldanix.Workflow.SuspendedTasks;
 

@@ -1,6 +1,5 @@
 using Meldanix.ChangeControl.Shared.Tags;
 using Meldanix.Common.Core.ChangeControl;
-using Meldanix.Common.Core.ChangeTracking;
 using Meldanix.Common.Core.Configuration.Repository;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Configuration;

@@ -1,5 +1,4 @@
 using Meldanix.Common.Core.Workflow.Enumerations;
-using Meldanix.Data.DataSet.Model;
 using Meldanix.Workflow;
 using System;
 using System.Collections.Generic;

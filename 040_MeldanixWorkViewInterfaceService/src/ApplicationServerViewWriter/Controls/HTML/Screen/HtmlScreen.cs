@@ -1,6 +1,5 @@
 using System.Linq;
 using System.Web;
-using Meldanix.ApplicationServerViewWriter;
 using Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.Controls.HTML.Interfaces;
 using Meldanix.WorkView.InterfaceServices.RuleBuilder;
 using Meldanix.WorkView.Providers;

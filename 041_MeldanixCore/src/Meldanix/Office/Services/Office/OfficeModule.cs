@@ -4,7 +4,6 @@ using System.Runtime.Serialization;
 using System.Text;
 using System.Xml;
 
-using Meldanix.Common.Core.Office;
 using Meldanix.Core;
 using Meldanix.Core.License;
 using Meldanix.Data.Legacy;

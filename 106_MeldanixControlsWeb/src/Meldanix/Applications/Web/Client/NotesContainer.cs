@@ -3,8 +3,6 @@
 using Meldanix.Applications.Web.Client.NoteSorting;
 using Meldanix.Public;
 using Meldanix.Controls.Web;
-using Meldanix.Controls.Web.DataWrappers;
-using Meldanix.Web.Controls;
 using System;
 using System.Collections.Generic;
 using System.Web.UI;

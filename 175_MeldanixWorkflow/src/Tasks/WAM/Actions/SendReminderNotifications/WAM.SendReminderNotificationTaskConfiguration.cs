@@ -1,7 +1,6 @@
 using System;
 using Meldanix.Workflow.Configuration;
 using Meldanix.Workflow.Shared;
-using Meldanix.Workflow.Shared.Tasks;
 using Meldanix.Workflow.Tasks;
 
 namespace Meldanix.Workflow.Tasks.WAM.Actions.SendReminderNotifications {

@@ -11,7 +11,6 @@ using Meldanix.Core.Configuration.ItemGenerators.DataAccess;
 using Meldanix.Core.Configuration.ItemGenerators.Exceptions;
 using FenteLor;
 using Meldanix.Workflow;
-using Meldanix.Workflow.Cca.Api.Services;
 using Meldanix.Workflow.Providers;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Tasks;

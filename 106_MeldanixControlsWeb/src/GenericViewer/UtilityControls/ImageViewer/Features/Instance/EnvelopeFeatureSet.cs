@@ -2,7 +2,6 @@ using System.Collections.Specialized;
 
 using Meldanix.Common;
 using Meldanix.Common.Core.Enumerations;
-using Meldanix.Controls.Web.Viewer.Features;
 
 namespace Meldanix.Controls.Web.GenericViewer.UtilityControls.ImageViewer.Features.Instance 
 {

@@ -1,6 +1,5 @@
 using System.Collections.Specialized;
 
-using Meldanix.Controls.Web.Viewer.Features;
 
 namespace Meldanix.Controls.Web.GenericViewer.UtilityControls.ImageViewer.Features.Instance
 {

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using Meldanix.Canvas.Common.Modules.DocumentViewer.Interfaces;
-using Meldanix.Canvas.Common.Modules.DocumentViewer.Models;
 using Meldanix.Common;
 using Meldanix.Common.Core.Model.Document;
 using Meldanix.Services;
