@@ -256,7 +256,7 @@ namespace Meldanix.Core.Configuration.Repository
 
 			return results;
 		}
-		public ServerMethods.SaveRepositoryResults ExecuteCommands(SaveCommandsInfo savedCommandsInfo, Version studioVersion, CancellationToken cancellation, IProgress<RepositoryProgressInfo> progress)
+		public ServerMethods.SaveRepositoryResults ExecuteCommands(SaveCommandsInfo savedCommandsInfo, System.Version studioVersion, CancellationToken cancellation, IProgress<RepositoryProgressInfo> progress)
 		{
 			// A locked-out data source refuses every save before any command is parsed.
 			if (DataSource.GetSystemLockoutStatus(_session.DataSourceName))

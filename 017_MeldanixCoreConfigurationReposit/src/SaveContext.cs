@@ -92,7 +92,7 @@ namespace Meldanix.Core.Configuration.Repository
         /// </summary>
         private readonly Dictionary<long, List<IAttribute>> _allocatedWVAttributes = new Dictionary<long, List<IAttribute>>();
         private readonly Dictionary<ItemID, ITaskConfiguration> _taskId2TaskConfiguration = new Dictionary<ItemID, ITaskConfiguration>();
-        private readonly Version _studioVersion;
+        private readonly System.Version _studioVersion;
         private readonly long _studioVersionAsInt32;
         /// <summary>
         /// Simple data access is cached per type and never cleared for the life of the context.
@@ -104,7 +104,7 @@ namespace Meldanix.Core.Configuration.Repository
         /// </summary>
         /// <param name="session">The session</param>
         /// <param name="studioVersion">The studio version</param>
-        public SaveContext(Session session, Version studioVersion)
+        public SaveContext(Session session, System.Version studioVersion)
         {
             _session = session;
             _dbContext = new DatabaseContext(this.Session.DataSourceName);
@@ -187,7 +187,7 @@ namespace Meldanix.Core.Configuration.Repository
         /// <summary>
         /// Gets the <see cref="Version"/> of the OnBase Studio that is creating this context
         /// </summary>
-        public Version StudioVersion
+        public System.Version StudioVersion
         {
             get { return _studioVersion; }
         }

@@ -9,11 +9,9 @@ using Meldanix.Data.DynamicQuery;
 using DisplayItemAttribute = Meldanix.DisplayItemAttribute;
 using DisplayItemOrder = Meldanix.DisplayItemOrder;
 using Meldanix.Keywords;
-using FindUniqueResultsOption = Meldanix.FindUniqueResultsOption;
 using Meldanix.Common;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Core.Data;
-using SessionSecurityOption = Meldanix.SessionSecurityOption;
 using Meldanix.Logging;
 
 namespace Meldanix.Core

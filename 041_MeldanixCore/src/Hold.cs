@@ -10,11 +10,9 @@ using Meldanix.Data.Legacy;
 using Meldanix.Common;
 using Meldanix.Security;
 
-using IValidDataObject = Meldanix.Data.IValidDataObject;
 
 using Meldanix.Types;
 
-using IIdentifiable = Meldanix.Keywords.IIdentifiable;
 
 using FenteLor;
 using Schema = FenteLor;

@@ -11,11 +11,8 @@ using Meldanix.Common;
 using Meldanix.Security;
 using Meldanix.Types;
 
-using IValidDataObject = Meldanix.Data.IValidDataObject;
 
-using IIdentifiable = Meldanix.Keywords.IIdentifiable;
 
-using ILegacySchema = Meldanix.Data.ILegacySchema;
 
 using FenteLor;
 

@@ -10,7 +10,6 @@ using Meldanix.Common.Core;
 using System.Linq;
 using IKeywordContainer = Meldanix.Keywords.IKeywordContainer;
 using System.Data;
-using AttributeVersion = Meldanix.Common.Core.Keywords.AttributeVersion;
 
 namespace Meldanix.Core {
     /// <summary>

@@ -1,4 +1,4 @@
-using Geometry;
+using static Meldanix.Core.Geometry;
 using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Enumerations;

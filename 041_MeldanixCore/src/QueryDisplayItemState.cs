@@ -6,6 +6,7 @@ using Meldanix.Logging;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Common.Core;
 using Meldanix.Data.Legacy;
+using Meldanix.Keywords;
 using Meldanix.Logging.Legacy;
 
 namespace Meldanix.Core

@@ -271,7 +271,7 @@ namespace Meldanix.Core.Mobile
         /// <summary>
         /// Gets or sets the static version of Unity Forms.
         /// </summary>
-        public Version UFStaticVersion
+        public System.Version UFStaticVersion
         {
             get
             {
@@ -279,10 +279,10 @@ namespace Meldanix.Core.Mobile
                 // a non-empty string that is not a valid version will still throw from the Version
                 // constructor.
                 string version = dataObject.ufstaticversion;
-                Version ufStaticVersion = new Version();
+                System.Version ufStaticVersion = new System.Version();
                 if (!String.IsNullOrEmpty(version))
                 {
-                    ufStaticVersion = new Version(version);
+                    ufStaticVersion = new System.Version(version);
                 }
                 return ufStaticVersion;
             }

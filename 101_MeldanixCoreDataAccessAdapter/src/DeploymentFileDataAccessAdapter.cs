@@ -38,12 +38,12 @@ namespace Meldanix.Core.DataAccessAdapter
             _context = context;
         }
 
-        public void SaveDeploymentDocument(long app, Document document, Version version)
+        public void SaveDeploymentDocument(long app, Document document, System.Version version)
         {
              SaveDeploymentDocument(app, document.ID, version);
         }
 
-        public void SaveDeploymentDocument(long app, long ID, Version version)
+        public void SaveDeploymentDocument(long app, long ID, System.Version version)
         {
             deploymentfiles lastDoc = _context.MaxValueLookup(app).FindMax(filez => filez.versionnum);
 

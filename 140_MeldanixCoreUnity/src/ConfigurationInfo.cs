@@ -10,7 +10,7 @@ namespace Meldanix.Core.Unity
     /// </summary>
     internal class ConfigurationInfo : IDisposable
     {
-        internal static Version Version;
+        internal static System.Version Version;
         internal ConfigurationItemCollection ConfigurationItems;
         internal ConnectionStringCollection Connections;
         internal SystemProperties SystemProperties;

@@ -86,6 +86,7 @@ namespace Meldanix
         StampTransparent = 0x00080000,
         NeverPrint = 0x100000,
         AlwaysPrintIconOnly = 0x00200000,
+        NT_COLLATED_END = 0x00400000,   // collated notes of the type go at the end of the institution's notes
     }
 
     /// <summary>
@@ -95,6 +96,7 @@ namespace Meldanix
     [Flags]
     public enum NoteDisplayFlags : long
     {
+        DF_ROTATE_0             = 0x0000,   // no rotation
         Rotate90                = 0x0001,
         Rotate180               = 0x0002,
         /// <summary>
@@ -116,6 +118,8 @@ namespace Meldanix
         ViewerCoordinates       = 0x00020000,
         StampKeepOriginalSize   = 0x00040000, // aka A12_RESIZE_WHEN_SCALING
         StampTransparent        = 0x00080000, // aka A12_BLANK_BACKGROUND
+        DF_COLLATE_INSTITUTION      = 0x00100000, // the note is collated with its institution's notes
+        DF_COLLATE_INSTITUTION_END  = 0x00200000, // ... at the end of them
     }
 
     /// <summary>

@@ -281,13 +281,13 @@ namespace Meldanix.Core.Configuration.Repository.ServerMethods
             new AppServices().Disconnect(_sessionID);
         }
 
-        public Task<PreInitialConnectData> OnPreInitialConnectAsync(Version clientVersion)
+        public Task<PreInitialConnectData> OnPreInitialConnectAsync(System.Version clientVersion)
         {
             return RunAsync(() => OnPreInitialConnect(clientVersion),
                 CancellationToken.None, $"{nameof(OnPreInitialConnectAsync)}");
         }
 
-        public PreInitialConnectData OnPreInitialConnect(Version clientVersion)
+        public PreInitialConnectData OnPreInitialConnect(System.Version clientVersion)
         {
             var preInitialConnect = new PreInitialConnectData();
             // The version check throws before any workflow API work, so an unsupported client
@@ -302,13 +302,13 @@ namespace Meldanix.Core.Configuration.Repository.ServerMethods
             return preInitialConnect;
         }
 
-        public Task<OnInitialConnectResult> OnInitialConnectAsync(Version clientVersion)
+        public Task<OnInitialConnectResult> OnInitialConnectAsync(System.Version clientVersion)
         {
             return RunAsync(() => OnInitialConnect(clientVersion),
                 CancellationToken.None, $"{nameof(OnInitialConnectAsync)}");
         }
 
-        public OnInitialConnectResult OnInitialConnect(Version clientVersion)
+        public OnInitialConnectResult OnInitialConnect(System.Version clientVersion)
         {
             OnInitialConnectResult result = new OnInitialConnectResult();
 
@@ -719,7 +719,7 @@ namespace Meldanix.Core.Configuration.Repository.ServerMethods
                 CancellationToken.None, $"{nameof(GetProductCodesAsync)}");
         }
 
-        public Task<SaveRepositoryResults> SaveRepositoryAsync(SaveCommandsInfo savedCommandsInfo, Version studioVersion,
+        public Task<SaveRepositoryResults> SaveRepositoryAsync(SaveCommandsInfo savedCommandsInfo, System.Version studioVersion,
             CancellationToken cancellation, IProgress<RepositoryProgressInfo> progress)
         {
             // Check to make sure that the version numbers match
@@ -1050,15 +1050,15 @@ namespace Meldanix.Core.Configuration.Repository.ServerMethods
                 cancellation, $"{nameof(GetHTMLFormTemplatesAsync)}");
         }
 
-        private bool CheckClientVersion(Version clientVersion, bool throwExceptionOnError)
+        private bool CheckClientVersion(System.Version clientVersion, bool throwExceptionOnError)
         {
             // Check to make sure that the version numbers match
-            Version appServerVersion = OnBaseInformation.GetVersion();
+            System.Version appServerVersion = OnBaseInformation.GetVersion();
             // Only Major and Minor are compared, so a 1.2.x client is accepted by any 1.2.y
             // server, while 1.3 is rejected; build and revision differences never block a
             // connection.
-            Version normalizedServerVersion = new Version(appServerVersion.Major, appServerVersion.Minor);
-            Version normalizedClientVersion = new Version(clientVersion.Major, clientVersion.Minor);
+            System.Version normalizedServerVersion = new System.Version(appServerVersion.Major, appServerVersion.Minor);
+            System.Version normalizedClientVersion = new System.Version(clientVersion.Major, clientVersion.Minor);
 
             bool isSupportedClientVerion = normalizedServerVersion == normalizedClientVersion;
             if (throwExceptionOnError && !isSupportedClientVerion)
@@ -1079,12 +1079,12 @@ namespace Meldanix.Core.Configuration.Repository.ServerMethods
             {
             }
 
-            public UnsupportedVersionException(Version clientVersion, string minimumVersion)
+            public UnsupportedVersionException(System.Version clientVersion, string minimumVersion)
                 : base(GetMessage(clientVersion, minimumVersion), "UNSUPPORTED_MODELER_CLIENT_VERSION", 0)
             {
             }
 
-            private static string GetMessage(Version clientVersion, string minimumVersion)
+            private static string GetMessage(System.Version clientVersion, string minimumVersion)
             {
                 return Strings.GetString("STR_RC_WF_UNSUPPORTED_STUDIO_VERSION", clientVersion, minimumVersion);
             }

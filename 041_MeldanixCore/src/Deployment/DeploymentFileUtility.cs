@@ -9,7 +9,7 @@ namespace Meldanix.Core.Deployment
     /// </summary>
     public static class DeploymentFileUtility
     {
-        public static void SaveDeploymentFile(Session session, DeployableApplication app, Document document, Version version)
+        public static void SaveDeploymentFile(Session session, DeployableApplication app, Document document, System.Version version)
         {
             DeploymentFileDataAccessRegistry.Instance.GetService().Create(session.DataSourceName).SaveDeploymentDocument((long)app, document, version);
         }
@@ -29,7 +29,7 @@ namespace Meldanix.Core.Deployment
             }
         }
 
-        public static Version GetCurrentDeploymentFileVersion(Session session, DeployableApplication app)
+        public static System.Version GetCurrentDeploymentFileVersion(Session session, DeployableApplication app)
         {
             string fileVersion = DeploymentFileDataAccessRegistry.Instance.GetService().Create(session.DataSourceName).GetDeploymentVersion((long)app);
             if (fileVersion == null)
@@ -37,7 +37,7 @@ namespace Meldanix.Core.Deployment
                 return null;
             }
             // Throws if the stored text is not in a form that Version can parse.
-            return new Version(fileVersion);
+            return new System.Version(fileVersion);
         }
     }
 }

@@ -1,5 +1,3 @@
-using static Meldanix.Core.Media.TwistageConstants;
-
 namespace Meldanix.Core.Media;
 
 /// <summary>

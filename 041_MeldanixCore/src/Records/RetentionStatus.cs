@@ -35,21 +35,21 @@ namespace Meldanix.Core.Records
         {
             var retentionStatus = new RetentionStatus();
             retentionStatus.FolderID = folder.ID;
-            retentionStatus.CurrentStatus = Foldering.FolderManagedStatus.Open;
-            retentionStatus.PrevStatus = Foldering.FolderManagedStatus.Open;
+            retentionStatus.CurrentStatus = Meldanix.Foldering.FolderManagedStatus.Open;
+            retentionStatus.PrevStatus = Meldanix.Foldering.FolderManagedStatus.Open;
             // Entry time comes from the database clock rather than the local machine, so dates
             // stay consistent across servers.
             retentionStatus.EntryTime = DataSource.GetDataSourceTime(session.DataSourceName);
             retentionStatus.EventNum = 0;
             retentionStatus.EffectiveDate = DataSource.GetDataSourceTime(session.DataSourceName);
             // This is overwritten with CutOff a few lines below, before the status is returned.
-            retentionStatus.EffectiveStatus = Foldering.FolderManagedStatus.Closed;
+            retentionStatus.EffectiveStatus = Meldanix.Foldering.FolderManagedStatus.Closed;
             retentionStatus.RetentionPlanID = GetRetentionPlanIDForFolder(session, folder);
             var retentionPlans = RetentionPlan.GetRetentionPlans(session.DataSourceName);
             // If the plan ID is not found, the effective date calculation below receives that null
             // plan.
             retentionPlan = retentionPlans.Find(retentionStatus.RetentionPlanID);
-            retentionStatus.EffectiveStatus = Foldering.FolderManagedStatus.CutOff;
+            retentionStatus.EffectiveStatus = Meldanix.Foldering.FolderManagedStatus.CutOff;
 
             var recordsDataAccess = RecordsDataAccessRegistry.Instance.GetService().Create(session.DataSourceName);
             // This must run after EntryTime and the plan are set, because the calculation starts
@@ -142,18 +142,18 @@ namespace Meldanix.Core.Records
         /// <summary>
         /// The current status.
         /// </summary>
-        public Foldering.FolderManagedStatus CurrentStatus
+        public Meldanix.Foldering.FolderManagedStatus CurrentStatus
         {
-            get { return (Foldering.FolderManagedStatus)dataObject.currentstatus; }
+            get { return (Meldanix.Foldering.FolderManagedStatus)dataObject.currentstatus; }
             set { dataObject.currentstatus = (long)value; }
         }
 
         /// <summary>
         /// The previous status.
         /// </summary>
-        public Foldering.FolderManagedStatus PrevStatus
+        public Meldanix.Foldering.FolderManagedStatus PrevStatus
         {
-            get { return (Foldering.FolderManagedStatus)dataObject.prevstatus; }
+            get { return (Meldanix.Foldering.FolderManagedStatus)dataObject.prevstatus; }
             set { dataObject.prevstatus = (long)value; }
         }
 
@@ -187,9 +187,9 @@ namespace Meldanix.Core.Records
         /// <summary>
         /// Gets or sets the effective status.
         /// </summary>
-        public Foldering.FolderManagedStatus EffectiveStatus
+        public Meldanix.Foldering.FolderManagedStatus EffectiveStatus
         {
-            get { return (Foldering.FolderManagedStatus)dataObject.effectivestatus; }
+            get { return (Meldanix.Foldering.FolderManagedStatus)dataObject.effectivestatus; }
             set { dataObject.effectivestatus = (long)value; }
         }
 

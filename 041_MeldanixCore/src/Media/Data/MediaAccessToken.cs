@@ -1,12 +1,10 @@
 using System;
 using FenteLor;
 using Meldanix.Logging;
-using Logger = Meldanix.Core.Logging.Logger;
 using Meldanix.Common.Core.Media;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using Newtonsoft.Json.Serialization;
-using Meldanix.Core.EventManager.StateStore;
 using Meldanix.Core.Media.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Diagnostics;

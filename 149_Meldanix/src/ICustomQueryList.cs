@@ -1,0 +1,9 @@
+namespace Meldanix
+{
+    /// <summary>
+    /// A list of custom queries.
+    /// </summary>
+    public interface ICustomQueryList
+    {
+    }
+}

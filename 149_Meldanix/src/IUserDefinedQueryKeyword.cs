@@ -1,0 +1,9 @@
+namespace Meldanix
+{
+    /// <summary>
+    /// A keyword of a user-defined custom query.
+    /// </summary>
+    public interface IUserDefinedQueryKeyword
+    {
+    }
+}
