@@ -22,7 +22,6 @@ using Meldanix.OnBaseApps;
 
 using Meldanix.Unity;
 
-using compactsource = FenteLor.compactsource;
 using Meldanix.Configuration.Repository.Items.Helpers;
 
 namespace Meldanix.Configuration.Repository.Items.OnBaseApps
