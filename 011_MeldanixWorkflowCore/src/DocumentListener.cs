@@ -1,5 +1,5 @@
 using Meldanix.Core;
-using Meldanix.Core.EventManager;
+using static Meldanix.Core.EventManager;
 using Meldanix.Types;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Shared;

@@ -4,7 +4,7 @@ using System.Linq;
 using Meldanix.ChangeControl.Shared;
 using Meldanix.Common.Core;
 using Meldanix.Core;
-using Meldanix.Core.DocumentStorageProperties;
+using static Meldanix.Core.DocumentStorageProperties;
 using Meldanix.Core.ReportServices;
 using Meldanix.Data.Legacy;
 using Meldanix.Expressions;

@@ -1,5 +1,5 @@
 using Meldanix.Core.Audit;
-using Meldanix.Core.Audit.LogTransactionItem;
+using static Meldanix.Core.Audit.LogTransactionItem;
 using Meldanix.Entity;
 using FenteLor;
 using Meldanix.Types;

@@ -1,6 +1,6 @@
 using Meldanix.Common;
 using Meldanix.Core.Audit;
-using Meldanix.Core.Audit.LogTransactionItem;
+using static Meldanix.Core.Audit.LogTransactionItem;
 using Meldanix.Entity;
 using FenteLor;
 using System;

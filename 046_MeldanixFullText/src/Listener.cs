@@ -4,7 +4,7 @@ using Meldanix.Common.Core.FullText;
 using Meldanix.Common.Core.FullText.Utilities;
 using Meldanix.Core;
 using Meldanix.Core.Batch;
-using Meldanix.Core.EventManager;
+using static Meldanix.Core.EventManager;
 using Meldanix.FullText.Models;
 using FenteLor;
 using System;

@@ -8,7 +8,7 @@ using Meldanix.Common.Core;
 using Meldanix.Common.Core.Workflow;
 using Meldanix.Workflow.Core.Trace;
 using Meldanix.Common.Core.Configuration;
-using Meldanix.Workflow.Core.LegacyWorkflow;
+using static Meldanix.Workflow.Core.LegacyWorkflow;
 using Meldanix.Workflow.PropertyBags;
 using System.Linq;
 using System;

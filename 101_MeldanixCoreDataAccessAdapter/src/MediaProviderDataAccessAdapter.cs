@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 using Meldanix.Core.Media.Data;
 using Meldanix.Core.Security.CryptoFactory;
-using Meldanix.CryptoContext;
+using static Meldanix.CryptoContext;
 using Meldanix.Data.Legacy;
 using Meldanix.Core.Data;
 using Meldanix.Core.Infrastructure;

@@ -4,7 +4,7 @@ using Meldanix.Core.Infrastructure;
 using Meldanix.Data.StaticQuery;
 using Meldanix.Core.Notifications;
 using Meldanix.Core.Security.CryptoFactory;
-using Meldanix.CryptoContext;
+using static Meldanix.CryptoContext;
 using FenteLor;
 using Meldanix.Common.Core.Notifications;
 

@@ -109,6 +109,20 @@ namespace Meldanix.Services
 		}
 
 		/// <summary>
+		/// Required unless isRequired is false; out_ or dir Out makes it an output parameter.
+		/// </summary>
+		public ServiceParameterAttribute(string parameterName, bool isRequired = true, bool out_ = false, ServiceParameterDirection dir = ServiceParameterDirection.In):this(parameterName, isRequired, null, out_ ? ServiceParameterDirection.Out : dir)
+		{
+		}
+
+		/// <summary>
+		/// The direction before the default value.
+		/// </summary>
+		public ServiceParameterAttribute(string parameterName, bool isRequired, ServiceParameterDirection direction, string defaultValue):this(parameterName, isRequired, defaultValue, direction)
+		{
+		}
+
+		/// <summary>
 		/// Direction is In unless it is set by name.
 		/// </summary>
 		public ServiceParameterAttribute(string parameterName, bool isRequired):this(parameterName, isRequired, null, ServiceParameterDirection.In)
@@ -167,6 +181,12 @@ namespace Meldanix.Services
 		{
 			get{return !_required;}
 			set{_required = !value;}
+		}
+
+		public bool out_
+		{
+			get{return _direction == ServiceParameterDirection.Out;}
+			set{_direction = value ? ServiceParameterDirection.Out : ServiceParameterDirection.In;}
 		}
 
 		public ServiceParameterDirection Direction

@@ -1,7 +1,7 @@
 using Meldanix.Common.Core.ReportServices.Enumerations;
 using Meldanix.Impersonation;
 using Meldanix.ReportingDashboards.Core.Services;
-using Meldanix.Services.Extensions;
+using static Meldanix.Services.Extensions;
 
 namespace Meldanix.Core.ReportServices
 {

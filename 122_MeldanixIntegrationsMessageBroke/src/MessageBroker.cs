@@ -13,7 +13,7 @@ using Meldanix.Common.Core.Integrations;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Core;
 using Meldanix.Core.Audit;
-using Meldanix.Core.Audit.LogTransactionItem;
+using static Meldanix.Core.Audit.LogTransactionItem;
 using Meldanix.Integrations.EISWorkflowMessaging;
 using Meldanix.Integrations.Server;
 using Meldanix.Integrations.MessageBroker.MessageBrokerScriptHandler;

@@ -9,7 +9,7 @@ using Meldanix.Core;
 using Meldanix.Data;
 using FenteLor;
 using Meldanix.Services;
-using Meldanix.Core.DocumentPacket;
+using static Meldanix.Core.DocumentPacket;
 using Meldanix.Core.Scanning;
 using Meldanix.Core.Batch;
 using Meldanix.Core.BarcodeRecognition;

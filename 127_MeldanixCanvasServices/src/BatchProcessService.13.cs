@@ -13,7 +13,7 @@ using Meldanix.Core;
 using Meldanix.Core.Batch;
 using Meldanix.Core.Batch.Audit;
 using Meldanix.Core.Batch.Routing;
-using Meldanix.Core.DocumentProperties;
+using static Meldanix.Core.DocumentProperties;
 using Meldanix.Core.Forms;
 using Meldanix.Core.License;
 using Meldanix.Logging;

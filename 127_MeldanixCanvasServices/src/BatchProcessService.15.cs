@@ -8,7 +8,7 @@ using Meldanix.Core.Batch;
 using Meldanix.Core.Batch.Routing;
 using Meldanix.Core.BarcodeRecognition;
 using Meldanix.Core.Compatibility;
-using Meldanix.Core.DocumentPacket;
+using static Meldanix.Core.DocumentPacket;
 using Meldanix.Core.License;
 using Meldanix.Core.MedicalRecords;
 using Meldanix.Data.Legacy;

@@ -7,13 +7,13 @@ using Meldanix.Core.Batch.Routing;
 using Meldanix.Core.Data;
 using Meldanix.Core;
 using Meldanix.Core.Routing;
-using Meldanix.Core.Workstation;
+using static Meldanix.Core.Workstation;
 using Meldanix.Data.Legacy;
 using Meldanix.Services;
 using Meldanix.Types;
 using Meldanix.Public;
 using Meldanix.Common.Core;
-using Meldanix.Core.DocumentPacket;
+using static Meldanix.Core.DocumentPacket;
 
 namespace Meldanix.Canvas.Services {
 	internal partial class BatchProcessService : ServiceClassBase {

@@ -16,7 +16,7 @@ using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Core.Batch;
 using Meldanix.Core.Canvas;
-using Meldanix.Core.EventManager;
+using static Meldanix.Core.EventManager;
 using Meldanix.Core.License;
 using Meldanix.Core.MedicalRecords;
 using Meldanix.Data;

@@ -1,6 +1,6 @@
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Core;
-using Meldanix.Core.DocumentPacket;
+using static Meldanix.Core.DocumentPacket;
 using Meldanix.Data.Legacy;
 using Meldanix.Logging;
 using Meldanix.Services;

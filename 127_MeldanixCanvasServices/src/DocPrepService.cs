@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Core;
 using Meldanix.Core.Batch;
-using Meldanix.Core.DocumentPacket;
+using static Meldanix.Core.DocumentPacket;
 using Meldanix.Core.Scanning;
 using Meldanix.Services;
 using Meldanix.Types;

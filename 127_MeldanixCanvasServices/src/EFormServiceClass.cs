@@ -8,7 +8,7 @@ using Meldanix.Common.Forms;
 using Meldanix.Core;
 using Meldanix.Core.Applications;
 using Meldanix.Core.Canvas;
-using Meldanix.Core.DocumentPacket;
+using static Meldanix.Core.DocumentPacket;
 using Meldanix.Core.DocumentPacket.V2;
 using Meldanix.Core.Forms;
 using Meldanix.Core.HTML;

@@ -1,7 +1,7 @@
 using Meldanix.Core.Batch.Audit;
 using Meldanix.Core.Batch.Routing;
 using Meldanix.Core.BarcodeRecognition;
-using Meldanix.Core.DocumentPacket;
+using static Meldanix.Core.DocumentPacket;
 using Meldanix.Core.Scanning;
 using Meldanix.Core;
 using Meldanix.Core.Batch;

@@ -11,7 +11,7 @@ using Meldanix.Common.Core;
 using Meldanix.Common.DataCapture.Client;
 using Meldanix.Common.DataCapture.Interface;
 using Meldanix.Core.DataCapture;
-using Meldanix.Core.DocumentPacket;
+using static Meldanix.Core.DocumentPacket;
 using Meldanix.Core.License;
 using Meldanix.Canvas.Services.BatchScanningIndexing;
 

@@ -8,7 +8,7 @@ using Meldanix.Common.Core.Keywords;
 using Keyword = Meldanix.Common.Core.Keywords.Keyword;
 using Meldanix.Core;
 using Meldanix.Core.Audit;
-using Meldanix.Core.Audit.LogTransactionItem;
+using static Meldanix.Core.Audit.LogTransactionItem;
 using Meldanix.Core.Batch;
 using Meldanix.Core.Canvas;
 using Meldanix.Core.Canvas.CustomQueries;

@@ -16,7 +16,7 @@ using Meldanix.Public.Generic;
 using Meldanix.Core.Canvas;
 using Meldanix.Types.Serialization;
 using Meldanix.Common.Core.Signatures;
-using Meldanix.Core.Audit.LogTransactionItem;
+using static Meldanix.Core.Audit.LogTransactionItem;
 using Meldanix.Common.Core;
 using Meldanix.Core.Signatures;
 using Meldanix.Logging;

@@ -26,7 +26,7 @@ namespace Meldanix.Canvas.Services
     using Meldanix.Common;
     using Meldanix.Core.Data;
     using Meldanix.Core.Batch;
-    using Meldanix.Core.Document;
+    using static Meldanix.Core.Document;
     using Meldanix.Core.Configuration;
     using Meldanix.Core.License;
     using Meldanix.Core.Security;

@@ -7,7 +7,7 @@ using Meldanix.Logging;
 using Meldanix.Types;
 using Meldanix.SAPIntegration.Common;
 using Meldanix.SAPIntegration.Common.Data;
-using Meldanix.SAPIntegration.Common.ALUtils;
+using static Meldanix.SAPIntegration.Common.ALUtils;
 using LogLevel = Microsoft.Extensions.Logging.LogLevel;
 
 namespace Meldanix.ServiceHandler.ArchiveLink 

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Common.Core;
 using Meldanix.Logging;
-using Meldanix.Workflow.Core.ExtensionMethods;
+using static Meldanix.Workflow.Core.ExtensionMethods;
 using Meldanix.Workflow.Core.Portfolios;
 using Meldanix.Workflow.Core.PropertyBags;
 using Meldanix.Workflow.Core.TaskExecution.SuspendedTasks;

@@ -11,7 +11,7 @@ using Meldanix.Common.Core.Html;
 using Meldanix.Core;
 using Meldanix.Core.Providers;
 using Meldanix.Types;
-using Meldanix.Types.Factory;
+using static Meldanix.Types.Factory;
 using Meldanix.WorkView.Core;
 using Meldanix.WorkView.Providers;
 

@@ -4,7 +4,7 @@ using System.IO;
 using System.Linq;
 using Meldanix.Common;
 using Meldanix.Core.Audit;
-using Meldanix.Core.Audit.LogTransactionItem;
+using static Meldanix.Core.Audit.LogTransactionItem;
 using Meldanix.Core.Document.Data;
 using Meldanix.Core.FHIR.DocumentReference.Data;
 using Meldanix.Core.FHIR.Logging;

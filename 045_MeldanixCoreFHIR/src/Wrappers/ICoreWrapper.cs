@@ -1,6 +1,6 @@
 using System.IO;
 using System.Collections.Generic;
-using Meldanix.Core.Audit.LogTransactionItem;
+using static Meldanix.Core.Audit.LogTransactionItem;
 
 
 namespace Meldanix.Core.FHIR.Wrappers

@@ -4,7 +4,7 @@ using Meldanix.Core.Security;
 using Meldanix.Data;
 using Meldanix.Data.StaticQuery;
 using Meldanix.Data.Legacy;
-using Meldanix.Data.Legacy.DataOperation;
+using static Meldanix.Data.Legacy.DataOperation;
 using Meldanix.Types;
 using FenteLor;
 using Meldanix.Types.Emit;

@@ -2,7 +2,7 @@ using Meldanix.Core;
 using Meldanix.Data;
 using Meldanix.Data.StaticQuery;
 using Meldanix.Data.Legacy;
-using Meldanix.Data.Legacy.DataOperation;
+using static Meldanix.Data.Legacy.DataOperation;
 using FenteLor;
 using Meldanix.Types;
 using Meldanix.Types.Emit;

@@ -3,7 +3,7 @@ using Meldanix.Core.Applications;
 using Meldanix.Data;
 using Meldanix.Data.StaticQuery;
 using Meldanix.Data.Legacy;
-using Meldanix.Data.Legacy.DataOperation;
+using static Meldanix.Data.Legacy.DataOperation;
 using Meldanix.Types;
 using FenteLor;
 using Meldanix.Types.Emit;

@@ -14,7 +14,7 @@ using Meldanix.Core.Batch.Routing;
 using Meldanix.Core.Canvas;
 using Meldanix.Core.Canvas.DocumentSeparation;
 using Meldanix.Core.Compatibility;
-using Meldanix.Core.DocumentPacket;
+using static Meldanix.Core.DocumentPacket;
 using Meldanix.Core.MedicalRecords;
 using Meldanix.Core.Scanning;
 using Meldanix.Core.Scanning.Data;

@@ -11,7 +11,7 @@ using Meldanix.Common.Core.Keywords;
 using Meldanix.Common.Core.Model.Canvas;
 using Meldanix.Core.Batch;
 using Meldanix.Core.Canvas.Viewer;
-using Meldanix.Core.DocumentProperties;
+using static Meldanix.Core.DocumentProperties;
 using Meldanix.Core.License;
 using Meldanix.Core.PlatformRuntimeServicesExtensions;
 using Meldanix.Impersonation;

@@ -13,7 +13,7 @@ using Meldanix.Workflow.Shared;
 using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.SuspendedTasks;
 using Meldanix.Workflow.Tasks;
-using Meldanix.Workflow.Tasks.Actions.CreateNote.TaskConfiguration;
+using static Meldanix.Workflow.Tasks.Actions.CreateNote.TaskConfiguration;
 using NotePageOptionEnum = Meldanix.Workflow.Core.TaskExecution.SuspendedTasks.TaskConfiguration.NotePageOptionEnum;
 
 namespace Meldanix.Workflow.Core.TaskExecution.SuspendedTasks

@@ -1,6 +1,6 @@
 using Meldanix.Common.Core;
 using Meldanix.Core;
-using Meldanix.Core.EventManager;
+using static Meldanix.Core.EventManager;
 using Meldanix.Entity;
 using Meldanix.Logging;
 using Meldanix.Workflow.Services;

@@ -8,7 +8,7 @@ using System.Text;
 using dtSearch.Engine;
 
 using Meldanix.Common;
-using Meldanix.FileTypes;
+using static Meldanix.FileTypes;
 
 using Meldanix.FullText.Models;
 

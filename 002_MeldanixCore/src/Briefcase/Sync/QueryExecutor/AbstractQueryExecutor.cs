@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Meldanix.Disconnected.Core;
 using Meldanix.Disconnected.Core.Sync;
 using Meldanix.Core.Briefcase.Sync.SyncTypeProcessors;
-using Meldanix.Core.Briefcase.Sync.Utility;
+using static Meldanix.Core.Briefcase.Sync.Utility;
 using Meldanix.Logging;
 using Meldanix.Types;
 

@@ -2,7 +2,7 @@ using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Keywords;
-using Meldanix.Core.DocumentPacket;
+using static Meldanix.Core.DocumentPacket;
 using Meldanix.Core.Workflow.Common.Enumerations;
 using Meldanix.Core.Workflow.Tasks.Configuration.DocumentComposition.Actions.ComposeDocument;
 using Meldanix.DocumentComposition.Core;

@@ -1,7 +1,7 @@
 using System;
 using System.Web;
 using Meldanix.Applications.Web;
-using Meldanix.Controls.Web.GenericViewer.ImageViewer;
+using static Meldanix.Controls.Web.GenericViewer.ImageViewer;
 using Meldanix.Controls.Web.GenericViewer.Models;
 using Meldanix.Controls.Web.GenericViewer.Models.DataModels;
 using Meldanix.Core.ServiceHandlers.Enumerations;
