@@ -1,3 +1,4 @@
+using FenteLor;
 namespace Meldanix.Core.Infrastructure
 {
     using System;

@@ -1,3 +1,4 @@
+using Meldanix.Types;
 using System;
 using System.Configuration;
 using System.Globalization;

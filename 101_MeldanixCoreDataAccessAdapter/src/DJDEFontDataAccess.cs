@@ -1,4 +1,4 @@
-using DocumentDataProvider;
+using static Meldanix.Core.DocumentDataProvider;
 using Meldanix.Core.Data;
 using Meldanix.Core.Infrastructure;
 using Meldanix.Data.Legacy;

@@ -21,7 +21,7 @@ using Meldanix.Core.UnityForms.Data;
 using Meldanix.Core.WorkstationKey.Data;
 using Meldanix.Core.XMLUserConfig.Data;
 using Meldanix.Core.Deployment;
-using DocumentDataProvider;
+using static Meldanix.Core.DocumentDataProvider;
 namespace Meldanix.Core.DataAccessAdapter
 {
 	/// <summary>

@@ -1,3 +1,4 @@
+using Meldanix.Core.Data;
 using Meldanix.Core.Infrastructure;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;

@@ -19,6 +19,7 @@ using Meldanix.Data.StaticQuery;
 using Meldanix.Data.Legacy.Extensions;
 
 using Test = Meldanix.Core.TestsAndSurveys.Test;
+using NotificationType = Meldanix.Core.TestsAndSurveys.NotificationType;
 
 namespace Meldanix.Core.DataAccessAdapter
 {

@@ -1,3 +1,4 @@
+using Meldanix.Common.Forms.Security;
 namespace Meldanix.Core.DataAccessAdapter
 {
     using System;

@@ -1,3 +1,4 @@
+using Meldanix.Core.WorkstationKey.Data;
 using Meldanix.Core.Data;
 using Meldanix.Core.Infrastructure;
 using Meldanix.Logging;

@@ -445,7 +445,7 @@ namespace Meldanix.Core.Compatibility
 			where Telement : class, ICompatibleElement, new()
 			where TelementList : Meldanix.Public.ServiceObject, ICompatibleElementList, new()
 		{
-			return Format<Telement, TelementList>(session, results, false, Meldanix.Keywords.ForceSecurityMask.Disabled);
+			return Format<Telement, TelementList>(session, results, false, Meldanix.Keywords.ForceSecurityMask.Default);
 		}
 
 		/// <summary>
@@ -461,7 +461,7 @@ namespace Meldanix.Core.Compatibility
 			where Telement : class, ICompatibleElement, new()
 			where TelementList : Meldanix.Public.ServiceObject, ICompatibleElementList, new()
 		{
-			return Format<Telement, TelementList>(session, results, localizeKeywordValue, Meldanix.Keywords.ForceSecurityMask.Disabled);
+			return Format<Telement, TelementList>(session, results, localizeKeywordValue, Meldanix.Keywords.ForceSecurityMask.Default);
 		}
 
 		/// <summary>

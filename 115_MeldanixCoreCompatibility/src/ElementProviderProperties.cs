@@ -141,7 +141,7 @@ namespace Meldanix.Core.Compatibility
 		/// <summary>
 		/// Create an instance
 		/// </summary>
-		public ElementProviderProperties(ForceSecurityMask blockMasked = ForceSecurityMask.Disabled)
+		public ElementProviderProperties(ForceSecurityMask blockMasked = ForceSecurityMask.Default)
 		{
 			// The default leaves masked keyword handling disabled unless a caller asks for another
 			// option.

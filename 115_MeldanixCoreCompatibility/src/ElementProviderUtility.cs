@@ -808,7 +808,7 @@ namespace Meldanix.Core.Compatibility
                                          KeywordRecord record,
                                          TelementList list,
                                          bool localizeKeywordValue = false, 
-                                         ForceSecurityMask protect = ForceSecurityMask.None, 
+                                         ForceSecurityMask protect = ForceSecurityMask.Default, 
                                          bool forceAdd = false,
                                          bool includeHidden = true,
                                          DocumentType docType = null)
@@ -905,7 +905,7 @@ namespace Meldanix.Core.Compatibility
             //if the context is document type, then get those options as well
             if (doc != null)
             {
-                DocumentTypeXKeywordType dtkt = keywordType.GetDTKeywordType(doc);
+                Meldanix.Common.Core.DocumentTypeXKeywordType dtkt = keywordType.GetDTKeywordType(doc);
                 // For document types, ReadOnly follows the session's rights on that type. For
                 // folder types, it follows the security mask instead.
                 element.Properties.Add("ReadOnly", doc.IsKeywordTypeReadOnlyForSession(session, keywordType));
@@ -966,7 +966,7 @@ namespace Meldanix.Core.Compatibility
         /// <param name="session">The session for which to check if the <paramref name="dtkt"/> is hidden.</param>
         /// <param name="dtkt">The DT KeywordType.</param>
         /// <returns>True if it is hidden; otherwise false.</returns>
-        private static bool IsHiddenKeywordOnDocType(Session session, DocumentTypeXKeywordType dtkt)
+        private static bool IsHiddenKeywordOnDocType(Session session, Meldanix.Common.Core.DocumentTypeXKeywordType dtkt)
         {
             // A keyword hidden on the document type is still shown to users who hold
             // IgnoreHideKeywords.
@@ -993,7 +993,7 @@ namespace Meldanix.Core.Compatibility
         /// <returns></returns>
         public static Telement CreateElement(Session session, Keyword keyword, bool localizeKeywordValue)
         {
-            return CreateElement(session, keyword, localizeKeywordValue, ForceSecurityMask.None);
+            return CreateElement(session, keyword, localizeKeywordValue, ForceSecurityMask.Default);
         }
 
         /// <summary>
@@ -1116,7 +1116,7 @@ namespace Meldanix.Core.Compatibility
         /// <param name="localizeKeywordValue">if false, sends back data in normalized form</param>
         /// <param name="protect">Force masked specified</param>
         /// <param name="forceAdd">forces keyword to be added, no checking done</param>
-        public static void CreateElement(Session session, Keyword keyword, TelementList list, Meldanix.Common.Core.Keywords.KeywordRecord keywordRecord, bool localizeKeywordValue = false, ForceSecurityMask protect = ForceSecurityMask.None, bool forceAdd = false)
+        public static void CreateElement(Session session, Keyword keyword, TelementList list, Meldanix.Common.Core.Keywords.KeywordRecord keywordRecord, bool localizeKeywordValue = false, ForceSecurityMask protect = ForceSecurityMask.Default, bool forceAdd = false)
         {
             // A blank keyword is normally dropped unless forceAdd is set. The two storage-type
             // cases below still add it.

@@ -1,3 +1,4 @@
+using Meldanix.Common.Core.Scheduler.ProgressInfo;
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -28,7 +28,7 @@ namespace Meldanix.Core.ExternalListener
         /// Keys are drawn from the named datasource; by default they come from the vendor key
         /// space.
         /// </summary>
-        public long GenerateLegacyKey(LegacyKeys legacyKeys = LegacyKeys.VendorKeys)
+        public long GenerateLegacyKey(LegacyKeys legacyKeys = LegacyKeys.ExternalEventNum)
         {
             return KeyGenerator.GenerateLegacyKey(_datasourceName, legacyKeys);
         }

@@ -8,7 +8,7 @@ namespace Meldanix.Core.ExternalListener
         /// <summary>
         /// Defaults to the events key, which InsertEventData uses for event IDs.
         /// </summary>
-        Int64 GenerateLegacyKey(LegacyKeys legacyKeys = LegacyKeys.EventsKey);
+        Int64 GenerateLegacyKey(LegacyKeys legacyKeys = LegacyKeys.ExternalEventNum);
 
         DateTime GetDatabaseTime();
     }

@@ -189,7 +189,7 @@ namespace Meldanix.Core.Canvas.Tiles
             dataOperation.Delete<TileGroup>(whereClause);
         }
 
-        internal void InsertTileGroupUserGroup(long tileGroupId, UserGroupConfiguration userGroupConfiguration)
+        internal void InsertTileGroupUserGroup(long tileGroupId, Meldanix.Common.Core.UserGroupConfiguration userGroupConfiguration)
         {
             var dataOperation = NewDataOperation();
             var obj = new TileGroupXUserGroup

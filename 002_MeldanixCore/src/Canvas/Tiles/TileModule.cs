@@ -254,10 +254,10 @@ namespace Meldanix.Core.Canvas.Tiles
         /// <param name="tileModels">Collection of tile models</param>
         /// <param name="UseDefaults">Does not change tile size, row, or column</param>
         /// <returns>TileIDs of added tiles</returns>
-        public ModelListBase<TileModel> AddPersonalTiles(IEnumerable<TileModel> tileModels, Boolean UseDefaults = true)
+        public Meldanix.Common.Core.ModelListBase<TileModel> AddPersonalTiles(IEnumerable<TileModel> tileModels, Boolean UseDefaults = true)
         {
             PersonalTileList availableTileModels = DataAccess.GetPersonalTilesForDefaultLayout(Session.User.ID);
-            ModelListBase<TileModel> addedTiles = new ModelListBase<TileModel>();
+            Meldanix.Common.Core.ModelListBase<TileModel> addedTiles = new Meldanix.Common.Core.ModelListBase<TileModel>();
             foreach (TileModel tile in tileModels)
             {
                 if (UseDefaults)
@@ -528,7 +528,7 @@ namespace Meldanix.Core.Canvas.Tiles
             }
             templatedPersonalTile.TileType = adminTile.TileType;            
             var newModel = AddSeveredTileAsPersonal(templatedPersonalTile);
-            ModelListBase<TileModel> newTileResults = AddPersonalTiles(templatedPersonalTile.AsEnumerable(), UseDefaults: false);
+            Meldanix.Common.Core.ModelListBase<TileModel> newTileResults = AddPersonalTiles(templatedPersonalTile.AsEnumerable(), UseDefaults: false);
             templatedPersonalTile.TileId = newTileResults[0].TileId;
             return newModel;
         }

@@ -1,3 +1,4 @@
+using Meldanix.Data.Legacy;
 namespace Meldanix.Core.Canvas.UserOptions
 {
     /// <summary>
