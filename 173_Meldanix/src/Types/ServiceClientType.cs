@@ -3,7 +3,7 @@ namespace Meldanix.Types
     /// <summary>
     /// The explicit values identify each client type.
     /// </summary>
-    internal enum ServiceClientType
+    public enum ServiceClientType
     {
         Standard = 0,
         Optimized = 1
