@@ -14,6 +14,7 @@ using Meldanix.Core.Canvas;
 using Meldanix.Core.HTML;
 using Meldanix.Core.PDF.Datalogics;
 using Meldanix.Core.PlatterManagement;
+using Meldanix.PlatterManagement;
 using Meldanix.Core.Teigha;
 using Meldanix.Core.Text;
 using Meldanix.Logging;
@@ -633,7 +634,7 @@ namespace Meldanix.Core
             }
 
             /// <summary>AFPTextSearchResults implements ITextSearchResults.</summary> 
-            internal class AFPTextSearchResults : ITextSearchResults
+            internal class AFPTextSearchResults : ITextSearchResults, IEnumerator<ITextSearchItem>
             {
                 /// <summary>Hits.</summary> 
                 private List<TextSearchItem> _hits;

@@ -641,7 +641,7 @@ namespace Meldanix.Core
                 eSubBuild = 1
             }
 
-            internal class DJDETextSearchResults : ITextSearchResults
+            internal class DJDETextSearchResults : ITextSearchResults, System.Collections.Generic.IEnumerator<ITextSearchItem>
             {
                 private List<TextSearchItem> _hits;
                 private int _currentIndex;

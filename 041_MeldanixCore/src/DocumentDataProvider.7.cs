@@ -12,6 +12,7 @@ using Meldanix.BarCodes;
 using Meldanix.Configuration;
 using Meldanix.Core.Data;
 using Meldanix.Core.PlatterManagement;
+using Meldanix.PlatterManagement;
 using Meldanix.Drawing;
 using Meldanix.Logging;
 using FenteLor;
@@ -19,7 +20,6 @@ using Meldanix.Unity;
 using Meldanix.Common;
 using Meldanix.Data;
 using Meldanix.Common.Core;
-using PageQueue = Meldanix.PDF.OnBasePages.PageQueue;
 
 namespace Meldanix.Core
 {

@@ -2,6 +2,7 @@ using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Core.Data;
 using Meldanix.Core.PlatterManagement;
+using Meldanix.PlatterManagement;
 using Meldanix.Drawing;
 using System.IO;
 

@@ -5,9 +5,14 @@ using Meldanix.Keywords;
 namespace Meldanix.Core
 {
     /// <summary>
-    /// List of keyword type containers with no members of its own.
+    /// List of keyword type containers.
     /// </summary>
     public class KeywordTypeContainerList : DataObjectListBase<IKeywordTypeContainer>
     {
+        protected override IKeywordTypeContainer createObject(object tag)
+        {
+            // The containers are document, folder and other types, which the list cannot make.
+            throw new System.NotSupportedException("Keyword type containers cannot be created by the list.");
+        }
     }
 }

@@ -54,7 +54,7 @@ namespace Meldanix.Core.HTML {
 	/// <summary>
 	/// The collections of text search items.
 	/// </summary>
-	internal class HTMLTextSearchResults : ITextSearchResults {
+	internal class HTMLTextSearchResults : ITextSearchResults, IEnumerator<ITextSearchItem> {
 		private HTMLDocument _Document;
 		private HtmlNode _range;
 		private string _searchString;

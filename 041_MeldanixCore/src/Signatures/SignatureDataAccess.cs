@@ -459,7 +459,7 @@ namespace Meldanix.Core.Signatures
 		};
 
 		/// <param name="doctypenum"></param>
-		public Meldanix.Core.Signatures.SignatureDefinitionList GetSignatureDefinitionList( Int64 doctypenum )
+		public SignatureDefinitionList GetSignatureDefinitionList( Int64 doctypenum )
 		{
 			return _getSignatureDefinition.ExecuteListAs<SignatureDefinitionList>( NewDataOperation(), doctypenum);
 		}

@@ -13,7 +13,7 @@ namespace Meldanix.Core.Text
     /// <summary>
     /// Results from an external text search
     /// </summary>
-    public class ExternalTextQueryResults : ITextSearchResults
+    public class ExternalTextQueryResults : ITextSearchResults, IEnumerator<ITextSearchItem>
     {
         #region members
 
