@@ -483,6 +483,95 @@ namespace Meldanix.Core
             _keywords = null;
         }
 
+        // The outside archive keeps the document's retention, signatures, revisions and links
+        // itself: the queries below report that there is none here, and what would change them
+        // is refused.
+
+        public override DateTime GetDispositionDate()
+        {
+            return DateTime.MaxValue;
+        }
+
+        public override bool HasRetentionExpired()
+        {
+            return false;
+        }
+
+        public override RetentionSource GetRetentionSource()
+        {
+            return RetentionSource.None;
+        }
+
+        public override bool CheckRetentionExclusion()
+        {
+            return false;
+        }
+
+        public override bool ExcludeFromRetention(string reason)
+        {
+            return false;
+        }
+
+        public override bool RemoveRetentionExclusion()
+        {
+            return false;
+        }
+
+        public override bool MarkDynamicRetentionItemForPurge()
+        {
+            return false;
+        }
+
+        public override bool SetDynamicRetentionStatusToUpdate()
+        {
+            return false;
+        }
+
+        public override bool SetDynamicRetentionExpirationDate(DateTime newdate)
+        {
+            return false;
+        }
+
+        internal override DigitalSignature GetMostRecentCertificateBasedDigitalSignature()
+        {
+            return null;
+        }
+
+        public override DigitalSignatureList GetDigitalSignaturesByType(DigitalSignature.SignatureTypes sigType)
+        {
+            return new DigitalSignatureList();
+        }
+
+        public override void UpdateDigitalSignature(DigitalSignature sig, DigitalSignature.Operation op)
+        {
+            throw new NotSupportedException("Documents of an outside archive cannot be signed.");
+        }
+
+        public override void LinkDocumentByKeyword(Document document)
+        {
+            throw new NotSupportedException("Documents of an outside archive cannot be linked by keyword.");
+        }
+
+        internal override void RefreshRevisions()
+        {
+            _revisions = null;
+        }
+
+        internal override void AddRevision(Revision revision)
+        {
+            throw new NotSupportedException("Revisions cannot be added to a document of an outside archive.");
+        }
+
+        internal override Revision CreateRevision(long? fileTypeID)
+        {
+            throw new NotSupportedException("Revisions cannot be created for a document of an outside archive.");
+        }
+
+        internal override void DeleteKeywordsByType(DocumentType otherDocumentType)
+        {
+            // The index values stay in the archive, which maps them to the document type itself.
+        }
+
         public override bool LogKeywordChanges { get { return _logKeywordChanges; } set { _logKeywordChanges = value; } }
 
         #region PrivateMethods

@@ -56,7 +56,7 @@ namespace Meldanix.Core
         /// <summary>
         /// actual items in the where clause for workflow based queries.
         /// </summary>
-        public Meldanix.Core.PQL.SQLTree.IQueryElement WorkflowQueryElement
+        public IQueryElement WorkflowQueryElement
         {
             get { return GetItem<IQueryElement>("WorkflowQueryElement"); }
             set { SetItem<IQueryElement>("WorkflowQueryElement", value); }

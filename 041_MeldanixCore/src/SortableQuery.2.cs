@@ -14,7 +14,6 @@ using Meldanix.Types;
 using Meldanix.Keywords;
 using Meldanix.Localization;
 
-using KeywordAttribute = Meldanix.Keywords.Attribute;
 using FenteLor;
 
 namespace Meldanix.Core

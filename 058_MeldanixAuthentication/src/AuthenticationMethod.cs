@@ -38,6 +38,7 @@ namespace Meldanix.Authentication
         ThickClientAuthenticated = 0x40100,
         CoreAuthenticated = 0x40200,
         AccessToken = 0x40300,
+        OAuth2AccessToken = 0x40400,
 
         Iti = 0x60100,
         Pcs = 0x60200,

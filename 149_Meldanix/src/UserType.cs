@@ -14,5 +14,6 @@ namespace Meldanix
         External = 3L,
         Portal = 4L,
         ExternalPhysician = 5L,
+        Undetermined = -1L,   // not yet known: set by a new AuthenticationProperties until the user is found
     }
 }

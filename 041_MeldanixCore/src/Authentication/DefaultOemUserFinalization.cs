@@ -1,5 +1,6 @@
 using System;
 using Meldanix.Core.Data;
+using Meldanix.Core.Security;
 using Meldanix.Oem;
 
 namespace Meldanix.Core.Authentication

@@ -1,5 +1,6 @@
 using Meldanix.Common;
 using Meldanix.Core.Data;
+using Meldanix.Core.Security;
 using Meldanix.Oem;
 
 namespace Meldanix.Core.Authentication

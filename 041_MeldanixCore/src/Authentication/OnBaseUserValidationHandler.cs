@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using Meldanix.Authentication;
 using Meldanix.Common.Core;
 using Meldanix.Core.Data;
 using Meldanix.Core.Security;

@@ -159,8 +159,8 @@ namespace Meldanix.Core.Text
 		/// <summary>
 		/// Each returns null when no more hits lie in that direction.
 		/// </summary>
-		public abstract Meldanix.Core.Text.ITextSearchItem GetNextHit ();
-		public abstract Meldanix.Core.Text.ITextSearchItem GetPreviousHit ();
+		public abstract ITextSearchItem GetNextHit ();
+		public abstract ITextSearchItem GetPreviousHit ();
 		public abstract System.Collections.Generic.IEnumerator<ITextSearchItem> GetEnumerator();
 
 		long _currentPage;

@@ -23,12 +23,12 @@ namespace Meldanix.Core.Text
 			_columnIndex.MoveFirst(SearchString);
 		}
 
-		public override Meldanix.Core.Text.ITextSearchItem GetNextHit ()
+		public override ITextSearchItem GetNextHit ()
 		{
 			return createTextSearchItem (_columnIndex.MoveNext ());
 		}
 		
-		public override Meldanix.Core.Text.ITextSearchItem GetPreviousHit ()
+		public override ITextSearchItem GetPreviousHit ()
 		{
 			return createTextSearchItem (_columnIndex.MovePrevious ());
 		}

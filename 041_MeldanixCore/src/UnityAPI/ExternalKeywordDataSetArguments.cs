@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Meldanix.Common.Forms;
 using Meldanix.Common.Core.Keywords;
 
 namespace Meldanix.Core.UnityAPI

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Meldanix.Common.Forms;
 using Meldanix.Core.Batch;
 
 namespace Meldanix.Core.UnityAPI
