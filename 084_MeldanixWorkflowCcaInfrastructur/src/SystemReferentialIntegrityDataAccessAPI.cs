@@ -33,21 +33,21 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// Replaces a queue's system-work list id. The STATENUM value must be bound after the new
         /// id, matching the order of the placeholders.
         /// </summary>
-        static readonly SqlQuery<lcstate> _modifyQueueSystemWorkQuery =
+        static readonly IModifierQuery<lcstate> _modifyQueueSystemWorkQuery =
             Update<lcstate>.Set
                 .Column(lcstate.Columns.DEFSYSTEMWORK).Equals.Value
             .Where
                 .Column(lcstate.Columns.STATENUM).Equals.Value
             .EndQuery;
 
-        static readonly SqlQuery<lcstate> _modifyQueueUserWorkQuery =
+        static readonly IModifierQuery<lcstate> _modifyQueueUserWorkQuery =
             Update<lcstate>.Set
                 .Column(lcstate.Columns.DEFUSERWORK).Equals.Value
             .Where
                 .Column(lcstate.Columns.STATENUM).Equals.Value
             .EndQuery;
 
-        static readonly SqlQuery<lcstate> _modifyQueueLBWorkQuery =
+        static readonly IModifierQuery<lcstate> _modifyQueueLBWorkQuery =
             Update<lcstate>.Set
                 .Column(lcstate.Columns.LOADBALANCINGWORK).Equals.Value
             .Where
@@ -58,7 +58,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
 
         #region Modify/Get TaskList
 
-        static readonly StaticSelectQuery _getTaskListByIdQuery =
+        static readonly IQuery _getTaskListByIdQuery =
             Select.From<tasklist>()
                 .Where.Column(tasklist.Columns.TASKLISTNUM).Equals.Value
             .EndQuery;
@@ -67,7 +67,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// Name and flags are set together. Pass the current value for the one that is not meant to
         /// change.
         /// </summary>
-        static readonly SqlQuery<tasklist> _updateTasklistNameAndFlagsQuery =
+        static readonly IModifierQuery<tasklist> _updateTasklistNameAndFlagsQuery =
             Update<tasklist>.Set
                 .Column(tasklist.Columns.TASKLISTNAME).Equals.Value
                 .Column(tasklist.Columns.FLAGS).Equals.Value
@@ -79,7 +79,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
 
         #region Modify/Get TaskList Order
 
-        static readonly StaticSelectQuery _getTaskListXTaskRowsByIdQuery =
+        static readonly IQuery _getTaskListXTaskRowsByIdQuery =
             Select.From<tasklistxtask>()
                 .Where.Column(tasklistxtask.Columns.TASKLISTNUM).Equals.Value
             .EndQuery;
@@ -92,7 +92,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// Rewrites both the fail list and the success list in one statement. Callers must pass
         /// both values, even if only one changes.
         /// </summary>
-        static readonly SqlQuery<ruletable> _modifyRuleChildTasksQuery =
+        static readonly IModifierQuery<ruletable> _modifyRuleChildTasksQuery =
             Update<ruletable>.Set
                 .Column(ruletable.Columns.FAILACTIONLISTNUM).Equals.Value
                 .Column(ruletable.Columns.SUCCACTIONLISTNUM).Equals.Value
@@ -109,7 +109,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// deleted. The ids are sorted so the caller can pass them in a stable order as the IN list
         /// of the delete.
         /// </summary>
-        static readonly SqlQuery _getDeletedActionIdsReferencedByActionPropsQuery =
+        static readonly IQuery _getDeletedActionIdsReferencedByActionPropsQuery =
             Select.Distinct.Columns(actionprops.Columns.ACTIONNUM)
                 .From<actionprops>()
                 .Where
@@ -124,7 +124,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// The IN list must not be empty. Callers are expected to skip the call when the matching
         /// select returns no ids.
         /// </summary>
-        static readonly SqlQuery<actionprops> _deleteOrphanedActionPropsQuery =
+        static readonly IModifierQuery<actionprops> _deleteOrphanedActionPropsQuery =
             Delete<actionprops>.Where
                 .Column(actionprops.Columns.ACTIONNUM).In.Values
             .EndQuery;
@@ -136,7 +136,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// <summary>
         /// Finds action ids that key-type links still refer to after the action itself was removed.
         /// </summary>
-        static readonly SqlQuery _getDeletedActionIdsReferencedByActionxKeyTypesQuery =
+        static readonly IQuery _getDeletedActionIdsReferencedByActionxKeyTypesQuery =
             Select.Distinct.Columns(actionxkeytype.Columns.ACTIONNUM)
                 .From<actionxkeytype>()
                 .Where
@@ -147,7 +147,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
                 .OrderAscendingBy.Column(actionxkeytype.Columns.ACTIONNUM)
                 .EndQuery;
 
-        static readonly SqlQuery<actionxkeytype> _deleteOrphanedActionxKeyTypesQuery_Action =
+        static readonly IModifierQuery<actionxkeytype> _deleteOrphanedActionxKeyTypesQuery_Action =
             Delete<actionxkeytype>.Where
                 .Column(actionxkeytype.Columns.ACTIONNUM).In.Values
             .EndQuery;
@@ -164,7 +164,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// whose TASKNUM values live in other id spaces, from being judged against the action
         /// table.
         /// </summary>
-        static readonly SqlQuery _getDeletedActionIdsReferencedByTaskListXTaskQuery_LC =
+        static readonly IQuery _getDeletedActionIdsReferencedByTaskListXTaskQuery_LC =
             Select.Distinct.Columns(tasklistxtask.Columns.TASKNUM)
                 .From<tasklistxtask>().InnerJoin<tasklist>().On
                     .Column(tasklist.Columns.TASKLISTNUM).Equals.Column(tasklistxtask.Columns.TASKLISTNUM)
@@ -185,7 +185,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// The non-lifecycle variant. It binds one scope value followed by the subscope list, so
         /// the argument order is the reverse of the _LC query above.
         /// </summary>
-        static readonly SqlQuery _getDeletedActionIdsReferencedByTaskListXTaskQuery =
+        static readonly IQuery _getDeletedActionIdsReferencedByTaskListXTaskQuery =
             Select.Distinct.Columns(tasklistxtask.Columns.TASKNUM)
                 .From<tasklistxtask>().InnerJoin<tasklist>().On
                     .Column(tasklist.Columns.TASKLISTNUM).Equals.Column(tasklistxtask.Columns.TASKLISTNUM)
@@ -206,7 +206,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// Deletes only rows flagged TaskIsAction. A rule or sub-list entry that happens to share a
         /// numeric id with a deleted action is left alone.
         /// </summary>
-        static readonly SqlQuery<tasklistxtask> _deleteActionOrphanedTaskListXTaskQuery =
+        static readonly IModifierQuery<tasklistxtask> _deleteActionOrphanedTaskListXTaskQuery =
             Delete<tasklistxtask>.Where
                 .Column(tasklistxtask.Columns.FLAGS).Equals.ConstantValue(TaskListXTaskFlags.TaskIsAction)
                 .And
@@ -220,7 +220,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// <summary>
         /// Finds rule ids that property rows still refer to after the rule was removed.
         /// </summary>
-        static readonly SqlQuery _getDeletedRuleIdsReferencedByRulePropsQuery =
+        static readonly IQuery _getDeletedRuleIdsReferencedByRulePropsQuery =
             Select.Distinct.Columns(ruleprops.Columns.RULENUM)
                 .From<ruleprops>()
                 .Where
@@ -231,7 +231,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
                 .OrderAscendingBy.Column(ruleprops.Columns.RULENUM)
                 .EndQuery;
 
-        static readonly SqlQuery<ruleprops> _deleteOrphanedRulePropsQuery =
+        static readonly IModifierQuery<ruleprops> _deleteOrphanedRulePropsQuery =
             Delete<ruleprops>.Where
                 .Column(ruleprops.Columns.RULENUM).In.Values
             .EndQuery;
@@ -243,7 +243,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// <summary>
         /// Finds rule ids that key-type links still refer to after the rule was removed.
         /// </summary>
-        static readonly SqlQuery _getDeletedRuleIdsReferencedByRulexKeyTypesQuery =
+        static readonly IQuery _getDeletedRuleIdsReferencedByRulexKeyTypesQuery =
             Select.Distinct.Columns(rulexkeytype.Columns.RULENUM)
                 .From<rulexkeytype>()
                 .Where
@@ -254,7 +254,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
                 .OrderAscendingBy.Column(rulexkeytype.Columns.RULENUM)
                 .EndQuery;
 
-        static readonly SqlQuery<rulexkeytype> _deleteOrphanedRulexKeyTypesQuery =
+        static readonly IModifierQuery<rulexkeytype> _deleteOrphanedRulexKeyTypesQuery =
             Delete<rulexkeytype>.Where
                 .Column(rulexkeytype.Columns.RULENUM).In.Values
             .EndQuery;
@@ -267,7 +267,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// The rule counterpart of the lifecycle action query. The flag must be TaskIsRule on both
         /// the outer row and the NOT EXISTS check.
         /// </summary>
-        static readonly SqlQuery _getDeletedRuleIdsReferencedByTaskListXTaskQuery_LC =
+        static readonly IQuery _getDeletedRuleIdsReferencedByTaskListXTaskQuery_LC =
             Select.Distinct.Columns(tasklistxtask.Columns.TASKNUM)
                 .From<tasklistxtask>().InnerJoin<tasklist>().On
                     .Column(tasklist.Columns.TASKLISTNUM).Equals.Column(tasklistxtask.Columns.TASKLISTNUM)
@@ -288,7 +288,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// The rule counterpart of the non-lifecycle action query. It binds the scope first and
         /// then the subscope list.
         /// </summary>
-        static readonly SqlQuery _getDeletedRuleIdsReferencedByTaskListXTaskQuery =
+        static readonly IQuery _getDeletedRuleIdsReferencedByTaskListXTaskQuery =
             Select.Distinct.Columns(tasklistxtask.Columns.TASKNUM)
                 .From<tasklistxtask>().InnerJoin<tasklist>().On
                     .Column(tasklist.Columns.TASKLISTNUM).Equals.Column(tasklistxtask.Columns.TASKLISTNUM)
@@ -309,7 +309,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// Keeps the flag filter so that only entries flagged as rules are removed for the given
         /// rule ids.
         /// </summary>
-        static readonly SqlQuery<tasklistxtask> _deleteRuleOrphanedTaskListXTaskQuery =
+        static readonly IModifierQuery<tasklistxtask> _deleteRuleOrphanedTaskListXTaskQuery =
             Delete<tasklistxtask>.Where
                 .Column(tasklistxtask.Columns.FLAGS).Equals.ConstantValue(TaskListXTaskFlags.TaskIsRule)
                 .And
@@ -324,7 +324,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// Only positive RULELISTNUM values are checked, because 0 marks a transition with no rule
         /// list. The results are limited to the lifecycles given by the bound values.
         /// </summary>
-        static readonly SqlQuery _getDeletedRuleIdsReferencedByLCTransitionsQuery =
+        static readonly IQuery _getDeletedRuleIdsReferencedByLCTransitionsQuery =
             Select.Distinct.Columns(lctransition.Columns.RULELISTNUM)
                 .From<lctransition>()
                 .Where
@@ -342,7 +342,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// Resets dangling rule-list references to 0, the "none" value. The WHERE clause is not
         /// limited by lifecycle, so every transition holding one of the given ids is cleared.
         /// </summary>
-        static readonly SqlQuery<lctransition> _updateRuleOrphanedLCTransitionQuery =
+        static readonly IModifierQuery<lctransition> _updateRuleOrphanedLCTransitionQuery =
             Update<lctransition>.Set
                 .Column(lctransition.Columns.RULELISTNUM).Equals.ConstantValue(0)
             .Where
@@ -357,7 +357,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// Finds key-type ids that are still referenced by lifecycle-scoped actions after their
         /// key-type row was removed. A key type of 0 is not treated as a reference.
         /// </summary>
-        static readonly SqlQuery _getDeletedKeyTypeIdsReferencedByActionxKeyTypesQuery_LC =
+        static readonly IQuery _getDeletedKeyTypeIdsReferencedByActionxKeyTypesQuery_LC =
             Select.Distinct.Columns(actionxkeytype.Columns.KEYTYPENUM)
                 .From<actionxkeytype>()
                 .InnerJoin<action>().On.Column(action.Columns.ACTIONNUM).Equals.Column(actionxkeytype.Columns.ACTIONNUM)
@@ -375,7 +375,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// <summary>
         /// The non-lifecycle form. It binds one scope value and a subscope list.
         /// </summary>
-        static readonly SqlQuery _getDeletedKeyTypeIdsReferencedByActionxKeyTypesQuery =
+        static readonly IQuery _getDeletedKeyTypeIdsReferencedByActionxKeyTypesQuery =
             Select.Distinct.Columns(actionxkeytype.Columns.KEYTYPENUM)
                 .From<actionxkeytype>()
                 .InnerJoin<action>().On.Column(action.Columns.ACTIONNUM).Equals.Column(actionxkeytype.Columns.ACTIONNUM)
@@ -394,7 +394,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// Deletes by key-type id alone. Links of every action that use a deleted key type are
         /// removed, not only those in the scanned scopes.
         /// </summary>
-        static readonly SqlQuery<actionxkeytype> _deleteOrphanedActionxKeyTypesQuery_KeyType =
+        static readonly IModifierQuery<actionxkeytype> _deleteOrphanedActionxKeyTypesQuery_KeyType =
             Delete<actionxkeytype>.Where
                 .Column(actionxkeytype.Columns.KEYTYPENUM).In.Values
             .EndQuery;
@@ -406,7 +406,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// <summary>
         /// The rule counterpart of the lifecycle key-type check.
         /// </summary>
-        static readonly SqlQuery _getDeletedKeyTypeIdsReferencedByRulexKeyTypesQuery_LC =
+        static readonly IQuery _getDeletedKeyTypeIdsReferencedByRulexKeyTypesQuery_LC =
             Select.Distinct.Columns(rulexkeytype.Columns.KEYTYPENUM)
                 .From<rulexkeytype>()
                 .InnerJoin<ruletable>().On.Column(ruletable.Columns.RULENUM).Equals.Column(rulexkeytype.Columns.RULENUM)
@@ -424,7 +424,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// <summary>
         /// The rule counterpart of the non-lifecycle key-type check.
         /// </summary>
-        static readonly SqlQuery _getDeletedKeyTypeIdsReferencedByRulexKeyTypesQuery =
+        static readonly IQuery _getDeletedKeyTypeIdsReferencedByRulexKeyTypesQuery =
             Select.Distinct.Columns(rulexkeytype.Columns.KEYTYPENUM)
                 .From<rulexkeytype>()
                 .InnerJoin<ruletable>().On.Column(ruletable.Columns.RULENUM).Equals.Column(rulexkeytype.Columns.RULENUM)
@@ -442,7 +442,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// <summary>
         /// Deletes rule key-type links by key-type id across all rules.
         /// </summary>
-        static readonly SqlQuery<rulexkeytype> _deleteOrphanedRulexKeyTypesQuery_KeyType =
+        static readonly IModifierQuery<rulexkeytype> _deleteOrphanedRulexKeyTypesQuery_KeyType =
             Delete<rulexkeytype>.Where
                 .Column(rulexkeytype.Columns.KEYTYPENUM).In.Values
             .EndQuery;
@@ -455,7 +455,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// Finds lifecycle ids left in lcxstate after the lifecycle was deleted. No scope filter is
         /// needed, because lcxstate is keyed by the lifecycle.
         /// </summary>
-        static readonly StaticSelectQuery _getDeletedLifeCycleIdsReferencedByLCXStatesQuery =
+        static readonly IQuery _getDeletedLifeCycleIdsReferencedByLCXStatesQuery =
             Select.Distinct.Columns(lcxstate.Columns.LCNUM)
                 .From<lcxstate>()
                 .Where
@@ -464,7 +464,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
                 .OrderAscendingBy.Column(lcxstate.Columns.LCNUM)
                 .EndQuery;
 
-        static readonly SqlQuery<lcxstate> _deleteLifeCycleOrphanedLCXStatesQuery =
+        static readonly IModifierQuery<lcxstate> _deleteLifeCycleOrphanedLCXStatesQuery =
             Delete<lcxstate>.Where
                 .Column(lcxstate.Columns.LCNUM).In.Values
             .EndQuery;
@@ -472,7 +472,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// <summary>
         /// Finds advancedstate rows whose queue (lcstate) no longer exists.
         /// </summary>
-        static readonly StaticSelectQuery _getDeletedQueueIdsReferencedByAdvancedStatesQuery =
+        static readonly IQuery _getDeletedQueueIdsReferencedByAdvancedStatesQuery =
             Select.Distinct.Columns(advancedstate.Columns.STATENUM)
                 .From<advancedstate>()
                 .Where
@@ -481,7 +481,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
                 .OrderAscendingBy.Column(advancedstate.Columns.STATENUM)
                 .EndQuery;
 
-        static readonly SqlQuery<advancedstate> _deleteOrphanedAdvancedStatesQuery =
+        static readonly IModifierQuery<advancedstate> _deleteOrphanedAdvancedStatesQuery =
             Delete<advancedstate>.Where
                 .Column(advancedstate.Columns.STATENUM).In.Values
             .EndQuery;
@@ -490,7 +490,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// The inner join to lifecycle limits this to links whose lifecycle still exists. Links of
         /// deleted lifecycles are removed separately by the lifecycle orphan query.
         /// </summary>
-        static readonly StaticSelectQuery _getDeletedQueueIdsReferencedByLCXStatesQuery =
+        static readonly IQuery _getDeletedQueueIdsReferencedByLCXStatesQuery =
             Select.Distinct.Columns(lcxstate.Columns.STATENUM)
                 .From<lcxstate>()
                 .InnerJoin<lifecycle>().On.Column(lifecycle.Columns.LCNUM).Equals.Column(lcxstate.Columns.LCNUM)
@@ -501,7 +501,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
                 .OrderAscendingBy.Column(lcxstate.Columns.STATENUM)
                 .EndQuery;
 
-        static readonly SqlQuery<lcxstate> _deleteOrphanedQueueLCXStatesQuery =
+        static readonly IModifierQuery<lcxstate> _deleteOrphanedQueueLCXStatesQuery =
             Delete<lcxstate>.Where
                 .Column(lcxstate.Columns.STATENUM).In.Values
             .EndQuery;
@@ -513,7 +513,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// <summary>
         /// The timer is joined to supply the scope, because the queue is the row that is missing.
         /// </summary>
-        static readonly StaticSelectQuery _getDeletedQueueIdsReferencedByLCStatesXTimerQuery =
+        static readonly IQuery _getDeletedQueueIdsReferencedByLCStatesXTimerQuery =
             Select.Distinct.Columns(lcstatextimer.Columns.STATENUM)
                 .From<lcstatextimer>().InnerJoin<lctimer>().On
                     .Column(lctimer.Columns.TIMERNUM).Equals.Column(lcstatextimer.Columns.TIMERNUM)
@@ -525,7 +525,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
                         .Where.Column(lcstate.Columns.STATENUM).Equals.Column(lcstatextimer.Columns.STATENUM))
                 .OrderAscendingBy.Column(lcstatextimer.Columns.STATENUM).EndQuery;
 
-        static readonly SqlQuery<lcstatextimer> _deleteOrphanedQueueLCStateXTimerQuery =
+        static readonly IModifierQuery<lcstatextimer> _deleteOrphanedQueueLCStateXTimerQuery =
             Delete<lcstatextimer>.Where
                 .Column(lcstatextimer.Columns.STATENUM).In.Values
             .EndQuery;
@@ -534,7 +534,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// The task list is joined to supply the lifecycle scope for links whose queue has been
         /// deleted.
         /// </summary>
-        static readonly StaticSelectQuery _getDeletedQueueIdsReferencedByLCStateXTaskListQuery_LC =
+        static readonly IQuery _getDeletedQueueIdsReferencedByLCStateXTaskListQuery_LC =
             Select.Distinct.Columns(lcstatextasklist.Columns.STATENUM)
                 .From<lcstatextasklist>().InnerJoin<tasklist>().On
                     .Column(tasklist.Columns.TASKLISTNUM).Equals.Column(lcstatextasklist.Columns.TASKLISTNUM)
@@ -549,7 +549,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
                 .OrderAscendingBy.Column(lcstatextasklist.Columns.STATENUM)
                 .EndQuery;
 
-        static readonly SqlQuery<lcstatextasklist> _deleteQueueOrphanedLCStateXTaskListsQuery =
+        static readonly IModifierQuery<lcstatextasklist> _deleteQueueOrphanedLCStateXTaskListsQuery =
             Delete<lcstatextasklist>.Where
                 .Column(lcstatextasklist.Columns.STATENUM).In.Values
             .EndQuery;
@@ -562,7 +562,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// The opposite direction: the queue exists and supplies the scope, while the timer is
         /// missing.
         /// </summary>
-        static readonly StaticSelectQuery _getDeletedTimerIdsReferencedByLCStateXTimerQuery =
+        static readonly IQuery _getDeletedTimerIdsReferencedByLCStateXTimerQuery =
             Select.Distinct.Columns(lcstatextimer.Columns.TIMERNUM)
                 .From<lcstatextimer>().InnerJoin<lcstate>().On
                     .Column(lcstate.Columns.STATENUM).Equals.Column(lcstatextimer.Columns.STATENUM)
@@ -574,7 +574,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
                         .Where.Column(lctimer.Columns.TIMERNUM).Equals.Column(lcstatextimer.Columns.TIMERNUM))
                 .OrderAscendingBy.Column(lcstatextimer.Columns.TIMERNUM).EndQuery;
 
-        static readonly SqlQuery<lcstatextimer> _deleteOrphanedTimerLCStateXTimersQuery =
+        static readonly IModifierQuery<lcstatextimer> _deleteOrphanedTimerLCStateXTimersQuery =
             Delete<lcstatextimer>.Where
                 .Column(lcstatextimer.Columns.TIMERNUM).In.Values
             .EndQuery;
@@ -586,7 +586,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// <summary>
         /// The queue supplies the scope here, while the referenced task list has been deleted.
         /// </summary>
-        static readonly StaticSelectQuery _getDeletedTaskListIdsReferencedByLCStatesXTaskListQuery =
+        static readonly IQuery _getDeletedTaskListIdsReferencedByLCStatesXTaskListQuery =
             Select.Distinct.Columns(lcstatextasklist.Columns.TASKLISTNUM)
                 .From<lcstatextasklist>().InnerJoin<lcstate>().On
                     .Column(lcstate.Columns.STATENUM).Equals.Column(lcstatextasklist.Columns.STATENUM)
@@ -598,7 +598,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
                         .Where.Column(tasklist.Columns.TASKLISTNUM).Equals.Column(lcstatextasklist.Columns.TASKLISTNUM))
                 .OrderAscendingBy.Column(lcstatextasklist.Columns.TASKLISTNUM).EndQuery;
 
-        static readonly SqlQuery<lcstatextasklist> _deleteTaskListOrphanedLCStateXTaskListsQuery =
+        static readonly IModifierQuery<lcstatextasklist> _deleteTaskListOrphanedLCStateXTaskListsQuery =
             Delete<lcstatextasklist>.Where
                 .Column(lcstatextasklist.Columns.TASKLISTNUM).In.Values
             .EndQuery;
@@ -611,7 +611,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// Finds join rows whose parent task list has been deleted. The child action still exists
         /// and supplies the scope through the join, because the parent row cannot.
         /// </summary>
-        static readonly StaticSelectQuery _getDeletedTaskListIdsReferencedByTaskListXTaskQuery_Action_LC =
+        static readonly IQuery _getDeletedTaskListIdsReferencedByTaskListXTaskQuery_Action_LC =
             Select.Distinct.Columns(tasklistxtask.Columns.TASKLISTNUM)
                 .From<tasklistxtask>().InnerJoin<action>().On
                     .Column(action.Columns.ACTIONNUM).Equals.Column(tasklistxtask.Columns.TASKNUM)
@@ -627,7 +627,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// <summary>
         /// Works like the action case, but reaches the scope through the child rule.
         /// </summary>
-        static readonly StaticSelectQuery _getDeletedTaskListIdsReferencedByTaskListXTaskQuery_Rule_LC =
+        static readonly IQuery _getDeletedTaskListIdsReferencedByTaskListXTaskQuery_Rule_LC =
             Select.Distinct.Columns(tasklistxtask.Columns.TASKLISTNUM)
                 .From<tasklistxtask>().InnerJoin<ruletable>().On
                     .Column(ruletable.Columns.RULENUM).Equals.Column(tasklistxtask.Columns.TASKNUM)
@@ -644,7 +644,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// Works like the action case, but reaches the scope through the child task list that is
         /// joined on TASKNUM.
         /// </summary>
-        static readonly StaticSelectQuery _getDeletedTaskListIdsReferencedByTaskListXTaskQuery_ChildTaskList_LC =
+        static readonly IQuery _getDeletedTaskListIdsReferencedByTaskListXTaskQuery_ChildTaskList_LC =
             Select.Distinct.Columns(tasklistxtask.Columns.TASKLISTNUM)
                 .From<tasklistxtask>().InnerJoin<tasklist>().On
                     .Column(tasklist.Columns.TASKLISTNUM).Equals.Column(tasklistxtask.Columns.TASKNUM)
@@ -661,7 +661,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// The non-lifecycle form for action children. Scope is bound as a single value and
         /// subscopes as a list.
         /// </summary>
-        static readonly StaticSelectQuery _getDeletedTaskListIdsReferencedByTaskListXTaskQuery_Action =
+        static readonly IQuery _getDeletedTaskListIdsReferencedByTaskListXTaskQuery_Action =
             Select.Distinct.Columns(tasklistxtask.Columns.TASKLISTNUM)
                 .From<tasklistxtask>().InnerJoin<action>().On
                     .Column(action.Columns.ACTIONNUM).Equals.Column(tasklistxtask.Columns.TASKNUM)
@@ -677,7 +677,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// <summary>
         /// The non-lifecycle form for rule children.
         /// </summary>
-        static readonly StaticSelectQuery _getDeletedTaskListIdsReferencedByTaskListXTaskQuery_Rule =
+        static readonly IQuery _getDeletedTaskListIdsReferencedByTaskListXTaskQuery_Rule =
             Select.Distinct.Columns(tasklistxtask.Columns.TASKLISTNUM)
                 .From<tasklistxtask>().InnerJoin<ruletable>().On
                     .Column(ruletable.Columns.RULENUM).Equals.Column(tasklistxtask.Columns.TASKNUM)
@@ -693,7 +693,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// <summary>
         /// The non-lifecycle form for sub-list children.
         /// </summary>
-        static readonly StaticSelectQuery _getDeletedTaskListIdsReferencedByTaskListXTaskQuery_ChildTaskList =
+        static readonly IQuery _getDeletedTaskListIdsReferencedByTaskListXTaskQuery_ChildTaskList =
             Select.Distinct.Columns(tasklistxtask.Columns.TASKLISTNUM)
                 .From<tasklistxtask>().InnerJoin<tasklist>().On
                     .Column(tasklist.Columns.TASKLISTNUM).Equals.Column(tasklistxtask.Columns.TASKNUM)
@@ -710,7 +710,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// Deletes every join row of the given parent ids whatever the flag, since the parent list
         /// is gone for all of them.
         /// </summary>
-        static readonly SqlQuery<tasklistxtask> _deleteTaskListOrphanedTaskListXTaskQuery =
+        static readonly IModifierQuery<tasklistxtask> _deleteTaskListOrphanedTaskListXTaskQuery =
             Delete<tasklistxtask>.Where
                 .Column(tasklistxtask.Columns.TASKLISTNUM).In.Values
             .EndQuery;
@@ -724,7 +724,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// matches on the parent TASKLISTNUM, because the child row is missing and cannot be
         /// joined.
         /// </summary>
-        static readonly StaticSelectQuery _getDeletedChildTaskListIdsReferencedByTaskListXTaskQuery_LC =
+        static readonly IQuery _getDeletedChildTaskListIdsReferencedByTaskListXTaskQuery_LC =
             Select.Distinct.Columns(tasklistxtask.Columns.TASKNUM)
                 .From<tasklistxtask>().InnerJoin<tasklist>().On
                     .Column(tasklist.Columns.TASKLISTNUM).Equals.Column(tasklistxtask.Columns.TASKLISTNUM)
@@ -742,7 +742,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// The non-lifecycle form of the child sub-list check. It binds one scope value and then
         /// the subscope list.
         /// </summary>
-        static readonly StaticSelectQuery _getDeletedChildTaskListIdsReferencedByTaskListXTaskQuery =
+        static readonly IQuery _getDeletedChildTaskListIdsReferencedByTaskListXTaskQuery =
             Select.Distinct.Columns(tasklistxtask.Columns.TASKNUM)
                 .From<tasklistxtask>().InnerJoin<tasklist>().On
                     .Column(tasklist.Columns.TASKLISTNUM).Equals.Column(tasklistxtask.Columns.TASKLISTNUM)
@@ -760,7 +760,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// Restricted to TaskIsSubList. In join rows, TASKNUM ids for actions, rules and sub-lists
         /// overlap.
         /// </summary>
-        static readonly SqlQuery<tasklistxtask> _deleteChildTaskListOrphanedTaskListXTaskQuery =
+        static readonly IModifierQuery<tasklistxtask> _deleteChildTaskListOrphanedTaskListXTaskQuery =
             Delete<tasklistxtask>.Where
                 .Column(tasklistxtask.Columns.FLAGS).Equals.ConstantValue(TaskListXTaskFlags.TaskIsSubList)
                 .And
@@ -775,7 +775,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// Finds pre-transition task-list ids that no longer exist, skipping the 0 "none" value and
         /// limiting the search to the given lifecycles.
         /// </summary>
-        static readonly StaticSelectQuery _getDeletedPreTransTaskIdsReferencedByLCTransitionsQuery =
+        static readonly IQuery _getDeletedPreTransTaskIdsReferencedByLCTransitionsQuery =
             Select.Distinct.Columns(lctransition.Columns.PREACTIONLISTNUM)
                 .From<lctransition>()
                 .Where.Column(lctransition.Columns.PREACTIONLISTNUM).GreaterThan.ConstantValue(0)
@@ -790,7 +790,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// Clears matching pre-action references to 0 in every transition, not only in the scanned
         /// lifecycles.
         /// </summary>
-        static readonly SqlQuery<lctransition> _updatePreTransTaskOrphanedLCTransitionQuery =
+        static readonly IModifierQuery<lctransition> _updatePreTransTaskOrphanedLCTransitionQuery =
             Update<lctransition>.Set
                 .Column(lctransition.Columns.PREACTIONLISTNUM).Equals.ConstantValue(0)
             .Where.Column(lctransition.Columns.PREACTIONLISTNUM).In.Values
@@ -800,7 +800,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// Finds post-transition task-list ids that no longer exist. It uses the same skip-zero
         /// rule as the pre-transition query.
         /// </summary>
-        static readonly StaticSelectQuery _getDeletedPostTransTaskIdsReferencedByLCTransitionsQuery =
+        static readonly IQuery _getDeletedPostTransTaskIdsReferencedByLCTransitionsQuery =
             Select.Distinct.Columns(lctransition.Columns.POSTACTIONLISTNUM)
                 .From<lctransition>()
                 .Where.Column(lctransition.Columns.POSTACTIONLISTNUM).GreaterThan.ConstantValue(0)
@@ -814,7 +814,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// <summary>
         /// Clears matching post-action references to 0.
         /// </summary>
-        static readonly SqlQuery<lctransition> _updatePostTransTaskOrphanedLCTransitionQuery =
+        static readonly IModifierQuery<lctransition> _updatePostTransTaskOrphanedLCTransitionQuery =
             Update<lctransition>.Set
                 .Column(lctransition.Columns.POSTACTIONLISTNUM).Equals.ConstantValue(0)
             .Where.Column(lctransition.Columns.POSTACTIONLISTNUM).In.Values
@@ -830,7 +830,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// BeginScope/EndScope brackets must stay. Without them the OR would bind looser than the
         /// scope test, and rows from every scope would match.
         /// </summary>
-        static readonly StaticSelectQuery _getDeletedSystemWorkTaskIdsReferencedByLCStateQuery =
+        static readonly IQuery _getDeletedSystemWorkTaskIdsReferencedByLCStateQuery =
             Select.Distinct.From<lcstate>().Where.Column(lcstate.Columns.SCOPE).In.Values
                 .And
                 .BeginScope
@@ -847,7 +847,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// Called once per queue row. Each row gets its own new task-list id, so a set-based update
         /// with an IN list cannot be used here.
         /// </summary>
-        static readonly SqlQuery<lcstate> _updateSystemWorkTaskOrphanedLCStateQuery =
+        static readonly IModifierQuery<lcstate> _updateSystemWorkTaskOrphanedLCStateQuery =
             Update<lcstate>.Set
                 .Column(lcstate.Columns.DEFSYSTEMWORK).Equals.Value
             .Where
@@ -858,7 +858,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// Works like the system-work query, but for DEFUSERWORK. Here too an empty slot (0) is
         /// treated as needing repair, and the OR must stay bracketed for the same reason.
         /// </summary>
-        static readonly StaticSelectQuery _getDeletedUserWorkTaskIdsReferencedByLCStateQuery =
+        static readonly IQuery _getDeletedUserWorkTaskIdsReferencedByLCStateQuery =
             Select.Distinct.From<lcstate>().Where.Column(lcstate.Columns.SCOPE).In.Values
                 .And
                 .BeginScope
@@ -874,7 +874,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// <summary>
         /// Called once per queue to store the user-work list id chosen for that row.
         /// </summary>
-        static readonly SqlQuery<lcstate> _updateUserWorkTaskOrphanedLCStateQuery =
+        static readonly IModifierQuery<lcstate> _updateUserWorkTaskOrphanedLCStateQuery =
             Update<lcstate>.Set
                 .Column(lcstate.Columns.DEFUSERWORK).Equals.Value
             .Where
@@ -886,7 +886,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// here and is not selected. Only positive ids that point at a missing task list are
         /// returned.
         /// </summary>
-        static readonly SqlQuery _getDeletedLBWorkTaskIdsReferencedByLCStateQuery =
+        static readonly IQuery _getDeletedLBWorkTaskIdsReferencedByLCStateQuery =
             Select.Distinct.From<lcstate>().Where.Column(lcstate.Columns.SCOPE).In.Values
                 .And.Column(lcstate.Columns.LOADBALANCINGWORK).GreaterThan.ConstantValue(0)
                 .And
@@ -900,7 +900,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// Called once per queue to set its load-balancing list id. The id may be 0 when the
         /// dangling reference is simply cleared.
         /// </summary>
-        static readonly SqlQuery<lcstate> _updateLBWorkTaskOrphanedLCStateQuery =
+        static readonly IModifierQuery<lcstate> _updateLBWorkTaskOrphanedLCStateQuery =
             Update<lcstate>.Set
                 .Column(lcstate.Columns.LOADBALANCINGWORK).Equals.Value
             .Where
@@ -916,7 +916,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// IsSystemWork bit into the existing FLAGS value without losing the other bits. DISTINCT
         /// collapses a list that is referenced by several queues into one row.
         /// </summary>
-        static readonly SqlQuery _getSystemWorkTaskIdsWithWrongFlagQuery =
+        static readonly IQuery _getSystemWorkTaskIdsWithWrongFlagQuery =
             Select.Distinct.Columns(tasklist.Columns.All).From<tasklist>()
                 .InnerJoin<lcstate>().On.Column(tasklist.Columns.TASKLISTNUM).Equals.Column(lcstate.Columns.DEFSYSTEMWORK)
                 .Where.Column(lcstate.Columns.DEFSYSTEMWORK).GreaterThan.ConstantValue(0)
@@ -928,7 +928,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// Writes the complete FLAGS value. Callers must pass the existing flags combined with the
         /// new bit, because any bit left out is cleared.
         /// </summary>
-        static readonly SqlQuery<tasklist> _updateTaskListFlagQuery =
+        static readonly IModifierQuery<tasklist> _updateTaskListFlagQuery =
             Update<tasklist>.Set
                 .Column(tasklist.Columns.FLAGS).Equals.Value
             .Where
@@ -939,7 +939,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// Returns the user-work task lists whose FLAGS lack IsUserWork. Full rows come back so the
         /// corrected value can be built from the current flags.
         /// </summary>
-        static readonly SqlQuery _getUserWorkTaskIdsWithWrongFlagQuery =
+        static readonly IQuery _getUserWorkTaskIdsWithWrongFlagQuery =
             Select.Distinct.Columns(tasklist.Columns.All).From<tasklist>()
                 .InnerJoin<lcstate>().On.Column(tasklist.Columns.TASKLISTNUM).Equals.Column(lcstate.Columns.DEFUSERWORK)
                 .Where.Column(lcstate.Columns.DEFUSERWORK).GreaterThan.ConstantValue(0)
@@ -951,7 +951,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// Returns the load-balancing task lists whose FLAGS lack IsLoadBalancing, as full rows,
         /// one per list.
         /// </summary>
-        static readonly SqlQuery _getLBWorkTaskIdsWithWrongFlagQuery =
+        static readonly IQuery _getLBWorkTaskIdsWithWrongFlagQuery =
             Select.Distinct.Columns(tasklist.Columns.All).From<tasklist>()
                 .InnerJoin<lcstate>().On.Column(tasklist.Columns.TASKLISTNUM).Equals.Column(lcstate.Columns.LOADBALANCINGWORK)
                 .Where.Column(lcstate.Columns.LOADBALANCINGWORK).GreaterThan.ConstantValue(0)
@@ -967,7 +967,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// is met for every matched queue. Work lists shared between queues are handled by the
         /// separate shared-by-multiple-queues queries.
         /// </summary>
-        static readonly SqlQuery _getSystemWorkTasksWithInvalidScopeQuery =
+        static readonly IQuery _getSystemWorkTasksWithInvalidScopeQuery =
             Select.Distinct.Columns(DatabaseColumn.Create("oq", lcstate.Columns.All)).From<lcstate>("oq")
                 .InnerJoin<tasklist>().On.Column(tasklist.Columns.TASKLISTNUM).Equals.Column("oq", lcstate.Columns.DEFSYSTEMWORK)
                 .Where.Column("oq", lcstate.Columns.DEFSYSTEMWORK).GreaterThan.ConstantValue(0)
@@ -986,7 +986,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// Sets the scope of a single task list. The new value is taken from the scope of the
         /// owning queue.
         /// </summary>
-        static readonly SqlQuery<tasklist> _updateTaskListScopeQuery =
+        static readonly IModifierQuery<tasklist> _updateTaskListScopeQuery =
             Update<tasklist>.Set
                 .Column(tasklist.Columns.SCOPE).Equals.Value
             .Where
@@ -998,7 +998,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// returned so the caller has the queue's scope at hand when it rewrites the task list's
         /// scope.
         /// </summary>
-        static readonly SqlQuery _getUserWorkTasksWithInvalidScopeQuery =
+        static readonly IQuery _getUserWorkTasksWithInvalidScopeQuery =
             Select.Distinct.Columns(DatabaseColumn.Create("oq", lcstate.Columns.All)).From<lcstate>("oq")
                 .InnerJoin<tasklist>().On.Column(tasklist.Columns.TASKLISTNUM).Equals.Column("oq", lcstate.Columns.DEFUSERWORK)
                 .Where.Column("oq", lcstate.Columns.DEFUSERWORK).GreaterThan.ConstantValue(0)
@@ -1017,7 +1017,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// Works like the system-work scope check, but joins on LOADBALANCINGWORK. The "&gt; 0"
         /// filter keeps queues that have no load-balancing list out of the result.
         /// </summary>
-        static readonly SqlQuery _getLBWorkTasksWithInvalidScopeQuery =
+        static readonly IQuery _getLBWorkTasksWithInvalidScopeQuery =
             Select.Distinct.Columns(DatabaseColumn.Create("oq", lcstate.Columns.All)).From<lcstate>("oq")
                 .InnerJoin<tasklist>().On.Column(tasklist.Columns.TASKLISTNUM).Equals.Column("oq", lcstate.Columns.LOADBALANCINGWORK)
                 .Where.Column("oq", lcstate.Columns.LOADBALANCINGWORK).GreaterThan.ConstantValue(0)
@@ -1037,7 +1037,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// than one queue, across all scopes. The value 0 can show up here as well; the outer query
         /// drops it with its own "&gt; 0" check.
         /// </summary>
-        static readonly SqlQuery _getSystemWorkTaskIdsUsedInMultiQueuesQuery =
+        static readonly IQuery _getSystemWorkTaskIdsUsedInMultiQueuesQuery =
             Select.Columns(lcstate.Columns.DEFSYSTEMWORK)
                 .From<lcstate>()
                 .GroupBy.Column(lcstate.Columns.DEFSYSTEMWORK)
@@ -1050,7 +1050,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// not scope-filtered. The result is ordered by state number, so the caller sees the queues
         /// in a stable order when it decides which one keeps the shared list.
         /// </summary>
-        static readonly SqlQuery _getSystemWorkTasksSharedByMultiQueuesQuery =
+        static readonly IQuery _getSystemWorkTasksSharedByMultiQueuesQuery =
             Select.Distinct.Columns(lcstate.Columns.All).From<lcstate>()
                 .InnerJoin<tasklist>().On.Column(tasklist.Columns.TASKLISTNUM).Equals.Column(lcstate.Columns.DEFSYSTEMWORK)
                 .Where.Column(lcstate.Columns.SCOPE).In.Values
@@ -1062,7 +1062,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// Inner query for the user-work case. It returns the DEFUSERWORK values referenced by two
         /// or more queues in any scope.
         /// </summary>
-        static readonly SqlQuery _getUserWorkTaskIdsUsedInMultiQueuesQuery =
+        static readonly IQuery _getUserWorkTaskIdsUsedInMultiQueuesQuery =
             Select.Columns(lcstate.Columns.DEFUSERWORK)
                 .From<lcstate>()
                 .GroupBy.Column(lcstate.Columns.DEFUSERWORK)
@@ -1073,7 +1073,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// Returns the queues in the given scopes that share their user-work task list with at
         /// least one other queue. The result is ordered by state number.
         /// </summary>
-        static readonly SqlQuery _getUserWorkTasksSharedByMultiQueuesQuery =
+        static readonly IQuery _getUserWorkTasksSharedByMultiQueuesQuery =
             Select.Distinct.Columns(lcstate.Columns.All).From<lcstate>()
                 .InnerJoin<tasklist>().On.Column(tasklist.Columns.TASKLISTNUM).Equals.Column(lcstate.Columns.DEFUSERWORK)
                 .Where.Column(lcstate.Columns.SCOPE).In.Values
@@ -1086,7 +1086,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// referenced by two or more queues. This includes 0 whenever several queues have no
         /// load-balancing list.
         /// </summary>
-        static readonly SqlQuery _getLBWorkTaskIdsUsedInMultiQueuesQuery =
+        static readonly IQuery _getLBWorkTaskIdsUsedInMultiQueuesQuery =
             Select.Columns(lcstate.Columns.LOADBALANCINGWORK)
                 .From<lcstate>()
                 .GroupBy.Column(lcstate.Columns.LOADBALANCINGWORK)
@@ -1098,7 +1098,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// queue. Because of the "&gt; 0" guard, queues without a list are never reported as
         /// sharing.
         /// </summary>
-        static readonly SqlQuery _getLBWorkTasksSharedByMultiQueuesQuery =
+        static readonly IQuery _getLBWorkTasksSharedByMultiQueuesQuery =
             Select.Distinct.Columns(lcstate.Columns.All).From<lcstate>()
                 .InnerJoin<tasklist>().On.Column(tasklist.Columns.TASKLISTNUM).Equals.Column(lcstate.Columns.LOADBALANCINGWORK)
                 .Where.Column(lcstate.Columns.SCOPE).In.Values
@@ -1111,7 +1111,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// list. This is checked per row, unlike the multi-queue queries. The "&gt; 0" test keeps
         /// out queues where both slots are empty.
         /// </summary>
-        static readonly StaticSelectQuery _getQueuesSharingSystemWorkAndUserWorkQuery =
+        static readonly IQuery _getQueuesSharingSystemWorkAndUserWorkQuery =
             Select.From<lcstate>()
                 .Where.Column(lcstate.Columns.DEFSYSTEMWORK).GreaterThan.ConstantValue(0)
                     .And.Column(lcstate.Columns.DEFSYSTEMWORK).Equals.Column(lcstate.Columns.DEFUSERWORK)
@@ -1122,7 +1122,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// Finds queues that use one task list for both system work and load balancing. The rows
         /// are returned in state-number order.
         /// </summary>
-        static readonly StaticSelectQuery _getQueuesSharingSystemWorkAndLBWorkQuery =
+        static readonly IQuery _getQueuesSharingSystemWorkAndLBWorkQuery =
             Select.From<lcstate>()
                 .Where.Column(lcstate.Columns.DEFSYSTEMWORK).GreaterThan.ConstantValue(0)
                     .And.Column(lcstate.Columns.DEFSYSTEMWORK).Equals.Column(lcstate.Columns.LOADBALANCINGWORK)
@@ -1133,7 +1133,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// Finds queues that use one task list for both user work and load balancing. A shared
         /// value of 0 is excluded by the "&gt; 0" test on DEFUSERWORK.
         /// </summary>
-        static readonly StaticSelectQuery _getQueuesSharingUserWorkAndLBWorkQuery =
+        static readonly IQuery _getQueuesSharingUserWorkAndLBWorkQuery =
             Select.From<lcstate>()
                 .Where.Column(lcstate.Columns.DEFUSERWORK).GreaterThan.ConstantValue(0)
                     .And.Column(lcstate.Columns.DEFUSERWORK).Equals.Column(lcstate.Columns.LOADBALANCINGWORK)
@@ -1149,7 +1149,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// DEFSYSTEMWORK, not on the link's own state number, so the queue in the result may differ
         /// from the queue that owns the link.
         /// </summary>
-        static readonly StaticSelectQuery _getAdHocTasksUsedAsSystemWorkQuery =
+        static readonly IQuery _getAdHocTasksUsedAsSystemWorkQuery =
             Select.Columns(tasklist.Columns.All, lcstatextasklist.Columns.All, lcstate.Columns.All)
                 .From<lcstatextasklist>()
                 .InnerJoin<tasklist>().On.Column(lcstatextasklist.Columns.TASKLISTNUM).Equals.Column(tasklist.Columns.TASKLISTNUM)
@@ -1161,7 +1161,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// Works like the system-work ad-hoc query, but joins on DEFUSERWORK. The matched queue may
         /// again be a different queue from the link owner.
         /// </summary>
-        static readonly StaticSelectQuery _getAdHocTasksUsedAsUserWorkQuery =
+        static readonly IQuery _getAdHocTasksUsedAsUserWorkQuery =
             Select.Columns(tasklist.Columns.All, lcstatextasklist.Columns.All, lcstate.Columns.All)
                 .From<lcstatextasklist>()
                 .InnerJoin<tasklist>().On.Column(lcstatextasklist.Columns.TASKLISTNUM).Equals.Column(tasklist.Columns.TASKLISTNUM)
@@ -1172,7 +1172,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// <summary>
         /// Works like the system-work ad-hoc query, but joins on LOADBALANCINGWORK.
         /// </summary>
-        static readonly StaticSelectQuery _getAdHocTasksUsedAsLBWorkQuery =
+        static readonly IQuery _getAdHocTasksUsedAsLBWorkQuery =
             Select.Columns(tasklist.Columns.All, lcstatextasklist.Columns.All, lcstate.Columns.All)
                 .From<lcstatextasklist>()
                 .InnerJoin<tasklist>().On.Column(lcstatextasklist.Columns.TASKLISTNUM).Equals.Column(tasklist.Columns.TASKLISTNUM)
@@ -1185,7 +1185,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// distinct scope. It counts distinct scopes rather than rows, so one list attached to
         /// several queues of the same scope is not reported.
         /// </summary>
-        static readonly StaticSelectQuery _getAdHocTaskIDUsedInMultipleScopesQuery =
+        static readonly IQuery _getAdHocTaskIDUsedInMultipleScopesQuery =
             Select.Columns(lcstatextasklist.Columns.TASKLISTNUM)
                 .From<lcstatextasklist>()
                 .InnerJoin<lcstate>().On.Column(lcstatextasklist.Columns.STATENUM).Equals.Column(lcstate.Columns.STATENUM)
@@ -1197,7 +1197,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// queues in the given scopes. Each row joins the task list, the link row and the queue, so
         /// the caller can re-point one queue at a time through the link update query.
         /// </summary>
-        static readonly StaticSelectQuery _getAdHocTasksUsedInMultiLifeCyclesQuery =
+        static readonly IQuery _getAdHocTasksUsedInMultiLifeCyclesQuery =
             Select.Columns(tasklist.Columns.All, lcstatextasklist.Columns.All, lcstate.Columns.All)
                 .From<lcstatextasklist>()
                 .InnerJoin<tasklist>().On.Column(lcstatextasklist.Columns.TASKLISTNUM).Equals.Column(tasklist.Columns.TASKLISTNUM)
@@ -1210,7 +1210,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// Both the state number and the old task-list id are needed in the WHERE clause. A queue
         /// can hold several ad-hoc links, and only the one being replaced may change.
         /// </summary>
-        static readonly SqlQuery<lcstatextasklist> _modifyQueueAdHocTaskIDQuery =
+        static readonly IModifierQuery<lcstatextasklist> _modifyQueueAdHocTaskIDQuery =
             Update<lcstatextasklist>.Set
                 .Column(lcstatextasklist.Columns.TASKLISTNUM).Equals.Value
             .Where
@@ -1226,7 +1226,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// Lifecycle names are compared globally, since lifecycles carry no scope. Rows are ordered
         /// by LCNUM so the oldest row can keep its name.
         /// </summary>
-        static readonly StaticSelectQuery _getLifeCyclesContainingDuplicateNamesQuery =
+        static readonly IQuery _getLifeCyclesContainingDuplicateNamesQuery =
             Select.From<lifecycle>().Where
                 .Column(lifecycle.Columns.LIFECYCLENAME).InQuery(
                     Select.Columns(lifecycle.Columns.LIFECYCLENAME)
@@ -1239,12 +1239,12 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// <summary>
         /// Fetches every lifecycle name so that a new name can be tested for uniqueness in memory.
         /// </summary>
-        static readonly StaticSelectQuery _isLifeCycleNameUnique =
+        static readonly IQuery _isLifeCycleNameUnique =
             Select.Columns(lifecycle.Columns.LIFECYCLENAME)
                 .From<lifecycle>()
             .EndQuery;
 
-        static readonly SqlQuery<lifecycle> _renameLifeCyclesQuery =
+        static readonly IModifierQuery<lifecycle> _renameLifeCyclesQuery =
             Update<lifecycle>.Set
                 .Column(lifecycle.Columns.LIFECYCLENAME).Equals.Value
             .Where
@@ -1259,7 +1259,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// Duplicate queue names count only inside one scope. The self-join excludes the row itself
         /// through the STATENUM &lt;&gt; test, so a name used once is never reported.
         /// </summary>
-        static readonly SqlQuery _getQueuesContainingDuplicateNamesQuery =
+        static readonly IQuery _getQueuesContainingDuplicateNamesQuery =
             Select.From<lcstate>().Where
                 .Column(lcstate.Columns.SCOPE).Equals.Value
                 .And.Exists(
@@ -1274,7 +1274,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// Returns every queue in the same scope as the given queue. This is the set a new name
         /// must not collide with.
         /// </summary>
-        static readonly StaticSelectQuery _isQueueNameUnique =
+        static readonly IQuery _isQueueNameUnique =
             Select.From<lcstate>()
                 .Where.Column(lcstate.Columns.SCOPE).InQuery(
                     Select.Columns(lcstate.Columns.SCOPE)
@@ -1282,7 +1282,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
                         .Where.Column(lcstate.Columns.STATENUM).Equals.Value)
             .EndQuery;
 
-        static readonly SqlQuery<lcstate> _renameQueuesQuery =
+        static readonly IModifierQuery<lcstate> _renameQueuesQuery =
             Update<lcstate>.Set
                 .Column(lcstate.Columns.STATENAME).Equals.Value
             .Where
@@ -1297,7 +1297,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// The action names are checked within the given scope. The alias "a2" keeps the correlated
         /// subquery distinct from the outer action row.
         /// </summary>
-        static readonly StaticSelectQuery _getActionsScopedToLifeCycleContainingDuplicateNamesQuery =
+        static readonly IQuery _getActionsScopedToLifeCycleContainingDuplicateNamesQuery =
             Select.From<action>().Where
                 .Column(action.Columns.SCOPE).Equals.Value
                 .And.Exists(
@@ -1312,7 +1312,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// Subscope is bound as well, but the EXISTS compares names only by scope. A duplicate held
         /// in another subscope of the same scope still flags the row.
         /// </summary>
-        static readonly StaticSelectQuery _getActionsScopedToApiTaskContainingDuplicateNamesQuery =
+        static readonly IQuery _getActionsScopedToApiTaskContainingDuplicateNamesQuery =
             Select.From<action>().Where
                 .Column(action.Columns.SCOPE).Equals.ConstantValue(Defaults.ApiTaskScope)
                     .And.Column(action.Columns.SUBSCOPE).Equals.Value
@@ -1327,7 +1327,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// <summary>
         /// Works like the API-task query, but with the system-task scope.
         /// </summary>
-        static readonly StaticSelectQuery _getActionsScopedToSystemTaskContainingDuplicateNamesQuery =
+        static readonly IQuery _getActionsScopedToSystemTaskContainingDuplicateNamesQuery =
             Select.From<action>().Where
                 .Column(action.Columns.SCOPE).Equals.ConstantValue(Defaults.SystemTaskScope)
                     .And.Column(action.Columns.SUBSCOPE).Equals.Value
@@ -1342,7 +1342,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// <summary>
         /// Works like the API-task query, but with the system-event scope.
         /// </summary>
-        static readonly StaticSelectQuery _getActionsScopedToSystemEventContainingDuplicateNamesQuery =
+        static readonly IQuery _getActionsScopedToSystemEventContainingDuplicateNamesQuery =
             Select.From<action>().Where
                 .Column(action.Columns.SCOPE).Equals.ConstantValue(Defaults.SystemEventScope)
                     .And.Column(action.Columns.SUBSCOPE).Equals.Value
@@ -1358,7 +1358,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// Returns the actions in the same scope as the given action, for the uniqueness test of a
         /// new name.
         /// </summary>
-        static readonly StaticSelectQuery _isActionNameUnique =
+        static readonly IQuery _isActionNameUnique =
             Select.From<action>()
                 .Where.Column(action.Columns.SCOPE).InQuery(
                     Select.Columns(action.Columns.SCOPE)
@@ -1366,7 +1366,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
                         .Where.Column(action.Columns.ACTIONNUM).Equals.Value)
             .EndQuery;
 
-        static readonly SqlQuery<action> _renameActionsQuery =
+        static readonly IModifierQuery<action> _renameActionsQuery =
             Update<action>.Set
                 .Column(action.Columns.ACTIONNAME).Equals.Value
             .Where
@@ -1380,7 +1380,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// <summary>
         /// Rule names are compared per scope, using the alias "r2".
         /// </summary>
-        static readonly StaticSelectQuery _getRulesScopedToLifeCycleContainingDuplicateNamesQuery =
+        static readonly IQuery _getRulesScopedToLifeCycleContainingDuplicateNamesQuery =
             Select.From<ruletable>().Where
                 .Column(ruletable.Columns.SCOPE).Equals.Value
                 .And.Exists(
@@ -1391,7 +1391,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
             .OrderAscendingBy.Column(ruletable.Columns.RULENUM)
             .EndQuery;
 
-        static readonly StaticSelectQuery _getRulesScopedToApiTaskContainingDuplicateNamesQuery =
+        static readonly IQuery _getRulesScopedToApiTaskContainingDuplicateNamesQuery =
             Select.From<ruletable>().Where
                 .Column(ruletable.Columns.SCOPE).Equals.ConstantValue(Defaults.ApiTaskScope)
                     .And.Column(ruletable.Columns.SUBSCOPE).Equals.Value
@@ -1403,7 +1403,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
             .OrderAscendingBy.Column(ruletable.Columns.RULENUM)
             .EndQuery;
 
-        static readonly StaticSelectQuery _getRulesScopedToSystemTaskContainingDuplicateNamesQuery =
+        static readonly IQuery _getRulesScopedToSystemTaskContainingDuplicateNamesQuery =
             Select.From<ruletable>().Where
                 .Column(ruletable.Columns.SCOPE).Equals.ConstantValue(Defaults.SystemTaskScope)
                     .And.Column(ruletable.Columns.SUBSCOPE).Equals.Value
@@ -1415,7 +1415,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
             .OrderAscendingBy.Column(ruletable.Columns.RULENUM)
             .EndQuery;
 
-        static readonly StaticSelectQuery _getRulesScopedToSystemEventContainingDuplicateNamesQuery =
+        static readonly IQuery _getRulesScopedToSystemEventContainingDuplicateNamesQuery =
             Select.From<ruletable>().Where
                 .Column(ruletable.Columns.SCOPE).Equals.ConstantValue(Defaults.SystemEventScope)
                     .And.Column(ruletable.Columns.SUBSCOPE).Equals.Value
@@ -1430,7 +1430,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// <summary>
         /// Returns the rules in the same scope as the given rule, for the name-uniqueness test.
         /// </summary>
-        static readonly StaticSelectQuery _isRuleNameUnique =
+        static readonly IQuery _isRuleNameUnique =
             Select.From<ruletable>()
                 .Where.Column(ruletable.Columns.SCOPE).InQuery(
                     Select.Columns(ruletable.Columns.SCOPE)
@@ -1438,7 +1438,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
                         .Where.Column(ruletable.Columns.RULENUM).Equals.Value)
             .EndQuery;
 
-        static readonly SqlQuery<ruletable> _renameRulesQuery =
+        static readonly IModifierQuery<ruletable> _renameRulesQuery =
             Update<ruletable>.Set
                 .Column(ruletable.Columns.RULENAME).Equals.Value
             .Where
@@ -1452,7 +1452,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// <summary>
         /// Names in DuplicateNamesToIgnore are left out, so those task lists may share a name.
         /// </summary>
-        static readonly StaticSelectQuery _getTaskListsScopedToLifeCycleContainingDuplicateNamesQuery =
+        static readonly IQuery _getTaskListsScopedToLifeCycleContainingDuplicateNamesQuery =
             Select.From<tasklist>().Where
                 .Column(tasklist.Columns.SCOPE).Equals.Value
                     .And.Column(tasklist.Columns.TASKLISTNAME).NotIn.ConstantValues(Constants.DuplicateNamesToIgnore)
@@ -1464,7 +1464,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
             .OrderAscendingBy.Column(tasklist.Columns.TASKLISTNUM)
             .EndQuery;
 
-        static readonly StaticSelectQuery _getTaskListsScopedToApiTaskContainingDuplicateNamesQuery =
+        static readonly IQuery _getTaskListsScopedToApiTaskContainingDuplicateNamesQuery =
             Select.From<tasklist>().Where
                 .Column(tasklist.Columns.SCOPE).Equals.ConstantValue(Defaults.ApiTaskScope)
                 .And.Column(tasklist.Columns.TASKLISTNAME).NotIn.ConstantValues(Constants.DuplicateNamesToIgnore)
@@ -1481,7 +1481,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// The extra SUBSCOPE &lt;&gt; TASKLISTNUM test leaves out the top-level system-task rows,
         /// whose subscope equals their own id. Those rows are covered by the system-task query.
         /// </summary>
-        static readonly StaticSelectQuery _getTaskListsScopedToSystemTaskContainingDuplicateNamesQuery =
+        static readonly IQuery _getTaskListsScopedToSystemTaskContainingDuplicateNamesQuery =
             Select.From<tasklist>().Where
                 .Column(tasklist.Columns.SCOPE).Equals.ConstantValue(Defaults.SystemTaskScope)
                     .And.Column(tasklist.Columns.SUBSCOPE).Equals.Value
@@ -1495,7 +1495,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
             .OrderAscendingBy.Column(tasklist.Columns.TASKLISTNUM)
             .EndQuery;
 
-        static readonly StaticSelectQuery _getTaskListsScopedToSystemEventContainingDuplicateNamesQuery =
+        static readonly IQuery _getTaskListsScopedToSystemEventContainingDuplicateNamesQuery =
             Select.From<tasklist>().Where
                 .Column(tasklist.Columns.SCOPE).Equals.ConstantValue(Defaults.SystemEventScope)
                     .And.Column(tasklist.Columns.SUBSCOPE).Equals.Value
@@ -1512,7 +1512,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// Returns the task lists in the same scope as the given list, for the name-uniqueness
         /// test.
         /// </summary>
-        static readonly StaticSelectQuery _isTaskListNameUnique =
+        static readonly IQuery _isTaskListNameUnique =
             Select.From<tasklist>()
                 .Where.Column(tasklist.Columns.SCOPE).InQuery(
                     Select.Columns(tasklist.Columns.SCOPE)
@@ -1520,7 +1520,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
                         .Where.Column(tasklist.Columns.TASKLISTNUM).Equals.Value)
             .EndQuery;
 
-        static readonly SqlQuery<tasklist> _renameTaskListsQuery =
+        static readonly IModifierQuery<tasklist> _renameTaskListsQuery =
             Update<tasklist>.Set
                 .Column(tasklist.Columns.TASKLISTNAME).Equals.Value
             .Where
@@ -1534,7 +1534,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// <summary>
         /// Timer names are compared per scope, using the alias "t2".
         /// </summary>
-        static readonly StaticSelectQuery _getTimersContainingDuplicateNamesQuery =
+        static readonly IQuery _getTimersContainingDuplicateNamesQuery =
             Select.From<lctimer>().Where
                 .Column(lctimer.Columns.SCOPE).Equals.Value
                 .And.Exists(
@@ -1548,7 +1548,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// <summary>
         /// Returns the timers that share the given timer's scope.
         /// </summary>
-        static readonly StaticSelectQuery _isTimerNameUnique =
+        static readonly IQuery _isTimerNameUnique =
             Select.From<lctimer>()
                 .Where.Column(lctimer.Columns.SCOPE).InQuery(
                     Select.Columns(lctimer.Columns.SCOPE)
@@ -1556,7 +1556,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
                         .Where.Column(lctimer.Columns.TIMERNUM).Equals.Value)
             .EndQuery;
 
-        static readonly SqlQuery<lctimer> _renameTimersQuery =
+        static readonly IModifierQuery<lctimer> _renameTimersQuery =
             Update<lctimer>.Set
                 .Column(lctimer.Columns.TIMERNAME).Equals.Value
             .Where
@@ -1571,7 +1571,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// Takes only the top-level system-task rows, where subscope equals the task-list id. The
         /// duplicate count in the inner query runs over all task lists of every scope.
         /// </summary>
-        static readonly StaticSelectQuery _getSystemTaskIdsContainingDuplicateNamesQuery =
+        static readonly IQuery _getSystemTaskIdsContainingDuplicateNamesQuery =
             Select.Distinct.From<tasklist>()
                 .Where
                     .Column(tasklist.Columns.SCOPE).Equals.ConstantValue(Defaults.SystemTaskScope)
@@ -1588,12 +1588,12 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// <summary>
         /// Returns all system-scope task lists as the candidate set for a unique new name.
         /// </summary>
-        static readonly StaticSelectQuery _isSystemTaskNameUnique =
+        static readonly IQuery _isSystemTaskNameUnique =
             Select.From<tasklist>()
                 .Where.Column(tasklist.Columns.SCOPE).Equals.ConstantValue(Defaults.SystemTaskScope)
             .EndQuery;
 
-        static readonly SqlQuery<tasklist> _renameSystemTasksQuery =
+        static readonly IModifierQuery<tasklist> _renameSystemTasksQuery =
             Update<tasklist>.Set
                 .Column(tasklist.Columns.TASKLISTNAME).Equals.Value
             .Where
@@ -1608,7 +1608,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// Event-name duplicates are counted across all events, but only system-event-scoped ones
         /// are returned for renaming.
         /// </summary>
-        static readonly StaticSelectQuery _getSystemEventIdsContainingDuplicateNamesQuery =
+        static readonly IQuery _getSystemEventIdsContainingDuplicateNamesQuery =
             Select.Distinct.From<wfevent>()
                 .Where
                     .Column(wfevent.Columns.SCOPETYPE).Equals.ConstantValue(Defaults.SystemEventScope)
@@ -1624,11 +1624,11 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// <summary>
         /// Loads all events, since event names must be unique across the whole table.
         /// </summary>
-        static readonly StaticSelectQuery _isSystemEventNameUnique =
+        static readonly IQuery _isSystemEventNameUnique =
             Select.From<wfevent>()
             .EndQuery;
 
-        static readonly SqlQuery<wfevent> _renameSystemEventsQuery =
+        static readonly IModifierQuery<wfevent> _renameSystemEventsQuery =
             Update<wfevent>.Set
                 .Column(wfevent.Columns.WFEVENTNAME).Equals.Value
             .Where
@@ -1647,7 +1647,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// selects the same pairs. For example, rows (7,1), (7,2), (7,2) yield the single pair
         /// (7,2).
         /// </summary>
-        static readonly StaticSelectQuery _getTaskListsScopedToLifeCycleContainingDuplicateSequenceNumbersQuery =
+        static readonly IQuery _getTaskListsScopedToLifeCycleContainingDuplicateSequenceNumbersQuery =
             Select.Distinct.Columns(tasklistxtask.Columns.TASKLISTNUM, tasklistxtask.Columns.SEQNUM)
                 .From<tasklistxtask>().InnerJoin<tasklist>().On.Column(tasklistxtask.Columns.TASKLISTNUM).Equals.Column(tasklist.Columns.TASKLISTNUM)
                 .Where.Column(tasklist.Columns.SCOPE).In.Values
@@ -1662,7 +1662,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// the subscope values are bound. The result holds pairs rather than whole rows, so callers
         /// must fetch the list itself through the task-list-by-id query before resequencing.
         /// </summary>
-        static readonly StaticSelectQuery _getTaskListsScopedToSystemTaskContainingDuplicateSequenceNumbersQuery =
+        static readonly IQuery _getTaskListsScopedToSystemTaskContainingDuplicateSequenceNumbersQuery =
             Select.Distinct.Columns(tasklistxtask.Columns.TASKLISTNUM, tasklistxtask.Columns.SEQNUM)
                 .From<tasklistxtask>().InnerJoin<tasklist>().On.Column(tasklistxtask.Columns.TASKLISTNUM).Equals.Column(tasklist.Columns.TASKLISTNUM)
                 .Where.Column(tasklist.Columns.SCOPE).Equals.ConstantValue(Defaults.SystemTaskScope)
@@ -1677,7 +1677,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// Works like the system-task variant, but for task lists in the system-event scope. Each
         /// listed subscope is checked on its own, and the ERRORSEQ rows are still left out.
         /// </summary>
-        static readonly StaticSelectQuery _getTaskListsScopedToSystemEventContainingDuplicateSequenceNumbersQuery =
+        static readonly IQuery _getTaskListsScopedToSystemEventContainingDuplicateSequenceNumbersQuery =
             Select.Distinct.Columns(tasklistxtask.Columns.TASKLISTNUM, tasklistxtask.Columns.SEQNUM)
                 .From<tasklistxtask>().InnerJoin<tasklist>().On.Column(tasklistxtask.Columns.TASKLISTNUM).Equals.Column(tasklist.Columns.TASKLISTNUM)
                 .Where.Column(tasklist.Columns.SCOPE).Equals.ConstantValue(Defaults.SystemEventScope)
@@ -1692,7 +1692,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// Works like the system-task variant, but for task lists in the API-task scope. Only the
         /// pair is returned, not the rows involved.
         /// </summary>
-        static readonly StaticSelectQuery _getTaskListsScopedToApiTaskContainingDuplicateSequenceNumbersQuery =
+        static readonly IQuery _getTaskListsScopedToApiTaskContainingDuplicateSequenceNumbersQuery =
             Select.Distinct.Columns(tasklistxtask.Columns.TASKLISTNUM, tasklistxtask.Columns.SEQNUM)
                 .From<tasklistxtask>().InnerJoin<tasklist>().On.Column(tasklistxtask.Columns.TASKLISTNUM).Equals.Column(tasklist.Columns.TASKLISTNUM)
                 .Where.Column(tasklist.Columns.SCOPE).Equals.ConstantValue(Defaults.ApiTaskScope)
@@ -1707,7 +1707,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// Returns the rows in ascending sequence order. A resequencing pass can then hand out new
         /// numbers in the existing order, so the relative position of the entries is kept.
         /// </summary>
-        static readonly StaticSelectQuery _getTaskListxTaskForTaskListIdQuery =
+        static readonly IQuery _getTaskListxTaskForTaskListIdQuery =
             Select.From<tasklistxtask>()
                 .Where.Column(tasklistxtask.Columns.TASKLISTNUM).Equals.Value
                 .OrderAscendingBy.Column(tasklistxtask.Columns.SEQNUM)
@@ -1719,7 +1719,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         /// different flags. The flags value is therefore part of the key. Without it, one update
         /// could renumber several unrelated entries at once.
         /// </summary>
-        static readonly SqlQuery<tasklistxtask> _resequenceTaskList =
+        static readonly IModifierQuery<tasklistxtask> _resequenceTaskList =
             Update<tasklistxtask>.Set
                 .Column(tasklistxtask.Columns.SEQNUM).Equals.Value
             .Where

@@ -101,8 +101,8 @@ namespace Meldanix.Workflow.Core.Tasks.Utilities
 
         public bool TryAddKeywordToDocument(
             Meldanix.ISession session, 
-            Tasks.IWorkflowTrace trace, 
-            Tasks.IWorkItemWithKeywords item, 
+            IWorkflowTrace trace, 
+            IWorkItemWithKeywords item, 
             Meldanix.Keywords.IKeyword newKeywordIn)
         {
             Guard.VerifyArgumentNotNull(session, nameof(session));
@@ -142,8 +142,8 @@ namespace Meldanix.Workflow.Core.Tasks.Utilities
 
         public bool TryAddKeywordToDocument<T>(
             Meldanix.ISession session, 
-            Tasks.IWorkflowTrace trace, 
-            Tasks.IWorkItemWithKeywords item, 
+            IWorkflowTrace trace, 
+            IWorkItemWithKeywords item, 
             long keywordTypeID,
             T value)
         {
@@ -171,8 +171,8 @@ namespace Meldanix.Workflow.Core.Tasks.Utilities
 
         public bool TryAddKeywordToDocumentLocalized(
             Meldanix.ISession session, 
-            Tasks.IWorkflowTrace trace, 
-            Tasks.IWorkItemWithKeywords item,
+            IWorkflowTrace trace, 
+            IWorkItemWithKeywords item,
             long keywordTypeID, 
             string keyvalue)
         {
@@ -209,9 +209,9 @@ namespace Meldanix.Workflow.Core.Tasks.Utilities
 
         public bool CopyKeywordToOtherDocument(
             Meldanix.ISession session,
-            Tasks.IWorkflowTrace trace,
-            Tasks.IWorkItemWithKeywords sourceDocument,
-            Tasks.IWorkItemWithKeywords destDocument,
+            IWorkflowTrace trace,
+            IWorkItemWithKeywords sourceDocument,
+            IWorkItemWithKeywords destDocument,
             long sourceKeywordTypeID,
             long destKeywordTypeID,
             long lifeCycleID,
@@ -315,8 +315,8 @@ namespace Meldanix.Workflow.Core.Tasks.Utilities
 
         public Meldanix.ICoreObjectList<Meldanix.Keywords.IKeyword> GetKeywordsFromAutoFillValue(
             Meldanix.ISession sessionIn,
-            Tasks.IWorkflowTrace trace,
-            Tasks.IWorkItemWithKeywords item,
+            IWorkflowTrace trace,
+            IWorkItemWithKeywords item,
             long keysetID,
             long secondaryKTID,
             long keynum)
@@ -421,9 +421,9 @@ namespace Meldanix.Workflow.Core.Tasks.Utilities
             Meldanix.ISession sessionIn,
             long keysetID,
             long secondaryKTID,
-            Tasks.IWorkItemWithKeywords item,
+            IWorkItemWithKeywords item,
             Meldanix.Keywords.IKeyword newKey,
-            Tasks.IWorkflowTrace trace)
+            IWorkflowTrace trace)
         {
             Guard.VerifyArgumentNotNull(sessionIn, nameof(sessionIn));
             Guard.DoNotVerify(keysetID);
@@ -584,9 +584,9 @@ namespace Meldanix.Workflow.Core.Tasks.Utilities
 
         public bool CopyKeywordsToOtherDocument(
             Meldanix.ISession session,
-            Tasks.IWorkflowTrace trace,
-            Tasks.IWorkItemWithKeywords sourceDocument,
-            Tasks.IWorkItemWithKeywords destDocument,
+            IWorkflowTrace trace,
+            IWorkItemWithKeywords sourceDocument,
+            IWorkItemWithKeywords destDocument,
             Meldanix.ICoreObjectList<Meldanix.Keywords.IKeywordType> copyKeywordTypes,
             CopyKeywordsOptions options,
             IKeywordRecordCopyCreationStrategy copyStrategy)
@@ -927,9 +927,9 @@ namespace Meldanix.Workflow.Core.Tasks.Utilities
 
         public bool CopyAllKeywordsToOtherDocument(
             Meldanix.ISession session,
-            Tasks.IWorkflowTrace trace,
-            Tasks.IWorkItemWithKeywords sourceDocument,
-            Tasks.IWorkItemWithKeywords destDocument,
+            IWorkflowTrace trace,
+            IWorkItemWithKeywords sourceDocument,
+            IWorkItemWithKeywords destDocument,
             CopyKeywordsOptions options,
             IKeywordRecordCopyCreationStrategy copyStrategy)
         {
@@ -966,12 +966,12 @@ namespace Meldanix.Workflow.Core.Tasks.Utilities
             Tasks.RuleType ruleType,           
             long keySetID,           
             long secondaryKTID,
-            Tasks.IWorkItemWithKeywords item,
+            IWorkItemWithKeywords item,
             long checkKeyTypeID,           
             Meldanix.ICoreObjectList<Meldanix.Keywords.IKeyword> valuesToBeChecked,
             Meldanix.OperatorType keyOp,
             bool allowWildCards,
-            Tasks.IWorkflowTrace trace)
+            IWorkflowTrace trace)
         {
             Guard.VerifyArgumentNotNull(sessionIn, nameof(sessionIn));
             Guard.VerifyArgumentGreaterThanZero(keySetID, nameof(keySetID));
@@ -1178,7 +1178,7 @@ namespace Meldanix.Workflow.Core.Tasks.Utilities
         }
 
         // get the value(s) of a keyword to consider
-        public IEnumerable<object> GetWorkItemKeywordValues(Meldanix.ISession session, Meldanix.Workflow.Tasks.IWorkItemWithKeywords workitem, long keywordTypeID, bool stripTimeFromDates, long lifeCycleID)
+        public IEnumerable<object> GetWorkItemKeywordValues(Meldanix.ISession session, IWorkItemWithKeywords workitem, long keywordTypeID, bool stripTimeFromDates, long lifeCycleID)
         {
             Guard.DoNotVerify(lifeCycleID);
             Guard.DoNotVerify(keywordTypeID);
@@ -1204,7 +1204,7 @@ namespace Meldanix.Workflow.Core.Tasks.Utilities
             return values;
         }
 
-        private bool AllowedToCopyKeywordType(Meldanix.Keywords.IKeywordType keywordType, Meldanix.Workflow.Tasks.IWorkItemWithKeywords sourceDocument, Meldanix.Workflow.Tasks.IWorkItemWithKeywords destDocument, Meldanix.ICoreObjectList<Meldanix.Keywords.IKeywordType> copyKeywordTypes, Tasks.IWorkflowTrace trace)
+        private bool AllowedToCopyKeywordType(Meldanix.Keywords.IKeywordType keywordType, IWorkItemWithKeywords sourceDocument, IWorkItemWithKeywords destDocument, Meldanix.ICoreObjectList<Meldanix.Keywords.IKeywordType> copyKeywordTypes, IWorkflowTrace trace)
         {
             Guard.VerifyArgumentNotNull(keywordType, nameof(keywordType));
             Guard.VerifyArgumentNotNull(sourceDocument, nameof(sourceDocument));

@@ -16,6 +16,7 @@ using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.WAM.Actions.ReplaceApprovalUser;
 using Meldanix.Workflow.WAM;
 using Meldanix.Localization;
+using JetBrains.Annotations;
 
 namespace Meldanix.Workflow.Core.Tasks.WAM.Actions.ReplaceApprovalUser
 {

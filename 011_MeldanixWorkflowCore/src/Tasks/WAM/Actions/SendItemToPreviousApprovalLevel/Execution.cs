@@ -4,6 +4,7 @@ using Meldanix.Workflow.Shared;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.WAM.Actions.SendItemToPreviousApprovalLevel;
 using Meldanix.Workflow.WAM.Providers;
+using JetBrains.Annotations;
 
 namespace Meldanix.Workflow.Core.Tasks.WAM.Actions.SendItemToPreviousApprovalLevel
 {
