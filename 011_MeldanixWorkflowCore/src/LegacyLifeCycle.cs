@@ -8,9 +8,7 @@ using Meldanix.Workflow.Internal;
 using Meldanix.Workflow.Providers;
 using Meldanix.Workflow.Shared;
 using Guard = Meldanix.Workflow.Shared.Guard;
-using ILifeCycleResource = Meldanix.Workflow.Shared.ILifeCycleResource;
-using ILifeCycleStage = Meldanix.Workflow.Shared.ILifeCycleStage;
-using LifeCycleAssociatedItemType = Meldanix.Workflow.Shared.LifeCycleAssociatedItemType;
+using LifeCycleAssociatedItemType = Meldanix.Workflow.LifeCycleAssociatedItemType;
 
 namespace Meldanix.Workflow.Core;
 

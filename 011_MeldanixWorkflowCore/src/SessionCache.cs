@@ -267,7 +267,7 @@ namespace Meldanix.Workflow.Core
             return AddOrGetExisting(session, CookieContainerKey, () => new CookieContainer());
         }
 
-        public ICoreObjectList<WAM.IApprovalProcess> GetAllApprovalProcesses(ISession session)
+        public ICoreObjectList<Meldanix.Workflow.WAM.IApprovalProcess> GetAllApprovalProcesses(ISession session)
         {
             Guard.VerifyArgumentNotNull(session, nameof(session));
 

@@ -12,7 +12,6 @@ using Meldanix.Workflow.Data;
 using Meldanix.Workflow.Providers;
 using Meldanix.Workflow.Shared;
 using FlagUtility = Meldanix.Workflow.Shared.FlagUtility;
-using iPD = Meldanix.Pipeline.Debugger;
 
 namespace Meldanix.Workflow.Core
 {

@@ -1,7 +1,6 @@
 using Meldanix.Core;
 using Meldanix.Workflow.Shared;
 using System.Linq;
-using iPD = Meldanix.Pipeline.Debugger;
 
 namespace Meldanix.Workflow.Core
 {

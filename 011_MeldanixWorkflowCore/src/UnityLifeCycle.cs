@@ -9,7 +9,6 @@ using Meldanix.Workflow.Internal;
 using Meldanix.Workflow.Shared;
 using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Common;
-using iDHA = Meldanix.Document.History.Audit;
 using Meldanix.Workflow.Providers;
 using Meldanix.Workflow.Data;
 

@@ -12,8 +12,8 @@ namespace Meldanix.Workflow.Core
 	/// Registered as a singleton, so one AuditLogger instance is shared across all callers and
 	/// sessions.
 	/// </summary>
-	[DependencyInjected(Microsoft.Extensions.DependencyInjection.ServiceLifetime.Singleton, typeof(Services.IWorkflowLogService))]
-	internal class WorkflowLogService : Services.IWorkflowLogService
+	[DependencyInjected(Microsoft.Extensions.DependencyInjection.ServiceLifetime.Singleton, typeof(Meldanix.Workflow.Services.IWorkflowLogService))]
+	internal class WorkflowLogService : Meldanix.Workflow.Services.IWorkflowLogService
 	{
 		readonly ILogDataAccess _wfLogsDataAccess;
 

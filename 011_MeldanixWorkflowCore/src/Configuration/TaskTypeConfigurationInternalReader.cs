@@ -483,7 +483,7 @@ namespace Meldanix.Workflow.Core.Configuration
 		/// Copies the base properties first, then adds the related configuration and the compressed
 		/// XML. Because of this, SetDataObject must have run, since the adapter is needed.
 		/// </summary>
-		public Tasks.ITaskConfiguration ReadAsTaskConfiguration()
+		public Meldanix.Workflow.Tasks.ITaskConfiguration ReadAsTaskConfiguration()
 		{
 			ITaskConfigurationInternal result = new TaskConfigurationImpl();
 			GetTaskConfigurationProperties().SetTaskConfiguration(result);

@@ -19,7 +19,6 @@ using Meldanix.Workflow.Core.UnityLifeCycles;
 
 
 using WL = Meldanix.Workflow.LoadBalancer;
-using WUns = Meldanix.Workflow.Unsecured;
 
 namespace Meldanix.Workflow.Core.Data
 {

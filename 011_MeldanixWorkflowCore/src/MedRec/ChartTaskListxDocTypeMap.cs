@@ -35,7 +35,7 @@ namespace Meldanix.Workflow.Core.MedRec
 		/// Item type zero is accepted while negative IDs are rejected. The result holds only
 		/// enabled system tasks that are mapped to the given item type, sorted by name.
 		/// </summary>
-		public Meldanix.ICoreObjectList<Workflow.Tasks.ITaskList> GetSystemTasksForItemType(Meldanix.ISession session, long itemTypeID)
+		public Meldanix.ICoreObjectList<Meldanix.Workflow.ITaskList> GetSystemTasksForItemType(Meldanix.ISession session, long itemTypeID)
 		{
 			Guard.VerifyArgumentNotNull(session, nameof(session), null);
 			Guard.VerifyArgumentGreaterThanEqualZero(itemTypeID, nameof(itemTypeID));
@@ -50,15 +50,15 @@ namespace Meldanix.Workflow.Core.MedRec
 		/// <param name="workItemTypeToSystemTaskList">List containing all the chart task type IDs that are enabled for the provided item type ID.</param>
 		/// <param name="itemTypeID">The item type ID of the document being worked with.</param>
 		/// <returns>An item list that has been filterd out to remove any non system task item.</returns>
-		private Meldanix.ICoreObjectList<Workflow.Tasks.ITaskList> FilterSystemTasks(Meldanix.ISession session, IEnumerable<IChartTaskListxDocType> workItemTypeToSystemTaskList, long itemTypeID)
+		private Meldanix.ICoreObjectList<Meldanix.Workflow.ITaskList> FilterSystemTasks(Meldanix.ISession session, IEnumerable<IChartTaskListxDocType> workItemTypeToSystemTaskList, long itemTypeID)
 		{
 			Guard.DoNotVerify(session);
 			Guard.DoNotVerify(workItemTypeToSystemTaskList);
 			Guard.DoNotVerify(itemTypeID);
 
-			CoreObjectList<Workflow.Tasks.ITaskList> systemTasks = new CoreObjectList<Workflow.Tasks.ITaskList>();
+			CoreObjectList<Meldanix.Workflow.ITaskList> systemTasks = new CoreObjectList<Meldanix.Workflow.ITaskList>();
 
-			Meldanix.ICoreObjectList<Workflow.Tasks.ITaskList> foundTasks;
+			Meldanix.ICoreObjectList<Meldanix.Workflow.ITaskList> foundTasks;
 			// Service accounts read tasks from the data source cache keyed by data source name,
 			// while other users read from the session cache, so the tasks available can differ
 			// with who is signed in.

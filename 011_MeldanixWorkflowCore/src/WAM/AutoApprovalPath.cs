@@ -10,7 +10,7 @@ namespace Meldanix.Workflow.Core.WAM
     /// Read-only view of an approvalautopath row; its ID is the rule number, so ID and
     /// ApprovalRuleID are always equal.
     /// </summary>
-    internal class AutoApprovalPath : CoreDataObjectContainerDataSourceBased<approvalautopath>, Data.Legacy.IDataIndexedById, ICoreObjectIndexedById, IAutoApprovalPath
+    internal class AutoApprovalPath : CoreDataObjectContainerDataSourceBased<approvalautopath>, Meldanix.Data.Legacy.IDataIndexedById, ICoreObjectIndexedById, IAutoApprovalPath
     {
         #region Constructors
 

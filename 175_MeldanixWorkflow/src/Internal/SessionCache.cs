@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Net;
-using ImgAppWebService;
 using Meldanix.Core;
 using Meldanix.Data;
 using Meldanix.Keywords;
@@ -15,6 +14,7 @@ using Meldanix.Workflow.Services;
 using Meldanix.Workflow.WAM;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Internal.CallWCFService;
+using Meldanix.Workflow.PropertyBags;
 
 namespace Meldanix.Workflow.Internal
 {

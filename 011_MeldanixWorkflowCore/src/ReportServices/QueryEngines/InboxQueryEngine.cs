@@ -158,7 +158,7 @@ namespace Meldanix.Workflow.Core.ReportServices.QueryEngines
         /// </summary>
         private const string KeywordColumnIdPrefix = "keyword";
 
-        private readonly Providers.IQueueProvider _queueProvider;
+        private readonly Meldanix.Workflow.Providers.IQueueProvider _queueProvider;
         private ColumnInfoHandler _columnInfoHandler = new ColumnInfoHandler(false);
 
         /// <summary>
@@ -168,7 +168,7 @@ namespace Meldanix.Workflow.Core.ReportServices.QueryEngines
             QueryEngineCatalog.BAMCatalog,
             QUERY_ENGINE_ID)
         {
-            _queueProvider = ServiceProvider.GetRequiredService<Providers.IQueueProvider>();
+            _queueProvider = ServiceProvider.GetRequiredService<Meldanix.Workflow.Providers.IQueueProvider>();
             _columnInfoHandler.AddColumnUnlocalized(InputDataType.String, ColumnIds.AssignedTo,
                 "STR_RC_RS_WF_ASSIGNED_TO", false, DisplayItemAttribute.ItemAssignedTo);
             _columnInfoHandler.AddColumnUnlocalized(InputDataType.Number, ColumnIds.ClassId, "STR_RC_RS_WF_CLASS_ID");
@@ -596,7 +596,7 @@ namespace Meldanix.Workflow.Core.ReportServices.QueryEngines
             if (newConfig.Configuration.ContainsKey(ConfigPropName.QueueIDs))
             {
                 var cSession = session.SafelyCastToSession();
-                var queueProvider = ServiceProvider.GetRequiredService<Providers.IQueueProvider>();
+                var queueProvider = ServiceProvider.GetRequiredService<Meldanix.Workflow.Providers.IQueueProvider>();
                 foreach (string queueId in ConfigurationPropertyBagService.GetList<string>(newConfig.Configuration, ConfigPropName.QueueIDs))
                 {
                     // When a configuration is copied, queue IDs that no longer resolve are dropped
@@ -1185,7 +1185,7 @@ namespace Meldanix.Workflow.Core.ReportServices.QueryEngines
             Guard.DoNotVerify(content);
             Guard.DoNotVerify(attributeMap);
             queue = null;
-            var queueProvider = ServiceProvider.GetRequiredService<Providers.IQueueProvider>();
+            var queueProvider = ServiceProvider.GetRequiredService<Meldanix.Workflow.Providers.IQueueProvider>();
             // LifeCycle is checked before Queue. Either display item is expected to hold the queue
             // ID as text.
             if (attributeMap.TryGetValue(DisplayItemAttribute.LifeCycle, out var attributeIndex)
@@ -1409,7 +1409,7 @@ namespace Meldanix.Workflow.Core.ReportServices.QueryEngines
         {
             Guard.DoNotVerify(dataSource);
             Guard.DoNotVerify(args);
-            var queueProvider = ServiceProvider.GetRequiredService<Providers.IQueueProvider>();
+            var queueProvider = ServiceProvider.GetRequiredService<Meldanix.Workflow.Providers.IQueueProvider>();
             var configService = ReportingDashboardsProvider.GetRequiredService<IConfigurationPropertyBagService>();
             var queues = new CoreObjectList<IQueue>();
             
@@ -1506,7 +1506,7 @@ namespace Meldanix.Workflow.Core.ReportServices.QueryEngines
             Guard.DoNotVerify(session);
             Guard.DoNotVerify(config);
             Guard.DoNotVerify(additionalQueues);
-            var queueProvider = ServiceProvider.GetRequiredService<Providers.IQueueProvider>();
+            var queueProvider = ServiceProvider.GetRequiredService<Meldanix.Workflow.Providers.IQueueProvider>();
             var configService = ReportingDashboardsProvider.GetRequiredService<IConfigurationPropertyBagService>();
             var queues = new HashSet<IQueue>();
             if (additionalQueues != null)

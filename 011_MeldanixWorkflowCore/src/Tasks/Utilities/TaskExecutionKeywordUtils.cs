@@ -969,7 +969,7 @@ namespace Meldanix.Workflow.Core.Tasks.Utilities
             IWorkItemWithKeywords item,
             long checkKeyTypeID,           
             Meldanix.ICoreObjectList<Meldanix.Keywords.IKeyword> valuesToBeChecked,
-            Meldanix.OperatorType keyOp,
+            Meldanix.Workflow.OperatorType keyOp,
             bool allowWildCards,
             IWorkflowTrace trace)
         {
@@ -1061,7 +1061,7 @@ namespace Meldanix.Workflow.Core.Tasks.Utilities
 										result = true;
 										return result;
 									}
-									else if (ruleType == Tasks.RuleType.AutofillSetValueCheckOperator && keyOp == Meldanix.OperatorType.IsBlank)
+									else if (ruleType == Tasks.RuleType.AutofillSetValueCheckOperator && keyOp == Meldanix.Workflow.OperatorType.IsBlank)
                                     {
                                         //Only check if there is any secondary key has non-blank value
                                         foreach (Meldanix.IKeysetValue v in r.KeysetValues)
@@ -1090,7 +1090,7 @@ namespace Meldanix.Workflow.Core.Tasks.Utilities
 											if (v.KeywordType.ID == checkKeyTypeID && checkKeyTypeID != 0)
 											{
                                                 bool requireAllValuesToMatch = false;
-                                                if (valuesToBeChecked.Count > 1 && keyOp == Meldanix.OperatorType.NotEqualsWithLike) //(any key not equal like all specified values)
+                                                if (valuesToBeChecked.Count > 1 && keyOp == Meldanix.Workflow.OperatorType.NotEqualsWithLike) //(any key not equal like all specified values)
                                                 {
                                                     //inversed result, if one does not match, then the overall result is true
                                                     result = true;

@@ -1,7 +1,6 @@
 using System;
 using System.Net;
 using Meldanix.Workflow.Services;
-using ImgAppWebService;
 using System.Reflection;
 using System.Web.Services.Configuration;
 

@@ -6,7 +6,6 @@ using Meldanix.Workflow.Shared;
 using Meldanix.Workflow.TaskExecution;
 using Meldanix.Workflow.WorkItemQuery;
 using Meldanix.Workflow.WorkItemQuery.Results;
-using Keyword = Meldanix.Keywords.Keyword;
 
 namespace Meldanix.Workflow.Tasks.Utilities
 {

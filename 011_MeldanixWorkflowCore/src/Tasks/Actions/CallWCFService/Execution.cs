@@ -26,7 +26,7 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.CallWCFService
     [ExcludeFromUnitTestCodeCoverage(
     "It\'s hard to abstract Assembly which is widely used in the methods of this action. The " +
     "action can only use integration test to test its logic.")]
-    internal class Execution : Meldanix.Workflow.Tasks.Actions.CallWCFService.ExecutionBase<Meldanix.Workflow.Tasks.Actions.CallWCFService.TaskConfiguration, Meldanix.Workflow.Tasks.IWorkItem>
+    internal class Execution : Meldanix.Workflow.Core.Tasks.ExecutionBase<Meldanix.Workflow.Tasks.Actions.CallWCFService.TaskConfiguration, Meldanix.Workflow.IWorkItem>
     {
         
         private readonly Meldanix.Workflow.Tasks.ITaskExecutionUtils _taskExecutionUtils;
@@ -67,8 +67,8 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.CallWCFService
         /// <summary>Executes the task</summary>
         public override Meldanix.Workflow.Tasks.ExecutionResult Execute(
                     Meldanix.ISession session, 
-                    Meldanix.Workflow.Tasks.IWorkItem item, 
-                    Meldanix.Workflow.Tasks.IQueue queue, 
+                    Meldanix.Workflow.IWorkItem item, 
+                    Meldanix.Workflow.IQueue queue, 
                     Meldanix.Workflow.Tasks.Actions.CallWCFService.TaskConfiguration configuration, 
                     Meldanix.Workflow.Tasks.ITaskExecutionArgs args)
         {
@@ -140,7 +140,7 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.CallWCFService
         }
         private void ProcessInputAndRefMappings(
                     Meldanix.ISession session, 
-                    Meldanix.Workflow.Tasks.IWorkItem item, 
+                    Meldanix.Workflow.IWorkItem item, 
                     Meldanix.Workflow.Tasks.Actions.CallWCFService.TaskConfiguration configuration, 
                     Meldanix.Workflow.Tasks.ITaskExecutionArgs args, 
                     XmlDocument xmlConfigDoc)
@@ -218,7 +218,7 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.CallWCFService
         
         private bool ProcessOutputAndRefMappings(
                     Meldanix.ISession session, 
-                    Meldanix.Workflow.Tasks.IWorkItem item, 
+                    Meldanix.Workflow.IWorkItem item, 
                     Meldanix.Workflow.Tasks.Actions.CallWCFService.TaskConfiguration configuration, 
                     Meldanix.Workflow.Tasks.ITaskExecutionArgs args, 
                     XmlDocument xmlConfigDoc, 
@@ -236,7 +236,7 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.CallWCFService
         
         private bool ProcessServiceFaultMappings(
                     Meldanix.ISession session, 
-                    Meldanix.Workflow.Tasks.IWorkItem item, 
+                    Meldanix.Workflow.IWorkItem item, 
                     Meldanix.Workflow.Tasks.Actions.CallWCFService.TaskConfiguration configuration, 
                     Meldanix.Workflow.Tasks.ITaskExecutionArgs args, 
                     XmlDocument xmlConfigDoc, 
@@ -262,7 +262,7 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.CallWCFService
         
         private bool ProcessMappingList(
                     Meldanix.ISession session, 
-                    Meldanix.Workflow.Tasks.IWorkItem item, 
+                    Meldanix.Workflow.IWorkItem item, 
                     Meldanix.Workflow.Tasks.Actions.CallWCFService.TaskConfiguration configuration, 
                     Meldanix.Workflow.Tasks.ITaskExecutionArgs args, 
                     XmlDocument xmlConfigDoc, 

@@ -20,12 +20,12 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.CallWebService
     {
         public Execution(
             ITaskExecutionUtils taskExecutionUtils,
-            Services.IPropertyBagService propertyBagService,
-            Providers.IWebServiceInfoProvider webServiceInfoProvider,
-            Providers.IWebServiceInvokerProvider serviceInvokerProvider,
+            Meldanix.Workflow.Services.IPropertyBagService propertyBagService,
+            Meldanix.Workflow.Providers.IWebServiceInfoProvider webServiceInfoProvider,
+            Meldanix.Workflow.Providers.IWebServiceInvokerProvider serviceInvokerProvider,
             IDataSourceCache dataSourceCache,
             ISessionCache sessionCache,
-            Providers.ITextFormatterProvider textFormatterProvider)
+            Meldanix.Workflow.Providers.ITextFormatterProvider textFormatterProvider)
         {
             Guard.VerifyArgumentNotNull(taskExecutionUtils, nameof(taskExecutionUtils));
             Guard.VerifyArgumentNotNull(propertyBagService, nameof(propertyBagService));
@@ -783,12 +783,12 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.CallWebService
         }
 
         private readonly ITaskExecutionUtils _taskExecutionUtils;
-        private readonly Services.IPropertyBagService _propertyBagService;
-        private readonly Providers.IWebServiceInfoProvider _webServiceInfoProvider;
-        private readonly Providers.IWebServiceInvokerProvider _serviceInvokerProvider;
+        private readonly Meldanix.Workflow.Services.IPropertyBagService _propertyBagService;
+        private readonly Meldanix.Workflow.Providers.IWebServiceInfoProvider _webServiceInfoProvider;
+        private readonly Meldanix.Workflow.Providers.IWebServiceInvokerProvider _serviceInvokerProvider;
         private readonly IDataSourceCache _dataSourceCache;
         private readonly ISessionCache _sessionCache;
-        private readonly Providers.ITextFormatterProvider _textFormatterProvider;
+        private readonly Meldanix.Workflow.Providers.ITextFormatterProvider _textFormatterProvider;
 
         /// <summary>
         /// One entry per task ID and data source, holding the proxy assembly and the invoke

@@ -33,13 +33,13 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.SetPriorityOnItem
         #region Constructor
         private readonly ITaskExecutionUtils _taskExecutionUtils;
         private readonly IPropertyBagService _propertyBagService;
-        private readonly Providers.ILifeCycleProvider _lifeCycleProvider;
+        private readonly Meldanix.Workflow.Providers.ILifeCycleProvider _lifeCycleProvider;
         private readonly Meldanix.Providers.IKeywordTypeProvider _keywordTypeProvider;
 
 		public Execution(
 			ITaskExecutionUtils taskExecutionUtils,
 			IPropertyBagService propertyBagService,
-			Providers.ILifeCycleProvider lifeCycleProvider, Meldanix.Providers.IKeywordTypeProvider keywordTypeProvider)
+			Meldanix.Workflow.Providers.ILifeCycleProvider lifeCycleProvider, Meldanix.Providers.IKeywordTypeProvider keywordTypeProvider)
 		{
 			Guard.VerifyArgumentNotNull(taskExecutionUtils, nameof(taskExecutionUtils));
 			Guard.VerifyArgumentNotNull(propertyBagService, nameof(propertyBagService));
@@ -277,11 +277,11 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.SetPortfolioAndTemplate
     {
         #region Constructor
 
-        private readonly Providers.ILifeCycleProvider _lifeCycleProvider;
+        private readonly Meldanix.Workflow.Providers.ILifeCycleProvider _lifeCycleProvider;
         private readonly ISessionCache _sessionCache;
         private readonly ITaskExecutionUtils _taskExecutionUtils;
 
-        public Execution(Providers.ILifeCycleProvider lifeCycleProvider,
+        public Execution(Meldanix.Workflow.Providers.ILifeCycleProvider lifeCycleProvider,
             ISessionCache sessionCache,
             ITaskExecutionUtils taskExecutionUtils)
         {

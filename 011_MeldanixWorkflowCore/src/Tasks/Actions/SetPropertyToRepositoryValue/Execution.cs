@@ -12,9 +12,9 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.SetPropertyToRepositoryValue
     {
         private readonly ITaskExecutionUtils _taskExecutionUtils;
         private readonly IPropertyBagService _propertyBagService;
-        private readonly Providers.IRepositoryPropertyProvider _repPropProvider;
+        private readonly Meldanix.Workflow.Providers.IRepositoryPropertyProvider _repPropProvider;
 
-        public Execution(ITaskExecutionUtils taskExecutionUtils, IPropertyBagService propertyBagService, Providers.IRepositoryPropertyProvider repPropProvider)
+        public Execution(ITaskExecutionUtils taskExecutionUtils, IPropertyBagService propertyBagService, Meldanix.Workflow.Providers.IRepositoryPropertyProvider repPropProvider)
         {
             Guard.VerifyArgumentNotNull(taskExecutionUtils, nameof(taskExecutionUtils));
             Guard.VerifyArgumentNotNull(propertyBagService, nameof(propertyBagService));

@@ -6,7 +6,6 @@ using Meldanix.Workflow.Tasks.Actions.StoreRelatedDocumentCount;
 using Meldanix.Workflow.WorkItemQuery.Results;
 using ExecutionResult = Meldanix.Workflow.Tasks.ExecutionResult;
 using StorageType = Meldanix.Core.StorageType;
-using LogLevel = Meldanix.Core.LogLevel;
 
 namespace Meldanix.Workflow.Core.Tasks.Actions.StoreRelatedDocumentCount
 {

@@ -3,7 +3,6 @@ using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Actions.StoreRelatedDocumentCountInProperty;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.WorkItemQuery.Results;
-using LogLevel = Meldanix.Core.LogLevel;
 
 namespace Meldanix.Workflow.Core.Tasks.Actions.StoreRelatedDocumentCountInProperty
 {

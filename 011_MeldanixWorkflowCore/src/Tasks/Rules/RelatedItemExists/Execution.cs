@@ -407,10 +407,10 @@ internal class Execution : ExecutionBase<Workflow.Tasks.Rules.RelatedItemExists.
 
         #region IWorkItemDisplay
 
-        public ICoreObjectList<CoreAbstractions.Meldanix.Core.ICoreAbsQueryDisplayItem> DisplayItems
+        public ICoreObjectList<Meldanix.Workflow.CoreAbstractions.Meldanix.Core.ICoreAbsQueryDisplayItem> DisplayItems
         {
             // A new empty list is returned on every call.
-            get { return new CoreObjectList<CoreAbstractions.Meldanix.Core.ICoreAbsQueryDisplayItem>(); }
+            get { return new CoreObjectList<Meldanix.Workflow.CoreAbstractions.Meldanix.Core.ICoreAbsQueryDisplayItem>(); }
         }
 
         public void SaveDisplayColumns(ISession session, long seqNumber, long width, long groupSequenceNumber)
@@ -423,7 +423,7 @@ internal class Execution : ExecutionBase<Workflow.Tasks.Rules.RelatedItemExists.
             Guard.DoNotVerify(groupSequenceNumber);
         }
 
-        public void SortResults(CoreAbstractions.Meldanix.Core.ICoreAbsQueryDisplayItem item, DisplayItemOrder order)
+        public void SortResults(Meldanix.Workflow.CoreAbstractions.Meldanix.Core.ICoreAbsQueryDisplayItem item, DisplayItemOrder order)
         {
             Guard.VerifyArgumentNotNull(item, nameof(item));
         }

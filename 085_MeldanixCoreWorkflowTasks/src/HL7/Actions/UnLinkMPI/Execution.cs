@@ -169,9 +169,9 @@ internal class Execution : ExecutionBase<Configuration, IWorkItem>
     /// Uses the object already cached on the WorkView work item when present, otherwise loads it
     /// and caches it back on the item so later reads reuse it.
     /// </summary>
-    private WorkView.IObject GetWorkviewObject(Session session, IWorkItem content)
+    private Meldanix.WorkView.IObject GetWorkviewObject(Session session, IWorkItem content)
     {
-        WorkView.IObject workviewObj = null;
+        Meldanix.WorkView.IObject workviewObj = null;
         var wvWorkItem = content as IWorkViewWorkItem;
         if ((object)wvWorkItem != null)
         {

@@ -7,7 +7,6 @@ using System.Threading;
 
 using Meldanix.Types;
 using Meldanix.Workflow.Configuration;
-using Type = Meldanix.Types.Type;
 
 namespace Meldanix.Workflow.Tasks.Actions.CallRestAPI
 {

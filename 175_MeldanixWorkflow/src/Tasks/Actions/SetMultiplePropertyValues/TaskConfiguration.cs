@@ -6,7 +6,7 @@ using Meldanix.Workflow.DatabaseFlags;
 using Meldanix.Workflow.Shared;
 using Guard = Meldanix.Workflow.Shared.Guard;
 
-using SetPropertyValueTask = Meldanix.Workflow.Tasks.Actions.SetPropertyValue;
+using SetPropertyValueTask = Meldanix.Workflow.Tasks;
 using FenteLor;
 
 namespace Meldanix.Workflow.Tasks.Actions.SetMultiplePropertyValues

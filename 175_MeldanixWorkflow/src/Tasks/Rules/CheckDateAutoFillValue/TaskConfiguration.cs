@@ -264,31 +264,31 @@ namespace Meldanix.Workflow.Tasks.Rules.CheckDateAutoFillValue
                     case OperatorType.GreaterThan:
                         if ((flags & PropertyFlags.IsMoreThan) != 0)
                         {
-                            this.ComparisonType = DateComparisonType.Date1IsGreaterThanTimePeriodsBeforeD2;
+                            this.ComparisonType = DateComparisonType.Date1IsGreaterThanTimePeriodBeforeDate2;
                         }
                         else if ((flags & PropertyFlags.IsLessThan) != 0)
                         {
-                            this.ComparisonType = DateComparisonType.Date1IsLessThanTimePeriodsBeforeD2;
+                            this.ComparisonType = DateComparisonType.Date1IsFewerThanTimePeriodBeforeDate2;
                         }
                         break;
                     case OperatorType.LessThan:
                         if ((flags & PropertyFlags.IsMoreThan) != 0)
                         {
-                            this.ComparisonType = DateComparisonType.Date1IsGreaterThanTimePeriodsAfterD2;
+                            this.ComparisonType = DateComparisonType.Date1IsGreaterThanTimePeriodAfterDate2;
                         }
                         else if ((flags & PropertyFlags.IsLessThan) != 0)
                         {
-                            this.ComparisonType = DateComparisonType.Date1IsLessThanTimePeriodsAfterD2;
+                            this.ComparisonType = DateComparisonType.Date1IsFewerThanTimePeriodAfterDate2;
                         }
                         break;
                     case OperatorType.LessThanDate:
-                        this.ComparisonType = DateComparisonType.Date1IsLessThanDate2;
+                        this.ComparisonType = DateComparisonType.Date1IsBeforeDate2;
                         break;
                     case OperatorType.EqualDate:
                         this.ComparisonType = DateComparisonType.Date1IsEqualToDate2;
                         break;
                     case OperatorType.GreaterThanDate:
-                        this.ComparisonType = DateComparisonType.Date1IsGreaterThanDate2;
+                        this.ComparisonType = DateComparisonType.Date1IsAfterDate2;
                         break;
                 }
 
@@ -352,19 +352,19 @@ namespace Meldanix.Workflow.Tasks.Rules.CheckDateAutoFillValue
                 switch (OperatorType)
                 {
                     case OperatorType.GreaterThan:
-                        this.ComparisonType = DateComparisonType.Date1IsGreaterThanTimePeriodsBeforeD2;
+                        this.ComparisonType = DateComparisonType.Date1IsGreaterThanTimePeriodBeforeDate2;
                         break;
                     case OperatorType.LessThan:
-                        this.ComparisonType = DateComparisonType.Date1IsGreaterThanTimePeriodsAfterD2;
+                        this.ComparisonType = DateComparisonType.Date1IsGreaterThanTimePeriodAfterDate2;
                         break;
                     case OperatorType.LessThanDate:
-                        this.ComparisonType = DateComparisonType.Date1IsLessThanDate2;
+                        this.ComparisonType = DateComparisonType.Date1IsBeforeDate2;
                         break;
                     case OperatorType.EqualDate:
                         this.ComparisonType = DateComparisonType.Date1IsEqualToDate2;
                         break;
                     case OperatorType.GreaterThanDate:
-                        this.ComparisonType = DateComparisonType.Date1IsGreaterThanDate2;
+                        this.ComparisonType = DateComparisonType.Date1IsAfterDate2;
                         break;
                 }
             }
@@ -433,28 +433,28 @@ namespace Meldanix.Workflow.Tasks.Rules.CheckDateAutoFillValue
             // LessThan plus IsMoreThan or IsLessThan. Any unknown value is written as EqualDate.
             switch (this.ComparisonType)
             {
-                case  DateComparisonType.Date1IsGreaterThanTimePeriodsBeforeD2:
+                case  DateComparisonType.Date1IsGreaterThanTimePeriodBeforeDate2:
                     useNotetype = true;
                     opType = OperatorType.GreaterThan;
                     flag = FlagUtility.SetFlag(flag, PropertyFlags.IsMoreThan, true);
                     break;
-                case DateComparisonType.Date1IsGreaterThanTimePeriodsAfterD2:
+                case DateComparisonType.Date1IsGreaterThanTimePeriodAfterDate2:
                     useNotetype = true;
                     opType = OperatorType.LessThan;
                     flag = FlagUtility.SetFlag(flag, PropertyFlags.IsMoreThan, true);
                     break;
-                case DateComparisonType.Date1IsLessThanDate2:
+                case DateComparisonType.Date1IsBeforeDate2:
                     opType = OperatorType.LessThanDate;
                     break;
-                case DateComparisonType.Date1IsGreaterThanDate2:
+                case DateComparisonType.Date1IsAfterDate2:
                     opType = OperatorType.GreaterThanDate;
                     break;
-                case DateComparisonType.Date1IsLessThanTimePeriodsBeforeD2:
+                case DateComparisonType.Date1IsFewerThanTimePeriodBeforeDate2:
                     useNotetype = true;
                     opType = OperatorType.GreaterThan;
                     flag = FlagUtility.SetFlag(flag, PropertyFlags.IsLessThan, true);
                     break;
-                case DateComparisonType.Date1IsLessThanTimePeriodsAfterD2:
+                case DateComparisonType.Date1IsFewerThanTimePeriodAfterDate2:
                     useNotetype = true;
                     opType = OperatorType.LessThan;
                     flag = FlagUtility.SetFlag(flag, PropertyFlags.IsLessThan, true);

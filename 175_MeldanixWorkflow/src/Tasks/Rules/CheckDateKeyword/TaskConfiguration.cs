@@ -266,31 +266,31 @@ namespace Meldanix.Workflow.Tasks.Rules.CheckDateKeyword
 						// than".
 						if ((flags & PropertyFlags.IsMoreThan) != 0)
 						{
-							ComparisonType = DateComparisonType.Date1IsGreaterThanTimePeriodsBeforeD2;
+							ComparisonType = DateComparisonType.Date1IsGreaterThanTimePeriodBeforeDate2;
 						}
 						else if ((flags & PropertyFlags.IsLessThan) != 0)
 						{
-							ComparisonType = DateComparisonType.Date1IsLessThanTimePeriodsBeforeD2;
+							ComparisonType = DateComparisonType.Date1IsFewerThanTimePeriodBeforeDate2;
 						}
 						break;
 					case OperatorType.DaysAfter:
 						if ((flags & PropertyFlags.IsMoreThan) != 0)
 						{
-							ComparisonType = DateComparisonType.Date1IsGreaterThanTimePeriodsAfterD2;
+							ComparisonType = DateComparisonType.Date1IsGreaterThanTimePeriodAfterDate2;
 						}
 						else if ((flags & PropertyFlags.IsLessThan) != 0)
 						{
-							ComparisonType = DateComparisonType.Date1IsLessThanTimePeriodsAfterD2;
+							ComparisonType = DateComparisonType.Date1IsFewerThanTimePeriodAfterDate2;
 						}
 						break;
 					case OperatorType.Before:
-						ComparisonType = DateComparisonType.Date1IsLessThanDate2;
+						ComparisonType = DateComparisonType.Date1IsBeforeDate2;
 						break;
 					case OperatorType.FallsOn:
 						ComparisonType = DateComparisonType.Date1IsEqualToDate2;
 						break;
 					case OperatorType.After:
-						ComparisonType = DateComparisonType.Date1IsGreaterThanDate2;
+						ComparisonType = DateComparisonType.Date1IsAfterDate2;
 						break;
 				}
 
@@ -406,10 +406,10 @@ namespace Meldanix.Workflow.Tasks.Rules.CheckDateKeyword
 				switch (OperatorType)
 				{
 					case OperatorType.Before:
-						ComparisonType = DateComparisonType.Date1IsLessThanDate2;
+						ComparisonType = DateComparisonType.Date1IsBeforeDate2;
 						break;
 					case OperatorType.After:
-						ComparisonType = DateComparisonType.Date1IsGreaterThanDate2;
+						ComparisonType = DateComparisonType.Date1IsAfterDate2;
 						break;
 					case OperatorType.FallsOn:
 						ComparisonType = DateComparisonType.Date1IsEqualToDate2;
@@ -417,10 +417,10 @@ namespace Meldanix.Workflow.Tasks.Rules.CheckDateKeyword
 					// Older data only knew "more than", so both period operators map to the
 					// greater-than comparisons.
 					case OperatorType.DaysBefore:
-						ComparisonType = DateComparisonType.Date1IsGreaterThanTimePeriodsBeforeD2;
+						ComparisonType = DateComparisonType.Date1IsGreaterThanTimePeriodBeforeDate2;
 						break;
 					case OperatorType.DaysAfter:
-						ComparisonType = DateComparisonType.Date1IsGreaterThanTimePeriodsAfterD2;
+						ComparisonType = DateComparisonType.Date1IsGreaterThanTimePeriodAfterDate2;
 						break;
 				}
 
@@ -472,28 +472,28 @@ namespace Meldanix.Workflow.Tasks.Rules.CheckDateKeyword
 			long operatorTypeGuid = 0;
 			switch (ComparisonType)
 			{
-				case DateComparisonType.Date1IsLessThanDate2:
+				case DateComparisonType.Date1IsBeforeDate2:
 					operatorTypeGuid = (long)OperatorType.Before;
 					break;
-				case DateComparisonType.Date1IsGreaterThanDate2:
+				case DateComparisonType.Date1IsAfterDate2:
 					operatorTypeGuid = (long)OperatorType.After;
 					break;
 				case DateComparisonType.Date1IsEqualToDate2:
 					operatorTypeGuid = (long)OperatorType.FallsOn;
 					break;
-				case DateComparisonType.Date1IsGreaterThanTimePeriodsBeforeD2:
+				case DateComparisonType.Date1IsGreaterThanTimePeriodBeforeDate2:
 					operatorTypeGuid = (long)OperatorType.DaysBefore;
 					propFlags = Shared.FlagUtility.SetFlag(propFlags, PropertyFlags.IsMoreThan, true);
 					break;
-				case DateComparisonType.Date1IsGreaterThanTimePeriodsAfterD2:
+				case DateComparisonType.Date1IsGreaterThanTimePeriodAfterDate2:
 					operatorTypeGuid = (long)OperatorType.DaysAfter;
 					propFlags = Shared.FlagUtility.SetFlag(propFlags, PropertyFlags.IsMoreThan, true);
 					break;
-				case DateComparisonType.Date1IsLessThanTimePeriodsBeforeD2:
+				case DateComparisonType.Date1IsFewerThanTimePeriodBeforeDate2:
 					operatorTypeGuid = (long)OperatorType.DaysBefore;
 					propFlags = Shared.FlagUtility.SetFlag(propFlags, PropertyFlags.IsLessThan, true);
 					break;
-				case DateComparisonType.Date1IsLessThanTimePeriodsAfterD2:
+				case DateComparisonType.Date1IsFewerThanTimePeriodAfterDate2:
 					operatorTypeGuid = (long)OperatorType.DaysAfter;
 					propFlags = Shared.FlagUtility.SetFlag(propFlags, PropertyFlags.IsLessThan, true);
 					break;

@@ -302,11 +302,11 @@ namespace Meldanix.Workflow.Tasks.Rules.CheckDatePropertyValue
                             // the default or earlier value in place.
                             if ((flags & PropertyFlags.IsMoreThan) != 0)
                             {
-                                ComparisonType = DateComparisonType.Date1IsGreaterThanTimePeriodsBeforeD2;
+                                ComparisonType = DateComparisonType.Date1IsGreaterThanTimePeriodBeforeDate2;
                             }
                             else if ((flags & PropertyFlags.IsLessThan) != 0)
                             {
-                                ComparisonType = DateComparisonType.Date1IsLessThanTimePeriodsBeforeD2;
+                                ComparisonType = DateComparisonType.Date1IsFewerThanTimePeriodBeforeDate2;
                             }
                             break;
                         }
@@ -315,18 +315,18 @@ namespace Meldanix.Workflow.Tasks.Rules.CheckDatePropertyValue
                         {
                             if ((flags & PropertyFlags.IsMoreThan) != 0)
                             {
-                                ComparisonType = DateComparisonType.Date1IsGreaterThanTimePeriodsAfterD2;
+                                ComparisonType = DateComparisonType.Date1IsGreaterThanTimePeriodAfterDate2;
                             }
                             else if ((flags & PropertyFlags.IsLessThan) != 0)
                             {
-                                ComparisonType = DateComparisonType.Date1IsLessThanTimePeriodsAfterD2;
+                                ComparisonType = DateComparisonType.Date1IsFewerThanTimePeriodAfterDate2;
                             }
                             break;
                         }
 
                     case OperatorType.LessThan:
                         {
-                            ComparisonType = DateComparisonType.Date1IsLessThanDate2;
+                            ComparisonType = DateComparisonType.Date1IsBeforeDate2;
                             break;
                         }
 
@@ -338,7 +338,7 @@ namespace Meldanix.Workflow.Tasks.Rules.CheckDatePropertyValue
 
                     case OperatorType.GreaterThan:
                         {
-                            ComparisonType = DateComparisonType.Date1IsGreaterThanDate2;
+                            ComparisonType = DateComparisonType.Date1IsAfterDate2;
                             break;
                         }
                 }
@@ -376,10 +376,10 @@ namespace Meldanix.Workflow.Tasks.Rules.CheckDatePropertyValue
                 // Period comparisons at minute or hour granularity imply a time component, so for
                 // them CompareAsDateTime is derived from the unit and any stored "SignKeyType" is
                 // ignored.
-                if ((ComparisonType == DateComparisonType.Date1IsGreaterThanTimePeriodsAfterD2) ||
-                    (ComparisonType == DateComparisonType.Date1IsGreaterThanTimePeriodsBeforeD2) ||
-                    (ComparisonType == DateComparisonType.Date1IsLessThanTimePeriodsAfterD2) ||
-                    (ComparisonType == DateComparisonType.Date1IsLessThanTimePeriodsBeforeD2))
+                if ((ComparisonType == DateComparisonType.Date1IsGreaterThanTimePeriodAfterDate2) ||
+                    (ComparisonType == DateComparisonType.Date1IsGreaterThanTimePeriodBeforeDate2) ||
+                    (ComparisonType == DateComparisonType.Date1IsFewerThanTimePeriodAfterDate2) ||
+                    (ComparisonType == DateComparisonType.Date1IsFewerThanTimePeriodBeforeDate2))
                 {
                     CompareAsDateTime = PeriodUnit == PeriodUnit.Minutes || PeriodUnit == PeriodUnit.Hours;
                 }
@@ -430,13 +430,13 @@ namespace Meldanix.Workflow.Tasks.Rules.CheckDatePropertyValue
                 {
                     case OperatorType.GreaterThan:
                         {
-                            ComparisonType = DateComparisonType.Date1IsGreaterThanDate2;
+                            ComparisonType = DateComparisonType.Date1IsAfterDate2;
                             break;
                         }
 
                     case OperatorType.LessThan:
                         {
-                            ComparisonType = DateComparisonType.Date1IsLessThanDate2;
+                            ComparisonType = DateComparisonType.Date1IsBeforeDate2;
                             break;
                         }
 
@@ -450,13 +450,13 @@ namespace Meldanix.Workflow.Tasks.Rules.CheckDatePropertyValue
                     // operators map to the greater-than variants.
                     case OperatorType.PeriodBefore:
                         {
-                            ComparisonType = DateComparisonType.Date1IsGreaterThanTimePeriodsBeforeD2;
+                            ComparisonType = DateComparisonType.Date1IsGreaterThanTimePeriodBeforeDate2;
                             break;
                         }
 
                     case OperatorType.PeriodAfter:
                         {
-                            ComparisonType = DateComparisonType.Date1IsGreaterThanTimePeriodsAfterD2;
+                            ComparisonType = DateComparisonType.Date1IsGreaterThanTimePeriodAfterDate2;
                             break;
                         }
                 }
@@ -501,13 +501,13 @@ namespace Meldanix.Workflow.Tasks.Rules.CheckDatePropertyValue
 
             switch (ComparisonType)
             {
-                case DateComparisonType.Date1IsGreaterThanDate2:
+                case DateComparisonType.Date1IsAfterDate2:
                     {
                         opType = (long)OperatorType.GreaterThan;
                         break;
                     }
 
-                case DateComparisonType.Date1IsLessThanDate2:
+                case DateComparisonType.Date1IsBeforeDate2:
                     {
                         opType = (long)OperatorType.LessThan;
                         break;
@@ -519,7 +519,7 @@ namespace Meldanix.Workflow.Tasks.Rules.CheckDatePropertyValue
                         break;
                     }
 
-                case DateComparisonType.Date1IsGreaterThanTimePeriodsBeforeD2:
+                case DateComparisonType.Date1IsGreaterThanTimePeriodBeforeDate2:
                     {
                         opType = (long)OperatorType.PeriodBefore;
                         // The direction bit goes into the same opFlags value as the unit bit
@@ -529,21 +529,21 @@ namespace Meldanix.Workflow.Tasks.Rules.CheckDatePropertyValue
                         break;
                     }
 
-                case DateComparisonType.Date1IsLessThanTimePeriodsBeforeD2:
+                case DateComparisonType.Date1IsFewerThanTimePeriodBeforeDate2:
                     {
                         opType = (long)OperatorType.PeriodBefore;
                         opFlags = FlagUtility.SetFlag(opFlags, PropertyFlags.IsLessThan, true);
                         break;
                     }
 
-                case DateComparisonType.Date1IsGreaterThanTimePeriodsAfterD2:
+                case DateComparisonType.Date1IsGreaterThanTimePeriodAfterDate2:
                     {
                         opType = (long)OperatorType.PeriodAfter;
                         opFlags = FlagUtility.SetFlag(opFlags, PropertyFlags.IsMoreThan, true);
                         break;
                     }
 
-                case DateComparisonType.Date1IsLessThanTimePeriodsAfterD2:
+                case DateComparisonType.Date1IsFewerThanTimePeriodAfterDate2:
                     {
                         opType = (long)OperatorType.PeriodAfter;
                         opFlags = FlagUtility.SetFlag(opFlags, PropertyFlags.IsLessThan, true);

@@ -11,7 +11,7 @@ using Meldanix.Workflow.WAM;
 using System;
 using Meldanix.Workflow.Providers;
 using Meldanix.Workflow.Shared;
-using IProcessQueue = Meldanix.Workflow.WAM.IQueue;
+using IProcessQueue = Meldanix.Workflow.IQueue;
 using IApprovalQueue = Meldanix.Workflow.WAM.IApprovalQueue;
 using Meldanix.Workflow.SuspendedTasks;
 

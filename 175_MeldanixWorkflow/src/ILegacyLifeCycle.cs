@@ -1,0 +1,9 @@
+namespace Meldanix.Workflow
+{
+    /// <summary>
+    /// Marks a life cycle of the legacy workflow engine.
+    /// </summary>
+    public interface ILegacyLifeCycle
+    {
+    }
+}
