@@ -250,7 +250,7 @@ namespace Meldanix.Workflow.Core
                         Meldanix.Workflow.Internal.IDataSourceCache cache = _dataSourceCache;
                         // A life cycle with no queue links in the cache gets an empty list, not
                         // null, and that empty list is cached too.
-                        if (cache.GetLifeCycleXQueues(DataSourceName, CacheUse.ByInternalWork).TryGetValue(this.ID, out queueRelationships))
+                        if (cache.GetLifeCycleXQueues(DataSourceName, CacheUse.Use).TryGetValue(this.ID, out queueRelationships))
                         {
                             ICoreObjectList<IQueue> allQueues = _queueProvider.GetQueues(DataSourceName);
                             foreach (ILifeCycleXQueue queueRelationship in queueRelationships)

@@ -303,7 +303,7 @@ namespace Meldanix.Workflow.Core.Scheduler
 		private static ICoreObjectList<ISchedulerTimer> GetAllSchedulerTimersNoCache(string dataSourceName)
 		{
 			Guard.StringIsNotNullOrWhitespace(dataSourceName, "dataSourceName");
-			var timers = ServiceProvider.GetRequiredService<IDataSourceCache>().GetTimers(dataSourceName, CacheUse.IgnoreCachedItems);
+			var timers = ServiceProvider.GetRequiredService<IDataSourceCache>().GetTimers(dataSourceName, CacheUse.Fetch);
 			var schedulerTimers = new CoreObjectList<ISchedulerTimer>();
 			foreach (var t in timers.Where(o => o.IsSchedulerTimer))
 			{
@@ -342,7 +342,7 @@ namespace Meldanix.Workflow.Core.Scheduler
 					validXQueueXTimers.Add(xt);
 				}
 			}
-			var LifeCycleIdToLifeCycleXQueues = ServiceProvider.GetRequiredService<IDataSourceCache>().GetLifeCycleXQueues(session.DataSourceName, CacheUse.IgnoreCachedItems);
+			var LifeCycleIdToLifeCycleXQueues = ServiceProvider.GetRequiredService<IDataSourceCache>().GetLifeCycleXQueues(session.DataSourceName, CacheUse.Fetch);
 			foreach (var lc in lifeCycles)
 			{
 				IOrderedEnumerable<ILifeCycleXQueue> xqueues;

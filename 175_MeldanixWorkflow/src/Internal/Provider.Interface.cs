@@ -80,7 +80,7 @@ namespace Meldanix.Workflow.Internal
         /// <summary>
         /// CacheUse lets a caller skip the cached timers.
         /// </summary>
-        ICoreObjectList<ITimer> GetTimers(string dataSourceName, CacheUse cacheUse = CacheUse.UseCache);
+        ICoreObjectList<ITimer> GetTimers(string dataSourceName, CacheUse cacheUse = CacheUse.Use);
         /// <summary>
         /// Lists are keyed by lifecycle ID. Each value is already ordered, so callers should not
         /// re-sort it.
