@@ -14,6 +14,7 @@ using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Keywords;
 using Keyword = Meldanix.Common.Core.Keywords.Keyword;
+using KeywordRecord = Meldanix.Common.Core.Keywords.KeywordRecord;
 using Meldanix.Common.Forms;
 using Meldanix.Core;
 using Meldanix.Core.HTML;
@@ -3377,7 +3378,7 @@ namespace Meldanix.Workflow.Core
             }
         }
 
-        public static void ExecuteMethodWithThreadPrincipal( WindowsIdentity identity, Action fnMethod )
+        public static void ExecuteMethodWithThreadPrincipal( WindowsIdentity identity, System.Action fnMethod )
         {
             Guard.DoNotVerify( identity );
             Guard.DoNotVerify( fnMethod );

@@ -872,7 +872,7 @@ namespace Meldanix.Workflow.Core.Providers
         /// This class exists to give us access to the protected method in the backing DataAccessBase class that exposes
         /// a method to explicitly create and return a new TransactionScope
         /// </summary>
-        private class TransactionDataAccess : DataAccessBase
+        private class TransactionDataAccess : Meldanix.Data.Legacy.DataAccessBase
         {
             #region Constructors
 

@@ -9,6 +9,7 @@ using Meldanix.Workflow.Core.Portfolios;
 using Meldanix.Workflow.Portfolios;
 using Meldanix.Workflow.Shared;
 using Meldanix.Workflow.Tasks;
+using IPortfolioRelation = Meldanix.Workflow.Portfolios.IPortfolioRelation;
 
 namespace Meldanix.Workflow.Core.RelatedDocuments
 {

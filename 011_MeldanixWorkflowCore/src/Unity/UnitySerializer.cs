@@ -12,6 +12,8 @@ using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.Unity;
 using Meldanix.Types;
 using Meldanix.Types.Serialization;
+using CustomQuery = Meldanix.Core.CustomQuery;
+using CustomQueryList = Meldanix.Core.CustomQueryList;
 using System.Collections.Generic;
 
 namespace Meldanix.Workflow.Core.Unity

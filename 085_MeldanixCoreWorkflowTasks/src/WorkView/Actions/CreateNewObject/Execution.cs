@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using Meldanix.Common;
 using Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Actions.CreateNewObject;
+using Configuration = Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Actions.CreateNewObject.Configuration;
 using Meldanix.Types;
 using Meldanix.Workflow;
 using Meldanix.Workflow.PropertyBags;

@@ -3,6 +3,7 @@ namespace Meldanix.Core.Workflow.Tasks.WorkView.Actions.CreateObjectAssociation;
 using System;
 using Meldanix.Common;
 using Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Actions.CreateObjectAssociation;
+using Configuration = Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Actions.CreateObjectAssociation.Configuration;
 using Meldanix.Workflow;
 using Meldanix.Workflow.PropertyBags;
 using Meldanix.Workflow.Tasks;
