@@ -9,6 +9,7 @@ using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Configuration.Repository;
 using Meldanix.Configuration.Repository.ConfigReport;
 using Meldanix.Configuration.Repository.Items;
+using CurrencyFormat = Meldanix.Configuration.Repository.Items.CurrencyFormat;
 using Meldanix.Core.Workflow.Tasks.Configuration.WorkView;
 using Meldanix.Entity.Common;
 using Meldanix.Localization;

@@ -19,6 +19,7 @@ using Meldanix.Types;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Configuration;
 using Meldanix.Workflow.Tasks;
+using TaskConfigurationBase = Meldanix.Workflow.Tasks.TaskConfigurationBase;
 using Meldanix.Configuration.Repository.ConfigReport;
 using MeldanixStrings = Meldanix.Localization.Strings;
 using Meldanix.Configuration.Repository;

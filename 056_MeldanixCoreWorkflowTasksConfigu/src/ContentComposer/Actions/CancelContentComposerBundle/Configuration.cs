@@ -2,6 +2,7 @@ using Meldanix.Common;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;
+using TaskConfigurationBase = Meldanix.Workflow.Tasks.TaskConfigurationBase;
 using Meldanix.Workflow.Configuration;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.ContentComposer.Actions.CancelContentComposerBundle

@@ -4,6 +4,7 @@ using Meldanix.Localization;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Configuration;
 using Meldanix.Workflow.Tasks;
+using TaskConfigurationBase = Meldanix.Workflow.Tasks.TaskConfigurationBase;
 using System;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;

@@ -8,6 +8,7 @@ using Meldanix.Types;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Configuration;
 using Meldanix.Workflow.Tasks;
+using TaskConfigurationBase = Meldanix.Workflow.Tasks.TaskConfigurationBase;
 using Meldanix.Workflow.Tasks.Actions;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.EISWorkflowMessaging.Actions.CreateDocumentFromRESTResource

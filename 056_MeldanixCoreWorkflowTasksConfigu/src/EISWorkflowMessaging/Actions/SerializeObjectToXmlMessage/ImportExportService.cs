@@ -29,12 +29,12 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.EISWorkflowMessaging.Action
         /// Rewrites the message data type ID to its ID on the target system after import. When no
         /// mapping matches, updatedConfiguration is left unchanged.
         /// </summary>
-        public override void GetUpdatedConfiguration(string dataSourceName, IDictionary<Common.Core.Workflow.Tasks.Services.ImportId, long> mappings, ITaskConfiguration configuration, ITaskConfiguration updatedConfiguration)
+        public override void GetUpdatedConfiguration(string dataSourceName, IDictionary<Meldanix.Common.Core.Workflow.Tasks.Services.ImportId, long> mappings, ITaskConfiguration configuration, ITaskConfiguration updatedConfiguration)
         {
             if (configuration.TryGetValue("eismsgitemtypenum", out long messageDataTypeItemID) && messageDataTypeItemID != 0L)
             {
                 // Loop over each mapping
-                foreach (KeyValuePair<Common.Core.Workflow.Tasks.Services.ImportId, long> mapping in mappings)
+                foreach (KeyValuePair<Meldanix.Common.Core.Workflow.Tasks.Services.ImportId, long> mapping in mappings)
                 {
                     // If we found an ImportID which has the same Type and Database ID as the one we are looking for
                     if ((int)mapping.Key.Type == (int)Meldanix.Common.Core.Repository.RepositoryItemType.EISMessageItemType &&

@@ -67,13 +67,13 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.EISWorkflowMessaging.Action
         /// </summary>
         public override long HelpTopicID => 10115L;
 
-        public override Common.Core.Workflow.Tasks.TaskTypeRelatedConfigurationInfo RelatedConfigurationInfo
+        public override Meldanix.Common.Core.Workflow.Tasks.TaskTypeRelatedConfigurationInfo RelatedConfigurationInfo
         {
             get
             {
                 // Related configuration is inherited for both document and WorkView item types,
                 // which matches the supported content types above.
-                return Common.Core.Workflow.Tasks.TaskTypeRelatedConfigurationInfo.Create(TaskTypeRelatedConfigurationInfoMode.Inherit,
+                return Meldanix.Common.Core.Workflow.Tasks.TaskTypeRelatedConfigurationInfo.Create(TaskTypeRelatedConfigurationInfoMode.Inherit,
                     SupportedWorkItemType.Document, SupportedWorkItemType.WorkviewItem);
             }
         }

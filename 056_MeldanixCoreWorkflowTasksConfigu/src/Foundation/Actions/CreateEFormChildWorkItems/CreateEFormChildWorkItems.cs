@@ -8,6 +8,7 @@ using Meldanix.Configuration.Repository.ConfigReport;
 using Meldanix.Configuration.Repository.Items;
 using Meldanix.Localization;
 using Meldanix.Workflow.Tasks;
+using TaskConfigurationBase = Meldanix.Common.Core.Workflow.Tasks.TaskConfigurationBase;
 using Meldanix.Workflow.Tasks.Actions.CreateEFormChildWorkItems;
 using System.Collections.Generic;
 using TaskConfiguration = Meldanix.Workflow.Tasks.Actions.CreateEFormChildWorkItems.TaskConfiguration;

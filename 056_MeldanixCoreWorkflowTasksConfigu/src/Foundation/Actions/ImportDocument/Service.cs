@@ -497,7 +497,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.ImportDo
 		{
 		}
 
-		public override System.Collections.Generic.IEnumerable<string> GetPropertyNames(Workflow.Tasks.ITaskConfiguration configuration)
+		public override System.Collections.Generic.IEnumerable<string> GetPropertyNames(Meldanix.Workflow.Tasks.ITaskConfiguration configuration)
 		{
 			// Whitespace-only names are skipped here, while validation only rejects null or empty
 			// names. At most one property name is ever returned.

@@ -7,7 +7,6 @@ using Meldanix.Workflow.Tasks.Actions;
 using Meldanix.Workflow.Tasks.Actions.PlaceHoldOnManagedFolder;
 using Strings = Meldanix.Localization.Strings;
 
-using IServerProvider = Meldanix.Workflow.Tasks.IServerProvider;
 
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.PlaceHoldOnManagedFolder

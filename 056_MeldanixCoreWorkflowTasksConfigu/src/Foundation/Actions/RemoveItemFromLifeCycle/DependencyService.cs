@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using ApplicationWorkflow = Meldanix.Types.Workflow;
 using ConfigurationTasks = Meldanix.Workflow.Tasks.Actions.RemoveItemFromLifeCycle;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Workflow.Tasks;

@@ -1,4 +1,3 @@
-using ApplicationWorkflow = Meldanix.Types.Workflow;
 using ConfigurationTasks = Meldanix.Workflow.Tasks.Actions.RemoveOwnership;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Workflow.Tasks;

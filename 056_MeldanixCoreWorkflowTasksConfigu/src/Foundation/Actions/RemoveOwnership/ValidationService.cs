@@ -4,7 +4,6 @@ using Meldanix.Common.Core.Repository;
 using Meldanix.Configuration.Repository;
 using Meldanix.Core.Workflow.Tasks.Configuration.ValidationIssues;
 using Meldanix.Common.Core.Workflow.Tasks;
-using Workflow = Meldanix.Types.Workflow;
 using ConfigurationTasks = Meldanix.Workflow.Tasks.Actions.RemoveOwnership;
 using CommonTaskConfiguration = Meldanix.Common.Core.Workflow.TaskConfigurationExtensionMethods;
 

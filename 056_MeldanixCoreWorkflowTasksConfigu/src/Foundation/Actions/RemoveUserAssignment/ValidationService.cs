@@ -6,7 +6,6 @@ using Meldanix.Configuration.Repository;
 using Meldanix.Core.Workflow.Tasks.Configuration.ValidationIssues;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Workflow.Tasks;
-using Workflow = Meldanix.Types.Workflow;
 using ConfigurationTasks = Meldanix.Workflow.Tasks.Actions.RemoveUserAssignment;
 using ApplicationStrings = Meldanix.Localization.Strings;
 using WorkflowConfiguration = Meldanix.Configuration.Repository.Items.WFQueue;

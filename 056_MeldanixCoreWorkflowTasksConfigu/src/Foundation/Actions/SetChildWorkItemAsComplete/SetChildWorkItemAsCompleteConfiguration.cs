@@ -2,6 +2,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.SetChild
 {
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Workflow.Tasks;
+using TaskConfigurationBase = Meldanix.Common.Core.Workflow.Tasks.TaskConfigurationBase;
 using Meldanix.Localization;
 
 /// <summary>

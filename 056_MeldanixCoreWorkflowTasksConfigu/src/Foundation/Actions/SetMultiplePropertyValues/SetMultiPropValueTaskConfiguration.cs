@@ -8,6 +8,7 @@ using SetPropertyValueTaskConfiguration = Meldanix.Core.Workflow.Tasks.Configura
 using Meldanix.Localization;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;
+using TaskConfigurationBase = Meldanix.Common.Core.Workflow.Tasks.TaskConfigurationBase;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

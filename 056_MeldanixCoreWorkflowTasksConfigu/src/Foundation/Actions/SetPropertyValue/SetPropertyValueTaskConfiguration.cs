@@ -7,6 +7,7 @@ using Meldanix.Configuration.Repository.Items;
 using Meldanix.Core.Workflow.Tasks.Configuration.ValidationIssues;
 using Meldanix.Localization;
 using Meldanix.Workflow.Tasks;
+using TaskConfigurationBase = Meldanix.Common.Core.Workflow.Tasks.TaskConfigurationBase;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.SetPropertyValue
 {

@@ -3,6 +3,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.WAM.Actions.EscalateExpired
     using Meldanix.Common.Core.Configuration;
     using Meldanix.Common.Core.Workflow.Tasks;
     using Meldanix.Workflow.Tasks;
+    using TaskConfigurationBase = Meldanix.Common.Core.Workflow.Tasks.TaskConfigurationBase;
 
     /// <summary>
     /// Provides configuration data for Escalate Expired Approvals
