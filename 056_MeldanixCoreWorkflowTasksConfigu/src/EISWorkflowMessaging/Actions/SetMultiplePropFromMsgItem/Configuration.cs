@@ -1,7 +1,7 @@
 using Meldanix.Common;
 using Meldanix.Common.Core.Integrations;
 using Meldanix.Common.Core.Integrations.Enumerations;
-using Meldanix.Integrations;
+using OnRampPropertiesType = Meldanix.Integrations.OnRampPropertiesType;
 using Meldanix.Localization;
 using Meldanix.Workflow.Configuration;
 using Meldanix.Workflow.Tasks;

@@ -25,7 +25,6 @@ using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Rules.CheckDateKeyword;
 
 
-using Log = Meldanix.ADCU.LogService;
 using Strings = Meldanix.Localization.Strings;
 
 #endregion

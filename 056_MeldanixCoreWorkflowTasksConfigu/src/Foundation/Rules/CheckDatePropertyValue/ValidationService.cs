@@ -21,7 +21,6 @@ using Meldanix.Workflow;
 using Meldanix.Workflow.Shared;
 using Meldanix.Workflow.Tasks;
 
-using Log = Meldanix.ADCU.LogService;
 using Strings = Meldanix.Localization.Strings;
 
 #endregion

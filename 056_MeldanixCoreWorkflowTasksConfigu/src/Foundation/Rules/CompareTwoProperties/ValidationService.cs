@@ -2,6 +2,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Repository;
+using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Core.Workflow.Tasks.Configuration.ValidationIssues;
 using Meldanix.Workflow.Tasks;
 

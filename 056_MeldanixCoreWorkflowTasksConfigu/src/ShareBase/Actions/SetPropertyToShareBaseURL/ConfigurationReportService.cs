@@ -15,7 +15,6 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
-using ConfigurationValidationException = Meldanix.ADCU.ConfigurationValidationException;
 using SessionRepository = Meldanix.Configuration.Repository.Repository;
 using Meldanix.Workflow.Tasks;
 

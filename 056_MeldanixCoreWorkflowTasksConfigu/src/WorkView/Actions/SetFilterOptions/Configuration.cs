@@ -6,7 +6,7 @@ using System.Collections.Generic;
 using System.Xml;
 using Meldanix.WorkView;
 using Meldanix.Common;
-using static Meldanix.Configuration.WorkView.SortInfo;
+using static Meldanix.Core.Workflow.Tasks.Configuration.WorkView.SortInfo;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Actions.SetFilterOptions
 {

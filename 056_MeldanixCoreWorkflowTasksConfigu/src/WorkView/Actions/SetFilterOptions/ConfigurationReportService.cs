@@ -6,7 +6,7 @@ using Meldanix.Workflow.Tasks;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using static Meldanix.Configuration.WorkView.SortInfo;
+using static Meldanix.Core.Workflow.Tasks.Configuration.WorkView.SortInfo;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Actions.SetFilterOptions
 {

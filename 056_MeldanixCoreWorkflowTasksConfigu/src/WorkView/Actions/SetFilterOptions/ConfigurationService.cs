@@ -1,7 +1,7 @@
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Workflow.Tasks;
 using System.Xml;
-using static Meldanix.Configuration.WorkView.SortInfo;
+using static Meldanix.Core.Workflow.Tasks.Configuration.WorkView.SortInfo;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Actions.SetFilterOptions
 {
