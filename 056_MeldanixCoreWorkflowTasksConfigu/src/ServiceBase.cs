@@ -12,6 +12,7 @@ using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;
 using MeldanixTaskService = Meldanix.Workflow.Tasks;
+using ITaskTypeConfigurationService = Meldanix.Common.Core.Workflow.Tasks.ITaskTypeConfigurationService;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration {
 	internal abstract class ServiceBase : ServiceLocatorImpl, ITaskTypeService {

@@ -23,6 +23,7 @@ using TaskConfigurationBase = Meldanix.Workflow.Tasks.TaskConfigurationBase;
 using Meldanix.Configuration.Repository.ConfigReport;
 using MeldanixStrings = Meldanix.Localization.Strings;
 using Meldanix.Configuration.Repository;
+using Guard = Meldanix.Workflow.Shared.Guard;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.AgendaManager.Actions.GenerateSupportingDocument
 {

@@ -3,6 +3,7 @@ using Meldanix.Data;
 using FenteLor;
 using Meldanix.Workflow.Configuration;
 using Meldanix.Workflow.Tasks;
+using Guard = Meldanix.Workflow.Shared.Guard;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Capture.Actions.QueueDocumentForOCRProcessing
 {

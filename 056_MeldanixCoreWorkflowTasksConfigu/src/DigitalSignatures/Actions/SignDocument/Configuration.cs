@@ -4,6 +4,7 @@ using Meldanix.Workflow.Tasks;
 using FenteLor;
 using Meldanix.Common;
 using Meldanix.Workflow.DatabaseFlags;
+using Guard = Meldanix.Workflow.Shared.Guard;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.DigitalSignatures.Actions.SignDocument
 {

@@ -5,6 +5,7 @@ using Meldanix.Common.Core.Workflow.Tasks;
 using FenteLor;
 using Meldanix.Workflow.Configuration;
 using Meldanix.Workflow.Tasks;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using TaskConfigurationBase = Meldanix.Workflow.Tasks.TaskConfigurationBase;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.DocumentRetention.Actions.ExcludeFromDocumentRetention

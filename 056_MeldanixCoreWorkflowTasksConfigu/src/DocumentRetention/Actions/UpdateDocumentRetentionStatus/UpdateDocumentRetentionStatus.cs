@@ -19,6 +19,7 @@ using Meldanix.Workflow.Tasks;
 using Meldanix.Common.Core.Workflow;
 using Meldanix.Configuration.Repository;
 using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
+using Guard = Meldanix.Workflow.Shared.Guard;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.DocumentRetention.Actions.UpdateDocumentRetentionStatus
 {

@@ -10,6 +10,7 @@ using Meldanix.Workflow;
 using Meldanix.Workflow.Configuration;
 using Meldanix.Workflow.DatabaseFlags;
 using Meldanix.Workflow.Tasks;
+using Guard = Meldanix.Workflow.Shared.Guard;
 
 using ItemID = Meldanix.Common.Core.Configuration.ItemID;
 

@@ -12,6 +12,7 @@ using Meldanix.Workflow;
 using Meldanix.Workflow.Configuration;
 using Meldanix.Workflow.DatabaseFlags;
 using Meldanix.Workflow.Tasks;
+using Guard = Meldanix.Workflow.Shared.Guard;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.EForms.Actions.DisplayHTMLForm
 {

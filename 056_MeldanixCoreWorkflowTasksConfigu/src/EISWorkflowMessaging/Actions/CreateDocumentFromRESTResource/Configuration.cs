@@ -10,6 +10,7 @@ using Meldanix.Workflow.Configuration;
 using Meldanix.Workflow.Tasks;
 using TaskConfigurationBase = Meldanix.Workflow.Tasks.TaskConfigurationBase;
 using Meldanix.Workflow.Tasks.Actions;
+using Guard = Meldanix.Workflow.Shared.Guard;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.EISWorkflowMessaging.Actions.CreateDocumentFromRESTResource
 {

@@ -17,6 +17,7 @@ using Meldanix.Workflow;
 using Meldanix.Workflow.Configuration;
 using Meldanix.Workflow.DatabaseFlags;
 using Meldanix.Workflow.Tasks;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using TaskConfigurationBase = Meldanix.Workflow.Tasks.TaskConfigurationBase;
 using Strings = Meldanix.Localization.Strings;
 

@@ -10,6 +10,7 @@ using Meldanix.Workflow.Configuration;
 using Meldanix.Workflow.Tasks;
 
 using JetBrains.Annotations;
+using Guard = Meldanix.Workflow.Shared.Guard;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Rules.RunUnityScript
 {

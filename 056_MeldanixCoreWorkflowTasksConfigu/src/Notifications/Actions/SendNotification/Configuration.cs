@@ -11,6 +11,7 @@ using Meldanix.Localization;
 using FenteLor;
 using Meldanix.Workflow.Configuration;
 using Meldanix.Workflow.Tasks;
+using Guard = Meldanix.Workflow.Shared.Guard;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Notifications.Actions.SendNotification
 {
