@@ -3,6 +3,7 @@ using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Configuration.Repository;
 using Meldanix.Configuration.Repository.ConfigReport;
 using Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.SetPropertyValue;
+using SetPropertyValueTaskConfiguration = Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.SetPropertyValue.SetPropertyValueTaskConfiguration;
 using Meldanix.Localization;
 using Meldanix.Workflow.Tasks;
 using System;

@@ -1,5 +1,6 @@
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.SetPropertyValue;
+using SetPropertyValueTaskConfiguration = Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.SetPropertyValue.SetPropertyValueTaskConfiguration;
 using Meldanix.Localization;
 using Meldanix.Types;
 using Meldanix.Workflow.Tasks;

@@ -6,6 +6,7 @@ using Meldanix.Core.Workflow.Tasks.Configuration.ValidationIssues;
 using Meldanix.Configuration.Repository;
 using Meldanix.Configuration.Repository.Items;
 using Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.SetPropertyValue;
+using SetPropertyValueTaskConfiguration = Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.SetPropertyValue.SetPropertyValueTaskConfiguration;
 using Meldanix.Localization;
 using Meldanix.Workflow.Tasks;
 using System.Threading;
