@@ -451,7 +451,7 @@ namespace Meldanix.WorkView.Core
 			Meldanix.Providers.IBusinessCalendarProvider businessCalendarProvider,
 			ILegacyWorkView legacyWorkView,
 			IReportProcessorFactory reportProcessorFactory,
-            Services.IHelperObjectFactory helperObjectFactory,
+            Meldanix.WorkView.Services.IHelperObjectFactory helperObjectFactory,
             IDataObjectHelper dataObjectHelper)
         {
 
@@ -490,7 +490,7 @@ namespace Meldanix.WorkView.Core
 		}
 
 		private IProviderAccess _providerAccess;
-        private Services.IHelperObjectFactory _helperObjectFactory;
+        private Meldanix.WorkView.Services.IHelperObjectFactory _helperObjectFactory;
 		private Internal.IMacroStringManagerFactory _macroStringManagerFactory;
 		private Facades.IObjectFacade _objectFacade;
 		private IServiceAccess _serviceAccess;

@@ -134,7 +134,7 @@ namespace Meldanix.WorkView.Core
                 if (i++ != constraints.Count - 1)
                 {
                     // Any connector other than AND is written as OR.
-                    if (constraint.ConnectorFlags == wvConnector.AND)
+                    if (constraint.ConnectorFlags == wvConnector.AndConnector)
                         expression.Append("&&");
                     else
                         expression.Append("||");

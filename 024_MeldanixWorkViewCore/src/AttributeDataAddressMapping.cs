@@ -7,7 +7,6 @@ using Meldanix.Providers;
 using FenteLor;
 using Meldanix.WorkView.Internal;
 
-using AddressLiteral = Meldanix.WorkView.Internal.IDotAddress.AddressLiteral;
 
 namespace Meldanix.WorkView.Core
 {

@@ -138,8 +138,8 @@ namespace Meldanix.WorkView.Core
             get { return ClassSecurityAttributeProvider.GetClassSecurityAttributes(DataSourceName, ID); }
         }
 
-        [DatabaseColumn("flags", (long)(ClassFlags.ODBCTable | ClassFlags.LinkedExternal | ClassFlags.IRM | ClassFlags.UnityService | ClassFlags.WCFTable | ClassFlags.LOBTable))]
-        public ClassFlags ClassType => (Flags & (ClassFlags.ODBCTable | ClassFlags.LinkedExternal | ClassFlags.IRM | ClassFlags.UnityService | ClassFlags.WCFTable | ClassFlags.LOBTable));
+        [DatabaseColumn("flags", (long)(ClassFlags.ODBCExternal | ClassFlags.LinkedExternal | ClassFlags.EISSourced | ClassFlags.UnityScriptSourced | ClassFlags.WCFExternal | ClassFlags.LOBBrokerExternal))]
+        public ClassFlags ClassType => (Flags & (ClassFlags.ODBCExternal | ClassFlags.LinkedExternal | ClassFlags.EISSourced | ClassFlags.UnityScriptSourced | ClassFlags.WCFExternal | ClassFlags.LOBBrokerExternal));
 
         public ICoreObjectList<IClass> ComponentClasses => ClassProvider.GetComponentClasses(DataSourceName, ID);
 
@@ -209,14 +209,14 @@ namespace Meldanix.WorkView.Core
         [DatabaseColumn("initvectordata")]
         public string InitializationVector => DataObject.initvectordata == null ? null : DataObject.initvectordata;
 
-        [DatabaseColumn("flags", (long)ClassFlags.Abstract)]
-        public bool IsAbstract => Flags.IsFlagSet(ClassFlags.Abstract);
+        [DatabaseColumn("flags", (long)ClassFlags.AbstractBaseClass)]
+        public bool IsAbstract => Flags.IsFlagSet(ClassFlags.AbstractBaseClass);
 
         [DatabaseColumn("flags", (long)ClassFlags.Association)]
         public bool IsAssociation => Flags.IsFlagSet(ClassFlags.Association);
 
-        [DatabaseColumn("flags", (long)ClassFlags.AllowExtendOnCreate)]
-        public bool IsExtendableOnCreate => Flags.IsFlagSet(ClassFlags.AllowExtendOnCreate);
+        [DatabaseColumn("flags", (long)ClassFlags.ExtendableOnCreate)]
+        public bool IsExtendableOnCreate => Flags.IsFlagSet(ClassFlags.ExtendableOnCreate);
 
         public bool IsExtended => IsExtendedBy.Count > 0;
 
@@ -227,16 +227,16 @@ namespace Meldanix.WorkView.Core
         [DatabaseColumn("flags", (long)ClassFlags.LinkedExternal)]
         public bool IsLinkedExternal => Flags.IsFlagSet(ClassFlags.LinkedExternal);
 
-        [DatabaseColumn("flags", (long)ClassFlags.LOBTable)]
-        public bool IsLOBExternal => Flags.IsFlagSet(ClassFlags.LOBTable);
+        [DatabaseColumn("flags", (long)ClassFlags.LOBBrokerExternal)]
+        public bool IsLOBExternal => Flags.IsFlagSet(ClassFlags.LOBBrokerExternal);
 
-        [DatabaseColumn("flags", (long)ClassFlags.ODBCTable)]
-        public bool IsODBCExternal => Flags.IsFlagSet(ClassFlags.ODBCTable);
+        [DatabaseColumn("flags", (long)ClassFlags.ODBCExternal)]
+        public bool IsODBCExternal => Flags.IsFlagSet(ClassFlags.ODBCExternal);
 
         public bool IsUniqueIndexed => UniqueIndexAttribute != null;
 
-        [DatabaseColumn("flags", (long)ClassFlags.WCFTable)]
-        public bool IsWCFExternal => Flags.IsFlagSet(ClassFlags.WCFTable);
+        [DatabaseColumn("flags", (long)ClassFlags.WCFExternal)]
+        public bool IsWCFExternal => Flags.IsFlagSet(ClassFlags.WCFExternal);
 
         [DatabaseColumn("itemtypenum")]
         public long Itemtypenum => DataObject.itemtypenum;
@@ -421,7 +421,7 @@ namespace Meldanix.WorkView.Core
         {
             // For an abstract class the class itself is left out of the XML; a concrete class is
             // listed first.
-            bool thisIsExtendable = IsAnyFlagSet(ClassFlags.Abstract);
+            bool thisIsExtendable = IsAnyFlagSet(ClassFlags.AbstractBaseClass);
             ICoreObjectList<IClass> classes = GetCreationOptions(session, parentObject);
             return createOptionsXML(session, classes, !thisIsExtendable);
         }
@@ -598,9 +598,9 @@ namespace Meldanix.WorkView.Core
 
             // An abstract class offers only its extension classes; a concrete one adds itself to
             // the options as well.
-            bool thisIsExtendable = IsAnyFlagSet(ClassFlags.Abstract);
+            bool thisIsExtendable = IsAnyFlagSet(ClassFlags.AbstractBaseClass);
 
-            if (IsAnyFlagSet(ClassFlags.AllowExtendOnCreate))
+            if (IsAnyFlagSet(ClassFlags.ExtendableOnCreate))
             {
                 CoreObjectList<IClass> optionsToFilter = new CoreObjectList<IClass>();
 
@@ -833,7 +833,7 @@ namespace Meldanix.WorkView.Core
                 rights = getRights(session);
                 // External kinds (Unity service, WCF, LOB, linked) are cut down to Read only. If
                 // the user has no Read, the original rights are kept unchanged.
-                if (IsAnyFlagSet(ClassFlags.UnityService) || IsAnyFlagSet(ClassFlags.WCFTable) || IsAnyFlagSet(ClassFlags.LOBTable) || IsAnyFlagSet(ClassFlags.LinkedExternal))
+                if (IsAnyFlagSet(ClassFlags.UnityScriptSourced) || IsAnyFlagSet(ClassFlags.WCFExternal) || IsAnyFlagSet(ClassFlags.LOBBrokerExternal) || IsAnyFlagSet(ClassFlags.LinkedExternal))
                 {
                     if ((rights & AccessRight.Read) > 0)
                     {

@@ -54,16 +54,16 @@ namespace Meldanix.WorkView.Core
 				// class this property is always false, whatever that flag holds.
 				if (FlagUtility.IsFlagSet(Flags, ClassFlags.ODBCExternal))
 				{
-					retFlag = FlagUtility.IsFlagSet(Flags, ClassFlags.AllowChangesExtClass);
+					retFlag = FlagUtility.IsFlagSet(Flags, ClassFlags.AllowUpdateForExternalClass);
 				}
 				return retFlag;
 			}
 		}
 
-		[DatabaseColumn("flags", (long)ClassFlags.SupportsInMemoryFiltering)]
+		[DatabaseColumn("flags", (long)ClassFlags.AllowInMemoryFiltering)]
 		public bool AllowInMemoryFiltering
 		{
-			get { return FlagUtility.IsFlagSet(Flags, ClassFlags.SupportsInMemoryFiltering); }
+			get { return FlagUtility.IsFlagSet(Flags, ClassFlags.AllowInMemoryFiltering); }
 		}
 
 		[DatabaseColumn("bcacheodbc")]
@@ -141,7 +141,7 @@ namespace Meldanix.WorkView.Core
 
 		public bool ExternalClassIsUnicode
 		{
-			get { return FlagUtility.IsFlagSet(Flags, ClassFlags.IsUnicode); }
+			get { return FlagUtility.IsFlagSet(Flags, ClassFlags.ExternalTableIsUnicode); }
 		}
 
 		[DatabaseColumn("exextendedclassid")]
@@ -178,10 +178,10 @@ namespace Meldanix.WorkView.Core
 			get { return this.DataObject.initvectordata; }
 		}
 
-		[DatabaseColumn("flags", (long)ClassFlags.IsAbstract)]
+		[DatabaseColumn("flags", (long)ClassFlags.AbstractBaseClass)]
 		public bool IsAbstract
 		{
-			get { return FlagUtility.IsFlagSet(Flags, ClassFlags.IsAbstract); }
+			get { return FlagUtility.IsFlagSet(Flags, ClassFlags.AbstractBaseClass); }
 		}
 
 		[DatabaseColumn("flags", (long)ClassFlags.Association)]
@@ -202,10 +202,10 @@ namespace Meldanix.WorkView.Core
 			get { return FlagUtility.IsFlagSet(Flags, ClassFlags.LinkedExternal); }
 		}
 
-		[DatabaseColumn("flags", (long)ClassFlags.IsLOBExternal)]
+		[DatabaseColumn("flags", (long)ClassFlags.LOBBrokerExternal)]
 		public bool IsLOBExternal
 		{
-			get { return FlagUtility.IsFlagSet(Flags, ClassFlags.IsLOBExternal); }
+			get { return FlagUtility.IsFlagSet(Flags, ClassFlags.LOBBrokerExternal); }
 		}
 
 		[DatabaseColumn("flags", (long)ClassFlags.ODBCExternal)]
@@ -214,10 +214,10 @@ namespace Meldanix.WorkView.Core
 			get { return FlagUtility.IsFlagSet(Flags, ClassFlags.ODBCExternal); }
 		}
 
-		[DatabaseColumn("flags", (long)ClassFlags.IsWCF)]
+		[DatabaseColumn("flags", (long)ClassFlags.WCFExternal)]
 		public bool IsWCFExternal
 		{
-			get { return FlagUtility.IsFlagSet(Flags, ClassFlags.IsWCF); }
+			get { return FlagUtility.IsFlagSet(Flags, ClassFlags.WCFExternal); }
 		}
 
 		[DatabaseColumn("itemtypenum")]

@@ -641,7 +641,7 @@ namespace Meldanix.WorkView.Core
                 {
                     // The join and where clauses are taken from the generated filter SQL and
                     // appended after "FROM ... t0".
-                    constraintSetSFQ.AddConstraint(new FilterQueryConstraintProps(fullTargetAddress, wvOperator.Equals, targetAddressValue, wvConnector.And));
+                    constraintSetSFQ.AddConstraint(new FilterQueryConstraintProps(fullTargetAddress, wvOperator.Equals, targetAddressValue, wvConnector.AndConnector));
                 }
 
                 string filterAndConstSet = constraintSetSFQ.GenerateSQL(-1, false);

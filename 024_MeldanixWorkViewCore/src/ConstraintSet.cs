@@ -125,9 +125,9 @@ namespace Meldanix.WorkView.Core
 
             // Only the last added constraint is checked. If it has no connector, it is given And.
             // With no constraints, filterConstraint stays null and nothing changes.
-            if (filterConstraint?.ConnectorFlags == wvConnector.NoConnector)
+            if (filterConstraint?.ConnectorFlags == wvConnector.None)
             {
-                filterConstraint.ConnectorFlags = wvConnector.And;
+                filterConstraint.ConnectorFlags = wvConnector.AndConnector;
             }
             
             return filterQuery;

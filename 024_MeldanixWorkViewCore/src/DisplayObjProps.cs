@@ -1,6 +1,6 @@
 namespace Meldanix.WorkView.Core
 {
-    using Schema;
+    using FenteLor;
 
     using Meldanix.WorkView.Attributes;
 

@@ -170,8 +170,8 @@ internal class FilterQuerySecurityAttributeResolver : SecurityAttributeResolver,
                             constraint.Operator = wvOperator.Equal;
                             constraint.AttributeValue = dataValue.Value;
                         }
-                        constraint.ConnectorFlags = wvConnector.And;
-                        constraint.GroupingFlags = wvGrouping.NoGrouping;
+                        constraint.ConnectorFlags = wvConnector.AndConnector;
+                        constraint.GroupingFlags = wvGrouping.NoParens;
                         constraints.Add(constraint);
                         continue;
                     }
@@ -188,8 +188,8 @@ internal class FilterQuerySecurityAttributeResolver : SecurityAttributeResolver,
                     constraint.DataAddress = "1";
                     constraint.Operator = wvOperator.IsNull;
                     constraint.AttributeValue = string.Empty;
-                    constraint.ConnectorFlags = wvConnector.And;
-                    constraint.GroupingFlags = wvGrouping.NoGrouping;
+                    constraint.ConnectorFlags = wvConnector.AndConnector;
+                    constraint.GroupingFlags = wvGrouping.NoParens;
                     constraints.Add(constraint);
 
                     //suppress override of *
@@ -208,8 +208,8 @@ internal class FilterQuerySecurityAttributeResolver : SecurityAttributeResolver,
                     var constraint = new FilterConstraint(_session.DataSourceName, DataObjectHelper);
                     constraint.FilterID = Filter.ID;
                     constraint.Operator = wvOperator.In;
-                    constraint.ConnectorFlags = wvConnector.And;
-                    constraint.GroupingFlags = wvGrouping.NoGrouping;
+                    constraint.ConnectorFlags = wvConnector.AndConnector;
+                    constraint.GroupingFlags = wvGrouping.NoParens;
                     // A path that starts with ":" has no own-class field, so address "1" is used.
                     // Otherwise only the field before the first colon is converted to the numeric
                     // dotted form.
@@ -264,8 +264,8 @@ internal class FilterQuerySecurityAttributeResolver : SecurityAttributeResolver,
                 DataAddress = "1",
                 Operator = wvOperator.IsNull,
                 AttributeValue = string.Empty,
-                ConnectorFlags = wvConnector.And,
-                GroupingFlags = wvGrouping.NoGrouping
+                ConnectorFlags = wvConnector.AndConnector,
+                GroupingFlags = wvGrouping.NoParens
             };
             constraints.Add(constraint);
         }
@@ -282,7 +282,7 @@ internal class FilterQuerySecurityAttributeResolver : SecurityAttributeResolver,
         //remove last And
         if (constraints.Count >= 1)
         {
-            constraints[constraints.Count - 1].ConnectorFlags = wvConnector.NA;
+            constraints[constraints.Count - 1].ConnectorFlags = wvConnector.None;
         }
 
         // process exclusion attributes unless exclusions are explicitly suppressed
@@ -335,8 +335,8 @@ internal class FilterQuerySecurityAttributeResolver : SecurityAttributeResolver,
                         DataAddress = "1",
                         Operator = wvOperator.IsNull,
                         AttributeValue = string.Empty,
-                        ConnectorFlags = wvConnector.NA,
-                        GroupingFlags = wvGrouping.NoGrouping
+                        ConnectorFlags = wvConnector.None,
+                        GroupingFlags = wvGrouping.NoParens
                     };
                     constraints.Add(constraint);
                     return;
@@ -402,8 +402,8 @@ internal class FilterQuerySecurityAttributeResolver : SecurityAttributeResolver,
                             constraint.Operator = wvOperator.NotEqual;
                             constraint.AttributeValue = dataValue.Value;
                         }
-                        constraint.ConnectorFlags = wvConnector.NA;
-                        constraint.GroupingFlags = wvGrouping.NoGrouping;
+                        constraint.ConnectorFlags = wvConnector.None;
+                        constraint.GroupingFlags = wvGrouping.NoParens;
                         constraints.Add(constraint);
                         continue;
                     }
@@ -417,8 +417,8 @@ internal class FilterQuerySecurityAttributeResolver : SecurityAttributeResolver,
                 {
                     FilterID = Filter.ID,
                     Operator = wvOperator.NotIn,
-                    ConnectorFlags = wvConnector.NA,
-                    GroupingFlags = wvGrouping.NoGrouping
+                    ConnectorFlags = wvConnector.None,
+                    GroupingFlags = wvGrouping.NoParens
                 };
                 if (dataAddress.StartsWith(":"))
                 {

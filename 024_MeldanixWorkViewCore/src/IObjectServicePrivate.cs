@@ -62,7 +62,7 @@ internal interface IObjectServicePrivate : IObjectService
         ISession session,
         IClass wvClass,
         IEnumerable<long> objectIds,
-        GetObjectFlags mode = GetObjectFlags.UseCache);
+        GetObjectFlags mode = GetObjectFlags.Full);
 
     /// <summary>
     /// Gets an object from a simple constraint.

@@ -15,7 +15,7 @@ internal interface IServiceAccessPrivate : IServiceAccess
     /// <summary>
     /// Internal service for dealing with component management.
     /// </summary>
-    Solutions.IComponentServicePrivate ComponentServicePrivate { get; }
+    Meldanix.WorkView.Solutions.IComponentServicePrivate ComponentServicePrivate { get; }
 
     /// <summary>
     /// Gets the AggregateToGenericDataObjectAdapter instance according to the session in context.

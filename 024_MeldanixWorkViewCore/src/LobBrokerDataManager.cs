@@ -10,7 +10,7 @@ using System.Xml;
 using Meldanix.Common.Core.WorkView;
 using Meldanix.Core;
 using Meldanix.WorkView.Fake;
-using Meldanix.Workflow.Tasks.Actions.CallWCFService.TaskConfiguration;
+using static Meldanix.Workflow.Tasks.Actions.CallWCFService.TaskConfiguration;
 
 namespace Meldanix.WorkView.Core
 {

@@ -4,6 +4,7 @@ namespace Meldanix.WorkView.Core
     using Meldanix.Common;
     using Meldanix.Data;
     using Meldanix.Providers;
+    using IDocumentProvider = Meldanix.Providers.IDocumentProvider;
     using FenteLor;
     using Meldanix.WorkView.Attributes;
     using System;

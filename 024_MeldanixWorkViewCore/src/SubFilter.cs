@@ -8,7 +8,6 @@ using Meldanix.WorkView.Attributes;
 using Meldanix.WorkView.Internal;
 using Meldanix.Common;
 using Meldanix.Common.Core;
-using AddressLiteral = Meldanix.WorkView.Internal.IDotAddress.AddressLiteral;
 
 namespace Meldanix.WorkView.Core
 {

@@ -5,6 +5,7 @@ using FenteLor;
 using System.Xml.XPath;
 using Meldanix.WorkView.Services;
 using Meldanix.WorkView.Providers;
+using Meldanix.Common.Core;
 
 namespace Meldanix.WorkView.Core
 {

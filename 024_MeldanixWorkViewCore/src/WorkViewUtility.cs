@@ -1596,10 +1596,10 @@ namespace Meldanix.WorkView.Core
 			Connector retVal = Connector.Invalid;
 			switch(wvConnector)
 			{
-				case wvConnector.And:
+				case wvConnector.AndConnector:
 					retVal = Connector.And;
 					break;
-				case wvConnector.Or:
+				case wvConnector.OrConnector:
 					retVal = Connector.Or;
 					break;
 			}

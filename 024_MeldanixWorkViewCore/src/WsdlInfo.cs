@@ -4,7 +4,7 @@ using System.Text;
 using Meldanix.Common;
 using Meldanix.Core;
 using Meldanix.Core.Security.CryptoFactory;
-using Meldanix.Workflow.Tasks.Actions.CallWCFService.TaskConfiguration;
+using static Meldanix.Workflow.Tasks.Actions.CallWCFService.TaskConfiguration;
 
 namespace Meldanix.WorkView.Core
 {

@@ -400,7 +400,7 @@ namespace Meldanix.WorkView.Core
                 constraint.Operator = wvOperator.EqualTo;
                 constraint.AttributeValue = attributeIDToValue.Value;
                 constraint.ConnectorFlags = wvConnector.None;
-                constraint.GroupingFlags = wvGrouping.None;
+                constraint.GroupingFlags = wvGrouping.NoParens;
 
                 filterConstraints.Add(constraint);
             }

@@ -52,7 +52,6 @@ using FenteLor;
 using Meldanix.Server.Workflow;
 using Meldanix.Server.Workflow.CallWCFServiceHelpers;
 using Meldanix.Services;
-using Meldanix.Services.Configuration;
 using Meldanix.Types;
 using Meldanix.Types.Serialization;
 using Meldanix.Unity.Scripts.Engine.Core;
@@ -82,6 +81,7 @@ using Meldanix.WorkView.Unity;
 using Meldanix.WorkView.XmlDataMapping;
 using Microsoft.Extensions.DependencyInjection;
 using DataAccessBase = Meldanix.WorkView.Core.DataAccess.DataAccessBase;
+using IKeyword = Meldanix.Keywords.IKeyword;
 using SessionLoggingType = Meldanix.WorkView.Fake.SessionLoggingType;
 using ServiceProvider = Meldanix.Common.Core.ServiceProvider;
 
@@ -1175,6 +1175,23 @@ namespace Meldanix.Core.Workview
         #endregion
 
         #region WorkViewBeforeExecuteFilterScriptDescriptor
+
+        public void WorkViewBeforeExecuteFilterScriptDescriptor_GetParameters(object descriptorObject, object parametersObject)
+        {
+            var parameters = (CoreScriptDescriptor.IGetParametersCollection)parametersObject;
+            var descriptor = (WorkViewBeforeExecuteFilterScriptDescriptor)descriptorObject;
+
+            Element application = Meldanix.Common.Core.Workview.UnitySerializer.Serialize(descriptor.Application);
+            Element filterQuery = Meldanix.Common.Core.Workview.UnitySerializer.Serialize(descriptor.FilterQuery);
+
+            parameters.SetParameter("Application", application);
+            parameters.SetParameter("ClientFilterQuery", filterQuery);
+            if (descriptor.DynamicConstraints != null)
+            {
+                parameters.SetParameter("DynamicConstraints", Meldanix.Common.Core.Workview.UnitySerializer.Serialize(descriptor.Session, descriptor.DynamicConstraints));
+            }
+            parameters.SetParameter("SessionPropertyBag", descriptor.SessionPropertyBag);
+        }
 
         /// <summary>
         /// Each result is optional. Only the ones the script returned change the descriptor.

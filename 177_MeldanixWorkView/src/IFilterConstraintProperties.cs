@@ -28,7 +28,11 @@ namespace Meldanix.WorkView
         /// this value.
         /// </summary>
         AndConnector,
-        OrConnector
+        OrConnector,
+        /// <summary>
+        /// No connector: the first constraint of a query, or one whose connector is not set yet.
+        /// </summary>
+        None
     }
 
     /// <summary>

@@ -101,7 +101,7 @@ namespace Meldanix.WorkView
         object Lob_ConvertXmlToObject(string xml, System.Type objType);
         System.Net.NetworkCredential Wcf_GetNetworkCredential(string userName, string plainTextPassword);
         Meldanix.Common.Core.OnDemandDiagnostics.WVInvokeResult Wcf_Execute(System.Xml.XmlDocument methodXMLDoc, System.ServiceModel.Description.ServiceEndpoint endPoint, System.Reflection.Assembly assembly, string serviceClient, Meldanix.WorkView.XmlDataMapping.IWcfServiceProperties serviceProperties);
-        Meldanix.Workflow.Internal.CallWCFService.AssemblyAndEndPoints Wcf_GetProxyAssembly(string dataSourceName, Meldanix.WorkView.XmlDataMapping.IWcfServiceProperties properties);
+        Meldanix.Common.Core.AssemblyAndEndPoints Wcf_GetProxyAssembly(string dataSourceName, Meldanix.WorkView.XmlDataMapping.IWcfServiceProperties properties);
         /// <summary>
         /// Script descriptors and parameters are passed as object so legacy scripting types stay
         /// out of this contract.

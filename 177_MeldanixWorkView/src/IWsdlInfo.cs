@@ -1,4 +1,4 @@
-using Meldanix.Workflow.Tasks.Actions.CallWCFService.TaskConfiguration;
+using static Meldanix.Workflow.Tasks.Actions.CallWCFService.TaskConfiguration;
 
 namespace Meldanix.WorkView
 {

@@ -3,6 +3,7 @@ using Meldanix.WorkView.Core.Facades;
 using Meldanix.WorkView.Providers;
 using Meldanix.WorkView.XmlDataMapping;
 using System;
+using Meldanix.WorkView.Data;
 
 namespace Meldanix.WorkView.Core.Data
 {

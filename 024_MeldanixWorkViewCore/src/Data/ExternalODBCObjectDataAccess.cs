@@ -14,6 +14,7 @@ using Meldanix.WorkView.Core.Data.Utils;
 using Meldanix.WorkView.Core.Facades;
 using Meldanix.WorkView.Data;
 using Meldanix.WorkView.Providers;
+using Meldanix.Common.Core;
 
 namespace Meldanix.WorkView.Core.Data
 {

@@ -113,9 +113,9 @@ namespace Meldanix.WorkView.Core.Extensions
         {
             switch (wvConnector)
             {
-                case wvConnector.And:
+                case wvConnector.AndConnector:
                     return Connector.And;
-                case wvConnector.Or:
+                case wvConnector.OrConnector:
                     return Connector.Or;
                 default:
                     return Connector.Undefined;

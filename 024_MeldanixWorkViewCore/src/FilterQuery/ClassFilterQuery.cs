@@ -181,18 +181,18 @@ namespace Meldanix.WorkView.Core.FilterQuery
                     if (searchTerm.Length > 1 && searchTerm.IndexOf('*') == (searchTerm.Length - 1))
                     {
                         savedProps.Add(new FilterQueryConstraintProps(prependConstrDataAddress, wvOperator.EQUAL, searchTerm,
-                            wvConnector.OR, wvGrouping.Begin, false, true));
+                            wvConnector.OrConnector, wvGrouping.Begin, false, true));
 
                         //remove the '*' and match again with exact value
                         searchTerm = searchTerm.Substring(0, searchTerm.Length - 1);
                         savedProps.Add(new FilterQueryConstraintProps(prependConstrDataAddress, wvOperator.EQUAL, searchTerm,
-                            wvConnector.And, wvGrouping.End, false, true));
+                            wvConnector.AndConnector, wvGrouping.End, false, true));
 
                     }
                     else
                     {
                         savedProps.Add(new FilterQueryConstraintProps(prependConstrDataAddress, wvOperator.EQUAL, searchTerm,
-                            wvConnector.And, wvGrouping.None, false, true));
+                            wvConnector.AndConnector, wvGrouping.NoParens, false, true));
                     }
                 }
             }
@@ -377,7 +377,7 @@ namespace Meldanix.WorkView.Core.FilterQuery
             return cons;
         }
 
-        public override IFilterConstraint AddConstraint(string dottedAddress, wvOperator op, object value, wvConnector connector = wvConnector.And, wvGrouping grouping = wvGrouping.None)
+        public override IFilterConstraint AddConstraint(string dottedAddress, wvOperator op, object value, wvConnector connector = wvConnector.AndConnector, wvGrouping grouping = wvGrouping.NoParens)
         {
             // The value is converted with ToString, so a null value throws here.
             return AddConstraint(new FilterQueryConstraintProps(dottedAddress, op, value.ToString(), connector, grouping));
@@ -389,7 +389,7 @@ namespace Meldanix.WorkView.Core.FilterQuery
         /// OR v2 OR v3) followed by finalConnector. A single value gets no grouping, only
         /// finalConnector.
         /// </summary>
-        public override ICoreObjectList<IFilterConstraint> AddConstraint(string dottedAddress, wvOperator op, Array valueArray, wvConnector finalConnector = wvConnector.And)
+        public override ICoreObjectList<IFilterConstraint> AddConstraint(string dottedAddress, wvOperator op, Array valueArray, wvConnector finalConnector = wvConnector.AndConnector)
         {
             if (op != wvOperator.EQUAL && op != wvOperator.NOTEQUAL)
                 throw new Exception("Array constraints only support EQUAL and NOT EQUAL operators at this time.");
@@ -397,10 +397,10 @@ namespace Meldanix.WorkView.Core.FilterQuery
             CoreObjectList<IFilterConstraint> constraints = new CoreObjectList<IFilterConstraint>();
             int count = valueArray.Length;
             int i = 1;
-            wvConnector connector = ((op == wvOperator.EQUAL) ? wvConnector.OR : wvConnector.And);
+            wvConnector connector = ((op == wvOperator.EQUAL) ? wvConnector.OrConnector : wvConnector.AndConnector);
             foreach (object value in valueArray)
             {
-                wvGrouping grouping = wvGrouping.None;
+                wvGrouping grouping = wvGrouping.NoParens;
                 if (i == 1 && count > 1)
                 {
                     grouping = wvGrouping.Begin;
@@ -431,7 +431,7 @@ namespace Meldanix.WorkView.Core.FilterQuery
             return constraints;
         }
 
-        public override void AddDateConstraint(string dottedAddress, wvOperator op, string value, wvConnector connector = wvConnector.And, wvGrouping grouping = wvGrouping.None)
+        public override void AddDateConstraint(string dottedAddress, wvOperator op, string value, wvConnector connector = wvConnector.AndConnector, wvGrouping grouping = wvGrouping.NoParens)
         {
             // The date constraint skips BuildFilterConstraint and is resolved and expanded
             // straight away.
@@ -747,8 +747,8 @@ namespace Meldanix.WorkView.Core.FilterQuery
                                 DataAddress = attr.ID.ToString(),
                                 Operator = wvOperator.EQUAL,
                                 AttributeValue = objectID.ToString(),
-                                ConnectorFlags = wvConnector.And,
-                                GroupingFlags = wvGrouping.None
+                                ConnectorFlags = wvConnector.AndConnector,
+                                GroupingFlags = wvGrouping.NoParens
                             });
                             bFound = true;
                         }
@@ -792,13 +792,13 @@ namespace Meldanix.WorkView.Core.FilterQuery
                     for (int i = 0; i < constraints.Count; i++)
                     {
                         IFilterConstraint cons = constraints[i];
-                        wvConnector conn = wvConnector.And;
-                        wvGrouping group = wvGrouping.None;
+                        wvConnector conn = wvConnector.AndConnector;
+                        wvGrouping group = wvGrouping.NoParens;
                         if (i == 0)
                         {
                             if (constraints.Count > 1)
                             {
-                                conn = wvConnector.OR;
+                                conn = wvConnector.OrConnector;
                                 group = wvGrouping.Begin;
                             }
                         }
@@ -808,7 +808,7 @@ namespace Meldanix.WorkView.Core.FilterQuery
                         }
                         else
                         {
-                            conn = wvConnector.OR;
+                            conn = wvConnector.OrConnector;
                         }
                         constraintsToAdd.Add(new FilterQueryConstraintProps(cons.DataAddress, cons.Operator, cons.AttributeValue, conn, group));
                     }
@@ -1174,11 +1174,11 @@ namespace Meldanix.WorkView.Core.FilterQuery
                 {
                     if (_activeStatusMatch == ObjectStatus.None)//Include purged records.
                     {
-                        caseWhere = new FilterWhereClause(DataObjectHelper, "55", Data.Operator.NotEqual, Convert.ToInt64(ObjectStatus.Inactive), Data.Connector.And, wvGrouping.None, Session.DataSourceName, 0, 0, Data.ConstraintScope.Both,Class.ID);
+                        caseWhere = new FilterWhereClause(DataObjectHelper, "55", Data.Operator.NotEqual, Convert.ToInt64(ObjectStatus.Inactive), Data.Connector.And, wvGrouping.NoParens, Session.DataSourceName, 0, 0, Data.ConstraintScope.Both,Class.ID);
                     }
                     else
                     {
-                        caseWhere = new FilterWhereClause(DataObjectHelper, "55", Data.Operator.Equal, Convert.ToInt64(_activeStatusMatch), Data.Connector.And, wvGrouping.None, Session.DataSourceName, 0, 0, Data.ConstraintScope.Both,Class.ID);
+                        caseWhere = new FilterWhereClause(DataObjectHelper, "55", Data.Operator.Equal, Convert.ToInt64(_activeStatusMatch), Data.Connector.And, wvGrouping.NoParens, Session.DataSourceName, 0, 0, Data.ConstraintScope.Both,Class.ID);
                     }
                     // External classes never get this status condition.
                     query.AddWhere(caseWhere);
@@ -1517,7 +1517,7 @@ namespace Meldanix.WorkView.Core.FilterQuery
             if (Constraints.Count > 0)
             {
                 // ALWAYS remove the trailing connector (ie: a) AND b)) to avoid SQL errors.
-                Constraints[Constraints.Count - 1].ConnectorFlags = wvConnector.And;
+                Constraints[Constraints.Count - 1].ConnectorFlags = wvConnector.AndConnector;
             }
             // Security constraints are converted back to props, so they go through the normal
             // resolve path in AddConstraints and keep their own scope.
@@ -1541,7 +1541,7 @@ namespace Meldanix.WorkView.Core.FilterQuery
                             ((cons.GroupingFlags & wvGrouping.Begin) == wvGrouping.Begin) ? "(" : "",
                             dottedAddress.NamedDottedAddress, cons.Operator, cons.AttributeValue,
                             ((cons.GroupingFlags & wvGrouping.End) == wvGrouping.End) ? ")" : "",
-                            cons.ConnectorFlags == wvConnector.And ? "AND" : "OR"));
+                            cons.ConnectorFlags == wvConnector.AndConnector ? "AND" : "OR"));
                     }
                 }
                 AddConstraints(constraints);
@@ -1565,7 +1565,7 @@ namespace Meldanix.WorkView.Core.FilterQuery
             long instID = instService.GetUsersInstitutionID(Session);
             List<IFilterQueryConstraintProps> constraints = new List<IFilterQueryConstraintProps>();
             constraints.Add(new FilterQueryConstraintProps("56", wvOperator.EQUAL, instID.ToString(),
-                    wvConnector.And, wvGrouping.BeginEnd, false, Data.ConstraintScope.Both));
+                    wvConnector.AndConnector, wvGrouping.BeginEnd, false, Data.ConstraintScope.Both));
             AddConstraints(constraints);
         }
 
@@ -1858,7 +1858,7 @@ namespace Meldanix.WorkView.Core.FilterQuery
                 constraintsToAddTo.Add(additionalConstraint);
                 constraint.Operator = wvOperator.GREATERTHANOREQUAL;
                 constraint.AttributeValue = lowDateTime.ToString();
-                constraint.ConnectorFlags = wvConnector.And;
+                constraint.ConnectorFlags = wvConnector.AndConnector;
                 groupConstraintTogether(constraint, additionalConstraint, constraintsToAddTo);
             }
             else if (constraint.Operator == wvOperator.NOTEQUAL)
@@ -1878,7 +1878,7 @@ namespace Meldanix.WorkView.Core.FilterQuery
 
                 constraint.Operator = wvOperator.LESSTHAN;
                 constraint.AttributeValue = lowDateTime.ToString();
-                constraint.ConnectorFlags = wvConnector.OR;
+                constraint.ConnectorFlags = wvConnector.OrConnector;
                 groupConstraintTogether(constraint, additionalConstraint, constraintsToAddTo);
             }
         }
@@ -1913,12 +1913,12 @@ namespace Meldanix.WorkView.Core.FilterQuery
                     // ISNULL and the connector is unchanged.
                     if (constraint.Operator == wvOperator.EQUAL)
                     {
-                        constraint.ConnectorFlags = wvConnector.OR;
+                        constraint.ConnectorFlags = wvConnector.OrConnector;
                         additionalConstraint.Operator = wvOperator.ISNULL;
                     }
                     else if (constraint.Operator == wvOperator.NOTEQUAL)
                     {
-                        constraint.ConnectorFlags = wvConnector.And;
+                        constraint.ConnectorFlags = wvConnector.AndConnector;
                         additionalConstraint.Operator = wvOperator.ISNOTNULL;
                     }
                     constraint.AttributeValue = "0";
@@ -1950,7 +1950,7 @@ namespace Meldanix.WorkView.Core.FilterQuery
                     // The empty value is kept and the connector becomes OR, so the pair reads "=
                     // '' OR IS NULL".
                     constraint.AttributeValue = string.Empty;
-                    constraint.ConnectorFlags = wvConnector.OR;
+                    constraint.ConnectorFlags = wvConnector.OrConnector;
                     groupConstraintTogether(constraint, additionalConstraint, constraintsToAddTo);
                 }
                 else if (string.IsNullOrEmpty(constraint.AttributeValue))

@@ -520,7 +520,7 @@ namespace Meldanix.WorkView.Core.FilterQuery
             }
             else if (constraintPropsList.Count == 1)
             {
-                constraintPropsList[0].Grouping = wvGrouping.None;
+                constraintPropsList[0].Grouping = wvGrouping.NoParens;
                 constraintPropsList[0].Scope = ConstraintScope.None;
                 constraintPropsList[0].Connector = wvConnector.None;
             }
@@ -535,7 +535,7 @@ namespace Meldanix.WorkView.Core.FilterQuery
             }
             else if (filterConstraintList.Count == 1)
             {
-                filterConstraintList[0].GroupingFlags = wvGrouping.None;
+                filterConstraintList[0].GroupingFlags = wvGrouping.NoParens;
                 filterConstraintList[0].ConstraintScope = ConstraintScope.None;
                 filterConstraintList[0].ConnectorFlags = wvConnector.None;
             }

@@ -29,11 +29,11 @@ namespace Meldanix.WorkView.Core.FilterQuery
         /// turns off the user-entry and data-set flags.
         /// </summary>
         public FilterQueryConstraintProps(string dottedAddress, wvOperator wvOperator, string value)
-            : this(dottedAddress, wvOperator, value, wvConnector.None, wvGrouping.None, false)
+            : this(dottedAddress, wvOperator, value, wvConnector.None, wvGrouping.NoParens, false)
         {
         }
         public FilterQueryConstraintProps(string dottedAddress, wvOperator wvOperator, string value, wvConnector connector)
-            : this(dottedAddress, wvOperator, value, connector, wvGrouping.None, false)
+            : this(dottedAddress, wvOperator, value, connector, wvGrouping.NoParens, false)
         {
         }
         public FilterQueryConstraintProps(string dottedAddress, wvOperator wvOperator, string value, wvConnector connector, wvGrouping grouping)

@@ -141,7 +141,7 @@ namespace Meldanix.WorkView.Core.FullText
                     // user's criteria.
                     if (visibleConstraints != null && visibleConstraints.Count() > 0)
                     {
-                        constraints.LastOrDefault(x => x.IsUserEntryConstraint).ConnectorFlags = wvConnector.And;
+                        constraints.LastOrDefault(x => x.IsUserEntryConstraint).ConnectorFlags = wvConnector.AndConnector;
                     }
 
                     //add the dynamic constraint for the full text results 
@@ -151,7 +151,7 @@ namespace Meldanix.WorkView.Core.FullText
                         DataAddress = Convert.ToInt64(StockAttributeID.ObjectID).ToString(),
                         Operator = wvOperator.IN,
                         AttributeValue = string.Empty,
-                        ConnectorFlags = wvConnector.And,
+                        ConnectorFlags = wvConnector.AndConnector,
                         GroupingFlags = wvGrouping.EndAndStartOR
                     };
                     // Starts with an empty value; one of the UpdateFullTextConstraint methods must
@@ -235,7 +235,7 @@ namespace Meldanix.WorkView.Core.FullText
         {
             //create the multi-constraint query
             System.Text.StringBuilder query = new System.Text.StringBuilder(100);
-            wvConnector priorConnector = wvConnector.And;
+            wvConnector priorConnector = wvConnector.AndConnector;
             string priorFormattedConnector = string.Empty;
 
             // Every entry must be a FullTextFilterConstraint, or the cast in the foreach throws.
@@ -247,10 +247,10 @@ namespace Meldanix.WorkView.Core.FullText
                 {
                     switch (priorConnector)
                     {
-                        case wvConnector.And:
+                        case wvConnector.AndConnector:
                             priorFormattedConnector = "AND";
                             break;
-                        case wvConnector.Or:
+                        case wvConnector.OrConnector:
                             priorFormattedConnector = "OR";
                             break;
                     }

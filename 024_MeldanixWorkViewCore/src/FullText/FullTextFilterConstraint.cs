@@ -20,7 +20,7 @@ namespace Meldanix.WorkView.Core.FullText
             this.Operator = op;
             this.AttributeValue = value;
             this.ConnectorFlags = connector;
-            this.GroupingFlags = wvGrouping.None;
+            this.GroupingFlags = wvGrouping.NoParens;
 
             this.ConstraintScope = scope;
             // Text entries become free-text terms, while other entries are matched against a

@@ -3,6 +3,7 @@ using Meldanix.WorkView.Providers;
 using System;
 using System.Collections.Generic;
 using static Meldanix.WorkView.Core.WorkViewUtility;
+using Meldanix.WorkView.Internal;
 
 namespace Meldanix.WorkView.Core.Providers
 {

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Common.Core;
 using Meldanix.WorkView.Providers;
+using Meldanix.WorkView.Internal;
 
 namespace Meldanix.WorkView.Core.Providers
 {

@@ -74,9 +74,9 @@ namespace Meldanix.WorkView.Core.Providers
 
 			Guard.StringIsNotNullOrWhitespace(dataSourceName, "dataSourceName");
 
-			// ModuleType.None skips all filtering, so the lookup searches every association in the
+			// ModuleType.Unknown skips all filtering, so the lookup searches every association in the
 			// data source's cache.
-			return GetModuleAssociations(dataSourceName, ModuleType.None).Find(ID);
+			return GetModuleAssociations(dataSourceName, ModuleType.Unknown).Find(ID);
 		}
 
 		/// <summary>
@@ -87,7 +87,7 @@ namespace Meldanix.WorkView.Core.Providers
 		/// <param name="objectType">Optional parameter to only get associations for a specific object type (ie: class, field, etc)</param>
 		/// <returns><see cref="ICoreObjectList{IModuleAssociation}">Collection</see> of ModuleAssociations for the specified data source.</returns>
 		public ICoreObjectList<IModuleAssociation> GetModuleAssociations(String dataSourceName,
-			ModuleType moduleType = ModuleType.None, ObjectType objectType = ObjectType.All)
+			ModuleType moduleType = ModuleType.Unknown, ObjectType objectType = ObjectType.AllObjects)
 		{
 			Guard.StringIsNotNullOrWhitespace(dataSourceName, "dataSourceName");
 
@@ -97,10 +97,10 @@ namespace Meldanix.WorkView.Core.Providers
 			ICoreObjectList<IModuleAssociation> retVal = dataSourceCache.GetModuleAssociations();
 
 			// The object type filter is only applied together with a module type; with
-			// ModuleType.None, any objectType argument is ignored and the full list is returned.
-			if (moduleType != ModuleType.None)
+			// ModuleType.Unknown, any objectType argument is ignored and the full list is returned.
+			if (moduleType != ModuleType.Unknown)
 			{
-				if (objectType != ObjectType.All)
+				if (objectType != ObjectType.AllObjects)
 				{
 					// A new list is built so the cached collection itself is never altered by
 					// filtering.
@@ -122,7 +122,7 @@ namespace Meldanix.WorkView.Core.Providers
 		/// empty or whitespace names.
 		/// </summary>
 		public ICoreObjectList<IModuleAssociation> GetModuleAssociations(String dataSourceName, IUser user,
-			ModuleType moduleType = ModuleType.None, ObjectType objectType = ObjectType.All)
+			ModuleType moduleType = ModuleType.Unknown, ObjectType objectType = ObjectType.AllObjects)
 		{
 			Guard.VerifyArgumentNotNull(dataSourceName, "dataSourceName");
 			Guard.VerifyArgumentNotNull(user, "user");
@@ -146,7 +146,7 @@ namespace Meldanix.WorkView.Core.Providers
 			Guard.StringIsNotNullOrWhitespace(dataSourceName, "dataSourceName");
 			Guard.StringIsNotNullOrWhitespace(name, "name");
 
-			return GetModuleAssociations(dataSourceName, ModuleType.None).Find(name);
+			return GetModuleAssociations(dataSourceName, ModuleType.Unknown).Find(name);
 		}
 
 		#endregion
@@ -161,7 +161,7 @@ namespace Meldanix.WorkView.Core.Providers
 		/// <param name="objectType">Optional parameter to only get associations for a specific object type (ie: class, field, etc)</param>
 		/// <returns><see cref="ICoreObjectList{IModuleAssociation}">Collection</see> of ModuleAssociations for the specified data source.</returns>
 		public ICoreObjectList<IModuleAssociation> GetModuleAssociations(ISession session,
-			ModuleType moduleType = ModuleType.None, ObjectType objectType = ObjectType.All)
+			ModuleType moduleType = ModuleType.Unknown, ObjectType objectType = ObjectType.AllObjects)
 		{
 			Guard.VerifyArgumentNotNull(session, "session");
 
@@ -207,7 +207,7 @@ namespace Meldanix.WorkView.Core.Providers
 
 			// Searches the security-filtered list, so a name the session may not see returns null
 			// just as an unknown name does.
-			return GetModuleAssociations(session, ModuleType.None).Find(name);
+			return GetModuleAssociations(session, ModuleType.Unknown).Find(name);
 		}
 
 		#endregion

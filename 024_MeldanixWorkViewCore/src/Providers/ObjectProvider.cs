@@ -50,14 +50,14 @@ namespace Meldanix.WorkView.Core.Providers
 
 		private IObjectServicePrivate ObjectService => _objectFacade.ObjectService;
 
-		public IObject GetObject(ISession session, IClass wvClass, long objectID, GetObjectFlags getMode = GetObjectFlags.All)
+		public IObject GetObject(ISession session, IClass wvClass, long objectID, GetObjectFlags getMode = GetObjectFlags.Full)
 		{
 			// Id lookups go through the cache service; getObject (with its institution check) runs
 			// only when the cache supplies no entry for this class, id and mode.
 			return _objectCacheService.GetOrAddObject(session, wvClass, objectID, getMode, () => getObject(session, wvClass, objectID, getMode));
 		}
 
-		public IObject GetObject(ISession session, long classID, long objectID, GetObjectFlags getObjectFlags = GetObjectFlags.All)
+		public IObject GetObject(ISession session, long classID, long objectID, GetObjectFlags getObjectFlags = GetObjectFlags.Full)
 		{
 			var wvClass = _classProvider.FromID(session, classID);
 			if (wvClass == null)
@@ -103,7 +103,7 @@ namespace Meldanix.WorkView.Core.Providers
 			return GetObject(session, wvClass, objectCompositeKey);
 		}
 
-		public IObject GetObject(ISession session, long objectId, GetObjectFlags getObjectFlags = GetObjectFlags.All)
+		public IObject GetObject(ISession session, long objectId, GetObjectFlags getObjectFlags = GetObjectFlags.Full)
 		{
 			// With no class given, one query looks up the class and a second loads the object, so
 			// this is logged as the costlier form.
@@ -168,7 +168,7 @@ namespace Meldanix.WorkView.Core.Providers
 		/// Each id costs two queries (class lookup, then object); any id of zero or below throws
 		/// and stops the whole list.
 		/// </summary>
-		public ICoreObjectList<IObject> GetObjectList(ISession session, IEnumerable<long> objectIds, GetObjectFlags mode = GetObjectFlags.All)
+		public ICoreObjectList<IObject> GetObjectList(ISession session, IEnumerable<long> objectIds, GetObjectFlags mode = GetObjectFlags.Full)
 		{
 			var newObjectList = new CoreObjectList<IObject>();
 
@@ -180,7 +180,7 @@ namespace Meldanix.WorkView.Core.Providers
 			return newObjectList;
 		}
 
-		private IObject getObject(ISession session, IClass wvClass, long id, GetObjectFlags getMode = GetObjectFlags.All)
+		private IObject getObject(ISession session, IClass wvClass, long id, GetObjectFlags getMode = GetObjectFlags.Full)
 		{
 			var objectDataAccess = _objectFacade.ObjectDataAccessFactory.CreateObjectDataAccess(wvClass);
 
@@ -197,7 +197,7 @@ namespace Meldanix.WorkView.Core.Providers
 		}
 
 		// This is used for external classes
-		private IObject getObject(ISession session, IClass wvClass, string objectCompositeKey, GetObjectFlags getMode = GetObjectFlags.All)
+		private IObject getObject(ISession session, IClass wvClass, string objectCompositeKey, GetObjectFlags getMode = GetObjectFlags.Full)
 		{
 			var objectDataAccess = _objectFacade.ObjectDataAccessFactory.CreateObjectDataAccess(wvClass);
 			var wvObject = objectDataAccess.GetObject(session, objectCompositeKey, getMode);

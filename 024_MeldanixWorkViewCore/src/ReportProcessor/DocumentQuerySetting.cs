@@ -8,7 +8,7 @@ namespace Meldanix.WorkView.Core.ReportProcessor
         private static MacroType[] _parentTypes = new MacroType[] { MacroType.IterateDocumentQuery };
         private DocumentQuery _documentQueryBlock;
 
-        internal wvConnector _connectorForNextHDWhereClause = wvConnector.NotSpecified;
+        internal wvConnector _connectorForNextHDWhereClause = wvConnector.None;
 
         internal DocumentQuerySetting(TemplateBlock parent, string macro, string blockParameters)
             : base(parent, MacroType.DocumentQuerySettings, blockParameters)

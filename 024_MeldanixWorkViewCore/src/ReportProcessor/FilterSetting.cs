@@ -9,7 +9,7 @@ namespace Meldanix.WorkView.Core.ReportProcessor {
 	class FilterSetting : TemplateBlock {
 
 		private IFilterRuntime _filterParent;
-		internal wvConnector _connectorForNextHDWhereClause = wvConnector.NotSpecified;
+		internal wvConnector _connectorForNextHDWhereClause = wvConnector.None;
 
 		internal FilterSetting(TemplateBlock parent, string macro, string blockParameters)
 			: base(parent, MacroType.FilterSettings, blockParameters) {
@@ -29,7 +29,7 @@ namespace Meldanix.WorkView.Core.ReportProcessor {
 					break;
 				case "addconstraint":
 					//_valueParts[0] contains dataAddress end _valueParts[2] contains value and _valueParts[1] the operator
-					if (_connectorForNextHDWhereClause != wvConnector.NotSpecified) {
+					if (_connectorForNextHDWhereClause != wvConnector.None) {
 						// 0 = dataaddress, 1 = operator, 2 = value-expression
 						this._filterParent.AddConstraint(_valueParts[0], _valueParts[2], _valueParts[1], _connectorForNextHDWhereClause);
 					} else {
@@ -44,10 +44,10 @@ namespace Meldanix.WorkView.Core.ReportProcessor {
 					break;
 				case "and":
 					// store the current connector context to start building a new filter term
-					this._filterParent.SetConnector(wvConnector.And);
+					this._filterParent.SetConnector(wvConnector.AndConnector);
 					break;
 				case "or":
-					this._filterParent.SetConnector(wvConnector.Or);
+					this._filterParent.SetConnector(wvConnector.OrConnector);
 					break;
 				case "sort":
 					foreach (string sortField in _valueParts) {
@@ -66,7 +66,7 @@ namespace Meldanix.WorkView.Core.ReportProcessor {
 				case "where":
 					string filterDataAddress = null, filterOperator = null, filterValue = null;
 					this.parseWhereClause(this._blockDetail, ref filterDataAddress, ref filterOperator, ref filterValue);
-					if (_connectorForNextHDWhereClause != wvConnector.NotSpecified) {
+					if (_connectorForNextHDWhereClause != wvConnector.None) {
 						// 0 = dataaddress, 1 = operator, 2 = value-expression
 						this._filterParent.AddConstraint(filterDataAddress, filterValue, filterOperator, _connectorForNextHDWhereClause);
 					} else {

@@ -15,7 +15,7 @@ namespace Meldanix.WorkView.Core.ReportProcessor
         /// <param name="dataAddress"></param>
         /// <param name="op"></param>
         /// <param name="value"></param>
-        void AddConstraint(string dataAddress, string value, string op = "=", wvConnector connector = wvConnector.And);
+        void AddConstraint(string dataAddress, string value, string op = "=", wvConnector connector = wvConnector.AndConnector);
 
         /// <summary>
         /// add a sort on the data at the given address

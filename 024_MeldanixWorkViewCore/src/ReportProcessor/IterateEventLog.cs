@@ -113,7 +113,7 @@ namespace Meldanix.WorkView.Core.ReportProcessor
 
         #region IFilterRuntime Members
 
-        public void AddConstraint(string dataAddress, string value, string op = "=", wvConnector connector = wvConnector.And)
+        public void AddConstraint(string dataAddress, string value, string op = "=", wvConnector connector = wvConnector.AndConnector)
         {
             if (this._dynamicQuery == null)
             {
@@ -122,7 +122,7 @@ namespace Meldanix.WorkView.Core.ReportProcessor
             TableDefinition tableDefinition = TableDefinitionManager.GetTableDefinition<rmeventlog>(false);
             Where where = Where.Column(DatabaseColumn.Create(dataAddress, tableDefinition)).Equals.Value.End;
             where.AddParameters(value);
-            Connector connector2 = ((connector == wvConnector.And) ? Connector.And : Connector.Or);
+            Connector connector2 = ((connector == wvConnector.AndConnector) ? Connector.And : Connector.Or);
 
             this._dynamicQuery.Add(where, connector2);
         }
@@ -177,10 +177,10 @@ namespace Meldanix.WorkView.Core.ReportProcessor
                         newWhereClause = setting;
                         break;
                     case "and":
-                        newWhereClause._connectorForNextHDWhereClause = wvConnector.And;
+                        newWhereClause._connectorForNextHDWhereClause = wvConnector.AndConnector;
                         break;
                     case "or":
-                        newWhereClause._connectorForNextHDWhereClause = wvConnector.Or;
+                        newWhereClause._connectorForNextHDWhereClause = wvConnector.OrConnector;
                         break;
                     default:
                         continue;

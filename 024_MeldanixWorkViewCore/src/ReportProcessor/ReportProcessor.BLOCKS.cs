@@ -918,7 +918,7 @@ namespace Meldanix.WorkView.Core.ReportProcessor
         /// </summary>
         /// <param name="sourceObject">Context for resolving metadata</param>
         /// <returns></returns>
-        internal Meldanix.WorkView.FilterQuery.IFilterQuery GetFilterQuery(object sourceObject)
+        internal Meldanix.WorkView.IFilterQuery GetFilterQuery(object sourceObject)
         {
             // The query is built once and cached, unless SuppressCaching is set. In that case a
             // fresh query is created on every call, and the child settings are re-executed against
@@ -963,7 +963,7 @@ namespace Meldanix.WorkView.Core.ReportProcessor
         /// <summary>
         /// Gets the Filter Query for this create filter block.
         /// </summary>
-        public Meldanix.WorkView.FilterQuery.IFilterQuery FilterQuery
+        public Meldanix.WorkView.IFilterQuery FilterQuery
         { get; private set; }
 
         /// <summary>
@@ -1122,7 +1122,7 @@ namespace Meldanix.WorkView.Core.ReportProcessor
                 case "or":
                     if (_filterParent.PreviousConstraint != null)
                     {
-                        _filterParent.PreviousConstraint.ConnectorFlags = wvConnector.wvConnectorOR;
+                        _filterParent.PreviousConstraint.ConnectorFlags = wvConnector.OrConnector;
                     }
                     break;
             }

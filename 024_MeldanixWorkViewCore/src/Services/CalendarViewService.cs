@@ -356,16 +356,16 @@ namespace Meldanix.WorkView.Core.Services
                                                                         dateViewAttribute.DataAddress,
                                                                         wvOperator.GreaterThanOrEquals,
                                                                         startDate.ToString(),
-                                                                        wvConnector.And,
-                                                                        wvGrouping.None));
+                                                                        wvConnector.AndConnector,
+                                                                        wvGrouping.NoParens));
 
         parameters.Add(
                              new FilterQueryConstraintProps(
                                                                         dateViewAttribute.DataAddress,
                                                                         wvOperator.LessThanOrEquals,
                                                                         endDate.ToString(),
-                                                                        wvConnector.And,
-                                                                        wvGrouping.None));
+                                                                        wvConnector.AndConnector,
+                                                                        wvGrouping.NoParens));
       }
       else
       {
@@ -376,7 +376,7 @@ namespace Meldanix.WorkView.Core.Services
                              dateViewAttribute.DataAddress,
                              wvOperator.BeginSubGroup,
                              string.Empty,
-                             wvConnector.And,
+                             wvConnector.AndConnector,
                              wvGrouping.BeginGroup));
 
         // Start Date >= Calendar start date
@@ -384,14 +384,14 @@ namespace Meldanix.WorkView.Core.Services
                                     dateViewAttribute.DataAddress,
                                     wvOperator.GreaterThanOrEquals,
                                     startDate.ToString(),
-                                    wvConnector.And,
-                                    wvGrouping.None));
+                                    wvConnector.AndConnector,
+                                    wvGrouping.NoParens));
         // and Start Date =/< Calendar End Date
         parameters.Add(new FilterQueryConstraintProps(
                                     dateViewAttribute.DataAddress,
                                     wvOperator.LessThanOrEquals,
                                     endDate.ToString(),
-                                    wvConnector.Or,
+                                    wvConnector.OrConnector,
                                     wvGrouping.End));
 
         // Event ends within the calendar range
@@ -399,7 +399,7 @@ namespace Meldanix.WorkView.Core.Services
                                     dateViewAttribute.DataAddress,
                                     wvOperator.BeginSubGroup,
                                     string.Empty,
-                                    wvConnector.And,
+                                    wvConnector.AndConnector,
                                     wvGrouping.BeginGroup));
 
         // End Date >= Calendar start date
@@ -407,14 +407,14 @@ namespace Meldanix.WorkView.Core.Services
                                     dateViewAttributeEnd.DataAddress,
                                     wvOperator.GreaterThanOrEquals,
                                     startDate.ToString(),
-                                    wvConnector.And,
-                                    wvGrouping.None));
+                                    wvConnector.AndConnector,
+                                    wvGrouping.NoParens));
         // and End Date =/< Calendar End Date
         parameters.Add(new FilterQueryConstraintProps(
                                     dateViewAttributeEnd.DataAddress,
                                     wvOperator.LessThanOrEquals,
                                     endDate.ToString(),
-                                    wvConnector.Or,
+                                    wvConnector.OrConnector,
                                     wvGrouping.End));
 
         // Event spans the whole calendar range
@@ -422,7 +422,7 @@ namespace Meldanix.WorkView.Core.Services
                                     dateViewAttribute.DataAddress,
                                     wvOperator.BeginSubGroup,
                                     string.Empty,
-                                    wvConnector.And,
+                                    wvConnector.AndConnector,
                                     wvGrouping.BeginGroup));
 
         // Start Date =/< Calendar start date
@@ -430,14 +430,14 @@ namespace Meldanix.WorkView.Core.Services
                                     dateViewAttribute.DataAddress,
                                     wvOperator.LessThanOrEquals,
                                     startDate.ToString(),
-                                    wvConnector.And,
-                                    wvGrouping.None));
+                                    wvConnector.AndConnector,
+                                    wvGrouping.NoParens));
         // and End Date >= Calendar End Date
         parameters.Add(new FilterQueryConstraintProps(
                                     dateViewAttributeEnd.DataAddress,
                                     wvOperator.GreaterThanOrEquals,
                                     endDate.ToString(),
-                                    wvConnector.Or,
+                                    wvConnector.OrConnector,
                                     wvGrouping.End));
       }
 

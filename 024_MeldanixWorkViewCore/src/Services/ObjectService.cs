@@ -34,6 +34,7 @@ using System.Linq;
 using System.Text;
 using Meldanix.WorkView.CoreAbstractions.Meldanix.Localization;
 using Meldanix.WorkView.Core.Facades;
+using Meldanix.WorkView.Providers;
 
 namespace Meldanix.WorkView.Core.Services
 {
@@ -192,11 +193,11 @@ namespace Meldanix.WorkView.Core.Services
 
                 // The copy is created with UpdateFullTextDirectly only, so it is not activated
                 // here. The source id is passed as the parent id of the new object.
-                result = createObject(session, wvClass, attributeValues, StoreObjectOptions.UpdateFullTextDirectly, 0, 0, wvObject.ID);
+                result = createObject(session, wvClass, attributeValues, StoreObjectOptions.CheckFullTextIndex, 0, 0, wvObject.ID);
                 if (result.Code == CreateObjectReturnCode.RC_OK)
                 {
                     IObject wvCreatedObject = result.GetObject(session);
-                    StoreObjectOptions options = StoreObjectOptions.ExecuteNotifications | StoreObjectOptions.SaveChangeHistory | StoreObjectOptions.ActivateIfHadWhenConditions | StoreObjectOptions.UpdateFullTextDirectly | StoreObjectOptions.BypassEventsAndPreUpdateBehavior;
+                    StoreObjectOptions options = StoreObjectOptions.SendNotifications | StoreObjectOptions.SaveHistoryChanges | StoreObjectOptions.Activate | StoreObjectOptions.CheckFullTextIndex | StoreObjectOptions.BypassEventsAndPreUpdateBehavior;
                     UpdateObject(session, wvClass, wvCreatedObject, longTextAttributeValues, options);
                 }
             }
@@ -276,7 +277,7 @@ namespace Meldanix.WorkView.Core.Services
                     // true - invoke activation behaviour
                     // false - just return the activation status
                     StoreObjectOptions updateOptions = unityResult.Descriptor.Activate
-                        ? (StoreObjectOptions.BypassEventsAndPreUpdateBehavior | StoreObjectOptions.ActivateIfHadWhenConditions)
+                        ? (StoreObjectOptions.BypassEventsAndPreUpdateBehavior | StoreObjectOptions.Activate)
                         : StoreObjectOptions.BypassEventsAndPreUpdateBehavior;
                     IUpdateObjectResult updateResult =
                         this.UpdateObject(session, wvClass, wvObject, unityResult.AttributeValues, updateOptions);
@@ -427,7 +428,7 @@ namespace Meldanix.WorkView.Core.Services
             bool wasNew = activate(session, wvClass, wvObject, options);
 
             // Clear the temporary old attribute values list.
-            if ((options & StoreObjectOptions.ActivateIfHadWhenConditions) != StoreObjectOptions.ActivateIfHadWhenConditions)
+            if ((options & StoreObjectOptions.Activate) != StoreObjectOptions.Activate)
             {
                 wvObject.OldAttributeValues = null;
             }
@@ -743,7 +744,7 @@ namespace Meldanix.WorkView.Core.Services
             return prefix + attribute.ID;
         }
 
-        public List<IObject> GetObjectList(Meldanix.ISession session, IClass wvClass, IEnumerable<long> objectIds, GetObjectFlags mode = GetObjectFlags.FORCE_MAIN_DBTABLE)
+        public List<IObject> GetObjectList(Meldanix.ISession session, IClass wvClass, IEnumerable<long> objectIds, GetObjectFlags mode = GetObjectFlags.Full)
         {
             List<IObject> results = new List<IObject>();
 
@@ -1230,10 +1231,10 @@ namespace Meldanix.WorkView.Core.Services
         #endregion
         public IObject CreateObjectFromDocument(Meldanix.ISession session, IDocTypeAssociation dta, long documentId, bool fromWorkflow = false)
         {
-            var options = StoreObjectOptions.ExecuteNotifications
-                          | StoreObjectOptions.SaveChangeHistory
-                          | StoreObjectOptions.ActivateIfHadWhenConditions
-                          | StoreObjectOptions.UpdateFullTextDirectly;
+            var options = StoreObjectOptions.SendNotifications
+                          | StoreObjectOptions.SaveHistoryChanges
+                          | StoreObjectOptions.Activate
+                          | StoreObjectOptions.CheckFullTextIndex;
             if (fromWorkflow)
             {
                 options |= StoreObjectOptions.CreateWithWorkflowSecurity;
@@ -2288,10 +2289,10 @@ namespace Meldanix.WorkView.Core.Services
         {
             IObjectInstanceDataAccess dataAccess = _objectFacade.ObjectDataAccessFactory.CreateObjectDataAccess(wvClass);
 
-            bool executeEvents = (options & StoreObjectOptions.ExecuteNotifications) == StoreObjectOptions.ExecuteNotifications;
-            bool saveChangeHistory = (options & StoreObjectOptions.SaveChangeHistory) == StoreObjectOptions.SaveChangeHistory;
-            bool performFullTextUpdate = ((options & StoreObjectOptions.UpdateFullTextDirectly) != 0);
-            bool activateObject = (options & StoreObjectOptions.ActivateIfHadWhenConditions) == StoreObjectOptions.ActivateIfHadWhenConditions;
+            bool executeEvents = (options & StoreObjectOptions.SendNotifications) == StoreObjectOptions.SendNotifications;
+            bool saveChangeHistory = (options & StoreObjectOptions.SaveHistoryChanges) == StoreObjectOptions.SaveHistoryChanges;
+            bool performFullTextUpdate = ((options & StoreObjectOptions.CheckFullTextIndex) != 0);
+            bool activateObject = (options & StoreObjectOptions.Activate) == StoreObjectOptions.Activate;
 
             bool wasNew=false;
             switch (wvObject.ActiveStatus)
@@ -2458,7 +2459,7 @@ namespace Meldanix.WorkView.Core.Services
             List<long> targetsFullTextUpdated = new List<long>();
 
             // Let's only do this if we're doing full text update
-            bool fullTextUpdate = (options & StoreObjectOptions.UpdateFullTextDirectly) != 0 &&
+            bool fullTextUpdate = (options & StoreObjectOptions.CheckFullTextIndex) != 0 &&
                                    componentClass.IsFullTextIndexed;
 
             // If this isn't a block of attributes for a component class, but a block of attributes
@@ -3205,7 +3206,7 @@ namespace Meldanix.WorkView.Core.Services
             return _viewDataProvider.CreateViewData(session, wvClass, dto, null);
         }
 
-        public IUpdateObjectResult UpdateObject(Meldanix.ISession session, IClass wvClass, IObject wvObject, IAttributeValueList attributeValues, StoreObjectOptions options = StoreObjectOptions.ExecuteNotifications | StoreObjectOptions.SaveChangeHistory | StoreObjectOptions.ActivateIfHadWhenConditions | StoreObjectOptions.UpdateFullTextDirectly)
+        public IUpdateObjectResult UpdateObject(Meldanix.ISession session, IClass wvClass, IObject wvObject, IAttributeValueList attributeValues, StoreObjectOptions options = StoreObjectOptions.SendNotifications | StoreObjectOptions.SaveHistoryChanges | StoreObjectOptions.Activate | StoreObjectOptions.CheckFullTextIndex)
         {
             SecurityContext securityContext = GetSecurityContextForOptions(options);
 
@@ -3217,7 +3218,7 @@ namespace Meldanix.WorkView.Core.Services
             return result;
         }
 
-        public IUpdateObjectResult UpdateObject(Meldanix.ISession session, IClass wvClass, long objectId, IAttributeValueList attributeValues, StoreObjectOptions options = StoreObjectOptions.ExecuteNotifications | StoreObjectOptions.SaveChangeHistory | StoreObjectOptions.ActivateIfHadWhenConditions | StoreObjectOptions.UpdateFullTextDirectly)
+        public IUpdateObjectResult UpdateObject(Meldanix.ISession session, IClass wvClass, long objectId, IAttributeValueList attributeValues, StoreObjectOptions options = StoreObjectOptions.SendNotifications | StoreObjectOptions.SaveHistoryChanges | StoreObjectOptions.Activate | StoreObjectOptions.CheckFullTextIndex)
         {
             // The cache is evicted before loading so the object comes from the main table and not
             // from a stale cached copy. It is evicted again after the update.
@@ -3384,7 +3385,7 @@ namespace Meldanix.WorkView.Core.Services
             bool wasNew = activate(session, wvClass, wvObject, options);
 
             // Clear the temporary old attribute values list.
-            if ((options & StoreObjectOptions.ActivateIfHadWhenConditions) != StoreObjectOptions.ActivateIfHadWhenConditions)
+            if ((options & StoreObjectOptions.Activate) != StoreObjectOptions.Activate)
             {
                 wvObject.OldAttributeValues = null;
             }

@@ -190,7 +190,7 @@ namespace Meldanix.WorkView.Core.Services
         /// Checks access first, so an unreachable filter raises an exception before the provider
         /// loads it for the caller.
         /// </summary>
-        public IFilter GetFilterAndValidateAccess(IUser user, long filterId, ModuleType moduleType = ModuleType.Undefined)
+        public IFilter GetFilterAndValidateAccess(IUser user, long filterId, ModuleType moduleType = ModuleType.Unknown)
         {
             ValidateAccessToFilter(user, filterId, moduleType);
             return this.FilterProvider.FromID(_dataSourceName, user, filterId, false);
@@ -226,12 +226,12 @@ namespace Meldanix.WorkView.Core.Services
         /// false: with throwsException true, the exception leaves before the Add, so the next call
         /// evaluates again.
         /// </summary>
-        public bool HasAccessToFilter(IUser user, long filterId, bool throwsException = true, ModuleType moduleType = ModuleType.Undefined)
+        public bool HasAccessToFilter(IUser user, long filterId, bool throwsException = true, ModuleType moduleType = ModuleType.Unknown)
         {
             // Any filter with a Global module association counts as reachable once a module is
             // named. This early return bypasses the cache, so these grants are never stored in the
             // map.
-            if (moduleType != ModuleType.Undefined)
+            if (moduleType != ModuleType.Unknown)
             {
                 // Queries ModuleType.Global whatever moduleType was passed in, so the specific
                 // module only switches the check on.
@@ -657,7 +657,7 @@ namespace Meldanix.WorkView.Core.Services
 
             // With a module named, attributes from the module's filters are added. They are not
             // limited to the class, unlike the filter-bar, calendar and screen sources.
-            if (moduleType != ModuleType.Undefined)
+            if (moduleType != ModuleType.Unknown)
             {
                 ICoreObjectList<IModuleAssociation> moduleAssociations = _providerAccessPrivate.ModuleAssociationProvider.GetModuleAssociations(_dataSourceName, user, moduleType, ObjectType.Filter);
                 foreach (IModuleAssociation moduleAssociation in moduleAssociations)
@@ -681,7 +681,7 @@ namespace Meldanix.WorkView.Core.Services
 
         public List<Int64> GetViewableAttributes(IUser user, IClass classToFindViewableAttributesFor)
         {
-            return GetViewableAttributes(user, classToFindViewableAttributesFor, ModuleType.Undefined);
+            return GetViewableAttributes(user, classToFindViewableAttributesFor, ModuleType.Unknown);
         }
 
         public List<Int64> GetViewableAttributesForModule(ISession session, IClass classToFindViewableAttributesFor, ModuleType moduleType)
@@ -694,7 +694,7 @@ namespace Meldanix.WorkView.Core.Services
         /// root-class check is tried a second time against the class that owns its last attribute,
         /// but only when it contains a dot.
         /// </summary>
-        public IEnumerable<string> ApplyAccessSecurityToAddressList(IUser user, IClass wvClass, IEnumerable<string> sourceList, ModuleType moduleType = ModuleType.Undefined)
+        public IEnumerable<string> ApplyAccessSecurityToAddressList(IUser user, IClass wvClass, IEnumerable<string> sourceList, ModuleType moduleType = ModuleType.Unknown)
         {
             List<string> namesToReturn = new List<string>();
             List<string> addressesToInvestigate = new List<string>();

@@ -8,7 +8,7 @@ using Meldanix.WorkView.Solutions;
 
 namespace Meldanix.WorkView.Core.Solutions
 {
-    using IProviderAccess = Meldanix.WorkView.CoreAbstractions.IProviderAccess;
+    using IProviderAccess = Meldanix.WorkView.IProviderAccess;
 
     /// <summary>
     /// Maps each ComponentType to its concrete component class and passes it only the dependencies

@@ -6,7 +6,7 @@ using Meldanix.WorkView.Data;
 using Meldanix.WorkView.Services;
 using Meldanix.WorkView.Solutions;
 using ICoreObjectList_ILegacyScreen = Meldanix.ICoreObjectList<Meldanix.WorkView.Solutions.ILegacyScreen>;
-using ICoreObjectList_ILegacyView = Meldanix.ICoreObjectList<Meldanix.WorkView.Solutions.ILegacyView>;
+using ICoreObjectList_ILegacyView = Meldanix.ICoreObjectList<Meldanix.WorkView.ILegacyView>;
 using rmscreen = FenteLor.rmscreen;
 using rmview = FenteLor.rmview;
 

@@ -10,7 +10,7 @@ using Meldanix.WorkView.Providers;
 using Meldanix.WorkView.Solutions;
 using HtmlAgilityPack;
 using Meldanix.Logging;
-using ICoreObjectList_IV2ViewItem = Meldanix.ICoreObjectList<Meldanix.WorkView.Solutions.IV2ViewItem>;
+using ICoreObjectList_IV2ViewItem = Meldanix.ICoreObjectList<Meldanix.WorkView.IV2ViewItem>;
 using IReadOnlyDictionary_string_string = System.Collections.Generic.IReadOnlyDictionary<string, string>;
 using IEnumerable_ValueTuple_ComponentDataSourceType_Int64 = System.Collections.Generic.IEnumerable<(Meldanix.WorkView.Solutions.ComponentDataSourceType dataSourceType, System.Int64 id)>;
 using String = System.String;

@@ -4,7 +4,7 @@ using Meldanix.Providers;
 using Meldanix.WorkView.Fake;
 using System;
 using System.Collections.Generic;
-using WorkView;
+using Meldanix.WorkView.UniversalDocument;
 
 namespace Meldanix.WorkView.Core.UniversalDocument
 {
@@ -53,12 +53,12 @@ namespace Meldanix.WorkView.Core.UniversalDocument
         /// The constraint goes to the most recently added document type group, so the order of
         /// calls decides which group it lands in.
         /// </summary>
-        public void AddConstraint(string keyName, string value, wvOperator @operator, wvConnector connector = wvConnector.wvConnectorNone)
+        public void AddConstraint(string keyName, string value, wvOperator @operator, wvConnector connector = wvConnector.None)
         {
             _currentDocTypeGroup.Constraints.Add(new UniversalDocumentQueryConstraint(keyName, value, @operator, connector));
         }
 
-        public void AddDocType(long docTypeID, wvConnector connector = wvConnector.wvConnectorNone)
+        public void AddDocType(long docTypeID, wvConnector connector = wvConnector.None)
         {
             string docName = "";
 
@@ -75,7 +75,7 @@ namespace Meldanix.WorkView.Core.UniversalDocument
             _universalDocumentQueryGroups.Add(_currentDocTypeGroup);
         }
 
-        public void AddDocType(Meldanix.IDocumentType docType, wvConnector connector = wvConnector.wvConnectorNone)
+        public void AddDocType(Meldanix.IDocumentType docType, wvConnector connector = wvConnector.None)
         {
             _currentDocTypeGroup = new UniversalDocumentQueryGroup(docType, connector);
             _universalDocumentQueryGroups.Add(_currentDocTypeGroup);

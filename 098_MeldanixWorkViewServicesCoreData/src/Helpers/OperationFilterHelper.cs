@@ -458,7 +458,7 @@ namespace Meldanix.WorkView.Services.Core.DataFeedServices.Helpers
                             // other pairs use no connector.
                             if ((nextUECObject.DottedAddress == currUECLast) && areEqualOperators)
                             {
-                                nextUEC = wvConnector.Or;
+                                nextUEC = wvConnector.OrConnector;
                             }
                         }
 

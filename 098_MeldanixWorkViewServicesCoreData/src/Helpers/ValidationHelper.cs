@@ -5,6 +5,7 @@ using Meldanix.Logging;
 using Meldanix.WorkView;
 using Meldanix.WorkView.Core;
 using System;
+using Object = System.Object;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Threading;

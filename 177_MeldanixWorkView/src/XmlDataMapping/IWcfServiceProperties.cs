@@ -1,6 +1,6 @@
 using System;
 using System.Net;
-using Meldanix.Workflow.Tasks.Actions.CallWCFService.TaskConfiguration;
+using static Meldanix.Workflow.Tasks.Actions.CallWCFService.TaskConfiguration;
 
 namespace Meldanix.WorkView.XmlDataMapping;
 

@@ -8,6 +8,7 @@ using Meldanix.Data.Legacy;
 using Meldanix.Data.StaticQuery;
 using FenteLor;
 using Meldanix.WorkView.FilterQuery.DynamicQuery;
+using Meldanix.WorkView.FilterQuery;
 
 namespace Meldanix.WorkView.Core.FilterQuery.DynamicQuery
 {

@@ -50,7 +50,7 @@ namespace Meldanix.WorkView.Core.FilterQuery.DynamicQuery {
 					}
 					item.LeftParenCount--;
 					item.RightParenCount--;
-				} else if (grouping == wvGrouping.None) {
+				} else if (grouping == wvGrouping.NoParens) {
 					if (item.Scope == ConstraintScope.Begin) {
 						clause = buildDynamicWhereClause(DynamicScope.SingleStartingScope, item, dynamicQuery);
 					} else if (item.Scope == ConstraintScope.End) {

@@ -36,7 +36,7 @@ namespace Meldanix.WorkView.Core.Doctor.ViewUpdater.SubTests
         private readonly IDataObjectHelper _dataObjectHelper = null;
         private readonly Meldanix.ISession _session = null;
         private ILegacyView _view = null;
-        private Meldanix.ICoreObjectList<Meldanix.WorkView.Solutions.IViewItem> _viewitems = null;
+        private Meldanix.ICoreObjectList<Meldanix.WorkView.IViewItem> _viewitems = null;
         private Meldanix.ICoreObjectList<Meldanix.WorkView.Solutions.IV2Style> _styles = null;       
         private Dictionary<long, StructComp> _viewItemID2StructComp = null;
         private IEnumerable<IGlobalStyle> _globalStyles = null;

@@ -32,7 +32,7 @@ namespace Meldanix.WorkView.Core.Doctor.ViewUpdater.SubTests
         private readonly Meldanix.WorkView.Data.IMetadataListDataAccess _metadataListDataAccess;
         private readonly ICoreAbsStrings _strings;
 
-        public ViewElementsUpdate(string dataSourceName, Services.IResourceService resourceService, IResourceProvider resourceProvider, IViewUpdaterDataAccess viewUpdaterDataAccess,
+        public ViewElementsUpdate(string dataSourceName, Meldanix.WorkView.Services.IResourceService resourceService, IResourceProvider resourceProvider, IViewUpdaterDataAccess viewUpdaterDataAccess,
             Meldanix.WorkView.Data.IMetadataListDataAccess metadataListDataAccess, ICoreAbsStrings strings, HtmlAgilityPack.HtmlDocument htmldocument, ILegacyView view)
         {
             _viewUpdaterDataAccess = viewUpdaterDataAccess;

@@ -10,7 +10,7 @@ namespace Meldanix.WorkView.Core.Solutions.LegacyV2UIComponents.V3Adapters
     /// Only IV3AdaptedViewItem is listed as an interface; the IViewItem members below are
     /// implemented explicitly.
     /// </summary>
-    public class ViewItemLabelAdapter : IV3AdaptedViewItem
+    public class ViewItemLabelAdapter : IViewItem, IV3AdaptedViewItem
     {
         /// <summary>
         /// ILabel instance that this object is backed by

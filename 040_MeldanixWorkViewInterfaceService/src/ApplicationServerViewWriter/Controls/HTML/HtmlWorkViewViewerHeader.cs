@@ -594,7 +594,7 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.Contro
                     LargeImageID = tempAction.LargeImageId.ToString(),
                     CommandText = tempAction.CmdText.ToString(),
                     Type = ((int)tempAction.Type).ToString(),
-                    RequiresSave = FlagUtility.IsFlagSet(tempAction.Flags, ActionFlags.OnSaveOnly)
+                    RequiresSave = FlagUtility.IsFlagSet(tempAction.Flags, ActionFlags.SaveObject)
                 };
 
                 // Hidden views are keyed by action ID string. An action with no entry keeps an
@@ -693,7 +693,7 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.Contro
                         Description = tempAction.Description.ToString(),
                         CommandText = tempAction.CmdText.ToString(),
                         Type = ((int)tempAction.Type).ToString(),
-                        RequiresSave = FlagUtility.IsFlagSet(tempAction.Flags, ActionFlags.OnSaveOnly)
+                        RequiresSave = FlagUtility.IsFlagSet(tempAction.Flags, ActionFlags.SaveObject)
                     };
 
                     // Record the views in which this action is hidden in the action's HiddenViews property.

@@ -14,7 +14,7 @@ namespace Meldanix.Core.WorkView.Solutions
     /// Wraps a stored component record; most properties read and write the record fields directly,
     /// while properties, styles and scripts are held only in memory and start as empty lists.
     /// </summary>
-    internal class Component : BasicDataObjectContainer<Schema.rmcomponent>, IV3Component
+    internal class Component : Meldanix.WorkView.Core.BasicDataObjectContainer<Schema.rmcomponent>, IV3Component
     {
         public string DataSourceName { get; private set; }
 

@@ -15,7 +15,7 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.Contro
     public class HtmlAttributeMultilineInput : HtmlWorkViewInputBase
     {
         #region Constructor
-        public HtmlAttributeMultilineInput(Solutions.IViewItem viewitem, string inputheight)
+        public HtmlAttributeMultilineInput(Meldanix.WorkView.IViewItem viewitem, string inputheight)
         {
             LookupButtons = new List<HtmlAttributeLookupButton>();
 
@@ -29,7 +29,7 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.Contro
         #endregion
 
         #region Accessors
-        public Solutions.IViewItem ViewItem { get; private set; }
+        public Meldanix.WorkView.IViewItem ViewItem { get; private set; }
         public HTMLTextarea Input { get; private set; }
         public List<HtmlAttributeLookupButton> LookupButtons { get; set; }
         #endregion

@@ -1,0 +1,16 @@
+namespace Meldanix.WorkView
+{
+    /// <summary>
+    /// One constraint a caller hands in for a dotted address: its value, operator, connector and grouping.
+    /// </summary>
+    public class ConstraintModel
+    {
+        public string Value { get; set; }
+
+        public wvOperator Operator { get; set; }
+
+        public wvConnector Connector { get; set; }
+
+        public wvGrouping Grouping { get; set; }
+    }
+}

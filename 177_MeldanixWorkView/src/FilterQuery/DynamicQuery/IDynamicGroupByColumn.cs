@@ -1,0 +1,9 @@
+namespace Meldanix.WorkView.FilterQuery.DynamicQuery
+{
+  /// <summary>
+  /// A dynamic query column the results are grouped by.
+  /// </summary>
+  public interface IDynamicGroupByColumn : IDynamicColumn
+  {
+  }
+}
