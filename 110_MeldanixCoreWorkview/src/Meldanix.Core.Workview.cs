@@ -52,6 +52,7 @@ using FenteLor;
 using Meldanix.Server.Workflow;
 using Meldanix.Server.Workflow.CallWCFServiceHelpers;
 using Meldanix.Services;
+using static Meldanix.Services.Configuration;
 using Meldanix.Types;
 using Meldanix.Types.Serialization;
 using Meldanix.Unity.Scripts.Engine.Core;
