@@ -8,7 +8,7 @@ namespace Meldanix.WorkView.Core
 	/// </summary>
 	public class AttributeValueMappingResolver : IAttributeMappingResolver
 	{
-		public Object ResolveValue( ISession session, IAttributeMapping mapping, IImportContext context )
+		public object ResolveValue( ISession session, IAttributeMapping mapping, IImportContext context )
 		{
 			// Assumes the mapping is an IAttributeValueMapping; any other mapping leaves m null
 			// and the switch throws.

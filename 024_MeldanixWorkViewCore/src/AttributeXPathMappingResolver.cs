@@ -10,7 +10,7 @@ namespace Meldanix.WorkView.Core
   /// </summary>
   public class AttributeXPathMappingResolver : IAttributeMappingResolver
   {
-    public Object ResolveValue( ISession session, IAttributeMapping mapping, IImportContext context )
+    public object ResolveValue( ISession session, IAttributeMapping mapping, IImportContext context )
     {
       IAttributeXPathMapping m = mapping as IAttributeXPathMapping;
 

@@ -196,6 +196,15 @@ namespace Meldanix.WorkView.Core
 			get { return FlagUtility.IsFlagSet(Flags, ClassFlags.ExtendableOnCreate); }
 		}
 
+		/// <summary>
+		/// True when the class's data lives outside WorkView: ODBC, linked server, WCF, LOB broker or Unity script.
+		/// </summary>
+		[DatabaseColumn("flags", (long)(ClassFlags.ODBCExternal | ClassFlags.LinkedExternal | ClassFlags.UnityScriptSourced | ClassFlags.WCFExternal | ClassFlags.LOBBrokerExternal))]
+		public bool IsExternal
+		{
+			get { return (Flags & (ClassFlags.ODBCExternal | ClassFlags.LinkedExternal | ClassFlags.UnityScriptSourced | ClassFlags.WCFExternal | ClassFlags.LOBBrokerExternal)) != 0; }
+		}
+
 		[DatabaseColumn("flags", (long)ClassFlags.LinkedExternal)]
 		public bool IsLinkedExternal
 		{

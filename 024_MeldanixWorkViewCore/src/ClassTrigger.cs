@@ -193,10 +193,10 @@ namespace Meldanix.WorkView.Core
 		/// True if this class trigger is for a calculation 
 		/// (As Opposed to something like maintaining an attribute value)
 		/// </summary>
-		[DatabaseColumn("flags", (long)AggregateFlags.Calculation)]
+		[DatabaseColumn("flags", (long)AggregateFlags.UseCalculatedSource)]
 		public bool IsCalculation
 		{
-			get { return FlagUtility.IsFlagSet(this.Flags, AggregateFlags.Calculation); }
+			get { return FlagUtility.IsFlagSet(this.Flags, AggregateFlags.UseCalculatedSource); }
 		}
 
 		/// <summary>
@@ -208,16 +208,16 @@ namespace Meldanix.WorkView.Core
 			get { return this.DataObject.disabled == 1; }
 		}
 
-		[DatabaseColumn("flags", (long)AggregateFlags.ForAttributeMaintenance)]
+		[DatabaseColumn("flags", (long)AggregateFlags.IsForAttributeMaintenance)]
 		public bool IsForAttributeMaintenance
 		{
-			get { return FlagUtility.IsFlagSet(this.Flags, AggregateFlags.ForAttributeMaintenance); }
+			get { return FlagUtility.IsFlagSet(this.Flags, AggregateFlags.IsForAttributeMaintenance); }
 		}
 
-		[DatabaseColumn("flags", (long)AggregateFlags.LiveUpdated)]
+		[DatabaseColumn("flags", (long)AggregateFlags.EnableLiveUpdate)]
 		public bool IsLiveUpdateEnabled
 		{
-			get { return FlagUtility.IsFlagSet(this.Flags, AggregateFlags.LiveUpdated); }
+			get { return FlagUtility.IsFlagSet(this.Flags, AggregateFlags.EnableLiveUpdate); }
 		}
 
 		public IEquationManifest Manifest

@@ -336,10 +336,10 @@ namespace Meldanix.WorkView.Core
         /// Gets whether or not the dataset is backed by a filter. </summary>
         /// <value><b>true</b> if the dataset is backed by a filter; otherwise <b>false</b>.</value>
         /// <remarks>The database flag that indicates whether the dataset is filter backed is <see cref="F:Meldanix.WorkView.DatabaseFlagConstants.EXTGATEFILTERBACKEDDATASOURCE" />.</remarks>
-        [DatabaseColumn("flags", (long)DataSetFlags.ExternalFilterBackedDataSource)]
+        [DatabaseColumn("flags", (long)DataSetFlags.IsFilterDataSet)]
         public bool IsFilterDataSet
         {
-            get { return Flags.IsFlagSet(DataSetFlags.ExternalFilterBackedDataSource); }
+            get { return Flags.IsFlagSet(DataSetFlags.IsFilterDataSet); }
         }
 
         /// <summary>

@@ -551,7 +551,7 @@ namespace Meldanix.WorkView.Core
 		/// <param name="obj">Object to use.</param>
 		/// <param name="mapping">Mapping to resolve.</param>
 		/// <returns>Value to be inserted into document.</returns>
-		protected virtual Object ResolveMapping( IObject obj, IAttributeMapping mapping )
+		protected virtual object ResolveMapping( IObject obj, IAttributeMapping mapping )
 		{
 			if( mapping is IAttributeXPathMapping )
 			{
@@ -732,7 +732,7 @@ namespace Meldanix.WorkView.Core
 		/// <param name="root">Root node for document.</param>
 		/// <param name="attributeMapping">Attribute mapping of value.</param>
 		/// <param name="value">Value to write.</param>
-		protected virtual void WriteValueNode( XmlNode root, IAttributeMapping attributeMapping, Object value )
+		protected virtual void WriteValueNode( XmlNode root, IAttributeMapping attributeMapping, object value )
 		{
 			// check for localized string attribute values, use unlocalized value if not localized
 			if( value is IAttributeValue )

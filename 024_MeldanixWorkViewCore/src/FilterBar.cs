@@ -56,14 +56,14 @@ namespace Meldanix.WorkView.Core
 			}
 		}
 
-		[DatabaseColumn(rmfilterbarColumn.flags, (long)global::Meldanix.WorkView.FilterBarFlags.UserDefinedFilterBar)]
+		[DatabaseColumn(rmfilterbarColumn.flags, (long)global::Meldanix.WorkView.FilterBarFlags.IsUserDefined)]
 		public bool IsUserDefined
 		{
 			get
 			{
 				// True when the UserDefinedFilterBar bit is set in Flags, whatever other bits are
 				// present.
-				return (this.Flags & (long)FilterBarFlags.UserDefinedFilterBar) != 0L;
+				return (this.Flags & (long)FilterBarFlags.IsUserDefined) != 0L;
 			}
 		}
 

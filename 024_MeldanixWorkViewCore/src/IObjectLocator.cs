@@ -1,3 +1,5 @@
+using System;
+
 namespace Meldanix.WorkView.Core;
 
 /// <summary>

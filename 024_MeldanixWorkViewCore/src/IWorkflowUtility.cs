@@ -19,7 +19,7 @@ namespace Meldanix.WorkView.Core
         /// declares NonManualOnly. Which default applies depends on the static type the caller
         /// uses.
         /// </summary>
-        bool AddToConfiguredLifeCycles(ISession session, long classID, long objectID, GetLifeCycleMode getLifeCycleMode = GetLifeCycleMode.ManualOnly, bool checkExistsFirst = false);
+        bool AddToConfiguredLifeCycles(ISession session, long classID, long objectID, GetLifeCycleMode getLifeCycleMode = GetLifeCycleMode.DeferredAdd, bool checkExistsFirst = false);
         bool AddToSpecifiedLifeCycles(ISession session, long lifecycleID, long classID, long objectID, bool checkExistsFirst = false);
 
         bool RemoveFromConfiguredLifeCycles(ISession session, long classID, long objectID);

@@ -9,7 +9,7 @@ namespace Meldanix.WorkView.Core
 	///     The current import context including the objects currently imported.
 	///     and the current position of the xpath navigator.
 	/// </summary>
-	public class ImportContext : IImportContext
+	public class ImportContext : IImportContext, IEnumerable<ITransientObjectInstance>
 	{
 		private IApplication _application;
 		private Stack<IDataAddressable> _contextStack;

@@ -543,7 +543,7 @@ namespace Meldanix.WorkView.Core
 			return _wvClass;
 		}
 
-		public IObject GetObject(GetObjectFlags getObjectFlags = GetObjectFlags.GetForUpdate)
+		public IObject GetObject(GetObjectFlags getObjectFlags = GetObjectFlags.Full)
 		{
 			if (_wvObject == null)
 			{

@@ -745,11 +745,11 @@ namespace Meldanix.WorkView.Core
                 {
                     toReturn[item.Key.ID] = item.Key;
                 }
-                else if (getLifeCycleMode == GetLifeCycleMode.ManualOnly && delayOption)
+                else if (getLifeCycleMode == GetLifeCycleMode.DeferredAdd && delayOption)
                 {
                     toReturn[item.Key.ID] = item.Key;
                 }
-                else if (getLifeCycleMode == GetLifeCycleMode.NonManualOnly && !delayOption)
+                else if (getLifeCycleMode == GetLifeCycleMode.AddOnCreate && !delayOption)
                 {
                     toReturn[item.Key.ID] = item.Key;
                 }
@@ -760,7 +760,7 @@ namespace Meldanix.WorkView.Core
         /// <summary>
         /// This method is used to add a WorkViewObject to the lifecycles that its doctype is configured for.
         /// </summary>
-        public bool AddToConfiguredLifeCycles(ISession session, long classID, long objectID, GetLifeCycleMode getLifeCycleMode = GetLifeCycleMode.NonManualOnly, bool checkExistsFirst = false)
+        public bool AddToConfiguredLifeCycles(ISession session, long classID, long objectID, GetLifeCycleMode getLifeCycleMode = GetLifeCycleMode.AddOnCreate, bool checkExistsFirst = false)
         {
             var lifecyclesToAddTo = GetClassLifeCycles(session, classID, getLifeCycleMode).Values;
 

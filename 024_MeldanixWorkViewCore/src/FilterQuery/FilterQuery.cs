@@ -283,6 +283,22 @@ namespace Meldanix.WorkView.Core.FilterQuery
 
         public abstract long ExecuteForCount();
 
+        public abstract IFilterConstraint AddConstraint(string dottedAddress, wvOperator op, object value, wvConnector connector = wvConnector.AndConnector, wvGrouping grouping = wvGrouping.NoParens);
+
+        public abstract ICoreObjectList<IFilterConstraint> AddConstraint(string dottedAddress, wvOperator op, Array valueArray, wvConnector finalConnector = wvConnector.AndConnector);
+
+        public abstract ICoreObjectList<IFilterConstraint> AddDTAConstraintForDocument(IDocTypeAssociation docTypeAssociation, long docID);
+
+        public abstract void AddDateConstraint(string dottedAddress, wvOperator op, string value, wvConnector connector = wvConnector.AndConnector, wvGrouping grouping = wvGrouping.NoParens);
+
+        protected abstract GenericDataObjectList ExecuteBaseQuery(long maxResults = -1);
+
+        public abstract void ConstrainToRelatedObject(long classID, long objectID, FilterExecution_BaseObjectMode? baseObjectMode = null, bool suppressException = false, long sourceAttributeId = 0);
+
+        public abstract void ForceQueryToRunAsSameClassAssociation(long classId);
+
+        public abstract LookaheadConstraintResultListModel GetFormattedLookaheadResults(string dottedAddress, long? requestedMaxResults = null);
+
         public IFilterViewAttribute AddViewAttribute(string dottedAddress, string heading, bool isDisplayAttribute = true)
         {
             return this.AddViewAttribute(this._dataObjectHelper.ProviderAccess.DottedAddressProvider.CreateDottedAddress(this.Session, this.Class, dottedAddress), heading, isDisplayAttribute);

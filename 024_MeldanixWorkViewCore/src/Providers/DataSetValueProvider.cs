@@ -75,7 +75,7 @@ namespace Meldanix.WorkView.Core.Providers {
 
 		public ICoreObjectList<IDataSetValue> PreviewExternalDataSetValues_LocalOrLinkedServer(Meldanix.ISession session,
 			string linkedServerName, string linkedServerDBName, string tableName, string columnName,
-			DataSetFlags flags = DataSetFlags.GetExternalDataLive_LinkedServer) {
+			DataSetFlags flags = DataSetFlags.LinkedExternal) {
 
 			DataSetDataAccess dsDataAccess = new DataSetDataAccess(_dataObjectHelper);
 			// A preview uses ID 0 and a placeholder name because the data set is not saved yet. No
@@ -86,7 +86,7 @@ namespace Meldanix.WorkView.Core.Providers {
 
 		public ICoreObjectList<IDataSetValue> PreviewExternalDataSetValues_ODBCConnection(Meldanix.ISession session,
 			string odbcSourceName, string odbcUserName, string tableName, string columnName, string plainTextPassword,
-			DataSetFlags flags = DataSetFlags.GetExternalDataLive_ODBC) {
+			DataSetFlags flags = DataSetFlags.ODBCExternal) {
 
 			DataSetDataAccess dsDataAccess = new DataSetDataAccess(_dataObjectHelper);
 			// No linked-server arguments are passed on the ODBC path.

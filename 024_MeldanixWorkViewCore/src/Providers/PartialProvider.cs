@@ -315,7 +315,7 @@ namespace Meldanix.WorkView.Core.Providers
 
         #endregion
 
-        [ExcludeFromCodeCoverage(Justification = "Unable to implement mock of typed dotted address when testing")]
+        [ExcludeFromCodeCoverage] // Unable to implement mock of typed dotted address when testing
         private static IPartialAttribute getPartialAttributeFromDottedAddress(DottedAddressProvider dottedAddressProvider, long partialId, string dataSourceName, IClass cls, string dataAddressStr, string displayName = null)
         {
             // Returns null unless the address resolves to a valid dotted address on the given
@@ -328,7 +328,7 @@ namespace Meldanix.WorkView.Core.Providers
             return null;
         }
 
-        [ExcludeFromCodeCoverage(Justification = "Unable to implement mock of typed dotted address when testing")]
+        [ExcludeFromCodeCoverage] // Unable to implement mock of typed dotted address when testing
         private static PartialAttribute getPartialAttributeFromAttribute(long partialId, string dataAddressStr, string displayName, long flags = 0)
         {
             // ID 0 marks the attribute as new and not yet persisted.

@@ -8,7 +8,7 @@ namespace Meldanix.WorkView.Core.ReportProcessor
 	/// </summary>
 	public class AggregateNameValueMap : Dictionary<string, decimal>
 	{
-        public AggregateNameValueMap(AttributeType dataType = AttributeType.Undefined)
+        public AggregateNameValueMap(AttributeType dataType = AttributeType.Unknown)
         {
             DataType = dataType;
         }
@@ -16,7 +16,7 @@ namespace Meldanix.WorkView.Core.ReportProcessor
         /// <summary>
         /// The parameterless subclass constructor leaves this as Undefined.
         /// </summary>
-        public AttributeType DataType { get; internal set; } = AttributeType.Undefined;
+        public AttributeType DataType { get; internal set; } = AttributeType.Unknown;
 
         public bool IsStackedMap { get; protected set; } = false;
 

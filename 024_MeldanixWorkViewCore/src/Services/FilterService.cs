@@ -998,7 +998,7 @@ namespace Meldanix.WorkView.Core.Services
     /// <summary>
     /// Removes the overrides of every user of the filter. The context argument is not used.
     /// </summary>
-    public void DeleteFilterUserOverridesForFilter( string dataSourceName, long forFilterId, FilterExecutionContext context = FilterExecutionContext.None )
+    public void DeleteFilterUserOverridesForFilter( string dataSourceName, long forFilterId, FilterExecutionContext context = FilterExecutionContext.Normal )
     {
       FilterUserOverrideDataAccess.DeleteAllUserOverridesForFilter( dataSourceName, forFilterId );
     }

@@ -296,7 +296,7 @@ namespace Meldanix.WorkView.Core.Services
 
             if ((options & StoreObjectOptions.BypassLifeCycle) == 0)
             {
-                _workflowUtility.AddToConfiguredLifeCycles(session, wvClass.ID, wvObject.ID, GetLifeCycleMode.CREATE, false);
+                _workflowUtility.AddToConfiguredLifeCycles(session, wvClass.ID, wvObject.ID, GetLifeCycleMode.AddOnCreate, false);
             }
 
             if(wvObject != null)
@@ -2321,7 +2321,7 @@ namespace Meldanix.WorkView.Core.Services
                             wvObject.ActiveStatus = ObjectStatus.ACTIVE;
                             dataAccess.Activate(session, baseClass, wvObject);
 
-                            _workflowUtility.AddToConfiguredLifeCycles(session, wvObject.ClassID, wvObject.ID, GetLifeCycleMode.ACTIVATE, true);
+                            _workflowUtility.AddToConfiguredLifeCycles(session, wvObject.ClassID, wvObject.ID, GetLifeCycleMode.DeferredAdd, true);
 
                             if (executeEvents)
                             {

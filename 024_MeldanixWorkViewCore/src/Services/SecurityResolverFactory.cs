@@ -47,7 +47,7 @@ namespace Meldanix.WorkView.Core.Services
         /// <summary>
         /// Unless the caller says otherwise, the resolver uses the solution security context.
         /// </summary>
-        public ISecurityResolver CreateSecurityResolver(string dataSourceName, SecurityContext securityContext = SecurityContext.UseSolution)
+        public ISecurityResolver CreateSecurityResolver(string dataSourceName, SecurityContext securityContext = SecurityContext.Normal)
         {
             return new SecurityResolver(
                 dataSourceName,

@@ -43,13 +43,13 @@ namespace Meldanix.WorkView.Core.Solutions
             }
         }
 
-        public Meldanix.WorkView.Solutions.ComponentProperty ComponentPropertyType 
+        public Meldanix.WorkView.ComponentProperty ComponentPropertyType 
         {
             get
             {
                 // Stored as an int. Any value stored in the row is cast to the enum without
                 // validation.
-                return (Meldanix.WorkView.Solutions.ComponentProperty)this.DataObject.rmcomponentproperty;
+                return (Meldanix.WorkView.ComponentProperty)this.DataObject.rmcomponentproperty;
             }
             set
             {    

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.Linq;
 using System.Reflection;
-using ApplicationServerViewBuilder = Meldanix.WorkView.ObjectServices.Data.ApplicationServerViewBuilder;
 using Microsoft.Extensions.Options;
 using Microsoft.Extensions.Logging;
 using Meldanix.Core.OnDemandDiagnostics;

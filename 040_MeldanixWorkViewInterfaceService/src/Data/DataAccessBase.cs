@@ -70,7 +70,7 @@ namespace Meldanix.WorkView.InterfaceServices.Data
 
         #region Public Methods
 
-        public virtual void Insert(Meldanix.WorkView.Data.IDataObjectContainer<T> dObjContainer)
+        public virtual void Insert(Meldanix.WorkView.IDataObjectContainer<T> dObjContainer)
         {
             Guard.VerifyArgumentNotNull(dObjContainer, nameof(dObjContainer));
 
@@ -96,7 +96,7 @@ namespace Meldanix.WorkView.InterfaceServices.Data
             context.Insert(dObj);
         }
 
-        public virtual void Update(Meldanix.WorkView.Data.IDataObjectContainer<T> dObjContainer)
+        public virtual void Update(Meldanix.WorkView.IDataObjectContainer<T> dObjContainer)
         {
             Guard.VerifyArgumentNotNull(dObjContainer, nameof(dObjContainer));
 

@@ -7,6 +7,7 @@ using Meldanix.WorkView.InterfaceServices.Interfaces;
 using Meldanix.Common;
 using Meldanix.Data.Database;
 using Meldanix.WorkView.Data;
+using IItemListEntryDataAccess = Meldanix.WorkView.InterfaceServices.Interfaces.IItemListEntryDataAccess;
 
 namespace Meldanix.WorkView.InterfaceServices.Data
 {
@@ -49,7 +50,7 @@ namespace Meldanix.WorkView.InterfaceServices.Data
 
         private IQuery _getObjectListEntriesForType = Select.From<rmitemlistentry>().Where.Column(rmitemlistentry.Columns.APPID).Equals.Value.And.Column(rmitemlistentry.Columns.USERNUM).Equals.Value.And.Column(rmitemlistentry.Columns.RMITEMTYPE).Equals.Value.And.Column(rmitemlistentry.Columns.RMLISTTYPE).Equals.Value
             .OrderAscendingBy.Column(rmitemlistentry.Columns.SEQUENCEID).OrderDescendingBy.Column(rmitemlistentry.Columns.ENTRYDATE).EndQuery;
-        public ICoreObjectList<IItemListEntry> GetObjectListEntriesForType(ISession session, long applicationID, ItemListType listType)
+        public ICoreObjectList<IItemListEntry> GetObjectListEntriesForType(ISession session, long applicationID, Meldanix.WorkView.InterfaceServices.Enumerations.ItemListType listType)
         {
             // The item type is fixed at zero here; arguments follow the WHERE order: application,
             // user, item type, list type.

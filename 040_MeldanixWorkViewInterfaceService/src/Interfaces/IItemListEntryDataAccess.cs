@@ -36,6 +36,6 @@ namespace Meldanix.WorkView.InterfaceServices.Interfaces
         /// Moves existing entries to the object's current class; the long is presumably a row
         /// count.
         /// </summary>
-        long UpdateObjectsClass(string dataSourceName, Meldanix.WorkView.InterfaceServices.Interfaces.IObject wvObject);
+        long UpdateObjectsClass(string dataSourceName, Meldanix.WorkView.IObject wvObject);
     }
 }

@@ -13,7 +13,7 @@ namespace Meldanix.WorkView.InterfaceServices.Interfaces
         bool RemoveFromItemList(Meldanix.ISession session, IObject wvObject,
             long applicationID, Meldanix.WorkView.InterfaceServices.Enumerations.ItemListType listType);
 
-        long UpdateObjectsClass(string dataSourceName, Meldanix.WorkView.InterfaceServices.Interfaces.IObject wvObject);
+        long UpdateObjectsClass(string dataSourceName, Meldanix.WorkView.IObject wvObject);
 
         /// <summary>
         /// Clears both lists for the object.
@@ -22,7 +22,7 @@ namespace Meldanix.WorkView.InterfaceServices.Interfaces
 
         bool DeleteFavoriteObject(Meldanix.ISession session, long classID, long objectID);
 
-        CreateFavoriteObjectResult UpdateExistingOrCreateNewFavoriteObject(Meldanix.ISession session, IApplication application, Meldanix.WorkView.InterfaceServices.Interfaces.IObject wvObject, string itemName);
+        CreateFavoriteObjectResult UpdateExistingOrCreateNewFavoriteObject(Meldanix.ISession session, IApplication application, Meldanix.WorkView.IObject wvObject, string itemName);
 
         /// <summary>
         /// itemName is optional and may be null; returns the entry's ID.

@@ -245,7 +245,7 @@ namespace Meldanix.WorkView.InterfaceServices.QueryResultWriters {
 		/// non-empty list, because with zero items the trailing-comma Remove would get -1 and
 		/// throw.
 		/// </summary>
-		private string getDocuments(ICoreObjectList<IObjectDocument> wvDocs, FolderType folder, DocumentSourceType source = DocumentSourceType.Primary) {
+		private string getDocuments(ICoreObjectList<IObjectDocument> wvDocs, FolderType folder, DocumentSourceType source = DocumentSourceType.Onbase) {
             string documents = string.Empty;
             foreach (var doc in wvDocs) {
 				// ItemNum 0 marks a Central Doc Storage entry. It gets Id -1, the default icon and

@@ -279,7 +279,7 @@ namespace Meldanix.WorkView.InterfaceServices.Services
             ISession session,
             IObject wvObject,
             long applicationID,
-            ItemListType listType)
+            Meldanix.WorkView.InterfaceServices.Enumerations.ItemListType listType)
         {
             bool exists = false;
             ICoreObjectList<IItemListEntry> itemListEntries = _itemListEntryProvider.GetItemListEntries(session, applicationID);

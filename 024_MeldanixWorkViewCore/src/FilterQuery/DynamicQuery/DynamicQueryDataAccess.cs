@@ -15,7 +15,7 @@ using System.Text;
 
 namespace Meldanix.WorkView.Core.FilterQuery.DynamicQuery
 {
-	public class DynamicQueryDataAccess : DataAccessBase, IDynamicQueryDataAccess
+	public class DynamicQueryDataAccess : Meldanix.Data.Legacy.DataAccessBase, IDynamicQueryDataAccess
 	{
         #region private members
         private bool _isOdbcExternalCursor;
@@ -189,7 +189,7 @@ namespace Meldanix.WorkView.Core.FilterQuery.DynamicQuery
             return returnList;
         }
 
-        protected override Meldanix.Data.Database.OnBaseDatabase Database
+        protected internal override Meldanix.Data.Database.OnBaseDatabase Database
         {
             get
             {

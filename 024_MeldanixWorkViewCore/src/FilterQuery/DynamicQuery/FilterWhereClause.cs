@@ -36,7 +36,7 @@ namespace Meldanix.WorkView.Core.FilterQuery.DynamicQuery
             _sqlFunction = sqlFunction;
         }
 
-        public FilterWhereClause(IDataObjectHelper dataObjectHelper, string dataAddress, Meldanix.Data.Operator op, object columnValue, Meldanix.Data.Connector con, wvGrouping group, string dataSourceName, long leftParaCount = 0, long rightParaCount = 0, Meldanix.Data.ConstraintScope scope = ConstraintScope.Default, long classID = 0) : base(op, columnValue, con, group, scope)
+        public FilterWhereClause(IDataObjectHelper dataObjectHelper, string dataAddress, Meldanix.Data.Operator op, object columnValue, Meldanix.Data.Connector con, wvGrouping group, string dataSourceName, long leftParaCount = 0, long rightParaCount = 0, Meldanix.Data.ConstraintScope scope = ConstraintScope.None, long classID = 0) : base(op, columnValue, con, group, scope)
         {
             _dataObjectHelper = dataObjectHelper;
             _dataAddress = dataAddress == "97" ? "99" : dataAddress;

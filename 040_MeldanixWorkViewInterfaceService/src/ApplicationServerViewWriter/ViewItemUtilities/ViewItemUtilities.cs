@@ -1139,7 +1139,7 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.ViewIt
 
                 // The page changes after the results are settled, so the offset applies to either
                 // freshly computed or cached results.
-                if (!pagination.Equals(PaginationType.None))
+                if (!pagination.Equals(PaginationType.NONE))
                 {
                     fqCacheResults.paginationDetails.changePage(pagination);
                 }

@@ -162,7 +162,7 @@ namespace Meldanix.WorkView.Core.UniversalDocument.PerceptiveContent.DataContrac
             return enumvalue;
         }
 
-        public List<Object> ToObjectDocumentList()
+        public List<object> ToObjectDocumentList()
         {
             return null;
         }

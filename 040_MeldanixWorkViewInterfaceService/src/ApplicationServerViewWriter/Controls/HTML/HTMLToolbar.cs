@@ -1,5 +1,4 @@
 using Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.Controls.HTML.Buttons;
-using SPContracts = Meldanix.WorkView.Shared.SmartPage.Contracts;
 
 namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.Controls.HTML
 {

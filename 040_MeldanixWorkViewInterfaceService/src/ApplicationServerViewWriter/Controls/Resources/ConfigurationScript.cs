@@ -310,7 +310,7 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.Contro
 		/// <summary>
 		/// Writes out the client AttributeMask data including mask Defintions.
 		/// </summary>
-		protected static void WriteAttributeMaskData(StringBuilder json, System.Collections.Generic.IEnumerable<Providers.IAttributeMaskDefinition> definitions)
+		protected static void WriteAttributeMaskData(StringBuilder json, System.Collections.Generic.IEnumerable<Meldanix.WorkView.IAttributeMaskDefinition> definitions)
 		{
 			// Only the newline between mask entries changes with debug mode.
 			string lineBreak = (_isDebugging) ? Environment.NewLine : String.Empty;

@@ -178,7 +178,7 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.ViewIt
                                                      Dictionary<string, SortType> sorts,
                                                      string sourceDottedAddress,
                                                      string linkedDottedAddress,
-                                                     PaginationType paginationDirection = PaginationType.None,
+                                                     PaginationType paginationDirection = PaginationType.NONE,
                                                      int itemsPerPage = 0)
         {
             // The JSON is built by hand so that the uuid is always written first, whether or not

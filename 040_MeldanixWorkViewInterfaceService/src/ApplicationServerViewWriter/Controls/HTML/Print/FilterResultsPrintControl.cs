@@ -29,7 +29,7 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.Contro
             private HTMLTableRow _headerRow = null;
             private HTMLTableRow _footerRow = null;
             private int _numHeaderColumns = 0;
-            private Dictionary<long, Meldanix.Core.AttributeType> columnTypes = new Dictionary<long, AttributeType>();
+            private Dictionary<long, AttributeType> columnTypes = new Dictionary<long, AttributeType>();
             private List<IFilterDisplayColumn> columns = new List<IFilterDisplayColumn>();
 
             public FilterResultPrintResultWriter(Session session, HTMLHeaderedTable element)

@@ -20,6 +20,7 @@ using Meldanix.Types;
 using Meldanix.WorkView.Internal;
 using Meldanix.WorkView.RuleBuilder;
 using Meldanix.WorkView.Providers;
+using ITemplate = Meldanix.WorkView.Solutions.ITemplate;
 
 namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.Controls.HTML.Screen
 {

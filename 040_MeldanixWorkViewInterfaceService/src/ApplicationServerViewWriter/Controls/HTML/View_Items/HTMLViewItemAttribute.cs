@@ -8,7 +8,6 @@ using Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.Controls.H
 using Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.Controls.HTML.Inputs;
 using Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.Controls.HTML.Labels;
 using Meldanix.WorkView.Providers;
-using HTMLEnumerations = Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.Controls.HTML.Enumerations;
 
 namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.Controls.HTML.View_Items
 {
