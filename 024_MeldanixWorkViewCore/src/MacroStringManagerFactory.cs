@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Meldanix.Data;
 using Meldanix.WorkView.Internal;
 using Meldanix.WorkView.Services;
-using LegacyQuery = Meldanix.WorkView.ResultAssist;
 using Meldanix.WorkView.Attributes;
 using Meldanix.Logging;
 using Meldanix.Common;

@@ -123,7 +123,7 @@ namespace Meldanix.WorkView.Core
             return null;
         }
 
-        public Dictionary<string, Object> GetNextRawValue( )
+        public Dictionary<string, object> GetNextRawValue( )
         {
             if ( this._batchSize != -1 )
             {

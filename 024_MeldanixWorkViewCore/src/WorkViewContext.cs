@@ -10,13 +10,6 @@ using FenteLor;
 using Meldanix.WorkView;
 using Meldanix.WorkView.Core;
 using Meldanix.WorkView.Shared;
-using MF = Meldanix.WorkView.Fields;
-using ASys = Meldanix.WorkView.AdministrativeSystem;
-using ST = Meldanix.WorkView.StatusTracking;
-using DBA = Meldanix.WorkView.DatabaseADO;
-using USer = Meldanix.WorkView.UserSecurity;
-using LicenseState = Meldanix.WorkView.License.WvLicenseState;
-using AuditLog = Meldanix.WorkView.AuditLogging;
 using System.Linq;
 using Meldanix.Unity.Scripts.Engine;
 

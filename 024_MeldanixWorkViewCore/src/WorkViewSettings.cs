@@ -6,7 +6,6 @@ using Meldanix.Core;
 using Meldanix.Logging;
 using Meldanix.Types;
 using Meldanix.Logging.Audit;
-using License = Meldanix.WorkView.License;
 using MS = Microsoft.Win32;
 using SC = System.Configuration;
 

@@ -22,7 +22,7 @@ namespace Meldanix.WorkView.Core.ReportProcessor
 
 		#region IterativeTemplate Overrides
 
-		protected override Boolean InitializeIteration(Object sourceObject)
+		protected override Boolean InitializeIteration(object sourceObject)
 		{
             if (! (sourceObject is IDocument))
             {
@@ -39,7 +39,7 @@ namespace Meldanix.WorkView.Core.ReportProcessor
             return true;
 		}
 		
-        protected override Object GetNextObject()
+        protected override object GetNextObject()
 		{
 			if (_keyRecords == null)
 			{

@@ -12,7 +12,7 @@ using HtmlAgilityPack;
 using Meldanix.Logging;
 using ICoreObjectList_IV2ViewItem = Meldanix.ICoreObjectList<Meldanix.WorkView.IV2ViewItem>;
 using IReadOnlyDictionary_string_string = System.Collections.Generic.IReadOnlyDictionary<string, string>;
-using IEnumerable_ValueTuple_ComponentDataSourceType_Int64 = System.Collections.Generic.IEnumerable<(Meldanix.WorkView.ComponentDataSourceType dataSourceType, System.Int64 id)>;
+using IEnumerable_ValueTuple_ComponentDataSourceType_Int64 = System.Collections.Generic.IEnumerable<(Meldanix.WorkView.ComponentDataSourceType Type, System.Int64 Id)>;
 using String = System.String;
 using rmview = FenteLor.rmview;
 using Meldanix.Providers;

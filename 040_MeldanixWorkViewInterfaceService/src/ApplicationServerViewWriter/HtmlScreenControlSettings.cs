@@ -57,6 +57,6 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter
 		/// <summary>
 		/// Each entry pairs a screen ID with an action ID.
 		/// </summary>
-		public IList<(long ScreenID, long ActionID)> HiddenActions { get; set; }
+		public IList<(long, long)> HiddenActions { get; set; }
 	}
 }

@@ -8,7 +8,7 @@ namespace Meldanix.WorkView.Solutions
 	/// without directly using Schema.
 	/// </summary>
 
-	public interface IV2ViewItemFilterColumn : ICoreObjectIndexedById, IDataObjectContainer<rmviewitemfiltercolumn>
+	public interface IV2ViewItemFilterColumn : ICoreObjectIndexedById, IDataObjectContainer<rmviewitemedfltcol>
 	{
 	}
 }

@@ -25,7 +25,7 @@ namespace Meldanix.WorkView.Core.Doctor.ViewUpdater
 				CoreObjectList<IComponentProp> propertyList = new CoreObjectList<IComponentProp>();
 				CoreObjectList<IComponentStyle> styleList = new CoreObjectList<IComponentStyle>();
 				CoreObjectList<IComponentScript> scriptList = new CoreObjectList<IComponentScript>();
-				CoreObjectList<ResourceDescription.IDescription> descriptionList = new CoreObjectList<ResourceDescription.IDescription>();
+				CoreObjectList<IDescription> descriptionList = new CoreObjectList<IDescription>();
 				CoreObjectList<IMutableResourceProperties> resourceList = new CoreObjectList<IMutableResourceProperties>();
 				IList<FenteLor.exporttranslate> exportTranslateList = new List<FenteLor.exporttranslate>();
 
@@ -101,7 +101,7 @@ namespace Meldanix.WorkView.Core.Doctor.ViewUpdater
 		/// Property keys come from one reserved block, while each description or resource gets its
 		/// own single-key request to the generator as it is found.
 		/// </summary>
-		private static void updateComponentPropertyKeys(string dataSourceName, IDBCommandDataAccess dataAccess, CoreObjectList<IComponentProp> propertyList, CoreObjectList<ResourceDescription.IDescription> descriptionList, CoreObjectList<IMutableResourceProperties> resourceList)
+		private static void updateComponentPropertyKeys(string dataSourceName, IDBCommandDataAccess dataAccess, CoreObjectList<IComponentProp> propertyList, CoreObjectList<IDescription> descriptionList, CoreObjectList<IMutableResourceProperties> resourceList)
 		{
 			long propertyID = FenteLor.KeyGenerator.GenerateKey<FenteLor.rmkey>(dataSourceName, FenteLor.rmcomponentprop.TableName, propertyList.Count);
 

@@ -12,7 +12,7 @@ namespace Meldanix.WorkView.Core.Doctor.DataObjectUpdater.Updates
 	/// This class has the purpose of removing rmcomponentscript's based solely on their componentId column.
 	/// If their associated rmcomponent does not exist in the DB, the entry will be deleted.
 	/// </summary>
-	[DataObjectUpdate(WorkViewDoctorTests.RemoveOrphanedComponentScripts)]
+	[DataObjectUpdate(WorkViewDoctorTests.RemoveOrphanedScripts)]
 	internal class ComponentScripts_RemoveOrphans : DataObjectUpdateBase<rmcomponentscript>, IDataObjectUpdate
 	{
 		private readonly ICoreAbsStrings _strings;

@@ -8,7 +8,7 @@ using Meldanix.WorkView.Core.Doctor;
 
 namespace Meldanix.WorkView.Core.Doctor.DataObjectUpdater.Updates
 {
-	[DataObjectUpdate(WorkViewDoctorTests.InvalidComponentScriptWhitespace)]
+	[DataObjectUpdate(WorkViewDoctorTests.RemoveUnnecessaryWhiteSpaceFromScripts)]
 	public class ComponentScripts_RemoveWhitespace : DataObjectUpdateBase<rmcomponentscript>, IDataObjectUpdate
 	{
 		private readonly ICoreAbsStrings _strings;

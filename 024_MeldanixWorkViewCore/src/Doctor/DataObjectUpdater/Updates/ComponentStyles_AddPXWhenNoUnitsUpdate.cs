@@ -9,7 +9,7 @@ using Meldanix.WorkView.Core.Doctor;
 
 namespace Meldanix.WorkView.Core.Doctor.DataObjectUpdater.Updates
 {
-	[DataObjectUpdate(WorkViewDoctorTests.AddPXWhenNoUnitsComponentStyles)]
+	[DataObjectUpdate(WorkViewDoctorTests.ComponentStyles_AddPXWhenNoUnits)]
 	internal class ComponentStyles_AddPXWhenNoUnitsUpdate : DataObjectUpdateBase<rmcomponentstyles>, IDataObjectUpdate
 	{
 		private readonly ICoreAbsStrings _strings;

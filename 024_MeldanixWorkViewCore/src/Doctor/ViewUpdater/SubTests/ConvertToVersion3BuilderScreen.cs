@@ -11,7 +11,6 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
-using ResourceDescription = Meldanix.WorkView.Solutions.ResourceDescription;
 
 namespace Meldanix.WorkView.Core.Doctor.ViewUpdater.SubTests
 {
