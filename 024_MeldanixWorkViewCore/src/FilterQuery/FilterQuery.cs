@@ -283,6 +283,22 @@ namespace Meldanix.WorkView.Core.FilterQuery
 
         public abstract long ExecuteForCount();
 
+        public abstract IFilterConstraint AddConstraint(string dottedAddress, wvOperator op, object value, wvConnector connector = wvConnector.AndConnector, wvGrouping grouping = wvGrouping.NoParens);
+
+        public abstract ICoreObjectList<IFilterConstraint> AddConstraint(string dottedAddress, wvOperator op, Array valueArray, wvConnector finalConnector = wvConnector.AndConnector);
+
+        public abstract ICoreObjectList<IFilterConstraint> AddDTAConstraintForDocument(IDocTypeAssociation docTypeAssociation, long docID);
+
+        public abstract void AddDateConstraint(string dottedAddress, wvOperator op, string value, wvConnector connector = wvConnector.AndConnector, wvGrouping grouping = wvGrouping.NoParens);
+
+        protected abstract GenericDataObjectList ExecuteBaseQuery(long maxResults = -1);
+
+        public abstract void ConstrainToRelatedObject(long classID, long objectID, FilterExecution_BaseObjectMode? baseObjectMode = null, bool suppressException = false, long sourceAttributeId = 0);
+
+        public abstract void ForceQueryToRunAsSameClassAssociation(long classId);
+
+        public abstract LookaheadConstraintResultListModel GetFormattedLookaheadResults(string dottedAddress, long? requestedMaxResults = null);
+
         public IFilterViewAttribute AddViewAttribute(string dottedAddress, string heading, bool isDisplayAttribute = true)
         {
             return this.AddViewAttribute(this._dataObjectHelper.ProviderAccess.DottedAddressProvider.CreateDottedAddress(this.Session, this.Class, dottedAddress), heading, isDisplayAttribute);
@@ -520,7 +536,7 @@ namespace Meldanix.WorkView.Core.FilterQuery
             }
             else if (constraintPropsList.Count == 1)
             {
-                constraintPropsList[0].Grouping = wvGrouping.None;
+                constraintPropsList[0].Grouping = wvGrouping.NoParens;
                 constraintPropsList[0].Scope = ConstraintScope.None;
                 constraintPropsList[0].Connector = wvConnector.None;
             }
@@ -535,7 +551,7 @@ namespace Meldanix.WorkView.Core.FilterQuery
             }
             else if (filterConstraintList.Count == 1)
             {
-                filterConstraintList[0].GroupingFlags = wvGrouping.None;
+                filterConstraintList[0].GroupingFlags = wvGrouping.NoParens;
                 filterConstraintList[0].ConstraintScope = ConstraintScope.None;
                 filterConstraintList[0].ConnectorFlags = wvConnector.None;
             }
