@@ -7,7 +7,6 @@ using System.Xml;
 using System.IO;
 using System.Threading;
 
-using TD = Meldanix.Unity.Transaction;
 using Meldanix.Common;
 using Meldanix.Configuration;
 using Meldanix.Configuration.Repository;
@@ -199,9 +198,9 @@ namespace Meldanix.Core.Configuration.Repository
 		/// Gathers items and relationships related to the given items from every allowed handler.
 		/// Either call may return null, which adds nothing for that type.
 		/// </summary>
-		public ServerMethods.SerializeRelatedOnDemandItemsResults SerializeRelatedOnDemandItems(IEnumerable<ItemID> relatedToItemList, SerializationContext context, CancellationToken cancellation, IProgress<RepositoryProgressInfo> progress)
+		public Meldanix.Configuration.Repository.ServerMethods.SerializeRelatedOnDemandItemsResults SerializeRelatedOnDemandItems(IEnumerable<ItemID> relatedToItemList, SerializationContext context, CancellationToken cancellation, IProgress<RepositoryProgressInfo> progress)
 		{
-			ServerMethods.SerializeRelatedOnDemandItemsResults results = new ServerMethods.SerializeRelatedOnDemandItemsResults();
+			Meldanix.Configuration.Repository.ServerMethods.SerializeRelatedOnDemandItemsResults results = new Meldanix.Configuration.Repository.ServerMethods.SerializeRelatedOnDemandItemsResults();
 			RepositoryDataAccess dataAccess = context.GetDataAccess<RepositoryDataAccess>();
 			Stopwatch totalTime = Stopwatch.StartNew();
 
@@ -256,7 +255,7 @@ namespace Meldanix.Core.Configuration.Repository
 
 			return results;
 		}
-		public ServerMethods.SaveRepositoryResults ExecuteCommands(SaveCommandsInfo savedCommandsInfo, Version studioVersion, CancellationToken cancellation, IProgress<RepositoryProgressInfo> progress)
+		public Meldanix.Configuration.Repository.ServerMethods.SaveRepositoryResults ExecuteCommands(SaveCommandsInfo savedCommandsInfo, Version studioVersion, CancellationToken cancellation, IProgress<RepositoryProgressInfo> progress)
 		{
 			// A locked-out data source refuses every save before any command is parsed.
 			if (DataSource.GetSystemLockoutStatus(_session.DataSourceName))
@@ -290,7 +289,7 @@ namespace Meldanix.Core.Configuration.Repository
 				Log(validationTimer.Elapsed, "Validated commands");
 			}
 
-			ServerMethods.SaveRepositoryResults results = new ServerMethods.SaveRepositoryResults();
+			Meldanix.Configuration.Repository.ServerMethods.SaveRepositoryResults results = new Meldanix.Configuration.Repository.ServerMethods.SaveRepositoryResults();
 			// Validation errors are returned as a result, not thrown, and nothing has been written
 			// at this point.
 			if (validations.ContainsErrors)
@@ -454,7 +453,7 @@ namespace Meldanix.Core.Configuration.Repository
 			// fix up its references.
 			foreach (SaveContext.AllocatedIDInfo allocatedID in context.AllocatedIDs)
 			{
-				results.AllocatedIDs.Add(new ServerMethods.SaveRepositoryResults.AllocatedIDInfo()
+				results.AllocatedIDs.Add(new Meldanix.Configuration.Repository.ServerMethods.SaveRepositoryResults.AllocatedIDInfo()
 				{
 					Type = allocatedID.RepositoryItemType,
 					OldID = allocatedID.ClientDatabaseID,
@@ -465,7 +464,7 @@ namespace Meldanix.Core.Configuration.Repository
 			foreach (KeyValuePair<ItemID, long> allocatedID in context.AllocatedGraphicalStyleIDList)
 			{
 				results.AllocatedGraphicalStyleIDs.Add(
-					new ServerMethods.SaveRepositoryResults.AllocatedGraphicalStyleIDInfo()
+					new Meldanix.Configuration.Repository.ServerMethods.SaveRepositoryResults.AllocatedGraphicalStyleIDInfo()
 					{
 						Type = allocatedID.Key.Type,
 						ID = allocatedID.Key.DatabaseID,
@@ -476,7 +475,7 @@ namespace Meldanix.Core.Configuration.Repository
 			{
 				long styleID = context.AllocatedGraphicalStyleIDsforLifeCycleShapes[KeyValuePair];
 				results.AllocatedLifeCycleShapeStyleIDs.Add(
-					new ServerMethods.SaveRepositoryResults.AllocatedLifeCycleShapeStyleIDInfo()
+					new Meldanix.Configuration.Repository.ServerMethods.SaveRepositoryResults.AllocatedLifeCycleShapeStyleIDInfo()
 					{
 						LifeCycleID = KeyValuePair.Key,
 						ShapeID = KeyValuePair.Value,

@@ -11,7 +11,7 @@ namespace Meldanix.Core.Configuration.Repository
       /// Maps a repository item type to the comment object type used for object comments.
       /// DisplayProperties maps to Action and ExtendedOptions maps to EsigState.
       /// </summary>
-      public static Workflow.Common.Enumerations.ObjectCommentsObjectType GetObjectCommentsObjectTypeForRepositoryItem(RepositoryItemType repositoryItemType)
+      public static ObjectCommentsObjectType GetObjectCommentsObjectTypeForRepositoryItem(RepositoryItemType repositoryItemType)
       {
          switch (repositoryItemType)
          {

@@ -204,7 +204,7 @@ namespace Meldanix.Unity.Configuration
                     }
                     break;
 
-                case ScriptLanguage.VisualBasic:
+                case ScriptLanguage.VBNet:
                     using (var codeDomProvider = new Microsoft.VisualBasic.VBCodeProvider())
                     {
                        fileExtension = codeDomProvider.FileExtension;

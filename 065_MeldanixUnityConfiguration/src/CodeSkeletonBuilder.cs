@@ -5,6 +5,7 @@ using System.CodeDom.Compiler;
 using Microsoft.CSharp;
 using Microsoft.VisualBasic;
 using System.IO;
+using Meldanix.Unity.Common;
 
 namespace Meldanix.Unity.Configuration
 {

@@ -4,6 +4,7 @@ using Meldanix.Configuration.Repository.Server;
 using Meldanix.Unity.Configuration;
 using Meldanix.Unity.Common;
 using Meldanix.Unity.Common.Compilation;
+using Meldanix.Unity.Common.ScriptLookup;
 using Meldanix.Types;
 
 namespace Meldanix.Configuration.Repository
@@ -424,6 +425,326 @@ namespace Meldanix.Configuration.Repository
         {
             return InvokeFunc(() => _inner.GetUnityScriptActionsAndRules(projectID));
         }
+
+		public CodeProject GetActiveProjectVersion(CodeProject project)
+		{
+			return InvokeFunc(() => _inner.GetActiveProjectVersion(project));
+		}
+
+		public List<CodeProject> GetAllVersions(CodeProject project)
+		{
+			return InvokeFunc(() => _inner.GetAllVersions(project));
+		}
+
+		public Meldanix.Types.ElementList GetIcons()
+		{
+			return InvokeFunc(() => _inner.GetIcons());
+		}
+
+		public Dictionary<long, Meldanix.Unity.Configuration.ConfigUtil.ConnectionInfo> GetAllConnectionStrings(AppSettings appSettings)
+		{
+			return InvokeFunc(() => _inner.GetAllConnectionStrings(appSettings));
+		}
+
+		public List<Scope> GetEditableConnectionStringScopes()
+		{
+			return InvokeFunc(() => _inner.GetEditableConnectionStringScopes());
+		}
+
+		public long CreateConnectionString(ConnectionTypeEnum type, string name, string connectionString, string description, long scopeId)
+		{
+			return InvokeFunc(() => _inner.CreateConnectionString(type, name, connectionString, description, scopeId));
+		}
+
+		public void DeleteConnectionString(long id)
+		{
+			InvokeAction(() => _inner.DeleteConnectionString(id));
+		}
+
+		public bool TestConnectionString(long id)
+		{
+			return InvokeFunc(() => _inner.TestConnectionString(id));
+		}
+
+		public void UpdateConnectionString(long id, ConnectionTypeEnum connectionType, string connectionName, string connectionString, string description, long scopeId)
+		{
+			InvokeAction(() => _inner.UpdateConnectionString(id, connectionType, connectionName, connectionString, description, scopeId));
+		}
+
+		public Dictionary<long, Meldanix.Unity.Configuration.ConfigUtil.ConfigurationItem> GetAllConfigurationItems(AppSettings appSettings)
+		{
+			return InvokeFunc(() => _inner.GetAllConfigurationItems(appSettings));
+		}
+
+		public List<Scope> GetEditableConfigurationItemScopes()
+		{
+			return InvokeFunc(() => _inner.GetEditableConfigurationItemScopes());
+		}
+
+		public long CreateConfigurationItem(long scopeId, string name, string value, string desc, bool isMasked)
+		{
+			return InvokeFunc(() => _inner.CreateConfigurationItem(scopeId, name, value, desc, isMasked));
+		}
+
+		public void DeleteConfigurationItem(long id)
+		{
+			InvokeAction(() => _inner.DeleteConfigurationItem(id));
+		}
+
+		public void UpdateConfigurationItem(long id, long scopeId, string name, string value, string desc, bool isMasked)
+		{
+			InvokeAction(() => _inner.UpdateConfigurationItem(id, scopeId, name, value, desc, isMasked));
+		}
+
+		public void SaveProjectSecurity(long projectID, List<CodeRights> ugRights)
+		{
+			InvokeAction(() => _inner.SaveProjectSecurity(projectID, ugRights));
+		}
+
+		public List<UserGroup> GetUserGroupListForUserGroupAdmin()
+		{
+			return InvokeFunc(() => _inner.GetUserGroupListForUserGroupAdmin());
+		}
+
+		public long FindAssemblyByNameAndHash(CompiledAssembly assembly)
+		{
+			return InvokeFunc(() => _inner.FindAssemblyByNameAndHash(assembly));
+		}
+
+		public ProjectReference FindAssemblyByName(CompiledAssembly assembly)
+		{
+			return InvokeFunc(() => _inner.FindAssemblyByName(assembly));
+		}
+
+		public List<ProjectReference> GetImportedAssemblies()
+		{
+			return InvokeFunc(() => _inner.GetImportedAssemblies());
+		}
+
+		public List<ReplaceableAssembly> GetImportedAssembliesForReplacement(AssemblyStatus assemblyStatus)
+		{
+			return InvokeFunc(() => _inner.GetImportedAssembliesForReplacement(assemblyStatus));
+		}
+
+		public List<CodeProject> GetViewableProjects()
+		{
+			return InvokeFunc(() => _inner.GetViewableProjects());
+		}
+
+		public List<CodeProject> GetViewableAndEditableProjects()
+		{
+			return InvokeFunc(() => _inner.GetViewableAndEditableProjects());
+		}
+
+		public Dictionary<CodeProject, HashSet<string>> GetViewableAndEditableProjectsWithInterfaceName()
+		{
+			return InvokeFunc(() => _inner.GetViewableAndEditableProjectsWithInterfaceName());
+		}
+
+		public Dictionary<CodeProject, HashSet<string>> GetProjectsAllowedToManage()
+		{
+			return InvokeFunc(() => _inner.GetProjectsAllowedToManage());
+		}
+
+		public CodeProject GetProjectLatestVersion(long projectID)
+		{
+			return InvokeFunc(() => _inner.GetProjectLatestVersion(projectID));
+		}
+
+		public CodeProject GetProjectVersion(long projectID, long projectVersion)
+		{
+			return InvokeFunc(() => _inner.GetProjectVersion(projectID, projectVersion));
+		}
+
+		public CodeProject GetActiveProjectVersion(long projectID)
+		{
+			return InvokeFunc(() => _inner.GetActiveProjectVersion(projectID));
+		}
+
+		public Dictionary<CodeProject, CodeProject> GetActiveProjectVersion(List<CodeProject> projects)
+		{
+			return InvokeFunc(() => _inner.GetActiveProjectVersion(projects));
+		}
+
+		public List<CodeProject> GetProjectsReferencingLibrary(CodeProject library)
+		{
+			return InvokeFunc(() => _inner.GetProjectsReferencingLibrary(library));
+		}
+
+		public List<DependentAssembly> GetProjectsReferencingAssembly(ReplaceableAssembly assembly)
+		{
+			return InvokeFunc(() => _inner.GetProjectsReferencingAssembly(assembly));
+		}
+
+		public List<ProjectReference> GetReferenceableLibraries()
+		{
+			return InvokeFunc(() => _inner.GetReferenceableLibraries());
+		}
+
+		public List<ProjectReference> GetReferenceableLibraryVersions(ProjectReference projRef)
+		{
+			return InvokeFunc(() => _inner.GetReferenceableLibraryVersions(projRef));
+		}
+
+		public UnityHandler GetHandlerByProjectVersion(long id, long version)
+		{
+			return InvokeFunc(() => _inner.GetHandlerByProjectVersion(id, version));
+		}
+
+		public void StoreProject(NewProjectInfo newProjectInfo, string versionComments)
+		{
+			InvokeAction(() => _inner.StoreProject(newProjectInfo, versionComments));
+		}
+
+		public void StoreProject(CodeProject project, string versionComments)
+		{
+			InvokeAction(() => _inner.StoreProject(project, versionComments));
+		}
+
+		public void PublishProject(CodeProject project, CompiledAssembly assembly)
+		{
+			InvokeAction(() => _inner.PublishProject(project, assembly));
+		}
+
+		public bool SetProjectOwner(CodeProject project, UserInfo newOwner)
+		{
+			return InvokeFunc(() => _inner.SetProjectOwner(project, newOwner));
+		}
+
+		public void SetProjectCurrentVersion(CodeProject project)
+		{
+			InvokeAction(() => _inner.SetProjectCurrentVersion(project));
+		}
+
+		public bool IsNameInUse(string name)
+		{
+			return InvokeFunc(() => _inner.IsNameInUse(name));
+		}
+
+		public ScriptedOperationCollection GetAllScriptedOperations()
+		{
+			return InvokeFunc(() => _inner.GetAllScriptedOperations());
+		}
+
+		public CodeTemplate GetTemplate(long templateId)
+		{
+			return InvokeFunc(() => _inner.GetTemplate(templateId));
+		}
+
+		public void SetTemplate(CodeTemplate template)
+		{
+			InvokeAction(() => _inner.SetTemplate(template));
+		}
+
+		public TaskInfo GetTaskInfoForUpdate(CodeProject project)
+		{
+			return InvokeFunc(() => _inner.GetTaskInfoForUpdate(project));
+		}
+
+		public void SaveTaskInfo(TaskInfo taskInfo)
+		{
+			InvokeAction(() => _inner.SaveTaskInfo(taskInfo));
+		}
+
+		public Tuple<long, long> GetProjectVersionForOperationID(long scriptedOperationID)
+		{
+			return InvokeFunc(() => _inner.GetProjectVersionForOperationID(scriptedOperationID));
+		}
+
+		public Dictionary<long, string> GetApplications()
+		{
+			return InvokeFunc(() => _inner.GetApplications());
+		}
+
+		public List<WorkViewObjectInfo> GetApplicationClasses(long appID)
+		{
+			return InvokeFunc(() => _inner.GetApplicationClasses(appID));
+		}
+
+		public Dictionary<long, string> GetActions()
+		{
+			return InvokeFunc(() => _inner.GetActions());
+		}
+
+		public List<WorkViewObjectInfo> GetApplicationFilters(long appID)
+		{
+			return InvokeFunc(() => _inner.GetApplicationFilters(appID));
+		}
+
+		public void SaveUnityWorkViewProjectInfo(NewProjectInfo newProjectInfo)
+		{
+			InvokeAction(() => _inner.SaveUnityWorkViewProjectInfo(newProjectInfo));
+		}
+
+		public void SaveUnityWorkViewProjectInfo(long objectType, long selectedID, long selectedInterfaceType, long projectID)
+		{
+			InvokeAction(() => _inner.SaveUnityWorkViewProjectInfo(objectType, selectedID, selectedInterfaceType, projectID));
+		}
+
+		public bool CheckIfUnityScriptExists(long objectType, long id, long selectedInterfaceType)
+		{
+			return InvokeFunc(() => _inner.CheckIfUnityScriptExists(objectType, id, selectedInterfaceType));
+		}
+
+		public void UpdateProjectDescription(CodeProject project, string newDescription)
+		{
+			InvokeAction(() => _inner.UpdateProjectDescription(project, newDescription));
+		}
+
+		public DefaultDiagnosticLevel GetDefaultDiagnosticLevel(CodeProject project)
+		{
+			return InvokeFunc(() => _inner.GetDefaultDiagnosticLevel(project));
+		}
+
+		public void UpdateDefaultDiagnosticLevel(CodeProject project, DefaultDiagnosticLevel level)
+		{
+			InvokeAction(() => _inner.UpdateDefaultDiagnosticLevel(project, level));
+		}
+
+		public void DeleteProject(CodeProject project)
+		{
+			InvokeAction(() => _inner.DeleteProject(project));
+		}
+
+		public void RecoverDeletedProject(CodeProject project, long selectedVersion)
+		{
+			InvokeAction(() => _inner.RecoverDeletedProject(project, selectedVersion));
+		}
+
+		public IEnumerable<ScriptLocation> QueryUnityScriptConsumers(long projectID)
+		{
+			return InvokeFunc(() => _inner.QueryUnityScriptConsumers(projectID));
+		}
+
+		public IEnumerable<ScriptLocation> QueryLibraryConsumers(long projectID)
+		{
+			return InvokeFunc(() => _inner.QueryLibraryConsumers(projectID));
+		}
+
+		public IEnumerable<ScriptLocation> QueryImportedAssemblyConsumers(long assemblyID)
+		{
+			return InvokeFunc(() => _inner.QueryImportedAssemblyConsumers(assemblyID));
+		}
+
+		public ScriptMetrics GetMetricsForProjectVersion(CodeProject project)
+		{
+			return InvokeFunc(() => _inner.GetMetricsForProjectVersion(project));
+		}
+
+		public ScriptMetrics GetMetricsForAllProjectVersions(CodeProject project)
+		{
+			return InvokeFunc(() => _inner.GetMetricsForAllProjectVersions(project));
+		}
+
+		public void ClearStats(CodeProject project)
+		{
+			InvokeAction(() => _inner.ClearStats(project));
+		}
+
+		public bool IsProjectDeleted(long projectID)
+		{
+			return InvokeFunc(() => _inner.IsProjectDeleted(projectID));
+		}
 
 		#endregion
 

@@ -17,7 +17,6 @@ using Meldanix.Common.Core.Configuration;
 using Meldanix.Data.Legacy;
 using CallBackAction = System.Action;
 using CallBackActionAsync = System.Func<System.Threading.Tasks.Task>;
-using Note = Meldanix.Types.Note;
 
 namespace Meldanix.Configuration.Repository
 {

@@ -1,3 +1,4 @@
+using Meldanix.Common.Services.Handlers;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Configuration.Repository;
 using Meldanix.Common.Core.Repository;
@@ -32,7 +33,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using Meldanix.Unity;
 using Meldanix.Workflow;
-using ErrorLogger = Meldanix.Core.ErrorLogger;
 
 namespace Meldanix.Configuration.Repository
 {
@@ -40,6 +40,7 @@ namespace Meldanix.Configuration.Repository
     using ILockable = Items.Interfaces.ILockable;
     using KeywordType = Items.KeywordType;
     using User = Items.User;
+    using Cache = Items.Cache;
 
     public abstract partial class Repository : INotifyPropertyChanged, IRepository, ILicenseService, IService, IRepositoryTest, IDisposable
     {
@@ -350,7 +351,7 @@ namespace Meldanix.Configuration.Repository
         /// <summary>
         /// Gets the database provider type used by this repository.
         /// </summary>
-        public abstract DatabaseProviderType DatabaseProvider { get; }
+        public abstract Meldanix.Data.DatabaseProvider DatabaseProvider { get; }
 
         /// <summary>
         /// Returns a true/false indicating whether or not a repository is a mobile server or not

@@ -887,7 +887,7 @@ namespace Meldanix.Configuration.Repository {
                     if( !_objectTypeName2Type.TryGetValue( typeName, out type ) ) {
                         // Only these two assemblies are searched when reading. A type from any
                         // other assembly resolves to null, and its element is skipped.
-                        foreach (Assembly assembly in new Assembly[] {typeof(DatabaseProviderType).Assembly, typeof(Repository).Assembly}) {
+                        foreach (Assembly assembly in new Assembly[] {typeof(Meldanix.Data.DatabaseProvider).Assembly, typeof(Repository).Assembly}) {
                             type = Type.GetType( typeName + ", " + assembly.FullName );
                             if( type != null ) {
                                 break;

@@ -27,8 +27,6 @@ using FenteLor;
 using Meldanix.Workflow.Shared;
 using FlagUtility = Meldanix.Workflow.Shared.FlagUtility;
 using WFTaskFlags = Meldanix.Workflow.DatabaseFlags.TaskListFlags;
-using WFEventFlags = Meldanix.Workflow.DatabaseFlags.EventFlags;
-using WFSequenceFlags = Meldanix.Workflow.DatabaseFlags.SequenceFlags;
 
 namespace Meldanix.Configuration.Repository {
     using ObjectType = Meldanix.WorkView.ObjectType;

@@ -10,7 +10,6 @@ using Meldanix.Services.Client;
 using Meldanix.Types;
 using Meldanix.Unity.Configuration;
 using Meldanix.Workflow;
-using IRepository = Meldanix.Services.Client.IRepository;
 
 namespace Meldanix.Configuration.Repository
 {

@@ -1,6 +1,7 @@
 using System;
 using System.Reflection;
 using Meldanix.Unity;
+using Version = System.Version;
 
 namespace Meldanix.Core.Unity
 {

@@ -90,7 +90,7 @@ namespace Meldanix.Core.Unity
 			{
 				return compilationHelper.TryCompile(_compilationDetails.ID, _compilationDetails.Version,
 						referencePaths, _compilationDetails.SourceFileCode, _compilationDetails.Language, false,
-						ref _compilationResults);
+						out _compilationResults);
 			}
 			// Reference resolution stops at the first missing platform assembly, so the result
 			// holds that one error alone.

@@ -8,7 +8,7 @@ using Meldanix.Common;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Common.Core;
 using Meldanix.Core.Audit;
-using Meldanix.Core.Audit.LogTransactionItem;
+using static Meldanix.Core.Audit.LogTransactionItem;
 using Meldanix.Core.Gateway;
 using Meldanix.Core.IDOL;
 using Meldanix.Data;

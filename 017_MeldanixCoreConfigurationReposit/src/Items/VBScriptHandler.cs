@@ -1,5 +1,6 @@
 using System;
 using Meldanix.Configuration.Repository;
+using Meldanix.Common.Core.Repository;
 using Meldanix.Core.Configuration.Repository.Data;
 using FenteLor;
 using Meldanix.Data;

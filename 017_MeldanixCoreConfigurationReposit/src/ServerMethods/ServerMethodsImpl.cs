@@ -877,7 +877,7 @@ namespace Meldanix.Core.Configuration.Repository.ServerMethods
             return dictionary;
         }
 
-        public void GetServiceClientAndSessionId(out IServiceClient serviceClient, out string sessionID)
+        public void GetServiceClientAndSessionId(out Meldanix.Public.IServiceClient serviceClient, out string sessionID)
         {
             serviceClient = new LocalServiceClient();
 

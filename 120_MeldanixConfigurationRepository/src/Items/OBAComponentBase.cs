@@ -474,6 +474,17 @@ namespace Meldanix.Configuration.Repository.Items
         public virtual Task<MessageBoxErrorInfo> GetDirectDeleteErrorAsync()
         { return Task.FromResult<MessageBoxErrorInfo>(null); }
 
+        /// <summary>
+        /// Components hold no server-side references that prevent a delete.
+        /// </summary>
+        public virtual Task<MessageBoxErrorInfo> GetServerSideDeleteErrorsAsync(CancellationToken cancellation)
+        { return Task.FromResult<MessageBoxErrorInfo>(null); }
+
+        async Task<IEnumerable<IDeletableRepositoryItem>> IDeletableRepositoryItem.GetAdditionalDeleteItemsAsync(bool includeAllDescendents, CancellationToken cancellation)
+        {
+            return await GetAdditionalDeleteItemsAsync(includeAllDescendents, new HashSet<ItemID>(), cancellation).ConfigureAwait(false);
+        }
+
         #endregion //Delete
 
         private static readonly Func<obacomponent, long> fnGetID = o => o.obacompnum;

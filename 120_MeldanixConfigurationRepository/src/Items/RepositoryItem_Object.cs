@@ -101,6 +101,14 @@ namespace Meldanix.Configuration.Repository.Items
             // requires ICoreObjectIndexed, so other types fail at run time here.
             return System.Threading.Tasks.Task.FromResult(((ICoreObjectIndexedByName)GetDataObjectFromItemData(itemData)).Name);
         }
+
+        /// <summary>
+        /// Returns the name property of this item's own <see cref="dataObject" />.
+        /// </summary>
+        public override System.Threading.Tasks.Task<string> GetNameAsync()
+        {
+            return System.Threading.Tasks.Task.FromResult(((ICoreObjectIndexedByName)dataObject).Name);
+        }
                 
         /// <summary>
         /// Sets the name of the <see cref="dataObject" />.

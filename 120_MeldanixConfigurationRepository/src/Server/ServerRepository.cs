@@ -45,7 +45,7 @@ namespace Meldanix.Configuration.Repository.Server
         private Dictionary<RepositoryItemType, Dictionary<long, RepositoryItemLastModifiedInfo>> _lastModifiedItemInfo;
         private bool _isUnicode;
         private bool _is64BitDatabase;
-        private DatabaseProviderType _databaseProvider;
+        private Meldanix.Data.DatabaseProvider _databaseProvider;
         private readonly IServerMethods _serverMethods;
         private RepositoryItemTypeGroup _serializerGroups;
 
@@ -140,7 +140,7 @@ namespace Meldanix.Configuration.Repository.Server
 
         public override bool Is64BitDatabase => this._is64BitDatabase;
 
-        public override DatabaseProviderType DatabaseProvider => this._databaseProvider;
+        public override Meldanix.Data.DatabaseProvider DatabaseProvider => this._databaseProvider;
 
         public override IServerMethods ServerMethods => this._serverMethods;
 

@@ -94,7 +94,7 @@ namespace Meldanix.Configuration.Repository.ServerMethods {
         public Element WVPerceptiveSettings { get; set; }
         public bool DatasourceIsUnicode { get; set; }
         public bool Is64BitDatabase { get; set; }
-        public DatabaseProviderType DatabaseProvider { get; set; }
+        public Meldanix.Data.DatabaseProvider DatabaseProvider { get; set; }
         public IEnumerable<ClientPrivilege> ClientPrivileges { get; set; }
         public IEnumerable<ConfigurationRight> ConfigurationRights { get; set; }
         public bool CanCreateWorkflowUnitySchedulerTasks { get; set; }

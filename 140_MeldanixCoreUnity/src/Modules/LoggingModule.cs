@@ -1,5 +1,5 @@
 using Meldanix.Core.Audit;
-using Meldanix.Core.Audit.LogTransactionItem;
+using static Meldanix.Core.Audit.LogTransactionItem;
 
 namespace Meldanix.Core.Unity.Modules
 {

@@ -42,6 +42,8 @@ namespace Meldanix.Core.Unity.ServiceModelLayer
     using Meldanix.Data.Legacy;
     using Meldanix.Common.Core;
     using Meldanix.Core.Unity;
+    using Handler = Meldanix.Core.Unity.Handler;
+    using Rendition = Meldanix.Core.Rendition;
 
 
     internal sealed class ConfigurationServiceModel : UnityServiceModel

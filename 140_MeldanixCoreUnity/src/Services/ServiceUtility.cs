@@ -11,7 +11,9 @@ using Meldanix.Unity;
 using Meldanix.Keywords;
 using System.Data.Common;
 using Meldanix.Data.Legacy;
-using UnityCommonCore = Meldanix.Unity.Common.Core;
+using IKeywordContainer = Meldanix.Keywords.IKeywordContainer;
+using KeywordRecordList = Meldanix.Common.Core.Keywords.KeywordRecordList;
+using KeywordRecordType = Meldanix.Common.Core.Keywords.KeywordRecordType;
 
 namespace Meldanix.Core.Unity.Services
 {

@@ -10,28 +10,8 @@ using Meldanix.Workflow.Cca.Api;
 using Meldanix.Data;
 using FenteLor;
 using Meldanix.Workflow;
-using ContentsOfFlags = Meldanix.Workflow.DatabaseFlags.ContentsOfFlags;
-using ConValueFlags = Meldanix.Workflow.DatabaseFlags.ConValueFlags;
 using FlagUtility = Meldanix.Common.FlagUtility;
-using LoggingLevels = Meldanix.Workflow.DatabaseFlags.LoggingLevels;
-using Operation = FenteLor.operation;
-using OperationParameter = FenteLor.operationparam;
-using ProcessTypes = Meldanix.Workflow.DatabaseFlags.ProcessTypes;
-using StepProperties = Meldanix.Workflow.DatabaseFlags.StepProperties;
 using TaskListFlags2 = Meldanix.Workflow.DatabaseFlags.TaskListFlags2;
-using UtilityPreferences = Meldanix.Workflow.DatabaseFlags.UtilityPreferences;
-using UTplus1Flags = Meldanix.Workflow.DatabaseFlags.UTplus1Flags;
-using View = FenteLor.view;
-using ViewDataRequests = Meldanix.Workflow.DatabaseFlags.ViewDataRequests;
-using ViewDevice = FenteLor.viewdevice;
-using WorkflowItemProperties = Meldanix.Workflow.DatabaseFlags.WorkflowItemProperties;
-using WorkflowPath = FenteLor.workflowpath;
-using WorkflowStep = FenteLor.workflowstep;
-using WorkflowStepProperty = FenteLor.workflow2step;
-using WorkflowSystemFlags = Meldanix.Workflow.DatabaseFlags.WorkflowSystemFlags;
-using WorkflowSystemFlags2 = Meldanix.Workflow.DatabaseFlags.WorkflowSystemFlags2;
-using WorkflowSystemFlags3 = Meldanix.Workflow.DatabaseFlags.WorkflowSystemFlags3;
-using WorkflowSystemFlags4 = Meldanix.Workflow.DatabaseFlags.WorkflowSystemFlags4;
 
 namespace Meldanix.Core.Configuration.Repository.Items.Workflow
 {

@@ -21,6 +21,7 @@ using Meldanix.Workflow.LoadBalancer;
 using Meldanix.Workflow.Shared;
 using Meldanix.Workflow.Services;
 using DataObject = Meldanix.Data.DataObject;
+using LoadBalanceType = Meldanix.Workflow.LoadBalancer.LoadBalanceType;
 
 namespace Meldanix.Core.Configuration.Repository.Items.Workflow
 {

@@ -24,8 +24,8 @@ namespace Meldanix.Configuration.Repository.Items.OnBaseApps
     /// custom query view in the OnBase.AnyWhere UI.
     /// </summary>
     [OBASource("12d8b54f-6223-486a-99cb-8bef3ffaa9cc", "STR_OS_OBA_CUSTOMQUERY", "STR_OBA_CUSTOM_QUERY_SOURCE_DESC")]
-    [OBAComponent("12d8b54f-6223-486a-99cb-8bef3ffaa9cc", Typeof = typeof(OBAMDSourceCustomQueryProperties))]
-    [OBASourceComponent("12d8b54f-6223-486a-99cb-8bef3ffaa9cc", TypeSpecificID = OBAMDSourceCustomQueryProperties.CustomQueryID, DataObjectType = typeof(customquery), DataObjectIDProperty = "cqnum")]
+    [OBAComponent("12d8b54f-6223-486a-99cb-8bef3ffaa9cc", typeof(OBAMDSourceCustomQueryProperties))]
+    [OBASourceComponent("12d8b54f-6223-486a-99cb-8bef3ffaa9cc", (Int64)OBAMDSourceCustomQueryProperties.CustomQueryId, typeof(customquery), "cqnum")]
     public class OBAMDSourceCustomQuery : OBAMDSourceBaseComponent<OBAMDSourceCustomQueryProperties>, IOBARoutable, IOBASource
     {
         #region Constructors
@@ -50,7 +50,7 @@ namespace Meldanix.Configuration.Repository.Items.OnBaseApps
             // compare it against repository custom queries.
             get
             {
-                return GetComponentPropertyAsItemID(OBAMDSourceCustomQueryProperties.CustomQueryID,
+                return GetComponentPropertyAsItemID(OBAMDSourceCustomQueryProperties.CustomQueryId,
                     RepositoryItemType.CustomQuery);
             }
             set
@@ -58,7 +58,7 @@ namespace Meldanix.Configuration.Repository.Items.OnBaseApps
                 // Passes the currently stored id together with the new value, the action that
                 // writes the component property, and the change event args for this property.
                 SetDataObjectProperty(CustomQueryId.GetItemIDAsInt64PropertyValue(),
-                    value, (v) => AddOrUpdateComponentProperty(OBAMDSourceCustomQueryProperties.CustomQueryID, v),
+                    value, (v) => AddOrUpdateComponentProperty(OBAMDSourceCustomQueryProperties.CustomQueryId, v),
                     BindingEventArgs.CustomQueryId);
             }
         }

@@ -23,8 +23,8 @@ namespace Meldanix.Configuration.Repository.Items.OnBaseApps
     /// document consumable within the OnBase.AnyWhere UI.
     /// </summary>
     [OBASource("2b65f5e2-5cbd-4360-bcd8-40e14692fbde", "STR_OS_OBA_DOC_RETRIEVAL", "STR_OBA_DOCUMENT_RETRIEVAL_SOURCE_DESC")]
-    [OBAComponent("2b65f5e2-5cbd-4360-bcd8-40e14692fbde", Typeof = typeof(OBAMDSourceDocumentRetrievalProperties))]
-    [OBASourceComponent("2b65f5e2-5cbd-4360-bcd8-40e14692fbde", TypeSpecificID = OBAMDSourceDocumentRetrievalProperties.DocumentTypeID, DataObjectType = typeof(doctype), DataObjectIDProperty = "itemtypenum")]
+    [OBAComponent("2b65f5e2-5cbd-4360-bcd8-40e14692fbde", typeof(OBAMDSourceDocumentRetrievalProperties))]
+    [OBASourceComponent("2b65f5e2-5cbd-4360-bcd8-40e14692fbde", (Int64)OBAMDSourceDocumentRetrievalProperties.DocumentTypeId, typeof(doctype), "itemtypenum")]
     public class OBAMDSourceDocumentRetrieval : OBAMDSourceBaseComponent<OBAMDSourceDocumentRetrievalProperties>, IOBARoutable, IOBASource
     {
         #region Constructors
@@ -48,7 +48,7 @@ namespace Meldanix.Configuration.Repository.Items.OnBaseApps
             get
             {
                 // Reads the stored id back as an ItemID typed as a DocumentType item.
-                return GetComponentPropertyAsItemID(OBAMDSourceDocumentRetrievalProperties.DocumentTypeID,
+                return GetComponentPropertyAsItemID(OBAMDSourceDocumentRetrievalProperties.DocumentTypeId,
                     RepositoryItemType.DocumentType);
             }
             set
@@ -56,7 +56,7 @@ namespace Meldanix.Configuration.Repository.Items.OnBaseApps
                 // Passes the currently stored id together with the new value, the action that
                 // writes the component property, and the change event args for this property.
                 SetDataObjectProperty(DocumentTypeId.GetItemIDAsInt64PropertyValue(),
-                    value, (v) => AddOrUpdateComponentProperty(OBAMDSourceDocumentRetrievalProperties.DocumentTypeID, v),
+                    value, (v) => AddOrUpdateComponentProperty(OBAMDSourceDocumentRetrievalProperties.DocumentTypeId, v),
                     BindingEventArgs.DocumentTypeId);
             }
         }

@@ -22,8 +22,8 @@ namespace Meldanix.Configuration.Repository.Items.OnBaseApps
     /// Report in the OnBase.AnyWhere UI.
     /// </summary>
     [OBASource("1f9e6f90-fe9b-45e1-874a-bbb3c8f56b6c", "STR_OS_OBA_REPORTINGDASHBOARDS", "STR_OBA_REPORTING_DASHBOARD_SOURCE_DESC")]
-    [OBAComponent("1f9e6f90-fe9b-45e1-874a-bbb3c8f56b6c", Typeof = typeof(OBAMDSourceReportingDashboardProperties))]
-    [OBASourceComponent("1f9e6f90-fe9b-45e1-874a-bbb3c8f56b6c", TypeSpecificID = OBAMDSourceReportingDashboardProperties.ReportingDashboardID, DataObjectType = typeof(dashboardinfo), DataObjectIDProperty = "dashboardnum")]
+    [OBAComponent("1f9e6f90-fe9b-45e1-874a-bbb3c8f56b6c", typeof(OBAMDSourceReportingDashboardProperties))]
+    [OBASourceComponent("1f9e6f90-fe9b-45e1-874a-bbb3c8f56b6c", (Int64)OBAMDSourceReportingDashboardProperties.ReportingDashboardId, typeof(dashboardinfo), "dashboardnum")]
     public class OBAMDSourceReportingDashboard : OBAMDSourceBaseComponent<OBAMDSourceReportingDashboardProperties>, IOBARoutable, IOBASource
     {
         #region Constructors
@@ -47,7 +47,7 @@ namespace Meldanix.Configuration.Repository.Items.OnBaseApps
             get
             {
                 // Reads the stored id back as an ItemID typed as a ReportingDashboard item.
-                return GetComponentPropertyAsItemID(OBAMDSourceReportingDashboardProperties.ReportingDashboardID,
+                return GetComponentPropertyAsItemID(OBAMDSourceReportingDashboardProperties.ReportingDashboardId,
                     RepositoryItemType.ReportingDashboard);
             }
             set
@@ -55,7 +55,7 @@ namespace Meldanix.Configuration.Repository.Items.OnBaseApps
                 // Passes the currently stored id together with the new value, the action that
                 // writes the component property, and the change event args for this property.
                 SetDataObjectProperty(ReportingDashboardId.GetItemIDAsInt64PropertyValue(),
-                    value, (v) => AddOrUpdateComponentProperty(OBAMDSourceReportingDashboardProperties.ReportingDashboardID, v),
+                    value, (v) => AddOrUpdateComponentProperty(OBAMDSourceReportingDashboardProperties.ReportingDashboardId, v),
                     BindingEventArgs.ReportingDashboardId);
             }
         }

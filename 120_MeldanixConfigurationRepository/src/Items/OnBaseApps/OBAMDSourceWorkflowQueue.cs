@@ -22,8 +22,8 @@ namespace Meldanix.Configuration.Repository.Items.OnBaseApps
     /// Workflow Queue in the OnBase.AnyWhere UI.
     /// </summary>
     [OBASource("8a95af23-a9c5-462a-9b28-c6774cc8f10d", "STR_OS_OBA_WORKFLOWQUEUE", "STR_OBA_WORKFLOW_QUEUE_SOURCE_DESC")]
-    [OBAComponent("8a95af23-a9c5-462a-9b28-c6774cc8f10d", Typeof = typeof(OBAMDSourceWorkflowQueueProperties))]
-    [OBASourceComponent("8a95af23-a9c5-462a-9b28-c6774cc8f10d", TypeSpecificID = OBAMDSourceWorkflowQueueProperties.WorkflowQueueID, DataObjectType = typeof(lcstate), DataObjectIDProperty = "statenum")]
+    [OBAComponent("8a95af23-a9c5-462a-9b28-c6774cc8f10d", typeof(OBAMDSourceWorkflowQueueProperties))]
+    [OBASourceComponent("8a95af23-a9c5-462a-9b28-c6774cc8f10d", (Int64)OBAMDSourceWorkflowQueueProperties.WorkflowQueueId, typeof(lcstate), "statenum")]
     public class OBAMDSourceWorkflowQueue : OBAMDSourceBaseComponent<OBAMDSourceWorkflowQueueProperties>, IOBARoutable, IOBASource
     {
         #region Constructors
@@ -47,7 +47,7 @@ namespace Meldanix.Configuration.Repository.Items.OnBaseApps
             get
             {
                 // Reads the stored id back as an ItemID typed as a Queue item.
-                return GetComponentPropertyAsItemID(OBAMDSourceWorkflowQueueProperties.WorkflowQueueID,
+                return GetComponentPropertyAsItemID(OBAMDSourceWorkflowQueueProperties.WorkflowQueueId,
                     RepositoryItemType.Queue);
             }
             set
@@ -55,7 +55,7 @@ namespace Meldanix.Configuration.Repository.Items.OnBaseApps
                 // Passes the currently stored id together with the new value, the action that
                 // writes the component property, and the change event args for this property.
                 SetDataObjectProperty(WorkflowQueueId.GetItemIDAsInt64PropertyValue(),
-                    value, (v) => AddOrUpdateComponentProperty(OBAMDSourceWorkflowQueueProperties.WorkflowQueueID, v),
+                    value, (v) => AddOrUpdateComponentProperty(OBAMDSourceWorkflowQueueProperties.WorkflowQueueId, v),
                     BindingEventArgs.WorkflowQueueId);
             }
         }

@@ -168,7 +168,7 @@ namespace Meldanix.Configuration.Repository.ServerMethods.SOAImpl
 			results.AppServerVersion = new Version(Convert.ToString(response["AppServerVersion"]));
 			results.DatasourceIsUnicode = Convert.ToBoolean(response["IsUnicode"]);
 			results.Is64BitDatabase = Convert.ToBoolean(response["Is64BitDatabase"]);
-			results.DatabaseProvider = (DatabaseProviderType)Convert.ToInt32(response["DatabaseProvider"]);
+			results.DatabaseProvider = (Meldanix.Data.DatabaseProvider)Convert.ToInt32(response["DatabaseProvider"]);
 			results.DocumentPacketsLicensed = Convert.ToBoolean(response["DocumentPacketsLicensed"]);
 			results.CanCreateWorkflowUnitySchedulerTasks = Convert.ToBoolean(response["CanCreateWorkflowUnitySchedulerTasks"]);
 
@@ -1040,6 +1040,50 @@ namespace Meldanix.Configuration.Repository.ServerMethods.SOAImpl
 			return Convert.ToBoolean(response["result"]);
 		}
 		#endregion IDeprecated
+
+		#region Blocking forms
+		// Each blocking member waits on its async form.
+
+		public PreInitialConnectData OnPreInitialConnect(Version clientVersion)
+		{
+			return OnPreInitialConnectAsync(clientVersion).GetAwaiter().GetResult();
+		}
+
+		public OnInitialConnectResult OnInitialConnect(Version clientVersion)
+		{
+			return OnInitialConnectAsync(clientVersion).GetAwaiter().GetResult();
+		}
+
+		public void ArchiveConfigurationReport(FileTypes fileType, string fileExtension, System.IO.Stream contents, string description)
+		{
+			ArchiveConfigurationReportAsync(fileType, fileExtension, contents, description).GetAwaiter().GetResult();
+		}
+
+		public void ResetAppServerCache()
+		{
+			ResetAppServerCacheAsync().GetAwaiter().GetResult();
+		}
+
+		public IEnumerable<RepositoryItemDocumentation> GetItemDocumentation(IEnumerable<ItemID> idList)
+		{
+			return GetItemDocumentationAsync(idList).GetAwaiter().GetResult();
+		}
+
+		public IEnumerable<DocumentIDAndNameData> GetIconsInformation(bool largeIcons, CancellationToken cancellation)
+		{
+			return GetIconsInformationAsync(largeIcons, cancellation).GetAwaiter().GetResult();
+		}
+
+		public IEnumerable<RepositoryRelationshipItemDataList> GetRelationships(IEnumerable<RepositoryItemType2RelationshipKeyPair> parent2RelKeyList, CancellationToken cancellation, IProgress<RepositoryProgressInfo> progress)
+		{
+			return GetRelationshipsAsync(parent2RelKeyList, cancellation, progress).GetAwaiter().GetResult();
+		}
+
+		public IEnumerable<DocumentIDAndNameData> GetHTMLFormTemplates(CancellationToken cancellation)
+		{
+			return GetHTMLFormTemplatesAsync(cancellation).GetAwaiter().GetResult();
+		}
+		#endregion Blocking forms
 
 		#region IDisposable
 

@@ -40,7 +40,7 @@ namespace Meldanix.Unity.Common.Compilation.CompilerServices
 			return CSharpSyntaxTree.ParseText(code);
 		}
 
-		protected override Compilation CreateLanguageCompilation(string assemblyName)
+		protected override Microsoft.CodeAnalysis.Compilation CreateLanguageCompilation(string assemblyName)
 		{
 			TraceLogWriter.Write("Creating CSharpCompilation with assembly name '" + assemblyName + "'");
 			return CSharpCompilation.Create(assemblyName);

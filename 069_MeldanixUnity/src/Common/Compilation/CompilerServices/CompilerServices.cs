@@ -23,14 +23,14 @@ namespace Meldanix.Unity.Common.Compilation.CompilerServices
 		/// </summary>
 		/// <param name="assemblyName">The assembly name given to the outputted compilation.</param>
 		/// <returns>The compilation.</returns>
-		protected abstract Compilation CreateLanguageCompilation(string assemblyName);
+		protected abstract Microsoft.CodeAnalysis.Compilation CreateLanguageCompilation(string assemblyName);
 
 		/// <summary>
 		/// Each null argument is logged and skipped rather than rejected, so a compilation can be
 		/// built in stages; Roslyn compilations are immutable, so every With/Add result must be
 		/// reassigned.
 		/// </summary>
-		public virtual Compilation CreateCompilation(string assemblyName, IEnumerable<SyntaxTree> syntaxTrees, IEnumerable<MetadataReference> references, CompilationOptions options)
+		public virtual Microsoft.CodeAnalysis.Compilation CreateCompilation(string assemblyName, IEnumerable<SyntaxTree> syntaxTrees, IEnumerable<MetadataReference> references, CompilationOptions options)
 		{
 			var compilation = CreateLanguageCompilation(assemblyName);
 
@@ -71,7 +71,7 @@ namespace Meldanix.Unity.Common.Compilation.CompilerServices
 		/// <param name="assemblyPath">Path where the final dll will be written to.</param>
 		/// <param name="pdbPath">Optional path where the pdb will be written to.</param>
 		/// <param name="xmlDocPath">Optional path where the xml documentation will be written to.</param>
-		public virtual void EmitAssembly(Compilation compilation, string assemblyPath, string pdbPath = null, string xmlDocPath = null)
+		public virtual void EmitAssembly(Microsoft.CodeAnalysis.Compilation compilation, string assemblyPath, string pdbPath = null, string xmlDocPath = null)
 		{
 			TraceLogWriter.Write("Emitting assembly to " + assemblyPath);
 
@@ -113,7 +113,7 @@ namespace Meldanix.Unity.Common.Compilation.CompilerServices
 		/// Union drops diagnostics that compare equal, so a diagnostic reported by more than one of
 		/// these passes appears only once.
 		/// </summary>
-		public CompilationIssues GetCompilationIssues(Compilation compilation)
+		public CompilationIssues GetCompilationIssues(Microsoft.CodeAnalysis.Compilation compilation)
 		{
 			var diagnostics = compilation.GetDiagnostics()
 				.Union(compilation.GetDeclarationDiagnostics()

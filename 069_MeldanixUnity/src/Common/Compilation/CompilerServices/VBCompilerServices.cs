@@ -24,7 +24,7 @@ namespace Meldanix.Unity.Common.Compilation.CompilerServices
 			return VisualBasicSyntaxTree.ParseText(code);
 		}
 
-		protected override Compilation CreateLanguageCompilation(string assemblyName)
+		protected override Microsoft.CodeAnalysis.Compilation CreateLanguageCompilation(string assemblyName)
 		{
 			TraceLogWriter.Write("Creating VisualBasicCompilation with assembly name '" + assemblyName + "'");
 			return VisualBasicCompilation.Create(assemblyName);

@@ -85,7 +85,7 @@ namespace Meldanix.Configuration.Repository.Items.OnBaseApps.Actions
     /// </summary>
     [OBAComponent("42313ca8-1db5-46ed-a057-d2b0c8802eb7", typeof(OBAActionNavigateToSourceProperties))]
     [OBAActionComponent("42313ca8-1db5-46ed-a057-d2b0c8802eb7", "STR_OBA_NAVIGATE_TO_SOURCE_ACTION", "STR_OBA_NAVIGATE_TO_SOURCE_ACTION_DESC")]
-    [OBASourceComponent("42313ca8-1db5-46ed-a057-d2b0c8802eb7", (Int64)OBAActionNavigateToSourceProperties.ObaSourcePropertyID, typeof(obacomponent), "obacompnum")]
+    [OBASourceComponent("42313ca8-1db5-46ed-a057-d2b0c8802eb7", (Int64)OBAActionNavigateToSourceProperties.SourceComponentId, typeof(obacomponent), "obacompnum")]
     public class OBAActionNavigateToSource : OBAActionBaseComponent<OBAActionNavigateToSourceProperties>, IOBAAction
     {
         /// <summary>
@@ -103,10 +103,10 @@ namespace Meldanix.Configuration.Repository.Items.OnBaseApps.Actions
         public ItemID SourceComponentId
         {
             // The stored property is read as an ID of an OBASourceComponent item.
-            get => GetComponentPropertyAsItemID(OBAActionNavigateToSourceProperties.ObaSourcePropertyID, RepositoryItemType.OBASourceComponent);
+            get => GetComponentPropertyAsItemID(OBAActionNavigateToSourceProperties.SourceComponentId, RepositoryItemType.OBASourceComponent);
             // The old value is read through the getter first, so the change event fires only when
             // the ID really changes.
-            set => SetDataObjectProperty(Utility.GetItemIDAsInt64PropertyValue(SourceComponentId), value, val => AddOrUpdateComponentProperty(OBAActionNavigateToSourceProperties.ObaSourcePropertyID, val), BindingEventArgs.SourceComponentId);
+            set => SetDataObjectProperty(Utility.GetItemIDAsInt64PropertyValue(SourceComponentId), value, val => AddOrUpdateComponentProperty(OBAActionNavigateToSourceProperties.SourceComponentId, val), BindingEventArgs.SourceComponentId);
         }
 
         /// <summary>

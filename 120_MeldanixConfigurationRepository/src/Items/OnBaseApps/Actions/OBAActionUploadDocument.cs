@@ -47,7 +47,7 @@ namespace Meldanix.Configuration.Repository.Items.OnBaseApps.Actions
     /// </summary>
     [OBAComponent("b02fcd25-e9fe-4126-bb06-2fd59e6749f1", typeof(OBAActionUploadDocumentProperties))]
     [OBAActionComponent("b02fcd25-e9fe-4126-bb06-2fd59e6749f1", "STR_OBA_UPLOAD_DOCUMENT_ACTION", "STR_OBA_UPLOAD_DOCUMENT_ACTION_DESC")]
-    [OBASourceComponent("b02fcd25-e9fe-4126-bb06-2fd59e6749f1", (Int64)OBAActionUploadDocumentProperties.DocumentTypeIdPropertyId, typeof(doctype), "itemtypenum")]
+    [OBASourceComponent("b02fcd25-e9fe-4126-bb06-2fd59e6749f1", (Int64)OBAActionUploadDocumentProperties.DocumentTypeId, typeof(doctype), "itemtypenum")]
     public class OBAActionUploadDocument : OBAActionBaseComponent<OBAActionUploadDocumentProperties>, Meldanix.OnBaseApps.IOBAAction
     {
         /// <summary>
@@ -66,11 +66,11 @@ namespace Meldanix.Configuration.Repository.Items.OnBaseApps.Actions
         public ItemID DocumentTypeId
         {
             // The stored property is read as an ID of a DocumentType item.
-            get => GetComponentPropertyAsItemID(OBAActionUploadDocumentProperties.DocumentTypeIdPropertyId, RepositoryItemType.DocumentType);
+            get => GetComponentPropertyAsItemID(OBAActionUploadDocumentProperties.DocumentTypeId, RepositoryItemType.DocumentType);
             // The old value comes from the getter, so the event fires only when the document type
             // actually changes.
             set => SetDataObjectProperty(Utility.GetItemIDAsInt64PropertyValue(DocumentTypeId), value,
-                val => AddOrUpdateComponentProperty(OBAActionUploadDocumentProperties.DocumentTypeIdPropertyId, val), BindingEventArgs.DocumentTypeId);
+                val => AddOrUpdateComponentProperty(OBAActionUploadDocumentProperties.DocumentTypeId, val), BindingEventArgs.DocumentTypeId);
         }
 
 

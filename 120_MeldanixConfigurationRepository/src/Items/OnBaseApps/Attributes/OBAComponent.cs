@@ -109,7 +109,7 @@ namespace Meldanix.Configuration.Repository.Items.OnBaseApps.Actions
     /// </summary>
     [OBAComponent("1bdc7820-cca3-428a-8018-efae1de2c48e", typeof(OBAActionCreateUnityFormProperties))]
     [OBAActionComponent("1bdc7820-cca3-428a-8018-efae1de2c48e", "STR_OBA_CREATE_UNITY_FORM_ACTION", "STR_OBA_CREATE_UNITY_FORM_ACTION_DESC")]
-    [OBASourceComponent("1bdc7820-cca3-428a-8018-efae1de2c48e", (Int64)OBAActionCreateUnityFormProperties.CreateUnityFormPropertyID, typeof(ufform), "ufformnum")]
+    [OBASourceComponent("1bdc7820-cca3-428a-8018-efae1de2c48e", (Int64)OBAActionCreateUnityFormProperties.TemplateId, typeof(ufform), "ufformnum")]
     public class OBAActionCreateUnityForm : OBAActionBaseComponent<OBAActionCreateUnityFormProperties>,
         Meldanix.OnBaseApps.IOBAAction
     {
@@ -130,11 +130,11 @@ namespace Meldanix.Configuration.Repository.Items.OnBaseApps.Actions
         public ItemID TemplateID
         {
             // Reads the stored component property as an ID of a UnityForm item.
-            get => GetComponentPropertyAsItemID(OBAActionCreateUnityFormProperties.CreateUnityFormPropertyID, RepositoryItemType.UnityForm);
+            get => GetComponentPropertyAsItemID(OBAActionCreateUnityFormProperties.TemplateId, RepositoryItemType.UnityForm);
             // The current value is passed in as the old value, so SetDataObjectProperty can
             // compare it with the new one and raise the TemplateID change only when they differ.
             set => SetDataObjectProperty(Utility.GetItemIDAsInt64PropertyValue(TemplateID), value,
-                val => AddOrUpdateComponentProperty(OBAActionCreateUnityFormProperties.CreateUnityFormPropertyID, val), BindingEventArgs.TemplateID);
+                val => AddOrUpdateComponentProperty(OBAActionCreateUnityFormProperties.TemplateId, val), BindingEventArgs.TemplateID);
         }
 
         #endregion CreateUnityFormProperties
