@@ -29,6 +29,14 @@ namespace Meldanix.Configuration.ChangeRecorder
 		{
 			return _type;
 		}
+
+		/// <summary>
+		/// The text the logging writer writes for this item, in the form RepositoryItemChanged uses.
+		/// </summary>
+		public string GetEventDescription()
+		{
+			return string.Format("Action taken on an item.\nAction: {0}\nItem: {1}.{2} ({3})", GetChangeType().ToString(), GetTypeId(), GetItemName(), GetItemId());
+		}
 		public long GetItemId()
 		{
 			return _itemId;

@@ -7,6 +7,6 @@ namespace Meldanix.Unity.Scripts.Engine
         /// <summary>
         /// May return null when no properties are available.
         /// </summary>
-        public abstract SystemProperties? GetSystemProperties();
+        public abstract Meldanix.Unity.Scripts.Runtime.ApplicationConfigurationAccess.SystemProperties? GetSystemProperties();
     }
 }

@@ -22,7 +22,6 @@ using Meldanix.Logging;
 using FenteLor;
 using Meldanix.WorkView;
 
-using static Meldanix.Core.Configuration.Repository.Items.WorkView.WVRelationshipHandler;
 
 using Select = Meldanix.Data.StaticQuery.Select;
 using DataType = Meldanix.Data.DataType;

@@ -227,7 +227,7 @@ namespace Meldanix.Configuration.Repository.ConfigReport
                 _settingList.Add(setting);
             }
 
-            public void ProcessListSetting(Repository.ConfigReport.ConfigReportSettingList setting, ConfigReportSetting[] settingList)
+            public void ProcessListSetting(ConfigReportSettingList setting, ConfigReportSetting[] settingList)
             {
                 if (_inSectionCount > 0)
                 {

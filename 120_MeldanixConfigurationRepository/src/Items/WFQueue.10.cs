@@ -26,7 +26,7 @@ namespace Meldanix.Configuration.Repository.Items
     public partial class WFQueue : RepositoryItem<lcstate>, ILifeCycleScope, IWFScope, ILifeCycleOrQueue, IUserGroupAccess, IQueue, ISmallImage, ILargeImage, IItemDocumentation, IConfigReportItem, IItemConfigVersion
     {
         /// <summary> A class that represents the binding event args for this type of item. </summary>
-        public new class BindingEventArgs : RepositoryItemBindingEventArgs
+        public new partial class BindingEventArgs : RepositoryItemBindingEventArgs
         {
             /// <summary>
             /// Each field is created once per type and shared across instances. Raising change

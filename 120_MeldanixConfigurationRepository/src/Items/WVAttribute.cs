@@ -29,6 +29,7 @@ namespace Meldanix.Configuration.Repository.Items
 	public class WVAttribute
 		: RepositoryItem<rmattribute>, 
 		    IWVClassScope, 
+		    IScope,
 		    IWVAttribute, 
 		    IValidationAttribute
 	{

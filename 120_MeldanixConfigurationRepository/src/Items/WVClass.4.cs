@@ -20,8 +20,6 @@ namespace Meldanix.Configuration.Repository.Items
     using Meldanix.Types;
     using Meldanix.Unity;
     using Meldanix.WorkView;
-    using ActionIconSource = Meldanix.Unity.WorkView.ActionIconSource;
-    using Db = Meldanix.Types.Database;
 
     public partial class WVClass :
         RepositoryItem<rmclass>,

@@ -14,7 +14,6 @@ using FenteLor;
 using Meldanix.Data;
 
 using OnBaseItems = Meldanix.Configuration.Repository.Items;
-using VerificationException = Meldanix.OnBaseStudio.VerificationException;
 
 namespace Meldanix.Configuration.Repository.Items
 {

@@ -3,7 +3,6 @@ using System.Threading;
 using System.Threading.Tasks;
 
 using OnBaseItems = Meldanix.Configuration.Repository.Items;
-using VerificationException = Meldanix.OnBaseStudio.VerificationException;
 
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.OnBaseStudio;

@@ -517,7 +517,7 @@ namespace Meldanix.Core.Unity.Services
         {
             public ClientScriptSessionDocumentChangeListener(Session session) : base(session) { }
 
-            protected override void OnDocumentEventImpl(global::Meldanix.SDK.Data.Document document, EventManager.DocumentEventType eventType, EventManager.DocumentEventFlags flags, EventManager.DocumentEventProperties properties)
+            protected override void OnDocumentEventImpl(global::Meldanix.Core.Document document, EventManager.DocumentEventType eventType, EventManager.DocumentEventFlags flags, EventManager.DocumentEventProperties properties)
             {
                 // Every document event is recorded regardless of its type or flags.
                 base._documentIdsModified.Add(document.ID);

@@ -21,7 +21,7 @@ namespace Meldanix.Core.Unity.Services
 
         internal static System.IDisposable MaybeOverrideFolderTypePrivilege(
             Session session,
-            Foldering.FolderPrivilege privilege)
+            Meldanix.Foldering.FolderPrivilege privilege)
         {
             int count = 0;
             session.Cache.TryGetItem(StateData.OverrideDocumentTypePrivilegeNestedCountCacheKey, out count);

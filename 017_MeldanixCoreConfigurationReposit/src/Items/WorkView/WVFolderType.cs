@@ -13,7 +13,6 @@ using Meldanix.Core.Data;
 using Meldanix.Data;
 using Meldanix.Data.DynamicQuery;
 using FenteLor;
-using IRepositoryItem = Meldanix.Core.Configuration.Repository.Serialization.IRepositoryItem;
 
 namespace Meldanix.Core.Configuration.Repository.Items.WorkView
 {

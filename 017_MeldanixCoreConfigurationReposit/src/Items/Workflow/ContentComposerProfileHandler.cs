@@ -18,7 +18,7 @@ namespace Meldanix.Core.Configuration.Repository.Items.Workflow
 	/// <summary>
 	/// Handler for content composer profiles
 	/// </summary>
-	[RepositoryItem(Configuration.WorkflowItemTypeGroup, RepositoryItemType.ContentComposerProfile, typeof(contentcomposerprofile), "ccprofilenum", "profilename")]
+	[RepositoryItem(Meldanix.Common.Core.Repository.Configuration.WorkflowItemTypeGroup, RepositoryItemType.ContentComposerProfile, typeof(contentcomposerprofile), "ccprofilenum", "profilename")]
 	[RepositoryCommand(RepositoryCommandType.ItemAdd)]
 	[RepositoryCommand(RepositoryCommandType.ItemRemove)]
 	[RepositoryCommand(RepositoryCommandType.ItemEdit)]

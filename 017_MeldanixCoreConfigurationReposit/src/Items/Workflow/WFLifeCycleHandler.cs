@@ -21,7 +21,7 @@ using Meldanix.Localization;
 using Meldanix.Types;
 
 using WFLifeCycleOrgChartAndCalendarData = Meldanix.Common.Core.Configuration.Repository.WFLifeCycleOrgChartAndCalendarData;
-using WorkflowServerUtils = Meldanix.Core.Workflow.WorkflowServerUtils;
+using WorkflowServerUtils = Meldanix.Core.WorkflowServerUtils;
 
 using RepositoryType = Meldanix.Common.Core.Workflow.RepositoryType;
 

@@ -7,7 +7,6 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using Meldanix.WorkView;
-using UInt64 = Meldanix.Types.UInt64;
 
 namespace Meldanix.Configuration.Repository.Commands.WorkView
 {

@@ -13,7 +13,7 @@ namespace Meldanix.Configuration.Repository.Commands.WorkView
     /// Records moving one floating action button within a mobile component, or, when built with
     /// only the component, re-sends the component's current button order without moving anything.
     /// </summary>
-    public class UpdateComponentFabSequence : CommandBase
+    public class UpdateComponentFabSequence : CommandBase, ICommandInternal
     {
         private WVMobileComponent _parentComponent;
         private WVMobileFloatingActionButton _fab;

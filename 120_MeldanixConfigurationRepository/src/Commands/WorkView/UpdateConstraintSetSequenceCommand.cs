@@ -11,7 +11,7 @@ namespace Meldanix.Configuration.Repository.Commands.WorkView
     /// <summary>
     /// Records moving one constraint set to a new position within its class.
     /// </summary>
-    public class UpdateConstraintSetSequenceCommand: CommandBase
+    public class UpdateConstraintSetSequenceCommand: CommandBase, ICommandInternal
     {
         private WVClass _parentClass;
         private WVConstraintSet _constraintSet;

@@ -12,7 +12,7 @@ namespace Meldanix.Configuration.Repository.Commands.WorkView
     /// Sends the class's current document folder order; it carries no move of its own, so the
     /// folders must already be reordered on the class before it is serialized.
     /// </summary>
-    public class UpdateDocFolderSequenceCommand : CommandBase
+    public class UpdateDocFolderSequenceCommand : CommandBase, ICommandInternal
     {
         private WVClass _class;
 

@@ -13,7 +13,7 @@ namespace Meldanix.Configuration.Repository.Commands.WorkView
     /// Records moving one document type association to a new index within its class's
     /// DocTypeAssociations.
     /// </summary>
-    public class UpdateDocTypeAssociationSequenceCommand : CommandBase
+    public class UpdateDocTypeAssociationSequenceCommand : CommandBase, ICommandInternal
     {
         private WVClass _class;
         private WVDocTypeAssociation _dta;

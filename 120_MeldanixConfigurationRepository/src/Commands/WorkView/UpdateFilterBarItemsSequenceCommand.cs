@@ -11,7 +11,7 @@ namespace Meldanix.Configuration.Repository.Commands.WorkView
     /// <summary>
     /// Records moving one filter bar item to a new index within its filter bar.
     /// </summary>
-    public class UpdateFilterBarItemsSequenceCommand : CommandBase
+    public class UpdateFilterBarItemsSequenceCommand : CommandBase, ICommandInternal
     {
         private WVFilterBar _parentFilterBar;
         private WVFilterBarItem _filterBarItem;

@@ -12,7 +12,7 @@ namespace Meldanix.Configuration.Repository.Commands.WorkView
     /// Records moving an association within the class's form document type list; the serialized
     /// order is FormDocTypeAssociations.
     /// </summary>
-    public class UpdateFormDocTypeAssociationSequenceCommand : CommandBase
+    public class UpdateFormDocTypeAssociationSequenceCommand : CommandBase, ICommandInternal
     {
         private WVClass _class;
         private WVDocTypeAssociation _dta;

@@ -11,7 +11,7 @@ namespace Meldanix.Configuration.Repository.Commands.WorkView
     /// <summary>
     /// Applies a complete new order of object headers and footers to a class.
     /// </summary>
-    public class UpdateObjectHeaderSequenceCommand : CommandBase
+    public class UpdateObjectHeaderSequenceCommand : CommandBase, ICommandInternal
     {
         private WVClass _parentClass;
         private IEnumerable<WVObjectHeadFoot> _newOrder;

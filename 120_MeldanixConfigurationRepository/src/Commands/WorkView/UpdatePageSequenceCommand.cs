@@ -13,7 +13,7 @@ namespace Meldanix.Configuration.Repository.Commands.WorkView
     /// Records moving one mobile app page, or with only the app, re-sends the app's current page
     /// order without moving anything.
     /// </summary>
-    public class UpdatePageSequenceCommand : CommandBase
+    public class UpdatePageSequenceCommand : CommandBase, ICommandInternal
     {
         private WVMobileApp _parentApp;
         private WVMobileAppPage _page;

@@ -3,7 +3,6 @@ using System.IO;
 using System.Text;
 using Meldanix.Types;
 using Meldanix.Public;
-using Ogfs = Meldanix.Public.GlobalFormatServiceClient;
 using System.Reflection;
 using System.Collections.Generic;
 using System.Linq;

@@ -13,7 +13,7 @@ using System.ComponentModel;
 
 namespace Meldanix.Configuration.Repository.Items.WorkView.Components
 {
-    public class WVLineBreakComponent : WVComponentBase, IConfigLineBreakComponent
+    public class WVLineBreakComponent : WVComponentBase, IConfigLineBreakComponent, IDesignStyleable
     {
         public const ComponentType TopLevelComponentType = ComponentType.Break_;
 

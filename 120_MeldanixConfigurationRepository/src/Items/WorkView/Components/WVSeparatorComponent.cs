@@ -17,7 +17,7 @@ namespace Meldanix.Configuration.Repository.Items.WorkView.Components
     /// <summary>
     /// Wrapper around a separator component
     /// </summary>
-    public class WVSeparatorComponent : WVComponentBase, IConfigSeparatorComponent
+    public class WVSeparatorComponent : WVComponentBase, IConfigSeparatorComponent, IDesignStyleable
     {
         #region constants
         public const ComponentType TopLevelComponentType = ComponentType.ctSeparatorComponent;
