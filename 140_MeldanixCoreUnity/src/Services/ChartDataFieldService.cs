@@ -5,6 +5,7 @@ using Meldanix.Services;
 using Meldanix.Types;
 using Meldanix.Unity;
 using Meldanix.Unity.Healthcare;
+using Meldanix.Core.Unity.ServiceModelLayer;
 
 namespace Meldanix.Core.Unity.Services
 {
