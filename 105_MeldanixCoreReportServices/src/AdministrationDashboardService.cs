@@ -1,7 +1,6 @@
 using Meldanix.Common.Core.ReportServices.Enumerations;
 using Meldanix.Impersonation;
 using Meldanix.ReportingDashboards.Core.Services;
-using Meldanix.Services.Extensions;
 
 namespace Meldanix.Core.ReportServices
 {

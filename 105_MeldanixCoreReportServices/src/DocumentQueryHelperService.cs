@@ -8,9 +8,7 @@ using Meldanix.Data.Legacy;
 using Meldanix.Localization;
 using Meldanix.ReportingDashboards.Shared.Enumerations;
 using Meldanix.ReportingDashboards.Shared.Structs;
-using Meldanix.ReportingDashboards.Core.Dashboard;
 using Meldanix.ReportingDashboards.Core.Services;
-using Meldanix.Services.Extensions;
 using Schema = FenteLor;
 
 namespace Meldanix.Core.ReportServices

@@ -9,7 +9,8 @@ using Microsoft.Extensions.Logging;
 using System;
 using System.Collections.Generic;
 using System.IO;
-using static Meldanix.Core.ReportServices.DataProviderResultsManager;
+using static Meldanix.Common.Core.ReportServices.DataProviderResultsManager;
+using static Meldanix.Common.TempFileStorage;
 
 namespace Meldanix.Core.ReportServices
 {

@@ -33,7 +33,7 @@ using Meldanix.ReportingDashboards.Configuration;
 using Meldanix.ReportingDashboards.CoreAbstractions.Meldanix.Core;
 using Meldanix.ReportingDashboards.CoreAbstractions.Meldanix.Data;
 using Meldanix.ReportingDashboards.Core;
-using Meldanix.ReportingDashboards.Core.Module;
+using static Meldanix.ReportingDashboards.Core.Module;
 using Meldanix.ReportingDashboards.Data;
 using Meldanix.ReportingDashboards.Providers;
 using Meldanix.ReportingDashboards.QueryEngines;

@@ -19,7 +19,6 @@ using Meldanix.ReportingDashboards.Services;
 using Meldanix.ReportingDashboards.Shared.CoreAbstractions;
 using Meldanix.ReportingDashboards.Shared.Enumerations;
 using Meldanix.Services;
-using Meldanix.Services.Extensions;
 using Meldanix.Types;
 using CoreAbsSession = Meldanix.Core.ReportServices.CoreAbstractions.Meldanix.Core.CoreAbsSession;
 using ICoreAbsSession = Meldanix.ReportingDashboards.CoreAbstractions.Meldanix.Core.ICoreAbsSession;

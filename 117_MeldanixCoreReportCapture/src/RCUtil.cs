@@ -12,6 +12,7 @@ using System.Globalization;
 using System.Linq;
 using System.Text;
 using ISession = Meldanix.ISession;
+using KeywordRecord = Meldanix.Common.Core.Keywords.KeywordRecord;
 
 namespace Meldanix.Core.ReportCapture
 {

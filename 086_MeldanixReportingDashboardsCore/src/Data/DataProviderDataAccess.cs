@@ -34,7 +34,7 @@ namespace Meldanix.ReportingDashboards.Core.Data
 			return NewDataContext(dataSourceName).Execute(_getDataProviderByID, id)?.SingleOrDefault()?.GetDataObject<rptdataprovider>();
 		}
 
-		public rptdataprovider GetDataProviderByID(ISession session, Services.IProductAccessService productAccessService, long id)
+		public rptdataprovider GetDataProviderByID(ISession session, ReportingDashboards.Services.IProductAccessService productAccessService, long id)
 		{
 			Guard.VerifyArgumentGreaterThanZero(id, nameof(id));
 
@@ -138,7 +138,7 @@ namespace Meldanix.ReportingDashboards.Core.Data
 		/// Privilege decides scope. CanAccessPage returns all providers, no flags at all returns an
 		/// empty list, and any other privilege returns only the user's own and granted providers.
 		/// </summary>
-		public IEnumerable<IDataProvider> GetAllDataProvidersWithDefaultPermission(ISession session, Services.IProductAccessService productAccessService)
+		public IEnumerable<IDataProvider> GetAllDataProvidersWithDefaultPermission(ISession session, ReportingDashboards.Services.IProductAccessService productAccessService)
 		{
 			var perms = productAccessService.GetProductPrivilege(session);
 			if (Common.FlagUtility.IsFlagSet(perms, Shared.Enumerations.ProductPrivilegeFlags.CanAccessPage))

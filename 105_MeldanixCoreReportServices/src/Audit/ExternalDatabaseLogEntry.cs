@@ -7,7 +7,6 @@ using Meldanix.Data;
 using Meldanix.Localization;
 using FenteLor;
 using BusinessLayer = Meldanix.ReportingDashboards;
-using CoreEnumerations = Meldanix.Core.ReportServices.Enumerations;
 
 namespace Meldanix.Core.ReportServices.Audit
 {

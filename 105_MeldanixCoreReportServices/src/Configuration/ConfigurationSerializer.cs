@@ -18,7 +18,6 @@ namespace Meldanix.Core.ReportServices.Configuration
   using System;
   using System.Collections.Generic;
   using System.Linq;
-  using OptionalFeatures = Meldanix.Types.OptionalFeatures;
   using Operator = Meldanix.Data.Operator;
 
   public static class ConfigurationSerializer

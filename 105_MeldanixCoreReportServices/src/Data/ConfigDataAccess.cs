@@ -26,7 +26,6 @@ using Meldanix.ReportingDashboards.Services;
 using Meldanix.ReportingDashboards.Shared.Enumerations;
 using Meldanix.Types;
 using Meldanix.Core.ReportServices.Configuration;
-using NoRecordFoundException = Meldanix.Data.Legacy.NoRecordFoundException;
 using Meldanix.Common.Core.ReportServices.Enumerations;
 using LogLevel = Microsoft.Extensions.Logging.LogLevel;
 using Select = Meldanix.Data.StaticQuery.Select;

@@ -95,7 +95,11 @@ namespace Meldanix.Core.ReportServices.QueryEngines
         /// <param name="commandData">The data required for the provider to handle the command</param>
         /// <param name="response">The response to return from the command</param>
         /// <param name="config">The data provider configuration.</param>
-        public abstract void HandleConfigurationCommand(ISession session, Element commandData, DataProviderConfiguration config, out Element response);
+        public virtual void HandleConfigurationCommand(ISession session, Element commandData, DataProviderConfiguration config, out Element response)
+        {
+            // An engine handles only the commands it knows, as each override does.
+            throw new ArgumentException(string.Format("Unknown configuration command: {0}", commandData["Command"]));
+        }
 
         /// <summary>
         /// Returns the caching options for this provider.

@@ -8,7 +8,7 @@ namespace Meldanix.Controls.Web.DataSources
     using System.Web.UI;
     using System.Xml;
     using Meldanix.Applications.Web;
-    using Meldanix.Applications.Web.MeldanixWebUtility;
+    using static Meldanix.Applications.Web.MeldanixWebUtility;
     using Meldanix.Common;
     using Meldanix.Controls.Web.UniversalListControl.Columns;
     using Meldanix.Keywords;

@@ -1,6 +1,6 @@
 using Meldanix.Applications.Web.Controls.DataGrid;
 using Meldanix.Applications.Web.EmbeddedResourceProvider.WebControls;
-using Meldanix.Applications.Web.MeldanixWebUtility;
+using static Meldanix.Applications.Web.MeldanixWebUtility;
 using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Keywords;

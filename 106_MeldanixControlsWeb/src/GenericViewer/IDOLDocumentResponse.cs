@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using Meldanix.Common;
 using Meldanix.Common.Core.IDOL;
 using Meldanix.Public;
-using Meldanix.Applications.Web.MeldanixWebUtility;
+using static Meldanix.Applications.Web.MeldanixWebUtility;
 
 namespace Meldanix.Controls.Web.GenericViewer
 {

@@ -5,7 +5,7 @@ using System.Web;
 using Meldanix.Controls.Web.ImageCacher;
 using Meldanix.Controls.Web.Viewer;
 using Meldanix.Applications.Web;
-using Meldanix.Applications.Web.MeldanixWebUtility;
+using static Meldanix.Applications.Web.MeldanixWebUtility;
 using Meldanix.Services.Client;
 using Meldanix.Types;
 using Meldanix.Public;

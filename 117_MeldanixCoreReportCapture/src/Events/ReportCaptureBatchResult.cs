@@ -5,7 +5,7 @@ using Meldanix.Common;
 using Meldanix.Common.Core.ReportCapture;
 using Meldanix.Core.ReportCapture.Handlers;
 using Meldanix.Services;
-using EventClient = Meldanix.Core.ReportCapture.EventManager.ReportCaptureEventProperties;
+using EventClient = Meldanix.Core.EventManager.ReportCaptureEventProperties;
 
 namespace Meldanix.Core.ReportCapture.Events
 {

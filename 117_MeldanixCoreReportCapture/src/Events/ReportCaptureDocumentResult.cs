@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Meldanix.Authentication;
 using Meldanix.Common.Core.ReportCapture;
 using Meldanix.Services;
-using EventClient = Meldanix.Core.ReportCapture.EventManager.ReportCaptureEventProperties;
+using EventClient = Meldanix.Core.EventManager.ReportCaptureEventProperties;
 
 namespace Meldanix.Core.ReportCapture.Events
 {

@@ -1,7 +1,7 @@
 namespace Meldanix.Core.ReportCapture.Handlers
 {
     using System;
-    using EventManager.ReportCaptureEventProperties;
+    using static EventManager.ReportCaptureEventProperties;
     using Meldanix.Common;
     using RCDataAccess = Meldanix.Core.ReportCapture.Handlers.RCDataAccessBase.ReportCaptureRequestDataAccess;
     using RCErrorDataAccess = Meldanix.Core.ReportCapture.Handlers.RCDataAccessBase.ReportCaptureErrorDataAccess;

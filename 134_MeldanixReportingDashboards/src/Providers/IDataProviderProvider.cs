@@ -1,7 +1,7 @@
 namespace Meldanix.ReportingDashboards.Providers
 {
     using System.Collections.Generic;
-    using Schema;
+    using FenteLor;
 
     /// <summary>
     /// Defines a service to retrieve IDataProviders from the datasource

@@ -2,7 +2,7 @@ namespace Meldanix.ReportingDashboards.Providers
 {
     using System.Collections.Generic;
     using Meldanix.Public;
-    using Schema;
+    using FenteLor;
 
     /// <summary>
     /// Defines a service to construct and retrieve an IGlobalSelectList.

@@ -1,6 +1,5 @@
 namespace Meldanix.ReportingDashboards.Providers
 {
-    using DynamicData;
 
     /// <summary>
     /// Get the IModuleSettings default implementer.

@@ -3,7 +3,7 @@ namespace Meldanix.ReportingDashboards.Services
     using System.Collections.Generic;
     using Data;
     using Meldanix.ReportingDashboards.Shared.ConfigurationPropertyBag;
-    using Schema;
+    using FenteLor;
 
     /// <summary>
     /// Provides services for getting and saving data provider configurations.

@@ -3,7 +3,7 @@ namespace Meldanix.ReportingDashboards.Services
     using Configuration;
     using Meldanix.ReportingDashboards.Shared.Enumerations;
     using Meldanix.Public;
-    using Schema;
+    using FenteLor;
 
     /// <summary>
     /// Provider provides services for constructing providers.

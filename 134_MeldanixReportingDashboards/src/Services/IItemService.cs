@@ -4,7 +4,7 @@ namespace Meldanix.ReportingDashboards.Services
     using Shared.Enumerations;
     using Meldanix.Common.Core.ReportServices.XmlLayout.Dashboard;
     using Meldanix.Public;
-    using Schema;
+    using FenteLor;
 
     /// <summary>
     /// ItemService provides services on IItems. IItems are the container object for ReportingDashboard content. See <see cref="IItem"/>.

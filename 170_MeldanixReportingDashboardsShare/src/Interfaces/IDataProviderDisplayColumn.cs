@@ -14,5 +14,7 @@ using Meldanix.ReportingDashboards.Shared.Enumerations;
 namespace Meldanix.ReportingDashboards.Shared.Interfaces {
     public interface IDataProviderDisplayColumn {
         String DisplayName { get; set; }
+        long DataProviderID { get; set; }
+        IDataProviderDisplayColumn Clone();
     }
 }

@@ -23,7 +23,6 @@ using Meldanix.Services.Common;
 using Meldanix.ReportingDashboards.Configuration;
 using Meldanix.ReportingDashboards.QueryEngines;
 using Meldanix.ReportingDashboards.Shared.Enumerations;
-using QueryColumn = Meldanix.ReportingDashboards.QueryEngines.QueryColumn;
 using static Meldanix.Common.Core.ReportServices.Utilities;
 
 namespace Meldanix.Core.ReportServices.QueryEngines.Internal

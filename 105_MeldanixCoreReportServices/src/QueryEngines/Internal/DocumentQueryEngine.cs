@@ -33,7 +33,8 @@ namespace Meldanix.Core.ReportServices.QueryEngines.Internal
 	using Meldanix.ReportingDashboards.Shared.Structs;
 	using FenteLor;
 	using Meldanix.Types;
-	using Document = Docs.Document;
+	using Docs = global::Meldanix.Core;
+	using Document = global::Meldanix.Core.Document;
 	using Query = Meldanix.Data.StaticQuery.IQuery;
 	using Select = Meldanix.Data.StaticQuery.Select;
 

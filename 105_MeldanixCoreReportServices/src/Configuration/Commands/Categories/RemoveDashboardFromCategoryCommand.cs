@@ -5,6 +5,7 @@ using Meldanix.ReportingDashboards.Shared.Enumerations;
 using FenteLor;
 using Meldanix.Types;
 using Meldanix.Common.Core;
+using Meldanix.Common.Core.ReportServices;
 using Meldanix.Common.Core.ReportServices.Enumerations;
 
 namespace Meldanix.Core.ReportServices.Configuration.Commands.Categories

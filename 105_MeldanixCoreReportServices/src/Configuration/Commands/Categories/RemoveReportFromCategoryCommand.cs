@@ -3,6 +3,7 @@ using Meldanix.Core.ReportServices.ServiceErrors;
 using Meldanix.Services.Common;
 using Meldanix.Types;
 using Meldanix.Common.Core;
+using Meldanix.Common.Core.ReportServices;
 using Meldanix.Common.Core.ReportServices.Enumerations;
 using Meldanix.ReportingDashboards.Shared.Enumerations;
 using Meldanix.ReportingDashboards;

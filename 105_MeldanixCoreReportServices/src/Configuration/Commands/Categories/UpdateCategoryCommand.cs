@@ -6,6 +6,7 @@ using Meldanix.Types;
 using Meldanix.Localization;
 using System;
 using Meldanix.Common.Core;
+using Meldanix.Common.Core.ReportServices;
 using Meldanix.Common.Core.ReportServices.Enumerations;
 
 namespace Meldanix.Core.ReportServices.Configuration.Commands.Categories

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 
 using Meldanix.Common.Core;
+using Meldanix.Common.Core.ReportServices;
 using Meldanix.Common.Core.ReportServices.Enumerations;
 using Meldanix.Core.ReportServices.Audit;
 using Meldanix.Core.ReportServices.ServiceErrors;
@@ -112,7 +113,7 @@ namespace Meldanix.Core.ReportServices.Configuration.Commands.Dashboards
         }
     }
 
-    [Meldanix.Core.ReportServices.CommandHandler(CommandType.AddDashboardDisplayAction)]
+    [Meldanix.Core.ReportServices.Configuration.CommandHandler(CommandType.AddDashboardDisplayAction)]
     internal class AddDashboardDisplayActionCommand : AddItemDisplayActionCommand
     {
         public AddDashboardDisplayActionCommand(Element cmdData) : base(cmdData) { }

@@ -1,3 +1,4 @@
+using Meldanix.Common.Core.ReportServices;
 using Meldanix.Common.Core.ReportServices.Enumerations;
 using Meldanix.Core.ReportServices;
 using Meldanix.Core.ReportServices.Audit;
@@ -10,7 +11,7 @@ using Meldanix.Types;
 
 namespace Meldanix.Core.ReportServices.Configuration.Commands.Dashboards
 {
-    [Meldanix.Core.ReportServices.CommandHandler(CommandType.AddReportDisplayAction)]
+    [Meldanix.Core.ReportServices.Configuration.CommandHandler(CommandType.AddReportDisplayAction)]
     internal class AddReportDisplayActionCommand : AddItemDisplayActionCommand
     {
         public AddReportDisplayActionCommand(Element cmdData) : base(cmdData) { }

@@ -122,7 +122,7 @@ namespace Meldanix.Core.ReportServices.Configuration.Commands.Dashboards
         }
     }
 
-    [Meldanix.Core.ReportServices.CommandHandler(CommandType.AddUserToDashboard)]
+    [Meldanix.Core.ReportServices.Configuration.CommandHandler(CommandType.AddUserToDashboard)]
     internal class AddUserToDashboardCommand : AddUserToItemCommand
     {
         public AddUserToDashboardCommand(Element cmdData) : base(cmdData) { }

@@ -14,7 +14,7 @@ using Meldanix.Types;
 
 namespace Meldanix.Core.ReportServices.Configuration.Commands.Dashboards
 {
-    [Meldanix.Core.ReportServices.CommandHandler(CommandType.AddUserToReport)]
+    [Meldanix.Core.ReportServices.Configuration.CommandHandler(CommandType.AddUserToReport)]
     internal class AddUserToReportCommand : AddUserToItemCommand
     {
         public AddUserToReportCommand(Element cmdData) : base(cmdData) { }

@@ -24,7 +24,7 @@ namespace Meldanix.Core.ReportServices.Configuration.Commands.Dashboards
     /// <summary>
     /// Class that handles creating new dashboards.
     /// </summary>
-    [Meldanix.Core.ReportServices.CommandHandler(CommandType.CreateDashboard)]
+    [Meldanix.Core.ReportServices.Configuration.CommandHandler(CommandType.CreateDashboard)]
     internal class CreateDashboardCommand : CreateItemCommand
     {
         /// <summary>

@@ -16,7 +16,7 @@ namespace Meldanix.Core.ReportServices.Configuration.Commands.Dashboards
     /// <summary>
     /// Class that handles creating new Reports.
     /// </summary>
-    [Meldanix.Core.ReportServices.CommandHandler(CommandType.CreateReport)]
+    [Meldanix.Core.ReportServices.Configuration.CommandHandler(CommandType.CreateReport)]
     internal class CreateReportCommand : CreateItemCommand
     {
         /// <summary>

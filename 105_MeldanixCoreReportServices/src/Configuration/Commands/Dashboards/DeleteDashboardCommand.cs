@@ -1,4 +1,5 @@
 using System;
+using Meldanix.Common.Core.ReportServices;
 using Meldanix.Common.Core.ReportServices.Enumerations;
 using Meldanix.Core.ReportServices.Audit;
 using Meldanix.Core.ReportServices.Configuration.Commands;

@@ -1,5 +1,6 @@
 using System;
 using Meldanix.Common;
+using Meldanix.Common.Core.ReportServices;
 using Meldanix.Common.Core.ReportServices.Enumerations;
 using Meldanix.Core.Audit;
 using Meldanix.Core.ReportServices.ServiceErrors;
@@ -31,7 +32,7 @@ namespace Meldanix.Core.ReportServices.Configuration.Commands.Dashboards
         }
     }
 
-    [Configuration.Commands.CommandHandlerAttribute(CommandType.PurgeDashboardHistory)]
+    [Configuration.CommandHandlerAttribute(CommandType.PurgeDashboardHistory)]
     internal class PurgeDashboardHistoryCommand : PurgeItemHistoryCommand
     {
         public PurgeDashboardHistoryCommand(Element cmdData) : base(cmdData)
@@ -53,7 +54,7 @@ namespace Meldanix.Core.ReportServices.Configuration.Commands.Dashboards
         }
     }
 
-    [Configuration.Commands.CommandHandlerAttribute(CommandType.PurgeReportHistory)]
+    [Configuration.CommandHandlerAttribute(CommandType.PurgeReportHistory)]
     internal class PurgeReportHistoryCommand : PurgeItemHistoryCommand
     {
         public PurgeReportHistoryCommand(Element cmdData) : base(cmdData)

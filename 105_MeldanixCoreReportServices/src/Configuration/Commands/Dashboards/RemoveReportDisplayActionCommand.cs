@@ -1,3 +1,4 @@
+using Meldanix.Common.Core.ReportServices;
 using Meldanix.Common.Core.ReportServices.Enumerations;
 using Meldanix.Core.ReportServices.Audit;
 using Meldanix.Core.ReportServices.Configuration.Commands;

@@ -1,5 +1,6 @@
 using System;
 using Meldanix.Common;
+using Meldanix.Common.Core.ReportServices;
 using Meldanix.Common.Core.ReportServices.Enumerations;
 using Meldanix.Common.Core.ReportServices.Flags;
 using Meldanix.Core.ReportServices.Audit;

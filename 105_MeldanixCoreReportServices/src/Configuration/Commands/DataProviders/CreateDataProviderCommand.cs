@@ -7,7 +7,7 @@ using Meldanix.Common.Core;
 using Meldanix.Common.Core.ReportServices;
 using Meldanix.Common.Core.ReportServices.Enumerations;
 using Meldanix.Common.Core.ReportServices.Flags;
-using Meldanix.Core.Audit.LogAdminItem;
+using static Meldanix.Core.Audit.LogAdminItem;
 using Meldanix.Core.ReportServices.Audit;
 using Meldanix.Core.ReportServices.Configuration.Commands.QueryEngines;
 using Meldanix.Core.ReportServices.Data;

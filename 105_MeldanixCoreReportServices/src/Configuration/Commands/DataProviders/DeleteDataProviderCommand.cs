@@ -1,6 +1,6 @@
 using Meldanix.Common.Core.ReportServices;
 using Meldanix.Common.Core.ReportServices.Enumerations;
-using Meldanix.Core.Audit.LogAdminItem;
+using static Meldanix.Core.Audit.LogAdminItem;
 using Meldanix.Core.ReportServices.Audit;
 using Meldanix.Core.ReportServices.Data;
 using Meldanix.Core.ReportServices.ServiceErrors;

@@ -5,7 +5,7 @@ using Meldanix.Common.Core.ReportServices;
 using Meldanix.Common.Core.ReportServices.Enumerations;
 using Meldanix.Common.Core.ReportServices.Flags;
 using Meldanix.Core.Audit;
-using Meldanix.Core.Audit.LogAdminItem;
+using static Meldanix.Core.Audit.LogAdminItem;
 using Meldanix.Core.ReportServices.ServiceErrors;
 using Meldanix.Data;
 using Meldanix.Localization;

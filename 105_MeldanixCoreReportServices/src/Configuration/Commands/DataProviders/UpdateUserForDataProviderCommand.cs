@@ -6,6 +6,7 @@ using System.Linq;
 
 using Meldanix.Common;
 using Meldanix.Common.Core;
+using Meldanix.Common.Core.ReportServices;
 using Meldanix.Common.Core.ReportServices.Enumerations;
 using Meldanix.Core.ReportServices.Audit;
 using Meldanix.Data.Legacy;

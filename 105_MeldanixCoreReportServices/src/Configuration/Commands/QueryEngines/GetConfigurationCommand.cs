@@ -24,7 +24,7 @@ namespace Meldanix.Core.ReportServices.Configuration.Commands.QueryEngines
     /// Implemenation of the GetConfiguration Command.
     /// </summary>
     [CommandHandler(CommandType.GET_CONFIGURATION)]
-    class GetConfigurationCommand : Core.ReportServices.CommandHandler
+    class GetConfigurationCommand : Core.ReportServices.Configuration.CommandHandler
     {
         /// <summary>
         /// Row sent by the caller; a rptprovidernum of zero means an unsaved data provider, and
@@ -123,7 +123,7 @@ namespace Meldanix.Core.ReportServices.Configuration.Commands.QueryEngines
             // Creating a configuration requires Admin access to the engine; reading parameters
             // later passes null access.
             IQueryEngine engine = Module.GuardGetQueryEngine(args.Session,
-                _dataProvider.QueryEngineID, QueryEngineUserAccess.Admin);
+                _dataProvider.QueryEngineID, QueryEngineUserAccess.AdminRights);
             string rptds = Module.GetReportingDataSource(args.Session);
             IConfigurationPropertyBagProvider propBagProvider =
                 ReportingDashboardsProvider.GetRequiredService<IConfigurationPropertyBagProvider>();

@@ -30,7 +30,7 @@ namespace Meldanix.Core.ReportServices.Configuration.Commands.QueryEngines
     /// Retrieves the result-set of executing a Data Provider
     /// </summary>
     [CommandHandler(CommandType.GET_DATA_PROVIDER_RESULTS_XML)]
-    internal class GetPreviewDataCommand : Core.ReportServices.CommandHandler
+    internal class GetPreviewDataCommand : Core.ReportServices.Configuration.CommandHandler
     {
         /// <summary>
         /// Cap used when the caller sends no limit; also the ceiling when a module override is set.
@@ -68,10 +68,10 @@ namespace Meldanix.Core.ReportServices.Configuration.Commands.QueryEngines
         internal override void PreExecute(ExecuteCommandArgs args)
         {
             // Get the Query Engine
-            IQueryEngine engine = Module.GuardGetQueryEngine(args.Session, _queryEngineID, QueryEngineUserAccess.Admin);
+            IQueryEngine engine = Module.GuardGetQueryEngine(args.Session, _queryEngineID, QueryEngineUserAccess.AdminRights);
             // Checks admin access again for the session's data source, logging the engine's
             // message before rejecting.
-            if (!engine.CheckUserAccess(args.Session, args.Session.DataSourceName, QueryEngineUserAccess.Admin, out string error))
+            if (!engine.CheckUserAccess(args.Session, args.Session.DataSourceName, QueryEngineUserAccess.AdminRights, out string error))
             {
                 Module.Trace.Write(LogLevel.Error,
                     new LazyTraceMsg("User does not have admin rights to query engine {0}{1}Message: {2}",
@@ -111,7 +111,7 @@ namespace Meldanix.Core.ReportServices.Configuration.Commands.QueryEngines
 
             IDataProvider dp = ReportingDashboardsProvider.GetRequiredService<IDataProviderProvider>()
                                .CreateDataProvider(args.DataSourceName, _dbObject);
-            IQueryEngine engine = Module.GuardGetQueryEngine(args.Session, _queryEngineID, QueryEngineUserAccess.Admin);
+            IQueryEngine engine = Module.GuardGetQueryEngine(args.Session, _queryEngineID, QueryEngineUserAccess.AdminRights);
             var param = new ExecuteQueryParams(rptds, dp, _configProp)
             {
                 DynamicParameters = _inputParameters.ToArray(),

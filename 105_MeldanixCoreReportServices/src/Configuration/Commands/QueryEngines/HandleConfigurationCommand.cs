@@ -60,10 +60,10 @@ namespace Meldanix.Core.ReportServices.Configuration.Commands.QueryEngines
         {
             // Resolving the engine with Admin access already guards it; the explicit check below
             // also records the refusal reason in the trace.
-            IQueryEngine queryEngine = Module.GuardGetQueryEngine(args.Session, _queryEngineID, QueryEngineUserAccess.Admin);
+            IQueryEngine queryEngine = Module.GuardGetQueryEngine(args.Session, _queryEngineID, QueryEngineUserAccess.AdminRights);
             string reason;
             // Checks for admin rights
-            if (!queryEngine.CheckUserAccess(args.Session, args.Session.DataSourceName, QueryEngineUserAccess.Admin, out reason))
+            if (!queryEngine.CheckUserAccess(args.Session, args.Session.DataSourceName, QueryEngineUserAccess.AdminRights, out reason))
             {
                 Module.Trace.Write(LogLevel.Error, new LazyTraceMsg("User does not have admin rights to query engine {0}{1}Message: {2}", queryEngine, Environment.NewLine, reason));
                 throw new InsufficientPrivilegeError(reason);
@@ -73,7 +73,7 @@ namespace Meldanix.Core.ReportServices.Configuration.Commands.QueryEngines
         internal override void Execute(ExecuteCommandArgs args)
         {
             IDataProviderProvider dataProviderProvider = ReportingDashboardsProvider.GetRequiredService<IDataProviderProvider>();
-            IQueryEngine queryEngine = Module.GuardGetQueryEngine(args.Session, _queryEngineID, QueryEngineUserAccess.Admin);
+            IQueryEngine queryEngine = Module.GuardGetQueryEngine(args.Session, _queryEngineID, QueryEngineUserAccess.AdminRights);
             string reportingDataSource = Module.GetReportingDataSource(args.Session);
             IDataProvider currentProvider = dataProviderProvider.CreateDataProvider(args.DataSourceName, _dbObject);
             IConfigurationPropertyBag updatedConfigProp = null;

@@ -121,7 +121,7 @@ namespace Meldanix.Core.ReportServices.Configuration.Commands.QueryEngines
             };
             // The provider row is written after the configuration is saved. It carries the caching
             // option set inside UpdateConfiguration and the new modified time.
-            UpdateConfiguration(args.Session, _dbObject, config, QueryEngineUserAccess.Admin);
+            UpdateConfiguration(args.Session, _dbObject, config, QueryEngineUserAccess.AdminRights);
             //update last modified
             _dbObject.lastmodified = DataSource.GetDataSourceTime(args.DataSourceName);
             args.DataAccess.Update(_dbObject);
@@ -134,7 +134,7 @@ namespace Meldanix.Core.ReportServices.Configuration.Commands.QueryEngines
         /// Order matters: the caching option is set on dbObject first, then the engine sees the
         /// configuration before it is stored, and the audit entry comes last.
         /// </summary>
-        internal static void UpdateConfiguration(ISession session, rptdataprovider dbObject, DataProviderConfigurationEx dpConfig, QueryEngineUserAccess? rights = QueryEngineUserAccess.Admin)
+        internal static void UpdateConfiguration(ISession session, rptdataprovider dbObject, DataProviderConfigurationEx dpConfig, QueryEngineUserAccess? rights = QueryEngineUserAccess.AdminRights)
         {
             var queryEngineId = Guid.Parse(dbObject.queryengineid);
             // A null rights value is passed straight on to GuardGetQueryEngine.

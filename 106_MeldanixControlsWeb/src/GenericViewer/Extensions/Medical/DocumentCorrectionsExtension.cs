@@ -4,7 +4,7 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 
 using Meldanix.Applications.Web;
-using Meldanix.Applications.Web.MeldanixWebUtility;
+using static Meldanix.Applications.Web.MeldanixWebUtility;
 using Meldanix.Logging;
 using Meldanix.Controls.Web.GenericViewer.Models;
 using Microsoft.Extensions.Logging;

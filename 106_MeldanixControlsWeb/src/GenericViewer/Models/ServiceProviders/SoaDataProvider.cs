@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Meldanix.Controls.Web.GenericViewer.Models.Interfaces;
 using Meldanix.Public;
-using Meldanix.Applications.Web.MeldanixWebUtility;
+using static Meldanix.Applications.Web.MeldanixWebUtility;
 using Meldanix.Controls.Web.GenericViewer.Models.DataModels;
 
 namespace Meldanix.Controls.Web.GenericViewer.Models.ServiceProviders

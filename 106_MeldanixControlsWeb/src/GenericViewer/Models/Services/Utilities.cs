@@ -1,5 +1,5 @@
 using System.Web;
-using Meldanix.Applications.Web.MeldanixWebUtility;
+using static Meldanix.Applications.Web.MeldanixWebUtility;
 
 namespace Meldanix.Controls.Web.GenericViewer.Models.Services
 {
