@@ -1,6 +1,7 @@
 using Meldanix.Common.Core.ReportServices.Enumerations;
 using Meldanix.Impersonation;
 using Meldanix.ReportingDashboards.Core.Services;
+using static Meldanix.Services.Extensions;
 
 namespace Meldanix.Core.ReportServices
 {

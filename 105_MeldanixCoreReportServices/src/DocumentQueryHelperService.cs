@@ -8,7 +8,9 @@ using Meldanix.Data.Legacy;
 using Meldanix.Localization;
 using Meldanix.ReportingDashboards.Shared.Enumerations;
 using Meldanix.ReportingDashboards.Shared.Structs;
+using static Meldanix.ReportingDashboards.Core.Dashboard;
 using Meldanix.ReportingDashboards.Core.Services;
+using static Meldanix.Services.Extensions;
 using Schema = FenteLor;
 
 namespace Meldanix.Core.ReportServices
