@@ -33,7 +33,7 @@ namespace Meldanix.Applications.Web
             // The handler is created lazily and then reused, so attach, the detaches and the
             // comparison in the handler all use one delegate instance. Its request GUID is
             // generated on first access and stored in Context.Items.
-            _onInvalidAppServerSession = new Lazy<EventHandler<InvalidAppServerSessionEventArgs>>(CreateInvalidAppServerSessionHandler);
+            _onInvalidAppServerSession = new Lazy<EventHandler<MeldanixWebUtility.InvalidAppServerSessionEventArgs>>(CreateInvalidAppServerSessionHandler);
         }
 
         #endregion
@@ -206,7 +206,7 @@ namespace Meldanix.Applications.Web
         public string InvalidAppServerSessionDestination { get; protected set; } = "~/InvalidAppServerSessionErrorPage.aspx";
 
         private string _pageTitle = string.Empty;
-        private Lazy<EventHandler<InvalidAppServerSessionEventArgs>> _onInvalidAppServerSession;
+        private Lazy<EventHandler<MeldanixWebUtility.InvalidAppServerSessionEventArgs>> _onInvalidAppServerSession;
         private bool _isDialog;
         private bool _disableFunctionKeys = true;
         /// <summary>
@@ -805,7 +805,7 @@ namespace Meldanix.Applications.Web
             AddScriptFile("FeedbackButton.js", "Scripts/FeedbackButton.js");
         }
       
-        private EventHandler<InvalidAppServerSessionEventArgs> CreateInvalidAppServerSessionHandler()
+        private EventHandler<MeldanixWebUtility.InvalidAppServerSessionEventArgs> CreateInvalidAppServerSessionHandler()
         {
             string requestGuid = CreateAndStoreRequestGuid();
 
@@ -891,7 +891,7 @@ namespace Meldanix.Applications.Web
 
         #region Invalid Session
 
-        protected EventHandler<InvalidAppServerSessionEventArgs> OnInvalidAppServerSession
+        protected EventHandler<MeldanixWebUtility.InvalidAppServerSessionEventArgs> OnInvalidAppServerSession
         {
 		    get { return _onInvalidAppServerSession.Value; } 
 		}

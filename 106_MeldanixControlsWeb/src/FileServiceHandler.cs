@@ -17,7 +17,7 @@ namespace Meldanix.Controls.Web
     /// GET requests skip the anti-forgery check, so every GET to this handler must stay read-only
     /// apart from the optional session disconnect after streaming.
     /// </summary>
-    [AntiForgery(IgnoreVerb.Get, "Page does not change data.")]
+    [AntiForgery(IgnoreVerb.GET, "Page does not change data.")]
     public class FileServiceHandler : MeldanixBaseHandler
     {
         protected override void ProcessHandlerRequest(HttpContext context)

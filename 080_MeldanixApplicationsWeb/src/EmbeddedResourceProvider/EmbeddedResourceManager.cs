@@ -10,6 +10,7 @@ using System.Web.Hosting;
 using System.Web.Routing;
 using System.Web.UI;
 using System.Web.UI.WebControls;
+using Style = Meldanix.Applications.Web.EmbeddedResourceProvider.Resources.Style;
 
 namespace Meldanix.Applications.Web.EmbeddedResourceProvider
 {

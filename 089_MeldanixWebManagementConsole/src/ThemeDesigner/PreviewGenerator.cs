@@ -36,7 +36,7 @@ namespace Meldanix.Web.ManagementConsole.ThemeDesigner
         /// Assigned in the constructor and used without a null check by ParseHtmlString and
         /// ReloadWebBrowser.
         /// </summary>
-        private WebBrowser _browser = null;
+        private System.Windows.Forms.WebBrowser _browser = null;
         /// <summary>
         /// Joined to file names by plain concatenation, so it must end with a backslash, e.g.
         /// "C:\Site\" + "bin\\" gives "C:\Site\bin\".
@@ -57,7 +57,7 @@ namespace Meldanix.Web.ManagementConsole.ThemeDesigner
 
         #region Constructors
 
-        public PreviewGenerator(WebBrowser browser, string virtualDirectory)
+        public PreviewGenerator(System.Windows.Forms.WebBrowser browser, string virtualDirectory)
         {
             _browser = browser;
             _path = virtualDirectory;

@@ -48,7 +48,7 @@ namespace Meldanix.Web.ManagementConsole.ThemeDesigner
         private GroupBox grpThemePart;
         private Button btnSave;
         private Label lblGenerating;
-        private WebBrowser previewBrowser;
+        private System.Windows.Forms.WebBrowser previewBrowser;
         private GroupBox grpPreview;
         private RadioButton radioControlTemplate;
         private RadioButton radioDatasourceTemplate;

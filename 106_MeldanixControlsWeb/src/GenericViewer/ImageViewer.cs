@@ -110,8 +110,8 @@ namespace Meldanix.Controls.Web.GenericViewer
 		}
 
 		private ViewerModel<HtmlImageViewerDataModel> _viewerModel { get; set; }
-		internal Configuration Configuration => _config;
-		private Configuration _config = null;
+		internal UtilityControls.ImageViewer.Configuration Configuration => _config;
+		private UtilityControls.ImageViewer.Configuration _config = null;
 
 		/// <summary>
 		/// Builds the document model and viewer configuration entirely in the constructor. The
@@ -259,7 +259,7 @@ namespace Meldanix.Controls.Web.GenericViewer
 				_viewerModel.Configuration.StatusBarDisplayProperties.CollaborationThreadsIndicatorMode = DisplayMode.Hidden;
 			}
 
-			var htmlViewerConfig = new Configuration
+			var htmlViewerConfig = new UtilityControls.ImageViewer.Configuration
 			{
 				virtualRoot = _viewerModel.Configuration.VirtualRoot,
 				parentViewerId = _viewerModel.Configuration.ClientID,

@@ -164,5 +164,22 @@ namespace Meldanix.Controls.Web.UniversalListControl
             get { return __ResultsCountParameterName; }
             set { __ResultsCountParameterName = value; }
         }
+
+        /// <summary>
+        /// Counting is not supported by this view, as in WorkflowSelectListDataSourceView; both
+        /// accessors and ResultsCount throw.
+        /// </summary>
+        [Obsolete]
+        public string CountMethod
+        {
+            get { throw new NotSupportedException(); }
+            set { throw new NotSupportedException(); }
+        }
+
+        [Obsolete]
+        public long ResultsCount(string queryXml)
+        {
+            throw new NotSupportedException();
+        }
     }
 }

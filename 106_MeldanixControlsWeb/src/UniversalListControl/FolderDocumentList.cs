@@ -17,7 +17,7 @@ namespace Meldanix.Controls.Web.UniversalListControl {
   /// the documents of a folder.
   /// </summary>
   public class FolderDocumentList :
-      UniversalListControl<FolderDocumentDataSource, FolderDocumentColumnCollection, ContextMenu.ContextMenu> {
+      UniversalListControl<FolderDocumentDataSource, FolderDocumentColumnCollection, Web.ContextMenu.ContextMenu> {
 
     #region Control Setup
 

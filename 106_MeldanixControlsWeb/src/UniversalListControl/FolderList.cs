@@ -14,7 +14,7 @@ namespace Meldanix.Controls.Web.UniversalListControl
     /// <summary>
     /// Slimmer version of the OB Results List. (Universal List Control version)
     /// </summary>
-    public class FolderList : UniversalListControl<FolderDataSource, FolderColumnCollection, ContextMenu.ContextMenu>
+    public class FolderList : UniversalListControl<FolderDataSource, FolderColumnCollection, Web.ContextMenu.ContextMenu>
     {
         /// <summary>
         /// Stores the view mode.

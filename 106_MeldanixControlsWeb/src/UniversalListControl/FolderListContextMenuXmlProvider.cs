@@ -488,7 +488,7 @@ namespace Meldanix.Controls.Web.UniversalListControl
             string itemName = Convert.ToString(FolderDocumentMenuItem.FolderContentsKeywords);
             string itemText = Localize("STR_RC_KEYWORDS");
             string itemCommand = string.Empty;
-            items.Add(new ContextMenu.ContextMenuItem
+            items.Add(new Web.ContextMenu.ContextMenuItem
             {
                 name = itemName,
                 text = itemText,
@@ -500,7 +500,7 @@ namespace Meldanix.Controls.Web.UniversalListControl
         /// Create an AddItem delegate for the FolderContentsFolderAndDocuments item.
         /// </summary>
         /// <param name="items">The list of items.</param>
-        private void AddFolderContentsFolderAndDocumentsItem(List<ContextMenu.ContextMenuItem> items)
+        private void AddFolderContentsFolderAndDocumentsItem(List<Web.ContextMenu.ContextMenuItem> items)
         {
             string itemName = Convert.ToString(FolderDocumentMenuItem.KeywordsFolderAndDocs);
             string itemText = Localize("STR_UC_FOLDERANDDOCS");
@@ -509,7 +509,7 @@ namespace Meldanix.Controls.Web.UniversalListControl
             string itemCommand = string.Format(
                 "folderMenu.ViewFolderContentsKeywords(\"{0}\");",
                 HttpUtility.JavaScriptStringEncode(FolderContentsKeywordsTarget.DocumentsOnly.ToString()));
-            items.Add(new ContextMenu.ContextMenuItem
+            items.Add(new Web.ContextMenu.ContextMenuItem
             {
                 name = itemName,
                 text = itemText,
@@ -521,14 +521,14 @@ namespace Meldanix.Controls.Web.UniversalListControl
         /// Create an AddItem delegate for the FolderContentsFolderAndChildFolders item.
         /// </summary>
         /// <param name="items">The list of items.</param>
-        private void AddFolderContentsFolderAndChildFoldersItem(List<ContextMenu.ContextMenuItem> items)
+        private void AddFolderContentsFolderAndChildFoldersItem(List<Web.ContextMenu.ContextMenuItem> items)
         {
             string itemName = Convert.ToString(FolderDocumentMenuItem.KeywordsFolderAndChild);
             string itemText = Localize("STR_UC_FOLDERANDCHILD");
             string itemCommand = string.Format(
                 "folderMenu.ViewFolderContentsKeywords(\"{0}\");",
                 HttpUtility.JavaScriptStringEncode(FolderContentsKeywordsTarget.FoldersOnly.ToString()));
-            items.Add(new ContextMenu.ContextMenuItem
+            items.Add(new Web.ContextMenu.ContextMenuItem
             {
                 name = itemName,
                 text = itemText,
@@ -540,14 +540,14 @@ namespace Meldanix.Controls.Web.UniversalListControl
         /// Create an AddItem delegate for the FolderContentsFolderChildFoldersAndDocuments item.
         /// </summary>
         /// <param name="items">The list of items.</param>
-        private void AddFolderContentsFolderChildFoldersAndDocumentsItem(List<ContextMenu.ContextMenuItem> items)
+        private void AddFolderContentsFolderChildFoldersAndDocumentsItem(List<Web.ContextMenu.ContextMenuItem> items)
         {
             string itemName = Convert.ToString(FolderDocumentMenuItem.KeywordsFolderChildAndDocs);
             string itemText = Localize("STR_UC_FOLDERCHILDANDDOCS");
             string itemCommand = string.Format(
                 "folderMenu.ViewFolderContentsKeywords(\"{0}\");",
                 HttpUtility.JavaScriptStringEncode(FolderContentsKeywordsTarget.FoldersAndDocuments.ToString()));
-            items.Add(new ContextMenu.ContextMenuItem
+            items.Add(new Web.ContextMenu.ContextMenuItem
             {
                 name = itemName,
                 text = itemText,

@@ -200,6 +200,23 @@ namespace Meldanix.Controls.Web.UniversalListControl
             }
         }
 
+        /// <summary>
+        /// Counting is not supported by this view, as in WorkflowSelectListDataSourceView; both
+        /// accessors and ResultsCount throw.
+        /// </summary>
+        [Obsolete]
+        public string CountMethod
+        {
+            get { throw new NotSupportedException(); }
+            set { throw new NotSupportedException(); }
+        }
+
+        [Obsolete]
+        public long ResultsCount(string queryXml)
+        {
+            throw new NotSupportedException();
+        }
+
         #endregion
     }
 }

@@ -19,7 +19,7 @@ namespace Meldanix.Controls.Web.UniversalListControl
     /// <summary>
     /// Universal List Control
     /// </summary>
-    public class ReadingDocumentList : UniversalListControl<ReadingGroupDataSource, ReadingDocumentColumnCollection, ContextMenu.ContextMenu>
+    public class ReadingDocumentList : UniversalListControl<ReadingGroupDataSource, ReadingDocumentColumnCollection, Web.ContextMenu.ContextMenu>
     {
         /// <summary>
         /// Specify which type of reading documents to view

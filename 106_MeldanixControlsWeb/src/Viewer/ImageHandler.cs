@@ -18,7 +18,7 @@ namespace Meldanix.Controls.Web.Viewer
   /// OnBase user interface. Viewer images are read from the cache, which holds the
   /// retrieved images that may appear in a user's session.
   /// </summary>
-  [AntiForgery(IgnoreVerb.All, "Handler does not change data.")]
+  [AntiForgery(IgnoreVerb.SessionLess, "Handler does not change data.")]
   public class ImageHandler : MeldanixBaseHandler
   {
     private CacheIdHandler m_cacheId = null;

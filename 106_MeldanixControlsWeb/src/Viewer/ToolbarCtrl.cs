@@ -14,6 +14,7 @@ namespace Meldanix.Controls.Web.Viewer {
     using Meldanix.Drawing;
     using Meldanix.Common;
     using System.Resources.Tools;
+    using Image = System.Web.UI.WebControls.Image;
 
     [DefaultProperty("Text"),
     ToolboxData("<{0}:ToolbarCtrl runat=server></{0}:ToolbarCtrl>")]

@@ -22,6 +22,7 @@ namespace Meldanix.Controls.Web.Workview
   using Meldanix.Types.Serialization;
   using Meldanix.WorkView;
   using Meldanix.WorkView.Shared.Models;
+  using SimpleObject = Meldanix.Controls.Web.Workview.Contracts.SimpleObject;
 
   public class WorkViewController : MeldanixBaseHandler
   {

@@ -13,7 +13,7 @@ namespace Meldanix.Applications.Web.WebApi.ApiControllers
     /// <summary>
     /// Anti-forgery checks are relaxed here because the endpoint only reads status.
     /// </summary>
-    [AntiForgery(ignoreVerb: IgnoreVerb.SessionLess, reason: "Controller does not change data")]
+    [AntiForgery(overrideType: IgnoreVerb.SessionLess, reason: "Controller does not change data")]
     public class ServerController : ApiController
     {
         [HttpGet]

@@ -16,7 +16,7 @@ namespace Meldanix.Controls.Web.EmbeddedPageProvider.Pages
 	/// <summary>
 	/// GET requests skip the anti-forgery check; the reason is given in the attribute text.
 	/// </summary>
-	[AntiForgery(IgnoreVerb.Get, "Page does not change data.")]
+	[AntiForgery(IgnoreVerb.GET, "Page does not change data.")]
 	/// <summary>
 	/// This dialog is used to indicate that it is safe to close the window that contained a dialog that is closing.
 	/// </summary>

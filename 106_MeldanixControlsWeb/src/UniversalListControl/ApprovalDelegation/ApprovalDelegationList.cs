@@ -5,7 +5,7 @@ using System.Web.UI.WebControls;
 
 namespace Meldanix.Controls.Web.UniversalListControl.ApprovalDelegation
 {
-    public class ApprovalDelegationList : UniversalListControl<ApprovalDelegationListDataSource, ApprovalDelegationListColumnCollection, ContextMenu.ContextMenu>
+    public class ApprovalDelegationList : UniversalListControl<ApprovalDelegationListDataSource, ApprovalDelegationListColumnCollection, Web.ContextMenu.ContextMenu>
     {
         public string DataXML
         {

@@ -5,6 +5,7 @@ using System.Web.UI;
 using Meldanix.Applications.Web;
 using Meldanix.Applications.Web.Utilities;
 using Meldanix.Public;
+using JetBrains.Annotations;
 
 namespace Meldanix.Controls.Web.GenericViewer.Extensions.Medical
 {

@@ -8,6 +8,7 @@ using System.Web;
 using System.Web.UI;
 using Meldanix.Logging;
 using Microsoft.Extensions.Logging;
+using JetBrains.Annotations;
 
 namespace Meldanix.Controls.Web.GenericViewer.Extensions.Medical
 {

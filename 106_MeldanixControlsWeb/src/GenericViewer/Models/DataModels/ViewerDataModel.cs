@@ -70,7 +70,7 @@ namespace Meldanix.Controls.Web.GenericViewer.Models.DataModels
         /// <summary>
         /// This is used internally by addins to add external service requests.
         /// </summary>
-        public void BindAdditionalServices(IEnumerable<Services.ExternalServiceContract> _externalServiceContracts)
+        public void BindAdditionalServices(IEnumerable<ExternalServiceContract> _externalServiceContracts)
         {
             // External contracts carry neither a setter nor a validator. Their responses reach the
             // add-in only through PostPopulate and never add to Errors.
@@ -121,7 +121,7 @@ namespace Meldanix.Controls.Web.GenericViewer.Models.DataModels
         /// Called right before the PopulateMethod is called.  Can be overridden to add additional steps to take before populating the document model.
         /// </summary>
         /// <param name="documentInfo"></param>
-        public virtual void PrePopulate(ServiceProviders.DocumentRequest documentInfo)
+        public virtual void PrePopulate(DocumentRequest documentInfo)
         {
         }
         /// <summary>
@@ -164,7 +164,7 @@ namespace Meldanix.Controls.Web.GenericViewer.Models.DataModels
         /// <summary>
         /// Process the WebApplicationRequest of each service and has the ability to populate itself with whatever service data it offers.
         /// </summary>
-        public void Populate(Interfaces.IServiceDataProvider provider, ServiceProviders.DocumentRequest documentRequest)
+        public void Populate(Interfaces.IServiceDataProvider provider, DocumentRequest documentRequest)
         {
             // The provider gets the distinct service instances. Results are matched back to
             // contracts by reference equality, and the first matching contract wins.

@@ -36,10 +36,10 @@ namespace Meldanix.Controls.Web.GenericViewer.Models.Services
 		/// Adds an error only when ErrorMessage is non-empty; an empty message leaves modelState
 		/// unchanged.
 		/// </summary>
-		public Models.DataModels.ModelState ValidateModel(Models.DataModels.ModelState modelState, PDFFileStreamModel model)
+		public Models.ModelState ValidateModel(Models.ModelState modelState, PDFFileStreamModel model)
 		{
 			if (StringUtils.IsNotNullOrEmpty(model.ErrorMessage))
-				modelState.Errors.Add(new Models.DataModels.Error(model.ErrorMessage));
+				modelState.Errors.Add(new Models.Error(model.ErrorMessage));
 			return modelState;
 		}
 	}

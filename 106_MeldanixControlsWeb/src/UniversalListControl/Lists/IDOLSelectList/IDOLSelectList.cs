@@ -22,7 +22,7 @@ namespace Meldanix.Controls.Web.UniversalListControl.Lists.IDOLSelectList
     /// Grid of full-text search results; the columns the user chose are layered over the fixed set
     /// from IDOLSelectListColumnCollection when data is bound.
     /// </summary>
-    public class IDOLSelectList : UniversalListControl<IDOLDataSource, IDOLSelectListColumnCollection, ContextMenu.ContextMenu>
+    public class IDOLSelectList : UniversalListControl<IDOLDataSource, IDOLSelectListColumnCollection, Web.ContextMenu.ContextMenu>
     {
         private List<ColumnInfo> _activeColumns = null;
 

@@ -43,7 +43,7 @@ namespace Meldanix.Controls.Web.GenericViewer.UtilityControls.ImageViewer.Featur
 
         #endregion Feature Properties
 
-        internal EnvelopeFeatureSet(ContextMenus ctxMenuState, DocumentModel documentModel, StringDictionary docPrivileges, StringDictionary ctxMenuSettings, StringDictionary webConfigSettings, StringDictionary requestParameters, GenericViewer.Models.ViewerModel<GenericViewer.Models.DataModels.HtmlImageViewerDataModel> viewerModel)
+        internal EnvelopeFeatureSet(ContextMenus ctxMenuState, DocumentModel documentModel, StringDictionary docPrivileges, StringDictionary ctxMenuSettings, StringDictionary webConfigSettings, StringDictionary requestParameters, Web.GenericViewer.Models.ViewerModel<Web.GenericViewer.Models.DataModels.HtmlImageViewerDataModel> viewerModel)
             : base(ctxMenuState, documentModel, docPrivileges, ctxMenuSettings, webConfigSettings, requestParameters, viewerModel)
         {
         }

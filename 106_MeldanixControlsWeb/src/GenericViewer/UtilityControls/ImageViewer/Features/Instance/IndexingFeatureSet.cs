@@ -224,7 +224,7 @@ namespace Meldanix.Controls.Web.GenericViewer.UtilityControls.ImageViewer.Featur
 
         #endregion Feature Properties
 
-        internal IndexingFeatureSet(ContextMenus ctxMenuState, DocumentModel documentModel, StringDictionary docPrivileges, StringDictionary ctxMenuSettings, StringDictionary webConfigSettings, StringDictionary requestParameters, GenericViewer.Models.ViewerModel<GenericViewer.Models.DataModels.HtmlImageViewerDataModel> viewerModel)
+        internal IndexingFeatureSet(ContextMenus ctxMenuState, DocumentModel documentModel, StringDictionary docPrivileges, StringDictionary ctxMenuSettings, StringDictionary webConfigSettings, StringDictionary requestParameters, Web.GenericViewer.Models.ViewerModel<Web.GenericViewer.Models.DataModels.HtmlImageViewerDataModel> viewerModel)
             : base(ctxMenuState, documentModel, docPrivileges, ctxMenuSettings, webConfigSettings, requestParameters, viewerModel)
         {
         }
