@@ -11,7 +11,7 @@ using Meldanix.Data.StaticQuery;
 using Meldanix.Logging;
 using Meldanix.Logging.Audit;
 using FenteLor;
-using Meldanix.Common;using Meldanix.Common.Core.Healthcare;using Meldanix.Common.MedicalRecords;using Meldanix.Core.Common.OidRepository;using Meldanix.Data.Legacy;using System;using System.Collections.Generic;using System.Data;using System.Xml;using Meldanix.Logging.Audit;namespace Meldanix.Core.MedicalRecords {
+using Meldanix.Common;using Meldanix.Common.Core.Healthcare;using Meldanix.Common.MedicalRecords;using Meldanix.Data.Legacy;using System;using System.Collections.Generic;using System.Data;using System.Xml;using Meldanix.Logging.Audit;namespace Meldanix.Core.MedicalRecords {
 
 
     public interface IDeficiency : ISessionState, ISearchResult {

@@ -10,7 +10,7 @@ using Meldanix.Data.StaticQuery;
 using Meldanix.Logging;
 using Meldanix.Logging.Audit;
 using FenteLor;
-using System.Collections.Generic;using System.Diagnostics;using Meldanix.Core.MedicalRecords;using Meldanix.Common.Core.Healthcare;using System.Linq;using Meldanix.Core.Common.OidRepository;using Meldanix.Data.Legacy;using Meldanix.Localization;namespace Meldanix.Core.MedicalRecords {
+using System.Collections.Generic;using System.Diagnostics;using Meldanix.Core.MedicalRecords;using Meldanix.Common.Core.Healthcare;using System.Linq;using Meldanix.Data.Legacy;using Meldanix.Localization;namespace Meldanix.Core.MedicalRecords {
   /// <summary>
   /// Describes one chart metadata field; the keyword type ids below are the reference data tied to
   /// FieldID.

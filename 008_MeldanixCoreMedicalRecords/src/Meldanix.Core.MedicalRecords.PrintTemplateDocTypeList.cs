@@ -13,7 +13,6 @@ using FenteLor;
 namespace Meldanix.Core.MedicalRecords
 {
     using Meldanix.Data.Legacy;
-    using Schema;
 
     public class PrintTemplateDocTypeList : DataObjectList<PrintTemplateDocType>
     {

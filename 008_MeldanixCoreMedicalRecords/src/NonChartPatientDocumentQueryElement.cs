@@ -32,6 +32,11 @@ namespace Meldanix.Core.MedicalRecords
             _mpiID = mpiID;
         }
 
+        public override object Clone()
+        {
+            return MemberwiseClone() as NonChartPatientDocumentQueryElement;
+        }
+
         public override bool JoinToPrimary
         {
             get { return true; }

@@ -10,7 +10,7 @@ using Meldanix.Data.StaticQuery;
 using Meldanix.Logging;
 using Meldanix.Logging.Audit;
 using FenteLor;
-using System;using System.Collections.Generic;using System.Text;using Meldanix.Common.MedicalRecords;using Meldanix.Data;using Meldanix.Data.Core;using Meldanix.Data.Legacy;using Meldanix.Epic;using Meldanix.Epic.ReportCapture;using Meldanix.Localization;using Microsoft.Extensions.Logging;namespace Meldanix.Core.MedicalRecords {
+using System;using System.Collections.Generic;using System.Text;using Meldanix.Common.MedicalRecords;using Meldanix.Data;using Meldanix.Data.Legacy;using Meldanix.Epic;using Meldanix.Localization;using Microsoft.Extensions.Logging;namespace Meldanix.Core.MedicalRecords {
 
     #region enums
     /// <summary>

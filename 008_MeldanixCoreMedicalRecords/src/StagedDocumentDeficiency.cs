@@ -1172,6 +1172,63 @@ namespace Meldanix.Core.MedicalRecords
             }
             return retVal;
         }
+
+        // A staged deficiency stands on a document that no chart holds yet, so the chart workflow
+        // steps of IDeficiency do not apply to it (as for CompletedDocumentDeficiency).
+        public void ReassignReanalyst(long userID)
+        {
+            throw new InvalidOperationException("Unable to invoke StagedDocumentDeficiency ReassignReanalyst");
+        }
+
+        public System.Xml.XmlNode GetAsXML(System.Xml.XmlDocument parentXmlDoc)
+        {
+            throw new InvalidOperationException("Unable to invoke StagedDocumentDeficiency GetAsXML");
+        }
+
+        public void DeleteSigned()
+        {
+            throw new InvalidOperationException("Unable to invoke StagedDocumentDeficiency DeleteSigned");
+        }
+
+        public void ResetToCompletion()
+        {
+            throw new InvalidOperationException("Unable to invoke StagedDocumentDeficiency ResetToCompletion");
+        }
+
+        public void UpdateDeficiencyMessage()
+        {
+            throw new InvalidOperationException("Unable to invoke StagedDocumentDeficiency UpdateDeficiencyMessage");
+        }
+
+        public void UpdateDeficiencyMessageAndDictationJobID()
+        {
+            throw new InvalidOperationException("Unable to invoke StagedDocumentDeficiency UpdateDeficiencyMessageAndDictationJobID");
+        }
+
+        public void Accept(Physician physician)
+        {
+            throw new InvalidOperationException("Unable to invoke StagedDocumentDeficiency Accept");
+        }
+
+        public void Accept(Physician physician, bool isCovering)
+        {
+            throw new InvalidOperationException("Unable to invoke StagedDocumentDeficiency Accept");
+        }
+
+        public void Reject(Physician physician, string reason, bool isCovering)
+        {
+            throw new InvalidOperationException("Unable to invoke StagedDocumentDeficiency Reject");
+        }
+
+        public void Confirm()
+        {
+            throw new InvalidOperationException("Unable to invoke StagedDocumentDeficiency Confirm");
+        }
+
+        public long Resubmit()
+        {
+            throw new InvalidOperationException("Unable to invoke StagedDocumentDeficiency Resubmit");
+        }
         
         /// <summary>
         /// Get the value of a chart meta data field based on a display formatted string.

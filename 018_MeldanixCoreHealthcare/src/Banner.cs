@@ -9,6 +9,7 @@ using System.Collections.Generic;
 using System.IO;
 using Meldanix.Common.Core.Healthcare;
 using Meldanix.Common.MedicalRecords;
+using Meldanix.Data.Legacy;
 
 namespace Meldanix.Core.Healthcare
 {

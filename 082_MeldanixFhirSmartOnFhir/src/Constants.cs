@@ -1,4 +1,3 @@
-using Hl7.Fhir.Model;
 
 namespace Meldanix.Fhir.SmartOnFhir
 {

@@ -1,5 +1,5 @@
 using Hl7.Fhir.Model;
-using Meldanix.Fhir.SmartOnFhir.Exceptions;
+using static Meldanix.Fhir.SmartOnFhir.Exceptions;
 using IdentityModel.Client;
 using Microsoft.Extensions.Logging;
 using System;

@@ -1,4 +1,4 @@
-using Meldanix.Fhir.SmartOnFhir.Exceptions;
+using static Meldanix.Fhir.SmartOnFhir.Exceptions;
 using Meldanix.Fhir.SmartOnFhir.Logging;
 using IdentityModel.Client;
 using Microsoft.Extensions.Logging;

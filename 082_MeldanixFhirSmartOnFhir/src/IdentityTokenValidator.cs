@@ -1,4 +1,4 @@
-using Meldanix.Fhir.SmartOnFhir.Exceptions;
+using static Meldanix.Fhir.SmartOnFhir.Exceptions;
 using Microsoft.Extensions.Logging;
 using Microsoft.IdentityModel.Tokens;
 using System;

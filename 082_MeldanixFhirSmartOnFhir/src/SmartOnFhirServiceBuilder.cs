@@ -1,6 +1,6 @@
 using IdentityModel.Client;
 using Invariant;
-using Meldanix.Fhir.SmartOnFhir.Exceptions;
+using static Meldanix.Fhir.SmartOnFhir.Exceptions;
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Logging.Abstractions;
 using System;

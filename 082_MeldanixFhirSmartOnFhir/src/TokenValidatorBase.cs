@@ -1,4 +1,4 @@
-using Meldanix.Fhir.SmartOnFhir.Exceptions;
+using static Meldanix.Fhir.SmartOnFhir.Exceptions;
 using Microsoft.Extensions.Logging;
 using System;
 using System.IdentityModel.Tokens.Jwt;

@@ -13,7 +13,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using static Meldanix.Data.FunctionExtensions;
-using static Meldanix.Data.OperatorExtensions;
 using static Meldanix.Data.Update<FenteLor.mrrelevantdatejob>;
 
 namespace Meldanix.Core.MedicalRecords.Data

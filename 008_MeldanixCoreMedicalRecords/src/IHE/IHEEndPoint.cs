@@ -16,7 +16,6 @@ using FenteLor;
 using System.Collections.Generic;
 using System.Linq;
 using CoreIHE = Meldanix.Common.Core.MedicalRecords.IHE;
-using Extensions = BRARENEX.Interop.Utilities.Extensions;
 
 namespace Meldanix.Core.MedicalRecords.IHE
 {

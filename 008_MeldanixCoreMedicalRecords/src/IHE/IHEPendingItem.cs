@@ -19,7 +19,6 @@ namespace Meldanix.Core.MedicalRecords.IHE
     using Common.Core.MedicalRecords.IHE.EbRIMObjectModels.Interfaces;
     using Common.Core.MedicalRecords.IHE.Model;
     using Common.Core.MedicalRecords.IHE.Model.Interfaces;
-    using Common.Extensions;
     using Common.MedicalRecords.IHE;
     using CoreWrappers.Interfaces;
     using Data.Interfaces;
@@ -31,7 +30,6 @@ namespace Meldanix.Core.MedicalRecords.IHE
     using Processing;
     using Processing.Interfaces;
     using Processing.PendingItemStartup;
-    using Schema;
 
     /// <summary>
     ///     Represents an <see cref="IPendingItem"/> to be processed.

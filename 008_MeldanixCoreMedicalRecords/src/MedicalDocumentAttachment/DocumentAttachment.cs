@@ -10,7 +10,6 @@ using Meldanix.Common.Core;
 using Meldanix.Common.MedicalRecords;
 using Meldanix.Common.Core.Healthcare;
 using Meldanix.Core.Audit;
-using Meldanix.Core.MedicalRecords.Audit.ConfidentialityCodes.DocumentLogItem;
 using Meldanix.Core.MedicalRecords.MedicalIdentifiers;
 using Meldanix.Core.MedicalRecords.MedicalIdentifiers.Cache;
 using Meldanix.Core.MedicalRecords.MedicalIdentifiers.ExternalMedicalIdentifier;

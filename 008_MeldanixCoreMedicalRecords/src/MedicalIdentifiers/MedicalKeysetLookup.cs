@@ -10,6 +10,7 @@ namespace Meldanix.Core.MedicalRecords.MedicalIdentifiers
     using Meldanix.Common.Core;
     using Meldanix.Common.Core.Healthcare;
     using Meldanix.Core.Healthcare;
+    using MedicalRecord = Meldanix.Core.MedicalRecords.MedicalRecord;
     using Meldanix.Core.MedicalRecords.Data;
     using Meldanix.Core.MedicalRecords.MedicalIdentifiers.Data;
     using Meldanix.Core.MedicalRecords.MedicalIdentifiers.Interfaces;

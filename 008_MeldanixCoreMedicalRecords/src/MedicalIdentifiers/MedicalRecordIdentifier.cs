@@ -12,6 +12,7 @@ namespace Meldanix.Core.MedicalRecords.MedicalIdentifiers
 {
     using System.Collections.Generic;
     using Meldanix.Core.Healthcare;
+    using MedicalRecord = Meldanix.Core.MedicalRecords.MedicalRecord;
     using Meldanix.Core.MedicalRecords.MedicalIdentifiers.Data;
     using FenteLor;
 

@@ -25,7 +25,7 @@ using Meldanix.Localization;
 using Meldanix.Logging;
 using FenteLor;
 using Meldanix.Workflow;
-using EventManager.ReportCaptureEventProperties;
+using static Meldanix.Core.EventManager.ReportCaptureEventProperties;
 using Meldanix.Common.Core.Healthcare;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Common.Core.Workflow;

@@ -9,7 +9,6 @@ using Meldanix.Common;
 using Meldanix.Common.MedicalRecords.ROI;
 using Meldanix.Core.MedicalRecords.ROI;
 using Meldanix.Core.MedicalRecords.ROI.Data;
-using Meldanix.Core.MedicalRecords.MedicalRecord;
 using Meldanix.Core.ReportCapture;
 using Meldanix.Data.Legacy;
 using static Meldanix.EnumerableUtils;
@@ -22,8 +21,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using static Meldanix.StringUtils;
-using HRRequestItemEntity = FenteLor.ROIRequestItem;
-using HRRequestDigitalSignatures = FenteLor.ROIRequestDigitalSignatures;
 
 namespace Meldanix.Core.MedicalRecords.ROI
 {

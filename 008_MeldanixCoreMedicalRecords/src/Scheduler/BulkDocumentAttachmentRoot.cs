@@ -32,7 +32,6 @@ using THC = Meldanix.Core.Healthcare;
 using BaseDataAccess = Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.Data.AttachmentDataAccessRoot;
 using LoaderProvier = Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.DocumentIDLoad.DocumentIDLoaderProvider;
 using StatusContainProvider = Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.Job.JobStatusContainerProvider;
-using BRARENEX.Interop.Utilities.LeaseLock;
 using BRARENEX.Interop.OnBaseLeaseLocks.Extensions;
 
 namespace Meldanix.Core.MedicalRecords.Scheduler

@@ -16,7 +16,7 @@ using Meldanix.Types;
 using Meldanix.Types.Serialization;
 using Meldanix.Core.Healthcare;
 using Meldanix.Core.MedicalRecords.ROI;
-using DocumentType = Meldanix.Core.ReferenceObjects.DocumentType;
+using DocumentType = Meldanix.Core.DocumentType;
 using Meldanix.Core.MedicalRecords.Search;
 using UserInfo = Meldanix.Core.UserInfo;
 

@@ -1,5 +1,6 @@
 using System;
 using Meldanix.Common;
+using Meldanix.Core.Audit;
 using Meldanix.Core.FHIR.Binary.Data;
 using Meldanix.Core.FHIR.DocumentReference;
 using Meldanix.Core.FHIR.Logging;
@@ -53,6 +54,47 @@ namespace Meldanix.Core.FHIR.Binary
         #endregion constructors
 
         #region methods
+
+        /// <summary>
+        /// Overwrites the Binary's document with the new bytes and updates its metadata. The
+        /// metadata update runs first, against the Binary's current version, so a Binary changed
+        /// by another writer is refused before its file is touched. The returned scope is open:
+        /// the caller commits it, and disposing it uncommitted abandons the metadata update.
+        /// </summary>
+        public ITransactionScope UpdateDocumentBytes(IDocumentReferenceStoreProperties props, IMimeType fhirMimeType, IFHIRBinaryData binaryData, bool addToDefaultLifecycle)
+        {
+            Guard.VerifyArgumentNotNull(props, nameof(props));
+            Guard.VerifyArgumentNotNull(fhirMimeType, nameof(fhirMimeType));
+            Guard.VerifyArgumentNotNull(binaryData, nameof(binaryData));
+
+            ITransactionScope scope = updateMetaData(props, binaryData.ResourceIdentifier, binaryData.VersionId, fhirMimeType);
+            try
+            {
+                Session session = _sessionProvider.GetSession();
+                DocumentStorageProperties storageProps = _documentReplacementPropertyProvider.BuildDocumentReplacementProperties(
+                    session, fhirMimeType.FileTypeID, binaryData.DocumentID, addToDefaultLifecycle);
+
+                using (var pageData = new PageData(props.Stream, fhirMimeType.FileExtension))
+                {
+                    _fhirStorageProvider.UpdateDocument(session, pageData, storageProps);
+                }
+
+                return scope;
+            }
+            catch (Exception ex)
+            {
+                scope.Dispose();
+                _coreWrapper.LogFHIRUpdate(ResourceType.Binary, binaryData.DocumentID, binaryData.ResourceIdentifier, LogTransactionItem.FHIRLogItem.FHIROperationStatus.InternalError);
+                if (ex is OperationOutcomeException)
+                {
+                    throw;
+                }
+
+                FormattableString issue = $"An internal error occurred. Unable to update Binary '{binaryData.ResourceIdentifier}'.";
+                _issueWriter.AddErrorIssue(_logger, issue.ToString(), IssueType.Exception, ex);
+                throw new OperationOutcomeException(issue.ToString());
+            }
+        }
 
         /// <summary>
         /// Updates Binary metadata and returns the open transaction scope; the caller owns it and

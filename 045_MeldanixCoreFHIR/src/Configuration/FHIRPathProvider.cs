@@ -2,6 +2,7 @@ namespace Meldanix.Core.FHIR.Configuration
 {
     using System;
     using Meldanix.Core.FHIR.Logging;
+    using Meldanix.TypeLoader;
     using Microsoft.Owin.Logging;
 
     /// <summary>

@@ -3,6 +3,7 @@ namespace Meldanix.Core.FHIR.Configuration
     using System;
     using Meldanix.Common.Core.FHIR;
     using Meldanix.Core.FHIR.Logging;
+    using Meldanix.TypeLoader;
     using Microsoft.Owin.Logging;
 
     /// <summary>

@@ -3,6 +3,7 @@ namespace Meldanix.Core.FHIR.Configuration
     using System.Collections.Generic;
     using System.Linq;
     using Meldanix.Common;
+    using Meldanix.TypeLoader;
 
     /// <inheritdoc />
     [MeldanixTypeLoaderRegister(Category = MeldanixClassCategory.Service, InstantiationMethod = InstantiationMethod.Interface)]

@@ -1,6 +1,6 @@
 using System.IO;
 using System.Collections.Generic;
-using Meldanix.Core.Audit.LogTransactionItem;
+using static Meldanix.Core.Audit.LogTransactionItem;
 
 
 namespace Meldanix.Core.FHIR.Wrappers
@@ -27,14 +27,14 @@ namespace Meldanix.Core.FHIR.Wrappers
         /// Two overloads, so a caller can audit a read from just an id or from a loaded document.
         /// </summary>
         bool LogFHIRRead(ResourceType resourceType, long documentId, string resourceId);
-        bool LogFHIRRead(ResourceType resourceType, Meldanix.Document document, string resourceId);
+        bool LogFHIRRead(ResourceType resourceType, Document document, string resourceId);
 
         /// <summary>
         /// Create and update take an operation status so failed attempts can be logged as well.
         /// </summary>
         bool LogFHIRCreate(ResourceType resourceType, long documentId, string resourceId, FHIRLogItem.FHIROperationStatus operationStatus);
 
-        void LogFHIRDelete(ResourceType resourceType, Meldanix.Document document, string resourceId);
+        void LogFHIRDelete(ResourceType resourceType, Document document, string resourceId);
 
         bool LogFHIRUpdate(ResourceType resourceType, long documentId, string resourceId, FHIRLogItem.FHIROperationStatus operationStatus);
     }

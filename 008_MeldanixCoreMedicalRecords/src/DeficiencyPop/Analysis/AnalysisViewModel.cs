@@ -168,7 +168,7 @@ namespace Meldanix.Core.MedicalRecords.DeficiencyPop.Analysis
             var note = Note.FromID(_session, noteId);
             if (note == null)
                 throw new Exception(Meldanix.Localization.Strings.GetString("STR_RC_INSUFFICIENTPRIVILEGES"));
-            var document = Services.Document.FromID(_session, note.DocumentID);
+            var document = Document.FromID(_session, note.DocumentID);
 
             // Unset people and decision dates are filled with 0 and OnBaseEmptyTime, not left
             // null, so the record is complete before the adapter sees it. ID is not set here and
@@ -253,7 +253,7 @@ namespace Meldanix.Core.MedicalRecords.DeficiencyPop.Analysis
 
                 if (note == null)
                     throw new Exception(Meldanix.Localization.Strings.GetString("STR_RC_INSUFFICIENTPRIVILEGES"));
-                var noteDoc = Services.Document.FromID(_session, note.DocumentID);
+                var noteDoc = Document.FromID(_session, note.DocumentID);
 
                 var deficiency = new DocumentDeficiency
                 {
@@ -389,7 +389,7 @@ namespace Meldanix.Core.MedicalRecords.DeficiencyPop.Analysis
         /// Saves and logs the deficiency before writing the note. The return value reflects only
         /// whether the note changed, so false can follow an already saved deficiency.
         /// </summary>
-        private bool addSignatureDeficiency(Note note, DocumentDeficiency deficiency, Services.Document document, long physicianID)
+        private bool addSignatureDeficiency(Note note, DocumentDeficiency deficiency, Document document, long physicianID)
         {
             if (note.NoteType.ID != 20)
             {
@@ -408,7 +408,7 @@ namespace Meldanix.Core.MedicalRecords.DeficiencyPop.Analysis
         /// Works like addSignatureDeficiency, but the note text becomes the deficiency message
         /// itself.
         /// </summary>
-        private bool addMissingInfoDeficiency(Note note, DocumentDeficiency deficiency, Services.Document document)
+        private bool addMissingInfoDeficiency(Note note, DocumentDeficiency deficiency, Document document)
         {
             if (note.NoteType.ID != 33)
             {

@@ -14,7 +14,7 @@ using System.Collections.ObjectModel;
 using System.Globalization;
 using System.Linq;
 using Meldanix.Core.Audit;
-using Meldanix.Core.Audit.LogTransactionItem;
+using static Meldanix.Core.Audit.LogTransactionItem;
 using Meldanix.Core.MedicalRecords.IHE.CoreWrappers.Interfaces;
 using Meldanix.Core.MedicalRecords.IHE.CoreWrappers.RenditionConversion;
 using Meldanix.Core.MedicalRecords.IHE.Data.Interfaces;

@@ -13,7 +13,6 @@ using Meldanix.Common;
 using Meldanix.Core.MedicalRecords.Scheduler.AssigningAuthorityInitializer.Interfaces;
 using Meldanix.Core.MedicalRecords.Scheduler.Processing.Interfaces;
 using Meldanix.DocLock;
-using Meldanix.DocumentPrivilege;
 using Meldanix.Keywords;
 using Meldanix.Logging;
 using FenteLor;

@@ -16,6 +16,7 @@ using Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.DocumentIDLoad;
 using Meldanix.Core.MedicalRecords.Scheduler.Processing;
 using Meldanix.Core.Scheduler;
 using Meldanix.Core.Scheduler.Interfaces;
+using Meldanix.Common.Core.Scheduler;
 using System;
 
 #endregion

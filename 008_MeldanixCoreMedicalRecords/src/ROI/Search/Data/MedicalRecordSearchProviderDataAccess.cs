@@ -12,6 +12,8 @@ namespace Meldanix.Core.MedicalRecords.ROI.Search.Data
 {
   using Meldanix.Common.MedicalRecords.ROI;
   using Meldanix.Core.Healthcare;
+  using MedicalRecord = Meldanix.Core.MedicalRecords.MedicalRecord;
+  using MedicalRecordList = Meldanix.Core.MedicalRecords.MedicalRecordList;
   using Meldanix.Data;
   using Meldanix.Data.Legacy;
   using ROI;

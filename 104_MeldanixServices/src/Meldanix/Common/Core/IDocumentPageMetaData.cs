@@ -2,8 +2,8 @@ namespace Meldanix.Common.Core
 {
     public interface IDocumentPageMetaData
     {
-        void Delete(Meldanix.Core.Rendition rendition);
+        bool Delete(Meldanix.IRendition rendition);
         long Page { get; set; }
-        void Save(Meldanix.Core.Rendition retVal);
+        bool Save(Meldanix.IRendition retVal);
     }
 }
