@@ -4,7 +4,7 @@ using System.Linq;
 using Meldanix.Common;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Core;
-using Meldanix.Core.EventManager;
+using static Meldanix.Core.EventManager;
 using Meldanix.Core.GIS;
 using Meldanix.Core.GIS.Data;
 using Meldanix.Core.License;

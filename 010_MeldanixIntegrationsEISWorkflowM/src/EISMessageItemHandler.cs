@@ -15,6 +15,7 @@ using Meldanix.Workflow.Providers;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Common.Core.Integrations;
+using KeysetData = Meldanix.Core.KeysetData;
 using Meldanix.Integrations.EISWorkflowMessaging.BusinessObjects;
 using Meldanix.Core.Audit;
 

@@ -2,7 +2,7 @@ using Meldanix.Core;
 using Meldanix.Core.ERS;
 using Meldanix.Core.ERS.Data;
 using Meldanix.Core.ERS.Messaging;
-using Meldanix.Core.EventManager;
+using static Meldanix.Core.EventManager;
 using Meldanix.Logging;
 using Meldanix.Integrations.TPE.Data;
 using Meldanix.Common;

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using Meldanix.Common;
 using Meldanix.Core;
 using Meldanix.Core.ERS.Messaging;
-using Meldanix.Core.EventManager;
+using static Meldanix.Core.EventManager;
 using Meldanix.Core.ExternalListener;
 using Meldanix.Core.PlatterManagement;
 using Meldanix.Integrations.TPE.Data;

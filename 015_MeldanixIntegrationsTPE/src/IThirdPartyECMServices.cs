@@ -8,14 +8,12 @@ using FenteLor;
 using System.Security.Principal;
 using Meldanix.Core;
 using Meldanix.Core.ExternalListener;
-using Meldanix.Core.Document;
 using Meldanix.Core.ERS;
 using Meldanix.Core.Security;
 using Meldanix.Data.Exceptions;
 using System.Security.Cryptography;
 using Meldanix.Logging.Legacy;
 using Meldanix.Integrations.TPE.Data;
-using DocumentType = Meldanix.Core.Document.DocumentType;
 using Meldanix.Data.Legacy;
 
 namespace Meldanix.Integrations.TPE

@@ -5,7 +5,7 @@ using System.Runtime.Serialization;
 using System.ServiceModel;
 using Meldanix.Core;
 using Meldanix.Core.ERS.Messaging;
-using Meldanix.Core.EventManager;
+using static Meldanix.Core.EventManager;
 using Meldanix.Integrations.TPE;
 
 namespace Meldanix.Integrations.TPE

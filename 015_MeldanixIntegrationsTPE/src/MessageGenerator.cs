@@ -13,7 +13,7 @@ using Meldanix.Core.ERS.Messaging;
 using Meldanix.Data.Legacy;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Common;
-using Meldanix.Core.EventManager;
+using static Meldanix.Core.EventManager;
 using LogLevel = Microsoft.Extensions.Logging.LogLevel;
 
 namespace Meldanix.Integrations.TPE

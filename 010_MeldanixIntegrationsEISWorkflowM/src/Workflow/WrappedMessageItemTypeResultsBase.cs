@@ -13,6 +13,7 @@ using Meldanix.Workflow;
 using Meldanix.Workflow.Core.UnityLifeCycles;
 using Meldanix.Workflow.Core.WorkItemQuery.Query;
 using Meldanix.Workflow.Core.WorkItemQuery.Results;
+using Meldanix.Workflow.WorkItemQuery.Results;
 using Meldanix.Workflow.Providers;
 using WorkItemResultsUtils = Meldanix.Workflow.Core.UnityLifeCycles.WorkItemResultsUtils;
 
@@ -32,7 +33,7 @@ namespace Meldanix.Integrations.EISWorkflowMessaging.Workflow
 	/// and refreshing results.  The query results must expose a few items, such as the reader/adapter used to acquire the
 	/// results and the DocumentDisplayItems indicating what columns to display.
 	/// </remarks>
-	public class WrappedMessageItemTypeResultsBase : IWorkItemContentResults
+	public class WrappedMessageItemTypeResultsBase : IWorkItemContentResults, IWorkItemResultsBase
 	{
 		#region private fields
 

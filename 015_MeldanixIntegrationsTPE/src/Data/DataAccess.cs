@@ -11,7 +11,6 @@ using Meldanix.Integrations.TPE;
 using FenteLor;
 using System.Security.Principal;
 using Meldanix.Core.ExternalListener;
-using Meldanix.Core.Document;
 using Meldanix.Core.ERS;
 using Meldanix.Data.Exceptions;
 using System.Security.Cryptography;

@@ -8,7 +8,7 @@ using Meldanix.Core;
 using Meldanix.Integrations.EISWorkflowMessaging;
 using Meldanix.Integrations.Server;
 using Meldanix.Integrations.WebServicesPublishing;
-using MessagingUtilities = Meldanix.Integrations.EISWorkflowMessaging.MessagingUtilities;
+using MessagingUtilities = Meldanix.Integrations.MessagingUtilities;
 using Meldanix.Integrations.Messaging.OffRamp.REST;
 
 namespace Meldanix.Integrations.WebServicesPublishing.Core

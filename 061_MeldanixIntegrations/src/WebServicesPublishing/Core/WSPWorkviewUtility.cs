@@ -4,7 +4,6 @@ using Meldanix.Integrations.Server;
 using Meldanix.WorkView;
 using Meldanix.WorkView.Core;
 using Meldanix.WorkView.Core.FilterQuery;
-using Meldanix.WorkView.Core.QueryResults;
 using Meldanix.WorkView.ResultObjects;
 using System.Collections.Generic;
 using Meldanix.WorkView.Services;
