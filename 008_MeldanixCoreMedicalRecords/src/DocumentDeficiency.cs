@@ -14,6 +14,7 @@ using Meldanix.Common.Core.Healthcare;
 using Meldanix.Common.MedicalRecords;
 using Meldanix.Core.Healthcare;
 using Meldanix.Core.MedicalRecords.Data;
+using static Meldanix.Core.MedicalRecords.DeficiencyTransactionLog;
 using Meldanix.Core.MedicalRecords.TranscriptionEditor;
 using Meldanix.Core.MedicalRecords.MedicalDocumentAttachment;
 using Meldanix.Data;

@@ -8,6 +8,7 @@ using FenteLor;
 using System.Security.Principal;
 using Meldanix.Core;
 using Meldanix.Core.ExternalListener;
+using static Meldanix.Core.Document;
 using Meldanix.Core.ERS;
 using Meldanix.Core.Security;
 using Meldanix.Data.Exceptions;

@@ -10,6 +10,7 @@ using Meldanix.Common.Core;
 using Meldanix.Common.MedicalRecords;
 using Meldanix.Common.Core.Healthcare;
 using Meldanix.Core.Audit;
+using static Meldanix.Core.MedicalRecords.Audit.ConfidentialityCodes.DocumentLogItem;
 using Meldanix.Core.MedicalRecords.MedicalIdentifiers;
 using Meldanix.Core.MedicalRecords.MedicalIdentifiers.Cache;
 using Meldanix.Core.MedicalRecords.MedicalIdentifiers.ExternalMedicalIdentifier;

@@ -9,6 +9,7 @@ using Meldanix.Common;
 using Meldanix.Common.MedicalRecords.ROI;
 using Meldanix.Core.MedicalRecords.ROI;
 using Meldanix.Core.MedicalRecords.ROI.Data;
+using static Meldanix.Core.MedicalRecords.MedicalRecord;
 using Meldanix.Core.ReportCapture;
 using Meldanix.Data.Legacy;
 using static Meldanix.EnumerableUtils;

@@ -11,6 +11,7 @@ using Meldanix.Integrations.TPE;
 using FenteLor;
 using System.Security.Principal;
 using Meldanix.Core.ExternalListener;
+using static Meldanix.Core.Document;
 using Meldanix.Core.ERS;
 using Meldanix.Data.Exceptions;
 using System.Security.Cryptography;

@@ -13,6 +13,7 @@ using Meldanix.Common;
 using Meldanix.Core.MedicalRecords.Scheduler.AssigningAuthorityInitializer.Interfaces;
 using Meldanix.Core.MedicalRecords.Scheduler.Processing.Interfaces;
 using Meldanix.DocLock;
+using static Meldanix.DocumentPrivilege;
 using Meldanix.Keywords;
 using Meldanix.Logging;
 using FenteLor;

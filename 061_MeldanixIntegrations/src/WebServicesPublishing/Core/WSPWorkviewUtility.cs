@@ -4,6 +4,7 @@ using Meldanix.Integrations.Server;
 using Meldanix.WorkView;
 using Meldanix.WorkView.Core;
 using Meldanix.WorkView.Core.FilterQuery;
+using static Meldanix.WorkView.Core.QueryResults;
 using Meldanix.WorkView.ResultObjects;
 using System.Collections.Generic;
 using Meldanix.WorkView.Services;
