@@ -5,7 +5,6 @@ using System.Linq;
 using Meldanix.Common;
 using Meldanix.Core.Audit;
 using static Meldanix.Core.Audit.LogTransactionItem;
-using Meldanix.Core.Document.Data;
 using Meldanix.Core.FHIR.DocumentReference.Data;
 using Meldanix.Core.FHIR.Logging;
 using Meldanix.Core.FHIR.Wrappers.Keywords;
