@@ -7,9 +7,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 
-using Aspose.Words;
 
-using DevExpress.Data.Mask;
 
 using Meldanix;
 using Meldanix.Common;
@@ -32,11 +30,9 @@ using Meldanix.Workflow;
 
 using Chart = Meldanix.Core.MedicalRecords.Chart;
 
-using Supremes;
 using Meldanix.Core.Scheduler;
 using Meldanix.Localization;
 using Meldanix.Workflow.Providers;
-using WorkflowProperties = Meldanix.Common.Workflow.WorkflowProperties;
 using Microsoft.Extensions.Logging;
 
 namespace Meldanix.Core.MedicalRecords

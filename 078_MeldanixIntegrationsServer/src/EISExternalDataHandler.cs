@@ -1,4 +1,3 @@
-using ExternalIntegrationServices.EIS;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Core;
 using Meldanix.Core.ERS;

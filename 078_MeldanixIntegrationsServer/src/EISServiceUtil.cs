@@ -21,8 +21,6 @@ using Meldanix.WorkView;
 using Microsoft.Win32;
 using ProductType = Meldanix.Core.Legacy.ProductType;
 
-using Const = Meldanix.Core.Const;
-using DocException = Meldanix.Core.DocException;
 
 namespace Meldanix.Integrations.Server
 {

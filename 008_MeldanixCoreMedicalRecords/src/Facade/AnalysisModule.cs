@@ -14,6 +14,7 @@ using Meldanix.Common.Core.Healthcare;
 using Meldanix.Common.MedicalRecords;
 using Meldanix.Core.MedicalRecords.Serialization;
 using Meldanix.Core.Healthcare;
+using Meldanix.Types;
 using Extensions = Meldanix.EnumerableUtils;
 using DataConstants = Meldanix.Common.MedicalRecords.DataConstants;
 

@@ -25,9 +25,6 @@ using Meldanix.Services;
 using Meldanix.Services.Common;
 using Meldanix.Types;
 using Meldanix.Localization;
-using ImageObjectsLib;
-using Supremes;
-using Supremes.Nodes;
 
 namespace Meldanix.Core.MedicalRecords.Facade
 {

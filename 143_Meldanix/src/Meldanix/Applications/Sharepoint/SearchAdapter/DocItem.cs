@@ -12,7 +12,6 @@ using Meldanix.Core.PhysicalRecords;
 using Meldanix.Data.Legacy;
 using Meldanix.Logging;
 using FenteLor;
-using AppUtil = Meldanix.Common.ApplicationUtilities;
 using KeywordDataType = Meldanix.Keywords.KeywordDataType;
 
 namespace Meldanix.Applications.Sharepoint.SearchAdapter
