@@ -11,7 +11,8 @@ namespace Meldanix.Integrations.Server
     {
         #region static members
 
-        private const string EIS_ASSEMBLY = "Meldanix.Integrations.Server";
+        // The executor is built into this assembly, whatever its name.
+        private static readonly string EIS_ASSEMBLY = typeof(EISDataServicesExecutor).Assembly.FullName;
         private const string EIS_DATASERVICES_EXECUTOR = "Meldanix.Integrations.Server.EISDataServicesExecutor";
         private const string EIS_DOMAIN = "EISLiteDomain";
         private const string APPDOMAIN_CONFIG = @"APP_CONFIG_FILE";

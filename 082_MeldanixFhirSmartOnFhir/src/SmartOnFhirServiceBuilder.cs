@@ -1,5 +1,4 @@
 using IdentityModel.Client;
-using Invariant;
 using static Meldanix.Fhir.SmartOnFhir.Exceptions;
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Logging.Abstractions;
