@@ -91,7 +91,7 @@ namespace Meldanix.Core.FHIR.Binary
                 }
 
                 FormattableString issue = $"An internal error occurred. Unable to update Binary '{binaryData.ResourceIdentifier}'.";
-                _issueWriter.AddErrorIssue(_logger, issue.ToString(), IssueType.Exception, ex);
+                _issueWriter.AddErrorIssue(_logger, issue, IssueType.Exception, ex);
                 throw new OperationOutcomeException(issue.ToString());
             }
         }
