@@ -96,11 +96,11 @@ namespace Meldanix.Core.FHIR.Wrappers
             var document = Document.FromID(session, documentID);
             if (document == null)
             {
-                var errorMessage = $"An internal error occurred. Unable to find document '{documentID}'.";
+                FormattableString errorMessage = $"An internal error occurred. Unable to find document '{documentID}'.";
                 //log that the user does not have rights to this document.
                 _issueWriter.AddErrorIssue(_logger, errorMessage, IssueType.NotFound);
                 _issueWriter.LogVerbose(_logger, $"An internal error occurred. Unable to find document '{documentID}'. Either this document does not exist or '{session.User.Name} does not have permission to access it");
-                throw new OperationOutcomeException(errorMessage);
+                throw new OperationOutcomeException(errorMessage.ToString());
             }
 
             // Revisions and renditions are looked up by ID and a miss comes back as null, so each
@@ -108,19 +108,19 @@ namespace Meldanix.Core.FHIR.Wrappers
             var revision = document.Revisions[revisionID];
             if (revision == null)
             {
-                var errorMessage = $"An internal error occurred. Unable to retrieve revision '{revisionID}' for document '{documentID}'.";
+                FormattableString errorMessage = $"An internal error occurred. Unable to retrieve revision '{revisionID}' for document '{documentID}'.";
 
                 _issueWriter.AddErrorIssue(_logger, errorMessage, IssueType.NotFound);
-                throw new OperationOutcomeException(errorMessage);
+                throw new OperationOutcomeException(errorMessage.ToString());
             }
 
             var rendition = revision.Renditions[fileTypeID];
             if (rendition == null)
             {
-                var errorMessage = $"An internal error occurred. Unable to retrieve revision '{revisionID}' and rendition '{fileTypeID}' for document '{documentID}'.";
+                FormattableString errorMessage = $"An internal error occurred. Unable to retrieve revision '{revisionID}' and rendition '{fileTypeID}' for document '{documentID}'.";
 
                 _issueWriter.AddErrorIssue(_logger, errorMessage, IssueType.NotFound);
-                throw new OperationOutcomeException(errorMessage);
+                throw new OperationOutcomeException(errorMessage.ToString());
             }
 
             // Unlike the misses above, missing content records an issue but returns null instead
@@ -209,14 +209,14 @@ namespace Meldanix.Core.FHIR.Wrappers
                     LogFHIRCreate(ResourceType.DocumentReference, document.ID, string.Empty, LogTransactionItem.FHIRLogItem.FHIROperationStatus.InternalError);
                     #endregion
 
-                    var errorMessage = $"An internal error occurred. Unable to store document '{document.ID}'.";
+                    FormattableString errorMessage = $"An internal error occurred. Unable to store document '{document.ID}'.";
                     _issueWriter.AddErrorIssue(_logger, errorMessage, IssueType.Exception, ex);
                     // Runs without the lock override the scope's Dispose uses; if the clinical
                     // lock was already applied, this purge may fail and replace the wrapped error.
                     Document.Purge(session, document, PurgeFlags.All);
 
                     _issueWriter.LogVerbose(_logger, $"Document with ID: '{document.ID}' was purged successfully.");
-                    throw new OperationOutcomeException(errorMessage);
+                    throw new OperationOutcomeException(errorMessage.ToString());
                 }
                 else
                 {
@@ -270,14 +270,14 @@ namespace Meldanix.Core.FHIR.Wrappers
                     }
                     catch (Exception ex)
                     {
-                        var errorMessage = $"An internal error occurred. Unable to purge document '{document.ID}'.";
+                        FormattableString errorMessage = $"An internal error occurred. Unable to purge document '{document.ID}'.";
                         _issueWriter.AddErrorIssue(_logger, errorMessage, IssueType.Exception, ex, resourceId);
-                        throw new OperationOutcomeException(errorMessage);
+                        throw new OperationOutcomeException(errorMessage.ToString());
                     }
                 }
                 else
                 {
-                    var errorMessage = $"DocumentReference '{resourceId}' is locked and cannot be modified at this time.";
+                    FormattableString errorMessage = $"DocumentReference '{resourceId}' is locked and cannot be modified at this time.";
                     _issueWriter.AddErrorIssue(_logger, errorMessage, IssueType.Forbidden);
                     // Returning false stops the loop; the documents after this one are left
                     // untouched.
@@ -466,10 +466,10 @@ namespace Meldanix.Core.FHIR.Wrappers
             storageProperties.DocumentProperties.DocumentType = DocumentType.GetDocumentTypes(session).Find(documentType);
             if (storageProperties.DocumentProperties.DocumentType == null)
             {
-                var errorMessage = $"An internal error occurred. Unable to retrieve Document Type '{documentType}'.";
+                FormattableString errorMessage = $"An internal error occurred. Unable to retrieve Document Type '{documentType}'.";
                 _issueWriter.AddCriticalIssue(_logger, errorMessage, IssueType.NotFound);
                 _issueWriter.LogVerbose(_logger, $"Document Type '{documentType}' was not found. Either this document type does not exist or '{session.User.Name}' does not have permission to access it. The request was not processed.");
-                throw new OperationOutcomeException(errorMessage);
+                throw new OperationOutcomeException(errorMessage.ToString());
             }
 
             // With no flag the storage options keep their default; only the opt-out sets
@@ -483,9 +483,9 @@ namespace Meldanix.Core.FHIR.Wrappers
             storageProperties.SystemProperties.FileType = Meldanix.Core.FileType.FromID(session.DataSourceName, mimeType.FileTypeID);
             if (storageProperties.SystemProperties.FileType == null)
             {
-                var errorMessage = $"An internal error occurred. Unable to resolve File Format for MIME Type '{mimeType.Name}'. The request was not processed.";
+                FormattableString errorMessage = $"An internal error occurred. Unable to resolve File Format for MIME Type '{mimeType.Name}'. The request was not processed.";
                 _issueWriter.AddErrorIssue(_logger, errorMessage, IssueType.BusinessRule);
-                throw new OperationOutcomeException(errorMessage);
+                throw new OperationOutcomeException(errorMessage.ToString());
             }
 
             // Merge keywords and properties together
@@ -511,10 +511,10 @@ namespace Meldanix.Core.FHIR.Wrappers
                     var document = Document.FromID(session, id);
                     if (document == null)
                     {
-                        var errorMessage = $"An internal error occurred. Unable to find document '{id}'.";
+                        FormattableString errorMessage = $"An internal error occurred. Unable to find document '{id}'.";
                         _issueWriter.AddErrorIssue(_logger, errorMessage, IssueType.NotFound);
                         _issueWriter.LogVerbose(_logger, $"User '{session.User.Name}' has insufficient privileges to purge document '{id}'.");
-                        throw new OperationOutcomeException(errorMessage);
+                        throw new OperationOutcomeException(errorMessage.ToString());
                     }
                     docsToPurge.Add(document);
                 }
@@ -622,12 +622,12 @@ namespace Meldanix.Core.FHIR.Wrappers
                             }
                             catch (Exception ex)
                             {
-                                var errorMessage = $"An internal error occurred. Unable to purge document '{_document.ID}'.";
+                                FormattableString errorMessage = $"An internal error occurred. Unable to purge document '{_document.ID}'.";
                                 _issueWriter.AddErrorIssue(_logger, errorMessage, IssueType.Exception, ex);
                                 // This exception is caught by the outer catch below and dropped,
                                 // so a failed rollback shows up only as the recorded issue, never
                                 // to the caller of Dispose.
-                                throw new OperationOutcomeException(errorMessage);
+                                throw new OperationOutcomeException(errorMessage.ToString());
                             }
                         }
                     }
