@@ -15,7 +15,6 @@ using Meldanix.Data.Exceptions;
 using System.Security.Cryptography;
 using Meldanix.Logging.Legacy;
 using Meldanix.Integrations.TPE.Data;
-using DocumentType = Meldanix.Core.Document.DocumentType;
 using Meldanix.Data.Legacy;
 
 namespace Meldanix.Integrations.TPE

@@ -22,8 +22,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using static Meldanix.StringUtils;
-using HRRequestItemEntity = FenteLor.ROIRequestItem;
-using HRRequestDigitalSignatures = FenteLor.ROIRequestDigitalSignatures;
 
 namespace Meldanix.Core.MedicalRecords.ROI
 {
