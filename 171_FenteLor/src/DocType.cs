@@ -1,6 +1,7 @@
 using System;
 using Meldanix.ADCU;
 using Meldanix.Data;
+using static Meldanix.Data.DatabaseColumn;
 using Meldanix.Data.SqlServer;
 using System.ComponentModel;
 

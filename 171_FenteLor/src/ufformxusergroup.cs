@@ -129,22 +129,22 @@ namespace FenteLor
 			ufformnum.Property = "_ufformnum";
 			ufformnum.IsPrimary = false;
 			ufformnum.IsIdentity = false;
-			ufformnum.MaxNumKey = (LegacyKeys) 0;
+			ufformnum.MaxNumKey = Common.KeyInfo.NOT_MAXNUMKEY;
 		ColumnDefinition usergroupnum = new ColumnDefinition("usergroupnum", DataType.Integer);
 			usergroupnum.Property = "_usergroupnum";
 			usergroupnum.IsPrimary = false;
 			usergroupnum.IsIdentity = false;
-			usergroupnum.MaxNumKey = (LegacyKeys) 0;
+			usergroupnum.MaxNumKey = Common.KeyInfo.NOT_MAXNUMKEY;
 		ColumnDefinition flags = new ColumnDefinition("flags", DataType.Integer);
 			flags.Property = "_flags";
 			flags.IsPrimary = false;
 			flags.IsIdentity = false;
-			flags.MaxNumKey = (LegacyKeys) 0;
+			flags.MaxNumKey = Common.KeyInfo.NOT_MAXNUMKEY;
 		ColumnDefinition ufpermissiontype = new ColumnDefinition("ufpermissiontype", DataType.Integer);
 			ufpermissiontype.Property = "_ufpermissiontype";
 			ufpermissiontype.IsPrimary = false;
 			ufpermissiontype.IsIdentity = false;
-			ufpermissiontype.MaxNumKey = (LegacyKeys) 0;
+			ufpermissiontype.MaxNumKey = Common.KeyInfo.NOT_MAXNUMKEY;
 		// Index 2 is led by the group, serving lookups from a user group. Index 3 is led by the
 		// form plus its permission type. There is no index numbered 1.
 		IndexDefinition ufformxusergroup2 = new IndexDefinition("ufformxusergroup2", new ColumnDefinition[] { usergroupnum, ufformnum }, DbSpace.Default);

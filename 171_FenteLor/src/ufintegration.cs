@@ -157,17 +157,17 @@ namespace FenteLor
 			ufintegrationname.IsPrimary = false;
 			ufintegrationname.IsIdentity = false;
 			// Casting 0 to LegacyKeys marks the column as having no key counter.
-			ufintegrationname.MaxNumKey = (LegacyKeys) 0;
+			ufintegrationname.MaxNumKey = Common.KeyInfo.NOT_MAXNUMKEY;
 		ColumnDefinition ufintegrationtoken = new ColumnDefinition("ufintegrationtoken", DataType.Char, 255);
 			ufintegrationtoken.Property = "_ufintegrationtoken";
 			ufintegrationtoken.IsPrimary = false;
 			ufintegrationtoken.IsIdentity = false;
-			ufintegrationtoken.MaxNumKey = (LegacyKeys) 0;
+			ufintegrationtoken.MaxNumKey = Common.KeyInfo.NOT_MAXNUMKEY;
 		ColumnDefinition flags = new ColumnDefinition("flags", DataType.Integer);
 			flags.Property = "_flags";
 			flags.IsPrimary = false;
 			flags.IsIdentity = false;
-			flags.MaxNumKey = (LegacyKeys) 0;
+			flags.MaxNumKey = Common.KeyInfo.NOT_MAXNUMKEY;
 		// A unique index on the key alone. Unlike the other tables here, it and the table use
 		// DbSpace.Unspecified.
 		IndexDefinition ufintegration1 = new IndexDefinition("ufintegration1", new ColumnDefinition[] { ufintegrationnum }, DbSpace.Unspecified);

@@ -143,30 +143,30 @@ namespace FenteLor
 			ufformnum.Property = "_ufformnum";
 			ufformnum.IsPrimary = false;
 			ufformnum.IsIdentity = false;
-			ufformnum.MaxNumKey = (LegacyKeys) 0;
+			ufformnum.MaxNumKey = Common.KeyInfo.NOT_MAXNUMKEY;
 		ColumnDefinition formrevnum = new ColumnDefinition("formrevnum", DataType.Integer);
 			formrevnum.Property = "_formrevnum";
 			formrevnum.IsPrimary = false;
 			formrevnum.IsIdentity = false;
-			formrevnum.MaxNumKey = (LegacyKeys) 0;
+			formrevnum.MaxNumKey = Common.KeyInfo.NOT_MAXNUMKEY;
 		// The lcid is a plain integer with no key counter. Index uflocale2 supports finding rows
 		// by it.
 		ColumnDefinition lcid = new ColumnDefinition("lcid", DataType.Integer);
 			lcid.Property = "_lcid";
 			lcid.IsPrimary = false;
 			lcid.IsIdentity = false;
-			lcid.MaxNumKey = (LegacyKeys) 0;
+			lcid.MaxNumKey = Common.KeyInfo.NOT_MAXNUMKEY;
 		// Locale names are limited to 100 characters.
 		ColumnDefinition localename = new ColumnDefinition("localename", DataType.Char, 100);
 			localename.Property = "_localename";
 			localename.IsPrimary = false;
 			localename.IsIdentity = false;
-			localename.MaxNumKey = (LegacyKeys) 0;
+			localename.MaxNumKey = Common.KeyInfo.NOT_MAXNUMKEY;
 		ColumnDefinition flags = new ColumnDefinition("flags", DataType.Integer);
 			flags.Property = "_flags";
 			flags.IsPrimary = false;
 			flags.IsIdentity = false;
-			flags.MaxNumKey = (LegacyKeys) 0;
+			flags.MaxNumKey = Common.KeyInfo.NOT_MAXNUMKEY;
 		// This is non-unique, so the same form revision can hold several locale rows, and nothing
 		// here blocks exact duplicates.
 		IndexDefinition uflocale1 = new IndexDefinition("uflocale1", new ColumnDefinition[] { ufformnum, formrevnum }, DbSpace.Default);

@@ -174,7 +174,7 @@ namespace FenteLor.Common
 
 			// Only direct subclasses of DataObject in this assembly become tables; deeper
 			// subclasses are not picked up.
-			var types = typeof( FenteLor ).Assembly.GetTypes().Where(
+			var types = typeof( FenteLorBase ).Assembly.GetTypes().Where(
 				t => t.BaseType == typeof( DataObject ) && this.CheckAttributes( t.GetCustomAttributesData() ) );
 
 			foreach ( var type in types )
