@@ -46,19 +46,19 @@ namespace FenteLor {
 		private long _mrnum;
 		public long mrnum {
 			get { return _mrnum; }
-			set { setFieldIfDifferent(ref _mrnum, value, Columns.MRNUM.ColumnName); }
+			set { setFieldIfDifferent(ref _mrnum, value, Columns.MRNUM.Name); }
 		}
 
 		private long _itemnum;
 		public long itemnum {
 			get { return _itemnum; }
-			set { setFieldIfDifferent(ref _itemnum, value, Columns.ITEMNUM.ColumnName); }
+			set { setFieldIfDifferent(ref _itemnum, value, Columns.ITEMNUM.Name); }
 		}
 
 		private long _flags;
 		public long flags {
 			get { return _flags; }
-			set { setFieldIfDifferent(ref _flags, value, Columns.FLAGS.ColumnName); }
+			set { setFieldIfDifferent(ref _flags, value, Columns.FLAGS.Name); }
 		}
 
 		static string _tableName;
@@ -166,19 +166,19 @@ namespace FenteLor {
 		private long _mrnxidlognum;
 		public long mrnxidlognum {
 			get { return _mrnxidlognum; }
-			set { setFieldIfDifferent(ref _mrnxidlognum, value, Columns.MRNXIDLOGNUM.ColumnName); }
+			set { setFieldIfDifferent(ref _mrnxidlognum, value, Columns.MRNXIDLOGNUM.Name); }
 		}
 
 		private long _mrnum;
 		public long mrnum {
 			get { return _mrnum; }
-			set { setFieldIfDifferent(ref _mrnum, value, Columns.MRNUM.ColumnName); }
+			set { setFieldIfDifferent(ref _mrnum, value, Columns.MRNUM.Name); }
 		}
 
 		private long _itemnum;
 		public long itemnum {
 			get { return _itemnum; }
-			set { setFieldIfDifferent(ref _itemnum, value, Columns.ITEMNUM.ColumnName); }
+			set { setFieldIfDifferent(ref _itemnum, value, Columns.ITEMNUM.Name); }
 		}
 
 		/// <summary>
@@ -188,43 +188,43 @@ namespace FenteLor {
 		private DateTime _logdate = Common.Default.ONBASE_DEFAULT_DATETIME;
 		public DateTime logdate {
 			get { return _logdate; }
-			set { setFieldIfDifferent(ref _logdate, value, Columns.LOGDATE.ColumnName); }
+			set { setFieldIfDifferent(ref _logdate, value, Columns.LOGDATE.Name); }
 		}
 
 		private long _registernum;
 		public long registernum {
 			get { return _registernum; }
-			set { setFieldIfDifferent(ref _registernum, value, Columns.REGISTERNUM.ColumnName); }
+			set { setFieldIfDifferent(ref _registernum, value, Columns.REGISTERNUM.Name); }
 		}
 
 		private long _usernum;
 		public long usernum {
 			get { return _usernum; }
-			set { setFieldIfDifferent(ref _usernum, value, Columns.USERNUM.ColumnName); }
+			set { setFieldIfDifferent(ref _usernum, value, Columns.USERNUM.Name); }
 		}
 
 		private long _actionnum;
 		public long actionnum {
 			get { return _actionnum; }
-			set { setFieldIfDifferent(ref _actionnum, value, Columns.ACTIONNUM.ColumnName); }
+			set { setFieldIfDifferent(ref _actionnum, value, Columns.ACTIONNUM.Name); }
 		}
 
 		private long _subactionnum;
 		public long subactionnum {
 			get { return _subactionnum; }
-			set { setFieldIfDifferent(ref _subactionnum, value, Columns.SUBACTIONNUM.ColumnName); }
+			set { setFieldIfDifferent(ref _subactionnum, value, Columns.SUBACTIONNUM.Name); }
 		}
 
 		private long _mergemrnum;
 		public long mergemrnum {
 			get { return _mergemrnum; }
-			set { setFieldIfDifferent(ref _mergemrnum, value, Columns.MERGEMRNUM.ColumnName); }
+			set { setFieldIfDifferent(ref _mergemrnum, value, Columns.MERGEMRNUM.Name); }
 		}
 
 		private long _extrainfo1;
 		public long extrainfo1 {
 			get { return _extrainfo1; }
-			set { setFieldIfDifferent(ref _extrainfo1, value, Columns.EXTRAINFO1.ColumnName); }
+			set { setFieldIfDifferent(ref _extrainfo1, value, Columns.EXTRAINFO1.Name); }
 		}
 
 		static string _tableName;
@@ -321,19 +321,19 @@ namespace FenteLor {
 		private long _itemnum;
 		public long itemnum {
 			get { return _itemnum; }
-			set { setFieldIfDifferent(ref _itemnum, value, Columns.ITEMNUM.ColumnName); }
+			set { setFieldIfDifferent(ref _itemnum, value, Columns.ITEMNUM.Name); }
 		}
 
 		private long _clinicalcontainernum;
 		public long clinicalcontainernum {
 			get { return _clinicalcontainernum; }
-			set { setFieldIfDifferent(ref _clinicalcontainernum, value, Columns.CLINICALCONTAINERNUM.ColumnName); }
+			set { setFieldIfDifferent(ref _clinicalcontainernum, value, Columns.CLINICALCONTAINERNUM.Name); }
 		}
 
 		private long _flags;
 		public long flags {
 			get { return _flags; }
-			set { setFieldIfDifferent(ref _flags, value, Columns.FLAGS.ColumnName); }
+			set { setFieldIfDifferent(ref _flags, value, Columns.FLAGS.Name); }
 		}
 
 		static string _tableName;
@@ -410,13 +410,13 @@ namespace FenteLor {
 		private string _idnumber = Common.Default.ONBASE_DEFAULT_STRING;
 		public string idnumber {
 			get { return _idnumber; }
-			set { setFieldIfDifferent(ref _idnumber, value, Columns.IDNUMBER.ColumnName); }
+			set { setFieldIfDifferent(ref _idnumber, value, Columns.IDNUMBER.Name); }
 		}
 
 		private long _clinicalcontainernum;
 		public long clinicalcontainernum {
 			get { return _clinicalcontainernum; }
-			set { setFieldIfDifferent(ref _clinicalcontainernum, value, Columns.CLINICALCONTAINERNUM.ColumnName); }
+			set { setFieldIfDifferent(ref _clinicalcontainernum, value, Columns.CLINICALCONTAINERNUM.Name); }
 		}
 
 		static string _tableName;

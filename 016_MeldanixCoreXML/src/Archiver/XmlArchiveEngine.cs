@@ -165,7 +165,7 @@ namespace Meldanix.Core.XML.Archiver
             try
             {
                 StorageProvider storage = new StorageProvider(_session);
-                Meldanix.Document document = storage.StoreNewDocument(data, properties);
+                Meldanix.Core.Document document = storage.StoreNewDocument(data, properties);
                 results.ItemID = document.ID;
 
                 // The read privilege checks are overridden only while the new revision and
@@ -202,7 +202,7 @@ namespace Meldanix.Core.XML.Archiver
             try
             {
                 StorageProvider sProvider = new StorageProvider(_session);
-                Meldanix.Document baseDocument = properties.DocumentProperties.Document;
+                Meldanix.Core.Document baseDocument = properties.DocumentProperties.Document;
 
                 KeywordRecordUtility.MergeAndReplaceKeywordRecordsOnContainerSetStandAloneKeywordsOnContainerToBlankIfPresentInRecordList(baseDocument, properties.KeywordProperties.KeywordRecords);
                 baseDocument.AutoName();
@@ -268,13 +268,13 @@ namespace Meldanix.Core.XML.Archiver
 
                 PageData data = PageData.CreatePageDataOnBytes((byte[])indexData.Document.Value, properties.SystemProperties.FileType.Extension);
 
-                Meldanix.Document document = null;
+                Meldanix.Core.Document document = null;
                 long documentItemId = GetDocumentItemId(indexData);             
                 // GetDocumentItemId returns -1 when there is no single match, so only a positive
                 // ID leads to a revision.
                 if (documentItemId > 0)
                 {
-                    document = Meldanix.Document.FromID(_session, documentItemId);
+                    document = Meldanix.Core.Document.FromID(_session, documentItemId);
                 }
 
                 ArchiveResults results = null;
@@ -433,7 +433,7 @@ namespace Meldanix.Core.XML.Archiver
 
             ArchiveResults results = null;
             Meldanix.Core.XML.FormatProvider.XmlDocument archivedDoc;
-            Meldanix.Document baseDoc;
+            Meldanix.Core.Document baseDoc;
             if (CreateNewXmlDocument(indexData, out archivedDoc, out baseDoc))
             {
                 DocumentStorageProperties storageProperties = new DocumentStorageProperties();
@@ -488,7 +488,7 @@ namespace Meldanix.Core.XML.Archiver
         /// Returns true with the matched document when a revision should be added. Unknown formats
         /// never look for a match.
         /// </summary>
-        private bool CreateNewXmlDocument(Meldanix.Core.XML.FormatProvider.XmlIndexData indexData, out Meldanix.Core.XML.FormatProvider.XmlDocument resultDocument, out Meldanix.Document baseDocument)
+        private bool CreateNewXmlDocument(Meldanix.Core.XML.FormatProvider.XmlIndexData indexData, out Meldanix.Core.XML.FormatProvider.XmlDocument resultDocument, out Meldanix.Core.Document baseDocument)
         {
             resultDocument = new Meldanix.Core.XML.FormatProvider.XmlDocument();
             resultDocument.XmlFormatID = indexData.Format.ID;
@@ -497,7 +497,7 @@ namespace Meldanix.Core.XML.Archiver
                 long itemID = GetDocumentItemId(indexData);
                 if (itemID != -1)
                 {
-                    baseDocument = Meldanix.Document.FromID(_session, itemID);
+                    baseDocument = Meldanix.Core.Document.FromID(_session, itemID);
                     return true;
                 }
             }
@@ -718,7 +718,7 @@ namespace Meldanix.Core.XML.Archiver
        
         private bool DocItemExists(int targetDoc)
         {
-            Meldanix.Document document = Meldanix.Document.FromID(_session, targetDoc);
+            Meldanix.Core.Document document = Meldanix.Core.Document.FromID(_session, targetDoc);
             return document != null;
         }
         #endregion Helpers

@@ -30,7 +30,7 @@ namespace FenteLor.Common
 		public override SchemaObjectInfo GetSchemaInfo()
 		{
 			// A new schema per call, because creation options set flags on the instance.
-			return new FenteLor();
+			return new DatabaseCreation.FenteLor();
 		}
 
 		/// <summary>

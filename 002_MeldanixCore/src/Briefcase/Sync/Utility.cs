@@ -16,7 +16,7 @@ namespace Meldanix.Core.Briefcase.Sync
     internal static class Utility
     {
 
-        static bool isOfficeDocument(Meldanix.FileType filetype)
+        static bool isOfficeDocument(Meldanix.Core.FileType filetype)
         {
             switch (filetype.FileTypeID)
             {
@@ -33,7 +33,7 @@ namespace Meldanix.Core.Briefcase.Sync
         /// Maps a display type to its offline category name. Unlisted display types return
         /// "Unsupported".
         /// </summary>
-        public static string GetDisplayTypeString(this Meldanix.DisplayType displayType, string extension, Meldanix.FileType fileType)
+        public static string GetDisplayTypeString(this Meldanix.DisplayType displayType, string extension, Meldanix.Core.FileType fileType)
         {
             switch (displayType)
             {
@@ -83,7 +83,7 @@ namespace Meldanix.Core.Briefcase.Sync
             }
         }
 
-        public static IEnumerable<Meldanix.Disconnected.Core.DisconnectedObject> GetIconDocumentInfo(this Meldanix.Document document,
+        public static IEnumerable<Meldanix.Disconnected.Core.DisconnectedObject> GetIconDocumentInfo(this Meldanix.Core.Document document,
            Meldanix.Core.Session session, SyncTypeProcessorFactory factory)
         {
             if (document == null)

@@ -7,7 +7,7 @@ using System.Collections.Generic;
 namespace Meldanix.Core.Briefcase.Sync.SyncTypeProcessors
 {
     internal sealed class CustomQuerySyncTypeProcessor
-        : AbstractSyncTypeProcessor<Meldanix.CustomQuery, Meldanix.Common.Disconnected.Core.CustomQuery>
+        : AbstractSyncTypeProcessor<Meldanix.Core.CustomQuery, Meldanix.Common.Disconnected.Core.CustomQuery>
     {
         public CustomQuerySyncTypeProcessor()
             : base(WrappedObjectType.CustomQuery)
@@ -16,7 +16,7 @@ namespace Meldanix.Core.Briefcase.Sync.SyncTypeProcessors
         public override bool ShouldBeCached => true;
 
         protected override Meldanix.Common.Disconnected.Core.CustomQuery
-            InnerBuildDisconnectedObject(SyncQuery query, Meldanix.CustomQuery customQuery)
+            InnerBuildDisconnectedObject(SyncQuery query, Meldanix.Core.CustomQuery customQuery)
         {
             Meldanix.Common.Disconnected.Core.CustomQuery loMCustomQuery =
                 new Meldanix.Common.Disconnected.Core.CustomQuery
@@ -50,13 +50,13 @@ namespace Meldanix.Core.Briefcase.Sync.SyncTypeProcessors
             return loMCustomQuery;
         }
 
-        protected override IEnumerable<object> GetImmediateInstanceDependencies(SyncQuery query, Meldanix.CustomQuery item)
+        protected override IEnumerable<object> GetImmediateInstanceDependencies(SyncQuery query, Meldanix.Core.CustomQuery item)
         {
             // An IconID of 0 means the query has no icon, so there are no dependencies to load.
             if (item != null && item.IconID != 0)
             {
 
-                Meldanix.Document iconDoc = null;
+                Meldanix.Core.Document iconDoc = null;
                 iconDoc = Factory.GetCachedDocument(item.IconID);
 
                 // Icon pages and the icon document are yielded as dependencies so they come before
@@ -68,14 +68,14 @@ namespace Meldanix.Core.Briefcase.Sync.SyncTypeProcessors
             }
         }
 
-        protected override IEnumerable<Meldanix.CustomQuery> InnerExecuteQuery(SyncQuery query)
+        protected override IEnumerable<Meldanix.Core.CustomQuery> InnerExecuteQuery(SyncQuery query)
         {
             // Yields exactly one result per query, which may be null when the ID is not found.
             yield return Factory.GetObjectFromQueryUsingParameter(Session, query, (s, id) =>
             {
-                return Meldanix.CustomQuery.GetCustomQueries(s,
-                    new Meldanix.CustomQuery.AllowCustomQueryInUICallbackDelegate(
-                        Meldanix.CustomQuery.OriginalDocumentQueryCustomQueryCallbackDelegate)).Find(id);
+                return Meldanix.Core.CustomQuery.GetCustomQueries(s,
+                    new Meldanix.Core.CustomQuery.AllowCustomQueryInUICallbackDelegate(
+                        Meldanix.Core.CustomQuery.OriginalDocumentQueryCustomQueryCallbackDelegate)).Find(id);
             });
         }
     }

@@ -9,7 +9,7 @@ using Meldanix.Disconnected.Core.Signature;
 using Meldanix.Disconnected.Core.Sync;
 using Meldanix.Disconnected.Core.Sync.Actions;
 using Meldanix.Logging;
-using Document = Meldanix.Document;
+using Document = Meldanix.Core.Document;
 
 namespace Meldanix.Core.Briefcase.Sync.SyncTypeProcessors
 {

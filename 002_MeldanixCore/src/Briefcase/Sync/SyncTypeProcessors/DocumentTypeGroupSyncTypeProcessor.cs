@@ -4,7 +4,7 @@ using Meldanix.Disconnected.Core;
 using Meldanix.Disconnected.Core.Data.Obsolete;
 using Meldanix.Disconnected.Core.Sync;
 using Meldanix.Logging;
-using DocumentTypeGroupDB = Meldanix.DocumentTypeGroup;
+using DocumentTypeGroupDB = Meldanix.Core.DocumentTypeGroup;
 
 namespace Meldanix.Core.Briefcase.Sync.SyncTypeProcessors
 {

@@ -7,9 +7,9 @@ using Meldanix.Disconnected.Core.Sync;
 using Meldanix.Disconnected.Core.Sync.Actions;
 using Meldanix.Logging;
 using Meldanix.Types;
-using DocumentTypeDB = Meldanix.DocumentType;
-using DocumentTypeGroupDB = Meldanix.DocumentTypeGroup;
-using KeysetDB = Meldanix.Keyset;
+using DocumentTypeDB = Meldanix.Core.DocumentType;
+using DocumentTypeGroupDB = Meldanix.Core.DocumentTypeGroup;
+using KeysetDB = Meldanix.Core.Keyset;
 
 namespace Meldanix.Core.Briefcase.Sync.SyncTypeProcessors
 {

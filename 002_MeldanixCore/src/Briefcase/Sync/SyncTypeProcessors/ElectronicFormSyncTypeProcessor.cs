@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using Meldanix.Common.Core.Briefcase;
 using Meldanix.Disconnected.Core;
 using Meldanix.Logging;
-using ElectronicFormDB = Meldanix.ElectronicForm;
+using ElectronicFormDB = Meldanix.Core.ElectronicForm;
 
 namespace Meldanix.Core.Briefcase.Sync.SyncTypeProcessors
 {

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using Meldanix.Common.Core.Briefcase;
 using Meldanix.Disconnected.Core;
 using Meldanix.Logging;
-using ApplicationsEnvelope = Meldanix.Envelope;
+using ApplicationsEnvelope = Meldanix.Core.Envelope;
 
 namespace Meldanix.Core.Briefcase.Sync.SyncTypeProcessors
 {

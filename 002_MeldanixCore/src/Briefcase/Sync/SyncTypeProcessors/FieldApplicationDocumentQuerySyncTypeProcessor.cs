@@ -5,7 +5,7 @@ using Meldanix.Disconnected.Core;
 using Meldanix.Disconnected.Core.Sync;
 using Meldanix.Disconnected.Core.Sync.Actions;
 using Meldanix.Logging;
-using FieldApplicationDB=Meldanix.FieldApplication;
+using FieldApplicationDB=Meldanix.Core.Briefcase.FieldApplication;
 
 namespace Meldanix.Core.Briefcase.Sync.SyncTypeProcessors
 {

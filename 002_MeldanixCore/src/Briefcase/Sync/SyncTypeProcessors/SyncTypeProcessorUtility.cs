@@ -39,7 +39,7 @@ namespace Meldanix.Core.Briefcase.Sync.SyncTypeProcessors
     /// <summary>
     /// Caching is turned on, so the factory may reuse what this processor builds.
     /// </summary>
-    sealed class SystemPropertiesSyncTypeProcessor : AbstractSyncTypeProcessor<Meldanix.Types.SystemProperties, Meldanix.Disconnected.Core.SystemProperties>
+    sealed class SystemPropertiesSyncTypeProcessor : AbstractSyncTypeProcessor<Meldanix.Core.SystemProperties, Meldanix.Disconnected.Core.SystemProperties>
     {
         public SystemPropertiesSyncTypeProcessor()
             : base(Meldanix.Disconnected.Core.Sync.WrappedObjectType.SystemProperties)

@@ -8,7 +8,7 @@ namespace Meldanix.Core.Briefcase.Sync.SyncTypeProcessors
     /// <summary>
     /// Caching is turned on; the group object carries only its ID and name.
     /// </summary>
-    sealed class UserGroupSyncTypeProcessor : AbstractSyncTypeProcessor<Meldanix.Types.UserGroup, Meldanix.Disconnected.Core.UserGroup>
+    sealed class UserGroupSyncTypeProcessor : AbstractSyncTypeProcessor<Meldanix.Core.UserGroup, Meldanix.Disconnected.Core.UserGroup>
     {
         public UserGroupSyncTypeProcessor()
             : base(Meldanix.Disconnected.Core.Sync.WrappedObjectType.UserGroup)
@@ -20,7 +20,7 @@ namespace Meldanix.Core.Briefcase.Sync.SyncTypeProcessors
             get { return true; }
         }
 
-        protected override Meldanix.Disconnected.Core.UserGroup InnerBuildDisconnectedObject(SyncQuery query, Meldanix.Types.UserGroup item)
+        protected override Meldanix.Disconnected.Core.UserGroup InnerBuildDisconnectedObject(SyncQuery query, Meldanix.Core.UserGroup item)
         {
             Meldanix.Disconnected.Core.UserGroup disconnectedGroup = new Meldanix.Disconnected.Core.UserGroup()
             {
@@ -34,13 +34,13 @@ namespace Meldanix.Core.Briefcase.Sync.SyncTypeProcessors
         /// The user-group link is sent only when the session user belongs to the group, so other
         /// groups reach the client without a membership row.
         /// </summary>
-        protected override IEnumerable<object> GetImmediateInstanceDependencies(SyncQuery query, Meldanix.Types.UserGroup item)
+        protected override IEnumerable<object> GetImmediateInstanceDependencies(SyncQuery query, Meldanix.Core.UserGroup item)
         {
             if (item == null)
             {
                 yield break;
             }
-            Meldanix.Types.UserGroup group = item;
+            Meldanix.Core.UserGroup group = item;
             UserGroups groups = Session.User.GetUserGroups();
             bool belongsToGroup = groups.Contains(item);
             if (belongsToGroup)
