@@ -14,6 +14,7 @@ using Meldanix.Drawing;
 using Meldanix.Localization;
 using FenteLor;
 using Meldanix.Security.Cryptography;
+using Meldanix.Core.Compression;
 using DrawingFileType = Meldanix.Drawing.ImageFileType;
 
 namespace Meldanix.Core {

@@ -1,3 +1,4 @@
+using Meldanix.Core.Compression;
 namespace Meldanix.Core
 {
     using System;

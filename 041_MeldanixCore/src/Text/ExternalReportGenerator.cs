@@ -4,6 +4,7 @@ using System.IO;
 using Meldanix.Logging.Legacy;
 using Meldanix.Common;
 using Meldanix.Localization;
+using Meldanix.Core.Compression;
 
 namespace Meldanix.Core.Text
 {

@@ -7,6 +7,7 @@ using System.Threading.Tasks;
 using Meldanix.Common;
 using Meldanix.Core.PlatterManagement;
 using Meldanix.Impersonation;
+using Meldanix.Core.Compression;
 
 namespace Meldanix.Core.Text
 {

@@ -1,4 +1,5 @@
 using System.Text;
+using Meldanix.Core.Compression;
 
 namespace Meldanix.Core.Text
 {

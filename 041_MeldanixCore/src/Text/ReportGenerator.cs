@@ -9,6 +9,7 @@ using System.Data;
 using System.Globalization;
 using System.Linq;
 using System.Text;
+using Meldanix.Core.Compression;
 
 namespace Meldanix.Core.Text
 {

@@ -3,6 +3,7 @@ using Meldanix.Core.Reporting;
 using Meldanix.Keywords;
 using FenteLor;
 using System;
+using Meldanix.Core.Compression;
 
 namespace Meldanix.Core.Text
 {

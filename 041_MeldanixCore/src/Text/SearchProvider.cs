@@ -8,6 +8,7 @@ using System.Text.RegularExpressions;
 using System.Threading;
 using Meldanix.Common;
 using Meldanix.Logging;
+using Meldanix.Core.Compression;
 
 namespace Meldanix.Core.Text
 {

@@ -10,6 +10,7 @@ using Meldanix.Core.DocumentRetention;
 using Meldanix.Core.PlatterManagement;
 using Meldanix.Core.Records;
 using Meldanix.Drawing;
+using Meldanix.Core.Compression;
 
 namespace Meldanix.Core.Text
 {
