@@ -3,6 +3,7 @@ using System.Collections;
 using System.IO;
 using System.Xml;
 using Meldanix.Logging;
+using Microsoft.Extensions.Logging;
 using System.Threading;
 using Meldanix.Diagnostics;
 using Meldanix.Types;

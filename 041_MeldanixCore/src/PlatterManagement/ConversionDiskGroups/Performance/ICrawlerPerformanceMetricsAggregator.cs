@@ -1,4 +1,5 @@
 using System;
+using JetBrains.Annotations;
 
 namespace Meldanix.Core.PlatterManagement.ConversionDiskGroups.Performance
 {
