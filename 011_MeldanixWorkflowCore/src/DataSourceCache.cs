@@ -8,6 +8,7 @@ using Meldanix.Logging;
 using FenteLor;
 using Meldanix.Types;
 using Meldanix.Unity;
+using Meldanix.Workflow.CoreAbstractions.Meldanix.Core.Unity;
 using Meldanix.Workflow.Core.Data;
 using Meldanix.Workflow.Core.Events;
 using Meldanix.Workflow.Core.MedRec;

@@ -16,6 +16,7 @@ using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Core.TaskExecution.SuspendedTasks;
 using Meldanix.Workflow.LoadBalancer;
+using Meldanix.Workflow.CoreAbstractions.Meldanix.Core.Unity;
 using Meldanix.Workflow.Internal;
 using Meldanix.Workflow.Shared;
 using Guard = Meldanix.Workflow.Shared.Guard;

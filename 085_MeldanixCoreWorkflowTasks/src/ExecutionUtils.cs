@@ -3,6 +3,7 @@ using Meldanix.Keywords;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Internal;
+using Meldanix.Workflow.CoreAbstractions.Meldanix.Core.Unity;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Workflow;

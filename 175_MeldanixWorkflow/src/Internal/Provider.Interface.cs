@@ -6,6 +6,7 @@ using Meldanix.Data;
 using Meldanix.Keywords;
 using FenteLor;
 using Meldanix.Web;
+using Meldanix.Workflow.CoreAbstractions.Meldanix.Core.Unity;
 using Meldanix.Workflow.Internal;
 using Meldanix.Workflow.Internal.CallWCFService;
 using Meldanix.Workflow.Internal.CallWebService;

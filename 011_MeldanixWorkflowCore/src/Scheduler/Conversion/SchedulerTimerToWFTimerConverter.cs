@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using Meldanix.Common.Core;
+using Meldanix.Common.Core.Workflow;
 using Meldanix.Common.Core.Configuration.Repository;
 using Meldanix.Core;
 using Meldanix.Core.Scheduler;

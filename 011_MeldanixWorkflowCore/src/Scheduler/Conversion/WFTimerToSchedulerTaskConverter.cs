@@ -20,12 +20,13 @@ namespace Meldanix.Workflow.Core.Scheduler.Conversion {
 
   using Meldanix.Core;
 
-  using Schema;
+  using FenteLor;
 
   using ExecutionWindowItemInfo = Common.Core.Scheduler.ExecutionWindowItemInfo;
   using FlagUtility = Meldanix.Common.FlagUtility;
   using TimerFlags = Meldanix.Workflow.DatabaseFlags.TimerFlags;
   using Meldanix.Common.Core;
+  using Meldanix.Common.Core.Workflow;
 
   
   /// <summary>

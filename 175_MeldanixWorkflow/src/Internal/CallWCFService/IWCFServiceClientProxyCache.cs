@@ -5,6 +5,8 @@ using Meldanix.Types;
 using Meldanix.Workflow.Services;
 using Microsoft.CSharp;
 using System.Runtime;
+using Meldanix.Common.Core;
+using ServiceMetadataProtocol = Meldanix.Workflow.Tasks.Actions.CallWCFService.TaskConfiguration.ServiceMetadataProtocol;
 
 namespace Meldanix.Workflow.Internal.CallWCFService
 {
