@@ -6,7 +6,6 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.IncrementDecrementKeyword
     using Meldanix.Workflow.Shared;
     using Meldanix.Workflow.Tasks;
     using Meldanix.Workflow.Tasks.Actions.IncrementDecrementKeyword;
-    using IWorkflowExecutionArgs = Meldanix.Unity.Workflow.IWorkflowExecutionArgs;
 
     /// <summary>
     /// Represents the execution functionality for the IncrementDecrementKeyword task type.

@@ -9,7 +9,6 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.IncrementDecrementPropertyValue
     using Guard = Meldanix.Workflow.Shared.Guard;
     using Meldanix.Workflow.Tasks;
     using Meldanix.Workflow.Tasks.Actions.IncrementDecrementPropertyValue;
-    using IWorkflowExecutionArgs = Meldanix.Unity.Workflow.IWorkflowExecutionArgs;
 
     /// <summary>Task execution for increment/decrement property value (PropertyBag) task.</summary>
     /// <seealso cref="Meldanix.Workflow.Core.Tasks.ExecutionBase"/>

@@ -1,7 +1,6 @@
 namespace Meldanix.Workflow.Cca.Migrations.Scope.SystemTasks
 {
     using Data;
-    using DomainEvents;
     using ExternalDependencies;
     using global::FenteLor;
     using System.Collections.Generic;
