@@ -29,8 +29,8 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Email.Actions.CreateDocumen
 
                 foreach (XmlNode node in doc.SelectNodes("//Config/Settings/PropertyMappings/KeywordPropertyMapping"))
                 {
-                    items.Add(Utility.GetPropertyAsItemID(RepositoryItemType.KeywordType, node.Attributes["inheritedKW"].Value));
-                    items.Add(Utility.GetPropertyAsItemID(RepositoryItemType.KeywordType, node.Attributes["propertyID"].Value));
+                    items.Add(Meldanix.Configuration.Repository.Utility.GetPropertyAsItemID(RepositoryItemType.KeywordType, node.Attributes["inheritedKW"].Value));
+                    items.Add(Meldanix.Configuration.Repository.Utility.GetPropertyAsItemID(RepositoryItemType.KeywordType, node.Attributes["propertyID"].Value));
                 }
 
                 return items;

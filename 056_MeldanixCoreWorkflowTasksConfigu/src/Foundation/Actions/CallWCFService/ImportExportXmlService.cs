@@ -29,7 +29,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.CallWCFS
 				SecureXmlDocument.SecureLoadXml(doc, xml);
 				foreach (XmlNode keywordNode in doc.SelectNodes("//Mapping/Keyword"))
 				{
-					dependencies.Add(Utility.GetPropertyAsItemID(RepositoryItemType.Keyword, keywordNode.InnerText));
+					dependencies.Add(Meldanix.Configuration.Repository.Utility.GetPropertyAsItemID(RepositoryItemType.Keyword, keywordNode.InnerText));
 				}
 
 				// Parse Value nodes that have the 'parseTokens' attribute, and find dependencies with tokens

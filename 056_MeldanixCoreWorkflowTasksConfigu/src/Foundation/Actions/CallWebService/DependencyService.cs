@@ -30,7 +30,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.CallWebS
                 // Each Keyword mapping's text is turned into a keyword item ID.
                 foreach (XmlNode mappingNode in xmlMethod.SelectNodes(".//Mapping/Keyword"))
                 {
-                    dependencies.Add(Utility.GetPropertyAsItemID(RepositoryItemType.Keyword, mappingNode.InnerText));
+                    dependencies.Add(Meldanix.Configuration.Repository.Utility.GetPropertyAsItemID(RepositoryItemType.Keyword, mappingNode.InnerText));
                 }
                 // keyword dependencies within token
                 foreach (XmlNode valueNode in xmlMethod.SelectNodes(".//Mapping/Value[@parseTokens='true']"))

@@ -26,7 +26,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.CallWebS
             {
                 foreach (XmlNode mappingNode in xmlMethod.SelectNodes(".//Mapping/Keyword"))
                 {
-                    dependencies.Add(Utility.GetPropertyAsItemID(RepositoryItemType.Keyword, mappingNode.InnerText));
+                    dependencies.Add(Meldanix.Configuration.Repository.Utility.GetPropertyAsItemID(RepositoryItemType.Keyword, mappingNode.InnerText));
                 }
 
                 // keyword dependencies within token

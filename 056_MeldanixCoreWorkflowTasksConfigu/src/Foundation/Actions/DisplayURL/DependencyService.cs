@@ -32,7 +32,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.DisplayU
                 var keywordTypes = xml.SelectNodes("//Mapping/Keyword").Cast<XmlNode>().ToArray();
                 foreach (var keywordType in keywordTypes)
                 {
-                    keywordTypeDataDependencies.Add(Utility.GetPropertyAsItemID(RepositoryItemType.KeywordType,
+                    keywordTypeDataDependencies.Add(Meldanix.Configuration.Repository.Utility.GetPropertyAsItemID(RepositoryItemType.KeywordType,
                         keywordType.InnerText));
                 }
             }

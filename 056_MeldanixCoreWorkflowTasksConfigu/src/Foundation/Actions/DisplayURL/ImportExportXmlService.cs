@@ -31,7 +31,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.DisplayU
                 XmlNodeList keywordTypeNodes = doc.SelectNodes("//Mapping/Keyword");
                 foreach (XmlNode keywordTypeNode in keywordTypeNodes)
                 {
-                    dependencies.Add(Utility.GetPropertyAsItemID(RepositoryItemType.KeywordType, keywordTypeNode.InnerText));
+                    dependencies.Add(Meldanix.Configuration.Repository.Utility.GetPropertyAsItemID(RepositoryItemType.KeywordType, keywordTypeNode.InnerText));
                 }
             }
 

@@ -744,10 +744,10 @@ public class Config : INotifyPropertyChanged
         {
             XmlElement spDocTypeElement = _xmlDoc.CreateElement("DocumentType");
             spResponseElement.AppendChild(spDocTypeElement);
-            spDocTypeElement.SetAttribute("ID", Utility.GetItemIDAsPropertyValue(_responseDocumentTypeID));
+            spDocTypeElement.SetAttribute("ID", Meldanix.Configuration.Repository.Utility.GetItemIDAsPropertyValue(_responseDocumentTypeID));
             spDocTypeElement.SetAttribute("FillDocumentHandles", (_responseFillDocumentHandles ? "true" : "false"));
             spDocTypeElement.SetAttribute("HeadersMappedToNewDocument", (_responseMapHeadersToNewDocument ? "true" : "false"));
-            spDocTypeElement.SetAttribute("FileTypeID", Utility.GetItemIDAsPropertyValue(_responseFileTypeID));
+            spDocTypeElement.SetAttribute("FileTypeID", Meldanix.Configuration.Repository.Utility.GetItemIDAsPropertyValue(_responseFileTypeID));
 
             // A KeywordType element is written only if an ID is set or one of the inherit flags is
             // on. A keyword value entered alone, with neither of those, is not saved.
@@ -757,7 +757,7 @@ public class Config : INotifyPropertyChanged
                 spDocTypeElement.AppendChild(spKeywordType);
                 if (_responseKeywordTypeID != ItemID.None)
                 {
-                    spKeywordType.SetAttribute("ID", Utility.GetItemIDAsPropertyValue(_responseKeywordTypeID));
+                    spKeywordType.SetAttribute("ID", Meldanix.Configuration.Repository.Utility.GetItemIDAsPropertyValue(_responseKeywordTypeID));
                 }
 
                 spKeywordType.InnerText = _responseKeywordValue;
@@ -967,7 +967,7 @@ public class Config : INotifyPropertyChanged
         if (node != null)
         {
             _responseDocument = true;
-            _responseDocumentTypeID = Utility.GetPropertyAsItemID(RepositoryItemType.DocumentType, node.InnerText);
+            _responseDocumentTypeID = Meldanix.Configuration.Repository.Utility.GetPropertyAsItemID(RepositoryItemType.DocumentType, node.InnerText);
         }
 
         node = _xmlDoc.SelectSingleNode("/Config/Response/DocumentType/@FillDocumentHandles");
@@ -985,13 +985,13 @@ public class Config : INotifyPropertyChanged
         node = _xmlDoc.SelectSingleNode("/Config/Response/DocumentType/@FileTypeID");
         if (node != null)
         {
-            _responseFileTypeID = Utility.GetPropertyAsItemID(RepositoryItemType.FileType, node.InnerText);
+            _responseFileTypeID = Meldanix.Configuration.Repository.Utility.GetPropertyAsItemID(RepositoryItemType.FileType, node.InnerText);
         }
 
         node = _xmlDoc.SelectSingleNode("/Config/Response/DocumentType/KeywordType/@ID");
         if (node != null)
         {
-            _responseKeywordTypeID = Utility.GetPropertyAsItemID(RepositoryItemType.KeywordType, node.InnerText);
+            _responseKeywordTypeID = Meldanix.Configuration.Repository.Utility.GetPropertyAsItemID(RepositoryItemType.KeywordType, node.InnerText);
         }
 
         node = _xmlDoc.SelectSingleNode("/Config/Response/DocumentType/KeywordType");
