@@ -9,7 +9,6 @@ using Meldanix.Data;
 using Meldanix.Common.Core.WorkView;
 using System.Drawing;
 using System.Windows.Forms;
-using LibUtil;
 using Meldanix.Core;
 using Meldanix.Entity;
 using Meldanix.Entity.Common;

@@ -25,7 +25,6 @@ using Meldanix.WorkView.Core.FilterQuery;
 
 using Meldanix.Data.Legacy;
 
-using Point = Meldanix.WorkView.Point;
 using DateTime = System.DateTime;
 
 

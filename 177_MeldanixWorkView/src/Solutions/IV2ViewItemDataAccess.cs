@@ -22,7 +22,7 @@ namespace Meldanix.WorkView.Solutions
 		/// <summary>
 		/// Returns all view item filter actions.
 		/// </summary>
-		ICoreObjectList<IV2ViewItemFilterAction> GetViewItemFilterActions(string dataSourceName);
+		ICoreObjectList<Meldanix.WorkView.IV2ViewItemFilterAction> GetViewItemFilterActions(string dataSourceName);
 
 		/// <summary>
 		/// Saves view item labels as a batch.

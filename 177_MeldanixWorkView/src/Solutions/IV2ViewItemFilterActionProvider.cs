@@ -10,6 +10,6 @@ namespace Meldanix.WorkView.Solutions
 		/// <summary>
 		/// Returns all filter actions in the data source.
 		/// </summary>
-		ICoreObjectList<IV2ViewItemFilterAction> GetFilterActions(string dataSourceName);
+		ICoreObjectList<Meldanix.WorkView.IV2ViewItemFilterAction> GetFilterActions(string dataSourceName);
 	}
 }

@@ -1,0 +1,9 @@
+namespace Meldanix.WorkView.Core.ConfigurationManagerMetadata
+{
+    /// <summary>
+    /// A custom package version of a configuration, as Metadata.CustomVersions lists it.
+    /// </summary>
+    public class ConfigurationManagerCustomMetadataPackageChanges
+    {
+    }
+}
