@@ -879,7 +879,7 @@ namespace Meldanix.Core.Configuration.Repository.ServerMethods
 
         public void GetServiceClientAndSessionId(out Meldanix.Public.IServiceClient serviceClient, out string sessionID)
         {
-            serviceClient = new LocalServiceClient();
+            serviceClient = new Meldanix.Services.LocalServiceClient();
 
             sessionID = _sessionID;
         }
