@@ -18,6 +18,7 @@ using Meldanix.Types;
 using System;
 using System.Collections.Generic;
 using System.IO;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.ReportingDashboards.Core
 {

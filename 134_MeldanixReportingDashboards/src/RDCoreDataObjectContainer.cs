@@ -5,6 +5,7 @@ using FenteLor;
 using Meldanix.Data;
 using Meldanix.Common.Core;
 using Meldanix.Public;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.ReportingDashboards
 {

@@ -13,6 +13,7 @@ using FenteLor;
 using Meldanix.Types;
 
 using Where = Meldanix.Data.DynamicQuery.Where;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.ReportingDashboards.Core.Data
 {

@@ -9,6 +9,7 @@ using System.Collections.Generic;
 using System.Linq;
 
 using DynamicQuery = Meldanix.Data.DynamicQuery;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.ReportingDashboards.Core.Data
 {

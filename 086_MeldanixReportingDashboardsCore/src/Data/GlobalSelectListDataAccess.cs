@@ -8,6 +8,7 @@ using Meldanix.Common;
 using Meldanix.Data;
 using Meldanix.Data.StaticQuery;
 using Meldanix.Data.Legacy;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.ReportingDashboards.Core.Data
 {

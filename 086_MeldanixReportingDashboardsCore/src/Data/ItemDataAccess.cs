@@ -13,6 +13,7 @@ using FenteLor;
 using AggregateDataObject = Meldanix.Data.StaticQuery.AggregateDataObject;
 using IQuery = Meldanix.Data.StaticQuery.IQuery;
 using StaticSelect = Meldanix.Data.StaticQuery.Select;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.ReportingDashboards.Core.Data
 {

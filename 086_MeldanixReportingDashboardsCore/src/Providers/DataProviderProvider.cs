@@ -4,6 +4,7 @@ using FenteLor;
 using Meldanix.ReportingDashboards.Data;
 using Meldanix.ReportingDashboards.Providers;
 using Meldanix.ReportingDashboards.Services;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.ReportingDashboards.Core.Providers
 {

@@ -7,6 +7,7 @@ using Meldanix.ReportingDashboards.Data;
 using Meldanix.ReportingDashboards.Providers;
 using Meldanix.ReportingDashboards.Services;
 using Meldanix.ReportingDashboards.Shared.CoreAbstractions.Meldanix.Core;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.ReportingDashboards.Core.Providers
 {

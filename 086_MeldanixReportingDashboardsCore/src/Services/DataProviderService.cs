@@ -20,6 +20,7 @@ using System.Dynamic;
 using System.IO;
 using System.Linq;
 using System.Xml;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.ReportingDashboards.Core.Services
 {

@@ -22,6 +22,7 @@ using Meldanix.Common;
 using Meldanix.ReportingDashboards.Shared.CoreAbstractions;
 using Meldanix.ReportingDashboards.CoreAbstractions.Meldanix.Core;
 using Meldanix.Common.Core;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.ReportingDashboards.Core.Services
 {

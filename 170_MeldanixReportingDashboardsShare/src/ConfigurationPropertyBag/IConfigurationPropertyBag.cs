@@ -12,6 +12,7 @@ namespace Meldanix.ReportingDashboards.Shared.ConfigurationPropertyBag {
     public interface IConfigurationPropertyBag {
         XmlDocument GetXmlDocument(string defaultXml = null);
         string Xml { get; set; }
+        object this[string key] { get; set; }
         bool ContainsKey(string key);
         bool Remove(string key);
     }

@@ -1,10 +1,10 @@
 using System;
 
 namespace Meldanix.ReportingDashboards.Shared.CoreAbstractions {
+    /// <summary>
+    /// Looks up a localized string by key, with the format values applied to its placeholders.
+    /// </summary>
     public interface ICoreAbsStrings {
-        object GetString(object arg1);
-        object GetString(string arg1, object arg2);
-        object GetString(string arg1, object arg2, object arg3);
-        object GetString(string arg1, object arg2, object arg3, object arg4);
+        string GetString(string key, params object[] formatValues);
     }
 }

@@ -10,6 +10,7 @@ using Meldanix.ReportingDashboards.Shared.Core.Data;
 
 namespace Meldanix.ReportingDashboards.Shared.Data {
     public interface IRDColumn {
+        string Name { get; }
         Type PropertyType { get; }
         RDColumnSerializationOptions ColumnSerialization { get; }
         string DisplayName { get; }

@@ -14,6 +14,7 @@ using Meldanix.ReportingDashboards.Shared.Enumerations;
 namespace Meldanix.ReportingDashboards.Shared.Interfaces {
     public interface IDataProviderDisplayColumn {
         String DisplayName { get; set; }
+        String ColumnID { get; }
         long DataProviderID { get; set; }
         IDataProviderDisplayColumn Clone();
     }

@@ -8,6 +8,7 @@ namespace Meldanix.ReportingDashboards.Shared.Core.Providers.SqlQueryEngine
 
     using ReportingDashboards.Shared.Providers.SqlQueryEngine;
     using Meldanix.ReportingDashboards.Shared.SqlQueryEngine;
+    using VSSecurityFixes = Meldanix.Authentication.Utility;
     using Structs;
 
     /// <summary>

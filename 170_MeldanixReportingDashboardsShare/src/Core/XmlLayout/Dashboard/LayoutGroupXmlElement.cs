@@ -10,6 +10,7 @@ using Meldanix.ReportingDashboards.Shared.Enumerations;
 using Meldanix.ReportingDashboards.Shared.Providers;
 using Meldanix.ReportingDashboards.Shared.XmlLayout.Dashboard;
 using Meldanix.Types;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.ReportingDashboards.Shared.Core.XmlLayout.Dashboard
 	{

@@ -1,5 +1,0 @@
-namespace Meldanix.ReportingDashboards.Shared.Enumerations {
-    public enum ReadState {
-        Interactive = 0,
-    }
-}
