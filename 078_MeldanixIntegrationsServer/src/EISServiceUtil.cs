@@ -19,7 +19,7 @@ using Meldanix.Public;
 using Meldanix.Types;
 using Meldanix.WorkView;
 using Microsoft.Win32;
-using ProductType = Meldanix.Core.Legacy.ProductType;
+using ProductType = Meldanix.ProductType;
 
 
 namespace Meldanix.Integrations.Server
