@@ -19,7 +19,7 @@ using Meldanix.Core.License;
 using System.Linq;
 using System.Runtime.InteropServices;
 using Meldanix.Entity.Common;
-using Utility=Meldanix.Core.Utility;
+using Utility=Meldanix.Entity.Utility;
 
 namespace Meldanix.Entity
 {

@@ -20,7 +20,7 @@ namespace Meldanix.Core.ERS
     private MessageProducer _consumer;
     private NameValueCollection _configPairCollection;
 
-    public static Services.Pool<Session> SessionPool;
+    public static Meldanix.Services.Pool<Session> SessionPool;
     public static ERSFactoryBase Factory { get; private set; }
     public static ERSConfig Config { get; private set; }
 
@@ -56,7 +56,7 @@ namespace Meldanix.Core.ERS
         int maxSize = Config.Mode == ERSServerMode.ThirdPartyEcm ? (Config.Concurrency * 2) : Config.Concurrency + 1;
         // Pool grows from 1 session to maxSize; with Concurrency 4 that is 8 in ThirdPartyEcm mode
         // and 5 otherwise.
-        SessionPool = new Services.Pool<Session>(new Services.SessionPoolResourceManager(login), 1, maxSize);
+        SessionPool = new Meldanix.Services.Pool<Session>(new Meldanix.Services.SessionPoolResourceManager(login), 1, maxSize);
         SessionPool.Initialize();
 
         Factory.GetDataAccess(Config.DataSource).Cleanup();
