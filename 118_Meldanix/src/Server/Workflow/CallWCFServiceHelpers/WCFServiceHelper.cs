@@ -15,7 +15,6 @@ using System.Xml;
 using System.Xml.Schema;
 
 
-using WorkflowObjectsLibraryPrivate;
 using CompilerResults = System.CodeDom.Compiler.CompilerResults;
 
 using Microsoft.CSharp;
