@@ -1,0 +1,11 @@
+using System;
+
+namespace Meldanix.Services.Client
+{
+    /// <summary>
+    /// Raised when a request queue takes a new request.
+    /// </summary>
+    public class RequestEnqueuedEventArgs : EventArgs
+    {
+    }
+}
