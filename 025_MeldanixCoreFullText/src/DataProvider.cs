@@ -16,7 +16,7 @@ namespace Meldanix.Core.FullText
 		/// <summary>
 		/// Gets and sets the <see cref="Meldanix.Common.Core.FullText.ContentType"/> for the file.
 		/// </summary>
-		public ContentType ContentType
+		public Meldanix.Common.Core.FullText.ContentType ContentType
 		{
 			get { return _contentType; }
 			set { _contentType = value; }
@@ -68,11 +68,11 @@ namespace Meldanix.Core.FullText
 		/// </summary>
 		/// <param name="format">The format that the source should return.</param>
 		/// <returns>A newly instantiated Stream.</returns>
-		public abstract Stream GetStream(ContentType format);
+		public abstract Stream GetStream(Meldanix.Common.Core.FullText.ContentType format);
 			#endregion
 	
 		#region Data Members
-		private ContentType _contentType;
+		private Meldanix.Common.Core.FullText.ContentType _contentType;
 		/// <summary>
 		/// Holds a "tag:id" pair. Factory.GetAccessURLFromProvider splits on ':' and gives up
 		/// unless there are exactly two parts.

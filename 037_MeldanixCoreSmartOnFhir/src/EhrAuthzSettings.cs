@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.ComponentModel;
+using Meldanix.Core.SmartOnFhir.Legacy.Json;
 using Newtonsoft.Json;
 
 namespace Meldanix.Core.SmartOnFhir

@@ -731,5 +731,6 @@ namespace Meldanix.Common.Core.Repository
         WVClassEvent = 106,
         WVClassFolderAssociation = 109,
         WVFolderType = 104,
+        WVCalendarView = 1579,
     }
 }

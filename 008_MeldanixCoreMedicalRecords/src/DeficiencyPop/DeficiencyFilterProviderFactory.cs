@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using Meldanix;
+using Meldanix.Common.Core.DeficiencyPop;
 using Meldanix.Common.Core.Healthcare;
 using Meldanix.Core.Healthcare;
 using Meldanix.Core.MedicalRecords.Data;

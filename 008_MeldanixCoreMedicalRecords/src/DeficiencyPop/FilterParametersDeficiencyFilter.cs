@@ -1,4 +1,5 @@
 using Meldanix;
+using Meldanix.Common.Core.DeficiencyPop;
 using Meldanix.Common.Core.Healthcare;
 using Meldanix.Core.Healthcare;
 using Meldanix.Core.MedicalRecords.Data;

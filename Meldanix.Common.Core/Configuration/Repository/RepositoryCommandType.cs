@@ -580,5 +580,7 @@ namespace Meldanix.Common.Core.Configuration.Repository
         RemoveUserFromRole = 1567,
         UpdateEvaluator = 1568,
         UpdateUser = 1569,
+        AddNotification = 1570,
+        DeleteNotification = 1571,
     }
 }

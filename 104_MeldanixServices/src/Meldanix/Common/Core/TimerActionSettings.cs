@@ -11,10 +11,10 @@ namespace Meldanix.Common.Core
     {
         public TimerActionSettings()
         {
-            Settings = new Dictionary<string, object>();
+            Settings = new SerializableDictionary<string, object>();
         }
 
-        public Dictionary<string, object> Settings { get; set; }
+        public SerializableDictionary<string, object> Settings { get; set; }
 
         /// <summary>
         /// The named setting as a flag; a setting that is not there reads as false.
