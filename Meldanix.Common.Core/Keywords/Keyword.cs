@@ -91,6 +91,24 @@ namespace Meldanix.Common.Core.Keywords
             return new Keyword(keywordType);
         }
 
+        /// <summary>
+        /// A new keyword of the type that holds the given value (blank when the value is null).
+        /// </summary>
+        public static Keyword CreateNewKeyword(ISession session, KeywordType keywordType, Meldanix.Core.IKeywordValue keywordValue)
+        {
+            Keyword keyword = CreateNewKeyword(session, keywordType);
+            Keyword source = keywordValue as Keyword;
+            if (source != null)
+            {
+                keyword.CopyValueFrom(source);
+            }
+            else if (keywordValue != null)
+            {
+                keyword.SetNormalizedString(keywordValue.GetNormalizedString());
+            }
+            return keyword;
+        }
+
         public static Keyword CreateKeywordForKeywordType(ISession session, KeywordType keywordType, string localizedValue)
         {
             Keyword keyword = CreateNewKeyword(session, keywordType);

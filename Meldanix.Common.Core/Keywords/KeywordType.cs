@@ -328,6 +328,34 @@ namespace Meldanix.Common.Core.Keywords
             return keyword;
         }
 
+        /// <summary>
+        /// A new, blank value of the keyword type.
+        /// </summary>
+        public static Meldanix.Core.IKeywordValue CreateKeywordValue(ISession session, KeywordType keywordType)
+        {
+            if (keywordType == null)
+            {
+                throw new ArgumentNullException(nameof(keywordType));
+            }
+            // The value's CLR type is the one Keyword parses the data type into.
+            switch (keywordType.DataType)
+            {
+                case KeywordDataType.LargeNumeric:
+                case KeywordDataType.SmallNumeric:
+                    return new KeywordValue<long>(keywordType);
+                case KeywordDataType.Currency:
+                case KeywordDataType.SpecificCurrency:
+                    return new KeywordValue<decimal>(keywordType);
+                case KeywordDataType.Float:
+                    return new KeywordValue<double>(keywordType);
+                case KeywordDataType.Date:
+                case KeywordDataType.DateTime:
+                    return new KeywordValue<DateTime>(keywordType);
+                default:
+                    return new KeywordValue<string>(keywordType);
+            }
+        }
+
         public KeywordType Clone()
         {
             return (KeywordType)MemberwiseClone();

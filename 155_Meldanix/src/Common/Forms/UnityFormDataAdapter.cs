@@ -22,6 +22,13 @@ namespace Meldanix.Common.Forms
         public abstract bool TrySetNestedTableInstance(NestedTableFormField nestedTable, NestedTableInstance instance);
         public abstract bool TrySetSignatureValue(SignatureFormField field, SignatureFieldValue value);
         public abstract bool TrySetValue(FormField field, FieldValue value);
+        /// <summary>
+        /// Applies a keyword value that the form input gives; an adapter that takes none returns false.
+        /// </summary>
+        public virtual bool TrySetKeywordValue(KeywordValue keywordValue)
+        {
+            return false;
+        }
         public abstract void AddDocumentToWorkflow();
         public virtual StorageError ValidateAttachmentsExistOnServer(string instanceID, Dictionary<AttachmentFormField, IList<AttachedFile>> attachedFilesByField)
         {

@@ -1,0 +1,32 @@
+using Meldanix.Common.Core.Keywords;
+
+namespace Meldanix.Core
+{
+    /// <summary>
+    /// The value of one keyword of a <see cref="KeywordType"/>, read and set in its normalized
+    /// (invariant) or localized (current culture) text.
+    /// </summary>
+    public interface IKeywordValue
+    {
+        KeywordType KeywordType { get; }
+
+        bool IsBlank { get; }
+
+        /// <summary>The typed value (long, decimal, double, DateTime or string); null when blank.</summary>
+        object RawValue { get; }
+
+        string GetNormalizedString();
+
+        string GetLocalizedString();
+
+        bool TrySetNormalizedValue(string value);
+
+        /// <summary>Sets the value from normalized text; on failure throws when the options say so, else returns false.</summary>
+        bool TrySetNormalizedValue(string value, Meldanix.FailureOptions options);
+
+        bool TrySetLocalizedValue(string value);
+
+        /// <summary>Sets the value from localized text; on failure throws when the options say so, else returns false.</summary>
+        bool TrySetLocalizedValue(string value, Meldanix.FailureOptions options);
+    }
+}
