@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Reflection;
+using Meldanix.Common.Core.Html;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Common.DataCapture;
 using Meldanix.Common.DataCapture.Interface;
