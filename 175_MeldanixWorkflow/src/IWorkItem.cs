@@ -21,6 +21,16 @@ namespace Meldanix.Workflow {
     /// This will result in all keyword records added through the OM not being stored.
     /// </summary>
     ValidateAll = 2,
+
+    /// <summary>
+    /// The same as <see cref="Default"/>, under the name some callers use.
+    /// </summary>
+    None = Default,
+
+    /// <summary>
+    /// The same as <see cref="ValidateAll"/>, under the name some callers use.
+    /// </summary>
+    All = ValidateAll,
   }
   /// <summary>
   /// Interface corresponding to Work Item.

@@ -5,7 +5,6 @@ using Meldanix.Localization;
 using System;
 using System.Collections.Generic;
 using System.Text;
-using static Meldanix.Core.Workflow.WorkflowQueueOptions;
 
 namespace Meldanix.Core.AgendaMinutes
 {

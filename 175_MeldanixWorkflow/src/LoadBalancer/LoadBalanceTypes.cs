@@ -1,7 +1,8 @@
 namespace Meldanix.Workflow.LoadBalancer
 {
     /// <summary>
-    /// The numbers are stored values, so do not renumber them.
+    /// The numbers are stored values, so do not renumber them. UNKNOWN and Unset, USER and User,
+    /// USERGROUP and UserGroup, ROLE and Role are the same kinds under the names the callers use.
     /// </summary>
     public enum LoadBalanceMemberType : long
     {
@@ -9,12 +10,22 @@ namespace Meldanix.Workflow.LoadBalancer
         Users = 1,
         UserGroups = 2,
         Roles = 3,
-        Approvers = 4
+        Approvers = 4,
+        UNKNOWN = None,
+        Unset = None,
+        USER = Users,
+        User = Users,
+        USERGROUP = UserGroups,
+        UserGroup = UserGroups,
+        ROLE = Roles,
+        Role = Roles
     }
 
     /// <summary>
     /// This numbering is separate from the LoadBalance* bits in QueueTypeFlags, so convert between
-    /// them explicitly.
+    /// them explicitly. NoLoadBalancing, Priorities, PercentOfDocs, KeywordRange and
+    /// MatchKeywordToUsername are the older names of the queue handler for the same kinds;
+    /// PreferredRecipient, UserToUser and KeywordRangeAtEnd are kinds of their own.
     /// </summary>
     public enum LoadBalanceType : long
     {
@@ -26,7 +37,15 @@ namespace Meldanix.Workflow.LoadBalancer
         AllocatedPercentage = 5,
         KeywordBased = 6,
         MatchKeywordToUserName = 7,
-        ApprovalRuleBased = 8
+        ApprovalRuleBased = 8,
+        PreferredRecipient = 9,
+        UserToUser = 10,
+        KeywordRangeAtEnd = 11,
+        NoLoadBalancing = None,
+        Priorities = Priority,
+        PercentOfDocs = AllocatedPercentage,
+        KeywordRange = KeywordBased,
+        MatchKeywordToUsername = MatchKeywordToUserName
     }
 
     public enum LoadBalancingOperations
