@@ -10,5 +10,11 @@ namespace Meldanix.Workflow {
     ConstantValue = 1,
     Property = 2,
     Keyword = 3,
+    /// <summary>
+    /// Constant and BaseKeyType are ConstantValue and Keyword under the names the keyword record
+    /// task settings use (BaseKeyType takes the value of the mapped keyword type).
+    /// </summary>
+    Constant = ConstantValue,
+    BaseKeyType = Keyword,
   }
 }

@@ -6,6 +6,7 @@ using Meldanix.Workflow.Providers;
 using Meldanix.Workflow.Shared;
 using Meldanix.Workflow.SuspendedTasks;
 using Meldanix.Workflow.Tasks;
+using Meldanix.Workflow.Tasks.Actions.AddItemToOtherLifeCycle;
 using Microsoft.Extensions.Logging;
 using Meldanix.Workflow.Internal;
 using Meldanix.Workflow.Services;

@@ -9,6 +9,7 @@ using Meldanix.Workflow.Shared;
 using Meldanix.Workflow.SuspendedTasks;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Actions.DisplayURL;
+using Meldanix.Workflow.Shared.Tasks;
 
 #pragma warning disable CS0618 // Until the KeywordType provider class provides for these, we have to continue to use the static classes
 

@@ -11,6 +11,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Threading.Tasks;
+using Meldanix.Workflow.Shared.Tasks;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.DisplayURL
 {

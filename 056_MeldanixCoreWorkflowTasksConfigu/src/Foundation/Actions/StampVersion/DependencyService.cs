@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Meldanix.Common.Core.Workflow.Tasks;
+using Meldanix.Workflow.Shared.Tasks;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Actions.StampVersion;
 

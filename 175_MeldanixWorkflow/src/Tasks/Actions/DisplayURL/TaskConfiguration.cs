@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Xml;
 using Meldanix.Workflow.Configuration;
 using Meldanix.Workflow.Shared;
+using Meldanix.Workflow.Shared.Tasks;
 
 namespace Meldanix.Workflow.Tasks.Actions.DisplayURL
 {

@@ -4,6 +4,7 @@ using System.Linq;
 using FenteLor;
 using Meldanix.Workflow.Configuration;
 using Meldanix.Workflow.Shared;
+using Meldanix.Workflow.Shared.Tasks;
 using Guard = Meldanix.Workflow.Shared.Guard;
 
 namespace Meldanix.Workflow.Tasks.Actions.StampVersion
