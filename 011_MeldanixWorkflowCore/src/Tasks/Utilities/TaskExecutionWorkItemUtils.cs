@@ -52,7 +52,7 @@ namespace Meldanix.Workflow.Core.Tasks.Utilities
             Guard.VerifyArgumentNotNull(executionArgs, nameof(executionArgs));
             Guard.VerifyArgumentNotNull(relatedConfiguration, nameof(relatedConfiguration));
             // This overload delegates with the default RelatedFilterType and a null ID list.
-            return Module.GetRelatedItems(session, executionArgs.TaskTypeService, primaryWorkItem, includeItemsWithReadOnlyKeywords, executionArgs, relatedConfiguration, default(RelatedFilterType), null);
+            return Module.GetRelatedItems(session, executionArgs.TaskTypeService, primaryWorkItem, includeItemsWithReadOnlyKeywords, executionArgs, relatedConfiguration, default(Meldanix.Workflow.Shared.RelatedFilterType), null);
         }
 
         /// <summary>Gets the work item as the specified interface.</summary>
@@ -496,7 +496,7 @@ namespace Meldanix.Workflow.Core.Tasks.Utilities
         /// <exception cref="ArgumentNullException"><paramref name="primaryWorkItem">primaryWorkItem</paramref> is <c>null</c>.</exception>
         /// <exception cref="ArgumentNullException"><paramref name="executionArgs">executionArgs</paramref> is <c>null</c>.</exception>
         /// <exception cref="ArgumentNullException"><paramref name="relatedConfiguration">relatedConfiguration</paramref> is <c>null</c>.</exception>
-        public Meldanix.Workflow.WorkItemQuery.Results.IRelatedWorkItemResults GetRelatedItems(ISession session, IWorkItem primaryWorkItem, bool includeItemsWithReadOnlyKeywords, ITaskExecutionArgs executionArgs, IRelatedTaskConfiguration relatedConfiguration, RelatedFilterType filtertype, IEnumerable<long> filterids)
+        public Meldanix.Workflow.WorkItemQuery.Results.IRelatedWorkItemResults GetRelatedItems(ISession session, IWorkItem primaryWorkItem, bool includeItemsWithReadOnlyKeywords, ITaskExecutionArgs executionArgs, IRelatedTaskConfiguration relatedConfiguration, Meldanix.Workflow.Shared.RelatedFilterType filtertype, IEnumerable<long> filterids)
         {
             Guard.VerifyArgumentNotNull(session, nameof(session));
             Guard.VerifyArgumentNotNull(primaryWorkItem, nameof(primaryWorkItem));
