@@ -81,6 +81,10 @@ namespace Meldanix.WorkView
 
         Field = 16,
 
+        Filter = 17,
+
+        FilterColumnCollection = 18,
+
         /// <summary>
         /// Deprecated Forms Layout
         /// </summary>

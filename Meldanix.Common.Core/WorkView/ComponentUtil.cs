@@ -1,19 +1,22 @@
 namespace Meldanix.Common.Core.WorkView {
-    public enum ComponentUtil {
-        LabelPropertyName = 0,
-        AllowAddToListPropertyName = 1,
-        AllowDetachPropertyName = 2,
-        AllowUserOverridesPropertyName = 3,
-        AllowToggleFilteringPropertyName = 4,
-        AllowRetrieveAllResultsPropertyName = 5,
-        AllowRefreshPropertyName = 6,
-        AllowPrintPropertyName = 7,
-        AllowOpenInNewWindowPropertyName = 8,
-        AllowFullScreenPropertyName = 9,
-        AllowExportToExcelPropertyName = 10,
-        AllowEditPropertyName = 11,
-        AllowDeletePropertyName = 12,
-        AllowCreatePropertyName = 13,
-        ShowLabelPropertyName = 14,
+    /// <summary>
+    /// Names of the WorkView component properties, as written in the component's configuration.
+    /// </summary>
+    public static class ComponentUtil {
+        public const string LabelPropertyName = "label";
+        public const string AllowAddToListPropertyName = "allow-addtolist";
+        public const string AllowDetachPropertyName = "allow-detach";
+        public const string AllowUserOverridesPropertyName = "allow-overrides";
+        public const string AllowToggleFilteringPropertyName = "allow-filtering";
+        public const string AllowRetrieveAllResultsPropertyName = "allow-retrieveall";
+        public const string AllowRefreshPropertyName = "allow-refresh";
+        public const string AllowPrintPropertyName = "allow-print";
+        public const string AllowOpenInNewWindowPropertyName = "allow-new-window";
+        public const string AllowFullScreenPropertyName = "allow-fullscreen";
+        public const string AllowExportToExcelPropertyName = "allow-export";
+        public const string AllowEditPropertyName = "allow-edit";
+        public const string AllowDeletePropertyName = "allow-delete";
+        public const string AllowCreatePropertyName = "allow-create";
+        public const string ShowLabelPropertyName = "show-label";
     }
 }

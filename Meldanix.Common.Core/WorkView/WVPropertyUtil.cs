@@ -1,5 +1,8 @@
 namespace Meldanix.Common.Core.WorkView {
-    public enum WVPropertyUtil {
-        CSSClassPropertyName = 0,
+    /// <summary>
+    /// Names of the properties every WorkView component has, as written in its configuration.
+    /// </summary>
+    public static class WVPropertyUtil {
+        public const string CSSClassPropertyName = "class";
     }
 }

@@ -286,8 +286,8 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView
 				// default of wvAnd.
 				return _constraintInfo.Connector switch
 				{
-					wvConnector.wvAnd => "AND", 
-					wvConnector.wvOr => "OR", 
+					wvConnector.AndConnector => "AND", 
+					wvConnector.OrConnector => "OR", 
 					_ => "AND", 
 				};
 			}
@@ -297,13 +297,13 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView
 		{
 			get
 			{
-				return FlagUtility.IsFlagSet(_constraintInfo.Grouping, wvGrouping.wvLeft);
+				return FlagUtility.IsFlagSet(_constraintInfo.Grouping, wvGrouping.LeftOpen);
 			}
 			set
 			{
 				// Turning a parenthesis flag on or off goes through the Grouping setter, which
 				// always raises Changed even if the flag was already in that state.
-				_constraintInfo.Grouping = (wvGrouping)FlagUtility.SetFlag(_constraintInfo.Grouping, wvGrouping.wvLeft, value);
+				_constraintInfo.Grouping = (wvGrouping)FlagUtility.SetFlag(_constraintInfo.Grouping, wvGrouping.LeftOpen, value);
 			}
 		}
 
@@ -311,11 +311,11 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView
 		{
 			get
 			{
-				return FlagUtility.IsFlagSet(_constraintInfo.Grouping, wvGrouping.wvRight);
+				return FlagUtility.IsFlagSet(_constraintInfo.Grouping, wvGrouping.RightClosed);
 			}
 			set
 			{
-				_constraintInfo.Grouping = (wvGrouping)FlagUtility.SetFlag(_constraintInfo.Grouping, wvGrouping.wvRight, value);
+				_constraintInfo.Grouping = (wvGrouping)FlagUtility.SetFlag(_constraintInfo.Grouping, wvGrouping.RightClosed, value);
 			}
 		}
 
@@ -423,7 +423,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView
 			}
 		}
 
-		public ConstraintInfo(string name, SetterType setterType, string value, wvOperator op, string numericAddress, wvConnector conn = wvConnector.wvAnd, wvGrouping grouping = wvGrouping.wvNone)
+		public ConstraintInfo(string name, SetterType setterType, string value, wvOperator op, string numericAddress, wvConnector conn = wvConnector.AndConnector, wvGrouping grouping = wvGrouping.NoParens)
 		{
 			_name = name;
 			_setterType = setterType;

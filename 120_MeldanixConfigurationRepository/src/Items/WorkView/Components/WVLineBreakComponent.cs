@@ -15,7 +15,7 @@ namespace Meldanix.Configuration.Repository.Items.WorkView.Components
 {
     public class WVLineBreakComponent : WVComponentBase, IConfigLineBreakComponent, IDesignStyleable
     {
-        public const ComponentType TopLevelComponentType = ComponentType.Break_;
+        public const ComponentType TopLevelComponentType = ComponentType.LineBreak;
 
         public static readonly string DefaultName = Strings.GetString("STR_RC_WVD_LINEBREAK");
 
@@ -114,7 +114,7 @@ namespace Meldanix.Configuration.Repository.Items.WorkView.Components
             public string Name { get; set; }
             public string CSSClass { get; set; }
 
-            public static readonly ComponentType TopLevelComponentType = ComponentType.Break_;
+            public static readonly ComponentType TopLevelComponentType = ComponentType.LineBreak;
 
             private LineBreakCreationSettings()
             {

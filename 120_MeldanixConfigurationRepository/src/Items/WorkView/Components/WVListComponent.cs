@@ -61,7 +61,7 @@ namespace Meldanix.Configuration.Repository.Items.WorkView.Components
             /// <summary>
             /// Component type that these settings create.
             /// </summary>
-            public static readonly ComponentType TopLevelComponent = ComponentType.ListComponent;
+            public static readonly ComponentType TopLevelComponent = ComponentType.Datagrid;
             public string Name { get; set; }
             public string Label { get; set; }
             public bool ShowLabel { get; set; }
@@ -148,7 +148,7 @@ namespace Meldanix.Configuration.Repository.Items.WorkView.Components
             };
         }
 
-        public const ComponentType TopLevelComponentType = ComponentType.ListComponent;
+        public const ComponentType TopLevelComponentType = ComponentType.Datagrid;
 
         public WVListComponent(Repository repository, RepositoryItemType itemType, RepositoryItemData itemData)
             : base(repository, itemType, itemData)

@@ -20,7 +20,7 @@ namespace Meldanix.Configuration.Repository.Items.WorkView.Components
     public class WVSeparatorComponent : WVComponentBase, IConfigSeparatorComponent, IDesignStyleable
     {
         #region constants
-        public const ComponentType TopLevelComponentType = ComponentType.ctSeparatorComponent;
+        public const ComponentType TopLevelComponentType = ComponentType.Separator;
         /// <summary>
         /// This value is not applied anywhere in this class, so a new separator gets no height
         /// style from it.
@@ -251,7 +251,7 @@ namespace Meldanix.Configuration.Repository.Items.WorkView.Components
             /// <summary>
             /// WorkView Separator Component type
             /// </summary>
-            public static readonly ComponentType TopLevelComponent = ComponentType.ctSeparatorComponent;
+            public static readonly ComponentType TopLevelComponent = ComponentType.Separator;
             #region properties
             /// <summary>
             /// Component name

@@ -22,7 +22,7 @@ namespace Meldanix.Configuration.Repository.Items.WorkView.Components
         /// <summary>
         /// Top level component type of this component
         /// </summary>
-        public const ComponentType TopLevelComponentType = ComponentType.ctSnippetComponent;
+        public const ComponentType TopLevelComponentType = ComponentType.Snippet;
 
         /// <summary>
         /// Default name of the WVSnippetComponent.
@@ -285,7 +285,7 @@ namespace Meldanix.Configuration.Repository.Items.WorkView.Components
             /// <summary>
             /// Top level component type of the Snippet Component.
             /// </summary>
-            public static readonly ComponentType TopLevelComponent = ComponentType.ctSnippetComponent;
+            public static readonly ComponentType TopLevelComponent = ComponentType.Snippet;
 
             private readonly Dictionary<string, string> _styleName2Values;
             private readonly WVResource.ResourceCreationSettings _resourceCreationSettings;
