@@ -38,8 +38,36 @@ namespace Meldanix.Common.Core.WorkView {
         public static object GetBorderStyleValue(object arg1) { throw new NotImplementedException(); }
         public static object GetFontWeightValue(object arg1) { throw new NotImplementedException(); }
         public static object StringOperatorToWvOperator(object arg1) { throw new NotImplementedException(); }
-        public static object StringConnectorToWvConnector(object arg1) { throw new NotImplementedException(); }
-        public static object StringGroupingToWvGrouping(object arg1) { throw new NotImplementedException(); }
+        /// <summary>"OR" or "1" is the OR connector; anything else, null included, is AND.</summary>
+        public static Meldanix.WorkView.wvConnector StringConnectorToWvConnector(string conn) {
+            switch (conn) {
+                case "OR":
+                case "1":
+                    return Meldanix.WorkView.wvConnector.OrConnector;
+                default:
+                    return Meldanix.WorkView.wvConnector.AndConnector;
+            }
+        }
+        /// <summary>
+        /// A number is the grouping's value; "(" opens on the left, ")" closes on the right, "()" does
+        /// both; empty or other text is no grouping.
+        /// </summary>
+        public static Meldanix.WorkView.wvGrouping StringGroupingToWvGrouping(string grouping) {
+            if (string.IsNullOrEmpty(grouping)) return Meldanix.WorkView.wvGrouping.NoParens;
+            long groupingValue;
+            if (long.TryParse(grouping, NumberStyles.Integer, CultureInfo.InvariantCulture, out groupingValue))
+                return (Meldanix.WorkView.wvGrouping)groupingValue;
+            switch (grouping) {
+                case "(":
+                    return Meldanix.WorkView.wvGrouping.LeftOpen;
+                case ")":
+                    return Meldanix.WorkView.wvGrouping.RightClosed;
+                case "()":
+                    return Meldanix.WorkView.wvGrouping.BothOpen;
+                default:
+                    return Meldanix.WorkView.wvGrouping.NoParens;
+            }
+        }
         /// <summary>Marks a catch block whose exception is deliberately ignored.</summary>
         public static void IgnoreException() {
         }
