@@ -12,5 +12,14 @@ namespace Meldanix.WorkView.Extensions
         {
             return type == AttributeType.EncryptedAlphanumeric;
         }
+
+        /// <summary>
+        /// True for an alphanumeric longer than 256 characters, whose text is kept out of the row
+        /// in the separate text table.
+        /// </summary>
+        public static bool IsLongTextAttribute(AttributeType type, long dataLen)
+        {
+            return type == AttributeType.Char && dataLen > 256;
+        }
     }
 }

@@ -8,11 +8,6 @@ namespace Meldanix.WorkView.Core {
     /// Makes the attribute value class that fits an attribute's type.
     /// </summary>
     public static class AttributeValue {
-        /// <summary>
-        /// Alphanumerics longer than this are kept in the separate text table.
-        /// </summary>
-        private const long LONG_ALPHANUMERIC_LENGTH = 256;
-
         public static IAttributeValue CreateAttributeValue(ISession session, IAttribute attribute, object value) {
             return CreateAttributeValue(session, attribute, value, 0L, null);
         }
@@ -52,7 +47,7 @@ namespace Meldanix.WorkView.Core {
                     attrValue = new AttributeValueDateTime(session, attribute, culture);
                     break;
                 case AttributeType.Char:
-                    if (attribute.DataLen > LONG_ALPHANUMERIC_LENGTH)
+                    if (Meldanix.WorkView.Extensions.Extensions.IsLongTextAttribute(attribute.Type, attribute.DataLen))
                         attrValue = new AttributeValueLongAlphanumeric(session, attribute, culture);
                     else
                         attrValue = new AttributeValueString(session, attribute, culture);
