@@ -1,0 +1,23 @@
+using System;
+using System.Collections.Generic;
+
+namespace Meldanix.Canvas.Automation
+{
+    [Serializable]
+    public class OpenWorkflowLifecycleAction : UpopAction, ISupportUriSharing
+    {
+        public long QueueId { get; set; }
+
+        public long LifeCycleId { get; set; }
+
+        public override object GetHash()
+        {
+            return string.Join("|", QueueId, LifeCycleId);
+        }
+
+        public string ResolveUri()
+        {
+            return "onbase://wf/lifecycle/?" + "lifecycleId=" + LifeCycleId + "&queueId=" + QueueId + "&Sig=" + ComputeSignature();
+        }
+    }
+}
