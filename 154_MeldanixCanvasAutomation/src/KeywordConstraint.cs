@@ -5,22 +5,24 @@ namespace Meldanix.Canvas.Automation
     /// </summary>
     public class KeywordConstraint
     {
+        // The numbers are those of Meldanix.Unity's KeywordOperator and KeywordRelation, which
+        // the custom query action sends for the same values.
         public enum OperatorValue
         {
-            Equal,
-            GreaterThan,
-            GreaterThanEqual,
-            LessThan,
-            LessThanEqual,
-            Like,
-            NotEqual
+            Equal = 0,
+            LessThan = 1,
+            GreaterThan = 2,
+            LessThanEqual = 3,
+            GreaterThanEqual = 4,
+            NotEqual = 5,
+            Like = 6
         }
 
         public enum ConnectorValue
         {
-            And,
-            Or,
-            Xor
+            And = 0,
+            Or = 1,
+            Xor = 2
         }
 
         public KeywordConstraint(long id, string value)
