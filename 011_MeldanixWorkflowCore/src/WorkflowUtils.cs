@@ -878,7 +878,7 @@ namespace Meldanix.Workflow.Core
                         }
                         else
                         {
-                            val = keyword.GetLocalizedString( ForceSecurityMask.None );
+                            val = keyword.GetLocalizedString( ForceSecurityMask.Default );
                         }
 
                         StringComparison stringCompareType = ( keyword.KeywordType.CaseSensitive ? StringComparison.Ordinal : StringComparison.OrdinalIgnoreCase );
@@ -3097,7 +3097,7 @@ namespace Meldanix.Workflow.Core
             }
             else
             {
-                val = keyword.GetLocalizedString( ForceSecurityMask.None );
+                val = keyword.GetLocalizedString( ForceSecurityMask.Default );
             }
 
             WorkflowTrace.GetWorkflowTrace(session).Write("Comparing keyword value '{0}' to value '{1}' ({2}, {3})",
@@ -3745,7 +3745,7 @@ namespace Meldanix.Workflow.Core
                     maskValue: sourceKey.KeywordType.Mask,
                     staticValue: sourceKey.KeywordType.Static,
                     maskValueStyle: MaskedString.Style.Unmasked);
-                maskedString.SetValue(sourceKey.GetLocalizedString( ForceSecurityMask.None ), MaskedString.Format.Raw);
+                maskedString.SetValue(sourceKey.GetLocalizedString( ForceSecurityMask.Default ), MaskedString.Format.Raw);
 
                 string unmaskedString =
                     maskedString.GetString(MaskedString.Format.MaskedUnsecured);
@@ -3818,7 +3818,7 @@ namespace Meldanix.Workflow.Core
                 )
             {
                 // going to Alpha, most other types are pretty loose...
-                string realValue = sourceKey.GetLocalizedString( ForceSecurityMask.None );
+                string realValue = sourceKey.GetLocalizedString( ForceSecurityMask.Default );
                 // A value longer than DataLength is cut only when truncateValueIfLong is set;
                 // otherwise SetLocalizedString receives the full value.
                 if ( ( realValue.Length > destKeywordType.DataLength ) && ( truncateValueIfLong ) )
@@ -3839,14 +3839,14 @@ namespace Meldanix.Workflow.Core
                     case KeywordDataType.Numeric:
                     case KeywordDataType.LargeNumeric:
                         // Added check for more robustness
-                        if ( sourceKey.GetLocalizedString( ForceSecurityMask.None ).Contains( CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator ) )
+                        if ( sourceKey.GetLocalizedString( ForceSecurityMask.Default ).Contains( CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator ) )
                         {
                             destKeywordValue = null;
                             CommonCoreGuard.ThrowOptionalInvalidOperationException( String.Format( "Incompatible keyword type to copy from \"{0}\"(#{1}) to \"{2}\"(#{3})", sourceKey.KeywordType.Name, sourceKey.KeywordType.ID, destKeywordType.Name, destKeywordType.ID ), FailureOptions.Strict );
                         }
                         else
                         {
-                            destKeywordValue.SetLocalizedString( sourceKey.GetLocalizedString( ForceSecurityMask.None ) );
+                            destKeywordValue.SetLocalizedString( sourceKey.GetLocalizedString( ForceSecurityMask.Default ) );
                         }//if valid integer alpha value
                         break;
 
@@ -3873,7 +3873,7 @@ namespace Meldanix.Workflow.Core
                         break;
 
                     default:
-                        destKeywordValue.SetLocalizedString( sourceKey.GetLocalizedString( ForceSecurityMask.None ) );
+                        destKeywordValue.SetLocalizedString( sourceKey.GetLocalizedString( ForceSecurityMask.Default ) );
                         break;
 
                 }

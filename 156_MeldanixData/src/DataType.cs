@@ -130,6 +130,7 @@ namespace Meldanix.Data
       SmallInt = Integer,
       TinyInt = Integer,
       TypeInteger = Integer,
+      Unsigned4ByteInt = Integer,
       WIDE_INTEGER = Integer,
       // String
       ASCII = String,
@@ -149,6 +150,7 @@ namespace Meldanix.Data
       LVarchar = String,
       Memo = String,
       NVARCHAR = String,
+      NullableString = String,
       NVarChar = String,
       OnBaseString = String,
       StringAny = String,

@@ -5,7 +5,6 @@ using Meldanix.Workflow.CLI.Services;
 using Meldanix.Workflow.Core.Data;
 using Meldanix.Workflow.Data;
 using Meldanix.Workflow.Shared;
-using static Meldanix.Data.ColumnFunction;
 using static Meldanix.Data.StaticQuery.Select;
 
 namespace Meldanix.Workflow.Core.Data;

@@ -8,7 +8,6 @@ using Microsoft.Extensions.DependencyInjection;
 using System.Linq;
 using Meldanix.Workflow.Attributes;
 using FenteLor;
-using static Meldanix.Data.DatabaseConstants;
 
 namespace Meldanix.Workflow.Core.Data
 {

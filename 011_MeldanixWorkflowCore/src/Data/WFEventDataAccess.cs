@@ -6,7 +6,6 @@ using Guard = Meldanix.Workflow.Shared.Guard;
 using System.Collections.Generic;
 using Meldanix.Workflow.Attributes;
 using FenteLor;
-using static Meldanix.Data.DatabaseConstants;
 using System.Linq;
 using Microsoft.Extensions.DependencyInjection;
 

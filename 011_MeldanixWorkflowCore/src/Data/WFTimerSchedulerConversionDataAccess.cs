@@ -8,7 +8,6 @@ using Microsoft.Extensions.DependencyInjection;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using static Meldanix.Data.DatabaseConstants;
 
 namespace Meldanix.Workflow.Core.Data
 {

@@ -6,7 +6,6 @@ using Meldanix.Workflow.Core.Data;
 using Meldanix.Workflow.Data;
 using Meldanix.Workflow.Shared;
 using System.Linq;
-using static Meldanix.Data.ColumnFunction;
 using static Meldanix.Data.StaticQuery.Select;
 
 namespace Meldanix.Workflow.Core.Data;

@@ -1,3 +1,4 @@
+using FenteLor;
 using Meldanix.Core.PlatterManagement.ConversionDiskGroups.QueueProcessing;
 using Meldanix.PlatterManagement;
 using System.Collections.Generic;
