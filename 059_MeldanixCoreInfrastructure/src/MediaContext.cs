@@ -67,8 +67,8 @@ namespace Meldanix.Core.Infrastructure
         /// <summary>
         /// Modifier query to update eventpoint
         /// </summary>
-        private static StaticQuery.IModifierQuery _publishEventPointsUpdateQuery =
-            StaticQuery.Update<mpeventpoint>
+        private static IModifierQuery _publishEventPointsUpdateQuery =
+            Update<mpeventpoint>
                 .Set.Column(mpeventpoint.Columns.EVENTTIMEOFFSET).Equals.Column(mpeventpoint.Columns.TRIMTIMEOFFSET)
                 .Where.Column(mpeventpoint.Columns.MPMEDIANUM).Equals.Value
             .EndQuery;
@@ -85,8 +85,8 @@ namespace Meldanix.Core.Infrastructure
         /// <summary>
         /// A static modifier query to update the external media ID based upon the GUID 
         /// </summary>
-        private static StaticQuery.IModifierQuery _queryUpdateMediaExternalID =
-             StaticQuery.Update<mpmedia>
+        private static IModifierQuery _queryUpdateMediaExternalID =
+             Update<mpmedia>
                 .Set
                     .Column(mpmedia.Columns.EXTERNALMEDIAID).Equals.Value
                     .Column(mpmedia.Columns.MEDIASERVERTYPE).Equals.Value
@@ -96,8 +96,8 @@ namespace Meldanix.Core.Infrastructure
         /// <summary>
         /// A static modifier query to update the external media ID and Media Status based upon the GUID 
         /// </summary>
-        private static StaticQuery.IModifierQuery _queryUpdateMediaExternalIDAndStatus =
-             StaticQuery.Update<mpmedia>
+        private static IModifierQuery _queryUpdateMediaExternalIDAndStatus =
+             Update<mpmedia>
                 .Set
                     .Column(mpmedia.Columns.EXTERNALMEDIAID).Equals.Value
                     .Column(mpmedia.Columns.MEDIASERVERTYPE).Equals.Value
@@ -129,8 +129,8 @@ namespace Meldanix.Core.Infrastructure
         /// <summary>
         /// A static modifier query to update the status of a given document
         /// </summary>
-        private static StaticQuery.IModifierQuery _UpdateDocumentStatusForDocumentId =
-             StaticQuery.Update<itemdata>
+        private static IModifierQuery _UpdateDocumentStatusForDocumentId =
+             Update<itemdata>
                 .Set.Column(itemdata.Columns.STATUS).Equals.Value
                 .Where.Column(itemdata.Columns.ITEMNUM).Equals.Value
             .EndQuery;

@@ -6,7 +6,7 @@ using Meldanix.PlatterManagement.DataAccess.Interfaces;
 using Meldanix.PlatterManagement.DataObjects;
 using FenteLor;
 
-using static Meldanix.Data.StaticQuery;
+using Meldanix.Data.StaticQuery;
 
 namespace Meldanix.PlatterManagement.DataAccess
 {

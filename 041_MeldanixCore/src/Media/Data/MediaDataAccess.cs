@@ -6,10 +6,7 @@ using Meldanix.Data.Legacy;
 using Meldanix.Data.StaticQuery;
 using Meldanix.Core.Data;
 using FenteLor;
-using Delete = Meldanix.Data.StaticQuery.Delete;
 using Select = Meldanix.Data.StaticQuery.Select;
-using Update = Meldanix.Data.StaticQuery.Update;
-using static Meldanix.Data.StaticQuery.StaticQueryExtensions;
 using System.Linq;
 
 namespace Meldanix.Core.Media.Data

@@ -2,10 +2,7 @@ using Meldanix.Core.Security;
 using Meldanix.Data.StaticQuery;
 using FenteLor;
 using Select = Meldanix.Data.StaticQuery.Select;
-using Insert = Meldanix.Data.StaticQuery.Insert;
-using Update = Meldanix.Data.StaticQuery.Update;
-using Delete = Meldanix.Data.StaticQuery.Delete;
-using static Meldanix.Data.StaticQuery.StaticQueryExtensions;
+using static Meldanix.Data.Legacy.StaticQueryExt;
 using Meldanix.Core.Data;
 using Meldanix.Types.Emit;
 
