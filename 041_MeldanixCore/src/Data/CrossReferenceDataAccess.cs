@@ -2,7 +2,6 @@ using Meldanix.Data.Legacy;
 using Meldanix.Data.StaticQuery;
 using FenteLor;
 using DataAccessBase = Meldanix.Data.Legacy.DataAccessBase;
-using QueryableExtensions = Meldanix.Data.Legacy.QueryableExtensions;
 using StaticQueryExt = Meldanix.Data.Legacy.StaticQueryExt;
 using WhereClause = Meldanix.Data.Legacy.WhereClause;
 

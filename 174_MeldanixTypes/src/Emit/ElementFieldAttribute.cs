@@ -28,5 +28,21 @@ namespace Meldanix.Types.Emit
                 return _name;
             }
         }
+
+        /// <summary>
+        /// The name the property has in the element: another name for <see cref="SerializedName"/>,
+        /// settable in the attribute's named arguments.
+        /// </summary>
+        public string ElementName
+        {
+            get
+            {
+                return _name;
+            }
+            set
+            {
+                _name = value;
+            }
+        }
     }
 }
