@@ -4,7 +4,7 @@ namespace Meldanix.Configuration.Repository.Items
     using Common.Core.Repository;
     using Data;
     using Helpers;
-    using Schema;
+    using FenteLor;
 
     /// <summary>
     /// Defines a Template Capture Group.

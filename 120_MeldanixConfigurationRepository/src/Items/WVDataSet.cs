@@ -21,10 +21,10 @@ namespace Meldanix.Configuration.Repository.Items
     /// Represents a client-side repository data set item.
     /// </summary>
     [RepositoryItem(RepositoryItemType.WVDataSet)]
-    [RepositoryItemDataObject(typeof(rmdataset), rmdataset.COLUMN.PARENTID, RepositoryItemType.WVDataSet)]
-    [RepositoryItemDataObject(typeof(rmexternaldatasetinfo), rmexternaldatasetinfo.COLUMN.DATASETID, RepositoryItemType.WVDataSet)]
-    [RepositoryItemDataObject(typeof(rmdatasetvalue), rmdatasetvalue.COLUMN.DSVALUEID, RepositoryItemType.WVDataSetValue)]
-    [RepositoryItemDataObject(typeof(rmdatasetvalue), rmdatasetvalue.COLUMN.PARENTDSVALUEID, RepositoryItemType.WVDataSetValue)]
+    [RepositoryItemDataObject(typeof(rmdataset), rmdataset.ColumnNames.PARENTID, RepositoryItemType.WVDataSet)]
+    [RepositoryItemDataObject(typeof(rmexternaldatasetinfo), rmexternaldatasetinfo.ColumnNames.DATASETID, RepositoryItemType.WVDataSet)]
+    [RepositoryItemDataObject(typeof(rmdatasetvalue), rmdatasetvalue.ColumnNames.DSVALUEID, RepositoryItemType.WVDataSetValue)]
+    [RepositoryItemDataObject(typeof(rmdatasetvalue), rmdatasetvalue.ColumnNames.PARENTDSVALUEID, RepositoryItemType.WVDataSetValue)]
     public class WVDataSet : RepositoryItem<rmdataset>, IWVDataSet
     {
         #region Constructors

@@ -1,5 +1,6 @@
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
+using FenteLor;
 using Meldanix.Core.Security;
 using Meldanix.Common.Core.GIS;
 

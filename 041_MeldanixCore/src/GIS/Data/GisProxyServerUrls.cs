@@ -3,6 +3,7 @@ using System.Collections.Generic;
 
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
+using FenteLor;
 using Meldanix.Common;
 using Meldanix.Core.Security;
 using Meldanix.Common.Core.GIS;
