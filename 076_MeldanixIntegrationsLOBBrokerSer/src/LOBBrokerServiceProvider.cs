@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using Meldanix.Logging;
+using Meldanix.Services;
 using Meldanix.Services.Common;
 using Meldanix.Types;
 using Microsoft.Extensions.Logging;
