@@ -17,7 +17,7 @@ namespace FenteLor
         /// Column names shared by the stock attributes; OBJECTID is also the property name that a
         /// linked LDB unique column is mapped onto.
         /// </summary>
-        private static class Columns
+        internal static class Columns
         {
             public const string OBJECTID = "objectid";
             public const string ACTIVESTATUS = "activestatus";

@@ -15,7 +15,7 @@ using Meldanix.WorkView.Fake;
 using Meldanix.WorkView.Providers;
 using Meldanix.WorkView.Services;
 using ObjectData = FenteLor.rmobject;
-using ObjectInstData = FenteLor.rmobjectinstance;
+using ObjectInstData = FenteLor.dyn_rmobjectinstance;
 
 namespace Meldanix.WorkView.Core.Data
 {
@@ -175,7 +175,7 @@ namespace Meldanix.WorkView.Core.Data
         {
             ObjectData objectData = ((Core.Providers.IDataObjectContainer<ObjectData>)wvObject).GetDataObjectCopy();
             WhereClause whereClause = new WhereClause();
-            whereClause.Add(ObjectData.Columns.OBJECTID, wvObject.ID);
+            whereClause.Add(ObjectData.ColumnNames.OBJECTID, wvObject.ID);
 
             DataOperation dop = NewUnscopedDataOperation(dataSourceName);
             dop.Update(objectData, whereClause, dirtyColumns);
@@ -418,7 +418,7 @@ namespace Meldanix.WorkView.Core.Data
             setupGenericDataObject(session, WVClass, out tblDef, out rmObjInstTable, out rmObjectXrmObjectInstance, includeTextColumns);
 
             JoinWhereClause whereClause = new JoinWhereClause();
-            whereClause.Add(rmObjInstTable[ObjectData.Columns.OBJECTID], objectId);
+            whereClause.Add(rmObjInstTable[ObjectData.ColumnNames.OBJECTID], objectId);
 
             GenericDataObject gObj = NewUnscopedDataOperation(session.DataSourceName).SelectGeneric(tblDef, rmObjectXrmObjectInstance, whereClause);
 
@@ -469,25 +469,25 @@ namespace Meldanix.WorkView.Core.Data
                 string _colName = colName.ToUpperInvariant();
                 switch (_colName)
                 {
-                    case ObjectData.Columns.OBJECTID:
+                    case ObjectData.ColumnNames.OBJECTID:
                         objectId = Convert.ToInt64(value);
                         break;
-                    case ObjectData.Columns.RMOBJECTNAME:
+                    case ObjectData.ColumnNames.RMOBJECTNAME:
                     case "OBJECTNAME":
                         //Get the instance pointers
                         objectName = Convert.ToString(value);
                         break;
-                    case ObjectData.Columns.PARENTOBJECTID:
+                    case ObjectData.ColumnNames.PARENTOBJECTID:
                         parentObjectId = Convert.ToInt64(value);
                         break;
-                    case ObjectData.Columns.CLASSID:
+                    case ObjectData.ColumnNames.CLASSID:
                         classId = Convert.ToInt64(value);
                         break;
-                    case ObjectData.Columns.RMCREATEDBY:
+                    case ObjectData.ColumnNames.RMCREATEDBY:
                     case "CREATEDBY":
                         createdBy = Convert.ToString(value);
                         break;
-                    case ObjectData.Columns.CREATEDDATE:
+                    case ObjectData.ColumnNames.CREATEDDATE:
                         createdDate = Convert.ToDateTime(value);
                         break;
                     case ObjectInstData.Columns.ACTIVESTATUS:
@@ -505,10 +505,10 @@ namespace Meldanix.WorkView.Core.Data
                     case ObjectInstData.Columns.INSTITUTION:
                         institution = Convert.ToInt64(value);
                         break;
-                    case ObjectData.Columns.WRITESTATUS:
+                    case ObjectData.ColumnNames.WRITESTATUS:
                         writeStatus = Convert.ToInt64(value);
                         break;
-                    case ObjectData.Columns.STATUSID:
+                    case ObjectData.ColumnNames.STATUSID:
                         statusId = Convert.ToInt64(value);
                         break;
                     case ObjectInstData.Columns.OBJECTINSTANCEID:
@@ -701,7 +701,7 @@ namespace Meldanix.WorkView.Core.Data
             var dop = NewUnscopedDataOperation(session.DataSourceName);
 
             WhereClause whereClause = new WhereClause();
-            whereClause.Add(ObjectData.Columns.OBJECTID, objectId);
+            whereClause.Add(ObjectData.ColumnNames.OBJECTID, objectId);
             ObjectData objectData = dop.Select<FenteLor.rmobject>(whereClause);
             if (objectData != null)
             {
@@ -727,10 +727,10 @@ namespace Meldanix.WorkView.Core.Data
                 addJoins(ref rmObjectXrmObjectInstance, rmObjTable, rmObjInstTable, colDef, includeTextColumns);
             }
 
-            rmObjectXrmObjectInstance.AddSelectColumn(rmObjTable[ObjectData.Columns.RMOBJECTNAME]);
-            rmObjectXrmObjectInstance.AddSelectColumn(rmObjTable[ObjectData.Columns.CLASSID]);
-            rmObjectXrmObjectInstance.AddSelectColumn(rmObjTable[ObjectData.Columns.RMCREATEDBY]);
-            rmObjectXrmObjectInstance.AddSelectColumn(rmObjTable[ObjectData.Columns.CREATEDDATE]);
+            rmObjectXrmObjectInstance.AddSelectColumn(rmObjTable[ObjectData.ColumnNames.RMOBJECTNAME]);
+            rmObjectXrmObjectInstance.AddSelectColumn(rmObjTable[ObjectData.ColumnNames.CLASSID]);
+            rmObjectXrmObjectInstance.AddSelectColumn(rmObjTable[ObjectData.ColumnNames.RMCREATEDBY]);
+            rmObjectXrmObjectInstance.AddSelectColumn(rmObjTable[ObjectData.ColumnNames.CREATEDDATE]);
             rmObjectXrmObjectInstance.AddSelectColumns(rmObjInstTable.Columns);
         }
 
