@@ -9,13 +9,6 @@ using FenteLor;
 using Meldanix.Common.Core;
 using Meldanix.Security;
 using Meldanix.Types;
-using ACSystemQueue = FenteLor.ailayoutsystemlist;
-using ACSystemQueueList = FenteLor.ailayoutsystemslists;
-using CaptureSettings = FenteLor.settings;
-using CaptureDocumentType = FenteLor.aimapdoctype;
-using CaptureKeywordType = FenteLor.aimapkeytype;
-using CaptureScanQueue = FenteLor.aiscanqueuelookup;
-using CaptureServerNameList = FenteLor.rcmcapturerservers;
 using Meldanix.Common.DataCapture;
 
 namespace Meldanix.Core.Data

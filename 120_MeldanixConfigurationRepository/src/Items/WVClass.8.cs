@@ -14,17 +14,8 @@ using System.Threading;
 using System.Threading.Tasks;
 using Meldanix.Common.Core.Configuration;
 using rmattachment = FenteLor.rmattachment;
-using rmattrset = FenteLor.rmattrset;
 using rmclass = FenteLor.rmclass;
-using rmclasssynonym = FenteLor.rmclasssynonym;
-using rmdisplayobj = FenteLor.rmdisplayobj;
 using rmdisplayobjprops = FenteLor.rmdisplayobjprops;
-using rmfield = FenteLor.rmfield;
-using rmlifecycle = FenteLor.rmlifecycle;
-using rmlifecyclemap = FenteLor.rmlifecyclemap;
-using rmlifecyclenode = FenteLor.rmlifecyclenode;
-using rmlifecyclenodestate = FenteLor.rmlifecyclenodestate;
-using rmzone = FenteLor.rmzone;
 
 namespace Meldanix.Configuration.Repository.Items
 {
