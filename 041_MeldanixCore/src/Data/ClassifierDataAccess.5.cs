@@ -1,15 +1,8 @@
 using Meldanix.Data.StaticQuery;
 using Meldanix.Data.Legacy;
-using CQ = FenteLor.classifequations;
 using I = FenteLor.itemdata;
-using IH = FenteLor.itemhandle;
 using ST = FenteLor.statusstep;
-using H = FenteLor.hsubitems;
-using P = FenteLor.processdefinitionnumbers;
-using hyperlinks = FenteLor.hyperlinks;
-using hypprops = FenteLor.hypprops;
 using scanqueue = FenteLor.scanqueue;
-using actions = FenteLor.actions;
 using Meldanix.Data;
 using Meldanix.Types;
 using FenteLor;

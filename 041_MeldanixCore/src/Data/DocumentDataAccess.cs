@@ -12,7 +12,6 @@ using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Data.StaticQuery;
 using DER = Meldanix.Data.DatabaseExpressionRules;
-using DC = FenteLor.LegacyDataColumns;
 using FenteLor;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Core.Media.Data;

@@ -13,7 +13,6 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using Meldanix.Common.Core.Configuration;
-using rmattachment = FenteLor.rmattachment;
 using rmclass = FenteLor.rmclass;
 using rmdisplayobjprops = FenteLor.rmdisplayobjprops;
 
