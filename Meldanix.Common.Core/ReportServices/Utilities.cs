@@ -1,5 +1,7 @@
 using System;
 using Meldanix.ReportingDashboards.Shared.Data;
+using Meldanix.Common.Core.ReportServices.Flags;
+using Meldanix.ReportingDashboards.Enumerations;
 using Meldanix.ReportingDashboards.Shared.Enumerations;
 
 namespace Meldanix.Common.Core.ReportServices {
@@ -30,6 +32,105 @@ namespace Meldanix.Common.Core.ReportServices {
         /// <summary>The text shown for an enumeration value such as an item flag.</summary>
         public static string LocalizedString(Enum value) {
             return value == null ? string.Empty : value.ToString();
+        }
+
+        /// <summary>
+        /// The caching option held in a data provider's flags: the code under
+        /// DataProviderFlags.HKFLAG_MASK that UtilityMethods.SetCachingOption writes. The full mask
+        /// (written for Global and Default) reads as Global; any other code as Default.
+        /// </summary>
+        public static DataProviderCachingOption GetDataProviderCachingOption(long flags) {
+            switch (flags & (long)DataProviderFlags.HKFLAG_MASK) {
+                case 11L:
+                    return DataProviderCachingOption.Executable;
+                case 7L:
+                    return DataProviderCachingOption.Procedure;
+                case 13L:
+                    return DataProviderCachingOption.RefreshOnTimer;
+                case 14L:
+                    return DataProviderCachingOption.RefreshAlways;
+                case (long)DataProviderFlags.HKFLAG_MASK:
+                    return DataProviderCachingOption.Global;
+                default:
+                    return DataProviderCachingOption.Default;
+            }
+        }
+
+        /// <summary>
+        /// The logical operator held in a rptdataproviderxcols row's flags (the LogicOperator_ bits
+        /// of DataProviderxColFlags). A row with none of those bits reads as Equal.
+        /// </summary>
+        public static LogicalOperator GetLogicalOperator(long flags) {
+            var bits = (DataProviderxColFlags)flags;
+            if (bits.HasFlag(DataProviderxColFlags.LogicOperator_NotEqualTo)) return LogicalOperator.NotEqualTo;
+            if (bits.HasFlag(DataProviderxColFlags.LogicOperator_LessThan)) return LogicalOperator.LessThan;
+            if (bits.HasFlag(DataProviderxColFlags.LogicOperator_LessThanOrEqualTo)) return LogicalOperator.LessThanOrEqual;
+            if (bits.HasFlag(DataProviderxColFlags.LogicOperator_GreaterThan)) return LogicalOperator.GreaterThan;
+            if (bits.HasFlag(DataProviderxColFlags.LogicOperator_GreaterThanOrEqualTo)) return LogicalOperator.GreaterThanOrEqual;
+            if (bits.HasFlag(DataProviderxColFlags.LogicOperator_In)) return LogicalOperator.In;
+            if (bits.HasFlag(DataProviderxColFlags.LogicOperator_NotIn)) return LogicalOperator.NotIn;
+            if (bits.HasFlag(DataProviderxColFlags.LogicOperator_Contains)) return LogicalOperator.Contains;
+            if (bits.HasFlag(DataProviderxColFlags.LogicOperator_BeginsWith)) return LogicalOperator.BeginsWith;
+            if (bits.HasFlag(DataProviderxColFlags.LogicOperator_EndsWith)) return LogicalOperator.EndsWith;
+            return LogicalOperator.Equal;
+        }
+
+        /// <summary>
+        /// The flags with their logical operator bits replaced by the bit of the given operator; the
+        /// other bits (the binary operator among them) stay. An operator with no bit clears them.
+        /// </summary>
+        public static long SetLogicalOperator(long flags, LogicalOperator value) {
+            flags &= ~(long)DataProviderxColFlags.ResetLogicOperator;
+            switch (value) {
+                case LogicalOperator.Equal:
+                    return flags | (long)DataProviderxColFlags.LogicOperator_EqualTo;
+                case LogicalOperator.NotEqualTo:
+                case LogicalOperator.NotEqual:
+                    return flags | (long)DataProviderxColFlags.LogicOperator_NotEqualTo;
+                case LogicalOperator.LessThan:
+                    return flags | (long)DataProviderxColFlags.LogicOperator_LessThan;
+                case LogicalOperator.LessThanEquals:
+                case LogicalOperator.LessThanOrEqual:
+                    return flags | (long)DataProviderxColFlags.LogicOperator_LessThanOrEqualTo;
+                case LogicalOperator.GreaterThan:
+                    return flags | (long)DataProviderxColFlags.LogicOperator_GreaterThan;
+                case LogicalOperator.GreaterThanEquals:
+                case LogicalOperator.GreaterThanOrEqual:
+                    return flags | (long)DataProviderxColFlags.LogicOperator_GreaterThanOrEqualTo;
+                case LogicalOperator.In:
+                    return flags | (long)DataProviderxColFlags.LogicOperator_In;
+                case LogicalOperator.NotIn:
+                    return flags | (long)DataProviderxColFlags.LogicOperator_NotIn;
+                case LogicalOperator.Contains:
+                    return flags | (long)DataProviderxColFlags.LogicOperator_Contains;
+                case LogicalOperator.BeginsWith:
+                    return flags | (long)DataProviderxColFlags.LogicOperator_BeginsWith;
+                case LogicalOperator.EndsWith:
+                    return flags | (long)DataProviderxColFlags.LogicOperator_EndsWith;
+                default:
+                    return flags;
+            }
+        }
+
+        /// <summary>
+        /// The binary operator held in a rptdataproviderxcols row's flags: Or when its bit is set,
+        /// else And.
+        /// </summary>
+        public static BinaryOperator GetBinaryOperator(long flags) {
+            return ((DataProviderxColFlags)flags).HasFlag(DataProviderxColFlags.BinaryOperator_Or)
+                ? BinaryOperator.Or
+                : BinaryOperator.And;
+        }
+
+        /// <summary>
+        /// The flags with their binary operator bits replaced by the bit of the given operator; the
+        /// other bits (the logical operator among them) stay.
+        /// </summary>
+        public static long SetBinaryOperator(long flags, BinaryOperator value) {
+            flags &= ~(long)DataProviderxColFlags.ResetBinaryOperator;
+            return flags | (long)(value == BinaryOperator.Or
+                ? DataProviderxColFlags.BinaryOperator_Or
+                : DataProviderxColFlags.BinaryOperator_And);
         }
     }
 }

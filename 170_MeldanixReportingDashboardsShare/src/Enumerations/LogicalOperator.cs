@@ -16,5 +16,9 @@ namespace Meldanix.ReportingDashboards.Shared.Enumerations {
         Contains = 13,
         BeginsWith = 14,
         EndsWith = 15,
+        /// <summary>Another name of BeginsWith ("abc%").</summary>
+        StartsWith = BeginsWith,
+        /// <summary>Another name of Equal.</summary>
+        LogicalEqual = Equal,
     }
 }
