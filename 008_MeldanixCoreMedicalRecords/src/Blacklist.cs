@@ -12,6 +12,7 @@ using System.Collections.Generic;
 using Meldanix.Common;
 using FenteLor;
 using Meldanix.Core.MedicalRecords.Data;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords
 {

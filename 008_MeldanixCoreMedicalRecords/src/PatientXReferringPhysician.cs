@@ -12,6 +12,7 @@ using Meldanix.Core.MedicalRecords.Data;
 using Meldanix.Data.Legacy;
 using FenteLor;
 using Meldanix.Types;
+using Guard = Meldanix.Data.Guard;
 
 namespace Meldanix.Core.MedicalRecords
 {

@@ -13,6 +13,7 @@ using FenteLor;
 using Meldanix.Common;
 using Meldanix.Core.MedicalRecords.MedicalIdentifiers;
 using System.Collections.Generic;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords
 {

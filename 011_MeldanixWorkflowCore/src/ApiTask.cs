@@ -6,6 +6,7 @@ using Meldanix.Workflow.Providers;
 using Meldanix.Workflow.Services;
 using System.Collections.Generic;
 using System.Linq;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Workflow.Core
 {

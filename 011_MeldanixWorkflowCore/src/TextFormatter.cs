@@ -20,6 +20,7 @@ using Meldanix.Workflow.Core.Options;
 using Meldanix.Workflow.Core.Trace;
 using Meldanix.Workflow.PropertyBags;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 
 namespace Meldanix.Workflow.Core
 {

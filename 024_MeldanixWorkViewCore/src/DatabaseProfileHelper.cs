@@ -7,6 +7,7 @@ using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Logging;
 using Meldanix.WorkView.Core.Data;
+using Guard = Meldanix.Common.Guard;
 
 
 namespace Meldanix.WorkView.Core

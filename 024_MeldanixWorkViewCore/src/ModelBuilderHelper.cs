@@ -5,6 +5,7 @@ using Meldanix.WorkView;
 using Meldanix.WorkView.Services;
 using System;
 using System.Collections.Generic;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.Core
 {

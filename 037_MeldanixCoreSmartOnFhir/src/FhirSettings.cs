@@ -6,6 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using Microsoft.Extensions.Logging;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.SmartOnFhir
 {

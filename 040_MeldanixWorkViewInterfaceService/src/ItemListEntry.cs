@@ -5,6 +5,7 @@ using FenteLor;
 using Meldanix.WorkView.Attributes;
 using Meldanix.WorkView.InterfaceServices.Interfaces;
 using System;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.InterfaceServices
 {

@@ -4,6 +4,7 @@ using Meldanix.Data;
 using FenteLor;
 using System;
 using System.IO;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.InterfaceServices
 {

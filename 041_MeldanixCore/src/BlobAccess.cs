@@ -337,7 +337,7 @@ namespace Meldanix.Core
             /// </summary>
             static DatabaseColumn blobnumCol = DatabaseColumn.Create("obblobnum", Meldanix.Data.TableDefinitionManager.GetTableDefinition<TObj>(false));
             static IModifierQuery<TObj> _deleteBlobData =
-                Delete<TObj>.Where.Column(blobnumCol).Equals.Value.EndQuery;
+                Meldanix.Data.Delete<TObj>.Where.Column(blobnumCol).Equals.Value.EndQuery;
 
             internal void DeleteBlobData(long obBlobNum)
             {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Meldanix.Data;
 using Meldanix.Keywords;
 using FenteLor;
+using Guard = Meldanix.Data.Guard;
 
 namespace Meldanix.Core
 {

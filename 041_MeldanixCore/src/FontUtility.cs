@@ -8,6 +8,7 @@ using Meldanix.Data.Legacy;
 using FenteLor;
 
 using Meldanix.Core.Data;
+using Guard = Meldanix.Drawing.Guard;
 
 namespace Meldanix.Core
 {

@@ -4,6 +4,7 @@ using Meldanix.Data.Legacy;
 using FenteLor;
 using Meldanix.Types.Emit;
 using System;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core
 {

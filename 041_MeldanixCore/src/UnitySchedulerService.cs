@@ -5,6 +5,7 @@ using Meldanix.Logging;
 using Microsoft.Extensions.Logging;
 using System;
 using Meldanix.Common;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core
 {

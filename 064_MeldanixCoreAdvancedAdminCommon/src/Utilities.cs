@@ -21,6 +21,7 @@ using Meldanix.Logging;
 using Meldanix.Logging.Configuration;
 using Microsoft.Extensions.Logging;
 using Meldanix.Services;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.AdvancedAdmin.Common
 {

@@ -285,11 +285,11 @@ namespace Meldanix.Integrations.Server
 		#endregion
 
 		private static IModifierQuery<externalevents> _externalEventsDeleteAcknowledgedEvents =
-						  Delete<externalevents>.Where.Column(externalevents.Columns.EXTERNALEVENTNUM).In.Values.EndQuery;
+						  Meldanix.Data.Delete<externalevents>.Where.Column(externalevents.Columns.EXTERNALEVENTNUM).In.Values.EndQuery;
 		private static IModifierQuery<urlxexternalevent> _urlExternalEventsDeleteAcknowledgedEvents =
-						   Delete<urlxexternalevent>.Where.Column(urlxexternalevent.Columns.EXTERNALEVENTNUM).In.Values.EndQuery;
+						   Meldanix.Data.Delete<urlxexternalevent>.Where.Column(urlxexternalevent.Columns.EXTERNALEVENTNUM).In.Values.EndQuery;
 		private static IModifierQuery<urlxexternalevent> _urlExternaleventsMarkAsSuccess =
-					   Update<urlxexternalevent>.Set.Column(urlxexternalevent.Columns.PROCESSFLAG).Equals.ConstantValue(ProcessFlag.POLLER_PROCESSED_EVENT).Where.Column(urlxexternalevent.Columns.PROCESSFLAG).Equals
+					   Meldanix.Data.Update<urlxexternalevent>.Set.Column(urlxexternalevent.Columns.PROCESSFLAG).Equals.ConstantValue(ProcessFlag.POLLER_PROCESSED_EVENT).Where.Column(urlxexternalevent.Columns.PROCESSFLAG).Equals
 																			   .ConstantValue(ProcessFlag.POLLER_IN_PROCESSING_EVENT).And.Column(urlxexternalevent.Columns.EXTEVENTURLNUM).Equals.Value.And.Column(urlxexternalevent.Columns.EXTERNALEVENTNUM).In.Values.EndQuery;
 		
 		/// <summary>

@@ -13,6 +13,7 @@ using Meldanix.Common.Core.Scanning;
 using Meldanix.Localization;
 using Meldanix.Public;
 using Meldanix.Types;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.BarcodeRecognition
 {

@@ -5,6 +5,7 @@ using Meldanix.Core.Data;
 using Meldanix.Core.Infrastructure;
 using Meldanix.Data;
 using FenteLor;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.DataAccessAdapter
 {

@@ -27,6 +27,7 @@ using System.Linq;
 using System.Threading;
 using LogLevel = Microsoft.Extensions.Logging.LogLevel;
 using Meldanix.Common.Core.Workflow;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.Scheduler
 {

@@ -5,6 +5,7 @@ using Meldanix.Core.AdvancedAdmin.Common;
 using Meldanix.Core.Scheduler.Data;
 using FenteLor;
 using Meldanix.Types;
+using Guard = Meldanix.Types.Guard;
 
 namespace Meldanix.Core.Scheduler
 {

@@ -4,6 +4,7 @@ using Meldanix.Core.Scheduler.Data;
 using Meldanix.Data;
 using FenteLor;
 using Meldanix.Types;
+using Guard = Meldanix.Data.Guard;
 
 namespace Meldanix.Core.Scheduler
 {

@@ -15,6 +15,7 @@ namespace Meldanix.Canvas.Services
     using Meldanix.Types;
 
     using JetBrains.Annotations;
+    using Guard = Meldanix.Common.Guard;
 
     internal partial class BatchProcessService : ServiceClassBase
     {

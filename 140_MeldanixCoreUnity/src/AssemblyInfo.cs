@@ -4,6 +4,7 @@ using Meldanix.Common;
 using Meldanix.Data;
 using FenteLor;
 using Meldanix.Unity.Common;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.Unity
 {

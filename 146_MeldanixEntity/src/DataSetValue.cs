@@ -1,6 +1,7 @@
 using Meldanix.Common;
 using Meldanix.Data;
 using FenteLor;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Entity
 {

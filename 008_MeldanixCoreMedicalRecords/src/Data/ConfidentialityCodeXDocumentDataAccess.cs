@@ -37,17 +37,17 @@ namespace Meldanix.Core.MedicalRecords.Data
             Select.From<mrconfcodexitemdata>().Where.Column(mrconfcodexitemdata.Columns.ITEMNUM).In.Values.EndQuery;
 
         private IModifierQuery<mrconfcodexitemdata> _removeCodeFromDocument =
-            Delete<mrconfcodexitemdata>.Where.Column(mrconfcodexitemdata.Columns.CONFCODENUM).Equals.Value.And.Column(mrconfcodexitemdata.Columns.ITEMNUM).Equals.Value.EndQuery;
+            Meldanix.Data.Delete<mrconfcodexitemdata>.Where.Column(mrconfcodexitemdata.Columns.CONFCODENUM).Equals.Value.And.Column(mrconfcodexitemdata.Columns.ITEMNUM).Equals.Value.EndQuery;
 
         /// <summary>
         /// FLAGS equal to 0 marks codes not applied by an admin; rows with any other flag value are
         /// kept.
         /// </summary>
         private IModifierQuery<mrconfcodexitemdata> _removeNonAdminAppliedCodesFromDocument =
-               Delete<mrconfcodexitemdata>.Where.Column(mrconfcodexitemdata.Columns.FLAGS).Equals.ConstantValue(0L).And.Column(mrconfcodexitemdata.Columns.ITEMNUM).Equals.Value.EndQuery;
+               Meldanix.Data.Delete<mrconfcodexitemdata>.Where.Column(mrconfcodexitemdata.Columns.FLAGS).Equals.ConstantValue(0L).And.Column(mrconfcodexitemdata.Columns.ITEMNUM).Equals.Value.EndQuery;
 
         private IModifierQuery<mrconfcodexitemdata> _removeAllCodesFromDocument =
-               Delete<mrconfcodexitemdata>.Where.Column(mrconfcodexitemdata.Columns.ITEMNUM).Equals.Value.EndQuery;
+               Meldanix.Data.Delete<mrconfcodexitemdata>.Where.Column(mrconfcodexitemdata.Columns.ITEMNUM).Equals.Value.EndQuery;
 
         private IQuery _getAllNonAdminAppliedCodesByDocumentID =
             Select.From<mrconfcodexitemdata>().Where.Column(mrconfcodexitemdata.Columns.FLAGS).Equals.ConstantValue(0L).And.Column(mrconfcodexitemdata.Columns.ITEMNUM).Equals.Value.EndQuery;

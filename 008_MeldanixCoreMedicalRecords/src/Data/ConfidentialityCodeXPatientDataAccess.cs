@@ -23,7 +23,7 @@ namespace Meldanix.Core.MedicalRecords.Data
         /// Deletes all rows for a given mpiid
         /// </summary>
         private static readonly IModifierQuery<mrconfcodexpatient> _deleteAllByMpiID =
-            Delete<mrconfcodexpatient>.Where.Column(mrconfcodexpatient.Columns.MPINUM).Equals.Value.EndQuery;
+            Meldanix.Data.Delete<mrconfcodexpatient>.Where.Column(mrconfcodexpatient.Columns.MPINUM).Equals.Value.EndQuery;
 
         private static readonly IQuery _getConfidentialityCodesByMpiID =
             Select.From<mrconfcodexpatient>().Where.Column(mrconfcodexpatient.Columns.MPINUM).Equals.Value.EndQuery;

@@ -67,7 +67,7 @@ namespace Meldanix.Core.MedicalRecords.Data
         /// Removes every lock row for one document item number; deleting none is not an error.
         /// </summary>
         private static IModifierQuery<mrattachmentitem> _deleteDocument =
-            Delete<mrattachmentitem>
+            Meldanix.Data.Delete<mrattachmentitem>
                 .Where
                 .Column(mrattachmentitem.Columns.ITEMNUM)
                 .Equals

@@ -48,7 +48,7 @@ namespace Meldanix.Core.MedicalRecords.Data
         /// Execute.
         /// </summary>
         static readonly IModifierQuery<externaldocidentifier> _deleteDocumentByItemNum =
-            Delete<externaldocidentifier>.Where
+            Meldanix.Data.Delete<externaldocidentifier>.Where
                 .Column(externaldocidentifier.Columns.ITEMNUM)
                 .Equals.Value
                 .EndQuery;

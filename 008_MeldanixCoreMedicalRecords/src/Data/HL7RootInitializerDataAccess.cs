@@ -14,6 +14,7 @@ using Meldanix.Data.StaticQuery;
 using FenteLor;
 using System;
 using System.Collections.Generic;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.Data
 {
@@ -86,6 +87,6 @@ namespace Meldanix.Core.MedicalRecords.Data
         /// The type condition keeps a delete by number from removing a root error that happens to
         /// share the same identifier number.
         /// </summary>
-        private static IModifierQuery<hl7rootinitializererror> _deleteDocumentError = (IModifierQuery<hl7rootinitializererror>)Delete<hl7rootinitializererror>.Where.Column( (DatabaseColumn)hl7rootinitializererror.Columns.MRIDENTIFIERNUM ).Equals.Value.And.Column( (DatabaseColumn)hl7rootinitializererror.Columns.MRIDENTIFIERTYPE ).Equals.ConstantValue( (object)AssigningAuthorityInitializerIdentifierType.Document ).EndQuery;
+        private static IModifierQuery<hl7rootinitializererror> _deleteDocumentError = (IModifierQuery<hl7rootinitializererror>)Meldanix.Data.Delete<hl7rootinitializererror>.Where.Column( (DatabaseColumn)hl7rootinitializererror.Columns.MRIDENTIFIERNUM ).Equals.Value.And.Column( (DatabaseColumn)hl7rootinitializererror.Columns.MRIDENTIFIERTYPE ).Equals.ConstantValue( (object)AssigningAuthorityInitializerIdentifierType.Document ).EndQuery;
     }
 }

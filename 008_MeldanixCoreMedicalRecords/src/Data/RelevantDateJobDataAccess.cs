@@ -61,7 +61,7 @@ namespace Meldanix.Core.MedicalRecords.Data
         /// Both the job number and the document type must match, so a job number paired with the
         /// wrong type deletes nothing.
         /// </summary>
-        private static IModifierQuery<mrrelevantdatejob> _deleteRelevantJob = Delete<mrrelevantdatejob>
+        private static IModifierQuery<mrrelevantdatejob> _deleteRelevantJob = Meldanix.Data.Delete<mrrelevantdatejob>
             .Where.Column(mrrelevantdatejob.Columns.RELDATEJOBNUM).Equals.Value
                         .And.Column(mrrelevantdatejob.Columns.ITEMTYPENUM).Equals.Value
             .EndQuery;
@@ -69,7 +69,7 @@ namespace Meldanix.Core.MedicalRecords.Data
         /// <summary>
         /// Removes every job of the task, whatever its status, not only scheduled ones.
         /// </summary>
-        private static IModifierQuery<mrrelevantdatejob> _deleteRelevantJobByTaskID = Delete<mrrelevantdatejob>
+        private static IModifierQuery<mrrelevantdatejob> _deleteRelevantJobByTaskID = Meldanix.Data.Delete<mrrelevantdatejob>
             .Where.Column(mrrelevantdatejob.Columns.SCHEDTASKNUM).Equals.Value
             .EndQuery;
 
@@ -77,7 +77,7 @@ namespace Meldanix.Core.MedicalRecords.Data
         /// Sets status 3 on every job of the task and document type, whatever its current status,
         /// including jobs already cancelled.
         /// </summary>
-        private static IModifierQuery<mrrelevantdatejob> _markAllJobsCompleteByDocumentType = Update<mrrelevantdatejob>
+        private static IModifierQuery<mrrelevantdatejob> _markAllJobsCompleteByDocumentType = Meldanix.Data.Update<mrrelevantdatejob>
             .Set.Column(mrrelevantdatejob.Columns.STATUS).Equals.ConstantValue(3L)
             .Where.Column(mrrelevantdatejob.Columns.SCHEDTASKNUM).Equals.Value
             .And.Column(mrrelevantdatejob.Columns.ITEMTYPENUM).Equals.Value
@@ -351,7 +351,7 @@ namespace Meldanix.Core.MedicalRecords.Data
         // Cancels Job.  Need to include status of < 3 because if the worker does not determine in time that the job has been cancelled
         // we should cancel it if it is running (multiple machine check).  However, if it is no longer running (completed or cancelled),
         // we should not overwrite that status
-        private static IModifierQuery<mrrelevantdatejob> _cancelRunningJob = Update<mrrelevantdatejob>
+        private static IModifierQuery<mrrelevantdatejob> _cancelRunningJob = Meldanix.Data.Update<mrrelevantdatejob>
             .Set.Column(mrrelevantdatejob.Columns.STATUS).Equals.ConstantValue((long)RelevantDateJobStatus.Cancelled)
             .Where.Column(mrrelevantdatejob.Columns.RELDATEJOBNUM).Equals.Value
             .And

@@ -17,6 +17,7 @@ using Meldanix.Epic;
 using Meldanix.Epic.ScanSignatureDeficienciesApi;
 using Meldanix.Logging;
 using MeldanixLogger = Meldanix.Logging.Logger;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.DeficiencyAdapter
 {

@@ -14,6 +14,7 @@ using System;
 using Meldanix.Common;
 using Meldanix.Epic.ScanSignatureDeficienciesApi;
 using Microsoft.Extensions.Logging;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.DeficiencyAdapter
 {

@@ -15,6 +15,7 @@ using Meldanix.Common;
 using Meldanix.Core.MedicalRecords.DeficiencyNotifier.Data;
 using Meldanix.Data.Legacy;
 using FenteLor;
+using Guard = Meldanix.Common.Guard;
 
 #endregion
 

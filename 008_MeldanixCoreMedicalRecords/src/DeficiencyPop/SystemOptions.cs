@@ -12,6 +12,7 @@ using Meldanix.Common;
 using Meldanix.Data.Legacy;
 using FenteLor;
 using System;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.DeficiencyPop
 {

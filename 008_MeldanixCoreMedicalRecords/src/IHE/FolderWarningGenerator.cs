@@ -16,6 +16,7 @@ using Meldanix.Common.Core.MedicalRecords.IHE;
 using Meldanix.Common.Core.MedicalRecords.IHE.EbRIMObjectModels;
 using Meldanix.Common.Core.MedicalRecords.IHE.EbRIMObjectModels.Interfaces;
 using Meldanix.Core.MedicalRecords.IHE.Processing.Interfaces;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.IHE
 {

@@ -19,6 +19,7 @@ using Meldanix.Common.MedicalRecords.IHE;
 using Meldanix.Core.MedicalRecords.IHE.CoreWrappers.Interfaces;
 using Meldanix.Core.MedicalRecords.IHE.Interfaces;
 using Meldanix.Types;
+using Guard = Meldanix.Data.Guard;
 
 namespace Meldanix.Core.MedicalRecords.IHE
 {

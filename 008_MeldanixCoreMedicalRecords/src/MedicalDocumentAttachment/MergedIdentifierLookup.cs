@@ -14,6 +14,7 @@ using FenteLor;
 using Meldanix.Common;
 using Meldanix.Core.MedicalRecords.MedicalIdentifiers;
 using Meldanix.Core.MedicalRecords.MedicalIdentifiers.ExternalMedicalIdentifier;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.MedicalDocumentAttachment
 {

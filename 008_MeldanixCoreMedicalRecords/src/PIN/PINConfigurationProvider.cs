@@ -14,6 +14,7 @@ using Meldanix.Localization;
 using Meldanix.Types;
 using System;
 using System.Linq;
+using Guard = Meldanix.Data.Guard;
 
 namespace Meldanix.Core.MedicalRecords.PIN
 {

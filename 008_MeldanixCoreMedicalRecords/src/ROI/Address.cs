@@ -13,6 +13,7 @@ using System.Linq;
 using System.Text;
 using Meldanix.Common;
 using Meldanix.Data.Legacy;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.ROI
 {

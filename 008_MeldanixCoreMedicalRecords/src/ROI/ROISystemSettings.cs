@@ -16,6 +16,7 @@ using Meldanix.Common.MedicalRecords.ROI;
 using Meldanix.Core.MedicalRecords.ROI.Data;
 using FenteLor;
 using Meldanix.Data.Legacy;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.ROI
 {

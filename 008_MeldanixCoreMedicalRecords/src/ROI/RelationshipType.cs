@@ -12,6 +12,7 @@ using Meldanix.Logging.Audit;
 using Meldanix.Data.Legacy;
 using FenteLor;
 using Meldanix.Common;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.ROI
 {

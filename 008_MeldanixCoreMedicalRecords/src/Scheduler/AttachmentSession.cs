@@ -15,6 +15,7 @@ using Microsoft.Extensions.DependencyInjection;
 using DocumentAttachmentCode = Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment;
 using CoreSession = Meldanix.Core.Session;
 using Meldanix.Common;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.Scheduler
 {

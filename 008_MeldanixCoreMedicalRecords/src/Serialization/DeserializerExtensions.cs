@@ -16,6 +16,7 @@ using Meldanix.Common;
 using Meldanix.Data.Legacy;
 using Meldanix.Types;
 using Meldanix.Types.Serialization;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.Serialization
 {

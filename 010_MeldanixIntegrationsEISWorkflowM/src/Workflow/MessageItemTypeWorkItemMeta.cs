@@ -5,6 +5,7 @@ using Meldanix.Workflow;
 using Meldanix.Workflow.WorkItemMeta;
 using Meldanix.Workflow.WorkItemQuery;
 using Meldanix.Common;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Integrations.EISWorkflowMessaging.Workflow
 {

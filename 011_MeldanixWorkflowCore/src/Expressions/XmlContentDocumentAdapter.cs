@@ -3,6 +3,7 @@ using Meldanix;
 using Meldanix.Core;
 using Meldanix.Expressions;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 
 namespace Meldanix.Workflow.Core.Expressions
 {

@@ -10,6 +10,7 @@ using Microsoft.Extensions.DependencyInjection;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Guard = Meldanix.Workflow.Shared.Guard;
 
 namespace Meldanix.Workflow.Core.Services
 {

@@ -65,7 +65,7 @@ namespace Meldanix.Core.Healthcare.Data
         }
 
         private static IModifierQuery<mrconfcodexpatient> _deleteConfidentialityCodes =
-            Delete<mrconfcodexpatient>
+            Meldanix.Data.Delete<mrconfcodexpatient>
                 .Where.Column(mrconfcodexpatient.Columns.MPINUM)
                 .Equals.Value.EndQuery;
 

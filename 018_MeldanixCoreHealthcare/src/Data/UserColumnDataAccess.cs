@@ -55,7 +55,7 @@ namespace Meldanix.Core.Healthcare.Data
 													.And.Column(medpopusercolumns.Columns.USERNUM).Equals.Value
 													.EndQuery;
 
-		static IModifierQuery<medpopusercolumns> _deleteUserColumsnForUIContextQuery = Delete<medpopusercolumns>
+		static IModifierQuery<medpopusercolumns> _deleteUserColumsnForUIContextQuery = Meldanix.Data.Delete<medpopusercolumns>
 												.Where.Column(medpopusercolumns.Columns.UICONTEXT).Equals.Value.And
 													.Column(medpopusercolumns.Columns.USERNUM).Equals.Value
 												.EndQuery;

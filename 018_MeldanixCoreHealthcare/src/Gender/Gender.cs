@@ -2,6 +2,7 @@ using Meldanix.Common;
 using Meldanix.Data.Legacy;
 using Meldanix.Data.StaticQuery;
 using FenteLor;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.Healthcare.Gender
 {

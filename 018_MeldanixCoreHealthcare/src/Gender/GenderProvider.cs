@@ -5,6 +5,7 @@ using Meldanix.Common;
 using Meldanix.Data;
 using Meldanix.Data.StaticQuery;
 using FenteLor;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.Healthcare.Gender
 {

@@ -11,6 +11,7 @@ using Meldanix.Data.Legacy;
 using FenteLor;
 using Meldanix.Types;
 using Meldanix.WorkView.Data;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.Core.Data
 {

@@ -6,6 +6,7 @@ using Meldanix.WorkView.Data;
 using Meldanix.Data.StaticQuery;
 using Meldanix.Common;
 using FenteLor;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.Core.DataAccess
 {

@@ -7,6 +7,7 @@ using Meldanix.Logging;
 using Meldanix.Providers;
 using FenteLor;
 using Meldanix.WorkView.Data;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.Core.DataAccess
 {

@@ -2,6 +2,7 @@ using Meldanix.Common;
 using Meldanix.Data;
 using Meldanix.WorkView.Data;
 using System;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.Core.DataAccess
 {

@@ -2,6 +2,7 @@ using Schema = FenteLor;
 using Meldanix.Common;
 using Meldanix.WorkView.Data;
 using Meldanix.Data;
+using Guard = Meldanix.Common.Guard;
 using static FenteLor.rmitemlistentry;
 
 namespace Meldanix.WorkView.Core.DataAccess

@@ -3,6 +3,7 @@ using Meldanix.Common.Core;
 using Meldanix.Types;
 using Meldanix.WorkView.Data;
 using System.Linq;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.Core.DataAccess
 {

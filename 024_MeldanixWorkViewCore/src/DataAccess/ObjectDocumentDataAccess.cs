@@ -16,6 +16,7 @@ namespace Meldanix.WorkView.Core.DataAccess
 	using DocumentStatus = Meldanix.DocumentStatus;
 	using Enum = System.Enum;
 	using ObjFolderSortType = StaticFolderSort; 
+	using Guard = Meldanix.Common.Guard;
 
 	/// <summary>
 	/// Data access for the link rows between business objects and stored documents, keyed by

@@ -7,6 +7,7 @@ using FenteLor;
 using Meldanix.WorkView.Data;
 using Meldanix.WorkView.Enumerations;
 using System.Data;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.Core.DataAccess
 {

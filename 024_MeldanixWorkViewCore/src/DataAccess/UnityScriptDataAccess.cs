@@ -6,6 +6,7 @@ using Meldanix.WorkView.Data;
 using FenteLor;
 using Meldanix.Data;
 using Meldanix.Data.StaticQuery;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.Core.DataAccess
 {

@@ -6,6 +6,7 @@ using Meldanix.Providers;
 using FenteLor;
 using Meldanix.WorkView.Data;
 using Meldanix.WorkView.Internal;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.Core.DataAccess
 {

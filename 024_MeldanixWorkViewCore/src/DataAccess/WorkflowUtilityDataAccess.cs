@@ -7,6 +7,7 @@ using Meldanix.Data;
 using Meldanix.Data.StaticQuery;
 using FenteLor;
 using Meldanix.WorkView.Data;
+using Guard = Meldanix.Common.Guard;
 
 using static FenteLor.tasklist;
 

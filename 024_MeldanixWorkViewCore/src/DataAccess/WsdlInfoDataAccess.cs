@@ -4,6 +4,7 @@ using Meldanix.Common.Core;
 using FenteLor;
 using Meldanix.WorkView.Data;
 using System.Linq;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.Core.DataAccess
 {

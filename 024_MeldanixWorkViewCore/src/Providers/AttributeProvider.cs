@@ -9,6 +9,7 @@ using Meldanix.WorkView;
 using Meldanix.WorkView.Data;
 using Meldanix.WorkView.Internal;
 using Meldanix.WorkView.Providers;
+using Guard = Meldanix.Common.Guard;
 using static Meldanix.WorkView.AttributeType;
 using static Meldanix.WorkView.StockAttributeFlags;
 

@@ -4,6 +4,7 @@ using Meldanix.Data;
 using Meldanix.WorkView.Data;
 using Meldanix.WorkView.Internal;
 using Meldanix.WorkView.Providers;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.Core.Providers
 {

@@ -8,6 +8,7 @@ using Meldanix.WorkView.Fake;
 using Meldanix.WorkView.Data;
 using Meldanix.WorkView.Internal;
 using Meldanix.WorkView.Providers;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.Core.Providers
 {

@@ -9,6 +9,7 @@ using Meldanix.Logging;
 using Meldanix.Types;
 using Meldanix.WorkView.Providers;
 using Meldanix.WorkView.Services;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.Core.Services
 {

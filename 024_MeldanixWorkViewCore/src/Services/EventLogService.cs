@@ -8,6 +8,7 @@ using Meldanix.WorkView.Data;
 using System;
 using System.Collections.Generic;
 using Meldanix.WorkView.Services;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.Core.Services
 {

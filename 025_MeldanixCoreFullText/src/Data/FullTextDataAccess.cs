@@ -6,6 +6,7 @@ using Meldanix.Data.StaticQuery;
 using Meldanix.Common;
 using FenteLor;
 using Meldanix.Common.Core.FullText;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.FullText.Data
 {

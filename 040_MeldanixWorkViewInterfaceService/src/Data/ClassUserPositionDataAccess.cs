@@ -4,6 +4,7 @@ using Meldanix.Data.StaticQuery;
 using FenteLor;
 using Meldanix.WorkView.InterfaceServices.Interfaces;
 using Meldanix.Common;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.InterfaceServices.Data
 {

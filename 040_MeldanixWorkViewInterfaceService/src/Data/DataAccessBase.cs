@@ -2,6 +2,7 @@ using Meldanix.Common;
 using Meldanix.Data;
 using Meldanix.Data.Database;
 using System;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.InterfaceServices.Data
 {

@@ -8,6 +8,7 @@ using Meldanix.Common;
 using Meldanix.Data.Database;
 using Meldanix.WorkView.Data;
 using IItemListEntryDataAccess = Meldanix.WorkView.InterfaceServices.Interfaces.IItemListEntryDataAccess;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.InterfaceServices.Data
 {

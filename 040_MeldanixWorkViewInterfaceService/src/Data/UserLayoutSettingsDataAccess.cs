@@ -8,6 +8,7 @@ using Meldanix.Data.StaticQuery;
 using FenteLor;
 using Meldanix.Common;
 using Meldanix.Core;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.InterfaceServices.Data
 {

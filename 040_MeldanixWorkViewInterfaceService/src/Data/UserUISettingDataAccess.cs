@@ -4,6 +4,7 @@ using FenteLor;
 using Meldanix.WorkView.Data;
 using Meldanix.WorkView.InterfaceServices.Interfaces;
 using System.Linq;
+using Guard = Meldanix.Data.Guard;
 
 namespace Meldanix.WorkView.InterfaceServices.Data
 {

@@ -3,6 +3,7 @@ using Meldanix.Common;
 using Meldanix.Data;
 using FenteLor;
 using System;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.InterfaceServices.Services
 {

@@ -7,6 +7,7 @@ using Meldanix.Common;
 using Meldanix.WorkView.Providers;
 using Meldanix.WorkView.InterfaceServices.Interfaces;
 using Meldanix.WorkView.InterfaceServices.Enumerations;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.InterfaceServices.Services
 {

@@ -9,6 +9,7 @@ using Meldanix.WorkView.InterfaceServices.Interfaces;
 using Meldanix.WorkView.Providers;
 using Meldanix.Common.Core.WorkView;
 using Meldanix.WorkView.Data;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.InterfaceServices.Services
 {

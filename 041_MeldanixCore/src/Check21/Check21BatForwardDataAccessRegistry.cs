@@ -61,7 +61,7 @@ namespace Meldanix.Core.Check21
         /// </summary>
         private static IQuery _itemQuery = Select.From<check21batforward>().Where.Column(check21batforward.Columns.BATCHNUM).Equals.Value.EndQuery;
 
-        static IModifierQuery<check21batforward> _removeCheck21BatForward = Delete<check21batforward>.Where.Column(check21batforward.Columns.BATCHNUM).Equals.Value.EndQuery;
+        static IModifierQuery<check21batforward> _removeCheck21BatForward = Meldanix.Data.Delete<check21batforward>.Where.Column(check21batforward.Columns.BATCHNUM).Equals.Value.EndQuery;
 
         public Check21BatForwardAccess(string dataSourceName) : base(dataSourceName) { }
 

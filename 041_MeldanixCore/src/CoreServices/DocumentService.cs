@@ -5,6 +5,7 @@ using Meldanix.Types;
 
 
 using Meldanix.Core.Security;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.CoreServices
 {

@@ -2,6 +2,7 @@ using Meldanix.Common;
 using Meldanix.Types;
 using System;
 using System.Collections.Generic;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.CoreServices
 {

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Meldanix.Common;
 using Meldanix.Types;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.CoreServices
 {

@@ -9,6 +9,7 @@ using Meldanix.Core.DICOM.Data;
 using Meldanix.Core.License;
 using Meldanix.Data;
 using FenteLor;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.DICOM
 {

@@ -3,6 +3,7 @@ using Meldanix.Common;
 using Meldanix.Core.DICOM.Data;
 using Meldanix.Data;
 using FenteLor;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.DICOM
 {

@@ -4,6 +4,7 @@ using Meldanix.Data;
 using System.Collections.Generic;
 using System.Linq;
 using FenteLor;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.DICOM
 {

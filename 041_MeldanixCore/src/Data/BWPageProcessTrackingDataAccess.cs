@@ -6,6 +6,7 @@ using Meldanix.Data;
 using Meldanix.Data.StaticQuery;
 using FenteLor;
 using MeldanixData = Meldanix.Data;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.Data
 {

@@ -41,13 +41,13 @@ namespace Meldanix.Core.Data
         /// <summary>
         /// Removes every system with this name. If names repeat, all of them go.
         /// </summary>
-        private static Meldanix.Data.IModifierQuery<classifysystems> _deleteSystemByName = Delete<FenteLor.classifysystems>
+        private static Meldanix.Data.IModifierQuery<classifysystems> _deleteSystemByName = Meldanix.Data.Delete<FenteLor.classifysystems>
              .Where
         .Column(classifysystems.Columns.CLSYSNAME)
         .Equals.Value
             .EndQuery;
 
-        protected static Meldanix.Data.IModifierQuery<classifysystems> _deleteSystemByID = Delete<FenteLor.classifysystems>
+        protected static Meldanix.Data.IModifierQuery<classifysystems> _deleteSystemByID = Meldanix.Data.Delete<FenteLor.classifysystems>
              .Where
         .Column(classifysystems.Columns.CLSYSTEMNUM)
         .Equals.Value
@@ -56,7 +56,7 @@ namespace Meldanix.Core.Data
         /// <summary>
         /// Only the name changes. Parameters bind as new name, then system number.
         /// </summary>
-        protected static Meldanix.Data.IModifierQuery<classifysystems> _updateExistingSystem = Update<FenteLor.classifysystems>
+        protected static Meldanix.Data.IModifierQuery<classifysystems> _updateExistingSystem = Meldanix.Data.Update<FenteLor.classifysystems>
             .Set.Column(classifysystems.Columns.CLSYSNAME)
             .Equals.Value
             .Where
@@ -67,7 +67,7 @@ namespace Meldanix.Core.Data
         /// <summary>
         /// Replaces the whole settings value. Parameters bind as settings, then system number.
         /// </summary>
-        private static Meldanix.Data.IModifierQuery<classifysystems> _updateSystemSettingsByID = Update<FenteLor.classifysystems>
+        private static Meldanix.Data.IModifierQuery<classifysystems> _updateSystemSettingsByID = Meldanix.Data.Update<FenteLor.classifysystems>
             .Set.Column(classifysystems.Columns.CLSYSSETTINGS)
             .Equals.Value
             .Where
@@ -87,7 +87,7 @@ namespace Meldanix.Core.Data
             .Equals.Value.EndQuery;
 
         private static Meldanix.Data.IModifierQuery<classifyscanqueues> _deleteScanQueueByID
-            = Delete<FenteLor.classifyscanqueues>
+            = Meldanix.Data.Delete<FenteLor.classifyscanqueues>
             .Where.Column(classifyscanqueues.Columns.QUEUENUM)
             .Equals.Value
             .EndQuery;
@@ -97,7 +97,7 @@ namespace Meldanix.Core.Data
         /// are not touched.
         /// </summary>
         private static Meldanix.Data.IModifierQuery<classifyscanqueues> _deleteScanQueueBySystemID
-            = Delete<FenteLor.classifyscanqueues>
+            = Meldanix.Data.Delete<FenteLor.classifyscanqueues>
             .Where.Column(classifyscanqueues.Columns.CLSYSTEMNUM)
             .Equals.Value
             .EndQuery;
@@ -187,7 +187,7 @@ namespace Meldanix.Core.Data
         /// unchanged.
         /// </summary>
         protected static Meldanix.Data.IModifierQuery<classifyfeedbackbatches> _updateBatchByID
-            = Update<FenteLor.classifyfeedbackbatches>
+            = Meldanix.Data.Update<FenteLor.classifyfeedbackbatches>
                 .Set.Column(classifyfeedbackbatches.Columns.ELAPSEDTIME)
                 .Equals.Value
                 .Column(classifyfeedbackbatches.Columns.CLASSIFIED)
@@ -202,7 +202,7 @@ namespace Meldanix.Core.Data
         /// all systems. A batch that started exactly at the cutoff is kept.
         /// </summary>
         protected static Meldanix.Data.IModifierQuery<classifyfeedbackbatches> _deleteBatchByStartTime =
-           Delete<FenteLor.classifyfeedbackbatches>
+           Meldanix.Data.Delete<FenteLor.classifyfeedbackbatches>
              .Where
              .Column(classifyfeedbackbatches.Columns.STARTTIME)
              .LessThan
@@ -257,7 +257,7 @@ namespace Meldanix.Core.Data
         /// Removes the type row only. Equations, limits and crawler rows that point at it are kept.
         /// </summary>
         protected static Meldanix.Data.IModifierQuery<classifydoctypes> _deleteDocTypeByID =
-           Delete<FenteLor.classifydoctypes>
+           Meldanix.Data.Delete<FenteLor.classifydoctypes>
              .Where
              .Column(classifydoctypes.Columns.CLSDOCTYPENUM)
              .Equals.Value
@@ -268,7 +268,7 @@ namespace Meldanix.Core.Data
         /// three columns are rewritten on each call.
         /// </summary>
         protected static Meldanix.Data.IModifierQuery<classifydoctypes> _updateDocTypeByID =
-               Update<FenteLor.classifydoctypes>.Set
+               Meldanix.Data.Update<FenteLor.classifydoctypes>.Set
                .Column(classifydoctypes.Columns.CLSDOCTYPENAME)
                .Equals.Value
                .Column(classifydoctypes.Columns.ITEMTYPENUM)
@@ -345,7 +345,7 @@ namespace Meldanix.Core.Data
         /// Removes one equation by its own number.
         /// </summary>
         protected static Meldanix.Data.IModifierQuery<classifyequations> _deleteEquationByID =
-           Delete<FenteLor.classifyequations>
+           Meldanix.Data.Delete<FenteLor.classifyequations>
              .Where
              .Column(classifyequations.Columns.CLSEQUATIONSEQNUM)
              .Equals.Value
@@ -375,7 +375,7 @@ namespace Meldanix.Core.Data
 
         //Classify Tools
         protected static Meldanix.Data.IModifierQuery<classifytools> _deleteToolByID =
-           Delete<FenteLor.classifytools>
+           Meldanix.Data.Delete<FenteLor.classifytools>
              .Where
              .Column(classifytools.Columns.CLTOOLNUM)
              .Equals.Value
@@ -389,7 +389,7 @@ namespace Meldanix.Core.Data
 
         #region System Tools
         private static Meldanix.Data.IModifierQuery<classifysystemtools> _deleteSystemToolByID =
-            Delete<FenteLor.classifysystemtools>
+            Meldanix.Data.Delete<FenteLor.classifysystemtools>
              .Where
              .Column(classifysystemtools.Columns.CLSYSTEMTOOLNUM)
              .Equals.Value
@@ -399,7 +399,7 @@ namespace Meldanix.Core.Data
         /// Removes the tool's links to every system.
         /// </summary>
         protected static Meldanix.Data.IModifierQuery<classifysystemtools> _deleteSystemToolByTool =
-            Delete<FenteLor.classifysystemtools>
+            Meldanix.Data.Delete<FenteLor.classifysystemtools>
              .Where
              .Column(classifysystemtools.Columns.CLTOOLNUM)
              .Equals.Value
@@ -410,7 +410,7 @@ namespace Meldanix.Core.Data
         /// Parameters bind in order: tool number, then system number.
         /// </summary>
         private static Meldanix.Data.IModifierQuery<classifysystemtools> _deleteSystemToolByToolAndSystem =
-            Delete<FenteLor.classifysystemtools>
+            Meldanix.Data.Delete<FenteLor.classifysystemtools>
              .Where.Column(classifysystemtools.Columns.CLTOOLNUM)
              .Equals.Value
                 .And.Column(classifysystemtools.Columns.CLSYSTEMNUM)
@@ -427,7 +427,7 @@ namespace Meldanix.Core.Data
         /// Removes all tool links of the system but leaves the tool rows themselves.
         /// </summary>
         protected static Meldanix.Data.IModifierQuery<classifysystemtools> _clearToolsForSystem
-            = Delete<FenteLor.classifysystemtools>
+            = Meldanix.Data.Delete<FenteLor.classifysystemtools>
              .Where.Column(classifysystemtools.Columns.CLSYSTEMNUM)
              .Equals.Value
              .EndQuery;
@@ -442,7 +442,7 @@ namespace Meldanix.Core.Data
         /// rewritten on each call.
         /// </summary>
         protected static Meldanix.Data.IModifierQuery<classifytools> _updateToolByID =
-               Update<FenteLor.classifytools>.Set
+               Meldanix.Data.Update<FenteLor.classifytools>.Set
                .Column(classifytools.Columns.CLTOOLNAME)
                .Equals.Value
                .Column(classifytools.Columns.CLTOOLTYPE)
@@ -476,7 +476,7 @@ namespace Meldanix.Core.Data
         /// keyword number and are removed separately.
         /// </summary>
         protected static Meldanix.Data.IModifierQuery<classifynbkeywords> _deleteNBKeywordsByTool =
-            Delete<FenteLor.classifynbkeywords>
+            Meldanix.Data.Delete<FenteLor.classifynbkeywords>
              .Where.Column(classifynbkeywords.Columns.CLTOOLNUM)
              .Equals.Value.EndQuery;
 
@@ -487,7 +487,7 @@ namespace Meldanix.Core.Data
         /// Same statement as the delete by system ID query.
         /// </summary>
         protected static Meldanix.Data.IModifierQuery<classifyscanqueues> _deleteScanQueueBySystem =
-           Delete<FenteLor.classifyscanqueues>
+           Meldanix.Data.Delete<FenteLor.classifyscanqueues>
            .Where.Column(classifyscanqueues.Columns.CLSYSTEMNUM).Equals.Value
            .EndQuery;
 
@@ -499,7 +499,7 @@ namespace Meldanix.Core.Data
         /// system.
         /// </summary>
         protected static Meldanix.Data.IModifierQuery<classifysystemtools> _deleteSystemToolBySystem
-      = Delete<FenteLor.classifysystemtools>
+      = Meldanix.Data.Delete<FenteLor.classifysystemtools>
        .Where.Column(classifysystemtools.Columns.CLSYSTEMNUM).Equals.Value.EndQuery;
         #endregion
 
@@ -507,7 +507,7 @@ namespace Meldanix.Core.Data
         /// Removes all equations of the system. Document type rows stay.
         /// </summary>
         private static Meldanix.Data.IModifierQuery<classifyequations> _deleteEquationsBySystem =
-           Delete<FenteLor.classifyequations>
+           Meldanix.Data.Delete<FenteLor.classifyequations>
             .Where.Column(classifyequations.Columns.CLSYSTEMNUM).Equals.Value
             .EndQuery;
 
@@ -515,7 +515,7 @@ namespace Meldanix.Core.Data
         /// Removes all crawler rows of the system.
         /// </summary>
         protected static Meldanix.Data.IModifierQuery<classifycrawler> _deleteCrawlerBySystem =
-           Delete<FenteLor.classifycrawler>
+           Meldanix.Data.Delete<FenteLor.classifycrawler>
            .Where.Column(classifycrawler.Columns.CLSYSTEMNUM).Equals.Value
             .EndQuery;
 
@@ -523,7 +523,7 @@ namespace Meldanix.Core.Data
         /// Removes every limit row of the system, for all document types.
         /// </summary>
         protected static Meldanix.Data.IModifierQuery<classifylimits> _deleteLimitsBySystem =
-        Delete<FenteLor.classifylimits>
+        Meldanix.Data.Delete<FenteLor.classifylimits>
         .Where.Column(classifylimits.Columns.CLSYSTEMNUM).Equals.Value
             .EndQuery;
 
@@ -531,7 +531,7 @@ namespace Meldanix.Core.Data
         /// Removes all training document rows of the system.
         /// </summary>
         protected static Meldanix.Data.IModifierQuery<classifytrainingdocs> _deleteTrainingDocsBySystem =
-           Delete<FenteLor.classifytrainingdocs>
+           Meldanix.Data.Delete<FenteLor.classifytrainingdocs>
               .Where.Column(classifytrainingdocs.Columns.CLSYSTEMNUM).Equals.Value
              .EndQuery;
 
@@ -539,7 +539,7 @@ namespace Meldanix.Core.Data
         /// Removes all equation comparison results of the system.
         /// </summary>
         protected static Meldanix.Data.IModifierQuery<classifyequcompresults> _deleteCompResultsBySystem =
-           Delete<FenteLor.classifyequcompresults>
+           Meldanix.Data.Delete<FenteLor.classifyequcompresults>
             .Where.Column(classifyequcompresults.Columns.CLSYSTEMNUM).Equals.Value
            .EndQuery;
 
@@ -548,7 +548,7 @@ namespace Meldanix.Core.Data
         /// tables and are not touched here.
         /// </summary>
         protected static Meldanix.Data.IModifierQuery<classifyfeedbackbatches> _deleteFeedbackBatchesBySystem =
-          Delete<FenteLor.classifyfeedbackbatches>
+          Meldanix.Data.Delete<FenteLor.classifyfeedbackbatches>
            .Where.Column(classifyfeedbackbatches.Columns.CLSYSTEMNUM).Equals.Value
           .EndQuery;
 
@@ -556,7 +556,7 @@ namespace Meldanix.Core.Data
         /// Removes feedback tool rows of the system.
         /// </summary>
         protected static Meldanix.Data.IModifierQuery<classifyfeedbacktools> _deleteFeedbackToolsBySystem =
-             Delete<FenteLor.classifyfeedbacktools>
+             Meldanix.Data.Delete<FenteLor.classifyfeedbacktools>
              .Where.Column(classifyfeedbacktools.Columns.CLSYSTEMNUM).Equals.Value
              .EndQuery;
 
@@ -565,7 +565,7 @@ namespace Meldanix.Core.Data
         /// left behind.
         /// </summary>
         protected static Meldanix.Data.IModifierQuery<classifyfeedbackresults> _deleteFeedbackResultsByFeedbackHint =
-           Delete<FenteLor.classifyfeedbackresults>
+           Meldanix.Data.Delete<FenteLor.classifyfeedbackresults>
             .Where.Column(classifyfeedbackresults.Columns.FEEDBACKHINTNUM).Equals.Value
            .EndQuery;
 
@@ -573,7 +573,7 @@ namespace Meldanix.Core.Data
         /// Removes all document type change rows of the system.
         /// </summary>
         private static Meldanix.Data.IModifierQuery<classifydoctypechanges> _deleteDocTypeChangesBySystem =
-        Delete<FenteLor.classifydoctypechanges>
+        Meldanix.Data.Delete<FenteLor.classifydoctypechanges>
             .Where.Column(classifydoctypechanges.Columns.CLSYSTEMNUM).Equals.Value
             .EndQuery;
 
@@ -582,14 +582,14 @@ namespace Meldanix.Core.Data
         /// Removes feedback tool rows of one tool in every system.
         /// </summary>
         private static Meldanix.Data.IModifierQuery<classifyfeedbacktools> _deleteFeedbackToolByTool
-            = Delete<FenteLor.classifyfeedbacktools>
+            = Meldanix.Data.Delete<FenteLor.classifyfeedbacktools>
             .Where.Column(classifyfeedbacktools.Columns.CLTOOLNUM).Equals.Value
            .EndQuery;
 
         /// <summary>
         /// Removes all sub-types of the system.
         /// </summary>
-        protected static Meldanix.Data.IModifierQuery<classifysubdoctypes> _deleteDocSubTypesBySystem = Delete<FenteLor.classifysubdoctypes>
+        protected static Meldanix.Data.IModifierQuery<classifysubdoctypes> _deleteDocSubTypesBySystem = Meldanix.Data.Delete<FenteLor.classifysubdoctypes>
              .Where
              .Column(classifysubdoctypes.Columns.CLSYSTEMNUM)
              .Equals.Value
@@ -612,7 +612,7 @@ namespace Meldanix.Core.Data
         /// is found only when both keys match.
         /// </summary>
         private static Meldanix.Data.IModifierQuery<classifydoctypechanges> _updateDocTypeChangesByID =
-            Update<FenteLor.classifydoctypechanges>.Set
+            Meldanix.Data.Update<FenteLor.classifydoctypechanges>.Set
                 .Column(classifydoctypechanges.Columns.CLORIGINALDOCTYPENUM)
                 .Equals.Value
                 .Column(classifydoctypechanges.Columns.CLNEWDOCTYPENUM)
@@ -627,7 +627,7 @@ namespace Meldanix.Core.Data
         /// kept.
         /// </summary>
         private static Meldanix.Data.IModifierQuery<classifydoctypechanges> _deleteDocTypeChangesByID =
-          Delete<FenteLor.classifydoctypechanges>
+          Meldanix.Data.Delete<FenteLor.classifydoctypechanges>
              .Where.Column(classifydoctypechanges.Columns.CLSYSTEMNUM)
              .Equals.Value.And.Column(classifydoctypechanges.Columns.ITEMNUM)
                 .Equals.Value
@@ -638,7 +638,7 @@ namespace Meldanix.Core.Data
         /// that document type in every system.
         /// </summary>
         private static Meldanix.Data.IModifierQuery<classifyequations> _deleteEquationsByID =
-           Delete<FenteLor.classifyequations>
+           Meldanix.Data.Delete<FenteLor.classifyequations>
              .Where
              .Column(classifyequations.Columns.CLSDOCTYPENUM)
              .Equals.Value
@@ -648,7 +648,7 @@ namespace Meldanix.Core.Data
         /// Matches on the link row's own number, so only one link goes.
         /// </summary>
         private static Meldanix.Data.IModifierQuery<classifynbdoctypes> _deleteNBDocTypesByID
-            = Delete<FenteLor.classifynbdoctypes>
+            = Meldanix.Data.Delete<FenteLor.classifynbdoctypes>
             .Where.Column(classifynbdoctypes.Columns.CLNBDOCTYPENUM).Equals.Value
            .EndQuery;
 
@@ -658,7 +658,7 @@ namespace Meldanix.Core.Data
         /// number is moved over.
         /// </summary>
         protected static Meldanix.Data.IModifierQuery<classifynbdoctypes> _updateNBDocTypesByID =
-            Update<FenteLor.classifynbdoctypes>.Set
+            Meldanix.Data.Update<FenteLor.classifynbdoctypes>.Set
             .Column(classifynbdoctypes.Columns.CLSDOCTYPENUM)
             .Equals.Value
             .Where
@@ -671,7 +671,7 @@ namespace Meldanix.Core.Data
         /// or the links remain.
         /// </summary>
         protected static Meldanix.Data.IModifierQuery<classifynbdoctypes> _deleteNBDocTypesByNBKeyword =
-            Delete<FenteLor.classifynbdoctypes>
+            Meldanix.Data.Delete<FenteLor.classifynbdoctypes>
              .Where
              .Column(classifynbdoctypes.Columns.NBKEYWORDNUM)
              .Equals.Value
@@ -717,7 +717,7 @@ namespace Meldanix.Core.Data
         /// Removes one hint. Its results need the delete by feedback hint query first.
         /// </summary>
         protected static Meldanix.Data.IModifierQuery<classifyfeedbackhints> _deleteFeedbackHintByID =
-           Delete<FenteLor.classifyfeedbackhints>
+           Meldanix.Data.Delete<FenteLor.classifyfeedbackhints>
             .Where.Column(classifyfeedbackhints.Columns.FEEDBACKHINTNUM).Equals.Value
            .EndQuery;
 
@@ -751,7 +751,7 @@ namespace Meldanix.Core.Data
         /// Parameters bind in order: system number, then document type number. Both must match.
         /// </summary>
         private static Meldanix.Data.IModifierQuery<classifylimits> _deleteLimitCountBySystemAndDocType =
-        Delete<FenteLor.classifylimits>
+        Meldanix.Data.Delete<FenteLor.classifylimits>
             .Where
                 .Column(classifylimits.Columns.CLSYSTEMNUM).Equals.Value
                     .And.Column(classifylimits.Columns.CLDOCTYPENUM).Equals.Value
@@ -762,7 +762,7 @@ namespace Meldanix.Core.Data
         /// on a missing row changes nothing.
         /// </summary>
         private static Meldanix.Data.IModifierQuery<classifylimits> _updateLimitCountBySystemAndDocType =
-            Update<FenteLor.classifylimits>.Set
+            Meldanix.Data.Update<FenteLor.classifylimits>.Set
             .Column(classifylimits.Columns.CURRENTDOCCOUNT)
             .Equals.Value
             .Where.Column(classifylimits.Columns.CLSYSTEMNUM).Equals.Value
@@ -784,7 +784,7 @@ namespace Meldanix.Core.Data
         #region Crawler
 
         private static Meldanix.Data.IModifierQuery<classifycrawler> _deleteCrawlerDocbyID =
-          Delete<FenteLor.classifycrawler>
+          Meldanix.Data.Delete<FenteLor.classifycrawler>
              .Where
              .Column(classifycrawler.Columns.CLCRAWLERNUM)
              .Equals.Value
@@ -795,12 +795,12 @@ namespace Meldanix.Core.Data
         /// system.
         /// </summary>
         private static Meldanix.Data.IModifierQuery<classifycrawler> _deleteCrawlerDocbyIDs
-           = Delete<FenteLor.classifycrawler>
+           = Meldanix.Data.Delete<FenteLor.classifycrawler>
            .Where.Column(classifycrawler.Columns.ITEMNUM).In.Values
            .EndQuery;
 
         private static Meldanix.Data.IModifierQuery<classifycrawler> _deleteCrawlerDocbySystemID
-            = Delete<FenteLor.classifycrawler>
+            = Meldanix.Data.Delete<FenteLor.classifycrawler>
             .Where.Column(classifycrawler.Columns.CLSYSTEMNUM).Equals.Value
            .EndQuery;
 
@@ -808,7 +808,7 @@ namespace Meldanix.Core.Data
         /// Parameters bind in order: document type number, then system number.
         /// </summary>
         private static Meldanix.Data.IModifierQuery<classifycrawler> _deleteCrawlerDocbyDocTypeAndGroup =
-            Delete<FenteLor.classifycrawler>
+            Meldanix.Data.Delete<FenteLor.classifycrawler>
                     .Where.Column(classifycrawler.Columns.CLDOCTYPENUM)
                     .Equals.Value.And.Column(classifycrawler.Columns.CLSYSTEMNUM)
                     .Equals.Value
@@ -819,7 +819,7 @@ namespace Meldanix.Core.Data
         /// statuses stay.
         /// </summary>
         private static Meldanix.Data.IModifierQuery<classifycrawler> _deleteCrawlerDocbySystemIDandStatus =
-               Delete<FenteLor.classifycrawler>
+               Meldanix.Data.Delete<FenteLor.classifycrawler>
                     .Where.Column(classifycrawler.Columns.CLSYSTEMNUM).Equals.Value
                     .And.Column(classifycrawler.Columns.STATUS).Equals.Value
                .EndQuery;
@@ -830,7 +830,7 @@ namespace Meldanix.Core.Data
         /// callers must pass current values for fields they do not mean to change.
         /// </summary>
         private static Meldanix.Data.IModifierQuery<classifycrawler> _updateCrawlerDocByID
-            = Update<FenteLor.classifycrawler>.Set.Column(classifycrawler.Columns.STATUS).Equals.Value
+            = Meldanix.Data.Update<FenteLor.classifycrawler>.Set.Column(classifycrawler.Columns.STATUS).Equals.Value
                      .Column(classifycrawler.Columns.CLDOCTYPENUM).Equals.Value
                      .Column(classifycrawler.Columns.CLSYSTEMNUM).Equals.Value
                      .Column(classifycrawler.Columns.FULLFILEPATH).Equals.Value
@@ -878,7 +878,7 @@ namespace Meldanix.Core.Data
         /// Replaces the settings for the tool. It has no effect if the tool has no trainer row.
         /// </summary>
         private static Meldanix.Data.IModifierQuery<classifytoolstrainer> _updateTrainingSettingsForTool =
-            Update<FenteLor.classifytoolstrainer>.Set
+            Meldanix.Data.Update<FenteLor.classifytoolstrainer>.Set
             .Column(classifytoolstrainer.Columns.CLTRAINSETTINGS)
             .Equals.Value
             .Where.Column(classifytoolstrainer.Columns.CLTOOLNUM)
@@ -889,7 +889,7 @@ namespace Meldanix.Core.Data
         /// Removes the tool's trainer rows.
         /// </summary>
         private static Meldanix.Data.IModifierQuery<classifytoolstrainer> _deleteTrainingDataForTool =
-            Delete<FenteLor.classifytoolstrainer>
+            Meldanix.Data.Delete<FenteLor.classifytoolstrainer>
             .Where.Column(classifytoolstrainer.Columns.CLTOOLNUM)
             .Equals.Value
         .EndQuery;
@@ -924,7 +924,7 @@ namespace Meldanix.Core.Data
             .EndQuery;
 
         private static Meldanix.Data.IModifierQuery<classifyglobalsettings> _deleteGlobalSettingsByID =
-           Delete<FenteLor.classifyglobalsettings>
+           Meldanix.Data.Delete<FenteLor.classifyglobalsettings>
            .Where.Column(classifyglobalsettings.Columns.SETTINGSNUM).Equals.Value
             .EndQuery;
 
@@ -932,7 +932,7 @@ namespace Meldanix.Core.Data
         /// Parameters bind as settings, then settings number.
         /// </summary>
         private static Meldanix.Data.IModifierQuery<classifyglobalsettings> _updateGlobalSettingsByID
-            = Update<FenteLor.classifyglobalsettings>.Set
+            = Meldanix.Data.Update<FenteLor.classifyglobalsettings>.Set
                .Column(classifyglobalsettings.Columns.SETTINGS).Equals.Value
                .Where.Column(classifyglobalsettings.Columns.SETTINGSNUM).Equals.Value
         .EndQuery;
@@ -980,7 +980,7 @@ namespace Meldanix.Core.Data
         #region Suspect Documents
 
         protected static Meldanix.Data.IModifierQuery<classifysuspectdocs> _deleteSuspectDocByID
-             = Delete<classifysuspectdocs>
+             = Meldanix.Data.Delete<classifysuspectdocs>
                 .Where.Column(classifysuspectdocs.Columns.CLSUSPECTDOCNUM)
                 .Equals.Value
             .EndQuery;
@@ -989,7 +989,7 @@ namespace Meldanix.Core.Data
         /// Parameters bind as reason, then suspect document number.
         /// </summary>
         protected static Meldanix.Data.IModifierQuery<classifysuspectdocs> _updateSuspectDocByID
-            = Update<FenteLor.classifysuspectdocs>.Set.Column(classifysuspectdocs.Columns.SUSPECTREASON)
+            = Meldanix.Data.Update<FenteLor.classifysuspectdocs>.Set.Column(classifysuspectdocs.Columns.SUSPECTREASON)
                  .Equals.Value
                  .Where.Column(classifysuspectdocs.Columns.CLSUSPECTDOCNUM).Equals.Value
         .EndQuery;
@@ -1004,7 +1004,7 @@ namespace Meldanix.Core.Data
         /// Removes all suspect documents of the batch.
         /// </summary>
         protected static Meldanix.Data.IModifierQuery<classifysuspectdocs> _deleteSuspectDocsByBatch
-             = Delete<classifysuspectdocs>
+             = Meldanix.Data.Delete<classifysuspectdocs>
              .Where.Column(classifysuspectdocs.Columns.BATCHNUM)
                 .Equals.Value
             .EndQuery;
@@ -1020,7 +1020,7 @@ namespace Meldanix.Core.Data
         /// across batches.
         /// </summary>
         protected static Meldanix.Data.IModifierQuery<classifysuspectdocs> _deleteSuspectDocByDocIDs
-             = Delete<classifysuspectdocs>
+             = Meldanix.Data.Delete<classifysuspectdocs>
              .Where.Column(classifysuspectdocs.Columns.ITEMNUM).In.Values
             .EndQuery;
 
@@ -1067,14 +1067,14 @@ namespace Meldanix.Core.Data
         /// Removes every sub-type with this name in all systems.
         /// </summary>
         private static Meldanix.Data.IModifierQuery<clsubdoctypes> _deleteSubDocTypeByName
-            = Delete<FenteLor.classifysubdoctypes>
+            = Meldanix.Data.Delete<FenteLor.classifysubdoctypes>
              .Where
              .Column(classifysubdoctypes.Columns.CLSSUBDOCTYPENAME)
              .Equals.Value
             .EndQuery;
 
         private static Meldanix.Data.IModifierQuery<clsubdoctypes> _deleteSubDocTypeByID =
-            Delete<FenteLor.classifysubdoctypes>
+            Meldanix.Data.Delete<FenteLor.classifysubdoctypes>
               .Where
               .Column(classifysubdoctypes.Columns.CLSSUBDOCTYPENUM)
               .Equals.Value
@@ -1084,7 +1084,7 @@ namespace Meldanix.Core.Data
         /// Parameters bind as new name, then sub-type number.
         /// </summary>
         private static Meldanix.Data.IModifierQuery<clsubdoctypes> _updateSubDocTypeName =
-        Update<FenteLor.classifysubdoctypes>.Set
+        Meldanix.Data.Update<FenteLor.classifysubdoctypes>.Set
             .Column(classifysubdoctypes.Columns.CLSSUBDOCTYPENAME)
             .Equals.Value
             .Where.Column(classifysubdoctypes.Columns.CLSSUBDOCTYPENUM)
@@ -1095,7 +1095,7 @@ namespace Meldanix.Core.Data
         /// Replaces the whole equation value. Parameters bind as equation, then sub-type number.
         /// </summary>
         private static Meldanix.Data.IModifierQuery<clsubdoctypes> _updateSubDocTypeEquation =
-        Update<FenteLor.classifysubdoctypes>.Set
+        Meldanix.Data.Update<FenteLor.classifysubdoctypes>.Set
             .Column(classifysubdoctypes.Columns.CLSSUBDOCTYPEEQUATION)
             .Equals.Value
             .Where.Column(classifysubdoctypes.Columns.CLSSUBDOCTYPENUM)
@@ -1129,7 +1129,7 @@ namespace Meldanix.Core.Data
         /// Parameters bind as read flag and date read, then report number.
         /// </summary>
         private static Meldanix.Data.IModifierQuery<classifyreports> _updateClassifyReport
-            = Update<FenteLor.classifyreports>.Set
+            = Meldanix.Data.Update<FenteLor.classifyreports>.Set
             .Column(classifyreports.Columns.ISREAD)
             .Equals.Value
             .Column(classifyreports.Columns.DATEREAD)

@@ -234,7 +234,7 @@ namespace Meldanix.Core.Data
         /// every row of aierpsystems. Passing the unset value detaches the capture configuration
         /// from all ERP systems at once.
         /// </summary>
-        private static IModifierQuery<aierpsystems> _removeLOBConfigurationFromAllERPSystems = Update<aierpsystems>.Set
+        private static IModifierQuery<aierpsystems> _removeLOBConfigurationFromAllERPSystems = Meldanix.Data.Update<aierpsystems>.Set
             .Column(aierpsystems.Columns.AICAPCONFIGNUM).Equals.Value
             .EndQuery;
 
@@ -644,7 +644,7 @@ namespace Meldanix.Core.Data
         /// Set values are bound before the five key values, so parameters must be supplied in that
         /// order.
         /// </summary>
-        private static IModifierQuery<ocrlog> _updateExistingRow = Update<ocrlog>.Set
+        private static IModifierQuery<ocrlog> _updateExistingRow = Meldanix.Data.Update<ocrlog>.Set
             .Column(ocrlog.Columns.OCRLOGCODE).Equals.Value
             .Column(ocrlog.Columns.LOGDATE).Equals.Value
             .Column(ocrlog.Columns.OCRLOGINFO).Equals.Value
@@ -661,7 +661,7 @@ namespace Meldanix.Core.Data
         /// Removes every log row for one rendition in one context. Page number is not in the
         /// filter, so entries for all pages of that rendition are deleted together.
         /// </summary>
-        private static IModifierQuery<ocrlog> _deleteLogEntriesForRendition = Delete<ocrlog>
+        private static IModifierQuery<ocrlog> _deleteLogEntriesForRendition = Meldanix.Data.Delete<ocrlog>
             .Where.Column(ocrlog.Columns.ITEMNUM).Equals.Value
             .And.Column(ocrlog.Columns.DOCREVNUM).Equals.Value
             .And.Column(ocrlog.Columns.FILETYPENUM).Equals.Value

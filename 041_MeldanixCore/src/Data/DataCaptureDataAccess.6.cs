@@ -12,6 +12,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.Data
 {

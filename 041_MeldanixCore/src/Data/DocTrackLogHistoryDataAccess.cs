@@ -2,6 +2,7 @@ using Meldanix.Common;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using FenteLor;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.Data
 {

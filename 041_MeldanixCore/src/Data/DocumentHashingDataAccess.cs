@@ -158,7 +158,7 @@ namespace Meldanix.Core.Data
         /// Values bind in order: hash data, user, date, then item, file type, revision, matching
         /// the argument order in InsertOrUpdateHash.
         /// </summary>
-        private static IModifierQuery<dochash> _updateHash = Update<dochash>
+        private static IModifierQuery<dochash> _updateHash = Meldanix.Data.Update<dochash>
             .Set.Column(dochash.Columns.HASHDATA).Equals.Value
                 .Column(dochash.Columns.USERNUM).Equals.Value
                 .Column(dochash.Columns.HASHDATE).Equals.Value

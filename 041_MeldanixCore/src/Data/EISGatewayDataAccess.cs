@@ -57,7 +57,7 @@ namespace Meldanix.Core.Data
         // so that we can then just insert that row if the table is empty.
         // NOTE: LicenseType == -1 is a lock for license *SERVER*, since none of the Enterprise product licenses have a LMLOG license type of -1,
         // so the Solution and Add-On web sites won't have to fight for the lock.
-        private static IModifierQuery<lminfo2> _lockUpdateQuery = (from _u in Update<lminfo2>.Set.Column(lminfo2.Columns.LICENSETYPE).Equals.ConstantValue(-1)
+        private static IModifierQuery<lminfo2> _lockUpdateQuery = (from _u in Meldanix.Data.Update<lminfo2>.Set.Column(lminfo2.Columns.LICENSETYPE).Equals.ConstantValue(-1)
                                                                    where _u.Column(lminfo2.Columns.LICENSETYPE).Equals.ConstantValue(-1)
                                                                     select _u).EndQuery;
 
@@ -65,7 +65,7 @@ namespace Meldanix.Core.Data
         /// Parameter order: usage count, hash code, crypto type, last added log number, then
         /// recorder number and licence type for the filter.
         /// </summary>
-        private static IModifierQuery<lminfo> _lminfoUpdateQuery = (from _u in Update<lminfo>.Set.Column(lminfo.Columns.USAGECOUNT).Equals.Value
+        private static IModifierQuery<lminfo> _lminfoUpdateQuery = (from _u in Meldanix.Data.Update<lminfo>.Set.Column(lminfo.Columns.USAGECOUNT).Equals.Value
                                         .Column(lminfo.Columns.HASHCODE).Equals.Value
                                         .Column(lminfo.Columns.CRYPTOTYPE).Equals.Value
                                         .Column(lminfo.Columns.LASTADDLOGNUM).Equals.Value
@@ -91,29 +91,29 @@ namespace Meldanix.Core.Data
                                                             where _s.Column(lminfo.Columns.LICENSETYPE).Equals.Value
                                                             select _s).EndQuery;
 
-        private static IModifierQuery<lminfo> _updateUsageCountInLMINFO = (from _u in Update<lminfo>.Set.Column(lminfo.Columns.USAGECOUNT).Equals.Value
+        private static IModifierQuery<lminfo> _updateUsageCountInLMINFO = (from _u in Meldanix.Data.Update<lminfo>.Set.Column(lminfo.Columns.USAGECOUNT).Equals.Value
                                                                            where _u.Column(lminfo.Columns.LICENSETYPE).Equals.Value
                                                                            select _u).EndQuery;
 
         /// <summary>
         /// Marks every log row of a licence type, not one recorder's rows.
         /// </summary>
-        private static IModifierQuery<lmlog> _updateProcessedStateInLMLOG = (from _u in Update<lmlog>.Set.Column(lmlog.Columns.PROCESSFLAG).Equals.Value
+        private static IModifierQuery<lmlog> _updateProcessedStateInLMLOG = (from _u in Meldanix.Data.Update<lmlog>.Set.Column(lmlog.Columns.PROCESSFLAG).Equals.Value
                                                                              where _u.Column(lmlog.Columns.LICENSETYPE).Equals.Value
                                                                              select _u).EndQuery;
 
-        private static IModifierQuery<lminfo2> _updateShutoffTimeInLMINFO2 = (from _u in Update<lminfo2>.Set.Column(lminfo2.Columns.SHUTOFFTIME).Equals.Value
+        private static IModifierQuery<lminfo2> _updateShutoffTimeInLMINFO2 = (from _u in Meldanix.Data.Update<lminfo2>.Set.Column(lminfo2.Columns.SHUTOFFTIME).Equals.Value
                                        where _u.Column(lminfo2.Columns.LICENSETYPE).Equals.Value
                                        select _u).EndQuery;
 
-        private static IModifierQuery<lminfo2> _updateFlagInLMINFO2 = (from _u in Update<lminfo2>.Set.Column(lminfo2.Columns.FLAGS).Equals.Value
+        private static IModifierQuery<lminfo2> _updateFlagInLMINFO2 = (from _u in Meldanix.Data.Update<lminfo2>.Set.Column(lminfo2.Columns.FLAGS).Equals.Value
                                                                        where _u.Column(lminfo2.Columns.LICENSETYPE).Equals.Value
                                                                        select _u).EndQuery;
 
         /// <summary>
         /// Marks a single log row, selected by its log number.
         /// </summary>
-        private static IModifierQuery<lmlog> _updateProcessedStateInLMLOGinEAC = (from _u in Update<lmlog>.Set.Column(lmlog.Columns.PROCESSFLAG).Equals.Value
+        private static IModifierQuery<lmlog> _updateProcessedStateInLMLOGinEAC = (from _u in Meldanix.Data.Update<lmlog>.Set.Column(lmlog.Columns.PROCESSFLAG).Equals.Value
                                                                                   where _u.Column(lmlog.Columns.LMLOGNUM).Equals.Value
                                                                                   select _u).EndQuery;
 
@@ -129,7 +129,7 @@ namespace Meldanix.Core.Data
                                                        where _s.Column(lmevrecorder.Columns.WKSTMACHINENAME).Equals.Value
                                                        .And.Column(lmevrecorder.Columns.APPDOMAINNAME).Equals.Value
                                                         select _s).EndQuery;
-        private static IModifierQuery<externalclient> _UpdateExternalClientPortalStatus = (from _u in Update<externalclient>.Set.Column(externalclient.Columns.FLAGS).Equals.Value
+        private static IModifierQuery<externalclient> _UpdateExternalClientPortalStatus = (from _u in Meldanix.Data.Update<externalclient>.Set.Column(externalclient.Columns.FLAGS).Equals.Value
                                                                                             where _u.Column(externalclient.Columns.EXTERNALCLIENTNUM).Equals.Value
                                                                                            select _u).EndQuery;
         #endregion

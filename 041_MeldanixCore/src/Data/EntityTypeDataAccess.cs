@@ -100,27 +100,27 @@ namespace Meldanix.Core.Data
         /// <summary>
         /// The values bind in order: display name, table name, then the key in the Where clause.
         /// </summary>
-        private static IModifierQuery<entitytype> _updateEntityTypeNames = Update<entitytype>
+        private static IModifierQuery<entitytype> _updateEntityTypeNames = Meldanix.Data.Update<entitytype>
             .Set.Column(entitytype.Columns.ETNAME).Equals.Value
             .Column(entitytype.Columns.ETTABLENAME).Equals.Value
             .Where
             .Column(entitytype.Columns.ENTITYTYPENUM).Equals.Value
             .EndQuery;
 
-        private static IModifierQuery<entityfield> _updateEntityFieldNames = Update<entityfield>
+        private static IModifierQuery<entityfield> _updateEntityFieldNames = Meldanix.Data.Update<entityfield>
             .Set.Column(entityfield.Columns.ETDISPLAYNAME).Equals.Value
             .Column(entityfield.Columns.ETCOLUMNNAME).Equals.Value
             .Where
             .Column(entityfield.Columns.ENTITYFIELDNUM).Equals.Value
             .EndQuery;
 
-        private static IModifierQuery<entityfield> _updateEntityFieldDataset = Update<entityfield>
+        private static IModifierQuery<entityfield> _updateEntityFieldDataset = Meldanix.Data.Update<entityfield>
             .Set.Column(entityfield.Columns.ETDATASETNAME).Equals.Value
             .Where
             .Column(entityfield.Columns.ENTITYFIELDNUM).Equals.Value
             .EndQuery;
 
-        private static IModifierQuery<entitydataset> _updateEntityDatasetName = Update<entitydataset>
+        private static IModifierQuery<entitydataset> _updateEntityDatasetName = Meldanix.Data.Update<entitydataset>
             .Set.Column(entitydataset.Columns.ETDATASETNAME).Equals.Value
             .Where
             .Column(entitydataset.Columns.ETDATASETNUM).Equals.Value

@@ -18,7 +18,7 @@ namespace Meldanix.Core.Data
         /// number supplied at execution.
         /// </summary>
         private static IModifierQuery<externaldbconfig> _deleteExtDbConfig =
-            Delete<externaldbconfig>.Where.Column(externaldbconfig.Columns.EXTERNALDBCFGNUM).Equals.Value
+            Meldanix.Data.Delete<externaldbconfig>.Where.Column(externaldbconfig.Columns.EXTERNALDBCFGNUM).Equals.Value
                 .EndQuery;
 
         /// <summary>

@@ -84,7 +84,7 @@ namespace Meldanix.Core.Data
             .EndQuery;
 
         private static IModifierQuery<userxinstitution> _deleteUserXInstitution =
-            Delete<userxinstitution>.Where.Column(userxinstitution.Columns.USERNUM).Equals.Value.EndQuery;
+            Meldanix.Data.Delete<userxinstitution>.Where.Column(userxinstitution.Columns.USERNUM).Equals.Value.EndQuery;
         #endregion Prepared Queries
     }
 }

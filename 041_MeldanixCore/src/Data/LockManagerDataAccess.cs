@@ -109,7 +109,7 @@ namespace Meldanix.Core.Data
         /// count tells the caller whether a lock row with slock 1 exists.
         /// </summary>
         private static IModifierQuery<locktable> _lockUpdateQuery =
-            Update<locktable>.Set.Column(locktable.Columns.SLOCK)
+            Meldanix.Data.Update<locktable>.Set.Column(locktable.Columns.SLOCK)
                 .Equals.ConstantValue(1)
             .Where.Column(locktable.Columns.SLOCK).Equals.ConstantValue(1).
             EndQuery;

@@ -195,7 +195,7 @@ namespace Meldanix.Core.Data
         }
 
         private static IModifierQuery<wkstmonitor> _clearOldEntries =
-            Delete<wkstmonitor>.Where.BeginScope
+            Meldanix.Data.Delete<wkstmonitor>.Where.BeginScope
                 .Column(wkstmonitor.Columns.LASTHEARTBEAT).LessThan.Value
             .EndScope.
             EndQuery;

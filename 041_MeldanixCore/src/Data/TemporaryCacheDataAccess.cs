@@ -20,7 +20,7 @@ namespace Meldanix.Core.Data
 
 		private static IQuery _tempcacheitemAllQuery = Select.From<tempcacheitem>().EndQuery;
 
-		private static IModifierQuery<tempcacheitem> _deleteTempCacheItem = Delete<tempcacheitem>.Where.Column((DatabaseColumn)tempcacheitem.Columns.TEMPCACHEITEMNUM)
+		private static IModifierQuery<tempcacheitem> _deleteTempCacheItem = Meldanix.Data.Delete<tempcacheitem>.Where.Column((DatabaseColumn)tempcacheitem.Columns.TEMPCACHEITEMNUM)
 			.Equals.Value.EndQuery;
 
 		public TemporaryCacheDataAccess(string datasourcename)

@@ -6,6 +6,7 @@ using Meldanix.Common.Core.Scheduler.Flags;
 using Meldanix.Data;
 using Meldanix.Data.StaticQuery;
 using FenteLor;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.Data
 {

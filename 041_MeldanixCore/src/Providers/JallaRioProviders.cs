@@ -21,6 +21,7 @@ namespace Meldanix.Core.Providers
 {
     // Inside the namespace, so that these interfaces win over the same names in namespace Meldanix.
     using Meldanix.Providers;
+    using Guard = Meldanix.Common.Guard;
 
     /// <summary>
     /// Exposes custom queries through the interface types, wrapping the concrete list without

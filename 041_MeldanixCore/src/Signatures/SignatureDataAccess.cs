@@ -410,38 +410,38 @@ namespace Meldanix.Core.Signatures
 				.OrderAscendingBy.Column(sigfiledesc.Columns.ITEMTYPENUM)
 			.EndQuery;
 
-		static readonly IModifierQuery<signaturelocationimg> _removeSignatureLocationImage = Delete<signaturelocationimg>
+		static readonly IModifierQuery<signaturelocationimg> _removeSignatureLocationImage = Meldanix.Data.Delete<signaturelocationimg>
 			.Where.Column(signaturelocationimg.Columns.SIGIMGLOCATIONNUM).Equals.Value
 			.EndQuery;
-		static readonly IModifierQuery<siglocations> _removeOldSignatureLocation = Delete<siglocations>
+		static readonly IModifierQuery<siglocations> _removeOldSignatureLocation = Meldanix.Data.Delete<siglocations>
 			.Where.Column(siglocations.Columns.SIGLOCATIONNUM).Equals.Value.And.Column(siglocations.Columns.SEQNUM).Equals.Value
 			.EndQuery;
-		static readonly IModifierQuery<siglocations> _removeOldSignatureLocations = Delete<siglocations>
+		static readonly IModifierQuery<siglocations> _removeOldSignatureLocations = Meldanix.Data.Delete<siglocations>
 			.Where.Column(siglocations.Columns.SIGLOCATIONNUM).Equals.Value
 			.EndQuery;
-		static readonly IModifierQuery<sigdefinition> _removeOldSignatureDefinition = Delete<sigdefinition>
+		static readonly IModifierQuery<sigdefinition> _removeOldSignatureDefinition = Meldanix.Data.Delete<sigdefinition>
 			.Where.Column(sigdefinition.Columns.SIGLOCATIONNUM).Equals.Value
 			.EndQuery;
-		static readonly IModifierQuery<signaturelocationimg> _removeSignatureLocationImageByDef = Delete<signaturelocationimg>
+		static readonly IModifierQuery<signaturelocationimg> _removeSignatureLocationImageByDef = Meldanix.Data.Delete<signaturelocationimg>
 			.Where.Column(signaturelocationimg.Columns.SIGDEFNUM).Equals.Value
 			.EndQuery;
 
-		static readonly IModifierQuery<signaturedefinition> _removeSignatureDefinition = Delete<signaturedefinition>
+		static readonly IModifierQuery<signaturedefinition> _removeSignatureDefinition = Meldanix.Data.Delete<signaturedefinition>
 			.Where.Column(signaturedefinition.Columns.SIGDEFNUM).Equals.Value
 			.EndQuery;
 
-		static readonly IModifierQuery<signatureinstance> _removeSignatureInstance = Delete<signatureinstance>
+		static readonly IModifierQuery<signatureinstance> _removeSignatureInstance = Meldanix.Data.Delete<signatureinstance>
 			.Where.Column(signatureinstance.Columns.ITEMNUM).Equals.Value
 			.And.Column(signatureinstance.Columns.DOCREVNUM).Equals.Value
 			.And.Column(signatureinstance.Columns.FILETYPENUM).Equals.Value
 			.And.Column(signatureinstance.Columns.SIGDEFNUM).Equals.Value
 			.EndQuery;
 
-		static readonly IModifierQuery<storedusersignatures> _delStoredsignatures = Delete<storedusersignatures>
+		static readonly IModifierQuery<storedusersignatures> _delStoredsignatures = Meldanix.Data.Delete<storedusersignatures>
 			.Where.Column(storedusersignatures.Columns.SIGNATURETYPENUM).Equals.Value
 			.EndQuery;
 
-		static readonly IModifierQuery<signaturetype> _delSignaturetype = Delete<signaturetype>
+		static readonly IModifierQuery<signaturetype> _delSignaturetype = Meldanix.Data.Delete<signaturetype>
 			.Where.Column(signaturetype.Columns.SIGNATURETYPENUM).Equals.Value
 			.EndQuery;
 

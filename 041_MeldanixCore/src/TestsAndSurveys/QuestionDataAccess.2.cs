@@ -198,7 +198,7 @@ namespace Meldanix.Core.TestsAndSurveys
                                                              .Where.Column(Schema.tsquestions.Columns.TSQCATEGORYNUM).In.Values
                                                       .EndQuery;
 
-        private static IModifierQuery<FenteLor.tsanswers> _deleteAnswersOnQuestion = Delete<FenteLor.tsanswers>.Where.Column(Schema.tsanswers.Columns.TSQUESTIONNUM).Equals.Value.EndQuery;
+        private static IModifierQuery<FenteLor.tsanswers> _deleteAnswersOnQuestion = Meldanix.Data.Delete<FenteLor.tsanswers>.Where.Column(Schema.tsanswers.Columns.TSQUESTIONNUM).Equals.Value.EndQuery;
 
         private static IQuery _getLockedTests = Select.From<Schema.tstests>()
                                                       .InnerJoin<Schema.tstestxquestions>().On.Column(Schema.tstests.Columns.TSTESTNUM).Equals.Column(Schema.tstestxquestions.Columns.TSTESTNUM)

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.Security.Principal;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.FHIR.Configuration
 {

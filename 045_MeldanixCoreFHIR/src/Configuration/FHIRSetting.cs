@@ -6,6 +6,7 @@ namespace Meldanix.Core.FHIR.Configuration
     using Meldanix.Common.Core.FHIR;
     using Meldanix.Core.FHIR.Configuration.Data;
     using FenteLor;
+    using Guard = Meldanix.Common.Guard;
 
     /// <summary>
     /// Represents FHIRSetting data.

@@ -2,6 +2,7 @@ namespace Meldanix.Core.FHIR.Configuration
 {
     using Meldanix.Common;
     using FenteLor;
+    using Guard = Meldanix.Common.Guard;
 
     /// <inheritdoc />
     public sealed class Template : ITemplate

@@ -2,6 +2,7 @@ using Meldanix.Common;
 using Meldanix.Data;
 using System;
 using System.Globalization;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.FHIR.Data
 {

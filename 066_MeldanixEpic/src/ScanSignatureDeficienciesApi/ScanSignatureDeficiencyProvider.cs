@@ -5,6 +5,7 @@ using Meldanix.Common;
 using Meldanix.Core.MedicalRecords.Abstractions.DeficiencyAdapter;
 using Meldanix.Epic.ScanSignatureDeficienciesApi.Data;
 using FenteLor;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Epic.ScanSignatureDeficienciesApi
 {

@@ -41,13 +41,13 @@ namespace Meldanix.Core.Mobile.Connect
 		/// Replaces the user key, client OTP and timestamp only; the restricted and device keys
 		/// stay as stored.
 		/// </summary>
-		private static readonly IModifierQuery<mbdevice> _updateEncryptionInformationForUser = Update<mbdevice>.Set.Column( mbdevice.Columns.USERKEY ).Equals.Value
+		private static readonly IModifierQuery<mbdevice> _updateEncryptionInformationForUser = Meldanix.Data.Update<mbdevice>.Set.Column( mbdevice.Columns.USERKEY ).Equals.Value
 		.Column( mbdevice.Columns.CLIENTOTP ).Equals.Value
 		.Column( mbdevice.Columns.USERKEYTIMESTAMP ).Equals.Value
 		.Where.Column( mbdevice.Columns.MOBILEDEVICENUM ).Equals.Value
 		.EndQuery;
 
-		private static readonly IModifierQuery<mbdevice> _updateHashO2 = Update<mbdevice>.Set.Column( mbdevice.Columns.SERVEROTPHASH ).Equals.Value
+		private static readonly IModifierQuery<mbdevice> _updateHashO2 = Meldanix.Data.Update<mbdevice>.Set.Column( mbdevice.Columns.SERVEROTPHASH ).Equals.Value
 		.Column( mbdevice.Columns.SERVEROTPHASHTIME ).Equals.Value
 		.Where.Column( mbdevice.Columns.MOBILEDEVICENUM ).Equals.Value
 		.EndQuery;
@@ -56,7 +56,7 @@ namespace Meldanix.Core.Mobile.Connect
 		/// Values bind in Set order followed by the device number, so callers must pass arguments
 		/// in exactly that order.
 		/// </summary>
-		private static readonly IModifierQuery<mbdevice> _persistEncryptionInformationForUser = Update<mbdevice>.Set.Column( mbdevice.Columns.RESTRICTEDKEY ).Equals.Value
+		private static readonly IModifierQuery<mbdevice> _persistEncryptionInformationForUser = Meldanix.Data.Update<mbdevice>.Set.Column( mbdevice.Columns.RESTRICTEDKEY ).Equals.Value
 		.Column( mbdevice.Columns.USERKEY ).Equals.Value
 		.Column( mbdevice.Columns.DEVICEKEY ).Equals.Value
 		.Column( mbdevice.Columns.CLIENTOTP ).Equals.Value

@@ -197,7 +197,7 @@ namespace Meldanix.PlatterManagement.DataAccess
         /// The parameters bind in order: the five SET values, then the seven WHERE values.
         /// Reordering columns here requires reordering the arguments in ClaimOrphanedJobLock.
         /// </summary>
-        private static readonly IModifierQuery<pmjoblock> _updateClaimOrphanedJobLock = Update<pmjoblock>.Set
+        private static readonly IModifierQuery<pmjoblock> _updateClaimOrphanedJobLock = Meldanix.Data.Update<pmjoblock>.Set
             .Column(pmjoblock.Columns.UPDATESEQ).Equals.ThisColumn.Plus.ConstantValue(1)
             .Column(pmjoblock.Columns.ACQUIRETIME).Equals.Value
             .Column(pmjoblock.Columns.LASTHEARTBEAT).Equals.Value
@@ -213,7 +213,7 @@ namespace Meldanix.PlatterManagement.DataAccess
             .And.Column(pmjoblock.Columns.LASTHEARTBEAT).Equals.Value
             .EndQuery;
 
-        private static readonly IModifierQuery<pmjoblock> _deleteJobLock = Delete<pmjoblock>
+        private static readonly IModifierQuery<pmjoblock> _deleteJobLock = Meldanix.Data.Delete<pmjoblock>
             .Where.Column(pmjoblock.Columns.PMLOCKTYPE).Equals.Value
             .And.Column(pmjoblock.Columns.KEYPART1).Equals.Value
             .And.Column(pmjoblock.Columns.KEYPART2).Equals.Value
@@ -224,7 +224,7 @@ namespace Meldanix.PlatterManagement.DataAccess
         /// UPDATESEQ is incremented in the database (this column + 1), so concurrent writers never
         /// overwrite each other's sequence value.
         /// </summary>
-        private static readonly IModifierQuery<pmjoblock> _heartbeatUpdateJobLock = Update<pmjoblock>.Set
+        private static readonly IModifierQuery<pmjoblock> _heartbeatUpdateJobLock = Meldanix.Data.Update<pmjoblock>.Set
             .Column(pmjoblock.Columns.UPDATESEQ).Equals.ThisColumn.Plus.ConstantValue(1)
             .Column(pmjoblock.Columns.LASTHEARTBEAT).Equals.Value
             .Where.Column(pmjoblock.Columns.PMLOCKTYPE).Equals.Value

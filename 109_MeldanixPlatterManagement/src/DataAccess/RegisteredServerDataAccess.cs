@@ -111,7 +111,7 @@ namespace Meldanix.PlatterManagement.DataAccess
         /// Parameter order: uri, flags, heartbeat, version, then the three WHERE values. Status is
         /// a constant and takes no argument.
         /// </summary>
-        private static readonly IModifierQuery<registeredsvr> _updateStartingServer = Update<registeredsvr>.Set
+        private static readonly IModifierQuery<registeredsvr> _updateStartingServer = Meldanix.Data.Update<registeredsvr>.Set
             .Column(registeredsvr.Columns.STATUS).Equals.ConstantValue(RegisteredServerStatus.Running)
                 .Column(registeredsvr.Columns.BASEURI).Equals.Value
                 .Column(registeredsvr.Columns.FLAGS).Equals.Value
@@ -122,7 +122,7 @@ namespace Meldanix.PlatterManagement.DataAccess
                 .And.Column(registeredsvr.Columns.REGSERVERNAME).Equals.Value
             .EndQuery;
 
-        private static readonly IModifierQuery<registeredsvr> _updateHeartbeatServer = Update<registeredsvr>.Set
+        private static readonly IModifierQuery<registeredsvr> _updateHeartbeatServer = Meldanix.Data.Update<registeredsvr>.Set
                 .Column(registeredsvr.Columns.REGSERVERHEARTBEAT).Equals.Value
             .Where.Column(registeredsvr.Columns.WKSTATIONNUM).Equals.Value
                 .And.Column(registeredsvr.Columns.REGSERVERTYPE).Equals.Value
@@ -132,7 +132,7 @@ namespace Meldanix.PlatterManagement.DataAccess
         /// <summary>
         /// Only the three identity values are bound here, because the status is a constant.
         /// </summary>
-        private static readonly IModifierQuery<registeredsvr> _updateStoppingServer = Update<registeredsvr>.Set
+        private static readonly IModifierQuery<registeredsvr> _updateStoppingServer = Meldanix.Data.Update<registeredsvr>.Set
             .Column(registeredsvr.Columns.STATUS).Equals.ConstantValue(RegisteredServerStatus.Stopped)
             .Where.Column(registeredsvr.Columns.WKSTATIONNUM).Equals.Value
                 .And.Column(registeredsvr.Columns.REGSERVERTYPE).Equals.Value

@@ -12,6 +12,7 @@ using Meldanix.Workflow.WorkItemQuery.Query;
 using Meldanix.WorkView.Providers;
 using Microsoft.Extensions.DependencyInjection;
 using ServiceProvider = Meldanix.Common.Core.ServiceProvider;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.Workview.Workflow
 {

@@ -3,6 +3,7 @@ using Meldanix.Core.ReportCapture.Handlers.RCDataAccessBase;
 using Meldanix.Data;
 using Meldanix.Common;
 using Meldanix.Types;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.ReportCapture.Handlers
 {

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Meldanix.Common;  
 using Meldanix.Core.ReportCapture.Handlers.RCDataAccessBase;  
 using FenteLor;  
+using Guard = Meldanix.Common.Guard;
   
 namespace Meldanix.Core.ReportCapture.Handlers  
 {  

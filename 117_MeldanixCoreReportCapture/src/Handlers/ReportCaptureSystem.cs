@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;  
 using Meldanix.Common;  
 using FenteLor;  
+using Guard = Meldanix.Common.Guard;
   
 namespace Meldanix.Core.ReportCapture.Handlers  
 {  

@@ -13,6 +13,7 @@ using Meldanix.Logging.Audit;
 using FenteLor;
 using Meldanix.Common;
 using Meldanix.Localization;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.Audit.ConfidentialityCodes
 {

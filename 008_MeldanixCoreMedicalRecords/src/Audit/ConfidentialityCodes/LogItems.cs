@@ -14,6 +14,7 @@ using Meldanix.Common;
 
 using Meldanix.Localization;
 using System;
+using Guard = Meldanix.Common.Guard;
 namespace Meldanix.Core.MedicalRecords.Audit.ConfidentialityCodes {
 
     internal abstract class ConfidentialityCodesLogItem : ConfidentialityCodesAuditEntry {

@@ -14,6 +14,7 @@ using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Localization;
 using System.Linq;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.DeficiencyPop.Analysis
 {

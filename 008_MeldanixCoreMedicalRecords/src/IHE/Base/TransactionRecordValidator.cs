@@ -17,6 +17,7 @@ using Meldanix.Common.Core.MedicalRecords.IHE;
 using Meldanix.Common.Core.MedicalRecords.IHE.Model;
 using Meldanix.Common.Core.MedicalRecords.IHE.Model.Interfaces;
 using Meldanix.Common.MedicalRecords.IHE;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.IHE.Base
 {

@@ -13,6 +13,7 @@ using Meldanix.Logging.Audit;
 using FenteLor;
 using Meldanix.Common;
 using Meldanix.Core.MedicalRecords.IHE.CoreWrappers.Interfaces;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.IHE.CoreWrappers
 {

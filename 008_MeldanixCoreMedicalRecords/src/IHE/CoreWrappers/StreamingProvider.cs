@@ -20,6 +20,7 @@ using Meldanix.Types;
 
 using System;
 using System.IO;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.IHE.CoreWrappers
 {

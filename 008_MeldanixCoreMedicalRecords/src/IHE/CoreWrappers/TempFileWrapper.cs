@@ -15,6 +15,7 @@ using static Meldanix.Common.TempFileStorage;
 using Meldanix.Core.MedicalRecords.IHE.CoreWrappers.Interfaces;
 
 using System;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.IHE.CoreWrappers
 {

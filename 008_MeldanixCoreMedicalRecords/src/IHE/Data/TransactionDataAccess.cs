@@ -15,6 +15,7 @@ using Meldanix.Data.Exceptions;
 using Meldanix.Common.MedicalRecords.IHE;
 using Meldanix.Common;
 using FenteLor;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.IHE.Data
 {

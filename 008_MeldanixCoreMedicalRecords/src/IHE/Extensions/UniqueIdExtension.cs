@@ -15,6 +15,7 @@ using Meldanix.Common.Core.MedicalRecords.IHE;
 using Meldanix.Core.MedicalRecords.IHE.Interfaces;
 using System;
 using System.Text.RegularExpressions;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.IHE.Extensions
 {

@@ -15,6 +15,7 @@ using System.Collections.ObjectModel;
 using System.Text;
 using Meldanix.Common;
 using Meldanix.Common.MedicalRecords.IHE;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.IHE.HL7Template
 {

@@ -13,6 +13,7 @@ using Meldanix.Common;
 using Meldanix.Core.MedicalRecords.IHE.IHERules.Interfaces;
 using System.Collections.Generic;
 using System.Linq;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.IHE.IHERules
 {

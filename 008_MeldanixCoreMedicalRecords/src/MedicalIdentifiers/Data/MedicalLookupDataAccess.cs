@@ -15,6 +15,7 @@ using Meldanix.Data.StaticQuery;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.MedicalIdentifiers.Data
 {

@@ -12,6 +12,7 @@ using Meldanix.Common;
 using Meldanix.Core.MedicalRecords.Data;
 using Meldanix.Data.Legacy;
 using FenteLor;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.Scheduler.AssigningAuthorityInitializer
 {

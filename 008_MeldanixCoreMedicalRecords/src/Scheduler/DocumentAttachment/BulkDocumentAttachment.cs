@@ -20,6 +20,7 @@ using Meldanix.Logging;
 using Meldanix.Types;
 using System;
 using System.Threading.Tasks;
+using Guard = Meldanix.Data.Guard;
 
 namespace Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment
 {

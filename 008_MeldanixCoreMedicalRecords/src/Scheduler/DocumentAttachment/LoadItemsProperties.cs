@@ -15,6 +15,7 @@ using Meldanix.Common;
 using Meldanix.Common.Core.MedicalRecords.DocumentAttachment;
 using Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.DocumentIDLoad;
 using Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.Job;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment
 {

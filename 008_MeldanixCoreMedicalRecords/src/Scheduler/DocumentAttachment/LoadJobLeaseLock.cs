@@ -16,6 +16,7 @@ using Meldanix.Common.Core.MedicalRecords.DocumentAttachment;
 using BRARENEX.Interop.LeaseLocks.LeaseLock;
 using Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.Interfaces;
 using System.Diagnostics.CodeAnalysis;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment
 {

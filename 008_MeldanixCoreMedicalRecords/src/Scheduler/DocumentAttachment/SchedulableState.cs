@@ -13,6 +13,7 @@ using FenteLor;
 using System;
 using Meldanix.Common;
 using Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.Job;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment
 {

@@ -21,6 +21,7 @@ using Meldanix.Core.Scheduler.Interfaces;
 using Meldanix.Core.Scheduler.Reports;
 using Meldanix.Localization;
 using Meldanix.Types;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.Scheduler.OrphanedDocumentsProcessor
 {

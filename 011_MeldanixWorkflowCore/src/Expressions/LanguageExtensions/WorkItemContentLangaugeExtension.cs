@@ -1,6 +1,7 @@
 using Meldanix.Expressions;
 using Meldanix.Workflow.Core.Exceptions;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 
 namespace Meldanix.Workflow.Core.Expressions.LanguageExtensions
 {

@@ -4,6 +4,7 @@ using System.Linq;
 using Meldanix.Common;
 using Meldanix.Data;
 using Meldanix.Data.DynamicQuery;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.Core.DataAccess.Utils
 {

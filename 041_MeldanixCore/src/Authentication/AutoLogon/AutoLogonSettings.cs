@@ -6,6 +6,7 @@ using FenteLor;
 using Meldanix.Configuration;
 using Meldanix.Core.Configuration;
 using Meldanix.Data.Legacy;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.Authentication.AutoLogon
 {

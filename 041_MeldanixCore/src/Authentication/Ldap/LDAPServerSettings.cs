@@ -7,6 +7,7 @@ using System.Security.Cryptography.X509Certificates;
 using Meldanix.Common;
 using Meldanix.Data.Legacy;
 using FenteLor;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.Authentication.Ldap
 {

@@ -7,6 +7,7 @@ namespace Meldanix.Core.DICOM.Data
     using Meldanix.Data.Legacy;
     using Meldanix.Data.StaticQuery;
     using FenteLor;
+    using Guard = Meldanix.Common.Guard;
 
     internal class VendorNeutralArchiveItemDataAccess
     {

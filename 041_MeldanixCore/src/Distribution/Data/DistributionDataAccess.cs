@@ -219,10 +219,10 @@ namespace Meldanix.Core.Distribution.Data
             Select.From<distributionqueue>().Where.Column( distributionqueue.Columns.PROCESSINGID ).Equals.Value.OrderAscendingBy.Column( distributionqueue.Columns.RETRIES ).OrderAscendingBy.Column( distributionqueue.Columns.DISTREQUESTNUM ).EndQuery;
 
         private static IModifierQuery<distributionqueue> _assignAndUpdateUnassignedRequests =
-            Update<distributionqueue>.Set.Column( distributionqueue.Columns.PROCESSINGID ).Equals.Value.Column( distributionqueue.Columns.REQUESTSTATUS ).Equals.ConstantValue( RequestStatus.InProgress ).Where.Column( distributionqueue.Columns.PROCESSINGID ).Equals.ConstantValue( 0 ).EndQuery;
+            Meldanix.Data.Update<distributionqueue>.Set.Column( distributionqueue.Columns.PROCESSINGID ).Equals.Value.Column( distributionqueue.Columns.REQUESTSTATUS ).Equals.ConstantValue( RequestStatus.InProgress ).Where.Column( distributionqueue.Columns.PROCESSINGID ).Equals.ConstantValue( 0 ).EndQuery;
 
         private static IModifierQuery<emailqueuerecip> _updateRecipientsStatus =
-            Update<emailqueuerecip>.Set.Column( emailqueuerecip.Columns.STATUS ).Equals.Value.Where.
+            Meldanix.Data.Update<emailqueuerecip>.Set.Column( emailqueuerecip.Columns.STATUS ).Equals.Value.Where.
                 BeginScope.Column( emailqueuerecip.Columns.DISTREQUESTNUM ).Equals.Value.And.Column( emailqueuerecip.Columns.STATUS ).Equals.ConstantValue( RecipientStatus.PendingSend ).EndScope.EndQuery;
 
         /// <summary>
@@ -235,16 +235,16 @@ namespace Meldanix.Core.Distribution.Data
             Select.From<contenttypeoverride>().EndQuery;
 
         private static IModifierQuery<distributionqueue> _deleteDistributionQueue =
-            Delete<distributionqueue>.Where.BeginScope.Column( distributionqueue.Columns.DISTREQUESTNUM ).Equals.Value.EndScope.EndQuery;
+            Meldanix.Data.Delete<distributionqueue>.Where.BeginScope.Column( distributionqueue.Columns.DISTREQUESTNUM ).Equals.Value.EndScope.EndQuery;
 
         private static IModifierQuery<emailqueue> _deleteEmailQueue =
-            Delete<emailqueue>.Where.BeginScope.Column( emailqueue.Columns.DISTREQUESTNUM ).Equals.Value.EndScope.EndQuery;
+            Meldanix.Data.Delete<emailqueue>.Where.BeginScope.Column( emailqueue.Columns.DISTREQUESTNUM ).Equals.Value.EndScope.EndQuery;
 
         private static IModifierQuery<emailqueuerecip> _deleteRecipientQueue =
-            Delete<emailqueuerecip>.Where.BeginScope.Column( emailqueuerecip.Columns.DISTREQUESTNUM ).Equals.Value.EndScope.EndQuery;
+            Meldanix.Data.Delete<emailqueuerecip>.Where.BeginScope.Column( emailqueuerecip.Columns.DISTREQUESTNUM ).Equals.Value.EndScope.EndQuery;
 
         private static IModifierQuery<emailqueueattach> _deleteAttachmentQueue =
-            Delete<emailqueueattach>.Where.BeginScope.Column( emailqueueattach.Columns.DISTREQUESTNUM ).Equals.Value.EndScope.EndQuery;
+            Meldanix.Data.Delete<emailqueueattach>.Where.BeginScope.Column( emailqueueattach.Columns.DISTREQUESTNUM ).Equals.Value.EndScope.EndQuery;
 
         /// <summary>
         /// A request counts as complete once its number appears in the history table, whatever its
@@ -261,7 +261,7 @@ namespace Meldanix.Core.Distribution.Data
             Select.Columns( emailqueuerecip.Columns.EMAILUSERPART, emailqueuerecip.Columns.DOMAIN, emailqueuerecip.Columns.STATUS ).From<emailqueuerecip>().Where.BeginScope.Column( emailqueuerecip.Columns.DISTREQUESTNUM ).Equals.Value.And.Column(emailqueuerecip.Columns.STATUS).Equals.Value.EndScope.EndQuery;
 
         private static IModifierQuery<contenttypeoverride> _deleteAllContentTypeOverrides =
-            Delete<contenttypeoverride>.EndQuery;
+            Meldanix.Data.Delete<contenttypeoverride>.EndQuery;
 
         /// <summary>
         /// Gets distribution information for an email request so that the recipients, subject,

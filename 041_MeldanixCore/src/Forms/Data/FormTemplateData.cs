@@ -2,6 +2,7 @@ namespace Meldanix.Core.Forms.Data
 {
 	using Meldanix.Common;
 	using FenteLor;
+	using Guard = Meldanix.Common.Guard;
 
 
 	/// <summary>

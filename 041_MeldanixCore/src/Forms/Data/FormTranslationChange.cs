@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Meldanix.Common;
 using FenteLor;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.Forms.Data
 {

@@ -485,23 +485,23 @@ namespace Meldanix.Core.Forms.Data
 			.Where.Column(ufintegrationdefinition.Columns.UFFORMNUM).Equals.Value
 			.EndQuery;
 
-		private static readonly IModifierQuery<ufintegration> DeleteIntegrationByIDQuery = Delete<ufintegration>
+		private static readonly IModifierQuery<ufintegration> DeleteIntegrationByIDQuery = Meldanix.Data.Delete<ufintegration>
 			.Where.Column(ufintegration.Columns.UFINTEGRATIONNUM).Equals.Value
 			.EndQuery;
 
-		private static readonly IModifierQuery<ufintegrationdefinition> DeleteIntegratedTemplatesByIntegrationIDQuery = Delete<ufintegrationdefinition>
+		private static readonly IModifierQuery<ufintegrationdefinition> DeleteIntegratedTemplatesByIntegrationIDQuery = Meldanix.Data.Delete<ufintegrationdefinition>
 			.Where.Column(ufintegration.Columns.UFINTEGRATIONNUM).Equals.Value
 			.EndQuery;
 
-		private static readonly IModifierQuery<ufintegrationdefinition> DeleteIntegratedTemplateByDefinitionIDQuery = Delete<ufintegrationdefinition>
+		private static readonly IModifierQuery<ufintegrationdefinition> DeleteIntegratedTemplateByDefinitionIDQuery = Meldanix.Data.Delete<ufintegrationdefinition>
 			.Where.Column(ufintegrationdefinition.Columns.UFINTDEFNUM).Equals.Value
 			.EndQuery;
 
-		private static readonly IModifierQuery<ufintegrationfield> DeleteIntegratedFormFieldsByDefinitionIDQuery = Delete<ufintegrationfield>
+		private static readonly IModifierQuery<ufintegrationfield> DeleteIntegratedFormFieldsByDefinitionIDQuery = Meldanix.Data.Delete<ufintegrationfield>
 			.Where.Column(ufintegrationfield.Columns.UFINTDEFNUM).Equals.Value
 			.EndQuery;
 
-		private static readonly IModifierQuery<ufintegration> UpdateIntegrationNameAndTokenQuery = Update<ufintegration>
+		private static readonly IModifierQuery<ufintegration> UpdateIntegrationNameAndTokenQuery = Meldanix.Data.Update<ufintegration>
 			.Set.Column(ufintegration.Columns.UFINTEGRATIONNAME).Equals.Value
 			.Column(ufintegration.Columns.UFINTEGRATIONTOKEN).Equals.Value
 			.Where.Column(ufintegration.Columns.UFINTEGRATIONNUM).Equals.Value

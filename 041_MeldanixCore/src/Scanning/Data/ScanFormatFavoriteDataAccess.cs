@@ -22,7 +22,7 @@ namespace Meldanix.Core.Scanning.Data
 
     // deletes all user scanfmt favorites
     private static readonly IModifierQuery<regxuserxscanfmt> _deleteScanFormatFavorites = 
-      Delete<regxuserxscanfmt>.Where
+      Meldanix.Data.Delete<regxuserxscanfmt>.Where
         .Column(regxuserxscanfmt.Columns.USERNUM).Equals.Value.And
         .Column(regxuserxscanfmt.Columns.REGISTERNUM).Equals.Value
         .EndQuery;

@@ -13,6 +13,7 @@ using Meldanix.Logging;
 using FenteLor;
 using Select = Meldanix.Data.DynamicQuery.Select;
 using Where = Meldanix.Data.DynamicQuery.Where;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.Scanning.Data
 {

@@ -4,6 +4,7 @@ using FenteLor;
 using Meldanix.Data.StaticQuery;
 using Meldanix.Common;
 using Meldanix.Core.SMS;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.ShareBase.Data
 {

@@ -183,7 +183,7 @@ namespace Meldanix.Core.WorkstationKey.Data
             .Column(workstationkey.Columns.APPCONTEXT).Equals.Value
             .EndScope.EndQuery;
 
-        private static IModifierQuery<workstationkey> _updatePublicKey = Update<workstationkey>.Set
+        private static IModifierQuery<workstationkey> _updatePublicKey = Meldanix.Data.Update<workstationkey>.Set
             .Column(workstationkey.Columns.PUBLICKEY).Equals.Value
             .Where.BeginScope
             .Column(workstationkey.Columns.REGISTERNUM).Equals.Value.And

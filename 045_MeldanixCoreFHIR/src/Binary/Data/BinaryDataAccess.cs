@@ -9,6 +9,7 @@ using Meldanix.Data;
 using Meldanix.Data.StaticQuery;
 using FenteLor;
 using Microsoft.Owin.Logging;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.FHIR.Binary.Data
 {

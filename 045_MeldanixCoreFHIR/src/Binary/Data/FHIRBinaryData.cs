@@ -4,6 +4,7 @@ using Meldanix.Common;
 using Meldanix.Core.FHIR.DocumentReference;
 using Meldanix.Data;
 using FenteLor;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.FHIR.Binary.Data
 {

@@ -7,6 +7,7 @@ using Meldanix.Core.FHIR.Wrappers;
 using Meldanix.Data;
 using Meldanix.Data.StaticQuery;
 using FenteLor;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.FHIR.Configuration.Data
 {

@@ -2,6 +2,7 @@ using Meldanix.Common;
 using Meldanix.Data;
 using FenteLor;
 using System;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.FHIR.DocumentReference.Data
 {

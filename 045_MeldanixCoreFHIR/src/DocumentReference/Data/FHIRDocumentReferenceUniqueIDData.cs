@@ -4,6 +4,7 @@ using FenteLor;
 using System;
 using System.Security.Cryptography;
 using System.Text;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.FHIR.DocumentReference.Data
 {

@@ -6,6 +6,7 @@ using Meldanix.Logging;
 using FenteLor;
 using System;
 using System.Collections.Generic;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.FHIR.DocumentReference.Data
 {
@@ -30,19 +31,19 @@ namespace Meldanix.Core.FHIR.DocumentReference.Data
         private static readonly IQuery _getDocRefXBinary = Select.From<fhirdocrefxbinary>()
             .Where.Column(fhirdocrefxbinary.Columns.FHIRDOCREFNUM).Equals.Value
             .EndQuery;
-        private static readonly IModifierQuery<fhirbinary> _deleteBinary = Delete<fhirbinary>
+        private static readonly IModifierQuery<fhirbinary> _deleteBinary = Meldanix.Data.Delete<fhirbinary>
             .Where.Column(fhirbinary.Columns.FHIRBINARYNUM).Equals.Value
             .EndQuery;
-        private static readonly IModifierQuery<fhirdocreference> _deleteDocumentReference = Delete<fhirdocreference>
+        private static readonly IModifierQuery<fhirdocreference> _deleteDocumentReference = Meldanix.Data.Delete<fhirdocreference>
             .Where.Column(fhirdocreference.Columns.FHIRDOCREFNUM).Equals.Value
             .EndQuery;
-        private static readonly IModifierQuery<fhirdocrefuniqueid> _deleteDocRefUniqueId = Delete<fhirdocrefuniqueid>
+        private static readonly IModifierQuery<fhirdocrefuniqueid> _deleteDocRefUniqueId = Meldanix.Data.Delete<fhirdocrefuniqueid>
             .Where.Column(fhirdocrefuniqueid.Columns.FHIRDOCREFNUM).Equals.Value
             .EndQuery;
-        private static readonly IModifierQuery<fhirdocrefidentifier> _deleteDocRefIdentifier = Delete<fhirdocrefidentifier>
+        private static readonly IModifierQuery<fhirdocrefidentifier> _deleteDocRefIdentifier = Meldanix.Data.Delete<fhirdocrefidentifier>
             .Where.Column(fhirdocrefidentifier.Columns.FHIRDOCREFNUM).Equals.Value
             .EndQuery;
-        private static readonly IModifierQuery<fhirdocrefxbinary> _deleteDocRefXBinary = Delete<fhirdocrefxbinary>
+        private static readonly IModifierQuery<fhirdocrefxbinary> _deleteDocRefXBinary = Meldanix.Data.Delete<fhirdocrefxbinary>
             .Where.Column(fhirdocrefxbinary.Columns.FHIRBINARYNUM).Equals.Value
             .EndQuery;
         /// <summary>

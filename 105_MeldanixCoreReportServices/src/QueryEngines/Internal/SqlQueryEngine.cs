@@ -36,6 +36,7 @@ using System.Data.Odbc;
 using System.Linq;
 using System.Text;
 using System.Threading;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.ReportServices.QueryEngines.Internal
 {

@@ -6,6 +6,7 @@ using FenteLor;
 using System.Linq;  
 using Meldanix.Common;  
 using Meldanix.Common.Core.Healthcare;  
+using Guard = Meldanix.Common.Guard;
   
 namespace Meldanix.Core.ReportCapture.Handlers.RCDataAccessBase  
 {  

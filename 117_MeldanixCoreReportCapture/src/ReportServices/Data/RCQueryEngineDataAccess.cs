@@ -13,6 +13,7 @@ using System.Data;
 using Meldanix.Data.DynamicQuery;
 using static Meldanix.Data.FunctionExtensions;
 using Select = Meldanix.Data.StaticQuery.Select;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.ReportCapture.ReportServices.Data
 {

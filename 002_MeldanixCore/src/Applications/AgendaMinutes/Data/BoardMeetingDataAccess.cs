@@ -34,7 +34,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 		/// Owner changes only when the stored owner is the expected previous owner or 0 (unowned),
 		/// so a concurrent change by another user makes the update match no row.
 		/// </summary>
-		private static IModifierQuery<amvotemtgstate> _updateMeetingOwnerIdQuery = Update<amvotemtgstate>.Set
+		private static IModifierQuery<amvotemtgstate> _updateMeetingOwnerIdQuery = Meldanix.Data.Update<amvotemtgstate>.Set
 			.Column(amvotemtgstate.Columns.OWNERNUM).Equals.Value
 			.Where
 			.Column(amvotemtgstate.Columns.AMMEETINGNUM).Equals.Value
@@ -46,19 +46,19 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 			.EndScope
 			.EndQuery;
 
-		private static IModifierQuery<amvotemtgstate> _updateMeetingStateQuery = Update<amvotemtgstate>.Set
+		private static IModifierQuery<amvotemtgstate> _updateMeetingStateQuery = Meldanix.Data.Update<amvotemtgstate>.Set
 			.Column(amvotemtgstate.Columns.MEETINGSTATE).Equals.Value
 			.Where
 			.Column(amvotemtgstate.Columns.AMMEETINGNUM).Equals.Value
 			.EndQuery;
 
-		private static IModifierQuery<amvotemtgstate> _updateMeetingFlagsQuery = Update<amvotemtgstate>.Set
+		private static IModifierQuery<amvotemtgstate> _updateMeetingFlagsQuery = Meldanix.Data.Update<amvotemtgstate>.Set
 			.Column(amvotemtgstate.Columns.FLAGS).Equals.Value
 			.Where
 			.Column(amvotemtgstate.Columns.AMMEETINGNUM).Equals.Value
 			.EndQuery;
 
-		private static IModifierQuery<amvotemtgstate> _deleteMeetingStateQuery = Delete<amvotemtgstate>
+		private static IModifierQuery<amvotemtgstate> _deleteMeetingStateQuery = Meldanix.Data.Delete<amvotemtgstate>
 			.Where.Column(amvotemtgstate.Columns.AMMEETINGNUM).Equals.Value
 			.EndQuery;
 

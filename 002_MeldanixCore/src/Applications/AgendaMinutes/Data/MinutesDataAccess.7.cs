@@ -447,7 +447,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 
 			//	Updates an outline section
 			_updateSectionParentAndSequenceQuery = 
-				Update<amagendasection>
+				Meldanix.Data.Update<amagendasection>
 					.Set
 					.Column( amagendasection.Columns.PARENTSECNUM ).Equals.Value
 						.Column( amagendasection.Columns.SEQNUM ).Equals.Value
@@ -455,14 +455,14 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 
 			//	Updates an outline section
 			_updateSectionSequenceQuery = 
-				Update<amagendasection>
+				Meldanix.Data.Update<amagendasection>
 					.Set
 					.Column( amagendasection.Columns.SEQNUM ).Equals.Value
 					.Where( amagendasection.Columns.AGENDASECTIONNUM ).Equals.Value;
 
 			//	Updates the sequence of a section's hidden item
 			_updateSectionHiddenItemSequenceQuery = 
-				Update<ammeetxagendaitem>
+				Meldanix.Data.Update<ammeetxagendaitem>
 					.Set
 					.Column( ammeetxagendaitem.Columns.SEQNUM ).Equals.Value
 					.Where( ammeetxagendaitem.Columns.AGENDASECTIONNUM ).Equals.Value
@@ -470,7 +470,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 
 			//	Updates an agendaitem
 			_updateAgendaItemQuery = 
-				Update<amagendaitem>
+				Meldanix.Data.Update<amagendaitem>
 					.Set
 					.Column( amagendaitem.Columns.AGENDATITLE ).Equals.Value
 						.Column( amagendaitem.Columns.AMNUMBER ).Equals.Value
@@ -480,34 +480,34 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 
 			//	Deletes an agendaitem
 			_deleteAgendaItemQuery = 
-				Delete<amagendaitem>
+				Meldanix.Data.Delete<amagendaitem>
 					.Where( amagendaitem.Columns.AGENDAITEMNUM ).Equals.Value;
 
 			//	Deletes an agendaitem's minutes
 			_deleteMinutes = 
-				Delete<amminute>
+				Meldanix.Data.Delete<amminute>
 					.Where( amminute.Columns.AGENDAITEMNUM ).Equals.Value;
 
 			//	Deletes an agendaitem's sponsors
 			_deleteSponsors = 
-				Delete<amaisponsor>
+				Meldanix.Data.Delete<amaisponsor>
 					.Where( amaisponsor.Columns.AGENDAITEMNUM ).Equals.Value;
 
 			//	Deletes an agendaitem's event orders
 			_deleteItemEventOrderQuery = 
-				Delete<amaieventorder>
+				Meldanix.Data.Delete<amaieventorder>
 					.Where( amaieventorder.Columns.AGENDAITEMNUM ).Equals.Value;
 
 			//	Updates an agendaitem
 			_updateAgendaItemSequenceQuery = 
-				Update<ammeetxagendaitem>
+				Meldanix.Data.Update<ammeetxagendaitem>
 					.Set
 					.Column( ammeetxagendaitem.Columns.SEQNUM ).Equals.Value
 					.Where( ammeetxagendaitem.Columns.AGENDAITEMNUM ).Equals.Value;
 
 			//	Updates an agendaitem's target meeting type and meeting
 			_updateAgendaItemTargetMeetingQuery = 
-				Update<amagendaitem>
+				Meldanix.Data.Update<amagendaitem>
 					.Set
 					.Column( amagendaitem.Columns.AMMEETINGTYPENUM ).Equals.Value
 						.Column( amagendaitem.Columns.TGTTMEETINGNUM ).Equals.Value
@@ -515,14 +515,14 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 
 			//	Updates an agendaitem's event point num
 			_updateAgendaItemEventPointQuery = 
-				Update<amagendaitem>
+				Meldanix.Data.Update<amagendaitem>
 					.Set
 					.Column( amagendaitem.Columns.MPEVENTPOINTNUM ).Equals.Value
 					.Where( amagendaitem.Columns.AGENDAITEMNUM ).Equals.Value;
 
 			//	Updates an agenda item's agenda event time and event point num 
 			_updateAgendaItemEventTimeQuery = 
-				Update<amagendaitem>
+				Meldanix.Data.Update<amagendaitem>
 					.Set
 					.Column( amagendaitem.Columns.MPEVENTPOINTNUM ).Equals.Value
 						.Column( amagendaitem.Columns.AMEVENTTIME ).Equals.Value
@@ -530,7 +530,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 
 			//	Update an agenda item parent
 			_updateItemParentQuery = 
-				Update<ammeetxagendaitem>
+				Meldanix.Data.Update<ammeetxagendaitem>
 					.Set
 					.Column( ammeetxagendaitem.Columns.AGENDASECTIONNUM ).Equals.Value
 						.Column( ammeetxagendaitem.Columns.SEQNUM ).Equals.Value
@@ -538,14 +538,14 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 
 			//	Updates an agendaitem order sequence
 			_updateItemSequenceQuery = 
-				Update<ammeetxagendaitem>
+				Meldanix.Data.Update<ammeetxagendaitem>
 					.Set
 					.Column( ammeetxagendaitem.Columns.SEQNUM).Equals.Value
 					.Where( ammeetxagendaitem.Columns.AGENDAITEMNUM ).Equals.Value;
 
 			//	Updates an agendaitem attachment's sequence
 			_updateItemAttachmentSequenceQuery = 
-				Update<amagendaitemxid>
+				Meldanix.Data.Update<amagendaitemxid>
 					.Set
 					.Column( amagendaitemxid.Columns.SEQNUM).Equals.Value
 					.Where( amagendaitemxid.Columns.AGENDAITEMNUM ).Equals.Value
@@ -557,14 +557,14 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 
 			//	Updates an item type=section <-> type=agenda
 			_updateItemToSectionQuery = 
-				Update<amagendaitem>
+				Meldanix.Data.Update<amagendaitem>
 					.Set
 					.Column( amagendaitem.Columns.ISSECTION ).Equals.Value
 					.Where( amagendaitem.Columns.AGENDAITEMNUM ).Equals.Value;
 
 			//	Updates a section number/title
 			_updateSectionNumberAndTitleQuery =
-				Update<amagendasection>
+				Meldanix.Data.Update<amagendasection>
 					.Set
 					.Column( amagendasection.Columns.AMNUMBER ).Equals.Value
 						.Column( amagendasection.Columns.AGENDASECTIONNAME ).Equals.Value
@@ -572,7 +572,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 
 			//	Updates an item number/title
 			_updateItemNumberAndTitleQuery =
-				Update<amagendaitem>
+				Meldanix.Data.Update<amagendaitem>
 					.Set
 					.Column( amagendaitem.Columns.AMNUMBER ).Equals.Value
 						.Column( amagendaitem.Columns.AGENDATITLE ).Equals.Value
@@ -581,7 +581,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 			//	Member Queries
 
 			_updateMemberQuery =
-				Update<ammember>
+				Meldanix.Data.Update<ammember>
 					.Set
 					.Column( ammember.Columns.FIRSTNAME ).Equals.Value
 						.Column( ammember.Columns.MIDDLENAME ).Equals.Value
@@ -591,12 +591,12 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 			
 			//	Delete Query
 			_deleteMemberQuery = 
-				Delete<ammember>
+				Meldanix.Data.Delete<ammember>
 					.Where( ammember.Columns.AMMEMBERNUM ).Equals.Value;
 
 			//	Update Query
 			_updateMeetingXMemberQuery = 
-				Update<ammeetingxmember>
+				Meldanix.Data.Update<ammeetingxmember>
 					.Set
 					.Column( ammeetingxmember.Columns.SEQNUM ).Equals.Value
 						.Column( ammeetingxmember.Columns.AMROLENUM ).Equals.Value
@@ -605,7 +605,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 
 			//	Updates a meeting memeber's amrolenum
 			_updateMeetingXMemberRole =
-				Update<ammeetingxmember>
+				Meldanix.Data.Update<ammeetingxmember>
 					.Set
 					.Column( ammeetingxmember.Columns.AMROLENUM ).Equals.Value
 					.Where( ammeetingxmember.Columns.AMMEETINGNUM ).Equals.Value
@@ -613,7 +613,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 			
 			//	Update Query
 			_updateMeetingXMemberSequence = 
-				Update<ammeetingxmember>
+				Meldanix.Data.Update<ammeetingxmember>
 					.Set
 					.Column( ammeetingxmember.Columns.SEQNUM ).Equals.Value
 					.Where( ammeetingxmember.Columns.AMMEETINGNUM ).Equals.Value
@@ -621,7 +621,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 
 			//	Update Query
 			_updateMeetingXMemberStatus = 
-				Update<ammeetingxmember>
+				Meldanix.Data.Update<ammeetingxmember>
 					.Set
 					.Column( ammeetingxmember.Columns.STATUS ).Equals.Value
 					.Where( ammeetingxmember.Columns.AMMEETINGNUM ).Equals.Value
@@ -629,7 +629,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 						
 			//	Update Query
 			_updateMeetXMemberFutureQuery = 
-				Update<ammeetingxmember>
+				Meldanix.Data.Update<ammeetingxmember>
 					.Set
 					.Column( ammeetingxmember.Columns.AMROLENUM ).Equals.Value
 					.Where( ammeetingxmember.Columns.AMMEMBERNUM ).Equals.Value
@@ -638,7 +638,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 			//	Delete Queries
 			
 			_deleteMeetingXMembersQuery =
-				Delete<ammeetingxmember>
+				Meldanix.Data.Delete<ammeetingxmember>
 					.Where(ammeetingxmember.Columns.AMMEETINGNUM).Equals.Value
 					.And(ammeetingxmember.Columns.AMMEMBERNUM).In.Values;
 
@@ -646,7 +646,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 			// ammeetingxmember by meeting and member. Despite its name, that query does not touch
 			// amorganxmember.
 			_deleteMeetingXMemberQuery =
-				Delete<ammeetingxmember>
+				Meldanix.Data.Delete<ammeetingxmember>
 					.Where(ammeetingxmember.Columns.AMMEETINGNUM).Equals.Value
 					.And(ammeetingxmember.Columns.AMMEMBERNUM).Equals.Value;
 
@@ -654,7 +654,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 
 			//	Update Query
 			_updateSpeakerQuery = 
-				Update<amspeaker>
+				Meldanix.Data.Update<amspeaker>
 					.Set
 					.Column( amspeaker.Columns.FIRSTNAME ).Equals.Value
 						.Column( amspeaker.Columns.LASTNAME ).Equals.Value
@@ -672,12 +672,12 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 			
 			//	Delete Query
 			_deleteSpeakerQuery = 
-				Delete<amspeaker>
+				Meldanix.Data.Delete<amspeaker>
 					.Where( amspeaker.Columns.AMSPEAKERNUM ).Equals.Value;
 
 			//	Update Query
 			_updateMeetingXSpeakerQuery = 
-				Update<ammeetxspeaker>
+				Meldanix.Data.Update<ammeetxspeaker>
 					.Set
 					.Column( ammeetxspeaker.Columns.AMREMAININGTIME ).Equals.Value
 						.Column( ammeetxspeaker.Columns.AMELAPSEDTIME ).Equals.Value
@@ -687,13 +687,13 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 			
 			//	Delete Query
 			_deleteMeetingXSpeakerQuery = 
-				Delete<ammeetxspeaker>
+				Meldanix.Data.Delete<ammeetxspeaker>
 					.Where( ammeetxspeaker.Columns.AMMEETINGNUM ).Equals.Value
 						.And( ammeetxspeaker.Columns.AMSPEAKERNUM ).Equals.Value;
 
 			//	Update Query
 			_updateItemSpeakerQuery = 
-				Update<amaispeaker>
+				Meldanix.Data.Update<amaispeaker>
 					.Set
 					.Column( amaispeaker.Columns.AGENDAITEMNUM ).Equals.Value
 						.Column( amaispeaker.Columns.AMSPEAKERNUM ).Equals.Value
@@ -710,7 +710,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 
 			//	Update Query
 			_updateItemSpeakerInfoQuery = 
-				Update<amaispeaker>
+				Meldanix.Data.Update<amaispeaker>
 					.Set
 					.Column( amaispeaker.Columns.AMSPEAKERPOSITION ).Equals.Value
 						.Column( amaispeaker.Columns.AMREMAININGTIME ).Equals.Value
@@ -719,14 +719,14 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 
 			//	Updates the position of an item speaker
 			_updateItemSpeakerPositionQuery = 
-				Update<amaispeaker>
+				Meldanix.Data.Update<amaispeaker>
 					.Set
 					.Column( amaispeaker.Columns.AMSPEAKERPOSITION ).Equals.Value
 					.Where( amaispeaker.Columns.AMAISPEAKERNUM ).Equals.Value;
 
 			//	Updates the time and notes for an item speaker
 			_updateItemSpeakerTimeQuery =
-				Update<amaispeaker>
+				Meldanix.Data.Update<amaispeaker>
 					.Set
 					.Column(amaispeaker.Columns.AMREMAININGTIME).Equals.Value
 						.Column(amaispeaker.Columns.AMELAPSEDTIME).Equals.Value
@@ -736,21 +736,21 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 			
 			//	Updates the notes for an item speaker
 			_updateItemSpeakerNotesQuery =
-				Update<amaispeaker>
+				Meldanix.Data.Update<amaispeaker>
 					.Set
 					.Column( amaispeaker.Columns.AMSPEAKERNOTES ).Equals.Value
 					.Where( amaispeaker.Columns.AMAISPEAKERNUM ).Equals.Value;
 
 			//	Updates the flags for an item speaker
 			_updateItemSpeakerFlagsQuery =
-				Update<amaispeaker>
+				Meldanix.Data.Update<amaispeaker>
 					.Set
 					.Column( amaispeaker.Columns.FLAGS ).Equals.Value
 					.Where( amaispeaker.Columns.AMAISPEAKERNUM ).Equals.Value;
 
 			//	Updates the flags and sequence for an item speaker
 			_updateItemSpeakerFlagsAndSequenceQuery =
-				Update<amaispeaker>
+				Meldanix.Data.Update<amaispeaker>
 					.Set
 					.Column( amaispeaker.Columns.FLAGS ).Equals.Value
 						.Column( amaispeaker.Columns.SEQNUM ).Equals.Value
@@ -758,7 +758,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 
 			//	Updates the start time and elapsed times for starting a speaker start/pause/unpause
 			_updateItemSpeakerOnMemberStartQuery =
-				Update<amaispeaker>
+				Meldanix.Data.Update<amaispeaker>
 					.Set
 					.Column( amaispeaker.Columns.AMSTARTTIME ).Equals.Value
 						.Column( amaispeaker.Columns.AMELAPSEDTIME ).Equals.Value
@@ -766,7 +766,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 
 			//	Updates the notes and elapsed times for starting a speaker stop/pause
 			_updateItemSpeakerOnMemberStopQuery =
-				Update<amaispeaker>
+				Meldanix.Data.Update<amaispeaker>
 					.Set
 					.Column( amaispeaker.Columns.AMSPEAKERNOTES ).Equals.Value
 						.Column(amaispeaker.Columns.AMELAPSEDTIME).Equals.Value
@@ -774,19 +774,19 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 			
 			//	Delete Query
 			_deleteItemSpeakerQuery =
-				Delete<amaispeaker>
+				Meldanix.Data.Delete<amaispeaker>
 					.Where( amaispeaker.Columns.AMAISPEAKERNUM ).Equals.Value;
 
 			//	Delete Query
 			_deleteItemSpeakersByItemIdQuery =
-				Delete<amaispeaker>
+				Meldanix.Data.Delete<amaispeaker>
 					.Where( amaispeaker.Columns.AGENDAITEMNUM ).Equals.Value;
 
 			//	Event Order Queries
 
 			//	Update Query
 			_updateEventOrderQuery = 
-				Update<amaieventorder>
+				Meldanix.Data.Update<amaieventorder>
 					.Set
 					.Column( amaieventorder.Columns.AGENDAITEMNUM ).Equals.Value
 						.Column( amaieventorder.Columns.SEQNUM ).Equals.Value
@@ -795,13 +795,13 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 
 			//	Query Delete for Event Order
 			_deleteEventOrderQuery =
-				Delete<amaieventorder>
+				Meldanix.Data.Delete<amaieventorder>
 					.Where(amaieventorder.Columns.AMAIEVENTORDERNUM).Equals.Value;
 
 			//	RollCall Queries
 			//	Update Queries
 			_updateRollCallQuery = 
-				Update<amrollcall>
+				Meldanix.Data.Update<amrollcall>
 					.Set
 					.Column( amrollcall.Columns.AGENDAITEMNUM ).Equals.Value
 						.Column( amrollcall.Columns.AMAIEVENTORDERNUM ).Equals.Value
@@ -810,7 +810,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 
 			//	Update Queries
 			_updateRollCallEventTimeQuery =
-				Update<amrollcall>
+				Meldanix.Data.Update<amrollcall>
 					.Set
 					.Column( amrollcall.Columns.AMEVENTTIME ).Equals.Value
 					.Where( amrollcall.Columns.AMROLLCALLNUM).Equals.Value;
@@ -824,7 +824,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 			
 			//	Update Queries
 			_updateRollCallSequenceQuery =
-				Update<amaieventorder>
+				Meldanix.Data.Update<amaieventorder>
 					.Set
 					.Column( amaieventorder.Columns.SEQNUM ).Equals.Value
 						.Where( amaieventorder.Columns.AMAIEVENTORDERNUM).InQuery( _getEventOrderIdForRollCall );
@@ -838,28 +838,28 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 
 			//  Query to delete records from amaieventorder by roll call
 			_deleteEventOrderByRollCall =
-				Delete<amaieventorder>
+				Meldanix.Data.Delete<amaieventorder>
 					.Where( amaieventorder.Columns.AMAIEVENTORDERNUM).InQuery( _getEventOrderIdFromRollCall );
 			
 			// _deleteEventOrderByRollCall finds its event orders through amrollcall rows. It has
 			// to run before this delete, or the subquery finds nothing and the amaieventorder rows
 			// are left behind. The same list of roll call ids feeds both queries.
 			_deleteRollCallQuery =
-				Delete<amrollcall>
+				Meldanix.Data.Delete<amrollcall>
 					.Where( amrollcall.Columns.AMROLLCALLNUM ).In.Values;
 
 			// Roll call items hang off AMROLLCALLNUM. Deleting the roll calls alone would leave
 			// these rows pointing at roll calls that no longer exist. Pass the same id list given
 			// to _deleteRollCallQuery.
 			_deleteRollCallItemsQuery =
-				Delete<amrollcallitem>
+				Meldanix.Data.Delete<amrollcallitem>
 					.Where( amrollcallitem.Columns.AMROLLCALLNUM ).In.Values;
 
 			// The roll call and member pair picks out the row, so one member's line in one roll
 			// call changes. Role, attendance type and sequence are all overwritten together, so
 			// pass the current values for any field that is not meant to change.
 			_updateRollCallItemQuery =
-				Update<amrollcallitem>
+				Meldanix.Data.Update<amrollcallitem>
 					.Set
 						.Column( amrollcallitem.Columns.AMROLENUM ).Equals.Value
 						.Column( amrollcallitem.Columns.AMATTENDTYPENUM ).Equals.Value
@@ -870,18 +870,18 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 			// This removes one member from one roll call. The roll call, its event order and the
 			// other members' rows are left as they were.
 			_deleteRollCallItemQuery =
-				Delete<amrollcallitem>
+				Meldanix.Data.Delete<amrollcallitem>
 					.Where( amrollcallitem.Columns.AMROLLCALLNUM ).Equals.Value
 						.And( amrollcallitem.Columns.AMMEMBERNUM ).Equals.Value;
 						
 			//	Delete Queries
 			_deleteAttendanceTypeQuery =
-				Delete<amattendtype>
+				Meldanix.Data.Delete<amattendtype>
 					.Where( amattendtype.Columns.AMATTENDTYPENUM ).Equals.Value;
 
 			//	Update Queries
 			_updateMemberXOrganizationQuery =
-				Update<amorganxmember>
+				Meldanix.Data.Update<amorganxmember>
 					.Set
 					.Column( amorganxmember.Columns.AMROLENUM ).Equals.Value
 					.Where(amorganxmember.Columns.AMORGANNUM).Equals.Value
@@ -889,20 +889,20 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 			
 			//	Delete Queries
 			_deleteOrganizationXMemberQuery =
-				Delete<ammeetingxmember>
+				Meldanix.Data.Delete<ammeetingxmember>
 					.Where( ammeetingxmember.Columns.AMMEETINGNUM ).Equals.Value
 					.And( ammeetingxmember.Columns.AMMEMBERNUM ).Equals.Value;
 						
 			//	Delete Queries
 			_deleteItemSponsorQuery = 
-				Delete<amaisponsor>
+				Meldanix.Data.Delete<amaisponsor>
 					.Where( amaisponsor.Columns.AGENDAITEMNUM ).Equals.Value
 					.And( amaisponsor.Columns.AMMEMBERNUM ).Equals.Value;
 
 			//	Update Queries
 			_updateMotionQuery =
 
-				Update<ammotion>
+				Meldanix.Data.Update<ammotion>
 					.Set
 					.Column( ammotion.Columns.AGENDAITEMNUM ).Equals.Value
 						.Column( ammotion.Columns.MOTIONTYPENUM ).Equals.Value
@@ -916,7 +916,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 
 			//	Updates a motion
 			_updateMotionEventTimeQuery =
-				Update<ammotion>
+				Meldanix.Data.Update<ammotion>
 					.Set
 					.Column( ammotion.Columns.AMEVENTTIME ).Equals.Value
 					.Where( ammotion.Columns.MOTIONNUM ).Equals.Value;
@@ -924,7 +924,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 			//	Updates a motion
 			_updateMotionTypeAndTextQuery =
 
-				Update<ammotion>
+				Meldanix.Data.Update<ammotion>
 					.Set
 					.Column( ammotion.Columns.MOTIONTYPENUM ).Equals.Value
 						.Column( ammotion.Columns.AMNOTES ).Equals.Value
@@ -933,7 +933,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 			//	Updates a motion's parent item
 			_updateMotionParentQuery =
 
-				Update<ammotion>
+				Meldanix.Data.Update<ammotion>
 					.Set							
 						.Column( ammotion.Columns.AGENDAITEMNUM ).Equals.Value
 					.Where( ammotion.Columns.MOTIONNUM ).Equals.Value;
@@ -951,7 +951,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 
 			//	Update an motion's eventorder, to be used when event order is moved to another agenda item
 			_updateMotionEventOrderQuery =
-				Update<amaieventorder>
+				Meldanix.Data.Update<amaieventorder>
 					.Set
 					.Column( amaieventorder.Columns.AGENDAITEMNUM ).Equals.Value
 						.Column( amaieventorder.Columns.SEQNUM ).Equals.Value
@@ -959,21 +959,21 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 
 			//	Update motion's event order sequence
 			_updateMotionSequenceQuery =
-				Update<amaieventorder>
+				Meldanix.Data.Update<amaieventorder>
 					.Set
 					.Column( amaieventorder.Columns.SEQNUM ).Equals.Value
 					.Where( amaieventorder.Columns.AMAIEVENTORDERNUM ).InQuery( _getEventOrderIdForMotion );
 
 			//	Sets a motion's mover
 			_setMoverOnMotionQuery =
-				Update<ammotion>
+				Meldanix.Data.Update<ammotion>
 					.Set
 					.Column( ammotion.Columns.AMMOVEDBY ).Equals.Value
 					.Where( ammotion.Columns.MOTIONNUM ).In.Values;
 						
 			//	Clears a motion's mover and seconder
 			_clearMoverAndSeconderOnMotion =
-				Update<ammotion>
+				Meldanix.Data.Update<ammotion>
 					.Set
 					.Column( ammotion.Columns.AMMOVEDBY ).Equals.ConstantValue( 0 )
 						.Column( ammotion.Columns.AMSECONDEDBY ).Equals.ConstantValue( 0 )
@@ -981,14 +981,14 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 						
 			//	Sets a motion's seconder
 			_setSeconderOnMotionQuery =
-				Update<ammotion>
+				Meldanix.Data.Update<ammotion>
 					.Set
 					.Column( ammotion.Columns.AMSECONDEDBY ).Equals.Value
 					.Where( ammotion.Columns.MOTIONNUM ).In.Values;
 						
 			//	Clears a motion's seconder
 			_clearSeconderOnMotion =
-				Update<ammotion>
+				Meldanix.Data.Update<ammotion>
 					.Set
 					.Column( ammotion.Columns.AMSECONDEDBY ).Equals.ConstantValue( 0 )
 					.Where( ammotion.Columns.MOTIONNUM ).In.Values;
@@ -1009,17 +1009,17 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 
 			//	Deletes a console motion
 			_deleteMotionQuery =
-				Delete<ammotion>
+				Meldanix.Data.Delete<ammotion>
 					.Where( ammotion.Columns.MOTIONNUM ).In.Values;
 
 			//	Deletes a motion votes
 			_deleteMotionVotesQuery =
-				Delete<amvote>
+				Meldanix.Data.Delete<amvote>
 					.Where( amvote.Columns.MOTIONNUM ).In.Values;
 
 			//	Deletes a motion's event order
 			_deleteMotionEventOrderQuery =
-				Delete<amaieventorder>
+				Meldanix.Data.Delete<amaieventorder>
 					.Where( amaieventorder.Columns.AMAIEVENTORDERNUM ).InQuery( _getMotionEventOrderIdsQuery );
 
 			//	Queries motion series by a list of motion ids
@@ -1042,13 +1042,13 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 			//	Deletes a motion series for a list of motion series ids
 			_deleteMotionSeriesQuery =
 
-				Delete<ammotionseries>
+				Meldanix.Data.Delete<ammotionseries>
 					.Where( ammotionseries.Columns.AMMOTIONSERIESNUM ).In.Values;
 
 			//	Updates a motion's results
 			_updateMotionResultQuery =
 
-				Update<ammotion>
+				Meldanix.Data.Update<ammotion>
 					.Set
 					.Column( ammotion.Columns.AMVOTETYPE ).Equals.Value
 						.Column( ammotion.Columns.AMMTNRSLTTYPENUM ).Equals.Value
@@ -1056,7 +1056,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 
 			//	Update Query
 			_updateMotionVoteQuery =
-				Update<ammotionvote>
+				Meldanix.Data.Update<ammotionvote>
 					.Set
 					.Column( ammotionvote.Columns.AMEVENTTIME ).Equals.Value
 					.Where( ammotionvote.Columns.AMMOTIONNUM ).Equals.Value
@@ -1071,7 +1071,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 
 			//	Update Query
 			_updateMotionVoteEventOrderQuery =
-				Update<amaieventorder>
+				Meldanix.Data.Update<amaieventorder>
 					.Set
 					.Column(amaieventorder.Columns.SEQNUM).Equals.Value
 						.Where( amaieventorder.Columns.AMAIEVENTORDERNUM).InQuery( _getEventOrderIdForMotionVote );
@@ -1080,14 +1080,14 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 			// _getMotionVoteEventOrderIdsQuery. It must run before this delete removes those rows,
 			// or the vote event orders can no longer be found.
 			_deleteMotionVoteQuery =
-				Delete<ammotionvote>
+				Meldanix.Data.Delete<ammotionvote>
 					.Where( ammotionvote.Columns.AMMOTIONNUM ).In.Values;
 
 			// This removes amvote rows by motion, the same filter as _deleteMotionVotesQuery.
 			// ammotionvote holds the vote event and its time, while amvote holds each individual
 			// choice. Clearing a motion's votes fully takes both this and the delete above.
 			_deleteVoteItemsQuery =
-				Delete<amvote>
+				Meldanix.Data.Delete<amvote>
 					.Where( amvote.Columns.MOTIONNUM ).In.Values;
 
 			//	Queries Result Type - Motion
@@ -1098,20 +1098,20 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 
 			//	Updates the result type of motions
 			_updateMotionResultsQuery =
-				Update<ammotion>
+				Meldanix.Data.Update<ammotion>
 					.Set
 						.Column( ammotion.Columns.AMMTNRSLTTYPENUM ).Equals.Value
 					.Where( ammotion.Columns.MOTIONNUM ).In.Values;
 
 			//	Deletes a motion vote's event order
 			_deleteMotionVoteEventOrderQuery =
-				Delete<amaieventorder>
+				Meldanix.Data.Delete<amaieventorder>
 					.Where( amaieventorder.Columns.AMAIEVENTORDERNUM ).InQuery( _getMotionVoteEventOrderIdsQuery );
 
 			//	Updates the result a vote
 			_updateMinutesVoteQuery =
 
-				Update<amvote>
+				Meldanix.Data.Update<amvote>
 					.Set
 					.Column( amvote.Columns.AMVOTECHOICE ).Equals.Value
 						.Column( amvote.Columns.AMVOTETYPENUM ).Equals.Value
@@ -1120,13 +1120,13 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 			//	Deletes a vote
 			_deleteMinutesVoteQuery =
 
-				Delete<amvote>
+				Meldanix.Data.Delete<amvote>
 					.Where( amvote.Columns.AMVOTENUM ).Equals.Value;
 					
 			//	Updates minutes
 			_updateMinuteQuery =
 
-				Update<amminute>
+				Meldanix.Data.Update<amminute>
 					.Set
 					.Column( amminute.Columns.AMMINUTE ).Equals.Value
 					.Column( amminute.Columns.AGENDAITEMNUM ).Equals.Value
@@ -1138,7 +1138,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 			//	Updates minutes text
 			_updateMinuteTextQuery =
 
-				Update<amminute>
+				Meldanix.Data.Update<amminute>
 					.Set
 					.Column( amminute.Columns.AMMINUTE ).Equals.Value
 					.Where( amminute.Columns.AMMINUTENUM ).Equals.Value;
@@ -1146,7 +1146,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 			//	Updates minutes type
 			_updateMinuteTypeQuery =
 
-				Update<amminute>
+				Meldanix.Data.Update<amminute>
 					.Set
 					.Column( amminute.Columns.AMMINUTETYPE ).Equals.Value
 					.Where( amminute.Columns.AMMINUTENUM ).Equals.Value;
@@ -1154,7 +1154,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 			//	Updates minutes time
 			_updateMinuteEventTimeQuery =
 
-				Update<amminute>
+				Meldanix.Data.Update<amminute>
 					.Set
 					.Column( amminute.Columns.AMEVENTTIME ).Equals.Value
 					.Where( amminute.Columns.AMMINUTENUM ).Equals.Value;
@@ -1162,7 +1162,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 			//	Updates Parent Id
 			_updateMinuteParentQuery =
 
-				Update<amminute>
+				Meldanix.Data.Update<amminute>
 					.Set
 					.Column( amminute.Columns.AGENDAITEMNUM ).Equals.Value
 					.Where( amminute.Columns.AMMINUTENUM ).Equals.Value;
@@ -1176,7 +1176,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 
 			//	Update Query
 			_updateMinuteEventOrderQuery =
-				Update<amaieventorder>
+				Meldanix.Data.Update<amaieventorder>
 					.Set
 						.Column(amaieventorder.Columns.AGENDAITEMNUM).Equals.Value
 						.Column(amaieventorder.Columns.SEQNUM).Equals.Value
@@ -1184,7 +1184,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 
 			//	Update Query
 			_updateMinuteSequenceQuery =
-				Update<amaieventorder>
+				Meldanix.Data.Update<amaieventorder>
 					.Set
 					.Column( amaieventorder.Columns.SEQNUM ).Equals.Value
 					.Where( amaieventorder.Columns.AMAIEVENTORDERNUM ).InQuery( _getEventOrderIdForMinute );
@@ -1192,7 +1192,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 			//	Delete Minute
 			_deleteMinuteQuery =
 
-				Delete<amminute>
+				Meldanix.Data.Delete<amminute>
 					.Where( amminute.Columns.AMMINUTENUM ).Equals.Value;
 			
 			//	Queries event order ids for a collection of minutes
@@ -1204,13 +1204,13 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 
 			//	Deletes a minutes event order
 			_deleteMinutesEventOrderQuery =
-				Delete<amaieventorder>
+				Meldanix.Data.Delete<amaieventorder>
 					.Where( amaieventorder.Columns.AMAIEVENTORDERNUM ).InQuery( _getMinutesEventOrderIdsQuery );
 
 			//	Deletes a minutes
 			_deleteMinutesQuery =
 
-				Delete<amminute>
+				Meldanix.Data.Delete<amminute>
 					.Where( amminute.Columns.AMMINUTENUM ).In.Values;
 
 			// Here the instance type is a runtime value. _deleteItemFormLinkQuery fixes it at 1,
@@ -1219,7 +1219,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 			// object pair is changed.
 			_updateItemFormLinkQuery =
 
-				Update<ufforminstance>
+				Meldanix.Data.Update<ufforminstance>
 					.Set
 					.Column( ufforminstance.Columns.UFFORMNUM ).Equals.Value
 						.Column( ufforminstance.Columns.FORMREVNUM ).Equals.Value
@@ -1229,13 +1229,13 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 
 			//	Deletes an agenda item form link
 			_deleteItemFormLinkQuery =
-				Delete<ufforminstance>
+				Meldanix.Data.Delete<ufforminstance>
 					.Where( ufforminstance.Columns.UFINSTANCETYPE ).Equals.ConstantValue( 1 )
 						.And( ufforminstance.Columns.UFOBJECTNUM ).Equals.Value;
 
 			//	Updates agenda section
 			_updateAgendSectionQuery = 
-				Update<amagendasection>
+				Meldanix.Data.Update<amagendasection>
 					.Set
 						.Column( amagendasection.Columns.AGENDASECTIONNAME ).Equals.Value
 						.Column( amagendasection.Columns.PARENTSECNUM ).Equals.Value
@@ -1249,7 +1249,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 			// meeting, so every media link row for that meeting is bumped together. Under standard
 			// SQL a NULL LIVEINSTANCE stays NULL after the addition.
 			_updateLiveInstanceQuery =
-				Update<ammtgxmpmedia>
+				Meldanix.Data.Update<ammtgxmpmedia>
 					.Set
 					.Column( ammtgxmpmedia.Columns.LIVEINSTANCE ).Equals.ThisColumn.Plus.ConstantValue( 1 )
 					.Where( ammtgxmpmedia.Columns.AMMEETINGNUM ).Equals.Value;
@@ -1259,7 +1259,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 			// its VODINSTANCE raised by one. As above, the increment happens in the database, and
 			// a NULL column stays NULL.
 			_updateVODInstanceQuery =
-				Update<ammtgxmpmedia>
+				Meldanix.Data.Update<ammtgxmpmedia>
 					.Set
 					.Column( ammtgxmpmedia.Columns.VODINSTANCE ).Equals.ThisColumn.Plus.ConstantValue( 1 )
 					.Where( ammtgxmpmedia.Columns.MPMEDIANUM ).Equals.Value;

@@ -8,6 +8,7 @@ using Meldanix.Core.Unity;
 using Meldanix.Core.Unity.Data;
 using Meldanix.Localization;
 using Meldanix.Types;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.Applications.Unity.Scheduler
 {

@@ -70,7 +70,7 @@ namespace Meldanix.Applications.ShareBase
               .Column( sbmonitorfolder.Columns.SBPROFILENUM )
               .EndQuery;
             internal static readonly IModifierQuery<sharebaseprofile> DeleteProfile =
-              Delete<sharebaseprofile>
+              Meldanix.Data.Delete<sharebaseprofile>
                 .Where
                 .Column( sharebaseprofile.Columns.SBPROFILENUM )
                 .Equals
@@ -85,14 +85,14 @@ namespace Meldanix.Applications.ShareBase
                 .Value
                 .EndQuery;
             internal static readonly IModifierQuery<sbmonitorfolder> DeleteMonitoredFoldersByProfile =
-              Delete<sbmonitorfolder>
+              Meldanix.Data.Delete<sbmonitorfolder>
                 .Where
                 .Column( sbmonitorfolder.Columns.SBPROFILENUM )
                 .Equals
                 .Value
                 .EndQuery;
             internal static readonly IModifierQuery<sharebaseprofile> UpdateProfileAuthToken =
-              Update<sharebaseprofile>
+              Meldanix.Data.Update<sharebaseprofile>
                 .Set
                 .Column( sharebaseprofile.Columns.AUTHTOKEN )
                 .Equals
@@ -103,21 +103,21 @@ namespace Meldanix.Applications.ShareBase
                 .Value
                 .EndQuery;
             internal static readonly IModifierQuery<sbmonitorfolder> DeleteMonitoredFolderByID =
-              Delete<sbmonitorfolder>
+              Meldanix.Data.Delete<sbmonitorfolder>
                 .Where
                 .Column( sbmonitorfolder.Columns.SBMONITORNUM )
                 .Equals
                 .Value
                 .EndQuery;
             internal static readonly IModifierQuery<sbdocimportcontext> DeleteImportContextByMonitorID =
-              Delete<sbdocimportcontext>
+              Meldanix.Data.Delete<sbdocimportcontext>
                 .Where
                 .Column( sbdocimportcontext.Columns.SBMONITORNUM )
                 .Equals
                 .Value
                 .EndQuery;
             internal static readonly IModifierQuery<sbdocimportkeywords> DeleteImportKeywordsByMonitorID =
-              Delete<sbdocimportkeywords>
+              Meldanix.Data.Delete<sbdocimportkeywords>
                 .Where
                 .Column( sbdocimportkeywords.Columns.SBMONITORNUM )
                 .Equals
@@ -174,7 +174,7 @@ namespace Meldanix.Applications.ShareBase
             /// bits set on the profile are cleared by this update.
             /// </summary>
             internal static readonly IModifierQuery<sharebaseprofile> UpdateMonitoredProfileUpgradeStatus =
-              Update<sharebaseprofile>
+              Meldanix.Data.Update<sharebaseprofile>
                 .Set
                 .Column( sharebaseprofile.Columns.FLAGS )
                 .Equals

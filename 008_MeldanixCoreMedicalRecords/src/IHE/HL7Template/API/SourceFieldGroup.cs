@@ -14,6 +14,7 @@ using Meldanix.Core.MedicalRecords.IHE.Base;
 using Meldanix.Core.MedicalRecords.IHE.HL7Template.API.Interfaces;
 using System.Collections.Generic;
 using System.Linq;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.IHE.HL7Template.API
 {

@@ -14,6 +14,7 @@ using FenteLor;
 using System.Text;
 using Meldanix.Common;
 using Meldanix.Core.MedicalRecords.IHE.HL7Template.Interfaces;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.IHE.HL7Template.Base
 {

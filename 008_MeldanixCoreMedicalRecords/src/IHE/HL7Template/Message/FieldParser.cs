@@ -15,6 +15,7 @@ using System.Collections.ObjectModel;
 using Meldanix.Common;
 using Meldanix.Common.Core.MedicalRecords.IHE;
 using Meldanix.Core.MedicalRecords.IHE.HL7Template.Interfaces;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.IHE.HL7Template.Message
 {

@@ -12,6 +12,7 @@ using FenteLor;
 using System;
 using Meldanix.Data;
 using Meldanix.Common;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.Data
 {

@@ -30,6 +30,7 @@ using System.Linq;
 using System.Threading;
 using DataColumn = FenteLor.mrdocumentattachjob.Columns;
 using DataTable = FenteLor.mrdocumentattachjob;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.Data
 {
@@ -506,7 +507,7 @@ namespace Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.Data
             .OrderAscendingBy.Column(DataColumn.MRDOCATTACHJOBNUM)
             .EndQuery;
 
-        private static IModifierQuery<DataTable> _deleteDocumentAttachmentJobByTaskID = Delete<DataTable>
+        private static IModifierQuery<DataTable> _deleteDocumentAttachmentJobByTaskID = Meldanix.Data.Delete<DataTable>
             .Where.Column(DataColumn.SCHEDTASKNUM).Equals.Value
             .EndQuery;
 

@@ -84,7 +84,7 @@ namespace Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.Data
                 .EndQuery;
 
         private static IModifierQuery<mrdocumentattachjobitem> _deleteDocumentAttachmentItem =
-           Delete<mrdocumentattachjobitem>.Where
+           Meldanix.Data.Delete<mrdocumentattachjobitem>.Where
                .Column(mrdocumentattachjobitem.Columns.MRDOCATTACHJOBNUM).Equals.Value
                .And.Column(mrdocumentattachjobitem.Columns.ITEMNUM).Equals.Value
                .EndQuery;
@@ -94,12 +94,12 @@ namespace Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.Data
         /// Filters only on ITEMNUM, so matching items are removed from every job, not just one.
         /// </summary>
         private static IModifierQuery _deleteDocumentAttachmentItemByDocumentIds =
-           Delete<mrdocumentattachjobitem>.Where
+           Meldanix.Data.Delete<mrdocumentattachjobitem>.Where
                .Column(mrdocumentattachjobitem.Columns.ITEMNUM).In.Values
                .EndQuery;
 
         private static IModifierQuery<mrdocumentattachjobitem> _deleteDocumentAttachmentItemsByJobID =
-           Delete<mrdocumentattachjobitem>.Where
+           Meldanix.Data.Delete<mrdocumentattachjobitem>.Where
                .Column(mrdocumentattachjobitem.Columns.MRDOCATTACHJOBNUM).Equals.Value
                .EndQuery;
 
@@ -149,7 +149,7 @@ namespace Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.Data
         /// not overwrite each other's counts the way a read-then-write would.
         /// </summary>
         private static IModifierQuery<mrdocumentattachjob> _incrementProcessedCountQuery =
-            Update<mrdocumentattachjob>.Set.Column(mrdocumentattachjob.Columns.PROCESSEDCOUNT)
+            Meldanix.Data.Update<mrdocumentattachjob>.Set.Column(mrdocumentattachjob.Columns.PROCESSEDCOUNT)
                 .Equals.ThisColumn.Plus.ConstantValue(1)
                 .Where.Column(mrdocumentattachjob.Columns.MRDOCATTACHJOBNUM).Equals.Value
                 .EndQuery;

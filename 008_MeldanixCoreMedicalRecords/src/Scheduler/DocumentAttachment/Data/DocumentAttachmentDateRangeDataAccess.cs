@@ -13,6 +13,7 @@ using Meldanix.Data;
 using Meldanix.Data.StaticQuery;
 using FenteLor;
 using Meldanix.Common;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.Data
 {

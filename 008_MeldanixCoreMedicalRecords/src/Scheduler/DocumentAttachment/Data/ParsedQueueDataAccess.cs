@@ -13,6 +13,7 @@ using Meldanix.Common.Core.MedicalRecords.DocumentAttachment;
 using Meldanix.Data;
 using Meldanix.Data.StaticQuery;
 using FenteLor;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.Data
 {

@@ -14,6 +14,7 @@ using FenteLor;
 using Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.Data;
 using Meldanix.Common;
 using Meldanix.Common.Core.MedicalRecords.DocumentAttachment;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.DocumentIDLoad
 {

@@ -13,6 +13,7 @@ using Meldanix.Logging.Audit;
 using FenteLor;
 using Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.Data;
 using Meldanix.Common;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.DocumentIDLoad
 {

@@ -14,6 +14,7 @@ using FenteLor;
 using Meldanix.Common;
 using Meldanix.Common.Core.MedicalRecords.DocumentAttachment;
 using Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.DocumentIDLoad;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.Job
 {

@@ -13,6 +13,7 @@ using FenteLor;
 using System.Linq;
 using Meldanix.Common;
 using Meldanix.Common.Core.MedicalRecords.DocumentAttachment;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.Job
 {

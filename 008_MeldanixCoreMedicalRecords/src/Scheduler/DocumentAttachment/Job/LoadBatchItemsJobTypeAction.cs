@@ -14,6 +14,7 @@ using FenteLor;
 using Meldanix.Common;
 using Meldanix.Common.Core.MedicalRecords.DocumentAttachment;
 using BRARENEX.Interop.LeaseLocks.LeaseLock;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.Job
 {

@@ -16,6 +16,7 @@ using Meldanix.Common.Core.MedicalRecords.DocumentAttachment;
 using Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.Data;
 using Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.DocumentIDLoad;
 using Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.JobItemInsert;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.Job
 {

@@ -13,6 +13,7 @@ using Meldanix.Logging.Audit;
 using FenteLor;
 using Meldanix.Common;
 using Meldanix.Common.MedicalRecords;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.Job
 {

@@ -16,6 +16,7 @@ using Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.DocumentIDLoad;
 using Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.Job;
 using Meldanix.Common;
 using IDocumentAttachmentJob = Meldanix.Common.Core.MedicalRecords.DocumentAttachment.IDocumentAttachmentJob;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.JobItemInsert
 {

@@ -14,6 +14,7 @@ using FenteLor;
 using Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.Data;
 using Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.Job;
 using Meldanix.Common;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.JobItemInsert
 {

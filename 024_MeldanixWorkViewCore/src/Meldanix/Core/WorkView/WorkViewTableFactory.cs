@@ -18,6 +18,7 @@ using System.Text;
 using WorkViewAttribute = Meldanix.WorkView.IAttribute;
 using WorkViewClass = Meldanix.WorkView.IClassProperties;
 using Meldanix.WorkView.Providers;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.Workview
 {

@@ -14,6 +14,7 @@ using Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.DataContra
 using Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.Controls.HTML.Screen;
 using Meldanix.WorkView.Providers;
 using Meldanix.WorkView.Solutions;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.Controls.HTML
 {

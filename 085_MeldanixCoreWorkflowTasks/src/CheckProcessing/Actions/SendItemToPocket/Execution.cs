@@ -8,6 +8,7 @@ using System;
 namespace Meldanix.Core.Workflow.Tasks.CheckProcessing.Actions.SendItemToPocket
 {
     using Meldanix.Core.Workflow.Tasks.Configuration.CheckProcessing.Actions.SendItemToPocket;
+    using Guard = Meldanix.Common.Guard;
 
     /// <summary>
     /// Implementation of the Execution component of task Send Item to Pocket.

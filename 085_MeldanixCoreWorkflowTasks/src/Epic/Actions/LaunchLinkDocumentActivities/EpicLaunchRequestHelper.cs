@@ -15,6 +15,7 @@ using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;
 using Newtonsoft.Json;
 using IWorkflowTrace = Meldanix.Workflow.IWorkflowTrace;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.Workflow.Tasks.Epic.Actions.LaunchLinkDocumentActivities
 {

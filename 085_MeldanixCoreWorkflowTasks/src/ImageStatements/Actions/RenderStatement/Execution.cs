@@ -12,6 +12,7 @@ using Meldanix.Workflow.Tasks;
 namespace Meldanix.Core.Workflow.Tasks.ImageStatements.Actions.RenderStatement
 {
     using Configuration = Meldanix.Core.Workflow.Tasks.Configuration.ImageStatements.Actions.RenderStatement.Configuration;
+    using Guard = Meldanix.Common.Guard;
 
     internal class Execution : ExecutionBase<Configuration, IWorkItem>
     {
