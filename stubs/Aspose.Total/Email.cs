@@ -40,17 +40,3 @@ namespace Aspose.Email.Mapi
     {
     }
 }
-
-namespace Aspose.Cells
-{
-    internal static class NamespaceMarker
-    {
-    }
-}
-
-namespace Aspose.Slides
-{
-    internal static class NamespaceMarker
-    {
-    }
-}

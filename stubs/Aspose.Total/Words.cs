@@ -36,7 +36,7 @@ namespace Aspose.Words
     /// <summary>
     /// Enumerates its direct children, the sections.
     /// </summary>
-    public class Document : Node, IEnumerable<Node>
+    public class Document : IEnumerable<Node>
     {
         private readonly List<Node> _children = new List<Node>();
 
