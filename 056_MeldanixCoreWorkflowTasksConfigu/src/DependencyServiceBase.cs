@@ -79,7 +79,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration
                 // Unparseable IDs are skipped rather than thrown.
                 if (long.TryParse(id, out keywordTypeID))
                 {
-                    yield return new Meldanix.Common.Core.Configuration.ItemID(Common.Core.Repository.RepositoryItemType.KeywordType, keywordTypeID);
+                    yield return new Meldanix.Common.Core.Configuration.ItemID(Meldanix.Common.Core.Repository.RepositoryItemType.KeywordType, keywordTypeID);
                 }
             }
         }

@@ -13,6 +13,15 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration
             return isAction ? TaskType.Action : TaskType.Rule;
         }
 
+        /// <summary>
+        /// Task type services that import Meldanix.Workflow inside their namespace pass the
+        /// workflow's TaskType to the service base; its Action is this Action, any other is Rule.
+        /// </summary>
+        public static implicit operator TaskType(Meldanix.Workflow.TaskType taskType)
+        {
+            return IsAction(taskType == Meldanix.Workflow.TaskType.Action);
+        }
+
         private TaskType()
         {
         }

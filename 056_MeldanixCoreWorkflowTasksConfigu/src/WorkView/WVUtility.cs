@@ -106,7 +106,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView
         public static List<AttributeValueParameters> XmlToAttributeValueParameterList(XmlDocument xmlDocument)
         {
             // A null document throws here instead of returning an empty list.
-            Common.Guard.VerifyArgumentNotNull(xmlDocument, "xmlDocument");
+            Meldanix.Common.Guard.VerifyArgumentNotNull(xmlDocument, "xmlDocument");
             List<AttributeValueParameters> attributeValueParameters = new List<AttributeValueParameters>();
             foreach (XmlNode attributeNode in xmlDocument.SelectNodes("/Config/Settings/Attributes/Attribute"))
             {

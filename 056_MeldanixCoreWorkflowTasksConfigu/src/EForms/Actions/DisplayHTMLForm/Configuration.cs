@@ -94,10 +94,10 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.EForms.Actions.DisplayHTMLF
                 // type 0 carry the instructions instead of a field.
                 var panelFields = readerInternal.GetPanelFields();
                 string instructions = string.Empty;
-                var displayItems = new List<Common.Core.Configuration.FormField>();
+                var displayItems = new List<Meldanix.Common.Core.Configuration.FormField>();
                 foreach (var field in panelFields)
                 {
-                    Common.Core.Configuration.FormField item = null;
+                    Meldanix.Common.Core.Configuration.FormField item = null;
                     switch ((FieldType)field.fieldtype)
                     {
                         case FieldType.Keyword:
@@ -115,12 +115,12 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.EForms.Actions.DisplayHTMLF
                                 if (!readerInternal.TryGetKeywordTypeName(field.keytypenum, ref keyTypeName))
                                     keyTypeName = string.Empty;    // No name yet; an auto-generated form being updated may change
                                 var keyTypeItemID = new ItemID(RepositoryItemType.KeywordType, field.keytypenum);
-                                item = new Common.Core.Configuration.FormField(keyTypeName, keyTypeItemID);
+                                item = new Meldanix.Common.Core.Configuration.FormField(keyTypeName, keyTypeItemID);
                             }
                             break;
                         case FieldType.Property:
                             var propertyName = field.keyvaluechar;
-                            item = new Common.Core.Configuration.FormField(propertyName);
+                            item = new Meldanix.Common.Core.Configuration.FormField(propertyName);
                             break;
                         case FieldType.Text:
                             instructions = field.fieldtext;
@@ -278,7 +278,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.EForms.Actions.DisplayHTMLF
                 // row has no number.
                 long sequence = 1;
                 // The cast throws if an item is some other IFormField implementation.
-                foreach (Common.Core.Configuration.FormField displayItem in displayItems)
+                foreach (Meldanix.Common.Core.Configuration.FormField displayItem in displayItems)
                 {
                     panelfield field = new panelfield();
                     // Anything that is not a keyword is written as a property.

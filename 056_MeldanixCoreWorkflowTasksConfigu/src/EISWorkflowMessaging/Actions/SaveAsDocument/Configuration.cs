@@ -265,7 +265,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.EISWorkflowMessaging.Action
         [XmlIgnore]
         public Meldanix.Common.Core.Configuration.ItemID KeywordTypeID
         {
-            get { return new Meldanix.Common.Core.Configuration.ItemID(Common.Core.Repository.RepositoryItemType.KwdType, KeyTypeID); }
+            get { return new Meldanix.Common.Core.Configuration.ItemID(Meldanix.Common.Core.Repository.RepositoryItemType.KwdType, KeyTypeID); }
             set { KeyTypeID = value.DatabaseID; }
         }
 

@@ -27,7 +27,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Entity.Rules.RelatedEntityE
             if( configuration.TryGetValue( "ShouldExecuteAgainstResults", out shouldExecuteAgainstResults )
                 && shouldExecuteAgainstResults
                 && updateContextType == UpdateConfigurationContextType.TaskLaunch
-                && configuration.TryGetValue( "RelatedEntityTypeId", out Common.Core.Configuration.ItemID relatedEntityTypeID )
+                && configuration.TryGetValue( "RelatedEntityTypeId", out Meldanix.Common.Core.Configuration.ItemID relatedEntityTypeID )
                 && relatedEntityTypeID.IsSaved )
             {
                 context.ContentTypes = Meldanix.Workflow.WorkItemType.Entity.AsEnumerable();

@@ -17,8 +17,8 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.ExternalReportCapture.Actio
 		/// </summary>
 		public override void SetDefaultConfiguration(ConfigurationArgs args)
 		{
-			args.Configuration.Set("Printer Name", Common.Core.Configuration.ItemID.None);
-			args.Configuration.Set("Facility Name", Common.Core.Configuration.ItemID.None);
+			args.Configuration.Set("Printer Name", Meldanix.Common.Core.Configuration.ItemID.None);
+			args.Configuration.Set("Facility Name", Meldanix.Common.Core.Configuration.ItemID.None);
 		}		
 	}
 }

@@ -38,7 +38,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foldering.Rules.CheckDocume
       args.Configuration[KEYWORD_TYPES_KEY] = new ItemID[]{};
       // Enum defaults are stored as long values, and the report service reads the all-or-selected
       // value back as a long.
-      args.Configuration[DOC_TRACK_STATUS_KEY] = (long)Common.Core.DocTrackStatus.NONE;
+      args.Configuration[DOC_TRACK_STATUS_KEY] = (long)Meldanix.Common.Core.DocTrackStatus.NONE;
       args.Configuration[ALL_OR_SELECTED__KEY] = (long)AllOrSelectedOptions.All;
     }
 

@@ -25,13 +25,13 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.CopyKeyw
         public override async Task SetDefaultConfigurationAsync(ConfigurationArgs args)
         {
             var repo = ((Repository)args.Repository);
-            var item = (await repo.GetAllItemsAsync<KeywordRecordType>(Common.Core.Repository.RepositoryItemType.KeywordRecord))
+            var item = (await repo.GetAllItemsAsync<KeywordRecordType>(Meldanix.Common.Core.Repository.RepositoryItemType.KeywordRecord))
                 .Where(kg => kg.IsMIKG)
                 .OrderBy(kg => kg.DisplayName)
                 .FirstOrDefault();
             // With no IsMIKG type in the repository both IDs become ItemID.None, which validation
             // later reports as not configured.
-            var id = item == null ? Common.Core.Configuration.ItemID.None : item.ID;
+            var id = item == null ? Meldanix.Common.Core.Configuration.ItemID.None : item.ID;
             args.Configuration.Set("SourceKeyRecordID", id);
             args.Configuration.Set("DestinationKeyRecordID", id);
             // Search criteria start at zero.

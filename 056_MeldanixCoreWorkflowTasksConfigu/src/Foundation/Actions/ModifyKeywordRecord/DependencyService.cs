@@ -18,7 +18,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.ModifyKe
         public override IEnumerable<string> GetPropertyNames(ITaskConfiguration configuration)
         {
             TaskConfiguration config = new TaskConfiguration();
-            config.ConvertFromStudioTaskConfiguration(Common.Core.Workflow.TaskConfigurationSerializationContext.Instance, configuration);
+            config.ConvertFromStudioTaskConfiguration(Meldanix.Common.Core.Workflow.TaskConfigurationSerializationContext.Instance, configuration);
 
             return TasksUtils.GetSearchCriteriaPropertyNames(config.SearchCriteria, config.KeywordValueSettings);
         }

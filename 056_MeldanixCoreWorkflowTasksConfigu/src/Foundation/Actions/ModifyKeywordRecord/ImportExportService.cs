@@ -25,7 +25,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.ModifyKe
             ITaskConfiguration configuration)
         {
             TaskConfiguration config = new TaskConfiguration();
-            config.ConvertFromStudioTaskConfiguration(Common.Core.Workflow.TaskConfigurationSerializationContext.Instance, configuration);
+            config.ConvertFromStudioTaskConfiguration(Meldanix.Common.Core.Workflow.TaskConfigurationSerializationContext.Instance, configuration);
 
             // Enumerated once by the first loop and then searched again by Contains, so it must be
             // a collection that can be iterated more than once.
@@ -58,7 +58,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.ModifyKe
             ITaskConfiguration updatedConfiguration)
         {
             TaskConfiguration config = new TaskConfiguration();
-            config.ConvertFromStudioTaskConfiguration(Common.Core.Workflow.TaskConfigurationSerializationContext.Instance, configuration);
+            config.ConvertFromStudioTaskConfiguration(Meldanix.Common.Core.Workflow.TaskConfigurationSerializationContext.Instance, configuration);
 
             TasksUtils.GetUpdatedConfigurationForSearchCriteria(dataSourceName, mappings, config.SearchCriteria, config.KeywordValueSettings, updatedConfiguration);
             TasksUtils.GetUpdatedConfigurationForModificationKeywordSetting(dataSourceName, mappings, config.ModificationKeywordValueSettings, updatedConfiguration);

@@ -17,7 +17,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.PrintBat
         /// <summary>
         /// Read once when the type loads; a separate ID from the print document action.
         /// </summary>
-        public static readonly System.Guid ActionTypeID = Common.Core.WorkflowUtils.GetActionTypeID(ActionType.PrintBatchAction);
+        public static readonly System.Guid ActionTypeID = Meldanix.Common.Core.WorkflowUtils.GetActionTypeID(ActionType.PrintBatchAction);
 
         public Service(ConfigurationModule module) 
             : base(module, ActionTypeID, Strings.GetString("STR_RC_WFACTION_DOC_PRINT_BATCH"), TaskType.Action)

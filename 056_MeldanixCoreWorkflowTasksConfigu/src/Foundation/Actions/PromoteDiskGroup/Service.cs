@@ -19,7 +19,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.PromoteD
         /// <summary>
         /// Read once when the type loads, so every instance reports the same action type ID.
         /// </summary>
-        public static readonly System.Guid ActionTypeID = Common.Core.WorkflowUtils.GetActionTypeID(ActionType.PromoteDiskGroupAction);
+        public static readonly System.Guid ActionTypeID = Meldanix.Common.Core.WorkflowUtils.GetActionTypeID(ActionType.PromoteDiskGroupAction);
 
         public Service(ConfigurationModule module) 
             : base(module, ActionTypeID, Strings.GetString("STR_RC_WFACTION_SYS_PROMOTE_DISKGROUP"), TaskType.Action)

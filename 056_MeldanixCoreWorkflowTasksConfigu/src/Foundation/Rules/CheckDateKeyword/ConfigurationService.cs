@@ -27,7 +27,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Rules.CheckDateK
         public override void SetDefaultConfiguration(ConfigurationArgs args)
         {
             args.Configuration.Set("CompareFromQueueDate", true);
-            args.Configuration.Set("FromKeywordTypeID", new Common.Core.Configuration.ItemID(RepositoryItemType.KeywordType, -7));
+            args.Configuration.Set("FromKeywordTypeID", new Meldanix.Common.Core.Configuration.ItemID(RepositoryItemType.KeywordType, -7));
             args.Configuration.Set("CompareToCurrentDate", true);
             args.Configuration.Set("ComparisonType", (long) ComparisonType.Performed);
             args.Configuration.Set("Period", 0L);

@@ -39,7 +39,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Rules.KeywordVal
     {
       get
       {
-        return Common.Core.Workflow.Tasks.TaskTypeRelatedConfigurationInfo.Create(TaskTypeRelatedConfigurationInfoMode.AddToItemButton, SupportedWorkItemContentTypes);
+        return Meldanix.Common.Core.Workflow.Tasks.TaskTypeRelatedConfigurationInfo.Create(TaskTypeRelatedConfigurationInfoMode.AddToItemButton, SupportedWorkItemContentTypes);
       }
     }
 

@@ -21,7 +21,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Rules.NoteExists
     /// </summary>
     public override void SetDefaultConfiguration(ConfigurationArgs args)
     {
-      args.Configuration.Set("NoteType", Common.Core.Configuration.ItemID.None);
+      args.Configuration.Set("NoteType", Meldanix.Common.Core.Configuration.ItemID.None);
       args.Configuration.Set("IsNoteNotExists", false);
     }
   }

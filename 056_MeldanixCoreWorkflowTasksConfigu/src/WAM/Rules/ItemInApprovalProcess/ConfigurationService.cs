@@ -18,7 +18,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.WAM.Rules.ItemInApprovalPro
         public override void SetDefaultConfiguration(ConfigurationArgs args)
         {
             // default to the current approval process
-            if (args.Context.ApprovalProcessID != null && args.Context.ApprovalProcessID != Common.Core.Configuration.ItemID.None)
+            if (args.Context.ApprovalProcessID != null && args.Context.ApprovalProcessID != Meldanix.Common.Core.Configuration.ItemID.None)
             {
                 // ProcessID is set only when the editing context has a real process, either
                 // non-null or not ItemID.None; otherwise it stays unset, and validation will then
