@@ -30,8 +30,8 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration {
 		/// The id string must be a valid Guid format or construction throws before any field is
 		/// set.
 		/// </summary>
-		public ServiceBase(ConfigurationModule module, string id, string name, TaskType actionOrRule)
-			: this(module, new Guid(id), name, actionOrRule) { }
+		public ServiceBase(ConfigurationModule module, string id, string name, TaskType taskType)
+			: this(module, new Guid(id), name, taskType) { }
 
 		public ServiceBase(ConfigurationModule module, Guid id, string name, TaskType actionOrRule) {
 			_module = module;

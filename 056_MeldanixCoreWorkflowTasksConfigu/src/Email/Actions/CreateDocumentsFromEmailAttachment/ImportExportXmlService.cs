@@ -5,6 +5,7 @@ using Meldanix.Configuration.Repository;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Core.Workflow.Tasks.Configuration.Email.Actions.CreateDocumentsFromAttachments;
 using Meldanix.Common.Core.Workflow.Tasks.Services;
+using Meldanix.Common.Core.Repository;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Email.Actions.CreateDocumentsFromEmailAttachment
 {

@@ -11,8 +11,8 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Entity.Actions.SetPropertyV
     {
         public static readonly string ACTION_NAME = Strings.GetString("STR_RC_SET_PROPERTY_FROM_ENTITY_FIELD");
 
-        protected Service(ConfigurationModule module, string actionTypeID)
-            : base(module, actionTypeID, ACTION_NAME, TaskType.Action)
+        protected Service(ConfigurationModule module, string id)
+            : base(module, id, ACTION_NAME, TaskType.Action)
         {
         }
 

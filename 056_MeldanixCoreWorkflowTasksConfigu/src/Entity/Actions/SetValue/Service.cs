@@ -15,8 +15,8 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Entity.Actions.SetValue
         /// </summary>
         public static readonly string ACTION_NAME = Strings.GetString("STR_RC_SET_ENTITY_VALUE");
 
-        protected Service(ConfigurationModule module, string actionTypeId)
-            : base(module, actionTypeId, ACTION_NAME, TaskType.Action)
+        protected Service(ConfigurationModule module, string id)
+            : base(module, id, ACTION_NAME, TaskType.Action)
         {
         }
 

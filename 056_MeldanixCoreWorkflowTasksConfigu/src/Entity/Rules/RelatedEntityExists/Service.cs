@@ -9,8 +9,8 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Entity.Rules.RelatedEntityE
     internal abstract class Service<Tconfig> : ServiceBase
         where Tconfig : Configuration
     {
-        protected Service( ConfigurationModule module, string ruleTypeId )
-            : base( module, ruleTypeId, RULE_NAME, TaskType.Rule )
+        protected Service( ConfigurationModule module, string id )
+            : base( module, id, RULE_NAME, TaskType.Rule )
         {
         }
 

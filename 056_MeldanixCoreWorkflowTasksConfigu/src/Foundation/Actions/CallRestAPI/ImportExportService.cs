@@ -6,6 +6,7 @@ using Meldanix.Common.Core.Workflow.Tasks.Services;
 using Meldanix.Common.Core.ChangeControl.Engine;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Localization;
+using Meldanix.Common.Core.Repository;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.CallRestAPI
 {

@@ -3,6 +3,7 @@ using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Common.Core.Workflow.Tasks.Services;
 using Meldanix.Workflow.Tasks;
+using Meldanix.Common.Core.Repository;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml;

@@ -2,6 +2,7 @@ using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Actions.SetRelatedDocumentsPriorityToThisDocumentsPriority;
+using Meldanix.Common.Core.Repository;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.SetRelatedDocumentsPriorityToThisDocumentsPriority {
     internal class ConfigurationService

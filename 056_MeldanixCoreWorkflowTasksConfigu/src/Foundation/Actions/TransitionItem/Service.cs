@@ -9,6 +9,7 @@ using Meldanix.Localization;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Actions.TransitionItem;
+using Meldanix.Common.Core.Repository;
 
 using XSharpModel = Meldanix.Configuration.Repository.Items;
 

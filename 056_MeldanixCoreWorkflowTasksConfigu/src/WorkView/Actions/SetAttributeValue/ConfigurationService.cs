@@ -2,6 +2,7 @@ using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Configuration.Repository;
 using Meldanix.Workflow.Configuration;
 using Meldanix.Workflow.Tasks;
+using Meldanix.Common.Core.Repository;
 using System.Collections.Generic;
 using System.Text;
 using System.Xml;

@@ -98,7 +98,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.CallRest
                 throw new Exception("Missing 'ResponseSchema' element");
             }
 
-            _rootRequestObject = new SchemaObjectViewModel(null, _xmlRequestSchemaElement, _repository, isRoot: true);
+            _rootRequestObject = new SchemaObjectViewModel(null, _xmlRequestSchemaElement, _repository, isRootRequestObject: true);
 
             _responses = new ObservableCollection<SchemaResponseViewModel>();
             _responsesAsReadOnly = new ReadOnlyObservableCollection<SchemaResponseViewModel>(_responses);
