@@ -15,7 +15,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.AccountsPayable.Actions.Not
         /// property name. ValidationService looks values up by nameof the property, so renaming a
         /// constant or a property alone breaks that match.
         /// </summary>
-        private static class TaskConfigurationConstants
+        internal static class TaskConfigurationConstants
         {
             public const string IdpIssuer = nameof(IdpIssuer);
             public const string IdpTenant = nameof(IdpTenant);
