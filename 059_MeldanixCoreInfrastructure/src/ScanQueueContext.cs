@@ -25,40 +25,40 @@ namespace Meldanix.Core.Infrastructure
         private static readonly IQuery _getScanQueueSortingRulesQuery =
             Columns(sqredirectrule.Columns.All, sqredirectjob.Columns.All)
                 .From<sqredirectjob>()
-                .InnerJoin<sqredirectrule>().On(sqredirectjob.Columns.SQREDIRECTJOBNUM).Equals(sqredirectrule.Columns.SQREDIRECTJOBNUM)
-                .Where(sqredirectjob.Columns.QUEUENUM).Equals.Value
-                .And(sqredirectjob.Columns.TARGETQUEUENUM).Equals.Value
-                .And(sqredirectjob.Columns.FLAGS).In.Values
+                .InnerJoin<sqredirectrule>().On.Column(sqredirectjob.Columns.SQREDIRECTJOBNUM).Equals.Column(sqredirectrule.Columns.SQREDIRECTJOBNUM)
+                .Where.Column(sqredirectjob.Columns.QUEUENUM).Equals.Value
+                .And.Column(sqredirectjob.Columns.TARGETQUEUENUM).Equals.Value
+                .And.Column(sqredirectjob.Columns.FLAGS).In.Values
             .EndQuery;
 
         /// <summary>
         /// Jobs come back in SEQNUM order, so callers see them in their configured sequence.
         /// </summary>
         private readonly IQuery _getScanQueueSortingJobsQuery = From<sqredirectjob>()
-            .Where(sqredirectjob.Columns.QUEUENUM).Equals.Value
-            .And(sqredirectjob.Columns.FLAGS).In.Values
-            .OrderAscendingBy(sqredirectjob.Columns.SEQNUM)
+            .Where.Column(sqredirectjob.Columns.QUEUENUM).Equals.Value
+            .And.Column(sqredirectjob.Columns.FLAGS).In.Values
+            .OrderAscendingBy.Column(sqredirectjob.Columns.SEQNUM)
             .EndQuery;
 
         /// <summary>
         /// The lower bound for USERNUM is supplied when the query is executed.
         /// </summary>
         private static readonly IQuery _getAllScanQueueXUsersQuery = From<scanqueuexuser>()
-            .Where(scanqueuexuser.Columns.USERNUM).GreaterThan.Value
+            .Where.Column(scanqueuexuser.Columns.USERNUM).GreaterThan.Value
             .EndQuery;
 
         /// <summary>
         /// The lower bound for QUEUENUM is supplied when the query is executed.
         /// </summary>
         private static readonly IQuery _getAllScanQueuesQuery = From<scanqueue>()
-            .Where(scanqueue.Columns.QUEUENUM)
+            .Where.Column(scanqueue.Columns.QUEUENUM)
             .GreaterThan.Value
-            .OrderAscendingBy(scanqueue.Columns.QUEUENAME)
+            .OrderAscendingBy.Column(scanqueue.Columns.QUEUENAME)
             .EndQuery;
 
         private static readonly IQuery _getStatusQueueIDsByUsergroup =
                         From<scanusergexclude>()
-                        .Where(scanusergexclude.Columns.USERGROUPNUM).In.Values
+                        .Where.Column(scanusergexclude.Columns.USERGROUPNUM).In.Values
                         .EndQuery;
 
         /// <summary>
@@ -66,15 +66,15 @@ namespace Meldanix.Core.Infrastructure
         /// </summary>
         private static readonly IQuery _getVisibleStatusQueueIDs =
             From<scanusergexclude>()
-                .Where(scanusergexclude.Columns.FLAGS).Equals.Value
-                .And(scanusergexclude.Columns.USERGROUPNUM).In.Values
+                .Where.Column(scanusergexclude.Columns.FLAGS).Equals.Value
+                .And.Column(scanusergexclude.Columns.USERGROUPNUM).In.Values
                 .EndQuery;
 
         /// <summary>
         /// This takes the user number first and then the register (workstation) number.
         /// </summary>
-        private static readonly IQuery _getScanQueueForUserForWorkstationQuery = From<scanqueuexusrxws>().Where(scanqueuexusrxws.Columns.USERNUM)
-            .Equals.Value.And(scanqueuexusrxws.Columns.REGISTERNUM).Equals.Value
+        private static readonly IQuery _getScanQueueForUserForWorkstationQuery = From<scanqueuexusrxws>().Where.Column(scanqueuexusrxws.Columns.USERNUM)
+            .Equals.Value.And.Column(scanqueuexusrxws.Columns.REGISTERNUM).Equals.Value
             .EndQuery;
 
         /// <summary>
@@ -93,21 +93,21 @@ namespace Meldanix.Core.Infrastructure
         private static readonly IQuery _getScanQueueXScanFormatQuery =
             Columns(scanformat.Columns.All, scanqueue.Columns.All)
                 .From<scanqueue>()
-                .LeftOuterJoin<reguserxscanfmt>().On(scanqueue.Columns.QUEUENUM).Equals(reguserxscanfmt.Columns.SCANQUEUENUM)
-                .LeftOuterJoin<scanformat>().On(scanformat.Columns.FORMATNUM).Equals(reguserxscanfmt.Columns.SCANFORMATNUM)
-                .Where(reguserxscanfmt.Columns.REGISTERNUM).Equals.Value
+                .LeftOuterJoin<reguserxscanfmt>().On.Column(scanqueue.Columns.QUEUENUM).Equals.Column(reguserxscanfmt.Columns.SCANQUEUENUM)
+                .LeftOuterJoin<scanformat>().On.Column(scanformat.Columns.FORMATNUM).Equals.Column(reguserxscanfmt.Columns.SCANFORMATNUM)
+                .Where.Column(reguserxscanfmt.Columns.REGISTERNUM).Equals.Value
             .EndQuery;
 
         private static readonly IQuery _getDocumentTypeByScanQueue =
             Select.From<doctype>()
-                .InnerJoin<scanqueuexit>().On(doctype.Columns.ITEMTYPENUM).Equals(scanqueuexit.Columns.ITEMTYPENUM)
-                .Where(scanqueuexit.Columns.QUEUENUM).Equals.Value
+                .InnerJoin<scanqueuexit>().On.Column(doctype.Columns.ITEMTYPENUM).Equals.Column(scanqueuexit.Columns.ITEMTYPENUM)
+                .Where.Column(scanqueuexit.Columns.QUEUENUM).Equals.Value
             .EndQuery;
 
         private static readonly IQuery _getRegUserXScanFormatQuery =
             Select.From<reguserxscanfmt>()
-                .Where(reguserxscanfmt.Columns.REGISTERNUM).Equals.Value
-                    .And(reguserxscanfmt.Columns.SCANQUEUENUM).Equals.Value
+                .Where.Column(reguserxscanfmt.Columns.REGISTERNUM).Equals.Value
+                    .And.Column(reguserxscanfmt.Columns.SCANQUEUENUM).Equals.Value
             .EndQuery;
 
         /// <summary>
@@ -129,14 +129,14 @@ namespace Meldanix.Core.Infrastructure
         private static readonly IQuery _getCountofBatchesByScanQueuesAndStatusQuery =
                 Select.Columns(Meldanix.Data.FunctionExtensions.SQLCountOf(archivedqueue.Columns.QUEUENUM))
                     .From<archivedqueue>()
-                    .Where(archivedqueue.Columns.QUEUENUM).Equals.Value
-                        .And(archivedqueue.Columns.STATUS).Equals.Value
+                    .Where.Column(archivedqueue.Columns.QUEUENUM).Equals.Value
+                        .And.Column(archivedqueue.Columns.STATUS).Equals.Value
                     .EndQuery;
 
         private static readonly IQuery _getCountofBatchesByScanQueueQuery =
                 Select.Columns(Meldanix.Data.FunctionExtensions.SQLCountOf(archivedqueue.Columns.QUEUENUM))
                     .From<archivedqueue>()
-                    .Where(archivedqueue.Columns.QUEUENUM).Equals.Value
+                    .Where.Column(archivedqueue.Columns.QUEUENUM).Equals.Value
                     .EndQuery;
 
         /// <summary>
@@ -150,23 +150,23 @@ namespace Meldanix.Core.Infrastructure
         private static readonly IQuery _getCountofBatchesByStatusQuery =
                 Select.Columns(Meldanix.Data.FunctionExtensions.SQLCountOf(archivedqueue.Columns.QUEUENUM))
                     .From<archivedqueue>()
-                    .Where(archivedqueue.Columns.STATUS).Equals.Value
+                    .Where.Column(archivedqueue.Columns.STATUS).Equals.Value
                     .EndQuery;
 
         private static readonly IQuery _getScriptIDByScanQueueIDAndScriptType =
             Select.From<vbscripthooks>()
-                .Where(vbscripthooks.Columns.KEYVALUE).In.Values
-                    .And(vbscripthooks.Columns.KEYKEYTYPE).Equals.Value
-                    .And(vbscripthooks.Columns.UNITYOPERNUM).GreaterThan.Value
+                .Where.Column(vbscripthooks.Columns.KEYVALUE).In.Values
+                    .And.Column(vbscripthooks.Columns.KEYKEYTYPE).Equals.Value
+                    .And.Column(vbscripthooks.Columns.UNITYOPERNUM).GreaterThan.Value
                 .EndQuery;
 
         private static readonly IQuery _getScriptIDsByScanQueueID =
             Select.From<vbscripthooks>()
-                .Where(vbscripthooks.Columns.KEYVALUE).In.Values
-                    .And(vbscripthooks.Columns.UNITYOPERNUM).GreaterThan.Value
+                .Where.Column(vbscripthooks.Columns.KEYVALUE).In.Values
+                    .And.Column(vbscripthooks.Columns.UNITYOPERNUM).GreaterThan.Value
                 .EndQuery;
 
-        private static readonly IQuery _getScanQueueByIDListQuery = From<scanqueue>().Where(scanqueue.Columns.QUEUENUM).In.Values.EndQuery;
+        private static readonly IQuery _getScanQueueByIDListQuery = From<scanqueue>().Where.Column(scanqueue.Columns.QUEUENUM).In.Values.EndQuery;
 
         /// <summary>
         /// The left join combined with the IS NULL test keeps only those of the user's groups that
@@ -176,14 +176,14 @@ namespace Meldanix.Core.Infrastructure
             Columns(usergscanqueue.Columns.All, userxusergroup.Columns.All)
             .From<userxusergroup>()
             .LeftOuterJoin<usergscanqueue>()
-                .On(userxusergroup.Columns.USERGROUPNUM).Equals(usergscanqueue.Columns.USERGROUPNUM)
-                .Where(userxusergroup.Columns.USERNUM).Equals.Value
-                    .And(usergscanqueue.Columns.QUEUENUM).Is.Null
+                .On.Column(userxusergroup.Columns.USERGROUPNUM).Equals.Column(usergscanqueue.Columns.USERGROUPNUM)
+                .Where.Column(userxusergroup.Columns.USERNUM).Equals.Value
+                    .And.Column(usergscanqueue.Columns.QUEUENUM).Is.Null
                 .EndQuery;
 
         private static readonly IQuery _getUserGroupsScanQueueAccessQuery =
                 From<usergscanqueue>()
-                    .Where(usergscanqueue.Columns.QUEUENUM).Equals.Value
+                    .Where.Column(usergscanqueue.Columns.QUEUENUM).Equals.Value
                     .EndQuery;
         #endregion
 

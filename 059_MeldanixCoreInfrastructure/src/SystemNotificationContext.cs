@@ -4,6 +4,7 @@ using System.Linq;
 using Meldanix.Data;
 using Meldanix.Data.StaticQuery;
 using FenteLor;
+using Schema = FenteLor;
 
 namespace Meldanix.Core.Infrastructure
 {

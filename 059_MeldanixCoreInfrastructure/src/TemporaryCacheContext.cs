@@ -4,6 +4,7 @@ using System;
 using FenteLor;
 using System.Collections.Generic;
 using System.Linq;
+using Schema = FenteLor;
 
 namespace Meldanix.Core.Infrastructure
 {

@@ -2,6 +2,7 @@ using Meldanix.Core.Infrastructure;
 using Meldanix.Data;
 using Meldanix.Data.DynamicQuery;
 using Meldanix.Data.StaticQuery;
+using Select = Meldanix.Data.StaticQuery.Select;
 using FenteLor;
 using System;
 using System.Collections.Generic;
@@ -755,7 +756,7 @@ namespace Meldanix.Core.Infrastructure
 		/// restricted.
 		/// </summary>
 		private static IQuery _checkForUGAGroupRestrictions =
-			Select.Columns(Data.FunctionExtensions.SQLCountOf(usergroup.Columns.UGAACCESS)).From<usergroup>()
+			Select.Columns(FunctionExtensions.SQLCountOf(usergroup.Columns.UGAACCESS)).From<usergroup>()
 			.Where.Column(usergroup.Columns.UGAACCESS).GreaterThanEquals.ConstantValue(UGACCESS)
 			.EndQuery;
 		/// <summary>
@@ -1182,7 +1183,7 @@ namespace Meldanix.Core.Infrastructure
 		/// </summary>
 		private static IQuery _checkExistingUserSecurityKeywordForUserQuery =
 			Select
-				 .Columns(Data.FunctionExtensions.SQLCountOf(useraccountseckeys.Columns.KEYTYPENUM))
+				 .Columns(FunctionExtensions.SQLCountOf(useraccountseckeys.Columns.KEYTYPENUM))
 				 .From<useraccountseckeys>()
 				 .Where.Column(useraccountseckeys.Columns.USERNUM).Equals.Value
 				 .And.Column(useraccountseckeys.Columns.KEYTYPENUM).Equals.Value
@@ -1203,7 +1204,7 @@ namespace Meldanix.Core.Infrastructure
 		/// </summary>
 		private static IQuery _checkExistingUsergroupSecurityKeywordForUserGroupQuery =
 			Select
-				 .Columns(Data.FunctionExtensions.SQLCountOf(usergroupseckeys.Columns.KEYTYPENUM))
+				 .Columns(FunctionExtensions.SQLCountOf(usergroupseckeys.Columns.KEYTYPENUM))
 				 .From<usergroupseckeys>()
 				 .Where.Column(usergroupseckeys.Columns.USERGROUPNUM).Equals.Value
 				 .And.Column(usergroupseckeys.Columns.KEYTYPENUM).Equals.Value
@@ -1899,7 +1900,7 @@ namespace Meldanix.Core.Infrastructure
 			// The query is built per call because the number of group ids is only known at run
 			// time.
 			var queryBuilder = new DynamicQuery();
-			queryBuilder.Add(Select.From<usergroupcertificates>().End);
+			queryBuilder.Add(Meldanix.Data.DynamicQuery.Select.From<usergroupcertificates>().End);
 			// One OR clause is added per id, so a list of n group ids gives a WHERE with n
 			// alternatives, all fetched in a single round trip.
 			foreach (long userGroupId in userGroupIds)

@@ -24,8 +24,8 @@ namespace Meldanix.Integrations.Server
 	{
 		protected static object _ERSEventTablesLock = new Object();
 		protected static IQuery _pollQueryEISNew = Select.From<externalevents>()
-							.InnerJoin<urlxexternalevent>().On(externalevents.Columns.EXTERNALEVENTNUM).Equals(urlxexternalevent.Columns.EXTERNALEVENTNUM)
-							.InnerJoin<itemdata>().On(externalevents.Columns.ITEMNUM).Equals(itemdata.Columns.ITEMNUM)
+							.InnerJoin<urlxexternalevent>().On.Column(externalevents.Columns.EXTERNALEVENTNUM).Equals.Column(urlxexternalevent.Columns.EXTERNALEVENTNUM)
+							.InnerJoin<itemdata>().On.Column(externalevents.Columns.ITEMNUM).Equals.Column(itemdata.Columns.ITEMNUM)
 							.Where
 							.Column(urlxexternalevent.Columns.PROCESSFLAG).Equals.Value
 							.And
@@ -402,7 +402,7 @@ namespace Meldanix.Integrations.Server
 
 			var dataObjects = StaticQueryExt.ExecuteList(Select.Distinct.Columns(exteventurlxdoctype.Columns.ITEMTYPENUM)
 				.From<exteventurlxdoctype>()
-				.InnerJoin<exteventurlconfig>().On(exteventurlxdoctype.Columns.EXTEVENTURLNUM).Equals(exteventurlconfig.Columns.EXTEVENTURLNUM)
+				.InnerJoin<exteventurlconfig>().On.Column(exteventurlxdoctype.Columns.EXTEVENTURLNUM).Equals.Column(exteventurlconfig.Columns.EXTEVENTURLNUM)
 				.Where.Column(exteventurlconfig.Columns.FLAGS).Equals.Value
 				.OrderAscendingBy.Column(exteventurlxdoctype.Columns.ITEMTYPENUM)
 				.EndQuery, NewDataOperation(), ERSServerMode.EIS);
@@ -432,9 +432,9 @@ namespace Meldanix.Integrations.Server
 		{
 			var dataObjects = StaticQueryExt.ExecuteList(Select.Distinct.Columns(doctype.Columns.All, itemdata.Columns.All, externalevents.Columns.All, urlxexternalevent.Columns.All)
 				.From<doctype>()
-				.InnerJoin<itemdata>().On(doctype.Columns.ITEMTYPENUM).Equals(itemdata.Columns.ITEMTYPENUM)
-				.InnerJoin<externalevents>().On(itemdata.Columns.ITEMNUM).Equals(externalevents.Columns.ITEMNUM)
-				.InnerJoin<urlxexternalevent>().On(externalevents.Columns.EXTERNALEVENTNUM).Equals(urlxexternalevent.Columns.EXTERNALEVENTNUM).EndQuery, NewDataOperation());
+				.InnerJoin<itemdata>().On.Column(doctype.Columns.ITEMTYPENUM).Equals.Column(itemdata.Columns.ITEMTYPENUM)
+				.InnerJoin<externalevents>().On.Column(itemdata.Columns.ITEMNUM).Equals.Column(externalevents.Columns.ITEMNUM)
+				.InnerJoin<urlxexternalevent>().On.Column(externalevents.Columns.EXTERNALEVENTNUM).Equals.Column(urlxexternalevent.Columns.EXTERNALEVENTNUM).EndQuery, NewDataOperation());
 
 			ElementList elementList = new ElementList("InboundDocumentList");
 			foreach (AggregateDataObject dataObject in dataObjects)
@@ -764,14 +764,14 @@ namespace Meldanix.Integrations.Server
 		}
 
 		private static IQuery _getEISAutoFillBlobNumQuery = Select.Columns(eisassemblyinfo.Columns.OBBLOBNUM, eisassemblyinfo.Columns.HASHCODE).From<eisassemblyinfo>()
-																			   .InnerJoin<eiskeysetxasminfo>().On(eisassemblyinfo.Columns.EISASSEMBLYNUM).Equals(eiskeysetxasminfo.Columns.EISASSEMBLYNUM)
+																			   .InnerJoin<eiskeysetxasminfo>().On.Column(eisassemblyinfo.Columns.EISASSEMBLYNUM).Equals.Column(eiskeysetxasminfo.Columns.EISASSEMBLYNUM)
 																			   .Where.Column(eiskeysetxasminfo.Columns.KEYSETTABLENUM).Equals.Value.And.Column(eisassemblyinfo.Columns.DATATYPE).Equals.Value.EndQuery;
 		private static IQuery _getEISDataSetBlobNumQuery = Select.Columns(eisassemblyinfo.Columns.OBBLOBNUM, eisassemblyinfo.Columns.HASHCODE).From<eisassemblyinfo>()
-															   .InnerJoin<eisdatasetxasminfo>().On(eisassemblyinfo.Columns.EISASSEMBLYNUM).Equals(eisdatasetxasminfo.Columns.EISASSEMBLYNUM)
+															   .InnerJoin<eisdatasetxasminfo>().On.Column(eisassemblyinfo.Columns.EISASSEMBLYNUM).Equals.Column(eisdatasetxasminfo.Columns.EISASSEMBLYNUM)
 															   .Where.Column(eisdatasetxasminfo.Columns.KEYTYPENUM).Equals.Value.And.Column(eisassemblyinfo.Columns.DATATYPE).Equals.Value.EndQuery;
 
 		private static IQuery _getEISWorkViewExternalClassBlobNumQuery = Select.Columns(eisassemblyinfo.Columns.OBBLOBNUM, eisassemblyinfo.Columns.HASHCODE).From<eisassemblyinfo>()
-															   .InnerJoin<eiswvextclassxasminfo>().On(eisassemblyinfo.Columns.EISASSEMBLYNUM).Equals(eiswvextclassxasminfo.Columns.EISASSEMBLYNUM)
+															   .InnerJoin<eiswvextclassxasminfo>().On.Column(eisassemblyinfo.Columns.EISASSEMBLYNUM).Equals.Column(eiswvextclassxasminfo.Columns.EISASSEMBLYNUM)
 															   .Where.Column(eiswvextclassxasminfo.Columns.FILTERTYPENUM).Equals.Value.And.Column(eisassemblyinfo.Columns.DATATYPE).Equals.Value.EndQuery;
 
 		private static IQuery _getEISConfigBlobNumsQuery = Select.Columns(eisassemblyinfo.Columns.OBBLOBNUM, eisassemblyinfo.Columns.HASHCODE).From<eisassemblyinfo>().Where

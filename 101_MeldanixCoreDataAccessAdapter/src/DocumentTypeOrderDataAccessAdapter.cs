@@ -3,6 +3,7 @@ using Meldanix.Core.Data;
 using Meldanix.Data;
 using System.Collections.Generic;
 using System.Linq;
+using FenteLor;
 
 namespace Meldanix.Core.DataAccessAdapter
 {

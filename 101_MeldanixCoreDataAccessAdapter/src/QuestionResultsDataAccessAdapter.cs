@@ -103,7 +103,7 @@ namespace Meldanix.Core.DataAccessAdapter
 						question.IsUserSelected = false;
 						// An option the user did not pick is marked correct only when the answer
 						// table marks it as the correct answer.
-						question.IsCorrect = answer.tsanswertype == (long)AnswerType.CorrectAnswer;
+						question.IsCorrect = answer.tsanswertype == (long)AnswerType.Correct;
 
 						retVal.Add(question);
 					}

@@ -5,7 +5,7 @@ namespace Meldanix.Data
 	/// </summary>
 	/// <remarks>Not meant to be consumed directly by product teams. Ignore.</remarks>
 	[System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
-	public interface IModifierConnector<T> : IEndOfModifier<T>, IModifierEndScopedConstraint<T> where T : DataObject
+	public interface IModifierConnector<T> : IEndOfModifier<T>, IModifierEndScopedConstraint<T>, IModifierQuery<T> where T : DataObject
 	{
 
 		/// <summary>

@@ -345,7 +345,7 @@ public sealed class amspeaker : DataObject
     	// The array length must equal the number of columns defined below; an unfilled slot would
     	// stay null.
     	ColumnDefinition[] cols = new ColumnDefinition[13];
-        cols[0] = new ColumnDefinition("amspeakernum", (DataType)DataTypeId.Long); 
+        cols[0] = new ColumnDefinition("amspeakernum", DataType.Long); 
         cols[0].Property = "_amspeakernum";
         cols[0].IsPrimary = true;
         cols[0].IsIdentity = false;
@@ -354,62 +354,62 @@ public sealed class amspeaker : DataObject
         cols[0].MaxNumKey = 837;
         // The number after the type is the column's maximum length in characters, so firstname
         // holds up to 50.
-        cols[1] = new ColumnDefinition("firstname", (DataType)DataTypeId.String, 50); 
+        cols[1] = new ColumnDefinition("firstname", DataType.String, 50); 
         cols[1].Property = "_firstname";
         cols[1].IsPrimary = false;
         cols[1].IsIdentity = false;
         cols[1].MaxNumKey = 0;
-        cols[2] = new ColumnDefinition("lastname", (DataType)DataTypeId.String, 50); 
+        cols[2] = new ColumnDefinition("lastname", DataType.String, 50); 
         cols[2].Property = "_lastname";
         cols[2].IsPrimary = false;
         cols[2].IsIdentity = false;
         cols[2].MaxNumKey = 0;
-        cols[3] = new ColumnDefinition("middlename", (DataType)DataTypeId.String, 50); 
+        cols[3] = new ColumnDefinition("middlename", DataType.String, 50); 
         cols[3].Property = "_middlename";
         cols[3].IsPrimary = false;
         cols[3].IsIdentity = false;
         cols[3].MaxNumKey = 0;
-        cols[4] = new ColumnDefinition("amspeakertitle", (DataType)DataTypeId.String, 50); 
+        cols[4] = new ColumnDefinition("amspeakertitle", DataType.String, 50); 
         cols[4].Property = "_amspeakertitle";
         cols[4].IsPrimary = false;
         cols[4].IsIdentity = false;
         cols[4].MaxNumKey = 0;
-        cols[5] = new ColumnDefinition("address1", (DataType)DataTypeId.String, 80); 
+        cols[5] = new ColumnDefinition("address1", DataType.String, 80); 
         cols[5].Property = "_address1";
         cols[5].IsPrimary = false;
         cols[5].IsIdentity = false;
         cols[5].MaxNumKey = 0;
-        cols[6] = new ColumnDefinition("address2", (DataType)DataTypeId.String, 80); 
+        cols[6] = new ColumnDefinition("address2", DataType.String, 80); 
         cols[6].Property = "_address2";
         cols[6].IsPrimary = false;
         cols[6].IsIdentity = false;
         cols[6].MaxNumKey = 0;
-        cols[7] = new ColumnDefinition("city", (DataType)DataTypeId.String, 200); 
+        cols[7] = new ColumnDefinition("city", DataType.String, 200); 
         cols[7].Property = "_city";
         cols[7].IsPrimary = false;
         cols[7].IsIdentity = false;
         cols[7].MaxNumKey = 0;
-        cols[8] = new ColumnDefinition("state", (DataType)DataTypeId.String, 100); 
+        cols[8] = new ColumnDefinition("state", DataType.String, 100); 
         cols[8].Property = "_state";
         cols[8].IsPrimary = false;
         cols[8].IsIdentity = false;
         cols[8].MaxNumKey = 0;
-        cols[9] = new ColumnDefinition("zipcode", (DataType)DataTypeId.String, 10); 
+        cols[9] = new ColumnDefinition("zipcode", DataType.String, 10); 
         cols[9].Property = "_zipcode";
         cols[9].IsPrimary = false;
         cols[9].IsIdentity = false;
         cols[9].MaxNumKey = 0;
-        cols[10] = new ColumnDefinition("emailaddress", (DataType)DataTypeId.String, 255); 
+        cols[10] = new ColumnDefinition("emailaddress", DataType.String, 255); 
         cols[10].Property = "_emailaddress";
         cols[10].IsPrimary = false;
         cols[10].IsIdentity = false;
         cols[10].MaxNumKey = 0;
-        cols[11] = new ColumnDefinition("ward", (DataType)DataTypeId.String, 50); 
+        cols[11] = new ColumnDefinition("ward", DataType.String, 50); 
         cols[11].Property = "_ward";
         cols[11].IsPrimary = false;
         cols[11].IsIdentity = false;
         cols[11].MaxNumKey = 0;
-        cols[12] = new ColumnDefinition("datecreated", (DataType)DataTypeId.DateTime); 
+        cols[12] = new ColumnDefinition("datecreated", DataType.DateTime); 
         cols[12].Property = "_datecreated";
         cols[12].IsPrimary = false;
         cols[12].IsIdentity = false;
@@ -417,10 +417,10 @@ public sealed class amspeaker : DataObject
         IndexDefinition[] indexes = new IndexDefinition[1];
         // A unique index on the key column alone, so two rows with the same amspeakernum cannot
         // both be stored.
-        indexes[0] = new IndexDefinition("amspeaker1", new ColumnDefinition[] { cols[0] }, (DbSpace)DbSpaceId.Data); 
+        indexes[0] = new IndexDefinition("amspeaker1", new ColumnDefinition[] { cols[0] }, DbSpace.Data); 
         indexes[0].IsUnique = true;
     	// Table and index are both placed in the Data space.
-    	TableDefinition tableDef = new TableDefinition("amspeaker", cols, indexes, (DbSpace)DbSpaceId.Data, typeof(amspeaker), "dranerel"); 
+    	TableDefinition tableDef = new TableDefinition("amspeaker", cols, indexes, DbSpace.Data, typeof(amspeaker), "dranerel"); 
         return tableDef;
     }
 }

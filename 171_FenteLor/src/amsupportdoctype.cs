@@ -245,52 +245,52 @@ public sealed class amsupportdoctype : DataObject
 	internal static TableDefinition initTableDef()
     {
     	ColumnDefinition[] cols = new ColumnDefinition[8];
-        cols[0] = new ColumnDefinition("amsuppdoctypenum", (DataType)DataTypeId.Long); 
+        cols[0] = new ColumnDefinition("amsuppdoctypenum", DataType.Long); 
         cols[0].Property = "_amsuppdoctypenum";
         cols[0].IsPrimary = true;
         cols[0].IsIdentity = false;
         // Only the key column has a nonzero MaxNumKey.
         cols[0].MaxNumKey = 727;
-        cols[1] = new ColumnDefinition("amsuppdoctypename", (DataType)DataTypeId.String, 100); 
+        cols[1] = new ColumnDefinition("amsuppdoctypename", DataType.String, 100); 
         cols[1].Property = "_amsuppdoctypename";
         cols[1].IsPrimary = false;
         cols[1].IsIdentity = false;
         cols[1].MaxNumKey = 0;
-        cols[2] = new ColumnDefinition("itemtypenum", (DataType)DataTypeId.Long); 
+        cols[2] = new ColumnDefinition("itemtypenum", DataType.Long); 
         cols[2].Property = "_itemtypenum";
         cols[2].IsPrimary = false;
         cols[2].IsIdentity = false;
         cols[2].MaxNumKey = 0;
-        cols[3] = new ColumnDefinition("flags", (DataType)DataTypeId.Long); 
+        cols[3] = new ColumnDefinition("flags", DataType.Long); 
         cols[3].Property = "_flags";
         cols[3].IsPrimary = false;
         cols[3].IsIdentity = false;
         cols[3].MaxNumKey = 0;
-        cols[4] = new ColumnDefinition("supdocstylesheet", (DataType)DataTypeId.String, 255); 
+        cols[4] = new ColumnDefinition("supdocstylesheet", DataType.String, 255); 
         cols[4].Property = "_supdocstylesheet";
         cols[4].IsPrimary = false;
         cols[4].IsIdentity = false;
         cols[4].MaxNumKey = 0;
-        cols[5] = new ColumnDefinition("filetypenum", (DataType)DataTypeId.Long); 
+        cols[5] = new ColumnDefinition("filetypenum", DataType.Long); 
         cols[5].Property = "_filetypenum";
         cols[5].IsPrimary = false;
         cols[5].IsIdentity = false;
         cols[5].MaxNumKey = 0;
-        cols[6] = new ColumnDefinition("dctemplatenum", (DataType)DataTypeId.Long); 
+        cols[6] = new ColumnDefinition("dctemplatenum", DataType.Long); 
         cols[6].Property = "_dctemplatenum";
         cols[6].IsPrimary = false;
         cols[6].IsIdentity = false;
         cols[6].MaxNumKey = 0;
-        cols[7] = new ColumnDefinition("itemnum", (DataType)DataTypeId.Long); 
+        cols[7] = new ColumnDefinition("itemnum", DataType.Long); 
         cols[7].Property = "_itemnum";
         cols[7].IsPrimary = false;
         cols[7].IsIdentity = false;
         cols[7].MaxNumKey = 0;
         IndexDefinition[] indexes = new IndexDefinition[1];
         // Unlike amspeaker, both the index and the table are placed in the Text space.
-        indexes[0] = new IndexDefinition("amsupportdoctype1", new ColumnDefinition[] { cols[0] }, (DbSpace)DbSpaceId.Text); 
+        indexes[0] = new IndexDefinition("amsupportdoctype1", new ColumnDefinition[] { cols[0] }, DbSpace.Text); 
         indexes[0].IsUnique = true;
-    	TableDefinition tableDef = new TableDefinition("amsupportdoctype", cols, indexes, (DbSpace)DbSpaceId.Text, typeof(amsupportdoctype), "dranerel"); 
+    	TableDefinition tableDef = new TableDefinition("amsupportdoctype", cols, indexes, DbSpace.Text, typeof(amsupportdoctype), "dranerel"); 
         return tableDef;
     }
 }

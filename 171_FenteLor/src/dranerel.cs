@@ -266,7 +266,7 @@ namespace FenteLor
 									cols[1].Property = "_tagsetnum";
 									cols[1].IsPrimary = false;
 									cols[1].IsIdentity = false;
-									cols[1].MaxNumKey = MaxNum.None;
+									cols[1].MaxNumKey = 0;
 								}
 								// Text longer than 255 characters does not fit this column.
 								cols[2] = new ColumnDefinition("tagtext",DataType.VarChar,255);
@@ -274,35 +274,35 @@ namespace FenteLor
 									cols[2].Property = "_tagtext";
 									cols[2].IsPrimary = false;
 									cols[2].IsIdentity = false;
-									cols[2].MaxNumKey = MaxNum.None;
+									cols[2].MaxNumKey = 0;
 								}
 								cols[3] = new ColumnDefinition("tagweight",DataType.Int);
 								{
 									cols[3].Property = "_tagweight";
 									cols[3].IsPrimary = false;
 									cols[3].IsIdentity = false;
-									cols[3].MaxNumKey = MaxNum.None;
+									cols[3].MaxNumKey = 0;
 								}
 								cols[4] = new ColumnDefinition("fontsize",DataType.Int);
 								{
 									cols[4].Property = "_fontsize";
 									cols[4].IsPrimary = false;
 									cols[4].IsIdentity = false;
-									cols[4].MaxNumKey = MaxNum.None;
+									cols[4].MaxNumKey = 0;
 								}
 								cols[5] = new ColumnDefinition("itemtypenum",DataType.Int);
 								{
 									cols[5].Property = "_itemtypenum";
 									cols[5].IsPrimary = false;
 									cols[5].IsIdentity = false;
-									cols[5].MaxNumKey = MaxNum.None;
+									cols[5].MaxNumKey = 0;
 								}
 								cols[6] = new ColumnDefinition("languagetype",DataType.Int);
 								{
 									cols[6].Property = "_languagetype";
 									cols[6].IsPrimary = false;
 									cols[6].IsIdentity = false;
-									cols[6].MaxNumKey = MaxNum.None;
+									cols[6].MaxNumKey = 0;
 								}
 								// Limited to 50 characters.
 								cols[7] = new ColumnDefinition("aggregateguid",DataType.VarChar,50);
@@ -310,7 +310,7 @@ namespace FenteLor
 									cols[7].Property = "_aggregateguid";
 									cols[7].IsPrimary = false;
 									cols[7].IsIdentity = false;
-									cols[7].MaxNumKey = MaxNum.None;
+									cols[7].MaxNumKey = 0;
 								}
 								
 
@@ -578,21 +578,21 @@ namespace FenteLor
 									cols[1].Property = "_tagsetname";
 									cols[1].IsPrimary = false;
 									cols[1].IsIdentity = false;
-									cols[1].MaxNumKey = MaxNum.None;
+									cols[1].MaxNumKey = 0;
 								}
 								cols[2] = new ColumnDefinition("itemtypenum",DataType.Int);
 								{
 									cols[2].Property = "_itemtypenum";
 									cols[2].IsPrimary = false;
 									cols[2].IsIdentity = false;
-									cols[2].MaxNumKey = MaxNum.None;
+									cols[2].MaxNumKey = 0;
 								}
 								cols[3] = new ColumnDefinition("flags",DataType.Int);
 								{
 									cols[3].Property = "_flags";
 									cols[3].IsPrimary = false;
 									cols[3].IsIdentity = false;
-									cols[3].MaxNumKey = MaxNum.None;
+									cols[3].MaxNumKey = 0;
 								}
 								
 
@@ -853,14 +853,14 @@ namespace FenteLor
 									cols[0].Property = "_itemtypenum";
 									cols[0].IsPrimary = false;
 									cols[0].IsIdentity = false;
-									cols[0].MaxNumKey = MaxNum.None;
+									cols[0].MaxNumKey = 0;
 								}
 								cols[1] = new ColumnDefinition("keytypenum",DataType.Int);
 								{
 									cols[1].Property = "_keytypenum";
 									cols[1].IsPrimary = false;
 									cols[1].IsIdentity = false;
-									cols[1].MaxNumKey = MaxNum.None;
+									cols[1].MaxNumKey = 0;
 								}
 								// Both expressions are limited to 255 characters each.
 								cols[2] = new ColumnDefinition("scrapedexpression",DataType.VarChar,255);
@@ -868,21 +868,21 @@ namespace FenteLor
 									cols[2].Property = "_scrapedexpression";
 									cols[2].IsPrimary = false;
 									cols[2].IsIdentity = false;
-									cols[2].MaxNumKey = MaxNum.None;
+									cols[2].MaxNumKey = 0;
 								}
 								cols[3] = new ColumnDefinition("indexedexpression",DataType.VarChar,255);
 								{
 									cols[3].Property = "_indexedexpression";
 									cols[3].IsPrimary = false;
 									cols[3].IsIdentity = false;
-									cols[3].MaxNumKey = MaxNum.None;
+									cols[3].MaxNumKey = 0;
 								}
 								cols[4] = new ColumnDefinition("expressioncount",DataType.Int);
 								{
 									cols[4].Property = "_expressioncount";
 									cols[4].IsPrimary = false;
 									cols[4].IsIdentity = false;
-									cols[4].MaxNumKey = MaxNum.None;
+									cols[4].MaxNumKey = 0;
 								}
 								
 

@@ -64,26 +64,16 @@ namespace FenteLor
         /// </summary>
         static string _tableName;
         internal static TableDefinition initTableDef() {
-        ColumnDefinition _c0 = new ColumnDefinition() { Name = "hl7v3templatenum", DataType = DataType.Integer, Property = "_hl7v3templatenum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
-        ColumnDefinition _c1 = new ColumnDefinition() { Name = "hl7v3actionpronum", DataType = DataType.Integer, Property = "_hl7v3actionpronum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
-        ColumnDefinition _c2 = new ColumnDefinition() { Name = "sequence", DataType = DataType.Integer, Property = "_sequence", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
-        ColumnDefinition _c3 = new ColumnDefinition() { Name = "flags", DataType = DataType.Integer, Property = "_flags", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
-        ColumnDefinition _c4 = new ColumnDefinition() { Name = "lastmodifieddate", DataType = DataType.DateTime, Property = "_lastmodifieddate", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
-        ColumnDefinition _c5 = new ColumnDefinition() { Name = "lastmodifieduser", DataType = DataType.Integer, Property = "_lastmodifieduser", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
+        ColumnDefinition _c0 = new ColumnDefinition("hl7v3templatenum", DataType.Integer) { Property = "_hl7v3templatenum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
+        ColumnDefinition _c1 = new ColumnDefinition("hl7v3actionpronum", DataType.Integer) { Property = "_hl7v3actionpronum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
+        ColumnDefinition _c2 = new ColumnDefinition("sequence", DataType.Integer) { Property = "_sequence", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
+        ColumnDefinition _c3 = new ColumnDefinition("flags", DataType.Integer) { Property = "_flags", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
+        ColumnDefinition _c4 = new ColumnDefinition("lastmodifieddate", DataType.DateTime) { Property = "_lastmodifieddate", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
+        ColumnDefinition _c5 = new ColumnDefinition("lastmodifieduser", DataType.Integer) { Property = "_lastmodifieduser", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
         // The index covers template number then action number, in that order, so lookups by
         // template alone can use it but lookups by action alone cannot.
-        IndexDefinition _i0 = new IndexDefinition() { Name = "hl7v3templatexap1" , IsUnique = false, DbSpace = DbSpace.Data }; 
-        _i0.AddColumnDefinition(_c0);        _i0.AddColumnDefinition(_c1);
-        TableDefinition table = new TableDefinition() { Name = "hl7v3templatexap", DbSpace = DbSpace.Data };
-        table.AddColumnDefinition(_c0);
-        table.AddColumnDefinition(_c1);
-        table.AddColumnDefinition(_c2);
-        table.AddColumnDefinition(_c3);
-        table.AddColumnDefinition(_c4);
-        table.AddColumnDefinition(_c5);
-        table.AddIndexDefinition(_i0);
-        table.DataType = typeof(hl7v3templatexap);
-        table.Owner = "dranerel";
+        IndexDefinition _i0 = new IndexDefinition("hl7v3templatexap1", new ColumnDefinition[]{_c0,_c1}, DbSpace.Data) { IsUnique = false };
+        TableDefinition table = new TableDefinition("hl7v3templatexap", new ColumnDefinition[]{_c0,_c1,_c2,_c3,_c4,_c5}, new IndexDefinition[]{_i0}, DbSpace.Data, typeof(hl7v3templatexap), "dranerel");
         return table;
         }
 

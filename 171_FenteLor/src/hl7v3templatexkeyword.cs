@@ -77,39 +77,26 @@ namespace FenteLor
         #region DatabaseMetadata
         static string _tableName;
         internal static TableDefinition initTableDef() {
-        ColumnDefinition _c0 = new ColumnDefinition() { Name = "hl7v3templatenum", DataType = DataType.Integer, Property = "_hl7v3templatenum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
-        ColumnDefinition _c1 = new ColumnDefinition() { Name = "keytypenum", DataType = DataType.Integer, Property = "_keytypenum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
-        ColumnDefinition _c2 = new ColumnDefinition() { Name = "flags", DataType = DataType.Integer, Property = "_flags", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
+        ColumnDefinition _c0 = new ColumnDefinition("hl7v3templatenum", DataType.Integer) { Property = "_hl7v3templatenum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
+        ColumnDefinition _c1 = new ColumnDefinition("keytypenum", DataType.Integer) { Property = "_keytypenum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
+        ColumnDefinition _c2 = new ColumnDefinition("flags", DataType.Integer) { Property = "_flags", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
         // The 255 width is only declared here; the setter does not check it, so a longer path
         // reaches the database as is and what happens then depends on the database.
-        ColumnDefinition _c3 = new ColumnDefinition() { Name = "xpath", DataType = DataType.Char, Size = 255, Property = "_xpath", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
+        ColumnDefinition _c3 = new ColumnDefinition("xpath", DataType.Char, 255) { Property = "_xpath", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
         // The static value filter and the regex are each limited to 50 characters in the column,
         // which is tighter than the xpath.
-        ColumnDefinition _c4 = new ColumnDefinition() { Name = "hl7v3staticvaluefilter", DataType = DataType.Char, Size = 50, Property = "_hl7v3staticvaluefilter", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
-        ColumnDefinition _c5 = new ColumnDefinition() { Name = "hl7v3regex", DataType = DataType.Char, Size = 50, Property = "_hl7v3regex", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
-        ColumnDefinition _c6 = new ColumnDefinition() { Name = "lastmodifieddate", DataType = DataType.DateTime, Property = "_lastmodifieddate", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
-        ColumnDefinition _c7 = new ColumnDefinition() { Name = "lastmodifieduser", DataType = DataType.Integer, Property = "_lastmodifieduser", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
+        ColumnDefinition _c4 = new ColumnDefinition("hl7v3staticvaluefilter", DataType.Char, 50) { Property = "_hl7v3staticvaluefilter", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
+        ColumnDefinition _c5 = new ColumnDefinition("hl7v3regex", DataType.Char, 50) { Property = "_hl7v3regex", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
+        ColumnDefinition _c6 = new ColumnDefinition("lastmodifieddate", DataType.DateTime) { Property = "_lastmodifieddate", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
+        ColumnDefinition _c7 = new ColumnDefinition("lastmodifieduser", DataType.Integer) { Property = "_lastmodifieduser", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
         // chartfieldnum is defined last, so it comes after the audit columns in both the
         // definition and the All list; keep it in the same place in every list that follows this
         // order.
-        ColumnDefinition _c8 = new ColumnDefinition() { Name = "chartfieldnum", DataType = DataType.Integer, Property = "_chartfieldnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
+        ColumnDefinition _c8 = new ColumnDefinition("chartfieldnum", DataType.Integer) { Property = "_chartfieldnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
         // Same shape as the action link index: template number first, then key type, and not
         // unique.
-        IndexDefinition _i0 = new IndexDefinition() { Name = "hl7v3templatexkeyword1" , IsUnique = false, DbSpace = DbSpace.Data }; 
-        _i0.AddColumnDefinition(_c0);        _i0.AddColumnDefinition(_c1);
-        TableDefinition table = new TableDefinition() { Name = "hl7v3templatexkeyword", DbSpace = DbSpace.Data };
-        table.AddColumnDefinition(_c0);
-        table.AddColumnDefinition(_c1);
-        table.AddColumnDefinition(_c2);
-        table.AddColumnDefinition(_c3);
-        table.AddColumnDefinition(_c4);
-        table.AddColumnDefinition(_c5);
-        table.AddColumnDefinition(_c6);
-        table.AddColumnDefinition(_c7);
-        table.AddColumnDefinition(_c8);
-        table.AddIndexDefinition(_i0);
-        table.DataType = typeof(hl7v3templatexkeyword);
-        table.Owner = "dranerel";
+        IndexDefinition _i0 = new IndexDefinition("hl7v3templatexkeyword1", new ColumnDefinition[]{_c0,_c1}, DbSpace.Data) { IsUnique = false };
+        TableDefinition table = new TableDefinition("hl7v3templatexkeyword", new ColumnDefinition[]{_c0,_c1,_c2,_c3,_c4,_c5,_c6,_c7,_c8}, new IndexDefinition[]{_i0}, DbSpace.Data, typeof(hl7v3templatexkeyword), "dranerel");
         return table;
         }
 

@@ -80,39 +80,25 @@ namespace FenteLor
         internal static TableDefinition initTableDef() {
         // This is the only primary column. The MaxNumKey of 654 pairs it with the legacy key
         // generator used in SetMaxnumKey.
-        ColumnDefinition _c0 = new ColumnDefinition() { Name = "hl7v3triggernum", DataType = DataType.Integer, Property = "_hl7v3triggernum", IsPrimary = true, IsIdentity = false, MaxNumKey = 654 };
-        ColumnDefinition _c1 = new ColumnDefinition() { Name = "itemtypenum", DataType = DataType.Integer, Property = "_itemtypenum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
-        ColumnDefinition _c2 = new ColumnDefinition() { Name = "hl7v3triggertype", DataType = DataType.Integer, Property = "_hl7v3triggertype", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
+        ColumnDefinition _c0 = new ColumnDefinition("hl7v3triggernum", DataType.Integer) { Property = "_hl7v3triggernum", IsPrimary = true, IsIdentity = false, MaxNumKey = 654 };
+        ColumnDefinition _c1 = new ColumnDefinition("itemtypenum", DataType.Integer) { Property = "_itemtypenum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
+        ColumnDefinition _c2 = new ColumnDefinition("hl7v3triggertype", DataType.Integer) { Property = "_hl7v3triggertype", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
         // The name holds at most 50 characters and the description at most 255. Neither limit is
         // enforced in the setters.
-        ColumnDefinition _c3 = new ColumnDefinition() { Name = "hl7v3triggername", DataType = DataType.Char, Size = 50, Property = "_hl7v3triggername", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
-        ColumnDefinition _c4 = new ColumnDefinition() { Name = "hl7v3description", DataType = DataType.Char, Size = 255, Property = "_hl7v3description", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
+        ColumnDefinition _c3 = new ColumnDefinition("hl7v3triggername", DataType.Char, 50) { Property = "_hl7v3triggername", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
+        ColumnDefinition _c4 = new ColumnDefinition("hl7v3description", DataType.Char, 255) { Property = "_hl7v3description", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
         // The template and destination are stored as plain numbers; nothing here checks that the
         // referenced rows exist.
-        ColumnDefinition _c5 = new ColumnDefinition() { Name = "hl7v3templatenum", DataType = DataType.Integer, Property = "_hl7v3templatenum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
-        ColumnDefinition _c6 = new ColumnDefinition() { Name = "hl7v3destnum", DataType = DataType.Integer, Property = "_hl7v3destnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
-        ColumnDefinition _c7 = new ColumnDefinition() { Name = "flags", DataType = DataType.Integer, Property = "_flags", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
-        ColumnDefinition _c8 = new ColumnDefinition() { Name = "lastmodifieddate", DataType = DataType.DateTime, Property = "_lastmodifieddate", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
-        ColumnDefinition _c9 = new ColumnDefinition() { Name = "lastmodifieduser", DataType = DataType.Integer, Property = "_lastmodifieduser", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
+        ColumnDefinition _c5 = new ColumnDefinition("hl7v3templatenum", DataType.Integer) { Property = "_hl7v3templatenum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
+        ColumnDefinition _c6 = new ColumnDefinition("hl7v3destnum", DataType.Integer) { Property = "_hl7v3destnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
+        ColumnDefinition _c7 = new ColumnDefinition("flags", DataType.Integer) { Property = "_flags", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
+        ColumnDefinition _c8 = new ColumnDefinition("lastmodifieddate", DataType.DateTime) { Property = "_lastmodifieddate", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
+        ColumnDefinition _c9 = new ColumnDefinition("lastmodifieduser", DataType.Integer) { Property = "_lastmodifieduser", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 };
         // A unique index on the key alone. Two triggers given the same number collide at insert.
-        IndexDefinition _i0 = new IndexDefinition() { Name = "hl7v3trigger1" , IsUnique = true, DbSpace = DbSpace.Data }; 
         // Only the key column is indexed, so looking up by template or destination scans the
         // table.
-        _i0.AddColumnDefinition(_c0); 
-        TableDefinition table = new TableDefinition() { Name = "hl7v3trigger", DbSpace = DbSpace.Data };
-        table.AddColumnDefinition(_c0);
-        table.AddColumnDefinition(_c1);
-        table.AddColumnDefinition(_c2);
-        table.AddColumnDefinition(_c3);
-        table.AddColumnDefinition(_c4);
-        table.AddColumnDefinition(_c5);
-        table.AddColumnDefinition(_c6);
-        table.AddColumnDefinition(_c7);
-        table.AddColumnDefinition(_c8);
-        table.AddColumnDefinition(_c9);
-        table.AddIndexDefinition(_i0);
-        table.DataType = typeof(hl7v3trigger);
-        table.Owner = "dranerel";
+        IndexDefinition _i0 = new IndexDefinition("hl7v3trigger1", new ColumnDefinition[]{_c0}, DbSpace.Data) { IsUnique = true };
+        TableDefinition table = new TableDefinition("hl7v3trigger", new ColumnDefinition[]{_c0,_c1,_c2,_c3,_c4,_c5,_c6,_c7,_c8,_c9}, new IndexDefinition[]{_i0}, DbSpace.Data, typeof(hl7v3trigger), "dranerel");
         return table;
         }
 

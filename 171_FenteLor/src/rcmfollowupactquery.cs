@@ -207,22 +207,18 @@ namespace FenteLor
     /// <exclude/>
     internal static TableDefinition initTableDef()
     {
-      return new TableDefinition("rcmfollowupactquery",
-        new []
+      var columns = new []
         {
-          new ColumnDefinition("rcmflwactquerynum", new IntegerDataProperties(), "_rcmflwactquerynum", true, false, 1216),
-          new ColumnDefinition("rcmworklistnum", new IntegerDataProperties(), "_rcmworklistnum", false, false, 0),
-          new ColumnDefinition("rcmfollowupactnum", new IntegerDataProperties(), "_rcmfollowupactnum", false, false, 0),
-          new ColumnDefinition("activityquery", new VarcharDataProperties(64000L), "_activityquery", false, false, 0)
-        },
+          new ColumnDefinition("rcmflwactquerynum", DataType.Integer) { Property = "_rcmflwactquerynum", IsPrimary = true, IsIdentity = false, MaxNumKey = 1216 },
+          new ColumnDefinition("rcmworklistnum", DataType.Integer) { Property = "_rcmworklistnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+          new ColumnDefinition("rcmfollowupactnum", DataType.Integer) { Property = "_rcmfollowupactnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+          new ColumnDefinition("activityquery", DataType.Varchar, 64000) { Property = "_activityquery", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }
+        };
+      return new TableDefinition("rcmfollowupactquery",
+        columns,
         new []{
-          new IndexDefinition("rcmfollowupactquery1", 
-            new []{ 
-              "rcmflwactquerynum" }, 
-            DbSpace.INDEX_DBS, 
-              true,
-              false)},
-        typeof(rcmfollowupactquery),
+          new IndexDefinition("rcmfollowupactquery1", new []{ columns[0] }, DbSpace.INDEX_DBS) { IsUnique = true, IsClustered = false }},
+        DbSpace.None, typeof(rcmfollowupactquery),
         "dranerel");
     }
   }

@@ -205,13 +205,13 @@ namespace FenteLor
       return new TableDefinition("rcmfollowupacttask",
         new []
         {
-          new ColumnDefinition("schedtasknum", new IntegerDataProperties(), "_schedtasknum", false, false, 0),
-          new ColumnDefinition("rcmworklistnum", new IntegerDataProperties(), "_rcmworklistnum", false, false, 0),
-          new ColumnDefinition("rcmfollowupactnum", new IntegerDataProperties(), "_rcmfollowupactnum", false, false, 0),
-          new ColumnDefinition("rcmdataprovidertype", new IntegerDataProperties(), "_rcmdataprovidertype", false, false, 0)
+          new ColumnDefinition("schedtasknum", DataType.Integer) { Property = "_schedtasknum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+          new ColumnDefinition("rcmworklistnum", DataType.Integer) { Property = "_rcmworklistnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+          new ColumnDefinition("rcmfollowupactnum", DataType.Integer) { Property = "_rcmfollowupactnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+          new ColumnDefinition("rcmdataprovidertype", DataType.Integer) { Property = "_rcmdataprovidertype", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }
         },
         new IndexDefinition[0],
-        typeof(rcmfollowupacttask),
+        DbSpace.None, typeof(rcmfollowupacttask),
         "dranerel");
     }
   }

@@ -237,14 +237,14 @@ namespace FenteLor
       return new TableDefinition("rcmfollowupworklist",
         new []
         {
-          new ColumnDefinition("rcmworklistnum", new IntegerDataProperties(), "_rcmworklistnum", false, false, 0),
-          new ColumnDefinition("rcmworklistname", new CharDataProperties(50L), "_rcmworklistname", false, false, 0),
-          new ColumnDefinition("rcmsource", new CharDataProperties(50L), "_rcmsource", false, false, 0),
-          new ColumnDefinition("active", new IntegerDataProperties(), "_active", false, false, 0),
-          new ColumnDefinition("rcmdataprovidertype", new IntegerDataProperties(), "_rcmdataprovidertype", false, false, 0)
+          new ColumnDefinition("rcmworklistnum", DataType.Integer) { Property = "_rcmworklistnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+          new ColumnDefinition("rcmworklistname", DataType.Char, 50) { Property = "_rcmworklistname", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+          new ColumnDefinition("rcmsource", DataType.Char, 50) { Property = "_rcmsource", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+          new ColumnDefinition("active", DataType.Integer) { Property = "_active", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+          new ColumnDefinition("rcmdataprovidertype", DataType.Integer) { Property = "_rcmdataprovidertype", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }
         },
         new IndexDefinition[0],
-        typeof(rcmfollowupworklist),
+        DbSpace.None, typeof(rcmfollowupworklist),
         "dranerel");
     }
   }

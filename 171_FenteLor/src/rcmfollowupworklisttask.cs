@@ -147,11 +147,11 @@ namespace FenteLor
       return new TableDefinition("rcmfollowupworklisttask",
         new []
         {
-          new ColumnDefinition("schedtasknum", new IntegerDataProperties(), "_schedtasknum", false, false, 0),
-          new ColumnDefinition("configxml", new VarcharDataProperties(64000L), "_configxml", false, false, 0)
+          new ColumnDefinition("schedtasknum", DataType.Integer) { Property = "_schedtasknum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+          new ColumnDefinition("configxml", DataType.Varchar, 64000) { Property = "_configxml", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }
         },
         new IndexDefinition[0],
-        typeof(rcmfollowupworklisttask),
+        DbSpace.None, typeof(rcmfollowupworklisttask),
         "dranerel");
     }
   }

@@ -235,23 +235,19 @@ namespace FenteLor
     /// <exclude/>
     internal static TableDefinition initTableDef()
     {
-      return new TableDefinition("rcmfwlpanel",
-        new []
+      var columns = new []
         {
-          new ColumnDefinition("rcmfwlpanelnum", new IntegerDataProperties(), "_rcmfwlpanelnum", true, false, 1265),
-          new ColumnDefinition("rcmfwlpanelname", new CharDataProperties(50L), "_rcmfwlpanelname", false, false, 0),
-          new ColumnDefinition("rcmworklistnum", new IntegerDataProperties(), "_rcmworklistnum", false, false, 0),
-          new ColumnDefinition("flags", new IntegerDataProperties(), "_flags", false, false, 0),
-          new ColumnDefinition("panelsource", new CharDataProperties(50L), "_panelsource", false, false, 0)
-        },
+          new ColumnDefinition("rcmfwlpanelnum", DataType.Integer) { Property = "_rcmfwlpanelnum", IsPrimary = true, IsIdentity = false, MaxNumKey = 1265 },
+          new ColumnDefinition("rcmfwlpanelname", DataType.Char, 50) { Property = "_rcmfwlpanelname", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+          new ColumnDefinition("rcmworklistnum", DataType.Integer) { Property = "_rcmworklistnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+          new ColumnDefinition("flags", DataType.Integer) { Property = "_flags", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 },
+          new ColumnDefinition("panelsource", DataType.Char, 50) { Property = "_panelsource", IsPrimary = false, IsIdentity = false, MaxNumKey = 0 }
+        };
+      return new TableDefinition("rcmfwlpanel",
+        columns,
         new []{
-          new IndexDefinition("rcmfwlpanel1", 
-            new []{ 
-              "rcmfwlpanelnum" }, 
-            DbSpace.INDEX_DBS, 
-              true,
-              false)},
-        typeof(rcmfwlpanel),
+          new IndexDefinition("rcmfwlpanel1", new []{ columns[0] }, DbSpace.INDEX_DBS) { IsUnique = true, IsClustered = false }},
+        DbSpace.None, typeof(rcmfwlpanel),
         "dranerel");
     }
   }

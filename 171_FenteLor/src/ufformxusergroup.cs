@@ -102,10 +102,10 @@ namespace FenteLor
     {
       builder.SetMapAction((IDataObjectMapper objectMapper) =>
       {
-        objectMapper.MapColumn(out _ufformnum, Columns.UFFORMNUM);
-        objectMapper.MapColumn(out _usergroupnum, Columns.USERGROUPNUM);
-        objectMapper.MapColumn(out _flags, Columns.FLAGS);
-        objectMapper.MapColumn(out _ufpermissiontype, Columns.UFPERMISSIONTYPE);
+        objectMapper.MapColumn(ref _ufformnum, Columns.UFFORMNUM);
+        objectMapper.MapColumn(ref _usergroupnum, Columns.USERGROUPNUM);
+        objectMapper.MapColumn(ref _flags, Columns.FLAGS);
+        objectMapper.MapColumn(ref _ufpermissiontype, Columns.UFPERMISSIONTYPE);
       });
     }
 

@@ -116,10 +116,10 @@ namespace FenteLor
     {
       builder.SetMapAction((IDataObjectMapper objectMapper) =>
       {
-        objectMapper.MapColumn(out _ufintegrationnum, Columns.UFINTEGRATIONNUM);
-        objectMapper.MapColumn(out _ufintegrationname, Columns.UFINTEGRATIONNAME);
-        objectMapper.MapColumn(out _ufintegrationtoken, Columns.UFINTEGRATIONTOKEN);
-        objectMapper.MapColumn(out _flags, Columns.FLAGS);
+        objectMapper.MapColumn(ref _ufintegrationnum, Columns.UFINTEGRATIONNUM);
+        objectMapper.MapColumn(ref _ufintegrationname, Columns.UFINTEGRATIONNAME);
+        objectMapper.MapColumn(ref _ufintegrationtoken, Columns.UFINTEGRATIONTOKEN);
+        objectMapper.MapColumn(ref _flags, Columns.FLAGS);
       });
     }
 

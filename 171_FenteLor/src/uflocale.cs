@@ -115,11 +115,11 @@ namespace FenteLor
     {
       builder.SetMapAction((IDataObjectMapper objectMapper) =>
       {
-        objectMapper.MapColumn(out _ufformnum, Columns.UFFORMNUM);
-        objectMapper.MapColumn(out _formrevnum, Columns.FORMREVNUM);
-        objectMapper.MapColumn(out _lcid, Columns.LCID);
-        objectMapper.MapColumn(out _localename, Columns.LOCALENAME);
-        objectMapper.MapColumn(out _flags, Columns.FLAGS);
+        objectMapper.MapColumn(ref _ufformnum, Columns.UFFORMNUM);
+        objectMapper.MapColumn(ref _formrevnum, Columns.FORMREVNUM);
+        objectMapper.MapColumn(ref _lcid, Columns.LCID);
+        objectMapper.MapColumn(ref _localename, Columns.LOCALENAME);
+        objectMapper.MapColumn(ref _flags, Columns.FLAGS);
       });
     }
 

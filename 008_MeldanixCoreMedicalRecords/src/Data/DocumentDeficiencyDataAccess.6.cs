@@ -20,15 +20,15 @@ namespace Meldanix.Core.MedicalRecords.Data
   {
     #region Query Members
 
-    private static readonly IQuery _getDocumentDeficiencyByIDQuery = Select.From(docdeficiency.Schema)
+    private static readonly IQuery _getDocumentDeficiencyByIDQuery = Select.From<docdeficiency>()
                                                                             .Where.Column(docdeficiency.Columns.DFCYNUM).Equals.Value
                                                                             .EndQuery;
 
     private static readonly IQuery _getDocumentDeficiencyWithChartByIDQuery = Select
                                                                               .Columns(docdeficiency.Columns.All, chart.Columns.All)
-                                                                              .From(docdeficiency.Schema)
-                                                                              .InnerJoin(chart.Schema)
-                                                                              .On(docdeficiency.Columns.CHTNUM).Equals(chart.Columns.CHTNUM)
+                                                                              .From<docdeficiency>()
+                                                                              .InnerJoin<chart>()
+                                                                              .On.Column(docdeficiency.Columns.CHTNUM).Equals.Column(chart.Columns.CHTNUM)
                                                                               .Where.Column(docdeficiency.Columns.DFCYNUM).Equals.Value
                                                                               .EndQuery;
 
@@ -38,9 +38,9 @@ namespace Meldanix.Core.MedicalRecords.Data
     /// </summary>
     private static readonly IQuery _getDocumentDeficiencyWithFacilityByIDQuery = Select
                                                                                .Columns(docdeficiency.Columns.All, chart.Columns.FACILITYNUM)
-                                                                               .From(docdeficiency.Schema)
-                                                                               .InnerJoin(chart.Schema)
-                                                                               .On(docdeficiency.Columns.CHTNUM).Equals(chart.Columns.CHTNUM)
+                                                                               .From<docdeficiency>()
+                                                                               .InnerJoin<chart>()
+                                                                               .On.Column(docdeficiency.Columns.CHTNUM).Equals.Column(chart.Columns.CHTNUM)
                                                                                .Where.Column(docdeficiency.Columns.DFCYNUM).Equals.Value
                                                                                .EndQuery;
 
@@ -53,7 +53,7 @@ namespace Meldanix.Core.MedicalRecords.Data
     /// Physician's deficiencies matching either of two status values, bound in order: physician
     /// number, status, status.
     /// </summary>
-    private static readonly IQuery _getPendingDocumentDeficienciesForPhysicianQuery = Select.From(docdeficiency.Schema)
+    private static readonly IQuery _getPendingDocumentDeficienciesForPhysicianQuery = Select.From<docdeficiency>()
                                                                                            .Where.Column(docdeficiency.Columns.PHYSASSIGNEDNUM).Equals.Value
                                                                                            .And.BeginScope.Column(docdeficiency.Columns.DFCYSTATUS).Equals.Value.Or.Column(docdeficiency.Columns.DFCYSTATUS).Equals.Value.EndScope.EndQuery;
 
@@ -63,9 +63,9 @@ namespace Meldanix.Core.MedicalRecords.Data
     /// </summary>
     private static readonly IQuery _getPendingDocumentDeficienciesByChartID = Select
                                                                               .Columns(docdeficiency.Columns.All, itemdata.Columns.ITEMTYPENUM)
-                                                                              .From(docdeficiency.Schema)
-                                                                              .InnerJoin(itemdata.Schema)
-                                                                              .On(docdeficiency.Columns.ITEMNUM).Equals(itemdata.Columns.ITEMNUM)
+                                                                              .From<docdeficiency>()
+                                                                              .InnerJoin<itemdata>()
+                                                                              .On.Column(docdeficiency.Columns.ITEMNUM).Equals.Column(itemdata.Columns.ITEMNUM)
                                                                               .Where.Column(docdeficiency.Columns.CHTNUM).Equals.Value
                                                                               .And.BeginScope.Column(docdeficiency.Columns.DFCYSTATUS).Equals.Value
                                                                               .Or.Column(docdeficiency.Columns.DFCYSTATUS).Equals.Value
@@ -84,19 +84,19 @@ namespace Meldanix.Core.MedicalRecords.Data
                                                                                  .Columns(docdeficiency.Columns.All, chart.Columns.All, chartxitemdata.Columns.All, medfacility.Columns.All,
                                                                                           chtextension.Columns.All, medservice.Columns.All, medpayor.Columns.All, itemdata.Columns.ITEMTYPENUM,
                                                                                           delinquencylevel.Columns.LEVELABBREVNAME, delinquencylevel.Columns.DELINQLEVELCOLOR)
-                                                                                 .From(docdeficiency.Schema)
-                                                                                 .InnerJoin(chart.Schema).On(chart.Columns.CHTNUM).Equals(docdeficiency.Columns.CHTNUM)
-                                                                                 .InnerJoin(chartxitemdata.Schema).On(docdeficiency.Columns.ITEMNUM).Equals(chartxitemdata.Columns.ITEMNUM)
-                                                                                 .LeftOuterJoin(mrusercharthold.Schema).On(chart.Columns.CHTNUM).Equals(mrusercharthold.Columns.CHTNUM)
-                                                                                 .And(mrusercharthold.Columns.USERNUM).Equals.Value
-                                                                                 .And(mrusercharthold.Columns.STATUS).NotEquals.ConstantValue(2L)
-                                                                                 .And(mrusercharthold.Columns.QUEUETYPE).Equals.ConstantValue(3L)
-                                                                                 .InnerJoin(medfacility.Schema).On(chart.Columns.FACILITYNUM).Equals(medfacility.Columns.FACILITYNUM)
-                                                                                 .InnerJoin(delinquencylevel.Schema).On(docdeficiency.Columns.DELINQLEVEL).Equals(delinquencylevel.Columns.DELINQLEVEL)
-                                                                                 .InnerJoin(itemdata.Schema).On(docdeficiency.Columns.ITEMNUM).Equals(itemdata.Columns.ITEMNUM)
-                                                                                 .LeftOuterJoin(chtextension.Schema).On(chart.Columns.CHTNUM).Equals(chtextension.Columns.CHTNUM)
-                                                                                 .LeftOuterJoin(medservice.Schema).On(medservice.Columns.MEDSERVICENUM).Equals(chtextension.Columns.MEDSERVICENUM)
-                                                                                 .LeftOuterJoin(medpayor.Schema).On(medpayor.Columns.MEDPAYORNUM).Equals(chtextension.Columns.MEDPAYORNUM)
+                                                                                 .From<docdeficiency>()
+                                                                                 .InnerJoin<chart>().On.Column(chart.Columns.CHTNUM).Equals.Column(docdeficiency.Columns.CHTNUM)
+                                                                                 .InnerJoin<chartxitemdata>().On.Column(docdeficiency.Columns.ITEMNUM).Equals.Column(chartxitemdata.Columns.ITEMNUM)
+                                                                                 .LeftOuterJoin<mrusercharthold>().On.Column(chart.Columns.CHTNUM).Equals.Column(mrusercharthold.Columns.CHTNUM)
+                                                                                 .And.Column(mrusercharthold.Columns.USERNUM).Equals.Value
+                                                                                 .And.Column(mrusercharthold.Columns.STATUS).NotEquals.ConstantValue(2L)
+                                                                                 .And.Column(mrusercharthold.Columns.QUEUETYPE).Equals.ConstantValue(3L)
+                                                                                 .InnerJoin<medfacility>().On.Column(chart.Columns.FACILITYNUM).Equals.Column(medfacility.Columns.FACILITYNUM)
+                                                                                 .InnerJoin<delinquencylevel>().On.Column(docdeficiency.Columns.DELINQLEVEL).Equals.Column(delinquencylevel.Columns.DELINQLEVEL)
+                                                                                 .InnerJoin<itemdata>().On.Column(docdeficiency.Columns.ITEMNUM).Equals.Column(itemdata.Columns.ITEMNUM)
+                                                                                 .LeftOuterJoin<chtextension>().On.Column(chart.Columns.CHTNUM).Equals.Column(chtextension.Columns.CHTNUM)
+                                                                                 .LeftOuterJoin<medservice>().On.Column(medservice.Columns.MEDSERVICENUM).Equals.Column(chtextension.Columns.MEDSERVICENUM)
+                                                                                 .LeftOuterJoin<medpayor>().On.Column(medpayor.Columns.MEDPAYORNUM).Equals.Column(chtextension.Columns.MEDPAYORNUM)
                                                                                  .Where.Column(mrusercharthold.Columns.CHTNUM).Is.Null
                                                                                  .And.Column(docdeficiency.Columns.REANALYSTNUM).Equals.Value
                                                                                  .And.BeginScope.Column(docdeficiency.Columns.DFCYSTATUS).Equals.ConstantValue(5L)
@@ -111,11 +111,11 @@ namespace Meldanix.Core.MedicalRecords.Data
     /// </summary>
     private static readonly IQuery _getDeficienciesForReanalysisDeficiencyViewCount = Select
                                                                                       .Columns(FunctionExtensions.SQLCountOf(docdeficiency.Columns.DFCYNUM))
-                                                                                      .From(docdeficiency.Schema)
-                                                                                      .LeftOuterJoin(mrusercharthold.Schema).On(docdeficiency.Columns.CHTNUM).Equals(mrusercharthold.Columns.CHTNUM)
-                                                                                      .And(mrusercharthold.Columns.USERNUM).Equals.Value
-                                                                                      .And(mrusercharthold.Columns.STATUS).NotEquals.ConstantValue(2L)
-                                                                                      .And(mrusercharthold.Columns.QUEUETYPE).Equals.ConstantValue(3L)
+                                                                                      .From<docdeficiency>()
+                                                                                      .LeftOuterJoin<mrusercharthold>().On.Column(docdeficiency.Columns.CHTNUM).Equals.Column(mrusercharthold.Columns.CHTNUM)
+                                                                                      .And.Column(mrusercharthold.Columns.USERNUM).Equals.Value
+                                                                                      .And.Column(mrusercharthold.Columns.STATUS).NotEquals.ConstantValue(2L)
+                                                                                      .And.Column(mrusercharthold.Columns.QUEUETYPE).Equals.ConstantValue(3L)
                                                                                       .Where.Column(mrusercharthold.Columns.CHTNUM).Is.Null
                                                                                       .And.Column(docdeficiency.Columns.REANALYSTNUM).Equals.Value
                                                                                       .And.BeginScope.Column(docdeficiency.Columns.DFCYSTATUS).Equals.ConstantValue(5L)
@@ -134,10 +134,10 @@ namespace Meldanix.Core.MedicalRecords.Data
     /// </summary>
     private static readonly IQuery _getUnassignedDeficienciesForReanalysisDeficiencyViewCount = Select
                                                                                                 .Columns(FunctionExtensions.SQLCountOf(docdeficiency.Columns.DFCYNUM))
-                                                                                                .From(docdeficiency.Schema)
-                                                                                                .LeftOuterJoin(chart.Schema).On(chart.Columns.CHTNUM).Equals(docdeficiency.Columns.CHTNUM)
-                                                                                                .InnerJoin(chartxitemdata.Schema).On(docdeficiency.Columns.ITEMNUM).Equals(chartxitemdata.Columns.ITEMNUM)
-                                                                                                .LeftOuterJoin(chartaccess.Schema).On(chartaccess.Columns.CHTNUM).Equals(chart.Columns.CHTNUM).And(chartaccess.Columns.USERNUM).Equals.Value
+                                                                                                .From<docdeficiency>()
+                                                                                                .LeftOuterJoin<chart>().On.Column(chart.Columns.CHTNUM).Equals.Column(docdeficiency.Columns.CHTNUM)
+                                                                                                .InnerJoin<chartxitemdata>().On.Column(docdeficiency.Columns.ITEMNUM).Equals.Column(chartxitemdata.Columns.ITEMNUM)
+                                                                                                .LeftOuterJoin<chartaccess>().On.Column(chartaccess.Columns.CHTNUM).Equals.Column(chart.Columns.CHTNUM).And.Column(chartaccess.Columns.USERNUM).Equals.Value
                                                                                                 .Where.Column(chart.Columns.FACILITYNUM).In.Values
                                                                                                 .And.Column(chart.Columns.MRCONTROLSYS).Equals.ConstantValue(205L)
                                                                                                 .And.Column(docdeficiency.Columns.REANALYSTNUM).Equals.ConstantValue(0)
@@ -153,8 +153,8 @@ namespace Meldanix.Core.MedicalRecords.Data
     /// </summary>
     private static readonly IQuery _getDeficiencyInReanalysisDeficiencyView = Select
                                                                               .Columns(docdeficiency.Columns.All, chart.Columns.All)
-                                                                              .From(docdeficiency.Schema)
-                                                                              .InnerJoin(chart.Schema).On(chart.Columns.CHTNUM).Equals(docdeficiency.Columns.CHTNUM)
+                                                                              .From<docdeficiency>()
+                                                                              .InnerJoin<chart>().On.Column(chart.Columns.CHTNUM).Equals.Column(docdeficiency.Columns.CHTNUM)
                                                                               .Where.Column(docdeficiency.Columns.DFCYNUM).Equals.Value
                                                                               .And.Column(docdeficiency.Columns.REANALYSTNUM).Equals.Value
                                                                               .And.BeginScope.Column(docdeficiency.Columns.DFCYSTATUS).Equals.ConstantValue(5L)
@@ -167,7 +167,7 @@ namespace Meldanix.Core.MedicalRecords.Data
     /// </summary>
     private static readonly IQuery _getDeficienciesForChartForReanalysisDeficiencyView = Select
                                                                                          .Columns(docdeficiency.Columns.All, chart.Columns.All)
-                                                                                         .From(docdeficiency.Schema).InnerJoin(chart.Schema).On(chart.Columns.CHTNUM).Equals(docdeficiency.Columns.CHTNUM)
+                                                                                         .From<docdeficiency>().InnerJoin<chart>().On.Column(chart.Columns.CHTNUM).Equals.Column(docdeficiency.Columns.CHTNUM)
                                                                                          .Where.Column(docdeficiency.Columns.CHTNUM).Equals.Value
                                                                                          .And.Column(docdeficiency.Columns.REANALYSTNUM).Equals.Value
                                                                                          .And.BeginScope.Column(docdeficiency.Columns.DFCYSTATUS).Equals.ConstantValue(5L)
@@ -192,7 +192,7 @@ namespace Meldanix.Core.MedicalRecords.Data
     /// </summary>
     private static readonly IQuery _getUnassignedDeficiencyCount = Select
                                                                    .Columns(FunctionExtensions.SQLCountOf(docdeficiency.Columns.DFCYNUM))
-                                                                   .From(docdeficiency.Schema)
+                                                                   .From<docdeficiency>()
                                                                    .Where.Column(docdeficiency.Columns.CHTNUM).Equals.Value
                                                                    .And.Column(docdeficiency.Columns.REANALYSTNUM).Equals.ConstantValue(0)
                                                                    .And.BeginScope.Column(docdeficiency.Columns.DFCYSTATUS).Equals.ConstantValue(5L)
@@ -202,26 +202,26 @@ namespace Meldanix.Core.MedicalRecords.Data
     /// Unlike the count and the assign update, this has no status filter, so it returns unassigned
     /// deficiencies of every status on the chart.
     /// </summary>
-    private static readonly IQuery _getUnassignedDeficiencies = Select.From(docdeficiency.Schema)
+    private static readonly IQuery _getUnassignedDeficiencies = Select.From<docdeficiency>()
                                                                       .Where.Column(docdeficiency.Columns.CHTNUM).Equals.Value
                                                                       .And.Column(docdeficiency.Columns.REANALYSTNUM).Equals.ConstantValue(0).EndQuery;
 
-    private static readonly IQuery _getDocumentDeficiencyForNoteQuery = Select.From(docdeficiency.Schema)
+    private static readonly IQuery _getDocumentDeficiencyForNoteQuery = Select.From<docdeficiency>()
                                                                               .Where.Column(docdeficiency.Columns.NOTENUM).Equals.Value
                                                                               .EndQuery;
 
-    private static readonly IQuery _getDocumentDeficienciesForDocumentQuery = Select.From(docdeficiency.Schema)
+    private static readonly IQuery _getDocumentDeficienciesForDocumentQuery = Select.From<docdeficiency>()
                                                                                     .Where.Column(docdeficiency.Columns.ITEMNUM).Equals.Value
                                                                                     .OrderAscendingBy.Column(docdeficiency.Columns.DFCYNUM).EndQuery;
 
     /// <summary>
     /// Takes a list of document numbers. An empty list gives an IN clause with no values.
     /// </summary>
-    private static readonly IQuery _getDocumentDeficienciesForDocumentIDs = Select.From(docdeficiency.Schema)
+    private static readonly IQuery _getDocumentDeficienciesForDocumentIDs = Select.From<docdeficiency>()
                                                                                    .Where.Column(docdeficiency.Columns.ITEMNUM).In.Values
                                                                                    .OrderAscendingBy.Column(docdeficiency.Columns.DFCYNUM).EndQuery;
 
-    private static readonly IQuery _getDocumentDeficiencyForDocumentWithPhysicianIDQuery = Select.From(docdeficiency.Schema)
+    private static readonly IQuery _getDocumentDeficiencyForDocumentWithPhysicianIDQuery = Select.From<docdeficiency>()
                                                                                                   .Where.Column(docdeficiency.Columns.ITEMNUM)
                                                                                                   .Equals.Value.And.Column(docdeficiency.Columns.PHYSASSIGNEDNUM).Equals.Value
                                                                                                   .OrderAscendingBy.Column(docdeficiency.Columns.DFCYNUM).EndQuery;
@@ -229,7 +229,7 @@ namespace Meldanix.Core.MedicalRecords.Data
     /// <summary>
     /// Excludes one given status value. Binding order is chart, resident, excluded status.
     /// </summary>
-    private static readonly IQuery _getDeficienciesForChartForResidentQuery = Select.From(docdeficiency.Schema)
+    private static readonly IQuery _getDeficienciesForChartForResidentQuery = Select.From<docdeficiency>()
                                                                                     .Where.Column(docdeficiency.Columns.CHTNUM).Equals.Value
                                                                                     .And.Column(docdeficiency.Columns.RESASSIGNEDNUM).Equals.Value
                                                                                     .And.Column(docdeficiency.Columns.DFCYSTATUS).NotEquals.Value
@@ -238,7 +238,7 @@ namespace Meldanix.Core.MedicalRecords.Data
     /// <summary>
     /// Same as the query above but keeps only the given status instead of excluding it.
     /// </summary>
-    private static readonly IQuery _getDeficienciesForChartForResidentStatusNotUndefinedQuery = Select.From(docdeficiency.Schema)
+    private static readonly IQuery _getDeficienciesForChartForResidentStatusNotUndefinedQuery = Select.From<docdeficiency>()
                                                                                                        .Where.Column(docdeficiency.Columns.CHTNUM).Equals.Value
                                                                                                        .And.Column(docdeficiency.Columns.RESASSIGNEDNUM).Equals.Value
                                                                                                        .And.Column(docdeficiency.Columns.DFCYSTATUS).Equals.Value
@@ -248,12 +248,12 @@ namespace Meldanix.Core.MedicalRecords.Data
     /// Physician counterpart of _getDeficienciesForChartForResidentQuery: chart, physician,
     /// excluded status.
     /// </summary>
-    private static readonly IQuery _getDeficienciesForChartByPhysicianQuery = Select.From(docdeficiency.Schema).Where.Column(docdeficiency.Columns.CHTNUM).Equals.Value
+    private static readonly IQuery _getDeficienciesForChartByPhysicianQuery = Select.From<docdeficiency>().Where.Column(docdeficiency.Columns.CHTNUM).Equals.Value
                                                                                      .And.Column(docdeficiency.Columns.PHYSASSIGNEDNUM).Equals.Value
                                                                                      .And.Column(docdeficiency.Columns.DFCYSTATUS).NotEquals.Value
                                                                                      .OrderAscendingBy.Column(docdeficiency.Columns.DFCYNUM).EndQuery;
 
-    private static readonly IQuery _getDeficienciesForChartStatusNotUndefinedByPhysicianQuery = Select.From(docdeficiency.Schema).Where.Column(docdeficiency.Columns.CHTNUM).Equals.Value
+    private static readonly IQuery _getDeficienciesForChartStatusNotUndefinedByPhysicianQuery = Select.From<docdeficiency>().Where.Column(docdeficiency.Columns.CHTNUM).Equals.Value
                                                                                                      .And.Column(docdeficiency.Columns.PHYSASSIGNEDNUM).Equals.Value
                                                                                                      .And.Column(docdeficiency.Columns.DFCYSTATUS).Equals.Value
                                                                                                      .OrderAscendingBy.Column(docdeficiency.Columns.DFCYNUM).EndQuery;
@@ -262,7 +262,7 @@ namespace Meldanix.Core.MedicalRecords.Data
     /// Matches either of two status values for one physician on a chart. Binding order is chart,
     /// physician, status, status.
     /// </summary>
-    private static readonly IQuery _getDeficienciesForChartStatusNotUndefinedOrStatusAcceptedByPhysicianQuery = Select.From(docdeficiency.Schema)
+    private static readonly IQuery _getDeficienciesForChartStatusNotUndefinedOrStatusAcceptedByPhysicianQuery = Select.From<docdeficiency>()
                                                                                                                        .Where.Column(docdeficiency.Columns.CHTNUM).Equals.Value
                                                                                                                        .And.Column(docdeficiency.Columns.PHYSASSIGNEDNUM).Equals.Value
                                                                                                                        .And.BeginScope.Column(docdeficiency.Columns.DFCYSTATUS).Equals.Value.Or.Column(docdeficiency.Columns.DFCYSTATUS)
@@ -276,9 +276,9 @@ namespace Meldanix.Core.MedicalRecords.Data
     private static readonly IQuery _getDeficienciesForChartQuery = Select
                                                                    .Columns(docdeficiency.Columns.All, itemdata.Columns.ITEMTYPENUM, delinquencylevel.Columns.LEVELABBREVNAME,
                                                                             delinquencylevel.Columns.DELINQLEVELCOLOR)
-                                                                   .From(docdeficiency.Schema)
-                                                                   .InnerJoin(delinquencylevel.Schema).On(docdeficiency.Columns.DELINQLEVEL).Equals(delinquencylevel.Columns.DELINQLEVEL)
-                                                                   .InnerJoin(itemdata.Schema).On(docdeficiency.Columns.ITEMNUM).Equals(itemdata.Columns.ITEMNUM)
+                                                                   .From<docdeficiency>()
+                                                                   .InnerJoin<delinquencylevel>().On.Column(docdeficiency.Columns.DELINQLEVEL).Equals.Column(delinquencylevel.Columns.DELINQLEVEL)
+                                                                   .InnerJoin<itemdata>().On.Column(docdeficiency.Columns.ITEMNUM).Equals.Column(itemdata.Columns.ITEMNUM)
                                                                    .Where.Column(docdeficiency.Columns.CHTNUM).Equals.Value
                                                                    .And.Column(docdeficiency.Columns.DFCYSTATUS).NotEquals.Value
                                                                    .OrderAscendingBy.Column(docdeficiency.Columns.DFCYNUM).EndQuery;
@@ -289,13 +289,13 @@ namespace Meldanix.Core.MedicalRecords.Data
     private static readonly IQuery _getAllDeficienciesForChartQuery = Select
                                                                       .Columns(docdeficiency.Columns.All, itemdata.Columns.ITEMTYPENUM, delinquencylevel.Columns.LEVELABBREVNAME,
                                                                                delinquencylevel.Columns.DELINQLEVELCOLOR)
-                                                                      .From(docdeficiency.Schema)
-                                                                      .InnerJoin(delinquencylevel.Schema).On(docdeficiency.Columns.DELINQLEVEL).Equals(delinquencylevel.Columns.DELINQLEVEL)
-                                                                      .InnerJoin(itemdata.Schema).On(docdeficiency.Columns.ITEMNUM).Equals(itemdata.Columns.ITEMNUM)
+                                                                      .From<docdeficiency>()
+                                                                      .InnerJoin<delinquencylevel>().On.Column(docdeficiency.Columns.DELINQLEVEL).Equals.Column(delinquencylevel.Columns.DELINQLEVEL)
+                                                                      .InnerJoin<itemdata>().On.Column(docdeficiency.Columns.ITEMNUM).Equals.Column(itemdata.Columns.ITEMNUM)
                                                                       .Where.Column(docdeficiency.Columns.CHTNUM).Equals.Value
                                                                       .OrderAscendingBy.Column(docdeficiency.Columns.DFCYNUM).EndQuery;
 
-    private static readonly IQuery _getDeficienciesForChartStatusNotUndefinedQuery = Select.From(docdeficiency.Schema)
+    private static readonly IQuery _getDeficienciesForChartStatusNotUndefinedQuery = Select.From<docdeficiency>()
                                                                                            .Where.Column(docdeficiency.Columns.CHTNUM).Equals.Value
                                                                                            .And.Column(docdeficiency.Columns.DFCYSTATUS).Equals.Value
                                                                                            .OrderAscendingBy.Column(docdeficiency.Columns.DFCYNUM).EndQuery;
@@ -304,7 +304,7 @@ namespace Meldanix.Core.MedicalRecords.Data
     /// Despite the name, there is no resident filter: it binds the chart and two status values
     /// only.
     /// </summary>
-    private static readonly IQuery _getDeficienciesForChartStatusNotUndefinedOrStatusAcceptedByResidentQuery = Select.From(docdeficiency.Schema)
+    private static readonly IQuery _getDeficienciesForChartStatusNotUndefinedOrStatusAcceptedByResidentQuery = Select.From<docdeficiency>()
                                                                                                                        .Where.Column(docdeficiency.Columns.CHTNUM).Equals.Value
                                                                                                                        .And.BeginScope.Column(docdeficiency.Columns.DFCYSTATUS).Equals.Value.Or.Column(docdeficiency.Columns.DFCYSTATUS)
                                                                                                                            .Equals.Value.EndScope
@@ -313,7 +313,7 @@ namespace Meldanix.Core.MedicalRecords.Data
     /// <summary>
     /// Binds the document number first, then the deficiency type.
     /// </summary>
-    private static readonly IQuery _getDeficienciesOnDocumentOfType = Select.From(docdeficiency.Schema)
+    private static readonly IQuery _getDeficienciesOnDocumentOfType = Select.From<docdeficiency>()
                                                                             .Where.Column(docdeficiency.Columns.ITEMNUM).Equals.Value
                                                                             .And.Column(docdeficiency.Columns.DFCYTYPE).Equals.Value
                                                                             .EndQuery;
@@ -322,7 +322,7 @@ namespace Meldanix.Core.MedicalRecords.Data
     /// Same filter as _getDeficienciesOnDocumentOfType but with the parameters reversed: type
     /// first, then document number. Callers must bind in this order.
     /// </summary>
-    private static readonly IQuery _getDeficiencyForDocIDQuery = Select.From(docdeficiency.Schema)
+    private static readonly IQuery _getDeficiencyForDocIDQuery = Select.From<docdeficiency>()
                                                                         .Where.Column(docdeficiency.Columns.DFCYTYPE).Equals.Value
                                                                         .And.Column(docdeficiency.Columns.ITEMNUM).Equals.Value
                                                                         .EndQuery;
@@ -331,8 +331,8 @@ namespace Meldanix.Core.MedicalRecords.Data
     /// Binding order is type, physician, chart status, open deficiency value, MRCONTROLSYS. Charts
     /// with more than one chartanalysis row repeat each deficiency.
     /// </summary>
-    private static readonly IQuery _getDeficienciesForTypeQuery = Select.From(docdeficiency.Schema)
-                                                                        .InnerJoin(chartanalysis.Schema).On(chartanalysis.Columns.CHTNUM).Equals(docdeficiency.Columns.CHTNUM)
+    private static readonly IQuery _getDeficienciesForTypeQuery = Select.From<docdeficiency>()
+                                                                        .InnerJoin<chartanalysis>().On.Column(chartanalysis.Columns.CHTNUM).Equals.Column(docdeficiency.Columns.CHTNUM)
                                                                         .Where.Column(docdeficiency.Columns.DFCYTYPE).Equals.Value
                                                                         .And.Column(docdeficiency.Columns.PHYSASSIGNEDNUM).Equals.Value.And.Column(chartanalysis.Columns.CHTSTATUS).Equals.Value
                                                                         .And.Column(chartanalysis.Columns.OPENDFCY).Equals.Value.And.Column(chartanalysis.Columns.MRCONTROLSYS).Equals.Value
@@ -341,8 +341,8 @@ namespace Meldanix.Core.MedicalRecords.Data
     /// <summary>
     /// As _getDeficienciesForTypeQuery with a deficiency status bound second, right after the type.
     /// </summary>
-    private static readonly IQuery _getDeficienciesForTypeWithStatusQuery = Select.From(docdeficiency.Schema)
-                                                                                  .InnerJoin(chartanalysis.Schema).On(chartanalysis.Columns.CHTNUM).Equals(docdeficiency.Columns.CHTNUM)
+    private static readonly IQuery _getDeficienciesForTypeWithStatusQuery = Select.From<docdeficiency>()
+                                                                                  .InnerJoin<chartanalysis>().On.Column(chartanalysis.Columns.CHTNUM).Equals.Column(docdeficiency.Columns.CHTNUM)
                                                                                   .Where.Column(docdeficiency.Columns.DFCYTYPE).Equals.Value
                                                                                   .And.Column(docdeficiency.Columns.DFCYSTATUS).Equals.Value
                                                                                   .And.Column(docdeficiency.Columns.PHYSASSIGNEDNUM).Equals.Value.And.Column(chartanalysis.Columns.CHTSTATUS).Equals.Value
@@ -355,9 +355,9 @@ namespace Meldanix.Core.MedicalRecords.Data
     /// </summary>
     private static readonly IQuery _getEditTranscriptionsForResidentQuery = Select
                                                                                    .Columns(docdeficiency.Columns.All, chart.Columns.FACILITYNUM)
-                                                                                   .From(docdeficiency.Schema)
-                                                                                   .InnerJoin(chartanalysis.Schema).On(chartanalysis.Columns.CHTNUM).Equals(docdeficiency.Columns.CHTNUM)
-                                                                                   .InnerJoin(chart.Schema).On(chart.Columns.CHTNUM).Equals(docdeficiency.Columns.CHTNUM)
+                                                                                   .From<docdeficiency>()
+                                                                                   .InnerJoin<chartanalysis>().On.Column(chartanalysis.Columns.CHTNUM).Equals.Column(docdeficiency.Columns.CHTNUM)
+                                                                                   .InnerJoin<chart>().On.Column(chart.Columns.CHTNUM).Equals.Column(docdeficiency.Columns.CHTNUM)
                                                                                    .Where.Column(docdeficiency.Columns.DFCYTYPE).Equals.Value
                                                                                    .And.Column(docdeficiency.Columns.DFCYSTATUS).Equals.Value
                                                                                    .And.Column(docdeficiency.Columns.RESASSIGNEDNUM).Equals.Value.And.Column(chartanalysis.Columns.PHYSUSERNUM)
@@ -374,10 +374,10 @@ namespace Meldanix.Core.MedicalRecords.Data
     /// the deficiency once per row.
     /// </summary>
     private static readonly IQuery _getPhysicianQueriesByChartID = Select.Columns(new DatabaseColumn[] { docdeficiency.Columns.All, itemdata.Columns.All, chartxitemdata.Columns.All, mruserxitemdata.Columns.All })
-                                                                         .From(docdeficiency.Schema)
-                                                                         .InnerJoin(itemdata.Schema).On(docdeficiency.Columns.ITEMNUM).Equals(itemdata.Columns.ITEMNUM)
-                                                                         .LeftOuterJoin(chartxitemdata.Schema).On(itemdata.Columns.ITEMNUM).Equals(chartxitemdata.Columns.ITEMNUM)
-                                                                         .LeftOuterJoin(mruserxitemdata.Schema).On(chartxitemdata.Columns.ITEMNUM).Equals(mruserxitemdata.Columns.ITEMNUM)
+                                                                         .From<docdeficiency>()
+                                                                         .InnerJoin<itemdata>().On.Column(docdeficiency.Columns.ITEMNUM).Equals.Column(itemdata.Columns.ITEMNUM)
+                                                                         .LeftOuterJoin<chartxitemdata>().On.Column(itemdata.Columns.ITEMNUM).Equals.Column(chartxitemdata.Columns.ITEMNUM)
+                                                                         .LeftOuterJoin<mruserxitemdata>().On.Column(chartxitemdata.Columns.ITEMNUM).Equals.Column(mruserxitemdata.Columns.ITEMNUM)
                                                                          .Where.Column(docdeficiency.Columns.CHTNUM).Equals.Value
                                                                          .And.Column(itemdata.Columns.ITEMTYPENUM).In.Values
                                                                          .OrderAscendingBy.Column(docdeficiency.Columns.DATEADDED).EndQuery;
@@ -387,9 +387,9 @@ namespace Meldanix.Core.MedicalRecords.Data
     /// This count is therefore lower than that list's row count whenever an item has more than one
     /// mruserxitemdata row.
     /// </summary>
-    private static readonly IQuery _getPhysicianQueryCountByChartID = Select.Columns(FunctionExtensions.SQLCountOf(docdeficiency.Columns.DFCYNUM)).From(docdeficiency.Schema)
-                                                                            .InnerJoin(itemdata.Schema)
-                                                                            .On(docdeficiency.Columns.ITEMNUM).Equals(itemdata.Columns.ITEMNUM)
+    private static readonly IQuery _getPhysicianQueryCountByChartID = Select.Columns(FunctionExtensions.SQLCountOf(docdeficiency.Columns.DFCYNUM)).From<docdeficiency>()
+                                                                            .InnerJoin<itemdata>()
+                                                                            .On.Column(docdeficiency.Columns.ITEMNUM).Equals.Column(itemdata.Columns.ITEMNUM)
                                                                             .Where.Column(docdeficiency.Columns.CHTNUM).Equals.Value
                                                                             .And.Column(itemdata.Columns.ITEMTYPENUM).In.Values.EndQuery;
 
@@ -398,10 +398,10 @@ namespace Meldanix.Core.MedicalRecords.Data
     /// they appear in the WHERE.
     /// </summary>
     private static readonly IQuery _getPhysicianQueryByDocID = Select.Columns(new DatabaseColumn[] { docdeficiency.Columns.All, itemdata.Columns.All, chartxitemdata.Columns.All, mruserxitemdata.Columns.All })
-                                                                    .From(docdeficiency.Schema)
-                                                                    .InnerJoin(itemdata.Schema).On(docdeficiency.Columns.ITEMNUM).Equals(itemdata.Columns.ITEMNUM)
-                                                                    .LeftOuterJoin(chartxitemdata.Schema).On(itemdata.Columns.ITEMNUM).Equals(chartxitemdata.Columns.ITEMNUM)
-                                                                    .LeftOuterJoin(mruserxitemdata.Schema).On(chartxitemdata.Columns.ITEMNUM).Equals(mruserxitemdata.Columns.ITEMNUM)
+                                                                    .From<docdeficiency>()
+                                                                    .InnerJoin<itemdata>().On.Column(docdeficiency.Columns.ITEMNUM).Equals.Column(itemdata.Columns.ITEMNUM)
+                                                                    .LeftOuterJoin<chartxitemdata>().On.Column(itemdata.Columns.ITEMNUM).Equals.Column(chartxitemdata.Columns.ITEMNUM)
+                                                                    .LeftOuterJoin<mruserxitemdata>().On.Column(chartxitemdata.Columns.ITEMNUM).Equals.Column(mruserxitemdata.Columns.ITEMNUM)
                                                                     .Where.Column(docdeficiency.Columns.DFCYTYPE).Equals.Value
                                                                     .And.Column(docdeficiency.Columns.ITEMNUM).Equals.Value
                                                                     .OrderAscendingBy.Column(docdeficiency.Columns.DATEADDED).EndQuery;
@@ -413,11 +413,11 @@ namespace Meldanix.Core.MedicalRecords.Data
     /// </summary>
     private static readonly IQuery _getPhysicianQueriesPendingApproval = Select
                                                                          .Columns(docdeficiency.Columns.All, itemdata.Columns.All, chart.Columns.All)
-                                                                         .From(docdeficiency.Schema)
-                                                                         .InnerJoin(itemdata.Schema).On(docdeficiency.Columns.ITEMNUM).Equals(itemdata.Columns.ITEMNUM)
-                                                                         .InnerJoin(chart.Schema).On(docdeficiency.Columns.CHTNUM).Equals(chart.Columns.CHTNUM)
-                                                                         .LeftOuterJoin(chtextension.Schema)
-                                                                         .On(docdeficiency.Columns.CHTNUM).Equals(chtextension.Columns.CHTNUM)
+                                                                         .From<docdeficiency>()
+                                                                         .InnerJoin<itemdata>().On.Column(docdeficiency.Columns.ITEMNUM).Equals.Column(itemdata.Columns.ITEMNUM)
+                                                                         .InnerJoin<chart>().On.Column(docdeficiency.Columns.CHTNUM).Equals.Column(chart.Columns.CHTNUM)
+                                                                         .LeftOuterJoin<chtextension>()
+                                                                         .On.Column(docdeficiency.Columns.CHTNUM).Equals.Column(chtextension.Columns.CHTNUM)
                                                                          .Where.BeginScope.Column(docdeficiency.Columns.DFCYSTATUS).Equals.ConstantValue(8L)
                                                                          .Or.Column(docdeficiency.Columns.DFCYSTATUS).Equals.ConstantValue(7L).EndScope
                                                                          .And.Column(docdeficiency.Columns.DFCYTYPE).Equals.ConstantValue(7L)
@@ -430,9 +430,9 @@ namespace Meldanix.Core.MedicalRecords.Data
     private static readonly IQuery _getDocumentDeficiencyForChartByDocumentIDQuery = Select
                                                                                      .Columns(docdeficiency.Columns.All, itemdata.Columns.ITEMTYPENUM, delinquencylevel.Columns.LEVELABBREVNAME,
                                                                                               delinquencylevel.Columns.DELINQLEVELCOLOR)
-                                                                                     .From(docdeficiency.Schema)
-                                                                                     .InnerJoin(delinquencylevel.Schema).On(docdeficiency.Columns.DELINQLEVEL).Equals(delinquencylevel.Columns.DELINQLEVEL)
-                                                                                     .InnerJoin(itemdata.Schema).On(docdeficiency.Columns.ITEMNUM).Equals(itemdata.Columns.ITEMNUM)
+                                                                                     .From<docdeficiency>()
+                                                                                     .InnerJoin<delinquencylevel>().On.Column(docdeficiency.Columns.DELINQLEVEL).Equals.Column(delinquencylevel.Columns.DELINQLEVEL)
+                                                                                     .InnerJoin<itemdata>().On.Column(docdeficiency.Columns.ITEMNUM).Equals.Column(itemdata.Columns.ITEMNUM)
                                                                                      .Where.Column(docdeficiency.Columns.ITEMNUM).Equals.Value
                                                                                      .And.Column(docdeficiency.Columns.CHTNUM).Equals.Value
                                                                                      .OrderAscendingBy.Column(docdeficiency.Columns.DFCYNUM).EndQuery;

@@ -13,6 +13,7 @@ using FenteLor;
 using Meldanix.Core.Healthcare;
 using Meldanix.Common.Core.Healthcare;
 using Meldanix.Common.MedicalRecords;
+using Schema = FenteLor;
 
 
 namespace Meldanix.Core.MedicalRecords.HealthcareFormManager

@@ -11,6 +11,7 @@ using Meldanix.Logging.Audit;
 using FenteLor;
 using Meldanix.Data.Legacy;
 using System.Collections.Generic;
+using Schema = FenteLor;
 
 namespace Meldanix.Core.MedicalRecords.HealthcareFormManager
 {

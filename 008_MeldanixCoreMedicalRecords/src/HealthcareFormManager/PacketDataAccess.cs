@@ -11,6 +11,7 @@ using Meldanix.Logging.Audit;
 using Meldanix.Data.Legacy;
 using FenteLor;
 using System.Collections.Generic;
+using Schema = FenteLor;
 
 namespace Meldanix.Core.MedicalRecords.HealthcareFormManager
 {

@@ -34,11 +34,11 @@ namespace Meldanix.Workflow.Core.Data
            .Columns(tasklist.Columns.TASKLISTNUM, tasklist.Columns.TASKLISTNUM.SQLCountOf())
            .From<tasklist>()
            .InnerJoin<wftransactionlog>()
-           .On(wftransactionlog.Columns.OBJECTNUM)
-           .Equals(tasklist.Columns.TASKLISTNUM)
-           .Where(wftransactionlog.Columns.LOGDATE).GreaterThanEquals.Value()
-           .And(wftransactionlog.Columns.STATENUM).Equals.Value()
-           .And(wftransactionlog.Columns.OBJECTTYPE).Equals.Value()
+           .On.Column(wftransactionlog.Columns.OBJECTNUM)
+           .Equals.Column(tasklist.Columns.TASKLISTNUM)
+           .Where.Column(wftransactionlog.Columns.LOGDATE).GreaterThanEquals.Value
+           .And.Column(wftransactionlog.Columns.STATENUM).Equals.Value
+           .And.Column(wftransactionlog.Columns.OBJECTTYPE).Equals.Value
            .EndQuery;
 
         // SELECT LCSTATE.STATENUM,COUNT(LCSTATE.STATENUM) 
@@ -50,10 +50,10 @@ namespace Meldanix.Workflow.Core.Data
            .Columns(lcstate.Columns.STATENUM, lcstate.Columns.STATENUM.SQLCountOf())
            .From<lcstate>()
            .InnerJoin<wflog>()
-           .On(wflog.Columns.STATENUM)
-           .Equals(lcstate.Columns.STATENUM)
-           .Where(wflog.Columns.EXITTIME).GreaterThanEquals.Value()
-           .And(wflog.Columns.STATENUMTO).Equals.Value()
+           .On.Column(wflog.Columns.STATENUM)
+           .Equals.Column(lcstate.Columns.STATENUM)
+           .Where.Column(wflog.Columns.EXITTIME).GreaterThanEquals.Value
+           .And.Column(wflog.Columns.STATENUMTO).Equals.Value
            .EndQuery;
 
         // SELECT LCSTATE.STATENUM,COUNT(LCSTATE.STATENUM) 
@@ -65,10 +65,10 @@ namespace Meldanix.Workflow.Core.Data
            .Columns(lcstate.Columns.STATENUM, lcstate.Columns.STATENUM.SQLCountOf())
            .From<lcstate>()
            .InnerJoin<wflog>()
-           .On(wflog.Columns.STATENUMTO)
-           .Equals(lcstate.Columns.STATENUM)
-           .Where(wflog.Columns.EXITTIME).GreaterThanEquals.Value()
-           .And(wflog.Columns.STATENUM).Equals.Value()
+           .On.Column(wflog.Columns.STATENUMTO)
+           .Equals.Column(lcstate.Columns.STATENUM)
+           .Where.Column(wflog.Columns.EXITTIME).GreaterThanEquals.Value
+           .And.Column(wflog.Columns.STATENUM).Equals.Value
            .EndQuery;
 
         public MonitoringDataAccess(IQueueProvider queueProvider)

@@ -31,48 +31,48 @@ namespace Meldanix.Workflow.Core.Data
 
         private static IQuery _getAllOrgChartUserRelationships = Select
            .From<userrelationship>()
-           .Where(userrelationship.Columns.ORGCHARTNUM).Equals.Value()
+           .Where.Column(userrelationship.Columns.ORGCHARTNUM).Equals.Value
            .EndQuery;
 
         private static IQuery _getAllOrgChartRelationshipsOfType = Select
            .From<userrelationship>()
-           .Where(userrelationship.Columns.ORGCHARTNUM).Equals.Value()
-           .And(userrelationship.Columns.RELATIONSHIPTYPE).Equals.Value()
+           .Where.Column(userrelationship.Columns.ORGCHARTNUM).Equals.Value
+           .And.Column(userrelationship.Columns.RELATIONSHIPTYPE).Equals.Value
            .EndQuery;
 
         private static IQuery _getOrgChartUsersFromRelatedUserCol = Select
            .From<userrelationship>()
-           .Where(userrelationship.Columns.ORGCHARTNUM).Equals.Value()
-           .And(userrelationship.Columns.RELATEDUSER).Equals.Value()
-           .And(userrelationship.Columns.RELATIONSHIPTYPE).Equals.Value().EndQuery;
+           .Where.Column(userrelationship.Columns.ORGCHARTNUM).Equals.Value
+           .And.Column(userrelationship.Columns.RELATEDUSER).Equals.Value
+           .And.Column(userrelationship.Columns.RELATIONSHIPTYPE).Equals.Value.EndQuery;
 
         private static IQuery _getOrgChartUsersFromUserNumCol = Select
            .From<userrelationship>()
-           .Where(userrelationship.Columns.ORGCHARTNUM).Equals.Value()
-           .And(userrelationship.Columns.USERNUM).Equals.Value()
-           .And(userrelationship.Columns.RELATIONSHIPTYPE).Equals.Value()
+           .Where.Column(userrelationship.Columns.ORGCHARTNUM).Equals.Value
+           .And.Column(userrelationship.Columns.USERNUM).Equals.Value
+           .And.Column(userrelationship.Columns.RELATIONSHIPTYPE).Equals.Value
            .EndQuery;
 
         private static IQuery _getOrgChartUsersForManagerNoExclusions = Select
            .From<userrelationship>()
-           .Where(userrelationship.Columns.ORGCHARTNUM).Equals.Value()
-           .And(userrelationship.Columns.USERNUM).Equals.Value()
+           .Where.Column(userrelationship.Columns.ORGCHARTNUM).Equals.Value
+           .And.Column(userrelationship.Columns.USERNUM).Equals.Value
            .And()
            .BeginScope()
-           .Column(userrelationship.Columns.RELATIONSHIPTYPE).Equals.Value()
+           .Column(userrelationship.Columns.RELATIONSHIPTYPE).Equals.Value
            .Or()
-           .Column(userrelationship.Columns.RELATIONSHIPTYPE).Equals.Value()
+           .Column(userrelationship.Columns.RELATIONSHIPTYPE).Equals.Value
            .EndScope().EndQuery;
 
         private static IQuery _getOrgChartUsersForManagerWithExclusions = Select
            .From<userrelationship>()
-           .Where(userrelationship.Columns.ORGCHARTNUM).Equals.Value()
-           .And(userrelationship.Columns.USERNUM).Equals.Value()
+           .Where.Column(userrelationship.Columns.ORGCHARTNUM).Equals.Value
+           .And.Column(userrelationship.Columns.USERNUM).Equals.Value
            .And()
            .BeginScope()
-           .Column(userrelationship.Columns.RELATIONSHIPTYPE).Equals.Value()
+           .Column(userrelationship.Columns.RELATIONSHIPTYPE).Equals.Value
            .Or()
-           .Column(userrelationship.Columns.RELATIONSHIPTYPE).Equals.Value()
+           .Column(userrelationship.Columns.RELATIONSHIPTYPE).Equals.Value
            .EndScope()
            .And()
            .Column(userrelationship.Columns.RELATEDUSER).NotIn.Values()
@@ -81,17 +81,17 @@ namespace Meldanix.Workflow.Core.Data
         private static IQuery _getOrganizationalChart = Select
            .From<orgchart>()
            .InnerJoin<lcxorgchart>()
-           .On(orgchart.Columns.ORGCHARTNUM)
-           .Equals(lcxorgchart.Columns.ORGCHARTNUM)
-           .Where(lcxorgchart.Columns.LCNUM).Equals.Value()
-           .And(orgchart.Columns.INSTITUTION).Equals.Value()
+           .On.Column(orgchart.Columns.ORGCHARTNUM)
+           .Equals.Column(lcxorgchart.Columns.ORGCHARTNUM)
+           .Where.Column(lcxorgchart.Columns.LCNUM).Equals.Value
+           .And.Column(orgchart.Columns.INSTITUTION).Equals.Value
            .EndQuery;
 
         private static IQuery _getOrgChartUsersManager = Select
            .From<userrelationship>()
-           .Where(userrelationship.Columns.ORGCHARTNUM).Equals.Value()
-           .And(userrelationship.Columns.RELATEDUSER).Equals.Value()
-           .And(userrelationship.Columns.RELATIONSHIPTYPE).Equals.Value().EndQuery;
+           .Where.Column(userrelationship.Columns.ORGCHARTNUM).Equals.Value
+           .And.Column(userrelationship.Columns.RELATEDUSER).Equals.Value
+           .And.Column(userrelationship.Columns.RELATIONSHIPTYPE).Equals.Value.EndQuery;
 
         public OrganizationalChartDataAccess(IOrganizationalChartProvider organizationalChartProvider, ICachedUserInfoProvider cachedUserInfoProvider, IRoleProvider roleProvider)
         {

@@ -6,6 +6,7 @@ using Meldanix.Workflow.Core.Data;
 using Meldanix.Workflow.Data;
 using Meldanix.Workflow.Shared;
 using static Meldanix.Data.StaticQuery.Select;
+using Schema = FenteLor;
 
 namespace Meldanix.Workflow.Core.Data;
 

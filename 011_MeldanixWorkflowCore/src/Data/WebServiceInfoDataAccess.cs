@@ -7,6 +7,7 @@ using Meldanix.Workflow.Data;
 using Meldanix.Workflow.Shared;
 using System.Linq;
 using static Meldanix.Data.StaticQuery.Select;
+using Schema = FenteLor;
 
 namespace Meldanix.Workflow.Core.Data;
 

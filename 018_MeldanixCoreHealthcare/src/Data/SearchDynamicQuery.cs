@@ -8,6 +8,7 @@ using Meldanix.Core.Healthcare.Services;
 using Meldanix.Data;
 using Meldanix.Data.StaticQuery;
 using FenteLor;
+using Schema = FenteLor;
 
 namespace Meldanix.Core.Healthcare.Data
 {

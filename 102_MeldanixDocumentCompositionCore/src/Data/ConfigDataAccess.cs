@@ -141,9 +141,9 @@ namespace Meldanix.DocumentComposition.Core.Data
         private static readonly IQuery _getAllTemplateGroupsForUserQuery =
             Select.From<dccategory>()
                 .InnerJoin<usergdccategory>()
-                    .On(dccategory.Columns.DCCATEGORYNUM).Equals(usergdccategory.Columns.DCCATEGORYNUM)
+                    .On.Column(dccategory.Columns.DCCATEGORYNUM).Equals.Column(usergdccategory.Columns.DCCATEGORYNUM)
                 .InnerJoin<userxusergroup>()
-                    .On(usergdccategory.Columns.USERGROUPNUM).Equals(userxusergroup.Columns.USERGROUPNUM)
+                    .On.Column(usergdccategory.Columns.USERGROUPNUM).Equals.Column(userxusergroup.Columns.USERGROUPNUM)
                 .Where.Column(userxusergroup.Columns.USERNUM).Equals.Value
                 .EndQuery;
 
@@ -214,7 +214,7 @@ namespace Meldanix.DocumentComposition.Core.Data
         private static readonly IQuery _getTemplateGroupForTemplateQuery =
             Select.From<dccategory>()
                 .InnerJoin<dccategorytmpl>()
-                    .On(dccategory.Columns.DCCATEGORYNUM).Equals(dccategorytmpl.Columns.DCCATEGORYNUM)
+                    .On.Column(dccategory.Columns.DCCATEGORYNUM).Equals.Column(dccategorytmpl.Columns.DCCATEGORYNUM)
                 .Where.Column(dccategorytmpl.Columns.DCTEMPLATENUM).Equals.Value
                 .EndQuery;
 
@@ -261,12 +261,12 @@ namespace Meldanix.DocumentComposition.Core.Data
         private static readonly IQuery _getTemplateIdQuery =
             Select.From<dctemplate>()
                 .InnerJoin<dccategorytmpl>()
-                    .On(dctemplate.Columns.DCTEMPLATENUM).Equals(dccategorytmpl.Columns.DCTEMPLATENUM)
+                    .On.Column(dctemplate.Columns.DCTEMPLATENUM).Equals.Column(dccategorytmpl.Columns.DCTEMPLATENUM)
                 .InnerJoin<dccategory>()
-                    .On(dccategorytmpl.Columns.DCCATEGORYNUM).Equals(dccategory.Columns.DCCATEGORYNUM)
+                    .On.Column(dccategorytmpl.Columns.DCCATEGORYNUM).Equals.Column(dccategory.Columns.DCCATEGORYNUM)
                 .Where.Column(dccategory.Columns.DCCATEGORYNAME).Equals.Value
                 .And.Column(dctemplate.Columns.DCTEMPLATENAME).Equals.Value
-                .And.Column(dctemplate.Columns.TEMPLATEDISABLED).Equals(0)
+                .And.Column(dctemplate.Columns.TEMPLATEDISABLED).Equals.ConstantValue(0)
                 .EndQuery;
 
         /// <summary>
@@ -289,7 +289,7 @@ namespace Meldanix.DocumentComposition.Core.Data
         private static readonly IQuery _getTemplateByNameQuery =
             Select.From<dctemplate>()
                 .Where.Column(dctemplate.Columns.DCTEMPLATENAME).Equals.Value
-                .And.Column(dctemplate.Columns.TEMPLATEDISABLED).Equals(0)
+                .And.Column(dctemplate.Columns.TEMPLATEDISABLED).Equals.ConstantValue(0)
                 .EndQuery;
 
         /// <summary>
@@ -324,16 +324,16 @@ namespace Meldanix.DocumentComposition.Core.Data
                             usergdctemplate.Columns.All)
                 .From<dctemplate>()
                     .InnerJoin<dccategorytmpl>()
-                        .On(dctemplate.Columns.DCTEMPLATENUM).Equals(dccategorytmpl.Columns.DCTEMPLATENUM)
+                        .On.Column(dctemplate.Columns.DCTEMPLATENUM).Equals.Column(dccategorytmpl.Columns.DCTEMPLATENUM)
                     .InnerJoin<dccategory>()
-                        .On(dccategorytmpl.Columns.DCCATEGORYNUM).Equals(dccategory.Columns.DCCATEGORYNUM)
+                        .On.Column(dccategorytmpl.Columns.DCCATEGORYNUM).Equals.Column(dccategory.Columns.DCCATEGORYNUM)
                     .InnerJoin<usergdctemplate>()
-                        .On(dctemplate.Columns.DCTEMPLATENUM).Equals(usergdctemplate.Columns.DCTEMPLATENUM)
+                        .On.Column(dctemplate.Columns.DCTEMPLATENUM).Equals.Column(usergdctemplate.Columns.DCTEMPLATENUM)
                     .InnerJoin<userxusergroup>()
-                        .On(usergdctemplate.Columns.USERGROUPNUM).Equals(userxusergroup.Columns.USERGROUPNUM)
+                        .On.Column(usergdctemplate.Columns.USERGROUPNUM).Equals.Column(userxusergroup.Columns.USERGROUPNUM)
                 .Where.Column(userxusergroup.Columns.USERNUM).Equals.Value
                     .And.Column(dctemplate.Columns.TEMPLATETYPE).Equals.Value
-                    .And.Column(dctemplate.Columns.TEMPLATEDISABLED).Equals(0)
+                    .And.Column(dctemplate.Columns.TEMPLATEDISABLED).Equals.ConstantValue(0)
                 .EndQuery;
 
         /// <summary>
@@ -361,10 +361,10 @@ namespace Meldanix.DocumentComposition.Core.Data
             Select.Columns(dctemplate.Columns.All, dccategorytmpl.Columns.DCCATEGORYNUM)
                 .From<dctemplate>()
                     .InnerJoin<dccategorytmpl>()
-                        .On(dctemplate.Columns.DCTEMPLATENUM).Equals(dccategorytmpl.Columns.DCTEMPLATENUM)
+                        .On.Column(dctemplate.Columns.DCTEMPLATENUM).Equals.Column(dccategorytmpl.Columns.DCTEMPLATENUM)
                 .Where.Column(dccategorytmpl.Columns.DCCATEGORYNUM).Equals.Value
                     .And.Column(dctemplate.Columns.TEMPLATETYPE).Equals.Value
-                    .And.Column(dctemplate.Columns.TEMPLATEDISABLED).Equals(0)
+                    .And.Column(dctemplate.Columns.TEMPLATEDISABLED).Equals.ConstantValue(0)
                 .EndQuery;
 
         /// <summary>
@@ -379,12 +379,12 @@ namespace Meldanix.DocumentComposition.Core.Data
                     dccategory.Columns.DCCATEGORYNAME)
                 .From<dctemplate>()
                     .InnerJoin<dccategorytmpl>()
-                        .On(dctemplate.Columns.DCTEMPLATENUM).Equals(dccategorytmpl.Columns.DCTEMPLATENUM)
+                        .On.Column(dctemplate.Columns.DCTEMPLATENUM).Equals.Column(dccategorytmpl.Columns.DCTEMPLATENUM)
                     .InnerJoin<dccategory>()
-                        .On(dccategorytmpl.Columns.DCCATEGORYNUM).Equals(dccategory.Columns.DCCATEGORYNUM)
+                        .On.Column(dccategorytmpl.Columns.DCCATEGORYNUM).Equals.Column(dccategory.Columns.DCCATEGORYNUM)
                 .Where.Column(dccategorytmpl.Columns.DCCATEGORYNUM).Equals.Value
-                    .And.Column(dctemplate.Columns.TEMPLATETYPE).Equals(3)
-                    .And.Column(dctemplate.Columns.TEMPLATEDISABLED).LessThan(1)
+                    .And.Column(dctemplate.Columns.TEMPLATETYPE).Equals.ConstantValue(3)
+                    .And.Column(dctemplate.Columns.TEMPLATEDISABLED).LessThan.ConstantValue(1)
                 .EndQuery;
 
         /// <summary>
@@ -447,9 +447,9 @@ namespace Meldanix.DocumentComposition.Core.Data
             Select.Columns(dctemplate.Columns.All, dccategorytmpl.Columns.DCCATEGORYNUM)
                 .From<dctemplate>()
                     .InnerJoin<dccategorytmpl>()
-                        .On(dctemplate.Columns.DCTEMPLATENUM).Equals(dccategorytmpl.Columns.DCTEMPLATENUM)
+                        .On.Column(dctemplate.Columns.DCTEMPLATENUM).Equals.Column(dccategorytmpl.Columns.DCTEMPLATENUM)
                 .Where.Column(dctemplate.Columns.TEMPLATETYPE).Equals.Value
-                    .And.Column(dctemplate.Columns.TEMPLATEDISABLED).Equals(0)
+                    .And.Column(dctemplate.Columns.TEMPLATEDISABLED).Equals.ConstantValue(0)
                 .EndQuery;
 
         /// <summary>
@@ -475,9 +475,9 @@ namespace Meldanix.DocumentComposition.Core.Data
             Select.Columns(dctemplate.Columns.All, dccategorytmpl.Columns.DCCATEGORYNUM)
                 .From<dctemplate>()
                     .InnerJoin<dccategorytmpl>()
-                        .On(dctemplate.Columns.DCTEMPLATENUM).Equals(dccategorytmpl.Columns.DCTEMPLATENUM)
+                        .On.Column(dctemplate.Columns.DCTEMPLATENUM).Equals.Column(dccategorytmpl.Columns.DCTEMPLATENUM)
                 .Where.Column(dctemplate.Columns.TEMPLATETYPE).Equals(TemplateType.WordOpenXml.ConvertToInt32())
-                    .And.Column(dctemplate.Columns.TEMPLATEDISABLED).Equals(0)
+                    .And.Column(dctemplate.Columns.TEMPLATEDISABLED).Equals.ConstantValue(0)
                 .EndQuery;
 
         /// <summary>
@@ -502,9 +502,9 @@ namespace Meldanix.DocumentComposition.Core.Data
             Select.Columns(dctemplate.Columns.All, dccategorytmpl.Columns.DCCATEGORYNUM)
                 .From<dctemplate>()
                     .InnerJoin<dccategorytmpl>()
-                        .On(dctemplate.Columns.DCTEMPLATENUM).Equals(dccategorytmpl.Columns.DCTEMPLATENUM)
+                        .On.Column(dctemplate.Columns.DCTEMPLATENUM).Equals.Column(dccategorytmpl.Columns.DCTEMPLATENUM)
                 .Where.Column(dctemplate.Columns.TEMPLATETYPE).Equals(TemplateType.WordOpenXml.ConvertToInt32())
-                .And.Column(dctemplate.Columns.TEMPLATEDISABLED).Equals(0)
+                .And.Column(dctemplate.Columns.TEMPLATEDISABLED).Equals.ConstantValue(0)
                 .And.Column(dccategorytmpl.Columns.DCCATEGORYNUM).Equals.Value
                 .EndQuery;
 
@@ -593,13 +593,13 @@ namespace Meldanix.DocumentComposition.Core.Data
                     dcfragment.Columns.FRAGMENTNAME)
                 .From<dcfragment>()
                     .RightOuterJoin<dctemplate>()
-                        .On(dctemplate.Columns.DCTEMPLATENUM).Equals(dcfragment.Columns.DCTEMPLATENUM)
+                        .On.Column(dctemplate.Columns.DCTEMPLATENUM).Equals.Column(dcfragment.Columns.DCTEMPLATENUM)
                     .InnerJoin<usergdctemplate>()
-                        .On(usergdctemplate.Columns.DCTEMPLATENUM).Equals(dctemplate.Columns.DCTEMPLATENUM)
+                        .On.Column(usergdctemplate.Columns.DCTEMPLATENUM).Equals.Column(dctemplate.Columns.DCTEMPLATENUM)
                     .InnerJoin<userxusergroup>()
-                        .On(userxusergroup.Columns.USERGROUPNUM).Equals(usergdctemplate.Columns.USERGROUPNUM)
+                        .On.Column(userxusergroup.Columns.USERGROUPNUM).Equals.Column(usergdctemplate.Columns.USERGROUPNUM)
                 .Where.Column(userxusergroup.Columns.USERNUM).Equals.Value
-                    .And.Column(dctemplate.Columns.TEMPLATEDISABLED).Equals(0)
+                    .And.Column(dctemplate.Columns.TEMPLATEDISABLED).Equals.ConstantValue(0)
                     .And.Column(dctemplate.Columns.TEMPLATETYPE).Equals(TemplateType.WordOpenXml)
                 .EndQuery;
 
@@ -641,15 +641,15 @@ namespace Meldanix.DocumentComposition.Core.Data
                     dctemplate.Columns.DCTEMPLATENUM)
                 .From<dctemplate>()
                     .InnerJoin<dctemplatefields>()
-                        .On(dctemplate.Columns.DCTEMPLATENUM).Equals(dctemplatefields.Columns.DCTEMPLATENUM)
+                        .On.Column(dctemplate.Columns.DCTEMPLATENUM).Equals.Column(dctemplatefields.Columns.DCTEMPLATENUM)
                     .LeftOuterJoin<dcfieldclause>()
-                        .On(dcfieldclause.Columns.DCTEMPLATEFLDNUM).Equals(dctemplatefields.Columns.DCTEMPLATEFLDNUM)
+                        .On.Column(dcfieldclause.Columns.DCTEMPLATEFLDNUM).Equals.Column(dctemplatefields.Columns.DCTEMPLATEFLDNUM)
                 .Where
                     .BeginScope
                         .Column(dcfieldclause.Columns.VALTEMPLATENUM).Equals.Value
                         .Or.Column(dctemplatefields.Columns.FRAGTEMPLATENUM).Equals.Value
                     .EndScope
-                .And.Column(dctemplate.Columns.TEMPLATEDISABLED).Equals(0)
+                .And.Column(dctemplate.Columns.TEMPLATEDISABLED).Equals.ConstantValue(0)
                 .EndQuery;
 
         public TemplateList GetAllReferencesforTemplate(long templateId)
@@ -809,7 +809,7 @@ namespace Meldanix.DocumentComposition.Core.Data
         private static readonly IQuery _getFieldClauseForTemplateQuery =
             Select.From<dcfieldclause>()
                 .LeftOuterJoin<dctemplatefields>()
-                    .On(dcfieldclause.Columns.DCTEMPLATEFLDNUM).Equals(dctemplatefields.Columns.DCTEMPLATEFLDNUM)
+                    .On.Column(dcfieldclause.Columns.DCTEMPLATEFLDNUM).Equals.Column(dctemplatefields.Columns.DCTEMPLATEFLDNUM)
                 .Where.Column(dctemplatefields.Columns.DCTEMPLATENUM).Equals.Value
                 .EndQuery;
 
@@ -831,7 +831,7 @@ namespace Meldanix.DocumentComposition.Core.Data
         private static readonly IQuery _getFieldClausesForTemplateInAscendingOrderQuery =
             Select.From<dcfieldclause>()
                 .InnerJoin<dctemplatefields>()
-                    .On(dcfieldclause.Columns.DCTEMPLATEFLDNUM).Equals(dctemplatefields.Columns.DCTEMPLATEFLDNUM)
+                    .On.Column(dcfieldclause.Columns.DCTEMPLATEFLDNUM).Equals.Column(dctemplatefields.Columns.DCTEMPLATEFLDNUM)
                 .Where.Column(dctemplatefields.Columns.DCTEMPLATENUM).Equals.Value
                 .OrderAscendingBy.Column(dcfieldclause.Columns.DCFIELDCLAUSENUM)
                 .EndQuery;
@@ -896,7 +896,7 @@ namespace Meldanix.DocumentComposition.Core.Data
         private static readonly IQuery _getAdvancedFieldClausesForTemplateQuery =
             Select.From<dcfieldclause>()
                 .LeftOuterJoin<dctemplatefields>()
-                    .On(dcfieldclause.Columns.DCTEMPLATEFLDNUM).Equals(dctemplatefields.Columns.DCTEMPLATEFLDNUM)
+                    .On.Column(dcfieldclause.Columns.DCTEMPLATEFLDNUM).Equals.Column(dctemplatefields.Columns.DCTEMPLATEFLDNUM)
                 .Where.Column(dctemplatefields.Columns.DCTEMPLATENUM).Equals.Value
                 .EndQuery;
 
@@ -1015,9 +1015,9 @@ namespace Meldanix.DocumentComposition.Core.Data
                     dcfieldformat.Columns.BARCODEWIDTH,
                     dcfieldformat.Columns.BARCODEHEIGHT)
                 .From<dctemplatefields>()
-                .LeftOuterJoin<dcfieldformat>().On(dctemplatefields.Columns.DCTEMPLATEFLDNUM)
-                        .Equals(dcfieldformat.Columns.DCTEMPLATEFLDNUM)
-                        .And(dctemplatefields.Columns.DCTEMPLATENUM).Equals.Value
+                .LeftOuterJoin<dcfieldformat>().On.Column(dctemplatefields.Columns.DCTEMPLATEFLDNUM)
+                        .Equals.Column(dcfieldformat.Columns.DCTEMPLATEFLDNUM)
+                        .And.Column(dctemplatefields.Columns.DCTEMPLATENUM).Equals.Value
                 .Where.Column(dctemplatefields.Columns.DCTEMPLATENUM).Equals.Value
                 .OrderAscendingBy.Column(dcfieldformat.Columns.DCTEMPLATEFLDNUM)
                 .EndQuery;
@@ -1180,9 +1180,9 @@ namespace Meldanix.DocumentComposition.Core.Data
                     dcfieldformat.Columns.BARCODEHEIGHT,
                     dcfieldformat.Columns.FLAGS)
                 .From<dctemplatefields>()
-                    .LeftOuterJoin<dcfieldformat>().On(dctemplatefields.Columns.DCTEMPLATEFLDNUM)
-                            .Equals(dcfieldformat.Columns.DCTEMPLATEFLDNUM)
-                            .And(dctemplatefields.Columns.DCTEMPLATEFLDNUM)
+                    .LeftOuterJoin<dcfieldformat>().On.Column(dctemplatefields.Columns.DCTEMPLATEFLDNUM)
+                            .Equals.Column(dcfieldformat.Columns.DCTEMPLATEFLDNUM)
+                            .And.Column(dctemplatefields.Columns.DCTEMPLATEFLDNUM)
                                 .Equals.Value
                 .Where.Column(dctemplatefields.Columns.DCTEMPLATEFLDNUM).Equals.Value
                 .EndQuery;
@@ -1225,9 +1225,9 @@ namespace Meldanix.DocumentComposition.Core.Data
         private static readonly IQuery _getColumnMappingsForTemplateQuery =
             Select.From<dccolumnmapping>()
                 .InnerJoin<dctemplatefields>()
-                    .On(dccolumnmapping.Columns.DCTEMPLATEFLDNUM).Equals(dctemplatefields.Columns.DCTEMPLATEFLDNUM)
+                    .On.Column(dccolumnmapping.Columns.DCTEMPLATEFLDNUM).Equals.Column(dctemplatefields.Columns.DCTEMPLATEFLDNUM)
                 .Where.Column(dctemplatefields.Columns.DCTEMPLATENUM).Equals.Value
-                .And.Column(dccolumnmapping.Columns.KEYTYPENUM).GreaterThan(0)
+                .And.Column(dccolumnmapping.Columns.KEYTYPENUM).GreaterThan.ConstantValue(0)
                 .EndQuery;
 
         /// <summary>
@@ -1272,7 +1272,7 @@ namespace Meldanix.DocumentComposition.Core.Data
         private static readonly IQuery _getMultiInstanceKeywordGroupColumnMappingsQuery =
             Select.From<dccolumnmapping>()
                 .Where.Column(dccolumnmapping.Columns.DCTEMPLATEFLDNUM).Equals.Value
-                    .And.Column(dccolumnmapping.Columns.KEYTYPENUM).GreaterThan(0)
+                    .And.Column(dccolumnmapping.Columns.KEYTYPENUM).GreaterThan.ConstantValue(0)
                 .OrderAscendingBy.Column(dccolumnmapping.Columns.SEQUENCENUM)
                 .EndQuery;
 
@@ -1294,7 +1294,7 @@ namespace Meldanix.DocumentComposition.Core.Data
             Select.From<dccolumnmapping>()
                 .Where.Column(dccolumnmapping.Columns.DCTEMPLATEFLDNUM).Equals.Value
                     .And.Column(dccolumnmapping.Columns.COLUMNNAME).IsNot.Null
-                    .And.Column(dccolumnmapping.Columns.KEYTYPENUM).LessThanEquals(0)
+                    .And.Column(dccolumnmapping.Columns.KEYTYPENUM).LessThanEquals.ConstantValue(0)
                 .OrderAscendingBy.Column(dccolumnmapping.Columns.SEQUENCENUM)
                 .EndQuery;
 
@@ -1341,7 +1341,7 @@ namespace Meldanix.DocumentComposition.Core.Data
         private static readonly IQuery _getReportingDashboardsColumnMappingsQuery =
             Select.From<dcrptproviderxcols>()
                 .InnerJoin<dctemplatefields>()
-                    .On(dcrptproviderxcols.Columns.DCTEMPLATEFLDNUM).Equals(dctemplatefields.Columns.DCTEMPLATEFLDNUM)
+                    .On.Column(dcrptproviderxcols.Columns.DCTEMPLATEFLDNUM).Equals.Column(dctemplatefields.Columns.DCTEMPLATEFLDNUM)
                 .Where.Column(dctemplatefields.Columns.DCTEMPLATENUM).Equals.Value
                 .EndQuery;
 
@@ -1546,7 +1546,7 @@ namespace Meldanix.DocumentComposition.Core.Data
         private static readonly IQuery _getTemplateUserGroupsForUserQuery =
             Select.From<usergdctemplate>()
                 .InnerJoin<userxusergroup>()
-                    .On(usergdctemplate.Columns.USERGROUPNUM).Equals(userxusergroup.Columns.USERGROUPNUM)
+                    .On.Column(usergdctemplate.Columns.USERGROUPNUM).Equals.Column(userxusergroup.Columns.USERGROUPNUM)
                 .Where.Column(userxusergroup.Columns.USERNUM).Equals.Value
                 .EndQuery;
 
@@ -1611,7 +1611,7 @@ namespace Meldanix.DocumentComposition.Core.Data
         private static readonly IQuery _getTemplateGroupUserGroupsForUserQuery =
             Select.From<usergdccategory>()
                 .InnerJoin<userxusergroup>()
-                    .On(usergdccategory.Columns.USERGROUPNUM).Equals(userxusergroup.Columns.USERGROUPNUM)
+                    .On.Column(usergdccategory.Columns.USERGROUPNUM).Equals.Column(userxusergroup.Columns.USERGROUPNUM)
                 .Where.Column(userxusergroup.Columns.USERNUM).Equals.Value
                 .EndQuery;
 

@@ -14,6 +14,7 @@ using Meldanix.Common.Core;
 using Select = Meldanix.Data.StaticQuery.Select;
 using DynamicSelect = Meldanix.Data.DynamicQuery.Select;
 using Where = Meldanix.Data.DynamicQuery.Where;
+using Schema = FenteLor;
 
 namespace Meldanix.PlatterManagement.DataAccess
 {

@@ -13,6 +13,7 @@ using Meldanix.WorkView.Providers;
 using Microsoft.Extensions.DependencyInjection;
 using ServiceProvider = Meldanix.Common.Core.ServiceProvider;
 using Guard = Meldanix.Common.Guard;
+using Schema = FenteLor;
 
 namespace Meldanix.Core.Workview.Workflow
 {

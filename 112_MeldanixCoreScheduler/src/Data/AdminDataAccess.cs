@@ -12,6 +12,7 @@ using Meldanix.Core.Scheduler.Audit;
 using Meldanix.Data;
 using Meldanix.Data.DynamicQuery;
 using Meldanix.Data.StaticQuery;
+using Select = Meldanix.Data.DynamicQuery.Select;
 
 using FenteLor;
 

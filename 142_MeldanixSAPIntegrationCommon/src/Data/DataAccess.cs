@@ -4,6 +4,7 @@ using System.Linq;
 using Meldanix.Core;
 using Meldanix.Data;
 using Meldanix.Data.StaticQuery;
+using Select = Meldanix.Data.StaticQuery.Select;
 using Meldanix.SAPIntegration.Common;
 using FenteLor;
 using Meldanix.Logging;

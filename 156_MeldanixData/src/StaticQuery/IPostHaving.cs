@@ -6,7 +6,7 @@ namespace Meldanix.Data.StaticQuery
     /// Follows a completed HAVING condition.
     /// </summary>
     [EditorBrowsable(EditorBrowsableState.Never)]
-    public interface IPostHaving : IHavingConnector
+    public interface IPostHaving : IHavingConnector, ISubQuery
     {
     }
 }

@@ -6,7 +6,7 @@ namespace Meldanix.Data.StaticQuery
     /// Follows a completed WHERE condition: another condition, the end of a scope, or the rest of the query.
     /// </summary>
     [EditorBrowsable(EditorBrowsableState.Never)]
-    public interface IPostWhereValue : IWhereConnector, IWhereEndScopedConstraint
+    public interface IPostWhereValue : IWhereConnector, IWhereEndScopedConstraint, IQuery
     {
     }
 }

@@ -536,7 +536,7 @@ namespace Meldanix.Data.Legacy
     }
 
     [Obsolete("Deprecated. Consider using DatabaseContext in Meldanix.Data")]
-    public static T ConvertTo<T, D>(this DataTable dataTable, string dataSourceName, object sessionObject, object tag)
+    public static T ConvertTo<T, D>(this DataTable dataTable, string dataSourceName, object sessionObject = null, object tag = null)
       where T : class, IDataObjectList, IDataLoadable, new()
       where D : DataObject, new()
     {
@@ -593,7 +593,7 @@ namespace Meldanix.Data.Legacy
     }
 
     [Obsolete("Deprecated. Consider using DatabaseContext in Meldanix.Data")]
-    public static T ConvertTo<T>(this IEnumerable<AggregateDataObject> dataObjects, string dataSourceName, object sessionObject, object tag)
+    public static T ConvertTo<T>(this IEnumerable<AggregateDataObject> dataObjects, string dataSourceName, object sessionObject = null, object tag = null)
       where T : class, IDataObjectList, IDataLoadable, new()
     {
       T currentDataObject = new T();
@@ -633,7 +633,7 @@ namespace Meldanix.Data.Legacy
     }
 
     [Obsolete("Deprecated. Consider using DatabaseContext in Meldanix.Data")]
-    public static TContainer ConvertTo<TDataObject, TContainer>(this IEnumerable<TDataObject> dataObjects, string dataSourceName, object sessionObject, object tag)
+    public static TContainer ConvertTo<TDataObject, TContainer>(this IEnumerable<TDataObject> dataObjects, string dataSourceName, object sessionObject = null, object tag = null)
       where TDataObject : DataObject, new()
       where TContainer : class, IDataObjectList, IDataLoadable, new()
     {
@@ -738,7 +738,7 @@ namespace Meldanix.Data.Legacy
     }
 
     [Obsolete("Deprecated. Consider using DatabaseContext in Meldanix.Data")]
-    public static T ConvertTo<T>(this AggregateDataObject dataObject, string dataSourceName, object sessionObject, object tag)
+    public static T ConvertTo<T>(this AggregateDataObject dataObject, string dataSourceName, object sessionObject = null, object tag = null)
       where T : DataObjectContainerBase, IDataLoadable, new()
     {
       // Only the first data object of the aggregate is set on the container. Any others the loader
@@ -779,7 +779,7 @@ namespace Meldanix.Data.Legacy
     }
 
     [Obsolete("Deprecated. Consider using DatabaseContext in Meldanix.Data")]
-    public static TBusiness ConvertTo<TDataObject, TBusiness>(this TDataObject dataObject, string dataSourceName, object sessionObject, object tag)
+    public static TBusiness ConvertTo<TDataObject, TBusiness>(this TDataObject dataObject, string dataSourceName, object sessionObject = null, object tag = null)
        where TDataObject : DataObject, new()
        where TBusiness : DataObjectContainerBase, IDataLoadable, new()
     {

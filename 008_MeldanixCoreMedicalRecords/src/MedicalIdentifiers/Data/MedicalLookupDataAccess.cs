@@ -12,6 +12,7 @@ using Meldanix.Data.DynamicQuery;
 using Meldanix.Data.Legacy;
 using Meldanix.Data.Legacy.Extensions;
 using Meldanix.Data.StaticQuery;
+using Select = Meldanix.Data.DynamicQuery.Select;
 using System;
 using System.Collections.Generic;
 using System.Linq;

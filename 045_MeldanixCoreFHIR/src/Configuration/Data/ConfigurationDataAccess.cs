@@ -228,9 +228,9 @@ namespace Meldanix.Core.FHIR.Configuration.Data {
                 fhirresourceoperation.Columns.All)
             .From<fhirendpoint>()
                 .InnerJoin<fhirendpointresource>()
-                    .On(fhirendpoint.Columns.FHIRENDPOINTNUM).Equals(fhirendpointresource.Columns.FHIRENDPOINTNUM)
+                    .On.Column(fhirendpoint.Columns.FHIRENDPOINTNUM).Equals.Column(fhirendpointresource.Columns.FHIRENDPOINTNUM)
                 .InnerJoin<fhirresourceoperation>()
-                    .On(fhirendpointresource.Columns.FHIREPRESOURCENUM).Equals(fhirresourceoperation.Columns.FHIREPRESOURCENUM)
+                    .On.Column(fhirendpointresource.Columns.FHIREPRESOURCENUM).Equals.Column(fhirresourceoperation.Columns.FHIREPRESOURCENUM)
             .EndQuery;
 
         private static readonly IQuery _getEndpointUsers = Select
@@ -256,9 +256,9 @@ namespace Meldanix.Core.FHIR.Configuration.Data {
                 fhirpath.Columns.All)
             .From<fhirtemplate>()
                 .InnerJoin<fhirtemplatemapping>()
-                    .On(fhirtemplate.Columns.FHIRTEMPLATENUM).Equals(fhirtemplatemapping.Columns.FHIRTEMPLATENUM)
+                    .On.Column(fhirtemplate.Columns.FHIRTEMPLATENUM).Equals.Column(fhirtemplatemapping.Columns.FHIRTEMPLATENUM)
                 .InnerJoin<fhirpath>()
-                    .On(fhirtemplatemapping.Columns.FHIRPATHNUM).Equals(fhirpath.Columns.FHIRPATHNUM)
+                    .On.Column(fhirtemplatemapping.Columns.FHIRPATHNUM).Equals.Column(fhirpath.Columns.FHIRPATHNUM)
             .EndQuery;
 
         private static readonly IQuery _getTranslationTables = Select

@@ -10,6 +10,7 @@ using Meldanix.ReportingDashboards.QueryEngines;
 using Meldanix.ReportingDashboards.Shared.Data;
 using Meldanix.ReportingDashboards.Shared.Providers;
 using Meldanix.ReportingDashboards.Shared.Services;
+using Schema = FenteLor;
 
 namespace Meldanix.Core.ReportServices.QueryEngines.Implementations;
 

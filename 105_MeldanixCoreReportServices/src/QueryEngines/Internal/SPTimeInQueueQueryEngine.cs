@@ -8,6 +8,7 @@ using Meldanix.Core.ReportServices.QueryEngines.Implementations;
 using Meldanix.Data;
 using Meldanix.Data.DynamicQuery;
 using Meldanix.Data.StaticQuery;
+using Select = Meldanix.Data.DynamicQuery.Select;
 using Meldanix.Localization;
 using Meldanix.ReportingDashboards.Configuration;
 using Meldanix.ReportingDashboards.Data;

@@ -37,6 +37,7 @@ using System.Linq;
 using System.Text;
 using System.Threading;
 using Guard = Meldanix.Common.Guard;
+using Schema = FenteLor;
 
 namespace Meldanix.Core.ReportServices.QueryEngines.Internal
 {

@@ -41,7 +41,7 @@ namespace Meldanix.Core.ERS.DefaultImpl
         /// batch is returned.
         /// </summary>
         protected static IQuery _pollQuery = Select.Columns(externalevents.Columns.All, urlxexternalevent.Columns.All)
-            .From<externalevents>().InnerJoin<urlxexternalevent>().On(externalevents.Columns.EXTERNALEVENTNUM)
+            .From<externalevents>().InnerJoin<urlxexternalevent>().On.Column(externalevents.Columns.EXTERNALEVENTNUM)
             .Equals.Column(urlxexternalevent.Columns.EXTERNALEVENTNUM)
             .Where.Column(urlxexternalevent.Columns.PROCESSFLAG).Equals.Value
             .OrderAscendingBy.Column(externalevents.Columns.ITEMNUM)

@@ -37,9 +37,9 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 						ammeetingxmember.Columns.All)
 					.From<ammember>()
                     .InnerJoin<ammeetingxmember>()
-						.On( ammember.Columns.AMMEMBERNUM ).Equals( ammeetingxmember.Columns.AMMEMBERNUM )
-                    .Where( ammeetingxmember.Columns.AMMEETINGNUM ).Equals.Value
-                    .OrderAscendingBy( ammeetingxmember.Columns.SEQNUM );
+						.On.Column(ammember.Columns.AMMEMBERNUM).Equals.Column(ammeetingxmember.Columns.AMMEMBERNUM)
+                    .Where.Column(ammeetingxmember.Columns.AMMEETINGNUM).Equals.Value
+                    .OrderAscendingBy.Column(ammeetingxmember.Columns.SEQNUM);
 
             //	Speaker List for Meeting Query
             _speakerListQuery =
@@ -48,9 +48,9 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
                     .Columns( amspeaker.Columns.All, ammeetxspeaker.Columns.All )
 					.From<amspeaker>()
                     .InnerJoin<ammeetxspeaker>()
-						.On( amspeaker.Columns.AMSPEAKERNUM ).Equals( ammeetxspeaker.Columns.AMSPEAKERNUM )
-                    .Where( ammeetxspeaker.Columns.AMMEETINGNUM ).Equals.Value
-                    .OrderAscendingBy( ammeetxspeaker.Columns.AMSPEAKERNUM );
+						.On.Column(amspeaker.Columns.AMSPEAKERNUM).Equals.Column(ammeetxspeaker.Columns.AMSPEAKERNUM)
+                    .Where.Column(ammeetxspeaker.Columns.AMMEETINGNUM).Equals.Value
+                    .OrderAscendingBy.Column(ammeetxspeaker.Columns.AMSPEAKERNUM);
 
 			//	Query Section by Outline ID
             _queryOutlineSectionList =
@@ -58,16 +58,16 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
                 Select
                     .From<amagendasection>()
                     .InnerJoin<amagendaoutline>()
-						.On( amagendasection.Columns.AGENDAOUTLINENUM ).Equals( amagendaoutline.Columns.AGENDAOUTLINENUM )
+						.On.Column(amagendasection.Columns.AGENDAOUTLINENUM).Equals.Column(amagendaoutline.Columns.AGENDAOUTLINENUM)
                     .InnerJoin<ammeetxagendaitem>()
-						.On( amagendasection.Columns.AGENDASECTIONNUM ).Equals( ammeetxagendaitem.Columns.AGENDASECTIONNUM )
+						.On.Column(amagendasection.Columns.AGENDASECTIONNUM).Equals.Column(ammeetxagendaitem.Columns.AGENDASECTIONNUM)
                     .InnerJoin<amagendaitem>()
-						.On( ammeetxagendaitem.Columns.AGENDAITEMNUM ).Equals( amagendaitem.Columns.AGENDAITEMNUM )
-                    .Where( ammeetxagendaitem.Columns.AMMEETINGNUM ) .Equals.Value
-                        .And( amagendaoutline.Columns.AMOUTLINETYPE ) .Equals.Value
-                        .And( amagendaitem.Columns.ISSECTION ).Equals.Value
-                    .OrderAscendingBy( amagendasection.Columns.PARENTSECNUM )
-						.OrderAscendingBy( amagendasection.Columns.SEQNUM );
+						.On.Column(ammeetxagendaitem.Columns.AGENDAITEMNUM).Equals.Column(amagendaitem.Columns.AGENDAITEMNUM)
+                    .Where.Column(ammeetxagendaitem.Columns.AMMEETINGNUM) .Equals.Value
+                        .And.Column(amagendaoutline.Columns.AMOUTLINETYPE) .Equals.Value
+                        .And.Column(amagendaitem.Columns.ISSECTION).Equals.Value
+                    .OrderAscendingBy.Column(amagendasection.Columns.PARENTSECNUM)
+						.OrderAscendingBy.Column(amagendasection.Columns.SEQNUM);
 
 			//	Query Agenda Items by meeting and outline types
             _queryAgendaItemList =
@@ -81,16 +81,16 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
                         amagendaitemtype.Columns.AGENDAITEMTYPNAME )
                     .From<amagendaitem>()
                     .InnerJoin<ammeetxagendaitem>()
-						.On( amagendaitem.Columns.AGENDAITEMNUM ).Equals( ammeetxagendaitem.Columns.AGENDAITEMNUM )
+						.On.Column(amagendaitem.Columns.AGENDAITEMNUM).Equals.Column(ammeetxagendaitem.Columns.AGENDAITEMNUM)
                     .LeftOuterJoin<amagendaitemtype>()
-						.On( amagendaitem.Columns.AGENDAITEMTYPENUM ).Equals( amagendaitemtype.Columns.AGENDAITEMTYPENUM )
+						.On.Column(amagendaitem.Columns.AGENDAITEMTYPENUM).Equals.Column(amagendaitemtype.Columns.AGENDAITEMTYPENUM)
                     .InnerJoin<amagendasection>()
-						.On( ammeetxagendaitem.Columns.AGENDASECTIONNUM ).Equals( amagendasection.Columns.AGENDASECTIONNUM )
+						.On.Column(ammeetxagendaitem.Columns.AGENDASECTIONNUM).Equals.Column(amagendasection.Columns.AGENDASECTIONNUM)
                     .InnerJoin<amagendaoutline>()
-						.On( amagendasection.Columns.AGENDAOUTLINENUM ).Equals( amagendaoutline.Columns.AGENDAOUTLINENUM )
-                    .Where( ammeetxagendaitem.Columns.AMMEETINGNUM ).Equals.Value
-                        .And( amagendaoutline.Columns.AMOUTLINETYPE ).In.Values
-                    .OrderAscendingBy( ammeetxagendaitem.Columns.SEQNUM );
+						.On.Column(amagendasection.Columns.AGENDAOUTLINENUM).Equals.Column(amagendaoutline.Columns.AGENDAOUTLINENUM)
+                    .Where.Column(ammeetxagendaitem.Columns.AMMEETINGNUM).Equals.Value
+                        .And.Column(amagendaoutline.Columns.AMOUTLINETYPE).In.Values
+                    .OrderAscendingBy.Column(ammeetxagendaitem.Columns.SEQNUM);
 
 			//	List Items under a given Section	
 			_getAgendaSectionChildrenQuery = 
@@ -106,15 +106,15 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 						amagendaitem.Columns.All)
 					.From<amagendaitem>()
 					.InnerJoin<ammeetxagendaitem>()
-						.On( amagendaitem.Columns.AGENDAITEMNUM ).Equals( ammeetxagendaitem.Columns.AGENDAITEMNUM )
+						.On.Column(amagendaitem.Columns.AGENDAITEMNUM).Equals.Column(ammeetxagendaitem.Columns.AGENDAITEMNUM)
 					.InnerJoin<amagendasection>()
-						.On( ammeetxagendaitem.Columns.AGENDASECTIONNUM ).Equals( amagendasection.Columns.AGENDASECTIONNUM )
+						.On.Column(ammeetxagendaitem.Columns.AGENDASECTIONNUM).Equals.Column(amagendasection.Columns.AGENDASECTIONNUM)
 					.LeftOuterJoin<amagendaitemtype>()
-						.On( amagendaitem.Columns.AGENDAITEMTYPENUM ).Equals( amagendaitemtype.Columns.AGENDAITEMTYPENUM )
-					.Where( amagendasection.Columns.PARENTSECNUM ).Equals.Value
-						.And( amagendaitem.Columns.ISSECTION ).Equals.ConstantValue( 1 )
-						.Or( amagendasection.Columns.AGENDASECTIONNUM ).Equals.Value
-							.And( amagendaitem.Columns.ISSECTION ).Equals.ConstantValue( 0 );
+						.On.Column(amagendaitem.Columns.AGENDAITEMTYPENUM).Equals.Column(amagendaitemtype.Columns.AGENDAITEMTYPENUM)
+					.Where.Column(amagendasection.Columns.PARENTSECNUM).Equals.Value
+						.And.Column(amagendaitem.Columns.ISSECTION).Equals.ConstantValue( 1 )
+						.Or.Column(amagendasection.Columns.AGENDASECTIONNUM).Equals.Value
+							.And.Column(amagendaitem.Columns.ISSECTION).Equals.ConstantValue( 0 );
 			
 			//	Query for the roll calls of an agenda item
 			_getAgendaItemRollCallQuery = 
@@ -122,7 +122,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 				Select
 					.Columns( amrollcall.Columns.All )
 					.From<amrollcall>()
-					.Where( amrollcall.Columns.AGENDAITEMNUM ).Equals.Value;
+					.Where.Column(amrollcall.Columns.AGENDAITEMNUM).Equals.Value;
 			
 			// This resolves a section through the meeting-item link of the item given. If that
 			// item is linked under more than one section, one row comes back per link. Callers
@@ -132,15 +132,15 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 					.Columns( amagendasection.Columns.All )
 					.From<amagendasection>()
 					.InnerJoin<ammeetxagendaitem>()
-						.On( amagendasection.Columns.AGENDASECTIONNUM ).Equals( ammeetxagendaitem.Columns.AGENDASECTIONNUM )
-					.Where( ammeetxagendaitem.Columns.AGENDAITEMNUM ).Equals.Value;
+						.On.Column(amagendasection.Columns.AGENDASECTIONNUM).Equals.Column(ammeetxagendaitem.Columns.AGENDASECTIONNUM)
+					.Where.Column(ammeetxagendaitem.Columns.AGENDAITEMNUM).Equals.Value;
 			
 			//	Query for Section Texts by section id
 			_sectionTextListBySectionIDQuery = 				
 				Select
 					.From<amsectiontext>()
-					.Where( amsectiontext.Columns.AGENDASECTIONNUM ).Equals.Value
-					.OrderAscendingBy( amsectiontext.Columns.SECTIONTEXTNUM );
+					.Where.Column(amsectiontext.Columns.AGENDASECTIONNUM).Equals.Value
+					.OrderAscendingBy.Column(amsectiontext.Columns.SECTIONTEXTNUM);
 			
 			//	Query for Section Texts by outline id
 			_sectionTextListByOutlineIDQuery = 				
@@ -148,11 +148,11 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 					.Columns( amsectiontext.Columns.All, amagendatexttype.Columns.All )
 					.From<amsectiontext>()
 					.InnerJoin<amagendatexttype>()
-						.On( amsectiontext.Columns.TEXTTYPENUM ).Equals( amagendatexttype.Columns.TEXTTYPENUM )
+						.On.Column(amsectiontext.Columns.TEXTTYPENUM).Equals.Column(amagendatexttype.Columns.TEXTTYPENUM)
 					.InnerJoin<amagendasection>()						
-						.On( amsectiontext.Columns.AGENDASECTIONNUM ).Equals( amagendasection.Columns.AGENDASECTIONNUM )
-					.Where( amagendasection.Columns.AGENDAOUTLINENUM ).Equals.Value
-					.OrderAscendingBy( amsectiontext.Columns.SECTIONTEXTNUM );
+						.On.Column(amsectiontext.Columns.AGENDASECTIONNUM).Equals.Column(amagendasection.Columns.AGENDASECTIONNUM)
+					.Where.Column(amagendasection.Columns.AGENDAOUTLINENUM).Equals.Value
+					.OrderAscendingBy.Column(amsectiontext.Columns.SECTIONTEXTNUM);
 
 			//	Query to gets total number of child items for an agenda section
 			_getChildItemCountQuery = 
@@ -161,9 +161,9 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 					.Columns( ammeetxagendaitem.Columns.AGENDAITEMNUM.SQLCountOf() )
 					.From<ammeetxagendaitem>()
 					.InnerJoin<amagendaitem>()
-						.On( ammeetxagendaitem.Columns.AGENDAITEMNUM ).Equals( amagendaitem.Columns.AGENDAITEMNUM )
-					.Where( ammeetxagendaitem.Columns.AGENDASECTIONNUM ).Equals.Value
-						.And( amagendaitem.Columns.ISSECTION ).Equals.ConstantValue( 0 );
+						.On.Column(ammeetxagendaitem.Columns.AGENDAITEMNUM).Equals.Column(amagendaitem.Columns.AGENDAITEMNUM)
+					.Where.Column(ammeetxagendaitem.Columns.AGENDASECTIONNUM).Equals.Value
+						.And.Column(amagendaitem.Columns.ISSECTION).Equals.ConstantValue( 0 );
 								
 			//	Query to get the next expected section sequence
 			_getNextChildSectionSequenceQuery =
@@ -171,7 +171,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 				Select
 					.Columns( amagendasection.Columns.SEQNUM.SQLMaxOf() )
 					.From<amagendasection>()
-					.Where( amagendasection.Columns.PARENTSECNUM ).Equals.Value;
+					.Where.Column(amagendasection.Columns.PARENTSECNUM).Equals.Value;
 
 			//	Query to get the next expected item sequence
 			_getNextChildItemSequenceQuery =
@@ -180,17 +180,17 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 					.Columns( ammeetxagendaitem.Columns.SEQNUM.SQLMaxOf() )
 					.From<ammeetxagendaitem>()
 					.InnerJoin<amagendaitem>()
-						.On( ammeetxagendaitem.Columns.AGENDAITEMNUM ).Equals( amagendaitem.Columns.AGENDAITEMNUM )
-					.Where( ammeetxagendaitem.Columns.AGENDASECTIONNUM ).Equals.Value
-						.And( amagendaitem.Columns.ISSECTION ).Equals.ConstantValue( 0 );
+						.On.Column(ammeetxagendaitem.Columns.AGENDAITEMNUM).Equals.Column(amagendaitem.Columns.AGENDAITEMNUM)
+					.Where.Column(ammeetxagendaitem.Columns.AGENDASECTIONNUM).Equals.Value
+						.And.Column(amagendaitem.Columns.ISSECTION).Equals.ConstantValue( 0 );
 			
 			//	Query for Agenda texts by item id
 			_agendaTextListByItemIDQuery =
 
 				Select
 					.From<amagendatext>()
-					.Where( amagendatext.Columns.AGENDAITEMNUM ).Equals.Value
-					.OrderAscendingBy( amagendatext.Columns.AGENDATEXTNUM );
+					.Where.Column(amagendatext.Columns.AGENDAITEMNUM).Equals.Value
+					.OrderAscendingBy.Column(amagendatext.Columns.AGENDATEXTNUM);
 
 			//  Query for Agenda texts by OutlineID        
 			_agendaTextListByOutlineIDQuery =
@@ -199,16 +199,16 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 					.Columns( amagendatext.Columns.All, amagendatexttype.Columns.All )
 					.From<amagendatext>()
 					.InnerJoin<amagendatexttype>()
-						.On( amagendatext.Columns.TEXTTYPENUM ).Equals( amagendatexttype.Columns.TEXTTYPENUM )
+						.On.Column(amagendatext.Columns.TEXTTYPENUM).Equals.Column(amagendatexttype.Columns.TEXTTYPENUM)
 					.InnerJoin<amagendaitem>()
-						.On( amagendatext.Columns.AGENDAITEMNUM ).Equals( amagendaitem.Columns.AGENDAITEMNUM )
+						.On.Column(amagendatext.Columns.AGENDAITEMNUM).Equals.Column(amagendaitem.Columns.AGENDAITEMNUM)
 					.InnerJoin<ammeetxagendaitem>()
-						.On( amagendaitem.Columns.AGENDAITEMNUM ).Equals( ammeetxagendaitem.Columns.AGENDAITEMNUM )
+						.On.Column(amagendaitem.Columns.AGENDAITEMNUM).Equals.Column(ammeetxagendaitem.Columns.AGENDAITEMNUM)
 					.InnerJoin<amagendasection>()						
-						.On( ammeetxagendaitem.Columns.AGENDASECTIONNUM ).Equals( amagendasection.Columns.AGENDASECTIONNUM )
-					.Where( amagendaitem.Columns.ISSECTION ).Equals.ConstantValue( 0 )
-						.And( amagendasection.Columns.AGENDAOUTLINENUM ).Equals.Value
-					.OrderAscendingBy( amagendatext.Columns.AGENDATEXTNUM );
+						.On.Column(ammeetxagendaitem.Columns.AGENDASECTIONNUM).Equals.Column(amagendasection.Columns.AGENDASECTIONNUM)
+					.Where.Column(amagendaitem.Columns.ISSECTION).Equals.ConstantValue( 0 )
+						.And.Column(amagendasection.Columns.AGENDAOUTLINENUM).Equals.Value
+					.OrderAscendingBy.Column(amagendatext.Columns.AGENDATEXTNUM);
 
 			//	Roll Call for Meetings
 			_rollCallQuery =
@@ -216,20 +216,20 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
                     .Columns( amrollcall.Columns.All, amrollcallitem.Columns.All, amaieventorder.Columns.All )
                     .From<ammeetxagendaitem>()
                     .InnerJoin<amrollcall>()
-						.On(ammeetxagendaitem.Columns.AGENDAITEMNUM).Equals(amrollcall.Columns.AGENDAITEMNUM)
+						.On.Column(ammeetxagendaitem.Columns.AGENDAITEMNUM).Equals.Column(amrollcall.Columns.AGENDAITEMNUM)
                     .InnerJoin<amrollcallitem>()
-						.On(amrollcall.Columns.AMROLLCALLNUM).Equals(amrollcallitem.Columns.AMROLLCALLNUM)
+						.On.Column(amrollcall.Columns.AMROLLCALLNUM).Equals.Column(amrollcallitem.Columns.AMROLLCALLNUM)
                     .InnerJoin<amaieventorder>()
-						.On(amrollcall.Columns.AMAIEVENTORDERNUM).Equals(amaieventorder.Columns.AMAIEVENTORDERNUM)
+						.On.Column(amrollcall.Columns.AMAIEVENTORDERNUM).Equals.Column(amaieventorder.Columns.AMAIEVENTORDERNUM)
                     .InnerJoin<amagendasection>()
-						.On(ammeetxagendaitem.Columns.AGENDASECTIONNUM).Equals(amagendasection.Columns.AGENDASECTIONNUM)
+						.On.Column(ammeetxagendaitem.Columns.AGENDASECTIONNUM).Equals.Column(amagendasection.Columns.AGENDASECTIONNUM)
                     .InnerJoin<amagendaoutline>()
-						.On(amagendasection.Columns.AGENDAOUTLINENUM).Equals(amagendaoutline.Columns.AGENDAOUTLINENUM)
-                    .Where( ammeetxagendaitem.Columns.AMMEETINGNUM ).Equals.Value
-						.And( amagendaoutline.Columns.AMOUTLINETYPE ).Equals.Value
-					.OrderAscendingBy( ammeetxagendaitem.Columns.AGENDAITEMNUM )
-                        .OrderAscendingBy( amaieventorder.Columns.SEQNUM )
-                        .OrderAscendingBy( amrollcallitem.Columns.SEQNUM );
+						.On.Column(amagendasection.Columns.AGENDAOUTLINENUM).Equals.Column(amagendaoutline.Columns.AGENDAOUTLINENUM)
+                    .Where.Column(ammeetxagendaitem.Columns.AMMEETINGNUM).Equals.Value
+						.And.Column(amagendaoutline.Columns.AMOUTLINETYPE).Equals.Value
+					.OrderAscendingBy.Column(ammeetxagendaitem.Columns.AGENDAITEMNUM)
+                        .OrderAscendingBy.Column(amaieventorder.Columns.SEQNUM)
+                        .OrderAscendingBy.Column(amrollcallitem.Columns.SEQNUM);
 			
 			//	Item Sponsors
 			_itemSponsorsQuery =
@@ -241,13 +241,13 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 						ammeetxagendaitem.Columns.All)
 					.From<amaisponsor>()
 					.InnerJoin<ammeetxagendaitem>()
-						.On( amaisponsor.Columns.AGENDAITEMNUM ).Equals( ammeetxagendaitem.Columns.AGENDAITEMNUM )
+						.On.Column(amaisponsor.Columns.AGENDAITEMNUM).Equals.Column(ammeetxagendaitem.Columns.AGENDAITEMNUM)
 					.InnerJoin<amagendasection>()
-						.On( ammeetxagendaitem.Columns.AGENDASECTIONNUM ).Equals( amagendasection.Columns.AGENDASECTIONNUM )
+						.On.Column(ammeetxagendaitem.Columns.AGENDASECTIONNUM).Equals.Column(amagendasection.Columns.AGENDASECTIONNUM)
 					.InnerJoin<amagendaoutline>()
-						.On( amagendasection.Columns.AGENDAOUTLINENUM ).Equals( amagendaoutline.Columns.AGENDAOUTLINENUM )
-					.Where( ammeetxagendaitem.Columns.AMMEETINGNUM ).Equals.Value
-						.And( amagendaoutline.Columns.AMOUTLINETYPE ).Equals.Value;
+						.On.Column(amagendasection.Columns.AGENDAOUTLINENUM).Equals.Column(amagendaoutline.Columns.AGENDAOUTLINENUM)
+					.Where.Column(ammeetxagendaitem.Columns.AMMEETINGNUM).Equals.Value
+						.And.Column(amagendaoutline.Columns.AMOUTLINETYPE).Equals.Value;
 			
 			//	Item Speakers
 			_itemSpeakersQuery =
@@ -255,8 +255,8 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 				Select
 					.From<amaispeaker>()
 					.InnerJoin<ammeetxagendaitem>()
-						.On( amaispeaker.Columns.AGENDAITEMNUM ).Equals( ammeetxagendaitem.Columns.AGENDAITEMNUM )
-					.Where( ammeetxagendaitem.Columns.AMMEETINGNUM ).Equals.Value;
+						.On.Column(amaispeaker.Columns.AGENDAITEMNUM).Equals.Column(ammeetxagendaitem.Columns.AGENDAITEMNUM)
+					.Where.Column(ammeetxagendaitem.Columns.AMMEETINGNUM).Equals.Value;
 			
 			//	Minutes History
 			_minutesHistoryQuery =
@@ -275,16 +275,16 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 					 )
 					.From<amminutehistory>()
 					.InnerJoin<useraccount>()
-						.On( amminutehistory.Columns.USERNUM ).Equals( useraccount.Columns.USERNUM )
-					.Where( amminutehistory.Columns.AMMEETINGNUM ).Equals.Value
-					.OrderDescendingBy( amminutehistory.Columns.AMMINUTEHISTNUM );
+						.On.Column(amminutehistory.Columns.USERNUM).Equals.Column(useraccount.Columns.USERNUM)
+					.Where.Column(amminutehistory.Columns.AMMEETINGNUM).Equals.Value
+					.OrderDescendingBy.Column(amminutehistory.Columns.AMMINUTEHISTNUM);
 
 			//	Gets a custom document template
 			_documentGenerationTemplateQuery =
 
 				 Select
 					.From<amdocgentemplate>()
-						.Where( amdocgentemplate.Columns.DOCGENNUM ).Equals.Value;
+						.Where.Column(amdocgentemplate.Columns.DOCGENNUM).Equals.Value;
 
 
 			//	Gets all custom document templates for a meeting
@@ -293,12 +293,12 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 				 Select
 					.From<amdocgentemplate>()
 						.InnerJoin<ammtgtypexdocgentmpl>()
-							.On( amdocgentemplate.Columns.DOCGENNUM ).Equals( ammtgtypexdocgentmpl.Columns.DOCGENNUM )
+							.On.Column(amdocgentemplate.Columns.DOCGENNUM).Equals.Column(ammtgtypexdocgentmpl.Columns.DOCGENNUM)
 						.InnerJoin<ammeetingtype>()
-							.On( ammtgtypexdocgentmpl.Columns.AMMEETINGTYPENUM ).Equals( ammeetingtype.Columns.AMMEETINGTYPENUM )
+							.On.Column(ammtgtypexdocgentmpl.Columns.AMMEETINGTYPENUM).Equals.Column(ammeetingtype.Columns.AMMEETINGTYPENUM)
 						.InnerJoin<ammeeting>()
-							.On( ammeetingtype.Columns.AMMEETINGTYPENUM ).Equals( ammeeting.Columns.AMMEETINGTYPENUM )
-						.Where( ammeeting.Columns.AMMEETINGNUM).Equals.Value.And( amdocgentemplate.Columns.DOCGENTYPE).Equals.Value;
+							.On.Column(ammeetingtype.Columns.AMMEETINGTYPENUM).Equals.Column(ammeeting.Columns.AMMEETINGTYPENUM)
+						.Where.Column(ammeeting.Columns.AMMEETINGNUM).Equals.Value.And.Column(amdocgentemplate.Columns.DOCGENTYPE).Equals.Value;
 
 			//	Gets all item documents for an agenda outline
 			_itemDocumenttListByOutlineIDQuery =
@@ -306,13 +306,13 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 				Select
 					.From<amagendaitemxid>()
 					.InnerJoin<amagendaitem>()
-						.On( amagendaitemxid.Columns.AGENDAITEMNUM ).Equals( amagendaitem.Columns.AGENDAITEMNUM )
+						.On.Column(amagendaitemxid.Columns.AGENDAITEMNUM).Equals.Column(amagendaitem.Columns.AGENDAITEMNUM)
 					.InnerJoin<ammeetxagendaitem>()
-						.On( amagendaitem.Columns.AGENDAITEMNUM ).Equals( ammeetxagendaitem.Columns.AGENDAITEMNUM )
+						.On.Column(amagendaitem.Columns.AGENDAITEMNUM).Equals.Column(ammeetxagendaitem.Columns.AGENDAITEMNUM)
 					.InnerJoin<amagendasection>()						
-						.On( ammeetxagendaitem.Columns.AGENDASECTIONNUM ).Equals( amagendasection.Columns.AGENDASECTIONNUM )
-					.Where( amagendaitem.Columns.ISSECTION ).Equals.ConstantValue( 0 )
-						.And( amagendasection.Columns.AGENDAOUTLINENUM ).Equals.Value;
+						.On.Column(ammeetxagendaitem.Columns.AGENDASECTIONNUM).Equals.Column(amagendasection.Columns.AGENDASECTIONNUM)
+					.Where.Column(amagendaitem.Columns.ISSECTION).Equals.ConstantValue( 0 )
+						.And.Column(amagendasection.Columns.AGENDAOUTLINENUM).Equals.Value;
 
 			//	Queries agenda item type
 			_agendaItemTypeQuery = 				
@@ -320,25 +320,25 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 					.Columns( amagendaitemtype.Columns.All, ufform.Columns.All )
 					.From<amagendaitemtype>()
 					.InnerJoin<ufform>()
-						.On( amagendaitemtype.Columns.TEMPLATENUM ).Equals( ufform.Columns.UFFORMNUM )
-					.OrderAscendingBy( ufform.Columns.UFFORMNUM );
+						.On.Column(amagendaitemtype.Columns.TEMPLATENUM).Equals.Column(ufform.Columns.UFFORMNUM)
+					.OrderAscendingBy.Column(ufform.Columns.UFFORMNUM);
 
 			//	Queries agenda item form links by meeting and outline type
 			_agendaItemFormLinksByOutlineIDQuery =
 				Select
 					.From<ufforminstance>()
 					.InnerJoin<amagendaitem>()
-						.On( ufforminstance.Columns.UFOBJECTNUM ).Equals( amagendaitem.Columns.AGENDAITEMNUM )
+						.On.Column(ufforminstance.Columns.UFOBJECTNUM).Equals.Column(amagendaitem.Columns.AGENDAITEMNUM)
 					.InnerJoin<ammeetxagendaitem>()
-						.On( amagendaitem.Columns.AGENDAITEMNUM ).Equals( ammeetxagendaitem.Columns.AGENDAITEMNUM )
+						.On.Column(amagendaitem.Columns.AGENDAITEMNUM).Equals.Column(ammeetxagendaitem.Columns.AGENDAITEMNUM)
 					.InnerJoin<amagendasection>()
-						.On( ammeetxagendaitem.Columns.AGENDASECTIONNUM ).Equals( amagendasection.Columns.AGENDASECTIONNUM )
+						.On.Column(ammeetxagendaitem.Columns.AGENDASECTIONNUM).Equals.Column(amagendasection.Columns.AGENDASECTIONNUM)
 					.InnerJoin<amagendaoutline>()
-						.On( amagendasection.Columns.AGENDAOUTLINENUM ).Equals( amagendaoutline.Columns.AGENDAOUTLINENUM )
-					.Where( ammeetxagendaitem.Columns.AMMEETINGNUM ).Equals.Value
-					.And( ufforminstance.Columns.UFINSTANCETYPE ).Equals.ConstantValue( 1L )
-					.And( amagendaitem.Columns.ISSECTION ).Equals.ConstantValue( 0 )
-					.And( amagendaoutline.Columns.AMOUTLINETYPE ).Equals.Value;
+						.On.Column(amagendasection.Columns.AGENDAOUTLINENUM).Equals.Column(amagendaoutline.Columns.AGENDAOUTLINENUM)
+					.Where.Column(ammeetxagendaitem.Columns.AMMEETINGNUM).Equals.Value
+					.And.Column(ufforminstance.Columns.UFINSTANCETYPE).Equals.ConstantValue( 1L )
+					.And.Column(amagendaitem.Columns.ISSECTION).Equals.ConstantValue( 0 )
+					.And.Column(amagendaoutline.Columns.AMOUTLINETYPE).Equals.Value;
 
 			//	Return future meetings
 			_futureMeetingListByOrganizationIDQuery = 
@@ -347,9 +347,9 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 					.Columns( ammeeting.Columns.AMMEETINGNUM )
 					.From<ammeeting>()
 						.InnerJoin<ammeetingtype>()
-							.On(ammeeting.Columns.AMMEETINGTYPENUM).Equals(ammeetingtype.Columns.AMMEETINGTYPENUM)
-					.Where( ammeeting.Columns.AMMEETINGTIME ).GreaterThan.Value
-						.And( ammeetingtype.Columns.AMORGANNUM ).Equals.Value;
+							.On.Column(ammeeting.Columns.AMMEETINGTYPENUM).Equals.Column(ammeetingtype.Columns.AMMEETINGTYPENUM)
+					.Where.Column(ammeeting.Columns.AMMEETINGTIME).GreaterThan.Value
+						.And.Column(ammeetingtype.Columns.AMORGANNUM).Equals.Value;
 
 			//	Returns the future meeting entries of a member in an organization
 			_futureMeetingMemberListForMemberQuery =
@@ -364,12 +364,12 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 						ammeetingxmember.Columns.STATUS )
 					.From<ammeetingxmember>()					
 						.InnerJoin<ammeeting>()
-							.On(ammeetingxmember.Columns.AMMEETINGNUM).Equals(ammeeting.Columns.AMMEETINGNUM)
+							.On.Column(ammeetingxmember.Columns.AMMEETINGNUM).Equals.Column(ammeeting.Columns.AMMEETINGNUM)
 						.InnerJoin<ammeetingtype>()
-							.On(ammeeting.Columns.AMMEETINGTYPENUM).Equals(ammeetingtype.Columns.AMMEETINGTYPENUM)
-					.Where( ammeeting.Columns.AMMEETINGTIME ).GreaterThan.Value
-						.And( ammeetingtype.Columns.AMORGANNUM ).Equals.Value
-						.And( ammeetingxmember.Columns.AMMEMBERNUM ).Equals.Value;
+							.On.Column(ammeeting.Columns.AMMEETINGTYPENUM).Equals.Column(ammeetingtype.Columns.AMMEETINGTYPENUM)
+					.Where.Column(ammeeting.Columns.AMMEETINGTIME).GreaterThan.Value
+						.And.Column(ammeetingtype.Columns.AMORGANNUM).Equals.Value
+						.And.Column(ammeetingxmember.Columns.AMMEMBERNUM).Equals.Value;
 			
 			//	Returns items (amagendaitem/amagendaoutline/amagendsection) for an agenda outline
 			_queryMinitesOutlineItemsList = 
@@ -378,24 +378,24 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 					.Columns( amagendaoutline.Columns.All, amagendaitem.Columns.All)
 					.From<amagendaoutline>()
 					.InnerJoin<amagendasection>()
-						.On(amagendaoutline.Columns.AGENDAOUTLINENUM).Equals(amagendasection.Columns.AGENDAOUTLINENUM)
+						.On.Column(amagendaoutline.Columns.AGENDAOUTLINENUM).Equals.Column(amagendasection.Columns.AGENDAOUTLINENUM)
 					.InnerJoin<ammeetxagendaitem>()
-						.On(amagendasection.Columns.AGENDASECTIONNUM).Equals(ammeetxagendaitem.Columns.AGENDASECTIONNUM)
+						.On.Column(amagendasection.Columns.AGENDASECTIONNUM).Equals.Column(ammeetxagendaitem.Columns.AGENDASECTIONNUM)
 					.InnerJoin<amagendaitem>()
-						.On(ammeetxagendaitem.Columns.AGENDAITEMNUM).Equals(amagendaitem.Columns.AGENDAITEMNUM)
-					.Where( ammeetxagendaitem.Columns.AMMEETINGNUM ).Equals.Value
-						.And( amagendaitem.Columns.ISSECTION ).Equals.Value
-						.And( amagendaoutline.Columns.AMOUTLINETYPE ).Equals.Value
-						.And( amagendasection.Columns.PARENTSECNUM ).Equals.Value
-					.OrderAscendingBy( amagendasection.Columns.SEQNUM );
+						.On.Column(ammeetxagendaitem.Columns.AGENDAITEMNUM).Equals.Column(amagendaitem.Columns.AGENDAITEMNUM)
+					.Where.Column(ammeetxagendaitem.Columns.AMMEETINGNUM).Equals.Value
+						.And.Column(amagendaitem.Columns.ISSECTION).Equals.Value
+						.And.Column(amagendaoutline.Columns.AMOUTLINETYPE).Equals.Value
+						.And.Column(amagendasection.Columns.PARENTSECNUM).Equals.Value
+					.OrderAscendingBy.Column(amagendasection.Columns.SEQNUM);
 			
 			//	Retrives Meeting XMember
 			_meetingXMemberListQuery = 
 
 				Select
 					.From<ammeetingxmember>()
-						.Where( ammeetingxmember.Columns.AMMEETINGNUM ).Equals.Value
-						.OrderAscendingBy( ammeetingxmember.Columns.SEQNUM );
+						.Where.Column(ammeetingxmember.Columns.AMMEETINGNUM).Equals.Value
+						.OrderAscendingBy.Column(ammeetingxmember.Columns.SEQNUM);
 			
 			// The filter is the meeting only, so a meeting with several media links returns
 			// several rows.
@@ -403,7 +403,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 
 				Select
 					.From<ammtgxmpmedia>()
-					.Where( ammtgxmpmedia.Columns.AMMEETINGNUM ).Equals.Value;
+					.Where.Column(ammtgxmpmedia.Columns.AMMEETINGNUM).Equals.Value;
 
 			// The keyword map is keyed by meeting type and not by meeting, so every meeting of one
 			// type shares the same rows.
@@ -411,7 +411,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 
 				Select
 					.From<amkeywordmap>()
-					.Where( amkeywordmap.Columns.AMMEETINGTYPENUM ).Equals.Value;
+					.Where.Column(amkeywordmap.Columns.AMMEETINGTYPENUM).Equals.Value;
 
 			//	Queries Attach document max sequence number with count documents
 			_itemDocumentMaxSequenceNumberByItemIDQuery =
@@ -421,8 +421,8 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 						amagendaitemxid.Columns.AGENDAITEMNUM.SQLCountOf() )
 					.From<amagendaitemxid>()
 						.InnerJoin<amagendaitem>()
-							.On( amagendaitemxid.Columns.AGENDAITEMNUM ).Equals( amagendaitem.Columns.AGENDAITEMNUM )
-					.Where( amagendaitem.Columns.AGENDAITEMNUM ).Equals.Value;
+							.On.Column(amagendaitemxid.Columns.AGENDAITEMNUM).Equals.Column(amagendaitem.Columns.AGENDAITEMNUM)
+					.Where.Column(amagendaitem.Columns.AGENDAITEMNUM).Equals.Value;
 
 			//	Queries for whether or not a document already exists by FILENUM or MPMEDIANUM
 			_itemDocumentExistsQuery =
@@ -430,20 +430,20 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 					.Columns( amagendaitemxid.Columns.ITEMNUM.SQLCountOf() )
 					.From<amagendaitemxid>()
 						.InnerJoin<amagendaitem>()
-							.On( amagendaitemxid.Columns.AGENDAITEMNUM ).Equals( amagendaitem.Columns.AGENDAITEMNUM )
-					.Where( amagendaitem.Columns.AGENDAITEMNUM ).Equals.Value
-						.And( ) // Or block
-							.BeginScope() //Open parentheses
+							.On.Column(amagendaitemxid.Columns.AGENDAITEMNUM).Equals.Column(amagendaitem.Columns.AGENDAITEMNUM)
+					.Where.Column(amagendaitem.Columns.AGENDAITEMNUM).Equals.Value
+						.And // Or block
+							.BeginScope //Open parentheses
 								.Column( amagendaitemxid.Columns.ITEMNUM ).Equals.Value		// @FILENUM
-								.Or( amagendaitemxid.Columns.ITEMNUM ).Equals.Value			// @MPMEDIANUM
-							.EndScope();
+								.Or.Column(amagendaitemxid.Columns.ITEMNUM).Equals.Value			// @MPMEDIANUM
+							.EndScope;
 
 			//	Query Specific Motion
 			_getMotionById = 
 				Select
 					.Columns( ammotion.Columns.All )
 					.From<ammotion>()
-					.Where( ammotion.Columns.MOTIONNUM ).Equals.Value;
+					.Where.Column(ammotion.Columns.MOTIONNUM).Equals.Value;
 
 			//	Updates an outline section
 			_updateSectionParentAndSequenceQuery = 
@@ -451,22 +451,22 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 					.Set
 					.Column( amagendasection.Columns.PARENTSECNUM ).Equals.Value
 						.Column( amagendasection.Columns.SEQNUM ).Equals.Value
-					.Where( amagendasection.Columns.AGENDASECTIONNUM ).Equals.Value;
+					.Where.Column(amagendasection.Columns.AGENDASECTIONNUM).Equals.Value;
 
 			//	Updates an outline section
 			_updateSectionSequenceQuery = 
 				Meldanix.Data.Update<amagendasection>
 					.Set
 					.Column( amagendasection.Columns.SEQNUM ).Equals.Value
-					.Where( amagendasection.Columns.AGENDASECTIONNUM ).Equals.Value;
+					.Where.Column(amagendasection.Columns.AGENDASECTIONNUM).Equals.Value;
 
 			//	Updates the sequence of a section's hidden item
 			_updateSectionHiddenItemSequenceQuery = 
 				Meldanix.Data.Update<ammeetxagendaitem>
 					.Set
 					.Column( ammeetxagendaitem.Columns.SEQNUM ).Equals.Value
-					.Where( ammeetxagendaitem.Columns.AGENDASECTIONNUM ).Equals.Value
-						.And( ammeetxagendaitem.Columns.AGENDAITEMNUM ).Equals.Value;
+					.Where.Column(ammeetxagendaitem.Columns.AGENDASECTIONNUM).Equals.Value
+						.And.Column(ammeetxagendaitem.Columns.AGENDAITEMNUM).Equals.Value;
 
 			//	Updates an agendaitem
 			_updateAgendaItemQuery = 
@@ -476,34 +476,34 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 						.Column( amagendaitem.Columns.AMNUMBER ).Equals.Value
 						.Column( amagendaitem.Columns.AMEVENTTIME ).Equals.Value
 						.Column( amagendaitem.Columns.MPEVENTPOINTNUM ).Equals.Value
-					.Where( amagendaitem.Columns.AGENDAITEMNUM ).Equals.Value;
+					.Where.Column(amagendaitem.Columns.AGENDAITEMNUM).Equals.Value;
 
 			//	Deletes an agendaitem
 			_deleteAgendaItemQuery = 
 				Meldanix.Data.Delete<amagendaitem>
-					.Where( amagendaitem.Columns.AGENDAITEMNUM ).Equals.Value;
+					.Where.Column(amagendaitem.Columns.AGENDAITEMNUM).Equals.Value;
 
 			//	Deletes an agendaitem's minutes
 			_deleteMinutes = 
 				Meldanix.Data.Delete<amminute>
-					.Where( amminute.Columns.AGENDAITEMNUM ).Equals.Value;
+					.Where.Column(amminute.Columns.AGENDAITEMNUM).Equals.Value;
 
 			//	Deletes an agendaitem's sponsors
 			_deleteSponsors = 
 				Meldanix.Data.Delete<amaisponsor>
-					.Where( amaisponsor.Columns.AGENDAITEMNUM ).Equals.Value;
+					.Where.Column(amaisponsor.Columns.AGENDAITEMNUM).Equals.Value;
 
 			//	Deletes an agendaitem's event orders
 			_deleteItemEventOrderQuery = 
 				Meldanix.Data.Delete<amaieventorder>
-					.Where( amaieventorder.Columns.AGENDAITEMNUM ).Equals.Value;
+					.Where.Column(amaieventorder.Columns.AGENDAITEMNUM).Equals.Value;
 
 			//	Updates an agendaitem
 			_updateAgendaItemSequenceQuery = 
 				Meldanix.Data.Update<ammeetxagendaitem>
 					.Set
 					.Column( ammeetxagendaitem.Columns.SEQNUM ).Equals.Value
-					.Where( ammeetxagendaitem.Columns.AGENDAITEMNUM ).Equals.Value;
+					.Where.Column(ammeetxagendaitem.Columns.AGENDAITEMNUM).Equals.Value;
 
 			//	Updates an agendaitem's target meeting type and meeting
 			_updateAgendaItemTargetMeetingQuery = 
@@ -511,14 +511,14 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 					.Set
 					.Column( amagendaitem.Columns.AMMEETINGTYPENUM ).Equals.Value
 						.Column( amagendaitem.Columns.TGTTMEETINGNUM ).Equals.Value
-					.Where( amagendaitem.Columns.AGENDAITEMNUM ).Equals.Value;
+					.Where.Column(amagendaitem.Columns.AGENDAITEMNUM).Equals.Value;
 
 			//	Updates an agendaitem's event point num
 			_updateAgendaItemEventPointQuery = 
 				Meldanix.Data.Update<amagendaitem>
 					.Set
 					.Column( amagendaitem.Columns.MPEVENTPOINTNUM ).Equals.Value
-					.Where( amagendaitem.Columns.AGENDAITEMNUM ).Equals.Value;
+					.Where.Column(amagendaitem.Columns.AGENDAITEMNUM).Equals.Value;
 
 			//	Updates an agenda item's agenda event time and event point num 
 			_updateAgendaItemEventTimeQuery = 
@@ -526,7 +526,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 					.Set
 					.Column( amagendaitem.Columns.MPEVENTPOINTNUM ).Equals.Value
 						.Column( amagendaitem.Columns.AMEVENTTIME ).Equals.Value
-					.Where( amagendaitem.Columns.AGENDAITEMNUM ).Equals.Value;
+					.Where.Column(amagendaitem.Columns.AGENDAITEMNUM).Equals.Value;
 
 			//	Update an agenda item parent
 			_updateItemParentQuery = 
@@ -534,33 +534,33 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 					.Set
 					.Column( ammeetxagendaitem.Columns.AGENDASECTIONNUM ).Equals.Value
 						.Column( ammeetxagendaitem.Columns.SEQNUM ).Equals.Value
-					.Where( ammeetxagendaitem.Columns.AGENDAITEMNUM ).Equals.Value;
+					.Where.Column(ammeetxagendaitem.Columns.AGENDAITEMNUM).Equals.Value;
 
 			//	Updates an agendaitem order sequence
 			_updateItemSequenceQuery = 
 				Meldanix.Data.Update<ammeetxagendaitem>
 					.Set
 					.Column( ammeetxagendaitem.Columns.SEQNUM).Equals.Value
-					.Where( ammeetxagendaitem.Columns.AGENDAITEMNUM ).Equals.Value;
+					.Where.Column(ammeetxagendaitem.Columns.AGENDAITEMNUM).Equals.Value;
 
 			//	Updates an agendaitem attachment's sequence
 			_updateItemAttachmentSequenceQuery = 
 				Meldanix.Data.Update<amagendaitemxid>
 					.Set
 					.Column( amagendaitemxid.Columns.SEQNUM).Equals.Value
-					.Where( amagendaitemxid.Columns.AGENDAITEMNUM ).Equals.Value
-						.And( ) // Opens or block
-							.BeginScope() //Open parentheses
+					.Where.Column(amagendaitemxid.Columns.AGENDAITEMNUM).Equals.Value
+						.And // Opens or block
+							.BeginScope //Open parentheses
 								.Column( amagendaitemxid.Columns.ITEMNUM ).Equals.Value		// @FILENUM
-								.Or( amagendaitemxid.Columns.ITEMNUM ).Equals.Value			// @MPMEDIANUM
-							.EndScope();
+								.Or.Column(amagendaitemxid.Columns.ITEMNUM).Equals.Value			// @MPMEDIANUM
+							.EndScope;
 
 			//	Updates an item type=section <-> type=agenda
 			_updateItemToSectionQuery = 
 				Meldanix.Data.Update<amagendaitem>
 					.Set
 					.Column( amagendaitem.Columns.ISSECTION ).Equals.Value
-					.Where( amagendaitem.Columns.AGENDAITEMNUM ).Equals.Value;
+					.Where.Column(amagendaitem.Columns.AGENDAITEMNUM).Equals.Value;
 
 			//	Updates a section number/title
 			_updateSectionNumberAndTitleQuery =
@@ -568,7 +568,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 					.Set
 					.Column( amagendasection.Columns.AMNUMBER ).Equals.Value
 						.Column( amagendasection.Columns.AGENDASECTIONNAME ).Equals.Value
-					.Where( amagendasection.Columns.AGENDASECTIONNUM ).Equals.Value;
+					.Where.Column(amagendasection.Columns.AGENDASECTIONNUM).Equals.Value;
 
 			//	Updates an item number/title
 			_updateItemNumberAndTitleQuery =
@@ -576,7 +576,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 					.Set
 					.Column( amagendaitem.Columns.AMNUMBER ).Equals.Value
 						.Column( amagendaitem.Columns.AGENDATITLE ).Equals.Value
-					.Where( amagendaitem.Columns.AGENDAITEMNUM ).Equals.Value;
+					.Where.Column(amagendaitem.Columns.AGENDAITEMNUM).Equals.Value;
 
 			//	Member Queries
 
@@ -587,12 +587,12 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 						.Column( ammember.Columns.MIDDLENAME ).Equals.Value
 						.Column( ammember.Columns.LASTNAME ).Equals.Value
 						.Column( ammember.Columns.MEMBERTITLE ).Equals.Value
-					.Where( ammember.Columns.AMMEMBERNUM ).Equals.Value;
+					.Where.Column(ammember.Columns.AMMEMBERNUM).Equals.Value;
 			
 			//	Delete Query
 			_deleteMemberQuery = 
 				Meldanix.Data.Delete<ammember>
-					.Where( ammember.Columns.AMMEMBERNUM ).Equals.Value;
+					.Where.Column(ammember.Columns.AMMEMBERNUM).Equals.Value;
 
 			//	Update Query
 			_updateMeetingXMemberQuery = 
@@ -600,55 +600,55 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 					.Set
 					.Column( ammeetingxmember.Columns.SEQNUM ).Equals.Value
 						.Column( ammeetingxmember.Columns.AMROLENUM ).Equals.Value
-					.Where( ammeetingxmember.Columns.AMMEETINGNUM ).Equals.Value
-						.And( ammeetingxmember.Columns.AMMEMBERNUM ).Equals.Value;
+					.Where.Column(ammeetingxmember.Columns.AMMEETINGNUM).Equals.Value
+						.And.Column(ammeetingxmember.Columns.AMMEMBERNUM).Equals.Value;
 
 			//	Updates a meeting memeber's amrolenum
 			_updateMeetingXMemberRole =
 				Meldanix.Data.Update<ammeetingxmember>
 					.Set
 					.Column( ammeetingxmember.Columns.AMROLENUM ).Equals.Value
-					.Where( ammeetingxmember.Columns.AMMEETINGNUM ).Equals.Value
-						.And( ammeetingxmember.Columns.AMMEMBERNUM ).Equals.Value;
+					.Where.Column(ammeetingxmember.Columns.AMMEETINGNUM).Equals.Value
+						.And.Column(ammeetingxmember.Columns.AMMEMBERNUM).Equals.Value;
 			
 			//	Update Query
 			_updateMeetingXMemberSequence = 
 				Meldanix.Data.Update<ammeetingxmember>
 					.Set
 					.Column( ammeetingxmember.Columns.SEQNUM ).Equals.Value
-					.Where( ammeetingxmember.Columns.AMMEETINGNUM ).Equals.Value
-						.And( ammeetingxmember.Columns.AMMEMBERNUM ).Equals.Value;
+					.Where.Column(ammeetingxmember.Columns.AMMEETINGNUM).Equals.Value
+						.And.Column(ammeetingxmember.Columns.AMMEMBERNUM).Equals.Value;
 
 			//	Update Query
 			_updateMeetingXMemberStatus = 
 				Meldanix.Data.Update<ammeetingxmember>
 					.Set
 					.Column( ammeetingxmember.Columns.STATUS ).Equals.Value
-					.Where( ammeetingxmember.Columns.AMMEETINGNUM ).Equals.Value
-						.And( ammeetingxmember.Columns.AMMEMBERNUM ).Equals.Value;
+					.Where.Column(ammeetingxmember.Columns.AMMEETINGNUM).Equals.Value
+						.And.Column(ammeetingxmember.Columns.AMMEMBERNUM).Equals.Value;
 						
 			//	Update Query
 			_updateMeetXMemberFutureQuery = 
 				Meldanix.Data.Update<ammeetingxmember>
 					.Set
 					.Column( ammeetingxmember.Columns.AMROLENUM ).Equals.Value
-					.Where( ammeetingxmember.Columns.AMMEMBERNUM ).Equals.Value
-						.And( ammeetingxmember.Columns.AMMEETINGNUM ).In.Values;
+					.Where.Column(ammeetingxmember.Columns.AMMEMBERNUM).Equals.Value
+						.And.Column(ammeetingxmember.Columns.AMMEETINGNUM).In.Values;
 						
 			//	Delete Queries
 			
 			_deleteMeetingXMembersQuery =
 				Meldanix.Data.Delete<ammeetingxmember>
-					.Where(ammeetingxmember.Columns.AMMEETINGNUM).Equals.Value
-					.And(ammeetingxmember.Columns.AMMEMBERNUM).In.Values;
+					.Where.Column(ammeetingxmember.Columns.AMMEETINGNUM).Equals.Value
+					.And.Column(ammeetingxmember.Columns.AMMEMBERNUM).In.Values;
 
 			// This has the same shape as _deleteOrganizationXMemberQuery, which also deletes from
 			// ammeetingxmember by meeting and member. Despite its name, that query does not touch
 			// amorganxmember.
 			_deleteMeetingXMemberQuery =
 				Meldanix.Data.Delete<ammeetingxmember>
-					.Where(ammeetingxmember.Columns.AMMEETINGNUM).Equals.Value
-					.And(ammeetingxmember.Columns.AMMEMBERNUM).Equals.Value;
+					.Where.Column(ammeetingxmember.Columns.AMMEETINGNUM).Equals.Value
+					.And.Column(ammeetingxmember.Columns.AMMEMBERNUM).Equals.Value;
 
 			//	Speaker Queries
 
@@ -668,12 +668,12 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 						.Column( amspeaker.Columns.EMAILADDRESS ).Equals.Value
 						.Column( amspeaker.Columns.WARD ).Equals.Value
 						.Column( amspeaker.Columns.DATECREATED ).Equals.Value
-					.Where( amspeaker.Columns.AMSPEAKERNUM ).Equals.Value;
+					.Where.Column(amspeaker.Columns.AMSPEAKERNUM).Equals.Value;
 			
 			//	Delete Query
 			_deleteSpeakerQuery = 
 				Meldanix.Data.Delete<amspeaker>
-					.Where( amspeaker.Columns.AMSPEAKERNUM ).Equals.Value;
+					.Where.Column(amspeaker.Columns.AMSPEAKERNUM).Equals.Value;
 
 			//	Update Query
 			_updateMeetingXSpeakerQuery = 
@@ -682,14 +682,14 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 					.Column( ammeetxspeaker.Columns.AMREMAININGTIME ).Equals.Value
 						.Column( ammeetxspeaker.Columns.AMELAPSEDTIME ).Equals.Value
 						.Column( ammeetxspeaker.Columns.AMSPEAKERNOTES ).Equals.Value
-					.Where( ammeetxspeaker.Columns.AMMEETINGNUM ).Equals.Value
-						.And( ammeetxspeaker.Columns.AMSPEAKERNUM ).Equals.Value;
+					.Where.Column(ammeetxspeaker.Columns.AMMEETINGNUM).Equals.Value
+						.And.Column(ammeetxspeaker.Columns.AMSPEAKERNUM).Equals.Value;
 			
 			//	Delete Query
 			_deleteMeetingXSpeakerQuery = 
 				Meldanix.Data.Delete<ammeetxspeaker>
-					.Where( ammeetxspeaker.Columns.AMMEETINGNUM ).Equals.Value
-						.And( ammeetxspeaker.Columns.AMSPEAKERNUM ).Equals.Value;
+					.Where.Column(ammeetxspeaker.Columns.AMMEETINGNUM).Equals.Value
+						.And.Column(ammeetxspeaker.Columns.AMSPEAKERNUM).Equals.Value;
 
 			//	Update Query
 			_updateItemSpeakerQuery = 
@@ -706,7 +706,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 						.Column( amaispeaker.Columns.SEQNUM ).Equals.Value
 						.Column( amaispeaker.Columns.AMSPEAKERPOSITION ).Equals.Value
 						.Column( amaispeaker.Columns.AMSPEAKERNOTES ).Equals.Value
-					.Where( amaispeaker.Columns.AMAISPEAKERNUM ).Equals.Value;
+					.Where.Column(amaispeaker.Columns.AMAISPEAKERNUM).Equals.Value;
 
 			//	Update Query
 			_updateItemSpeakerInfoQuery = 
@@ -715,14 +715,14 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 					.Column( amaispeaker.Columns.AMSPEAKERPOSITION ).Equals.Value
 						.Column( amaispeaker.Columns.AMREMAININGTIME ).Equals.Value
 						.Column( amaispeaker.Columns.AMSPEAKERNOTES ).Equals.Value
-					.Where( amaispeaker.Columns.AMAISPEAKERNUM ).Equals.Value;
+					.Where.Column(amaispeaker.Columns.AMAISPEAKERNUM).Equals.Value;
 
 			//	Updates the position of an item speaker
 			_updateItemSpeakerPositionQuery = 
 				Meldanix.Data.Update<amaispeaker>
 					.Set
 					.Column( amaispeaker.Columns.AMSPEAKERPOSITION ).Equals.Value
-					.Where( amaispeaker.Columns.AMAISPEAKERNUM ).Equals.Value;
+					.Where.Column(amaispeaker.Columns.AMAISPEAKERNUM).Equals.Value;
 
 			//	Updates the time and notes for an item speaker
 			_updateItemSpeakerTimeQuery =
@@ -732,21 +732,21 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 						.Column(amaispeaker.Columns.AMELAPSEDTIME).Equals.Value
 						.Column(amaispeaker.Columns.AMSTARTTIME).Equals.Value
 						.Column(amaispeaker.Columns.AMSPEAKERNOTES).Equals.Value
-					.Where(amaispeaker.Columns.AMAISPEAKERNUM).Equals.Value;
+					.Where.Column(amaispeaker.Columns.AMAISPEAKERNUM).Equals.Value;
 			
 			//	Updates the notes for an item speaker
 			_updateItemSpeakerNotesQuery =
 				Meldanix.Data.Update<amaispeaker>
 					.Set
 					.Column( amaispeaker.Columns.AMSPEAKERNOTES ).Equals.Value
-					.Where( amaispeaker.Columns.AMAISPEAKERNUM ).Equals.Value;
+					.Where.Column(amaispeaker.Columns.AMAISPEAKERNUM).Equals.Value;
 
 			//	Updates the flags for an item speaker
 			_updateItemSpeakerFlagsQuery =
 				Meldanix.Data.Update<amaispeaker>
 					.Set
 					.Column( amaispeaker.Columns.FLAGS ).Equals.Value
-					.Where( amaispeaker.Columns.AMAISPEAKERNUM ).Equals.Value;
+					.Where.Column(amaispeaker.Columns.AMAISPEAKERNUM).Equals.Value;
 
 			//	Updates the flags and sequence for an item speaker
 			_updateItemSpeakerFlagsAndSequenceQuery =
@@ -754,7 +754,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 					.Set
 					.Column( amaispeaker.Columns.FLAGS ).Equals.Value
 						.Column( amaispeaker.Columns.SEQNUM ).Equals.Value
-					.Where( amaispeaker.Columns.AMAISPEAKERNUM ).Equals.Value;
+					.Where.Column(amaispeaker.Columns.AMAISPEAKERNUM).Equals.Value;
 
 			//	Updates the start time and elapsed times for starting a speaker start/pause/unpause
 			_updateItemSpeakerOnMemberStartQuery =
@@ -762,7 +762,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 					.Set
 					.Column( amaispeaker.Columns.AMSTARTTIME ).Equals.Value
 						.Column( amaispeaker.Columns.AMELAPSEDTIME ).Equals.Value
-					.Where( amaispeaker.Columns.AMAISPEAKERNUM ).Equals.Value;
+					.Where.Column(amaispeaker.Columns.AMAISPEAKERNUM).Equals.Value;
 
 			//	Updates the notes and elapsed times for starting a speaker stop/pause
 			_updateItemSpeakerOnMemberStopQuery =
@@ -770,17 +770,17 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 					.Set
 					.Column( amaispeaker.Columns.AMSPEAKERNOTES ).Equals.Value
 						.Column(amaispeaker.Columns.AMELAPSEDTIME).Equals.Value
-					.Where( amaispeaker.Columns.AMAISPEAKERNUM ).Equals.Value;
+					.Where.Column(amaispeaker.Columns.AMAISPEAKERNUM).Equals.Value;
 			
 			//	Delete Query
 			_deleteItemSpeakerQuery =
 				Meldanix.Data.Delete<amaispeaker>
-					.Where( amaispeaker.Columns.AMAISPEAKERNUM ).Equals.Value;
+					.Where.Column(amaispeaker.Columns.AMAISPEAKERNUM).Equals.Value;
 
 			//	Delete Query
 			_deleteItemSpeakersByItemIdQuery =
 				Meldanix.Data.Delete<amaispeaker>
-					.Where( amaispeaker.Columns.AGENDAITEMNUM ).Equals.Value;
+					.Where.Column(amaispeaker.Columns.AGENDAITEMNUM).Equals.Value;
 
 			//	Event Order Queries
 
@@ -790,13 +790,13 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 					.Set
 					.Column( amaieventorder.Columns.AGENDAITEMNUM ).Equals.Value
 						.Column( amaieventorder.Columns.SEQNUM ).Equals.Value
-					.Where( amaieventorder.Columns.AMAIEVENTORDERNUM ).Equals.Value;
+					.Where.Column(amaieventorder.Columns.AMAIEVENTORDERNUM).Equals.Value;
 			
 
 			//	Query Delete for Event Order
 			_deleteEventOrderQuery =
 				Meldanix.Data.Delete<amaieventorder>
-					.Where(amaieventorder.Columns.AMAIEVENTORDERNUM).Equals.Value;
+					.Where.Column(amaieventorder.Columns.AMAIEVENTORDERNUM).Equals.Value;
 
 			//	RollCall Queries
 			//	Update Queries
@@ -806,54 +806,54 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 					.Column( amrollcall.Columns.AGENDAITEMNUM ).Equals.Value
 						.Column( amrollcall.Columns.AMAIEVENTORDERNUM ).Equals.Value
 						.Column( amrollcall.Columns.AMEVENTTIME ).Equals.Value
-					.Where( amrollcall.Columns.AMROLLCALLNUM).Equals.Value;
+					.Where.Column(amrollcall.Columns.AMROLLCALLNUM).Equals.Value;
 
 			//	Update Queries
 			_updateRollCallEventTimeQuery =
 				Meldanix.Data.Update<amrollcall>
 					.Set
 					.Column( amrollcall.Columns.AMEVENTTIME ).Equals.Value
-					.Where( amrollcall.Columns.AMROLLCALLNUM).Equals.Value;
+					.Where.Column(amrollcall.Columns.AMROLLCALLNUM).Equals.Value;
 
 			//	Query exvent order id by rollcall num
 			_getEventOrderIdForRollCall =
 				Select
 					.Columns( amrollcall.Columns.AMAIEVENTORDERNUM )
 					.From<amrollcall>()
-					.Where( amrollcall.Columns.AMROLLCALLNUM).Equals.Value;
+					.Where.Column(amrollcall.Columns.AMROLLCALLNUM).Equals.Value;
 			
 			//	Update Queries
 			_updateRollCallSequenceQuery =
 				Meldanix.Data.Update<amaieventorder>
 					.Set
 					.Column( amaieventorder.Columns.SEQNUM ).Equals.Value
-						.Where( amaieventorder.Columns.AMAIEVENTORDERNUM).InQuery( _getEventOrderIdForRollCall );
+						.Where.Column(amaieventorder.Columns.AMAIEVENTORDERNUM).InQuery( _getEventOrderIdForRollCall );
 			
 			//	Query event order ids for a list of roll calls
 			_getEventOrderIdFromRollCall = 
 				Select
 					.Columns( amrollcall.Columns.AMAIEVENTORDERNUM )
 					.From<amrollcall>()
-					.Where( amrollcall.Columns.AMROLLCALLNUM ).In.Values;
+					.Where.Column(amrollcall.Columns.AMROLLCALLNUM).In.Values;
 
 			//  Query to delete records from amaieventorder by roll call
 			_deleteEventOrderByRollCall =
 				Meldanix.Data.Delete<amaieventorder>
-					.Where( amaieventorder.Columns.AMAIEVENTORDERNUM).InQuery( _getEventOrderIdFromRollCall );
+					.Where.Column(amaieventorder.Columns.AMAIEVENTORDERNUM).InQuery( _getEventOrderIdFromRollCall );
 			
 			// _deleteEventOrderByRollCall finds its event orders through amrollcall rows. It has
 			// to run before this delete, or the subquery finds nothing and the amaieventorder rows
 			// are left behind. The same list of roll call ids feeds both queries.
 			_deleteRollCallQuery =
 				Meldanix.Data.Delete<amrollcall>
-					.Where( amrollcall.Columns.AMROLLCALLNUM ).In.Values;
+					.Where.Column(amrollcall.Columns.AMROLLCALLNUM).In.Values;
 
 			// Roll call items hang off AMROLLCALLNUM. Deleting the roll calls alone would leave
 			// these rows pointing at roll calls that no longer exist. Pass the same id list given
 			// to _deleteRollCallQuery.
 			_deleteRollCallItemsQuery =
 				Meldanix.Data.Delete<amrollcallitem>
-					.Where( amrollcallitem.Columns.AMROLLCALLNUM ).In.Values;
+					.Where.Column(amrollcallitem.Columns.AMROLLCALLNUM).In.Values;
 
 			// The roll call and member pair picks out the row, so one member's line in one roll
 			// call changes. Role, attendance type and sequence are all overwritten together, so
@@ -864,40 +864,40 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 						.Column( amrollcallitem.Columns.AMROLENUM ).Equals.Value
 						.Column( amrollcallitem.Columns.AMATTENDTYPENUM ).Equals.Value
 						.Column( amrollcallitem.Columns.SEQNUM ).Equals.Value
-					.Where( amrollcallitem.Columns.AMROLLCALLNUM ).Equals.Value
-						.And( amrollcallitem.Columns.AMMEMBERNUM ).Equals.Value;
+					.Where.Column(amrollcallitem.Columns.AMROLLCALLNUM).Equals.Value
+						.And.Column(amrollcallitem.Columns.AMMEMBERNUM).Equals.Value;
 
 			// This removes one member from one roll call. The roll call, its event order and the
 			// other members' rows are left as they were.
 			_deleteRollCallItemQuery =
 				Meldanix.Data.Delete<amrollcallitem>
-					.Where( amrollcallitem.Columns.AMROLLCALLNUM ).Equals.Value
-						.And( amrollcallitem.Columns.AMMEMBERNUM ).Equals.Value;
+					.Where.Column(amrollcallitem.Columns.AMROLLCALLNUM).Equals.Value
+						.And.Column(amrollcallitem.Columns.AMMEMBERNUM).Equals.Value;
 						
 			//	Delete Queries
 			_deleteAttendanceTypeQuery =
 				Meldanix.Data.Delete<amattendtype>
-					.Where( amattendtype.Columns.AMATTENDTYPENUM ).Equals.Value;
+					.Where.Column(amattendtype.Columns.AMATTENDTYPENUM).Equals.Value;
 
 			//	Update Queries
 			_updateMemberXOrganizationQuery =
 				Meldanix.Data.Update<amorganxmember>
 					.Set
 					.Column( amorganxmember.Columns.AMROLENUM ).Equals.Value
-					.Where(amorganxmember.Columns.AMORGANNUM).Equals.Value
-					.And( amorganxmember.Columns.AMMEMBERNUM ).Equals.Value;
+					.Where.Column(amorganxmember.Columns.AMORGANNUM).Equals.Value
+					.And.Column(amorganxmember.Columns.AMMEMBERNUM).Equals.Value;
 			
 			//	Delete Queries
 			_deleteOrganizationXMemberQuery =
 				Meldanix.Data.Delete<ammeetingxmember>
-					.Where( ammeetingxmember.Columns.AMMEETINGNUM ).Equals.Value
-					.And( ammeetingxmember.Columns.AMMEMBERNUM ).Equals.Value;
+					.Where.Column(ammeetingxmember.Columns.AMMEETINGNUM).Equals.Value
+					.And.Column(ammeetingxmember.Columns.AMMEMBERNUM).Equals.Value;
 						
 			//	Delete Queries
 			_deleteItemSponsorQuery = 
 				Meldanix.Data.Delete<amaisponsor>
-					.Where( amaisponsor.Columns.AGENDAITEMNUM ).Equals.Value
-					.And( amaisponsor.Columns.AMMEMBERNUM ).Equals.Value;
+					.Where.Column(amaisponsor.Columns.AGENDAITEMNUM).Equals.Value
+					.And.Column(amaisponsor.Columns.AMMEMBERNUM).Equals.Value;
 
 			//	Update Queries
 			_updateMotionQuery =
@@ -912,14 +912,14 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 						.Column( ammotion.Columns.AMVOTETYPE ).Equals.Value
 						.Column( ammotion.Columns.AMMTNRSLTTYPENUM ).Equals.Value
 						.Column( ammotion.Columns.AMEVENTTIME ).Equals.Value
-					.Where( ammotion.Columns.MOTIONNUM ).Equals.Value;
+					.Where.Column(ammotion.Columns.MOTIONNUM).Equals.Value;
 
 			//	Updates a motion
 			_updateMotionEventTimeQuery =
 				Meldanix.Data.Update<ammotion>
 					.Set
 					.Column( ammotion.Columns.AMEVENTTIME ).Equals.Value
-					.Where( ammotion.Columns.MOTIONNUM ).Equals.Value;
+					.Where.Column(ammotion.Columns.MOTIONNUM).Equals.Value;
 
 			//	Updates a motion
 			_updateMotionTypeAndTextQuery =
@@ -928,7 +928,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 					.Set
 					.Column( ammotion.Columns.MOTIONTYPENUM ).Equals.Value
 						.Column( ammotion.Columns.AMNOTES ).Equals.Value
-					.Where( ammotion.Columns.MOTIONNUM ).Equals.Value;
+					.Where.Column(ammotion.Columns.MOTIONNUM).Equals.Value;
 
 			//	Updates a motion's parent item
 			_updateMotionParentQuery =
@@ -936,7 +936,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 				Meldanix.Data.Update<ammotion>
 					.Set							
 						.Column( ammotion.Columns.AGENDAITEMNUM ).Equals.Value
-					.Where( ammotion.Columns.MOTIONNUM ).Equals.Value;
+					.Where.Column(ammotion.Columns.MOTIONNUM).Equals.Value;
 		
 			// This is the inner lookup for _updateMotionEventOrderQuery and
 			// _updateMotionSequenceQuery. Through InQuery, the motion number given to those
@@ -947,7 +947,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 				Select
 					.Columns( ammotion.Columns.AMAIEVENTORDERNUM )
 					.From<ammotion>()
-					.Where( ammotion.Columns.MOTIONNUM ).Equals.Value;
+					.Where.Column(ammotion.Columns.MOTIONNUM).Equals.Value;
 
 			//	Update an motion's eventorder, to be used when event order is moved to another agenda item
 			_updateMotionEventOrderQuery =
@@ -955,21 +955,21 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 					.Set
 					.Column( amaieventorder.Columns.AGENDAITEMNUM ).Equals.Value
 						.Column( amaieventorder.Columns.SEQNUM ).Equals.Value
-					.Where( amaieventorder.Columns.AMAIEVENTORDERNUM ).InQuery( _getEventOrderIdForMotion );
+					.Where.Column(amaieventorder.Columns.AMAIEVENTORDERNUM).InQuery( _getEventOrderIdForMotion );
 
 			//	Update motion's event order sequence
 			_updateMotionSequenceQuery =
 				Meldanix.Data.Update<amaieventorder>
 					.Set
 					.Column( amaieventorder.Columns.SEQNUM ).Equals.Value
-					.Where( amaieventorder.Columns.AMAIEVENTORDERNUM ).InQuery( _getEventOrderIdForMotion );
+					.Where.Column(amaieventorder.Columns.AMAIEVENTORDERNUM).InQuery( _getEventOrderIdForMotion );
 
 			//	Sets a motion's mover
 			_setMoverOnMotionQuery =
 				Meldanix.Data.Update<ammotion>
 					.Set
 					.Column( ammotion.Columns.AMMOVEDBY ).Equals.Value
-					.Where( ammotion.Columns.MOTIONNUM ).In.Values;
+					.Where.Column(ammotion.Columns.MOTIONNUM).In.Values;
 						
 			//	Clears a motion's mover and seconder
 			_clearMoverAndSeconderOnMotion =
@@ -977,50 +977,50 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 					.Set
 					.Column( ammotion.Columns.AMMOVEDBY ).Equals.ConstantValue( 0 )
 						.Column( ammotion.Columns.AMSECONDEDBY ).Equals.ConstantValue( 0 )
-					.Where( ammotion.Columns.MOTIONNUM ).In.Values;
+					.Where.Column(ammotion.Columns.MOTIONNUM).In.Values;
 						
 			//	Sets a motion's seconder
 			_setSeconderOnMotionQuery =
 				Meldanix.Data.Update<ammotion>
 					.Set
 					.Column( ammotion.Columns.AMSECONDEDBY ).Equals.Value
-					.Where( ammotion.Columns.MOTIONNUM ).In.Values;
+					.Where.Column(ammotion.Columns.MOTIONNUM).In.Values;
 						
 			//	Clears a motion's seconder
 			_clearSeconderOnMotion =
 				Meldanix.Data.Update<ammotion>
 					.Set
 					.Column( ammotion.Columns.AMSECONDEDBY ).Equals.ConstantValue( 0 )
-					.Where( ammotion.Columns.MOTIONNUM ).In.Values;
+					.Where.Column(ammotion.Columns.MOTIONNUM).In.Values;
 						
 			//	Queries event order ids for a collection of motions
 			_getMotionEventOrderIdsQuery =
 				Select
 					.Columns( ammotion.Columns.AMAIEVENTORDERNUM )
 					.From<ammotion>()
-					.Where( ammotion.Columns.MOTIONNUM ).In.Values;
+					.Where.Column(ammotion.Columns.MOTIONNUM).In.Values;
 
 			//	Queries event order ids for the votes of a collection of motions
 			_getMotionVoteEventOrderIdsQuery =
 				Select
 					.Columns( ammotionvote.Columns.AMAIEVENTORDERNUM )
 					.From<ammotionvote>()
-					.Where( ammotionvote.Columns.AMMOTIONNUM ).In.Values;
+					.Where.Column(ammotionvote.Columns.AMMOTIONNUM).In.Values;
 
 			//	Deletes a console motion
 			_deleteMotionQuery =
 				Meldanix.Data.Delete<ammotion>
-					.Where( ammotion.Columns.MOTIONNUM ).In.Values;
+					.Where.Column(ammotion.Columns.MOTIONNUM).In.Values;
 
 			//	Deletes a motion votes
 			_deleteMotionVotesQuery =
 				Meldanix.Data.Delete<amvote>
-					.Where( amvote.Columns.MOTIONNUM ).In.Values;
+					.Where.Column(amvote.Columns.MOTIONNUM).In.Values;
 
 			//	Deletes a motion's event order
 			_deleteMotionEventOrderQuery =
 				Meldanix.Data.Delete<amaieventorder>
-					.Where( amaieventorder.Columns.AMAIEVENTORDERNUM ).InQuery( _getMotionEventOrderIdsQuery );
+					.Where.Column(amaieventorder.Columns.AMAIEVENTORDERNUM).InQuery( _getMotionEventOrderIdsQuery );
 
 			//	Queries motion series by a list of motion ids
 			_getMotionSeriesNumQuery =
@@ -1029,7 +1029,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 					.Distinct
 					.Columns( ammotion.Columns.AMMOTIONSERIESNUM )
 					.From<ammotion>()
-					.Where( ammotion.Columns.MOTIONNUM ).In.Values;
+					.Where.Column(ammotion.Columns.MOTIONNUM).In.Values;
 
 			//	Gets motion series by motion series list
 			_getRemainingMotionSeriesQuery =
@@ -1037,13 +1037,13 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 					.Distinct
 					.Columns( ammotion.Columns.AMMOTIONSERIESNUM )
 					.From<ammotion>()
-					.Where( ammotion.Columns.AMMOTIONSERIESNUM ).In.Values;
+					.Where.Column(ammotion.Columns.AMMOTIONSERIESNUM).In.Values;
 
 			//	Deletes a motion series for a list of motion series ids
 			_deleteMotionSeriesQuery =
 
 				Meldanix.Data.Delete<ammotionseries>
-					.Where( ammotionseries.Columns.AMMOTIONSERIESNUM ).In.Values;
+					.Where.Column(ammotionseries.Columns.AMMOTIONSERIESNUM).In.Values;
 
 			//	Updates a motion's results
 			_updateMotionResultQuery =
@@ -1052,61 +1052,61 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 					.Set
 					.Column( ammotion.Columns.AMVOTETYPE ).Equals.Value
 						.Column( ammotion.Columns.AMMTNRSLTTYPENUM ).Equals.Value
-					.Where( ammotion.Columns.MOTIONNUM ).In.Values;
+					.Where.Column(ammotion.Columns.MOTIONNUM).In.Values;
 
 			//	Update Query
 			_updateMotionVoteQuery =
 				Meldanix.Data.Update<ammotionvote>
 					.Set
 					.Column( ammotionvote.Columns.AMEVENTTIME ).Equals.Value
-					.Where( ammotionvote.Columns.AMMOTIONNUM ).Equals.Value
-						.And( ammotionvote.Columns.AMAIEVENTORDERNUM ).Equals.Value;
+					.Where.Column(ammotionvote.Columns.AMMOTIONNUM).Equals.Value
+						.And.Column(ammotionvote.Columns.AMAIEVENTORDERNUM).Equals.Value;
 			
 			//	Queries event order id for motion vote
 			_getEventOrderIdForMotionVote =
 				Select
 					.Columns( ammotionvote.Columns.AMAIEVENTORDERNUM )
 					.From<ammotionvote>()
-					.Where( ammotionvote.Columns.AMMOTIONNUM ).Equals.Value;
+					.Where.Column(ammotionvote.Columns.AMMOTIONNUM).Equals.Value;
 
 			//	Update Query
 			_updateMotionVoteEventOrderQuery =
 				Meldanix.Data.Update<amaieventorder>
 					.Set
 					.Column(amaieventorder.Columns.SEQNUM).Equals.Value
-						.Where( amaieventorder.Columns.AMAIEVENTORDERNUM).InQuery( _getEventOrderIdForMotionVote );
+						.Where.Column(amaieventorder.Columns.AMAIEVENTORDERNUM).InQuery( _getEventOrderIdForMotionVote );
 			
 			// _deleteMotionVoteEventOrderQuery reads AMAIEVENTORDERNUM from ammotionvote through
 			// _getMotionVoteEventOrderIdsQuery. It must run before this delete removes those rows,
 			// or the vote event orders can no longer be found.
 			_deleteMotionVoteQuery =
 				Meldanix.Data.Delete<ammotionvote>
-					.Where( ammotionvote.Columns.AMMOTIONNUM ).In.Values;
+					.Where.Column(ammotionvote.Columns.AMMOTIONNUM).In.Values;
 
 			// This removes amvote rows by motion, the same filter as _deleteMotionVotesQuery.
 			// ammotionvote holds the vote event and its time, while amvote holds each individual
 			// choice. Clearing a motion's votes fully takes both this and the delete above.
 			_deleteVoteItemsQuery =
 				Meldanix.Data.Delete<amvote>
-					.Where( amvote.Columns.MOTIONNUM ).In.Values;
+					.Where.Column(amvote.Columns.MOTIONNUM).In.Values;
 
 			//	Queries Result Type - Motion
 			_getMotionResultTypeIdQuery =
 				Select
 					.From<ammotionrslttype>()
-					.Where( ammotionrslttype.Columns.AMMOTIONSTATUS ).Equals.ConstantValue( 1 );
+					.Where.Column(ammotionrslttype.Columns.AMMOTIONSTATUS).Equals.ConstantValue( 1 );
 
 			//	Updates the result type of motions
 			_updateMotionResultsQuery =
 				Meldanix.Data.Update<ammotion>
 					.Set
 						.Column( ammotion.Columns.AMMTNRSLTTYPENUM ).Equals.Value
-					.Where( ammotion.Columns.MOTIONNUM ).In.Values;
+					.Where.Column(ammotion.Columns.MOTIONNUM).In.Values;
 
 			//	Deletes a motion vote's event order
 			_deleteMotionVoteEventOrderQuery =
 				Meldanix.Data.Delete<amaieventorder>
-					.Where( amaieventorder.Columns.AMAIEVENTORDERNUM ).InQuery( _getMotionVoteEventOrderIdsQuery );
+					.Where.Column(amaieventorder.Columns.AMAIEVENTORDERNUM).InQuery( _getMotionVoteEventOrderIdsQuery );
 
 			//	Updates the result a vote
 			_updateMinutesVoteQuery =
@@ -1115,13 +1115,13 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 					.Set
 					.Column( amvote.Columns.AMVOTECHOICE ).Equals.Value
 						.Column( amvote.Columns.AMVOTETYPENUM ).Equals.Value
-					.Where( amvote.Columns.AMVOTENUM ).Equals.Value;
+					.Where.Column(amvote.Columns.AMVOTENUM).Equals.Value;
 
 			//	Deletes a vote
 			_deleteMinutesVoteQuery =
 
 				Meldanix.Data.Delete<amvote>
-					.Where( amvote.Columns.AMVOTENUM ).Equals.Value;
+					.Where.Column(amvote.Columns.AMVOTENUM).Equals.Value;
 					
 			//	Updates minutes
 			_updateMinuteQuery =
@@ -1133,7 +1133,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 					.Column( amminute.Columns.AMEVENTTIME ).Equals.Value
 					.Column( amminute.Columns.AMMINUTETYPE ).Equals.Value
 					.Column(amminute.Columns.FLAGS ).Equals.Value
-					.Where( amminute.Columns.AMMINUTENUM ).Equals.Value;
+					.Where.Column(amminute.Columns.AMMINUTENUM).Equals.Value;
 
 			//	Updates minutes text
 			_updateMinuteTextQuery =
@@ -1141,7 +1141,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 				Meldanix.Data.Update<amminute>
 					.Set
 					.Column( amminute.Columns.AMMINUTE ).Equals.Value
-					.Where( amminute.Columns.AMMINUTENUM ).Equals.Value;
+					.Where.Column(amminute.Columns.AMMINUTENUM).Equals.Value;
 
 			//	Updates minutes type
 			_updateMinuteTypeQuery =
@@ -1149,7 +1149,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 				Meldanix.Data.Update<amminute>
 					.Set
 					.Column( amminute.Columns.AMMINUTETYPE ).Equals.Value
-					.Where( amminute.Columns.AMMINUTENUM ).Equals.Value;
+					.Where.Column(amminute.Columns.AMMINUTENUM).Equals.Value;
 
 			//	Updates minutes time
 			_updateMinuteEventTimeQuery =
@@ -1157,7 +1157,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 				Meldanix.Data.Update<amminute>
 					.Set
 					.Column( amminute.Columns.AMEVENTTIME ).Equals.Value
-					.Where( amminute.Columns.AMMINUTENUM ).Equals.Value;
+					.Where.Column(amminute.Columns.AMMINUTENUM).Equals.Value;
 			
 			//	Updates Parent Id
 			_updateMinuteParentQuery =
@@ -1165,14 +1165,14 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 				Meldanix.Data.Update<amminute>
 					.Set
 					.Column( amminute.Columns.AGENDAITEMNUM ).Equals.Value
-					.Where( amminute.Columns.AMMINUTENUM ).Equals.Value;
+					.Where.Column(amminute.Columns.AMMINUTENUM).Equals.Value;
 			
 			//	Queries event order id for minute
 			_getEventOrderIdForMinute =
 				Select
 					.Columns( amminute.Columns.AMAIEVENTORDERNUM )
 					.From<amminute>()
-					.Where( amminute.Columns.AMMINUTENUM ).Equals.Value;
+					.Where.Column(amminute.Columns.AMMINUTENUM).Equals.Value;
 
 			//	Update Query
 			_updateMinuteEventOrderQuery =
@@ -1180,38 +1180,38 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 					.Set
 						.Column(amaieventorder.Columns.AGENDAITEMNUM).Equals.Value
 						.Column(amaieventorder.Columns.SEQNUM).Equals.Value
-					.Where(amaieventorder.Columns.AMAIEVENTORDERNUM).InQuery( _getEventOrderIdForMinute );
+					.Where.Column(amaieventorder.Columns.AMAIEVENTORDERNUM).InQuery( _getEventOrderIdForMinute );
 
 			//	Update Query
 			_updateMinuteSequenceQuery =
 				Meldanix.Data.Update<amaieventorder>
 					.Set
 					.Column( amaieventorder.Columns.SEQNUM ).Equals.Value
-					.Where( amaieventorder.Columns.AMAIEVENTORDERNUM ).InQuery( _getEventOrderIdForMinute );
+					.Where.Column(amaieventorder.Columns.AMAIEVENTORDERNUM).InQuery( _getEventOrderIdForMinute );
 
 			//	Delete Minute
 			_deleteMinuteQuery =
 
 				Meldanix.Data.Delete<amminute>
-					.Where( amminute.Columns.AMMINUTENUM ).Equals.Value;
+					.Where.Column(amminute.Columns.AMMINUTENUM).Equals.Value;
 			
 			//	Queries event order ids for a collection of minutes
 			_getMinutesEventOrderIdsQuery =
 				Select
 					.Columns( amminute.Columns.AMAIEVENTORDERNUM )
 					.From<amminute>()
-					.Where( amminute.Columns.AMMINUTENUM ).In.Values;
+					.Where.Column(amminute.Columns.AMMINUTENUM).In.Values;
 
 			//	Deletes a minutes event order
 			_deleteMinutesEventOrderQuery =
 				Meldanix.Data.Delete<amaieventorder>
-					.Where( amaieventorder.Columns.AMAIEVENTORDERNUM ).InQuery( _getMinutesEventOrderIdsQuery );
+					.Where.Column(amaieventorder.Columns.AMAIEVENTORDERNUM).InQuery( _getMinutesEventOrderIdsQuery );
 
 			//	Deletes a minutes
 			_deleteMinutesQuery =
 
 				Meldanix.Data.Delete<amminute>
-					.Where( amminute.Columns.AMMINUTENUM ).In.Values;
+					.Where.Column(amminute.Columns.AMMINUTENUM).In.Values;
 
 			// Here the instance type is a runtime value. _deleteItemFormLinkQuery fixes it at 1,
 			// and _agendaItemFormLinksByOutlineIDQuery fixes it at 1L. Passing a different type
@@ -1224,14 +1224,14 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 					.Column( ufforminstance.Columns.UFFORMNUM ).Equals.Value
 						.Column( ufforminstance.Columns.FORMREVNUM ).Equals.Value
 						.Column( ufforminstance.Columns.UFITEMTYPE ).Equals.Value
-					.Where( ufforminstance.Columns.UFINSTANCETYPE ).Equals.Value
-						.And( ufforminstance.Columns.UFOBJECTNUM ).Equals.Value;
+					.Where.Column(ufforminstance.Columns.UFINSTANCETYPE).Equals.Value
+						.And.Column(ufforminstance.Columns.UFOBJECTNUM).Equals.Value;
 
 			//	Deletes an agenda item form link
 			_deleteItemFormLinkQuery =
 				Meldanix.Data.Delete<ufforminstance>
-					.Where( ufforminstance.Columns.UFINSTANCETYPE ).Equals.ConstantValue( 1 )
-						.And( ufforminstance.Columns.UFOBJECTNUM ).Equals.Value;
+					.Where.Column(ufforminstance.Columns.UFINSTANCETYPE).Equals.ConstantValue( 1 )
+						.And.Column(ufforminstance.Columns.UFOBJECTNUM).Equals.Value;
 
 			//	Updates agenda section
 			_updateAgendSectionQuery = 
@@ -1242,7 +1242,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 						.Column( amagendasection.Columns.SEQNUM ).Equals.Value
 						.Column( amagendasection.Columns.AMNUMBER ).Equals.Value
 						.Column( amagendasection.Columns.AMSTARTTIME ).Equals.Value
-					.Where( amagendasection.Columns.AGENDASECTIONNUM ).Equals.Value;
+					.Where.Column(amagendasection.Columns.AGENDASECTIONNUM).Equals.Value;
 
 			// This adds one to LIVEINSTANCE inside the UPDATE itself rather than writing a value
 			// read earlier, so two calls running close together both count. It filters only on the
@@ -1252,7 +1252,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 				Meldanix.Data.Update<ammtgxmpmedia>
 					.Set
 					.Column( ammtgxmpmedia.Columns.LIVEINSTANCE ).Equals.ThisColumn.Plus.ConstantValue( 1 )
-					.Where( ammtgxmpmedia.Columns.AMMEETINGNUM ).Equals.Value;
+					.Where.Column(ammtgxmpmedia.Columns.AMMEETINGNUM).Equals.Value;
 
 			// Unlike the live counter above, this is keyed by MPMEDIANUM and not by meeting. If
 			// one media record is linked to several meetings, every one of those link rows gets
@@ -1262,7 +1262,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 				Meldanix.Data.Update<ammtgxmpmedia>
 					.Set
 					.Column( ammtgxmpmedia.Columns.VODINSTANCE ).Equals.ThisColumn.Plus.ConstantValue( 1 )
-					.Where( ammtgxmpmedia.Columns.MPMEDIANUM ).Equals.Value;
+					.Where.Column(ammtgxmpmedia.Columns.MPMEDIANUM).Equals.Value;
         }
         
         #endregion //	Static Query Definitions

@@ -9,6 +9,7 @@ using Meldanix.Data.StaticQuery;
 using Meldanix.Logging;
 using Meldanix.Logging.Audit;
 using FenteLor;
+using Schema = FenteLor;
 namespace Meldanix.Core.MedicalRecords.ROI.Search.Data
 {
   using Core.Healthcare;

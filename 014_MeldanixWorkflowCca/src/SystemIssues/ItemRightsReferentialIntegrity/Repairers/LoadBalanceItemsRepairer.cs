@@ -4,6 +4,7 @@ using System.Linq;
 using System.Threading;
 using Meldanix.Workflow.Cca.Data;
 using Meldanix.Workflow.Cca.ExternalDependencies;
+using Schema = FenteLor;
 
 namespace Meldanix.Workflow.Cca.SystemIssues.ItemRightsReferentialIntegrity.Repairers
 {

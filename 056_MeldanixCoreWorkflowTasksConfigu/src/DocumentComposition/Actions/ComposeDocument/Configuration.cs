@@ -5,6 +5,7 @@ using Meldanix.Workflow;
 using Meldanix.Workflow.Configuration;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.DatabaseFlags;
+using Schema = FenteLor;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.DocumentComposition.Actions.ComposeDocument
 {

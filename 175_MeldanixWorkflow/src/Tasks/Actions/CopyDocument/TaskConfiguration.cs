@@ -4,6 +4,7 @@ using System.Linq;
 using Meldanix.Workflow.Configuration;
 using Meldanix.Workflow.DatabaseFlags;
 using Meldanix.Workflow.Shared;
+using Schema = FenteLor;
 
 namespace Meldanix.Workflow.Tasks.Actions.CopyDocument
 {

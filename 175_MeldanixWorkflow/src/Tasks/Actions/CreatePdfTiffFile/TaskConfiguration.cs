@@ -6,6 +6,7 @@ using Guard = Meldanix.Workflow.Shared.Guard;
 using Convert = System.Convert;
 using FenteLor;
 using System;
+using Schema = FenteLor;
 
 namespace Meldanix.Workflow.Tasks.Actions.CreatePdfTiffFile
 {

@@ -2,6 +2,7 @@ using Meldanix.Workflow.Configuration;
 using Meldanix.Workflow.DatabaseFlags;
 using Meldanix.Workflow.Shared;
 using System;
+using Schema = FenteLor;
 
 namespace Meldanix.Workflow.Tasks.Actions.PrintDocument {
     /// <summary>

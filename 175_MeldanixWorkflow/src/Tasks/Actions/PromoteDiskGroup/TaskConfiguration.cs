@@ -1,6 +1,7 @@
 using Meldanix.Workflow.Configuration;
 using Meldanix.Workflow.DatabaseFlags;
 using Meldanix.Workflow.Shared;
+using Schema = FenteLor;
 
 namespace Meldanix.Workflow.Tasks.Actions.PromoteDiskGroup {
     /// <summary>

@@ -1,5 +1,6 @@
 using Meldanix.Workflow.Configuration;
 using Meldanix.Workflow.Shared;
+using Schema = FenteLor;
 
 namespace Meldanix.Workflow.Tasks.Actions.PurgeCache {
     /// <summary>
