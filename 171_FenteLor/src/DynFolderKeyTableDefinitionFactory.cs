@@ -111,7 +111,7 @@ namespace FenteLor
         {
             // The stock definition's column and index arrays are shared, not copied, so the
             // changes made later by position and to index names act on them.
-            var baseTableDefinition = TableDefinitionManager.GetTableDefinition<T>(includeIncrementalUpdatesColumn: true);
+            var baseTableDefinition = TableDefinitionManager.GetTableDefinition<T>();
             return new Meldanix.Data.TableDefinition(
                 tableNameRoot + instanceId.ToString(CultureInfo.InvariantCulture),
                 baseTableDefinition.Columns,

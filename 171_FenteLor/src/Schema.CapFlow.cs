@@ -87,21 +87,21 @@ namespace FenteLor
 			// not mapped, even if it has a ColumnDefinition.
 			builder.SetMapAction( delegate ( IDataObjectMapper objectMapper )
 			{
-				objectMapper	.MapColumn( ref this._doccapturetypenum, rcmcapturefieldtags.Columns.DOCCAPTURETYPENUM )
+				objectMapper	.MapColumn( ref this._doccapturetypenum, rcmcapturefieldtags.Columns.DOCCAPTURETYPENUM );
 
-.MapColumn( ref this._kwcapturetypenum, rcmcapturefieldtags.Columns.KWCAPTURETYPENUM )
+				objectMapper.MapColumn( ref this._kwcapturetypenum, rcmcapturefieldtags.Columns.KWCAPTURETYPENUM );
 
-.MapColumn( ref this._texttag, rcmcapturefieldtags.Columns.TEXTTAG )
+				objectMapper.MapColumn( ref this._texttag, rcmcapturefieldtags.Columns.TEXTTAG );
 
-.MapColumn( ref this._tagconfidence, rcmcapturefieldtags.Columns.TAGCONFIDENCE )
+				objectMapper.MapColumn( ref this._tagconfidence, rcmcapturefieldtags.Columns.TAGCONFIDENCE );
 
-.MapColumn( ref this._valuedatatype, rcmcapturefieldtags.Columns.VALUEDATATYPE )
+				objectMapper.MapColumn( ref this._valuedatatype, rcmcapturefieldtags.Columns.VALUEDATATYPE );
 
-.MapColumn( ref this._languagetype, rcmcapturefieldtags.Columns.LANGUAGETYPE )
+				objectMapper.MapColumn( ref this._languagetype, rcmcapturefieldtags.Columns.LANGUAGETYPE );
 
-.MapColumn( ref this._ignoretag, rcmcapturefieldtags.Columns.IGNORETAG )
+				objectMapper.MapColumn( ref this._ignoretag, rcmcapturefieldtags.Columns.IGNORETAG );
 
-.MapColumn( ref this._aggregateguid, rcmcapturefieldtags.Columns.AGGREGATEGUID );
+				objectMapper.MapColumn( ref this._aggregateguid, rcmcapturefieldtags.Columns.AGGREGATEGUID );
 			} );
 		}
 		
@@ -295,25 +295,25 @@ namespace FenteLor
 			// loaded nor saved through the mapper.
 			builder.SetMapAction( delegate ( IDataObjectMapper objectMapper )
 			{
-				objectMapper	.MapColumn( ref this._payoritemnum, rcmcapturekwtag.Columns.PAYORITEMNUM )
+				objectMapper	.MapColumn( ref this._payoritemnum, rcmcapturekwtag.Columns.PAYORITEMNUM );
 
-.MapColumn( ref this._keytypenum, rcmcapturekwtag.Columns.KEYTYPENUM )
+				objectMapper.MapColumn( ref this._keytypenum, rcmcapturekwtag.Columns.KEYTYPENUM );
 
-.MapColumn( ref this._doccapturetype, rcmcapturekwtag.Columns.DOCCAPTURETYPE )
+				objectMapper.MapColumn( ref this._doccapturetype, rcmcapturekwtag.Columns.DOCCAPTURETYPE );
 
-.MapColumn( ref this._itemtypenum, rcmcapturekwtag.Columns.ITEMTYPENUM )
+				objectMapper.MapColumn( ref this._itemtypenum, rcmcapturekwtag.Columns.ITEMTYPENUM );
 
-.MapColumn( ref this._keywordtexttag, rcmcapturekwtag.Columns.KEYWORDTEXTTAG )
+				objectMapper.MapColumn( ref this._keywordtexttag, rcmcapturekwtag.Columns.KEYWORDTEXTTAG );
 
-.MapColumn( ref this._keywordtagscore, rcmcapturekwtag.Columns.KEYWORDTAGSCORE )
+				objectMapper.MapColumn( ref this._keywordtagscore, rcmcapturekwtag.Columns.KEYWORDTAGSCORE );
 
-.MapColumn( ref this._keyworddatatype, rcmcapturekwtag.Columns.KEYWORDDATATYPE )
+				objectMapper.MapColumn( ref this._keyworddatatype, rcmcapturekwtag.Columns.KEYWORDDATATYPE );
 
-.MapColumn( ref this._languagetype, rcmcapturekwtag.Columns.LANGUAGETYPE )
+				objectMapper.MapColumn( ref this._languagetype, rcmcapturekwtag.Columns.LANGUAGETYPE );
 
-.MapColumn( ref this._learnedtagdata, rcmcapturekwtag.Columns.LEARNEDTAGDATA )
+				objectMapper.MapColumn( ref this._learnedtagdata, rcmcapturekwtag.Columns.LEARNEDTAGDATA );
 
-.MapColumn( ref this._aggregateguid, rcmcapturekwtag.Columns.AGGREGATEGUID );
+				objectMapper.MapColumn( ref this._aggregateguid, rcmcapturekwtag.Columns.AGGREGATEGUID );
 			} );
 		}
 		
@@ -495,19 +495,19 @@ namespace FenteLor
 			// columns declared in initTableDef.
 			builder.SetMapAction( delegate ( IDataObjectMapper objectMapper )
 			{
-				objectMapper	.MapColumn( ref this._payoritemnum, rcmcapturelearn.Columns.PAYORITEMNUM )
+				objectMapper	.MapColumn( ref this._payoritemnum, rcmcapturelearn.Columns.PAYORITEMNUM );
 
-.MapColumn( ref this._doccapturetype, rcmcapturelearn.Columns.DOCCAPTURETYPE )
+				objectMapper.MapColumn( ref this._doccapturetype, rcmcapturelearn.Columns.DOCCAPTURETYPE );
 
-.MapColumn( ref this._itemtypenum, rcmcapturelearn.Columns.ITEMTYPENUM )
+				objectMapper.MapColumn( ref this._itemtypenum, rcmcapturelearn.Columns.ITEMTYPENUM );
 
-.MapColumn( ref this._learningtype, rcmcapturelearn.Columns.LEARNINGTYPE )
+				objectMapper.MapColumn( ref this._learningtype, rcmcapturelearn.Columns.LEARNINGTYPE );
 
-.MapColumn( ref this._languagetype, rcmcapturelearn.Columns.LANGUAGETYPE )
+				objectMapper.MapColumn( ref this._languagetype, rcmcapturelearn.Columns.LANGUAGETYPE );
 
-.MapColumn( ref this._obblobnum, rcmcapturelearn.Columns.OBBLOBNUM )
+				objectMapper.MapColumn( ref this._obblobnum, rcmcapturelearn.Columns.OBBLOBNUM );
 
-.MapColumn( ref this._aggregateguid, rcmcapturelearn.Columns.AGGREGATEGUID );
+				objectMapper.MapColumn( ref this._aggregateguid, rcmcapturelearn.Columns.AGGREGATEGUID );
 			} );
 		}
 		

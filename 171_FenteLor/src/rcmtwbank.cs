@@ -535,14 +535,14 @@ namespace FenteLor
                      IsIdentity = false,
                      MaxNumKey = 1030
                   }
-                , new ColumnDefinition("bankaccountno", DataType.Char, Constraint: 20l)
+                , new ColumnDefinition("bankaccountno", DataType.Char, columnLength: 20l)
                   {
                      Property = "_bankaccountno",
                      IsPrimary = false,
                      IsIdentity = false,
                      MaxNumKey = 0
                   }
-                , new ColumnDefinition("bankbatchno", DataType.Char, Constraint: 50l)
+                , new ColumnDefinition("bankbatchno", DataType.Char, columnLength: 50l)
                   {
                      Property = "_bankbatchno",
                      IsPrimary = false,
@@ -556,7 +556,7 @@ namespace FenteLor
                      IsIdentity = false,
                      MaxNumKey = 0
                   }
-                , new ColumnDefinition("twbankcomment", DataType.Char, Constraint: 255l)
+                , new ColumnDefinition("twbankcomment", DataType.Char, columnLength: 255l)
                   {
                      Property = "_twbankcomment",
                      IsPrimary = false,
@@ -570,7 +570,7 @@ namespace FenteLor
                      IsIdentity = false,
                      MaxNumKey = 0
                   }
-                , new ColumnDefinition("deactivatedcomment", DataType.Char, Constraint: 255l)
+                , new ColumnDefinition("deactivatedcomment", DataType.Char, columnLength: 255l)
                   {
                      Property = "_deactivatedcomment",
                      IsPrimary = false,
@@ -605,14 +605,14 @@ namespace FenteLor
                      IsIdentity = false,
                      MaxNumKey = 0
                   }
-                , new ColumnDefinition("lockboxcode", DataType.Char, Constraint: 20l)
+                , new ColumnDefinition("lockboxcode", DataType.Char, columnLength: 20l)
                   {
                      Property = "_lockboxcode",
                      IsPrimary = false,
                      IsIdentity = false,
                      MaxNumKey = 0
                   }
-                , new ColumnDefinition("baicompanyid", DataType.Char, Constraint: 20l)
+                , new ColumnDefinition("baicompanyid", DataType.Char, columnLength: 20l)
                   {
                      Property = "_baicompanyid",
                      IsPrimary = false,
@@ -640,91 +640,91 @@ namespace FenteLor
                      IsIdentity = false,
                      MaxNumKey = 0
                   }
-                , new ColumnDefinition("baimerchantid", DataType.Char, Constraint: 50l)
+                , new ColumnDefinition("baimerchantid", DataType.Char, columnLength: 50l)
                   {
                      Property = "_baimerchantid",
                      IsPrimary = false,
                      IsIdentity = false,
                      MaxNumKey = 0
                   }
-                , new ColumnDefinition("bairecipientid", DataType.Char, Constraint: 50l)
+                , new ColumnDefinition("bairecipientid", DataType.Char, columnLength: 50l)
                   {
                      Property = "_bairecipientid",
                      IsPrimary = false,
                      IsIdentity = false,
                      MaxNumKey = 0
                   }
-                , new ColumnDefinition("bairecipientname", DataType.Char, Constraint: 50l)
+                , new ColumnDefinition("bairecipientname", DataType.Char, columnLength: 50l)
                   {
                      Property = "_bairecipientname",
                      IsPrimary = false,
                      IsIdentity = false,
                      MaxNumKey = 0
                   }
-                , new ColumnDefinition("baicustomerid", DataType.Char, Constraint: 50l)
+                , new ColumnDefinition("baicustomerid", DataType.Char, columnLength: 50l)
                   {
                      Property = "_baicustomerid",
                      IsPrimary = false,
                      IsIdentity = false,
                      MaxNumKey = 0
                   }
-                , new ColumnDefinition("baitransactiontypecode", DataType.Char, Constraint: 5l)
+                , new ColumnDefinition("baitransactiontypecode", DataType.Char, columnLength: 5l)
                   {
                      Property = "_baitransactiontypecode",
                      IsPrimary = false,
                      IsIdentity = false,
                      MaxNumKey = 0
                   }
-                , new ColumnDefinition("twdepositcategory", DataType.Char, Constraint: 50l)
+                , new ColumnDefinition("twdepositcategory", DataType.Char, columnLength: 50l)
                   {
                      Property = "_twdepositcategory",
                      IsPrimary = false,
                      IsIdentity = false,
                      MaxNumKey = 0
                   }
-                , new ColumnDefinition("twdepositcategorydtl", DataType.Char, Constraint: 50l)
+                , new ColumnDefinition("twdepositcategorydtl", DataType.Char, columnLength: 50l)
                   {
                      Property = "_twdepositcategorydtl",
                      IsPrimary = false,
                      IsIdentity = false,
                      MaxNumKey = 0
                   }
-                , new ColumnDefinition("rcmchecknumber", DataType.Char, Constraint: 50l)
+                , new ColumnDefinition("rcmchecknumber", DataType.Char, columnLength: 50l)
                   {
                      Property = "_rcmchecknumber",
                      IsPrimary = false,
                      IsIdentity = false,
                      MaxNumKey = 0
                   }
-                , new ColumnDefinition("baipayername", DataType.Char, Constraint: 60l)
+                , new ColumnDefinition("baipayername", DataType.Char, columnLength: 60l)
                   {
                      Property = "_baipayername",
                      IsPrimary = false,
                      IsIdentity = false,
                      MaxNumKey = 0
                   }
-                , new ColumnDefinition("rcmtwbaistring", DataType.Varchar, Constraint: 64000l)
+                , new ColumnDefinition("rcmtwbaistring", DataType.Varchar, columnLength: 64000l)
                   {
                      Property = "_rcmtwbaistring",
                      IsPrimary = false,
                      IsIdentity = false,
                      MaxNumKey = 0
                   }
-                , new ColumnDefinition("depositslipnumber", DataType.Char, Constraint: 20l)
+                , new ColumnDefinition("depositslipnumber", DataType.Char, columnLength: 20l)
                   {
                      Property = "_depositslipnumber",
                      IsPrimary = false,
                      IsIdentity = false,
                      MaxNumKey = 0
                   }
-                , new ColumnDefinition("depositsliplocation", DataType.Char, Constraint: 20l)
+                , new ColumnDefinition("depositsliplocation", DataType.Char, columnLength: 20l)
                   {
                      Property = "_depositsliplocation",
                      IsPrimary = false,
                      IsIdentity = false,
                      MaxNumKey = 0
                   }
-                , new ColumnDefinition("hcclaimpayment", DataType.Char, Constraint: 50l)
+                , new ColumnDefinition("hcclaimpayment", DataType.Char, columnLength: 50l)
                   {
                      Property = "_hcclaimpayment",
                      IsPrimary = false,

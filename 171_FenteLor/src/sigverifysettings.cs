@@ -400,27 +400,11 @@ namespace FenteLor
 			// The order here puts institution and configtype ahead of localroot, which differs
 			// from the field order. Columns.All and the map action follow this order.
 			TableDefinition tDef = new TableDefinition( nameof(sigverifysettings),
-				minsampleCol ,
-				jobsizeCol ,
-				range1Col ,
-				confidence1Col ,
-				flags1Col ,
-				range2Col ,
-				confidence2Col ,
-				flags2Col ,
-				range3Col ,
-				confidence3Col ,
-				flags3Col ,
-				confidence4Col ,
-				flags4Col ,
-				institutionCol ,
-				configtypeCol ,
-				localrootCol );
-			tDef.SetIndexes( indexes );
-			tDef.ObjectMapType = typeof( sigverifysettings );
+				new ColumnDefinition[] { minsampleCol, jobsizeCol, range1Col, confidence1Col, flags1Col, range2Col, confidence2Col, flags2Col, range3Col, confidence3Col, flags3Col, confidence4Col, flags4Col, institutionCol, configtypeCol, localrootCol },
+				indexes, DbSpace.None, typeof( sigverifysettings ),
 			// The table belongs to the dranerel schema, and statements for it are qualified with that
 			// owner.
-			tDef.ObjectOwner = "dranerel";
+				"dranerel" );
 
 			return tDef;
 		} // End of initTableDef()

@@ -178,15 +178,10 @@ namespace FenteLor
 			IndexDefinition[] indexes = new IndexDefinition[1] { smartdocfields1IndexDef };
 
 			TableDefinition tDef = new TableDefinition( nameof(smartdocfields),
-				receiveridCol ,
-				keyidCol ,
-				itemtypenumCol ,
-				systemkeynumCol ,
-				fieldvalueCol );
-			tDef.SetIndexes( indexes );
-			tDef.ObjectMapType = typeof( smartdocfields );
+				new ColumnDefinition[] { receiveridCol, keyidCol, itemtypenumCol, systemkeynumCol, fieldvalueCol },
+				indexes, DbSpace.None, typeof( smartdocfields ),
 			// Owned by the dranerel schema, like the other tables here.
-			tDef.ObjectOwner = "dranerel";
+				"dranerel" );
 
 			return tDef;
 		} // End of initTableDef()

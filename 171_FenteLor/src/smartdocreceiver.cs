@@ -136,13 +136,10 @@ namespace FenteLor
 			IndexDefinition[] indexes = new IndexDefinition[1] { smartdocreceiver1IndexDef };
 
 			TableDefinition tDef = new TableDefinition( nameof(smartdocreceiver),
-				receiveridCol ,
-				controlitnumCol ,
-				primarykeytypenumCol );
-			tDef.SetIndexes( indexes );
-			tDef.ObjectMapType = typeof( smartdocreceiver );
+				new ColumnDefinition[] { receiveridCol, controlitnumCol, primarykeytypenumCol },
+				indexes, DbSpace.None, typeof( smartdocreceiver ),
 			// Owned by the dranerel schema.
-			tDef.ObjectOwner = "dranerel";
+				"dranerel" );
 
 			return tDef;
 		} // End of initTableDef()

@@ -159,14 +159,10 @@ namespace FenteLor
 			IndexDefinition[] indexes = new IndexDefinition[1] { smartdocs1IndexDef };
 
 			TableDefinition tDef = new TableDefinition( nameof(smartdocs),
-				receiveridCol ,
-				itemtypenumCol ,
-				extdoctypeCol ,
-				docdescriptionCol );
-			tDef.SetIndexes( indexes );
-			tDef.ObjectMapType = typeof( smartdocs );
+				new ColumnDefinition[] { receiveridCol, itemtypenumCol, extdoctypeCol, docdescriptionCol },
+				indexes, DbSpace.None, typeof( smartdocs ),
 			// Owned by the dranerel schema.
-			tDef.ObjectOwner = "dranerel";
+				"dranerel" );
 
 			return tDef;
 		} // End of initTableDef()

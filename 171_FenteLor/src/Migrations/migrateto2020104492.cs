@@ -69,7 +69,7 @@ namespace FenteLor.Migrations
         private const string          _encryptionTypeSettingName = "Encryption Type";
         private static IModifierQuery _deleteAllResourceTypes    = Delete<fhirresourcetype>.EndQuery;
         private static readonly IQuery _getEncryptionTypeRow =
-            Select.From<vendornarchiveparam>
+            Select.From<vendornarchiveparam>()
                   .Where.Column(vendornarchiveparam.Columns.SETTINGNAME).Equals.Value
                   .And.Column(vendornarchiveparam.Columns.VENDORNARCHIVENUM).Equals.Value
                   .EndQuery;
@@ -97,7 +97,7 @@ namespace FenteLor.Migrations
         {
             builder.AddColumns<sharebaseprofile>(sharebaseprofile.Columns.INITVECTORDATA, sharebaseprofile.Columns.CRYPTOTYPE);
             // rmkey gets a clustered index on keyname in the primary index space.
-            builder.AddIndexes<rmkey>(new IndexBuilder<rmkey>("rmkey1", DbSpace.PrimaryIndex).Clustered().Column(rmkey.Columns.KEYNAME));
+            builder.AddIndexes<rmkey>(new IndexBuilder<rmkey>("rmkey1", DbSpace.PrimaryIndexes).Clustered().Column(rmkey.Columns.KEYNAME));
         }
     }
 
@@ -114,19 +114,19 @@ namespace FenteLor.Migrations
         /// A VB-based data set also needs a VB script number above zero. SQL-based data sets are
         /// matched on type alone.
         /// </summary>
-        private static readonly IQuery GetVBBasedDataSets = Select.From<keyworddataset>
+        private static readonly IQuery GetVBBasedDataSets = Select.From<keyworddataset>()
                                                                   .Where.Column(keyworddataset.Columns.KEYWORDDATASETTYPE).Equals.Value
                                                                   .And.Column(keyworddataset.Columns.VBSCRIPTNUM).GreaterThan.ConstantValue(0)
                                                                   .EndQuery;
 
-        private static readonly IQuery GetSqlBasedDataSets = Select.From<keyworddataset>
+        private static readonly IQuery GetSqlBasedDataSets = Select.From<keyworddataset>()
                                                                    .Where.Column(keyworddataset.Columns.KEYWORDDATASETTYPE).Equals.Value
                                                                    .EndQuery;
-        private static readonly IQuery GetVbSqlBasedAfks = Select.From<keywordset>
+        private static readonly IQuery GetVbSqlBasedAfks = Select.From<keywordset>()
                                                                  .Where.Column(keywordset.Columns.KEYWORDSETTYPE).Equals.Value
                                                                  .EndQuery;
         private static readonly IQuery GetSystemExFlags4 = Select.Columns(systemtableex.Columns.FLAGS4)
-                                                                  .From<systemtableex>
+                                                                  .From<systemtableex>()
                                                                   .EndQuery;
         private static readonly IModifierQuery UpdateEnableSqlVbScripts = Update<systemtableex>.Set.Column(systemtableex.Columns.FLAGS4).Equals.Value
                                                                                                .EndQuery;
@@ -539,7 +539,7 @@ namespace FenteLor.Migrations
         // amagendaitem.closedsession value marking an item in a closed section.
         private const long AGENDAITEM_CLOSED_SECTION = 1;
 
-        private static readonly IQuery _getSystemSettingsS3Regions = Select.From<systemsettings>
+        private static readonly IQuery _getSystemSettingsS3Regions = Select.From<systemsettings>()
                                                                            .Where.Column(systemsettings.Columns.SETTINGNUM).Equals.ConstantValue(SYSTEM_SETTINGS_PM_S3_PROVIDER_REGION_OVERRIDE)
                                                                            .EndQuery;
         private static readonly IModifierQuery _deleteSystemSettingsS3Region = Delete<systemsettings>
@@ -547,7 +547,7 @@ namespace FenteLor.Migrations
                                                                               .And.Column(systemsettings.Columns.SETTINGNAME).Equals.Value
                                                                               .And.Column(systemsettings.Columns.SETTINGVALUE).Equals.Value
                                                                               .EndQuery;
-        private static readonly IQuery _getS3ProvidersWithSystemSettingsRegionFlag = Select.From<s3provider>
+        private static readonly IQuery _getS3ProvidersWithSystemSettingsRegionFlag = Select.From<s3provider>()
                                                                                            .Where.Column(s3provider.Columns.FLAGS).HasFlagSet.ConstantValue(S3PROVIDER_SYSTEM_SETTINGS_REGION_FLAG_VALUE)
                                                                                            .EndQuery;
         private static readonly IModifierQuery _updateS3ProviderRegionInfo = Update<s3provider>
