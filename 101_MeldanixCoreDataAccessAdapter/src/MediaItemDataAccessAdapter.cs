@@ -6,6 +6,7 @@ using Meldanix.Core.Data;
 using Meldanix.Core.Infrastructure;
 using FenteLor;
 using Meldanix.Data;
+using Meldanix.Data.Legacy.Extensions;
 namespace Meldanix.Core.DataAccessAdapter
 {
     /// <summary>

@@ -3,6 +3,7 @@ using Meldanix.Core.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Core.Infrastructure;
 using FenteLor;
+using Meldanix.Data.Legacy.Extensions;
 
 namespace Meldanix.Core.DataAccessAdapter
 {

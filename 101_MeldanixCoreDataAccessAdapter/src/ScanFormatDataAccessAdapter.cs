@@ -10,6 +10,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
+using Meldanix.Data.Legacy.Extensions;
 
 
 namespace Meldanix.Core.DataAccessAdapter

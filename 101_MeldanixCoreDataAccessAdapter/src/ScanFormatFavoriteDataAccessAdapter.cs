@@ -5,6 +5,7 @@ using Meldanix.Core.Scanning.Data;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using FenteLor;
+using Meldanix.Data.Legacy.Extensions;
 
 namespace Meldanix.Core.DataAccessAdapter {
 

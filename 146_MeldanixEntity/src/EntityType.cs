@@ -1229,10 +1229,10 @@ namespace Meldanix.Entity
             get
             {
                 long userTypeID = Repository.GetType("useraccount").ID;
-                foreach (EntityField field in Fields)
+                foreach (EntityField @field in Fields)
                 {
-                    if (field.RelatedTypeID == userTypeID)
-                        return field;
+                    if (@field.RelatedTypeID == userTypeID)
+                        return @field;
                 }
                 return null;
             }
@@ -1243,10 +1243,10 @@ namespace Meldanix.Entity
             get
             {
                 long userGroupTypeID = Repository.GetType("usergroup").ID;
-                foreach (EntityField field in Fields)
+                foreach (EntityField @field in Fields)
                 {
-                    if (field.RelatedTypeID == userGroupTypeID)
-                        return field;
+                    if (@field.RelatedTypeID == userGroupTypeID)
+                        return @field;
                 }
                 return null;
             }
@@ -1266,11 +1266,11 @@ namespace Meldanix.Entity
 
                 long userTypeID = Repository.GetType("useraccount").ID;
                 long userGroupTypeID = Repository.GetType("usergroup").ID;
-                foreach (EntityField field in Fields)
+                foreach (EntityField @field in Fields)
                 {
-                    long relatedTypeID = field.RelatedTypeID;
+                    long relatedTypeID = @field.RelatedTypeID;
                     if (relatedTypeID != 0 && relatedTypeID != userTypeID && relatedTypeID != userGroupTypeID)
-                        return field;
+                        return @field;
                 }
                 return null;
             }
@@ -1280,10 +1280,10 @@ namespace Meldanix.Entity
         {
             get
             {
-                foreach (EntityField field in Fields)
+                foreach (EntityField @field in Fields)
                 {
-                    if (field.UsageType == EntityFieldUsageType.Security)
-                        return field;
+                    if (@field.UsageType == EntityFieldUsageType.Security)
+                        return @field;
                 }
                 return null;
             }

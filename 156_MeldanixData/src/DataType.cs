@@ -227,6 +227,7 @@ namespace Meldanix.Data
       VariableString = StringFixedLength,
       WChar = StringFixedLength,
       WideString = StringFixedLength,
+      White = StringFixedLength,
       // DateTimeOffset
       DatePrecise = DateTimeOffset,
       DATETIME_OFFSET = DateTimeOffset,

@@ -61,6 +61,18 @@ namespace Meldanix.Data.Legacy.Extensions
             return container.dataObject;
         }
 
+        /// <summary>
+        /// The <see cref="DataObject"/> that a <see cref="DataObjectContainer{T}"/> holds, as held;
+        /// the form of the cast above for callers that name only the data object type.
+        /// </summary>
+        /// <typeparam name="TDataObject">The container's <see cref="DataObject"/> type.</typeparam>
+        /// <param name="container">The container to cast.</param>
+        public static TDataObject As<TDataObject>(this DataObjectContainer<TDataObject> container)
+            where TDataObject : DataObject, new()
+        {
+            return container.dataObject;
+        }
+
 		/// <summary>
          /// Executes a provided action on every item in a collection after it is cast to the proper type.
          /// </summary>
