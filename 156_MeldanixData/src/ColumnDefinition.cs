@@ -105,9 +105,9 @@ namespace Meldanix.Data
         }
 
         /// <summary>
-        /// Sets the column's decimal precision and scale.
+        /// Sets the column's decimal precision and scale; the scale is 0 when not given.
         /// </summary>
-        public void SetPrecisionAndScale(int precision, int scale)
+        public void SetPrecisionAndScale(int precision, int scale = 0)
         {
             // Neither value is range-checked. Callers must supply values that the database accepts
             // for the data type.

@@ -61,6 +61,7 @@ namespace Meldanix.Data
       // above by: each stands for the kind it is set to. The modifiers that the table objects
       // combine with a kind (Unsigned, Shared, UpperCase) add nothing to it.
       // Undefined
+      Default = Undefined,
       None = Undefined,
       Null = Undefined,
       Shared = Undefined,
@@ -153,6 +154,7 @@ namespace Meldanix.Data
       NullableString = String,
       NVarChar = String,
       OnBaseString = String,
+      ShortString = String,
       StringAny = String,
       StringCaseSensitive = String,
       StringVar = String,
@@ -168,6 +170,7 @@ namespace Meldanix.Data
       varcharcol = String,
       VarcharMax = String,
       VarCharMax = String,
+      VarCharUnicode = String,
       VARCHARMAX = String,
       VarcharType = String,
       Variable = String,
@@ -208,6 +211,7 @@ namespace Meldanix.Data
       FixedLengthText = StringFixedLength,
       kChar = StringFixedLength,
       NChar = StringFixedLength,
+      Nchar = StringFixedLength,
       NCHAR = StringFixedLength,
       NCharVariable = StringFixedLength,
       NVarchar = StringFixedLength,
@@ -236,6 +240,7 @@ namespace Meldanix.Data
       DateTimeTz = DateTimeOffset,
       DateTimeWithTimeZone = DateTimeOffset,
       Time = DateTimeOffset,
+      TIME = DateTimeOffset,
       // DateTime
       AbsTime = DateTime,
       D = DateTime,
@@ -278,6 +283,7 @@ namespace Meldanix.Data
       Money = Currency,
       // FloatingPoint
       Double = FloatingPoint,
+      DOUBLE = FloatingPoint,
       DoublePrecision = FloatingPoint,
       Float = FloatingPoint,
       FLOAT = FloatingPoint,
@@ -290,6 +296,7 @@ namespace Meldanix.Data
       MonetaryAmount = Numeric,
       MONEY = Numeric,
       NumericString = Numeric,
+      Numstr = Numeric,
       // Decimal
       Auto = Decimal,
       CurrencyFuture = Decimal,

@@ -17,6 +17,10 @@ namespace Meldanix.Data
       /// Oracle.
       /// </summary>
       Oracle = 2,
+      // Providers that callers test for; no provider part (158, 159) reports them.
+      POSTGRESQL = 3,
+      SQLite = 4,
+      DB2 = 5,
       /// <summary>
       /// No supported provider: the same value as <see cref="Unknown"/>.
       /// </summary>

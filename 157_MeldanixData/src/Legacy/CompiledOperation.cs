@@ -58,6 +58,16 @@ namespace Meldanix.Data.Legacy
             _rootItem = new QueryStringItem(new StringBuilder(sql), values ?? new ParameterInfo[0]);
         }
 
+        /// <summary>
+        /// Initializes a new instance of the <see cref="CompiledOperation"/> class with the values
+        /// listed one by one, in the order of the "?"s.
+        /// </summary>
+        [Obsolete("CompiledOperation is exclusively used for hand-rolled SQL. Consider using Meldanix.Data's query API")]
+        public CompiledOperation(string sql, params ParameterInfo[] values)
+            : this(sql, (IEnumerable<ParameterInfo>)values)
+        {
+        }
+
         #region Constructors
         /// <summary>
         /// Initializes a new instance of the <see cref="CompiledOperation"/> class.

@@ -301,6 +301,47 @@ namespace Meldanix.Data.Legacy
 			Guard.VerifyArgumentNotNull(cop);
 			return executeScalar(cop.LoadCommand(Database, parameters));
 		}
+
+		// The query API's StaticQueryExt extensions, in the form that callers holding this
+		// operation call them: dop.Execute(query, ...) runs query.Execute(dop, ...).
+		[Obsolete("Deprecated. Consider using DatabaseContext in Meldanix.Data")]
+		public StaticQuery.AggregateDataObject Execute(StaticQuery.IQuery query, params object[] placeholderValues) {
+			return query.Execute(this, placeholderValues);
+		}
+
+		[Obsolete("Deprecated. Consider using DatabaseContext in Meldanix.Data")]
+		public long Execute(IModifierQuery query, params object[] placeholderValues) {
+			return query.Execute(this, placeholderValues);
+		}
+
+		[Obsolete("Deprecated. Consider using DatabaseContext in Meldanix.Data")]
+		public T Execute<T>(StaticQuery.IQuery query, params object[] placeholderValues)
+			where T : DataObject, IDataLoadable, new() {
+			return query.Execute<T>(this, placeholderValues);
+		}
+
+		[Obsolete("Deprecated. Consider using DatabaseContext in Meldanix.Data")]
+		public DataObjectList<T> ExecuteList<T>(StaticQuery.IQuery query, params object[] placeholderValues)
+			where T : DataObject, IDataLoadable, new() {
+			return query.ExecuteList<T>(this, placeholderValues);
+		}
+
+		[Obsolete("Deprecated. Consider using DatabaseContext in Meldanix.Data")]
+		public IEnumerable<StaticQuery.AggregateDataObject> ExecuteList(StaticQuery.IQuery query, params object[] placeholderValues) {
+			return query.ExecuteList(this, placeholderValues);
+		}
+
+		[Obsolete("Deprecated. Consider using DatabaseContext in Meldanix.Data")]
+		public T ExecuteAs<T>(StaticQuery.IQuery query, params object[] placeholderValues)
+			where T : DataObjectContainerBase, IDataLoadable, new() {
+			return query.ExecuteAs<T>(this, placeholderValues);
+		}
+
+		[Obsolete("Deprecated. Consider using DatabaseContext in Meldanix.Data")]
+		public TList ExecuteListAs<TList>(StaticQuery.IQuery query, params object[] placeholderValues)
+			where TList : class, IDataObjectList, IDataLoadable, new() {
+			return query.ExecuteListAs<TList>(this, placeholderValues);
+		}
 		#endregion
 
 		#region CreateResults Methods
