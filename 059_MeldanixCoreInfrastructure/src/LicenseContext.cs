@@ -19,11 +19,11 @@ namespace Meldanix.Core.Infrastructure
 		/// Counts logged-user rows for members of the given groups on one product. The parameters
 		/// bind to the placeholders in order: the group list first, then the product type.
 		/// </summary>
-		private static IQuery _getCurrentLicenseCountForUserGroups = Select.Columns(FunctionExtensions.SQLCountOf(loggeduser.Columns.USERNUM)).From<loggeduser>().InnerJoin<userxusergroup>().On(loggeduser.Columns.USERNUM.Equals(userxusergroup.Columns.USERNUM))
+		private static IQuery _getCurrentLicenseCountForUserGroups = Select.Columns(FunctionExtensions.SQLCountOf(loggeduser.Columns.USERNUM)).From<loggeduser>().InnerJoin<userxusergroup>().On.Column(loggeduser.Columns.USERNUM).Equals.Column(userxusergroup.Columns.USERNUM)
 			.InnerJoin<usergxproductsold>()
-			.On(usergxproductsold.Columns.USERGROUPNUM.Equals(usergxproductsold.Columns.USERGROUPNUM))
-			.Where(userxusergroup.Columns.USERGROUPNUM.In.Values)
-			.And(loggeduser.Columns.PRODUCTTYPE.Equals.Value)
+			.On.Column(usergxproductsold.Columns.USERGROUPNUM).Equals.Column(usergxproductsold.Columns.USERGROUPNUM)
+			.Where.Column(userxusergroup.Columns.USERGROUPNUM).In.Values
+			.And.Column(loggeduser.Columns.PRODUCTTYPE).Equals.Value
 			.EndQuery;
 
 		/// <summary>
@@ -32,48 +32,48 @@ namespace Meldanix.Core.Infrastructure
 		/// USERGROUPNUM is null exactly when the user is outside the group.
 		/// </summary>
 		private static IQuery _getReservedUserGroups = Select.Columns(usergxproductsold.Columns.USERGROUPNUM, usergxproductsold.Columns.MINRESERVE).From<usergxproductsold>().LeftOuterJoin<userxusergroup>()
-			.On(usergxproductsold.Columns.USERGROUPNUM.Equals(userxusergroup.Columns.USERGROUPNUM).And(userxusergroup.Columns.USERNUM.Equals.Value))
-			.Where(userxusergroup.Columns.USERGROUPNUM.Is.Null)
-			.And(usergxproductsold.Columns.MINRESERVE.GreaterThan.ConstantValue(0))
-			.And(usergxproductsold.Columns.PRODUCTTYPE.Equals.Value)
+			.On.Column(usergxproductsold.Columns.USERGROUPNUM).Equals.Column(userxusergroup.Columns.USERGROUPNUM).And.Column(userxusergroup.Columns.USERNUM).Equals.Value
+			.Where.Column(userxusergroup.Columns.USERGROUPNUM).Is.Null
+			.And.Column(usergxproductsold.Columns.MINRESERVE).GreaterThan.ConstantValue(0)
+			.And.Column(usergxproductsold.Columns.PRODUCTTYPE).Equals.Value
 			.EndQuery;
 
 		/// <summary>
 		/// Counts distinct users on the product who hold membership in some group outside the list.
 		/// DISTINCT stops a user in several such groups from being counted more than once.
 		/// </summary>
-		private static IQuery _getCurrentLicenseCount = Select.Columns(FunctionExtensions.SQLDistinctCountOf(loggeduser.Columns.USERNUM)).From<loggeduser>().InnerJoin<userxusergroup>().On(loggeduser.Columns.USERNUM.Equals(userxusergroup.Columns.USERNUM))
-			.Where(userxusergroup.Columns.USERGROUPNUM.NotIn.Values)
-			.And(loggeduser.Columns.PRODUCTTYPE.Equals.Value)
+		private static IQuery _getCurrentLicenseCount = Select.Columns(FunctionExtensions.SQLDistinctCountOf(loggeduser.Columns.USERNUM)).From<loggeduser>().InnerJoin<userxusergroup>().On.Column(loggeduser.Columns.USERNUM).Equals.Column(userxusergroup.Columns.USERNUM)
+			.Where.Column(userxusergroup.Columns.USERGROUPNUM).NotIn.Values
+			.And.Column(loggeduser.Columns.PRODUCTTYPE).Equals.Value
 			.EndQuery;
 
-		private static IQuery _currentLicenseCount = Select.Columns(FunctionExtensions.SQLCountOf(loggeduser.Columns.PRODUCTTYPE)).From<loggeduser>().Where(loggeduser.Columns.PRODUCTTYPE.Equals.Value)
+		private static IQuery _currentLicenseCount = Select.Columns(FunctionExtensions.SQLCountOf(loggeduser.Columns.PRODUCTTYPE)).From<loggeduser>().Where.Column(loggeduser.Columns.PRODUCTTYPE).Equals.Value
 			.EndQuery;
 
-		private static IQuery _usergroupLicenseUsageQuery = Select.Columns(FunctionExtensions.SQLCountOf(loggeduser.Columns.PRODUCTTYPE)).From<loggeduser>().InnerJoin<userxusergroup>().On(userxusergroup.Columns.USERNUM.Equals(loggeduser.Columns.USERNUM))
-			.Where(userxusergroup.Columns.USERGROUPNUM.Equals.Value)
-			.And(loggeduser.Columns.PRODUCTTYPE.Equals.Value)
+		private static IQuery _usergroupLicenseUsageQuery = Select.Columns(FunctionExtensions.SQLCountOf(loggeduser.Columns.PRODUCTTYPE)).From<loggeduser>().InnerJoin<userxusergroup>().On.Column(userxusergroup.Columns.USERNUM).Equals.Column(loggeduser.Columns.USERNUM)
+			.Where.Column(userxusergroup.Columns.USERGROUPNUM).Equals.Value
+			.And.Column(loggeduser.Columns.PRODUCTTYPE).Equals.Value
 			.EndQuery;
 
 		/// <summary>
 		/// Removes one session's hold on one product only. Other products held by the same session
 		/// are kept.
 		/// </summary>
-		private static IModifierQuery _deleteLoggedUserQuery = Delete<loggeduser>.Where.Column(loggeduser.Columns.SESSIONID).Equals.Value.And(loggeduser.Columns.PRODUCTTYPE).Equals.Value.EndQuery;
+		private static IModifierQuery _deleteLoggedUserQuery = Delete<loggeduser>.Where.Column(loggeduser.Columns.SESSIONID).Equals.Value.And.Column(loggeduser.Columns.PRODUCTTYPE).Equals.Value.EndQuery;
 
-		private static IQuery _loggeduserForProductQuery = Select.Columns(FunctionExtensions.SQLCountOf(loggeduser.Columns.PRODUCTTYPE)).From<loggeduser>().Where(loggeduser.Columns.PRODUCTTYPE)
+		private static IQuery _loggeduserForProductQuery = Select.Columns(FunctionExtensions.SQLCountOf(loggeduser.Columns.PRODUCTTYPE)).From<loggeduser>().Where.Column(loggeduser.Columns.PRODUCTTYPE)
 			.Equals.Value.EndQuery;
 
 		/// <summary>
 		/// Placeholders are product type, then the session to leave out. The caller must pass
 		/// values in that order.
 		/// </summary>
-		private static IQuery _otherLoggeduserForProductQuery = Select.Columns(FunctionExtensions.SQLCountOf(loggeduser.Columns.PRODUCTTYPE)).From<loggeduser>().Where(loggeduser.Columns.PRODUCTTYPE)
-			.Equals.Value.And(loggeduser.Columns.SESSIONID)
+		private static IQuery _otherLoggeduserForProductQuery = Select.Columns(FunctionExtensions.SQLCountOf(loggeduser.Columns.PRODUCTTYPE)).From<loggeduser>().Where.Column(loggeduser.Columns.PRODUCTTYPE)
+			.Equals.Value.And.Column(loggeduser.Columns.SESSIONID)
 			.NotEquals.Value.EndQuery;
 
-		private static IQuery _userLicenseUsageQuery = Select.Columns(FunctionExtensions.SQLCountOf(loggeduser.Columns.PRODUCTTYPE)).From<loggeduser>().Where(loggeduser.Columns.PRODUCTTYPE)
-			.Equals.Value.And(loggeduser.Columns.USERNUM)
+		private static IQuery _userLicenseUsageQuery = Select.Columns(FunctionExtensions.SQLCountOf(loggeduser.Columns.PRODUCTTYPE)).From<loggeduser>().Where.Column(loggeduser.Columns.PRODUCTTYPE)
+			.Equals.Value.And.Column(loggeduser.Columns.USERNUM)
 			.Equals.Value.EndQuery;
 
 		private static IQuery _getAllProductsQuery = Select.From<productsold>().OrderAscendingBy.Column(productsold.Columns.PRODUCTTYPE).EndQuery;
@@ -82,76 +82,76 @@ namespace Meldanix.Core.Infrastructure
 		/// Stamps LASTUSED on a named assignment, keyed by user and product.
 		/// </summary>
 		private static IModifierQuery _updateNamedAndWorkstationLastUsedTimesIsNamed = Update<userxlicense>.Set.Column(userxlicense.Columns.LASTUSED).Equals.Value.Where.Column(userxlicense.Columns.USERNUM)
-			.Equals.Value.And(userxlicense.Columns.PRODUCTTYPE)
+			.Equals.Value.And.Column(userxlicense.Columns.PRODUCTTYPE)
 			.Equals.Value.EndQuery;
 
 		/// <summary>
 		/// Stamps LASTUSED on a workstation registration, keyed by workstation and product.
 		/// </summary>
 		private static IModifierQuery _updateNamedAndWorkstationLastUsedTimes = Update<regusersproducts>.Set.Column(regusersproducts.Columns.LASTUSED).Equals.Value.Where.Column(regusersproducts.Columns.REGISTERNUM)
-			.Equals.Value.And(regusersproducts.Columns.PRODUCTTYPE)
+			.Equals.Value.And.Column(regusersproducts.Columns.PRODUCTTYPE)
 			.Equals.Value.EndQuery;
 
-		private static IQuery _findLoggedUserQuery = Select.From<loggeduser>().Where(loggeduser.Columns.USERNUM).Equals.Value.And(loggeduser.Columns.REGISTERNUM)
-			.Equals.Value.And(loggeduser.Columns.TERMINALSESSIONID)
-			.Equals.Value.And(loggeduser.Columns.PRODUCTTYPE)
+		private static IQuery _findLoggedUserQuery = Select.From<loggeduser>().Where.Column(loggeduser.Columns.USERNUM).Equals.Value.And.Column(loggeduser.Columns.REGISTERNUM)
+			.Equals.Value.And.Column(loggeduser.Columns.TERMINALSESSIONID)
+			.Equals.Value.And.Column(loggeduser.Columns.PRODUCTTYPE)
 			.Equals.Value.EndQuery;
 
-		private static IQuery _findLoggedUserBySessionGuidQuery = Select.From<loggeduser>().Where(loggeduser.Columns.USERNUM).Equals.Value.And(loggeduser.Columns.PRODUCTTYPE)
-			.Equals.Value.And(loggeduser.Columns.SESSIONGUID)
+		private static IQuery _findLoggedUserBySessionGuidQuery = Select.From<loggeduser>().Where.Column(loggeduser.Columns.USERNUM).Equals.Value.And.Column(loggeduser.Columns.PRODUCTTYPE)
+			.Equals.Value.And.Column(loggeduser.Columns.SESSIONGUID)
 			.Equals.Value.EndQuery;
 
-		private static IQuery _getCheckinValueForLoggedUserQuery = Select.Columns(loggeduser.Columns.CHECKIN).From<loggeduser>().Where(loggeduser.Columns.SESSIONID).Equals.Value.And(loggeduser.Columns.PRODUCTTYPE)
+		private static IQuery _getCheckinValueForLoggedUserQuery = Select.Columns(loggeduser.Columns.CHECKIN).From<loggeduser>().Where.Column(loggeduser.Columns.SESSIONID).Equals.Value.And.Column(loggeduser.Columns.PRODUCTTYPE)
 			.Equals.Value.EndQuery;
 
 		private static IModifierQuery _updateLoggedUser = Update<loggeduser>.Set.Column(loggeduser.Columns.CHECKIN).Equals.Value.Column(loggeduser.Columns.HEARTBEAT).Equals.Value.Where.Column(loggeduser.Columns.SESSIONID)
-			.Equals.Value.And(loggeduser.Columns.PRODUCTTYPE)
+			.Equals.Value.And.Column(loggeduser.Columns.PRODUCTTYPE)
 			.Equals.Value.EndQuery;
 
-		private static IQuery _getProductQuery = Select.From<productsold>().Where(productsold.Columns.PRODUCTTYPE).Equals.Value.EndQuery;
+		private static IQuery _getProductQuery = Select.From<productsold>().Where.Column(productsold.Columns.PRODUCTTYPE).Equals.Value.EndQuery;
 
-		private static IQuery _getSumOfRegisteredWorkstationProductsQuery = Select.Columns(FunctionExtensions.SQLSumOf(regusersproducts.Columns.NUMUNITS)).From<regusersproducts>().Where(regusersproducts.Columns.PRODUCTTYPE)
+		private static IQuery _getSumOfRegisteredWorkstationProductsQuery = Select.Columns(FunctionExtensions.SQLSumOf(regusersproducts.Columns.NUMUNITS)).From<regusersproducts>().Where.Column(regusersproducts.Columns.PRODUCTTYPE)
 			.Equals.Value.EndQuery;
 
-		private static IQuery _getCountOfRegisteredWorkstationProductsQuery = Select.Columns(FunctionExtensions.SQLCountOf(regusersproducts.Columns.PRODUCTTYPE)).From<regusersproducts>().Where(regusersproducts.Columns.PRODUCTTYPE)
+		private static IQuery _getCountOfRegisteredWorkstationProductsQuery = Select.Columns(FunctionExtensions.SQLCountOf(regusersproducts.Columns.PRODUCTTYPE)).From<regusersproducts>().Where.Column(regusersproducts.Columns.PRODUCTTYPE)
 			.Equals.Value.EndQuery;
 
 		/// <summary>
 		/// The second placeholder is the terminal session to leave out. The caller passes zero, so
 		/// only rows with a nonzero terminal session are counted.
 		/// </summary>
-		private static IQuery _findCountOfLoggedUsersForWorkstationAndProductQuery = Select.Columns(FunctionExtensions.SQLCountOf(loggeduser.Columns.PRODUCTTYPE)).From<loggeduser>().Where(loggeduser.Columns.REGISTERNUM)
-			.Equals.Value.And(loggeduser.Columns.TERMINALSESSIONID)
-			.NotEquals.Value.And(loggeduser.Columns.PRODUCTTYPE)
+		private static IQuery _findCountOfLoggedUsersForWorkstationAndProductQuery = Select.Columns(FunctionExtensions.SQLCountOf(loggeduser.Columns.PRODUCTTYPE)).From<loggeduser>().Where.Column(loggeduser.Columns.REGISTERNUM)
+			.Equals.Value.And.Column(loggeduser.Columns.TERMINALSESSIONID)
+			.NotEquals.Value.And.Column(loggeduser.Columns.PRODUCTTYPE)
 			.Equals.Value.EndQuery;
 
-		private static IQuery _getCountOfRegisteredWorkstationProductsForWorkstationQuery = Select.Columns(FunctionExtensions.SQLCountOf(regusersproducts.Columns.PRODUCTTYPE)).From<regusersproducts>().Where(regusersproducts.Columns.REGISTERNUM)
-			.Equals.Value.And(regusersproducts.Columns.PRODUCTTYPE)
+		private static IQuery _getCountOfRegisteredWorkstationProductsForWorkstationQuery = Select.Columns(FunctionExtensions.SQLCountOf(regusersproducts.Columns.PRODUCTTYPE)).From<regusersproducts>().Where.Column(regusersproducts.Columns.REGISTERNUM)
+			.Equals.Value.And.Column(regusersproducts.Columns.PRODUCTTYPE)
 			.Equals.Value.EndQuery;
 
 		/// <summary>
 		/// Sums NUMUNITS over every workstation except the given one. Placeholders are workstation,
 		/// then product.
 		/// </summary>
-		private static IQuery _getSumOfRegisteredWorkstationProductsForAllOtherWorkstationsQuery = Select.Columns(FunctionExtensions.SQLSumOf(regusersproducts.Columns.NUMUNITS)).From<regusersproducts>().Where(regusersproducts.Columns.REGISTERNUM)
-			.NotEquals.Value.And(regusersproducts.Columns.PRODUCTTYPE)
+		private static IQuery _getSumOfRegisteredWorkstationProductsForAllOtherWorkstationsQuery = Select.Columns(FunctionExtensions.SQLSumOf(regusersproducts.Columns.NUMUNITS)).From<regusersproducts>().Where.Column(regusersproducts.Columns.REGISTERNUM)
+			.NotEquals.Value.And.Column(regusersproducts.Columns.PRODUCTTYPE)
 			.Equals.Value.EndQuery;
 
-		private static IQuery _getCountOfRegisteredWorkstationProductsForAllOtherWorkstationsQuery = Select.Columns(FunctionExtensions.SQLCountOf(regusersproducts.Columns.PRODUCTTYPE)).From<regusersproducts>().Where(regusersproducts.Columns.REGISTERNUM)
-			.NotEquals.Value.And(regusersproducts.Columns.PRODUCTTYPE)
+		private static IQuery _getCountOfRegisteredWorkstationProductsForAllOtherWorkstationsQuery = Select.Columns(FunctionExtensions.SQLCountOf(regusersproducts.Columns.PRODUCTTYPE)).From<regusersproducts>().Where.Column(regusersproducts.Columns.REGISTERNUM)
+			.NotEquals.Value.And.Column(regusersproducts.Columns.PRODUCTTYPE)
 			.Equals.Value.EndQuery;
 
-		private static IModifierQuery<regusersproducts> _deleteProductForWorkstationQuery = Delete<regusersproducts>.Where.Column(regusersproducts.Columns.REGISTERNUM).Equals.Value.And(regusersproducts.Columns.PRODUCTTYPE)
+		private static IModifierQuery<regusersproducts> _deleteProductForWorkstationQuery = Delete<regusersproducts>.Where.Column(regusersproducts.Columns.REGISTERNUM).Equals.Value.And.Column(regusersproducts.Columns.PRODUCTTYPE)
 			.Equals.Value.EndQuery;
 
-		private static IQuery _getAllRegisteredProductForWorkstationQuery = Select.From<regusersproducts>().Where(regusersproducts.Columns.REGISTERNUM).Equals.Value.EndQuery;
+		private static IQuery _getAllRegisteredProductForWorkstationQuery = Select.From<regusersproducts>().Where.Column(regusersproducts.Columns.REGISTERNUM).Equals.Value.EndQuery;
 
 		/// <summary>
 		/// Deletes a product's rows only when both CHECKIN and HEARTBEAT are older than the cutoff.
 		/// A fresh value in either column keeps the row.
 		/// </summary>
-		private static IModifierQuery<loggeduser> _cleanOutZombiesQuery = Delete<loggeduser>.Where.Column(loggeduser.Columns.PRODUCTTYPE).Equals.Value.And(loggeduser.Columns.CHECKIN)
-			.LessThan.Value.And(loggeduser.Columns.HEARTBEAT)
+		private static IModifierQuery<loggeduser> _cleanOutZombiesQuery = Delete<loggeduser>.Where.Column(loggeduser.Columns.PRODUCTTYPE).Equals.Value.And.Column(loggeduser.Columns.CHECKIN)
+			.LessThan.Value.And.Column(loggeduser.Columns.HEARTBEAT)
 			.LessThan.Value.EndQuery;
 
 		/// <summary>
@@ -160,11 +160,11 @@ namespace Meldanix.Core.Infrastructure
 		/// second removes any row whose heartbeat is strictly before the second cutoff. Parameters
 		/// are product, cutoff, product, cutoff.
 		/// </summary>
-		private static IModifierQuery<loggeduser> _cleanOutZombiesAndTombstonesQuery = Delete<loggeduser>.Where.BeginScope.Column(loggeduser.Columns.PRODUCTTYPE).Equals.Value.And(loggeduser.Columns.CHECKIN)
+		private static IModifierQuery<loggeduser> _cleanOutZombiesAndTombstonesQuery = Delete<loggeduser>.Where.BeginScope.Column(loggeduser.Columns.PRODUCTTYPE).Equals.Value.And.Column(loggeduser.Columns.CHECKIN)
 			.Equals.ConstantValue(0L)
-			.And(loggeduser.Columns.HEARTBEAT)
+			.And.Column(loggeduser.Columns.HEARTBEAT)
 			.LessThanEquals.Value.EndScope.Or.BeginScope.Column(loggeduser.Columns.PRODUCTTYPE)
-			.Equals.Value.And(loggeduser.Columns.HEARTBEAT)
+			.Equals.Value.And.Column(loggeduser.Columns.HEARTBEAT)
 			.LessThan.Value.EndScope.EndQuery;
 
 		/// <summary>
@@ -177,35 +177,35 @@ namespace Meldanix.Core.Infrastructure
 		/// Counts only application rows with APPNUM above zero. Rows numbered zero or below are not
 		/// counted.
 		/// </summary>
-		private static IQuery _getCountOfApplicationCopies = Select.Columns(FunctionExtensions.SQLCountOf(application.Columns.APPNUM)).From<application>().Where(application.Columns.APPNUM)
+		private static IQuery _getCountOfApplicationCopies = Select.Columns(FunctionExtensions.SQLCountOf(application.Columns.APPNUM)).From<application>().Where.Column(application.Columns.APPNUM)
 			.GreaterThan.ConstantValue(0L)
 			.EndQuery;
 
-		private static IQuery _licenseAffinityQuery = Select.From<licenseaffinity>().Where(licenseaffinity.Columns.USERGROUPNUM).Equals.Value.EndQuery;
+		private static IQuery _licenseAffinityQuery = Select.From<licenseaffinity>().Where.Column(licenseaffinity.Columns.USERGROUPNUM).Equals.Value.EndQuery;
 
 		/// <summary>
 		/// Six product placeholders are joined by OR inside one scope, so the user, workstation and
 		/// session filters apply to every product alternative.
 		/// </summary>
-		private static IQuery _findAnyLoggedUserQueryForThickClient = Select.Columns(loggeduser.Columns.SESSIONID).From<loggeduser>().Where(loggeduser.Columns.USERNUM)
-			.Equals.Value.And(loggeduser.Columns.REGISTERNUM)
-			.Equals.Value.And(loggeduser.Columns.SESSIONID)
-			.Equals.Value.And()
+		private static IQuery _findAnyLoggedUserQueryForThickClient = Select.Columns(loggeduser.Columns.SESSIONID).From<loggeduser>().Where.Column(loggeduser.Columns.USERNUM)
+			.Equals.Value.And.Column(loggeduser.Columns.REGISTERNUM)
+			.Equals.Value.And.Column(loggeduser.Columns.SESSIONID)
+			.Equals.Value.And
 			.BeginScope.Column(loggeduser.Columns.PRODUCTTYPE)
-			.Equals.Value.Or(loggeduser.Columns.PRODUCTTYPE)
-			.Equals.Value.Or(loggeduser.Columns.PRODUCTTYPE)
-			.Equals.Value.Or(loggeduser.Columns.PRODUCTTYPE)
-			.Equals.Value.Or(loggeduser.Columns.PRODUCTTYPE)
-			.Equals.Value.Or(loggeduser.Columns.PRODUCTTYPE)
+			.Equals.Value.Or.Column(loggeduser.Columns.PRODUCTTYPE)
+			.Equals.Value.Or.Column(loggeduser.Columns.PRODUCTTYPE)
+			.Equals.Value.Or.Column(loggeduser.Columns.PRODUCTTYPE)
+			.Equals.Value.Or.Column(loggeduser.Columns.PRODUCTTYPE)
+			.Equals.Value.Or.Column(loggeduser.Columns.PRODUCTTYPE)
 			.Equals.Value.EndScope.EndQuery;
 
-		private static IModifierQuery<userxlicense> _deleteNamedLicenseAssignment = Delete<userxlicense>.Where.Column(userxlicense.Columns.USERNUM).Equals.Value.And(userxlicense.Columns.PRODUCTTYPE)
+		private static IModifierQuery<userxlicense> _deleteNamedLicenseAssignment = Delete<userxlicense>.Where.Column(userxlicense.Columns.USERNUM).Equals.Value.And.Column(userxlicense.Columns.PRODUCTTYPE)
 			.Equals.Value.EndQuery;
 
 		private static IModifierQuery<userxlicense> _deleteAllNamedLicenseAssignmentsFromUser = Delete<userxlicense>.Where.Column(userxlicense.Columns.USERNUM).Equals.Value.EndQuery;
 
-		private static IQuery _loggeduserForProductAndWorkstationQuery = Select.Columns(FunctionExtensions.SQLCountOf(loggeduser.Columns.PRODUCTTYPE)).From<loggeduser>().Where(loggeduser.Columns.PRODUCTTYPE)
-			.Equals.Value.And(loggeduser.Columns.REGISTERNUM)
+		private static IQuery _loggeduserForProductAndWorkstationQuery = Select.Columns(FunctionExtensions.SQLCountOf(loggeduser.Columns.PRODUCTTYPE)).From<loggeduser>().Where.Column(loggeduser.Columns.PRODUCTTYPE)
+			.Equals.Value.And.Column(loggeduser.Columns.REGISTERNUM)
 			.Equals.Value.EndQuery;
 
 		/// <summary>
@@ -214,73 +214,73 @@ namespace Meldanix.Core.Infrastructure
 		/// ones.
 		/// </summary>
 		private static IQuery _getInUseButNotAssignedForWorkstation = Select.Columns(FunctionExtensions.SQLDistinctCountOf(loggeduser.Columns.REGISTERNUM)).From<loggeduser>().LeftOuterJoin<regusersproducts>()
-			.On(loggeduser.Columns.REGISTERNUM.Equals(regusersproducts.Columns.REGISTERNUM).And(loggeduser.Columns.PRODUCTTYPE.Equals(regusersproducts.Columns.PRODUCTTYPE)))
-			.Where(loggeduser.Columns.PRODUCTTYPE)
-			.Equals.Value.And(regusersproducts.Columns.REGISTERNUM)
+			.On.Column(loggeduser.Columns.REGISTERNUM).Equals.Column(regusersproducts.Columns.REGISTERNUM).And.Column(loggeduser.Columns.PRODUCTTYPE).Equals.Column(regusersproducts.Columns.PRODUCTTYPE)
+			.Where.Column(loggeduser.Columns.PRODUCTTYPE)
+			.Equals.Value.And.Column(regusersproducts.Columns.REGISTERNUM)
 			.Is.Null.EndQuery;
 
-		private static IQuery _getInUseNamedLicenseCountForOtherUsers = Select.Columns(FunctionExtensions.SQLDistinctCountOf(loggeduser.Columns.USERNUM)).From<loggeduser>().Where(loggeduser.Columns.USERNUM)
-			.NotEquals.Value.And(loggeduser.Columns.PRODUCTTYPE)
+		private static IQuery _getInUseNamedLicenseCountForOtherUsers = Select.Columns(FunctionExtensions.SQLDistinctCountOf(loggeduser.Columns.USERNUM)).From<loggeduser>().Where.Column(loggeduser.Columns.USERNUM)
+			.NotEquals.Value.And.Column(loggeduser.Columns.PRODUCTTYPE)
 			.Equals.Value.EndQuery;
 
 		/// <summary>
 		/// Same pattern for users: distinct users on the product with no named assignment for it.
 		/// </summary>
 		private static IQuery _getInUseLicenseCountForNamedLicense = Select.Columns(FunctionExtensions.SQLDistinctCountOf(loggeduser.Columns.USERNUM)).From<loggeduser>().LeftOuterJoin<userxlicense>()
-			.On(loggeduser.Columns.USERNUM.Equals(userxlicense.Columns.USERNUM).And(loggeduser.Columns.PRODUCTTYPE.Equals(userxlicense.Columns.PRODUCTTYPE)))
-			.Where(loggeduser.Columns.PRODUCTTYPE)
-			.Equals.Value.And(userxlicense.Columns.USERNUM)
+			.On.Column(loggeduser.Columns.USERNUM).Equals.Column(userxlicense.Columns.USERNUM).And.Column(loggeduser.Columns.PRODUCTTYPE).Equals.Column(userxlicense.Columns.PRODUCTTYPE)
+			.Where.Column(loggeduser.Columns.PRODUCTTYPE)
+			.Equals.Value.And.Column(userxlicense.Columns.USERNUM)
 			.Is.Null.EndQuery;
 
-		private static IQuery _currentNamedLicenseAssignmentCountForProductType = Select.Columns(FunctionExtensions.SQLCountOf(userxlicense.Columns.USERNUM)).From<userxlicense>().Where(userxlicense.Columns.PRODUCTTYPE).Equals.Value.EndQuery;
+		private static IQuery _currentNamedLicenseAssignmentCountForProductType = Select.Columns(FunctionExtensions.SQLCountOf(userxlicense.Columns.USERNUM)).From<userxlicense>().Where.Column(userxlicense.Columns.PRODUCTTYPE).Equals.Value.EndQuery;
 
 		/// <summary>
 		/// Product types reachable through any license list linked to any of the user's groups.
 		/// DISTINCT collapses types reached through several groups or lists.
 		/// </summary>
 		private static IQuery _getAutoAssignableLicensesForUser = Select.Distinct.Columns(licenseassignment.Columns.PRODUCTTYPE).From<licenseassignment>().InnerJoin<usergxlicenselist>()
-			.On(licenseassignment.Columns.LICENSELISTNUM.Equals(usergxlicenselist.Columns.LICENSELISTNUM))
+			.On.Column(licenseassignment.Columns.LICENSELISTNUM).Equals.Column(usergxlicenselist.Columns.LICENSELISTNUM)
 			.InnerJoin<userxusergroup>()
-			.On(usergxlicenselist.Columns.USERGROUPNUM.Equals(userxusergroup.Columns.USERGROUPNUM))
-			.Where(userxusergroup.Columns.USERNUM)
+			.On.Column(usergxlicenselist.Columns.USERGROUPNUM).Equals.Column(userxusergroup.Columns.USERGROUPNUM)
+			.Where.Column(userxusergroup.Columns.USERNUM)
 			.Equals.Value.EndQuery;
 
-		private static IQuery _getAllAssignedNamedLicensesForUserQuery = Select.From<userxlicense>().Where(userxlicense.Columns.USERNUM).Equals.Value.EndQuery;
+		private static IQuery _getAllAssignedNamedLicensesForUserQuery = Select.From<userxlicense>().Where.Column(userxlicense.Columns.USERNUM).Equals.Value.EndQuery;
 
-		private static IQuery _getAssignedNamedProductTypesQuery = Select.Columns(userxlicense.Columns.PRODUCTTYPE).From<userxlicense>().Where(userxlicense.Columns.USERNUM).Equals.Value.EndQuery;
+		private static IQuery _getAssignedNamedProductTypesQuery = Select.Columns(userxlicense.Columns.PRODUCTTYPE).From<userxlicense>().Where.Column(userxlicense.Columns.USERNUM).Equals.Value.EndQuery;
 
-		private static IQuery _getNamedProductAssignmentsForUserAndProductTypeQuery = Select.From<userxlicense>().Where(userxlicense.Columns.USERNUM)
-			.Equals.Value.And(userxlicense.Columns.PRODUCTTYPE)
+		private static IQuery _getNamedProductAssignmentsForUserAndProductTypeQuery = Select.From<userxlicense>().Where.Column(userxlicense.Columns.USERNUM)
+			.Equals.Value.And.Column(userxlicense.Columns.PRODUCTTYPE)
 			.Equals.Value.EndQuery;
 
-		private static IQuery _findAnyLoggedUserQueryForProductTypeForCoreQuery = Select.Columns(loggeduser.Columns.SESSIONID).From<loggeduser>().Where(loggeduser.Columns.USERNUM).Equals.Value.And(loggeduser.Columns.REGISTERNUM)
-			.Equals.Value.And(loggeduser.Columns.PRODUCTTYPE)
+		private static IQuery _findAnyLoggedUserQueryForProductTypeForCoreQuery = Select.Columns(loggeduser.Columns.SESSIONID).From<loggeduser>().Where.Column(loggeduser.Columns.USERNUM).Equals.Value.And.Column(loggeduser.Columns.REGISTERNUM)
+			.Equals.Value.And.Column(loggeduser.Columns.PRODUCTTYPE)
 			.Equals.Value.EndQuery;
 
 		/// <summary>
 		/// Like the thick-client lookup, but without the session filter. The six product slots take
 		/// the arguments in the order the method passes them.
 		/// </summary>
-		private static IQuery _findAnyLoggedUserQueryForCoreQuery = Select.Columns(loggeduser.Columns.SESSIONID).From<loggeduser>().Where(loggeduser.Columns.USERNUM)
-			.Equals.Value.And(loggeduser.Columns.REGISTERNUM)
-			.Equals.Value.And()
+		private static IQuery _findAnyLoggedUserQueryForCoreQuery = Select.Columns(loggeduser.Columns.SESSIONID).From<loggeduser>().Where.Column(loggeduser.Columns.USERNUM)
+			.Equals.Value.And.Column(loggeduser.Columns.REGISTERNUM)
+			.Equals.Value.And
 			.BeginScope.Column(loggeduser.Columns.PRODUCTTYPE)
-			.Equals.Value.Or(loggeduser.Columns.PRODUCTTYPE)
-			.Equals.Value.Or(loggeduser.Columns.PRODUCTTYPE)
-			.Equals.Value.Or(loggeduser.Columns.PRODUCTTYPE)
-			.Equals.Value.Or(loggeduser.Columns.PRODUCTTYPE)
-			.Equals.Value.Or(loggeduser.Columns.PRODUCTTYPE)
+			.Equals.Value.Or.Column(loggeduser.Columns.PRODUCTTYPE)
+			.Equals.Value.Or.Column(loggeduser.Columns.PRODUCTTYPE)
+			.Equals.Value.Or.Column(loggeduser.Columns.PRODUCTTYPE)
+			.Equals.Value.Or.Column(loggeduser.Columns.PRODUCTTYPE)
+			.Equals.Value.Or.Column(loggeduser.Columns.PRODUCTTYPE)
 			.Equals.Value.EndScope.EndQuery;
 
 		/// <summary>
 		/// Grouped per product type by the query layer's aggregate handling. Rows with product type
 		/// 0 are left out of the usage figures.
 		/// </summary>
-		private static IQuery _licenseUsageQuery = Select.Columns(loggeduser.Columns.PRODUCTTYPE, FunctionExtensions.SQLCountOf(loggeduser.Columns.PRODUCTTYPE)).From<loggeduser>().Where(loggeduser.Columns.PRODUCTTYPE)
+		private static IQuery _licenseUsageQuery = Select.Columns(loggeduser.Columns.PRODUCTTYPE, FunctionExtensions.SQLCountOf(loggeduser.Columns.PRODUCTTYPE)).From<loggeduser>().Where.Column(loggeduser.Columns.PRODUCTTYPE)
 			.NotEquals.ConstantValue(0)
 			.EndQuery;
 
-		private static IQuery _getAcquiredLicensesBySessionIDQuery = Select.From<loggeduser>().Where(loggeduser.Columns.SESSIONID).Equals.Value.EndQuery;
+		private static IQuery _getAcquiredLicensesBySessionIDQuery = Select.From<loggeduser>().Where.Column(loggeduser.Columns.SESSIONID).Equals.Value.EndQuery;
 
 		internal LicenseContext(DatabaseContext context)
 		{
