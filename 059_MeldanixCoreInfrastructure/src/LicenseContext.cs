@@ -21,7 +21,7 @@ namespace Meldanix.Core.Infrastructure
 		/// </summary>
 		private static IQuery _getCurrentLicenseCountForUserGroups = Select.Columns(FunctionExtensions.SQLCountOf(loggeduser.Columns.USERNUM)).From<loggeduser>().InnerJoin<userxusergroup>().On.Column(loggeduser.Columns.USERNUM).Equals.Column(userxusergroup.Columns.USERNUM)
 			.InnerJoin<usergxproductsold>()
-			.On.Column(usergxproductsold.Columns.USERGROUPNUM).Equals.Column(usergxproductsold.Columns.USERGROUPNUM)
+			.On.Column(usergxproductsold.Columns.USERGROUPNUM).Equals.Column(userxusergroup.Columns.USERGROUPNUM)
 			.Where.Column(userxusergroup.Columns.USERGROUPNUM).In.Values
 			.And.Column(loggeduser.Columns.PRODUCTTYPE).Equals.Value
 			.EndQuery;
