@@ -111,6 +111,15 @@ namespace Meldanix.Core
             return tempResults;
         }
 
+        /// <summary>
+        /// A folder query is built from its state by <see cref="GenerateQuery"/>, as a document query is;
+        /// building it into a dynamic query is not supported.
+        /// </summary>
+        public override void GenerateDynamicQuery(DynamicQuery query)
+        {
+            throw new System.NotSupportedException();
+        }
+
         public override List<Meldanix.Data.ParameterInfo> GenerateQuery(System.Text.StringBuilder queryString)
         {
             // History is appended each time the query text is generated, so every execution or

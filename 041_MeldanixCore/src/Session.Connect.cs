@@ -117,7 +117,7 @@ namespace Meldanix.Core
             AuthenticationProperties.AccessToken accessToken = authProps.Token;
             if (accessToken != null)
             {
-                method = AuthenticationMethod.OnBaseAccessToken;
+                method = AuthenticationMethod.AccessToken;
                 return CoreAccessTokenManager.GetAccessToken(dataSourceName, accessToken.UID, accessToken.Usernum,
                     accessToken.Product, accessToken.TokenType);
             }

@@ -3,6 +3,7 @@ using Meldanix.Core.PageHandler.Context;
 using Meldanix.Core.PageHandler.Context.Interfaces;
 using Meldanix.Core.Text;
 using Meldanix.Drawing;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core
 {

@@ -8,6 +8,7 @@ using Meldanix.Core;
 using Meldanix.Core.Data;
 using FenteLor;
 using Meldanix.Common;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core
 {

@@ -3,7 +3,6 @@ using Meldanix.Data.Legacy;
 using Meldanix.Keywords;
 using Meldanix.Logging;
 using Meldanix.Types;
-using PQLLib;
 
 namespace Meldanix.Core
 {

@@ -10,6 +10,11 @@ namespace Meldanix
         /// </summary>
         Invalid = -1,
         /// <summary>
+        /// No product named: the licence manager picks the client product from the login's
+        /// classification. Negative, like Invalid, so it never collides with a real product code.
+        /// </summary>
+        None = -2,
+        /// <summary>
         /// Values are explicit and leave gaps (for example 5 to 10 and 12 to 15 are unused), so a
         /// new code must be given its own explicit value rather than relying on auto-increment.
         /// </summary>
