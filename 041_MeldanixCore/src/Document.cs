@@ -1,5 +1,6 @@
 using Meldanix.Authentication;
 using Meldanix.Common;
+using Guard = Meldanix.Common.Guard;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Data;
 using Meldanix.Common.Core.Keywords;
@@ -915,7 +916,7 @@ namespace Meldanix.Core
             Note note2 = Notes.Find(note.ID);
             if (note2 == null)
             {
-                note2 = Note.GetNotes(this, overrideFilterSecurity: false).Find(note.ID);
+                note2 = Note.GetNotes(this, secure: true).Find(note.ID);
                 if (note2 == null)
                 {
                     throw new ArgumentException("Note #" + note.ID + " not present on this document");
@@ -2444,7 +2445,7 @@ namespace Meldanix.Core
                 KeywordList keywordList = new KeywordList();
                 if (!DocumentType.AutoDisplayKeywordTypes.IsEmpty)
                 {
-                    foreach (Keyword keywordsInDisplayOrder in KeywordDisplayUtility.GetKeywordsInDisplayOrder(base.Session, this, DocumentType, createBlanks: false))
+                    foreach (Keyword keywordsInDisplayOrder in KeywordDisplayUtility.GetKeywordsInDisplayOrder(base.Session, this, DocumentType, returnHiddenKeywordTypes: false))
                     {
                         if (keywordsInDisplayOrder.KeywordType.AutoDisplay && !keywordsInDisplayOrder.Value.IsBlank)
                         {

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Text;
 using Meldanix.Common;
+using Guard = Meldanix.Common.Guard;
 using Meldanix.Common.Core;
 using Meldanix.Core.Audit;
 using Meldanix.Core.Data;

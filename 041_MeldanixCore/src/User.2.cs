@@ -4,6 +4,7 @@ using System.Security.Cryptography;
 using System.Text;
 using System.Collections.Generic;
 using Meldanix.Common;
+using Guard = Meldanix.Common.Guard;
 using Meldanix.Oem;
 using FenteLor;
 using Meldanix.Types.Emit;

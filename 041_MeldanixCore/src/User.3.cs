@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Meldanix.Authentication;
 using Meldanix.Common;
+using Guard = Meldanix.Common.Guard;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Data;
 using Meldanix.Configuration.ChangeRecorder;

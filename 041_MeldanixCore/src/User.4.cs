@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Security.Principal;
 
 using Meldanix.Common;
+using Guard = Meldanix.Common.Guard;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Data;
 using Meldanix.Common.Core.Keywords;

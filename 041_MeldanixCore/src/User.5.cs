@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Meldanix.Common;
+using Guard = Meldanix.Common.Guard;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Data;
 using Meldanix.Data.Legacy;
@@ -21,7 +22,7 @@ namespace Meldanix.Core
 
 		public partial class UserSettings
 		{
-            internal struct FlagEntry
+            internal class FlagEntry
             {
                 internal int column;
                 internal long flagValue;

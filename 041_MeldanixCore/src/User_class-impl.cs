@@ -189,7 +189,7 @@ namespace Meldanix.Core
             internal static PrintFormatList LoadAndGetUserPrintFormats(Session session, PrintFormatList globalPrintFormats)
             {
                 HashSet<long> l_printformatXUserIds = new HashSet<long>();
-                Core.Data.PrintFormatDataAccess dataAccess = Core.Data.PrintFormatDataAccessRegistry.Instance.GetService().Create(session.User.DataSourceName);
+                Core.Data.IPrintFormatDataAccess dataAccess = Core.Data.PrintFormatDataAccessRegistry.Instance.GetService().Create(session.User.DataSourceName);
                 IEnumerable<AggregateDataObject> l_printFormatAccessAggregate = dataAccess.GetPrintFormatAccessForUser(session.User.ID);
                 foreach (var l_printFormatXUserAggregate_lcl in l_printFormatAccessAggregate)
                 {
