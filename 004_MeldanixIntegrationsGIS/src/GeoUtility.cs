@@ -317,8 +317,8 @@ namespace Meldanix.Integrations.GIS
                                                     {
                                                         // If the date text does not parse, TryParse sets
                                                         // dDate to DateTime.MinValue, not to the
-                                                        // OnBaseEmptyTime value it was given first.
-                                                        DateTime dDate = OnBaseEmptyTime.Value;
+                                                        // BelviZaEmptyTime value it was given first.
+                                                        DateTime dDate = BelviZaEmptyTime.Value;
                                                         DateTime.TryParse(val, out dDate);
                                                         keyword.SetValue(dDate);
                                                     }

@@ -203,7 +203,7 @@ namespace Meldanix.Core.MedicalRecords
 				Type = ChartQueueType.Reanalysis,
 				AvailableTime = DateTime.Now,
 				EntryTime = DateTime.Now,
-				ExitTime = OnBaseEmptyTime.Value,
+				ExitTime = BelviZaEmptyTime.Value,
 				UserID = Session.User.ID,
 				Flags = 0
 			};
@@ -215,9 +215,9 @@ namespace Meldanix.Core.MedicalRecords
 				Session = Session,
 				ChartID = ID,
 				Status = ChartAnalysisStatus.Reanalysis,
-				DateAvailableToPhysician = OnBaseEmptyTime.Value,
-				DateAnalyzed = OnBaseEmptyTime.Value,
-				DateReanalyzed = OnBaseEmptyTime.Value,
+				DateAvailableToPhysician = BelviZaEmptyTime.Value,
+				DateAnalyzed = BelviZaEmptyTime.Value,
+				DateReanalyzed = BelviZaEmptyTime.Value,
 				DateAdded = DateTime.Now,
 				AnalystID = 0,
 				ReanalystID = 0,
@@ -290,7 +290,7 @@ namespace Meldanix.Core.MedicalRecords
 					Type = ChartQueueType.Coding,
 					AvailableTime = DateTime.Now,
 					EntryTime = DateTime.Now,
-					ExitTime = OnBaseEmptyTime.Value,
+					ExitTime = BelviZaEmptyTime.Value,
 					UserID = Session.User.ID,
 					Flags = 0
 				};
@@ -301,7 +301,7 @@ namespace Meldanix.Core.MedicalRecords
 				//changed to coding
 				chartAnalysis.Status = ChartAnalysisStatus.Coding;
 				chartAnalysis.DateAdded = DateTime.Now;
-				chartAnalysis.DateAnalyzed = OnBaseEmptyTime.Value;
+				chartAnalysis.DateAnalyzed = BelviZaEmptyTime.Value;
 				// Zero clears the analyst, so the chart re-enters coding with no one assigned.
 				chartAnalysis.AnalystID = 0; // new assignment
 				chartAnalysis.LogID = chartLog.ID;				
@@ -381,7 +381,7 @@ namespace Meldanix.Core.MedicalRecords
 					Type = ChartQueueType.Analysis,
 					AvailableTime = DateTime.Now,
 					EntryTime = DateTime.Now,
-					ExitTime = OnBaseEmptyTime.Value,
+					ExitTime = BelviZaEmptyTime.Value,
 					UserID = Session.User.ID,
 					Flags = 0
 				};

@@ -394,7 +394,7 @@ namespace Meldanix.Core.MedicalRecords
       if (value is DateTime)
       {
         DateTime utcTime = (DateTime)value;
-        if (utcTime.IsOnBaseNull())
+        if (utcTime.IsBelviZaNull())
         {
           return null;
         }

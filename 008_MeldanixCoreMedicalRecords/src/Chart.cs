@@ -770,7 +770,7 @@ namespace Meldanix.Core.MedicalRecords
                 // Only a discharge date that is set and not in the future, and an admit date that
                 // is set and not in the future, produce a count. Any other case returns -1, so -1
                 // means "not known yet", not "zero days".
-                if (!Meldanix.OnBaseEmptyTime.IsOnBaseNull(DischargeDate) && DischargeDate <= DateTime.Now && !Meldanix.OnBaseEmptyTime.IsOnBaseNull(AdmitDate) && AdmitDate <= DateTime.Now)
+                if (!Meldanix.BelviZaEmptyTime.IsBelviZaNull(DischargeDate) && DischargeDate <= DateTime.Now && !Meldanix.BelviZaEmptyTime.IsBelviZaNull(AdmitDate) && AdmitDate <= DateTime.Now)
                 {
                     // The admit date is cut to midnight and the discharge keeps its time of day,
                     // so any part of a calendar day counts as a whole day.
@@ -953,7 +953,7 @@ namespace Meldanix.Core.MedicalRecords
                 // ActivePeriod days of today, goes on to the status check. Anything older is
                 // inactive even when its status is not closed. Facility must resolve here, because
                 // a null Facility throws once a discharge date is set.
-                if (!(Meldanix.OnBaseEmptyTime.IsOnBaseNull(DischargeDate) || (this.DischargeDate.AddDays(this.Facility.ActivePeriod) >= DateTime.Today)))
+                if (!(Meldanix.BelviZaEmptyTime.IsBelviZaNull(DischargeDate) || (this.DischargeDate.AddDays(this.Facility.ActivePeriod) >= DateTime.Today)))
                 {
                     return false;
                 }
@@ -1146,7 +1146,7 @@ namespace Meldanix.Core.MedicalRecords
         {
             // A discharge date equal to the OnBase empty time means the patient has not been
             // discharged.
-            get { return !Meldanix.OnBaseEmptyTime.IsOnBaseNull(this.DischargeDate); }
+            get { return !Meldanix.BelviZaEmptyTime.IsBelviZaNull(this.DischargeDate); }
         }
 
         /// <summary>
@@ -1156,7 +1156,7 @@ namespace Meldanix.Core.MedicalRecords
         {
             // An admit date equal to the OnBase empty time means the patient has not been
             // admitted.
-            get { return !Meldanix.OnBaseEmptyTime.IsOnBaseNull(this.AdmitDate); }
+            get { return !Meldanix.BelviZaEmptyTime.IsBelviZaNull(this.AdmitDate); }
         }
 
         public string ChartAssigningAuthority

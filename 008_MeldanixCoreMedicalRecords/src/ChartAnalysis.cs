@@ -208,9 +208,9 @@ namespace Meldanix.Core.MedicalRecords
 			chartAnalysis.LogID = queueTransactionLog.ID;
 			chartAnalysis.DateAdded = DateTime.Now;
 			// Dates not yet reached hold the OnBase empty time rather than DateTime.MinValue.
-			chartAnalysis.DateAnalyzed = Meldanix.OnBaseEmptyTime.Value;
+			chartAnalysis.DateAnalyzed = Meldanix.BelviZaEmptyTime.Value;
 			chartAnalysis.DateAvailableToPhysician = DateTime.Now;
-			chartAnalysis.DateReanalyzed = Meldanix.OnBaseEmptyTime.Value;
+			chartAnalysis.DateReanalyzed = Meldanix.BelviZaEmptyTime.Value;
 			chartAnalysis.OpenDeficiencies = true;
 			chartAnalysis.ReanalystID = 0;
 			chartAnalysis.Status = status;

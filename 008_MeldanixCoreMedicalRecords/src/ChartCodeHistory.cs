@@ -52,7 +52,7 @@ namespace Meldanix.Core.MedicalRecords
                 // Either date set to the OnBase empty time gives "N/A". A negative or zero span
                 // reports all zeros; days over a day stay in the days part, e.g. 1.5 days gives "1
                 // days 12 hours 0 minutes".
-                if (!OnBaseEmptyTime.IsOnBaseNull(FinishDate) && !OnBaseEmptyTime.IsOnBaseNull(EntryDate))
+                if (!BelviZaEmptyTime.IsBelviZaNull(FinishDate) && !BelviZaEmptyTime.IsBelviZaNull(EntryDate))
                 {
                     int days = 0;
                     int hours = 0;
@@ -138,7 +138,7 @@ namespace Meldanix.Core.MedicalRecords
             get
             {
                 // An unset finish date (the OnBase empty time) means the step is still open.
-                if (FinishDate == OnBaseEmptyTime.Value)
+                if (FinishDate == BelviZaEmptyTime.Value)
                 {
                     return Meldanix.Common.MedicalRecords.ChartHistoryStatus.Open;
                 }

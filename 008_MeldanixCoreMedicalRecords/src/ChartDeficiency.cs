@@ -1365,16 +1365,16 @@ namespace Meldanix.Core.MedicalRecords
                 SessionObject = session,
                 Status = DeficiencyStatus.Pending,
                 DateAdded = System.DateTime.Now,
-                ProcedureDate = OnBaseEmptyTime.Value,
+                ProcedureDate = BelviZaEmptyTime.Value,
                 Type = synchDfcy.DeficiencyType,
                 ChartID = chartID,
                 DeficiencyMessage = message,
 
                 PhysicianCompletedID = 0,
-                PhysicianDecisionDate = OnBaseEmptyTime.Value,
+                PhysicianDecisionDate = BelviZaEmptyTime.Value,
                 ResidentCompletedID = 0,
-                ResidentDecisionDate = OnBaseEmptyTime.Value,
-                DateReanalyzed = OnBaseEmptyTime.Value,
+                ResidentDecisionDate = BelviZaEmptyTime.Value,
+                DateReanalyzed = BelviZaEmptyTime.Value,
                 RejectReason = string.Empty,
                 AnalystID = 0,
                 ReanalystID = 0,
@@ -1419,17 +1419,17 @@ namespace Meldanix.Core.MedicalRecords
                 SessionObject = session,
                 Status = DeficiencyStatus.Pending,
                 DateAdded = System.DateTime.Now,
-                ProcedureDate = OnBaseEmptyTime.Value,
+                ProcedureDate = BelviZaEmptyTime.Value,
                 Type = DeficiencyType.MissingInfoFax,
                 ChartID = chartID,
                 DeficiencyMessage = message,
                 DocumentTypeID = documentTypeID,
 
                 PhysicianCompletedID = 0,
-                PhysicianDecisionDate = OnBaseEmptyTime.Value,
+                PhysicianDecisionDate = BelviZaEmptyTime.Value,
                 ResidentCompletedID = 0,
-                ResidentDecisionDate = OnBaseEmptyTime.Value,
-                DateReanalyzed = OnBaseEmptyTime.Value,
+                ResidentDecisionDate = BelviZaEmptyTime.Value,
+                DateReanalyzed = BelviZaEmptyTime.Value,
                 RejectReason = string.Empty,
 
                 PhysicianAssignedID = physician.IsResident ? 0 : assignedPhysicianID,
@@ -1490,10 +1490,10 @@ namespace Meldanix.Core.MedicalRecords
                 DocumentTypeID = documentTypeID,
 
                 PhysicianCompletedID = 0,
-                PhysicianDecisionDate = OnBaseEmptyTime.Value,
+                PhysicianDecisionDate = BelviZaEmptyTime.Value,
                 ResidentCompletedID = 0,
-                ResidentDecisionDate = OnBaseEmptyTime.Value,
-                DateReanalyzed = OnBaseEmptyTime.Value,
+                ResidentDecisionDate = BelviZaEmptyTime.Value,
+                DateReanalyzed = BelviZaEmptyTime.Value,
                 RejectReason = string.Empty,
 
                 PhysicianAssignedID = physician.IsResident ? 0 : assignedPhysicianID,
@@ -1555,10 +1555,10 @@ namespace Meldanix.Core.MedicalRecords
                 DocumentTypeID = documentTypeID,
 
                 PhysicianCompletedID = 0,
-                PhysicianDecisionDate = OnBaseEmptyTime.Value,
+                PhysicianDecisionDate = BelviZaEmptyTime.Value,
                 ResidentCompletedID = 0,
-                ResidentDecisionDate = OnBaseEmptyTime.Value,
-                DateReanalyzed = OnBaseEmptyTime.Value,
+                ResidentDecisionDate = BelviZaEmptyTime.Value,
+                DateReanalyzed = BelviZaEmptyTime.Value,
                 RejectReason = string.Empty
             };
 
@@ -1797,10 +1797,10 @@ namespace Meldanix.Core.MedicalRecords
                 // Only rejected deficiencies are reset; other statuses are only logged as errors.
                 Status = DeficiencyStatus.Pending;
                 PhysicianCompletedID = 0;
-                PhysicianDecisionDate = OnBaseEmptyTime.Value;
+                PhysicianDecisionDate = BelviZaEmptyTime.Value;
 
                 ResidentCompletedID = 0;
-                ResidentDecisionDate = OnBaseEmptyTime.Value;
+                ResidentDecisionDate = BelviZaEmptyTime.Value;
                 Save();
 
                 // Each assignee with a positive ID is returned to the completion queue.
@@ -1846,10 +1846,10 @@ namespace Meldanix.Core.MedicalRecords
                 //reset these explicitly for the clone
                 cloned.Status = DeficiencyStatus.Pending;
                 cloned.PhysicianCompletedID = 0;
-                cloned.PhysicianDecisionDate = OnBaseEmptyTime.Value;
+                cloned.PhysicianDecisionDate = BelviZaEmptyTime.Value;
 
                 cloned.ResidentCompletedID = 0;
-                cloned.ResidentDecisionDate = OnBaseEmptyTime.Value;
+                cloned.ResidentDecisionDate = BelviZaEmptyTime.Value;
 
                 // When AutoAssignReanalyst is on, the clone keeps the source's ReanalystID; when
                 // it is off, the ID is cleared.
@@ -1905,7 +1905,7 @@ namespace Meldanix.Core.MedicalRecords
             if (statusChanged)
             {
                 PhysicianCompletedID = 0;
-                PhysicianDecisionDate = OnBaseEmptyTime.Value;
+                PhysicianDecisionDate = BelviZaEmptyTime.Value;
                 Status = DeficiencyStatus.Pending;
             }
 
@@ -2005,7 +2005,7 @@ namespace Meldanix.Core.MedicalRecords
                 chartQueueTransLog.Type = ChartQueueType.Completion;
                 chartQueueTransLog.AvailableTime = System.DateTime.Now;
                 chartQueueTransLog.EntryTime = System.DateTime.Now;
-                chartQueueTransLog.ExitTime = OnBaseEmptyTime.Value;
+                chartQueueTransLog.ExitTime = BelviZaEmptyTime.Value;
                 chartQueueTransLog.UserID = Session.User.ID;
                 chartQueueTransLog.Flags = 0;
 
@@ -2017,9 +2017,9 @@ namespace Meldanix.Core.MedicalRecords
                 newChartAnalysis.ChartID = ChartID;
                 newChartAnalysis.LogID = chartQueueTransLog.ID;
                 newChartAnalysis.DateAdded = System.DateTime.Now;
-                newChartAnalysis.DateAnalyzed = OnBaseEmptyTime.Value;
+                newChartAnalysis.DateAnalyzed = BelviZaEmptyTime.Value;
                 newChartAnalysis.DateAvailableToPhysician = System.DateTime.Now;
-                newChartAnalysis.DateReanalyzed = OnBaseEmptyTime.Value;
+                newChartAnalysis.DateReanalyzed = BelviZaEmptyTime.Value;
                 newChartAnalysis.OpenDeficiencies = true;
                 newChartAnalysis.PhysicianID = physicianAssignedID;
                 newChartAnalysis.ReanalystID = 0;
@@ -2111,9 +2111,9 @@ namespace Meldanix.Core.MedicalRecords
             if (resetRejectedDeficiency)
             {
                 PhysicianCompletedID = 0;
-                PhysicianDecisionDate = OnBaseEmptyTime.Value;
+                PhysicianDecisionDate = BelviZaEmptyTime.Value;
                 ResidentCompletedID = 0;
-                ResidentDecisionDate = OnBaseEmptyTime.Value;
+                ResidentDecisionDate = BelviZaEmptyTime.Value;
                 Status = DeficiencyStatus.Pending;
             }
 
@@ -2348,7 +2348,7 @@ namespace Meldanix.Core.MedicalRecords
             {
                 var date = (DateTime) value;
                 // The empty time sentinel is shown as an empty string, not as a date.
-                return OnBaseEmptyTime.IsOnBaseNull(date) ? string.Empty : date.ToString("d");
+                return BelviZaEmptyTime.IsBelviZaNull(date) ? string.Empty : date.ToString("d");
             }
 
             if (chartMetadataType == ChartMetaDataType.Stat)

@@ -100,7 +100,7 @@ namespace Meldanix.Core.MedicalRecords
                 bool result = false;
 
                 // Charts with no discharge date never match, whatever bounds are given.
-                if (chart.DischargeDate.IsOnBaseNull() == false)
+                if (chart.DischargeDate.IsBelviZaNull() == false)
                 {
                     if (fromDate != null && toDate != null)
                     {

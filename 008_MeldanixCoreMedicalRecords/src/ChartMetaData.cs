@@ -1591,7 +1591,7 @@ namespace Meldanix.Core.MedicalRecords
         {
             // The platform's empty date becomes an empty string instead of a formatted sentinel
             // date.
-            if (OnBaseEmptyTime.IsOnBaseNull(inputDateTime)) { return string.Empty; }
+            if (BelviZaEmptyTime.IsBelviZaNull(inputDateTime)) { return string.Empty; }
 
             var dateTimeFormat = keywordType != null && keywordType.IsDateTime ? DateTimeFormat.DateTime : DateTimeFormat.ShortDate;
             return DateTimeFormatUtility.ToString(inputDateTime, dateTimeFormat);

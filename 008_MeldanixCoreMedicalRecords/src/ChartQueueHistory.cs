@@ -33,9 +33,9 @@ namespace Meldanix.Core.MedicalRecords
 		/// Both times start as the empty-time marker, so a new instance with no exit time set
 		/// reports Active.
 		/// </summary>
-		private DateTime _entryTime = OnBaseEmptyTime.Value;
+		private DateTime _entryTime = BelviZaEmptyTime.Value;
 
-		private DateTime _exitTime = OnBaseEmptyTime.Value;
+		private DateTime _exitTime = BelviZaEmptyTime.Value;
 
 		private string _queueName = "";
 
@@ -113,10 +113,10 @@ namespace Meldanix.Core.MedicalRecords
 			get
 			{
 				// Either empty-time marker counts as "not yet exited": the transaction log uses
-				// OnBaseEmptyTime.Value and the workflow log may use WorkflowExitNullValue, so
+				// BelviZaEmptyTime.Value and the workflow log may use WorkflowExitNullValue, so
 				// both must map to Active.
-				if(this.ExitTime == OnBaseEmptyTime.Value
-				|| this.ExitTime == OnBaseEmptyTime.WorkflowExitNullValue)
+				if(this.ExitTime == BelviZaEmptyTime.Value
+				|| this.ExitTime == BelviZaEmptyTime.WorkflowExitNullValue)
 				{
 					return ChartHistoryStatus.Active;
 				}

@@ -238,7 +238,7 @@ namespace Meldanix.Core.MedicalRecords
 				Type = ChartQueueType.Completion,
 				AvailableTime = DateTime.Now,
 				EntryTime = DateTime.Now,
-				ExitTime = OnBaseEmptyTime.Value,
+				ExitTime = BelviZaEmptyTime.Value,
 				UserID = session.User.ID,
 				Flags = 0,
 			};

@@ -37,7 +37,7 @@ namespace Meldanix.Core.MedicalRecords
             // An end date other than the empty time is moved forward one day, so the stored bound
             // falls after the whole chosen day. For example, an end date at midnight on the 5th is
             // stored as midnight on the 6th.
-            if (toDate != OnBaseEmptyTime.Value) {
+            if (toDate != BelviZaEmptyTime.Value) {
                 toDate = toDate.AddDays(1);
             }
 
@@ -48,7 +48,7 @@ namespace Meldanix.Core.MedicalRecords
         public static void Add(Session session, long reviewQueueID, long chartID, DateTime fromDate, DateTime toDate) {
             // Same end-date adjustment as the list overload, so both overloads store the same
             // window.
-            if (toDate != OnBaseEmptyTime.Value) {
+            if (toDate != BelviZaEmptyTime.Value) {
                 toDate = toDate.AddDays(1);
             }
 

@@ -172,7 +172,7 @@ namespace Meldanix.Core.MedicalRecords
                                 {
                                     // Starts at the OnBase empty time so an unknown field number
                                     // leaves it empty and the check below rejects it.
-                                    var dateValue = OnBaseEmptyTime.Value;
+                                    var dateValue = BelviZaEmptyTime.Value;
                                     switch ((ChartMetaDataType)metadata.FieldNum)
                                     {
                                         case ChartMetaDataType.PatientDOB:
@@ -188,7 +188,7 @@ namespace Meldanix.Core.MedicalRecords
 
                                     // An empty chart date, such as a missing discharge date, does
                                     // not count as a result; the next rule is tried instead.
-                                    if (!dateValue.IsOnBaseNull())
+                                    if (!dateValue.IsBelviZaNull())
                                     {
                                         result = dateValue;
                                     }

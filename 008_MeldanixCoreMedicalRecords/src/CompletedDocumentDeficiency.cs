@@ -751,7 +751,7 @@ namespace Meldanix.Core.MedicalRecords
         {
             get
             {
-                return OnBaseEmptyTime.Value;
+                return BelviZaEmptyTime.Value;
             }
         }
 
@@ -763,7 +763,7 @@ namespace Meldanix.Core.MedicalRecords
         {
             get
             {
-                return OnBaseEmptyTime.Value;
+                return BelviZaEmptyTime.Value;
             }
         }
         #endregion

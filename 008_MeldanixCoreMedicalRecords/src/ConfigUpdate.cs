@@ -60,9 +60,9 @@ namespace Meldanix.Core.MedicalRecords
 			if ((object)found == null)
 			{
 				// When the table has no configupdate row, the value returned is
-				// OnBaseEmptyTime.Value rather than an exception, so callers can compare dates
+				// BelviZaEmptyTime.Value rather than an exception, so callers can compare dates
 				// without a null check.
-				return OnBaseEmptyTime.Value;
+				return BelviZaEmptyTime.Value;
 			}
 			else
 			{

@@ -40,8 +40,8 @@ namespace Meldanix.Core.MedicalRecords
         /// The admit and discharge dates start as the empty time value, not DateTime.MinValue,
         /// until filled from the virtual columns.
         /// </summary>
-        private DateTime _admitDate = Meldanix.OnBaseEmptyTime.Value;
-        private DateTime _dischargeDate = Meldanix.OnBaseEmptyTime.Value;
+        private DateTime _admitDate = Meldanix.BelviZaEmptyTime.Value;
+        private DateTime _dischargeDate = Meldanix.BelviZaEmptyTime.Value;
         private string _medrecNumber = string.Empty;
         private string _mpiNumber = string.Empty;
         private string _firstName = string.Empty;

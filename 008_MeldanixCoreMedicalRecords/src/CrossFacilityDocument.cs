@@ -41,7 +41,7 @@ namespace Meldanix.Core.MedicalRecords
 
         /// <summary>
         /// A null chart is replaced by a placeholder whose ID is -1 and whose dates are
-        /// OnBaseEmptyTime, so chart properties never dereference null.
+        /// BelviZaEmptyTime, so chart properties never dereference null.
         /// </summary>
         public CrossFacilityDocument(Document document, Chart chart)
         {
@@ -54,9 +54,9 @@ namespace Meldanix.Core.MedicalRecords
                 {
                     ID = -1L,
                     ChartIDNumber = string.Empty,
-                    AdmitDate = OnBaseEmptyTime.Value,
-                    DischargeDate = OnBaseEmptyTime.Value,
-                    HoldDate = OnBaseEmptyTime.Value
+                    AdmitDate = BelviZaEmptyTime.Value,
+                    DischargeDate = BelviZaEmptyTime.Value,
+                    HoldDate = BelviZaEmptyTime.Value
                 };
                 // Sets ID again after the initializer; the placeholder always ends with ID -1.
                 chart.ID = -1L;

@@ -633,11 +633,11 @@ namespace Meldanix.Core.MedicalRecords
                         deficiency.PhysicianCompletedID = 0;
                         // The resident keeps an existing decision date; only an empty one takes
                         // the physician's date, and the physician date is then emptied.
-                        if (OnBaseEmptyTime.IsOnBaseNull(deficiency.ResidentDecisionDate))
+                        if (BelviZaEmptyTime.IsBelviZaNull(deficiency.ResidentDecisionDate))
                         {
                             deficiency.ResidentDecisionDate = deficiency.PhysicianDecisionDate;
                         }
-                        deficiency.PhysicianDecisionDate = OnBaseEmptyTime.Value;
+                        deficiency.PhysicianDecisionDate = BelviZaEmptyTime.Value;
                     }
                     else
                     {

@@ -533,10 +533,10 @@ namespace Meldanix.Core.MedicalRecords
                     // entry with no due date, and "none" is shown. Any other value is converted
                     // from epoch time and formatted with ToShortDateString, which uses the current
                     // thread culture.
-                    string dueDateString = this.ExtraInfo2 == OnBaseEmptyTime.ToEpochTime(OnBaseEmptyTime.Value) ? Strings.GetString("STR_RC_NONE") : Utility.EpochToDateTime(this.ExtraInfo2).ToShortDateString();
+                    string dueDateString = this.ExtraInfo2 == BelviZaEmptyTime.ToEpochTime(BelviZaEmptyTime.Value) ? Strings.GetString("STR_RC_NONE") : Utility.EpochToDateTime(this.ExtraInfo2).ToShortDateString();
                     // The same sentinel in ExtraInfo3 means the entry has no removal date, and
                     // "always" is shown.
-                    string removalDateString = this.ExtraInfo3 == OnBaseEmptyTime.ToEpochTime(OnBaseEmptyTime.Value) ? Strings.GetString("STR_RC_ALWAYS") : Utility.EpochToDateTime(this.ExtraInfo3).ToShortDateString();
+                    string removalDateString = this.ExtraInfo3 == BelviZaEmptyTime.ToEpochTime(BelviZaEmptyTime.Value) ? Strings.GetString("STR_RC_ALWAYS") : Utility.EpochToDateTime(this.ExtraInfo3).ToShortDateString();
                     // Here the due date and removal date are passed as strings that are already
                     // formatted, not as numbers.
                     return FormatMessage(datasourceName, "STR_RC_MRLOG_CHARTADDEDTOREVIEWQUEUE", this.UserID, this.ChartID, this.ExtraInfo1, dueDateString, removalDateString);

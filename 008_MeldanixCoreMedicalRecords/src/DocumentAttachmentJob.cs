@@ -50,11 +50,11 @@ namespace Meldanix.Core.MedicalRecords
         /// Constructor to create an instance for a new job.
         /// </summary>
         public DocumentAttachmentJob(long taskID, long docTypeID, Meldanix.Common.MedicalRecords.DocumentAttachmentJobType jobType) :
-            this(0, taskID, docTypeID, jobType, Meldanix.Common.MedicalRecords.DocumentAttachmentJobStatus.mrDocAttachJobUnprocessed, 0, OnBaseEmptyTime.Value, OnBaseEmptyTime.Value, 0, 1, OnBaseEmptyTime.Value, OnBaseEmptyTime.Value)
+            this(0, taskID, docTypeID, jobType, Meldanix.Common.MedicalRecords.DocumentAttachmentJobStatus.mrDocAttachJobUnprocessed, 0, BelviZaEmptyTime.Value, BelviZaEmptyTime.Value, 0, 1, BelviZaEmptyTime.Value, BelviZaEmptyTime.Value)
         { }
 
         public DocumentAttachmentJob(long taskID, long docTypeID, Meldanix.Common.MedicalRecords.DocumentAttachmentJobType jobType, Meldanix.Common.MedicalRecords.DocumentAttachmentJobAttachmentMode attachMode, DateTime fromDate, DateTime toDate) :
-            this(0, taskID, docTypeID, jobType, Meldanix.Common.MedicalRecords.DocumentAttachmentJobStatus.mrDocAttachJobUnprocessed, 0, OnBaseEmptyTime.Value, OnBaseEmptyTime.Value, 0, 0, fromDate, toDate)
+            this(0, taskID, docTypeID, jobType, Meldanix.Common.MedicalRecords.DocumentAttachmentJobStatus.mrDocAttachJobUnprocessed, 0, BelviZaEmptyTime.Value, BelviZaEmptyTime.Value, 0, 0, fromDate, toDate)
         {
             // Must run after the chained constructor, because the mode is merged into the Flags
             // value it sets.

@@ -1034,7 +1034,7 @@ namespace Meldanix.Core.MedicalRecords
         {
             // Document deficiencies have no procedure date, so this always returns the sentinel
             // empty time rather than a real date.
-            get { return OnBaseEmptyTime.Value; }
+            get { return BelviZaEmptyTime.Value; }
         }
 
         /// <summary>
@@ -1227,7 +1227,7 @@ namespace Meldanix.Core.MedicalRecords
             if (MedicalSystemSettings.GetMedicalSystemSettings(Session.DataSourceName)
                                      .ForceSecondaryToSignBeforePhysician)
             {
-                if (!OnBaseEmptyTime.IsOnBaseNull(ResidentDecisionDate))
+                if (!BelviZaEmptyTime.IsBelviZaNull(ResidentDecisionDate))
                     return true;   //resident accepted
                 return false;
             }
@@ -1679,10 +1679,10 @@ namespace Meldanix.Core.MedicalRecords
                     NoteID = 0,
                     DeficiencyMessage = message,
                     PhysicianCompletedID = 0,
-                    PhysicianDecisionDate = OnBaseEmptyTime.Value,
+                    PhysicianDecisionDate = BelviZaEmptyTime.Value,
                     ResidentCompletedID = 0,
-                    ResidentDecisionDate = OnBaseEmptyTime.Value,
-                    DateReanalyzed = OnBaseEmptyTime.Value,
+                    ResidentDecisionDate = BelviZaEmptyTime.Value,
+                    DateReanalyzed = BelviZaEmptyTime.Value,
                     RejectReason = string.Empty,
                     PhysicianAssignedID = physician.IsResident ? 0 : assignedPhysicianID,
                     ResidentAssignedID = physician.IsResident ? assignedPhysicianID : 0
@@ -1899,10 +1899,10 @@ namespace Meldanix.Core.MedicalRecords
             deficiency.ResidentAssignedID = physician.IsResident ? assignedPhysicianID : 0;
 
             deficiency.PhysicianCompletedID = 0;
-            deficiency.PhysicianDecisionDate = OnBaseEmptyTime.Value;
+            deficiency.PhysicianDecisionDate = BelviZaEmptyTime.Value;
             deficiency.ResidentCompletedID = 0;
-            deficiency.ResidentDecisionDate = OnBaseEmptyTime.Value;
-            deficiency.DateReanalyzed = OnBaseEmptyTime.Value;
+            deficiency.ResidentDecisionDate = BelviZaEmptyTime.Value;
+            deficiency.DateReanalyzed = BelviZaEmptyTime.Value;
             deficiency.RejectReason = string.Empty;
             deficiency.Save();
             deficiency.LogCreated();
@@ -1958,10 +1958,10 @@ namespace Meldanix.Core.MedicalRecords
             deficiency.PhysicianAssignedID = assignedPhysicianID;
             deficiency.ResidentAssignedID = secondarySignerID;
             deficiency.PhysicianCompletedID = 0;
-            deficiency.PhysicianDecisionDate = OnBaseEmptyTime.Value;
+            deficiency.PhysicianDecisionDate = BelviZaEmptyTime.Value;
             deficiency.ResidentCompletedID = 0;
-            deficiency.ResidentDecisionDate = OnBaseEmptyTime.Value;
-            deficiency.DateReanalyzed = OnBaseEmptyTime.Value;
+            deficiency.ResidentDecisionDate = BelviZaEmptyTime.Value;
+            deficiency.DateReanalyzed = BelviZaEmptyTime.Value;
             deficiency.RejectReason = "";
             deficiency.Save();
             deficiency.LogCreated();
@@ -2098,10 +2098,10 @@ namespace Meldanix.Core.MedicalRecords
             deficiency.PhysicianAssignedID = physician.IsResident ? 0 : assignedPhysicianID;
             deficiency.ResidentAssignedID = physician.IsResident ? assignedPhysicianID : 0;
             deficiency.PhysicianCompletedID = 0;
-            deficiency.PhysicianDecisionDate = OnBaseEmptyTime.Value;
+            deficiency.PhysicianDecisionDate = BelviZaEmptyTime.Value;
             deficiency.ResidentCompletedID = 0;
-            deficiency.ResidentDecisionDate = OnBaseEmptyTime.Value;
-            deficiency.DateReanalyzed = OnBaseEmptyTime.Value;
+            deficiency.ResidentDecisionDate = BelviZaEmptyTime.Value;
+            deficiency.DateReanalyzed = BelviZaEmptyTime.Value;
             deficiency.RejectReason = "";
             deficiency.Save();
             deficiency.LogCreated();
@@ -2179,10 +2179,10 @@ namespace Meldanix.Core.MedicalRecords
             deficiency.PhysicianAssignedID = physician.IsResident ? 0 : assignedPhysicianID;
             deficiency.ResidentAssignedID = physician.IsResident ? assignedPhysicianID : 0;
             deficiency.PhysicianCompletedID = 0;
-            deficiency.PhysicianDecisionDate = OnBaseEmptyTime.Value;
+            deficiency.PhysicianDecisionDate = BelviZaEmptyTime.Value;
             deficiency.ResidentCompletedID = 0;
-            deficiency.ResidentDecisionDate = OnBaseEmptyTime.Value;
-            deficiency.DateReanalyzed = OnBaseEmptyTime.Value;
+            deficiency.ResidentDecisionDate = BelviZaEmptyTime.Value;
+            deficiency.DateReanalyzed = BelviZaEmptyTime.Value;
             deficiency.RejectReason = "";
             deficiency.Save();
             deficiency.LogCreated();
@@ -2293,10 +2293,10 @@ namespace Meldanix.Core.MedicalRecords
             deficiency.PhysicianAssignedID = assignedPhysicianID;
             deficiency.ResidentAssignedID = secondarySignerID;
             deficiency.PhysicianCompletedID = 0;
-            deficiency.PhysicianDecisionDate = OnBaseEmptyTime.Value;
+            deficiency.PhysicianDecisionDate = BelviZaEmptyTime.Value;
             deficiency.ResidentCompletedID = 0;
-            deficiency.ResidentDecisionDate = OnBaseEmptyTime.Value;
-            deficiency.DateReanalyzed = OnBaseEmptyTime.Value;
+            deficiency.ResidentDecisionDate = BelviZaEmptyTime.Value;
+            deficiency.DateReanalyzed = BelviZaEmptyTime.Value;
             deficiency.RejectReason = "";
             deficiency.Save();
             deficiency.LogCreated();
@@ -2354,10 +2354,10 @@ namespace Meldanix.Core.MedicalRecords
             deficiency.PhysicianAssignedID = physician.IsResident ? 0 : assignedPhysicianID;
             deficiency.ResidentAssignedID = physician.IsResident ? assignedPhysicianID : 0;
             deficiency.PhysicianCompletedID = 0;
-            deficiency.PhysicianDecisionDate = OnBaseEmptyTime.Value;
+            deficiency.PhysicianDecisionDate = BelviZaEmptyTime.Value;
             deficiency.ResidentCompletedID = 0;
-            deficiency.ResidentDecisionDate = OnBaseEmptyTime.Value;
-            deficiency.DateReanalyzed = OnBaseEmptyTime.Value;
+            deficiency.ResidentDecisionDate = BelviZaEmptyTime.Value;
+            deficiency.DateReanalyzed = BelviZaEmptyTime.Value;
             deficiency.RejectReason = "";
             deficiency.Save();
             deficiency.LogCreated();
@@ -2407,10 +2407,10 @@ namespace Meldanix.Core.MedicalRecords
             deficiency.ResidentAssignedID = physician.IsResident ? assignedPhysicianID : 0;
 
             deficiency.PhysicianCompletedID = 0;
-            deficiency.PhysicianDecisionDate = OnBaseEmptyTime.Value;
+            deficiency.PhysicianDecisionDate = BelviZaEmptyTime.Value;
             deficiency.ResidentCompletedID = 0;
-            deficiency.ResidentDecisionDate = OnBaseEmptyTime.Value;
-            deficiency.DateReanalyzed = OnBaseEmptyTime.Value;
+            deficiency.ResidentDecisionDate = BelviZaEmptyTime.Value;
+            deficiency.DateReanalyzed = BelviZaEmptyTime.Value;
             deficiency.RejectReason = "";
             deficiency.Save();
             deficiency.LogCreated();
@@ -2685,7 +2685,7 @@ namespace Meldanix.Core.MedicalRecords
             if (isCompletedToReject == true)
             {
                 PhysicianCompletedID = 0;
-                PhysicianDecisionDate = OnBaseEmptyTime.Value;
+                PhysicianDecisionDate = BelviZaEmptyTime.Value;
                 Status = DeficiencyStatus.Pending;
             }
 
@@ -2960,7 +2960,7 @@ namespace Meldanix.Core.MedicalRecords
                     queueTransLog.Type = ChartQueueType.Completion;
                     queueTransLog.AvailableTime = DateTime.Now;
                     queueTransLog.EntryTime = DateTime.Now;
-                    queueTransLog.ExitTime = OnBaseEmptyTime.Value;
+                    queueTransLog.ExitTime = BelviZaEmptyTime.Value;
                     queueTransLog.UserID = Session.User.ID;
                     queueTransLog.Flags = 0;
 
@@ -2971,9 +2971,9 @@ namespace Meldanix.Core.MedicalRecords
                     analysis.ChartID = ChartID;
                     analysis.LogID = queueTransLog.ID;
                     analysis.DateAdded = DateTime.Now;
-                    analysis.DateAnalyzed = OnBaseEmptyTime.Value;
+                    analysis.DateAnalyzed = BelviZaEmptyTime.Value;
                     analysis.DateAvailableToPhysician = DateTime.Now;
-                    analysis.DateReanalyzed = OnBaseEmptyTime.Value;
+                    analysis.DateReanalyzed = BelviZaEmptyTime.Value;
                     analysis.OpenDeficiencies = true;
                     analysis.PhysicianID = physicianID;
                     analysis.ReanalystID = 0;
@@ -3036,9 +3036,9 @@ namespace Meldanix.Core.MedicalRecords
 
                 Status = DeficiencyStatus.Pending;
                 PhysicianCompletedID = 0;
-                PhysicianDecisionDate = OnBaseEmptyTime.Value;
+                PhysicianDecisionDate = BelviZaEmptyTime.Value;
                 ResidentCompletedID = 0;
-                ResidentDecisionDate = OnBaseEmptyTime.Value;
+                ResidentDecisionDate = BelviZaEmptyTime.Value;
 
                 Save();
 
@@ -3183,9 +3183,9 @@ namespace Meldanix.Core.MedicalRecords
                 newDeficiency.ID = 0;
                 newDeficiency.Status = DeficiencyStatus.Pending;
                 newDeficiency.PhysicianCompletedID = 0;
-                newDeficiency.PhysicianDecisionDate = OnBaseEmptyTime.Value;
+                newDeficiency.PhysicianDecisionDate = BelviZaEmptyTime.Value;
                 newDeficiency.ResidentCompletedID = 0;
-                newDeficiency.ResidentDecisionDate = OnBaseEmptyTime.Value;
+                newDeficiency.ResidentDecisionDate = BelviZaEmptyTime.Value;
 
                 if (!MedicalSystemSettings.GetMedicalSystemSettings(Session.DataSourceName).AutoAssignReanalyst)
                 {
@@ -3314,9 +3314,9 @@ namespace Meldanix.Core.MedicalRecords
             if (deficencyResubmittedFromReject)
             {
                 PhysicianCompletedID = 0;
-                PhysicianDecisionDate = OnBaseEmptyTime.Value;
+                PhysicianDecisionDate = BelviZaEmptyTime.Value;
                 ResidentCompletedID = 0;
-                ResidentDecisionDate = OnBaseEmptyTime.Value;
+                ResidentDecisionDate = BelviZaEmptyTime.Value;
                 Status = DeficiencyStatus.Pending;
             }
 
@@ -3481,7 +3481,7 @@ namespace Meldanix.Core.MedicalRecords
             {
                 var dt = (DateTime)val;
                 // The sentinel empty time is shown as an empty string rather than a date.
-                if (OnBaseEmptyTime.IsOnBaseNull(dt))
+                if (BelviZaEmptyTime.IsBelviZaNull(dt))
                 {
                     return String.Empty;
                 }

@@ -453,10 +453,10 @@ namespace Meldanix.Core.MedicalRecords
 
                 if (_constraints.ContainsKey(ChartlessDocumentSearchField.DocumentDateFirst))
                 {
-                    first = OnBaseEmptyTime.FromEpochTime(long.Parse(_constraints[ChartlessDocumentSearchField.DocumentDateFirst]));
+                    first = BelviZaEmptyTime.FromEpochTime(long.Parse(_constraints[ChartlessDocumentSearchField.DocumentDateFirst]));
                     // The stored null-time value is treated like a missing bound, not as a real
                     // date.
-                    if (OnBaseEmptyTime.IsOnBaseNull(first))
+                    if (BelviZaEmptyTime.IsBelviZaNull(first))
                     {
                         first = DateTime.MinValue;
                     }
@@ -464,8 +464,8 @@ namespace Meldanix.Core.MedicalRecords
 
                 if (_constraints.ContainsKey(ChartlessDocumentSearchField.DocumentDateLast))
                 {
-                    last = OnBaseEmptyTime.FromEpochTime(long.Parse(_constraints[ChartlessDocumentSearchField.DocumentDateLast]));
-                    if (OnBaseEmptyTime.IsOnBaseNull(last))
+                    last = BelviZaEmptyTime.FromEpochTime(long.Parse(_constraints[ChartlessDocumentSearchField.DocumentDateLast]));
+                    if (BelviZaEmptyTime.IsBelviZaNull(last))
                     {
                         last = DateTime.MaxValue;
                     }

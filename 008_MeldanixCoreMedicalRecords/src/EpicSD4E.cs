@@ -171,11 +171,11 @@ namespace Meldanix.Core.MedicalRecords
 			deficiency.AnalystID = _coreSession.User.ID;
 			deficiency.PhysicianAssignedID = physicianID;
 			deficiency.PhysicianCompletedID = 0;
-			deficiency.PhysicianDecisionDate = Meldanix.OnBaseEmptyTime.Value;
+			deficiency.PhysicianDecisionDate = Meldanix.BelviZaEmptyTime.Value;
 			deficiency.ReanalystID = 0;
 			deficiency.ResidentCompletedID = 0;
-			deficiency.ResidentDecisionDate = Meldanix.OnBaseEmptyTime.Value;
-			deficiency.DateReanalyzed = Meldanix.OnBaseEmptyTime.Value;
+			deficiency.ResidentDecisionDate = Meldanix.BelviZaEmptyTime.Value;
+			deficiency.DateReanalyzed = Meldanix.BelviZaEmptyTime.Value;
 			deficiency.RejectReason = String.Empty;
 
 			if (deficiencyType == "Signature")
@@ -625,7 +625,7 @@ namespace Meldanix.Core.MedicalRecords
 			deficiency.PhysicianCompletedID = cspo.UserID;
 			deficiency.PhysicianDecisionDate = DateTime.Now;
 			deficiency.ResidentCompletedID = 0;
-			deficiency.ResidentDecisionDate = Meldanix.OnBaseEmptyTime.Value;
+			deficiency.ResidentDecisionDate = Meldanix.BelviZaEmptyTime.Value;
 			deficiency.Status = DeficiencyStatus.RejectedForRehabilitation;
 			deficiency.RejectReason = rejectReason;
 

@@ -301,7 +301,7 @@ namespace Meldanix.Core.MedicalRecords
         }
 
         /// <summary>
-        /// Returns null both for an unknown column and for a DateTime that IsOnBaseNull marks as
+        /// Returns null both for an unknown column and for a DateTime that IsBelviZaNull marks as
         /// empty, so callers cannot tell these cases apart.
         /// </summary>
         public string GetColumnValue( string columnName )
@@ -326,7 +326,7 @@ namespace Meldanix.Core.MedicalRecords
             {
                 DateTime dt = (DateTime)columnValue;
 
-                if( dt.IsOnBaseNull() )
+                if( dt.IsBelviZaNull() )
                 {
                     return null;
                 }

@@ -577,7 +577,7 @@ namespace Meldanix.Core.MedicalRecords
 				DateTime dt = (DateTime)value;
 				// The OnBase empty-date value becomes null rather than a formatted date. Other
 				// dates are formatted as date only, with no time.
-				if( OnBaseEmptyTime.IsOnBaseNull( dt ) )
+				if( BelviZaEmptyTime.IsBelviZaNull( dt ) )
 					return null;
 				else
 					return dt.ToString( DateTimeFormatUtility.GetDateFormatString( DateTimeFormat.DateOnly ) );

@@ -672,11 +672,11 @@ namespace Meldanix.Core.MedicalRecords
             def.PhysicianAssignedID = p.IsResident ? 0 : physicianID;
             def.ResidentAssignedID = p.IsResident ? physicianID : 0;
             def.PhysicianCompletedID = 0;
-            def.PhysicianDecisionDate = OnBaseEmptyTime.Value;
+            def.PhysicianDecisionDate = BelviZaEmptyTime.Value;
             def.ReanalystID = 0;
             def.ResidentCompletedID = 0;
-            def.ResidentDecisionDate = OnBaseEmptyTime.Value;
-            def.DateReanalyzed = OnBaseEmptyTime.Value;
+            def.ResidentDecisionDate = BelviZaEmptyTime.Value;
+            def.DateReanalyzed = BelviZaEmptyTime.Value;
             def.RejectReason = string.Empty;
             def.Flags = Meldanix.Common.FlagUtility.SetFlag(def.Flags, DocumentDeficiencyFlags.PhysicianQuery, true);
 

@@ -63,8 +63,8 @@ namespace Meldanix.Core.MedicalRecords
             status, 
             0,                      // Last Item ID Updated
             0,                      // Processed Count
-            OnBaseEmptyTime.Value,  // Start time
-            OnBaseEmptyTime.Value,  // End time
+            BelviZaEmptyTime.Value,  // Start time
+            BelviZaEmptyTime.Value,  // End time
             0,                      // Elapsed time
             0)                      // Flags
             

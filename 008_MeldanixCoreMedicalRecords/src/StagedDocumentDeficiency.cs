@@ -525,7 +525,7 @@ namespace Meldanix.Core.MedicalRecords
         /// <summary>
         /// Gets the date this document was created.
         /// </summary>
-        public DateTime ProcedureDate => OnBaseEmptyTime.Value;
+        public DateTime ProcedureDate => BelviZaEmptyTime.Value;
 
         /// <summary>
         /// Gets if deficiency is a physician query 

@@ -136,7 +136,7 @@ namespace Meldanix.Core.MedicalRecords
             XmlNode dischargeDate = parentXmlDoc.CreateElement("DischargeDate");
             // A discharge date equal to the platform's empty-time value is written as an empty
             // element rather than as that sentinel date.
-            if (OnBaseEmptyTime.IsOnBaseNull(chart.DischargeDate))
+            if (BelviZaEmptyTime.IsBelviZaNull(chart.DischargeDate))
             {
                 dischargeDate.InnerText = "";
             }
@@ -372,7 +372,7 @@ namespace Meldanix.Core.MedicalRecords
             chartNode.AppendChild(admitDate);
 
             XmlNode dischargeDate = parentXmlDoc.CreateElement("DischargeDate");
-            if (OnBaseEmptyTime.IsOnBaseNull(chart.DischargeDate))
+            if (BelviZaEmptyTime.IsBelviZaNull(chart.DischargeDate))
             {
                 dischargeDate.InnerText = "";
             }

@@ -462,8 +462,8 @@ namespace Meldanix.Integrations.EISWorkflowMessaging
                         workerpoolnum = task.workerpoolnum,
                         schedulenum = schedule.schedulenum,
                         jobstatus = (long)SchedulerJobStatus.Successful,
-                        latestexecutionstart = OnBaseEmptyTime.Value,
-                        latestexecutionend = OnBaseEmptyTime.Value,
+                        latestexecutionstart = BelviZaEmptyTime.Value,
+                        latestexecutionend = BelviZaEmptyTime.Value,
                         nextexecutionstart = GetUTCDatabaseTime(),
                         lastheartbeat = GetUTCDatabaseTime()
                     };
@@ -644,7 +644,7 @@ namespace Meldanix.Integrations.EISWorkflowMessaging
         internal void UpdateMessageItemsCompleted()
         {
             DateTime dtNow = DataSource.GetDataSourceTime(_dataSourceName);
-            DateTime emptyTime = OnBaseEmptyTime.Value;
+            DateTime emptyTime = BelviZaEmptyTime.Value;
             // The order of parameters follows the query: first the new completed date, then the
             // empty time to match.
             _updateCompletedMessages.Execute( NewDataOperation(), dtNow, emptyTime);
@@ -654,7 +654,7 @@ namespace Meldanix.Integrations.EISWorkflowMessaging
         {
             DateTime dtNow = DataSource.GetDataSourceTime(_dataSourceName);
             EISMessageItemList msgItems = new EISMessageItemList();
-            DateTime dbNullTime = OnBaseEmptyTime.Value;
+            DateTime dbNullTime = BelviZaEmptyTime.Value;
             DynamicQuery query = new DynamicQuery();
             query.Add(Meldanix.Data.DynamicQuery.Select.From<eismsgitem>().End);
 

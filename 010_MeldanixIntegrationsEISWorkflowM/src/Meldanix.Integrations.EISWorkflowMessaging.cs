@@ -63,7 +63,7 @@ where  wrkitem.contentnum is null and msgitem.completeddate = ?";
             List<global::Meldanix.Data.ParameterInfo> paramList = new List<global::Meldanix.Data.ParameterInfo>();
             // Placeholders are positional, so this list must match the '?' markers one for one and
             // in order. This query has exactly one.
-            paramList.Add(new global::Meldanix.Data.ParameterInfo(global::Meldanix.Data.DataType.Date, 0, global::Meldanix.OnBaseEmptyTime.Value));
+            paramList.Add(new global::Meldanix.Data.ParameterInfo(global::Meldanix.Data.DataType.Date, 0, global::Meldanix.BelviZaEmptyTime.Value));
             global::Meldanix.Data.Legacy.CompiledOperation co = new global::Meldanix.Data.Legacy.CompiledOperation(sqlText.ToString(), paramList);
             return this.GetDataRows(queryEngineDataAccess, co, session, args);
         }
@@ -182,7 +182,7 @@ namespace Meldanix.Integrations.EISWorkflowMessaging
             // This first parameter always binds to "completeddate != ?" in the live-table branch.
             // It must come before the range bounds, because that placeholder appears earlier in
             // both query texts.
-            paramList.Add(new global::Meldanix.Data.ParameterInfo(global::Meldanix.Data.DataType.Date, 0, global::Meldanix.OnBaseEmptyTime.Value));
+            paramList.Add(new global::Meldanix.Data.ParameterInfo(global::Meldanix.Data.DataType.Date, 0, global::Meldanix.BelviZaEmptyTime.Value));
             // The two range bounds are added only when a range was chosen. The builders add
             // "BETWEEN ? AND ?" under the same null check, so the parameter count always matches
             // the placeholder count.

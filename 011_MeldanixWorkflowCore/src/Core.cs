@@ -378,7 +378,7 @@ namespace Meldanix.Workflow.Core
 				// with other rows.
 				EntryTime = session.DataSourceName.GetDataSourceTime().NormalizedDateTime;
 
-				ExitTime = OnBaseEmptyTime.Value;
+				ExitTime = BelviZaEmptyTime.Value;
 			}
 
 			/// <summary>

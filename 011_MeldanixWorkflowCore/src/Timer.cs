@@ -198,7 +198,7 @@ public class Timer : CoreDataObjectContainerDataSourceBased<lctimer>, ITimer, IC
 		}
 	}
 
-	internal bool HasEverExecuted => !OnBaseEmptyTime.IsOnBaseNull(base.dataObject.lastexecuted);
+	internal bool HasEverExecuted => !BelviZaEmptyTime.IsBelviZaNull(base.dataObject.lastexecuted);
 
 	internal long UpdateDisplayAfter
 	{

@@ -569,7 +569,7 @@ namespace Meldanix.Core.Configuration.Repository {
             if (timestampMap.TryGetValue(idPair, out timestampObj)) {
                 // The empty-time value marks an unknown creation date, so created info is set only
                 // for a real date while last-modified is always copied.
-                if (timestampObj.createddate != OnBaseEmptyTime.Value) {
+                if (timestampObj.createddate != BelviZaEmptyTime.Value) {
                     itemData.SetCreatedInfo(timestampObj.createddate, timestampObj.createdusernum);
                 }
                 itemData.SetLastModifiedInfo(timestampObj.lastmodifieddate, timestampObj.lastmodifiedusernum);

@@ -264,7 +264,7 @@ namespace Meldanix.Core.Healthcare
                 case Tag.Value.DeceasedDate:
                     // A deceased date holding the OnBase null sentinel renders as empty instead of
                     // as that sentinel date.
-                    return OnBaseEmptyTime.IsOnBaseNull(patient.DeceasedDate) ? string.Empty : patient.DeceasedDate.ToString("d");
+                    return BelviZaEmptyTime.IsBelviZaNull(patient.DeceasedDate) ? string.Empty : patient.DeceasedDate.ToString("d");
                 case Tag.Value.Email:
                     return getContactInfo(patient.ContactInfo, ContactInfoType.Email);
                 case Tag.Value.FirstName:

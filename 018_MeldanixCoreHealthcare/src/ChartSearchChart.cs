@@ -232,17 +232,17 @@ namespace Meldanix.Core.Healthcare
                     int result;
                     // The empty date always sorts before any real date in ascending order, and
                     // after it in descending order.
-                    if (OnBaseEmptyTime.IsOnBaseNull(leftDateTime) && OnBaseEmptyTime.IsOnBaseNull(rightDateTime))
+                    if (BelviZaEmptyTime.IsBelviZaNull(leftDateTime) && BelviZaEmptyTime.IsBelviZaNull(rightDateTime))
                     {
                         // They are equal
                         result = 0;
                     }
-                    else if (OnBaseEmptyTime.IsOnBaseNull(leftDateTime))
+                    else if (BelviZaEmptyTime.IsBelviZaNull(leftDateTime))
                     {
                         // left is lower than the right
                         result = -1;
                     }
-                    else if (OnBaseEmptyTime.IsOnBaseNull(rightDateTime))
+                    else if (BelviZaEmptyTime.IsBelviZaNull(rightDateTime))
                     {
                         // left is higher than the right
                         result = 1;
@@ -276,7 +276,7 @@ namespace Meldanix.Core.Healthcare
             if (typeof(DateTime) == type)
             {
                 var date = (DateTime) value;
-                if (OnBaseEmptyTime.IsOnBaseNull(date))
+                if (BelviZaEmptyTime.IsBelviZaNull(date))
                 {
                     return string.Empty;
                 }

@@ -153,7 +153,7 @@ namespace Meldanix.Core.Healthcare
         }
 
         /// <summary>
-        /// Dates that IsOnBaseNull reports as null display as an empty string; other dates use the
+        /// Dates that IsBelviZaNull reports as null display as an empty string; other dates use the
         /// short date pattern. Non-date values go through Convert.ToString, which turns null into
         /// an empty string.
         /// </summary>
@@ -166,7 +166,7 @@ namespace Meldanix.Core.Healthcare
                 // Only valid when getChartMetadataValue returns a DateTime for every type whose
                 // GetDataType is DateTime.
                 DateTime dateValue = (DateTime)value;
-                return dateValue.IsOnBaseNull() ? string.Empty : dateValue.ToString("d");
+                return dateValue.IsBelviZaNull() ? string.Empty : dateValue.ToString("d");
             }
             else
             {

@@ -109,7 +109,7 @@ namespace Meldanix.Core.Healthcare
         }
 
         /// <summary>
-        /// Dates that IsOnBaseNull reports as null display as an empty string; other dates use the
+        /// Dates that IsBelviZaNull reports as null display as an empty string; other dates use the
         /// short date pattern.
         /// </summary>
         public string GetChartMetadataValueForDisplay(ChartMetaDataType chartMetadataType)
@@ -119,7 +119,7 @@ namespace Meldanix.Core.Healthcare
             if (typeof(DateTime) == dataType)
             {
                 DateTime dateValue = (DateTime)value;
-                return dateValue.IsOnBaseNull() ? string.Empty : dateValue.ToString("d");
+                return dateValue.IsBelviZaNull() ? string.Empty : dateValue.ToString("d");
             }
             else
             {

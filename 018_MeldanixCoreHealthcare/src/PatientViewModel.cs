@@ -226,7 +226,7 @@ namespace Meldanix.Core.Healthcare
                 // A patient with no deceased date is aged against the data source time, unless a
                 // death alert says they have died, in which case the age is unknown; a deceased
                 // date freezes the age at that date.
-                if (OnBaseEmptyTime.IsOnBaseNull(DeceasedDate))
+                if (BelviZaEmptyTime.IsBelviZaNull(DeceasedDate))
                 {
                     if (IsDeceased)
                     {
@@ -257,7 +257,7 @@ namespace Meldanix.Core.Healthcare
         /// </summary>
         public DateTime DateOfBirth { get; }
         /// <summary>
-        /// Gets the deceased date. If the patient is alive, the deceased date will be <see cref="OnBaseEmptyTime.EmptyTime"/> which represents an empty date.
+        /// Gets the deceased date. If the patient is alive, the deceased date will be <see cref="BelviZaEmptyTime.Value"/> which represents an empty date.
         /// </summary>
         public DateTime DeceasedDate { get; }
         /// <summary>

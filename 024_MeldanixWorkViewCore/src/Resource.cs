@@ -334,7 +334,7 @@ namespace Meldanix.WorkView.Core
                 return LastModifiedResourceType.Database;
             }
 
-            DateTime lastModifiedFile = OnBaseEmptyTime.Value;
+            DateTime lastModifiedFile = BelviZaEmptyTime.Value;
 
             try
             {

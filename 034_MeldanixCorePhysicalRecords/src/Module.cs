@@ -135,7 +135,7 @@ namespace Meldanix.Core.PhysicalRecords
             checkOutStatus.Status = CheckOutStatusType.CheckedOut;
             checkOutStatus.Reason = request.Reason;
             checkOutStatus.CurrentLocationId = request.DeliveryMethodId;
-            checkOutStatus.CheckInDate = OnBaseEmptyTime.Value;
+            checkOutStatus.CheckInDate = BelviZaEmptyTime.Value;
 
             DataAccess dataAccess = new DataAccess(_session);
 

@@ -339,7 +339,7 @@ namespace Meldanix.Core.PhysicalRecords
 
             // The check-in date is set to the platform's empty-time value and the check-in user to
             // 0, marking the checkout as still open. checkIn later overwrites both.
-            checkout.SetValue("datecheckedin", OnBaseEmptyTime.Value);
+            checkout.SetValue("datecheckedin", BelviZaEmptyTime.Value);
             checkout.SetValue("checkinusernum", 0);
             checkout.Save();
 

@@ -966,9 +966,9 @@ namespace Meldanix.Core
 
                 // Release, effective and superseded dates start as the empty time marker; only the
                 // revision date is set, from the data source clock.
-                revnote.releasedate = OnBaseEmptyTime.Value;
-                revnote.effectivedate = OnBaseEmptyTime.Value;
-                revnote.supercededdate = OnBaseEmptyTime.Value;
+                revnote.releasedate = BelviZaEmptyTime.Value;
+                revnote.effectivedate = BelviZaEmptyTime.Value;
+                revnote.supercededdate = BelviZaEmptyTime.Value;
                 revnote.docrevdate = DataSource.GetDataSourceTime(Session.DataSourceName);
 
                 //insert it

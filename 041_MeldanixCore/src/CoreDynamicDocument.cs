@@ -3179,7 +3179,7 @@ namespace Meldanix.Core
 					resolveDate = startOfYear.AddDays(yearday - 1);
 					// A date equal to the empty-time value counts as failure, so the fallback
 					// parse is tried.
-					returnValue = !Meldanix.OnBaseEmptyTime.IsOnBaseNull(resolveDate);
+					returnValue = !Meldanix.BelviZaEmptyTime.IsBelviZaNull(resolveDate);
 				}
 				else if (yearday == 0)
 				{
@@ -3195,7 +3195,7 @@ namespace Meldanix.Core
 						success = false;
 					}
 
-					returnValue = success ? !Meldanix.OnBaseEmptyTime.IsOnBaseNull(resolveDate) : false;
+					returnValue = success ? !Meldanix.BelviZaEmptyTime.IsBelviZaNull(resolveDate) : false;
 				}
 			}
 

@@ -389,9 +389,9 @@ namespace Meldanix.Core
             // to keep them. Absent dates are stored as the empty-time value, not null.
             docTrackStatusInfo.DocumentID = (document != null) ? document.ID : 0;
             docTrackStatusInfo.DocumentStatus = complianceData.ItemStatus;
-            docTrackStatusInfo.DocumentDueDate = complianceData.DueDate ?? Meldanix.OnBaseEmptyTime.Value;
-            docTrackStatusInfo.DocumentWarningDate = complianceData.WarningDate ?? Meldanix.OnBaseEmptyTime.Value;
-            docTrackStatusInfo.DocumentExpirationDate = complianceData.ExpirationDate ?? Meldanix.OnBaseEmptyTime.Value;
+            docTrackStatusInfo.DocumentDueDate = complianceData.DueDate ?? Meldanix.BelviZaEmptyTime.Value;
+            docTrackStatusInfo.DocumentWarningDate = complianceData.WarningDate ?? Meldanix.BelviZaEmptyTime.Value;
+            docTrackStatusInfo.DocumentExpirationDate = complianceData.ExpirationDate ?? Meldanix.BelviZaEmptyTime.Value;
             docTrackStatusInfo.SaveDocTrackStatusInfo();
 
             // Only real documents get the status keyword; placeholder rows have nothing to write

@@ -33,8 +33,8 @@ namespace Meldanix.Core
             return new DocTrackDetail
             {
                 FolderID = folder.ID,
-                LastInteractionDate = OnBaseEmptyTime.Value,
-                FollowUpDate = OnBaseEmptyTime.Value,
+                LastInteractionDate = BelviZaEmptyTime.Value,
+                FollowUpDate = BelviZaEmptyTime.Value,
                 UserID = 0,
                 ComplianceStatus = DocTrackStatus.Started,
                 ActiveStatus = DocTrackActiveStatus.Active,

@@ -77,7 +77,7 @@ namespace Meldanix.Core
             SubactionNum = Convert.ToInt64(eventType) & 0xFFFF;
 
             // An empty time leaves AfterDate unset, so no date filter applies.
-            if(Meldanix.OnBaseEmptyTime.IsOnBaseNull(afterDate) == false)
+            if(Meldanix.BelviZaEmptyTime.IsBelviZaNull(afterDate) == false)
                 AfterDate = afterDate;
         }
 
@@ -94,7 +94,7 @@ namespace Meldanix.Core
             ActionNum = Convert.ToInt64(eventType) >> 16;
             SubactionNum = Convert.ToInt64(eventType) & 0xFFFF;
 
-            if (Meldanix.OnBaseEmptyTime.IsOnBaseNull(afterDate) == false)
+            if (Meldanix.BelviZaEmptyTime.IsBelviZaNull(afterDate) == false)
                 AfterDate = afterDate;
         }
 

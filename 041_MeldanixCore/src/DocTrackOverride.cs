@@ -46,7 +46,7 @@ namespace Meldanix.Core
                 this.ExpirationPeriod = 0L;
                 this.WarningPeriod = 0L;
                 this.ExpirationCycle = DocTrackExpirationCycleType.NONE;
-                this.ExpirationMonthDay = OnBaseEmptyTime.Value;
+                this.ExpirationMonthDay = BelviZaEmptyTime.Value;
                 this.ExpirationType = DocTrackExpirationType.NONE;
                 LogDocTrackItem.ExpirationOverrideRemoved entry = AuditEntry.NewEntry<LogDocTrackItem.ExpirationOverrideRemoved>(session);
                 entry.FolderID = childFolder.ParentFolderID;
@@ -63,7 +63,7 @@ namespace Meldanix.Core
         public static DocTrackOverride CreateDocTrackOverride(string datasourceName, Folder folder, long documentTypeID) =>
             new DocTrackOverride { 
                 FolderID = folder.ID, DocumentTypeID = documentTypeID, NumTracked = 1L, OptionalTracking = false, IsDocumentDueDateOverridden = false, IsDocumentExpirationOverridden = false, DuePeriod = 0L, ExpirationPeriod = 0L, 
-                WarningPeriod = 0L, ExpirationCycle = DocTrackExpirationCycleType.NONE, ExpirationMonthDay = OnBaseEmptyTime.Value, ExpirationType = DocTrackExpirationType.NONE, DataSourceName = datasourceName
+                WarningPeriod = 0L, ExpirationCycle = DocTrackExpirationCycleType.NONE, ExpirationMonthDay = BelviZaEmptyTime.Value, ExpirationType = DocTrackExpirationType.NONE, DataSourceName = datasourceName
             };
 
         public void DeleteDocTrackOverride()

@@ -103,7 +103,7 @@ namespace Meldanix.Core
                         }
                         // A date equal to the empty-time marker means no date was recorded, so the
                         // line is omitted.
-                        if (!Meldanix.OnBaseEmptyTime.IsOnBaseNull(exception.CreateDate))
+                        if (!Meldanix.BelviZaEmptyTime.IsBelviZaNull(exception.CreateDate))
                         {
                             reportBuilder.AppendFormat("{0}: {1}\n", Meldanix.Localization.Strings.GetString("STR_RC_DATEADDED", new object[0]), exception.CreateDate);
                             this._lineCount++;

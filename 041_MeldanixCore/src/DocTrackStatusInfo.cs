@@ -158,9 +158,9 @@ namespace Meldanix.Core
                 Institution = folder.ParentFolder.Institution,
                 ParentFolderTypeID = folder.FolderType.ParentFolderTypeID,
                 DocumentStatus = Meldanix.Common.Core.DocTrackItemStatus.None,
-                DocumentDueDate = Meldanix.OnBaseEmptyTime.Value,
-                DocumentWarningDate = Meldanix.OnBaseEmptyTime.Value,
-                DocumentExpirationDate = Meldanix.OnBaseEmptyTime.Value,
+                DocumentDueDate = Meldanix.BelviZaEmptyTime.Value,
+                DocumentWarningDate = Meldanix.BelviZaEmptyTime.Value,
+                DocumentExpirationDate = Meldanix.BelviZaEmptyTime.Value,
                 DataSourceName = datasourceName
             };
             return info;
@@ -227,7 +227,7 @@ namespace Meldanix.Core
             {
                 return incompleteList.Min<DocTrackStatusInfo, DateTime>(info => info.DocumentDueDate);
             }
-            return Meldanix.OnBaseEmptyTime.Value;
+            return Meldanix.BelviZaEmptyTime.Value;
         }
 
         /// <summary>
@@ -302,7 +302,7 @@ namespace Meldanix.Core
         /// </summary>
         public static bool IsDocTrackingNullDate(DateTime dt)
         {
-            return (dt.Date == Meldanix.OnBaseEmptyTime.Value.Date);
+            return (dt.Date == Meldanix.BelviZaEmptyTime.Value.Date);
         }
 
         public void SaveDocTrackStatusInfo()

@@ -87,9 +87,9 @@ namespace Meldanix.Core
 					{
 						dateVal = ((IKeywordValue<DateTime>)fieldValue).Value;
 					}
-					// A date that IsOnBaseNull reports as the null marker is stored as null, so it
+					// A date that IsBelviZaNull reports as the null marker is stored as null, so it
 					// displays as an empty string instead of a real date.
-					if(dateVal.IsOnBaseNull() == false)
+					if(dateVal.IsBelviZaNull() == false)
 					{
 						_value = dateVal;
 					}

@@ -614,7 +614,7 @@ namespace Meldanix.Core
             bool queryUsingDateCriteria = false;
             // Date filtering is used only when the folder type has date filter flags set and the
             // folder's end date is not the data source's empty time value.
-            if (folderType.FilterByDateFlags != 0 && !OnBaseEmptyTime.IsOnBaseNull(folder.EndDate))
+            if (folderType.FilterByDateFlags != 0 && !BelviZaEmptyTime.IsBelviZaNull(folder.EndDate))
             {
                 queryUsingDateCriteria = true;
             }

@@ -2043,8 +2043,8 @@ namespace Meldanix.Core
 
             // When the folder type defines no date range, the empty time is stored. The D3, D4 and
             // D5 name tokens test for this value.
-            dataObject.startdate = filterByStartDate ?? Meldanix.OnBaseEmptyTime.Value;
-            dataObject.enddate = filterByEndDate ?? Meldanix.OnBaseEmptyTime.Value;
+            dataObject.startdate = filterByStartDate ?? Meldanix.BelviZaEmptyTime.Value;
+            dataObject.enddate = filterByEndDate ?? Meldanix.BelviZaEmptyTime.Value;
         }
 		#endregion
         
@@ -2603,7 +2603,7 @@ namespace Meldanix.Core
                 case "D3": // Folder date range start date, if it exists.
                     // The empty time marks an unset range date, and such a date expands to an
                     // empty string.
-                    if (dataObject.startdate != Meldanix.OnBaseEmptyTime.Value)
+                    if (dataObject.startdate != Meldanix.BelviZaEmptyTime.Value)
                     {
                         val = DateTimeFormatUtility.ToString(CultureInfo.CurrentCulture, StartDate, DateTimeFormat.mmddyy);
                     }
@@ -2613,7 +2613,7 @@ namespace Meldanix.Core
                     }
                     break;
                 case "D4": // Folder date range end date, if it exists.
-                    if (dataObject.enddate != Meldanix.OnBaseEmptyTime.Value)
+                    if (dataObject.enddate != Meldanix.BelviZaEmptyTime.Value)
                     {
                         val = DateTimeFormatUtility.ToString(CultureInfo.CurrentCulture, EndDate, DateTimeFormat.mmddyy);
                     }
@@ -2625,7 +2625,7 @@ namespace Meldanix.Core
                 case "D5": // Date range string as per FilterBy options.
                     // Without a range start, the creation date stands in for the date range
                     // string.
-                    val = FolderType.DateRangeString((dataObject.startdate == Meldanix.OnBaseEmptyTime.Value) ? FolderCreateDate : dataObject.startdate, FolderType.FilterByDateFlags);
+                    val = FolderType.DateRangeString((dataObject.startdate == Meldanix.BelviZaEmptyTime.Value) ? FolderCreateDate : dataObject.startdate, FolderType.FilterByDateFlags);
                     break;
                 case "<D1": // Real-time folder created date.
                     val = AutoNameUtility.HandleRealTimeDates(options.RealTimeOption, FolderCreateDate);

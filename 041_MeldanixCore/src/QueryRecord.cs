@@ -553,7 +553,7 @@ namespace Meldanix.Core
                         {
                             if (kt.DataType == KeywordDataType.Date || kt.DataType == KeywordDataType.SmartCombo)
                             {
-                                if (rawObject != null && OnBaseEmptyTime.IsOnBaseNull((DateTime)rawObject))
+                                if (rawObject != null && BelviZaEmptyTime.IsBelviZaNull((DateTime)rawObject))
                                 {
                                     k.SetBlank();
                                 }

@@ -19,7 +19,7 @@ namespace Meldanix.Core
         /// Seeded once per process from the current epoch time; Random is not thread-safe and this
         /// instance is shared.
         /// </summary>
-        private static Random _rand = new Random(Convert.ToInt32(OnBaseEmptyTime.ToEpochTime(DateTime.Now)));
+        private static Random _rand = new Random(Convert.ToInt32(BelviZaEmptyTime.ToEpochTime(DateTime.Now)));
 
         private Workstation _workstation;
 
@@ -131,12 +131,12 @@ namespace Meldanix.Core
                 && dataObject.producttype != -1
                 && dataObject.numunits > 0
                 && dataObject.registerstamp > 0
-                && !OnBaseEmptyTime.IsOnBaseNull(dataObject.registerdate))
+                && !BelviZaEmptyTime.IsBelviZaNull(dataObject.registerdate))
             {
                 // We want minute precision, as the DateTime that gets stored in the rdms is truncated to minute level
                 // We don't want truncate the incoming value first as the DateTime variable can be off of the DataSource
                 // But the DataSource will always store a minute precision DateTime
-                TimeSpan registerDateWithPrecision = dataObject.registerdate - OnBaseEmptyTime.Value;
+                TimeSpan registerDateWithPrecision = dataObject.registerdate - BelviZaEmptyTime.Value;
 
                 var sysProps = SystemProperties.GetSystemProperties(DataSourceName);
 

@@ -1632,7 +1632,7 @@ namespace Meldanix.Core
 			{
 				// On reindex, the dynamic retention expiration date is reset to the empty time
 				// value.
-				DateTime docExpirationDate = Meldanix.OnBaseEmptyTime.Value;
+				DateTime docExpirationDate = Meldanix.BelviZaEmptyTime.Value;
 				document.SetDynamicRetentionExpirationDate(docExpirationDate);
 			}
 

@@ -392,9 +392,9 @@ namespace Meldanix.Core
 				user.dataObject.userpassword = Converters.ConvertToBase16String(bits);
 
 				//Create defaults...
-				user.dataObject.lastlogon = OnBaseEmptyTime.Value;
-				user.dataObject.pinlastchanged = OnBaseEmptyTime.Value;
-				user.dataObject.pinlastentered = OnBaseEmptyTime.Value;
+				user.dataObject.lastlogon = BelviZaEmptyTime.Value;
+				user.dataObject.pinlastchanged = BelviZaEmptyTime.Value;
+				user.dataObject.pinlastentered = BelviZaEmptyTime.Value;
 				user.dataObject.badpincount = 0;
 				user.dataObject.lastpwchange = DataSource.GetDataSourceTime(datasource);
 				user.dataObject.pinhash = string.Empty;
@@ -1001,7 +1001,7 @@ namespace Meldanix.Core
 				{
 					BadLoginCount = 0;
 					LockoutReason = AccountLockoutReason.ACCTLOCKOUT_NONE;
-					LockoutTime = OnBaseEmptyTime.Value;
+					LockoutTime = BelviZaEmptyTime.Value;
 				}
 			}
 		}
@@ -1230,7 +1230,7 @@ namespace Meldanix.Core
 			// The institution comes from the caller, not from the template.
 			newUser.dataObject.institution = institutionID;
 			//Init empty times
-			newUser.dataObject.lastlogon = OnBaseEmptyTime.Value;
+			newUser.dataObject.lastlogon = BelviZaEmptyTime.Value;
 			newUser.dataObject.lastpwchange = DataSource.GetDataSourceTime(session.DataSourceName);
 		}
 	}

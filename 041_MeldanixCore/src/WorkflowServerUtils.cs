@@ -760,7 +760,7 @@ namespace Meldanix.Core
                 {
                     // The empty time is passed as the lock expiration when releasing the user's
                     // ownership of items in the queue.
-                    DateTime lockExpiration = Meldanix.OnBaseEmptyTime.Value;
+                    DateTime lockExpiration = Meldanix.BelviZaEmptyTime.Value;
                     da.RemoveOwnership(queue.statenum, userID, lockExpiration);
                 }
             }

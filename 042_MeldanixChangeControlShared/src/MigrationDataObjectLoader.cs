@@ -46,7 +46,7 @@ namespace Meldanix.ChangeControl.Shared
             if (value == null || (value is string && StringUtils.IsNullOrEmpty(value as string)) )
             {
                 // Null or empty values map to the base empty time instead of failing to convert.
-                return OnBaseEmptyTime.Value;
+                return BelviZaEmptyTime.Value;
             }
             return Convert.ToDateTime(value, CultureInfo.InvariantCulture);
         }

@@ -106,7 +106,7 @@ namespace Meldanix.Core.DataAccessAdapter
         public SystemNotificationList GetActiveSystemNotificationsForUser(long userID)
         {
             // The time passed as "now" is the product's empty-time value, not the clock.
-            DateTime now = Meldanix.OnBaseEmptyTime.Value;
+            DateTime now = Meldanix.BelviZaEmptyTime.Value;
             var dataObjects = _context.GetActiveSystemNotificationsForUser(userID, now, _lastQueriedNotificationId);
             SystemNotificationList systemNotifications = new SystemNotificationList();
             foreach (var d in dataObjects)

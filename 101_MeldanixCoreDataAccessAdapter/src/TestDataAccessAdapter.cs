@@ -298,7 +298,7 @@ namespace Meldanix.Core.DataAccessAdapter
             {
                 rgdocument doc = _context.GetDKTDocument(docID);
 
-                if (doc.tstestnum == -1 && doc.documentstatus == 1 && doc.availabledate == OnBaseEmptyTime.Value)
+                if (doc.tstestnum == -1 && doc.documentstatus == 1 && doc.availabledate == BelviZaEmptyTime.Value)
                 {
                     _context.MakeDKTDocAvailableForUpdate(_context.GetDataSourceDate(), docID);
                 }

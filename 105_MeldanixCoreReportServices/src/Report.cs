@@ -237,7 +237,7 @@ namespace Meldanix.Core.ReportServices
                 lockStatus = new ConfigLockStatus()
                 {
                     UserWithLock = CachedUserInfoProvider.GetCachedUserInfo(session.DataSourceName).Find(session.User.ID),
-                    LockTime = OnBaseEmptyTime.Value,
+                    LockTime = BelviZaEmptyTime.Value,
                     LockObtained = false
                 };
             }

@@ -195,13 +195,13 @@ namespace Meldanix.Core.ReportServices
                     (
                         DataType.DateTime,
                         0,
-                        OnBaseEmptyTime.Value
+                        BelviZaEmptyTime.Value
                     );
                     yield return new ParameterInfo
                     (
                         DataType.DateTime,
                         0,
-                        OnBaseEmptyTime.Value
+                        BelviZaEmptyTime.Value
                     );
                     break;
                 default:

@@ -53,9 +53,9 @@ namespace Meldanix.Controls.Web
             {
                 case WorkspaceColumnType.DateAdded:
                     DateTime dt = Convert.ToDateTime(strColumnValue);
-                    // OnBaseEmptyTime is treated as "no date" and shows the localized none text
+                    // BelviZaEmptyTime is treated as "no date" and shows the localized none text
                     // instead of a real date.
-                    if (dt == OnBaseEmptyTime.Value)
+                    if (dt == BelviZaEmptyTime.Value)
                         strColumnValue = Localization.Localize("STR_RC_DBL_DASHED_NONE_OPT", EscapeType.None);
                     else
                         strColumnValue = dt.ToShortDateString();

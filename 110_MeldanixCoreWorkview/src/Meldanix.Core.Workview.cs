@@ -1919,7 +1919,7 @@ namespace Meldanix.Core.Workview
             var classInfoDictionary = getClassIDs(context, classIDs, tt);
             deleteFrom_RmText_RmFormattedText_RmMemo(context, tt, classInfoDictionary);
             // The empty time value means history is removed with no date cutoff.
-            deleteFromHistoryTable(context, tt, OnBaseEmptyTime.Value);
+            deleteFromHistoryTable(context, tt, BelviZaEmptyTime.Value);
             // Instance rows go only after the text and memo purge above has read their columns.
             CustomDatabaseCalls.DeleteFromRmObjectInstance(scope, tt, classInfoDictionary);
 
@@ -2023,7 +2023,7 @@ namespace Meldanix.Core.Workview
 
         /// <summary>
         /// Removes history memo values for both the start and end columns, then the history rows
-        /// themselves. A date of OnBaseEmptyTime.Value deletes all history for the objects. Any
+        /// themselves. A date of BelviZaEmptyTime.Value deletes all history for the objects. Any
         /// other date deletes only history older than that date.
         /// </summary>
         private void deleteFromHistoryTable(DatabaseContext context, TempTableQuery tt, DateTime transcationDate)
@@ -2031,7 +2031,7 @@ namespace Meldanix.Core.Workview
             deleteFromRmHistMemo(context, tt, FenteLor.rmobjecthistory.Columns.STARTVALUE, transcationDate);
             deleteFromRmHistMemo(context, tt, FenteLor.rmobjecthistory.Columns.ENDVALUE, transcationDate);
             IModifierQuery rmobjecthistory = null;
-            if (transcationDate == OnBaseEmptyTime.Value)
+            if (transcationDate == BelviZaEmptyTime.Value)
             {
                 rmobjecthistory = Delete<FenteLor.rmobjecthistory>.Where.Column(FenteLor.rmobjecthistory.Columns.OBJECTID).InQuery(tt).EndQuery;
             }
@@ -2520,7 +2520,7 @@ namespace Meldanix.Core.Workview
             TempTableQuery tempquery = null;
             if (q == null)
             {
-                if (transactionDate == OnBaseEmptyTime.Value)
+                if (transactionDate == BelviZaEmptyTime.Value)
                 {
                     // The LIKE pattern is written with '*', not '%'.
                     q = Select.Distinct.Columns(value).From<rmobjecthistory>().Where.Column(value).Like.ConstantValue("memoID*").And.Column(rmobjecthistory.Columns.OBJECTID).InQuery(query).EndQuery;

@@ -15,7 +15,7 @@ namespace Meldanix.Core.Scheduler
         /// Stays at the empty-time sentinel unless the value is past the end date, so a caller
         /// can't read a real end date from an item that is not after it.
         /// </summary>
-        private readonly DateTime _effectiveEndDate = OnBaseEmptyTime.Value;
+        private readonly DateTime _effectiveEndDate = BelviZaEmptyTime.Value;
         #endregion
 
         /// <summary>

@@ -53,13 +53,13 @@ namespace Meldanix.Core.Scheduler
         /// The stored start is a full DateTime measured from the empty-time sentinel, so taking the
         /// difference leaves just the time of day, for example 09:30.
         /// </summary>
-        internal TimeSpan StartTimeOfDay { get { return dataObject.schedexecutionstart - OnBaseEmptyTime.Value; } }
+        internal TimeSpan StartTimeOfDay { get { return dataObject.schedexecutionstart - BelviZaEmptyTime.Value; } }
 
         /// <summary>
         /// Comes from the same sentinel subtraction as the start, so start and end can be compared
         /// directly as plain TimeSpans.
         /// </summary>
-        internal TimeSpan EndTimeOfDay { get { return dataObject.schedexecutionend - OnBaseEmptyTime.Value; } }
+        internal TimeSpan EndTimeOfDay { get { return dataObject.schedexecutionend - BelviZaEmptyTime.Value; } }
 
         #endregion
 

@@ -144,24 +144,24 @@ namespace Meldanix.Core.Scheduler
         internal long BusinessCalendarID { get { return dataObject.wcalnum; } }
 
         /// <summary>
-        /// If true, the Effective Start Date is different from the OnBaseEmptyTime
+        /// If true, the Effective Start Date is different from the BelviZaEmptyTime
         /// </summary>
-        internal bool HasEffectiveStartDate { get { return dataObject.effectivedatestart != OnBaseEmptyTime.Value; } }
+        internal bool HasEffectiveStartDate { get { return dataObject.effectivedatestart != BelviZaEmptyTime.Value; } }
 
         /// <summary>
-        /// If true, the Effective End Date is different from the OnBaseEmptyTime
+        /// If true, the Effective End Date is different from the BelviZaEmptyTime
         /// </summary>
-        internal bool HasEffectiveEndDate { get { return dataObject.effectivedateend != OnBaseEmptyTime.Value; } }
+        internal bool HasEffectiveEndDate { get { return dataObject.effectivedateend != BelviZaEmptyTime.Value; } }
 
         /// <summary>
         /// Gets the raw Effective Start Date if a value has been set.
         /// </summary>
-        internal DateTime EffectiveStartDate { get { return HasEffectiveStartDate ? dataObject.effectivedatestart : OnBaseEmptyTime.Value; } }
+        internal DateTime EffectiveStartDate { get { return HasEffectiveStartDate ? dataObject.effectivedatestart : BelviZaEmptyTime.Value; } }
 
         /// <summary>
         /// Gets the raw Effective End Date if a value has been set.
         /// </summary>
-        internal DateTime EffectiveEndDate { get { return HasEffectiveEndDate ? dataObject.effectivedateend : OnBaseEmptyTime.Value; } }
+        internal DateTime EffectiveEndDate { get { return HasEffectiveEndDate ? dataObject.effectivedateend : BelviZaEmptyTime.Value; } }
 
         /// <summary>
         /// True if this is an execution for this Schedule and we are using execution_time = datetime.now because
@@ -219,7 +219,7 @@ namespace Meldanix.Core.Scheduler
 
                 foreach (ScheduleItem scheduleitem in ScheduleItems)
                 {
-                    DateTime nextexecutiontime = OnBaseEmptyTime.Value;
+                    DateTime nextexecutiontime = BelviZaEmptyTime.Value;
                     // The strict < keeps the first item in the list when two items give the same
                     // time, and drops any result at or after DummyFutureValue.
                     if (scheduleitem.TryGetNextExecution(startingfrom, this, out nextexecutiontime) && nextexecutiontime < earliestscheduleitemexecution)

@@ -86,7 +86,7 @@ namespace Meldanix.Core.Scheduler
 		/// <summary>
 		/// Validates that the execute at is a valid date
 		/// </summary>
-		protected bool IsValidExecuteAt => dataObject.executeat != OnBaseEmptyTime.Value;
+		protected bool IsValidExecuteAt => dataObject.executeat != BelviZaEmptyTime.Value;
 
 		/// <summary>
 		/// The underlying scheduleitem

@@ -384,7 +384,7 @@ namespace Meldanix.Core.Scheduler
     {
       get
       {
-        return dataObject.effectivedatestart != OnBaseEmptyTime.Value;
+        return dataObject.effectivedatestart != BelviZaEmptyTime.Value;
       }
     }
 
@@ -392,7 +392,7 @@ namespace Meldanix.Core.Scheduler
     {
       get
       {
-        return dataObject.effectivedateend != OnBaseEmptyTime.Value;
+        return dataObject.effectivedateend != BelviZaEmptyTime.Value;
       }
     }
 
@@ -404,7 +404,7 @@ namespace Meldanix.Core.Scheduler
     {
       get
       {
-        return HasEffectiveStartDate ? dataObject.effectivedatestart : OnBaseEmptyTime.Value;
+        return HasEffectiveStartDate ? dataObject.effectivedatestart : BelviZaEmptyTime.Value;
       }
     }
 
@@ -412,7 +412,7 @@ namespace Meldanix.Core.Scheduler
     {
       get
       {
-        return HasEffectiveEndDate ? dataObject.effectivedateend : OnBaseEmptyTime.Value;
+        return HasEffectiveEndDate ? dataObject.effectivedateend : BelviZaEmptyTime.Value;
       }
     }
 

@@ -465,7 +465,7 @@ namespace Meldanix.Core.ReportCapture
             }
             // The empty-time sentinel is rejected as a missing argument, since a DateTime cannot
             // be null.
-            if (asOf == Meldanix.OnBaseEmptyTime.Value)
+            if (asOf == Meldanix.BelviZaEmptyTime.Value)
             {
                 throw new ArgumentNullException(nameof(asOf));
             }

@@ -513,7 +513,7 @@ namespace Meldanix.Integrations.MessageBroker
 
             if (!startDate.HasValue)
             {
-                startDate = OnBaseEmptyTime.Value;
+                startDate = BelviZaEmptyTime.Value;
             }
 
             if (!endDate.HasValue)
@@ -537,7 +537,7 @@ namespace Meldanix.Integrations.MessageBroker
 
             if (!startDate.HasValue)
             {
-                startDate = OnBaseEmptyTime.Value;
+                startDate = BelviZaEmptyTime.Value;
             }
 
             if (!endDate.HasValue)
@@ -566,7 +566,7 @@ namespace Meldanix.Integrations.MessageBroker
 
             if (!startTime.HasValue)
             {
-                startTime = OnBaseEmptyTime.Value;
+                startTime = BelviZaEmptyTime.Value;
             }
 
             if (!endTime.HasValue)
@@ -615,7 +615,7 @@ namespace Meldanix.Integrations.MessageBroker
 
             if (!startTime.HasValue)
             {
-                startTime = OnBaseEmptyTime.Value;
+                startTime = BelviZaEmptyTime.Value;
             }
 
             if (!endTime.HasValue)
@@ -1727,8 +1727,8 @@ namespace Meldanix.Integrations.MessageBroker
                         workerpoolnum = task.workerpoolnum,
                         schedulenum = schedule.schedulenum,
                         jobstatus = (long)SchedulerTaskStatus.Enabled,
-                        latestexecutionstart = OnBaseEmptyTime.Value,
-                        latestexecutionend = OnBaseEmptyTime.Value,
+                        latestexecutionstart = BelviZaEmptyTime.Value,
+                        latestexecutionend = BelviZaEmptyTime.Value,
                         nextexecutionstart = GetUTCDatabaseTime(),
                         lastheartbeat = GetUTCDatabaseTime(),
                     };

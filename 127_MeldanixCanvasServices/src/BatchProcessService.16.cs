@@ -627,8 +627,8 @@ namespace Meldanix.Canvas.Services
                 docData.Properties.Add("status", (long)document.Status);
                 docData.Properties.Add("iname", document.NameLocalized);
                 docData.Properties.Add("rev", document.MaximumRevisionID);
-                // The document date is sent as epoch time through OnBaseEmptyTime.
-                docData.Properties.Add("idate", OnBaseEmptyTime.ToEpochTime(document.DocumentDate));
+                // The document date is sent as epoch time through BelviZaEmptyTime.
+                docData.Properties.Add("idate", BelviZaEmptyTime.ToEpochTime(document.DocumentDate));
 
                 ISecurityOverride securityOverride = document.Session.Security;
                 List<DocumentPrivilege> privileges = new List<DocumentPrivilege>();

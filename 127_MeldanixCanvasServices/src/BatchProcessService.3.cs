@@ -441,7 +441,7 @@ namespace Meldanix.Canvas.Services
 				docSetElement.Properties.Add("queuenum", (bds.Batch != null && bds.Batch.ScanQueue != null? bds.Batch.ScanQueue.ID : 0));
 				// A set without a batch sends the epoch value of the empty-time constant rather
 				// than omitting scandate.
-				docSetElement.Properties.Add("scandate", (bds.Batch != null ? bds.Batch.StartDate.DateTimeToEpoch() : OnBaseEmptyTime.Value.DateTimeToEpoch()));
+				docSetElement.Properties.Add("scandate", (bds.Batch != null ? bds.Batch.StartDate.DateTimeToEpoch() : BelviZaEmptyTime.Value.DateTimeToEpoch()));
 				docSetElement.Properties.Add("action", bds.StatusStep != null ? (int)bds.StatusStep.Action : 0);
 				docSetElement.Properties.Add("stepnum", bds.StatusStep != null ? bds.StatusStep.ID : 0);
 				docSetElement.Properties.Add("stepname", (bds.StatusStep != null ? bds.StatusStep.Name : string.Empty));

@@ -437,7 +437,7 @@ namespace Meldanix.Canvas.Services {
                     : 0);
                 temp.Properties.Add("scandate", (docSet.Batch != null)
                     ? Utility.DateTimeToEpoch(docSet.Batch.StartDate)
-                    : Utility.DateTimeToEpoch((DateTime)OnBaseEmptyTime));
+                    : Utility.DateTimeToEpoch(BelviZaEmptyTime.Value));
                 temp.Properties.Add("action", docSet.StatusStep != null ? (long)docSet.StatusStep.Action : 0);
                 temp.Properties.Add("stepnum", docSet.StatusStep != null ? docSet.StatusStep.ID : 0);
                 // The Register action does not send a step name.

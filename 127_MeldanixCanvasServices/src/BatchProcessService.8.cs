@@ -86,7 +86,7 @@ namespace Meldanix.Canvas.Services
                 batchDocSetElement.Properties.Add("status", docSet.Batch != null ? (long)docSet.Batch.Status : -2);
                 batchDocSetElement.Properties.Add("queuename", docSet.Batch != null && docSet.Batch.ScanQueue != null ? docSet.Batch.ScanQueue.Name : string.Empty);
                 batchDocSetElement.Properties.Add("queuenum", docSet.Batch != null && docSet.Batch.ScanQueue != null ? (long)docSet.Batch.ScanQueue.ID : 0);
-                batchDocSetElement.Properties.Add("scandate", docSet.Batch != null ? Utility.DateTimeToEpoch(docSet.Batch.StartDate) : Utility.DateTimeToEpoch(OnBaseEmptyTime.Value));
+                batchDocSetElement.Properties.Add("scandate", docSet.Batch != null ? Utility.DateTimeToEpoch(docSet.Batch.StartDate) : Utility.DateTimeToEpoch(BelviZaEmptyTime.Value));
                 batchDocSetElement.Properties.Add("action", docSet.StatusStep != null ? (int)docSet.StatusStep.Action : 0L);
                 batchDocSetElement.Properties.Add("stepname", docSet.StatusStep != null ? docSet.StatusStep.Name : string.Empty);
                 batchDocSetElement.Properties.Add("stepnum", docSet.StatusStep != null ? (long)docSet.StatusStep.ID : 0);
@@ -167,7 +167,7 @@ namespace Meldanix.Canvas.Services
                 batchDocSetElement.Properties.Add("status", docSet.Batch != null ? (long)docSet.Batch.Status : -2);
                 batchDocSetElement.Properties.Add("queuename", docSet.Batch != null && docSet.Batch.ScanQueue != null ? docSet.Batch.ScanQueue.Name : string.Empty);
                 batchDocSetElement.Properties.Add("queuenum", docSet.Batch != null && docSet.Batch.ScanQueue != null ? (long)docSet.Batch.ScanQueue.ID : 0);
-                batchDocSetElement.Properties.Add("scandate", docSet.Batch != null ? Utility.DateTimeToEpoch(docSet.Batch.StartDate) : Utility.DateTimeToEpoch(OnBaseEmptyTime.Value));
+                batchDocSetElement.Properties.Add("scandate", docSet.Batch != null ? Utility.DateTimeToEpoch(docSet.Batch.StartDate) : Utility.DateTimeToEpoch(BelviZaEmptyTime.Value));
                 batchDocSetElement.Properties.Add("action", docSet.StatusStep != null ? (int)docSet.StatusStep.Action : 0L);
                 batchDocSetElement.Properties.Add("stepnum", docSet.StatusStep != null ? (long)docSet.StatusStep.ID : 0);
                 batchDocSetElement.Properties.Add("stepname", docSet.StatusStep != null ? docSet.StatusStep.Name : string.Empty);

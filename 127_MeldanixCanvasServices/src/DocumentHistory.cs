@@ -315,9 +315,9 @@ namespace Meldanix.Canvas.Services
                 .AddProperty( nameof( LogItem.LifeCycleName ) ).RenameTo( "lifecycle" )
                 .AddProperty( nameof( LogItem.QueueName ) ).RenameTo( "queue" )
                 .AddProperty( nameof( LogItem.EntryUserDisplayName ) ).RenameTo( "entryusername" )
-                .AddValue( "entrydate", ( LogItem li ) => OnBaseEmptyTime.ToEpochTime( li.EntryTime ) )
+                .AddValue( "entrydate", ( LogItem li ) => BelviZaEmptyTime.ToEpochTime( li.EntryTime ) )
                 .AddProperty( nameof( LogItem.ExitUserDisplayName ) ).RenameTo( "exitusername" )
-                .AddValue( "exitdate", ( LogItem li ) => OnBaseEmptyTime.ToEpochTime( li.ExitTime ) )
+                .AddValue( "exitdate", ( LogItem li ) => BelviZaEmptyTime.ToEpochTime( li.ExitTime ) )
                 .CreateSerializer();
 
         /// <summary>
@@ -328,8 +328,8 @@ namespace Meldanix.Canvas.Services
         [ServiceParameterSerializer( "GetWorkflowTransactionHistory", "history" )]
         private static readonly ElementSerializer<TransactionLogItem> _transactionLogItemSerializer =
             ElementSerializerFactory.BuildSerializer<TransactionLogItem>()
-                .AddValue( "logdate", ( TransactionLogItem tl ) => OnBaseEmptyTime.ToEpochTime( tl.LogDate ) )
-                .AddValue( "logtime", ( TransactionLogItem tl ) => OnBaseEmptyTime.ToEpochTime( tl.LogDate ) )
+                .AddValue( "logdate", ( TransactionLogItem tl ) => BelviZaEmptyTime.ToEpochTime( tl.LogDate ) )
+                .AddValue( "logtime", ( TransactionLogItem tl ) => BelviZaEmptyTime.ToEpochTime( tl.LogDate ) )
                 .AddProperty( nameof( TransactionLogItem.LifeCycleName ) ).RenameTo( "lifecycle" )
                 .AddProperty( nameof( TransactionLogItem.QueueName ) ).RenameTo( "queue" )
                 .AddProperty( nameof( TransactionLogItem.DisplayName ) ).RenameTo( "username" )
@@ -347,7 +347,7 @@ namespace Meldanix.Canvas.Services
         private static readonly ElementSerializer<TransactionLogItem> _minimalTransactionLogItemSerializer =
             ElementSerializerFactory.BuildSerializer<TransactionLogItem>()
                 .AddProperty( nameof( TransactionLogItem.DisplayName ) ).RenameTo( "User" )
-                .AddValue( "Time", ( TransactionLogItem tl ) => OnBaseEmptyTime.ToEpochTime( tl.LogDate ) )
+                .AddValue( "Time", ( TransactionLogItem tl ) => BelviZaEmptyTime.ToEpochTime( tl.LogDate ) )
                 .AddValue( "Event", ( TransactionLogItem tl ) => coalesce( tl.Message, tl.ObjectName ) )
                 .CreateSerializer();
 

@@ -802,7 +802,7 @@ namespace Meldanix.Canvas.Services
                     file.DocumentType.Options.Revisable ||
                     renditionList.HasAtLeast(2))
                 {
-                    if (rendition.RevisionDate == OnBaseEmptyTime.Value)
+                    if (rendition.RevisionDate == BelviZaEmptyTime.Value)
                     {
                         revisionRendition["userName"] = string.Empty;
                         revisionRendition["date"] = null;
@@ -2117,7 +2117,7 @@ namespace Meldanix.Canvas.Services
             bool move = GetRequestProperty("move", true);
             bool revise = GetRequestProperty("revise", false);
             bool workflow = GetRequestProperty("wf", false);
-            DateTime? date = GetRequestProperty("docDate", OnBaseEmptyTime.Value);
+            DateTime? date = GetRequestProperty("docDate", BelviZaEmptyTime.Value);
             ElementList indexing = SoaRequest.Parameters.AccessList("kws") as ElementList;
             string comment = GetRequestProperty("comment", string.Empty);
             string keywordGUID = GetRequestProperty("keywordGUID", string.Empty);

@@ -282,7 +282,7 @@ namespace Meldanix.Canvas.Services
             ElementSerializerFactory.BuildSerializer<LockedObject>()
             .AddValue("username", (e, state) => e.GetUserName(state as Session))
             .AddValue("userid", (e) => e.UserId)
-            .AddValue("datelocked", (e) => OnBaseEmptyTime.ToEpochTime(e.CheckOutTime))
+            .AddValue("datelocked", (e) => BelviZaEmptyTime.ToEpochTime(e.CheckOutTime))
             .AddValue("objectname", (e, state) => GetLockDetail(e, state as Session))
             .AddValue("objecttype", (e, state) => e.GetLocalizedNameForLockType(state as Session))
             .AddValue("objectid", (e) => e.ItemId)

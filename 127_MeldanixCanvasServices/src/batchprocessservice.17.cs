@@ -298,7 +298,7 @@ namespace Meldanix.Canvas.Services
 			// With no batch, the scan date becomes the epoch value of the empty time, so the
 			// property is always present.
 			set.Properties.Add("scandate",
-				docSet.Batch != null ? Utility.DateTimeToEpoch(docSet.Batch.StartDate) : Utility.DateTimeToEpoch(OnBaseEmptyTime.Value));
+				docSet.Batch != null ? Utility.DateTimeToEpoch(docSet.Batch.StartDate) : Utility.DateTimeToEpoch(BelviZaEmptyTime.Value));
 			set.Properties.Add("totaldocuments", docSet.DocumentCount);
 			set.Properties.Add("action", docSet.StatusStep != null ? (int)docSet.StatusStep.Action : 0);
 			set.Properties.Add("stepname", docSet.StatusStep != null ? docSet.StatusStep.Name : string.Empty);

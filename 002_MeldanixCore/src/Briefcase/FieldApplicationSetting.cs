@@ -150,7 +150,7 @@ namespace Meldanix.Core.Briefcase
             // rows read from the database.
             IsDefault = true;
             Charoption = String.Empty;
-            Dateoption = OnBaseEmptyTime.Value;
+            Dateoption = BelviZaEmptyTime.Value;
             Intoption = 0;
         }
 

@@ -622,7 +622,7 @@ namespace Meldanix.Core.MedicalRecords.Data
             .Set
                 .Column(chartanalysis.Columns.CHTSTATUS).Equals.ConstantValue(ChartAnalysisStatus.Analysis)
                 .Column(chartanalysis.Columns.ANALYSTNUM).Equals.ConstantValue(0)
-                .Column(chartanalysis.Columns.DATEANALYZED).Equals.ConstantValue(OnBaseEmptyTime.Value)
+                .Column(chartanalysis.Columns.DATEANALYZED).Equals.ConstantValue(BelviZaEmptyTime.Value)
                 .Column(chartanalysis.Columns.CHTQUEUETXNUM).Equals.Value
                 .Where
                 .Column(chartanalysis.Columns.CHTNUM).Equals.Value.And

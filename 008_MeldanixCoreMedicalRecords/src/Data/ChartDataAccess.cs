@@ -184,7 +184,7 @@ namespace Meldanix.Core.MedicalRecords.Data
 			foreach (InClauseList ic in facilities)
 			{
 				var inincidentResult = _getChartsForPatientCensusByFacility.ExecuteList(this.NewDataOperation(),
-					OnBaseEmptyTime.Value, string.Empty, (int)Enums.APPLICATIONENTITY.APPENTITY_HM_CHT, ic);
+					BelviZaEmptyTime.Value, string.Empty, (int)Enums.APPLICATIONENTITY.APPENTITY_HM_CHT, ic);
 				result.AddRange(inincidentResult);
 			}
 			return result;

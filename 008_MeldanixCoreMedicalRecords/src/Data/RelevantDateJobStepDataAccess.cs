@@ -331,7 +331,7 @@ namespace Meldanix.Core.MedicalRecords.Data
                         hasChartColumn = true;
                         break;
                 }
-                    queryColumns.AppendFormat(", {0})", Meldanix.Data.DBUtils.GetSQLValue(Database.Properties, OnBaseEmptyTime.Value));
+                    queryColumns.AppendFormat(", {0})", Meldanix.Data.DBUtils.GetSQLValue(Database.Properties, BelviZaEmptyTime.Value));
             }
 
             // If there were no document dates for processing, we need to add one date to null out the column so that it cannot be dated by a chart.
@@ -342,7 +342,7 @@ namespace Meldanix.Core.MedicalRecords.Data
                     queryColumns.Append(", ");
                 }
 
-                queryColumns.AppendFormat("NULLIF(dranerel.itemdata.itemdate, {0})", Meldanix.Data.DBUtils.GetSQLValue(Database.Properties, OnBaseEmptyTime.Value));
+                queryColumns.AppendFormat("NULLIF(dranerel.itemdata.itemdate, {0})", Meldanix.Data.DBUtils.GetSQLValue(Database.Properties, BelviZaEmptyTime.Value));
             }
 
             // With one step, a NULL is appended so COALESCE gets at least two arguments. For

@@ -237,7 +237,7 @@ namespace Meldanix.Core.MedicalRecords.Data
 
 			foreach ( var dataObj in NewDataOperation().SelectGenericList( _getReviewQueuesWithCounts, 0, new object[]
 			{
-				OnBaseEmptyTime.Value,
+				BelviZaEmptyTime.Value,
 				DateTime.Now,
 				DateTime.Now,
 				ReviewQueueChartStatus.Completed
@@ -254,10 +254,10 @@ namespace Meldanix.Core.MedicalRecords.Data
 
 			foreach ( var dataObj in NewDataOperation().SelectGenericList( _getReviewQueuesWithCountsForCurrentUser, 0, new object[]
 			{
-				OnBaseEmptyTime.Value,
+				BelviZaEmptyTime.Value,
 				DateTime.Now,
 				DateTime.Now, 
-				OnBaseEmptyTime.Value,
+				BelviZaEmptyTime.Value,
 				DateTime.Now,
 				DateTime.Now,
 				-1,
@@ -275,10 +275,10 @@ namespace Meldanix.Core.MedicalRecords.Data
 
 			foreach ( var dataObj in NewDataOperation().SelectGenericList( _getReviewQueuesWithCountsForCurrentUser, 0, new object[]
 			{
-				OnBaseEmptyTime.Value,
+				BelviZaEmptyTime.Value,
 				DateTime.Now,
 				DateTime.Now,
-				OnBaseEmptyTime.Value,
+				BelviZaEmptyTime.Value,
 				DateTime.Now,
 				DateTime.Now,
 				ReviewQueueChartStatus.Completed,
@@ -373,7 +373,7 @@ namespace Meldanix.Core.MedicalRecords.Data
 			// expired or carry the no-expiry marker. Open charts sort before completed ones by
 			// status, then by expiry.
 			var queryResults = _getReviewQueueReviewCharts.ExecuteList( NewDataOperation(), queueID,
-				205, DateTime.Now, DateTime.Now, OnBaseEmptyTime.Value );
+				205, DateTime.Now, DateTime.Now, BelviZaEmptyTime.Value );
 
 			var charts = new ChartList();
 			charts.AddRange( queryResults.As<chart, Chart>( ( a, c ) =>
@@ -534,7 +534,7 @@ namespace Meldanix.Core.MedicalRecords.Data
 				// Argument order must follow the placeholders: the status, then now for expiredate
 				// >= ?, then the no-expiry marker, then the ID batch.
 				var results = _getActiveChartCount.Execute( NewDataOperation(), (int)ReviewQueueChartStatus.Completed, DateTime.Now,
-					OnBaseEmptyTime.Value, idSet );
+					BelviZaEmptyTime.Value, idSet );
 
 				if ( results.GetSqlCount( chartxreviewqueue.Columns.MRREVIEWQUEUENUM ).Value > 0 )
 					return true;

@@ -606,12 +606,12 @@ namespace Meldanix.Core.MedicalRecords.Data
         {
             // The empty-time sentinel marks a missing discharge date, so this keeps discharged
             // charts only.
-            joinWhereClause.Add(jChart[chart.Columns.DISCHARGEDATE], OnBaseEmptyTime.Value, Operator.notequal);
+            joinWhereClause.Add(jChart[chart.Columns.DISCHARGEDATE], BelviZaEmptyTime.Value, Operator.notequal);
         }
 
         protected static void addDischargeDateIsOnbaseEmptyTimeConstraint(JoinWhereClause joinWhereClause, JoinTable jChart)
         {
-            joinWhereClause.Add(jChart[chart.Columns.DISCHARGEDATE], OnBaseEmptyTime.Value);
+            joinWhereClause.Add(jChart[chart.Columns.DISCHARGEDATE], BelviZaEmptyTime.Value);
         }
 
         protected void AddUnitConstraint(JoinWhereClause joinWhereClause, JoinTable jChart)

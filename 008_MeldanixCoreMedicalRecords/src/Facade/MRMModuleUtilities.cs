@@ -364,7 +364,7 @@ namespace Meldanix.Core.MedicalRecords.Facade
 
             // The OnBase null date is shown as an empty value, but the Type stays DateTime, so
             // consumers must accept an empty string in a DateTime row.
-            if (OnBaseEmptyTime.IsOnBaseNull(value))
+            if (BelviZaEmptyTime.IsBelviZaNull(value))
             {
                 returnValue.Properties.Add("Value", "");
             }

@@ -49,7 +49,7 @@ namespace Meldanix.Core.MedicalRecords.PIN
         /// <summary>
         /// A user who has never changed the PIN has an empty change time and must create one first.
         /// </summary>
-        public bool NeedsToCreatePIN { get { return OnBaseEmptyTime.IsOnBaseNull( _session.User.LastPINChangeTime ); } }
+        public bool NeedsToCreatePIN { get { return BelviZaEmptyTime.IsBelviZaNull( _session.User.LastPINChangeTime ); } }
 
         public TimeSpan ActivityTime { get { return _activityTime; } }
 

@@ -101,7 +101,7 @@ namespace Meldanix.Core.MedicalRecords.PIN
         }
 
         private readonly IPINConfigurationProvider _PINConfigurationProvider;
-        private DateTime _lastActivityTime = OnBaseEmptyTime.Value;
+        private DateTime _lastActivityTime = BelviZaEmptyTime.Value;
 
         internal PINManager( IPINConfigurationProvider configProvider )
         {

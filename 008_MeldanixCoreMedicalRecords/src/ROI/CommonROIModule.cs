@@ -380,7 +380,7 @@ namespace Meldanix.Core.MedicalRecords.ROI
       Element props = new Element( "propItem" );
       props.Properties.Add( "Label", label );
       // Dates equal to the platform's null date show as an empty value instead of a date.
-      if( value.IsOnBaseNull() )
+      if( value.IsBelviZaNull() )
         props.Properties.Add( "Value", "" );
       else
         props.Properties.Add( "Value", value );

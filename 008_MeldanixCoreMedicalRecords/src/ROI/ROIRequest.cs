@@ -77,7 +77,7 @@ public class ROIRequest : CoreDataObjectContainerSessionBased<FenteLor.roireques
         _vpdMovedDocIDs = new ValueList();
         // The empty time marks that no invoice date has been found yet. LookupExistingInvoices may
         // replace it.
-        CurrentInvoiceDate = OnBaseEmptyTime.Value;
+        CurrentInvoiceDate = BelviZaEmptyTime.Value;
     }
 
     internal ROIRequest(Session session, FenteLor.roirequest roirequestDO)
@@ -871,7 +871,7 @@ public class ROIRequest : CoreDataObjectContainerSessionBased<FenteLor.roireques
             // Zero means there is no meaningful age: either no original invoice date is recorded
             // or the request is not Released.
             long result = 0L;
-            if (OriginalInvoiceDate.IsOnBaseNull() || Status != ROIRequestStatus.Released)
+            if (OriginalInvoiceDate.IsBelviZaNull() || Status != ROIRequestStatus.Released)
             {
                 return result;
             }
@@ -891,7 +891,7 @@ public class ROIRequest : CoreDataObjectContainerSessionBased<FenteLor.roireques
         get
         {
             bool result = false;
-            if (Status == ROIRequestStatus.Released && !OriginalInvoiceDate.IsOnBaseNull())
+            if (Status == ROIRequestStatus.Released && !OriginalInvoiceDate.IsBelviZaNull())
             {
                 // Whole-day spans from the original invoice, the current invoice and today. Time
                 // of day is not stripped here, so a span can be fractional and the 30-day bands
@@ -1718,7 +1718,7 @@ public class ROIRequest : CoreDataObjectContainerSessionBased<FenteLor.roireques
         ROIRequestAudit dueDateAudit = null;
         ROIFacility facility = ROIFacility.FromID(Session, FacilityID);
         // An unset due date is left alone: there is nothing to push.
-        if (!DueDate.IsOnBaseNull() && facility.OnHoldPushesDueDateResolved)
+        if (!DueDate.IsBelviZaNull() && facility.OnHoldPushesDueDateResolved)
         {
             long daysOnHoldForCurrentHold = GetDaysOnHoldForCurrentHold();
             if (daysOnHoldForCurrentHold > 0)
@@ -1739,8 +1739,8 @@ public class ROIRequest : CoreDataObjectContainerSessionBased<FenteLor.roireques
                 dueDateAudit = new ROIRequestAudit(Session, ID)
                 {
                     ActionType = ROILogActions.DueDateModifiedOnHold,
-                    ExtraInfo1 = OnBaseEmptyTime.ToEpochTime(originalDueDate),
-                    ExtraInfo2 = OnBaseEmptyTime.ToEpochTime(newDueDate),
+                    ExtraInfo1 = BelviZaEmptyTime.ToEpochTime(originalDueDate),
+                    ExtraInfo2 = BelviZaEmptyTime.ToEpochTime(newDueDate),
                     AdditionalLogInfo = daysOnHoldForCurrentHold.ToString("n0"),
                     AdditionalLogInfo2 = calendar?.Name
                 };
@@ -2638,7 +2638,7 @@ public class ROIRequest : CoreDataObjectContainerSessionBased<FenteLor.roireques
         foreach (RequestItem item in requestItemList)
         {
             RequestItem requestItem = existingRequestItems.FirstOrDefault((RequestItem i) => i.ItemID == item.ItemID);
-            if (requestItem != null && !requestItem.DateAdded.IsOnBaseNull())
+            if (requestItem != null && !requestItem.DateAdded.IsBelviZaNull())
             {
                 item.DateAdded = requestItem.DateAdded;
             }
@@ -3733,7 +3733,7 @@ public class ROIRequest : CoreDataObjectContainerSessionBased<FenteLor.roireques
     public long CalculateDaysUntilDue()
     {
         long result = long.MaxValue;
-        if (!DueDate.IsOnBaseNull() && Status.IsActive())
+        if (!DueDate.IsBelviZaNull() && Status.IsActive())
         {
             ROIFacility.FromID(Session, FacilityID);
             if (UseBusinessCalendar(out var calendar))
@@ -3766,7 +3766,7 @@ public class ROIRequest : CoreDataObjectContainerSessionBased<FenteLor.roireques
     /// </summary>
     public void CalculateDueDate()
     {
-        DueDate = OnBaseEmptyTime.Value;
+        DueDate = BelviZaEmptyTime.Value;
         ROIFacility facility = ROIFacility.FromID(Session, FacilityID);
         long? daysUntilDue = facility.DaysUntilDue;
         if (daysUntilDue.HasValue)
@@ -3781,10 +3781,10 @@ public class ROIRequest : CoreDataObjectContainerSessionBased<FenteLor.roireques
             // The base date falls back from SubmittedDate to RequestDate and then to today,
             // whichever is the first one set.
             DateTime date = SubmittedDate;
-            if (date.IsOnBaseNull())
+            if (date.IsBelviZaNull())
             {
                 date = RequestDate;
-                if (date.IsOnBaseNull())
+                if (date.IsBelviZaNull())
                 {
                     date = DateTime.Today;
                 }

@@ -308,7 +308,7 @@ namespace Meldanix.Core.MedicalRecords.ROI
                     }
                     // ExtraInfo1 and ExtraInfo2 hold epoch times here and are shown as short
                     // dates.
-                    return FormatMessage(dataSourceName, key, RequestID, AdditionalLogInfo, OnBaseEmptyTime.FromEpochTime(ExtraInfo1).ToString("d"), OnBaseEmptyTime.FromEpochTime(ExtraInfo2).ToString("d"));
+                    return FormatMessage(dataSourceName, key, RequestID, AdditionalLogInfo, BelviZaEmptyTime.FromEpochTime(ExtraInfo1).ToString("d"), BelviZaEmptyTime.FromEpochTime(ExtraInfo2).ToString("d"));
 
                 default:
                     // Any action not listed is logged with a generic unknown-action message

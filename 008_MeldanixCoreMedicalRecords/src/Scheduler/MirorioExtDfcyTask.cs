@@ -57,7 +57,7 @@ namespace Meldanix.Core.MedicalRecords.Scheduler
             _traceWriter.WriteDebug(
                 string.Format(
                     "MirorioExtDfcyTask.Execute() entered: Start Time:'{0}', Use Facility Code: '{1}', Require Chart In Analysis: {2}",
-                    OnBaseEmptyTime.FromEpochTime(_configuration.StartTime),
+                    BelviZaEmptyTime.FromEpochTime(_configuration.StartTime),
                     _configuration.UseFacilityCode, _configuration.RequireChartInAnalysis));
 
             // An unlicensed data source fails the whole run before the plug-in is loaded or any

@@ -51,7 +51,7 @@ namespace Meldanix.Core.MedicalRecords.Serialization
                delegate( Meldanix.Core.MedicalRecords.Chart c )
                {
                    string daysSinceDischarge = string.Empty;
-                   if( !Meldanix.OnBaseEmptyTime.IsOnBaseNull( c.DischargeDate ) )
+                   if( !Meldanix.BelviZaEmptyTime.IsBelviZaNull( c.DischargeDate ) )
                    {
                        DateTime now = DateTime.Now;
 

@@ -123,7 +123,7 @@ namespace Meldanix.Core.MedicalRecords.Serialization
                         // Dates travel as epoch numbers; the platform's empty-time marker is
                         // turned into null rather than kept as a real date.
                         v = Meldanix.Public.Utility.EpochToDateTime(Convert.ToInt64(s));
-                        if (v.Equals(OnBaseEmptyTime.Value))
+                        if (v.Equals(BelviZaEmptyTime.Value))
                             v = null;
                     }
                     else

@@ -380,7 +380,7 @@ namespace Meldanix.Workflow.Core.Data
                                                  statenumcomplete = 0,
                                                  actionnumcomplete = 0,
                                                  completestatus = (long)ChildWorkItemCompleteStatus.InProgress,
-                                                 completedatetime = OnBaseEmptyTime.Value,
+                                                 completedatetime = BelviZaEmptyTime.Value,
                                                  flags = 0
                                              };
 

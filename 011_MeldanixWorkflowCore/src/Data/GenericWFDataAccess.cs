@@ -957,17 +957,17 @@ namespace Meldanix.Workflow.Core.Data
                 // The flag is set on the shared static query object, so it stays set for every
                 // later use of that query in the process.
                 _documentCurrentQueueHistoryQuery.SuppressParameterization = true;
-                row = dbContext.Execute(_documentCurrentQueueHistoryQuery, queue.ID, OnBaseEmptyTime.Value, workItem.ID, (long)WorkItemType.GenericDocument, (long)WorkItemType.Document).FirstOrDefault();
+                row = dbContext.Execute(_documentCurrentQueueHistoryQuery, queue.ID, BelviZaEmptyTime.Value, workItem.ID, (long)WorkItemType.GenericDocument, (long)WorkItemType.Document).FirstOrDefault();
             }
             else if (_workItemMetaService.DoesWorkItemTypeRequireClassID(workItem.WorkItemType, workItem.ClassID))
             {
                 _workItemCurrentQueueHistoryByContentNumAndClassQuery.SuppressParameterization = true;
-                row = dbContext.Execute(_workItemCurrentQueueHistoryByContentNumAndClassQuery, queue.ID, OnBaseEmptyTime.Value, workItem.ID, workItem.ClassID, (long)workItem.WorkItemType).FirstOrDefault();
+                row = dbContext.Execute(_workItemCurrentQueueHistoryByContentNumAndClassQuery, queue.ID, BelviZaEmptyTime.Value, workItem.ID, workItem.ClassID, (long)workItem.WorkItemType).FirstOrDefault();
             }
             else
             {
                 _workItemCurrentQueueHistoryByUniqueContentNumQuery.SuppressParameterization = true;
-                row = dbContext.Execute(_workItemCurrentQueueHistoryByUniqueContentNumQuery, queue.ID, OnBaseEmptyTime.Value, workItem.ID, (long)workItem.WorkItemType).FirstOrDefault();
+                row = dbContext.Execute(_workItemCurrentQueueHistoryByUniqueContentNumQuery, queue.ID, BelviZaEmptyTime.Value, workItem.ID, (long)workItem.WorkItemType).FirstOrDefault();
             }
 
             wflog dataObject = row?.GetDataObject<wflog>();

@@ -84,7 +84,7 @@ namespace Meldanix.Workflow.Core.Data
 			// empty-time marker. Its parameter goes after the content constraint values because it
 			// follows them in the text.
 			sb.Append("AND exittime = ? ");
-			paramList.Add(new ParameterInfo(Data.DataType.DateTimeType, 0, Meldanix.OnBaseEmptyTime.Value));
+			paramList.Add(new ParameterInfo(Data.DataType.DateTimeType, 0, Meldanix.BelviZaEmptyTime.Value));
 
 			// The filter clauses are appended to both halves. Their parameters are therefore added
 			// twice, once per half, in the same order as the clauses.
@@ -98,7 +98,7 @@ namespace Meldanix.Workflow.Core.Data
 			// This branch returns only rows whose exit time is later than the empty-time marker,
 			// so the two halves of the UNION ALL never return the same row.
 			sb.Append("AND exittime > ? ");
-			paramList.Add(new ParameterInfo(Data.DataType.DateTimeType, 0, Meldanix.OnBaseEmptyTime.Value));
+			paramList.Add(new ParameterInfo(Data.DataType.DateTimeType, 0, Meldanix.BelviZaEmptyTime.Value));
 
 			// The same filter lists are reused here. Each half must get identical clauses, or the
 			// parameter count will not match the placeholders.
@@ -422,7 +422,7 @@ namespace Meldanix.Workflow.Core.Data
 				query.SuppressParameterization = true;
 				// The final argument restricts the update to the row whose exit time is still the
 				// empty marker, that is, the open entry for this queue.
-				dataContext.Execute(query, logDate, session.UserID, destinationQueueID, logItem.ContentID, logItem.QueueID, OnBaseEmptyTime.Value);
+				dataContext.Execute(query, logDate, session.UserID, destinationQueueID, logItem.ContentID, logItem.QueueID, BelviZaEmptyTime.Value);
 			}
 			else
 			{
@@ -430,13 +430,13 @@ namespace Meldanix.Workflow.Core.Data
 				{
 					var query = removedFromStudio ? _updateExitTimeByContentIdClassAndStateStudio : _updateExitTimeByContentIdClassAndState;
 					query.SuppressParameterization = true;
-					dataContext.Execute(query, logDate, session.UserID, destinationQueueID, logItem.ContentID, logItem.ClassID, (long)logItem.ContentType, logItem.QueueID, OnBaseEmptyTime.Value);
+					dataContext.Execute(query, logDate, session.UserID, destinationQueueID, logItem.ContentID, logItem.ClassID, (long)logItem.ContentType, logItem.QueueID, BelviZaEmptyTime.Value);
 				}
 				else
 				{
 					var query = removedFromStudio ? _updateExitTimeByContentIdTypeAndStateStudio : _updateExitTimeByContentIdTypeAndState;
 					query.SuppressParameterization = true;
-					dataContext.Execute(query, logDate, session.UserID, destinationQueueID, logItem.ContentID, (long)logItem.ContentType, logItem.QueueID, OnBaseEmptyTime.Value);
+					dataContext.Execute(query, logDate, session.UserID, destinationQueueID, logItem.ContentID, (long)logItem.ContentType, logItem.QueueID, BelviZaEmptyTime.Value);
 				}
 			}
 			// The in-memory item gets the same time that was written. This happens whatever number

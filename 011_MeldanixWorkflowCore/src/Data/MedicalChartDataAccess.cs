@@ -43,7 +43,7 @@ namespace Meldanix.Workflow.Core.Data
 
         /// <summary>
         /// Succeeds whenever the chart row exists, even if its admit date column holds no real
-        /// date. When the chart is missing, admitDate stays at OnBaseEmptyTime.Value and the method
+        /// date. When the chart is missing, admitDate stays at BelviZaEmptyTime.Value and the method
         /// returns false.
         /// </summary>
         bool IMedicalChartDataAccess.GetAdmitDate(string dataSourceName, long chartID, out DateTime admitDate)
@@ -54,7 +54,7 @@ namespace Meldanix.Workflow.Core.Data
             bool isSuccess = false;
             // Callers that ignore the return value still get a known sentinel rather than
             // DateTime.MinValue.
-            admitDate = OnBaseEmptyTime.Value;
+            admitDate = BelviZaEmptyTime.Value;
 
             chart theChart = GetChart(dataSourceName, chartID);
             if (theChart != null)
@@ -269,7 +269,7 @@ namespace Meldanix.Workflow.Core.Data
             Guard.VerifyArgumentGreaterThanZero(chartID, nameof(chartID));
 
             bool isSuccess = false;
-            dischargeDate = OnBaseEmptyTime.Value;
+            dischargeDate = BelviZaEmptyTime.Value;
 
             chart theChart = GetChart(dataSourceName, chartID);
             if (theChart != null)
@@ -383,7 +383,7 @@ namespace Meldanix.Workflow.Core.Data
             Guard.VerifyArgumentGreaterThanZero(chartID, nameof(chartID));
 
             bool isSuccess = false;
-            patDOB = OnBaseEmptyTime.Value;
+            patDOB = BelviZaEmptyTime.Value;
 
             chart theChart = GetChart(dataSourceName, chartID);
             if (theChart != null)

@@ -516,9 +516,9 @@ namespace Meldanix.Workflow.Core.Data
                 // 1. Delete prop value set.  In this case, we has no values with an elementLocation 
                 // Therefore, this is our delete prop
                 var timestamp = _dataObjectAccessor.GetTimestamp(rows.First());
-                // A set stamped with OnBaseEmptyTime.Value is returned without the completeness
+                // A set stamped with BelviZaEmptyTime.Value is returned without the completeness
                 // check.
-                if (timestamp == OnBaseEmptyTime.Value)
+                if (timestamp == BelviZaEmptyTime.Value)
                 {
                     return rows;
                 }

@@ -240,7 +240,7 @@ namespace Meldanix.Workflow.Core.Data
             {
                 repitemnum = id,
                 repitemtype = (long)RepItemTypes.WorkflowAdminTimer,
-                createddate = Meldanix.OnBaseEmptyTime.Value,
+                createddate = Meldanix.BelviZaEmptyTime.Value,
                 createdusernum = (long)Users.InternalUsers.System,
                 lastmodifieddate = date,
                 lastmodifiedusernum = userId,

@@ -1312,7 +1312,7 @@ namespace Meldanix.Workflow.Core.UnityLifeCycles
                     {
                         if (newOwnerNum == 0L)
                         {
-                            ownedSince = OnBaseEmptyTime.Value;
+                            ownedSince = BelviZaEmptyTime.Value;
                         }
                         else
                         {

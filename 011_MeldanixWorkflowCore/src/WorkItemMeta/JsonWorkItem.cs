@@ -56,10 +56,10 @@ namespace Meldanix.Workflow.Core.WorkItemMeta
 
         string IWorkItem.IdentificationStringLong => $"{ID} '{Name}' (Type {((IWorkItem)this).WorkItemType})";
 
-        public System.DateTime Date { get => Meldanix.OnBaseEmptyTime.Value; set { } }
+        public System.DateTime Date { get => Meldanix.BelviZaEmptyTime.Value; set { } }
         public bool IsActive => true;
         public bool IsAvailable => true;
-        public System.DateTime InitialDate => Meldanix.OnBaseEmptyTime.Value;
+        public System.DateTime InitialDate => Meldanix.BelviZaEmptyTime.Value;
         public long Institution => 0;
         public IEnumerable<Meldanix.Workflow.IWorkItemDisplayItem> DisplayItems => Enumerable.Empty<Meldanix.Workflow.IWorkItemDisplayItem>();
         public string NameLocalized => Name;

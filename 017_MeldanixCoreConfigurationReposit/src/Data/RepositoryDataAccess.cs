@@ -908,7 +908,7 @@ namespace Meldanix.Core.Configuration.Repository.Data
             {
                 repitemnum = id,
                 repitemtype = (long)itemType,
-                createddate = OnBaseEmptyTime.Value,
+                createddate = BelviZaEmptyTime.Value,
                 createdusernum = 0,
                 lastmodifieddate = modifyDate,
                 lastmodifiedusernum = userId,

@@ -1261,7 +1261,7 @@ namespace Meldanix.Core.Configuration.Repository.Data
 						// RemoveAllOwnershipInLifeCycle applies the same three-field reset.
 						workItem.ownernum = 0L;
 						workItem.ownedstatus = 0L;
-						workItem.ownedsince = OnBaseEmptyTime.Value;
+						workItem.ownedsince = BelviZaEmptyTime.Value;
 						dataOperation2.Update<workitemlc>(workItem);
 					}
 				}
@@ -1300,7 +1300,7 @@ namespace Meldanix.Core.Configuration.Repository.Data
 			{
 				workitemlc.ownernum = 0L;
 				workitemlc.ownedstatus = 0L;
-				workitemlc.ownedsince = OnBaseEmptyTime.Value;
+				workitemlc.ownedsince = BelviZaEmptyTime.Value;
 				dataOperation.Update<workitemlc>(workitemlc);
 			}
 		}

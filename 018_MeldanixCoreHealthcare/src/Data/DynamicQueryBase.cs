@@ -152,7 +152,7 @@ namespace Meldanix.Core.Healthcare.Data
             _dynamicQuery.Add(Where
                 .Column(columnName)
                 .NotEquals
-                .ConstantValue(OnBaseEmptyTime.Value)
+                .ConstantValue(BelviZaEmptyTime.Value)
                 .End,
                 Connector.And);
         }

@@ -28,7 +28,7 @@ namespace Meldanix.Core.Healthcare.QueryFields
 					_fromDate = null;
 					_isValidOnBaseNullFromDate = false;
 				}
-				else if(OnBaseEmptyTime.IsOnBaseNull(value.Value))
+				else if(BelviZaEmptyTime.IsBelviZaNull(value.Value))
 				{
 					// A null-time date is moved to 00:00:00.001 of that day, and the flag records
 					// the move.

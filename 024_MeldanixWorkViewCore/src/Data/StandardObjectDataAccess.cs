@@ -438,14 +438,14 @@ namespace Meldanix.WorkView.Core.Data
             long parentObjectId = 0;
             long classId = 0;
             string createdBy = string.Empty;
-            DateTime createdDate = Meldanix.OnBaseEmptyTime.Value;
+            DateTime createdDate = Meldanix.BelviZaEmptyTime.Value;
             long writeStatus = 0;
             long statusId = 0;
             ObjectStatus activeStatus = ObjectStatus.Online;
             long objectInstanceId = 0;
             long revisionId = 0;
             long institution = 0;
-            DateTime revisionDate = Meldanix.OnBaseEmptyTime.Value;
+            DateTime revisionDate = Meldanix.BelviZaEmptyTime.Value;
             string revisionBy = string.Empty;
 
             ICoreObjectList<IAttribute> wvAttributes = wvClass.Attributes;

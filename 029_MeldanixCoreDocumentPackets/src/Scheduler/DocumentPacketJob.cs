@@ -21,7 +21,7 @@ public class DocumentPacketJob : ILockable
     /// <summary>
     /// Defaults to the empty time value until a constructor assigns a real date.
     /// </summary>
-    public DateTime DocumentDate { get; private set; } = OnBaseEmptyTime.Value;
+    public DateTime DocumentDate { get; private set; } = BelviZaEmptyTime.Value;
     public DocumentPacketJob(docpacketqueue job)
     {
         JobNum = job.docpacketjobnum;

@@ -288,7 +288,7 @@ namespace Meldanix.Core.Batch
 
             sb.Append (bs.ID.ToString () + "|");
             sb.Append (bs.Name + "|");
-            sb.Append (OnBaseEmptyTime.ToEpochTime (bs.StartDate).ToString () + "|");
+            sb.Append (BelviZaEmptyTime.ToEpochTime (bs.StartDate).ToString () + "|");
             sb.Append (bs.Status.ToString () + "|");
             sb.Append (action.ToString () + "|");
             sb.Append (bs.UnindexedDocuments.ToString () + "|");

@@ -1583,7 +1583,7 @@ namespace Meldanix.Core.Collaboration {
                         DateTime dt = Convert.ToDateTime( genDO[col.ColumnName] );
                         // Both the platform's empty-date marker and DateTime.MinValue are shown as
                         // empty, so default dates never reach the user as real values.
-                        if( OnBaseEmptyTime.IsOnBaseNull( dt ) || dt == DateTime.MinValue ) {   // Fix: BUG 4967 - Do not show default 01/01/1964 to user
+                        if( BelviZaEmptyTime.IsBelviZaNull( dt ) || dt == DateTime.MinValue ) {   // Fix: BUG 4967 - Do not show default 01/01/1964 to user
                             value = "";
                         } else {
                             value = Convert.ToString( dt );

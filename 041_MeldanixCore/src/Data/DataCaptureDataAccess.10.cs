@@ -519,14 +519,14 @@ namespace Meldanix.Core.Data
                 // Dates earlier than DATABASE_MIN_DATETIME are stored as the empty-time value, for
                 // example DateTime.MinValue for a date that was never extracted.
                 existingRecord.BillDate = updatedRecord.BillDate < DATABASE_MIN_DATETIME
-                                          ? Meldanix.OnBaseEmptyTime.Value
+                                          ? Meldanix.BelviZaEmptyTime.Value
                                           : updatedRecord.BillDate;
                 existingRecord.EOBCreatedDate = updatedRecord.EOBCreatedDate < DATABASE_MIN_DATETIME
-                                                ? Meldanix.OnBaseEmptyTime.Value
+                                                ? Meldanix.BelviZaEmptyTime.Value
                                                 : updatedRecord.EOBCreatedDate;
                 existingRecord.CheckAmount = updatedRecord.CheckAmount;
                 existingRecord.CheckDate = updatedRecord.CheckDate < DATABASE_MIN_DATETIME
-                                           ? Meldanix.OnBaseEmptyTime.Value
+                                           ? Meldanix.BelviZaEmptyTime.Value
                                            : updatedRecord.CheckDate;
                 existingRecord.CheckNumber = updatedRecord.CheckNumber;
                 // Payor must be non-null here, or this line throws.
@@ -591,16 +591,16 @@ namespace Meldanix.Core.Data
                 existingClaim.AllowedAmountTotal = claim.AllowedAmountTotal;
                 // Dates are clamped the same way as on the EOB record: anything before
                 // DATABASE_MIN_DATETIME becomes the empty-time value.
-                existingClaim.BillDate = claim.BillDate < DATABASE_MIN_DATETIME ? Meldanix.OnBaseEmptyTime.Value : claim.BillDate;
+                existingClaim.BillDate = claim.BillDate < DATABASE_MIN_DATETIME ? Meldanix.BelviZaEmptyTime.Value : claim.BillDate;
                 existingClaim.BilledAmountTotal = claim.BilledAmountTotal;
                 existingClaim.CheckAmount = claim.CheckAmount;
-                existingClaim.CheckDate = claim.CheckDate < DATABASE_MIN_DATETIME ? Meldanix.OnBaseEmptyTime.Value : claim.CheckDate;
+                existingClaim.CheckDate = claim.CheckDate < DATABASE_MIN_DATETIME ? Meldanix.BelviZaEmptyTime.Value : claim.CheckDate;
                 existingClaim.CheckNumber = claim.CheckNumber;
                 existingClaim.ClaimNumber = claim.ClaimNumber;
                 existingClaim.CoinsuranceAmountTotal = claim.CoinsuranceAmountTotal;
                 existingClaim.CopayAmountTotal = claim.CopayAmountTotal;
-                existingClaim.DateOfServiceBegin = claim.DateOfServiceBegin < DATABASE_MIN_DATETIME ? Meldanix.OnBaseEmptyTime.Value : claim.DateOfServiceBegin;
-                existingClaim.DateOfServiceEnd = claim.DateOfServiceEnd < DATABASE_MIN_DATETIME ? Meldanix.OnBaseEmptyTime.Value : claim.DateOfServiceEnd;
+                existingClaim.DateOfServiceBegin = claim.DateOfServiceBegin < DATABASE_MIN_DATETIME ? Meldanix.BelviZaEmptyTime.Value : claim.DateOfServiceBegin;
+                existingClaim.DateOfServiceEnd = claim.DateOfServiceEnd < DATABASE_MIN_DATETIME ? Meldanix.BelviZaEmptyTime.Value : claim.DateOfServiceEnd;
                 existingClaim.DeductibleAmountTotal = claim.DeductibleAmountTotal;
                 existingClaim.DeniedAmountTotal = claim.DeniedAmountTotal;
                 existingClaim.DocumentID = claim.DocumentID;
@@ -655,8 +655,8 @@ namespace Meldanix.Core.Data
                 existingDetail.BilledAmount = detail.BilledAmount;
                 existingDetail.CoinsuranceAmount = detail.CoinsuranceAmount;
                 existingDetail.CopayAmount = detail.CopayAmount;
-                existingDetail.DateOfServiceBegin = detail.DateOfServiceBegin < DATABASE_MIN_DATETIME ? Meldanix.OnBaseEmptyTime.Value : detail.DateOfServiceBegin;
-                existingDetail.DateOfServiceEnd = detail.DateOfServiceEnd < DATABASE_MIN_DATETIME ? Meldanix.OnBaseEmptyTime.Value : detail.DateOfServiceEnd;
+                existingDetail.DateOfServiceBegin = detail.DateOfServiceBegin < DATABASE_MIN_DATETIME ? Meldanix.BelviZaEmptyTime.Value : detail.DateOfServiceBegin;
+                existingDetail.DateOfServiceEnd = detail.DateOfServiceEnd < DATABASE_MIN_DATETIME ? Meldanix.BelviZaEmptyTime.Value : detail.DateOfServiceEnd;
                 existingDetail.DeductibleAmount = detail.DeductibleAmount;
                 existingDetail.DeniedAmount = detail.DeniedAmount;
                 existingDetail.DiagnosisCode = detail.DiagnosisCode;

@@ -123,7 +123,7 @@ namespace Meldanix.Core.Data
         // Dates below the database minimum (for example an unset DateTime.MinValue) are stored as
         // the empty-time value instead of the raw date.
         existingCheck.CheckDate = updatedCheck.CheckDate < DATABASE_MIN_DATETIME
-          ? OnBaseEmptyTime.Value
+          ? BelviZaEmptyTime.Value
           : updatedCheck.CheckDate;
         existingCheck.CheckNumber = updatedCheck.CheckNumber;
 

@@ -742,7 +742,7 @@ namespace Meldanix.Core.Data
 					// date yet, so the date is worked out from the document type's rules instead.
 					if( ( dynamicRetention.retainstatus == (long)RetentionStatus.RetainStatusInitial ||
 						  dynamicRetention.retainstatus == (long)RetentionStatus.RetainStatusSuspended ) &&
-					      OnBaseEmptyTime.IsOnBaseNull( dynamicRetention.dateexpire ) )
+					      BelviZaEmptyTime.IsBelviZaNull( dynamicRetention.dateexpire ) )
 						return CalculateDispositionDate( document );
 					else
 						return dynamicRetention.dateexpire;
@@ -751,12 +751,12 @@ namespace Meldanix.Core.Data
 				{
 					// A document with dynamic retention but no docretdynamic row gives the empty
 					// time, not a date it calculated.
-					return OnBaseEmptyTime.Value;
+					return BelviZaEmptyTime.Value;
 				}
 			}
 			else
 			{
-				return OnBaseEmptyTime.Value;
+				return BelviZaEmptyTime.Value;
 			}
 		}
 
@@ -799,7 +799,7 @@ namespace Meldanix.Core.Data
 
 			// With no usable keyword value, no date can be worked out and the empty time is
 			// returned.
-			return OnBaseEmptyTime.Value;
+			return BelviZaEmptyTime.Value;
 		}
 
 		private bool AddToDynamicRetention( CoreDocument doc )
@@ -814,7 +814,7 @@ namespace Meldanix.Core.Data
 					retEntry.itemnum = doc.ID;
 					// A new entry starts with an empty expiry date and Initial status, which
 					// GetDispositionDate reads as a date still to be worked out.
-					retEntry.dateexpire = OnBaseEmptyTime.Value;
+					retEntry.dateexpire = BelviZaEmptyTime.Value;
 					retEntry.retainstatus = (long)RetentionStatus.RetainStatusInitial;
 					retEntry.lcnum = 0;
 					retEntry.itemtypenum = doc.DocumentTypeID;
@@ -877,7 +877,7 @@ namespace Meldanix.Core.Data
 					entry.dateexpire = newdate;
 					// Setting the empty time makes the status Initial; any real date makes it
 					// Update.
-					entry.retainstatus = ( ( newdate == OnBaseEmptyTime.Value ) ? ( (long)RetentionStatus.RetainStatusInitial ) : ( (long)RetentionStatus.RetainStatusUpdate ) );
+					entry.retainstatus = ( ( newdate == BelviZaEmptyTime.Value ) ? ( (long)RetentionStatus.RetainStatusInitial ) : ( (long)RetentionStatus.RetainStatusUpdate ) );
 					op.Update( entry );
 
 					return true;
@@ -904,7 +904,7 @@ namespace Meldanix.Core.Data
 				{
 					// The same rule as above applies to the stored date: empty gives Initial,
 					// anything else gives Update.
-					entry.retainstatus = ( ( entry.dateexpire == OnBaseEmptyTime.Value ) ? (long)RetentionStatus.RetainStatusInitial : (long)RetentionStatus.RetainStatusUpdate );
+					entry.retainstatus = ( ( entry.dateexpire == BelviZaEmptyTime.Value ) ? (long)RetentionStatus.RetainStatusInitial : (long)RetentionStatus.RetainStatusUpdate );
 					op.Update( entry );
 
 					return true;
@@ -931,7 +931,7 @@ namespace Meldanix.Core.Data
 				// leaves the row alone and returns false.
 				if( entry != null && entry.retainstatus == (long)RetentionStatus.RetainStatusSuspended )
 				{
-					entry.retainstatus = (entry.dateexpire == OnBaseEmptyTime.Value) ? ( (long)RetentionStatus.RetainStatusInitial ) : ( (long)RetentionStatus.RetainStatusUpdate );
+					entry.retainstatus = (entry.dateexpire == BelviZaEmptyTime.Value) ? ( (long)RetentionStatus.RetainStatusInitial ) : ( (long)RetentionStatus.RetainStatusUpdate );
 					op.Update( entry );
 
 					return true;

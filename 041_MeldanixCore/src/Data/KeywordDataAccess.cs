@@ -1703,7 +1703,7 @@ namespace Meldanix.Core.Data
 
                                 if (!KeywordRecordType.AllowNulls)
                                 {
-                                    builder.AddParamDate(OnBaseEmptyTime.Value);
+                                    builder.AddParamDate(BelviZaEmptyTime.Value);
                                     break;
                                 }
                             }
@@ -2259,7 +2259,7 @@ namespace Meldanix.Core.Data
         {
             // When the date is the empty-time marker, it is moved forward 12 hours and true is
             // returned. Any other date is left unchanged and false is returned.
-            if (OnBaseEmptyTime.IsOnBaseNull(dt))
+            if (BelviZaEmptyTime.IsBelviZaNull(dt))
             {
                 dt = dt.AddHours(12);
                 return true;

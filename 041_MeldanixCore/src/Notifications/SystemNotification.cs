@@ -36,7 +36,7 @@ namespace Meldanix.Core.Notifications
         public bool Permanent
         {
             // True when EndDate holds the database's empty time value rather than a real date.
-            get { return EndDate.IsOnBaseNull(); }
+            get { return EndDate.IsBelviZaNull(); }
         }
 
         public string NotificationName

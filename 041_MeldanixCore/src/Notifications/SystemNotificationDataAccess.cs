@@ -138,7 +138,7 @@ namespace Meldanix.Core.Notifications
             //          aggregatedataobject(usergsysnotification)
             //          aggregatedataobject(userxusergroup)
             var activeSystemNotificationResults = _getActiveNotificationsForUser
-                .ExecuteList(NewDataOperation(), userID, DateTime.Now, DateTime.Now, Meldanix.OnBaseEmptyTime.Value, LastQueriedNotificationId);
+                .ExecuteList(NewDataOperation(), userID, DateTime.Now, DateTime.Now, Meldanix.BelviZaEmptyTime.Value, LastQueriedNotificationId);
 
             SystemNotificationList result = new SystemNotificationList();
 

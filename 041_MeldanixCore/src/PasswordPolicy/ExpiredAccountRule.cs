@@ -17,7 +17,7 @@ namespace Meldanix.Core.PasswordPolicy
 		{
 			// An empty expiration date means the account does not expire. It stays usable through
 			// the whole of the expiration day itself.
-			if (!OnBaseEmptyTime.IsOnBaseNull(ctx._subject.ExpirationDate.Date))
+			if (!BelviZaEmptyTime.IsBelviZaNull(ctx._subject.ExpirationDate.Date))
 			{
 				if (ctx._dbnow.Date > ctx._subject.ExpirationDate.Date)
 				{

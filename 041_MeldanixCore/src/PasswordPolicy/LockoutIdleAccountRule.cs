@@ -20,7 +20,7 @@ namespace Meldanix.Core.PasswordPolicy
 			// empty date means no login yet, so it never triggers.
 			if ((ctx._subject.Usernum != Convert.ToInt64(SpecialUserID.Anonymous)) && (ctx._subject.Usernum != Convert.ToInt64(SpecialUserID.SystemWorkflow)))
 			{
-				if (!OnBaseEmptyTime.IsOnBaseNull(ctx._subject.LastLogin.Date))
+				if (!BelviZaEmptyTime.IsBelviZaNull(ctx._subject.LastLogin.Date))
 				{
 					// With pswdcount 90, a gap of 91 days locks the account and a gap of exactly
 					// 90 does not.

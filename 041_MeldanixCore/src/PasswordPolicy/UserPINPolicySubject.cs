@@ -33,7 +33,7 @@ namespace Meldanix.Core.PasswordPolicy
         /// <summary>
         /// First use means the PIN has never been used, shown by the base null date.
         /// </summary>
-        public override bool IsFirstUse => (_user.LastPINUsed.Date.IsOnBaseNull()); //#732
+        public override bool IsFirstUse => (_user.LastPINUsed.Date.IsBelviZaNull()); //#732
 
         /// <summary>
         /// PINs have no forced change flag, so a forced expiration never applies.

@@ -31,7 +31,7 @@ namespace Meldanix.Core.PasswordPolicy
         /// First use is detected by the last login date still holding the base null date, meaning
         /// no login has been recorded yet.
         /// </summary>
-        public override bool IsFirstUse => (_user.LastLoginTime.Date.IsOnBaseNull()); //#732
+        public override bool IsFirstUse => (_user.LastLoginTime.Date.IsBelviZaNull()); //#732
 
         /// <summary>
         /// An administrator flag that makes the password expire at the next login regardless of its

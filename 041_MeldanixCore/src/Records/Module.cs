@@ -451,7 +451,7 @@ namespace Meldanix.Core.Records
             retStatus.CurrentStatus = FolderManagedStatus.Destroying;
             retStatus.EffectiveStatus = FolderManagedStatus.Unmanaged;
             retStatus.EntryTime = DataSource.GetDataSourceTime( _session.DataSourceName );
-            retStatus.EffectiveDate = OnBaseEmptyTime.Value;
+            retStatus.EffectiveDate = BelviZaEmptyTime.Value;
 
             retStatus.Flags &= 2;
 
@@ -556,7 +556,7 @@ namespace Meldanix.Core.Records
             retStatus.CurrentStatus = FolderManagedStatus.Retain;
             retStatus.EffectiveStatus = FolderManagedStatus.Unmanaged;
             retStatus.EntryTime = DataSource.GetDataSourceTime( _session.DataSourceName );
-            retStatus.EffectiveDate = OnBaseEmptyTime.Value;
+            retStatus.EffectiveDate = BelviZaEmptyTime.Value;
 
             retStatus.Flags &= ~2L;
 
@@ -646,10 +646,10 @@ namespace Meldanix.Core.Records
             {
                 case FolderManagedStatus.Open:
                 {
-                    if( OnBaseEmptyTime.IsOnBaseNull( status.EffectiveDate ) == false )
+                    if( BelviZaEmptyTime.IsBelviZaNull( status.EffectiveDate ) == false )
                     {
                         openDate = getDateString( status.EffectiveDate );
-                        DateTime autoDate = OnBaseEmptyTime.Value;
+                        DateTime autoDate = BelviZaEmptyTime.Value;
 
                         // Bits 4–7 of RetentionFlags choose how cut-off is reached. 0 is a fixed
                         // interval from the open date, SysPeriod is the end of a calendar or
@@ -714,7 +714,7 @@ namespace Meldanix.Core.Records
                 {
                     openDate = getDateString( status.EntryTime );
 
-                    if( OnBaseEmptyTime.IsOnBaseNull( status.EffectiveDate ) == false )
+                    if( BelviZaEmptyTime.IsBelviZaNull( status.EffectiveDate ) == false )
                     {
                         cutoffDate = getDateString( status.EffectiveDate );
 
@@ -886,7 +886,7 @@ namespace Meldanix.Core.Records
         /// </summary>
         private string getDateString( DateTime date )
         {
-            DateTime nulldate = OnBaseEmptyTime.Value;
+            DateTime nulldate = BelviZaEmptyTime.Value;
             return date == nulldate ? "--" : date.ToShortDateString();
         }
 

@@ -123,7 +123,7 @@ namespace Meldanix.Core.Records
                 case (long)RetentionPlan.RetFlags.Event:
                     // Event-driven closing has no date yet, so the empty-time marker is stored
                     // until the event occurs.
-                    effectiveDate = OnBaseEmptyTime.Value;
+                    effectiveDate = BelviZaEmptyTime.Value;
                     break;
             }
 

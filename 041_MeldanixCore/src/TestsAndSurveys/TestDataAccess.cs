@@ -258,7 +258,7 @@ namespace Meldanix.Core.TestsAndSurveys {
                 rgdocument doc = _getDKTDocument.Execute<rgdocument>(op, new object[] {docID});
                 // A document that has no test yet, has status 1 and an empty available date is
                 // made available as of today before the test is assigned.
-                if (doc.tstestnum == -1 && doc.documentstatus == 1 && doc.availabledate == OnBaseEmptyTime.Value) {
+                if (doc.tstestnum == -1 && doc.documentstatus == 1 && doc.availabledate == BelviZaEmptyTime.Value) {
                     _makeDKTDocAvailable.Execute(op, new object[] { DataSource.GetDataSourceTime(DataSourceName).Date, docID});
                 }
             }

@@ -20,7 +20,7 @@ namespace Meldanix.DocumentComposition.Shared.Data
         public DocumentRequestData() : this(new dcbatch())
         {
             // The empty OnBase DateTime
-            _dcbatch.requesttime = OnBaseEmptyTime.Value;
+            _dcbatch.requesttime = BelviZaEmptyTime.Value;
             // Status 1 is the value the NewBatch getter reads as true. Any value other than zero
             // counts as a new batch.
             _dcbatch.status = 1; // New batch

@@ -39,12 +39,12 @@ namespace Meldanix.Applications.PlanReview.Data
 
             // Only parts that carry a real text date get a lock state, and a closed comment locks
             // them.
-            if (!OnBaseEmptyTime.IsOnBaseNull(UserComment.TextDate))
+            if (!BelviZaEmptyTime.IsBelviZaNull(UserComment.TextDate))
             {
                 UserComment.Locked = !Comment.CommentIsOpen;
             }
 
-            if (!OnBaseEmptyTime.IsOnBaseNull(ResolvedComment.TextDate))
+            if (!BelviZaEmptyTime.IsBelviZaNull(ResolvedComment.TextDate))
             {
                 ResolvedComment.Locked = !Comment.CommentIsOpen;
             }

@@ -124,7 +124,7 @@ namespace Meldanix.Applications.PlanReview.Data
         reviewComment.UserComment.RevisionID = Document.FromID( this._session, reviewComment.Comment.ItemNum ).LatestRevisionID;
       // An empty text date is filled with the data source's clock rather than the local clock, so
       // comment times line up with other database times and with review cycle boundaries.
-      if( OnBaseEmptyTime.IsOnBaseNull( reviewComment.UserComment.TextDate ) )
+      if( BelviZaEmptyTime.IsBelviZaNull( reviewComment.UserComment.TextDate ) )
         reviewComment.UserComment.TextDate = DataSource.GetDataSourceTime( this._session.DataSourceName );
       // Supplying resolution text makes the session user the resolver.
       if( reviewComment.ResolvedComment != null )
@@ -161,7 +161,7 @@ namespace Meldanix.Applications.PlanReview.Data
           reviewComment.ResolvedComment.CommentID = reviewComment.Comment.ID;
           // The resolution row follows the same defaults as the user text: the data source time
           // when no date is set, and the latest revision when the revision is -1.
-          if( OnBaseEmptyTime.IsOnBaseNull( reviewComment.ResolvedComment.TextDate ) )
+          if( BelviZaEmptyTime.IsBelviZaNull( reviewComment.ResolvedComment.TextDate ) )
             reviewComment.ResolvedComment.TextDate = DataSource.GetDataSourceTime( this._session.DataSourceName );
           if( reviewComment.Comment.IsDocumentComment && reviewComment.ResolvedComment.RevisionID == -1L )
             reviewComment.ResolvedComment.RevisionID = Document.FromID( this._session, reviewComment.Comment.ItemNum ).LatestRevisionID;
@@ -239,7 +239,7 @@ namespace Meldanix.Applications.PlanReview.Data
         this.NewDataOperation().Update<PlanComment>( reviewComment.Comment, whereClause1, exclusionColumns.ToArray() );
         if( flag1 )
         {
-          if( OnBaseEmptyTime.IsOnBaseNull( reviewComment.UserComment.TextDate ) )
+          if( BelviZaEmptyTime.IsBelviZaNull( reviewComment.UserComment.TextDate ) )
             reviewComment.UserComment.TextDate = DataSource.GetDataSourceTime( this._session.DataSourceName );
           if( reviewComment.Comment.IsDocumentComment && reviewComment.UserComment.RevisionID == -1L )
             reviewComment.UserComment.RevisionID = Document.FromID( this._session, reviewComment.Comment.ItemNum ).LatestRevisionID;
@@ -247,7 +247,7 @@ namespace Meldanix.Applications.PlanReview.Data
         }
         if( flag2 )
         {
-          if( OnBaseEmptyTime.IsOnBaseNull( reviewComment.ResolvedComment.TextDate ) )
+          if( BelviZaEmptyTime.IsBelviZaNull( reviewComment.ResolvedComment.TextDate ) )
             reviewComment.ResolvedComment.TextDate = DataSource.GetDataSourceTime( this._session.DataSourceName );
           if( reviewComment.Comment.IsDocumentComment && reviewComment.ResolvedComment.RevisionID == -1L )
             reviewComment.ResolvedComment.RevisionID = Document.FromID( this._session, reviewComment.Comment.ItemNum ).LatestRevisionID;

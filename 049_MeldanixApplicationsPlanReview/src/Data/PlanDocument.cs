@@ -63,7 +63,7 @@ namespace Meldanix.Applications.PlanReview.Data
                 {
                     return _doc.DocumentDate;
                 }
-                return OnBaseEmptyTime.Value;
+                return BelviZaEmptyTime.Value;
             }
         }
 

@@ -50,7 +50,7 @@ namespace Meldanix.Applications.PlanReview.Data
         /// Returns an empty string when DateCreated holds the store's empty-time value, so an unset
         /// date never prints as a real date.
         /// </summary>
-        public string EventDate => OnBaseEmptyTime.IsOnBaseNull(DateCreated)
+        public string EventDate => BelviZaEmptyTime.IsBelviZaNull(DateCreated)
                    ? string.Empty
                    : DateCreated.ToShortDateString();
         /// <summary>

@@ -536,7 +536,7 @@ namespace Meldanix.Applications.PlanReview.Data
             planReviewCycle.StartDate = DataSource.GetDataSourceTime(_session.DataSourceName);
             // The empty end date marks the cycle as still running. CloseCurrentReviewCycle only
             // closes cycles whose end date is empty.
-            planReviewCycle.EndDate = OnBaseEmptyTime.Value;
+            planReviewCycle.EndDate = BelviZaEmptyTime.Value;
             planReviewCycle.DueDate = dueDate;
             planReviewCycle.Status = PlanReviewCycle.ReviewCycleStatus.Open;
             NewDataOperation().Insert(planReviewCycle);
@@ -623,7 +623,7 @@ namespace Meldanix.Applications.PlanReview.Data
             PlanReviewCycle currCycle = this.GetCurrentReviewCycleForProject(projectID);
             // Only a cycle with an empty end date is closed, so calling this twice leaves the
             // first end date and status in place.
-            if (currCycle != null && OnBaseEmptyTime.IsOnBaseNull(currCycle.EndDate))
+            if (currCycle != null && BelviZaEmptyTime.IsBelviZaNull(currCycle.EndDate))
             {
                 currCycle.EndDate = DataSource.GetDataSourceTime(_session.DataSourceName);
                 currCycle.Status = cancelReviewCycle ? PlanReviewCycle.ReviewCycleStatus.Cancelled : PlanReviewCycle.ReviewCycleStatus.Closed;
@@ -1022,7 +1022,7 @@ namespace Meldanix.Applications.PlanReview.Data
         public DateTime GetEndDateTimeOfLastClosedReviewCycle(long projectID)
         {
             // Returned unchanged when the project has no closed cycle.
-            DateTime retVal = OnBaseEmptyTime.Value;
+            DateTime retVal = BelviZaEmptyTime.Value;
 
             WhereClause where = new WhereClause();
             where.Add(eplanreviewcycle.Columns.STATUS, PlanReviewCycle.ReviewCycleStatus.Closed);
@@ -2087,7 +2087,7 @@ namespace Meldanix.Applications.PlanReview.Data
 
             // An empty end date or DateTime.MaxValue leaves the range open-ended. Otherwise the
             // end bound is inclusive too.
-            if (!OnBaseEmptyTime.IsOnBaseNull(endDate) && !DateTime.Equals(endDate, DateTime.MaxValue))
+            if (!BelviZaEmptyTime.IsBelviZaNull(endDate) && !DateTime.Equals(endDate, DateTime.MaxValue))
             {
                 w.Add(eplanhistory.Columns.DATECREATED, endDate, Operator.LessThanEqualTo);
             }

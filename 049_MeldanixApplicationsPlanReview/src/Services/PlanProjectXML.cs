@@ -278,9 +278,9 @@ namespace Meldanix.Applications.PlanReview.Services
         AppendTextNode(xmlReviewCycle, "StartDate", rc.StartDate.ToString());
         // The OnBase empty-time value is written as an empty string rather than a formatted
         // placeholder date.
-        AppendTextNode(xmlReviewCycle, "EndDate", OnBaseEmptyTime.IsOnBaseNull(rc.EndDate) ? string.Empty : rc.EndDate.ToString());
-        AppendTextNode(xmlReviewCycle, "DueDate", OnBaseEmptyTime.IsOnBaseNull(rc.DueDate) ? string.Empty : rc.DueDate.ToString());
-        AppendTextNode(xmlReviewCycle, "ReviewerDueDate", OnBaseEmptyTime.IsOnBaseNull(rc.ReviewerDueDate) ? string.Empty : rc.ReviewerDueDate.ToString());
+        AppendTextNode(xmlReviewCycle, "EndDate", BelviZaEmptyTime.IsBelviZaNull(rc.EndDate) ? string.Empty : rc.EndDate.ToString());
+        AppendTextNode(xmlReviewCycle, "DueDate", BelviZaEmptyTime.IsBelviZaNull(rc.DueDate) ? string.Empty : rc.DueDate.ToString());
+        AppendTextNode(xmlReviewCycle, "ReviewerDueDate", BelviZaEmptyTime.IsBelviZaNull(rc.ReviewerDueDate) ? string.Empty : rc.ReviewerDueDate.ToString());
         xmlReviewCycles.AppendChild(xmlReviewCycle);
         cycleNumber++;
       }

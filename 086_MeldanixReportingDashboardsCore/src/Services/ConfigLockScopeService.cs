@@ -95,7 +95,7 @@ public class ConfigLockScopeService : IConfigLockScopeService
         {
             // When nothing is locked, the session's own user is reported with the empty time and
             // LockObtained false.
-            lockStatus = new ConfigLockStatus { UserWithLock = GetUserInfo(session, session.User.ID), LockTime = OnBaseEmptyTime.Value, LockObtained = false };
+            lockStatus = new ConfigLockStatus { UserWithLock = GetUserInfo(session, session.User.ID), LockTime = BelviZaEmptyTime.Value, LockObtained = false };
         }
 
         return isUserLocked;

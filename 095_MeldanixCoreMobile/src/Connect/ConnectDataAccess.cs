@@ -123,7 +123,7 @@ namespace Meldanix.Core.Mobile.Connect
 															Convert.ToBase64String(k1),
 															Convert.ToBase64String(k2),
 															Convert.ToBase64String(o1),
-															OnBaseEmptyTime.ToEpochTime( k1TimeStamp),
+															BelviZaEmptyTime.ToEpochTime( k1TimeStamp),
 															deviceId);
 		}
 
@@ -142,7 +142,7 @@ namespace Meldanix.Core.Mobile.Connect
             return _updateEncryptionInformationForUser.Execute(NewDataOperation(),
                                                             Convert.ToBase64String(k1),
                                                             Convert.ToBase64String(o1),
-                                                            OnBaseEmptyTime.ToEpochTime( k1TimeStamp),
+                                                            BelviZaEmptyTime.ToEpochTime( k1TimeStamp),
                                                             deviceId );
 		}
 

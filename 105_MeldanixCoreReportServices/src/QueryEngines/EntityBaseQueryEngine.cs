@@ -1889,9 +1889,9 @@ namespace Meldanix.Core.ReportServices.QueryEngines
             val = Convert.ChangeType(val, column.PropertyType);
             if (val is DateTime)
             {
-              // A stored value equal to OnBaseEmptyTime.Value is treated as "no date" and is
+              // A stored value equal to BelviZaEmptyTime.Value is treated as "no date" and is
               // written as null rather than shown as a real date.
-              if (val == null || (DateTime)val == Meldanix.OnBaseEmptyTime.Value)
+              if (val == null || (DateTime)val == Meldanix.BelviZaEmptyTime.Value)
               {
                 val = null;
               }

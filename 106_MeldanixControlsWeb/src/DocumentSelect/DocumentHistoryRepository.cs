@@ -250,7 +250,7 @@ namespace Meldanix.Controls.Web.DocumentSelect
 
 				// A queue stay with no recorded exit is left one value short, so the last (exit
 				// date) column of that row stays blank instead of showing the empty-time marker.
-				if (false == OnBaseEmptyTime.IsWorkflowExitNull(oe_exitDateTime))
+				if (false == BelviZaEmptyTime.IsWorkflowExitNull(oe_exitDateTime))
 				{
 					qResult.DisplayItemValues.Add(new DisplayItemValue() { Value = oe_exitDateTime });
 				}

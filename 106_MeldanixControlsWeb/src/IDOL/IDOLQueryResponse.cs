@@ -82,7 +82,7 @@ namespace Meldanix.Controls.Web.IDOL
 					DateTime dateVal = Utility.EpochToDateTime(Convert.ToInt64(document.Properties[element.Properties["name"]]));
 					if (dateVal == System.DateTime.MinValue ||
 						dateVal == System.DateTime.MaxValue ||
-						OnBaseEmptyTime.IsOnBaseNull(dateVal))
+						BelviZaEmptyTime.IsBelviZaNull(dateVal))
 					{
 						val = "";
 					}

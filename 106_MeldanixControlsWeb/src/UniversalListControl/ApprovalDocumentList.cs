@@ -54,13 +54,13 @@ namespace Meldanix.Controls.Web.UniversalListControl
 
         /// <summary>
         /// Formats a date cell as a localized short date, or as a localized "none" text when the
-        /// value equals OnBaseEmptyTime.Value.
+        /// value equals BelviZaEmptyTime.Value.
         /// </summary>
         private string FormatDate(string value)
         {
             // A value that can't be parsed as a date throws.
             DateTime time = Convert.ToDateTime(value);
-            if (time == OnBaseEmptyTime.Value)
+            if (time == BelviZaEmptyTime.Value)
             {
                 return Localize("STR_RC_DBL_DASHED_NONE_OPT", Meldanix.Applications.Web.EscapeType.None, new object[0]);
             }

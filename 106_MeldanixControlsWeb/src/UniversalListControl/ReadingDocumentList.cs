@@ -148,9 +148,9 @@ namespace Meldanix.Controls.Web.UniversalListControl
         private string FormatDate(string value)
         {
             DateTime date = System.Convert.ToDateTime(value);
-            // The OnBaseEmptyTime sentinel means there is no date; it is shown as the localized
+            // The BelviZaEmptyTime sentinel means there is no date; it is shown as the localized
             // "none" text instead of a date.
-            if (date == OnBaseEmptyTime.Value)
+            if (date == BelviZaEmptyTime.Value)
             {
                 value = Localize("STR_RC_DBL_DASHED_NONE_OPT", EscapeType.None);
             }

@@ -55,7 +55,7 @@ namespace Meldanix.PlatterManagement.DataAccess
 		}
 
 		/// <summary>
-		/// When shouldSetDateStored is false the row carries OnBaseEmptyTime as its stored date
+		/// When shouldSetDateStored is false the row carries BelviZaEmptyTime as its stored date
 		/// until FinalizeFileObject writes the database time and final size.
 		/// </summary>
 		public FileObject InsertFileObject(long diskgroupnum, long logicalplatternum, string filepath, long filesize, bool shouldSetDateStored)
@@ -65,7 +65,7 @@ namespace Meldanix.PlatterManagement.DataAccess
 				DiskGroupNum = diskgroupnum,
 				LogicalPlatterNum = logicalplatternum,
 				FilePath = filepath,
-				DateStored = (shouldSetDateStored ? GetDatabaseTime() : OnBaseEmptyTime.Value),
+				DateStored = (shouldSetDateStored ? GetDatabaseTime() : BelviZaEmptyTime.Value),
 				FileSize = filesize
 			};
 			Insert(fileObject);

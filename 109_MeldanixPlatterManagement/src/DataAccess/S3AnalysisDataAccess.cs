@@ -37,7 +37,7 @@ namespace Meldanix.PlatterManagement.DataAccess
         /// <summary>
         /// Returns at most 1000 active jobs, newest job number first, plus the full count of
         /// matching rows so a screen can show "1000 of N". A diskGroupNum of 0 or less, an Unknown
-        /// status or OnBaseEmptyTime for the date each turn that filter off.
+        /// status or BelviZaEmptyTime for the date each turn that filter off.
         /// </summary>
         public (ElementList table, long totalRows) GetAllActiveJobs(long diskGroupNum,
             S3AnalysisJobProcessingStatus status, DateTime dateAnalyzed)
@@ -130,7 +130,7 @@ namespace Meldanix.PlatterManagement.DataAccess
             // The date filter keeps jobs whose range covers the given instant, StartCriteria <=
             // date <= EndCriteria, with both ends inclusive. For example, 2020-03-05 matches a job
             // covering 03-01 to 03-31.
-            if (dateAnalyzed != OnBaseEmptyTime.Value)
+            if (dateAnalyzed != BelviZaEmptyTime.Value)
             {
                 var minDateWhere = Where.Column(s3dgajob.Columns.STARTCRITERIA).LessThanEquals.Value.End;
                 minDateWhere.AddParameters(dateAnalyzed);
@@ -416,7 +416,7 @@ namespace Meldanix.PlatterManagement.DataAccess
 
         /// <summary>
         /// Both values are null when the disk group has no files. Files stamped with
-        /// OnBaseEmptyTime are left out so they do not become the minimum.
+        /// BelviZaEmptyTime are left out so they do not become the minimum.
         /// </summary>
         public (DateTime? minDate, DateTime? maxDate) GetMinAndMaxDateStoredByDiskGroup(long diskgroupnum)
         {
@@ -437,7 +437,7 @@ namespace Meldanix.PlatterManagement.DataAccess
 
         /// <summary>
         /// Same paging pattern as GetAllActiveJobs: at most 1000 rows, most recently found first,
-        /// plus the full count. An Unknown errorType or OnBaseEmptyTime on either date disables
+        /// plus the full count. An Unknown errorType or BelviZaEmptyTime on either date disables
         /// that filter.
         /// </summary>
         public (ElementList table, long totalRows) GetFilesToRepair(long diskGroupNum, S3BadFileType errorType,
@@ -522,7 +522,7 @@ namespace Meldanix.PlatterManagement.DataAccess
                 query.Add(errorTypeWhere, Connector.And);
             }
 
-            if (fromDate != OnBaseEmptyTime.Value)
+            if (fromDate != BelviZaEmptyTime.Value)
             {
                 var fromDateWhere = Where.Column(s3dgabadfile.Columns.DATEFOUND).GreaterThanEquals.Value.End;
                 // Both dates are widened to whole days: from midnight of fromDate up to, but not
@@ -532,7 +532,7 @@ namespace Meldanix.PlatterManagement.DataAccess
                 query.Add(fromDateWhere, Connector.And);
             }
 
-            if (toDate != OnBaseEmptyTime.Value)
+            if (toDate != BelviZaEmptyTime.Value)
             {
                 var toDateWhere = Where.Column(s3dgabadfile.Columns.DATEFOUND).LessThan.Value.End;
                 toDateWhere.AddParameters(toDate.Date.AddDays(1));
@@ -628,14 +628,14 @@ namespace Meldanix.PlatterManagement.DataAccess
                 query.Add(errorTypeWhere, Connector.And);
             }
 
-            if (fromDate != OnBaseEmptyTime.Value)
+            if (fromDate != BelviZaEmptyTime.Value)
             {
                 var fromDateWhere = Where.Column(s3dgarepairhist.Columns.DATEREPAIRED).GreaterThanEquals.Value.End;
                 fromDateWhere.AddParameters(fromDate.Date);
                 query.Add(fromDateWhere, Connector.And);
             }
 
-            if (toDate != OnBaseEmptyTime.Value)
+            if (toDate != BelviZaEmptyTime.Value)
             {
                 var toDateWhere = Where.Column(s3dgarepairhist.Columns.DATEREPAIRED).LessThan.Value.End;
                 toDateWhere.AddParameters(toDate.Date.AddDays(1));
@@ -969,7 +969,7 @@ namespace Meldanix.PlatterManagement.DataAccess
                 FunctionExtensions.SQLMaxOf(fileobject.Columns.DATESTORED))
             .From<fileobject>()
             .Where.Column(fileobject.Columns.DISKGROUPNUM).Equals.Value
-            .And.Column(fileobject.Columns.DATESTORED).GreaterThan.ConstantValue(OnBaseEmptyTime.Value)
+            .And.Column(fileobject.Columns.DATESTORED).GreaterThan.ConstantValue(BelviZaEmptyTime.Value)
             .GroupBy.Column(fileobject.Columns.DISKGROUPNUM)
             .EndQuery;
 

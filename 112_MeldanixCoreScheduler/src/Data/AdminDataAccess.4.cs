@@ -518,8 +518,8 @@ namespace Meldanix.Core.Scheduler.Data
         private long CreateSchedule(ScheduleInfo info, bool isAdHoc)
         {
             var dbSchedule = info.DataObject;
-            dbSchedule.effectivedatestart = OnBaseEmptyTime.Value;
-            dbSchedule.effectivedateend = OnBaseEmptyTime.Value;
+            dbSchedule.effectivedatestart = BelviZaEmptyTime.Value;
+            dbSchedule.effectivedateend = BelviZaEmptyTime.Value;
             dbSchedule.schedulestatus = 1;
             dbSchedule.wcalnum = info.CalendarID;
             // The creation and update times are taken from the database clock in UTC, not from the
@@ -563,7 +563,7 @@ namespace Meldanix.Core.Scheduler.Data
                         {
                             schedulenum = scheduleid,
                             scheduletype = (long)ScheduleType.SpecificDaysOfYear,
-                            executeat = OnBaseEmptyTime.Value.Add(annualDateInfo.DateTime.TimeOfDay)
+                            executeat = BelviZaEmptyTime.Value.Add(annualDateInfo.DateTime.TimeOfDay)
                         });
                     }
 

@@ -263,7 +263,7 @@ namespace Meldanix.Core.Scheduler.Data
 
                         // The stored empty-time marker means the job never ran, so it is treated
                         // the same as having no job at all.
-                        if(OnBaseEmptyTime.IsOnBaseNull(latestExecutionStart.Value))
+                        if(BelviZaEmptyTime.IsBelviZaNull(latestExecutionStart.Value))
                         {
                             latestExecutionStart = null;
                         }
@@ -299,9 +299,9 @@ namespace Meldanix.Core.Scheduler.Data
                             jobstatus = (long)JobStatus.OnHold,
 
                             // Default this to the latest execution start.  It will be overridden later if needed
-                            latestexecutionstart = latestExecutionStart.HasValue ? latestExecutionStart.Value : OnBaseEmptyTime.Value,
-                            latestexecutionend = latestExecutionStart.HasValue ? latestExecutionStart.Value : OnBaseEmptyTime.Value,
-                            nextexecutionstart = OnBaseEmptyTime.Value,
+                            latestexecutionstart = latestExecutionStart.HasValue ? latestExecutionStart.Value : BelviZaEmptyTime.Value,
+                            latestexecutionend = latestExecutionStart.HasValue ? latestExecutionStart.Value : BelviZaEmptyTime.Value,
+                            nextexecutionstart = BelviZaEmptyTime.Value,
                             lastheartbeat = GetUTCDatabaseTime(_dbContext.DataSourceName)
                         };
 

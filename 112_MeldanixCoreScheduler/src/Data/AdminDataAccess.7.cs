@@ -830,7 +830,7 @@ namespace Meldanix.Core.Scheduler.Data
             .InnerJoin<schedulertask>()
             .On.Column(schedulertaskhistory.Columns.SCHEDTASKNUM).Equals.Column(schedulertask.Columns.SCHEDTASKNUM)
             .Where.Column(schedulertaskhistory.Columns.SCHEDEXECUTIONEND).LessThanEquals.Value
-                  .And.Column(schedulertaskhistory.Columns.SCHEDEXECUTIONEND).NotEquals.ConstantValue(OnBaseEmptyTime.Value)
+                  .And.Column(schedulertaskhistory.Columns.SCHEDEXECUTIONEND).NotEquals.ConstantValue(BelviZaEmptyTime.Value)
             .OrderAscendingBy.Column(schedulertaskhistory.Columns.STHISTENTRYNUM)
             .EndQuery;
 
@@ -848,7 +848,7 @@ namespace Meldanix.Core.Scheduler.Data
             .On.Column(schedulertaskhistory.Columns.SCHEDTASKNUM).Equals.Column(schedulertask.Columns.SCHEDTASKNUM)
             .Where.Column(schedulertaskhistory.Columns.WORKERPOOLNUM).Equals.Value
                   .And.Column(schedulertaskhistory.Columns.SCHEDEXECUTIONEND).LessThanEquals.Value
-                  .And.Column(schedulertaskhistory.Columns.SCHEDEXECUTIONEND).NotEquals.ConstantValue(OnBaseEmptyTime.Value)
+                  .And.Column(schedulertaskhistory.Columns.SCHEDEXECUTIONEND).NotEquals.ConstantValue(BelviZaEmptyTime.Value)
             .OrderAscendingBy.Column(schedulertaskhistory.Columns.STHISTENTRYNUM)
             .EndQuery;
 
@@ -864,7 +864,7 @@ namespace Meldanix.Core.Scheduler.Data
             .On.Column(schedulertaskhistory.Columns.SCHEDULENUM).Equals.Column(schedulerschedule.Columns.SCHEDULENUM)
             .InnerJoin<schedulertask>()
             .On.Column(schedulertaskhistory.Columns.SCHEDTASKNUM).Equals.Column(schedulertask.Columns.SCHEDTASKNUM)
-            .Where.Column(schedulertaskhistory.Columns.SCHEDEXECUTIONEND).NotEquals.ConstantValue(OnBaseEmptyTime.Value)
+            .Where.Column(schedulertaskhistory.Columns.SCHEDEXECUTIONEND).NotEquals.ConstantValue(BelviZaEmptyTime.Value)
             .OrderAscendingBy.Column(schedulertaskhistory.Columns.STHISTENTRYNUM)
             .EndQuery;
 
@@ -881,7 +881,7 @@ namespace Meldanix.Core.Scheduler.Data
             .InnerJoin<schedulertask>()
             .On.Column(schedulertaskhistory.Columns.SCHEDTASKNUM).Equals.Column(schedulertask.Columns.SCHEDTASKNUM)
             .Where.Column(schedulertaskhistory.Columns.WORKERPOOLNUM).Equals.Value
-                  .And.Column(schedulertaskhistory.Columns.SCHEDEXECUTIONEND).NotEquals.ConstantValue(OnBaseEmptyTime.Value)
+                  .And.Column(schedulertaskhistory.Columns.SCHEDEXECUTIONEND).NotEquals.ConstantValue(BelviZaEmptyTime.Value)
             .OrderAscendingBy.Column(schedulertaskhistory.Columns.STHISTENTRYNUM)
             .EndQuery;
 
@@ -896,7 +896,7 @@ namespace Meldanix.Core.Scheduler.Data
         private static readonly IModifierQuery<schedulertaskhistory>
             _deleteAllTaskHistoryForTaskGroupIDQuery = Delete<schedulertaskhistory>
             .Where.Column(schedulertaskhistory.Columns.WORKERPOOLNUM).Equals.Value
-                  .And.Column(schedulertaskhistory.Columns.SCHEDEXECUTIONEND).NotEquals.ConstantValue(OnBaseEmptyTime.Value)
+                  .And.Column(schedulertaskhistory.Columns.SCHEDEXECUTIONEND).NotEquals.ConstantValue(BelviZaEmptyTime.Value)
             .EndQuery;
 
         /// <summary>
@@ -905,7 +905,7 @@ namespace Meldanix.Core.Scheduler.Data
         /// </summary>
         private static readonly IModifierQuery<schedulertaskhistory>
             _deleteAllTaskHistoryForAllTaskGroupsQuery = Delete<schedulertaskhistory>
-            .Where.Column(schedulertaskhistory.Columns.SCHEDEXECUTIONEND).NotEquals.ConstantValue(OnBaseEmptyTime.Value)
+            .Where.Column(schedulertaskhistory.Columns.SCHEDEXECUTIONEND).NotEquals.ConstantValue(BelviZaEmptyTime.Value)
             .EndQuery;
 
         /// <summary>
@@ -917,7 +917,7 @@ namespace Meldanix.Core.Scheduler.Data
         private static readonly IModifierQuery<schedulertaskhistory>
             _deleteTaskExecHistoryBeforeQuery = Delete<schedulertaskhistory>
             .Where.BeginScope.Column(schedulertaskhistory.Columns.SCHEDEXECUTIONEND).LessThan.Value
-                             .And.Column(schedulertaskhistory.Columns.SCHEDEXECUTIONEND).NotEquals.ConstantValue(OnBaseEmptyTime.Value)
+                             .And.Column(schedulertaskhistory.Columns.SCHEDEXECUTIONEND).NotEquals.ConstantValue(BelviZaEmptyTime.Value)
                   .EndScope
             .EndQuery;
 
@@ -930,7 +930,7 @@ namespace Meldanix.Core.Scheduler.Data
             _deleteTaskGroupTaskExecHistoryBeforeQuery = Delete<schedulertaskhistory>
             .Where.Column(schedulertaskhistory.Columns.WORKERPOOLNUM).Equals.Value
                   .And.BeginScope.Column(schedulertaskhistory.Columns.SCHEDEXECUTIONEND).LessThan.Value
-                                 .And.Column(schedulertaskhistory.Columns.SCHEDEXECUTIONEND).NotEquals.ConstantValue(OnBaseEmptyTime.Value)
+                                 .And.Column(schedulertaskhistory.Columns.SCHEDEXECUTIONEND).NotEquals.ConstantValue(BelviZaEmptyTime.Value)
                       .EndScope
             .EndQuery;
 

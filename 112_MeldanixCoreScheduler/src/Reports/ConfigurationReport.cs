@@ -161,14 +161,14 @@ namespace Meldanix.Core.Scheduler.Reports
                 // The whole group is omitted when neither a start nor an end date is set. The
                 // finish-processing flag is only meaningful with an expiry, so it is listed only
                 // under it.
-                if (!OnBaseEmptyTime.IsOnBaseNull(taskInfo.StartDateTime) || !OnBaseEmptyTime.IsOnBaseNull(taskInfo.EndDateTime))
+                if (!BelviZaEmptyTime.IsBelviZaNull(taskInfo.StartDateTime) || !BelviZaEmptyTime.IsBelviZaNull(taskInfo.EndDateTime))
                 {
                     taskGroup = taskSection.Add(ReportItemGroup.Create());
-                    if (!OnBaseEmptyTime.IsOnBaseNull(taskInfo.StartDateTime))
+                    if (!BelviZaEmptyTime.IsBelviZaNull(taskInfo.StartDateTime))
                     {
                         taskGroup.Add(ReportItemNameValue.Create(Strings.GetString("STR_RC_STARTS"), Convert.ToString(taskInfo.StartDateTime)));
                     }
-                    if (!OnBaseEmptyTime.IsOnBaseNull(taskInfo.EndDateTime))
+                    if (!BelviZaEmptyTime.IsBelviZaNull(taskInfo.EndDateTime))
                     {
                         taskGroup.Add(ReportItemNameValue.Create(Strings.GetString("STR_RC_EXPIRES"), Convert.ToString(taskInfo.EndDateTime)));
                         taskGroup.Add(ReportItemNameValue.Create(Strings.GetString("STR_RC_FINISH_PROCESSING_IMMEDIATELY"), taskInfo.FinishProcessingImmediately ? Strings.GetString("STR_RC_YES") : Strings.GetString("STR_RC_NO")));
@@ -189,14 +189,14 @@ namespace Meldanix.Core.Scheduler.Reports
                         // last start and, below, the earliest next run. For example, starts at
                         // 08:00 and 09:00 show 09:00, and next runs at 10:00 and 12:00 show 10:00.
                         var dt = taskInfo.RuntimeInfoList.Max(o => o.LastExecutionStart);
-                        if (!OnBaseEmptyTime.IsOnBaseNull(dt))
+                        if (!BelviZaEmptyTime.IsBelviZaNull(dt))
                         {
                             taskGroup.Add(ReportItemNameValue.Create(Strings.GetString("STR_RC_LASTEXECUTED"),
                                 Convert.ToString(SchedulerCommonUtils.UTCToLocalDateTime(dt, this._timeZoneInfo))));
                         }
 
                         dt = taskInfo.RuntimeInfoList.Min(o => o.NextExecution);
-                        if (!OnBaseEmptyTime.IsOnBaseNull(dt))
+                        if (!BelviZaEmptyTime.IsBelviZaNull(dt))
                         {
                             taskGroup.Add(ReportItemNameValue.Create(Strings.GetString("STR_RC_NEXTEXECUTION"),
                                 Convert.ToString(SchedulerCommonUtils.UTCToLocalDateTime(dt, this._timeZoneInfo))));
@@ -330,11 +330,11 @@ namespace Meldanix.Core.Scheduler.Reports
             if (taskSchedInfo != null)
             {
                 var runInfoGroup = ReportItemGroup.Create();
-                if (!OnBaseEmptyTime.IsOnBaseNull(taskSchedInfo.LastExecutionStart))
+                if (!BelviZaEmptyTime.IsBelviZaNull(taskSchedInfo.LastExecutionStart))
                 {
                     // A run that has started but has no recorded end shows the start alone.
                     // Otherwise the value reads "start - end".
-                    if (OnBaseEmptyTime.IsOnBaseNull(taskSchedInfo.LastExecutionEnd))
+                    if (BelviZaEmptyTime.IsBelviZaNull(taskSchedInfo.LastExecutionEnd))
                     {
                         runInfoGroup.Add(ReportItemNameValue.Create(Strings.GetString("STR_RC_LASTEXECUTED"),
                             Convert.ToString(SchedulerCommonUtils.UTCToLocalDateTime(taskSchedInfo.LastExecutionStart, this._timeZoneInfo))));
@@ -347,7 +347,7 @@ namespace Meldanix.Core.Scheduler.Reports
                     }
                 }
 
-                if (!OnBaseEmptyTime.IsOnBaseNull(taskSchedInfo.NextExecution))
+                if (!BelviZaEmptyTime.IsBelviZaNull(taskSchedInfo.NextExecution))
                 {
                     runInfoGroup.Add(ReportItemNameValue.Create(Strings.GetString("STR_RC_NEXTEXECUTION"), Convert.ToString(SchedulerCommonUtils.UTCToLocalDateTime(taskSchedInfo.NextExecution, this._timeZoneInfo))));
                 }

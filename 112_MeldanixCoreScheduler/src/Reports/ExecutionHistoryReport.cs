@@ -250,7 +250,7 @@ namespace Meldanix.Core.Scheduler.Reports
                 var timeUtc = rec.schedexecutionstart;
                 // Runs with no recorded start leave the cell empty rather than printing a
                 // converted placeholder time.
-                if (timeUtc.IsOnBaseNull())
+                if (timeUtc.IsBelviZaNull())
                 {
                     return string.Empty;
                 }
@@ -266,7 +266,7 @@ namespace Meldanix.Core.Scheduler.Reports
                 var timeUtc = rec.schedexecutionend;
                 // This is the same rule as the start column: a run that has not ended gets an
                 // empty cell.
-                if (timeUtc.IsOnBaseNull())
+                if (timeUtc.IsBelviZaNull())
                 {
                     return string.Empty;
                 }

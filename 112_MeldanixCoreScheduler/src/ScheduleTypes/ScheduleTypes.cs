@@ -20,7 +20,7 @@ namespace Meldanix.Core.Scheduler.ScheduleTypes
         internal override bool TryGetNextExecution(DateTime startingfrom, Schedule schedule, out DateTime nextexecution)
         {
             // The out value stays at the empty time whenever validation fails.
-            nextexecution = OnBaseEmptyTime.Value;
+            nextexecution = BelviZaEmptyTime.Value;
             bool good = Validate(schedule);
 
             if (good)
@@ -92,7 +92,7 @@ namespace Meldanix.Core.Scheduler.ScheduleTypes
         //frequency is how often we should run, in days
         internal override bool TryGetNextExecution(DateTime startingfrom, Schedule schedule, out DateTime nextexecution)
         {
-            nextexecution = OnBaseEmptyTime.Value;
+            nextexecution = BelviZaEmptyTime.Value;
             bool good = Validate(schedule);
 
             if (good)
@@ -135,7 +135,7 @@ namespace Meldanix.Core.Scheduler.ScheduleTypes
         //frequency is how often we should run, in hours
         internal override bool TryGetNextExecution(DateTime startingfrom, Schedule schedule, out DateTime nextexecution)
         {
-            nextexecution = OnBaseEmptyTime.Value;
+            nextexecution = BelviZaEmptyTime.Value;
             bool good = Validate(schedule);
 
             if (good)
@@ -175,7 +175,7 @@ namespace Meldanix.Core.Scheduler.ScheduleTypes
         //frequency is how often we should run, in minutes
         internal override bool TryGetNextExecution(DateTime startingfrom, Schedule schedule, out DateTime nextexecution)
         {
-            nextexecution = OnBaseEmptyTime.Value;
+            nextexecution = BelviZaEmptyTime.Value;
 			bool good = Validate(schedule);
 
             if (good)
@@ -213,7 +213,7 @@ namespace Meldanix.Core.Scheduler.ScheduleTypes
         //we only execute once!
         internal override bool TryGetNextExecution(DateTime startingfrom, Schedule schedule, out DateTime nextexecution)
         {
-            nextexecution = OnBaseEmptyTime.Value;
+            nextexecution = BelviZaEmptyTime.Value;
             bool good = false;
 
             if (Validate(schedule))
@@ -250,7 +250,7 @@ namespace Meldanix.Core.Scheduler.ScheduleTypes
         //frequency is which days of the month the task can execute on
         internal override bool TryGetNextExecution(DateTime startingfrom, Schedule schedule, out DateTime nextexecution)
         {
-            nextexecution = OnBaseEmptyTime.Value;
+            nextexecution = BelviZaEmptyTime.Value;
             bool good = Validate(schedule);
 
             if (good)
@@ -357,7 +357,7 @@ namespace Meldanix.Core.Scheduler.ScheduleTypes
         //frequency is which days of the week the task can execute on
         internal override bool TryGetNextExecution(DateTime startingfrom, Schedule schedule, out DateTime nextexecution)
         {
-            nextexecution = OnBaseEmptyTime.Value;
+            nextexecution = BelviZaEmptyTime.Value;
             bool good = Validate(schedule);
 
             if (good)

@@ -76,12 +76,12 @@ namespace Meldanix.Core.Scheduler.ScheduleTypes
         /// <summary>
         /// Walks forward one day at a time from startingfrom until a flagged day is found, then
         /// adds the execute-at time of day. Returns false and leaves nextexecution at
-        /// OnBaseEmptyTime.Value when Validate rejects the flags.
+        /// BelviZaEmptyTime.Value when Validate rejects the flags.
         /// </summary>
         internal override bool TryGetNextExecution ( DateTime startingfrom, Schedule schedule,
                                                      out DateTime nextexecution )
         {
-            nextexecution = OnBaseEmptyTime.Value;
+            nextexecution = BelviZaEmptyTime.Value;
             bool valid = Validate( schedule );
             if ( valid )
             {
@@ -396,7 +396,7 @@ namespace Meldanix.Core.Scheduler.ScheduleTypes
         }
 
         /// <summary>
-        /// Lists every flagged day as a date in the year of OnBaseEmptyTime.Value, in month and day
+        /// Lists every flagged day as a date in the year of BelviZaEmptyTime.Value, in month and day
         /// order. February is read through day 29, and the last-day-of-February marker is not
         /// listed.
         /// </summary>
@@ -424,7 +424,7 @@ namespace Meldanix.Core.Scheduler.ScheduleTypes
                             if ( IsFlagSet( flags, _dayOfMonthAsFlagValueCollection[day] ) )
                             {
                                 DateTime item =
-                                    new DateTime( OnBaseEmptyTime.Value.Year, month, day + 1 );
+                                    new DateTime( BelviZaEmptyTime.Value.Year, month, day + 1 );
                                 dates.Add( item );
                             }
                         }

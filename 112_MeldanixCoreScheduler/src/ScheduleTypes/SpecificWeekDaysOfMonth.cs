@@ -58,7 +58,7 @@ namespace Meldanix.Core.Scheduler.ScheduleTypes
         internal override bool TryGetNextExecution ( DateTime startingfrom, Schedule schedule,
                                                      out DateTime nextexecution )
         {
-            nextexecution = OnBaseEmptyTime.Value;
+            nextexecution = BelviZaEmptyTime.Value;
             bool valid = Validate( schedule );
             if ( valid )
             {

@@ -281,9 +281,9 @@ namespace Meldanix.Configuration.Repository.Items
                     minutes = 0;
                 }
 
-                // Only the time part matters. The date comes from OnBaseEmptyTime so that two
+                // Only the time part matters. The date comes from BelviZaEmptyTime so that two
                 // values with the same clock time always compare equal.
-                return new DateTime(OnBaseEmptyTime.Value.Year, OnBaseEmptyTime.Value.Month, OnBaseEmptyTime.Value.Day, hour, minutes, 0);
+                return new DateTime(BelviZaEmptyTime.Value.Year, BelviZaEmptyTime.Value.Month, BelviZaEmptyTime.Value.Day, hour, minutes, 0);
             }
             set
             {

@@ -73,7 +73,7 @@ namespace Meldanix.Configuration.Repository.Items
 
                 // The empty-time sentinel is compared by date only, so any time of day on that
                 // date is still read as "no expiry" and is stored unchanged.
-                if (date.Date != ((DateTime)OnBaseEmptyTime).Date)
+                if (date.Date != (BelviZaEmptyTime.Value).Date)
                 {
                     // A real expiry date is pushed to the last second of its day, so the timer
                     // stays live for the whole of that day. For example, 5 March at 09:30 is
@@ -254,7 +254,7 @@ namespace Meldanix.Configuration.Repository.Items
         /// </summary>
         public static bool IsNullExperationDate(DateTime date)
         {
-            return ((DateTime)OnBaseEmptyTime).Date == date.Date;
+            return (BelviZaEmptyTime.Value).Date == date.Date;
         }
 
         #endregion public properties
@@ -297,7 +297,7 @@ namespace Meldanix.Configuration.Repository.Items
                     timertype = 0,
                     intervalcount = 1,
                     intervalunit = 0,
-                    expiredate = (DateTime)OnBaseEmptyTime
+                    expiredate = BelviZaEmptyTime.Value
                 });
 
             WVTimer timer = await Helpers.RepositoryItemFactory.CreateAsync<WVTimer>(repository, RepositoryItemType.WVTimer, itemData, cancellation);
@@ -385,27 +385,27 @@ namespace Meldanix.Configuration.Repository.Items
 
             if (dataObject.timeofday.Date == dtDefault.Date)
             {
-                dataObject.timeofday = (DateTime)OnBaseEmptyTime;
+                dataObject.timeofday = BelviZaEmptyTime.Value;
             }
 
             if (dataObject.lastrun.Date == dtDefault.Date)
             {
-                dataObject.lastrun = (DateTime)OnBaseEmptyTime;
+                dataObject.lastrun = BelviZaEmptyTime.Value;
             }
 
             if (dataObject.expiredate.Date == dtDefault.Date)
             {
-                dataObject.expiredate = (DateTime)OnBaseEmptyTime;
+                dataObject.expiredate = BelviZaEmptyTime.Value;
             }
 
             if (dataObject.createdate.Date == dtDefault.Date)
             {
-                dataObject.createdate = (DateTime)OnBaseEmptyTime;
+                dataObject.createdate = BelviZaEmptyTime.Value;
             }
 
             if (dataObject.lastreset.Date == dtDefault.Date)
             {
-                dataObject.lastreset = (DateTime)OnBaseEmptyTime;
+                dataObject.lastreset = BelviZaEmptyTime.Value;
             }
 
             // The timerwindow rows are replaced only when the window list has been loaded or set.

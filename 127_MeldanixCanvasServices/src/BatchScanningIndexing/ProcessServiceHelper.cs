@@ -1280,7 +1280,7 @@ namespace Meldanix.Canvas.Services.BatchScanningIndexing
                     {
                         // Rescan requests leave out the document date and file type; every other
                         // request carries them.
-                        getDocumentResult.Document.BackingElement.Properties.Add("idate", OnBaseEmptyTime.ToEpochTime(doc.DocumentDate));
+                        getDocumentResult.Document.BackingElement.Properties.Add("idate", BelviZaEmptyTime.ToEpochTime(doc.DocumentDate));
                         if (getDocOptionalProperties.GetDocumentStatus)
                         {
                             getDocumentResult.Document.BackingElement.Properties.Add("status", (long)doc.Status);

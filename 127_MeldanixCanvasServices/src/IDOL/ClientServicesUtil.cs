@@ -925,7 +925,7 @@ namespace Meldanix.Canvas.Services.IDOL
 						{
 							// A rendition with the empty-time value has no user or date, so both
 							// are cleared.
-							if (rendition.Date == OnBaseEmptyTime.Value)
+							if (rendition.Date == BelviZaEmptyTime.Value)
 							{
 								str["userName"] = string.Empty;
 								str["date"] = null;

@@ -64,7 +64,7 @@ namespace Meldanix.Core.Unity.ServiceModelLayer
         internal static readonly string PROJECT_COMMENTS_DEFAULT =
             string.Empty;
         internal static readonly DateTime PROJECT_LAST_MODIFIED_DEFAULT =
-            OnBaseEmptyTime.Value;
+            BelviZaEmptyTime.Value;
         internal const long PROJECT_ID_DEFAULT = 0;
         internal const long PROJECT_LANGUAGE_ID_DEFAULT = 0;
         internal const long PROJECT_TYPE_ID_DEFAULT = 0;

@@ -1741,7 +1741,7 @@ namespace Meldanix.Core.Unity.Services
                 var project = Project.FromID(this.Session, id);
                 projectVersion = project.GetLatestVersion();
 
-                if ((projectVersion.LastModified - lastModified).TotalSeconds >= 1 && !OnBaseEmptyTime.IsOnBaseNull(lastModified))
+                if ((projectVersion.LastModified - lastModified).TotalSeconds >= 1 && !BelviZaEmptyTime.IsBelviZaNull(lastModified))
                 {
                     // If the last modified dates don't match within 1 second then reject this update
                     saveScript = false;

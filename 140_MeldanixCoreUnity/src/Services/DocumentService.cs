@@ -81,8 +81,8 @@ namespace Meldanix.Core.Unity.Services
 			Document doc = ServiceUtility.GetDocument(Session, docID);
 
 			Element MetaData = new Element("MetaData");
-			MetaData["DocumentDate"] = OnBaseEmptyTime.ToEpochTime(doc.DocumentDate);
-			MetaData["DateStored"] = OnBaseEmptyTime.ToEpochTime(doc.DateStored);
+			MetaData["DocumentDate"] = BelviZaEmptyTime.ToEpochTime(doc.DocumentDate);
+			MetaData["DateStored"] = BelviZaEmptyTime.ToEpochTime(doc.DateStored);
 			MetaData["Status"] = (long)doc.Status;
 			MetaData["CreatedBy"] = doc.UserID;
 			MetaData["LatestAllowedRevID"] = doc.LatestRevisionID;

@@ -68,7 +68,7 @@ namespace Meldanix.Core.Unity.Services
         {
           Meldanix.Types.Element element = new Meldanix.Types.Element("HistoryItem");
           element.Properties.Add("id", entry.ItemNum);
-          element.Properties.Add("dt", Meldanix.OnBaseEmptyTime.ToEpochTime(entry.LogDate));
+          element.Properties.Add("dt", Meldanix.BelviZaEmptyTime.ToEpochTime(entry.LogDate));
           element.Properties.Add("uID", entry.UserID);
           element.Properties.Add("msg", entry.Message);
           // The action text is localized to the calling thread's culture, so the same entry can

@@ -60,7 +60,7 @@ namespace Meldanix.Core.Unity.Services
 				user = this.Session.User;
 			}
 
-			if (!OnBaseEmptyTime.IsOnBaseNull(user.LastLoginTime))
+			if (!BelviZaEmptyTime.IsBelviZaNull(user.LastLoginTime))
 			{
 				this.SoaResponse.AddParameter("LastLoginTime", user.LastLoginTime);
 			}

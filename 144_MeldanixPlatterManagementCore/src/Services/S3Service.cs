@@ -214,7 +214,7 @@ namespace Meldanix.PlatterManagement.Core.Services
             bool diskGroupFilter = diskGroupNum != 0;
             // The time-filtered query is used only when a range was actually given. An empty start
             // together with an end left at DateTime.MaxValue means no time filter.
-            bool timeFilter = timeQueuedRangeStart != OnBaseEmptyTime.Value ||
+            bool timeFilter = timeQueuedRangeStart != BelviZaEmptyTime.Value ||
                               timeQueuedRangeEnd != DateTime.MaxValue;
 
             IReplicationDataAccess dao = _context.Factory.GetCloudReplicationDataAccess();
@@ -389,8 +389,8 @@ namespace Meldanix.PlatterManagement.Core.Services
         /// </summary>
         public void QueueS3AnalysisJob(long diskgroupnum, DateTime startDate, DateTime endDate, S3AnalysisType analysisType)
         {
-            startDate = (startDate <= OnBaseEmptyTime.Value) ? OnBaseEmptyTime.Value.AddDays(1) : startDate;
-            endDate = (endDate <= OnBaseEmptyTime.Value) ? _context.GetDataSourceTime() : endDate;
+            startDate = (startDate <= BelviZaEmptyTime.Value) ? BelviZaEmptyTime.Value.AddDays(1) : startDate;
+            endDate = (endDate <= BelviZaEmptyTime.Value) ? _context.GetDataSourceTime() : endDate;
             S3AnalysisJob job = new S3AnalysisJob
             {
                 DiskGroupNum = diskgroupnum,

@@ -290,7 +290,7 @@ namespace Meldanix.Core.Applications.DICOM
             {
                 // For statuses that are not errors, the empty time marker is stored instead of a
                 // real date.
-                DateInError = OnBaseEmptyTime.Value;
+                DateInError = BelviZaEmptyTime.Value;
             }
 
             Status = newStatus;

@@ -170,7 +170,7 @@ namespace Meldanix.Core.MedicalRecords.DeficiencyPop.Analysis
                 throw new Exception(Meldanix.Localization.Strings.GetString("STR_RC_INSUFFICIENTPRIVILEGES"));
             var document = Document.FromID(_session, note.DocumentID);
 
-            // Unset people and decision dates are filled with 0 and OnBaseEmptyTime, not left
+            // Unset people and decision dates are filled with 0 and BelviZaEmptyTime, not left
             // null, so the record is complete before the adapter sees it. ID is not set here and
             // keeps its default until Save.
             var deficiency = new DocumentDeficiency
@@ -187,11 +187,11 @@ namespace Meldanix.Core.MedicalRecords.DeficiencyPop.Analysis
                 AnalystID = _session.User.ID,
                 PhysicianAssignedID = assignedPhysicianId,
                 PhysicianCompletedID = 0,
-                PhysicianDecisionDate = OnBaseEmptyTime.Value,
+                PhysicianDecisionDate = BelviZaEmptyTime.Value,
                 ReanalystID = 0,
                 ResidentCompletedID = 0,
-                ResidentDecisionDate = OnBaseEmptyTime.Value,
-                DateReanalyzed = OnBaseEmptyTime.Value,
+                ResidentDecisionDate = BelviZaEmptyTime.Value,
+                DateReanalyzed = BelviZaEmptyTime.Value,
                 RejectReason = string.Empty
             };
 
@@ -269,11 +269,11 @@ namespace Meldanix.Core.MedicalRecords.DeficiencyPop.Analysis
                     AnalystID = _session.User.ID,
                     PhysicianAssignedID = assignedPhysicianId,
                     PhysicianCompletedID = 0,
-                    PhysicianDecisionDate = OnBaseEmptyTime.Value,
+                    PhysicianDecisionDate = BelviZaEmptyTime.Value,
                     ReanalystID = 0,
                     ResidentCompletedID = 0,
-                    ResidentDecisionDate = OnBaseEmptyTime.Value,
-                    DateReanalyzed = OnBaseEmptyTime.Value,
+                    ResidentDecisionDate = BelviZaEmptyTime.Value,
+                    DateReanalyzed = BelviZaEmptyTime.Value,
                     RejectReason = string.Empty
                 };
 

@@ -140,7 +140,7 @@ namespace Meldanix.Core.MedicalRecords.IHE.CoreWrappers
             documentStorageProperties.StorageOptions = StorageOptions.ParameterizedKeywordDateFormatCheck;
 
             // Set the document date if it's been provided. Otherwise, Core will default to "Now".
-            if (documentDate != OnBaseEmptyTime.Value)
+            if (documentDate != BelviZaEmptyTime.Value)
             {
                 documentStorageProperties.SystemProperties.DocumentDate = documentDate;
             }

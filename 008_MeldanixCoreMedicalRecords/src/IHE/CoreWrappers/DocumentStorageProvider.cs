@@ -178,7 +178,7 @@ namespace Meldanix.Core.MedicalRecords.IHE.CoreWrappers
 
             // The empty-time sentinel means no date was supplied; in that case the repository's
             // own default document date is left in place.
-            if (_storageProperties.DocumentDate != OnBaseEmptyTime.Value)
+            if (_storageProperties.DocumentDate != BelviZaEmptyTime.Value)
             {
                 properties.SystemProperties.DocumentDate = _storageProperties.DocumentDate;
             }

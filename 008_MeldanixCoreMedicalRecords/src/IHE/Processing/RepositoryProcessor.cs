@@ -199,7 +199,7 @@ namespace Meldanix.Core.MedicalRecords.IHE.Processing
 
             if (rv is null)
             {
-                return OnBaseEmptyTime.Value;
+                return BelviZaEmptyTime.Value;
             }
 
             if (DateTime.TryParseExact(s: rv.Value, format: formatter.GetDateFormat(rv.Value), provider: CultureInfo.InvariantCulture, style: DateTimeStyles.None, result: out DateTime result))

@@ -37,7 +37,7 @@ namespace Meldanix.Core.MedicalRecords.ROI.Search
                 // Value holds epoch time, for example "0" is the epoch itself. An empty value
                 // gives the OnBase empty time, and text that is not numeric throws
                 // FormatException.
-                return ((Value != null) && !Value.IsNullOrEmpty()) ? Convert.ToInt64(Value).FromEpochTime() : OnBaseEmptyTime.Value;
+                return ((Value != null) && !Value.IsNullOrEmpty()) ? Convert.ToInt64(Value).FromEpochTime() : BelviZaEmptyTime.Value;
             }
         }
         public DateTime? FromDate { get; set; }
@@ -58,7 +58,7 @@ namespace Meldanix.Core.MedicalRecords.ROI.Search
             var hasValue = false;
             switch (Type)
             {
-                case SearchFieldType.Date: hasValue = !DateValue.IsOnBaseNull(); break;
+                case SearchFieldType.Date: hasValue = !DateValue.IsBelviZaNull(); break;
                 case SearchFieldType.DateRange: hasValue = FromDate.HasValue || ToDate.HasValue; break;
                 default: hasValue = (Value != null) && !Value.ToString().IsNullOrEmpty(); break;
             }

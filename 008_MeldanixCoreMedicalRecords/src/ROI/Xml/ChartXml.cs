@@ -52,9 +52,9 @@ namespace Meldanix.Core.MedicalRecords.ROI.Xml
 
 			set
 			{
-				// Values that IsOnBaseNull reports as empty are stored as null, so the element is
+				// Values that IsBelviZaNull reports as empty are stored as null, so the element is
 				// left out; the same applies to DischargeDate.
-				_admitDate = value?.IsOnBaseNull() == false ? value : null;
+				_admitDate = value?.IsBelviZaNull() == false ? value : null;
 			}
 		}
 
@@ -66,7 +66,7 @@ namespace Meldanix.Core.MedicalRecords.ROI.Xml
 
 			set
 			{
-				_dischargeDate = value?.IsOnBaseNull() == false ? value : null;
+				_dischargeDate = value?.IsBelviZaNull() == false ? value : null;
 			}
 		}
 

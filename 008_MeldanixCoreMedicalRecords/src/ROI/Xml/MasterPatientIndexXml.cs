@@ -57,9 +57,9 @@ namespace Meldanix.Core.MedicalRecords.ROI.Xml
 			get => this._dob;
 			set
 			{
-				// Values reported as empty by IsOnBaseNull become null and are left out, so no
+				// Values reported as empty by IsBelviZaNull become null and are left out, so no
 				// placeholder date is written; DeceasedDate behaves the same way.
-				this._dob = value?.IsOnBaseNull() == false ? value : null;
+				this._dob = value?.IsBelviZaNull() == false ? value : null;
 			}
 		}
 
@@ -79,7 +79,7 @@ namespace Meldanix.Core.MedicalRecords.ROI.Xml
 			get => _deceasedDate;
 			set
 			{
-				_deceasedDate = value?.IsOnBaseNull() == false ? value : null;
+				_deceasedDate = value?.IsBelviZaNull() == false ? value : null;
 			}
 		}
 	}

@@ -69,7 +69,7 @@ namespace Meldanix.Core.MedicalRecords.ROI.Xml
 			{
 				// This class has no constructor; its strings stay null and are left out, and empty
 				// dates become null here too.
-				this._dob = value?.IsOnBaseNull() == false ? value : null;
+				this._dob = value?.IsBelviZaNull() == false ? value : null;
 			}
 		}
 

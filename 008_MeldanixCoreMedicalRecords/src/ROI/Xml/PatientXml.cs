@@ -37,7 +37,7 @@ namespace Meldanix.Core.MedicalRecords.ROI.Xml
 			set
 			{
 				// An empty date value is turned into null here, so the DOB element is left out.
-				this._dob = value?.IsOnBaseNull() == false ? value : null;
+				this._dob = value?.IsBelviZaNull() == false ? value : null;
 			}
 		}
 

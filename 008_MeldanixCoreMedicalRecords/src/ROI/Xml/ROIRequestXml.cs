@@ -42,21 +42,21 @@ namespace Meldanix.Core.MedicalRecords.ROI.Xml
             // Values that are the OnBase null date are stored as null, so the element is left out
             // of the XML rather than showing a placeholder date. DueDate and SubmittedDate follow
             // the same rule.
-            set { _requestDate = value.HasValue && !value.Value.IsOnBaseNull() ? value : null; }
+            set { _requestDate = value.HasValue && !value.Value.IsBelviZaNull() ? value : null; }
         }
 
         [XmlElement("SubmittedDate")]
         public DateTime? SubmittedDate
         {
             get { return _submittedDate; }
-            set { _submittedDate = value.HasValue && !value.Value.IsOnBaseNull() ? value : null; }
+            set { _submittedDate = value.HasValue && !value.Value.IsBelviZaNull() ? value : null; }
         }
 
         [XmlElement("DueDate")]
         public DateTime? DueDate
         {
             get { return _dueDate; }
-            set { _dueDate = value.HasValue && !value.Value.IsOnBaseNull() ? value : null; }
+            set { _dueDate = value.HasValue && !value.Value.IsBelviZaNull() ? value : null; }
         }
 
         [XmlElement("ClerkName")] public string WorkUserName { get; set; }
@@ -158,7 +158,7 @@ namespace Meldanix.Core.MedicalRecords.ROI.Xml
                 AmountDue = (request.TotalCost - request.AmountPaid).ToString("c"),
                 PaymentMethod = request.PaymentType.LocalizeString(),
                 PaymentDescription = request.PaymentDescription,
-                OriginalInvoiceDate = !request.OriginalInvoiceDate.IsOnBaseNull() ? request.OriginalInvoiceDate : (DateTime?)null,
+                OriginalInvoiceDate = !request.OriginalInvoiceDate.IsBelviZaNull() ? request.OriginalInvoiceDate : (DateTime?)null,
                 Is30DaysOld = invoiceAge >= 30 && invoiceAge < 60,
                 Is60DaysOld = invoiceAge >= 60 && invoiceAge < 90,
                 Is90DaysOld = invoiceAge >= 90 && invoiceAge < 120,

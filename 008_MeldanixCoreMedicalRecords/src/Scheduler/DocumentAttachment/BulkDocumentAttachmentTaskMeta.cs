@@ -286,7 +286,7 @@ namespace Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment
             Guard.VerifyArgumentNotNull(report, nameof(report));
             // These hold the values of the most recent DocumentIDLoad job. They are merged into
             // the following attach job, so one report section covers the load-and-attach pair.
-            DateTime dateTime = OnBaseEmptyTime.Value;
+            DateTime dateTime = BelviZaEmptyTime.Value;
             DocumentAttachmentJobStatus attachmentJobStatus = 0;
             long num = 0;
             foreach (DocumentAttachmentTaskJobModel attachmentJob in (ModelListBase<DocumentAttachmentTaskJobModel>)((DocumentAttachmentTaskConfiguration)this.GetTaskConfiguration(session, taskID)).DocumentAttachmentJobs)
@@ -294,7 +294,7 @@ namespace Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment
                 if (attachmentJob.JobType == DocumentAttachmentJobType.DocumentAttachment)
                 {
                     DocumentAttachmentTaskJobModel taskJobModel = new DocumentAttachmentTaskJobModel((IDocumentAttachmentTaskJob)attachmentJob);
-                    if (!OnBaseEmptyTime.IsOnBaseNull(dateTime))
+                    if (!BelviZaEmptyTime.IsBelviZaNull(dateTime))
                         taskJobModel.StartTime = dateTime;
                     // A running load phase makes the pair show as Running even if the attach job
                     // is still pending.
@@ -314,11 +314,11 @@ namespace Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment
                         reportItemSection = ReportItemSection.Create(DocumentType.FromID(session.DataSourceName, taskJobModel.DocumentTypeID).Name);
                     reportItemSection.Add<ReportItemNameValue>(ReportItemNameValue.Create(Localization.Strings.GetString("STR_RC_STATUS"), taskJobModel.Status.LocalizeString()));
                     reportItemSection.Add<ReportItemNameValue>(ReportItemNameValue.Create(Localization.Strings.GetString("STR_RC_DOCUMENTS_PROCESSED"), taskJobModel.ProcessedCount.ToString()));
-                    if (OnBaseEmptyTime.IsOnBaseNull(taskJobModel.StartTime))
+                    if (BelviZaEmptyTime.IsBelviZaNull(taskJobModel.StartTime))
                         reportItemSection.Add<ReportItemNameValue>(ReportItemNameValue.Create(Localization.Strings.GetString("STR_RC_START_TIME"), string.Empty));
                     else
                         reportItemSection.Add<ReportItemNameValue>(ReportItemNameValue.Create(Localization.Strings.GetString("STR_RC_START_TIME"), DateTimeFormatUtility.ToSafeString(taskJobModel.StartTime)));
-                    if (OnBaseEmptyTime.IsOnBaseNull(taskJobModel.EndTime))
+                    if (BelviZaEmptyTime.IsBelviZaNull(taskJobModel.EndTime))
                         reportItemSection.Add<ReportItemNameValue>(ReportItemNameValue.Create(Localization.Strings.GetString("STR_RC_END_TIME"), string.Empty));
                     else
                         reportItemSection.Add<ReportItemNameValue>(ReportItemNameValue.Create(Localization.Strings.GetString("STR_RC_END_TIME"), DateTimeFormatUtility.ToSafeString(taskJobModel.EndTime)));

@@ -190,7 +190,7 @@ namespace Meldanix.Core.MedicalRecords.Scheduler.RelevantDate
 						job.ProcessedDocumentCount.ToString() ) );
 
 				// The empty-time marker is shown as a blank value rather than as a date.
-				if (OnBaseEmptyTime.IsOnBaseNull( job.StartTime ))
+				if (BelviZaEmptyTime.IsBelviZaNull( job.StartTime ))
 					reportSection.Add(
 					ReportItemNameValue.Create( Strings.GetString( "STR_RC_START_TIME" ),
 						string.Empty ) );
@@ -199,7 +199,7 @@ namespace Meldanix.Core.MedicalRecords.Scheduler.RelevantDate
 					ReportItemNameValue.Create( Strings.GetString( "STR_RC_START_TIME" ),
 						job.StartTime.ToSafeString() ) );
 
-				if (OnBaseEmptyTime.IsOnBaseNull( job.EndTime ))
+				if (BelviZaEmptyTime.IsBelviZaNull( job.EndTime ))
 					reportSection.Add(
 					ReportItemNameValue.Create( Strings.GetString( "STR_RC_END_TIME" ),
 						string.Empty ) );

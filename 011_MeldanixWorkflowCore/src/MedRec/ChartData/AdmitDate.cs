@@ -62,7 +62,7 @@ namespace Meldanix.Workflow.Core.MedRec.ChartData
 			// Seeded with the empty time value; whether that seed survives a failed lookup depends
 			// on what the data access writes to the out parameter, and the return flag is ignored
 			// here.
-			DateTime admitDateVal = OnBaseEmptyTime.Value;
+			DateTime admitDateVal = BelviZaEmptyTime.Value;
 			mcda.GetAdmitDate(Provider.Session.DataSourceName, (long)Provider.ChartID, out admitDateVal);
 
 			return admitDateVal;

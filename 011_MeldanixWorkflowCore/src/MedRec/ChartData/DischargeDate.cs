@@ -60,7 +60,7 @@ namespace Meldanix.Workflow.Core.MedRec.ChartData
 
 			// Seeded with the empty time value; the return flag is ignored, so the value returned
 			// is whatever the data access leaves in the out parameter.
-			DateTime dischargeDateVal = OnBaseEmptyTime.Value;
+			DateTime dischargeDateVal = BelviZaEmptyTime.Value;
 			mcda.GetDischargeDate(Provider.Session.DataSourceName, (long)Provider.ChartID, out dischargeDateVal);
 
 			return dischargeDateVal;

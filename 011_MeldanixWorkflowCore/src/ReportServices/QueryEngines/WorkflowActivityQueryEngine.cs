@@ -662,7 +662,7 @@ namespace Meldanix.Workflow.Core.ReportServices.QueryEngines
                 case ConfigColumnNames.TimeInQueue:
                     return CalculateTimeInQueue(session, queue, log.entrytime, log.exittime, args.Configuration);
                 case ConfigColumnNames.ExitTime:
-                    if (OnBaseEmptyTime.IsOnBaseNull(log.exittime))
+                    if (BelviZaEmptyTime.IsBelviZaNull(log.exittime))
                     {
                         return null;
                     }
@@ -808,7 +808,7 @@ namespace Meldanix.Workflow.Core.ReportServices.QueryEngines
 
             // An item still in the queue has an empty exit time. It is measured up to the current
             // data source time, so the value keeps growing between runs.
-            if (OnBaseEmptyTime.IsOnBaseNull(toDate))
+            if (BelviZaEmptyTime.IsBelviZaNull(toDate))
             {
                 toDate = Meldanix.Core.DataSource.GetDataSourceTime(session.DataSourceName);
             }
@@ -1385,7 +1385,7 @@ namespace Meldanix.Workflow.Core.ReportServices.QueryEngines
                 {
                     dateClause = dateClause.And.Column(wflog.Columns.EXITTIME).GreaterThanEquals.Value
                              .And.Column(wflog.Columns.EXITTIME).LessThanEquals.Value
-                             .And.Column(wflog.Columns.EXITTIME).NotEquals.ConstantValue(OnBaseEmptyTime.Value);
+                             .And.Column(wflog.Columns.EXITTIME).NotEquals.ConstantValue(BelviZaEmptyTime.Value);
                 }
                 return dateClause.EndQuery;
             }
@@ -1498,7 +1498,7 @@ namespace Meldanix.Workflow.Core.ReportServices.QueryEngines
                                 .BeginScope
                                     .Column(wflog.Columns.ENTRYTIME).LessThanEquals.Column(wftransactionlog.Columns.LOGDATE)
                                     .And
-                                    .Column(wflog.Columns.EXITTIME).Equals.ConstantValue(OnBaseEmptyTime.Value)
+                                    .Column(wflog.Columns.EXITTIME).Equals.ConstantValue(BelviZaEmptyTime.Value)
                                 .EndScope
                              .EndScope
                         .Where
@@ -1523,7 +1523,7 @@ namespace Meldanix.Workflow.Core.ReportServices.QueryEngines
                 {
                     dateClause = dateClause.And.Column(wflog.Columns.EXITTIME).GreaterThanEquals.Value
                              .And.Column(wflog.Columns.EXITTIME).LessThanEquals.Value
-                             .And.Column(wflog.Columns.EXITTIME).NotEquals.ConstantValue(OnBaseEmptyTime.Value);
+                             .And.Column(wflog.Columns.EXITTIME).NotEquals.ConstantValue(BelviZaEmptyTime.Value);
                 }
 
                 return dateClause.EndQuery;

@@ -119,7 +119,7 @@ namespace Meldanix.Core.Collaboration.KnowledgeTransfer {
 			}
 			if (Convert.ToBoolean(optionsElement["DateAdded"])) {
 				// A stored empty date appears as an empty field, not as the sentinel date.
-				rowData.AppendFormat("\"{0}\"", (Meldanix.OnBaseEmptyTime.IsOnBaseNull(dktDocument.DateActivated)) ? string.Empty : dktDocument.DateActivated.ToShortDateString());
+				rowData.AppendFormat("\"{0}\"", (Meldanix.BelviZaEmptyTime.IsBelviZaNull(dktDocument.DateActivated)) ? string.Empty : dktDocument.DateActivated.ToShortDateString());
 				rowData.Append(",");
 			}
 			if (Convert.ToBoolean(optionsElement["DateApproved"])) {
@@ -172,7 +172,7 @@ namespace Meldanix.Core.Collaboration.KnowledgeTransfer {
 			DocumentUserAssociation docUserAssociation = dktDocument.getDocXUser(userID) as DocumentUserAssociation;
 			if (docUserAssociation != null) {
 				string viewingStatus = Strings.GetString("STR_RC_NOTVIEWED");
-				DateTime dateView = Meldanix.OnBaseEmptyTime.Value;
+				DateTime dateView = Meldanix.BelviZaEmptyTime.Value;
 				string rejectionReason = string.Empty;
 
 				// Overdue takes precedence over every other state, so an overdue user who rejected
@@ -207,11 +207,11 @@ namespace Meldanix.Core.Collaboration.KnowledgeTransfer {
 					rowData.Append(",");
 				}
 				if (Convert.ToBoolean(optionsElement["DateDecided"])) {
-					rowData.AppendFormat("\"{0}\"", (Meldanix.OnBaseEmptyTime.IsOnBaseNull(dateView)) ? string.Empty : dateView.ToShortDateString());
+					rowData.AppendFormat("\"{0}\"", (Meldanix.BelviZaEmptyTime.IsBelviZaNull(dateView)) ? string.Empty : dateView.ToShortDateString());
 					rowData.Append(",");
 				}
 				if (Convert.ToBoolean(optionsElement["DateAvailable"])) {
-					rowData.AppendFormat("\"{0}\"", (Meldanix.OnBaseEmptyTime.IsOnBaseNull(dktDocument.AvailableDate)) ? string.Empty : dktDocument.AvailableDate.ToShortDateString());
+					rowData.AppendFormat("\"{0}\"", (Meldanix.BelviZaEmptyTime.IsBelviZaNull(dktDocument.AvailableDate)) ? string.Empty : dktDocument.AvailableDate.ToShortDateString());
 					rowData.Append(",");
 				}
 				if (Convert.ToBoolean(optionsElement["RejectionReason"])) {
@@ -290,17 +290,17 @@ namespace Meldanix.Core.Collaboration.KnowledgeTransfer {
 			DocumentUserAssociation docUserAssociation = dktDocument.getDocXUser(userID) as DocumentUserAssociation;
 			if (docUserAssociation != null) {
 				string viewingStatus = Strings.GetString("STR_RC_NOTVIEWED");
-				DateTime dateView = Meldanix.OnBaseEmptyTime.Value;
+				DateTime dateView = Meldanix.BelviZaEmptyTime.Value;
 				string rejectionReason = string.Empty;
 
 				// The deadline is shifted for each user by how long after availability they were
 				// added. For example, a document available on day 0 with a deadline on day 30, and
 				// a user added on day 5, gets a deadline of day 35.
 				DateTime deadlineDate = dktDocument.DeadlineDate;
-				if (!Meldanix.OnBaseEmptyTime.IsOnBaseNull(deadlineDate)) {
+				if (!Meldanix.BelviZaEmptyTime.IsBelviZaNull(deadlineDate)) {
 					// If no available date is set, the activation date is used as the start of the
 					// deadline period.
-					DateTime dateAvailable = (Meldanix.OnBaseEmptyTime.IsOnBaseNull(dktDocument.AvailableDate.Date)) ? dktDocument.DateActivated : dktDocument.AvailableDate;
+					DateTime dateAvailable = (Meldanix.BelviZaEmptyTime.IsBelviZaNull(dktDocument.AvailableDate.Date)) ? dktDocument.DateActivated : dktDocument.AvailableDate;
 					// Users added on or before the availability date keep the document's own
 					// deadline, because the shift is never negative.
 					if (dateAvailable < docUserAssociation.DateAdded) {
@@ -337,15 +337,15 @@ namespace Meldanix.Core.Collaboration.KnowledgeTransfer {
 					rowData.Append(",");
 				}
 				if (Convert.ToBoolean(optionsElement["DateAvailable"])) {
-					rowData.AppendFormat("\"{0}\"", (Meldanix.OnBaseEmptyTime.IsOnBaseNull(dktDocument.AvailableDate)) ? string.Empty : dktDocument.AvailableDate.ToShortDateString());
+					rowData.AppendFormat("\"{0}\"", (Meldanix.BelviZaEmptyTime.IsBelviZaNull(dktDocument.AvailableDate)) ? string.Empty : dktDocument.AvailableDate.ToShortDateString());
 					rowData.Append(",");
 				}
 				if (Convert.ToBoolean(optionsElement["DateDecided"])) {
-					rowData.AppendFormat("\"{0}\"", (Meldanix.OnBaseEmptyTime.IsOnBaseNull(dateView)) ? string.Empty : dateView.ToShortDateString());
+					rowData.AppendFormat("\"{0}\"", (Meldanix.BelviZaEmptyTime.IsBelviZaNull(dateView)) ? string.Empty : dateView.ToShortDateString());
 					rowData.Append(",");
 				}
 				if (Convert.ToBoolean(optionsElement["Deadline"])) {
-					rowData.AppendFormat("\"{0}\"", (Meldanix.OnBaseEmptyTime.IsOnBaseNull(deadlineDate)) ? string.Empty : deadlineDate.ToShortDateString());
+					rowData.AppendFormat("\"{0}\"", (Meldanix.BelviZaEmptyTime.IsBelviZaNull(deadlineDate)) ? string.Empty : deadlineDate.ToShortDateString());
 					rowData.Append(",");
 				}
 				if (Convert.ToBoolean(optionsElement["RejectionReason"])) {

@@ -118,7 +118,7 @@ namespace Meldanix.Core.Collaboration.KnowledgeTransfer
 		                        ApprovalGroupList approvalGroups, bool ignoreApprovalGroups)
 		{
 			// An empty available date is passed because this overload takes none.
-			AddDocument(session, OBDocumentID, OBRevisionNumber, isAutoSubmit, false, isReference, false, OnBaseEmptyTime.Value, deadlineDate, adminComment, approvalGroups, ignoreApprovalGroups);	
+			AddDocument(session, OBDocumentID, OBRevisionNumber, isAutoSubmit, false, isReference, false, BelviZaEmptyTime.Value, deadlineDate, adminComment, approvalGroups, ignoreApprovalGroups);	
 		}
 
 		/// <summary>
@@ -171,7 +171,7 @@ namespace Meldanix.Core.Collaboration.KnowledgeTransfer
 			if (waitForTest)
 			{
 				docToAdd.TestID = -1;
-				docToAdd.AvailableDate = OnBaseEmptyTime.Value;
+				docToAdd.AvailableDate = BelviZaEmptyTime.Value;
 				docToAdd.DocumentStatus = Document.DocumentStatusType.Inactive;
 			}
 
@@ -194,7 +194,7 @@ namespace Meldanix.Core.Collaboration.KnowledgeTransfer
 			}
 			else
 			{
-				docToAdd.DeadlineDate = OnBaseEmptyTime.Value;
+				docToAdd.DeadlineDate = BelviZaEmptyTime.Value;
 			}
 
 			CustomNotificationBase notification = null;
@@ -222,7 +222,7 @@ namespace Meldanix.Core.Collaboration.KnowledgeTransfer
 							docApproval.UserID = agUser.UserID;
 							docApproval.AllowOne = ag.AllowOne;
 							docApproval.Status = DocumentApproval.DecisionStatusType.Pending;
-							docApproval.DecisionDate = OnBaseEmptyTime.Value;
+							docApproval.DecisionDate = BelviZaEmptyTime.Value;
 							docApproval.Save(docToAdd);
 							isApprovalPending = true;
 						}

@@ -130,7 +130,7 @@ namespace Meldanix.Core.Collaboration.KnowledgeTransfer
 				newAgUser.UserID = obusernum;
 				newAgUser.Status = ApprovalGroupUser.UserStatusType.Active;
 				newAgUser.DateActivated = DataSource.GetDataSourceTime(Session.DataSourceName);
-				newAgUser.DateDeactivated = OnBaseEmptyTime.Value;
+				newAgUser.DateDeactivated = BelviZaEmptyTime.Value;
 				newAgUser.Save();
 			}
 

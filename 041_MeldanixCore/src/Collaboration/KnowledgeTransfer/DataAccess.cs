@@ -632,9 +632,9 @@ namespace Meldanix.Core.Collaboration.KnowledgeTransfer
       {
         ID = KeyGenerator.GenerateLegacyKey(this.DataSourceName, LegacyKeys.DOCUMENTNUM),
         DateActivated = DataSource.GetDataSourceTime(_session.DataSourceName),
-        DateDeactivated = Meldanix.OnBaseEmptyTime.Value,
-        DecisionDate = Meldanix.OnBaseEmptyTime.Value,
-        DeadlineDate = Meldanix.OnBaseEmptyTime.Value,
+        DateDeactivated = Meldanix.BelviZaEmptyTime.Value,
+        DecisionDate = Meldanix.BelviZaEmptyTime.Value,
+        DeadlineDate = Meldanix.BelviZaEmptyTime.Value,
         SessionObject = _session
       };
     }
@@ -923,12 +923,12 @@ namespace Meldanix.Core.Collaboration.KnowledgeTransfer
       whereClause.Add(approvedDocumentsClause);
       //Where a deadline date is set
       JoinWhereClause isBeforeDeadlineDate = new JoinWhereClause();
-      // Comparing against OnBaseEmptyTime excludes documents that have no deadline. Without it, an
+      // Comparing against BelviZaEmptyTime excludes documents that have no deadline. Without it, an
       // empty deadline could compare as already past and every unread document would show as
       // delinquent.
-      isBeforeDeadlineDate.Add(rgdocumentTable[rgdocument.Columns.DEADLINEDATE], Meldanix.OnBaseEmptyTime.Value, Operator.NOT_EQUAL, Connector.AND);
+      isBeforeDeadlineDate.Add(rgdocumentTable[rgdocument.Columns.DEADLINEDATE], Meldanix.BelviZaEmptyTime.Value, Operator.NOT_EQUAL, Connector.AND);
       isBeforeDeadlineDate.Add(rgdocumentTable[rgdocument.Columns.DEADLINEDATE], DataSource.GetDataSourceTime(_session.DataSourceName), Operator.LESS_THAN_OR_EQUAL);
-      isBeforeDeadlineDate.Add(rgdocumentxuserTable[rgdocumentxuser.Columns.DATEVIEWED], Meldanix.OnBaseEmptyTime.Value, Connector.AND);
+      isBeforeDeadlineDate.Add(rgdocumentxuserTable[rgdocumentxuser.Columns.DATEVIEWED], Meldanix.BelviZaEmptyTime.Value, Connector.AND);
       whereClause.Add(isBeforeDeadlineDate);
 
       // A filter of 0 or less applies no reading group restriction.

@@ -597,7 +597,7 @@ namespace Meldanix.Core.Collaboration.KnowledgeTransfer
             docXUser.PartiallyViewed = false;
             docXUser.Viewed = false;
             docXUser.Rejected = false;
-            docXUser.DateViewed = OnBaseEmptyTime.Value;
+            docXUser.DateViewed = BelviZaEmptyTime.Value;
             // Resetting DateAdded to the current data source time also moves the adjusted deadline
             // in IsOverdueForUser for this user.
             docXUser.DateAdded = DataSource.GetDataSourceTime(this.Session.DataSourceName);
@@ -836,7 +836,7 @@ namespace Meldanix.Core.Collaboration.KnowledgeTransfer
         {
             // One year stands in for "no time limit" when there is no deadline or the user has
             // already viewed it. Otherwise the result is negative once the deadline has passed.
-            if (OnBaseEmptyTime.IsOnBaseNull(this.DeadlineDate) || this.IsViewedByUser(obUserID))
+            if (BelviZaEmptyTime.IsBelviZaNull(this.DeadlineDate) || this.IsViewedByUser(obUserID))
             {
                 return new TimeSpan(365, 0, 0, 0);
             }
@@ -880,7 +880,7 @@ namespace Meldanix.Core.Collaboration.KnowledgeTransfer
         {
             bool isOverdue = false;
 
-            if (!OnBaseEmptyTime.IsOnBaseNull(this.DeadlineDate) 
+            if (!BelviZaEmptyTime.IsBelviZaNull(this.DeadlineDate) 
                 && !docAssociation.Viewed 
                 && !docAssociation.Rejected)
             {
@@ -899,7 +899,7 @@ namespace Meldanix.Core.Collaboration.KnowledgeTransfer
                 // is Activated. This causes the Document's Date Activated 
                 // to not be consistent if we're looking at a Readded user
 
-                DateTime documentStartDate = OnBaseEmptyTime.IsOnBaseNull(this.AvailableDate.Date)
+                DateTime documentStartDate = BelviZaEmptyTime.IsBelviZaNull(this.AvailableDate.Date)
                                                 ? DateActivated
                                                 : AvailableDate;
 
@@ -1140,7 +1140,7 @@ namespace Meldanix.Core.Collaboration.KnowledgeTransfer
                 // always replaced, even by an empty or disabled new deadline. A present deadline
                 // is only replaced by an earlier, non-empty one from a group whose MustReadByDays
                 // is not -1.
-                if ( OnBaseEmptyTime.IsOnBaseNull(this.DeadlineDate) || (this.DeadlineDate > newDoc.DeadlineDate ) && (newDoc.GetReadingGroup().MustReadByDays != -1) && !OnBaseEmptyTime.IsOnBaseNull(newDoc.DeadlineDate))
+                if ( BelviZaEmptyTime.IsBelviZaNull(this.DeadlineDate) || (this.DeadlineDate > newDoc.DeadlineDate ) && (newDoc.GetReadingGroup().MustReadByDays != -1) && !BelviZaEmptyTime.IsBelviZaNull(newDoc.DeadlineDate))
                 {
                     // We are keeping the earliest deadline when we do KT doc replacement upgrades!
                     this.DeadlineDate = newDoc.DeadlineDate;

@@ -183,12 +183,12 @@ namespace Meldanix.Core.Collaboration.KnowledgeTransfer
             {
                 DateTime deadlineDate = doc.DeadlineDate;
                 // A document with no deadline keeps none.
-                if (!OnBaseEmptyTime.IsOnBaseNull(deadlineDate))
+                if (!BelviZaEmptyTime.IsBelviZaNull(deadlineDate))
                 {
                     DateTime docDate;
                     // When AvailableDate is empty, the activation date is the starting point
                     // instead.
-                    if (OnBaseEmptyTime.IsOnBaseNull(doc.AvailableDate.Date))
+                    if (BelviZaEmptyTime.IsBelviZaNull(doc.AvailableDate.Date))
                     {
                         docDate = doc.DateActivated;
                     }

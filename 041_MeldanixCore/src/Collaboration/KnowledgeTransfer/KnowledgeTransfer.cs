@@ -890,7 +890,7 @@ namespace Meldanix.Core.Collaboration.KnowledgeTransfer
 						approvalGroupList.Add(secondary);
 
 					if (readingGroup.MustReadByDays < 0)
-						availableDate = OnBaseEmptyTime.Value;
+						availableDate = BelviZaEmptyTime.Value;
 					else
 						availableDate = DataSource.GetDataSourceTime(this.Session.DataSourceName).AddDays(readingGroup.MustReadByDays);
 
@@ -930,7 +930,7 @@ namespace Meldanix.Core.Collaboration.KnowledgeTransfer
 				DateTime availableDate;
 
 				if (readingGroup.MustReadByDays < 0)
-					availableDate = OnBaseEmptyTime.Value;
+					availableDate = BelviZaEmptyTime.Value;
 				else
 					availableDate = DataSource.GetDataSourceTime(this.Session.DataSourceName).AddDays(readingGroup.MustReadByDays);
 
@@ -1206,7 +1206,7 @@ namespace Meldanix.Core.Collaboration.KnowledgeTransfer
 			user.ReadingGroupID = readingGroupID;
 			user.UserID = obUserID;
 			user.DateActivated = dateAdded;
-			user.DateDeactivated = OnBaseEmptyTime.Value;
+			user.DateDeactivated = BelviZaEmptyTime.Value;
 			user.Status = User.UserStatusType.Active;
 			user.Flags = Convert.ToInt64(User.UserFlagsType.None);
 			user.GroupCount = 1;
@@ -1224,7 +1224,7 @@ namespace Meldanix.Core.Collaboration.KnowledgeTransfer
 			docUser.DocumentRevision = document.DocumentRevision;
 			docUser.UserID = userID;
 			docUser.DateAdded = DataSource.GetDataSourceTime(session.DataSourceName);
-			docUser.DateViewed = OnBaseEmptyTime.Value;
+			docUser.DateViewed = BelviZaEmptyTime.Value;
 			docUser.Important = document.Reference;
 			docUser.ViewAuthentication = readingGroup.ViewAuthentication;
 			docUser.ViewAllPages = readingGroup.ViewAllPages;
@@ -1243,7 +1243,7 @@ namespace Meldanix.Core.Collaboration.KnowledgeTransfer
 			docUser.DocumentRevision = document.DocumentRevision;
 			docUser.UserID = userID;
 			docUser.DateAdded = dateAdded;
-			docUser.DateViewed = OnBaseEmptyTime.Value;
+			docUser.DateViewed = BelviZaEmptyTime.Value;
 			docUser.Important = document.Reference;
 			docUser.ViewAuthentication = readingGroup.ViewAuthentication;
 			docUser.ViewAllPages = readingGroup.ViewAllPages;
@@ -1261,7 +1261,7 @@ namespace Meldanix.Core.Collaboration.KnowledgeTransfer
 			docUser.DocumentRevision = document.DocumentRevision;
 			docUser.UserID = userID;
 			docUser.DateAdded = dateAdded;
-			docUser.DateViewed = OnBaseEmptyTime.Value;
+			docUser.DateViewed = BelviZaEmptyTime.Value;
 			docUser.Important = document.Reference;
 			docUser.ViewAuthentication = readingGroup.ViewAuthentication;
 			docUser.ViewAllPages = readingGroup.ViewAllPages;

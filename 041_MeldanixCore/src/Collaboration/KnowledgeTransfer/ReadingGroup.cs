@@ -953,7 +953,7 @@ namespace Meldanix.Core.Collaboration.KnowledgeTransfer
 				userGroup.ReadingGroupID = this.ID;
 				userGroup.UserGroupID = obusergroupnum;
 				userGroup.DateActivated = DataSource.GetDataSourceTime(session.DataSourceName);
-				userGroup.DateDeactivated = OnBaseEmptyTime.Value;
+				userGroup.DateDeactivated = BelviZaEmptyTime.Value;
 				userGroup.Status = UserGroup.UserGroupStatusType.Active;
 				// The group row is saved before its memberships are loaded, because
 				// GetOBUserGroupMemberships is given this saved group.
@@ -1061,7 +1061,7 @@ namespace Meldanix.Core.Collaboration.KnowledgeTransfer
 				user.ReadingGroupID = this.ID;
 				user.UserID = obusernum;
 				user.DateActivated = DataSource.GetDataSourceTime(session.DataSourceName);
-				user.DateDeactivated = OnBaseEmptyTime.Value;
+				user.DateDeactivated = BelviZaEmptyTime.Value;
 				user.Status = User.UserStatusType.Active;
 				if (manualAdd)
 				{

@@ -405,7 +405,7 @@ namespace Meldanix.Core.Forms.Data
 			WorkstationId = ws != null ? ws.ID : 101L;
 
 			// fill in missing log data
-			if (OnBaseEmptyTime.IsOnBaseNull(LogTime) || LogTime == default(DateTime))
+			if (BelviZaEmptyTime.IsBelviZaNull(LogTime) || LogTime == default(DateTime))
 			{
 				LogTime = DataSource.GetDataSourceTime(Session != null ? Session.DataSourceName : DataSourceName);
 			}

@@ -558,7 +558,7 @@ namespace Meldanix.Core.PlatterManagement.ConversionDiskGroups
 		}
 
 		/// <summary>
-		/// A bound equal to OnBaseEmptyTime is treated as absent. The bool is true when more than
+		/// A bound equal to BelviZaEmptyTime is treated as absent. The bool is true when more than
 		/// 1000 rows matched. Only the first 1000 rows are returned.
 		/// </summary>
 		public (ElementList, bool) GetConversionProcessorHistoryEntries(DateTime startLogDate, DateTime endLogDate)
@@ -566,14 +566,14 @@ namespace Meldanix.Core.PlatterManagement.ConversionDiskGroups
 			var whereClauses = new DynamicQuery();
 			whereClauses.Add(DynamicSelect.From<tpcfprocessorlog>().End);
 
-			if (startLogDate != OnBaseEmptyTime.Value)
+			if (startLogDate != BelviZaEmptyTime.Value)
 			{
 				var minSearchDateWhereClause = (Where.Column(tpcfprocessorlog.Columns.LOGDATE).GreaterThanEquals.Value).End;
 				minSearchDateWhereClause.AddParameters(startLogDate);
 				whereClauses.Add(minSearchDateWhereClause);
 			}
 
-			if (endLogDate != OnBaseEmptyTime.Value)
+			if (endLogDate != BelviZaEmptyTime.Value)
 			{
 				var maxSearchDateWhereClause = (Where.Column(tpcfprocessorlog.Columns.LOGDATE).LessThanEquals.Value).End;
 				maxSearchDateWhereClause.AddParameters(endLogDate);
@@ -604,7 +604,7 @@ namespace Meldanix.Core.PlatterManagement.ConversionDiskGroups
 
 		/// <summary>
 		/// The day, week and month windows are measured from this machine's UTC clock, and the
-		/// month window is a fixed 30 days. FirstLogDate falls back to OnBaseEmptyTime when the log
+		/// month window is a fixed 30 days. FirstLogDate falls back to BelviZaEmptyTime when the log
 		/// is empty.
 		/// </summary>
 		public ConversionProcessorStatsModel GetConversionProcessorStats()
@@ -636,7 +636,7 @@ namespace Meldanix.Core.PlatterManagement.ConversionDiskGroups
 			returnModel.FailedDocs = GetAllFailedDocsCount();
 
 			var firstLogDateResult = _dbContext.Execute(_getFirstCrawlerLogDate).FirstOrDefault();
-			returnModel.FirstLogDate = firstLogDateResult?.GetDataObject<tpcfprocessorlog>().logdate ?? OnBaseEmptyTime.Value;
+			returnModel.FirstLogDate = firstLogDateResult?.GetDataObject<tpcfprocessorlog>().logdate ?? BelviZaEmptyTime.Value;
 
 			return returnModel;
 		}
@@ -684,7 +684,7 @@ namespace Meldanix.Core.PlatterManagement.ConversionDiskGroups
 					ItemNum = data.Item1.itemnum,
 					LastErrorClass = (ErrorClass)(data.Item2?.lasterrorclass ?? 0),
 					LastErrorCode = data.Item2?.lasterrorcode ?? 0,
-					LastErrorDate = data.Item2?.lasterrordate ?? OnBaseEmptyTime.Value,
+					LastErrorDate = data.Item2?.lasterrordate ?? BelviZaEmptyTime.Value,
 					LastErrorMessage = data.Item2?.lasterrormessage ?? ""
 				}.BackingElement));
 

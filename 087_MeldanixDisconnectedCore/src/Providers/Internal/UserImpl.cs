@@ -50,11 +50,11 @@ namespace Meldanix.Disconnected.Core.Providers.Internal
         }
 
         /// <summary>
-        /// Never read from the data object; it always returns OnBaseEmptyTime.Value.
+        /// Never read from the data object; it always returns BelviZaEmptyTime.Value.
         /// </summary>
         public DateTime LastLoginTime
         {
-            get { return OnBaseEmptyTime.Value; }
+            get { return BelviZaEmptyTime.Value; }
         }
 
         public bool IsServiceAccount

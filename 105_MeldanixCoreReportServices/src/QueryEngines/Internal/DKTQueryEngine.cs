@@ -643,7 +643,7 @@ namespace Meldanix.Core.ReportServices.QueryEngines.Internal
                         case ColumnIds.DATEMADEAVAILABLE:
                             // Empty dates leave the cell unset instead of writing the empty-time
                             // value, so the report shows a blank rather than a placeholder date.
-                            if (!OnBaseEmptyTime.IsOnBaseNull(docUserAssoc.DateAdded))
+                            if (!BelviZaEmptyTime.IsBelviZaNull(docUserAssoc.DateAdded))
                             {
                                 TrySetColumnValue(row, ColumnIds.DATEMADEAVAILABLE, docUserAssoc.DateAdded);
                             }
@@ -653,14 +653,14 @@ namespace Meldanix.Core.ReportServices.QueryEngines.Internal
                             DateTime dateApproved = this.GetDocumentDateApproved(doc);
                             // GetDocumentDateApproved signals "no date" with the empty-time value
                             // itself, so the check compares against that value directly.
-                            if (!dateApproved.Equals(OnBaseEmptyTime.Value))
+                            if (!dateApproved.Equals(BelviZaEmptyTime.Value))
                             {
                                 TrySetColumnValue(row, ColumnIds.DATEAPPROVED, dateApproved);
                             }
                             break;
 
                         case ColumnIds.DATEADDED:
-                            if (!OnBaseEmptyTime.IsOnBaseNull(doc.DateActivated))
+                            if (!BelviZaEmptyTime.IsBelviZaNull(doc.DateActivated))
                             {
                                 TrySetColumnValue(row, ColumnIds.DATEADDED, doc.DateActivated);
                             }
@@ -669,7 +669,7 @@ namespace Meldanix.Core.ReportServices.QueryEngines.Internal
                         case ColumnIds.DATEDECIDED:
                             // The date decided column is filled from the date the user viewed the
                             // document.
-                            if (!OnBaseEmptyTime.IsOnBaseNull(docUserAssoc.DateViewed))
+                            if (!BelviZaEmptyTime.IsBelviZaNull(docUserAssoc.DateViewed))
                             {
                                 TrySetColumnValue(row, ColumnIds.DATEDECIDED, docUserAssoc.DateViewed);
                             }
@@ -681,7 +681,7 @@ namespace Meldanix.Core.ReportServices.QueryEngines.Internal
                             break;
 
                         case ColumnIds.DEADLINEDATE:
-                            if (!OnBaseEmptyTime.IsOnBaseNull(doc.DeadlineDate))
+                            if (!BelviZaEmptyTime.IsBelviZaNull(doc.DeadlineDate))
                             {
                                 TrySetColumnValue(row, ColumnIds.DEADLINEDATE, doc.DeadlineDate);
                             }
@@ -785,7 +785,7 @@ namespace Meldanix.Core.ReportServices.QueryEngines.Internal
                                 break;
                                 
                             case ColumnIds.DATEADDED:
-                                if (!OnBaseEmptyTime.IsOnBaseNull(doc.DateActivated))
+                                if (!BelviZaEmptyTime.IsBelviZaNull(doc.DateActivated))
                                 {
                                     TrySetColumnValue(row, ColumnIds.DATEADDED, doc.DateActivated);
                                 }
@@ -798,14 +798,14 @@ namespace Meldanix.Core.ReportServices.QueryEngines.Internal
 
                             case ColumnIds.DATEAPPROVED:
                                 DateTime dateApproved = this.GetDocumentDateApproved(doc);
-                                if (!dateApproved.Equals(OnBaseEmptyTime.Value))
+                                if (!dateApproved.Equals(BelviZaEmptyTime.Value))
                                 {
                                     TrySetColumnValue(row, ColumnIds.DATEAPPROVED, dateApproved);
                                 }
                                 break;
 
                             case ColumnIds.DEADLINEDATE:
-                                if (!OnBaseEmptyTime.IsOnBaseNull(doc.DeadlineDate))
+                                if (!BelviZaEmptyTime.IsBelviZaNull(doc.DeadlineDate))
                                 {
                                     TrySetColumnValue(row, ColumnIds.DEADLINEDATE, doc.DeadlineDate);
                                 }
@@ -1036,9 +1036,9 @@ namespace Meldanix.Core.ReportServices.QueryEngines.Internal
             // The empty-time value is returned only when both dates are empty. If just one is
             // empty, the comparison below decides, and an empty value loses to any later real
             // date.
-            if (OnBaseEmptyTime.IsOnBaseNull(document.DecisionDate) && OnBaseEmptyTime.IsOnBaseNull(document.AvailableDate))
+            if (BelviZaEmptyTime.IsBelviZaNull(document.DecisionDate) && BelviZaEmptyTime.IsBelviZaNull(document.AvailableDate))
             {
-                return OnBaseEmptyTime.Value;
+                return BelviZaEmptyTime.Value;
             }
 
             // The later of decision date and available date is returned. For a decision on 3 May

@@ -87,7 +87,7 @@ namespace Meldanix.Controls.Web.EmbeddedPageProvider.Pages
 
             // A completed date equal to the empty-time marker means the item has not finished, so
             // both date and time cells show the localized in-process text instead of a date.
-            if (!OnBaseEmptyTime.IsOnBaseNull(DateCompleted)) {
+            if (!BelviZaEmptyTime.IsBelviZaNull(DateCompleted)) {
                 strCompletedDateVal = DateTimeFormatUtility.AddRTLUnicodeMarkers(DateTimeFormatUtility.PerformDigitSubstitution(DateCompleted.ToShortDateString()), true);
                 strCompletedTimeVal = DateTimeFormatUtility.AddRTLUnicodeMarkers(DateTimeFormatUtility.PerformDigitSubstitution(DateCompleted.ToShortTimeString()), true);
             }

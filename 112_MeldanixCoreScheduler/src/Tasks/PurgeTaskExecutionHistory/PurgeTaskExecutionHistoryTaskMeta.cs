@@ -181,10 +181,10 @@ namespace Meldanix.Core.Scheduler.Tasks.PurgeTaskExecutionHistory
                 var adminAPI = new AdminAPI(session);
                 try
                 {
-                    // purgeAll is set only for All, which leaves endDate at OnBaseEmptyTime.Value.
+                    // purgeAll is set only for All, which leaves endDate at BelviZaEmptyTime.Value.
                     var purgeAll = false;
                     var startDate = DateTime.MinValue;
-                    var endDate = Meldanix.OnBaseEmptyTime.Value;
+                    var endDate = Meldanix.BelviZaEmptyTime.Value;
                     // Local time is used here, and the local time zone ID is sent along so the
                     // cut-off is read in the same zone.
                     DateTime now = DateTime.Now;

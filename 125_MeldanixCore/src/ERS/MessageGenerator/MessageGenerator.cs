@@ -188,7 +188,7 @@ namespace Meldanix.Core.ERS.MessageGenerator
             static DocumentAdapter()
             {
                 // Default Values
-                _emptyTime = Meldanix.OnBaseEmptyTime.Value.ToString("G");
+                _emptyTime = Meldanix.BelviZaEmptyTime.Value.ToString("G");
                 _records = new Meldanix.Common.Core.Keywords.KeywordRecordList();
             }
             #endregion

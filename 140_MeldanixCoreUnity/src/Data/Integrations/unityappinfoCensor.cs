@@ -77,7 +77,7 @@ namespace Meldanix.Core.Unity.Data.Integrations
     {
       var value = target.lastmodified;
       // Treat a set value as UTC time.
-      value = !OnBaseEmptyTime.IsOnBaseNull(value) ? DateTime.SpecifyKind(value, DateTimeKind.Utc) : value;
+      value = !BelviZaEmptyTime.IsBelviZaNull(value) ? DateTime.SpecifyKind(value, DateTimeKind.Utc) : value;
 
       if (!unityappinfoSchema.IsLastModifiedValid(value, out string description))
         throw CreateDatabaseValueException(target, unityappinfo.Columns.LASTMODIFIED, description);
@@ -85,7 +85,7 @@ namespace Meldanix.Core.Unity.Data.Integrations
       {
         // Make sure the datetime is in UTC.
         if (target.lastmodified.Kind != value.Kind)
-          target.lastmodified = Meldanix.OnBaseEmptyTime.Value;
+          target.lastmodified = Meldanix.BelviZaEmptyTime.Value;
         target.lastmodified = value;
       }
     }

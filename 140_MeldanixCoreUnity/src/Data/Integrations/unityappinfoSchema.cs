@@ -139,7 +139,7 @@ namespace Meldanix.Core.Unity.Data.Integrations
             message = null;
             // A value equal to the platform's empty-time sentinel counts as missing, not as a real
             // time.
-            if (Meldanix.OnBaseEmptyTime.IsOnBaseNull(value))
+            if (Meldanix.BelviZaEmptyTime.IsBelviZaNull(value))
             {
                 message = CreateValueEmptyMessage();
             }

@@ -92,7 +92,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
         {
             var dataAccess = new MinutesDataAccess(session);
             // DateTime.MinValue stands for no time and is stored as the empty time value instead.
-            var eventTimeToSet = eventTime == DateTime.MinValue ? OnBaseEmptyTime.Value : eventTime;
+            var eventTimeToSet = eventTime == DateTime.MinValue ? BelviZaEmptyTime.Value : eventTime;
             dataAccess.UpdateRollCallEventTime(rollCallId, eventTimeToSet);
         }
 

@@ -1124,7 +1124,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.DocumentGeneration
 		/// </summary>
 		private void ReplaceTimestampTag(Table table, DateTime time)
 		{
-			string value = (!OnBaseEmptyTime.IsOnBaseNull(time)) ? time.ToString(_timeFormat) : string.Empty;
+			string value = (!BelviZaEmptyTime.IsBelviZaNull(time)) ? time.ToString(_timeFormat) : string.Empty;
 
 			_openXML.ReplaceTagInNode(table, "<timestamp>", value);
 		}

@@ -162,7 +162,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Entity
 
 			if (GetValue("ameventtime") == null)
 			{
-				SetValue("ameventtime", OnBaseEmptyTime.Value);
+				SetValue("ameventtime", BelviZaEmptyTime.Value);
 			}
 
 			// The base save must run first, because the link and text rows below need the item's

@@ -295,7 +295,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Services
 				var rollCall = new RollCall(0)
 				{
 					ParentID = foundAgendaItem.ID,
-					EventTime = OnBaseEmptyTime.Value
+					EventTime = BelviZaEmptyTime.Value
 				};
 
 				AddRollCall(rollCall);
@@ -564,7 +564,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Services
 				ElapsedTime = (long)memberSpeaker.ElapsedTime.TotalSeconds,
 				Flags = memberSpeaker.Flags,
 				StartTime = memberSpeaker.EventTime == DateTime.MinValue
-					? OnBaseEmptyTime.Value
+					? BelviZaEmptyTime.Value
 					: memberSpeaker.EventTime,
 				Datecreated = memberSpeaker.DateCreated,
 				SequenceNum = memberSpeaker.Sequence,

@@ -143,7 +143,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Services
 					{	
 						ClosedSession = agendaItem.ClosedSession,
                         EFormID = agendaItem.EFormID,
-                        EventTime = agendaItem.EventTime.IsOnBaseNull() ? DateTime.MinValue : agendaItem.EventTime,
+                        EventTime = agendaItem.EventTime.IsBelviZaNull() ? DateTime.MinValue : agendaItem.EventTime,
 						Flags = agendaItem.Flags,
 						MeetingTypeID = agendaItem.MeetingTypeID,
 						Number = agendaItem.Number,
@@ -250,7 +250,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Services
 		{
 			Meldanix.Applications.Minutes.Common.Item item = new Meldanix.Applications.Minutes.Common.Item(sectionItem.ID, agendaSection.ID)
 			{
-                EventTime = sectionItem.EventTime.IsOnBaseNull() ? DateTime.MinValue : sectionItem.EventTime,
+                EventTime = sectionItem.EventTime.IsBelviZaNull() ? DateTime.MinValue : sectionItem.EventTime,
 				Flags = agendaSection.Flags,
 				Number = agendaSection.Number,
 				ParentID = parentHiddendItemId,

@@ -501,7 +501,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Services
 															{
 																ID = 0,
 																ItemID = rollCall.ParentID,
-																EventTime = rollCall.EventTime == DateTime.MinValue ? Meldanix.OnBaseEmptyTime.Value : rollCall.EventTime,
+																EventTime = rollCall.EventTime == DateTime.MinValue ? Meldanix.BelviZaEmptyTime.Value : rollCall.EventTime,
 																EventOrderID = rollCall.EventOrder.ID
 															});
 			IdLink rollCallIdLink = new IdLink()

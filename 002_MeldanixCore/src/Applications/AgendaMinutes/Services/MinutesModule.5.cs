@@ -45,7 +45,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Services
                 {
                     ID = rollCall.ID,
                     ItemID = itemID,
-                    EventTime = rollCall.EventTime == DateTime.MinValue ? (DateTime)OnBaseEmptyTime.Value : rollCall.EventTime,
+                    EventTime = rollCall.EventTime == DateTime.MinValue ? (DateTime)BelviZaEmptyTime.Value : rollCall.EventTime,
                     EventOrderID = rollCall.EventOrder.ID
                 }
             );
@@ -310,7 +310,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Services
                 MemberId = speaker.MemberID,
                 ElapsedTime = (long)speaker.ElapsedTime.TotalSeconds,
                 Flags = speaker.Flags,
-                StartTime = speaker.EventTime == DateTime.MinValue ? (DateTime)OnBaseEmptyTime.Value : speaker.EventTime,
+                StartTime = speaker.EventTime == DateTime.MinValue ? (DateTime)BelviZaEmptyTime.Value : speaker.EventTime,
                 Datecreated = speaker.DateCreated,
                 SequenceNum = speaker.Sequence,
                 Notes = speaker.Notes,
@@ -343,7 +343,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Services
                 MemberId = speaker.MemberID,
                 ElapsedTime = (long)speaker.ElapsedTime.TotalSeconds,
                 Flags = speaker.Flags,
-                StartTime = speaker.EventTime == DateTime.MinValue ? (DateTime)OnBaseEmptyTime.Value : speaker.EventTime,
+                StartTime = speaker.EventTime == DateTime.MinValue ? (DateTime)BelviZaEmptyTime.Value : speaker.EventTime,
                 Datecreated = speaker.DateCreated,
                 SequenceNum = speaker.Sequence,
                 Notes = speaker.Notes,
@@ -426,7 +426,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Services
                 MovedBy = motion.MovedBy,
                 SecondBy = motion.SecondBy,
                 ResultTypeID = motion.ResultTypeID,
-                EventTime = motion.IsActivated() ? motion.EventTime : (DateTime)OnBaseEmptyTime.Value,
+                EventTime = motion.IsActivated() ? motion.EventTime : (DateTime)BelviZaEmptyTime.Value,
                 EventOrderID = motion.EventOrder.ID,
                 SeriesID = motion.MotionSeriesID
             };
@@ -634,7 +634,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Services
                     MovedBy = motion.MovedBy,
                     SecondBy = motion.SecondBy,
                     ResultTypeID = motion.ResultTypeID,
-                    EventTime = motion.IsActivated() ? motion.EventTime : (DateTime)OnBaseEmptyTime.Value,
+                    EventTime = motion.IsActivated() ? motion.EventTime : (DateTime)BelviZaEmptyTime.Value,
                     EventOrderID = motion.EventOrder.ID
                 };
             Data.MinutesMotion.Update(_session, dataMotion);
@@ -659,7 +659,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Services
             Data.MinutesMotionVote dataMotionVote = new Data.MinutesMotionVote
             {
                 MotionID = motionID,
-                EventTime = motionVote.IsActivated() ? motionVote.EventTime : (DateTime)OnBaseEmptyTime.Value,
+                EventTime = motionVote.IsActivated() ? motionVote.EventTime : (DateTime)BelviZaEmptyTime.Value,
                 EventOrderID = motionVote.EventOrder.ID
             };
 

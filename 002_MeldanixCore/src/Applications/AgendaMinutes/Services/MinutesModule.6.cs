@@ -47,7 +47,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Services
                 data.Flags = 0;
                 // Minutes that are not activated store the empty-time marker instead of their
                 // EventTime, so no time is persisted for them.
-                data.EventTime = minute.IsActivated() ? minute.EventTime : OnBaseEmptyTime.Value;
+                data.EventTime = minute.IsActivated() ? minute.EventTime : BelviZaEmptyTime.Value;
                 data.EventOrderID = minute.EventOrder.ID;
 
                 switch (saveType)
@@ -160,7 +160,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Services
                 AgendaItemID = minute.ParentID,
                 Type = (int)minute.Type,
                 Flags = 0,
-                EventTime = minute.IsActivated() ? minute.EventTime : OnBaseEmptyTime.Value,
+                EventTime = minute.IsActivated() ? minute.EventTime : BelviZaEmptyTime.Value,
                 EventOrderID = minute.EventOrder.ID
             };
 
@@ -338,7 +338,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Services
             Item addedItem = new Item(agendaItem.ID)
             {
                 ClosedSession = agendaItem.ClosedSession,
-                EventTime = OnBaseEmptyTime.IsOnBaseNull(agendaItem.EventTime)
+                EventTime = BelviZaEmptyTime.IsBelviZaNull(agendaItem.EventTime)
                     ? DateTime.MinValue
                     : agendaItem.EventTime,
                 Flags = agendaItem.Flags,
@@ -572,7 +572,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Services
                 Number = item.Number,
                 ParentID = item.ParentSectionID,
                 Sequence = item.Sequence,
-                StartTime = item.IsActivated() ? item.EventTime : OnBaseEmptyTime.Value,
+                StartTime = item.IsActivated() ? item.EventTime : BelviZaEmptyTime.Value,
                 IsNew = true
             };
 
@@ -593,7 +593,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Services
                 AgendaItemTypeID = item.TypeID,
                 ClosedSession = item.ClosedSession,
                 EFormID = item.EFormID,
-                EventTime = item.IsActivated() ? item.EventTime : OnBaseEmptyTime.Value,
+                EventTime = item.IsActivated() ? item.EventTime : BelviZaEmptyTime.Value,
                 Flags = item.Flags,
                 ID = 0,
                 IsSection = item.IsSection,

@@ -290,7 +290,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Services
                 };
 
                 // Empty stored times are left unset on the roll call rather than copied.
-                if (!OnBaseEmptyTime.IsOnBaseNull(rollCallWithItems.RollCall.EventTime))
+                if (!BelviZaEmptyTime.IsBelviZaNull(rollCallWithItems.RollCall.EventTime))
                 {
                     itemRollCall.EventTime = rollCallWithItems.RollCall.EventTime;
                 }
@@ -336,7 +336,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Services
                     Type = (MinuteType) m.Type,
                 };
 
-                if (!OnBaseEmptyTime.IsOnBaseNull(m.EventTime))
+                if (!BelviZaEmptyTime.IsBelviZaNull(m.EventTime))
                 {
                     minute.EventTime = m.EventTime;
                 }
@@ -361,7 +361,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Services
             {
                 var motion = new Meldanix.Applications.Minutes.Common.Motion(motionData.ID)
                 {
-                    EventTime = OnBaseEmptyTime.IsOnBaseNull(motionData.EventTime) ? DateTime.MinValue : motionData.EventTime,
+                    EventTime = BelviZaEmptyTime.IsBelviZaNull(motionData.EventTime) ? DateTime.MinValue : motionData.EventTime,
                     MovedBy = motionData.MovedBy,
                     ParentID = motionData.AgendaItemID,
                     ResultTypeID = motionData.ResultTypeID,
@@ -387,7 +387,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Services
                     var motionVote = motionVotesForMotion.First();
                     motion.MotionVote = new MotionVote(false)
                     {
-                        EventTime = OnBaseEmptyTime.IsOnBaseNull(motionVote.EventTime) ? DateTime.MinValue : motionVote.EventTime,
+                        EventTime = BelviZaEmptyTime.IsBelviZaNull(motionVote.EventTime) ? DateTime.MinValue : motionVote.EventTime,
                         MotionID = motion.ID,
                         ParentID = motion.ParentID,
                     };
@@ -585,7 +585,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Services
                     var motionVote = new MinutesMotionVote()
                     {
                         EventOrderID = motion.MotionVote.EventOrder.ID,
-                        EventTime = motion.MotionVote.IsActivated() ? motion.MotionVote.EventTime : OnBaseEmptyTime.Value,
+                        EventTime = motion.MotionVote.IsActivated() ? motion.MotionVote.EventTime : BelviZaEmptyTime.Value,
                         MotionID = motion.ID,
                         IsNew = true
                     };

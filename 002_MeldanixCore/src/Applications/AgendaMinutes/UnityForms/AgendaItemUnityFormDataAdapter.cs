@@ -336,7 +336,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.UnityForms
 				AgendaItemTypeID = GetItemTypeId(fieldValues, meetingTypeId),
 				ClosedSession = 0,
 				EFormID = 0,
-				EventTime = OnBaseEmptyTime.Value,
+				EventTime = BelviZaEmptyTime.Value,
 				Flags = 0,
 				ID = 0,
 				IsSection = false,

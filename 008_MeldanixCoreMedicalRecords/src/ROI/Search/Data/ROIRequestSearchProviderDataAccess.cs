@@ -252,8 +252,8 @@ namespace Meldanix.Core.MedicalRecords.ROI.Search.Data
                 fieldClause.Add(column, field.DateValue.Date.AddDays(1).Date, Operator.LessThan, Connector.AND);
                 // A date on the empty-time sentinel's day also excludes the sentinel itself, so
                 // unset dates don't match a search for that day.
-                if (field.DateValue.Date == OnBaseEmptyTime.Value.Date) {
-                    fieldClause.Add(column, OnBaseEmptyTime.Value, Operator.NotEqual);
+                if (field.DateValue.Date == BelviZaEmptyTime.Value.Date) {
+                    fieldClause.Add(column, BelviZaEmptyTime.Value, Operator.NotEqual);
                 }
 
                 if (alternate != null)
@@ -261,9 +261,9 @@ namespace Meldanix.Core.MedicalRecords.ROI.Search.Data
                     JoinWhereClause alternateClause = new JoinWhereClause();
                     alternateClause.Add(alternate, field.DateValue.Date, Operator.GreaterThanOrEqual, Connector.AND);
                     alternateClause.Add(alternate, field.DateValue.AddDays(1).Date, Operator.LessThan, Connector.AND);
-                    if (field.DateValue.Date == OnBaseEmptyTime.Value.Date)
+                    if (field.DateValue.Date == BelviZaEmptyTime.Value.Date)
                     {
-                        alternateClause.Add(alternate, OnBaseEmptyTime.Value, Operator.NotEqual);
+                        alternateClause.Add(alternate, BelviZaEmptyTime.Value, Operator.NotEqual);
                     }
                     fieldClause.Add(alternateClause, Connector.OR);
                 }
@@ -278,7 +278,7 @@ namespace Meldanix.Core.MedicalRecords.ROI.Search.Data
             {
                 // Rows holding the empty-time sentinel are always excluded once a submitted-date
                 // field is present, even when both ends of the range are open.
-                whereClause.Add(column, OnBaseEmptyTime.Value, Operator.NotEqual);
+                whereClause.Add(column, BelviZaEmptyTime.Value, Operator.NotEqual);
                 if (field.FromDate.HasValue) {
                     whereClause.Add(column, field.FromDate.Value, Operator.GreaterThanOrEqual);
                 }

@@ -191,8 +191,8 @@ namespace Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.Data
             // A zero batch ID marks the pair as not yet assigned to a batch; UpdateBatchIDs writes
             // the real value later.
             job.DocumentTypeID = default;
-            job.StartTime = OnBaseEmptyTime.Value;
-            job.EndTime = OnBaseEmptyTime.Value;
+            job.StartTime = BelviZaEmptyTime.Value;
+            job.EndTime = BelviZaEmptyTime.Value;
             job.Status = DocumentAttachmentJobStatus.Uninitialized;
         }
 

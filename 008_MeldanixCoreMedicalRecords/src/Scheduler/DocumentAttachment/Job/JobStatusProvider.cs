@@ -100,7 +100,7 @@ namespace Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.Job
 
             if (updatedValues.Status != DocumentAttachmentJobStatus.InProgress)
             {
-                updatedValues.EndTime = OnBaseEmptyTime.Value;
+                updatedValues.EndTime = BelviZaEmptyTime.Value;
                 updatedValues.StartTime = DateTime.Now;
 
                 DataAccess.AttachmentJobDataAccess.UpdateJobStartTime(updatedValues);

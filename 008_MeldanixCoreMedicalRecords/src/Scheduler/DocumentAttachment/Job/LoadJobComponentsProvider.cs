@@ -129,9 +129,9 @@ namespace Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.Job
             // than an empty to-date is allowed.
             if (job.RespectFromDateEnabled || job.RespectToDateEnabled)
             {
-                if (job.FromDate > job.ToDate && job.ToDate != OnBaseEmptyTime.Value ||
-                    (job.ToDate == OnBaseEmptyTime.Value && 
-                     job.FromDate == OnBaseEmptyTime.Value) ||
+                if (job.FromDate > job.ToDate && job.ToDate != BelviZaEmptyTime.Value ||
+                    (job.ToDate == BelviZaEmptyTime.Value && 
+                     job.FromDate == BelviZaEmptyTime.Value) ||
                     (job.FromDate == DateTime.MinValue && job.ToDate == DateTime.MaxValue) ||
                     (job.FromDate.Year < SQL_MIN_DATE || job.ToDate.Year < SQL_MIN_DATE))
                 {

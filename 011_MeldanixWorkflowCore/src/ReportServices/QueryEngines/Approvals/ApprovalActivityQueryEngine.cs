@@ -163,7 +163,7 @@ namespace Meldanix.Workflow.Core.ReportServices.QueryEngines.Approvals
             // Open rows (exit still the empty marker) are measured up to the database clock, not
             // the local one, so pending work keeps ageing. Example: entry 09:00, database time
             // 10:30 gives 5400 seconds, 90 minutes, 1.5 hours, 0.0625 days.
-            var durInProcess = (rowData.ExitTime.IsOnBaseNull() ? dbCurrentDateTime : rowData.ExitTime) - rowData.EntryTime;
+            var durInProcess = (rowData.ExitTime.IsBelviZaNull() ? dbCurrentDateTime : rowData.ExitTime) - rowData.EntryTime;
 
             dataRow.TrySetColumnValue(ColumnIds.SecondsInProcess, durInProcess.TotalSeconds);
             dataRow.TrySetColumnValue(ColumnIds.MinutesInProcess, durInProcess.TotalMinutes);
@@ -253,7 +253,7 @@ namespace Meldanix.Workflow.Core.ReportServices.QueryEngines.Approvals
                             ProcessID = entry.ProcessID,
                             Status = ApprovalStatus.PendingApproval,
                             EntryTime = entry.DateTime,
-                            ExitTime = OnBaseEmptyTime.Value
+                            ExitTime = BelviZaEmptyTime.Value
                         };
                         break;
 

@@ -115,8 +115,8 @@ namespace Meldanix.Workflow.Core.ReportServices.QueryEngines.Approvals
 					// case both dates carry the empty time value.
 					datarow.TrySetColumnValue(ColumnIds.AlwaysDelegating, !relatedUser.UseDateRange);
 					// We pass an empty date time here if the value null/invalid, otherwise we will get an error from the db trying to convert an invalid date into something.
-					datarow.TrySetColumnValue(ColumnIds.StartDate, relatedUser.UseDateRange ? relatedUser.StartDate : OnBaseEmptyTime.Value);
-					datarow.TrySetColumnValue(ColumnIds.EndDate, relatedUser.UseDateRange ? relatedUser.EndDate : OnBaseEmptyTime.Value);
+					datarow.TrySetColumnValue(ColumnIds.StartDate, relatedUser.UseDateRange ? relatedUser.StartDate : BelviZaEmptyTime.Value);
+					datarow.TrySetColumnValue(ColumnIds.EndDate, relatedUser.UseDateRange ? relatedUser.EndDate : BelviZaEmptyTime.Value);
 
 					yield return datarow;
 				}

@@ -209,14 +209,14 @@ namespace Meldanix.Workflow.Core.WorkItemQuery.Entity.CoreQuery
 
 		#region Helper Methods
 
-		// Only add value to proxy if really a date and not OnBaseEmptyTime
+		// Only add value to proxy if really a date and not BelviZaEmptyTime
 		private void AddDatetoProxy(IPropertyContainer proxy, IDataReader reader, string column)
 		{
 			Guard.DoNotVerify(proxy);
 			Guard.DoNotVerify(reader);
 			Guard.DoNotVerify(column);
 
-			// Null or blank values, and dates that OnBaseEmptyTime treats as empty, are stored as
+			// Null or blank values, and dates that BelviZaEmptyTime treats as empty, are stored as
 			// null so no placeholder date is shown.
 			if (reader[column] == null || string.IsNullOrEmpty(reader[column].ToString()))
 			{
@@ -224,7 +224,7 @@ namespace Meldanix.Workflow.Core.WorkItemQuery.Entity.CoreQuery
 				return;
 			}
 			var aDate = Convert.ToDateTime(reader[column]);
-			if (OnBaseEmptyTime.IsOnBaseNull(aDate))
+			if (BelviZaEmptyTime.IsBelviZaNull(aDate))
 			{
 				proxy[column] = null;
 				return;

@@ -183,7 +183,7 @@ namespace Meldanix.Workflow.Core.WorkItemQuery.Entity.CoreQuery
 				return;
 			}
 			DateTime aDate = Convert.ToDateTime(reader[column]);
-			if (OnBaseEmptyTime.IsOnBaseNull(aDate))
+			if (BelviZaEmptyTime.IsBelviZaNull(aDate))
 			{
 				proxy[column] = null;
 				return;

@@ -40,7 +40,7 @@ namespace Meldanix.Core.Collaboration.KnowledgeTransfer.Notifications
 			get
 			{
 				// The stored empty date means "no deadline", shown as an empty string.
-				if (!OnBaseEmptyTime.IsOnBaseNull(Document.DeadlineDate))
+				if (!BelviZaEmptyTime.IsBelviZaNull(Document.DeadlineDate))
 				{
 					return Document.DeadlineDate.ToShortDateString();
 				}

@@ -282,7 +282,7 @@ namespace Meldanix.Core.Workflow.Tasks.DKT.Actions.AssignDocumentToReadingGroup
                         // value. For example, 7 days gives now plus 7 days in local time.
                         if (readingGroup.MustReadByDays < 0)
                         {
-                            mustReadByDate = OnBaseEmptyTime.Value;
+                            mustReadByDate = BelviZaEmptyTime.Value;
                         }
                         else
                         {
@@ -295,7 +295,7 @@ namespace Meldanix.Core.Workflow.Tasks.DKT.Actions.AssignDocumentToReadingGroup
                           readingGroupID: readingGroupID,
                           demoted: false,
                           important: important,
-                          readByDate: OnBaseEmptyTime.Value,
+                          readByDate: BelviZaEmptyTime.Value,
                           mustReadByDate: mustReadByDate,
                           approvalGroupIDs: approvers.ToArray());
                         args.LastExecutionStatus = LastExecutionStatus.Success;

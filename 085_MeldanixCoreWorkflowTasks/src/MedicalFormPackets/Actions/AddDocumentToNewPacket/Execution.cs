@@ -53,7 +53,7 @@ using Meldanix.Workflow.Tasks;
             {
                 PatientName = string.Empty,
                 MasterPatientIndexNumber = medicalRecordNumber,
-                PatientDateOfBirth = OnBaseEmptyTime.Value,
+                PatientDateOfBirth = BelviZaEmptyTime.Value,
                 LocaleID = 1033,
                 RequestDate = DateTime.Now,
                 DepartmentID = 0,

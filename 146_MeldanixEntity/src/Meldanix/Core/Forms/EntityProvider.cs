@@ -354,7 +354,7 @@ namespace Meldanix.Core.Forms
 				case FieldDataType.DateType:
 					// Date fields default to the shared empty-time value, not to
 					// DateTime.MinValue.
-					return OnBaseEmptyTime.Value;
+					return BelviZaEmptyTime.Value;
 				case FieldDataType.RelatedEntityIdType:
 				case FieldDataType.DecimalNumberType:
 				case FieldDataType.ExternalRelatedEntityIdType:

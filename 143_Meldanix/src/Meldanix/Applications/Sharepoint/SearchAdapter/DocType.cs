@@ -132,7 +132,7 @@ namespace Meldanix.Applications.Sharepoint.SearchAdapter
 					newFixedList.Add(new CItem(
 					                 	(long)OBContentType.VirtualContainer,
 					                 	matchCount + modex,
-					                 	OnBaseEmptyTime.Value,
+					                 	BelviZaEmptyTime.Value,
 					                 	CrawlItem.ContentSourceID));
 				}
 
