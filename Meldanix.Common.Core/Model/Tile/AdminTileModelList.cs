@@ -1,0 +1,6 @@
+namespace Meldanix.Common.Core.Model.Tile
+{
+    public class AdminTileModelList : ModelListBase<AdminTileModel>
+    {
+    }
+}
