@@ -11,7 +11,7 @@ namespace Meldanix.Core.Applications.DocumentTransfer
         /// <summary>
         /// Opens the broker exe's config file, located through the service's registered image path.
         /// </summary>
-        public static Configuration GetConfigSettings()
+        public static System.Configuration.Configuration GetConfigSettings()
         {
             ExeConfigurationFileMap configFile = new ExeConfigurationFileMap();
 
@@ -29,7 +29,7 @@ namespace Meldanix.Core.Applications.DocumentTransfer
             }
 
             // If the registry key is missing, the map has no file name set.
-            Configuration config = ConfigurationManager.OpenMappedExeConfiguration(configFile, ConfigurationUserLevel.None);
+            System.Configuration.Configuration config = ConfigurationManager.OpenMappedExeConfiguration(configFile, ConfigurationUserLevel.None);
             return config;
         }
     }

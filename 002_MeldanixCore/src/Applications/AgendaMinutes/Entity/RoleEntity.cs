@@ -11,7 +11,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Entity
     /// <summary>
     /// Role with a name of at most 255 characters.
     /// </summary>
-    public class RoleEntity: AmEntityItem<Role>
+    public class RoleEntity: AmEntityItem<Meldanix.Applications.AgendaMinutes.Common.Model.Role>
     {
         #region AmEntityItem Overrides
 

@@ -493,9 +493,9 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Services
 			{
 				meetingMedia.PublisherServerID = mps.ID;
 
-				if (StringUtils.IsNotNullOrEmpty(mps.AddressURL))
+				if (StringUtils.IsNotNullOrEmpty(mps.Address))
 				{
-					meetingMedia.PublisherServerAddress = mps.AddressURL;
+					meetingMedia.PublisherServerAddress = mps.Address;
 				}
 
 				if (StringUtils.IsNotNullOrEmpty(mps.DisplayName))

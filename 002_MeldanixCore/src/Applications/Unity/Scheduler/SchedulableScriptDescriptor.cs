@@ -57,6 +57,14 @@ namespace Meldanix.Core.Applications.Unity.Scheduler
         }
 
         /// <summary>
+        /// A schedulable script is given no object to act on, so it is named by its executor.
+        /// </summary>
+        public override string GetIdentityString()
+        {
+            return EventExecutorName;
+        }
+
+        /// <summary>
         /// Retrieves the Script Input Parameters for the script.
         /// </summary>
         /// <param name="parameters">The object used to add parameters to.</param>
