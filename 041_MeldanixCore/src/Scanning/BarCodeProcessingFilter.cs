@@ -21,6 +21,7 @@ using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using Element = Meldanix.Types.Element;
+using DocumentInfo = Meldanix.Scanning.Pipeline.DocumentInfo;
 
 namespace Meldanix.Core.Scanning
 {

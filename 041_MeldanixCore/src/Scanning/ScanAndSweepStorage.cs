@@ -23,6 +23,7 @@ namespace Meldanix.Core.Scanning
 	using OnBase = Meldanix.Scanning.OnBase;
 	using Keyword = Meldanix.Common.Core.Keywords.Keyword;
 	using KeywordRecord = Meldanix.Common.Core.Keywords.KeywordRecord;
+	using DocumentInfo = Meldanix.Scanning.Pipeline.DocumentInfo;
 
 	/// <summary>
 	/// Stores scanned pages into OnBase.
