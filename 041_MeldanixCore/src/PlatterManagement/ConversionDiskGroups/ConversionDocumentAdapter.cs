@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Meldanix.ConversionFrameworkPluginInterface;
+using Meldanix.PlatterManagement.DataObjects;
 using Meldanix.Core.PlatterManagement.ConversionDiskGroups.Adapters;
 using Meldanix.Core.PlatterManagement.ConversionDiskGroups.Dependencies;
 using Meldanix.Core.PlatterManagement.ConversionDiskGroups.PluginIntfImpl;
