@@ -12,7 +12,7 @@ namespace Meldanix.Workflow.Shared
         /// Marks an argument that the method deliberately leaves unchecked (for example one that is
         /// handed on as it is, or for which null is allowed). It performs no check and never throws.
         /// </summary>
-        public static void DoNotVerify<T>(T paramValue)
+        public static void DoNotVerify<T>(this T paramValue)
         {
         }
 

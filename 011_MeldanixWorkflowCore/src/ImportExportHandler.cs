@@ -1,5 +1,6 @@
 using Meldanix.ChangeControl.Shared.Tags;
 using Meldanix.Common;
+using Meldanix.Common.Core;
 using Meldanix.Common.Core.ChangeControl;
 using Meldanix.Common.Core.ChangeControl.Engine;
 using Meldanix.Common.Core.Configuration;

@@ -4077,7 +4077,7 @@ namespace Meldanix.Workflow.Core
         }
 
 
-        public static ActionType GetActionTypeFromActionTypeID( Guid id )
+        public static ActionType GetActionTypeFromActionTypeID( this Guid id )
         {
             foreach ( ActionType value in Enum.GetValues( typeof( ActionType ) ) )
             {
@@ -4090,7 +4090,7 @@ namespace Meldanix.Workflow.Core
             return ActionType.AddInActionType;
         }
 
-        public static RuleType GetRuleTypeFromRuleTypeID( Guid id )
+        public static RuleType GetRuleTypeFromRuleTypeID( this Guid id )
         {
             foreach ( RuleType value in Enum.GetValues( typeof( RuleType ) ) )
             {
@@ -4130,7 +4130,7 @@ namespace Meldanix.Workflow.Core
         /// <summary>
         /// Since action and ruletable are seperate data table the data objects must be casted
         /// </summary>
-        public static Tcast GetDataObjectAs<Tdataobject, Tcast>( Tdataobject dataObject )
+        public static Tcast GetDataObjectAs<Tdataobject, Tcast>( this Tdataobject dataObject )
             where Tdataobject : DataObject where Tcast : DataObject
         {
             Guard.VerifyArgumentNotNull( dataObject, "dataObject" );

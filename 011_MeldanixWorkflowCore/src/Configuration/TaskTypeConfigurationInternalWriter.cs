@@ -195,12 +195,12 @@ namespace Meldanix.Workflow.Core.Configuration
 
         public void SetTaskType( ActionType actionType )
         {
-            _changeTaskTypeTo = WorkflowUtils.GetActionTypeID( actionType );
+            _changeTaskTypeTo = Meldanix.Common.Core.WorkflowUtils.GetActionTypeID( actionType );
         }
 
         public void SetTaskType( RuleType ruleType )
         {
-            _changeTaskTypeTo = WorkflowUtils.GetRuleTypeID( ruleType );
+            _changeTaskTypeTo = Meldanix.Common.Core.WorkflowUtils.GetRuleTypeID( ruleType );
         }
 
         public void Set( String key, Boolean value )
@@ -417,7 +417,7 @@ namespace Meldanix.Workflow.Core.Configuration
                 // This depends only on _taskType, which is read once in the constructor, so it
                 // gives the same result for every property. A later SetTaskType does not change
                 // it.
-                Boolean shouldSyncKevalPerformValue = _taskType == WorkflowUtils.GetActionTypeID( ActionType.KEVALPerformValue );
+                Boolean shouldSyncKevalPerformValue = _taskType == Meldanix.Common.Core.WorkflowUtils.GetActionTypeID( ActionType.KEVALPerformValue );
 
                 if ( isActionConfiguration )
                 {
@@ -607,7 +607,7 @@ namespace Meldanix.Workflow.Core.Configuration
                     if ( newActionType.HasValue )
                     {
                         genAction.actiontype = ( Int64 ) newActionType.Value;
-                        genAction.addintypeid = WorkflowUtils.GetActionTypeID( newActionType.Value ).ToString();
+                        genAction.addintypeid = Meldanix.Common.Core.WorkflowUtils.GetActionTypeID( newActionType.Value ).ToString();
                     }
                 }
                 else
@@ -668,7 +668,7 @@ namespace Meldanix.Workflow.Core.Configuration
                     if ( newRuleType.HasValue )
                     {
                         dbRule.ruletype = ( Int64 ) newRuleType.Value;
-                        dbRule.addintypeid = WorkflowUtils.GetRuleTypeID( newRuleType.Value ).ToString();
+                        dbRule.addintypeid = Meldanix.Common.Core.WorkflowUtils.GetRuleTypeID( newRuleType.Value ).ToString();
                     }
                 }
                 else

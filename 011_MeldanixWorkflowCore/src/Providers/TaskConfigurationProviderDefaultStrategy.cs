@@ -1178,7 +1178,7 @@ namespace Meldanix.Workflow.Core.Providers
             Guard.VerifyArgumentNotNull(configuration, nameof(configuration));
 
             // System tasks don't need to save their configurations
-            if (taskType == WorkflowUtils.GetActionTypeID(ActionType.SystemTask))
+            if (taskType == Meldanix.Common.Core.WorkflowUtils.GetActionTypeID(ActionType.SystemTask))
             {
                 return;
             }
