@@ -252,7 +252,7 @@ namespace Meldanix.Workflow.Core.Configuration
 		/// Scalar lookup. Any conversion failure is swallowed: the method returns false and value
 		/// is left as default(T), the same as when the key is absent.
 		/// </summary>
-		private bool TryGetValue<T>(String key, out T value)
+		public bool TryGetValue<T>(String key, out T value)
 		{
 			Object valueAsObject;
 			if (GetNameValuePairs().TryGetValue(key, out valueAsObject))

@@ -65,6 +65,11 @@ public interface ITaskConfiguration : IEnumerable<KeyValuePair<string, object>>,
 
   bool TryGetValue(string key, out IFormField[] value);
 
+  /// <summary>
+  /// Reads the value stored under key as T, the same way as the typed overload for T.
+  /// </summary>
+  bool TryGetValue<T>(string key, out T value);
+
   bool Remove(string key);
 
   bool ContainsKey(string key);

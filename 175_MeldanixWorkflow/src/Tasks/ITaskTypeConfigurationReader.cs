@@ -27,6 +27,11 @@ public interface ITaskTypeConfigurationReader
   bool TryGetValue(string key, out DateTime value);
 
   /// <summary>
+  /// Reads the value stored under key converted to T; false when it is absent or does not convert.
+  /// </summary>
+  bool TryGetValue<T>(string key, out T value);
+
+  /// <summary>
   /// The configuration document in plain and compressed form.
   /// </summary>
   string GetXml();

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using Meldanix.Core;
 using Meldanix.Data;
 using Meldanix.Workflow.Shared;
@@ -72,10 +73,11 @@ namespace Meldanix.Workflow.Tasks
         /// Every property setter routes through this method, so a write after MakeReadOnly throws
         /// and the field is left unchanged.
         /// </summary>
-        protected void SetField<T>( ref T field, T value )
+        protected void SetField<T>( ref T field, T value, [CallerMemberName] string propertyName = null )
         {
             Guard.DoNotVerify( field );
             Guard.DoNotVerify( value );
+            Guard.DoNotVerify( propertyName );
             
             VerifyIsReadWrite();
             field = value;

@@ -246,6 +246,42 @@ namespace Meldanix.Common.Core.Workflow.Tasks
         public bool TryGetValue(string key, out IItemIDOrNameWrapper[] value) => TryGetAs(key, out value);
         public bool TryGetValue(string key, out IFormField[] value) => TryGetAs(key, out value);
 
+        /// <summary>
+        /// Reads the value as T through the typed overload for bool, long, string and DateTime
+        /// (with their conversions); any other T is returned when the stored value is a T.
+        /// </summary>
+        public bool TryGetValue<T>(string key, out T value)
+        {
+            object typed;
+            bool found;
+            if (typeof(T) == typeof(bool))
+            {
+                found = TryGetValue(key, out bool b);
+                typed = b;
+            }
+            else if (typeof(T) == typeof(long))
+            {
+                found = TryGetValue(key, out long l);
+                typed = l;
+            }
+            else if (typeof(T) == typeof(string))
+            {
+                found = TryGetValue(key, out string s);
+                typed = s;
+            }
+            else if (typeof(T) == typeof(DateTime))
+            {
+                found = TryGetValue(key, out DateTime d);
+                typed = d;
+            }
+            else
+            {
+                found = TryGetRaw(key, out typed) && (typed == null || typed is T);
+            }
+            value = found && typed != null ? (T)typed : default(T);
+            return found;
+        }
+
         public bool Remove(string key)
         {
             object old;
