@@ -67,4 +67,96 @@ public enum RuleType
   /// Add-in rules use this one value rather than values of their own in the sequence.
   /// </summary>
   AddIn = 10000, // 0x00002710
+  /// <summary>
+  /// The spellings under which callers name the rule types above.
+  /// </summary>
+  AddInActionType = AddIn,
+  AutoFillRowExists = KeySet_AutoFillRowExists,
+  CheckAFValue = KeySet_CheckAutoFillValue,
+  CheckAutoFillRowExists = KeySet_AutoFillRowExists,
+  CheckAutoFillValue = KeySet_CheckAutoFillValue,
+  CheckDateKeyword = Key_CheckDateKeywordOnThisDocument,
+  CheckDateProperty = Prop_CheckDatePropertyValue,
+  CheckDatePropertyValue = Prop_CheckDatePropertyValue,
+  CheckDatesAgainstAutoFillValue = KeySet_CheckDateAutoFillValue,
+  CheckDocType = Doc_CheckDocumentType,
+  CheckDocumentCountForQueue = Sys_CheckDocumentCountForQueue,
+  CheckDocumentFileFormat = Doc_CheckDocumentFileFormat,
+  CheckDocumentTypeGroup = Doc_CheckDocumentTypeGroup,
+  CheckKeywordValue = Key_CheckKeywordValueOnThisDocument,
+  CheckLastExecutionResult = Sys_CheckLastExecutionResult,
+  CheckProperty = Prop_CheckPropertyValue,
+  CompareKeywordValuesForThisAndRelatedDocument = Key_CompareKeywordValuesForThisAndRelatedDocument,
+  CompareTwoKeywords = Key_CompareTwoKeywords,
+  CompareTwoProperties = Prop_CompareTwoProperties,
+  DLLExitCall = Sys_DllExitCall,
+  DocAssignedToReadingGroup = Doc_DocumentAssignedToReadingGroup,
+  DocHasBeenInLifeCycle = Doc_ThisItemHasBeenInLifeCycle,
+  DocHasBeenInQueue = Doc_ThisItemHasBeenInQueue,
+  DocumentWasSignedByUserRule = Doc_DocumentWasSignedByUser,
+  ExecutedIn = Sys_ExecutedIn,
+  IsFirstOrLastItem = Doc_IsFirstOrLastDocument,
+  ItemAssignedToUser = Sys_ThisDocumentAssignedToUser,
+  ItemHasBeenInLifeCycle = Doc_ThisItemHasBeenInLifeCycle,
+  ItemHasBeenInQueue = Doc_ThisItemHasBeenInQueue,
+  KeywordExistsOnDocument = Key_KeywordValueExistsOnThisDocument,
+  MedCheckDateData = Med_CheckDateData,
+  MedDocTypeExistsOnChart = Med_DocTypeExistsOnChart,
+  MedRecCheckChartData = Med_CheckChartData,
+  PromptUserWithQuestionBox = Sys_PromptUserWithQuestionBox,
+  RelatedFolderContainsDocuments = Doc_RelatedFolderContainsDocuments,
+  RelatedItemDoesNotExist = Doc_RelatedDocumentDoesNotExist,
+  RelatedItemExists = Doc_RelatedDocumentExists,
+  RULE_DOC_IN_LC = Doc_ThisItemInLifeCycle,
+  RULE_DOC_IN_Q = Doc_ThisItemInQueue,
+  RULE_DOC_IN_WF = Doc_ItemInWorkflow,
+  RunScript = Sys_RunScript,
+  RunUnityScript = Sys_RunUnityScript,
+  SignatureIsValidOnDocumentRule = Doc_SignatureIsValidOnDocument,
+  System_Audit_Sample = Sys_AuditSample,
+  WVDocumentExistsInWV = Doc_WorkViewObjectExists,
+  /// <summary>
+  /// Rule types that callers name and that have no number above; numbered after the last one.
+  /// </summary>
+  Any = 67, // 0x00000043
+  AutofillSetValueCheckOperator = 68, // 0x00000044
+  AutofillSetValueExists = 69, // 0x00000045
+  CheckIfStatement = 70, // 0x00000046
+  CheckPriorityOnDocumentRefactored = 71, // 0x00000047
+  CheckPriorityOnWorkViewObjectRefactored = 72, // 0x00000048
+  CheckPropertyValueOnDocumentRefactored = 73, // 0x00000049
+  CombinedCoverPage = 74, // 0x0000004A
+  Conditional_RandomOutcome = 75, // 0x0000004B
+  DelayedFolderTypePageCount = 76, // 0x0000004C
+  DelayedFolderTypeRelatedPageCount = 77, // 0x0000004D
+  DirectEntry = 78, // 0x0000004E
+  FieldValueExistsOnDocument = 79, // 0x0000004F
+  FrmCoverSheet = 80, // 0x00000050
+  KeyedNoteValidation = 81, // 0x00000051
+  KeywordedNoteExists = 82, // 0x00000052
+  KeywordRecordValueExistsOnDocument = 83, // 0x00000053
+  NextItem = 84, // 0x00000054
+  PortfolioCoverSheet = 85, // 0x00000055
+  PortfolioCoverSheetEdit = 86, // 0x00000056
+  PortfolioFolderTypeCoversheet = 87, // 0x00000057
+  PortfolioRelatedCombinedCoverPage = 88, // 0x00000058
+  PortfolioRelatedEntryForm = 89, // 0x00000059
+  PortfolioRelatedNoteView = 90, // 0x0000005A
+  PortfolioRelatedQueryEntryForm = 91, // 0x0000005B
+  PortfolioRelatedQueryEntryFormEdit = 92, // 0x0000005C
+  PortfolioRelatedQueryFolderTypeCoversheet = 93, // 0x0000005D
+  PortfolioScreenEntry = 94, // 0x0000005E
+  PortfolioViewCoverSheet = 95, // 0x0000005F
+  PortfolioViewRelatedQueryEntryForm = 96, // 0x00000060
+  ReferenceType = 97, // 0x00000061
+  RULE_DOC_ON_AN_Q_W_OUT_STAMP = 98, // 0x00000062
+  RULE_USER_HAS_LIC = 99, // 0x00000063
+  RULE_USER_HAS_SEC = 100, // 0x00000064
+  Standard = 101, // 0x00000065
+  UnitySelectorLaunch = 102, // 0x00000066
+  ViewNoteCover = 103, // 0x00000067
+  /// <summary>
+  /// No built-in rule type (a task type ID that names none).
+  /// </summary>
+  Unknown = -1,
 }
