@@ -26,5 +26,9 @@ namespace Meldanix.Workflow {
     IsBlank = 17,
     IsNotBlank = 18,
     SegmentEquals = 19,
+    /// <summary>
+    /// Other spelling of Equal that callers use.
+    /// </summary>
+    EqualTo = Equal,
   }
 }

@@ -22,6 +22,27 @@ namespace Meldanix.Workflow
         /// <summary>
         /// Debug is the highest value, so enabling it passes every other level's threshold.
         /// </summary>
-        Debug = 5L
+        Debug = 5L,
+
+        /// <summary>
+        /// The names under which callers write at the levels above. The detail categories write at
+        /// Trace, and Verbose stays the highest level.
+        /// </summary>
+        None = NotEnabled,
+        Errors = Error,
+        error = Error,
+        Warning = Warn,
+        Messages = Info,
+        Information = Info,
+        info = Info,
+        Detail = Trace,
+        Detailed = Trace,
+        Expected = Trace,
+        Integration = Trace,
+        Niche = Trace,
+        Packet = Trace,
+        Properties = Trace,
+        ResultData = Trace,
+        Verbose = Debug
     }
 }

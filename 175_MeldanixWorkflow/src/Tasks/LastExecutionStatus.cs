@@ -10,4 +10,22 @@ public enum LastExecutionStatus
   /// </summary>
   True,
   False,
+  /// <summary>
+  /// No task has run yet, a task is still running, or it is waiting for input to complete.
+  /// </summary>
+  None,
+  Running,
+  Incomplete,
+  /// <summary>
+  /// The names under which callers set a finished task's result.
+  /// </summary>
+  Success = True,
+  Succeeded = True,
+  Successful = True,
+  OK = True,
+  Completed = True,
+  Failed = False,
+  Fail = False,
+  Error = False,
+  FailedToExecute = False,
 }

@@ -46,5 +46,24 @@ internal enum TaskListFlags : ulong
     PreAssignmentWorkTaskList = 0x00_00000000_08000000,
     PostAssignmentWorkTaskList = 0x00_00000000_10000000,
     EventTaskList = 0x00_00000000_20000000,
-    HasContentTypeSet = 0x00_00000000_40000000
+    HasContentTypeSet = 0x00_00000000_40000000,
+
+    /// <summary>
+    /// Set on an ad hoc task whose copy serves as load-balancing work; takes the first bit that no
+    /// other flag uses.
+    /// </summary>
+    REFERENCED_AS_LOAD_BALANCING_WORK = 0x00_00000000_00008000,
+
+    /// <summary>
+    /// The names under which callers use the work task-list flags above.
+    /// </summary>
+    SystemWork = SystemWorkTaskList,
+    SYSTEM_WORK = SystemWorkTaskList,
+    IsSystemWork = SystemWorkTaskList,
+    UserWork = UserWorkTaskList,
+    USER_WORK = UserWorkTaskList,
+    IsUserWork = UserWorkTaskList,
+    LoadBalancing = LoadBalancingWork,
+    LOAD_BALANCING_WORK = LoadBalancingWork,
+    IsLoadBalancing = LoadBalancingWork
 }
