@@ -44,11 +44,11 @@ namespace Meldanix.Workflow.Shared
 
         /// <summary>
         /// Returns <paramref name="bitField"/> with the bits of <paramref name="flag"/> set when
-        /// <paramref name="set"/> is true, or cleared when it is false.
+        /// <paramref name="value"/> is true, or cleared when it is false.
         /// </summary>
-        public static long SetFlag<T>(this long bitField, T flag, bool set) where T : struct, IConvertible
+        public static long SetFlag<T>(this long bitField, T flag, bool value) where T : struct, IConvertible
         {
-            return SetFlag(bitField, flag.ToInt64(null), set);
+            return SetFlag(bitField, flag.ToInt64(null), value);
         }
 
         /// <summary>

@@ -12,7 +12,7 @@ namespace Meldanix.Workflow.Shared
         /// Marks an argument that the method deliberately leaves unchecked (for example one that is
         /// handed on as it is, or for which null is allowed). It performs no check and never throws.
         /// </summary>
-        public static void DoNotVerify<T>(this T paramValue)
+        public static void DoNotVerify<T>(T paramValue)
         {
         }
 
@@ -101,7 +101,7 @@ namespace Meldanix.Workflow.Shared
         /// Throws an <see cref="ArgumentNullException"/> for a null string and an
         /// <see cref="ArgumentException"/> for an empty or all-whitespace one.
         /// </summary>
-        public static void StringIsNotNullOrWhitespace(string val, string argumentName, string message = null,
+        public static void StringIsNotNullOrWhitespace(string val, string argumentName = null, string message = null,
             params object[] parameters)
         {
             VerifyArgumentNotNull(val, argumentName, message, parameters);

@@ -6,6 +6,8 @@ using Meldanix.Data.StaticQuery;
 using FenteLor;
 using Meldanix.Workflow.Cca.Data;
 using Meldanix.Workflow.Cca.Data.Flags;
+using Defaults = Meldanix.Workflow.Cca.Data.WorkflowObjectScopes;
+using TaskListXTaskFlags = Meldanix.Workflow.Cca.Data.Flags.TaskListxTaskFlags;
 
 namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
 {

@@ -17,5 +17,10 @@ namespace Meldanix.Workflow.Cca.Data
         /// Workflow definition object is scoped to an api task
         /// </summary>
         public const long ApiTaskScope = -2;
+        /// <summary>
+        /// Sub-scope of a workflow definition object scoped to a life cycle (the scope holds the
+        /// life cycle); only folder and document task scopes fill the sub-scope
+        /// </summary>
+        public const long LifeCycleSubscope = 0;
     }
 }

@@ -276,7 +276,35 @@ namespace Meldanix.Workflow.DatabaseFlags
         PreAssignmentWorkTaskList   = (ulong)0x0000000008000000, // [SM-34538] Work Tasks that are executed before assignment.
         PostAssignmentWorkTaskList  = (ulong)0x0000000010000000, // [SM-34538] Work Tasks that are executed after assignment.
         EventTaskList               = (ulong)0x0000000020000000, // [WF10-23102] Tasklist tasks that are executed by Events.
-        HasContentTypeSet           = (ulong)0x0000000040000000  // [WF16-459] used to control if a content type has been specified for use during expand autofill. 
+        HasContentTypeSet           = (ulong)0x0000000040000000, // [WF16-459] used to control if a content type has been specified for use during expand autofill. 
+
+        // The names under which callers test and set the flags above.
+        SetBreakpoint               = Breakpoint,
+        IsUnitySystemTaskFlag       = GenericSystemTask,
+        IsEventTask                 = EventTaskList,
+        IsPasswordTask              = PasswordTaskList,
+        IsPasswordDocument          = PasswordDocument,
+        IsAvailableInOutlookFlag    = AvailableInOutlook,
+        IsInMobileFlag              = MobileTask,
+        TakesOwnershipFlag          = TakesOwnership,
+        NoExecuteOnRelatedOtherObjects = AllowExecutionFromRelatedItems,
+        DisableExcludeFromRelatedItems = AllowExecutionFromRelatedItems,
+        DisableContinueAfterTransition = ContinueAfterTransition,
+        EnableLoggingExecution      = LogExecution,
+        ExecutorTakesOwnership      = TakesOwnership,
+        PwdTasklist                 = PasswordTaskList,
+        PwdDocument                 = PasswordDocument,
+        OnAbort                     = OnAbortTaskList,
+        SystemWork                  = SystemWorkTaskList,
+        UserWork                    = UserWorkTaskList,
+        LoadBalancing               = LoadBalancingWork,
+        RuleTrue                    = RuleOnTrueTaskList,
+        RuleFalse                   = RuleOnFalseTaskList,
+        TimerWork                   = TimerTaskList,
+        PreassignmentWork           = PreAssignmentWorkTaskList,
+        PostAssignmentWork          = PostAssignmentWorkTaskList,
+        WFEvent                     = EventTaskList,
+        ContentTypeSaved            = HasContentTypeSet
     }
 
     /// <summary>

@@ -55,16 +55,16 @@ namespace Meldanix.Workflow.Tasks
             var keyValueSettings = new List<KeywordValueSetting>();
             // Each setting is stored as parallel arrays under separate keys; index i across all of
             // them forms one row, so the arrays are read together and rebuilt row by row.
-            var keyTypeIds       = reader.Get<IItemID[]>(TaskConfigurationConstants.SearchKeywordTypeID, null);
-            var currencyFormatIds= reader.Get<IItemID[]>(TaskConfigurationConstants.SearchCurrencyFormatID, null);
-            var valueSources     = reader.Get<long[]>(TaskConfigurationConstants.SearchValueSource, null);
-            var values           = reader.Get<string[]>(TaskConfigurationConstants.SearchValue, null);
+            var keyTypeIds       = reader.Get(TaskConfigurationConstants.SearchKeywordTypeID, (IItemID[])null);
+            var currencyFormatIds= reader.Get(TaskConfigurationConstants.SearchCurrencyFormatID, (IItemID[])null);
+            var valueSources     = reader.Get(TaskConfigurationConstants.SearchValueSource, (long[])null);
+            var values           = reader.Get(TaskConfigurationConstants.SearchValue, (string[])null);
             // Wildcards are stored as longs, not booleans: zero means false and any other value
             // means true.
-            var allowWildcards   = reader.Get<long[]>(TaskConfigurationConstants.SearchAllowWildcards, null);
+            var allowWildcards   = reader.Get(TaskConfigurationConstants.SearchAllowWildcards, (long[])null);
             // Operators are read but left out of the length check below, so a missing or short
             // operator array does not drop the rows.
-            var operators        = reader.Get<long[]>(TaskConfigurationConstants.SearchOperator, null);
+            var operators        = reader.Get(TaskConfigurationConstants.SearchOperator, (long[])null);
 
             // Need to make sure that the arrays are the same size since they are synced via index
             if (keyTypeIds != null && currencyFormatIds != null && valueSources != null && 

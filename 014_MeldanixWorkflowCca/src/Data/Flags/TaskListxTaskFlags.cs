@@ -15,4 +15,9 @@ internal enum TaskListxTaskFlags : ulong
     /// &amp; TaskMask) == TaskList instead.
     /// </summary>
     TaskList = 0x00_00000000_00000003,
+
+    // The names under which callers test the task kind.
+    TaskIsRule = Rule,
+    TaskIsAction = Action,
+    TaskIsSubList = TaskList,
 }

@@ -5,6 +5,7 @@ using Meldanix.Workflow.Configuration;
 using Meldanix.Workflow.Tasks;
 using static Meldanix.Workflow.Shared.Guard;
 using static Meldanix.Workflow.Shared.FlagUtility;
+using FlagUtility = Meldanix.Workflow.Shared.FlagUtility;
 
 namespace Meldanix.Workflow.Tasks.Actions.ImportDocument
 {
@@ -376,14 +377,14 @@ namespace Meldanix.Workflow.Tasks.Actions.ImportDocument
 
 			var flags = _reader.ReadColumn<long>(action.Columns.FLAGS);
 
-			InheritKeywords = IsFlagSet(flags, ActionFlags.InheritKeywords);
+			InheritKeywords = FlagUtility.IsFlagSet(flags, ActionFlags.InheritKeywords);
 			if (InheritKeywords)
 			{
 				// The FromWorkItemProperty bit is read only when InheritKeywords is set, because
 				// WriteOverride only writes that bit under the same condition. When
 				// InheritKeywords is clear, InheritSelectedKeywords and its type list keep
 				// whatever values they already had.
-				InheritSelectedKeywords = IsFlagSet(flags, ActionFlags.FromWorkItemProperty);
+				InheritSelectedKeywords = FlagUtility.IsFlagSet(flags, ActionFlags.FromWorkItemProperty);
 				if (InheritSelectedKeywords)
 				{
 					InheritSelectedKeywordTypes = _reader.GetTaskxKeywordTypes();
@@ -391,30 +392,30 @@ namespace Meldanix.Workflow.Tasks.Actions.ImportDocument
 			}
 
 			// EnableDocFileTypeComboBoxInUI is kept in the ResolveDocumentType bit.
-			EnableDocFileTypeComboBoxInUI = IsFlagSet(flags, ActionFlags.ResolveDocumentType);
-			AllowModifyKeywords = IsFlagSet(flags, ActionFlags.AllowModifyKeywords);
+			EnableDocFileTypeComboBoxInUI = FlagUtility.IsFlagSet(flags, ActionFlags.ResolveDocumentType);
+			AllowModifyKeywords = FlagUtility.IsFlagSet(flags, ActionFlags.AllowModifyKeywords);
 
-			AllowInitiateWorkflow = IsFlagSet(flags, ActionFlags.AllowInitiateWorkflow);
-			FillDocumentHandle = IsFlagSet(flags, ActionFlags.FillDocumentHandle);
+			AllowInitiateWorkflow = FlagUtility.IsFlagSet(flags, ActionFlags.AllowInitiateWorkflow);
+			FillDocumentHandle = FlagUtility.IsFlagSet(flags, ActionFlags.FillDocumentHandle);
 			// Starts at None so that a flags value with neither default bit yields None. On is
 			// tested before Off, so if both bits are set, On wins.
 			DefaultOnInitWorkflow = InitWFState.None;
 
-			if (IsFlagSet(flags, ActionFlags.InitiateWorkflowDefaultOn))
+			if (FlagUtility.IsFlagSet(flags, ActionFlags.InitiateWorkflowDefaultOn))
 			{
 				DefaultOnInitWorkflow = InitWFState.On;
 			}
-			else if (IsFlagSet(flags, ActionFlags.InitiateWorkflowDefaultOff))
+			else if (FlagUtility.IsFlagSet(flags, ActionFlags.InitiateWorkflowDefaultOff))
 			{
 				DefaultOnInitWorkflow = InitWFState.Off;
 			}
 
-			DisplayDocument = IsFlagSet(flags, ActionFlags.DisplayForInput);
-			DisplaySeparate = IsFlagSet(flags, ActionFlags.DisplaySeparate);
-			UseTopLevelWindow = IsFlagSet(flags, ActionFlags.UseTopLevelWindow);
+			DisplayDocument = FlagUtility.IsFlagSet(flags, ActionFlags.DisplayForInput);
+			DisplaySeparate = FlagUtility.IsFlagSet(flags, ActionFlags.DisplaySeparate);
+			UseTopLevelWindow = FlagUtility.IsFlagSet(flags, ActionFlags.UseTopLevelWindow);
 			// UsePrimaryPane is kept in the AutoIndex bit, and all four methods must use that same
 			// bit for it.
-			UsePrimaryPane = IsFlagSet(flags, ActionFlags.AutoIndex);
+			UsePrimaryPane = FlagUtility.IsFlagSet(flags, ActionFlags.AutoIndex);
 
 			IItemID attributeKeyTypeID;
 			// Each optional item is applied only when the key exists, so configurations saved
@@ -514,27 +515,27 @@ namespace Meldanix.Workflow.Tasks.Actions.ImportDocument
 			// rather than keeping an earlier stored value.
 			long flags = 0;
 
-			flags = SetFlag(flags, ActionFlags.InheritKeywords, InheritKeywords);
+			flags = FlagUtility.SetFlag(flags, ActionFlags.InheritKeywords, InheritKeywords);
 			if (InheritKeywords)
 			{
-				flags = SetFlag(flags, ActionFlags.FromWorkItemProperty, InheritSelectedKeywords);
+				flags = FlagUtility.SetFlag(flags, ActionFlags.FromWorkItemProperty, InheritSelectedKeywords);
 			}
 
-			flags = SetFlag(flags, ActionFlags.ResolveDocumentType, EnableDocFileTypeComboBoxInUI);
-			flags = SetFlag(flags, ActionFlags.AllowModifyKeywords, AllowModifyKeywords);
+			flags = FlagUtility.SetFlag(flags, ActionFlags.ResolveDocumentType, EnableDocFileTypeComboBoxInUI);
+			flags = FlagUtility.SetFlag(flags, ActionFlags.AllowModifyKeywords, AllowModifyKeywords);
 
-			flags = SetFlag(flags, ActionFlags.AllowInitiateWorkflow, AllowInitiateWorkflow);
-			flags = SetFlag(flags, ActionFlags.FillDocumentHandle, FillDocumentHandle);
+			flags = FlagUtility.SetFlag(flags, ActionFlags.AllowInitiateWorkflow, AllowInitiateWorkflow);
+			flags = FlagUtility.SetFlag(flags, ActionFlags.FillDocumentHandle, FillDocumentHandle);
 
 			// Both default bits are written on every save. For None both are cleared, so a read
 			// maps the result back to None.
-			flags = SetFlag(flags, ActionFlags.InitiateWorkflowDefaultOn, DefaultOnInitWorkflow == InitWFState.On);
-			flags = SetFlag(flags, ActionFlags.InitiateWorkflowDefaultOff, DefaultOnInitWorkflow == InitWFState.Off);
+			flags = FlagUtility.SetFlag(flags, ActionFlags.InitiateWorkflowDefaultOn, DefaultOnInitWorkflow == InitWFState.On);
+			flags = FlagUtility.SetFlag(flags, ActionFlags.InitiateWorkflowDefaultOff, DefaultOnInitWorkflow == InitWFState.Off);
 
-			flags = SetFlag(flags, ActionFlags.DisplayForInput, DisplayDocument);
-			flags = SetFlag(flags, ActionFlags.DisplaySeparate, DisplaySeparate);
-			flags = SetFlag(flags, ActionFlags.UseTopLevelWindow, UseTopLevelWindow);
-			flags = SetFlag(flags, ActionFlags.AutoIndex, UsePrimaryPane);
+			flags = FlagUtility.SetFlag(flags, ActionFlags.DisplayForInput, DisplayDocument);
+			flags = FlagUtility.SetFlag(flags, ActionFlags.DisplaySeparate, DisplaySeparate);
+			flags = FlagUtility.SetFlag(flags, ActionFlags.UseTopLevelWindow, UseTopLevelWindow);
+			flags = FlagUtility.SetFlag(flags, ActionFlags.AutoIndex, UsePrimaryPane);
 
 			_writer.WriteColumn<long>(action.Columns.FLAGS, flags);
 
@@ -611,10 +612,10 @@ namespace Meldanix.Workflow.Tasks.Actions.ImportDocument
 
 			var inheritKeywordKeyTypes = new List<long>();
 
-			InheritKeywords = IsFlagSet(flags, ActionFlags.InheritKeywords);
+			InheritKeywords = FlagUtility.IsFlagSet(flags, ActionFlags.InheritKeywords);
 			if (InheritKeywords)
 			{
-				InheritSelectedKeywords = IsFlagSet(flags, ActionFlags.FromWorkItemProperty);
+				InheritSelectedKeywords = FlagUtility.IsFlagSet(flags, ActionFlags.FromWorkItemProperty);
 				IItemID[] inheritSelectedKeywordTypes;
 				if (InheritSelectedKeywords && configuration.TryGetValue("InheritSelectedKeywordTypes", out inheritSelectedKeywordTypes) && inheritSelectedKeywordTypes != null)
 				{
@@ -636,18 +637,18 @@ namespace Meldanix.Workflow.Tasks.Actions.ImportDocument
 				DefaultDocumentTypeID = idtypenum.ID;
 			}
 
-			EnableDocFileTypeComboBoxInUI = IsFlagSet(flags, ActionFlags.ResolveDocumentType);
-			AllowModifyKeywords = IsFlagSet(flags, ActionFlags.AllowModifyKeywords);
+			EnableDocFileTypeComboBoxInUI = FlagUtility.IsFlagSet(flags, ActionFlags.ResolveDocumentType);
+			AllowModifyKeywords = FlagUtility.IsFlagSet(flags, ActionFlags.AllowModifyKeywords);
 
-			AllowInitiateWorkflow = IsFlagSet(flags, ActionFlags.AllowInitiateWorkflow);
-			FillDocumentHandle = IsFlagSet(flags, ActionFlags.FillDocumentHandle);
+			AllowInitiateWorkflow = FlagUtility.IsFlagSet(flags, ActionFlags.AllowInitiateWorkflow);
+			FillDocumentHandle = FlagUtility.IsFlagSet(flags, ActionFlags.FillDocumentHandle);
 			// On is checked before Off, matching ReadOverride, and None is set explicitly so a
 			// previous state does not survive.
-			if (IsFlagSet(flags, ActionFlags.InitiateWorkflowDefaultOn))
+			if (FlagUtility.IsFlagSet(flags, ActionFlags.InitiateWorkflowDefaultOn))
 			{
 				DefaultOnInitWorkflow = InitWFState.On;
 			}
-			else if (IsFlagSet(flags, ActionFlags.InitiateWorkflowDefaultOff))
+			else if (FlagUtility.IsFlagSet(flags, ActionFlags.InitiateWorkflowDefaultOff))
 			{
 				DefaultOnInitWorkflow = InitWFState.Off;
 			}
@@ -656,10 +657,10 @@ namespace Meldanix.Workflow.Tasks.Actions.ImportDocument
 				DefaultOnInitWorkflow = InitWFState.None;
 			}
 
-			DisplayDocument = IsFlagSet(flags, ActionFlags.DisplayForInput);
-			DisplaySeparate = IsFlagSet(flags, ActionFlags.DisplaySeparate);
-			UseTopLevelWindow = IsFlagSet(flags, ActionFlags.UseTopLevelWindow);
-			UsePrimaryPane = IsFlagSet(flags, ActionFlags.AutoIndex);
+			DisplayDocument = FlagUtility.IsFlagSet(flags, ActionFlags.DisplayForInput);
+			DisplaySeparate = FlagUtility.IsFlagSet(flags, ActionFlags.DisplaySeparate);
+			UseTopLevelWindow = FlagUtility.IsFlagSet(flags, ActionFlags.UseTopLevelWindow);
+			UsePrimaryPane = FlagUtility.IsFlagSet(flags, ActionFlags.AutoIndex);
 
 			// keyword configuration settings
 			NewKeywordValue = string.Empty;
@@ -756,10 +757,10 @@ namespace Meldanix.Workflow.Tasks.Actions.ImportDocument
 			// Flags are gathered here and written as the last step, after all other keys.
 			long flags = 0;
 
-			flags = SetFlag(flags, ActionFlags.InheritKeywords, InheritKeywords);
+			flags = FlagUtility.SetFlag(flags, ActionFlags.InheritKeywords, InheritKeywords);
 			if (InheritKeywords)
 			{
-				flags = SetFlag(flags, ActionFlags.FromWorkItemProperty, InheritSelectedKeywords);
+				flags = FlagUtility.SetFlag(flags, ActionFlags.FromWorkItemProperty, InheritSelectedKeywords);
 				if (InheritSelectedKeywords)
 				{
 					// The whole set of IDs is wrapped as keyword-type items in one call.
@@ -778,26 +779,26 @@ namespace Meldanix.Workflow.Tasks.Actions.ImportDocument
 				configuration.Set("DefaultDocumentTypeID", ctx.ItemID.None);
 			}
 
-			flags = SetFlag(flags, ActionFlags.ResolveDocumentType, EnableDocFileTypeComboBoxInUI);
-			flags = SetFlag(flags, ActionFlags.AllowModifyKeywords, AllowModifyKeywords);
+			flags = FlagUtility.SetFlag(flags, ActionFlags.ResolveDocumentType, EnableDocFileTypeComboBoxInUI);
+			flags = FlagUtility.SetFlag(flags, ActionFlags.AllowModifyKeywords, AllowModifyKeywords);
 
-			flags = SetFlag(flags, ActionFlags.AllowInitiateWorkflow, AllowInitiateWorkflow);
-			flags = SetFlag(flags, ActionFlags.FillDocumentHandle, FillDocumentHandle);
+			flags = FlagUtility.SetFlag(flags, ActionFlags.AllowInitiateWorkflow, AllowInitiateWorkflow);
+			flags = FlagUtility.SetFlag(flags, ActionFlags.FillDocumentHandle, FillDocumentHandle);
 			// At most one default bit is set. None sets neither bit, and ConvertFromStudio maps
 			// that back to None.
 			if (DefaultOnInitWorkflow == InitWFState.On)
 			{
-				flags = SetFlag(flags, ActionFlags.InitiateWorkflowDefaultOn, true);
+				flags = FlagUtility.SetFlag(flags, ActionFlags.InitiateWorkflowDefaultOn, true);
 			}
 			else if (DefaultOnInitWorkflow == InitWFState.Off)
 			{
-				flags = SetFlag(flags, ActionFlags.InitiateWorkflowDefaultOff, true);
+				flags = FlagUtility.SetFlag(flags, ActionFlags.InitiateWorkflowDefaultOff, true);
 			}
 
-			flags = SetFlag(flags, ActionFlags.DisplayForInput, DisplayDocument);
-			flags = SetFlag(flags, ActionFlags.DisplaySeparate, DisplaySeparate);
-			flags = SetFlag(flags, ActionFlags.UseTopLevelWindow, UseTopLevelWindow);
-			flags = SetFlag(flags, ActionFlags.AutoIndex, UsePrimaryPane);
+			flags = FlagUtility.SetFlag(flags, ActionFlags.DisplayForInput, DisplayDocument);
+			flags = FlagUtility.SetFlag(flags, ActionFlags.DisplaySeparate, DisplaySeparate);
+			flags = FlagUtility.SetFlag(flags, ActionFlags.UseTopLevelWindow, UseTopLevelWindow);
+			flags = FlagUtility.SetFlag(flags, ActionFlags.AutoIndex, UsePrimaryPane);
 
 			// A value is sent only under a nonzero keyword type. A zero type sends None and drops
 			// any value.

@@ -105,7 +105,7 @@ namespace Meldanix.Workflow.Tasks.Rules.ItemInWorkflow {
       }
       configurationAs.WriteColumn<long>(ruletable.Columns.FLAGS, flags);
       // ExcludeCurrentQueue only applies in anywhere mode, and it is stored as false otherwise.
-      writer.Set("ExcludeCurrentQueue", (object) (this.ExcludeCurrentQueue && this.AnywhereInWF));
+      writer.Set("ExcludeCurrentQueue", (this.ExcludeCurrentQueue && this.AnywhereInWF));
     }
 
     protected override void ConvertFromStudioTaskConfigurationOverride(
@@ -135,10 +135,10 @@ namespace Meldanix.Workflow.Tasks.Rules.ItemInWorkflow {
       ITaskConfiguration configuration) {
       Guard.VerifyArgumentNotNull<ITaskConfigurationSerializationContext>(ctx, nameof (ctx));
       Guard.VerifyArgumentNotNull<ITaskConfiguration>(configuration, nameof (configuration));
-      configuration.Set("AnywhereInWF", (object) this.AnywhereInWF);
-      configuration.Set("QueueIds", (object) ctx.ItemID.Create(IDType.WFQueue, this.QueueIDs ?? Enumerable.Empty<long>()));
-      configuration.Set("UseRelDocsForTasks", (object) this.UseRelatedDocuments);
-      configuration.Set("ExcludeCurrentQueue", (object) (this.AnywhereInWF ? this.ExcludeCurrentQueue : false));
+      configuration.Set("AnywhereInWF", this.AnywhereInWF);
+      configuration.Set("QueueIds", ctx.ItemID.Create(IDType.WFQueue, this.QueueIDs ?? Enumerable.Empty<long>()));
+      configuration.Set("UseRelDocsForTasks", this.UseRelatedDocuments);
+      configuration.Set("ExcludeCurrentQueue", (this.AnywhereInWF ? this.ExcludeCurrentQueue : false));
     }
 
     private bool _anywhereInWF;

@@ -96,7 +96,7 @@ namespace Meldanix.Workflow.Tasks.Rules.KeywordValueExists {
           this.KeywordTypeID
         }, true);
       if (this.IsKeywordTypeFromProperty)
-        writer.Set("PropertyName", (object) (this.KeywordTypePropertyName ?? string.Empty));
+        writer.Set("PropertyName", (this.KeywordTypePropertyName ?? string.Empty));
       configurationAs.WriteColumn<long>(ruletable.Columns.FLAGS, value);
     }
 
@@ -127,14 +127,14 @@ namespace Meldanix.Workflow.Tasks.Rules.KeywordValueExists {
       ITaskConfiguration configuration) {
       Guard.VerifyArgumentNotNull<ITaskConfigurationSerializationContext>(ctx, nameof (ctx));
       Guard.VerifyArgumentNotNull<ITaskConfiguration>(configuration, nameof (configuration));
-      configuration.Set("Exists", (object) this.Exists);
+      configuration.Set("Exists", this.Exists);
       if (this.KeywordTypeID != 0L)
-        configuration.Set("KeywordTypeID", (object) ctx.ItemID.Create(IDType.KeywordType, this.KeywordTypeID));
-      configuration.Set("IsKwtFromProp", (object) this.IsKeywordTypeFromProperty);
+        configuration.Set("KeywordTypeID", ctx.ItemID.Create(IDType.KeywordType, this.KeywordTypeID));
+      configuration.Set("IsKwtFromProp", this.IsKeywordTypeFromProperty);
       // A null property name is left out here, while Write stores it as an empty string.
       if (this.IsKeywordTypeFromProperty && this.KeywordTypePropertyName != null)
-        configuration.Set("KwtPropertyName", (object) this.KeywordTypePropertyName);
-      configuration.Set("AllMIKSInstances", (object) this.AllMIKSInstances);
+        configuration.Set("KwtPropertyName", this.KeywordTypePropertyName);
+      configuration.Set("AllMIKSInstances", this.AllMIKSInstances);
     }
 
     private bool _exists;

@@ -73,7 +73,7 @@ namespace Meldanix.Workflow.Tasks.Rules.NoteExists {
       // the column alongside the property name.
       configurationAs.WriteColumn<long>(ruletable.Columns.NOTETYPENUM, this.NoteTypeID);
       if (this.IsNoteTypeIDFromProperty)
-        writer.Set("PropertyName", (object) (this.NoteTypeIDPropertyName ?? string.Empty));
+        writer.Set("PropertyName", (this.NoteTypeIDPropertyName ?? string.Empty));
       if (this.RuleBehavior == TaskConfiguration.Behavior.NoteExists)
         configurationAs.SetTaskType(RuleType.Doc_NoteExists);
       else
@@ -115,10 +115,10 @@ namespace Meldanix.Workflow.Tasks.Rules.NoteExists {
       ITaskConfiguration configuration) {
       Guard.VerifyArgumentNotNull<ITaskConfigurationSerializationContext>(ctx, nameof (ctx));
       Guard.VerifyArgumentNotNull<ITaskConfiguration>(configuration, nameof (configuration));
-      configuration.Set("IsNoteNotExists", (object) (this.RuleBehavior == TaskConfiguration.Behavior.NoteDoesNotExist));
-      configuration.Set("IsNoteFromProp", (object) this.IsNoteTypeIDFromProperty);
+      configuration.Set("IsNoteNotExists", (this.RuleBehavior == TaskConfiguration.Behavior.NoteDoesNotExist));
+      configuration.Set("IsNoteFromProp", this.IsNoteTypeIDFromProperty);
       if (this.IsNoteTypeIDFromProperty) {
-        configuration.Set("NotePropertyName", (object) (this.NoteTypeIDPropertyName ?? string.Empty));
+        configuration.Set("NotePropertyName", (this.NoteTypeIDPropertyName ?? string.Empty));
       }
       else {
         IItemIDContext itemId = ctx.ItemID;
@@ -126,7 +126,7 @@ namespace Meldanix.Workflow.Tasks.Rules.NoteExists {
         long noteTypeId = this.NoteTypeID;
         // With no note type chosen this still creates an item ID from NoteTypeID, which starts at
         // 0.
-        configuration.Set("NoteType", (object) itemId.Create(idType, noteTypeId));
+        configuration.Set("NoteType", itemId.Create(idType, noteTypeId));
       }
     }
 

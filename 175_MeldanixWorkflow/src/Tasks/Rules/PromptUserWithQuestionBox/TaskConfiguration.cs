@@ -123,18 +123,18 @@ namespace Meldanix.Workflow.Tasks.Rules.PromptUserWithQuestionBox {
       ITaskConfiguration configuration) {
       Guard.VerifyArgumentNotNull<ITaskConfiguration>(configuration, nameof (configuration));
       if (this.QuestionText != null)
-        configuration.Set("QuestionText", (object) this.QuestionText);
+        configuration.Set("QuestionText", this.QuestionText);
       if (this.YesButtonCaption != null)
-        configuration.Set("YesButtonCaption", (object) this.YesButtonCaption);
+        configuration.Set("YesButtonCaption", this.YesButtonCaption);
       if (this.NoButtonCaption != null)
-        configuration.Set("NoButtonCaption", (object) this.NoButtonCaption);
+        configuration.Set("NoButtonCaption", this.NoButtonCaption);
       if (this.CancelButtonCaption != null)
-        configuration.Set("CancelButtonCaption", (object) this.CancelButtonCaption);
-      configuration.Set("HideCancelButton", (object) this.HideCancelButton);
-      configuration.Set("AbortTaskListOnly", (object) this.AbortTaskListOnly);
+        configuration.Set("CancelButtonCaption", this.CancelButtonCaption);
+      configuration.Set("HideCancelButton", this.HideCancelButton);
+      configuration.Set("AbortTaskListOnly", this.AbortTaskListOnly);
       // Zero maps to the "none" item ID rather than a keyword type with ID 0. ConvertFromStudio
       // maps "none" back to 0, so the round trip holds.
-      configuration.Set("AnswerKeywordTypeID", this.AnswerKeywordTypeID == 0L ? (object) ctx.ItemID.None : (object) ctx.ItemID.Create(IDType.KeywordType, this.AnswerKeywordTypeID));
+      configuration.Set("AnswerKeywordTypeID", this.AnswerKeywordTypeID == 0L ? ctx.ItemID.None : ctx.ItemID.Create(IDType.KeywordType, this.AnswerKeywordTypeID));
     }
 
     protected override void ConvertFromStudioTaskConfigurationOverride(
