@@ -37,7 +37,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
       /// recursion. Sharing across the tree is limited to this single call; two separate calls
       /// never share copies.
       /// </summary>
-      private tasklist DeepCopyTaskList(long tasklistId, long inScope, long inSubscope)
+      private tasklist DeepCopyTaskList(long tasklistId, long inScope, long inSubscope = WorkflowObjectScopes.LifeCycleSubscope)
       {
          var actionsCopied = new Dictionary<long, action>();
          var rulesCopied = new Dictionary<long, ruletable>();

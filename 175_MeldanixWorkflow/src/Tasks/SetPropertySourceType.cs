@@ -19,4 +19,13 @@ public enum SetPropertySourceType : long
   RelatedEntityField = 11, // 0x000000000000000B
   CurrentUserEmail = 12, // 0x000000000000000C
   CurrentUserRoleName = 13, // 0x000000000000000D
+  /// <summary>
+  /// The names under which the task configuration reads the sources above; a keyword is read
+  /// from the current document or, as KeywordPage, from a related one.
+  /// </summary>
+  Keyword = CurrentDocumentKeyword,
+  KeywordPage = RelatedDocumentKeyword,
+  EntityProperty = CurrentEntityField,
+  eForm = FromEformField,
+  XMLNode = FromXPath,
 }
