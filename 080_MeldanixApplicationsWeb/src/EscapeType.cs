@@ -38,6 +38,23 @@ namespace Meldanix.Applications.Web
         /// </summary>
         HTMLAttribute = 5,
 
+        // The names callers also use for the values above.
+        Html = HTML,
+        HtmlEncode = HTML,
+        EscapeHtml = HTML,
+        HtmlEscape = HTML,
+        HtmlAttribute = HTMLAttribute,
+        HtmlAttributeEncode = HTMLAttribute,
+        Attribute = HTMLAttribute,
+        Javascript = JavaScript,
+        JavaScriptString = JavaScript,
+        JavascriptStringEncode = JavaScript,
+        // HTML encoding, then the escaping a JavaScript string needs: what JavaScript stands for above.
+        HtmlAndJavaScript = JavaScript,
+        HtmlAndJavascript = JavaScript,
+        JavaScriptAndHtml = JavaScript,
+        HtmlAndJSStringLiteralEscape = JavaScript,
+
         /// <summary>
         /// Escaping is not performed
         /// </summary>

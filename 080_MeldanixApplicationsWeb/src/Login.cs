@@ -25,6 +25,8 @@ using Meldanix.Server;
 using Meldanix.Services.Client;
 
 using Newtonsoft.Json;
+using Factory = Meldanix.Public.Factory;
+using Utility = Meldanix.Applications.Web.Utilities.Utility;
 
 using DateTimeFormatUtility = Meldanix.Common.DateTimeFormatUtility;
 using OnBaseUtility = Meldanix.Common.OnBaseUtility;

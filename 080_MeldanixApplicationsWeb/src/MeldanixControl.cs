@@ -37,7 +37,7 @@ namespace Meldanix.Applications.Web
         
         protected static MeldanixWebUtility.LocalizeStrings Localization { get { return MeldanixWebUtility.LocalizeStrings.Instance; } }
 
-        protected static string Localize(string StringToLocalize, EscapeType escapeType, params object[] formatValues)
+        protected static string Localize(string StringToLocalize, EscapeType escapeType = EscapeType.HTML, params object[] formatValues)
         {
             return Localization.Localize(StringToLocalize, escapeType, formatValues);
         }

@@ -20,7 +20,7 @@ namespace Meldanix.Applications.Web
         /// <summary>
         /// Forwards to the shared localization instance together with the requested escaping.
         /// </summary>
-        protected static string Localize(string StringToLocalize, EscapeType escapeType, params object[] formatValues)
+        protected static string Localize(string StringToLocalize, EscapeType escapeType = EscapeType.HTML, params object[] formatValues)
         {
             return Localization.Localize(StringToLocalize, escapeType, formatValues);
         }

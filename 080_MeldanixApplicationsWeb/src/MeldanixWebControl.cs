@@ -100,7 +100,7 @@ namespace Meldanix.Applications.Web
             }
         }
 
-        protected static string Localize(string StringToLocalize, EscapeType escapeType, params object[] formatValues)
+        protected static string Localize(string StringToLocalize, EscapeType escapeType = EscapeType.HTML, params object[] formatValues)
         {
             return Localization.Localize(StringToLocalize, escapeType, formatValues);
         }

@@ -700,7 +700,7 @@ namespace Meldanix.Applications.Web
 
         public sealed class LocalizeStrings
         {
-            public string Localize(string code, EscapeType escapeType, params object[] formatValues)
+            public string Localize(string code, EscapeType escapeType = EscapeType.HTML, params object[] formatValues)
             {
                 // Localizes first, then encodes, so format values are escaped along with the
                 // localized text.

@@ -350,7 +350,7 @@ namespace Meldanix.Applications.Web
                 WinManagerConfigPath = WebConfiguration.VirtualRoot + "/Scripts/WindowsManagerConfiguration.xml?version=" + WebConfiguration.Version
             });
         }
-		protected string Localize(string StringToConvert, EscapeType escapeType, params object[] formatValues)
+		protected string Localize(string StringToConvert, EscapeType escapeType = EscapeType.HTML, params object[] formatValues)
         {
             return Localization.Localize(StringToConvert, escapeType, formatValues);
 		}

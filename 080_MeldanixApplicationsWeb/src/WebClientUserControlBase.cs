@@ -50,7 +50,7 @@ namespace Meldanix.Applications.Web
 		/// </summary>
 		/// <param name="StringToLocalize">String to localize</param>
 		/// <returns>Localized string</returns>
-		protected static string Localize(string StringToLocalize, EscapeType escapeType, params object[] formatValues)
+		protected static string Localize(string StringToLocalize, EscapeType escapeType = EscapeType.HTML, params object[] formatValues)
 		{
 			// The escapeType and formatValues arguments are passed to the localizer unchanged.
 			return Localization.Localize(StringToLocalize, escapeType, formatValues);

@@ -6,7 +6,7 @@ namespace Meldanix.Applications.Web.ApiServices
     /// A context menu built on the server for the web client: a subclass fills the main menu in
     /// GenerateMenu, and GetContextMenuItems hands the items on (serialized to JSON by callers).
     /// </summary>
-    public abstract class CustomContextMenu
+    public abstract class CustomContextMenu : MeldanixWebBase
     {
         private readonly List<DocumentContextMenuItems> _mainMenu = new List<DocumentContextMenuItems>();
 

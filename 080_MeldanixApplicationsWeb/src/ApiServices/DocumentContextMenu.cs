@@ -545,7 +545,7 @@ namespace Meldanix.Applications.Web.ApiServices
             if (MenuType == DocumentMenuTypes.Envelope)
             {
                 AddItem(DocumentMenuItem.RemoveFromEnvelope);
-                AddSeparator();
+                AddItem(DocumentMenuItem.Separator);
             }
 
             AddItem(DocumentMenuItem.CheckOut);

@@ -92,7 +92,7 @@ namespace Meldanix.Applications.Web.ApiServices
             catch (System.Exception e)
             {
                 ErrorViewerWriter.Write(e, true);
-                result.Message = Localization.Strings.GetString("STR_RC_FAILED_CREATE_DOC");
+                result.Message = Meldanix.Localization.Strings.GetString("STR_RC_FAILED_CREATE_DOC");
             }
 
             return result;
@@ -196,13 +196,13 @@ namespace Meldanix.Applications.Web.ApiServices
                         first = false;
                     }
                     long id = Convert.ToInt64(removed.GetProperty("ID"));
-                    returns.Append(Localization.Strings.GetString("STR_RC_CANTREMOVEDOCUMENTFROMENVELOPE", id));
+                    returns.Append(Meldanix.Localization.Strings.GetString("STR_RC_CANTREMOVEDOCUMENTFROMENVELOPE", id));
                 }
                 returnStringBuilder = returns.ToString();
             }
             catch (Meldanix.Public.ServiceException sErr)
             {
-                returnStringBuilder = Localization.Strings.GetString("STR_RC_ERRORREMOVINGDOCUMENTSFROMENVELOPE");
+                returnStringBuilder = Meldanix.Localization.Strings.GetString("STR_RC_ERRORREMOVINGDOCUMENTSFROMENVELOPE");
                 ErrorViewerWriter.Write(sErr, true);
             }
 
@@ -223,11 +223,11 @@ namespace Meldanix.Applications.Web.ApiServices
                 request.AddParameter("lifecycleId", lifecycleId);
 
                 string lifeCycleName = System.Convert.ToString(MeldanixWebBase.Soa.ExecuteRequest(request).Parameters.Values["LifeCycleName"]);
-                responseMessage = Localization.Strings.GetString(nameof(Localization.Keys.STR_RC_SUCCESSFULLYASSIGNEDTOLIFECYCLE), Localization.Strings.StringEscapeType.None, new object[] { lifeCycleName });
+                responseMessage = Meldanix.Localization.Strings.GetString(nameof(Meldanix.Localization.Keys.STR_RC_SUCCESSFULLYASSIGNEDTOLIFECYCLE), Meldanix.Localization.Strings.StringEscapeType.None, new object[] { lifeCycleName });
             }
             catch (System.Exception e)
             {
-                responseMessage = Localization.Strings.GetString(nameof(Localization.Keys.STR_RC_ERRORADDINGDOCUMENTTOWF), Localization.Strings.StringEscapeType.None);
+                responseMessage = Meldanix.Localization.Strings.GetString(nameof(Meldanix.Localization.Keys.STR_RC_ERRORADDINGDOCUMENTTOWF), Meldanix.Localization.Strings.StringEscapeType.None);
                 ErrorViewerWriter.Write(e, true);
             }
 

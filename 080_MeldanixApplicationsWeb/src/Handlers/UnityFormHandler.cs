@@ -994,7 +994,7 @@ namespace Meldanix.Applications.Web.Handlers
                 // propagate.
                 if (se.Error.ErrorCode == "FormAccessibilityException")
                 {
-                    throw new Exception(Localization.Strings.GetString("STR_RC_FORM_COULD_NOT_BE_CREATED"), se);
+                    throw new Exception(Meldanix.Localization.Strings.GetString("STR_RC_FORM_COULD_NOT_BE_CREATED"), se);
                 }
                 throw;
             }

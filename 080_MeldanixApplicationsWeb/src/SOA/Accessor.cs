@@ -5,6 +5,7 @@ using Meldanix.Public;
 using Meldanix.Services.Client;
 using Meldanix.Types;
 using System.Web;
+using Factory = Meldanix.Public.Factory;
 
 
 namespace Meldanix.Applications.Web.SOA

@@ -181,28 +181,28 @@ namespace Meldanix.Web.ManagementConsole.ThemeDesigner
         /// </summary>
         private void LocalizeStrings()
         {
-            this.Text = Meldanix.Localization.Localize.GetString("STR_RC_PAVTHEME_DESIGNER");
+            this.Text = Localize.GetString("STR_RC_PAVTHEME_DESIGNER");
 
             //control defaults
-            this.lblTheme.Text = Meldanix.Localization.Localize.GetString("STR_RC_THEME");
-            this.lblName.Text = Meldanix.Localization.Localize.GetString("STR_RC_NAME");
-            this.grpMode.Text = Meldanix.Localization.Localize.GetString("STR_RC_THEME_DESIGNER_MODE");
-            this.radioBasic.Text = Meldanix.Localization.Localize.GetString("STR_RC_THEME_DESIGNER_BASIC_MODE");
-            this.radioAdvanced.Text = Meldanix.Localization.Localize.GetString("STR_RC_THEME_DESIGNER_ADVANCED_MODE");
-            this.grpTemplateType.Text = Meldanix.Localization.Localize.GetString("STR_RC_TEMPLATE_TYPE");
-            this.grpThemePart.Text = Meldanix.Localization.Localize.GetString("STR_RC_THEME_PART");
-            this.grpPreview.Text = Meldanix.Localization.Localize.GetString("STR_RC_PREVIEW");
+            this.lblTheme.Text = Localize.GetString("STR_RC_THEME");
+            this.lblName.Text = Localize.GetString("STR_RC_NAME");
+            this.grpMode.Text = Localize.GetString("STR_RC_THEME_DESIGNER_MODE");
+            this.radioBasic.Text = Localize.GetString("STR_RC_THEME_DESIGNER_BASIC_MODE");
+            this.radioAdvanced.Text = Localize.GetString("STR_RC_THEME_DESIGNER_ADVANCED_MODE");
+            this.grpTemplateType.Text = Localize.GetString("STR_RC_TEMPLATE_TYPE");
+            this.grpThemePart.Text = Localize.GetString("STR_RC_THEME_PART");
+            this.grpPreview.Text = Localize.GetString("STR_RC_PREVIEW");
 
             //buttons
-            this.btnNew.Text = "&" + Meldanix.Localization.Localize.GetString("STR_RC_NEW");
-            this.btnDuplicate.Text = "&" + Meldanix.Localization.Localize.GetString("STR_RC_DUPLICATE");
-            this.btnSave.Text = "&" + Meldanix.Localization.Localize.GetString("STR_RC_SAVE");
-            this.btnClose.Text = "&" + Meldanix.Localization.Localize.GetString("STR_RC_CLOSE");
-            this.btnLoad.Text = Meldanix.Localization.Localize.GetString("STR_RC_LOAD");
-            this.btnReset.Text = Meldanix.Localization.Localize.GetString("STR_RC_LOAD_DEFAULT");
+            this.btnNew.Text = "&" + Localize.GetString("STR_RC_NEW");
+            this.btnDuplicate.Text = "&" + Localize.GetString("STR_RC_DUPLICATE");
+            this.btnSave.Text = "&" + Localize.GetString("STR_RC_SAVE");
+            this.btnClose.Text = "&" + Localize.GetString("STR_RC_CLOSE");
+            this.btnLoad.Text = Localize.GetString("STR_RC_LOAD");
+            this.btnReset.Text = Localize.GetString("STR_RC_LOAD_DEFAULT");
 
             //label strings
-            this.lblGenerating.Text = Meldanix.Localization.Localize.GetString("STR_RC_THEME_DESIGNER_GENERATING_PREVIEW");
+            this.lblGenerating.Text = Localize.GetString("STR_RC_THEME_DESIGNER_GENERATING_PREVIEW");
         }
 
         /// <summary>

@@ -11,6 +11,7 @@ using Meldanix.Logging;
 using Meldanix.Public;
 using Meldanix.Services.Client;
 using Meldanix.Types;
+using Utility = Meldanix.Applications.Web.Utilities.Utility;
 
 namespace Meldanix.Controls.Web.GenericViewer
 {

@@ -15,6 +15,7 @@ using System.Reflection;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
+using Factory = Meldanix.Public.Factory;
 
 namespace Meldanix.Controls.Web.Login
 {

@@ -905,7 +905,7 @@ namespace Meldanix.Controls.Web.UniversalListControl
     /// <param name="formatValues"> </param>
     /// <param name="escapeType"> </param>
     /// <returns> </returns>
-    protected static string Localize(string StringToLocalize, EscapeType escapeType, params object[] formatValues)
+    protected static string Localize(string StringToLocalize, EscapeType escapeType = EscapeType.HTML, params object[] formatValues)
     {
       return Localization.Localize(StringToLocalize, escapeType, formatValues);
     }

@@ -131,161 +131,161 @@ namespace Meldanix.Applications.Web.UI.Menu
             {
                 case MenuOption.ActiveMessages: // = 0,
                     translatedDisplayName = Localization.Strings.GetString("STR_RC_ACTIVE_MESSAGE_ITEMS",
-                                                    Meldanix.Localization.EscapeType.HTML);
+                                                    Meldanix.Localization.Strings.StringEscapeType.HTML);
                     break;
                 case MenuOption.AdmMyWorkspaces: // = 2,
                     translatedDisplayName = Localization.Strings.GetString("STR_RC_MYWORKSPACES",
-                                                    Meldanix.Localization.EscapeType.HTML);
+                                                    Meldanix.Localization.Strings.StringEscapeType.HTML);
                     break;
                 case MenuOption.ClientSettings: // = 6,
                     translatedDisplayName = Localization.Strings.GetString("STR_RC_CLIENT_SETTINGS",
-                                                    Meldanix.Localization.EscapeType.HTML);
+                                                    Meldanix.Localization.Strings.StringEscapeType.HTML);
                     break;
                 case MenuOption.CompletedMessages: // = 8,
                     translatedDisplayName = Localization.Strings.GetString("STR_RC_COMPLETED_MESSAGE_ITEMS",
-                                                    Meldanix.Localization.EscapeType.HTML);
+                                                    Meldanix.Localization.Strings.StringEscapeType.HTML);
                     break;
                 case MenuOption.CustomQueries: // = 10,
                     translatedDisplayName = Localization.Strings.GetString("STR_RC_CUSTOMQUERIES",
-                                                    Meldanix.Localization.EscapeType.HTML);
+                                                    Meldanix.Localization.Strings.StringEscapeType.HTML);
                     break;
                 case MenuOption.DiagnosticConsole: // = 12,
                     translatedDisplayName = Localization.Strings.GetString("STR_RC_DIAGNOSTICS_ADMIN",
-                                                    Meldanix.Localization.EscapeType.HTML);
+                                                    Meldanix.Localization.Strings.StringEscapeType.HTML);
                     break;
                 case MenuOption.DistributionRecipients: // = 14,
                     translatedDisplayName = Localization.Strings.GetString("STR_RC_DISTRIBUTIONRECIPIENTS",
-                                                    Meldanix.Localization.EscapeType.HTML);
+                                                    Meldanix.Localization.Strings.StringEscapeType.HTML);
                     break;
                 case MenuOption.DocumentMaintenance: // = 17,
                     translatedDisplayName = Localization.Strings.GetString("STR_RC_DOCUMENT_MAINTENANCE",
-                                                    Meldanix.Localization.EscapeType.HTML);
+                                                    Meldanix.Localization.Strings.StringEscapeType.HTML);
                     break;
                 case MenuOption.DocumentPackets: // = 18,
                     translatedDisplayName = Localization.Strings.GetString("STR_UC_SCHEDULED_DOCPACKETS",
-                                                    Meldanix.Localization.EscapeType.HTML);
+                                                    Meldanix.Localization.Strings.StringEscapeType.HTML);
                     break;
                 case MenuOption.DocumentTemplates: // = 19,
                     translatedDisplayName = Localization.Strings.GetString("STR_RC_DOCUMENTTEMPLATES",
-                                                    Meldanix.Localization.EscapeType.HTML);
+                                                    Meldanix.Localization.Strings.StringEscapeType.HTML);
                     break;
                 case MenuOption.Envelopes: // = 22,
                     translatedDisplayName = Localization.Strings.GetString("STR_RC_ENVELOPES",
-                                                    Meldanix.Localization.EscapeType.HTML);
+                                                    Meldanix.Localization.Strings.StringEscapeType.HTML);
                     break;
                 case MenuOption.ExternalDocumentRetrieval: // = 23,
                     translatedDisplayName = Localization.Strings.GetString("STR_RC_WORKSPACERETRIEVAL",
-                                                    Meldanix.Localization.EscapeType.HTML);
+                                                    Meldanix.Localization.Strings.StringEscapeType.HTML);
                     break;
                 case MenuOption.FullTextSearch: // = 25,
                     translatedDisplayName = Localization.Strings.GetString("STR_RC_FULLTEXTSEARCH",
-                                                    Meldanix.Localization.EscapeType.HTML);
+                                                    Meldanix.Localization.Strings.StringEscapeType.HTML);
                     break;
                 case MenuOption.ImportHistory: // = 30,
                     translatedDisplayName = Localization.Strings.GetString("STR_RC_IMPORT_HISTORY",
-                                                    Meldanix.Localization.EscapeType.HTML);
+                                                    Meldanix.Localization.Strings.StringEscapeType.HTML);
                     break;
                 case MenuOption.Gis: // = 26,
                     translatedDisplayName = Localization.Strings.GetString("STR_RC_BATCHINDEXING",
-                                                    Meldanix.Localization.EscapeType.HTML);
+                                                    Meldanix.Localization.Strings.StringEscapeType.HTML);
                     break;
                 case MenuOption.LockedObjects: // = 29,
                     translatedDisplayName = Localization.Strings.GetString("STR_RC_LOCKED_OBJECTS",
-                                                    Meldanix.Localization.EscapeType.HTML);
+                                                    Meldanix.Localization.Strings.StringEscapeType.HTML);
                     break;
                 case MenuOption.Mailbox: // = 31,
                     translatedDisplayName = Localization.Strings.GetString("STR_RC_MAILBOX",
-                                                    Meldanix.Localization.EscapeType.HTML);
+                                                    Meldanix.Localization.Strings.StringEscapeType.HTML);
                     break;
                 case MenuOption.Message: // = 33,
                     translatedDisplayName = Localization.Strings.GetString("STR_RC_MESSAGE",
-                                                    Meldanix.Localization.EscapeType.HTML);
+                                                    Meldanix.Localization.Strings.StringEscapeType.HTML);
                     break;
                 case MenuOption.StatusView: // = 34,
                     translatedDisplayName = Localization.Strings.GetString("STR_RC_OPEN_STATUSVIEW",
-                                                    Meldanix.Localization.EscapeType.HTML);
+                                                    Meldanix.Localization.Strings.StringEscapeType.HTML);
                     break;
                 case MenuOption.New: // = 35,
                     translatedDisplayName = Localization.Strings.GetString("STR_RC_NEWFORM",
-                                                    Meldanix.Localization.EscapeType.HTML);
+                                                    Meldanix.Localization.Strings.StringEscapeType.HTML);
                     break;
                 case MenuOption.Administration: // = 36,
                     translatedDisplayName = Localization.Strings.GetString("STR_RC_OPENADMINISTRATION",
-                                                    Meldanix.Localization.EscapeType.HTML);
+                                                    Meldanix.Localization.Strings.StringEscapeType.HTML);
                     break;
                 case MenuOption.Folders: // = 37,
                     translatedDisplayName = Localization.Strings.GetString("STR_RC_OPENFOLDERS",
-                                                    Meldanix.Localization.EscapeType.HTML);
+                                                    Meldanix.Localization.Strings.StringEscapeType.HTML);
                     break;
                 case MenuOption.KnowledgeTransfer: // = 38,
                     translatedDisplayName = Localization.Strings.GetString("STR_RC_OPENKNOWLEDGETRANSFER",
-                                                    Meldanix.Localization.EscapeType.HTML);
+                                                    Meldanix.Localization.Strings.StringEscapeType.HTML);
                     break;
                 case MenuOption.GisMapView: // = 39,
                     translatedDisplayName = Localization.Strings.GetString("STR_RC_GIS_OPENMAPVIEWER",
-                                                    Meldanix.Localization.EscapeType.HTML);
+                                                    Meldanix.Localization.Strings.StringEscapeType.HTML);
                     break;
                 case MenuOption.ReportingDashboards: // = 40,
                     translatedDisplayName = Localization.Strings.GetString("STR_RS_GALLERY",
-                                                    Meldanix.Localization.EscapeType.HTML);
+                                                    Meldanix.Localization.Strings.StringEscapeType.HTML);
                     break;
                 case MenuOption.Workflow: // = 42,
                     translatedDisplayName = Localization.Strings.GetString("STR_RC_OPENWORKFLOW",
-                                                    Meldanix.Localization.EscapeType.HTML);
+                                                    Meldanix.Localization.Strings.StringEscapeType.HTML);
                     break;
                 case MenuOption.WorkAssistant: // = 41,
                     translatedDisplayName = Localization.Strings.GetString("STR_RC_CONFIGURE_APPROVAL_PROCS",
-                                                    Meldanix.Localization.EscapeType.HTML);
+                                                    Meldanix.Localization.Strings.StringEscapeType.HTML);
                     break;
                 case MenuOption.WorkView: // = 43,
                     translatedDisplayName = Localization.Strings.GetString("STR_RC_OPENWORKVIEW",
-                                                    Meldanix.Localization.EscapeType.HTML);
+                                                    Meldanix.Localization.Strings.StringEscapeType.HTML);
                     break;
                 case MenuOption.Options: // = 44,
                     translatedDisplayName = Localization.Strings.GetString("STR_RC_OPTIONS",
-                                                    Meldanix.Localization.EscapeType.HTML);
+                                                    Meldanix.Localization.Strings.StringEscapeType.HTML);
                     break;
                 case MenuOption.PasswordChange: // = 45,
                     translatedDisplayName = Localization.Strings.GetString("STR_RC_CHANGEPASSWORD",
-                                                    Meldanix.Localization.EscapeType.HTML);
+                                                    Meldanix.Localization.Strings.StringEscapeType.HTML);
                     break;
                 case MenuOption.RetrieveDocument: // = 49,
                     translatedDisplayName = Localization.Strings.GetString("STR_RC_RETRIEVEDOCUMENT",
-                                                    Meldanix.Localization.EscapeType.HTML);
+                                                    Meldanix.Localization.Strings.StringEscapeType.HTML);
                     break;
                 case MenuOption.RetrieveDocumentByDocumentHandle: // = 50,
                     translatedDisplayName = Localization.Strings.GetString("STR_RC_RETRIEVEBYDOCUMENTHANDLE",
-                                                    Meldanix.Localization.EscapeType.HTML);
+                                                    Meldanix.Localization.Strings.StringEscapeType.HTML);
                     break;
                 case MenuOption.RetrieveSpecificDocument: // = 51,
                     translatedDisplayName = Localization.Strings.GetString("STR_RC_RETRIEVE_SPECIFIC_DOCUMENT",
-                                                    Meldanix.Localization.EscapeType.HTML);
+                                                    Meldanix.Localization.Strings.StringEscapeType.HTML);
                     break;
                 case MenuOption.ScanDocument: // = 52,
                     translatedDisplayName = Localization.Strings.GetString("STR_RC_SCANDOCUMENT",
-                                                    Meldanix.Localization.EscapeType.HTML);
+                                                    Meldanix.Localization.Strings.StringEscapeType.HTML);
                     break;
                 case MenuOption.Trashcan: // = 55,
                     translatedDisplayName = Localization.Strings.GetString("STR_UC_TRASHCAN",
-                                                    Meldanix.Localization.EscapeType.HTML);
+                                                    Meldanix.Localization.Strings.StringEscapeType.HTML);
                     break;
                 case MenuOption.UploadDocument: // = 56,
                     translatedDisplayName = Localization.Strings.GetString("STR_RC_UPLOADDOCUMENT",
-                                                    Meldanix.Localization.EscapeType.HTML);
+                                                    Meldanix.Localization.Strings.StringEscapeType.HTML);
                     break;
                 case MenuOption.Users: // = 58,
                     translatedDisplayName = Localization.Strings.GetString("STR_RC_USERS",
-                                                    Meldanix.Localization.EscapeType.HTML);
+                                                    Meldanix.Localization.Strings.StringEscapeType.HTML);
                     break;
                 // WorkspaceRetrieval shares its caption key with FullTextSearch, so both buttons
                 // show the same text.
                 case MenuOption.WorkspaceRetrieval: // = 59,
                     translatedDisplayName = Localization.Strings.GetString("STR_RC_FULLTEXTSEARCH",
-                                                    Meldanix.Localization.EscapeType.HTML);
+                                                    Meldanix.Localization.Strings.StringEscapeType.HTML);
                     break;
                 case MenuOption.CheckedOutDocuments2: // = 60,
                     translatedDisplayName = Localization.Strings.GetString("STR_RC_DOCUMENTSCHECKEDOUT",
-                                                    Meldanix.Localization.EscapeType.HTML);
+                                                    Meldanix.Localization.Strings.StringEscapeType.HTML);
                     break;
                 // Enum values with no case get an empty caption.
                 default:
@@ -304,39 +304,39 @@ namespace Meldanix.Applications.Web.UI.Menu
             {
                 case MenuOption.StatusView: // = 34,
                     translatedHeaderText = Localization.Strings.GetString("STR_RC_STATUSVIEW",
-                                                   Meldanix.Localization.EscapeType.HTML);
+                                                   Meldanix.Localization.Strings.StringEscapeType.HTML);
                     break;
                 case MenuOption.Administration: // = 36,
                     translatedHeaderText = Localization.Strings.GetString("STR_RC_ADMINISTRATION",
-                                                   Meldanix.Localization.EscapeType.HTML);
+                                                   Meldanix.Localization.Strings.StringEscapeType.HTML);
                     break;
                 case MenuOption.Folders: // = 37,
                     translatedHeaderText = Localization.Strings.GetString("STR_RC_FOLDERS",
-                                                   Meldanix.Localization.EscapeType.HTML);
+                                                   Meldanix.Localization.Strings.StringEscapeType.HTML);
                     break;
                 case MenuOption.KnowledgeTransfer: // = 38,
                     translatedHeaderText = Localization.Strings.GetString("STR_RC_KNOWLEDGETRANSFER",
-                                                   Meldanix.Localization.EscapeType.HTML);
+                                                   Meldanix.Localization.Strings.StringEscapeType.HTML);
                     break;
                 case MenuOption.GisMapView: // = 39,
                     translatedHeaderText = Localization.Strings.GetString("STR_RC_GIS_MAPS",
-                                                   Meldanix.Localization.EscapeType.HTML);
+                                                   Meldanix.Localization.Strings.StringEscapeType.HTML);
                     break;
                 case MenuOption.ReportingDashboards: // = 40,
                     translatedHeaderText = Localization.Strings.GetString("STR_RC_REPORTING_DASHBOARDS",
-                                                   Meldanix.Localization.EscapeType.HTML);
+                                                   Meldanix.Localization.Strings.StringEscapeType.HTML);
                     break;
                 case MenuOption.Workflow: // = 42,
                     translatedHeaderText = Localization.Strings.GetString("STR_RC_WORKFLOW",
-                                                   Meldanix.Localization.EscapeType.HTML);
+                                                   Meldanix.Localization.Strings.StringEscapeType.HTML);
                     break;
                 case MenuOption.WorkView: // = 43,
                     translatedHeaderText = Localization.Strings.GetString("STR_RC_WORKVIEW",
-                                                   Meldanix.Localization.EscapeType.HTML);
+                                                   Meldanix.Localization.Strings.StringEscapeType.HTML);
                     break;
                 case MenuOption.WorkAssistant: // = 41,
                     translatedHeaderText = Localization.Strings.GetString("STR_RC_WAM_LONG",
-                                                   Meldanix.Localization.EscapeType.HTML);
+                                                   Meldanix.Localization.Strings.StringEscapeType.HTML);
                     break;
                 default:
                     break;

@@ -38,6 +38,10 @@ namespace Meldanix.Controls.Web.UniversalListControl.Columns
             : this(key, editable, visibility, false, caption, ColumnType.Default, defaultValue, System.Web.UI.WebControls.HorizontalAlign.NotSet, -1, Unit.Empty)
         { }
 
+        public Column(string key, Boolean editable, ColumnVisibility visibility, Boolean isBound, string caption)
+            : this(key, editable, visibility, isBound, caption, string.Empty)
+        { }
+
         public Column(string key, Boolean editable, ColumnVisibility visibility, Boolean isBound, string caption, string defaultValue)
             : this(key, editable, visibility, isBound, caption, ColumnType.Default, defaultValue, System.Web.UI.WebControls.HorizontalAlign.NotSet, -1, Unit.Empty)
         { }
@@ -307,7 +311,7 @@ namespace Meldanix.Controls.Web.UniversalListControl.Columns
             return -1;
         }
 
-        protected static string Localize(string StringToLocalize, EscapeType escapeType)
+        protected static string Localize(string StringToLocalize, EscapeType escapeType = EscapeType.HTML)
         {
             return MeldanixWebUtility.LocalizeStrings.Instance.Localize(StringToLocalize, escapeType);
         }

@@ -20,7 +20,7 @@ namespace Meldanix.Controls.Web.GenericViewer.UtilityControls.ImageViewer
         /// Returns this so calls can be chained. Adding the same resourceName twice throws, since
         /// Dictionary.Add rejects duplicate keys.
         /// </summary>
-        public ResourceStringDictionary Add(string resourceName, Meldanix.Applications.Web.EscapeType escapeType, params object[] formatValues)
+        public ResourceStringDictionary Add(string resourceName, Meldanix.Applications.Web.EscapeType escapeType = Meldanix.Applications.Web.EscapeType.HTML, params object[] formatValues)
         {
             _strings.Add(resourceName, Applications.Web.MeldanixWebUtility.LocalizeStrings.Instance.Localize(resourceName, escapeType, formatValues));
             return this;

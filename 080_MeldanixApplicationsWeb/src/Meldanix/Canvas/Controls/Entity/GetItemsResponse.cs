@@ -2,6 +2,7 @@ using Meldanix.Public;
 using Meldanix.Types;
 using Meldanix.Public.Generic;
 using Meldanix.Applications.Web.Entity;
+using Utility = Meldanix.Applications.Web.Entity.Utility;
 
 namespace Meldanix.Canvas.Controls.Entity
 {
