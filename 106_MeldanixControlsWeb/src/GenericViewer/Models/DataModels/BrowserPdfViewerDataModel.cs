@@ -15,7 +15,7 @@ namespace Meldanix.Controls.Web.GenericViewer.Models.DataModels
         /// </summary>
         protected override void BindServices()
         {
-            BindService(new PDFFileStreamModelService(), (o) => FileStream = o);
+            BindService<PDFFileStreamModel>(new PDFFileStreamModelService(), (o) => FileStream = o);
             base.BindServices();
         }
     }

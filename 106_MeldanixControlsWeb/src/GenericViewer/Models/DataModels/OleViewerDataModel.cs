@@ -15,7 +15,7 @@ namespace Meldanix.Controls.Web.GenericViewer.Models.DataModels
         /// </summary>
         protected override void BindServices()
         {
-            BindService(new OLEFileStreamModelService(), (o) => FileStream = o);
+            BindService<OLEFileStreamModel>(new OLEFileStreamModelService(), (o) => FileStream = o);
             base.BindServices();
         }
     }

@@ -20,14 +20,14 @@ namespace Meldanix.Controls.Web.GenericViewer.Models.DataModels
 
         protected override void BindServices()
         {
-            BindService(new Services.CollaborationModelService(), (o) => Collaboration = o);
-            BindService(new Services.DocumentPrivilegesModelService(), (o) => DocumentPrivileges = o);
-            BindService(new Services.EnvelopeModelService(), (o) => Envelope = o);
-            BindService(new Services.LicensingModelService(), (o) => License = o);
-            BindService(new Services.NotesModelService(), (o) => Note = o);
-            BindService(new Services.UserAccessPermissionsModelService(), (o) => UserAccessPermissions = o);
-            BindService(new Services.UserAccessPermissionsWithOverridesModelService(), (o) => UserAccessPermissionsWithOverrides = o);
-            BindService(new Services.WorkflowModelService(), (o) => Workflow = o);
+            BindService<CollaborationModel>(new Services.CollaborationModelService(), (o) => Collaboration = o);
+            BindService<DocumentPrivilegesModel>(new Services.DocumentPrivilegesModelService(), (o) => DocumentPrivileges = o);
+            BindService<EnvelopeModel>(new Services.EnvelopeModelService(), (o) => Envelope = o);
+            BindService<LicensingModel>(new Services.LicensingModelService(), (o) => License = o);
+            BindService<NotesModel>(new Services.NotesModelService(), (o) => Note = o);
+            BindService<UserAccessPermissionsModel>(new Services.UserAccessPermissionsModelService(), (o) => UserAccessPermissions = o);
+            BindService<UserAccessPermissionsWithOverridesModel>(new Services.UserAccessPermissionsWithOverridesModelService(), (o) => UserAccessPermissionsWithOverrides = o);
+            BindService<WorkflowModel>(new Services.WorkflowModelService(), (o) => Workflow = o);
         }
         /// <summary>
         /// This empty override turns off document locking for Unity forms.
