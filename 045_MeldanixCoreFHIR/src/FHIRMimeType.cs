@@ -111,7 +111,7 @@ namespace Meldanix.Core.FHIR
         /// <returns></returns>
         private static MimeTypeCache getCache(string dataSourceName)
         {
-            // There is one cache per data source name, stored under CacheKey.MimeTypes, and the
+            // There is one cache per data source name, stored under CacheKey.FHIRMimeTypeList, and the
             // loader is handed the data source name so it can load that source's rows.
             return CoreUtility.GetDatasourceCollection<MimeTypeCache>(dataSourceName,
                 dsn =>
@@ -119,7 +119,7 @@ namespace Meldanix.Core.FHIR
                     var importDataAccess = new FHIRMimeTypeDataAccess(dsn);
                     return new MimeTypeCache(importDataAccess.GetMimeTypes());
                 },
-                CacheKey.MimeTypes);
+                CacheKey.FHIRMimeTypeList);
         }
 
         /// <summary>

@@ -80,7 +80,7 @@ namespace Meldanix.Core.FHIR
         private static IReadOnlyDictionary<long, FHIRMimeTypeXFileExtension> getCachedImportMimeTypeXFileExtensions(string dataSourceName)
         {
             // This cache is separate from the mime type cache, kept per data source under
-            // CacheKey.MimeTypeXFileExtension.
+            // CacheKey.FHIRMimeTypeFileExtensionList.
             return CoreUtility.GetDatasourceCollection<Dictionary<long, FHIRMimeTypeXFileExtension>>(dataSourceName,
                 dsn =>
                 {
@@ -90,7 +90,7 @@ namespace Meldanix.Core.FHIR
                     return importDataAccess.GetImportMimeTypeXFileExtensions()
                         .ToDictionary(extension => extension.ID);
                 },
-                CacheKey.MimeTypeXFileExtension);
+                CacheKey.FHIRMimeTypeFileExtensionList);
         }
     }
 }

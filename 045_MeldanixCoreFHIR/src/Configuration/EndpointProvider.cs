@@ -38,7 +38,7 @@ namespace Meldanix.Core.FHIR.Configuration
                     // Throws if two endpoints have path extensions that differ only by case.
                     return _configurationDataAccess.GetEndpointConfiguration().ToDictionary(e => e.PathExtension, StringComparer.OrdinalIgnoreCase);
                 },
-                CacheKey.FhirEndpointConfiguration);
+                CacheKey.FHIREndpointList);
         }
     }
 }

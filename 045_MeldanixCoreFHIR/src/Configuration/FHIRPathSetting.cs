@@ -56,7 +56,7 @@ namespace Meldanix.Core.FHIR.Configuration
 
         private static IReadOnlyDictionary<long, IFHIRPath> getCachedFHIRPath(string dataSourceName)
         {
-            // The dictionary is built once per data source name under CacheKey.FHIRPathSettings,
+            // The dictionary is built once per data source name under CacheKey.FHIRPath,
             // and later calls reuse it.
             return CoreUtility.GetDatasourceCollection(dataSourceName, dsn =>
             {
@@ -64,7 +64,7 @@ namespace Meldanix.Core.FHIR.Configuration
                 // ToDictionary throws if two rows share an ID, so the whole load fails rather than
                 // choosing one.
                 return dao.GetFHIRPath().ToDictionary(d => d.ID);
-            }, CacheKey.FHIRPathSettings);
+            }, CacheKey.FHIRPath);
         }
     }
 }

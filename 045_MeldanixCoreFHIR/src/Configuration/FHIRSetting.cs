@@ -76,7 +76,7 @@ namespace Meldanix.Core.FHIR.Configuration
                 .FirstOrDefault(s => s.Type == FHIRSettingsType.FHIREnvironmentId);
 
         /// <summary>
-        /// Settings are cached per data source under CacheKey.FHIRSettings and loaded from the
+        /// Settings are cached per data source under CacheKey.FHIRSettingsList and loaded from the
         /// database only on the first call.
         /// </summary>
         private static IEnumerable<FHIRSetting> GetCachedFHIRSettings(string dataSource)
@@ -88,7 +88,7 @@ namespace Meldanix.Core.FHIR.Configuration
                 // Every lookup runs a linear scan over this list, parsing each row's type as it
                 // goes.
                 return dao.GetFHIRSettings();
-            }, CacheKey.FHIRSettings);
+            }, CacheKey.FHIRSettingsList);
         }
     }
 }

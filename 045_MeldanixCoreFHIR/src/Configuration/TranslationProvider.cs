@@ -31,12 +31,12 @@ namespace Meldanix.Core.FHIR.Configuration
 
         private IReadOnlyDictionary<long, ITranslationTable> getCachedTranslationTables()
         {
-            // Tables are cached per data source under CacheKey.TranslationTables, and the factory
+            // Tables are cached per data source under CacheKey.FHIRTranslationTable, and the factory
             // ignores dsn in favour of the injected data access. A duplicate table ID makes
             // ToDictionary throw.
             return CoreUtility.GetDatasourceCollection(_configurationDataAccess.DataSource, dsn =>
                 _configurationDataAccess.GetTranslationTables().ToDictionary(t => t.ID)
-            , CacheKey.TranslationTables);
+            , CacheKey.FHIRTranslationTable);
         }
     }
 }

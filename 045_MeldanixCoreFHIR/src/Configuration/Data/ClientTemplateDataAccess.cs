@@ -90,7 +90,7 @@ namespace Meldanix.Core.FHIR.Configuration.Data
             // The cache is keyed by the context's data source name, and loadClientTemplates runs
             // only when nothing is cached yet. Duplicate IDs make the load throw.
             return CoreUtility.GetDatasourceCollection(_dbContext.DataSourceName,
-                (dsn) => loadClientTemplates().ToDictionary(t => t.ID), CacheKey.ClientTemplates);
+                (dsn) => loadClientTemplates().ToDictionary(t => t.ID), CacheKey.FHIRClientTemplate);
         }
     }
 }

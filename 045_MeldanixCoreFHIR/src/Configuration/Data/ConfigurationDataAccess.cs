@@ -213,7 +213,7 @@ namespace Meldanix.Core.FHIR.Configuration.Data {
         /// </summary>
         private IReadOnlyDictionary<ResourceType, IEndpointResource> getCachedResources() {
             return CoreUtility.GetDatasourceCollection(_dbContext.DataSourceName, dsn => loadEndpointResources()
-              .DistinctBy(r => r.ResourceType).ToDictionary(r => r.ResourceType), CacheKey.ResourcesByType);
+              .DistinctBy(r => r.ResourceType).ToDictionary(r => r.ResourceType), CacheKey.FHIRResource);
         }
 
         #region SQL Queries

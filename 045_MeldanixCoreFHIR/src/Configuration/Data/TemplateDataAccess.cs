@@ -45,7 +45,7 @@ namespace Meldanix.Core.FHIR.Configuration.Data {
         private IReadOnlyDictionary<long, ITemplate> getCachedTemplates() {
             return CoreUtility.GetDatasourceCollection(_dbContext.DataSourceName,
                 dsn => LoadTemplate().ToDictionary(e => e.TemplateID),
-                CacheKey.TemplateByIDLTK);
+                CacheKey.FHIRTemplate);
         }
 
         /// <summary>

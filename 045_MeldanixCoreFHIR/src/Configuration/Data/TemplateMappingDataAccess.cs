@@ -80,7 +80,7 @@ namespace Meldanix.Core.FHIR.Configuration.Data
         {
             // The cache key is the same for every instance, so instances on one data source share
             // a single dictionary, built once by the first caller.
-            return CoreUtility.GetDatasourceCollection(_dbContext.DataSourceName, dsn => getTemplateMappings(), CacheKey.TemplateMappings);
+            return CoreUtility.GetDatasourceCollection(_dbContext.DataSourceName, dsn => getTemplateMappings(), CacheKey.FHIRTemplateMapping);
         }
 
         public IEnumerable<ITemplateMapping> GetByTemplateID(long templateID)
