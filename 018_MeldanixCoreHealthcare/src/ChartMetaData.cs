@@ -140,7 +140,7 @@ namespace Meldanix.Core.Healthcare
 			// instance.
 			return CoreUtility.GetDatasourceCollection<ChartMetaDataList>(dataSourceName,
                 (dsn) => new ChartMetaDataDataAccess(dsn).GetChartMetaData(),
-                CacheKey.SHARED_CHARTMETADATA_V2);
+                CacheKey.HealthcareChartMetaData);
 		}
 
 		public static ChartMetaData GetAssigningAuthorityChartMetaData(string dataSourceName)
@@ -173,7 +173,7 @@ namespace Meldanix.Core.Healthcare
             return CoreUtility.GetDatasourceCollection<ChartMetaDataList>(
                 dataSourceName,
                 dsn => new ChartMetaDataDataAccess(dsn).GetSearchableChartMetaData(uiContextType),
-                CacheKey.SHARED_SEARCHABLECHARTMETADATA_V2,
+                CacheKey.HealthcareSearchableChartMetaData,
                 uiContextType.ToString());
         }
 

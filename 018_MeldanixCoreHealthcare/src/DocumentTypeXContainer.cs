@@ -59,7 +59,7 @@ namespace Meldanix.Core.Healthcare
             DatasourceLoader<DocumentTypeXContainerList> loader = (dsn) => new DocumentTypeXContainerDataAccess(dsn).GetDocumentTypeXContainers();
 
             var allCombinations = CoreUtility.GetDatasourceCollection(dataSourceName, loader,
-                        CacheKey.ClinicalContainerList);
+                        CacheKey.HealthcareDocumentTypeXContainers);
 
             //Extract those entries that match the document type ID
             return allCombinations.Where(

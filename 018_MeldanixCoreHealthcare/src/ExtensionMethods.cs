@@ -130,6 +130,15 @@ namespace Meldanix.Core.Healthcare
 		}
 
 		/// <summary>
+		/// Cuts the items into slices of InClauseList.DEFAULT_COLLECTION_SIZE, the most an IN clause
+		/// list takes without a warning, for AsInClauseList.
+		/// </summary>
+		public static IEnumerable<IEnumerable<T>> Slice<T>( this IEnumerable<T> items )
+		{
+			return EnumerableUtils.Slice( items, InClauseList.DEFAULT_COLLECTION_SIZE );
+		}
+
+		/// <summary>
 		/// Looks up the metadata for this type in the given data source on every call, and reads
 		/// its display name from what it finds.
 		/// </summary>

@@ -681,7 +681,7 @@ namespace Meldanix.Core.Healthcare
             return CoreUtility.GetDatasourceCollection<MedicalSystemSettings>(
                 dataSourceName,
                 (string dsn) => new MedicalSystemSettingsDataAccess(dsn).GetMedicalSystemSettings(),
-                CacheKey.MedicalSystemSettings
+                CacheKey.HealthcareMedicalSystemSettings
                 );
         }
         #endregion Static Actions

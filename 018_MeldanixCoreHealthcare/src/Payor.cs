@@ -64,7 +64,7 @@ namespace Meldanix.Core.Healthcare
             if (null == retval && id > 0)
             {
                 // the cache may be out of date, so clear it out and re-query
-                DataSource.GetCache(dataSourceName).RemoveItem(CacheKey.Medical_PayorCache);
+                DataSource.GetCache(dataSourceName).RemoveItem(CacheKey.HealthcarePayors);
                 // Removing the cache entry makes GetPayors reload every payor from the database,
                 // so a payor added after the cache was filled can be found.
                 retval = GetPayors(dataSourceName).Find(id);
@@ -80,7 +80,7 @@ namespace Meldanix.Core.Healthcare
         {
             // The result is cached per data source under Medical_PayorCache, which FromID clears
             // when an ID is missing.
-            return CoreUtility.GetDatasourceCollection<PayorList>(dataSourceName, dsn => new Data.PayorDataAccess(dsn).GetPayors(), CacheKey.Medical_PayorCache);
+            return CoreUtility.GetDatasourceCollection<PayorList>(dataSourceName, dsn => new Data.PayorDataAccess(dsn).GetPayors(), CacheKey.HealthcarePayors);
         }
     }
 

@@ -129,7 +129,7 @@ namespace Meldanix.Core.Healthcare
                     }
                 }
                 return retval;
-            }, CacheKey.MedicalDocumentTypes);
+            }, CacheKey.HealthcareMedicalDocumentTypes);
         }
 
         private static IEnumerable<PersonalTabDocumentTypeSettings> getSettings(string dataSourceName, long userID)

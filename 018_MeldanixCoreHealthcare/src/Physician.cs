@@ -102,7 +102,7 @@ namespace Meldanix.Core.Healthcare
         {
             // The full physician list is cached per data source under Medical_PhysicianCache, so
             // later changes show only after that entry is cleared.
-            return CoreUtility.GetDatasourceCollection<PhysicianList>(dataSourceName, dsn => new Data.PhysicianDataAccess(dsn).GetPhysicians(), CacheKey.Medical_PhysicianCache);
+            return CoreUtility.GetDatasourceCollection<PhysicianList>(dataSourceName, dsn => new Data.PhysicianDataAccess(dsn).GetPhysicians(), CacheKey.HealthcarePhysicians);
         }
     }
 

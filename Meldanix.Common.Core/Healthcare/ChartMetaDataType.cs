@@ -354,6 +354,14 @@ namespace Meldanix.Common.Core.Healthcare
         Mrn = MRN,
         DIAGNOSIS = Diagnosis,
         PROCEDURE = Procedure,
-        Mpi = MPI
+        Mpi = MPI,
+        Payor = PayorID,
+        AdmittingPhysician = AdmittingPhysicianID,
+        AttendingPhysician = AttendingPhysicianID,
+        Dept = DepartmentID,
+        ReferringPhysician = ReferringPhysicianID,
+        ServiceLine = MedicalServiceID,
+        PatientDateOfBirth = PatientDOB,
+        MasterPatientID = MasterPatientIndexID
     }
 }

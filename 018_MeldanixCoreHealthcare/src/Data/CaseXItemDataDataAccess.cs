@@ -50,5 +50,7 @@ namespace Meldanix.Core.Healthcare.Data
 			Delete<mrcasexitemdata>.Where
 				.Column(mrcasexitemdata.Columns.ITEMNUM).Equals.Value
 				.EndQuery;
+
+		private readonly DatabaseContext _databaseContext;
 	}
 }

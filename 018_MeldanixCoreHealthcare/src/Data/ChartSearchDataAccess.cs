@@ -120,7 +120,7 @@ namespace Meldanix.Core.Healthcare.Data
                 useDistinct = true;
             }
 
-            if (isJoinTable(Diagnosis))
+            if (isJoinTable(Common.Core.Healthcare.ChartMetaDataType.Diagnosis))
             {
                 // Diagnosis and procedure codes are looked up through their link tables; the code
                 // column used for filtering is on the joined lookup table.
@@ -133,7 +133,7 @@ namespace Meldanix.Core.Healthcare.Data
                 useDistinct = true;
             }
 
-            if (isJoinTable(Procedure))
+            if (isJoinTable(Common.Core.Healthcare.ChartMetaDataType.Procedure))
             {
                 dynamicQuery.Add(LeftOuterJoin.With<chtxprocedure>()
                                               .On.Column(chart.Columns.CHTNUM).Equals.Column(chtxprocedure.Columns.CHTNUM).End);
@@ -173,11 +173,11 @@ namespace Meldanix.Core.Healthcare.Data
         {
             // chart table queries
             dynamicQuery.AddAlphaNumericConstraint<chart>(_searchFields, AdmittingPhysician,                  chart.Columns.ADMITPHYSNUM);
-            dynamicQuery.AddAlphaNumericConstraint<chart>(_searchFields, AdmitType,                           chart.Columns.ADMITTYPENUM);
+            dynamicQuery.AddAlphaNumericConstraint<chart>(_searchFields, Common.Core.Healthcare.ChartMetaDataType.AdmitType,                           chart.Columns.ADMITTYPENUM);
             dynamicQuery.AddAlphaNumericConstraint<chart>(_searchFields, AttendingPhysician,                  chart.Columns.ATTENDPHYSNUM);
             dynamicQuery.AddAlphaNumericConstraint<chart>(_searchFields, DocumentType,                        chart.Columns.CHTTITLE);
             dynamicQuery.AddAlphaNumericConstraint<chart>(_searchFields, Dept,                                chart.Columns.DPTNUM);
-            dynamicQuery.AddAlphaNumericConstraint<chart>(_searchFields, Facility,                            chart.Columns.FACILITYNUM);
+            dynamicQuery.AddAlphaNumericConstraint<chart>(_searchFields, Common.Core.Healthcare.ChartMetaDataType.Facility,                            chart.Columns.FACILITYNUM);
             dynamicQuery.AddAlphaNumericConstraint<chart>(_searchFields, PatientFirstName,                    chart.Columns.PTFIRSTNAME);
             dynamicQuery.AddAlphaNumericConstraint<chart>(_searchFields, PatientLastName,                     chart.Columns.PTLASTNAME);
             dynamicQuery.AddAlphaNumericConstraint<chart>(_searchFields, PatientMiddleName,                   chart.Columns.PTMIDDLENAME);
@@ -186,7 +186,7 @@ namespace Meldanix.Core.Healthcare.Data
             dynamicQuery.AddAlphaNumericConstraint<chtextension>(_searchFields, AdmitSource,                  chtextension.Columns.ADMITSRC);
             dynamicQuery.AddAlphaNumericConstraint<chtextension>(_searchFields, Disposition,                  chtextension.Columns.CHTDISPOSITION);
             dynamicQuery.AddAlphaNumericConstraint<chtextension>(_searchFields, FinancialClass,               chtextension.Columns.FINANCIALCLASS);
-            dynamicQuery.AddAlphaNumericConstraint<chtextension>(_searchFields, Payor,                        chtextension.Columns.MEDPAYORNUM);
+            dynamicQuery.AddAlphaNumericConstraint<chtextension>(_searchFields, Common.Core.Healthcare.ChartMetaDataType.Payor,                        chtextension.Columns.MEDPAYORNUM);
             dynamicQuery.AddAlphaNumericConstraint<chtextension>(_searchFields, PrimaryPhysician,             chtextension.Columns.PRIMCAREPHYSNUM);
             dynamicQuery.AddAlphaNumericConstraint<chtextension>(_searchFields, ReferringPhysician,           chtextension.Columns.REFERPHYSNUM);
             dynamicQuery.AddAlphaNumericConstraint<chtextension>(_searchFields, ServiceLine,                  chtextension.Columns.MEDSERVICENUM);
@@ -195,8 +195,8 @@ namespace Meldanix.Core.Healthcare.Data
             
             // Chart Many objects queries tables
             dynamicQuery.AddAlphaNumericConstraint<consltphysacc>(_searchFields, ConsultingPhysician,         consltphysacc.Columns.CONSULTPHYSNUM);        
-            dynamicQuery.AddAlphaNumericConstraint<diagnosis>(_searchFields, Diagnosis,                       diagnosis.Columns.DIAGCODE);            
-            dynamicQuery.AddAlphaNumericConstraint<medprocedure>(_searchFields, Procedure,                    medprocedure.Columns.MEDPROCCODE);
+            dynamicQuery.AddAlphaNumericConstraint<diagnosis>(_searchFields, Common.Core.Healthcare.ChartMetaDataType.Diagnosis,                       diagnosis.Columns.DIAGCODE);            
+            dynamicQuery.AddAlphaNumericConstraint<medprocedure>(_searchFields, Common.Core.Healthcare.ChartMetaDataType.Procedure,                    medprocedure.Columns.MEDPROCCODE);
 
             // date queries
             dynamicQuery.AddDateRangeConstraint<chart>(_searchFields, AdmitDate,                              chart.Columns.ADMITDATE);

@@ -48,7 +48,7 @@ namespace Meldanix.Core.Healthcare.Gender
 			{
 				// Removing the cached entry forces the next getCachedGenders call to reload from
 				// the database.
-				DataSource.GetCache(dataSourceName).RemoveItem(CacheKey.Genders, true);
+				DataSource.GetCache(dataSourceName).RemoveItem(CacheKey.PatientGender, true);
 
 				// The result of this second lookup is returned as is, so gender stays null if the
 				// id is still absent.
@@ -77,7 +77,7 @@ namespace Meldanix.Core.Healthcare.Gender
 				return gender;
 			}
 
-			DataSource.GetCache(dataSourceName).RemoveItem(CacheKey.Genders, true);
+			DataSource.GetCache(dataSourceName).RemoveItem(CacheKey.PatientGender, true);
 			return getGenderFromValue(dataSourceName, value);
 		}
         #endregion
@@ -119,7 +119,7 @@ namespace Meldanix.Core.Healthcare.Gender
 					// mrgendernum make the whole load fail.
 					return access.GetGenders().ToDictionary(g => g.ID);
 				},
-				CacheKey.Genders);
+				CacheKey.PatientGender);
 		}
 
         #endregion //private methods
