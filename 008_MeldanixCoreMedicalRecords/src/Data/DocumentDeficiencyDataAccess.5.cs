@@ -11,6 +11,7 @@ using System;
 
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
+using Meldanix.Common.MedicalRecords;
 using FenteLor;
 
 namespace Meldanix.Core.MedicalRecords.Data
