@@ -12,6 +12,7 @@ using Meldanix.Data;
 using Meldanix.Keywords;
 using FenteLor;
 using Meldanix.Data.Legacy;
+using OrderType = Meldanix.Data.Legacy.OrderType;
 using Meldanix.Data.DynamicQuery;
 using Meldanix.Common.Core.Healthcare;
 using Meldanix.Common.Core.Keywords;

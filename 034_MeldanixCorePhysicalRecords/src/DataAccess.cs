@@ -5,6 +5,7 @@ using System.Globalization;
 using Meldanix;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
+using OrderType = Meldanix.Data.Legacy.OrderType;
 using FenteLor;
 using Meldanix.Common;
 

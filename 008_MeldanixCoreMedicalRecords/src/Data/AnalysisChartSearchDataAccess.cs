@@ -9,6 +9,7 @@ using Meldanix.Common.Core;
 using Meldanix.Common.Core.Healthcare;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
+using OrderType = Meldanix.Data.Legacy.OrderType;
 using FenteLor;
 using Meldanix.Workflow;
 using Meldanix.Workflow.MedicalRecords;

@@ -11,6 +11,7 @@ using System.Text;
 using Meldanix.Common.Core.Healthcare;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
+using OrderType = Meldanix.Data.Legacy.OrderType;
 using FenteLor;
 using Meldanix.Types;
 using Meldanix.Workflow;

@@ -8,6 +8,7 @@ using Meldanix.Logging.Audit;
 using System;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
+using OrderType = Meldanix.Data.Legacy.OrderType;
 using FenteLor;
 using Meldanix.Core.MedicalRecords.Data;
 using Meldanix.Data.StaticQuery;

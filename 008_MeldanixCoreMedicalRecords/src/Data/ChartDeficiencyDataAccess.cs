@@ -13,6 +13,7 @@ using Meldanix.Core.MedicalRecords.Data;
 using Meldanix.Data;
 using Meldanix.Common.Core;
 using Meldanix.Data.Legacy;
+using OrderType = Meldanix.Data.Legacy.OrderType;
 using Meldanix.Data.Legacy.Extensions;
 using Meldanix.Localization;
 using FenteLor;

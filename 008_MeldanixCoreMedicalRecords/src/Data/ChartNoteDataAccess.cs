@@ -10,6 +10,7 @@ using Meldanix.Common.MedicalRecords;
 using Meldanix.Data;
 using Meldanix.Data.StaticQuery;
 using Meldanix.Data.Legacy;
+using OrderType = Meldanix.Data.Legacy.OrderType;
 using Meldanix.Data.Legacy.Extensions;
 using FenteLor;
 

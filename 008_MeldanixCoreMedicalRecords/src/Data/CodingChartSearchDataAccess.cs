@@ -11,6 +11,7 @@ using Meldanix.Common.Core.Healthcare;
 using Meldanix.Core.Healthcare;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
+using OrderType = Meldanix.Data.Legacy.OrderType;
 using Meldanix.Data.StaticQuery;
 using Meldanix.Services;
 using Meldanix.Types;

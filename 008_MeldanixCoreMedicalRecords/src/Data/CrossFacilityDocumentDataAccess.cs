@@ -7,6 +7,7 @@ using Meldanix.Core.MedicalRecords;
 using Meldanix.Core.Healthcare;
 using Meldanix.Common.Core.Healthcare;
 using Meldanix.Data.Legacy;
+using OrderType = Meldanix.Data.Legacy.OrderType;
 using Meldanix.Data;
 using FenteLor;
 using System;

@@ -9,6 +9,7 @@ using Meldanix.Common.Core.Healthcare;
 using Meldanix.Common.MedicalRecords;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
+using OrderType = Meldanix.Data.Legacy.OrderType;
 using Meldanix.Types;
 using System;
 using System.Collections.Generic;

@@ -7,6 +7,7 @@ using System.Collections;
 using System.Collections.Generic;
 using Meldanix.Core.Healthcare;
 using Meldanix.Data.Legacy;
+using OrderType = Meldanix.Data.Legacy.OrderType;
 using Meldanix.Data;
 using FenteLor;
 using Meldanix.Types;

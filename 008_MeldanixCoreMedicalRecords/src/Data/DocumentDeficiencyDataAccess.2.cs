@@ -8,6 +8,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Common.Core.Healthcare;
 using Meldanix.Data.Legacy;
+using OrderType = Meldanix.Data.Legacy.OrderType;
 using Meldanix.Data.Legacy.Extensions;
 using Meldanix.Data.StaticQuery;
 using Meldanix.Logging;

@@ -12,6 +12,7 @@ using System.Collections;
 
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
+using OrderType = Meldanix.Data.Legacy.OrderType;
 using Meldanix.Localization;
 using FenteLor;
 

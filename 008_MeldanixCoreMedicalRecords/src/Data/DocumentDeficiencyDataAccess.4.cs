@@ -10,6 +10,7 @@ using Meldanix.Core.MedicalRecords;
 using Meldanix.Core.MedicalRecords.Data;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
+using OrderType = Meldanix.Data.Legacy.OrderType;
 using Meldanix.Data.StaticQuery;
 using FenteLor;
 using System;

@@ -10,6 +10,7 @@ using Meldanix;
 using Meldanix.Common.Core.Healthcare;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
+using OrderType = Meldanix.Data.Legacy.OrderType;
 using Meldanix.Data.Legacy.Extensions;
 using Meldanix.Data.StaticQuery;
 using Meldanix.Logging;

@@ -10,6 +10,7 @@ using Meldanix.Common.MedicalRecords;
 using Meldanix.Core.MedicalRecords.Scheduler.AssigningAuthorityInitializer;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
+using OrderType = Meldanix.Data.Legacy.OrderType;
 using Meldanix.Data.StaticQuery;
 using FenteLor;
 using System;

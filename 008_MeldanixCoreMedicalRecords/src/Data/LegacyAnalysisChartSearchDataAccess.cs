@@ -10,6 +10,7 @@ using System;
 using Meldanix;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
+using OrderType = Meldanix.Data.Legacy.OrderType;
 using Meldanix.Common.MedicalRecords;
 using FenteLor;
 

@@ -12,6 +12,7 @@ using System;
 using Meldanix.Common.MedicalRecords;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
+using OrderType = Meldanix.Data.Legacy.OrderType;
 using FenteLor;
 using Meldanix.Types;
 

@@ -13,6 +13,7 @@ using System;
 using Meldanix.Common;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
+using OrderType = Meldanix.Data.Legacy.OrderType;
 using FenteLor;
 
 /// <summary>

@@ -10,6 +10,7 @@ using Meldanix.Data.StaticQuery;
 using Meldanix.Logging;
 using Meldanix.Logging.Audit;
 using Meldanix.Data.Legacy;
+using OrderType = Meldanix.Data.Legacy.OrderType;
 using FenteLor;
 
 namespace Meldanix.Core.MedicalRecords.Data

@@ -9,6 +9,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
+using OrderType = Meldanix.Data.Legacy.OrderType;
 using FenteLor;
 using Meldanix.Common.Core.Healthcare;
 using Meldanix.Common.MedicalRecords;

@@ -8,6 +8,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Data.Legacy;
+using OrderType = Meldanix.Data.Legacy.OrderType;
 using Meldanix.Common.Core.Healthcare;
 using Meldanix.Data;
 using FenteLor;

@@ -15,6 +15,7 @@ namespace Meldanix.Core.MedicalRecords.ROI.Search.Data
   using Meldanix.Common.MedicalRecords.ROI;
   using Meldanix.Data;
   using Meldanix.Data.Legacy;
+  using OrderType = Meldanix.Data.Legacy.OrderType;
   using ROI;
 
   /// <summary>

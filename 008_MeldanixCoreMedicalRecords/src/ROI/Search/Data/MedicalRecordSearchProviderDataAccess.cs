@@ -16,6 +16,7 @@ namespace Meldanix.Core.MedicalRecords.ROI.Search.Data
   using MedicalRecordList = Meldanix.Core.MedicalRecords.MedicalRecordList;
   using Meldanix.Data;
   using Meldanix.Data.Legacy;
+  using OrderType = Meldanix.Data.Legacy.OrderType;
   using ROI;
 
   /// <summary>

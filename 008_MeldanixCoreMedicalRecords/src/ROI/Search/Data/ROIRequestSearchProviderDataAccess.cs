@@ -12,6 +12,7 @@ using Meldanix.Common.MedicalRecords;
 using Meldanix.Common.MedicalRecords.ROI;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
+using OrderType = Meldanix.Data.Legacy.OrderType;
 using FenteLor;
 
 namespace Meldanix.Core.MedicalRecords.ROI.Search.Data
