@@ -8,7 +8,7 @@ namespace Meldanix.WorkView.Extensions
         /// <summary>
         /// True for the attribute type whose values are stored encrypted.
         /// </summary>
-        public static bool IsEncrypted(AttributeType type)
+        public static bool IsEncrypted(this AttributeType type)
         {
             return type == AttributeType.EncryptedAlphanumeric;
         }
