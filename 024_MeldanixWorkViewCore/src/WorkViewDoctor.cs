@@ -43,7 +43,7 @@ namespace Meldanix.WorkView.Core
             var viewUpdaterTest = _doctorTestFactory.GetViewUpdaterTest(session);
             // Report mode only records needed view changes in the log; UpdateViews runs the same
             // test in Fix mode to apply them.
-            await viewUpdaterTest.RunAsync(progress, log, WorkViewDoctorMode.Report, cancellation).ConfigureAwait(true);
+            await viewUpdaterTest.RunAsync(progress, log, WorkViewDoctorMode.CheckOnly, cancellation).ConfigureAwait(true);
             return log;
         }
 
@@ -52,7 +52,7 @@ namespace Meldanix.WorkView.Core
             ValidateDBVersion(session.DataSourceName);
             var log = new WVResultsLog();
             var viewUpdaterTest = _doctorTestFactory.GetViewUpdaterTest(session);
-            await viewUpdaterTest.RunAsync(progress, log, WorkViewDoctorMode.Fix, cancellation).ConfigureAwait(true);
+            await viewUpdaterTest.RunAsync(progress, log, WorkViewDoctorMode.SaveChanges, cancellation).ConfigureAwait(true);
             return log;
         }
 

@@ -136,19 +136,19 @@ namespace Meldanix.WorkView.Core.Doctor
                 // then plain class.
                 if (cls.IsExternal)
                 {
-                    icon = WVLogIconType.Database;
+                    icon = WVLogIconType.ExternalClass;
                 }
                 else if (cls.IsAssociation)
                 {
-                    icon = WVLogIconType.Association;
+                    icon = WVLogIconType.AssociationClass;
                 }
                 else if (cls.ExtendsClassID > 0)
                 {
-                    icon = WVLogIconType.SubClass;
+                    icon = WVLogIconType.ExtendedClass;
                 }
                 else
                 {
-                    icon = WVLogIconType.Class;
+                    icon = WVLogIconType.NormalClass;
                 }
                 #endregion
 
@@ -170,7 +170,7 @@ namespace Meldanix.WorkView.Core.Doctor
         {
             foreach (string app in classesByApp.Keys)
             {
-                WVResultsLogItem classLogs = new WVResultsLogItem(app, WVLogIconType.Folder, false);
+                WVResultsLogItem classLogs = new WVResultsLogItem(app, WVLogIconType.WVApplication, false);
                 foreach (long classId in classesByApp[app])
                 {
                     // Every ID in classesByApp was added to itemsByClass in the same branch, so

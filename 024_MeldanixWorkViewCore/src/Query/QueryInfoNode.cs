@@ -344,11 +344,11 @@ namespace Meldanix.WorkView.Core.Query
             if (wvQueryJoin == null)
             {
                 // A left join keeps rows whose key column has no matching row in the side table.
-                wvQueryJoin = QueryItemService.CreateQueryJoin(_queryTable, queryTable, Meldanix.Data.Legacy.JoinType.Left);
+                wvQueryJoin = QueryItemService.CreateQueryJoin(_queryTable, queryTable, Meldanix.Data.Legacy.JoinType.LeftOuter);
             }
             else
             {
-                wvQueryJoin = QueryItemService.CreateQueryJoin(wvQueryJoin, queryTable, Meldanix.Data.Legacy.JoinType.Left);
+                wvQueryJoin = QueryItemService.CreateQueryJoin(wvQueryJoin, queryTable, Meldanix.Data.Legacy.JoinType.LeftOuter);
             }
             // The node's key column is matched to the side table id, and the side value is
             // selected under the child's alias.
@@ -367,11 +367,11 @@ namespace Meldanix.WorkView.Core.Query
 
             if (wvQueryJoin == null)
             {
-                wvQueryJoin = QueryItemService.CreateQueryJoin(_queryTable, queryTable, Meldanix.Data.Legacy.JoinType.Left);
+                wvQueryJoin = QueryItemService.CreateQueryJoin(_queryTable, queryTable, Meldanix.Data.Legacy.JoinType.LeftOuter);
             }
             else
             {
-                wvQueryJoin = QueryItemService.CreateQueryJoin(wvQueryJoin, queryTable, Meldanix.Data.Legacy.JoinType.Left);
+                wvQueryJoin = QueryItemService.CreateQueryJoin(wvQueryJoin, queryTable, Meldanix.Data.Legacy.JoinType.LeftOuter);
             }
 
             wvQueryJoin.Condition.Add(_queryItemService.CreateQueryJoinColumn(_queryTable, columnName), _queryItemService.CreateQueryJoinColumn(queryTable, rmencryptedalpha.Columns.MEMOID));
@@ -389,11 +389,11 @@ namespace Meldanix.WorkView.Core.Query
 
             if (wvQueryJoin == null)
             {
-                wvQueryJoin = QueryItemService.CreateQueryJoin(_queryTable, queryTable, Meldanix.Data.Legacy.JoinType.Left);
+                wvQueryJoin = QueryItemService.CreateQueryJoin(_queryTable, queryTable, Meldanix.Data.Legacy.JoinType.LeftOuter);
             }
             else
             {
-                wvQueryJoin = QueryItemService.CreateQueryJoin(wvQueryJoin, queryTable, Meldanix.Data.Legacy.JoinType.Left);
+                wvQueryJoin = QueryItemService.CreateQueryJoin(wvQueryJoin, queryTable, Meldanix.Data.Legacy.JoinType.LeftOuter);
             }
             wvQueryJoin.Condition.Add(_queryItemService.CreateQueryJoinColumn(_queryTable, columnName), _queryItemService.CreateQueryJoinColumn(queryTable, rmtext.Columns.TEXTID));
             wvQueryJoin.AddSelectColumn(_queryItemService.CreateQueryJoinColumn(queryTable, rmtext.Columns.RMTEXT), alias);
@@ -410,11 +410,11 @@ namespace Meldanix.WorkView.Core.Query
 
             if (wvQueryJoin == null)
             {
-                wvQueryJoin = QueryItemService.CreateQueryJoin(_queryTable, queryTable, Meldanix.Data.Legacy.JoinType.Left);
+                wvQueryJoin = QueryItemService.CreateQueryJoin(_queryTable, queryTable, Meldanix.Data.Legacy.JoinType.LeftOuter);
             }
             else
             {
-                wvQueryJoin = QueryItemService.CreateQueryJoin(wvQueryJoin, queryTable, Meldanix.Data.Legacy.JoinType.Left);
+                wvQueryJoin = QueryItemService.CreateQueryJoin(wvQueryJoin, queryTable, Meldanix.Data.Legacy.JoinType.LeftOuter);
             }
             wvQueryJoin.Condition.Add(_queryItemService.CreateQueryJoinColumn(_queryTable, columnName), _queryItemService.CreateQueryJoinColumn(queryTable, rmformatlesstext.Columns.MEMOID));
             wvQueryJoin.AddSelectColumn(_queryItemService.CreateQueryJoinColumn(queryTable, rmformatlesstext.Columns.MEMO), alias);
@@ -431,11 +431,11 @@ namespace Meldanix.WorkView.Core.Query
 
             if (wvQueryJoin == null)
             {
-                wvQueryJoin = QueryItemService.CreateQueryJoin(_queryTable, queryTable, Meldanix.Data.Legacy.JoinType.Left);
+                wvQueryJoin = QueryItemService.CreateQueryJoin(_queryTable, queryTable, Meldanix.Data.Legacy.JoinType.LeftOuter);
             }
             else
             {
-                wvQueryJoin = QueryItemService.CreateQueryJoin(wvQueryJoin, queryTable, Meldanix.Data.Legacy.JoinType.Left);
+                wvQueryJoin = QueryItemService.CreateQueryJoin(wvQueryJoin, queryTable, Meldanix.Data.Legacy.JoinType.LeftOuter);
             }
 
             wvQueryJoin.Condition.Add(_queryItemService.CreateQueryJoinColumn(_queryTable, columnName), _queryItemService.CreateQueryJoinColumn(queryTable, rmformattedtext.Columns.MEMOID));
@@ -455,7 +455,7 @@ namespace Meldanix.WorkView.Core.Query
 
             // This replaces any existing wvQueryJoin instead of chaining onto it.
             // StockAttributeNode calls it only while QueryObjectTable is still null.
-            wvQueryJoin = QueryItemService.CreateQueryJoin(_queryTable, _queryObjectTable, Meldanix.Data.Legacy.JoinType.Left);
+            wvQueryJoin = QueryItemService.CreateQueryJoin(_queryTable, _queryObjectTable, Meldanix.Data.Legacy.JoinType.LeftOuter);
             wvQueryJoin.Condition.Add(_queryItemService.CreateQueryJoinColumn(_queryTable, "objectid"), _queryItemService.CreateQueryJoinColumn(_queryObjectTable, "objectid"));
         }
 
@@ -818,16 +818,16 @@ namespace Meldanix.WorkView.Core.Query
             if (wvQueryJoin == null)
             {
                 if (leftJoin != null)
-                    wvQueryJoin = QueryItemService.CreateQueryJoin(leftJoin, QueryTable, Meldanix.Data.Legacy.JoinType.Left);
+                    wvQueryJoin = QueryItemService.CreateQueryJoin(leftJoin, QueryTable, Meldanix.Data.Legacy.JoinType.LeftOuter);
                 else if (leftTable != null)
-                    wvQueryJoin = QueryItemService.CreateQueryJoin(leftTable, QueryTable, Meldanix.Data.Legacy.JoinType.Left);
+                    wvQueryJoin = QueryItemService.CreateQueryJoin(leftTable, QueryTable, Meldanix.Data.Legacy.JoinType.LeftOuter);
             }
             else
             {
                 if (leftJoin != null)
-                    wvQueryJoin = QueryItemService.CreateQueryJoin(leftJoin, wvQueryJoin, Meldanix.Data.Legacy.JoinType.Left);
+                    wvQueryJoin = QueryItemService.CreateQueryJoin(leftJoin, wvQueryJoin, Meldanix.Data.Legacy.JoinType.LeftOuter);
                 else if (leftTable != null)
-                    wvQueryJoin = QueryItemService.CreateQueryJoin(leftTable, wvQueryJoin, Meldanix.Data.Legacy.JoinType.Left);
+                    wvQueryJoin = QueryItemService.CreateQueryJoin(leftTable, wvQueryJoin, Meldanix.Data.Legacy.JoinType.LeftOuter);
             }
 
             // The root has no left table, so no join condition is added for it.

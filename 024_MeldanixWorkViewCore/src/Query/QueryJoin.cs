@@ -222,7 +222,7 @@ namespace Meldanix.WorkView.Core.Query
                 {
                     // With no left table the left side is the result of the earlier left join, and
                     // this pairing always uses an inner join rather than _type.
-                    join = new Join(join, rightJoin, JoinType.InnerJoin);
+                    join = new Join(join, rightJoin, JoinType.Inner);
                     _addJoinCondition(join, _joinCondition);
                 }
             }

@@ -47,7 +47,7 @@ namespace Meldanix.WorkView.Core.Solutions
         /// <summary>
         /// Guid.Parse throws if the UniqueId property is missing or malformed.
         /// </summary>
-        Guid IComponent.ComponentUUID => Guid.Parse(_component.GetPropertyValueAsString(ComponentProperty.UniqueId));
+        Guid IComponent.ComponentUUID => Guid.Parse(_component.GetPropertyValueAsString(ComponentProperty.Guid));
 
         public Guid ContentTemplateUUID
         {
@@ -60,7 +60,7 @@ namespace Meldanix.WorkView.Core.Solutions
                     return default(Guid);
                 }
 
-                string templateUUID = _component.GetPropertyValueAsString(ComponentProperty.TemplateUniqueId);
+                string templateUUID = _component.GetPropertyValueAsString(ComponentProperty.ContentTemplate);
                 // A non-default screen with no template ID is logged and gets the error Guid
                 // instead of throwing; a present but malformed value still throws from Guid.Parse.
                 if (StringUtils.IsNullOrEmpty(templateUUID))
@@ -74,7 +74,7 @@ namespace Meldanix.WorkView.Core.Solutions
         }
 
         string IScreen.DisplayName => _component.GetPropertyValueAsString(ComponentProperty.
-            Name);
+            DisplayName);
 
         string IScreen.DisplayNameLocalized
         {
@@ -101,27 +101,27 @@ namespace Meldanix.WorkView.Core.Solutions
             (EditorVersion)_component.GetPropertyValueAsLong(ComponentProperty.EditorVersion);
 
         public ComponentScreenBehaviors Behaviors
-            => (ComponentScreenBehaviors)_component.GetPropertyValueAsLong(ComponentProperty.Behavior);
+            => (ComponentScreenBehaviors)_component.GetPropertyValueAsLong(ComponentProperty.Behaviors);
 
         ComponentDataSourceType IDataSourceContainer.DataSourceType =>
-            (ComponentDataSourceType)_component.GetPropertyValueAsLong(ComponentProperty.ClassDefinitionType);
+            (ComponentDataSourceType)_component.GetPropertyValueAsLong(ComponentProperty.DataSourceType);
 
-        long IDataSourceContainer.DataSourceID => _component.GetPropertyValueAsLong(ComponentProperty.ClassDefinitionId);
+        long IDataSourceContainer.DataSourceID => _component.GetPropertyValueAsLong(ComponentProperty.DataSourceID);
 
         /// <summary>
         /// The three Is* properties read the UI flags directly, so a set bit means show.
         /// </summary>
         public bool IsShowCreationInformation =>
-            FlagUtility.IsFlagSet(_component.GetPropertyValueAsLong(ComponentProperty.ComponentUIFieldsFlags),
-                ComponentUIFlags.ScreenShowCreationInfo);
+            FlagUtility.IsFlagSet(_component.GetPropertyValueAsLong(ComponentProperty.Flags),
+                ComponentUIFlags.IsShowCreationInformation);
 
         public bool IsShowRealNameVsUserName =>
-            FlagUtility.IsFlagSet(_component.GetPropertyValueAsLong(ComponentProperty.ComponentUIFieldsFlags),
-                ComponentUIFlags.ScreenShowRealNameVsUserName);
+            FlagUtility.IsFlagSet(_component.GetPropertyValueAsLong(ComponentProperty.Flags),
+                ComponentUIFlags.IsShowRealNameVsUserName);
 
         public bool IsShowDocumentCount =>
-            FlagUtility.IsFlagSet(_component.GetPropertyValueAsLong(ComponentProperty.ComponentUIFieldsFlags),
-                ComponentUIFlags.ScreenShowDocumentCount);
+            FlagUtility.IsFlagSet(_component.GetPropertyValueAsLong(ComponentProperty.Flags),
+                ComponentUIFlags.IsShowDocumentCount);
 
         /// <summary>
         /// Only the default screen stores the upload permission; any other screen uses the default
@@ -133,7 +133,7 @@ namespace Meldanix.WorkView.Core.Solutions
             {
                 if (IsDefault)
                 {
-                    return FlagUtility.IsFlagSet(_component.GetPropertyValueAsLong(ComponentProperty.ComponentPermissionsFlags), ComponentPermissionFlags.ScreenAllowUpload);
+                    return FlagUtility.IsFlagSet(_component.GetPropertyValueAsLong(ComponentProperty.PermissionsFlags), ComponentPermissionFlags.AllowUpload);
                 }
 
                 IScreen defaultScreen = _componentService.GetDefaultScreenByClassID(_component.DataSourceName, ((IDataSourceContainer)this).DataSourceID);
@@ -143,52 +143,52 @@ namespace Meldanix.WorkView.Core.Solutions
         }
 
         public bool AllowGenerateEmail =>
-            FlagUtility.IsFlagSet(_component.GetPropertyValueAsLong(ComponentProperty.ComponentPermissionsFlags),
-                ComponentPermissionFlags.ScreenAllowSendAsEmail);
+            FlagUtility.IsFlagSet(_component.GetPropertyValueAsLong(ComponentProperty.PermissionsFlags),
+                ComponentPermissionFlags.AllowGenerateEmail);
 
         public bool AllowGenerateHyperLink =>
-            FlagUtility.IsFlagSet(_component.GetPropertyValueAsLong(ComponentProperty.ComponentPermissionsFlags),
-                ComponentPermissionFlags.ScreenAllowSendAsLink);
+            FlagUtility.IsFlagSet(_component.GetPropertyValueAsLong(ComponentProperty.PermissionsFlags),
+                ComponentPermissionFlags.AllowGenerateHyperLink);
 
         /// <summary>
         /// The flag is inverted, so print is allowed only when the ScreenAllowPrint bit is clear.
         /// </summary>
         public bool AllowGeneratePrint =>
-            !FlagUtility.IsFlagSet(_component.GetPropertyValueAsLong(ComponentProperty.ComponentPermissionsFlags),
-                ComponentPermissionFlags.ScreenAllowPrint);
+            !FlagUtility.IsFlagSet(_component.GetPropertyValueAsLong(ComponentProperty.PermissionsFlags),
+                ComponentPermissionFlags.DisableScreenPrint);
 
         /// <summary>
         /// The Show* properties read Hide* bits, so each is true when its bit is clear.
         /// </summary>
         public bool ShowNotificationOptions =>
-            !FlagUtility.IsFlagSet(_component.GetPropertyValueAsLong(ComponentProperty.ComponentUIFieldsFlags),
-                ComponentUIFlags.ScreenHideNotificationOptions);
+            !FlagUtility.IsFlagSet(_component.GetPropertyValueAsLong(ComponentProperty.Flags),
+                ComponentUIFlags.HideNotificationOptions);
 
         public bool ShowDocumentsButton =>
-            !FlagUtility.IsFlagSet(_component.GetPropertyValueAsLong(ComponentProperty.ComponentUIFieldsFlags),
-                ComponentUIFlags.ScreenHideDocumentsButton);
+            !FlagUtility.IsFlagSet(_component.GetPropertyValueAsLong(ComponentProperty.Flags),
+                ComponentUIFlags.HideDocumentButton);
 
         public bool ShowFormsButton =>
-            !FlagUtility.IsFlagSet(_component.GetPropertyValueAsLong(ComponentProperty.ComponentUIFieldsFlags),
-                ComponentUIFlags.ScreenHideFormsButton);
+            !FlagUtility.IsFlagSet(_component.GetPropertyValueAsLong(ComponentProperty.Flags),
+                ComponentUIFlags.HideFormsButton);
 
         public bool ShowComposeButton =>
-            !FlagUtility.IsFlagSet(_component.GetPropertyValueAsLong(ComponentProperty.ComponentUIFieldsFlags),
-                ComponentUIFlags.ScreenHideComposeButton);
+            !FlagUtility.IsFlagSet(_component.GetPropertyValueAsLong(ComponentProperty.Flags),
+                ComponentUIFlags.HideComposeButton);
 
         public bool ShowDiscussionOptions =>
-            !FlagUtility.IsFlagSet(_component.GetPropertyValueAsLong(ComponentProperty.ComponentUIFieldsFlags),
-                ComponentUIFlags.ScreenHideDiscussionOptions);
+            !FlagUtility.IsFlagSet(_component.GetPropertyValueAsLong(ComponentProperty.Flags),
+                ComponentUIFlags.HideDiscussionOptions);
 
         public bool ShowRibbon =>
-            !FlagUtility.IsFlagSet(_component.GetPropertyValueAsLong(ComponentProperty.ComponentUIFieldsFlags),
-                ComponentUIFlags.ScreenHideRibbon);
+            !FlagUtility.IsFlagSet(_component.GetPropertyValueAsLong(ComponentProperty.Flags),
+                ComponentUIFlags.HideRibbon);
 
-        public bool IsDefault => FlagUtility.IsFlagSet(Behaviors, ComponentScreenBehaviors.DefaultScreen);
+        public bool IsDefault => FlagUtility.IsFlagSet(Behaviors, ComponentScreenBehaviors.Default);
 
         public bool HasTemplate => !IsDefault;
 
-        string IStyledComponent.CSSClass => _component.GetPropertyValueAsString(ComponentProperty.CssClass);
+        string IStyledComponent.CSSClass => _component.GetPropertyValueAsString(ComponentProperty.CSSClass);
 
         /// <summary>
         /// ToDictionary throws on duplicate style names; a null Styles list yields null rather than

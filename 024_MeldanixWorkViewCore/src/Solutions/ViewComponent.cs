@@ -43,9 +43,9 @@ namespace Meldanix.WorkView.Core.Solutions
 
         long IComponent.Sequence => _component.Sequence;
 
-        Guid IComponent.ComponentUUID => Guid.Parse(_component.GetPropertyValueAsString(ComponentProperty.UniqueId));
+        Guid IComponent.ComponentUUID => Guid.Parse(_component.GetPropertyValueAsString(ComponentProperty.Guid));
 
-        public string DisplayName => _component.GetPropertyValueAsString(ComponentProperty.Name);
+        public string DisplayName => _component.GetPropertyValueAsString(ComponentProperty.DisplayName);
 
         public string DisplayNameLocalized
         {
@@ -71,9 +71,9 @@ namespace Meldanix.WorkView.Core.Solutions
         public EditorVersion EditorVersion => (EditorVersion)_component.GetPropertyValueAsLong(ComponentProperty.EditorVersion);
 
         ComponentDataSourceType IDataSourceContainer.DataSourceType =>
-            (ComponentDataSourceType)_component.GetPropertyValueAsLong(ComponentProperty.ClassDefinitionType);
+            (ComponentDataSourceType)_component.GetPropertyValueAsLong(ComponentProperty.DataSourceType);
 
-        long IDataSourceContainer.DataSourceID => _component.GetPropertyValueAsLong(ComponentProperty.ClassDefinitionId);
+        long IDataSourceContainer.DataSourceID => _component.GetPropertyValueAsLong(ComponentProperty.DataSourceID);
 
         /// <summary>
         /// Views always expect a template. A missing or malformed ID is logged and gives the error
@@ -83,7 +83,7 @@ namespace Meldanix.WorkView.Core.Solutions
         {
             get
             {
-                string templateUUID = _component.GetPropertyValueAsString(ComponentProperty.TemplateUniqueId);
+                string templateUUID = _component.GetPropertyValueAsString(ComponentProperty.ContentTemplate);
                 Guid templateGuid = default(Guid);
 
                 if (StringUtils.IsNullOrEmpty(templateUUID) || !Guid.TryParse(templateUUID, out templateGuid))
@@ -105,7 +105,7 @@ namespace Meldanix.WorkView.Core.Solutions
 
         public long RedirectedFromId => 0;
 
-        string IStyledComponent.CSSClass => _component.GetPropertyValueAsString(ComponentProperty.CssClass);
+        string IStyledComponent.CSSClass => _component.GetPropertyValueAsString(ComponentProperty.CSSClass);
 
         IReadOnlyDictionary<string, string> IStyledComponent.Styles => _component.Styles?.ToDictionary(o=>o.Name, o=>o.Value);
 

@@ -83,7 +83,7 @@ namespace Meldanix.WorkView.Core.Doctor.DataObjectUpdater
 					}
 				}
 
-				if (needsUpdate && mode == WorkViewDoctorMode.Perform)
+				if (needsUpdate && mode == WorkViewDoctorMode.SaveChanges)
 				{
 					string performActionMethod;
 					if (updateType == WVDoctorDataObjectUpdateType.Delete)

@@ -31,7 +31,7 @@ namespace Meldanix.WorkView.Core.Doctor.Maintenance
 
     public Task RunAsync(IProgress<WVDoctorProgressInfo> progress, WVResultsLog log, WorkViewDoctorMode mode, CancellationToken cancellation)
     {
-      var repair = mode == WorkViewDoctorMode.RepairAll;
+      var repair = mode == WorkViewDoctorMode.SaveChanges;
       var allModifiedLogInfos = new List<Tuple<IClass, WVResultsLogItem>>();
 
       var attributeIdsToClear = new List<long>();
@@ -51,7 +51,7 @@ namespace Meldanix.WorkView.Core.Doctor.Maintenance
           }
 
           var logKeyGet = repair ? "STR_WV_DOC_ATTR_REL_CLASS_CLEARED" : "STR_WV_DOC_ATTR_REL_CLASS_SET";
-          var logInfo = new WVResultsLogItem(Strings.GetString(logKeyGet, attribute.Name, attribute.ID), WVLogIconType.Correct16);
+          var logInfo = new WVResultsLogItem(Strings.GetString(logKeyGet, attribute.Name, attribute.ID), WVLogIconType.Information);
           allModifiedLogInfos.Add(Tuple.Create(attribute.Class, logInfo));
         }
 

@@ -171,7 +171,7 @@ namespace Meldanix.WorkView.Core.Doctor.Maintenance
 			// are logged as skipped and left untouched.
 			if (DatabasePropertiesCache.GetDatabaseProvider(_session.DataSourceName) != DatabaseProvider.Oracle)
 			{
-				topLevelLogItem.Children.Add(new WVResultsLogItem(Strings.GetString("STR_WV_DOC_ORACLE_TEST_SKIP"), WVLogIconType.SuccessIcon));
+				topLevelLogItem.Children.Add(new WVResultsLogItem(Strings.GetString("STR_WV_DOC_ORACLE_TEST_SKIP"), WVLogIconType.Information));
 				log.Items.Add(topLevelLogItem);
 				return Task.CompletedTask;
 			}
@@ -189,7 +189,7 @@ namespace Meldanix.WorkView.Core.Doctor.Maintenance
 
 			filterExternalClassIds(_dop, externalClassIdList.Select(i => i.classid), filteredExternalClassIdList, cancellation);
 
-			var isRepairMode = mode == WorkViewDoctorMode.Repair ? true : false;
+			var isRepairMode = mode == WorkViewDoctorMode.SaveChanges ? true : false;
 			// This value scales with the number of classes rather than staying between 0 and 100.
 			// For example, 8 classes give 200.
 			WriteProgressToClient(progress, Strings.GetString("STR_WV_DOC_FINDING_ATTRIBUTES_ELLIPSIS"), filteredExternalClassIdList.Count * 100 / 4);
@@ -211,7 +211,7 @@ namespace Meldanix.WorkView.Core.Doctor.Maintenance
 					// A failure while scanning a class is logged, the partial log is attached, and
 					// the exception is rethrown, which ends the run.
 					topLevelLogItem.Children.Add(new WVResultsLogItem(Strings.GetString("STR_WV_DOC_ORACLE_PROCESS_FAIL", externalClassIdList.Where(a => a.classid == eid)
-																																			  .Select(i => i.classname).FirstOrDefault(), eid), WVLogIconType.ErrorIcon));
+																																			  .Select(i => i.classname).FirstOrDefault(), eid), WVLogIconType.Error));
 					log.Items.Add(topLevelLogItem);
 					throw;
 				}
@@ -224,7 +224,7 @@ namespace Meldanix.WorkView.Core.Doctor.Maintenance
 					if (!isRepairMode)
 					{
 						topLevelLogItem.Children.Add(new WVResultsLogItem(Strings.GetString("STR_WV_DOC_ORACLE_ISSUE_FOUND", externalClassIdList.Where(a => a.classid == eid)
-																																				 .Select(i => i.classname).FirstOrDefault(), eid), WVLogIconType.WarningIcon));
+																																				 .Select(i => i.classname).FirstOrDefault(), eid), WVLogIconType.Warning));
 					}
 					else
 					{
@@ -234,11 +234,11 @@ namespace Meldanix.WorkView.Core.Doctor.Maintenance
 
 						if (updateRmTableReferencesInTransaction(eid, _dop, checkListForDuplicates, dboListTarget))
 						{
-							topLevelLogItem.Children.Add(new WVResultsLogItem(Strings.GetString("STR_WV_DOC_ORACLE_ISSUE_FIXED", externalClassIdList.Where(a => a.classid == eid).Select(i => i.classname).FirstOrDefault(), eid), WVLogIconType.SuccessIcon));
+							topLevelLogItem.Children.Add(new WVResultsLogItem(Strings.GetString("STR_WV_DOC_ORACLE_ISSUE_FIXED", externalClassIdList.Where(a => a.classid == eid).Select(i => i.classname).FirstOrDefault(), eid), WVLogIconType.Information));
 						}
 						else
 						{
-							topLevelLogItem.Children.Add(new WVResultsLogItem(Strings.GetString("STR_WV_DOC_ORACLE_PROCESS_FAIL", externalClassIdList.Where(a => a.classid == eid).Select(i => i.classname).FirstOrDefault(), eid), WVLogIconType.ErrorIcon));
+							topLevelLogItem.Children.Add(new WVResultsLogItem(Strings.GetString("STR_WV_DOC_ORACLE_PROCESS_FAIL", externalClassIdList.Where(a => a.classid == eid).Select(i => i.classname).FirstOrDefault(), eid), WVLogIconType.Error));
 						}
 					}
 

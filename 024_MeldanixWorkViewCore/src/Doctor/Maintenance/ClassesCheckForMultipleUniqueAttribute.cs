@@ -38,7 +38,7 @@ namespace Meldanix.WorkView.Core.Doctor.Maintenance
         public Task RunAsync(IProgress<WVDoctorProgressInfo> progress, WVResultsLog log, WorkViewDoctorMode mode, CancellationToken ct = default)
         {
             ((IProviderBase)_attributeProvider).ClearCache(_session.DataSourceName);
-            bool performChanges = mode == WorkViewDoctorMode.Perform;
+            bool performChanges = mode == WorkViewDoctorMode.SaveChanges;
 
             List<Tuple<IClass, WVResultsLogItem>> flaggedClasses = new List<Tuple<IClass, WVResultsLogItem>>();
             // A float counter keeps the division fractional; with an int, i / Count would truncate

@@ -108,7 +108,7 @@ namespace Meldanix.WorkView.Core.Doctor.Maintenance
             long newDatasetId, WorkViewDoctorMode mode, WVResultsLogItem parentLogItem
         )
         {
-            if (mode == WorkViewDoctorMode.Perform)
+            if (mode == WorkViewDoctorMode.SaveChanges)
             {
                 var newDatasetIsZero = newDatasetId == 0;
                 var valueListIdProp = component.Properties
@@ -165,13 +165,13 @@ namespace Meldanix.WorkView.Core.Doctor.Maintenance
                 }
                 parentLogItem.Children.Add(
                     new WVResultsLogItem(Strings.GetString("STR_WV_COMPONENT_FIELD_DATASET_SOURCE_PERFORM",
-                        component.ID), WVLogIconType.Updated));
+                        component.ID), WVLogIconType.Information));
             }
             else
             {
                 parentLogItem.Children.Add(new WVResultsLogItem(
                     Strings.GetString("STR_WV_COMPONENT_FIELD_DATASET_SOURCE_ANALYZE", component.ID),
-                    WVLogIconType.Updated));
+                    WVLogIconType.Information));
             }
         }
     }

@@ -31,7 +31,7 @@ namespace Meldanix.WorkView.Core.Doctor.Maintenance
 
         public Task RunAsync(IProgress<WVDoctorProgressInfo> progress, WVResultsLog log, WorkViewDoctorMode mode, CancellationToken cancellation)
         {
-            bool performChanges = mode == WorkViewDoctorMode.Perform;
+            bool performChanges = mode == WorkViewDoctorMode.SaveChanges;
 
             var flaggedClasses = new List<WVResultsLogItem>();
 

@@ -98,7 +98,7 @@ namespace Meldanix.WorkView.Core.Doctor.Maintenance
                         if (accessRightForScreenForUG != pair.Value)
                         {
                             hasMissingScreenRights = true;
-                            if (mode == WorkViewDoctorMode.Perform)
+                            if (mode == WorkViewDoctorMode.SaveChanges)
                             {
                                 // Existing screen objects for the group are deleted before the
                                 // class's right is created, so the group ends with exactly one
@@ -108,34 +108,34 @@ namespace Meldanix.WorkView.Core.Doctor.Maintenance
                                 logItem.Children.Add(new WVResultsLogItem(
                                     Strings.GetString("STR_WV_FIX_SCREEN_RIGHTS_MISMATCH_PERFORM", classId,
                                         screenId, userGroupNum),
-                                    WVLogIconType.Updated));
+                                    WVLogIconType.Information));
                             }
                             else
                             {
                                 logItem.Children.Add(new WVResultsLogItem(
                                     Strings.GetString("STR_WV_FIX_SCREEN_RIGHTS_MISMATCH_ANALYZE", classId,
                                         screenId, userGroupNum),
-                                    WVLogIconType.Updated));
+                                    WVLogIconType.Information));
                             }
                         }
                     }
                     else
                     {
                         hasMissingScreenRights = true;
-                        if (mode == WorkViewDoctorMode.Perform)
+                        if (mode == WorkViewDoctorMode.SaveChanges)
                         {
                             _userSecurityService.Create(_session.DataSourceName, ObjectType.ApplicationScreen, screenId, userGroupNum, pair.Value);
                             logItem.Children.Add(new WVResultsLogItem(
                                 Strings.GetString("STR_WV_FIX_SCREEN_RIGHTS_MISSING_PERFORM", classId, screenId,
                                     userGroupNum),
-                                WVLogIconType.Updated));
+                                WVLogIconType.Information));
                         }
                         else
                         {
                             logItem.Children.Add(new WVResultsLogItem(
                                 Strings.GetString("STR_WV_FIX_SCREEN_RIGHTS_MISSING_ANALYZE", classId, screenId,
                                     userGroupNum),
-                                WVLogIconType.Updated));
+                                WVLogIconType.Information));
                         }
                     }
                 }

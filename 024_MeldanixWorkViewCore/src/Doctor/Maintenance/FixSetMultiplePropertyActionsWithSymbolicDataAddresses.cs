@@ -54,7 +54,7 @@ namespace Meldanix.WorkView.Core.Doctor.Maintenance
 			log.Items.Add(overall);
 			WVResultsLogItem actionsLog = null;
 
-			bool performFix = (mode == WorkViewDoctorMode.Perform);
+			bool performFix = (mode == WorkViewDoctorMode.SaveChanges);
 			bool isFirstChange = true;
 
 			GenericDataAccess gda = new GenericDataAccess(_session.DataSourceName);
@@ -144,7 +144,7 @@ namespace Meldanix.WorkView.Core.Doctor.Maintenance
 										// addresses were found, not how many were converted.
 										propFixCount++;
 
-										WVResultsLogItem actionLog = new WVResultsLogItem( Strings.GetString("STR_WV_PROPITEMTOFIX_INFO", dataAddress, wvClass.Name, propName), WVLogIconType.Test);
+										WVResultsLogItem actionLog = new WVResultsLogItem( Strings.GetString("STR_WV_PROPITEMTOFIX_INFO", dataAddress, wvClass.Name, propName), WVLogIconType.Information);
 										actionsLog.Children.Add(actionLog);
 
 										if (performFix)

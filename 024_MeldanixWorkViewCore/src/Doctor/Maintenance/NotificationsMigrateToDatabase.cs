@@ -57,7 +57,7 @@ namespace Meldanix.WorkView.Core.Doctor.Maintenance
 
 		public async Task RunAsync(IProgress<WVDoctorProgressInfo> progress, WVResultsLog log, WorkViewDoctorMode mode, CancellationToken cancellation)
 		{
-			WVResultsLogItem currentTestLog = new WVResultsLogItem(Strings.GetString("STR_RC_WVD_NOTIFI_DB_TEST"), WVLogIconType.Test);
+			WVResultsLogItem currentTestLog = new WVResultsLogItem(Strings.GetString("STR_RC_WVD_NOTIFI_DB_TEST"), WVLogIconType.Information);
 			log.Items.Add(currentTestLog);
 			// The work runs on a thread-pool thread. Progress is reported only at the start (0)
 			// and at the end (100).
@@ -65,7 +65,7 @@ namespace Meldanix.WorkView.Core.Doctor.Maintenance
 				{
 					WriteProgressToClient(progress, Strings.GetString("STR_RC_WVD_NOTIFI_DB_BEGIN"),
 					                      _currentProgress);
-					if (mode == WorkViewDoctorMode.Analyze)
+					if (mode == WorkViewDoctorMode.CheckOnly)
 					{
 						// This replaces the item added to the log above, so the children added
 						// below attach to an item that is never put into the log.
@@ -109,11 +109,11 @@ namespace Meldanix.WorkView.Core.Doctor.Maintenance
 							{
 								currentTestLog.Children.Add(new WVResultsLogItem(Strings.GetString("STR_WV_VU_READ_ERROR",
 								                                                                    FilePath),
-								                                                 WVLogIconType.Exception));
+								                                                 WVLogIconType.Error));
 								continue;
 							}
 							// Create a resource and link it to the file
-							if (mode == WorkViewDoctorMode.Perform)
+							if (mode == WorkViewDoctorMode.SaveChanges)
 							{
 								IResource resource = ResourceService.CreateFromExisting(_session.DataSourceName,
 								                                                        notification.Name, "text",

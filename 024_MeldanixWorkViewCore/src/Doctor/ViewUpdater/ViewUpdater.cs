@@ -112,7 +112,7 @@ namespace Meldanix.WorkView.Core.Doctor.ViewUpdater
 
 			// The closing message depends only on the mode and is always added, whatever the
 			// earlier stages returned.
-			if (mode == WorkViewDoctorMode.Analyze)
+			if (mode == WorkViewDoctorMode.CheckOnly)
 			{
 				log.Items.Add(new WVResultsLogItem(this.Strings.GetString("STR_RC_WV_VU_ANALYZE")));
 			}
@@ -200,7 +200,7 @@ namespace Meldanix.WorkView.Core.Doctor.ViewUpdater
 			        }
 			        else
 			        {
-			            var viewLog = new WVResultsLogItem(v2View.DisplayName, WVLogIconType.ViewFromDatabase);
+			            var viewLog = new WVResultsLogItem(v2View.DisplayName, WVLogIconType.View);
 			            var warningString = Strings.GetString("STR_RC_WV_VU_VIEW_SKIPPED_DUP_SCREEN", v2View.Name, v2View.ID, v2View.ScreenID, v2View.DataSourceID);
 
 			            ErrorViewerWriter.WriteMessage(warningString);
@@ -232,7 +232,7 @@ namespace Meldanix.WorkView.Core.Doctor.ViewUpdater
 				this.WriteProgressToClient(progress, Strings.GetString("STR_WV_VU_CHECK_VIEW", view.DisplayName, view.ID),
 					this.currentProgress);
 
-				var viewLog = new WVResultsLogItem(view.DisplayName, WVLogIconType.ViewFromDatabase);
+				var viewLog = new WVResultsLogItem(view.DisplayName, WVLogIconType.View);
 
 				if (await processV2ViewAsync(view, viewToTemplateKeys, mode, viewLog))
 				{
@@ -263,7 +263,7 @@ namespace Meldanix.WorkView.Core.Doctor.ViewUpdater
 				this.WriteProgressToClient(progress, Strings.GetString("STR_WV_VU_CHECK_VIEW", view.DisplayName, view.ID),
 					this.currentProgress);
 
-				var viewLog = new WVResultsLogItem(view.DisplayName, WVLogIconType.ViewFromDatabase);
+				var viewLog = new WVResultsLogItem(view.DisplayName, WVLogIconType.View);
 
 				if (await processV2RedirectedViewAsync(view, viewToTemplateKeys, mode, viewLog))
 				{
@@ -315,7 +315,7 @@ namespace Meldanix.WorkView.Core.Doctor.ViewUpdater
 				if (viewClass != null)
 				{
 					var viewLog =
-						new WVResultsLogItem(view.GetPropertyValueAsString(ComponentProperty.Name), WVLogIconType.ViewFromDatabase);
+						new WVResultsLogItem(view.GetPropertyValueAsString(ComponentProperty.Name), WVLogIconType.View);
 
 				if (await processV3ViewAsync(view, viewToTemplateKeys, mode, viewLog))
 					{
@@ -357,7 +357,7 @@ namespace Meldanix.WorkView.Core.Doctor.ViewUpdater
 				processedItemsCount++;
 			}
 
-		    var resultStr = (mode == WorkViewDoctorMode.Analyze) ? "STR_WV_VU_VIEWS_CHECK" : "STR_WV_VU_VIEWS_SAVE";
+		    var resultStr = (mode == WorkViewDoctorMode.CheckOnly) ? "STR_WV_VU_VIEWS_CHECK" : "STR_WV_VU_VIEWS_SAVE";
             // All entries collected from every list are grouped here into a single result node, in
             // the order they were queued.
             var resultLog = buildLog(this.Strings.GetString(resultStr), logItemsToAdd);
@@ -458,24 +458,24 @@ namespace Meldanix.WorkView.Core.Doctor.ViewUpdater
 
                     if (modiferSource == LastModifiedResourceType.Database)
                     {
-                        viewLog.Children.Add(new WVResultsLogItem(Strings.GetString("STR_WV_VU_DATABASEHTMLNEWER"), WVLogIconType.Info));
+                        viewLog.Children.Add(new WVResultsLogItem(Strings.GetString("STR_WV_VU_DATABASEHTMLNEWER"), WVLogIconType.Information));
                         isChanged = true;
                     }
                     else if (modiferSource == LastModifiedResourceType.File)
                     {
-                        viewLog.Children.Add(new WVResultsLogItem(Strings.GetString("STR_WV_VU_FILEHTMLNEWER"), WVLogIconType.Info));
+                        viewLog.Children.Add(new WVResultsLogItem(Strings.GetString("STR_WV_VU_FILEHTMLNEWER"), WVLogIconType.Information));
                         isChanged = true;
                     }
                 }
                 else if (StringUtils.IsNullOrEmpty(outerHtml))
                 {
-                    viewLog.Children.Add(new WVResultsLogItem(Strings.GetString("STR_WV_VU_CANNOT_ACCESS_VIEW"), WVLogIconType.Failure));
+                    viewLog.Children.Add(new WVResultsLogItem(Strings.GetString("STR_WV_VU_CANNOT_ACCESS_VIEW"), WVLogIconType.Error));
                     return false;
                 }
             }
             catch
             {
-                viewLog.Children.Add(new WVResultsLogItem(Strings.GetString("STR_WV_VU_CANNOT_ACCESS_VIEW"), WVLogIconType.Failure));
+                viewLog.Children.Add(new WVResultsLogItem(Strings.GetString("STR_WV_VU_CANNOT_ACCESS_VIEW"), WVLogIconType.Error));
                 return false;
             }
 
@@ -566,7 +566,7 @@ namespace Meldanix.WorkView.Core.Doctor.ViewUpdater
 
             // Changes are written to the resource only in Update mode. In Analyze mode the
             // sub-tests still run and log their findings, but the edited document is discarded.
-            if (mode == WorkViewDoctorMode.Update && isChanged)
+            if (mode == WorkViewDoctorMode.SaveChanges && isChanged)
             {
                 var htmlResource = view.StyleSheetResource;
                 // The saved markup is the whole document after every sub-test has run, not only
@@ -646,7 +646,7 @@ namespace Meldanix.WorkView.Core.Doctor.ViewUpdater
 
 			WVResultsLogItem resourceLog;
 
-			if (mode == WorkViewDoctorMode.Analyze)
+			if (mode == WorkViewDoctorMode.CheckOnly)
 			{
 			    resourceLog = new WVResultsLogItem(Strings.GetString("STR_WV_VU_ADDIT_RES_CHECK"));
 			}
@@ -677,7 +677,7 @@ namespace Meldanix.WorkView.Core.Doctor.ViewUpdater
 			WVResultsLogItem componentsLog;
 			WVResultsLogItem behaviorLog;
 
-			if (mode == WorkViewDoctorMode.Analyze)
+			if (mode == WorkViewDoctorMode.CheckOnly)
 			{
 				componentsLog = new WVResultsLogItem(Strings.GetString("STR_WV_VU_COMPONENT_AUDIT"));
 				behaviorLog = new WVResultsLogItem(Strings.GetString("STR_WV_VU_DATAPRESENTER_BEHAVIORS_ADDIT"));
@@ -708,7 +708,7 @@ namespace Meldanix.WorkView.Core.Doctor.ViewUpdater
 			// is never shown empty.
 			if (!successfulUpdate)
 			{
-				behaviorLog.Children.Add(new WVResultsLogItem(Strings.GetString("STR_RC_NONE"), WVLogIconType.Info));
+				behaviorLog.Children.Add(new WVResultsLogItem(Strings.GetString("STR_RC_NONE"), WVLogIconType.Information));
 			}
 
 			componentsLog.Children.Add(behaviorLog);
@@ -723,7 +723,7 @@ namespace Meldanix.WorkView.Core.Doctor.ViewUpdater
 
 		    WVResultsLogItem resourceLog;
 
-			if (mode == WorkViewDoctorMode.Analyze)
+			if (mode == WorkViewDoctorMode.CheckOnly)
 			{
 			    resourceLog = new WVResultsLogItem(Strings.GetString("STR_WV_VU_TEMPLATE_RES_CHECK"));
 			 }

@@ -18,7 +18,7 @@ namespace Meldanix.WorkView.Core.Solutions.TemplateComponents
 			_localizedConfigItemProvider = localizedConfigItemProvider;
 		}
 
-		public string DisplayName => _component.GetPropertyValueAsString(ComponentProperty.Name);
+		public string DisplayName => _component.GetPropertyValueAsString(ComponentProperty.DisplayName);
 
 		string IButton.DisplayNameLocalized
 		{

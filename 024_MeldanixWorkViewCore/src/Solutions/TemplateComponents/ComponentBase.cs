@@ -36,7 +36,7 @@ namespace Meldanix.WorkView.Core.Solutions.TemplateComponents
 		/// <summary>
 		/// Guid.Parse throws if the stored UUID property is not a valid GUID string.
 		/// </summary>
-		Guid IComponent.ComponentUUID => Guid.Parse(this._component.GetPropertyValueAsString(ComponentProperty.UUID));
+		Guid IComponent.ComponentUUID => Guid.Parse(this._component.GetPropertyValueAsString(ComponentProperty.Guid));
 
 		public string CSSClass => _component.GetPropertyValueAsString(ComponentProperty.CSSClass);
 		/// <summary>

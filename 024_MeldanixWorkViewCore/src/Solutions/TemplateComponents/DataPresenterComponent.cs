@@ -18,7 +18,7 @@ namespace Meldanix.WorkView.Core.Solutions.TemplateComponents
 			_localizedConfigItemProvider = localizedConfigItemProvider;
 		}
 
-		public string DisplayName => _component.GetPropertyValueAsString(ComponentProperty.Name);
+		public string DisplayName => _component.GetPropertyValueAsString(ComponentProperty.DisplayName);
 
 		string IDataPresenter.DisplayNameLocalized
 		{
@@ -52,7 +52,7 @@ namespace Meldanix.WorkView.Core.Solutions.TemplateComponents
 		/// UI flags control display and loading defaults and are independent of the permission
 		/// flags below.
 		/// </summary>
-		bool IDataPresenter.IsRowNumbersVisible => _component.GetComponentUIFlagIsSet(ComponentUIFlags.ShowRowNumbers);
+		bool IDataPresenter.IsRowNumbersVisible => _component.GetComponentUIFlagIsSet(ComponentUIFlags.IsRowNumbersVisible);
 		bool IDataPresenter.IsConstrainedToParent => _component.GetComponentUIFlagIsSet(ComponentUIFlags.IsConstrainedToParent);
 		bool IDataPresenter.IsDataLoadedByDefault => _component.GetComponentUIFlagIsSet(ComponentUIFlags.IsDataLoadedByDefault);
 		bool IDataPresenter.IsEditOnByDefault => _component.GetComponentUIFlagIsSet(ComponentUIFlags.IsEditOnByDefault);
@@ -75,7 +75,7 @@ namespace Meldanix.WorkView.Core.Solutions.TemplateComponents
 		/// <summary>
 		/// Reads the flag named AllowAllowFiltering; the property name differs from the flag name.
 		/// </summary>
-		bool IDataPresenter.AllowFiltering => _component.GetComponentPermissionFlagIsSet(ComponentPermissionFlags.AllowAllowFiltering);
+		bool IDataPresenter.AllowFiltering => _component.GetComponentPermissionFlagIsSet(ComponentPermissionFlags.AllowFiltering);
 		bool IDataPresenter.AllowUserOverrides => _component.GetComponentPermissionFlagIsSet(ComponentPermissionFlags.AllowUserOverrides);
 		bool IDataPresenter.AllowRetrieveAll => _component.GetComponentPermissionFlagIsSet(ComponentPermissionFlags.AllowRetrieveAll);
 		bool IDataPresenter.AllowDetach => _component.GetComponentPermissionFlagIsSet(ComponentPermissionFlags.AllowDetach);
@@ -85,13 +85,13 @@ namespace Meldanix.WorkView.Core.Solutions.TemplateComponents
 		/// for same-class associations.
 		/// </summary>
 		bool IDataPresenter.IsSameClassAssociation => _component.GetComponentBehaviorsFlagIsSet(ComponentDataPresenterBehaviors.DisableChildObjectSelection);
-		string IDataPresenter.LinkedDataAddress => _component.GetPropertyValueAsString(ComponentProperty.LinkedDataAddress);
-		string IDataPresenter.SourceDataAddress => _component.GetPropertyValueAsString(ComponentProperty.SourceDataAddress);
-		bool IResizable.AllowResizing => _component.GetComponentPermissionFlagIsSet(ComponentPermissionFlags.AllowResizing);
+		string IDataPresenter.LinkedDataAddress => _component.GetPropertyValueAsString(ComponentProperty.LinkedDottedAddress);
+		string IDataPresenter.SourceDataAddress => _component.GetPropertyValueAsString(ComponentProperty.SourceDottedAddress);
+		bool IResizable.AllowResizing => _component.GetComponentPermissionFlagIsSet(ComponentPermissionFlags.AllowResize);
 		/// <summary>
 		/// Raw behaviour flags value, returned alongside the single-flag reads above for callers
 		/// that need the whole bit set.
 		/// </summary>
-		long IDataPresenter.BehaviorFlags => _component.GetPropertyValueAsLong(ComponentProperty.BehaviorFlags);
+		long IDataPresenter.BehaviorFlags => _component.GetPropertyValueAsLong(ComponentProperty.Behaviors);
 	}
 }

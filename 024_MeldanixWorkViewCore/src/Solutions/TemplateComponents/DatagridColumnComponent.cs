@@ -24,12 +24,12 @@ namespace Meldanix.WorkView.Core.Solutions.TemplateComponents
 		/// These four read separate behaviour flags, so more than one can be set at once; nothing
 		/// here enforces a single input style.
 		/// </summary>
-		bool IDatagridColumnComponent.IsDropDown => _component.GetComponentBehaviorsFlagIsSet(ComponentFieldBehaviors.AllowDropdown);
-		bool IDatagridColumnComponent.IsLookup => _component.GetComponentBehaviorsFlagIsSet(ComponentFieldBehaviors.AllowLookup);
+		bool IDatagridColumnComponent.IsDropDown => _component.GetComponentBehaviorsFlagIsSet(ComponentFieldBehaviors.DropDown);
+		bool IDatagridColumnComponent.IsLookup => _component.GetComponentBehaviorsFlagIsSet(ComponentFieldBehaviors.Lookup);
 		bool IDatagridColumnComponent.IsAutoComplete => _component.GetComponentBehaviorsFlagIsSet(ComponentFieldBehaviors.AutoComplete);
-		bool IDatagridColumnComponent.IsRadioButtons => _component.GetComponentBehaviorsFlagIsSet(ComponentFieldBehaviors.RadioButton);
+		bool IDatagridColumnComponent.IsRadioButtons => _component.GetComponentBehaviorsFlagIsSet(ComponentFieldBehaviors.RadioButtons);
 		bool IDatagridColumnComponent.AllowCreate => _component.GetComponentPermissionFlagIsSet(ComponentPermissionFlags.AllowCreate);
-		bool IDatagridColumnComponent.IsMultiFieldAutoComplete => _component.GetComponentUIFlagIsSet(ComponentUIFlags.MultiFieldAutoCompleteLookup);
+		bool IDatagridColumnComponent.IsMultiFieldAutoComplete => _component.GetComponentUIFlagIsSet(ComponentUIFlags.IsMultiFieldAutoComplete);
 		bool IDatagridColumnComponent.IsReadOnly => _component.GetComponentUIFlagIsSet(ComponentUIFlags.IsReadOnly);
 		bool IDatagridColumnComponent.IsRequired => _component.GetComponentUIFlagIsSet(ComponentUIFlags.IsRequired);
 		ComponentDataSourceType IValueDataSourceContainer.ValueDataSourceType => (ComponentDataSourceType)_component.GetPropertyValueAsLong(ComponentProperty.ValueDataSourceType);

@@ -38,7 +38,7 @@ namespace Meldanix.WorkView.Core.Solutions.TemplateComponents
 
         #region IField Implementation
 
-        public string DisplayName => _component.GetPropertyValueAsString(ComponentProperty.linkName);
+        public string DisplayName => _component.GetPropertyValueAsString(ComponentProperty.DisplayName);
         string IField.DisplayNameLocalized
         {
             get
@@ -56,29 +56,29 @@ namespace Meldanix.WorkView.Core.Solutions.TemplateComponents
 
         string IField.HelpText => _component.GetHelpTextPropertyResolved();
         string IField.HelpTextLocalized => _component.GetHelpTextLocalizedPropertyResolved();
-        long IField.TabIndex => _component.GetPropertyValueAsLong(ComponentProperty.tabindex);
-        bool IField.IsReadOnly => _component.GetComponentUIFlagIsSet(ComponentUIFlags.readOnly);
-        bool IField.IsRequired => _component.GetComponentUIFlagIsSet(ComponentUIFlags.required);
-        bool IField.IsAutoDisplayInNewWindow => _component.GetComponentUIFlagIsSet(ComponentUIFlags.displayInNewWindow);
-        bool IField.IsMultiline => _component.GetComponentUIFlagIsSet(ComponentUIFlags.multiline);
-        bool IField.IsDisplayInNewWindowButtonVisible => _component.GetComponentUIFlagIsSet(ComponentUIFlags.displayInNewWindowButton);
-        bool IField.IsLabelVisible => _component.GetComponentUIFlagIsSet(ComponentUIFlags.labelVisible);
-        bool IField.IsPlaceholderVisible => _component.GetComponentUIFlagIsSet(ComponentUIFlags.placeholderVisible);
-        string IField.PlaceholderText => _component.GetPropertyValueAsString(ComponentProperty.placeholderText_Value);
-        bool IField.ShowOnlyConfiguredDatasetValues => _component.GetComponentUIFlagIsSet(ComponentUIFlags.showOnlyConfiguredDatasetValues);
-        bool IField.IsAutoCompleteOptionNoneVisible => _component.GetComponentUIFlagIsSet(ComponentUIFlags.autoCompleteOptionNoneVisible);
-        bool IField.IsAutoCompleteOptionOtherVisible => _component.GetComponentUIFlagIsSet(ComponentUIFlags.autoCompleteOptionOtherVisible);
-        bool IField.IsMultiFieldAutoComplete => _component.GetComponentUIFlagIsSet(ComponentUIFlags.multiFieldAutoComplete);
-        bool IField.AllowCreate => _component.GetComponentPermissionFlagIsSet(ComponentPermissionFlags.create);
-        bool IField.AllowAddExisting => _component.GetComponentPermissionFlagIsSet(ComponentPermissionFlags.addExisting);
-        bool IField.AllowDisplayInNewWindow => _component.GetComponentPermissionFlagIsSet(ComponentPermissionFlags.displayInNewWindow);
+        long IField.TabIndex => _component.GetPropertyValueAsLong(ComponentProperty.TabIndex);
+        bool IField.IsReadOnly => _component.GetComponentUIFlagIsSet(ComponentUIFlags.IsReadOnly);
+        bool IField.IsRequired => _component.GetComponentUIFlagIsSet(ComponentUIFlags.IsRequired);
+        bool IField.IsAutoDisplayInNewWindow => _component.GetComponentUIFlagIsSet(ComponentUIFlags.IsAutoDisplayInNewWindow);
+        bool IField.IsMultiline => _component.GetComponentUIFlagIsSet(ComponentUIFlags.IsMultiline);
+        bool IField.IsDisplayInNewWindowButtonVisible => _component.GetComponentUIFlagIsSet(ComponentUIFlags.IsShowDisplayInNewWindowButton);
+        bool IField.IsLabelVisible => _component.GetComponentUIFlagIsSet(ComponentUIFlags.IsLabelVisible);
+        bool IField.IsPlaceholderVisible => _component.GetComponentUIFlagIsSet(ComponentUIFlags.IsPlaceholderVisible);
+        string IField.PlaceholderText => _component.GetPropertyValueAsString(ComponentProperty.PlaceholderText);
+        bool IField.ShowOnlyConfiguredDatasetValues => _component.GetComponentUIFlagIsSet(ComponentUIFlags.ShowOnlyConfiguredDatasetValues);
+        bool IField.IsAutoCompleteOptionNoneVisible => _component.GetComponentUIFlagIsSet(ComponentUIFlags.IsAutoCompleteOptionNoneVisible);
+        bool IField.IsAutoCompleteOptionOtherVisible => _component.GetComponentUIFlagIsSet(ComponentUIFlags.IsAutoCompleteOptionOtherVisible);
+        bool IField.IsMultiFieldAutoComplete => _component.GetComponentUIFlagIsSet(ComponentUIFlags.IsMultiFieldAutoComplete);
+        bool IField.AllowCreate => _component.GetComponentPermissionFlagIsSet(ComponentPermissionFlags.AllowCreate);
+        bool IField.AllowAddExisting => _component.GetComponentPermissionFlagIsSet(ComponentPermissionFlags.AllowAddExisting);
+        bool IField.AllowDisplayInNewWindow => _component.GetComponentPermissionFlagIsSet(ComponentPermissionFlags.AllowDisplayInNewWindow);
 
         #endregion
 
         #region IAddressable Implementation
 
-        string IAddressable.DataAddress => _component.GetPropertyValueAsString(ComponentProperty.address);
-        bool IResizable.AllowResizing => _component.GetComponentPermissionFlagIsSet(ComponentPermissionFlags.autoResize);
+        string IAddressable.DataAddress => _component.GetPropertyValueAsString(ComponentProperty.DataAddress);
+        bool IResizable.AllowResizing => _component.GetComponentPermissionFlagIsSet(ComponentPermissionFlags.AllowResize);
 
         #endregion
 
@@ -89,10 +89,10 @@ namespace Meldanix.WorkView.Core.Solutions.TemplateComponents
         /// through unchecked.
         /// </summary>
         ComponentDataSourceType IDataSourceContainer.DataSourceType =>
-            (ComponentDataSourceType)_component.GetPropertyValueAsLong(ComponentProperty.dataSourceType);
+            (ComponentDataSourceType)_component.GetPropertyValueAsLong(ComponentProperty.DataSourceType);
 
         long IDataSourceContainer.DataSourceID =>
-            _component.GetPropertyValueAsLong(ComponentProperty.dataSourceID);
+            _component.GetPropertyValueAsLong(ComponentProperty.DataSourceID);
 
         #endregion
 
@@ -109,7 +109,7 @@ namespace Meldanix.WorkView.Core.Solutions.TemplateComponents
 
         #endregion
 
-        ComponentFieldBehaviors IField.Behaviors => (ComponentFieldBehaviors)_component.GetPropertyValueAsLong(ComponentProperty.behaviors);
+        ComponentFieldBehaviors IField.Behaviors => (ComponentFieldBehaviors)_component.GetPropertyValueAsLong(ComponentProperty.Behaviors);
 
         #region Private Helpers
 
@@ -138,7 +138,7 @@ namespace Meldanix.WorkView.Core.Solutions.TemplateComponents
                 // Reads the raw property list directly instead of going through
                 // GetPropertyValueAsString.
                 string myDataAddress = ((IPropertiedComponent)_component).Properties
-                    .FirstOrDefault(o => o.ComponentPropertyType == ComponentProperty.address)?.Value;
+                    .FirstOrDefault(o => o.ComponentPropertyType == ComponentProperty.DataAddress)?.Value;
 
                 if (!string.IsNullOrEmpty(myDataAddress))
                 {
@@ -164,14 +164,14 @@ namespace Meldanix.WorkView.Core.Solutions.TemplateComponents
             if (dataAddress.Count() == 1 && lastAttribute != null &&
                 lastAttribute.DataID > 0)
             {
-                result = ComponentDataSourceType.actionList;
+                result = ComponentDataSourceType.WVAction;
             }
             //else set to normal
             else
             {
                 result =
                     (ComponentDataSourceType)
-                    _component.GetPropertyValueAsLong(ComponentProperty.valueDataSourceType);
+                    _component.GetPropertyValueAsLong(ComponentProperty.ValueDataSourceType);
             }
 
             return result;
@@ -192,7 +192,7 @@ namespace Meldanix.WorkView.Core.Solutions.TemplateComponents
             }
             else
             {
-                result = _component.GetPropertyValueAsLong(ComponentProperty.valueDataSourceID);
+                result = _component.GetPropertyValueAsLong(ComponentProperty.ValueDataSourceID);
             }
 
             return result;

@@ -30,7 +30,7 @@ namespace Meldanix.WorkView.Core.Solutions.TemplateComponents
 
         #region IHyperlink Implementation
 
-        public string DisplayName => _component.GetPropertyValueAsString(ComponentProperty.linkName);
+        public string DisplayName => _component.GetPropertyValueAsString(ComponentProperty.DisplayName);
         string IHyperlink.DisplayNameLocalized
         {
             get
@@ -44,11 +44,11 @@ namespace Meldanix.WorkView.Core.Solutions.TemplateComponents
 
         string IHyperlink.HelpText => _component.GetHelpTextPropertyResolved();
         string IHyperlink.HelpTextLocalized => _component.GetHelpTextLocalizedPropertyResolved();
-        long IHyperlink.TabIndex => _component.GetPropertyValueAsLong(ComponentProperty.tabindex);
+        long IHyperlink.TabIndex => _component.GetPropertyValueAsLong(ComponentProperty.TabIndex);
         /// <summary>
         /// The stored flag disables encoding, so encoding is on unless the flag is set.
         /// </summary>
-        bool IUrlComponent.EnableUrlEncoding => !_component.GetComponentPermissionFlagIsSet(ComponentPermissionFlags.disableUrlEncoding);
+        bool IUrlComponent.EnableUrlEncoding => !_component.GetComponentPermissionFlagIsSet(ComponentPermissionFlags.DisableUrlEncoding);
         string IUrlComponent.Source
         {
             get
@@ -57,7 +57,7 @@ namespace Meldanix.WorkView.Core.Solutions.TemplateComponents
                 // uncached fetch on each read.
                 if (_sourceURL.IsNullOrEmpty())
                 {
-                    long resourceID = _component.GetPropertyValueAsLong(ComponentProperty.resourceID);
+                    long resourceID = _component.GetPropertyValueAsLong(ComponentProperty.ResourceID);
                     // A resource ID of 0 or less means none is configured, and the result stays
                     // null.
                     if (resourceID > 0)

@@ -27,7 +27,7 @@ namespace Meldanix.WorkView.Core.Solutions.TemplateComponents
             _resourceProvider = resourceProvider;
         }
 
-        public string DisplayName => _component.GetPropertyValueAsString(ComponentProperty.linkName);
+        public string DisplayName => _component.GetPropertyValueAsString(ComponentProperty.DisplayName);
         string IIFrame.DisplayNameLocalized
         {
             get
@@ -41,8 +41,8 @@ namespace Meldanix.WorkView.Core.Solutions.TemplateComponents
 
         string IIFrame.HelpText => _component.GetHelpTextPropertyResolved();
         string IIFrame.HelpTextLocalized => _component.GetHelpTextLocalizedPropertyResolved();
-        long IIFrame.TabIndex => _component.GetPropertyValueAsLong(ComponentProperty.tabindex);
-        bool IIFrame.IsLabelVisible => _component.GetComponentUIFlagIsSet(ComponentUIFlags.labelVisible);
+        long IIFrame.TabIndex => _component.GetPropertyValueAsLong(ComponentProperty.TabIndex);
+        bool IIFrame.IsLabelVisible => _component.GetComponentUIFlagIsSet(ComponentUIFlags.IsLabelVisible);
 
         string IUrlComponent.Source
         {
@@ -52,7 +52,7 @@ namespace Meldanix.WorkView.Core.Solutions.TemplateComponents
                 // lookup repeats on each read.
                 if (_sourceURL.IsNullOrEmpty())
                 {
-                    long resourceID = _component.GetPropertyValueAsLong(ComponentProperty.resourceID);
+                    long resourceID = _component.GetPropertyValueAsLong(ComponentProperty.ResourceID);
                     if (resourceID > 0)
                     {
                         IResource resource = _resourceProvider.FromIDNonCache(_component.DataSourceName, resourceID);
@@ -64,10 +64,10 @@ namespace Meldanix.WorkView.Core.Solutions.TemplateComponents
             }
         }
 
-        bool IIFrame.IsSeamless => _component.GetComponentUIFlagIsSet(ComponentUIFlags.seamless);
-        bool IIFrame.AllowRefresh => _component.GetComponentPermissionFlagIsSet(ComponentPermissionFlags.refresh);
-        bool IIFrame.AllowFullScreen => _component.GetComponentPermissionFlagIsSet(ComponentPermissionFlags.allowFullScreen);
-        bool IUrlComponent.EnableUrlEncoding => !_component.GetComponentPermissionFlagIsSet(ComponentPermissionFlags.disableUrlEncoding);
+        bool IIFrame.IsSeamless => _component.GetComponentUIFlagIsSet(ComponentUIFlags.IsIFrameSeamless);
+        bool IIFrame.AllowRefresh => _component.GetComponentPermissionFlagIsSet(ComponentPermissionFlags.AllowRefresh);
+        bool IIFrame.AllowFullScreen => _component.GetComponentPermissionFlagIsSet(ComponentPermissionFlags.AllowFullScreen);
+        bool IUrlComponent.EnableUrlEncoding => !_component.GetComponentPermissionFlagIsSet(ComponentPermissionFlags.DisableUrlEncoding);
         /// <summary>
         /// Builds the space-separated sandbox attribute from the permission flags; an empty result
         /// means no allow tokens at all.
@@ -77,17 +77,17 @@ namespace Meldanix.WorkView.Core.Solutions.TemplateComponents
             StringBuilder sb = new StringBuilder();
             // Tokens are appended in a fixed order, each followed by a space, for example
             // "allow-forms allow-scripts".
-            if (_component.GetComponentPermissionFlagIsSet(ComponentPermissionFlags.sandboxAllowForms))
+            if (_component.GetComponentPermissionFlagIsSet(ComponentPermissionFlags.AllowIFrameSandboxForms))
                 sb.Append("allow-forms").Append(' ');
-            if (_component.GetComponentPermissionFlagIsSet(ComponentPermissionFlags.sandboxAllowSameOrigin))
+            if (_component.GetComponentPermissionFlagIsSet(ComponentPermissionFlags.AllowIFrameSandboxSameOrigin))
                 sb.Append("allow-same-origin").Append(' ');
-            if (_component.GetComponentPermissionFlagIsSet(ComponentPermissionFlags.sandboxAllowScripts))
+            if (_component.GetComponentPermissionFlagIsSet(ComponentPermissionFlags.AllowIFrameSandboxScripts))
                 sb.Append("allow-scripts").Append(' ');
-            if (_component.GetComponentPermissionFlagIsSet(ComponentPermissionFlags.sandboxAllowTopNavigation))
+            if (_component.GetComponentPermissionFlagIsSet(ComponentPermissionFlags.AllowIFrameSandboxTopNavigation))
                 sb.Append("allow-top-navigation").Append(' ');
             // The last token gets no trailing space; TrimEnd removes the one left by an earlier
             // token when this flag is off.
-            if (_component.GetComponentPermissionFlagIsSet(ComponentPermissionFlags.sandboxAllowPresentation))
+            if (_component.GetComponentPermissionFlagIsSet(ComponentPermissionFlags.AllowIFrameSandboxPresentation))
                 sb.Append("allow-presentation");
 
             return sb.ToString().TrimEnd(new[] { ' ' });

@@ -21,7 +21,7 @@ namespace Meldanix.WorkView.Core.Solutions.TemplateComponents
 
         #region IImage Implementation
 
-        public string DisplayName => _component.GetPropertyValueAsString(ComponentProperty.linkName);
+        public string DisplayName => _component.GetPropertyValueAsString(ComponentProperty.DisplayName);
         string IImage.DisplayNameLocalized
         {
             get
@@ -40,7 +40,7 @@ namespace Meldanix.WorkView.Core.Solutions.TemplateComponents
         /// <summary>
         /// The ID is returned raw, with no check that it is positive or that the resource exists.
         /// </summary>
-        long IResourceContainer.ResourceID => _component.GetPropertyValueAsLong(ComponentProperty.resourceID);
+        long IResourceContainer.ResourceID => _component.GetPropertyValueAsLong(ComponentProperty.ResourceID);
 
         #endregion
 

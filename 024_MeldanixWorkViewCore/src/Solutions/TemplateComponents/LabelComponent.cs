@@ -20,7 +20,7 @@ namespace Meldanix.WorkView.Core.Solutions.TemplateComponents
 
         #region ILabel Implementation
 
-        public string DisplayName => _component.GetPropertyValueAsString(ComponentProperty.linkName);
+        public string DisplayName => _component.GetPropertyValueAsString(ComponentProperty.DisplayName);
         string ILabel.DisplayNameLocalized
         {
             get

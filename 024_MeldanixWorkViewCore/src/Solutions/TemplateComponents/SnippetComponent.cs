@@ -13,6 +13,6 @@ namespace Meldanix.WorkView.Core.Solutions.TemplateComponents
         {
         }
 
-        long IResourceContainer.ResourceID => _component.GetPropertyValueAsLong(ComponentProperty.resourceID);
+        long IResourceContainer.ResourceID => _component.GetPropertyValueAsLong(ComponentProperty.ResourceID);
     }
 }

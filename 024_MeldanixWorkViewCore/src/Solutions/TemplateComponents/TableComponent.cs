@@ -13,6 +13,6 @@ namespace Meldanix.WorkView.Core.Solutions.TemplateComponents
         /// <summary>
         /// The stored long is cast straight to the behaviour flags enum, and no value is checked.
         /// </summary>
-        ComponentTableBehaviors ITable.Behaviors => (ComponentTableBehaviors)_component.GetPropertyValueAsLong(ComponentProperty.behaviors);
+        ComponentTableBehaviors ITable.Behaviors => (ComponentTableBehaviors)_component.GetPropertyValueAsLong(ComponentProperty.Behaviors);
     }
 }

@@ -13,6 +13,6 @@ namespace Meldanix.WorkView.Core.Solutions.TemplateComponents
         /// <summary>
         /// Docking is fixed to the top and ignores any stored settings.
         /// </summary>
-        public ComponentDockingProperty DockingMode => ComponentDockingProperty.alignTop;
+        public ComponentDockingProperty DockingMode => ComponentDockingProperty.Top;
     }
 }

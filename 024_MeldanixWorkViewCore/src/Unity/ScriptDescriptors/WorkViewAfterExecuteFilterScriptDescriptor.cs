@@ -89,7 +89,7 @@ namespace Meldanix.WorkView.Core.Unity.ScriptDescriptors
         /// Constructor for the WorkViewAfterExecuteFilterScriptDescriptor
         /// </summary>
         /// <param name="session">This is the current session</param>
-        public WorkViewAfterExecuteFilterScriptDescriptor(ISession session, ILegacyWorkView legacyWorkView) : base(session)
+        public WorkViewAfterExecuteFilterScriptDescriptor(ISession session, ILegacyWorkView legacyWorkView) : base((Meldanix.Core.Session)session)
         {
             // The collaborator is stored without a null check; a null here fails only later, in
             // GetParameters or SetResults.

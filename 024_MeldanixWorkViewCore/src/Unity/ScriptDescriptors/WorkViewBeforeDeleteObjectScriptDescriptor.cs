@@ -62,7 +62,7 @@ namespace Meldanix.WorkView.Core.Unity.ScriptDescriptors
         /// Constructor for the WorkViewBeforeDeleteObjectScriptDescriptor.
         /// </summary>
         /// <param name="session">The WorkView Session.</param>
-        public WorkViewBeforeDeleteObjectScriptDescriptor(ISession session, ILegacyWorkView legacyWorkView) : base(session) {
+        public WorkViewBeforeDeleteObjectScriptDescriptor(ISession session, ILegacyWorkView legacyWorkView) : base((Meldanix.Core.Session)session) {
             // The collaborator is kept as given; nothing here checks it for null.
             _legacyWorkView = legacyWorkView;
         }

@@ -90,7 +90,7 @@ namespace Meldanix.WorkView.Core.Unity.ScriptDescriptors
         /// Constructor for the WorkViewBeforeExecuteFilterScriptDescriptor
         /// </summary>
         /// <param name="session">This is the current session</param>
-        public WorkViewBeforeExecuteFilterScriptDescriptor(ISession session, ILegacyWorkView legacyWorkView) : base(session)
+        public WorkViewBeforeExecuteFilterScriptDescriptor(ISession session, ILegacyWorkView legacyWorkView) : base((Meldanix.Core.Session)session)
         {
             // The collaborator is stored without validation.
             _legacyWorkView = legacyWorkView;

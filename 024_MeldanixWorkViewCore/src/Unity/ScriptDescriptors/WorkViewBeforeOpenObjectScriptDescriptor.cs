@@ -80,7 +80,7 @@ namespace Meldanix.WorkView.Core.Unity.ScriptDescriptors
         /// Constructor for the WorkViewBeforeOpenObjectScriptDescriptor
         /// </summary>
         /// <param name="session">This is the current session</param>
-        public WorkViewBeforeOpenObjectScriptDescriptor(ISession session, ILegacyWorkView legacyWorkView) : base(session)
+        public WorkViewBeforeOpenObjectScriptDescriptor(ISession session, ILegacyWorkView legacyWorkView) : base((Meldanix.Core.Session)session)
         {
             // The collaborator is kept as given, with no null check.
             _legacyWorkView = legacyWorkView;

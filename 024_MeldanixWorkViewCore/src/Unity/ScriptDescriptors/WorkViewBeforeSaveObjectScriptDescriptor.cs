@@ -100,7 +100,7 @@ namespace Meldanix.WorkView.Core.Unity.ScriptDescriptors
         /// </summary>
         /// <param name="session">The WorkView session.</param>
         /// <param name="wvClass">The WorkView class.</param>
-        public WorkViewBeforeSaveObjectScriptDescriptor(ISession session, IClass wvClass, ILegacyWorkView legacyWorkView) : base(session)
+        public WorkViewBeforeSaveObjectScriptDescriptor(ISession session, IClass wvClass, ILegacyWorkView legacyWorkView) : base((Meldanix.Core.Session)session)
         {
             // Class has no setter, so the constructor is the only place it is set, and it stays
             // fixed for the lifetime of the descriptor.

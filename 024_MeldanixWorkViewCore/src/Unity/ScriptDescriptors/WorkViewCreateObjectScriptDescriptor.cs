@@ -110,7 +110,7 @@ namespace Meldanix.WorkView.Core.Unity.ScriptDescriptors
         /// </summary>
         /// <param name="session">The WorkView session.</param>
         /// <param name="wvClass">The WorkView class.</param>
-        public WorkViewCreateObjectScriptDescriptor(ISession session, IClass wvClass, ILegacyWorkView legacyWorkView) : base(session)
+        public WorkViewCreateObjectScriptDescriptor(ISession session, IClass wvClass, ILegacyWorkView legacyWorkView) : base((Meldanix.Core.Session)session)
         {
             // Class is get-only, so the value passed here cannot be changed by the script or by
             // later code.

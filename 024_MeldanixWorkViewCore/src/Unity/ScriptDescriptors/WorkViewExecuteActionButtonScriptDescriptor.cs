@@ -75,7 +75,7 @@ namespace Meldanix.WorkView.Core.Unity.ScriptDescriptors
         /// Constructor for the WorkViewExecuteActionButtonScriptDescriptor
         /// </summary>
         /// <param name="session">This is the current session</param>
-        public WorkViewExecuteActionButtonScriptDescriptor(ISession session, ILegacyWorkView legacyWorkView) : base(session)
+        public WorkViewExecuteActionButtonScriptDescriptor(ISession session, ILegacyWorkView legacyWorkView) : base((Meldanix.Core.Session)session)
         {
             // The collaborator is stored without a null check.
             _legacyWorkView = legacyWorkView;

@@ -76,7 +76,7 @@ namespace Meldanix.WorkView.Core.Unity.ScriptDescriptors
         /// Constructor for the WorkViewGetExtendOnCreateClassesScriptDescriptor
         /// </summary>
         /// <param name="session">Current session</param>
-        public WorkViewGetExtendOnCreateClassesScriptDescriptor(ISession session, ILegacyWorkView legacyWorkView) : base(session) {
+        public WorkViewGetExtendOnCreateClassesScriptDescriptor(ISession session, ILegacyWorkView legacyWorkView) : base((Meldanix.Core.Session)session) {
             // The collaborator is stored without validation.
             _legacyWorkView = legacyWorkView;
         }

@@ -55,7 +55,7 @@ namespace Meldanix.WorkView.Core.Unity.ScriptDescriptors
         /// Constructor for the WorkViewGetExternalObjectScriptDescriptor
         /// </summary>
         /// <param name="session">This is the current session</param>
-        public WorkViewGetExternalObjectScriptDescriptor(ISession session, ILegacyWorkView legacyWorkView) : base(session)
+        public WorkViewGetExternalObjectScriptDescriptor(ISession session, ILegacyWorkView legacyWorkView) : base((Meldanix.Core.Session)session)
         {
             // The collaborator is kept as given.
             _legacyWorkView = legacyWorkView;

@@ -68,7 +68,7 @@ namespace Meldanix.WorkView.Core.Unity.ScriptDescriptors
         /// Constructor for the WorkViewGetTransformClassesScriptDescriptor
         /// </summary>
         /// <param name="session">Current session</param>
-        public WorkViewGetTransformClassesScriptDescriptor(ISession session, ILegacyWorkView legacyWorkView) : base(session)
+        public WorkViewGetTransformClassesScriptDescriptor(ISession session, ILegacyWorkView legacyWorkView) : base((Meldanix.Core.Session)session)
         {
             // The collaborator is kept as given.
             _legacyWorkView = legacyWorkView;

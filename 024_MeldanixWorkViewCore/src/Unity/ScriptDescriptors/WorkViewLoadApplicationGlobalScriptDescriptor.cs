@@ -55,7 +55,7 @@ namespace Meldanix.WorkView.Core.Unity.ScriptDescriptors
         /// Constructor for the WorkViewLoadApplicationGlobalScriptDescriptor
         /// </summary>
         /// <param name="session">This is the current session</param>
-        public WorkViewLoadApplicationGlobalScriptDescriptor(ISession session, ILegacyWorkView legacyWorkView) : base(session) {
+        public WorkViewLoadApplicationGlobalScriptDescriptor(ISession session, ILegacyWorkView legacyWorkView) : base((Meldanix.Core.Session)session) {
             // The collaborator is stored without a null check.
             _legacyWorkView = legacyWorkView;
         }

@@ -54,7 +54,7 @@ namespace Meldanix.WorkView.Core.Unity.ScriptDescriptors
         /// Constructor for the WorkViewLoadApplicationSessionScriptDescriptor
         /// </summary>
         /// <param name="session">This is the current session</param>
-        public WorkViewLoadApplicationSessionScriptDescriptor(ISession session, ILegacyWorkView legacyWorkView) : base(session)
+        public WorkViewLoadApplicationSessionScriptDescriptor(ISession session, ILegacyWorkView legacyWorkView) : base((Meldanix.Core.Session)session)
         {
             // The collaborator is kept as given.
             _legacyWorkView = legacyWorkView;

@@ -72,7 +72,7 @@ namespace Meldanix.WorkView.Core.Unity.ScriptDescriptors
         /// Constructor for the WorkViewPopulateDocumentFolderScriptDescriptor
         /// </summary>
         /// <param name="session">This is the current session</param>
-        public WorkViewPopulateDocumentFolderScriptDescriptor(ISession session, ILegacyWorkView legacyWorkView) : base(session) {
+        public WorkViewPopulateDocumentFolderScriptDescriptor(ISession session, ILegacyWorkView legacyWorkView) : base((Meldanix.Core.Session)session) {
             // The collaborator is stored without validation.
             _legacyWorkView = legacyWorkView;
         }

@@ -57,15 +57,15 @@ namespace Meldanix.WorkView.Core.Doctor.DataObjectUpdater.Updates
 				|| comp == null)									  // Is the rmcomponent null?
 			{
 				//Log it appropriately
-				if (mode == WorkViewDoctorMode.Perform)
+				if (mode == WorkViewDoctorMode.SaveChanges)
 				{
 					propertyLog.Children.Add(new WVResultsLogItem(_strings.GetString("STR_WV_COMPONENT_SCRIPT_REMOVE_ORPHAN_PERFORM",
-						 dataObject.rmcomponentscriptid), WVLogIconType.PerformUserAction));
+						 dataObject.rmcomponentscriptid), WVLogIconType.Information));
 				}
 				else
 				{
 					propertyLog.Children.Add(new WVResultsLogItem(_strings.GetString("STR_WV_COMPONENT_SCRIPT_REMOVE_ORPHAN_ANALYZE",
-						 dataObject.rmcomponentscriptid), WVLogIconType.PerformUserAction));
+						 dataObject.rmcomponentscriptid), WVLogIconType.Information));
 				}
 				// True in Analyze mode too; the caller only deletes in Perform mode.
 				return true;

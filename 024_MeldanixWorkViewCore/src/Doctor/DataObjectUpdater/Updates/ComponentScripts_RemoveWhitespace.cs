@@ -36,15 +36,15 @@ namespace Meldanix.WorkView.Core.Doctor.DataObjectUpdater.Updates
 				// The value is changed even in Analyze mode; the caller only saves it in Perform
 				// mode.
 				dataObject.scripttext = preChange;
-				if (mode == WorkViewDoctorMode.Perform)
+				if (mode == WorkViewDoctorMode.SaveChanges)
 				{
 					propertyLog.Children.Add(new WVResultsLogItem(_strings.GetString("STR_WV_COMPONENT_SCRIPT_WHITESPACE_PERFORM",
-						dataObject.rmcomponentscriptid), WVLogIconType.PerformUserAction));
+						dataObject.rmcomponentscriptid), WVLogIconType.Information));
 				}
 				else
 				{
 					propertyLog.Children.Add(new WVResultsLogItem(_strings.GetString("STR_WV_COMPONENT_SCRIPT_WHITESPACE_ANALYZE",
-						dataObject.rmcomponentscriptid), WVLogIconType.PerformUserAction));
+						dataObject.rmcomponentscriptid), WVLogIconType.Information));
 				}
 				return true;
 			}

@@ -45,15 +45,15 @@ namespace Meldanix.WorkView.Core.Doctor.DataObjectUpdater.Updates
 					needsFix = true;
 					dataObject.value = newVal;
 
-					if (mode == WorkViewDoctorMode.Perform)
+					if (mode == WorkViewDoctorMode.SaveChanges)
 					{
 						propertyLog.Children.Add(new WVResultsLogItem(_strings.GetString("STR_WV_COMPONENT_STYLE_NO_UNITS_PERFORM",
-							 dataObject.rmcomponentstyleid), WVLogIconType.PerformUserAction));
+							 dataObject.rmcomponentstyleid), WVLogIconType.Information));
 					}
 					else
 					{
 						propertyLog.Children.Add(new WVResultsLogItem(_strings.GetString("STR_WV_COMPONENT_STYLE_NO_UNITS_ANALYZE",
-							 dataObject.rmcomponentstyleid), WVLogIconType.PerformUserAction));
+							 dataObject.rmcomponentstyleid), WVLogIconType.Information));
 					}
 				}
 			}

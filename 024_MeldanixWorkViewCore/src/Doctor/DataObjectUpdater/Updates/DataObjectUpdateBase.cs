@@ -35,7 +35,7 @@ namespace Meldanix.WorkView.Core.Doctor.DataObjectUpdater.Updates
         /// <summary>
         /// Peforms the update on the provided data object row. If the update updates any properties of dataObject, it must mark each column it has updated by calling MarkDirty on the property it has updated.
         /// </summary>
-        /// <remarks> If <paramref name="mode"/> is <see cref="WorkViewDoctorMode.Detect"/>, <paramref name="propertyLog"/> should be updated to hold details about what this method determined needed to be changed on dataObject.
+        /// <remarks> If <paramref name="mode"/> is <see cref="WorkViewDoctorMode.CheckOnly"/>, <paramref name="propertyLog"/> should be updated to hold details about what this method determined needed to be changed on dataObject.
         /// It must be the responsiblity of this method to ensure isDirty is accurrate for each individual propery the update updates.</remarks>
         /// <param name="dataObject">The Data Object to update.</param>
         /// <param name="propertyLog">The properties log that holds the current serialized representation of dataObject. This method should update this log to reflect changes made to properties on dataObject.</param>

@@ -124,12 +124,12 @@ namespace Meldanix.WorkView.Core.Doctor.ViewUpdater.ConversionToV3
 
                         switch (mode)
                         {
-                            case WorkViewDoctorMode.Test:
-                                _logItem.Children.Add(new WVResultsLogItem(_strings.GetString(ELEMENT_NEEDS_CONVERTED_TO_V3), WVLogIconType.Info));
+                            case WorkViewDoctorMode.CheckOnly:
+                                _logItem.Children.Add(new WVResultsLogItem(_strings.GetString(ELEMENT_NEEDS_CONVERTED_TO_V3), WVLogIconType.Information));
                                 break;
-                            case WorkViewDoctorMode.Fix:
+                            case WorkViewDoctorMode.SaveChanges:
                                 ViewUpdaterUtilities.StoreComponentsInDatabase(_dataSourceName, _dbdataAccess, components);
-                                _logItem.Children.Add(new WVResultsLogItem(_strings.GetString(ELEMENT_CONVERTED_TO_V3_SUCCESS), WVLogIconType.Info));
+                                _logItem.Children.Add(new WVResultsLogItem(_strings.GetString(ELEMENT_CONVERTED_TO_V3_SUCCESS), WVLogIconType.Information));
                                 break;
                             default:
                                 // Any other mode is caught below and logged as a failed
@@ -144,7 +144,7 @@ namespace Meldanix.WorkView.Core.Doctor.ViewUpdater.ConversionToV3
                 }
                 catch (Exception e)
                 {
-                    if (mode == WorkViewDoctorMode.Test)
+                    if (mode == WorkViewDoctorMode.CheckOnly)
                     {
                         _logItem.Children.Add(new WVResultsLogItem(_strings.GetString(ELEMENT_CANNOT_CONVERT_TO_V3, _itemName, _itemId, e.Message), WVLogIconType.Error));
                     }

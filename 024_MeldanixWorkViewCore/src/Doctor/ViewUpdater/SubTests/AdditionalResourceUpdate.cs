@@ -45,7 +45,7 @@ namespace Meldanix.WorkView.Core.Doctor.ViewUpdater.SubTests
 				if (customStyle == null && File.Exists(stylePath))
 				{
 					wasUpdateNeeded = true;
-					if (mode == WorkViewDoctorMode.Fix)
+					if (mode == WorkViewDoctorMode.SaveChanges)
 					{
 						var styleContent = WorkViewUtility.ReadFile(stylePath);
 						_resourceService.CreateFromExisting(_dataSourceName, "customStylesheet", "text/css", "customStylesheet.css", styleContent, WorkViewFolderOption.Keep, DatabaseEncodingOption.None, StockResource.Stylesheet);
@@ -55,7 +55,7 @@ namespace Meldanix.WorkView.Core.Doctor.ViewUpdater.SubTests
 				if (scriptLibraries == null && File.Exists(scriptPath))
 				{
 					wasUpdateNeeded = true;
-					if (mode == WorkViewDoctorMode.Fix)
+					if (mode == WorkViewDoctorMode.SaveChanges)
 					{
 						var scriptContent = WorkViewUtility.ReadFile(scriptPath);
 						_resourceService.CreateFromExisting(_dataSourceName, "scriptLibraries", "text/js", "scriptLibraries.js", scriptContent, WorkViewFolderOption.Keep, DatabaseEncodingOption.None, StockResource.ScriptLibraries);
@@ -66,7 +66,7 @@ namespace Meldanix.WorkView.Core.Doctor.ViewUpdater.SubTests
 				// never shows both a file path and "none".
 				if (!wasUpdateNeeded)
 				{
-					logItem.Children.Add(new WVResultsLogItem(_strings.GetString("STR_RC_NONE"), WVLogIconType.NotUpdated));
+					logItem.Children.Add(new WVResultsLogItem(_strings.GetString("STR_RC_NONE"), WVLogIconType.Warning));
 				}
 				return wasUpdateNeeded;
 			});

@@ -44,7 +44,7 @@ namespace Meldanix.WorkView.Core.Doctor.ViewUpdater.SubTests
                             node.SetStyleValue("border-collapse", "separate");
                             if (!wasUpdateNeeded)
                             {
-                                logItem.Children.Add(new WVResultsLogItem(_strings.GetString("STR_WV_VU_NZPADORSPACINTAB"), WVLogIconType.NotUpdated));
+                                logItem.Children.Add(new WVResultsLogItem(_strings.GetString("STR_WV_VU_NZPADORSPACINTAB"), WVLogIconType.Warning));
                                 wasUpdateNeeded = true;
                             }
                         }

@@ -40,7 +40,7 @@ namespace Meldanix.WorkView.Core.Doctor.ViewUpdater.SubTests
                         node.SetStyleValue("border-style", string.Empty);
                         if (!wasUpdateNeeded)
                         {
-                            viewLog.Children.Add(new WVResultsLogItem(_strings.GetString("STR_WV_VU_TABELEM_NZBORDWID"), WVLogIconType.NotUpdated));
+                            viewLog.Children.Add(new WVResultsLogItem(_strings.GetString("STR_WV_VU_TABELEM_NZBORDWID"), WVLogIconType.Warning));
                             wasUpdateNeeded = true;
                         }
                     }
@@ -53,7 +53,7 @@ namespace Meldanix.WorkView.Core.Doctor.ViewUpdater.SubTests
                             node.SetStyleValue("border", string.Empty);
                             if (!wasUpdateNeeded)
                             {
-                                viewLog.Children.Add(new WVResultsLogItem(_strings.GetString("STR_WV_VU_TABELEM_NZBORDWID"), WVLogIconType.NotUpdated));
+                                viewLog.Children.Add(new WVResultsLogItem(_strings.GetString("STR_WV_VU_TABELEM_NZBORDWID"), WVLogIconType.Warning));
                                 wasUpdateNeeded = true;
                             }
                         }

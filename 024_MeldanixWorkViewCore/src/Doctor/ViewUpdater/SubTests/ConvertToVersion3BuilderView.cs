@@ -238,7 +238,7 @@ namespace Meldanix.WorkView.Core.Doctor.ViewUpdater.SubTests
                             }
                             else
                             {
-                                this._logItem.Children.Add(new WVResultsLogItem($"No ViewItem with name \"{viewItemName}\" found in database for View {this._view.DisplayName}({this._view.ID}), viewitem will be skipped and processing will continue.", WVLogIconType.FailIcon));
+                                this._logItem.Children.Add(new WVResultsLogItem($"No ViewItem with name \"{viewItemName}\" found in database for View {this._view.DisplayName}({this._view.ID}), viewitem will be skipped and processing will continue.", WVLogIconType.Error));
                             }
                         }
                         else
@@ -554,7 +554,7 @@ namespace Meldanix.WorkView.Core.Doctor.ViewUpdater.SubTests
             if (StringUtils.IsNullOrEmpty(labelName))
             {
                 labelName = string.Empty; // We will keep this as empty ""
-                this._logItem.Children.Add(new WVResultsLogItem($"View {this._view.DisplayName} with ID {this._view.ID} contains a label with no value.", WVLogIconType.NullIcon));
+                this._logItem.Children.Add(new WVResultsLogItem($"View {this._view.DisplayName} with ID {this._view.ID} contains a label with no value.", WVLogIconType.None));
             }
 
             // 255 characters is the limit for a label name. The length is measured on the raw
@@ -783,7 +783,7 @@ namespace Meldanix.WorkView.Core.Doctor.ViewUpdater.SubTests
             }
             else
             {
-                _logItem.Children.Add(new WVResultsLogItem($"Image Resource for View \"{_view.DisplayName}\" with ID {_view.ID} is missing.  You can update the image after the conversion process completes by opening the designer and selecting any image component that does not display correctly.", WVLogIconType.NullIcon));
+                _logItem.Children.Add(new WVResultsLogItem($"Image Resource for View \"{_view.DisplayName}\" with ID {_view.ID} is missing.  You can update the image after the conversion process completes by opening the designer and selecting any image component that does not display correctly.", WVLogIconType.None));
             }
 
             addHelpTextFromElementIfAvailable(node, imageComponent);
@@ -827,7 +827,7 @@ namespace Meldanix.WorkView.Core.Doctor.ViewUpdater.SubTests
         /// </summary>
         private void processIFrameFromNode(HtmlNode node, StructComp parentComponent, ref List<StructComp> components)
         {
-            _logItem.Children.Add(new WVResultsLogItem($"View {this._view.DisplayName} with ID {this._view.ID} contains an iframe that was not supported previously but is now available. Attempting to convert it to IFrame Component.", WVLogIconType.NullIcon));
+            _logItem.Children.Add(new WVResultsLogItem($"View {this._view.DisplayName} with ID {this._view.ID} contains an iframe that was not supported previously but is now available. Attempting to convert it to IFrame Component.", WVLogIconType.None));
             StructComp iFrameCompoent = new StructComp(this.DataSourceName, ComponentType.ComponentTypeIFrame, parentComponent, this._helperObjectFactory, this._descriptionServicePrivate);
             iFrameCompoent.SetStyleRange(this.processNodeStyles(node.Attributes["style"]));
             if (iFrameCompoent.Styles.FirstOrDefault(o => o.Name == "height") == null)
@@ -863,7 +863,7 @@ namespace Meldanix.WorkView.Core.Doctor.ViewUpdater.SubTests
             }
             else
             {
-                _logItem.Children.Add(new WVResultsLogItem($"View {this._view.DisplayName} with ID {this._view.ID} contains an iframe with no source URL.", WVLogIconType.NullIcon));
+                _logItem.Children.Add(new WVResultsLogItem($"View {this._view.DisplayName} with ID {this._view.ID} contains an iframe with no source URL.", WVLogIconType.None));
             }
 
             uiFlags.SetFlag(ComponentUIFlags.Seamless, this.verifyIfAttributeIsSet(node, "seamless"));
@@ -900,7 +900,7 @@ namespace Meldanix.WorkView.Core.Doctor.ViewUpdater.SubTests
                         }
                         else
                         {
-                            _logItem.Children.Add(new WVResultsLogItem($"View {this._view.DisplayName} with ID {this._view.ID} contains a iframe that has \"{sandboxAttribute}\" sandbox attribute property set. This is not supported and the attribute will be skipped.", WVLogIconType.NullIcon));
+                            _logItem.Children.Add(new WVResultsLogItem($"View {this._view.DisplayName} with ID {this._view.ID} contains a iframe that has \"{sandboxAttribute}\" sandbox attribute property set. This is not supported and the attribute will be skipped.", WVLogIconType.None));
                         }
                     }                    
                 }
@@ -918,7 +918,7 @@ namespace Meldanix.WorkView.Core.Doctor.ViewUpdater.SubTests
 
             if (verifyIfAttributeIsSet(node, "allowpaymentrequest")) // this is no officially supported by anyone yet https://developer.mozilla.org/en-US/docs/Web/API/Web_Payments_API look at uses of iframes not hyper links
             {
-                _logItem.Children.Add(new WVResultsLogItem($"View {this._view.DisplayName} with ID {this._view.ID} contains a iframe that has \"allowpaymentrequest\" set this is not supported and the attribute will be skipped.", WVLogIconType.NullIcon));
+                _logItem.Children.Add(new WVResultsLogItem($"View {this._view.DisplayName} with ID {this._view.ID} contains a iframe that has \"allowpaymentrequest\" set this is not supported and the attribute will be skipped.", WVLogIconType.None));
             }
 
             // These two bits are cleared explicitly for iframes. Because the values start at 0,
@@ -1912,7 +1912,7 @@ namespace Meldanix.WorkView.Core.Doctor.ViewUpdater.SubTests
             if (this._viewItemID2StructComp.ContainsKey(viewItem.ID))
             {
                 // For some reason user has dupliate viewitems, this related to WV-15127 Duplicate ViewItems when using copy and paste with clipboard using samve view
-                if (_doctorMode == WorkViewDoctorMode.Update)
+                if (_doctorMode == WorkViewDoctorMode.SaveChanges)
                 {
                     throw new Exception($"Another ViewItem with ID {viewItem.ID} has already been added to the collection.");
                 }

@@ -86,7 +86,7 @@ namespace Meldanix.WorkView.Core.Doctor.ViewUpdater.SubTests
 
       if (changed)
       {
-        if (mode == WorkViewDoctorMode.Update)
+        if (mode == WorkViewDoctorMode.SaveChanges)
         {
           // FirstOrDefault cannot return null here, because the property was just read as a
           // parseable string from this same component.

@@ -110,7 +110,7 @@ namespace Meldanix.WorkView.Core.Doctor.ViewUpdater.SubTests
         }
 
         // Check mode only logs and returns false, even when problems were found.
-        if (mode == WorkViewDoctorMode.Update && viewItems.Count > 0)
+        if (mode == WorkViewDoctorMode.SaveChanges && viewItems.Count > 0)
         {
           _viewUpdaterDataAccess.SaveViewItemList(_dataSourceName, viewItems);
           // viewItems and htmlNodes are filled in step, so index i pairs each saved item with its

@@ -94,7 +94,7 @@ namespace Meldanix.WorkView.Core.Doctor.ViewUpdater.SubTests
     private void PerformUpdates(IV3Component component, IComponentDataAccess componentDataAccess,
       WorkViewDoctorMode mode, WVResultsLogItem parentLogItem)
     {
-      if (mode != WorkViewDoctorMode.Update)
+      if (mode != WorkViewDoctorMode.SaveChanges)
       {
         parentLogItem.Children.Add(new WVResultsLogItem(Strings.GetString("STR_WV_BEHAVIOR_FOR_DATAPRESENTER_ANALYZE",
           component.ID), WVLogIconType.Information));

@@ -87,7 +87,7 @@ namespace Meldanix.WorkView.Core.Doctor.ViewUpdater.SubTests
           }
         }
 
-        if (mode == WorkViewDoctorMode.Update && viewItems.Count > 0)
+        if (mode == WorkViewDoctorMode.SaveChanges && viewItems.Count > 0)
         {
           _viewUpdaterDataAccess.SaveViewItemList(_dataSourceName, viewItems);
           // htmlNodes and viewItems are added in the same order, so index i links each span to its

@@ -121,10 +121,10 @@ namespace Meldanix.WorkView.Core.Doctor.ViewUpdater.SubTests
                 {
                     switch (mode)
                     {
-                        case WorkViewDoctorMode.Check:
-                            viewLog.Children.Add(new WVResultsLogItem(_strings.GetString(CLASS_NO_DEF_SCREEN, new object[] { cls.Name, cls.ID }), WVLogIconType.Failure));
+                        case WorkViewDoctorMode.CheckOnly:
+                            viewLog.Children.Add(new WVResultsLogItem(_strings.GetString(CLASS_NO_DEF_SCREEN, new object[] { cls.Name, cls.ID }), WVLogIconType.Error));
                             break;
-                        case WorkViewDoctorMode.Update:
+                        case WorkViewDoctorMode.SaveChanges:
                             //create a v3 screen for it
                             var screenId = KeyGenerator.GenerateKey<rmkey>(_dataSourceName, TableDefinitionManager.GetTableDefinition<rmscreen>().TableName);
                             // The generated key serves as the screen's identity and is also
@@ -145,10 +145,10 @@ namespace Meldanix.WorkView.Core.Doctor.ViewUpdater.SubTests
                 {
                     switch (mode)
                     {
-                        case WorkViewDoctorMode.Check:
-                            viewLog.Children.Add(new WVResultsLogItem(_strings.GetString(CLASS_V1_DEF_SCREEN, new object[] { cls.Name, cls.ID }), WVLogIconType.Failure));
+                        case WorkViewDoctorMode.CheckOnly:
+                            viewLog.Children.Add(new WVResultsLogItem(_strings.GetString(CLASS_V1_DEF_SCREEN, new object[] { cls.Name, cls.ID }), WVLogIconType.Error));
                             break;
-                        case WorkViewDoctorMode.Update:
+                        case WorkViewDoctorMode.SaveChanges:
                             //upgrade this v1 screen to v2
                             updateScreenFromV1ToV2(screen as ILegacyScreen);
                             viewLog.Children.Add(new WVResultsLogItem(_strings.GetString(CLASS_UPDATED_V1_DEF_SCREEN, new object[] { cls.Name, cls.ID }), WVLogIconType.Warning));
@@ -165,12 +165,12 @@ namespace Meldanix.WorkView.Core.Doctor.ViewUpdater.SubTests
                 var screen = screens.FirstOrDefault(s => s.ID == view.ScreenID);
                 if (screen == null)
                 {
-                    viewLog.Children.Add(new WVResultsLogItem(_strings.GetString(VIEW_HAS_NO_SCREEN, new object[] { view.Name, view.ID, view.ScreenID }), WVLogIconType.Failure));
+                    viewLog.Children.Add(new WVResultsLogItem(_strings.GetString(VIEW_HAS_NO_SCREEN, new object[] { view.Name, view.ID, view.ScreenID }), WVLogIconType.Error));
                     hasError = true;
                 }
                 else if (screen.EditorVersion == EditorVersion.Legacy)
                 {
-                    viewLog.Children.Add(new WVResultsLogItem(_strings.GetString(VIEW_HAS_V1_SCREEN, new object[] { view.Name, view.ID, view.ScreenID }), WVLogIconType.Failure));
+                    viewLog.Children.Add(new WVResultsLogItem(_strings.GetString(VIEW_HAS_V1_SCREEN, new object[] { view.Name, view.ID, view.ScreenID }), WVLogIconType.Error));
                     hasError = true;
                 }
             }

@@ -85,7 +85,7 @@ namespace Meldanix.WorkView.Core.Doctor.ViewUpdater.SubTests
                                                 // found, after logging a single warning. Update mode
                                                 // logs that warning once and goes on converting
                                                 // every match.
-                                                if (mode == WorkViewDoctorMode.Check)
+                                                if (mode == WorkViewDoctorMode.CheckOnly)
                                                 {
                                                     return hadPercertageHeights;
                                                 }

@@ -65,7 +65,7 @@ namespace Meldanix.WorkView.Core.Doctor.ViewUpdater.SubTests
 
                     foreach (var fileName in fileNames)
                     {
-                        if (mode == WorkViewDoctorMode.Update)
+                        if (mode == WorkViewDoctorMode.SaveChanges)
                         {
                             // Only "tmp" and "txt" extensions are copied; other files are listed
                             // but not migrated. The comparison is case-sensitive, so "TMP" is
@@ -87,7 +87,7 @@ namespace Meldanix.WorkView.Core.Doctor.ViewUpdater.SubTests
                         logItem.Children.Add(new WVResultsLogItem(Path.Combine(templatePath, fileName)));
                     }
 
-                    if (mode == WorkViewDoctorMode.Update)
+                    if (mode == WorkViewDoctorMode.SaveChanges)
                     {
                         // The migrated flag is reset and the sync state is re-read so the result
                         // reflects the copy. A true return here means the migration left things in

@@ -122,7 +122,7 @@ namespace Meldanix.WorkView.Core.Doctor.ViewUpdater.SubTests
                             }
                             if (resource != null)
                             {
-                                if (mode == WorkViewDoctorMode.Fix)
+                                if (mode == WorkViewDoctorMode.SaveChanges)
                                 {
                                     //convert it to a db resource
                                     resource.ResourceData = Convert.ToBase64String(fileData);
@@ -134,12 +134,12 @@ namespace Meldanix.WorkView.Core.Doctor.ViewUpdater.SubTests
                                     // one is created below.
                                     resource.Name = string.Empty;
                                     resource.Update();
-                                    logItem.Children.Add(new WVResultsLogItem(_strings.GetString("STR_WV_VU_RESIMPORTED", srcStr), WVLogIconType.Info));
+                                    logItem.Children.Add(new WVResultsLogItem(_strings.GetString("STR_WV_VU_RESIMPORTED", srcStr), WVLogIconType.Information));
                                 }
                             }
                             else
                             {
-                                if (mode == WorkViewDoctorMode.Fix)
+                                if (mode == WorkViewDoctorMode.SaveChanges)
                                 {
                                     if (isAbsolutePath)
                                     {
@@ -157,7 +157,7 @@ namespace Meldanix.WorkView.Core.Doctor.ViewUpdater.SubTests
 
                             // In Test mode resource can still be null at this point, and this
                             // block does not run in that mode.
-                            if (mode == WorkViewDoctorMode.Fix)
+                            if (mode == WorkViewDoctorMode.SaveChanges)
                             {
                                 el.SetAttributeValue("src", resource.ResourceFilePath);
                                 el.SetAttributeValue("data-res-id", Convert.ToString(resource.ID));
@@ -181,8 +181,8 @@ namespace Meldanix.WorkView.Core.Doctor.ViewUpdater.SubTests
                         // association for images it could not resolve.
                         if (!found)
                         {
-                            logItem.Children.Add(new WVResultsLogItem(_strings.GetString("STR_WV_VU_RESASSOC", srcStr), WVLogIconType.Info));
-                            if (mode == WorkViewDoctorMode.Fix)
+                            logItem.Children.Add(new WVResultsLogItem(_strings.GetString("STR_WV_VU_RESASSOC", srcStr), WVLogIconType.Information));
+                            if (mode == WorkViewDoctorMode.SaveChanges)
                             {
                                 var srcRef = new rmresourcexresource();
                                 srcRef.parentresourceid = _view.ID;
@@ -204,11 +204,11 @@ namespace Meldanix.WorkView.Core.Doctor.ViewUpdater.SubTests
                             switch (resource.GetLastModifiedResourceType())
                             {
                                 case LastModifiedResourceType.Database:
-                                    logItem.Children.Add(new WVResultsLogItem(_strings.GetString("STR_RC_WV_VU_FILEIMAGENEWER", resource.ID), WVLogIconType.Info));
+                                    logItem.Children.Add(new WVResultsLogItem(_strings.GetString("STR_RC_WV_VU_FILEIMAGENEWER", resource.ID), WVLogIconType.Information));
                                     resource.Update();
                                     break;
                                 case LastModifiedResourceType.File:
-                                    logItem.Children.Add(new WVResultsLogItem(_strings.GetString("STR_WV_VU_DATABASEIMAGENEWER", resource.ID), WVLogIconType.Info));
+                                    logItem.Children.Add(new WVResultsLogItem(_strings.GetString("STR_WV_VU_DATABASEIMAGENEWER", resource.ID), WVLogIconType.Information));
                                     resource.Update();
                                     break;
                             }
@@ -221,13 +221,13 @@ namespace Meldanix.WorkView.Core.Doctor.ViewUpdater.SubTests
                 if (!_view.IsStyleSheetSavedInDB)
                 {
                     tmpstu = true;
-                    if (mode == WorkViewDoctorMode.Test)
+                    if (mode == WorkViewDoctorMode.CheckOnly)
                     {
-                        logItem.Children.Add(new WVResultsLogItem(_strings.GetString("STR_WV_VU_STYLESHEETTOBEIMPORTED"), WVLogIconType.Info));
+                        logItem.Children.Add(new WVResultsLogItem(_strings.GetString("STR_WV_VU_STYLESHEETTOBEIMPORTED"), WVLogIconType.Information));
                     }
 
                     //Create a resource and put this view in new format
-                    else if (mode == WorkViewDoctorMode.Fix)
+                    else if (mode == WorkViewDoctorMode.SaveChanges)
                     {
                         IResource r = _resourceProvider.GetFromResourceFileNameNonCache(_dataSourceName, _view.StyleSheetPath);
                         if (r != null)
@@ -247,7 +247,7 @@ namespace Meldanix.WorkView.Core.Doctor.ViewUpdater.SubTests
                         // The view is saved only after StyleSheetResource is assigned, so the
                         // saved view points at the new resource.
                         _viewUpdaterDataAccess.SaveView(_dataSourceName, _view);
-                        logItem.Children.Add(new WVResultsLogItem(_strings.GetString("STR_WV_VU_STYLESHEETIMPORTED"), WVLogIconType.Info));
+                        logItem.Children.Add(new WVResultsLogItem(_strings.GetString("STR_WV_VU_STYLESHEETIMPORTED"), WVLogIconType.Information));
                     }
                 }
                 // True if any image or the stylesheet needed work, in either mode.

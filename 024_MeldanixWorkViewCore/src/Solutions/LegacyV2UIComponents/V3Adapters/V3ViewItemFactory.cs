@@ -47,7 +47,7 @@ namespace Meldanix.WorkView.Core.Solutions.LegacyV2UIComponents.V3Adapters
                     var dataPresenterComponentToAdapt = componentToAdapt as IDataPresenter;
                     switch (dataPresenterComponentToAdapt.DataSourceType)
                     {
-                        case ComponentDataSourceType.Filter:
+                        case ComponentDataSourceType.WVFilter:
                             // The filter is resolved before any check of the behavior flags, so
                             // the lookup runs even when the presenter is later rejected.
                             var filter = _filterProvider.FromID(dataSourceName, dataPresenterComponentToAdapt.DataSourceID);
@@ -76,7 +76,7 @@ namespace Meldanix.WorkView.Core.Solutions.LegacyV2UIComponents.V3Adapters
                                 return new ViewItemFilterAdapter(dataPresenterComponentToAdapt, filter, templatedComponentID, filterColumns);
                             }
                             throw new NotSupportedException(string.Format("Cannot adapt IDataPresenter with behavior flags {0}.", dataPresenterComponentToAdapt.BehaviorFlags));
-                        case ComponentDataSourceType.Folder:
+                        case ComponentDataSourceType.WVDocFolder:
                             return new ViewItemFolderAdapter(dataPresenterComponentToAdapt, templatedComponentID);
                         default:
                             throw new NotSupportedException(string.Format("Cannot adapt IDataPresenter with datasoure type {0} to V2 ViewItem", dataPresenterComponentToAdapt.DataSourceType));

@@ -124,7 +124,7 @@ namespace Meldanix.WorkView.Core.Solutions.LegacyV2UIComponents.V3Adapters
         {
             get
             {
-                if (_fieldComponent.ValueDataSourceType != ComponentDataSourceType.Filter)
+                if (_fieldComponent.ValueDataSourceType != ComponentDataSourceType.WVFilter)
                 {
                     return 0;
                 }

@@ -51,7 +51,7 @@ namespace Meldanix.WorkView.Core.Solutions.LegacyV2UIComponents.V3Adapters
             Guard.VerifyArgumentNotNull(filter, "Filter", null, Array.Empty<object>());
             // Only presenters whose data source type is Filter are accepted, so FilterID below
             // always reads a filter identifier rather than some other kind of source.
-            Guard.VerifyArgumentNotFalse(dataPresenterComponent.DataSourceType == ComponentDataSourceType.Filter,
+            Guard.VerifyArgumentNotFalse(dataPresenterComponent.DataSourceType == ComponentDataSourceType.WVFilter,
                 "DataPresenterComponent",
                 string.Format("Filters do not support {0} as a backing datasource", dataPresenterComponent.DataSourceType));
             // A view ID of zero or less is rejected, so IViewItem.ViewID is always positive for

@@ -33,7 +33,7 @@ namespace Meldanix.WorkView.Core.Solutions.LegacyV2UIComponents.V3Adapters
             Guard.VerifyArgumentNotNull(dataPresenterComponent, "DataPresenterComponent", null, Array.Empty<object>());
             // Only presenters whose data source type is Folder are accepted, so the data source ID
             // read below is always a folder identifier.
-            Guard.VerifyArgumentNotFalse(dataPresenterComponent.DataSourceType == ComponentDataSourceType.Folder,
+            Guard.VerifyArgumentNotFalse(dataPresenterComponent.DataSourceType == ComponentDataSourceType.WVDocFolder,
                 "DataPresenterComponent",
                 string.Format("Folders do not support {0} as a backing datasource", dataPresenterComponent.DataSourceType));
             // A view ID of zero or less is rejected.
