@@ -27,7 +27,7 @@ namespace Meldanix.WorkView.Core
 					value = m.Value;
 					break;
 				case AttributeType.Choice:
-				case AttributeType.LongInteger:
+				case AttributeType.LargeInt:
 					// A value that does not parse as Int64, including null or empty, resolves to
 					// null instead of throwing.
 					if( Int64.TryParse( m.Value, out Int64 i ) )
@@ -39,7 +39,7 @@ namespace Meldanix.WorkView.Core
 				case AttributeType.Date:
 				case AttributeType.Decimal:
 				case AttributeType.Document:
-				case AttributeType.Floating:
+				case AttributeType.Float:
 				case AttributeType.MultiChoice:
 				case AttributeType.Note:
 				case AttributeType.Object:

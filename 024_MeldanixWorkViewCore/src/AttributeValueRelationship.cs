@@ -26,7 +26,7 @@ namespace Meldanix.WorkView.Core{
 			get{
 				// Stored and parsed as an integer; only the type tag differs from the integer
 				// value.
-				return AttributeType.Relationship;
+				return AttributeType.Relation;
 			}
 		}
 		#endregion

@@ -25,7 +25,7 @@ namespace Meldanix.WorkView.Core
       }
       else if( navigated is Double )
       {
-        if( mapping.DataType == AttributeType.LongInteger )
+        if( mapping.DataType == AttributeType.LargeInt )
         {
           Int64 i = 0;
           // XPath numbers are always doubles, so a LongInteger target goes through text: 42.0

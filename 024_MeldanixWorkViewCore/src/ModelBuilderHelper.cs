@@ -544,7 +544,7 @@ namespace Meldanix.WorkView.Core
                 case AttributeType.AutoNumber:
                     result = CompareInt(X, Y);
                     break;
-                case AttributeType.Double:
+                case AttributeType.Float:
                     result = CompareDouble(X, Y);
                     break;
                 case AttributeType.String:
@@ -567,7 +567,7 @@ namespace Meldanix.WorkView.Core
                 case AttributeType.Relative:
                     result = CompareStrings(X, Y);
                     break;
-                case AttributeType.Money:
+                case AttributeType.Decimal:
                 case AttributeType.Currency:
                     result = CompareDecimal(X, Y);
                     break;

@@ -195,10 +195,10 @@ namespace Meldanix.WorkView.Core
         switch (Type)
         {
           case AttributeType.Boolean: return Meldanix.Data.DataType.INT;
-          case AttributeType.DateOnly: return Meldanix.Data.DataType.DATE;
+          case AttributeType.Date: return Meldanix.Data.DataType.DATE;
           case AttributeType.DateTime: return Meldanix.Data.DataType.TIME;
           case AttributeType.Integer: return Meldanix.Data.DataType.INT;
-          case AttributeType.Real: return Meldanix.Data.DataType.REAL;
+          case AttributeType.Float: return Meldanix.Data.DataType.REAL;
           case AttributeType.TimeOnly: return Meldanix.Data.DataType.TIME;
           default: return Meldanix.Data.DataType.LONGTEXT;
         }

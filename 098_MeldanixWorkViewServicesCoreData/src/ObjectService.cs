@@ -185,7 +185,7 @@ namespace Meldanix.WorkView.Services.Core.DataFeedServices
                 return null;
             }
 
-            if (attr.Attribute.Type == AttributeType.Relationship)
+            if (attr.Attribute.Type == AttributeType.Relation)
             {
                 //create a new object to house the relationship attribute info
                 var objModel = new ObjectModel();

@@ -197,7 +197,7 @@ namespace Meldanix.WorkView.Core.Services
 					{
 						sb.AppendFormat("{0} IS NULL", column);
 					}
-					else if (attribute.Type == Meldanix.WorkView.AttributeType.Character)
+					else if (attribute.Type == Meldanix.WorkView.AttributeType.Char)
 					{
 						sb.AppendFormat("{0} = {2}'{1}'", column, value, unicodePrefix);
 					}

@@ -66,18 +66,18 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter
 
             monthNames.AppendFormat(
                 "['{0}','{1}','{2}','{3}','{4}','{5}','{6}','{7}','{8}','{9}','{10}','{11}']",
-                Strings.GetString("STR_RC_WV_JAN_ABBR", CultureInfo.CurrentCulture, Strings.StringEscapeType.JS),
-                Strings.GetString("STR_RC_WV_FEB_ABBR", CultureInfo.CurrentCulture, Strings.StringEscapeType.JS),
-                Strings.GetString("STR_RC_WV_MAR_ABBR", CultureInfo.CurrentCulture, Strings.StringEscapeType.JS),
-                Strings.GetString("STR_RC_WV_APR_ABBR", CultureInfo.CurrentCulture, Strings.StringEscapeType.JS),
-                Strings.GetString("STR_RC_WV_MAY_ABBR", CultureInfo.CurrentCulture, Strings.StringEscapeType.JS),
-                Strings.GetString("STR_RC_WV_JUN_ABBR", CultureInfo.CurrentCulture, Strings.StringEscapeType.JS),
-                Strings.GetString("STR_RC_WV_JUL_ABBR", CultureInfo.CurrentCulture, Strings.StringEscapeType.JS),
-                Strings.GetString("STR_RC_WV_AUG_ABBR", CultureInfo.CurrentCulture, Strings.StringEscapeType.JS),
-                Strings.GetString("STR_RC_WV_SEP_ABBR", CultureInfo.CurrentCulture, Strings.StringEscapeType.JS),
-                Strings.GetString("STR_RC_WV_OCT_ABBR", CultureInfo.CurrentCulture, Strings.StringEscapeType.JS),
-                Strings.GetString("STR_RC_WV_NOV_ABBR", CultureInfo.CurrentCulture, Strings.StringEscapeType.JS),
-                Strings.GetString("STR_RC_WV_DEC_ABBR", CultureInfo.CurrentCulture, Strings.StringEscapeType.JS)
+                Strings.GetString("STR_RC_WV_JAN_ABBR", CultureInfo.CurrentCulture, Strings.StringEscapeType.JavaScript),
+                Strings.GetString("STR_RC_WV_FEB_ABBR", CultureInfo.CurrentCulture, Strings.StringEscapeType.JavaScript),
+                Strings.GetString("STR_RC_WV_MAR_ABBR", CultureInfo.CurrentCulture, Strings.StringEscapeType.JavaScript),
+                Strings.GetString("STR_RC_WV_APR_ABBR", CultureInfo.CurrentCulture, Strings.StringEscapeType.JavaScript),
+                Strings.GetString("STR_RC_WV_MAY_ABBR", CultureInfo.CurrentCulture, Strings.StringEscapeType.JavaScript),
+                Strings.GetString("STR_RC_WV_JUN_ABBR", CultureInfo.CurrentCulture, Strings.StringEscapeType.JavaScript),
+                Strings.GetString("STR_RC_WV_JUL_ABBR", CultureInfo.CurrentCulture, Strings.StringEscapeType.JavaScript),
+                Strings.GetString("STR_RC_WV_AUG_ABBR", CultureInfo.CurrentCulture, Strings.StringEscapeType.JavaScript),
+                Strings.GetString("STR_RC_WV_SEP_ABBR", CultureInfo.CurrentCulture, Strings.StringEscapeType.JavaScript),
+                Strings.GetString("STR_RC_WV_OCT_ABBR", CultureInfo.CurrentCulture, Strings.StringEscapeType.JavaScript),
+                Strings.GetString("STR_RC_WV_NOV_ABBR", CultureInfo.CurrentCulture, Strings.StringEscapeType.JavaScript),
+                Strings.GetString("STR_RC_WV_DEC_ABBR", CultureInfo.CurrentCulture, Strings.StringEscapeType.JavaScript)
             );
 
             // For zh-CN the twelve lookups above still run, but their result is replaced by the
@@ -158,7 +158,7 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter
                         htmlFragment.Append(string.Format(
                             " '{0}' : '{1}',",
                             tertiaryEnumPropertyItem.ToString(),
-                            Strings.GetString(tertiaryEnumPropertyItem.ToString(), CultureInfo.CurrentCulture, Strings.StringEscapeType.JS)
+                            Strings.GetString(tertiaryEnumPropertyItem.ToString(), CultureInfo.CurrentCulture, Strings.StringEscapeType.JavaScript)
                         ));
 
                         for (int i = 0; i < varNameAttribute.Length; i++)
@@ -166,7 +166,7 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter
                             htmlFragment.Append(string.Format(
                                 " '{0}' : '{1}',",
                                 varNameAttribute[i].varName,
-                                Strings.GetString(tertiaryEnumPropertyItem.ToString(), CultureInfo.CurrentCulture, Strings.StringEscapeType.JS)
+                                Strings.GetString(tertiaryEnumPropertyItem.ToString(), CultureInfo.CurrentCulture, Strings.StringEscapeType.JavaScript)
                             ));
                         }
                     }

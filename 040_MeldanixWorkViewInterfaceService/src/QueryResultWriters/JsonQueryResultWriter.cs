@@ -308,7 +308,7 @@ namespace Meldanix.WorkView.InterfaceServices.QueryResultWriters
                     dataElementType = "currency";
                     dataEditor = "currency";
                     break;
-                case AttributeType.Double:
+                case AttributeType.Float:
                     dataType = "number";
                     dataElementType = "double";
                     dataEditor = "numeric";

@@ -1588,7 +1588,7 @@ namespace Meldanix.WorkView.Services.Core.DataFeedServices.Helpers
             {
                 // Yes/no, number and hyperlink values are passed through the attribute mask when a
                 // mask exists. Otherwise the raw value is kept.
-                if ((wvAttr != null) && (wvAttr.Type == AttributeType.YesNo || wvAttr.Type == AttributeType.Number || wvAttr.Type == AttributeType.Hyperlink))
+                if ((wvAttr != null) && (wvAttr.Type == AttributeType.Boolean || wvAttr.Type == AttributeType.Number || wvAttr.Type == AttributeType.Hyperlink))
                 {
                     if (attrValue != null)
                     {
@@ -1690,7 +1690,7 @@ namespace Meldanix.WorkView.Services.Core.DataFeedServices.Helpers
                     else if (wvAttribute != null)
                     {
                         //handle attributes that are masked
-                        if (wvAttribute.Type == AttributeType.Boolean || wvAttribute.Type == AttributeType.String || wvAttribute.Type == AttributeType.YesNo || wvAttribute.Type == AttributeType.Number || wvAttribute.Type == AttributeType.Hyperlink)
+                        if (wvAttribute.Type == AttributeType.Boolean || wvAttribute.Type == AttributeType.String || wvAttribute.Type == AttributeType.Boolean || wvAttribute.Type == AttributeType.Number || wvAttribute.Type == AttributeType.Hyperlink)
                         {
                             if (objValue != null)
                             {

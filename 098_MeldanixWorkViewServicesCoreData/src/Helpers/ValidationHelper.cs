@@ -31,7 +31,7 @@ namespace Meldanix.WorkView.Services.Core.DataFeedServices.Helpers
 
             switch (attribute.Type)
             {
-                case AttributeType.YesNo:
+                case AttributeType.Boolean:
                     isValid = validateBoolean(attribute, value, out errorMessage);
                     break;
                 case AttributeType.Text:
@@ -46,11 +46,11 @@ namespace Meldanix.WorkView.Services.Core.DataFeedServices.Helpers
                 case AttributeType.DateTime:
                     isValid = validateDateTime(session, attribute, value, out errorMessage);
                     break;
-                case AttributeType.FloatingPoint:
+                case AttributeType.Float:
                 case AttributeType.Decimal:
                     isValid = validateFloatAndDecimal(attribute, value, out errorMessage);
                     break;
-                case AttributeType.Byte:
+                case AttributeType.ShortInt:
                 case AttributeType.Unsigned:
                     isValid = validateInteger(attribute, value, out errorMessage);
                     break;
@@ -203,7 +203,7 @@ namespace Meldanix.WorkView.Services.Core.DataFeedServices.Helpers
             {
                 // Only Byte attributes are checked against the int range; Unsigned accepts any
                 // long.
-                if (attribute.Type == AttributeType.Byte)
+                if (attribute.Type == AttributeType.ShortInt)
                 {
                     if (testVal > int.MaxValue)
                     {
@@ -326,7 +326,7 @@ namespace Meldanix.WorkView.Services.Core.DataFeedServices.Helpers
             var cMaxDecimalDigits = AttributeValueDecimal.MAX_DECIMAL_DIGITS;
             var cMaxFloat = AttributeValueFloat.MAX_FLOAT;
 
-            if (attribute.Type == AttributeType.FloatingPoint)
+            if (attribute.Type == AttributeType.Float)
             {
                 double dVal = 0.0;
 

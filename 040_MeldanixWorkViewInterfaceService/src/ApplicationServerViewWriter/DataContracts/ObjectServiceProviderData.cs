@@ -495,7 +495,7 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.DataCo
 
             switch (attributeData.Type)
             {
-                case AttributeType.Relationship:
+                case AttributeType.Relation:
                     // The value is formatted by the type of the last attribute along the
                     // relationship path, not by the relationship attribute itself.
                     _dottedAddressToValues[viewitem.DataAddress] = GetAttributeValueForRelationship(attributeData, value, viewitem.DataAddress);
@@ -877,7 +877,7 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.DataCo
             {
                 return GetAttributeValueForDecimal(attribute, value);
             }
-            if (attribute.Type == AttributeType.Relationship)
+            if (attribute.Type == AttributeType.Relation)
             {
                 var classData = Meldanix.Common.Core.ServiceProvider.GetRequiredService<Meldanix.WorkView.Providers.IClassProvider>().FromID(_session, attribute.RelatedClassID);
                 if (classData != null)

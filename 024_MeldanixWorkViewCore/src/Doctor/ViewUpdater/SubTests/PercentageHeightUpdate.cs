@@ -97,7 +97,7 @@ namespace Meldanix.WorkView.Core.Doctor.ViewUpdater.SubTests
                                             {
                                                 var attributeInRM = _viewUpdaterDataAccess.GetAttribute(_dataSourceName, viewItem.Attribute.AttributeID);
                                                 if (attributeInRM.Type == AttributeType.LongAlphaNumeric || attributeInRM.Type == AttributeType.LongTextWithEncryption ||
-                                                    attributeInRM.Type == AttributeType.LongText)
+                                                    attributeInRM.Type == AttributeType.Text)
                                                 {
                                                     styleItem.Value = "75px";//bc as it spans 3 lines by default
                                                 }

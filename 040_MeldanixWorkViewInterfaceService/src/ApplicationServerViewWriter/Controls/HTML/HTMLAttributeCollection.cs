@@ -79,5 +79,22 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.Contro
 
             base.Add(lowerCaseKey, value);
         }
+
+        /// <summary>
+        /// Adds each declaration through Add, so a later one replaces an earlier one of the same
+        /// key. A null source adds nothing.
+        /// </summary>
+        public void AddRange(IEnumerable<KeyValuePair<string, string>> styles)
+        {
+            if (styles == null)
+            {
+                return;
+            }
+
+            foreach (KeyValuePair<string, string> style in styles)
+            {
+                Add(style.Key, style.Value);
+            }
+        }
     }
 }

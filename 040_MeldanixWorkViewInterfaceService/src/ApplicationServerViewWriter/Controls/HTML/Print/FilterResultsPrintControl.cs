@@ -129,7 +129,7 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.Contro
                             cell.InnerText = value;
                         }
                         break;
-                    case AttributeType.Money:
+                    case AttributeType.Currency:
                         decimal m;
                         if (decimal.TryParse(value, out m)) {
                             if (column != null) {

@@ -74,7 +74,7 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.Contro
         {
             var inputType = HTMLEnumerations.InputType.Text;
 
-            if (_attribute.Type == AttributeType.BoolAttribute)
+            if (_attribute.Type == AttributeType.Boolean)
                 inputType = HTMLEnumerations.InputType.Checkbox;
 
             // Document fields get no explicit input height; every other field takes the height
@@ -90,7 +90,7 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.Contro
             if (IsReadOnly || _isForceReadonly)
             {
                 // Checkboxes ignore readonly in HTML, so a read-only checkbox is disabled instead.
-                if (_attribute.Type == AttributeType.BoolAttribute)
+                if (_attribute.Type == AttributeType.Boolean)
                     htmlAttributeInput.Input.Disabled = true;
                 else
                     htmlAttributeInput.Input.Readonly = true;
@@ -299,7 +299,7 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.Contro
                         _class.Add("inline");
                         _styles.Add("width", style.Value);
                     }
-                    else if (_attribute.Type != AttributeType.BoolAttribute)
+                    else if (_attribute.Type != AttributeType.Boolean)
                         _styles.Add("width", style.Value);
                     else
                         widthFound = false;
@@ -311,7 +311,7 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.Contro
 
                     // A full-height long-text or binary field uses 98% for both the container and
                     // the input.
-                    if ((style.Value == "100%") && ((_attribute.Type == AttributeType.LongTextAttribute) || (_attribute.Type == AttributeType.BinaryAttribute)))
+                    if ((style.Value == "100%") && ((_attribute.Type == AttributeType.Text) || (_attribute.Type == AttributeType.BinaryAttribute)))
                     {
                         _styles.Add("height", "98%");
                         _inputHeight = "98%";
@@ -345,14 +345,14 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.Contro
             // inline at 140px, and checkboxes get no width at all.
             if (!widthFound)
             {
-                if (_attribute.Type == AttributeType.LongTextAttribute)
+                if (_attribute.Type == AttributeType.Text)
                     _styles.Add("width", "100%");
                 else if (_attribute.Type == AttributeType.BinaryAttribute)
                     _styles.Add("width", "100%");
                 else
                 {
                     _class.Add("inline");
-                    if (_attribute.Type != AttributeType.BoolAttribute)
+                    if (_attribute.Type != AttributeType.Boolean)
                     {
                         _styles.Add("width", "140px");
                     }
@@ -364,7 +364,7 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.Contro
             {
                 // Default input heights are 22px with a label and 20px without. A binary field is
                 // fixed at 250px, and its input gets 238px when the label takes 12px.
-                if ((_attribute.Type != AttributeType.BoolAttribute) && (_attribute.Type != AttributeType.BinaryAttribute))
+                if ((_attribute.Type != AttributeType.Boolean) && (_attribute.Type != AttributeType.BinaryAttribute))
                 {
                     _inputHeight = IsShowLabel ? "22px" : "20px";
                 }
@@ -596,7 +596,7 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.Contro
                 {
                     buildRelationshipProperties();
                 }
-                else if (_attribute.Type == AttributeType.DateAttribute || _attribute.Type == AttributeType.DateTimeAttribute || ViAttribute.IsCalendar)
+                else if (_attribute.Type == AttributeType.Date || _attribute.Type == AttributeType.DateTime || ViAttribute.IsCalendar)
                 {
                     buildCalendarWidgetProperties();
                 }
@@ -610,7 +610,7 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.Contro
 
             ProcessAttributeHeightAndWidthInlineStyles();
 
-            var htmlAttributeLabel = new HtmlAttributeLabel(Settings.Session, ViewItem.DisplayNameLocalized, IsRequired, _attribute.Type == AttributeType.BoolAttribute);
+            var htmlAttributeLabel = new HtmlAttributeLabel(Settings.Session, ViewItem.DisplayNameLocalized, IsRequired, _attribute.Type == AttributeType.Boolean);
 
             if (!IsShowLabel)
                 htmlAttributeLabel.Class.Add("hidden");
@@ -620,7 +620,7 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.Contro
                 if (_attribute.Type != AttributeType.CalculationAttribute && _attribute.Type != AttributeType.BinaryAttribute && !ViAttribute.IsMultiLine)
                 {
                     // A checkbox is followed by its label so the box sits before the text.
-                    if (_attribute.Type == AttributeType.BoolAttribute)
+                    if (_attribute.Type == AttributeType.Boolean)
                     {
                         var htmlAttributeInput = createStandardInputAttribute(htmlAttributeLabel);
 
