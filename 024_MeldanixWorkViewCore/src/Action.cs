@@ -280,7 +280,7 @@ namespace Meldanix.WorkView.Core
         {
             string uieffect = this.UiEffect;
             IDisplayData displayData = new DisplayData();
-            SecurityErrorCode errorCode = SecurityErrorCode.NoError;
+            SecurityErrorCode errorCode = SecurityErrorCode.None;
 
             // If security checks are by passed, just mark the object as originating from a workflow
             if( this.ByPassSecurityChecks )
@@ -319,7 +319,7 @@ namespace Meldanix.WorkView.Core
                         // The first security error stops the chain. Children that already ran keep
                         // their side effects, and their UI effects and UI actions are still
                         // returned.
-                        if( results.SecurityErrorCode != SecurityErrorCode.NoError )
+                        if( results.SecurityErrorCode != SecurityErrorCode.None )
                         {
                             errorCode = results.SecurityErrorCode;
                             break;
@@ -481,7 +481,7 @@ namespace Meldanix.WorkView.Core
 
 		private SecurityErrorCode addToLifecycle( ISession session, IObject wvObject )
 		{
-			SecurityErrorCode code = SecurityErrorCode.NoError;
+			SecurityErrorCode code = SecurityErrorCode.None;
 
             // Negative IDs are refused before CmdText is parsed.
             if (wvObject.ID < 0)
@@ -503,7 +503,7 @@ namespace Meldanix.WorkView.Core
 		/// </summary>
 		private SecurityErrorCode executeWFSystemTask( ISession session, IObject wvObject )
 		{
-			SecurityErrorCode code = SecurityErrorCode.NoError;
+			SecurityErrorCode code = SecurityErrorCode.None;
 
 			// get the task id
 			long lifeCycleTaskId = Convert.ToInt64( this.CmdText );
@@ -519,7 +519,7 @@ namespace Meldanix.WorkView.Core
 		/// </summary>
 		private SecurityErrorCode modifyObjectAttribute( ISession session, IObject wvObject )
 		{
-			SecurityErrorCode errorCode = SecurityErrorCode.NoError;
+			SecurityErrorCode errorCode = SecurityErrorCode.None;
 
 			if( this.ByPassSecurityChecks || wvObject.CheckSecurity( AccessRight.Edit, false ) )
 			{
@@ -643,7 +643,7 @@ namespace Meldanix.WorkView.Core
         private SecurityErrorCode modifyObjectClass( ISession session, IObject wvObject, string extraProps )
 		{
 			// Check secrity to see if the class can be modified.
-            SecurityErrorCode errorCode = SecurityErrorCode.NoError;
+            SecurityErrorCode errorCode = SecurityErrorCode.None;
 
 			// For now, TransformObject does not take into account security. Since
 			// in OK/CA scenario, we'll have no properly setup security, we'll check

@@ -15,14 +15,14 @@ namespace Meldanix.WorkView.Core
         {
 			this._displayData = new DisplayData();
 			this._uiEffect = uiEffect;
-			this._errorCode = SecurityErrorCode.NoError;
+			this._errorCode = SecurityErrorCode.None;
         }
 
 		public ActionResults( IDisplayData displayData, string uiEffect )
         {
             this._displayData = displayData;
             this._uiEffect = uiEffect;
-            this._errorCode = SecurityErrorCode.NoError;
+            this._errorCode = SecurityErrorCode.None;
         }
 
 		public ActionResults( IDisplayData displayData, string uiEffect, SecurityErrorCode errorCode )

@@ -72,7 +72,7 @@ namespace Meldanix.WorkView.Core
 			if (wvObject != null)
 				this.SourceContext = wvObject;
 
-			this.LoggingHelper = legacyWorkView.GetSessionDiagnosticsHelper(session, SessionLoggingType.TransientFieldEvent);
+			this.LoggingHelper = legacyWorkView.GetSessionDiagnosticsHelper(session, SessionLoggingType.EquationProcessor);
 			if (LoggingHelper != null)
 				LoggingHelper.WriteToLog(1, () => "EquationProcessor Created");
 		}
@@ -788,7 +788,7 @@ namespace Meldanix.WorkView.Core
 				return AttributeType.Decimal;
 
 			if (val1 is long || val2 is long)
-				return AttributeType.Numeric;
+				return AttributeType.LargeInt;
 
 			if (val1 is DateTime || val2 is DateTime)
 				return AttributeType.DateTime;
@@ -796,7 +796,7 @@ namespace Meldanix.WorkView.Core
 			if (val1 is bool || val2 is bool)
 				return AttributeType.Boolean;
 
-			return AttributeType.String;
+			return AttributeType.Char;
 		}
 
 
@@ -1010,7 +1010,7 @@ namespace Meldanix.WorkView.Core
 			if (op is bool)
 				return true;
 			if (op is NullableValue)
-				return (((op as NullableValue).Type == NullableValueType.Bool));
+				return (((op as NullableValue).Type == NullableValueType.Boolean));
 			// Any integer-convertible value is treated as boolean. The sentinel -9999 sends values
 			// that cannot convert to a boolean text parse, but Convert.ToInt64 may throw first on
 			// text such as "true".
@@ -1235,7 +1235,7 @@ namespace Meldanix.WorkView.Core
 				// for currency and decimal values, convert the value through the attribute
 				// that the column name refers to
 				NullableValueType type = result.Type;
-				if (type == NullableValueType.Currency || type == NullableValueType.Decimal)
+				if (type == NullableValueType.Decimal)
 				{
 					long attributeValue;
 					if (WorkViewUtility.TryGetLastAttributeIDFromColumnName(columnName, out attributeValue))
@@ -1518,7 +1518,7 @@ namespace Meldanix.WorkView.Core
 						string conv = "";
 						// be sure that the numerator is always decimal so that division works
 						// without truncation.
-						if (attr.Type == AttributeType.Numeric)
+						if (attr.Type == AttributeType.LargeInt)
 							conv = "1.0*";
 						sb.Append("" + function.FunctionName + "(" + conv + field + "." + getAttributeName + "),");
 						break;

@@ -42,7 +42,7 @@ namespace Meldanix.WorkView.Core
         public OrderType MeldanixDataOrder
         {
             // Anything other than Ascending maps to DESC, including values with no named member.
-            get { return (SortDirection == SortType.Ascending ? OrderType.ASC : OrderType.DESC); }
+            get { return (SortDirection == SortType.ASC ? OrderType.ASC : OrderType.DESC); }
         }
 
         /// <inheritdoc />

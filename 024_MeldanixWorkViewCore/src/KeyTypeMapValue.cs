@@ -45,17 +45,17 @@ namespace Meldanix.WorkView.Core
                 // throwing. Near and Between become Equal, and NotNear becomes NotEqual.
                 switch (Operator)
                 {
-                    case wvOperator.opEq:             // 0
+                    case wvOperator.Equal:             // 0
                         return KeywordOperator.Equal;
-                    case wvOperator.opNE:             // 1
+                    case wvOperator.NotEqual:             // 1
                         return KeywordOperator.NotEqual;
-                    case wvOperator.opGT:             // 2
+                    case wvOperator.GreaterThan:             // 2
                         return KeywordOperator.GreaterThan;
-                    case wvOperator.opGE:             // 3
+                    case wvOperator.GreaterThanEqual:             // 3
                         return KeywordOperator.GreaterThanOrEqual;
-                    case wvOperator.opLT:             // 4
+                    case wvOperator.LessThan:             // 4
                         return KeywordOperator.LessThan;
-                    case wvOperator.opLE:             // 5
+                    case wvOperator.LessThanEqual:             // 5
                         return KeywordOperator.LessThanOrEqual;
                     case wvOperator.opNear:           // 6
                     case wvOperator.opBetween:        // 7

@@ -1047,7 +1047,7 @@ namespace Meldanix.WorkView.Core
 
                 // Descending order just negates the result, so the empty-date rule is reversed too
                 // and empty dates come first.
-                if (_sortDirection == SortType.Descending)
+                if (_sortDirection == SortType.DESC)
                 {
                     result *= -1;
                 }

@@ -576,7 +576,7 @@ namespace Meldanix.WorkView.Core
                     result = CompareStrings(X, Y);
                     break;
             }
-            if (_sortDirection == SortType.Descending)
+            if (_sortDirection == SortType.DESC)
             {
                 // Every comparer returns -1, 0 or 1, so negating gives an exact reverse.
                 result *= -1;

@@ -1386,13 +1386,13 @@ namespace Meldanix.WorkView.Core
                                     case wvOperator.LessThan:
                                         send = (delta < 0);
                                         break;
-                                    case wvOperator.LessThanOrEqualTo:
+                                    case wvOperator.LessThanEqual:
                                         send = (delta <= 0);
                                         break;
                                     case wvOperator.GreaterThan:
                                         send = (delta > 0);
                                         break;
-                                    case wvOperator.GreaterThanOrEqualTo:
+                                    case wvOperator.GreaterThanEqual:
                                         send = (delta >= 0);
                                         break;
                                     default:
@@ -1538,13 +1538,13 @@ namespace Meldanix.WorkView.Core
                                             case wvOperator.LessThan:
                                                 send = (compResult < 0);
                                                 break;
-                                            case wvOperator.LessThanOrEqualTo:
+                                            case wvOperator.LessThanEqual:
                                                 send = (compResult <= 0);
                                                 break;
                                             case wvOperator.GreaterThan:
                                                 send = (compResult > 0);
                                                 break;
-                                            case wvOperator.GreaterThanOrEqualTo:
+                                            case wvOperator.GreaterThanEqual:
                                                 send = (compResult >= 0);
                                                 break;
                                             case wvOperator.IsEmpty:

@@ -141,11 +141,11 @@ namespace Meldanix.WorkView.Core
 					return KeywordOperator.LessThan;
 				case wvOperator.GreaterThan:
 					return KeywordOperator.GreaterThan;
-				case wvOperator.LessThanEqualTo:
+				case wvOperator.LessThanEqual:
 					return KeywordOperator.LessThanOrEqualTo;
-				case wvOperator.GreaterThanEqualTo:
+				case wvOperator.GreaterThanEqual:
 					return KeywordOperator.GreaterThanOrEqualTo;
-				case wvOperator.DoesNotEqual:
+				case wvOperator.NotEqual:
 					return KeywordOperator.NotEquals;
 				case wvOperator.In:
 					return KeywordOperator.In;
@@ -500,7 +500,7 @@ namespace Meldanix.WorkView.Core
 							switch(op)
 							{
 								case wvOperator.Equals:
-								case wvOperator.DoesNotEqual:
+								case wvOperator.NotEqual:
 								case wvOperator.Contains:
 								case wvOperator.DoesNotContain:
 									// A wildcard match returns 0 and a miss returns -1, so
@@ -535,20 +535,20 @@ namespace Meldanix.WorkView.Core
 				case wvOperator.Contains: // contains is an "equals" with '*' against each end of the string, thus compare for equality	
 					retVal = (distance == 0);
 					break;
-				case wvOperator.DoesNotEqual:
+				case wvOperator.NotEqual:
 				case wvOperator.DoesNotContain:
 					retVal = (distance != 0);
 					break;
 				case wvOperator.LessThan:
 					retVal = (distance < 0);
 					break;
-				case wvOperator.LessThanEqualTo:
+				case wvOperator.LessThanEqual:
 					retVal = (distance <= 0);
 					break;
 				case wvOperator.GreaterThan:
 					retVal = (distance > 0);
 					break;
-				case wvOperator.GreaterThanEqualTo:
+				case wvOperator.GreaterThanEqual:
 					retVal = (distance >= 0);
 					break;
 				case wvOperator.IsBlank:
@@ -656,7 +656,7 @@ namespace Meldanix.WorkView.Core
 						// Text fields can contain wildcards. In these cases,
 						// we have to reset the "distance" value to somthing
 						// non-zero and negative
-						if(op == wvOperator.Equals || op == wvOperator.DoesNotEqual)
+						if(op == wvOperator.Equals || op == wvOperator.NotEqual)
 						{
 							distance = Meldanix.Core.CoreUtility.StringCompareToWildcard(testValue, attrValue.ToString());
 						}
@@ -699,7 +699,7 @@ namespace Meldanix.WorkView.Core
 						// Text fields can contain wildcards. In these cases,
 						// we have to reset the "distance" value to somthing
 						// non-zero and negative
-						if(op == wvOperator.Equals || op == wvOperator.DoesNotEqual)
+						if(op == wvOperator.Equals || op == wvOperator.NotEqual)
 						{
 							distance = Meldanix.Core.CoreUtility.StringCompareToWildcard(testValue, attrValue.ToString());
 						}
@@ -751,7 +751,7 @@ namespace Meldanix.WorkView.Core
 					switch(op)
 					{
 						case wvOperator.Equals:
-						case wvOperator.DoesNotEqual:
+						case wvOperator.NotEqual:
 							// count how many wildcards are in our test string
 							int wildCardWCount = 0;
 							foreach(char c in testValue)
@@ -781,19 +781,19 @@ namespace Meldanix.WorkView.Core
 				case wvOperator.Equals:
 					retVal = (distance == 0);
 					break;
-				case wvOperator.DoesNotEqual:
+				case wvOperator.NotEqual:
 					retVal = (distance != 0);
 					break;
 				case wvOperator.LessThan:
 					retVal = (distance < 0);
 					break;
-				case wvOperator.LessThanEqualTo:
+				case wvOperator.LessThanEqual:
 					retVal = (distance <= 0);
 					break;
 				case wvOperator.GreaterThan:
 					retVal = (distance > 0);
 					break;
-				case wvOperator.GreaterThanEqualTo:
+				case wvOperator.GreaterThanEqual:
 					retVal = (distance >= 0);
 					break;
 				case wvOperator.IsBlank:
@@ -1564,13 +1564,13 @@ namespace Meldanix.WorkView.Core
 				case wvOperator.GreaterThan:
 					retVal = Operator.GreaterThan;
 					break;
-				case wvOperator.LessThanEqualTo:
+				case wvOperator.LessThanEqual:
 					retVal = Operator.LessThanOrEqual;
 					break;
-				case wvOperator.GreaterThanEqualTo:
+				case wvOperator.GreaterThanEqual:
 					retVal = Operator.GreaterThanOrEqual;
 					break;
-				case wvOperator.DoesNotEqual:
+				case wvOperator.NotEqual:
 					retVal = Operator.NotEquals;
 					break;
 				case wvOperator.SoundsLike:

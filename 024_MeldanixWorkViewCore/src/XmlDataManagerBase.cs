@@ -397,7 +397,7 @@ namespace Meldanix.WorkView.Core
             {
                 FilterConstraint constraint = new FilterConstraint(_session.DataSourceName, new rmfilterconstraint(), _dataObjectHelper);
                 constraint.DataAddress = attributeIDToValue.Key.ToString();
-                constraint.Operator = wvOperator.EqualTo;
+                constraint.Operator = wvOperator.Equal;
                 constraint.AttributeValue = attributeIDToValue.Value;
                 constraint.ConnectorFlags = wvConnector.None;
                 constraint.GroupingFlags = wvGrouping.NoParens;

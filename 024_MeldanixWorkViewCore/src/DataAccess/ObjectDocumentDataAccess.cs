@@ -128,7 +128,7 @@ namespace Meldanix.WorkView.Core.DataAccess
 		    {
 		        // Both the document id and the status are bound in query order, so the argument
 		        // order must match the Value placeholders.
-		        return context.ExecuteCount(_getDocumentByDocumentIdAndActiveStatus, documentId, ObjectStatus.ACTIVE);
+		        return context.ExecuteCount(_getDocumentByDocumentIdAndActiveStatus, documentId, ObjectStatus.Active);
 		    }
 
 		    return context.ExecuteCount(_getDocumentByDocumentId, documentId);
@@ -145,7 +145,7 @@ namespace Meldanix.WorkView.Core.DataAccess
 
             if (activeStatusOnly)
             {
-                aggData = context.Execute(_getActiveDocReferencesQuery, documentId, ObjectStatus.ACTIVE);
+                aggData = context.Execute(_getActiveDocReferencesQuery, documentId, ObjectStatus.Active);
             }
             else
             {

@@ -80,15 +80,15 @@ namespace Meldanix.WorkView.Core.Extensions
             {
                 case wvOperator.Equals:
                     return Operator.Equals;
-                case wvOperator.NotEquals:
+                case wvOperator.NotEqual:
                     return Operator.NotEquals;
                 case wvOperator.GreaterThan:
                     return Operator.GreaterThan;
-                case wvOperator.GreaterThanOrEqual:
+                case wvOperator.GreaterThanEqual:
                     return Operator.GreaterThanOrEquals;
                 case wvOperator.LessThan:
                     return Operator.LessThan;
-                case wvOperator.LessThanOrEqual:
+                case wvOperator.LessThanEqual:
                     return Operator.LessThanOrEquals;
                 case wvOperator.IsNull:
                 case wvOperator.Null:

@@ -180,18 +180,18 @@ namespace Meldanix.WorkView.Core.FilterQuery
                     // matches while wildcard formatting turns the first half into a pattern.
                     if (searchTerm.Length > 1 && searchTerm.IndexOf('*') == (searchTerm.Length - 1))
                     {
-                        savedProps.Add(new FilterQueryConstraintProps(prependConstrDataAddress, wvOperator.EQUAL, searchTerm,
+                        savedProps.Add(new FilterQueryConstraintProps(prependConstrDataAddress, wvOperator.Equal, searchTerm,
                             wvConnector.OrConnector, wvGrouping.Begin, false, true));
 
                         //remove the '*' and match again with exact value
                         searchTerm = searchTerm.Substring(0, searchTerm.Length - 1);
-                        savedProps.Add(new FilterQueryConstraintProps(prependConstrDataAddress, wvOperator.EQUAL, searchTerm,
+                        savedProps.Add(new FilterQueryConstraintProps(prependConstrDataAddress, wvOperator.Equal, searchTerm,
                             wvConnector.AndConnector, wvGrouping.End, false, true));
 
                     }
                     else
                     {
-                        savedProps.Add(new FilterQueryConstraintProps(prependConstrDataAddress, wvOperator.EQUAL, searchTerm,
+                        savedProps.Add(new FilterQueryConstraintProps(prependConstrDataAddress, wvOperator.Equal, searchTerm,
                             wvConnector.AndConnector, wvGrouping.NoParens, false, true));
                     }
                 }
@@ -391,13 +391,13 @@ namespace Meldanix.WorkView.Core.FilterQuery
         /// </summary>
         public override ICoreObjectList<IFilterConstraint> AddConstraint(string dottedAddress, wvOperator op, Array valueArray, wvConnector finalConnector = wvConnector.AndConnector)
         {
-            if (op != wvOperator.EQUAL && op != wvOperator.NOTEQUAL)
+            if (op != wvOperator.Equal && op != wvOperator.NotEqual)
                 throw new Exception("Array constraints only support EQUAL and NOT EQUAL operators at this time.");
 
             CoreObjectList<IFilterConstraint> constraints = new CoreObjectList<IFilterConstraint>();
             int count = valueArray.Length;
             int i = 1;
-            wvConnector connector = ((op == wvOperator.EQUAL) ? wvConnector.OrConnector : wvConnector.AndConnector);
+            wvConnector connector = ((op == wvOperator.Equal) ? wvConnector.OrConnector : wvConnector.AndConnector);
             foreach (object value in valueArray)
             {
                 wvGrouping grouping = wvGrouping.NoParens;
@@ -460,7 +460,7 @@ namespace Meldanix.WorkView.Core.FilterQuery
             {
                 filterid = Filter.ID,
                 dataaddress = dottedAddress,
-                bascending = sortType == SortType.Ascending ? 1L : 0L,
+                bascending = sortType == SortType.ASC ? 1L : 0L,
             };
             FilterSort fSort = new FilterSort(Session.DataSourceName, sort, DataObjectHelper);
             // Under DISTINCT, a sort whose column is not among the view attributes is dropped. The
@@ -745,7 +745,7 @@ namespace Meldanix.WorkView.Core.FilterQuery
                             {
                                 FilterID = Filter.ID,
                                 DataAddress = attr.ID.ToString(),
-                                Operator = wvOperator.EQUAL,
+                                Operator = wvOperator.Equal,
                                 AttributeValue = objectID.ToString(),
                                 ConnectorFlags = wvConnector.AndConnector,
                                 GroupingFlags = wvGrouping.NoParens
@@ -1564,7 +1564,7 @@ namespace Meldanix.WorkView.Core.FilterQuery
             // The user's institution id is compared as text on address "56".
             long instID = instService.GetUsersInstitutionID(Session);
             List<IFilterQueryConstraintProps> constraints = new List<IFilterQueryConstraintProps>();
-            constraints.Add(new FilterQueryConstraintProps("56", wvOperator.EQUAL, instID.ToString(),
+            constraints.Add(new FilterQueryConstraintProps("56", wvOperator.Equal, instID.ToString(),
                     wvConnector.AndConnector, wvGrouping.BeginEnd, false, Data.ConstraintScope.Both));
             AddConstraints(constraints);
         }
@@ -1700,11 +1700,11 @@ namespace Meldanix.WorkView.Core.FilterQuery
                                 && providerType == DatabaseProvider.Oracle)
                                || (String.Compare("~Null", constraint.AttributeValue, StringComparison.InvariantCultureIgnoreCase) == 0))
                         {
-                            if (constraint.Operator == wvOperator.EQUAL)
+                            if (constraint.Operator == wvOperator.Equal)
                             {
                                 constraint.Operator = wvOperator.ISNULL;
                             }
-                            else if (constraint.Operator == wvOperator.NOTEQUAL)
+                            else if (constraint.Operator == wvOperator.NotEqual)
                             {
                                 constraint.Operator = wvOperator.ISNOTNULL;
                             }
@@ -1750,11 +1750,11 @@ namespace Meldanix.WorkView.Core.FilterQuery
                     if (value.ToUpper().StartsWith("~WORKFLOW"))
                     {
                         // The operator for Workflow is only =/<> and needs to be translated
-                        if (constraint.Operator == wvOperator.EQUAL)
+                        if (constraint.Operator == wvOperator.Equal)
                         {
                             constraint.Operator = wvOperator.IN;
                         }
-                        else if (constraint.Operator == wvOperator.NOTEQUAL)
+                        else if (constraint.Operator == wvOperator.NotEqual)
                         {
                             constraint.Operator = wvOperator.NOTIN;
                         }
@@ -1775,11 +1775,11 @@ namespace Meldanix.WorkView.Core.FilterQuery
         {
             if (lastAttribute.Type == AttributeType.LongAlpha)
             {
-                if (constraint.Operator == wvOperator.EQUAL)
+                if (constraint.Operator == wvOperator.Equal)
                 {
                     constraint.Operator = wvOperator.CONTAIN;
                 }
-                else if (constraint.Operator == wvOperator.NOTEQUAL)
+                else if (constraint.Operator == wvOperator.NotEqual)
                 {
                     constraint.Operator = wvOperator.NOTCONTAIN;
                 }
@@ -1841,7 +1841,7 @@ namespace Meldanix.WorkView.Core.FilterQuery
             {
                 constraint.AttributeValue = highDateTime.ToString();
             }
-            else if (constraint.Operator == wvOperator.EQUAL)
+            else if (constraint.Operator == wvOperator.Equal)
             {
                 FilterConstraint additionalConstraint = new FilterConstraint(Session.DataSourceName, DataObjectHelper)
                 {
@@ -1861,7 +1861,7 @@ namespace Meldanix.WorkView.Core.FilterQuery
                 constraint.ConnectorFlags = wvConnector.AndConnector;
                 groupConstraintTogether(constraint, additionalConstraint, constraintsToAddTo);
             }
-            else if (constraint.Operator == wvOperator.NOTEQUAL)
+            else if (constraint.Operator == wvOperator.NotEqual)
             {
                 FilterConstraint additionalConstraint = new FilterConstraint(Session.DataSourceName, DataObjectHelper)
                 {
@@ -1911,12 +1911,12 @@ namespace Meldanix.WorkView.Core.FilterQuery
                     constraintsToAddTo.Add(additionalConstraint);
                     // For any operator other than EQUAL or NOTEQUAL, the added constraint stays
                     // ISNULL and the connector is unchanged.
-                    if (constraint.Operator == wvOperator.EQUAL)
+                    if (constraint.Operator == wvOperator.Equal)
                     {
                         constraint.ConnectorFlags = wvConnector.OrConnector;
                         additionalConstraint.Operator = wvOperator.ISNULL;
                     }
-                    else if (constraint.Operator == wvOperator.NOTEQUAL)
+                    else if (constraint.Operator == wvOperator.NotEqual)
                     {
                         constraint.ConnectorFlags = wvConnector.AndConnector;
                         additionalConstraint.Operator = wvOperator.ISNOTNULL;
@@ -1939,11 +1939,11 @@ namespace Meldanix.WorkView.Core.FilterQuery
                     };
                     constraintsToAddTo.Add(additionalConstraint);
 
-                    if (constraint.Operator == wvOperator.EQUAL)
+                    if (constraint.Operator == wvOperator.Equal)
                     {
                         additionalConstraint.Operator = wvOperator.ISNULL;
                     }
-                    else if (constraint.Operator == wvOperator.NOTEQUAL)
+                    else if (constraint.Operator == wvOperator.NotEqual)
                     {
                         additionalConstraint.Operator = wvOperator.ISNOTNULL;
                     }
@@ -1955,11 +1955,11 @@ namespace Meldanix.WorkView.Core.FilterQuery
                 }
                 else if (string.IsNullOrEmpty(constraint.AttributeValue))
                 {
-                    if (constraint.Operator == wvOperator.EQUAL)
+                    if (constraint.Operator == wvOperator.Equal)
                     {
                         constraint.Operator = wvOperator.ISNULL;
                     }
-                    else if (constraint.Operator == wvOperator.NOTEQUAL)
+                    else if (constraint.Operator == wvOperator.NotEqual)
                     {
                         constraint.Operator = wvOperator.ISNOTNULL;
                     }
@@ -2011,11 +2011,11 @@ namespace Meldanix.WorkView.Core.FilterQuery
 
             if (value.Contains("*") || value.Contains("?") || attributeType.IsEncrypted() || attributeType == AttributeType.Text)
             {
-                if (constraintToUpdate.Operator == wvOperator.EQUAL)
+                if (constraintToUpdate.Operator == wvOperator.Equal)
                 {
                     constraintToUpdate.Operator = wvOperator.CONTAIN;
                 }
-                else if (constraintToUpdate.Operator == wvOperator.NOTEQUAL)
+                else if (constraintToUpdate.Operator == wvOperator.NotEqual)
                 {
                     constraintToUpdate.Operator = wvOperator.NOTCONTAIN;
                 }

@@ -383,7 +383,7 @@ namespace Meldanix.WorkView.Core.FilterQuery
             {
                 filterid = _filter.ID,
                 dataaddress = dottedAddress,
-                bascending = (long)((sortType == SortType.Ascending) ? 1 : 0)
+                bascending = (long)((sortType == SortType.ASC) ? 1 : 0)
             };
 
             IFilterSort sort = new FilterSort(Session.DataSourceName, sortCoreObject, this._dataObjectHelper);

@@ -370,7 +370,7 @@ namespace Meldanix.WorkView.Core.Query
 					oper = Meldanix.Data.Operator.GreaterThan;
 					break;
 
-				case wvOperator.GreaterThanOrEqual:
+				case wvOperator.GreaterThanEqual:
 					oper = Meldanix.Data.Operator.GreaterThanOrEqualTo;
 					break;
 
@@ -378,7 +378,7 @@ namespace Meldanix.WorkView.Core.Query
 					oper = Meldanix.Data.Operator.LessThan;
 					break;
 
-				case wvOperator.LessThanOrEqual:
+				case wvOperator.LessThanEqual:
 					oper = Meldanix.Data.Operator.LessThanOrEqualTo;
 					break;
 
@@ -617,7 +617,7 @@ namespace Meldanix.WorkView.Core.Query
 					oper = Meldanix.Data.Operator.GreaterThan;
 					break;
 
-				case wvOperator.GreaterThanOrEqual:
+				case wvOperator.GreaterThanEqual:
 					oper = Meldanix.Data.Operator.GreaterThanOrEqualTo;
 					break;
 
@@ -625,7 +625,7 @@ namespace Meldanix.WorkView.Core.Query
 					oper = Meldanix.Data.Operator.LessThan;
 					break;
 
-				case wvOperator.LessThanOrEqual:
+				case wvOperator.LessThanEqual:
 					oper = Meldanix.Data.Operator.LessThanOrEqualTo;
 					break;
 
@@ -779,7 +779,7 @@ namespace Meldanix.WorkView.Core.Query
 					throw new Exception( "Could not resolve the Filter Sort DataAddress." );
 				}
 
-				var order = sort.SortDirection == SortType.Ascending ? OrderType.Ascending : OrderType.Descending;
+				var order = sort.SortDirection == SortType.ASC ? OrderType.Ascending : OrderType.Descending;
 				joc.Add( jc, order );
 			}
 		}
@@ -821,7 +821,7 @@ namespace Meldanix.WorkView.Core.Query
 					}
 				}
 
-				var order = fsp.SortDirection == SortType.Ascending ? OrderType.Ascending : OrderType.Descending;
+				var order = fsp.SortDirection == SortType.ASC ? OrderType.Ascending : OrderType.Descending;
 				orderClause.Add( attr.ColumnName, order );
 			}
 		}

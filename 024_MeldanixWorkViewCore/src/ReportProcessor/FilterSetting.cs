@@ -51,13 +51,13 @@ namespace Meldanix.WorkView.Core.ReportProcessor {
 					break;
 				case "sort":
 					foreach (string sortField in _valueParts) {
-						SortType sortOrder = SortType.Ascending;
+						SortType sortOrder = SortType.ASC;
 						string val = sortField;
 						// A leading '-' sorts descending, e.g. "-Name" sorts Name descending; an
 						// empty field throws.
 						if (val[0] == '-') {	// prefixed with minus
 							val = val.Substring(1).Trim();	// strip minus and space
-							sortOrder = SortType.Descending;
+							sortOrder = SortType.DESC;
 						}
 						this._filterParent.AddSort(val, sortOrder);
 					}

@@ -135,7 +135,7 @@ namespace Meldanix.WorkView.Core.ReportProcessor
             }
             TableDefinition tableDefinition = TableDefinitionManager.GetTableDefinition<rmeventlog>(false);
 
-            Order order = ((sortOrder == SortType.Ascending) ? Order.AscendingBy.Column(DatabaseColumn.Create(dataAddress, tableDefinition)).End : Order.DescendingBy.Column(DatabaseColumn.Create(dataAddress, tableDefinition)).End);
+            Order order = ((sortOrder == SortType.ASC) ? Order.AscendingBy.Column(DatabaseColumn.Create(dataAddress, tableDefinition)).End : Order.DescendingBy.Column(DatabaseColumn.Create(dataAddress, tableDefinition)).End);
 
             this._dynamicQuery.Add(order);
         }

@@ -1042,14 +1042,14 @@ namespace Meldanix.WorkView.Core.ReportProcessor
                 case "sort":
                     foreach (string field in _valueParts)
                     {
-                        SortType st = SortType.Ascending;
+                        SortType st = SortType.ASC;
                         string attrName = field;
                         // A leading '-' means descending, and the name after it is trimmed; other
                         // names are not trimmed. An empty part throws on the index.
                         if (attrName[0] == '-')
                         {
                             attrName = attrName.Substring(1).Trim();
-                            st = SortType.Descending;
+                            st = SortType.DESC;
                         }
                         _filterParent.FilterQuery.AddSort(attrName, st);
                     }

@@ -449,7 +449,7 @@ namespace Meldanix.WorkView.Core.Services
       {
         filterQuery.AddSort(
                 dateViewAttribute.DataAddress,
-                SortType.Ascending);
+                SortType.ASC);
       }
 
       IQueryResults qr = filterQuery.Execute(-1);

@@ -303,7 +303,7 @@ namespace Meldanix.WorkView.Core.Services
             {
                 // An object still inactive after create is tracked in the session so it can be
                 // cleaned out of life cycles later.
-                if(wvObject.ActiveStatus == ObjectStatus.NONACTIVE)
+                if(wvObject.ActiveStatus == ObjectStatus.Inactive)
                 {
                     addInactiveObjectToSessionCache(session, wvObject);
                 }
@@ -353,7 +353,7 @@ namespace Meldanix.WorkView.Core.Services
             // A new object always starts NONACTIVE with ids 0. Activation happens later in
             // storeNewAttributeData when the options allow it.
             IObjectInstance instanceData = ObjectFactory.CreateObjectInstance(session, 0, 0, 0, session.User.Name,
-                databaseTime, ObjectStatus.NONACTIVE, defaultValues);
+                databaseTime, ObjectStatus.Inactive, defaultValues);
 
             // Level-3 classes stamp the inserting user's effective institution on the instance
             // before storing.
@@ -362,7 +362,7 @@ namespace Meldanix.WorkView.Core.Services
                 instanceData.Institution = _institutionService.GetInstitutionForDataInsert(session);
             }
 
-            IObject wvObject = ObjectFactory.CreateObject(session, 0, string.Empty, copiedObjectId, wvClass.ID, session.User.Name, databaseTime, 0, 0, ObjectStatus.NONACTIVE, instanceData);
+            IObject wvObject = ObjectFactory.CreateObject(session, 0, string.Empty, copiedObjectId, wvClass.ID, session.User.Name, databaseTime, 0, 0, ObjectStatus.Inactive, instanceData);
             wvObject.OriginatesFromWorkflow = securityContext == SecurityContext.WorkflowProcess;
             wvObject.IsNewObject = true;
 
@@ -434,18 +434,18 @@ namespace Meldanix.WorkView.Core.Services
             }
             // Aggregates and after-save run only once the object is active. Callers that pass
             // ResolveUniqueIndexAggregates skip the aggregates.
-            if(wvObject.ActiveStatus != ObjectStatus.NONACTIVE)
+            if(wvObject.ActiveStatus != ObjectStatus.Inactive)
             {
                 if ((options & StoreObjectOptions.ResolveUniqueIndexAggregates) == 0)
                 {
-                    processAggregates(session, wvObject, ObjectStatus.NONACTIVE, previousValuesToUse);
+                    processAggregates(session, wvObject, ObjectStatus.Inactive, previousValuesToUse);
                 }
 
                 onAfterSave(session, wvObject, options, wasNew);
             }
 
             // Activation removes the object from the session's inactive list.
-            if(wvObject.ActiveStatus == ObjectStatus.ACTIVE)
+            if(wvObject.ActiveStatus == ObjectStatus.Active)
             {
                 removeInactiveObjectToSessionCache(session, wvClass.ID, wvObject.ID);
             }
@@ -1120,10 +1120,10 @@ namespace Meldanix.WorkView.Core.Services
             DateTime createdDate = DateTime.Now;
 
             IObjectInstance instanceData = this.ObjectFactory.CreateObjectInstance(session, objectId, 0, 0, createdBy,
-                createdDate, ObjectStatus.ACTIVE, attributeValues);
+                createdDate, ObjectStatus.Active, attributeValues);
 
             return this.ObjectFactory.CreateObject(session, objectId, "", 0, classId, createdBy, createdDate, 0, 0,
-                ObjectStatus.ACTIVE, instanceData);
+                ObjectStatus.Active, instanceData);
         }
 
         public IObject Initialize(Meldanix.ISession session, long objectId, string objectName, long parentObjId, long classId, string createdBy, DateTime createdDate, long writeStatus, long statusID, ObjectStatus activeStatus, IObjectInstance instanceData)
@@ -1558,7 +1558,7 @@ namespace Meldanix.WorkView.Core.Services
                         // An object still inactive after the update, for example when the options
                         // do not activate it, is tracked in the session so that
                         // CleanupInactiveWorkflowObjects can later remove it from life cycles.
-                        if (wvObject.ActiveStatus == ObjectStatus.NONACTIVE)
+                        if (wvObject.ActiveStatus == ObjectStatus.Inactive)
                         {
                             addInactiveObjectToSessionCache(session, wvObject);
                         }
@@ -1605,7 +1605,7 @@ namespace Meldanix.WorkView.Core.Services
                 {
                     IObject wvObject = objectProvider.GetObject(session, objectDoc.ObjectID, GetObjectFlags.FORCE_MAIN_DBTABLE);
 
-                    if (wvObject.ActiveStatus == ObjectStatus.ACTIVE)
+                    if (wvObject.ActiveStatus == ObjectStatus.Active)
                     {
                         objects.Add(wvObject);
                     }
@@ -1629,7 +1629,7 @@ namespace Meldanix.WorkView.Core.Services
                 while (vd != null)
                 {
                     IObject wvObject = vd.GetObject();
-                    if (wvObject.ActiveStatus == ObjectStatus.ACTIVE)
+                    if (wvObject.ActiveStatus == ObjectStatus.Active)
                     {
                         objects.Add(wvObject);
                     }
@@ -2255,7 +2255,7 @@ namespace Meldanix.WorkView.Core.Services
             }
 
             // check to see if user is updating or creating a system attribute that they are not allowed to change
-            if (wvObject.ActiveStatus != ObjectStatus.NONACTIVE)
+            if (wvObject.ActiveStatus != ObjectStatus.Inactive)
             {                
                 foreach(var val in attributeValues)
                 {
@@ -2297,7 +2297,7 @@ namespace Meldanix.WorkView.Core.Services
             bool wasNew=false;
             switch (wvObject.ActiveStatus)
             {
-                case ObjectStatus.NONACTIVE:
+                case ObjectStatus.Inactive:
                     {
                         if (activateObject)
                         {
@@ -2318,7 +2318,7 @@ namespace Meldanix.WorkView.Core.Services
 
                             // The status is set before Activate is called, so the data access sees
                             // the object as active when it writes.
-                            wvObject.ActiveStatus = ObjectStatus.ACTIVE;
+                            wvObject.ActiveStatus = ObjectStatus.Active;
                             dataAccess.Activate(session, baseClass, wvObject);
 
                             _workflowUtility.AddToConfiguredLifeCycles(session, wvObject.ClassID, wvObject.ID, GetLifeCycleMode.DeferredAdd, true);
@@ -2331,7 +2331,7 @@ namespace Meldanix.WorkView.Core.Services
                         }
                     }
                     break;
-                case ObjectStatus.ACTIVE:
+                case ObjectStatus.Active:
                     {
                         if (saveChangeHistory)
                         {
@@ -2360,7 +2360,7 @@ namespace Meldanix.WorkView.Core.Services
                         }
                     }
                     break;
-                case ObjectStatus.DELETED:
+                case ObjectStatus.Deleted:
                     {
                         if (activateObject)
                         {
@@ -2371,7 +2371,7 @@ namespace Meldanix.WorkView.Core.Services
                                 baseClass = _providerAccess.ClassProvider.GetClasses(session.DataSourceName).Find(baseClass.ExtendsClassID);
                             }
 
-                            wvObject.ActiveStatus = ObjectStatus.ACTIVE;
+                            wvObject.ActiveStatus = ObjectStatus.Active;
                             dataAccess.Activate(session, baseClass, wvObject);
 
                             if (saveChangeHistory)
@@ -2424,11 +2424,11 @@ namespace Meldanix.WorkView.Core.Services
             {
                 // A store that activates an object, or a create, is reported to triggers as a
                 // save. Only a plain update of an already active object is reported as an update.
-                case ObjectStatus.NONACTIVE:
+                case ObjectStatus.Inactive:
                     ProcessClassTriggers(session, wvObject, EventLogType.SAVEOBJECT);
                     break;
 
-                case ObjectStatus.ACTIVE:
+                case ObjectStatus.Active:
                     // A kludge to let the aggregates know the prior values
                     IAttributeValueList previousValues = wvObject.PreviousAttributeValues;
 
@@ -2441,7 +2441,7 @@ namespace Meldanix.WorkView.Core.Services
                     
                     break;
 
-                case ObjectStatus.DELETED:
+                case ObjectStatus.Deleted:
                     ProcessClassTriggers(session, wvObject, EventLogType.DELETEOBJECT);
                     break;
             }
@@ -2857,7 +2857,7 @@ namespace Meldanix.WorkView.Core.Services
             dataAccess.DeleteFavoriteAndRecentlyViewedObjects(session, id);
 
             // Needed for ObjectEventType.WORKVIEWON_EVENTLOG_DELETE trigger event
-            wvObject.ActiveStatus = ObjectStatus.DELETED;
+            wvObject.ActiveStatus = ObjectStatus.Deleted;
 
             executeNotifications(session, wvClass, wvObject);
 
@@ -3037,7 +3037,7 @@ namespace Meldanix.WorkView.Core.Services
             else
             {
                 // For a list of attributes, we use our main class...
-                IFilterQuery fq = _filterQueryService.CreateFilterQuery(session, wvClass, attributeAddressList, ObjectStatus.ACTIVE, true);
+                IFilterQuery fq = _filterQueryService.CreateFilterQuery(session, wvClass, attributeAddressList, ObjectStatus.Active, true);
                 // The constraint on address "1" with the object id, together with a limit of 1,
                 // picks out the single object. No match returns null.
                 fq.AddConstraint("1", wvOperator.Equal, objectID);
@@ -3267,7 +3267,7 @@ namespace Meldanix.WorkView.Core.Services
             bool hasRight;
             // An inactive object is still being created, so storing values into it needs Create
             // rights rather than Update rights.
-            if (wvObject.ActiveStatus == ObjectStatus.NONACTIVE)
+            if (wvObject.ActiveStatus == ObjectStatus.Inactive)
             {
                 hasRight = Meldanix.WorkView.AccessRightUtility.HasAccessRight(currentAccessRights, AccessRight.Create); 
             }
@@ -3390,20 +3390,20 @@ namespace Meldanix.WorkView.Core.Services
                 wvObject.OldAttributeValues = null;
             }
 
-            if (wvObject.ActiveStatus != ObjectStatus.NONACTIVE)
+            if (wvObject.ActiveStatus != ObjectStatus.Inactive)
             {
                 if ((options & StoreObjectOptions.ResolveUniqueIndexAggregates) == 0)
                 {
                     // Reactivating a deleted object is also reported as a save and not as an
                     // update.
-                    bool isObjectActivatedByUpdate = previousObjectStatus == ObjectStatus.NONACTIVE || previousObjectStatus == ObjectStatus.DELETED; 
-                    processAggregates(session, wvObject, isObjectActivatedByUpdate ? ObjectStatus.NONACTIVE : ObjectStatus.ACTIVE, previousValuesToUse); 
+                    bool isObjectActivatedByUpdate = previousObjectStatus == ObjectStatus.Inactive || previousObjectStatus == ObjectStatus.Deleted; 
+                    processAggregates(session, wvObject, isObjectActivatedByUpdate ? ObjectStatus.Inactive : ObjectStatus.Active, previousValuesToUse); 
                 }
 
                 onAfterSave(session, wvObject, options, wasNew);
             }
 
-            if (wvObject.ActiveStatus == ObjectStatus.ACTIVE)
+            if (wvObject.ActiveStatus == ObjectStatus.Active)
             {
                 removeInactiveObjectToSessionCache(session, wvClass.ID, wvObject.ID);
             }
@@ -3450,7 +3450,7 @@ namespace Meldanix.WorkView.Core.Services
                 try
                 {
                     retMessage = _workflowUtility.ExecuteWorkflowEventForResults(
-                        session, ObjectType.WORKVIEWOBJECT, EventType.WORKVIEWON_BEFORESAVE, wvObject, wvObject.ActiveStatus != ObjectStatus.ACTIVE);
+                        session, ObjectType.WORKVIEWOBJECT, EventType.WORKVIEWON_BEFORESAVE, wvObject, wvObject.ActiveStatus != ObjectStatus.Active);
                 }
                 catch (Exception ex)
                 {

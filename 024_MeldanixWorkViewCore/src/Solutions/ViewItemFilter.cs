@@ -373,16 +373,16 @@ namespace Meldanix.WorkView.Core.Solutions
                 // ascending.
                 if (this.GetFlag(FilterOption.DescendingOrder))
                 {
-                    return SortType.Descending;
+                    return SortType.DESC;
                 }
                 else
                 {
-                    return SortType.Ascending;
+                    return SortType.ASC;
                 }
             }
             set
             {
-                bool b = (value == SortType.Descending);
+                bool b = (value == SortType.DESC);
                 this.SetFlag(b, FilterOption.DescendingOrder);
             }
         }

@@ -1087,7 +1087,7 @@ namespace Meldanix.WorkView.Services.Core.DataFeedServices.Helpers
 
             switch (childOperation.TestOperator)
             {
-                case wvOperator.NotEqualTo:
+                case wvOperator.NotEqual:
                     // NotEqualTo is built as "=" and the whole comparison is then negated, giving
                     // !(a = b) inside the IIF.
                     operatorString = "=";
@@ -1096,13 +1096,13 @@ namespace Meldanix.WorkView.Services.Core.DataFeedServices.Helpers
                 case wvOperator.GreaterThan:
                     operatorString = ">";
                     break;
-                case wvOperator.GreaterThanOrEqualTo:
+                case wvOperator.GreaterThanEqual:
                     operatorString = ">=";
                     break;
                 case wvOperator.LessThan:
                     operatorString = "<";
                     break;
-                case wvOperator.LessThanOrEqualTo:
+                case wvOperator.LessThanEqual:
                     operatorString = "<=";
                     break;
                 case wvOperator.NotSpecified:

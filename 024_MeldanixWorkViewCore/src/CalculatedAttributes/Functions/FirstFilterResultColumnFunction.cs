@@ -84,7 +84,7 @@ namespace Meldanix.WorkView.Core.CalculatedAttributes.Functions
             // constraints.
             if (StringUtils.IsNotNullOrEmpty(WhereClauseAttribute))
             {
-                SearchCriteria.AddConstraint(new FilterQueryConstraintProps(WhereClauseAttribute, wvOperator.EqualTo, wvObject.ID.ToString()));
+                SearchCriteria.AddConstraint(new FilterQueryConstraintProps(WhereClauseAttribute, wvOperator.Equal, wvObject.ID.ToString()));
             }
 
             // Only one row is requested, so "first" follows the filter's own sort order.

@@ -88,7 +88,7 @@ namespace Meldanix.WorkView.Core.CalculatedAttributes.Functions
             // constraints.
             if (StringUtils.IsNotNullOrEmpty(WhereClauseAttribute))
             {
-                SearchCriteria.AddConstraint(new FilterQueryConstraintProps(WhereClauseAttribute, wvOperator.EqualTo, wvObject.ID.ToString()));
+                SearchCriteria.AddConstraint(new FilterQueryConstraintProps(WhereClauseAttribute, wvOperator.Equal, wvObject.ID.ToString()));
             }
 
             StringBuilder ResultBuffer = new StringBuilder(1000);

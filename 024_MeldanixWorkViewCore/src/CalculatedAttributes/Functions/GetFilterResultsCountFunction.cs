@@ -55,7 +55,7 @@ namespace Meldanix.WorkView.Core.CalculatedAttributes.Functions
             {
                 // The object's ID is compared as text, so the address is expected to lead to an ID
                 // attribute of this object.
-                filterQuery.AddConstraint(new FilterQueryConstraintProps(parameterizedDottedAddress, wvOperator.EQ, wvObject.ID.ToString()));
+                filterQuery.AddConstraint(new FilterQueryConstraintProps(parameterizedDottedAddress, wvOperator.Equal, wvObject.ID.ToString()));
             }
 
             return filterQuery.ExecuteForCount();

@@ -1,3 +1,4 @@
+using System;
 using Meldanix.WorkView.Internal;
 using System.Globalization;
 

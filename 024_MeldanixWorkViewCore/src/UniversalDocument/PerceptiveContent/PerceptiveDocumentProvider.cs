@@ -456,7 +456,7 @@ namespace Meldanix.WorkView.Core.UniversalDocument.PerceptiveContent
                                         value = valueStartOfDay + @"0x07" + valueEndOfDay; //A handy query looking for a value in a range.
                                         break;
                                     }
-                                case wvOperator.GreaterThanOrEqual:
+                                case wvOperator.GreaterThanEqual:
                                 case wvOperator.GreaterThan:
                                     {
                                         //By setting value to the start of the day it causes this query on a date keyword to return results on the day and after.
@@ -464,7 +464,7 @@ namespace Meldanix.WorkView.Core.UniversalDocument.PerceptiveContent
                                         break;
                                     }
                                 case wvOperator.LessThan:
-                                case wvOperator.LessThanOrEqual:
+                                case wvOperator.LessThanEqual:
                                     {
                                         //By setting value to the end of the day it causes this query on a date keyword to return results on the day and before.
                                         value = valueEndOfDay;
