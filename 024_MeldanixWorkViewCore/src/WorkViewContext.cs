@@ -54,11 +54,11 @@ namespace Meldanix.WorkView.Core
             private ICoreObjectList<IApplication> GetCachedApplications()
             {
                 // Returns an empty list when nothing has been stored for the scope.
-                CoreObjectList<IApplication> applications = new CoreObjectList<IApplication>();
+                Meldanix.Common.Core.CoreObjectList<IApplication> applications = new Meldanix.Common.Core.CoreObjectList<IApplication>();
                 foreach (long applicationId in CachedApplicationIds)
                 {
                     IApplication application = null;
-                    if (!Cache.TryGetItem(applicationId, ref application))
+                    if (!Cache.TryGetItem(applicationId, out application))
                     {
                         //Cache is out of sync, this should never happen, but who knows.
                         throw new ApplicationException("Error attepting to retrieve an Application from the 'Initialized Application' cache.");
@@ -90,7 +90,7 @@ namespace Meldanix.WorkView.Core
                 IApplication storedApplication = null;
                 // TryAddItem fails for an ID already cached, which keeps the ID list free of
                 // duplicates.
-                if (cache.Cache.TryAddItem(application.ID, () => application, ref storedApplication))
+                if (cache.Cache.TryAddItem(application.ID, () => application, out storedApplication))
                 {
                     //Only add to the id list if we successfully added to the Cache.
                     cache.CachedApplicationIds.Add(application.ID);
@@ -134,7 +134,7 @@ namespace Meldanix.WorkView.Core
             {
                 InitializedApplicationsCache cache = GetCache(datasouceName);
                 IApplication storedApplication = null;
-                if (cache.Cache.TryAddItem(application.ID, () => application, ref storedApplication))
+                if (cache.Cache.TryAddItem(application.ID, () => application, out storedApplication))
                 {
                     //Only add to the id list if we successfully added to the Cache.
                     cache.CachedApplicationIds.Add(application.ID);

@@ -69,7 +69,7 @@ namespace Meldanix.WorkView.Core.DataAccess
 			Guard.StringIsNotNullOrWhitespace(dataSourceName, nameof(dataSourceName));
 
 			DatabaseContext db = GetNewDatabaseContext(dataSourceName);
-			var notifications = new CoreObjectList<IUserDefinedNotification>();
+			var notifications = new Meldanix.Common.Core.CoreObjectList<IUserDefinedNotification>();
 
 			foreach (AggregateDataObject aggObj in db.Execute(_queryGetNotificationsForObject, objectId))
 			{

@@ -3,6 +3,7 @@ using System.Linq;
 using Meldanix.Common.Core;
 using Meldanix.WorkView.Providers;
 using Meldanix.WorkView.Internal;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.Core.Providers
 {

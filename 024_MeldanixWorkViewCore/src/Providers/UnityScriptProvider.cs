@@ -44,7 +44,7 @@ namespace Meldanix.WorkView.Core.Providers
 			// rmscript records for each rmassocscript to construct our list.  That'd give the server
 			// less data to parse in a single query.  But it would send more queries, and we think
 			// it's probably unnecessary since we expect rmscript tasks to be few.
-			return new CoreObjectList<IUnityScript>(
+			return new Meldanix.Common.Core.CoreObjectList<IUnityScript>(
 				GetUnityScripts(dataSourceName).Where(
 					(o) => o.ObjectKey == objectKey
 						&& o.ObjectType == type)

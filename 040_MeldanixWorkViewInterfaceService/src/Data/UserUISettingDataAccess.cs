@@ -4,7 +4,7 @@ using FenteLor;
 using Meldanix.WorkView.Data;
 using Meldanix.WorkView.InterfaceServices.Interfaces;
 using System.Linq;
-using Guard = Meldanix.Data.Guard;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.InterfaceServices.Data
 {

@@ -24,6 +24,17 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.Contro
             if (byPassEmptyValueCheck || (value != null && value.ToString().IsNotNullOrEmpty()))
                 base.Add(lowerCaseKey, value);
         }
+
+        /// <summary>
+        /// Adds each attribute through Add, with its lower-casing and empty-value rule.
+        /// </summary>
+        public void AddRange(IEnumerable<KeyValuePair<string, object>> attributes)
+        {
+            foreach (KeyValuePair<string, object> attribute in attributes)
+            {
+                Add(attribute.Key, attribute.Value);
+            }
+        }
     }
 
     public class HTMLDataAttributeCollection : Dictionary<string, string>
