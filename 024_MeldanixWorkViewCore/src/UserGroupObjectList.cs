@@ -5,6 +5,7 @@ using Meldanix.WorkView.Providers;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Schema = FenteLor;
 
 namespace Meldanix.WorkView.Core
 {

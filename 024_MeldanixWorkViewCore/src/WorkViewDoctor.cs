@@ -6,6 +6,7 @@ using Meldanix.Common.Core.WorkView;
 using Meldanix.Types;
 using Meldanix.WorkView.CoreAbstractions.Meldanix.Localization;
 using Meldanix.WorkView.Core.Doctor;
+using Schema = FenteLor;
 
 namespace Meldanix.WorkView.Core
 {

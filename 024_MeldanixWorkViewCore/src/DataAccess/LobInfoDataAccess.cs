@@ -4,6 +4,7 @@ using Meldanix.Types;
 using Meldanix.WorkView.Data;
 using System.Linq;
 using Guard = Meldanix.Common.Guard;
+using Schema = FenteLor;
 
 namespace Meldanix.WorkView.Core.DataAccess
 {

@@ -9,6 +9,7 @@ using System.Globalization;
 using Meldanix.Data;
 using Meldanix.Common.Core;
 using Meldanix.WorkView;
+using Schema = FenteLor;
 
 namespace Meldanix.Core.Configuration.Repository.Items.WorkView.WVDataBaseValidation
 {
