@@ -372,7 +372,7 @@ namespace Meldanix.WorkView.Core
             bool rv = false;
             foreach (IAttribute attr in this.Attributes)
             {
-                if (attr.Type == AttributeType.ObjectReference)
+                if (attr.Type == AttributeType.Relation)
                 {
                     // Also counts references to any component class of relatedClass.
                     if ((attr.RelatedClassID == relatedClass.ID) || (componentClasses.Find(attr.RelatedClassID) != null))
@@ -654,7 +654,7 @@ namespace Meldanix.WorkView.Core
                         attrIsDep = CanExtend(attr.RelatedClassID);
                     }
 
-                    if (attrIsDep && (attr.Type == AttributeType.ObjectReference))
+                    if (attrIsDep && (attr.Type == AttributeType.Relation))
                     {
                         if (parentMustExist == false || attr.ParentMustExist > 0)
                         {

@@ -1036,7 +1036,7 @@ namespace Meldanix.WorkView.Core
                         break;
 
                     case AttributeType.Decimal:
-                    case AttributeType.Money:
+                    case AttributeType.Currency:
                         result = CompareDecimal(xData, yData);
                         break;
 

@@ -198,7 +198,7 @@ namespace Meldanix.WorkView.Core
 			decimal percentage = 0.00M;
 			// Column 0 decides whether summary names are dates, so at least one filter view
 			// attribute is required. An empty list throws here.
-			bool isDate = displayColumnDataModels[0].AttributeType == AttributeType.datetime;
+			bool isDate = displayColumnDataModels[0].AttributeType == AttributeType.DateTime;
 
 			for (int model = 0; model < queryResults.Count; model++)
 			{
@@ -1190,7 +1190,7 @@ namespace Meldanix.WorkView.Core
 					strFieldData = Convert.ToString(tempObj);
 				}
 
-				if (attr != null && attr.Type == AttributeType.BooleanAttribute && !sendBoolAs0or1)
+				if (attr != null && attr.Type == AttributeType.Boolean && !sendBoolAs0or1)
 				{
 					if (strFieldData == "1")
 					{
@@ -1679,7 +1679,7 @@ namespace Meldanix.WorkView.Core
 					excelColumnWidth = 20;
 					break;
 
-				case AttributeType.money:
+				case AttributeType.Currency:
 					cellValueType = CellValues.Number;
 					cellValueStyle = CellStyleEnum.Currency;
 					excelColumnWidth = 30;
@@ -1691,7 +1691,7 @@ namespace Meldanix.WorkView.Core
 					excelColumnWidth = 30;
 					break;
 				// Dates are written as numbers, and getCell turns them into serial dates.
-				case AttributeType.datetime:
+				case AttributeType.DateTime:
 					cellValueType = CellValues.Number;
 					cellValueStyle = CellStyleEnum.DateFormat;
 					excelColumnWidth = 25;
@@ -1707,7 +1707,7 @@ namespace Meldanix.WorkView.Core
 					cellValueStyle = CellStyleEnum.NoFormatting;
 					excelColumnWidth = 20;
 					break;
-				case AttributeType.BooleanAttribute:
+				case AttributeType.Boolean:
 					cellValueType = CellValues.Boolean;
 					cellValueStyle = CellStyleEnum.NoFormatting;
 					excelColumnWidth = 20;

@@ -254,7 +254,7 @@ namespace Meldanix.WorkView.Core
       {
         case AttributeType.Integer:
           return NullableValueType.Integer;
-        case AttributeType.YesNo:
+        case AttributeType.Boolean:
           return NullableValueType.Boolean;
         case AttributeType.Number:
         case AttributeType.AutoIncrementNumber:

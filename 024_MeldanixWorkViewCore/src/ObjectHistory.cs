@@ -148,7 +148,7 @@ namespace Meldanix.WorkView.Core
             var attrType = Attribute.Type;
             switch (attrType)
             {
-                case AttributeType.Bit:
+                case AttributeType.Boolean:
                     if (string.IsNullOrEmpty(value))
                     {
                         value = bool.FalseString;
@@ -183,7 +183,7 @@ namespace Meldanix.WorkView.Core
             var attrType = Attribute.Type;
             switch (attrType)
             {
-                case AttributeType.Bit:
+                case AttributeType.Boolean:
                     if (string.IsNullOrEmpty(value))
                     {
                         value = bool.FalseString;

@@ -833,7 +833,7 @@ namespace Meldanix.WorkView.Core
 			else if(type == typeof(string) || type == typeof(string))
 				return AttributeType.ShortText;
 
-			return AttributeType.Invalid;
+			return AttributeType.Unknown;
 		}
 
 		/// <summary>
@@ -1277,7 +1277,7 @@ namespace Meldanix.WorkView.Core
 		[System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Design", "CA1055:UriReturnValuesShouldNotBeStrings")]
 		internal static AttributeType GetAttributeTypeForDottedAddress(IProviderAccess providerAccess, string datasourceName, IClass wvClass, string dottedAddress)
 		{
-			AttributeType retVal = AttributeType.Invalid;
+			AttributeType retVal = AttributeType.Unknown;
 			string remainingAddress = dottedAddress;
 			string resolvedAddress = string.Empty;
 			int dotIndex = dottedAddress.IndexOf('.');

@@ -542,7 +542,7 @@ namespace Meldanix.WorkView.Core.Data
                                         avList.Add(av);
                                     }
                                     break;
-                                case AttributeType.EncryptedAlpha:
+                                case AttributeType.EncryptedAlphanumeric:
                                     // Only the joined ciphertext column is decrypted. The EA
                                     // pointer column holds a row id and goes through unchanged.
                                     if (!IsTextIDColumn(_colName))

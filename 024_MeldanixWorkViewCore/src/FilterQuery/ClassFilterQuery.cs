@@ -345,7 +345,7 @@ namespace Meldanix.WorkView.Core.FilterQuery
             {
                 switch (a.Type)
                 {
-                    case AttributeType.YesNo:
+                    case AttributeType.Boolean:
                         value = WorkViewUtility.NormalizeBooleanLiteral(value);
                         break;
                     case AttributeType.Currency:
@@ -948,7 +948,7 @@ namespace Meldanix.WorkView.Core.FilterQuery
                 {
                     IFilterViewAttribute displayViewAttr = queryResultList.FilterViewAttributes.FirstOrDefault(o => o.DataAddress == dottedAddress);
                     // If no view attribute matches dottedAddress, the type reported is YesNo.
-                    AttributeType dateHyphen = AttributeType.YesNo;
+                    AttributeType dateHyphen = AttributeType.Boolean;
                     if (displayViewAttr != null)
                     {
                         dateHyphen = displayViewAttr.GetAttribute().Type;
@@ -1631,7 +1631,7 @@ namespace Meldanix.WorkView.Core.FilterQuery
                 #endregion
                 // YesNo values are always normalised, whether or not they came from a macro. They
                 // never get wildcard formatting.
-                if (lastAttribute.Type == AttributeType.YesNo)
+                if (lastAttribute.Type == AttributeType.Boolean)
                 {
                     newValue = WorkViewUtility.NormalizeBooleanLiteral(newValue);
                 }
@@ -1895,7 +1895,7 @@ namespace Meldanix.WorkView.Core.FilterQuery
             {
                 IAttribute lastAttribute = DataObjectHelper.ProviderAccess.DottedAddressProvider.CreateDottedAddress(Session, Class, constraint.DataAddress).GetLastAttribute(false);
                 //IP 7951047 - added logic to check on the Boolean value of object (0,blank,1)
-                if (lastAttribute.Type == AttributeType.YesNo && constraint.AttributeValue.Equals("0", StringComparison.InvariantCultureIgnoreCase))
+                if (lastAttribute.Type == AttributeType.Boolean && constraint.AttributeValue.Equals("0", StringComparison.InvariantCultureIgnoreCase))
                 {
                     FilterConstraint additionalConstraint = new FilterConstraint(Session.DataSourceName, DataObjectHelper)
                     {

@@ -575,7 +575,7 @@ namespace Meldanix.WorkView.Core.Services
                                 IAttribute attribute = history.Attribute;
                                 // Relationship values are shortened for display before they are
                                 // HTML-encoded.
-                                if (attribute.Type == AttributeType.Relationship)
+                                if (attribute.Type == AttributeType.Relation)
                                 {
                                     IClass relatedClass = attribute.RelatedClass;
                                     fixRelatedAttributeValueForDisplay(relatedClass.Name, ref startValue);
@@ -796,7 +796,7 @@ namespace Meldanix.WorkView.Core.Services
                         {
                             case AttributeType.Character:
                             case AttributeType.TransDefType:
-                            case AttributeType.Relationship:
+                            case AttributeType.Relation:
                             case AttributeType.OL_ID:
                                 {
                                     string str3;

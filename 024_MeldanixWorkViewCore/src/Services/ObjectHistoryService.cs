@@ -156,7 +156,7 @@ namespace Meldanix.WorkView.Core.Services
                                 }
                             }
                             else if ((attributeType == AttributeType.Filename) || ((attributeType == AttributeType.Text) && (attribute.DataLen > 256)) ||
-                                     (attributeType == AttributeType.XML) || (attributeType == AttributeType.EncryptedText))
+                                     (attributeType == AttributeType.XML) || (attributeType == AttributeType.EncryptedAlphanumeric))
                             {
                                 if ((wvClass.TrackMemoChanges == 0) && !forNotificationReferenceOnly)
                                 {
@@ -247,7 +247,7 @@ namespace Meldanix.WorkView.Core.Services
             // Only EncryptedText is encrypted before storage, and only when non-empty; the
             // returned memo line is then the ciphertext, so the audit log records the stored form
             // rather than the plain text.
-            if (attribute.Type == AttributeType.EncryptedText && !string.IsNullOrEmpty(history.Memo))
+            if (attribute.Type == AttributeType.EncryptedAlphanumeric && !string.IsNullOrEmpty(history.Memo))
             {
                 histMemo.memo = EncryptionService.EncryptAttributeValue(attribute, history.Memo);
             }

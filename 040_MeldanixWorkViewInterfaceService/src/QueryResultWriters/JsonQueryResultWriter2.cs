@@ -240,7 +240,7 @@ namespace Meldanix.WorkView.InterfaceServices.QueryResultWriters
                 (viewAttribute != null ? viewAttribute.Name : displayColumn.Heading));
             column.SetProperty(JsonQueryResultWriterColumnEnum.IsHidden.ToString(),
                 (displayColumn.Visible ? Convert.ToInt32(false) : Convert.ToInt32(true)));
-            if (viewAttribute != null && viewAttribute.Type != AttributeType.Check)
+            if (viewAttribute != null && viewAttribute.Type != AttributeType.Boolean)
             {
                 column.SetProperty(JsonQueryResultWriterColumnEnum.MaxLength.ToString(), viewAttribute.DataLen);
             }

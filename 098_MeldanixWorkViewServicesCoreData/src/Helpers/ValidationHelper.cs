@@ -58,7 +58,7 @@ namespace Meldanix.WorkView.Services.Core.DataFeedServices.Helpers
                 case AttributeType.UserDefinedChoiceList:
                 case AttributeType.LongText:
                     break;
-                case AttributeType.ObjectReference:
+                case AttributeType.Relation:
                 case AttributeType.ObjectReferenceList:
                     break;
                 // Any type not listed is rejected outright instead of being passed through

@@ -271,7 +271,7 @@ namespace Meldanix.WorkView.Core.FilterQuery.DynamicQuery
                                 IClass relClass = _dataObjectHelper.ProviderAccess.ClassProvider.FromID(_dataSourceName, _attribute.RelatedClassID);
                                 _table = new DynamicInstanceTable(_dataObjectHelper, relClass, _queryInstance);
                             }
-                            else if (_attribute.Type == AttributeType.VAR_FORMATTED)
+                            else if (_attribute.Type == AttributeType.FormattedText)
                             {
                                 // Standard formatting is used only when construction props are
                                 // present and explicitly ask for it. A null props object falls
@@ -294,7 +294,7 @@ namespace Meldanix.WorkView.Core.FilterQuery.DynamicQuery
                             {
                                 _table = new DynamicTextTable(attributeClass, _dataObjectHelper);
                             }
-                            else if (_attribute.Type == AttributeType.ENCRYPTED_ALPHANUMERIC)
+                            else if (_attribute.Type == AttributeType.EncryptedAlphanumeric)
                             {
                                 _table = new DynamicEncryptedAlphanumericTable(attributeClass, _dataObjectHelper);
                             }
@@ -385,8 +385,8 @@ namespace Meldanix.WorkView.Core.FilterQuery.DynamicQuery
                 // are larger than 256 bytes.
                 // For all other attributes, we add the column for the requested attribute.
                 if (_attribute.Type == AttributeType.MEMO ||
-                    _attribute.Type == AttributeType.VAR_FORMATTED ||
-                    _attribute.Type == AttributeType.ENCRYPTED_ALPHANUMERIC)
+                    _attribute.Type == AttributeType.FormattedText ||
+                    _attribute.Type == AttributeType.EncryptedAlphanumeric)
                 {
                     retCol = this.Table.Columns.FirstOrDefault(x => x.ToString().Equals(Schema.rmmemo.Columns.MEMO.ToString()));
                 }

@@ -360,7 +360,7 @@ namespace Meldanix.WorkView.Core.FilterQuery.DynamicQuery {
 		}
 
 		public static bool IsAttributeRelatedToLOBExternalClass(IDataObjectHelper dataObjectHelper, string dataSourceName, IAttribute attr) {
-			if (attr.Type == AttributeType.Relational) {
+			if (attr.Type == AttributeType.Relation) {
 				IClass MyClass = dataObjectHelper.ProviderAccess.ClassProvider.FromID(dataSourceName, attr.RelatedClassID);
 				if (MyClass != null && MyClass.IsAnyFlagSet(ClassFlags.External_LOB))
 					return true;
@@ -372,7 +372,7 @@ namespace Meldanix.WorkView.Core.FilterQuery.DynamicQuery {
 		}
 
 		public static bool IsAttributeRelatedToWCFExternalClass(IDataObjectHelper dataObjectHelper, string dataSourceName, IAttribute attr) {
-			if (attr.Type == AttributeType.Relational) {
+			if (attr.Type == AttributeType.Relation) {
 				IClass MyClass = dataObjectHelper.ProviderAccess.ClassProvider.FromID(dataSourceName, attr.RelatedClassID);
 				if (MyClass != null && MyClass.IsAnyFlagSet(ClassFlags.WCF))
 					return true;
@@ -394,7 +394,7 @@ namespace Meldanix.WorkView.Core.FilterQuery.DynamicQuery {
 		}
 
 		public static bool IsAttributeRelatedToNonLinkedExternalClass(IDataObjectHelper dataObjectHelper, string dataSourceName, IAttribute attr) {
-			if (attr.Type == AttributeType.Relational) {
+			if (attr.Type == AttributeType.Relation) {
 				IClass MyClass = dataObjectHelper.ProviderAccess.ClassProvider.FromID(dataSourceName, attr.RelatedClassID);
 				if (MyClass != null && MyClass.IsAnyFlagSet(ClassFlags.External_ODBC | ClassFlags.UnityScriptDynamic | ClassFlags.WCF | ClassFlags.External_LOB)) {
 					return true;
@@ -764,7 +764,7 @@ namespace Meldanix.WorkView.Core.FilterQuery.DynamicQuery {
 		}
 
 		internal static bool IsAttributeJoinRequired(IAttribute attr, bool includeStockAttributes = true) {
-			if (attr.Type == AttributeType.Relational || IsAttributeTypeLongAlphaNumericText(attr)) {
+			if (attr.Type == AttributeType.Relation || IsAttributeTypeLongAlphaNumericText(attr)) {
 				return true;
 			}
 
