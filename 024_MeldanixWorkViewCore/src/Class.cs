@@ -180,7 +180,7 @@ namespace Meldanix.WorkView.Core
         [DatabaseColumn("extendsclassid")]
         public long ExtendsClassID => DataObject.extendsclassid;
 
-        public bool ExternalClassIsUnicode => Flags.IsFlagSet(ClassFlags.LinkedExternalUnicode);
+        public bool ExternalClassIsUnicode => Flags.IsFlagSet(ClassFlags.ExternalTableIsUnicode);
 
         [DatabaseColumn("exextendedclassid")]
         public long ExternalExtensionClassID => DataObject.exextendedclassid;

@@ -543,7 +543,7 @@ namespace Meldanix.WorkView.Core
                     if (externalClass != null)
                     {
                         // Check if this display column relates to an external object.
-                        _data.IsODBCExternal[i] = externalClass.IsAnyFlagSet(ClassFlags.ExternalODBC)
+                        _data.IsODBCExternal[i] = externalClass.IsAnyFlagSet(ClassFlags.ODBCExternal)
                                     || externalClass.IsAnyFlagSet(ClassFlags.ExternalODBCOverride)
                                     || externalClass.IsAnyFlagSet(ClassFlags.ExternalODBCFlatTable)
                                     || externalClass.IsAnyFlagSet(ClassFlags.ExternalODBCCompositeKey);

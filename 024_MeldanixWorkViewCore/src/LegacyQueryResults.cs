@@ -186,7 +186,7 @@ namespace Meldanix.WorkView.Core
                     // false, so they are always read straight from the row.
                     if (attr[i] != null && !attr[i].IsStockAttribute)
                     {
-                        isODBCExternal[i] = (attr[i].Class.IsAnyFlagSet(ClassFlags.ExternalODBCTable)
+                        isODBCExternal[i] = (attr[i].Class.IsAnyFlagSet(ClassFlags.ODBCExternal)
                             || attr[i].Class.IsAnyFlagSet(ClassFlags.JsonApi)
                             || attr[i].Class.IsAnyFlagSet(ClassFlags.CsvImport)
                             || attr[i].Class.IsAnyFlagSet(ClassFlags.OdbcMultiTable));
@@ -240,7 +240,7 @@ namespace Meldanix.WorkView.Core
                 if (attr[j] !=null && !attr[j].IsStockAttribute)
                 {
                     IClass cls = attribute.Class;
-                    isODBCExternal[j] = cls.IsAnyFlagSet(ClassFlags.ExternalODBCTable) ||
+                    isODBCExternal[j] = cls.IsAnyFlagSet(ClassFlags.ODBCExternal) ||
                                         cls.IsAnyFlagSet(ClassFlags.JsonApi) ||
                                         cls.IsAnyFlagSet(ClassFlags.CsvImport) ||
                                         cls.IsAnyFlagSet(ClassFlags.OdbcMultiTable);
@@ -336,7 +336,7 @@ namespace Meldanix.WorkView.Core
                 if (attr[i] !=null && !attr[i].IsStockAttribute)
                 {
                     IClass cls = attribute.Class;
-                    isODBCExternal[i] = cls.IsAnyFlagSet(ClassFlags.ExternalODBCTable) ||
+                    isODBCExternal[i] = cls.IsAnyFlagSet(ClassFlags.ODBCExternal) ||
                                         cls.IsAnyFlagSet(ClassFlags.JsonApi) ||
                                         cls.IsAnyFlagSet(ClassFlags.CsvImport) ||
                                         cls.IsAnyFlagSet(ClassFlags.OdbcMultiTable);
@@ -464,7 +464,7 @@ namespace Meldanix.WorkView.Core
                 if (attr[j] !=null && !attr[j].IsStockAttribute)
                 {
                     IClass cls = attribute.Class;
-                    isODBCExternal[j] = cls.IsAnyFlagSet(ClassFlags.ExternalODBCTable) ||
+                    isODBCExternal[j] = cls.IsAnyFlagSet(ClassFlags.ODBCExternal) ||
                                         cls.IsAnyFlagSet(ClassFlags.JsonApi) ||
                                         cls.IsAnyFlagSet(ClassFlags.CsvImport) ||
                                         cls.IsAnyFlagSet(ClassFlags.OdbcMultiTable);

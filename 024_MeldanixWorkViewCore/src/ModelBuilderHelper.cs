@@ -233,10 +233,10 @@ namespace Meldanix.WorkView.Core
             {
                 // Stock attributes and null attributes skip this, leaving IsODBCExternal at its
                 // existing value.
-                data.IsODBCExternal[iCol] = (data.Attr[iCol].Class.IsAnyFlagSet(ClassFlags.ExternalODBC) ||
+                data.IsODBCExternal[iCol] = (data.Attr[iCol].Class.IsAnyFlagSet(ClassFlags.ODBCExternal) ||
                                                     data.Attr[iCol].Class.IsAnyFlagSet(ClassFlags.ExternalSharePoint) ||
                                                     data.Attr[iCol].Class.IsAnyFlagSet(ClassFlags.ExternalDOTNETAssembly) ||
-                                                    data.Attr[iCol].Class.IsAnyFlagSet(ClassFlags.ExternalLOB));
+                                                    data.Attr[iCol].Class.IsAnyFlagSet(ClassFlags.LOBBrokerExternal));
 
                 //Add the AssociatedObjectAttrId if we're routing to the target of an association
                 if (assocObjectAttrId == 0 && openAsClass > 0 && data.Attr[iCol].RelatedClassID == openAsClass)

@@ -92,7 +92,7 @@ namespace Meldanix.WorkView.Core
             Func<IObject> getObject)
         {
             // passthrough no caching in GetOriginalValues mode
-            if (getMode == GetObjectFlags.GetOriginalValues || !wvClass.Flags.HasFlag(ClassFlags.AreObjectsCacheable)) 
+            if (getMode == GetObjectFlags.GetOriginalValues || !wvClass.Flags.HasFlag(ClassFlags.CacheObjectsAsFetched)) 
             {
                 // Objects fetched for original values, or of classes not marked cacheable, are
                 // neither read from nor written to the cache.

@@ -101,7 +101,7 @@ namespace Meldanix.WorkView.Core
                         _objectProvider,
                         _legacyWorkView,
                         _attributeEncryptionService);
-                case ClassFlags.EXTERN_ODBC:
+                case ClassFlags.ODBCExternal:
                     return new ExternalODBCObjectDataAccess(
                         wvClass,
                         _classProvider,
@@ -110,7 +110,7 @@ namespace Meldanix.WorkView.Core
                         _serviceAccess,
                         _objectProvider,
                         _legacyWorkView);
-                case ClassFlags.EXTERN_LINKEDSERVER:
+                case ClassFlags.LinkedExternal:
                     return new ExternalLinkedServerObjectDataAccess(
                         wvClass,
                         _classProvider,
@@ -119,7 +119,7 @@ namespace Meldanix.WorkView.Core
                         _serviceAccess,
                         _objectProvider,
                         _legacyWorkView);
-                case ClassFlags.EXTERN_UNITYSCRIPT:
+                case ClassFlags.UnityScriptSourced:
                     return new ExternalUnityScriptObjectDataAccess(
                       wvClass,
                       _classProvider,
@@ -130,7 +130,7 @@ namespace Meldanix.WorkView.Core
                       _legacyWorkView);
                 // Broker-backed classes also need the LOB data manager factory to reach the
                 // line-of-business system.
-                case ClassFlags.EXTERN_LOB_BROKER:
+                case ClassFlags.LOBBrokerExternal:
                     return new ExternalLOBBrokerObjectDataAccess(
                         wvClass,
                         _classProvider,
@@ -142,7 +142,7 @@ namespace Meldanix.WorkView.Core
                         _legacyWorkView);
                 // WCF-backed classes take the WCF data manager factory in the same argument slot
                 // the broker case uses for its own factory.
-                case ClassFlags.EXTERN_WCF_CONNECTION:
+                case ClassFlags.WCFExternal:
                     return new ExternalWCFObjectDataAccess(
                         wvClass,
                         _classProvider,

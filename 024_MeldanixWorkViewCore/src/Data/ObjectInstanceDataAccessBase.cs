@@ -320,7 +320,7 @@ namespace Meldanix.WorkView.Core.Data
             // auto-extending classes, a session-state suppression key can also turn it off.
             bool allowAutoExtend = !getMode.IsFlagSet(GetObjectFlags.DoNotTransformParent);
 
-            if (allowAutoExtend && (WVClass.Flags & ClassFlags.AutomaticallyExtendExternalClass) == ClassFlags.AutomaticallyExtendExternalClass)
+            if (allowAutoExtend && (WVClass.Flags & ClassFlags.AutoExtendExternalOnOpen) == ClassFlags.AutoExtendExternalOnOpen)
             {
                 allowAutoExtend = !_serviceAccess.SessionStateService.ContainsKey(session, Meldanix.WorkView.Core.Services.ObjectService.AutoExtendSupressionGUID);
             }
@@ -335,7 +335,7 @@ namespace Meldanix.WorkView.Core.Data
         {
             // Transforms only when an extension class is configured and the auto-extend flag is
             // set; otherwise the object is left unchanged.
-            if(WVClass.ExternalExtensionClassID != 0 && (WVClass.Flags & ClassFlags.AutomaticallyExtendExternalClass) == ClassFlags.AutomaticallyExtendExternalClass)
+            if(WVClass.ExternalExtensionClassID != 0 && (WVClass.Flags & ClassFlags.AutoExtendExternalOnOpen) == ClassFlags.AutoExtendExternalOnOpen)
             {
                 GetLoggingHelper(session).WriteToLog(LogEntrySeverity.DEBUG, () => string.Format("Auto-extending external object: class {0} (#{1}), ObjectID {2} to class #{3}", WVClass.Name, WVClass.ID, wvObject.ID, WVClass.ExternalExtensionClassID));
                 wvObject.TransformObject(WVClass.ExternalExtensionClassID);

@@ -235,7 +235,7 @@ namespace Meldanix.WorkView.Core.Data
             // the class has an ODBC, external-provider, archive or new-data flag.
             if (objectID < 0L)
             {
-                if (wvClass.IsAnyFlagSet(ClassFlags.ODBC) ||
+                if (wvClass.IsAnyFlagSet(ClassFlags.ODBCExternal) ||
                     wvClass.IsAnyFlagSet(ClassFlags.UseExternalDataProvider) ||
                     wvClass.IsAnyFlagSet(ClassFlags.HasArchiveMethod) ||
                     wvClass.IsAnyFlagSet(ClassFlags.HasNewDataMethod))
@@ -439,7 +439,7 @@ namespace Meldanix.WorkView.Core.Data
         {
             // On the ODBC path the row is read directly. When no row matches, the returned view
             // data has only the default values of a new data object.
-            if (wvClass.IsAnyFlagSet(ClassFlags.ODBC))
+            if (wvClass.IsAnyFlagSet(ClassFlags.ODBCExternal))
             {
                 #region if ODBC
                 TableDefinition tableDef = queryItem.TableDef;

@@ -568,15 +568,15 @@ namespace Meldanix.WorkView.Core.FilterQuery
         {
             // Cursors are refused for LOB, web service and Unity Script classes. ODBC classes are
             // cursored only through the ODBC dynamic query.
-            if (Class.IsAnyFlagSet(ClassFlags.IsLOBExternalClass))
+            if (Class.IsAnyFlagSet(ClassFlags.LOBBrokerExternal))
             {
                 throw new Exception("Cursored filter query is not supported for LOB external class.");
             }
-            if (Class.IsAnyFlagSet(ClassFlags.IsWSExternalClass))
+            if (Class.IsAnyFlagSet(ClassFlags.WCFExternal))
             {
                 throw new Exception("Cursored filter query is not supported for web service external class.");
             }
-            if (Class.IsAnyFlagSet(ClassFlags.IsUnityScriptClass))
+            if (Class.IsAnyFlagSet(ClassFlags.UnityScriptSourced))
             {
                 throw new Exception("Cursored filter query is not supported for Unity Script class.");
             }
@@ -589,7 +589,7 @@ namespace Meldanix.WorkView.Core.FilterQuery
             BuildWVDynamicQuery();
             IEnumerable<Data.StaticQuery.AggregateDataObject> cursor = null;
             GenericDataObjectList odbcExternalResultsList = null;
-            if (Class.IsAnyFlagSet(ClassFlags.IsODBCExternalClass))
+            if (Class.IsAnyFlagSet(ClassFlags.ODBCExternal))
             {
                 ODBCDynamicQuery trnsodbcQuery = dynamicQuery as ODBCDynamicQuery;
                 if (trnsodbcQuery != null)
@@ -618,7 +618,7 @@ namespace Meldanix.WorkView.Core.FilterQuery
                     (DateTime.Now - start).Milliseconds));
             }
             QueryResultsCursor results;
-            results = Class.IsAnyFlagSet(ClassFlags.IsODBCExternalClass) ?
+            results = Class.IsAnyFlagSet(ClassFlags.ODBCExternal) ?
                 new OdbcExternalQueryResultsCursor(Session, odbcExternalResultsList, Filter, Class, BaseClassID, this, DataObjectHelper) :
                 new QueryResultsCursor(Session, cursor, Filter, Class, BaseClassID, this, DataObjectHelper);
 
@@ -1151,7 +1151,7 @@ namespace Meldanix.WorkView.Core.FilterQuery
                 if (!UseDistinct)
                 {
                     //add this only if the class is WV internal, or is a linked external class with a unique index or composite key.
-                    if (!Class.IsExternal || (Class.IsAnyFlagSet(ClassFlags.IsLinkedExternalClass) && (Class.IsUniqueIndexed || Class.HasCompositeKey)))
+                    if (!Class.IsExternal || (Class.IsAnyFlagSet(ClassFlags.LinkedExternal) && (Class.IsUniqueIndexed || Class.HasCompositeKey)))
                     {
                         DynamicColumn newCol = new FilterColumn(DataObjectHelper, "1", Session.DataSourceName, Class.ID);
                         query.AddSelect(newCol);

@@ -202,7 +202,7 @@ namespace Meldanix.WorkView.Core.FilterQuery
                 IAttribute attribute = _dataObjectHelper.ProviderAccess.AttributeProvider.GetAttributes(_filter.DataSourceName).Find(attributeId);
                 if (attribute != null)
                 {
-                    if ((attribute.Class.IsAnyFlagSet(ClassFlags.IsODBC)) ||
+                    if ((attribute.Class.IsAnyFlagSet(ClassFlags.ODBCExternal)) ||
                         (attribute.Class.IsAnyFlagSet(ClassFlags.IsRIOClass)) ||
                         (attribute.Class.IsAnyFlagSet(ClassFlags.IsLaserfiche)) ||
                         (attribute.Class.IsAnyFlagSet(ClassFlags.IsFileShareClass)))

@@ -513,7 +513,7 @@ namespace Meldanix.WorkView.Core.FilterQuery
 
             #endregion Transver filter viewAttributes
 
-            if (this.Class.IsAnyFlagSet(ClassFlags.IsODBC))
+            if (this.Class.IsAnyFlagSet(ClassFlags.ODBCExternal))
             {
                 // ODBC classes need their external database registered before the query runs; the
                 // return value is not kept here.

@@ -51,7 +51,7 @@ namespace Meldanix.WorkView.Core.Query
             _attributeProvider = attributeProvider;
             _queryItemService = queryItemService;
             // External classes use their external table and get no "activestatus" column.
-            if (wvClass.IsAnyFlagSet(ClassFlags.WvStockODBCExternal))
+            if (wvClass.IsAnyFlagSet(ClassFlags.ODBCExternal))
             {
                 createOdbcExternalTable(wvClass.ExtTableName);
             }
@@ -100,7 +100,7 @@ namespace Meldanix.WorkView.Core.Query
         /// <summary>
         /// Stock attributes never count as ODBC attributes, even on an external class.
         /// </summary>
-        private bool IsOdbcAttribute => Attribute != null && !Attribute.IsStockAttribute && Attribute.Class.IsAnyFlagSet(ClassFlags.WvStockODBCExternal);
+        private bool IsOdbcAttribute => Attribute != null && !Attribute.IsStockAttribute && Attribute.Class.IsAnyFlagSet(ClassFlags.ODBCExternal);
 
         public string Alias
         {
@@ -519,7 +519,7 @@ namespace Meldanix.WorkView.Core.Query
                         IClass relatedClass = _classProvider.GetClasses(session.DataSourceName).Find(attr.RelatedClassID);
                         // Links into external data classes are not walked any further; the
                         // remaining id is only recorded for editor and complete queries.
-                        if (relatedClass.IsAnyFlagSet(ClassFlags.WvStockODBCExternal)
+                        if (relatedClass.IsAnyFlagSet(ClassFlags.ODBCExternal)
                             || relatedClass.IsAnyFlagSet(ClassFlags.WvStockExtListData)
                             || relatedClass.IsAnyFlagSet(ClassFlags.FlatExternalDataset)
                             || relatedClass.IsAnyFlagSet(ClassFlags.FlatExternalDatasetList))
@@ -564,7 +564,7 @@ namespace Meldanix.WorkView.Core.Query
                         IAttribute attr = _attributeProvider.GetAttributes(session.DataSourceName).Find(column);
                         // A plain attribute of an ODBC external class is only expected at the top
                         // level, where the parent alias is empty.
-                        if (!string.IsNullOrEmpty(parentAlias) && attr.Class.IsAnyFlagSet(ClassFlags.WvStockODBCExternal))
+                        if (!string.IsNullOrEmpty(parentAlias) && attr.Class.IsAnyFlagSet(ClassFlags.ODBCExternal))
                         {
                             throw new Exception("Unexpected error occured while constructing the Join for this Query.");
                         }

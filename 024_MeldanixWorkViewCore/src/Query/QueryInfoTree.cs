@@ -50,7 +50,7 @@ namespace Meldanix.WorkView.Core.Query
             // activestatus is added only for classes that are stored in their own tables;
             // external, collection, file-cabinet and linked classes do not have this column.
             if (!wvClass.IsAnyFlagSet(ClassFlags.ExternalTable) && !wvClass.IsAnyFlagSet(ClassFlags.Collection) && !wvClass.IsAnyFlagSet(ClassFlags.FileCabinetEntity) && 
-                !wvClass.IsAnyFlagSet(ClassFlags.LinkedTable) && !wvClass.IsAnyFlagSet(ClassFlags.LinkedExternalTable))
+                !wvClass.IsAnyFlagSet(ClassFlags.LinkedExternal) && !wvClass.IsAnyFlagSet(ClassFlags.LinkedExternal))
                 _cols.Add(new Meldanix.Data.ColumnDefinition("activestatus", Meldanix.Data.DataType.Integer));
         }
         public QueryInfoTree(ISession session, IClass wvClass, string[] addressList, 
@@ -71,7 +71,7 @@ namespace Meldanix.WorkView.Core.Query
                     addAddress(add, false);
             }
             if (!wvClass.IsAnyFlagSet(ClassFlags.ExternalTable) && !wvClass.IsAnyFlagSet(ClassFlags.Collection) && !wvClass.IsAnyFlagSet(ClassFlags.FileCabinetEntity) &&
-                !wvClass.IsAnyFlagSet(ClassFlags.LinkedTable) && !wvClass.IsAnyFlagSet(ClassFlags.LinkedExternalTable))
+                !wvClass.IsAnyFlagSet(ClassFlags.LinkedExternal) && !wvClass.IsAnyFlagSet(ClassFlags.LinkedExternal))
                 _cols.Add(new Meldanix.Data.ColumnDefinition("activestatus", Meldanix.Data.DataType.Integer));
         }
 
@@ -139,7 +139,7 @@ namespace Meldanix.WorkView.Core.Query
                 addAddress(addr, true);
 
             if (!wvClass.IsAnyFlagSet(ClassFlags.ExternalTable) && !wvClass.IsAnyFlagSet(ClassFlags.Collection) && !wvClass.IsAnyFlagSet(ClassFlags.FileCabinetEntity) &&
-                !wvClass.IsAnyFlagSet(ClassFlags.LinkedTable) && !wvClass.IsAnyFlagSet(ClassFlags.LinkedExternalTable))
+                !wvClass.IsAnyFlagSet(ClassFlags.LinkedExternal) && !wvClass.IsAnyFlagSet(ClassFlags.LinkedExternal))
                 _cols.Add(new Meldanix.Data.ColumnDefinition("activestatus", Meldanix.Data.DataType.Integer));
         }
 

@@ -100,7 +100,7 @@ namespace Meldanix.WorkView.Core.Services
 
 				// The order matters: a class with several of these flags gets the first match, so
 				// scripted beats LOB, and LOB beats WCF.
-				if (filterClass.IsAnyFlagSet(ClassFlags.UnityScripted) is true)
+				if (filterClass.IsAnyFlagSet(ClassFlags.UnityScriptSourced) is true)
 				{
 					return new Meldanix.WorkView.Core.FilterQuery.UnityScriptFilterQuery(_dataObjectHelper, filterProps, _coreAbsStrings, _legacyWorkView);
 				}
@@ -108,7 +108,7 @@ namespace Meldanix.WorkView.Core.Services
 				{
 					return new Meldanix.WorkView.Core.FilterQuery.LobFilterQuery(_dataObjectHelper, filterProps, _lobDataManagerFactory, _coreAbsStrings, _legacyWorkView);
 				}
-				else if (filterClass.IsAnyFlagSet(ClassFlags.WCFClass) is true)
+				else if (filterClass.IsAnyFlagSet(ClassFlags.WCFExternal) is true)
 				{
 					return new Meldanix.WorkView.Core.FilterQuery.WCFFilterQuery(_dataObjectHelper, filterProps, _wcfDataManagerFactory, _coreAbsStrings, _legacyWorkView);
 				}
@@ -125,7 +125,7 @@ namespace Meldanix.WorkView.Core.Services
 				var filterDsfProps = props as Meldanix.WorkView.Core.FilterQuery.CreateFilterDataSetFilterQueryProps;
 				// The class comes from the saved filter; these props never get a full text query.
 				var filterDsfClass = filterDsfProps.SavedFilter.Class;
-				if (filterDsfClass.IsAnyFlagSet(ClassFlags.UnityScripted) is true)
+				if (filterDsfClass.IsAnyFlagSet(ClassFlags.UnityScriptSourced) is true)
 				{
 					return new Meldanix.WorkView.Core.FilterQuery.UnityScriptFilterQuery(_dataObjectHelper, filterDsfProps, _coreAbsStrings, _legacyWorkView);
 				}
@@ -133,7 +133,7 @@ namespace Meldanix.WorkView.Core.Services
 				{
 					return new Meldanix.WorkView.Core.FilterQuery.LobFilterQuery(_dataObjectHelper, filterDsfProps, _lobDataManagerFactory, _coreAbsStrings, _legacyWorkView);
 				}
-				else if (filterDsfClass.IsAnyFlagSet(ClassFlags.WCFClass) is true)
+				else if (filterDsfClass.IsAnyFlagSet(ClassFlags.WCFExternal) is true)
 				{
 					return new Meldanix.WorkView.Core.FilterQuery.WCFFilterQuery(_dataObjectHelper, filterDsfProps, _wcfDataManagerFactory, _coreAbsStrings, _legacyWorkView);
 				}
@@ -162,7 +162,7 @@ namespace Meldanix.WorkView.Core.Services
 				var classProps = props as Meldanix.WorkView.Core.FilterQuery.CreateClassFilterQueryProps;
 				IClass classInfo = classProps.Class;
 
-				if (classInfo.IsAnyFlagSet(ClassFlags.UnityScripted) is true)
+				if (classInfo.IsAnyFlagSet(ClassFlags.UnityScriptSourced) is true)
 				{
 					return new Meldanix.WorkView.Core.FilterQuery.UnityScriptFilterQuery(_dataObjectHelper, classProps, _coreAbsStrings, _legacyWorkView);
 				}
@@ -170,7 +170,7 @@ namespace Meldanix.WorkView.Core.Services
 				{
 					return new Meldanix.WorkView.Core.FilterQuery.LobFilterQuery(_dataObjectHelper, classProps, _lobDataManagerFactory, _coreAbsStrings, _legacyWorkView);
 				}
-				else if (classInfo.IsAnyFlagSet(ClassFlags.WCFClass) is true)
+				else if (classInfo.IsAnyFlagSet(ClassFlags.WCFExternal) is true)
 				{
 					return new Meldanix.WorkView.Core.FilterQuery.WCFFilterQuery(_dataObjectHelper, classProps, _wcfDataManagerFactory, _coreAbsStrings, _legacyWorkView);
 				}

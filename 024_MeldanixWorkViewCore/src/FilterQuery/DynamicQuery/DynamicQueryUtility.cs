@@ -345,7 +345,7 @@ namespace Meldanix.WorkView.Core.FilterQuery.DynamicQuery {
 
 		public static bool IsAttributeRelatedToODBCExternalClass(IDataObjectHelper dataObjectHelper, string dataSourceName, IAttribute attr) {
 			IClass MyClass = dataObjectHelper.ProviderAccess.ClassProvider.FromID(dataSourceName, attr.RelatedClassID);
-			if (MyClass != null && MyClass.IsAnyFlagSet(ClassFlags.External_ODBC))
+			if (MyClass != null && MyClass.IsAnyFlagSet(ClassFlags.ODBCExternal))
 				return true;
 			else
 				return false;
@@ -353,7 +353,7 @@ namespace Meldanix.WorkView.Core.FilterQuery.DynamicQuery {
 
 		public static bool IsAttributeRelatedToUnityScriptExternalClass(IDataObjectHelper dataObjectHelper, string dataSourceName, IAttribute attr) {
 			IClass MyClass = dataObjectHelper.ProviderAccess.ClassProvider.FromID(dataSourceName, attr.RelatedClassID);
-			if (MyClass != null && MyClass.IsAnyFlagSet(ClassFlags.UnityScriptDynamic))
+			if (MyClass != null && MyClass.IsAnyFlagSet(ClassFlags.UnityScriptSourced))
 				return true;
 			else
 				return false;
@@ -362,7 +362,7 @@ namespace Meldanix.WorkView.Core.FilterQuery.DynamicQuery {
 		public static bool IsAttributeRelatedToLOBExternalClass(IDataObjectHelper dataObjectHelper, string dataSourceName, IAttribute attr) {
 			if (attr.Type == AttributeType.Relation) {
 				IClass MyClass = dataObjectHelper.ProviderAccess.ClassProvider.FromID(dataSourceName, attr.RelatedClassID);
-				if (MyClass != null && MyClass.IsAnyFlagSet(ClassFlags.External_LOB))
+				if (MyClass != null && MyClass.IsAnyFlagSet(ClassFlags.LOBBrokerExternal))
 					return true;
 				else
 					return false;
@@ -374,7 +374,7 @@ namespace Meldanix.WorkView.Core.FilterQuery.DynamicQuery {
 		public static bool IsAttributeRelatedToWCFExternalClass(IDataObjectHelper dataObjectHelper, string dataSourceName, IAttribute attr) {
 			if (attr.Type == AttributeType.Relation) {
 				IClass MyClass = dataObjectHelper.ProviderAccess.ClassProvider.FromID(dataSourceName, attr.RelatedClassID);
-				if (MyClass != null && MyClass.IsAnyFlagSet(ClassFlags.WCF))
+				if (MyClass != null && MyClass.IsAnyFlagSet(ClassFlags.WCFExternal))
 					return true;
 				else
 					return false;
@@ -386,7 +386,7 @@ namespace Meldanix.WorkView.Core.FilterQuery.DynamicQuery {
 		public static bool IsAttributeRelatedToExternalClass(IDataObjectHelper dataObjectHelper, string dataSourceName, IAttribute attr) {
 			IClass MyClass = dataObjectHelper.ProviderAccess.ClassProvider.FromID(dataSourceName, attr.RelatedClassID);
 			if (MyClass != null) {
-				if (MyClass.IsAnyFlagSet(ClassFlags.External_ODBC) || MyClass.IsAnyFlagSet(ClassFlags.UnityScript) || MyClass.IsAnyFlagSet(ClassFlags.External_LOB) || MyClass.IsAnyFlagSet(ClassFlags.WCF))
+				if (MyClass.IsAnyFlagSet(ClassFlags.ODBCExternal) || MyClass.IsAnyFlagSet(ClassFlags.UnityScriptSourced) || MyClass.IsAnyFlagSet(ClassFlags.LOBBrokerExternal) || MyClass.IsAnyFlagSet(ClassFlags.WCFExternal))
 					return true;
 			}
 
@@ -396,7 +396,7 @@ namespace Meldanix.WorkView.Core.FilterQuery.DynamicQuery {
 		public static bool IsAttributeRelatedToNonLinkedExternalClass(IDataObjectHelper dataObjectHelper, string dataSourceName, IAttribute attr) {
 			if (attr.Type == AttributeType.Relation) {
 				IClass MyClass = dataObjectHelper.ProviderAccess.ClassProvider.FromID(dataSourceName, attr.RelatedClassID);
-				if (MyClass != null && MyClass.IsAnyFlagSet(ClassFlags.External_ODBC | ClassFlags.UnityScriptDynamic | ClassFlags.WCF | ClassFlags.External_LOB)) {
+				if (MyClass != null && MyClass.IsAnyFlagSet(ClassFlags.ODBCExternal | ClassFlags.UnityScriptSourced | ClassFlags.WCFExternal | ClassFlags.LOBBrokerExternal)) {
 					return true;
 				}
 			}
@@ -499,7 +499,7 @@ namespace Meldanix.WorkView.Core.FilterQuery.DynamicQuery {
 
 		public static string GenerateSqlForQuery(IDataObjectHelper dataObjectHelper, IClass wvClass, TableDefinition tableDef, string whereClause, string orderClause, IDynamicQueryDataAccess dataAccess, DatabaseProvider externalDatabaseType) {
 			bool usesUniqueIndex = wvClass.HasCompositeKey;
-			bool isODBCClass = wvClass.IsAnyFlagSet(ClassFlags.External_ODBC);
+			bool isODBCClass = wvClass.IsAnyFlagSet(ClassFlags.ODBCExternal);
 			string asString = "";
 			if (externalDatabaseType == DatabaseProvider.Sqlserver) {
 				asString = " as";
@@ -555,7 +555,7 @@ namespace Meldanix.WorkView.Core.FilterQuery.DynamicQuery {
 			}
 
 			queryString.Append(" from ").Append(WorkViewUtilities.EscapeDBNamePartsIfNecessary(tableDef.TableName)).Append(" inst");
-			if (!wvClass.IsAnyFlagSet(ClassFlags.External_ODBC)) {
+			if (!wvClass.IsAnyFlagSet(ClassFlags.ODBCExternal)) {
 				if (usesUniqueIndex) {
 					// need to join in dranerel-specific postgres table with the compositekey information
 					int loopCount = 0;
@@ -625,7 +625,7 @@ namespace Meldanix.WorkView.Core.FilterQuery.DynamicQuery {
 			if (lastAttr.Type == AttributeType.Alphanumeric && lastAttr.DataLen > 256 && !attrClass.IsExternal) {
 				return rmtext.Columns.RMTEXT;
 			}
-			else if (lastAttr is Attribute && attrClass.IsAnyFlagSet(ClassFlags.External_ODBC)) {
+			else if (lastAttr is Attribute && attrClass.IsAnyFlagSet(ClassFlags.ODBCExternal)) {
 
 				string columnName = (lastAttr as Attribute).ExtColumnName;
 				if (TableDefinitionManager.DoesTableDefinitionExist(lastAttr.TableName)) {
@@ -823,7 +823,7 @@ namespace Meldanix.WorkView.Core.FilterQuery.DynamicQuery {
 
 		internal static bool IsRelatedAttributeRelatedClassIsExternalODBCClass(IDataObjectHelper dataObjectHelper, string dataSourceName, IAttribute attr) {
 			IClass MyClass = dataObjectHelper.ProviderAccess.ClassProvider.FromID(dataSourceName, attr.RelatedClassID);
-			if (MyClass != null && MyClass.IsAnyFlagSet(ClassFlags.External_ODBC))
+			if (MyClass != null && MyClass.IsAnyFlagSet(ClassFlags.ODBCExternal))
 				return true;
 			else
 				return false;
@@ -884,7 +884,7 @@ namespace Meldanix.WorkView.Core.FilterQuery.DynamicQuery {
 				}
 			}
 
-			if (rootTable.Class.IsAnyFlagSet(ClassFlags.External_ODBC)) {
+			if (rootTable.Class.IsAnyFlagSet(ClassFlags.ODBCExternal)) {
 				if (rootTable.Class.IsUniqueIndexed || rootTable.Class.HasCompositeKey) {
 					ColumnDefinition idColumnDef = rootTable.TableDefinition.Columns.SingleOrDefault(x => x.Alias == "_1");
 					if (!columnDefinitionList.Contains(idColumnDef)) {

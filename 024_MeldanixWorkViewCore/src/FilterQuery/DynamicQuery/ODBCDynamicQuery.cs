@@ -137,7 +137,7 @@ namespace Meldanix.WorkView.Core.FilterQuery.DynamicQuery
                 case AttributeType.Text:
                 case AttributeType.Alpha:
                     {
-                        if (Class.IsAnyFlagSet(ClassFlags.IsODBCExternalClass))
+                        if (Class.IsAnyFlagSet(ClassFlags.ODBCExternal))
                         {
                             switch (_externalWorkViewDatabaseType)
                             {
@@ -216,7 +216,7 @@ namespace Meldanix.WorkView.Core.FilterQuery.DynamicQuery
                 constraintString += "(";
             }
 
-            if (Class.IsAnyFlagSet(ClassFlags.IsODBCExternalClass)
+            if (Class.IsAnyFlagSet(ClassFlags.ODBCExternal)
                 && (attribute.Type == AttributeType.Alpha || attribute.Type == AttributeType.Text))
             {
                 switch (_externalWorkViewDatabaseType)

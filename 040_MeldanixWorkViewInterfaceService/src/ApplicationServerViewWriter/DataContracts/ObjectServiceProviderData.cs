@@ -961,7 +961,7 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.DataCo
             // Classes that extend an external class can be neither copied nor created from the
             // viewer.
             bool classExtendsAnExternal = wvClass.GetExternalClassThatThisExtends(session.DataSourceName) != null;
-            bool allowCopy = !wvClass.Flags.HasFlag(ClassFlags.DisableCopy) && !classExtendsAnExternal; // Check if we're allowed to copy this type.
+            bool allowCopy = !wvClass.Flags.HasFlag(ClassFlags.RestrictCopyObject) && !classExtendsAnExternal; // Check if we're allowed to copy this type.
             flags = Meldanix.Common.FlagUtility.SetFlag(flags, ViewerFeature.CopyObject, allowCopy);
 
             flags = Meldanix.Common.FlagUtility.SetFlag(flags, ViewerFeature.AllowDirectCreate, wvClass.GetCanUserDirectCreate(session));
