@@ -1,5 +1,4 @@
 using Meldanix;
-using Meldanix.WorkView.InterfaceServices.RuleBuilder.OperationTypes;
 using Meldanix.WorkView.Providers;
 using Meldanix.WorkView.RuleBuilder;
 using Meldanix.WorkView.Solutions;

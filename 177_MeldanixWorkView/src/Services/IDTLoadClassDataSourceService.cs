@@ -1,5 +1,4 @@
 using System.Threading;
-using Meldanix.Core.FullText;
 using Meldanix.WorkView.FullText;
 
 namespace Meldanix.WorkView.Services
@@ -9,7 +8,6 @@ namespace Meldanix.WorkView.Services
     /// </summary>
     public interface IDTLoadClassDataSourceService
     {
-        IDTLoadClassDataSource CreateDTLoadClassDataSource(ISession session, IClass wvClass, FtCatalog catalog);
         IDTLoadClassDataSource LoadClassIntoCatalog(ISession session, long catalogID, IClass wvClass);
         bool DeleteClassData(ISession session, long catalogID, long classID);
         bool DeleteClassData(ISession session, long catalogID, long classID, CancellationToken cancellation);

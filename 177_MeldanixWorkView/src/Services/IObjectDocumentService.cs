@@ -12,7 +12,6 @@ using FenteLor;
 using Meldanix.WorkView.Data;
 using Meldanix.WorkView.Fake;
 using Meldanix.WorkView.Services;
-using DocumentType = Meldanix.Core.DocumentType;
 
 namespace Meldanix.WorkView.Services
 {
