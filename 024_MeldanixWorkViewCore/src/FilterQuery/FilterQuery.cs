@@ -383,7 +383,7 @@ namespace Meldanix.WorkView.Core.FilterQuery
             {
                 filterid = _filter.ID,
                 dataaddress = dottedAddress,
-                bascending = (long)((sortType == SortType.Ascending) ? 1 : 0)
+                bascending = (long)((sortType == SortType.ASC) ? 1 : 0)
             };
 
             IFilterSort sort = new FilterSort(Session.DataSourceName, sortCoreObject, this._dataObjectHelper);
@@ -513,7 +513,7 @@ namespace Meldanix.WorkView.Core.FilterQuery
 
             #endregion Transver filter viewAttributes
 
-            if (this.Class.IsAnyFlagSet(ClassFlags.IsODBC))
+            if (this.Class.IsAnyFlagSet(ClassFlags.ODBCExternal))
             {
                 // ODBC classes need their external database registered before the query runs; the
                 // return value is not kept here.
