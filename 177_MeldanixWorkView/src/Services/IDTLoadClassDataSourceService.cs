@@ -1,4 +1,5 @@
 using System.Threading;
+using Meldanix.Core.FullText;
 using Meldanix.WorkView.FullText;
 
 namespace Meldanix.WorkView.Services
@@ -8,6 +9,7 @@ namespace Meldanix.WorkView.Services
     /// </summary>
     public interface IDTLoadClassDataSourceService
     {
+        IDTLoadClassDataSource CreateDTLoadClassDataSource(ISession session, IClass wvClass, FtCatalog catalog);
         IDTLoadClassDataSource LoadClassIntoCatalog(ISession session, long catalogID, IClass wvClass);
         bool DeleteClassData(ISession session, long catalogID, long classID);
         bool DeleteClassData(ISession session, long catalogID, long classID, CancellationToken cancellation);
