@@ -19,7 +19,7 @@ using FenteLor;
 namespace Meldanix.Canvas.Services
 {
     [ServiceClass(typeof(CanvasProvider), "Core\\BatchProcess")]
-    internal class BatchProcessService : ServiceClassBase
+    internal partial class BatchProcessService : ServiceClassBase
     {
 
         [ServiceMethod("CanCreateMoreBatches")]

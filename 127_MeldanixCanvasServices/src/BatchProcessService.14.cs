@@ -39,7 +39,7 @@ namespace Meldanix.Canvas.Services
       if (separationProcess == null)
         return;
       long? nullable = separationProcess?.Batch.ID;
-      long requestProperty1 = this.GetRequestProperty<long>("batchnum", 0L);
+      long requestProperty1 = this.GetRequestProperty("batchnum", 0L);
       // Returns with no outputs unless a separation process exists and its batch ID equals
       // "batchnum". A missing "batchnum" reads as 0, and a null batch ID never matches.
       if (!(nullable.GetValueOrDefault() == requestProperty1 & nullable.HasValue))
@@ -54,7 +54,7 @@ namespace Meldanix.Canvas.Services
         IDisposable o = this.Session.Security.OverrideDocumentPrivilegeChecks(document.ID, DocumentPrivilege.SoftDelete);
         this.Session.Security.AddKeyToSecurityMapList(o);
       }
-      long requestProperty2 = this.GetRequestProperty<long>("statusStepID", 0L);
+      long requestProperty2 = this.GetRequestProperty("statusStepID", 0L);
       GetDocumentOptionalProperties propertiesToLoad = new GetDocumentOptionalProperties()
       {
         GetImagesOnly = false,
@@ -72,16 +72,16 @@ namespace Meldanix.Canvas.Services
         propertiesToLoad.GetRescanInfo = true;
       // Written before the documents are loaded. It is false when there is no current separation
       // process.
-      SoaResponse.AddParameter((ParameterName) "isValidStatus", (processServiceHelper?.CurrentDocumentSeparationProcess?.IsValidStatus(BatchDocumentAction.DocumentSeparation)).GetValueOrDefault());
+      SoaResponse.AddParameter("isValidStatus", (processServiceHelper?.CurrentDocumentSeparationProcess?.IsValidStatus(BatchDocumentAction.DocumentSeparation)).GetValueOrDefault());
       GetDocumentsResult documentsByBatch = processServiceHelper.GetDocumentsByBatch(propertiesToLoad, ManualProcess.DocumentSeparation);
       // Evaluators are sent only for a positive status step. A missing "statusStepID" defaults to
       // 0, so "evals" is left out.
       if (requestProperty2 > 0L)
-        this.SoaResponse.AddParameter((ParameterName) "evals", (ServiceObject) processServiceHelper.GetEvaluators(ManualProcess.DocumentSeparation, requestProperty2));
-      this.SoaResponse.AddParameter((ParameterName) "documents", (ServiceObject) documentsByBatch.DocumentList);
-      this.SoaResponse.AddParameter((ParameterName) "batchHasPDFs", documentsByBatch.BatchContainsPDFs);
-      this.SoaResponse.AddParameter((ParameterName) "pdfsCantBeSplit", documentsByBatch.CannotSplitPDFsInBatch);
-      this.SoaResponse.AddParameter((ParameterName) "containsIncorrectFormat", documentsByBatch.ContainsIncorrectFormat);
+        this.SoaResponse.AddParameter("evals", (ServiceObject) processServiceHelper.GetEvaluators(ManualProcess.DocumentSeparation, requestProperty2));
+      this.SoaResponse.AddParameter("documents", (ServiceObject) documentsByBatch.DocumentList);
+      this.SoaResponse.AddParameter("batchHasPDFs", documentsByBatch.BatchContainsPDFs);
+      this.SoaResponse.AddParameter("pdfsCantBeSplit", documentsByBatch.CannotSplitPDFsInBatch);
+      this.SoaResponse.AddParameter("containsIncorrectFormat", documentsByBatch.ContainsIncorrectFormat);
       // The open action is audited only after every output parameter has been added. The early
       // returns above skip both the outputs and the audit.
       ScanningLogAuditEntry.LogBatchAction((IBatch) batch, ScanningLogAuditEntry.Actions.OpenDocumentSeparation);
@@ -97,7 +97,7 @@ namespace Meldanix.Canvas.Services
     {
       ProcessServiceHelper processServiceHelper = new ProcessServiceHelper(this.Session);
       long? id = processServiceHelper.CurrentDocumentSeparationProcess?.Batch?.ID;
-      long requestProperty = this.GetRequestProperty<long>("batchnum", 0L);
+      long requestProperty = this.GetRequestProperty("batchnum", 0L);
       // A batch mismatch returns before "batchStatus" is set, and the process is not closed.
       if (!(id.GetValueOrDefault() == requestProperty & id.HasValue))
         return;
@@ -106,7 +106,7 @@ namespace Meldanix.Canvas.Services
       {
         // "docIDsInSet" is a comma-separated list of IDs. Entries that do not parse as long are
         // dropped, so "4,x,7" becomes [4, 7].
-        string requestProperty1 = this.GetRequestProperty<string>("docIDsInSet", string.Empty);
+        string requestProperty1 = this.GetRequestProperty("docIDsInSet", string.Empty);
         List<long> longList = new List<long>();
         if (!string.IsNullOrEmpty(requestProperty1))
         {
@@ -125,8 +125,8 @@ namespace Meldanix.Canvas.Services
         processServiceHelper.CurrentDocumentSeparationProcess?.ReconcileDocSetWithBatch((IEnumerable<long>) longList);
       }
       // Transition is forced off when there is no batch. The process is still closed either way.
-      bool requestProperty2 = batch != null && this.GetRequestProperty<bool>("transition", false);
-      this.SoaResponse.AddParameter((ParameterName) "batchStatus", (object) processServiceHelper.CloseAndTransitionProcess(ManualProcess.DocumentSeparation, requestProperty2, false));
+      bool requestProperty2 = batch != null && this.GetRequestProperty("transition", false);
+      this.SoaResponse.AddParameter("batchStatus", (object) processServiceHelper.CloseAndTransitionProcess(ManualProcess.DocumentSeparation, requestProperty2, false));
     }
 
     [ServiceMethod("StartAdminRepair")]
@@ -138,7 +138,7 @@ namespace Meldanix.Canvas.Services
       // Without the admin repair privilege the call returns with no "lockableItems" output at all.
       if (!User.AccessPermissions(this.Session, ClientPrivilege.AdminRepair))
         return;
-      long requestProperty = this.GetRequestProperty<long>("batchnum", 0L);
+      long requestProperty = this.GetRequestProperty("batchnum", 0L);
       BatchScan batchScan = BatchScan.FromID(this.Session, requestProperty);
       ElementList eValue = new ElementList("LockableItems");
       HashSet<long> longSet = new HashSet<long>();
@@ -151,7 +151,7 @@ namespace Meldanix.Canvas.Services
         // only for the same batch; a different batch ID throws.
         if (processServiceHelper.CurrentAdminRepairProcess == null)
         {
-          long requestProperty1 = this.GetRequestProperty<long>("statusStepID", 0L);
+          long requestProperty1 = this.GetRequestProperty("statusStepID", 0L);
           processServiceHelper.StartProcess(ManualProcess.AdminRepair, requestProperty, requestProperty1);
         }
         else if (!processServiceHelper.CurrentAdminRepairProcess.CheckBatchID(requestProperty))
@@ -184,7 +184,7 @@ namespace Meldanix.Canvas.Services
           processServiceHelper.CurrentAdminRepairProcess.DocumentSetLocks.Add(new KeyValuePair<bool, LockableItem>(lockAcquired, lockableItem));
         }
       }
-      this.SoaResponse.AddParameter((ParameterName) "lockableItems", (ServiceObject) eValue);
+      this.SoaResponse.AddParameter("lockableItems", (ServiceObject) eValue);
     }
 
     /// <summary>
@@ -222,7 +222,7 @@ namespace Meldanix.Canvas.Services
       ScanQueueList scanQueues = ScanQueue.GetDisplayedScanQueuesForUserWorkstation(this.Session);
       if (!scanQueues.ContainsID(adminRepairProcess.Batch.ScanQueue.ID))
         return;
-      long requestProperty = this.GetRequestProperty<long>("batchnum", 0L);
+      long requestProperty = this.GetRequestProperty("batchnum", 0L);
       if (!processServiceHelper.CurrentAdminRepairProcess.CheckBatchID(requestProperty))
         throw new InvalidOperationException("The batch ID is different from that of the current Admin Repair process.");
       // Locks are obtained before any documents are loaded.
@@ -240,7 +240,7 @@ namespace Meldanix.Canvas.Services
       // When the process is scoped to one document set, only that set's documents are returned.
       // Otherwise the whole batch, identified by "batchnum", is returned.
       GetDocumentsResult documentsResult = adminRepairProcess.BatchDocumentSet != null ? processServiceHelper.GetDocumentsByBatchDocumentSetID(adminRepairProcess.BatchDocumentSet.DocumentSetID, propertiesToLoad, -1L, adminRepairProcess.Batch, ManualProcess.AdminRepair) : processServiceHelper.GetDocumentsByBatch(propertiesToLoad, ManualProcess.AdminRepair, requestProperty, -1L);
-      this.SoaResponse.AddParameter((ParameterName) "documents", (ServiceObject) documentsResult.DocumentList);
+      this.SoaResponse.AddParameter("documents", (ServiceObject) documentsResult.DocumentList);
     }
 
     [ServiceMethod("EndAdminRepair")]
@@ -249,12 +249,12 @@ namespace Meldanix.Canvas.Services
     public void EndAdminRepair()
     {
       ProcessServiceHelper processServiceHelper = new ProcessServiceHelper(this.Session);
-      bool requestProperty = this.GetRequestProperty<bool>("adminRepair", false);
+      bool requestProperty = this.GetRequestProperty("adminRepair", false);
       // The batch ID is checked only when "adminRepair" is true. That path also needs a current
       // process, because it is accessed without a null check.
       if (requestProperty)
       {
-        long requestProperty1 = this.GetRequestProperty<long>("batchnum", 0L);
+        long requestProperty1 = this.GetRequestProperty("batchnum", 0L);
         if (!processServiceHelper.CurrentAdminRepairProcess.CheckBatchID(requestProperty1))
           throw new InvalidOperationException("The batch ID is different from that of the current Admin Repair process.");
       }
@@ -271,14 +271,14 @@ namespace Meldanix.Canvas.Services
     [ServiceParameter("revKSLookupConfigs", true, ServiceParameterDirection.Output)]
     internal void GetRevKSLookupConfigForDocType()
     {
-      long requestProperty1 = this.GetRequestProperty<long>("dtId", 0L);
-      long requestProperty2 = this.GetRequestProperty<long>("context", 0L);
-      long requestProperty3 = this.GetRequestProperty<long>("contextId", 0L);
+      long requestProperty1 = this.GetRequestProperty("dtId", 0L);
+      long requestProperty2 = this.GetRequestProperty("context", 0L);
+      long requestProperty3 = this.GetRequestProperty("contextId", 0L);
       DocumentType fromId = DocumentType.GetDocumentTypes(this.Session).Find(requestProperty1);
       if (fromId == null)
         throw new ArgumentException("itemtype", "itemtype not found");
       ReverseKeysetLookupConfigurationList configurations = ReverseKeysetLookupConfiguration.GetReverseKeysetLookupConfigurations(this.Session.DataSourceName, fromId, (KeywordDisplayContext) requestProperty2, requestProperty3);
-      this.SoaResponse.AddParameter((ParameterName) "revKSLookupConfigs", (ServiceObject) BatchProcessService._reverseKeysetLookupConfigSerializer.CreateElementList((IEnumerable<ReverseKeysetLookupConfiguration>) configurations));
+      this.SoaResponse.AddParameter("revKSLookupConfigs", (ServiceObject) BatchProcessService._reverseKeysetLookupConfigSerializer.CreateElementList((IEnumerable<ReverseKeysetLookupConfiguration>) configurations));
     }
 
     [ServiceMethod("GetRevKSLookupConfigKeywords")]
@@ -286,7 +286,7 @@ namespace Meldanix.Canvas.Services
     [ServiceParameter("keywords", false, ServiceParameterDirection.Output)]
     internal void GetRevKSLookupConfigKeywords()
     {
-      Element requestProperty = this.GetRequestProperty<Element>("revKSLookupConfig", (Element) null);
+      Element requestProperty = this.GetRequestProperty("revKSLookupConfig", (Element) null);
       if (requestProperty == null)
         throw new ArgumentException("revKSLookupConfig", "revKSLookupConfig cannot be null");
       // A configuration is matched on scan queue, sequence number and primary keyset taken from
@@ -328,7 +328,7 @@ namespace Meldanix.Canvas.Services
         Element element = BatchProcessService._keywordTypeSerializer.CreateElement(keyValuePair.Value);
         eValue.AddFast((IElement) element);
       }
-      this.SoaResponse.AddParameter((ParameterName) "keywords", (ServiceObject) eValue);
+      this.SoaResponse.AddParameter("keywords", (ServiceObject) eValue);
     }
 
     [ServiceMethod("GetReverseKeysets")]
@@ -345,9 +345,9 @@ namespace Meldanix.Canvas.Services
     [ServiceParameter("chkExcls", false, ServiceParameterDirection.Output)]
     internal void GetReverseKeysets()
     {
-      Keyset fromId = Keyset.GetKeysets(this.Session.DataSourceName).Find(this.GetRequestProperty<long>("ksId", 0L));
+      Keyset fromId = Keyset.GetKeysets(this.Session.DataSourceName).Find(this.GetRequestProperty("ksId", 0L));
       KeywordList keywordListFromElementList = BatchProcessService.GetKeywordListFromElementList(this.Session, this.SoaRequest.Parameters.AccessList("keywords") as ElementList);
-      Element requestProperty = this.GetRequestProperty<Element>("revKSLookupConfig", (Element) null);
+      Element requestProperty = this.GetRequestProperty("revKSLookupConfig", (Element) null);
       if (requestProperty == null)
         throw new ArgumentException("revKSLookupConfig", "revKSLookupConfig cannot be null");
       ReverseKeysetLookupConfiguration lookupConfiguration1 = ReverseKeysetLookupConfiguration.GetReverseKeysetLookupConfigurations(this.Session.DataSourceName).Find((Predicate<ReverseKeysetLookupConfiguration>) (revKSLookup => revKSLookup.ScanQueueID == Convert.ToInt64(requestProperty.GetProperty("queuenum")) && revKSLookup.SequenceNumber == Convert.ToInt64(requestProperty.GetProperty("seqnum")) && revKSLookup.PrimaryKeysetID == Convert.ToInt64(requestProperty.GetProperty("keysetnum1"))));
@@ -357,7 +357,7 @@ namespace Meldanix.Canvas.Services
       int num1 = configurations != null ? (configurations.Count > 0 ? 1 : 0) : 0;
       bool flag1 = num1 != 0;
       bool flag2 = false;
-      bool requestProperty2 = this.GetRequestProperty<bool>("allowExpensiveQuery", false);
+      bool requestProperty2 = this.GetRequestProperty("allowExpensiveQuery", false);
       // Keysets that are not standard, chart, medical record or master patient index based always
       // skip the result count check.
       if (!fromId.Standard && !fromId.ChartBased && !fromId.MedicalRecordBased && !fromId.MasterPatientIndexBased)
@@ -366,16 +366,16 @@ namespace Meldanix.Canvas.Services
       // "resultLimitExceeded". No rows are sent in that case.
       if (!requestProperty2 && fromId.CountResults(this.Session, keywordListFromElementList, true) > 200L)
       {
-        this.SoaResponse.AddParameter((ParameterName) "resultLimitExceeded", true);
+        this.SoaResponse.AddParameter("resultLimitExceeded", true);
       }
       else
       {
         using (KeysetDataResults keysetDataResults = fromId.FindData(this.Session, keywordListFromElementList, true))
         {
-          this.SoaResponse.AddParameter((ParameterName) "chkExcls", flag1);
+          this.SoaResponse.AddParameter("chkExcls", flag1);
           ElementList listFromKeysetDataResults = BatchProcessService.ElementListFromKeysetDataResults(keysetDataResults);
           flag2 = ((ServiceObjectList<Element>) listFromKeysetDataResults).Count > 0;
-          this.SoaResponse.AddParameter((ParameterName) "KeywordSets", (ServiceObject) listFromKeysetDataResults);
+          this.SoaResponse.AddParameter("KeywordSets", (ServiceObject) listFromKeysetDataResults);
         }
         // With no rows, "columns", "priId" and the name IDs are not sent.
         if (!flag2)
@@ -404,10 +404,10 @@ namespace Meldanix.Canvas.Services
           foreach (KeywordType keywordType in (DataObjectListBase<KeywordType>) fromId.KeywordTypes)
             ((ElementList) displayColumnList).Add((IElement) new DisplayColumn(keywordType.NameLocalized, keywordType.NameLocalized, 100L, false, keywordType.DataType == KeywordDataType.DateTime, false, false, false, false, false, false));
         }
-        this.SoaResponse.AddParameter((ParameterName) "columns", (ServiceObject) displayColumnList);
-        this.SoaResponse.AddParameter((ParameterName) "lastNameKTId", int64_1);
-        this.SoaResponse.AddParameter((ParameterName) "firstNameKTId", int64_2);
-        this.SoaResponse.AddParameter((ParameterName) "priId", fromId.PrimaryKeywordTypeID);
+        this.SoaResponse.AddParameter("columns", (ServiceObject) displayColumnList);
+        this.SoaResponse.AddParameter("lastNameKTId", int64_1);
+        this.SoaResponse.AddParameter("firstNameKTId", int64_2);
+        this.SoaResponse.AddParameter("priId", fromId.PrimaryKeywordTypeID);
       }
     }
 
@@ -416,7 +416,7 @@ namespace Meldanix.Canvas.Services
     [ServiceParameter("revKSLookupExclusions", true, ServiceParameterDirection.Output)]
     internal void GetRevKSLookupExclusions()
     {
-      Element requestProperty = this.GetRequestProperty<Element>("revKSLookupConfig", (Element) null);
+      Element requestProperty = this.GetRequestProperty("revKSLookupConfig", (Element) null);
       if (requestProperty == null)
         throw new ArgumentException("revKSLookupConfig", "revKSLookupConfig cannot be null");
       ReverseKeysetLookupConfiguration keysetLookupConfiguration = ReverseKeysetLookupConfiguration.GetReverseKeysetLookupConfigurations(this.Session.DataSourceName).Find((Predicate<ReverseKeysetLookupConfiguration>) (revKSLookup => revKSLookup.ScanQueueID == Convert.ToInt64(requestProperty.GetProperty("queuenum")) && revKSLookup.SequenceNumber == Convert.ToInt64(requestProperty.GetProperty("seqnum")) && revKSLookup.PrimaryKeysetID == Convert.ToInt64(requestProperty.GetProperty("keysetnum1"))));
@@ -428,7 +428,7 @@ namespace Meldanix.Canvas.Services
         if (exclusions2.ScanQueueID == keysetLookupConfiguration.ScanQueueID && exclusions2.KeysetID == keysetLookupConfiguration.PrimaryKeysetID && exclusions2.ParentSequenceNumber == keysetLookupConfiguration.SequenceNumber)
           ((DataObjectListBase<ReverseKeysetLookupExclusion>) exclusions1).Add(exclusions2);
       }
-      this.SoaResponse.AddParameter((ParameterName) "revKSLookupExclusions", (ServiceObject) BatchProcessService._reverseKeysetLookupExclusionSerializer.CreateElementList((IEnumerable<ReverseKeysetLookupExclusion>) exclusions1));
+      this.SoaResponse.AddParameter("revKSLookupExclusions", (ServiceObject) BatchProcessService._reverseKeysetLookupExclusionSerializer.CreateElementList((IEnumerable<ReverseKeysetLookupExclusion>) exclusions1));
     }
   }
 }

@@ -15,7 +15,7 @@ using System.Linq;
 namespace Meldanix.Canvas.Services
 {
 	[ServiceClass(typeof(CanvasProvider), "Core\\BatchProcess")]
-	internal class BatchProcessService : ServiceClassBase
+	internal partial class BatchProcessService : ServiceClassBase
 	{
 		[ServiceMethod("GetFullScanFormats")]
 		[ServiceParameter("scanFromDiskOnly", false)]
@@ -24,7 +24,7 @@ namespace Meldanix.Canvas.Services
 		[ServiceParameter("displayColumns", false, ServiceParameterDirection.Output)]
 		private void GetFullScanFormats()
 		{
-			bool scanFromDiskOnly = GetRequestProperty<bool>("scanFromDiskOnly", false);
+			bool scanFromDiskOnly = GetRequestProperty("scanFromDiskOnly", false);
 			ElementList scanFormatList = new ElementList("scanFormats");
 			ElementList formatChanges = new ElementList();
 			bool autoApplyGlobalFormatChanges = false;

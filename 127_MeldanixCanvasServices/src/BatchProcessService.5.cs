@@ -88,7 +88,7 @@ namespace Meldanix.Canvas.Services
         [ServiceParameter("itemnumsbybatchnum", true, ServiceParameterDirection.Out)]
         public void GetDocIDsFromScanQueueProcessByBatchStatus()
         {
-            long? batchStatus = GetRequestProperty<long?>("batchstatusnum", null);
+            long? batchStatus = GetRequestProperty("batchstatusnum", (long?)null);
             int maxRows = 0;
             string queueList = GetRequestProperty("queuelist", string.Empty);
 

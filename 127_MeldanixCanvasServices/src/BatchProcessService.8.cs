@@ -18,7 +18,7 @@ using BatchDocSet = Meldanix.Core.Batch.Routing.BatchDocumentSet;
 namespace Meldanix.Canvas.Services
 {
     [ServiceClass(typeof(CanvasProvider), "Core\\BatchProcess")]
-    internal class BatchProcessService : ServiceClassBase
+    internal partial class BatchProcessService : ServiceClassBase
     {
         #region Service Methods
 

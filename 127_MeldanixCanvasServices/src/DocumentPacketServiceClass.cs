@@ -228,7 +228,7 @@ namespace Meldanix.Canvas.Services
         {
             long templateId = GetRequestProperty("TemplateId", -1L);
             long primaryDocId = GetRequestProperty("PrimaryDocId", -1L);
-            ElementList packetKeywords = GetRequestProperty<ElementList>("PacketKeywords", null);
+            ElementList packetKeywords = GetRequestProperty("PacketKeywords", (ElementList)null);
             // When the caller sends no date, the data source's current time is used.
             DateTime documentPacketDate = GetRequestProperty("DocumentPacketDate", DataSource.GetDataSourceTime(Session.DataSourceName));
             long archivedDocTypeId = GetRequestProperty("ArchivedDocumentTypeId", -1L);

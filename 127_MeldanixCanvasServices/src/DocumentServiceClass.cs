@@ -497,7 +497,7 @@ namespace Meldanix.Canvas.Services
         [ServiceParameter("guid", IsRequired = true, Direction = ServiceParameterDirection.Output)]
         private void PersistentCheckout()
         {
-            long docId = GetRequestProperty<long>("docid", -1);
+            long docId = GetRequestProperty("docid", -1);
             Document document = DocumentHelper.GetDocument(Session, docId);
             CheckOutItemPersistent checkedOutDocument = CheckOutItemPersistent.CheckOut(Session, document, "");
             SoaResponse.AddParameter("guid", checkedOutDocument.GUID);
@@ -565,7 +565,7 @@ namespace Meldanix.Canvas.Services
             CheckOutItemPersistent checkedOutItem;
             if (CheckOutItemPersistent.TryGetCheckOutItem(Session, docid, out checkedOutItem))
             {
-                if (GetRequestProperty<bool>("undo", false))
+                if (GetRequestProperty("undo", false))
                 {
                     // "Undo" really means "undo check-out"
                     checkedOutItem.Undo();
@@ -593,8 +593,8 @@ namespace Meldanix.Canvas.Services
 
             EDMCheckoutType checkoutType = EDMCheckoutType.None;
             bool canCheckoutDocument = false;
-            bool supportSustainedLock = GetRequestProperty<bool>("supportSustainedLock", false);
-            long docid = GetRequestProperty<long>("docid", 0);
+            bool supportSustainedLock = GetRequestProperty("supportSustainedLock", false);
+            long docid = GetRequestProperty("docid", 0);
             
             Document document = DocumentHelper.GetDocument(Session, docid, loadMetadata: false, useCache: true);
             if (document != null)
@@ -694,9 +694,9 @@ namespace Meldanix.Canvas.Services
         [ServiceParameter("properties", IsRequired = true, Direction = ServiceParameterDirection.Output)]
         private void GetRenditionProperties()
         {
-            long documentId = GetRequestProperty<long>("documentId", -1);
-            long revisionId = GetRequestProperty<long>("revisionId", -1);
-            long renditionId = GetRequestProperty<long>("renditionId", -1);
+            long documentId = GetRequestProperty("documentId", -1);
+            long revisionId = GetRequestProperty("revisionId", -1);
+            long renditionId = GetRequestProperty("renditionId", -1);
 
             Rendition rendition = DocumentHelper.GetRenditionFromIds(Session, documentId, revisionId, renditionId);
 
@@ -709,8 +709,8 @@ namespace Meldanix.Canvas.Services
         [ServiceParameter("properties", IsRequired = true, Direction = ServiceParameterDirection.Output)]
         private void GetDocumentProperties()
         {
-            long documentId = GetRequestProperty<long>("DocumentId", -1);
-            long revisionId = GetRequestProperty<long>("RevisionId", -1);
+            long documentId = GetRequestProperty("DocumentId", -1);
+            long revisionId = GetRequestProperty("RevisionId", -1);
             Rendition rendition = DocumentHelper.GetRenditionFromIds(Session, documentId, revisionId, -1);
 
             Element props = _renditionFromIdSerializer.CreateElement(rendition);
@@ -723,7 +723,7 @@ namespace Meldanix.Canvas.Services
         [ServiceParameter("revinfo", IsRequired = true, Direction = ServiceParameterDirection.Output)]
         private void GetRevisionsRenditions()
         {
-            long docId = GetRequestProperty<long>("DocumentId", -1);
+            long docId = GetRequestProperty("DocumentId", -1);
             Document file = DocumentHelper.GetDocument(Session, docId);
 
             ElementList rVInfo = new ElementList("revinfo");
@@ -747,7 +747,7 @@ namespace Meldanix.Canvas.Services
         [ServiceParameter("revisionList", IsRequired = false, Direction = ServiceParameterDirection.Output)]
         private void GetRevisionsAndVersionsInfo()
         {
-            long docId = GetRequestProperty<long>("DocumentId", -1);
+            long docId = GetRequestProperty("DocumentId", -1);
             ItemCacher.RemoveDocument(Session, docId);
             Document file = DocumentHelper.GetDocument(Session, docId);
 
@@ -842,7 +842,7 @@ namespace Meldanix.Canvas.Services
         [ServiceParameter("versionList", IsRequired = false, Direction = ServiceParameterDirection.Output)]
         private void GetVersionInfo()
         {
-            long docId = GetRequestProperty<long>("DocumentId", -1);
+            long docId = GetRequestProperty("DocumentId", -1);
             Document file = DocumentHelper.GetDocument(Session, docId);
 
             VersionList versionList = new VersionList();
@@ -894,7 +894,7 @@ namespace Meldanix.Canvas.Services
         [ServiceParameter("allowComments", IsRequired = true, Direction = ServiceParameterDirection.Output)]
         private void DoesForceComments()
         {
-            long docId = GetRequestProperty<long>("docID", -1);
+            long docId = GetRequestProperty("docID", -1);
             DocumentType docType = DocumentHelper.GetDocument(Session, docId).DocumentType;
             SoaResponse.AddParameter("forceComments", docType.Options.ForceComment);
             //used in the stamp version functionality. If doc type is not revisable or comments are disabled, old revision numbers will be used
@@ -910,9 +910,9 @@ namespace Meldanix.Canvas.Services
         [ServiceParameter("nextVersion", IsRequired = true, Direction = ServiceParameterDirection.Output)]
         private void GetStampVersionDetails()
         {
-            long documentID = GetRequestProperty<long>("documentID", -1);
-            long revisionID = GetRequestProperty<long>("revisionID", -1);
-            long renditionId = GetRequestProperty<long>("renditionId", -1);
+            long documentID = GetRequestProperty("documentID", -1);
+            long revisionID = GetRequestProperty("revisionID", -1);
+            long renditionId = GetRequestProperty("renditionId", -1);
             Rendition rendition = DocumentHelper.GetRenditionFromIds(Session, documentID, revisionID, renditionId);
             Element emblem = _renditionSerializer.CreateElement(rendition);
             SoaResponse.AddParameter("revisionInfo", emblem);
@@ -929,11 +929,11 @@ namespace Meldanix.Canvas.Services
         {
             try
             {
-                long documentID = GetRequestProperty<long>("documentID", -1);
-                long revisionID = GetRequestProperty<long>("revisionID", -1);
-                long renditionId = GetRequestProperty<long>("renditionId", -1);
+                long documentID = GetRequestProperty("documentID", -1);
+                long revisionID = GetRequestProperty("revisionID", -1);
+                long renditionId = GetRequestProperty("renditionId", -1);
                 Rendition rendition = DocumentHelper.GetRenditionFromIds(Session, documentID, revisionID, renditionId);
-                string versionName = GetRequestProperty<string>("versionName", string.Empty);
+                string versionName = GetRequestProperty("versionName", string.Empty);
                 rendition.Document.StampVersion(rendition, false, versionName);
             }
             catch (Exception ex)
@@ -955,10 +955,10 @@ namespace Meldanix.Canvas.Services
         [ServiceParameter("showPositionalDataMessage", IsRequired = true, Direction = ServiceParameterDirection.Output)]
         private void GetDocumentNotes()
         {
-            long documentId = GetRequestProperty<long>("documentId", -1);
-            long revisionId = GetRequestProperty<long>("revisionId", -1);
-            long renditionId = GetRequestProperty<long>("renditionId", -1);
-            bool applyKeywordLock = GetRequestProperty<bool>("applyKeywordLock", false);
+            long documentId = GetRequestProperty("documentId", -1);
+            long revisionId = GetRequestProperty("revisionId", -1);
+            long renditionId = GetRequestProperty("renditionId", -1);
+            bool applyKeywordLock = GetRequestProperty("applyKeywordLock", false);
 
             Rendition rendition = DocumentHelper.GetRenditionFromIds(Session, documentId, revisionId, renditionId, false, true);
             long? pageId = null;
@@ -1034,9 +1034,9 @@ namespace Meldanix.Canvas.Services
         [ServiceParameter("notecount", IsRequired = true, Direction = ServiceParameterDirection.Output)]
         private void GetDocumentNoteCount()
         {
-            long documentId = GetRequestProperty<long>("documentId", -1);
-            long revisionId = GetRequestProperty<long>("revisionId", -1);
-            long renditionId = GetRequestProperty<long>("renditionId", -1);
+            long documentId = GetRequestProperty("documentId", -1);
+            long revisionId = GetRequestProperty("revisionId", -1);
+            long renditionId = GetRequestProperty("renditionId", -1);
 
             Rendition rendition = DocumentHelper.GetRenditionFromIds(Session, documentId, revisionId, renditionId, false, true);
             long count = rendition.Notes
@@ -1059,17 +1059,17 @@ namespace Meldanix.Canvas.Services
 
         private void GetDocumentNotesForDisplay()
         {
-            long documentId = GetRequestProperty<long>("documentId", -1);
-            long revisionId = GetRequestProperty<long>("revisionId", -1);
-            long renditionId = GetRequestProperty<long>("renditionId", -1);
+            long documentId = GetRequestProperty("documentId", -1);
+            long revisionId = GetRequestProperty("revisionId", -1);
+            long renditionId = GetRequestProperty("renditionId", -1);
 
             Rendition rendition = DocumentHelper.GetRenditionFromIds(Session, documentId, revisionId, renditionId, false, true);
             bool isLocked = rendition.Document.IsLocked(LockTypes.NoteLock);
-            bool hasOverlay = GetRequestProperty<bool>("hasOverlay", false);
-            long bitDepth = GetRequestProperty<long>("bitDepth", -1);
+            bool hasOverlay = GetRequestProperty("hasOverlay", false);
+            long bitDepth = GetRequestProperty("bitDepth", -1);
             long notePageId = Convert.ToInt64(SoaRequest["pageId"]);
             bool isText = rendition.FileType.DisplayType == DisplayType.Text;
-            long dpiX = GetRequestProperty<long>("dpiX", -1);
+            long dpiX = GetRequestProperty("dpiX", -1);
 
             bool canCreateStaplesOnAnyDocuments = false;
             NoteType stapleType = NoteType.GetNoteTypes(Session).Find(10);
@@ -1191,15 +1191,15 @@ namespace Meldanix.Canvas.Services
         [ServiceParameter("noteDisplayInfo", IsRequired = true, Direction = ServiceParameterDirection.Output)]
         private void AddNoteForDisplay()
         {
-            long documentId = GetRequestProperty<long>("documentId", -1);
-            long revisionId = GetRequestProperty<long>("revisionId", -1);
-            long renditionId = GetRequestProperty<long>("renditionId", -1);
+            long documentId = GetRequestProperty("documentId", -1);
+            long revisionId = GetRequestProperty("revisionId", -1);
+            long renditionId = GetRequestProperty("renditionId", -1);
 
             Rendition rendition = DocumentHelper.GetRenditionFromIds(Session, documentId, revisionId, renditionId);
-            bool hasOverlay = GetRequestProperty<bool>("hasOverlay", false);
+            bool hasOverlay = GetRequestProperty("hasOverlay", false);
             long noteTypeId = Convert.ToInt64(SoaRequest["noteTypeId"]);
             long notePageId = Convert.ToInt64(SoaRequest["pageId"]);
-            long dpiX = GetRequestProperty<long>("dpiX", -1);
+            long dpiX = GetRequestProperty("dpiX", -1);
             bool isText = rendition.FileType.DisplayType == DisplayType.Text;
             bool isLocked = rendition.Document.IsLocked(LockTypes.NoteLock);
 
@@ -1297,9 +1297,9 @@ namespace Meldanix.Canvas.Services
         [ServiceParameter("noteId", IsRequired = true, Direction = ServiceParameterDirection.Input)]
         private void DeleteNote()
         {
-            long documentId = GetRequestProperty<long>("documentId", -1);
-            long revisionId = GetRequestProperty<long>("revisionId", -1);
-            long renditionId = GetRequestProperty<long>("renditionId", -1);
+            long documentId = GetRequestProperty("documentId", -1);
+            long revisionId = GetRequestProperty("revisionId", -1);
+            long renditionId = GetRequestProperty("renditionId", -1);
 
             Rendition rendition = DocumentHelper.GetRenditionFromIds(Session, documentId, revisionId, renditionId);
 
@@ -1329,15 +1329,15 @@ namespace Meldanix.Canvas.Services
         [ServiceParameter("mrNoteRotation", IsRequired = false, Direction = ServiceParameterDirection.Input)]
         private void SaveNote()
         {
-            long documentId = GetRequestProperty<long>("documentId", -1);
-            long revisionId = GetRequestProperty<long>("revisionId", -1);
-            long renditionId = GetRequestProperty<long>("renditionId", -1);
+            long documentId = GetRequestProperty("documentId", -1);
+            long revisionId = GetRequestProperty("revisionId", -1);
+            long renditionId = GetRequestProperty("renditionId", -1);
             Rendition rendition = DocumentHelper.GetRenditionFromIds(Session, documentId, revisionId, renditionId);
 
             long pageId = GetRequestProperty("pageId", 0L);
             long noteid = Convert.ToInt64(SoaRequest["noteId"]);
-            bool hasOverlay = GetRequestProperty<bool>("hasOverlay", false);
-            long dpiX = GetRequestProperty<long>("dpiX", -1);
+            bool hasOverlay = GetRequestProperty("hasOverlay", false);
+            long dpiX = GetRequestProperty("dpiX", -1);
 
             Note note = rendition.Document.Notes.Find(noteid);
             if (note == null)
@@ -1428,7 +1428,7 @@ namespace Meldanix.Canvas.Services
         [ServiceParameter("noteFlags", IsRequired = false, Direction = ServiceParameterDirection.Input)]
         private void SaveNotePrivacyOptions()
         {
-            long documentId = GetRequestProperty<long>("documentId", -1);
+            long documentId = GetRequestProperty("documentId", -1);
             Document document = DocumentHelper.GetDocument(Session,documentId);
             long noteId = Convert.ToInt64(SoaRequest["noteId"]);
             Note note = document.Notes.Find(noteId);
@@ -1487,7 +1487,7 @@ namespace Meldanix.Canvas.Services
         [ServiceParameter("hasNonKeywordCrossReferences", IsRequired = false, Direction = ServiceParameterDirection.Output)]
         private void GetCrossReferences()
         {
-            long docId = GetRequestProperty<long>("documentId", -1);
+            long docId = GetRequestProperty("documentId", -1);
             Document document = DocumentHelper.GetDocument(Session, docId);
             DocumentDataProvider docProvider = new DocumentDataProvider(Session);
 
@@ -1598,7 +1598,7 @@ namespace Meldanix.Canvas.Services
             long docId = GetRequestProperty("docId", 0L);
             long startPos = GetRequestProperty("startPos", -1L);
             long numPages = GetRequestProperty("numPages", -1L);
-            bool allPageTypesOverride = GetRequestProperty<bool>("aptro", false);
+            bool allPageTypesOverride = GetRequestProperty("aptro", false);
 
             if (docId > 0 && startPos >= 0 && numPages > 0)
             {
@@ -1733,12 +1733,12 @@ namespace Meldanix.Canvas.Services
         [ServiceParameter("pageReturned", IsRequired = true, Direction = ServiceParameterDirection.Output)]
         public void GetPageProperties()
         {
-            long docId = GetRequestProperty<long>("documentID", -1);
-            long revisionId = GetRequestProperty<long>("revisionID", -1);
-            long renditionId = GetRequestProperty<long>("renditionID", -1);
+            long docId = GetRequestProperty("documentID", -1);
+            long revisionId = GetRequestProperty("revisionID", -1);
+            long renditionId = GetRequestProperty("renditionID", -1);
             Rendition rendition = DocumentHelper.GetRenditionFromIds(Session, docId, revisionId, renditionId);
-            long pageId = GetRequestProperty<long>("pageID", -1);
-            long fileTypeId = GetRequestProperty<long>("fileTypeID", -1);
+            long pageId = GetRequestProperty("pageID", -1);
+            long fileTypeId = GetRequestProperty("fileTypeID", -1);
 
             if (pageId != -1 && fileTypeId == 1)
             {
@@ -1841,9 +1841,9 @@ namespace Meldanix.Canvas.Services
         [ServiceParameter("errorMessage", IsRequired = false, Direction = ServiceParameterDirection.Output)]
         private void CanRedactDocument()
         {
-            long documentId = GetRequestProperty<long>("documentID", -1);
-            long revisionId = GetRequestProperty<long>("revisionId", -1);
-            long renditionId = GetRequestProperty<long>("renditionId", -1);
+            long documentId = GetRequestProperty("documentID", -1);
+            long revisionId = GetRequestProperty("revisionId", -1);
+            long renditionId = GetRequestProperty("renditionId", -1);
             Rendition rendition = DocumentHelper.GetRenditionFromIds(Session, documentId, revisionId, renditionId);
 
             if (rendition.Revision.ID != rendition.Document.MaximumRevisionID)
@@ -1871,7 +1871,7 @@ namespace Meldanix.Canvas.Services
         [ServiceParameter("promptForComment", IsRequired = true, Direction = ServiceParameterDirection.Output)]
         private void GetRedactionRevisionCommentInfo()
         {
-            long docID = GetRequestProperty<long>("documentID", -1);
+            long docID = GetRequestProperty("documentID", -1);
             DocumentType docType = DocumentHelper.GetDocument(Session, docID).DocumentType;
             DocumentType.DocumentTypeOptions options = docType.Options;
             SoaResponse.AddParameter("commentRequired", options.ForceComment);
@@ -1899,7 +1899,7 @@ namespace Meldanix.Canvas.Services
         private void StoreRedactions()
         {
             DocumentStorageProperties properties = new DocumentStorageProperties();
-            long docId = GetRequestProperty<long>("docID", -1);
+            long docId = GetRequestProperty("docID", -1);
             ItemCacher.RemoveDocument(Session, docId);
             Document document = DocumentHelper.GetDocument(Session, docId);
             properties.DocumentProperties.Document = document;
@@ -1928,7 +1928,7 @@ namespace Meldanix.Canvas.Services
 
             properties.DocumentProperties.DeleteNotesAfterRedaction = GetRequestProperty("deleteNotes", false);
 
-            bool convertToBW = GetRequestProperty<bool>("ConvertToBW", false);
+            bool convertToBW = GetRequestProperty("ConvertToBW", false);
             properties.DocumentProperties.ConvertRedactionToBitonal = convertToBW;
             properties.PageLayoutProperties.UseColor = !convertToBW;
 
@@ -2231,7 +2231,7 @@ namespace Meldanix.Canvas.Services
         [ServiceParameter("typeName", IsRequired = true, Direction = ServiceParameterDirection.Output)]
         private void GetDocName()
         {
-            long docID = GetRequestProperty<long>("docID", -1);
+            long docID = GetRequestProperty("docID", -1);
             Document doc = DocumentHelper.GetDocument(Session, docID);
 
             SoaResponse.AddParameter("name", DateTimeFormatUtility.FormatDateInAutoNameString(doc.NameLocalized));
@@ -2644,12 +2644,12 @@ namespace Meldanix.Canvas.Services
 
         private Note CreateNote()
         {
-            long documentId = GetRequestProperty<long>("documentId", -1);
-            long revisionId = GetRequestProperty<long>("revisionId", -1);
-            long renditionId = GetRequestProperty<long>("renditionId", -1);
+            long documentId = GetRequestProperty("documentId", -1);
+            long revisionId = GetRequestProperty("revisionId", -1);
+            long renditionId = GetRequestProperty("renditionId", -1);
             Rendition rendition = DocumentHelper.GetRenditionFromIds(Session, documentId, revisionId, renditionId);
 
-            bool hasOverlay = GetRequestProperty<bool>("hasOverlay", false);
+            bool hasOverlay = GetRequestProperty("hasOverlay", false);
             long noteTypeId = Convert.ToInt64(SoaRequest["noteTypeId"]);
             long? pageId = null;
             if (SoaRequest.Parameters.Values.ContainsKey("pageId"))
@@ -2657,7 +2657,7 @@ namespace Meldanix.Canvas.Services
                 pageId = Convert.ToInt64(SoaRequest["pageId"]);
             }
 
-            long dpiX = GetRequestProperty<long>("dpiX", -1);
+            long dpiX = GetRequestProperty("dpiX", -1);
 
             NoteType noteType = NoteType.GetNoteTypes(Session).Find(noteTypeId);
             if (!noteType.CanI(Session, NoteTypePrivilege.New))

@@ -31,8 +31,8 @@ namespace Meldanix.Canvas.Services
     [ServiceParameter("SelectedFormID", false, ServiceParameterDirection.Out)]
     private void GetUnityFormsForKeywordPanel()
     {
-      long requestProperty1 = this.GetRequestProperty<long>("ScanQueueID", 0L);
-      long requestProperty2 = this.GetRequestProperty<long>("ItemTypeID", 0L);
+      long requestProperty1 = this.GetRequestProperty("ScanQueueID", 0L);
+      long requestProperty2 = this.GetRequestProperty("ItemTypeID", 0L);
       // An ID of 0 means the parameter was missing, because 0 is the default passed to
       // GetRequestProperty.
       if (requestProperty1 == 0L)
@@ -73,10 +73,10 @@ namespace Meldanix.Canvas.Services
     [ServiceParameter("ItmTypInSQ", false, ServiceParameterDirection.Out)]
     private void GetKeywordPanelData()
     {
-      long requestProperty1 = this.GetRequestProperty<long>("ScanQueueID", 0L);
-      long requestProperty2 = this.GetRequestProperty<long>("ItemTypeID", 0L);
+      long requestProperty1 = this.GetRequestProperty("ScanQueueID", 0L);
+      long requestProperty2 = this.GetRequestProperty("ItemTypeID", 0L);
       // The flag is kept as 1 or 0 and is only compared with 0.
-      long num1 = this.GetRequestProperty<bool>("ForceStdKWPanel", false) ? 1L : 0L;
+      long num1 = this.GetRequestProperty("ForceStdKWPanel", false) ? 1L : 0L;
       if (requestProperty1 == 0L)
         throw new ArgumentException("scanQueueId", "scanQueueId cannot be null");
       if (requestProperty2 == 0L)
@@ -115,8 +115,8 @@ namespace Meldanix.Canvas.Services
     {
       try
       {
-        long requestProperty1 = this.GetRequestProperty<long>("ScanQueueID", 0L);
-        long requestProperty2 = this.GetRequestProperty<long>("ItemTypeID", 0L);
+        long requestProperty1 = this.GetRequestProperty("ScanQueueID", 0L);
+        long requestProperty2 = this.GetRequestProperty("ItemTypeID", 0L);
         // The queue must appear among the queues returned for this session; a missing one is only
         // logged. The request still succeeds, and nothing tells the client the save was skipped.
         ScanQueue scanQueue = ScanQueue.GetScanQueues(this.Session).FirstOrDefault<ScanQueue>((Func<ScanQueue, bool>) (x => x.ID == requestProperty1));
@@ -149,13 +149,13 @@ namespace Meldanix.Canvas.Services
     {
       try
       {
-        long requestProperty1 = this.GetRequestProperty<long>("ScanQueueID", 0L);
+        long requestProperty1 = this.GetRequestProperty("ScanQueueID", 0L);
         if (ScanQueue.GetScanQueues(this.Session).FirstOrDefault<ScanQueue>((Func<ScanQueue, bool>) (x => x.ID == requestProperty1)) != null)
         {
-          long requestProperty2 = this.GetRequestProperty<long>("ItemTypeID", 0L);
-          long num = this.GetRequestProperty<long>("KeyTypeID", 0L);
-          long requestProperty3 = this.GetRequestProperty<long>("hPos", 0L);
-          long requestProperty4 = this.GetRequestProperty<long>("vPos", 0L);
+          long requestProperty2 = this.GetRequestProperty("ItemTypeID", 0L);
+          long num = this.GetRequestProperty("KeyTypeID", 0L);
+          long requestProperty3 = this.GetRequestProperty("hPos", 0L);
+          long requestProperty4 = this.GetRequestProperty("vPos", 0L);
           // Changes only the user's own position for a single key type, even for administrators.
           KeywordScanPosition.UpdateKeywordScanPosition(this.Session.DataSourceName, this.Session.User.ID, requestProperty1, requestProperty2, num, requestProperty3, requestProperty4);
         }
@@ -176,20 +176,20 @@ namespace Meldanix.Canvas.Services
     {
       try
       {
-        long requestProperty1 = this.GetRequestProperty<long>("ScanQueueID", 0L);
+        long requestProperty1 = this.GetRequestProperty("ScanQueueID", 0L);
         ScanQueue scanQueue = ScanQueue.GetScanQueues(this.Session).FirstOrDefault<ScanQueue>((Func<ScanQueue, bool>) (x => x.ID == requestProperty1));
         KeywordScanPositionList scanList = this.CreateScanPositionListFromElementList(this.GetRequestElementList("PositionList"));
         if (scanQueue != null)
         {
           if (scanList.Count <= 0)
             return;
-          KeywordScanPosition.UpdateKeywordScanPosition(this.Session.DataSourceName, this.Session.User.ID, requestProperty1, this.GetRequestProperty<long>("ItemTypeID", 0L), scanList);
+          KeywordScanPosition.UpdateKeywordScanPosition(this.Session.DataSourceName, this.Session.User.ID, requestProperty1, this.GetRequestProperty("ItemTypeID", 0L), scanList);
           if (!User.AccessPermissions(this.Session, ClientPrivilege.AdministerScanners))
             return;
           // Scanner administrators also overwrite the shared defaults (user ID -1) with the same
           // list, so their changes reach every user who has no settings of their own. The user's
           // own row is updated first; a non-administrator stops there.
-          KeywordScanPosition.UpdateKeywordScanPosition(this.Session.DataSourceName, -1L, this.GetRequestProperty<long>("ScanQueueID", 0L), this.GetRequestProperty<long>("ItemTypeID", 0L), scanList);
+          KeywordScanPosition.UpdateKeywordScanPosition(this.Session.DataSourceName, -1L, this.GetRequestProperty("ScanQueueID", 0L), this.GetRequestProperty("ItemTypeID", 0L), scanList);
         }
         else
           DiagnosticsLogger.WriteErrorMessage(string.Format("User does not have rights to scan queue ID {0}.", (object) requestProperty1));
@@ -208,11 +208,11 @@ namespace Meldanix.Canvas.Services
     {
       try
       {
-        long requestProperty1 = this.GetRequestProperty<long>("ScanQueueID", 0L);
+        long requestProperty1 = this.GetRequestProperty("ScanQueueID", 0L);
         if (ScanQueue.GetScanQueues(this.Session).FirstOrDefault<ScanQueue>((Func<ScanQueue, bool>) (x => x.ID == requestProperty1)) != null)
         {
-          long requestProperty2 = this.GetRequestProperty<long>("ItemTypeID", 0L);
-          long requestProperty3 = this.GetRequestProperty<long>("KeyTypeID", 0L);
+          long requestProperty2 = this.GetRequestProperty("ItemTypeID", 0L);
+          long requestProperty3 = this.GetRequestProperty("KeyTypeID", 0L);
           // Removes only the user's own entry for one key type; the shared defaults are left
           // alone.
           KeywordScanPosition.RemoveKeywordScanPosition(this.Session.DataSourceName, this.Session.User.ID, requestProperty1, requestProperty2, requestProperty3);
@@ -233,10 +233,10 @@ namespace Meldanix.Canvas.Services
     {
       try
       {
-        long requestProperty1 = this.GetRequestProperty<long>("ScanQueueID", 0L);
+        long requestProperty1 = this.GetRequestProperty("ScanQueueID", 0L);
         if (ScanQueue.GetScanQueues(this.Session).FirstOrDefault<ScanQueue>((Func<ScanQueue, bool>) (x => x.ID == requestProperty1)) != null)
         {
-          long requestProperty2 = this.GetRequestProperty<long>("ItemTypeID", 0L);
+          long requestProperty2 = this.GetRequestProperty("ItemTypeID", 0L);
           // The user's stored list is read first because the removal call takes the positions to
           // delete, not just the queue and document type.
           KeywordScanPositionList scanPositionList = KeywordScanPosition.GetKeywordScanPositions(this.Session.DataSourceName, this.Session.User.ID, requestProperty1, requestProperty2);
@@ -247,7 +247,7 @@ namespace Meldanix.Canvas.Services
           // For administrators the shared defaults are removed using the list read for the current
           // user, so only the key types this user had stored are removed from the defaults. When
           // the user had none, the list passed here is null.
-          KeywordScanPosition.RemoveKeywordScanPosition(this.Session.DataSourceName, -1L, requestProperty1, this.GetRequestProperty<long>("ItemTypeID", 0L), scanPositionList);
+          KeywordScanPosition.RemoveKeywordScanPosition(this.Session.DataSourceName, -1L, requestProperty1, this.GetRequestProperty("ItemTypeID", 0L), scanPositionList);
         }
         else
           DiagnosticsLogger.WriteErrorMessage(string.Format("User does not have rights to scan queue ID {0}.", (object) requestProperty1));
@@ -266,9 +266,9 @@ namespace Meldanix.Canvas.Services
     {
       // Saves only the user's own form choice; unlike update and rollback, this never touches the
       // shared default.
-      long requestProperty1 = this.GetRequestProperty<long>("FormID", 0L);
-      long requestProperty2 = this.GetRequestProperty<long>("ScanQueueID", 0L);
-      long requestProperty3 = this.GetRequestProperty<long>("ItemTypeID", 0L);
+      long requestProperty1 = this.GetRequestProperty("FormID", 0L);
+      long requestProperty2 = this.GetRequestProperty("ScanQueueID", 0L);
+      long requestProperty3 = this.GetRequestProperty("ItemTypeID", 0L);
       if (requestProperty2 == 0L)
         throw new ArgumentException("scanQueueId", "scanQueueId cannot be null");
       if (requestProperty3 == 0L)
@@ -288,9 +288,9 @@ namespace Meldanix.Canvas.Services
     [ServiceParameter("Success", false, ServiceParameterDirection.Out)]
     private void UpdateUFKeywordPosition()
     {
-      long requestProperty1 = this.GetRequestProperty<long>("FormID", 0L);
-      long requestProperty2 = this.GetRequestProperty<long>("ScanQueueID", 0L);
-      long requestProperty3 = this.GetRequestProperty<long>("ItemTypeID", 0L);
+      long requestProperty1 = this.GetRequestProperty("FormID", 0L);
+      long requestProperty2 = this.GetRequestProperty("ScanQueueID", 0L);
+      long requestProperty3 = this.GetRequestProperty("ItemTypeID", 0L);
       bool parameterValue;
       if (requestProperty2 == 0L)
         throw new ArgumentException("scanQueueId", "scanQueueId cannot be null");
@@ -320,9 +320,9 @@ namespace Meldanix.Canvas.Services
     [ServiceParameter("FormID", true, ServiceParameterDirection.In)]
     private void RollbackUFKeywordPosition()
     {
-      long requestProperty1 = this.GetRequestProperty<long>("FormID", 0L);
-      long requestProperty2 = this.GetRequestProperty<long>("ScanQueueID", 0L);
-      long requestProperty3 = this.GetRequestProperty<long>("ItemTypeID", 0L);
+      long requestProperty1 = this.GetRequestProperty("FormID", 0L);
+      long requestProperty2 = this.GetRequestProperty("ScanQueueID", 0L);
+      long requestProperty3 = this.GetRequestProperty("ItemTypeID", 0L);
       if (requestProperty2 == 0L)
         throw new ArgumentException("scanQueueId", "scanQueueId cannot be null");
       if (requestProperty3 == 0L)

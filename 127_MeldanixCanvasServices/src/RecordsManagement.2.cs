@@ -40,7 +40,7 @@ namespace Meldanix.Canvas.Services
         [ServiceParameter("Reasons", true, ServiceParameterDirection.Output)]
         private void GetCreatableHoldReasons()
         {
-            Folder fld = Common.FolderingHelper.GetFolder(Session, GetRequestProperty<long>("FolderID"), false, Common.FolderingHelper.OverrideSecurityForRMAdmin(Session));
+            Folder fld = Common.FolderingHelper.GetFolder(Session, GetRequestProperty("FolderID", 0L), false, Common.FolderingHelper.OverrideSecurityForRMAdmin(Session));
             SoaResponse.AddParameter("Reasons", _holdReasonSerializer.CreateElementList(fld.GetAvailableHoldReasonsForUser(Session)));
         }
 
@@ -104,8 +104,8 @@ namespace Meldanix.Canvas.Services
         private void PlaceHold()
         {
             ElementList fldList = GetRequestElementList("FolderList");
-            long reasonId = GetRequestProperty<long>("HoldReasonID");
-            string text = GetRequestProperty<string>("Text", string.Empty);
+            long reasonId = GetRequestProperty("HoldReasonID", 0L);
+            string text = GetRequestProperty("Text", string.Empty);
 
             // Keep track of folders already on hold and of failed folders
             ElementList existingList = new ElementList("ExstngList");

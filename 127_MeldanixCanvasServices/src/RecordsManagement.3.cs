@@ -77,8 +77,8 @@ namespace Meldanix.Canvas.Services
         [ServiceParameter("Result", true, ServiceParameterDirection.Output)]
         private void PostEvent()
         {
-            Folder fld = Common.FolderingHelper.GetFolder(Session, GetRequestProperty<long>("FolderID"), false, Common.FolderingHelper.OverrideSecurityForRMAdmin(Session));
-            long eventId = GetRequestProperty<long>("EventID");
+            Folder fld = Common.FolderingHelper.GetFolder(Session, GetRequestProperty("FolderID", 0L), false, Common.FolderingHelper.OverrideSecurityForRMAdmin(Session));
+            long eventId = GetRequestProperty("EventID", 0L);
             long dateInEpoch = GetRequestProperty("Date", -1L);
             if (dateInEpoch != -1L)
             {
@@ -103,7 +103,7 @@ namespace Meldanix.Canvas.Services
         [ServiceParameter("ErrList", false, ServiceParameterDirection.Output)]
         private void PostEventForList()
         {
-            long eventId = GetRequestProperty<long>("EventID");
+            long eventId = GetRequestProperty("EventID", 0L);
             ElementList fldList = GetRequestElementList("FolderList");
 
             bool oRMAdmin = Common.FolderingHelper.OverrideSecurityForRMAdmin(Session);

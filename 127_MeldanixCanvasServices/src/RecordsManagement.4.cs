@@ -24,7 +24,7 @@ namespace Meldanix.Canvas.Services
                 throw new InvalidOperationException("User lacks privilege to approve for final disposition.");
             }
 
-            long folderId = GetRequestProperty<long>("FolderID");
+            long folderId = GetRequestProperty("FolderID", 0L);
             if (folderId > 0)
             {
                 using (var securityOverride = (Common.FolderingHelper.OverrideSecurityForRMAdmin(Session)) ?

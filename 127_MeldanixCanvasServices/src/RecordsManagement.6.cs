@@ -28,7 +28,7 @@ namespace Meldanix.Canvas.Services
         [ServiceParameter("Disp", true, ServiceParameterDirection.Output)]
         private void GetDispositionStatus()
         {
-            Folder fld = Common.FolderingHelper.GetFolder(Session, GetRequestProperty<long>("FolderID"), false, Common.FolderingHelper.OverrideSecurityForRMAdmin(Session));
+            Folder fld = Common.FolderingHelper.GetFolder(Session, GetRequestProperty("FolderID", 0L), false, Common.FolderingHelper.OverrideSecurityForRMAdmin(Session));
             var module = new Core.Records.Module(Session);
             Module.DispositionStatus dispStatus = module.GetRetentionStatus(fld);
 

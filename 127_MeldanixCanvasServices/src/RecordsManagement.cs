@@ -51,7 +51,7 @@ namespace Meldanix.Canvas.Services
                 throw new InvalidOperationException("User lacks privilege to get current holds.");
             }
 
-            Folder fld = Common.FolderingHelper.GetFolder(Session, GetRequestProperty<long>("FolderID"), false, Common.FolderingHelper.OverrideSecurityForRMAdmin(Session));
+            Folder fld = Common.FolderingHelper.GetFolder(Session, GetRequestProperty("FolderID", 0L), false, Common.FolderingHelper.OverrideSecurityForRMAdmin(Session));
 
             SoaResponse.AddParameter("CurrentUserID", Session.User.ID);
             SoaResponse.AddParameter("IsRecordsAdmin", User.AccessPermissions(Session, ClientPrivilege.View_Restricted_RM_Object));
@@ -69,9 +69,9 @@ namespace Meldanix.Canvas.Services
         [ServiceParameter("MngdStatus", true, ServiceParameterDirection.Output)]
         private void RemoveHold()
         {
-            Folder fld = Common.FolderingHelper.GetFolder(Session, GetRequestProperty<long>("FolderID"), false, Common.FolderingHelper.OverrideSecurityForRMAdmin(Session));
-            long reasonID = GetRequestProperty<long>("ReasonID");
-            long userID = GetRequestProperty<long>("HoldUserID", -1L);
+            Folder fld = Common.FolderingHelper.GetFolder(Session, GetRequestProperty("FolderID", 0L), false, Common.FolderingHelper.OverrideSecurityForRMAdmin(Session));
+            long reasonID = GetRequestProperty("ReasonID", 0L);
+            long userID = GetRequestProperty("HoldUserID", -1L);
             fld.RemoveHold(reasonID, userID);
 
             SoaResponse.AddParameter("MngdStatus", Convert.ToInt64(fld.FolderManagedStatus));

@@ -41,7 +41,7 @@ namespace Meldanix.Canvas.Services
         [ServiceParameter("pageHandle", true, ServiceParameterDirection.Output)]
         private void StartNew()
         {
-            ScanStart scanStart = new DataContractCodec<ScanStart>().FromBase64(GetRequestProperty<String>("scanStart", String.Empty)).Single();
+            ScanStart scanStart = new DataContractCodec<ScanStart>().FromBase64(GetRequestProperty("scanStart", String.Empty)).Single();
             Guid pipelineID = SecureGuid.NewGuid();
             
             var context = BuildPipeline(this.Session, scanStart);

@@ -92,7 +92,7 @@ namespace Meldanix.Canvas.Services.WorkView
         private void GetClassesForApplications()
         {
             this.EnsureValidSession();
-            long applicationID = this.GetRequestProperty<long>("ApplicationID", 0);
+            long applicationID = this.GetRequestProperty("ApplicationID", 0);
             ICoreObjectList<IClass> classes = new CoreObjectList<IClass>();
             // An ApplicationID of 0, the default when absent, means classes of every application
             // are returned.
@@ -109,7 +109,7 @@ namespace Meldanix.Canvas.Services.WorkView
                 classes = Meldanix.Common.Core.ServiceProvider.GetRequiredService<IClassProvider>().GetClassesForApplication(this.Session, a.ID);
             }
 
-            if (this.GetRequestProperty<bool>("GetExtendedClassOnly", false))
+            if (this.GetRequestProperty("GetExtendedClassOnly", false))
             {
                 var filteredClasses = new CoreObjectList<IClass>();
                 foreach (IClass c in classes)

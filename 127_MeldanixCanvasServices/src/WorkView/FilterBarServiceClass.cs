@@ -95,10 +95,10 @@ namespace Meldanix.Canvas.Services.WorkView
             // All serializers are built once in the static constructor and shared by every
             // request; per-request data reaches them only through the state argument.
             _filterBarItemSerializer = ElementSerializerFactory.BuildSerializer<HWV.IFilterBarItem>()
-                .AddProperty(x => x.ID).RenameTo("id")
-                .AddProperty(x => x.FilterID).RenameTo("filterid")
-                .AddProperty(x => x.NameLocalized).RenameTo("name")
-                .AddProperty(x => x.SequenceID).RenameTo("seqno")
+                .AddProperty("ID").RenameTo("id")
+                .AddProperty("FilterID").RenameTo("filterid")
+                .AddProperty("NameLocalized").RenameTo("name")
+                .AddProperty("SequenceID").RenameTo("seqno")
                 .AddValue<long>("classid", (filterBarItem, state) =>
                     {
                         // The state is expected to be the Session; any other state makes this
@@ -119,9 +119,9 @@ namespace Meldanix.Canvas.Services.WorkView
                 .CreateSerializer();
 
             _filterBarSerializer = ElementSerializerFactory.BuildSerializer<HWV.IFilterBar>()
-                .AddProperty(x => x.ID).RenameTo("id")
-                .AddProperty(x => x.TitleLocalized).RenameTo("title")
-                .AddProperty(x => x.SequenceId).RenameTo("seqno")
+                .AddProperty("ID").RenameTo("id")
+                .AddProperty("TitleLocalized").RenameTo("title")
+                .AddProperty("SequenceId").RenameTo("seqno")
                 .AddValue("items", (filterBar, state) =>
                     {
                         // Without a Session the bar is sent with an empty, untyped item list.
@@ -135,8 +135,8 @@ namespace Meldanix.Canvas.Services.WorkView
                 .CreateSerializer();
 
             _applicationFilterBarSerializer = ElementSerializerFactory.BuildSerializer<HWV.IApplication>()
-                .AddProperty((x) => x.NameLocalized).RenameTo("name")
-                .AddProperty((x) => x.DefaultFilterID).RenameTo("default_filterid")
+                .AddProperty("NameLocalized").RenameTo("name")
+                .AddProperty("DefaultFilterID").RenameTo("default_filterid")
                 .AddValue("filters", (app, state) =>
                     {
                         var session = state as CORE.Session;
@@ -191,27 +191,27 @@ namespace Meldanix.Canvas.Services.WorkView
 
 
             _filterSerializer = ElementSerializerFactory.BuildSerializer<HWV.IFilter>()
-                .AddProperty((x) => x.ID).RenameTo("id")
-                .AddProperty((x) => x.ID).RenameTo("filterid")
-                .AddProperty((x) => x.NameLocalized).RenameTo("name")
+                .AddProperty("ID").RenameTo("id")
+                .AddProperty("ID").RenameTo("filterid")
+                .AddProperty("NameLocalized").RenameTo("name")
                 .AddValue("seqno", (filter) => 0L)
-                .AddProperty((x) => x.ClassID).RenameTo("classid")
+                .AddProperty("ClassID").RenameTo("classid")
                 .AddValue("count", (filter) => -1L)
                 .CreateSerializer();
 
 
             _userDefinedFilterSerializer = ElementSerializerFactory.BuildSerializer<HWV.IFilter>()
-                .AddProperty((x) => x.ID).RenameTo("id")
-                .AddProperty((x) => x.ID).RenameTo("filterid")
-                .AddProperty((x) => x.Name).RenameTo("name")
+                .AddProperty("ID").RenameTo("id")
+                .AddProperty("ID").RenameTo("filterid")
+                .AddProperty("Name").RenameTo("name")
                 .AddValue("seqno", (filter) => 0L)
-                .AddProperty((x) => x.ClassID).RenameTo("classid")
+                .AddProperty("ClassID").RenameTo("classid")
                 .AddValue("count", (filter) => -1L)
                 .CreateSerializer();
 
             _classFiltersSerializer = ElementSerializerFactory.BuildSerializer<HWV.IClass>()
-                .AddProperty((x) => x.ID).RenameTo("id")
-                .AddProperty((x) => x.DisplayNameLocalized).RenameTo("title")
+                .AddProperty("ID").RenameTo("id")
+                .AddProperty("DisplayNameLocalized").RenameTo("title")
                 .AddValue("seqno", (appClass) => 0L)
                 .AddValue("items", (cls, state) =>
                 {
@@ -289,8 +289,8 @@ namespace Meldanix.Canvas.Services.WorkView
                 .CreateSerializer();
 
              _applicationClassFiltersSerializer = ElementSerializerFactory.BuildSerializer<HWV.IApplication>()
-                .AddProperty((x) => x.NameLocalized).RenameTo("name")
-                .AddProperty((x) => x.DefaultFilterID).RenameTo("default_filterid")
+                .AddProperty("NameLocalized").RenameTo("name")
+                .AddProperty("DefaultFilterID").RenameTo("default_filterid")
                 .AddValue("filters", (app, state) =>
                     {
                         var session = state as CORE.Session;

@@ -286,8 +286,8 @@ namespace Meldanix.Canvas.Services.WorkView
         void GetClassAttributesForFilter()
         {
             EnsureValidSession();
-            long classID = GetRequestProperty<long>("ClassID", 0L);
-            bool includeStockAttributes = GetRequestProperty<bool>("IncludeStockAttributes", true);
+            long classID = GetRequestProperty("ClassID", 0L);
+            bool includeStockAttributes = GetRequestProperty("IncludeStockAttributes", true);
 
             var cls = ServiceProvider.GetRequiredService<IClassProvider>().FromID(Session, classID);
             if (cls == null)
@@ -319,7 +319,7 @@ namespace Meldanix.Canvas.Services.WorkView
         {
             EnsureValidSession();
 
-            long filterID = GetRequestProperty<long>("FilterID", 0L);
+            long filterID = GetRequestProperty("FilterID", 0L);
             IFilter filter = ServiceProvider.GetRequiredService<ISecurityResolverFactory>().CreateSecurityResolver(Session.DataSourceName).GetFilterAndValidateAccess(Session.User, filterID, ModuleType.Search);
             var catalogs = FtCatalog.GetCatalogs(Session);
             ElementList catalogElements = ElementSerializerFactory.BuildSerializer<FtCatalog>()
@@ -378,7 +378,7 @@ namespace Meldanix.Canvas.Services.WorkView
         {
             EnsureValidSession();
 
-            long filterID = GetRequestProperty<long>("FilterID", 0L);
+            long filterID = GetRequestProperty("FilterID", 0L);
             IFilter filter = ServiceProvider.GetRequiredService<ISecurityResolverFactory>().CreateSecurityResolver(Session.DataSourceName).GetFilterAndValidateAccess(Session.User, filterID, ModuleType.Search);
 
             CoreObjectList<IFilterEntryAttribute> entryAttributes = new CoreObjectList<IFilterEntryAttribute>();
@@ -450,7 +450,7 @@ namespace Meldanix.Canvas.Services.WorkView
             EnsureValidSession();
 
             //Load the Filter
-            long filterID = GetRequestProperty<long>("FilterID", 0);
+            long filterID = GetRequestProperty("FilterID", 0);
             var filterProvider = ServiceProvider.GetRequiredService<Meldanix.WorkView.Providers.IFilterProvider>();
             var filterService = ServiceProvider.GetRequiredService<Meldanix.WorkView.Services.IFilterService>();
             bool newFilter = false;
@@ -485,7 +485,7 @@ namespace Meldanix.Canvas.Services.WorkView
             filterService.InsertFilterConstraints(Session, filterConstraintPropertiesList);
             filterService.InsertFilterSorts(Session, filterSortPropertiesList);
 
-            long applicationID = GetRequestProperty<long>("ApplicationID", 0);
+            long applicationID = GetRequestProperty("ApplicationID", 0);
             var app = ServiceProvider.GetRequiredService<Meldanix.WorkView.Providers.IApplicationProvider>().FromID(Session.DataSourceName, applicationID);
             var filterBars = ServiceProvider.GetRequiredService<Meldanix.WorkView.Providers.IFilterBarProvider>().GetFilterBarsForApplication(Session, app.ID);
             IFilterBar userFilterBar = null;
@@ -571,7 +571,7 @@ namespace Meldanix.Canvas.Services.WorkView
             filterService.InsertFilterConstraints(Session, filterConstraintPropertiesList);
             filterService.InsertFilterSorts(Session, filterSortPropertiesList);
 
-            long applicationID = GetRequestProperty<long>("ApplicationID", 0);
+            long applicationID = GetRequestProperty("ApplicationID", 0);
             var app = ServiceProvider.GetRequiredService<Meldanix.WorkView.Providers.IApplicationProvider>().FromID(Session, applicationID);
             if (app != null && filter.IsUserDefined)
             {
@@ -641,7 +641,7 @@ namespace Meldanix.Canvas.Services.WorkView
                 return;
             }
 
-            var applicationID = GetRequestProperty<long>("ApplicationID", 0);
+            var applicationID = GetRequestProperty("ApplicationID", 0);
             var clsId = GetRequestProperty("ClassID", 0L);
             var filterName = GetRequestProperty("Name", string.Empty);
             var filterService = ServiceProvider.GetRequiredService<Meldanix.WorkView.Services.IFilterService>();
@@ -677,7 +677,7 @@ namespace Meldanix.Canvas.Services.WorkView
             EnsureValidSession();
 
             long boolReturnValue = 0L;
-            long ApplicationID = GetRequestProperty<long>("ApplicationID", 0);
+            long ApplicationID = GetRequestProperty("ApplicationID", 0);
             string FilterName = GetRequestProperty("FilterName", string.Empty);
             var app = ServiceProvider.GetRequiredService<Meldanix.WorkView.Providers.IApplicationProvider>().FromID(Session.DataSourceName, GetRequestProperty("ApplicationID", 0L));
             var filters = app.GetFilters(Session);
@@ -703,7 +703,7 @@ namespace Meldanix.Canvas.Services.WorkView
             EnsureValidSession();
             try
             {
-                long filterId = GetRequestProperty<long>("FilterID", 0);
+                long filterId = GetRequestProperty("FilterID", 0);
                 IFilter filter = GetFilterFromRequestAndValidateAccess();
                 if (filter == null)
                 {
@@ -718,7 +718,7 @@ namespace Meldanix.Canvas.Services.WorkView
                 IFilterQuery query = ServiceProvider.GetRequiredService<Meldanix.WorkView.Services.IFilterQueryService>().CreateFilterQuery(new CreateFilterQueryProps(Session, filter, clsId, objectId));
                 query.ConstrainToRelatedObject(clsId, objectId);
 
-                long maxResults = GetRequestProperty<long>(@"MaxResults", 1000L);
+                long maxResults = GetRequestProperty(@"MaxResults", 1000L);
                 maxResults = filter.ResolveMaxResults(maxResults);
 
                 IQueryResults results = query.Execute(maxResults, false);
@@ -775,23 +775,23 @@ namespace Meldanix.Canvas.Services.WorkView
             EnsureValidSession();
 
             //Parameters
-            long filterID = GetRequestProperty<long>("FilterID", 0);
+            long filterID = GetRequestProperty("FilterID", 0);
             IFilter filter = GetFilterFromRequestAndValidateAccess();
             if (filter == null)
             {
                 throw new Exception(String.Format("Failed to locate Filter {0}.", filterID));
             }
-            long baseClassID = GetRequestProperty<long>("BaseClassID", 0);
-            long baseObjectID = GetRequestProperty<long>("BaseObjectID", 0);
+            long baseClassID = GetRequestProperty("BaseClassID", 0);
+            long baseObjectID = GetRequestProperty("BaseObjectID", 0);
             var maxFilterResults = ServiceProvider.GetRequiredService<ISystemPropertyProvider>().GetMaxFilterResults(Session.DataSourceName);
-            long maxResults = GetRequestProperty<long>(@"MaxResults", maxFilterResults);
-            GetRequestProperty<bool>(@"CompressResults", false);
-            bool isFullTextSearchValuePresent = GetRequestProperty<bool>(@"IsFullTextSearchValuePresent", false);
+            long maxResults = GetRequestProperty(@"MaxResults", maxFilterResults);
+            GetRequestProperty(@"CompressResults", false);
+            bool isFullTextSearchValuePresent = GetRequestProperty(@"IsFullTextSearchValuePresent", false);
             bool isBaseObjectModeSet = SoaRequest.Parameters.Values.ContainsKey("BaseObjectMode");
             FilterExecution_BaseObjectMode? baseObjectMode = null;
             if (isBaseObjectModeSet)
             {
-                baseObjectMode = (FilterExecution_BaseObjectMode)GetRequestProperty<long>(@"BaseObjectMode", 0);
+                baseObjectMode = (FilterExecution_BaseObjectMode)GetRequestProperty(@"BaseObjectMode", 0);
             }
 
             IFilterQuery query = null;
@@ -853,7 +853,7 @@ namespace Meldanix.Canvas.Services.WorkView
             if (SoaRequest.Parameters.Values.ContainsKey("BaseObjectMode"))
             {
                 //The "Related To" checkbox has been checked
-                if (FlagUtility.IsFlagSet(GetRequestProperty<long>("BaseObjectMode", 0), FilterExecution_BaseObjectMode.RelatedObjects) && baseClassId > 0L && baseObjectId > 0L)
+                if (FlagUtility.IsFlagSet(GetRequestProperty("BaseObjectMode", 0), FilterExecution_BaseObjectMode.RelatedObjects) && baseClassId > 0L && baseObjectId > 0L)
                 {
                     return true;
                 }
@@ -880,9 +880,9 @@ namespace Meldanix.Canvas.Services.WorkView
         {
             EnsureValidSession();
 
-            long filterID = GetRequestProperty<long>("FilterID", 0);
-            long docTypeAssocId = GetRequestProperty<long>("DocTypeAssocId", 0);
-            long documentId = GetRequestProperty<long>("DocumentId", 0);
+            long filterID = GetRequestProperty("FilterID", 0);
+            long docTypeAssocId = GetRequestProperty("DocTypeAssocId", 0);
+            long documentId = GetRequestProperty("DocumentId", 0);
             IFilter filter = GetFilterFromRequestAndValidateAccess();
             if (filter == null)
             {
@@ -893,7 +893,7 @@ namespace Meldanix.Canvas.Services.WorkView
             IFilterQuery filterQuery = ServiceProvider.GetRequiredService<Meldanix.WorkView.Services.IFilterQueryService>().CreateFilterQuery(new CreateDocTypeAssocFilterQueryProps(Session, dta, documentId));
 
             long maxFilterResults = ServiceProvider.GetRequiredService<ISystemPropertyProvider>().GetMaxFilterResults(Session.DataSourceName);
-            long maxResults = GetRequestProperty<long>(@"MaxResults", maxFilterResults);
+            long maxResults = GetRequestProperty(@"MaxResults", maxFilterResults);
             maxResults = filter.ResolveMaxResults(maxResults);
 
             //Execute and write results
@@ -933,11 +933,11 @@ namespace Meldanix.Canvas.Services.WorkView
         {
             EnsureValidSession();
 
-            long filterID = GetRequestProperty<long>("FilterID", 0);
-            long baseClassID = GetRequestProperty<long>("BaseClassID", 0);
-            long baseObjectID = GetRequestProperty<long>("BaseObjectID", 0);
+            long filterID = GetRequestProperty("FilterID", 0);
+            long baseClassID = GetRequestProperty("BaseClassID", 0);
+            long baseObjectID = GetRequestProperty("BaseObjectID", 0);
             bool isBaseObjectModeSet = SoaRequest.Parameters.Values.ContainsKey("BaseObjectMode");
-            bool getTotalResultsCount = GetRequestProperty<bool>(@"GetTotalResultsCount", false);
+            bool getTotalResultsCount = GetRequestProperty(@"GetTotalResultsCount", false);
 
             IFilter filter = GetFilterFromRequestAndValidateAccess();
             if (filter == null)
@@ -948,7 +948,7 @@ namespace Meldanix.Canvas.Services.WorkView
             FilterExecution_BaseObjectMode? baseObjectMode = null;
             if (isBaseObjectModeSet)
             {
-                baseObjectMode = (FilterExecution_BaseObjectMode)GetRequestProperty<long>(@"BaseObjectMode", 0);
+                baseObjectMode = (FilterExecution_BaseObjectMode)GetRequestProperty(@"BaseObjectMode", 0);
             }
 
             var queryProps = new CreateFilterQueryProps(Session, filter);
@@ -983,9 +983,9 @@ namespace Meldanix.Canvas.Services.WorkView
         {
             EnsureValidSession();
 
-            GetRequestProperty<bool>(@"CompressResults", false);
-            string cursorGuidString = GetRequestProperty<string>("CursorGuid", "");
-            long count = GetRequestProperty<long>("Count", 2000);
+            GetRequestProperty(@"CompressResults", false);
+            string cursorGuidString = GetRequestProperty("CursorGuid", "");
+            long count = GetRequestProperty("Count", 2000);
 
             Meldanix.WorkView.Core.QueryResultsCursor results = null;
             CacheMap cacheCollection = null;
@@ -1011,7 +1011,7 @@ namespace Meldanix.Canvas.Services.WorkView
         void CloseFilterCursor()
         {
             EnsureValidSession();
-            string cursorGuidString = GetRequestProperty<string>("CursorGuid", "");
+            string cursorGuidString = GetRequestProperty("CursorGuid", "");
 
             CacheMap cacheCollection = null;
             if (Session.Cache.TryGetItem<CacheMap>(ApixCacheKeys.QueryCursor, out cacheCollection))
@@ -1029,7 +1029,7 @@ namespace Meldanix.Canvas.Services.WorkView
         void GetSubFilterInformation()
         {
             EnsureValidSession();
-            long filterID = GetRequestProperty<long>("FilterID", 0);
+            long filterID = GetRequestProperty("FilterID", 0);
 
             var fp = ServiceProvider.GetRequiredService<Meldanix.WorkView.Providers.IFilterProvider>();
             var filter = fp.FromID(Session, filterID);
@@ -1039,7 +1039,7 @@ namespace Meldanix.Canvas.Services.WorkView
             }
 
             IFilterBarItem filterBarItem = null;
-            long filterBarItemID = GetRequestProperty<long>("FilterBarItemID", 0);
+            long filterBarItemID = GetRequestProperty("FilterBarItemID", 0);
             if (filterBarItemID > 0)
             {
                 filterBarItem = ServiceProvider.GetRequiredService<Meldanix.WorkView.Providers.IFilterBarItemProvider>().FromID(Session, filterBarItemID);
@@ -1364,7 +1364,7 @@ namespace Meldanix.Canvas.Services.WorkView
             filterService.InsertFilterSorts(Session, filterSortPropertiesList);
 
             //Set the filter on the FilterBarItem
-            long applicationID = GetRequestProperty<long>("ApplicationID", 0);
+            long applicationID = GetRequestProperty("ApplicationID", 0);
             var app = ServiceProvider.GetRequiredService<Meldanix.WorkView.Providers.IApplicationProvider>().FromID(Session.DataSourceName, applicationID);
             var filterBars = ServiceProvider.GetRequiredService<Meldanix.WorkView.Providers.IFilterBarProvider>().GetFilterBarsForApplication(Session, app.ID);
             IFilterBar userFilterBar = null;

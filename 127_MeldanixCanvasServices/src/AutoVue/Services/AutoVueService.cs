@@ -17,9 +17,9 @@ namespace Meldanix.Canvas.Services.AutoVue.Services
         [ServiceParameter("DocId", true, ServiceParameterDirection.In), ServiceParameter("RevNum", true, ServiceParameterDirection.In), ServiceParameter("RendId", true, ServiceParameterDirection.In), ServiceParameter("FileType", true, ServiceParameterDirection.Out), ServiceMethod("GetFileTypeInfo")]
         private void GetFileTypeInfo()
         {
-            long docId = base.GetRequestProperty<long>("DocId", -1L);
-            long revNum = base.GetRequestProperty<long>("RevNum", -1L);
-            long rendId = base.GetRequestProperty<long>("RendId", -1L);
+            long docId = base.GetRequestProperty("DocId", -1L);
+            long revNum = base.GetRequestProperty("RevNum", -1L);
+            long rendId = base.GetRequestProperty("RendId", -1L);
             if (docId == -1L || revNum == -1L)
             {
                 return;
