@@ -889,7 +889,7 @@ namespace Meldanix.Core.Batch
         /// <param name="docID">Document ID</param>
         /// <param name="pageRotation">Desired orientation</param>
         /// <param name="session">Session</param>
-        public static void ModifyDocumentOrientation(Session session, long docID, PageRotation pageRotation, PageFlip flip = PageFlip.NF)
+        public static void ModifyDocumentOrientation(Session session, long docID, PageRotation pageRotation, PageFlip flip = PageFlip.FlipNone)
         {
             Document doc = null;
             var securityOverride = session.Security.OverrideDocumentQuerySecurityChecks();
@@ -934,7 +934,7 @@ namespace Meldanix.Core.Batch
         /// <param name="docID">document to flip</param>
         /// <param name="degreeOfRotation">Degrees to rotate</param>
         /// <param name="flip">page flip setting</param>
-        public static void ModifyDocumentOrientation(Session session, long docID, long degreeOfRotation, PageFlip flip = PageFlip.NF)
+        public static void ModifyDocumentOrientation(Session session, long docID, long degreeOfRotation, PageFlip flip = PageFlip.FlipNone)
         {
             PageRotation rotation = PageRotation.NoRotation;
             // Degrees are rounded down to the nearest quarter turn: 300 becomes CCW270, 120

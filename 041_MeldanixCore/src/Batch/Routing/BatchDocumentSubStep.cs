@@ -118,6 +118,12 @@ namespace Meldanix.Core.Batch.Routing
 		}
 
 		/// <summary>
+		/// Process logic for sub-step; like Exit, a plain sub-step has nothing of its own to do.
+		/// </summary>
+		public void Process()
+		{}
+
+		/// <summary>
 		/// Exit logic for sub-step.
 		/// </summary>
 		public void Exit()

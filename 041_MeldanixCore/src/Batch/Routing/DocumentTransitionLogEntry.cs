@@ -17,7 +17,7 @@ namespace Meldanix.Core.Batch.Routing
             {
                 // A key is generated only on first save; later saves reuse the same LogID and
                 // update that row.
-                LogID = KeyGenerator.GenerateLegacyKey(session.DataSourceName, LegacyKeys.batchdoclognum);
+                LogID = KeyGenerator.GenerateLegacyKey(session.DataSourceName, LegacyKeys.BatchDocumentLogNum);
             }
 
             // Saved through the data-access service for the session's data source.
