@@ -4,6 +4,7 @@ namespace Meldanix.Common.DataCapture
     {
         ScanqueueCaptureCPDefinition,
         ERPLOBBrokerDefinition,
-        ScanqueueCaptureLOBBrokerDefinition
+        ScanqueueCaptureLOBBrokerDefinition,
+        CapturePerformAction
     }
 }
