@@ -11,7 +11,6 @@ using Meldanix.Core.Workflow;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Data.StaticQuery;
-using DER = Meldanix.Data.DatabaseExpressionRules;
 using FenteLor;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Core.Media.Data;
