@@ -616,7 +616,7 @@ namespace Meldanix.Core
                     foreach (ProductType assigned in getAssignedNamedProductTypes())
                     {
                         IEnumerable<ProductType> implicits = ProductInformationMap.GetImplicitProductTypes(assigned);
-                        _implicitProducts.AddRange(implicits);
+                        _implicitProducts.UnionWith(implicits);
                     }
                 }
                 return _implicitProducts;
