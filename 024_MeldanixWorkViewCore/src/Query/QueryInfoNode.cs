@@ -51,7 +51,7 @@ namespace Meldanix.WorkView.Core.Query
             _attributeProvider = attributeProvider;
             _queryItemService = queryItemService;
             // External classes use their external table and get no "activestatus" column.
-            if (wvClass.IsAnyFlagSet(ClassFlags.WvStockODBCExternal))
+            if (wvClass.IsAnyFlagSet(ClassFlags.ODBCExternal))
             {
                 createOdbcExternalTable(wvClass.ExtTableName);
             }
@@ -100,7 +100,7 @@ namespace Meldanix.WorkView.Core.Query
         /// <summary>
         /// Stock attributes never count as ODBC attributes, even on an external class.
         /// </summary>
-        private bool IsOdbcAttribute => Attribute != null && !Attribute.IsStockAttribute && Attribute.Class.IsAnyFlagSet(ClassFlags.WvStockODBCExternal);
+        private bool IsOdbcAttribute => Attribute != null && !Attribute.IsStockAttribute && Attribute.Class.IsAnyFlagSet(ClassFlags.ODBCExternal);
 
         public string Alias
         {
@@ -344,11 +344,11 @@ namespace Meldanix.WorkView.Core.Query
             if (wvQueryJoin == null)
             {
                 // A left join keeps rows whose key column has no matching row in the side table.
-                wvQueryJoin = QueryItemService.CreateQueryJoin(_queryTable, queryTable, Meldanix.Data.Legacy.JoinType.Left);
+                wvQueryJoin = QueryItemService.CreateQueryJoin(_queryTable, queryTable, Meldanix.Data.Legacy.JoinType.LeftOuter);
             }
             else
             {
-                wvQueryJoin = QueryItemService.CreateQueryJoin(wvQueryJoin, queryTable, Meldanix.Data.Legacy.JoinType.Left);
+                wvQueryJoin = QueryItemService.CreateQueryJoin(wvQueryJoin, queryTable, Meldanix.Data.Legacy.JoinType.LeftOuter);
             }
             // The node's key column is matched to the side table id, and the side value is
             // selected under the child's alias.
@@ -367,11 +367,11 @@ namespace Meldanix.WorkView.Core.Query
 
             if (wvQueryJoin == null)
             {
-                wvQueryJoin = QueryItemService.CreateQueryJoin(_queryTable, queryTable, Meldanix.Data.Legacy.JoinType.Left);
+                wvQueryJoin = QueryItemService.CreateQueryJoin(_queryTable, queryTable, Meldanix.Data.Legacy.JoinType.LeftOuter);
             }
             else
             {
-                wvQueryJoin = QueryItemService.CreateQueryJoin(wvQueryJoin, queryTable, Meldanix.Data.Legacy.JoinType.Left);
+                wvQueryJoin = QueryItemService.CreateQueryJoin(wvQueryJoin, queryTable, Meldanix.Data.Legacy.JoinType.LeftOuter);
             }
 
             wvQueryJoin.Condition.Add(_queryItemService.CreateQueryJoinColumn(_queryTable, columnName), _queryItemService.CreateQueryJoinColumn(queryTable, rmencryptedalpha.Columns.MEMOID));
@@ -389,11 +389,11 @@ namespace Meldanix.WorkView.Core.Query
 
             if (wvQueryJoin == null)
             {
-                wvQueryJoin = QueryItemService.CreateQueryJoin(_queryTable, queryTable, Meldanix.Data.Legacy.JoinType.Left);
+                wvQueryJoin = QueryItemService.CreateQueryJoin(_queryTable, queryTable, Meldanix.Data.Legacy.JoinType.LeftOuter);
             }
             else
             {
-                wvQueryJoin = QueryItemService.CreateQueryJoin(wvQueryJoin, queryTable, Meldanix.Data.Legacy.JoinType.Left);
+                wvQueryJoin = QueryItemService.CreateQueryJoin(wvQueryJoin, queryTable, Meldanix.Data.Legacy.JoinType.LeftOuter);
             }
             wvQueryJoin.Condition.Add(_queryItemService.CreateQueryJoinColumn(_queryTable, columnName), _queryItemService.CreateQueryJoinColumn(queryTable, rmtext.Columns.TEXTID));
             wvQueryJoin.AddSelectColumn(_queryItemService.CreateQueryJoinColumn(queryTable, rmtext.Columns.RMTEXT), alias);
@@ -410,11 +410,11 @@ namespace Meldanix.WorkView.Core.Query
 
             if (wvQueryJoin == null)
             {
-                wvQueryJoin = QueryItemService.CreateQueryJoin(_queryTable, queryTable, Meldanix.Data.Legacy.JoinType.Left);
+                wvQueryJoin = QueryItemService.CreateQueryJoin(_queryTable, queryTable, Meldanix.Data.Legacy.JoinType.LeftOuter);
             }
             else
             {
-                wvQueryJoin = QueryItemService.CreateQueryJoin(wvQueryJoin, queryTable, Meldanix.Data.Legacy.JoinType.Left);
+                wvQueryJoin = QueryItemService.CreateQueryJoin(wvQueryJoin, queryTable, Meldanix.Data.Legacy.JoinType.LeftOuter);
             }
             wvQueryJoin.Condition.Add(_queryItemService.CreateQueryJoinColumn(_queryTable, columnName), _queryItemService.CreateQueryJoinColumn(queryTable, rmformatlesstext.Columns.MEMOID));
             wvQueryJoin.AddSelectColumn(_queryItemService.CreateQueryJoinColumn(queryTable, rmformatlesstext.Columns.MEMO), alias);
@@ -431,11 +431,11 @@ namespace Meldanix.WorkView.Core.Query
 
             if (wvQueryJoin == null)
             {
-                wvQueryJoin = QueryItemService.CreateQueryJoin(_queryTable, queryTable, Meldanix.Data.Legacy.JoinType.Left);
+                wvQueryJoin = QueryItemService.CreateQueryJoin(_queryTable, queryTable, Meldanix.Data.Legacy.JoinType.LeftOuter);
             }
             else
             {
-                wvQueryJoin = QueryItemService.CreateQueryJoin(wvQueryJoin, queryTable, Meldanix.Data.Legacy.JoinType.Left);
+                wvQueryJoin = QueryItemService.CreateQueryJoin(wvQueryJoin, queryTable, Meldanix.Data.Legacy.JoinType.LeftOuter);
             }
 
             wvQueryJoin.Condition.Add(_queryItemService.CreateQueryJoinColumn(_queryTable, columnName), _queryItemService.CreateQueryJoinColumn(queryTable, rmformattedtext.Columns.MEMOID));
@@ -455,7 +455,7 @@ namespace Meldanix.WorkView.Core.Query
 
             // This replaces any existing wvQueryJoin instead of chaining onto it.
             // StockAttributeNode calls it only while QueryObjectTable is still null.
-            wvQueryJoin = QueryItemService.CreateQueryJoin(_queryTable, _queryObjectTable, Meldanix.Data.Legacy.JoinType.Left);
+            wvQueryJoin = QueryItemService.CreateQueryJoin(_queryTable, _queryObjectTable, Meldanix.Data.Legacy.JoinType.LeftOuter);
             wvQueryJoin.Condition.Add(_queryItemService.CreateQueryJoinColumn(_queryTable, "objectid"), _queryItemService.CreateQueryJoinColumn(_queryObjectTable, "objectid"));
         }
 
@@ -519,7 +519,7 @@ namespace Meldanix.WorkView.Core.Query
                         IClass relatedClass = _classProvider.GetClasses(session.DataSourceName).Find(attr.RelatedClassID);
                         // Links into external data classes are not walked any further; the
                         // remaining id is only recorded for editor and complete queries.
-                        if (relatedClass.IsAnyFlagSet(ClassFlags.WvStockODBCExternal)
+                        if (relatedClass.IsAnyFlagSet(ClassFlags.ODBCExternal)
                             || relatedClass.IsAnyFlagSet(ClassFlags.WvStockExtListData)
                             || relatedClass.IsAnyFlagSet(ClassFlags.FlatExternalDataset)
                             || relatedClass.IsAnyFlagSet(ClassFlags.FlatExternalDatasetList))
@@ -564,7 +564,7 @@ namespace Meldanix.WorkView.Core.Query
                         IAttribute attr = _attributeProvider.GetAttributes(session.DataSourceName).Find(column);
                         // A plain attribute of an ODBC external class is only expected at the top
                         // level, where the parent alias is empty.
-                        if (!string.IsNullOrEmpty(parentAlias) && attr.Class.IsAnyFlagSet(ClassFlags.WvStockODBCExternal))
+                        if (!string.IsNullOrEmpty(parentAlias) && attr.Class.IsAnyFlagSet(ClassFlags.ODBCExternal))
                         {
                             throw new Exception("Unexpected error occured while constructing the Join for this Query.");
                         }
@@ -818,16 +818,16 @@ namespace Meldanix.WorkView.Core.Query
             if (wvQueryJoin == null)
             {
                 if (leftJoin != null)
-                    wvQueryJoin = QueryItemService.CreateQueryJoin(leftJoin, QueryTable, Meldanix.Data.Legacy.JoinType.Left);
+                    wvQueryJoin = QueryItemService.CreateQueryJoin(leftJoin, QueryTable, Meldanix.Data.Legacy.JoinType.LeftOuter);
                 else if (leftTable != null)
-                    wvQueryJoin = QueryItemService.CreateQueryJoin(leftTable, QueryTable, Meldanix.Data.Legacy.JoinType.Left);
+                    wvQueryJoin = QueryItemService.CreateQueryJoin(leftTable, QueryTable, Meldanix.Data.Legacy.JoinType.LeftOuter);
             }
             else
             {
                 if (leftJoin != null)
-                    wvQueryJoin = QueryItemService.CreateQueryJoin(leftJoin, wvQueryJoin, Meldanix.Data.Legacy.JoinType.Left);
+                    wvQueryJoin = QueryItemService.CreateQueryJoin(leftJoin, wvQueryJoin, Meldanix.Data.Legacy.JoinType.LeftOuter);
                 else if (leftTable != null)
-                    wvQueryJoin = QueryItemService.CreateQueryJoin(leftTable, wvQueryJoin, Meldanix.Data.Legacy.JoinType.Left);
+                    wvQueryJoin = QueryItemService.CreateQueryJoin(leftTable, wvQueryJoin, Meldanix.Data.Legacy.JoinType.LeftOuter);
             }
 
             // The root has no left table, so no join condition is added for it.
