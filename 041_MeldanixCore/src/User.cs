@@ -852,7 +852,7 @@ namespace Meldanix.Core
                 }
                 else // none of the above
                 {
-                    CommonCoreGuard.ThrowOptional(
+                    Meldanix.Common.Core.CommonCoreGuard.ThrowOptional(
                         new SessionDoesNotHaveRightsException(
                             "Session does not have rights to perform the operation"),
                         FailureOptions.ThrowException);
@@ -888,7 +888,7 @@ namespace Meldanix.Core
             {
                 if (ID != session.User.ID)
                 {
-                    CommonCoreGuard.ThrowOptional(new CannotPerformOperationOnManagerOrAdministratorException(
+                    Meldanix.Common.Core.CommonCoreGuard.ThrowOptional(new CannotPerformOperationOnManagerOrAdministratorException(
                         "The operation cannot be performed on the Manager or Administrator User Account"),
                             failureOptions);
                     return false;
@@ -899,7 +899,7 @@ namespace Meldanix.Core
             // this user through CanAdminister.
             if (!session.User.IsSuperUser && !session.User.CanAdminister(this))
             {
-                CommonCoreGuard.ThrowOptional(
+                Meldanix.Common.Core.CommonCoreGuard.ThrowOptional(
                     new SessionDoesNotHaveRightsForSpecifiedGroupException(
                         "Operation cannot be performed because session does not share a common group membership with the User"),
                          failureOptions);
@@ -922,7 +922,7 @@ namespace Meldanix.Core
                 return verifyGroupRights(session, failureOptions);
             }
 
-            CommonCoreGuard.ThrowOptional(
+            Meldanix.Common.Core.CommonCoreGuard.ThrowOptional(
                     new SessionDoesNotHaveRightsException(
                         "Session does not have rights to perform the operation"),
                     failureOptions);

@@ -5,6 +5,9 @@ using Meldanix.Keywords;
 
 namespace Meldanix.Common.Core
 {
+    // Its callers, in the Meldanix.Core namespaces, pass the platform-wide Meldanix.FailureOptions.
+    using FailureOptions = global::Meldanix.FailureOptions;
+
     /// <summary>
     /// Raises a failure the way the caller's FailureOptions ask: LogError writes it to the trace
     /// log, ThrowException throws it; with neither, the caller goes on and reports the failure
