@@ -15,6 +15,7 @@ using Meldanix.Public.Generic;
 using Meldanix.Services;
 using Meldanix.Types;
 using Meldanix.Types.Serialization;
+using KeywordType = Meldanix.Common.Core.Keywords.KeywordType;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -140,9 +140,9 @@ namespace Meldanix.Canvas.Services
             // the action still appears in the response but carries only the count. A step with
             // substeps contributes the sum of its substeps' counts instead of its own count; for
             // example, substeps of 2 and 3 add 5 even if the step's own count differs.
-            if (allowedDocSteps.ContainsKey((long)ScanProcessStatus.AwaitingCommit))
+            if (allowedDocSteps.ContainsKey((long)BatchDocumentAction.AwaitingCommit))
             {
-                foreach (BatchDocumentStep awaitingCommitStep in allowedDocSteps[(long)ScanProcessStatus.AwaitingCommit])
+                foreach (BatchDocumentStep awaitingCommitStep in allowedDocSteps[(long)BatchDocumentAction.AwaitingCommit])
                 {
                     if (awaitingCommitStep.SubStepList.Count > 0)
                     {
@@ -157,14 +157,14 @@ namespace Meldanix.Canvas.Services
                     }
                 }
 
-                allowedDocSteps[(long)ScanProcessStatus.AwaitingCommit] = new List<BatchDocumentStep>();
+                allowedDocSteps[(long)BatchDocumentAction.AwaitingCommit] = new List<BatchDocumentStep>();
             }
 
             // Committing steps are kept as an action with no steps, so the client sees the action
             // but none of its steps.
-            if (allowedDocSteps.ContainsKey((long)ScanProcessStatus.Commiting))
+            if (allowedDocSteps.ContainsKey((long)BatchDocumentAction.Commit))
             {
-                allowedDocSteps[(long)ScanProcessStatus.Commiting] = new List<BatchDocumentStep>();
+                allowedDocSteps[(long)BatchDocumentAction.Commit] = new List<BatchDocumentStep>();
             }
 
             //compile all actions into the response element (step 7)
@@ -231,7 +231,7 @@ namespace Meldanix.Canvas.Services
 
                 actionElement.Properties.Add("steps", stepList);
 
-                if (kvpAction.Key == (long)ScanProcessStatus.AwaitingCommit)
+                if (kvpAction.Key == (long)BatchDocumentAction.AwaitingCommit)
                 {
                     actionElement.Properties.Add("awaitingCommitCount", awaitingCommitCount);
                     // This action's hash is the awaiting-commit total plus one, so it changes
