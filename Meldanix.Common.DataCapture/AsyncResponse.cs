@@ -2,5 +2,9 @@ namespace Meldanix.Common.DataCapture
 {
     public class AsyncResponse<T>
     {
+        /// <summary>
+        /// The result the asynchronous call hands back to its callback.
+        /// </summary>
+        public T ResponseObject { get; set; }
     }
 }
