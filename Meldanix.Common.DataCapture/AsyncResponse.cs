@@ -6,5 +6,10 @@ namespace Meldanix.Common.DataCapture
         /// The result the asynchronous call hands back to its callback.
         /// </summary>
         public T ResponseObject { get; set; }
+
+        /// <summary>
+        /// How the asynchronous call ended.
+        /// </summary>
+        public RecognitionStatus Result { get; set; }
     }
 }
