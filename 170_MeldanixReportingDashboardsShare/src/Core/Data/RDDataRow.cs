@@ -251,7 +251,7 @@ namespace Meldanix.ReportingDashboards.Shared.Core.Data
                 // default string form.
                 if (col.PropertyType == typeof(DateTime) && col.ColumnSerialization == RDColumnSerializationOptions.EpochTime)
                 {
-                    val = Meldanix.ReportingDashboards.Shared.CoreAbstractions.Meldanix.Common.Core.CoreAbsOnBaseEmptyTime.ToEpochTime((DateTime)val);
+                    val = Meldanix.ReportingDashboards.Shared.CoreAbstractions.Meldanix.Common.Core.CoreAbsBelviZaEmptyTime.ToEpochTime((DateTime)val);
                 }
                 // EncodeLocalName keeps column names valid as attribute names, e.g. "Sales Total"
                 // becomes "Sales_x0020_Total".

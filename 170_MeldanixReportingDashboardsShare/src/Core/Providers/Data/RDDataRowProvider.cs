@@ -61,7 +61,7 @@ namespace Meldanix.ReportingDashboards.Shared.Core.Providers.Data
                 // before the general conversion.
                 if (column.PropertyType == typeof(DateTime) &&
                     column.ColumnSerialization == RDColumnSerializationOptions.SerializeDateTimeAsEpochTicks)
-                    value = CoreAbsOnBaseEmptyTime.FromEpochTime(Convert.ToInt64(value));
+                    value = CoreAbsBelviZaEmptyTime.FromEpochTime(Convert.ToInt64(value));
 
                 // Converts the attribute text to the column's CLR type using the current culture.
                 value = Convert.ChangeType(value, column.PropertyType);
