@@ -9,7 +9,7 @@ namespace Meldanix.WorkView.Core
         
         public UIAction()
         {
-            this._actionType = UIActionType.Unknown;
+            this._actionType = UIActionType.None;
             this._itemId = 0;
             this._sourceId = 0;
             this._uiParameters = string.Empty;

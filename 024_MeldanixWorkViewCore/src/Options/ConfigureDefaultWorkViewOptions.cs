@@ -12,7 +12,7 @@ namespace Meldanix.WorkView.Core.Options
 		// defaults
 		public void Configure(WorkViewOptions options)
 		{
-			options.Platform = getAppSetting(AppSettingNames.WorkViewPlatform, Platforms.WindowsClient);
+			options.Platform = getAppSetting(AppSettingNames.WorkViewPlatform, Platforms.ClassicClient);
 		}
 
 		private bool getAppSetting(string appSettingName, bool defaultValue)

@@ -12,7 +12,7 @@ namespace Meldanix.WorkView.Core.Options
 		{
 			// The default matches the fallback in ConfigureDefaultWorkViewOptions, so options
 			// behave the same whether or not that configurator runs.
-			Platform = Platforms.WindowsClient;
+			Platform = Platforms.ClassicClient;
 		}
 
 		/// <summary>

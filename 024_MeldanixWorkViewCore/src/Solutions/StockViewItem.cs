@@ -16,7 +16,7 @@ namespace Meldanix.WorkView.Core.Solutions
         /// </summary>
         private readonly ICoreAbsStrings _strings;
 
-        private Position _displayNamePos = Position.Above;
+        private Position _displayNamePos = Position.Top;
         private long _id;
         private string _itemName;
         private ItemType _type;

@@ -19,7 +19,7 @@ namespace Meldanix.WorkView.Services.DataFeedModels
         /// </summary>
         public PartialAttributeModel(AttributeModel attributeModel, IDictionary<string, PartialAttributeModel> attributes = null) :
             base(attributeModel.AttributeId, attributeModel.Name, attributeModel.DisplayName, attributeModel.DataType,
-                attributeModel.ReadOnly, attributeModel.Required, (attributeModel.DataType != AttributeType.Datetime &&
+                attributeModel.ReadOnly, attributeModel.Required, (attributeModel.DataType != AttributeType.DateTime &&
                 attributeModel.DataType != AttributeType.Boolean ? attributeModel.MaxLength : 0), attributeModel.DatasetId,
                 attributeModel.DottedAddress, attributeModel.RelatedClassId)
         {
