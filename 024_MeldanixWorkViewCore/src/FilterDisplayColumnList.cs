@@ -31,7 +31,7 @@ namespace Meldanix.WorkView.Core
 				if (!includeAll)
 				{
 					// Hidden columns are skipped unless includeAll is set.
-					if (FlagUtility.IsFlagSet(filterViewAttribute.Flags, FilterViewAttributeFlags.HideColumn))
+					if (FlagUtility.IsFlagSet(filterViewAttribute.Flags, FilterViewAttributeFlags.IsHiddenColumn))
 					{
 						continue; // continue over this column
 					}

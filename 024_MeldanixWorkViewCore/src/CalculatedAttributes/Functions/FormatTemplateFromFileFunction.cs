@@ -14,7 +14,7 @@ namespace Meldanix.WorkView.Core.CalculatedAttributes.Functions
         ///  Constructor
         /// </summary>
         /// <param name="forValidation"></param>
-        public FormatTemplateFromFileFunction(bool forValidation = false) : base(FunctionType.HTMLwVarsFile, forValidation) { }
+        public FormatTemplateFromFileFunction(bool forValidation = false) : base(FunctionType.FormatTemplateFromFile, forValidation) { }
         #endregion Constructors
 
         /// <summary>

@@ -14,7 +14,7 @@ namespace Meldanix.WorkView.Core.CalculatedAttributes.Functions
         ///  Constructor
         /// </summary>
         /// <param name="forValidation"></param>
-        public FormatTemplateFromStringFunction(bool forValidation = false) : base(FunctionType.HTMLwVars, forValidation) { }
+        public FormatTemplateFromStringFunction(bool forValidation = false) : base(FunctionType.FormatTemplateFromString, forValidation) { }
         #endregion Constructors
 
         /// <summary>

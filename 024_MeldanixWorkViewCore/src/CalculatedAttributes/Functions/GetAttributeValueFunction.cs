@@ -12,7 +12,7 @@ namespace Meldanix.WorkView.Core.CalculatedAttributes.Functions
         ///  Constructor
         /// </summary>
         /// <param name="forValidation"></param>
-        public GetAttributeValueFunction(bool forValidation = false) :base(FunctionType.GetObjVal, forValidation) { }
+        public GetAttributeValueFunction(bool forValidation = false) :base(FunctionType.GetAttributeValue, forValidation) { }
         #endregion Constructors
 
         /// <summary>

@@ -33,7 +33,7 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.Contro
             if (this.ViFolder.FolderType != FolderType.RENDITION3D)
             {
                 // Upload needs both the screen setting and create rights on the current class.
-                if (Settings.Screen.AllowUpload && Settings.wvClass.GetRights(Settings.Session).HasFlag(AccessRight.RIGHT_CREATE))
+                if (Settings.Screen.AllowUpload && Settings.wvClass.GetRights(Settings.Session).HasFlag(AccessRight.Create))
                 {
                     HtmlViewItemToolbarButton addDocument = new HtmlViewItemToolbarButton(this.ViewItem, Strings.GetString("STR_RC_ADD"));
                     addDocument.Class.Add("_addDocumentButton");
