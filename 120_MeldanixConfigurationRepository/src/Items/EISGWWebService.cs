@@ -245,6 +245,22 @@ namespace Meldanix.Configuration.Repository.Items
             GetEventManager<WeboperationEventArgs>(EventTypes.WeboperationAttachedOrDetached);
 
 
+        #region IXMLConfigRepositoryItem Members
+
+        /// <summary>
+        /// Web services carry no XSD or XSLT references, so every ID is 0.
+        /// </summary>
+        public long XsdID => 0;
+        public long ReplyXsdID => 0;
+        public long RawReplyXsdID => 0;
+        public long ReplyXsltID => 0;
+        public long XsltID => 0;
+        public async Task<IEnumerable<RepositoryItem>> GetAllRepositoryItemOfThisType()
+        {
+            return await GetAllServicesAsync(this.Repository);
+        }
+        #endregion
+
         /// <summary>
         /// Get all services in the given <paramref name="repository"/>
         /// </summary>

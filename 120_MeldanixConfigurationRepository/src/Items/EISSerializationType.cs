@@ -660,6 +660,15 @@ namespace Meldanix.Configuration.Repository.Items
             return this.Repository.RelationshipManager.GetChildrenAsync<UserGroup>(this, RelationshipKeys.EIS.SerializationType.UserGroup, cancellation);
         }
        
+        /// <summary>
+        /// Serialization types carry no XSD or XSLT references, so every ID is 0.
+        /// </summary>
+        public long XsdID => 0;
+        public long ReplyXsdID => 0;
+        public long RawReplyXsdID => 0;
+        public long ReplyXsltID => 0;
+        public long XsltID => 0;
+
         public async Task<IEnumerable<RepositoryItem>> GetAllRepositoryItemOfThisType()
         {
             return await EISSerializationType.GetAllSerializationTypesAsync(this.Repository, CancellationToken.None);

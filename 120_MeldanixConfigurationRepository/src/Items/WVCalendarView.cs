@@ -3,6 +3,7 @@ using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.OnBaseStudio;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Repository.Items;
+using CoreRepositoryItemType = Meldanix.Common.Core.Repository.RepositoryItemType;
 using Meldanix.Configuration.Repository.Items.Helpers;
 using Meldanix.Data;
 using FenteLor;

@@ -11,6 +11,7 @@ using Meldanix.WorkView;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Linq;
 using System.Threading.Tasks;
 using System.Xml;
 using static Meldanix.Common.Core.WorkView.XmlMappingUtility;
@@ -482,7 +483,7 @@ namespace Meldanix.Configuration.Repository.Items
 			return false;
 		}
 
-		protected override Task<IEnumerable<ItemID>> GetDependenciesOverrideAsync(System.Threading.CancellationToken cancellation)
+		protected override async Task<IEnumerable<ItemID>> GetDependenciesOverrideAsync(System.Threading.CancellationToken cancellation)
 		{
 			List<ItemID> dependancies;
 			if (WSDLMappedAttributes != null)
@@ -491,7 +492,7 @@ namespace Meldanix.Configuration.Repository.Items
 			}
 			else
 				dependancies = new List<ItemID>();
-			return Task.FromResult<IEnumerable<ItemID>>(dependancies);
+			return dependancies.Concat(await GetReferencesCoreAsync(cancellation));
 		}
 
 		private void onMappingXmlChanged()
@@ -546,9 +547,9 @@ namespace Meldanix.Configuration.Repository.Items
 			_mappedAttributesNeedsUpdated = false;
 		}
 
-		protected override async Task<IEnumerable<ItemID>> GetReferencesCoreAsync(System.Threading.CancellationToken cancellation)
+		private async Task<IEnumerable<ItemID>> GetReferencesCoreAsync(System.Threading.CancellationToken cancellation)
 		{
-			IEnumerable<ItemID> references = await base.GetReferencesCoreAsync(cancellation);
+			IEnumerable<ItemID> references = await base.GetDependenciesOverrideAsync(cancellation);
 			var additionalReferences = new List<ItemID>(references);
 			if (!BaseConfigurationID.IsUnknown())
 				additionalReferences.Add(BaseConfigurationID);

@@ -9,7 +9,7 @@ namespace Meldanix.Common.Core.Configuration.Repository
     /// does not carry every resource's content; the client fetches it on first use.
     /// </summary>
     [DataContract]
-    public class WVResourceData
+    public class WVResourceData : ICoreObjectIndexed
     {
         [DataMember]
         public long ID { get; set; }

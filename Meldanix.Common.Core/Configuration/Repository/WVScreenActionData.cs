@@ -3,7 +3,7 @@ namespace Meldanix.Common.Core.Configuration.Repository
     /// <summary>
     /// The stored data of a WorkView screen action: the action placed on a screen of a class.
     /// </summary>
-    public class WVScreenActionData
+    public class WVScreenActionData : ICoreObjectIndexed
     {
         public long ID { get; set; }
 
