@@ -233,10 +233,10 @@ namespace Meldanix.WorkView.Core
             {
                 // Stock attributes and null attributes skip this, leaving IsODBCExternal at its
                 // existing value.
-                data.IsODBCExternal[iCol] = (data.Attr[iCol].Class.IsAnyFlagSet(ClassFlags.ExternalODBC) ||
+                data.IsODBCExternal[iCol] = (data.Attr[iCol].Class.IsAnyFlagSet(ClassFlags.ODBCExternal) ||
                                                     data.Attr[iCol].Class.IsAnyFlagSet(ClassFlags.ExternalSharePoint) ||
                                                     data.Attr[iCol].Class.IsAnyFlagSet(ClassFlags.ExternalDOTNETAssembly) ||
-                                                    data.Attr[iCol].Class.IsAnyFlagSet(ClassFlags.ExternalLOB));
+                                                    data.Attr[iCol].Class.IsAnyFlagSet(ClassFlags.LOBBrokerExternal));
 
                 //Add the AssociatedObjectAttrId if we're routing to the target of an association
                 if (assocObjectAttrId == 0 && openAsClass > 0 && data.Attr[iCol].RelatedClassID == openAsClass)
@@ -544,7 +544,7 @@ namespace Meldanix.WorkView.Core
                 case AttributeType.AutoNumber:
                     result = CompareInt(X, Y);
                     break;
-                case AttributeType.Double:
+                case AttributeType.Float:
                     result = CompareDouble(X, Y);
                     break;
                 case AttributeType.String:
@@ -567,7 +567,7 @@ namespace Meldanix.WorkView.Core
                 case AttributeType.Relative:
                     result = CompareStrings(X, Y);
                     break;
-                case AttributeType.Money:
+                case AttributeType.Decimal:
                 case AttributeType.Currency:
                     result = CompareDecimal(X, Y);
                     break;
@@ -576,7 +576,7 @@ namespace Meldanix.WorkView.Core
                     result = CompareStrings(X, Y);
                     break;
             }
-            if (_sortDirection == SortType.Descending)
+            if (_sortDirection == SortType.DESC)
             {
                 // Every comparer returns -1, 0 or 1, so negating gives an exact reverse.
                 result *= -1;

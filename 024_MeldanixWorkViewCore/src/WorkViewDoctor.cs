@@ -6,6 +6,7 @@ using Meldanix.Common.Core.WorkView;
 using Meldanix.Types;
 using Meldanix.WorkView.CoreAbstractions.Meldanix.Localization;
 using Meldanix.WorkView.Core.Doctor;
+using Schema = FenteLor;
 
 namespace Meldanix.WorkView.Core
 {
@@ -43,7 +44,7 @@ namespace Meldanix.WorkView.Core
             var viewUpdaterTest = _doctorTestFactory.GetViewUpdaterTest(session);
             // Report mode only records needed view changes in the log; UpdateViews runs the same
             // test in Fix mode to apply them.
-            await viewUpdaterTest.RunAsync(progress, log, WorkViewDoctorMode.Report, cancellation).ConfigureAwait(true);
+            await viewUpdaterTest.RunAsync(progress, log, WorkViewDoctorMode.CheckOnly, cancellation).ConfigureAwait(true);
             return log;
         }
 
@@ -52,7 +53,7 @@ namespace Meldanix.WorkView.Core
             ValidateDBVersion(session.DataSourceName);
             var log = new WVResultsLog();
             var viewUpdaterTest = _doctorTestFactory.GetViewUpdaterTest(session);
-            await viewUpdaterTest.RunAsync(progress, log, WorkViewDoctorMode.Fix, cancellation).ConfigureAwait(true);
+            await viewUpdaterTest.RunAsync(progress, log, WorkViewDoctorMode.SaveChanges, cancellation).ConfigureAwait(true);
             return log;
         }
 
