@@ -1,6 +1,12 @@
 using System;
+using System.Collections.Generic;
 
 namespace Meldanix.Common.Core.ChangeControl {
-    public class StringDictionaryCI<T> {
+    /// <summary>
+    /// A dictionary keyed by strings compared without regard to case (table names).
+    /// </summary>
+    public class StringDictionaryCI<T> : Dictionary<string, T> {
+        public StringDictionaryCI() : base(StringComparer.OrdinalIgnoreCase) {
+        }
     }
 }
