@@ -60,7 +60,7 @@ namespace Meldanix.Core.Configuration.ItemGenerators
 
         public ItemGeneratorType Type
         {
-            get { return this.dataObject.generatortype; }
+            get { return (ItemGeneratorType)this.dataObject.generatortype; }
         }
 
         public long LifeCycleID
@@ -90,22 +90,22 @@ namespace Meldanix.Core.Configuration.ItemGenerators
 
         public bool UseCurrentDate
         {
-            get { return this.dataObject.flags.IsFlagSet(Common.Core.Workflow.Flags.WFGeneratorFlags.UseCurrentDate); }
+            get { return this.dataObject.flags.IsFlagSet(Common.Core.Workflow.Enumerations.WFGeneratorFlags.UseCurrentDate); }
         }
 
         public bool UseConstantDate
         {
-            get { return this.dataObject.flags.IsFlagSet(Common.Core.Workflow.Flags.WFGeneratorFlags.UseConstantDate); }
+            get { return this.dataObject.flags.IsFlagSet(Common.Core.Workflow.Enumerations.WFGeneratorFlags.UseConstantDate); }
         }
 
         public bool UseDateRange
         {
-            get { return this.dataObject.flags.IsFlagSet(Common.Core.Workflow.Flags.WFGeneratorFlags.UseDateRange); }
+            get { return this.dataObject.flags.IsFlagSet(Common.Core.Workflow.Enumerations.WFGeneratorFlags.UseDateRange); }
         }
 
         public bool ExecuteSystemWork
         {
-            get { return this.dataObject.flags.IsFlagSet(Common.Core.Workflow.Flags.WFGeneratorFlags.ExecSystemWork); }
+            get { return this.dataObject.flags.IsFlagSet(Common.Core.Workflow.Enumerations.WFGeneratorFlags.ExecSystemWork); }
         }
 
         /// <summary>
@@ -116,9 +116,9 @@ namespace Meldanix.Core.Configuration.ItemGenerators
         {
             get
             {
-                if (this.dataObject.flags.IsFlagSet(Common.Core.Workflow.Flags.WFGeneratorFlags.AddToFirstState))
+                if (this.dataObject.flags.IsFlagSet(Common.Core.Workflow.Enumerations.WFGeneratorFlags.AddToFirstState))
                     return GeneratorWorkflowLifeCycleLocation.AddToFirstState;
-                else if (this.dataObject.flags.IsFlagSet(Common.Core.Workflow.Flags.WFGeneratorFlags.AddToSelectedState))
+                else if (this.dataObject.flags.IsFlagSet(Common.Core.Workflow.Enumerations.WFGeneratorFlags.AddToSelectedState))
                     return GeneratorWorkflowLifeCycleLocation.AddToSelectedState;
                 else
                     return GeneratorWorkflowLifeCycleLocation.DoNotStart;
@@ -141,7 +141,7 @@ namespace Meldanix.Core.Configuration.ItemGenerators
             if(generator != null)
             {
                 ItemGenerator generatorObject;
-                switch(generator.generatortype)
+                switch((ItemGeneratorType)generator.generatortype)
                 {
                     case ItemGeneratorType.Workflow:
                         generatorObject = new DocumentGenerator(dataSourceName, generator);
