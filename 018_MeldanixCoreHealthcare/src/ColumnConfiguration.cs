@@ -50,7 +50,7 @@ namespace Meldanix.Core.Healthcare
         {
             var completeColumnMapCollection = CoreUtility.GetDatasourceCollection<Dictionary<UIContextType, ColumnConfigurationList>>(
                 dataSourceName, _displayColumnDataSourceLoader,
-                CacheKey.ColumnConfiguration);
+                CacheKey.PatientWindowDisplayColumnList);
 
             ColumnConfigurationList columnMap;
             if (!completeColumnMapCollection.TryGetValue(contextType, out columnMap))
@@ -69,7 +69,7 @@ namespace Meldanix.Core.Healthcare
         {
             var completeCollection = CoreUtility.GetDatasourceCollection<Dictionary<UIContextType, ColumnConfigurationList>>(
                 dataSourceName, _displayColumnInitialSortDataSourceLoader,
-                CacheKey.ColumnConfigurationDefaultSort);
+                CacheKey.PatientWindowDisplayColumnListForInitialSort);
 
             ColumnConfigurationList columnMap;
             if (!completeCollection.TryGetValue(contextType, out columnMap))
@@ -199,7 +199,7 @@ namespace Meldanix.Core.Healthcare
             {
                 var completeColumnMapCollection = CoreUtility.GetDatasourceCollection<Dictionary<UIContextType, ColumnConfigurationList>>(
                 dataSource, _displayColumnDataSourceLoader,
-                CacheKey.ColumnConfiguration);
+                CacheKey.PatientWindowDisplayColumnList);
                 var mapCollectionForInitialSort = new Dictionary<UIContextType, ColumnConfigurationList>();
                 var columnMapForInitialSort = new ColumnConfigurationList();
 

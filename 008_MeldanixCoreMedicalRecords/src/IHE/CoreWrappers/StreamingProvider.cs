@@ -46,7 +46,7 @@ namespace Meldanix.Core.MedicalRecords.IHE.CoreWrappers
         {
             try
             {
-                var stream = StreamService.GetStreamFromPool(streamedDocumentGuid);
+                var stream = StreamService.GetStreamFromPool(streamedDocumentGuid, StreamService.StreamingMode.Read);
                 // Pooled streams may already have been read; rewinding makes every caller start at
                 // byte 0.
                 stream.Seek(0, SeekOrigin.Begin);
