@@ -101,7 +101,7 @@ namespace Meldanix.Workflow.Shared
         /// Throws an <see cref="ArgumentNullException"/> for a null string and an
         /// <see cref="ArgumentException"/> for an empty or all-whitespace one.
         /// </summary>
-        public static void StringIsNotNullOrWhitespace(string val, string argumentName, string message = null,
+        public static void StringIsNotNullOrWhitespace(string val, string argumentName = null, string message = null,
             params object[] parameters)
         {
             VerifyArgumentNotNull(val, argumentName, message, parameters);

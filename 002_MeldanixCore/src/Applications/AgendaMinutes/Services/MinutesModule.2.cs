@@ -295,7 +295,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Services
 				var rollCall = new RollCall(0)
 				{
 					ParentID = foundAgendaItem.ID,
-					EventTime = OnBaseEmptyTime.Value
+					EventTime = BelviZaEmptyTime.Value
 				};
 
 				AddRollCall(rollCall);
@@ -493,9 +493,9 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Services
 			{
 				meetingMedia.PublisherServerID = mps.ID;
 
-				if (StringUtils.IsNotNullOrEmpty(mps.AddressURL))
+				if (StringUtils.IsNotNullOrEmpty(mps.Address))
 				{
-					meetingMedia.PublisherServerAddress = mps.AddressURL;
+					meetingMedia.PublisherServerAddress = mps.Address;
 				}
 
 				if (StringUtils.IsNotNullOrEmpty(mps.DisplayName))
@@ -564,7 +564,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Services
 				ElapsedTime = (long)memberSpeaker.ElapsedTime.TotalSeconds,
 				Flags = memberSpeaker.Flags,
 				StartTime = memberSpeaker.EventTime == DateTime.MinValue
-					? OnBaseEmptyTime.Value
+					? BelviZaEmptyTime.Value
 					: memberSpeaker.EventTime,
 				Datecreated = memberSpeaker.DateCreated,
 				SequenceNum = memberSpeaker.Sequence,
