@@ -21,6 +21,15 @@ namespace Meldanix.Common.Core.MedicalRecords.IHE
             ErrorType = errorType;
         }
 
+        /// <summary>
+        /// Wraps an unexpected error from the repository's own storage; the transaction ends with
+        /// RepositoryError.
+        /// </summary>
+        public RepositoryException(Exception innerException)
+            : this(innerException.Message, IHEStatusType.RepositoryError, innerException)
+        {
+        }
+
         public IHEStatusType ErrorType { get; private set; }
     }
 }
