@@ -43,6 +43,10 @@ namespace Meldanix.Applications.Web
         HtmlEncode = HTML,
         EscapeHtml = HTML,
         HtmlEscape = HTML,
+        // HtmlEncode escapes both quote marks too.
+        HtmlEscapeQuotes = HTML,
+        // HTML is the default (zero) value.
+        Default = HTML,
         HtmlAttribute = HTMLAttribute,
         HtmlAttributeEncode = HTMLAttribute,
         Attribute = HTMLAttribute,

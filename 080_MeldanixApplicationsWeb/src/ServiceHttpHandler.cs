@@ -9,6 +9,7 @@ using Meldanix.Types;
 using Meldanix.Public;
 using System.Xml;
 using Meldanix.Logging;
+using ServiceClientType = Meldanix.Services.Client.ServiceClientType;
 
 namespace Meldanix.Applications.Web
 {

@@ -1,10 +1,17 @@
-using System;
+using System.Collections.Generic;
+using Meldanix.ReportingDashboards.Shared.Interfaces;
 
 namespace Meldanix.Common.Core.ReportServices {
-    public class DefaultInputParameters {
-        public DefaultInputParameters(object arg1, object arg2) { }
-        public object FromUserParameters { get; set; }
-        public object RemoveAll(Delegate arg1) { throw new NotImplementedException(); }
-        public void Add(object arg1) { throw new NotImplementedException(); }
+    /// <summary>
+    /// The default input parameters of a data provider, and whether any of them came from the
+    /// user's saved values rather than from the provider's own defaults.
+    /// </summary>
+    public class DefaultInputParameters : List<IInputParameter> {
+        public DefaultInputParameters(IEnumerable<IInputParameter> parameters, bool fromUserParameters)
+            : base(parameters) {
+            FromUserParameters = fromUserParameters;
+        }
+
+        public bool FromUserParameters { get; }
     }
 }

@@ -1,13 +1,29 @@
-using System;
+using System.Collections.Generic;
+using Meldanix.ReportingDashboards.Shared.Interfaces;
 
 namespace Meldanix.Common.Core.ReportServices.QueryEngines {
-    public class DataProviderInputDefinitions {
-        public DataProviderInputDefinitions(object arg1, object arg2, object arg3) { }
-        public bool HasItems() { throw new NotImplementedException(); }
-        public void Add(object arg1) { throw new NotImplementedException(); }
-        public object Any() { throw new NotImplementedException(); }
-        public object Defaults { get; set; }
-        public object FromUserParameters { get; set; }
+    /// <summary>
+    /// The input definitions of one data provider, in display order, with the provider's ID and
+    /// name, its help text and its default values.
+    /// </summary>
+    public class DataProviderInputDefinitions : List<InputDefinition> {
+        public DataProviderInputDefinitions(long dataProviderID, string dataProviderName, IEnumerable<InputDefinition> inputDefinitions)
+            : base(inputDefinitions) {
+            DataProviderID = dataProviderID;
+            DataProviderName = dataProviderName;
+        }
+
+        public long DataProviderID { get; }
+
+        public string DataProviderName { get; }
+
+        public IEnumerable<IInputParameter> Defaults { get; set; }
+
+        /// <summary>
+        /// True when a default value came from the user's saved parameters.
+        /// </summary>
+        public bool FromUserParameters { get; set; }
+
         public string HelpText { get; set; }
     }
 }

@@ -1,0 +1,14 @@
+namespace Meldanix.Services.Client
+{
+    /// <summary>
+    /// How a client reaches the application server: in process, through the SOAP web service
+    /// (service.asmx) or through .NET remoting (service.rem). The names are the values of the
+    /// ServiceClientType attribute of the configuration's ApplicationServer element.
+    /// </summary>
+    public enum ServiceClientType
+    {
+        Local,
+        Soap,
+        Remoting
+    }
+}
