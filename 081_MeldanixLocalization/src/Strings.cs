@@ -20,7 +20,9 @@ namespace Meldanix.Localization
 			VBScript,
 			DotNet,
 			XML,
-			HTMLAttribute
+			HTMLAttribute,
+			// The short name callers also use.
+			JS = JavaScript
 		}
 
 		/// <summary>
