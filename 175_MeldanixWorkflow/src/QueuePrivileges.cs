@@ -19,5 +19,9 @@ namespace Meldanix.Workflow {
     AdhocRouting = 16,
     OverrideAutoFeed = 32,
     OwnershipAdmin = 64,
+    /// <summary>
+    /// Other spelling of LoadBalanceAdministration that callers use.
+    /// </summary>
+    LoadBalanceAdmin = LoadBalanceAdministration,
   }
 }

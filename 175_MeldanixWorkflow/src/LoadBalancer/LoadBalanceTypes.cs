@@ -45,7 +45,11 @@ namespace Meldanix.Workflow.LoadBalancer
         Priorities = Priority,
         PercentOfDocs = AllocatedPercentage,
         KeywordRange = KeywordBased,
-        MatchKeywordToUsername = MatchKeywordToUserName
+        MatchKeywordToUsername = MatchKeywordToUserName,
+        RoundRobin = InOrder,
+        Shortest = ShortestQueue,
+        PercentageAllocation = AllocatedPercentage,
+        Keyword = KeywordBased
     }
 
     public enum LoadBalancingOperations
