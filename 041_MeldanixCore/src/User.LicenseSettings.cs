@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Common;
+using Guard = Meldanix.Common.Guard;
 using Meldanix.Core.Audit;
 using Meldanix.Core.AdministrationServices;
 using Meldanix.Core.Data;
@@ -615,7 +616,7 @@ namespace Meldanix.Core
                     foreach (ProductType assigned in getAssignedNamedProductTypes())
                     {
                         IEnumerable<ProductType> implicits = ProductInformationMap.GetImplicitProductTypes(assigned);
-                        _implicitProducts.AddRange(implicits);
+                        _implicitProducts.UnionWith(implicits);
                     }
                 }
                 return _implicitProducts;

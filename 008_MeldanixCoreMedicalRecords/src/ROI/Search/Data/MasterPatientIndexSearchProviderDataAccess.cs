@@ -9,12 +9,14 @@ using Meldanix.Data.StaticQuery;
 using Meldanix.Logging;
 using Meldanix.Logging.Audit;
 using FenteLor;
+using Schema = FenteLor;
 namespace Meldanix.Core.MedicalRecords.ROI.Search.Data
 {
   using Core.Healthcare;
   using Meldanix.Common.MedicalRecords.ROI;
   using Meldanix.Data;
   using Meldanix.Data.Legacy;
+  using OrderType = Meldanix.Data.Legacy.OrderType;
   using ROI;
 
   /// <summary>
