@@ -4141,7 +4141,7 @@ namespace Meldanix.Workflow.Core
         /// Since action and ruletable are both "Tasks" but with different properties use the data object cast to 
         /// return the appropriate property.
         /// </summary>
-        public static long GetTaskId<Tdataobject>( Tdataobject dataObject ) where Tdataobject : DataObject
+        public static long GetTaskId<Tdataobject>( this Tdataobject dataObject ) where Tdataobject : DataObject
         {
             Guard.VerifyArgumentNotNull( dataObject, "dataObject" );
             // The dispatch is on the static type argument, not the runtime type, so a base-typed
@@ -4180,7 +4180,7 @@ namespace Meldanix.Workflow.Core
         /// This will differ from the other methods as it needs two properties for each task
         /// subscope is only populated for Folder and Document task scope.
         /// </summary>
-        public static ScopeAndSubScope GetTaskScope<Tdataobject>( Tdataobject dataObject ) where Tdataobject : DataObject
+        public static ScopeAndSubScope GetTaskScope<Tdataobject>( this Tdataobject dataObject ) where Tdataobject : DataObject
         {
             Guard.VerifyArgumentNotNull( dataObject, "dataObject" );
             if ( typeof( Tdataobject ) == typeof( action ) )
@@ -4200,7 +4200,7 @@ namespace Meldanix.Workflow.Core
         /// Since action and ruletable are both "Tasks" but with different properties use the data object cast to 
         /// return the appropriate property. and then use the ID to get the Guid
         /// </summary>
-        public static Guid GetTaskType<Tdataobject>( Tdataobject dataObject ) where Tdataobject : DataObject
+        public static Guid GetTaskType<Tdataobject>( this Tdataobject dataObject ) where Tdataobject : DataObject
         {
             Guard.VerifyArgumentNotNull( dataObject, "dataObject" );
             if ( typeof( Tdataobject ) == typeof( action ) )
