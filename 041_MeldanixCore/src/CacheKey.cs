@@ -798,6 +798,8 @@ namespace Meldanix.Core
     /// 5110, rather than inserting one between existing members. Inserting in the middle would mean
     /// renumbering everything after it.
     /// </summary>
-    WVPurgeProgressInfo = 5109L
+    WVPurgeProgressInfo = 5109L,
+    CustomProductCode = 5110L,
+    SessionDisconnectWatchToken = 5111L
   }
 }

@@ -10,7 +10,7 @@ namespace Meldanix.Core.Unity
     {
         /// <summary>
         /// Unused here; the session cache entries below are keyed by
-        /// CacheKey.SystemModulesContextKeyUnity.
+        /// CacheKey.UnityAutomationContext.
         /// </summary>
         private const string SESSION_CACHE_KEY = "UNITY AUTOMATION CONTEXT KEY{389DD495-4A32-4592-804D-B0A4B5CC72EA}";
 
@@ -24,7 +24,7 @@ namespace Meldanix.Core.Unity
         {
             object uninitializedSessionContext;
             // A null session, or one with no context stored, gives null.
-            if ((session != null) && session.Cache.TryGetItem(CacheKey.SystemModulesContextKeyUnity, out uninitializedSessionContext))
+            if ((session != null) && session.Cache.TryGetItem(CacheKey.UnityAutomationContext, out uninitializedSessionContext))
             {
                 // may return null if the cache instance isn't of this type.
                 return uninitializedSessionContext as UnityAutomationContext;
@@ -43,10 +43,10 @@ namespace Meldanix.Core.Unity
             _session = session;
             // Any context already stored is taken out and saved so it can be put back on dispose,
             // which lets contexts nest like a stack.
-            _prevContext = _session.Cache.RemoveItem(CacheKey.SystemModulesContextKeyUnity, true);
+            _prevContext = _session.Cache.RemoveItem(CacheKey.UnityAutomationContext, true);
 
             // add the cache instance
-            _session.Cache.AddItem(CacheKey.SystemModulesContextKeyUnity, this);
+            _session.Cache.AddItem(CacheKey.UnityAutomationContext, this);
         }
 
         internal void ReleaseContext()
@@ -69,13 +69,13 @@ namespace Meldanix.Core.Unity
                     if (_session != null)
                     {
                         // remove this context from the cache
-                        _session.Cache.RemoveItem(CacheKey.SystemModulesContextKeyUnity, true);
+                        _session.Cache.RemoveItem(CacheKey.UnityAutomationContext, true);
 
                         // The earlier context is restored only if one existed; otherwise the key
                         // stays absent.
                         if (_prevContext != null)
                         {
-                            _session.Cache.AddItem(CacheKey.SystemModulesContextKeyUnity, _prevContext);
+                            _session.Cache.AddItem(CacheKey.UnityAutomationContext, _prevContext);
                             _prevContext = null;
                         }
 

@@ -61,6 +61,22 @@ namespace Meldanix.Core.Audit
         /// Category 7: 7 &lt;&lt; 16 = 458752.
         /// </summary>
         DocumentTransferAction = 458752,
-        DocTransferSiteSubscribedToPackage = 458753
+        DocTransferSiteSubscribedToPackage = 458753,
+
+        /// <summary>
+        /// Parts that the Unity Scripts and Unity Integrations events are combined from:
+        /// UnityBase | Added is UnityScriptsConfigurationItemChanged, UnityBase | Changed
+        /// UnityScriptsConnectionStringChanged, UnityBase | Imported UnityScriptImportedAssemblyChanged,
+        /// UnityBase | Updated UnityScriptProjectChanged, UnityBase | Modified
+        /// UnityScriptProjectSettingsChanged; UnityBase | SchemaBase is UnityIntegrationsAction, so
+        /// with Added it is UnityIntegrationsChanged and with Changed UnityIntegrationsSettingsChanged.
+        /// </summary>
+        SchemaBase = 1 << 16,
+        UnityBase = 2 << 16,
+        Added = 1,
+        Changed = 2,
+        Imported = 3,
+        Updated = 4,
+        Modified = 5
     }
 }

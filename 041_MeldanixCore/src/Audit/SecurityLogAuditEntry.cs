@@ -116,7 +116,14 @@ namespace Meldanix.Core.Audit
             ConfigRemovedBatchOfIndexLimitsFromUserGroup = 0x0004001F,
             ConfigGlobalPasswordReset = 0x00040020,
 
-            WFQueueNoRights = 0x00050001
+            WFQueueNoRights = 0x00050001,
+
+            /// <summary>
+            /// Parts of the Unity Scripts entries: UnityBase | Updated is
+            /// ConfigUnityScriptsConnectionStringChanged.
+            /// </summary>
+            UnityBase = 0x00040000,
+            Updated = 0x00000016
         }
 
         /// <summary>

@@ -23,7 +23,7 @@ namespace Meldanix.Core.Unity.Modules
         /// Instances built with the one-argument constructor share this key, so their paging guids
         /// all live in one CacheMap per session.
         /// </summary>
-        private readonly CacheKey  _cacheKey = CacheKey.PagingManager;
+        private readonly CacheKey  _cacheKey = CacheKey.UnityAPIPaging;
 
         /// <summary>
         /// Default constructor that uses the default cache key.

@@ -295,7 +295,7 @@ namespace Meldanix.Core.Unity.Services
             // caller gets that same stored value. Clients can compare this key with the one they
             // saved to tell whether their cached assemblies still match, and the key changes only
             // when the cache entry is removed and a new one is added.
-            if (ic.TryAddItem<Guid>(CacheKey.ClientSideUnityAssemblyKey, () => newGuid, out cacheValue))
+            if (ic.TryAddItem<Guid>(CacheKey.UnityAPIClientAssemblyCacheKey, () => newGuid, out cacheValue))
                 SoaResponse.AddParameter("CacheKey", newGuid.ToString());
             else
                 SoaResponse.AddParameter("CacheKey", cacheValue.ToString());

@@ -756,11 +756,11 @@ namespace Meldanix.Core.Unity.Services
 		{
 			// The lock cache is kept in the session cache, so each session sees only the locks it
 			// took itself.
-			Dictionary<long, DocumentLockStatus> documentLockCache = Session.Cache.GetItem(CacheKey.UnityAPIDocumentLockCache) as Dictionary<long, DocumentLockStatus>;
+			Dictionary<long, DocumentLockStatus> documentLockCache = Session.Cache.GetItem(CacheKey.UnityAPILockedDocuments) as Dictionary<long, DocumentLockStatus>;
 			if (documentLockCache == null)
 			{
 				documentLockCache = new Dictionary<long, DocumentLockStatus>();
-				Session.Cache.AddItem(CacheKey.UnityAPIDocumentLockCache, documentLockCache);
+				Session.Cache.AddItem(CacheKey.UnityAPILockedDocuments, documentLockCache);
 			}
 			// Dictionary.Add throws on a duplicate key. Any caller that replaces an existing entry
 			// must remove it first, as lockDocument does when it re-locks.
@@ -774,7 +774,7 @@ namespace Meldanix.Core.Unity.Services
 		/// <returns>An existing lock within the Unity API Document Lock Cache. This value can be null if the session doesn't have a lock open for the provided document ID.</returns>
 		private DocumentLockStatus getLockStatusFromUnityAPIDocumentLockCache(long docID)
 		{
-			Dictionary<long, DocumentLockStatus> documentLockCache = Session.Cache.GetItem(CacheKey.UnityAPIDocumentLockCache) as Dictionary<long, DocumentLockStatus>;
+			Dictionary<long, DocumentLockStatus> documentLockCache = Session.Cache.GetItem(CacheKey.UnityAPILockedDocuments) as Dictionary<long, DocumentLockStatus>;
 			if (documentLockCache == null)
 			{
 				return null;
@@ -796,7 +796,7 @@ namespace Meldanix.Core.Unity.Services
 		/// <param name="docID">The ID of the document to remove a lock status from</param>
 		private bool removeLockstatusFromUnityAPIDocumentLockCache(long docID)
 		{
-			Dictionary<long, DocumentLockStatus> documentLockCache = Session.Cache.GetItem(CacheKey.UnityAPIDocumentLockCache) as Dictionary<long, DocumentLockStatus>;
+			Dictionary<long, DocumentLockStatus> documentLockCache = Session.Cache.GetItem(CacheKey.UnityAPILockedDocuments) as Dictionary<long, DocumentLockStatus>;
 			if (documentLockCache == null)
 			{
 				ErrorViewerWriter.WriteMessage("Unity Document Lock Cache on Session {0} could not be found while unlocking document {1}.", Session.ID, docID);
