@@ -66,7 +66,7 @@ namespace Meldanix.Unity.Scripts.Engine.Core
             return null;
         }
 
-        private static global::Meldanix.Unity.Scripts.Runtime.ApplicationConfigurationAccess.ConnectionString.ConnectionTypes GetConnectionType( UnityConnectionInfo.ConnectionTypeEnum type )
+        internal static global::Meldanix.Unity.Scripts.Runtime.ApplicationConfigurationAccess.ConnectionString.ConnectionTypes GetConnectionType( UnityConnectionInfo.ConnectionTypeEnum type )
         {
             switch( type )
             {

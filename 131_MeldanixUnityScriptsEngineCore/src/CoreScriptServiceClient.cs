@@ -74,6 +74,21 @@ namespace Meldanix.Unity.Scripts.Engine.Core
 
         private bool IsDisposed { get; set; }
 
+        /// <summary>
+        /// The profile writes request and response lists; lists of another kind are not profiled.
+        /// </summary>
+        private static void MaybeWriteWebServiceProfile( OSPWebServiceProfile profile, Core::IRequestList requests )
+        {
+            Meldanix.Types.RequestList requestList = requests as Meldanix.Types.RequestList;
+            if( requestList != null ) { profile.RequestReceived( requestList ); }
+        }
+
+        private static void MaybeWriteWebServiceProfile( OSPWebServiceProfile profile, Core::IResponseList responses )
+        {
+            Meldanix.Types.ResponseList responseList = responses as Meldanix.Types.ResponseList;
+            if( responseList != null ) { profile.ResponseSent( responseList ); }
+        }
+
         private class AsyncResult : IAsyncResult
         {
             public IAsyncResult InnerResult { get { return ( _innerResult ); } }
