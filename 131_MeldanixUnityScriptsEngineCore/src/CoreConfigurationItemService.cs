@@ -1,10 +1,11 @@
 using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Core.Unity;
-using ConfigurationItem = Meldanix.Unity.Scripts.Runtime.ApplicationConfigurationAccess.ConfigurationItem;
 
 namespace Meldanix.Unity.Scripts.Engine.Core
 {
+    using ConfigurationItem = Meldanix.Unity.Scripts.Runtime.ApplicationConfigurationAccess.ConfigurationItem;
+
     /// <summary>
     /// Reads the data source's global configuration items once and keeps them until ClearCache;
     /// the items of one script assembly come with its handler record.

@@ -1,10 +1,11 @@
 using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Core.Unity;
-using ConnectionString = Meldanix.Unity.Scripts.Runtime.ApplicationConfigurationAccess.ConnectionString;
 
 namespace Meldanix.Unity.Scripts.Engine.Core
 {
+    using ConnectionString = Meldanix.Unity.Scripts.Runtime.ApplicationConfigurationAccess.ConnectionString;
+
     /// <summary>
     /// Reads the data source's global connection strings once and keeps them until ClearCache;
     /// the connection strings of one script assembly come with its handler record.

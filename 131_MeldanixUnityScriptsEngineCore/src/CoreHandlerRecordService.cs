@@ -6,11 +6,12 @@ using FenteLor;
 using Meldanix.Core.Unity;
 using Meldanix.Data.StaticQuery;
 using Meldanix.Unity.Scripts.Utilities;
-using ConfigurationItem = Meldanix.Unity.Scripts.Runtime.ApplicationConfigurationAccess.ConfigurationItem;
-using ConnectionString = Meldanix.Unity.Scripts.Runtime.ApplicationConfigurationAccess.ConnectionString;
 
 namespace Meldanix.Unity.Scripts.Engine.Core
 {
+    using ConfigurationItem = Meldanix.Unity.Scripts.Runtime.ApplicationConfigurationAccess.ConfigurationItem;
+    using ConnectionString = Meldanix.Unity.Scripts.Runtime.ApplicationConfigurationAccess.ConnectionString;
+
     /// <summary>
     /// Reads a scripted operation's handler (assembly, class, diagnostic level, and the
     /// configuration items and connection strings of its assembly) from the data source, and

@@ -3,6 +3,8 @@ using static Meldanix.Unity.Scripts.Runtime.ApplicationConfigurationAccess;
 
 namespace Meldanix.Unity.Scripts.Engine
 {
+    using ConfigurationItem = Meldanix.Unity.Scripts.Runtime.ApplicationConfigurationAccess.ConfigurationItem;
+
     /// <summary>
     /// Source of the configuration items exposed to scripts. Implementations decide where they come
     /// from.

@@ -3,6 +3,8 @@ using static Meldanix.Unity.Scripts.Runtime.ApplicationConfigurationAccess;
 
 namespace Meldanix.Unity.Scripts.Engine
 {
+    using ConnectionString = Meldanix.Unity.Scripts.Runtime.ApplicationConfigurationAccess.ConnectionString;
+
     /// <summary>
     /// Source of the connection strings exposed to scripts. Implementations decide where they come
     /// from.

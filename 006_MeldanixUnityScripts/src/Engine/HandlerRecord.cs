@@ -7,6 +7,9 @@ using Meldanix.Unity.Scripts.Utilities;
 
 namespace Meldanix.Unity.Scripts.Engine
 {
+    using ConfigurationItem = Meldanix.Unity.Scripts.Runtime.ApplicationConfigurationAccess.ConfigurationItem;
+    using ConnectionString = Meldanix.Unity.Scripts.Runtime.ApplicationConfigurationAccess.ConnectionString;
+
     /// <summary>
     /// Describes the execution of a handler
     /// </summary>
@@ -52,8 +55,8 @@ namespace Meldanix.Unity.Scripts.Engine
             _diagnosticLevel = builder.DiagnosticLevel;
             // The inputs are copied, so later changes to the builder's sequences do not reach the
             // record.
-            ConfigurationItems = (builder.ConfigurationItems?.ToList() ?? new List<ApplicationConfigurationAccess.ConfigurationItem>()).AsReadOnly();
-            ConnectionStrings = (builder.ConnectionStrings?.ToList() ?? new List<ApplicationConfigurationAccess.ConnectionString>()).AsReadOnly();
+            ConfigurationItems = (builder.ConfigurationItems?.ToList() ?? new List<ConfigurationItem>()).AsReadOnly();
+            ConnectionStrings = (builder.ConnectionStrings?.ToList() ?? new List<ConnectionString>()).AsReadOnly();
         }
 
         public class Builder : Builder<HandlerRecord>

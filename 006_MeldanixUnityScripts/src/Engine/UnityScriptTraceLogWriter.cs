@@ -21,7 +21,7 @@ namespace Meldanix.Unity.Scripts.Engine
             if (!Enabled)
                 return;
 
-            Logging.TraceLogWriter.Write(message, Array.Empty<object>());
+            Meldanix.Logging.TraceLogWriter.Write(message, Array.Empty<object>());
         }
 
         public static void Write(string format, params object[] parameters)
@@ -29,7 +29,7 @@ namespace Meldanix.Unity.Scripts.Engine
             if (!Enabled)
                 return;
 
-            Logging.TraceLogWriter.Write(format, parameters);
+            Meldanix.Logging.TraceLogWriter.Write(format, parameters);
         }
     }
 }

@@ -287,7 +287,7 @@ namespace Meldanix.Unity.Scripts.Runtime.EventExecutors.WorkView
             // Math.Abs is applied, so an ID of -5 becomes 5. long.MinValue has no positive
             // counterpart and makes Math.Abs throw OverflowException.
             long parameter = unityParameters.GetLongParameter("ExternalObjectID");
-            this.ExternalObjectID = new Utilities.LongID(Math.Abs(parameter));
+            this.ExternalObjectID = new Meldanix.Unity.Scripts.Utilities.LongID(Math.Abs(parameter));
         }
 
         /// <inheritdoc />

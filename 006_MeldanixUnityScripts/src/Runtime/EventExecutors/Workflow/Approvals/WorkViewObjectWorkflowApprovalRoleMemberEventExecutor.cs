@@ -38,7 +38,7 @@ namespace Meldanix.Unity.Scripts.Runtime.EventExecutors.Workflow.Approvals
             Meldanix.Unity.WorkView.Object wvo = null;
             if (wvoElement != null)
             {
-                wvo = new WorkView.Services.MeldanixServices.Formatters.Deserializers
+                wvo = new Meldanix.Unity.WorkView.Services.MeldanixServices.Formatters.Deserializers
                     .ObjectDeserializer(Application).Deserialize(wvoElement);
             }
 
@@ -54,7 +54,7 @@ namespace Meldanix.Unity.Scripts.Runtime.EventExecutors.Workflow.Approvals
             if (wvoElementAttributes != null)
             {
                 // Then set them to the specified value.
-                wvo.AttributeValues = new WorkView.Services.MeldanixServices.Formatters
+                wvo.AttributeValues = new Meldanix.Unity.WorkView.Services.MeldanixServices.Formatters
                     .Deserializers.AttributeValueDeserializer(Application)
                     .DeserializeList(wvoElementAttributes);
             }
