@@ -10,5 +10,11 @@ namespace Meldanix.Unity.Common
         /// </summary>
         Active = 0,
         Hidden = 1,
+        /// <summary>
+        /// The names the assembly replacement uses: a stored assembly is Ok (active), and the one
+        /// it replaces becomes Obsolete (hidden).
+        /// </summary>
+        Ok = Active,
+        Obsolete = Hidden,
     }
 }

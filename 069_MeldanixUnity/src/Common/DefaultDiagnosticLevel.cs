@@ -28,6 +28,19 @@ namespace Meldanix.Unity.Common
         /// <summary>
         /// Everything as informative messages (diagnostic logging level).
         /// </summary>
-        Verbose = 4
+        Verbose = 4,
+        /// <summary>
+        /// The levels a project's scripted operation stores (ScriptedOperationUtility keeps them
+        /// as 0 to 4 in the database).
+        /// </summary>
+        None = 0,
+        Silent = 1,
+        Low = 2,
+        Medium = 3,
+        High = 4,
+        /// <summary>
+        /// Returned when a project version has no scripted operation; it is saved as None.
+        /// </summary>
+        Default = -1
     }
 }

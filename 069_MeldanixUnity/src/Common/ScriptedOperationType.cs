@@ -10,5 +10,12 @@ namespace Meldanix.Unity.Common
         /// </summary>
         UnityGenerated = 1,
         Imported = 2,
+        /// <summary>
+        /// Where the scripted operation runs; these are the only values ScriptedOperation.Type
+        /// stores, and a client script is a client operation.
+        /// </summary>
+        Server = 1,
+        Client = 2,
+        ClientScript = Client,
     }
 }

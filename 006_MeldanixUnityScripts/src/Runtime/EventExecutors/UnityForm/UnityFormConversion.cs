@@ -6,6 +6,7 @@ using Meldanix.Unity.UnityForm;
 using static Meldanix.Unity.Scripts.Runtime.EventExecutors.UnityForm.UnityFormSerialization;
 using UnityFormRegular = Meldanix.Common.Forms.UnityForm;
 using UnityFormCustomAction = Meldanix.Unity.UnityForm.CustomActionForm;
+using RepeaterItem = Meldanix.Unity.UnityForm.RepeaterItem;
 
 namespace Meldanix.Unity.Scripts.Runtime.EventExecutors.UnityForm
 {
