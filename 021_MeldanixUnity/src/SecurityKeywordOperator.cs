@@ -10,6 +10,11 @@ namespace Meldanix.Unity
 		/// 1.
 		/// </summary>
 		Equal,
-		NotEqual
+		NotEqual,
+		/// <summary>
+		/// The names the service layer's deserializer reads operator 0 and 1 as.
+		/// </summary>
+		Contains = Equal,
+		DoesNotContains = NotEqual
 	}
 }

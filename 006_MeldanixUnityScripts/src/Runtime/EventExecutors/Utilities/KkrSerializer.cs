@@ -31,7 +31,7 @@ namespace Meldanix.Unity.Scripts.Runtime.EventExecutors.Utilities
             var docKRs = new KeywordRecordList();
 
             // Start by adding the standalone keyword record.
-            docKRs.Add(krtList.Find(krt => krt.RecordType == RecordType.Standalone)
+            docKRs.Add(krtList.Find(krt => krt.RecordType == RecordType.StandAlone)
                          .CreateEditableKeywordRecord().KeywordRecord);
 
             foreach (Element kkrElm in kkrList)
