@@ -309,10 +309,10 @@ namespace Meldanix.Unity.Scripts.Runtime.EventExecutors.UnityForm {
 					case FormModifier.Action.Add:
 						result.Added = true;
 						break;
-					case FormModifier.Action.Delete:
+					case FormModifier.Action.Remove:
 						result.Deleted = true;
 						break;
-					case FormModifier.Action.Change:
+					case FormModifier.Action.Update:
 						result.Updated = true;
 						break;
 					default:
@@ -363,10 +363,10 @@ namespace Meldanix.Unity.Scripts.Runtime.EventExecutors.UnityForm {
 					case FormModifier.Action.Add:
 						result.Added = true;
 						break;
-					case FormModifier.Action.Delete:
+					case FormModifier.Action.Remove:
 						result.Deleted = true;
 						break;
-					case FormModifier.Action.Change:
+					case FormModifier.Action.Update:
 						result.Updated = true;
 						break;
 					default:
