@@ -816,6 +816,16 @@ namespace Meldanix.Core.Infrastructure
         /// <param name="usergroupID">user group ID</param>
         long DeleteAllUserGroupSecurityKeywords(long usergroupID);
 
+        /// <summary>
+        /// Removes one user security keyword row
+        /// </summary>
+        long DeleteUserSecurityKeyword(long userNum, long keyTypeNum, string keyValueChar, long secKeywordFlag);
+
+        /// <summary>
+        /// Removes one user group security keyword row
+        /// </summary>
+        long DeleteUsergroupSecurityKeyword(long userGroupNum, long keyTypeNum, string keyValueChar, long secKeywordFlag);
+
 
 
         /// <summary>

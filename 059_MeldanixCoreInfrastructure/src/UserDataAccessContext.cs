@@ -2022,6 +2022,38 @@ namespace Meldanix.Core.Infrastructure
 			return _context.Execute(_deleteAllUsergroupSecurityKeywordsQuery, usergroupID);
 		}
 
+		private static IModifierQuery _deleteUserSecurityKeywordQuery =
+			Delete<useraccountseckeys>
+				.Where.Column(useraccountseckeys.Columns.USERNUM).Equals.Value
+				.And.Column(useraccountseckeys.Columns.KEYTYPENUM).Equals.Value
+				.And.Column(useraccountseckeys.Columns.KEYVALUECHAR).Equals.Value
+				.And.Column(useraccountseckeys.Columns.SECKEYWORDFLAG).Equals.Value
+			.EndQuery;
+
+		/// <summary>
+		/// Removes one user security keyword, matched as CheckExistingUserSecurityKeywordForUser matches it
+		/// </summary>
+		public long DeleteUserSecurityKeyword(long userNum, long keyTypeNum, string keyValueChar, long secKeywordFlag)
+		{
+			return _context.Execute(_deleteUserSecurityKeywordQuery, userNum, keyTypeNum, keyValueChar, secKeywordFlag);
+		}
+
+		private static IModifierQuery _deleteUsergroupSecurityKeywordQuery =
+			Delete<usergroupseckeys>
+				.Where.Column(usergroupseckeys.Columns.USERGROUPNUM).Equals.Value
+				.And.Column(usergroupseckeys.Columns.KEYTYPENUM).Equals.Value
+				.And.Column(usergroupseckeys.Columns.KEYVALUECHAR).Equals.Value
+				.And.Column(usergroupseckeys.Columns.SECKEYWORDFLAG).Equals.Value
+			.EndQuery;
+
+		/// <summary>
+		/// Removes one user group security keyword, matched as CheckExistingUsergroupSecurityKeywordForUserGroup matches it
+		/// </summary>
+		public long DeleteUsergroupSecurityKeyword(long userGroupNum, long keyTypeNum, string keyValueChar, long secKeywordFlag)
+		{
+			return _context.Execute(_deleteUsergroupSecurityKeywordQuery, userGroupNum, keyTypeNum, keyValueChar, secKeywordFlag);
+		}
+
 		/// <summary>
 		/// Matches on the flag as well as key type, group and value. _deleteUserGroupSecKeys
 		/// ignores the flag and removes every flag variant.

@@ -1352,6 +1352,31 @@ namespace Meldanix.Core.DataAccessAdapter
                 : (deleteRetrieval && deleteIndexing && _context.DeleteAllUserGroupSecurityKeywords(usergroupID) > 0));
         }
 
+
+        /// <summary>
+        /// Removes the row that DoesSecurityKeywordExist would find for the keyword: the same
+        /// flag word and the same fixed value for username keywords.
+        /// </summary>
+        public bool DeleteSecurityKeyword(SecurityKeyword secKeyword)
+        {
+            long longname = 0;
+
+            if (secKeyword.IsUserName)
+            {
+                longname = (long)User.KeyWordFlags1.LONGNAME;
+            }
+
+            longname |= (long)secKeyword.OperatorFlags | (long)secKeyword.TypeFlags;
+            string value = (secKeyword.IsUserName) ? "<< USERNAME >>" : secKeyword.Value;
+
+            if (secKeyword.Principal == SecurityKeywordPrincipal.User)
+            {
+                return _context.DeleteUserSecurityKeyword(secKeyword.ObjectID, secKeyword.KeywordTypeID, value, longname) > 0;
+            }
+
+            return _context.DeleteUsergroupSecurityKeyword(secKeyword.ObjectID, secKeyword.KeywordTypeID, value, longname) > 0;
+        }
+
         #endregion
 
         #endregion
