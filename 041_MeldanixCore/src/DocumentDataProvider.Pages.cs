@@ -631,7 +631,7 @@ namespace Meldanix.Core {
                             // Reads lines until it reaches the target; buffer then holds that
                             // line, and bufferCount holds its length.
                             while (foundLines < line && (buffer =
-                                       reader.ReadLine(false, ref bufferCount, ref unused, ref unknownBreaker)) !=
+                                       reader.ReadLine(false, out bufferCount, out unused, out unknownBreaker)) !=
                                    null) {
                                 foundLines++;
                             }

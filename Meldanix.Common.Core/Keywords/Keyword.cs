@@ -10,7 +10,7 @@ namespace Meldanix.Common.Core.Keywords
     /// form; the localized form is read and written with the current culture. A keyword with no
     /// value is blank.
     /// </summary>
-    public class Keyword : ICloneable, IKeyword
+    public class Keyword : ICloneable, IKeyword, Meldanix.Core.IKeywordValue
     {
         private string _value;
         private string _oldValue;
@@ -60,6 +60,45 @@ namespace Meldanix.Common.Core.Keywords
         public object RawValue
         {
             get { return IsBlank ? null : ToTyped(_value, CultureInfo.InvariantCulture); }
+            set { SetValue(value); }
+        }
+
+        /// <summary>
+        /// The keyword's value: a keyword holds one value, so this is the keyword itself seen as
+        /// its value.
+        /// </summary>
+        public Keyword Value
+        {
+            get { return this; }
+        }
+
+        public bool TrySetNormalizedValue(string value)
+        {
+            return TrySetNormalizedString(value);
+        }
+
+        public bool TrySetNormalizedValue(string value, Meldanix.FailureOptions options)
+        {
+            return Check(TrySetNormalizedString(value), value, options);
+        }
+
+        public bool TrySetLocalizedValue(string value)
+        {
+            return TrySetLocalizedString(value);
+        }
+
+        public bool TrySetLocalizedValue(string value, Meldanix.FailureOptions options)
+        {
+            return Check(TrySetLocalizedString(value), value, options);
+        }
+
+        private bool Check(bool succeeded, string value, Meldanix.FailureOptions options)
+        {
+            if (!succeeded && (options & Meldanix.FailureOptions.ThrowException) != 0)
+            {
+                throw new FormatException(string.Format("'{0}' is not a valid value for keyword type {1}.", value, KeywordType.Name));
+            }
+            return succeeded;
         }
 
         public string NormalizedString

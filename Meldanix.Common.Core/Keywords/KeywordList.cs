@@ -2,13 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Data.Legacy;
+using Meldanix.Keywords;
 
 namespace Meldanix.Common.Core.Keywords
 {
     /// <summary>
     /// A list of <see cref="Keyword"/> objects.
     /// </summary>
-    public class KeywordList : DataObjectListBase<Keyword>
+    public class KeywordList : DataObjectListBase<Keyword>, ICoreObjectList<IKeyword>
     {
         public KeywordList()
         {
@@ -39,12 +40,12 @@ namespace Meldanix.Common.Core.Keywords
 
         public KeywordList GetKeywordsOfType(KeywordType keywordType)
         {
-            return new KeywordList(this.Where(keyword => keyword.KeywordType.ID == keywordType.ID));
+            return new KeywordList(this.Where<Keyword>(keyword => keyword.KeywordType.ID == keywordType.ID));
         }
 
         public bool IsKeywordPresent(Keyword keyword)
         {
-            return this.Any(candidate => candidate.Equals(keyword));
+            return this.Any<Keyword>(candidate => candidate.Equals(keyword));
         }
 
         public void RemoveExact(Keyword keyword)
@@ -92,6 +93,37 @@ namespace Meldanix.Common.Core.Keywords
                 }
             }
             return -1;
+        }
+
+        IKeyword ICoreObjectList<IKeyword>.this[int index]
+        {
+            get { return this[index]; }
+        }
+
+        /// <summary>
+        /// A keyword has no ID of its own: the first keyword of the keyword type with this ID.
+        /// </summary>
+        IKeyword ICoreObjectList<IKeyword>.Find(long id)
+        {
+            return this.FirstOrDefault<Keyword>(keyword => keyword.KeywordType.ID == id);
+        }
+
+        /// <summary>
+        /// The first keyword of the keyword type with this name.
+        /// </summary>
+        IKeyword ICoreObjectList<IKeyword>.Find(string name)
+        {
+            return this.FirstOrDefault<Keyword>(keyword => keyword.KeywordType.Name == name);
+        }
+
+        int ICoreObjectList<IKeyword>.IndexOf(IKeyword item)
+        {
+            return IndexOf(item as Keyword);
+        }
+
+        IEnumerator<IKeyword> IEnumerable<IKeyword>.GetEnumerator()
+        {
+            return this.Cast<IKeyword>().GetEnumerator();
         }
     }
 }

@@ -48,7 +48,7 @@ namespace Meldanix.Common.Core.Keywords
 
         public bool IsBlank
         {
-            get { return _keywords.All(keyword => keyword.IsBlank); }
+            get { return _keywords.All<Keyword>(keyword => keyword.IsBlank); }
         }
 
         public bool AddKeyword(Keyword keyword)
@@ -89,13 +89,13 @@ namespace Meldanix.Common.Core.Keywords
 
         public bool IsKeywordOfTypePresent(KeywordType keywordType)
         {
-            return keywordType != null && _keywords.Any(keyword => keyword.KeywordType.ID == keywordType.ID);
+            return keywordType != null && _keywords.Any<Keyword>(keyword => keyword.KeywordType.ID == keywordType.ID);
         }
 
         public KeywordRecord Clone()
         {
             KeywordRecord clone = (KeywordRecord)MemberwiseClone();
-            clone._keywords = new KeywordList(_keywords.Select(keyword => keyword.Clone()));
+            clone._keywords = new KeywordList(_keywords.Select<Keyword, Keyword>(keyword => keyword.Clone()));
             return clone;
         }
 
@@ -130,7 +130,7 @@ namespace Meldanix.Common.Core.Keywords
                 {
                     recordType = KeywordRecordType.StandaloneKeywordRecordType;
                 }
-                KeywordRecord record = records.FirstOrDefault(r => r.KeywordRecordType.ID == recordType.ID
+                KeywordRecord record = records.FirstOrDefault<KeywordRecord>(r => r.KeywordRecordType.ID == recordType.ID
                     && (recordType.Type != KeywordStorageType.MultiInstance || !r.IsKeywordOfTypePresent(keyword.KeywordType)));
                 if (record == null)
                 {
@@ -167,7 +167,7 @@ namespace Meldanix.Common.Core.Keywords
 
         System.Collections.Generic.IEnumerable<IKeyword> IKeywordRecord.KeywordsForComparison
         {
-            get { return _keywords.Where(keyword => !keyword.IsBlank); }
+            get { return _keywords.Where<Keyword>(keyword => !keyword.IsBlank); }
         }
 
         long IKeywordRecord.ID

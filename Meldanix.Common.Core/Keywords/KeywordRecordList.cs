@@ -9,7 +9,7 @@ namespace Meldanix.Common.Core.Keywords
     /// <summary>
     /// A list of <see cref="KeywordRecord"/> objects, such as the keywords of one document.
     /// </summary>
-    public class KeywordRecordList : DataObjectListBase<KeywordRecord>
+    public class KeywordRecordList : DataObjectListBase<KeywordRecord>, ICoreObjectList<IKeywordRecord>
     {
         public KeywordRecordList()
         {
@@ -33,12 +33,12 @@ namespace Meldanix.Common.Core.Keywords
         /// </summary>
         public KeywordList Keywords
         {
-            get { return new KeywordList(this.SelectMany(record => record.Keywords)); }
+            get { return new KeywordList(this.SelectMany<KeywordRecord, Keyword>(record => record.Keywords)); }
         }
 
         public new KeywordRecordList Clone()
         {
-            return new KeywordRecordList(this.Select(record => record.Clone()));
+            return new KeywordRecordList(this.Select<KeywordRecord, KeywordRecord>(record => record.Clone()));
         }
 
         public bool HasItems()
@@ -48,7 +48,7 @@ namespace Meldanix.Common.Core.Keywords
 
         public KeywordRecordList GetRecordsForGroup(long keywordRecordTypeID)
         {
-            return new KeywordRecordList(this.Where(record => record.KeywordRecordType.ID == keywordRecordTypeID));
+            return new KeywordRecordList(this.Where<KeywordRecord>(record => record.KeywordRecordType.ID == keywordRecordTypeID));
         }
 
         public KeywordRecordList GetRecordsForGroup(KeywordRecordType keywordRecordType)
@@ -58,12 +58,12 @@ namespace Meldanix.Common.Core.Keywords
 
         public KeywordRecordList GetRecordsOfType(KeywordStorageType type)
         {
-            return new KeywordRecordList(this.Where(record => record.Type == type));
+            return new KeywordRecordList(this.Where<KeywordRecord>(record => record.Type == type));
         }
 
         public KeywordRecord GetStandAloneRecord()
         {
-            return this.FirstOrDefault(record => record.Type == KeywordStorageType.StandAlone);
+            return this.FirstOrDefault<KeywordRecord>(record => record.Type == KeywordStorageType.StandAlone);
         }
 
         public void RemoveExact(KeywordRecord record)
@@ -99,13 +99,41 @@ namespace Meldanix.Common.Core.Keywords
                 for (int j = 0; j < i; j++)
                 {
                     if (this[j].KeywordRecordType.ID == this[i].KeywordRecordType.ID
-                        && this[j].Keywords.SequenceEqual(this[i].Keywords))
+                        && this[j].Keywords.SequenceEqual<Keyword>(this[i].Keywords))
                     {
                         RemoveAt(i--);
                         break;
                     }
                 }
             }
+        }
+
+        IKeywordRecord ICoreObjectList<IKeywordRecord>.this[int index]
+        {
+            get { return this[index]; }
+        }
+
+        IKeywordRecord ICoreObjectList<IKeywordRecord>.Find(long id)
+        {
+            return this.FirstOrDefault<KeywordRecord>(record => record.ID == id);
+        }
+
+        /// <summary>
+        /// The first record of the keyword record type with this name.
+        /// </summary>
+        IKeywordRecord ICoreObjectList<IKeywordRecord>.Find(string name)
+        {
+            return this.FirstOrDefault<KeywordRecord>(record => record.KeywordRecordType.Name == name);
+        }
+
+        int ICoreObjectList<IKeywordRecord>.IndexOf(IKeywordRecord item)
+        {
+            return IndexOf(item as KeywordRecord);
+        }
+
+        IEnumerator<IKeywordRecord> IEnumerable<IKeywordRecord>.GetEnumerator()
+        {
+            return this.Cast<IKeywordRecord>().GetEnumerator();
         }
     }
 }

@@ -15,39 +15,10 @@ namespace Meldanix.Common.Core.Keywords
         {
         }
 
-        public T Value
+        public new T Value
         {
             get { return GetValue<T>(); }
             set { SetValue(value); }
-        }
-
-        public bool TrySetNormalizedValue(string value)
-        {
-            return TrySetNormalizedString(value);
-        }
-
-        public bool TrySetNormalizedValue(string value, Meldanix.FailureOptions options)
-        {
-            return Check(TrySetNormalizedString(value), value, options);
-        }
-
-        public bool TrySetLocalizedValue(string value)
-        {
-            return TrySetLocalizedString(value);
-        }
-
-        public bool TrySetLocalizedValue(string value, Meldanix.FailureOptions options)
-        {
-            return Check(TrySetLocalizedString(value), value, options);
-        }
-
-        private bool Check(bool succeeded, string value, Meldanix.FailureOptions options)
-        {
-            if (!succeeded && (options & Meldanix.FailureOptions.ThrowException) != 0)
-            {
-                throw new FormatException(string.Format("'{0}' is not a valid value for keyword type {1}.", value, KeywordType.Name));
-            }
-            return succeeded;
         }
     }
 }

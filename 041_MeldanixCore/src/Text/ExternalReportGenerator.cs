@@ -53,7 +53,7 @@ namespace Meldanix.Core.Text
                 using (StreamReaderEx sr = new StreamReaderEx(hits, System.Text.Encoding.UTF8, agent))
                 {
                     // read until no more lines
-                    while ((line = sr.ReadLine(false, ref lineLenWithoutCnCh, ref lineLen, ref lastChar)) != null)
+                    while ((line = sr.ReadLine(false, out lineLenWithoutCnCh, out lineLen, out lastChar)) != null)
                     {
                         // Trailing control characters are dropped from the printed length.
                         lineLenWithoutCnCh = TextDocumentParser.GetLineLengthWithoutControlCharacters(line, lineLenWithoutCnCh);
