@@ -15,6 +15,7 @@ using Meldanix.Core.MedicalRecords.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Localization;
 using FenteLor;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords
 {

@@ -26,6 +26,7 @@ using Meldanix.Workflow.Providers;
 using Meldanix.Workflow.TaskExecution;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Tasks;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords
 {

@@ -19,6 +19,7 @@ using Meldanix.Core.MedicalRecords.MedicalIdentifiers;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Providers;
 using Strings = Meldanix.Localization.Strings;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords
 {

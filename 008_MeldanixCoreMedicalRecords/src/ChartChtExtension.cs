@@ -13,6 +13,7 @@ using System;
 using System.Data.SqlClient;
 using Meldanix.Core.MedicalRecords.Data;
 using Meldanix.Common;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords
 {

@@ -23,6 +23,7 @@ using Meldanix.Data.Legacy;
 using Meldanix.Logging;
 using Meldanix.Localization;
 using FenteLor;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords
 {

@@ -14,6 +14,7 @@ using Meldanix.Core.MedicalRecords.Data;
 using Meldanix.Core.MedicalRecords.MedicalIdentifiers.ExternalMedicalIdentifier;
 using Meldanix.Data.Legacy;
 using System.Collections.Generic;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords
 {

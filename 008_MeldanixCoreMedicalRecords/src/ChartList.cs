@@ -14,6 +14,7 @@ using Meldanix.Core.MedicalRecords.Data;
 using Meldanix.Core.MedicalRecords.MedicalIdentifiers;
 using Meldanix.Data.Legacy;
 using Meldanix.Core.Healthcare;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords
 {

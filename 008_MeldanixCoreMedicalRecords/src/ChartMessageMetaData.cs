@@ -14,6 +14,7 @@ using Meldanix;
 using Meldanix.Common.Core;
 using Meldanix.Common.MedicalRecords;
 using Meldanix.Common;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords
 {

@@ -14,6 +14,7 @@ using Meldanix.Data.Legacy;
 using FenteLor;
 using System.Collections.Generic;
 using System.Linq;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords {
     /// <summary>

@@ -15,6 +15,7 @@ using Meldanix.Core.MedicalRecords;
 using Meldanix.IO;
 using System;
 using Meldanix.Services;
+using Guard = Meldanix.Data.Guard;
 
 namespace Meldanix.Core.MedicalRecords
 {

@@ -16,6 +16,7 @@ using Meldanix.Localization;
 using Meldanix.Public;
 using FenteLor;
 using Meldanix.Data.Legacy;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords
 {

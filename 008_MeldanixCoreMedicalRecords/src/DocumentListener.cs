@@ -14,6 +14,7 @@ using Meldanix.Core.Healthcare;
 using Meldanix.Core.MedicalRecords.Data;
 using Meldanix.Core.MedicalRecords.MedicalDocumentAttachment;
 using Meldanix.Common;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords
 {

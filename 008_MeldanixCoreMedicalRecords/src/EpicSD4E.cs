@@ -21,6 +21,7 @@ using Meldanix.Logging;
 using Meldanix.Types;
 using Meldanix.Common.Core.MedicalRecords.Physician;
 using Microsoft.Extensions.Logging;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords
 {

@@ -21,6 +21,7 @@ using Meldanix.Core.Healthcare;
 using Meldanix.Workflow;
 using Meldanix.Core.MedicalRecords.MedicalIdentifiers.Interfaces;
 using Meldanix.Core.MedicalRecords;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords
 {

@@ -12,6 +12,7 @@ using Meldanix.Common;
 using Meldanix.Core.Healthcare;
 using System.Collections.Generic;
 using System.Linq;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords
 {

@@ -16,6 +16,7 @@ using Meldanix.Core.MedicalRecords.MedicalIdentifiers.ExternalMedicalIdentifier;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using FenteLor;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords
 {

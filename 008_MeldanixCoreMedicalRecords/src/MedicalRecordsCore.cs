@@ -19,6 +19,7 @@ using FenteLor;
 using Meldanix.Workflow;
 using Meldanix.Workflow.MedicalRecords;
 using Meldanix.Workflow.Providers;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords
 {

@@ -12,6 +12,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Common;
 using Meldanix.Data.Legacy;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords
 {

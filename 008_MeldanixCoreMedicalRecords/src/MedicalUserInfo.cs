@@ -16,6 +16,7 @@ using Meldanix.Common;
 using Meldanix.Core.License;
 using Meldanix.Workflow.LoadBalancer;
 using Meldanix.Logging;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords
 {

@@ -18,6 +18,7 @@ using Meldanix.Data.Legacy;
 using Meldanix.Localization;
 using FenteLor;
 using Strings = Meldanix.Localization.Strings;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords
 {

@@ -16,6 +16,7 @@ using FenteLor;
 using Meldanix.Core.Healthcare;
 using Meldanix.Types;
 using Meldanix.Data.Legacy;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords
 {

@@ -15,6 +15,7 @@ using Meldanix.Core.MedicalRecords.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Localization;
 using Meldanix.Types;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords
 {

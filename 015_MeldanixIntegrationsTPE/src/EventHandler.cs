@@ -9,6 +9,7 @@ using Meldanix.Core.ExternalListener;
 using Meldanix.Core.PlatterManagement;
 using Meldanix.Integrations.TPE.Data;
 using FenteLor;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Integrations.TPE
 {

@@ -7,6 +7,7 @@ using Meldanix.Common.Core.Keywords;
 using Meldanix.Data;
 using Meldanix.Keywords;
 using Meldanix.Logging;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.Healthcare
 {

@@ -5,6 +5,7 @@ using Meldanix.Providers;
 using FenteLor;
 using Meldanix.WorkView.Attributes;
 using Meldanix.WorkView.Providers;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.Core
 {

@@ -8,6 +8,7 @@ using FenteLor;
 using Meldanix.Types;
 using Meldanix.WorkView.Attributes;
 using Meldanix.WorkView.Providers;
+using Guard = Meldanix.Common.Guard;
 
 #endregion
 

@@ -26,6 +26,7 @@ namespace Meldanix.WorkView.Core
     using System.Collections.Generic;
     using System.Linq;
     using System.Text;
+    using Guard = Meldanix.Common.Guard;
 
     internal class Class : ClassProperties, IClass
     {

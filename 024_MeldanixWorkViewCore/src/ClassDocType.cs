@@ -2,6 +2,7 @@ using Meldanix.Common;
 using Meldanix.Providers;
 using FenteLor;
 using Meldanix.WorkView.Attributes;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.Core
 {

@@ -9,6 +9,7 @@ using Microsoft.Extensions.Logging;
 using System;
 using System.Collections.Generic;
 using System.Threading;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.Core
 {

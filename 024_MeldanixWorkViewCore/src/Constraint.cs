@@ -6,6 +6,7 @@ using Meldanix.WorkView.Attributes;
 using Meldanix.WorkView.Core.Extensions;
 using Meldanix.WorkView.Internal;
 using Meldanix.WorkView.Providers;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.Core
 {

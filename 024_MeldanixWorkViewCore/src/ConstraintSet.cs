@@ -7,6 +7,7 @@ using Meldanix.WorkView.Attributes;
 using Meldanix.WorkView.Internal;
 using Meldanix.WorkView.Providers;
 using Meldanix.WorkView.Services;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.Core
 {

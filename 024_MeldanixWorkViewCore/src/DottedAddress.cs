@@ -8,6 +8,7 @@ using Meldanix.Providers;
 using Meldanix.Types;
 using Meldanix.WorkView.Fake;
 using Meldanix.WorkView.Providers;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.Core
 {

@@ -6,6 +6,7 @@ using Meldanix.WorkView.Attributes;
 using Meldanix.WorkView.Providers;
 
 using System;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.Core
 {

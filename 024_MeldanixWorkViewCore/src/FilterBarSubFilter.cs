@@ -5,6 +5,7 @@ using FenteLor;
 using Meldanix.Types;
 using Meldanix.WorkView.Core.Extensions;
 using Meldanix.WorkView.Providers;
+using Guard = Meldanix.Common.Guard;
 
 
 namespace Meldanix.WorkView.Core

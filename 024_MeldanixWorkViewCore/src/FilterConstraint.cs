@@ -7,6 +7,7 @@ using Meldanix.WorkView.Internal;
 using Meldanix.WorkView.Providers;
 
 using System;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.Core
 {	

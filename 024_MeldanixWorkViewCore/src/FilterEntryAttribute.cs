@@ -6,6 +6,7 @@ using Meldanix.Common.Core.WorkView;
 using FenteLor;
 using Meldanix.WorkView.Internal;
 using Meldanix.WorkView.Attributes;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.Core {
     /// <summary>

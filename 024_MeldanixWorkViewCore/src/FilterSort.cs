@@ -5,6 +5,7 @@ using Meldanix.WorkView.Internal;
 using Meldanix.Common;
 using Meldanix.Common.Core.WorkView;
 using Meldanix.Data;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.Core
 {

@@ -1,5 +1,6 @@
 using Meldanix.Common;
 using FenteLor;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.Core
 {

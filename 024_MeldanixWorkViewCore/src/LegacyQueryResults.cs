@@ -7,6 +7,7 @@ using System.Text;
 using Meldanix.Common;
 using Meldanix.WorkView.Internal;
 using Meldanix.WorkView.Services;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.Core
 {

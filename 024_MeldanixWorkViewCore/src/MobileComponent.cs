@@ -2,6 +2,7 @@ using Schema = FenteLor;
 using System;
 using Meldanix.Common;
 using FenteLor;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.Core
 {

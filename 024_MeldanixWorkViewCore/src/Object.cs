@@ -21,6 +21,7 @@ using Meldanix.WorkView.ResultObjects;
 using Meldanix.WorkView.Fake;
 using Meldanix.Providers;
 using Meldanix.WorkView.Core.Facades;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.Core
 {

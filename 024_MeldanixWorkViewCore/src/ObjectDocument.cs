@@ -8,6 +8,7 @@ namespace Meldanix.WorkView.Core
     using FenteLor;
     using Meldanix.WorkView.Attributes;
     using System;
+    using Guard = Meldanix.Common.Guard;
 
     /// <summary>
     /// Link between a record and a document, stored as an rmobjectdocuments row. The linked

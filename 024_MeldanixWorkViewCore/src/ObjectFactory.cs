@@ -6,6 +6,7 @@ using Meldanix.WorkView.Internal;
 using Meldanix.WorkView.Services;
 using System.Diagnostics.CodeAnalysis;
 using Meldanix.WorkView.Core.Facades;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.Core
 {

@@ -6,6 +6,7 @@ using FenteLor;
 using Meldanix.WorkView.CoreAbstractions.Meldanix.Localization;
 using Meldanix.WorkView.Providers;
 using Enumerable = System.Linq.Enumerable;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.Core
 {

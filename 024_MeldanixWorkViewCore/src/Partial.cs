@@ -4,6 +4,7 @@ using Meldanix.Diagnostics;
 using FenteLor;
 using Meldanix.Unity;
 using Meldanix.WorkView.CoreAbstractions;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.Core
 {

@@ -8,6 +8,7 @@ using Meldanix.WorkView.Attributes;
 using Meldanix.WorkView.Internal;
 using Meldanix.Common;
 using Meldanix.Common.Core;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.Core
 {

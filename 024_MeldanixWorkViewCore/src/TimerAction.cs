@@ -5,6 +5,7 @@ using FenteLor;
 using Meldanix.Unity;
 using Meldanix.WorkView.Attributes;
 using Meldanix.WorkView.Internal;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.Core
 {

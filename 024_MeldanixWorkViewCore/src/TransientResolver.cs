@@ -12,6 +12,7 @@ using Meldanix.WorkView.Fake;
 using Meldanix.WorkView.Internal;
 using Meldanix.WorkView.Providers;
 using Meldanix.WorkView.Services;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.Core
 {

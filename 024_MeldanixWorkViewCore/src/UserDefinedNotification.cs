@@ -5,6 +5,7 @@ using Meldanix.WorkView.Attributes;
 using Meldanix.WorkView.Internal;
 using Meldanix.Providers;
 using System;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.Core
 {

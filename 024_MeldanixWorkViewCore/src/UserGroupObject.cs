@@ -3,6 +3,7 @@ using Meldanix.Data;
 using FenteLor;
 using Meldanix.WorkView.Attributes;
 using Meldanix.WorkView.Internal;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.Core
 {

@@ -3,6 +3,7 @@ using Meldanix;
 using Meldanix.Common;
 using FenteLor;
 using Meldanix.WorkView;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.Core
 {

@@ -7,6 +7,7 @@ using Meldanix.Types;
 using System.Threading.Tasks;
 using Meldanix.Impersonation;
 using CacheMap = Meldanix.Core.DisposableConcurrentDictionary<System.String, System.Object>;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.DocumentPackets
 {

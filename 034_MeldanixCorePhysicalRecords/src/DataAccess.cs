@@ -8,6 +8,7 @@ using Meldanix.Data.Legacy;
 using OrderType = Meldanix.Data.Legacy.OrderType;
 using FenteLor;
 using Meldanix.Common;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.PhysicalRecords
 {

@@ -5,6 +5,7 @@ using FenteLor;
 using Meldanix.Types;
 using System;
 using System.Globalization;
+using Guard = Meldanix.Types.Guard;
 
 namespace Meldanix.Core.PhysicalRecords
 {

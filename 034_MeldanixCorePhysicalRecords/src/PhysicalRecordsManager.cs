@@ -9,6 +9,7 @@ using System.ComponentModel;
 using System.Globalization;
 using System.Linq;
 using System.Text;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.PhysicalRecords
 {

@@ -9,6 +9,7 @@ using Meldanix.Core.Audit;
 using static Meldanix.Core.Audit.LogTransactionItem;
 using Meldanix.Core.Data;
 using FenteLor;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core
 {

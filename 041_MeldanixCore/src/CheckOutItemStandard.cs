@@ -3,6 +3,7 @@ using Meldanix;
 using Meldanix.Common;
 using Meldanix.Core.Data;
 using FenteLor;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core
 {

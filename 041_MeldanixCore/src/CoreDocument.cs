@@ -15,6 +15,7 @@ using System.Runtime.InteropServices;
 using Meldanix.Common.Core;
 using Meldanix.DocLock;
 using Meldanix.Keywords;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core
 {

@@ -25,6 +25,7 @@ using System.Web;
 using System.Xml;
 using System.Xml.Xsl;
 using System.Xml.Linq;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core
 {

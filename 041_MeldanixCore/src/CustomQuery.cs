@@ -11,6 +11,7 @@ using Meldanix.Data.Legacy.Extensions;
 using Meldanix.Keywords;
 using Meldanix.Logging;
 using FenteLor;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core
 {

@@ -16,6 +16,7 @@ using System.Collections.Generic;
 using Meldanix.Core.PDF.Datalogics;
 using System.Resources;
 using System.Drawing.Imaging;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core
 {

@@ -6,6 +6,7 @@ using Meldanix.Common.Core;
 using Meldanix.Data;
 using Meldanix.Keywords;
 using Meldanix.Workflow;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core
 {

@@ -5,6 +5,7 @@ using Meldanix.Core.PlatterManagement;
 using Meldanix.PlatterManagement;
 using Meldanix.Drawing;
 using System.IO;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core
 {

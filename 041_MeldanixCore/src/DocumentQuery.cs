@@ -13,6 +13,7 @@ using Meldanix.Common;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Core.Data;
 using Meldanix.Logging;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core
 {

@@ -19,6 +19,7 @@ using System.Collections.Generic;
 using System.Linq;
 using WorkItemType = Meldanix.Workflow.WorkItemType;
 using FenteLor;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core
 {

@@ -7,6 +7,7 @@ using Meldanix;
 using Meldanix.Common;
 using Meldanix.Types;
 using Meldanix.Types.Emit;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core
 {

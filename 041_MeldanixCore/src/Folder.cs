@@ -27,6 +27,7 @@ using Meldanix.Types;
 using Meldanix.Workflow;
 using Keyword = Meldanix.Common.Core.Keywords.Keyword;
 using KeywordRecord = Meldanix.Common.Core.Keywords.KeywordRecord;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core
 {

@@ -7,6 +7,7 @@ namespace Meldanix.Core
 	using Meldanix.Data;
 	using Meldanix.Data.Legacy;
 	using FenteLor;
+	using Guard = Meldanix.Common.Guard;
 
 	/// <summary>
 	/// One folder type's auto-foldering rule for a document type: the keyword types that must

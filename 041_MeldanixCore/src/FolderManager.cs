@@ -10,6 +10,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core
 {

@@ -6,6 +6,7 @@ using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Foldering;
 using Meldanix.Core.Data;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core
 {

@@ -7,6 +7,7 @@ using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Core.Data;
 using Meldanix.Foldering;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core
 {

@@ -15,6 +15,7 @@ using Meldanix.Localization;
 using Meldanix.Workflow;
 using System.Text.RegularExpressions;
 using Schema = FenteLor;
+using Guard = Meldanix.Common.Guard;
 
 #endregion
 

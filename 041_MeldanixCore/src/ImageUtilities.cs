@@ -6,6 +6,7 @@ using Meldanix.PlatterManagement;
 using System.Runtime.InteropServices;
 using Meldanix.Common;
 using Meldanix.Common.Core;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core
 {

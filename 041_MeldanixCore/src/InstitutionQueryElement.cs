@@ -6,6 +6,7 @@ using System.Data;
 using Meldanix.Keywords;
 using Meldanix.Data;
 using Meldanix.Common;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core
 {

@@ -15,6 +15,7 @@ using Meldanix.StateStore.Abstractions;
 using FenteLor;
 using Keyword = Meldanix.Common.Core.Keywords.Keyword;
 using KeywordType = Meldanix.Common.Core.Keywords.KeywordType;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core
 {

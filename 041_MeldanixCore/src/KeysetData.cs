@@ -9,6 +9,7 @@ using Meldanix.Data.DynamicQuery;
 using Meldanix.Keywords;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Logging;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core
 {

@@ -8,6 +8,7 @@ using Meldanix.Data;
 using Meldanix.Data.Database;
 using Meldanix.Keywords;
 using KeywordRecordType = Meldanix.Common.Core.Keywords.KeywordRecordType;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core
 {

@@ -7,6 +7,7 @@ using Meldanix.Core.Data;
 using Meldanix.Data;
 using Meldanix.Data.Exceptions;
 using Meldanix.Logging;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core {
     /// <summary>

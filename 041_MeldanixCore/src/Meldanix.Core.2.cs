@@ -7,6 +7,7 @@ using Meldanix.Common.Core.Keywords;
 using Meldanix.Data.Legacy;
 using Meldanix.Keywords;
 using FenteLor;
+using Guard = Meldanix.Common.Guard;
 
 #region core data classes
 

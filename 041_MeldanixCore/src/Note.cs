@@ -19,6 +19,7 @@ using Meldanix.Core.Audit;
 using Meldanix.Core.Data;
 using Meldanix.Localization;
 using Microsoft.Extensions.Logging;
+using Guard = Meldanix.Common.Guard;
 using static Meldanix.Core.EventManager;
 
 namespace Meldanix.Core

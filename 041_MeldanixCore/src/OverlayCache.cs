@@ -3,6 +3,7 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using Meldanix.Common;
 using Meldanix.Drawing;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core
 {

@@ -8,6 +8,7 @@ using Meldanix.Data.StaticQuery;
 using Meldanix.Data.Legacy;
 using Meldanix.Diagnostics;
 using Meldanix.Keywords;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core
 {

@@ -7,6 +7,7 @@ using Meldanix.Data;
 using Meldanix.Data.DynamicQuery;
 using Meldanix.Data.Legacy;
 using Meldanix.Keywords;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core
 {

@@ -4,6 +4,7 @@ using Meldanix.Drawing;
 using Meldanix.Rendering.Convertors;
 using System;
 using System.Text;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core
 {

@@ -15,6 +15,7 @@ using Meldanix.Keywords;
 using Meldanix.Localization;
 
 using FenteLor;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core
 {

@@ -6,6 +6,7 @@ using Meldanix.Data;
 using Meldanix.Keywords;
 using FenteLor;
 using Schema = FenteLor;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core
 {

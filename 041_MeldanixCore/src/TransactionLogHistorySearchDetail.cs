@@ -1,6 +1,7 @@
 using System;
 using Meldanix.Types;
 using Meldanix.Common;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core
 {

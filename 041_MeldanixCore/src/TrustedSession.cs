@@ -5,6 +5,7 @@ using Meldanix.Localization;
 using Meldanix.Core.License;
 using Meldanix.Common;
 using Meldanix.Authentication;
+using Guard = Meldanix.Common.Guard;
 
 
 namespace Meldanix.Core

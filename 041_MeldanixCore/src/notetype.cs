@@ -3,6 +3,7 @@ using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Data.Legacy;
 using FenteLor;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core
 {

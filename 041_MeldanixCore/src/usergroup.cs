@@ -9,6 +9,7 @@ using Meldanix.Common.Core;
 using Meldanix.Common.Core.Data;
 using System.Linq;
 using Meldanix.Core.Data;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core
 {

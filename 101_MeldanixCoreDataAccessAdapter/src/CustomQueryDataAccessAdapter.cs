@@ -8,6 +8,7 @@ using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Data.Legacy.Extensions;
 using FenteLor;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.DataAccessAdapter
 {

@@ -14,6 +14,7 @@ namespace Meldanix.Core.DataAccessAdapter
     using Newtonsoft.Json.Serialization;
     using System;
     using System.Linq;
+    using Guard = Meldanix.ADCU.Guard;
 
     /// <summary>
     /// Stores login session tokens and their authentication properties, keeping a per-data-source

@@ -24,6 +24,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Xml;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.ReportServices
 {

@@ -21,6 +21,7 @@ using Meldanix.ReportingDashboards.Data;
 using Meldanix.ReportingDashboards.Shared.Enumerations;
 using FenteLor;
 using Meldanix.Types;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.ReportServices
 {

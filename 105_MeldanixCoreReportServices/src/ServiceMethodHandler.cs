@@ -26,6 +26,7 @@ using ICoreAbsSession = Meldanix.ReportingDashboards.CoreAbstractions.Meldanix.C
 using ISession = Meldanix.ISession;
 using ICurrencyFormat = Meldanix.ICurrencyFormat;
 using ICoreAbsLicenseManager = Meldanix.ReportingDashboards.Shared.CoreAbstractions.Meldanix.Core.ICoreAbsLicenseManager;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.ReportServices
 {

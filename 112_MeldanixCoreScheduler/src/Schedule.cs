@@ -8,6 +8,7 @@ using Meldanix.Core.Scheduler.Data;
 using FenteLor;
 
 using Microsoft.Extensions.Logging;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.Scheduler
 {

@@ -5,6 +5,7 @@ using Meldanix.Common;
 using Meldanix.Common.Core.Scheduler.Enumerations;
 using Meldanix.Core.Scheduler.ScheduleTypes;
 using FenteLor;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.Scheduler
 {

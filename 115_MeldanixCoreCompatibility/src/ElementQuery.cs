@@ -8,6 +8,7 @@ using Meldanix.Keywords;
 using Meldanix.Types;
 using Meldanix.Core.Text;
 using Meldanix.Common;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.Compatibility
 {

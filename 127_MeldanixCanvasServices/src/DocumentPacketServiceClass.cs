@@ -14,6 +14,7 @@ using Meldanix.Keywords;
 using Meldanix.Workflow;
 using Meldanix.Core.Canvas;
 using System.ServiceModel;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Canvas.Services
 {

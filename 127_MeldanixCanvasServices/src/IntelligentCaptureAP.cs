@@ -32,6 +32,7 @@ using Meldanix.Integrations.LOBBroker;
 using Meldanix.Integrations.LOBBroker.Services;
 using System.Text.RegularExpressions;
 using System.Xml.Linq;
+using Guard = Meldanix.Drawing.Guard;
 
 namespace Meldanix.Canvas.Services
 {

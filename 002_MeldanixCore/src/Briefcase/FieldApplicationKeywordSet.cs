@@ -5,6 +5,7 @@ using Meldanix.Common.Core.Keywords;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using FenteLor;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.Briefcase
 {

@@ -5,6 +5,7 @@ using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using FenteLor;
 using Meldanix.Types;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.Briefcase
 {

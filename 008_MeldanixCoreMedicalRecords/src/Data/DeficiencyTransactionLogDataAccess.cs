@@ -16,6 +16,7 @@ namespace Meldanix.Core.MedicalRecords.Data
     using Meldanix.Data.StaticQuery;
     using FenteLor;
     using Meldanix.Data.Legacy.Extensions;
+    using Guard = Meldanix.Common.Guard;
 
     /// <summary>
     /// Provides data access for deficiency transaction logs.

@@ -15,6 +15,7 @@ using Meldanix.Data.Legacy;
 using Meldanix.Data.Legacy.Extensions;
 using Meldanix.Data.StaticQuery;
 using FenteLor;
+using Guard = Meldanix.Common.Guard;
 
 
 namespace Meldanix.Core.MedicalRecords.Data

@@ -12,6 +12,7 @@ using Meldanix.Logging;
 using Meldanix.Logging.Audit;
 using FenteLor;
 using Meldanix.Common;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.DeficiencyPop
 {

@@ -12,6 +12,7 @@ using FenteLor;
 using Meldanix.Common;
 using Meldanix.Common.Core.Healthcare;
 using System;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.DeficiencyPop
 {

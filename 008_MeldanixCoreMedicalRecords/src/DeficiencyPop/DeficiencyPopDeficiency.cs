@@ -13,6 +13,7 @@ using Meldanix.Common;
 using Meldanix.Common.Core.Healthcare;
 using Meldanix.Common.MedicalRecords;
 using System;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.DeficiencyPop
 {

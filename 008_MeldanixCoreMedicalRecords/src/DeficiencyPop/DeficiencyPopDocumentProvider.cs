@@ -12,6 +12,7 @@ using FenteLor;
 using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Common;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.DeficiencyPop
 {

@@ -23,6 +23,7 @@ using System.Linq;
 using DeficiencyStatus = Meldanix.Common.MedicalRecords.DeficiencyStatus;
 using DeficiencyType = Meldanix.Common.MedicalRecords.DeficiencyType;
 using EhrDeficiencyStatus = Meldanix.Core.MedicalRecords.Abstractions.DeficiencyAdapter.DeficiencyStatus;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.DeficiencyPop
 {

@@ -12,6 +12,7 @@ using FenteLor;
 using Meldanix.Common;
 using System.Collections.Generic;
 using System.Linq;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.DeficiencyPop
 {

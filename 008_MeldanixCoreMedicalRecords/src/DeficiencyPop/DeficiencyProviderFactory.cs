@@ -14,6 +14,7 @@ using FenteLor;
 using System.Diagnostics.CodeAnalysis;
 
 using Meldanix.Common;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.DeficiencyPop
 {

@@ -13,6 +13,7 @@ using Meldanix.Core.Healthcare;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.DeficiencyPop
 {

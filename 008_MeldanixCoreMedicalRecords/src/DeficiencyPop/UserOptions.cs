@@ -13,6 +13,7 @@ using Meldanix.Core.MedicalRecords.DeficiencyPop.Data;
 using Meldanix.Data.Legacy;
 using FenteLor;
 using System;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.DeficiencyPop
 {

@@ -18,6 +18,7 @@ using Meldanix.Common;
 using Meldanix.Common.Core.MedicalRecords.IHE;
 using Meldanix.Core.Healthcare;
 using IRule = Meldanix.Core.MedicalRecords.IHE.Interfaces.IRule;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.IHE
 {

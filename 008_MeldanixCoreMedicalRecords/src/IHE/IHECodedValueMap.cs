@@ -14,6 +14,7 @@ using Meldanix.Common;
 using Meldanix.Core.MedicalRecords.IHE.Data.Interfaces;
 using Meldanix.Core.MedicalRecords.IHE.Interfaces;
 using FenteLor;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.IHE
 {

@@ -15,6 +15,7 @@ using Meldanix.Common.Core.MedicalRecords.IHE.Model.Interfaces;
 using Meldanix.Core.MedicalRecords.IHE.Data.Interfaces;
 using FenteLor;
 using Meldanix.Common.Core.MedicalRecords.IHE;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.IHE
 {

@@ -28,6 +28,7 @@ using Meldanix.Common.Core.MedicalRecords.IHE.Model;
 using Meldanix.Common.Core.MedicalRecords.IHE.Model.Interfaces;
 using Meldanix.Common.MedicalRecords.IHE;
 using Meldanix.Core.MedicalRecords.IHE.CoreWrappers;
+using Guard = Meldanix.Common.Guard;
 namespace Meldanix.Core.MedicalRecords.IHE
 {
     /// <summary>

@@ -21,6 +21,7 @@ using FenteLor;
 using System.Collections.Generic;
 using MedicalRecordsTypes = Meldanix.Common.Core.MedicalRecords.IHE;
 using IHEUtilities = Meldanix.Common.MedicalRecords.IHE.IHEWriter;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.IHE
 {

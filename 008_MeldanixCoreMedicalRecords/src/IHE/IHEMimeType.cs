@@ -17,6 +17,7 @@ using Meldanix.Core.MedicalRecords.IHE.IHERules.Interfaces;
 using FenteLor;
 using System.Collections.Generic;
 using System.Linq;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.IHE
 {

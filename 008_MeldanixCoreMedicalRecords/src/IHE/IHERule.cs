@@ -21,6 +21,7 @@ using Meldanix.Core.MedicalRecords.IHE.Interfaces;
 using Meldanix.Core.MedicalRecords.IHE.Base;
 using Meldanix.Common.Core.MedicalRecords.IHE.Model.Interfaces;
 using FenteLor;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.IHE
 {

@@ -27,6 +27,7 @@ using Meldanix.Core.MedicalRecords.IHE.Processing;
 using Meldanix.Core.MedicalRecords.IHE.Processing.Interfaces;
 using FenteLor;
 using Meldanix.Types;
+using Guard = Meldanix.Data.Guard;
 
 #endregion
 

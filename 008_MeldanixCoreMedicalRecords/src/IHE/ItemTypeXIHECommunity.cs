@@ -15,6 +15,7 @@ using FenteLor;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Guard = Meldanix.Data.Guard;
 
 namespace Meldanix.Core.MedicalRecords.IHE
 {

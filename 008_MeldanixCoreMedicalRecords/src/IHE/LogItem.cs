@@ -15,6 +15,7 @@ using Meldanix.Core.MedicalRecords.IHE.CoreWrappers.Interfaces;
 using Meldanix.Core.MedicalRecords.IHE.Interfaces;
 using Meldanix.Common;
 using System.Diagnostics.CodeAnalysis;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.IHE
 {

@@ -16,6 +16,7 @@ using Meldanix.Core.MedicalRecords.IHE.CoreWrappers.Interfaces;
 using Meldanix.Core.MedicalRecords.IHE.Interfaces;
 using Meldanix.Common.Core.MedicalRecords.IHE;
 using Meldanix.Common.Core.MedicalRecords.IHE.Model.Interfaces;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.IHE
 {

@@ -14,6 +14,7 @@ using FenteLor;
 using Meldanix.Core.MedicalRecords.IHE.Data.Interfaces;
 using Meldanix.Common;
 using Meldanix.Common.Core.MedicalRecords.IHE.Model;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.IHE
 {

@@ -23,6 +23,7 @@ using System.Linq;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Keywords;
 using FenteLor;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.MedicalDocumentAttachment
 {

@@ -13,6 +13,7 @@ using Meldanix.Core.MedicalRecords.MedicalIdentifiers;
 using Meldanix.Logging;
 using System.Collections.Generic;
 using Meldanix;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.MedicalDocumentAttachment
 {

@@ -15,6 +15,7 @@ using System.Linq;
 using Meldanix.Common;
 using Meldanix.Core.MedicalRecords.MedicalIdentifiers;
 using Meldanix.Core.MedicalRecords.MedicalIdentifiers.ExternalMedicalIdentifier;
+using Guard = Meldanix.Common.Guard;
 
 #endregion
 

@@ -18,6 +18,7 @@ namespace Meldanix.Core.MedicalRecords.MedicalIdentifiers
     using Meldanix.Core.MedicalRecords.MedicalIdentifiers.Cache;
     using Meldanix.Core.MedicalRecords.MedicalIdentifiers.ExternalMedicalIdentifier;
     using FenteLor;
+    using Guard = Meldanix.Common.Guard;
 
     /// <summary>
     /// Contains methods for individual types for patient records. Query lists return a list of records matching the

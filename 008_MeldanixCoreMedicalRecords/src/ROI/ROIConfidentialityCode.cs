@@ -16,6 +16,7 @@ namespace Meldanix.Core.MedicalRecords.ROI
     using System.Collections.Generic;
     using System.Linq;
     using System.Text;
+    using Guard = Meldanix.Common.Guard;
     
     /// <summary>
     /// A confidentiality code looked up by its coded entry ID, with helpers that return for each

@@ -19,6 +19,7 @@ using Meldanix.Common.Core;
 using Meldanix.Localization;
 using Meldanix.Core.MedicalRecords.ROI.Data;
 using Meldanix.Core.MedicalRecords;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.ROI
 {

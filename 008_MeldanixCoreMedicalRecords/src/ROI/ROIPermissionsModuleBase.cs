@@ -18,6 +18,7 @@ using Meldanix.Common.MedicalRecords.ROI;
 using Meldanix.Common.Core;
 using Meldanix.Common.MedicalRecords;
 using Meldanix.Localization;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.ROI
 {

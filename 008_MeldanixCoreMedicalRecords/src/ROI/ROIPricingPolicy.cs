@@ -13,6 +13,7 @@ using Meldanix.Data.Legacy;
 using FenteLor;
 using System;
 using System.Linq;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.ROI
 {

@@ -39,6 +39,7 @@ using Meldanix.Common;
 using Meldanix.Workflow.Providers;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Tasks;
+using Guard = Meldanix.Common.Guard;
 namespace Meldanix.Core.MedicalRecords.ROI;
 
 [VirtualColumn("requestnotetext", Meldanix.Data.DataType.String, 64000, "_comments")]

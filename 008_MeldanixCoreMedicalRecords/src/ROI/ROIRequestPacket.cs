@@ -24,6 +24,7 @@ namespace Meldanix.Core.MedicalRecords.ROI
   using static Meldanix.Core.PageData;
   using System.IO;
   using Meldanix.PDF;
+  using Guard = Meldanix.Common.Guard;
 
   /// <summary>
   /// This class represents ROI Request packet object.

@@ -18,6 +18,7 @@ using Meldanix.Core.MedicalRecords.ROI.Data;
 using Meldanix.Data;
 using Meldanix.Localization;
 using Meldanix.Types;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.ROI
 {

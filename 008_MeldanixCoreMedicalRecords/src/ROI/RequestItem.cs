@@ -17,6 +17,7 @@ using System;
 using System.Collections.Generic;
 using static System.Convert;
 using System.Text;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.ROI
 {

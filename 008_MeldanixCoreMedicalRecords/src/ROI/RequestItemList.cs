@@ -21,6 +21,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
+using Guard = Meldanix.Common.Guard;
 using static Meldanix.StringUtils;
 
 namespace Meldanix.Core.MedicalRecords.ROI

@@ -16,6 +16,7 @@ namespace Meldanix.Core.MedicalRecords.ROI
     using System;
     using System.Collections.Generic;
     using System.Linq;
+    using Guard = Meldanix.Common.Guard;
 
     /// <summary>
     /// Class representing a ROI Request Type.

@@ -21,6 +21,7 @@ using Meldanix.Common.Core;
 using Meldanix.Common.Core.Healthcare;
 using Meldanix.Common.Core.MedicalRecords.ROI.Models;
 using Meldanix.Common.MedicalRecords.ROI;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.ROI
 {

@@ -5,6 +5,7 @@ using FenteLor;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.Healthcare.Data
 {

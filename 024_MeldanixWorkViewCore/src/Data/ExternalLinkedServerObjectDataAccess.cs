@@ -11,6 +11,7 @@ using Meldanix.WorkView.Providers;
 using Meldanix.WorkView.XmlDataMapping;
 using System;
 using System.Collections.Generic;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.Core.Data
 {

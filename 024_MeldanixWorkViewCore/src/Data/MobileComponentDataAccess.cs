@@ -3,6 +3,7 @@ using Meldanix.Common.Core;
 using FenteLor;
 using Meldanix.WorkView.Data;
 using Meldanix.Data.StaticQuery;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.Core.Data
 {

@@ -18,6 +18,7 @@ using Meldanix.WorkView.Fake;
 using Meldanix.WorkView.FilterQuery;
 using Meldanix.WorkView.Providers;
 using Meldanix.WorkView.Services;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.Core.Data
 {

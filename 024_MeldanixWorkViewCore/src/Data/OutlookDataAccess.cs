@@ -5,6 +5,7 @@ using Meldanix.Data.Legacy;
 using FenteLor;
 using Meldanix.WorkView.Core.Query;
 using Meldanix.WorkView.Data;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.Core.Data
 {

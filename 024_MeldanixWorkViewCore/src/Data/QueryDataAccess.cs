@@ -12,6 +12,7 @@ using Meldanix.WorkView.Core.Query;
 using Meldanix.WorkView.Data;
 using Meldanix.WorkView.Internal;
 using Meldanix.WorkView.Services;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.Core.Data
 {

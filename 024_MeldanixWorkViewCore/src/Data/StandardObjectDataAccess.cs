@@ -16,6 +16,7 @@ using Meldanix.WorkView.Providers;
 using Meldanix.WorkView.Services;
 using ObjectData = FenteLor.rmobject;
 using ObjectInstData = FenteLor.dyn_rmobjectinstance;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.Core.Data
 {

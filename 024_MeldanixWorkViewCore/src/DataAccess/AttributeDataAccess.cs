@@ -7,6 +7,7 @@ using System;
 using FenteLor;
 using Meldanix.Common;
 using Meldanix.Common.Core;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.Core.DataAccess
 {

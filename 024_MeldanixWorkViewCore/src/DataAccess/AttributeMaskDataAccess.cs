@@ -6,6 +6,7 @@ using Meldanix.Common;
 using Meldanix.Common.Core;
 using FenteLor;
 using Meldanix.WorkView.CoreAbstractions.Meldanix.Localization;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.Core.DataAccess
 {

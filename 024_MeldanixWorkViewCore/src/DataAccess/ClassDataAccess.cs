@@ -5,6 +5,7 @@ using Meldanix.Data.StaticQuery;
 using Meldanix.Common;
 using Meldanix.Common.Core;
 using FenteLor;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.Core.DataAccess
 {

@@ -6,6 +6,7 @@ using Meldanix.Logging;
 using FenteLor;
 using Meldanix.WorkView.Data;
 using Meldanix.Common.Core;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.Core.DataAccess
 {

@@ -5,6 +5,7 @@ using FenteLor;
 using Meldanix.WorkView.Data;
 using System;
 using System.Collections.Generic;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.Core.DataAccess
 {

@@ -7,6 +7,7 @@ using Meldanix.Data.StaticQuery;
 using Meldanix.WorkView.Data;
 using System.Linq;
 using Meldanix.Logging;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.Core.DataAccess
 {

@@ -11,6 +11,7 @@ using Meldanix.WorkView.Fake;
 using System;
 using System.Collections.Generic;
 using System.Data;
+using Guard = Meldanix.Common.Guard;
 namespace Meldanix.WorkView.Core.DataAccess
 {
   /// <summary>

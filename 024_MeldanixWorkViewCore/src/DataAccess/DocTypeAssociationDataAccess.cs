@@ -4,6 +4,7 @@ using Meldanix.Data.StaticQuery;
 using FenteLor;
 using Meldanix.WorkView.Data;
 using Meldanix.Logging;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.Core.DataAccess
 {

@@ -4,6 +4,7 @@ using FenteLor;
 using Meldanix.WorkView.Data;
 using System.Linq;
 using Meldanix.Logging;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.Core.DataAccess
 {

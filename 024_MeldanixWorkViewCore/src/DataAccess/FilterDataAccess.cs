@@ -7,6 +7,7 @@ using Meldanix.Data;
 using Meldanix.Data.StaticQuery;
 using FenteLor;
 using Meldanix.WorkView.Data;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.Core.DataAccess {
 	internal class FilterDataAccess : DataAccessBase, IFilterBarDataAccess, IFilterBarItemDataAccess, IFilterBarSubFilterDataAccess, IFilterBarItemUserSettingsDataAccess, IFilterDataAccess, IFilterViewAttributeDataAccess, IFilterEntryAttributeDataAccess, IFilterSortDataAccess, IFilterConstraintDataAccess, IFilterUserOverrideDataAccess {

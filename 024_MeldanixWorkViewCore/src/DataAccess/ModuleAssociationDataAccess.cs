@@ -2,6 +2,7 @@ using Meldanix.Common;
 using Meldanix.Data.StaticQuery;
 using FenteLor;
 using Meldanix.WorkView.Data;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.Core.DataAccess
 {

@@ -12,6 +12,7 @@ using Meldanix.WorkView.Providers;
 using Query = Meldanix.Data.DynamicQuery.DynamicQuery;
 using DynamicSelect = Meldanix.Data.DynamicQuery.Select;
 using DynamicWhere = Meldanix.Data.DynamicQuery.Where;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.Core.DataAccess
 {

@@ -5,6 +5,7 @@ using Meldanix.Data.StaticQuery;
 using FenteLor;
 using Meldanix.WorkView.Data;
 using Meldanix.WorkView.Internal;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.Core.DataAccess
 {

@@ -21,6 +21,7 @@ using System.Globalization;
 using System.Linq;
 using Schema = FenteLor;
 using WVDynamicQuery = Meldanix.WorkView.Core.FilterQuery.DynamicQuery.DynamicQuery;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.Core.FilterQuery
 {

@@ -18,6 +18,7 @@ namespace Meldanix.WorkView.Core.FilterQuery
     using Meldanix.WorkView.Services;
     using Meldanix.WorkView.Shared.Models;
     using Meldanix.WorkView.Fake;
+    using Guard = Meldanix.Common.Guard;
 
     /// <summary>
     /// Holds the view attributes, constraints and sorts for one query; subclasses build and run the

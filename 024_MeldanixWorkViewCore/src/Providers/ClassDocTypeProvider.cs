@@ -8,6 +8,7 @@ using FenteLor;
 using Meldanix.WorkView;
 using Meldanix.WorkView.Internal;
 using Meldanix.WorkView.Providers;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.Core.Providers
 {

@@ -9,6 +9,7 @@ using Meldanix.Data.StaticQuery;
 using FenteLor;
 using Meldanix.WorkView.Internal;
 using Meldanix.WorkView.CoreAbstractions.Meldanix.Localization;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.Core.Providers
 {

@@ -15,6 +15,7 @@ using Meldanix.WorkView.CoreAbstractions.Meldanix.Localization;
 using Meldanix.WorkView.Data;
 using Meldanix.WorkView.Fake;
 using Meldanix.WorkView.Providers;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.Core.Providers
 {

@@ -9,6 +9,7 @@ using Meldanix.Common;
 using Meldanix.Common.Core;
 using FenteLor;
 using Meldanix.WorkView.Providers;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.Core.Providers
 {

@@ -3,6 +3,7 @@ using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.WorkView.Providers;
 using Meldanix.WorkView.Solutions;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.Core.Providers
 {

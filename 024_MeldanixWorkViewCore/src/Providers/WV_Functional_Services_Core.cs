@@ -10,6 +10,7 @@ namespace Meldanix.WorkView.Core.Providers {
 	using Meldanix.WorkView.Data;
 	using Meldanix.WorkView.Internal;
 	using Meldanix.WorkView.Providers;
+	using Guard = Meldanix.Common.Guard;
 
 	internal class ApplicationProvider : ProviderBase, IApplicationProvider {
 

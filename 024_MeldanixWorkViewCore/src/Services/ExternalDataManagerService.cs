@@ -7,6 +7,7 @@ using Meldanix.Data.Database;
 using Meldanix.WorkView.Core.Facades;
 using Meldanix.WorkView.Internal;
 using Meldanix.WorkView.Services;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.Core.Services
 {

@@ -18,6 +18,7 @@ using Meldanix.WorkView.Internal;
 using Meldanix.WorkView.Solutions;
 using Meldanix.WorkView.Services;
 using Microsoft.Extensions.Logging;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.Core.Services
 {

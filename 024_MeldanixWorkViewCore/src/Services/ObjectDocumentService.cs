@@ -13,6 +13,7 @@ using Meldanix.WorkView.Data;
 using Meldanix.WorkView.Fake;
 using Meldanix.WorkView.Services;
 using DocumentType = Meldanix.Core.DocumentType;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.Core.Services
 {

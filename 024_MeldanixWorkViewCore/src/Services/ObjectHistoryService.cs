@@ -11,6 +11,7 @@ using Meldanix.WorkView.Data;
 using Meldanix.WorkView.Providers;
 using Meldanix.WorkView.Services;
 using Meldanix.WorkView.Core;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.Core.Services
 {

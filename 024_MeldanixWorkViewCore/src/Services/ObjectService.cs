@@ -35,6 +35,7 @@ using System.Text;
 using Meldanix.WorkView.CoreAbstractions.Meldanix.Localization;
 using Meldanix.WorkView.Core.Facades;
 using Meldanix.WorkView.Providers;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.Core.Services
 {

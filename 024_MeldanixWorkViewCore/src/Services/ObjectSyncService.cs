@@ -4,6 +4,7 @@ using FenteLor;
 using Meldanix.WorkView.Core;
 using Meldanix.WorkView.Data;
 using Meldanix.WorkView.Services;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.Core.Services
 {

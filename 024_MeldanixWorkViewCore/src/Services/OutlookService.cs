@@ -8,6 +8,7 @@ using Meldanix.Core;
 using FenteLor;
 using Meldanix.Common;
 using Meldanix.WorkView.CoreAbstractions.Meldanix.Localization;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.Core.Services
 {

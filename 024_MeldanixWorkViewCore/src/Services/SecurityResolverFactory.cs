@@ -3,6 +3,7 @@ using FenteLor;
 using Meldanix.WorkView.CoreAbstractions;
 using Meldanix.WorkView.Internal;
 using Meldanix.WorkView.Services;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.Core.Services
 {

@@ -11,6 +11,7 @@ using Meldanix.WorkView.Solutions;
 using ICoreObjectList_IComponentStyle = Meldanix.ICoreObjectList<Meldanix.WorkView.Solutions.IComponentStyle>;
 using rmcomponent = FenteLor.rmcomponent;
 using rmcomponentstyles = FenteLor.rmcomponentstyles;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.Core.Solutions;
 

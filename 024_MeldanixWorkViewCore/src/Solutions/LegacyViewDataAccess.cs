@@ -9,6 +9,7 @@ using ICoreObjectList_ILegacyScreen = Meldanix.ICoreObjectList<Meldanix.WorkView
 using ICoreObjectList_ILegacyView = Meldanix.ICoreObjectList<Meldanix.WorkView.ILegacyView>;
 using rmscreen = FenteLor.rmscreen;
 using rmview = FenteLor.rmview;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.Core.Solutions;
 

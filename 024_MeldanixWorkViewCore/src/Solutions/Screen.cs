@@ -6,6 +6,7 @@ using Meldanix.WorkView.Solutions;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.Core.Solutions
 {

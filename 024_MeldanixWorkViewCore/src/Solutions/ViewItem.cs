@@ -8,6 +8,7 @@ namespace Meldanix.WorkView.Core.Solutions
     using Meldanix.Types;
     using System;
     using System.Collections.Generic;
+    using Guard = Meldanix.Common.Guard;
 
     /// <summary>
     /// A view item backed by an rmviewitem record. Most properties read and write that record

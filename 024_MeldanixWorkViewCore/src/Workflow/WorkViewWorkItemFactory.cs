@@ -4,6 +4,7 @@ using Meldanix.Common;
 using Meldanix.Data;
 using Meldanix.Workflow;
 using Meldanix.WorkView.Services;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.Core.Workflow
 {

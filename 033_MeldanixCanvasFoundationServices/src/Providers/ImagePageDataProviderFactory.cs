@@ -8,6 +8,7 @@ using Meldanix.Drawing;
 using System;
 using System.Configuration;
 using System.Text;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Canvas.Foundation.Services.Providers
 {

@@ -6,6 +6,7 @@ using FenteLor;
 using Meldanix.WorkView.InterfaceServices.Interfaces;
 using Meldanix.WorkView.InterfaceServices.RuleBuilder.OperationTypes;
 using System.Globalization;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.InterfaceServices.Services
 {

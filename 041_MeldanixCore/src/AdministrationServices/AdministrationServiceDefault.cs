@@ -17,6 +17,7 @@ using Meldanix.Keywords;
 using Meldanix.Localization;
 using Meldanix.Logging;
 using FenteLor;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.AdministrationServices
 {

@@ -6,6 +6,7 @@ using Meldanix.Types;
 
 using System.Text;
 using Meldanix.Localization;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.Audit
 {

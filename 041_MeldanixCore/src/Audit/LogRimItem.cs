@@ -5,6 +5,7 @@ using Meldanix.Common;
 using Meldanix.Core.Records;
 using Meldanix.Data;
 using Meldanix.Localization;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.Audit
 {

@@ -5,6 +5,7 @@ using Meldanix.Core.Authentication.AutoLogon;
 using Meldanix.Core.Authentication.Ldap;
 using Meldanix.Logging;
 using Meldanix.Types;
+using Guard = Meldanix.Common.Guard;
 namespace Meldanix.Core.Authentication
 {
     /// <summary>

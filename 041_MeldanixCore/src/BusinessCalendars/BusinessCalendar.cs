@@ -5,6 +5,7 @@ using Meldanix.Common;
 using Meldanix.Core.BusinessCalendars.Data;
 using Meldanix.Data.Legacy;
 using FenteLor;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.BusinessCalendars
 {

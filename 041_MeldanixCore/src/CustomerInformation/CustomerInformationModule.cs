@@ -12,6 +12,7 @@ using Meldanix.Public;
 using Meldanix.Public.Generic;
 using Meldanix.Types;
 using Meldanix.Common.Core.Model.CpiSystemPreferences;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.CustomerInformation
 {

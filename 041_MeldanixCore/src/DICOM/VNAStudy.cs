@@ -6,6 +6,7 @@ namespace Meldanix.Core.DICOM
     using Meldanix.Common;
     using Meldanix.Data.Legacy;
     using FenteLor;
+    using Guard = Meldanix.Common.Guard;
 
     /// <summary>
     /// VNA study that is associated with a document in OnBase.

@@ -8,6 +8,7 @@ using Meldanix.Data.StaticQuery;
 using FenteLor;
 using DataAccessBase = Meldanix.Data.Legacy.DataAccessBase;
 using StaticQueryExt = Meldanix.Data.Legacy.StaticQueryExt;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.Data
 {

@@ -22,6 +22,7 @@ using Meldanix.Core.DocLock;
 using Meldanix.Common.Core;
 using Meldanix.Core.Security;
 using Keyword = Meldanix.Common.Core.Keywords.Keyword;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.Data
 {

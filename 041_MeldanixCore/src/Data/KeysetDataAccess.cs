@@ -17,6 +17,7 @@ using FenteLor;
 using Meldanix.Core.UnityAPI;
 using Meldanix.Keywords;
 using Keyword = Meldanix.Common.Core.Keywords.Keyword;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.Data
 {

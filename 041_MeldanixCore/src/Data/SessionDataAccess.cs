@@ -14,6 +14,7 @@ using Newtonsoft.Json.Serialization;
 using System.Reflection;
 using Meldanix.Core.Registration;
 using Microsoft.Extensions.Logging;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.Data
 {

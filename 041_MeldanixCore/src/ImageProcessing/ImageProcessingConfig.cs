@@ -8,6 +8,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Globalization;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.ImageProcessing
 {

@@ -5,6 +5,7 @@ using Meldanix.Common.Core.Healthcare;
 using Meldanix.Data;
 using Meldanix.Data.StaticQuery;
 using FenteLor;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.Meditech
 {

@@ -11,6 +11,7 @@ using Meldanix.Logging;
 using Microsoft.Extensions.Logging;
 
 using Meldanix.Core.Audit;
+using Guard = Meldanix.Common.Guard;
 using static Meldanix.Core.Audit.LogRimItem;
 using static Meldanix.Core.Audit.LogTransactionItem;
 

@@ -4,6 +4,7 @@ using System.Text;
 using Meldanix.Common;
 using Meldanix.Core.Data;
 using Meldanix.Types;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.Statement
 {

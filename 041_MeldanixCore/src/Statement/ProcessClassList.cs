@@ -2,6 +2,7 @@ using Meldanix.Data.Legacy;
 using FenteLor;
 using Meldanix.Common;
 using Meldanix.Core.Data;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.Statement
 {

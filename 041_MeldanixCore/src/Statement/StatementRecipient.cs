@@ -8,6 +8,7 @@ using Meldanix.Data.Legacy;
 using FenteLor;
 using Meldanix.Types;
 using Meldanix.Core.Data;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.Statement
 {

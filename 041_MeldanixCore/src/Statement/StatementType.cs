@@ -3,6 +3,7 @@ using FenteLor;
 using Meldanix.Types;
 using Meldanix.Common;
 using Meldanix.Core.Data;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.Statement
 {

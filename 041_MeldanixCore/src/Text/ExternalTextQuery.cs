@@ -6,6 +6,7 @@ using Meldanix.Keywords;
 using System;
 using System.Collections.Generic;
 using Keyword = Meldanix.Common.Core.Keywords.Keyword;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.Text
 {

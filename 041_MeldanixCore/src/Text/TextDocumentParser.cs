@@ -11,6 +11,7 @@ using Meldanix.Core.PlatterManagement;
 using Meldanix.Core.Records;
 using Meldanix.Drawing;
 using Meldanix.Core.Compression;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.Text
 {

@@ -9,6 +9,7 @@ using Meldanix.Data.Legacy;
 using Meldanix.Keywords;
 using Meldanix.Localization;
 using FenteLor;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.Text
 {

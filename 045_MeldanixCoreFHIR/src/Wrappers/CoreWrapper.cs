@@ -13,6 +13,7 @@ using Meldanix.DocLock;
 using FenteLor;
 using Meldanix.Security;
 using Microsoft.Owin.Logging;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.FHIR.Wrappers
 {

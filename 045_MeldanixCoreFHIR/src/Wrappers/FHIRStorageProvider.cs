@@ -1,5 +1,6 @@
 using Meldanix.Common;
 using Meldanix.Data;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.FHIR.Wrappers
 {

@@ -19,6 +19,7 @@ namespace Meldanix.Core.ReportServices.Configuration
   using System.Collections.Generic;
   using System.Linq;
   using Operator = Meldanix.Data.Operator;
+  using Guard = Meldanix.Common.Guard;
 
   public static class ConfigurationSerializer
   {

@@ -18,6 +18,7 @@ namespace Meldanix.Core.Compatibility.Services
     using System.Globalization;
     using System.IO;
     using System.Text;
+    using Guard = Meldanix.Common.Guard;
 
     /// <summary>
     /// Utility methods for Services API interfaces.

@@ -3,6 +3,7 @@ using Meldanix.Types;
 using Meldanix.Data;
 using Meldanix.Common;
 using Meldanix.Core.ReportCapture.Handlers.RCDataAccessBase;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.ReportCapture.Handlers
 {

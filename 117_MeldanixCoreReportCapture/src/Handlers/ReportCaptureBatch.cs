@@ -6,6 +6,7 @@ using Meldanix.Common.Core.ReportCapture;
 using Meldanix.Common;
 using Meldanix.Data;
 using Meldanix.Types;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.ReportCapture.Handlers
 {

@@ -8,6 +8,7 @@ namespace Meldanix.Core.ReportCapture.Handlers
     using FenteLor;
 
     using RCDataAccess = Meldanix.Core.ReportCapture.Handlers.RCDataAccessBase.ReportCaptureDocumentDataAccess;
+    using Guard = Meldanix.Common.Guard;
 
     /// <summary>
     /// Used to encapsulate an OnBase Report Capture Document and states that were set on the object after

@@ -5,6 +5,7 @@ using Meldanix.Common.Core.ReportCapture;
 using Meldanix.Core.ReportCapture.Handlers.RCDataAccessBase;  
 using Meldanix.Logging;  
 using FenteLor;  
+using Guard = Meldanix.Common.Guard;
   
 namespace Meldanix.Core.ReportCapture.Handlers  
 {  

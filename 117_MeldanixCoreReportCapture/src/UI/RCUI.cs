@@ -8,6 +8,7 @@ using Meldanix.Common.Core.ReportCapture;
 using Meldanix.Core.ReportCapture.Handlers;
 using Meldanix.Localization;
 using FenteLor;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.ReportCapture.UI
 {

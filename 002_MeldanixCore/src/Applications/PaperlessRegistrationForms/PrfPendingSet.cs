@@ -6,6 +6,7 @@ using Meldanix.Common.Core.HealthcareFormManager;
 using Meldanix.Core.Applications.PaperlessRegistrationForms.Data;
 using Meldanix.Data.Legacy;
 using FenteLor;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.Applications.PaperlessRegistrationForms {
     /// <summary>

@@ -23,6 +23,7 @@ using DeficiencyStatus = Meldanix.Common.MedicalRecords.DeficiencyStatus;
 using DeficiencyType = Meldanix.Common.MedicalRecords.DeficiencyType;
 using DP4EUserClientPrivileges = Meldanix.Common.Core.DeficiencyPop.DP4EUserClientPrivileges;
 using MedicalRecordsPrivilegeType = Meldanix.Common.Core.MedicalRecordsPrivilegeType;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.DeficiencyPop.Analysis
 {

@@ -15,6 +15,7 @@ using Meldanix.Common.MedicalRecords;
 using Meldanix.Types;
 using System.Collections.Generic;
 using System.Linq;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.Facade.Common
 {

@@ -29,6 +29,7 @@ using Meldanix.Common;
 
 using DataAccessRoot = Meldanix.Core.MedicalRecords.IHE.Data.Interfaces.IDataAccessRoot;
 using KeywordDataType = Meldanix.Keywords.KeywordDataType;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.IHE.CoreWrappers
 {

@@ -26,6 +26,7 @@ using IKeywordTypeContainer = Meldanix.Keywords.IKeywordTypeContainer;
 using KeywordDataType = Meldanix.Keywords.KeywordDataType;
 using KeywordRecord = Meldanix.Common.Core.Keywords.KeywordRecord;
 using KeywordRecordList = Meldanix.Common.Core.Keywords.KeywordRecordList;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.IHE.CoreWrappers
 {

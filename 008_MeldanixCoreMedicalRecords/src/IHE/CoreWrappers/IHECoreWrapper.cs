@@ -21,6 +21,7 @@ using Meldanix.Core.MedicalRecords.IHE.Processing;
 using Meldanix.Data;
 using Meldanix.Keywords;
 using FenteLor;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.IHE.CoreWrappers
 {

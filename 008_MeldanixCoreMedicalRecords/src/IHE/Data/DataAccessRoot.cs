@@ -15,6 +15,7 @@ using Meldanix.Core.MedicalRecords.IHE.Data.Interfaces;
 using Meldanix.Data;
 using Meldanix.Data.StaticQuery;
 using Meldanix.Types;
+using Guard = Meldanix.Data.Guard;
 
 namespace Meldanix.Core.MedicalRecords.IHE.Data
 {

@@ -13,6 +13,7 @@ using FenteLor;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.IHE.Data {
 	/// <summary>

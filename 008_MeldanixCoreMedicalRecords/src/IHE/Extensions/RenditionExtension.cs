@@ -17,6 +17,7 @@ using Meldanix.Core.MedicalRecords.IHE.CoreWrappers;
 using Meldanix.Core.MedicalRecords.IHE.CoreWrappers.RenditionConversion;
 using Meldanix.Drawing;
 using System;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.IHE.Extensions
 {

@@ -17,6 +17,7 @@ using Meldanix.Common.Core.MedicalRecords.IHE;
 using Meldanix.Core.MedicalRecords.IHE.Data.Interfaces;
 using Meldanix.Core.MedicalRecords.IHE.IHERules.Interfaces;
 using Meldanix.Core.MedicalRecords.IHE.Interfaces;
+using Guard = Meldanix.Common.Guard;
 using static System.FormattableString;
 
 namespace Meldanix.Core.MedicalRecords.IHE.HL7Template

@@ -18,6 +18,7 @@ using Meldanix.Core.MedicalRecords.IHE.HL7Template.API;
 using Meldanix.Core.MedicalRecords.IHE.HL7Template.API.Interfaces;
 using Meldanix.Core.MedicalRecords.IHE.HL7Template.Base;
 using Meldanix.Core.MedicalRecords.IHE.HL7Template.Interfaces;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.IHE.HL7Template
 {

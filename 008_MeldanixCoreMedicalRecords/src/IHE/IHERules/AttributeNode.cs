@@ -20,6 +20,7 @@ using Meldanix.Common.MedicalRecords.IHE;
 
 using Meldanix.Core.MedicalRecords.IHE.IHERules.Interfaces;
 using Meldanix.Core.MedicalRecords.IHE.Interfaces;
+using Guard = Meldanix.Common.Guard;
 
 
 namespace Meldanix.Core.MedicalRecords.IHE.IHERules

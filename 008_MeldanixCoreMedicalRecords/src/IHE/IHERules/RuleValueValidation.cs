@@ -18,6 +18,7 @@ using Meldanix.Core.MedicalRecords.IHE.Data.Interfaces;
 using Meldanix.Core.MedicalRecords.IHE.Interfaces;
 using Meldanix.Core.MedicalRecords.IHE.IHERules.Interfaces;
 using Meldanix.Core.MedicalRecords.IHE.Processing.Interfaces;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.IHE.IHERules
 {

@@ -18,6 +18,7 @@ using Meldanix.Core.MedicalRecords.IHE.Interfaces;
 using Meldanix.Core.MedicalRecords.IHE.IHERules.Interfaces;
 using ICodedValue = Meldanix.Common.Core.MedicalRecords.IHE.Interfaces.ICodedValue;
 using ICommunityData = Meldanix.Common.Core.MedicalRecords.IHE.Model.Interfaces.ICommunityData;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.IHE.IHERules
 {

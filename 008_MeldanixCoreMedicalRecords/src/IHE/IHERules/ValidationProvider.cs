@@ -20,6 +20,7 @@ using Meldanix.Core.MedicalRecords.IHE.Interfaces;
 using Meldanix.Core.MedicalRecords.IHE.IHERules.Interfaces;
 using Meldanix.Core.MedicalRecords.IHE.Processing.Interfaces;
 using Meldanix.Types;
+using Guard = Meldanix.Data.Guard;
 
 namespace Meldanix.Core.MedicalRecords.IHE.IHERules
 {

@@ -19,6 +19,7 @@ using Meldanix.Core.MedicalRecords.IHE.HL7Template.Base;
 using Meldanix.Core.MedicalRecords.IHE.HL7Template.Interfaces;
 using Meldanix.Core.MedicalRecords.IHE.IHERules.Interfaces;
 using Meldanix.Core.MedicalRecords.IHE.Processing.Interfaces;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.IHE.Processing
 {

@@ -19,6 +19,7 @@ using Meldanix.Core.MedicalRecords.IHE.Data.Interfaces;
 using Meldanix.Core.MedicalRecords.IHE.Interfaces;
 using Meldanix.Core.MedicalRecords.IHE.CoreWrappers.Interfaces;
 using Meldanix.Core.MedicalRecords.IHE.Processing.DocumentRetrieval.Interfaces;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.IHE.Processing
 {

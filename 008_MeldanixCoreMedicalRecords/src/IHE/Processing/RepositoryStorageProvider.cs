@@ -23,6 +23,7 @@ using Meldanix.Core.MedicalRecords.IHE.Interfaces;
 using Meldanix.Core.MedicalRecords.IHE.Processing.DocumentRetrieval;
 using Meldanix.Core.MedicalRecords.IHE.Processing.Interfaces;
 using Meldanix.Core.MedicalRecords.IHE.HL7Template;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.IHE.Processing
 {

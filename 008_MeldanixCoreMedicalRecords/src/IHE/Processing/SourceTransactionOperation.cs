@@ -17,6 +17,7 @@ using Meldanix.Common.Core.MedicalRecords.IHE.Model.Interfaces;
 using Meldanix.Core.MedicalRecords.IHE.Base;
 using Meldanix.Core.MedicalRecords.IHE.Interfaces;
 using Meldanix.Core.MedicalRecords.IHE.Processing.Interfaces;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.IHE.Processing
 {

@@ -12,6 +12,7 @@ using Meldanix.Common;
 using Meldanix.Common.Core.Healthcare;
 using Meldanix.Logging;
 using System;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.MedicalIdentifiers.ExternalMedicalIdentifier
 {

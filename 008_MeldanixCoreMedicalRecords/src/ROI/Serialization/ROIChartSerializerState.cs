@@ -14,6 +14,7 @@ using System.Linq;
 using Meldanix.Core.MedicalRecords.ROI.Data;
 using Meldanix.Core.MedicalRecords.Serialization;
 using Meldanix.Types;
+using Guard = Meldanix.Data.Guard;
 
 namespace Meldanix.Core.MedicalRecords.ROI.Serialization
 {

@@ -20,6 +20,7 @@ using Meldanix.Common.MedicalRecords.ROI;
 using Meldanix.Core.Healthcare.Gender;
 using Meldanix.Core.MedicalRecords.Serialization;
 using Meldanix.Localization;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.ROI.Xml
 {

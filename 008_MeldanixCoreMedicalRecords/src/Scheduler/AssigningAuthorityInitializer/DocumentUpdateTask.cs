@@ -19,6 +19,7 @@ using Meldanix.Logging;
 using FenteLor;
 using Meldanix.Types;
 using LogLevel = Microsoft.Extensions.Logging.LogLevel;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.Scheduler.AssigningAuthorityInitializer
 {

@@ -19,6 +19,7 @@ using Meldanix.Core.MedicalRecords.MedicalIdentifiers.Cache;
 using Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.Data;
 using Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment.Job;
 using Meldanix.Core.MedicalRecords.Scheduler.Processing;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.Scheduler.DocumentAttachment
 {

@@ -22,6 +22,7 @@ using Meldanix.Core.MedicalRecords.Scheduler.Processing;
 using Meldanix.Core.Scheduler;
 using Meldanix.Keywords;
 using Meldanix.Logging;
+using Guard = Meldanix.Common.Guard;
 #endregion
 
 namespace Meldanix.Core.MedicalRecords.Scheduler.OrphanedDocumentsProcessor

@@ -35,6 +35,7 @@ using Meldanix.WorkView.InterfaceServices.QueryResultWriters;
 using Meldanix.WorkView.InterfaceServices.Services;
 using Microsoft.Extensions.Logging;
 using Meldanix.Types;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.ViewItemUtilities
 {

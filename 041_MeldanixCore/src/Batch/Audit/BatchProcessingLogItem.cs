@@ -3,6 +3,7 @@ using FenteLor;
 using Meldanix.Types;
 using Meldanix.Common;
 using Meldanix.Core.Batch.Routing;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.Batch.Audit
 {

@@ -7,6 +7,7 @@ namespace Meldanix.Core.DICOM.Data
     using FenteLor;
     using Meldanix.Common;
     using System.Linq;
+    using Guard = Meldanix.Common.Guard;
 
     internal class VNAStudyDataAccess
         : DataAccessBase

@@ -11,6 +11,7 @@ using Schema = FenteLor;
 namespace Meldanix.Core.GIS.Data
 {
     using GIS = Meldanix.GIS.Common.Models.FeatureBasedAccess;
+    using Guard = Meldanix.Common.Guard;
 
     /// <summary>
     /// One link between a layer attribute and either a keyword type or a class attribute, with

@@ -3,6 +3,7 @@ using Meldanix.Data.Legacy;
 using FenteLor;
 using Meldanix.Common;
 using Meldanix.Data;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.ImageProcessing.Data
 {

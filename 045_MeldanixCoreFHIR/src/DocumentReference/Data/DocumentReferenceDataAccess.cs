@@ -13,6 +13,7 @@ using Meldanix.Data.StaticQuery;
 using FenteLor;
 using Meldanix.Security;
 using Microsoft.Owin.Logging;
+using Guard = Meldanix.Data.Guard;
 
 namespace Meldanix.Core.FHIR.DocumentReference.Data
 {

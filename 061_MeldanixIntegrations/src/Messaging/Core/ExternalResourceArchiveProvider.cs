@@ -6,6 +6,7 @@ using Meldanix.Core;
 using Meldanix.Integrations.Messaging.Transport;
 using Meldanix.Logging;
 using FenteLor;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Integrations.Messaging.Core
 {

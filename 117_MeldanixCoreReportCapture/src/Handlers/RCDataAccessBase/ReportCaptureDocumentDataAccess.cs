@@ -7,6 +7,7 @@ using Meldanix.Data.StaticQuery;
 using FenteLor;
 using Meldanix.Common.Core.ReportCapture;
 using System.Collections.Concurrent;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.ReportCapture.Handlers.RCDataAccessBase {
 	/// <summary>

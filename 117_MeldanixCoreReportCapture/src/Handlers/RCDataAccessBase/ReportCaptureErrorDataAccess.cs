@@ -3,6 +3,7 @@ using Meldanix.Data;
 using Meldanix.Data.StaticQuery;
 using FenteLor;
 using System.Linq;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.ReportCapture.Handlers.RCDataAccessBase {
 	/// <summary>

@@ -4,6 +4,7 @@ using Meldanix.Data.StaticQuery;
 using FenteLor;
 using System.Collections.Generic;
 using System.Linq;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.ReportCapture.Handlers.RCDataAccessBase {
 	/// <summary>

@@ -7,6 +7,7 @@ using Meldanix.Data;
 using Meldanix.Data.StaticQuery;
 using Meldanix.Common;
 using Meldanix.Common.Core.ReportCapture;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.ReportCapture.Handlers.RCDataAccessBase
 {

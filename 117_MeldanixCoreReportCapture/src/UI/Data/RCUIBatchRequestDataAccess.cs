@@ -3,6 +3,7 @@ using Meldanix.Data;
 using Meldanix.Data.StaticQuery;
 using FenteLor;
 using System.Collections.Generic;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.ReportCapture.UI.Data {
     internal class RCUIBatchRequestDataAccess {

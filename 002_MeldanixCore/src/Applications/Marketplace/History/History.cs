@@ -10,6 +10,7 @@ using Meldanix.Entity;
 using Meldanix.Entity.Common;
 using Meldanix.Types;
 using Meldanix.Data;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.Applications.Marketplace.History
 {

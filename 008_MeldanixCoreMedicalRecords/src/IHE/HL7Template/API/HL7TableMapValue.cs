@@ -15,6 +15,7 @@ using Meldanix.Core.MedicalRecords.IHE.Data.Interfaces;
 using Meldanix.Core.MedicalRecords.IHE.HL7Template.API.Interfaces;
 using Meldanix.Core.MedicalRecords.IHE.HL7Template.Base;
 using FenteLor;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.IHE.HL7Template.API
 {

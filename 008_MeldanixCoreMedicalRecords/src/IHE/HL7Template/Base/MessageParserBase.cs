@@ -20,6 +20,7 @@ using Meldanix.Core.MedicalRecords.IHE.HL7Template.API.Interfaces;
 using Meldanix.Core.MedicalRecords.IHE.HL7Template.Interfaces;
 using Meldanix.Core.MedicalRecords.IHE.IHERules;
 using Meldanix.Core.MedicalRecords.IHE.IHERules.Interfaces;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.IHE.HL7Template.Base
 {

@@ -21,6 +21,7 @@ using Meldanix.Core.MedicalRecords.IHE.CoreWrappers;
 using Meldanix.Core.MedicalRecords.IHE.CoreWrappers.Interfaces;
 using Meldanix.Core.MedicalRecords.IHE.Processing.DocumentRetrieval.Interfaces;
 using Meldanix.Types;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.IHE.Processing.DocumentRetrieval
 {

@@ -15,6 +15,7 @@ using Meldanix.Common;
 using Meldanix.Common.Core.MedicalRecords.IHE.EbRIMObjectModels.Interfaces;
 
 using Meldanix.Core.MedicalRecords.IHE.Processing.DocumentRetrieval.Interfaces;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.IHE.Processing.DocumentRetrieval
 {

@@ -18,6 +18,7 @@ using Meldanix.Core.MedicalRecords.IHE.Interfaces;
 using Meldanix.Core.MedicalRecords.IHE.Processing.DocumentRetrieval.Interfaces;
 using Meldanix.Types;
 using IDataAccessRoot = Meldanix.Core.MedicalRecords.IHE.Data.Interfaces.IDataAccessRoot;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.IHE.Processing.DocumentRetrieval
 {

@@ -20,6 +20,7 @@ using Meldanix.Core.MedicalRecords.IHE.Data.Interfaces;
 using Meldanix.Core.MedicalRecords.IHE.Interfaces;
 using Meldanix.Core.MedicalRecords.IHE.Processing.DocumentRetrieval.Base;
 using Meldanix.Core.MedicalRecords.IHE.Processing.DocumentRetrieval.Interfaces;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.IHE.Processing.DocumentRetrieval
 {

@@ -21,6 +21,7 @@ namespace Meldanix.WorkView.Core.Doctor.ViewUpdater.SubTests
     using Meldanix.WorkView.Providers;
     using Meldanix.Core;
     using Meldanix.WorkView.Core.Doctor.ViewUpdater.ConversionToV3;
+    using Guard = Meldanix.Common.Guard;
 
 
     /// <summary>

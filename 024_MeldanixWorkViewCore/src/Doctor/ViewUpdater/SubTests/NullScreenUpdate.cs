@@ -13,6 +13,7 @@ using Meldanix.WorkView.Core.Doctor.ViewUpdater.ConversionToV3;
 using FenteLor;
 using Meldanix.Data;
 using Meldanix.WorkView.Services;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.Core.Doctor.ViewUpdater.SubTests
 {

@@ -3,6 +3,7 @@ using Meldanix.Common;
 using Meldanix.Core;
 using Meldanix.Drawing;
 using Meldanix.Epic.Logging;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Epic.ROI.Services.Models
 {

@@ -15,6 +15,7 @@ using FenteLor;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Core.Trace;
 using Meldanix.Workflow.Tasks;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.Workflow.Tasks.ReleaseOfInformation.Actions.CreateROIRequest
 {

@@ -26,6 +26,7 @@ using Meldanix.Workflow.Core;
 using Meldanix.Workflow.Providers;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Tasks;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.Configuration.ItemGenerators.Workflow
 {
