@@ -27,6 +27,7 @@ using Meldanix.Workflow.TaskExecution;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Tasks;
 using Guard = Meldanix.Common.Guard;
+using Schema = FenteLor;
 
 namespace Meldanix.Core.MedicalRecords
 {

@@ -4,6 +4,7 @@ using FenteLor;
 using Meldanix.WorkView.Attributes;
 using Meldanix.WorkView.Internal;
 using Guard = Meldanix.Common.Guard;
+using Schema = FenteLor;
 
 namespace Meldanix.WorkView.Core
 {

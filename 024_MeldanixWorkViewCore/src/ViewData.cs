@@ -14,6 +14,7 @@ using Meldanix.WorkView.Services;
 using Meldanix.WorkView.Providers;
 using Meldanix.WorkView.Solutions;
 using Meldanix.WorkView.Internal;
+using Schema = FenteLor;
 
 namespace Meldanix.WorkView.Core
 {

@@ -3,6 +3,7 @@ using System;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using FenteLor;
+using OrderType = Meldanix.Data.Legacy.OrderType;
 
 namespace Meldanix.Core.Timers
 {

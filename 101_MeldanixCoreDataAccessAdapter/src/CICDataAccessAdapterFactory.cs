@@ -4,6 +4,7 @@ using Meldanix.Core.Data;
 using Meldanix.Core.Infrastructure;
 using Meldanix.Data.Legacy;
 using Meldanix.Data.Legacy.Extensions;
+using Schema = FenteLor;
 
 namespace Meldanix.Core.DataAccessAdapter
 {

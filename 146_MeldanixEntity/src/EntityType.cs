@@ -12,6 +12,7 @@ using System.Reflection.Emit;
 using System.Resources;
 using System.Text;
 using Meldanix.Entity.Common;
+using Schema = FenteLor;
 
 namespace Meldanix.Entity
 {

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Schema = FenteLor;
 
 
 namespace Meldanix.Entity

@@ -218,11 +218,11 @@ namespace Meldanix.Core.MedicalRecords.Data
             bool resetOpenDfcy, long assignedPhysID)
         {
             var queryModifier = resetOpenDfcy
-                ? Update<chartanalysis>
+                ? Meldanix.Data.Update<chartanalysis>
                     .Set.Column(chartanalysis.Columns.CHTSTATUS).Equals.Value
                     .Column(chartanalysis.Columns.OPENDFCY).Equals.ConstantValue(1)
                     .Where
-                : Update<chartanalysis>
+                : Meldanix.Data.Update<chartanalysis>
                     .Set.Column(chartanalysis.Columns.CHTSTATUS).Equals.Value
                     .Where;
 
@@ -464,7 +464,7 @@ namespace Meldanix.Core.MedicalRecords.Data
                 // The column must equal 0, so only unassigned rows are claimed. A chart already
                 // held by another user is skipped silently and does not count toward the
                 // affected-row total.
-                var query = Update<chartanalysis>
+                var query = Meldanix.Data.Update<chartanalysis>
                     .Set.Column(column).Equals.ConstantValue(userID)
                     .Where
                     .Column(chartanalysis.Columns.CHTNUM).In.Values.And
@@ -555,7 +555,7 @@ namespace Meldanix.Core.MedicalRecords.Data
                 .EndQuery;
 
         static IModifierQuery<chartanalysis> _assignAnalyst =
-            Update<chartanalysis>
+            Meldanix.Data.Update<chartanalysis>
                 .Set.Column(chartanalysis.Columns.ANALYSTNUM).Equals.Value
                 .Where
                     .Column(chartanalysis.Columns.CHTNUM).Equals.Value.And
@@ -567,7 +567,7 @@ namespace Meldanix.Core.MedicalRecords.Data
         /// Like the chart-list assignment, this only claims rows whose REANALYSTNUM is still 0.
         /// </summary>
         static IModifierQuery<chartanalysis> _assignChartsUpdateQuery =
-            Update<chartanalysis>
+            Meldanix.Data.Update<chartanalysis>
                 .Set.Column(chartanalysis.Columns.REANALYSTNUM).Equals.Value
                 .Where
                     .Column(chartanalysis.Columns.CHTNUM).In.Values.And
@@ -580,7 +580,7 @@ namespace Meldanix.Core.MedicalRecords.Data
         /// status bounds.
         /// </summary>
         static IModifierQuery<chartanalysis> _reassignChartForReanalystQuery =
-            Update<chartanalysis>
+            Meldanix.Data.Update<chartanalysis>
             .Set.Column(chartanalysis.Columns.REANALYSTNUM).Equals.Value
             .Where
                 .Column(chartanalysis.Columns.CHTNUM).Equals.Value.And
@@ -590,7 +590,7 @@ namespace Meldanix.Core.MedicalRecords.Data
             .EndQuery;
 
         static IModifierQuery<chartanalysis> _reassignChartForReanalysisQuery =
-            Update<chartanalysis>
+            Meldanix.Data.Update<chartanalysis>
             .Set.Column(chartanalysis.Columns.REANALYSTNUM).Equals.Value
                 .Where
                 .BeginScope
@@ -606,7 +606,7 @@ namespace Meldanix.Core.MedicalRecords.Data
             .EndQuery;
 
         static IModifierQuery<chartanalysis> _reassignChartForReanalysisInProgressQuery =
-            Update<chartanalysis>
+            Meldanix.Data.Update<chartanalysis>
             .Set.Column(chartanalysis.Columns.REANALYSTNUM).Equals.Value
                 .Where
                 .Column(chartanalysis.Columns.CHTNUM).Equals.Value.And
@@ -619,7 +619,7 @@ namespace Meldanix.Core.MedicalRecords.Data
         /// match.
         /// </summary>
         static IModifierQuery<chartanalysis> _updateStatusAnalysisCompletedToAnalysisQuery =
-            Update<chartanalysis>
+            Meldanix.Data.Update<chartanalysis>
             .Set
                 .Column(chartanalysis.Columns.CHTSTATUS).Equals.ConstantValue(ChartAnalysisStatus.Analysis)
                 .Column(chartanalysis.Columns.ANALYSTNUM).Equals.ConstantValue(0)
@@ -631,7 +631,7 @@ namespace Meldanix.Core.MedicalRecords.Data
             .EndQuery;
 
         static IModifierQuery<chartanalysis> _updateStatusReanalysisInProgressToReanalysisQuery =
-            Update<chartanalysis>
+            Meldanix.Data.Update<chartanalysis>
                 .Set.Column(chartanalysis.Columns.CHTSTATUS).Equals.Value
                 .Where
                     .Column(chartanalysis.Columns.CHTNUM).Equals.Value.And
@@ -640,7 +640,7 @@ namespace Meldanix.Core.MedicalRecords.Data
                 .EndQuery;
 
         static IModifierQuery<chartanalysis> _updateStatusReanalysisToReanalysisInProgressQuery =
-            Update<chartanalysis>
+            Meldanix.Data.Update<chartanalysis>
                 .Set.Column(chartanalysis.Columns.CHTSTATUS).Equals.Value
                 .Where
                     .Column(chartanalysis.Columns.CHTNUM).Equals.Value.And
@@ -649,7 +649,7 @@ namespace Meldanix.Core.MedicalRecords.Data
                 .EndQuery;
 
         static IModifierQuery<chartanalysis> _reassignChartForAnalysisQuery =
-            Update<chartanalysis>
+            Meldanix.Data.Update<chartanalysis>
                 .Set.Column(chartanalysis.Columns.ANALYSTNUM).Equals.Value
                 .Where
                     .Column(chartanalysis.Columns.CHTNUM).Equals.Value.And
@@ -663,7 +663,7 @@ namespace Meldanix.Core.MedicalRecords.Data
         /// pair.
         /// </summary>
         static IModifierQuery<chartanalysis> _deleteQAForAssignReanalysisQuery =
-            Delete<chartanalysis>
+            Meldanix.Data.Delete<chartanalysis>
                 .Where
                     .Column(chartanalysis.Columns.CHTNUM).In.Values.And
                     .Column(chartanalysis.Columns.CHTSTATUS).In.Values

@@ -15,6 +15,7 @@ using OrderType = Meldanix.Data.Legacy.OrderType;
 using FenteLor;
 using Meldanix.Types;
 using Meldanix.Workflow;
+using Schema = FenteLor;
 
 namespace Meldanix.Core.MedicalRecords.Data
 {
@@ -46,7 +47,7 @@ namespace Meldanix.Core.MedicalRecords.Data
         /// that user are reassigned.
         /// </summary>
         private static IModifierQuery<chartcodeflow> _updateUserAndPriorityQuery =          
-          Update<chartcodeflow>
+          Meldanix.Data.Update<chartcodeflow>
                 .Set.Column(chartcodeflow.Columns.USERNUM).Equals.Value
                 .Column(chartcodeflow.Columns.PROCESSPRIORITY).Equals.Value                  
                 .Where.Column(chartcodeflow.Columns.CHTNUM).Equals.Value
@@ -393,7 +394,7 @@ namespace Meldanix.Core.MedicalRecords.Data
         }
 
         private static IModifierQuery<chartanalysis> _updateStatus =        
-         Update<chartanalysis>
+         Meldanix.Data.Update<chartanalysis>
                .Set.Column(chartanalysis.Columns.CHTSTATUS).Equals.Value
                 .Column(chartanalysis.Columns.ANALYSTNUM).Equals.Value
                .Where.Column(chartanalysis.Columns.CHTNUM).In.Values

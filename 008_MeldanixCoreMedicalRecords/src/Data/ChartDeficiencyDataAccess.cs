@@ -168,7 +168,7 @@ namespace Meldanix.Core.MedicalRecords.Data
         /// already assigned keep their analyst. Arguments bind as the new analyst ID, then the ID
         /// slice.
         /// </summary>
-        private static IModifierQuery<chartdeficiency> _updateUnassignedDefs = Update<chartdeficiency>
+        private static IModifierQuery<chartdeficiency> _updateUnassignedDefs = Meldanix.Data.Update<chartdeficiency>
             .Set.Column(chartdeficiency.Columns.ANALYSTNUM).Equals.Value
             .Where.Column(chartdeficiency.Columns.DFCYNUM).In.Values
                 .And.Column(chartdeficiency.Columns.ANALYSTNUM).Equals.ConstantValue(0)
@@ -195,7 +195,7 @@ namespace Meldanix.Core.MedicalRecords.Data
             _updateDeficiencyMessage.Execute(NewDataOperation(), deficiencyText, dictationJobID, deficiencyID);
         }
 
-        private static IModifierQuery<chartdeficiency> _updateDeficiencyMessage = Update<chartdeficiency>
+        private static IModifierQuery<chartdeficiency> _updateDeficiencyMessage = Meldanix.Data.Update<chartdeficiency>
             .Set.Column(chartdeficiency.Columns.DFCYMESSAGE).Equals.Value
             .Where.Column(chartdeficiency.Columns.DFCYNUM).Equals.Value.EndQuery;
 
@@ -203,7 +203,7 @@ namespace Meldanix.Core.MedicalRecords.Data
         /// Only corrected or reopened deficiencies on the chart that have no reanalyst are
         /// assigned. Arguments bind as the reanalyst user, then the chart.
         /// </summary>
-        private static IModifierQuery<chartdeficiency> _assignUnassignedDeficienciesToReanalystForChart = Update<chartdeficiency>
+        private static IModifierQuery<chartdeficiency> _assignUnassignedDeficienciesToReanalystForChart = Meldanix.Data.Update<chartdeficiency>
             .Set.Column(chartdeficiency.Columns.REANALYSTNUM).Equals.Value
             .Where.Column(chartdeficiency.Columns.CHTNUM).Equals.Value
                 .And.Column(chartdeficiency.Columns.REANALYSTNUM).Equals.ConstantValue(0)

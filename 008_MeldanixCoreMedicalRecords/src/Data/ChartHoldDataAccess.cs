@@ -47,14 +47,14 @@ namespace Meldanix.Core.MedicalRecords.Data
         /// <summary>
         /// Deletes one hold by its key. The single placeholder is the hold ID.
         /// </summary>
-        private static IModifierQuery<mrusercharthold> _deleteHoldQuery = Delete<mrusercharthold>.Where
+        private static IModifierQuery<mrusercharthold> _deleteHoldQuery = Meldanix.Data.Delete<mrusercharthold>.Where
                 .Column(mrusercharthold.Columns.USERCHTHOLDNUM).Equals.Value
             .EndQuery;
 
         /// <summary>
         /// Deletes every hold a user owns, whatever its status or queue type.
         /// </summary>
-        private static IModifierQuery<mrusercharthold> _deleteHoldsForUserQuery = Delete<mrusercharthold>.Where
+        private static IModifierQuery<mrusercharthold> _deleteHoldsForUserQuery = Meldanix.Data.Delete<mrusercharthold>.Where
                 .Column(mrusercharthold.Columns.USERNUM).Equals.Value
             .EndQuery;
 
@@ -609,7 +609,7 @@ namespace Meldanix.Core.MedicalRecords.Data
         /// ID. Only pending holds are changed, so running it again leaves holds completed earlier
         /// untouched and returns 0.
         /// </summary>
-        private static IModifierQuery<mrusercharthold> _completeDeficiencyBasedHolds = Update<mrusercharthold>.Set
+        private static IModifierQuery<mrusercharthold> _completeDeficiencyBasedHolds = Meldanix.Data.Update<mrusercharthold>.Set
                 .Column(mrusercharthold.Columns.STATUS).Equals.ConstantValue(ChartHoldStatus.Completed)
                 .Column(mrusercharthold.Columns.COMPLETEDDATE).Equals.Value
             .Where
@@ -620,7 +620,7 @@ namespace Meldanix.Core.MedicalRecords.Data
         /// <summary>
         /// Binds the completed date first, then the coding note ID. Only pending holds change.
         /// </summary>
-        private static IModifierQuery<mrusercharthold> _completeAnalystReviewNoteBasedHolds = Update<mrusercharthold>.Set
+        private static IModifierQuery<mrusercharthold> _completeAnalystReviewNoteBasedHolds = Meldanix.Data.Update<mrusercharthold>.Set
                 .Column(mrusercharthold.Columns.STATUS).Equals.ConstantValue(ChartHoldStatus.Completed)
                 .Column(mrusercharthold.Columns.COMPLETEDDATE).Equals.Value
             .Where
@@ -631,7 +631,7 @@ namespace Meldanix.Core.MedicalRecords.Data
         /// <summary>
         /// Binds the completed date first, then the correction ID. Only pending holds change.
         /// </summary>
-        private static IModifierQuery<mrusercharthold> _completeCorrectionTaskBasedHolds = Update<mrusercharthold>.Set
+        private static IModifierQuery<mrusercharthold> _completeCorrectionTaskBasedHolds = Meldanix.Data.Update<mrusercharthold>.Set
                 .Column(mrusercharthold.Columns.STATUS).Equals.ConstantValue(ChartHoldStatus.Completed)
                 .Column(mrusercharthold.Columns.COMPLETEDDATE).Equals.Value
             .Where

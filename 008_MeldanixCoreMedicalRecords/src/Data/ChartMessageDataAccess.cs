@@ -57,7 +57,7 @@ namespace Meldanix.Core.MedicalRecords.Data
     /// </summary>
     private static IModifierQuery<chtmessage> _deleteMessageByID = Meldanix.Data.Delete<chtmessage>.Where.Column(chtmessage.Columns.CHTMESSAGENUM).Equals.Value.EndQuery;
     private static IModifierQuery<chtmessage> _deleteChartMessagesByDocID = Meldanix.Data.Delete<chtmessage>.Where.Column(chtmessage.Columns.ITEMNUM).Equals.Value.EndQuery;
-    private static IModifierQuery<chtmessage> _updateChartIDForDocumentID = Update<chtmessage>.Set.Column(chtmessage.Columns.CHTNUM).Equals.Value.Where.Column(chtmessage.Columns.ITEMNUM).Equals.Value.EndQuery;
+    private static IModifierQuery<chtmessage> _updateChartIDForDocumentID = Meldanix.Data.Update<chtmessage>.Set.Column(chtmessage.Columns.CHTNUM).Equals.Value.Where.Column(chtmessage.Columns.ITEMNUM).Equals.Value.EndQuery;
 
     #endregion
 

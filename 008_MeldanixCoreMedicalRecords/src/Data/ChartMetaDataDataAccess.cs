@@ -74,9 +74,9 @@ namespace Meldanix.Core.MedicalRecords.Data
     }
 
     #region Queries
-    private static IModifierQuery<chartmetadataext> _updateAssigningAuthorityConfiguration = Update<chartmetadataext>.Set.Column(chartmetadataext.Columns.FLAGS).Equals.Value.Column(chartmetadataext.Columns.DEFAULTHL7ROOT).Equals.Value.Where.Column(chartmetadataext.Columns.FIELDNUM).Equals.Value.EndQuery;
+    private static IModifierQuery<chartmetadataext> _updateAssigningAuthorityConfiguration = Meldanix.Data.Update<chartmetadataext>.Set.Column(chartmetadataext.Columns.FLAGS).Equals.Value.Column(chartmetadataext.Columns.DEFAULTHL7ROOT).Equals.Value.Where.Column(chartmetadataext.Columns.FIELDNUM).Equals.Value.EndQuery;
     private static IQuery _getChartMetaDataExtension = Select.From<chartmetadataext>().Where.Column(chartmetadataext.Columns.FIELDNUM).Equals.Value.OrderAscendingBy.Column(chartmetadataext.Columns.FIELDNUM).EndQuery;
-    private static IModifierQuery<chartmetadataext> _updateChartMetaDataExtensionFlags = Update<chartmetadataext>.Set.Column(chartmetadataext.Columns.FLAGS).Equals.Value.Where.Column(chartmetadataext.Columns.FIELDNUM).Equals.Value.EndQuery;
+    private static IModifierQuery<chartmetadataext> _updateChartMetaDataExtensionFlags = Meldanix.Data.Update<chartmetadataext>.Set.Column(chartmetadataext.Columns.FLAGS).Equals.Value.Where.Column(chartmetadataext.Columns.FIELDNUM).Equals.Value.EndQuery;
     private static IQuery _getAllChartMetaDataExtension = Select.From<chartmetadataext>().OrderAscendingBy.Column(chartmetadataext.Columns.FIELDNUM).EndQuery;
     #endregion
   }

@@ -26,7 +26,7 @@ namespace Meldanix.Core.MedicalRecords.Data
         /// unassign passes the user, so only that user's notes are released.
         /// </summary>
         static IModifierQuery<codingnote> _assignNotesUpdate =
-           Update<codingnote>.Set
+           Meldanix.Data.Update<codingnote>.Set
            .Column(codingnote.Columns.ANALYSTNUM).Equals.Value
            .Where
            .Column(codingnote.Columns.CHTNUM).In.Values
@@ -77,7 +77,7 @@ namespace Meldanix.Core.MedicalRecords.Data
         /// disposition.
         /// </summary>
         static IModifierQuery<codingnote> _updateCodingNoteChartIDForDocIDQuery =
-            Update<codingnote>.Set.Column(codingnote.Columns.CHTNUM).Equals.Value
+            Meldanix.Data.Update<codingnote>.Set.Column(codingnote.Columns.CHTNUM).Equals.Value
             .Where.Column(codingnote.Columns.ITEMNUM).Equals.Value
             .EndQuery;
 

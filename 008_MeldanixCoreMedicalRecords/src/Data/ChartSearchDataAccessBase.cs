@@ -12,6 +12,7 @@ using Meldanix.Common.Core;
 using Meldanix.Common.Core.Healthcare;
 using Meldanix.Data.Legacy;
 using FenteLor;
+using Schema = FenteLor;
 
 namespace Meldanix.Core.MedicalRecords.Data
 {

@@ -180,7 +180,7 @@ namespace Meldanix.Core.MedicalRecords.Data
     /// Only rows still at Initial are changed, so documents that have moved past Initial keep their
     /// status. Values are bound as new status, then chart ID.
     /// </summary>
-    private static IModifierQuery<chartxitemdata> _updateAnalysisStatusForChartQuery = Update<chartxitemdata>.
+    private static IModifierQuery<chartxitemdata> _updateAnalysisStatusForChartQuery = Meldanix.Data.Update<chartxitemdata>.
       Set.Column( chartxitemdata.Columns.ANALYSISSTATUS ).Equals.Value.
       Where.Column( chartxitemdata.Columns.CHTNUM ).Equals.Value.
         And.Column( chartxitemdata.Columns.ANALYSISSTATUS ).Equals.ConstantValue( (int)ChartXItemDataAnalysisStatus.Initial ).
@@ -194,7 +194,7 @@ namespace Meldanix.Core.MedicalRecords.Data
     /// Clears every link that names this document as the related one. Zero in both columns stands
     /// for "no related document" and "no page".
     /// </summary>
-    private static IModifierQuery<chartxitemdata> _removeAsRelatedDocumentQuery = Update<chartxitemdata>.
+    private static IModifierQuery<chartxitemdata> _removeAsRelatedDocumentQuery = Meldanix.Data.Update<chartxitemdata>.
       Set.Column( chartxitemdata.Columns.RELATEDITEMNUM ).Equals.ConstantValue( 0 ).
         Column( chartxitemdata.Columns.RELATEDPAGENUM ).Equals.ConstantValue( 0 ).
       Where.Column( chartxitemdata.Columns.RELATEDITEMNUM ).Equals.Value.
@@ -358,7 +358,7 @@ namespace Meldanix.Core.MedicalRecords.Data
     /// Updates only the one chart and document pair. Values are bound as seqnum, chart ID, document
     /// ID.
     /// </summary>
-    private static IModifierQuery<chartxitemdata> _updateChartXItemDataSeqnumQuery = Update<chartxitemdata>.
+    private static IModifierQuery<chartxitemdata> _updateChartXItemDataSeqnumQuery = Meldanix.Data.Update<chartxitemdata>.
       Set.Column( chartxitemdata.Columns.SEQNUM ).Equals.Value.
       Where.Column( chartxitemdata.Columns.CHTNUM ).Equals.Value.
         And.Column( chartxitemdata.Columns.ITEMNUM ).Equals.Value.

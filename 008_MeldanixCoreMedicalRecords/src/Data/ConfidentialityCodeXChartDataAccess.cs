@@ -20,7 +20,7 @@ namespace Meldanix.Core.MedicalRecords.Data
         /// Deletes all rows for a given chartid
         /// </summary>
         private static readonly IModifierQuery<mrconfcodexchart> _deleteAllByChartID =
-            Delete<mrconfcodexchart>.Where.Column(mrconfcodexchart.Columns.CHTNUM).Equals.Value.EndQuery;
+            Meldanix.Data.Delete<mrconfcodexchart>.Where.Column(mrconfcodexchart.Columns.CHTNUM).Equals.Value.EndQuery;
         private IQuery _getAllConfidentialityCodesForChartIDs =
             Select.From<mrconfcodexchart>().Where.Column(mrconfcodexchart.Columns.CHTNUM).In.Values.EndQuery;
         /// <summary>

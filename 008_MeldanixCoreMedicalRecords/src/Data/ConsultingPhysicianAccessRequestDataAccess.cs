@@ -11,6 +11,7 @@ using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Data.StaticQuery;
 using FenteLor;
+using Schema = FenteLor;
 
 namespace Meldanix.Core.MedicalRecords.Data
 {

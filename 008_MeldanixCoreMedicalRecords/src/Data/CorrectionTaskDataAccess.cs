@@ -274,7 +274,7 @@ namespace Meldanix.Core.MedicalRecords.Data
                                                                       new InClauseList(CorrectionTask.DocumentLevelCorrectionTypes));
         }
 
-        private static readonly IModifierQuery<chtcorrection> _deleteTask = Delete<chtcorrection>.Where(chtcorrection.Columns.CHTCORRECTIONNUM).Equals.Value
+        private static readonly IModifierQuery<chtcorrection> _deleteTask = Meldanix.Data.Delete<chtcorrection>.Where(chtcorrection.Columns.CHTCORRECTIONNUM).Equals.Value
                                                        .EndQuery;
         internal void Delete(CorrectionTask task)
         {
@@ -285,7 +285,7 @@ namespace Meldanix.Core.MedicalRecords.Data
           _deleteTask.Execute(this.NewDataOperation(), task.ID);
         }
 
-        private static readonly IModifierQuery<mrjournal> _deleteJournalEntriesForTask = Delete<mrjournal>.Where(mrjournal.Columns.OBJECTID).Equals.Value
+        private static readonly IModifierQuery<mrjournal> _deleteJournalEntriesForTask = Meldanix.Data.Delete<mrjournal>.Where(mrjournal.Columns.OBJECTID).Equals.Value
                                                .EndQuery;
 
 
@@ -300,7 +300,7 @@ namespace Meldanix.Core.MedicalRecords.Data
         /// Status is fixed by the query itself; only the user ID and the ID list are passed as
         /// parameters.
         /// </summary>
-        private static readonly IModifierQuery<chtcorrection> _unassignTasks = Update<chtcorrection>.Set(chtcorrection.Columns.USERASSIGNED).Equals.Value
+        private static readonly IModifierQuery<chtcorrection> _unassignTasks = Meldanix.Data.Update<chtcorrection>.Set(chtcorrection.Columns.USERASSIGNED).Equals.Value
                                                                .Column(chtcorrection.Columns.STATUS).Equals.ConstantValue(CorrectionStatus.pending)
                                                                .Where(chtcorrection.Columns.CHTCORRECTIONNUM).In.Values
                                                                .EndQuery;
@@ -321,7 +321,7 @@ namespace Meldanix.Core.MedicalRecords.Data
         /// Assigning sets the user and the assigned status together, so the task leaves the
         /// unassigned set and counts in that user's GetPendingTasksCount.
         /// </summary>
-        private static readonly IModifierQuery<chtcorrection> _assignTasks = Update<chtcorrection>.Set(chtcorrection.Columns.USERASSIGNED).Equals.Value
+        private static readonly IModifierQuery<chtcorrection> _assignTasks = Meldanix.Data.Update<chtcorrection>.Set(chtcorrection.Columns.USERASSIGNED).Equals.Value
                                                              .Column(chtcorrection.Columns.STATUS).Equals.ConstantValue(CorrectionStatus.assigned)
                                                              .Where(chtcorrection.Columns.CHTCORRECTIONNUM).Equals.Value
                                                              .EndQuery;

@@ -13,6 +13,7 @@ using Meldanix.Data.Legacy;
 using Meldanix.Types;
 using System.Collections.Generic;
 using System.Linq;
+using Schema = FenteLor;
 
 namespace Meldanix.Core.MedicalRecords.Data
 {

@@ -14,6 +14,7 @@ using Meldanix.Types;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Schema = FenteLor;
 namespace Meldanix.Core.MedicalRecords.Data
 {
     /// <summary>

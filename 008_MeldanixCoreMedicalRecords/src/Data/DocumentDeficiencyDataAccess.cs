@@ -20,6 +20,7 @@ using FenteLor;
 using Meldanix.Common.MedicalRecords;
 
 using Meldanix.Core.Healthcare;
+using Schema = FenteLor;
 
 namespace Meldanix.Core.MedicalRecords.Data
 {

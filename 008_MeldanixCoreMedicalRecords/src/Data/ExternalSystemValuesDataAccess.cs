@@ -116,7 +116,7 @@ namespace Meldanix.Core.MedicalRecords.Data
         /// matches the Execute call above.
         /// </summary>
         private static readonly IModifierQuery<extsystemvalues> _setExternalSystemKeywordName =
-            Update<extsystemvalues>.Set
+            Meldanix.Data.Update<extsystemvalues>.Set
                 .Column(extsystemvalues.Columns.EXTSYSVALVALUE).Equals.Value
             .Where
                 .Column(extsystemvalues.Columns.EXTSYSTEMNUM).Equals.Value

@@ -12,6 +12,7 @@ using Meldanix.Data.StaticQuery;
 using FenteLor;
 using System.Linq;
 using Meldanix.Data.Legacy.Extensions;
+using Schema = FenteLor;
 
 namespace Meldanix.Core.MedicalRecords.Data
 {

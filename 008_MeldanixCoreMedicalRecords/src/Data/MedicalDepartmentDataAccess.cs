@@ -12,6 +12,7 @@ using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using OrderType = Meldanix.Data.Legacy.OrderType;
 using FenteLor;
+using Schema = FenteLor;
 
 namespace Meldanix.Core.MedicalRecords.Data
 {

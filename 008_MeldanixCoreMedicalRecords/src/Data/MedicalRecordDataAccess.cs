@@ -12,6 +12,7 @@ using Meldanix.Data.Legacy.Extensions;
 using Meldanix.Data.StaticQuery;
 using FenteLor;
 using System.Collections.Generic;
+using Schema = FenteLor;
 
 namespace Meldanix.Core.MedicalRecords.Data
 {

@@ -13,6 +13,7 @@ using Meldanix.Data.Legacy;
 using Meldanix.Data.StaticQuery;
 using FenteLor;
 using Meldanix.Common.MedicalRecords;
+using Select = Meldanix.Data.DynamicQuery.Select;
 
 
 namespace Meldanix.Core.MedicalRecords.Data

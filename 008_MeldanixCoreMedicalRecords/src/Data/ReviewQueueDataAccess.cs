@@ -128,13 +128,13 @@ namespace Meldanix.Core.MedicalRecords.Data
 					.EndQuery;
 
 		private static IModifierQuery<mrreviewqueue> _deleteMRReviewQueue =
-			Delete<mrreviewqueue>.Where.Column( mrreviewqueue.Columns.MRREVIEWQUEUENUM ).Equals.Value.EndQuery;
+			Meldanix.Data.Delete<mrreviewqueue>.Where.Column( mrreviewqueue.Columns.MRREVIEWQUEUENUM ).Equals.Value.EndQuery;
 
 		private static IModifierQuery<chartxreviewqueue> _deleteChartsOfReviewQueue =
-			 Delete<chartxreviewqueue>.Where.Column( chartxreviewqueue.Columns.MRREVIEWQUEUENUM ).Equals.Value.EndQuery;
+			 Meldanix.Data.Delete<chartxreviewqueue>.Where.Column( chartxreviewqueue.Columns.MRREVIEWQUEUENUM ).Equals.Value.EndQuery;
 
 		private static IModifierQuery<userxreviewqueue> _deleteUsersForReviewQueue =
-			 Delete<userxreviewqueue>.Where.Column( userxreviewqueue.Columns.MRREVIEWQUEUENUM ).Equals.Value.EndQuery;
+			 Meldanix.Data.Delete<userxreviewqueue>.Where.Column( userxreviewqueue.Columns.MRREVIEWQUEUENUM ).Equals.Value.EndQuery;
 
 		#endregion
 
@@ -189,7 +189,7 @@ namespace Meldanix.Core.MedicalRecords.Data
 		#region Modifier Queries
 
 		private static IModifierQuery<chartxreviewqueue> _updateReviewQueueChartStatus =
-			Update<chartxreviewqueue>
+			Meldanix.Data.Update<chartxreviewqueue>
 				.Set.Column( chartxreviewqueue.Columns.STATUS ).Equals.Value
 				.Where.Column( chartxreviewqueue.Columns.MRREVIEWQUEUENUM ).Equals.Value.And
 				.Column( chartxreviewqueue.Columns.CHTNUM ).Equals.Value

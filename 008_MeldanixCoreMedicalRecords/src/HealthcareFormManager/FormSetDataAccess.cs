@@ -387,19 +387,19 @@ namespace Meldanix.Core.MedicalRecords.HealthcareFormManager
         /// Status 0 marks the set as cancelled. Its items are left in place.
         /// </summary>
         private static IModifierQuery<prfpendingset> _cancelFormSet =
-        Update<prfpendingset>
+        Meldanix.Data.Update<prfpendingset>
             .Set.Column(prfpendingset.Columns.STATUS).Equals.ConstantValue(0L)
         .Where.Column(prfpendingset.Columns.PRFPENDINGSETNUM).Equals.Value
         .EndQuery;
 
         private static IModifierQuery<prfpendingset> _completeAllFormSetFromIDs =
-        Update<prfpendingset>
+        Meldanix.Data.Update<prfpendingset>
             .Set.Column(prfpendingset.Columns.STATUS).Equals.ConstantValue((long)PrfPendingSetStatus.Complete)
         .Where.Column(prfpendingset.Columns.PRFPENDINGSETNUM).In.Values
         .EndQuery;
 
         private static IModifierQuery<prfpendingsetxitem> _removeDocumentsFromFormSet =
-        Delete<prfpendingsetxitem>
+        Meldanix.Data.Delete<prfpendingsetxitem>
         .Where.Column(prfpendingsetxitem.Columns.PRFPENDINGSETNUM).Equals.Value
         .EndQuery;
 
@@ -415,7 +415,7 @@ namespace Meldanix.Core.MedicalRecords.HealthcareFormManager
         .EndQuery;
 
         private static IModifierQuery<prfpendingsetxitem> _removeDocumentFromAllFormSets =
-        Delete<prfpendingsetxitem>.Where.Column(prfpendingsetxitem.Columns.ITEMNUM).Equals.Value
+        Meldanix.Data.Delete<prfpendingsetxitem>.Where.Column(prfpendingsetxitem.Columns.ITEMNUM).Equals.Value
         .EndQuery;
 
         private static IQuery _getPendingAndInProgressFormSetsForChart =
@@ -445,20 +445,20 @@ namespace Meldanix.Core.MedicalRecords.HealthcareFormManager
         .EndQuery;
 
         private static IModifierQuery<prfpendingsetxitem> _setFormStatusInProgress =
-        Update<prfpendingsetxitem>
+        Meldanix.Data.Update<prfpendingsetxitem>
             .Set.Column(prfpendingsetxitem.Columns.STATUS).Equals.ConstantValue((int)PrfPendingSetXItemStatus.InProgress)
         .Where.Column(prfpendingsetxitem.Columns.ITEMNUM).Equals.Value
             .And.Column(prfpendingsetxitem.Columns.STATUS).Equals.ConstantValue((int)PrfPendingSetXItemStatus.Pending)
         .EndQuery;
 
         private static IModifierQuery<prfpendingsetxitem> _setFormStatusDone =
-        Update<prfpendingsetxitem>
+        Meldanix.Data.Update<prfpendingsetxitem>
             .Set.Column(prfpendingsetxitem.Columns.STATUS).Equals.ConstantValue((int)PrfPendingSetXItemStatus.Done)
         .Where.Column(prfpendingsetxitem.Columns.ITEMNUM).Equals.Value
         .EndQuery;
 
         private static IModifierQuery<prfpendingsetxitem> _setFormSetFormsStatusDone =
-        Update<prfpendingsetxitem>
+        Meldanix.Data.Update<prfpendingsetxitem>
             .Set.Column(prfpendingsetxitem.Columns.STATUS).Equals.ConstantValue((int)PrfPendingSetXItemStatus.Done)
         .Where.Column(prfpendingsetxitem.Columns.PRFPENDINGSETNUM).Equals.Value
         .EndQuery;

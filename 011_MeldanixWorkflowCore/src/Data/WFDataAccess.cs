@@ -16,6 +16,7 @@ using FenteLor;
 using Meldanix.Workflow.Shared;
 using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.Shared.WAM;
+using Select = Meldanix.Data.StaticQuery.Select;
 
 namespace Meldanix.Workflow.Core.Data
 {

@@ -12,7 +12,7 @@ namespace Meldanix.Core.Healthcare.Data
         /// Removes every tab setting of one user before the new set is written.
         /// </summary>
         private static IModifierQuery<medusertabsettings> _deleteSettings = 
-            Delete<medusertabsettings>.Where.Column(medusertabsettings.Columns.USERNUM).Equals.Value.EndQuery;
+            Meldanix.Data.Delete<medusertabsettings>.Where.Column(medusertabsettings.Columns.USERNUM).Equals.Value.EndQuery;
 
         /// <summary>
         /// Settings are returned in SEQNUM order, which gives the display order of the tabs.

@@ -17,6 +17,7 @@ using Meldanix.WorkView.Services;
 using ObjectData = FenteLor.rmobject;
 using ObjectInstData = FenteLor.dyn_rmobjectinstance;
 using Guard = Meldanix.Common.Guard;
+using Schema = FenteLor;
 
 namespace Meldanix.WorkView.Core.Data
 {

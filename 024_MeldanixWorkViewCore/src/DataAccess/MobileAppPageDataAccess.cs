@@ -2,6 +2,7 @@ using Meldanix.Common;
 using Meldanix.WorkView.Data;
 using Meldanix.WorkView.Services;
 using System;
+using Schema = FenteLor;
 using static FenteLor.rmmobileapppage;
 
 namespace Meldanix.WorkView.Core.DataAccess

@@ -6,6 +6,7 @@ using Meldanix.WorkView.Data;
 
 using System.Linq;
 using Meldanix.WorkView.Services;
+using Schema = FenteLor;
 
 namespace Meldanix.WorkView.Core.DataAccess
 {

@@ -10,6 +10,7 @@ using Meldanix.WorkView.Providers;
 using Meldanix.WorkView.Services;
 using Meldanix.WorkView.Solutions;
 using OrderClause = Meldanix.Data.Legacy.OrderClause;
+using OrderType = Meldanix.Data.Legacy.OrderType;
 
 namespace Meldanix.WorkView.Core.Query
 {

@@ -7,6 +7,7 @@ using Meldanix.Data;
 using Meldanix.Data.DynamicQuery;
 using Meldanix.Data.StaticQuery;
 using FenteLor;
+using Select = Meldanix.Data.DynamicQuery.Select;
 
 namespace Meldanix.WorkView.Core.ReportProcessor
 {

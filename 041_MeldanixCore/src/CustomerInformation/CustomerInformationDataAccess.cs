@@ -533,7 +533,7 @@ namespace Meldanix.Core.CustomerInformation
             .And.Column(stmtrecipient.Columns.INSTITUTION).In.Values
             .OrderAscendingBy.Column(stmtrecipient.Columns.RECIPIENTNAME)
             .EndQuery;
-        static readonly IModifierQuery<stmtrecipient> _updateStmtRecipientInfo = Update<stmtrecipient>.Set.Column(stmtrecipient.Columns.RECIPIENTNAME).Equals.Value.Column(stmtrecipient.Columns.ADDRESS1).Equals.Value
+        static readonly IModifierQuery<stmtrecipient> _updateStmtRecipientInfo = Meldanix.Data.Update<stmtrecipient>.Set.Column(stmtrecipient.Columns.RECIPIENTNAME).Equals.Value.Column(stmtrecipient.Columns.ADDRESS1).Equals.Value
                                                                                                                               .Column(stmtrecipient.Columns.ADDRESS2).Equals.Value
                                                                                                                               .Column(stmtrecipient.Columns.EMAILCC1).Equals.Value
                                                                                                                               .Column(stmtrecipient.Columns.ADDRESS3).Equals.Value
@@ -545,17 +545,17 @@ namespace Meldanix.Core.CustomerInformation
                                                                                                                               .Column(stmtrecipient.Columns.GREETINGNAME).Equals.Value
                                                                                                                               .Column(stmtrecipient.Columns.LASTUPDATE).Equals.Value
                                               .Where.Column(stmtrecipient.Columns.RECIPIENTNUM).Equals.Value.And.Column(stmtrecipient.Columns.INSTITUTION).Equals.Value.EndQuery;
-        static readonly IModifierQuery<recipientxdist> _updateRecipientXDistInfo = Update<recipientxdist>.Set.Column(recipientxdist.Columns.IDKEYWORDS).Equals.Value
+        static readonly IModifierQuery<recipientxdist> _updateRecipientXDistInfo = Meldanix.Data.Update<recipientxdist>.Set.Column(recipientxdist.Columns.IDKEYWORDS).Equals.Value
                                                                                                                               .Column(recipientxdist.Columns.DISTRIBUTIONFLAGS).Equals.Value
                                                                                                                               .Column(recipientxdist.Columns.NUMBERCOPIES).Equals.Value
                                                                                                                               .Column(recipientxdist.Columns.STMTDELIVINFONUM).Equals.Value
                                                                                                                               .Column(recipientxdist.Columns.SITECODE).Equals.Value
                                               .Where.Column(recipientxdist.Columns.RECIPIENTNUM).Equals.Value.And.Column(recipientxdist.Columns.DISTPROCESSNUM).Equals.Value
                                               .And.Column(recipientxdist.Columns.PROCESSCLASSNUM).Equals.Value.And.Column(recipientxdist.Columns.IDKEYWORDS).Equals.Value.EndQuery;
-        static readonly IModifierQuery<stmtrecipient> _changeRecipientName = Update<stmtrecipient>.Set.Column(stmtrecipient.Columns.RECIPIENTNAME).Equals.Value
+        static readonly IModifierQuery<stmtrecipient> _changeRecipientName = Meldanix.Data.Update<stmtrecipient>.Set.Column(stmtrecipient.Columns.RECIPIENTNAME).Equals.Value
                                                                                                                                 .Where.Column(stmtrecipient.Columns.RECIPIENTNUM).Equals.Value.And
                                                                                                                                       .Column(stmtrecipient.Columns.INSTITUTION).Equals.Value.EndQuery;
-        static readonly IModifierQuery<recipientxdist> _changeClassOfService = Update<recipientxdist>.Set.Column(recipientxdist.Columns.DISTPROCESSNUM).Equals.Value
+        static readonly IModifierQuery<recipientxdist> _changeClassOfService = Meldanix.Data.Update<recipientxdist>.Set.Column(recipientxdist.Columns.DISTPROCESSNUM).Equals.Value
                                                                                                                         .Column(recipientxdist.Columns.PROCESSCLASSNUM).Equals.Value
                                                                                                                         .Where.Column(recipientxdist.Columns.DISTPROCESSNUM).Equals.Value.And
                                                                                                                               .Column(recipientxdist.Columns.PROCESSCLASSNUM).Equals.Value.And

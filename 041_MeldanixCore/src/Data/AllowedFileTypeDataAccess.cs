@@ -3,6 +3,7 @@ using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using FenteLor;
 using Meldanix.Types;
+using OrderType = Meldanix.Data.Legacy.OrderType;
 
 namespace Meldanix.Core.Data
 {

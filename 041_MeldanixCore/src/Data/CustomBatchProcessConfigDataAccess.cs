@@ -91,7 +91,7 @@ namespace Meldanix.Core.Data
         /// Removes every configuration at the status step in one statement, whatever its process
         /// type.
         /// </summary>
-        private static IModifierQuery _deleteProcessorByStatusStepNum = Delete<sqbatchcustom>.Where
+        private static IModifierQuery _deleteProcessorByStatusStepNum = Meldanix.Data.Delete<sqbatchcustom>.Where
             .Column(sqbatchcustom.Columns.STATUSSTEPNUM)
             .Equals.Value.EndQuery;
 

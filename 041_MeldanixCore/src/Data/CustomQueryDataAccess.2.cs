@@ -67,34 +67,34 @@ namespace Meldanix.Core.Data
     /// <summary>
     /// Each delete below takes the query number and removes all of that query's rows in its table.
     /// </summary>
-    private IModifierQuery<cqquerytokens> _deleteCQQueryTokensForQuery = Delete<cqquerytokens>
+    private IModifierQuery<cqquerytokens> _deleteCQQueryTokensForQuery = Meldanix.Data.Delete<cqquerytokens>
                                                                           .Where.Column(cqquerytokens.Columns.CQNUM).Equals.Value
                                                                         .EndQuery;
 
-    private IModifierQuery<customkeytype> _deleteKeyTypesForQuery = Delete<customkeytype>
+    private IModifierQuery<customkeytype> _deleteKeyTypesForQuery = Meldanix.Data.Delete<customkeytype>
                                                                      .Where.Column(customkeytype.Columns.CQNUM).Equals.Value
                                                                    .EndQuery;
 
-    private IModifierQuery<customxkeyset> _deleteKeysetsForQuery = Delete<customxkeyset>
+    private IModifierQuery<customxkeyset> _deleteKeysetsForQuery = Meldanix.Data.Delete<customxkeyset>
                                                                     .Where.Column(customxkeyset.Columns.CQNUM).Equals.Value
                                                                   .EndQuery;
 
-    private IModifierQuery<udqkeyword> _deleteKeywordsForQuery = Delete<udqkeyword>
+    private IModifierQuery<udqkeyword> _deleteKeywordsForQuery = Meldanix.Data.Delete<udqkeyword>
                                                                   .Where.Column(udqkeyword.Columns.CQNUM).Equals.Value
                                                                 .EndQuery;
 
-    private IModifierQuery<customit> _deleteDocumentTypesForQuery = Delete<customit>
+    private IModifierQuery<customit> _deleteDocumentTypesForQuery = Meldanix.Data.Delete<customit>
                                                                      .Where.Column(customit.Columns.CQNUM).Equals.Value
                                                                    .EndQuery;
 
-    private IModifierQuery<customdtg> _deleteDocumentTypeGroupsForQuery = Delete<customdtg>
+    private IModifierQuery<customdtg> _deleteDocumentTypeGroupsForQuery = Meldanix.Data.Delete<customdtg>
                                                                            .Where.Column(customdtg.Columns.CQNUM).Equals.Value
                                                                          .EndQuery;
 
     /// <summary>
     /// Removes only the top-level row. Detail rows must be cleared first.
     /// </summary>
-    private IModifierQuery<customquery> _deleteUserDefinedCustomQuery = Delete<customquery>
+    private IModifierQuery<customquery> _deleteUserDefinedCustomQuery = Meldanix.Data.Delete<customquery>
                                                                          .Where.Column(customquery.Columns.CQNUM).Equals.Value
                                                                        .EndQuery;
     #endregion

@@ -13,6 +13,7 @@ namespace Meldanix.Core.Data
   using Meldanix.Data.Legacy;
   using FenteLor;
   using Meldanix.Common.DataCapture;
+  using Select = Meldanix.Data.DynamicQuery.Select;
 
   /// <summary>
   /// Object that contains all the DB level methods related to DataCapture

@@ -3,6 +3,7 @@ using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using FenteLor;
 using Guard = Meldanix.Common.Guard;
+using OrderType = Meldanix.Data.Legacy.OrderType;
 
 namespace Meldanix.Core.Data
 {

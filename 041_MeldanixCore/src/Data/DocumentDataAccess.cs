@@ -139,7 +139,7 @@ namespace Meldanix.Core.Data
             .Where.Column(doccheckout.Columns.ITEMNUM).NotEquals.Value
 			.EndQuery;
 
-		private static IModifierQuery<doccheckout> _removeStandardCheckoutItemQuery = Delete<doccheckout>.Where
+		private static IModifierQuery<doccheckout> _removeStandardCheckoutItemQuery = Meldanix.Data.Delete<doccheckout>.Where
 			.Column(doccheckout.Columns.ITEMNUM).Equals.Value
 			.And.Column(doccheckout.Columns.DOCREVNUM).Equals.Value
 			.EndQuery;
@@ -158,19 +158,19 @@ namespace Meldanix.Core.Data
         #region Queries used for purging
 
         // Delete from itemdatapage query
-        private static IModifierQuery<itemdatapage> _deleteAllPagesByItemNumQuery = Delete<itemdatapage>.Where
+        private static IModifierQuery<itemdatapage> _deleteAllPagesByItemNumQuery = Meldanix.Data.Delete<itemdatapage>.Where
             .Column(itemdatapage.Columns.ITEMNUM).Equals.Value
             .EndQuery;
 
         // Delete from itemdatapage query
-        private static IModifierQuery<itemdatapage> _deleteAllPagesByByItemNumRevisionNumFileTypeNumQuery = Delete<itemdatapage>.Where
+        private static IModifierQuery<itemdatapage> _deleteAllPagesByByItemNumRevisionNumFileTypeNumQuery = Meldanix.Data.Delete<itemdatapage>.Where
             .Column(itemdatapage.Columns.ITEMNUM).Equals.Value
             .And.Column(itemdatapage.Columns.DOCREVNUM).Equals.Value
             .And.Column(itemdatapage.Columns.FILETYPENUM).Equals.Value
             .EndQuery;
 
         // Delete from itemdatapage query for pages
-        private static IModifierQuery<itemdatapage> _deleteAllPagesByByPageNumItemNumRevisionNumFileTypeNumQuery = Delete<itemdatapage>.Where
+        private static IModifierQuery<itemdatapage> _deleteAllPagesByByPageNumItemNumRevisionNumFileTypeNumQuery = Meldanix.Data.Delete<itemdatapage>.Where
             .Column(itemdatapage.Columns.ITEMPAGENUM).Equals.Value
             .And.Column(itemdatapage.Columns.ITEMNUM).Equals.Value
             .And.Column(itemdatapage.Columns.DOCREVNUM).Equals.Value
@@ -178,7 +178,7 @@ namespace Meldanix.Core.Data
             .EndQuery;
 
         // Delete the document from the trashcan table
-        private static IModifierQuery<trashcan> _deleteTrashCanQuery = Delete<trashcan>.Where
+        private static IModifierQuery<trashcan> _deleteTrashCanQuery = Meldanix.Data.Delete<trashcan>.Where
             .Column(trashcan.Columns.ITEMNUM).Equals.Value
             .EndQuery;
 
@@ -188,39 +188,39 @@ namespace Meldanix.Core.Data
             .EndQuery; 
 
         // Delete from revnotetable query
-        private static IModifierQuery<revnotetable> _deleteRevnotetableEntryQuery = Delete<revnotetable>.Where
+        private static IModifierQuery<revnotetable> _deleteRevnotetableEntryQuery = Meldanix.Data.Delete<revnotetable>.Where
             .Column(revnotetable.Columns.ITEMNUM).Equals.Value
             .And.Column(revnotetable.Columns.DOCREVNUM).Equals.Value
             .And.Column(revnotetable.Columns.FILETYPENUM).Equals.Value
             .EndQuery;
 
         // Delete document Lock table entry for document
-        private static IModifierQuery<doclock> _deleteDocLockEntriesForDocumentQuery = Delete<doclock>.Where
+        private static IModifierQuery<doclock> _deleteDocLockEntriesForDocumentQuery = Meldanix.Data.Delete<doclock>.Where
             .Column(doclock.Columns.ITEMNUM).Equals.Value
             .EndQuery;
 
         // Delete from tpcfdocqueue query
-        private static IModifierQuery<tpcfdocqueue> _deleteTpcfDocQueueQuery = Delete<tpcfdocqueue>.Where
+        private static IModifierQuery<tpcfdocqueue> _deleteTpcfDocQueueQuery = Meldanix.Data.Delete<tpcfdocqueue>.Where
             .Column(tpcfdocqueue.Columns.ITEMNUM).Equals.Value
             .EndQuery;
             
         // Delete from tpcffileidentifier query
-        private static IModifierQuery<tpcffileidentifier> _deleteTpcfFileIdentifierQuery = Delete<tpcffileidentifier>.Where
+        private static IModifierQuery<tpcffileidentifier> _deleteTpcfFileIdentifierQuery = Meldanix.Data.Delete<tpcffileidentifier>.Where
             .Column( tpcffileidentifier.Columns.ITEMNUM ).Equals.Value
             .EndQuery;
 
         // Delete from tpcfdocrelation query
-        private static IModifierQuery<tpcfdocrelation> _deleteTpcfDocRelationChildQuery = Delete<tpcfdocrelation>.Where
+        private static IModifierQuery<tpcfdocrelation> _deleteTpcfDocRelationChildQuery = Meldanix.Data.Delete<tpcfdocrelation>.Where
             .Column(tpcfdocrelation.Columns.CHILDITEMNUM).Equals.Value
             .EndQuery;    
 
         // Delete from tpcffailqueue query
-        private static IModifierQuery<tpcffailqueue> _deleteTpcfFailQueueQuery = Delete<tpcffailqueue>.Where
+        private static IModifierQuery<tpcffailqueue> _deleteTpcfFailQueueQuery = Meldanix.Data.Delete<tpcffailqueue>.Where
             .Column(tpcffailqueue.Columns.ITEMNUM).Equals.Value
             .EndQuery;
 
         // Delete from tpcfdocerrors query
-        private static IModifierQuery<tpcfdocerrors> _deleteTpcfDocErrorsQuery = Delete<tpcfdocerrors>.Where
+        private static IModifierQuery<tpcfdocerrors> _deleteTpcfDocErrorsQuery = Meldanix.Data.Delete<tpcfdocerrors>.Where
             .Column(tpcfdocerrors.Columns.ITEMNUM).Equals.Value
             .EndQuery;
         // Checks to see if a document's number is in the doc retention exclusions table
@@ -229,7 +229,7 @@ namespace Meldanix.Core.Data
 			.EndQuery;
 
         // Delete from docretexclusions query
-        private static IModifierQuery<docretexclusions> _removeRetentionExclusionQuery = Delete<docretexclusions>.Where
+        private static IModifierQuery<docretexclusions> _removeRetentionExclusionQuery = Meldanix.Data.Delete<docretexclusions>.Where
             .Column( docretexclusions.Columns.ITEMNUM ).Equals.Value
             .EndQuery;
 
@@ -245,7 +245,7 @@ namespace Meldanix.Core.Data
             .EndQuery;
 
         // Delete from docretdynamic for documentnum query
-        private static IModifierQuery<docretdynamic> _removeFromDynamicRetentionQuery = Delete<docretdynamic>.Where
+        private static IModifierQuery<docretdynamic> _removeFromDynamicRetentionQuery = Meldanix.Data.Delete<docretdynamic>.Where
             .Column( docretdynamic.Columns.ITEMNUM ).Equals.Value
 			.EndQuery;
 
@@ -315,7 +315,7 @@ namespace Meldanix.Core.Data
         /// The query's two values are supplied in order: the institution first, then the document
         /// number.
         /// </summary>
-        private static IModifierQuery<doctracdocexception> _updateInstitutionForDocTracDocException = Update<doctracdocexception>.Set
+        private static IModifierQuery<doctracdocexception> _updateInstitutionForDocTracDocException = Meldanix.Data.Update<doctracdocexception>.Set
             .Column(doctracdocexception.Columns.INSTITUTION).Equals.Value
             .Where
             .Column(doctracdocexception.Columns.ITEMNUM).Equals.Value
@@ -345,7 +345,7 @@ namespace Meldanix.Core.Data
         #endregion
 
         // this query is similar to the deleteFromRevnotetable query, but we need specific entries, so the where is different
-        private static IModifierQuery<revnotetable> _deleteSpecificRevnotetableEntryQuery = Delete<revnotetable>.Where
+        private static IModifierQuery<revnotetable> _deleteSpecificRevnotetableEntryQuery = Meldanix.Data.Delete<revnotetable>.Where
             .Column( revnotetable.Columns.ITEMNUM ).Equals.Value
             .And.Column( revnotetable.Columns.DOCREVNUM ).Equals.Value
             .And.BeginScope
@@ -356,14 +356,14 @@ namespace Meldanix.Core.Data
         #region Deletion Queries
 
         // Delete from folderxitem query
-        private static IModifierQuery<folderxitem> _deleteFolderxItemQuery = Delete<folderxitem>.Where
+        private static IModifierQuery<folderxitem> _deleteFolderxItemQuery = Meldanix.Data.Delete<folderxitem>.Where
             .Column( folderxitem.Columns.ITEMNUM ).Equals.Value
             .EndQuery;
 
         // Delete from notetable query
         // Be careful using this query, you MUST make sure noteitemnum is supplyed to this query
         // This query is different, since it is making use of multiple where clause checks
-        private static IModifierQuery<notetable> _deleteNoteTableQuery = Delete<notetable>.Where
+        private static IModifierQuery<notetable> _deleteNoteTableQuery = Meldanix.Data.Delete<notetable>.Where
             .BeginScope
                 .Column( notetable.Columns.ITEMNUM ).Equals.Value
                 .And.Column( notetable.Columns.ITEMNUM ).GreaterThan.ConstantValue(0)
@@ -375,138 +375,138 @@ namespace Meldanix.Core.Data
             .EndQuery;
 
         // Delete from chartxitemdata query
-        private static IModifierQuery<chartxitemdata> _deleteChartxItemQuery = Delete<chartxitemdata>.Where
+        private static IModifierQuery<chartxitemdata> _deleteChartxItemQuery = Meldanix.Data.Delete<chartxitemdata>.Where
             .Column( chartxitemdata.Columns.ITEMNUM ).Equals.Value
             .EndQuery;
 
         // Delete from chartlessdocs query
-        private static IModifierQuery<chartlessdocs> _deleteChartlessDocsQuery = Delete<chartlessdocs>.Where
+        private static IModifierQuery<chartlessdocs> _deleteChartlessDocsQuery = Meldanix.Data.Delete<chartlessdocs>.Where
             .Column( chartlessdocs.Columns.ITEMNUM ).Equals.Value
             .EndQuery;
 
         // Delete from compounditem query
-        private static IModifierQuery<compounditem> _deleteCompoundItemsQuery = Delete<compounditem>.Where
+        private static IModifierQuery<compounditem> _deleteCompoundItemsQuery = Meldanix.Data.Delete<compounditem>.Where
             .Column( compounditem.Columns.ITEMNUM ).Equals.Value.Or.Column( compounditem.Columns.CHILDITEMNUM ).Equals.Value
             .EndQuery;
 
         // Delete from originalfilename query
-        private static IModifierQuery<originalfilename> _deleteOriginalFilenameQuery = Delete<originalfilename>.Where
+        private static IModifierQuery<originalfilename> _deleteOriginalFilenameQuery = Meldanix.Data.Delete<originalfilename>.Where
             .Column( originalfilename.Columns.ITEMNUM ).Equals.Value
             .EndQuery;
 
         // Delete from markupitem query
-		private static IModifierQuery<markupitem> _deleteMarkupItemQuery = Delete<markupitem>.Where
+		private static IModifierQuery<markupitem> _deleteMarkupItemQuery = Meldanix.Data.Delete<markupitem>.Where
 			.Column( markupitem.Columns.ITEMNUM ).Equals.Value
 			.EndQuery;
 			
         // Delete from bcfacesheetqueue query
-        private static IModifierQuery<bcfacesheetqueue> _deleteBcFaceSheetQueueQuery = Delete<bcfacesheetqueue>.Where
+        private static IModifierQuery<bcfacesheetqueue> _deleteBcFaceSheetQueueQuery = Meldanix.Data.Delete<bcfacesheetqueue>.Where
             .Column(bcfacesheetqueue.Columns.ITEMNUM).Equals.Value
             .EndQuery;
 			
         // Delete from adhococr query
-        private static IModifierQuery<adhococr> _deleteAdHocOCRQuery = Delete<adhococr>.Where
+        private static IModifierQuery<adhococr> _deleteAdHocOCRQuery = Meldanix.Data.Delete<adhococr>.Where
             .Column(adhococr.Columns.ITEMNUM).Equals.Value
             .EndQuery;
 
         // Removes a document from the zone OCR auxiliary table
-        private static IModifierQuery<zoneocrdoc> _deleteZoneOCRDocQuery = Delete<zoneocrdoc>.Where
+        private static IModifierQuery<zoneocrdoc> _deleteZoneOCRDocQuery = Meldanix.Data.Delete<zoneocrdoc>.Where
             .Column(zoneocrdoc.Columns.ITEMNUM).Equals.Value
             .EndQuery;
 
         // Removes a document's fields from the zone OCR auxiliary table
-        private static IModifierQuery<zoneocrdatafield> _deleteZoneOCRDataFieldQuery = Delete<zoneocrdatafield>.Where
+        private static IModifierQuery<zoneocrdatafield> _deleteZoneOCRDataFieldQuery = Meldanix.Data.Delete<zoneocrdatafield>.Where
             .Column(zoneocrdatafield.Columns.ITEMNUM).Equals.Value
             .EndQuery;
 
         // Delete from page reference query
-        private static IModifierQuery<pagereference> _deletePageReferenceQuery = Delete<pagereference>.Where
+        private static IModifierQuery<pagereference> _deletePageReferenceQuery = Meldanix.Data.Delete<pagereference>.Where
             .Column(pagereference.Columns.ITEMNUM).Equals.Value
             .EndQuery;
         
         // Deletes entries from the revnotetable for a given document number.
-        private static IModifierQuery<revnotetable> _deleteRevNoteEntriesForItemnumQuery = Delete<revnotetable>.Where
+        private static IModifierQuery<revnotetable> _deleteRevNoteEntriesForItemnumQuery = Meldanix.Data.Delete<revnotetable>.Where
             .Column(revnotetable.Columns.ITEMNUM).Equals.Value
             .EndQuery;
         
         // Delete from dochash query
-        private static IModifierQuery<dochash> _deleteDocHashEntriesForItemnumQuery = Delete<dochash>.Where
+        private static IModifierQuery<dochash> _deleteDocHashEntriesForItemnumQuery = Meldanix.Data.Delete<dochash>.Where
             .Column(dochash.Columns.ITEMNUM).Equals.Value
             .EndQuery;
 
         // Delete from sequencexitem query
-        private static IModifierQuery<sequencexitem> _deleteSequencexItemQuery = Delete<sequencexitem>.Where
+        private static IModifierQuery<sequencexitem> _deleteSequencexItemQuery = Meldanix.Data.Delete<sequencexitem>.Where
             .Column( sequencexitem.Columns.ITEMNUM ).Equals.Value
             .EndQuery;
 
         // Delete from stmtaddsbyinst query
-        private static IModifierQuery<stmtaddsbyinst> _deleteStmtAddByInstQuery = Delete<stmtaddsbyinst>.Where
+        private static IModifierQuery<stmtaddsbyinst> _deleteStmtAddByInstQuery = Meldanix.Data.Delete<stmtaddsbyinst>.Where
             .Column( stmtaddsbyinst.Columns.ITEMNUM ).Equals.Value
             .EndQuery;
 
         // Delete from itemdata query
-        private static IModifierQuery<itemdata> _deleteItemDataQuery = Delete<itemdata>.Where
+        private static IModifierQuery<itemdata> _deleteItemDataQuery = Meldanix.Data.Delete<itemdata>.Where
 			.Column( itemdata.Columns.ITEMNUM ).Equals.Value
 			.EndQuery;
 
 		// Delete from doctracdocexception query
-        private static IModifierQuery<doctracdocexception> _deleteDocTracDocExceptionQuery = Delete<doctracdocexception>.Where
+        private static IModifierQuery<doctracdocexception> _deleteDocTracDocExceptionQuery = Meldanix.Data.Delete<doctracdocexception>.Where
 			.Column( doctracdocexception.Columns.ITEMNUM ).Equals.Value
 			.EndQuery;
 
         // Delete from ufforminstance query
-		private static IModifierQuery<ufforminstance> _deleteUnityFormInstanceQuery = Delete<ufforminstance>.Where
+		private static IModifierQuery<ufforminstance> _deleteUnityFormInstanceQuery = Meldanix.Data.Delete<ufforminstance>.Where
 			.Column( ufforminstance.Columns.ITEMNUM ).Equals.Value
 			.EndQuery;
 
         // Delete from uflog query
-        private static IModifierQuery<uflog> _deleteUnityFormLogQuery = Delete<uflog>.Where
+        private static IModifierQuery<uflog> _deleteUnityFormLogQuery = Meldanix.Data.Delete<uflog>.Where
 			.Column( uflog.Columns.ITEMNUM ).Equals.Value
 			.EndQuery;
 
         // Delete from transactionxlog query
-        private static IModifierQuery<transactionxlog> _deleteItemTransactionLogQuery = Delete<transactionxlog>.Where
+        private static IModifierQuery<transactionxlog> _deleteItemTransactionLogQuery = Meldanix.Data.Delete<transactionxlog>.Where
             .Column( transactionxlog.Columns.ITEMNUM ).Equals.Value
             .And.Column( transactionxlog.Columns.ACTION ).NotEquals.ConstantValue(2L)
             .EndQuery;
 
         // Delete document entries from checkout table query
-        private static IModifierQuery<checkouttable> _deleteItemFromCheckOutTable = Delete<checkouttable>.Where
+        private static IModifierQuery<checkouttable> _deleteItemFromCheckOutTable = Meldanix.Data.Delete<checkouttable>.Where
             .Column( checkouttable.Columns.ITEMNUM ).Equals.Value
             .EndQuery;
 
         // Delete document entries from batchdocsseq table query
-        private static IModifierQuery<batchdocsseq> _deleteItemFromBatchDocsSequenceTable = Delete<batchdocsseq>.Where
+        private static IModifierQuery<batchdocsseq> _deleteItemFromBatchDocsSequenceTable = Meldanix.Data.Delete<batchdocsseq>.Where
             .Column( batchdocsseq.Columns.ITEMNUM ).Equals.Value
             .EndQuery;
 
         // Delete from geolocitemdata query
-        private static IModifierQuery<geolocitemdata> _deleteGeoLocationEntriesQuery = Delete<geolocitemdata>.Where
+        private static IModifierQuery<geolocitemdata> _deleteGeoLocationEntriesQuery = Meldanix.Data.Delete<geolocitemdata>.Where
              .Column( geolocitemdata.Columns.ITEMNUM ).Equals.Value
             .EndQuery;
 
 		// Delete from mpmediafile query
-		private static IModifierQuery<mpmediafile> _deleteMediaFileEntriesQuery = Delete<mpmediafile>.Where
+		private static IModifierQuery<mpmediafile> _deleteMediaFileEntriesQuery = Meldanix.Data.Delete<mpmediafile>.Where
 			.Column( mpmediafile.Columns.ITEMNUM ).Equals.Value
 			.EndQuery;
 			
 		// Delete rmobjectdocuments mp query
-		private static IModifierQuery<rmobjectdocuments> _deleteRMObjectDocumentsQuery = Delete<rmobjectdocuments>.Where
+		private static IModifierQuery<rmobjectdocuments> _deleteRMObjectDocumentsQuery = Meldanix.Data.Delete<rmobjectdocuments>.Where
 			.Column( rmobjectdocuments.Columns.ITEMNUM ).Equals.Value
 			.EndQuery;
 
 		// Delete from docretdynamic query
-		private static IModifierQuery<docretdynamic> _deleteDocRetDynamicQuery = Delete<docretdynamic>.Where
+		private static IModifierQuery<docretdynamic> _deleteDocRetDynamicQuery = Meldanix.Data.Delete<docretdynamic>.Where
 			.Column( docretdynamic.Columns.ITEMNUM ).Equals.Value
 			.EndQuery;
 
 		// Delete from docretexclusions query
-		private static IModifierQuery<docretexclusions> _deleteDocRetExclusionsQuery = Delete<docretexclusions>.Where
+		private static IModifierQuery<docretexclusions> _deleteDocRetExclusionsQuery = Meldanix.Data.Delete<docretexclusions>.Where
 			.Column( docretexclusions.Columns.ITEMNUM ).Equals.Value
 			.EndQuery;
 
 		// Delete from docrethistory query
-		private static IModifierQuery<docrethistory> _deleteDocRetHistoryQuery = Delete<docrethistory>.Where
+		private static IModifierQuery<docrethistory> _deleteDocRetHistoryQuery = Meldanix.Data.Delete<docrethistory>.Where
 			.Column( docrethistory.Columns.ITEMNUM ).Equals.Value
 			.EndQuery;
         #endregion
@@ -527,7 +527,7 @@ namespace Meldanix.Core.Data
 			.EndQuery;
 			
 		// Delete mpmedia entries query
-		private static IModifierQuery<mpmedia> _deleteMediaItemQuery = Delete<mpmedia>.Where
+		private static IModifierQuery<mpmedia> _deleteMediaItemQuery = Meldanix.Data.Delete<mpmedia>.Where
 			.Column( mpmedia.Columns.MPMEDIANUM ).Equals.Value
 			.EndQuery;
 

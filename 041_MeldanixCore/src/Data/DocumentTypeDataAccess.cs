@@ -8,6 +8,7 @@ using Meldanix.Data.Legacy;
 using Meldanix.Data.StaticQuery;
 using Meldanix.Logging;
 using FenteLor;
+using OrderType = Meldanix.Data.Legacy.OrderType;
 
 namespace Meldanix.Core.Data
 {

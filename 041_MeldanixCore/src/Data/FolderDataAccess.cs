@@ -10,6 +10,7 @@ using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Data.StaticQuery;
 using FenteLor;
+using OrderType = Meldanix.Data.Legacy.OrderType;
 
 namespace Meldanix.Core.Data
 {
@@ -241,7 +242,7 @@ namespace Meldanix.Core.Data
 			return ( result.GetSqlCount( folderxitem.Columns.ITEMNUM ).Value > 0L );
 		}
 
-        private static IModifierQuery< doctrackdetails > _updateInstitutionForDocTrackDetails = Update< doctrackdetails >.Set.Column( doctrackdetails.Columns.INSTITUTION ).Equals.Value.Where.Column( doctrackdetails.Columns.FOLDERNUM ).Equals.Value.EndQuery;
+        private static IModifierQuery< doctrackdetails > _updateInstitutionForDocTrackDetails = Meldanix.Data.Update< doctrackdetails >.Set.Column( doctrackdetails.Columns.INSTITUTION ).Equals.Value.Where.Column( doctrackdetails.Columns.FOLDERNUM ).Equals.Value.EndQuery;
 
 		internal void UpdateInstitutionForDocTrackDetails( long institutionID, long folderID )
 		{
@@ -249,7 +250,7 @@ namespace Meldanix.Core.Data
 			StaticQueryExt.Execute( _updateInstitutionForDocTrackDetails, this.NewDataOperation(), parameters );
 		}
 
-        private static IModifierQuery< doctrackstatus > _updateInstitutionForDocTrackStatus = Update< doctrackstatus >.Set.Column( doctrackstatus.Columns.INSTITUTION ).Equals.Value.Where.Column( doctrackstatus.Columns.FOLDERNUM ).Equals.Value.EndQuery;
+        private static IModifierQuery< doctrackstatus > _updateInstitutionForDocTrackStatus = Meldanix.Data.Update< doctrackstatus >.Set.Column( doctrackstatus.Columns.INSTITUTION ).Equals.Value.Where.Column( doctrackstatus.Columns.FOLDERNUM ).Equals.Value.EndQuery;
 
 		internal void UpdateInstitutionForDocTrackStatus( long institutionID, long folderID )
 		{
@@ -456,7 +457,7 @@ namespace Meldanix.Core.Data
             return this.NewDataOperation().SelectCount<Hold>( where );
         }
 
-        private static IModifierQuery< folderhold > _deleteFolderHoldQuery = Delete< folderhold >.Where.Column( folderhold.Columns.FOLDERNUM ).Equals.Value.And.Column( folderhold.Columns.HOLDREASONNUM ).Equals.Value.And.Column( folderhold.Columns.USERNUM ).Equals.Value.EndQuery;
+        private static IModifierQuery< folderhold > _deleteFolderHoldQuery = Meldanix.Data.Delete< folderhold >.Where.Column( folderhold.Columns.FOLDERNUM ).Equals.Value.And.Column( folderhold.Columns.HOLDREASONNUM ).Equals.Value.And.Column( folderhold.Columns.USERNUM ).Equals.Value.EndQuery;
 
         internal void DeleteHold( Hold hold )
 		{
@@ -587,7 +588,7 @@ namespace Meldanix.Core.Data
 
 		#endregion Query Methods
         
-        private static IModifierQuery< folderxitem > _removeDocumentFromFolderQuery = Delete< folderxitem >.Where.Column( folderxitem.Columns.FOLDERNUM ).Equals.Value.And.Column( folderxitem.Columns.ITEMNUM ).Equals.Value.EndQuery;
+        private static IModifierQuery< folderxitem > _removeDocumentFromFolderQuery = Meldanix.Data.Delete< folderxitem >.Where.Column( folderxitem.Columns.FOLDERNUM ).Equals.Value.And.Column( folderxitem.Columns.ITEMNUM ).Equals.Value.EndQuery;
 
 		internal bool RemoveDocument( long docID, long folderID )
 		{
@@ -677,18 +678,18 @@ namespace Meldanix.Core.Data
 					.And.Column( dynfoldtmplxkey.Columns.ITEMTYPENUM ).Equals.Value
 					.And.Column( dynfoldtmplxkey.Columns.SEQNUM ).Equals.Value.EndQuery;
         
-        private static IModifierQuery< folderxitem > _deleteStaticContentsForFolder = Delete<folderxitem>.Where.Column( folderxitem.Columns.FOLDERNUM ).Equals.Value.EndQuery;
-        private static IModifierQuery< foldernote > _deleteNotesForFolder = Delete<foldernote>.Where.Column( foldernote.Columns.FOLDERNUM ).Equals.Value.EndQuery;
-        private static IModifierQuery< foldernotehist > _deleteNoteHistoryForFolder = Delete< foldernotehist >.Where.Column( foldernotehist.Columns.FOLDERNUM ).Equals.Value.EndQuery;
-        private static IModifierQuery< folder > _deleteFolder = Delete< folder >.Where.Column( folder.Columns.FOLDERNUM ).Equals.Value.EndQuery;
-        private static IModifierQuery< foldertrashcan > _deleteFolderFromTrashCan = Delete< foldertrashcan >.Where.Column( foldertrashcan.Columns.FOLDERNUM ).Equals.Value.EndQuery;
-        private static IModifierQuery< rimretstatus > _deleteFolderRetentionStatus = Delete< rimretstatus >.Where.Column( folderxitem.Columns.FOLDERNUM ).Equals.Value.EndQuery;
-        private static IModifierQuery< folderevent > _deleteFolderEvents = Delete< folderevent >.Where.Column( folderevent.Columns.FOLDERNUM ).Equals.Value.EndQuery;
-        private static IModifierQuery< doclock > _deleteDocLockEntries = Delete< doclock >.Where.Column( doclock.Columns.FOLDERNUM ).Equals.Value.EndQuery;
-        private static IModifierQuery< doctrackdetails > _deleteFolderDocTracking = Delete< doctrackdetails >.Where.Column( doctrackdetails.Columns.FOLDERNUM ).Equals.Value.EndQuery;
-        private static IModifierQuery< doctrackstatus > _deleteFolderDocTrackStatus = Delete< doctrackstatus >.Where.Column( doctrackstatus.Columns.FOLDERNUM ).Equals.Value.EndQuery;
-        private static IModifierQuery< doctrackoverride > _deleteFolderDocTrackOverride = Delete< doctrackoverride >.Where.Column( doctrackoverride.Columns.FOLDERNUM ).Equals.Value.EndQuery;
-        private static IModifierQuery< doctracdocexception > _deleteFolderDocTracDocException = Delete< doctracdocexception >.Where.Column( doctracdocexception.Columns.FOLDERNUM ).Equals.Value.EndQuery;
+        private static IModifierQuery< folderxitem > _deleteStaticContentsForFolder = Meldanix.Data.Delete<folderxitem>.Where.Column( folderxitem.Columns.FOLDERNUM ).Equals.Value.EndQuery;
+        private static IModifierQuery< foldernote > _deleteNotesForFolder = Meldanix.Data.Delete<foldernote>.Where.Column( foldernote.Columns.FOLDERNUM ).Equals.Value.EndQuery;
+        private static IModifierQuery< foldernotehist > _deleteNoteHistoryForFolder = Meldanix.Data.Delete< foldernotehist >.Where.Column( foldernotehist.Columns.FOLDERNUM ).Equals.Value.EndQuery;
+        private static IModifierQuery< folder > _deleteFolder = Meldanix.Data.Delete< folder >.Where.Column( folder.Columns.FOLDERNUM ).Equals.Value.EndQuery;
+        private static IModifierQuery< foldertrashcan > _deleteFolderFromTrashCan = Meldanix.Data.Delete< foldertrashcan >.Where.Column( foldertrashcan.Columns.FOLDERNUM ).Equals.Value.EndQuery;
+        private static IModifierQuery< rimretstatus > _deleteFolderRetentionStatus = Meldanix.Data.Delete< rimretstatus >.Where.Column( folderxitem.Columns.FOLDERNUM ).Equals.Value.EndQuery;
+        private static IModifierQuery< folderevent > _deleteFolderEvents = Meldanix.Data.Delete< folderevent >.Where.Column( folderevent.Columns.FOLDERNUM ).Equals.Value.EndQuery;
+        private static IModifierQuery< doclock > _deleteDocLockEntries = Meldanix.Data.Delete< doclock >.Where.Column( doclock.Columns.FOLDERNUM ).Equals.Value.EndQuery;
+        private static IModifierQuery< doctrackdetails > _deleteFolderDocTracking = Meldanix.Data.Delete< doctrackdetails >.Where.Column( doctrackdetails.Columns.FOLDERNUM ).Equals.Value.EndQuery;
+        private static IModifierQuery< doctrackstatus > _deleteFolderDocTrackStatus = Meldanix.Data.Delete< doctrackstatus >.Where.Column( doctrackstatus.Columns.FOLDERNUM ).Equals.Value.EndQuery;
+        private static IModifierQuery< doctrackoverride > _deleteFolderDocTrackOverride = Meldanix.Data.Delete< doctrackoverride >.Where.Column( doctrackoverride.Columns.FOLDERNUM ).Equals.Value.EndQuery;
+        private static IModifierQuery< doctracdocexception > _deleteFolderDocTracDocException = Meldanix.Data.Delete< doctracdocexception >.Where.Column( doctracdocexception.Columns.FOLDERNUM ).Equals.Value.EndQuery;
 
         private static IQuery _getStaticDocumentsForFolderQuery = Select.Columns( FunctionExtensions.SQLCountOf( folderxitem.Columns.ITEMNUM ) ).From< folderxitem >().Where.Column( folderxitem.Columns.FOLDERNUM ).Equals.Value.EndQuery;
 

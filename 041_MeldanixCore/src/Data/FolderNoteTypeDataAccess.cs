@@ -1,6 +1,7 @@
 using Meldanix.Data.Legacy;
 using Meldanix.Data;
 using FenteLor;
+using OrderType = Meldanix.Data.Legacy.OrderType;
 
 namespace Meldanix.Core.Data
 {

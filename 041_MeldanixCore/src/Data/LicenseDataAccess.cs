@@ -747,7 +747,7 @@ namespace Meldanix.Core.Data
             EndQuery;
 
         private static IModifierQuery<loggeduser> _deleteLoggedUserQuery =
-            Delete<loggeduser>.
+            Meldanix.Data.Delete<loggeduser>.
             Where.
                 Column(loggeduser.Columns.SESSIONID).Equals.Value.
                 And.
@@ -758,7 +758,7 @@ namespace Meldanix.Core.Data
         /// Both comparisons take the same cutoff value from CleanOutZombies.
         /// </summary>
         private static IModifierQuery<loggeduser> _cleanOutZombiesQuery =
-            Delete<loggeduser>.
+            Meldanix.Data.Delete<loggeduser>.
                 Where.
                 Column(loggeduser.Columns.PRODUCTTYPE).Equals.Value.
                 And.
@@ -772,7 +772,7 @@ namespace Meldanix.Core.Data
         /// heartbeat is stale.
         /// </summary>
         private static IModifierQuery<loggeduser> _cleanOutZombiesAndTombstonesQuery =
-            Delete<loggeduser>.
+            Meldanix.Data.Delete<loggeduser>.
                 Where.
                     BeginScope.
                     Column(loggeduser.Columns.PRODUCTTYPE).Equals.Value.
@@ -793,7 +793,7 @@ namespace Meldanix.Core.Data
 
 
         private static IModifierQuery<loggeduser> _cleanOutAllNonHeartbeatingZombiesQuery =
-             Delete<loggeduser>.
+             Meldanix.Data.Delete<loggeduser>.
                 Where.
                 Column(loggeduser.Columns.HEARTBEAT).LessThanEquals.Value.
             EndQuery;
@@ -915,7 +915,7 @@ namespace Meldanix.Core.Data
             EndQuery;
 
         private static IModifierQuery<regusersproducts> _deleteProductForWorkstationQuery =
-            Delete<regusersproducts>.
+            Meldanix.Data.Delete<regusersproducts>.
             Where.
                 Column(regusersproducts.Columns.REGISTERNUM).Equals.Value.
                 And.
@@ -1029,7 +1029,7 @@ namespace Meldanix.Core.Data
                 EndQuery;
 
         private static IModifierQuery<userxlicense> _deleteNamedLicenseAssignment =
-            Delete<userxlicense>.
+            Meldanix.Data.Delete<userxlicense>.
             Where.
                 Column(userxlicense.Columns.USERNUM).Equals.Value.
                 And.
@@ -1037,7 +1037,7 @@ namespace Meldanix.Core.Data
             EndQuery;
 
         private static IModifierQuery<userxlicense> _deleteAllNamedLicenseAssignmentsFromUser =
-            Delete<userxlicense>.
+            Meldanix.Data.Delete<userxlicense>.
             Where.
                 Column(userxlicense.Columns.USERNUM).Equals.Value.
             EndQuery;

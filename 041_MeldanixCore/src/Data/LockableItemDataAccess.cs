@@ -671,7 +671,7 @@ namespace Meldanix.Core.Data
             EndQuery;
 
 		private static IModifierQuery<doccheckout> _deleteDocCheckoutForItemQuery =
-			Delete<doccheckout>.Where
+			Meldanix.Data.Delete<doccheckout>.Where
 				.Column(doccheckout.Columns.DOCREVNUM).Equals.Value
 				.And.Column(doccheckout.Columns.ITEMNUM).Equals.Value
 				.And.Column(doccheckout.Columns.SESSIONID).Equals.Value
@@ -679,7 +679,7 @@ namespace Meldanix.Core.Data
 				.EndQuery;
 
 		private static IModifierQuery<lockkeys> _deleteLockKeyForItemQuery =
-			Delete<lockkeys>.Where
+			Meldanix.Data.Delete<lockkeys>.Where
 				.Column(lockkeys.Columns.PRODUCTTYPE).Equals.Value
 				.And.Column(lockkeys.Columns.SESSIONID).Equals.Value
 				.And.Column(lockkeys.Columns.KEYNUM).Equals.Value
@@ -688,7 +688,7 @@ namespace Meldanix.Core.Data
 				.EndQuery;
 
 		private static IModifierQuery<workitemlock> _deleteWorkItemLockKeyForItemQuery =
-			Delete<workitemlock>.Where
+			Meldanix.Data.Delete<workitemlock>.Where
 				.Column(workitemlock.Columns.CONTENTNUM).Equals.Value
 				.And.Column(workitemlock.Columns.CONTENTCLASSNUM).Equals.Value
 				.And.Column(workitemlock.Columns.WFCONTENTTYPE).Equals.Value
@@ -698,7 +698,7 @@ namespace Meldanix.Core.Data
 				.EndQuery;
 
 		private static IModifierQuery<lockkeys> _forceDeleteLockKeyForItemQuery =
-			Delete<lockkeys>.Where
+			Meldanix.Data.Delete<lockkeys>.Where
 				.Column(lockkeys.Columns.PRODUCTTYPE).Equals.Value
 				.And.Column(lockkeys.Columns.KEYNUM).Equals.Value
 				.And.Column(lockkeys.Columns.KEYKEYTYPE).Equals.Value
@@ -1142,7 +1142,7 @@ namespace Meldanix.Core.Data
 			Select.From<workitemlock>().Where.Column(workitemlock.Columns.USERNUM).Equals.Value.EndQuery;
 
 		private static IModifierQuery<doccheckout> _forceDeleteDocCheckoutForID =
-			Delete<doccheckout>.Where
+			Meldanix.Data.Delete<doccheckout>.Where
 			.Column(doccheckout.Columns.ITEMNUM).Equals.Value
 			.And.Column(doccheckout.Columns.SESSIONID).Equals.Value
 			.And.Column(doccheckout.Columns.USERNUM).Equals.Value
@@ -1162,7 +1162,7 @@ namespace Meldanix.Core.Data
 			.EndQuery;
 
 		private static IModifierQuery<lockkeys> _forceDeleteLockKeyForID =
-			Delete<lockkeys>.Where
+			Meldanix.Data.Delete<lockkeys>.Where
 			.Column(lockkeys.Columns.SESSIONID).Equals.Value
 			.And.Column(lockkeys.Columns.KEYNUM).Equals.Value
 			.And.Column(lockkeys.Columns.USERNUM).Equals.Value
@@ -1197,7 +1197,7 @@ namespace Meldanix.Core.Data
         /// or another workstation matches nothing and the update count is 0.
         /// </summary>
         private static IModifierQuery<lockkeys> _updateLockKeyAgg =
-			Update<lockkeys>.Set
+			Meldanix.Data.Update<lockkeys>.Set
 				.Column(lockkeys.Columns.SESSIONID).Equals.Value
 				.Column(lockkeys.Columns.LOCKTIME).Equals.Value
 			.Where
@@ -1209,7 +1209,7 @@ namespace Meldanix.Core.Data
 			.EndQuery;
 
 		private static IModifierQuery<lockkeys> _deleteLockKeyAgg =
-			Delete<lockkeys>.Where
+			Meldanix.Data.Delete<lockkeys>.Where
 			.Column(lockkeys.Columns.PRODUCTTYPE).Equals.Value
 			.And.Column(lockkeys.Columns.SESSIONID).Equals.Value
 			.And.Column(lockkeys.Columns.REGISTERNUM).Equals.Value
@@ -1219,7 +1219,7 @@ namespace Meldanix.Core.Data
 			.EndQuery;
 
 		private static IModifierQuery<doccheckout> _deleteDocCheckoutAgg =
-			Delete<doccheckout>.Where
+			Meldanix.Data.Delete<doccheckout>.Where
 			.Column(doccheckout.Columns.ITEMNUM).Equals.Value
 			.And.Column(doccheckout.Columns.USERNUM).Equals.Value
 			.And.Column(doccheckout.Columns.SESSIONID).Equals.Value
@@ -1230,7 +1230,7 @@ namespace Meldanix.Core.Data
 		/// inserted is deleted.
 		/// </summary>
 		private static IModifierQuery<workitemlock> _deleteWorkItemLockKeyAgg =
-			Delete<workitemlock>.Where
+			Meldanix.Data.Delete<workitemlock>.Where
 			.Column(workitemlock.Columns.CONTENTNUM).Equals.Value
 			.And.Column(workitemlock.Columns.CONTENTCLASSNUM).Equals.Value
 			.And.Column(workitemlock.Columns.WFCONTENTTYPE).Equals.Value

@@ -9,6 +9,7 @@ using Meldanix.Data.Legacy;
 using Meldanix.Data.Legacy.Extensions;
 using FenteLor;
 using System.Data;
+using OrderType = Meldanix.Data.Legacy.OrderType;
 
 namespace Meldanix.Core.Data
 {
@@ -54,7 +55,7 @@ namespace Meldanix.Core.Data
             .EndQuery;
 
         private static IModifierQuery<notetable> _deleteNoteByIDQuery =
-            Delete<notetable>.Where.Column(notetable.Columns.NOTENUM).Equals.Value.
+            Meldanix.Data.Delete<notetable>.Where.Column(notetable.Columns.NOTENUM).Equals.Value.
             EndQuery;
 
         internal docdeficiency getDocDeficiencyForNote(Note note)

@@ -4,6 +4,7 @@ using Meldanix.Data.StaticQuery;
 using Meldanix.Data.Legacy.Extensions;
 using FenteLor;
 using Meldanix.Data.Legacy;
+using OrderType = Meldanix.Data.Legacy.OrderType;
 
 namespace Meldanix.Core.Data
 {

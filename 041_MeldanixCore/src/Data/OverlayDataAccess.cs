@@ -1,6 +1,7 @@
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using FenteLor;
+using OrderType = Meldanix.Data.Legacy.OrderType;
 
 namespace Meldanix.Core.Data
 {

@@ -2,6 +2,7 @@ using Meldanix.Core.Statement;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using FenteLor;
+using OrderType = Meldanix.Data.Legacy.OrderType;
 
 namespace Meldanix.Core.Data
 {

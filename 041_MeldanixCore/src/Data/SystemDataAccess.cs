@@ -7,6 +7,7 @@ using Meldanix.Logging;
 using FenteLor;
 using System;
 using System.Globalization;
+using OrderType = Meldanix.Data.Legacy.OrderType;
 
 namespace Meldanix.Core.Data
 {
@@ -39,7 +40,7 @@ namespace Meldanix.Core.Data
 		private static IQuery _getSystemLockoutStatusQuery = Select.From<systemlockout>().Where.Column((DatabaseColumn)systemlockout.Columns.FLAGS)
 			.GreaterThan.Value.EndQuery;
 
-		private static IModifierQuery<productusagecount> _productUsageUpdateQuery = Update<productusagecount>.Set.Column((DatabaseColumn)productusagecount.Columns.USAGECOUNT).Equals.ThisColumn.Plus.ConstantValue(1)
+		private static IModifierQuery<productusagecount> _productUsageUpdateQuery = Meldanix.Data.Update<productusagecount>.Set.Column((DatabaseColumn)productusagecount.Columns.USAGECOUNT).Equals.ThisColumn.Plus.ConstantValue(1)
 			.Column((DatabaseColumn)productusagecount.Columns.LASTLOGON)
 			.Equals.Value.Where.Column((DatabaseColumn)productusagecount.Columns.OBPRODUCTID)
 			.Equals.Value.EndQuery;

@@ -13,6 +13,7 @@ using Meldanix.Data.StaticQuery;
 using Meldanix.Keywords;
 using FenteLor;
 using SystemDataIDataReader = System.Data.IDataReader;
+using OrderType = Meldanix.Data.Legacy.OrderType;
 
 namespace Meldanix.Core.Data
 {

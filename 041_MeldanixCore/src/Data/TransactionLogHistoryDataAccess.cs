@@ -5,6 +5,7 @@ using Meldanix.Data.Legacy;
 using Meldanix.Data.StaticQuery;
 using Meldanix.Types;
 using Select = Meldanix.Data.StaticQuery.Select;
+using OrderType = Meldanix.Data.Legacy.OrderType;
 
 namespace Meldanix.Core.Data
 {

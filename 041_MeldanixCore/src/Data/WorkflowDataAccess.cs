@@ -2112,7 +2112,7 @@ namespace Meldanix.Core.Data
             .EndQuery;
 
         static IModifierQuery<FenteLor.actionprops> _deleteActionPropertyQuery =
-            Delete<FenteLor.actionprops>
+            Meldanix.Data.Delete<FenteLor.actionprops>
             .Where
             .Column(FenteLor.actionprops.Columns.ACTIONNUM)
             .Equals
@@ -2124,7 +2124,7 @@ namespace Meldanix.Core.Data
             .EndQuery;
 
         static IModifierQuery<FenteLor.ruleprops> _deleteRulePropertyQuery =
-            Delete<FenteLor.ruleprops>
+            Meldanix.Data.Delete<FenteLor.ruleprops>
             .Where
             .Column(FenteLor.ruleprops.Columns.RULENUM)
             .Equals
@@ -2170,7 +2170,7 @@ namespace Meldanix.Core.Data
             .EndQuery;
 
         static IModifierQuery<FenteLor.userxrole> _deleteUserFRomRoleQuery =
-            Delete<FenteLor.userxrole>
+            Meldanix.Data.Delete<FenteLor.userxrole>
             .Where
             .Column(FenteLor.userxrole.Columns.USERNUM)
             .Equals
@@ -2413,7 +2413,7 @@ namespace Meldanix.Core.Data
         #endregion
 
         static IModifierQuery<FenteLor.advancedstate> _updateDefaultLBUserInstQuery =
-            Update<FenteLor.advancedstate>
+            Meldanix.Data.Update<FenteLor.advancedstate>
             .Set
             .Column(FenteLor.advancedstate.Columns.USERNUM)
             .Equals
@@ -2437,7 +2437,7 @@ namespace Meldanix.Core.Data
             .EndQuery;
 
         static IModifierQuery<FenteLor.advancedstate> _updateDefaultLBUserQuery =
-            Update<FenteLor.advancedstate>
+            Meldanix.Data.Update<FenteLor.advancedstate>
             .Set
             .Column(FenteLor.advancedstate.Columns.USERNUM)
             .Equals
@@ -2457,7 +2457,7 @@ namespace Meldanix.Core.Data
             .EndQuery;
 
         static IModifierQuery<FenteLor.itemlc> _updateLBUserAssignmentLegacyQuery =
-            Update<FenteLor.itemlc>
+            Meldanix.Data.Update<FenteLor.itemlc>
             .Set
             .Column(FenteLor.itemlc.Columns.ASSIGNEDTOUSER)
             .Equals
@@ -2473,7 +2473,7 @@ namespace Meldanix.Core.Data
             .EndQuery;
 
         static IModifierQuery<FenteLor.itemlcxuser> _updateLBUserAssignmentRBQuery =
-            Update<FenteLor.itemlcxuser>
+            Meldanix.Data.Update<FenteLor.itemlcxuser>
             .Set
             .Column(FenteLor.itemlcxuser.Columns.USERNUM)
             .Equals
@@ -2489,7 +2489,7 @@ namespace Meldanix.Core.Data
             .EndQuery;
 
         static IModifierQuery<FenteLor.workitemlcxassignment> _updateLBAssignmentUnityQuery =
-            Update<FenteLor.workitemlcxassignment>
+            Meldanix.Data.Update<FenteLor.workitemlcxassignment>
             .Set
             .Column(FenteLor.workitemlcxassignment.Columns.ASSIGNMENTNUM)
             .Equals
@@ -2509,7 +2509,7 @@ namespace Meldanix.Core.Data
         /// RemoveOwnership.
         /// </summary>
         static IModifierQuery<FenteLor.workitemlc> _updateOwnershipQuery =
-            Update<FenteLor.workitemlc>
+            Meldanix.Data.Update<FenteLor.workitemlc>
             .Set
             .Column(FenteLor.workitemlc.Columns.OWNERNUM)
             .Equals
@@ -2531,7 +2531,7 @@ namespace Meldanix.Core.Data
             .EndQuery;
 
         static IModifierQuery<FenteLor.itemlcxuser> _deleteLBUserAssignmentLegacyQuery =
-            Delete<FenteLor.itemlcxuser>
+            Meldanix.Data.Delete<FenteLor.itemlcxuser>
             .Where
             .Column(FenteLor.itemlcxuser.Columns.STATENUM)
             .Equals
@@ -2543,7 +2543,7 @@ namespace Meldanix.Core.Data
             .EndQuery;
 
         static IModifierQuery<FenteLor.workitemlcxassignment> _deleteLBAssignmentUnityQuery =
-            Delete<FenteLor.workitemlcxassignment>
+            Meldanix.Data.Delete<FenteLor.workitemlcxassignment>
             .Where
             .Column(FenteLor.workitemlcxassignment.Columns.STATENUM)
             .Equals
@@ -2555,7 +2555,7 @@ namespace Meldanix.Core.Data
             .EndQuery;
 
         static IModifierQuery<FenteLor.advancedstate> _deleteAdvancedStateForUserQuery =
-            Delete<FenteLor.advancedstate>
+            Meldanix.Data.Delete<FenteLor.advancedstate>
             .Where
             .Column(FenteLor.advancedstate.Columns.STATENUM)
             .Equals
@@ -2567,7 +2567,7 @@ namespace Meldanix.Core.Data
             .EndQuery;
 
         static IModifierQuery<FenteLor.lcstatexuser> _deleteLCSTatexUserQuery =
-            Delete<FenteLor.lcstatexuser>
+            Meldanix.Data.Delete<FenteLor.lcstatexuser>
             .Where
             .Column(FenteLor.lcstatexuser.Columns.STATENUM)
             .Equals
@@ -2579,7 +2579,7 @@ namespace Meldanix.Core.Data
             .EndQuery;
 
         static IModifierQuery<FenteLor.lcstatexassignment> _deleteLCSTatexAssgnQuery =
-            Delete<FenteLor.lcstatexassignment>
+            Meldanix.Data.Delete<FenteLor.lcstatexassignment>
             .Where
             .Column(FenteLor.lcstatexassignment.Columns.STATENUM)
             .Equals
@@ -2591,7 +2591,7 @@ namespace Meldanix.Core.Data
             .EndQuery;
 
         static IModifierQuery<FenteLor.lcstateuserprivs> _deleteLCSTateUserPrivQuery =
-            Delete<FenteLor.lcstateuserprivs>
+            Meldanix.Data.Delete<FenteLor.lcstateuserprivs>
             .Where
             .Column(FenteLor.lcstateuserprivs.Columns.STATENUM)
             .Equals

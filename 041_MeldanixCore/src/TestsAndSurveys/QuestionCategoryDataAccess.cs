@@ -61,7 +61,7 @@ namespace Meldanix.Core.TestsAndSurveys
         /// Parameters are the new author number and then the category number, in the order the
         /// values appear in the query.
         /// </summary>
-        private static IModifierQuery<Schema.tsqcategory> _setNewSuperUser = Update<Schema.tsqcategory>.Set
+        private static IModifierQuery<Schema.tsqcategory> _setNewSuperUser = Meldanix.Data.Update<Schema.tsqcategory>.Set
             .Column(Schema.tsqcategory.Columns.AUTHORNUM).Equals.Value
             .Where.Column(Schema.tsqcategory.Columns.TSQCATEGORYNUM).Equals.Value.EndQuery;
         public void SetNewSuperUserAsOwner(long catID, long userID)

@@ -1,4 +1,5 @@
 using Meldanix.Common;
+using Schema = FenteLor;
 
 namespace Meldanix.Core.FHIR.Wrappers
 {

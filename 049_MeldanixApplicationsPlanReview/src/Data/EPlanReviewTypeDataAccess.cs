@@ -5,6 +5,7 @@ using FenteLor;
 using Meldanix.Types;
 using System.Data;
 using System.Data.Common;
+using OrderType = Meldanix.Data.Legacy.OrderType;
 
 namespace Meldanix.Applications.PlanReview.Data
 {

@@ -617,25 +617,25 @@ namespace Meldanix.Applications.PlanReview.Data
             .And.Column(itemdata.Columns.STATUS).Equals.ConstantValue(DocumentStatus.Normal)
             .EndQuery;
 
-        private static IModifierQuery _queryPublishPlanDocuments = Update<eplandoc>.Set
+        private static IModifierQuery _queryPublishPlanDocuments = Meldanix.Data.Update<eplandoc>.Set
             .Column(eplandoc.Columns.ISPUBLISHED).Equals.Value
             .Where.Column(eplandoc.Columns.EPLANDOCNUM).In.Values
             .EndQuery;
 
-        private static IModifierQuery<eplanreldoc> _deletePlanRelatedDoc = Delete<eplanreldoc>
+        private static IModifierQuery<eplanreldoc> _deletePlanRelatedDoc = Meldanix.Data.Delete<eplanreldoc>
             .Where.Column(eplanreldoc.Columns.EPLANDOCNUM).In.Values
             .Or.Column(eplanreldoc.Columns.EPLANRELDOCNUM).In.Values
             .EndQuery;
 
-        private static IModifierQuery<eplandoc> _deletePlanDoc = Delete<eplandoc>
+        private static IModifierQuery<eplandoc> _deletePlanDoc = Meldanix.Data.Delete<eplandoc>
             .Where.Column(eplandoc.Columns.EPLANDOCNUM).In.Values
             .EndQuery;
 
-        private static IModifierQuery<eplanreviewstatus> _deleteDocReviewStatus = Delete<eplanreviewstatus>
+        private static IModifierQuery<eplanreviewstatus> _deleteDocReviewStatus = Meldanix.Data.Delete<eplanreviewstatus>
             .Where.Column(eplanreviewstatus.Columns.EPLANDOCNUM).In.Values
             .EndQuery;
 
-        private static IModifierQuery _queryUpdatePlanDocumentsDeletedItem = Update<eplandoc>.Set
+        private static IModifierQuery _queryUpdatePlanDocumentsDeletedItem = Meldanix.Data.Update<eplandoc>.Set
             .Column(eplandoc.Columns.DELETEDITEM).Equals.Value
             .Where.Column(eplandoc.Columns.EPLANDOCNUM).In.Values
             .EndQuery;

@@ -30,6 +30,7 @@ using Meldanix.Common.Core.ReportServices.Enumerations;
 using LogLevel = Microsoft.Extensions.Logging.LogLevel;
 using Select = Meldanix.Data.StaticQuery.Select;
 using DynamicSelect = Meldanix.Data.DynamicQuery.Select;
+using OrderType = Meldanix.Data.Legacy.OrderType;
 
 #pragma warning disable CS0612 // Type or member is obsolete
 #pragma warning disable MSDEV29040 // Obsolete ENUM reference

@@ -16,6 +16,7 @@ using Meldanix.Logging;
 using FenteLor;
 using Meldanix.Services;
 using Microsoft.Extensions.Logging;
+using Select = Meldanix.Data.DynamicQuery.Select;
 
 namespace Meldanix.Core.Scheduler.Data
 {

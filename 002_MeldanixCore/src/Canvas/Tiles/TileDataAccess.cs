@@ -9,6 +9,7 @@ using Meldanix.Data.StaticQuery;
 using FenteLor;
 using Meldanix.Common.Core.Model.Tile;
 using System.IO;
+using OrderType = Meldanix.Data.Legacy.OrderType;
 
 namespace Meldanix.Core.Canvas.Tiles
 {

@@ -109,7 +109,7 @@ namespace Meldanix.Core.MedicalRecords.ROI.Data {
         /// <summary>
         /// Removes all saved items for one request, used before reinserting the new set.
         /// </summary>
-        private static IModifierQuery<roirequestextitems> _deleteExternalItemsForRequest = Delete<roirequestextitems>.Where.Column( roirequestextitems.Columns.ROIREQUESTNUM ).Equals.Value.EndQuery;
+        private static IModifierQuery<roirequestextitems> _deleteExternalItemsForRequest = Meldanix.Data.Delete<roirequestextitems>.Where.Column( roirequestextitems.Columns.ROIREQUESTNUM ).Equals.Value.EndQuery;
         #endregion
         #endregion
 

@@ -254,7 +254,7 @@ namespace Meldanix.Core.MedicalRecords.ROI.Data
         /// Moves only packets in Error back to Pending; packets in any other status stay as they
         /// are.
         /// </summary>
-        private static IModifierQuery<roirequestpkt> _clearErrorsByRequestID = Update<roirequestpkt>
+        private static IModifierQuery<roirequestpkt> _clearErrorsByRequestID = Meldanix.Data.Update<roirequestpkt>
             .Set.Column(roirequestpkt.Columns.STATUS).Equals.ConstantValue((long)ROIPacketStatus.Pending)
             .Where.Column(roirequestpkt.Columns.STATUS).Equals.ConstantValue((long)ROIPacketStatus.Error)
                 .And.Column(roirequestpkt.Columns.ROIREQUESTNUM).Equals.Value
@@ -274,24 +274,24 @@ namespace Meldanix.Core.MedicalRecords.ROI.Data
             .Where.Column(roirequestpkt.Columns.ROIREQUESTNUM).Equals.Value
             .EndQuery;
 
-        private static IModifierQuery<roirequestitemxpacket> _updatePacketItemSequence = Update<roirequestitemxpacket>
+        private static IModifierQuery<roirequestitemxpacket> _updatePacketItemSequence = Meldanix.Data.Update<roirequestitemxpacket>
             .Set.Column(roirequestitemxpacket.Columns.SEQNUM).Equals.Value
             .Where.Column(roirequestitemxpacket.Columns.ROIREQUESTPKTNUM).Equals.Value
                 .And.Column(roirequestitemxpacket.Columns.ITEMNUM).Equals.Value
             .EndQuery;
 
         private static IModifierQuery<roirequestitemxpacket> _deletePacketItemsForDocIDs =
-            Delete<roirequestitemxpacket>.Where
+            Meldanix.Data.Delete<roirequestitemxpacket>.Where
                 .Column(roirequestitemxpacket.Columns.ROIREQUESTPKTNUM).Equals.Value
                 .And.Column(roirequestitemxpacket.Columns.ITEMNUM).In.Values
             .EndQuery;
 
-        private static IModifierQuery<roirequestpkt> _deletePacketsByIDs = Delete<roirequestpkt>.Where
+        private static IModifierQuery<roirequestpkt> _deletePacketsByIDs = Meldanix.Data.Delete<roirequestpkt>.Where
             .Column(roirequestpkt.Columns.ROIREQUESTPKTNUM).In.Values
             .EndQuery;
 
         private static IModifierQuery<roirequestitemxpacket> _deletePacketsItemsByPacketIDs =
-            Delete<roirequestitemxpacket>.Where
+            Meldanix.Data.Delete<roirequestitemxpacket>.Where
             .Column(roirequestitemxpacket.Columns.ROIREQUESTPKTNUM).In.Values
             .EndQuery;
 
@@ -300,7 +300,7 @@ namespace Meldanix.Core.MedicalRecords.ROI.Data
         /// whatever its status.
         /// </summary>
         private static IModifierQuery<roirequestpkt> _revertPacketsToInitiated =
-            Update<roirequestpkt>
+            Meldanix.Data.Update<roirequestpkt>
                 .Set.Column(roirequestpkt.Columns.ITEMNUM).Equals.ConstantValue(0)
                     .Column(roirequestpkt.Columns.PERCENTCOMPLETE).Equals.ConstantValue(0)
                     .Column(roirequestpkt.Columns.STATUS).Equals.ConstantValue(0)

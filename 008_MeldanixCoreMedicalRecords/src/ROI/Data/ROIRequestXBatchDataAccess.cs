@@ -80,7 +80,7 @@ namespace Meldanix.Core.MedicalRecords.ROI.Data
         /// unchanged and the update affects zero rows.
         /// </summary>
         private static IModifierQuery _stopBatches =
-            Update<roirequestxbatch>.Set.Column(roirequestxbatch.Columns.BATCHSTATUS).Equals
+            Meldanix.Data.Update<roirequestxbatch>.Set.Column(roirequestxbatch.Columns.BATCHSTATUS).Equals
                 .Value.Where.Column(roirequestxbatch.Columns.BATCHNUM).Equals.Value.And.Column(
                     roirequestxbatch.Columns.ROIREQUESTNUM).Equals.Value.And
                 .Column(roirequestxbatch.Columns.BATCHSTATUS).Equals.ConstantValue((long) ROIBatchStatus.INIT)
@@ -92,7 +92,7 @@ namespace Meldanix.Core.MedicalRecords.ROI.Data
         /// the given one, so passing the newest batch number retires all earlier batches too.
         /// </summary>
         private static IModifierQuery _markBatchesInActiveForRequest =
-            Update<roirequestxbatch>.Set.Column(roirequestxbatch.Columns.BATCHSTATE).Equals
+            Meldanix.Data.Update<roirequestxbatch>.Set.Column(roirequestxbatch.Columns.BATCHSTATE).Equals
                 .ConstantValue((long) BaseState.INACTIVE).Where.Column(
                     roirequestxbatch.Columns.ROIREQUESTNUM).Equals.Value.And.Column(
                     roirequestxbatch.Columns.BATCHNUM).LessThanEquals.Value.And.Column(
@@ -102,7 +102,7 @@ namespace Meldanix.Core.MedicalRecords.ROI.Data
         /// <summary>
         /// Matches on batch number alone, with no request, state or status guard.
         /// </summary>
-        private static IModifierQuery _updateBatchStatus = Update<roirequestxbatch>.Set.Column(
+        private static IModifierQuery _updateBatchStatus = Meldanix.Data.Update<roirequestxbatch>.Set.Column(
                 roirequestxbatch.Columns.BATCHSTATUS).Equals.Value.Where.Column(roirequestxbatch.Columns.BATCHNUM)
             .Equals.Value.EndQuery;
 

@@ -25,7 +25,7 @@ namespace Meldanix.Core.MedicalRecords.ROI.Data
                 .EndQuery;
 
         private static IModifierQuery _deleteDCItemsByTemplateTypes =
-            Delete<roirequestxdcitem>.Where.Column(roirequestxdcitem.Columns.ROIREQUESTNUM).Equals.Value.And.Column(
+            Meldanix.Data.Delete<roirequestxdcitem>.Where.Column(roirequestxdcitem.Columns.ROIREQUESTNUM).Equals.Value.And.Column(
                 roirequestxdcitem.Columns.TEMPLATETYPE).In.Values.EndQuery;
         #endregion
 

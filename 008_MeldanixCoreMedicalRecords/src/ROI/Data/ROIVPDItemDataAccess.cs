@@ -195,7 +195,7 @@ namespace Meldanix.Core.MedicalRecords.ROI.Data
         /// <summary>
         /// Removes queue rows only; the documents themselves stay untouched.
         /// </summary>
-        private static IModifierQuery<roivpditems> _deleteVPDItemsByDocID = Delete<roivpditems>.Where.Column( roivpditems.Columns.ITEMNUM ).In.Values
+        private static IModifierQuery<roivpditems> _deleteVPDItemsByDocID = Meldanix.Data.Delete<roivpditems>.Where.Column( roivpditems.Columns.ITEMNUM ).In.Values
                                                                                                 .EndQuery;
 
         /// <summary>

@@ -308,7 +308,7 @@ namespace Meldanix.Core.MedicalRecords.ROI.Data
       return page;
     }
 
-    static IModifierQuery<roirequestitems> _deleteRequestItem = Delete<roirequestitems>
+    static IModifierQuery<roirequestitems> _deleteRequestItem = Meldanix.Data.Delete<roirequestitems>
         .Where
         .Column(roirequestitems.Columns.ROIREQUESTNUM)
         .Equals

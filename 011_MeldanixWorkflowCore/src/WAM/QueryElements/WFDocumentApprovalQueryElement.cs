@@ -3,6 +3,7 @@ using System.Linq;
 using System.Text;
 using Meldanix.Core;
 using Meldanix.Data;
+using Schema = FenteLor;
 
 namespace Meldanix.Workflow.Core.WAM.QueryElements
 {

@@ -1,6 +1,7 @@
 using System.Linq;
 using Meldanix.Core;
 using Meldanix.Data;
+using Schema = FenteLor;
 
 namespace Meldanix.Workflow.Core.WAM.QueryElements
 {

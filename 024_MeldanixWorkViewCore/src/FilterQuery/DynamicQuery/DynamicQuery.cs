@@ -9,6 +9,7 @@ using Meldanix.Data.StaticQuery;
 using FenteLor;
 using Meldanix.WorkView.FilterQuery.DynamicQuery;
 using Meldanix.WorkView.FilterQuery;
+using Select = Meldanix.Data.DynamicQuery.Select;
 
 namespace Meldanix.WorkView.Core.FilterQuery.DynamicQuery
 {

@@ -9,6 +9,7 @@ using Meldanix.Types;
 using Meldanix.Unity;
 using Meldanix.WorkView.FilterQuery;
 using Meldanix.WorkView.FilterQuery.DynamicQuery;
+using Schema = FenteLor;
 
 
 namespace Meldanix.WorkView.Core.FilterQuery.DynamicQuery

@@ -2,6 +2,7 @@ using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using FenteLor;
 using System;
+using OrderType = Meldanix.Data.Legacy.OrderType;
 
 namespace Meldanix.Core.BusinessCalendars.Data
 {

@@ -43,38 +43,38 @@ namespace Meldanix.Core.DICOM.Data
             .EndQuery;
 
         static IModifierQuery<vnastudy> _deleteVNAStudyFromDocumentID =
-            Delete<vnastudy>.Where
+            Meldanix.Data.Delete<vnastudy>.Where
             .Column(vnastudy.Columns.ITEMNUM).Equals.Value
             .EndQuery;
 
         static IModifierQuery<vnaseries> _deleteVNASeriesFromStudyID =
-            Delete<vnaseries>.Where
+            Meldanix.Data.Delete<vnaseries>.Where
             .Column(vnaseries.Columns.VNASTUDYNUM).Equals.Value
             .EndQuery;
 
         static IModifierQuery<vnainstance> _deleteVNAInstancesFromDocumentID =
-            Delete<vnainstance>.Where
+            Meldanix.Data.Delete<vnainstance>.Where
             .Column(vnainstance.Columns.ITEMNUM).Equals.Value
             .EndQuery;
 
         static IModifierQuery<vnastudypatient> _deleteVNAStudyPatients =
-            Delete<vnastudypatient>.Where.Column(vnastudypatient.Columns.VNASTUDYNUM).Equals.Value
+            Meldanix.Data.Delete<vnastudypatient>.Where.Column(vnastudypatient.Columns.VNASTUDYNUM).Equals.Value
             .EndQuery;
 
         static IModifierQuery<vnaduplicatestudy> _deleteVNADuplicateStudyFromStudyID =
-            Delete<vnaduplicatestudy>.Where.Column(vnaduplicatestudy.Columns.VNASTUDYNUM).Equals.Value
+            Meldanix.Data.Delete<vnaduplicatestudy>.Where.Column(vnaduplicatestudy.Columns.VNASTUDYNUM).Equals.Value
             .EndQuery;
 
         static IModifierQuery<vnaxtag> _deleteVNAxTagFromStudyID =
-            Delete<vnaxtag>.Where.Column(vnaxtag.Columns.VNASTUDYNUM).Equals.Value
+            Meldanix.Data.Delete<vnaxtag>.Where.Column(vnaxtag.Columns.VNASTUDYNUM).Equals.Value
             .EndQuery;
 
         static IModifierQuery<vnapendingchange> _deletePendingChangeFromStudyID =
-            Delete<vnapendingchange>.Where.Column(vnapendingchange.Columns.VNASTUDYNUM).Equals.Value
+            Meldanix.Data.Delete<vnapendingchange>.Where.Column(vnapendingchange.Columns.VNASTUDYNUM).Equals.Value
             .EndQuery;
 
         static IModifierQuery<vnapendrecon> _deletePendReconFromStudyID =
-            Delete<vnapendrecon>.Where.Column(vnapendrecon.Columns.VNASTUDYNUM).Equals.Value
+            Meldanix.Data.Delete<vnapendrecon>.Where.Column(vnapendrecon.Columns.VNASTUDYNUM).Equals.Value
             .EndQuery;
 
         internal VNAStudyDataAccess(string dataSourceName)

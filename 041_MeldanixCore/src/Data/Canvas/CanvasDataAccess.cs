@@ -11,6 +11,7 @@ using Meldanix.Logging.Legacy;
 using Meldanix.Rendering.Convertors;
 using FenteLor;
 using Meldanix.Services;
+using OrderType = Meldanix.Data.Legacy.OrderType;
 
 namespace Meldanix.Core.Data.Canvas
 {

@@ -65,7 +65,7 @@ namespace Meldanix.Core.GIS.Data
         }
 
         private static readonly IModifierQuery<gisesrifeaturelayer> _deleteFeatureLayerById =
-            Delete<gisesrifeaturelayer>.Where.Column(gisesrifeaturelayer.Columns.GISESRIFTRLAYRNUM).Equals.Value.EndQuery;
+            Meldanix.Data.Delete<gisesrifeaturelayer>.Where.Column(gisesrifeaturelayer.Columns.GISESRIFTRLAYRNUM).Equals.Value.EndQuery;
 
         /// <summary>
         /// The sort on the key column has no effect with one id, since at most one row matches.

@@ -213,7 +213,7 @@ namespace Meldanix.Core.Media.Data
         /// one statement.
         /// </summary>
         private static IModifierQuery<mpeventpoint> _publishEventPointsUpdateQuery =
-            Update<mpeventpoint>.Set.Column(mpeventpoint.Columns.EVENTTIMEOFFSET).Equals.Column(mpeventpoint.Columns.TRIMTIMEOFFSET).Where
+            Meldanix.Data.Update<mpeventpoint>.Set.Column(mpeventpoint.Columns.EVENTTIMEOFFSET).Equals.Column(mpeventpoint.Columns.TRIMTIMEOFFSET).Where
                 .Column(mpeventpoint.Columns.MPMEDIANUM).Equals.Value
             .EndQuery;
 
@@ -244,7 +244,7 @@ namespace Meldanix.Core.Media.Data
         }
 
         private static IModifierQuery<mpmedia> _QueryUpdateMediaExternalID =
-            Update<mpmedia>.Set.Column(mpmedia.Columns.EXTERNALMEDIAID).Equals.Value.Column(mpmedia.Columns.MEDIASERVERTYPE).Equals.Value
+            Meldanix.Data.Update<mpmedia>.Set.Column(mpmedia.Columns.EXTERNALMEDIAID).Equals.Value.Column(mpmedia.Columns.MEDIASERVERTYPE).Equals.Value
                     .Where.Column(mpmedia.Columns.MPMEDIAID).Equals.Value
                     .EndQuery;
 
@@ -264,7 +264,7 @@ namespace Meldanix.Core.Media.Data
         }
 
         private static IModifierQuery<mpmedia> _QueryUpdateMediaExternalIDAndStatus =
-            Update<mpmedia>.Set.Column(mpmedia.Columns.EXTERNALMEDIAID).Equals.Value.Column(mpmedia.Columns.MEDIASERVERTYPE).Equals.Value.Column(mpmedia.Columns.STATUS).Equals.Value.Where.Column(mpmedia.Columns.MPMEDIAID).Equals.Value.EndQuery; 
+            Meldanix.Data.Update<mpmedia>.Set.Column(mpmedia.Columns.EXTERNALMEDIAID).Equals.Value.Column(mpmedia.Columns.MEDIASERVERTYPE).Equals.Value.Column(mpmedia.Columns.STATUS).Equals.Value.Where.Column(mpmedia.Columns.MPMEDIAID).Equals.Value.EndQuery; 
 
 
         public void UpdateExternalMediaIDAndStatus(string mediaIdentifier, string externalMediaID, long mediaServerType, MediaStatus status)
@@ -300,7 +300,7 @@ namespace Meldanix.Core.Media.Data
         }
 
         private static IModifierQuery<itemdata> _UpdateDocumentStatusForDocumentId =
-            Update<itemdata>.Set.Column(itemdata.Columns.STATUS).Equals.Value
+            Meldanix.Data.Update<itemdata>.Set.Column(itemdata.Columns.STATUS).Equals.Value
                     .Where.Column(itemdata.Columns.ITEMNUM).Equals.Value
                     .EndQuery;
 

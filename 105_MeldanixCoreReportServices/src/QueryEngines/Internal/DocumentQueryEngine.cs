@@ -37,6 +37,7 @@ namespace Meldanix.Core.ReportServices.QueryEngines.Internal
 	using Document = global::Meldanix.Core.Document;
 	using Query = Meldanix.Data.StaticQuery.IQuery;
 	using Select = Meldanix.Data.StaticQuery.Select;
+	using Schema = FenteLor;
 
 	#endregion Using Directives
 

@@ -6,6 +6,7 @@ using FenteLor;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using OrderType = Meldanix.Data.Legacy.OrderType;
 
 namespace Meldanix.Core.Applications.AgendaMinutes.Data
 {

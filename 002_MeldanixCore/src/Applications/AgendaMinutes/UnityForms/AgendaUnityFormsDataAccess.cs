@@ -238,14 +238,14 @@ namespace Meldanix.Core.Applications.AgendaMinutes.UnityForms
             From<Schema.amagendatext>().
             Where.Column(Schema.amagendatext.Columns.AGENDAITEMNUM).Equals.Value.EndQuery;
 
-        private static readonly IModifierQuery _updateUnityFormLongTitle = Update<Schema.amagendatext>.Set.Column(Schema.amagendatext.Columns.AGENDAITEMTEXT).Equals.Value.
+        private static readonly IModifierQuery _updateUnityFormLongTitle = Meldanix.Data.Update<Schema.amagendatext>.Set.Column(Schema.amagendatext.Columns.AGENDAITEMTEXT).Equals.Value.
             Where.Column(Schema.amagendatext.Columns.AGENDATEXTNUM).Equals.Value.EndQuery;
 
         /// <summary>
         /// Value placeholders bind in order: meeting type, target meeting, group, title, then the
         /// item ID for the WHERE clause.
         /// </summary>
-        private static readonly IModifierQuery _updateAgendaItemQuery = Update<Schema.amagendaitem>.Set.
+        private static readonly IModifierQuery _updateAgendaItemQuery = Meldanix.Data.Update<Schema.amagendaitem>.Set.
             Column(Schema.amagendaitem.Columns.AMMEETINGTYPENUM).Equals.Value.
             Column(Schema.amagendaitem.Columns.TGTTMEETINGNUM).Equals.Value.
             Column(Schema.amagendaitem.Columns.USERGROUPNUM).Equals.Value.

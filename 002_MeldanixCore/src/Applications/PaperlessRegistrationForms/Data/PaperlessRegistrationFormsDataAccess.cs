@@ -494,19 +494,19 @@ namespace Meldanix.Core.Applications.PaperlessRegistrationForms.Data
     /// <summary>
     /// Placeholders are filled in order: the new status first, then the set number.
     /// </summary>
-    static IModifierQuery<prfpendingset> _updatePrfPendingSetStatus = Update<prfpendingset>.Set
+    static IModifierQuery<prfpendingset> _updatePrfPendingSetStatus = Meldanix.Data.Update<prfpendingset>.Set
       .Column( prfpendingset.Columns.STATUS ).Equals.Value
       .Where.Column( prfpendingset.Columns.PRFPENDINGSETNUM ).Equals.Value.EndQuery;
     /// <summary>
     /// Placeholders are filled in order: the new request date first, then the set number.
     /// </summary>
-    static IModifierQuery<prfpendingset> _updatePrfPendingSetRequestDate = Update<prfpendingset>.Set
+    static IModifierQuery<prfpendingset> _updatePrfPendingSetRequestDate = Meldanix.Data.Update<prfpendingset>.Set
       .Column( prfpendingset.Columns.REQUESTDATE ).Equals.Value
       .Where.Column( prfpendingset.Columns.PRFPENDINGSETNUM ).Equals.Value.EndQuery;
     /// <summary>
     /// Both keys are required, so only one document's membership in one set is removed.
     /// </summary>
-    static IModifierQuery<prfpendingsetxitem> _deletePrfPendingSetXitem = Delete<prfpendingsetxitem>.Where
+    static IModifierQuery<prfpendingsetxitem> _deletePrfPendingSetXitem = Meldanix.Data.Delete<prfpendingsetxitem>.Where
       .Column( prfpendingsetxitem.Columns.PRFPENDINGSETNUM ).Equals.Value.And
       .Column( prfpendingsetxitem.Columns.ITEMNUM ).Equals.Value.EndQuery;
   }

@@ -18,6 +18,7 @@ namespace Meldanix.Core.MedicalRecords.ROI.Search.Data
   using Meldanix.Data.Legacy;
   using OrderType = Meldanix.Data.Legacy.OrderType;
   using ROI;
+  using Schema = FenteLor;
 
   /// <summary>
   /// Searches patient charts, sorted by MPI number then medical record number so results come back

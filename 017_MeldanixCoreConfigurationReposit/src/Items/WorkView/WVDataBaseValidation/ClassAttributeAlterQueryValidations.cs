@@ -22,6 +22,7 @@ using Meldanix.Common.Core;
 using System.Threading;
 using Meldanix.Core.Configuration.Repository.Items.WorkView.AlterQueryStructure;
 using Meldanix.Core.Workview.Data;
+using Schema = FenteLor;
 
 namespace Meldanix.Core.Configuration.Repository.Items.WorkView.WVDataBaseValidation
 {

@@ -6,6 +6,7 @@ using Meldanix.Common.Core;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Schema = FenteLor;
+using OrderType = Meldanix.Data.Legacy.OrderType;
 
 namespace Meldanix.Core.GIS.ESRI.Data
 {
