@@ -10,6 +10,7 @@ using FenteLor;
 using Meldanix.Common.Canvas;
 using Meldanix.Common.Core.Healthcare;
 using Meldanix.Common.MedicalRecords;
+using DataConstants = Meldanix.Common.MedicalRecords.DataConstants;
 using Meldanix.Data.Legacy;
 using Meldanix.Localization;
 using System;

@@ -497,7 +497,7 @@ namespace Meldanix.Core.MedicalRecords.Data
                     // Queue ids are ORed inside their own group, so an item in any listed queue
                     // matches while the group is ANDed with the rest.
                     documentQueueIDs.Action(a => documentWorkflowQueue.Add(jDocumentWorkflowItem[itemlc.Columns.STATENUM],
-                                                       a, Operator.EqualTo,
+                                                       a, Operator.Equal,
                                                        Connector.Or));
                     wc.Add(documentWorkflowQueue);
                 }
@@ -506,7 +506,7 @@ namespace Meldanix.Core.MedicalRecords.Data
                 {
                     // Same OR grouping for the chart workflow item state.
                     chartQueueIDs.Action(a => chartWorkflowQueue.Add(jChartWorkflowItem[workitemlc.Columns.STATENUM],
-                                                       a, Operator.EqualTo,
+                                                       a, Operator.Equal,
                                                        Connector.Or));
                     wc.Add(chartWorkflowQueue);
                 }

@@ -38,7 +38,7 @@ namespace Meldanix.Core.MedicalRecords.Data
       whereClause.Add(chartaccess.Columns.USERNUM, userID);
       // Strictly greater than now, so a grant expiring at this moment is already treated as
       // expired.
-      whereClause.Add(chartaccess.Columns.ACCESSEXPIREDATE, DateTime.Now, Operator.Greater);
+      whereClause.Add(chartaccess.Columns.ACCESSEXPIREDATE, DateTime.Now, Operator.GreaterThan);
 
       return NewDataOperation().SelectList<ChartAccessList>(whereClause);
     }
@@ -49,7 +49,7 @@ namespace Meldanix.Core.MedicalRecords.Data
       var whereClauseSub = new WhereClause();
 
       whereClause.Add(chartaccess.Columns.CHTNUM, chartID, Connector.And);
-      whereClause.Add(chartaccess.Columns.ACCESSEXPIREDATE, DateTime.Now, Operator.Greater, Connector.And);
+      whereClause.Add(chartaccess.Columns.ACCESSEXPIREDATE, DateTime.Now, Operator.GreaterThan, Connector.And);
 
       // The user IDs are joined with OR inside a nested clause, so the chart and expiry conditions
       // still apply to each of them. An empty sequence adds an empty nested clause.

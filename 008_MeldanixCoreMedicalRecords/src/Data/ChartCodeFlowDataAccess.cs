@@ -191,10 +191,10 @@ namespace Meldanix.Core.MedicalRecords.Data
             JoinTable chartCodeFlowTable = new JoinTable(typeof(chartcodeflow));
             JoinTable codingFlowTable = new JoinTable(typeof(codingflow));
             JoinTable codingFlowQueueTable = new JoinTable(typeof(codingflowxqueue));
-            Join chartCodeFlowAndCodingFlowTablesJoin = new Join(chartCodeFlowTable, codingFlowTable, JoinType.InnerJoin);
+            Join chartCodeFlowAndCodingFlowTablesJoin = new Join(chartCodeFlowTable, codingFlowTable, JoinType.Inner);
             chartCodeFlowAndCodingFlowTablesJoin.Condition.Add(codingFlowTable[codingflow.Columns.CODINGFLOWNUM],
                                                                 chartCodeFlowTable[chartcodeflow.Columns.CODINGFLOWNUM]);            
-            Join joinWithCodingFlowQueueTable = new Join(chartCodeFlowAndCodingFlowTablesJoin, codingFlowQueueTable, JoinType.InnerJoin);
+            Join joinWithCodingFlowQueueTable = new Join(chartCodeFlowAndCodingFlowTablesJoin, codingFlowQueueTable, JoinType.Inner);
             joinWithCodingFlowQueueTable.Condition.Add(chartCodeFlowTable[chartcodeflow.Columns.CODINGFLOWNUM],
                                                         codingFlowQueueTable[codingflowxqueue.Columns.CODINGFLOWNUM]);
             joinWithCodingFlowQueueTable.Condition.Add(chartCodeFlowTable[chartcodeflow.Columns.CODINGQUEUENUM],

@@ -389,10 +389,10 @@ namespace Meldanix.Core.MedicalRecords.Data
 		/// </summary>
 		private Join getVIPChartAccessJoin(Join leftPreviousJoin, JoinTable jChart, JoinTable jChartAccess, JoinTable jConsultPhysicianAccess)
 		{
-			Join chartAccess = new Join(leftPreviousJoin, jChartAccess, JoinType.LeftOuterJoin);
+			Join chartAccess = new Join(leftPreviousJoin, jChartAccess, JoinType.LeftOuter);
 			chartAccess.Condition.Add(jChart[chart.Columns.CHTNUM], jChartAccess[chartaccess.Columns.CHTNUM], Operator.Equals, Connector.And);
 			chartAccess.Condition.Add(jChartAccess[chartaccess.Columns.USERNUM], _session.User.ID, Operator.Equals, Connector.And);
-			Join consultPhysicianAccess = new Join(chartAccess, jConsultPhysicianAccess, JoinType.LeftOuterJoin);
+			Join consultPhysicianAccess = new Join(chartAccess, jConsultPhysicianAccess, JoinType.LeftOuter);
 			consultPhysicianAccess.Condition.Add(jChart[chart.Columns.CHTNUM], jConsultPhysicianAccess[consltphysacc.Columns.CHTNUM], Operator.Equals, Connector.And);
 			consultPhysicianAccess.Condition.Add(jConsultPhysicianAccess[consltphysacc.Columns.CONSULTPHYSNUM], _session.User.ID, Operator.Equals, Connector.And);
 			return consultPhysicianAccess;
@@ -454,7 +454,7 @@ namespace Meldanix.Core.MedicalRecords.Data
 			JoinTable jChartExtension = new JoinTable(typeof(chtextension));
 			JoinTable jConsultingPhysician = new JoinTable(typeof(consltphysacc));
 
-			Join initialJoin = new Join(jChart, jChartExtension, JoinType.LeftOuterJoin);
+			Join initialJoin = new Join(jChart, jChartExtension, JoinType.LeftOuter);
 			initialJoin.AddSelectColumns(jChart.Columns);
 			initialJoin.Condition.Add(jChart[chart.Columns.CHTNUM], jChartExtension[chtextension.Columns.CHTNUM]);
 

@@ -81,7 +81,7 @@ namespace Meldanix.Core.MedicalRecords.Data
             // identifier matches.
             foreach (string chartIDNumber in nonWildcardChartIDNumbers)
             {
-                whereClause.Add(charthistory.Columns.PREVCHTIDNUMBER, chartIDNumber, Operator.EqualTo, Connector.Or);
+                whereClause.Add(charthistory.Columns.PREVCHTIDNUMBER, chartIDNumber, Operator.Equal, Connector.Or);
             }
 
             foreach (string chartIDNumber in wildcardChartIDNumbers)

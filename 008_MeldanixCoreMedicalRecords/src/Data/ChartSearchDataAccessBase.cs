@@ -280,7 +280,7 @@ namespace Meldanix.Core.MedicalRecords.Data
             //For Chart Access :-- and ChartCondition is Active
             joinWhereClause.Add(jChartAccess[chartaccess.Columns.USERNUM], Session.User.ID);
             // Only grants whose expiry is later than now count; expired access is excluded.
-            joinWhereClause.Add(jChartAccess[chartaccess.Columns.ACCESSEXPIREDATE], DateTime.Now, Operator.Greater);
+            joinWhereClause.Add(jChartAccess[chartaccess.Columns.ACCESSEXPIREDATE], DateTime.Now, Operator.GreaterThan);
 
 
             joinTable = jChart;
@@ -323,7 +323,7 @@ namespace Meldanix.Core.MedicalRecords.Data
             joinWhere.Add(jConsultPhysAccess[consltphysacc.Columns.CONSULTPHYSNUM], Session.User.ID);
             // Only consulting access that has not expired counts.
             joinWhere.Add(jConsultPhysAccess[consltphysacc.Columns.ACCESSEXPIREDATE], DateTime.Now,
-                Operator.Greater);
+                Operator.GreaterThan);
 
             // Chart List
             return GetChartList(join, joinWhere, useDistinct);

@@ -110,9 +110,9 @@ namespace Meldanix.Core.MedicalRecords.Data
         public ConsultingPhysicianAccessRequestList ForChart(Chart chart)
         {
             WhereClause where = new WhereClause();
-            where.Add(Schema.consultaccessreq.Columns.CHTNUM, chart.ID, Operator.EqualTo, Connector.AND);
-            where.Add(Schema.consultaccessreq.Columns.MRNUM, chart.MRNumber, Operator.EqualTo, Connector.AND);
-            where.Add(Schema.consultaccessreq.Columns.MPINUM, chart.MPIID, Operator.EqualTo, Connector.AND);
+            where.Add(Schema.consultaccessreq.Columns.CHTNUM, chart.ID, Operator.Equal, Connector.AND);
+            where.Add(Schema.consultaccessreq.Columns.MRNUM, chart.MRNumber, Operator.Equal, Connector.AND);
+            where.Add(Schema.consultaccessreq.Columns.MPINUM, chart.MPIID, Operator.Equal, Connector.AND);
 
             return NewDataOperation().SelectList<ConsultingPhysicianAccessRequestList>(where);
         }

@@ -66,18 +66,18 @@ namespace Meldanix.Core.MedicalRecords.Data
                 throw new ArgumentException("medicalRecordNumber or masterPatientIndexNumber must be not null or empty");
             }
 
-            Join joinChartToChartxitemdata = new Join(_chartJoinTable, _chartxitemdataJoinTable, JoinType.InnerJoin);
+            Join joinChartToChartxitemdata = new Join(_chartJoinTable, _chartxitemdataJoinTable, JoinType.Inner);
             joinChartToChartxitemdata.Condition.Add(_chartJoinTable[chart.Columns.CHTNUM], _chartxitemdataJoinTable[chartxitemdata.Columns.CHTNUM]);
 
             joinChartToChartxitemdata.AddSelectColumns(_chartJoinColumns);
 
-            Join joinChartxitemdataToItemdata = new Join(joinChartToChartxitemdata, _itemdataJoinTable, JoinType.InnerJoin);
+            Join joinChartxitemdataToItemdata = new Join(joinChartToChartxitemdata, _itemdataJoinTable, JoinType.Inner);
             joinChartxitemdataToItemdata.AddSelectColumns(_itemdataJoinColumns);
             joinChartxitemdataToItemdata.Condition.Add(_chartxitemdataJoinTable[chartxitemdata.Columns.ITEMNUM], _itemdataJoinTable[itemdata.Columns.ITEMNUM]);
             
             // This is an inner join, so document types without a row in the user's tab settings
             // are left out entirely.
-            Join joinItemDataToSortOrder = new Join(joinChartxitemdataToItemdata, _medusertabsettingsJoinTable, JoinType.InnerJoin);
+            Join joinItemDataToSortOrder = new Join(joinChartxitemdataToItemdata, _medusertabsettingsJoinTable, JoinType.Inner);
             joinItemDataToSortOrder.AddSelectColumn(_medusertabsettingsJoinTable[medusertabsettings.Columns.SEQNUM]);
             joinItemDataToSortOrder.Condition.Add(_medusertabsettingsJoinTable[medusertabsettings.Columns.ITEMTYPENUM], _itemdataJoinTable[itemdata.Columns.ITEMTYPENUM]);
 
@@ -123,18 +123,18 @@ namespace Meldanix.Core.MedicalRecords.Data
             {
                 throw new ArgumentException("medicalRecordNumber or masterPatientIndexNumber must be not null or empty");
             }
-            Join joinChartToChartxitemdata = new Join(_chartJoinTable, _chartxitemdataJoinTable, JoinType.InnerJoin);
+            Join joinChartToChartxitemdata = new Join(_chartJoinTable, _chartxitemdataJoinTable, JoinType.Inner);
             joinChartToChartxitemdata.AddSelectColumns(_chartJoinColumns);
 
             joinChartToChartxitemdata.Condition.Add(_chartJoinTable[chart.Columns.CHTNUM], _chartxitemdataJoinTable[chartxitemdata.Columns.CHTNUM]);
 
-            Join joinChartxitemdataToItemdata = new Join(joinChartToChartxitemdata, _itemdataJoinTable, JoinType.InnerJoin);
+            Join joinChartxitemdataToItemdata = new Join(joinChartToChartxitemdata, _itemdataJoinTable, JoinType.Inner);
             joinChartxitemdataToItemdata.AddSelectColumns(_itemdataJoinColumns);
             joinChartxitemdataToItemdata.Condition.Add(_chartxitemdataJoinTable[chartxitemdata.Columns.ITEMNUM], _itemdataJoinTable[itemdata.Columns.ITEMNUM]);
 
             // The inner join to tabxitemtype keeps only documents whose type is mapped to the
             // requested tab.
-            Join tabToItemdataJoin = new Join(joinChartxitemdataToItemdata, _tabxitemtypeJoinTable, JoinType.InnerJoin);
+            Join tabToItemdataJoin = new Join(joinChartxitemdataToItemdata, _tabxitemtypeJoinTable, JoinType.Inner);
             tabToItemdataJoin.Condition.Add(_tabxitemtypeJoinTable[tabxitemtype.Columns.ITEMTYPENUM], _itemdataJoinTable[itemdata.Columns.ITEMTYPENUM]);
 
             JoinWhereClause joinWhereClause = getJoinWhereClause(masterPatientIndexNumber, medicalRecordNumber);
@@ -156,12 +156,12 @@ namespace Meldanix.Core.MedicalRecords.Data
         /// <returns></returns>
         internal CrossFacilityDocumentList GetOtherTabDocuments(string masterPatientIndexNumber, string medicalRecordNumber, DocumentTypeList documentTypes)
         {
-            Join joinItemDataToChartxItemData = new Join(_chartJoinTable, _chartxitemdataJoinTable, JoinType.InnerJoin);
+            Join joinItemDataToChartxItemData = new Join(_chartJoinTable, _chartxitemdataJoinTable, JoinType.Inner);
             joinItemDataToChartxItemData.AddSelectColumns(_chartJoinColumns);
 
             joinItemDataToChartxItemData.Condition.Add(_chartJoinTable[chart.Columns.CHTNUM], _chartxitemdataJoinTable[chartxitemdata.Columns.CHTNUM]);
 
-            Join joinChartxitemdataToItemdata = new Join(joinItemDataToChartxItemData, _itemdataJoinTable, JoinType.InnerJoin);
+            Join joinChartxitemdataToItemdata = new Join(joinItemDataToChartxItemData, _itemdataJoinTable, JoinType.Inner);
             joinChartxitemdataToItemdata.AddSelectColumns(_itemdataJoinColumns);
             joinChartxitemdataToItemdata.Condition.Add(_chartxitemdataJoinTable[chartxitemdata.Columns.ITEMNUM], _itemdataJoinTable[itemdata.Columns.ITEMNUM]);
 

@@ -62,14 +62,14 @@ namespace Meldanix.Core.MedicalRecords.Data
                 JoinWhereClause filterDeficiencyLocation = new JoinWhereClause();
 
                 // For OnBase, the default is "not equal to every external type", joined with And.
-                Operator filterOperator = Operator.NotEqualTo;
+                Operator filterOperator = Operator.NotEqual;
                 Connector filterConnector = Connector.And;
 
                 if (string.Equals(deficiencyLocation, externalLocation, StringComparison.OrdinalIgnoreCase))
                 {
                     // For external, the filter becomes "equal to any external type", joined with
                     // Or.
-                    filterOperator = Operator.EqualTo;
+                    filterOperator = Operator.Equal;
                     filterConnector = Connector.Or;
                 }
 

@@ -140,7 +140,7 @@ namespace Meldanix.Core.MedicalRecords.Data
 
                 // Left join on note number keeps notes even when no document deficiency references
                 // them.
-                joinNotetableUserGroupNotetype = new Join(joinUserGroupNotetypeNoteTable, docJoinTable, JoinType.Left);
+                joinNotetableUserGroupNotetype = new Join(joinUserGroupNotetypeNoteTable, docJoinTable, JoinType.LeftOuter);
                 joinNotetableUserGroupNotetype.Condition.Add(notetableJoinTable[notetable.Columns.NOTENUM], docJoinTable[docdeficiency.Columns.NOTENUM]);
                 joinNotetableUserGroupNotetype.AddSelectColumn(docJoinTable[docdeficiency.Columns.PHYSASSIGNEDNUM]);
                 joinNotetableUserGroupNotetype.AddSelectColumn(docJoinTable[docdeficiency.Columns.PHYSCOMPLETEDNUM]);

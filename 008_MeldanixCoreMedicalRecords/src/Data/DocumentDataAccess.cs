@@ -174,7 +174,7 @@ namespace Meldanix.Core.MedicalRecords.Data
         {
             JoinTable jChartXItemData = new JoinTable(typeof(ChartXItemData));
             JoinTable jItemData = new JoinTable(typeof(MedicalRecordsDocument));
-            Join join = new Join(jChartXItemData, jItemData, JoinType.Normal);
+            Join join = new Join(jChartXItemData, jItemData, JoinType.Inner);
             join.AddSelectColumns(jItemData.Columns);
             join.Condition.Add(jChartXItemData[ChartXItemData.Columns.ITEMNUM], jItemData[ItemData.Columns.ITEMNUM]);
 
@@ -196,7 +196,7 @@ namespace Meldanix.Core.MedicalRecords.Data
         {
             JoinTable jChartXItemData = new JoinTable(typeof(ChartXItemData));
             JoinTable jItemData = new JoinTable(typeof(MedicalRecordsDocument));
-            Join join = new Join(jChartXItemData, jItemData, JoinType.Normal);
+            Join join = new Join(jChartXItemData, jItemData, JoinType.Inner);
             join.AddSelectColumns(jItemData.Columns);
             join.AddSelectColumn(jChartXItemData[ChartXItemData.Columns.SEQNUM]);
             join.Condition.Add(jChartXItemData[ChartXItemData.Columns.ITEMNUM], jItemData[ItemData.Columns.ITEMNUM]);
@@ -220,14 +220,14 @@ namespace Meldanix.Core.MedicalRecords.Data
             JoinTable jChartXItemData = new JoinTable(typeof(ChartXItemData));
             JoinTable jChtPrintTmplIt = new JoinTable(typeof(PrintTemplateDocType));
 
-            Join joinC = new Join(jItemData, jChartXItemData, JoinType.Normal);
+            Join joinC = new Join(jItemData, jChartXItemData, JoinType.Inner);
             joinC.AddSelectColumns(jItemData.Columns);
             joinC.Condition.Add(jItemData[ItemData.Columns.ITEMNUM], jChartXItemData[ChartXItemData.Columns.ITEMNUM]);
 
             // The print template join is an inner join on document type, so only documents whose
             // type belongs to the template come back. A type listed twice in the template would
             // return each of its documents twice.
-            Join join = new Join(joinC, jChtPrintTmplIt, JoinType.Normal);
+            Join join = new Join(joinC, jChtPrintTmplIt, JoinType.Inner);
             join.AddSelectColumn(jChtPrintTmplIt[ChtPrintTmplIt.Columns.SEQNUM]);
             join.Condition.Add(jChartXItemData[ChartXItemData.Columns.ITEMTYPENUM], jChtPrintTmplIt[ChtPrintTmplIt.Columns.ITEMTYPENUM]);
 
@@ -266,7 +266,7 @@ namespace Meldanix.Core.MedicalRecords.Data
             JoinTable jItemData = new JoinTable(typeof(MedicalRecordsDocument));
             JoinTable joinUserDocumentViewStatus = new JoinTable(typeof(UserDocumentViewStatus));
 
-            Join join1 = new Join(jChartXItemData, jItemData, JoinType.Normal);
+            Join join1 = new Join(jChartXItemData, jItemData, JoinType.Inner);
             join1.Condition.Add(jChartXItemData[ChartXItemData.Columns.ITEMNUM], jItemData[ItemData.Columns.ITEMNUM]);
             join1.AddSelectColumns(jItemData.Columns);
             join1.AddSelectColumn(jChartXItemData[ChartXItemData.Columns.ANALYSISSTATUS]);
@@ -347,7 +347,7 @@ namespace Meldanix.Core.MedicalRecords.Data
                         JoinTable jUITabXDocumentType = new JoinTable(typeof(UITabXDocumentType));
                         // This is an inner join, so only documents whose type is mapped to this
                         // tab are returned, ordered by the tab's own sequence for that type.
-                        join2 = new Join(join2, jUITabXDocumentType, JoinType.Normal);
+                        join2 = new Join(join2, jUITabXDocumentType, JoinType.Inner);
                         join2.Condition.Add(jChartXItemData[ChartXItemData.Columns.ITEMTYPENUM], jUITabXDocumentType[TabXItemType.Columns.ITEMTYPENUM]);
                         join2.AddSelectColumn(jUITabXDocumentType[TabXItemType.Columns.SEQNUM]);
 
@@ -380,7 +380,7 @@ namespace Meldanix.Core.MedicalRecords.Data
             JoinTable jItemData = new JoinTable(typeof(MedicalRecordsDocument));
             JoinTable joinUserDocumentViewStatus = new JoinTable(typeof(UserDocumentViewStatus));
 
-            Join join1 = new Join(jChartXItemData, jItemData, JoinType.Normal);
+            Join join1 = new Join(jChartXItemData, jItemData, JoinType.Inner);
             join1.Condition.Add(jChartXItemData[ChartXItemData.Columns.ITEMNUM], jItemData[ItemData.Columns.ITEMNUM]);
             join1.AddSelectColumns(jItemData.Columns);
             join1.AddSelectColumn(jChartXItemData[ChartXItemData.Columns.ANALYSISSTATUS]);
@@ -461,7 +461,7 @@ namespace Meldanix.Core.MedicalRecords.Data
                 case TabType.PatientSpecific:
                     {
                         JoinTable jUITabXDocumentType = new JoinTable(typeof(UITabXDocumentType));
-                        join2 = new Join(join2, jUITabXDocumentType, JoinType.Normal);
+                        join2 = new Join(join2, jUITabXDocumentType, JoinType.Inner);
                         join2.Condition.Add(jChartXItemData[ChartXItemData.Columns.ITEMTYPENUM], jUITabXDocumentType[TabXItemType.Columns.ITEMTYPENUM]);
                         join2.AddSelectColumn(jUITabXDocumentType[TabXItemType.Columns.SEQNUM]);
 
@@ -536,12 +536,12 @@ namespace Meldanix.Core.MedicalRecords.Data
             JoinTable jItemData = new JoinTable(typeof(MedicalRecordsDocument));
             JoinTable jDocType = new JoinTable(typeof(DocumentType));
 
-            Join join1 = new Join(jItemData, jChartXItemData, JoinType.Normal);
+            Join join1 = new Join(jItemData, jChartXItemData, JoinType.Inner);
             join1.AddSelectColumns(jItemData.Columns);
             join1.Condition.Add(jItemData[ItemData.Columns.ITEMNUM], jChartXItemData[ChartXItemData.Columns.ITEMNUM]);
 
             // The inner join to the document type drops any document whose type row is missing.
-            Join join2 = new Join(join1, jDocType, JoinType.Normal);
+            Join join2 = new Join(join1, jDocType, JoinType.Inner);
             join2.Condition.Add(jItemData[ItemData.Columns.ITEMTYPENUM], jDocType[DocType.Columns.ITEMTYPENUM]);
 
             JoinWhereClause whereClause = new JoinWhereClause();
@@ -564,7 +564,7 @@ namespace Meldanix.Core.MedicalRecords.Data
         {
             JoinTable jChartXItemData = new JoinTable(typeof(ChartXItemData));
             JoinTable jItemData = new JoinTable(typeof(MedicalRecordsDocument));
-            Join join = new Join(jChartXItemData, jItemData, JoinType.Normal);
+            Join join = new Join(jChartXItemData, jItemData, JoinType.Inner);
             join.AddSelectColumns(jItemData.Columns);
             join.AddSelectColumn(jChartXItemData[ChartXItemData.Columns.CHTNUM]);
             join.Condition.Add(jChartXItemData[ChartXItemData.Columns.ITEMNUM], jItemData[ItemData.Columns.ITEMNUM]);

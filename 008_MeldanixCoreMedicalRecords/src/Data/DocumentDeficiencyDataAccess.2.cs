@@ -412,19 +412,19 @@ namespace Meldanix.Core.MedicalRecords.Data
 			var chtextension = new JoinTable(typeof(chtextension));
 			var consltphysacc = new JoinTable(typeof(consltphysacc));
 
-			var charts = new Join(chart, chtextension, JoinType.Outer);
+			var charts = new Join(chart, chtextension, JoinType.LeftOuter);
 			charts.AddSelectColumns(chart.Columns);
 			charts.Condition.Add(chart[chart.Columns.CHTNUM], chtextension[chtextension.Columns.CHTNUM]);
 
 			// The user match sits in the join condition, not the WHERE clause, so another user's
 			// access row never causes a chart to be dropped; it simply joins as nulls.
-			var chartAccesses = new Join(charts, chartaccess, JoinType.Outer);
-			chartAccesses.Condition.Add(chart[chart.Columns.CHTNUM], chartaccess[chartaccess.Columns.CHTNUM], Operator.EqualTo, Connector.And);
-			chartAccesses.Condition.Add(chartaccess[chartaccess.Columns.USERNUM], Session.User.ID, Operator.EqualTo, Connector.And);
+			var chartAccesses = new Join(charts, chartaccess, JoinType.LeftOuter);
+			chartAccesses.Condition.Add(chart[chart.Columns.CHTNUM], chartaccess[chartaccess.Columns.CHTNUM], Operator.Equal, Connector.And);
+			chartAccesses.Condition.Add(chartaccess[chartaccess.Columns.USERNUM], Session.User.ID, Operator.Equal, Connector.And);
 
-			var consltphysaccs = new Join(chartAccesses, consltphysacc, JoinType.Outer);
-			consltphysaccs.Condition.Add(chart[chart.Columns.CHTNUM], consltphysacc[consltphysacc.Columns.CHTNUM], Operator.EqualTo, Connector.And);
-			consltphysaccs.Condition.Add(consltphysacc[consltphysacc.Columns.CONSULTPHYSNUM], Session.User.ID, Operator.EqualTo, Connector.And);
+			var consltphysaccs = new Join(chartAccesses, consltphysacc, JoinType.LeftOuter);
+			consltphysaccs.Condition.Add(chart[chart.Columns.CHTNUM], consltphysacc[consltphysacc.Columns.CHTNUM], Operator.Equal, Connector.And);
+			consltphysaccs.Condition.Add(consltphysacc[consltphysacc.Columns.CONSULTPHYSNUM], Session.User.ID, Operator.Equal, Connector.And);
 
 			var accessRightsWhereClause = new JoinWhereClause();
 			var denormedAccessClause = new JoinWhereClause();

@@ -114,11 +114,11 @@ namespace Meldanix.Core.MedicalRecords.Data
             // differ from both types to match.
             jwcNonTransSigDef.Add(
                 jDocDeficiency[docdeficiency.Columns.DFCYTYPE],
-                (int)DeficiencyType.Transcription, Operator.NotEqualTo
+                (int)DeficiencyType.Transcription, Operator.NotEqual
                 );
             jwcNonTransSigDef.Add(
                 jDocDeficiency[docdeficiency.Columns.DFCYTYPE],
-                (int)DeficiencyType.SecondarySignature, Operator.NotEqualTo
+                (int)DeficiencyType.SecondarySignature, Operator.NotEqual
                 );
             // Status uses the same shared criteria as the transcription filter.
             jwcNonTransSigDef.Add(getDeficiencyStatus(jDocDeficiency));
@@ -176,7 +176,7 @@ namespace Meldanix.Core.MedicalRecords.Data
 
             // Excludes every secondary signature row whatever its RESASSIGNEDNUM, unlike the dual
             // filters that require an assignment.
-            jwcNonDualSig.Add(jDocDeficiency[docdeficiency.Columns.DFCYTYPE], (int)DeficiencyType.SecondarySignature, Operator.NotEqualTo);
+            jwcNonDualSig.Add(jDocDeficiency[docdeficiency.Columns.DFCYTYPE], (int)DeficiencyType.SecondarySignature, Operator.NotEqual);
 
             jwcNonDualSig.Add(getDeficiencyStatus(jDocDeficiency));
 

@@ -318,7 +318,7 @@ namespace Meldanix.Core.MedicalRecords.Data
         /// </summary>
         protected static  Join getAdHocJoin( JoinTable jChart, JoinTable jChartExtension )
         {
-            Join fromClause = new Join( jChart, jChartExtension, JoinType.INNER );
+            Join fromClause = new Join( jChart, jChartExtension, JoinType.Inner );
 
             fromClause.AddSelectColumns( jChart.Columns );
             fromClause.AddSelectColumn( jChartExtension[chtextension.Columns.MEDPAYORNUM] );
@@ -335,13 +335,13 @@ namespace Meldanix.Core.MedicalRecords.Data
             JoinTable jMedService = new JoinTable( typeof( medservice ) );
             // Inner joins: charts whose service or payor number has no matching row are dropped
             // from all results.
-            Join joinMedService = new Join( fromClause, jMedService, JoinType.INNER );
+            Join joinMedService = new Join( fromClause, jMedService, JoinType.Inner );
 
             joinMedService.AddSelectColumn( jMedService[medservice.Columns.MEDSERVICEDESC] );
             joinMedService.Condition.Add( jChartExtension[chtextension.Columns.MEDSERVICENUM], jMedService[medservice.Columns.MEDSERVICENUM] );
 
             JoinTable jMedPayor = new JoinTable( typeof( medpayor ) );
-            Join joinMedPayor = new Join( joinMedService, jMedPayor, JoinType.INNER );
+            Join joinMedPayor = new Join( joinMedService, jMedPayor, JoinType.Inner );
 
             joinMedPayor.AddSelectColumn( jMedPayor[medpayor.Columns.MEDPAYORDESC] );
             joinMedPayor.Condition.Add( jChartExtension[chtextension.Columns.MEDPAYORNUM], jMedPayor[medpayor.Columns.MEDPAYORNUM] );
@@ -355,7 +355,7 @@ namespace Meldanix.Core.MedicalRecords.Data
         /// </summary>
         protected static Join getChartAnalysisJoin( Join leftPreviousJoin, JoinTable jChart, JoinTable jChartAnalysis )
         {
-            Join joinChartAnalysisJoinClause = new Join( leftPreviousJoin, jChartAnalysis, JoinType.LEFTOUTER );
+            Join joinChartAnalysisJoinClause = new Join( leftPreviousJoin, jChartAnalysis, JoinType.LeftOuter );
             joinChartAnalysisJoinClause.AddSelectColumn( jChartAnalysis[chartanalysis.Columns.CHTSTATUS], "qaType" );
             joinChartAnalysisJoinClause.AddSelectColumn( jChartAnalysis[chartanalysis.Columns.ANALYSTNUM] );
             joinChartAnalysisJoinClause.AddSelectColumn( jChartAnalysis[chartanalysis.Columns.REANALYSTNUM] );
@@ -370,7 +370,7 @@ namespace Meldanix.Core.MedicalRecords.Data
         /// </summary>
         protected static Join getChartReanalysisJoin( Join leftPreviousJoin, JoinTable jChart, JoinTable jChartAnalysis )
         {
-            Join joinChartAnalysisJoinClause = new Join( leftPreviousJoin, jChartAnalysis, JoinType.LEFTOUTER );
+            Join joinChartAnalysisJoinClause = new Join( leftPreviousJoin, jChartAnalysis, JoinType.LeftOuter );
             joinChartAnalysisJoinClause.AddSelectColumn( jChartAnalysis[chartanalysis.Columns.CHTSTATUS], "qaType" );
             joinChartAnalysisJoinClause.AddSelectColumn( jChartAnalysis[chartanalysis.Columns.REANALYSTNUM] );
             joinChartAnalysisJoinClause.Condition.Add( jChart[chart.Columns.CHTNUM], jChartAnalysis[chartanalysis.Columns.CHTNUM],
@@ -384,7 +384,7 @@ namespace Meldanix.Core.MedicalRecords.Data
         /// </summary>
         protected static Join getChartCodingHistoryJoin( Join leftPreviousJoin, JoinTable jChart, JoinTable jChartCodingHistory )
         {
-            Join joinChartCodingHistoryJoinClause = new Join( leftPreviousJoin, jChartCodingHistory, JoinType.LEFTOUTER );
+            Join joinChartCodingHistoryJoinClause = new Join( leftPreviousJoin, jChartCodingHistory, JoinType.LeftOuter );
             joinChartCodingHistoryJoinClause.AddSelectColumn( jChartCodingHistory[chartcodehist.Columns.CODINGFLOWNUM] );
             joinChartCodingHistoryJoinClause.AddSelectColumn( jChartCodingHistory[chartcodehist.Columns.CODINGQUEUENUM] );
             joinChartCodingHistoryJoinClause.Condition.Add( jChart[chart.Columns.CHTNUM], jChartCodingHistory[chartcodehist.Columns.CHTNUM],
@@ -394,7 +394,7 @@ namespace Meldanix.Core.MedicalRecords.Data
 
         protected static Join getChartChangeHistoryJoin( Join leftPreviousJoin, JoinTable jChart, JoinTable jChartChangeHistory )
         {
-            Join joinChartChangeHistoryJoinClause = new Join( leftPreviousJoin, jChartChangeHistory, JoinType.LEFTOUTER );
+            Join joinChartChangeHistoryJoinClause = new Join( leftPreviousJoin, jChartChangeHistory, JoinType.LeftOuter );
             joinChartChangeHistoryJoinClause.AddSelectColumn( jChartChangeHistory[chartchangehist.Columns.CHANGEDATE] );
             joinChartChangeHistoryJoinClause.AddSelectColumn( jChartChangeHistory[chartchangehist.Columns.CHANGEUSERNUM] );
             joinChartChangeHistoryJoinClause.Condition.Add( jChart[chart.Columns.CHTNUM], jChartChangeHistory[chartchangehist.Columns.CHTNUM],
@@ -404,7 +404,7 @@ namespace Meldanix.Core.MedicalRecords.Data
 
         protected static Join getChartCodeFlowJoin( Join leftPreviousJoin, JoinTable jChart, JoinTable jChartCodeFlow )
         {
-            Join joinChartCodeFlowJoinClause = new Join( leftPreviousJoin, jChartCodeFlow, JoinType.LEFTOUTER );
+            Join joinChartCodeFlowJoinClause = new Join( leftPreviousJoin, jChartCodeFlow, JoinType.LeftOuter );
             joinChartCodeFlowJoinClause.AddSelectColumn( jChartCodeFlow[chartcodeflow.Columns.CODINGFLOWNUM] );
             joinChartCodeFlowJoinClause.AddSelectColumn( jChartCodeFlow[chartcodeflow.Columns.CODINGQUEUENUM] );
             joinChartCodeFlowJoinClause.AddSelectColumn( jChartCodeFlow[chartcodeflow.Columns.ENTRYDATE] );
@@ -422,7 +422,7 @@ namespace Meldanix.Core.MedicalRecords.Data
         /// </summary>
         protected static Join getChartDeficiencyJoin( Join leftPreviousJoin, JoinTable jChart, JoinTable jChartDeficiency )
         {
-            Join joinChartDeficiencyJoinClause = new Join( leftPreviousJoin, jChartDeficiency, JoinType.INNER );
+            Join joinChartDeficiencyJoinClause = new Join( leftPreviousJoin, jChartDeficiency, JoinType.Inner );
             joinChartDeficiencyJoinClause.Condition.Add( jChart[chart.Columns.CHTNUM], jChartDeficiency[chartdeficiency.Columns.CHTNUM],
                 Operator.Equal );
             return joinChartDeficiencyJoinClause;
@@ -434,7 +434,7 @@ namespace Meldanix.Core.MedicalRecords.Data
         /// </summary>
         protected static Join getConsultPhysicianAccessJoin( Join leftPreviousJoin, JoinTable jChart, JoinTable jConsultPhysicianAccess )
         {
-            Join joinConsultPhysicianAccessJoinClause = new Join( leftPreviousJoin, jConsultPhysicianAccess, JoinType.LEFTOUTER );
+            Join joinConsultPhysicianAccessJoinClause = new Join( leftPreviousJoin, jConsultPhysicianAccess, JoinType.LeftOuter );
             joinConsultPhysicianAccessJoinClause.Condition.Add( jChart[chart.Columns.CHTNUM], jConsultPhysicianAccess[consltphysacc.Columns.CHTNUM],
                 Operator.Equal );
             return joinConsultPhysicianAccessJoinClause;
@@ -447,12 +447,12 @@ namespace Meldanix.Core.MedicalRecords.Data
         protected static Join getDiagnosisJoin( Join leftPreviousJoin, JoinTable jChart, JoinTable jDiagnosis )
         {
             JoinTable jChartDiagnosis = new JoinTable( typeof( chtxdiagnosis ) );
-            Join joinChartDiagnosisJoinClause = new Join( leftPreviousJoin, jChartDiagnosis, JoinType.INNER );
+            Join joinChartDiagnosisJoinClause = new Join( leftPreviousJoin, jChartDiagnosis, JoinType.Inner );
             joinChartDiagnosisJoinClause.AddSelectColumn( jChartDiagnosis[chtxdiagnosis.Columns.DIAGNUM] );
             joinChartDiagnosisJoinClause.Condition.Add( jChart[chart.Columns.CHTNUM], jChartDiagnosis[chtxdiagnosis.Columns.CHTNUM],
                 Operator.Equal );
 
-            Join joinDiagnosisJoinClause = new Join( joinChartDiagnosisJoinClause, jDiagnosis, JoinType.INNER );
+            Join joinDiagnosisJoinClause = new Join( joinChartDiagnosisJoinClause, jDiagnosis, JoinType.Inner );
             joinDiagnosisJoinClause.AddSelectColumn( jDiagnosis[diagnosis.Columns.DIAGDESC] );
             joinDiagnosisJoinClause.Condition.Add( jChartDiagnosis[chtxdiagnosis.Columns.DIAGNUM], jDiagnosis[diagnosis.Columns.DIAGNUM] );
 
@@ -464,7 +464,7 @@ namespace Meldanix.Core.MedicalRecords.Data
         /// </summary>
         protected static Join getDocumentDeficiencyJoin( Join leftPreviousJoin, JoinTable jChart, JoinTable jDocumentDeficiency )
         {
-            Join joinDocumentDeficiencyJoinClause = new Join( leftPreviousJoin, jDocumentDeficiency, JoinType.INNER );
+            Join joinDocumentDeficiencyJoinClause = new Join( leftPreviousJoin, jDocumentDeficiency, JoinType.Inner );
             joinDocumentDeficiencyJoinClause.Condition.Add( jChart[chart.Columns.CHTNUM], jDocumentDeficiency[docdeficiency.Columns.CHTNUM],
                 Operator.Equal );
             return joinDocumentDeficiencyJoinClause;
@@ -472,7 +472,7 @@ namespace Meldanix.Core.MedicalRecords.Data
 
         protected static Join getLooseSheetsJoin( Join leftPreviousJoin, JoinTable jChart, JoinTable jChartXItemData )
         {
-            Join joinChartXItemDataJoinClause = new Join( leftPreviousJoin, jChartXItemData, JoinType.LEFTOUTER );
+            Join joinChartXItemDataJoinClause = new Join( leftPreviousJoin, jChartXItemData, JoinType.LeftOuter );
             joinChartXItemDataJoinClause.Condition.Add( jChart[chart.Columns.CHTNUM], jChartXItemData[chartxitemdata.Columns.CHTNUM],
                 Operator.Equal );
             return joinChartXItemDataJoinClause;
@@ -484,7 +484,7 @@ namespace Meldanix.Core.MedicalRecords.Data
         /// </summary>
         protected static Join getMRNOldJoin( Join leftPreviousJoin, JoinTable jChart, JoinTable jMedRecHistory )
         {
-            Join joinMRHistoryJoinClause = new Join( leftPreviousJoin, jMedRecHistory, JoinType.LEFTOUTER );
+            Join joinMRHistoryJoinClause = new Join( leftPreviousJoin, jMedRecHistory, JoinType.LeftOuter );
             joinMRHistoryJoinClause.Condition.Add( jMedRecHistory[medrechistory.Columns.MRNUM], jChart[chart.Columns.MRNUM],
                 Operator.Equal );
             return joinMRHistoryJoinClause;
@@ -497,11 +497,11 @@ namespace Meldanix.Core.MedicalRecords.Data
         protected static Join getProcedureJoin( Join leftPreviousJoin, JoinTable jChart, JoinTable jProcedure )
         {
             JoinTable jChartProcedure = new JoinTable( typeof( chtxprocedure ) );
-            Join joinChartProcedureJoinClause = new Join( leftPreviousJoin, jChartProcedure, JoinType.INNER );
+            Join joinChartProcedureJoinClause = new Join( leftPreviousJoin, jChartProcedure, JoinType.Inner );
             joinChartProcedureJoinClause.AddSelectColumn( jChartProcedure[chtxprocedure.Columns.MEDPROCNUM] );
             joinChartProcedureJoinClause.Condition.Add( jChart[chart.Columns.CHTNUM], jChartProcedure[chtxprocedure.Columns.CHTNUM] );
 
-            Join joinProcedureJoinClause = new Join( joinChartProcedureJoinClause, jProcedure, JoinType.INNER );
+            Join joinProcedureJoinClause = new Join( joinChartProcedureJoinClause, jProcedure, JoinType.Inner );
             joinProcedureJoinClause.AddSelectColumn( jProcedure[medprocedure.Columns.MEDPROCDESC] );
             joinProcedureJoinClause.Condition.Add( jChartProcedure[chtxprocedure.Columns.MEDPROCNUM], jProcedure[medprocedure.Columns.MEDPROCNUM] );
 
@@ -510,7 +510,7 @@ namespace Meldanix.Core.MedicalRecords.Data
 
         protected static Join getUserAccessGrantedJoin( Join leftPreviousJoin, JoinTable jChart, JoinTable jChartAccess )
         {
-            Join joinChartAccessJoinClause = new Join( leftPreviousJoin, jChartAccess, JoinType.LEFTOUTER );
+            Join joinChartAccessJoinClause = new Join( leftPreviousJoin, jChartAccess, JoinType.LeftOuter );
             joinChartAccessJoinClause.Condition.Add( jChart[chart.Columns.CHTNUM], jChartAccess[chartaccess.Columns.CHTNUM],
                 Operator.Equal );
             return joinChartAccessJoinClause;
@@ -522,7 +522,7 @@ namespace Meldanix.Core.MedicalRecords.Data
         /// </summary>
         protected static Join getUserAccountJoin( Join leftPreviousJoin, JoinTable jChartChangeHistory, JoinTable jUserAccount )
         {
-            Join joinUserAccountJoinClause = new Join( leftPreviousJoin, jUserAccount, JoinType.LEFTOUTER );
+            Join joinUserAccountJoinClause = new Join( leftPreviousJoin, jUserAccount, JoinType.LeftOuter );
             joinUserAccountJoinClause.AddSelectColumn( jUserAccount[useraccount.Columns.USERNAME] );
             joinUserAccountJoinClause.Condition.Add( jChartChangeHistory[chartchangehist.Columns.CHANGEUSERNUM], jUserAccount[useraccount.Columns.USERNUM],
                 Operator.Equal );
@@ -537,11 +537,11 @@ namespace Meldanix.Core.MedicalRecords.Data
         {
             // Both joins are inner and match the current user in the ON clause, so only charts the
             // user has both a grant row and a consult row for remain. Expiry is not checked here.
-            Join joinChartAccessJoinClause = new Join( leftPreviousJoin, jChartAccess, JoinType.INNER );
+            Join joinChartAccessJoinClause = new Join( leftPreviousJoin, jChartAccess, JoinType.Inner );
             joinChartAccessJoinClause.Condition.Add( jChart[chart.Columns.CHTNUM], jChartAccess[chartaccess.Columns.CHTNUM],
                 Operator.Equal, Connector.And );
             joinChartAccessJoinClause.Condition.Add( jChartAccess[chartaccess.Columns.USERNUM], this.Session.User.ID, Operator.Equal, Connector.And );
-            Join joinConsultingPhysicianJoinClause = new Join( joinChartAccessJoinClause, jConsultingPhysician, JoinType.INNER );
+            Join joinConsultingPhysicianJoinClause = new Join( joinChartAccessJoinClause, jConsultingPhysician, JoinType.Inner );
             joinConsultingPhysicianJoinClause.Condition.Add( jChart[chart.Columns.CHTNUM], jConsultingPhysician[consltphysacc.Columns.CHTNUM],
                 Operator.Equal, Connector.And );
             joinConsultingPhysicianJoinClause.Condition.Add( jConsultingPhysician[consltphysacc.Columns.CONSULTPHYSNUM], this.Session.User.ID, Operator.Equal, Connector.And );

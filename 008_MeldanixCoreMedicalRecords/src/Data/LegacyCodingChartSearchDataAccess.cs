@@ -95,7 +95,7 @@ namespace Meldanix.Core.MedicalRecords.Data
                     addDropDownValueConstraint(joinWhereClause, jChartCodeFlow[chartcodeflow.Columns.STATENUM], (long)properties.CodingQueueID);
                     // State zero is excluded as well, so a chart with no workflow state never
                     // matches a queue filter.
-                    joinWhereClause.Add(jChartCodeFlow[chartcodeflow.Columns.STATENUM], 0, Operator.NotEqualTo);
+                    joinWhereClause.Add(jChartCodeFlow[chartcodeflow.Columns.STATENUM], 0, Operator.NotEqual);
                 }
                 else
                 {
@@ -273,10 +273,10 @@ namespace Meldanix.Core.MedicalRecords.Data
             // A history row counts only when it records a coder change from a set coder (not zero)
             // to no coder (zero), meaning the chart was unassigned.
             joinWhereClause.Add(jChartChangeHistory[chartchangehist.Columns.CHANGETYPE], Convert.ToInt64(ChartChangeHistoryType.CoderChange));
-            joinWhereClause.Add(jChartChangeHistory[chartchangehist.Columns.PREVUSERNUM], 0, Operator.NotEqualTo);
+            joinWhereClause.Add(jChartChangeHistory[chartchangehist.Columns.PREVUSERNUM], 0, Operator.NotEqual);
             joinWhereClause.Add(jChartChangeHistory[chartchangehist.Columns.NEWUSERNUM], 0);
             // Changes made by Enterprise user accounts are left out of the history.
-            joinWhereClause.Add(jUserAccount[useraccount.Columns.USERTYPE], UserType.Enterprise, Operator.NotEqualTo);
+            joinWhereClause.Add(jUserAccount[useraccount.Columns.USERTYPE], UserType.Enterprise, Operator.NotEqual);
 
             if (properties.CoderID != null)
             {

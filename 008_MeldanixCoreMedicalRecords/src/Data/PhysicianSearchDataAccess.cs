@@ -118,7 +118,7 @@ internal class PhysicianSearchDataAccess
             }
             else
             {
-                filter.Add(physicianinfo.Columns.FULLPHYSNAME, properties.Name, Operator.Exact);
+                filter.Add(physicianinfo.Columns.FULLPHYSNAME, properties.Name, Operator.Equal);
             }
         }
 
@@ -139,7 +139,7 @@ internal class PhysicianSearchDataAccess
             }
             else
             {
-                whereClause.Add(physicianinfo.Columns.FIRSTNAME, properties.FirstName, Operator.Exact);
+                whereClause.Add(physicianinfo.Columns.FIRSTNAME, properties.FirstName, Operator.Equal);
             }
         }
 
@@ -159,7 +159,7 @@ internal class PhysicianSearchDataAccess
             }
             else
             {
-                whereClause.Add(physicianinfo.Columns.LASTNAME, properties.LastName, Operator.Exact);
+                whereClause.Add(physicianinfo.Columns.LASTNAME, properties.LastName, Operator.Equal);
             }
         }
 

@@ -458,7 +458,7 @@ namespace Meldanix.Core.MedicalRecords.Data
 		{
 			Join join;
 			// Left join, so deficiencies with no item data are still returned.
-			join = new Join(leftPreviousJoin, jChartXItemData, JoinType.Left);
+			join = new Join(leftPreviousJoin, jChartXItemData, JoinType.LeftOuter);
 			join.Condition.Add(jDeficiency.Columns[FenteLor.docdeficiency.Columns.ITEMNUM],
 					jChartXItemData.Columns[chartxitemdata.Columns.ITEMNUM]);
 			join.AddSelectColumn(jChartXItemData.Columns[chartxitemdata.Columns.ITEMTYPENUM]);
@@ -469,7 +469,7 @@ namespace Meldanix.Core.MedicalRecords.Data
 		{
 			// Left join, so a deficiency with no matching delinquency level row stays in the
 			// results.
-			Join join = new Join(leftPreviousJoin, delinquencyLevelJoin, JoinType.Left);
+			Join join = new Join(leftPreviousJoin, delinquencyLevelJoin, JoinType.LeftOuter);
 			join.Condition.Add(deficiencyJoinTable.Columns[docdeficiency.Columns.DELINQLEVEL], delinquencyLevelJoin.Columns[delinquencylevel.Columns.DELINQLEVEL]);
 			join.AddSelectColumns(new[] { delinquencyLevelJoin.Columns[delinquencylevel.Columns.LEVELABBREVNAME], delinquencyLevelJoin.Columns[delinquencylevel.Columns.DELINQLEVELCOLOR]});
 

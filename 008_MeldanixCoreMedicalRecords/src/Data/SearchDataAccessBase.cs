@@ -100,14 +100,14 @@ namespace Meldanix.Core.MedicalRecords.Data
             Join joinLeft;
             if (leftPreviousJoin == null)
             {
-                joinLeft = new Join(jChart, jChartExtension, JoinType.innerjoin);
+                joinLeft = new Join(jChart, jChartExtension, JoinType.Inner);
                 // Chart columns are selected only on the first join, so chaining onto an existing
                 // join does not select them twice.
                 joinLeft.AddSelectColumns(jChart.Columns);
             }
             else
             {
-                joinLeft = new Join(leftPreviousJoin, jChartExtension, JoinType.innerjoin);
+                joinLeft = new Join(leftPreviousJoin, jChartExtension, JoinType.Inner);
             }
 
             joinLeft.AddSelectColumn(jChartExtension[chtextension.Columns.MEDPAYORNUM]);
@@ -125,7 +125,7 @@ namespace Meldanix.Core.MedicalRecords.Data
 
             JoinTable jMedserviceRight = new JoinTable(typeof(medservice));
 
-            Join joinLeft2 = new Join(joinLeft, jMedserviceRight, JoinType.innerjoin);
+            Join joinLeft2 = new Join(joinLeft, jMedserviceRight, JoinType.Inner);
             joinLeft2.AddSelectColumn(jMedserviceRight[medservice.Columns.MEDSERVICEDESC]);
 
             joinLeft2.Condition.Add(
@@ -134,7 +134,7 @@ namespace Meldanix.Core.MedicalRecords.Data
 
             JoinTable jMedPayor = new JoinTable(typeof(medpayor));
 
-            Join join = new Join(joinLeft2, jMedPayor, JoinType.innerjoin);
+            Join join = new Join(joinLeft2, jMedPayor, JoinType.Inner);
             join.AddSelectColumn(jMedPayor[medpayor.Columns.MEDPAYORDESC]);
 
             join.Condition.Add(
@@ -146,7 +146,7 @@ namespace Meldanix.Core.MedicalRecords.Data
 
         protected static Join getChartExtensionJoin(JoinTable jChart, JoinTable jChartExtension)
         {
-            Join join = new Join(jChart, jChartExtension, JoinType.innerjoin);
+            Join join = new Join(jChart, jChartExtension, JoinType.Inner);
 
             join.Condition.Add(
                 jChart[chart.Columns.CHTNUM],
@@ -159,7 +159,7 @@ namespace Meldanix.Core.MedicalRecords.Data
         {
             JoinTable jMedserviceRight = new JoinTable(typeof(medservice));
 
-            Join join = new Join(leftPreviousJoin, jMedserviceRight, JoinType.innerjoin);
+            Join join = new Join(leftPreviousJoin, jMedserviceRight, JoinType.Inner);
 
             join.Condition.Add(
                 jChartExtension[chtextension.Columns.MEDSERVICENUM],
@@ -172,7 +172,7 @@ namespace Meldanix.Core.MedicalRecords.Data
         {
             JoinTable jMedPayor = new JoinTable(typeof(medpayor));
 
-            Join join = new Join(leftPreviousJoin, jMedPayor, JoinType.innerjoin);
+            Join join = new Join(leftPreviousJoin, jMedPayor, JoinType.Inner);
 
             join.Condition.Add(
                 jChartExtension[chtextension.Columns.MEDPAYORNUM],
@@ -185,7 +185,7 @@ namespace Meldanix.Core.MedicalRecords.Data
         {
             // An outer join, so charts without an analysis row are kept with null analysis
             // columns.
-            Join join = new Join(leftPreviousJoin, jChartAnalysis, JoinType.outerjoin);
+            Join join = new Join(leftPreviousJoin, jChartAnalysis, JoinType.LeftOuter);
 
             // The status column is aliased "qaType"; the reanalysis join uses the same alias.
             join.AddSelectColumn(jChartAnalysis[chartanalysis.Columns.CHTSTATUS], "qaType");
@@ -195,14 +195,14 @@ namespace Meldanix.Core.MedicalRecords.Data
             join.Condition.Add(
                 jChart[chart.Columns.CHTNUM],
                 jChartAnalysis[chartanalysis.Columns.CHTNUM],
-                Operator.equal);
+                Operator.Equal);
 
             return join;
         }
 
         protected static Join getChartReanalysisJoin(Join leftPreviousJoin, JoinTable jChart, JoinTable jChartAnalysis)
         {
-            Join join = new Join(leftPreviousJoin, jChartAnalysis, JoinType.outerjoin);
+            Join join = new Join(leftPreviousJoin, jChartAnalysis, JoinType.LeftOuter);
 
             join.AddSelectColumn(jChartAnalysis[chartanalysis.Columns.CHTSTATUS], "qaType");
             join.AddSelectColumn(jChartAnalysis[chartanalysis.Columns.REANALYSTNUM]);
@@ -210,7 +210,7 @@ namespace Meldanix.Core.MedicalRecords.Data
             join.Condition.Add(
                 jChart[chart.Columns.CHTNUM],
                 jChartAnalysis[chartanalysis.Columns.CHTNUM],
-                Operator.equal);
+                Operator.Equal);
 
             return join;
         }
@@ -220,15 +220,15 @@ namespace Meldanix.Core.MedicalRecords.Data
             JoinTable jChartDiagnosis = new JoinTable(typeof(chtxdiagnosis));
             // Inner joins keep only charts with at least one diagnosis, and a chart with several
             // appears once per diagnosis.
-            Join joinChartDiagnosis = new Join(leftPreviousJoin, jChartDiagnosis, JoinType.innerjoin);
+            Join joinChartDiagnosis = new Join(leftPreviousJoin, jChartDiagnosis, JoinType.Inner);
             joinChartDiagnosis.AddSelectColumn(jChartDiagnosis[chtxdiagnosis.Columns.DIAGNUM]);
 
             joinChartDiagnosis.Condition.Add(
                 jChart[chart.Columns.CHTNUM],
                 jChartDiagnosis[chtxdiagnosis.Columns.CHTNUM],
-                Operator.equal);
+                Operator.Equal);
 
-            Join join = new Join(joinChartDiagnosis, jDiagnosis, JoinType.innerjoin);
+            Join join = new Join(joinChartDiagnosis, jDiagnosis, JoinType.Inner);
             join.AddSelectColumn(jDiagnosis[diagnosis.Columns.DIAGDESC]);
 
             join.Condition.Add(
@@ -240,24 +240,24 @@ namespace Meldanix.Core.MedicalRecords.Data
 
         protected static Join getChartNoteJoin(Join leftPreviousJoin, JoinTable jChart, JoinTable jChartNote)
         {
-            Join join = new Join(leftPreviousJoin, jChartNote, JoinType.outerjoin);
+            Join join = new Join(leftPreviousJoin, jChartNote, JoinType.LeftOuter);
 
             join.Condition.Add(
                 jChart[chart.Columns.CHTNUM],
                 jChartNote[codingnote.Columns.CHTNUM],
-                Operator.equal);
+                Operator.Equal);
 
             return join;
         }
 
         protected static Join getConsultPhysicianAccessJoin(Join leftPreviousJoin, JoinTable jChart, JoinTable jConsultPhysicianAccess)
         {
-            Join join = new Join(leftPreviousJoin, jConsultPhysicianAccess, JoinType.innerjoin);
+            Join join = new Join(leftPreviousJoin, jConsultPhysicianAccess, JoinType.Inner);
 
             join.Condition.Add(
                 jChart[chart.Columns.CHTNUM],
                 jConsultPhysicianAccess[consltphysacc.Columns.CHTNUM],
-                Operator.equal);
+                Operator.Equal);
 
             return join;
         }
@@ -267,14 +267,14 @@ namespace Meldanix.Core.MedicalRecords.Data
             JoinTable jChartProcedure = new JoinTable(typeof(chtxprocedure));
             // As with diagnoses, charts without a procedure are dropped and charts with several
             // are repeated.
-            Join joinChartProcedure = new Join(leftPreviousJoin, jChartProcedure, JoinType.innerjoin);
+            Join joinChartProcedure = new Join(leftPreviousJoin, jChartProcedure, JoinType.Inner);
             joinChartProcedure.AddSelectColumn(jChartProcedure[chtxprocedure.Columns.MEDPROCNUM]);
 
             joinChartProcedure.Condition.Add(
                 jChart[chart.Columns.CHTNUM],
                 jChartProcedure[chtxprocedure.Columns.CHTNUM]);
 
-            Join join = new Join(joinChartProcedure, jProcedure, JoinType.innerjoin);
+            Join join = new Join(joinChartProcedure, jProcedure, JoinType.Inner);
             join.AddSelectColumn(jProcedure[medprocedure.Columns.MEDPROCDESC]);
 
             join.Condition.Add(
@@ -286,7 +286,7 @@ namespace Meldanix.Core.MedicalRecords.Data
 
         protected static Join getDocumentWorkflowItemJoin(Join leftPreviousJoin, JoinTable jChart, JoinTable jWorkflowItem)
         {
-            Join join = new Join(leftPreviousJoin, jWorkflowItem, JoinType.outerjoin);
+            Join join = new Join(leftPreviousJoin, jWorkflowItem, JoinType.LeftOuter);
 
             join.Condition.Add(
                 jChart[chart.Columns.WFITEMNUM],
@@ -297,7 +297,7 @@ namespace Meldanix.Core.MedicalRecords.Data
 
         protected static Join getChartWorkflowItemJoin(Join leftPreviousJoin, JoinTable jChart, JoinTable jWorkflowItem)
         {
-            Join join = new Join(leftPreviousJoin, jWorkflowItem, JoinType.outerjoin);
+            Join join = new Join(leftPreviousJoin, jWorkflowItem, JoinType.LeftOuter);
 
             join.Condition.Add(
                 jChart[chart.Columns.CHTNUM],
@@ -308,36 +308,36 @@ namespace Meldanix.Core.MedicalRecords.Data
 
         protected static Join getLooseSheetsJoin(Join leftPreviousJoin, JoinTable jChart, JoinTable jChartXItemData)
         {
-            Join join = new Join(leftPreviousJoin, jChartXItemData, JoinType.outerjoin);
+            Join join = new Join(leftPreviousJoin, jChartXItemData, JoinType.LeftOuter);
 
             join.Condition.Add(
                 jChart[chart.Columns.CHTNUM],
                 jChartXItemData[chartxitemdata.Columns.CHTNUM],
-                Operator.equal);
+                Operator.Equal);
 
             return join;
         }
 
         protected static Join getChartDeficiencyJoin(Join leftPreviousJoin, JoinTable jChart, JoinTable jChartDeficiency)
         {
-            Join join = new Join(leftPreviousJoin, jChartDeficiency, JoinType.innerjoin);
+            Join join = new Join(leftPreviousJoin, jChartDeficiency, JoinType.Inner);
 
             join.Condition.Add(
                 jChart[chart.Columns.CHTNUM],
                 jChartDeficiency[chartdeficiency.Columns.CHTNUM],
-                Operator.equal);
+                Operator.Equal);
 
             return join;
         }
 
         protected static Join getExternalChartDeficiencyJoin(Join leftPreviousJoin, JoinTable jChartDeficiency, JoinTable jExtDfcyData)
         {
-            Join join = new Join(leftPreviousJoin, jExtDfcyData, JoinType.innerjoin);
+            Join join = new Join(leftPreviousJoin, jExtDfcyData, JoinType.Inner);
 
             join.Condition.Add(
                 jChartDeficiency[chartdeficiency.Columns.DFCYNUM],
                 jExtDfcyData[extdfcydata.Columns.DFCYNUM],
-                Operator.equal);
+                Operator.Equal);
 
             join.AddSelectColumn(jExtDfcyData[extdfcydata.Columns.DFCYOBJECTNAME]);
 
@@ -346,12 +346,12 @@ namespace Meldanix.Core.MedicalRecords.Data
 
         protected static Join getChartxItemDataJoin(Join leftPreviousJoin, JoinTable jChart, JoinTable jChartXItemData)
         {
-            Join join = new Join(leftPreviousJoin, jChartXItemData, JoinType.outerjoin);
+            Join join = new Join(leftPreviousJoin, jChartXItemData, JoinType.LeftOuter);
 
             join.Condition.Add(
                 jChart[chart.Columns.CHTNUM],
                 jChartXItemData[chartxitemdata.Columns.CHTNUM],
-                Operator.equal);
+                Operator.Equal);
 
             return join;
         }
@@ -359,31 +359,31 @@ namespace Meldanix.Core.MedicalRecords.Data
 
         protected static Join getDocumentDeficiencyJoin(Join leftPreviousJoin, JoinTable jChart, JoinTable jDocumentDeficiency)
         {
-            Join join = new Join(leftPreviousJoin, jDocumentDeficiency, JoinType.innerjoin);
+            Join join = new Join(leftPreviousJoin, jDocumentDeficiency, JoinType.Inner);
 
             join.Condition.Add(
                 jChart[chart.Columns.CHTNUM],
                 jDocumentDeficiency[docdeficiency.Columns.CHTNUM],
-                Operator.equal);
+                Operator.Equal);
 
             return join;
         }
 
         protected static Join getDocumentDeficiencyChartXItemDataJoin(Join leftPreviousJoin, JoinTable jDocumentDeficiency, JoinTable jChartXItemData)
         {
-            Join join = new Join(leftPreviousJoin, jChartXItemData, JoinType.innerjoin);
+            Join join = new Join(leftPreviousJoin, jChartXItemData, JoinType.Inner);
 
             join.Condition.Add(
                 jDocumentDeficiency[docdeficiency.Columns.ITEMNUM],
                 jChartXItemData[chartxitemdata.Columns.ITEMNUM],
-                Operator.equal);
+                Operator.Equal);
 
             return join;
         }
 
         protected static Join getChartCodeFlowJoin(Join leftPreviousJoin, JoinTable jChart, JoinTable jChartCodeFlow)
         {
-            Join join = new Join(leftPreviousJoin, jChartCodeFlow, JoinType.outerjoin);
+            Join join = new Join(leftPreviousJoin, jChartCodeFlow, JoinType.LeftOuter);
 
             join.AddSelectColumn(jChartCodeFlow[chartcodeflow.Columns.CODINGFLOWNUM]);
             join.AddSelectColumn(jChartCodeFlow[chartcodeflow.Columns.CODINGQUEUENUM]);
@@ -395,7 +395,7 @@ namespace Meldanix.Core.MedicalRecords.Data
             join.Condition.Add(
                 jChart[chart.Columns.CHTNUM],
                 jChartCodeFlow[chartcodeflow.Columns.CHTNUM],
-                Operator.equal);
+                Operator.Equal);
 
             return join;
         }
@@ -410,25 +410,25 @@ namespace Meldanix.Core.MedicalRecords.Data
         {
             // Inner joins drop charts with no access row for this user or no consulting physician
             // row, before the where clause is applied.
-            Join chartAccessJoin = new Join(leftPreviousJoin, jChartAccess, JoinType.innerjoin);
+            Join chartAccessJoin = new Join(leftPreviousJoin, jChartAccess, JoinType.Inner);
 
             chartAccessJoin.Condition.Add(
                 jChart[chart.Columns.CHTNUM],
                 jChartAccess[chartaccess.Columns.CHTNUM],
-                Operator.equal,
-                Connector.and);
+                Operator.Equal,
+                Connector.And);
             chartAccessJoin.Condition.Add(
                 jChartAccess[chartaccess.Columns.USERNUM],
                 Session.User.ID,
-                Operator.equal,
-                Connector.and);
-            Join consultingPhysicianJoin = new Join(chartAccessJoin, jConsultingPhysician, JoinType.innerjoin);
+                Operator.Equal,
+                Connector.And);
+            Join consultingPhysicianJoin = new Join(chartAccessJoin, jConsultingPhysician, JoinType.Inner);
 
             consultingPhysicianJoin.Condition.Add(
                 jChart[chart.Columns.CHTNUM],
                 jConsultingPhysician[consltphysacc.Columns.CHTNUM],
-                Operator.equal,
-                Connector.and);
+                Operator.Equal,
+                Connector.And);
 
             return consultingPhysicianJoin;
         }
@@ -456,29 +456,29 @@ namespace Meldanix.Core.MedicalRecords.Data
             isVipClause.Add(jChart[chart.Columns.VIPFLAG], 1);
             JoinWhereClause isUserAttendPhysOrAdmitPhysOrPrimCarePhygsNumClause = new JoinWhereClause();
             isUserAttendPhysOrAdmitPhysOrPrimCarePhygsNumClause.Add(jChart[chart.Columns.ATTENDPHYSNUM], Session.User.ID);
-            isUserAttendPhysOrAdmitPhysOrPrimCarePhygsNumClause.Add(jChart[chart.Columns.ADMITPHYSNUM], Session.User.ID, Connector.or);
-            isUserAttendPhysOrAdmitPhysOrPrimCarePhygsNumClause.Add(jChartExtension[chtextension.Columns.PRIMCAREPHYSNUM], Session.User.ID, Connector.or);
-            isVipClause.Add(isUserAttendPhysOrAdmitPhysOrPrimCarePhygsNumClause, Connector.and);
+            isUserAttendPhysOrAdmitPhysOrPrimCarePhygsNumClause.Add(jChart[chart.Columns.ADMITPHYSNUM], Session.User.ID, Connector.Or);
+            isUserAttendPhysOrAdmitPhysOrPrimCarePhygsNumClause.Add(jChartExtension[chtextension.Columns.PRIMCAREPHYSNUM], Session.User.ID, Connector.Or);
+            isVipClause.Add(isUserAttendPhysOrAdmitPhysOrPrimCarePhygsNumClause, Connector.And);
 
-            vipChartAccessJoinClause.Add(isVipClause, Connector.or);
+            vipChartAccessJoinClause.Add(isVipClause, Connector.Or);
 
             JoinWhereClause hasConsultPhysChartAccessOrIsConsultPhysClause = new JoinWhereClause();
             hasConsultPhysChartAccessOrIsConsultPhysClause.Add(
                 jChart[chart.Columns.VIPFLAG],
                 1,
-                Connector.and);
+                Connector.And);
             hasConsultPhysChartAccessOrIsConsultPhysClause.Add(
                 jConsultingPhysician[consltphysacc.Columns.CONSULTPHYSNUM],
                 Session.User.ID,
-                Connector.and);
+                Connector.And);
             // Access stays valid through the expiry moment itself, compared against the local
             // clock when the clause is built.
             hasConsultPhysChartAccessOrIsConsultPhysClause.Add(
                 jConsultingPhysician[consltphysacc.Columns.ACCESSEXPIREDATE],
                 DateTime.Now,
-                Operator.greaterthanequal);
+                Operator.GreaterThanEqual);
 
-            vipChartAccessJoinClause.Add(hasConsultPhysChartAccessOrIsConsultPhysClause, Connector.or);
+            vipChartAccessJoinClause.Add(hasConsultPhysChartAccessOrIsConsultPhysClause, Connector.Or);
 
             JoinWhereClause hasExpiringChartAccessClause = new JoinWhereClause();
             hasExpiringChartAccessClause.Add(
@@ -487,15 +487,15 @@ namespace Meldanix.Core.MedicalRecords.Data
             hasExpiringChartAccessClause.Add(
                 jChartAccess[chartaccess.Columns.USERNUM],
                 Session.User.ID,
-                Connector.and);
+                Connector.And);
             hasExpiringChartAccessClause.Add(
                 jChartAccess[chartaccess.Columns.ACCESSEXPIREDATE],
                 DateTime.Now,
-                Operator.greaterthanequal);
+                Operator.GreaterThanEqual);
 
-            vipChartAccessJoinClause.Add(hasExpiringChartAccessClause, Connector.or);
+            vipChartAccessJoinClause.Add(hasExpiringChartAccessClause, Connector.Or);
 
-            joinWhereClause.Add(vipChartAccessJoinClause, Connector.and);
+            joinWhereClause.Add(vipChartAccessJoinClause, Connector.And);
         }
 
         protected void AddAssignedFilterConstraint(JoinWhereClause joinWhereClause,
@@ -518,8 +518,8 @@ namespace Meldanix.Core.MedicalRecords.Data
                 case AssignedFilter.NotAssignedOrAssignedToUser:
                     JoinWhereClause condition = new JoinWhereClause();
                     
-                    condition.Add(usernumColumn, Session.User.ID, Connector.or);
-                    condition.Add(usernumColumn, 0, Connector.or);
+                    condition.Add(usernumColumn, Session.User.ID, Connector.Or);
+                    condition.Add(usernumColumn, 0, Connector.Or);
 
                     joinWhereClause.Add(condition);
 
@@ -540,7 +540,7 @@ namespace Meldanix.Core.MedicalRecords.Data
                     break;
 
                 case DropDownOptionType.Assigned:
-                        joinWhereClause.Add(joinColumn, 0,Operator.notequal);
+                        joinWhereClause.Add(joinColumn, 0,Operator.NotEqual);
                     break;
 
                 default:
@@ -553,10 +553,10 @@ namespace Meldanix.Core.MedicalRecords.Data
         {
             JoinWhereClause joinStatus = new JoinWhereClause();
             // A match on either the document or the chart deficiency status is enough.
-            joinStatus.Add(jDocumentDeficiency[docdeficiency.Columns.DFCYSTATUS], Convert.ToInt64(status), Connector.or);
-            joinStatus.Add(jChartDeficiency[chartdeficiency.Columns.DFCYSTATUS], Convert.ToInt64(status), Connector.or);
+            joinStatus.Add(jDocumentDeficiency[docdeficiency.Columns.DFCYSTATUS], Convert.ToInt64(status), Connector.Or);
+            joinStatus.Add(jChartDeficiency[chartdeficiency.Columns.DFCYSTATUS], Convert.ToInt64(status), Connector.Or);
             
-            joinWhereClause.Add(joinStatus, Connector.and);
+            joinWhereClause.Add(joinStatus, Connector.And);
         }
 
         protected void AddFacilityConstraint(JoinWhereClause joinWhereClause, JoinTable jChart)
@@ -581,10 +581,10 @@ namespace Meldanix.Core.MedicalRecords.Data
                     {
                         // The facility terms are grouped so their ORs stay inside one AND with the
                         // rest of the where clause.
-                        joinWhereFacility.Add(jChart[chart.Columns.FACILITYNUM], medicalFacility.ID, Connector.or);
+                        joinWhereFacility.Add(jChart[chart.Columns.FACILITYNUM], medicalFacility.ID, Connector.Or);
                     }
 
-                    joinWhereClause.Add(joinWhereFacility, Connector.and);
+                    joinWhereClause.Add(joinWhereFacility, Connector.And);
                 }
             }
         }
@@ -606,7 +606,7 @@ namespace Meldanix.Core.MedicalRecords.Data
         {
             // The empty-time sentinel marks a missing discharge date, so this keeps discharged
             // charts only.
-            joinWhereClause.Add(jChart[chart.Columns.DISCHARGEDATE], BelviZaEmptyTime.Value, Operator.notequal);
+            joinWhereClause.Add(jChart[chart.Columns.DISCHARGEDATE], BelviZaEmptyTime.Value, Operator.NotEqual);
         }
 
         protected static void addDischargeDateIsOnbaseEmptyTimeConstraint(JoinWhereClause joinWhereClause, JoinTable jChart)
@@ -628,10 +628,10 @@ namespace Meldanix.Core.MedicalRecords.Data
 
                     foreach (MedicalUnit medicalUnit in authorizedMedicalUnitList)
                     {
-                        joinWhereUnit.Add(jChart[chart.Columns.DEFUNITNUM], medicalUnit.ID, Connector.or);
+                        joinWhereUnit.Add(jChart[chart.Columns.DEFUNITNUM], medicalUnit.ID, Connector.Or);
                     }
 
-                    joinWhereClause.Add(joinWhereUnit, Connector.and);
+                    joinWhereClause.Add(joinWhereUnit, Connector.And);
                 }
             }
         }
@@ -696,7 +696,7 @@ namespace Meldanix.Core.MedicalRecords.Data
 
             foreach (string SSNFieldValue in SSNFieldValues)
             {
-                joinWhereSSN.Add(chartJoinTable[chart.Columns.PTSSN], SSNFieldValue, Connector.or);
+                joinWhereSSN.Add(chartJoinTable[chart.Columns.PTSSN], SSNFieldValue, Connector.Or);
                 // Only 11-character values get extra forms; for 9-digit input nothing besides the
                 // exact value is added.
                 if (SSNFieldValue.Length == DspSSN_StringLength)
@@ -707,13 +707,13 @@ namespace Meldanix.Core.MedicalRecords.Data
                     if (!String.Equals(SSNFieldValue.Substring(3, 1), "-"))
                     {
                         // Create a string with the DSP Value for SSN should we have a SSN without dashes.
-                        joinWhereSSN.Add(chartJoinTable[chart.Columns.PTSSN], (SSNFieldValue.Substring(0, 3) + "-" + SSNFieldValue.Substring(4, 2) + "-" + SSNFieldValue.Substring(7, 4)), Connector.or);
+                        joinWhereSSN.Add(chartJoinTable[chart.Columns.PTSSN], (SSNFieldValue.Substring(0, 3) + "-" + SSNFieldValue.Substring(4, 2) + "-" + SSNFieldValue.Substring(7, 4)), Connector.Or);
                     }
                     // Create a string with the 9 digit DSP Value we have a SSN with dashes.
-                    joinWhereSSN.Add(chartJoinTable[chart.Columns.PTSSN], (SSNFieldValue.Substring(0, 3) + SSNFieldValue.Substring(4, 2) + SSNFieldValue.Substring(7, 4)), Connector.or);
+                    joinWhereSSN.Add(chartJoinTable[chart.Columns.PTSSN], (SSNFieldValue.Substring(0, 3) + SSNFieldValue.Substring(4, 2) + SSNFieldValue.Substring(7, 4)), Connector.Or);
                 }
             }
-            joinWhereClause.Add(joinWhereSSN, Connector.and);
+            joinWhereClause.Add(joinWhereSSN, Connector.And);
         }
 
         private void addChartNumberFieldConstraint(JoinWhereClause joinWhereClause, IEnumerable<SearchField> fields, JoinTable chartJoinTable)
@@ -744,7 +744,7 @@ namespace Meldanix.Core.MedicalRecords.Data
 
                 foreach (long chartID in chartIDsForMatchingMergedChartIDNumbers)
                 {
-                    joinWhereChartNumber.Add(chartJoinTable[chart.Columns.CHTNUM], chartID, Connector.or);
+                    joinWhereChartNumber.Add(chartJoinTable[chart.Columns.CHTNUM], chartID, Connector.Or);
                 }
             }
             
@@ -752,15 +752,15 @@ namespace Meldanix.Core.MedicalRecords.Data
             // for a match.
             foreach (string chartNumberFieldValue in chartNumberFieldValues)
             {
-                joinWhereChartNumber.Add(chartJoinTable[chart.Columns.CHTIDNUMBER], chartNumberFieldValue, Connector.or);
+                joinWhereChartNumber.Add(chartJoinTable[chart.Columns.CHTIDNUMBER], chartNumberFieldValue, Connector.Or);
             }
 
             foreach (string chartNumberFieldValue in chartNumberFieldsWithWildcards)
             {
-                joinWhereChartNumber.Add(chartJoinTable[chart.Columns.CHTIDNUMBER], chartNumberFieldValue, Operator.like, Connector.or);
+                joinWhereChartNumber.Add(chartJoinTable[chart.Columns.CHTIDNUMBER], chartNumberFieldValue, Operator.Like, Connector.Or);
             }
 
-            joinWhereClause.Add(joinWhereChartNumber, Connector.and);
+            joinWhereClause.Add(joinWhereChartNumber, Connector.And);
         }
 
 
@@ -795,14 +795,14 @@ namespace Meldanix.Core.MedicalRecords.Data
 
                 foreach (long medicalRecordID in medicalRecordIDsForMatchingMergedMedicalRecordNumberFields)
                 {
-                    joinWhereMedRecNumber.Add(chartJoinTable[chart.Columns.MRNUM], medicalRecordID, Connector.or);
+                    joinWhereMedRecNumber.Add(chartJoinTable[chart.Columns.MRNUM], medicalRecordID, Connector.Or);
                 }
 
-                medicalRecordNumberFieldOrNesting = Connector.or;
+                medicalRecordNumberFieldOrNesting = Connector.Or;
             }
             else
             {
-                medicalRecordNumberFieldOrNesting = Connector.and;
+                medicalRecordNumberFieldOrNesting = Connector.And;
             }
 
             // Each field supplies the connector for the next one, so the first field uses the
@@ -848,26 +848,26 @@ namespace Meldanix.Core.MedicalRecords.Data
 
                 foreach (long masterPatientIndexID in masterPatientIndexIDsForMatchingMergedMasterPatientIndexNumberFields)
                 {
-                    joinWhereMasterPatientNumber.Add(chartJoinTable[chart.Columns.MPINUM], masterPatientIndexID, Connector.or);
+                    joinWhereMasterPatientNumber.Add(chartJoinTable[chart.Columns.MPINUM], masterPatientIndexID, Connector.Or);
                 }
             }
 
             foreach (string masterPatientIndexNumberFieldValue in masterPatientIndexNumberFieldValues)
             {
-                joinWhereMasterPatientNumber.Add(chartJoinTable[chart.Columns.MPINUMBER], masterPatientIndexNumberFieldValue, Connector.or);
+                joinWhereMasterPatientNumber.Add(chartJoinTable[chart.Columns.MPINUMBER], masterPatientIndexNumberFieldValue, Connector.Or);
             }
 
             foreach (string masterPatientIndexNumberFieldValue in masterPatientIndexNumberFieldsWithWildcards)
             {
-                joinWhereMasterPatientNumber.Add(chartJoinTable[chart.Columns.MPINUMBER], masterPatientIndexNumberFieldValue, Operator.like, Connector.or);
+                joinWhereMasterPatientNumber.Add(chartJoinTable[chart.Columns.MPINUMBER], masterPatientIndexNumberFieldValue, Operator.Like, Connector.Or);
             }
 
-            joinWhereClause.Add(joinWhereMasterPatientNumber, Connector.and);
+            joinWhereClause.Add(joinWhereMasterPatientNumber, Connector.And);
         }
 
         protected static void addCurrencyFieldConstraint(JoinWhereClause joinWhereClause, IEnumerable<SearchField> fields, ChartMetaDataType metaDataType, JoinColumn column)
         {
-            Connector fieldNestingConnector = Connector.and;
+            Connector fieldNestingConnector = Connector.And;
             JoinWhereClause fieldWhereConstraint = null;
 
             foreach (CurrencyField field in fields.GetSubsetHasValue<CurrencyField>(metaDataType))
@@ -896,7 +896,7 @@ namespace Meldanix.Core.MedicalRecords.Data
 
         protected static void addDateFieldConstraint(JoinWhereClause joinWhereClause, IEnumerable<SearchField> fields, ChartMetaDataType metaDataType, JoinColumn column)
         {
-            Connector fieldNestingConnector = Connector.and;
+            Connector fieldNestingConnector = Connector.And;
             JoinWhereClause fieldWhereConstraint = null;
 
             foreach (DateField field in fields.GetSubsetHasValue<DateField>(metaDataType))
@@ -910,13 +910,13 @@ namespace Meldanix.Core.MedicalRecords.Data
                         fieldWithOpenEndedRangeWhereConstraint = new JoinWhereClause();
                     }
 
-                    fieldWithOpenEndedRangeWhereConstraint.Add(column, field.Value.Value, Operator.greaterthanequal);
+                    fieldWithOpenEndedRangeWhereConstraint.Add(column, field.Value.Value, Operator.GreaterThanEqual);
                     {
                         // A single date matches the whole day: 2020-03-05 00:00:00 to 23:59:59,
                         // which misses any fraction of a second after 23:59:59.
                         DateTime toDate = field.Value.Value.AddHours(23).AddMinutes(59).AddSeconds(59);
 
-                        fieldWithOpenEndedRangeWhereConstraint.Add(column, toDate, Operator.lessthanequal, Connector.and);
+                        fieldWithOpenEndedRangeWhereConstraint.Add(column, toDate, Operator.LessThanEqual, Connector.And);
                     }
                 }
 
@@ -939,7 +939,7 @@ namespace Meldanix.Core.MedicalRecords.Data
 
         protected static void addDateRangeFieldConstraint(JoinWhereClause joinWhereClause, IEnumerable<SearchField> fields, ChartMetaDataType metaDataType, JoinColumn column)
         {
-            Connector fieldNestingConnector = Connector.and;
+            Connector fieldNestingConnector = Connector.And;
             JoinWhereClause fieldWhereConstraint = null;
 
             foreach (DateRangeField field in fields.GetSubsetHasValue<DateRangeField>(metaDataType))
@@ -955,7 +955,7 @@ namespace Meldanix.Core.MedicalRecords.Data
                         fieldWithOpenEndedRangeWhereConstraint = new JoinWhereClause();
                     }
 
-                    fieldWithOpenEndedRangeWhereConstraint.Add(column, field.FromDate.Value, Operator.greaterthanequal);
+                    fieldWithOpenEndedRangeWhereConstraint.Add(column, field.FromDate.Value, Operator.GreaterThanEqual);
                 }
 
                 if (field.ToDate.HasValue)
@@ -969,7 +969,7 @@ namespace Meldanix.Core.MedicalRecords.Data
                     // the 5th keeps rows on the 5th.
                     DateTime toDate = field.ToDate.Value.AddHours(23).AddMinutes(59).AddSeconds(59);
 
-                    fieldWithOpenEndedRangeWhereConstraint.Add(column, toDate, Operator.lessthanequal, Connector.and);
+                    fieldWithOpenEndedRangeWhereConstraint.Add(column, toDate, Operator.LessThanEqual, Connector.And);
                 }
 
                 if (fieldWithOpenEndedRangeWhereConstraint != null)
@@ -991,7 +991,7 @@ namespace Meldanix.Core.MedicalRecords.Data
 
         protected static void addDepartmentOptionFieldConstraint(JoinWhereClause joinWhereClause, IEnumerable<SearchField> fields, ChartMetaDataType metaDataType, JoinColumn column)
         {
-            Connector optionNestingConnector = Connector.and;
+            Connector optionNestingConnector = Connector.And;
             JoinWhereClause optionWhereConstraint = null;
 
             foreach (OptionField field in fields.GetSubsetHasValue<OptionField>(metaDataType))
@@ -1020,7 +1020,7 @@ namespace Meldanix.Core.MedicalRecords.Data
 
         protected static void addOptionFieldConstraint(JoinWhereClause joinWhereClause, IEnumerable<SearchField> fields, ChartMetaDataType metaDataType, JoinColumn column)
         {
-            Connector optionNestingConnector = Connector.and;
+            Connector optionNestingConnector = Connector.And;
             JoinWhereClause optionWhereConstraint = null;
 
             foreach (OptionField field in fields.GetSubsetHasValue<OptionField>(metaDataType))
@@ -1049,7 +1049,7 @@ namespace Meldanix.Core.MedicalRecords.Data
 
         protected void AddTextFieldConstraint(JoinWhereClause joinWhereClause, IEnumerable<SearchField> fields, ChartMetaDataType metaDataType, JoinColumn column)
         {
-            Connector textNestingConnector = Connector.and;
+            Connector textNestingConnector = Connector.And;
             JoinWhereClause textWhereConstraint = null;
 
             foreach (TextField field in fields.GetSubsetHasValue<TextField>(metaDataType))
@@ -1150,37 +1150,37 @@ namespace Meldanix.Core.MedicalRecords.Data
             JoinTable jConsultPhysicianAccess = new JoinTable(typeof(consltphysacc));
 
             // JOIN chart and chtextension
-            Join chartChtExtensionJoin = new Join(jChart, jChartExtension, JoinType.innerjoin);
+            Join chartChtExtensionJoin = new Join(jChart, jChartExtension, JoinType.Inner);
             chartChtExtensionJoin.AddSelectColumns(jChart.Columns);
             chartChtExtensionJoin.Condition.Add(
                 jChart[chart.Columns.CHTNUM],
                 jChartExtension[chtextension.Columns.CHTNUM]);
 
             // JOIN chartAccess
-            Join vipChartAccessJoin = new Join(chartChtExtensionJoin, jChartAccess, JoinType.innerjoin);
+            Join vipChartAccessJoin = new Join(chartChtExtensionJoin, jChartAccess, JoinType.Inner);
             vipChartAccessJoin.Condition.Add(
                 jChart[chart.Columns.CHTNUM],
                 jChartAccess[chartaccess.Columns.CHTNUM],
-                Operator.equal,
-                Connector.and);
+                Operator.Equal,
+                Connector.And);
             vipChartAccessJoin.Condition.Add(
                 jChartAccess[chartaccess.Columns.USERNUM],
                 Session.User.ID,
-                Operator.equal,
-                Connector.and);
+                Operator.Equal,
+                Connector.And);
 
             // JOIN consltphysacc
-            Join consultingPhysicianJoin = new Join(vipChartAccessJoin, jConsultPhysicianAccess, JoinType.innerjoin);
+            Join consultingPhysicianJoin = new Join(vipChartAccessJoin, jConsultPhysicianAccess, JoinType.Inner);
             consultingPhysicianJoin.Condition.Add(
                 jChart[chart.Columns.CHTNUM],
                 jConsultPhysicianAccess[consltphysacc.Columns.CHTNUM],
-                Operator.equal,
-                Connector.and);
+                Operator.Equal,
+                Connector.And);
             consultingPhysicianJoin.Condition.Add(
                 jConsultPhysicianAccess[consltphysacc.Columns.CONSULTPHYSNUM],
                 Session.User.ID,
-                Operator.equal,
-                Connector.and);
+                Operator.Equal,
+                Connector.And);
 
             // BEGIN where clause
             JoinWhereClause mainWhereClause = new JoinWhereClause();
@@ -1189,35 +1189,35 @@ namespace Meldanix.Core.MedicalRecords.Data
             // IF USER IS A PHYSICIAN ON THE CHART
             JoinWhereClause userPhysClause = new JoinWhereClause();
             userPhysClause.Add(jChart[chart.Columns.ATTENDPHYSNUM], Session.User.ID);
-            userPhysClause.Add(jChart[chart.Columns.ADMITPHYSNUM], Session.User.ID, Connector.or);
-            userPhysClause.Add(jChartExtension[chtextension.Columns.PRIMCAREPHYSNUM], Session.User.ID, Connector.or);
+            userPhysClause.Add(jChart[chart.Columns.ADMITPHYSNUM], Session.User.ID, Connector.Or);
+            userPhysClause.Add(jChartExtension[chtextension.Columns.PRIMCAREPHYSNUM], Session.User.ID, Connector.Or);
             // The physician, consulting and granted-access checks are ORed; unlike the filter
             // above, this does not check the VIP flag.
-            isVipClause.Add(userPhysClause, Connector.or);
+            isVipClause.Add(userPhysClause, Connector.Or);
 
             // IF USER IS CONSULT PHYSICIAN ON THE CHART
             JoinWhereClause consultPhysClause = new JoinWhereClause();
-            consultPhysClause.Add(jConsultPhysicianAccess[consltphysacc.Columns.CONSULTPHYSNUM], Session.User.ID, Connector.and);
-            consultPhysClause.Add(jConsultPhysicianAccess[consltphysacc.Columns.ACCESSEXPIREDATE], DateTime.Now, Operator.greaterthanequal);
-            isVipClause.Add(consultPhysClause, Connector.or);
+            consultPhysClause.Add(jConsultPhysicianAccess[consltphysacc.Columns.CONSULTPHYSNUM], Session.User.ID, Connector.And);
+            consultPhysClause.Add(jConsultPhysicianAccess[consltphysacc.Columns.ACCESSEXPIREDATE], DateTime.Now, Operator.GreaterThanEqual);
+            isVipClause.Add(consultPhysClause, Connector.Or);
 
             // IF USER HAS BEEN GRANTED ACCESS TO THE CHART
             JoinWhereClause authUserClause = new JoinWhereClause();
-            authUserClause.Add(jChartAccess[chartaccess.Columns.USERNUM], Session.User.ID, Connector.and);
-            authUserClause.Add(jChartAccess[chartaccess.Columns.ACCESSEXPIREDATE], DateTime.Now, Operator.greaterthanequal);
-            isVipClause.Add(authUserClause, Connector.or);
+            authUserClause.Add(jChartAccess[chartaccess.Columns.USERNUM], Session.User.ID, Connector.And);
+            authUserClause.Add(jChartAccess[chartaccess.Columns.ACCESSEXPIREDATE], DateTime.Now, Operator.GreaterThanEqual);
+            isVipClause.Add(authUserClause, Connector.Or);
 
-            mainWhereClause.Add(isVipClause, Connector.and);
+            mainWhereClause.Add(isVipClause, Connector.And);
 
             // ADD IN CHART IDS
             JoinWhereClause chartIdClause = new JoinWhereClause();
             // An empty ID list leaves this group with no terms.
             foreach (long id in chartIDs)
             {
-                chartIdClause.Add(jChart[chart.Columns.CHTNUM], id, Connector.or);
+                chartIdClause.Add(jChart[chart.Columns.CHTNUM], id, Connector.Or);
             }
 
-            mainWhereClause.Add(chartIdClause, Connector.and);
+            mainWhereClause.Add(chartIdClause, Connector.And);
             
             // The inner joins require both an access row and a consulting physician row for this
             // user, so charts with only one of these are not returned.

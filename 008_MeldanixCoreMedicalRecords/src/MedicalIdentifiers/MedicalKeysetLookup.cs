@@ -488,7 +488,7 @@ namespace Meldanix.Core.MedicalRecords.MedicalIdentifiers
                             queryTokens,
                             columnName,
                             value,
-                            useWildcards ? Meldanix.Data.Operator.OperatorLike : Meldanix.Data.Operator.OperatorEquals);
+                            useWildcards ? Meldanix.Data.Operator.Like : Meldanix.Data.Operator.Equal);
                     }
                     else if (
                         metaData.Type == ChartMetaDataType.MasterPatientIndex &&
@@ -498,7 +498,7 @@ namespace Meldanix.Core.MedicalRecords.MedicalIdentifiers
                             queryTokens,
                             columnName,
                             value,
-                            useWildcards ? Meldanix.Data.Operator.OperatorLike : Meldanix.Data.Operator.OperatorEquals);
+                            useWildcards ? Meldanix.Data.Operator.Like : Meldanix.Data.Operator.Equal);
                     }
                     else if (
                         metaData.Type == ChartMetaDataType.Chart &&
@@ -508,7 +508,7 @@ namespace Meldanix.Core.MedicalRecords.MedicalIdentifiers
                             queryTokens,
                             columnName,
                             value,
-                            useWildcards ? Meldanix.Data.Operator.OperatorLike : Meldanix.Data.Operator.OperatorEquals);
+                            useWildcards ? Meldanix.Data.Operator.Like : Meldanix.Data.Operator.Equal);
                     }
                     else if (!string.IsNullOrWhiteSpace(columnName))
                     {
@@ -516,7 +516,7 @@ namespace Meldanix.Core.MedicalRecords.MedicalIdentifiers
                             queryTokens,
                             columnName,
                             value,
-                            useWildcards ? Meldanix.Data.Operator.OperatorLike : Meldanix.Data.Operator.OperatorEquals);
+                            useWildcards ? Meldanix.Data.Operator.Like : Meldanix.Data.Operator.Equal);
                     }
                 }
             }

@@ -9,6 +9,7 @@ using Meldanix.Logging;
 using Meldanix.Logging.Audit;
 using FenteLor;
 using Meldanix.Common.MedicalRecords;
+using DataConstants = Meldanix.Common.MedicalRecords.DataConstants;
 using Meldanix.Core.MedicalRecords.Data;
 using Meldanix.Types.Serialization;
 using System;

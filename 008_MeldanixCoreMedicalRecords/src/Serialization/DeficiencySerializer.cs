@@ -12,6 +12,7 @@ using Meldanix.Logging.Audit;
 using FenteLor;
 using System;
 using Meldanix.Common.MedicalRecords;
+using DataConstants = Meldanix.Common.MedicalRecords.DataConstants;
 using Meldanix.Types.Serialization;
 
 namespace Meldanix.Core.MedicalRecords.Serialization

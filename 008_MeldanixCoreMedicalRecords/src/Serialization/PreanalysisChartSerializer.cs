@@ -12,6 +12,7 @@ using Meldanix.Logging;
 using Meldanix.Logging.Audit;
 using FenteLor;
 using Meldanix.Common.MedicalRecords;
+using DataConstants = Meldanix.Common.MedicalRecords.DataConstants;
 using Meldanix.Types.Serialization;
 
 namespace Meldanix.Core.MedicalRecords.Serialization

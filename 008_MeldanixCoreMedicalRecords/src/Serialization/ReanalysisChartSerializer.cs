@@ -10,6 +10,7 @@ using Meldanix.Logging.Audit;
 using FenteLor;
 using System;
 using Meldanix.Common.MedicalRecords;
+using DataConstants = Meldanix.Common.MedicalRecords.DataConstants;
 using Meldanix.Types.Serialization;
 using Meldanix.Core.Healthcare;
 using Meldanix.Logging;

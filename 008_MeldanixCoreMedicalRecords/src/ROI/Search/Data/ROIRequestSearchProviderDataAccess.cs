@@ -40,14 +40,14 @@ namespace Meldanix.Core.MedicalRecords.ROI.Search.Data
             JoinTable requestXMpiTable = new JoinTable(typeof(roirequestxmpi));
             JoinTable mstrPatIndexTable = new JoinTable(typeof(mstrptindex));
 
-            Join requestJoin = new Join(requestTable, requestSearchTable, JoinType.LeftOuterJoin);
+            Join requestJoin = new Join(requestTable, requestSearchTable, JoinType.LeftOuter);
             requestJoin.Condition.Add(requestTable[roirequest.Columns.ROIREQUESTNUM], requestSearchTable[roirequestsearch.Columns.ROIREQUESTNUM]);
             requestJoin.AddSelectColumns(requestTable.Columns);
 
-            requestJoin = new Join(requestJoin, requestXMpiTable, JoinType.LeftOuterJoin);
+            requestJoin = new Join(requestJoin, requestXMpiTable, JoinType.LeftOuter);
             requestJoin.Condition.Add(requestTable[roirequest.Columns.ROIREQUESTNUM], requestXMpiTable[roirequestxmpi.Columns.ROIREQUESTNUM]);
 
-            requestJoin = new Join(requestJoin, mstrPatIndexTable, JoinType.LeftOuterJoin);
+            requestJoin = new Join(requestJoin, mstrPatIndexTable, JoinType.LeftOuter);
             requestJoin.Condition.Add(requestXMpiTable[roirequestxmpi.Columns.MPINUM], mstrPatIndexTable[mstrptindex.Columns.MPINUM]);
 
             // The patient ID search target depends on the system setting: the master patient index
@@ -67,10 +67,10 @@ namespace Meldanix.Core.MedicalRecords.ROI.Search.Data
             {
                 JoinTable requestXMrnTable = new JoinTable(typeof(roirequestxmrn));
                 JoinTable medrecTable = new JoinTable(typeof(medrec));
-                requestJoin = new Join(requestJoin, requestXMrnTable, JoinType.LeftOuterJoin);
+                requestJoin = new Join(requestJoin, requestXMrnTable, JoinType.LeftOuter);
                 requestJoin.Condition.Add(requestTable[roirequest.Columns.ROIREQUESTNUM], requestXMrnTable[roirequestxmrn.Columns.ROIREQUESTNUM]);
 
-                requestJoin = new Join(requestJoin, medrecTable, JoinType.LeftOuterJoin);
+                requestJoin = new Join(requestJoin, medrecTable, JoinType.LeftOuter);
                 requestJoin.Condition.Add(requestXMrnTable[roirequestxmrn.Columns.MRNUM], medrecTable[medrec.Columns.MRNUM]);
                 addTextFieldConstraint(whereClause, fields, RequestMetaDataType.PatientID, medrecTable[medrec.Columns.MEDRECNUMBER], requestSearchTable[roirequestsearch.Columns.ROIPATIENTID]);
             }
