@@ -147,7 +147,7 @@ namespace Meldanix.Core.MedicalRecords.Serialization
             {
                 string deficiencyName = Strings.GetString("STR_RC_UNKNOWN");
                 if (Deficiency != null)
-                    deficiencyName = Deficiency.GetDeficiencyTypeDisplayName().LocalizeString();
+                    deficiencyName = ((DeficiencyTypeDisplayName)Deficiency.GetDeficiencyTypeDisplayName()).LocalizeString();
 
                 return deficiencyName;
             }
