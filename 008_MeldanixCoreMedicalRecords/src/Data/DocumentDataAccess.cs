@@ -176,17 +176,17 @@ namespace Meldanix.Core.MedicalRecords.Data
             JoinTable jItemData = new JoinTable(typeof(MedicalRecordsDocument));
             Join join = new Join(jChartXItemData, jItemData, JoinType.Inner);
             join.AddSelectColumns(jItemData.Columns);
-            join.Condition.Add(jChartXItemData[ChartXItemData.Columns.ITEMNUM], jItemData[ItemData.Columns.ITEMNUM]);
+            join.Condition.Add(jChartXItemData[chartxitemdata.Columns.ITEMNUM], jItemData[itemdata.Columns.ITEMNUM]);
 
             JoinWhereClause whereClause = new JoinWhereClause();
-            whereClause.Add(jChartXItemData[ChartXItemData.Columns.CHTNUM], chartID, Connector.And);
-            whereClause.Add(jItemData[ItemData.Columns.STATUS], (int)DocumentStatus.Normal, Connector.And);
+            whereClause.Add(jChartXItemData[chartxitemdata.Columns.CHTNUM], chartID, Connector.And);
+            whereClause.Add(jItemData[itemdata.Columns.STATUS], (int)DocumentStatus.Normal, Connector.And);
 
             JoinOrderClause ocJ = new JoinOrderClause();
             // Document type number descending comes first, then the chart's sequence number within
             // each type, and the configured sort breaks any ties.
-            ocJ.Add(jChartXItemData[ChartXItemData.Columns.ITEMTYPENUM], OrderType.Descending);
-            ocJ.Add(jChartXItemData[ChartXItemData.Columns.SEQNUM], OrderType.Ascending);
+            ocJ.Add(jChartXItemData[chartxitemdata.Columns.ITEMTYPENUM], OrderType.Descending);
+            ocJ.Add(jChartXItemData[chartxitemdata.Columns.SEQNUM], OrderType.Ascending);
             AppendDocListSortTypeOrderBy(ocJ, jItemData);
 
             return this.NewDataOperation().SelectList<MedicalRecordsDocumentList>(join, whereClause, ocJ);
@@ -198,17 +198,17 @@ namespace Meldanix.Core.MedicalRecords.Data
             JoinTable jItemData = new JoinTable(typeof(MedicalRecordsDocument));
             Join join = new Join(jChartXItemData, jItemData, JoinType.Inner);
             join.AddSelectColumns(jItemData.Columns);
-            join.AddSelectColumn(jChartXItemData[ChartXItemData.Columns.SEQNUM]);
-            join.Condition.Add(jChartXItemData[ChartXItemData.Columns.ITEMNUM], jItemData[ItemData.Columns.ITEMNUM]);
+            join.AddSelectColumn(jChartXItemData[chartxitemdata.Columns.SEQNUM]);
+            join.Condition.Add(jChartXItemData[chartxitemdata.Columns.ITEMNUM], jItemData[itemdata.Columns.ITEMNUM]);
 
             JoinWhereClause whereClause = new JoinWhereClause();
-            whereClause.Add(jChartXItemData[ChartXItemData.Columns.CHTNUM], chartID, Connector.And);
-            whereClause.Add(jChartXItemData[ChartXItemData.Columns.ITEMTYPENUM], documentTypeID, Connector.And);
-            whereClause.Add(jItemData[ItemData.Columns.STATUS], (int)DocumentStatus.Normal, Connector.And);
+            whereClause.Add(jChartXItemData[chartxitemdata.Columns.CHTNUM], chartID, Connector.And);
+            whereClause.Add(jChartXItemData[chartxitemdata.Columns.ITEMTYPENUM], documentTypeID, Connector.And);
+            whereClause.Add(jItemData[itemdata.Columns.STATUS], (int)DocumentStatus.Normal, Connector.And);
 
             // Sorting by seqnum then by ItemDate
             JoinOrderClause ocJ = new JoinOrderClause();
-            ocJ.Add(jChartXItemData[ChartXItemData.Columns.SEQNUM], OrderType.Ascending);
+            ocJ.Add(jChartXItemData[chartxitemdata.Columns.SEQNUM], OrderType.Ascending);
             AppendDocListSortTypeOrderBy(ocJ, jItemData);
 
             return this.NewDataOperation().SelectList<MedicalRecordsDocumentList>(join, whereClause, ocJ);
@@ -222,26 +222,26 @@ namespace Meldanix.Core.MedicalRecords.Data
 
             Join joinC = new Join(jItemData, jChartXItemData, JoinType.Inner);
             joinC.AddSelectColumns(jItemData.Columns);
-            joinC.Condition.Add(jItemData[ItemData.Columns.ITEMNUM], jChartXItemData[ChartXItemData.Columns.ITEMNUM]);
+            joinC.Condition.Add(jItemData[itemdata.Columns.ITEMNUM], jChartXItemData[chartxitemdata.Columns.ITEMNUM]);
 
             // The print template join is an inner join on document type, so only documents whose
             // type belongs to the template come back. A type listed twice in the template would
             // return each of its documents twice.
             Join join = new Join(joinC, jChtPrintTmplIt, JoinType.Inner);
             join.AddSelectColumn(jChtPrintTmplIt[ChtPrintTmplIt.Columns.SEQNUM]);
-            join.Condition.Add(jChartXItemData[ChartXItemData.Columns.ITEMTYPENUM], jChtPrintTmplIt[ChtPrintTmplIt.Columns.ITEMTYPENUM]);
+            join.Condition.Add(jChartXItemData[chartxitemdata.Columns.ITEMTYPENUM], jChtPrintTmplIt[ChtPrintTmplIt.Columns.ITEMTYPENUM]);
 
             JoinWhereClause whereClause = new JoinWhereClause();
-            whereClause.Add(jChartXItemData[ChartXItemData.Columns.CHTNUM], chartID, Connector.And);
+            whereClause.Add(jChartXItemData[chartxitemdata.Columns.CHTNUM], chartID, Connector.And);
             whereClause.Add(jChtPrintTmplIt[ChtPrintTmplIt.Columns.CHTPRINTTMPLNUM], printTemplateID, Connector.And);
-            whereClause.Add(jItemData[ItemData.Columns.STATUS], (int)DocumentStatus.Normal, Connector.And);
+            whereClause.Add(jItemData[itemdata.Columns.STATUS], (int)DocumentStatus.Normal, Connector.And);
 
             // Sorting by seqnum of the chtprinttmplitxdoctype table, then
             // chartxitemdata seqnum then by ItemDate
             JoinOrderClause ocJ = new JoinOrderClause();
             // No direction is given, so this key uses the join order clause's default.
             ocJ.Add(jChtPrintTmplIt[ChtPrintTmplIt.Columns.SEQNUM]);
-            ocJ.Add(jChartXItemData[ChartXItemData.Columns.SEQNUM], OrderType.Ascending);
+            ocJ.Add(jChartXItemData[chartxitemdata.Columns.SEQNUM], OrderType.Ascending);
             AppendDocListSortTypeOrderBy(ocJ, jItemData);
 
             var dl = this.NewDataOperation().SelectList<MedicalRecordsDocumentList>(join, whereClause, ocJ);
@@ -267,13 +267,13 @@ namespace Meldanix.Core.MedicalRecords.Data
             JoinTable joinUserDocumentViewStatus = new JoinTable(typeof(UserDocumentViewStatus));
 
             Join join1 = new Join(jChartXItemData, jItemData, JoinType.Inner);
-            join1.Condition.Add(jChartXItemData[ChartXItemData.Columns.ITEMNUM], jItemData[ItemData.Columns.ITEMNUM]);
+            join1.Condition.Add(jChartXItemData[chartxitemdata.Columns.ITEMNUM], jItemData[itemdata.Columns.ITEMNUM]);
             join1.AddSelectColumns(jItemData.Columns);
-            join1.AddSelectColumn(jChartXItemData[ChartXItemData.Columns.ANALYSISSTATUS]);
-            join1.AddSelectColumn(jChartXItemData[ChartXItemData.Columns.CODINGSTATUS]);
+            join1.AddSelectColumn(jChartXItemData[chartxitemdata.Columns.ANALYSISSTATUS]);
+            join1.AddSelectColumn(jChartXItemData[chartxitemdata.Columns.CODINGSTATUS]);
 
             Join join2 = new Join(join1, joinUserDocumentViewStatus, JoinType.LeftOuter);
-            join2.Condition.Add(jChartXItemData[ChartXItemData.Columns.ITEMNUM], joinUserDocumentViewStatus[MRUserXItemData.Columns.ITEMNUM]);
+            join2.Condition.Add(jChartXItemData[chartxitemdata.Columns.ITEMNUM], joinUserDocumentViewStatus[MRUserXItemData.Columns.ITEMNUM]);
             // Putting the user in the join condition, not the where clause, keeps documents this
             // user has never opened: they join to nulls instead of being removed.
             join2.Condition.Add(joinUserDocumentViewStatus[MRUserXItemData.Columns.USERNUM], userID);
@@ -281,8 +281,8 @@ namespace Meldanix.Core.MedicalRecords.Data
             join2.AddSelectColumn(joinUserDocumentViewStatus[MRUserXItemData.Columns.VIEWSTATUS]);
 
             JoinWhereClause whereClause = new JoinWhereClause();
-            whereClause.Add(jChartXItemData[ChartXItemData.Columns.CHTNUM], chart.ID, Connector.And);
-            whereClause.Add(jItemData[ItemData.Columns.STATUS], (int)DocumentStatus.Normal, Connector.And);
+            whereClause.Add(jChartXItemData[chartxitemdata.Columns.CHTNUM], chart.ID, Connector.And);
+            whereClause.Add(jItemData[itemdata.Columns.STATUS], (int)DocumentStatus.Normal, Connector.And);
 
             if (filterByViewStatus)
             {
@@ -314,7 +314,7 @@ namespace Meldanix.Core.MedicalRecords.Data
                         // The document type is left outer joined so a document whose type row is
                         // missing still appears; its type name sorts as null.
                         join2 = new Join(join2, jDocType, JoinType.LeftOuter);
-                        join2.Condition.Add(jItemData[ItemData.Columns.ITEMTYPENUM], jDocType[DocType.Columns.ITEMTYPENUM]);
+                        join2.Condition.Add(jItemData[itemdata.Columns.ITEMTYPENUM], jDocType[DocType.Columns.ITEMTYPENUM]);
 
                         DocumentTypeList docTypes = chart.UIPreference.GetOtherTabDocumentTypes(this.Session);
                         // When no document types are configured for the other tab, no query runs
@@ -326,13 +326,13 @@ namespace Meldanix.Core.MedicalRecords.Data
                             JoinWhereClause whereClauseDocTypes = new JoinWhereClause();
                             foreach (DocumentType documentType in docTypes)
                             {
-                                whereClauseDocTypes.Add(jChartXItemData[ChartXItemData.Columns.ITEMTYPENUM], documentType.ID, Connector.Or);
+                                whereClauseDocTypes.Add(jChartXItemData[chartxitemdata.Columns.ITEMTYPENUM], documentType.ID, Connector.Or);
                             }
                             whereClause.Add(whereClauseDocTypes, Connector.And);
 
                             JoinOrderClause orderClause = new JoinOrderClause();
                             orderClause.Add(jDocType[DocType.Columns.ITEMTYPENAME], OrderType.Ascending);
-                            orderClause.Add(jChartXItemData[ChartXItemData.Columns.SEQNUM], OrderType.Ascending);
+                            orderClause.Add(jChartXItemData[chartxitemdata.Columns.SEQNUM], OrderType.Ascending);
                             AppendDocListSortTypeOrderBy(orderClause, jItemData);
 
                             documents = this.NewDataOperation().SelectList<MedicalRecordsDocumentList>(join2, whereClause, orderClause);
@@ -348,14 +348,14 @@ namespace Meldanix.Core.MedicalRecords.Data
                         // This is an inner join, so only documents whose type is mapped to this
                         // tab are returned, ordered by the tab's own sequence for that type.
                         join2 = new Join(join2, jUITabXDocumentType, JoinType.Inner);
-                        join2.Condition.Add(jChartXItemData[ChartXItemData.Columns.ITEMTYPENUM], jUITabXDocumentType[TabXItemType.Columns.ITEMTYPENUM]);
+                        join2.Condition.Add(jChartXItemData[chartxitemdata.Columns.ITEMTYPENUM], jUITabXDocumentType[TabXItemType.Columns.ITEMTYPENUM]);
                         join2.AddSelectColumn(jUITabXDocumentType[TabXItemType.Columns.SEQNUM]);
 
                         whereClause.Add(jUITabXDocumentType[TabXItemType.Columns.TABNUM], tab.ID);
 
                         JoinOrderClause orderClause = new JoinOrderClause();
                         orderClause.Add(jUITabXDocumentType[TabXItemType.Columns.SEQNUM]);
-                        orderClause.Add(jChartXItemData[ChartXItemData.Columns.SEQNUM]);
+                        orderClause.Add(jChartXItemData[chartxitemdata.Columns.SEQNUM]);
                         AppendDocListSortTypeOrderBy(orderClause, jItemData);
 
                         documents = this.NewDataOperation().SelectList<MedicalRecordsDocumentList>(join2, whereClause, orderClause);
@@ -381,13 +381,13 @@ namespace Meldanix.Core.MedicalRecords.Data
             JoinTable joinUserDocumentViewStatus = new JoinTable(typeof(UserDocumentViewStatus));
 
             Join join1 = new Join(jChartXItemData, jItemData, JoinType.Inner);
-            join1.Condition.Add(jChartXItemData[ChartXItemData.Columns.ITEMNUM], jItemData[ItemData.Columns.ITEMNUM]);
+            join1.Condition.Add(jChartXItemData[chartxitemdata.Columns.ITEMNUM], jItemData[itemdata.Columns.ITEMNUM]);
             join1.AddSelectColumns(jItemData.Columns);
-            join1.AddSelectColumn(jChartXItemData[ChartXItemData.Columns.ANALYSISSTATUS]);
-            join1.AddSelectColumn(jChartXItemData[ChartXItemData.Columns.CODINGSTATUS]);
+            join1.AddSelectColumn(jChartXItemData[chartxitemdata.Columns.ANALYSISSTATUS]);
+            join1.AddSelectColumn(jChartXItemData[chartxitemdata.Columns.CODINGSTATUS]);
 
             Join join2 = new Join(join1, joinUserDocumentViewStatus, JoinType.LeftOuter);
-            join2.Condition.Add(jChartXItemData[ChartXItemData.Columns.ITEMNUM], joinUserDocumentViewStatus[MRUserXItemData.Columns.ITEMNUM]);
+            join2.Condition.Add(jChartXItemData[chartxitemdata.Columns.ITEMNUM], joinUserDocumentViewStatus[MRUserXItemData.Columns.ITEMNUM]);
             // For NewForMe the outer join is limited to this user's view-status rows. For
             // NewForAll and the other filters no user condition is added, so one document can join
             // to several users' rows and show up once per row.
@@ -400,8 +400,8 @@ namespace Meldanix.Core.MedicalRecords.Data
             join2.AddSelectColumn(joinUserDocumentViewStatus[MRUserXItemData.Columns.VIEWSTATUS]);
 
             JoinWhereClause whereClause = new JoinWhereClause();
-            whereClause.Add(jChartXItemData[ChartXItemData.Columns.CHTNUM], chart.ID, Connector.And);
-            whereClause.Add(jItemData[ItemData.Columns.STATUS], (int)DocumentStatus.Normal, Connector.And);
+            whereClause.Add(jChartXItemData[chartxitemdata.Columns.CHTNUM], chart.ID, Connector.And);
+            whereClause.Add(jItemData[itemdata.Columns.STATUS], (int)DocumentStatus.Normal, Connector.And);
 
             // NewForMe and NewForAll keep a document when it has no view-status row or its status
             // differs from Unread. Without the null test the left outer join's unmatched documents
@@ -429,7 +429,7 @@ namespace Meldanix.Core.MedicalRecords.Data
                         // We need the doc type table for the orderby clause
                         JoinTable jDocType = new JoinTable(typeof(DocumentType));
                         join2 = new Join(join2, jDocType, JoinType.LeftOuter);
-                        join2.Condition.Add(jItemData[ItemData.Columns.ITEMTYPENUM], jDocType[DocType.Columns.ITEMTYPENUM]);
+                        join2.Condition.Add(jItemData[itemdata.Columns.ITEMTYPENUM], jDocType[DocType.Columns.ITEMTYPENUM]);
 
                         DocumentTypeList docTypes = chart.UIPreference.GetOtherTabDocumentTypes(this.Session);
                         // Unlike GetChartDocumentsForTab, an empty type list here skips only the
@@ -440,7 +440,7 @@ namespace Meldanix.Core.MedicalRecords.Data
                             JoinWhereClause whereClauseDocTypes = new JoinWhereClause();
                             foreach (DocumentType documentType in docTypes)
                             {
-                                whereClauseDocTypes.Add(jChartXItemData[ChartXItemData.Columns.ITEMTYPENUM], documentType.ID, Connector.Or);
+                                whereClauseDocTypes.Add(jChartXItemData[chartxitemdata.Columns.ITEMTYPENUM], documentType.ID, Connector.Or);
                             }
                             whereClause.Add(whereClauseDocTypes, Connector.And);
                         }
@@ -448,7 +448,7 @@ namespace Meldanix.Core.MedicalRecords.Data
                         // The order here is sequence number then type name, the reverse of the
                         // other-documents branch in GetChartDocumentsForTab.
                         JoinOrderClause orderClause = new JoinOrderClause();
-                        orderClause.Add(jChartXItemData[ChartXItemData.Columns.SEQNUM], OrderType.Ascending);
+                        orderClause.Add(jChartXItemData[chartxitemdata.Columns.SEQNUM], OrderType.Ascending);
                         orderClause.Add(jDocType[DocType.Columns.ITEMTYPENAME], OrderType.Ascending);
                         AppendDocListSortTypeOrderBy(orderClause, jItemData);
 
@@ -462,14 +462,14 @@ namespace Meldanix.Core.MedicalRecords.Data
                     {
                         JoinTable jUITabXDocumentType = new JoinTable(typeof(UITabXDocumentType));
                         join2 = new Join(join2, jUITabXDocumentType, JoinType.Inner);
-                        join2.Condition.Add(jChartXItemData[ChartXItemData.Columns.ITEMTYPENUM], jUITabXDocumentType[TabXItemType.Columns.ITEMTYPENUM]);
+                        join2.Condition.Add(jChartXItemData[chartxitemdata.Columns.ITEMTYPENUM], jUITabXDocumentType[TabXItemType.Columns.ITEMTYPENUM]);
                         join2.AddSelectColumn(jUITabXDocumentType[TabXItemType.Columns.SEQNUM]);
 
                         whereClause.Add(jUITabXDocumentType[TabXItemType.Columns.TABNUM], tab.ID);
 
                         JoinOrderClause orderClause = new JoinOrderClause();
                         orderClause.Add(jUITabXDocumentType[TabXItemType.Columns.SEQNUM]);
-                        orderClause.Add(jChartXItemData[ChartXItemData.Columns.SEQNUM]);
+                        orderClause.Add(jChartXItemData[chartxitemdata.Columns.SEQNUM]);
                         AppendDocListSortTypeOrderBy(orderClause, jItemData);
 
                         documents = this.NewDataOperation().SelectList<MedicalRecordsDocumentList>(join2, whereClause, orderClause);
@@ -538,23 +538,23 @@ namespace Meldanix.Core.MedicalRecords.Data
 
             Join join1 = new Join(jItemData, jChartXItemData, JoinType.Inner);
             join1.AddSelectColumns(jItemData.Columns);
-            join1.Condition.Add(jItemData[ItemData.Columns.ITEMNUM], jChartXItemData[ChartXItemData.Columns.ITEMNUM]);
+            join1.Condition.Add(jItemData[itemdata.Columns.ITEMNUM], jChartXItemData[chartxitemdata.Columns.ITEMNUM]);
 
             // The inner join to the document type drops any document whose type row is missing.
             Join join2 = new Join(join1, jDocType, JoinType.Inner);
-            join2.Condition.Add(jItemData[ItemData.Columns.ITEMTYPENUM], jDocType[DocType.Columns.ITEMTYPENUM]);
+            join2.Condition.Add(jItemData[itemdata.Columns.ITEMTYPENUM], jDocType[DocType.Columns.ITEMTYPENUM]);
 
             JoinWhereClause whereClause = new JoinWhereClause();
-            whereClause.Add(jChartXItemData[ChartXItemData.Columns.CHTNUM], chartID, Connector.And);
+            whereClause.Add(jChartXItemData[chartxitemdata.Columns.CHTNUM], chartID, Connector.And);
             // A loose sheet is a normal document in the chart whose analysis status is still
             // NotProcessed.
-            whereClause.Add(jChartXItemData[ChartXItemData.Columns.ANALYSISSTATUS], (int)AnalysisStatus.NotProcessed, Connector.And);
-            whereClause.Add(jItemData[ItemData.Columns.STATUS], (int)DocumentStatus.Normal, Connector.And);
+            whereClause.Add(jChartXItemData[chartxitemdata.Columns.ANALYSISSTATUS], (int)AnalysisStatus.NotProcessed, Connector.And);
+            whereClause.Add(jItemData[itemdata.Columns.STATUS], (int)DocumentStatus.Normal, Connector.And);
 
             // Sorting by ItemTypeName then by SeqNum
             JoinOrderClause ocJ = new JoinOrderClause();
             ocJ.Add(jDocType[DocType.Columns.ITEMTYPENAME], OrderType.Ascending);
-            ocJ.Add(jChartXItemData[ChartXItemData.Columns.SEQNUM], OrderType.Ascending);
+            ocJ.Add(jChartXItemData[chartxitemdata.Columns.SEQNUM], OrderType.Ascending);
             AppendDocListSortTypeOrderBy(ocJ, jItemData);
 
             return this.NewDataOperation().SelectList<MedicalRecordsDocumentList>(join2, whereClause, ocJ);
@@ -566,8 +566,8 @@ namespace Meldanix.Core.MedicalRecords.Data
             JoinTable jItemData = new JoinTable(typeof(MedicalRecordsDocument));
             Join join = new Join(jChartXItemData, jItemData, JoinType.Inner);
             join.AddSelectColumns(jItemData.Columns);
-            join.AddSelectColumn(jChartXItemData[ChartXItemData.Columns.CHTNUM]);
-            join.Condition.Add(jChartXItemData[ChartXItemData.Columns.ITEMNUM], jItemData[ItemData.Columns.ITEMNUM]);
+            join.AddSelectColumn(jChartXItemData[chartxitemdata.Columns.CHTNUM]);
+            join.Condition.Add(jChartXItemData[chartxitemdata.Columns.ITEMNUM], jItemData[itemdata.Columns.ITEMNUM]);
 
             JoinWhereClause whereClause = new JoinWhereClause();
             JoinWhereClause whereInChtnum = new JoinWhereClause();
@@ -576,11 +576,11 @@ namespace Meldanix.Core.MedicalRecords.Data
             for (int itemIndex = 0; itemIndex < chartIDs.Length; itemIndex++)
             {
                 string id = chartIDs[itemIndex];
-                whereInChtnum.Add(jChartXItemData[ChartXItemData.Columns.CHTNUM], id, Connector.Or);
+                whereInChtnum.Add(jChartXItemData[chartxitemdata.Columns.CHTNUM], id, Connector.Or);
             }
             whereClause.Add(whereInChtnum, Connector.And);
-            whereClause.Add(jChartXItemData[ChartXItemData.Columns.ITEMTYPENUM], documentTypeID, Connector.And);
-            whereClause.Add(jItemData[ItemData.Columns.STATUS], (int)DocumentStatus.Normal, Connector.And);
+            whereClause.Add(jChartXItemData[chartxitemdata.Columns.ITEMTYPENUM], documentTypeID, Connector.And);
+            whereClause.Add(jItemData[itemdata.Columns.STATUS], (int)DocumentStatus.Normal, Connector.And);
 
             JoinOrderClause joinOrderClause =
                 GetDocumentListJoinOrderClause(jItemData);
@@ -612,26 +612,26 @@ namespace Meldanix.Core.MedicalRecords.Data
                 // date still come back in a fixed order, in the same direction as the date.
                 case DocumentListSortType.DocumentDateSpecifiedThenPostDateAscending:
                     {
-                        joinOrderClause.Add(jItemData[ItemData.Columns.ITEMDATE], OrderType.Ascending);
-                        joinOrderClause.Add(jItemData[ItemData.Columns.ITEMNUM], OrderType.Ascending);
+                        joinOrderClause.Add(jItemData[itemdata.Columns.ITEMDATE], OrderType.Ascending);
+                        joinOrderClause.Add(jItemData[itemdata.Columns.ITEMNUM], OrderType.Ascending);
                         break;
                     }
                 case DocumentListSortType.DocumentDateSpecifiedThenPostDateDescending:
                     {
-                        joinOrderClause.Add(jItemData[ItemData.Columns.ITEMDATE], OrderType.Descending);
-                        joinOrderClause.Add(jItemData[ItemData.Columns.ITEMNUM], OrderType.Descending);
+                        joinOrderClause.Add(jItemData[itemdata.Columns.ITEMDATE], OrderType.Descending);
+                        joinOrderClause.Add(jItemData[itemdata.Columns.ITEMNUM], OrderType.Descending);
                         break;
                     }
                 // With only the item number as the key, posting order is taken to follow the item
                 // number.
                 case DocumentListSortType.PostDateAscending:
                     {
-                        joinOrderClause.Add(jItemData[ItemData.Columns.ITEMNUM], OrderType.Ascending);
+                        joinOrderClause.Add(jItemData[itemdata.Columns.ITEMNUM], OrderType.Ascending);
                         break;
                     }
                 case DocumentListSortType.PostDateDescending:
                     {
-                        joinOrderClause.Add(jItemData[ItemData.Columns.ITEMNUM], OrderType.Descending);
+                        joinOrderClause.Add(jItemData[itemdata.Columns.ITEMNUM], OrderType.Descending);
                         break;
                     }
                 // Any sort type not listed here stops the query with an exception rather than
