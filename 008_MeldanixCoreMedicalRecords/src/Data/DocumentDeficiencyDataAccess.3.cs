@@ -153,21 +153,21 @@ namespace Meldanix.Core.MedicalRecords.Data
                     // The first entry has no connector, and the rest are ORed with it. The group
                     // as a whole is ANDed into the main clause.
                     whereClauseDeficiencyStatus.Add(
-                        this.getNonTranscriptionDeficiencies(deficiencyTable));
+                        getNonTranscriptionDeficiencies(deficiencyTable));
                     whereClauseDeficiencyStatus.Add(
                         this.GetDualTranscriptionDeficiencies(deficiencyTable),
                         Connector.Or);
                     whereClauseDeficiencyStatus.Add(
-                        this.getAcceptedDualTranscriptionDeficiencies(deficiencyTable),
+                        getAcceptedDualTranscriptionDeficiencies(deficiencyTable),
                         Connector.Or);
                     whereClauseDeficiencyStatus.Add(
-                        this.getTranscriptionDeficiencies(deficiencyTable),
+                        getTranscriptionDeficiencies(deficiencyTable),
                         Connector.Or);
                     joinWhereClause.Add(whereClauseDeficiencyStatus);
                 }
                 else
                     joinWhereClause.Add(
-                        this.getDeficiencyStatus(deficiencyTable));
+                        getDeficiencyStatus(deficiencyTable));
             }
 
             // The optional criteria below only narrow the result. Each is ANDed in only when
@@ -312,21 +312,21 @@ namespace Meldanix.Core.MedicalRecords.Data
                     JoinWhereClause whereClauseDeficiencyStatus =
                         new JoinWhereClause();
                     whereClauseDeficiencyStatus.Add(
-                        this.getNonTranscriptionDeficiencies(deficiencyTable));
+                        getNonTranscriptionDeficiencies(deficiencyTable));
                     whereClauseDeficiencyStatus.Add(
                         this.GetDualTranscriptionDeficiencies(deficiencyTable),
                         Connector.Or);
                     whereClauseDeficiencyStatus.Add(
-                        this.getAcceptedDualTranscriptionDeficiencies(deficiencyTable),
+                        getAcceptedDualTranscriptionDeficiencies(deficiencyTable),
                         Connector.Or);
                     whereClauseDeficiencyStatus.Add(
-                        this.getTranscriptionDeficiencies(deficiencyTable),
+                        getTranscriptionDeficiencies(deficiencyTable),
                         Connector.Or);
                     joinWhereClause.Add(whereClauseDeficiencyStatus);
                 }
                 else
                     joinWhereClause.Add(
-                        this.getDeficiencyStatus(deficiencyTable));
+                        getDeficiencyStatus(deficiencyTable));
             }
             // A missing or empty "MRMNumber" skips the medical record number filter.
             string strMRNVal =
@@ -534,18 +534,18 @@ namespace Meldanix.Core.MedicalRecords.Data
                     // signature deficiencies. Those are then added back only in their dual and
                     // accepted forms.
                     whereClauseDeficiencyStatus.Add(
-                        this.getNonTranscriptionAndNonSignatureDeficiencies(deficiencyTable));
+                        getNonTranscriptionAndNonSignatureDeficiencies(deficiencyTable));
                     whereClauseDeficiencyStatus.Add(
                         this.GetDualTranscriptionDeficiencies(deficiencyTable),
                         Connector.Or);
                     whereClauseDeficiencyStatus.Add(
-                        this.getAcceptedDualSignatureDeficiencies(deficiencyTable),
+                        getAcceptedDualSignatureDeficiencies(deficiencyTable),
                         Connector.Or);
                     whereClauseDeficiencyStatus.Add(
-                        this.getAcceptedDualTranscriptionDeficiencies(deficiencyTable),
+                        getAcceptedDualTranscriptionDeficiencies(deficiencyTable),
                         Connector.Or);
                     whereClauseDeficiencyStatus.Add(
-                        this.getTranscriptionDeficiencies(deficiencyTable),
+                        getTranscriptionDeficiencies(deficiencyTable),
                         Connector.Or);
                     whereClauseDeficiencyStatus.Add(
                         this.getDualSignatureDeficiencies(deficiencyTable),
@@ -557,15 +557,15 @@ namespace Meldanix.Core.MedicalRecords.Data
                     JoinWhereClause whereClauseDeficiencyStatus =
                         new JoinWhereClause();
                     whereClauseDeficiencyStatus.Add(
-                        this.getNonTranscriptionDeficiencies(deficiencyTable));
+                        getNonTranscriptionDeficiencies(deficiencyTable));
                     whereClauseDeficiencyStatus.Add(
                         this.GetDualTranscriptionDeficiencies(deficiencyTable),
                         Connector.Or);
                     whereClauseDeficiencyStatus.Add(
-                        this.getAcceptedDualTranscriptionDeficiencies(deficiencyTable),
+                        getAcceptedDualTranscriptionDeficiencies(deficiencyTable),
                         Connector.Or);
                     whereClauseDeficiencyStatus.Add(
-                        this.getTranscriptionDeficiencies(deficiencyTable),
+                        getTranscriptionDeficiencies(deficiencyTable),
                         Connector.Or);
                     joinWhereClause.Add(whereClauseDeficiencyStatus);
                 }
@@ -576,18 +576,18 @@ namespace Meldanix.Core.MedicalRecords.Data
                     // Only the secondary-signer window applies, so transcription categories are
                     // not split out.
                     whereClauseDeficiencyStatus.Add(
-                        this.getNonDualSignatureDeficiencies(deficiencyTable));
+                        getNonDualSignatureDeficiencies(deficiencyTable));
                     whereClauseDeficiencyStatus.Add(
                         this.getDualSignatureDeficiencies(deficiencyTable),
                         Connector.Or);
                     whereClauseDeficiencyStatus.Add(
-                        this.getAcceptedDualSignatureDeficiencies(deficiencyTable),
+                        getAcceptedDualSignatureDeficiencies(deficiencyTable),
                         Connector.Or);
                     joinWhereClause.Add(whereClauseDeficiencyStatus);
                 }
                 else
                     joinWhereClause.Add(
-                        this.getDeficiencyStatus(deficiencyTable));
+                        getDeficiencyStatus(deficiencyTable));
             }
 
             JoinWhereClause joinWhereClauseHealthInfoSys = new JoinWhereClause();
