@@ -273,12 +273,12 @@ namespace Meldanix.Core.MedicalRecords.Data
             join1.AddSelectColumn(jChartXItemData[chartxitemdata.Columns.CODINGSTATUS]);
 
             Join join2 = new Join(join1, joinUserDocumentViewStatus, JoinType.LeftOuter);
-            join2.Condition.Add(jChartXItemData[chartxitemdata.Columns.ITEMNUM], joinUserDocumentViewStatus[MRUserXItemData.Columns.ITEMNUM]);
+            join2.Condition.Add(jChartXItemData[chartxitemdata.Columns.ITEMNUM], joinUserDocumentViewStatus[mruserxitemdata.Columns.ITEMNUM]);
             // Putting the user in the join condition, not the where clause, keeps documents this
             // user has never opened: they join to nulls instead of being removed.
-            join2.Condition.Add(joinUserDocumentViewStatus[MRUserXItemData.Columns.USERNUM], userID);
-            join2.AddSelectColumn(joinUserDocumentViewStatus[MRUserXItemData.Columns.LASTPAGEVIEWED]);
-            join2.AddSelectColumn(joinUserDocumentViewStatus[MRUserXItemData.Columns.VIEWSTATUS]);
+            join2.Condition.Add(joinUserDocumentViewStatus[mruserxitemdata.Columns.USERNUM], userID);
+            join2.AddSelectColumn(joinUserDocumentViewStatus[mruserxitemdata.Columns.LASTPAGEVIEWED]);
+            join2.AddSelectColumn(joinUserDocumentViewStatus[mruserxitemdata.Columns.VIEWSTATUS]);
 
             JoinWhereClause whereClause = new JoinWhereClause();
             whereClause.Add(jChartXItemData[chartxitemdata.Columns.CHTNUM], chart.ID, Connector.And);
@@ -291,8 +291,8 @@ namespace Meldanix.Core.MedicalRecords.Data
                 JoinWhereClause whereClauseViewStatus = new JoinWhereClause();
                 // The left outer join leaves the view status null where this user has no row for
                 // the document, so the null branch is what keeps those documents in the list.
-                whereClauseViewStatus.Add(joinUserDocumentViewStatus[MRUserXItemData.Columns.VIEWSTATUS], (int)DocumentViewStatus.Unread, Operator.NotEquals);
-                whereClauseViewStatus.AddNull(joinUserDocumentViewStatus[MRUserXItemData.Columns.VIEWSTATUS], Connector.Or);
+                whereClauseViewStatus.Add(joinUserDocumentViewStatus[mruserxitemdata.Columns.VIEWSTATUS], (int)DocumentViewStatus.Unread, Operator.NotEquals);
+                whereClauseViewStatus.AddNull(joinUserDocumentViewStatus[mruserxitemdata.Columns.VIEWSTATUS], Connector.Or);
                 whereClause.Add(whereClauseViewStatus, Connector.And);
             }
 
@@ -314,7 +314,7 @@ namespace Meldanix.Core.MedicalRecords.Data
                         // The document type is left outer joined so a document whose type row is
                         // missing still appears; its type name sorts as null.
                         join2 = new Join(join2, jDocType, JoinType.LeftOuter);
-                        join2.Condition.Add(jItemData[itemdata.Columns.ITEMTYPENUM], jDocType[DocType.Columns.ITEMTYPENUM]);
+                        join2.Condition.Add(jItemData[itemdata.Columns.ITEMTYPENUM], jDocType[doctype.Columns.ITEMTYPENUM]);
 
                         DocumentTypeList docTypes = chart.UIPreference.GetOtherTabDocumentTypes(this.Session);
                         // When no document types are configured for the other tab, no query runs
@@ -331,7 +331,7 @@ namespace Meldanix.Core.MedicalRecords.Data
                             whereClause.Add(whereClauseDocTypes, Connector.And);
 
                             JoinOrderClause orderClause = new JoinOrderClause();
-                            orderClause.Add(jDocType[DocType.Columns.ITEMTYPENAME], OrderType.Ascending);
+                            orderClause.Add(jDocType[doctype.Columns.ITEMTYPENAME], OrderType.Ascending);
                             orderClause.Add(jChartXItemData[chartxitemdata.Columns.SEQNUM], OrderType.Ascending);
                             AppendDocListSortTypeOrderBy(orderClause, jItemData);
 
@@ -348,13 +348,13 @@ namespace Meldanix.Core.MedicalRecords.Data
                         // This is an inner join, so only documents whose type is mapped to this
                         // tab are returned, ordered by the tab's own sequence for that type.
                         join2 = new Join(join2, jUITabXDocumentType, JoinType.Inner);
-                        join2.Condition.Add(jChartXItemData[chartxitemdata.Columns.ITEMTYPENUM], jUITabXDocumentType[TabXItemType.Columns.ITEMTYPENUM]);
-                        join2.AddSelectColumn(jUITabXDocumentType[TabXItemType.Columns.SEQNUM]);
+                        join2.Condition.Add(jChartXItemData[chartxitemdata.Columns.ITEMTYPENUM], jUITabXDocumentType[tabxitemtype.Columns.ITEMTYPENUM]);
+                        join2.AddSelectColumn(jUITabXDocumentType[tabxitemtype.Columns.SEQNUM]);
 
-                        whereClause.Add(jUITabXDocumentType[TabXItemType.Columns.TABNUM], tab.ID);
+                        whereClause.Add(jUITabXDocumentType[tabxitemtype.Columns.TABNUM], tab.ID);
 
                         JoinOrderClause orderClause = new JoinOrderClause();
-                        orderClause.Add(jUITabXDocumentType[TabXItemType.Columns.SEQNUM]);
+                        orderClause.Add(jUITabXDocumentType[tabxitemtype.Columns.SEQNUM]);
                         orderClause.Add(jChartXItemData[chartxitemdata.Columns.SEQNUM]);
                         AppendDocListSortTypeOrderBy(orderClause, jItemData);
 
@@ -387,17 +387,17 @@ namespace Meldanix.Core.MedicalRecords.Data
             join1.AddSelectColumn(jChartXItemData[chartxitemdata.Columns.CODINGSTATUS]);
 
             Join join2 = new Join(join1, joinUserDocumentViewStatus, JoinType.LeftOuter);
-            join2.Condition.Add(jChartXItemData[chartxitemdata.Columns.ITEMNUM], joinUserDocumentViewStatus[MRUserXItemData.Columns.ITEMNUM]);
+            join2.Condition.Add(jChartXItemData[chartxitemdata.Columns.ITEMNUM], joinUserDocumentViewStatus[mruserxitemdata.Columns.ITEMNUM]);
             // For NewForMe the outer join is limited to this user's view-status rows. For
             // NewForAll and the other filters no user condition is added, so one document can join
             // to several users' rows and show up once per row.
             if (codingFiltertype == CodingFilterType.NewForMe)
             {
-                join2.Condition.Add(joinUserDocumentViewStatus[MRUserXItemData.Columns.USERNUM], userID);
+                join2.Condition.Add(joinUserDocumentViewStatus[mruserxitemdata.Columns.USERNUM], userID);
             }
 
-            join2.AddSelectColumn(joinUserDocumentViewStatus[MRUserXItemData.Columns.LASTPAGEVIEWED]);
-            join2.AddSelectColumn(joinUserDocumentViewStatus[MRUserXItemData.Columns.VIEWSTATUS]);
+            join2.AddSelectColumn(joinUserDocumentViewStatus[mruserxitemdata.Columns.LASTPAGEVIEWED]);
+            join2.AddSelectColumn(joinUserDocumentViewStatus[mruserxitemdata.Columns.VIEWSTATUS]);
 
             JoinWhereClause whereClause = new JoinWhereClause();
             whereClause.Add(jChartXItemData[chartxitemdata.Columns.CHTNUM], chart.ID, Connector.And);
@@ -410,8 +410,8 @@ namespace Meldanix.Core.MedicalRecords.Data
             {
                 // Add a where clause to limit either to null or Unread
                 JoinWhereClause whereClauseViewStatus = new JoinWhereClause();
-                whereClauseViewStatus.Add(joinUserDocumentViewStatus[MRUserXItemData.Columns.VIEWSTATUS], (int)DocumentViewStatus.Unread, Operator.NotEquals);
-                whereClauseViewStatus.AddNull(joinUserDocumentViewStatus[MRUserXItemData.Columns.VIEWSTATUS], Connector.Or);
+                whereClauseViewStatus.Add(joinUserDocumentViewStatus[mruserxitemdata.Columns.VIEWSTATUS], (int)DocumentViewStatus.Unread, Operator.NotEquals);
+                whereClauseViewStatus.AddNull(joinUserDocumentViewStatus[mruserxitemdata.Columns.VIEWSTATUS], Connector.Or);
                 whereClause.Add(whereClauseViewStatus, Connector.And);
             }
 
@@ -429,7 +429,7 @@ namespace Meldanix.Core.MedicalRecords.Data
                         // We need the doc type table for the orderby clause
                         JoinTable jDocType = new JoinTable(typeof(DocumentType));
                         join2 = new Join(join2, jDocType, JoinType.LeftOuter);
-                        join2.Condition.Add(jItemData[itemdata.Columns.ITEMTYPENUM], jDocType[DocType.Columns.ITEMTYPENUM]);
+                        join2.Condition.Add(jItemData[itemdata.Columns.ITEMTYPENUM], jDocType[doctype.Columns.ITEMTYPENUM]);
 
                         DocumentTypeList docTypes = chart.UIPreference.GetOtherTabDocumentTypes(this.Session);
                         // Unlike GetChartDocumentsForTab, an empty type list here skips only the
@@ -449,7 +449,7 @@ namespace Meldanix.Core.MedicalRecords.Data
                         // other-documents branch in GetChartDocumentsForTab.
                         JoinOrderClause orderClause = new JoinOrderClause();
                         orderClause.Add(jChartXItemData[chartxitemdata.Columns.SEQNUM], OrderType.Ascending);
-                        orderClause.Add(jDocType[DocType.Columns.ITEMTYPENAME], OrderType.Ascending);
+                        orderClause.Add(jDocType[doctype.Columns.ITEMTYPENAME], OrderType.Ascending);
                         AppendDocListSortTypeOrderBy(orderClause, jItemData);
 
                         documents = this.NewDataOperation().SelectList<MedicalRecordsDocumentList>(join2, whereClause, orderClause);
@@ -462,13 +462,13 @@ namespace Meldanix.Core.MedicalRecords.Data
                     {
                         JoinTable jUITabXDocumentType = new JoinTable(typeof(UITabXDocumentType));
                         join2 = new Join(join2, jUITabXDocumentType, JoinType.Inner);
-                        join2.Condition.Add(jChartXItemData[chartxitemdata.Columns.ITEMTYPENUM], jUITabXDocumentType[TabXItemType.Columns.ITEMTYPENUM]);
-                        join2.AddSelectColumn(jUITabXDocumentType[TabXItemType.Columns.SEQNUM]);
+                        join2.Condition.Add(jChartXItemData[chartxitemdata.Columns.ITEMTYPENUM], jUITabXDocumentType[tabxitemtype.Columns.ITEMTYPENUM]);
+                        join2.AddSelectColumn(jUITabXDocumentType[tabxitemtype.Columns.SEQNUM]);
 
-                        whereClause.Add(jUITabXDocumentType[TabXItemType.Columns.TABNUM], tab.ID);
+                        whereClause.Add(jUITabXDocumentType[tabxitemtype.Columns.TABNUM], tab.ID);
 
                         JoinOrderClause orderClause = new JoinOrderClause();
-                        orderClause.Add(jUITabXDocumentType[TabXItemType.Columns.SEQNUM]);
+                        orderClause.Add(jUITabXDocumentType[tabxitemtype.Columns.SEQNUM]);
                         orderClause.Add(jChartXItemData[chartxitemdata.Columns.SEQNUM]);
                         AppendDocListSortTypeOrderBy(orderClause, jItemData);
 
@@ -542,7 +542,7 @@ namespace Meldanix.Core.MedicalRecords.Data
 
             // The inner join to the document type drops any document whose type row is missing.
             Join join2 = new Join(join1, jDocType, JoinType.Inner);
-            join2.Condition.Add(jItemData[itemdata.Columns.ITEMTYPENUM], jDocType[DocType.Columns.ITEMTYPENUM]);
+            join2.Condition.Add(jItemData[itemdata.Columns.ITEMTYPENUM], jDocType[doctype.Columns.ITEMTYPENUM]);
 
             JoinWhereClause whereClause = new JoinWhereClause();
             whereClause.Add(jChartXItemData[chartxitemdata.Columns.CHTNUM], chartID, Connector.And);
@@ -553,7 +553,7 @@ namespace Meldanix.Core.MedicalRecords.Data
 
             // Sorting by ItemTypeName then by SeqNum
             JoinOrderClause ocJ = new JoinOrderClause();
-            ocJ.Add(jDocType[DocType.Columns.ITEMTYPENAME], OrderType.Ascending);
+            ocJ.Add(jDocType[doctype.Columns.ITEMTYPENAME], OrderType.Ascending);
             ocJ.Add(jChartXItemData[chartxitemdata.Columns.SEQNUM], OrderType.Ascending);
             AppendDocListSortTypeOrderBy(ocJ, jItemData);
 
