@@ -54,6 +54,39 @@ namespace Meldanix.Core.Compatibility
             return ElementProvider.MakeList<TelementList>(session, "CurrencyFormat");
         }
 
+        internal override TelementList GetElements<Telement, TelementList>(Session session, string contextType, object context, ElementProviderProperties properties)
+        {
+            var list = ElementProvider.MakeList<TelementList>(session, "CurrencyFormat");
+
+            // Context types not handled here fall through and return the empty list.
+            switch (contextType.ToLowerInvariant())
+            {
+                case "currencyformat":
+                    {
+                        // The ID overload passes null for an unknown ID; that gives an empty list.
+                        CurrencyFormat currencyFormat = context as CurrencyFormat;
+                        if (currencyFormat != null)
+                        {
+                            ElementProviderUtility<Telement, TelementList>.CreateElement(session, currencyFormat, list);
+                        }
+                    }
+                    break;
+
+                case "none":
+                case "":
+                    foreach (ICurrencyFormat currencyFormat in session.CurrencyFormatProvider.GetCurrencyFormats())
+                    {
+                        ElementProviderUtility<Telement, TelementList>.CreateElement(session, (CurrencyFormat)currencyFormat, list);
+                    }
+                    break;
+
+                default:
+                    break;
+            }
+
+            return list;
+        }
+
         #endregion // Protected Methods
     }
 }

@@ -167,6 +167,24 @@ namespace Meldanix.Core.Compatibility
 			}
 		}
 
+		/// <summary>
+		/// Reads back what encryptableWriteXml writes: the element's own name, then one child
+		/// element per property holding its text value.
+		/// </summary>
+		protected override void encryptableReadXmlInitial(XmlReader reader, SerializationContext context)
+		{
+			_xmlName = context.Decontextualize(reader.LocalName);
+		}
+
+		protected override void encryptableReadXmlLoop(XmlReader reader, SerializationContext context)
+		{
+			string name = context.Decontextualize(reader.LocalName);
+			if(name.Length == 0) {
+				return;
+			}
+			this.SetProperty(name, context.Decontextualize(reader.ReadString()));
+		}
+
 		public object Clone()
 		{
 			return new LightElement(_session) { _properties = (_properties.Clone() as PropertyBag), _xmlName = _xmlName };
