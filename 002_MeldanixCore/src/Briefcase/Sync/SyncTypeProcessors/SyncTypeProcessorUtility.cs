@@ -49,5 +49,19 @@ namespace Meldanix.Core.Briefcase.Sync.SyncTypeProcessors
         {
             get { return true; }
         }
+
+        /// <summary>
+        /// The disconnected copy holds the session's data source (its key), the system's
+        /// authentication method and whether it uses challenge logon.
+        /// </summary>
+        protected override Meldanix.Disconnected.Core.SystemProperties InnerBuildDisconnectedObject(Meldanix.Disconnected.Core.Sync.SyncQuery query, Meldanix.Core.SystemProperties systemProperties)
+        {
+            return new Meldanix.Disconnected.Core.SystemProperties()
+            {
+                Datasource = Session.DataSourceName,
+                AuthenticationMethod = systemProperties.AuthenticationMethod,
+                ChallengeLogon = systemProperties.ChallengeLogon
+            };
+        }
     }
 }
