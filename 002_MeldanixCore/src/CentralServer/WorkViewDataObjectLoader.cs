@@ -5,10 +5,11 @@ using Meldanix.Common.Core;
 using System;
 using System.Collections.Generic;
 using System.Data;
-using WorkView = Meldanix.WorkView;
 
 namespace Meldanix.Core.CentralServer
 {
+    using WorkView = Meldanix.WorkView;
+
     /// <summary>
     /// Allows WorkView data (which is a type of namespaced data) to be loaded into model object instances that 
     /// load data using the IDataObjectLoader interface. This is essentially an implementation of the DataReader over

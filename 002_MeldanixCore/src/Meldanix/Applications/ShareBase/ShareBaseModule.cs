@@ -547,7 +547,7 @@ namespace Meldanix.Applications.ShareBase
         /// then padded with blank keywords so it matches the document type's keyword structure.
         /// </summary>
         private static KeywordRecordList CreateKeywordRecordListFromShareBaseImportKeywords(ICommonSession session,
-            ShareBaseImportKeywordList importKeywords, Meldanix.Types.IDocumentType documentType)
+            ShareBaseImportKeywordList importKeywords, Meldanix.IDocumentType documentType)
         {
             KeywordList keywordList = new KeywordList();
             foreach (ShareBaseImportKeyword importKeyword in importKeywords)
