@@ -6,9 +6,9 @@ namespace Meldanix.Common.Core.Model.DocumentSeparation
         {
             throw new System.NotImplementedException();
         }
-        public object ParamType
+        public OptionalParamType ParamType
         {
-            get { return GetValue<object>("ParamType"); }
+            get { return GetValue<OptionalParamType>("ParamType"); }
             set { SetValue("ParamType", value); }
         }
     }
