@@ -1,8 +1,6 @@
-using System.Collections.Generic;
-
 namespace Meldanix.Common.DataCapture
 {
-    public class ICAPVendorIdentifierList : List<ICAPVendorIdentifier>
+    public class ICAPVendorIdentifierList : Meldanix.Data.Legacy.DataObjectList<ICAPVendorIdentifier>
     {
     }
 }

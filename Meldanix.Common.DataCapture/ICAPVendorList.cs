@@ -1,8 +1,6 @@
-using System.Collections.Generic;
-
 namespace Meldanix.Common.DataCapture
 {
-    public class ICAPVendorList : List<ICAPVendor>
+    public class ICAPVendorList : Meldanix.Data.Legacy.DataObjectList<ICAPVendor>
     {
     }
 }

@@ -18,7 +18,7 @@ namespace Meldanix.Core {
     /// level API.  This class should be abstract because it does not actually implement a
     /// sufficient base container.
     /// </summary>
-    public abstract partial class KeywordContainerCore<TDataObject> : DataObjectContainer<TDataObject>, IKeywordContainer, IKeywordContainerDataProvider
+    public abstract partial class KeywordContainerCore<TDataObject> : DataObjectContainer<TDataObject>, IKeywordContainer, IKeywordContainerDataProvider, ICoreSessionState
         where TDataObject : DataObject, IDataState, new() {
 
         #region members

@@ -391,7 +391,7 @@ namespace Meldanix.Core.Data
                     foreach (var vendor in vendorList)
                     {
                         WhereClause identifierWhere = new WhereClause();
-                        identifierWhere.Add(ailayoutidentifiers.Columns.AILAYOUTNUM, vendor.ID);
+                        identifierWhere.Add(ailayoutidentifiers.Columns.AILAYOUTNUM, vendor.VendorID);
                         dataOperation.Delete<ICAPVendorIdentifier>(identifierWhere);
                     }
 
@@ -426,7 +426,7 @@ namespace Meldanix.Core.Data
                 vendorData);
 
             // 0 is returned when no vendor matches the ERP id and vendor data.
-            return (layout != null) ? layout.ID : 0;
+            return (layout != null) ? layout.VendorID : 0;
         }
 
         /// <summary>
