@@ -351,7 +351,13 @@ namespace Meldanix.Core
 			#endregion
 			#region TextSearch
 
-			public abstract ITextSearchResults TextSearch(TextSearchProperties properties);
+			/// <summary>
+			/// A handler whose pages hold no searchable text returns null, as the placeholder handler does.
+			/// </summary>
+			public virtual ITextSearchResults TextSearch(TextSearchProperties properties)
+			{
+				return null;
+			}
 
 			#endregion
 			#region Constructor
