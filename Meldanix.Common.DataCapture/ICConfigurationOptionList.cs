@@ -1,6 +1,6 @@
 namespace Meldanix.Common.DataCapture
 {
-    public class ICConfigurationOptionList
+    public class ICConfigurationOptionList : Meldanix.Data.Legacy.DataObjectList<ICConfigurationOption>
     {
     }
 }
