@@ -8,14 +8,12 @@ namespace Meldanix
     public static class CollectionUtils
     {
         /// <summary>
-        /// Adds each item of items to collection, in order.
+        /// Adds each item of items to collection, in order, as Meldanix.ServiceModel's
+        /// CollectionExtensions does; this puts it in reach of every Meldanix namespace.
         /// </summary>
         public static void AddRange<T>(this ICollection<T> collection, IEnumerable<T> items)
         {
-            foreach (T item in items)
-            {
-                collection.Add(item);
-            }
+            ServiceModel.CollectionExtensions.AddRange(collection, items);
         }
     }
 }
