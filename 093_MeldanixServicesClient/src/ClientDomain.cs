@@ -9,6 +9,7 @@ using Meldanix.Common;
 using Meldanix.Security;
 using Meldanix.Types;
 using Public = Meldanix.Public;
+using Guard = Meldanix.Types.Guard;
 
 namespace Meldanix.Services.Client {
     /// <summary>

@@ -21,6 +21,7 @@ using Meldanix.Common;
 using System.Threading.Tasks;
 using Meldanix.Logging;
 using Meldanix.Logging.Legacy;
+using Guard = Meldanix.Types.Guard;
 
 namespace Meldanix.Services.Client
 {
