@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using Meldanix.Common.Core.Repository;
+using Meldanix.Types;
 
 namespace Meldanix.Common.Core.Configuration
 {
@@ -34,6 +35,15 @@ namespace Meldanix.Common.Core.Configuration
         {
             _type = type;
             _databaseID = databaseID;
+        }
+
+        /// <summary>
+        /// Reads an ID written by ToElement.
+        /// </summary>
+        public ItemID(Element element)
+            : this((RepositoryItemType)Convert.ToInt64(element["Type"], CultureInfo.InvariantCulture),
+                Convert.ToInt64(element["DatabaseID"], CultureInfo.InvariantCulture))
+        {
         }
 
         public RepositoryItemType Type
@@ -83,6 +93,19 @@ namespace Meldanix.Common.Core.Configuration
 
             int result = _type.CompareTo(other._type);
             return result != 0 ? result : _databaseID.CompareTo(other._databaseID);
+        }
+
+        /// <summary>
+        /// Writes the item type as its number and the database number, for the ItemID(Element)
+        /// constructor.
+        /// </summary>
+        public Element ToElement()
+        {
+            return new Element()
+            {
+                ["Type"] = (long)_type,
+                ["DatabaseID"] = _databaseID
+            };
         }
 
         public override string ToString()

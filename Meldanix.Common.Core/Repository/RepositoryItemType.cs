@@ -544,7 +544,6 @@ namespace Meldanix.Common.Core.Repository
         Timer = 1392,
         Timer_Action = 1393,
         TimerHandler = 1394,
-        ToLocalizedString = 1395,
         Transition = 1396,
         TypeApiTask = 1397,
         TypeEvent = 1398,
