@@ -49,6 +49,25 @@ namespace Meldanix.Data {
         HasFlags = HasFlagSet,
         NotHasFlags = FlagNotSet,
         Starts = StartsWith,
-        Ends = EndsWith
+        Ends = EndsWith,
+        EqualTo = Equal,
+        NotEqualTo = NotEqual,
+        NOT_EQUAL = NotEqual,
+        Greater = GreaterThan,
+        GREATER_THAN = GreaterThan,
+        Less = LessThan,
+        GreaterEqual = GreaterThanEqual,
+        GreaterEqualTo = GreaterThanEqual,
+        GreaterOrEqual = GreaterThanEqual,
+        GreaterThanEqualTo = GreaterThanEqual,
+        GreaterThanOrEqualTo = GreaterThanEqual,
+        GreaterThanOrEquals = GreaterThanEqual,
+        OperatorGreaterThanEqual = GreaterThanEqual,
+        LessThanEqualTo = LessThanEqual,
+        LessThanOrEqualTo = LessThanEqual,
+        LessThanOrEquals = LessThanEqual,
+        LESS_THAN_OR_EQUAL = LessThanEqual,
+        LESS_THAN_OR_EQUAL_TO = LessThanEqual,
+        OperatorLessThanEqual = LessThanEqual
     }
 }

@@ -327,7 +327,7 @@ namespace Meldanix.Core.MedicalRecords.Data
             joinTable = jChart;
             joinOrderClause = new JoinOrderClause();
             // Ascending order puts the oldest discharge date first.
-            joinOrderClause.Add(jChart[chart.Columns.DISCHARGEDATE], Meldanix.Data.OrderType.Ascending);
+            joinOrderClause.Add(jChart[chart.Columns.DISCHARGEDATE], Meldanix.Data.Legacy.OrderType.Ascending);
         }
 
         /// <summary>
@@ -456,7 +456,7 @@ namespace Meldanix.Core.MedicalRecords.Data
             joinTable = jChart;
             joinOrderClause = new JoinOrderClause();
             // Ascending order puts the oldest admit date first.
-            joinOrderClause.Add(jChart[chart.Columns.ADMITDATE], Meldanix.Data.OrderType.Ascending);
+            joinOrderClause.Add(jChart[chart.Columns.ADMITDATE], Meldanix.Data.Legacy.OrderType.Ascending);
         }
         #endregion
 

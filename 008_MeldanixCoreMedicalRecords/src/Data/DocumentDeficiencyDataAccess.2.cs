@@ -114,14 +114,14 @@ namespace Meldanix.Core.MedicalRecords.Data
 			var docdeficiency = new JoinTable(typeof(docdeficiency));
 			var chartanalysis = new JoinTable(typeof(chartanalysis));
 			var similarqueries = new Join(docdeficiency, chartanalysis, JoinType.Inner);
-			similarqueries.Condition.Add(docdeficiency[docdeficiency.Columns.CHTNUM], chartanalysis[chartanalysis.Columns.CHTNUM]);
+			similarqueries.Condition.Add(docdeficiency[FenteLor.docdeficiency.Columns.CHTNUM], chartanalysis[FenteLor.chartanalysis.Columns.CHTNUM]);
 			similarqueries.AddSelectColumns(docdeficiency.Columns);
 
 			var chart = new JoinTable(typeof(chart));
 
 			var join = new Join(similarqueries, chart, JoinType.Inner);
-			join.Condition.Add(docdeficiency[docdeficiency.Columns.CHTNUM], chart[chart.Columns.CHTNUM]);
-			join.AddSelectColumn(chart[chart.Columns.FACILITYNUM]);
+			join.Condition.Add(docdeficiency[FenteLor.docdeficiency.Columns.CHTNUM], chart[FenteLor.chart.Columns.CHTNUM]);
+			join.AddSelectColumn(chart[FenteLor.chart.Columns.FACILITYNUM]);
 
 
 			// Setup WHERE clause
@@ -137,18 +137,18 @@ namespace Meldanix.Core.MedicalRecords.Data
 			// alternatives to each other while the clause as a whole stays ANDed with the rest.
 			foreach (string userID in userIDs)
 			{
-				innerUserIdWhereClause.Add(docdeficiency[docdeficiency.Columns.PHYSASSIGNEDNUM], Convert.ToInt64(userID), Connector.Or);
+				innerUserIdWhereClause.Add(docdeficiency[FenteLor.docdeficiency.Columns.PHYSASSIGNEDNUM], Convert.ToInt64(userID), Connector.Or);
 			}
 			JoinWhereClause userIDClause = new JoinWhereClause();
 			userIDClause.Add(innerUserIdWhereClause);
 			userIDClause.Add(getChartStatus(chartanalysis));
 			userIDClause.Add(whereClause);
 			JoinWhereClause medicalControlSystemClause = new JoinWhereClause();
-			medicalControlSystemClause.Add(chartanalysis[chartanalysis.Columns.MRCONTROLSYS], Convert.ToInt64(MedicalControlSystem.MRMS));
+			medicalControlSystemClause.Add(chartanalysis[FenteLor.chartanalysis.Columns.MRCONTROLSYS], Convert.ToInt64(MedicalControlSystem.MRMS));
 			userIDClause.Add(medicalControlSystemClause);
 			// Setup Order clause
 			var orderByClause = new JoinOrderClause();
-			orderByClause.Add(docdeficiency[docdeficiency.Columns.CHTNUM], Common.OrderType.Ascending);
+			orderByClause.Add(docdeficiency[FenteLor.docdeficiency.Columns.CHTNUM], Common.OrderType.Ascending);
 
 			// Return results
 			return NewDataOperation().SelectList<DocumentDeficiencyList>(join, userIDClause, orderByClause);
@@ -186,40 +186,40 @@ namespace Meldanix.Core.MedicalRecords.Data
 			var docdeficiency = new JoinTable(typeof(docdeficiency));
 			var chartanalysis = new JoinTable(typeof(chartanalysis));
 			var similarqueries = new Join(docdeficiency, chartanalysis, JoinType.Inner);
-			similarqueries.Condition.Add(docdeficiency[docdeficiency.Columns.CHTNUM], chartanalysis[chartanalysis.Columns.CHTNUM]);
+			similarqueries.Condition.Add(docdeficiency[FenteLor.docdeficiency.Columns.CHTNUM], chartanalysis[FenteLor.chartanalysis.Columns.CHTNUM]);
 			similarqueries.AddSelectColumns(docdeficiency.Columns);
 
 			// Setup WHERE clause
 			var whereClause = new JoinWhereClause();
-			whereClause.Add(docdeficiency[docdeficiency.Columns.DFCYTYPE], (int)DeficiencyType.MRMS_NewTranscription, Connector.And);
+			whereClause.Add(docdeficiency[FenteLor.docdeficiency.Columns.DFCYTYPE], (int)DeficiencyType.MRMS_NewTranscription, Connector.And);
 
 			var dfcyStatusWhereClause = new JoinWhereClause();
-			dfcyStatusWhereClause.Add(docdeficiency[docdeficiency.Columns.DFCYSTATUS], (int)DeficiencyStatus.Completed);
-			dfcyStatusWhereClause.Add(docdeficiency[docdeficiency.Columns.DFCYSTATUS], (int)DeficiencyStatus.CommitResponsesAccepted
+			dfcyStatusWhereClause.Add(docdeficiency[FenteLor.docdeficiency.Columns.DFCYSTATUS], (int)DeficiencyStatus.Completed);
+			dfcyStatusWhereClause.Add(docdeficiency[FenteLor.docdeficiency.Columns.DFCYSTATUS], (int)DeficiencyStatus.CommitResponsesAccepted
 				, Connector.Or);
 			whereClause.Add(dfcyStatusWhereClause);
 
-			whereClause.Add(docdeficiency[docdeficiency.Columns.RESASSIGNEDNUM], resValue: residentUserId
+			whereClause.Add(docdeficiency[FenteLor.docdeficiency.Columns.RESASSIGNEDNUM], resValue: residentUserId
 				, connector: Connector.And);
-			whereClause.Add(docdeficiency[docdeficiency.Columns.PHYSASSIGNEDNUM], resValue: physicianUserId
+			whereClause.Add(docdeficiency[FenteLor.docdeficiency.Columns.PHYSASSIGNEDNUM], resValue: physicianUserId
 				, connector: Connector.And);
 
 			// The two in-progress statuses are grouped so their OR stays inside this clause and
 			// does not weaken the resident and physician conditions.
 			var chartStatusWhereClause = new JoinWhereClause();
-			chartStatusWhereClause.Add(chartanalysis[chartanalysis.Columns.CHTSTATUS], resValue: (int)ChartStatus.AnalysesInProgress, connector: Connector.Or);
-			chartStatusWhereClause.Add(chartanalysis[chartanalysis.Columns.CHTSTATUS], resValue: (int)ChartStatus.AnalysesInProgressWithEmails, connector: Connector.Or);
+			chartStatusWhereClause.Add(chartanalysis[FenteLor.chartanalysis.Columns.CHTSTATUS], resValue: (int)ChartStatus.AnalysesInProgress, connector: Connector.Or);
+			chartStatusWhereClause.Add(chartanalysis[FenteLor.chartanalysis.Columns.CHTSTATUS], resValue: (int)ChartStatus.AnalysesInProgressWithEmails, connector: Connector.Or);
 			whereClause.Add(chartStatusWhereClause, Connector.And);
 
 			JoinWhereClause medicalSystemWhereClause = new JoinWhereClause();
-			medicalSystemWhereClause.Add(chartanalysis[chartanalysis.Columns.MRCONTROLSYS], Convert.ToInt64(MedicalControlSystem.MRMS));
+			medicalSystemWhereClause.Add(chartanalysis[FenteLor.chartanalysis.Columns.MRCONTROLSYS], Convert.ToInt64(MedicalControlSystem.MRMS));
 
 			whereClause.Add(medicalSystemWhereClause);
 
 
 			// Setup Order clause
 			var orderByClause = new JoinOrderClause();
-			orderByClause.Add(docdeficiency[docdeficiency.Columns.CHTNUM], Common.OrderType.Ascending);
+			orderByClause.Add(docdeficiency[FenteLor.docdeficiency.Columns.CHTNUM], Common.OrderType.Ascending);
 
 			// Return results
 			return NewDataOperation().SelectList<DocumentDeficiencyList>(similarqueries, whereClause, orderByClause);
@@ -234,42 +234,42 @@ namespace Meldanix.Core.MedicalRecords.Data
 			var docdeficiency = new JoinTable(typeof(docdeficiency));
 			var chartanalysis = new JoinTable(typeof(chartanalysis));
 			var similarqueries = new Join(docdeficiency, chartanalysis, JoinType.Inner);
-			similarqueries.Condition.Add(docdeficiency[docdeficiency.Columns.CHTNUM], chartanalysis[chartanalysis.Columns.CHTNUM]);
+			similarqueries.Condition.Add(docdeficiency[FenteLor.docdeficiency.Columns.CHTNUM], chartanalysis[FenteLor.chartanalysis.Columns.CHTNUM]);
 			similarqueries.AddSelectColumns(docdeficiency.Columns);
 
 			// Setup WHERE clause
 			var whereClause = new JoinWhereClause();
-			whereClause.Add(docdeficiency[docdeficiency.Columns.DFCYTYPE], (int)DeficiencyType.MRMS_NewTranscription, Connector.And);
+			whereClause.Add(docdeficiency[FenteLor.docdeficiency.Columns.DFCYTYPE], (int)DeficiencyType.MRMS_NewTranscription, Connector.And);
 
 			var dfcyStatusWhereClause = new JoinWhereClause();
-			dfcyStatusWhereClause.Add(docdeficiency[docdeficiency.Columns.DFCYSTATUS], (int)DeficiencyStatus.Completed);
-			dfcyStatusWhereClause.Add(docdeficiency[docdeficiency.Columns.DFCYSTATUS], (int)DeficiencyStatus.CommitResponsesAccepted
+			dfcyStatusWhereClause.Add(docdeficiency[FenteLor.docdeficiency.Columns.DFCYSTATUS], (int)DeficiencyStatus.Completed);
+			dfcyStatusWhereClause.Add(docdeficiency[FenteLor.docdeficiency.Columns.DFCYSTATUS], (int)DeficiencyStatus.CommitResponsesAccepted
 				, Connector.Or);
 			whereClause.Add(dfcyStatusWhereClause);
 
-			whereClause.Add(docdeficiency[docdeficiency.Columns.RESASSIGNEDNUM], resValue: residentUserId
+			whereClause.Add(docdeficiency[FenteLor.docdeficiency.Columns.RESASSIGNEDNUM], resValue: residentUserId
 				, connector: Connector.And);
 			JoinWhereClause innerUserIdWhereClause = new JoinWhereClause();
 			foreach (string phyId in physicianUserIDs)
 			{
-				innerUserIdWhereClause.Add(docdeficiency[docdeficiency.Columns.PHYSASSIGNEDNUM], resValue: Convert.ToInt64(phyId)
+				innerUserIdWhereClause.Add(docdeficiency[FenteLor.docdeficiency.Columns.PHYSASSIGNEDNUM], resValue: Convert.ToInt64(phyId)
 				, connector: Connector.Or);
 			}
 			whereClause.Add(innerUserIdWhereClause);
 			var chartStatusWhereClause = new JoinWhereClause();
-			chartStatusWhereClause.Add(chartanalysis[chartanalysis.Columns.CHTSTATUS], resValue: (int)ChartStatus.AnalysesInProgress, connector: Connector.Or);
-			chartStatusWhereClause.Add(chartanalysis[chartanalysis.Columns.CHTSTATUS], resValue: (int)ChartStatus.AnalysesInProgressWithEmails, connector: Connector.Or);
+			chartStatusWhereClause.Add(chartanalysis[FenteLor.chartanalysis.Columns.CHTSTATUS], resValue: (int)ChartStatus.AnalysesInProgress, connector: Connector.Or);
+			chartStatusWhereClause.Add(chartanalysis[FenteLor.chartanalysis.Columns.CHTSTATUS], resValue: (int)ChartStatus.AnalysesInProgressWithEmails, connector: Connector.Or);
 			whereClause.Add(chartStatusWhereClause, Connector.And);
 
 			JoinWhereClause medicalSystemWhereClause = new JoinWhereClause();
-			medicalSystemWhereClause.Add(chartanalysis[chartanalysis.Columns.MRCONTROLSYS], Convert.ToInt64(MedicalControlSystem.MRMS));
+			medicalSystemWhereClause.Add(chartanalysis[FenteLor.chartanalysis.Columns.MRCONTROLSYS], Convert.ToInt64(MedicalControlSystem.MRMS));
 
 			whereClause.Add(medicalSystemWhereClause);
 
 
 			// Setup Order clause
 			var orderByClause = new JoinOrderClause();
-			orderByClause.Add(docdeficiency[docdeficiency.Columns.CHTNUM], Common.OrderType.Ascending);
+			orderByClause.Add(docdeficiency[FenteLor.docdeficiency.Columns.CHTNUM], Common.OrderType.Ascending);
 
 			// Return results
 			return NewDataOperation().SelectList<DocumentDeficiencyList>(similarqueries, whereClause, orderByClause);
@@ -414,35 +414,35 @@ namespace Meldanix.Core.MedicalRecords.Data
 
 			var charts = new Join(chart, chtextension, JoinType.LeftOuter);
 			charts.AddSelectColumns(chart.Columns);
-			charts.Condition.Add(chart[chart.Columns.CHTNUM], chtextension[chtextension.Columns.CHTNUM]);
+			charts.Condition.Add(chart[FenteLor.chart.Columns.CHTNUM], chtextension[FenteLor.chtextension.Columns.CHTNUM]);
 
 			// The user match sits in the join condition, not the WHERE clause, so another user's
 			// access row never causes a chart to be dropped; it simply joins as nulls.
 			var chartAccesses = new Join(charts, chartaccess, JoinType.LeftOuter);
-			chartAccesses.Condition.Add(chart[chart.Columns.CHTNUM], chartaccess[chartaccess.Columns.CHTNUM], Operator.Equal, Connector.And);
-			chartAccesses.Condition.Add(chartaccess[chartaccess.Columns.USERNUM], Session.User.ID, Operator.Equal, Connector.And);
+			chartAccesses.Condition.Add(chart[FenteLor.chart.Columns.CHTNUM], chartaccess[FenteLor.chartaccess.Columns.CHTNUM], Operator.Equal, Connector.And);
+			chartAccesses.Condition.Add(chartaccess[FenteLor.chartaccess.Columns.USERNUM], Session.User.ID, Operator.Equal, Connector.And);
 
 			var consltphysaccs = new Join(chartAccesses, consltphysacc, JoinType.LeftOuter);
-			consltphysaccs.Condition.Add(chart[chart.Columns.CHTNUM], consltphysacc[consltphysacc.Columns.CHTNUM], Operator.Equal, Connector.And);
-			consltphysaccs.Condition.Add(consltphysacc[consltphysacc.Columns.CONSULTPHYSNUM], Session.User.ID, Operator.Equal, Connector.And);
+			consltphysaccs.Condition.Add(chart[FenteLor.chart.Columns.CHTNUM], consltphysacc[FenteLor.consltphysacc.Columns.CHTNUM], Operator.Equal, Connector.And);
+			consltphysaccs.Condition.Add(consltphysacc[FenteLor.consltphysacc.Columns.CONSULTPHYSNUM], Session.User.ID, Operator.Equal, Connector.And);
 
 			var accessRightsWhereClause = new JoinWhereClause();
 			var denormedAccessClause = new JoinWhereClause();
-			denormedAccessClause.Add(chart[chart.Columns.ATTENDPHYSNUM], Session.User.ID);
-			denormedAccessClause.Add(chart[chart.Columns.ADMITPHYSNUM], Session.User.ID, Connector.Or);
-			denormedAccessClause.Add(chtextension[chtextension.Columns.PRIMCAREPHYSNUM], Session.User.ID, Connector.Or);
+			denormedAccessClause.Add(chart[FenteLor.chart.Columns.ATTENDPHYSNUM], Session.User.ID);
+			denormedAccessClause.Add(chart[FenteLor.chart.Columns.ADMITPHYSNUM], Session.User.ID, Connector.Or);
+			denormedAccessClause.Add(chtextension[FenteLor.chtextension.Columns.PRIMCAREPHYSNUM], Session.User.ID, Connector.Or);
 			accessRightsWhereClause.Add(denormedAccessClause, Connector.Or);
 
 			var nonExpiredConsultAccessClause = new JoinWhereClause();
-			nonExpiredConsultAccessClause.Add(consltphysacc[consltphysacc.Columns.CONSULTPHYSNUM], Session.User.ID, Connector.And);
+			nonExpiredConsultAccessClause.Add(consltphysacc[FenteLor.consltphysacc.Columns.CONSULTPHYSNUM], Session.User.ID, Connector.And);
 			// Expiry is compared with the local clock and is inclusive, so a grant that expires
 			// exactly now still counts.
-			nonExpiredConsultAccessClause.Add(consltphysacc[consltphysacc.Columns.ACCESSEXPIREDATE], DateTime.Now, Operator.GreaterEqualTo);
+			nonExpiredConsultAccessClause.Add(consltphysacc[FenteLor.consltphysacc.Columns.ACCESSEXPIREDATE], DateTime.Now, Operator.GreaterEqualTo);
 			accessRightsWhereClause.Add(nonExpiredConsultAccessClause, Connector.Or);
 
 			var nonExpiredAccessRightsClause = new JoinWhereClause();
-			nonExpiredAccessRightsClause.Add(chartaccess[chartaccess.Columns.USERNUM], Session.User.ID, Connector.And);
-			nonExpiredAccessRightsClause.Add(chartaccess[chartaccess.Columns.ACCESSEXPIREDATE], DateTime.Now, Operator.GreaterEqualTo);
+			nonExpiredAccessRightsClause.Add(chartaccess[FenteLor.chartaccess.Columns.USERNUM], Session.User.ID, Connector.And);
+			nonExpiredAccessRightsClause.Add(chartaccess[FenteLor.chartaccess.Columns.ACCESSEXPIREDATE], DateTime.Now, Operator.GreaterEqualTo);
 			accessRightsWhereClause.Add(nonExpiredAccessRightsClause, Connector.Or);
 
 			var whereClause = new JoinWhereClause();
@@ -454,7 +454,7 @@ namespace Meldanix.Core.MedicalRecords.Data
 			JoinWhereClause chartIDsWhereClause = new JoinWhereClause();
 			foreach (long chartID in chartIDs)
 			{
-				chartIDsWhereClause.Add(chart[chart.Columns.CHTNUM], chartID, Connector.Or);
+				chartIDsWhereClause.Add(chart[FenteLor.chart.Columns.CHTNUM], chartID, Connector.Or);
 			}
 
 			// AND CHART NUMS RETURNED BY POSSIBLE ROLE BASED ACCESS QUERY

@@ -33,7 +33,7 @@ namespace Meldanix.Core.MedicalRecords.Data
             // sequence number.
             WhereClause whereClause = null;
             var orderClause = new OrderClause();
-            orderClause.Add(chtprinttmplit.Columns.SEQNUM, Meldanix.Data.OrderType.Ascending);
+            orderClause.Add(chtprinttmplit.Columns.SEQNUM, Meldanix.Data.Legacy.OrderType.Ascending);
             return NewDataOperation().SelectList<PrintTemplateDocTypeList>(whereClause, orderClause);
         }
     }

@@ -125,7 +125,7 @@ namespace Meldanix.Core.MedicalRecords.Data
 			addNoStatConstraint(joinWhereClause, jDeficiency);
 			addDischargeDateIsOnbaseEmptyTimeConstraint(joinWhereClause, jChart);
 			joinOrderClause = new JoinOrderClause();
-			joinOrderClause.Add(jChart.Columns[chart.Columns.ADMITDATE], OrderType.Ascending);
+			joinOrderClause.Add(jChart[chart.Columns.ADMITDATE], OrderType.Ascending);
 		}
 
 		/// <summary>
@@ -189,7 +189,7 @@ namespace Meldanix.Core.MedicalRecords.Data
 			{
 				if (searchForDeficiencyStatus.Value.HasValue)
 				{
-					addOptionFieldConstraint(joinWhereClause, fields, ChartMetaDataType.DeficiencyStatus, jDeficiency.Columns[FenteLor.docdeficiency.Columns.DFCYSTATUS]);
+					addOptionFieldConstraint(joinWhereClause, fields, ChartMetaDataType.DeficiencyStatus, jDeficiency[FenteLor.docdeficiency.Columns.DFCYSTATUS]);
 				}
 			}
 
@@ -198,7 +198,7 @@ namespace Meldanix.Core.MedicalRecords.Data
 			{
 				if (searchForDeficiencyStatus.Value.HasValue)
 				{
-					addOptionFieldConstraint(joinWhereClause, fields, ChartMetaDataType.AssignedUser, jDeficiency.Columns[FenteLor.docdeficiency.Columns.PHYSASSIGNEDNUM]);
+					addOptionFieldConstraint(joinWhereClause, fields, ChartMetaDataType.AssignedUser, jDeficiency[FenteLor.docdeficiency.Columns.PHYSASSIGNEDNUM]);
 				}
 			}
 
@@ -207,7 +207,7 @@ namespace Meldanix.Core.MedicalRecords.Data
 			{
 				if (searchForDeficiencyStatus.Value.HasValue)
 				{
-					addOptionFieldConstraint(joinWhereClause, fields, ChartMetaDataType.ReanalysisAssignedTo, jDeficiency.Columns[FenteLor.docdeficiency.Columns.RESASSIGNEDNUM]);
+					addOptionFieldConstraint(joinWhereClause, fields, ChartMetaDataType.ReanalysisAssignedTo, jDeficiency[FenteLor.docdeficiency.Columns.RESASSIGNEDNUM]);
 				}
 			}
 
@@ -216,7 +216,7 @@ namespace Meldanix.Core.MedicalRecords.Data
 			{
 				if (searchForDeficiencyStatus.Value.HasValue)
 				{
-					addOptionFieldConstraint(joinWhereClause, fields, ChartMetaDataType.DeficiencyType, jDeficiency.Columns[FenteLor.docdeficiency.Columns.DFCYTYPE]);
+					addOptionFieldConstraint(joinWhereClause, fields, ChartMetaDataType.DeficiencyType, jDeficiency[FenteLor.docdeficiency.Columns.DFCYTYPE]);
 				}
 			}
 
@@ -231,7 +231,7 @@ namespace Meldanix.Core.MedicalRecords.Data
 			{
 				if (dropDownValue.Value.HasValue)
 				{
-					addDropDownValueConstraint(joinWhereClause, jDeficiency.Columns[FenteLor.docdeficiency.Columns.REANALYSTNUM], dropDownValue.Value.Value);
+					addDropDownValueConstraint(joinWhereClause, jDeficiency[FenteLor.docdeficiency.Columns.REANALYSTNUM], dropDownValue.Value.Value);
 				}
 			}
 
@@ -251,11 +251,11 @@ namespace Meldanix.Core.MedicalRecords.Data
 			 * 1 is in order than 0, so when calling the statement as they are below
 			 * you will be getting the deficiencies by stat descending order.
 			 */
-			joinOrderClause.Add(jDeficiency.Columns[FenteLor.docdeficiency.Columns.STAT], OrderType.Descending);
+			joinOrderClause.Add(jDeficiency[FenteLor.docdeficiency.Columns.STAT], OrderType.Descending);
 			// Ascending discharge date follows stat, then the date the deficiency was added breaks
 			// ties.
-			joinOrderClause.Add(jChart.Columns[FenteLor.chart.Columns.DISCHARGEDATE]);
-			joinOrderClause.Add(jDeficiency.Columns[FenteLor.docdeficiency.Columns.DATEADDED]);
+			joinOrderClause.Add(jChart[FenteLor.chart.Columns.DISCHARGEDATE]);
+			joinOrderClause.Add(jDeficiency[FenteLor.docdeficiency.Columns.DATEADDED]);
 		}
 
 		#region Constraint Methods
@@ -432,24 +432,24 @@ namespace Meldanix.Core.MedicalRecords.Data
 		{
 			Join join = new Join(jDeficiency, jChart, JoinType.Inner);
 			join.AddSelectColumns(jDeficiency.Columns);
-			join.Condition.Add(jChart.Columns[chart.Columns.CHTNUM], jDeficiency.Columns[FenteLor.docdeficiency.Columns.CHTNUM]);
-			join.AddSelectColumn(jChart.Columns[chart.Columns.CHTIDNUMBER]);
-			join.AddSelectColumn(jChart.Columns[chart.Columns.PTFIRSTNAME]);
-			join.AddSelectColumn(jChart.Columns[chart.Columns.PTMIDDLENAME]);
-			join.AddSelectColumn(jChart.Columns[chart.Columns.PTLASTNAME]);
-			join.AddSelectColumn(jChart.Columns[chart.Columns.FACILITYNUM]);
-			join.AddSelectColumn(jChart.Columns[chart.Columns.ADMITDATE]);
-			join.AddSelectColumn(jChart.Columns[chart.Columns.ADMITPHYSNUM]);
-			join.AddSelectColumn(jChart.Columns[chart.Columns.ATTENDPHYSNUM]);
-			join.AddSelectColumn(jChart.Columns[chart.Columns.CHTTITLE]);
-			join.AddSelectColumn(jChart.Columns[chart.Columns.ADMITTYPENUM]);
-			join.AddSelectColumn(jChart.Columns[chart.Columns.DPTNUM]);
-			join.AddSelectColumn(jChart.Columns[chart.Columns.DISCHARGEDATE]);
-			join.AddSelectColumn(jChart.Columns[chart.Columns.MEDRECNUMBER]);
-			join.AddSelectColumn(jChart.Columns[chart.Columns.MPINUMBER]);
-			join.AddSelectColumn(jChart.Columns[chart.Columns.PTDOB]);
-			join.AddSelectColumn(jChart.Columns[chart.Columns.PTSSN]);
-			join.AddSelectColumn(jChart.Columns[chart.Columns.CHTSTATUS]);
+			join.Condition.Add(jChart[chart.Columns.CHTNUM], jDeficiency[FenteLor.docdeficiency.Columns.CHTNUM]);
+			join.AddSelectColumn(jChart[chart.Columns.CHTIDNUMBER]);
+			join.AddSelectColumn(jChart[chart.Columns.PTFIRSTNAME]);
+			join.AddSelectColumn(jChart[chart.Columns.PTMIDDLENAME]);
+			join.AddSelectColumn(jChart[chart.Columns.PTLASTNAME]);
+			join.AddSelectColumn(jChart[chart.Columns.FACILITYNUM]);
+			join.AddSelectColumn(jChart[chart.Columns.ADMITDATE]);
+			join.AddSelectColumn(jChart[chart.Columns.ADMITPHYSNUM]);
+			join.AddSelectColumn(jChart[chart.Columns.ATTENDPHYSNUM]);
+			join.AddSelectColumn(jChart[chart.Columns.CHTTITLE]);
+			join.AddSelectColumn(jChart[chart.Columns.ADMITTYPENUM]);
+			join.AddSelectColumn(jChart[chart.Columns.DPTNUM]);
+			join.AddSelectColumn(jChart[chart.Columns.DISCHARGEDATE]);
+			join.AddSelectColumn(jChart[chart.Columns.MEDRECNUMBER]);
+			join.AddSelectColumn(jChart[chart.Columns.MPINUMBER]);
+			join.AddSelectColumn(jChart[chart.Columns.PTDOB]);
+			join.AddSelectColumn(jChart[chart.Columns.PTSSN]);
+			join.AddSelectColumn(jChart[chart.Columns.CHTSTATUS]);
 			return join;
 		}
 
@@ -459,9 +459,9 @@ namespace Meldanix.Core.MedicalRecords.Data
 			Join join;
 			// Left join, so deficiencies with no item data are still returned.
 			join = new Join(leftPreviousJoin, jChartXItemData, JoinType.LeftOuter);
-			join.Condition.Add(jDeficiency.Columns[FenteLor.docdeficiency.Columns.ITEMNUM],
-					jChartXItemData.Columns[chartxitemdata.Columns.ITEMNUM]);
-			join.AddSelectColumn(jChartXItemData.Columns[chartxitemdata.Columns.ITEMTYPENUM]);
+			join.Condition.Add(jDeficiency[FenteLor.docdeficiency.Columns.ITEMNUM],
+					jChartXItemData[chartxitemdata.Columns.ITEMNUM]);
+			join.AddSelectColumn(jChartXItemData[chartxitemdata.Columns.ITEMTYPENUM]);
 			return join;
 		}
 
@@ -470,8 +470,8 @@ namespace Meldanix.Core.MedicalRecords.Data
 			// Left join, so a deficiency with no matching delinquency level row stays in the
 			// results.
 			Join join = new Join(leftPreviousJoin, delinquencyLevelJoin, JoinType.LeftOuter);
-			join.Condition.Add(deficiencyJoinTable.Columns[docdeficiency.Columns.DELINQLEVEL], delinquencyLevelJoin.Columns[delinquencylevel.Columns.DELINQLEVEL]);
-			join.AddSelectColumns(new[] { delinquencyLevelJoin.Columns[delinquencylevel.Columns.LEVELABBREVNAME], delinquencyLevelJoin.Columns[delinquencylevel.Columns.DELINQLEVELCOLOR]});
+			join.Condition.Add(deficiencyJoinTable[docdeficiency.Columns.DELINQLEVEL], delinquencyLevelJoin[delinquencylevel.Columns.DELINQLEVEL]);
+			join.AddSelectColumns(new[] { delinquencyLevelJoin[delinquencylevel.Columns.LEVELABBREVNAME], delinquencyLevelJoin[delinquencylevel.Columns.DELINQLEVELCOLOR]});
 
 			return join;
 		}
@@ -488,8 +488,8 @@ namespace Meldanix.Core.MedicalRecords.Data
 			JoinWhereClause completedOrRejectedDeficiencyConstraint = new JoinWhereClause();
 			// The status must be 2 or 5, grouped as one sub-clause so the Or cannot loosen the
 			// other constraints.
-			completedOrRejectedDeficiencyConstraint.Add(jDeficiency.Columns[docdeficiency.Columns.DFCYSTATUS], 2L, Connector.And);
-			completedOrRejectedDeficiencyConstraint.Add(jDeficiency.Columns[docdeficiency.Columns.DFCYSTATUS], 5L, Connector.Or);
+			completedOrRejectedDeficiencyConstraint.Add(jDeficiency[docdeficiency.Columns.DFCYSTATUS], 2L, Connector.And);
+			completedOrRejectedDeficiencyConstraint.Add(jDeficiency[docdeficiency.Columns.DFCYSTATUS], 5L, Connector.Or);
 
 			joinWhereClause.Add(completedOrRejectedDeficiencyConstraint);
 		}
@@ -502,7 +502,7 @@ namespace Meldanix.Core.MedicalRecords.Data
 			JoinTable jDeficiency)
 		{
 			// A reanalyst number of 0 marks an unassigned deficiency.
-			joinWhereClause.Add(jDeficiency.Columns[docdeficiency.Columns.REANALYSTNUM], 0, Connector.And);
+			joinWhereClause.Add(jDeficiency[docdeficiency.Columns.REANALYSTNUM], 0, Connector.And);
 		}
 
 
@@ -512,7 +512,7 @@ namespace Meldanix.Core.MedicalRecords.Data
 		private static void addStatConstraint(JoinWhereClause joinWhereClause,
 			JoinTable jDeficiency)
 		{
-			joinWhereClause.Add(jDeficiency.Columns[docdeficiency.Columns.STAT], 1, Connector.And);
+			joinWhereClause.Add(jDeficiency[docdeficiency.Columns.STAT], 1, Connector.And);
 		}
 
 		/// <summary>
@@ -521,7 +521,7 @@ namespace Meldanix.Core.MedicalRecords.Data
 		private static void addNoStatConstraint(JoinWhereClause joinWhereClause,
 			JoinTable jDeficiency)
 		{
-			joinWhereClause.Add(jDeficiency.Columns[docdeficiency.Columns.STAT], 0, Connector.And);
+			joinWhereClause.Add(jDeficiency[docdeficiency.Columns.STAT], 0, Connector.And);
 		}
 
 		#endregion

@@ -115,7 +115,7 @@ namespace Meldanix.Core.Data
     {
       // Rows of all queries, ordered by SEQNUM only, so queries come interleaved.
       OrderClause order = new OrderClause();
-      order.Add<customkeytype>(customkeytype.Columns.SEQNUM);
+      order.Add(customkeytype.Columns.SEQNUM);
       return NewDataOperation().SelectList<CustomQueryXKeywordTypeList>(null, order);
     }
 
@@ -130,8 +130,8 @@ namespace Meldanix.Core.Data
     {
       // Grouped by query, then in saved order.
       OrderClause order = new OrderClause();
-      order.Add<customit>(customit.Columns.CQNUM);
-      order.Add<customit>(customit.Columns.SEQNUM);
+      order.Add(customit.Columns.CQNUM);
+      order.Add(customit.Columns.SEQNUM);
       return NewDataOperation().SelectList<CustomQueryXDocumentTypeList>(null, order);
     }
 
@@ -141,10 +141,10 @@ namespace Meldanix.Core.Data
     public CustomQueryXDocumentTypeList GetCQXDocumentTypesByID(long cqNum)
     {
       WhereClause where = new WhereClause();
-      where.Add<customit>(customit.Columns.CQNUM, cqNum);
+      where.Add(customit.Columns.CQNUM, cqNum);
       OrderClause order = new OrderClause();
-      order.Add<customit>(customit.Columns.CQNUM);
-      order.Add<customit>(customit.Columns.SEQNUM);
+      order.Add(customit.Columns.CQNUM);
+      order.Add(customit.Columns.SEQNUM);
       return NewDataOperation().SelectList<CustomQueryXDocumentTypeList>(where, order);
     }
     #endregion
@@ -157,8 +157,8 @@ namespace Meldanix.Core.Data
     public CustomQueryXFolderTypeList GetCQXFolderTypes()
     {
       OrderClause order = new OrderClause();
-      order.Add<customft>(customft.Columns.CQNUM);
-      order.Add<customft>(customft.Columns.SEQNUM);
+      order.Add(customft.Columns.CQNUM);
+      order.Add(customft.Columns.SEQNUM);
       return NewDataOperation().SelectList<CustomQueryXFolderTypeList>(null, order);
     }
     #endregion
@@ -171,8 +171,8 @@ namespace Meldanix.Core.Data
     public CustomQueryXDocumentTypeGroupList GetCQXDocumentTypeGroups()
     {
       OrderClause order = new OrderClause();
-      order.Add<customdtg>(customdtg.Columns.CQNUM);
-      order.Add<customdtg>(customdtg.Columns.SEQNUM);
+      order.Add(customdtg.Columns.CQNUM);
+      order.Add(customdtg.Columns.SEQNUM);
       return NewDataOperation().SelectList<CustomQueryXDocumentTypeGroupList>(null, order);
     }
 
@@ -182,10 +182,10 @@ namespace Meldanix.Core.Data
     public CustomQueryXDocumentTypeGroupList GetCQXDocumentTypeGroupsByID(long cqNum)
     {
       WhereClause where = new WhereClause();
-      where.Add<customdtg>(customdtg.Columns.CQNUM, cqNum);
+      where.Add(customdtg.Columns.CQNUM, cqNum);
       OrderClause order = new OrderClause();
-      order.Add<customdtg>(customdtg.Columns.CQNUM);
-      order.Add<customdtg>(customdtg.Columns.SEQNUM);
+      order.Add(customdtg.Columns.CQNUM);
+      order.Add(customdtg.Columns.SEQNUM);
       return NewDataOperation().SelectList<CustomQueryXDocumentTypeGroupList>(where, order);
     }
 
@@ -200,10 +200,10 @@ namespace Meldanix.Core.Data
     public DataObjectList<customkeytype> GetCQKeywordTypes(long cqNum)
     {
       WhereClause where = new WhereClause();
-      where.Add<customkeytype>(customkeytype.Columns.CQNUM, cqNum);
+      where.Add(customkeytype.Columns.CQNUM, cqNum);
 
       OrderClause sort = new OrderClause();
-      sort.Add<customkeytype>(customkeytype.Columns.SEQNUM);
+      sort.Add(customkeytype.Columns.SEQNUM);
 
       return NewDataOperation().SelectList<DataObjectList<customkeytype>>(where, sort);
     }
@@ -362,8 +362,8 @@ namespace Meldanix.Core.Data
     public CustomQueryTokenList GetCQTokens(long cqNum, long type)
     {
       WhereClause where = new WhereClause();
-      where.Add<cqquerytokens>(cqquerytokens.Columns.CQNUM, cqNum);
-      where.Add<cqquerytokens>(cqquerytokens.Columns.TOKENTYPE, type);
+      where.Add(cqquerytokens.Columns.CQNUM, cqNum);
+      where.Add(cqquerytokens.Columns.TOKENTYPE, type);
 
       // No ordering is requested, so row order is not guaranteed.
       return NewDataOperation().SelectList<CustomQueryTokenList>(where);
@@ -375,7 +375,7 @@ namespace Meldanix.Core.Data
     public CustomQueryTokenList GetAllCQTokens(long type)
     {
       WhereClause where = new WhereClause();
-      where.Add<cqquerytokens>(cqquerytokens.Columns.TOKENTYPE, type);
+      where.Add(cqquerytokens.Columns.TOKENTYPE, type);
 
       return NewDataOperation().SelectList<CustomQueryTokenList>(where);
     }
@@ -386,11 +386,11 @@ namespace Meldanix.Core.Data
     public CustomQueryUserColumnList GetCQUserColumns(long cqNum, long userID)
     {
       WhereClause where = new WhereClause();
-      where.Add<cqusercolumns>(cqusercolumns.Columns.CQNUM, cqNum);
-      where.Add<cqusercolumns>(cqusercolumns.Columns.USERNUM, userID);
+      where.Add(cqusercolumns.Columns.CQNUM, cqNum);
+      where.Add(cqusercolumns.Columns.USERNUM, userID);
 
       OrderClause order = new OrderClause();
-      order.Add<cqusercolumns>(cqusercolumns.Columns.SEQNUM);
+      order.Add(cqusercolumns.Columns.SEQNUM);
 
       return NewDataOperation().SelectList<CustomQueryUserColumnList>(where, order);
     }
@@ -398,7 +398,7 @@ namespace Meldanix.Core.Data
     public CustomQueryUserColumnList GetCQUserColumns(long userID)
     {
       WhereClause where = new WhereClause();
-      where.Add<cqusercolumns>(cqusercolumns.Columns.USERNUM, userID);
+      where.Add(cqusercolumns.Columns.USERNUM, userID);
 
       // All queries of the user, unordered.
       return NewDataOperation().SelectList<CustomQueryUserColumnList>(where);

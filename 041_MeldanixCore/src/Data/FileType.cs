@@ -124,7 +124,7 @@ namespace Meldanix.Core.Data
             OrderClause order = new OrderClause();
 
             // Sorting by file type name ascending gives callers a stable, name-ordered list.
-            order.Add(Schema.filetype.Columns.FILETYPESTR, Meldanix.Data.OrderType.Ascending);
+            order.Add(Schema.filetype.Columns.FILETYPESTR, Meldanix.Data.Legacy.OrderType.Ascending);
 
             // A null filter selects every file type; only the ordering is applied.
             return this.NewDataOperation().SelectList<FileTypeList>(null, order);

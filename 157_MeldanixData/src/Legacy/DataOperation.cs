@@ -166,7 +166,7 @@ namespace Meldanix.Data.Legacy
 		}
 
 		[Obsolete("Deprecated. Consider using Meldanix.Data's IModifierQuery API")]
-		public long Update<T>(T dataObject, WhereClause whereClause, string[] setColumns) where T : class, IDataState, IDataLoadable {
+		public long Update<T>(T dataObject, WhereClause whereClause, params string[] setColumns) where T : class, IDataState, IDataLoadable {
 			if (DataObjectUtility<T>.IsDataObjectContainer) {
 				Func<DataObject, object, string[], long> updateOperation = update;
 				return ((DataObjectContainerBase)(object)dataObject).UpdateDataOperation(updateOperation, whereClause, setColumns);

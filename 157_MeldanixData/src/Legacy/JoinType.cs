@@ -19,6 +19,10 @@ namespace Meldanix.Data.Legacy
         /// <summary>
         /// A Right Outer join.  See ANSI documentationf or details.
         /// </summary>
-		RightOuter
+		RightOuter,
+		// Other names callers give the join types above; Normal is the typical inner join.
+		Normal = Inner,
+		InnerJoin = Inner,
+		Left = LeftOuter
     }
 }

@@ -129,7 +129,7 @@ namespace Meldanix.Core.Collaboration.KnowledgeTransfer
       OrderClause orderClause = new OrderClause();
       // Results are sorted by approval group name ascending, so callers receive a stable display
       // order.
-      orderClause.Add(rgapprovalgroup.Columns.APPROVALGROUPNAME, Meldanix.Data.OrderType.ASC);
+      orderClause.Add(rgapprovalgroup.Columns.APPROVALGROUPNAME, Meldanix.Data.Legacy.OrderType.Ascending);
       return NewDataOperation().SelectList<ApprovalGroupList>(whereClause, orderClause);
     }
 

@@ -10,6 +10,8 @@ using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Meldanix.Applications.AgendaMinutes.Common;
+using DBOperator = Meldanix.Data.Operator;
+using DBConnector = Meldanix.Data.Connector;
 
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Logging;

@@ -39,7 +39,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
                     .InnerJoin<ammeetingxmember>()
 						.On.Column(ammember.Columns.AMMEMBERNUM).Equals.Column(ammeetingxmember.Columns.AMMEMBERNUM)
                     .Where.Column(ammeetingxmember.Columns.AMMEETINGNUM).Equals.Value
-                    .OrderAscendingBy.Column(ammeetingxmember.Columns.SEQNUM);
+                    .OrderAscendingBy.Column(ammeetingxmember.Columns.SEQNUM).EndQuery;
 
             //	Speaker List for Meeting Query
             _speakerListQuery =
@@ -50,7 +50,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
                     .InnerJoin<ammeetxspeaker>()
 						.On.Column(amspeaker.Columns.AMSPEAKERNUM).Equals.Column(ammeetxspeaker.Columns.AMSPEAKERNUM)
                     .Where.Column(ammeetxspeaker.Columns.AMMEETINGNUM).Equals.Value
-                    .OrderAscendingBy.Column(ammeetxspeaker.Columns.AMSPEAKERNUM);
+                    .OrderAscendingBy.Column(ammeetxspeaker.Columns.AMSPEAKERNUM).EndQuery;
 
 			//	Query Section by Outline ID
             _queryOutlineSectionList =
@@ -67,7 +67,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
                         .And.Column(amagendaoutline.Columns.AMOUTLINETYPE) .Equals.Value
                         .And.Column(amagendaitem.Columns.ISSECTION).Equals.Value
                     .OrderAscendingBy.Column(amagendasection.Columns.PARENTSECNUM)
-						.OrderAscendingBy.Column(amagendasection.Columns.SEQNUM);
+						.OrderAscendingBy.Column(amagendasection.Columns.SEQNUM).EndQuery;
 
 			//	Query Agenda Items by meeting and outline types
             _queryAgendaItemList =
@@ -90,7 +90,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 						.On.Column(amagendasection.Columns.AGENDAOUTLINENUM).Equals.Column(amagendaoutline.Columns.AGENDAOUTLINENUM)
                     .Where.Column(ammeetxagendaitem.Columns.AMMEETINGNUM).Equals.Value
                         .And.Column(amagendaoutline.Columns.AMOUTLINETYPE).In.Values
-                    .OrderAscendingBy.Column(ammeetxagendaitem.Columns.SEQNUM);
+                    .OrderAscendingBy.Column(ammeetxagendaitem.Columns.SEQNUM).EndQuery;
 
 			//	List Items under a given Section	
 			_getAgendaSectionChildrenQuery = 
@@ -140,7 +140,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 				Select
 					.From<amsectiontext>()
 					.Where.Column(amsectiontext.Columns.AGENDASECTIONNUM).Equals.Value
-					.OrderAscendingBy.Column(amsectiontext.Columns.SECTIONTEXTNUM);
+					.OrderAscendingBy.Column(amsectiontext.Columns.SECTIONTEXTNUM).EndQuery;
 			
 			//	Query for Section Texts by outline id
 			_sectionTextListByOutlineIDQuery = 				
@@ -152,7 +152,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 					.InnerJoin<amagendasection>()						
 						.On.Column(amsectiontext.Columns.AGENDASECTIONNUM).Equals.Column(amagendasection.Columns.AGENDASECTIONNUM)
 					.Where.Column(amagendasection.Columns.AGENDAOUTLINENUM).Equals.Value
-					.OrderAscendingBy.Column(amsectiontext.Columns.SECTIONTEXTNUM);
+					.OrderAscendingBy.Column(amsectiontext.Columns.SECTIONTEXTNUM).EndQuery;
 
 			//	Query to gets total number of child items for an agenda section
 			_getChildItemCountQuery = 
@@ -190,7 +190,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 				Select
 					.From<amagendatext>()
 					.Where.Column(amagendatext.Columns.AGENDAITEMNUM).Equals.Value
-					.OrderAscendingBy.Column(amagendatext.Columns.AGENDATEXTNUM);
+					.OrderAscendingBy.Column(amagendatext.Columns.AGENDATEXTNUM).EndQuery;
 
 			//  Query for Agenda texts by OutlineID        
 			_agendaTextListByOutlineIDQuery =
@@ -208,7 +208,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 						.On.Column(ammeetxagendaitem.Columns.AGENDASECTIONNUM).Equals.Column(amagendasection.Columns.AGENDASECTIONNUM)
 					.Where.Column(amagendaitem.Columns.ISSECTION).Equals.ConstantValue( 0 )
 						.And.Column(amagendasection.Columns.AGENDAOUTLINENUM).Equals.Value
-					.OrderAscendingBy.Column(amagendatext.Columns.AGENDATEXTNUM);
+					.OrderAscendingBy.Column(amagendatext.Columns.AGENDATEXTNUM).EndQuery;
 
 			//	Roll Call for Meetings
 			_rollCallQuery =
@@ -229,7 +229,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 						.And.Column(amagendaoutline.Columns.AMOUTLINETYPE).Equals.Value
 					.OrderAscendingBy.Column(ammeetxagendaitem.Columns.AGENDAITEMNUM)
                         .OrderAscendingBy.Column(amaieventorder.Columns.SEQNUM)
-                        .OrderAscendingBy.Column(amrollcallitem.Columns.SEQNUM);
+                        .OrderAscendingBy.Column(amrollcallitem.Columns.SEQNUM).EndQuery;
 			
 			//	Item Sponsors
 			_itemSponsorsQuery =
@@ -277,7 +277,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 					.InnerJoin<useraccount>()
 						.On.Column(amminutehistory.Columns.USERNUM).Equals.Column(useraccount.Columns.USERNUM)
 					.Where.Column(amminutehistory.Columns.AMMEETINGNUM).Equals.Value
-					.OrderDescendingBy.Column(amminutehistory.Columns.AMMINUTEHISTNUM);
+					.OrderDescendingBy.Column(amminutehistory.Columns.AMMINUTEHISTNUM).EndQuery;
 
 			//	Gets a custom document template
 			_documentGenerationTemplateQuery =
@@ -321,7 +321,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 					.From<amagendaitemtype>()
 					.InnerJoin<ufform>()
 						.On.Column(amagendaitemtype.Columns.TEMPLATENUM).Equals.Column(ufform.Columns.UFFORMNUM)
-					.OrderAscendingBy.Column(ufform.Columns.UFFORMNUM);
+					.OrderAscendingBy.Column(ufform.Columns.UFFORMNUM).EndQuery;
 
 			//	Queries agenda item form links by meeting and outline type
 			_agendaItemFormLinksByOutlineIDQuery =
@@ -387,7 +387,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 						.And.Column(amagendaitem.Columns.ISSECTION).Equals.Value
 						.And.Column(amagendaoutline.Columns.AMOUTLINETYPE).Equals.Value
 						.And.Column(amagendasection.Columns.PARENTSECNUM).Equals.Value
-					.OrderAscendingBy.Column(amagendasection.Columns.SEQNUM);
+					.OrderAscendingBy.Column(amagendasection.Columns.SEQNUM).EndQuery;
 			
 			//	Retrives Meeting XMember
 			_meetingXMemberListQuery = 
@@ -395,7 +395,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 				Select
 					.From<ammeetingxmember>()
 						.Where.Column(ammeetingxmember.Columns.AMMEETINGNUM).Equals.Value
-						.OrderAscendingBy.Column(ammeetingxmember.Columns.SEQNUM);
+						.OrderAscendingBy.Column(ammeetingxmember.Columns.SEQNUM).EndQuery;
 			
 			// The filter is the meeting only, so a meeting with several media links returns
 			// several rows.

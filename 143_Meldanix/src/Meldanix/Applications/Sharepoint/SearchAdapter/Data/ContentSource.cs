@@ -11,7 +11,7 @@ namespace Meldanix.Applications.Sharepoint.SearchAdapter.Data
 {
     using Operator = Meldanix.Data.Operator;
     using Connector = Meldanix.Data.Connector;
-    using OrderType = Meldanix.Data.OrderType;
+    using OrderType = Meldanix.Data.Legacy.OrderType;
 
     [ElementClass()]
     public class ContentSource : DataObjectContainer<contentsource>, IDataIndexed,
