@@ -5,6 +5,7 @@ namespace Meldanix.Common.DataCapture
         ScanqueueCaptureCPDefinition,
         ERPLOBBrokerDefinition,
         ScanqueueCaptureLOBBrokerDefinition,
-        CapturePerformAction
+        CapturePerformAction,
+        ScanQueue,
     }
 }

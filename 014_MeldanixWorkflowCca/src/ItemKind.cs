@@ -22,5 +22,6 @@ namespace Meldanix.Workflow.Cca
         UserGroup,
         User,
         Role,
+        State,
     }
 }

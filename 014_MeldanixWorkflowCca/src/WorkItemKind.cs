@@ -14,6 +14,10 @@ namespace Meldanix.Workflow.Cca
     WorkViewObject = 3,
     MedicalChart = 4,
     EntityItem = 5,
-    EISMessageItem = 6
+    EISMessageItem = 6,
+    File = 7,
+    Folder = 8,
+    Form = 9,
+    MultiTypeWorkItem = 10,
   }
 }

@@ -20,6 +20,7 @@ namespace Meldanix.Unity
 		/// <summary>
 		/// Denotes a standalone document.
 		/// </summary>
-		StandAlone
+		StandAlone,
+		Indexed,
 	}
 }

@@ -11,6 +11,7 @@ namespace Meldanix.Unity
 		/// Principal kinds a security keyword applies to; User is 0 and UserGroup is 1.
 		/// </summary>
 		User,
-		UserGroup
+		UserGroup,
+		Group,
 	}
 }

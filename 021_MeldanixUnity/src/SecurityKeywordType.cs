@@ -12,6 +12,8 @@ namespace Meldanix.Unity
 		/// <summary>
 		/// Filters indexing (check in) of documents based on the values of the selected document keyword.
 		/// </summary>
-		Indexing
+		Indexing,
+		Exclude,
+		Include,
 	}
 }

@@ -41,7 +41,9 @@ namespace Meldanix.Unity
         /// <summary>
         /// OnBase Unity API Query Metering license
         /// </summary>
-        QueryMetering
+        QueryMetering,
+        Collaboration,
+        Healthcare,
 	}
 
     /// <summary>

@@ -7,6 +7,7 @@ namespace Meldanix.Core.OnDemandDiagnostics
     {
         None,
         Begin,
-        End
+        End,
+        Start,
     }
 }

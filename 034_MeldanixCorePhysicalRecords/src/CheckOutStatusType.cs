@@ -12,6 +12,7 @@ namespace Meldanix.Core.PhysicalRecords {
         /// <summary>
         /// Record is checked out to a possession user
         /// </summary>
-		CheckedOut = 1
+		CheckedOut = 1,
+		Available = 2,
 	}
 }

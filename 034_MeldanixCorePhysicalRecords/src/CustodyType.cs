@@ -14,6 +14,8 @@ namespace Meldanix.Core.PhysicalRecords {
 		/// <summary>
 		/// Physical records belong to a third party and these records are sometimes offsite
 		/// </summary>
-		Other = 2
+		Other = 2,
+		Restricted = 3,
+		Unowned = 4,
 	}
 }

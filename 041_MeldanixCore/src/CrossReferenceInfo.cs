@@ -338,7 +338,12 @@ namespace Meldanix.Core
             xrefInfoStripChar,
             xrefInfoStripBegin,
             xrefInfoStripEnd,
-            xrefInfoStripSpaces
+            xrefInfoStripSpaces,
+            BackCount,
+            FrontCount,
+            None,
+            StripChars,
+            StripWhiteSpace,
         }
     }
 }

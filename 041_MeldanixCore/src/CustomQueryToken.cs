@@ -44,6 +44,12 @@ namespace Meldanix.Core
             Text = 0x20000,
             Pinch = 0x40000,
             UseCustomHeading = 0x100000,
+            ColumnTitle = 1048577,
+            DateFilter = 1048578,
+            Descending = 1048579,
+            NumericFilter = 1048580,
+            ReservedKeyword = 1048581,
+            StringFilter = 1048582,
         }
 
         /// <summary>

@@ -504,7 +504,8 @@ namespace Meldanix.Core
 		{
 			Valid = 0,
 			Invalid = 1,
-			NoSignature = 2
+			NoSignature = 2,
+			OK = 3,
 		}
 
 		private static string sign(Session session, Rendition rendition, string certThumbprint, string existingSignature, long sequenceNumber, DateTime signTime)

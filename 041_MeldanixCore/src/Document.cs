@@ -2890,7 +2890,10 @@ namespace Meldanix.Core
             CreateVersions = 3L,
             ViewAnyRevision = 2L,
             ViewAnyVersion = 1L,
-            ViewLatestVersionOnly = 0L
+            ViewLatestVersionOnly = 0L,
+            AddVersion = 4,
+            All = 5,
+            None = 6,
         }
 
         /// <summary>

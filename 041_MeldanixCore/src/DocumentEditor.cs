@@ -405,7 +405,8 @@ namespace Meldanix.Core
 			/// <summary>
 			/// Instantiate DocumentEditor and allow storing the document as a new rendition to an existing document in the system.
 			/// </summary>
-			Redaction = 4
+			Redaction = 4,
+			PageTreatment = 5,
 		} //public enum Action
 
 		#endregion //Document Storage Actions Enumeration

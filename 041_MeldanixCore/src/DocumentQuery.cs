@@ -105,7 +105,10 @@ namespace Meldanix.Core
             /// <summary>
             /// No PURGED or DELETED, include ELECTRONIC (default for OnBase v7.0+ clients)
             /// </summary>
-            NotPurgedOrDeleted = (Active | Unidentified | LockBoxDecisioning | LockBoxError | NeedsAttention | NeedsAttentionUnidentified | NeedsManagerAttention | NeedsManagerAttentionUnidentified | NeedsRescan | NeedsRescanUnidentified)
+            NotPurgedOrDeleted = (Active | Unidentified | LockBoxDecisioning | LockBoxError | NeedsAttention | NeedsAttentionUnidentified | NeedsManagerAttention | NeedsManagerAttentionUnidentified | NeedsRescan | NeedsRescanUnidentified),
+            INACTIVE = 4096,
+            NoFilter = 8192,
+            ONLINE = 16384,
         }
 
         /// <summary>

@@ -319,7 +319,9 @@ namespace Meldanix.Core
             /// <summary>
             /// Sort documents in descending date order by default.
             /// </summary>
-            SortDateDescending = 5
+            SortDateDescending = 5,
+            SortNameAscending = 6,
+            SortNameDescending = 7,
         }
 
         #endregion
@@ -392,6 +394,23 @@ namespace Meldanix.Core
             /// appear that the query is large.  The query will be cancelled.
             /// </summary>
             WarnAndCancelBothDateAndKeywordRequired,
+            BothRequired = 9,
+            CancelDateRequired = 10,
+            CancelEitherKeywordOrDate = 11,
+            CancelKeywordAndDateRequired = 12,
+            CancelKeywordRequired = 13,
+            DateAndKeywordRequired = 14,
+            DateOrKeywordRequired = 15,
+            DateRequired = 16,
+            DateRequiredOneRequired = 17,
+            KeywordRequired = 18,
+            KeywordRequiredOneRequired = 19,
+            None = 20,
+            OneOfTwoRequired = 21,
+            WarnDateRequired = 22,
+            WarnEitherKeywordOrDate = 23,
+            WarnKeywordAndDateRequired = 24,
+            WarnKeywordRequired = 25,
         }
 
         #endregion

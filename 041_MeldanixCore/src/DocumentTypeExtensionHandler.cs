@@ -683,7 +683,10 @@ namespace Meldanix.Core
             StyleSheetDT = 64,
             StyleSheetKT = 128,
             BlockAttribute = 256,
-            PropertyIndexing = 512
+            PropertyIndexing = 512,
+            KeySet = Keyset,
+            RevReport = 1024,
+            UserExtension = 2048,
         }
 
         #endregion

@@ -13,6 +13,14 @@ namespace Meldanix.Core
         ColorImageAsJpegTiff = 3L,
         DetermineImageTypeForClient = 4L,
         DetermineImageTypeForWeb = 5L,
+        BestFitPerPage = 6,
+        ColorImageAsPngTiff = 7,
+        GrayscaleImageAsG4Tiff = 8,
+        Group4Image = 9,
+        Interpreted = 10,
+        TreeLosslessDynamic = 11,
+        TryCacheThenStream = 12,
+        TryLinkThenCache = 13,
     }
 
     public enum ImageType : long
@@ -79,6 +87,15 @@ namespace Meldanix.Core
         OverlayOff = 0,
         OverlayOn = 1,
         SystemDefault = 2,
+        All = 3,
+        ApplyOverlay = 4,
+        Auto = 5,
+        Builtin = 6,
+        Enabled = 7,
+        IgnoreIndexOverlay = 8,
+        None = 9,
+        OverrideIndexOverlay = 10,
+        UseOverlay = 11,
     }
 
     public enum OverlayType : int
@@ -87,6 +104,9 @@ namespace Meldanix.Core
         View = 1,
         Print = 2,
         FaxCompatible = 3,
+        HTML = 4,
+        Rubberstamp = 5,
+        Text = 6,
     }
 
     public enum PackageType : long
@@ -144,6 +164,9 @@ namespace Meldanix.Core
         LowestFileTypeFirst = 0L,
         TextRenditionLast = 1L,
         NewestRenditionFirst = 2L,
+        Alpha = 3,
+        AlphaTextFirst = 4,
+        Newest = 5,
     }
 
     public enum ResultsType : long
@@ -173,6 +196,8 @@ namespace Meldanix.Core
         Numeric = 1L,
         FormattedNumeric = 2L,
         Currency = 3L,
+        Number = 4,
+        NumberFormatted = 5,
     }
 
     public enum SecurityKeywordAdvanced : long
@@ -195,6 +220,8 @@ namespace Meldanix.Core
     {
         Equal = 0L,
         NotEqual = 1L,
+        EqualTo = 2,
+        NotEqualTo = 3,
     }
 
     public enum SecurityKeywordPrincipal : long
@@ -219,6 +246,22 @@ namespace Meldanix.Core
         SkipMeditech = 512L,
         SkipPendingXDS = 1024L,
         SkipAll = 4294967295L,
+        AddToWorkflow = 4294967296,
+        AppendNew = 8589934592,
+        CreateAsNormalDocRev = 17179869184,
+        Default = AddToAll,
+        DisableStoreHandlerCalls = 34359738368,
+        DoNotAutoRender = 68719476736,
+        FieldOverrideSecurity = 137438953472,
+        IgnoreDocumentWorkflowTriggersOnIndex = 274877906944,
+        IsNativeStorageOperation = 549755813888,
+        OnlySpecifiedLifecycle = 1099511627776,
+        ParameterizedKeywordDateFormatCheck = 2199023255552,
+        PutIntoFolders = 4398046511104,
+        SkipArchiveEventCreationAndProcessing = 8796093022208,
+        StoreDocumentOnly = 17592186044416,
+        StoreFields = 35184372088832,
+        StoreKeywords = 70368744177664,
     }
 
     public enum StorageType : long
@@ -227,6 +270,12 @@ namespace Meldanix.Core
         Update = 1L,
         Detect = 2L,
         Move = 3L,
+        Archived = 4,
+        DOCUMENT_NONE = 5,
+        Database = 6,
+        Native = 7,
+        SynchronousMode = 8,
+        SystemCache = 9,
     }
 
     [Flags]
@@ -273,6 +322,7 @@ namespace Meldanix.Core
         Legal = 1L,
         A3 = 2L,
         A4 = 3L,
+        Ledger = 4,
     }
 
     /// <summary>

@@ -37,7 +37,57 @@ namespace Meldanix.Core
             UndeleteDocument = 8,
             PurgeDocument = 16,
             CommitDocument = 32,
-            ManualDocumentEvent = 64
+            ManualDocumentEvent = 64,
+            AddDocument = ArchiveDocument,
+            AfterPurge = PurgeDocument,
+            Archived = ArchiveDocument,
+            Change = UpdateDocument,
+            Commit = CommitDocument,
+            CompletelyDeleteRevision = 128,
+            Create = ArchiveDocument,
+            CreateDocument = ArchiveDocument,
+            Delete = DeleteDocument,
+            Deleted = DeleteDocument,
+            DocModify = UpdateDocument,
+            DocTypeChange = 256,
+            DocumentCreated = ArchiveDocument,
+            DocumentDelete = DeleteDocument,
+            DocumentImport = ArchiveDocument,
+            DocumentIndexed = 512,
+            DocumentModify = UpdateDocument,
+            DocumentRevision = 1024,
+            DocumentStore = ArchiveDocument,
+            DocumentTypeChanged = 2048,
+            ExtensionSetChanged = 4096,
+            FileDataChanged = 8192,
+            FullTextOTFAnnoAdd = 16384,
+            FullTextOTFAnnoUpdate = 32768,
+            Import = ArchiveDocument,
+            ImportPage = 65536,
+            KeywordRecordsChanged = 131072,
+            KeywordValuesModified = 262144,
+            MANUALTRANSMISSION = ManualDocumentEvent,
+            Modified = UpdateDocument,
+            New = ArchiveDocument,
+            NewDocument = ArchiveDocument,
+            NewRevision = 524288,
+            Purge = PurgeDocument,
+            Purged = PurgeDocument,
+            RENDITION = 1048576,
+            REVISION = 2097152,
+            RenditionDataChanged = 4194304,
+            RevisionChecksumChanged = 8388608,
+            RevisionCreated = 16777216,
+            RevisionRemoved = 33554432,
+            RevisionUnremoved = 67108864,
+            Shred = 134217728,
+            Store = ArchiveDocument,
+            TEXT = 268435456,
+            Transform = 536870912,
+            Undelete = UndeleteDocument,
+            Undeletion = UndeleteDocument,
+            Update = UpdateDocument,
+            Updated = UpdateDocument,
         }
 
         [Flags]
@@ -56,14 +106,46 @@ namespace Meldanix.Core
             DeleteNote = 512,
             UpdateNote = 1024,
             CreatedNote = 2048,
-            ChangedBatch = 4096
+            ChangedBatch = 4096,
+            ActiveRevision = 8192,
+            BoundWorkflowDocumentWasDeleted = 16384,
+            BoundWorkflowDocumentWasRouted = 32768,
+            DefaultRenditionChanged = 65536,
+            DocIndex = 131072,
+            DocReindex = 262144,
+            DocType = 524288,
+            FileAdded = 1048576,
+            FileChanged = 2097152,
+            FullTextObjIDSet = 4194304,
+            IndexAttributes = 8388608,
+            IndexNotes = 16777216,
+            IndexPages = 33554432,
+            IndexValues = 67108864,
+            IntraDocumentAccess = 134217728,
+            Keyword = 268435456,
+            MetadataChanged = 536870912,
+            ModifyDocumentNote = 1073741824,
+            ModifyNote = 2147483648,
+            Move = 4294967296,
+            NOTE_RELATED = 8589934592,
+            OverwriteExternalEvents = 17179869184,
+            PageChange = 34359738368,
+            Replace = 68719476736,
+            ReplaceNoteText = 137438953472,
+            RightsChanged = 274877906944,
+            SecondaryEvent = 549755813888,
+            TextFileChanged = 1099511627776,
+            VersionAdded = 2199023255552,
+            VersionChanged = 4398046511104,
         }
 
         public enum FolderEventType : long
         {
             Unknown = 0,
             FolderPurged = 1,
-            FolderDeleted = 2
+            FolderDeleted = 2,
+            Delete = 3,
+            Purge = 4,
         }
 
         public enum AdminEventType : long
@@ -71,7 +153,10 @@ namespace Meldanix.Core
             Unknown = 0,
             UserDeactivated = 1,
             UserAddedToUsergroup = 2,
-            UserRemovedFromUsergroup = 3
+            UserRemovedFromUsergroup = 3,
+            CreateUserGroupXUserXName = 4,
+            DeleteUser = 5,
+            DeleteUserGroupXUser = 6,
         }
 
         public enum EntityEventType : long
@@ -79,7 +164,13 @@ namespace Meldanix.Core
             Unknown = 0,
             EntityItemCreated = 1,
             EntityItemUpdated = 2,
-            EntityItemDeleted = 4
+            EntityItemDeleted = 4,
+            Create = 5,
+            Delete = 6,
+            EntityItemAdded = 7,
+            EntityItemModified = 8,
+            EntityItemSaved = 9,
+            Update = 10,
         }
 
         public enum ReportCaptureEventType : long
@@ -88,6 +179,8 @@ namespace Meldanix.Core
             Unknown = 0,
             BatchDone = 1,
             DocumentAdded = 2,
+            DocumentDone = 3,
+            ReportCaptured = 4,
         }
 
         public enum FileLocalityChangeEventType : long
@@ -376,7 +469,16 @@ namespace Meldanix.Core
                 Deleted,
                 Failed,
                 Check,
-                Ignored
+                Ignored,
+                DocumentDeleteNotSupported,
+                FAILED = Failed,
+                FatalError,
+                INVALID,
+                NonFatalError,
+                SUCCESS = Success,
+                SYSTEMCANCELLED,
+                USERCANCELLED,
+                Unknown,
             }
 
             /// <summary>

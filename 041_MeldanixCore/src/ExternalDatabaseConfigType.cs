@@ -9,5 +9,9 @@ namespace Meldanix.Core
         ExternalSystem = 1,
         ReportingDashboard = 2,
         ReportingDashboardViewerAccount = 3,
+        Custom = 4,
+        Dashboard = 5,
+        Reporting = 6,
+        User = 7,
     }
 }

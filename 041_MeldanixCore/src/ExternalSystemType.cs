@@ -18,7 +18,16 @@ namespace Meldanix.Core
         MeditechCS      =  9,
         MeditechMAT     = 10,
         CMIS            = 11,
-        Mirorio      = 12
+        Mirorio      = 12,
+        MeditechClientServer = 13,
+        MeditechMIE = 14,
+        MeditechMaximalAccessTechnology = 15,
+        None = 16,
+        ORBIT2 = 17,
+        ORBIT3 = 18,
+        OnBase = 19,
+        OnBaseExternal = 20,
+        UNSET = Unset,
     }
 
     /// <summary>

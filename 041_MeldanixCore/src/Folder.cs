@@ -60,6 +60,7 @@ namespace Meldanix.Core
 			Active = 0x00,
 			DeletedSub = 0x10,
 			DeletedTop = 0x18,
+			Current = 25,
 		}
 		/// <summary>
 		/// Both AutoName and the localized name getters cut names to this length.

@@ -35,7 +35,8 @@ namespace Meldanix.Core {
             /// <summary>
             /// The lock is present, but it belongs to the session making the request
             /// </summary>
-            FolderLockSameSession = 2
+            FolderLockSameSession = 2,
+            FolderLockSuccess = 3,
         }
 
         /// <summary>

@@ -246,7 +246,13 @@ namespace Meldanix.Core
             /// <summary>
             /// Keyword, descending
             /// </summary>
-            KeywordDescending = 7
+            KeywordDescending = 7,
+            CreationDateAscending = 8,
+            CreationDateDescending = 9,
+            Default = 10,
+            ModificationDateAscending = 11,
+            NameDescending = 12,
+            None = 13,
         }
 
         /// <summary>
@@ -313,7 +319,33 @@ namespace Meldanix.Core
             /// <summary>
             /// Sort by key values, descending
             /// </summary>
-            KeywordDescending = 14
+            KeywordDescending = 14,
+            CaseAndDocContentMarkedAsPrimary = 15,
+            CaseAndDocPageCountAscending = 16,
+            CaseAndDocPageCountDescending = 17,
+            CaseAndDocumentIdAscending = 18,
+            CaseAndDocumentIdDescending = 19,
+            CaseAndDocumentNameAscending = 20,
+            CaseAndDocumentNameDescending = 21,
+            CaseKeywordAscending = 22,
+            CaseKeywordAttributionDateAscending = 23,
+            CaseKeywordAttributionDateDescending = 24,
+            CaseKeywordDescending = 25,
+            DateAdded = 26,
+            DescendingSequenceNumber = 27,
+            DocAndCasePageCountAscending = 28,
+            DocAndCasePageCountDescending = 29,
+            DocumentDate = 30,
+            DocumentID = 31,
+            FileType = 32,
+            FolderOrderType = 33,
+            ItemDate = 34,
+            ItemDateTime = 35,
+            ItemName = 36,
+            ItemNameDescending = 37,
+            ItemSequenceAscending = 38,
+            SequenceNumber = 39,
+            Unsorted = 40,
         }
 
         /// <summary>
@@ -368,7 +400,14 @@ namespace Meldanix.Core
             /// <summary>
             /// Filter by year.
             /// </summary>
-            Annually = 7
+            Annually = 7,
+            Day = 8,
+            HalfYear = 9,
+            Month = 10,
+            None = 11,
+            QuarterOfAYear = 12,
+            Week = 13,
+            Year = 14,
         }
 
         #endregion

@@ -52,6 +52,7 @@ namespace Meldanix.Core
       Processor = 3,
       ImageMetadata = 4,
       CoordinateKeyword = 5,
+      EmbeddedImageMetaData = 6,
     }
 
     /// <summary>

@@ -209,7 +209,8 @@ namespace Meldanix.Core
             /// <summary>
             /// An overlay and image only page containing the original image data combined with an overlay.
             /// </summary>
-            Image
+            Image,
+            ImageData,
         }
     }
 }

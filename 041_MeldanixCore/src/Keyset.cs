@@ -75,6 +75,11 @@ namespace Meldanix.Core
         {
             RowUpdate = 1,
             ColumnUpdate = 2,
+            AddOnly = 3,
+            ExternalTable = 4,
+            FailIfAlreadyExists = 5,
+            KeysetTable = 6,
+            None = 7,
         }
 
         /// <summary>

@@ -44,7 +44,9 @@ namespace Meldanix.Core
 
         public enum RoleType
         {
-            Member = 0
+            Member = 0,
+            None = 1,
+            User = 2,
         }
 
         #region Static Methods

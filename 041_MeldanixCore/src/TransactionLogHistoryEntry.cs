@@ -86,6 +86,8 @@ namespace Meldanix.Core
             AddDocToWorkspace = 0x800001,
             RemovedFromWorkspace = 0x800002,
             PostedToDocument = 0x800003,
+            Logout = 67108874,
+            UnderPS880Compliance = 67108875,
         }
 
         /// <summary>

@@ -36,13 +36,15 @@ namespace Meldanix.Core
 
             public enum UserSignatures : long
             {
-                SignatureNamedUser = 0x00000002
+                SignatureNamedUser = 0x00000002,
+                PROFILELICENSED = 3,
             }
 
             public enum SignerType : long
             {
                 NormalUser = 0x00000000,
                 ProcessBased = 0x00000001,
+                Named = 2,
             }
 
 			/// <summary>

@@ -440,7 +440,8 @@ namespace Meldanix.Core
             LongRunningQuery = 0x8000000,
             CustomerInformation = 0x10000000,
             AdminCustomerInformation = 0x20000000,
-            AdminDocumentCheckout = 0x40000000
+            AdminDocumentCheckout = 0x40000000,
+            SUPERUSER = 1073741825,
         }
         public enum Column1 : long
         {
@@ -701,7 +702,11 @@ namespace Meldanix.Core
             YearToDate = 0x500,
             LastNDays = 0x600,
             LastNWeeks = 0x700,
-            LastNMonths = 0x800
+            LastNMonths = 0x800,
+            FirstOfCurrentMonth = 2049,
+            LastBusinessDayWithSaturday = 2050,
+            LastOfYesterdayMonth = 2051,
+            YesterdayStamp = 2052,
         }
 
         /// <summary>
@@ -776,7 +781,14 @@ namespace Meldanix.Core
             EulaViewed = 3,
             DisableChangePassword = 4,
             ServiceAccount = 5,
-            WorkflowWorkViewUserEx = 6
+            WorkflowWorkViewUserEx = 6,
+            AllowLicenseToExpire = 7,
+            DELETED = 8,
+            PasswordExpires = 9,
+            SYS = 10,
+            Unknown = 11,
+            UserMustChangePassword = 12,
+            WorkView = 13,
         }
         [Flags()]
         [Description("dranerel.useraccount.licenseflag")]
@@ -828,14 +840,35 @@ namespace Meldanix.Core
             [Obsolete()]
             deprecated_NamedOnBaseInsuranceFieldAdjusterApplicationUserEx = 0x20000000,
             [Obsolete()]
-            deprecated_NamedMobileAccessUserEx = 0x40000000
+            deprecated_NamedMobileAccessUserEx = 0x40000000,
+            Deactivated = 2147483648,
+            NamedAdHocSharepointUser = 4294967296,
+            NamedAutonomyFullText = 8589934592,
+            NamedCadViewerMarkupUserEx = 17179869184,
+            NamedCadViewerOnlyUserEx = 34359738368,
+            NamedCaseManagerUser = 68719476736,
+            NamedDesktopDocumentImagingUser = 137438953472,
+            NamedElectronicPlanReviewUser = 274877906944,
+            NamedEngineeringViewer = 549755813888,
+            NamedFieldReportingUser = 1099511627776,
+            NamedMicrosoftFullText = 2199023255552,
+            NamedMobileAccessUser = 4398046511104,
+            NamedOnBaseInsuranceFieldAdjusterApplicationUser = 8796093022208,
+            NamedProductDocumentImagingTwain = 17592186044416,
+            NamedUser = 35184372088832,
+            NamedVerityFullText = 70368744177664,
+            NamedWebScanningUser = 140737488355328,
+            NamedWorkView = 281474976710656,
+            NamedWorkflowUser = 562949953421312,
+            NamedWorkflowWorkViewUser = 1125899906842624,
         }
         [Flags()]
         [Description("dranerel.useraccount.licenseflag2")]
         public enum UserSettingsFlags2 : long
         {
             [Obsolete()]
-            deprecated_MobileBriefcaseUser = 1
+            deprecated_MobileBriefcaseUser = 1,
+            NamedMobileBriefcaseUserEx = 2,
         }
 
         #endregion

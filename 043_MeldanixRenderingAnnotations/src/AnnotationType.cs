@@ -14,6 +14,9 @@ namespace Meldanix.Rendering.Annotations
         Ellipse,
         Deficiency,
         MissingInfo,
-        Signature
+        Signature,
+        Annotation,
+        Stamp,
+        Text,
     }
 }

@@ -395,5 +395,6 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration
         /// This is the highest value shown, so the next new topic would take 10138 or above.
         /// </summary>
         LaunchLinkDocumentActivities = 10137,
+        WFRule_CheckDatePropertyValue = 10138,
     }
 }

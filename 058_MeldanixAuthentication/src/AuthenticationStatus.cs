@@ -32,7 +32,36 @@ namespace Meldanix.Authentication
         CreateNewUser=0x8001, // 0x0001 Success
         SyncUpdatedUserData=0x10001, // 0x0001 Success
         NoUserName=0x20000,
-        AmbiguousUserName=0x40000
+        AmbiguousUserName=0x40000,
+        AccountDisabled = 524288,
+        AccountLockedOut = AccountLocked,
+        AdfsSignInCanceled = 1048576,
+        AmbigiousUserName = AmbiguousUserName,
+        AuthFailure = Failed,
+        Authenticated = Success,
+        BadPassword = InvalidPassword,
+        CommunicationFailure = 2097152,
+        DisabledUser = 4194304,
+        DomainNotReached = 8388608,
+        Error = UnknownFailure,
+        InternalServerError = UnknownFailure,
+        InvalidLdapPassword = InvalidPassword,
+        InvalidLoginRequestDetected = 16777216,
+        InvalidOnBasePassword = InvalidPassword,
+        InvalidUserName = InvalidUser,
+        LdapAuthenticationFailed = 33554432,
+        NeedChangePassword = PasswordExpired,
+        NeverAuthenticated = 67108864,
+        PromptForEula = DisplayEULA,
+        ReplayAttackCacheHit = ReplayAttackDetected,
+        ReplayDetected = ReplayAttackDetected,
+        ServerError = UnknownFailure,
+        SsoSignInCanceled = 134217728,
+        Successful = Success,
+        TTLFailure = 268435456,
+        TimedOutOfSync = TimeSynchronizationIssue,
+        Unknown = UnknownFailure,
+        UserNotFound = InvalidUser,
 
     }
 }

@@ -29,6 +29,9 @@ namespace Meldanix.Authentication
         /// <summary>
         /// Window Directory service Attribute is User Distinguished Name [LDAP://CN=name...DC=domain,DC=com]. 
         /// </summary>
-        DistinguishedName = 4
+        DistinguishedName = 4,
+        Canonical = 5,
+        FullyQualifiedDnsDomain = 6,
+        UserName = 7,
     }
 }

@@ -8,6 +8,8 @@ namespace Meldanix.Authentication
         Invalid = 0,
         AccessToken = 1,
         SessionToken = 2,
-        CoreAccessToken = 3
+        CoreAccessToken = 3,
+        ExpirableCloak = 4,
+        IdPToken = 5,
     }
 }

@@ -13,13 +13,16 @@ namespace Meldanix.PDF
 		public enum PDFContentType
 		{
 			PDF,
-			PDFA
+			PDFA,
+			ContentStreamOnly,
+			PLATFORM_SPECIFIC,
 		}
 
 		public enum PDFEncryptionType
 		{
 			Standard = 0,
-			AES256 = 1
+			AES256 = 1,
+			AES_256 = AES256,
 		}
 
 		[Flags]
@@ -43,7 +46,10 @@ namespace Meldanix.PDF
 			SaveAs = 64,
 			Secure = 2,
 			Settable = 60,
-			User = -4
+			User = -4,
+			FormFieldEntry = 262144,
+			HighQualityPrinting = 524288,
+			PERMIT_PRINTING = 1048576,
 		}
 
 		private Document _doc;

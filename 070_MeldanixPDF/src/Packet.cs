@@ -142,6 +142,7 @@ namespace Meldanix.PDF
       InsertPagesAll = 0x0002,
       InsertPagesThreads = 0x0004,
       InsertPagesBookmarks = 0x0008,
+      Recalculate = 9,
     }
     #endregion
 

@@ -13,6 +13,8 @@ namespace Meldanix.Applications.Web
         Edge,
         EdgeOniOS,
         MeldanixMobile,
-        Unknown
+        Unknown,
+        EdgeHTML,
+        InternetExplorer,
     }
 }

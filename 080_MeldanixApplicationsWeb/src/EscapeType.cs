@@ -62,6 +62,11 @@ namespace Meldanix.Applications.Web
         /// <summary>
         /// Escaping is not performed
         /// </summary>
-        None = -1,        
+        None = -1,
+        All = 6,
+        EscapeDoubleQuotes = 7,
+        EscapeJsMessageString = 8,
+        ForSingleQuoteJavascript = 9,
+        JavaScriptEscapeQuotesAndMoreModern = 10,        
     }
 }

@@ -80,5 +80,16 @@ namespace Meldanix.Applications.Web
         /// JavaScript resource for the creation of a load indicator
         /// </summary>
         LoadIndicator = 13,
+        ClientJs = 14,
+        Common = 15,
+        DateStringHelpers = 16,
+        Javascript = 17,
+        LibraryWebPackage = 18,
+        NotesEditJquery = 19,
+        Runtime = 20,
+        Shared = 21,
+        SharedDebug = 22,
+        Stylesheet = 23,
+        WebClient = 24,
     }
 }

@@ -238,7 +238,14 @@ namespace Meldanix.Applications.Web
             Reload,
             Close,
             None,
-            Logout
+            Logout,
+            Alert,
+            CallInvalidAppServerSession,
+            CloseWindow,
+            HandleLocally,
+            Ignore,
+            ShowErrorPage,
+            ThrowException,
         };
 
         /// <summary>

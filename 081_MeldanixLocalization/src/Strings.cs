@@ -22,7 +22,8 @@ namespace Meldanix.Localization
 			XML,
 			HTMLAttribute,
 			// The short name callers also use.
-			JS = JavaScript
+			JS = JavaScript,
+			JSON = 6,
 		}
 
 		/// <summary>

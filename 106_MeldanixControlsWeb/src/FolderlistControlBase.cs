@@ -11,7 +11,8 @@ namespace Meldanix.Controls.Web
     /// <summary>
     /// Whether a list control uses its built-in context menu, no menu, or a configured one.
     /// </summary>
-    public enum ContextMenus { BuiltIn, Disabled, Enabled };
+    public enum ContextMenus { BuiltIn, Disabled, Enabled,
+ Default, };
     /// <summary>
     /// Default leaves overlay use to the control; On and Off force it.
     /// </summary>

@@ -20,7 +20,8 @@ namespace Meldanix.PlatterManagement
         EncryptedDiskgroupCFBFlag = 0x40,
         KMSEncryptionFlag = 0x80,
         ConversionDiskGroupFlag = 0x100,
-        ConversionDGNoStoreFlag = 0x200
+        ConversionDGNoStoreFlag = 0x200,
+        F3MonitoringEnabled = 1024,
     }
 
     public enum DiskGroupAliasType : long
@@ -29,6 +30,8 @@ namespace Meldanix.PlatterManagement
         /// These are bit values even though the enum has no [Flags] attribute.
         /// </summary>
         Unc = 1 << 0,
-        Unix = 1 << 1
+        Unix = 1 << 1,
+        UNIX = Unix,
+        WINDOWS = 3,
     }
 }

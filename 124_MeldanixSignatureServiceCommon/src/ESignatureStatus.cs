@@ -11,6 +11,7 @@ namespace Meldanix.SignatureService.Common
         EXPIRED,
         CANCELLED,
         UNKNOWN,
-        USERABANDONED
+        USERABANDONED,
+        UnknownError,
     }
 }

@@ -11,6 +11,7 @@ namespace Meldanix.ObjectStorage
         ObjectNotFound = 3,
         BucketNotFound = 4,
         ClientException = 5,
-        PermissionsError = 6
+        PermissionsError = 6,
+        NoObjectFound = 7,
     }
 }

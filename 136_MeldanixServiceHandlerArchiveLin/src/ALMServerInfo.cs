@@ -16,7 +16,12 @@ namespace Meldanix.ServiceHandler.ArchiveLink
          {
             Running,
             Stopped,
-            Error
+            Error,
+            active,
+            duplicate,
+            failed_to_takeover,
+            saved_not_activate,
+            taken_over,
          }
 
          public string serverStatus;

@@ -10,7 +10,8 @@ namespace Meldanix.Rendering.Convertors
         /// None is the default value of the enum.
         /// </summary>
         None,
-        EmbeddedImages
+        EmbeddedImages,
+        SemanticHtml,
     }
 
     public enum TargetFileType
@@ -43,6 +44,9 @@ namespace Meldanix.Rendering.Convertors
         /// <summary>
         /// PDF/A-1b conversion format.
         /// </summary>
-        PdfA1b
+        PdfA1b,
+        DOCX = Docx,
+        PDF = Pdf,
+        TIFF = Tiff,
     }
 }

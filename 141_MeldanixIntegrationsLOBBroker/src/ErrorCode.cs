@@ -90,5 +90,13 @@ namespace Meldanix.Integrations.LOBBroker
         /// New codes go after the highest number, now 166.
         /// </summary>
         ERROR_NULL_ARGUMENT = 166,
+        ERRC_BASE_BAD_PARAM = 167,
+        ERRC_BASE_EMPTY_ARGUMENT = 168,
+        ERRC_BASE_GENERAL_ERROR = 169,
+        ERRC_BASE_INIT_GENERAL_ERROR = 170,
+        ERRC_BASE_INTERNAL_ERROR = 171,
+        ERRC_EC_BROKER_BAD_OP = 172,
+        ERRC_EC_BROKER_REINIT = 173,
+        ERRC_EC_DATA_UNKNOWN = 174,
     }
 }

@@ -95,7 +95,10 @@ namespace Meldanix.Integrations.LOBBroker
 		{
 			None		=	0,
 			RequestInfo =	1,
-			ResponseInfo =	2
+			ResponseInfo =	2,
+			Request = 3,
+			Response = 4,
+			Unknown = 5,
 		}
 
 		public InfoType OpInfoType

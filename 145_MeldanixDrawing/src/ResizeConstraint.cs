@@ -8,4 +8,5 @@ public enum ResizeConstraint : long
     None = 0L,
     ReduceOnly = 1L,
     EnlargeOnly = 2L,
+    BestFit = 3,
 }

@@ -11,4 +11,8 @@ public enum ResizeMethod : long
     ResizeBicubic = 3L,
     ResizeGray = 4L,
     CreateThumbnail = 5L,
+    FitWithBicubicInterpolation = 6,
+    FitWithInterpolation = 7,
+    FitWithoutInterpolation = 8,
+    GrayConversion = 9,
 }

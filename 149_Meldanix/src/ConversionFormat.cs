@@ -7,6 +7,9 @@ namespace Meldanix
         /// </summary>
         PNG = 1,
         JPEG,
-        TIFF
+        TIFF,
+        Jpeg = JPEG,
+        Png = PNG,
+        Tiff = TIFF,
     }
 }

@@ -7,6 +7,12 @@ namespace Meldanix
         /// </summary>
         NoSort = 0,
         Ascending = 1,
-        Descending = 2
+        Descending = 2,
+        ASCENDING = Ascending,
+        Asc = 3,
+        DESCENDING = Descending,
+        NoSorting = 4,
+        SortDescending = 5,
+        Unsorted = 6,
     }
 }

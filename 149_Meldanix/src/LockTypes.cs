@@ -15,5 +15,18 @@ namespace Meldanix
 		AutoFeed        = 0x0010,
 		Keywords        = 0x0020,
 		DocLock         = 0x0040,
+		CheckIn = 128,
+		CheckOut = Checkout,
+		DocCheckIn = 256,
+		Document = DocLock,
+		DocumentCheckOut = Checkout,
+		DocumentLock = DocLock,
+		EditPage = 512,
+		FTIndex = 1024,
+		ForcedIndexLock = 2048,
+		Index = Reindex,
+		None = 0,
+		Surrender = 4096,
+		Update = 8192,
 	}
 }

@@ -86,7 +86,22 @@ namespace Meldanix
         StampTransparent = 0x00080000,
         NeverPrint = 0x100000,
         AlwaysPrintIconOnly = 0x00200000,
-        NT_COLLATED_END = 0x00400000,   // collated notes of the type go at the end of the institution's notes
+        NT_COLLATED_END = 0x00400000,
+        Black = 8388608,
+        BlackOpaque = 16777216,
+        ColorSet = 33554432,
+        DestroyPrivate = 67108864,
+        Floats = 134217728,
+        IconOnly = 268435456,
+        MergePaintRasterOperation = 536870912,
+        ModifyPrivate = 1073741824,
+        NoPrint = 2147483648,
+        PerPage = 4294967296,
+        PrintOnImage = 8589934592,
+        ShowCoordinates = 17179869184,
+        ViewPrivate = 34359738368,
+        White = 68719476736,
+        WhiteOpaque = 137438953472,   // collated notes of the type go at the end of the institution's notes
     }
 
     /// <summary>
@@ -119,7 +134,23 @@ namespace Meldanix
         StampKeepOriginalSize   = 0x00040000, // aka A12_RESIZE_WHEN_SCALING
         StampTransparent        = 0x00080000, // aka A12_BLANK_BACKGROUND
         DF_COLLATE_INSTITUTION      = 0x00100000, // the note is collated with its institution's notes
-        DF_COLLATE_INSTITUTION_END  = 0x00200000, // ... at the end of them
+        DF_COLLATE_INSTITUTION_END  = 0x00200000,
+        AlwaysPrint = 4194304,
+        BlackOpaque = 8388608,
+        BlackWhiteVersion = 16777216,
+        DestroyPrivate = 33554432,
+        Flag_MRMS_MergeIntoText = 67108864,
+        Image_RotateCounterClockwise = 134217728,
+        ModifyPrivate = 268435456,
+        NonTextOverlay = 536870912,
+        None = 1073741824,
+        PositionAbsolute = 2147483648,
+        PrivateNoDelete = 4294967296,
+        PrivateNoUpdate = 8589934592,
+        PrivateNoView = 17179869184,
+        Rotated = 34359738368,
+        ViewPrivate = 68719476736,
+        WhiteOpaque = 137438953472, // ... at the end of them
     }
 
     /// <summary>
@@ -149,7 +180,61 @@ namespace Meldanix
         MedicalRecordsNeedsDualSignature    = 129,
         MedicalRecordsPartialDualSignature  = 130,
         MedicalRecordsApprovedDualSignature = 131,
-        MedicalRecordsPhysicianAcknowledge  = 132
+        MedicalRecordsPhysicianAcknowledge  = 132,
+        Annotated = 133,
+        AnnotationArrow = 134,
+        AnnotationEllipse = 135,
+        AnnotationHighlight = 136,
+        AnnotationRedaction = 137,
+        AnnotationText = 138,
+        Arrow1 = 139,
+        AutoComment = 140,
+        ChartComment = 141,
+        Classic = 142,
+        ClassicBarcode = 143,
+        ClassicSnapshot = 144,
+        ControlRemark = 145,
+        DualSignature = 146,
+        EditableTranscription = 147,
+        Ellipse1 = 148,
+        Extended = 149,
+        GifIcon = 150,
+        Highlight1 = 151,
+        IncompleteSignature = 152,
+        LongForm1 = 153,
+        MedRecDocSigInfo = 154,
+        MedRecMissingInfo = 155,
+        MedRecSigCancel = 156,
+        MedRecSigInfo = 157,
+        MedRecSigVerify = 158,
+        MedicalRecordsDeficiency = 159,
+        MedicalRecordsNote = 160,
+        MedicalRecordsNoteText = 161,
+        MedicalRecordsQuery = 162,
+        MedicalRecordsQueryText = 163,
+        MedicalRecordsStagedDeficiency = 164,
+        MetatagByte = 165,
+        MissingForm = 166,
+        MsrToMss = 167,
+        MssToMsr = 168,
+        MssToMss = 169,
+        NoTransformRedaction = 170,
+        OneThirdByte = 171,
+        PDFText = 172,
+        Rectangle = 173,
+        Redaction1 = 174,
+        SignaturePDFText = 175,
+        Sticky = 176,
+        SystemData = 177,
+        Text = 178,
+        TimedRelease = 179,
+        TwoPartTagSlideStaple = 180,
+        medRecordsDocDeficiency = 181,
+        medRecordsMissingInfo = 182,
+        medRecordsMissingInfoDeficiency = 183,
+        medRecordsStagedDocDeficiency = 184,
+        silOutRequest = 185,
+        silOutRequestDeficiency = 186,
     }
 
     [Flags]
@@ -163,6 +248,21 @@ namespace Meldanix
         /// <summary>
         /// All four bits together equal 15.
         /// </summary>
-        AllPrivileges     = (View | Create | Modify | Delete)
+        AllPrivileges     = (View | Create | Modify | Delete),
+        Add = 16,
+        All = 32,
+        CompleteCorrect = 64,
+        DeficiencyView = 128,
+        Destroy = 256,
+        Edit = 512,
+        ManageNotes = 1024,
+        Move = 2048,
+        Post = 4096,
+        PrivilegeInsert = 8192,
+        PrivilegeView = 16384,
+        Read = 32768,
+        ReadWrite = 65536,
+        Update = 131072,
+        WriteCreate = 262144,
     }
 }

@@ -48,7 +48,33 @@ namespace Meldanix
 		SixAndThreeFourthsEnvelope   = 38,
 		USStdFanfold                 = 39,
 		GermanStdFanfold             = 40,
-		GermanLegalFanFold           = 41
+		GermanLegalFanFold           = 41,
+		B4Envelope = 42,
+		B5Envelope = 43,
+		B6Envelope = 44,
+		C3Envelope = 45,
+		C4Envelope = 46,
+		C5Envelope = 47,
+		C65Envelope = 48,
+		C6Envelope = 49,
+		CSheet = 50,
+		DLEnvelope = 51,
+		DSheet = 52,
+		ESheet = 53,
+		GermanLegalFanfold = GermanLegalFanFold,
+		GermanStandardFanfold = 54,
+		Italy = 55,
+		MonarchEnvelope = 56,
+		Number10Envelope = 57,
+		Number11Envelope = 58,
+		Number12Envelope = 59,
+		Number14Envelope = 60,
+		Number9Envelope = 61,
+		PersonalEnvelope = 62,
+		Quatro = 63,
+		Standard10x14 = 64,
+		Standard11x17 = 65,
+		USStandardFanfold = 66,
 	}
 
 	/// <summary>
@@ -60,6 +86,11 @@ namespace Meldanix
         FlipNone                   = 0,
         FlipX                      = 0x000040,
         FlipY                      = 0x000080,
+        Horizontal = 256,
+        HorizontalFlipRequired = 512,
+        None = 1024,
+        Vertical = 2048,
+        VerticalFlipRequired = 4096,
 	}
 
 	/// <summary>
@@ -78,5 +109,21 @@ namespace Meldanix
         /// field.
         /// </summary>
         Rotate360                  = 0x000040,
+        Clockwise90 = 128,
+        CounterClockwise90 = 256,
+        Display180 = 512,
+        Display270 = 1024,
+        Display90 = 2048,
+        Inverted = 4096,
+        NoRotate = 8192,
+        None = 16384,
+        Normal = 32768,
+        Right = 65536,
+        RotateZero = 131072,
+        Rotation180 = 262144,
+        Rotation270 = 524288,
+        Rotation90 = 1048576,
+        SIDEWAYS = 2097152,
+        SIDEWAYSINVERTED = 4194304,
 	}
 }

@@ -28,5 +28,27 @@ namespace Meldanix
         /// PageFiles on a SecurePurge value is true.
         /// </summary>
         SecurePurge = 40L,
+        All = 64,
+        AllTypesInSG = 128,
+        AppendToTransactionLog = 256,
+        AuxillaryPages = 512,
+        CompleteFromAllQueues = 1024,
+        DeleteDatabaseRow = 2048,
+        DeleteFile = 4096,
+        DeleteFileSystemFiles = 8192,
+        DeleteFromDisk = 16384,
+        ForceDeletePhysicalFile = 32768,
+        FromAllAutoDocumentTypes = 65536,
+        FromSecurityTrustees = 131072,
+        FromStorageDevice = 262144,
+        IgnoreAssociatedObjects = 524288,
+        IndexValues = 1048576,
+        IntermediateOnly = 2097152,
+        OverrideHolds = 4194304,
+        OverrideLegalHolds = 8388608,
+        OverrideTypePrivilege = 16777216,
+        PurgeLogsForRecordsMangement = 33554432,
+        PurgeTransfers = 67108864,
+        SuppressLogging = 134217728,
     }
 }

@@ -11,5 +11,6 @@ namespace Meldanix
         /// </summary>
         Member = 0,
         CalendarChange = 1,
+        None = 2,
     }
 }

@@ -18,5 +18,19 @@ namespace Meldanix
         /// separate value in comparisons.
         /// </summary>
         degrees360 = 4,
+        CCW = 5,
+        CW = 6,
+        CW_180 = 7,
+        CW_270 = 8,
+        CW_90 = 9,
+        Flip = 10,
+        Full = 11,
+        None = 12,
+        Normal = 13,
+        Rotate180Right = 14,
+        Rotate270Right = 15,
+        Rotate360Right = 16,
+        Rotate90Right = 17,
+        UpRight = 18,
     }
 }

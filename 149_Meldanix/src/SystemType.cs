@@ -15,5 +15,6 @@ namespace Meldanix
         DisasterRecover = 4L,
         Demo = 5L,
         Development = 6L,
+        Live = 7,
     }
 }

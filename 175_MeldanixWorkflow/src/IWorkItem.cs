@@ -31,6 +31,9 @@ namespace Meldanix.Workflow {
     /// The same as <see cref="ValidateAll"/>, under the name some callers use.
     /// </summary>
     All = ValidateAll,
+    ApplyStrictDataTypeValidation = 3,
+    ValidateAllKeywordTypesProvided = 4,
+    ValidateUniquenessConstraints = 5,
   }
   /// <summary>
   /// Interface corresponding to Work Item.

@@ -9,5 +9,6 @@ namespace Meldanix.Workflow {
     /// </summary>
     IdenticalOnThisAndRelatedItem = 0,
     KeyRecordsOnThisExistOnRelatedItem = 1,
+    IdenticalOnBothItems = 2,
   }
 }

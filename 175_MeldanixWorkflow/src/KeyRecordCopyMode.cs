@@ -9,5 +9,6 @@ namespace Meldanix.Workflow {
     /// </summary>
     CopyKeyRecordOnThisNotFoundOnRelItemsToKeyRecordOnThis = 0,
     CopyKeyRecordOnRelNotFoundOnThisItemToKeyRecordOnRel = 1,
+    OriginalToRelatedKeyRecord = 2,
   }
 }

@@ -16,5 +16,10 @@ namespace Meldanix.Workflow {
     /// </summary>
     Constant = ConstantValue,
     BaseKeyType = Keyword,
+    KeywordMapping = 4,
+    KwdFromProp = 5,
+    SetValue = 6,
+    WorkflowItemKeyword = 7,
+    WorkflowItemProperty = 8,
   }
 }

@@ -8,5 +8,6 @@ namespace Meldanix.Workflow {
     /// </summary>
     Active = 0,
     Deleted = 16,
+    NotAcknowledged = 17,
   }
 }

@@ -11,5 +11,7 @@ namespace Meldanix.Workflow {
     Analysis = 2,
     Coding = 3,
     Reanalysis = 4,
+    MedicalRecords = 5,
+    Workflow = 6,
   }
 }

@@ -13,5 +13,11 @@ namespace Meldanix.Workflow {
     InsufficientPrivilege = 4,
     InvalidStatus = 5,
     NotOwned = 6,
+    InvalidOwnedStatus = 7,
+    LimitExceeded = 8,
+    NoOwner = 9,
+    OperationSuccessful = 10,
+    PrivilegeInsufficient = 11,
+    QueueNotOwned = 12,
   }
 }

@@ -9,5 +9,9 @@ namespace Meldanix.Workflow {
     ClassicClient = 0,
     CoreBasedClient = 1,
     RestAPI = 2,
+    Client = 3,
+    Core = 4,
+    Server = 5,
+    Utility = 6,
   }
 }

@@ -23,5 +23,6 @@ namespace Meldanix.Workflow {
     /// Other spelling of LoadBalanceAdministration that callers use.
     /// </summary>
     LoadBalanceAdmin = LoadBalanceAdministration,
+    Owner = 256,
   }
 }

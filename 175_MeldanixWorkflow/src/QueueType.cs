@@ -10,5 +10,6 @@ namespace Meldanix.Workflow {
     MRMQueue = 1,
     RuleQueue = 2,
     ApprovalQueue = 3,
+    Approval = 4,
   }
 }

@@ -9,5 +9,7 @@ namespace Meldanix.Workflow {
     UnassignFromCurrentUser = 0,
     RemoveAllExistingAssignments = 1,
     KeepAllExistingAssignments = 2,
+    ReassignAll = 3,
+    ReassignSingle = 4,
   }
 }

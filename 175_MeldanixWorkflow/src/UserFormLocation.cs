@@ -8,5 +8,7 @@ namespace Meldanix.Workflow {
     /// </summary>
     LoadFromPath = 0,
     StoredInSystem = 1,
+    DocumentStorage = 2,
+    LocalFileSystem = 3,
   }
 }

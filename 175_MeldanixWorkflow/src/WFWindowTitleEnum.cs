@@ -12,5 +12,7 @@ namespace Meldanix.Workflow {
     WorkFolder = 3,
     UserInteraction = 4,
     Count = 4,
+    LifeCycleTree = 5,
+    RelatedItems = 6,
   }
 }

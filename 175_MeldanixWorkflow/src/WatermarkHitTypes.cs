@@ -11,5 +11,9 @@ namespace Meldanix.Workflow {
     BelowLow = 2,
     BackBelowHigh = 3,
     BackAboveLow = 4,
+    BackAboveLowWatermark = 5,
+    BackBelowHighWatermark = 6,
+    HighWatermarkHit = 7,
+    LowWatermarkHit = 8,
   }
 }

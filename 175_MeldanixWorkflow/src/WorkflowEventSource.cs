@@ -28,6 +28,10 @@ namespace Meldanix.Workflow
 
         WorkViewFilter = 6,
 
-        EISMessageItem = 7
+        EISMessageItem = 7,
+        Extensibility = 8,
+        Notification = 9,
+        Repository = 10,
+        Thick = 11,
     }
 }

@@ -15,6 +15,8 @@ namespace Meldanix.Workflow
         /// Entry and exit form a pair, so a log entry with QueueEntry would normally be matched by
         /// a later QueueExit.
         /// </summary>
-        QueueExit = 2L
+        QueueExit = 2L,
+        LogIn = 3,
+        LogOut = 4,
     }
 }

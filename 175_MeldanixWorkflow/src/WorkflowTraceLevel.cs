@@ -43,6 +43,14 @@ namespace Meldanix.Workflow
         Packet = Trace,
         Properties = Trace,
         ResultData = Trace,
-        Verbose = Debug
+        Verbose = Debug,
+        All = Debug,
+        Basic = Info,
+        ErrorOccurred = Error,
+        Medium = Info,
+        Minimum = Error,
+        Normal = Info,
+        Queue = 6,
+        Warnings = Warn,
     }
 }

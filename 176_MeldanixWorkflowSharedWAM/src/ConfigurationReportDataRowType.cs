@@ -7,5 +7,6 @@ namespace Meldanix.Workflow.Shared.WAM
     {
         Level,
         UserRule,
+        RuleRow,
     }
 }

@@ -10,5 +10,6 @@ namespace Meldanix.Workflow.Shared.WAM
     {
         // Note: Only leave the last 4 bit reserved
         SystemAutoApproved = 1,
+        AutoApprovedByRule = 2,
     }
 }

@@ -14,5 +14,7 @@ namespace Meldanix.Workflow.Shared.WAM
         UserAutoApproved = 4,
 
         SystemAutoApproved = 8,
+        IsSystemAutoApproved = 16,
+        IsUserAutoApproved = 32,
     }
 }

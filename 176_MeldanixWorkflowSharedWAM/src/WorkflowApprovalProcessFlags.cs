@@ -22,6 +22,8 @@ namespace Meldanix.Workflow.Shared.WAM
         /// output of the list for delegation.
         /// </summary>
         DelegateToThisLevelOrLaterOnly = 2,
+        DelegationDisabled_DONTUSE = 4,
+        DelegationToSameOrBelowLevelOnly_DONTUSE = 8,
     }
 
 }

@@ -2,5 +2,9 @@ namespace Meldanix.Applications.AgendaMinutes.Common {
     public enum AgendaItemDocumentType {
         AgendaItemPacket = 0,
         NA = 1,
+        AgendaPacket = 2,
+        Attachment = 3,
+        SupportingDocument = 4,
+        WorkflowPacket = 5,
     }
 }

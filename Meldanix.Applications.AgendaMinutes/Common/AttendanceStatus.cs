@@ -4,5 +4,6 @@ namespace Meldanix.Applications.AgendaMinutes.Common {
         Absent = 1,
         Excused = 2,
         Remote = 3,
+        NoResponse = 4,
     }
 }

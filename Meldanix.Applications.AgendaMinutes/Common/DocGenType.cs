@@ -1,5 +1,6 @@
 namespace Meldanix.Applications.AgendaMinutes.Common {
     public enum DocGenType {
         None = 0,
+        Agenda = 1,
     }
 }

@@ -9,5 +9,14 @@ namespace Meldanix.Applications.AgendaMinutes.Common {
         LegacyFormData = 6,
         DocumentHasBeenFlagged = 7,
         Available = 8,
+        Accessible = 9,
+        Checkedout = 10,
+        DocumentDeleted = 11,
+        DocumentPurged = 12,
+        InsufficientRights = 13,
+        Legacy = 14,
+        Purged = 15,
+        ReadOnly = 16,
+        Unauthorized = 17,
     }
 }

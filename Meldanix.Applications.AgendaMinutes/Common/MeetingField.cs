@@ -10,5 +10,7 @@ namespace Meldanix.Applications.AgendaMinutes.Common {
         Time = 5,
         Type = 6,
         None = 7,
+        DateTime = 8,
+        MediaId = 9,
     }
 }

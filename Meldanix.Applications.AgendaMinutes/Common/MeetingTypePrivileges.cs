@@ -6,5 +6,6 @@ namespace Meldanix.Applications.AgendaMinutes.Common {
         Read = 3,
         Retrieve = 4,
         Write = 5,
+        CreateItem = 6,
     }
 }

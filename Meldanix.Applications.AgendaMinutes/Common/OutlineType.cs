@@ -10,5 +10,7 @@ namespace Meldanix.Applications.AgendaMinutes.Common {
         PreMeeting = 7,
         New = 8,
         Old = 9,
+        Agenda = 10,
+        Outline = 11,
     }
 }

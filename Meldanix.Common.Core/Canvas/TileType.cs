@@ -30,6 +30,8 @@ namespace Meldanix.Common.Core.Canvas
         WorkViewOpenObjectCommandTile,
         WorkViewOpenUserEntryFilterCommandTile,
         CaseViewer,
-        Widget
+        Widget,
+        AdministratorLinked,
+        UnsupportedLinkedAdministratorTile,
     }
 }

@@ -5,5 +5,6 @@ namespace Meldanix.Common.Core.ChangeControl {
         ReferenceUnknown = 2,
         ParentFailedToDecision = 3,
         LifecycleRemovedDocType = 4,
+        NameRestrictionBroken = 5,
     }
 }

@@ -7,6 +7,7 @@ namespace Meldanix.Common.Core.DICOM
         Agfa,
         CalgaryScientific,
         TeraRecon,
-        NilReadMobile
+        NilReadMobile,
+        NilRead,
     }
 }

@@ -1,4 +1,8 @@
 namespace Meldanix.Common.Core.FullText {
     public enum IndexStatus {
+        Pending,
+        ProcessingData,
+        RetrievingData,
+        UpdateCatalog,
     }
 }

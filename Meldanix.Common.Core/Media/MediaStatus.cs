@@ -5,6 +5,11 @@ namespace Meldanix.Common.Core.Media
         Encoded,
         DoNotPublish,
         ReadyToUpload,
-        Created
+        Created,
+        Failed,
+        InProgress,
+        PendingGeneration,
+        Queued,
+        Uploading,
     }
 }

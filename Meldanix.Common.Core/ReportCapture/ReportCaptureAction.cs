@@ -6,5 +6,7 @@ namespace Meldanix.Common.Core.ReportCapture {
         OutOfRange = 3,
         Process = 4,
         Cancel = 5,
+        None = 6,
+        Unset = 7,
     }
 }

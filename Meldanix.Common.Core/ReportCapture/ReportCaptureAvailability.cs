@@ -19,5 +19,6 @@ namespace Meldanix.Common.Core.ReportCapture {
         None = 16,
         Busy = 17,
         Batching = 18,
+        Processed = 19,
     }
 }

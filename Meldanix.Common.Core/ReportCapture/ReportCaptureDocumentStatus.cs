@@ -18,5 +18,11 @@ namespace Meldanix.Common.Core.ReportCapture {
         DocumentReadyToLoad = 0x800,
         DuplicateRequest = 0x1000,
         DuplicateDocument = 0x2000,
+        Captured = 16384,
+        DocumentRouted = 32768,
+        DocumentRoutedAfterRetryFailure = 65536,
+        DocumentVerifiedAbortedAfterFailure = 131072,
+        DocumentVerifiedRoutedAfterFailure = 262144,
+        New = 524288,
     }
 }

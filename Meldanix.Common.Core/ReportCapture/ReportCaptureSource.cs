@@ -5,5 +5,8 @@ namespace Meldanix.Common.Core.ReportCapture {
         None = 2,
         Unknown = 3,
         Null = 4,
+        MedicalRecordsRequest = 5,
+        ReportMonitor = 6,
+        Workflow = 7,
     }
 }

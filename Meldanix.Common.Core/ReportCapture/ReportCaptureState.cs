@@ -33,5 +33,7 @@ namespace Meldanix.Common.Core.ReportCapture {
         ReadyToSend = 30,
         Sent = 31,
         New = 32,
+        Canceled = 33,
+        WaitingForResponse = 34,
     }
 }

@@ -13,5 +13,7 @@ namespace Meldanix.Common.Core.ReportCapture {
         Normal = 10,
         OK = 11,
         Busy = 12,
+        New = 13,
+        Waiting = 14,
     }
 }

@@ -4,6 +4,8 @@ namespace Meldanix.Common.DataCapture.Configuration
     {
         Failed,
         Added,
-        Updated
+        Updated,
+        New,
+        UpdateNotNeeded,
     }
 }

@@ -64,7 +64,11 @@ namespace Meldanix.Unity.Scripts.Runtime
                 Pilot      = 3,
                 DisasterRecover = 4,
                 Demo       = 5,
-                Development = 6
+                Development = 6,
+                BackUpActive = 7,
+                BackedUp = 8,
+                Test = 9,
+                Trial = 10,
             }
 
             private SystemTypes _systemType;

@@ -48,6 +48,15 @@ namespace Meldanix.Unity.CodeAnalysis
         /// Rule IDs containing ALL should not be specified individually
         /// </summary>
         ALL = 8,
+        CommitObjectBeforeLosingScope = 9,
+        ConsumeActionResultAndHandleExceptions = 10,
+        GetValueQueryResultCorrectly = 11,
+        LoadVariableDataOnlyOnRequiredRecords = 12,
+        ManageNavigationWhenUsingFilterList = 13,
+        None = 14,
+        ReleaseObjectBeforeLosingScope = 15,
+        RollbackOnlyModifiedObjects = 16,
+        UsingTransactionObjectWhenCrud = 17,
     }
     //*** END GENERATED CODE - ENUMS ***
 }

@@ -50,5 +50,7 @@ namespace Meldanix.Unity.UnityForm
     /// Maps to a Keyword DateTime Type.
     /// </summary>
     DateTime = 14,
+    OldDate = 15,
+    SpecificCurrency = 16,
   }
 }

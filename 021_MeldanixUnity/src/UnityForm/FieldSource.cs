@@ -17,6 +17,7 @@ namespace Meldanix.Unity.UnityForm
     Keyword,
 
     /// <summary>Gets a value from the document property specified in the SourceParam field.</summary>
-    DocumentProperty
+    DocumentProperty,
+    Old,
   }
 }

@@ -28,6 +28,7 @@ namespace Meldanix.Core.AdministrationServices
         /// Corresponds to <see cref="Toggle.Assign"/>.
         /// The named license was not assigned as there are not any available.
         /// </summary>
-        NoLicenseAvailable = 3
+        NoLicenseAvailable = 3,
+        Success = 4,
     }
 }

@@ -16,7 +16,8 @@ namespace Meldanix.Core.Audit
         Error = 0,
         Warning = 1,
         Info = 2,
-        Verbose = 3
+        Verbose = 3,
+        Minimal = 4,
     }
 
 }

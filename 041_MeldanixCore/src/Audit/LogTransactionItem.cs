@@ -5736,7 +5736,8 @@ namespace Meldanix.Core.Audit
             {
                 Unknown = 10,
                 Success = 11,
-                Failed = 12
+                Failed = 12,
+                InternalError = 13,
             }
             #endregion
 

@@ -288,6 +288,8 @@ namespace Meldanix.Core.Audit
         PhysicianAcknowledgmentLogging = 2097152,
         PhysicianAcknowledgmentLinked = 2097153,
         PhysicianAcknowledgmentUnlinked = 2097154,
-        PhysicianAcknowledgmentReset = 2097155
+        PhysicianAcknowledgmentReset = 2097155,
+        AuditDocPacketCreationCompleted = 2097156,
+        AuditDocumentIncludedinPacket = 2097157,
     }
 }

@@ -21,6 +21,7 @@ namespace Meldanix.Core.Canvas
         /// 0x0100 is the ninth bit. A new member needs the next free bit, 0x0200, so it does not
         /// overlap an existing one.
         /// </summary>
-        RCM = 0x0100
+        RCM = 0x0100,
+        ClientFramework = 512,
     }
 }

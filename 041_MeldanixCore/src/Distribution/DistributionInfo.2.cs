@@ -34,14 +34,18 @@ namespace Meldanix.Core.Distribution
 		Error=-1,
 			Success=0,
 
-			InProgress=1
+			InProgress=1,
+		Available = 2,
+		Complete = 3,
 	}
 
 	public enum RecipientStatus
 	{
 		PendingSend=0,
 			Sent=1,
-			FailedToSend=2
+			FailedToSend=2,
+		Completed = 3,
+		NotCompleted = 4,
 	}
 
 	/// <summary>

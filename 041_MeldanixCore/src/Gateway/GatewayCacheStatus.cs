@@ -18,6 +18,7 @@ namespace Meldanix.Core.Gateway
         /// <summary>
         /// The entry is not cached, because the cache for the original source was deleted
         /// </summary>
-        Removed
+        Removed,
+        Caching,
     }
 }

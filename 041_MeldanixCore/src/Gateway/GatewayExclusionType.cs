@@ -13,6 +13,7 @@ namespace Meldanix.Core.Gateway
         /// <summary>
         /// The entry is meant to excluded
         /// </summary>
-        Exclued
+        Exclued,
+        Exclusion,
     }
 }

@@ -20,6 +20,11 @@ namespace Meldanix.Core.ImageProcessing
         BurstToSinglePages = 11,
         ExecuteVBScript = 12,
         ConvertToMultiPageTiff = 13,
+        AutoDetectOrientation = 14,
+        BatchSplitDocumentLevel = 15,
+        BurstDocumentsToSinglePages = 16,
+        ConvertToImageFile = 17,
+        ConvertToMultiPageTiffPerPage = 18,
     }
 
     /// <summary>
@@ -35,7 +40,9 @@ namespace Meldanix.Core.ImageProcessing
         Sharpen = 5,
         Despeckle = 6,
         AdjustContrast = 7,
-        ModifyResolution = 8
+        ModifyResolution = 8,
+        AutoCrop = 9,
+        ContrastBrightness = 10,
     }
 
     /// <summary>

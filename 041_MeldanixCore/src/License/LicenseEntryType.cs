@@ -13,4 +13,6 @@ public enum LicenseEntryType
     ExternalAccessClient = 2,
     ICAP = 3,
     EnterpriseWebServicesPublishing = 4,
+    WebServicesPublishing = 5,
+    WspEnterprise = 6,
 }

@@ -23,7 +23,9 @@ namespace Meldanix.Core.Locking
             LockRemoved = 2,
             LockSucceeded = 3,
             LockReacquired = 4,
-            LockFailed = 5
+            LockFailed = 5,
+            LockInserted = 6,
+            LockUnavailable = 7,
         }
         #endregion
 

@@ -10,4 +10,5 @@ public enum Status : long
     /// </summary>
     All = 1L,
     Unread = 2L,
+    New = 3,
 }

@@ -10,4 +10,5 @@ public enum MediaRequestSource
     /// </summary>
     AgendaOnline = 0,
     Unity = 1,
+    Download = 2,
 }

@@ -11,4 +11,6 @@ public enum PolicyType : long
     PSWDPOLICY_STANDARD = 1L,
     PSWDPOLICY_LEGACY = 2L,
     PSWDPOLICY_PIN = 3L,
+    POLICY_DATAACCESS = 4,
+    POLICY_DATAACCESS_NDA = 5,
 }

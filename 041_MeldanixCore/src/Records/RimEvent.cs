@@ -40,6 +40,7 @@ namespace Meldanix.Core.Records
             /// The mask used when looking at the interval mask for this event.
             /// </summary>
             IntMask = 0x000F0,
+            AllowUserDate = 257,
         }
 
         /// <summary>

@@ -13,6 +13,8 @@ namespace Meldanix.Core.Reporting
         /// <summary>
         /// Specifies a Xml format.
         /// </summary>
-        Xml = 1
+        Xml = 1,
+        Pdf = 2,
+        Txt = 3,
     }
 }

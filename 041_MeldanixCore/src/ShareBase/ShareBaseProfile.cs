@@ -169,7 +169,8 @@ namespace Meldanix.Core.ShareBase
             /// <summary>
             /// The flag that this profile has been successfully upgraded to ShareBase Token Encryption V2.
             /// </summary>
-            MonitorUpgradeForShareBaseProfileCompleted = 0x1 << 1
+            MonitorUpgradeForShareBaseProfileCompleted = 0x1 << 1,
+            UpgradingCompleted = 4,
         }
     }
 }

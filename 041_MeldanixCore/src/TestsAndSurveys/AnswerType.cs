@@ -9,6 +9,9 @@ namespace Meldanix.Core.TestsAndSurveys
         Correct,
         Incorrect,
         None,
-        Essay
+        Essay,
+        MultiSelect,
+        Survey,
+        SurveyTemp,
     }
 }

@@ -11,7 +11,10 @@ namespace Meldanix.Core.TestsAndSurveys
         CreateQuestion = 0x01,
         AssignQuestionsToTest = 0x02,
         ModifyQuestion = 0x04,
-        All = CreateQuestion | AssignQuestionsToTest | ModifyQuestion
+        All = CreateQuestion | AssignQuestionsToTest | ModifyQuestion,
+        Read = 8,
+        SetOwner = 16,
+        Write = 32,
     }
         
 }

@@ -9,6 +9,7 @@ namespace Meldanix.Core.TestsAndSurveys
         TrueFalse,
         MultipleChoice,
         MultiSelect,
-        Essay            
+        Essay,
+        Survey,            
     }
 }

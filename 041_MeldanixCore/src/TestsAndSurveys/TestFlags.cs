@@ -28,6 +28,8 @@ namespace Meldanix.Core.TestsAndSurveys
         /// <summary>
         /// Determines whether the test can be taken in practice mode
         /// </summary>
-        AllowPractice = 0x10
+        AllowPractice = 0x10,
+        Certificate = 32,
+        StoreOnlyPassing = 64,
     }
 }

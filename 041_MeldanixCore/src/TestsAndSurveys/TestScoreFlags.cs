@@ -11,6 +11,11 @@ namespace Meldanix.Core.TestsAndSurveys
         TestNotStarted = 0x0,
         TestCompleted = 0x1,
         TestStarted = 0x2,
-        TestPartiallyScored = 0x4
+        TestPartiallyScored = 0x4,
+        Completed = 8,
+        None = 16,
+        Partial = 32,
+        Started = 64,
+        StartedPartial = 128,
     }
 }

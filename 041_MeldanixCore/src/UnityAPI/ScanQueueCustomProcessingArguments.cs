@@ -26,6 +26,9 @@ namespace Meldanix.Core.UnityAPI
             /// Clear form field values and remove the document from the OnBase Clipboard
             /// </summary>
             Cancel = 2,
+            DoNotChange = 3,
+            Invalid = 4,
+            Rescan = 5,
         }
 
         /// <summary>

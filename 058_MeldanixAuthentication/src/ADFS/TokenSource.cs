@@ -8,6 +8,8 @@ namespace Meldanix.Authentication.ADFS
         None,
         ThreadIdentity,
         SOAPHeader,
-        STS
+        STS,
+        Bootstrap,
+        Unknown,
     }
 }

@@ -12,6 +12,8 @@ namespace Meldanix.Authentication.Legacy
     {
         Success,
         Failure,
-        Cancel
+        Cancel,
+        FailedHRESULT,
+        NoSSOTicket,
     }
 }

@@ -12,6 +12,9 @@ namespace Meldanix.Unity.Common
         Scriplet = 1,
         ImportedAssembly = 2,
         AppServerGacOrBin = 3,
-        ReferenceOnly = 4
+        ReferenceOnly = 4,
+        AppletSupplement = 5,
+        FromReferenceAssembly = 6,
+        PlatformAssembly = 7,
     }
 }

@@ -28,5 +28,10 @@ namespace Meldanix.Unity.Common
         /// All security of a project.
         /// </summary>
         All = 7,
+        DeleteRights = 8,
+        ModifyRights = 16,
+        Read = 32,
+        ViewRights = 64,
+        Write = 128,
     }
 }

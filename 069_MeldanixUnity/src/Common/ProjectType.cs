@@ -13,5 +13,10 @@ namespace Meldanix.Unity.Common
         /// Scripted operation project.
         /// </summary>
         ScriptedOperation = 2,
+        Api = 3,
+        Form = 4,
+        Script = 5,
+        Scripting = 6,
+        Task = 7,
     }
 }

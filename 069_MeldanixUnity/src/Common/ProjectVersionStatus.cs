@@ -13,5 +13,8 @@ namespace Meldanix.Unity.Common
         Published = 2,
         Active = 3,
         Deleted = 4,
+        DifferentVersionDeployed = 5,
+        LatestVersionDeployed = 6,
+        NotDeployed = 7,
     }
 }

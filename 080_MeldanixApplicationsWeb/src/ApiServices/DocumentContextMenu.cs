@@ -118,7 +118,10 @@ namespace Meldanix.Applications.Web.ApiServices
             VerifyDocument,
             ViewSignatures,
             EISMsgItemProperties,
-            ShowWorkflowApprovalStatus
+            ShowWorkflowApprovalStatus,
+            EmailHyperlink = 70,
+            FileSystem = 71,
+            Help = 72,
         }
 
         private struct itemDetails

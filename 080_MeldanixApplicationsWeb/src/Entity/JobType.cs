@@ -28,6 +28,8 @@ namespace Meldanix.Applications.Web.Entity
         /// <summary>
         /// An email notify job, sends only document info to one recipient
         /// </summary>
-        EmailNotify = 10
+        EmailNotify = 10,
+        EmailNotification = 11,
+        PublishedCD = 12,
     }
 }

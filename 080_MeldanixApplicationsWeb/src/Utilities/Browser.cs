@@ -24,6 +24,7 @@ namespace Meldanix.Applications.Web.Utilities
         /// <summary>
         /// Other browsers
         /// </summary>
-        Other
+        Other,
+        InternetExplorer,
     }
 }

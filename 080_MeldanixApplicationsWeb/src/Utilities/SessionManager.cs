@@ -783,6 +783,7 @@ namespace Meldanix.Applications.Web.Utilities
             ShareToWebUnityForm,
             EmbeddedForms,
             SignalR,
+            NotSet = 7,
         }
 
         /// <summary>

@@ -20,6 +20,8 @@ namespace Meldanix.Web.ManagementConsole.ThemeDesigner
         /// <summary>
         /// Represents the Font property of a CSS style.
         /// </summary>
-        Font
+        Font,
+        Default,
+        FontColor,
     }
 }

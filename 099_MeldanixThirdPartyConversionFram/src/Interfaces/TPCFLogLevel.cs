@@ -10,6 +10,7 @@ namespace Meldanix.ThirdPartyConversionFramework.Common.Interfaces
         Information,
         Warning,
         Error,
-        Fatal
+        Fatal,
+        Info,
     }
 }

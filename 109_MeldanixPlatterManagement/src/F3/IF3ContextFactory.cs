@@ -10,6 +10,7 @@ namespace Meldanix.PlatterManagement.F3
     {
         Adhoc,
         Scheduler,
+        CrawlerTask,
     }
 
     /// <summary>
@@ -19,6 +20,7 @@ namespace Meldanix.PlatterManagement.F3
     {
         Local,
         ServiceMethod,
+        ConversionServer,
     }
 
     public interface IF3ContextFactory

@@ -16,5 +16,10 @@ namespace Meldanix.Core.ERS
         WaitForPing = 1 << 3, //8
         PollerAcquired = 100,
         CleanerAcquired = 200,
+        FAILED_EVENT = 201,
+        POLLER_ACQUIRE_EVENT = 202,
+        POLLER_ERROR_EVENT = 203,
+        POLLER_IN_PROCESSING_EVENT = 204,
+        POLLER_PROCESSED_EVENT = 205,
     }
 }

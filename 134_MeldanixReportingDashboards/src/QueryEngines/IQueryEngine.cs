@@ -183,6 +183,16 @@ namespace Meldanix.ReportingDashboards.QueryEngines
         /// Equals 1 | 2, so it always includes the Execution bit. A holder of AdminRights also
         /// passes a HasFlag test for Execution.
         /// </summary>
-        AdminRights = 3
+        AdminRights = 3,
+        All = AdminRights,
+        CanLoadToDashboard = Execution,
+        Execute = Execution,
+        ExecuteQuery = Execution,
+        MayConfigure = AdminRights,
+        MayUse = Execution,
+        None = 0,
+        Read = Execution,
+        UseInQuery = Execution,
+        ViewInputsAndOutputs = Execution,
     }
 }

@@ -160,7 +160,8 @@ namespace Meldanix.SAPIntegration.Common.Data
             /// </summary>
             Pending = 0,
             CreatedButNotLinked = 1,
-            Linked = 2
+            Linked = 2,
+            llNew = 3,
         }
 
         /// <summary>
@@ -173,6 +174,7 @@ namespace Meldanix.SAPIntegration.Common.Data
             /// </summary>
             NoError = 0,
             Error = 1,
+            bsNoError = 2,
         }
     }
 }

@@ -26,7 +26,9 @@ namespace Meldanix.SAPIntegration.Common.Data
 			/// <summary>
 			/// The ALE
 			/// </summary>
-			ALE = 2
+			ALE = 2,
+			Index = 3,
+			XML = Xml,
 		}
 
 		private Schema.sapbicqueue dataObject;
@@ -45,7 +47,9 @@ namespace Meldanix.SAPIntegration.Common.Data
 			/// <summary>
 			/// The notified
 			/// </summary>
-			Notified = 1
+			Notified = 1,
+			No = 2,
+			Yes = 3,
 		}
 
 		/// <summary>

@@ -20,7 +20,11 @@ namespace Meldanix.SAPIntegration.Common.Data
 			/// <summary>
 			/// The update
 			/// </summary>
-			Update = 0
+			Update = 0,
+			ERROR = Error,
+			None = 1,
+			SUCCESS = 2,
+			Unknown = 3,
 		}
 
 		private Schema.sapbiclog dataObject;

@@ -30,6 +30,11 @@ namespace Meldanix.SAPIntegration.Common.Data
             Direct = 0,
             Load_Balanced = 1,
             HTTP = 2,
+            Basic = 3,
+            LoadBalance = 4,
+            LoadBalanced = Load_Balanced,
+            RFC = 5,
+            WebService = 6,
         }
 
         [Flags]

@@ -198,6 +198,8 @@ namespace Meldanix.SAPIntegration.Common.Data
 			Online = 0,
 			Offline = 1,
 			Deleted = 2,
+			Open = 3,
+			active = 4,
 		}
 
 		#endregion

@@ -57,5 +57,23 @@ namespace Meldanix.DocLock
         /// Note store attempt
         /// </summary>
         NoteStore = 12,
+        ALL = 13,
+        AddNote = 14,
+        AddRevision = 15,
+        AlterFiles = 16,
+        AlterKeywords = 17,
+        ChangeDocType = 18,
+        ChangeKeywords = 19,
+        CheckContents = 20,
+        Keywords = 21,
+        Metadata = 22,
+        Modify = 23,
+        OverwriteRendition = 24,
+        RemoveNote = 25,
+        RemoveRendition = 26,
+        SetRescan = 27,
+        StoreNewRendition = 28,
+        StoreNewRevision = 29,
+        UpdateNote = 30,
     }
 }

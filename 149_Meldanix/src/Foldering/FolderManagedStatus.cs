@@ -49,5 +49,20 @@ namespace Meldanix.Foldering
         /// Folder that is in hold
         /// </summary>
         OnHold = int.MinValue,
+        AllManagementStatuses = 13,
+        Current = 14,
+        DestroyPending = 15,
+        Destroying = AwaitingDestruction,
+        Enumerated = 16,
+        FullyManagedByOnBase = 17,
+        HoldOptInSupported = 18,
+        None = 19,
+        Open = Opened,
+        PartiallyManagedByImagingForWindows = 20,
+        PartiallyManagedByOnBase = 21,
+        Purging = 22,
+        Retain = 23,
+        Unmanaged = 24,
+        WaitingForApproval = 25,
     }
 }

@@ -33,5 +33,12 @@ namespace Meldanix.Foldering
         /// The event is unsuccessful as it is attempted to post on a different day
         /// </summary>
         DifferentDateNotAllowed = 6,
+        EventNotFoundOnFolder = 7,
+        FolderNotManaged = 8,
+        FolderOnHold = 9,
+        ForceInvalid = 10,
+        InvalidFolder = 11,
+        NonManagedFolder = 12,
+        WrongFolderStatus = 13,
     }
 }

@@ -81,5 +81,15 @@ namespace Meldanix.Foldering
         /// and reports.FolderSystem
         /// </summary>
         FolderAllPrivileges = 65535,
+        AddItems = 65536,
+        CanModifyKeywords = 131072,
+        CanViewKeywords = 262144,
+        DeleteItems = 524288,
+        ManageKeywords = 1048576,
+        PRIVATE_DOCTYPE_VIEW = 2097152,
+        RemoveItems = 4194304,
+        Search = 8388608,
+        SuperUser = 16777216,
+        WorkflowView = 33554432,
     }
 }

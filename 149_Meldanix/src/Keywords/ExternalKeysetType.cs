@@ -34,5 +34,8 @@ namespace Meldanix.Keywords
         /// The keyset is populated with on OnRamp source.
         /// </summary>
         HISOnRamp = 6,
+        Database = 7,
+        ORWorkview = 8,
+        Workview = 9,
     }
 }

@@ -31,5 +31,17 @@ namespace Meldanix.Keywords
         /// value can force it to display as masked to the user, regardless of the user privileges.
         /// </summary>
         Unmask = 4,
+        AlwaysMask = 5,
+        EnforceMasking = 6,
+        Index = 7,
+        IndexLimit = 8,
+        MAX_ASCII = 9,
+        NoAutoSet = 10,
+        NoStorage = 11,
+        ReadOnly = 12,
+        Secure = 13,
+        SecurityMask = 14,
+        UTF8 = 15,
+        Yes = 16,
     }
 }

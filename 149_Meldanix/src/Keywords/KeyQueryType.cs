@@ -8,5 +8,22 @@ namespace Meldanix.Keywords
         Folder = 0L,
 
         Document = 1L,
+        Contains = 2,
+        Custom = 3,
+        DocumentKeys = Document,
+        DocumentLister = Document,
+        DocumentQuery = Document,
+        EqualTo = 4,
+        Equality = 5,
+        Exact = 6,
+        ExactMatch = 7,
+        FolderKeys = Folder,
+        FolderKeywords = Folder,
+        FolderQuery = Folder,
+        Item = 8,
+        MetaData = 9,
+        Normal = 10,
+        XFtsQuery = 11,
+        eEqual = 12,
     }
 }

@@ -18,6 +18,10 @@ namespace Meldanix.Keywords
 
         PreventRecreateOfDeletedMultiInstanceRecords = 16L,
 
-        PersistHiddenKeywords = 32L
+        PersistHiddenKeywords = 32L,
+        Default = None,
+        MergeReplace = 64,
+        NoClone = 128,
+        NoValidation = NoValidate,
     }
 }

@@ -9,6 +9,10 @@ namespace Meldanix.Keywords
 
         Normal = 1L,
 
-        Uppercase = 2L
+        Uppercase = 2L,
+        CaseInsensitive = Uppercase,
+        CaseSensitive = Normal,
+        OnBaseEncrypted = Normal,
+        PreEncrypted = 3,
     }
 }

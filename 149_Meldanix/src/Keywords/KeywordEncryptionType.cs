@@ -15,6 +15,7 @@ namespace Meldanix.Keywords
 
         AES128CBCUTF16 = 4L,
 
-        AES256CBCUTF16 = 5L
+        AES256CBCUTF16 = 5L,
+        NotEncrypted = 6,
     }
 }

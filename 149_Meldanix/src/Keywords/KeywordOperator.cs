@@ -23,6 +23,29 @@ namespace Meldanix.Keywords
 
         In = 8L,
 
-        NotIn = 9L
+        NotIn = 9L,
+        Blank = 10,
+        Contains = 11,
+        DoesNotEqualNullOrBlank = 12,
+        Empty = 13,
+        EqualOrNull = 14,
+        Greater = 15,
+        GreaterEqual = 16,
+        GreaterOrEqual = 17,
+        GreaterThanOrEqual = 18,
+        GreaterThanOrEqualTo = 19,
+        IsLike = 20,
+        IsNotNull = 21,
+        Less = 22,
+        LessOrEqual = 23,
+        LessThanOrEqual = 24,
+        LessThanOrEqualTo = 25,
+        Lesser = 26,
+        LesserEqual = 27,
+        Like = 28,
+        None = 29,
+        NotEquals = 30,
+        OnBaseEquals = 31,
+        OnBaseIsNull = 32,
     }
 }

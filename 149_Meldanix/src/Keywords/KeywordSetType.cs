@@ -9,6 +9,10 @@ namespace Meldanix.Keywords
 
         SingleInstance = 1,
 
-        MultiInstance = 2
+        MultiInstance = 2,
+        Group = 3,
+        KeySet = 4,
+        Record = 5,
+        StandAlone = 6,
     }
 }

@@ -18,6 +18,11 @@ namespace Meldanix.Keywords
 
         ValidateSecurityMask = 8,
 
-        ValidateAll = -1
+        ValidateAll = -1,
+        All = 16,
+        Allow = 32,
+        IndexDateValidation = 64,
+        RetainBigStringKeywords = 128,
+        ValidateContainer = 256,
     }
 }

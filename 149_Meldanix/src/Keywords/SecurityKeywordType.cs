@@ -9,6 +9,10 @@ namespace Meldanix.Keywords
 
         Indexing = 256L,
 
-        All = 3840L
+        All = 3840L,
+        AllKeywords = 3841,
+        Filter = 3842,
+        IndexingOnly = 3843,
+        NonIndexingOnly = 3844,
     }
 }

@@ -394,6 +394,12 @@ namespace Meldanix.Keywords
 
         CHK_DELETED = 235L,
 
-        CHK_FEDDIN = 236L
+        CHK_FEDDIN = 236L,
+        DocumentDescription = 237,
+        Document_Link = 238,
+        FT_InstitutionKeyword = 239,
+        Retrieval04 = 240,
+        SystemKeyword = 241,
+        medicalRecordNum = 242,
     }
 }

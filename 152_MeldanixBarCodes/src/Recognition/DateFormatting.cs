@@ -59,5 +59,9 @@ namespace Meldanix.BarCodes.Recognition
 		/// For example, Day Month Year Month YYMMDD Comma Locale could display "2004/May 1, Jeudi". Day Month Year YYMMDD Locale could display "2004/May/ 1, Jeudi". Day Month Year Comma Locale could display "1, mai 2004, Jeudi". If FULLMONTH was added, the user could display "1, mai 2004, Jeudi"</para>
 		/// </summary>
 		DL_LOCALE =		0x00000200,
+		Day_Month_Year = 1024,
+		Month_Day_Year = 2048,
+		None = 4096,
+		Year_Month_Day = 8192,
 	}
 }

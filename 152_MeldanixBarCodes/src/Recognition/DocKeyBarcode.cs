@@ -18,6 +18,8 @@ namespace Meldanix.BarCodes.Recognition
 		/// <summary>
 		/// If this is used, indicates the barcode mapping will map to a keyword type.
 		/// </summary>
-		KeywordBarcode = 2
+		KeywordBarcode = 2,
+		DocTypeId = 3,
+		KeywordData = 4,
 	}
 }

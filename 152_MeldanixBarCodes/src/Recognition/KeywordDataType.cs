@@ -65,6 +65,8 @@ namespace Meldanix.BarCodes.Recognition
 		/// <summary>
 		/// Represents the Alpha Numeric Single Table, Case-insensitive data type.
 		/// </summary>
-		AlphaNumericSingleTableCSInsensitiveSearch = 13
+		AlphaNumericSingleTableCSInsensitiveSearch = 13,
+		AlphaNameMixedCase = 14,
+		AlphaNameUppercase = 15,
 	}
 }

@@ -23,5 +23,15 @@ namespace Meldanix.ReportingDashboards.Shared.ConfigurationPropertyBag {
         BooleanEnum = 18,
         String = 19,
         StringEnum = 20,
+        BoolList = 21,
+        BooleanType = 22,
+        DateTimeList = 23,
+        DateTimeType = 24,
+        DoubleList = 25,
+        DoubleType = 26,
+        IntegerList = 27,
+        IntegerType = 28,
+        StringList = 29,
+        StringType = 30,
     }
 }

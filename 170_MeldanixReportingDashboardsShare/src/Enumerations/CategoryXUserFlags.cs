@@ -4,5 +4,6 @@ namespace Meldanix.ReportingDashboards.Shared.Enumerations {
     [Flags]
     public enum CategoryXUserFlags {
         ADMIN = 0x1,
+        Share = 2,
     }
 }

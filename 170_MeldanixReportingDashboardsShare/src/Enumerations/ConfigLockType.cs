@@ -14,5 +14,7 @@ namespace Meldanix.ReportingDashboards.Shared.Enumerations {
         Group = 6,
         ImportFile = 7,
         DepthAnalyseConfiguration = 8,
+        Layout = 9,
+        None = 10,
     }
 }

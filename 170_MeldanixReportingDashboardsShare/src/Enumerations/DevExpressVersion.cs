@@ -10,5 +10,6 @@ namespace Meldanix.ReportingDashboards.Shared.Enumerations {
         DevEx13 = 7,
         DevEx15 = 8,
         Version172 = 9,
+        Latest = 10,
     }
 }

@@ -8,5 +8,13 @@ namespace Meldanix.ReportingDashboards.Shared.Enumerations {
         View = 5,
         Administer = 6,
         Read = 7,
+        BasicAccess = 8,
+        CanDelete = 9,
+        CanEdit = 10,
+        Edit = 11,
+        Modify = 12,
+        Owner = 13,
+        Predefined = 14,
+        Write = 15,
     }
 }

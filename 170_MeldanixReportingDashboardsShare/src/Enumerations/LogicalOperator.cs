@@ -20,5 +20,6 @@ namespace Meldanix.ReportingDashboards.Shared.Enumerations {
         StartsWith = BeginsWith,
         /// <summary>Another name of Equal.</summary>
         LogicalEqual = Equal,
+        None = 16,
     }
 }

@@ -1,4 +1,6 @@
 namespace Meldanix.ReportingDashboards.Shared.Enumerations {
     public enum MemberTypes {
+        User,
+        UserGroup,
     }
 }

@@ -35,5 +35,6 @@ namespace Meldanix.ReportingDashboards.Shared.Enumerations {
         Float = 28,
         Unknown = 29,
         Number = NUMBER,
+        StringLabel = 30,
     }
 }

@@ -63,5 +63,18 @@ namespace Meldanix.Public
 		NewCompositeDocument,
 		UpdateCompositeDocument,
 		MarkupDocument,
+		AddPage,
+		Composite,
+		Create,
+		CreateFromPages,
+		Markup,
+		New,
+		Overwrite,
+		ReIndex,
+		Redact,
+		Revision,
+		StoreCompositeDocument,
+		StoreEForm,
+		Unknown,
 	}
 }

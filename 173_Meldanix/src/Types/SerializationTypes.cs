@@ -11,5 +11,6 @@ namespace Meldanix.Types {
 		URLEncode				= 0x00000001,
 		Compression				= 0x00000002,
 		Sessionless				= 0x00000004,
+		AlternateEncoding = 8,
 	}
 }

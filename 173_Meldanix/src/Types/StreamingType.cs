@@ -8,6 +8,8 @@ namespace Meldanix.Types
         Uninitialized = -1,
         Downloading = 0,
         Uploading = 1,
-        RemoveOnly = 2
+        RemoveOnly = 2,
+        Secured = 3,
+        UploadExternal = 4,
     }
 }

@@ -39,6 +39,15 @@ namespace Meldanix.Workflow.ChildWorkItems
         /// <summary>
         /// Item in purged status
         /// </summary>
-        Purged = 6
+        Purged = 6,
+        Any = 7,
+        ChildComplete = 8,
+        Completed = 9,
+        Discarded = 10,
+        Incomplete = 11,
+        IsIncomplete = 12,
+        ParentComplete = 13,
+        Removed = 14,
+        RolledBack = 15,
     }
 }

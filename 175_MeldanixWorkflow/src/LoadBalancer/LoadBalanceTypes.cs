@@ -18,7 +18,12 @@ namespace Meldanix.Workflow.LoadBalancer
         USERGROUP = UserGroups,
         UserGroup = UserGroups,
         ROLE = Roles,
-        Role = Roles
+        Role = Roles,
+        Groups = 5,
+        RoleNum = 6,
+        Server = 7,
+        UserGroupNum = 8,
+        UserNum = 9,
     }
 
     /// <summary>
@@ -49,13 +54,25 @@ namespace Meldanix.Workflow.LoadBalancer
         RoundRobin = InOrder,
         Shortest = ShortestQueue,
         PercentageAllocation = AllocatedPercentage,
-        Keyword = KeywordBased
+        Keyword = KeywordBased,
+        Advanced = 12,
+        AlloctedPercentage = 13,
+        KeyWordBased = KeywordBased,
+        Manual = 14,
+        ManualWithoutReassign = 15,
+        MatchKeyWordToUserName = MatchKeywordToUsername,
+        MatchKeyword = 16,
+        NoBalance = 17,
+        RuleBased = 18,
+        Unassigned = 19,
+        Unity = 20,
     }
 
     public enum LoadBalancingOperations
     {
         Add,
         Remove,
-        RemoveAll
+        RemoveAll,
+        Assigned,
     }
 }

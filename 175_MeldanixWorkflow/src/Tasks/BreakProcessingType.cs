@@ -10,6 +10,7 @@ namespace Meldanix.Workflow.Tasks
     BreakCurrentTaskList,
     BreakAllProcessingCurrentDocument,
     BreakAllProcessingTopLevelDocument,
-    BreakTimerExecution
+    BreakTimerExecution,
+    CurrentTaskList,
   }
 }

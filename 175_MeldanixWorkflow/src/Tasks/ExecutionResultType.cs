@@ -81,6 +81,25 @@ namespace Meldanix.Workflow.Tasks
     /// <summary>
     /// The task was disabled.
     /// </summary>
-    TaskIsDisabled
+    TaskIsDisabled,
+    Advance,
+    AdvanceAndCompleteActivity,
+    AdvanceAndSetDueDateRelativeToLifeCycleItemDate,
+    ApplyChildMetadata,
+    ApplyParentMetadata,
+    Canceled,
+    CompleteActivity,
+    CreateChildWorkItemAndContinue,
+    EndList,
+    Error,
+    ExecuteScript,
+    Failed,
+    InProgress,
+    ItemDeleted,
+    OnTrueTaskListOnRelatedDocuments,
+    Passed,
+    ServiceBroker,
+    SuspendExecution,
+    Warning,
   }
 }

@@ -8,4 +8,5 @@ public enum RelatedTaskConfigurationType
   /// </summary>
   Documents,
   Portfolios,
+  Attributes,
 }

@@ -28,4 +28,11 @@ public enum SetPropertySourceType : long
   EntityProperty = CurrentEntityField,
   eForm = FromEformField,
   XMLNode = FromXPath,
+  AllKeywordValueInstances = 14,
+  ConstantValueToAllWorkItemObjects = 15,
+  DocByKeyword = 16,
+  EFormField = 17,
+  KeywordValue = 18,
+  WorkItemPropertyToAllWorkItemObjects = 19,
+  XPathValue = 20,
 }

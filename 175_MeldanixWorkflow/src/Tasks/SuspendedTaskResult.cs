@@ -8,4 +8,5 @@ public enum SuspendedTaskResult
   True = 1,
   False = 2,
   Cancel = 3,
+  Retry = 4,
 }

@@ -9,6 +9,7 @@ namespace Meldanix.Workflow.WAM
         /// Zero is the default, used when the cause was not identified.
         /// </summary>
         Unknown = 0,
-        ConditionUnconfigured = 1
+        ConditionUnconfigured = 1,
+        UnconfiguredCondition = 2,
     }
 }

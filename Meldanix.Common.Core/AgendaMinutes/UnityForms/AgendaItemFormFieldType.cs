@@ -11,5 +11,12 @@ namespace Meldanix.Common.Core.AgendaMinutes.UnityForms {
         OwnershipGroup = 8,
         Unknown = 9,
         AgendaItemDescription = 10,
+        AdditionalDetails = 11,
+        AgendaItemOwnership = 12,
+        Department = 13,
+        Item = 14,
+        ItemType = 15,
+        None = 16,
+        Title = 17,
     }
 }

@@ -1,4 +1,6 @@
 namespace Meldanix.Common.Core.Model.PlatterManagement {
     public enum DGMFailedFileStatus {
+        NotQueued,
+        Queued,
     }
 }

@@ -5,5 +5,6 @@ namespace Meldanix.Common.Core.ReportServices.Enumerations {
         DocumentProperty = 2,
         External = 3,
         Keyword = 4,
+        Filter = 5,
     }
 }

@@ -8,5 +8,10 @@ namespace Meldanix.Common.Core.ReportServices.Flags {
         /// UtilityMethods.SetCachingOption writes, all of them set for Global and Default.
         /// </summary>
         HKFLAG_MASK = 0xF,
+        ConvertDatesFromUtc = 16,
+        Deleted = 32,
+        IsAdminDataProvider = 64,
+        LogQuery = 128,
+        ShowDetailTableDatesInLocalTime = 256,
     }
 }

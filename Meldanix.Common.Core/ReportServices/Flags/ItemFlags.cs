@@ -5,5 +5,6 @@ namespace Meldanix.Common.Core.ReportServices.Flags {
     public enum ItemFlags {
         None = 0,
         CachedForUnauthenticatedUsers = 0x1,
+        CopyDataProviders = 2,
     }
 }

@@ -3,5 +3,17 @@ using System;
 namespace Meldanix.Common.Core.ReportServices.Flags {
     [Flags]
     public enum ItemXUserFlags {
+        AddRemoveDataProviders,
+        Edit,
+        EditDataProviders,
+        Export,
+        ExportAccess,
+        ExportData,
+        IsOwner,
+        Share,
+        ShareAccess,
+        ShareReport,
+        ShareRights,
+        UpdateDataProviders,
     }
 }

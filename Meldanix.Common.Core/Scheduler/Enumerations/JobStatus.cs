@@ -26,5 +26,13 @@ namespace Meldanix.Common.Core.Scheduler.Enumerations {
         Deactivated = 9,
         INACTIVE = Deactivated,
         Done = 10,
+        DisabledAtRunTime = 11,
+        Enabled = 12,
+        ManuallyDisabled = 13,
+        Paused = 14,
+        Pending = 15,
+        Running = 16,
+        StoppedDueToError = 17,
+        UserCanceled = 18,
     }
 }

@@ -9,5 +9,15 @@ namespace Meldanix.Common.Core.Scheduler.Enumerations {
         SpecificWeekDaysOfMonth = 6,
         SpecificDaysOfYear = 7,
         SpecificDate = 8,
+        Annual = 9,
+        Daily = 10,
+        FullCalendar = 11,
+        Hourly = 12,
+        Minutely = 13,
+        Monthly = 14,
+        MonthlyDayRelative = 15,
+        SpecificWeekdaysOfMonth = SpecificWeekDaysOfMonth,
+        WeekDay = 16,
+        Weekly = 17,
     }
 }

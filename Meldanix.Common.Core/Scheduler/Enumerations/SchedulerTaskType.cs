@@ -54,5 +54,7 @@ namespace Meldanix.Common.Core.Scheduler.Enumerations {
         HxcImportTask = 51,
         DETypeMonitorArchiverID = 52,
         DETypeMonitorCleanerID = 53,
+        MessageBrokerArchiveMessages = 54,
+        MessageBrokerCleanup = 55,
     }
 }

@@ -25,5 +25,9 @@ namespace Meldanix.Common.Core.Workflow.Enumerations
         Location = 17,
         Time = 18,
         SelectByRandomValueFromDataSet = 19,
+        DataSetValue = 20,
+        NumberRange = 21,
+        RandomDateRange = 22,
+        RandomNumberRange = 23,
     }
 }

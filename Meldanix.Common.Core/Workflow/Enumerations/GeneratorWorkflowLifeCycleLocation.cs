@@ -11,5 +11,7 @@ namespace Meldanix.Common.Core.Workflow.Enumerations
         AddToSelectedState = 3,
         Destination = 4,
         Until = 5,
+        SetupWizardPath = 6,
+        StartingLifeCycle = 7,
     }
 }

@@ -7,5 +7,6 @@ namespace Meldanix.Common.Core.Workflow.Enumerations
     {
         Const = 0,
         Property = 1,
+        PropertyName = 2,
     }
 }

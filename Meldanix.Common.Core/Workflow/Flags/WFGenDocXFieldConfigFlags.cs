@@ -15,5 +15,7 @@ namespace Meldanix.Common.Core.Workflow.Flags
         WFGenDocXFieldConfigCurrentValue = 0x10,
         WFGenDocXFieldConfigFlagsUsePrefix = 0x20,
         WFGenDocXFieldConfigFlagsUseTime = 0x40,
+        PrefixSet = 128,
+        UseTime = 256,
     }
 }

@@ -16,5 +16,11 @@ namespace Meldanix.Common.Core.Workflow.Flags
         WFGenDocXKWConfigUsePrefix = 0x20,
         WFGenDocXKWConfigFlagsUseTime = 0x40,
         WFGenDocXKWConfigUseCurrency = 0x80,
+        Code = 256,
+        Constant = 512,
+        DateRange = 1024,
+        KeywordType = 2048,
+        PrefixSet = 4096,
+        Range = 8192,
     }
 }

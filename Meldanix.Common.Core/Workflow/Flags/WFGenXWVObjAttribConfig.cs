@@ -15,5 +15,12 @@ namespace Meldanix.Common.Core.Workflow.Flags
         GEN_VALUETYPE_TIME = 0x10,
         GEN_VALUETYPE_YEAR = 0x20,
         GEN_VALUETYPE_LOCATION = 0x40,
+        UseConstant = 128,
+        UseDataSet = 256,
+        UseDateRange = 512,
+        UseNumericalConsecutive = 1024,
+        UseNumericalRandom = 2048,
+        UsePrefix = 4096,
+        UseTime = 8192,
     }
 }

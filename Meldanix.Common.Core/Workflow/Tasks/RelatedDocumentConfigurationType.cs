@@ -23,5 +23,8 @@ namespace Meldanix.Common.Core.Workflow.Tasks
         FindByDocumentHandle = 6,
         /// <summary>The primary document the work item is associated with.</summary>
         FindByAssociatedPrimaryDocument = 7,
+        ApplicationReport = 8,
+        FolderTypeFromKeyword = 9,
+        KeyValue = 10,
     }
 }

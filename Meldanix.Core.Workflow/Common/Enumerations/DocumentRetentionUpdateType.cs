@@ -10,5 +10,12 @@ namespace Meldanix.Core.Workflow.Common.Enumerations
         Keyword = 2,
         Property = 3,
         DocumentType = 4,
+        IncrementDocumentRetentionStatusThresholdDate = 5,
+        IncrementDocumentRetentionStatusThresholdDateCheckExcludeFromPurge = 6,
+        IncrementRetentionPeriodByKeywordType = 7,
+        IncrementRetentionPeriodByProperty = 8,
+        IncrementRetentionPeriodByValue = 9,
+        MarkDocumentForPurge = 10,
+        SetDocumentRetentionStatusThresholdDate = 11,
     }
 }

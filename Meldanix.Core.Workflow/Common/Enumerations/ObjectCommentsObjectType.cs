@@ -7,5 +7,18 @@ namespace Meldanix.Core.Workflow.Common.Enumerations
     {
         WF_Transition = 31,
         WF_TaskEvent = 50,
+        Action = 51,
+        CcaClassificationModel = 52,
+        CcaClassificationRuleSet = 53,
+        CcaConfigurationSettings = 54,
+        CcaExtractionModel = 55,
+        CcaFlattenedDocument = 56,
+        CcaSourceDocument = 57,
+        DocSetDoc = 58,
+        EsigState = 59,
+        Group = 60,
+        HsUser = 61,
+        Process = 62,
+        Queue = 63,
     }
 }

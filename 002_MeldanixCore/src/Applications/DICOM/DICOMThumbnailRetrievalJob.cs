@@ -37,7 +37,8 @@ namespace Meldanix.Core.Applications.DICOM
             /// <summary>
             /// Fatal error is the status when a fatal error occurs during processing.
             /// </summary>
-            FatalError = 3
+            FatalError = 3,
+            NotStarted = 4,
         }
 
         #region Constants

@@ -23,5 +23,8 @@ namespace Meldanix.Workflow.Cca.Data.Enumerations
         WVOperation = 53,
         WVMobileApp = 54,
         ApiTask = 55,
+        Event = 56,
+        PromptRule = 57,
+        TaskListActions = 58,
     }
 }

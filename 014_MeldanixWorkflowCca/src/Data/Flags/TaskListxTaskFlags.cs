@@ -20,4 +20,12 @@ internal enum TaskListxTaskFlags : ulong
     TaskIsRule = Rule,
     TaskIsAction = Action,
     TaskIsSubList = TaskList,
+    Active = 4,
+    Deletable = 5,
+    Enabled = 6,
+    Expanded = 7,
+    SUBTASK_ACTION = 8,
+    SUBTASK_RULE = 9,
+    SUBTASK_TASK = 10,
+    Tasklist = TaskList,
 }

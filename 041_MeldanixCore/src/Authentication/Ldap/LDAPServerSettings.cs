@@ -62,7 +62,8 @@ namespace Meldanix.Core.Authentication.Ldap
             /// <summary>
             /// User contains groups
             /// </summary>
-            UserContainsGroups
+            UserContainsGroups,
+            GroupContainsUsers,
         }
         #endregion
 

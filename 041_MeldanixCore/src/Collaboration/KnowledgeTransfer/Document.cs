@@ -58,7 +58,8 @@ namespace Meldanix.Core.Collaboration.KnowledgeTransfer
         public enum DocumentStatusType
         {
             Active,
-            Inactive
+            Inactive,
+            Normal,
         }
 
         /// <summary>

@@ -14,6 +14,7 @@ namespace Meldanix.Core.Collaboration.KnowledgeTransfer
         Important = 0x02,
         Viewed = 0x04,
         NotViewed = 0x08,
-        Rejected = 0x10
+        Rejected = 0x10,
+        DisplayableByDefault = 32,
     }
 }

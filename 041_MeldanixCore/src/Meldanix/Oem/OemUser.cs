@@ -154,7 +154,11 @@ namespace Meldanix.Oem
             ForbidAccess,
             AllowAccessAndGrantPrivileges,
             AllowAccessAndDeferPrivileges,
-            DeferAccess
+            DeferAccess,
+            AllowAccessOnlyIfUserHasPrivileges,
+            AllowNoAccess,
+            Deny,
+            DenyAccess,
         }
 
         /// <summary>

@@ -11,4 +11,5 @@ internal enum F3FailureStatus
     Unknown = 0,
     ConversionStarted = 1,
     StoreResultsStarted = 2,
+    FailedPartialConvert = 3,
 }

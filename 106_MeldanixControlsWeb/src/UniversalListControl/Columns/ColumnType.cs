@@ -26,6 +26,7 @@ namespace Meldanix.Controls.Web.UniversalListControl.Columns
         /// <summary>
         /// A CheckBox column built from <see cref="CheckBoxOnEvent"/>.
         /// </summary>
-        CheckBox
+        CheckBox,
+        Keyword,
     }
 }

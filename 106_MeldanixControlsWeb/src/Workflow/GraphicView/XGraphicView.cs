@@ -26,7 +26,8 @@ namespace Meldanix.Controls.Web.Workflow.GraphicView
         public enum GvDestinations
         {
             Workflow,
-            StatusView
+            StatusView,
+            Undefined,
         }
 
         // Build the basic SVG element and keep it at the root

@@ -39,6 +39,7 @@ namespace Meldanix.Core.ERS.Messaging
         /// Bit 30 (1073741824) lies far above the low bits used by the event flags that are also
         /// stored as subactions, which keeps the two from colliding.
         /// </summary>
-        ReindexedFrom = 1 << 30
+        ReindexedFrom = 1 << 30,
+        Delete = 1073741825,
     }
 }

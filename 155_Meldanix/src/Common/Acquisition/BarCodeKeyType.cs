@@ -14,5 +14,6 @@ namespace Meldanix.Common.Acquisition
 		/// Value indicates AS_UNIQUE
 		/// </summary>
         Unique = 1,
+        UniqueIdentifier = 2,
     }
 }

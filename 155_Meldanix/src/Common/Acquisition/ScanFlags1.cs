@@ -167,5 +167,15 @@ namespace Meldanix.Common.Acquisition
 		/// whether our not to fullpage OCR batches
 		/// </summary>
 		AutoFullPageOCRBatches = unchecked((int)0x80000000),
+		ClearFolderKeywords = 4294967296,
+		DisableAppendPage = 8589934592,
+		InitiateWorkflowDuringCommit = 17179869184,
+		KeepCommonKeywords = 34359738368,
+		KeepKeywords = 68719476736,
+		SeparateOnBlankPage = 137438953472,
+		SeparateOnPatchPage = 274877906944,
+		SetKeywordsAsReadOnly = 549755813888,
+		StoreKeywordSetData = 1099511627776,
+		UseDocumentSeparationQueue = 2199023255552,
 	}
 }

@@ -181,5 +181,10 @@ namespace Meldanix.Common.Acquisition
 		/// whether or not to enable the step for performing automatic custom steps.
 		/// </summary>
 		AutoCustomStep = unchecked((int)0x80000000),
+		AdvancedCreateNewDocument = 4294967296,
+		BarcodeAppendMatches = 8589934592,
+		DiscardPatchPageBack = 17179869184,
+		EOBSeparator = EobSeparator,
+		JalbevanReindexLogic = 34359738368,
 	}
 }

@@ -193,6 +193,12 @@ namespace Meldanix.Common.Acquisition
 		/// If this flag is enabled, Scan will play a distinct  "Success" sound following a successful read from SPS reading barcode.
 		/// </summary>
 		AudibleBarcodeFeedback = 0x1 << 31,
+		ArchiveLink = 4294967296,
+		ArchiveLinkQueue = 8589934592,
+		ConvertToPDF = 17179869184,
+		InitiateWorkflow = 34359738368,
+		QAImageQuality = 68719476736,
+		QAIndexQuality = 137438953472,
 	}
 
 }

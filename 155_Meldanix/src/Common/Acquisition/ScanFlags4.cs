@@ -58,6 +58,10 @@ namespace Meldanix.Common.Acquisition {
         /// The int cast makes this negative: widened to long it is 0xFFFFFFFF80000000, setting bit
         /// 31 and all 32 upper bits. Masks that include it therefore also carry the upper bits.
         /// </summary>
-        DoubleClickIndex = unchecked((int)0x80000000)
+        DoubleClickIndex = unchecked((int)0x80000000),
+        ExcludeDisconnectedScanning = 4294967296,
+        MetadataOutOfScope = 8589934592,
+        NoManagerResolutionQueue = 17179869184,
+        RevertToInitialDocumentType = 34359738368,
     }
 }

@@ -55,6 +55,11 @@ namespace Meldanix.Common.Acquisition {
         /// Negating 0x80000000 gives -2147483648 as a long, which is 0xFFFFFFFF80000000. This sets
         /// bit 31 and every upper bit, like the top member of ScanFlags4.
         /// </summary>
-        BarcodeAppendToBeginning = unchecked((long)-0x80000000)
+        BarcodeAppendToBeginning = unchecked((long)-0x80000000),
+        ClearKeywordOnDocumentSeparation = 2147483648,
+        IcapDisableAutomatedDocumentSeparation = 4294967296,
+        PreventManualIndexDefaultDocumentType = 8589934592,
+        SecureUnindexedDocumentDelete = 17179869184,
+        UseQueueSortingQueue = 34359738368,
     }
 }

@@ -63,6 +63,14 @@ namespace Meldanix.Common.Acquisition {
         /// The int cast sign-extends to 0xFFFFFFFF80000000 once widened to the long type, so this
         /// member also sets bits 32 to 63.
         /// </summary>
-        RCMQueueClaimPhysicianNative = unchecked((int)0x80000000)
+        RCMQueueClaimPhysicianNative = unchecked((int)0x80000000),
+        ACSkipDocumentsUnidentifiedFirstPage = 4294967296,
+        AdvancedCaptureObnoNiaProcessing = 8589934592,
+        EISPostindexQueue = 17179869184,
+        EISPrecommitQueue = 34359738368,
+        EISPreindexQueue = 68719476736,
+        PreventAutofillsAtScanTime = 137438953472,
+        ReverifyReindexedDocuments = 274877906944,
+        UseScanQueuePostIndexSorting = 549755813888,
     }
 }

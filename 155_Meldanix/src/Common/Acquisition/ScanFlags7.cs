@@ -37,5 +37,9 @@ namespace Meldanix.Common.Acquisition {
         PreventNoIndexScanMode = 0x00020000,
         PreventPreIndexScanMode = 0x00040000,
         PreventFullIndexScanMode = 0x00080000,
+        DocumentClassificationQueue = 1048576,
+        IsScanProcessQueue = 2097152,
+        PreventUndoDuringIndex = 4194304,
+        RestrictedQARescan = 8388608,
     }
 }

@@ -11,6 +11,8 @@ namespace Meldanix.Common.Forms
         SpecificCurrency = 6,
         Decimal = 11,
         Boolean = 12,
-        DateTime = 14
+        DateTime = 14,
+        String = 15,
+        Table = 16,
     }
 }

@@ -6,6 +6,7 @@ namespace Meldanix.Common.Forms
         WorkItemPropertyBag,
         DocumentProperty,
         External,
-        Keyword
+        Keyword,
+        Data,
     }
 }

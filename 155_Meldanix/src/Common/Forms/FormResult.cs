@@ -5,6 +5,7 @@ namespace Meldanix.Common.Forms
         Continue,
         ContinueDefault,
         ContinueYes,
-        ContinueNo
+        ContinueNo,
+        Success,
     }
 }

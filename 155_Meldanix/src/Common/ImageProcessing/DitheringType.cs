@@ -10,5 +10,6 @@ namespace Meldanix.Common.ImageProcessing
         ErrorDiffusionMonochrome,
         HalftoneMatrixMonochrome,
         ThresholdMonochrome,
+        Threshold,
     }
 }

@@ -6,7 +6,8 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.EISWorkflowMessaging.Action
 		/// This enum starts at 1, so 0 matches no member. ExtractedContent is 2.
 		/// </summary>
 		EntireMessage = 1,
-		ExtractedContent
+		ExtractedContent,
+		GetFromDocTable = 3,
 	}
 
 	public enum OverrideOptions
@@ -17,6 +18,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.EISWorkflowMessaging.Action
 		/// </summary>
 		Constantvalue = 1,
 		Propertyvalue,
-		DefaultDocTypeFileExtension
+		DefaultDocTypeFileExtension,
+		FromDocumentFormat = 4,
 	}
 }

@@ -10,6 +10,11 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.EISWorkflowMessaging.Action
 		FirstItem,
 		LastItem,
 		POPItem,
-		ItembyName
+		ItembyName,
+		ActiveContainerItem,
+		First,
+		Last,
+		NamedItem,
+		PoP,
 	}
 }

@@ -13,6 +13,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Email.Actions.RemoveAttachm
     {
         Active,
         Revision,
-        New
+        New,
+        ActiveDocument,
     }
 }

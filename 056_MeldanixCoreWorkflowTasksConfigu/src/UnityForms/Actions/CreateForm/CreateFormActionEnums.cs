@@ -29,7 +29,9 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.UnityForms.Actions.CreateFo
     public enum KeywordValueSource
     {
         Constant,
-        Property
+        Property,
+        PropertyBag,
+        Value,
     }
 
     /// <summary>
@@ -40,5 +42,8 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.UnityForms.Actions.CreateFo
         None = 0,
         All = 1,
         Selected = 2,
+        AllKeywords = 3,
+        ChosenKeywords = 4,
+        Nothing = 5,
     }
 }

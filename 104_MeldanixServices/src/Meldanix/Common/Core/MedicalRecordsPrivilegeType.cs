@@ -128,5 +128,10 @@ namespace Meldanix.Common.Core
         DisplayWorkflowUser,
         CanCoverPhysician,
         RequestAccessToChart,
+        CreateEditableTranscriptionDeficiency,
+        CreateSignatureDeficiency,
+        DeficiencyCreatorFieldsAdvanced,
+        DeficiencyCreatorFindAdvanced,
+        DeficiencyCreatorFindField,
     }
 }

@@ -22,6 +22,8 @@ namespace Meldanix.Core.ServiceHandlers.Enumerations
 		PDFPop = 14,
 		FormPop = 15,
 		HealthcareWebViewer = 16,
-		OnBaseApps = 17
+		OnBaseApps = 17,
+		PdfPopViewer = 18,
+		Unknown = 19,
 	}
 }

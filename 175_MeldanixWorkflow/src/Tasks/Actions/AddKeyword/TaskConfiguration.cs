@@ -49,6 +49,7 @@ namespace Meldanix.Workflow.Tasks.Actions.AddKeyword
             /// Date and time.
             /// </summary>
             Timestamp = 3,
+            Set = 4,
         }
 
         /// <summary>

@@ -8,4 +8,6 @@ public enum ApiKeyAuthFormat
   QueryString,
   Header,
   Cookie,
+  HttpHeader,
+  QueryParameter,
 }

@@ -10,4 +10,6 @@ public enum AuthenticationType
   ApiKey,
   Bearer,
   Cookie,
+  BasicHttp,
+  BearerToken,
 }

@@ -14,4 +14,6 @@ public enum FieldDataType
   Int64,
   Integer,
   Boolean,
+  Decimal,
+  LongInt,
 }

@@ -10,4 +10,9 @@ public enum HttpVerbs
   Put,
   Patch,
   Delete,
+  DELETE = Delete,
+  GET = Get,
+  PATCH = Patch,
+  POST = Post,
+  PUT = Put,
 }

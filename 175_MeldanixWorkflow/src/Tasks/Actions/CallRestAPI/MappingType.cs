@@ -9,4 +9,7 @@ public enum MappingType
   Keyword,
   Property,
   Constant,
+  ConstantValue,
+  KeywordType,
+  PropertyName,
 }

@@ -8,4 +8,6 @@ public enum ProcessResponseResultType
   Success,
   NotValidJson,
   UnsupportedMediaType,
+  NonJsonResponse,
+  NotJsonObject,
 }

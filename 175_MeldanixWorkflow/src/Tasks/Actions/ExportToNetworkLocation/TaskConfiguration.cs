@@ -69,7 +69,8 @@ namespace Meldanix.Workflow.Tasks.Actions.ExportToNetworkLocation
         public enum IndexFileModes : long
         {
             Create = 0,
-            Append = 1
+            Append = 1,
+            CreateNew = 2,
         }
 
         /// <summary>
@@ -80,7 +81,8 @@ namespace Meldanix.Workflow.Tasks.Actions.ExportToNetworkLocation
             Newline = 0,
             Tab = 1,
             Custom = 2,
-            None = 3
+            None = 3,
+            NewLine = Newline,
         }
 
         /// <summary>

@@ -172,7 +172,8 @@ namespace Meldanix.Workflow.Tasks.Actions.PromoteDiskGroup {
             Unknown = 0,
             UseSpecifiedDiskGroup = 1,
             UseDocumentDiskGroup = 2,
-            UseKeywordForDiskGroup = 3
+            UseKeywordForDiskGroup = 3,
+            Specific = 4,
         }
 
         private static class TaskConfigurationConstants {

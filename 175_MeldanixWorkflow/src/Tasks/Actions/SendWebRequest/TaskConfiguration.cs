@@ -31,7 +31,12 @@ namespace Meldanix.Workflow.Tasks.Actions.SendWebRequest
             Put = 2,
             Post = 3,
             Retr = 4, // FTP get file
-            Stor = 5  // FTP put file
+            Stor = 5,
+            GET = Get,
+            POST = Post,
+            PUT = Put,
+            RETR = Retr,
+            STOR = Stor,  // FTP put file
         }
 
         public enum RequestSettingTypeEnum
@@ -40,13 +45,16 @@ namespace Meldanix.Workflow.Tasks.Actions.SendWebRequest
             Property = 1,
             Document = 2,
             Text = 3,
+            Override = 4,
         }
 
         public enum AuthType
         {
             None = 0,
             UsersCredentials = 1,
-            UseSpecified = 2
+            UseSpecified = 2,
+            Specified = 3,
+            Users = 4,
         }
 
         //------------------------------------------------------------------

@@ -16,5 +16,8 @@ namespace Meldanix.ReportingDashboards.CoreAbstractions.Meldanix.Core.Enumeratio
 
         /// <summary>Sets the system cache key to "ReportServicesDatabaseUser".</summary>
         ReportServicesDatabaseUser = 4818,
+        ModuleDataCache_Cache9009_FirstAvailableCacheKey = 4819,
+        ModuleDataDictionary = 4820,
+        SqlEngineCacheType = 4821,
     }
 }

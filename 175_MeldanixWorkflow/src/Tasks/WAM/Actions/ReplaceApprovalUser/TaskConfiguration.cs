@@ -29,7 +29,8 @@ namespace Meldanix.Workflow.Tasks.WAM.Actions.ReplaceApprovalUser
         {
             Prompt,
             User,
-            Role
+            Role,
+            PromptForApprover,
         }
 
         /// <summary>

@@ -20,5 +20,9 @@ namespace Meldanix.ReportingDashboards.CoreAbstractions.Meldanix.Common.Core.Enu
       LockFailed,
       LockReleased,
       LockReacquired,
+      ItemLocked,
+      ItemLockedByMe,
+      Ok,
+      SelfLocked,
     }
 }
