@@ -914,5 +914,6 @@ namespace Meldanix.Core
     WebClient_Cache = WebClientCache,
     iheEndpoints = 5219,
     iheMimeTypes = IHEMimeTypes,
+    SessionUserUserGroups = 5220,
   }
 }

@@ -75,6 +75,23 @@ namespace Meldanix.Core
 			Locks = 32,
 			Rights = 64,
 			Print = 128,
+			AutoDisplayKeywords = 2147483648,
+			BaseInfo = Document,
+			General = Document,
+			GeneralInfo = Document,
+			GetPageCount = 4294967296,
+			IncludeGeneralInfo = Document,
+			IncludeRevisionInfo = RevisionRenditions,
+			LimitedKeywording = 8589934592,
+			Lock = Locks,
+			Nothing = None,
+			QueryRenderingInfo = Rendering,
+			RenderingInfo = Rendering,
+			Rendition = Rendering,
+			ReturnDisplayInfo = Display,
+			RevisionInfo = RevisionRenditions,
+			RevisionRendition = RevisionRenditions,
+			ViewSettings = 17179869184,
 		}
 
 		#region properties

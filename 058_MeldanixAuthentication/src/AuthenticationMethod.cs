@@ -104,5 +104,6 @@ namespace Meldanix.Authentication
         WindowsNetwork = 1048621,
         Windows_ActiveDirectory = 1048622,
         Windows_KerberosAD = 1048623,
+        Basic = 1048624,
     }
 }

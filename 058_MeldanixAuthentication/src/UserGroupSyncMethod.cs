@@ -7,6 +7,7 @@ namespace Meldanix.Authentication
     {
         None = 0,
         ConfiguredDirectoryService = 1,
-        ForeignRoleMapping = 2
+        ForeignRoleMapping = 2,
+        DirectoryService = 3,
     }
 }

@@ -67,6 +67,8 @@ namespace Meldanix.Applications.Web
         EscapeDoubleQuotes = 7,
         EscapeJsMessageString = 8,
         ForSingleQuoteJavascript = 9,
-        JavaScriptEscapeQuotesAndMoreModern = 10,        
+        JavaScriptEscapeQuotesAndMoreModern = 10,
+        JavaScriptEncodeAndQuote = 11,
+        StringEscapeJS = 12,        
     }
 }

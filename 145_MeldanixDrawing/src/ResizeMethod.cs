@@ -15,4 +15,5 @@ public enum ResizeMethod : long
     FitWithInterpolation = 7,
     FitWithoutInterpolation = 8,
     GrayConversion = 9,
+    Pixels = 10,
 }

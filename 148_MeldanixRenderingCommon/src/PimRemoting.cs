@@ -645,6 +645,7 @@ namespace Meldanix.Rendering.Common
     public enum HtmlCssMediaOptions
     {
         Screen,
-        Print
+        Print,
+        screenOnStyles,
     }
 }

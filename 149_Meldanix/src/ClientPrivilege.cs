@@ -600,5 +600,17 @@ namespace Meldanix
         WorkflowParticipation = 317,
         WorkflowPurgeDocumentCommand = 318,
         cpSystemAdminDebugLogging = 319,
+        AICaptureAdministration = 320,
+        CanvasIndexerAccessPrivilege = 321,
+        DeleteDocumentIndex = 322,
+        DeleteGlobalScanFormats = 323,
+        DocumentTypeExecute = 324,
+        EditDocumentIndex = 325,
+        ModifyConfiguration = 326,
+        RUN_QUERY = 327,
+        ScanBlankPage = 328,
+        ScanDeletePage = 329,
+        TransferBatch = 330,
+        UseWebCanvasService = 331,
     }
 }

@@ -278,5 +278,6 @@ namespace Meldanix
         WorkflowState = 258,
         Workview_Attribute = 259,
         XDocType = 260,
+        None = 261,
     }
 }

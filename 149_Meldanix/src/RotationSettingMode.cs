@@ -10,5 +10,6 @@ namespace Meldanix
         /// </summary>
         Relative = 0,
         Absolute = 1,
+        AdditionToExistingRotationType = 2,
     }
 }

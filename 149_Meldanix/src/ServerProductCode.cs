@@ -398,5 +398,7 @@ namespace Meldanix
         WebGW = 397,
         WorkflowAgent = 398,
         XMLDocumentConnector = 399,
+        ASPxCanvasRelease = 400,
+        MeldanixCanvasAppServicesConcurrent = 401,
     }
 }

@@ -13,5 +13,6 @@ namespace Meldanix.Workflow {
     Reanalysis = 4,
     MedicalRecords = 5,
     Workflow = 6,
+    Charts = 7,
   }
 }

@@ -458,6 +458,9 @@ namespace Meldanix.Workflow {
         WorkViewDataSetSecondary = 235,
         WorkflowForm = 236,
         Workspace = 237,
+        Class = 238,
+        EISMsgItemTypeMapping = 239,
+        ObjectClass = 240,
     }
     
     

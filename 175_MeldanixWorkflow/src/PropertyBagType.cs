@@ -10,5 +10,6 @@ namespace Meldanix.Workflow {
     Session = 0,
     Scoped = 1,
     PersistentWorkItem = 2,
+    ClientSession = 3,
   }
 }

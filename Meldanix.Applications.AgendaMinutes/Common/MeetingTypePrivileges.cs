@@ -7,5 +7,6 @@ namespace Meldanix.Applications.AgendaMinutes.Common {
         Retrieve = 4,
         Write = 5,
         CreateItem = 6,
+        EditMeeting = 7,
     }
 }

@@ -2,5 +2,6 @@ namespace Meldanix.Common.Core.FullText {
     public enum ProviderType {
         Document = 0,
         SERVER = 1,
+        DtSearch = 2,
     }
 }

@@ -31,6 +31,16 @@ namespace Meldanix.Core.Locking
 
         #region Properties
         /// <summary>
+        /// The content type ID logged for a lock whose caller names no content type.
+        /// </summary>
+        public const Int64 DefaultContentType = 0;
+
+        /// <summary>
+        /// The content class ID logged for a lock whose caller names no content class.
+        /// </summary>
+        public const Int64 DefaultContentClassType = 0;
+
+        /// <summary>
         /// Holds the text for each message and is filled in the static constructor. The setter is
         /// public, so the whole map can be replaced.
         /// </summary>

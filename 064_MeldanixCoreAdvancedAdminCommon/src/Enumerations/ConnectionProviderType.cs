@@ -8,6 +8,7 @@ namespace Meldanix.Core.AdvancedAdmin.Common.Enumerations
         Unknown = 0,
         SqlServer,
         Oracle,
-        Odbc
+        Odbc,
+        Invalid = 4,
     }
 }

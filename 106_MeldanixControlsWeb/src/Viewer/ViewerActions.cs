@@ -119,6 +119,13 @@ namespace Meldanix.Controls.Web.Viewer
             RotateCounterClockwise | Overlay | Print | FindNext | FindPrevious |
             TextSearchOptions | ShowAlternateRendition |
             FirstPageIDOLHit | LastPageIDOLHit | NextPageIDOLHit | PreviousPageIDOLHit |
-            ViewOriginalDocument | Annotations
+            ViewOriginalDocument | Annotations,
+        OverlayOnOff = Overlay,
+        RotateCCW = RotateCounterClockwise,
+        RotateCW = RotateClockwise,
+        SearchTextBox = TextSearchInput,
+        ShowRenditionsMenu = ShowAlternateRendition,
+        ShowTextSearchOptionsMenu = TextSearchOptions,
+        ToggleTextAnnotations = Annotations,
     }
 }

@@ -194,5 +194,8 @@ namespace Meldanix.ReportingDashboards.QueryEngines
         Read = Execution,
         UseInQuery = Execution,
         ViewInputsAndOutputs = Execution,
+        Author = AdminRights,
+        CanConfigure = AdminRights,
+        View = Execution,
     }
 }

@@ -91,5 +91,8 @@ namespace Meldanix.Foldering
         Search = 8388608,
         SuperUser = 16777216,
         WorkflowView = 33554432,
+        FT_HISTORY_VIEW = 67108864,
+        Retrieve = 134217728,
+        View = 268435456,
     }
 }

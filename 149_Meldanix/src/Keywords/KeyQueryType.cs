@@ -25,5 +25,6 @@ namespace Meldanix.Keywords
         Normal = 10,
         XFtsQuery = 11,
         eEqual = 12,
+        StandardKeywordQuery = 13,
     }
 }

@@ -138,5 +138,13 @@ namespace Meldanix.Keywords
         WVCurrency = 82,
         XMLTime = 83,
         dtKeywordSet = 84,
+        AlphaMixedCase = 85,
+        MixedAlphaNumeric = 86,
+        MultiLineAlphaNumeric = 87,
+        NamedCurrency = 88,
+        OCR = 89,
+        SmartDate = 90,
+        SmartLookup = 91,
+        VariableLengthAlphaNumeric = 92,
     }
 }

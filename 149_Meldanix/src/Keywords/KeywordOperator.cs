@@ -47,5 +47,6 @@ namespace Meldanix.Keywords
         NotEquals = 30,
         OnBaseEquals = 31,
         OnBaseIsNull = 32,
+        IsEmpty = 33,
     }
 }

@@ -65,5 +65,10 @@ namespace Meldanix.Keywords
         Text = 45,
         Tracked = 46,
         Unknown = Invalid,
+        Multi = 47,
+        MultiType = 48,
+        Multiple = 49,
+        RecordBased = 50,
+        Single = 51,
     }
 }

@@ -401,5 +401,7 @@ namespace Meldanix.Keywords
         Retrieval04 = 240,
         SystemKeyword = 241,
         medicalRecordNum = 242,
+        Name = 243,
+        ObjectDescription = 244,
     }
 }

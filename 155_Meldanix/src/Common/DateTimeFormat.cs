@@ -179,5 +179,6 @@ namespace Meldanix.Common
         YearMonthDayWithUnspecifiedKind = 56,
         ddmmmyy = 57,
         mmddyy = 58,
+        DateAndTimeToString = 59,
     }
 }

@@ -19,5 +19,7 @@ namespace Meldanix.ReportingDashboards.Shared.Enumerations {
         AlwaysCache = 16,
         NoCaching = NO_CACHING,
         Automatic = 17,
+        PrivateCacheExcludingResults = 18,
+        PrivateCacheIncludingResults = 19,
     }
 }

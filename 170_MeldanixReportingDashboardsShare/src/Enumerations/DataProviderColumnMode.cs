@@ -19,5 +19,6 @@ namespace Meldanix.ReportingDashboards.Shared.Enumerations {
         Prompt = 16,
         Select = 17,
         Static = 18,
+        NewColumn = 19,
     }
 }

@@ -42,5 +42,7 @@ namespace Meldanix.ReportingDashboards.Shared.Enumerations {
         SingleSelection = 37,
         StringList = 38,
         TextEntry = 39,
+        Int = 40,
+        RelativeDateTimeRange = 41,
     }
 }

@@ -41,5 +41,6 @@ namespace Meldanix.ReportingDashboards.Shared.Enumerations {
         RestrictEdit = 134217728,
         UpdateDashboard = 268435456,
         ViewAllItemData = 536870912,
+        CanAccessPage = 1073741824,
     }
 }

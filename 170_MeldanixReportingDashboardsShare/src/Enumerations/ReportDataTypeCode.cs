@@ -36,5 +36,6 @@ namespace Meldanix.ReportingDashboards.Shared.Enumerations {
         Unknown = 29,
         Number = NUMBER,
         StringLabel = 30,
+        Numeric = 31,
     }
 }

@@ -35,6 +35,8 @@ namespace Meldanix.Types
         /// </summary>
         CV2V1URLEncodeCompression = 0x00000001 | 0x00000002 | SerializationFlags.ValidationVersion1 | SerializationFlags.ClientVersion2,
 
-        ValidationVersion1      = 0x00000100
+        ValidationVersion1      = 0x00000100,
+		Columns = 4,
+		ValidateRequestSignature_v3 = 8,
 	}
 }

@@ -224,6 +224,9 @@ namespace Meldanix.Workflow.DatabaseFlags
         SAVE_ON_SUBMIT = SaveOnSubmit,
         SuppressErrorOnNull = 2305843009213693952,
         UseDocumentType = 4611686018427387904,
+        Important = ReadingGroupImportant,
+        UseGroup = ReadingGroupUseGroup,
+        UsePrevRevision = ReadingGroupUsePreviousRevision,
     }
 
     /// <summary>
@@ -258,6 +261,9 @@ namespace Meldanix.Workflow.DatabaseFlags
         Institutional                  = 0x02000000,
         Locked = 67108864,
         Unity = 134217728,
+        DoNotShowItemsWhenLifeCycleIsSelected = 2,
+        LifeCycleDisabled = 4,
+        UseUnityContainer = 8,
     }
 
     /// <summary>
@@ -419,7 +425,17 @@ namespace Meldanix.Workflow.DatabaseFlags
 
         // Allow any value in the property for the rule to match, similar to a "wildcard" (but there is only one wildcard)
         // From this property, we take the union of all the property values of all "kw properties" to see if it matches the rule.
-        AnyValueCanMatch                        = 0x0000000000000001
+        AnyValueCanMatch                        = 0x0000000000000001,
+        DateRetrieveValue = 4,
+        DoesntAutoSaveResults = 8,
+        HasRelatedQueryFolderType = 16,
+        LOGEXEC = LogExecution,
+        LockRelated = LockRelatedDocument,
+        ModifiedValuesSentToPortfolio = 32,
+        RelateByKeyword = UseKeyword,
+        RelatedToPortfolio = HasPortfolioRelatedConfiguration,
+        RuleIsRelatedPortfolioTask = HasPortfolioRelatedConfiguration,
+        UseConstant = PropCompareToConstValue,
 
     }
 
@@ -594,7 +610,9 @@ namespace Meldanix.Workflow.DatabaseFlags
     public enum WfFormFlags : int
     {
         LoadFromPath = 0x00000001,
-        StoredInSystem = 0x00000002
+        StoredInSystem = 0x00000002,
+        DocumentStore = 4,
+        OptionalForm = 8,
     }
 
     [Flags]

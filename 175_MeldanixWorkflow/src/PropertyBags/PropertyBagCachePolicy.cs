@@ -18,5 +18,7 @@ namespace Meldanix.Workflow.PropertyBags {
         SessionLocalOnly = 12,
         UsePreviouslyCachedBag = 13,
         UseUnified = 14,
+        CacheAndSave = 15,
+        RefreshFromTransactionalStorage = 16,
     }
 }

@@ -12,5 +12,9 @@ namespace Meldanix.Workflow.Tasks
     BreakAllProcessingTopLevelDocument,
     BreakTimerExecution,
     CurrentTaskList,
+    BreakAll,
+    BreakDocument,
+    BreakParent,
+    BreakTimer,
   }
 }

@@ -72,4 +72,6 @@ public enum TaskTypeRelatedConfigurationInfoMode
   Whitelist,
   WithPropsHandler,
   WorkItemContentTypes,
+  ByContentTypes,
+  SelectionFromRelated,
 }

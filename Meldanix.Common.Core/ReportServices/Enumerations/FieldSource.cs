@@ -6,5 +6,7 @@ namespace Meldanix.Common.Core.ReportServices.Enumerations {
         External = 3,
         Keyword = 4,
         Filter = 5,
+        Index = 6,
+        ReportEntityProvider = 7,
     }
 }

@@ -13,5 +13,6 @@ namespace Meldanix.Common.Core.ReportServices.Flags {
         IsAdminDataProvider = 64,
         LogQuery = 128,
         ShowDetailTableDatesInLocalTime = 256,
+        ResolveNumericXMLScannedFields = 512,
     }
 }

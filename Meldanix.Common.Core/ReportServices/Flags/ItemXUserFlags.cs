@@ -15,5 +15,6 @@ namespace Meldanix.Common.Core.ReportServices.Flags {
         ShareReport,
         ShareRights,
         UpdateDataProviders,
+        MANIPULATE_DASHBOARDDATAPROVIDERS,
     }
 }

@@ -56,5 +56,16 @@ namespace Meldanix.Common.Core.Scheduler.Enumerations {
         DETypeMonitorCleanerID = 53,
         MessageBrokerArchiveMessages = 54,
         MessageBrokerCleanup = 55,
+        EISMessageItemArchiveTask = 56,
+        EISMessageItemCleanUpTask = 57,
+        ImportOrphanedCustomScanQueueDocsTask = 58,
+        PMS3UploadCacheProcessing = 59,
+        PurgeExecutionHistoryTask = 60,
+        PurgeWorkstationMonitorTask = 61,
+        RemoveExpiredSessionInfoTask = 62,
+        RemoveOrphanedCustomBatchesTask = 63,
+        RemoveOrphanedCustomScanQueueDocsTask = 64,
+        RemoveOrphanedScanBatchesTask = 65,
+        RemoveOrphanedStatusStepsTask = 66,
     }
 }

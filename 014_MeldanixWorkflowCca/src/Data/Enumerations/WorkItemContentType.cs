@@ -13,5 +13,6 @@ namespace Meldanix.Workflow.Cca.Data.Enumerations
         EISMessageItem = 6,
         ContentComposerBundle = 7,
         Json = 8,
+        LegacyContent = 9,
     }
 }

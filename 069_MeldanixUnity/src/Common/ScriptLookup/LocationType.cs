@@ -203,5 +203,6 @@ namespace Meldanix.Unity.Common.ScriptLookup
         UserCommandPage = 54,
         WebProject = 55,
         WebService = 56,
+        PrintTemplate = 57,
     }
 }

@@ -4,5 +4,8 @@ namespace Meldanix.Common.Core.ReportServices.Enumerations.Logging {
         EXTERNALDATABASE_DELETED = 1,
         EXTERNALDATABASE_UPDATED = 2,
         EXTERNALDATABASE_VALIDATED = 3,
+        DashboardCreated = 4,
+        DashboardDeleted = 5,
+        DashboardUpdated = 6,
     }
 }

@@ -25,5 +25,14 @@ namespace Meldanix.Core.ServiceHandlers.Enumerations
 		OnBaseApps = 17,
 		PdfPopViewer = 18,
 		Unknown = 19,
+		CoreServer = 20,
+		asyncBatchThumbnail = 21,
+		dktInvokeDkt = 22,
+		docPop = DocPop,
+		executeAction = 23,
+		executeActionOnNonOptimizedWorkflowItem = 24,
+		iApp = 25,
+		planView = 26,
+		undefined = Undefined,
 	}
 }

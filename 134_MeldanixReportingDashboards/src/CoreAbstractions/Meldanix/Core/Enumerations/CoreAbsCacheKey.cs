@@ -19,5 +19,6 @@ namespace Meldanix.ReportingDashboards.CoreAbstractions.Meldanix.Core.Enumeratio
         ModuleDataCache_Cache9009_FirstAvailableCacheKey = 4819,
         ModuleDataDictionary = 4820,
         SqlEngineCacheType = 4821,
+        ModuleData = 4822,
     }
 }

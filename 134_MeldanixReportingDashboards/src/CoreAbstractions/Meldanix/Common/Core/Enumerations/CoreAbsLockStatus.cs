@@ -24,5 +24,7 @@ namespace Meldanix.ReportingDashboards.CoreAbstractions.Meldanix.Common.Core.Enu
       ItemLockedByMe,
       Ok,
       SelfLocked,
+      Locked,
+      LockedByCurrentSession,
     }
 }
