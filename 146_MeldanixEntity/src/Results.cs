@@ -350,6 +350,24 @@ namespace Meldanix.Entity
         }
 
         /// <summary>
+        /// Converts Results to an element list, with no item limit and the default options of
+        /// ToElement.
+        /// </summary>
+        public ElementList ToElementList()
+        {
+            return ToElementList(-1, 9, null);
+        }
+
+        /// <summary>
+        /// Converts Results to an element list with the default options of ToElement.
+        /// </summary>
+        /// <param name="maxItems">The max items.</param>
+        public ElementList ToElementList(long maxItems)
+        {
+            return ToElementList(maxItems, 9, null);
+        }
+
+        /// <summary>
         /// Converts Results to an element list.
         /// </summary>
         /// <param name="maxItems">The max items.</param>

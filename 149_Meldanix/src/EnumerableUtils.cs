@@ -192,11 +192,40 @@ namespace Meldanix
         }
 
         /// <summary>
-        /// The largest value selector gives for the items.
+        /// The item for which selector gives the largest value (the first such item on a tie), or
+        /// the default of T when there are no items.
         /// </summary>
-        public static TResult FindMax<T, TResult>(this IEnumerable<T> items, Func<T, TResult> selector)
+        public static T FindMax<T, TResult>(this IEnumerable<T> items, Func<T, TResult> selector)
         {
-            return items.Max(selector);
+            return findBy(items, selector, 1);
+        }
+
+        /// <summary>
+        /// The item for which selector gives the smallest value (the first such item on a tie), or
+        /// the default of T when there are no items.
+        /// </summary>
+        public static T FindMin<T, TResult>(this IEnumerable<T> items, Func<T, TResult> selector)
+        {
+            return findBy(items, selector, -1);
+        }
+
+        private static T findBy<T, TResult>(IEnumerable<T> items, Func<T, TResult> selector, int sign)
+        {
+            Comparer<TResult> comparer = Comparer<TResult>.Default;
+            T found = default(T);
+            TResult foundValue = default(TResult);
+            bool any = false;
+            foreach (T item in items)
+            {
+                TResult value = selector(item);
+                if (!any || comparer.Compare(value, foundValue) * sign > 0)
+                {
+                    found = item;
+                    foundValue = value;
+                    any = true;
+                }
+            }
+            return found;
         }
     }
 }

@@ -173,6 +173,11 @@ namespace Meldanix.Data
         public string Name { get; protected set; }
 
         /// <summary>
+        /// The name of this column qualified by the name of its table: table.column.
+        /// </summary>
+        public string QualifiedName => TableDefinition.TableName + "." + Name;
+
+        /// <summary>
         /// Returns the most appropriate string to be used when referencing columns by name.
         /// </summary>
         /// <returns>The alias if defined, or the name if not.</returns>

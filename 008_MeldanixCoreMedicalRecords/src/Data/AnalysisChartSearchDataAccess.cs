@@ -135,7 +135,7 @@ namespace Meldanix.Core.MedicalRecords.Data
             }
             #endregion
 
-            WhereClause wc = GetSearchFieldConstraintsForAnalysis(fields, jChart, jChartExtension,
+            JoinWhereClause wc = GetSearchFieldConstraintsForAnalysis(fields, jChart, jChartExtension,
                 jDiagnosis, jProcedure, jConsultPhysicianAccess, jChartAnalysis,
                 jDocumentWorkflowItem, jChartWorkflowItem, documentQueueIDs, chartQueueIDs);
             //analyst search conditions

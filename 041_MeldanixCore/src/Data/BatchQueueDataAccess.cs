@@ -122,7 +122,7 @@ namespace Meldanix.Core.Data
                 //
                 // We have a authorized scan queues list find find the cooresponding batch queue
                 //
-                List<AggregateDataObject> userScanQueues = _getUserScanQueuesQuery
+                IEnumerable<AggregateDataObject> userScanQueues = _getUserScanQueuesQuery
                     .ExecuteList(this.NewDataOperation(), session.User.ID);
                 // The result follows the query's name order, not the full list's order.
                 foreach (AggregateDataObject agg in userScanQueues)

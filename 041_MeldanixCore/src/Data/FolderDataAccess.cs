@@ -147,7 +147,7 @@ namespace Meldanix.Core.Data
 			var resultOfQuery = new FolderList();
 
 			object [] parameters = { documentId };
-			DataObjectList<AggregateDataObject> list = StaticQueryExt.ExecuteList( _getStaticFoldersForDocumentQuery, this.NewDataOperation(), parameters ) ;
+			IEnumerable<AggregateDataObject> list = StaticQueryExt.ExecuteList( _getStaticFoldersForDocumentQuery, this.NewDataOperation(), parameters ) ;
 			foreach ( AggregateDataObject item  in list )
 				resultOfQuery.Add( new Meldanix.Core.Folder( _session, item.GetDataObject< folder >() ) );                
 			return resultOfQuery;
@@ -275,7 +275,7 @@ namespace Meldanix.Core.Data
 			var resultOfQuery = new FolderList();
 			object[] parameters = { batchID };
             
-			DataObjectList< AggregateDataObject > list = StaticQueryExt.ExecuteList( _getAutoFoldersForBatchQuery, this.NewDataOperation(), parameters );
+			IEnumerable<AggregateDataObject> list = StaticQueryExt.ExecuteList( _getAutoFoldersForBatchQuery, this.NewDataOperation(), parameters );
 			foreach ( AggregateDataObject item in list )
 				resultOfQuery.Add( new Meldanix.Core.Folder( _session, item.GetDataObject<FenteLor.folder>() ) );
 
@@ -331,7 +331,7 @@ namespace Meldanix.Core.Data
 			object [] parameters = { user.ID };
 			// A template shows up once for each group of the user's that grants it, so the
 			// returned IDs can repeat.
-			DataObjectList< AggregateDataObject > list = StaticQueryExt.ExecuteList( _getUserGFolderTemplatesQuery, this.NewDataOperation(), parameters );
+			IEnumerable<AggregateDataObject> list = StaticQueryExt.ExecuteList( _getUserGFolderTemplatesQuery, this.NewDataOperation(), parameters );
 			foreach( AggregateDataObject aggData in list )
                     returnList.Add( aggData.GetDataObject< FenteLor.usergxfoldertemplate >().templatenum );
 
@@ -392,7 +392,7 @@ namespace Meldanix.Core.Data
                 // is 0 are returned, sorted by item type, then folder type.
                 object[] parameters = { 0 };
 
-                DataObjectList< AggregateDataObject > list = StaticQueryExt.ExecuteList( _getAutoKeysQuery, this.NewDataOperation(), parameters );
+                IEnumerable<AggregateDataObject> list = StaticQueryExt.ExecuteList( _getAutoKeysQuery, this.NewDataOperation(), parameters );
                 foreach ( AggregateDataObject item in list )
                     aKeys.Add( item.GetDataObject< FenteLor.autokeys >() );
 
@@ -419,7 +419,7 @@ namespace Meldanix.Core.Data
 			var holdList = new HoldList();
 			object[] parameters = { folderId };
 
-            DataObjectList< AggregateDataObject > records = StaticQueryExt.ExecuteList( _getHoldsForFolderQuery, this.NewDataOperation(), parameters );
+            IEnumerable<AggregateDataObject> records = StaticQueryExt.ExecuteList( _getHoldsForFolderQuery, this.NewDataOperation(), parameters );
 					
                 foreach ( AggregateDataObject rec  in records )
                     holdList.Add( new Hold( DataSourceName, rec ) );
@@ -438,7 +438,7 @@ namespace Meldanix.Core.Data
 			var holdList = new HoldList();
 			object[] parameters = { folderId, userId };
 
-            DataObjectList< AggregateDataObject > records = StaticQueryExt.ExecuteList( _getHoldsForFolderAndUserQuery, this.NewDataOperation(), parameters );
+            IEnumerable<AggregateDataObject> records = StaticQueryExt.ExecuteList( _getHoldsForFolderAndUserQuery, this.NewDataOperation(), parameters );
             
             foreach ( AggregateDataObject rec in records)
                 holdList.Add( new Hold( DataSourceName, rec ) );

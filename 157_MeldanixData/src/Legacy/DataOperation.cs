@@ -554,6 +554,11 @@ namespace Meldanix.Data.Legacy
 		}
 
 		[Obsolete("This class is deprecated. Refer to DatabaseContext.Execute(), ExecuteDataSet() or ExecuteDataTable()")]
+		public TList SelectList<TList>(string sql) where TList : class, IDataLoadable, new() {
+			return SelectList<TList>(sql, 0);
+		}
+
+		[Obsolete("This class is deprecated. Refer to DatabaseContext.Execute(), ExecuteDataSet() or ExecuteDataTable()")]
 		public TList SelectList<TList>(string sql, long topRowCount) where TList : class, IDataLoadable, new() {
 			return selectList<TList>(new TList(), new CompiledOperation(sql, new ParameterInfo[0]), topRowCount);
 		}
