@@ -106,14 +106,14 @@ namespace Meldanix.Core
                 {
                     queryState.Builder.Append(", ?");
                 }
-                queryState.AddParameter(Data.DataType.Number, chartID);
+                queryState.AddParameter(Meldanix.Data.DataType.Number, chartID);
             }
             queryState.Builder.Append(")");
 
             if (_includeMedTab)
             {
                 queryState.Builder.AppendFormat(" AND {0}.usernum = ?", settingsAlias);
-                queryState.AddParameter(Data.DataType.Number, _userID);
+                queryState.AddParameter(Meldanix.Data.DataType.Number, _userID);
             }
             return true;
         }

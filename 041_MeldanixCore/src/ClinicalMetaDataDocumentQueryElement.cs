@@ -76,23 +76,23 @@ namespace Meldanix.Core
                 // match a range. Parameters are added in the same order as the "?" markers:
                 // sentinel, start, end.
                 queryState.Builder.AppendFormat("{0}.relevantdate != ? AND {0}.relevantdate >= ? AND {0}.relevantdate <= ?", Alias);
-                queryState.AddParameter(Data.DataType.DateTime, Meldanix.BelviZaEmptyTime.Value);
-                queryState.AddParameter(Data.DataType.DateTime, _startDate.Value);
-                queryState.AddParameter(Data.DataType.DateTime, _endDate.Value);
+                queryState.AddParameter(Meldanix.Data.DataType.DateTime, Meldanix.BelviZaEmptyTime.Value);
+                queryState.AddParameter(Meldanix.Data.DataType.DateTime, _startDate.Value);
+                queryState.AddParameter(Meldanix.Data.DataType.DateTime, _endDate.Value);
                 return true;
             }
             else if (_startDate.HasValue)
             {
                 queryState.Builder.AppendFormat("{0}.relevantdate != ? AND {0}.relevantdate >= ?", Alias);
-                queryState.AddParameter(Data.DataType.DateTime, Meldanix.BelviZaEmptyTime.Value);
-                queryState.AddParameter(Data.DataType.DateTime, _startDate.Value);
+                queryState.AddParameter(Meldanix.Data.DataType.DateTime, Meldanix.BelviZaEmptyTime.Value);
+                queryState.AddParameter(Meldanix.Data.DataType.DateTime, _startDate.Value);
                 return true;
             }
             else if (_endDate.HasValue)
             {
                 queryState.Builder.AppendFormat("{0}.relevantdate != ? AND {0}.relevantdate <= ?", Alias);
-                queryState.AddParameter(Data.DataType.DateTime, Meldanix.BelviZaEmptyTime.Value);
-                queryState.AddParameter(Data.DataType.DateTime, _endDate.Value);
+                queryState.AddParameter(Meldanix.Data.DataType.DateTime, Meldanix.BelviZaEmptyTime.Value);
+                queryState.AddParameter(Meldanix.Data.DataType.DateTime, _endDate.Value);
                 return true;
             }
             // When both dates are null, no filter is added, and the outer join keeps documents

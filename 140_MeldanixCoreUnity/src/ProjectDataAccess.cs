@@ -9,6 +9,7 @@ using FenteLor;
 using Meldanix.Unity.Common;
 using Meldanix.Core.Audit;
 using Meldanix.Core.Unity.Projects;
+using Select = Meldanix.Data.StaticQuery.Select;
 
 namespace Meldanix.Core.Unity
 {

@@ -74,7 +74,7 @@ namespace Meldanix.Workflow.Core.Data
 			// Fills the leading exittime placeholder with a far-future date so rows still in a
 			// queue sort as newest by exit time. It must be added first because placeholders are
 			// positional and this one appears first in the text.
-			paramList.Add(new ParameterInfo(Data.DataType.DateTimeType, 0, new System.DateTime(2164, 1, 1)));
+			paramList.Add(new ParameterInfo(Meldanix.Data.DataType.DateTimeType, 0, new System.DateTime(2164, 1, 1)));
 
 			sb.Append("FROM dranerel.wflog wl ");
 
@@ -84,7 +84,7 @@ namespace Meldanix.Workflow.Core.Data
 			// empty-time marker. Its parameter goes after the content constraint values because it
 			// follows them in the text.
 			sb.Append("AND exittime = ? ");
-			paramList.Add(new ParameterInfo(Data.DataType.DateTimeType, 0, Meldanix.BelviZaEmptyTime.Value));
+			paramList.Add(new ParameterInfo(Meldanix.Data.DataType.DateTimeType, 0, Meldanix.BelviZaEmptyTime.Value));
 
 			// The filter clauses are appended to both halves. Their parameters are therefore added
 			// twice, once per half, in the same order as the clauses.
@@ -98,7 +98,7 @@ namespace Meldanix.Workflow.Core.Data
 			// This branch returns only rows whose exit time is later than the empty-time marker,
 			// so the two halves of the UNION ALL never return the same row.
 			sb.Append("AND exittime > ? ");
-			paramList.Add(new ParameterInfo(Data.DataType.DateTimeType, 0, Meldanix.BelviZaEmptyTime.Value));
+			paramList.Add(new ParameterInfo(Meldanix.Data.DataType.DateTimeType, 0, Meldanix.BelviZaEmptyTime.Value));
 
 			// The same filter lists are reused here. Each half must get identical clauses, or the
 			// parameter count will not match the placeholders.
@@ -222,7 +222,7 @@ namespace Meldanix.Workflow.Core.Data
 			Guard.VerifyArgumentNotNull(paramList, "paramList");
 
 			sb.Append("WHERE itemnum = ? AND ");
-			paramList.Add(new ParameterInfo(Data.DataType.LongType, 0, content.ID));
+			paramList.Add(new ParameterInfo(Meldanix.Data.DataType.LongType, 0, content.ID));
 
 			//If we are document search on that and wfcontenttype == 0 or null
 			// (if it was not specified or it was set to 0 - seen in some document logs made with the Interface)
@@ -231,8 +231,8 @@ namespace Meldanix.Workflow.Core.Data
 				// Document logs may carry wfcontenttype 0 or NULL as well as the Document value,
 				// so all three are accepted.
 				sb.AppendFormat("( wfcontenttype = ? OR wfcontenttype = ? OR wfcontenttype IS NULL ) ");
-				paramList.Add(new ParameterInfo(Data.DataType.LongType, 0, (long)content.WorkItemType));
-				paramList.Add(new ParameterInfo(Data.DataType.LongType, 0, 0L));
+				paramList.Add(new ParameterInfo(Meldanix.Data.DataType.LongType, 0, (long)content.WorkItemType));
+				paramList.Add(new ParameterInfo(Meldanix.Data.DataType.LongType, 0, 0L));
 			}
 			else
 			{
@@ -242,10 +242,10 @@ namespace Meldanix.Workflow.Core.Data
 					// The class number is only constrained when the meta service says this type
 					// and class need it. Otherwise only the content type is matched.
 					sb.AppendFormat("contentclassnum = ? AND ");
-					paramList.Add(new ParameterInfo(Data.DataType.LongType, 0, content.ClassID));
+					paramList.Add(new ParameterInfo(Meldanix.Data.DataType.LongType, 0, content.ClassID));
 				}
 				sb.AppendFormat("wfcontenttype = ? ");
-				paramList.Add(new ParameterInfo(Data.DataType.LongType, 0, (long)content.WorkItemType));
+				paramList.Add(new ParameterInfo(Meldanix.Data.DataType.LongType, 0, (long)content.WorkItemType));
 			}
 		}
 
@@ -278,19 +278,19 @@ namespace Meldanix.Workflow.Core.Data
 				if (filter.LifeCycleID.HasValue)
 				{
 					filterWhereClauses.Add("wl.lcnum = ?");
-					filterWhereParamList.Add(new ParameterInfo(Data.DataType.LongType, 0, filter.LifeCycleID.Value));
+					filterWhereParamList.Add(new ParameterInfo(Meldanix.Data.DataType.LongType, 0, filter.LifeCycleID.Value));
 				}
 
 				if (filter.QueueID.HasValue)
 				{
 					filterWhereClauses.Add("wl.statenum = ?");
-					filterWhereParamList.Add(new ParameterInfo(Data.DataType.LongType, 0, filter.QueueID.Value));
+					filterWhereParamList.Add(new ParameterInfo(Meldanix.Data.DataType.LongType, 0, filter.QueueID.Value));
 				}
 
 				if (filter.UserID.HasValue)
 				{
 					filterWhereClauses.Add("wl.usernum = ?");
-					filterWhereParamList.Add(new ParameterInfo(Data.DataType.LongType, 0, filter.UserID.Value));
+					filterWhereParamList.Add(new ParameterInfo(Meldanix.Data.DataType.LongType, 0, filter.UserID.Value));
 				}
 
 				if (filter.FromDate.HasValue)
@@ -298,7 +298,7 @@ namespace Meldanix.Workflow.Core.Data
 					// FromDate is compared as given, including any time of day, whereas the
 					// transaction log query truncates it to midnight.
 					filterWhereClauses.Add("wl.entrytime >= ?");
-					filterWhereParamList.Add(new ParameterInfo(Data.DataType.DateTimeType, 0, filter.FromDate.Value));
+					filterWhereParamList.Add(new ParameterInfo(Meldanix.Data.DataType.DateTimeType, 0, filter.FromDate.Value));
 				}
 
 				if (filter.ToDate.HasValue)
@@ -306,7 +306,7 @@ namespace Meldanix.Workflow.Core.Data
 					//because here >= means before the day, I need to add on day to ToDate for the comparison to work properly
 					var modifiedToDate = filter.ToDate.Value.AddDays(1);
 					filterWhereClauses.Add("wl.entrytime < ?");
-					filterWhereParamList.Add(new ParameterInfo(Data.DataType.DateTimeType, 0, modifiedToDate));
+					filterWhereParamList.Add(new ParameterInfo(Meldanix.Data.DataType.DateTimeType, 0, modifiedToDate));
 				}
 			}
 		}

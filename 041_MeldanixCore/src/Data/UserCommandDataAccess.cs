@@ -10,6 +10,7 @@ using FenteLor;
 using IQuery = Meldanix.Data.StaticQuery.IQuery;
 using Session = Meldanix.Core.Session;
 using UserCommandDisplayInfo = Meldanix.Core.UserCommands.UserCommandDisplayInfo;
+using Select = Meldanix.Data.StaticQuery.Select;
 
 namespace Meldanix.Core.Data
 {

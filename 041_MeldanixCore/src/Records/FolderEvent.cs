@@ -47,11 +47,11 @@ namespace Meldanix.Core.Records
 			// checks or conversion.
 			get
 			{
-				return DataObject.foldernum;
+				return dataObject.foldernum;
 			}
 			set
 			{
-				DataObject.foldernum = value;
+				dataObject.foldernum = value;
 			}
 		}
 
@@ -63,11 +63,11 @@ namespace Meldanix.Core.Records
 		{
 			get
 			{
-				return DataObject.usernum;
+				return dataObject.usernum;
 			}
 			set
 			{
-				DataObject.usernum = value;
+				dataObject.usernum = value;
 			}
 		}
 
@@ -79,11 +79,11 @@ namespace Meldanix.Core.Records
 		{
 			get
 			{
-				return DataObject.eventdate;
+				return dataObject.eventdate;
 			}
 			set
 			{
-				DataObject.eventdate = value;
+				dataObject.eventdate = value;
 			}
 		}
 
@@ -97,11 +97,11 @@ namespace Meldanix.Core.Records
 			// SystemFolderEvents.
 			get
 			{
-				return DataObject.rimeventnum;
+				return dataObject.rimeventnum;
 			}
 			set
 			{
-				DataObject.rimeventnum = value;
+				dataObject.rimeventnum = value;
 			}
 		}
 
@@ -113,11 +113,11 @@ namespace Meldanix.Core.Records
 		{
 			get
 			{
-				return DataObject.eventeffectdate;
+				return dataObject.eventeffectdate;
 			}
 			set
 			{
-				DataObject.eventeffectdate = value;
+				dataObject.eventeffectdate = value;
 			}
 		}
 
@@ -130,11 +130,11 @@ namespace Meldanix.Core.Records
 			// Zero corresponds to PredefinedNewFolderStatuses.Unknown.
 			get
 			{
-				return DataObject.newfolderstatus;
+				return dataObject.newfolderstatus;
 			}
 			set
 			{
-				DataObject.newfolderstatus = value;
+				dataObject.newfolderstatus = value;
 			}
 		}
 
@@ -148,11 +148,11 @@ namespace Meldanix.Core.Records
 			{
 				// Set by DataAccess.InsertFolderEvent just before insert, so any value given
 				// earlier is overwritten.
-				return DataObject.foldereventnum;
+				return dataObject.foldereventnum;
 			}
 			set
 			{
-				DataObject.foldereventnum = value;
+				dataObject.foldereventnum = value;
 			}
 		}
 

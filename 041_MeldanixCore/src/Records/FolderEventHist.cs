@@ -19,11 +19,11 @@ namespace Meldanix.Core.Records
 			// Every property maps directly to a foldereventhist column, with no validation.
 			get
 			{
-				return DataObject.foldernum;
+				return dataObject.foldernum;
 			}
 			set
 			{
-				DataObject.foldernum = value;
+				dataObject.foldernum = value;
 			}
 		}
 
@@ -35,11 +35,11 @@ namespace Meldanix.Core.Records
 		{
 			get
 			{
-				return DataObject.usernum;
+				return dataObject.usernum;
 			}
 			set
 			{
-				DataObject.usernum = value;
+				dataObject.usernum = value;
 			}
 		}
 
@@ -53,11 +53,11 @@ namespace Meldanix.Core.Records
 			// EventEffectDate.
 			get
 			{
-				return DataObject.eventexecuted;
+				return dataObject.eventexecuted;
 			}
 			set
 			{
-				DataObject.eventexecuted = value;
+				dataObject.eventexecuted = value;
 			}
 		}
 
@@ -69,11 +69,11 @@ namespace Meldanix.Core.Records
 		{
 			get
 			{
-				return DataObject.eventdate;
+				return dataObject.eventdate;
 			}
 			set
 			{
-				DataObject.eventdate = value;
+				dataObject.eventdate = value;
 			}
 		}
 
@@ -85,11 +85,11 @@ namespace Meldanix.Core.Records
 		{
 			get
 			{
-				return DataObject.rimeventnum;
+				return dataObject.rimeventnum;
 			}
 			set
 			{
-				DataObject.rimeventnum = value;
+				dataObject.rimeventnum = value;
 			}
 		}
 
@@ -101,11 +101,11 @@ namespace Meldanix.Core.Records
 		{
 			get
 			{
-				return DataObject.eventeffectdate;
+				return dataObject.eventeffectdate;
 			}
 			set
 			{
-				DataObject.eventeffectdate = value;
+				dataObject.eventeffectdate = value;
 			}
 		}
 
@@ -117,11 +117,11 @@ namespace Meldanix.Core.Records
 		{
 			get
 			{
-				return DataObject.newfolderstatus;
+				return dataObject.newfolderstatus;
 			}
 			set
 			{
-				DataObject.newfolderstatus = value;
+				dataObject.newfolderstatus = value;
 			}
 		}
 

@@ -19,11 +19,11 @@ namespace Meldanix.Core.Records
 			// Every property maps directly to a folderholdhist column, with no validation.
 			get
 			{
-				return DataObject.foldernum;
+				return dataObject.foldernum;
 			}
 			set
 			{
-				DataObject.foldernum = value;
+				dataObject.foldernum = value;
 			}
 		}
 
@@ -35,11 +35,11 @@ namespace Meldanix.Core.Records
 		{
 			get
 			{
-				return DataObject.usernum;
+				return dataObject.usernum;
 			}
 			set
 			{
-				DataObject.usernum = value;
+				dataObject.usernum = value;
 			}
 		}
 
@@ -51,11 +51,11 @@ namespace Meldanix.Core.Records
 		{
 			get
 			{
-				return DataObject.holdreasonnum;
+				return dataObject.holdreasonnum;
 			}
 			set
 			{
-				DataObject.holdreasonnum = value;
+				dataObject.holdreasonnum = value;
 			}
 		}
 
@@ -67,11 +67,11 @@ namespace Meldanix.Core.Records
 		{
 			get
 			{
-				return DataObject.holdtime;
+				return dataObject.holdtime;
 			}
 			set
 			{
-				DataObject.holdtime = value;
+				dataObject.holdtime = value;
 			}
 		}
 
@@ -83,11 +83,11 @@ namespace Meldanix.Core.Records
 		{
 			get
 			{
-				return DataObject.additionaldesc;
+				return dataObject.additionaldesc;
 			}
 			set
 			{
-				DataObject.additionaldesc = value;
+				dataObject.additionaldesc = value;
 			}
 		}
 
@@ -99,11 +99,11 @@ namespace Meldanix.Core.Records
 		{
 			get
 			{
-				return DataObject.holdreleasedate;
+				return dataObject.holdreleasedate;
 			}
 			set
 			{
-				DataObject.holdreleasedate = value;
+				dataObject.holdreleasedate = value;
 			}
 		}
 
@@ -116,11 +116,11 @@ namespace Meldanix.Core.Records
 			// User who released the hold, distinct from Usernum, the user recorded with the hold.
 			get
 			{
-				return DataObject.releaseusernum;
+				return dataObject.releaseusernum;
 			}
 			set
 			{
-				DataObject.releaseusernum = value;
+				dataObject.releaseusernum = value;
 			}
 		}
 

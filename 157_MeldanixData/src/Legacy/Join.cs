@@ -62,6 +62,24 @@ namespace Meldanix.Data.Legacy
             _groupClause = new GroupByClause();
         }
 
+        /// <summary>Initializes a new instance of the Join class as an inner join.</summary>
+        /// <param name="left">The left JoinTable in the join.</param>
+        /// <param name="right">The right JoinTable in the join.</param>
+        [Obsolete("This class has been deprecated.  Use corresponding functionality in DynaimcQuery or StaticQuery in Meldanix.Data")]
+        public Join(JoinTable left, JoinTable right)
+            : this(left, right, JoinType.Inner)
+        {
+        }
+
+        /// <summary>Initializes a new instance of the Join class as an inner join.</summary>
+        /// <param name="leftPreviousJoin">The previous Join for the left side.</param>
+        /// <param name="right">The right JoinTable in the join for this Join.</param>
+        [Obsolete("This class has been deprecated.  Use corresponding functionality in DynaimcQuery or StaticQuery in Meldanix.Data")]
+        public Join(Join leftPreviousJoin, JoinTable right)
+            : this(leftPreviousJoin, right, JoinType.Inner)
+        {
+        }
+
         /// <summary>Initializes a new instance of the Join class.</summary>
         /// <param name="left">The left JoinTable in the join.</param>
         /// <param name="right">The right JoinTable in the join.</param>

@@ -12,6 +12,7 @@ using System.Text.RegularExpressions;
 using Meldanix.Applications.AgendaMinutes.Common;
 using DBOperator = Meldanix.Data.Operator;
 using DBConnector = Meldanix.Data.Connector;
+using OrderType = Meldanix.Data.Legacy.OrderType;
 
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Logging;

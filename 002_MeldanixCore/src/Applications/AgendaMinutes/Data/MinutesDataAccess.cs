@@ -11,6 +11,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Text;
+using Join = Meldanix.Data.DynamicQuery.Join;
 
 namespace Meldanix.Core.Applications.AgendaMinutes.Data
 {
