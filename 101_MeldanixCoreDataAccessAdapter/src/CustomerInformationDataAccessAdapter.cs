@@ -40,19 +40,19 @@ namespace Meldanix.Core.DataAccessAdapter
         public Core.CustomerInformation.DistProcessList GetAllDistributionProcesses()
         {
             var data = _context.GetAllDistributionProcesses();
-            return ConvertTo<distprocess, Core.CustomerInformation.DistProcessList>(data, _dataSourceName);
+            return StaticQueryExt.ConvertTo<distprocess, Core.CustomerInformation.DistProcessList>(data, _dataSourceName);
         }
 
         public Core.CustomerInformation.ProcessClassList GetAllProcessClasses()
         {
-            return ConvertTo<processclass, Core.CustomerInformation.ProcessClassList>(_context.GetAllProcessClasses(),
+            return StaticQueryExt.ConvertTo<processclass, Core.CustomerInformation.ProcessClassList>(_context.GetAllProcessClasses(),
                 _dataSourceName);
         }
 
         public Core.CustomerInformation.ProcessClassList GetProcessClassesFromInstitution(long institution)
         {
             return
-                ConvertTo<processclass, Core.CustomerInformation.ProcessClassList>(
+                StaticQueryExt.ConvertTo<processclass, Core.CustomerInformation.ProcessClassList>(
                     _context.GetProcessClassesFromInstitution(institution),
                     _dataSourceName);
         }
@@ -88,14 +88,14 @@ namespace Meldanix.Core.DataAccessAdapter
         public Core.CustomerInformation.StmtDeliveryInfoList GetCoverSheetsForInstitution(long institution)
         {
             return
-                ConvertTo<stmtdeliveryinfo, Core.CustomerInformation.StmtDeliveryInfoList>(
+                StaticQueryExt.ConvertTo<stmtdeliveryinfo, Core.CustomerInformation.StmtDeliveryInfoList>(
                     _context.GetCoverSheetsForInstitution(institution),
                     _dataSourceName);
         }
 
         public Core.CustomerInformation.StmtDeliveryInfoList GetAllCoverSheets()
         {
-            return ConvertTo<stmtdeliveryinfo, Core.CustomerInformation.StmtDeliveryInfoList>(
+            return StaticQueryExt.ConvertTo<stmtdeliveryinfo, Core.CustomerInformation.StmtDeliveryInfoList>(
                 _context.GetAllCoverSheets(),
                 _dataSourceName);
         }
@@ -106,7 +106,7 @@ namespace Meldanix.Core.DataAccessAdapter
 
         public Core.CustomerInformation.AutoPubSiteList GetAllDistributionSites()
         {
-            return ConvertTo<autopubsite, Core.CustomerInformation.AutoPubSiteList>(_context.GetAllDistributionSites(),
+            return StaticQueryExt.ConvertTo<autopubsite, Core.CustomerInformation.AutoPubSiteList>(_context.GetAllDistributionSites(),
                 _dataSourceName);
         }
 
@@ -221,7 +221,7 @@ namespace Meldanix.Core.DataAccessAdapter
         public Core.CustomerInformation.RecipientXDistList GetRecipientXDistInfoNoKeywords(long recipientNum,
             long distProcessNum, long processClassNum)
         {
-            return ConvertTo<recipientxdist, Core.CustomerInformation.RecipientXDistList>(
+            return StaticQueryExt.ConvertTo<recipientxdist, Core.CustomerInformation.RecipientXDistList>(
                 _context.GetRecipientXDistInfoNoKeywords(
                     recipientNum,
                     distProcessNum,
@@ -237,7 +237,7 @@ namespace Meldanix.Core.DataAccessAdapter
             long distProcessNum, long processClassNum, string idKeywords)
         {
             return
-                ConvertTo<recipientxdist, Core.CustomerInformation.RecipientXDistList>(
+                StaticQueryExt.ConvertTo<recipientxdist, Core.CustomerInformation.RecipientXDistList>(
                     _context.GetRecipientXDistInfoWithKeywords(
                         recipientNum,
                         distProcessNum,
@@ -283,7 +283,7 @@ namespace Meldanix.Core.DataAccessAdapter
             var institutionList = new InClauseList(institutions.Split(','));
 
             var stmtRecipientList = _context.GetAllRecipientsForInstitution(institutionList);
-            return ConvertTo<stmtrecipient, Core.CustomerInformation.StmtRecipientList>(stmtRecipientList,
+            return StaticQueryExt.ConvertTo<stmtrecipient, Core.CustomerInformation.StmtRecipientList>(stmtRecipientList,
                 _dataSourceName);
         }
 
@@ -341,7 +341,7 @@ namespace Meldanix.Core.DataAccessAdapter
         public Core.CustomerInformation.DocDistributionHistoryList GetHistoryForRecipient(long recipientNum)
         {
             return
-                ConvertTo<distributionhistory, Core.CustomerInformation.DocDistributionHistoryList>(
+                StaticQueryExt.ConvertTo<distributionhistory, Core.CustomerInformation.DocDistributionHistoryList>(
                     _context.GetHistoryForRecipient(recipientNum), _dataSourceName);
         }
 
@@ -406,7 +406,7 @@ namespace Meldanix.Core.DataAccessAdapter
         {
             var stmtRecipientQuery = _context.GetRegularDistributionRecipients(institution);
 
-            ConvertTo<stmtrecipient, Core.CustomerInformation.StmtRecipientList>(stmtRecipientQuery, _dataSourceName);
+            StaticQueryExt.ConvertTo<stmtrecipient, Core.CustomerInformation.StmtRecipientList>(stmtRecipientQuery, _dataSourceName);
             return new Core.CustomerInformation.StmtRecipientList(stmtRecipientQuery.Select(o =>
                 new Core.CustomerInformation.StmtRecipient(_dataSourceName, o)));
         }
@@ -415,7 +415,7 @@ namespace Meldanix.Core.DataAccessAdapter
         {
             var stmtRecipientQuery = _context.GetRegularDistributionRecipientXDists(institution);
 
-            ConvertTo<recipientxdist, Core.CustomerInformation.RecipientXDistList>(stmtRecipientQuery, _dataSourceName);
+            StaticQueryExt.ConvertTo<recipientxdist, Core.CustomerInformation.RecipientXDistList>(stmtRecipientQuery, _dataSourceName);
             return new Core.CustomerInformation.RecipientXDistList(stmtRecipientQuery.Select(o =>
                 new Core.CustomerInformation.RecipientXDist(_dataSourceName, o)));
         }
@@ -424,7 +424,7 @@ namespace Meldanix.Core.DataAccessAdapter
         {
             var recipientXDistQuery = _context.GetRecipientXDistEntriesForInstitution(institution);
 
-            ConvertTo<recipientxdist, Core.CustomerInformation.RecipientXDistList>(recipientXDistQuery, _dataSourceName);
+            StaticQueryExt.ConvertTo<recipientxdist, Core.CustomerInformation.RecipientXDistList>(recipientXDistQuery, _dataSourceName);
             return new Core.CustomerInformation.RecipientXDistList(recipientXDistQuery.Select(o =>
                 new Core.CustomerInformation.RecipientXDist(_dataSourceName, o)));
         }

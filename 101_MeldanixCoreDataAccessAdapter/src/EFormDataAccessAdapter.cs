@@ -1,5 +1,7 @@
 using Meldanix.Core.Data;
 using Meldanix.Core.Infrastructure;
+using FenteLor;
+using Meldanix.Data.Legacy;
 
 namespace Meldanix.Core.DataAccessAdapter
 {

@@ -1,6 +1,7 @@
 using Meldanix.Core.Infrastructure;
 using Meldanix.Core.Media;
 using Meldanix.Core.Media.Data;
+using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Data.Legacy.Extensions;
 using FenteLor;

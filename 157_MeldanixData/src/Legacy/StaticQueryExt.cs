@@ -536,7 +536,7 @@ namespace Meldanix.Data.Legacy
     }
 
     [Obsolete("Deprecated. Consider using DatabaseContext in Meldanix.Data")]
-    public static T ConvertTo<T, D>(this DataTable dataTable, string dataSourceName, object sessionObject = null, object tag = null)
+    public static T ConvertTo<T, D>(this DataTable dataTable, string dataSource, object thisSession = null, object tag = null)
       where T : class, IDataObjectList, IDataLoadable, new()
       where D : DataObject, new()
     {
@@ -562,7 +562,7 @@ namespace Meldanix.Data.Legacy
       {
         if (DataObjectUtility<T>.IsDatasourceState)
         {
-          (currentDataObject as IDatasourceState).DataSourceName = dataSourceName;
+          (currentDataObject as IDatasourceState).DataSourceName = dataSource;
         }
 
         if (DataObjectUtility<T>.IsSessionState)
@@ -570,14 +570,14 @@ namespace Meldanix.Data.Legacy
           var sso = currentDataObject as ISessionState;
           if (sso != null)
           {
-            sso.SessionObject = sessionObject;
+            sso.SessionObject = thisSession;
           }
         }
 
         var adLoader = new ADOLoader
                 (
-                    dataSourceName,
-                    sessionObject,
+                    dataSource,
+                    thisSession,
                     tag,
                     dos,
                     Enumerable.Empty<DatabaseColumn>()
@@ -593,7 +593,7 @@ namespace Meldanix.Data.Legacy
     }
 
     [Obsolete("Deprecated. Consider using DatabaseContext in Meldanix.Data")]
-    public static T ConvertTo<T>(this IEnumerable<AggregateDataObject> dataObjects, string dataSourceName, object sessionObject = null, object tag = null)
+    public static T ConvertTo<T>(this IEnumerable<AggregateDataObject> dataObjects, string dataSource, object thisSession = null, object tag = null)
       where T : class, IDataObjectList, IDataLoadable, new()
     {
       T currentDataObject = new T();
@@ -602,7 +602,7 @@ namespace Meldanix.Data.Legacy
       {
         if (DataObjectUtility<T>.IsDatasourceState)
         {
-          (currentDataObject as IDatasourceState).DataSourceName = dataSourceName;
+          (currentDataObject as IDatasourceState).DataSourceName = dataSource;
         }
 
         if (DataObjectUtility<T>.IsSessionState)
@@ -610,14 +610,14 @@ namespace Meldanix.Data.Legacy
           var sso = currentDataObject as ISessionState;
           if (sso != null)
           {
-            sso.SessionObject = sessionObject;
+            sso.SessionObject = thisSession;
           }
         }
 
         var adLoader = new ADOLoader
                 (
-                    dataSourceName,
-                    sessionObject,
+                    dataSource,
+                    thisSession,
                     tag,
                     dataObjects.SelectMany(x => x.GetDataObjects()).Select(x => x.Value),
                     Enumerable.Empty<DatabaseColumn>()
@@ -633,7 +633,7 @@ namespace Meldanix.Data.Legacy
     }
 
     [Obsolete("Deprecated. Consider using DatabaseContext in Meldanix.Data")]
-    public static TContainer ConvertTo<TDataObject, TContainer>(this IEnumerable<TDataObject> dataObjects, string dataSourceName, object sessionObject = null, object tag = null)
+    public static TContainer ConvertTo<TDataObject, TContainer>(this IEnumerable<TDataObject> dataObjects, string dataSource, object thisSession = null, object tag = null)
       where TDataObject : DataObject, new()
       where TContainer : class, IDataObjectList, IDataLoadable, new()
     {
@@ -643,7 +643,7 @@ namespace Meldanix.Data.Legacy
       {
         if (DataObjectUtility<TContainer>.IsDatasourceState)
         {
-          (currentDataObject as IDatasourceState).DataSourceName = dataSourceName;
+          (currentDataObject as IDatasourceState).DataSourceName = dataSource;
         }
 
         if (DataObjectUtility<TContainer>.IsSessionState)
@@ -651,14 +651,14 @@ namespace Meldanix.Data.Legacy
           var sso = currentDataObject as ISessionState;
           if (sso != null)
           {
-            sso.SessionObject = sessionObject;
+            sso.SessionObject = thisSession;
           }
         }
 
         var adLoader = new ADOLoader
                 (
-                    dataSourceName,
-                    sessionObject,
+                    dataSource,
+                    thisSession,
                     tag,
                     dataObjects,
                     Enumerable.Empty<DatabaseColumn>()
@@ -738,7 +738,7 @@ namespace Meldanix.Data.Legacy
     }
 
     [Obsolete("Deprecated. Consider using DatabaseContext in Meldanix.Data")]
-    public static T ConvertTo<T>(this AggregateDataObject dataObject, string dataSourceName, object sessionObject = null, object tag = null)
+    public static T ConvertTo<T>(this AggregateDataObject dataObject, string dataSource, object thisSession = null, object tag = null)
       where T : DataObjectContainerBase, IDataLoadable, new()
     {
       // Only the first data object of the aggregate is set on the container. Any others the loader
@@ -747,8 +747,8 @@ namespace Meldanix.Data.Legacy
 
       using (var adLoader = new ADOLoader
                 (
-                    dataSourceName,
-                    sessionObject,
+                    dataSource,
+                    thisSession,
                     tag,
                     dataObject.GetDataObjects().Select(x => x.Value),
                     Enumerable.Empty<DatabaseColumn>()
@@ -779,7 +779,7 @@ namespace Meldanix.Data.Legacy
     }
 
     [Obsolete("Deprecated. Consider using DatabaseContext in Meldanix.Data")]
-    public static TBusiness ConvertTo<TDataObject, TBusiness>(this TDataObject dataObject, string dataSourceName, object sessionObject = null, object tag = null)
+    public static TBusiness ConvertTo<TDataObject, TBusiness>(this TDataObject dataObject, string dataSource, object thisSession = null, object tag = null)
        where TDataObject : DataObject, new()
        where TBusiness : DataObjectContainerBase, IDataLoadable, new()
     {
@@ -789,8 +789,8 @@ namespace Meldanix.Data.Legacy
 
       using (var adLoader = new ADOLoader
                 (
-                    dataSourceName,
-                    sessionObject,
+                    dataSource,
+                    thisSession,
                     tag,
                     new List<TDataObject> { dataObject },
                     Enumerable.Empty<DatabaseColumn>()
