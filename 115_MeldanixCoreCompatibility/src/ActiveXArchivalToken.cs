@@ -325,6 +325,56 @@ namespace Meldanix.Core.Compatibility
 			// empty - no XML attributes
 		}
 
+		/// <summary>
+		/// Writes the token in the form ReadXmlLoop reads: one element a field (a field that holds
+		/// no value is left out), the behavior properties, the pages as base64 and the keyword
+		/// lists.
+		/// </summary>
+		public override void WriteXml(XmlWriter writer, SerializationContext context)
+		{
+			writer.WriteStartElement(XmlName);
+			WriteField(writer, "Action", _actionString);
+			WriteField(writer, "Date", _date);
+			WriteField(writer, "DateFormat", _dateFormat);
+			WriteField(writer, "TimeFormat", _timeFormat);
+			WriteField(writer, "FileTypeId", _fileTypeId);
+			WriteField(writer, "Id", _id);
+			WriteField(writer, "TypeId", _typeId);
+			WriteField(writer, "ParentFolderId", _parentFolderId);
+			WriteField(writer, "PostData", _postData);
+			writer.WriteStartElement("Properties");
+			_behaviorProps.WriteXml(writer, context);
+			writer.WriteEndElement();
+			writer.WriteStartElement("pages");
+			foreach(byte[] page in _pages) {
+				writer.WriteStartElement("page");
+				writer.WriteElementString("pageData", Convert.ToBase64String(page));
+				writer.WriteEndElement();
+			}
+			writer.WriteEndElement();
+			writer.WriteStartElement("Keywords");
+			((ServiceObject)_keywords).WriteXml(writer, context);
+			writer.WriteEndElement();
+			writer.WriteStartElement("KeywordRecords");
+			((ServiceObject)_keywordRecords).WriteXml(writer, context);
+			writer.WriteEndElement();
+			writer.WriteEndElement();
+		}
+
+		private static void WriteField(XmlWriter writer, string name, string value)
+		{
+			if(value != null) {
+				writer.WriteElementString(name, value);
+			}
+		}
+
+		private static void WriteField(XmlWriter writer, string name, long value)
+		{
+			if(value != -1) {
+				writer.WriteElementString(name, value.ToString(System.Globalization.CultureInfo.InvariantCulture));
+			}
+		}
+
 		#region ICompatibleArchivalToken Members
 
 		string ICompatibleArchivalToken.PageRange

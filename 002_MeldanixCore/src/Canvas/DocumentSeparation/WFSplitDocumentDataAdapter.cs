@@ -97,6 +97,16 @@ namespace Meldanix.Core.Canvas.DocumentSeparation
 
         #region IIndexingProvider implementation
 
+        public long GetDiskGroupId()
+        {
+            // The split documents are stored in the batch the parameters name, so they take the
+            // disk group of that batch's scan queue, as a batch separation does.
+            Meldanix.Core.Batch.BatchScan batch = _optionalParams == null ? null : Meldanix.Core.Batch.BatchScan.FromID(Session, _optionalParams.BatchID);
+            if (batch == null)
+                throw new InvalidCastException(String.Format("Batch:{0} is not a Scan Batch", _optionalParams?.BatchID));
+            return batch.ScanQueue.DiskGroupID;
+        }
+
         public DocumentType GetDocumentType(DocumentModel documentModel)
         {
             // Lookups use the session's data source; Find gets the IDs carried on the document
