@@ -70,7 +70,7 @@ namespace Meldanix.Controls.Web
 
                     // Headers must be set before the copy starts writing the body.
                     WriteHeadersToResponse(context, requestParams, mimeType);
-                    StreamServerUtility.CopyFileTransferStreamToOutput(context.Response, MeldanixWebBase.Soa.ServiceClient, ServiceClientConfiguration.Instance.Url, streamedFile.Id);
+                    Meldanix.Applications.Web.Utilities.StreamServerUtility.CopyFileTransferStreamToOutput(context.Response, MeldanixWebBase.Soa.ServiceClient, ServiceClientConfiguration.Instance.Url, streamedFile.Id);
 
                     //disconnect after the stream if closeSession is true.
                     CheckForDisconnect(context, requestParams);

@@ -102,7 +102,7 @@ namespace Meldanix.Controls.Web
                 // the default content type.
                 PrintApiWriteHeaders(context.Response, queryParams, mimeType);
 
-                StreamServerUtility.CopyFileTransferStreamToOutput(
+                Meldanix.Applications.Web.Utilities.StreamServerUtility.CopyFileTransferStreamToOutput(
                     context.Response,
                     Soa.ServiceClient,
                     ServiceClientConfiguration.Instance.Url,

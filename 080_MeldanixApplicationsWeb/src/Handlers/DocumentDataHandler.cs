@@ -267,7 +267,7 @@ namespace Meldanix.Applications.Web.Handlers
                 ? "application/octet-stream"
                 : fileStream.contentType;
 
-            StreamServerUtility.CopyFileTransferStreamToOutput(response, MeldanixWebBase.Soa.ServiceClient, ServiceClientFactory.Url, fileStream.stream.Id);
+            Meldanix.Applications.Web.Utilities.StreamServerUtility.CopyFileTransferStreamToOutput(response, MeldanixWebBase.Soa.ServiceClient, ServiceClientFactory.Url, fileStream.stream.Id);
         }
 
         /// <summary>
@@ -305,7 +305,7 @@ namespace Meldanix.Applications.Web.Handlers
                 response.AddHeader("Content-Disposition", "Filename=\"" + documentFileName + ".pdf\"");
 
                 // Stream the PDF we generated to the client.
-                StreamServerUtility.CopyFileTransferStreamToOutput(response, MeldanixWebBase.Soa.ServiceClient, ServiceClientConfiguration.Instance.Url, tempStorageGuid);
+                Meldanix.Applications.Web.Utilities.StreamServerUtility.CopyFileTransferStreamToOutput(response, MeldanixWebBase.Soa.ServiceClient, ServiceClientConfiguration.Instance.Url, tempStorageGuid);
             }
             catch (Exception ex)
             {

@@ -188,7 +188,7 @@ namespace Meldanix.Controls.Web.GenericViewer
 
             StreamedFile streamedFile = PageSession["pageStream_" + Convert.ToString(Request.QueryString["docId"])] as StreamedFile;
 
-            StreamServerUtility.CopyFileTransferStreamToOutput(this.Response, MeldanixWebBase.Soa.ServiceClient, ServiceClientConfiguration.Instance.Url, streamedFile.Id);
+            Meldanix.Applications.Web.Utilities.StreamServerUtility.CopyFileTransferStreamToOutput(this.Response, MeldanixWebBase.Soa.ServiceClient, ServiceClientConfiguration.Instance.Url, streamedFile.Id);
         }
 
         /// <summary>
@@ -203,7 +203,7 @@ namespace Meldanix.Controls.Web.GenericViewer
             
             StreamedFile streamedFile = PageSession["pageStream_" + Convert.ToString(Request.QueryString["docId"])] as StreamedFile;
 
-            StreamServerUtility.CopyFileTransferStreamToBase64Response(this.Response, MeldanixWebBase.Soa.ServiceClient, ServiceClientConfiguration.Instance.Url, streamedFile.Id);
+            Meldanix.Applications.Web.Utilities.StreamServerUtility.CopyFileTransferStreamToBase64Response(this.Response, MeldanixWebBase.Soa.ServiceClient, ServiceClientConfiguration.Instance.Url, streamedFile.Id);
         }
 
         private bool IsAndroid(HttpContext context)

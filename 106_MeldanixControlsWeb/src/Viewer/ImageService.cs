@@ -642,7 +642,7 @@ namespace Meldanix.Controls.Web.Viewer
 
 			byte[] bImage;
 			// Need this to retrieve file ...
-			using (System.IO.Stream fileStream = StreamServerUtility.CopyFileTransferStreamToStream(Soa.ServiceClient, Services.Client.ServiceClientConfiguration.Instance.Url, streamId))
+			using (System.IO.Stream fileStream = Meldanix.Applications.Web.Utilities.StreamServerUtility.CopyFileTransferStreamToStream(Soa.ServiceClient, Services.Client.ServiceClientConfiguration.Instance.Url, streamId))
 			{
 				using (IImage iiImage = Image.FromStream(fileStream))
 				{

@@ -303,7 +303,7 @@ namespace Meldanix.Controls.Web.EmbeddedPageProvider.Pages
             // The custom stream-content-type header tells the browser script whether the body is
             // plain text or a base64 PNG.
             Response.AddHeader("stream-content-type", "image/png");
-            Meldanix.Drawing.IImage pngImage = Meldanix.Drawing.Image.FromStream(StreamServerUtility.CopyFileTransferStreamToStream(MeldanixBasePage.Soa.ServiceClient, ServiceClientConfiguration.Instance.Url, streamID));
+            Meldanix.Drawing.IImage pngImage = Meldanix.Drawing.Image.FromStream(Meldanix.Applications.Web.Utilities.StreamServerUtility.CopyFileTransferStreamToStream(MeldanixBasePage.Soa.ServiceClient, ServiceClientConfiguration.Instance.Url, streamID));
             string encodedImage = this.GetPreviewData(pngImage);
             // When encoding fails, GetPreviewData returns an empty string and nothing is written,
             // so the client receives an empty body with the image header.
@@ -320,7 +320,7 @@ namespace Meldanix.Controls.Web.EmbeddedPageProvider.Pages
         private void StreamText(Guid streamID)
         {
             Response.AddHeader("stream-content-type", "text/plain");
-            StreamServerUtility.CopyFileTransferStreamToOutput(Response, MeldanixBasePage.Soa.ServiceClient, ServiceClientConfiguration.Instance.Url, streamID);
+            Meldanix.Applications.Web.Utilities.StreamServerUtility.CopyFileTransferStreamToOutput(Response, MeldanixBasePage.Soa.ServiceClient, ServiceClientConfiguration.Instance.Url, streamID);
         }
 
         /// <summary>

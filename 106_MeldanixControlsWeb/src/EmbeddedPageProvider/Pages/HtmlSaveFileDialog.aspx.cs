@@ -425,7 +425,7 @@ namespace Meldanix.Controls.Web.EmbeddedPageProvider.Pages
                 Response.ContentType = contentType;
                 Response.AppendHeader(headerName, headerValue);
                 Response.BufferOutput = false;
-                StreamServerUtility.CopyFileTransferStreamToOutput(Response, MeldanixBasePage.Soa.ServiceClient, ServiceClientConfiguration.Instance.Url, streamID);
+                Meldanix.Applications.Web.Utilities.StreamServerUtility.CopyFileTransferStreamToOutput(Response, MeldanixBasePage.Soa.ServiceClient, ServiceClientConfiguration.Instance.Url, streamID);
             }
             catch (Exception exc)
             {
