@@ -165,7 +165,7 @@ namespace Meldanix.Core.Unity
         {
             HandlerInfo hi = null;
             HandlerDataAccess hda = new HandlerDataAccess(_datasource);
-            IList<Meldanix.Data.StaticQuery.AggregateDataObject> handlerInfos = hda.GetHandlerInfo(operationId);
+            IEnumerable<Meldanix.Data.StaticQuery.AggregateDataObject> handlerInfos = hda.GetHandlerInfo(operationId);
             foreach (Meldanix.Data.StaticQuery.AggregateDataObject resultAggDataObj in handlerInfos)
             {
                 FenteLor.unityhandler uh = resultAggDataObj.GetDataObject<FenteLor.unityhandler>();
@@ -238,7 +238,7 @@ namespace Meldanix.Core.Unity
 
             HandlerDataAccess hda = new HandlerDataAccess(_datasource);
 
-            IList<Meldanix.Data.StaticQuery.AggregateDataObject> handlerInfos = hda.GetHandlerInfoByAssemblyID(assemblyId);
+            IEnumerable<Meldanix.Data.StaticQuery.AggregateDataObject> handlerInfos = hda.GetHandlerInfoByAssemblyID(assemblyId);
             foreach (Meldanix.Data.StaticQuery.AggregateDataObject resultAggDataObj in handlerInfos)
             {
                 FenteLor.unityhandler uh = resultAggDataObj.GetDataObject<FenteLor.unityhandler>();

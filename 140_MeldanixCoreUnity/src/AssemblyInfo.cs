@@ -250,7 +250,7 @@ namespace Meldanix.Core.Unity
             AssemblyType filterByType)
         {
             AssemblyInfoDataAccess aida = new AssemblyInfoDataAccess(session);
-            return aida.GetAssemblyInfo(assemblyFullName, hash, filterByType);
+            return aida.GetAssemblyInfo(assemblyFullName, hash, new[] { filterByType });
         }
 
         /// <summary>

@@ -9,6 +9,8 @@ using FenteLor;
 using Meldanix.Unity.Common;
 using Meldanix.Core.Audit;
 using Meldanix.Core.Unity.Projects;
+using Select = Meldanix.Data.StaticQuery.Select;
+using LogConfigItem = Meldanix.Core.Unity.Projects.LogConfigItem;
 
 namespace Meldanix.Core.Unity
 {

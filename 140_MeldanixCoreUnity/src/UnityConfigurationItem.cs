@@ -7,6 +7,7 @@ using Meldanix.Unity.Common;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using LogConfigItem = Meldanix.Core.Unity.ConfigurationItems.LogConfigItem;
 
 namespace Meldanix.Core.Unity
 {
@@ -431,7 +432,7 @@ namespace Meldanix.Core.Unity
 				return true;
 			}
 
-			IList<Project> viewableScripts = Project.GetProjectsForView(session);
+			IEnumerable<Project> viewableScripts = Project.GetProjectsForView(session);
 
 			return viewableScripts.Any(p => p.ID == scopeId);
 		}
@@ -451,7 +452,7 @@ namespace Meldanix.Core.Unity
 				return true;
 			}
 
-			IList<Project> editableScripts = Project.GetProjectsForEdit(session);
+			IEnumerable<Project> editableScripts = Project.GetProjectsForEdit(session);
 
 			return editableScripts.Any(p => p.ID == scopeId);
 		}

@@ -104,7 +104,7 @@ namespace Meldanix.Core.Unity.Modules
             string integrationName = !string.IsNullOrEmpty(integration.Name) ? integration.Name : "<unknown>";
             string errorMessage = string.Format(CultureInfo.CurrentCulture, "Failed to authorize login for Unity Integration: {0}", integrationName);
 
-            return new Meldanix.AuthenticationException(
+            return new Meldanix.Core.AuthenticationException(
                 Meldanix.Common.Core.MeldanixErrorCodes.GetHRESULT(Meldanix.Common.Core.MeldanixErrorCodeIndexes.AuthenticationFailed), errorMessage);
         }
 
@@ -115,7 +115,7 @@ namespace Meldanix.Core.Unity.Modules
                 "Failed to authorize login for Unity Integration identity: {0}",
                 identityName);
 
-            return new Meldanix.AuthenticationException(
+            return new Meldanix.Core.AuthenticationException(
                 Meldanix.Common.Core.MeldanixErrorCodes.GetHRESULT(Meldanix.Common.Core.MeldanixErrorCodeIndexes.AuthenticationFailed), errorMessage);
         }
 

@@ -7,6 +7,7 @@ using Meldanix.Data.Legacy;
 using Meldanix.Keywords;
 using Meldanix.Services;
 using Meldanix.Types;
+using Keyword = Meldanix.Common.Core.Keywords.Keyword;
 
 namespace Meldanix.Core.Unity.Services {
 	[ServiceClass( typeof( UnityProvider ), "Keyset" )]

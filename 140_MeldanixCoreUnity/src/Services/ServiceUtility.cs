@@ -14,6 +14,7 @@ using Meldanix.Data.Legacy;
 using IKeywordContainer = Meldanix.Keywords.IKeywordContainer;
 using KeywordRecordList = Meldanix.Common.Core.Keywords.KeywordRecordList;
 using KeywordRecordType = Meldanix.Common.Core.Keywords.KeywordRecordType;
+using KeywordRecord = Meldanix.Common.Core.Keywords.KeywordRecord;
 
 namespace Meldanix.Core.Unity.Services
 {
