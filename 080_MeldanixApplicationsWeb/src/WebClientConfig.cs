@@ -473,7 +473,7 @@ namespace Meldanix.Applications.Web
             }
             catch (Exception e)
             {
-                ErrorViewerWriter.Write(e, logLevel: LogLevel.Error);
+                ErrorViewerWriter.Write(e, level: LogLevel.Error);
             }
 
             return returnString;
@@ -496,7 +496,7 @@ namespace Meldanix.Applications.Web
                 value = defaultValue;
                 ErrorViewerWriter.Write(0, string.Format("Web.config key: {0} has " +
                     "invalid value: {1} and is being defaulted to: {2}", key, stringValue,
-                    defaultValue), logLevel: LogLevel.Error);
+                    defaultValue), level: LogLevel.Error);
             }
 
             return value;

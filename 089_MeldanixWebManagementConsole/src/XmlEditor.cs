@@ -416,7 +416,7 @@ namespace Meldanix.Web.ManagementConsole
             try
             {
                 XmlNode node = null;
-                Configuration config = EncryptionProvider.ReadEncryptedSettings(importPath, block);
+                System.Configuration.Configuration config = EncryptionProvider.ReadEncryptedSettings(importPath, block);
                 CustomConfigSection section = config.GetSection(block) as CustomConfigSection;
                 if (null == section)
                 {
@@ -1437,7 +1437,7 @@ namespace Meldanix.Web.ManagementConsole
                     // When the element is absent, the section is re-read from the loaded
                     // web.config so its CheckboxName can be compared. The control named there is
                     // never written as a child element.
-                    Configuration configuration = EncryptionProvider.ReadEncryptedSettings(WebConfigPath, sectionName);
+                    System.Configuration.Configuration configuration = EncryptionProvider.ReadEncryptedSettings(WebConfigPath, sectionName);
                     CustomConfigSection section = configuration.GetSection(sectionName) as CustomConfigSection;
 
                     if (!control.Name.Equals(section.CheckboxName, StringComparison.OrdinalIgnoreCase))

@@ -22,11 +22,7 @@ namespace Meldanix.Applications.Web.WebApi
         {
             // All Web API exceptions go to the ErrorViewer at Error level with no request message
             // attached.
-            ErrorViewerWriter.Write(
-                    exception: context.Exception,
-                    logException: true,
-                    requestMessage: null,
-                    logLevel: LogLevel.Error);
+            ErrorViewerWriter.Write(context.Exception, level: LogLevel.Error);
             // Logging is synchronous, so an already completed task is returned.
             return Task.FromResult(0);
         }

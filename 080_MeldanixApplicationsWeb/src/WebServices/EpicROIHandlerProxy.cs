@@ -183,7 +183,7 @@ namespace Meldanix.Applications.Web.WebServices
         {
             try
             {
-                ErrorViewerWriter.Write(httpException, logLevel: Microsoft.Extensions.Logging.LogLevel.Error);
+                ErrorViewerWriter.Write(httpException, level: Microsoft.Extensions.Logging.LogLevel.Error);
             }
             catch
             {

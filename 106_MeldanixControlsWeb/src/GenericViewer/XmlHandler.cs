@@ -34,7 +34,7 @@ namespace Meldanix.Controls.Web.GenericViewer
             {
                 // The document is loaded once only to detect a stylesheet instruction and a second
                 // time as an XDocument to keep whitespace.
-                Meldanix.Common.Security.SecureXmlDocument.SecureLoad(doc, ms);
+                Meldanix.SecureXmlDocument.SecureLoad(doc, ms);
             }
             hasStyleSheet = hasXsl(doc);
             if (!hasStyleSheet)
@@ -68,7 +68,7 @@ namespace Meldanix.Controls.Web.GenericViewer
             byte[] streamResultArray = null;
 
             XmlDocument doc = new XmlDocument();
-            Meldanix.Common.Security.SecureXmlDocument.SecureLoad(doc, new StringReader(xml));
+            Meldanix.SecureXmlDocument.SecureLoad(doc, new StringReader(xml));
             hasStyleSheet = hasXsl(doc);
             if (!hasStyleSheet)
             {
@@ -82,7 +82,7 @@ namespace Meldanix.Controls.Web.GenericViewer
                 // Unlike the byte overload, this path re-serializes the document, so the output
                 // can differ from the input in encoding and formatting.
                 XmlDocument newDoc = new XmlDocument();
-                Meldanix.Common.Security.SecureXmlDocument.SecureLoad(newDoc, new StringReader(xml));
+                Meldanix.SecureXmlDocument.SecureLoad(newDoc, new StringReader(xml));
                 using (MemoryStream stream = new MemoryStream())
                 {
                     newDoc.Save(stream);

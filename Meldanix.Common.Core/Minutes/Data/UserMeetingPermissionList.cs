@@ -1,8 +1,9 @@
-using System;
+using System.Collections.Generic;
 
 namespace Meldanix.Common.Core.Minutes.Data {
-    public class UserMeetingPermissionList {
-        public object Find(Delegate arg1) { throw new NotImplementedException(); }
-        public void Add(object arg1) { throw new NotImplementedException(); }
+    /// <summary>
+    /// A user's rights on meeting types, one entry a meeting type.
+    /// </summary>
+    public class UserMeetingPermissionList : List<UserMeetingPermission> {
     }
 }

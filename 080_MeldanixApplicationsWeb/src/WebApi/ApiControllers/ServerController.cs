@@ -58,7 +58,7 @@ namespace Meldanix.Applications.Web.WebApi.ApiControllers
                 isAlive = "False";
                 // Exceptions are logged and then swallowed, so callers only ever see the "False"
                 // result.
-                ErrorViewerWriter.Write(exception: ex, logException: true, requestMessage: null, logLevel: LogLevel.Error);
+                ErrorViewerWriter.Write(ex, level: LogLevel.Error);
             }
 
             return isAlive;

@@ -1,6 +1,7 @@
 using Meldanix.Applications.AgendaMinutes.Common;
 using Meldanix.Applications.AgendaMinutes.Common.Model;
 using Meldanix.Core.Applications.AgendaMinutes.Data;
+using AgendaItem = Meldanix.Core.Applications.AgendaMinutes.Data.AgendaItem;
 using Meldanix.Logging;
 using System.Collections.Generic;
 

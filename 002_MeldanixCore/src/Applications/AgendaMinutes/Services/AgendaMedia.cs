@@ -2,6 +2,7 @@ using Meldanix.Applications.AgendaMinutes.Common;
 using Meldanix.Applications.AgendaMinutes.Common.Model;
 using Meldanix.Core.Applications.AgendaMinutes.Data;
 using Meldanix.Core.Media.Data;
+using Meeting = Meldanix.Core.Applications.AgendaMinutes.Data.Meeting;
 
 namespace Meldanix.Core.Applications.AgendaMinutes.Services 
 {

@@ -35,7 +35,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Services
 
         private void WriteErrorMessage(Exception ex)
         {
-            ErrorViewerWriter.Write(ex,logLevel: LogLevel.Error);
+            ErrorViewerWriter.Write(ex,level: LogLevel.Error);
         }
 
         /// <summary>

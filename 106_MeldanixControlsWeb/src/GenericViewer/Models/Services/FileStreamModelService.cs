@@ -24,7 +24,7 @@ namespace Meldanix.Controls.Web.GenericViewer.Models.Services
 			return new FileStreamModel()
 			{
 				ContentType = response.Parameters.Values["ContentType"].ToString(),
-				FileStream = StreamedFile.FromResponse(response, "StreamedFile")
+				FileStream = StreamedFile.FromResponse((Meldanix.Types.Response)response, "StreamedFile")
 			};
 		}
 	}

@@ -35,7 +35,7 @@ namespace Meldanix.Controls.Web.GenericViewer.Models.Services
 			{
 				OfficeQueryString = response.Parameters.Values["OfficeQueryString"].ToString(),
 				QueryString = response.Parameters.Values["QueryString"].ToString(),
-				Stream = StreamedFile.FromResponse(response, "StreamedFile")
+				Stream = StreamedFile.FromResponse((Meldanix.Types.Response)response, "StreamedFile")
 			};
 		}
 	}

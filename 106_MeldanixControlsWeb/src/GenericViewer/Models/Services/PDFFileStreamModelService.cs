@@ -28,7 +28,7 @@ namespace Meldanix.Controls.Web.GenericViewer.Models.Services
 			return new PDFFileStreamModel()
 			{
 				ErrorMessage = response.Parameters.Values["ErrorMessage"].ToString(),
-				Stream = StreamedFile.FromResponse(response, "StreamedFile")
+				Stream = StreamedFile.FromResponse((Meldanix.Types.Response)response, "StreamedFile")
 			};
 		}
 
