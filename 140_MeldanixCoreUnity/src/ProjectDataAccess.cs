@@ -10,6 +10,7 @@ using Meldanix.Unity.Common;
 using Meldanix.Core.Audit;
 using Meldanix.Core.Unity.Projects;
 using Select = Meldanix.Data.StaticQuery.Select;
+using LogConfigItem = Meldanix.Core.Unity.Projects.LogConfigItem;
 
 namespace Meldanix.Core.Unity
 {
