@@ -1,54 +1,39 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Linq;
 
 namespace Meldanix.Services.Client.ConnectionStatus
 {
     /// <summary>
-    /// The connections a ConnectionMonitor watches. Changed is raised when a connection is added
-    /// or removed, or when one of them reports a new state.
+    /// The connections a connection monitor watches; the service monitors add and remove theirs.
+    /// Changed is raised when a connection is added or removed, or when one of them reports a new
+    /// state.
     /// </summary>
-    internal class ConnectionCollection
+    internal class ConnectionCollection : Collection<Connection>
     {
-        private readonly List<Connection> _connections = new List<Connection>();
-
         public event EventHandler Changed;
 
-        /// <summary>Gets the connections that are connected now.</summary>
+        /// <summary>
+        /// The connections that are connected now.
+        /// </summary>
         public IList<Connection> ActiveConnections
         {
-            get
-            {
-                lock (_connections)
-                {
-                    return _connections.Where(c => c.IsConnected).ToList();
-                }
-            }
+            get { return this.Where(c => c.IsConnected).ToList(); }
         }
 
-        public void Add(Connection connection)
+        protected override void InsertItem(int index, Connection item)
         {
-            lock (_connections)
-            {
-                _connections.Add(connection);
-            }
-            connection.StateChanged += OnStateChanged;
+            base.InsertItem(index, item);
+            item.StateChanged += OnStateChanged;
             OnChanged();
         }
 
-        public bool Remove(Connection connection)
+        protected override void RemoveItem(int index)
         {
-            bool removed;
-            lock (_connections)
-            {
-                removed = _connections.Remove(connection);
-            }
-            if (removed)
-            {
-                connection.StateChanged -= OnStateChanged;
-                OnChanged();
-            }
-            return removed;
+            this[index].StateChanged -= OnStateChanged;
+            base.RemoveItem(index);
+            OnChanged();
         }
 
         private void OnStateChanged(object sender, ConnectionStateChangedEventArgs e)

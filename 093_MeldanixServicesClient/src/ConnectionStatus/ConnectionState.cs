@@ -1,12 +1,12 @@
 namespace Meldanix.Services.Client.ConnectionStatus
 {
     /// <summary>
-    /// The state a ServiceMonitor reports for its connection.
+    /// The state a service monitor reports for its connection; a monitor starts Disconnected.
     /// </summary>
     public enum ConnectionState
     {
         Disconnected,
         Initializing,
-        Connected
+        Connected,
     }
 }

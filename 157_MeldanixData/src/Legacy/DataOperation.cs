@@ -166,7 +166,7 @@ namespace Meldanix.Data.Legacy
 		}
 
 		[Obsolete("Deprecated. Consider using Meldanix.Data's IModifierQuery API")]
-		public long Update<T>(T dataObject, WhereClause whereClause, string[] setColumns) where T : class, IDataState, IDataLoadable {
+		public long Update<T>(T dataObject, WhereClause whereClause, params string[] setColumns) where T : class, IDataState, IDataLoadable {
 			if (DataObjectUtility<T>.IsDataObjectContainer) {
 				Func<DataObject, object, string[], long> updateOperation = update;
 				return ((DataObjectContainerBase)(object)dataObject).UpdateDataOperation(updateOperation, whereClause, setColumns);
@@ -551,6 +551,11 @@ namespace Meldanix.Data.Legacy
 			CompiledOperation cop = QueryBuilder.GenerateSelectSql(Database, join, whereClause, orderClause, SelectType.SelectColumns,
 				 this._distinct);
 			return SelectList<TList>(cop, topRowCount);
+		}
+
+		[Obsolete("This class is deprecated. Refer to DatabaseContext.Execute(), ExecuteDataSet() or ExecuteDataTable()")]
+		public TList SelectList<TList>(string sql) where TList : class, IDataLoadable, new() {
+			return SelectList<TList>(sql, 0);
 		}
 
 		[Obsolete("This class is deprecated. Refer to DatabaseContext.Execute(), ExecuteDataSet() or ExecuteDataTable()")]

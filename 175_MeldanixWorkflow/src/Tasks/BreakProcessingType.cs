@@ -10,6 +10,11 @@ namespace Meldanix.Workflow.Tasks
     BreakCurrentTaskList,
     BreakAllProcessingCurrentDocument,
     BreakAllProcessingTopLevelDocument,
-    BreakTimerExecution
+    BreakTimerExecution,
+    CurrentTaskList,
+    BreakAll,
+    BreakDocument,
+    BreakParent,
+    BreakTimer,
   }
 }
