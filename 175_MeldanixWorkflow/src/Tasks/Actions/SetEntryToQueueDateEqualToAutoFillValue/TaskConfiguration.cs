@@ -100,17 +100,17 @@ namespace Meldanix.Workflow.Tasks.Actions.SetEntryToQueueDateEqualToAutoFillValu
         {
             Guard.VerifyArgumentNotNull(configuration, nameof(configuration));
 
-            if (configuration.TryGetValue(TaskConfigurationConstants.KeySetID, out IItemID keyset))
+            if (configuration.TryGetValue(TaskConfigurationKeys.KeySetID, out IItemID keyset))
             {
                 this.KeySetID = keyset.ID;
             }
 
-            if (configuration.TryGetValue(TaskConfigurationConstants.KeywordTypeID, out IItemID keywordTypeId))
+            if (configuration.TryGetValue(TaskConfigurationKeys.KeywordTypeID, out IItemID keywordTypeId))
             {
                 this.KeywordTypeID = keywordTypeId.ID;
             }
 
-            if (configuration.TryGetValue(TaskConfigurationConstants.SecondKeywordTypeID, out IItemID keyword2TypeId))
+            if (configuration.TryGetValue(TaskConfigurationKeys.SecondKeywordTypeID, out IItemID keyword2TypeId))
             {
                 // A None item stands for no second keyword type and maps to zero, matching the way
                 // ConvertTo sends zero as None.
@@ -128,31 +128,34 @@ namespace Meldanix.Workflow.Tasks.Actions.SetEntryToQueueDateEqualToAutoFillValu
             // its own default for those.
             if (this.KeySetID > 0)
             {
-                configuration.Set(TaskConfigurationConstants.KeySetID, ctx.ItemID.Create(IDType.Keyset, this.KeySetID));
+                configuration.Set(TaskConfigurationKeys.KeySetID, ctx.ItemID.Create(IDType.Keyset, this.KeySetID));
             }
             
             if (this.KeywordTypeID > 0)
             {
-                configuration.Set(TaskConfigurationConstants.KeywordTypeID, ctx.ItemID.Create(IDType.KeywordType, this.KeywordTypeID));
+                configuration.Set(TaskConfigurationKeys.KeywordTypeID, ctx.ItemID.Create(IDType.KeywordType, this.KeywordTypeID));
             }
 
             if (this.SecondKeywordTypeID == 0)
             {
-                configuration.Set(TaskConfigurationConstants.SecondKeywordTypeID, ctx.ItemID.None);
+                configuration.Set(TaskConfigurationKeys.SecondKeywordTypeID, ctx.ItemID.None);
             }
             else
             {
-                configuration.Set(TaskConfigurationConstants.SecondKeywordTypeID, ctx.ItemID.Create(IDType.KeywordType, this.SecondKeywordTypeID));
+                configuration.Set(TaskConfigurationKeys.SecondKeywordTypeID, ctx.ItemID.Create(IDType.KeywordType, this.SecondKeywordTypeID));
             }
         }
 
         #endregion
+    }
 
-        private static class TaskConfigurationConstants
-        {
-            public const string KeySetID = "KeySetID";
-            public const string KeywordTypeID = "KeywordTypeID";
-            public const string SecondKeywordTypeID = "SecondKeywordTypeID";
-        }
+    /// <summary>
+    /// The keys the task configuration is stored under; the configuration services read them too.
+    /// </summary>
+    internal static class TaskConfigurationKeys
+    {
+        public const string KeySetID = "KeySetID";
+        public const string KeywordTypeID = "KeywordTypeID";
+        public const string SecondKeywordTypeID = "SecondKeywordTypeID";
     }
 }

@@ -142,27 +142,27 @@ namespace Meldanix.Workflow.Tasks.Actions.SetFolderAndTemplate
         {
             Guard.VerifyArgumentNotNull(configuration, nameof(configuration));
 
-            if (configuration.TryGetValue(TaskConfigurationConstants.KeywordTypeID, out IItemID keywordId))
+            if (configuration.TryGetValue(TaskConfigurationKeys.KeywordTypeID, out IItemID keywordId))
             {
                 this.KeywordTypeID = keywordId.ID;
             }
 
-            if (configuration.TryGetValue(TaskConfigurationConstants.FolderTypeID, out IItemID folderTypeID))
+            if (configuration.TryGetValue(TaskConfigurationKeys.FolderTypeID, out IItemID folderTypeID))
             {
                 this.FolderTypeID = folderTypeID.ID;
             }
 
-            if (configuration.TryGetValue(TaskConfigurationConstants.FolderTemplateID, out IItemID templateID))
+            if (configuration.TryGetValue(TaskConfigurationKeys.FolderTemplateID, out IItemID templateID))
             {
                 this.FolderTemplateID = templateID.ID;
             }
 
-            if (configuration.TryGetValue(TaskConfigurationConstants.FromKeyword, out bool fromKeyword))
+            if (configuration.TryGetValue(TaskConfigurationKeys.FromKeyword, out bool fromKeyword))
             {
                 this.FromKeyword = fromKeyword;
             }
 
-            if (configuration.TryGetValue(TaskConfigurationConstants.SuppressRefresh, out bool suppressRefresh))
+            if (configuration.TryGetValue(TaskConfigurationKeys.SuppressRefresh, out bool suppressRefresh))
             {
                 this.SuppressRefresh = suppressRefresh;
             }
@@ -176,42 +176,45 @@ namespace Meldanix.Workflow.Tasks.Actions.SetFolderAndTemplate
 
             if (this.KeywordTypeID != 0)
             {
-                configuration.Set(TaskConfigurationConstants.KeywordTypeID, ctx.ItemID.Create(IDType.KeywordType, this.KeywordTypeID));
+                configuration.Set(TaskConfigurationKeys.KeywordTypeID, ctx.ItemID.Create(IDType.KeywordType, this.KeywordTypeID));
             }
 
             // Zero is sent as ItemID.None so the designer shows an empty choice rather than
             // keeping a stale one.
             if (this.FolderTypeID != 0)
             {
-                configuration.Set(TaskConfigurationConstants.FolderTypeID, ctx.ItemID.Create(IDType.FolderType, this.FolderTypeID));
+                configuration.Set(TaskConfigurationKeys.FolderTypeID, ctx.ItemID.Create(IDType.FolderType, this.FolderTypeID));
             }
             else
             {
-                configuration.Set(TaskConfigurationConstants.FolderTypeID, ctx.ItemID.None);
+                configuration.Set(TaskConfigurationKeys.FolderTypeID, ctx.ItemID.None);
             }
 
             if (this.FolderTemplateID != 0)
             {
-                configuration.Set(TaskConfigurationConstants.FolderTemplateID, ctx.ItemID.Create(IDType.FolderTemplate, this.FolderTemplateID));
+                configuration.Set(TaskConfigurationKeys.FolderTemplateID, ctx.ItemID.Create(IDType.FolderTemplate, this.FolderTemplateID));
             }
             else
             {
-                configuration.Set(TaskConfigurationConstants.FolderTemplateID, ctx.ItemID.None);
+                configuration.Set(TaskConfigurationKeys.FolderTemplateID, ctx.ItemID.None);
             }
 
-            configuration.Set(TaskConfigurationConstants.FromKeyword, this.FromKeyword);
-            configuration.Set(TaskConfigurationConstants.SuppressRefresh, this.SuppressRefresh);
+            configuration.Set(TaskConfigurationKeys.FromKeyword, this.FromKeyword);
+            configuration.Set(TaskConfigurationKeys.SuppressRefresh, this.SuppressRefresh);
         }
 
         #endregion
+    }
 
-        private static class TaskConfigurationConstants
-        {
-            public const string KeywordTypeID = "KeywordTypeID";
-            public const string FolderTypeID = "FolderTypeID";
-            public const string FolderTemplateID = "FolderTemplateID";
-            public const string FromKeyword = "FromKeyword";
-            public const string SuppressRefresh = "SuppressRefresh";
-        }
+    /// <summary>
+    /// The keys the task configuration is stored under; the configuration services read them too.
+    /// </summary>
+    internal static class TaskConfigurationKeys
+    {
+        public const string KeywordTypeID = "KeywordTypeID";
+        public const string FolderTypeID = "FolderTypeID";
+        public const string FolderTemplateID = "FolderTemplateID";
+        public const string FromKeyword = "FromKeyword";
+        public const string SuppressRefresh = "SuppressRefresh";
     }
 }
