@@ -6,10 +6,12 @@ using System.Security.Cryptography;
 
 using Meldanix.Common;
 using Meldanix.Common.Core;
+using Meldanix.Common.Core.ChangeControl;
 using Meldanix.Core.Data;
 using Meldanix.Core.Security.CryptoFactory;
 using Meldanix.Logging;
 using Meldanix.Security;
+using Meldanix.Types.Security.Cryptography.Legacy;
 
 namespace Meldanix.Core.Security.CryptoFactory
 {

@@ -112,7 +112,7 @@ namespace Meldanix.Core.Security.CryptoFactory
             // nothing cached.
             if (provider == null)
             {
-                KeyProviderConfig kpc = cryptoDataAccess.GetKeyProviderConfigForKeyType(keytype);
+                KeyProviderConfig kpc = cryptoDataAccess.GetKeyProviderConfigForKeyType(keytype, KeyProvider.IsolationID);
                 
                 if (kpc == null)
                 {
@@ -137,7 +137,7 @@ namespace Meldanix.Core.Security.CryptoFactory
 
             if (provider == null)
             {
-                KeyProviderConfig kpc = cryptoDataAccess.GetKeyProviderConfigForProviderID(providertype);
+                KeyProviderConfig kpc = cryptoDataAccess.GetKeyProviderConfigForProviderID(providertype, KeyProvider.IsolationID);
                 
                 if (kpc == null)
                 {

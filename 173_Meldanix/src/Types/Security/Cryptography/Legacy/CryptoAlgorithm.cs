@@ -5,7 +5,9 @@ namespace Meldanix.Types.Security.Cryptography.Legacy
 	/// </summary>
 	internal enum CryptoAlgorithm
 	{
-		RC4 = 1
+		RC4 = 1,
+
+		AES256 = 2
 	}
 
 	internal enum OneWayAlgorithm

@@ -16,5 +16,14 @@ namespace Meldanix.Types.Security.Cryptography.Legacy
 		{
 			return new Key((byte[])bytes.Clone());
 		}
+
+		/// <summary>
+		/// The key derived from the product licence for credentials of the legacy chain. It is not
+		/// part of this build, so such credentials cannot be read here.
+		/// </summary>
+		internal static Key PrepareOBLicenseKey()
+		{
+			throw new System.NotSupportedException("The licence-derived key for legacy chain credentials is not part of this build.");
+		}
 	}
 }

@@ -36,6 +36,45 @@ namespace Meldanix.Types.Security.Cryptography.Legacy
 			return Encoding.GetString(rc4(_key, Convert.FromBase64String(cipherText)));
 		}
 
+		/// <summary>
+		/// Decrypts bytes: RC4, or AES-256 in the <see cref="Cipher"/> mode with the given
+		/// initialization vector (zeros when it is empty) and no padding.
+		/// </summary>
+		internal byte[] Decrypt(byte[] cipherBytes, byte[] iv)
+		{
+			if (_key == null)
+			{
+				throw new ObjectDisposedException(nameof(SymmetricCryptoProvider));
+			}
+			if (_algorithm == CryptoAlgorithm.RC4)
+			{
+				return rc4(_key, cipherBytes);
+			}
+			if (_algorithm != CryptoAlgorithm.AES256)
+			{
+				throw new NotSupportedException(_algorithm.ToString());
+			}
+			using (Aes aes = Aes.Create())
+			{
+				aes.Mode = Cipher;
+				aes.Padding = PaddingMode.None;
+				aes.FeedbackSize = 8;
+				aes.Key = _key;
+				aes.IV = iv.Length == 0 ? new byte[aes.BlockSize / 8] : iv;
+				// In a feedback mode each plain byte depends only on the cipher bytes before it, so
+				// the input is padded to whole blocks and the output cut back to the input length.
+				int blockSize = aes.BlockSize / 8;
+				byte[] padded = new byte[(cipherBytes.Length + blockSize - 1) / blockSize * blockSize];
+				Array.Copy(cipherBytes, padded, cipherBytes.Length);
+				using (ICryptoTransform decryptor = aes.CreateDecryptor())
+				{
+					byte[] plain = decryptor.TransformFinalBlock(padded, 0, padded.Length);
+					Array.Resize(ref plain, cipherBytes.Length);
+					return plain;
+				}
+			}
+		}
+
 		public void Dispose()
 		{
 			_key = null;
