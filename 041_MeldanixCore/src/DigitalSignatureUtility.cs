@@ -2,6 +2,7 @@ using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Utility;
 using Meldanix.Core.Audit;
+using Meldanix.Core.Compression;
 using Meldanix.Core.PlatterManagement;
 using Meldanix.Logging;
 using System;

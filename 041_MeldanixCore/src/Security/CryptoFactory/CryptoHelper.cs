@@ -19,7 +19,7 @@ namespace Meldanix.Core.Security.CryptoFactory
     /// Thin front over the per-context encryptor/decryptor map; every operation uses the
     /// data-access provider and context given at creation.
     /// </summary>
-    public class CryptoHelper
+    public class CryptoHelper : ICryptoHelper
     {
         #region Private members declaration
 
