@@ -20,5 +20,11 @@ namespace Meldanix.ReportingDashboards.CoreAbstractions.Meldanix.Common.Core.Enu
       LockFailed,
       LockReleased,
       LockReacquired,
+      ItemLocked,
+      ItemLockedByMe,
+      Ok,
+      SelfLocked,
+      Locked,
+      LockedByCurrentSession,
     }
 }
