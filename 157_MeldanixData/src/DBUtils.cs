@@ -177,7 +177,7 @@ namespace Meldanix.Data
         /// </summary>
         /// <returns>A <see cref="DateTime"/> object containing the current database date and time.</returns>
         [Obsolete("Consider using DatabaseContext.GetDatabaseTime()")]
-        public static DateTime GetUTCDatabaseTime(string dataSourceName)
+        public static DateTime GetUTCDatabaseTime(this string dataSourceName)
         {
             // .DateTime drops the offset, and the result has Kind Unspecified.
             return GetUTCDatabaseTimeUsingDateTimeOffset(dataSourceName).DateTime;

@@ -41,12 +41,12 @@ namespace Meldanix.Core.MedicalRecords.Data
         {
           var query = new DynamicQuery();
           query.Add( Meldanix.Data.DynamicQuery.Select.Columns( chartxitemdata.Columns.All, itemdata.Columns.ITEMNUM, itemdata.Columns.ITEMNAME, 
-                                    itemdata.Columns.ITEMTYPENUM, doctype.Columns.ITEMTYPENAME, mruserxitemdata.Columns.All ).From( chartxitemdata.ClassFactory ).End );
-          query.Add( InnerJoin.With( itemdata.ClassFactory ).On.Column( itemdata.Columns.ITEMNUM ).Equals.Column( chartxitemdata.Columns.ITEMNUM ).End );
-          query.Add( InnerJoin.With( doctype.ClassFactory ).On.Column( doctype.Columns.ITEMTYPENUM ).Equals.Column( chartxitemdata.Columns.ITEMTYPENUM ).End );
+                                    itemdata.Columns.ITEMTYPENUM, doctype.Columns.ITEMTYPENAME, mruserxitemdata.Columns.All ).From( new chartxitemdata() ).End );
+          query.Add( InnerJoin.With( new itemdata() ).On.Column( itemdata.Columns.ITEMNUM ).Equals.Column( chartxitemdata.Columns.ITEMNUM ).End );
+          query.Add( InnerJoin.With( new doctype() ).On.Column( doctype.Columns.ITEMTYPENUM ).Equals.Column( chartxitemdata.Columns.ITEMTYPENUM ).End );
           // The user filter sits in the ON clause rather than the WHERE clause, so a document with
           // no status row for this user still appears, with null mruserxitemdata columns.
-          query.Add( LeftOuterJoin.With( mruserxitemdata.ClassFactory ).On.Column( chartxitemdata.Columns.ITEMNUM ).Equals.Column( mruserxitemdata.Columns.ITEMNUM ).And.Column( mruserxitemdata.Columns.USERNUM ).Equals.Value.End );
+          query.Add( LeftOuterJoin.With( new mruserxitemdata() ).On.Column( chartxitemdata.Columns.ITEMNUM ).Equals.Column( mruserxitemdata.Columns.ITEMNUM ).And.Column( mruserxitemdata.Columns.USERNUM ).Equals.Value.End );
           query.Add( Where.Column( chartxitemdata.Columns.CHTNUM ).Equals.Value.End );
 
           // The document type name sorts first so a type's documents stay together in the tree.
@@ -71,11 +71,11 @@ namespace Meldanix.Core.MedicalRecords.Data
           var query = new DynamicQuery();
           query.Add( Meldanix.Data.DynamicQuery.Select
                            .Columns( chartxitemdata.Columns.All, itemdata.Columns.ITEMNUM, itemdata.Columns.ITEMNAME, itemdata.Columns.ITEMTYPENUM, doctype.Columns.ITEMTYPENAME, mruserxitemdata.Columns.All )
-                           .From( chartxitemdata.ClassFactory )
+                           .From( new chartxitemdata() )
                            .End );
-          query.Add( InnerJoin.With( itemdata.ClassFactory ).On.Column( itemdata.Columns.ITEMNUM ).Equals.Column( chartxitemdata.Columns.ITEMNUM ).End );
-          query.Add( InnerJoin.With( doctype.ClassFactory ).On.Column( doctype.Columns.ITEMTYPENUM ).Equals.Column( chartxitemdata.Columns.ITEMTYPENUM ).End );
-          query.Add( LeftOuterJoin.With( mruserxitemdata.ClassFactory ).On.Column( chartxitemdata.Columns.ITEMNUM ).Equals.Column( mruserxitemdata.Columns.ITEMNUM ).And.Column( mruserxitemdata.Columns.USERNUM ).Equals.Value.End );
+          query.Add( InnerJoin.With( new itemdata() ).On.Column( itemdata.Columns.ITEMNUM ).Equals.Column( chartxitemdata.Columns.ITEMNUM ).End );
+          query.Add( InnerJoin.With( new doctype() ).On.Column( doctype.Columns.ITEMTYPENUM ).Equals.Column( chartxitemdata.Columns.ITEMTYPENUM ).End );
+          query.Add( LeftOuterJoin.With( new mruserxitemdata() ).On.Column( chartxitemdata.Columns.ITEMNUM ).Equals.Column( mruserxitemdata.Columns.ITEMNUM ).And.Column( mruserxitemdata.Columns.USERNUM ).Equals.Value.End );
           query.Add( Where.Column( chartxitemdata.Columns.CHTNUM ).Equals.Value.End );
           // The scope gives "CHTNUM = ? AND (VIEWSTATUS <> ? OR VIEWSTATUS IS NULL)". The IS NULL
           // branch is needed because a comparison with the null from the outer join is never true,
@@ -99,14 +99,14 @@ namespace Meldanix.Core.MedicalRecords.Data
           var query = new DynamicQuery();
           query.Add( Meldanix.Data.DynamicQuery.Select
                            .Columns( chartxitemdata.Columns.All, itemdata.Columns.ITEMNUM, itemdata.Columns.ITEMNAME, itemdata.Columns.ITEMTYPENUM, doctype.Columns.ITEMTYPENAME, mruserxitemdata.Columns.All )
-                           .From( chartxitemdata.ClassFactory )
+                           .From( new chartxitemdata() )
                            .End );
-          query.Add( InnerJoin.With( itemdata.ClassFactory ).On.Column( itemdata.Columns.ITEMNUM ).Equals.Column( chartxitemdata.Columns.ITEMNUM ).End );
-          query.Add( InnerJoin.With( doctype.ClassFactory ).On.Column( doctype.Columns.ITEMTYPENUM ).Equals.Column( chartxitemdata.Columns.ITEMTYPENUM ).End );
+          query.Add( InnerJoin.With( new itemdata() ).On.Column( itemdata.Columns.ITEMNUM ).Equals.Column( chartxitemdata.Columns.ITEMNUM ).End );
+          query.Add( InnerJoin.With( new doctype() ).On.Column( doctype.Columns.ITEMTYPENUM ).Equals.Column( chartxitemdata.Columns.ITEMTYPENUM ).End );
           // With no user condition, the join can match one status row per user. A document
           // therefore comes back once for each matching row, and the filter is tested against
           // every user's status.
-          query.Add( LeftOuterJoin.With( mruserxitemdata.ClassFactory ).On.Column( chartxitemdata.Columns.ITEMNUM ).Equals.Column( mruserxitemdata.Columns.ITEMNUM ).End );
+          query.Add( LeftOuterJoin.With( new mruserxitemdata() ).On.Column( chartxitemdata.Columns.ITEMNUM ).Equals.Column( mruserxitemdata.Columns.ITEMNUM ).End );
           query.Add( Where.Column( chartxitemdata.Columns.CHTNUM ).Equals.Value.End );
           query.Add( Where.BeginScope.Column( mruserxitemdata.Columns.VIEWSTATUS ).NotEquals.Value.End, Connector.And );
           query.Add( Where.Column( mruserxitemdata.Columns.VIEWSTATUS ).Is.Null.EndScope.End, Connector.Or );
@@ -301,7 +301,7 @@ namespace Meldanix.Core.MedicalRecords.Data
     /// </summary>
     private static IQuery _getPrimaryDocumentsForRelatedDocumentIDQuery = Select.Columns( 
       itemdata.Columns.ITEMNUM, itemdata.Columns.ITEMNAME, itemdata.Columns.ITEMTYPENUM, chartxitemdata.Columns.RELATEDPAGENUM )
-      .From( itemdata.ClassFactory ).InnerJoin( chartxitemdata.ClassFactory ).On.Column( itemdata.Columns.ITEMNUM ).Equals.Column( chartxitemdata.Columns.ITEMNUM )
+      .From( new itemdata() ).InnerJoin( new chartxitemdata() ).On.Column( itemdata.Columns.ITEMNUM ).Equals.Column( chartxitemdata.Columns.ITEMNUM )
       .Where.Column( chartxitemdata.Columns.RELATEDITEMNUM ).Equals.Value.EndQuery;
     /// <summary>
     /// Retrieves all primary documents related to the supplied document.
@@ -329,7 +329,7 @@ namespace Meldanix.Core.MedicalRecords.Data
     /// DISTINCT applies only within one IN batch.
     /// </summary>
     private static IQuery _getDistinctDocumentTypeIDsForCharts = Select.Distinct.Columns( chartxitemdata.Columns.ITEMTYPENUM )
-        .From( chartxitemdata.ClassFactory ).InnerJoin( doctype.ClassFactory ).On.Column( chartxitemdata.Columns.ITEMTYPENUM ).Equals.Column( doctype.Columns.ITEMTYPENUM )
+        .From( new chartxitemdata() ).InnerJoin( new doctype() ).On.Column( chartxitemdata.Columns.ITEMTYPENUM ).Equals.Column( doctype.Columns.ITEMTYPENUM )
         .Where.Column( chartxitemdata.Columns.CHTNUM ).In.Values.
       EndQuery;
     internal IEnumerable<Int64> GetDistinctDocumentTypeIDsForCharts( IEnumerable<Int64> chartIDs )
@@ -379,7 +379,7 @@ namespace Meldanix.Core.MedicalRecords.Data
     private static IQuery _getAllChartDocumentsForCharts = Select.Columns(
         itemdata.Columns.All,
         chartxitemdata.Columns.All )
-      .From( chartxitemdata.ClassFactory ).InnerJoin( itemdata.ClassFactory ).On.Column( itemdata.Columns.ITEMNUM ).Equals.Column( chartxitemdata.Columns.ITEMNUM )
+      .From( new chartxitemdata() ).InnerJoin( new itemdata() ).On.Column( itemdata.Columns.ITEMNUM ).Equals.Column( chartxitemdata.Columns.ITEMNUM )
       .Where.Column( chartxitemdata.Columns.CHTNUM ).In.Values
       .EndQuery;
     /// <summary>
@@ -411,7 +411,7 @@ namespace Meldanix.Core.MedicalRecords.Data
     #region GetMedRecDocInfoForDocIDList
     private static IQuery _getMedRecDocInfoForDocIDList = Select
         .Columns( itemdata.Columns.All, chartxitemdata.Columns.All )
-        .From( chartxitemdata.ClassFactory ).InnerJoin( itemdata.ClassFactory ).On.Column( itemdata.Columns.ITEMNUM ).Equals.Column( chartxitemdata.Columns.ITEMNUM )
+        .From( new chartxitemdata() ).InnerJoin( new itemdata() ).On.Column( itemdata.Columns.ITEMNUM ).Equals.Column( chartxitemdata.Columns.ITEMNUM )
         .Where.Column( itemdata.Columns.ITEMNUM ).In.Values
       .EndQuery;
     /// <summary>

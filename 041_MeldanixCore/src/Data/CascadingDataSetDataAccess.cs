@@ -398,7 +398,7 @@ namespace Meldanix.Core.Data
       #region Data members
       /// <summary>Query for cascading data sets keyword types</summary>
       private static IQuery _datasetKwQuery = Select.Columns ( Schema.mulkeysetkeytype.Columns.All, Schema.multikeywordset.Columns.All )
-                                                    .From ( Schema.multikeywordset.Table ).InnerJoin ( Schema.mulkeysetkeytype.Table )
+                                                    .From ( new Schema.multikeywordset() ).InnerJoin ( new Schema.mulkeysetkeytype() )
                                                     .On.Column ( Schema.multikeywordset.Columns.KEYSETTABLENUM )
                                                        .Equals.Column ( Schema.mulkeysetkeytype.Columns.KEYSETTABLENUM )
                                                     .OrderAscendingBy.Column ( Schema.multikeywordset.Columns.KEYSETTABLENUM )
@@ -406,14 +406,14 @@ namespace Meldanix.Core.Data
                                               .EndQuery;
 
       /// <summary>Query for cascading data sets doctype mappings</summary>
-      private static IQuery _datasetDtQuery = Select.From ( Schema.doctypexmultikey.Table ).InnerJoin ( Schema.multikeywordset.Table )
+      private static IQuery _datasetDtQuery = Select.From ( new Schema.doctypexmultikey() ).InnerJoin ( new Schema.multikeywordset() )
                                                     .On.Column ( Schema.multikeywordset.Columns.KEYSETTABLENUM )
                                                        .Equals.Column ( Schema.doctypexmultikey.Columns.MULKEYSETABLENUM )
                                                     .OrderAscendingBy.Column ( Schema.doctypexmultikey.Columns.MULKEYSETABLENUM )
                                               .EndQuery;
 
       /// <summary>Query for cascading data sets foldertype mappings</summary>
-      private static IQuery _datasetFtQuery = Select.From ( Schema.foldtypexmultikey.Table ).InnerJoin ( Schema.multikeywordset.Table )
+      private static IQuery _datasetFtQuery = Select.From ( new Schema.foldtypexmultikey() ).InnerJoin ( new Schema.multikeywordset() )
                                                     .On.Column ( Schema.multikeywordset.Columns.KEYSETTABLENUM )
                                                        .Equals.Column ( Schema.foldtypexmultikey.Columns.MULKEYSETABLENUM )
                                                     .OrderAscendingBy.Column ( Schema.foldtypexmultikey.Columns.MULKEYSETABLENUM )

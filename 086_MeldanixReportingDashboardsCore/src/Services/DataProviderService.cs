@@ -312,9 +312,9 @@ namespace Meldanix.ReportingDashboards.Core.Services
 
 				// With no dbTables, every table is serialized. Otherwise only the named tables
 				// are, matched against their TableInfo names.
-				if (dbTables.Length == 0 || dbTables.Contains(rptdataprovider.TableInfo.TableName))
+				if (dbTables.Length == 0 || dbTables.Contains(rptdataprovider.TableName))
 				{
-					_traceService.Write(LogLevel.Debug, new LazyTraceMsg("loading dranerel." + rptdataprovider.TableInfo.TableName));
+					_traceService.Write(LogLevel.Debug, new LazyTraceMsg("loading dranerel." + rptdataprovider.TableName));
 
 					Where whereClause
 						 = Where.Column(rptdataprovider.Columns.RPTPROVIDERNUM)
@@ -329,7 +329,7 @@ namespace Meldanix.ReportingDashboards.Core.Services
 
 					if (dataProvider != null)
 					{
-						DocumentRoot[rptdataprovider.TableInfo.TableName] = dataProvider.ToElement(
+						DocumentRoot[rptdataprovider.TableName] = dataProvider.ToElement(
 							DataObjectUtils.SerializationDefault);
 
 						// only include useraccess for the current user flags
@@ -338,12 +338,12 @@ namespace Meldanix.ReportingDashboards.Core.Services
 					}
 				}
 
-				if (dbTables.Length == 0 || dbTables.Contains(rptdataproviderxuser.TableInfo.TableName))
+				if (dbTables.Length == 0 || dbTables.Contains(rptdataproviderxuser.TableName))
 				{
-					_traceService.Write(LogLevel.Debug, new LazyTraceMsg("loading dranerel." + rptdataproviderxuser.TableInfo.TableName));
+					_traceService.Write(LogLevel.Debug, new LazyTraceMsg("loading dranerel." + rptdataproviderxuser.TableName));
 
 					ElementList rptdataproviderxuserEls =
-						new ElementList(rptdataproviderxuser.TableInfo.TableName);
+						new ElementList(rptdataproviderxuser.TableName);
 
 					var whereClause
 						= Where.Column(rptdataproviderxuser.Columns.RPTPROVIDERNUM)
@@ -358,15 +358,15 @@ namespace Meldanix.ReportingDashboards.Core.Services
 						rptdataproviderxuserEls.AddFast(dpxu.ToElement(
 							DataObjectUtils.SerializationDefault));
 					}
-					DocumentRoot[rptdataproviderxuser.TableInfo.TableName] = rptdataproviderxuserEls;
+					DocumentRoot[rptdataproviderxuser.TableName] = rptdataproviderxuserEls;
 				}
 
-				if (dbTables.Length == 0 || dbTables.Contains(rptdashboardxprovider.TableInfo.TableName))
+				if (dbTables.Length == 0 || dbTables.Contains(rptdashboardxprovider.TableName))
 				{
-					_traceService.Write(LogLevel.Debug, new LazyTraceMsg("loading dranerel." + rptdashboardxprovider.TableInfo.TableName));
+					_traceService.Write(LogLevel.Debug, new LazyTraceMsg("loading dranerel." + rptdashboardxprovider.TableName));
 
 					ElementList rptdashboardxproviderEls =
-						new ElementList(rptdashboardxprovider.TableInfo.TableName);
+						new ElementList(rptdashboardxprovider.TableName);
 
 					var whereClause
 						= Where.Column(rptdashboardxprovider.Columns.RPTPROVIDERNUM)
@@ -381,15 +381,15 @@ namespace Meldanix.ReportingDashboards.Core.Services
 						rptdashboardxproviderEls.AddFast(dpxu.ToElement(
 							DataObjectUtils.SerializationDefault));
 					}
-					DocumentRoot[rptdashboardxprovider.TableInfo.TableName] = rptdashboardxproviderEls;
+					DocumentRoot[rptdashboardxprovider.TableName] = rptdashboardxproviderEls;
 				}
 
-				if (dbTables.Length == 0 || dbTables.Contains(rptdataproviderxcols.TableInfo.TableName))
+				if (dbTables.Length == 0 || dbTables.Contains(rptdataproviderxcols.TableName))
 				{
-					_traceService.Write(LogLevel.Debug, new LazyTraceMsg("loading dranerel." + rptdataproviderxcols.TableInfo.TableName));
+					_traceService.Write(LogLevel.Debug, new LazyTraceMsg("loading dranerel." + rptdataproviderxcols.TableName));
 
 					ElementList rptdataproviderxcolsEls =
-						new ElementList(rptdataproviderxcols.TableInfo.TableName);
+						new ElementList(rptdataproviderxcols.TableName);
 
 					IList<Meldanix.Data.DynamicQuery.Where> whereClauses
 						= new List<Meldanix.Data.DynamicQuery.Where>();
@@ -413,7 +413,7 @@ namespace Meldanix.ReportingDashboards.Core.Services
 						rptdataproviderxcolsEls.AddFast(dpxc.ToElement(
 							DataObjectUtils.SerializationDefault));
 					}
-					DocumentRoot[rptdataproviderxcols.TableInfo.TableName] = rptdataproviderxcolsEls;
+					DocumentRoot[rptdataproviderxcols.TableName] = rptdataproviderxcolsEls;
 				}
 			}
 

@@ -87,7 +87,7 @@ namespace Meldanix.Core.Scheduler.Data
             DateTime toDate = SchedulerCommonUtils.LocalToUTCDateTime(filter.ToDate.Date.AddDays(1), timeZoneInfo);
 
             DynamicQuery query = new DynamicQuery();
-            var select = Select.From(schedulerauditlog.Table).End;
+            var select = Select.From(new schedulerauditlog()).End;
             // Both date conditions use Value placeholders, and the Execute call below fills them
             // in this order: fromDate, then toDate.
             var fromToDateWhereFrom = Where.Column(schedulerauditlog.Columns.EVENTDATE).GreaterThanEquals.Value.End;

@@ -183,8 +183,8 @@ namespace Meldanix.Core.GIS.Data
         static readonly IQuery _getRelatedClassTypesAttributes = Select.Columns(
             gisattributemapping.Columns.All,
             gisrelclasxattrmapping.Columns.All)
-           .From(gisrelclasxattrmapping.Table)
-           .InnerJoin(gisattributemapping.Table)
+           .From(new gisrelclasxattrmapping())
+           .InnerJoin(new gisattributemapping())
            .On
            .Column(gisrelclasxattrmapping.Columns.GISATTRMAPNUM)
            .Equals
@@ -198,8 +198,8 @@ namespace Meldanix.Core.GIS.Data
         static readonly IQuery _getRelatedDocumentTypesAttributes = Select.Columns(
              gisattributemapping.Columns.All,
              gisreldocxattrmapping.Columns.All)
-            .From(gisreldocxattrmapping.Table)
-            .InnerJoin(gisattributemapping.Table)
+            .From(new gisreldocxattrmapping())
+            .InnerJoin(new gisattributemapping())
             .On
             .Column(gisreldocxattrmapping.Columns.GISATTRMAPNUM)
             .Equals
@@ -213,8 +213,8 @@ namespace Meldanix.Core.GIS.Data
         static readonly IQuery _getFolderTypeAttributes = Select.Columns(
             gisattributemapping.Columns.All,
             gisfolderxattrmapping.Columns.All)
-           .From(gisfolderxattrmapping.Table)
-           .InnerJoin(gisattributemapping.Table)
+           .From(new gisfolderxattrmapping())
+           .InnerJoin(new gisattributemapping())
            .On
            .Column(gisfolderxattrmapping.Columns.GISATTRMAPNUM)
            .Equals
@@ -232,8 +232,8 @@ namespace Meldanix.Core.GIS.Data
         static readonly IQuery _getWebPagAttributes = Select.Columns(
             gisattributemapping.Columns.All,
             giswebpagexattrmapping.Columns.All)
-           .From(giswebpagexattrmapping.Table)
-           .InnerJoin(gisattributemapping.Table)
+           .From(new giswebpagexattrmapping())
+           .InnerJoin(new gisattributemapping())
            .On
            .Column(gisattributemapping.Columns.GISATTRMAPNUM)
            .Equals

@@ -53,25 +53,25 @@ namespace Meldanix.Core.Media.Data
         /// arguments are passed to Execute.
         /// </summary>
         private static IQuery _mediaPublisherQuery =
-            Select.From(mppublishserver.Table)
+            Select.From(new mppublishserver())
                     .OrderAscendingBy.Column(mppublishserver.Columns.MPDISPLAYNAME)
                     .EndQuery;
 
         private static IQuery _mediaPublisherByName =
-            Select.From(mppublishserver.Table)
+            Select.From(new mppublishserver())
                     .Where.Column(mppublishserver.Columns.MPPUBLISHSERVERNAME).Equals.Value
                     .EndQuery;
 
         private static IQuery _mediaAddressMapQuery =
-            Select.From(mpaddressmap.Table)
+            Select.From(new mpaddressmap())
                     .EndQuery;
 
         private static IQuery _mediaSettingsQuery =
-            Select.From(mpsettings.Table)
+            Select.From(new mpsettings())
                     .EndQuery;
 
         private static IQuery _publisherQueryByUserID =
-            Select.From(mppublisher.Table)
+            Select.From(new mppublisher())
                     .Where.Column(mppublisher.Columns.USERNUM).Equals.Value
                     .EndQuery;
 
@@ -109,7 +109,7 @@ namespace Meldanix.Core.Media.Data
         /// its caption file.
         /// </summary>
         private static IQuery _getDocumentIdFromMediaId =
-            Select.Columns(mpmediafile.Columns.ITEMNUM).From(mpmediafile.Table)
+            Select.Columns(mpmediafile.Columns.ITEMNUM).From(new mpmediafile())
                   .Where.Column(mpmediafile.Columns.MPMEDIANUM).Equals.Value
                   .And.Column(mpmediafile.Columns.MPCONTENTTYPE).NotEquals.ConstantValue(MediaFile.FileContentType.Caption)
                    .EndQuery;
@@ -118,20 +118,20 @@ namespace Meldanix.Core.Media.Data
         /// Same exclusion of captions, but joined to the media table and with no media id filter.
         /// </summary>
         private static IQuery _getDocumentIdWithoutMediaId =
-            Select.Columns(mpmediafile.Columns.ITEMNUM).From(mpmediafile.Table).InnerJoin(mpmedia.Table).On
+            Select.Columns(mpmediafile.Columns.ITEMNUM).From(new mpmediafile()).InnerJoin(new mpmedia()).On
                   .Column(mpmedia.Columns.MPMEDIANUM).Equals.Column(mpmediafile.Columns.MPMEDIANUM) 
                   .Where.Column(mpmediafile.Columns.MPCONTENTTYPE).NotEquals.ConstantValue(MediaFile.FileContentType.Caption)
                    .EndQuery;
 
         private static IQuery _getMediaAndDocumentIdForDocumentIds =
-            Select.Columns(mpmediafile.Columns.ITEMNUM, mpmedia.Columns.MPMEDIANUM,mpmedia.Columns.EXTERNALMEDIAID, mpmedia.Columns.STATUS).From(mpmediafile.Table).InnerJoin(mpmedia.Table).On
+            Select.Columns(mpmediafile.Columns.ITEMNUM, mpmedia.Columns.MPMEDIANUM,mpmedia.Columns.EXTERNALMEDIAID, mpmedia.Columns.STATUS).From(new mpmediafile()).InnerJoin(new mpmedia()).On
                   .Column(mpmedia.Columns.MPMEDIANUM).Equals.Column(mpmediafile.Columns.MPMEDIANUM)
                   .Where.Column(mpmediafile.Columns.MPCONTENTTYPE).NotEquals.ConstantValue(MediaFile.FileContentType.Caption)
                   .And.Column(mpmediafile.Columns.ITEMNUM).In.Values
                    .EndQuery;
 
         private static readonly IQuery _getMediItemAndDocIdByStatuses =
-            Select.Columns(mpmediafile.Columns.ITEMNUM, mpmedia.Columns.MPMEDIANUM, mpmedia.Columns.EXTERNALMEDIAID, mpmedia.Columns.STATUS).From(mpmediafile.Table).InnerJoin(mpmedia.Table).On
+            Select.Columns(mpmediafile.Columns.ITEMNUM, mpmedia.Columns.MPMEDIANUM, mpmedia.Columns.EXTERNALMEDIAID, mpmedia.Columns.STATUS).From(new mpmediafile()).InnerJoin(new mpmedia()).On
                   .Column(mpmedia.Columns.MPMEDIANUM).Equals.Column(mpmediafile.Columns.MPMEDIANUM)
                   .Where.Column(mpmedia.Columns.STATUS).In.Values
                    .EndQuery;
@@ -231,7 +231,7 @@ namespace Meldanix.Core.Media.Data
         #region MediaItem 
 
         private static IQuery _getExternalMediaIDQuery =
-            Select.From(mpmedia.Table)
+            Select.From(new mpmedia())
                     .Where.Column(mpmedia.Columns.MPMEDIAID).Equals.Value
                     .EndQuery;
 
@@ -278,7 +278,7 @@ namespace Meldanix.Core.Media.Data
         #region Other
 
         private static IQuery _playerLicenseQuery =
-            Select.From(mpviewerlicense.Table)
+            Select.From(new mpviewerlicense())
                     .Where.Column(mpviewerlicense.Columns.MPVIEWERNAME).Equals.Value
                     .EndQuery;
 
@@ -314,7 +314,7 @@ namespace Meldanix.Core.Media.Data
         // select media items based on the media statuses and return a list of MediaItems.
 
         private static readonly IQuery _getMediItemByStatuses =
-            Select.Columns(mpmedia.Columns.MPMEDIANUM, mpmedia.Columns.EXTERNALMEDIAID, mpmedia.Columns.STATUS).From(mpmedia.Table)
+            Select.Columns(mpmedia.Columns.MPMEDIANUM, mpmedia.Columns.EXTERNALMEDIAID, mpmedia.Columns.STATUS).From(new mpmedia())
                 .Where.Column(mpmedia.Columns.STATUS).In.Values
                 .EndQuery;
 
@@ -342,7 +342,7 @@ namespace Meldanix.Core.Media.Data
         /// MediaItem are not filled from this query.
         /// </summary>
         private static readonly IQuery _getAllMediaItems =
-            Select.Columns(mpmedia.Columns.MPMEDIANUM, mpmedia.Columns.EXTERNALMEDIAID, mpmedia.Columns.STATUS).From(mpmedia.Table)
+            Select.Columns(mpmedia.Columns.MPMEDIANUM, mpmedia.Columns.EXTERNALMEDIAID, mpmedia.Columns.STATUS).From(new mpmedia())
                 .EndQuery;
         
         /// <summary>
