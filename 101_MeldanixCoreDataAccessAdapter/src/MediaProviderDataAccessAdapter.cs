@@ -242,7 +242,7 @@ namespace Meldanix.Core.DataAccessAdapter
         /// <param name="dataSourceName">Data source name for the database.</param>
         /// <param name="providerID">The id of the media provider.</param>
         /// <returns>Decrypted license key, http service base url and user name from the database.</returns>
-        public (string licenseKey, string baseURL, string authName) GetLicenseKeyAndBaseURLByProviderID(string dataSourceName, long providerID)
+        public (string, string, string) GetLicenseKeyAndBaseURLByProviderID(string dataSourceName, long providerID)
         {
             // The provider is not null-checked, so an unknown providerID throws here.
             mpprovider provider = GetMediaProviderByID(providerID);

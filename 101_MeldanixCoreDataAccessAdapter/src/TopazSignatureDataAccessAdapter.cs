@@ -54,12 +54,12 @@ namespace Meldanix.Core.DataAccessAdapter
 			this._context = context;
 		}
 
-		public SignatureDefinitionList GetSignatureDefinitionByDocTypeAndDTRevision(Int64 docTypeID, Int64 docTypeRevisionID)
+		public Meldanix.Core.Topaz.SignatureDefinitionList GetSignatureDefinitionByDocTypeAndDTRevision(Int64 docTypeID, Int64 docTypeRevisionID)
 		{
 			var rows = this._context.GetSignatureDefinitionByDocTypeAndDTRevision(docTypeID, docTypeRevisionID);
 			// Rows are converted with the stored session, which is null when the adapter was
 			// created from a data source name.
-			return rows.ConvertTo<sigdefinition, SignatureDefinitionList>(this._dataSourceName, this._session, null);
+			return rows.ConvertTo<sigdefinition, Meldanix.Core.Topaz.SignatureDefinitionList>(this._dataSourceName, this._session, null);
 		}
 
 		public SignatureLocationList GetSignatureLocationsBySigLocationNum(Int64 sigLocationNum)

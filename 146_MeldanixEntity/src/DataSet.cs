@@ -189,14 +189,14 @@ namespace Meldanix.Entity
             LockManager lockManager = new LockManager(session);
             // Releases the lock over all sets as well when this session holds it.
             if (this.AreAllDataSetsLockedByCurrentSession(session))
-                lockManager.Unlock((ILockable)new LockableItem(session, (ILockable)new DataSet.EntityDataSetConfigurationLock(0L)));
-            lockManager.Unlock((ILockable)new LockableItem(session, this.GetLockable()));
+                lockManager.Unlock(new LockableItem(session, (ILockable)new DataSet.EntityDataSetConfigurationLock(0L)));
+            lockManager.Unlock(new LockableItem(session, this.GetLockable()));
         }
 
         internal bool AreAllDataSetsLockedByCurrentSession(Meldanix.Core.Session session)
         {
             LockableItem itemToCheck;
-            return new LockManager(session).IsLocked((ILockable)new LockableItem(session, (ILockable)new DataSet.EntityDataSetConfigurationLock(0L)), out itemToCheck) && itemToCheck.LockStatus == LockStatus.ThisSessionUpgradable;
+            return new LockManager(session).IsLocked(new LockableItem(session, (ILockable)new DataSet.EntityDataSetConfigurationLock(0L)), out itemToCheck) && itemToCheck.LockStatus == LockStatus.ThisSessionUpgradable;
         }
 
         internal class EntityDataSetConfigurationLock : ILockable

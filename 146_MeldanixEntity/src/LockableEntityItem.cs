@@ -18,10 +18,10 @@ namespace Meldanix.Entity
           Meldanix.Core.Session session,
           out LockableEntityItem.LockInformation lockInfo)
         {
-            LockableItem itemToCheck = new LockableItem();
+            LockableItem itemToCheck;
             // Succeeds only when this session holds an upgradable or exclusive lock. Either way
             // lockInfo reports the current holder and lock time.
-            if (new LockManager(session).TryLock((ILockable)new LockableItem(session, this.GetLockable()), ref itemToCheck) && (itemToCheck.LockStatus == LockStatus.ThisSessionUpgradable || itemToCheck.LockStatus == LockStatus.ThisSessionExclusive))
+            if (new LockManager(session).TryLock(new LockableItem(session, this.GetLockable()), out itemToCheck) && (itemToCheck.LockStatus == LockStatus.ThisSessionUpgradable || itemToCheck.LockStatus == LockStatus.ThisSessionExclusive))
             {
                 lockInfo = new LockableEntityItem.LockInformation();
                 lockInfo.UserWithLock = CachedUserInfoProvider.GetCachedUserInfo(session.DataSourceName).Find(itemToCheck.UserID);
@@ -36,7 +36,7 @@ namespace Meldanix.Entity
 
         internal void Unlock(Meldanix.Core.Session session)
         {
-            new LockManager(session).Unlock((ILockable)new LockableItem(session, this.GetLockable()));
+            new LockManager(session).Unlock(new LockableItem(session, this.GetLockable()));
         }
 
         internal bool IsLocked(Meldanix.Core.Session session)
@@ -58,7 +58,7 @@ namespace Meldanix.Entity
         internal bool IsLocked(Meldanix.Core.Session session, params LockStatus[] statuses)
         {
             LockableItem itemToCheck;
-            if (new LockManager(session).IsLocked((ILockable)new LockableItem(session, this.GetLockable()), out itemToCheck))
+            if (new LockManager(session).IsLocked(new LockableItem(session, this.GetLockable()), out itemToCheck))
             {
                 foreach (LockStatus statuse in statuses)
                 {

@@ -1167,7 +1167,7 @@ namespace Meldanix.Entity
 
             ParameterInfo[] p = _parameters.ToArray<ParameterInfo>();
             var co = new CompiledOperation(compiledQuery, p);
-            IQueryResult r = dataOperation.ExecuteScalar(co);
+            object r = dataOperation.ExecuteScalar(co);
             return Convert.ToInt64(r);
         }
 
@@ -1229,7 +1229,7 @@ namespace Meldanix.Entity
             DataOperation dataOperation = eda.NewDataOperation();
             ParameterInfo[] p = _parameters.ToArray<ParameterInfo>();
             var co = new CompiledOperation(compiledQuery, p);
-            IQueryResult r = dataOperation.ExecuteScalar(co);
+            object r = dataOperation.ExecuteScalar(co);
             return Convert.ToInt64(r);
         }
 
@@ -1336,7 +1336,7 @@ namespace Meldanix.Entity
                 DataOperation dataOperation = (edaToUse ?? new EntityDataAccess(DataSourceName)).NewDataOperation();
                 ParameterInfo[] p = _parameters.ToArray<ParameterInfo>();
                 var co = new CompiledOperation(compiledQuery, p);
-                IQueryResult r = dataOperation.ExecuteScalar(co);
+                object r = dataOperation.ExecuteScalar(co);
                 return Convert.ToInt64(r);
             }
             else
@@ -1450,7 +1450,7 @@ namespace Meldanix.Entity
             CompiledOperation co = new CompiledOperation(compiledQuery, p);
             var eda = new EntityDataAccess( q.DataSourceName );
             var dataOperation = eda.NewDataOperation();
-            IQueryResult r = dataOperation.ExecuteScalar(co, p);
+            object r = dataOperation.ExecuteScalar(co, p);
             return Convert.ToInt64(r);
         }
 

@@ -85,7 +85,7 @@ namespace Meldanix.Entity
             Session castSession = Utility.BadCast(session);
             // This is a check-then-add with no lock. Two threads on one session can each create a
             // SessionData.
-            if (castSession.Cache.TryGetItem(SessionDataCacheKey, ref ret) == false)
+            if (castSession.Cache.TryGetItem(SessionDataCacheKey, out ret) == false)
             {
                 ret = new SessionData(session);
                 castSession.Cache.AddItem(SessionDataCacheKey, ret);
@@ -130,7 +130,7 @@ namespace Meldanix.Entity
         public static object GetObject(ISession session, string key)
         {
             object item = null;
-            GetCache(session).TryGetValue(key, ref item);
+            GetCache(session).TryGetValue(key, out item);
             return item;
         }
 
@@ -193,7 +193,7 @@ namespace Meldanix.Entity
             var groupList = "";
             // The list is wrapped in parentheses for SQL IN use. A user with no groups gets "(0)";
             // groups 3 and 7 give "(3,7)".
-            cache.TryGetValue("UserGroupList", ref groupList);
+            cache.TryGetValue("UserGroupList", out groupList);
             // Only a null value means not cached. This relies on TryGetValue setting the value to
             // null on a miss, since it starts as "".
             if (groupList == null)
@@ -232,7 +232,7 @@ namespace Meldanix.Entity
         {
             CacheMap cache = GetCache(session);
             var groupIdList = (List<long>)null;
-            cache.TryGetValue("UserGroupIDList", ref groupIdList);
+            cache.TryGetValue("UserGroupIDList", out groupIdList);
             if (groupIdList == null)
             {
                 groupIdList = new List<long>();

@@ -954,11 +954,11 @@ namespace Meldanix.Entity
 		{
 			// A refresh for entity types is ignored. Notifications are reloaded and every type's
 			// cached list is cleared. Any other metadata type throws.
-			if (typeID == (long)TypeIdentifier.EntityType)
+			if (typeID == (long)EntityMetadataType.Type)
 			{
 				return;
 			}
-			else if (typeID == (long)TypeIdentifier.EntityNotification)
+			else if (typeID == (long)EntityMetadataType.Notification)
 			{
 				this._notifications.Clear();
 				this.loadNotifications(0);
