@@ -5,5 +5,8 @@ namespace Meldanix.Common.Core.ReportServices.Enumerations {
         DocumentProperty = 2,
         External = 3,
         Keyword = 4,
+        Filter = 5,
+        Index = 6,
+        ReportEntityProvider = 7,
     }
 }
