@@ -587,7 +587,7 @@ namespace Meldanix.Core.MedicalRecords
 
             // The cached list is keyed on facility ID only. The first includeUser value requested
             // decides which list later callers get for that facility, until the cache is cleared.
-            if (session.Cache.TryGetItem(CacheKeys.Entities.PhysiciansFacilityMap, out map)) // cache getter/setter
+            if (session.Cache.TryGetItem(CacheKey.PhysiciansFacility, out map)) // cache getter/setter
             {
                 if (!map.TryGetValue(key, out answer))
                 {
@@ -600,7 +600,7 @@ namespace Meldanix.Core.MedicalRecords
             {
                 answer = GetPhysiciansFromDBForFacilityID(session, facilityID, includeUser);
 
-                session.Cache.AddItem(CacheKeys.Entities.PhysiciansFacilityMap,
+                session.Cache.AddItem(CacheKey.PhysiciansFacility,
                                       new CacheMap {{key, answer}},
                                       true);
             }

@@ -65,7 +65,7 @@ namespace Meldanix.Core.Healthcare
             {
                 // This service wasn't found, but we have a service num.  The user may have started their session before
                 // this service was added.  Flush the service cache, and try again.
-                DataSource.GetCache(dataSourceName).RemoveItem(CacheKeys.ServiceListCacheKey, true);
+                DataSource.GetCache(dataSourceName).RemoveItem(CacheKey.HealthcareServices, true);
                 // This second lookup rebuilds the list from the database. If the service is still
                 // missing, null is returned.
                 service = GetServices(dataSourceName).Find(serviceID);
@@ -82,7 +82,7 @@ namespace Meldanix.Core.Healthcare
             {
                 ServiceDataAccess dataAccess = new ServiceDataAccess(dsn);
                 return dataAccess.GetServices();
-            }, CacheKeys.ServiceListCacheKey);
+            }, CacheKey.HealthcareServices);
         }
 
         #endregion Methods 

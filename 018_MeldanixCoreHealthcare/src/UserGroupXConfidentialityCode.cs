@@ -15,7 +15,7 @@ namespace Meldanix.Core.Healthcare
         /// <param name="session"></param>
         /// <returns>A list of Confidentialitycode IDs.</returns>
         /// <remarks>
-        /// If the session does not contain a value for CacheKeys.ConfidentialityCodeIDListCacheKey,
+        /// If the session does not contain a value for CacheKey.HealthcareConfidentialityCodeIDs,
         /// one will be loaded.
         /// </remarks>
         public static IEnumerable<long> GetConfidentialityCodeIDs(Session session)

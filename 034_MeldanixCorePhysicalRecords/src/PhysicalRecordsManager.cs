@@ -639,7 +639,7 @@ namespace Meldanix.Core.PhysicalRecords
 
             // This is cached per session, so privilege changes made while the session is open are
             // not seen until the session cache is cleared.
-            _session.Cache.TryAddItem(CacheKeys.UserRepositoryPrivilege, () => getRepositoryXUserPrivilegeUncached(), out result);
+            _session.Cache.TryAddItem(CacheKey.RepositoryXUserPrivilege, () => getRepositoryXUserPrivilegeUncached(), out result);
 
             return result as Dictionary<long, long>;
         }
@@ -799,7 +799,7 @@ namespace Meldanix.Core.PhysicalRecords
             // This is cached per data source, not per session, and is queried with UserSecureQuery
             // off. So every user sees the full repository list, and the first caller's query fills
             // it for everyone.
-            Globals.GetCache(_session.DataSourceName).TryAddItem(CacheKeys.AllRepositories, () => getAllRepositories(), out result);
+            Globals.GetCache(_session.DataSourceName).TryAddItem(CacheKey.GlobalEntityBasedRepositories, () => getAllRepositories(), out result);
             return result as EntityItemList;
         }
 
@@ -821,7 +821,7 @@ namespace Meldanix.Core.PhysicalRecords
             object result;
             // This is cached per session and uses a user-secured query. Unlike GetAllRepositories,
             // it holds only the repositories this user is allowed to see.
-            _session.Cache.TryAddItem(CacheKeys.UserRepositories, () => getUserRepositories(), out result);
+            _session.Cache.TryAddItem(CacheKey.SessionEntityBasedRepositories, () => getUserRepositories(), out result);
             return result as EntityItemList;
         }
 
@@ -967,7 +967,7 @@ namespace Meldanix.Core.PhysicalRecords
         public EntityItemList GetAllDeliveryLocations()
         {
             object result;
-            Globals.GetCache(_session.DataSourceName).TryAddItem(CacheKeys.AllDeliveryLocations, () => getAllDeliveryLocations(), out result);
+            Globals.GetCache(_session.DataSourceName).TryAddItem(CacheKey.GlobalEntityBasedDeliveryLocations, () => getAllDeliveryLocations(), out result);
             return result as EntityItemList;
         }
 
@@ -987,7 +987,7 @@ namespace Meldanix.Core.PhysicalRecords
         public EntityItemList GetDeliveryLocations()
         {
             object result;
-            _session.Cache.TryAddItem(CacheKeys.UserDeliveryLocations, () => getUserDeliveryLocations(), out result);
+            _session.Cache.TryAddItem(CacheKey.SessionEntityBasedDeliveryLocation, () => getUserDeliveryLocations(), out result);
             return result as EntityItemList;
         }
 

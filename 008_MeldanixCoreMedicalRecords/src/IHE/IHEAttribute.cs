@@ -82,7 +82,7 @@ namespace Meldanix.Core.MedicalRecords.IHE
             // Attributes are loaded once per data source and cached under MRIHE_ATTRIBUTES, so
             // attribute rows added to the database later are not seen until that cache entry is
             // dropped.
-            return CoreUtility.GetDatasourceCollection(root.Session.DataSourceName, _ => root.AttributeDataAccess.GetAttributes(), CacheKeys.MRIHE_ATTRIBUTES);
+            return CoreUtility.GetDatasourceCollection(root.Session.DataSourceName, _ => root.AttributeDataAccess.GetAttributes(), CacheKey.IHEAttribute);
         }
 
         public static IHEAttribute FromID(IDataAccessRoot root, long ID)

@@ -260,7 +260,7 @@ namespace Meldanix.Core.MedicalRecords.IHE
             // One provider per data source, built on first use from every coded value row. Later
             // inserts made outside createNewCodedValue are not seen until the cache entry is
             // rebuilt.
-            return CoreUtility.GetDatasourceCollection(root.Session.DataSourceName, l => new CodedValueProvider(root), CacheKeys.MRIHE_CLINICALDOCUMENTCODINGSCHEMES);
+            return CoreUtility.GetDatasourceCollection(root.Session.DataSourceName, l => new CodedValueProvider(root), CacheKey.IHECodedValueDictionary);
         }
 
         private static bool codedValueComponentsEqual(ICodedValue codedValue, string code, string scheme, string name)

@@ -46,7 +46,7 @@ namespace Meldanix.Core.MedicalRecords.IHE
 
             // The map provider is built once per data source from all map rows and never updated
             // here, so new maps need the MRIHE_CODEDVALUEMAPS cache entry to be rebuilt.
-            CodedValueMapProvider cachedProvider = CoreUtility.GetDatasourceCollection(root.Session.DataSourceName, d => new CodedValueMapProvider(root), CacheKeys.MRIHE_CODEDVALUEMAPS);
+            CodedValueMapProvider cachedProvider = CoreUtility.GetDatasourceCollection(root.Session.DataSourceName, d => new CodedValueMapProvider(root), CacheKey.IHECodedValueMap);
 
             return cachedProvider.GetCodedValueMap(communityID, ruleID);
         }

@@ -10,7 +10,7 @@ namespace Meldanix.Core.Healthcare.Services
             return CoreUtility.GetDatasourceCollection<AdmitTypeList>(datasource, (dsn) =>
             {
                 return new AdmitTypeDataAccess(dsn).GetAdmitTypes();
-            }, CacheKeys.AdmitTypeListCacheKey);
+            }, CacheKey.HealthcareAdmitTypes);
         }
     }
 }

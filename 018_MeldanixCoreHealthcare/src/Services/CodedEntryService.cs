@@ -59,7 +59,7 @@ namespace Meldanix.Core.Healthcare.Services
             {
                 // This uses the outer dataSourceName, not the lambda's dsn.
                 return new CodedEntryCache(new CodedEntryDataAccess(dataSourceName));
-            }, CacheKeys.CodedEntryCacheKey);
+            }, CacheKey.HealthcareCodedEntries);
         }
     }
 }

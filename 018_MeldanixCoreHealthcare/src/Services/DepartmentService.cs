@@ -10,7 +10,7 @@ namespace Meldanix.Core.Healthcare.Services
 			{
 				// Loaded once per data source and kept under DepartmentListCacheKey.
 				return new DepartmentDataAccess(dsn).GetDepartments();
-			}, CacheKeys.DepartmentListCacheKey);
+			}, CacheKey.HealthcareDepartments);
 		}
 	}
 }

@@ -10,7 +10,7 @@ namespace Meldanix.Core.Healthcare.Services
             {
                 // Loaded once per data source and kept under FacilityListCacheKey.
                 return new FacilityDataAccess(dsn).GetFacilities();
-            }, CacheKeys.FacilityListCacheKey);
+            }, CacheKey.HealthcareFacilities);
         }
     }
 }

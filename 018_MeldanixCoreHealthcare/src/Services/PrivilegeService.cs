@@ -47,7 +47,7 @@ namespace Meldanix.Core.Healthcare.Services
         private static long[] getUserPrivileges(Session session)
         {
             // Loaded once per session and cached under UserPrivilegeListCacheKey.
-            return CoreUtility.GetSessionCollection<IList<long>>(session, _getUserPrivilegesLoader, CacheKeys.UserPrivilegeListCacheKey).ToArray();
+            return CoreUtility.GetSessionCollection<IList<long>>(session, _getUserPrivilegesLoader, CacheKey.MRMPrivilegesCollection).ToArray();
         }
         
         private static long[] getUserPrivilegesLoader(Session session)

@@ -18,7 +18,7 @@ namespace Meldanix.Core.Healthcare.Services
 			return CoreUtility.GetDatasourceCollection<UnitList>(dataSourceName,(dsn) =>
 			{
 				return new UnitDataAccess(dsn).GetUnits();
-			},CacheKeys.UnitListCacheKey);
+			},CacheKey.HealthcareUnits);
 		}
 	}
 }

@@ -16,15 +16,15 @@ namespace Meldanix.Core.Healthcare.Services
         {
             // The session cache is filled on first use; later calls return the cached set without
             // a query.
-            if (!_session.Cache.ContainsKey(CacheKeys.ConfidentialityCodeIDListCacheKey))
+            if (!_session.Cache.ContainsKey(CacheKey.HealthcareConfidentialityCodeIDs))
             {
                 IEnumerable<long> confidentialityCodeIDs = new UserGroupXConfidentialityCodeDataAccess(_session.DataSourceName).GetConfidentialityCodeIDs(_session.User.ID);
-                _session.Cache.AddItem(CacheKeys.ConfidentialityCodeIDListCacheKey, confidentialityCodeIDs, true);
+                _session.Cache.AddItem(CacheKey.HealthcareConfidentialityCodeIDs, confidentialityCodeIDs, true);
                 return confidentialityCodeIDs;
             }
 
             // Returns null if another type was stored under this key.
-            return _session.Cache.GetItem(CacheKeys.ConfidentialityCodeIDListCacheKey) as IEnumerable<long>;
+            return _session.Cache.GetItem(CacheKey.HealthcareConfidentialityCodeIDs) as IEnumerable<long>;
         }
     }
 }
