@@ -87,7 +87,7 @@ namespace Meldanix.Core.MedicalRecords.Data
       DatabaseContext dbcontext = new DatabaseContext(this._dataSourceName);
       // Whether assigning authority applies is decided by the account number metadata, not by the
       // caller.
-      ChartMetaData chartMetaData = Meldanix.Core.Healthcare.ChartMetaData.GetChartMetaData(this._dataSourceName)[ChartMetaDataType.AccountNumber];
+      ChartMetaData chartMetaData = ChartMetaData.GetChartMetaData(this._dataSourceName)[ChartMetaDataType.AccountNumber];
       if (chartMetaData.UsesAssigningAuthority)
       {
         // The match with the default is case-insensitive; a null assigningAuthority throws here

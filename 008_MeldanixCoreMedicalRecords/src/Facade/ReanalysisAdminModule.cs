@@ -13,6 +13,8 @@ namespace Meldanix.Core.MedicalRecords.Facade {
 	using Meldanix.Common.Core.Healthcare;
 	using Meldanix.Common.MedicalRecords;
 	using Meldanix.Core.Healthcare;
+	using ChartMetaData = Meldanix.Core.MedicalRecords.ChartMetaData;
+	using ChartMetaDataList = Meldanix.Core.MedicalRecords.ChartMetaDataList;
 	using Meldanix.Core.MedicalRecords.Serialization;
 	using Meldanix.Localization;
 	using Meldanix.Types;

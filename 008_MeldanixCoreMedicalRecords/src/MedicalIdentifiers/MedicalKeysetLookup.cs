@@ -11,6 +11,9 @@ namespace Meldanix.Core.MedicalRecords.MedicalIdentifiers
     using Meldanix.Common.Core.Healthcare;
     using Meldanix.Core.Healthcare;
     using MedicalRecord = Meldanix.Core.MedicalRecords.MedicalRecord;
+    using MasterPatientIndex = Meldanix.Core.MedicalRecords.MasterPatientIndex;
+    using ChartMetaData = Meldanix.Core.MedicalRecords.ChartMetaData;
+    using ChartMetaDataList = Meldanix.Core.MedicalRecords.ChartMetaDataList;
     using Meldanix.Core.MedicalRecords.Data;
     using Meldanix.Core.MedicalRecords.MedicalIdentifiers.Data;
     using Meldanix.Core.MedicalRecords.MedicalIdentifiers.Interfaces;

@@ -13,6 +13,8 @@ namespace Meldanix.Core.MedicalRecords.MedicalIdentifiers
     using System.Collections.Generic;
     using Meldanix.Core.Healthcare;
     using MedicalRecord = Meldanix.Core.MedicalRecords.MedicalRecord;
+    using MedicalRecordList = Meldanix.Core.MedicalRecords.MedicalRecordList;
+    using MasterPatientIndex = Meldanix.Core.MedicalRecords.MasterPatientIndex;
     using Meldanix.Core.MedicalRecords.MedicalIdentifiers.Data;
     using FenteLor;
 

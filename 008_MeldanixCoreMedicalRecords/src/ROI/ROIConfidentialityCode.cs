@@ -10,6 +10,7 @@ namespace Meldanix.Core.MedicalRecords.ROI
     using Meldanix.Common;
     using Meldanix.Core.Healthcare;
     using Meldanix.Core.MedicalRecords;
+    using ConfidentialityCodeXPatient = Meldanix.Core.MedicalRecords.ConfidentialityCodeXPatient;
     using Meldanix.Data;
     using FenteLor;
     using System;

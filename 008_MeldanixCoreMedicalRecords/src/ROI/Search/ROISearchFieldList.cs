@@ -13,6 +13,7 @@ namespace Meldanix.Core.MedicalRecords.ROI.Search
   using Meldanix.Common.MedicalRecords;
   using Meldanix.Common.MedicalRecords.ROI;
   using Meldanix.Core.Healthcare;
+  using ChartMetaData = Meldanix.Core.MedicalRecords.ChartMetaData;
   using Meldanix.Core.MedicalRecords.Serialization;
   using static Meldanix.EnumerableUtils;
   using Meldanix.Localization;

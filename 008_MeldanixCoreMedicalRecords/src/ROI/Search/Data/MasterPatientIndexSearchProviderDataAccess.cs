@@ -13,6 +13,8 @@ using Schema = FenteLor;
 namespace Meldanix.Core.MedicalRecords.ROI.Search.Data
 {
   using Core.Healthcare;
+  using MasterPatientIndex = Meldanix.Core.MedicalRecords.MasterPatientIndex;
+  using MasterPatientIndexList = Meldanix.Core.MedicalRecords.MasterPatientIndexList;
   using Meldanix.Common.MedicalRecords.ROI;
   using Meldanix.Data;
   using Meldanix.Data.Legacy;
