@@ -7,53 +7,10 @@ namespace Meldanix.Core.MedicalRecords.IHE.Interfaces
     /// One IHE metadata rule of a community: which attribute it fills or reads, how the value is
     /// found, and the direction it applies to.
     /// </summary>
-    public interface IRule : IRuleValueRelationship
+    public interface IRule : IRuleValueRelationship, IRuleData, IMethodType
     {
-        long RuleSetID { get; }
-
-        long CommunityID { get; }
-
-        long Sequence { get; }
-
-        MethodType MethodType { get; }
-
-        long KeywordTypeID { get; }
-
-        long CodedValueID { get; }
-
-        long CodedValueSetID { get; }
-
-        long TemplateID { get; }
-
-        string StaticValue { get; }
-
-        bool IsInboundRule { get; }
-
-        bool IsOutboundRule { get; }
-
-        bool IsSystemRule { get; }
-
-        bool IsKeywordRule { get; }
-
-        bool MustCodedValueExist { get; }
-
-        bool IsStandaloneRule { get; }
-
-        bool IsCodeRule { get; }
-
-        bool IsCodingSchemeRule { get; }
-
-        bool IsDisplayNameRule { get; }
-
-        bool IsDefaultRule { get; }
-
-        bool IsDocumentTypeCodedValueDefaultRule { get; }
-
-        bool IsStaticCodedValueDefaultRule { get; }
-
-        bool IsStaticAttributeRule { get; }
-
-        bool IsCodedValueMapDefaultRule { get; }
+        // ICardinality and IRuleData each declare Cardinality; one name for both.
+        new CardinalityType Cardinality { get; }
 
         bool IsMimeTypeRule { get; }
 

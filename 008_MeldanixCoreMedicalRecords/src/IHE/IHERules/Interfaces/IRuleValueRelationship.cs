@@ -6,10 +6,7 @@ namespace Meldanix.Core.MedicalRecords.IHE.IHERules.Interfaces
     /// A configured rule as rule value validation sees it: its ID, the attribute it applies to and
     /// how many values it allows.
     /// </summary>
-    public interface IRuleValueRelationship : ICardinality
+    public interface IRuleValueRelationship : ICardinality, IRuleIdentity
     {
-        long ID { get; }
-
-        long AttributeID { get; }
     }
 }
