@@ -9,11 +9,4 @@ namespace Meldanix.Core.MedicalRecords.IHE.HL7Template.API.Interfaces
     public interface IFieldValueRelationship : ICardinality, IFieldData
     {
     }
-
-        long TemplateID { get; }
-
-        long KeywordTypeID { get; }
-
-        string FullFieldIdentifier { get; }
-    }
 }
