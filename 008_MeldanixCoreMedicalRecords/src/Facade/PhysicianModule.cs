@@ -23,8 +23,8 @@ namespace Meldanix.Core.MedicalRecords.Facade {
 	internal class PhysicianModule : MRMModuleBase {
 
 		internal PhysicianModule(Session session)
-			: base(session, Array.Empty<Common.MedicalRecords.MedicalRecordsContextType>()) {
-			this.CheckPrivilege(Common.Core.MedicalRecordsPrivilegeType.ManagePhysicians);
+			: base(session, Array.Empty<Meldanix.Common.MedicalRecords.MedicalRecordsContextType>()) {
+			this.CheckPrivilege(Meldanix.Common.Core.MedicalRecordsPrivilegeType.ManagePhysicians);
 		}
 
 		/// <summary>
@@ -96,7 +96,7 @@ namespace Meldanix.Core.MedicalRecords.Facade {
 			User userToDelete = User.FromID(this.Session.DataSourceName, userID);
 			// The user is looked up first so an unknown ID fails here, before the reauthentication
 			// override is opened.
-			Common.Guard.VerifyArgumentNotNull(userToDelete, "User");
+			Meldanix.Common.Guard.VerifyArgumentNotNull(userToDelete, "User");
 
 			// The deletion runs inside the override scope, which is disposed at the end of the
 			// block, so the override covers only this one call.

@@ -19,15 +19,15 @@ namespace Meldanix.Core.MedicalRecords.Facade {
 	/// </summary>
 	internal class PreAnalysisModule : MRMModuleBase {
 		internal PreAnalysisModule(Session session)
-			: base(session, Common.MedicalRecords.MedicalRecordsContextType.PreAnalysis) {
+			: base(session, Meldanix.Common.MedicalRecords.MedicalRecordsContextType.PreAnalysis) {
 		}
 
 		/// <summary>
 		/// Specify the display columns that this module supports.
 		/// </summary>
 		protected override Meldanix.Common.Core.Healthcare.UIContextType[] AllowedDisplayColumns => new[] {
-			Common.Core.Healthcare.UIContextType.PreAnalysis ,
-			Common.Core.Healthcare.UIContextType.PreAnalysisDocumentList
+			Meldanix.Common.Core.Healthcare.UIContextType.PreAnalysis ,
+			Meldanix.Common.Core.Healthcare.UIContextType.PreAnalysisDocumentList
 		};
 
 		/// <summary>

@@ -19,7 +19,7 @@ namespace Meldanix.Core.MedicalRecords.Facade {
 	/// </summary>
 	internal class ProxyCompletionModule : MRMModuleBase {
 		protected override Meldanix.Common.Core.Healthcare.UIContextType[] AllowedDisplayColumns => new[] {
-			Common.Core.Healthcare.UIContextType.Deficiencies
+			Meldanix.Common.Core.Healthcare.UIContextType.Deficiencies
 		};
 
 		internal ProxyCompletionModule(Session session)

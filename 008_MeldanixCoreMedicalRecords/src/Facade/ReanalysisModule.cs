@@ -49,10 +49,10 @@ namespace Meldanix.Core.MedicalRecords.Facade {
 		internal ElementList NewSearch(
 			out ChartMetaDataList searchableMetaData) {
 			searchableMetaData = ChartMetaData.GetSearchableChartMetaData(
-				this.Session.DataSourceName, Common.Core.Healthcare.UIContextType.Reanalysis);
+				this.Session.DataSourceName, Meldanix.Common.Core.Healthcare.UIContextType.Reanalysis);
 
 			return SearchField.Serialize(
-				searchableMetaData.ToSearchFields(this.Session, Common.Core.Healthcare.UIContextType.Reanalysis));
+				searchableMetaData.ToSearchFields(this.Session, Meldanix.Common.Core.Healthcare.UIContextType.Reanalysis));
 		}
 
 		/// <summary>
@@ -89,7 +89,7 @@ namespace Meldanix.Core.MedicalRecords.Facade {
 		/// <param name="chartDeficienciesToConfirm">Unconfirmed chart deficiencies to confirm.</param>
 		/// <returns>Null, or the last chart that was assigned.</returns>
 		internal Chart SetReanalysisComplete(long chartID, IEnumerable<long> documentDeficienciesToConfirm, IEnumerable<long> chartDeficienciesToConfirm) {
-			Chart chart = Chart.GetChart(this.Session, Common.Core.MedicalRecordsPrivilegeType.Reanalysis, chartID);
+			Chart chart = Chart.GetChart(this.Session, Meldanix.Common.Core.MedicalRecordsPrivilegeType.Reanalysis, chartID);
 			// The chart is finished before the next chart is assigned, so a failure while
 			// finishing means no new chart is assigned.
 			chart.FinishChartReanalysis(documentDeficienciesToConfirm, chartDeficienciesToConfirm);
@@ -110,7 +110,7 @@ namespace Meldanix.Core.MedicalRecords.Facade {
 		/// </summary>
 		/// <returns>The list of charts found.</returns>
 		internal ChartList GetCharts() {
-			return Chart.GetChartsForAnalysis(this.Session, Common.Core.MedicalRecordsPrivilegeType.Reanalysis);
+			return Chart.GetChartsForAnalysis(this.Session, Meldanix.Common.Core.MedicalRecordsPrivilegeType.Reanalysis);
 		}
 
 		/// <summary>
@@ -153,7 +153,7 @@ namespace Meldanix.Core.MedicalRecords.Facade {
 			bool available = false;
 			// The out flag reports whether the charts were available to assign, not how many were
 			// assigned.
-			Chart.AssignCharts(this.Session, chartIDs, Common.Core.MedicalRecordsPrivilegeType.Reanalysis, out available);
+			Chart.AssignCharts(this.Session, chartIDs, Meldanix.Common.Core.MedicalRecordsPrivilegeType.Reanalysis, out available);
 			return available;
 		}
 

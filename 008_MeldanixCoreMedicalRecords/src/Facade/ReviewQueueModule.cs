@@ -60,7 +60,7 @@ namespace Meldanix.Core.MedicalRecords.Facade {
 			out Chart chart) {
 			// The chart is loaded with the ReviewQueue privilege, and the chart object is passed
 			// back to the caller through the out parameter.
-			chart = Chart.GetChart(this.Session, Common.Core.MedicalRecordsPrivilegeType.ReviewQueue, chartID);
+			chart = Chart.GetChart(this.Session, Meldanix.Common.Core.MedicalRecordsPrivilegeType.ReviewQueue, chartID);
 			var deficiencies = chart.GetNonHistoricalDeficiencies();
 			DocumentTypeList documentTypes = ReviewQueuexDocType.GetDocumentTypes(this.Session, reviewQueueID);
 			// The filter changes the list in place, keeping only deficiencies allowed by the
