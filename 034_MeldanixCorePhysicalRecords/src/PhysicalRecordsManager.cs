@@ -646,7 +646,7 @@ namespace Meldanix.Core.PhysicalRecords
 
         private Dictionary<long, long> getRepositoryXUserPrivilegeUncached()
         {
-            EntityType type = Repository.GetType(EntityCore.ResourceName.pruserprivilege);
+            EntityType type = Repository.GetType(ResourceName.pruserprivilege);
             Query query = Repository.CreateQuery(_session, type);
             query.AddColumn(pruserprivilege.repositorynum);
             query.AddColumn(pruserprivilege.flags);
