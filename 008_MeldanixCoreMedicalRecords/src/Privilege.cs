@@ -47,6 +47,14 @@ namespace Meldanix.Core.MedicalRecords {
         }
 
         /// <summary>
+        /// Determines if the user with <paramref name="userID"/> has the given <paramref name="privilegeType"/>.
+        /// </summary>
+        public static bool HasPrivilege(Session session, long userID, MedicalRecordsPrivilegeType privilegeType)
+        {
+            return CheckPrivilege(session, userID, privilegeType);
+        }
+
+        /// <summary>
         /// Determines if Coding is licensed and the queue defined in config is the only queue available.
         /// </summary>
         /// <param name="session"></param>
