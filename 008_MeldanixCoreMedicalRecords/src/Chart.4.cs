@@ -145,20 +145,20 @@ namespace Meldanix.Core.MedicalRecords
 				throw new MedicalRecordsInvalidOptionException(Strings.GetString("STR_RC_CANNOT_TRANSITION_CHART_NOT_MRMS", Strings.GetString("STR_RC_REANALYSIS")));
 			}
 
-			if (Chart.ChartStatus.NeedsEForm == Status)
+			if (ChartStatus.NeedsEForm == Status)
 			{
 				throw new MedicalRecordsInvalidOptionException(Strings.GetString("STR_RC_CANNOT_TRANSITION_CHART_MISSING_EFORM", Strings.GetString("STR_RC_REANALYSIS")));
 			}
-			if (Chart.ChartStatus.NeedsReview == Status)
+			if (ChartStatus.NeedsReview == Status)
 			{
 				throw new MedicalRecordsInvalidOptionException(Strings.GetString("STR_RC_CANNOT_TRANSITION_CHART_NEEDS_REVIEW", Strings.GetString("STR_RC_REANALYSIS")));
 			}
 
 			// Reanalysis can be forced only from InAnalysis, Open, Inactive or StalledAnalysis.
-			if (Status != Chart.ChartStatus.InAnalysis &&
-				Status != Chart.ChartStatus.Open && 
-				Status != Chart.ChartStatus.Inactive &&
-				Status != Chart.ChartStatus.StalledAnalysis)
+			if (Status != ChartStatus.InAnalysis &&
+				Status != ChartStatus.Open && 
+				Status != ChartStatus.Inactive &&
+				Status != ChartStatus.StalledAnalysis)
 			{
 				throw new MedicalRecordsInvalidOptionException(Strings.GetString("STR_RC_CANNOT_TRANSITION_CHART_INVALID_STATUS", Strings.GetString("STR_RC_REANALYSIS")));
 			}
@@ -255,11 +255,11 @@ namespace Meldanix.Core.MedicalRecords
 			{
 				throw new MedicalRecordsInvalidOptionException(Strings.GetString("STR_RC_CANNOT_TRANSITION_CHART_NOT_NEEDED", Strings.GetString("STR_RC_CODING")));
 			}
-			if (Chart.ChartStatus.NeedsEForm == Status)
+			if (ChartStatus.NeedsEForm == Status)
 			{
 				throw new MedicalRecordsInvalidOptionException(Strings.GetString("STR_RC_CANNOT_TRANSITION_CHART_MISSING_EFORM", Strings.GetString("STR_RC_CODING")));
 			}
-			if (Chart.ChartStatus.NeedsReview == Status)
+			if (ChartStatus.NeedsReview == Status)
 			{
 				throw new MedicalRecordsInvalidOptionException(Strings.GetString("STR_RC_CANNOT_TRANSITION_CHART_NEEDS_REVIEW", Strings.GetString("STR_RC_CODING")));
 			}
@@ -342,11 +342,11 @@ namespace Meldanix.Core.MedicalRecords
 			{
 				throw new MedicalRecordsInvalidOptionException(Strings.GetString("STR_RC_CANNOT_TRANSITION_CHART_CLOSED", Strings.GetString("STR_RC_ANALYSIS")));
 			}
-			if (Chart.ChartStatus.NeedsEForm == Status)
+			if (ChartStatus.NeedsEForm == Status)
 			{
 				throw new MedicalRecordsInvalidOptionException(Strings.GetString("STR_RC_CANNOT_TRANSITION_CHART_MISSING_EFORM", Strings.GetString("STR_RC_ANALYSIS")));
 			}
-			if (Chart.ChartStatus.NeedsReview == Status)
+			if (ChartStatus.NeedsReview == Status)
 			{
 				throw new MedicalRecordsInvalidOptionException(Strings.GetString("STR_RC_CANNOT_TRANSITION_CHART_NEEDS_REVIEW", Strings.GetString("STR_RC_ANALYSIS")));
 			}
