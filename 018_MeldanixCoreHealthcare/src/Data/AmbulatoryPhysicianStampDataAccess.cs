@@ -103,8 +103,8 @@ namespace Meldanix.Core.Healthcare.Data
                             throw new Exception("Insert failed!");
                         }
 
-                        Audit.LogTransactionItem.PhysicianAcknowledgmentLinked physicianLinkedItem =
-                            Audit.AuditEntry.NewEntry<Audit.LogTransactionItem.PhysicianAcknowledgmentLinked>(session);
+                        Meldanix.Core.Audit.LogTransactionItem.PhysicianAcknowledgmentLinked physicianLinkedItem =
+                            Meldanix.Core.Audit.AuditEntry.NewEntry<Meldanix.Core.Audit.LogTransactionItem.PhysicianAcknowledgmentLinked>(session);
                         physicianLinkedItem.Document = document;
                         physicianLinkedItem.PhysicianID = physID;
                         physicianLinkedItem.Save();
@@ -122,8 +122,8 @@ namespace Meldanix.Core.Healthcare.Data
                             throw new Exception("Save failed!");
                         }
 
-                        Audit.LogTransactionItem.PhysicianAcknowledgmentReset physicianResetItem =
-                            Audit.AuditEntry.NewEntry<Audit.LogTransactionItem.PhysicianAcknowledgmentReset>(session);
+                        Meldanix.Core.Audit.LogTransactionItem.PhysicianAcknowledgmentReset physicianResetItem =
+                            Meldanix.Core.Audit.AuditEntry.NewEntry<Meldanix.Core.Audit.LogTransactionItem.PhysicianAcknowledgmentReset>(session);
                         physicianResetItem.Document = document;
                         physicianResetItem.PhysicianID = physID;
                         physicianResetItem.Save();
@@ -166,8 +166,8 @@ namespace Meldanix.Core.Healthcare.Data
                             throw new Exception("Delete failed!");
                         }
 
-                        Audit.LogTransactionItem.PhysicianAcknowledgmentUnlinked physicianUpdatedItem =
-                            Audit.AuditEntry.NewEntry<Audit.LogTransactionItem.PhysicianAcknowledgmentUnlinked>(session);
+                        Meldanix.Core.Audit.LogTransactionItem.PhysicianAcknowledgmentUnlinked physicianUpdatedItem =
+                            Meldanix.Core.Audit.AuditEntry.NewEntry<Meldanix.Core.Audit.LogTransactionItem.PhysicianAcknowledgmentUnlinked>(session);
                         physicianUpdatedItem.Document = document;
                         physicianUpdatedItem.PhysicianID = physID;
                         physicianUpdatedItem.Save();
