@@ -12,9 +12,9 @@ namespace Meldanix.Core
         Keyword         = 1,
         Attribute       = 2,
         WVAttribute     = 3,    // WebView defined items.
-        AgendaAttribute = 4,
+        AgendaAttribute = 4,    // Agenda displayed items.
         DisplayType = 5,
         KeywordType = 6,
-        None = 7,    // Agenda displayed items.
+        None = 0,
     }
 }

@@ -22,11 +22,11 @@ namespace Meldanix.Core
         MeditechClientServer = 13,
         MeditechMIE = 14,
         MeditechMaximalAccessTechnology = 15,
-        None = 16,
-        ORBIT2 = 17,
-        ORBIT3 = 18,
-        OnBase = 19,
-        OnBaseExternal = 20,
+        None = 0,
+        ORBIT2 = 16,
+        ORBIT3 = 17,
+        OnBase = 18,
+        OnBaseExternal = 19,
         UNSET = Unset,
     }
 

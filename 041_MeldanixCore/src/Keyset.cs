@@ -79,7 +79,7 @@ namespace Meldanix.Core
             ExternalTable = 4,
             FailIfAlreadyExists = 5,
             KeysetTable = 6,
-            None = 7,
+            None = 0,
         }
 
         /// <summary>

@@ -47,9 +47,9 @@ namespace Meldanix.PDF
 			Secure = 2,
 			Settable = 60,
 			User = -4,
-			FormFieldEntry = 262144,
-			HighQualityPrinting = 524288,
-			PERMIT_PRINTING = 1048576,
+			FormFieldEntry = FillandSign,
+			HighQualityPrinting = HighPrint,
+			PERMIT_PRINTING = Print,
 		}
 
 		private Document _doc;

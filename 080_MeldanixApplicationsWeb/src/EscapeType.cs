@@ -62,13 +62,13 @@ namespace Meldanix.Applications.Web
         /// <summary>
         /// Escaping is not performed
         /// </summary>
-        None = -1,
+        None = -1,        
         All = 6,
         EscapeDoubleQuotes = 7,
         EscapeJsMessageString = 8,
         ForSingleQuoteJavascript = 9,
-        JavaScriptEscapeQuotesAndMoreModern = 10,
-        JavaScriptEncodeAndQuote = 11,
-        StringEscapeJS = 12,        
+        JavaScriptEncodeAndQuote = 10,
+        JavaScriptEscapeQuotesAndMoreModern = 11,
+        StringEscapeJS = 12,
     }
 }

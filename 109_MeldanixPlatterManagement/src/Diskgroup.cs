@@ -21,7 +21,7 @@ namespace Meldanix.PlatterManagement
         KMSEncryptionFlag = 0x80,
         ConversionDiskGroupFlag = 0x100,
         ConversionDGNoStoreFlag = 0x200,
-        F3MonitoringEnabled = 1024,
+        F3MonitoringEnabled = 1,
     }
 
     public enum DiskGroupAliasType : long

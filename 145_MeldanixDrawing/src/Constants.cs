@@ -44,10 +44,10 @@ namespace Meldanix.Drawing
         /// <summary>Twenty four bits per pixel.</summary>
         TwentyFourBitsPerPixel = 24, // 0x00000018
         /// <summary>Thirty two bits per pixel.</summary>
-        ThirtyTwoBitsPerPixel = 32,
+        ThirtyTwoBitsPerPixel = 32, // 0x00000020
         BW = 33,
         ColorTrue = 34,
-        Gray256 = 35, // 0x00000020
+        Gray256 = 35,
     }
 
     /// <summary>

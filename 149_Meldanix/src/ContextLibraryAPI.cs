@@ -1448,11 +1448,11 @@ namespace Meldanix
         RecordsManagement = 2,
         ExternalClinicalDocument = 4,
         DestroyedByDocumentRetention = 8,
-        All = 16,
-        ClinicalDocument = 32,
-        DocumentRetention = 64,
-        None = 128,
-        Unknown = 256,
+        ClinicalDocument = 16,
+        DocumentRetention = 32,
+        None = 0,
+        Unknown = 64,
+        All = 127,
     }
 
     /// <summary>

@@ -213,6 +213,7 @@ namespace Meldanix
         MimeType = 199,
         Name = 200,
         NextRetentionPlan = 201,
+        None = 0,
         NoteId = NoteID,
         NotePageNum = 202,
         NoteTable_NoteNum = 203,
@@ -278,6 +279,5 @@ namespace Meldanix
         WorkflowState = 258,
         Workview_Attribute = 259,
         XDocType = 260,
-        None = 261,
     }
 }

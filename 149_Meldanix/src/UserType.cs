@@ -14,7 +14,7 @@ namespace Meldanix
         External = 3L,
         Portal = 4L,
         ExternalPhysician = 5L,
-        Undetermined = -1L,
+        Undetermined = -1L,   // not yet known: set by a new AuthenticationProperties until the user is found
         All = 6,
         Application = 7,
         Business = 8,
@@ -39,6 +39,6 @@ namespace Meldanix
         Utility = 27,
         WindowsNTUser = 28,
         iSeriesUser = 29,
-        readerqueryclassifier = 30,   // not yet known: set by a new AuthenticationProperties until the user is found
+        readerqueryclassifier = 30,
     }
 }

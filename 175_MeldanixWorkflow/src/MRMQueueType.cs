@@ -11,8 +11,8 @@ namespace Meldanix.Workflow {
     Analysis = 2,
     Coding = 3,
     Reanalysis = 4,
-    MedicalRecords = 5,
-    Workflow = 6,
-    Charts = 7,
+    Charts = 5,
+    MedicalRecords = 6,
+    Workflow = 7,
   }
 }

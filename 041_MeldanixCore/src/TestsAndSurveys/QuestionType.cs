@@ -9,7 +9,7 @@ namespace Meldanix.Core.TestsAndSurveys
         TrueFalse,
         MultipleChoice,
         MultiSelect,
-        Essay,
-        Survey,            
+        Essay,            
+        Survey,
     }
 }

@@ -29,7 +29,7 @@ namespace Meldanix.Core.TestsAndSurveys
         /// Determines whether the test can be taken in practice mode
         /// </summary>
         AllowPractice = 0x10,
-        Certificate = 32,
-        StoreOnlyPassing = 64,
+        Certificate = 1,
+        StoreOnlyPassing = 32,
     }
 }

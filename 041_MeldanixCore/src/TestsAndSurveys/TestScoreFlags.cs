@@ -13,9 +13,9 @@ namespace Meldanix.Core.TestsAndSurveys
         TestStarted = 0x2,
         TestPartiallyScored = 0x4,
         Completed = 8,
-        None = 16,
-        Partial = 32,
-        Started = 64,
-        StartedPartial = 128,
+        None = 0,
+        Partial = 16,
+        Started = 32,
+        StartedPartial = 64,
     }
 }

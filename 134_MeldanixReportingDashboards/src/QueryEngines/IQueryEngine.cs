@@ -185,6 +185,8 @@ namespace Meldanix.ReportingDashboards.QueryEngines
         /// </summary>
         AdminRights = 3,
         All = AdminRights,
+        Author = AdminRights,
+        CanConfigure = AdminRights,
         CanLoadToDashboard = Execution,
         Execute = Execution,
         ExecuteQuery = Execution,
@@ -193,9 +195,7 @@ namespace Meldanix.ReportingDashboards.QueryEngines
         None = 0,
         Read = Execution,
         UseInQuery = Execution,
-        ViewInputsAndOutputs = Execution,
-        Author = AdminRights,
-        CanConfigure = AdminRights,
         View = Execution,
+        ViewInputsAndOutputs = Execution,
     }
 }

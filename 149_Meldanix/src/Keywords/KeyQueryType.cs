@@ -23,8 +23,8 @@ namespace Meldanix.Keywords
         Item = 8,
         MetaData = 9,
         Normal = 10,
-        XFtsQuery = 11,
-        eEqual = 12,
-        StandardKeywordQuery = 13,
+        StandardKeywordQuery = 11,
+        XFtsQuery = 12,
+        eEqual = 13,
     }
 }

@@ -20,8 +20,8 @@ namespace Meldanix.Keywords
 
         PersistHiddenKeywords = 32L,
         Default = None,
-        MergeReplace = 64,
-        NoClone = 128,
+        MergeReplace = 4,
+        NoClone = 64,
         NoValidation = NoValidate,
     }
 }

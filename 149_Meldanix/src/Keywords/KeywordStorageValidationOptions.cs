@@ -19,10 +19,10 @@ namespace Meldanix.Keywords
         ValidateSecurityMask = 8,
 
         ValidateAll = -1,
-        All = 16,
-        Allow = 32,
-        IndexDateValidation = 64,
-        RetainBigStringKeywords = 128,
-        ValidateContainer = 256,
+        Allow = 16,
+        IndexDateValidation = 32,
+        RetainBigStringKeywords = 64,
+        ValidateContainer = 128,
+        All = 255,
     }
 }

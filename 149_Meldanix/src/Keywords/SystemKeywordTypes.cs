@@ -398,10 +398,10 @@ namespace Meldanix.Keywords
         DocumentDescription = 237,
         Document_Link = 238,
         FT_InstitutionKeyword = 239,
-        Retrieval04 = 240,
-        SystemKeyword = 241,
-        medicalRecordNum = 242,
-        Name = 243,
-        ObjectDescription = 244,
+        Name = 240,
+        ObjectDescription = 241,
+        Retrieval04 = 242,
+        SystemKeyword = 243,
+        medicalRecordNum = 244,
     }
 }

@@ -61,7 +61,7 @@ namespace Meldanix.BarCodes.Recognition
 		DL_LOCALE =		0x00000200,
 		Day_Month_Year = 1024,
 		Month_Day_Year = 2048,
-		None = 4096,
-		Year_Month_Day = 8192,
+		None = 0,
+		Year_Month_Day = 4096,
 	}
 }

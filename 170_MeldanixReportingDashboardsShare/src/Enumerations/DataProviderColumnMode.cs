@@ -16,9 +16,9 @@ namespace Meldanix.ReportingDashboards.Shared.Enumerations {
         InputColumn = 13,
         InputDefinitions = 14,
         InputParam = 15,
-        Prompt = 16,
-        Select = 17,
-        Static = 18,
-        NewColumn = 19,
+        NewColumn = 16,
+        Prompt = 17,
+        Select = 18,
+        Static = 19,
     }
 }

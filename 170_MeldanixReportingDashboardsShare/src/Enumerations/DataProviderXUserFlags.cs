@@ -7,6 +7,6 @@ namespace Meldanix.ReportingDashboards.Shared.Enumerations {
         Deleted = 2,
         EXECUTE_ONLY = 4,
         FullControl = 8,
-        None = 16,
+        None = 0,
     }
 }

@@ -35,7 +35,7 @@ namespace Meldanix.ReportingDashboards.Shared.Enumerations {
         Float = 28,
         Unknown = 29,
         Number = NUMBER,
-        StringLabel = 30,
-        Numeric = 31,
+        Numeric = 30,
+        StringLabel = 31,
     }
 }

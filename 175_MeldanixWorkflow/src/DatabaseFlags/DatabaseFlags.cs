@@ -190,6 +190,11 @@ namespace Meldanix.Workflow.DatabaseFlags
         LockRelatedDocument                     = 0x00000200,
         DocuSignSuppressNotifications           = 0x00008000,
         DocuSignLaunchEmbeddedSend              = 0x00010000,
+        INHERIT_KEYWORDS = InheritKeywords,
+        Important = ReadingGroupImportant,
+        SAVE_ON_SUBMIT = SaveOnSubmit,
+        UseGroup = ReadingGroupUseGroup,
+        UsePrevRevision = ReadingGroupUsePreviousRevision,
         ActionUpsertsValuesInMemory = 2147483648,
         AddSynchKeywords = 4294967296,
         BreakProcessingOnFail = 8589934592,
@@ -204,29 +209,24 @@ namespace Meldanix.Workflow.DatabaseFlags
         FILL_IN_DOCUMENT_HANDLE_ON_SAVE = 4398046511104,
         FROM_PROPERTY = 8796093022208,
         FillDocHandle = 17592186044416,
-        INHERIT_KEYWORDS = InheritKeywords,
         INHERIT_SELECTED_KEYWORDS = 35184372088832,
         INITIATE_WORKFLOW_ON_SUBMIT = 70368744177664,
-        InheritSelectedKeywords = 140737488355328,
-        InheritanceOptionsDocumentRights = 281474976710656,
-        InheritanceOptionsMeetingRights = 562949953421312,
-        InheritanceOptionsMetaRights = 1125899906842624,
-        InheritanceOptionsNotifications = 2251799813685248,
-        InheritanceOptionsThreadRights = 4503599627370496,
-        InheritanceOptionsUsers = 9007199254740992,
-        InheritanceOptionsWorkViewRights = 18014398509481984,
-        InitiateWorkflow = 36028797018963968,
-        NewDocumentComposition = 72057594037927936,
-        NoForm = 144115188075855872,
-        PreviewDocument = 288230376151711744,
-        RelateByKeyword = 576460752303423488,
-        RelateLockToParent = 1152921504606846976,
-        SAVE_ON_SUBMIT = SaveOnSubmit,
-        SuppressErrorOnNull = 2305843009213693952,
-        UseDocumentType = 4611686018427387904,
-        Important = ReadingGroupImportant,
-        UseGroup = ReadingGroupUseGroup,
-        UsePrevRevision = ReadingGroupUsePreviousRevision,
+        IncrementRetentionTimeframe = 140737488355328,
+        InheritSelectedKeywords = 281474976710656,
+        InheritanceOptionsDocumentRights = 562949953421312,
+        InheritanceOptionsMeetingRights = 1125899906842624,
+        InheritanceOptionsMetaRights = 2251799813685248,
+        InheritanceOptionsNotifications = 4503599627370496,
+        InheritanceOptionsThreadRights = 9007199254740992,
+        InheritanceOptionsUsers = 18014398509481984,
+        InheritanceOptionsWorkViewRights = 36028797018963968,
+        InitiateWorkflow = 72057594037927936,
+        NewDocumentComposition = 144115188075855872,
+        NoForm = 288230376151711744,
+        PreviewDocument = 576460752303423488,
+        RelateByKeyword = 1152921504606846976,
+        RelateLockToParent = 2305843009213693952,
+        SuppressErrorOnNull = 4611686018427387904,
     }
 
     /// <summary>
@@ -259,11 +259,11 @@ namespace Meldanix.Workflow.DatabaseFlags
         Ownership                      = 0x00020000,
         Disabled                       = 0x00040000,
         Institutional                  = 0x02000000,
-        Locked = 67108864,
-        Unity = 134217728,
         DoNotShowItemsWhenLifeCycleIsSelected = 2,
         LifeCycleDisabled = 4,
-        UseUnityContainer = 8,
+        Locked = 8,
+        Unity = 512,
+        UseUnityContainer = 1024,
     }
 
     /// <summary>
@@ -356,9 +356,9 @@ namespace Meldanix.Workflow.DatabaseFlags
     public enum TaskListFlags2 : ulong
     {
         ApiTaskOnFoundTaskList      = (ulong)0x0000000000000001, // [AAG-216] Whether the tasklist that this task list task exists in is specifically designed for onFound. SYSTEM ONLY.
-        ApiTaskOnNotFoundTaskList   = (ulong)0x0000000000000002,
+        ApiTaskOnNotFoundTaskList   = (ulong)0x0000000000000002, // [AAG-216] Whether the tasklist that this task list task exists in is specifically designed for onNotFound. SYSTEM ONLY.
         TriggerOnFoundObjectFlag = 4,
-        TriggerOnNotFoundObjectFlag = 8, // [AAG-216] Whether the tasklist that this task list task exists in is specifically designed for onNotFound. SYSTEM ONLY.
+        TriggerOnNotFoundObjectFlag = 8,
     }
 
     [Flags]
@@ -436,6 +436,10 @@ namespace Meldanix.Workflow.DatabaseFlags
         RelatedToPortfolio = HasPortfolioRelatedConfiguration,
         RuleIsRelatedPortfolioTask = HasPortfolioRelatedConfiguration,
         UseConstant = PropCompareToConstValue,
+        RelatedDocAll = 2147483648,
+        RelatedDocKeywordQuery = 4294967296,
+        RelatedJavascriptAction = 8589934592,
+        UseItemAge = 17179869184,
 
     }
 
@@ -543,14 +547,14 @@ namespace Meldanix.Workflow.DatabaseFlags
         SortByDocumentName                      = (long)0x00000100 << 1,       // 1.0
         SortByEntryDate                         = (long)0x00000100 << 2,       // 1.0
         SortByDocumentDate                      = (long)0x00000100 << 3,       // 1.0
-        SortByPriority                          = (long)0x00000010,
-        None = 4294967296,
-        QTF_Admin_Balanced_ByDate = 8589934592,
-        QTF_Admin_Balanced_ByGroup = 17179869184,
-        QTF_Admin_Balanced_ByRole = 34359738368,
-        QTF_Admin_Balanced_ByUser = 68719476736,
-        QTF_Admin_Balanced_Mask = 137438953472,
-        QTF_State_Workers_Use = 274877906944,             // 1.0
+        SortByPriority                          = (long)0x00000010,             // 1.0
+        None = 0,
+        QTF_Admin_Balanced_ByDate = 1,
+        QTF_Admin_Balanced_ByGroup = 8,
+        QTF_Admin_Balanced_ByRole = 16777216,
+        QTF_Admin_Balanced_ByUser = 4294967296,
+        QTF_Admin_Balanced_Mask = 8589934592,
+        QTF_State_Workers_Use = 17179869184,
     }
 
     [Flags]

@@ -11,10 +11,10 @@ namespace Meldanix.Workflow.Tasks
     BreakAllProcessingCurrentDocument,
     BreakAllProcessingTopLevelDocument,
     BreakTimerExecution,
-    CurrentTaskList,
     BreakAll,
     BreakDocument,
     BreakParent,
     BreakTimer,
+    CurrentTaskList,
   }
 }

@@ -18,7 +18,7 @@ public enum TaskTypeAvailableIn
   LegacySystemTasks = 4,
   UnitySystemTasks = 8,
   AllSystemTasks = UnitySystemTasks | LegacySystemTasks, // 0x0000000C
-  WorkflowEvents = 16,
+  WorkflowEvents = 16, // 0x00000010
   API = 32,
   Action = 64,
   Automation = 128,
@@ -41,5 +41,5 @@ public enum TaskTypeAvailableIn
   WebDataEntry = 16777216,
   WorkView = 33554432,
   WorkViewViewer = 67108864,
-  Workflow = 134217728, // 0x00000010
+  Workflow = 134217728,
 }

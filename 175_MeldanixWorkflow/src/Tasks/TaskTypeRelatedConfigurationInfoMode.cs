@@ -27,6 +27,7 @@ public enum TaskTypeRelatedConfigurationInfoMode
   Allow,
   Allowed,
   AssignedTo,
+  ByContentTypes,
   CentralList,
   Configurable,
   ConfigurationReport,
@@ -62,6 +63,7 @@ public enum TaskTypeRelatedConfigurationInfoMode
   RelatedTypesSupportingSameContentTypes,
   RuleDependentOnParent,
   SelectWorkItemContentType,
+  SelectionFromRelated,
   Source,
   SpecificWorkItemTypes,
   Specified,
@@ -72,6 +74,4 @@ public enum TaskTypeRelatedConfigurationInfoMode
   Whitelist,
   WithPropsHandler,
   WorkItemContentTypes,
-  ByContentTypes,
-  SelectionFromRelated,
 }

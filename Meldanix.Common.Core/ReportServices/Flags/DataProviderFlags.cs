@@ -12,7 +12,7 @@ namespace Meldanix.Common.Core.ReportServices.Flags {
         Deleted = 32,
         IsAdminDataProvider = 64,
         LogQuery = 128,
-        ShowDetailTableDatesInLocalTime = 256,
-        ResolveNumericXMLScannedFields = 512,
+        ResolveNumericXMLScannedFields = 256,
+        ShowDetailTableDatesInLocalTime = 512,
     }
 }

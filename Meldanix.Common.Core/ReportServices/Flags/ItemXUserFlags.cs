@@ -10,11 +10,11 @@ namespace Meldanix.Common.Core.ReportServices.Flags {
         ExportAccess,
         ExportData,
         IsOwner,
+        MANIPULATE_DASHBOARDDATAPROVIDERS,
         Share,
         ShareAccess,
         ShareReport,
         ShareRights,
         UpdateDataProviders,
-        MANIPULATE_DASHBOARDDATAPROVIDERS,
     }
 }

@@ -32,5 +32,5 @@ public enum TimerFlags : long
     SchedulerTimerAfterItemInQueue = 0x08000000,
     ConvertedToSchedulerTimer   = 0x10000000,
     ServiceExecuteClearsScopedPropertyBagAfterAllItems = 0x20000000,
-    Unity3 = 1073741824,
+    Unity3 = 1,
 }

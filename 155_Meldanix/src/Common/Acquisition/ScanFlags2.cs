@@ -181,10 +181,10 @@ namespace Meldanix.Common.Acquisition
 		/// whether or not to enable the step for performing automatic custom steps.
 		/// </summary>
 		AutoCustomStep = unchecked((int)0x80000000),
-		AdvancedCreateNewDocument = 4294967296,
-		BarcodeAppendMatches = 8589934592,
-		DiscardPatchPageBack = 17179869184,
+		AdvancedCreateNewDocument = 1,
+		BarcodeAppendMatches = 4294967296,
+		DiscardPatchPageBack = 8589934592,
 		EOBSeparator = EobSeparator,
-		JalbevanReindexLogic = 34359738368,
+		JalbevanReindexLogic = 17179869184,
 	}
 }

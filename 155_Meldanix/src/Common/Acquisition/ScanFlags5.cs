@@ -56,10 +56,10 @@ namespace Meldanix.Common.Acquisition {
         /// bit 31 and every upper bit, like the top member of ScanFlags4.
         /// </summary>
         BarcodeAppendToBeginning = unchecked((long)-0x80000000),
-        ClearKeywordOnDocumentSeparation = 2147483648,
-        IcapDisableAutomatedDocumentSeparation = 4294967296,
-        PreventManualIndexDefaultDocumentType = 8589934592,
-        SecureUnindexedDocumentDelete = 17179869184,
-        UseQueueSortingQueue = 34359738368,
+        ClearKeywordOnDocumentSeparation = 16777216,
+        IcapDisableAutomatedDocumentSeparation = 2147483648,
+        PreventManualIndexDefaultDocumentType = PreventDefaultDocType,
+        SecureUnindexedDocumentDelete = 4294967296,
+        UseQueueSortingQueue = ScanQueueSortingQueue,
     }
 }

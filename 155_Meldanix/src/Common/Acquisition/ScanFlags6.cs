@@ -64,13 +64,13 @@ namespace Meldanix.Common.Acquisition {
         /// member also sets bits 32 to 63.
         /// </summary>
         RCMQueueClaimPhysicianNative = unchecked((int)0x80000000),
-        ACSkipDocumentsUnidentifiedFirstPage = 4294967296,
-        AdvancedCaptureObnoNiaProcessing = 8589934592,
-        EISPostindexQueue = 17179869184,
-        EISPrecommitQueue = 34359738368,
-        EISPreindexQueue = 68719476736,
-        PreventAutofillsAtScanTime = 137438953472,
-        ReverifyReindexedDocuments = 274877906944,
-        UseScanQueuePostIndexSorting = 549755813888,
+        ACSkipDocumentsUnidentifiedFirstPage = 1024,
+        AdvancedCaptureObnoNiaProcessing = 4096,
+        EISPostindexQueue = 8192,
+        EISPrecommitQueue = 16384,
+        EISPreindexQueue = 32768,
+        PreventAutofillsAtScanTime = 65536,
+        ReverifyReindexedDocuments = 4294967296,
+        UseScanQueuePostIndexSorting = 8589934592,
     }
 }

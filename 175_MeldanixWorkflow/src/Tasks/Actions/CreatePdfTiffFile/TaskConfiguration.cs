@@ -565,8 +565,8 @@ namespace Meldanix.Workflow.Tasks.Actions.CreatePdfTiffFile
             InheritAllKeys = 0x1000000,
             InheritSelectedKeys = 0x2000000,
             KeepColor = 0x4000000,
-            CreateTiffAsRenditionOfActiveDocument = 134217728,
-            InheritAllKeywords = 268435456,
+            CreateTiffAsRenditionOfActiveDocument = 4,
+            InheritAllKeywords = 8,
         }
 
         public enum PdfTiffGenerationTargetFileType

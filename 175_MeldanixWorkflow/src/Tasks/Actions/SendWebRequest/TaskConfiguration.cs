@@ -31,12 +31,12 @@ namespace Meldanix.Workflow.Tasks.Actions.SendWebRequest
             Put = 2,
             Post = 3,
             Retr = 4, // FTP get file
-            Stor = 5,
+            Stor = 5,  // FTP put file
             GET = Get,
             POST = Post,
             PUT = Put,
             RETR = Retr,
-            STOR = Stor,  // FTP put file
+            STOR = Stor,
         }
 
         public enum RequestSettingTypeEnum

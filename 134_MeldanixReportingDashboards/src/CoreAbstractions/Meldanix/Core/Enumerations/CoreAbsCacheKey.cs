@@ -16,9 +16,9 @@ namespace Meldanix.ReportingDashboards.CoreAbstractions.Meldanix.Core.Enumeratio
 
         /// <summary>Sets the system cache key to "ReportServicesDatabaseUser".</summary>
         ReportServicesDatabaseUser = 4818,
-        ModuleDataCache_Cache9009_FirstAvailableCacheKey = 4819,
-        ModuleDataDictionary = 4820,
-        SqlEngineCacheType = 4821,
-        ModuleData = 4822,
+        ModuleData = 4819,
+        ModuleDataCache_Cache9009_FirstAvailableCacheKey = 4820,
+        ModuleDataDictionary = 4821,
+        SqlEngineCacheType = 4822,
     }
 }

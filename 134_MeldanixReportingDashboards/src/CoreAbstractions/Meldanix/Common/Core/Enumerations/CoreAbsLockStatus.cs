@@ -22,9 +22,9 @@ namespace Meldanix.ReportingDashboards.CoreAbstractions.Meldanix.Common.Core.Enu
       LockReacquired,
       ItemLocked,
       ItemLockedByMe,
-      Ok,
-      SelfLocked,
       Locked,
       LockedByCurrentSession,
+      Ok,
+      SelfLocked,
     }
 }
