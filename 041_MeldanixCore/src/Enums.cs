@@ -88,14 +88,14 @@ namespace Meldanix.Core
         OverlayOn = 1,
         SystemDefault = 2,
         All = 3,
-        ApplyOverlay = 4,
-        Auto = 5,
-        Builtin = 6,
-        Enabled = 7,
-        IgnoreIndexOverlay = 8,
-        None = 9,
-        OverrideIndexOverlay = 10,
-        UseOverlay = 11,
+        ApplyOverlay = OverlayOn,
+        Auto = SystemDefault,
+        Builtin = 4,
+        Enabled = OverlayOn,
+        IgnoreIndexOverlay = 5,
+        None = OverlayOff,
+        OverrideIndexOverlay = 6,
+        UseOverlay = OverlayOn,
     }
 
     public enum OverlayType : int
