@@ -190,7 +190,7 @@ namespace Meldanix.Canvas.Services
                         currentDoc.Refresh();
                         DocumentPageList docPages = new DocumentPageList();
                         using (var _ = Session.Security.OverrideClientPrivilegeChecks(
-                            ClientPrivilege.Create_Document,
+                            ClientPrivilege.CreateDocument,
                             ClientPrivilege.Create_Batch))
                         {
                             docPages = currentDoc.DefaultRenditionOfLatestRevision.Pages;
@@ -367,7 +367,7 @@ namespace Meldanix.Canvas.Services
                         currentDoc.Refresh();
                         DocumentPageList docPages = new DocumentPageList();
                         using (var _ = Session.Security.OverrideClientPrivilegeChecks(
-                            ClientPrivilege.Create_Document,
+                            ClientPrivilege.CreateDocument,
                             ClientPrivilege.Create_Batch))
                         {
                             docPages = currentDoc.DefaultRenditionOfLatestRevision.Pages;

@@ -495,7 +495,6 @@ namespace Meldanix
         CreateNotePermission = 213,
         CreatePages = 214,
         Create_Batch = 215,
-        Create_Document = CreateDocument,
         CustomerInformationModule_Configure = 216,
         CustomerInformationModule_View = 217,
         DB_LOCK_ADMINISTRATION = 218,

@@ -4,7 +4,7 @@ namespace Meldanix
     /// Every member's numeric value is a fixed code, so appending at the end is the only change
     /// that leaves existing values alone. Inserting, removing or reordering a member without an
     /// explicit value shifts every implicitly numbered member after it, up to the next explicit
-    /// assignment. The last member, HEVCConversionEnabler, currently evaluates to 812.
+    /// assignment. HEVCConversionEnabler evaluates to 812; the members after it carry explicit codes.
     /// </summary>
     public enum ProductType : long
     {

@@ -275,7 +275,7 @@ namespace Meldanix.PlatterManagement.DataObjects
 		{
 			//check low ordered bits
 			long onlyLowBits = this.dataObject.diskgrouptype & 0xFFFFFFF7; //mask sans the NoAutoBackup bit
-			return ((long)DiskGroupTypes.Import == onlyLowBits);
+			return ((long)DiskGroupTypes.Imported == onlyLowBits);
 
 		}
 
@@ -310,7 +310,7 @@ namespace Meldanix.PlatterManagement.DataObjects
 
 			if ( targetType == DiskGroupTypes.FullText
 				|| targetType == DiskGroupTypes.Verity
-				|| targetType == DiskGroupTypes.Import
+				|| targetType == DiskGroupTypes.Imported
 				|| targetType == DiskGroupTypes.Foreign )
 			{
 				return false;
