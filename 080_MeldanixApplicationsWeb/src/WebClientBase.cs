@@ -433,7 +433,7 @@ namespace Meldanix.Applications.Web
         /// <returns>true if the server is licensed</returns>
         protected bool checkLicense(string dmsDataSource, ProductType productType)
         {
-            IRequest request = (IRequest)Factory.CreateObject(typeof(IRequest));
+            IRequest request = (IRequest)Meldanix.Public.Factory.CreateObject(typeof(IRequest));
             request.ServiceProvider = @"OnBase\Client";
             request.Name = @"License\CheckServerLicense";
 

@@ -23,7 +23,7 @@ namespace Meldanix.Applications.Web
 		{
 			get
 			{
-				return LocalizeStrings.Instance;
+				return MeldanixWebUtility.LocalizeStrings.Instance;
 			}
 		}
 

@@ -64,7 +64,7 @@ namespace Meldanix.Services.Client
                     if (response.Error != null || !String.IsNullOrEmpty( statusCode ))
                     {
                         e = new ChangePasswordEventArgs();
-                        e.Error = response.Error;
+                        e.Error = (ServiceError)response.Error;
                         e.ErrorCode = statusCode;
                         e.MaxPasswordLength = Convert.ToInt64( response.Parameters.Values["MaxPasswordLength"] );
                         e.MinPasswordLength = Convert.ToInt64( response.Parameters.Values["MinPasswordLength"] );

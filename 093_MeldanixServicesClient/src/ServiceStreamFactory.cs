@@ -1,6 +1,7 @@
 using System.IO;
 using Meldanix.Public;
 using Meldanix.Types;
+using ServiceStream = Meldanix.Types.ServiceStream;
 
 namespace Meldanix.Services.Client
 {

@@ -92,7 +92,8 @@ namespace Meldanix.Core.Compatibility
 			DocumentResults docResults = ElementQueryUtility.Convert<Telement, TelementList>(this);
 			if (docResults != null)
 			{
-				docResults.SaveDisplayColumns(session, sequenceNum, width);
+				// -1 keeps the column's configured group sequence.
+				docResults.SaveDisplayColumns(session, sequenceNum, width, -1);
 			}
 		}
 

@@ -149,7 +149,7 @@ namespace Meldanix.Applications.Web.ApiServices
         {
             var contextMenuReq = MeldanixWebBase.Soa.CreateRequest("ContextMenuXml", "ContextMenuXml\\GetContextMenuPrivileges");
             var cmResp = MeldanixWebBase.Soa.ExecuteRequest(contextMenuReq);
-            Privileges = cmResp.Parameters.AccessElement("privileges");
+            Privileges = (Element)cmResp.Parameters.AccessElement("privileges");
 
             var licenseReq = MeldanixWebBase.Soa.CreateRequest("ONBASE\\CLIENT", "DocumentSelect\\LicenseAndSecurityCheck", SessionId);
             var lResp = MeldanixWebBase.Soa.ExecuteRequest(licenseReq);

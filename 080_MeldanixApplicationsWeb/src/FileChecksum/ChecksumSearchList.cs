@@ -4,6 +4,7 @@ using System.IO;
 using System.Text;
 using System.Text.RegularExpressions;
 
+using System.Security.Cryptography;
 using Meldanix.Security.Cryptography;
 
 namespace Meldanix.Applications.Web.FileChecksum

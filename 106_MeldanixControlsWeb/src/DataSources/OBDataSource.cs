@@ -47,7 +47,7 @@ namespace Meldanix.Controls.Web.DataSources
         /// </summary>
         public ColumnCollection staticColumns { get; set; }
 
-        public OBDataSourceView(IDataSource owner, string viewName)
+        public OBDataSourceView(System.Web.UI.IDataSource owner, string viewName)
           : base(owner, viewName)
         {
         }

@@ -296,7 +296,7 @@ namespace Meldanix.Controls.Web.DatePicker
             _icon.Style.Add(HtmlTextWriterStyle.Cursor, "pointer");
             // The gap sits between the text box and the icon, so its side flips for right-to-left
             // layouts.
-            _icon.Style.Add(Utilities.Locale.IsRTL ? HtmlTextWriterStyle.MarginRight : HtmlTextWriterStyle.MarginLeft, "3px");
+            _icon.Style.Add(Meldanix.Applications.Web.Utilities.Locale.IsRTL ? HtmlTextWriterStyle.MarginRight : HtmlTextWriterStyle.MarginLeft, "3px");
             _icon.ImageUrl = Convert.ToBoolean(Context.Session["darkmode"]) ? _calendarDarkIconUrl : _calendarIconUrl;
             _container.Controls.Add(_icon);
 

@@ -84,6 +84,27 @@ namespace Meldanix.Common
             return Track(new TempFolder(this, Path.Combine(TempDirectory, Guid.NewGuid().ToString("N"))));
         }
 
+        /// <summary>
+        /// Finds the file of this storage at the given full path, if it has not been disposed.
+        /// </summary>
+        public bool TryGetTempFile(string filePath, out TempFile tempFile)
+        {
+            lock (_lock)
+            {
+                foreach (IDisposable item in _items)
+                {
+                    if (item is TempFile file && string.Equals(file.FilePath, filePath, StringComparison.OrdinalIgnoreCase))
+                    {
+                        tempFile = file;
+                        return true;
+                    }
+                }
+            }
+
+            tempFile = null;
+            return false;
+        }
+
         private T Track<T>(T item) where T : IDisposable
         {
             lock (_lock)

@@ -6,5 +6,11 @@ namespace Meldanix.Applications.AgendaMinutes.Common.Model {
             get { return "ameventlog"; }
         }
 
+        /// <summary>
+        /// The event's description as stored (etdescription): a string key the entity localizes.
+        /// </summary>
+        public string Description {
+            get { return Convert.ToString(BackingElement["etdescription"]); }
+        }
     }
 }

@@ -60,7 +60,7 @@ namespace Meldanix.Core.Canvas.Tiles
 
             // This asks for up to 50 distinct documents for the current user, starting at offset 0
             // and limited to those displayable by default.
-            var documentList = new Module(session).GetKnowledgeTransfer().
+            var documentList = new Meldanix.Core.Collaboration.Module(session).GetKnowledgeTransfer().
                 GetDistinctDocumentsToViewForOBUser(session.User.ID,
                 0, DocumentRetrievalFilterFlags.DisplayableByDefault, 50);
 

@@ -44,7 +44,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
 		/// </summary>
 		public static CompileOptionList GetCompileOptions(Session session, long meetingID)
 		{
-			Module module = new Module(session);
+			Services.Module module = new Services.Module(session);
 			
 			return module.GetCompileOptions(meetingID);
 		}

@@ -89,7 +89,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
         public static SettingList GetSettings(Session session)
         {
             // Settings are read through the services module rather than a data access object.
-            Module module = new Module(session);
+            Services.Module module = new Services.Module(session);
             return module.GetSettings();
         }
 

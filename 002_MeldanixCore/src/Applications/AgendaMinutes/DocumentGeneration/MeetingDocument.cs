@@ -176,7 +176,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.DocumentGeneration
 
 				documentStream = objMeetingDoc.Generate(meetingID, template, compileType);
 
-				Module objModule = new Module(session);
+				Services.Module objModule = new Services.Module(session);
 				if (pdfRequested)
 				{
 					documentStream = objModule.ConvertToPdf(documentStream);

@@ -63,7 +63,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Entity {
             bool save = base.Save();
 
             if (isNew) {
-                Module amService = new Module(Session);
+                Services.Module amService = new Services.Module(Session);
 
                 // Create an agenda for the meeting
                 MeetingEntity meeting = (MeetingEntity)Repository.GetType(new Meeting().TableName).CreateItem(Session, Model.BackingElement);

@@ -23,6 +23,13 @@ namespace Meldanix.Core.Applications.AgendaMinutes.UnityForms
         private IQuery _agendaSecurityForMeetingTypeByUserGroupListQuery;
         #endregion
 
+        #region Constructor
+        public AgendaUnityFormsDataAccess(Session session) : base(session.DataSourceName)
+        {
+            _session = session;
+        }
+        #endregion
+
         #region Read
         /// <summary>
         /// Returns meeting types where the user holds either EditMeeting or CreateItem, so editors
