@@ -23,12 +23,6 @@ namespace Meldanix.Common.Core.Model.Tile
             set { SetValue("TileGroupId", value); }
         }
 
-        public DateTime CreatedTime
-        {
-            get { return GetValue<DateTime>("CreatedTime"); }
-            set { SetValue("CreatedTime", value); }
-        }
-
         /// <summary>
         /// The tile model's values, as the tile of the given group; the two share one backing
         /// element.

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using Meldanix.Common.Core.Canvas;
 using Meldanix.Types;
 
@@ -86,6 +87,12 @@ namespace Meldanix.Common.Core.Model.Tile
             set { SetValue("Flavor", value); }
         }
 
+        public DateTime CreatedTime
+        {
+            get { return GetValue<DateTime>("CreatedTime"); }
+            set { SetValue("CreatedTime", value); }
+        }
+
         public DateTime UpdatedTime
         {
             get { return GetValue<DateTime>("UpdatedTime"); }
@@ -127,9 +134,32 @@ namespace Meldanix.Common.Core.Model.Tile
             }
         }
 
+        /// <summary>
+        /// A value of the tile's backing element by name, such as the items a list tile shows.
+        /// </summary>
+        public object this[string name]
+        {
+            get { return GetValue<object>(name); }
+            set { SetValue(name, value); }
+        }
+
         public void SetCustomParameter(string name, string value)
         {
             Parameters[name] = value;
+        }
+
+        /// <summary>
+        /// The custom parameter of that name converted to T, or defaultValue when the tile has no
+        /// such parameter.
+        /// </summary>
+        public T GetCustomParameter<T>(string name, T defaultValue)
+        {
+            string value;
+            if (!Parameters.TryGetValue(name, out value) || value == null)
+            {
+                return defaultValue;
+            }
+            return (T)Convert.ChangeType(value, typeof(T), CultureInfo.InvariantCulture);
         }
     }
 }

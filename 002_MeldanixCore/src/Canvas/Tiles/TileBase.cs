@@ -31,7 +31,15 @@ namespace Meldanix.Core.Canvas.Tiles
 
 		internal virtual void SortTiles(ElementList elementList)
 		{
-			elementList.Sort(new ElementComparer());
+			// The list has no Sort of its own, so its elements are sorted in a copy and put back in
+			// that order.
+			ArrayList sorted = new ArrayList(elementList);
+			sorted.Sort(new ElementComparer());
+			elementList.Clear();
+			foreach (Element element in sorted)
+			{
+				elementList.Add(element);
+			}
 		}
 
 		internal class ElementComparer : IComparer

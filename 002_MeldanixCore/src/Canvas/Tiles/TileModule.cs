@@ -275,7 +275,7 @@ namespace Meldanix.Core.Canvas.Tiles
                     currentTitle = tile.Title;
                 }
 
-                PersonalTile personalTile = new PersonalTile(tile, isFullyConfigured: false);
+                PersonalTile personalTile = new PersonalTile(tile, copyTileId: false);
                 var uninitializedTile = TileRepository.CreateAndInitialize(personalTile);
                 if(UseDefaults)
                 {
@@ -488,7 +488,7 @@ namespace Meldanix.Core.Canvas.Tiles
             {
                 throw new InvalidOperationException("Cannot update a tile owned by another user.");
             }
-            PersonalTile newTile = new PersonalTile(tileModel, isFullyConfigured: true);
+            PersonalTile newTile = new PersonalTile(tileModel, copyTileId: true);
 
             if (oldTile.Title != newTile.Title || oldTile.IsTitleOverridden)
             {
@@ -540,7 +540,7 @@ namespace Meldanix.Core.Canvas.Tiles
         /// <returns>The new personal tile.</returns>
         private TileModel AddSeveredTileAsPersonal(TileModel tileModel)
         {
-            PersonalTile tile = new PersonalTile(tileModel, isFullyConfigured: false);
+            PersonalTile tile = new PersonalTile(tileModel, copyTileId: false);
             DataAccess.AddPersonalTile(tile);
             tileModel.TileId = tile.TileId;
             return tileModel;
@@ -604,8 +604,8 @@ namespace Meldanix.Core.Canvas.Tiles
                 }
             }
 
-            Session.Cache.RemoveItem(Cached.AdminTileListGrouped, true);
-            Session.Cache.RemoveItem(Cached.AdminTileListFlat, true);
+            Session.Cache.RemoveItem(CacheKey.AdminTileListGrouped, true);
+            Session.Cache.RemoveItem(CacheKey.AdminTileListFlat, true);
         }
 
 

@@ -116,8 +116,8 @@ namespace Meldanix.Core.Canvas.Tiles
             AdminTile tileData = TileDataAccess.GetAdminTileByIdForConfiguration(tileId);
             TileDataAccess.MoveTemplateTile(tileData, newRow, newColumn);
             TileGroupRepository tileGroupRepository = new TileGroupRepository(Session);
-            Session.Cache.RemoveItem(Cached.AdminTileListGrouped, true);
-            Session.Cache.RemoveItem(Cached.AdminTileListFlat, true);
+            Session.Cache.RemoveItem(CacheKey.AdminTileListGrouped, true);
+            Session.Cache.RemoveItem(CacheKey.AdminTileListFlat, true);
         }
 
         private AdminTileModel toAdminTileModel(AdminTile adminTile)
