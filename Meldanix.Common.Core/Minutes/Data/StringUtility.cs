@@ -2,17 +2,17 @@ using System.Text.RegularExpressions;
 
 namespace Meldanix.Common.Core.Minutes.Data {
     /// <summary>
-    /// Text helpers for the agenda and minutes tables.
+    /// Text helpers of the agenda and minutes data.
     /// </summary>
-    public class StringUtility {
-        private static readonly Regex LoneLineBreak = new Regex("(?<!\r)\n", RegexOptions.Compiled);
+    public static class StringUtility {
+        private static readonly Regex _loneLineFeed = new Regex("(?<!\r)\n");
 
         /// <summary>
-        /// Gives every line feed that has no carriage return before it one, so stored text always
-        /// breaks lines with CR LF. Null stays null.
+        /// Puts a carriage return before every line feed that lacks one, so that line breaks read
+        /// as CR LF; null stays null.
         /// </summary>
-        public static string InsertMissingCarriageReturnCharacters(string value) {
-            return value == null ? null : LoneLineBreak.Replace(value, "\r\n");
+        public static string InsertMissingCarriageReturnCharacters(string text) {
+            return text == null ? null : _loneLineFeed.Replace(text, "\r\n");
         }
     }
 }
