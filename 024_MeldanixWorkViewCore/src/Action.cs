@@ -256,6 +256,22 @@ namespace Meldanix.WorkView.Core
 
 		private ICoreObjectList<IScreenAction> _screenActions; 
 
+		public IActionModel ToModel()
+		{
+			return new Meldanix.Common.Core.WorkView.Models.ActionModel
+			{
+				ID = ID,
+				Name = Name,
+				Description = Description,
+				HasDisplayData = CreatesDisplayData,
+				IsByPassSecurityChecks = ByPassSecurityChecks,
+				IsRequireObjectSave = ( this.Flags & ActionFlags.SaveObject ) > 0,
+				LargeIconID = LargeImageId,
+				SmallIconID = SmallImageId,
+				Type = Type
+			};
+		}
+
 		public ICoreObjectList<IScreenAction> ScreenActions
 		{
 			get

@@ -126,5 +126,19 @@ namespace Meldanix.WorkView.Core
             get { return DataObject.visible; }
             set { DataObject.visible = value; }
         }
+
+        /// <inheritdoc />
+        public IFilterUserOverrideModel ToModel()
+        {
+            return new Meldanix.Common.Core.WorkView.Models.FilterUserOverrideModel
+            {
+                ColumnWidth = ColumnWidth,
+                FilterViewAttributeID = FilterViewAttributeID,
+                GroupNum = Groupnum,
+                SequenceNum = Sequencenum,
+                SortNum = Sortnum,
+                Visible = Visible != 0
+            };
+        }
     }
 }

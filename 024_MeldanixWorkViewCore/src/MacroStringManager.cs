@@ -14,7 +14,7 @@ using Meldanix.Workflow.PropertyBags;
 using Meldanix.WorkView.Fake;
 using Meldanix.Common.Core.WorkView;
 using Meldanix.Types;
-using WorkViewGroupping = Meldanix.Data.WorkViewGroupping;
+using WorkViewGroupping = Meldanix.WorkView.wvGrouping;
 using Meldanix.WorkView.Internal;
 
 namespace Meldanix.WorkView.Core

@@ -25,6 +25,7 @@ namespace Meldanix.WorkView.Core
 
     using CoreKeywordRecordType = Meldanix.Common.Core.Keywords.KeywordRecordType;
     using ServiceProvider = Meldanix.Common.Core.ServiceProvider;
+    using ObjectType = Meldanix.WorkView.ObjectType;
 
     /// <summary>
     /// Adapts object-store classes and objects to the workflow engine. Lifecycle associations are

@@ -15,7 +15,37 @@ namespace Meldanix.WorkView
         RightOpen,
         RightClosed,
         BothOpen,
-        BothClosed
+        BothClosed,
+
+        /// <summary>
+        /// The names callers use: LeftOpen (1) opens a group, RightClosed (4) closes one, and
+        /// BothOpen (5 = 1 | 4) does both around one constraint.
+        /// </summary>
+        None = NoParens,
+        wvNone = NoParens,
+        wvGroupingNone = NoParens,
+        Left = LeftOpen,
+        Begin = LeftOpen,
+        BeginGroup = LeftOpen,
+        BeginGrouping = LeftOpen,
+        OpenGrouping = LeftOpen,
+        OpenParen = LeftOpen,
+        LeftParens = LeftOpen,
+        wvGroupingStart = LeftOpen,
+        wvGroupingLeftParens = LeftOpen,
+        Right = RightClosed,
+        End = RightClosed,
+        EndGrouping = RightClosed,
+        CloseGrouping = RightClosed,
+        CloseParen = RightClosed,
+        RightParens = RightClosed,
+        wvGroupingEnd = RightClosed,
+        wvGroupingRightParens = RightClosed,
+        Both = BothOpen,
+        BeginEnd = BothOpen,
+        InnerGrouping = BothOpen,
+        BothParens = BothOpen,
+        wvGroupingJustAParen = BothOpen
     }
 
     /// <summary>

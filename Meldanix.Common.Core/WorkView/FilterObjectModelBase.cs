@@ -6,6 +6,10 @@ namespace Meldanix.Common.Core.WorkView {
         public object CompositeKey { get; set; }
         public void Add(object arg1) { throw new NotImplementedException(); }
         public long TypesByFilterViewAttributeID { get; set; }
-        public static object FilterObjectModelBaseList() { throw new NotImplementedException(); }
+        /// <summary>
+        /// The object models of one filter page, in result order.
+        /// </summary>
+        public class FilterObjectModelBaseList : System.Collections.Generic.List<FilterObjectModelBase> {
+        }
     }
 }

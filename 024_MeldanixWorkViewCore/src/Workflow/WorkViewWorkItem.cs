@@ -754,6 +754,47 @@ namespace Meldanix.WorkView.Core.Workflow
             _object = null;
         }
 
+        /// <summary>
+        /// Access is permitted when the object loads for the session with select rights.
+        /// </summary>
+        public bool AccessPermitted(ISession session)
+        {
+            return Object != null;
+        }
+
+        public bool RuntimeSecurityCheck(ISession session, bool forcecheck)
+        {
+            return AccessPermitted(session);
+        }
+
+        public bool RefreshName()
+        {
+            string oldName = _name;
+            _name = null;
+            return Name != oldName;
+        }
+
+        public void RefreshMetadata()
+        {
+            Refresh();
+        }
+
+        /// <summary>
+        /// A WorkView object's values are stored through the object service, not through the work item.
+        /// </summary>
+        public void Store(ISession session, long flags, long options, bool storeMetadata, bool newItem)
+        {
+            throw new NotSupportedException("WorkView work items are stored through their object.");
+        }
+
+        /// <summary>
+        /// A WorkView work item holds no keyword metadata of its own, so there is nothing to store.
+        /// </summary>
+        public bool StoreMetadata(StoreMetadataValidationOptions validationOptions = StoreMetadataValidationOptions.Default)
+        {
+            return false;
+        }
+
         public object GetMetadataValue(string valueName)
         {
             var o = resolveObject();
