@@ -114,6 +114,21 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration
         }
 
         /// <summary>
+        /// The UI provider service is optional: it is asked of the workflow host once, and null is
+        /// kept when the host has none.
+        /// </summary>
+        private ITaskTypeConfigurationUIProviderService GetConfigurationUIProviderService()
+        {
+            if (!_retrievedConfigurationUIProviderService)
+            {
+                _module.Workflow.TryResolve(out _configurationUIProviderService);
+                _retrievedConfigurationUIProviderService = true;
+            }
+
+            return _configurationUIProviderService;
+        }
+
+        /// <summary>
         /// With no UI provider service available, an empty page array is returned instead of null.
         /// </summary>
         public virtual IEnumerable<ITaskTypeConfigurationPage> GetPages(ConfigurationArgs args)

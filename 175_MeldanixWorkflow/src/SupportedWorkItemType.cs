@@ -72,7 +72,7 @@ namespace Meldanix.Workflow
 		/// <param name="itemType">The item type that is supported.</param>
 		/// <param name="entityTypeID">The entity type id of the entity types that are supported. 0 means no particular entity type.</param>
 		/// <returns>A SupportedWorkItemType instance with the given configuration parameters.</returns>
-		public static SupportedWorkItemType Create( WorkItemType itemType, long entityTypeID )
+		public static SupportedWorkItemType Create( WorkItemType itemType, long entityTypeID = 0 )
         {
 			Guard.VerifyArgumentGreaterThanEqualZero( entityTypeID, nameof( entityTypeID ) );
 
