@@ -4,5 +4,9 @@ namespace Meldanix.Common.Core.MedicalRecords.ROI.Models
     public class SaveToFileModel
     {
         public long DocumentID { get; set; }
+
+        public string DocumentName { get; set; }
+
+        public long DocumentTypeID { get; set; }
     }
 }
