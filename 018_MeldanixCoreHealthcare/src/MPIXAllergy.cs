@@ -137,7 +137,7 @@ namespace Meldanix.Core.Healthcare
         /// <summary>
         /// A null comparer leaves the list in the order the data access returned it.
         /// </summary>
-        public static MPIXAllergyList GetAllergies(string dataSourceName, long mpiID, MultiComparison<MPIXAllergy> sortComparer)
+        public static MPIXAllergyList GetAllergies(string dataSourceName, long mpiID, MultiComparison<MPIXAllergy> sortComparer = null)
         {
             MPIXAllergyDataAccess mpiXAllergyDataAccess
                 = new MPIXAllergyDataAccess(dataSourceName);

@@ -93,7 +93,7 @@ namespace Meldanix.Core.Healthcare
         /// <summary>
         /// A null comparer leaves the alerts in the order the data access returned them.
         /// </summary>
-        public static MPIXMedicalAlertList GetMedicalAlerts(string dataSourceName, long mpiID, MultiComparison<MPIXMedicalAlert> sortComparer)
+        public static MPIXMedicalAlertList GetMedicalAlerts(string dataSourceName, long mpiID, MultiComparison<MPIXMedicalAlert> sortComparer = null)
         {
             MPIXMedicalAlertDataAccess mpiXMedicalAlertDataAccess
                 = new MPIXMedicalAlertDataAccess(dataSourceName);
