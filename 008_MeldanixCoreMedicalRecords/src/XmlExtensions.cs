@@ -871,7 +871,7 @@ namespace Meldanix.Core.MedicalRecords
         /// Escapes the input string in CDATA format.
         /// </summary>
         /// <param name="xmlValue">The xml value.</param>
-        public static XmlNode CDataEscape(XmlDocument xmlDoc, string xmlValue)
+        public static XmlNode CDataEscape(this XmlDocument xmlDoc, string xmlValue)
         {
             // The value is not split, so it must not contain the CDATA end sequence.
             return xmlDoc.CreateCDataSection(xmlValue);
