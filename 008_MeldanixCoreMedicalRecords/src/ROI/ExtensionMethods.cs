@@ -36,4 +36,13 @@ public static class ExtensionMethods
       return false;
     }
   }
+
+  /// <summary>
+  /// True when the search value holds a wildcard, as the medical records searches define them
+  /// (<see cref="AbstractSearchProperties.HasWildcard"/>).
+  /// </summary>
+  public static bool HasWildcard(this string value)
+  {
+    return AbstractSearchProperties.HasWildcard(value);
+  }
 }
