@@ -38,11 +38,11 @@ public static class ExtensionMethods
   }
 
   /// <summary>
-  /// True when the search value holds a wildcard, as the medical records searches define them
-  /// (<see cref="AbstractSearchProperties.HasWildcard"/>).
+  /// True when the search value holds a wildcard: '*' or '?', the wildcards of the medical
+  /// records searches (AbstractSearchProperties.HasWildcard). A null value throws.
   /// </summary>
   public static bool HasWildcard(this string value)
   {
-    return AbstractSearchProperties.HasWildcard(value);
+    return value.IndexOfAny(new[] { '*', '?' }) > -1;
   }
 }
