@@ -62,14 +62,14 @@ namespace Meldanix.Core.MedicalRecords.DeficiencyPop
         {
             // A direct cast, so it throws if the returned collection does not implement
             // IList<IDeficiency>.
-            return (IList<IDeficiency>)Core.MedicalRecords.MedicalRecords.Deficiency.GetDeficienciesForDeficiencyView(_session, physicianID);
+            return (IList<IDeficiency>)Core.MedicalRecords.Deficiency.GetDeficienciesForDeficiencyView(_session, physicianID);
         }
 
         public IEnumerable<DocumentDeficiency> GetDocumentDeficiencies(long documentID)
         {
             // Deficiencies whose note, or the note's text, is null are dropped; the filter runs
             // lazily each time the result is enumerated.
-            return Core.MedicalRecords.MedicalRecords.Deficiency.GetDocumentDeficiencies(_session, documentID).Where(d => d.Note?.Note != null);
+            return Core.MedicalRecords.Deficiency.GetDocumentDeficiencies(_session, documentID).Where(d => d.Note?.Note != null);
         }
 
         public DocumentDeficiency GetDocumentDeficiency(long deficiencyID)
@@ -79,12 +79,12 @@ namespace Meldanix.Core.MedicalRecords.DeficiencyPop
 
         public MedicalFacilityList GetMedicalFacilities()
         {
-            return Core.MedicalRecords.MedicalRecords.MedicalFacility.GetMedicalFacilities(_session.DataSourceName);
+            return Core.MedicalRecords.MedicalFacility.GetMedicalFacilities(_session.DataSourceName);
         }
 
         public MedicalFacility GetMedicalFacilityFromID(long facilityID)
         {
-            return Core.MedicalRecords.MedicalRecords.MedicalFacility.FromID(_session, facilityID);
+            return Core.MedicalRecords.MedicalFacility.FromID(_session, facilityID);
         }
 
         /// <summary>
@@ -130,12 +130,12 @@ namespace Meldanix.Core.MedicalRecords.DeficiencyPop
         public IComparer<IDeficiencyPopDeficiency> GetDeficiencyComparisonForSortColumns(SortColumnList sortColumns)
         {
             return new DeficiencyPopDeficiencyComparer(
-                Core.MedicalRecords.MedicalRecords.Deficiency.GetDeficiencyComparisonForSortColumns(sortColumns, _session.DataSourceName));
+                Core.MedicalRecords.Deficiency.GetDeficiencyComparisonForSortColumns(sortColumns, _session.DataSourceName));
         }
 
         public bool HasMedicalRecordsPrivilege(long physicianID, MedicalRecordsPrivilegeType medicalRecordsPrivilegeType)
         {
-            return Core.MedicalRecords.MedicalRecords.Privilege.HasPrivilege(_session, physicianID, medicalRecordsPrivilegeType);
+            return Core.MedicalRecords.Privilege.HasPrivilege(_session, physicianID, medicalRecordsPrivilegeType);
         }
 
         public PhysicianList GetActiveCoveredPhysForLimitedCompletion(Physician physician)
@@ -157,7 +157,7 @@ namespace Meldanix.Core.MedicalRecords.DeficiencyPop
         {
             // Charts are loaded without a medical control system filter, unlike the Epic lookup
             // above.
-            return Meldanix.Core.MedicalRecords.MedicalRecords.Chart.GetChartsNoMRControlSys(_session, chartIDs).Select(chart => new DeficiencyPopChart(chart));
+            return Meldanix.Core.MedicalRecords.Chart.GetChartsNoMRControlSys(_session, chartIDs).Select(chart => new DeficiencyPopChart(chart));
         }
 
         public IEnumerable<IMedicalRecord> GetMedicalRecords(IEnumerable<long> medicalRecordIDs)
@@ -181,7 +181,7 @@ namespace Meldanix.Core.MedicalRecords.DeficiencyPop
             long? documentIDForDocument = null;
             // The provider is consulted for every deficiency, so only deficiencies that survived
             // the provider's filters and removals are returned.
-            var documentDeficiency = Meldanix.Core.MedicalRecords.MedicalRecords.Deficiency.GetDocumentDeficiencies(_session, documentID)
+            var documentDeficiency = Meldanix.Core.MedicalRecords.Deficiency.GetDocumentDeficiencies(_session, documentID)
                 .Where(d => activePhysicianDeficiencyProvider.ContainsDeficiency(d.ID)).FirstOrDefault();
 
             if (documentDeficiency != null)
