@@ -158,7 +158,7 @@ namespace Meldanix.Core.MedicalRecords
             // If there's an MRM Analysis Queue containing the document, we should show it
             foreach (var queue in queues)
             {
-                var mrmq = queue as Workflow.MedicalRecords.IMRMQueue;
+                var mrmq = queue as Meldanix.Workflow.MedicalRecords.IMRMQueue;
                 if (mrmq != null && mrmq.MRMQueueType == MRMQueueType.Analysis)
                     return queue.ID;
             }

@@ -139,7 +139,7 @@ namespace Meldanix.Core.MedicalRecords.Data
                 jDiagnosis, jProcedure, jConsultPhysicianAccess, jChartAnalysis,
                 jDocumentWorkflowItem, jChartWorkflowItem, documentQueueIDs, chartQueueIDs);
             //analyst search conditions
-            wc.Add(jChartAnalysis[chartanalysis.Columns.CHTSTATUS], Convert.ToInt64(Meldanix.Types.ChartAnalysisStatus.Analysis));
+            wc.Add(jChartAnalysis[chartanalysis.Columns.CHTSTATUS], Convert.ToInt64(ChartAnalysisStatus.Analysis));
 
             //Restrict User View By Facility
             JoinWhereClause jwc = new JoinWhereClause();
@@ -307,7 +307,7 @@ namespace Meldanix.Core.MedicalRecords.Data
                 jDiagnosis, jProcedure, jConsultPhysicianAccess, jChartAnalysis,
                 jDocumentWorkflowItem, jChartWorkflowItem, chartQueueIDs, documentQueueIDs);
             //analyst search conditions
-            joinWhereClause.Add(jChartAnalysis[chartanalysis.Columns.CHTSTATUS], Convert.ToInt64(Meldanix.Types.ChartAnalysisStatus.Analysis));
+            joinWhereClause.Add(jChartAnalysis[chartanalysis.Columns.CHTSTATUS], Convert.ToInt64(ChartAnalysisStatus.Analysis));
             // Analyst number 0 is what marks a chart as unassigned in this search.
             joinWhereClause.Add(jChartAnalysis[chartanalysis.Columns.ANALYSTNUM], 0);
 
@@ -437,7 +437,7 @@ namespace Meldanix.Core.MedicalRecords.Data
                 jDiagnosis, jProcedure, jConsultPhysicianAccess, jChartAnalysis,
                 jDocumentWorkflowItem, jChartWorkflowItem, chartQueueIDs, documentQueueIDs);
             //analyst search conditions
-            joinWhereClause.Add(jChartAnalysis[chartanalysis.Columns.CHTSTATUS], Convert.ToInt64(Meldanix.Types.ChartAnalysisStatus.Analysis));
+            joinWhereClause.Add(jChartAnalysis[chartanalysis.Columns.CHTSTATUS], Convert.ToInt64(ChartAnalysisStatus.Analysis));
             // Analyst number 0 limits this pass to unassigned charts.
             joinWhereClause.Add(jChartAnalysis[chartanalysis.Columns.ANALYSTNUM], 0);
 

@@ -82,7 +82,7 @@ namespace Meldanix.Core.MedicalRecords.Facade
 
     internal Meldanix.Common.Canvas.DisplayColumnList GetDisplayColumnsForChangeCorrectionFailures()
     {
-      return Meldanix.Core.MedicalRecords.Serialization.DisplayColumns.GetChangeCorrectionFailuresColumns(Session.DataSourceName);
+      return Meldanix.Core.MedicalRecords.DisplayColumns.GetChangeCorrectionFailuresColumns(Session.DataSourceName);
     }
   }
 }

@@ -85,7 +85,7 @@ namespace Meldanix.Core.MedicalRecords.HealthcareFormManager
         internal void CancelFormSet(long formSetID)
         {
             PreviewFormDocumentQuery query = new PreviewFormDocumentQuery(_session, _chart.MasterPatientIndexNumber);
-            foreach (Meldanix.Document document in query.GetDocumentsIgnoreSecurity())
+            foreach (Meldanix.Core.Document document in query.GetDocumentsIgnoreSecurity())
             {
                 // Every preview document must carry a form set display item; First throws if one
                 // is missing, which stops the cancel before the database is touched.
@@ -271,7 +271,7 @@ namespace Meldanix.Core.MedicalRecords.HealthcareFormManager
             // With no chart loaded, the preview list is just left empty.
             if (_chart == null) return;
             PreviewFormDocumentQuery query = new PreviewFormDocumentQuery(_session, _chart.MasterPatientIndexNumber);
-            foreach (Meldanix.Document document in query.GetDocumentsIgnoreSecurity())
+            foreach (Meldanix.Core.Document document in query.GetDocumentsIgnoreSecurity())
             {
                 // Unlike CancelFormSet, this parse uses the current culture.
                 long formSetID = Convert.ToInt64(document.DisplayItems.First(i => i.TokenValue == Meldanix.DisplayItemAttribute.FormSet).Value);

@@ -199,7 +199,7 @@ namespace Meldanix.Core.MedicalRecords.ROI
         private static Stream CreateComposedDocument(Session session, ROIRequest request, long templateID, String bookmark, ROIRequestPacket pkt = null)
         {
             //Access the ROIModule
-            var module = new DocumentComposition.Core.Modules.Module(session);
+            var module = new Meldanix.DocumentComposition.Core.Modules.Module(session);
 
             //Set up the request info
             var docReqInfo = new DocumentRequestInfo()

@@ -446,7 +446,7 @@ namespace Meldanix.Core.MedicalRecords.ROI
         var props = new DocumentStorageProperties();
         props.SystemProperties.FileType = FileType.FromID(Session.DataSourceName, FileTypes.PDF); // PDF file type
         props.SystemProperties.Extension = ExtensionString.pdf;
-        props.DocumentProperties.DocumentType = Meldanix.Types.DocumentType.FromID(Session, docTypeId);
+        props.DocumentProperties.DocumentType = Meldanix.Core.DocumentType.FromID(Session, docTypeId);
         // Keywords are only set when present; an empty list leaves the storage defaults in place.
         if (keywords.Count > 0)
         {

@@ -271,7 +271,7 @@ namespace Meldanix.Core.MedicalRecords.ROI
 
             // The export is audited only after the stream is ready, so failed conversions leave no
             // export entry.
-            Audit.LogTransactionItem.DocumentProcessExported log = AuditEntry.NewEntry<Audit.LogTransactionItem.DocumentProcessExported>(Session);
+            Meldanix.Core.Audit.LogTransactionItem.DocumentProcessExported log = AuditEntry.NewEntry<Meldanix.Core.Audit.LogTransactionItem.DocumentProcessExported>(Session);
             log.Document = doc;
             log.Save();
 

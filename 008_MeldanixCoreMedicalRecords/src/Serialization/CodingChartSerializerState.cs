@@ -28,7 +28,7 @@ namespace Meldanix.Core.MedicalRecords.Serialization
             CorrectionTasks = CorrectionTask.GetActiveTasks(session, chartIDs);
             // Filtering happens in place on the loaded list, so charts never see correction tasks
             // the session may not view under document confidentiality.
-            Common.MedicalRecords.MRMConfidentialityHelper.FilterCorrectionTasks(session, CorrectionTasks, Common.Core.ConfidentialityFilterType.Documents);
+            MRMConfidentialityHelper.FilterCorrectionTasks(session, CorrectionTasks, ConfidentialityFilterType.Documents);
 
             // Loaded separately from the initial queue list so per-chart lookups cover every flow
             // for the given charts, split by completion below.
