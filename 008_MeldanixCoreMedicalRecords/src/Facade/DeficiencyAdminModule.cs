@@ -91,7 +91,7 @@ namespace Meldanix.Core.MedicalRecords.Facade
 
     internal DisplayColumnList GetDisplayColumnsForDeleteDeficienciesFailures()
     {
-      return Serialization.DisplayColumns.GetDeleteDeficienciesFailuresColumns(Session.DataSourceName);
+      return DisplayColumns.GetDeleteDeficienciesFailuresColumns(Session.DataSourceName);
     }
   }
 }
