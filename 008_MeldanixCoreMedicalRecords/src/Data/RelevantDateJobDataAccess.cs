@@ -12,6 +12,7 @@ using FenteLor;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Meldanix.Common.MedicalRecords;
 using static Meldanix.Data.FunctionExtensions;
 using static Meldanix.Data.Update<FenteLor.mrrelevantdatejob>;
 

@@ -17,6 +17,7 @@ using Meldanix.Core.Healthcare;
 using Meldanix.Types;
 using Extensions = Meldanix.EnumerableUtils;
 using DataConstants = Meldanix.Common.MedicalRecords.DataConstants;
+using Meldanix.Common.Core;
 
 namespace Meldanix.Core.MedicalRecords.Facade
 {

@@ -15,6 +15,7 @@ using Meldanix.Common;
 using System.CodeDom;
 using Meldanix.Common.MedicalRecords.ROI;
 using Meldanix.Common.Core;
+using Meldanix.Core.MedicalRecords.ROI.Data;
 
 namespace Meldanix.Core.MedicalRecords.ROI
 {

@@ -21,6 +21,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
+using Meldanix.Core.MedicalRecords.IHE.HL7Template.Message;
 
 namespace Meldanix.Core.MedicalRecords.IHE.HL7Template.API
 {

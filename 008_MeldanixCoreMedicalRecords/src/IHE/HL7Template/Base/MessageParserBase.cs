@@ -21,6 +21,7 @@ using Meldanix.Core.MedicalRecords.IHE.HL7Template.Interfaces;
 using Meldanix.Core.MedicalRecords.IHE.IHERules;
 using Meldanix.Core.MedicalRecords.IHE.IHERules.Interfaces;
 using Guard = Meldanix.Common.Guard;
+using Meldanix.Core.MedicalRecords.IHE.HL7Template.Message;
 
 namespace Meldanix.Core.MedicalRecords.IHE.HL7Template.Base
 {
