@@ -6,10 +6,12 @@ using System.Security.Cryptography;
 
 using Meldanix.Common;
 using Meldanix.Common.Core;
+using Meldanix.Common.Core.ChangeControl;
 using Meldanix.Core.Data;
 using Meldanix.Core.Security.CryptoFactory;
 using Meldanix.Logging;
 using Meldanix.Security;
+using Meldanix.Types.Security.Cryptography.Legacy;
 
 namespace Meldanix.Core.Security.CryptoFactory
 {
@@ -17,7 +19,7 @@ namespace Meldanix.Core.Security.CryptoFactory
     /// Thin front over the per-context encryptor/decryptor map; every operation uses the
     /// data-access provider and context given at creation.
     /// </summary>
-    public class CryptoHelper
+    public class CryptoHelper : ICryptoHelper
     {
         #region Private members declaration
 
