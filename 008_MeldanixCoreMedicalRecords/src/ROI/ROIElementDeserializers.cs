@@ -15,6 +15,7 @@ using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Common.MedicalRecords.ROI;
 using Meldanix.Types.Serialization;
+using DataConstants = Meldanix.Common.MedicalRecords.DataConstants;
 
 namespace Meldanix.Core.MedicalRecords.ROI
 {

@@ -19,6 +19,7 @@ using Meldanix.Common.Core;
 using Meldanix.Common.MedicalRecords;
 using Meldanix.Localization;
 using Guard = Meldanix.Common.Guard;
+using DataConstants = Meldanix.Common.MedicalRecords.DataConstants;
 
 namespace Meldanix.Core.MedicalRecords.ROI
 {
