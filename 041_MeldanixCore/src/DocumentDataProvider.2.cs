@@ -14,6 +14,7 @@ using Meldanix.Core.Canvas;
 using Meldanix.Core.HTML;
 using Meldanix.Core.PDF.Datalogics;
 using Meldanix.Core.PlatterManagement;
+using Meldanix.Core.PlatterManagement.StreamCallbacks;
 using Meldanix.PlatterManagement;
 using Meldanix.Core.Teigha;
 using Meldanix.Core.Text;
@@ -21,6 +22,8 @@ using Meldanix.Logging;
 using Meldanix.PDF;
 using Meldanix.Rendering.Convertors;
 using FenteLor;
+using Guard = Meldanix.Common.Guard;
+using Path = System.IO.Path;
 
 #pragma warning disable CS8019 // Unnecessary using directive.
 #pragma warning disable CS0618 // Type or member is obsolete

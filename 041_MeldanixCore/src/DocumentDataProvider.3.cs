@@ -8,6 +8,9 @@ namespace Meldanix.Core
     using System.Text;
     using Meldanix.Core.DICOM;
     using Meldanix.Core.PlatterManagement;
+    using StreamCallbacks = Meldanix.Core.PlatterManagement.StreamCallbacks;
+    using IRetrieval = Meldanix.Core.PlatterManagement.IRetrieval;
+    using Guard = Meldanix.Common.Guard;
     using Meldanix.Core.Security;
     using Meldanix.Core.Text;
     using Meldanix.Common;

@@ -20,6 +20,7 @@ using Meldanix.Unity;
 using Meldanix.Common;
 using Meldanix.Data;
 using Meldanix.Common.Core;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core
 {

@@ -7,6 +7,7 @@ using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Core.Data;
 using Meldanix.Core.PlatterManagement;
+using StreamCallbacks = Meldanix.Core.PlatterManagement.StreamCallbacks;
 using Meldanix.Core.Text;
 using Meldanix.Drawing;
 using Meldanix.Logging;

@@ -3,8 +3,6 @@ using Schema = FenteLor;
 
 namespace Meldanix.Core
 {
-  using CoreExtensions;
-  using DataTransfer;
   using Drawing;
   using Meldanix.Common.Core;
   using Meldanix.Data.Legacy;
@@ -21,7 +19,6 @@ namespace Meldanix.Core
   using System.Xml;
   using System.Xml.XPath;
   using System.Xml.Xsl;
-  using TextUtility;
 
 
   public sealed partial class DocumentDataProvider

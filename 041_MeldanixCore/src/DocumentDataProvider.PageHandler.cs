@@ -22,7 +22,6 @@ using FenteLor;
 using Meldanix.Security;
 using Meldanix.UserDefinedCustomQuery;
 using Meldanix.WebBrowser;
-using Rendition = Meldanix.Rendering.Rendition;
 
 namespace Meldanix.Core
 {

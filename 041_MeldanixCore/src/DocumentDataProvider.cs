@@ -161,6 +161,14 @@ namespace Meldanix.Core
         }
 
         /// <summary>
+        /// Returns a PageData structure containing a stream to the document in its native format.
+        /// </summary>
+        public PageData GetDocument(Rendition rendition)
+        {
+            return this.GetDocument(rendition, ContentType.NativeFormat);
+        }
+
+        /// <summary>
         /// returns a PageData structure containing a stream to a GUnity containing a unity
         /// form with every of the document
         /// </summary>

@@ -1,5 +1,6 @@
 using Meldanix.Common;
 using Meldanix.Common.Core;
+using Meldanix.Core.PlatterManagement.StreamCallbacks;
 using Meldanix.Data;
 using System.Runtime.InteropServices;
 

@@ -35,7 +35,6 @@ using Meldanix.Core.Services;
 using System.Security.Cryptography;
 using System.Security;
 using Meldanix.Core.BarcodeRecognition;
-using PDF;
 using Meldanix.PDF;
 using Meldanix.Core.PDF;
 using Datalogics.PDFL;
@@ -48,6 +47,9 @@ using Meldanix.Core.Workflow;
 using Meldanix.Core.Security;
 using Keyword = Meldanix.Common.Core.Keywords.Keyword;
 using KeywordRecord = Meldanix.Common.Core.Keywords.KeywordRecord;
+using Guard = Meldanix.Common.Guard;
+using IArchival = Meldanix.Core.PlatterManagement.IArchival;
+using ICommit = Meldanix.Core.PlatterManagement.ICommit;
 
 namespace Meldanix.Core
 {

@@ -15,6 +15,7 @@ using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Rendering;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core
 {
@@ -495,7 +496,7 @@ namespace Meldanix.Core
                 // See if we need to unlock before completing or if we need to retain the lock.
                 lockBatch = props.BatchProperties.LockBatch == false;
 
-                StatusChangeResult status;
+                bool status;
                 status = Meldanix.Core.Batch.Routing.ScanProcessManager.ForceBatchToStatus(
                         // the session to report against
                         _session,
@@ -2277,7 +2278,7 @@ namespace Meldanix.Core
             }
 
             // We need to make sure the document is not locked against redaction
-            doc.ThrowIfActionNotAllowed(DocLock.DocumentLockActions.ApplyRedaction);
+            doc.ThrowIfActionNotAllowed(Meldanix.DocLock.DocumentLockActions.ApplyRedaction);
 
             if (pdList.Count == 0)
             {

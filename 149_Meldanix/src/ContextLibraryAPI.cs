@@ -1149,8 +1149,9 @@ namespace Meldanix
     }
     
     /// <summary>
-    /// Flags. AllPrivileges is 1082130431, which is 2 to the power 30 (DocDeletePage) plus 2 to the
-    /// power 24 minus 1 (bits 0 to 23). Bits 24 to 29 are unused. When a new privilege is added,
+    /// Flags. AllPrivileges is 1098907647, which is 2 to the power 30 (DocDeletePage) plus 2 to the
+    /// power 23 minus 1 (bits 0 to 22) plus 2 to the power 24 (ViewLatestRevisionOnly). Bits 25 to
+    /// 29 are unused. When a new privilege is added,
     /// AllPrivileges must be updated to include it.
     /// </summary>
     [System.Flags()]
@@ -1185,8 +1186,84 @@ namespace Meldanix
         DocSeparate = 2097152,
         DocDeleteRendition = 4194304,
         SignWithSignaturePad = 8388608,
+        /// <summary>
+        /// The user sees only the latest revision of a document of the type.
+        /// </summary>
+        ViewLatestRevisionOnly = 16777216,
         DocDeletePage = 1073741824,
-        AllPrivileges = 1082130431,
+        AllPrivileges = 1098907647,
+
+        // The names the core's callers use for the privileges above.
+        NONE = None,
+        AllFlags = AllPrivileges,
+        Create = DocCreate,
+        CREATE = DocCreate,
+        Import = DocCreate,
+        Store = DocCreate,
+        StoreDocuments = DocCreate,
+        View = DocView,
+        VIEW = DocView,
+        ViewDocument = DocView,
+        ViewPermission = DocView,
+        Retrieve = DocView,
+        Read = DocView,
+        ReadDocument = DocView,
+        CanReadDocument = DocView,
+        Delete = DocDelete,
+        DELETE = DocDelete,
+        DeleteDoc = DocDelete,
+        DeleteDocument = DocDelete,
+        CanDelete = DocDelete,
+        Modify = DocModify,
+        MODIFY = DocModify,
+        Edit = DocModify,
+        EditDocument = DocModify,
+        EditIndex = ReindexDocument,
+        REINDEX = ReindexDocument,
+        CanReindexDocument = ReindexDocument,
+        Print = PrintDocument,
+        Mail = MailDocument,
+        ViewRevision = ViewRevisions,
+        CreateRevision = CreateDeleteRevisions,
+        RevisionCreate = CreateDeleteRevisions,
+        RevisionRemove = CreateDeleteRevisions,
+        CanModifyKeywords = ModifyKeywords,
+        EditKeywordsPriv = ModifyKeywords,
+        ViewVersionedDoc = ViewVersions,
+        DeletePage = DocDeletePage,
+        DeletePages = DocDeletePage,
+        Sign = SignWithSignaturePad,
+        DOCUMENT_CREATE = DocCreate,
+        DOCUMENT_VIEW = DocView,
+        OverrideRead = DocView,
+        ViewPages = DocView,
+        VIEWFILE = DocView,
+        RETRIEVEFILE = DocView,
+        RetrieveDoc = DocView,
+        RetrieveDocumentContent = DocView,
+        RetrieveDefaultRendition = DocView,
+        Delete_Document = DocDelete,
+        DOCUMENT_MODIFY = DocModify,
+        DOC_PRIV_MODIFY = DocModify,
+        ModifyDocument = DocModify,
+        ModifyPages = DocModify,
+        AddPagesToDocument = DocModify,
+        UpdatePagesPermission = DocModify,
+        OverwriteAllowed = DocModify,
+        DOC_PRIV_PRINT = PrintDocument,
+        OverrideViewRevisions = ViewRevisions,
+        RevisionAllowed = CreateDeleteRevisions,
+        Delete_Page = DocDeletePage,
+        RemovePagesFromDocument = DocDeletePage,
+        DOCUMENT_VIEWNATIVE = DocView,
+        DOCUMENT_COMMIT = DocCreate,
+        DOCUMENT_DELETE = DocDelete,
+        DOCUMENT_DELETEPAGE = DocDeletePage,
+        DOCUMENT_DELETERENDITION = DocDeleteRendition,
+        DOCUMENT_REINDEX = ReindexDocument,
+        DOCUMENT_MODIFY_DELETE = CreateDeleteRevisions,
+        DOCUMENT_SAVEANYREVISION = SignWithSignaturePad,
+        DOCUMENT_VIEWMAXREVISIONONLY = ViewLatestRevisionOnly,
     }
     
     public interface IKeysetData : ICoreObjectIndexedById

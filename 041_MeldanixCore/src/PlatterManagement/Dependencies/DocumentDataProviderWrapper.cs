@@ -3,6 +3,8 @@ using Meldanix.PlatterManagement.Utility;
 
 namespace Meldanix.Core.PlatterManagement.Dependencies
 {
+  using IPageData = Meldanix.PlatterManagement.Dependencies.IPageData;
+
   internal class DocumentDataProviderWrapper : IDocumentDataProvider
   {
     private Session _session;

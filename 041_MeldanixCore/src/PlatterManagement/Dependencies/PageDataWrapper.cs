@@ -4,6 +4,8 @@ using System.IO;
 
 namespace Meldanix.Core.PlatterManagement.Dependencies
 {
+  using IPageData = Meldanix.PlatterManagement.Dependencies.IPageData;
+
   /// <summary>
   /// Disposing this also disposes the wrapped PageData and its stream.
   /// </summary>
