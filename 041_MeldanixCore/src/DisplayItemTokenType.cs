@@ -13,5 +13,8 @@ namespace Meldanix.Core
         Attribute       = 2,
         WVAttribute     = 3,    // WebView defined items.
         AgendaAttribute = 4,    // Agenda displayed items.
+        DisplayType = 5,
+        KeywordType = 6,
+        None = 0,
     }
 }

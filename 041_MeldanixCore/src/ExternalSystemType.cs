@@ -18,7 +18,16 @@ namespace Meldanix.Core
         MeditechCS      =  9,
         MeditechMAT     = 10,
         CMIS            = 11,
-        Mirorio      = 12
+        Mirorio      = 12,
+        MeditechClientServer = 13,
+        MeditechMIE = 14,
+        MeditechMaximalAccessTechnology = 15,
+        None = 0,
+        ORBIT2 = 16,
+        ORBIT3 = 17,
+        OnBase = 18,
+        OnBaseExternal = 19,
+        UNSET = Unset,
     }
 
     /// <summary>

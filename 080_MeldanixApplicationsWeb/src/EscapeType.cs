@@ -63,5 +63,12 @@ namespace Meldanix.Applications.Web
         /// Escaping is not performed
         /// </summary>
         None = -1,        
+        All = 6,
+        EscapeDoubleQuotes = 7,
+        EscapeJsMessageString = 8,
+        ForSingleQuoteJavascript = 9,
+        JavaScriptEncodeAndQuote = 10,
+        JavaScriptEscapeQuotesAndMoreModern = 11,
+        StringEscapeJS = 12,
     }
 }

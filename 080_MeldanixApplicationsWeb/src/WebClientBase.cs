@@ -238,7 +238,14 @@ namespace Meldanix.Applications.Web
             Reload,
             Close,
             None,
-            Logout
+            Logout,
+            Alert,
+            CallInvalidAppServerSession,
+            CloseWindow,
+            HandleLocally,
+            Ignore,
+            ShowErrorPage,
+            ThrowException,
         };
 
         /// <summary>
@@ -433,7 +440,7 @@ namespace Meldanix.Applications.Web
         /// <returns>true if the server is licensed</returns>
         protected bool checkLicense(string dmsDataSource, ProductType productType)
         {
-            IRequest request = (IRequest)Factory.CreateObject(typeof(IRequest));
+            IRequest request = (IRequest)Meldanix.Public.Factory.CreateObject(typeof(IRequest));
             request.ServiceProvider = @"OnBase\Client";
             request.Name = @"License\CheckServerLicense";
 

@@ -13,6 +13,8 @@ namespace Meldanix.Drawing
         ScaleToGray,
         ScaleToColor,
         All,
+        Alias32,
+        AliasBilevel,
     }
 
     /// <summary>
@@ -43,6 +45,9 @@ namespace Meldanix.Drawing
         TwentyFourBitsPerPixel = 24, // 0x00000018
         /// <summary>Thirty two bits per pixel.</summary>
         ThirtyTwoBitsPerPixel = 32, // 0x00000020
+        BW = 33,
+        ColorTrue = 34,
+        Gray256 = 35,
     }
 
     /// <summary>

@@ -48,7 +48,33 @@ namespace Meldanix
 		SixAndThreeFourthsEnvelope   = 38,
 		USStdFanfold                 = 39,
 		GermanStdFanfold             = 40,
-		GermanLegalFanFold           = 41
+		GermanLegalFanFold           = 41,
+		B4Envelope = 42,
+		B5Envelope = 43,
+		B6Envelope = 44,
+		C3Envelope = 45,
+		C4Envelope = 46,
+		C5Envelope = 47,
+		C65Envelope = 48,
+		C6Envelope = 49,
+		CSheet = 50,
+		DLEnvelope = 51,
+		DSheet = 52,
+		ESheet = 53,
+		GermanLegalFanfold = GermanLegalFanFold,
+		GermanStandardFanfold = 54,
+		Italy = 55,
+		MonarchEnvelope = 56,
+		Number10Envelope = 57,
+		Number11Envelope = 58,
+		Number12Envelope = 59,
+		Number14Envelope = 60,
+		Number9Envelope = 61,
+		PersonalEnvelope = 62,
+		Quatro = 63,
+		Standard10x14 = 64,
+		Standard11x17 = 65,
+		USStandardFanfold = 66,
 	}
 
 	/// <summary>
@@ -60,6 +86,11 @@ namespace Meldanix
         FlipNone                   = 0,
         FlipX                      = 0x000040,
         FlipY                      = 0x000080,
+        Horizontal = 1,
+        HorizontalFlipRequired = 2,
+        None = 0,
+        Vertical = 4,
+        VerticalFlipRequired = 8,
 	}
 
 	/// <summary>
@@ -78,5 +109,21 @@ namespace Meldanix
         /// field.
         /// </summary>
         Rotate360                  = 0x000040,
+        Clockwise90 = Rotate90,
+        CounterClockwise90 = Rotate270,
+        Display180 = Rotate180,
+        Display270 = Rotate270,
+        Display90 = Rotate90,
+        Inverted = Rotate180,
+        NoRotate = Rotate0,
+        None = 0,
+        Normal = Rotate0,
+        Right = Rotate90,
+        RotateZero = Rotate0,
+        Rotation180 = Rotate180,
+        Rotation270 = Rotate270,
+        Rotation90 = Rotate90,
+        SIDEWAYS = Rotate90,
+        SIDEWAYSINVERTED = Rotate270,
 	}
 }

@@ -28,5 +28,27 @@ namespace Meldanix
         /// PageFiles on a SecurePurge value is true.
         /// </summary>
         SecurePurge = 40L,
+        AllTypesInSG = 64,
+        AppendToTransactionLog = 128,
+        AuxillaryPages = 256,
+        CompleteFromAllQueues = 512,
+        DeleteDatabaseRow = 1024,
+        DeleteFile = 2048,
+        DeleteFileSystemFiles = 4096,
+        DeleteFromDisk = 8192,
+        ForceDeletePhysicalFile = 16384,
+        FromAllAutoDocumentTypes = 32768,
+        FromSecurityTrustees = 65536,
+        FromStorageDevice = 131072,
+        IgnoreAssociatedObjects = 262144,
+        IndexValues = 524288,
+        IntermediateOnly = 1048576,
+        OverrideHolds = 2097152,
+        OverrideLegalHolds = 4194304,
+        OverrideTypePrivilege = 8388608,
+        PurgeLogsForRecordsMangement = 16777216,
+        PurgeTransfers = 33554432,
+        SuppressLogging = 67108864,
+        All = 134217727,
     }
 }

@@ -11,5 +11,8 @@ namespace Meldanix.Workflow {
     Analysis = 2,
     Coding = 3,
     Reanalysis = 4,
+    Charts = 5,
+    MedicalRecords = 6,
+    Workflow = 7,
   }
 }

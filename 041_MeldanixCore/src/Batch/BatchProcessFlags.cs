@@ -3,21 +3,20 @@ using System;
 namespace Meldanix.Core.Batch
 {
     /// <summary>
-    /// Processing state bits of a scan batch, kept in the batch row's totalpages column
-    /// (<see cref="BatchScan"/>.ProcessFlags).
+    /// Single bits of a batch's processing state, kept in the batch row's totalpages column.
     /// </summary>
     [Flags]
-    internal enum BatchProcessFlags : long
+    public enum BatchProcessFlags : long
     {
-        None = 0,
-        FullyIndexed = 0x1,
-        PostScanPreSegProcessingComplete = 0x2,
-        DisconnectScan = 0x4,
-        MarkedForQA = 0x8,
-        MarkedForQARescan = 0x10,
-        MarkedForQAReIndex = 0x20,
-        MarkedForManagerResolution = 0x40,
-        ReceivedQAImageQuality = 0x80,
-        ReceivedQAReview = 0x100,
+        None = 0L,
+        MarkedForQARescan = 1L,
+        MarkedForQA = 2L,
+        MarkedForQAReIndex = 4L,
+        MarkedForManagerResolution = 8L,
+        ReceivedQAImageQuality = 16L,
+        ReceivedQAReview = 32L,
+        FullyIndexed = 64L,
+        PostScanPreSegProcessingComplete = 128L,
+        DisconnectScan = 256L,
     }
 }

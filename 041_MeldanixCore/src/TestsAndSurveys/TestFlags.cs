@@ -28,6 +28,8 @@ namespace Meldanix.Core.TestsAndSurveys
         /// <summary>
         /// Determines whether the test can be taken in practice mode
         /// </summary>
-        AllowPractice = 0x10
+        AllowPractice = 0x10,
+        Certificate = 1,
+        StoreOnlyPassing = 32,
     }
 }

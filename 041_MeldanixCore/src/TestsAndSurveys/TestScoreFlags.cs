@@ -11,6 +11,11 @@ namespace Meldanix.Core.TestsAndSurveys
         TestNotStarted = 0x0,
         TestCompleted = 0x1,
         TestStarted = 0x2,
-        TestPartiallyScored = 0x4
+        TestPartiallyScored = 0x4,
+        Completed = 8,
+        None = 0,
+        Partial = 16,
+        Started = 32,
+        StartedPartial = 64,
     }
 }

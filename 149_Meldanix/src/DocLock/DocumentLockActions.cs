@@ -57,5 +57,23 @@ namespace Meldanix.DocLock
         /// Note store attempt
         /// </summary>
         NoteStore = 12,
+        ALL = 13,
+        AddNote = NoteAdd,
+        AddRevision = RevisionAdd,
+        AlterFiles = 14,
+        AlterKeywords = KeywordModify,
+        ChangeDocType = ChangeDocumentType,
+        ChangeKeywords = KeywordModify,
+        CheckContents = 15,
+        Keywords = KeywordModify,
+        Metadata = 16,
+        Modify = Save,
+        OverwriteRendition = 17,
+        RemoveNote = NoteDelete,
+        RemoveRendition = RenditionRemove,
+        SetRescan = 18,
+        StoreNewRendition = RenditionAdd,
+        StoreNewRevision = RevisionAdd,
+        UpdateNote = NoteSave,
     }
 }

@@ -81,5 +81,18 @@ namespace Meldanix.Foldering
         /// and reports.FolderSystem
         /// </summary>
         FolderAllPrivileges = 65535,
+        AddItems = 65536,
+        CanModifyKeywords = 131072,
+        CanViewKeywords = 262144,
+        DeleteItems = 524288,
+        FT_HISTORY_VIEW = 1048576,
+        ManageKeywords = 2097152,
+        PRIVATE_DOCTYPE_VIEW = 4194304,
+        RemoveItems = 8388608,
+        Retrieve = 16777216,
+        Search = 33554432,
+        SuperUser = 67108864,
+        View = 134217728,
+        WorkflowView = 268435456,
     }
 }

@@ -23,6 +23,30 @@ namespace Meldanix.Keywords
 
         In = 8L,
 
-        NotIn = 9L
+        NotIn = 9L,
+        Blank = IsNull,
+        Contains = 10,
+        DoesNotEqualNullOrBlank = 11,
+        Empty = IsNull,
+        EqualOrNull = 12,
+        Greater = GreaterThan,
+        GreaterEqual = GreaterThanEqual,
+        GreaterOrEqual = GreaterThanEqual,
+        GreaterThanOrEqual = GreaterThanEqual,
+        GreaterThanOrEqualTo = GreaterThanEqual,
+        IsEmpty = IsNull,
+        IsLike = 13,
+        IsNotNull = 14,
+        Less = LessThan,
+        LessOrEqual = LessThanEqual,
+        LessThanOrEqual = LessThanEqual,
+        LessThanOrEqualTo = LessThanEqual,
+        Lesser = LessThan,
+        LesserEqual = LessThanEqual,
+        Like = 15,
+        None = 16,
+        NotEquals = NotEqual,
+        OnBaseEquals = Equal,
+        OnBaseIsNull = IsNull,
     }
 }

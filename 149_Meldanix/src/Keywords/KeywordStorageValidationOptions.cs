@@ -18,6 +18,11 @@ namespace Meldanix.Keywords
 
         ValidateSecurityMask = 8,
 
-        ValidateAll = -1
+        ValidateAll = -1,
+        Allow = 16,
+        IndexDateValidation = 32,
+        RetainBigStringKeywords = 64,
+        ValidateContainer = 128,
+        All = 255,
     }
 }

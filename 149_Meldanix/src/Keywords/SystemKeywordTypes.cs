@@ -394,6 +394,14 @@ namespace Meldanix.Keywords
 
         CHK_DELETED = 235L,
 
-        CHK_FEDDIN = 236L
+        CHK_FEDDIN = 236L,
+        DocumentDescription = 237,
+        Document_Link = 238,
+        FT_InstitutionKeyword = 239,
+        Name = 240,
+        ObjectDescription = 241,
+        Retrieval04 = 242,
+        SystemKeyword = 243,
+        medicalRecordNum = 244,
     }
 }

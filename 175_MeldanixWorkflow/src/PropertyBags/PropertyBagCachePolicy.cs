@@ -5,5 +5,20 @@ namespace Meldanix.Workflow.PropertyBags {
     public enum PropertyBagCachePolicy {
         NoCache = 0,
         CacheReads = 1,
+        AddPropertyBagToCache = 2,
+        AllowGet = 3,
+        Bypass = 4,
+        Cache = 5,
+        CacheAndSave = 6,
+        CacheRetrievals = 7,
+        Current = 8,
+        Lazy = 9,
+        None = 10,
+        RecommendedPolicy = 11,
+        Refresh = 12,
+        RefreshFromTransactionalStorage = 13,
+        SessionLocalOnly = 14,
+        UsePreviouslyCachedBag = 15,
+        UseUnified = 16,
     }
 }

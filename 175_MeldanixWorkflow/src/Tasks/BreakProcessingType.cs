@@ -10,6 +10,11 @@ namespace Meldanix.Workflow.Tasks
     BreakCurrentTaskList,
     BreakAllProcessingCurrentDocument,
     BreakAllProcessingTopLevelDocument,
-    BreakTimerExecution
+    BreakTimerExecution,
+    BreakAll,
+    BreakDocument,
+    BreakParent,
+    BreakTimer,
+    CurrentTaskList,
   }
 }

@@ -54,5 +54,18 @@ namespace Meldanix.Common.Core.Scheduler.Enumerations {
         HxcImportTask = 51,
         DETypeMonitorArchiverID = 52,
         DETypeMonitorCleanerID = 53,
+        EISMessageItemArchiveTask = 54,
+        EISMessageItemCleanUpTask = 55,
+        ImportOrphanedCustomScanQueueDocsTask = 56,
+        MessageBrokerArchiveMessages = 57,
+        MessageBrokerCleanup = 58,
+        PMS3UploadCacheProcessing = 59,
+        PurgeExecutionHistoryTask = 60,
+        PurgeWorkstationMonitorTask = 61,
+        RemoveExpiredSessionInfoTask = 62,
+        RemoveOrphanedCustomBatchesTask = 63,
+        RemoveOrphanedCustomScanQueueDocsTask = 64,
+        RemoveOrphanedScanBatchesTask = 65,
+        RemoveOrphanedStatusStepsTask = 66,
     }
 }

@@ -55,6 +55,11 @@ namespace Meldanix.Common.Acquisition {
         /// Negating 0x80000000 gives -2147483648 as a long, which is 0xFFFFFFFF80000000. This sets
         /// bit 31 and every upper bit, like the top member of ScanFlags4.
         /// </summary>
-        BarcodeAppendToBeginning = unchecked((long)-0x80000000)
+        BarcodeAppendToBeginning = unchecked((long)-0x80000000),
+        ClearKeywordOnDocumentSeparation = 16777216,
+        IcapDisableAutomatedDocumentSeparation = 2147483648,
+        PreventManualIndexDefaultDocumentType = PreventDefaultDocType,
+        SecureUnindexedDocumentDelete = 4294967296,
+        UseQueueSortingQueue = ScanQueueSortingQueue,
     }
 }

@@ -63,6 +63,14 @@ namespace Meldanix.Common.Acquisition {
         /// The int cast sign-extends to 0xFFFFFFFF80000000 once widened to the long type, so this
         /// member also sets bits 32 to 63.
         /// </summary>
-        RCMQueueClaimPhysicianNative = unchecked((int)0x80000000)
+        RCMQueueClaimPhysicianNative = unchecked((int)0x80000000),
+        ACSkipDocumentsUnidentifiedFirstPage = 1024,
+        AdvancedCaptureObnoNiaProcessing = 4096,
+        EISPostindexQueue = 8192,
+        EISPrecommitQueue = 16384,
+        EISPreindexQueue = 32768,
+        PreventAutofillsAtScanTime = 65536,
+        ReverifyReindexedDocuments = 4294967296,
+        UseScanQueuePostIndexSorting = 8589934592,
     }
 }
