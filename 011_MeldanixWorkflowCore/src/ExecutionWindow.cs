@@ -239,7 +239,7 @@ namespace Meldanix.Workflow.Core
         /// Reloads the object from the datasource.
         /// </summary>
         /// <param name="loader"><see cref="IDataObjectLoader"/>Used to load the item.</param>
-        public override void Load(IDataObjectLoader loader)
+        public override void Load(Meldanix.Data.IDataObjectLoader loader)
         {
             Guard.DoNotVerify(loader);
 

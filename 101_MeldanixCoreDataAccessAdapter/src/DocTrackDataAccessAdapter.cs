@@ -2,7 +2,6 @@ using Meldanix.Common.Core.Keywords;
 using Meldanix.Core.Infrastructure;
 using Meldanix.Data;
 using FenteLor;
-using Query = Meldanix.Data.StaticQuery.Fragments.SchemaQueryFragment;
 using Meldanix.Core.Data;
 using Meldanix.Common.Core;
 using Meldanix.Core.Notifications;

@@ -10,7 +10,6 @@ using System.IO;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using Object = System.Object;
-using QueryParameter = Meldanix.Data.Parameter;
 using System.Globalization;
 using System.Collections.Generic;
 using Meldanix.Common.DataCapture.Classification;

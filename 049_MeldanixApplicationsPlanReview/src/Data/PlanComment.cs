@@ -450,7 +450,7 @@ namespace Meldanix.Applications.PlanReview.Data
     }
 
     [ElementClass(ElementSerialization.All)]
-    public class EPlanCommentList : DataObjectList<PlanComment>
+    public class EPlanCommentList : Meldanix.Data.Legacy.DataObjectList<PlanComment>
     {
         public EPlanCommentList() : base()
         {
