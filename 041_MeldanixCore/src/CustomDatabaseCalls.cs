@@ -122,7 +122,7 @@ namespace Meldanix.Core
             using (TempTableQuery query = TableFactory.CreateTempTableQuery(new DatabaseContext(dataSourceName), table))
             {
                 DataAccess access = new DataAccess(dataSourceName);
-                OnBaseDatabase db = Meldanix.Data.Database.OnBaseDatabase.GetOnBaseDatabaseProperties(dataSourceName);
+                var db = Meldanix.Data.Database.OnBaseDatabase.GetOnBaseDatabaseProperties(dataSourceName);
 
                 StringBuilder stmtBuilder = new StringBuilder();
                 TableDefinition tableDef = Meldanix.Data.TableDefinitionManager.GetTableDefinition(query, false);
@@ -165,7 +165,7 @@ namespace Meldanix.Core
             using (TempTableQuery query = TableFactory.CreateTempTableQuery(new DatabaseContext(dataSourceName), table))
             {
                 DataAccess access = new DataAccess(dataSourceName);
-                OnBaseDatabase db = Meldanix.Data.Database.OnBaseDatabase.GetOnBaseDatabaseProperties(dataSourceName);
+                var db = Meldanix.Data.Database.OnBaseDatabase.GetOnBaseDatabaseProperties(dataSourceName);
 
                 StringBuilder stmtBuilder = new StringBuilder();
                 TableDefinition tableDef = Meldanix.Data.TableDefinitionManager.GetTableDefinition(query, false);

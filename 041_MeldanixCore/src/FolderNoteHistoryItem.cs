@@ -28,7 +28,7 @@ namespace Meldanix.Core
 			dataObject.noteyposrow = sourceNote.noteyposrow;
 			// Entry date and user record who made the change and when, not the note's own last
 			// edit. The creation date is copied unchanged.
-			dataObject.entrydate = Meldanix.Data.DataSource.GetDataSourceTime(session.DataSourceName);
+			dataObject.entrydate = Meldanix.Core.DataSource.GetDataSourceTime(session.DataSourceName);
 			dataObject.entrytext = sourceNote.entrytext;
 			dataObject.notefoldernum = sourceNote.notefoldernum;
 			dataObject.usernum = session.User.ID;

@@ -1,5 +1,6 @@
 using Meldanix.Core.Infrastructure;
 using Meldanix.Data.Legacy.Extensions;
+using Meldanix.Data.Legacy;
 using Meldanix.Core.Data;
 using FenteLor;
 

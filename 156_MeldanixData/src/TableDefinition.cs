@@ -36,6 +36,13 @@ namespace Meldanix.Data
         /// Reference type (class) column definitions for this table.
         /// If Value Type (struct) column definitions are desired, use the virtual property to pass them in.
         /// </param>
+        /// <summary>
+        /// A definition that carries only the table's name, with no columns or indexes, for a
+        /// table or view addressed by name alone (as when granting rights on it).
+        /// </summary>
+        public TableDefinition(string tableName)
+            : this(tableName, Array.Empty<ColumnDefinition>(), Array.Empty<IndexDefinition>()) { }
+
         [Obsolete("This constructor is deprecated")]
         public TableDefinition(string tableName, ColumnDefinition[] columns)
             : this(tableName, columns, Array.Empty<IndexDefinition>(), DbSpace.None, null, DefaultSchemaName) { }

@@ -25,7 +25,7 @@ namespace Meldanix.Core.Data
         public ICTrainedTagList GetAllNaiveBayesTagsStats()
         {
             // With no where clause, every row of the stats table is returned.
-            IEndOfQuery mquery = Select.From<aiitemtypestats>()
+            IQuery mquery = Select.From<aiitemtypestats>()
                 .EndQuery;
 
             return mquery.NewQuery(NewDataOperation())

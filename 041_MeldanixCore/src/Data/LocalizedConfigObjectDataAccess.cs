@@ -1,3 +1,4 @@
+using Meldanix.Data.Legacy;
 using Meldanix.Data.Legacy.Extensions;
 using Meldanix.Data.StaticQuery;
 using FenteLor;

@@ -91,7 +91,7 @@ namespace Meldanix.Core.Signatures
 			si.hashtype = _hashType;
 			si.verifyconfig = _verifyconfig;
 			si.sigdefnum = _signatureDefNum;
-			si.sigdate = Meldanix.Data.DataSource.GetDataSourceTime( session.DataSourceName );
+			si.sigdate = Meldanix.Core.DataSource.GetDataSourceTime( session.DataSourceName );
 			si.usernum = session.User.ID;
 
 			this.Insert<signatureinstance>( si );

@@ -510,7 +510,7 @@ namespace Meldanix.PlatterManagement.DataAccess
         public IDisposableResults<itemdatapage> GetPagesReferencingFile(DGMQueuedFile file)
         {
             // The caller must dispose the result, because it wraps an open data reader.
-            IDataReader rawResults = _dbContext.ExecuteDataReader(_getPagesReferencingFileQuery, file.DiskGroupNum, file.LogicalPlatterNum, file.FilePath);
+            IDisposableResults rawResults = _dbContext.ExecuteDataReader(_getPagesReferencingFileQuery, file.DiskGroupNum, file.LogicalPlatterNum, file.FilePath);
             return new DisposableResults<itemdatapage>(rawResults);
         }
 
@@ -668,7 +668,7 @@ namespace Meldanix.PlatterManagement.DataAccess
 
             IQuery compiled = dynQuery.Compile();
 
-            IDataReader rawResults = _dbContext.ExecuteDataReader(compiled);
+            IDisposableResults rawResults = _dbContext.ExecuteDataReader(compiled);
 
             return new DisposableResults<itemdatapage>(rawResults);
         }

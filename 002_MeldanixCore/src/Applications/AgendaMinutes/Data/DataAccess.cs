@@ -1332,7 +1332,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
         {
             SettingList ret = null;
 
-            IEndOfQuery query = Select.From<amsettings>().EndQuery;
+            IQuery query = Select.From<amsettings>().EndQuery;
 
             ret = query.ExecuteListAs<SettingList>(NewDataOperation());
 
