@@ -186,7 +186,7 @@ namespace Meldanix.Core.DataAccessAdapter
         /// <returns>List of the given form-revision's ufsigfields.</returns>
         public IList<ufsigfields> GetSignatureFieldsByForm(long ufFormNum, long formRevNum)
         {
-            AggregateDataObjectList aggregateDOList = this._context.GetSignatureFieldsByFormNumAndRevisionNum(ufFormNum, formRevNum);
+            IEnumerable<ufsigfields> aggregateDOList = this._context.GetSignatureFieldsByFormNumAndRevisionNum(ufFormNum, formRevNum);
             DataObjectList<ufsigfields> dataObjectList = aggregateDOList.ConvertTo<ufsigfields, DataObjectList<ufsigfields>>(this._dataSourceName);
             return dataObjectList;
         }
@@ -220,7 +220,7 @@ namespace Meldanix.Core.DataAccessAdapter
         /// <returns>List of the given form-revision's ufsigfields.</returns>
         public DataObjectList<ufsigfields> GetSignatureFields(long ufFormNum, long formRevNum)
         {
-            AggregateDataObjectList aggregateDOList = this._context.GetSignatureFieldsByFormNumAndRevisionNum(ufFormNum, formRevNum);
+            IEnumerable<ufsigfields> aggregateDOList = this._context.GetSignatureFieldsByFormNumAndRevisionNum(ufFormNum, formRevNum);
             DataObjectList<ufsigfields> dataObjectList = aggregateDOList.ConvertTo<ufsigfields, DataObjectList<ufsigfields>>(this._dataSourceName);
             return dataObjectList;
         }

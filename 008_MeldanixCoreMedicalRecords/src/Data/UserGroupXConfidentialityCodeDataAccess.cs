@@ -32,7 +32,7 @@ namespace Meldanix.Core.MedicalRecords.Data
         {
             var confidentialityCodes = new HashSet<long>();
 
-            AggregateDataObjectList aggregateList =
+            IEnumerable<AggregateDataObject> aggregateList =
                 this._confidentialityCodesForUser.ExecuteList(this.NewDataOperation(), userID);
 
             foreach (AggregateDataObject aggregateItem in aggregateList)
