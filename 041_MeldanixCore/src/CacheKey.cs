@@ -809,9 +809,6 @@ namespace Meldanix.Core
     AllChartMetaData = 5117,
     AllChartSearchFieldSets = 5118,
     AmAgendaItemTypes = 5119,
-    AmMeetingBodyMembers = AMMeetingBodyMembers,
-    AmSectionFieldTypes = AMSectionFieldTypes,
-    AmSupportingDocTypes = AMSupportingDocTypes,
     AnalystWorkRules = 5120,
     ApprovalsModule = 5121,
     AuthorizedDocTypesForTabUserCombo = 5122,
@@ -912,8 +909,11 @@ namespace Meldanix.Core
     UtilityCaches = 5217,
     VolumeRequestCodes = 5218,
     WVRuntimeLOBCache = 5219,
-    WebClient_Cache = WebClientCache,
     iheEndpoints = 5220,
+    AmMeetingBodyMembers = AMMeetingBodyMembers,
+    AmSectionFieldTypes = AMSectionFieldTypes,
+    AmSupportingDocTypes = AMSupportingDocTypes,
+    WebClient_Cache = WebClientCache,
     iheMimeTypes = IHEMimeTypes,
   }
 }

@@ -76,13 +76,14 @@ namespace Meldanix.Core
 			Rights = 64,
 			Print = 128,
 			AutoDisplayKeywords = 2147483648,
+			GetPageCount = 4294967296,
+			LimitedKeywording = 8589934592,
+			ViewSettings = 17179869184,
 			BaseInfo = Document,
 			General = Document,
 			GeneralInfo = Document,
-			GetPageCount = 4294967296,
 			IncludeGeneralInfo = Document,
 			IncludeRevisionInfo = RevisionRenditions,
-			LimitedKeywording = 8589934592,
 			Lock = Locks,
 			Nothing = None,
 			QueryRenderingInfo = Rendering,
@@ -91,7 +92,6 @@ namespace Meldanix.Core
 			ReturnDisplayInfo = Display,
 			RevisionInfo = RevisionRenditions,
 			RevisionRendition = RevisionRenditions,
-			ViewSettings = 17179869184,
 		}
 
 		#region properties

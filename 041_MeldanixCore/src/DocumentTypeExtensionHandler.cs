@@ -684,9 +684,9 @@ namespace Meldanix.Core
             StyleSheetKT = 128,
             BlockAttribute = 256,
             PropertyIndexing = 512,
-            KeySet = Keyset,
             RevReport = 1024,
             UserExtension = 2048,
+            KeySet = Keyset,
         }
 
         #endregion

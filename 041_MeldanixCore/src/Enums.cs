@@ -88,13 +88,13 @@ namespace Meldanix.Core
         OverlayOn = 1,
         SystemDefault = 2,
         All = 3,
+        Builtin = 4,
+        IgnoreIndexOverlay = 5,
+        OverrideIndexOverlay = 6,
         ApplyOverlay = OverlayOn,
         Auto = SystemDefault,
-        Builtin = 4,
         Enabled = OverlayOn,
-        IgnoreIndexOverlay = 5,
         None = OverlayOff,
-        OverrideIndexOverlay = 6,
         UseOverlay = OverlayOn,
     }
 
@@ -249,7 +249,6 @@ namespace Meldanix.Core
         AddToWorkflow = 4294967296,
         AppendNew = 8589934592,
         CreateAsNormalDocRev = 17179869184,
-        Default = AddToAll,
         DisableStoreHandlerCalls = 34359738368,
         DoNotAutoRender = 68719476736,
         FieldOverrideSecurity = 137438953472,
@@ -262,6 +261,7 @@ namespace Meldanix.Core
         StoreDocumentOnly = 17592186044416,
         StoreFields = 35184372088832,
         StoreKeywords = 70368744177664,
+        Default = AddToAll,
     }
 
     public enum StorageType : long

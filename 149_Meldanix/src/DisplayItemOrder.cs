@@ -8,11 +8,11 @@ namespace Meldanix
         NoSort = 0,
         Ascending = 1,
         Descending = 2,
-        ASCENDING = Ascending,
         Asc = 3,
-        DESCENDING = Descending,
         NoSorting = 4,
         SortDescending = 5,
         Unsorted = 6,
+        ASCENDING = Ascending,
+        DESCENDING = Descending,
     }
 }

@@ -61,7 +61,6 @@ namespace Meldanix
 		DLEnvelope = 51,
 		DSheet = 52,
 		ESheet = 53,
-		GermanLegalFanfold = GermanLegalFanFold,
 		GermanStandardFanfold = 54,
 		Italy = 55,
 		MonarchEnvelope = 56,
@@ -75,6 +74,7 @@ namespace Meldanix
 		Standard10x14 = 64,
 		Standard11x17 = 65,
 		USStandardFanfold = 66,
+		GermanLegalFanfold = GermanLegalFanFold,
 	}
 
 	/// <summary>
@@ -109,6 +109,7 @@ namespace Meldanix
         /// field.
         /// </summary>
         Rotate360                  = 0x000040,
+        None = 0,
         Clockwise90 = Rotate90,
         CounterClockwise90 = Rotate270,
         Display180 = Rotate180,
@@ -116,7 +117,6 @@ namespace Meldanix
         Display90 = Rotate90,
         Inverted = Rotate180,
         NoRotate = Rotate0,
-        None = 0,
         Normal = Rotate0,
         Right = Rotate90,
         RotateZero = Rotate0,

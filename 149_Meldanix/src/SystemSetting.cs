@@ -149,12 +149,12 @@ namespace Meldanix
         GetPageDataRespectsImageDPI = 281,
         ImageLinksForFullText = 282,
         OLViewColorJpegCompression = 283,
-        OPW_REFERENCE_TAB_CUSTOM_QUERY_ID = OPWReferenceTabCustomQueryID,
         RequireModifyPagePrivilege = 284,
         SendToRecycleBin = 285,
         TextSearchOverlayColorTiffUsesJPEGCompression = 286,
         WebdavLocation = 287,
         ssDownloadAppServerOffline = 288,
         ssFileServeDisablePiranhaWarning = 289,
+        OPW_REFERENCE_TAB_CUSTOM_QUERY_ID = OPWReferenceTabCustomQueryID,
     }
 }

@@ -40,7 +40,6 @@ namespace Meldanix.Workflow {
     IS_SEGMENT_MATCH = 27,
     Is = 28,
     IsNot = 29,
-    Is_Blank = IsBlank,
     KeywordContains = 30,
     KeywordEndsWith = 31,
     KeywordIsBlank = 32,
@@ -52,8 +51,9 @@ namespace Meldanix.Workflow {
     Less = 38,
     LessEqual = 39,
     NOT_EQUALS = 40,
-    Not_Equal = NotEqual,
     RelativeGreaterThan = 41,
     RelativeLessThan = 42,
+    Is_Blank = IsBlank,
+    Not_Equal = NotEqual,
   }
 }

@@ -44,13 +44,13 @@ namespace Meldanix.Workflow
         Properties = Trace,
         ResultData = Trace,
         Verbose = Debug,
+        Queue = 6,
         All = Debug,
         Basic = Info,
         ErrorOccurred = Error,
         Medium = Info,
         Minimum = Error,
         Normal = Info,
-        Queue = 6,
         Warnings = Warn,
     }
 }

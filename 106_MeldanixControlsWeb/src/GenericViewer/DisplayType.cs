@@ -76,14 +76,12 @@ namespace Meldanix.Controls.Web.GenericViewer
         Excel = 69,
         Folder = 70,
         GalleryCollection = 71,
-        HTML = Html,
         KeywordRecord = 72,
         MultiPageTIFF = 73,
         NotApplicable = 74,
         OLE = 75,
         OfficeDocument = 76,
         OpenDocument = 77,
-        PDF = Pdf,
         PDF2 = 78,
         Package = 79,
         PowerPoint = 80,
@@ -94,6 +92,8 @@ namespace Meldanix.Controls.Web.GenericViewer
         VNADicom = 85,
         Visio = 86,
         WordDoc = 87,
+        HTML = Html,
+        PDF = Pdf,
         XML = Xml,
     }
 }

@@ -184,6 +184,7 @@ namespace Meldanix.ReportingDashboards.QueryEngines
         /// passes a HasFlag test for Execution.
         /// </summary>
         AdminRights = 3,
+        None = 0,
         All = AdminRights,
         Author = AdminRights,
         CanConfigure = AdminRights,
@@ -192,7 +193,6 @@ namespace Meldanix.ReportingDashboards.QueryEngines
         ExecuteQuery = Execution,
         MayConfigure = AdminRights,
         MayUse = Execution,
-        None = 0,
         Read = Execution,
         UseInQuery = Execution,
         View = Execution,

@@ -21,10 +21,10 @@ namespace Meldanix.SAPIntegration.Common.Data
 			/// The update
 			/// </summary>
 			Update = 0,
-			ERROR = Error,
 			None = 1,
 			SUCCESS = 2,
 			Unknown = 3,
+			ERROR = Error,
 		}
 
 		private Schema.sapbiclog dataObject;

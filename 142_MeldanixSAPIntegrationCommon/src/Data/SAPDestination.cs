@@ -32,9 +32,9 @@ namespace Meldanix.SAPIntegration.Common.Data
             HTTP = 2,
             Basic = 3,
             LoadBalance = 4,
-            LoadBalanced = Load_Balanced,
             RFC = 5,
             WebService = 6,
+            LoadBalanced = Load_Balanced,
         }
 
         [Flags]

@@ -31,8 +31,6 @@ namespace Meldanix.Keywords
         /// value can force it to display as masked to the user, regardless of the user privileges.
         /// </summary>
         Unmask = 4,
-        AlwaysMask = ForceMask,
-        EnforceMasking = ForceMask,
         Index = 5,
         IndexLimit = 6,
         MAX_ASCII = 7,
@@ -40,8 +38,10 @@ namespace Meldanix.Keywords
         NoStorage = 9,
         ReadOnly = 10,
         Secure = 11,
-        SecurityMask = ForceMask,
         UTF8 = 12,
+        AlwaysMask = ForceMask,
+        EnforceMasking = ForceMask,
+        SecurityMask = ForceMask,
         Yes = ForceMask,
     }
 }

@@ -19,9 +19,9 @@ namespace Meldanix.Keywords
         PreventRecreateOfDeletedMultiInstanceRecords = 16L,
 
         PersistHiddenKeywords = 32L,
-        Default = None,
         MergeReplace = 4,
         NoClone = 64,
+        Default = None,
         NoValidation = NoValidate,
     }
 }

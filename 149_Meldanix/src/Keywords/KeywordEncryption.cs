@@ -10,9 +10,9 @@ namespace Meldanix.Keywords
         Normal = 1L,
 
         Uppercase = 2L,
+        PreEncrypted = 3,
         CaseInsensitive = Uppercase,
         CaseSensitive = Normal,
         OnBaseEncrypted = Normal,
-        PreEncrypted = 3,
     }
 }

@@ -10,10 +10,10 @@ namespace Meldanix.Keywords
         Or = 1L,
 
         To = 2L,
-        AND = And,
         AndNot = 3,
         And_NotWhenAlone = 4,
         NewGroupParens = 5,
         None = 6,
+        AND = And,
     }
 }

@@ -190,11 +190,6 @@ namespace Meldanix.Workflow.DatabaseFlags
         LockRelatedDocument                     = 0x00000200,
         DocuSignSuppressNotifications           = 0x00008000,
         DocuSignLaunchEmbeddedSend              = 0x00010000,
-        INHERIT_KEYWORDS = InheritKeywords,
-        Important = ReadingGroupImportant,
-        SAVE_ON_SUBMIT = SaveOnSubmit,
-        UseGroup = ReadingGroupUseGroup,
-        UsePrevRevision = ReadingGroupUsePreviousRevision,
         ActionUpsertsValuesInMemory = 2147483648,
         AddSynchKeywords = 4294967296,
         BreakProcessingOnFail = 8589934592,
@@ -227,6 +222,11 @@ namespace Meldanix.Workflow.DatabaseFlags
         RelateByKeyword = 1152921504606846976,
         RelateLockToParent = 2305843009213693952,
         SuppressErrorOnNull = 4611686018427387904,
+        INHERIT_KEYWORDS = InheritKeywords,
+        Important = ReadingGroupImportant,
+        SAVE_ON_SUBMIT = SaveOnSubmit,
+        UseGroup = ReadingGroupUseGroup,
+        UsePrevRevision = ReadingGroupUsePreviousRevision,
     }
 
     /// <summary>
@@ -429,17 +429,17 @@ namespace Meldanix.Workflow.DatabaseFlags
         DateRetrieveValue = 4,
         DoesntAutoSaveResults = 8,
         HasRelatedQueryFolderType = 16,
-        LOGEXEC = LogExecution,
-        LockRelated = LockRelatedDocument,
         ModifiedValuesSentToPortfolio = 32,
-        RelateByKeyword = UseKeyword,
-        RelatedToPortfolio = HasPortfolioRelatedConfiguration,
-        RuleIsRelatedPortfolioTask = HasPortfolioRelatedConfiguration,
-        UseConstant = PropCompareToConstValue,
         RelatedDocAll = 2147483648,
         RelatedDocKeywordQuery = 4294967296,
         RelatedJavascriptAction = 8589934592,
         UseItemAge = 17179869184,
+        LOGEXEC = LogExecution,
+        LockRelated = LockRelatedDocument,
+        RelateByKeyword = UseKeyword,
+        RelatedToPortfolio = HasPortfolioRelatedConfiguration,
+        RuleIsRelatedPortfolioTask = HasPortfolioRelatedConfiguration,
+        UseConstant = PropCompareToConstValue,
 
     }
 

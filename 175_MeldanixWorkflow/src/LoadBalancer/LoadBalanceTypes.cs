@@ -57,15 +57,15 @@ namespace Meldanix.Workflow.LoadBalancer
         Keyword = KeywordBased,
         Advanced = 12,
         AlloctedPercentage = 13,
-        KeyWordBased = KeywordBased,
         Manual = 14,
         ManualWithoutReassign = 15,
-        MatchKeyWordToUserName = MatchKeywordToUsername,
         MatchKeyword = 16,
         NoBalance = 17,
         RuleBased = 18,
         Unassigned = 19,
         Unity = 20,
+        KeyWordBased = KeywordBased,
+        MatchKeyWordToUserName = MatchKeywordToUsername,
     }
 
     public enum LoadBalancingOperations

@@ -16,8 +16,8 @@ namespace Meldanix.Common.Core.Scheduler.Enumerations {
         Minutely = 13,
         Monthly = 14,
         MonthlyDayRelative = 15,
-        SpecificWeekdaysOfMonth = SpecificWeekDaysOfMonth,
         WeekDay = 16,
         Weekly = 17,
+        SpecificWeekdaysOfMonth = SpecificWeekDaysOfMonth,
     }
 }

@@ -189,7 +189,6 @@ namespace Meldanix.Unity.Common.ScriptLookup
         EISMessageBrokerMessageTypePage = 41,
         EISMessageBrokerProjectPage = 42,
         EISTweakScript = 43,
-        ExternalKeywordDataSet = ExternalKeywordDataset,
         Filter = 44,
         Form = 45,
         Lifecycle = 46,
@@ -204,5 +203,6 @@ namespace Meldanix.Unity.Common.ScriptLookup
         UserCommandPage = 55,
         WebProject = 56,
         WebService = 57,
+        ExternalKeywordDataSet = ExternalKeywordDataset,
     }
 }

@@ -184,7 +184,7 @@ namespace Meldanix.Common.Acquisition
 		AdvancedCreateNewDocument = 1,
 		BarcodeAppendMatches = 4294967296,
 		DiscardPatchPageBack = 8589934592,
-		EOBSeparator = EobSeparator,
 		JalbevanReindexLogic = 17179869184,
+		EOBSeparator = EobSeparator,
 	}
 }

@@ -58,8 +58,8 @@ namespace Meldanix.Common.Acquisition {
         BarcodeAppendToBeginning = unchecked((long)-0x80000000),
         ClearKeywordOnDocumentSeparation = 16777216,
         IcapDisableAutomatedDocumentSeparation = 2147483648,
-        PreventManualIndexDefaultDocumentType = PreventDefaultDocType,
         SecureUnindexedDocumentDelete = 4294967296,
+        PreventManualIndexDefaultDocumentType = PreventDefaultDocType,
         UseQueueSortingQueue = ScanQueueSortingQueue,
     }
 }

@@ -28,11 +28,11 @@ namespace Meldanix.Core.ServiceHandlers.Enumerations
 		Unknown = 20,
 		asyncBatchThumbnail = 21,
 		dktInvokeDkt = 22,
-		docPop = DocPop,
 		executeAction = 23,
 		executeActionOnNonOptimizedWorkflowItem = 24,
 		iApp = 25,
 		planView = 26,
+		docPop = DocPop,
 		undefined = Undefined,
 	}
 }

@@ -103,11 +103,11 @@ namespace Meldanix.Core.ServiceHandlers.Enumerations
 		ReportingDashboardOptions,
 		RetrieveDocumentByDocumentHandle,
 		ScanDocument,
-		Trashcan = TrashCan,
 		UploadDocument,
 		UserOptions,
 		WorkAssistant,
 		WorkflowOptions,
 		WorkspaceRetrieval,
+		Trashcan = TrashCan,
 	}
 }

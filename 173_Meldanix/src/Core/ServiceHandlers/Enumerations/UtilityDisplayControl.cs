@@ -28,7 +28,6 @@ namespace Meldanix.Core.ServiceHandlers.Enumerations
 		EsriMap,
 		CADForgeViewable,
 		Pdf,
-		BrowserPDF = BrowserPdf,
 		CADForgeViewer,
 		Collection,
 		DicomViewer,
@@ -46,5 +45,6 @@ namespace Meldanix.Core.ServiceHandlers.Enumerations
 		VNADicomViewer,
 		Web,
 		WopiViewer,
+		BrowserPDF = BrowserPdf,
 	}
 }
