@@ -20,10 +20,6 @@ namespace Meldanix.Unity
 		/// <summary>A demonstration copy of a system</summary>
 		Demo = 5,
 		/// <summary>A development copy of a system</summary>
-		Development = 6,
-		BackUpActive = 7,
-		BackedUp = 8,
-		Test = 9,
-		Trial = 10,
+		Development = 6
 	}
 }

@@ -15,6 +15,10 @@ namespace Meldanix
         DisasterRecover = 4L,
         Demo = 5L,
         Development = 6L,
-        Live = 7,
+        BackUpActive = 7,
+        BackedUp = 8,
+        Live = 9,
+        Test = 10,
+        Trial = 11,
     }
 }
