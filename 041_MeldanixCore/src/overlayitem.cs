@@ -18,6 +18,16 @@ namespace Meldanix.Core
             ImageDefaultOff = 0x00000080,
             ImageDefaultOn = 0x00000100,
             ImageRequired = 0x00000200,
+            PrintOnImages = 16,
+            PrintOnText = 32,
+            ViewOnImages = 1024,
+            ViewOnText = 2048,
+            DefaultImageOverlayDisplay = ImageDefaultOn,
+            DefaultTextOverlayDisplay = TextDefaultOn,
+            NoImageOverlayOption = ImageNotAvailable,
+            NoOptionMaintainImageOverlayDisplay = ImageRequired,
+            NoOptionMaintainTextOverlayDisplay = TextRequired,
+            NoTextOverlayOption = TextNotAvailable,
         }
         public enum Type : long
         {
