@@ -87,7 +87,7 @@ namespace Meldanix.Applications.Web
                             decompressedSize = 0;
                         }
 
-                        Lzf.LZF compressionAlgorithm = new Lzf.LZF();
+                        Meldanix.Types.Lzf.LZF compressionAlgorithm = new Meldanix.Types.Lzf.LZF();
 
                         //compression was on, need to decompress the data
                         if (decompressedSize > 0)
@@ -131,7 +131,7 @@ namespace Meldanix.Applications.Web
                             requestList = webSerializer.DeserializeRequestList(inputStream);
                         }
 
-                        foreach (var r in requestList)
+                        foreach (Meldanix.Types.Request r in requestList)
                         {
                             // Unlike the pipeline proxy, a request with no token is left as is,
                             // since login calls may not have one yet.

@@ -242,8 +242,8 @@ namespace Meldanix.Controls.Web.DateRangePicker
             _toDate.TimeValue = " 11:59:59 PM";
             // The 15px gap sits on the side toward the from-date, which flips for right-to-left
             // locales.
-            _toDate.Style.Add(Utilities.Locale.IsRTL ? HtmlTextWriterStyle.MarginRight : HtmlTextWriterStyle.MarginLeft, "15px");
-            _toDate.Style.Add(Utilities.Locale.IsRTL ? HtmlTextWriterStyle.MarginLeft : HtmlTextWriterStyle.MarginRight, "4px");
+            _toDate.Style.Add(Meldanix.Applications.Web.Utilities.Locale.IsRTL ? HtmlTextWriterStyle.MarginRight : HtmlTextWriterStyle.MarginLeft, "15px");
+            _toDate.Style.Add(Meldanix.Applications.Web.Utilities.Locale.IsRTL ? HtmlTextWriterStyle.MarginLeft : HtmlTextWriterStyle.MarginRight, "4px");
 
             // _toggle
             _toggle = new HtmlGenericControl("IMG");
@@ -271,7 +271,7 @@ namespace Meldanix.Controls.Web.DateRangePicker
                 _container.Controls.Add(dash);
                 // With the arrow present, the arrow takes the place of the 15px gap before the
                 // to-date.
-                _toDate.Style.Add(Utilities.Locale.IsRTL ? HtmlTextWriterStyle.MarginRight : HtmlTextWriterStyle.MarginLeft, "0");
+                _toDate.Style.Add(Meldanix.Applications.Web.Utilities.Locale.IsRTL ? HtmlTextWriterStyle.MarginRight : HtmlTextWriterStyle.MarginLeft, "0");
             }
 
             string natStyle = Page.ClientScript.GetWebResourceUrl(typeof(DateRangePicker),
@@ -383,7 +383,7 @@ namespace Meldanix.Controls.Web.DateRangePicker
                 // The first assignment is overwritten on the next line; only the padding choice
                 // takes effect.
                 var localeMarginStyle = HtmlTextWriterStyle.BackgroundColor;
-                localeMarginStyle = Utilities.Locale.IsRTL ? HtmlTextWriterStyle.PaddingRight : HtmlTextWriterStyle.PaddingLeft;
+                localeMarginStyle = Meldanix.Applications.Web.Utilities.Locale.IsRTL ? HtmlTextWriterStyle.PaddingRight : HtmlTextWriterStyle.PaddingLeft;
 
                 _toLabel.Text = Localize("STR_RC_TO", EscapeType.None).ToLowerInvariant();
                 _toLabel.Style.Add(localeMarginStyle, "15px");

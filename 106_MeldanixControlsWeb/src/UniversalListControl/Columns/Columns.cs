@@ -226,7 +226,7 @@ namespace Meldanix.Controls.Web.UniversalListControl.Columns
             {
                 string val = "Left";
 
-                if (Utilities.Locale.IsRTL)
+                if (Meldanix.Applications.Web.Utilities.Locale.IsRTL)
                 {
                     val = "Right";
                 }
