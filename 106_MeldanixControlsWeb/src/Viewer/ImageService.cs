@@ -9,6 +9,7 @@ using Meldanix.Drawing;
 using Meldanix.Logging;
 using Meldanix.Public;
 using Meldanix.Types;
+using Response = Meldanix.Types.Response;
 
 namespace Meldanix.Controls.Web.Viewer
 {

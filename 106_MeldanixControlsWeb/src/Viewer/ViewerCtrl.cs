@@ -7,6 +7,7 @@ using Meldanix.Logging;
 using Meldanix.Public;
 using Meldanix.Public.Generic;
 using Meldanix.Types;
+using Response = Meldanix.Types.Response;
 using Microsoft.Extensions.Logging;
 using System;
 using System.Collections.Generic;
