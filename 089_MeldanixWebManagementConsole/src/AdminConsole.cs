@@ -2465,7 +2465,7 @@ namespace Meldanix.Web.ManagementConsole
         private void importMenu_Click(object sender, EventArgs e)
         {
             string importPath = ConfigurationManager.AppSettings["ImportDirectoryPath"];
-            using (OpenFileDialog openFileDialog = new OpenFileDialog())
+            using (System.Windows.Forms.OpenFileDialog openFileDialog = new System.Windows.Forms.OpenFileDialog())
             {
                 if (!string.IsNullOrEmpty(importPath))
                 {
@@ -2569,7 +2569,7 @@ namespace Meldanix.Web.ManagementConsole
             while (!saved)
             {
                 string exportPath = ConfigurationManager.AppSettings["ExportDirectoryPath"];
-                using (SaveFileDialog saveFileDialog = new SaveFileDialog())
+                using (System.Windows.Forms.SaveFileDialog saveFileDialog = new System.Windows.Forms.SaveFileDialog())
                 {
                     saveFileDialog.Title = Localize.GetString("STR_RC_SAVE_AS_EXPORTED_XML_FILE");
                     StringBuilder fileName = new StringBuilder();

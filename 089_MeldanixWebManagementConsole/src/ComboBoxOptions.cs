@@ -34,6 +34,24 @@ namespace Meldanix.Web.ManagementConsole
             cb.SelectedIndex = 0;
         }
     }
+    public class StoreLocationComboBoxOption : ComboBoxOption<StoreLocation>
+    {
+        public StoreLocationComboBoxOption( string name, StoreLocation value )
+        {
+            Name = name;
+            Value = value;
+        }
+
+        /// <summary>
+        /// CurrentUser is added first, so it is the default, as it is for a new certificate.
+        /// </summary>
+        public static void GenerateComboBoxOptions( ComboBox cb )
+        {
+            cb.Items.Add(new StoreLocationComboBoxOption(Localize.GetString("STR_RC_CURRENTUSER"), StoreLocation.CurrentUser ));
+            cb.Items.Add(new StoreLocationComboBoxOption(Localize.GetString("STR_RC_LOCALMACHINE"), StoreLocation.LocalMachine ));
+            cb.SelectedIndex = 0;
+        }
+    }
     public class FindTypeComboBoxOption : ComboBoxOption<X509FindType>
     {
         public FindTypeComboBoxOption( string name, X509FindType value )
