@@ -186,6 +186,39 @@ namespace Meldanix
             }
         }
 
+        /// <summary>
+        /// The bytes as base64 text.
+        /// </summary>
+        public static string ConvertToBase64String(byte[] bytes)
+        {
+            return Convert.ToBase64String(bytes);
+        }
+
+        /// <summary>
+        /// The UTF-8 bytes of the text as URL-safe base64: '-' and '_' for '+' and '/', with no '='
+        /// padding, so the result can stand in a URL unescaped.
+        /// </summary>
+        public static string UrlSafeBase64Encode(string value)
+        {
+            return Convert.ToBase64String(Encoding.UTF8.GetBytes(value))
+                .TrimEnd('=').Replace('+', '-').Replace('/', '_');
+        }
+
+        /// <summary>
+        /// Reverses <see cref="UrlSafeBase64Encode"/>: the text whose UTF-8 bytes the URL-safe base64
+        /// stands for. Throws FormatException when the value is not URL-safe base64.
+        /// </summary>
+        public static string UrlSafeBase64Decode(string value)
+        {
+            string base64 = value.Replace('-', '+').Replace('_', '/');
+            switch (base64.Length % 4)
+            {
+                case 2: base64 += "=="; break;
+                case 3: base64 += "="; break;
+            }
+            return Encoding.UTF8.GetString(Convert.FromBase64String(base64));
+        }
+
         private static int CharsFittingBytes(string value, int start, int maxBytes)
         {
             int bytes = 0;
