@@ -38,7 +38,7 @@ namespace Meldanix.Core.Compatibility
                 case "currencyformat":
                     // Find may return null for an unknown ID. The null is passed on unchecked to
                     // the object-context overload.
-                    CurrencyFormat currencyFormat = session.CurrencyFormatProvider.GetCurrencyFormats().Find(contextID);
+                    CurrencyFormat currencyFormat = (CurrencyFormat)session.CurrencyFormatProvider.GetCurrencyFormats().Find(contextID);
                     return GetElements<Telement, TelementList>(session, contextType, currencyFormat, properties);
 
                 case "none":

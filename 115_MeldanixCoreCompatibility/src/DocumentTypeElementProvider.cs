@@ -197,7 +197,7 @@ namespace Meldanix.Core.Compatibility
                         TelementList xmlStyleSheetList = new TelementList();
                         xmlStyleSheetList.Initialize(session, "XmlStyleSheet");
                         var builder = Meldanix.Types.Emit.ElementBuilderFactory.GetElementBuilder<XmlStyleSheet>();
-                        foreach (var xmlStyleSheet in dt.GetXmlStyleSheets())
+                        foreach (var xmlStyleSheet in dt.GetXmlStyleSheets(null))
                         {
                             xmlStyleSheetList.Add(builder.CreateElement(xmlStyleSheet));
                         }

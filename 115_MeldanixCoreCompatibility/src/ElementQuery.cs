@@ -5,6 +5,7 @@ using System.Xml;
 
 using Meldanix;
 using Meldanix.Keywords;
+using KeywordType = Meldanix.Common.Core.Keywords.KeywordType;
 using Meldanix.Types;
 using Meldanix.Core.Text;
 using Meldanix.Common;
@@ -409,7 +410,7 @@ namespace Meldanix.Core.Compatibility
 					string currencyFormat = reader.GetAttribute("CURRENCYFORMAT");
 
 					if ( !string.IsNullOrEmpty(currencyFormat) )
-						keyword.CurrencyFormat = _session.CurrencyFormatProvider.GetCurrencyFormatByID(Convert.ToInt64(currencyFormat));
+						keyword.CurrencyFormat = (Meldanix.Common.Core.CurrencyFormat)_session.CurrencyFormatProvider.GetCurrencyFormatByID(Convert.ToInt64(currencyFormat));
 				}
 				//move passed XML attributes
 				reader.Read();

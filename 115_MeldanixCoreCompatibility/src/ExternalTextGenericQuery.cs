@@ -42,7 +42,7 @@ namespace Meldanix.Core.Compatibility
 			long l2 = 0;
 			long l3 = 0;
 			// Only the third count is kept as the total hit count that ExecuteCount reports.
-			_results.GetAllHits(ref l1, ref l2, ref l3);
+			_results.GetAllHits(out l1, out l2, out l3);
 			_lTotalHits = l3;
 
 			ExternalTextGenericResults<Telement, TelementList> results =

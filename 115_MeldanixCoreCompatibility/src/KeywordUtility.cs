@@ -7,6 +7,7 @@ using System.Xml.Xsl;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Keywords;
 using Meldanix.Types;
+using KeywordRecord = Meldanix.Common.Core.Keywords.KeywordRecord;
 
 namespace Meldanix.Core.Compatibility
 {
@@ -119,7 +120,7 @@ namespace Meldanix.Core.Compatibility
                 if (currencyFormatNode != null)
                 {
                     long formatId = Convert.ToInt64(currencyFormatNode.InnerText);
-                    kwd.CurrencyFormat = session.CurrencyFormatProvider.GetCurrencyFormatByID(formatId);
+                    kwd.CurrencyFormat = (Meldanix.Common.Core.CurrencyFormat)session.CurrencyFormatProvider.GetCurrencyFormatByID(formatId);
                 }
             }
 
@@ -318,7 +319,7 @@ namespace Meldanix.Core.Compatibility
                 if (curFormatNode != null)
                 {
                     long formatId = Convert.ToInt64(curFormatNode.InnerText);
-                    kwd.CurrencyFormat = session.CurrencyFormatProvider.GetCurrencyFormatByID(formatId);
+                    kwd.CurrencyFormat = (Meldanix.Common.Core.CurrencyFormat)session.CurrencyFormatProvider.GetCurrencyFormatByID(formatId);
                 }
                 // The text is read as a localized string here, while the element-collection and
                 // element-list paths use SetNormalizedString.

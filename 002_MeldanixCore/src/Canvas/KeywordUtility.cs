@@ -39,7 +39,7 @@ namespace Meldanix.Core.Canvas
             if (kwd.DataType == Meldanix.Keywords.KeywordDataType.Currency)
             {
                 var currencyId = Convert.ToInt64(kwdElem["CurrencyFormat"]);
-                kwd.CurrencyFormat = session.CurrencyFormatProvider.GetCurrencyFormatByID(currencyId);
+                kwd.CurrencyFormat = (Meldanix.Common.Core.CurrencyFormat)session.CurrencyFormatProvider.GetCurrencyFormatByID(currencyId);
             }
             return kwd;
         }

@@ -300,7 +300,7 @@ namespace Meldanix.Core.Unity.Services
 
             // The privilege is checked only after the type and parent are found, so bad IDs are
             // reported before missing rights.
-            if (User.GetFolderTypePrivileges(Session, Foldering.FolderPrivilege.AddFolder, typeID))
+            if (User.GetFolderTypePrivileges(Session, Meldanix.Foldering.FolderPrivilege.AddFolder, typeID))
             {
                 var folder = folderType.CreateFolder(Session);
                 // The parent is set before AutoName and StoreFolder, so the naming and the saved
@@ -403,7 +403,7 @@ namespace Meldanix.Core.Unity.Services
             long folderTypeID = Convert.ToInt64(SoaRequest["FolderTypeID"]);
             // The flags are read as unsigned and converted to long with checked. A value above
             // long.MaxValue throws OverflowException instead of wrapping to a negative number.
-            Foldering.FolderPrivilege privilege = (Foldering.FolderPrivilege)checked((long)Convert.ToUInt64(SoaRequest["PrivilegeFlags"]));
+            Meldanix.Foldering.FolderPrivilege privilege = (Meldanix.Foldering.FolderPrivilege)checked((long)Convert.ToUInt64(SoaRequest["PrivilegeFlags"]));
 
             FolderType folderType = null;
             // With override security the lookup covers every folder type in the data source, not
@@ -441,7 +441,7 @@ namespace Meldanix.Core.Unity.Services
             // The override scope wraps the privilege check, so a workflow override can grant
             // KeywordChange here. It ends when the using block exits, even on a throw.
             using (WorkflowOverrides.MaybeOverrideFolderTypePrivilege(Session,
-                Foldering.FolderPrivilege.KeywordChange))
+                Meldanix.Foldering.FolderPrivilege.KeywordChange))
             {
                 long folderID = GetRequestProperty("FolderID", 0L);
                 Folder folder = Folder.FromID(Session, folderID);
@@ -450,7 +450,7 @@ namespace Meldanix.Core.Unity.Services
                     throw new InvalidOperationException(string.Format("Could not find folder with ID {0}.", folderID));
                 }
 
-                if (!User.GetFolderTypePrivileges(Session, Foldering.FolderPrivilege.KeywordChange, folder.FolderTypeID))
+                if (!User.GetFolderTypePrivileges(Session, Meldanix.Foldering.FolderPrivilege.KeywordChange, folder.FolderTypeID))
                 {
                     throw new InvalidOperationException("User does not have rights to modify Folder Keywords.");
                 }
