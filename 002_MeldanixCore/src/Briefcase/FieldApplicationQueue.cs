@@ -59,7 +59,7 @@ namespace Meldanix.Core.Briefcase
             // Only work items of the Document type are kept, so the Cast to Document does not fail
             // on other kinds of item.
             return (from x in ServiceProvider.GetRequiredService<IQueueProvider>().GetQueue(session, this.QueueID).GetWorkItems(session)
-                    where x.WorkItemType == Workflow.WorkItemType.Document
+                    where x.WorkItemType == Meldanix.Workflow.WorkItemType.Document
                     select x).Cast<Document>();
         }
     }

@@ -39,7 +39,7 @@ namespace Meldanix.Core.Canvas.Tiles
             }
 
             var queueId = GetRequiredValue<long>(QUEUE_ID);
-            var queue = Common.Core.ServiceProvider.GetRequiredService<Workflow.Providers.IQueueProvider>().GetQueue(session, queueId);
+            var queue = Common.Core.ServiceProvider.GetRequiredService<Meldanix.Workflow.Providers.IQueueProvider>().GetQueue(session, queueId);
             if (queue == null)
             {
                 MarkInvalid("STR_UC_TILE_INVALID_WF_QUEUE");

@@ -39,18 +39,18 @@ namespace Meldanix.Core.Canvas.Tiles
             // Gets the filterid from DB
             var filterid = GetRequiredValue<long>("filterid");
             //Takes a filterid and return a Filter object with all the filter query names.
-            var filter = Common.Core.ServiceProvider.GetRequiredService<WorkView.Providers.IFilterProvider>().FromID(
+            var filter = Common.Core.ServiceProvider.GetRequiredService<Meldanix.WorkView.Providers.IFilterProvider>().FromID(
                 session, filterid, false);
             //Initializes a security resolver with the provided data source and a context of none.
-            var securityResolver = Common.Core.ServiceProvider.GetRequiredService<WorkView.ISecurityResolverFactory>().CreateSecurityResolver(
+            var securityResolver = Common.Core.ServiceProvider.GetRequiredService<Meldanix.WorkView.ISecurityResolverFactory>().CreateSecurityResolver(
                 session.DataSourceName,
-                WorkView.SecurityContext.None);
+                Meldanix.WorkView.SecurityContext.None);
             //Checks to see the user has access to the query.
             if (filter != null && securityResolver.HasAccessToFilter(session.User, filterid, false,
-                                                                    WorkView.ModuleType.Unspecified))
+                                                                    Meldanix.WorkView.ModuleType.Unspecified))
             {
                 //Creates and executes the query and returns all the view objects that belong to the query.
-                var filterQuery = Common.Core.ServiceProvider.GetRequiredService<WorkView.Services.IFilterQueryService>().CreateFilterQuery(
+                var filterQuery = Common.Core.ServiceProvider.GetRequiredService<Meldanix.WorkView.Services.IFilterQueryService>().CreateFilterQuery(
                     new global::Meldanix.WorkView.Core.FilterQuery.CreateFilterQueryProps(session,
                                                                                            filter));
 

@@ -44,12 +44,12 @@ namespace Meldanix.Core.Canvas.Tiles
             if (objectId != 0 && classid != 0)
             {
                 var MyObject =
-                    Common.Core.ServiceProvider.GetRequiredService<WorkView.Providers.IObjectProvider>().GetObject(session, classid,
-                        objectId, WorkView.GetObjectFlags.Column);
+                    Common.Core.ServiceProvider.GetRequiredService<Meldanix.WorkView.Providers.IObjectProvider>().GetObject(session, classid,
+                        objectId, Meldanix.WorkView.GetObjectFlags.Column);
                 // Objects in the wastebasket or deleted count as gone, the same as a missing
                 // object.
-                if (MyObject == null || (MyObject.ActiveStatus == WorkView.ObjectStatus.Wastebasket ||
-                                         MyObject.ActiveStatus == WorkView.ObjectStatus.Deleted))
+                if (MyObject == null || (MyObject.ActiveStatus == Meldanix.WorkView.ObjectStatus.Wastebasket ||
+                                         MyObject.ActiveStatus == Meldanix.WorkView.ObjectStatus.Deleted))
                 {
                     MarkInvalid("STR_UC_TILE_INVALID_WORKVIEW_OBJECT");
                     return;

@@ -41,11 +41,11 @@ namespace Meldanix.Core.Canvas.Tiles
             // security check happens here.
             if (!TileData.IsTitleOverridden)
             {
-                var filter = Common.Core.ServiceProvider.GetRequiredService<WorkView.Providers.IFilterProvider>().FromID(session, filterid, false);
-                var securityResolver = Common.Core.ServiceProvider.GetRequiredService<WorkView.ISecurityResolverFactory>().CreateSecurityResolver(session.DataSourceName, WorkView.SecurityContext.None);
+                var filter = Common.Core.ServiceProvider.GetRequiredService<Meldanix.WorkView.Providers.IFilterProvider>().FromID(session, filterid, false);
+                var securityResolver = Common.Core.ServiceProvider.GetRequiredService<Meldanix.WorkView.ISecurityResolverFactory>().CreateSecurityResolver(session.DataSourceName, Meldanix.WorkView.SecurityContext.None);
                 // A missing or inaccessible filter leaves the stored title in place and the tile
                 // is not marked invalid.
-                if (filter != null && securityResolver.HasAccessToFilter(session.User, filter.ID, false, WorkView.ModuleType.Unspecified))
+                if (filter != null && securityResolver.HasAccessToFilter(session.User, filter.ID, false, Meldanix.WorkView.ModuleType.Unspecified))
                 {
                     TileData.Title = filter.NameLocalized;
                 }

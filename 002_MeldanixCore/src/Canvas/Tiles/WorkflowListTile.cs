@@ -54,7 +54,7 @@ namespace Meldanix.Core.Canvas.Tiles
                 return;
             }
 
-            var queueprovider = Common.Core.ServiceProvider.GetRequiredService<Workflow.Providers.IQueueProvider>();
+            var queueprovider = Common.Core.ServiceProvider.GetRequiredService<Meldanix.Workflow.Providers.IQueueProvider>();
 
             var queue = queueprovider.GetQueue(session, queueId);
             if (queue == null)
@@ -107,8 +107,8 @@ namespace Meldanix.Core.Canvas.Tiles
             }
 
             // Add  all user's work items
-            var combItemList = Workflow.Core.Module.GetCombinedInboxWorkItems(session);
-            foreach (Workflow.IWorkItem thisWorkItem in combItemList)
+            var combItemList = Meldanix.Workflow.Core.Module.GetCombinedInboxWorkItems(session);
+            foreach (Meldanix.Workflow.IWorkItem thisWorkItem in combItemList)
             {
                 AddItem(thisWorkItem);
             }
@@ -124,10 +124,10 @@ namespace Meldanix.Core.Canvas.Tiles
             // Only simple and document work items are listed; any other kind is silently skipped.
             switch (item.WorkItemType)
             {
-                case Workflow.WorkItemType.Simple:
+                case Meldanix.Workflow.WorkItemType.Simple:
                     openValues["Id"] = item.ID.ToString();
                     break;
-                case Workflow.WorkItemType.Document:
+                case Meldanix.Workflow.WorkItemType.Document:
                     openValues["Id"] = item.ID.ToString();
                     // Document items also carry their class ID, which simple items do not need.
                     openValues["ClassId"] = item.ClassID.ToString();
