@@ -722,7 +722,7 @@ namespace Meldanix.Core.Compatibility.Services
 
             if (string.IsNullOrWhiteSpace(extension))
             {
-                FileType ftFound = Meldanix.Types.FileType.GetFileTypesForSystem(dataSourceName).Find(token.FileTypeId);
+                FileType ftFound = Meldanix.Core.FileType.GetFileTypesForSystem(dataSourceName).Find(token.FileTypeId);
                 if (ftFound != null)
                 {
                     return ftFound.Extension;
@@ -791,7 +791,7 @@ namespace Meldanix.Core.Compatibility.Services
                 // own constant, not by the ID the token passed.
                 dspReturn.SystemProperties.FileType = token.FileTypeId == 59 ?
                     FileType.FromID(session.DataSourceName, Meldanix.FileTypes.XML_KEYWORD_RECORD_COLLECTION) :
-                    Meldanix.Types.FileType.GetFileTypesForSystem(session.DataSourceName).Find(token.FileTypeId);
+                    Meldanix.Core.FileType.GetFileTypesForSystem(session.DataSourceName).Find(token.FileTypeId);
             }
             // An empty date becomes the data source's current time. An unparsable date throws
             // ArgumentException.

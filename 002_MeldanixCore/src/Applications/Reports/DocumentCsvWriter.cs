@@ -11,6 +11,8 @@ using Meldanix.Common.Core.Keywords;
 using Meldanix.Keywords;
 using Meldanix.Localization;
 using Meldanix.Types;
+using Keyword = Meldanix.Common.Core.Keywords.Keyword;
+using KeywordRecord = Meldanix.Common.Core.Keywords.KeywordRecord;
 
 namespace Meldanix.Core.Applications.Reports
 {

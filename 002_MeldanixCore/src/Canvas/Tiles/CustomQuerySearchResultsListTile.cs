@@ -16,6 +16,7 @@ using Meldanix.Keywords;
 using Meldanix.Public;
 using Meldanix.Public.Generic;
 using Meldanix.Types;
+using Keyword = Meldanix.Common.Core.Keywords.Keyword;
 
 namespace Meldanix.Core.Canvas.Tiles
 {
