@@ -14,11 +14,11 @@ namespace Meldanix.WorkView.Core
     {
       IAttributeXPathMapping m = mapping as IAttributeXPathMapping;
 
-      Object value = null;
+      object value = null;
 
       // Evaluate returns a Boolean, Double, String or node iterator depending on the expression,
       // and each is handled below.
-      Object navigated = context.CurrentNavigator.Evaluate( m.SourceXPath );
+      object navigated = context.CurrentNavigator.Evaluate( m.SourceXPath );
       if( navigated is Boolean )
       {
         value = (Boolean) navigated;

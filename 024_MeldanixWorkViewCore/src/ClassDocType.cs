@@ -19,7 +19,7 @@ namespace Meldanix.WorkView.Core
 		public ClassDocType(
 			string dataSourceName,
 			rmclassdoctype dataObject,
-			IDocumentTypeProvider docTypeProvider) :
+			Meldanix.Providers.IDocumentTypeProvider docTypeProvider) :
 			base(dataObject)
 		{
 			// Both arguments are checked here because the DocumentType lookup needs a data source
@@ -104,6 +104,6 @@ namespace Meldanix.WorkView.Core
 
 		#endregion // Public Properties
 
-		private readonly IDocumentTypeProvider _docTypeProvider;
+		private readonly Meldanix.Providers.IDocumentTypeProvider _docTypeProvider;
 	}
 }

@@ -256,7 +256,7 @@ namespace Meldanix.WorkView.Core
 			WriteValue( BuildXPath( instanceRoot, "@source-id", false ), instObj.ID );
 			foreach( IAttributeMapping attMap in mapping.AttributeMappings )
 			{
-				Object value = ResolveMapping( instObj, attMap );
+				object value = ResolveMapping( instObj, attMap );
 				if( value != null )
 				{
 					WriteValueNode( instanceRoot, attMap, value );
@@ -712,7 +712,7 @@ namespace Meldanix.WorkView.Core
 		/// </summary>
 		/// <param name="valueNode">The node to write the value into.</param>
 		/// <param name="value">The value that should be inserted.</param>
-		private void WriteValue( XmlNode valueNode, Object value )
+		private void WriteValue( XmlNode valueNode, object value )
 		{
 			if( valueNode.NodeType == XmlNodeType.Attribute )
 			{

@@ -373,7 +373,7 @@ namespace Meldanix.WorkView.Core
         {
             // Only the first input parameter is used; further ones are ignored.
             WSTypeInfo requestInfo = XmlMappingUtility.GetParameterInfoList(methodDoc, lobAssembly).FirstOrDefault(o => o.IsIn);
-            Object requestValue = null;
+            object requestValue = null;
             if (requestInfo != null)
             {
                 requestValue = XmlMappingUtility.GetValue(requestInfo);

@@ -16,7 +16,7 @@ namespace Meldanix.WorkView
 
     IKeywordRecordTypeProvider KeywordRecordTypeProvider { get; }
 
-    IDocumentTypeProvider DocumentTypeProvider { get; }
+    Meldanix.Providers.IDocumentTypeProvider DocumentTypeProvider { get; }
 
     IFileTypeProvider FileTypeProvider { get; }
 

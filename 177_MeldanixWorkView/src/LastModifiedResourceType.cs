@@ -8,6 +8,13 @@ namespace Meldanix.WorkView
         /// <summary>Corresponds to wvlastmodifiedresourcetype:FileCopyLastModified.</summary>
         FileCopyLastModified = 2,
         /// <summary>Corresponds to wvlastmodifiedresourcetype:DatabaseCopyLastModified.</summary>
-        DatabaseCopyLastModified = 3
+        DatabaseCopyLastModified = 3,
+
+        /// <summary>
+        /// The names Resource uses for the values above.
+        /// </summary>
+        Equal = ConsistentLastModifiedDate,
+        File = FileCopyLastModified,
+        Database = DatabaseCopyLastModified
     }
 }

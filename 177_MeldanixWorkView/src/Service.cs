@@ -955,7 +955,14 @@ namespace Meldanix.WorkView
         /// XOR of distinct single bits equals their OR: 0x01 ^ 0x02 ^ 0x04 ^ 0x08 = 0x0F. This only
         /// holds while every member named here stays a distinct bit.
         /// </summary>
-        Default = SendNotifications ^ SaveHistoryChanges ^ Activate ^ CheckFullTextIndex
+        Default = SendNotifications ^ SaveHistoryChanges ^ Activate ^ CheckFullTextIndex,
+
+        /// <summary>
+        /// The names callers use for the options above.
+        /// </summary>
+        NoScripts = ByPassScripts,
+        BypassEventsAndPreUpdateBehavior = ByPassScripts,
+        CreateWithWorkflowSecurity = WorkflowSecurityOverride
     }
 
     public enum StyleValueDisplayTypes
@@ -1008,7 +1015,9 @@ namespace Meldanix.WorkView
         /// 0x82 &amp; 0x03 = 2, which is SQLExpression. Mode is a mask, not a kind of field, so do
         /// not compare a whole value against it.
         /// </summary>
-        Mode = 0x03 // using mask to report just value - filter out persistence flag
+        Mode = 0x03, // using mask to report just value - filter out persistence flag
+        None = NormalField, // the name callers use for a plain field
+        Equation = Calculation // the name callers use for the calculation bit
     }
 
     public enum TrimEndProps
@@ -1033,6 +1042,16 @@ namespace Meldanix.WorkView
 
         // non-formattible error strings
         InvalidExpression, // E1
+
+        // the names callers use for the results above
+        Pass = True,
+        Passed = True,
+        Matched = True,
+        Exists = True,
+        Failed = False,
+        NotMatched = False,
+        NotExist = False,
+        Error = InvalidExpression,
     }
 
     public enum UIActionType

@@ -17,7 +17,7 @@ namespace Meldanix.WorkView.Core.Facades
 
     private readonly Lazy<IDocumentProvider> _documentProvider;
     private readonly Lazy<IDocumentQueryProvider> _documentQueryProvider;
-    private readonly Lazy<IDocumentTypeProvider> _documentTypeProvider;
+    private readonly Lazy<Meldanix.Providers.IDocumentTypeProvider> _documentTypeProvider;
     private readonly Lazy<IFileTypeProvider> _fileTypeProvider;
     private readonly Lazy<IKeywordRecordTypeProvider> _keywordRecordTypeProvider;
     private readonly Lazy<IKeywordTypeProvider> _keywordTypeProvider;
@@ -35,7 +35,7 @@ namespace Meldanix.WorkView.Core.Facades
       // every access.
       _documentProvider = new Lazy<IDocumentProvider>(() => _serviceProvider.GetRequiredService<IDocumentProvider>(), LazyThreadSafetyMode.PublicationOnly);
       _documentQueryProvider = new Lazy<IDocumentQueryProvider>(() => _serviceProvider.GetRequiredService<IDocumentQueryProvider>(), LazyThreadSafetyMode.PublicationOnly);
-      _documentTypeProvider = new Lazy<IDocumentTypeProvider>(() => _serviceProvider.GetRequiredService<IDocumentTypeProvider>(), LazyThreadSafetyMode.PublicationOnly);
+      _documentTypeProvider = new Lazy<Meldanix.Providers.IDocumentTypeProvider>(() => _serviceProvider.GetRequiredService<Meldanix.Providers.IDocumentTypeProvider>(), LazyThreadSafetyMode.PublicationOnly);
       _fileTypeProvider = new Lazy<IFileTypeProvider>(() => _serviceProvider.GetRequiredService<IFileTypeProvider>(), LazyThreadSafetyMode.PublicationOnly);
       _keywordRecordTypeProvider = new Lazy<IKeywordRecordTypeProvider>(() => _serviceProvider.GetRequiredService<IKeywordRecordTypeProvider>(), LazyThreadSafetyMode.PublicationOnly);
       _keywordTypeProvider = new Lazy<IKeywordTypeProvider>(() => _serviceProvider.GetRequiredService<IKeywordTypeProvider>(), LazyThreadSafetyMode.PublicationOnly);
@@ -51,7 +51,7 @@ namespace Meldanix.WorkView.Core.Facades
 
     public IDocumentQueryProvider DocumentQueryProvider => _documentQueryProvider.Value;
 
-    public IDocumentTypeProvider DocumentTypeProvider => _documentTypeProvider.Value;
+    public Meldanix.Providers.IDocumentTypeProvider DocumentTypeProvider => _documentTypeProvider.Value;
 
     public IFileTypeProvider FileTypeProvider => _fileTypeProvider.Value;
 

@@ -143,7 +143,7 @@ namespace Meldanix.WorkView.Core.Providers
 		/// <summary>
 		/// Wraps the event-table row taken from each aggregate, and passes in the shared strings.
 		/// </summary>
-		private EventLog CreateEventLog(string dataSourceName, AggregateDataObject aggObj)
+		private IEventLog CreateEventLog(string dataSourceName, AggregateDataObject aggObj)
 		{
 			return new EventLog(aggObj.GetDataObject<rmeventlog>(), _strings);
 		}

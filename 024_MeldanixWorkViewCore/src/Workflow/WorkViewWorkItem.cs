@@ -138,7 +138,7 @@ namespace Meldanix.WorkView.Core.Workflow
                 for (int ix = 0; ix < m; ix++)
                 {
                     String columnname = reader.GetName(ix);
-                    Object val = reader.GetValue(ix);
+                    object val = reader.GetValue(ix);
                     // String values are trimmed, so padded database text compares and displays
                     // without its trailing blanks.
                     if (val is string) val = (val as string).Trim();
@@ -205,13 +205,13 @@ namespace Meldanix.WorkView.Core.Workflow
                             // reading past the row's columns.
                             if ((item.Index >= 0) && (item.Index < reader.FieldCount))
                             {
-                                Object val = reader.GetValue(item.Index.CastToInt32());
+                                object val = reader.GetValue(item.Index.CastToInt32());
                                 item.InitializeFromValue((Meldanix.Core.Session) _session, val);
                             }
                         }
                         else if (item.WVDataColumnName.IsNotNullOrEmpty() && this.ContainsKey(item.WVDataColumnName))
                         {
-                            Object val = this[item.WVDataColumnName];
+                            object val = this[item.WVDataColumnName];
                             item.InitializeFromValue((Meldanix.Core.Session) _session, val);
                         }
                         else if (item.TokenValue == DisplayItemAttribute.Name)
@@ -283,7 +283,7 @@ namespace Meldanix.WorkView.Core.Workflow
                 for (int ix = 0; ix < fieldCount; ix++)
                 {
                     String columnname = result.GetName(ix);
-                    Object val = result.DataRecord.GetValue(ix);
+                    object val = result.DataRecord.GetValue(ix);
                     if (val is string) val = (val as string).Trim();
                     TraceLogWriter.Write(String.Format("i {0} Name {1} value {2}", ix, columnname, val));
                     this[columnname] = val;
@@ -337,7 +337,7 @@ namespace Meldanix.WorkView.Core.Workflow
                         {
                             if ((item.Index >= 0) && (item.Index < result.FieldCount))
                             {
-                                Object val = result.DataRecord.GetValue(item.Index.CastToInt32());
+                                object val = result.DataRecord.GetValue(item.Index.CastToInt32());
                                 item.InitializeFromValue((Meldanix.Core.Session) _session, val);
                             }
                         }

@@ -80,5 +80,9 @@ namespace Meldanix.WorkView.Fake
     Application = 31,
     [Localization("STR_RC_WORKFLOW")]
     Workflow = 32,
+    // the names callers use for the categories above
+    WorkFlow = Workflow,
+    Filters = FilterQuery,
+    LOB = LOBBroker,
   }
 }

@@ -17,7 +17,7 @@ namespace Meldanix.WorkView.Core.FilterQuery.DynamicQuery
         private Connector _connector;
         private Connector _previousConnector;
         private ConstraintScope _scope;
-        private Object _columnValue;
+        private object _columnValue;
         private wvGrouping _grouping;
         /// <summary>
         /// Subclasses set the null flags. When set, the condition tests for null or not null and
@@ -35,7 +35,7 @@ namespace Meldanix.WorkView.Core.FilterQuery.DynamicQuery
         /// PreviousConnector starts equal to Connector, so the original connector is still known
         /// after Connector is reassigned.
         /// </summary>
-        public DynamicWhereClause(Operator op, Object columnValue, Connector con, wvGrouping group, ConstraintScope scope)
+        public DynamicWhereClause(Operator op, object columnValue, Connector con, wvGrouping group, ConstraintScope scope)
         {
             _operator = op;
             _columnValue = columnValue;

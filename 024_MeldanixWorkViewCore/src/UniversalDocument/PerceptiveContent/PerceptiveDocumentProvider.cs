@@ -16,7 +16,7 @@ namespace Meldanix.WorkView.Core.UniversalDocument.PerceptiveContent
     public class PerceptiveDocumentProvider : IDocumentSource
     {
         private ILegacyWorkView _legacyWorkView;
-        private IDocumentTypeProvider _documentTypeProvider;
+        private Meldanix.Providers.IDocumentTypeProvider _documentTypeProvider;
         private IKeywordTypeProvider _keywordTypeProvider;
         private IDocumentProvider _documentProvider;
         private IProviderAccess _providerAccess;
@@ -62,7 +62,7 @@ namespace Meldanix.WorkView.Core.UniversalDocument.PerceptiveContent
         /// <param name="keywordTypeProvider">A reference to a provider offering access to Keyword Types</param>
         /// <param name="documentProvider">A reference to a provider offering access to Documents</param>
         /// <param name="providerAccess">A reference to a provider offering access to all WorkView Providers</param>
-        public PerceptiveDocumentProvider(ILegacyWorkView legacyWorkView, IDocumentTypeProvider documentTypeProvider, IKeywordTypeProvider keywordTypeProvider, IDocumentProvider documentProvider, IProviderAccess providerAccess)
+        public PerceptiveDocumentProvider(ILegacyWorkView legacyWorkView, Meldanix.Providers.IDocumentTypeProvider documentTypeProvider, IKeywordTypeProvider keywordTypeProvider, IDocumentProvider documentProvider, IProviderAccess providerAccess)
         {
             Guard.VerifyArgumentNotNull(legacyWorkView);
             Guard.VerifyArgumentNotNull(documentTypeProvider);
