@@ -62,7 +62,14 @@ namespace Meldanix.WorkView
         /// <summary>
         /// No connector: the first constraint of a query, or one whose connector is not set yet.
         /// </summary>
-        None
+        None,
+
+        // the names callers use for the connectors above
+        And = AndConnector,
+        wvConAnd = AndConnector,
+        Or = OrConnector,
+        wvOr = OrConnector,
+        wvConOr = OrConnector
     }
 
     /// <summary>

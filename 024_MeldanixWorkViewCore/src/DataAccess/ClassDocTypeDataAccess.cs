@@ -17,11 +17,11 @@ namespace Meldanix.WorkView.Core.DataAccess
     /// </summary>
     internal class ClassDocTypeDataAccess : DataAccessBase, IClassDocTypeDataAccess
     {
-        private readonly IDocumentTypeProvider _docTypeProvider;
+        private readonly Meldanix.Providers.IDocumentTypeProvider _docTypeProvider;
         private IQuery _getAllClassDocTypes;
 
         public ClassDocTypeDataAccess(
-            IDocumentTypeProvider docTypeProvider
+            Meldanix.Providers.IDocumentTypeProvider docTypeProvider
         ) : base()
         {
             // The query is built once per instance and reused on every call, and it has no

@@ -12,6 +12,7 @@ using System.Linq;
 using Meldanix.WorkView.Extensions;
 
 using Microsoft.Extensions.Logging;
+using LogLevel = Microsoft.Extensions.Logging.LogLevel;
 
 namespace Meldanix.WorkView.Core.Providers
 {

@@ -4,6 +4,7 @@ using Meldanix.WorkView.Internal;
 using Meldanix.WorkView.Providers;
 using System;
 using System.Collections.Generic;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.Core.Providers
 {

@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using static Meldanix.WorkView.Core.WorkViewUtility;
 using Meldanix.WorkView.Internal;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.Core.Providers
 {

@@ -33,7 +33,7 @@ namespace Meldanix.WorkView.Core.Services
         private readonly IDataObjectHelper _dataObjectHelper;
         private readonly IDocumentProvider _documentProvider;
         private readonly IProviderAccess _providerAccess;
-        private readonly IDocumentTypeProvider _documentTypeProvider;
+        private readonly Meldanix.Providers.IDocumentTypeProvider _documentTypeProvider;
         private readonly IDocumentQueryProvider _documentQueryProvider;
         private readonly IInstitutionService _institutionService;
         private readonly IKeywordTypeProvider _keywordTypeProvider;
@@ -45,7 +45,7 @@ namespace Meldanix.WorkView.Core.Services
             IDataObjectHelper dataObjectHelper,
             IDocumentProvider documentProvider,
             IProviderAccess providerAccess,
-            IDocumentTypeProvider documentTypeProvider,
+            Meldanix.Providers.IDocumentTypeProvider documentTypeProvider,
             IDocumentQueryProvider documentQueryProvider,
             IKeywordTypeProvider keywordTypeProvider,
             IInstitutionService institutionService,

@@ -27,6 +27,7 @@ using Meldanix.WorkView.Services;
 using Meldanix.WorkView.Solutions;
 using Meldanix.WorkView.XmlDataMapping;
 using Microsoft.Extensions.Logging;
+using LogLevel = Microsoft.Extensions.Logging.LogLevel;
 using System;
 using System.Collections.Generic;
 using System.Data;

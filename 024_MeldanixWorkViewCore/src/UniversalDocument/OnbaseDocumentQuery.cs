@@ -12,7 +12,7 @@ namespace Meldanix.WorkView.Core.UniversalDocument
     /// </summary>
     public class OnbaseDocumentQuery : UniversalDocumentQuery
     {
-        internal OnbaseDocumentQuery(ISession session, IDocumentSource documentSource, IProviderAccess providerAccess, IDocumentTypeProvider documentTypeProvider, ISessionDiagnosticsHelper loggingHelper)
+        internal OnbaseDocumentQuery(ISession session, IDocumentSource documentSource, IProviderAccess providerAccess, Meldanix.Providers.IDocumentTypeProvider documentTypeProvider, ISessionDiagnosticsHelper loggingHelper)
             : base(session, documentSource, providerAccess, documentTypeProvider, loggingHelper)
         { }
 

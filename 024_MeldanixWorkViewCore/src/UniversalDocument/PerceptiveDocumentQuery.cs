@@ -11,7 +11,7 @@ namespace Meldanix.WorkView.Core.UniversalDocument
     /// </summary>
     public class PerceptiveDocumentQuery : UniversalDocumentQuery
     {
-        internal PerceptiveDocumentQuery(ISession session, IDocumentSource documentSource, IProviderAccess providerAccess, IDocumentTypeProvider documentTypeProvider , ISessionDiagnosticsHelper loggingHelper)
+        internal PerceptiveDocumentQuery(ISession session, IDocumentSource documentSource, IProviderAccess providerAccess, Meldanix.Providers.IDocumentTypeProvider documentTypeProvider , ISessionDiagnosticsHelper loggingHelper)
             :base(session, documentSource, providerAccess, documentTypeProvider, loggingHelper)
         { }
 

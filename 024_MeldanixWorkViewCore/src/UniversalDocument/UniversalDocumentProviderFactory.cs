@@ -15,12 +15,12 @@ namespace Meldanix.WorkView.Core.UniversalDocument
     public class UniversalDocumentProviderFactory : IUniversalDocumentProviderFactory
     {
         ILegacyWorkView _legacyWorkView = null;
-        IDocumentTypeProvider _documentTypeProvider = null;
+        Meldanix.Providers.IDocumentTypeProvider _documentTypeProvider = null;
         IKeywordTypeProvider _keywordTypeProvider = null;
         IDocumentProvider _documentProvider = null;
         IProviderAccess _providerAccess = null;
 
-        public UniversalDocumentProviderFactory(ILegacyWorkView legacyWorkView, IDocumentTypeProvider documentTypeProvider, IKeywordTypeProvider keywordTypeProvider, IDocumentProvider documentProvider, IProviderAccess providerAccess)
+        public UniversalDocumentProviderFactory(ILegacyWorkView legacyWorkView, Meldanix.Providers.IDocumentTypeProvider documentTypeProvider, IKeywordTypeProvider keywordTypeProvider, IDocumentProvider documentProvider, IProviderAccess providerAccess)
         {
             // Every dependency is checked here so that providers built later never receive a null.
             Guard.VerifyArgumentNotNull(legacyWorkView);

@@ -19,14 +19,14 @@ namespace Meldanix.WorkView.Core.UniversalDocument
         protected readonly IDocumentSource _documentSource;
         protected readonly ISessionDiagnosticsHelper _loggingHelper;
         protected readonly IProviderAccess _providerAccess;
-        protected readonly IDocumentTypeProvider _documentTypeProvider;
+        protected readonly Meldanix.Providers.IDocumentTypeProvider _documentTypeProvider;
         /// <summary>
         /// Constraints are added to the group created last. AddConstraint throws a
         /// NullReferenceException until AddDocType has been called once.
         /// </summary>
         protected UniversalDocumentQueryGroup _currentDocTypeGroup;
 
-        internal UniversalDocumentQuery(ISession session, IDocumentSource documentSource, IProviderAccess providerAccess, IDocumentTypeProvider documentTypeProvider, ISessionDiagnosticsHelper loggingHelper)
+        internal UniversalDocumentQuery(ISession session, IDocumentSource documentSource, IProviderAccess providerAccess, Meldanix.Providers.IDocumentTypeProvider documentTypeProvider, ISessionDiagnosticsHelper loggingHelper)
         {
             _session = session;
             _loggingHelper = loggingHelper;
@@ -38,7 +38,7 @@ namespace Meldanix.WorkView.Core.UniversalDocument
         /// <summary>
         /// The folder and object are accepted but not stored.
         /// </summary>
-        internal UniversalDocumentQuery(Meldanix.ISession session, IDocFolder folder, IObject wvObject, IDocumentSource documentSource, IProviderAccess providerAccess, IDocumentTypeProvider documentTypeProvider, ISessionDiagnosticsHelper loggingHelper) :
+        internal UniversalDocumentQuery(Meldanix.ISession session, IDocFolder folder, IObject wvObject, IDocumentSource documentSource, IProviderAccess providerAccess, Meldanix.Providers.IDocumentTypeProvider documentTypeProvider, ISessionDiagnosticsHelper loggingHelper) :
             this(session, documentSource, providerAccess, documentTypeProvider, loggingHelper)
         { }
 
