@@ -68,6 +68,19 @@ namespace Meldanix.Data {
         LessThanOrEquals = LessThanEqual,
         LESS_THAN_OR_EQUAL = LessThanEqual,
         LESS_THAN_OR_EQUAL_TO = LessThanEqual,
-        OperatorLessThanEqual = LessThanEqual
+        OperatorLessThanEqual = LessThanEqual,
+        EQUALS = Equal,
+        NOT_EQUALS = NotEqual,
+        GREATER_THAN_EQUALS = GreaterThanEqual,
+        LESS_THAN = LessThan,
+        LESS_THAN_EQUALS = LessThanEqual,
+        LIKE = Like,
+        NOT_LIKE = NotLike,
+        IN = In,
+        NOT_IN = NotIn,
+        BETWEEN = Between,
+        NOT_BETWEEN = NotBetween,
+        // No comparison: the WorkView filter clauses carry IS NULL / IS NOT NULL as flags beside it.
+        NONE = NoOp
     }
 }
