@@ -36,4 +36,13 @@ public static class ExtensionMethods
       return false;
     }
   }
+
+  /// <summary>
+  /// True when the search value holds a wildcard: '*' or '?', the wildcards of the medical
+  /// records searches (AbstractSearchProperties.HasWildcard). A null value throws.
+  /// </summary>
+  public static bool HasWildcard(this string value)
+  {
+    return value.IndexOfAny(new[] { '*', '?' }) > -1;
+  }
 }
