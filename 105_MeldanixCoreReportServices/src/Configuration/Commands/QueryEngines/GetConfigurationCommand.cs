@@ -42,7 +42,7 @@ namespace Meldanix.Core.ReportServices.Configuration.Commands.QueryEngines
         public GetConfigurationCommand(Element cmdData)
             : base(cmdData)
         {
-            _dbObject = cmdData["dbObject"].ToDataObject<rptdataprovider>();
+            _dbObject = ((Element)cmdData["dbObject"]).ToDataObject<rptdataprovider>();
             _copiedFromID = Convert.ToInt64(cmdData["copiedFrom"]);
             // Only a saved provider (non-zero number) needs a lock scope; a new one has nothing
             // stored to lock.

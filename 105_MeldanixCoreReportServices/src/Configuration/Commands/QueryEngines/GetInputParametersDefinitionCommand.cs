@@ -46,7 +46,7 @@ namespace Meldanix.Core.ReportServices.Configuration.Commands.QueryEngines
             : base(cmdData)
         {
             this.RequireLockScope = false;
-            _dbObject = cmdData["dbObject"].ToDataObject<rptdataprovider>();
+            _dbObject = ((Element)cmdData["dbObject"]).ToDataObject<rptdataprovider>();
             // True asks for the configuration's own input definitions instead of the query's input
             // definitions.
             _configParameters = Convert.ToBoolean(cmdData["configParams"]);

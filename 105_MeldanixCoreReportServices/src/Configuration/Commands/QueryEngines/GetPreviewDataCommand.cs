@@ -45,7 +45,7 @@ namespace Meldanix.Core.ReportServices.Configuration.Commands.QueryEngines
         public GetPreviewDataCommand(Element cmdData)
             : base(cmdData)
         {
-            _dbObject = cmdData["dbObject"].ToDataObject<rptdataprovider>();
+            _dbObject = ((Element)cmdData["dbObject"]).ToDataObject<rptdataprovider>();
             if (cmdData.ContainsProperty("limit"))
             {
                 // A caller limit is used as is, even zero or above the default cap.
