@@ -101,7 +101,7 @@ public class AttributeKeyTypeMap : BasicDataObjectContainer<rmattributekeytypema
 	public virtual ICoreObjectList<IKeyTypeMapValue> ResolveObjectData(
 		ISession session, IObject wvObject) {
 
-		ICoreObjectList<IKeyTypeMapValue> results = new CoreObjectList<IKeyTypeMapValue>();
+		CoreObjectList<IKeyTypeMapValue> results = new CoreObjectList<IKeyTypeMapValue>();
 		IWorkViewUtility workViewUtility = DataObjectHelper.WorkViewUtility;
 		// This list is fetched fresh for the session's data source, unlike the cached KeyTypes, so
 		// ResolveObjectData does not share the lazily loaded list.

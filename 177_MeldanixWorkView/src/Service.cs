@@ -320,7 +320,13 @@ namespace Meldanix.WorkView
         /// Numerically 3 equals Inactive | Deleted (1 | 2), although the enum is not marked Flags.
         /// </summary>
         ActiveOrDeleted = 3,
-        None = 4
+        None = 4,
+
+        // the names callers use: an object that is live or valid is active; Any matches every
+        // status, so a query asking for it adds no status condition (it is never stored)
+        Live = Active,
+        ObjectIsValid = Active,
+        Any = -1
     }
 
     /// <summary>

@@ -100,7 +100,24 @@ namespace Meldanix.Common.Core.WorkView {
             return long.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out _) ? text + suffix : text;
         }
         public static object GetPropertyNameForStyleName(object arg1) { throw new NotImplementedException(); }
-        public static object GetLayoutTypeForExecutionContext(object arg1) { throw new NotImplementedException(); }
+        /// <summary>
+        /// The layout a user's column settings are saved under for a filter execution context: the
+        /// inverse of <see cref="GetExecutionContextForLayoutType"/>.
+        /// </summary>
+        public static Meldanix.WorkView.LayoutType GetLayoutTypeForExecutionContext(Meldanix.WorkView.FilterExecutionContext context) {
+            switch (context) {
+                case Meldanix.WorkView.FilterExecutionContext.Normal:
+                    return Meldanix.WorkView.LayoutType.FilterBarFilter;
+                case Meldanix.WorkView.FilterExecutionContext.Embedded:
+                    return Meldanix.WorkView.LayoutType.EmbeddedFilter;
+                case Meldanix.WorkView.FilterExecutionContext.ContextualTaskPane:
+                    return Meldanix.WorkView.LayoutType.OutlookContextualTaskPaneFilter;
+                case Meldanix.WorkView.FilterExecutionContext.Calendar:
+                    return Meldanix.WorkView.LayoutType.CalendarFilter;
+                default:
+                    throw new NotSupportedException($"Filter execution context {context} not supported.");
+            }
+        }
         public static object WVDataTypeToKeywordDataType(object arg1) { throw new NotImplementedException(); }
         public static object GetObjectTypeForRepoItemType(object arg1) { throw new NotImplementedException(); }
         /// <summary>
@@ -111,7 +128,21 @@ namespace Meldanix.Common.Core.WorkView {
             if (!string.IsNullOrEmpty(value) && "=+-@".IndexOf(value[0]) >= 0) return Tuple.Create(true, "'" + value);
             return Tuple.Create(false, value);
         }
-        public static object GetExecutionContextForLayoutType(object arg1) { throw new NotImplementedException(); }
+        /// <summary>The filter execution context a saved layout belongs to.</summary>
+        public static Meldanix.WorkView.FilterExecutionContext GetExecutionContextForLayoutType(Meldanix.WorkView.LayoutType layoutType) {
+            switch (layoutType) {
+                case Meldanix.WorkView.LayoutType.FilterBarFilter:
+                    return Meldanix.WorkView.FilterExecutionContext.Normal;
+                case Meldanix.WorkView.LayoutType.EmbeddedFilter:
+                    return Meldanix.WorkView.FilterExecutionContext.Embedded;
+                case Meldanix.WorkView.LayoutType.OutlookContextualTaskPaneFilter:
+                    return Meldanix.WorkView.FilterExecutionContext.ContextualTaskPane;
+                case Meldanix.WorkView.LayoutType.CalendarFilter:
+                    return Meldanix.WorkView.FilterExecutionContext.Calendar;
+                default:
+                    throw new NotSupportedException($"Layout type {layoutType} not supported.");
+            }
+        }
         public static object GetRepoItemTypeForObjectType(object arg1) { throw new NotImplementedException(); }
         public static object GetBorderCollapseValue(object arg1) { throw new NotImplementedException(); }
         public static object CallGenericMethodWithReflection(object arg1, object arg2, object arg3, object arg4, object arg5) { throw new NotImplementedException(); }

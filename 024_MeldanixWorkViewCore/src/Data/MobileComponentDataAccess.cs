@@ -28,7 +28,7 @@ namespace Meldanix.WorkView.Core.Data
       // Components are listed in ascending sequence number order.
       IQuery query = Select.Columns(rmmobilecomponent.Columns.All).From<rmmobilecomponent>().OrderAscendingBy.Column(rmmobilecomponent.Columns.SEQNUM).EndQuery;
       return _metadataDataAccess.GetDataObjects(dataSourceName, query,
-        ado => { return new MobileComponent(dataSourceName, ado.GetDataObject<rmmobilecomponent>()); });
+        ado => { return (IMobileComponent)new MobileComponent(dataSourceName, ado.GetDataObject<rmmobilecomponent>()); });
     }
 
     /// <summary>

@@ -44,7 +44,7 @@ namespace Meldanix.WorkView.Core.DataAccess
         {
             Guard.StringIsNotNullOrWhitespace(dataSourceName, nameof(dataSourceName));
             
-            ICoreObjectList<IAttribute> attributes = new CoreObjectList<IAttribute>();
+            CoreObjectList<IAttribute> attributes = new CoreObjectList<IAttribute>();
 
             DatabaseContext databaseContext = GetNewDatabaseContext(dataSourceName);
 

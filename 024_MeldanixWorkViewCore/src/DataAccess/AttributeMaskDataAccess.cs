@@ -54,7 +54,7 @@ namespace Meldanix.WorkView.Core.DataAccess
         {
             Guard.StringIsNotNullOrWhitespace(dataSourceName, nameof(dataSourceName));
 
-            ICoreObjectList<IAttributeMask> attributeMasks = new CoreObjectList<IAttributeMask>();
+            CoreObjectList<IAttributeMask> attributeMasks = new CoreObjectList<IAttributeMask>();
 
             DatabaseContext databaseContext = GetNewDatabaseContext(dataSourceName);
             IEnumerable<AggregateDataObject> queryResult = databaseContext.Execute(_getAllAttributeMasks);
@@ -78,7 +78,7 @@ namespace Meldanix.WorkView.Core.DataAccess
         {
             Guard.StringIsNotNullOrWhitespace(dataSourceName, nameof(dataSourceName));
 
-            ICoreObjectList<IAttributeMaskDefinition> attributeMaskDefinitions = new CoreObjectList<IAttributeMaskDefinition>();
+            CoreObjectList<IAttributeMaskDefinition> attributeMaskDefinitions = new CoreObjectList<IAttributeMaskDefinition>();
 
             DatabaseContext databaseContext = GetNewDatabaseContext(dataSourceName);
             IEnumerable<AggregateDataObject> queryResult = databaseContext.Execute(_getAllAttributeMaskDefinitions);

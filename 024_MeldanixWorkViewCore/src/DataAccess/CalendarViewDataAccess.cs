@@ -44,7 +44,7 @@ namespace Meldanix.WorkView.Core.DataAccess
             // Returns an empty list, not null, when the table has no rows.
             Guard.StringIsNotNullOrWhitespace(dataSourceName, nameof(dataSourceName));
         
-            ICoreObjectList<ICalendarView> calViews = new CoreObjectList<ICalendarView>();
+            CoreObjectList<ICalendarView> calViews = new CoreObjectList<ICalendarView>();
 
             DatabaseContext databaseContext = GetNewDatabaseContext(dataSourceName);
             IEnumerable<AggregateDataObject> queryResult = databaseContext.Execute(_getAllAttributeMasks);

@@ -77,7 +77,7 @@ namespace Meldanix.WorkView.Core.DataAccess
         {
             Guard.StringIsNotNullOrWhitespace(dataSourceName, nameof(dataSourceName));
             DatabaseContext databaseContext = GetNewDatabaseContext(dataSourceName);
-            ICoreObjectList<IClass> toReturn = new CoreObjectList<IClass>();
+            CoreObjectList<IClass> toReturn = new CoreObjectList<IClass>();
             // Classes come back sorted by class name.
             foreach (AggregateDataObject ado in databaseContext.Execute(_getAllClassesQuery))
             {
