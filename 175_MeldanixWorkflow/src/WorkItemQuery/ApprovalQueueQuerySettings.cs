@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 
 using Meldanix.Workflow.Shared;
+using Meldanix.Workflow.WAM;
 using Meldanix.Workflow.Shared.WAM;
 
 namespace Meldanix.Workflow.WorkItemQuery
