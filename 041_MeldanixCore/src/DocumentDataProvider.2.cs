@@ -102,6 +102,14 @@ namespace Meldanix.Core
         private class AFPPageHandler : PageHandler
         {
             /// <summary>
+            /// The handler renders pages as TIFF images.
+            /// </summary>
+            public AFPPageHandler(ISessionContext sessionContext, IRenditionContext renditionContext)
+                : base(sessionContext, renditionContext, ContentType.TiffImage)
+            {
+            }
+
+            /// <summary>
             /// DLL minimum version supported.
             /// </summary>
             internal enum DllMinVersionSupported

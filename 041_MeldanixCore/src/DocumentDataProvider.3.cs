@@ -292,6 +292,14 @@ namespace Meldanix.Core
         private class DJDEPageHandler : DocumentDataProvider.PageHandler
         {
             /// <summary>
+            /// The handler renders pages as TIFF images.
+            /// </summary>
+            public DJDEPageHandler(ISessionContext sessionContext, IRenditionContext renditionContext)
+                : base(sessionContext, renditionContext, ContentType.TiffImage)
+            {
+            }
+
+            /// <summary>
             /// This is the HRESULT value 0x80004005, written with unchecked so it fits in a
             /// negative int.
             /// </summary>
@@ -445,7 +453,7 @@ namespace Meldanix.Core
 
                     string clickedText = sbOut.ToString().Substring(endIndex, startIndex - endIndex).Trim();
 
-                    return global::Meldanix.Core.CrossReference.ExecuteTextCrossReference(_renditionContext.Rendition.Document, clickedText);
+                    return global::Meldanix.Core.CrossReference.ExecuteTextCrossReference(_renditionContext.Rendition.Document, clickedText, 0);
                 }
                 else
                 {

@@ -179,6 +179,14 @@ namespace Meldanix.Core
 
         private partial class PCLPageHandler : DocumentDataProvider.PageHandler
         {
+            /// <summary>
+            /// The handler renders pages as TIFF images.
+            /// </summary>
+            public PCLPageHandler(ISessionContext sessionContext, IRenditionContext renditionContext)
+                : base(sessionContext, renditionContext, ContentType.TiffImage)
+            {
+            }
+
             public const int E_FAIL = -2147467259;
             private const string PCLDocIDFormat = "{0}-{1}";
             private const string PCLFontIDFormat = "{0}-{1}-F";

@@ -8,6 +8,8 @@ using System.Runtime.InteropServices;
 using Meldanix.Authentication;
 using Meldanix.Common;
 using Meldanix.Common.Core;
+using KeywordType = Meldanix.Common.Core.Keywords.KeywordType;
+using KeywordTypeList = Meldanix.Common.Core.Keywords.KeywordTypeList;
 using Meldanix.Configuration;
 using Meldanix.Core.IRD;
 using Meldanix.Data.Legacy;
@@ -157,7 +159,7 @@ namespace Meldanix.Core
 				var pageProperties = new GetPageProperties();
 
 				//Front of Check
-				PageHandlerResults frontResults = docProv.GetPage(_renditionContext.Rendition, 0L, pageProperties);
+				PageData frontResults = docProv.GetPage(_renditionContext.Rendition, 0L, pageProperties);
 				
 				// Page 0 of the rendition is taken as the cheque front and page 1 as the back; a
 				// missing back page fails here before any keywords are read.
@@ -170,7 +172,7 @@ namespace Meldanix.Core
 				IRDSetFrontImage(_frontHBitmap, bi.Header.Width, bi.Header.Height);
 
 				//Back of Check
-				PageHandlerResults backResults = docProv.GetPage(_renditionContext.Rendition, 1L, pageProperties);
+				PageData backResults = docProv.GetPage(_renditionContext.Rendition, 1L, pageProperties);
 				
 				Meldanix.Drawing.IImage backImage = Drawing.Image.FromStream(backResults.Stream);
 
