@@ -19,6 +19,7 @@ namespace Meldanix.Core
   using System.Xml;
   using System.Xml.XPath;
   using System.Xml.Xsl;
+  using static Meldanix.Workflow.Shared.FlagUtility;
 
 
   public sealed partial class DocumentDataProvider
