@@ -62,7 +62,14 @@ namespace Meldanix.WorkView
         /// <summary>
         /// No connector: the first constraint of a query, or one whose connector is not set yet.
         /// </summary>
-        None
+        None,
+
+        // the names callers use for the connectors above
+        And = AndConnector,
+        wvConAnd = AndConnector,
+        Or = OrConnector,
+        wvOr = OrConnector,
+        wvConOr = OrConnector
     }
 
     /// <summary>
@@ -94,6 +101,61 @@ namespace Meldanix.WorkView
         /// Matches attributes that have no value set.
         /// </summary>
         NoValueSet,
+        NotLike,
+        Soundex,
+        Null,
+        NotNull,
+        In,
+        NotIn,
+        IsBlank,
+        IsNotBlank,
+
+        /// <summary>
+        /// The names callers use for the operators above.
+        /// </summary>
+        Equals = Equal,
+        EqualTo = Equal,
+        IsEqualTo = Equal,
+        wvEqual = Equal,
+        wvEqualTo = Equal,
+        wvOperatorEQ = Equal,
+        OPERATOR_EQ = Equal,
+        opEQUALS = Equal,
+        wvLike = Like,
+        Contains = Like,
+        Contain = Like,
+        CONTAIN = Like,
+        GREATERTHAN = GreaterThan,
+        wvGreaterThan = GreaterThan,
+        LESSTHAN = LessThan,
+        wvLessThan = LessThan,
+        NotEqualTo = NotEqual,
+        wvNotEqualTo = NotEqual,
+        opNOTEQUALS = NotEqual,
+        LessThanOrEquals = LessThanEqual,
+        LESSTHANOREQUAL = LessThanEqual,
+        wvLessThanOrEqual = LessThanEqual,
+        GreaterThanOrEquals = GreaterThanEqual,
+        GREATERTHANOREQUAL = GreaterThanEqual,
+        wvGreaterThanOrEqual = GreaterThanEqual,
+        wvNotLike = NotLike,
+        DoesNotContain = NotLike,
+        NotContain = NotLike,
+        NOTCONTAIN = NotLike,
+        SoundsLike = Soundex,
+        IsNull = Null,
+        ISNULL = Null,
+        IS_NULL = Null,
+        wvNull = Null,
+        NullValue = Null,
+        IsNotNull = NotNull,
+        ISNOTNULL = NotNull,
+        IS_NOT_NULL = NotNull,
+        wvNotNull = NotNull,
+        NotNulValue = NotNull,
+        IN = In,
+        wvIn = In,
+        NOTIN = NotIn,
     }
     
     /// <summary>
