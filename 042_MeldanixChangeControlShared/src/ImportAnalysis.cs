@@ -101,7 +101,7 @@ namespace Meldanix.ChangeControl.Shared
             // valid.
             if (referencedRows.All(r => r != null))
             {
-                return referencedRows.Select(r => r.GetDecision(configuration)).All(r => r.Action != ImportDecision.Ignore);
+                return referencedRows.Select(r => r.GetDecision(configuration)).All(r => r.Action != ImportAction.Ignore);
             }
 
             return false;

@@ -26,7 +26,7 @@ namespace Meldanix.ChangeControl.Shared
         /// </summary>
         public IEnumerable<IDocumentColumn> AllDocuments => TableTagManager
             .GetTableTags(TableName)
-            .GetAllColumnsWithTags(ImportExportTag.Document)
+            .GetTagsOfType(ImportExportTag.Document)
             .Select(c => new DocumentColumn(c.Name, Data.GetColumnAsLong(c.Name)))
             .Where(d => d.DocID > 100)
             .Concat(GetDocumentsForConditionalReferences());

@@ -1,27 +1,58 @@
 using System;
-using Meldanix.Configuration.ChangeRecorder;
+using System.Collections.Generic;
+using System.Linq;
+using Meldanix.ChangeControl.Shared.TypeDefinitionHelpers;
+using Meldanix.Common.Core.ChangeControl;
 
 namespace Meldanix.ChangeControl.Shared {
+    /// <summary>
+    /// One item of a package as its type definition sees it: the item's base row and the rows
+    /// associated with it.
+    /// </summary>
     public class TypeInstance {
-        public TypeInstance(object arg1, object arg2) { }
-        public object Select(Delegate arg1, object arg2) { throw new NotImplementedException(); }
-        public object BusinessObjectDefinitionType { get; set; }
-        public object GetNameInstance() { throw new NotImplementedException(); }
-        public object BaseObjectGuid { get; set; }
-        public ConditionalLinkDefinition TypeDefinition { get; set; }
-        public object GetAllPackageObjects() { throw new NotImplementedException(); }
-        public object BaseObject { get; set; }
-        public string TypeDecision { get; set; }
-        public string Name { get; set; }
-        public bool IsScopeRequired { get; set; }
-        public object Parents { get; set; }
-        public object GetFullInstance() { throw new NotImplementedException(); }
-        public bool GetNameRestrictions() { throw new NotImplementedException(); }
-        public object GetValues(object arg1, object arg2) { throw new NotImplementedException(); }
-        public Maybe<IChangeEventItem> GetChangeEventItemFromTypeInstance() { throw new NotImplementedException(); }
-        public object InstanceGuid { get; set; }
-        public object WithTypeDecision(object arg1) { throw new NotImplementedException(); }
-        public bool TryGetRowDecision(object arg1, out object arg2) { throw new NotImplementedException(); }
-        public object BaseImportableRow { get; set; }
+        public TypeInstance(PackageRow baseObject, IETypeDefinitionBase typeDefinition)
+            : this(baseObject, typeDefinition, Enumerable.Empty<PackageRow>()) { }
+
+        public TypeInstance(PackageRow baseObject, IETypeDefinitionBase typeDefinition, IEnumerable<PackageRow> associatedObjects) {
+            BaseObject = baseObject;
+            TypeDefinition = typeDefinition;
+            AssociatedObjects = associatedObjects.ToList();
+        }
+
+        public PackageRow BaseObject { get; }
+
+        public IETypeDefinitionBase TypeDefinition { get; }
+
+        /// <summary>The item's rows other than its base row.</summary>
+        public IEnumerable<PackageRow> AssociatedObjects { get; }
+
+        /// <summary>
+        /// The items that scope this one in the package; the package view that builds the item
+        /// sets them (<see cref="Import.IPackageItemView.GetScopeParents"/>).
+        /// </summary>
+        public IEnumerable<TypeInstance> Parents { get; set; } = Enumerable.Empty<TypeInstance>();
+
+        public bool IsScopeRequired => TypeDefinition.GetScopeDefinition(this).IsRequired;
+
+        public Guid BaseObjectGuid => BaseObject.GlobalId;
+
+        public MigrationItemType BusinessObjectDefinitionType => TypeDefinition.GetTypeID();
+
+        public string InstanceName => GetNameInstance().Display;
+
+        public Name GetNameInstance() => TypeDefinition.GetInstanceName(this);
+
+        public Restrictions GetNameRestrictions() => TypeDefinition.GetInstanceNameRestrictions(this);
+
+        /// <summary>The base row first, then the associated rows.</summary>
+        public IEnumerable<PackageRow> GetAllPackageObjects() => new[] { BaseObject }.Concat(AssociatedObjects);
+
+        /// <summary>The item's rows of the table (its name compared without regard to case).</summary>
+        public IEnumerable<PackageRow> GetTable(string tableName) =>
+            GetAllPackageObjects().Where(row => string.Equals(row.TableName, tableName, StringComparison.OrdinalIgnoreCase));
+
+        /// <summary>The column's values, as text, in the item's rows of the table that have it.</summary>
+        public IEnumerable<string> GetValues(string tableName, string columnName) =>
+            GetTable(tableName).Where(row => row.Data.ContainsColumn(columnName)).Select(row => row.Data.GetColumnAsString(columnName));
     }
 }

@@ -53,6 +53,18 @@ namespace Meldanix.Common.Core.ChangeControl {
             return value == null || value is DBNull ? 0L : Convert.ToInt64(value, CultureInfo.InvariantCulture);
         }
 
-        public object ToGenericDataObject() { throw new NotImplementedException(); }
+        /// <summary>The same table and column values as a change control row (a base row with no GUID).</summary>
+        public IEGenericDataObject ToGenericDataObject() {
+            var row = new IEGenericDataObject(TableName) { IsBaseObject = true };
+            foreach (KeyValuePair<string, object> value in _values) {
+                row.Add(value.Key, value.Value);
+            }
+            return row;
+        }
+
+        /// <summary>The table and column values of a change control row.</summary>
+        public static DatabaseRow FromGenericObject(IReadOnlyRow row) {
+            return new DatabaseRow(row.TableName, row.ColumnValues);
+        }
     }
 }

@@ -1,11 +1,25 @@
-using System;
-
 namespace Meldanix.Common.Core.ChangeControl {
+    /// <summary>
+    /// A document of the target system that a package's backing document can be mapped to: its
+    /// number, its name and its description (when it has one).
+    /// </summary>
     public class DocumentMapTarget {
-        public bool TryGetDescription(out string arg1) { throw new NotImplementedException(); }
-        public string Name { get; set; }
-        public string GetColumnAsString(object arg1) { throw new NotImplementedException(); }
-        public long GetColumnAsLong(object arg1) { throw new NotImplementedException(); }
-        public long DocumentID { get; set; }
+        private readonly string _description;
+
+        public DocumentMapTarget(long documentID, string name, string description) {
+            DocumentID = documentID;
+            Name = name;
+            _description = description;
+        }
+
+        public long DocumentID { get; }
+
+        public string Name { get; }
+
+        /// <summary>The description, when the document has a non-empty one.</summary>
+        public bool TryGetDescription(out string description) {
+            description = _description;
+            return !string.IsNullOrEmpty(description);
+        }
     }
 }

@@ -1,7 +1,20 @@
 using System;
+using System.Collections.Generic;
 
 namespace Meldanix.Common.Core.ChangeControl {
+    /// <summary>The user's import decisions, one for each package item (by its GUID).</summary>
     public class ImportDecisions {
-        public void TryGetResolution(object arg1, out object arg2) { throw new NotImplementedException(); }
+        private readonly Dictionary<Guid, ImportResolution> _resolutions = new Dictionary<Guid, ImportResolution>();
+
+        /// <summary>Two decisions for one item are refused.</summary>
+        public ImportDecisions(IEnumerable<ImportResolution> resolutions) {
+            foreach (ImportResolution resolution in resolutions) {
+                _resolutions.Add(resolution.SourceItemID, resolution);
+            }
+        }
+
+        public bool TryGetResolution(Guid itemId, out ImportResolution resolution) {
+            return _resolutions.TryGetValue(itemId, out resolution);
+        }
     }
 }

@@ -1,18 +1,16 @@
 using System;
+using System.Globalization;
+using Meldanix.ChangeControl.Shared;
 
 namespace Meldanix.Common.Core.ChangeControl {
-    /// <summary>
-    /// A log event for an item whose file path is invalid: the item's name, definition type and
-    /// base object guid, what is wrong with the path, and the path itself.
-    /// </summary>
-    public class ItemSpecificInvalidPath {
-        /// <summary>What is wrong with the path.</summary>
+    /// <summary>A package item's file path that could not be used: the item, what kind of failure, and the path.</summary>
+    public class ItemSpecificInvalidPath : ILogEvent {
         public enum ErrorSubType {
             Unknown,
             Path
         }
 
-        public ItemSpecificInvalidPath(object name, object businessObjectDefinitionType, object baseObjectGuid, ErrorSubType subType, string path) {
+        public ItemSpecificInvalidPath(Name name, MigrationItemType businessObjectDefinitionType, Guid baseObjectGuid, ErrorSubType subType, string path) {
             Name = name;
             BusinessObjectDefinitionType = businessObjectDefinitionType;
             BaseObjectGuid = baseObjectGuid;
@@ -20,14 +18,20 @@ namespace Meldanix.Common.Core.ChangeControl {
             Path = path;
         }
 
-        public object Name { get; }
+        public Name Name { get; }
 
-        public object BusinessObjectDefinitionType { get; }
+        public MigrationItemType BusinessObjectDefinitionType { get; }
 
-        public object BaseObjectGuid { get; }
+        public Guid BaseObjectGuid { get; }
 
         public ErrorSubType SubType { get; }
 
         public string Path { get; }
+
+        /// <summary>The item's type and name, the kind of failure and the path.</summary>
+        public string GetMessage(CultureInfo culture) {
+            return string.Format(culture, "{0} '{1}': {2} '{3}'", BusinessObjectDefinitionType.GetTranslatedString(culture),
+                Name == null ? string.Empty : Name.Display, SubType.GetTranslatedString(culture), Path);
+        }
     }
 }

@@ -1,11 +1,21 @@
-using System;
+using System.Collections.Generic;
+using System.Linq;
 
 namespace Meldanix.ChangeControl.Shared.Import {
+    /// <summary>
+    /// A document carried in a package: its name, its document type and its keywords.
+    /// </summary>
     public class PackageDocumentInstance {
-        public bool IsNothing() { throw new NotImplementedException(); }
-        public PackageDocumentInstance Value() { throw new NotImplementedException(); }
-        public string Keywords { get; set; }
-        public string ItemName { get; set; }
-        public long DocumentTypeId { get; set; }
+        public PackageDocumentInstance(string itemName, long documentTypeId, IEnumerable<ArchivableKeyword> keywords) {
+            ItemName = itemName;
+            DocumentTypeId = documentTypeId;
+            Keywords = keywords.ToList();
+        }
+
+        public string ItemName { get; }
+
+        public long DocumentTypeId { get; }
+
+        public IEnumerable<ArchivableKeyword> Keywords { get; }
     }
 }

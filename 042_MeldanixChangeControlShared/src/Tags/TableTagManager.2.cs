@@ -14,7 +14,7 @@ namespace Meldanix.ChangeControl.Shared.Tags
 		/// </summary>
 		/// <param name="tableName"></param>
 		/// <returns></returns>
-		public static TableTag GetTableTags (string tableName)
+		public static TableTag GetTableTags (this string tableName)
 		{
 			TableTag tags;
 			// Tables that are not registered get a fresh TableTag each call, so changes made to it

@@ -9,12 +9,12 @@ namespace Meldanix.ChangeControl.Shared.TypeDefinitionHelpers
 	{
 		public static RowDecision DoNotImport(PackageRow row)
 		{
-			return new RowDecision(row, ImportAction.DoNotImport, Maybe.Nothing<MapTarget>());
+			return new RowDecision(row, ImportAction.DoNotImport, new Nothing<MapTarget>());
 		}
 
 		public static RowDecision Create(PackageRow row)
 		{
-			return new RowDecision(row, ImportAction.Create, Maybe.Nothing<MapTarget>());
+			return new RowDecision(row, ImportAction.Create, new Nothing<MapTarget>());
 		}
 
 		/// <summary>
@@ -39,7 +39,7 @@ namespace Meldanix.ChangeControl.Shared.TypeDefinitionHelpers
 		/// <param name="valueSetter">a columnValue for columns that should receive non-automatic value, e.g. obmark for form revisions</param>
 		public static RowDecision CreateAndSetValues(PackageRow row, IEnumerable<ImportValueSetter> valueSetter)
 		{
-			return new RowDecision(row, ImportAction.Create, Maybe.Nothing<MapTarget>(), valueSetter);
+			return new RowDecision(row, ImportAction.Create, new Nothing<MapTarget>(), valueSetter);
 		}
 
 		public PackageRow Row { get; }

@@ -7,7 +7,7 @@ namespace Meldanix.ChangeControl.Shared.TypeDefinitionHelpers
 	{
 		public static TypeInstanceDecision Create(TypeInstance instance)
 		{
-			return new TypeInstanceDecision(instance, ImportAction.Create, Maybe.Nothing<MapTarget>());
+			return new TypeInstanceDecision(instance, ImportAction.Create, new Nothing<MapTarget>());
 		}
 
 		public static TypeInstanceDecision Map(TypeInstance instance, MapTarget target)
@@ -22,7 +22,7 @@ namespace Meldanix.ChangeControl.Shared.TypeDefinitionHelpers
 
 		public static TypeInstanceDecision DoNotImport(TypeInstance instance)
 		{
-			return new TypeInstanceDecision(instance, ImportAction.DoNotImport, Maybe.Nothing<MapTarget>());
+			return new TypeInstanceDecision(instance, ImportAction.DoNotImport, new Nothing<MapTarget>());
 		}
 
 		public TypeInstance Instance { get; }
@@ -38,7 +38,7 @@ namespace Meldanix.ChangeControl.Shared.TypeDefinitionHelpers
 		/// Starts as NotRevisable with no new name; use WithName and WithBehavior to change either.
 		/// </summary>
 		public TypeInstanceDecision(TypeInstance instance, ImportAction action, Maybe<MapTarget> target) : this(instance,
-			action, target, Maybe.Nothing<string>(), RevisionBehavior.NotRevisable)
+			action, target, new Nothing<string>(), RevisionBehavior.NotRevisable)
 		{
 		}
 
@@ -92,7 +92,7 @@ namespace Meldanix.ChangeControl.Shared.TypeDefinitionHelpers
 		public string GetPostImportName()
 		{
 			// An explicit new name overrides the instance's real name.
-			if (NewName.IsSomething())
+			if (NewName.HasValue())
 			{
 				return NewName.Value();
 			}

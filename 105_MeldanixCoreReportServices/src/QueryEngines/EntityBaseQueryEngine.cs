@@ -8,6 +8,7 @@ using Meldanix.Core.ReportServices.CoreAbstractions.Meldanix.Core;
 using Meldanix.Data.Legacy;
 using Meldanix.Entity;
 using Meldanix.Entity.Common;
+using Column = Meldanix.Entity.Column;
 using Meldanix.ReportingDashboards;
 using Meldanix.ReportingDashboards.Configuration;
 using Meldanix.ReportingDashboards.QueryEngines;

@@ -1,10 +1,26 @@
-using System;
-
 namespace Meldanix.Common.Core.ChangeControl.Engine {
+    /// <summary>
+    /// One package row as the import writes it: the decision's action, the row as exported, the row
+    /// to import, the row it is mapped to (null when none), and the table's max-number key column
+    /// (empty when the table has none).
+    /// </summary>
     public class ImportRow {
-        public ImportRow(object arg1, object arg2, object arg3, object arg4, object arg5) { }
-        public object DataObject { get; set; }
-        public object MapTarget { get; set; }
-        public object ImportedDataObject { get; set; }
+        public ImportRow(ImportAction action, IReadOnlyRow dataObject, IEGenericDataObject importedDataObject, ObjectIdentifier mapTarget, string maxNumIdColumnName) {
+            Action = action;
+            DataObject = dataObject;
+            ImportedDataObject = importedDataObject;
+            MapTarget = mapTarget;
+            MaxNumIdColumnName = maxNumIdColumnName ?? string.Empty;
+        }
+
+        public ImportAction Action { get; }
+
+        public IReadOnlyRow DataObject { get; }
+
+        public IEGenericDataObject ImportedDataObject { get; }
+
+        public ObjectIdentifier MapTarget { get; }
+
+        public string MaxNumIdColumnName { get; }
     }
 }

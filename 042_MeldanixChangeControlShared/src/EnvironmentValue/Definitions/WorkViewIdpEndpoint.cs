@@ -1,4 +1,5 @@
 using Meldanix.ChangeControl.Shared.EnvironmentValue.Definitions.Helpers;
+using Meldanix.Common.Core.ChangeControl;
 using Meldanix.Common.Core.ChangeControl.EnvironmentValue;
 using FenteLor;
 

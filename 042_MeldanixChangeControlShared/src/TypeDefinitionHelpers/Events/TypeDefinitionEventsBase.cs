@@ -21,6 +21,13 @@ namespace Meldanix.ChangeControl.Shared.TypeDefinitionHelpers.Events
         Dictionary<string, TableEventHandler> _eventHandlers = new Dictionary<string, TableEventHandler>();
 
         /// <summary>
+        /// Events of a type definition that handles no table's events.
+        /// </summary>
+        public static TypeDefinitionEventsBase CreateEmptyEventHandler() => new EmptyEventHandler();
+
+        private sealed class EmptyEventHandler : TypeDefinitionEventsBase { }
+
+        /// <summary>
         /// Gets the <see cref="ISession"/> that was used to start the export/import.
         /// </summary>
         public ISession Session { get; private set; }

@@ -21,6 +21,18 @@ namespace Meldanix.ChangeControl.Shared.EnvironmentValue.Definitions.Helpers
         private readonly string _actionGuid;
         private readonly MigrationItemType[] _allConfigTypes;
 
+        /// <summary>
+        /// One definition per action type (and, for addin actions, per registration GUID); it
+        /// applies to every kind of action the action table holds.
+        /// </summary>
+        protected WorkflowActionCfgValueDefinition(ActionType actionType, string actionGuid, EnvironmentValueType typeId)
+        {
+            _actionType = actionType;
+            _actionGuid = actionGuid;
+            TypeId = typeId;
+            _allConfigTypes = new[] { MigrationItemType.Action, MigrationItemType.TaskListAction, MigrationItemType.FlowchartAction, MigrationItemType.AgentAction };
+        }
+
         public EnvironmentValueType TypeId { get; }
         public IEnumerable<MigrationItemType> ConfigurationType => _allConfigTypes;
 

@@ -1,5 +1,0 @@
-namespace Meldanix.Common.Core.ChangeControl {
-    public enum ImportDecision {
-        Ignore = 0,
-    }
-}
