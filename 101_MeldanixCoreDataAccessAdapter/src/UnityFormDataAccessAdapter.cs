@@ -1,4 +1,5 @@
 using Meldanix.Common.Forms.Security;
+using MeldanixConvert = Meldanix.Common.Utility.Convert;
 namespace Meldanix.Core.DataAccessAdapter
 {
     using System;

@@ -27,6 +27,7 @@ using System.Linq;
 using System.Reflection;
 using System.Text;
 using System.Text.RegularExpressions;
+using MeldanixConvert = Meldanix.Common.Utility.Convert;
 
 namespace Meldanix.Canvas.Services
 {

@@ -5,6 +5,7 @@ using Meldanix.Common.Core;
 using System;
 using System.Collections.Generic;
 using System.Data;
+using MeldanixConvert = Meldanix.Common.Utility.Convert;
 
 namespace Meldanix.Core.CentralServer
 {

@@ -1,6 +1,7 @@
 using Meldanix;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Logging.Audit;
+using MeldanixConvert = Meldanix.Common.Utility.Convert;
 namespace Meldanix.Core.MedicalRecords.MedicalIdentifiers
 {
     using System;

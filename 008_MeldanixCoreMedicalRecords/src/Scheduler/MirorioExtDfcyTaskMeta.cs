@@ -18,6 +18,7 @@ using Meldanix.Core.Scheduler.Interfaces;
 using Meldanix.Core.Scheduler.Reports;
 using Meldanix.Localization;
 using Meldanix.Types;
+using MeldanixConvert = Meldanix.Common.Utility.Convert;
 
 namespace Meldanix.Core.MedicalRecords.Scheduler
 {

@@ -5,6 +5,7 @@ namespace Meldanix.WorkView.Core.FilterQuery
     using System.Linq;
     using System.ServiceModel;
     using System.Threading;
+    using MeldanixConvert = Meldanix.Common.Utility.Convert;
 
     using Meldanix.Common;
     using Meldanix.Common.Core;

@@ -13,6 +13,7 @@ using Meldanix.BarCodes.Detection;
 using Meldanix.Logging;
 using Meldanix.Public;
 using Microsoft.Extensions.Logging;
+using MeldanixConvert = Meldanix.Common.Utility.Convert;
 
 namespace Meldanix.Core.Scanning
 {

@@ -12,6 +12,7 @@ using Meldanix.Common.Core;
 using Meldanix.Common.Core.ChangeControl;
 using Meldanix.Data;
 using Meldanix.Localization;
+using MeldanixConvert = Meldanix.Common.Utility.Convert;
 
 namespace Meldanix.ChangeControl.Shared.TypeDefinitionHelpers
 {

@@ -19,6 +19,7 @@ using FenteLor;
 using Meldanix.Types;
 using CoreSignatures = Meldanix.Core.Signatures;
 using LogLevel = Microsoft.Extensions.Logging.LogLevel;
+using MeldanixConvert = Meldanix.Common.Utility.Convert;
 
 #pragma warning disable 0618
 

@@ -16,6 +16,7 @@ using Meldanix.Common.Core.UnityForms.CustomActions;
 using Meldanix.Common.Core.UnityForms.Translations;
 using Meldanix.Configuration.ChangeRecorder;
 using AttachedDocumentData = Meldanix.Core.UnityForms.Data.AttachedDocumentData;
+using MeldanixConvert = Meldanix.Common.Utility.Convert;
 
 namespace Meldanix.Core.Forms.Data
 {

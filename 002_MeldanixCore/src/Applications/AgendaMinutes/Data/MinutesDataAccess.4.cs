@@ -6,6 +6,7 @@ using Meldanix.Data.StaticQuery;
 using FenteLor;
 using System;
 using System.Collections.Generic;
+using MeldanixConvert = Meldanix.Common.Utility.Convert;
 
 namespace Meldanix.Core.Applications.AgendaMinutes.Data
 {

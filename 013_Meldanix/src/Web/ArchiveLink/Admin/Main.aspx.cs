@@ -7,6 +7,7 @@ using Meldanix.Services;
 using Meldanix.ServiceHandler.ArchiveLink;
 using Meldanix.SAPIntegration.Common.Data;
 using Meldanix.Applications.Web.Utilities;
+using MeldanixConvert = Meldanix.Common.Utility.Convert;
 namespace Meldanix.Web.ArchiveLink.Admin
 {
     /// <summary>

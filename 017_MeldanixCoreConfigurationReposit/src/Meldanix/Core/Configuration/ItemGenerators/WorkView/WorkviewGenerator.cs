@@ -20,6 +20,7 @@ using Meldanix.WorkView.Data;
 using Meldanix.WorkView.Providers;
 using Meldanix.WorkView.ResultObjects;
 using Meldanix.WorkView.Services;
+using MeldanixConvert = Meldanix.Common.Utility.Convert;
 
 namespace Meldanix.Core.Configuration.ItemGenerators.WorkView
 {

@@ -27,6 +27,7 @@ using Meldanix.Workflow.Providers;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Tasks;
 using Guard = Meldanix.Common.Guard;
+using MeldanixConvert = Meldanix.Common.Utility.Convert;
 
 namespace Meldanix.Core.Configuration.ItemGenerators.Workflow
 {
