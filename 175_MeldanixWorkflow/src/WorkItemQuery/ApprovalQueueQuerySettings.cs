@@ -27,7 +27,7 @@ namespace Meldanix.Workflow.WorkItemQuery
             {
                 // A queue that reports the approval type but does not implement IApprovalQueue is
                 // inconsistent and is rejected.
-                if (queue is not IApprovalQueue approvalQueue)
+                if (queue is not WAM.IApprovalQueue approvalQueue)
                 {
                     throw new Exception(string.Format("Approval Queue {0} is invalid", queue));
                 }

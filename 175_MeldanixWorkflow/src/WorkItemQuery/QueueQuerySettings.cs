@@ -268,7 +268,7 @@ namespace Meldanix.Workflow.WorkItemQuery
             // throws with the existing settings left unchanged.
             if (ExtendedSettings.QueueVariety == QueueType.ApprovalQueue)
             {
-                if (queue is not IApprovalQueue approvalQueue)
+                if (queue is not WAM.IApprovalQueue approvalQueue)
                 {
                     throw new Exception(string.Format("Approval Queue {0} is invalid", queue));
                 }

@@ -54,7 +54,7 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.CopyKeywordRecordsFromRelatedDocu
             // Mappings stay empty unless the destination is a selected record type. Only then does
             // a destination ID have to be present.
             IEnumerable<KeywordMapping> keywordMappings = Enumerable.Empty<KeywordMapping>();
-            if (config.DestinationKeyRecordSource == DestinationKeywordRecordSource.FromSelection)
+            if (config.DestinationKeyRecordSource == DestinationKeywordRecordSource.UseSpecified)
             {
                 if (config.DestinationKeyRecordID <= 0)
                 {

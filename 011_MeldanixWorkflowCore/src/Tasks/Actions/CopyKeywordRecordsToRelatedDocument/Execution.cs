@@ -47,7 +47,7 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.CopyKeywordRecordsToRelatedDocume
             // Mappings, and a destination record type, are needed only when the destination source
             // option is all record type fields. Under other options an empty mapping list is
             // passed on.
-            if (config.DestinationKeyRecordSource == DestinationKeywordRecordSource.AllKeyRecordTypeFields)
+            if (config.DestinationKeyRecordSource == DestinationKeywordRecordSource.UseSpecified)
             {
                 if (config.DestinationKeyRecordID <= 0)
                 {

@@ -64,13 +64,13 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.CopyProperty
 					throw new TaskTypeConfigurationException( "Unknown copy property action type for Action [{0}] '{1}'", args.TaskID, args.TaskName );
 				case CopyPropertyType.NotConfigured:
 					throw new TaskTypeConfigurationException( "Copy property type was not configured for this action" );
-				case CopyPropertyType.CopyPropertyToProperty:
+				case CopyPropertyType.ToAnotherProperty:
 					Execute_CopyPropertyToAnotherProperty( args, configuration, propertyBag );
 					break;
-				case CopyPropertyType.CopyPropertyToEForm:
+				case CopyPropertyType.ToEFormField:
 					Execute_CopyPropertyToEformField( args, configuration, session, item, propertyBag );
 					break;
-				case CopyPropertyType.CopyPropertyToXml:
+				case CopyPropertyType.ToXPath:
 					Execute_CopyPropertyToXmlNode( args, configuration, session, item, propertyBag );
 					break;
 			}

@@ -577,22 +577,22 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.ImportDocument
             {
                 if (configuration.UseTopLevelWindow)
                 {
-                    displaySuspendedTask.DisplayType = DisplayItemType.TopLevelWindow;
+                    displaySuspendedTask.DisplayType = DisplayItemType.TopWindowDocument;
                 }
                 else
                 {
-                    displaySuspendedTask.DisplayType = DisplayItemType.SeparateWindow;
+                    displaySuspendedTask.DisplayType = DisplayItemType.SeparateDocument;
                 }
             }
             else
             {
                 if (configuration.UsePrimaryPane)
                 {
-                    displaySuspendedTask.DisplayType = DisplayItemType.Primary;
+                    displaySuspendedTask.DisplayType = DisplayItemType.PrimaryPane;
                 }
                 else
                 {
-                    displaySuspendedTask.DisplayType = DisplayItemType.General;
+                    displaySuspendedTask.DisplayType = DisplayItemType.SecondaryPane;
                 }
             }
 

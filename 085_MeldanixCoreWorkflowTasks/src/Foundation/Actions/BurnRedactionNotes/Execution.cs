@@ -289,7 +289,7 @@ namespace Meldanix.Core.Workflow.Tasks.Foundation.Actions.BurnRedactionNotes
     {
       var dsst = new Meldanix.Workflow.SuspendedTasks.DisplaySeparateSuspendedTask(document);
       dsst.DisplayItems = redactedDoc.AsEnumerable();
-      dsst.DisplayType = Meldanix.Workflow.Shared.DisplayItemType.Document;
+      dsst.DisplayType = Meldanix.Workflow.Shared.DisplayItemType.SeparateDocument;
 
       return dsst;
     }

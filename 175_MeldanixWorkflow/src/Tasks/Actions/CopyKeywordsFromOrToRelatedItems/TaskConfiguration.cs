@@ -111,7 +111,7 @@ namespace Meldanix.Workflow.Tasks.Actions.CopyKeywordsFromOrToRelatedItems
 
             if ( AreOnlySelectedKeywordsCopied )
             {
-                SelectedKeywordTypeIDs = internalReader.GetTaskxKeywordTypes( asKeywordType: true );
+                SelectedKeywordTypeIDs = internalReader.GetTaskxKeywordTypes( secondSet: true );
             }
 
             // The conciliation option is kept in the KEYTYPENUM column as a set of copy flags;
@@ -148,7 +148,7 @@ namespace Meldanix.Workflow.Tasks.Actions.CopyKeywordsFromOrToRelatedItems
             // keyword types are stored.
             if ( AreOnlySelectedKeywordsCopied && SelectedKeywordTypeIDs != null )
             {
-                internalWriter.SetTaskxKeywordTypes( SelectedKeywordTypeIDs, asKeywordType: true );
+                internalWriter.SetTaskxKeywordTypes( SelectedKeywordTypeIDs, secondSet: true );
             }
 
             internalWriter.WriteColumn( action.Columns.FLAGS, flags );

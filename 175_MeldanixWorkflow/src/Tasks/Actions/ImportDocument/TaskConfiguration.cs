@@ -387,7 +387,7 @@ namespace Meldanix.Workflow.Tasks.Actions.ImportDocument
 				InheritSelectedKeywords = FlagUtility.IsFlagSet(flags, ActionFlags.FromWorkItemProperty);
 				if (InheritSelectedKeywords)
 				{
-					InheritSelectedKeywordTypes = _reader.GetTaskxKeywordTypes();
+					InheritSelectedKeywordTypes = _reader.GetTaskxKeywordTypes(true);
 				}
 			}
 
@@ -543,7 +543,7 @@ namespace Meldanix.Workflow.Tasks.Actions.ImportDocument
 			// stale list is not written otherwise.
 			if (InheritSelectedKeywords)
 			{
-				_writer.SetTaskxKeywordTypes(InheritSelectedKeywordTypes);
+				_writer.SetTaskxKeywordTypes(InheritSelectedKeywordTypes, true);
 			}
 
 			// An ID of zero means unset and is not written. ReadOverride then leaves the property

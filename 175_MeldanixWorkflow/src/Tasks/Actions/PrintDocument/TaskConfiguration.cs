@@ -172,6 +172,7 @@ namespace Meldanix.Workflow.Tasks.Actions.PrintDocument {
             public const string Flags = "Flags";
             public const string PrintQueue = "PrintQueue";
             public const string PrintFormat = "PrintFormat";
+            public const string PrintFormatID = "PrintFormatID";
             public const string PageRangeStart = "PageRangeStart";
             public const string PageRangeEnd = "PageRangeEnd";
         }

@@ -455,7 +455,7 @@ namespace Meldanix.Workflow.Tasks.Actions.SendWebRequest
             // sequence, regardless of the inherit flag.
             configuration.Set(
                 TaskConfigurationConstants.InheritSelectedKeywordTypes, 
-                ctx.ItemID.Create(Meldanix.Unity.IDType.KeywordType, ResponseInheritKeywordTypes));
+                ctx.ItemID.Create(IDType.KeywordType, ResponseInheritKeywordTypes));
         }
 
         private string SaveConfigurationToXml()

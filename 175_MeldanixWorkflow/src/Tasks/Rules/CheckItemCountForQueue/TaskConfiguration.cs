@@ -155,7 +155,7 @@ namespace Meldanix.Workflow.Tasks.Rules.CheckItemCountForQueue
             // before this switch runs.
             switch (CountType)
             {
-                case CheckQueueCountType.UserDocuments:
+                case CheckQueueCountType.eDocuments:
                     LoadBalanceType loadBalanceType;
                     LoadBalanceMemberType loadBalanceMemberType;
                     // If the queue's load-balance settings cannot be found, no assignee is read,
@@ -191,7 +191,7 @@ namespace Meldanix.Workflow.Tasks.Rules.CheckItemCountForQueue
                     }
                     // Any other member type leaves the assignee unchanged.
                     break;
-                case CheckQueueCountType.Keyword:
+                case CheckQueueCountType.eDocumentsByKeywordValue:
                     KeywordTypeID = reader.Get("KeyTypeNum", 0L);
                     break;
             }
@@ -220,7 +220,7 @@ namespace Meldanix.Workflow.Tasks.Rules.CheckItemCountForQueue
             // types are not stored.
             switch (CountType)
             {
-                case CheckQueueCountType.UserDocuments:
+                case CheckQueueCountType.eDocuments:
                     // An AssigneeIDType other than Role, User or UserGroup writes no assignee key.
                     switch (AssigneeIDType)
                     {
@@ -235,7 +235,7 @@ namespace Meldanix.Workflow.Tasks.Rules.CheckItemCountForQueue
                             break;
                     }
                     break;
-                case CheckQueueCountType.Keyword:
+                case CheckQueueCountType.eDocumentsByKeywordValue:
                     writer.Set("KeyTypeNum", KeywordTypeID);
                     break;
             }

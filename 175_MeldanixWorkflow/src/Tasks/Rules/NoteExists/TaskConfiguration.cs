@@ -121,7 +121,7 @@ namespace Meldanix.Workflow.Tasks.Rules.NoteExists {
         configuration.Set("NotePropertyName", (this.NoteTypeIDPropertyName ?? string.Empty));
       }
       else {
-        IItemIDContext itemId = ctx.ItemID;
+        IStudioTaskConversionItemIdUtils itemId = ctx.ItemID;
         IDType idType = IDType.NoteType;
         long noteTypeId = this.NoteTypeID;
         // With no note type chosen this still creates an item ID from NoteTypeID, which starts at
