@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
+using Meldanix.Core.Workflow.MedRec.ChartData;
 
 namespace Meldanix.Core.Workflow.Common
 {

@@ -14,6 +14,7 @@ using Meldanix.Keywords;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Core;
 using Meldanix.Workflow.Core.MedRec.ChartData;
+using Meldanix.Core.Workflow.MedRec.ChartData;
 using Meldanix.Workflow.Core.Trace;
 using Meldanix.Workflow.DatabaseFlags;
 using Meldanix.Workflow.Providers;
