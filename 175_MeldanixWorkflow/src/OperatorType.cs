@@ -55,5 +55,13 @@ namespace Meldanix.Workflow {
     RelativeLessThan = 42,
     Is_Blank = IsBlank,
     Not_Equal = NotEqual,
+    /// <summary>
+    /// The date operators under the names the date rule configurations use.
+    /// </summary>
+    PeriodBefore = DaysBefore,
+    PeriodAfter = DaysAfter,
+    LessThanDate = Before,
+    EqualDate = FallsOn,
+    GreaterThanDate = After,
   }
 }

@@ -81,7 +81,7 @@ namespace Meldanix.Workflow.Core.MedRec
 					{
 						// A mapping whose task list ID is not found in the cached tasks yields
 						// null and is dropped instead of raising an error.
-						Meldanix.Workflow.Tasks.ITaskList task = foundTasks.Find(taskListXRef.TaskListID);
+						Meldanix.Workflow.ITaskList task = foundTasks.Find(taskListXRef.TaskListID);
 
 						// User controlled task lists and disabled tasks are excluded, so only
 						// enabled system tasks reach the caller.

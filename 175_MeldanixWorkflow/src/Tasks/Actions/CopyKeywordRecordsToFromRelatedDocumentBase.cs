@@ -304,11 +304,11 @@ namespace Meldanix.Workflow.Tasks.Actions
                                 setting.ConstantValue = val;
                                 break;
 
-                            case KeyValueSource.PropertyName:
+                            case KeyValueSource.Property:
                                 setting.PropertyName = val;
                                 break;
 
-                            case KeyValueSource.DocumentKeywordValue:
+                            case KeyValueSource.BaseKeyType:
                                 long keyTypeId;
                                 // For DocumentKeywordValue the value is a keyword type ID held as
                                 // text. Text that does not parse leaves MappedKeyTypeID unset.
@@ -399,11 +399,11 @@ namespace Meldanix.Workflow.Tasks.Actions
                             searchValues.Add(setting.ConstantValue);
                             break;
 
-                        case KeyValueSource.PropertyName:
+                        case KeyValueSource.Property:
                             searchValues.Add(setting.PropertyName);
                             break;
 
-                        case KeyValueSource.DocumentKeywordValue:
+                        case KeyValueSource.BaseKeyType:
                             // Invariant culture keeps the ID as plain digits so long.TryParse can
                             // read it back.
                             searchValues.Add(setting.MappedKeyTypeID.ToString(CultureInfo.InvariantCulture));
