@@ -6,7 +6,7 @@ namespace Meldanix.Common.Core.Scheduler.Flags {
         ScheduleBeingDeleted = 0x1,
         Enabled = 0x2,
         AdHocSchedule = 0x4,
-        AdHoc = 0x8,
-        Adhoc = AdHoc,
+        AdHoc = AdHocSchedule,
+        Adhoc = AdHocSchedule,
     }
 }
