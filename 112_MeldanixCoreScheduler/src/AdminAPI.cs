@@ -286,7 +286,7 @@ namespace Meldanix.Core.Scheduler
       DateTime fromDateTime,
       DateTime toDateTime,
       CancellationToken cancellation,
-      IProgress<TaskReportProgressInfo> progress)
+      IProgress<TaskReportProgressInfo> progress = null)
     {
 
       PurgeHistoryReport report = new PurgeHistoryReport(_session, timeZoneInfoIdString);

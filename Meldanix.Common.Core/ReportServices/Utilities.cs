@@ -7,6 +7,19 @@ using Meldanix.ReportingDashboards.Shared.Enumerations;
 namespace Meldanix.Common.Core.ReportServices {
     /// <summary>Helpers the report query engines share.</summary>
     public static class Utilities {
+        /// <summary>The settings every reader of a report configuration's XML uses.</summary>
+        public static System.Xml.XmlReaderSettings GetDefaultXmlReaderSettings() {
+            return new System.Xml.XmlReaderSettings {
+                DtdProcessing = System.Xml.DtdProcessing.Prohibit,
+                XmlResolver = null
+            };
+        }
+
+        /// <summary>The last second of the date's day, for a date range whose end is a whole day.</summary>
+        public static DateTime EndOfDayHelper(DateTime date) {
+            return date.Date.AddDays(1).AddSeconds(-1);
+        }
+
         /// <summary>
         /// Sets the value of the row's column with the given ID when the row has that column.
         /// Returns false, and leaves the row as it is, when it has no such column.
