@@ -1,6 +1,8 @@
 using System;
 using System.Globalization;
 using Meldanix.Common.Core.Repository;
+using Meldanix.Workflow;
+using Meldanix.Workflow.Tasks;
 
 namespace Meldanix.Common.Core.Configuration
 {
@@ -10,7 +12,7 @@ namespace Meldanix.Common.Core.Configuration
     /// them; their database numbers are negative, so a positive number is always a real item.
     /// </summary>
     [Serializable]
-    public sealed class ItemID : IEquatable<ItemID>, IComparable<ItemID>
+    public sealed class ItemID : IEquatable<ItemID>, IComparable<ItemID>, IItemID
     {
         /// <summary>
         /// No item selected.
@@ -45,6 +47,21 @@ namespace Meldanix.Common.Core.Configuration
         {
             get { return _databaseID; }
         }
+
+        /// <summary>
+        /// As a task configuration's item ID: the database number, and the item type under the
+        /// workflow's number for it (the two enumerations number the item types alike); the
+        /// markers have no item type.
+        /// </summary>
+        long IItemID.ID => _databaseID;
+
+        IDType IItemID.IDType => _type == RepositoryItemType.None ? IDType.Undefined : (IDType)_type;
+
+        bool IItemID.IsNone => Equals(None);
+
+        bool IItemID.IsAll => Equals(All);
+
+        bool IItemID.IsAny => Equals(Any);
 
         public bool Equals(ItemID other)
         {
