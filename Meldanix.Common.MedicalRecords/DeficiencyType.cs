@@ -96,6 +96,7 @@ namespace Meldanix.Common.MedicalRecords
         MedicalRecordComplete,
         Completion,
         CompletionAssignment,
-        CompletionSplit
+        CompletionSplit,
+        SecondarySignature,
     }
 }

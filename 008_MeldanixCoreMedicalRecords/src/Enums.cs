@@ -52,7 +52,8 @@ namespace Meldanix.Core.MedicalRecords {
     public enum AnalysisStatus {
         NotAnalyzed = 1,
         InProgress = 2,
-        Completed = 3
+        Completed = 3,
+        NotProcessed = 4,
     }
 
     #region eAssignedFilter
@@ -136,6 +137,9 @@ namespace Meldanix.Core.MedicalRecords {
         QAReanalysis = 132,
         QAPostReanalysis = 134,
         QAReanalysisCompleted = 138,
+        AnalysisInProgress = 139,
+        DischargedInAnalysis = 140,
+        OnHoldByAnalyst = 141,
     }
     #endregion
 
@@ -272,7 +276,37 @@ namespace Meldanix.Core.MedicalRecords {
         /// <summary>
         /// chart is closed and doesn't need any more analysis/coding
         /// </summary>
-        Closed = 100
+        Closed = 100,
+        AnalysesInProgress = 101,
+        AnalysesInProgressWithEmails = 102,
+        CHART_ANALYZED = 103,
+        CHART_CLOSED = 104,
+        CHART_COLLECTED = 105,
+        CHART_COLLECTED_PURGED = 106,
+        CHART_QA_ANALYSIS = 107,
+        CHART_QA_CODING = 108,
+        CHART_QA_REANALYSIS = 109,
+        CHART_REANALYSIS_INCOMPLETE = 110,
+        CHART_REANALYZED = 111,
+        CodeCompleted = 112,
+        CodeReviewCompleted = 113,
+        Coded = 114,
+        Coding = 115,
+        CodingCompleted = 116,
+        CodingCompletedInactive = 117,
+        Complete_Chart = 118,
+        DELINQUENT_CHART = 119,
+        Dischargeable = 120,
+        Discharged = 121,
+        ExportedUserChanged = 122,
+        PhysicianQA = 123,
+        PhysicianReanalysis = 124,
+        QA = 125,
+        QAReanalysis = 126,
+        ReanalysisNeeded = 127,
+        ReanalyzeRequired = 128,
+        ReanalyzedRequiredInactive = 129,
+        Unspecified = 130,
     }
     #endregion
 
@@ -552,6 +586,7 @@ namespace Meldanix.Core.MedicalRecords {
         /// defaults to Unstructured Lifecycle. 
         /// </summary>
         None = 2,
+        DragAndDrop = 3,
 
     }
     #endregion
@@ -657,7 +692,8 @@ namespace Meldanix.Core.MedicalRecords {
     #region MedicalControlSystem
     public enum MedicalControlSystem : long {
         MRMS = 205,
-        Epic = 303
+        Epic = 303,
+        MRMService = 304,
     }
     #endregion
 
@@ -886,6 +922,7 @@ namespace Meldanix.Core.MedicalRecords {
         /// Sort by Date Chart Added to the Coding Array
         /// </summary>
         CodingEntryDate = 5,
+        None = 6,
     }
     #endregion
 

@@ -11,7 +11,19 @@ namespace Meldanix.Core.Healthcare
 		DocumentDateDescending = 0,
 		ItemNumDescending = 1,
 		ItemNumAscending = 2,
-		DocumentDateAscending = 3
+		DocumentDateAscending = 3,
+		DateAsc = 4,
+		DateDesc = 5,
+		DocumentDate = 6,
+		DocumentDateSpecifiedThenPostDateAscending = 7,
+		DocumentDateSpecifiedThenPostDateDescending = 8,
+		IDAsc = 9,
+		IDDesc = 10,
+		ItemCreationDataTime = 11,
+		ItemIDNewestFirst = 12,
+		ItemIDOldestFirst = 13,
+		PostDateAscending = 14,
+		PostDateDescending = 15,
 	}
 	/// <summary>
 	/// Saves a user's column layout for one UI context.

@@ -12,6 +12,7 @@ namespace Meldanix.Core.Healthcare
 		Unknown = 1,
 		Admitting = 2,
 		Working = 3,
-		Final = 4
+		Final = 4,
+		Procedure = 5,
 	}
 }

@@ -22,6 +22,21 @@ namespace Meldanix.Core.Healthcare
 		/// These values leave the bits between 16 and 8192 unused.
 		/// </summary>
 		Personal = 8192,
-		LooseDocument = 16384
+		LooseDocument = 16384,
+		AddressTab = 32,
+		AllOriginalDocuments = 64,
+		AllOtherDocuments = 128,
+		Analyst = 256,
+		AttendingTab = 512,
+		DocumentType = 1024,
+		Loose = 2048,
+		LooseDocumentsTab = 4096,
+		Patient = 32768,
+		PatientDocs = 65536,
+		PatientFacts = 131072,
+		PatientSpecific = 262144,
+		PersonalTab = 524288,
+		ReferringTab = 1048576,
+		UnassignedTab = 2097152,
 	};
 }

@@ -6,6 +6,7 @@ namespace Meldanix.Core.Healthcare
     public enum VipFlagType
     {
 	    NotVIP = 0,
-	    VIP = 1
+	    VIP = 1,
+	    AllChart = 2,
     }
 }

@@ -35,7 +35,12 @@ namespace Meldanix.Core.MedicalRecords.Abstractions.DeficiencyAdapter {
 		ChartCompleted = 2,
 		VerifiedByReanalyst = 3,
 		ReadyForClosure = 4,
-		RejectedByPhysician = 5
+		RejectedByPhysician = 5,
+		Acknowledged = 6,
+		Closed = 7,
+		Completed = 8,
+		Declined = 9,
+		Incomplete = 10,
 	}
 
 	/// <summary>
@@ -43,6 +48,8 @@ namespace Meldanix.Core.MedicalRecords.Abstractions.DeficiencyAdapter {
 	/// </summary>
 	public enum DeficiencyType {
 		Signature = 1,
-		MissingInfo = 8
+		MissingInfo = 8,
+		Document = 9,
+		ScannedDocument = 10,
 	}
 }

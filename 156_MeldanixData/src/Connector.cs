@@ -19,6 +19,11 @@ namespace Meldanix.Data
 		Or = 2,
 		// Other names callers give the connectors.
 		AND = And,
-		OR = Or
+		OR = Or,
+		AndNot = 3,
+		BeginningOfQuery = 4,
+		Invalid = 5,
+		Undefined = 6,
+		or = OR,
 	}
 }

@@ -23,6 +23,13 @@ namespace Meldanix.Data
 		On = BeginScope,
 		Close = EndScope,
 		CloseWhereParenthesis = EndScope,
-		Off = EndScope
+		Off = EndScope,
+		Begin = 3,
+		Both = 4,
+		End = 5,
+		FilterDataSetOnly = 6,
+		FilterExecutionOnly = 7,
+		Left = 8,
+		Right = 9,
 	}
 }

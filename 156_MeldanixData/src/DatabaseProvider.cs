@@ -32,5 +32,12 @@ namespace Meldanix.Data
       MSSQL = MSSqlServer,
       SQL = MSSqlServer,
       ORACLE = Oracle,
+      NoDatabase = 6,
+      ODBC = 7,
+      OleDB = 8,
+      UltraLite = 9,
+      MSSQLServer = MSSqlServer,
+      SQLSERVER = SQLServer,
+      Sqlserver = SQLServer,
    }
 }

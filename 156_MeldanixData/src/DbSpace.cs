@@ -767,5 +767,7 @@ namespace Meldanix.Data
       Scheduler = 712,
       DocTypes = 713,
       DEFAULT_DATA_SPACE = 714,
+      Undefined = 715,
+      itemdata15 = 716,
    }
 }

@@ -58,6 +58,15 @@ namespace Meldanix.Data
             /// '%' does not exist in OnBase Syntax but is error prone. Do not use this if you want "95100-%" to return "95100-1234"
             /// </remarks>
             LiteralAsteriskAndQuestionMark = 0x10,
+            ContainsText = 17,
+            EscapeNothing = 18,
+            Everywhere = 19,
+            FolderName = 20,
+            IgnoreCase = 21,
+            IgnoreWhitespace = 22,
+            Prefix = 23,
+            UpperCase = 24,
+            WildCardsAreSearchCharacters = 25,
         }
 
         /// <summary>

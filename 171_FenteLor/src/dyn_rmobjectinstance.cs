@@ -74,7 +74,8 @@ namespace FenteLor
             /// <summary>
             /// Only for internal Document Center use...
             /// </summary>
-            Institution
+            Institution,
+            OnlyObjectIDPrimaryKey,
         }
 
         /// <summary>

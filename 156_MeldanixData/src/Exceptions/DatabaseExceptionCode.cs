@@ -29,6 +29,11 @@ namespace Meldanix.Data.Exceptions {
         NonforeignKeyConstraintViolation  = DuplicateKey,
         DataReferentialIntegrityViolation = DuplicateKey,
         ReadOnlyDatabase                  = TimeoutExpired,
-        TableMissing                      = TimeoutExpired
+        TableMissing                      = TimeoutExpired,
+        DeadLockVictim = 32,
+        Integrity = 64,
+        RecordExists = 128,
+        Timeout = 256,
+        UniqueConstraintViolated = 512,
     }
 }
