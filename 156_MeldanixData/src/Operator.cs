@@ -69,6 +69,13 @@ namespace Meldanix.Data {
         LESS_THAN_OR_EQUAL = LessThanEqual,
         LESS_THAN_OR_EQUAL_TO = LessThanEqual,
         OperatorLessThanEqual = LessThanEqual,
+        InSubquery = 30,
+        Invalid = 31,
+        IsNull = 32,
+        NotBetweenDates = 33,
+        NotContains = 34,
+        NotInSubquery = 35,
+        Null = 36,
         EQUALS = Equal,
         NOT_EQUALS = NotEqual,
         GREATER_THAN_EQUALS = GreaterThanEqual,
@@ -81,6 +88,6 @@ namespace Meldanix.Data {
         BETWEEN = Between,
         NOT_BETWEEN = NotBetween,
         // No comparison: the WorkView filter clauses carry IS NULL / IS NOT NULL as flags beside it.
-        NONE = NoOp
+        NONE = NoOp,
     }
 }
