@@ -32,11 +32,12 @@ namespace Meldanix.Core
             systemtableex sysexTable = null;
             licensetable licTable = null;
             dataAccess.GetSystemTables(ref sysTable, ref sysexTable, ref licTable);
-            return new SystemProperties(sysTable, sysexTable, licTable);
+            return new SystemProperties(sysTable, sysexTable, licTable, dataSourceName);
         }
 
-        private SystemProperties(systemtable sysTable, systemtableex sysexTable, licensetable licTable)
+        private SystemProperties(systemtable sysTable, systemtableex sysexTable, licensetable licTable, string dataSourceName)
         {
+            _dataSourceName = dataSourceName;
             long flags = sysTable.flags;
             DiskIdName = sysTable.diskidname;
             BadLoginThreshold = sysTable.maxbadlogins;
@@ -297,6 +298,26 @@ namespace Meldanix.Core
         public long MinimumRefreshRate { get; private set; }
 
         #endregion
+
+        private readonly string _dataSourceName;
+
+        /// <summary>
+        /// Whether the data source is licensed for COLD only: it holds the COLD-only product
+        /// licence, asked of the data source's licence manager each time.
+        /// </summary>
+        public bool IsCOLDOnly
+        {
+            get { return Meldanix.Core.License.LicenseManager.GetLicenseManager(_dataSourceName).IsProductLicensed(ServerProductCode.ColdOnly); }
+        }
+
+        /// <summary>
+        /// Whether the data source is licensed for imaging only: it holds the imaging-only product
+        /// licence.
+        /// </summary>
+        public bool IsImagingOnly
+        {
+            get { return Meldanix.Core.License.LicenseManager.GetLicenseManager(_dataSourceName).IsProductLicensed(ServerProductCode.ImagingOnly); }
+        }
 
         /// <summary>
         /// The version of the core services reading the data source.
