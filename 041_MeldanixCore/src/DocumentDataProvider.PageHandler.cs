@@ -522,7 +522,7 @@ namespace Meldanix.Core
 
 				// Each call takes a new key, so the creation and truncation endorsements receive
 				// different numbers; e.g. key 4521 becomes "0000004521".
-				return KeyGenerator.GenerateLegacyKey(_sessionContext.Session.DataSourceName, LegacyKeys.SequenceSerialNumber).ToString().PadLeft(10, '0');
+				return KeyGenerator.GenerateLegacyKey(_sessionContext.Session.DataSourceName, LegacyKeys.IRDSequence).ToString().PadLeft(10, '0');
 			}
 		}
 	}

@@ -349,6 +349,7 @@ namespace Meldanix
         Redacted = 16777230,
         Scanned = 16777231,
         Unsaved_Deleted = 16777232,
+        Inactive = 16777233,
         AttentionForRetrieval = NeedsAttention,
         Available = Active,
         Current = Active,
@@ -1502,9 +1503,10 @@ namespace Meldanix
     }
     
     /// <summary>
-    /// Flags. AllPrivileges is 1098907647, which is 2 to the power 30 (DocDeletePage) plus 2 to the
-    /// power 23 minus 1 (bits 0 to 22) plus 2 to the power 24 (ViewLatestRevisionOnly). Bits 25 to
-    /// 29 are unused. When a new privilege is added,
+    /// Flags. AllPrivileges is 4286578687: 2 to the power 23 minus 1 (bits 0 to 22), plus bits 24
+    /// to 31 (ViewLatestRevisionOnly, ProcessRetrieve, XReferenceRetrieve, DOC_PRIV_EXPORT,
+    /// PurgeRevisionOfVersionDocument, VIEW_REDACTIONS, DocDeletePage,
+    /// AccessAllRevisionsAndPages). When a new privilege is added,
     /// AllPrivileges must be updated to include it.
     /// </summary>
     [System.Flags()]
@@ -1543,8 +1545,14 @@ namespace Meldanix
         /// The user sees only the latest revision of a document of the type.
         /// </summary>
         ViewLatestRevisionOnly = 16777216,
+        ProcessRetrieve = 33554432,
+        XReferenceRetrieve = 67108864,
+        DOC_PRIV_EXPORT = 134217728,
+        PurgeRevisionOfVersionDocument = 268435456,
+        VIEW_REDACTIONS = 536870912,
         DocDeletePage = 1073741824,
-        AllPrivileges = 1098907647,
+        AccessAllRevisionsAndPages = 2147483648,
+        AllPrivileges = 4286578687,
 
         // The names the core's callers use for the privileges above.
         NONE = None,
@@ -1617,6 +1625,11 @@ namespace Meldanix
         DOCUMENT_MODIFY_DELETE = CreateDeleteRevisions,
         DOCUMENT_SAVEANYREVISION = SignWithSignaturePad,
         DOCUMENT_VIEWMAXREVISIONONLY = ViewLatestRevisionOnly,
+        DPRIVREAD = DocView,
+        DPRIVCONTENT = DocView,
+        DocTypeModify = DocModify,
+        DTP_MODIFY_DOCUMENT = DocModify,
+        DTP_EDIT_PAGES = DocRotate,
     }
     
     public interface IKeysetData : ICoreObjectIndexedById

@@ -28,5 +28,6 @@ namespace Meldanix
 		DocumentCheckOut = Checkout,
 		DocumentLock = DocLock,
 		Index = Reindex,
+		DOCUMENT_LOCKED_BY_OTHERS = DocumentCheckOut,
 	}
 }

@@ -75,5 +75,6 @@ namespace Meldanix.DocLock
         StoreNewRendition = RenditionAdd,
         StoreNewRevision = RevisionAdd,
         UpdateNote = NoteSave,
+        ApplyRedaction = RedactionAdd,
     }
 }

@@ -403,5 +403,9 @@ namespace Meldanix.Keywords
         Retrieval04 = 242,
         SystemKeyword = 243,
         medicalRecordNum = 244,
+        Account = AccountNumber_System,
+        Amount = CheckAmount,
+        ABANumber = ABA,
+        Position = Position44,
     }
 }
