@@ -586,7 +586,7 @@ namespace Meldanix.Drawing
                 }
 
                 //set transparent for background mode
-                if (GDI32.SetBkMode(_hdc, (int)GDI32.BackgroundMode.TRANSPARENT) == 0)
+                if (GDI32.SetBkMode(_hdc, (int)GDIBackgroundMode.Transparent) == 0)
                 {
                     throw new GDIException("Unable to set the Background mode");
                 }

@@ -544,7 +544,7 @@ namespace Meldanix.Drawing
         /// <summary>Check for Indexed Color Palette Interleaved.</summary>
         /// <param name="image">The image.</param>
         /// <returns>Returns true if the image is an indexed image otherwise false</returns>
-        internal static bool IsIndexedImage(Image image)
+        internal static bool IsIndexedImage(System.Drawing.Image image)
         {
             // Only indexed pixel formats of 8 bits or less count as indexed. Any other format
             // returns false.
@@ -556,7 +556,7 @@ namespace Meldanix.Drawing
         /// <summary>Gets the bit depth for the specified image.</summary>
         /// <param name="img">The image.</param>
         /// <returns>The bit depth of the specified image.</returns>
-        public static uint GetBitDepth(Image img)
+        public static uint GetBitDepth(System.Drawing.Image img)
         {
             // Maps each pixel format to its bits per pixel. Formats not listed, such as 32bppCmyk,
             // return 0, which callers treat as 8 or fewer.
@@ -609,7 +609,7 @@ namespace Meldanix.Drawing
         /// </summary>
         /// <param name="image">The image.</param>
         /// <returns>A handle to the logical palette.</returns>
-        internal static IntPtr CreateHPalette(Image image)
+        internal static IntPtr CreateHPalette(System.Drawing.Image image)
         {
             // Returns no palette for images with no palette entries or more than 8 bits per pixel.
             if (image.Palette.Entries.Length == 0 || GetBitDepth(image) > 8U)
@@ -666,7 +666,7 @@ namespace Meldanix.Drawing
                 {
                     // Re-decoding from the saved stream gives a System.Drawing image that can be
                     // resized, flipped and converted to an HBITMAP.
-                    Image image1 = Image.FromStream(stream);
+                    System.Drawing.Image image1 = System.Drawing.Image.FromStream(stream);
                     if (image1.Width != width || image1.Height != height)
                     {
                         Bitmap bitmap = new Bitmap(image1, width, height);
@@ -764,7 +764,7 @@ namespace Meldanix.Drawing
         /// bitmap, ignoring the original image's bit depth and pixel format.</param>
         /// <returns>A Handle to the DIB bitmap.</returns>
         public static IntPtr CreateHBitmap(
-          Image image,
+          System.Drawing.Image image,
           IntPtr screenDC,
           int width,
           int height,
@@ -841,7 +841,7 @@ namespace Meldanix.Drawing
         /// <summary>Convert an image's palette to an RGBQUAD array.</summary>
         /// <param name="image">The image.</param>
         /// <returns>A RGBQUAD[] representing the Red, Green, and Blue components of the palette.</returns>
-        public static RGBQUAD[] ImagePaletteToRGBQuad(Image image)
+        public static RGBQUAD[] ImagePaletteToRGBQuad(System.Drawing.Image image)
         {
             // Always returns 256 entries. Slots beyond the palette's own count stay black, and a
             // palette longer than 256 entries would overflow this array.

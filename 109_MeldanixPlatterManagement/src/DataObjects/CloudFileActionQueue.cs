@@ -3,7 +3,7 @@ using FenteLor;
 using System;
 using Meldanix.Data.Legacy;
 
-using Logger = Meldanix.PlatterManagement.DataObjects.PMLogging;
+using Logger = Meldanix.PlatterManagement.PMLogging;
 
 namespace Meldanix.PlatterManagement.DataObjects
 {

@@ -5,6 +5,7 @@ using FenteLor;
 using System.Security.Cryptography;
 using System.IO;
 using Security.Cryptography;
+using AesCng = Security.Cryptography.AesCng;
 
 namespace Meldanix.PlatterManagement.DataObjects
 {

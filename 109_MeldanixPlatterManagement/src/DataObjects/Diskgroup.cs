@@ -3,6 +3,7 @@ using System.Data.SqlClient;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using FenteLor;
+using Meldanix.Common;
 
 namespace Meldanix.PlatterManagement.DataObjects
 {

@@ -16,7 +16,7 @@ namespace Meldanix.PlatterManagement.DataAccess.Interfaces
         /// The long in the returned pair is a separate count that travels alongside the element
         /// list.
         /// </summary>
-        public (ElementList, long) GetAllActiveJobs(long diskGroupNum, S3AnalysisJobProcessingStatus status, DateTime dateAnalyzed);
+        public (ElementList table, long totalRows) GetAllActiveJobs(long diskGroupNum, S3AnalysisJobProcessingStatus status, DateTime dateAnalyzed);
 
         public List<S3AnalysisJob> GetAllJobsNeedingPreparation();
 
@@ -102,17 +102,17 @@ namespace Meldanix.PlatterManagement.DataAccess.Interfaces
         /// <summary>
         /// Both dates are null when the disk group has no files stored.
         /// </summary>
-        public (DateTime? minDateStored, DateTime? maxDateStored) GetMinAndMaxDateStoredByDiskGroup(long diskgroupnum);
+        public (DateTime? minDate, DateTime? maxDate) GetMinAndMaxDateStoredByDiskGroup(long diskgroupnum);
 
         public bool HasFilesOnDay(long diskGroupNum, DateTime day);
 
-        public (ElementList, long) GetFilesToRepair(long diskGroupNum, S3BadFileType errorType, DateTime fromDate, DateTime toDate);
+        public (ElementList table, long totalRows) GetFilesToRepair(long diskGroupNum, S3BadFileType errorType, DateTime fromDate, DateTime toDate);
 
 
         /// <summary>
         /// The callback turns a repairing user number into a display name for each result row.
         /// </summary>
-        public (ElementList, long) GetFilesRepaired(long diskGroupNum, S3BadFileType errorType, DateTime fromDate, DateTime toDate, Func<long, string> repairUserNameCallback);
+        public (ElementList table, long totalRows) GetFilesRepaired(long diskGroupNum, S3BadFileType errorType, DateTime fromDate, DateTime toDate, Func<long, string> repairUserNameCallback);
 
         public List<long> GetItemnumsForFile(long fileNum);
 
@@ -121,7 +121,7 @@ namespace Meldanix.PlatterManagement.DataAccess.Interfaces
         public void TransitionJobToHistory(S3AnalysisJobHistory historyEntry);
         public List<S3AnalysisJobHistory> GetHistoryForDiskGroup(long diskGroupNum);
 
-        public (ElementList, long) GetHistoryEntriesMatchingFilter(S3AnalysisHistoryFilterModel filter);
+        public (ElementList table, long totalRows) GetHistoryEntriesMatchingFilter(S3AnalysisHistoryFilterModel filter);
 
         public List<S3AnalysisRule> GetAllRules();
 
