@@ -5,7 +5,6 @@ using Aspose.Pdf;
 using Aspose.Slides;
 using Aspose.Words;
 using Meldanix.Logging;
-using Meldanix.Rendering.Common;
 using Microsoft.Extensions.Logging;
 using SelectPdf;
 using System;
