@@ -124,5 +124,12 @@ namespace Meldanix.Common.Core.ChangeControl.EnvironmentValue {
         WorkviewDatasetsLinkedServerDatabaseName = 121,
         WorkviewDatasetsLinkedServerName = 122,
         WorkviewDatasetsODBCUserName = 123,
+        IDPChallengeMethod = 124,
+        IDPClientId = 125,
+        IDPClientSecret = 126,
+        IDPIamUrl = 127,
+        IDPRedirectURI = 128,
+        IDPScope = 129,
+        IDPTenant = 130,
     }
 }
