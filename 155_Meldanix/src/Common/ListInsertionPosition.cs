@@ -23,5 +23,10 @@ namespace Meldanix.Common
 		/// After the current position
 		/// </summary>
         After = 3,
+        Append = End,
+        InsertedAfterSpecifiedItem = After,
+        InsertedAtBeginning = Beginning,
+        InsertedAtEnd = End,
+        InsertedBeforeSpecifiedItem = Before,
     }
 }
