@@ -156,5 +156,8 @@ namespace Meldanix
         ssDownloadAppServerOffline = 288,
         ssFileServeDisablePiranhaWarning = 289,
         OPW_REFERENCE_TAB_CUSTOM_QUERY_ID = OPWReferenceTabCustomQueryID,
+        AFPDCRenderRes = AFPDeviceContextRenderResolution,
+        AFPIgnoreNull = AFPIgnoreNullTextCharacter,
+        AFPUseObImgLibForMMR = AFPObImgLibPageSegMMRImageRender,
     }
 }
