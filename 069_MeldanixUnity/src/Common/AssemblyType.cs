@@ -16,5 +16,9 @@ namespace Meldanix.Unity.Common
         AppletSupplement = 5,
         FromReferenceAssembly = 6,
         PlatformAssembly = 7,
+        CommonAssembly = 8,
+        ExcludeFromProject = 9,
+        Handler = 10,
+        Reference = 11,
     }
 }
