@@ -70,5 +70,8 @@ namespace Meldanix.Applications.Web
         JavaScriptEncodeAndQuote = 10,
         JavaScriptEscapeQuotesAndMoreModern = 11,
         StringEscapeJS = 12,
+        CSharpStringOctal = 13,
+        EscapeJsString = JavaScript,
+        JavaScriptEncode = JavaScript,
     }
 }
