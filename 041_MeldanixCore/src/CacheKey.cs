@@ -915,5 +915,7 @@ namespace Meldanix.Core
     AmSupportingDocTypes = AMSupportingDocTypes,
     WebClient_Cache = WebClientCache,
     iheMimeTypes = IHEMimeTypes,
+    AdminTileListFlat = 5221,
+    AdminTileListGrouped = 5222,
   }
 }
