@@ -403,5 +403,9 @@ namespace Meldanix.Keywords
         Retrieval04 = 242,
         SystemKeyword = 243,
         medicalRecordNum = 244,
+        ABANumber = ABA,
+        Account = AccountNumber_System,
+        Amount = CheckAmount,
+        Position = Position44,
     }
 }
