@@ -180,5 +180,7 @@ namespace Meldanix.Common
         ShortDateTime = SlashDateTime,
         ShortTime = SystemTime,
         Time = SystemTime,
+        IsoCompactDate = DbNoSeparatorDate,
+        ShortNoSeperator = DbNoSeparatorDate,
     }
 }
