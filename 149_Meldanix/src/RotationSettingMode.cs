@@ -11,5 +11,8 @@ namespace Meldanix
         Relative = 0,
         Absolute = 1,
         AdditionToExistingRotationType = 2,
+        Normal = 3,
+        Permanent = 4,
+        SetRotation = 5,
     }
 }
