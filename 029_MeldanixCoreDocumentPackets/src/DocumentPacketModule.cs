@@ -38,7 +38,7 @@ namespace Meldanix.Core.DocumentPackets
             // Construction fails unless the Document Packets licence is present and the user holds
             // the privilege checked below. Every public method therefore runs only for a licensed,
             // permitted user.
-            if (!LicenseManager.GetLicenseManager(_session.DataSourceName).IsProductLicenseAccessible(session, ProductType.Document_Packets))
+            if (!LicenseManager.GetLicenseManager(_session.DataSourceName).IsProductLicenseAccessible(session, ProductType.DocumentPackets))
             {
                 ErrorViewerWriter.WriteMessage("No Document Packets license found.");
                 throw new ApplicationException("Invalid Licensing.");

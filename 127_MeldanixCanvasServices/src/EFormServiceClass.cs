@@ -147,11 +147,11 @@ namespace Meldanix.Canvas.Services
             if (User.AccessPermissions(session, ClientPrivilege.CREATENEW))
             {
                 LicenseManager lm = LicenseManager.GetLicenseManager(session.DataSourceName);
-                if (lm.IsProductLicenseAccessible(session, ProductType.ELECTRONIC_FORMS))
+                if (lm.IsProductLicenseAccessible(session, ProductType.ElectronicForms))
                 {
                     forms.AddRange(GetCreatableElectronicForms(session));
                 }
-                if (lm.IsProductLicenseAccessible(session, ProductType.UNITY_FORMS))
+                if (lm.IsProductLicenseAccessible(session, ProductType.UnityForms))
                 {
                     forms.AddRange(GetCreatableUnityForms(session));
                 }
