@@ -152,9 +152,9 @@ namespace Meldanix.Core
                 return true;
             }
 
-            if ((this.AccessPermissions(session, Meldanix.ConfigurationRight.UserConfiguration) ||
-                 this.AccessPermissions(session, Meldanix.ConfigurationRight.SystemConfiguration) ||
-                 this.AccessPermissions(session, Meldanix.ConfigurationRight.ManageSystemConfigFiles)))
+            if ((AccessPermissions(session, Meldanix.ConfigurationRight.UserConfiguration) ||
+                 AccessPermissions(session, Meldanix.ConfigurationRight.SystemConfiguration) ||
+                 AccessPermissions(session, Meldanix.ConfigurationRight.ManageSystemConfigFiles)))
             {
                 if (this.CanAdminister(ug))
                 {

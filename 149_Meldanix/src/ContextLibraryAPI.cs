@@ -1503,10 +1503,11 @@ namespace Meldanix
     }
     
     /// <summary>
-    /// Flags. AllPrivileges is 4286578687: 2 to the power 23 minus 1 (bits 0 to 22), plus bits 24
+    /// Flags. AllPrivileges is 4503599618981887: 2 to the power 23 minus 1 (bits 0 to 22), plus bits 24
     /// to 31 (ViewLatestRevisionOnly, ProcessRetrieve, XReferenceRetrieve, DOC_PRIV_EXPORT,
     /// PurgeRevisionOfVersionDocument, VIEW_REDACTIONS, DocDeletePage,
-    /// AccessAllRevisionsAndPages). When a new privilege is added,
+    /// AccessAllRevisionsAndPages), plus bits 32 to 51 (HandlePage to ReportingDashboardDataSource,
+    /// the document type privileges DocumentType and Document check). When a new privilege is added,
     /// AllPrivileges must be updated to include it.
     /// </summary>
     [System.Flags()]
@@ -1552,7 +1553,27 @@ namespace Meldanix
         VIEW_REDACTIONS = 536870912,
         DocDeletePage = 1073741824,
         AccessAllRevisionsAndPages = 2147483648,
-        AllPrivileges = 4286578687,
+        HandlePage = 4294967296,
+        GoldCopyDeleteDoc = 8589934592,
+        ModifyFileType = 17179869184,
+        ModifyPageSequence = 34359738368,
+        Annotation = 68719476736,
+        Note = 137438953472,
+        Fax = 274877906944,
+        Zip = 549755813888,
+        Escape = 1099511627776,
+        MediaStation = 2199023255552,
+        ExportFormatted = 4398046511104,
+        ExportExternal = 8796093022208,
+        FileUpdate = 17592186044416,
+        ForceNewVersion = 35184372088832,
+        RedactionExempt = 70368744177664,
+        OverrideImageMasking = 140737488355328,
+        BypassHiddenKeywordsForDocument = 281474976710656,
+        BypassSecurityGroup = 562949953421312,
+        CanSearchMetadata = 1125899906842624,
+        ReportingDashboardDataSource = 2251799813685248,
+        AllPrivileges = 4503599618981887,
 
         // The names the core's callers use for the privileges above.
         NONE = None,
