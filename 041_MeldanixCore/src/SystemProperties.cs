@@ -116,6 +116,9 @@ namespace Meldanix.Core
             PasswordPolicyID = sysexTable.pswdpolicynum;
             TemplateUserID = sysexTable.defusertmplnum;
             AuthenticationFlags = (AuthenticationFlags)sysexTable.autoauthflags;
+            RegisterWorkstationLicense = isSet(sysexTable.autoauthflags, (long)AuthenticationFlags.RegisterAsWorkstationLicense);
+            RegisterWorkflowLicense = isSet(sysexTable.autoauthflags, (long)AuthenticationFlags.RegisterAsWorkflowLicense);
+            AutoCorrectWorkstationRegistration = isSet(sysexTable.autoauthflags, (long)AuthenticationFlags.AutoCorrectWorkstationRegistration);
             // A locale or code page of 0 is not set: the log uses the server's culture, and callers
             // fall back to their own text encoding.
             ServerLogLocale = sysexTable.loglocale > 0 ? CultureInfo.GetCultureInfo((int)sysexTable.loglocale) : CultureInfo.CurrentCulture;
@@ -268,6 +271,24 @@ namespace Meldanix.Core
         public long TemplateUserID { get; private set; }
 
         public AuthenticationFlags AuthenticationFlags { get; private set; }
+
+        /// <summary>
+        /// Whether clients register a workstation licence (the RegisterAsWorkstationLicense
+        /// authentication flag). The licence itself is still asked of the licence manager.
+        /// </summary>
+        public bool RegisterWorkstationLicense { get; private set; }
+
+        /// <summary>
+        /// Whether workstations also register a workflow licence (the RegisterAsWorkflowLicense
+        /// authentication flag). The licence itself is still asked of the licence manager.
+        /// </summary>
+        public bool RegisterWorkflowLicense { get; private set; }
+
+        /// <summary>
+        /// Whether a stored workstation whose name, MAC address or machine ID changed is
+        /// corrected instead of registered again.
+        /// </summary>
+        public bool AutoCorrectWorkstationRegistration { get; private set; }
 
         public CultureInfo ServerLogLocale { get; private set; }
 

@@ -8,6 +8,7 @@ using Meldanix.Core.Audit;
 using Meldanix.Common.Core;
 using Meldanix.Core.Data;
 using Meldanix.StateStore;
+using ClientUtility = Meldanix.Common.Utility.ClientUtility;
 
 namespace Meldanix.Core
 {
