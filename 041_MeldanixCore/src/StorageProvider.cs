@@ -396,7 +396,7 @@ namespace Meldanix.Core
             }
 
             // Make sure that the client is not disabled from using the markup toolbar
-            if( User.AccessPermissions(_session, ClientPrivilege.DISABLE_MARKUP_TOOLBAR) == true)
+            if( User.AccessPermissions(_session, ClientPrivilege.DisableMarkupToolbar) == true)
             {
                 throw new InvalidOperationException("Burning of markups is not allowed for a Session that has ClientPrivilege.DisableMarkupToolbar enabled.");
             }
@@ -1237,7 +1237,7 @@ namespace Meldanix.Core
                     var batch = BatchScan.FromID(session, document.BatchID);
                     if (batch != null)
                     {
-                        ScanningLogAuditEntry.LogBatchAction(batch, ScanningLogAuditEntry.Actions.BarCodeAppendPage, null, null, null, document.ID);
+                        ScanningLogAuditEntry.LogBatchAction(batch, ScanningLogAuditEntry.Actions.BarcodeAppendPage, null, null, null, document.ID);
                     }
 
                     LogTransactionItem.DocModBarCodePageAppended pageEntry =
@@ -1250,7 +1250,7 @@ namespace Meldanix.Core
                     var batch = BatchScan.FromID(session, document.BatchID);
                     if (batch != null)
                     {
-                        ScanningLogAuditEntry.LogBatchAction(batch, ScanningLogAuditEntry.Actions.BarCodeAppendDocument, null, null, null, document.ID);
+                        ScanningLogAuditEntry.LogBatchAction(batch, ScanningLogAuditEntry.Actions.BarcodeAppendDocument, null, null, null, document.ID);
                     }
 
                     LogTransactionItem.DocModBarCodeDocumentAppended documentEntry =
@@ -2439,7 +2439,7 @@ namespace Meldanix.Core
             long numberOfPages = 0;
 
             //need to be able to get max for ternary operator on this... and also get at image pages
-            using (this._session.Security.OverrideClientPrivilegeChecks(ClientPrivilege.DISABLE_MARKUP_TOOLBAR, ClientPrivilege.CAN_HIDE_MARKUP_REDACTION_WO_ASSOCIATOR))
+            using (this._session.Security.OverrideClientPrivilegeChecks(ClientPrivilege.DisableMarkupToolbar, ClientPrivilege.CAN_HIDE_MARKUP_REDACTION_WO_ASSOCIATOR))
             {
                 // The page count and display type are read from the first page, with the
                 // markup-related client privileges overridden.
@@ -2460,7 +2460,7 @@ namespace Meldanix.Core
                 {
                     thisPageSet = PageRangeSet.AllPages();
                 }
-                using (this._session.Security.OverrideClientPrivilegeChecks(ClientPrivilege.DISABLE_MARKUP_TOOLBAR, ClientPrivilege.CAN_HIDE_MARKUP_REDACTION_WO_ASSOCIATOR))
+                using (this._session.Security.OverrideClientPrivilegeChecks(ClientPrivilege.DisableMarkupToolbar, ClientPrivilege.CAN_HIDE_MARKUP_REDACTION_WO_ASSOCIATOR))
                 {
                     pdList = provider.GetPages(rendition, thisPageSet, pageProperties);
                 }
@@ -2481,7 +2481,7 @@ namespace Meldanix.Core
             }
             else
             {
-                using (this._session.Security.OverrideClientPrivilegeChecks(ClientPrivilege.DISABLE_MARKUP_TOOLBAR, ClientPrivilege.CAN_HIDE_MARKUP_REDACTION_WO_ASSOCIATOR))
+                using (this._session.Security.OverrideClientPrivilegeChecks(ClientPrivilege.DisableMarkupToolbar, ClientPrivilege.CAN_HIDE_MARKUP_REDACTION_WO_ASSOCIATOR))
                 {
                     pdList = provider.GetPages(rendition, rendition.Pages, pageProperties);
                 }
