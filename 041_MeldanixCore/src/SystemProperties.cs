@@ -119,6 +119,7 @@ namespace Meldanix.Core
             RegisterWorkstationLicense = isSet(sysexTable.autoauthflags, (long)AuthenticationFlags.RegisterAsWorkstationLicense);
             RegisterWorkflowLicense = isSet(sysexTable.autoauthflags, (long)AuthenticationFlags.RegisterAsWorkflowLicense);
             AutoCorrectWorkstationRegistration = isSet(sysexTable.autoauthflags, (long)AuthenticationFlags.AutoCorrectWorkstationRegistration);
+            UseRealNameForInternalMail = isSet(sysexTable.autoauthflags, (long)AuthenticationFlags.UseRealNamesForInternalMail);
             // A locale or code page of 0 is not set: the log uses the server's culture, and callers
             // fall back to their own text encoding.
             ServerLogLocale = sysexTable.loglocale > 0 ? CultureInfo.GetCultureInfo((int)sysexTable.loglocale) : CultureInfo.CurrentCulture;
@@ -289,6 +290,12 @@ namespace Meldanix.Core
         /// corrected instead of registered again.
         /// </summary>
         public bool AutoCorrectWorkstationRegistration { get; private set; }
+
+        /// <summary>
+        /// Whether internal mail shows users by real name (the UseRealNamesForInternalMail
+        /// authentication flag).
+        /// </summary>
+        public bool UseRealNameForInternalMail { get; private set; }
 
         public CultureInfo ServerLogLocale { get; private set; }
 

@@ -152,9 +152,9 @@ namespace Meldanix.Core
                 return true;
             }
 
-            if ((AccessPermissions(session, Meldanix.ConfigurationRight.UserConfiguration) ||
-                 AccessPermissions(session, Meldanix.ConfigurationRight.SystemConfiguration) ||
-                 AccessPermissions(session, Meldanix.ConfigurationRight.ManageSystemConfigFiles)))
+            if ((User.AccessPermissions(session, Meldanix.ConfigurationRight.UserConfiguration) ||
+                 User.AccessPermissions(session, Meldanix.ConfigurationRight.SystemConfiguration) ||
+                 User.AccessPermissions(session, Meldanix.ConfigurationRight.ManageSystemConfigFiles)))
             {
                 if (this.CanAdminister(ug))
                 {

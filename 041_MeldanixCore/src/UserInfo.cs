@@ -252,7 +252,7 @@ namespace Meldanix.Core
 
         public bool IsDefault
         {
-            get { return this.UserType == UserType.Default; }
+            get { return this.UserType == UserType.OnBase; }
         }
 
         #endregion
