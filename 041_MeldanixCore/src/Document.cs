@@ -353,7 +353,7 @@ namespace Meldanix.Core
             get
             {
                 string itemname = base.dataObject.itemname;
-                itemname = AutoNameUtility.ExpandPopulatedRealTimeValues(this, itemname, AutoNameUtility.RegEx.DocumentPopulatedRealTime);
+                itemname = AutoNameUtility.ExpandPopulatedRealTimeValues(this, itemname, AutoNameUtility.RegEx.DocRealTimeSymbols);
                 return AutoNameUtility.StripDecorations(itemname);
             }
             // Truncates to the item name limit, 255 characters with long item names and 101
