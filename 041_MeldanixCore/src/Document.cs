@@ -2294,7 +2294,7 @@ namespace Meldanix.Core
         /// Maps LockTypes flags to lock items. Several flags can be combined into one multi-item
         /// lock. DocCheckIn and DocumentCheckOut both map to the single DocCheckout item.
         /// </summary>
-        private LockableItemList parseAndBuildLockableItemList(LockTypes lockType)
+        internal LockableItemList parseAndBuildLockableItemList(LockTypes lockType)
         {
             LockableItemList lockableItemList = new LockableItemList();
             if (Meldanix.Common.FlagUtility.IsFlagSet(lockType, LockTypes.EditPage))

@@ -1967,6 +1967,33 @@ namespace Meldanix.Core.Data
 		{
 			return checkDocLockTableLock( document, out userID, out lockTime, DocLockReason.DocumentRetention );
 		}
+
+		/// <summary>
+		/// True when the document holds any of the requested locks: a doc lock entry whose type is
+		/// in <paramref name="doclockTypes"/> (for LockTypes.DocumentLock), a persistent check-out
+		/// (for check-in or check-out), or a lock manager entry for the other lock items.
+		/// </summary>
+		internal bool IsDocumentLocked( Document document, LockTypes lockType, DocLockLockTypes doclockTypes )
+		{
+			if ( FlagUtility.IsFlagSet( lockType, LockTypes.DocumentLock ) )
+			{
+				foreach ( doclock entry in GetDocLockEntriesForDocument( document ) )
+				{
+					if ( ( DocumentLocks.DocLockReasonToLockTypes( (DocLockReason)entry.lockreason ) & doclockTypes ) != DocLockLockTypes.None )
+						return true;
+				}
+			}
+			if ( ( FlagUtility.IsFlagSet( lockType, LockTypes.DocCheckIn ) || FlagUtility.IsFlagSet( lockType, LockTypes.DocumentCheckOut ) )
+				&& CheckOutItemPersistent.TryGetCheckOutItem( _session, document, out CheckOutItemPersistent _ ) )
+				return true;
+			LockManager lockManager = new LockManager( _session );
+			foreach ( LockableItem item in document.parseAndBuildLockableItemList( lockType ) )
+			{
+				if ( lockManager.IsLocked( item, out LockableItem _ ) )
+					return true;
+			}
+			return false;
+		}
 		#endregion //Document Lock functions
 
 		#region Save/Delete functions
