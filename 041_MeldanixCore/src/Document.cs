@@ -353,7 +353,7 @@ namespace Meldanix.Core
             get
             {
                 string itemname = base.dataObject.itemname;
-                itemname = AutoNameUtility.ExpandPopulatedRealTimeValues(this, itemname, AutoNameUtility.RegEx.DocumentPopulatedRealTime);
+                itemname = AutoNameUtility.ExpandPopulatedRealTimeValues(this, itemname, AutoNameUtility.RegEx.DocRealTimeSymbols);
                 return AutoNameUtility.StripDecorations(itemname);
             }
             // Truncates to the item name limit, 255 characters with long item names and 101
@@ -2294,7 +2294,7 @@ namespace Meldanix.Core
         /// Maps LockTypes flags to lock items. Several flags can be combined into one multi-item
         /// lock. DocCheckIn and DocumentCheckOut both map to the single DocCheckout item.
         /// </summary>
-        private LockableItemList parseAndBuildLockableItemList(LockTypes lockType)
+        internal LockableItemList parseAndBuildLockableItemList(LockTypes lockType)
         {
             LockableItemList lockableItemList = new LockableItemList();
             if (Meldanix.Common.FlagUtility.IsFlagSet(lockType, LockTypes.EditPage))
