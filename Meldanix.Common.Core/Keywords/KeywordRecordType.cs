@@ -140,6 +140,25 @@ namespace Meldanix.Common.Core.Keywords
         }
 
         /// <summary>
+        /// The keyword groups assigned to the document type, read from doctypekeyset.
+        /// </summary>
+        public static KeywordRecordTypeList GetKeywordRecordTypes(string dataSourceName, Meldanix.Core.DocumentType documentType)
+        {
+            var access = new KeywordRecordTypeDataAccess(dataSourceName);
+            KeywordRecordTypeList all = access.KeywordRecordTypes;
+            var list = new KeywordRecordTypeList();
+            foreach (doctypekeyset row in access.DocumentTypesXKeywordGroupsSorted.Where(r => r.itemtypenum == documentType.ID))
+            {
+                KeywordRecordType keywordRecordType = all.Find(row.keysettablenum);
+                if (keywordRecordType != null && !list.ContainsID(keywordRecordType.ID))
+                {
+                    list.Add(keywordRecordType);
+                }
+            }
+            return list;
+        }
+
+        /// <summary>
         /// Finds the record type of the list that holds the keyword type; a keyword type that is
         /// in no group belongs to the standalone record type.
         /// </summary>
@@ -153,6 +172,25 @@ namespace Meldanix.Common.Core.Keywords
             foreach (IKeywordRecordType candidate in keywordRecordTypes)
             {
                 if (candidate.Type != KeywordStorageType.StandAlone && candidate.KeywordTypes.Find(keywordType.ID) != null)
+                {
+                    keywordRecordType = candidate;
+                    return true;
+                }
+            }
+            keywordRecordType = keywordRecordTypes.FirstOrDefault(candidate => candidate.Type == KeywordStorageType.StandAlone);
+            return keywordRecordType != null;
+        }
+
+        public static bool GetKeywordRecordTypeForKeywordType(ICoreObjectList<IKeywordRecordType> keywordRecordTypes, long keywordTypeID, out IKeywordRecordType keywordRecordType)
+        {
+            keywordRecordType = null;
+            if (keywordRecordTypes == null)
+            {
+                return false;
+            }
+            foreach (IKeywordRecordType candidate in keywordRecordTypes)
+            {
+                if (candidate.Type != KeywordStorageType.StandAlone && candidate.KeywordTypes.Find(keywordTypeID) != null)
                 {
                     keywordRecordType = candidate;
                     return true;

@@ -15,6 +15,17 @@ namespace Meldanix.Common.Core.Keywords
         {
         }
 
+        /// <summary>
+        /// An empty list; with readOnly set, nothing can be added to it.
+        /// </summary>
+        public KeywordTypeList(bool readOnly)
+        {
+            if (readOnly)
+            {
+                MakeReadOnly();
+            }
+        }
+
         public KeywordTypeList(System.Collections.Generic.IEnumerable<KeywordType> items)
             : base(items)
         {
