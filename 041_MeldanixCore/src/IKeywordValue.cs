@@ -12,6 +12,11 @@ namespace Meldanix.Core
 
         bool IsBlank { get; }
 
+        /// <summary>The stored keyword number; null when the value is not stored.</summary>
+        long? KeywordNum { get; }
+
+        long LocaleID { get; }
+
         /// <summary>The typed value (long, decimal, double, DateTime or string); null when blank.</summary>
         object RawValue { get; }
 

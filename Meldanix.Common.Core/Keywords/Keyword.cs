@@ -41,6 +41,14 @@ namespace Meldanix.Common.Core.Keywords
 
         public long KeywordNum { get; set; }
 
+        /// <summary>The locale of the value, for keyword types that hold one value per locale.</summary>
+        public long LocaleID { get; set; }
+
+        long? Meldanix.Core.IKeywordValue.KeywordNum
+        {
+            get { return KeywordNum; }
+        }
+
         public long KeysetInstanceID { get; set; }
 
         public bool IsNew { get; set; }

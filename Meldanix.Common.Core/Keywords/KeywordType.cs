@@ -356,6 +356,17 @@ namespace Meldanix.Common.Core.Keywords
             }
         }
 
+        /// <summary>
+        /// A blank value of the keyword type for a stored keyword number in one locale.
+        /// </summary>
+        public static Meldanix.Core.IKeywordValue CreateKeywordValue(ISession session, KeywordType keywordType, long keywordNum, long localeID)
+        {
+            Keyword value = (Keyword)CreateKeywordValue(session, keywordType);
+            value.KeywordNum = keywordNum;
+            value.LocaleID = localeID;
+            return value;
+        }
+
         public KeywordType Clone()
         {
             return (KeywordType)MemberwiseClone();

@@ -118,7 +118,7 @@ namespace Meldanix.Core.Data
 			var order = new OrderClause();
 			order.Add(foldertypekeyset.Columns.FOLDERTYPENUM, OrderType.Ascending);
 
-			return DAF.NewDataOperation().SelectList<FolderTypeXKeywordGroupList>(order: order);
+			return DAF.NewDataOperation().SelectList<FolderTypeXKeywordGroupList>((WhereClause)null, order);
 		}
 
 		private DocumentTypeXKeywordGroupList LoadDocumentTypeXKeywordGroups(string datasourceName)
@@ -126,7 +126,7 @@ namespace Meldanix.Core.Data
 			OrderClause order = new OrderClause();
 			order.Add(doctypekeyset.Columns.ITEMTYPENUM, OrderType.Ascending);
 
-			return NewDataOperation().SelectList<DocumentTypeXKeywordGroupList>(order: order);
+			return NewDataOperation().SelectList<DocumentTypeXKeywordGroupList>((WhereClause)null, order);
 		}
 
 		private static readonly IQuery _getKeywordRecordTypesQuery = Select.From<keywordset>()
@@ -291,7 +291,7 @@ namespace Meldanix.Core.Data
 			order.Add(keysetxkeytype.Columns.KEYSETTABLENUM, OrderType.Ascending);
 			order.Add(keysetxkeytype.Columns.CONFIGSEQNUM, OrderType.Ascending);
 
-			return NewDataOperation().SelectList<KeywordType.KeywordGroupXKeywordTypeList>(order: order);
+			return NewDataOperation().SelectList<KeywordType.KeywordGroupXKeywordTypeList>((WhereClause)null, order);
 		}
 
 		private KeywordTypeList LoadKeywordTypes(string datasourceName)
@@ -302,7 +302,7 @@ namespace Meldanix.Core.Data
 			// Any type listed in usermaxnumkeys is flagged as auto-incrementing. Entries whose
 			// type is not in the loaded list are ignored.
 			var usermaxnumkeys = op.SelectList<DataObjectList<usermaxnumkeys>>();
-			var keywordTypes = op.SelectList<KeywordTypeList>(order: orderByClause);
+			var keywordTypes = op.SelectList<KeywordTypeList>((WhereClause)null, orderByClause);
 			foreach (FenteLor.usermaxnumkeys item in usermaxnumkeys)
 			{
 				KeywordType keywordType = keywordTypes.Find(item.keykeytype);
@@ -431,7 +431,7 @@ namespace Meldanix.Core.Data
 			order.Add(itemtypexkeyword.Columns.ITEMTYPENUM, OrderType.Ascending);
 			order.Add(itemtypexkeyword.Columns.SEQNUM, OrderType.Ascending);
 
-			return NewDataOperation().SelectList<DocumentTypeXKeywordTypeList>(order: order);
+			return NewDataOperation().SelectList<DocumentTypeXKeywordTypeList>((WhereClause)null, order);
 		}
 
 		internal FolderTypeXKeywordTypeList GetKeywordTypesXFolderTypes()
@@ -442,7 +442,7 @@ namespace Meldanix.Core.Data
 			order.Add(foldtypexkeyword.Columns.FOLDERTYPENUM, OrderType.Ascending);
 			order.Add(foldtypexkeyword.Columns.SEQNUM, OrderType.Ascending);
 
-			return NewDataOperation().SelectList<FolderTypeXKeywordTypeList>(order: order);
+			return NewDataOperation().SelectList<FolderTypeXKeywordTypeList>((WhereClause)null, order);
 		}
 
 		private static readonly IQuery _getEncryptedDEKQuery = Select.From<encryptionkey>()
@@ -485,7 +485,7 @@ namespace Meldanix.Core.Data
 				return KeywordEncryptionType.NotEncrypted;
 			}
 
-			int encType = teKeys[0].encryptiontype;
+			long encType = teKeys[0].encryptiontype;
 			return (KeywordEncryptionType)encType;
 		}
 
