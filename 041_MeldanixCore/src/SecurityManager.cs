@@ -109,7 +109,7 @@ namespace Meldanix.Core
                 KeywordTypeList both = new KeywordTypeList();
                 // Union drops the types present in both lists, so a type with both indexing and
                 // retrieval keywords shows up once.
-                both.AddRange(_userSecurityKeyordTypes[SecurityKeywordType.IndexingOnly].Union(_userSecurityKeyordTypes[SecurityKeywordType.NonIndexingOnly]));
+                both.AddRange(_userSecurityKeyordTypes[SecurityKeywordType.IndexingOnly].Union<KeywordType>(_userSecurityKeyordTypes[SecurityKeywordType.NonIndexingOnly]));
                 both.MakeReadOnly();
                 _userSecurityKeyordTypes.Add(SecurityKeywordType.AllKeywords, both);
             }
@@ -135,7 +135,7 @@ namespace Meldanix.Core
                     {
                         // Only numeric and alphanumeric types can hold security keywords, and
                         // synonyms are excluded here just as AddSecurityKeyword rejects them.
-                        if ((kt.IsNumericKind || kt.IsAlphanumericKind) && !kt.IsSynonym)
+                        if ((kt.IsNumericKind() || kt.IsAlphanumericKind) && !kt.IsSynonym)
                         {
                             _possibleSecurityKeywordTypes.Add(kt);
                         }
@@ -473,6 +473,42 @@ namespace Meldanix.Core
         public void ApplySecurityKeywords(User user, SecurityKeywordList secKeyList)
         {
             ApplySecurityKeywords(user, secKeyList, true);
+        }
+
+        /// <summary>
+        /// Apply a list of security keywords to a User: the categories the list holds are
+        /// cleared, then each user keyword of the list is added.
+        /// </summary>
+        /// <param name="user">User to apply Security Keyword to</param>
+        /// <param name="secKeyList">List of Security Keywords to apply.</param>
+        /// <param name="applySecurity">Whether or not to check security.</param>
+        internal void ApplySecurityKeywords(User user, SecurityKeywordList secKeyList, bool applySecurity)
+        {
+            UserDataAccess da = new UserDataAccess(_session);
+            if (da.DeleteAllSecurityKeywordsForUser(user.ID, secKeyList.ContainsRetrievalSecurityKeywords, secKeyList.ContainsIndexingSecurityKeywords))
+            {
+                if (secKeyList.ContainsRetrievalSecurityKeywords)
+                {
+                    Meldanix.Core.Audit.LogSecurityItem.ConfigActionRemovedBatchOfSecurityKeywordsFromUser logItem =
+                        Meldanix.Core.Audit.AuditEntry.NewEntry<Meldanix.Core.Audit.LogSecurityItem.ConfigActionRemovedBatchOfSecurityKeywordsFromUser>(_session);
+                    logItem.User = user;
+                    logItem.Save();
+                }
+                if (secKeyList.ContainsIndexingSecurityKeywords)
+                {
+                    Meldanix.Core.Audit.LogSecurityItem.ConfigActionRemovedBatchOfIndexLimitsFromUser logItem =
+                        Meldanix.Core.Audit.AuditEntry.NewEntry<Meldanix.Core.Audit.LogSecurityItem.ConfigActionRemovedBatchOfIndexLimitsFromUser>(_session);
+                    logItem.User = user;
+                    logItem.Save();
+                }
+            }
+            foreach (SecurityKeyword sk in secKeyList)
+            {
+                if (sk.Principal == SecurityKeywordPrincipal.User)
+                {
+                    this.AddSecurityKeyword(sk, applySecurity, false);
+                }
+            }
         }
 
 
@@ -896,7 +932,7 @@ namespace Meldanix.Core
             }
             else
             {
-                containerKeywords = container.KeywordRecords.Keywords;
+                containerKeywords = new KeywordList(container.KeywordRecords.SelectMany(record => record.Keywords).Cast<Keyword>());
             }
 
             foreach ( SecurityKeyword secKeyword in userKeywordsToCheck )
