@@ -6,11 +6,11 @@ using System.Runtime.InteropServices;
 
 namespace Teigha.Core
 {
-    public enum FileAccessMode { kFileRead = 1, kFileWrite = 2 }
+    public enum FileAccessMode { kFileWrite = 2 }
 
-    public enum FileShareMode { kShareDenyReadWrite = 0, kShareDenyWrite = 1, kShareDenyRead = 2, kShareDenyNo = 3 }
+    public enum FileShareMode { kShareDenyNo = 3 }
 
-    public enum FileCreationDisposition { kCreateNew = 1, kCreateAlways = 2, kOpenExisting = 3, kOpenAlways = 4, kTruncateExisting = 5 }
+    public enum FileCreationDisposition { kCreateAlways = 2 }
 
     public class OdRxObject : IDisposable
     {
@@ -114,24 +114,10 @@ namespace Teigha.Core
         public void Dispose() { }
     }
 
+    /// <summary>A page's paper size and margins; no engine reads them here.</summary>
     public class OdGsPageParams
     {
-        public double PaperWidth { get; private set; }
-        public double PaperHeight { get; private set; }
-        public double LeftMargin { get; private set; }
-        public double RightMargin { get; private set; }
-        public double TopMargin { get; private set; }
-        public double BottomMargin { get; private set; }
-
-        public void set(double paperWidth, double paperHeight, double leftMargin, double rightMargin, double topMargin, double bottomMargin)
-        {
-            PaperWidth = paperWidth;
-            PaperHeight = paperHeight;
-            LeftMargin = leftMargin;
-            RightMargin = rightMargin;
-            TopMargin = topMargin;
-            BottomMargin = bottomMargin;
-        }
+        public void set(double paperWidth, double paperHeight, double leftMargin, double rightMargin, double topMargin, double bottomMargin) { }
     }
 
     public class OdGsPageParamsArray : List<OdGsPageParams>, IDisposable

@@ -80,16 +80,14 @@ namespace Teigha.TD
         public string getLayoutName() { return string.Empty; }
     }
 
-    /// <summary>The export settings, kept as set.</summary>
+    /// <summary>The export settings; only the database is kept, as the export reads it back.</summary>
     public class PDFExportParams : IDisposable
     {
-        public enum PDFExportVersions { kPDFver13 = 13, kPDFver14 = 14, kPDFver15 = 15, kPDFver16 = 16, kPDFver17 = 17 }
+        public enum PDFExportVersions { kPDFver17 = 17 }
 
         [Flags]
         public enum PDFExportFlags
         {
-            kZeroFlag = 0,
-            kEmbededTTF = 1,
             kTTFTextAsGeometry = 2,
             kSHXTextAsGeometry = 4,
             kSimpleGeomOptimization = 8,
@@ -100,33 +98,22 @@ namespace Teigha.TD
             kZoomToExtentsMode = 256
         }
 
-        public enum ColorPolicy { kNoPolicy = 0, kMono = 1, kGrayscale = 2 }
+        public enum ColorPolicy { kGrayscale = 2 }
 
         private OdDbDatabase _database;
 
-        public PDFExportVersions Version { get; private set; }
-        public PDFExportFlags ExportFlags { get; private set; }
-        public string Creator { get; private set; }
-        public string Producer { get; private set; }
-        public uint GeomDPI { get; private set; }
-        public OdGsPageParamsArray PageParams { get; private set; }
-        public OdStringArray Layouts { get; private set; }
-        public ColorPolicy Policy { get; private set; }
-        public uint Background { get; private set; }
-        public OdStreamBuf Output { get; private set; }
-
-        public void setVersion(PDFExportVersions version) { Version = version; }
-        public void setExportFlags(PDFExportFlags flags) { ExportFlags = flags; }
-        public void setCreator(string creator) { Creator = creator; }
-        public void setProducer(string producer) { Producer = producer; }
-        public void setGeomDPI(uint dpi) { GeomDPI = dpi; }
+        public void setVersion(PDFExportVersions version) { }
+        public void setExportFlags(PDFExportFlags flags) { }
+        public void setCreator(string creator) { }
+        public void setProducer(string producer) { }
+        public void setGeomDPI(uint dpi) { }
         public void setDatabase(OdDbDatabase database) { _database = database; }
         public OdDbDatabase database() { return _database; }
-        public void setPageParams(OdGsPageParamsArray pageParams) { PageParams = pageParams; }
-        public void setLayouts(OdStringArray layouts) { Layouts = layouts; }
-        public void setColorPolicy(ColorPolicy policy) { Policy = policy; }
-        public void setBackground(uint background) { Background = background; }
-        public void setOutput(OdStreamBuf output) { Output = output; }
+        public void setPageParams(OdGsPageParamsArray pageParams) { }
+        public void setLayouts(OdStringArray layouts) { }
+        public void setColorPolicy(ColorPolicy policy) { }
+        public void setBackground(uint background) { }
+        public void setOutput(OdStreamBuf output) { }
 
         public void Dispose() { }
     }
