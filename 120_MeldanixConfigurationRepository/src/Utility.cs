@@ -97,7 +97,7 @@ namespace Meldanix.Configuration.Repository
         /// Null and ItemID.None both map to "0". This matches GetPropertyAsItemID, which reads 0
         /// back as None.
         /// </summary>
-        public static string GetItemIDAsPropertyValue(ItemID id)
+        public static string GetItemIDAsPropertyValue(this ItemID id)
         {
             if (id == null || id == ItemID.None)
             {
@@ -106,7 +106,7 @@ namespace Meldanix.Configuration.Repository
             return Convert.ToString(id.DatabaseID);
         }
 
-        public static long GetItemIDAsInt64PropertyValue(ItemID id)
+        public static long GetItemIDAsInt64PropertyValue(this ItemID id)
         {
             if (id == null || id == ItemID.None)
             {

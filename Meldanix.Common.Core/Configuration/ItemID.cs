@@ -31,7 +31,7 @@ namespace Meldanix.Common.Core.Configuration
         public static readonly ItemID Any = new ItemID(RepositoryItemType.None, -3L);
 
         private readonly RepositoryItemType _type;
-        private readonly long _databaseID;
+        private long _databaseID;
 
         public ItemID(RepositoryItemType type, long databaseID)
         {
@@ -56,6 +56,24 @@ namespace Meldanix.Common.Core.Configuration
         public long DatabaseID
         {
             get { return _databaseID; }
+        }
+
+        /// <summary>
+        /// False while the item is new: unsaved items carry database IDs at or below -1,000,000
+        /// until the save gives them their real number (see SetDatabaseID).
+        /// </summary>
+        public bool IsSaved
+        {
+            get { return _databaseID > -1000000L; }
+        }
+
+        /// <summary>
+        /// Gives this ID the database number its item got when saved; everyone holding the ID
+        /// object sees the new number.
+        /// </summary>
+        internal void SetDatabaseID(long databaseID)
+        {
+            _databaseID = databaseID;
         }
 
         /// <summary>

@@ -1,3 +1,4 @@
+using Meldanix.Common.Core;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
 using Meldanix.Localization;

@@ -1,3 +1,4 @@
+using Meldanix.Common.Core;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Workflow;
 using Meldanix.Common.Core.Workflow.Tasks;

@@ -126,23 +126,23 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.ImportDo
 
 			// Default document type
 			var docTypeGroup = await GetRepositoryItemFromConfigItemIDAsync(args, TaskConfiguration.DefaultDocumentTypeIDKey);
-			results.Add(new Configuration.Repository.ConfigReport.ConfigReportSettingNameValuePair(
+			results.Add(new Meldanix.Configuration.Repository.ConfigReport.ConfigReportSettingNameValuePair(
 				Strings.GetString("STR_RC_DEFAULT_DOCUMENT_TYPE"),
 				docTypeGroup == null ? Strings.GetString("STR_RC_WVC_NONE_ANGLE") : await docTypeGroup.GetNameAsync()));
 
 			// Enable document type and file format combo boxes
 			var enableFlag = FlagUtility.IsFlagSet(flags, DatabaseFlags.ActionFlags.IMPORT_ENABLE_DOCTYPE_FILEFORMAT);
-			results.Add(new Configuration.Repository.ConfigReport.ConfigReportSettingCheckBox(
+			results.Add(new Meldanix.Configuration.Repository.ConfigReport.ConfigReportSettingCheckBox(
 				Strings.GetString("STR_RC_ENABLE_DOCUMENT_AND_FILE_TYPE_COMBO_BOXES"),
 				enableFlag));
 
 			// Keywords
-			var keywordsSection = new Configuration.Repository.ConfigReport.ConfigReportSettingSection(Strings.GetString("STR_RC_KEYWORDS"));
+			var keywordsSection = new Meldanix.Configuration.Repository.ConfigReport.ConfigReportSettingSection(Strings.GetString("STR_RC_KEYWORDS"));
 
-			var newKeywordType = await GetRepositoryItemFromConfigItemIDAsync<Configuration.Repository.Items.KeywordType>(args, TaskConfiguration.NewKeywordTypeIDKey);
+			var newKeywordType = await GetRepositoryItemFromConfigItemIDAsync<Meldanix.Configuration.Repository.Items.KeywordType>(args, TaskConfiguration.NewKeywordTypeIDKey);
 			if (newKeywordType != null)
 			{
-				keywordsSection.Items.Add(new Configuration.Repository.ConfigReport.ConfigReportSettingNameValuePair(
+				keywordsSection.Items.Add(new Meldanix.Configuration.Repository.ConfigReport.ConfigReportSettingNameValuePair(
 					Strings.GetString("STR_KEYWORDTYPE"),
 					await newKeywordType.GetNameAsync()));
 
@@ -154,7 +154,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.ImportDo
 						keywordValue = localizedKeywordValue;
 					}
 
-					keywordsSection.Items.Add(new Configuration.Repository.ConfigReport.ConfigReportSettingNameValuePair(
+					keywordsSection.Items.Add(new Meldanix.Configuration.Repository.ConfigReport.ConfigReportSettingNameValuePair(
 						Strings.GetString("STR_RC_KEYWORD_VALUE"),
 						keywordValue));
 				}
@@ -168,26 +168,26 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.ImportDo
 				if (FlagUtility.IsFlagSet(flags, DatabaseFlags.ActionFlags.IMPORT_INHERIT_WF_KEYWORDS))
 				{
 					var inheritKeywordTypes = await GetRepositoryItemsFromConfigItemIDAsync(args, TaskConfiguration.InheritSelectedKeywordTypesKey);
-					keywordsSection.Items.Add(new Configuration.Repository.ConfigReport.ConfigReportSettingList(
+					keywordsSection.Items.Add(new Meldanix.Configuration.Repository.ConfigReport.ConfigReportSettingList(
 						Strings.GetString("STR_RC_WF_INHERIT_KEYWORDS"),
 						await inheritKeywordTypes.SelectAsync(o => { return o.GetNameAsync(); } )));
 				}
 				else
 				{
-					keywordsSection.Items.Add(new Configuration.Repository.ConfigReport.ConfigReportSettingNameValuePair(
+					keywordsSection.Items.Add(new Meldanix.Configuration.Repository.ConfigReport.ConfigReportSettingNameValuePair(
 						Strings.GetString("STR_RC_WF_INHERIT_KEYWORDS"),
 						Strings.GetString("STR_RC_ALL")));
 				}
 			}
 
-			keywordsSection.Items.Add(new Configuration.Repository.ConfigReport.ConfigReportSettingCheckBox(
+			keywordsSection.Items.Add(new Meldanix.Configuration.Repository.ConfigReport.ConfigReportSettingCheckBox(
 				Strings.GetString("STR_RC_WF_FILL_DOCHANDLE_KEYWORDS"),
 				FlagUtility.IsFlagSet(flags, DatabaseFlags.ActionFlags.IMPORT_FILLDOCHANDLEKEYWORDS)));
 
 			results.Add(keywordsSection);
 
 			// Options
-			var optionsSection = new Configuration.Repository.ConfigReport.ConfigReportSettingSection(Strings.GetString("STR_RC_OPTIONS"));
+			var optionsSection = new Meldanix.Configuration.Repository.ConfigReport.ConfigReportSettingSection(Strings.GetString("STR_RC_OPTIONS"));
 
 			if (FlagUtility.IsFlagSet(flags, DatabaseFlags.ActionFlags.IMPORT_EDIT))
 			{
@@ -209,14 +209,14 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.ImportDo
 				{
 					settingValue = Strings.GetString("STR_RC_SECONDARY_PANE");
 				}
-				optionsSection.Items.Add(new Configuration.Repository.ConfigReport.ConfigReportSettingNameValuePair(
+				optionsSection.Items.Add(new Meldanix.Configuration.Repository.ConfigReport.ConfigReportSettingNameValuePair(
 					Strings.GetString("STR_RC_DISPLAY_DOCUMENT"),
 					settingValue));
 				// The top-level window checkbox only means something for the separate-window
 				// choice, so it is listed only in that case.
 				if (hasWindowOption)
 				{
-					optionsSection.Items.Add(new Configuration.Repository.ConfigReport.ConfigReportSettingCheckBox(
+					optionsSection.Items.Add(new Meldanix.Configuration.Repository.ConfigReport.ConfigReportSettingCheckBox(
 						Strings.GetString("STR_RC_TOP_LEVEL_WINDOW"),
 						FlagUtility.IsFlagSet(flags, DatabaseFlags.ActionFlags.IMPORT_EDIT_TOP_LEVEL_WINDOW)));
 				}
@@ -236,15 +236,15 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.ImportDo
 			{
 				settingValue = Strings.GetString("STR_RC_NONE");
 			}
-			optionsSection.Items.Add(new Configuration.Repository.ConfigReport.ConfigReportSettingNameValuePair(
+			optionsSection.Items.Add(new Meldanix.Configuration.Repository.ConfigReport.ConfigReportSettingNameValuePair(
 				Strings.GetString("STR_RC_DEFAULT_INITIATE_WORKFLOW"),
 				settingValue));
 
-			optionsSection.Items.Add(new Configuration.Repository.ConfigReport.ConfigReportSettingCheckBox(
+			optionsSection.Items.Add(new Meldanix.Configuration.Repository.ConfigReport.ConfigReportSettingCheckBox(
 				Strings.GetString("STR_RC_ALLOW_MODIFY_KEYWORDS"),
 				FlagUtility.IsFlagSet(flags, DatabaseFlags.ActionFlags.IMPORT_EDIT_SHOW_KEYWORDS_ARROWS)));
 
-			optionsSection.Items.Add(new Configuration.Repository.ConfigReport.ConfigReportSettingCheckBox(
+			optionsSection.Items.Add(new Meldanix.Configuration.Repository.ConfigReport.ConfigReportSettingCheckBox(
 				Strings.GetString("STR_RC_ENABLE_INITIATE_WORKFLOW"),
 				FlagUtility.IsFlagSet(flags, DatabaseFlags.ActionFlags.IMPORT_EDIT_SHOW_INITIATE_WF_BUTTON)));
 
@@ -255,7 +255,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.ImportDo
 			// out argument in every case.
 			if (args.Configuration.TryGetValue(TaskConfiguration.SaveDocHandleToPropertyNameKey, out settingValue))
 			{
-				optionsSection.Items.Add(new Configuration.Repository.ConfigReport.ConfigReportSettingNameValuePair(
+				optionsSection.Items.Add(new Meldanix.Configuration.Repository.ConfigReport.ConfigReportSettingNameValuePair(
 					Strings.GetString("STR_RC_COPY_DOC_HANDLE_TO_PROP2"),
 					settingValue));
 			}
@@ -264,22 +264,22 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.ImportDo
 
 			// WorkView Settings
 			var workviewSectionHasEntries = false;
-			var workviewSection = new Configuration.Repository.ConfigReport.ConfigReportSettingSection(Strings.GetString("STR_RC_WORKVIEW"));
+			var workviewSection = new Meldanix.Configuration.Repository.ConfigReport.ConfigReportSettingSection(Strings.GetString("STR_RC_WORKVIEW"));
 
-			var waApp = await GetRepositoryItemFromConfigItemIDAsync<Configuration.Repository.Items.WVApplication>(args, TaskConfiguration.WVApplicationIDKey);
+			var waApp = await GetRepositoryItemFromConfigItemIDAsync<Meldanix.Configuration.Repository.Items.WVApplication>(args, TaskConfiguration.WVApplicationIDKey);
 			if (waApp != null)
 			{
 				workviewSectionHasEntries = true;
-				workviewSection.Items.Add(new Configuration.Repository.ConfigReport.ConfigReportSettingNameValuePair(
+				workviewSection.Items.Add(new Meldanix.Configuration.Repository.ConfigReport.ConfigReportSettingNameValuePair(
 					Strings.GetString("STR_RC_APPLICATION"),
 					await waApp.GetNameAsync()));
 			}
 
-			var waClass = await GetRepositoryItemFromConfigItemIDAsync<Configuration.Repository.Items.WVClass>(args, TaskConfiguration.WVClassIDKey);
+			var waClass = await GetRepositoryItemFromConfigItemIDAsync<Meldanix.Configuration.Repository.Items.WVClass>(args, TaskConfiguration.WVClassIDKey);
 			if (waClass != null)
 			{
 				workviewSectionHasEntries = true;
-				workviewSection.Items.Add(new Configuration.Repository.ConfigReport.ConfigReportSettingNameValuePair(
+				workviewSection.Items.Add(new Meldanix.Configuration.Repository.ConfigReport.ConfigReportSettingNameValuePair(
 					Strings.GetString("STR_RC_CLASS"),
 					await waClass.GetNameAsync()));
 			}
@@ -291,25 +291,25 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.ImportDo
 			if (args.Configuration.TryGetValue(TaskConfiguration.MappingTypeKey, out mappingType))
 			{
 				var mappingTypeRepositoryItemType = (Meldanix.Common.Core.Repository.RepositoryItemType)mappingType;
-				workviewSection.Items.Add(new Configuration.Repository.ConfigReport.ConfigReportSettingNameValuePair(
+				workviewSection.Items.Add(new Meldanix.Configuration.Repository.ConfigReport.ConfigReportSettingNameValuePair(
 					Strings.GetString("STR_RC_WV_OUTLOOKCONSTRAINTMAPPINGTYPE"),
 					mappingTypeRepositoryItemType.ToString()));
 			}
 
-			var docTypeAssociation = await GetRepositoryItemFromConfigItemIDAsync<Configuration.Repository.Items.WVDocTypeAssociation>(args, TaskConfiguration.WVDocTypeAssociationIDKey);
+			var docTypeAssociation = await GetRepositoryItemFromConfigItemIDAsync<Meldanix.Configuration.Repository.Items.WVDocTypeAssociation>(args, TaskConfiguration.WVDocTypeAssociationIDKey);
 			if (docTypeAssociation != null)
 			{
 				workviewSectionHasEntries = true;
-				workviewSection.Items.Add(new Configuration.Repository.ConfigReport.ConfigReportSettingNameValuePair(
+				workviewSection.Items.Add(new Meldanix.Configuration.Repository.ConfigReport.ConfigReportSettingNameValuePair(
 					Strings.GetString("STR_RC_WV_DOC_TYPE_ASSOC"),
 					await docTypeAssociation.GetNameAsync()));
 			}
 
-			var attribKeyTypeMap = await GetRepositoryItemFromConfigItemIDAsync<Configuration.Repository.Items.WVAttributeKeyTypeMap>(args, TaskConfiguration.WVAttributeKeyTypeMapIDKey);
+			var attribKeyTypeMap = await GetRepositoryItemFromConfigItemIDAsync<Meldanix.Configuration.Repository.Items.WVAttributeKeyTypeMap>(args, TaskConfiguration.WVAttributeKeyTypeMapIDKey);
 			if (attribKeyTypeMap != null)
 			{
 				workviewSectionHasEntries = true;
-				workviewSection.Items.Add(new Configuration.Repository.ConfigReport.ConfigReportSettingNameValuePair(
+				workviewSection.Items.Add(new Meldanix.Configuration.Repository.ConfigReport.ConfigReportSettingNameValuePair(
 					Strings.GetString("STR_WFACTION_ATTRIBUTE_KEYTYPE_MAP"),
 					await attribKeyTypeMap.GetNameAsync()));
 			}
@@ -320,7 +320,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.ImportDo
 			if (args.Configuration.TryGetValue("AutoAttachDocumentToObject", out waAutoAttach))
 			{
 				workviewSectionHasEntries = true;
-				workviewSection.Items.Add(new Configuration.Repository.ConfigReport.ConfigReportSettingNameValuePair(
+				workviewSection.Items.Add(new Meldanix.Configuration.Repository.ConfigReport.ConfigReportSettingNameValuePair(
 					Strings.GetString("STR_OS_AUTO_DASH_ATTACH"),
 					waAutoAttach.ToString()));
 			}
@@ -329,7 +329,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.ImportDo
 			if (args.Configuration.TryGetValue(TaskConfiguration.AttachDocumentToDocAttributeKey, out waAttachToAttr))
 			{
 				workviewSectionHasEntries = true;
-				workviewSection.Items.Add(new Configuration.Repository.ConfigReport.ConfigReportSettingNameValuePair(
+				workviewSection.Items.Add(new Meldanix.Configuration.Repository.ConfigReport.ConfigReportSettingNameValuePair(
 					Strings.GetString("STR_WV_DOC_ATTRIBUTE_COLON"),
 					waAttachToAttr.ToString()));
 			}
@@ -338,7 +338,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.ImportDo
 			if (args.Configuration.TryGetValue(TaskConfiguration.DocumentAttributeAddressKey, out waAttachAttrAddr))
 			{
 				workviewSectionHasEntries = true;
-				workviewSection.Items.Add(new Configuration.Repository.ConfigReport.ConfigReportSettingNameValuePair(
+				workviewSection.Items.Add(new Meldanix.Configuration.Repository.ConfigReport.ConfigReportSettingNameValuePair(
 					Strings.GetString("STR_RC_WVC_ATTRIBUTE"),
 					waAttachAttrAddr));
 			}
@@ -421,7 +421,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.ImportDo
 				// Doctype association is needed since it is the mapping type
 				if (!args.Configuration.TryGetValue(TaskConfiguration.WVDocTypeAssociationIDKey, out Meldanix.Common.Core.Configuration.ItemID _))
 				{
-					result.AddIssue(Configuration.Repository.ValidationCategories.TaskConfigurationIssue,
+					result.AddIssue(Meldanix.Configuration.Repository.ValidationCategories.TaskConfigurationIssue,
 						Strings.GetString("STR_OS_DTA_NOT_CONFIG"),
 						Meldanix.Common.Core.Repository.ValidationIssueSeverity.Error,
 						Workflow.Tasks.Actions.ImportDocument.TaskConfiguration.WVDocTypeAssociationIDKey);
@@ -432,7 +432,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.ImportDo
 				// Attribute keytype map is needed since it is the mapping type
 				if (!args.Configuration.TryGetValue(TaskConfiguration.WVAttributeKeyTypeMapIDKey, out Meldanix.Common.Core.Configuration.ItemID _))
 				{
-					result.AddIssue(Configuration.Repository.ValidationCategories.TaskConfigurationIssue,
+					result.AddIssue(Meldanix.Configuration.Repository.ValidationCategories.TaskConfigurationIssue,
 						Strings.GetString("STR_OS_ATTRIBKEYTYPEMAP_NOT_CONFIG"),
 						Meldanix.Common.Core.Repository.ValidationIssueSeverity.Error,
 						Workflow.Tasks.Actions.ImportDocument.TaskConfiguration.WVAttributeKeyTypeMapIDKey);
@@ -449,7 +449,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.ImportDo
 				// missing key and an empty string are treated the same way.
 				if (StringUtils.IsNullOrEmpty(waAttachDocAttrAddr))
 				{
-					result.AddIssue(Configuration.Repository.ValidationCategories.TaskConfigurationIssue,
+					result.AddIssue(Meldanix.Configuration.Repository.ValidationCategories.TaskConfigurationIssue,
 						Strings.GetString("STR_OS_DOCATTRIB_NOT_CONFIG"),
 						Meldanix.Common.Core.Repository.ValidationIssueSeverity.Error,
 						Workflow.Tasks.Actions.ImportDocument.TaskConfiguration.DocumentAttributeAddressKey);

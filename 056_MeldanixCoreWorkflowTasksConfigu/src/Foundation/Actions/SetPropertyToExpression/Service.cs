@@ -1,5 +1,6 @@
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.SetPropertyToExpression
 {
+    using Meldanix.Common.Core;
     using Meldanix.Common.Core.Workflow;
     using Meldanix.Common.Core.Workflow.Tasks;
     using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;

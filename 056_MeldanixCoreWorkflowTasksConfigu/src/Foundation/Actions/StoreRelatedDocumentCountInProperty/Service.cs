@@ -1,3 +1,4 @@
+using Meldanix.Common.Core;
 using System;
 using Meldanix.Common;
 using Meldanix.Common.Core.Configuration;

@@ -1,3 +1,4 @@
+using Meldanix.Common.Core;
 using System;
 using Meldanix.Common.Core.Workflow;
 using Meldanix.Common.Core.Workflow.Tasks;

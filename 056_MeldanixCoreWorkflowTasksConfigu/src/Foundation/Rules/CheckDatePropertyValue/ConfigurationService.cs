@@ -1,7 +1,6 @@
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Workflow.Tasks;
-using Meldanix.Core.Workflow.Tasks.Configuration.Common.Models;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Rules.CheckDatePropertyValue;
 

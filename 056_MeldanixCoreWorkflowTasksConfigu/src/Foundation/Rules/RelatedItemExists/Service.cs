@@ -1,3 +1,4 @@
+using Meldanix.Common.Core;
 using System;
 using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
 using Meldanix.Common.Core.Repository;

@@ -1,4 +1,4 @@
-namespace Meldanix.Core.Workflow.Tasks.Configuration.Common.Models
+namespace Meldanix.Core.Workflow.Tasks.Configuration
 {
     /// <summary>
     /// The period unit a date rule's default configuration stores under PeriodUnit; read back as

@@ -1,4 +1,4 @@
-namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Common.Services
+namespace Meldanix.Core.Workflow.Tasks.Configuration
 {
     /// <summary>
     /// The operator a count rule's default configuration stores under OperatorType; read back as

@@ -1,4 +1,4 @@
-namespace Meldanix.Core.Workflow.Tasks.Configuration.Common.Models
+namespace Meldanix.Core.Workflow.Tasks.Configuration
 {
     /// <summary>
     /// The relationship of date 1 to date 2 that a date rule's default configuration stores under
