@@ -600,7 +600,7 @@ namespace Meldanix.Configuration.Repository
 					{
 						// Raises a change notification for IsUsedInMultipleLocationsAsync only on
 						// siblings whose type can be shared.
-						item?.OnPropertyChanged(nameof(item.IsUsedInMultipleLocationsAsync));
+						item?.OnPropertyChanged(nameof(WFTaskList.IsUsedInMultipleLocationsAsync));
 					}
 				});
 			}

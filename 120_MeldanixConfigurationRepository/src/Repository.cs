@@ -141,7 +141,7 @@ namespace Meldanix.Configuration.Repository
         /// A set, so an item marked dirty more than once is counted once.
         /// </summary>
         private HashSet<RepositoryItem> _isDirtyItems = new HashSet<RepositoryItem>();
-        private Cache _cache = new Cache();
+        private Meldanix.Core.Cache _cache = new Meldanix.Core.Cache();
         /// <summary>
         /// Initial count of 1 lets only one caller at a time hold it, serialising command
         /// additions.
@@ -313,7 +313,7 @@ namespace Meldanix.Configuration.Repository
         /// <summary>
         /// Cache that is cleared at the end of each save.
         /// </summary>
-        public Cache Cache => _cache;
+        public Meldanix.Core.Cache Cache => _cache;
 
         /// <summary>
         /// Gets the Level of Institution Selection in OnBase. This will always be OrgUnit for
@@ -559,7 +559,7 @@ namespace Meldanix.Configuration.Repository
         {
             // Filled before the mail-client lists; GetSystemKeywordType and GetSystemKeywordTypes
             // read from this list.
-            await CreateSystemKeywordTypeListAsync(cancellation);
+            await InitializeSystemKeywordsAsync(cancellation);
             // Each call only appends, so running this twice on one instance leaves duplicate
             // entries in the lists.
             await CreateOutlookIntegrationDocumentTypeListAsync(cancellation);

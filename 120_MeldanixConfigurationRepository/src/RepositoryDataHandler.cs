@@ -223,7 +223,7 @@ namespace Meldanix.Configuration.Repository
             }
         }
 
-        public Task<RepositoryItemDictionary> GetItemDictionaryAsync(RepositoryItemType itemType, CancellationToken cancellation, IProgress<RepositoryProgressInfo> progress)
+        public Task<RepositoryItemDictionary> GetItemDictionaryAsync(RepositoryItemType itemType, CancellationToken cancellation, IProgress<RepositoryProgressInfo> progress = null)
         {
             Task<RepositoryItemDictionary> getItemDictionaryTask;
             // A cancelled or faulted load is dropped so the next caller starts a fresh server

@@ -42,6 +42,11 @@ namespace Meldanix.Configuration.Repository {
 
         public const string RELATIONSHIP_TAG = "__RELATIONSHIPS__";
 
+        /// <summary>
+        /// The tag of the default bucket, the one AddDataObject and GetDataObject use when given none.
+        /// </summary>
+        public const string DEFAULT_ELEMENTKEY = "";
+
 
         private RepositoryItemDataPropertyBag _propertyBag;
 

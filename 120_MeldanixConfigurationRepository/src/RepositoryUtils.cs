@@ -16,6 +16,7 @@ using System.Collections.Concurrent;
 using System.Text.RegularExpressions;
 using Meldanix.Workflow;
 using Meldanix.WorkView;
+using AttributeType = Meldanix.WorkView.AttributeType;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
@@ -323,7 +324,7 @@ namespace Meldanix.Configuration.Repository {
             //try to get the existing
             var existingScript = item.RepositoryItemData.GetDataObjects<rmunityscript>(string.Empty).FirstOrDefault(o => o.scripttype == ((long)scriptType));
             if (existingScript != null) {
-                existingScript.status = (long)(setActive ? UnityScriptStatus.Enabled : UnityScriptStatus.Disabled);
+                existingScript.status = (long)(setActive ? UnityScriptStatus.Active : UnityScriptStatus.Inactive);
             }
 
             return item.Repository.ExecuteCommandAsync(new SetUnityScriptEventActiveStatusCommand(item, scriptType, setActive),cancellation);
@@ -944,7 +945,7 @@ namespace Meldanix.Configuration.Repository {
                 parentItems.Add(itemAsT);
             }
 
-            var scopedToItem = item as IScopedTo;
+            var scopedToItem = item as IScope;
             if (scopedToItem != null) {
                 var scopedTo = await scopedToItem.GetScopedToAsync(System.Threading.CancellationToken.None).ConfigureAwait(false);
                 foreach (ItemID scopedItemId in scopedTo) {
@@ -1092,7 +1093,7 @@ namespace Meldanix.Configuration.Repository {
                         return ((WFLifeCycle)scopeItem).IsUnity;
                     }
                 case RepositoryItemType.WFTaskList: {
-                        return FlagUtility.IsFlagSet(((WFTaskList)scopeItem).dataObject.flags,WFTaskFlags.SystemTaskIsUnity);
+                        return FlagUtility.IsFlagSet(((WFTaskList)scopeItem).dataObject.flags,WFTaskFlags.IsUnitySystemTaskFlag);
                     }
                 case RepositoryItemType.WFEvent:
                 case RepositoryItemType.WFApiTask: {

@@ -67,6 +67,23 @@ namespace Meldanix.Configuration.Repository
         #endregion
 
         /// <summary>
+        /// Seconds since 1970-01-01, as the repository stores dates, to a DateTime (see
+        /// Meldanix.Public.Utility).
+        /// </summary>
+        public static DateTime EpochToDateTime(long epoch)
+        {
+            return Meldanix.Public.Utility.EpochToDateTime(epoch);
+        }
+
+        /// <summary>
+        /// A DateTime to the seconds since 1970-01-01 the repository stores.
+        /// </summary>
+        public static long DateTimeToEpoch(DateTime dateTime)
+        {
+            return Meldanix.Public.Utility.DateTimeToEpoch(dateTime);
+        }
+
+        /// <summary>
         /// Elements that do not resolve to an item are skipped silently. A null list gives an empty
         /// result, never null.
         /// </summary>

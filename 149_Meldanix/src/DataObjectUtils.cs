@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Reflection;
 using Meldanix.Data;
@@ -44,9 +45,52 @@ namespace Meldanix {
         }
 
         public static object ToElement(object arg1, object arg2) { throw new NotImplementedException(); }
-        public static object GetColumnDataTypes(object arg1) { throw new NotImplementedException(); }
-        public static object GetColumnName2OrdinalMap(object arg1) { throw new NotImplementedException(); }
-        public static object GetColumnName2OrdinalNameMap(object arg1) { throw new NotImplementedException(); }
+        /// <summary>
+        /// Each column of the table object type with the type of the property holding it (a
+        /// nullable property gives its underlying type), for converting stored text back.
+        /// </summary>
+        public static Dictionary<string, Type> GetColumnDataTypes(Type dataObjectType) {
+            DataObject dataObject = (DataObject)Activator.CreateInstance(dataObjectType);
+            Dictionary<string, Type> types = new Dictionary<string, Type>(StringComparer.OrdinalIgnoreCase);
+            foreach (DatabaseColumn column in dataObject.DatabaseColumns) {
+                PropertyInfo property = dataObjectType.GetProperty(column.Name, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);
+                Type type = property != null ? property.PropertyType : column.GetValue()?.GetType() ?? typeof(string);
+                types[column.Name] = Nullable.GetUnderlyingType(type) ?? type;
+            }
+            return types;
+        }
+
+        /// <summary>
+        /// Each column name of the table object type with its position in the object's
+        /// ColumnValues, the position a column is written under.
+        /// </summary>
+        public static Dictionary<string, long> GetColumnName2OrdinalMap(Type dataObjectType) {
+            DataObject dataObject = (DataObject)Activator.CreateInstance(dataObjectType);
+            Dictionary<string, long> ordinals = new Dictionary<string, long>(StringComparer.OrdinalIgnoreCase);
+            long ordinal = 0;
+            foreach (ColumnValue columnValue in dataObject.ColumnValues)
+                ordinals[columnValue.ColumnName] = ordinal++;
+            return ordinals;
+        }
+
+        /// <summary>
+        /// Each position in the table object type's ColumnValues with the column written there.
+        /// </summary>
+        public static Dictionary<int, DatabaseColumn> GetColumnName2OrdinalNameMap(Type dataObjectType) {
+            DataObject dataObject = (DataObject)Activator.CreateInstance(dataObjectType);
+            Dictionary<string, DatabaseColumn> columns = new Dictionary<string, DatabaseColumn>(StringComparer.OrdinalIgnoreCase);
+            foreach (DatabaseColumn column in dataObject.DatabaseColumns)
+                columns[column.Name] = column;
+            Dictionary<int, DatabaseColumn> map = new Dictionary<int, DatabaseColumn>();
+            int ordinal = 0;
+            foreach (ColumnValue columnValue in dataObject.ColumnValues) {
+                DatabaseColumn column;
+                if (columns.TryGetValue(columnValue.ColumnName, out column))
+                    map[ordinal] = column;
+                ordinal++;
+            }
+            return map;
+        }
         public static object SerializationDefault { get; set; }
     }
 }

@@ -15,7 +15,9 @@ namespace Meldanix.Configuration.Repository.Events
         public enum ChangeCause
         {
             Downloaded,
-            Other
+            Other,
+            Initializing,
+            ItemChanged
         }
         #endregion
 

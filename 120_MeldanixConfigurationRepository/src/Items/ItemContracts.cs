@@ -103,6 +103,7 @@ namespace Meldanix.Configuration.Repository.Items
     public enum RepositoryItemOwnership
     {
         Unknown = 0,
+        None = Unknown,
         EIS = 1,
         Notifications = 2,
         ScanProcessDesigner = 3,

@@ -1275,7 +1275,7 @@ namespace Meldanix.Configuration.Repository.Items
         async Task GetDecendantsImplAsync(HashSet<RepositoryItem> list, CancellationToken cancellation)
         {
             var children = await GetChildrenAsync(cancellation);
-            foreach (var parent in children)
+            foreach (RepositoryItem parent in children)
             {
                 // Only newly seen items are expanded, so a child reachable by several paths is
                 // walked once and cycles terminate.

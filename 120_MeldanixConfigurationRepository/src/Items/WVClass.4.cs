@@ -20,6 +20,7 @@ namespace Meldanix.Configuration.Repository.Items
     using Meldanix.Types;
     using Meldanix.Unity;
     using Meldanix.WorkView;
+    using AttributeType = Meldanix.WorkView.AttributeType;
 
     public partial class WVClass :
         RepositoryItem<rmclass>,

@@ -18,6 +18,7 @@ using Meldanix.Configuration.Repository.Items.WorkView.Components;
 using Meldanix.Localization;
 using FenteLor;
 using Meldanix.WorkView;
+using AttributeType = Meldanix.WorkView.AttributeType;
 
 namespace Meldanix.Configuration.Repository.Items
 {

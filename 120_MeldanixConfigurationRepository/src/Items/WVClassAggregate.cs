@@ -15,6 +15,7 @@ namespace Meldanix.Configuration.Repository.Items
     using Meldanix.Localization;
     using FenteLor;
     using Meldanix.WorkView;
+    using AttributeType = Meldanix.WorkView.AttributeType;
 
     [RepositoryItem(RepositoryItemType.WVClassAggregate)]
     [RepositoryItemDataObject(typeof(rmclasstrigger), "classid", RepositoryItemType.WVClass)]

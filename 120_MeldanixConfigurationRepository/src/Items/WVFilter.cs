@@ -15,6 +15,7 @@ using Meldanix.Configuration.Repository.Items.Interfaces;
 using Meldanix.Data;
 using FenteLor;
 using Meldanix.WorkView;
+using AttributeType = Meldanix.WorkView.AttributeType;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Shared;
 using FlagUtility = Meldanix.Workflow.Shared.FlagUtility;

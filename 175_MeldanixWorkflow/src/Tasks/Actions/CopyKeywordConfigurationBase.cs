@@ -10,7 +10,7 @@ namespace Meldanix.Workflow.Tasks.Actions
         /// destination in KEYTYPENUM, and the property names are stored as "PropertyName" and
         /// "PropertyName2". Keep both mappings in step.
         /// </summary>
-        private static class TaskConfigurationConstants
+        internal static class TaskConfigurationConstants
         {
             public const string IsSourceKwtFromProp = "IsSourceKwtFromProp";
             public const string SourceKeywordTypeID = "SourceKeywordTypeID";

@@ -28,19 +28,19 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.CopyKeyw
             list.Add(
                 await GetKeywordTypeSettingAsync(args,
                     Strings.GetString("STR_RC_SOURCE_KEYWORD"),
-                    TaskConfigurationKeys.IsSourceKwtFromProp,
-                    TaskConfigurationKeys.SourceKwtPropertyName,
-                    TaskConfigurationKeys.SourceKeywordTypeID));
+                    TaskConfiguration.TaskConfigurationConstants.IsSourceKwtFromProp,
+                    TaskConfiguration.TaskConfigurationConstants.SourceKwtPropertyName,
+                    TaskConfiguration.TaskConfigurationConstants.SourceKeywordTypeID));
 
             list.Add(
                 await GetKeywordTypeSettingAsync(args,
                     Strings.GetString("STR_RC_DESTINATION_KEYWORD"),
-                    TaskConfigurationKeys.IsDestKwtFromProp,
-                    TaskConfigurationKeys.DestKwtPropertyName,
-                    TaskConfigurationKeys.DestKeywordTypeID));
+                    TaskConfiguration.TaskConfigurationConstants.IsDestKwtFromProp,
+                    TaskConfiguration.TaskConfigurationConstants.DestKwtPropertyName,
+                    TaskConfiguration.TaskConfigurationConstants.DestKeywordTypeID));
 
             //AllowTruncateIfLong
-            args.Configuration.TryGetValue(TaskConfigurationKeys.AllowTruncateIfLong, out bool allowTruncateIfLong);
+            args.Configuration.TryGetValue(TaskConfiguration.TaskConfigurationConstants.AllowTruncateIfLong, out bool allowTruncateIfLong);
             list.Add(new ConfigReportSettingCheckBox(Strings.GetString("STR_RC_ALLOW_TRUNCATE_IF_LONG"), allowTruncateIfLong));
 
             return list;

@@ -19,13 +19,13 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.CopyKeyw
         /// </summary>
         public override IEnumerable<string> GetPropertyNames(ITaskConfiguration configuration)
         {
-            if (configuration.TryGetValue(TaskConfigurationKeys.SourceKwtPropertyName, out string sourcePropName) &&
+            if (configuration.TryGetValue(TaskConfiguration.TaskConfigurationConstants.SourceKwtPropertyName, out string sourcePropName) &&
                 !string.IsNullOrWhiteSpace(sourcePropName))
             {
                 yield return sourcePropName;
             }
 
-            if (configuration.TryGetValue(TaskConfigurationKeys.DestKwtPropertyName, out string destPropName) &&
+            if (configuration.TryGetValue(TaskConfiguration.TaskConfigurationConstants.DestKwtPropertyName, out string destPropName) &&
                 !string.IsNullOrWhiteSpace(destPropName))
             {
                 yield return destPropName;

@@ -27,57 +27,57 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.CopyKeyw
 
             // Missing flags default to false, so an empty configuration requires both keyword type
             // IDs.
-            args.Configuration.TryGetValue(TaskConfigurationKeys.IsSourceKwtFromProp, out bool isSourceKwtFromProp);
-            args.Configuration.TryGetValue(TaskConfigurationKeys.IsDestKwtFromProp, out bool isDestKwtFromProp);
+            args.Configuration.TryGetValue(TaskConfiguration.TaskConfigurationConstants.IsSourceKwtFromProp, out bool isSourceKwtFromProp);
+            args.Configuration.TryGetValue(TaskConfiguration.TaskConfigurationConstants.IsDestKwtFromProp, out bool isDestKwtFromProp);
 
             if (!isSourceKwtFromProp)
             {
                 // Source Keyword Type
-                if (args.Configuration.TryGetValue(TaskConfigurationKeys.SourceKeywordTypeID, out ItemID? srcKwtID))
+                if (args.Configuration.TryGetValue(TaskConfiguration.TaskConfigurationConstants.SourceKeywordTypeID, out ItemID? srcKwtID))
                 {
                     // Unlike the record validators, ItemID.None is not compared here; only a zero
                     // DatabaseID or an absent key is reported.
                     if (srcKwtID.DatabaseID == 0)
                     {
-                        result.AddIssue(new KeywordTypeNotConfiguredIssue(TaskConfigurationKeys.SourceKeywordTypeID));
+                        result.AddIssue(new KeywordTypeNotConfiguredIssue(TaskConfiguration.TaskConfigurationConstants.SourceKeywordTypeID));
                     }
                 }
                 else
                 {
-                    result.AddIssue(new KeywordTypeNotConfiguredIssue(TaskConfigurationKeys.SourceKeywordTypeID));
+                    result.AddIssue(new KeywordTypeNotConfiguredIssue(TaskConfiguration.TaskConfigurationConstants.SourceKeywordTypeID));
                 }
             }
             else
             {
-                args.Configuration.TryGetValue(TaskConfigurationKeys.SourceKwtPropertyName, out string propName);
+                args.Configuration.TryGetValue(TaskConfiguration.TaskConfigurationConstants.SourceKwtPropertyName, out string propName);
                 // Whitespace-only names count as missing, the same test DependencyService uses.
                 if (string.IsNullOrWhiteSpace(propName))
                 {
-                    result.AddIssue(new PropertyNotConfiguredIssue(TaskConfigurationKeys.SourceKwtPropertyName));
+                    result.AddIssue(new PropertyNotConfiguredIssue(TaskConfiguration.TaskConfigurationConstants.SourceKwtPropertyName));
                 }
             }
 
             // Destination Keyword Type
             if (!isDestKwtFromProp)
             {
-                if (args.Configuration.TryGetValue(TaskConfigurationKeys.DestKeywordTypeID, out ItemID? destKwtID))
+                if (args.Configuration.TryGetValue(TaskConfiguration.TaskConfigurationConstants.DestKeywordTypeID, out ItemID? destKwtID))
                 {
                     if (destKwtID.DatabaseID == 0)
                     {
-                        result.AddIssue(new KeywordTypeNotConfiguredIssue(TaskConfigurationKeys.DestKeywordTypeID));
+                        result.AddIssue(new KeywordTypeNotConfiguredIssue(TaskConfiguration.TaskConfigurationConstants.DestKeywordTypeID));
                     }
                 }
                 else
                 {
-                    result.AddIssue(new KeywordTypeNotConfiguredIssue(TaskConfigurationKeys.DestKeywordTypeID));
+                    result.AddIssue(new KeywordTypeNotConfiguredIssue(TaskConfiguration.TaskConfigurationConstants.DestKeywordTypeID));
                 }
             }
             else
             {
-                args.Configuration.TryGetValue(TaskConfigurationKeys.DestKwtPropertyName, out string propName);
+                args.Configuration.TryGetValue(TaskConfiguration.TaskConfigurationConstants.DestKwtPropertyName, out string propName);
                 if (string.IsNullOrWhiteSpace(propName))
                 {
-                    result.AddIssue(new PropertyNotConfiguredIssue(TaskConfigurationKeys.DestKwtPropertyName));
+                    result.AddIssue(new PropertyNotConfiguredIssue(TaskConfiguration.TaskConfigurationConstants.DestKwtPropertyName));
                 }
             }
 

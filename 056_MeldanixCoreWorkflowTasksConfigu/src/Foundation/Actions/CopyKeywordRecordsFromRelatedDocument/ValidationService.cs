@@ -31,27 +31,27 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.CopyKeyw
             Repository repo = (Repository)args.Repository;
 
             //KeyRecordType
-            if (!args.Configuration.TryGetValue(TaskConfigurationKeys.KeywordRecordTypeID, out ItemID keywordRecordTypeID) || keywordRecordTypeID == ItemID.None || keywordRecordTypeID.DatabaseID == 0)
+            if (!args.Configuration.TryGetValue(TaskConfiguration.TaskConfigurationConstants.KeywordRecordTypeID, out ItemID keywordRecordTypeID) || keywordRecordTypeID == ItemID.None || keywordRecordTypeID.DatabaseID == 0)
             {
                 result.AddIssue(ValidationCategories.TaskConfigurationIssue,
                     Strings.GetString("STR_RC_KEYWORD_GROUP_WAS_NOT_CONFIGURED"),
                     ValidationIssueSeverity.Critical,
-                    TaskConfigurationKeys.KeywordRecordTypeID);
+                    TaskConfiguration.TaskConfigurationConstants.KeywordRecordTypeID);
             }
 
             await TasksUtils.ValidateSearchCriteriaAsync(result, repo, config.SearchCriteria, config.KeywordValueSettings);
 
             // An absent destination-source key skips both the destination group and mapping
             // checks.
-            if (args.Configuration.TryGetValue(TaskConfigurationKeys.DestinationKeyRecordSource, out long destinationKeyRecordSource) &&
+            if (args.Configuration.TryGetValue(TaskConfiguration.TaskConfigurationConstants.DestinationKeyRecordSource, out long destinationKeyRecordSource) &&
                 destinationKeyRecordSource == (long)DestinationKeywordRecordSource.UseSpecifiedKeyRecord)
             {
-                if (!args.Configuration.TryGetValue(TaskConfigurationKeys.DestinationKeyRecordID, out ItemID destinationKeyRecordID) || destinationKeyRecordID == ItemID.None || destinationKeyRecordID.DatabaseID == 0)
+                if (!args.Configuration.TryGetValue(TaskConfiguration.TaskConfigurationConstants.DestinationKeyRecordID, out ItemID destinationKeyRecordID) || destinationKeyRecordID == ItemID.None || destinationKeyRecordID.DatabaseID == 0)
                 {
                     result.AddIssue(ValidationCategories.TaskConfigurationIssue,
                         Strings.GetString("STR_RC_KEYWORD_GROUP_WAS_NOT_CONFIGURED"),
                         ValidationIssueSeverity.Critical,
-                        TaskConfigurationKeys.DestinationKeyRecordID);
+                        TaskConfiguration.TaskConfigurationConstants.DestinationKeyRecordID);
                 }
 
                 TasksUtils.ValidateKeywordMappings(result, config.KeywordMappings);

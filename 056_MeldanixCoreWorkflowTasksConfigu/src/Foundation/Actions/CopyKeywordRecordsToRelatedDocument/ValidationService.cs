@@ -45,7 +45,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.CopyKeyw
             await TasksUtils.ValidateSearchCriteriaAsync(result, repo, config.SearchCriteria, config.KeywordValueSettings);
 
             //check to see if the DestinationKeyRecordSource is the UseSpecifiedKeyRecord then the user specified KeywordRecordTypeID should be valid
-            if (args.Configuration.TryGetValue(TaskConfigurationKeys.DestinationKeyRecordSource, out long destinationKeyRecordSource) &&
+            if (args.Configuration.TryGetValue(TaskConfiguration.TaskConfigurationConstants.DestinationKeyRecordSource, out long destinationKeyRecordSource) &&
                 destinationKeyRecordSource == (long)DestinationKeywordRecordSource.UseSpecifiedKeyRecord)
             {
 

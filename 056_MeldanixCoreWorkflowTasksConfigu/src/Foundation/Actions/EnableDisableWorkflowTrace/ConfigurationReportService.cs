@@ -26,7 +26,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.EnableDi
     /// </summary>
     public override IEnumerable<ConfigReportSetting> GetSettingItems( ConfigurationArgs args )
     {
-      args.Configuration.TryGetValue( TaskConfiguration.Constants.EnabledKey, out bool enabled );
+      args.Configuration.TryGetValue( TaskConfiguration.TaskConfigurationConstants.Enabled, out bool enabled );
       yield return new ConfigReportSettingCheckBox( Strings.GetString( "STR_ENABLE_WFTRACE" ), enabled );
     }
   }

@@ -26,7 +26,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.EnableDi
     {
       // if this is used as a timed event, it makes most sense to assume
       // the modifier was just hoping to turn workflow trace on.
-      args.Configuration.Set( TaskConfiguration.Constants.EnabledKey, true );
+      args.Configuration.Set( TaskConfiguration.TaskConfigurationConstants.Enabled, true );
     }
   }
 }

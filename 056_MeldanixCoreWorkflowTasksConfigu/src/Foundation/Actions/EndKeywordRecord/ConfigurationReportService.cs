@@ -32,18 +32,18 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.EndKeywo
     {
       List<ConfigReportSetting> result = new List<ConfigReportSetting>();
 
-      args.Configuration.TryGetValue( TaskConfiguration.Constants.IsKwtRecordFromPropKey, out bool isFromProperty );
+      args.Configuration.TryGetValue( TaskConfiguration.TaskConfigurationConstants.IsKwtRecordFromProp, out bool isFromProperty );
 
       if ( isFromProperty )
       {
         // Export from document property
-        args.Configuration.TryGetValue( TaskConfiguration.Constants.KwtRecordPropertyNameKey, out string strPropertyName );
+        args.Configuration.TryGetValue( TaskConfiguration.TaskConfigurationConstants.KwtRecordPropertyName, out string strPropertyName );
         result.Add( new ConfigReportSettingNameValuePair( Strings.GetString( "STR_RC_KEYWORDRECORD" ), Strings.GetString( "STR_FROM_PROPERTY_PARAM", strPropertyName ) ) );
       }
       else
       {
         // Export the user configured keyword record type
-        Meldanix.Configuration.Repository.Items.RepositoryItem item = await GetRepositoryItemFromConfigItemIDAsync( args, TaskConfiguration.Constants.KeywordRecordTypeIDKey );
+        Meldanix.Configuration.Repository.Items.RepositoryItem item = await GetRepositoryItemFromConfigItemIDAsync( args, TaskConfiguration.TaskConfigurationConstants.KeywordRecordTypeID );
         result.Add( new ConfigReportSettingNameValuePair( Strings.GetString( "STR_RC_KEYWORDRECORD" ), item != null ? await item.GetDisplayNameAsync() : string.Empty ) );
       }
 

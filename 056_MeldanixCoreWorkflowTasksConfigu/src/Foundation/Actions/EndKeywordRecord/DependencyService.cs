@@ -22,7 +22,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.EndKeywo
     /// </summary>
     public override IEnumerable<string> GetPropertyNames( ITaskConfiguration configuration )
     {
-      if ( configuration.TryGetValue( TaskConfiguration.Constants.KwtRecordPropertyNameKey, out string propertyName ) && !string.IsNullOrWhiteSpace( propertyName ) )
+      if ( configuration.TryGetValue( TaskConfiguration.TaskConfigurationConstants.KwtRecordPropertyName, out string propertyName ) && !string.IsNullOrWhiteSpace( propertyName ) )
       {
         yield return propertyName;
       }

@@ -27,30 +27,30 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.EndKeywo
     {
       var result = this.Create<IValidationResult>();
 
-      args.Configuration.TryGetValue( TaskConfiguration.Constants.IsKwtRecordFromPropKey, out bool isKwtRecordFromProp );
+      args.Configuration.TryGetValue( TaskConfiguration.TaskConfigurationConstants.IsKwtRecordFromProp, out bool isKwtRecordFromProp );
       if ( !isKwtRecordFromProp )
       {
-        if ( args.Configuration.TryGetValue( TaskConfiguration.Constants.KeywordRecordTypeIDKey, out ItemID kwtRecordTypeId ) )
+        if ( args.Configuration.TryGetValue( TaskConfiguration.TaskConfigurationConstants.KeywordRecordTypeID, out ItemID kwtRecordTypeId ) )
         {
           // An ID that is present but has DatabaseID 0 counts as not configured, the same as a
           // missing one.
           if ( kwtRecordTypeId.DatabaseID == 0 )
           {
-            result.AddIssue( new KeywordRecordTypeNotConfiguredIssue( TaskConfiguration.Constants.KeywordRecordTypeIDKey ) );
+            result.AddIssue( new KeywordRecordTypeNotConfiguredIssue( TaskConfiguration.TaskConfigurationConstants.KeywordRecordTypeID ) );
           }
         }
         else
         {
-          result.AddIssue( new KeywordRecordTypeNotConfiguredIssue( TaskConfiguration.Constants.KeywordRecordTypeIDKey ) );
+          result.AddIssue( new KeywordRecordTypeNotConfiguredIssue( TaskConfiguration.TaskConfigurationConstants.KeywordRecordTypeID ) );
         }
       }
       else
       {
         // A missing or blank property name is reported as unconfigured.
-        args.Configuration.TryGetValue( TaskConfiguration.Constants.KwtRecordPropertyNameKey, out string propertyName );
+        args.Configuration.TryGetValue( TaskConfiguration.TaskConfigurationConstants.KwtRecordPropertyName, out string propertyName );
         if ( string.IsNullOrWhiteSpace( propertyName ) )
         {
-          result.AddIssue( new PropertyNotConfiguredIssue( TaskConfiguration.Constants.KwtRecordPropertyNameKey ) );
+          result.AddIssue( new PropertyNotConfiguredIssue( TaskConfiguration.TaskConfigurationConstants.KwtRecordPropertyName ) );
         }
       }
 

@@ -22,7 +22,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.ExecuteP
     /// </summary>
     public override IEnumerable<ConfigReportSetting> GetSettingItems( ConfigurationArgs args )
     {
-      args.Configuration.TryGetValue( TaskConfiguration.Constants.CommandLineKey, out string pathToProgram );
+      args.Configuration.TryGetValue( TaskConfiguration.TaskConfigurationConstants.CommandLine, out string pathToProgram );
       yield return new ConfigReportSettingNameValuePair( Strings.GetString( "STR_RC_COMMANDLINE" ), pathToProgram );
     }
   }

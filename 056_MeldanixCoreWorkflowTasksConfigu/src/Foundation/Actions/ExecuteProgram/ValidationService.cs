@@ -26,9 +26,9 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.ExecuteP
       var result = this.Create<IValidationResult>();
 
       //Confirm command line exists
-      if ( string.IsNullOrWhiteSpace( Convert.ToString( args.Configuration[TaskConfiguration.Constants.CommandLineKey] ) ) == true )
+      if ( string.IsNullOrWhiteSpace( Convert.ToString( args.Configuration[TaskConfiguration.TaskConfigurationConstants.CommandLine] ) ) == true )
       {
-        result.AddIssue( ValidationCategories.TaskConfigurationIssue, Strings.GetString( "STR_RC_WF_SYSACTION_COMMAND_LINE_NOT_SET" ), ValidationIssueSeverity.Warning, TaskConfiguration.Constants.CommandLineKey );
+        result.AddIssue( ValidationCategories.TaskConfigurationIssue, Strings.GetString( "STR_RC_WF_SYSACTION_COMMAND_LINE_NOT_SET" ), ValidationIssueSeverity.Warning, TaskConfiguration.TaskConfigurationConstants.CommandLine );
       }
 
       return Task.FromResult( result );

@@ -26,9 +26,9 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.ExportTo
     {
       var result = new List<ItemID>();
 
-      if ( configuration.TryGetValue( TaskConfiguration.Constants.FieldOrderTypesKey, out long[] fieldOrderTypes ) &&
-        configuration.TryGetValue( TaskConfiguration.Constants.FieldOrderValuesKey, out string[] fieldOrderValues ) &&
-        configuration.TryGetValue( TaskConfiguration.Constants.FieldOrderKey, out long[] fieldOrders ) )
+      if ( configuration.TryGetValue( TaskConfiguration.TaskConfigurationConstants.FieldOrderTypes, out long[] fieldOrderTypes ) &&
+        configuration.TryGetValue( TaskConfiguration.TaskConfigurationConstants.FieldOrderValues, out string[] fieldOrderValues ) &&
+        configuration.TryGetValue( TaskConfiguration.TaskConfigurationConstants.FieldOrder, out long[] fieldOrders ) )
       {
         if ( fieldOrderTypes.Length != fieldOrderValues.Length || fieldOrderValues.Length != fieldOrders.Length )
         {
@@ -63,9 +63,9 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.ExportTo
     /// </summary>
     public override void GetUpdatedConfiguration( string dataSourceName, IDictionary<ImportId, long> mappings, ITaskConfiguration configuration, ITaskConfiguration updatedConfiguration )
     {
-      if ( configuration.TryGetValue( TaskConfiguration.Constants.FieldOrderTypesKey, out long[] fieldOrderTypes ) &&
-        configuration.TryGetValue( TaskConfiguration.Constants.FieldOrderValuesKey, out string[] fieldOrderValues ) &&
-        configuration.TryGetValue( TaskConfiguration.Constants.FieldOrderKey, out long[] fieldOrders ) )
+      if ( configuration.TryGetValue( TaskConfiguration.TaskConfigurationConstants.FieldOrderTypes, out long[] fieldOrderTypes ) &&
+        configuration.TryGetValue( TaskConfiguration.TaskConfigurationConstants.FieldOrderValues, out string[] fieldOrderValues ) &&
+        configuration.TryGetValue( TaskConfiguration.TaskConfigurationConstants.FieldOrder, out long[] fieldOrders ) )
       {
         if ( fieldOrderTypes.Length != fieldOrderValues.Length || fieldOrderValues.Length != fieldOrders.Length )
         {
@@ -93,7 +93,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.ExportTo
         }
         if ( wasUpdated )
         {
-          updatedConfiguration[ TaskConfiguration.Constants.FieldOrderValuesKey ] = fieldOrderValues;
+          updatedConfiguration[ TaskConfiguration.TaskConfigurationConstants.FieldOrderValues ] = fieldOrderValues;
         }
       }
     }

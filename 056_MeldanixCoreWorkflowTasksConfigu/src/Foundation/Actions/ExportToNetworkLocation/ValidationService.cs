@@ -27,9 +27,9 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.ExportTo
 
       //First, see if any export method has been specified
       bool bUseIndexFile = false;
-      args.Configuration.TryGetValue( TaskConfiguration.Constants.UseIndexFileKey, out bUseIndexFile );
+      args.Configuration.TryGetValue( TaskConfiguration.TaskConfigurationConstants.UseIndexFile, out bUseIndexFile );
       bool bIncludeDocument = false;
-      args.Configuration.TryGetValue( TaskConfiguration.Constants.IncludeDocumentKey, out bIncludeDocument );
+      args.Configuration.TryGetValue( TaskConfiguration.TaskConfigurationConstants.IncludeDocument, out bIncludeDocument );
       // Without an index file or a document to export, the action has nothing to do, so only a
       // warning is raised.
       if ( !bUseIndexFile && !bIncludeDocument )
@@ -43,7 +43,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.ExportTo
         bool shouldSpecifyDirectory = true;
         // When the flag is absent, the fixed directory is assumed, so an older configuration is
         // still checked for a directory.
-        if ( !args.Configuration.TryGetValue( TaskConfiguration.Constants.SpecifyNetworkLocationKey, out shouldSpecifyDirectory ) )
+        if ( !args.Configuration.TryGetValue( TaskConfiguration.TaskConfigurationConstants.SpecifyNetworkLocation, out shouldSpecifyDirectory ) )
         {
           shouldSpecifyDirectory = true;
         }
@@ -51,19 +51,19 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.ExportTo
         if ( shouldSpecifyDirectory )
         {
           // check to see if the directory has been put in
-          if ( !args.Configuration.TryGetValue( TaskConfiguration.Constants.DefaultDirectoryKey, out string directory ) ||
+          if ( !args.Configuration.TryGetValue( TaskConfiguration.TaskConfigurationConstants.DefaultDirectory, out string directory ) ||
             string.IsNullOrWhiteSpace( directory ) )
           {
-            result.AddIssue( ValidationCategories.TaskConfigurationIssue, Strings.GetString( "STR_DIRECTORY_NOT_DEFINED" ), ValidationIssueSeverity.Error, TaskConfiguration.Constants.DefaultDirectoryKey );
+            result.AddIssue( ValidationCategories.TaskConfigurationIssue, Strings.GetString( "STR_DIRECTORY_NOT_DEFINED" ), ValidationIssueSeverity.Error, TaskConfiguration.TaskConfigurationConstants.DefaultDirectory );
           }
         }
         else
         {
           // check to see if a property has been specified
-          if ( !args.Configuration.TryGetValue( TaskConfiguration.Constants.DirectoryPropertyNameKey, out string directoryPropertyName ) ||
+          if ( !args.Configuration.TryGetValue( TaskConfiguration.TaskConfigurationConstants.DirectoryPropertyName, out string directoryPropertyName ) ||
           string.IsNullOrWhiteSpace( directoryPropertyName ) )
           {
-            result.AddIssue( new PropertyNotConfiguredIssue( TaskConfiguration.Constants.DirectoryPropertyNameKey ) );
+            result.AddIssue( new PropertyNotConfiguredIssue( TaskConfiguration.TaskConfigurationConstants.DirectoryPropertyName ) );
           }
         }
       }
@@ -74,7 +74,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.ExportTo
       {
         bool bSpecifyFileName = true;
         // A missing flag means a fixed index file name is expected.
-        if ( !args.Configuration.TryGetValue( TaskConfiguration.Constants.SpecifyIndexFileNameKey, out bSpecifyFileName ) )
+        if ( !args.Configuration.TryGetValue( TaskConfiguration.TaskConfigurationConstants.SpecifyIndexFileName, out bSpecifyFileName ) )
         {
           bSpecifyFileName = true;
         }
@@ -82,16 +82,16 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.ExportTo
         if ( bSpecifyFileName )
         {
           string strFileName;
-          if ( !args.Configuration.TryGetValue( TaskConfiguration.Constants.DefaultFileNameKey, out strFileName ) ||
+          if ( !args.Configuration.TryGetValue( TaskConfiguration.TaskConfigurationConstants.DefaultFileName, out strFileName ) ||
             string.IsNullOrWhiteSpace( strFileName ) )
           {
-            result.AddIssue( ValidationCategories.TaskConfigurationIssue, Strings.GetString( "STR_INDEX_FILE_NAME_NOT_DEFINED" ), ValidationIssueSeverity.Error, TaskConfiguration.Constants.DefaultFileNameKey );
+            result.AddIssue( ValidationCategories.TaskConfigurationIssue, Strings.GetString( "STR_INDEX_FILE_NAME_NOT_DEFINED" ), ValidationIssueSeverity.Error, TaskConfiguration.TaskConfigurationConstants.DefaultFileName );
           }
         }
         else
         {
           // check to see if a property has been specified
-          if ( !args.Configuration.TryGetValue( TaskConfiguration.Constants.IndexFileNamePropertyKey, out string indexFileNameProperty ) ||
+          if ( !args.Configuration.TryGetValue( TaskConfiguration.TaskConfigurationConstants.IndexFileNameProperty, out string indexFileNameProperty ) ||
           string.IsNullOrWhiteSpace( indexFileNameProperty ) )
           {
             // The issue key here is a literal rather than the constant used by the other property
@@ -108,7 +108,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.ExportTo
         bool bUseDocHandle = true;
         // A missing flag defaults to naming the file by the document handle, so no property is
         // required.
-        if ( !args.Configuration.TryGetValue( TaskConfiguration.Constants.UseDocHandleKey, out bUseDocHandle ) )
+        if ( !args.Configuration.TryGetValue( TaskConfiguration.TaskConfigurationConstants.UseDocHandle, out bUseDocHandle ) )
         {
           bUseDocHandle = true;
         }
@@ -116,18 +116,18 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.ExportTo
         if ( !bUseDocHandle )
         {
           string strDocNameProperty;
-          if ( !args.Configuration.TryGetValue( TaskConfiguration.Constants.DocNamePropertyKey, out strDocNameProperty ) ||
+          if ( !args.Configuration.TryGetValue( TaskConfiguration.TaskConfigurationConstants.DocNameProperty, out strDocNameProperty ) ||
             string.IsNullOrWhiteSpace( strDocNameProperty ) )
           {
-            result.AddIssue( new PropertyNotConfiguredIssue( TaskConfiguration.Constants.DocNamePropertyKey ) );
+            result.AddIssue( new PropertyNotConfiguredIssue( TaskConfiguration.TaskConfigurationConstants.DocNameProperty ) );
           }
         }
 
         bool specifyPageRange = false;
-        args.Configuration.TryGetValue( TaskConfiguration.Constants.SpecifyPageRange, out specifyPageRange );
+        args.Configuration.TryGetValue( TaskConfiguration.TaskConfigurationConstants.SpecifyPageRange, out specifyPageRange );
         if ( specifyPageRange )
         {
-          args.Configuration.TryGetValue( TaskConfiguration.Constants.PageRangeKey, out string pageRange );
+          args.Configuration.TryGetValue( TaskConfiguration.TaskConfigurationConstants.PageRange, out string pageRange );
           // The regex is not anchored, so any text that contains a digit matches. "1-3", "5" and
           // "abc7" all pass.
           if ( string.IsNullOrWhiteSpace( pageRange ) || !_regex.IsMatch( pageRange ) )
@@ -135,33 +135,33 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.ExportTo
             result.AddIssue( ValidationCategories.TaskConfigurationIssue,
               Strings.GetString( "STR_RC_INVALIDPAGERANGE" ),
               ValidationIssueSeverity.Error,
-              TaskConfiguration.Constants.PageRangeKey );
+              TaskConfiguration.TaskConfigurationConstants.PageRange );
           }
         }
 
         // validate the extension if we are using a custom format and a custom extension
-        if ( args.Configuration.TryGetValue( TaskConfiguration.Constants.FileFormatKey, out string strFileFormat )
+        if ( args.Configuration.TryGetValue( TaskConfiguration.TaskConfigurationConstants.FileFormat, out string strFileFormat )
           && Enum.TryParse<TaskConfiguration.ExportedFileFormat>( strFileFormat, out TaskConfiguration.ExportedFileFormat fileFormat )
           && (fileFormat == TaskConfiguration.ExportedFileFormat.OtherFormat) )
         {
           bool extensionUseConstantValue;
           // A missing constant-value flag falls through to the property branch and requires an
           // extension property name.
-          if ( args.Configuration.TryGetValue( TaskConfiguration.Constants.ExtensionUseConstantValueKey, out extensionUseConstantValue )
+          if ( args.Configuration.TryGetValue( TaskConfiguration.TaskConfigurationConstants.ExtensionUseConstantValue, out extensionUseConstantValue )
             && extensionUseConstantValue )
           {
             string customExtension;
-            if ( !args.Configuration.TryGetValue( TaskConfiguration.Constants.ExtensionConstantValueKey, out customExtension ) || string.IsNullOrWhiteSpace( customExtension ) )
+            if ( !args.Configuration.TryGetValue( TaskConfiguration.TaskConfigurationConstants.ExtensionConstantValue, out customExtension ) || string.IsNullOrWhiteSpace( customExtension ) )
             {
-              result.AddIssue( ValidationCategories.TaskConfigurationIssue, Strings.GetString( "STR_CUSTOM_EXTENSION_NOT_DEFINED" ), ValidationIssueSeverity.Error, TaskConfiguration.Constants.ExtensionConstantValueKey );
+              result.AddIssue( ValidationCategories.TaskConfigurationIssue, Strings.GetString( "STR_CUSTOM_EXTENSION_NOT_DEFINED" ), ValidationIssueSeverity.Error, TaskConfiguration.TaskConfigurationConstants.ExtensionConstantValue );
             }
           }
           else
           {
             string customExtensionProperty;
-            if ( !args.Configuration.TryGetValue( TaskConfiguration.Constants.ExtensionPropertyNameKey, out customExtensionProperty ) || string.IsNullOrWhiteSpace( customExtensionProperty ) )
+            if ( !args.Configuration.TryGetValue( TaskConfiguration.TaskConfigurationConstants.ExtensionPropertyName, out customExtensionProperty ) || string.IsNullOrWhiteSpace( customExtensionProperty ) )
             {
-              result.AddIssue( new PropertyNotConfiguredIssue( TaskConfiguration.Constants.ExtensionPropertyNameKey ) );
+              result.AddIssue( new PropertyNotConfiguredIssue( TaskConfiguration.TaskConfigurationConstants.ExtensionPropertyName ) );
             }
           }
         }
@@ -170,13 +170,13 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.ExportTo
       // if the contents are to be compressed, validate the output filename
       bool compressContents = false;
       // Compression is checked whether or not an export method is enabled.
-      args.Configuration.TryGetValue( TaskConfiguration.Constants.CompressContentsKey, out compressContents );
+      args.Configuration.TryGetValue( TaskConfiguration.TaskConfigurationConstants.CompressContents, out compressContents );
       if ( compressContents )
       {
         string defaultCompressedFileName;
-        if ( !args.Configuration.TryGetValue( TaskConfiguration.Constants.DefaultCompressedFileNameKey, out defaultCompressedFileName ) || string.IsNullOrWhiteSpace( defaultCompressedFileName ) )
+        if ( !args.Configuration.TryGetValue( TaskConfiguration.TaskConfigurationConstants.DefaultCompressedFileName, out defaultCompressedFileName ) || string.IsNullOrWhiteSpace( defaultCompressedFileName ) )
         {
-          result.AddIssue( ValidationCategories.TaskConfigurationIssue, Strings.GetString( "STR_COMPRESSED_FILE_NAME_NOT_DEFINED" ), ValidationIssueSeverity.Error, TaskConfiguration.Constants.DefaultCompressedFileNameKey );
+          result.AddIssue( ValidationCategories.TaskConfigurationIssue, Strings.GetString( "STR_COMPRESSED_FILE_NAME_NOT_DEFINED" ), ValidationIssueSeverity.Error, TaskConfiguration.TaskConfigurationConstants.DefaultCompressedFileName );
         }
       }
 
@@ -186,9 +186,9 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.ExportTo
       if ( bUseIndexFile )
       {
         // validate index field mappings
-        if ( args.Configuration.TryGetValue( TaskConfiguration.Constants.FieldOrderTypesKey, out long[] fieldOrderTypes )
-          && args.Configuration.TryGetValue( TaskConfiguration.Constants.FieldOrderValuesKey, out string[] fieldOrderValues )
-          && args.Configuration.TryGetValue( TaskConfiguration.Constants.FieldOrderKey, out long[] fieldOrders ) )
+        if ( args.Configuration.TryGetValue( TaskConfiguration.TaskConfigurationConstants.FieldOrderTypes, out long[] fieldOrderTypes )
+          && args.Configuration.TryGetValue( TaskConfiguration.TaskConfigurationConstants.FieldOrderValues, out string[] fieldOrderValues )
+          && args.Configuration.TryGetValue( TaskConfiguration.TaskConfigurationConstants.FieldOrder, out long[] fieldOrders ) )
         {
           // just check the lengths - they should always be the same size
           if ( ( fieldOrderTypes.Length != fieldOrderValues.Length ) || ( fieldOrderValues.Length != fieldOrders.Length ) )
@@ -214,25 +214,25 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.ExportTo
         long separator = 0;
         // A missing separator stays 0 and is cast to SeparatorType, so its meaning depends on the
         // enum's zero value.
-        args.Configuration.TryGetValue( TaskConfiguration.Constants.SeperatorKey, out separator );
+        args.Configuration.TryGetValue( TaskConfiguration.TaskConfigurationConstants.Separator, out separator );
         if ( (TaskConfiguration.SeparatorType)separator == TaskConfiguration.SeparatorType.Custom )
         {
           string customSeperator;
-          if ( !args.Configuration.TryGetValue( TaskConfiguration.Constants.CustomSeperatorKey, out customSeperator ) || string.IsNullOrWhiteSpace( customSeperator ) )
+          if ( !args.Configuration.TryGetValue( TaskConfiguration.TaskConfigurationConstants.CustomSeparator, out customSeperator ) || string.IsNullOrWhiteSpace( customSeperator ) )
           {
-            result.AddIssue( ValidationCategories.TaskConfigurationIssue, Strings.GetString( "STR_CUSTOM_SEPERATOR_NOT_DEFINED" ), ValidationIssueSeverity.Warning, TaskConfiguration.Constants.CustomSeperatorKey );
+            result.AddIssue( ValidationCategories.TaskConfigurationIssue, Strings.GetString( "STR_CUSTOM_SEPERATOR_NOT_DEFINED" ), ValidationIssueSeverity.Warning, TaskConfiguration.TaskConfigurationConstants.CustomSeparator );
           }
         }
 
         // validate custom secondary separator
         long secondarySeparator = 0;
-        args.Configuration.TryGetValue( TaskConfiguration.Constants.SecondarySeparatorKey, out secondarySeparator );
+        args.Configuration.TryGetValue( TaskConfiguration.TaskConfigurationConstants.SecondarySeparator, out secondarySeparator );
         if ( (TaskConfiguration.SeparatorType)secondarySeparator == TaskConfiguration.SeparatorType.Custom )
         {
           string customSecondarySeperator;
-          if ( !args.Configuration.TryGetValue( TaskConfiguration.Constants.CustomSecondarySeparatorKey, out customSecondarySeperator ) || string.IsNullOrWhiteSpace( customSecondarySeperator ) )
+          if ( !args.Configuration.TryGetValue( TaskConfiguration.TaskConfigurationConstants.CustomSecondarySeparator, out customSecondarySeperator ) || string.IsNullOrWhiteSpace( customSecondarySeperator ) )
           {
-            result.AddIssue( ValidationCategories.TaskConfigurationIssue, Strings.GetString( "STR_CUSTOM_SEPERATOR_NOT_DEFINED" ), ValidationIssueSeverity.Warning, TaskConfiguration.Constants.CustomSecondarySeparatorKey );
+            result.AddIssue( ValidationCategories.TaskConfigurationIssue, Strings.GetString( "STR_CUSTOM_SEPERATOR_NOT_DEFINED" ), ValidationIssueSeverity.Warning, TaskConfiguration.TaskConfigurationConstants.CustomSecondarySeparator );
           }
         }
       }

@@ -26,7 +26,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.PlaceHol
 		{
 			var list = new List< ConfigReportSetting >( );
 
-			if( args.Configuration.TryGetValue( Meldanix.Workflow.Tasks.Actions.PlaceHoldOnManagedFolder.TaskConfiguration.AttributeNames.HoldSetNumber, out Common.Core.Configuration.ItemID holdSetID ) )
+			if( args.Configuration.TryGetValue( Meldanix.Workflow.Tasks.Actions.PlaceHoldOnManagedFolder.TaskConfiguration.TaskConfigurationConstants.HoldSetNumber, out Common.Core.Configuration.ItemID holdSetID ) )
 			{
 				// A hold set with database ID zero means no particular set, so the report shows
 				// "any".
@@ -37,23 +37,23 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.PlaceHol
 				}
 				else
 				{
-					RepositoryItem itm = await GetRepositoryItemFromConfigItemIDAsync( args, Meldanix.Workflow.Tasks.Actions.PlaceHoldOnManagedFolder.TaskConfiguration.AttributeNames.HoldSetNumber );
+					RepositoryItem itm = await GetRepositoryItemFromConfigItemIDAsync( args, Meldanix.Workflow.Tasks.Actions.PlaceHoldOnManagedFolder.TaskConfiguration.TaskConfigurationConstants.HoldSetNumber );
 					// A hold set that cannot be found still gets a row, with an empty name.
 					list.Add( new ConfigReportSettingNameValuePair( Strings.GetString( "STR_RC_HOLD_SET" ), itm == null ? string.Empty : await itm.GetNameAsync( ) ) );
 				}
 			}
 
-			RepositoryItem reasonItm = await GetRepositoryItemFromConfigItemIDAsync( args, Meldanix.Workflow.Tasks.Actions.PlaceHoldOnManagedFolder.TaskConfiguration.AttributeNames.HoldReasonNumber );
+			RepositoryItem reasonItm = await GetRepositoryItemFromConfigItemIDAsync( args, Meldanix.Workflow.Tasks.Actions.PlaceHoldOnManagedFolder.TaskConfiguration.TaskConfigurationConstants.HoldReasonNumber );
 			list.Add( new ConfigReportSettingNameValuePair( Strings.GetString( "STR_RC_HOLD_REASON" ), reasonItm == null ? string.Empty : await reasonItm.GetNameAsync( ) ) );
 
 			// To check for this we can't use the method that checks for
 			// null or value
-			args.Configuration.TryGetValue( Meldanix.Workflow.Tasks.Actions.PlaceHoldOnManagedFolder.TaskConfiguration.AttributeNames.UseAnotherReasonText, out bool useOtherText );
+			args.Configuration.TryGetValue( Meldanix.Workflow.Tasks.Actions.PlaceHoldOnManagedFolder.TaskConfiguration.TaskConfigurationConstants.UseAnotherReasonText, out bool useOtherText );
 			// The flag defaults to false when it is missing, so the report then shows that the
 			// reason's own configured text is used.
 			if( useOtherText )
 			{
-				args.Configuration.TryGetValue( Meldanix.Workflow.Tasks.Actions.PlaceHoldOnManagedFolder.TaskConfiguration.AttributeNames.HoldReasonText, out string holdReason );
+				args.Configuration.TryGetValue( Meldanix.Workflow.Tasks.Actions.PlaceHoldOnManagedFolder.TaskConfiguration.TaskConfigurationConstants.HoldReasonText, out string holdReason );
 				// The custom text is reported as stored, even when it is null or empty.
 				list.Add( new ConfigReportSettingNameValuePair( Strings.GetString( "STR_RC_REASON" ), holdReason ) );
 			}

@@ -27,23 +27,23 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.PlaceHol
 			var validationResult = this.Create< IValidationResult >( );
 
 			// If not configured, add an error
-			if( !args.Configuration.TryGetValue( TaskConfiguration.AttributeNames.HoldReasonNumber, out ItemID holdType )
+			if( !args.Configuration.TryGetValue( TaskConfiguration.TaskConfigurationConstants.HoldReasonNumber, out ItemID holdType )
 				|| !holdType.IsSaved )
 			{
-				validationResult.AddIssue( ValidationCategories.TaskConfigurationIssue, Strings.GetString( "STR_RC_WF_NO_HOLD_TYPE_CONFIGURED" ), Common.Core.Repository.ValidationIssueSeverity.Error, TaskConfiguration.AttributeNames.HoldReasonNumber );
+				validationResult.AddIssue( ValidationCategories.TaskConfigurationIssue, Strings.GetString( "STR_RC_WF_NO_HOLD_TYPE_CONFIGURED" ), Common.Core.Repository.ValidationIssueSeverity.Error, TaskConfiguration.TaskConfigurationConstants.HoldReasonNumber );
 			}
 
 			bool useAnother = false;
-			args.Configuration.TryGetValue( TaskConfiguration.AttributeNames.UseAnotherReasonText, out useAnother );
+			args.Configuration.TryGetValue( TaskConfiguration.TaskConfigurationConstants.UseAnotherReasonText, out useAnother );
 			if( useAnother )
 			{
 				string anotherText = string.Empty;
-				args.Configuration.TryGetValue( TaskConfiguration.AttributeNames.HoldReasonText, out anotherText );
+				args.Configuration.TryGetValue( TaskConfiguration.TaskConfigurationConstants.HoldReasonText, out anotherText );
 				// Empty custom reason text is only a warning, so the configuration can still be
 				// saved.
 				if( anotherText == null || anotherText == string.Empty )
 				{
-					validationResult.AddIssue( ValidationCategories.TaskConfigurationIssue, Strings.GetString( "STR_RC_WF_NO_REASON_TEXT_SPECIFIED" ), Common.Core.Repository.ValidationIssueSeverity.Warning, TaskConfiguration.AttributeNames.HoldReasonText );
+					validationResult.AddIssue( ValidationCategories.TaskConfigurationIssue, Strings.GetString( "STR_RC_WF_NO_REASON_TEXT_SPECIFIED" ), Common.Core.Repository.ValidationIssueSeverity.Warning, TaskConfiguration.TaskConfigurationConstants.HoldReasonText );
 				}
 			}
 

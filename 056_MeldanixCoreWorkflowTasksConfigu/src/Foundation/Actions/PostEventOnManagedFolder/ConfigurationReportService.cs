@@ -32,7 +32,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.PostEven
 
 			// An event set whose database ID is zero means no particular set was chosen, so the
 			// report shows "any" instead of looking up a repository item.
-			if( args.Configuration.TryGetValue( TaskConfiguration.AttributeNames.EventSetNumber, out Common.Core.Configuration.ItemID eventSetNumber ) )
+			if( args.Configuration.TryGetValue( TaskConfiguration.TaskConfigurationConstants.EventSetNumber, out Common.Core.Configuration.ItemID eventSetNumber ) )
 			{
 				if( eventSetNumber.DatabaseID == 0 )
 				{
@@ -41,14 +41,14 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.PostEven
 				}
 				else
 				{
-					RepositoryItem setItem = await GetRepositoryItemFromConfigItemIDAsync( args, TaskConfiguration.AttributeNames.EventSetNumber );
+					RepositoryItem setItem = await GetRepositoryItemFromConfigItemIDAsync( args, TaskConfiguration.TaskConfigurationConstants.EventSetNumber );
 					// If the configured set cannot be found, the setting is still listed with an
 					// empty value so the report keeps the same rows.
 					settings.Add( new ConfigReportSettingNameValuePair( Strings.GetString( "STR_RC_EVENT_SET" ), setItem == null ? string.Empty : await setItem.GetNameAsync( ) ) );
 				}
 			}
 
-			RepositoryItem eventItem = await GetRepositoryItemFromConfigItemIDAsync( args, TaskConfiguration.AttributeNames.EventTypeNumber );
+			RepositoryItem eventItem = await GetRepositoryItemFromConfigItemIDAsync( args, TaskConfiguration.TaskConfigurationConstants.EventTypeNumber );
 			settings.Add( new ConfigReportSettingNameValuePair( Strings.GetString("STR_RC_POSTEVENT"), eventItem == null ? string.Empty : await eventItem.GetNameAsync( ) ) );
 
 			// The event date rows only apply when the chosen event type allows a date other than
@@ -57,7 +57,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.PostEven
 			{
 				// When no date source is stored, configValue stays zero and is read as whatever
 				// source the enum maps to zero.
-				args.Configuration.TryGetValue( TaskConfiguration.AttributeNames.GetDateFrom, out long configValue );
+				args.Configuration.TryGetValue( TaskConfiguration.TaskConfigurationConstants.GetDateFrom, out long configValue );
 				PostEventOnManagedFolderDateSource dateSource = ( PostEventOnManagedFolderDateSource ) configValue;
 
 				// A date source value that matches no case adds no event date row.
@@ -67,15 +67,15 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.PostEven
 						settings.Add( new ConfigReportSettingNameValuePair( Strings.GetString( "STR_RC_EVENTDATE" ), Strings.GetString( "STR_RC_WF_CURRENT_DATE_CAPD" ) ) );
 						break;
 					case PostEventOnManagedFolderDateSource.ConstantDate:
-						args.Configuration.TryGetValue( TaskConfiguration.AttributeNames.ConstantDate, out DateTime constantDate );
+						args.Configuration.TryGetValue( TaskConfiguration.TaskConfigurationConstants.ConstantDate, out DateTime constantDate );
 						settings.Add( new ConfigReportSettingNameValuePair( Strings.GetString( "STR_RC_EVENTDATE" ), constantDate.ToShortDateString( ) ) );
 						break;
 					case PostEventOnManagedFolderDateSource.PropertyDate:
-						args.Configuration.TryGetValue( TaskConfiguration.AttributeNames.PropertyName, out string propertyName );
+						args.Configuration.TryGetValue( TaskConfiguration.TaskConfigurationConstants.PropertyName, out string propertyName );
 						settings.Add( new ConfigReportSettingNameValuePair( Strings.GetString( "STR_RC_EVENTDATE" ), Strings.GetString( "STR_FROM_PROPERTY_PARAM", propertyName ) ) );
 						break;
 					case PostEventOnManagedFolderDateSource.KeywordDate:
-						RepositoryItem keyword = await GetRepositoryItemFromConfigItemIDAsync( args, TaskConfiguration.AttributeNames.KeywordTypeID );
+						RepositoryItem keyword = await GetRepositoryItemFromConfigItemIDAsync( args, TaskConfiguration.TaskConfigurationConstants.KeywordTypeID );
 						// A keyword type that cannot be resolved adds no row, unlike the event and
 						// set lookups, which add an empty value.
 						if( keyword != null )

@@ -21,9 +21,9 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.PostEven
 		{
 			// A stored date source of 2 is the property date source; a blank or whitespace
 			// property name counts as no dependency.
-			if( configuration.TryGetValue( TaskConfiguration.AttributeNames.GetDateFrom, out long dateSource )
+			if( configuration.TryGetValue( TaskConfiguration.TaskConfigurationConstants.GetDateFrom, out long dateSource )
 				&& dateSource == 2
-				&& configuration.TryGetValue( TaskConfiguration.AttributeNames.PropertyName, out string propertyName )
+				&& configuration.TryGetValue( TaskConfiguration.TaskConfigurationConstants.PropertyName, out string propertyName )
 				&& !string.IsNullOrWhiteSpace( propertyName ) )
 			{
 				yield return propertyName;

@@ -32,10 +32,10 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.PostEven
 			var validationResult = this.Create< IValidationResult >( );
 
 			// If not configured
-			args.Configuration.TryGetValue( TaskConfiguration.AttributeNames.EventTypeNumber, out ItemID eventType );
+			args.Configuration.TryGetValue( TaskConfiguration.TaskConfigurationConstants.EventTypeNumber, out ItemID eventType );
 			if( eventType == null || !eventType.IsSaved )
 			{
-				validationResult.AddIssue( ValidationCategories.TaskConfigurationIssue, Strings.GetString( "STR_RC_WF_EVENT_NOT_CONFIGURED" ), Common.Core.Repository.ValidationIssueSeverity.Error, TaskConfiguration.AttributeNames.EventTypeNumber );
+				validationResult.AddIssue( ValidationCategories.TaskConfigurationIssue, Strings.GetString( "STR_RC_WF_EVENT_NOT_CONFIGURED" ), Common.Core.Repository.ValidationIssueSeverity.Error, TaskConfiguration.TaskConfigurationConstants.EventTypeNumber );
 			}
 			else
 			{
@@ -45,7 +45,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.PostEven
 				if( eventItem != null && eventItem.AllowsDifferentDate )
 				{
 					// When no date source is stored, no date checks are made at all.
-					if( args.Configuration.TryGetValue( TaskConfiguration.AttributeNames.GetDateFrom, out long configValue ) )
+					if( args.Configuration.TryGetValue( TaskConfiguration.TaskConfigurationConstants.GetDateFrom, out long configValue ) )
 					{
 						var dateSource = ( PostEventOnManagedFolderDateSource )configValue;
 
@@ -59,15 +59,15 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.PostEven
 								string constantValue = string.Empty;
 								// A missing or empty constant date and one that cannot be parsed
 								// give the same "date not specified" error.
-								if( !args.Configuration.TryGetValue( TaskConfiguration.AttributeNames.ConstantDate, out constantValue )
+								if( !args.Configuration.TryGetValue( TaskConfiguration.TaskConfigurationConstants.ConstantDate, out constantValue )
 									|| constantValue == null
 									|| constantValue == string.Empty )
 								{
-									validationResult.AddIssue( ValidationCategories.TaskConfigurationIssue, Strings.GetString( "STR_RC_WF_DATE_NOT_SPECIFIED" ), Common.Core.Repository.ValidationIssueSeverity.Error, TaskConfiguration.AttributeNames.ConstantDate );
+									validationResult.AddIssue( ValidationCategories.TaskConfigurationIssue, Strings.GetString( "STR_RC_WF_DATE_NOT_SPECIFIED" ), Common.Core.Repository.ValidationIssueSeverity.Error, TaskConfiguration.TaskConfigurationConstants.ConstantDate );
 								}
 								else if( !DateTime.TryParse( constantValue, out _ ) )
 								{
-									validationResult.AddIssue( ValidationCategories.TaskConfigurationIssue, Strings.GetString( "STR_RC_WF_DATE_NOT_SPECIFIED" ), Common.Core.Repository.ValidationIssueSeverity.Error, TaskConfiguration.AttributeNames.ConstantDate );
+									validationResult.AddIssue( ValidationCategories.TaskConfigurationIssue, Strings.GetString( "STR_RC_WF_DATE_NOT_SPECIFIED" ), Common.Core.Repository.ValidationIssueSeverity.Error, TaskConfiguration.TaskConfigurationConstants.ConstantDate );
 								}
 								break;
 
@@ -75,22 +75,22 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.PostEven
 								string property = string.Empty;
 								// Only a missing, null or empty property name is flagged;
 								// whitespace passes here.
-								if( !args.Configuration.TryGetValue( TaskConfiguration.AttributeNames.PropertyName, out property )
+								if( !args.Configuration.TryGetValue( TaskConfiguration.TaskConfigurationConstants.PropertyName, out property )
 									|| property == null
 									|| property == string.Empty )
 								{
-									validationResult.AddIssue( new PropertyNotConfiguredIssue( TaskConfiguration.AttributeNames.PropertyName ) );
+									validationResult.AddIssue( new PropertyNotConfiguredIssue( TaskConfiguration.TaskConfigurationConstants.PropertyName ) );
 								}
 								break;
 
 							case PostEventOnManagedFolderDateSource.KeywordDate:
 								ItemID keyword = ItemID.None;
 								// A keyword type that was never saved counts as not configured.
-								if( !args.Configuration.TryGetValue( TaskConfiguration.AttributeNames.KeywordTypeID, out keyword )
+								if( !args.Configuration.TryGetValue( TaskConfiguration.TaskConfigurationConstants.KeywordTypeID, out keyword )
 									|| keyword == null
 									|| !keyword.IsSaved )
 								{
-									validationResult.AddIssue( new KeywordTypeNotConfiguredIssue( TaskConfiguration.AttributeNames.KeywordTypeID ) );
+									validationResult.AddIssue( new KeywordTypeNotConfiguredIssue( TaskConfiguration.TaskConfigurationConstants.KeywordTypeID ) );
 								}
 								break;
 						}

@@ -37,7 +37,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.SetEntry
 			args.Configuration.TryGetValue("IsKwtFromProp", out bool isKwtFromPropName);
 			if (isKwtFromPropName)
 			{
-				args.Configuration.TryGetValue(TaskConfigurationKeys.KwtPropertyNameKey, out string kwtPropertyName);
+				args.Configuration.TryGetValue(TaskConfiguration.TaskConfigurationConstants.KeywordTypePropertyName, out string kwtPropertyName);
 				items.Add(new ConfigReportSettingNameValuePair(
 					Strings.GetString("STR_RC_KEYWORDTYPE"),
 					Strings.GetString("STR_FROM_PROPERTY_PARAM", kwtPropertyName)));
@@ -45,7 +45,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.SetEntry
 			else
 			{
 				// An ID that is missing or cannot be resolved reports an empty name.
-				KeywordType keyType = await GetRepositoryItemFromConfigItemIDAsync<KeywordType>(args, TaskConfigurationKeys.KeywordTypeIDKey);
+				KeywordType keyType = await GetRepositoryItemFromConfigItemIDAsync<KeywordType>(args, TaskConfiguration.TaskConfigurationConstants.KeywordTypeID);
 				items.Add(new ConfigReportSettingNameValuePair(
 					Strings.GetString("STR_RC_KEYWORDTYPE"),
 					keyType is null ? string.Empty : await keyType.GetDisplayNameAsync()));

@@ -28,7 +28,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.SetEntry
 		/// </summary>
 		public override IEnumerable<string> GetPropertyNames(ITaskConfiguration configuration)
 		{
-			if (configuration.TryGetValue(TaskConfigurationKeys.KwtPropertyNameKey, out string kwtPropertyName)
+			if (configuration.TryGetValue(TaskConfiguration.TaskConfigurationConstants.KeywordTypePropertyName, out string kwtPropertyName)
 				&& !string.IsNullOrWhiteSpace(kwtPropertyName))
 			{
 				yield return kwtPropertyName;

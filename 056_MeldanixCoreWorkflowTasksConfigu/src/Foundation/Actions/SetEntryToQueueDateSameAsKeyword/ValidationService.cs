@@ -36,26 +36,26 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.SetEntry
 				ItemID keytypeConfigID = null;
 				// A missing key and a database ID of 0 raise the same issue. The ItemID.None case
 				// is covered only if it has database ID 0.
-				if (args.Configuration.TryGetValue(TaskConfigurationKeys.KeywordTypeIDKey, out keytypeConfigID))
+				if (args.Configuration.TryGetValue(TaskConfiguration.TaskConfigurationConstants.KeywordTypeID, out keytypeConfigID))
 				{
 					if (keytypeConfigID.DatabaseID == 0)
 					{
-						result.AddIssue(new KeywordTypeNotConfiguredIssue(TaskConfigurationKeys.KeywordTypeIDKey));
+						result.AddIssue(new KeywordTypeNotConfiguredIssue(TaskConfiguration.TaskConfigurationConstants.KeywordTypeID));
 					}
 				}
 				else
 				{
-					result.AddIssue(new KeywordTypeNotConfiguredIssue(TaskConfigurationKeys.KeywordTypeIDKey));
+					result.AddIssue(new KeywordTypeNotConfiguredIssue(TaskConfiguration.TaskConfigurationConstants.KeywordTypeID));
 				}
 			}
 			else
 			{
 				// On the property path, only the property name is checked, and any stored keyword
 				// type ID is ignored.
-				args.Configuration.TryGetValue(TaskConfigurationKeys.KwtPropertyNameKey, out string kwtPropertyName);
+				args.Configuration.TryGetValue(TaskConfiguration.TaskConfigurationConstants.KeywordTypePropertyName, out string kwtPropertyName);
 				if (string.IsNullOrWhiteSpace(kwtPropertyName))
 				{
-					result.AddIssue(new PropertyNotConfiguredIssue(TaskConfigurationKeys.KwtPropertyNameKey));
+					result.AddIssue(new PropertyNotConfiguredIssue(TaskConfiguration.TaskConfigurationConstants.KeywordTypePropertyName));
 				}
 			}
 

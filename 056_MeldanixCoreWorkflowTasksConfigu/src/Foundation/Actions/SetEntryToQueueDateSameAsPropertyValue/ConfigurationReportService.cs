@@ -26,7 +26,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.SetEntry
 		public override IEnumerable<ConfigReportSetting> GetSettingItems(ConfigurationArgs args)
 		{
 			// If the key is missing, the name is null and the row is still yielded.
-			args.Configuration.TryGetValue(TaskConfigurationKeys.PropertyNameKey, out string propertyName);
+			args.Configuration.TryGetValue(TaskConfiguration.TaskConfigurationConstants.PropertyName, out string propertyName);
 			yield return new ConfigReportSettingNameValuePair(
 				Strings.GetString("STR_RC_PROPERTY_NAME"), propertyName);
 		}

@@ -25,7 +25,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.SetEntry
 		public override IEnumerable<string> GetPropertyNames(ITaskConfiguration configuration)
 		{
 			// Blank or missing names yield nothing. This matches the validation rule.
-			if (configuration.TryGetValue(TaskConfigurationKeys.PropertyNameKey, out string propertyName)
+			if (configuration.TryGetValue(TaskConfiguration.TaskConfigurationConstants.PropertyName, out string propertyName)
 				&& !string.IsNullOrWhiteSpace(propertyName))
 			{
 				yield return propertyName;

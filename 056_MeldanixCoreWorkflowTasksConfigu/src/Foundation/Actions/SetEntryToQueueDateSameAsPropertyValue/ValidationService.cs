@@ -27,9 +27,9 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.SetEntry
 			IValidationResult result = Create<IValidationResult>();
 
 			// A missing key and a blank or whitespace name raise the same issue.
-			if (!args.Configuration.TryGetValue(TaskConfigurationKeys.PropertyNameKey, out string propertyName) || string.IsNullOrWhiteSpace(propertyName))
+			if (!args.Configuration.TryGetValue(TaskConfiguration.TaskConfigurationConstants.PropertyName, out string propertyName) || string.IsNullOrWhiteSpace(propertyName))
 			{
-				result.AddIssue(new PropertyNotConfiguredIssue(TaskConfigurationKeys.PropertyNameKey));
+				result.AddIssue(new PropertyNotConfiguredIssue(TaskConfiguration.TaskConfigurationConstants.PropertyName));
 			}
 
 			return Task.FromResult(result);

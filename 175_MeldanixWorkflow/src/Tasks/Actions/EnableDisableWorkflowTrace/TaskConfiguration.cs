@@ -21,7 +21,7 @@ namespace Meldanix.Workflow.Tasks.Actions.EnableDisableWorkflowTrace
 
         #endregion
         #region Reading
-        private static class TaskConfigurationConstants
+        internal static class TaskConfigurationConstants
         {
             public const string Enabled = "Enabled";
         }

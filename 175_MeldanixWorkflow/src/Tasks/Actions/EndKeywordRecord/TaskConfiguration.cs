@@ -48,7 +48,7 @@ namespace Meldanix.Workflow.Tasks.Actions.EndKeywordRecord
         }
         #endregion
         #region Reading
-        private static class TaskConfigurationConstants
+        internal static class TaskConfigurationConstants
         {
             public const string IsKwtRecordFromProp = "IsKwtRecordFromProp";
             public const string KeywordRecordTypeID = "KeywordRecordTypeID";

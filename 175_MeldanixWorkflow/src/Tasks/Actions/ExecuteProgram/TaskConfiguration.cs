@@ -25,7 +25,7 @@ namespace Meldanix.Workflow.Tasks.Actions.ExecuteProgram
         #endregion
         #region Reading
 
-        private static class TaskConfigurationConstants
+        internal static class TaskConfigurationConstants
         {
             public const string CommandLine = "CommandLine";
         }

@@ -409,7 +409,7 @@ namespace Meldanix.Workflow.Tasks.Actions.ExportToNetworkLocation
         /// Key names under which each setting is stored; the read and write methods share these
         /// strings, so a rename here changes the stored format for both directions.
         /// </summary>
-        private static class TaskConfigurationConstants
+        internal static class TaskConfigurationConstants
         {
             public const string IncludeDocument = "IncludeDocument";
             public const string UseIndexFile = "UseIndexFile";

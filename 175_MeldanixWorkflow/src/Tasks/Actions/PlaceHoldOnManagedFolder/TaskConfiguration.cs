@@ -41,12 +41,13 @@ namespace Meldanix.Workflow.Tasks.Actions.PlaceHoldOnManagedFolder
       set { SetField(ref _holdReasonText, value); }
     }
 
-    private static class TaskConfigurationConstants
+    internal static class TaskConfigurationConstants
     {
       public const string HoldReasonNumber = "HoldReasonNumber";
       public const string UseAnotherReasonText = "UseAnotherReasonText";
       public const string HoldReasonText = "HoldReasonText";
       public const string HoldSetNumber = "HoldSetNumber";
+      public const string ManagedFolder = "ManagedFolder";
     }
 
     protected override void ReadOverride(ITaskConfigurationSerializationContext ctx, ITaskTypeConfigurationReader reader)

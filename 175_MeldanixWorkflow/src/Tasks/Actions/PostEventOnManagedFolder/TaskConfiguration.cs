@@ -62,13 +62,14 @@ namespace Meldanix.Workflow.Tasks.Actions.PostEventOnManagedFolder
       set { SetField(ref _keywordTypeId, value); }
     }
 
-    private static class TaskConfigurationConstants
+    internal static class TaskConfigurationConstants
     {
       public const string EventTypeNumber = "EventTypeNumber";
       public const string GetDateFrom = "GetDateFrom";
       public const string ConstantDate = "ConstantDate";
       public const string PropertyName = "PropertyName";
       public const string KeywordTypeID = "KeywordTypeID";
+      public const string EventSetNumber = "EventSetNumber";
     }
 
     /// <summary>

@@ -151,7 +151,7 @@ namespace Meldanix.Workflow.Tasks.Actions.SetEntryToQueueDateSameAsKeyword
         }
         #endregion
 
-        private static class TaskConfigurationConstants
+        internal static class TaskConfigurationConstants
         {
             /// <summary>
             /// The short key names are the stored designer keys and must not be renamed.

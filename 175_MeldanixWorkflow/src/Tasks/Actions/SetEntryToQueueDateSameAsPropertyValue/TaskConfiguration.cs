@@ -79,7 +79,7 @@ namespace Meldanix.Workflow.Tasks.Actions.SetEntryToQueueDateSameAsPropertyValue
 
         #endregion
 
-        private static class TaskConfigurationConstants
+        internal static class TaskConfigurationConstants
         {
             public const string PropertyName = "PropertyName";
         }
