@@ -185,7 +185,7 @@ namespace Meldanix.Services.Client
                         }
                     }
                     break;
-                case ServiceLoginInformation.AuthType.QuarevoUserCode:
+                case ServiceLoginInformation.AuthType.FiservUserCode:
                     {
                         request.AddParameter("username", _loginInfo.UserCode);
                         request.AddParameter("password", _loginInfo.Password);

@@ -44,7 +44,7 @@ namespace Meldanix.Services.Client {
                         ServiceLocationRequiredEventArgs e;
                         // Login information is asked for again after an error, so a retry can use
                         // fresh credentials.
-                        if (_sli == null || State == ProcessState.Error)
+                        if (_sli == null || State == ProcessState.Retrying)
                         {
                             e = OnSessionInfoRequired();
                             if (e.Cancel)

@@ -18,6 +18,7 @@ using System.Runtime.Remoting.Contexts;
 using System.Configuration;
 using Meldanix.Types;
 using Meldanix.Common;
+using Meldanix.Common.Utility;
 using System.Threading.Tasks;
 using Meldanix.Logging;
 using Meldanix.Logging.Legacy;

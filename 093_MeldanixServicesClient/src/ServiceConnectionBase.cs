@@ -110,7 +110,7 @@ namespace Meldanix.Services.Client
                 Uri soapUrl;
                 if (!conn.IsConnected
                     && Uri.TryCreate(soapSC.URL, UriKind.Absolute, out soapUrl)
-                    && Common.Utility.ClientUtility.IsLocalHost(soapUrl.DnsSafeHost))
+                    && Meldanix.Common.Utility.ClientUtility.IsLocalHost(soapUrl.DnsSafeHost))
                 {
                     conn = new ConnectionStatus.Implementations.LocalNicConnection(conn.ConnectionTypeName, conn.Price);
                 }
