@@ -45,15 +45,15 @@ namespace Meldanix.Configuration.Repository.Items
 		{
 		}
 
-		public long RawScanFlags1 => DataObject.scanflags;
+		public long RawScanFlags1 => dataObject.scanflags;
 
-		public long RawScanFlags3 => DataObject.scanflags3;
+		public long RawScanFlags3 => dataObject.scanflags3;
 
-		public long RawScanFlags4 => DataObject.scanflags4;
+		public long RawScanFlags4 => dataObject.scanflags4;
 
-		public long RawScanFlags5 => DataObject.scanflags5;
+		public long RawScanFlags5 => dataObject.scanflags5;
 
-		public long RawScanFlags7 => DataObject.scanflags7;
+		public long RawScanFlags7 => dataObject.scanflags7;
 
 		public bool CustomScanProcess => FlagUtility.IsFlagSet(RawScanFlags7, ScanFlags7.CustomCaptureProcess);
 
@@ -61,7 +61,7 @@ namespace Meldanix.Configuration.Repository.Items
 		{
 			get
 			{
-				return DataObject.queuename;
+				return dataObject.queuename;
 			}
 			set
 			{
@@ -69,76 +69,76 @@ namespace Meldanix.Configuration.Repository.Items
 				Name = value;
 				// Names that differ only in case under the current culture count as unchanged and
 				// raise no change.
-				SetDataObjectProperty(DataObject.queuename, value, StringComparison.CurrentCultureIgnoreCase, v => DataObject.queuename = v, BindingEventArgs.ScanQueueName);
+				SetDataObjectProperty(dataObject.queuename, value, StringComparison.CurrentCultureIgnoreCase, v => dataObject.queuename = v, BindingEventArgs.ScanQueueName);
 			}
 		}
 
 		public long DiskGroupNum
 		{
-			get { return DataObject.diskgroupnum; }
+			get { return dataObject.diskgroupnum; }
 			set
 			{
-				SetDataObjectProperty(DataObject.diskgroupnum, value, v => DataObject.diskgroupnum = v, BindingEventArgs.DiskGroupNum);
+				SetDataObjectProperty(dataObject.diskgroupnum, value, v => dataObject.diskgroupnum = v, BindingEventArgs.DiskGroupNum);
 			}
 		}
 
 		public bool IsLogKeywordModifications
 		{
-			get { return FlagUtility.IsFlagSet(DataObject.scanflags5, ScanFlags5.LogRevisionOnBatchCommit); }
+			get { return FlagUtility.IsFlagSet(dataObject.scanflags5, ScanFlags5.LogRevisionOnBatchCommit); }
 			set
 			{
-				SetDataObjectProperty(FlagUtility.IsFlagSet(DataObject.scanflags5, ScanFlags5.LogRevisionOnBatchCommit), value, v =>
-					DataObject.scanflags5 = FlagUtility.SetFlag(DataObject.scanflags5, ScanFlags5.LogRevisionOnBatchCommit, v), BindingEventArgs.ScanFlags5);
+				SetDataObjectProperty(FlagUtility.IsFlagSet(dataObject.scanflags5, ScanFlags5.LogRevisionOnBatchCommit), value, v =>
+					dataObject.scanflags5 = FlagUtility.SetFlag(dataObject.scanflags5, ScanFlags5.LogRevisionOnBatchCommit, v), BindingEventArgs.ScanFlags5);
 			}
 		}
 
 		public bool IsAutoSaveRotateSet
 		{
-			get { return FlagUtility.IsFlagSet(DataObject.scanflags, ScanFlags1.Rotate); }
+			get { return FlagUtility.IsFlagSet(dataObject.scanflags, ScanFlags1.Rotate); }
 			set
 			{
-				SetDataObjectProperty(FlagUtility.IsFlagSet(DataObject.scanflags, ScanFlags1.Rotate), value, v =>
-					DataObject.scanflags = FlagUtility.SetFlag(DataObject.scanflags, ScanFlags1.Rotate, v), BindingEventArgs.ScanFlags1);
+				SetDataObjectProperty(FlagUtility.IsFlagSet(dataObject.scanflags, ScanFlags1.Rotate), value, v =>
+					dataObject.scanflags = FlagUtility.SetFlag(dataObject.scanflags, ScanFlags1.Rotate, v), BindingEventArgs.ScanFlags1);
 			}
 		}
 
 		public bool IsAutoCommitSet
 		{
-			get { return FlagUtility.IsFlagSet(DataObject.scanflags, ScanFlags1.AutoCommit); }
+			get { return FlagUtility.IsFlagSet(dataObject.scanflags, ScanFlags1.AutoCommit); }
 			set
 			{
-				SetDataObjectProperty(FlagUtility.IsFlagSet(DataObject.scanflags, ScanFlags1.AutoCommit), value, v =>
-					DataObject.scanflags = FlagUtility.SetFlag(DataObject.scanflags, ScanFlags1.AutoCommit, v), BindingEventArgs.ScanFlags1);
+				SetDataObjectProperty(FlagUtility.IsFlagSet(dataObject.scanflags, ScanFlags1.AutoCommit), value, v =>
+					dataObject.scanflags = FlagUtility.SetFlag(dataObject.scanflags, ScanFlags1.AutoCommit, v), BindingEventArgs.ScanFlags1);
 			}
 		}
 
 		public bool IsDelayMigrationSet
 		{
-			get { return FlagUtility.IsFlagSet(DataObject.scanflags3, ScanFlags3.DelayMigrationCommit); }
+			get { return FlagUtility.IsFlagSet(dataObject.scanflags3, ScanFlags3.DelayMigrationCommit); }
 			set
 			{
-				SetDataObjectProperty(FlagUtility.IsFlagSet(DataObject.scanflags3, ScanFlags3.DelayMigrationCommit), value, v =>
-					DataObject.scanflags3 = FlagUtility.SetFlag(DataObject.scanflags3, ScanFlags3.DelayMigrationCommit, v), BindingEventArgs.ScanFlags3);
+				SetDataObjectProperty(FlagUtility.IsFlagSet(dataObject.scanflags3, ScanFlags3.DelayMigrationCommit), value, v =>
+					dataObject.scanflags3 = FlagUtility.SetFlag(dataObject.scanflags3, ScanFlags3.DelayMigrationCommit, v), BindingEventArgs.ScanFlags3);
 			}
 		}
 
 		public bool IsThumbnailCommitSet
 		{
-			get { return FlagUtility.IsFlagSet(DataObject.scanflags4, ScanFlags4.AutoCommitThumbnails); }
+			get { return FlagUtility.IsFlagSet(dataObject.scanflags4, ScanFlags4.AutoCommitThumbnails); }
 			set
 			{
-				SetDataObjectProperty(FlagUtility.IsFlagSet(DataObject.scanflags4, ScanFlags4.AutoCommitThumbnails), value, v =>
-					DataObject.scanflags4 = FlagUtility.SetFlag(DataObject.scanflags4, ScanFlags4.AutoCommitThumbnails, v), BindingEventArgs.ScanFlags4);
+				SetDataObjectProperty(FlagUtility.IsFlagSet(dataObject.scanflags4, ScanFlags4.AutoCommitThumbnails), value, v =>
+					dataObject.scanflags4 = FlagUtility.SetFlag(dataObject.scanflags4, ScanFlags4.AutoCommitThumbnails, v), BindingEventArgs.ScanFlags4);
 			}
 		}
 
 		public bool IsInitiateWorkflowOnCommitSet
 		{
-			get { return FlagUtility.IsFlagSet(DataObject.scanflags, ScanFlags1.InitiateWorkflowOnCommit); }
+			get { return FlagUtility.IsFlagSet(dataObject.scanflags, ScanFlags1.InitiateWorkflowOnCommit); }
 			set
 			{
-				SetDataObjectProperty(FlagUtility.IsFlagSet(DataObject.scanflags, ScanFlags1.InitiateWorkflowOnCommit), value, v =>
-					DataObject.scanflags = FlagUtility.SetFlag(DataObject.scanflags, ScanFlags1.InitiateWorkflowOnCommit, v), BindingEventArgs.ScanFlags1);
+				SetDataObjectProperty(FlagUtility.IsFlagSet(dataObject.scanflags, ScanFlags1.InitiateWorkflowOnCommit), value, v =>
+					dataObject.scanflags = FlagUtility.SetFlag(dataObject.scanflags, ScanFlags1.InitiateWorkflowOnCommit, v), BindingEventArgs.ScanFlags1);
 			}
 		}
 
@@ -160,19 +160,19 @@ namespace Meldanix.Configuration.Repository.Items
 		/// </summary>
 		public long UncommittedCount
 		{
-			get { return DataObject.maxqitems; }
+			get { return dataObject.maxqitems; }
 			set
 			{
-				SetDataObjectProperty(DataObject.maxqitems, value, v => DataObject.maxqitems = v, BindingEventArgs.UncommittedCount);
+				SetDataObjectProperty(dataObject.maxqitems, value, v => dataObject.maxqitems = v, BindingEventArgs.UncommittedCount);
 			}
 		}
 
 		public string AutoNameString
 		{
-			get { return DataObject.autonamestring; }
+			get { return dataObject.autonamestring; }
 			set
 			{
-				SetDataObjectProperty(DataObject.autonamestring, value, StringComparison.CurrentCulture, v => DataObject.autonamestring = v, BindingEventArgs.AutoNameString);
+				SetDataObjectProperty(dataObject.autonamestring, value, StringComparison.CurrentCulture, v => dataObject.autonamestring = v, BindingEventArgs.AutoNameString);
 			}
 		}
 
@@ -472,11 +472,11 @@ namespace Meldanix.Configuration.Repository.Items
 		protected internal async override Task PostInitializeAsync(CancellationToken cancellation)
 		{
 			// get disk groups when the Scan Queue DataObject is finally interpreted from repo or from rclient
-			if (DataObject != null && DataObject.diskgroupnum > 0)
+			if (dataObject != null && dataObject.diskgroupnum > 0)
 			{
 				_allDiskGroups = await GetAllDiskGroupsAsync();
 				// Null when no loaded disk group matches the stored number.
-				_selectedDiskGroup = _allDiskGroups.FirstOrDefault(dg => dg.DatabaseID == DataObject.diskgroupnum);
+				_selectedDiskGroup = _allDiskGroups.FirstOrDefault(dg => dg.DatabaseID == dataObject.diskgroupnum);
 			}
 
 			await base.PostInitializeAsync(cancellation);

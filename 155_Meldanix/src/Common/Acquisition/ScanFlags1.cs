@@ -177,5 +177,8 @@ namespace Meldanix.Common.Acquisition
 		SetKeywordsAsReadOnly = 549755813888,
 		StoreKeywordSetData = 1099511627776,
 		UseDocumentSeparationQueue = 2199023255552,
+		// The names under which the configuration repository's scan queue tests the flags above.
+		InitiateWorkflowOnCommit = InitiateWorkflow,
+		Rotate = AutoSaveRotate,
 	}
 }

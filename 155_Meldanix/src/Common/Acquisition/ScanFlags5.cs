@@ -61,5 +61,6 @@ namespace Meldanix.Common.Acquisition {
         SecureUnindexedDocumentDelete = 4294967296,
         PreventManualIndexDefaultDocumentType = PreventDefaultDocType,
         UseQueueSortingQueue = ScanQueueSortingQueue,
+        LogRevisionOnBatchCommit = LogKeywordModifications,
     }
 }

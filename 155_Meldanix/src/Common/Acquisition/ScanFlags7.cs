@@ -41,5 +41,6 @@ namespace Meldanix.Common.Acquisition {
         IsScanProcessQueue = 2097152,
         PreventUndoDuringIndex = 4194304,
         RestrictedQARescan = 8388608,
+        CustomCaptureProcess = CustomScanProcess,
     }
 }
