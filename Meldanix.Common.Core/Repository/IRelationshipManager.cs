@@ -37,7 +37,7 @@ namespace Meldanix.Common.Core.Repository
         /// <summary>
         /// Adds the child at the end; false when it is already a child under this key.
         /// </summary>
-        Task<bool> TryAddChildAsync(IRepositoryItem parent, IRepositoryItem child, RepositoryRelationshipKey childItemKey, CancellationToken cancellation);
+        Task<bool> TryAddChildAsync(IRepositoryItem parent, IRepositoryItem child, RepositoryRelationshipKey childItemKey, CancellationToken cancellation = default(CancellationToken));
 
         bool TryAddChild(IRepositoryItem parent, IRepositoryItem child, RepositoryRelationshipKey childItemKey);
 
@@ -52,7 +52,7 @@ namespace Meldanix.Common.Core.Repository
         /// </summary>
         Task AddChildrenAsync(IRepositoryItem parent, RepositoryRelationshipKey childItemKey, IEnumerable<Element> children, CancellationToken cancellation);
 
-        Task<bool> RemoveChildAsync(IRepositoryItem parent, IRepositoryItem child, RepositoryRelationshipKey childItemKey, CancellationToken cancellation);
+        Task<bool> RemoveChildAsync(IRepositoryItem parent, IRepositoryItem child, RepositoryRelationshipKey childItemKey, CancellationToken cancellation = default(CancellationToken));
 
         bool RemoveChild(IRepositoryItem parent, IRepositoryItem child, RepositoryRelationshipKey childItemKey);
 

@@ -1042,7 +1042,7 @@ namespace Meldanix.Configuration.Repository.Items
         /// <summary>
         /// This method is called just prior to when this item is saved. 
         /// </summary>
-        public virtual void OnBeforeModified(string? propertyName)
+        public virtual void OnBeforeModified(string? propertyName = null)
         {
             // The snapshot is taken only on the first change after a save or refresh, because both
             // of those clear it. Later edits therefore keep pointing at the last saved state
@@ -1057,7 +1057,7 @@ namespace Meldanix.Configuration.Repository.Items
         /// <summary>
         /// This method is called just after this item has been modified, which is just prior to when this item is saved.
         /// </summary>
-        protected internal async Task OnModifiedAsync(ChangeType changeType, string? propertyName, CancellationToken cancellation)
+        protected internal async Task OnModifiedAsync(ChangeType changeType = ChangeType.Unknown, string? propertyName = null, CancellationToken cancellation = default(CancellationToken))
         {
             if (!_isConstructionComplete)
             {

@@ -10,6 +10,7 @@ using Meldanix.Configuration.Repository.Items.Helpers;
 using Meldanix.Configuration.Repository.Items.Interfaces;
 using Meldanix.Logging;
 using FenteLor;
+using Guard = Meldanix.Common.Guard;
 using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Configuration;

@@ -9,6 +9,7 @@ using Meldanix.Configuration.Repository.Interfaces;
 using Meldanix.Configuration.Repository.Items.Helpers;
 using Meldanix.Configuration.Repository.Items.Interfaces;
 using FenteLor;
+using Guard = Meldanix.Common.Guard;
 using Meldanix.Workflow;
 using Meldanix.Workflow.LoadBalancer;
 using System;

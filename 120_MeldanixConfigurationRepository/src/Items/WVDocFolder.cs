@@ -8,6 +8,7 @@ using Meldanix.Configuration.Repository.Items.Helpers;
 using Meldanix.Configuration.Repository.Items.Interfaces;
 using Meldanix.Localization;
 using FenteLor;
+using Guard = Meldanix.Common.Guard;
 using Meldanix.WorkView;
 using System;
 using System.Collections.Generic;

@@ -10,6 +10,7 @@ namespace Meldanix.Configuration.Repository.Items
     using Meldanix.Configuration.Repository.Items.WorkView;
     using Meldanix.Localization;
     using FenteLor;
+    using Guard = Meldanix.Common.Guard;
     using Meldanix.WorkView;
     using System;
     using System.Collections.Concurrent;

@@ -15,6 +15,7 @@ using Meldanix.Configuration.Repository.Items.Interfaces;
 using Meldanix.Configuration.Repository.Items.WorkView;
 using Meldanix.Localization;
 using FenteLor;
+using Guard = Meldanix.Common.Guard;
 using Meldanix.WorkView;
 
 namespace Meldanix.Configuration.Repository.Items

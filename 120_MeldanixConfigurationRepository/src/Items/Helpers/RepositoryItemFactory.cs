@@ -40,7 +40,7 @@ namespace Meldanix.Configuration.Repository.Items.Helpers
 			IRepository repository,
 			RepositoryItemType repositoryItemType,
 			RepositoryItemData itemData,
-			CancellationToken cancellation)
+			CancellationToken cancellation = default(CancellationToken))
 			where T : RepositoryItem
 		{
 			return (T)(await CreateAsync(repository, repositoryItemType, itemData, cancellation));

@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using Meldanix.Common;
 using FenteLor;
+using Guard = Meldanix.Common.Guard;
 using Meldanix.WorkView;
 
 namespace Meldanix.Configuration.Repository.Items.WorkView

@@ -11,6 +11,7 @@ using Meldanix.Configuration.Repository.Items.Helpers;
 using Meldanix.OnBaseApps.Attributes;
 using Meldanix.OnBaseApps;
 using FenteLor;
+using Guard = Meldanix.Common.Guard;
 using Meldanix.Services.Client;
 using System.Reflection;
 using System.Threading.Tasks;

@@ -12,6 +12,7 @@ using Meldanix.Configuration.Repository.Items.Interfaces;
 using Meldanix.Configuration.Repository.Items.WorkView.Components;
 using Meldanix.Data;
 using FenteLor;
+using Guard = Meldanix.Common.Guard;
 using Meldanix.WorkView;
 using Newtonsoft.Json;
 using System;

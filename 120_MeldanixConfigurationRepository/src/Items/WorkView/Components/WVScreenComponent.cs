@@ -1,4 +1,5 @@
 using Meldanix.Common;
+using Guard = Meldanix.Common.Guard;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Repository.Items;
