@@ -276,6 +276,7 @@ namespace Meldanix.Core
         Native = 7,
         SynchronousMode = 8,
         SystemCache = 9,
+        Reindex = 10,
     }
 
     [Flags]

@@ -50,6 +50,7 @@ using KeywordRecord = Meldanix.Common.Core.Keywords.KeywordRecord;
 using Guard = Meldanix.Common.Guard;
 using IArchival = Meldanix.Core.PlatterManagement.IArchival;
 using ICommit = Meldanix.Core.PlatterManagement.ICommit;
+using Factory = Meldanix.Core.PlatterManagement.Factory;
 
 namespace Meldanix.Core
 {
@@ -1176,7 +1177,7 @@ namespace Meldanix.Core
 			bool originalLogKeywordChangesValue = document.LogKeywordChanges;
 			bool keywordsChanged = false;
 
-			Meldanix.EventManager.DocumentEventProperties docProperties = new EventManager.DocumentEventProperties();
+			Meldanix.Core.EventManager.DocumentEventProperties docProperties = new EventManager.DocumentEventProperties();
 			EventManager.DocumentEventFlags flags = EventManager.DocumentEventFlags.None;
 			// The lock is checked with NoActionPermitted before any keyword is stored.
 			document.ThrowIfActionNotAllowed(DocumentLockActions.NoActionPermitted);
@@ -1211,7 +1212,7 @@ namespace Meldanix.Core
 			// Skip sending events if that flag is set or we didn't change anything
 			if (properties.SystemProperties.NotifyListeners && flags != 0)
 			{
-				Meldanix.EventManager.OnDocumentEvent(session, document, EventManager.DocumentEventType.UpdateDocument, flags, docProperties);
+				Meldanix.Core.EventManager.OnDocumentEvent(session, document, EventManager.DocumentEventType.UpdateDocument, flags, docProperties);
 			}
 			if (!FlagUtility.IsFlagSet(properties.StorageOptions, StorageOptions.SkipAutoFoldering))
 			{
@@ -1293,7 +1294,7 @@ namespace Meldanix.Core
 			// unless their own options say otherwise.
 			if (!FlagUtility.IsFlagSet(properties.StorageOptions, StorageOptions.SkipAll))
 			{
-				Meldanix.EventManager.OnDocumentEvent(session, document, eventType, flags, docProperties);
+				Meldanix.Core.EventManager.OnDocumentEvent(session, document, eventType, flags, docProperties);
 			}
 
 			if (!FlagUtility.IsFlagSet(properties.StorageOptions, StorageOptions.SkipAutoFoldering))
@@ -2533,7 +2534,7 @@ namespace Meldanix.Core
 			} finally {
 				if (suspendNoteLog != null) suspendNoteLog.Dispose();
 			}
-			Meldanix.EventManager.DocumentEventProperties props2 = new EventManager.DocumentEventProperties();
+			Meldanix.Core.EventManager.DocumentEventProperties props2 = new EventManager.DocumentEventProperties();
 			// SkipWorkflow is always added to the event options. SkipAll from the caller still
 			// suppresses the event entirely.
 			props2.StoreDocumentOptions = props.StorageOptions | StorageOptions.SkipWorkflow; // always skip, because there is no input transition for revision or rendition...
@@ -2541,7 +2542,7 @@ namespace Meldanix.Core
 			props2.RevisionItemFileTypeNum = rendition.FileType.ID;
 			if (!FlagUtility.IsFlagSet(props2.StoreDocumentOptions, StorageOptions.SkipAll))
 			{
-				Meldanix.EventManager.OnDocumentEvent(session, document, EventManager.DocumentEventType.UpdateDocument,
+				Meldanix.Core.EventManager.OnDocumentEvent(session, document, EventManager.DocumentEventType.UpdateDocument,
 					EventManager.DocumentEventFlags.NewRevision, props2);
 			}
 
@@ -2796,13 +2797,13 @@ namespace Meldanix.Core
 			{
 				Factory.GetCommit(session).CommitRendition(rendition);
 			}
-			Meldanix.EventManager.DocumentEventProperties eventProps = new EventManager.DocumentEventProperties();
+			Meldanix.Core.EventManager.DocumentEventProperties eventProps = new EventManager.DocumentEventProperties();
 			eventProps.StoreDocumentOptions = props.StorageOptions | StorageOptions.SkipWorkflow;
 			eventProps.RenditionItemDocRevNum = rendition.RevisionID;
 			eventProps.RenditionItemFileTypeNum = rendition.FileType.ID;
 			if (!FlagUtility.IsFlagSet(eventProps.StoreDocumentOptions, StorageOptions.SkipAll))
 			{
-				Meldanix.EventManager.OnDocumentEvent(session, document, EventManager.DocumentEventType.UpdateDocument,
+				Meldanix.Core.EventManager.OnDocumentEvent(session, document, EventManager.DocumentEventType.UpdateDocument,
 					EventManager.DocumentEventFlags.NewRevision | EventManager.DocumentEventFlags.NewRendition, eventProps);
 			}
 			DocModRenditionCreated drr = AuditEntry.NewEntry<DocModRenditionCreated>(session);

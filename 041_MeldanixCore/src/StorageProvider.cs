@@ -2439,7 +2439,7 @@ namespace Meldanix.Core
             long numberOfPages = 0;
 
             //need to be able to get max for ternary operator on this... and also get at image pages
-            using (this._session.Security.OverrideClientPrivilegeChecks(ClientPrivilege.DisableMarkupToolbar, ClientPrivilege.CAN_HIDE_MARKUP_REDACTION_WO_ASSOCIATOR))
+            using (this._session.Security.OverrideClientPrivilegeChecks(new List<ClientPrivilege> { ClientPrivilege.DisableMarkupToolbar, ClientPrivilege.CAN_HIDE_MARKUP_REDACTION_WO_ASSOCIATOR }))
             {
                 // The page count and display type are read from the first page, with the
                 // markup-related client privileges overridden.
@@ -2460,7 +2460,7 @@ namespace Meldanix.Core
                 {
                     thisPageSet = PageRangeSet.AllPages();
                 }
-                using (this._session.Security.OverrideClientPrivilegeChecks(ClientPrivilege.DisableMarkupToolbar, ClientPrivilege.CAN_HIDE_MARKUP_REDACTION_WO_ASSOCIATOR))
+                using (this._session.Security.OverrideClientPrivilegeChecks(new List<ClientPrivilege> { ClientPrivilege.DisableMarkupToolbar, ClientPrivilege.CAN_HIDE_MARKUP_REDACTION_WO_ASSOCIATOR }))
                 {
                     pdList = provider.GetPages(rendition, thisPageSet, pageProperties);
                 }
@@ -2481,7 +2481,7 @@ namespace Meldanix.Core
             }
             else
             {
-                using (this._session.Security.OverrideClientPrivilegeChecks(ClientPrivilege.DisableMarkupToolbar, ClientPrivilege.CAN_HIDE_MARKUP_REDACTION_WO_ASSOCIATOR))
+                using (this._session.Security.OverrideClientPrivilegeChecks(new List<ClientPrivilege> { ClientPrivilege.DisableMarkupToolbar, ClientPrivilege.CAN_HIDE_MARKUP_REDACTION_WO_ASSOCIATOR }))
                 {
                     pdList = provider.GetPages(rendition, rendition.Pages, pageProperties);
                 }

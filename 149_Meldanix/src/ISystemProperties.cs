@@ -31,6 +31,7 @@ namespace Meldanix
 		SuperOnly = 21,
 		Undefined = 22,
 		WorkView = 23,
+		Disabled = 24,
 	}
 
 	/// <summary>

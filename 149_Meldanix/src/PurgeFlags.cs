@@ -50,5 +50,8 @@ namespace Meldanix
         PurgeTransfers = 33554432,
         SuppressLogging = 67108864,
         All = 134217727,
+        DocumentIndexEWDB = 134217728,
+        DocumentIndexOnBase = 268435456,
+        DocumentIndexPageData = 536870912,
     }
 }

@@ -400,5 +400,6 @@ namespace Meldanix
         WebGW = 399,
         WorkflowAgent = 400,
         XMLDocumentConnector = 401,
+        AddRevision = 402,
     }
 }

@@ -155,6 +155,7 @@ namespace Meldanix
         WebdavLocation = 287,
         ssDownloadAppServerOffline = 288,
         ssFileServeDisablePiranhaWarning = 289,
+        ENABLE_DISABLE_DISTRIBUTION = 290,
         OPW_REFERENCE_TAB_CUSTOM_QUERY_ID = OPWReferenceTabCustomQueryID,
         AFPIgnoreNull = AFPIgnoreNullTextCharacter,
         AFPDCRenderRes = AFPDeviceContextRenderResolution,

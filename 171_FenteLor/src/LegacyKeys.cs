@@ -1532,6 +1532,7 @@ namespace FenteLor
         ihe_submissionset = 1468,
         unityproject = 1469,
         unitysource = 1470,
+        item = 1471,
         XmlDocNum = XMLDocNum,
     }
 }

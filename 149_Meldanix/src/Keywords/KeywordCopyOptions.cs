@@ -21,6 +21,7 @@ namespace Meldanix.Keywords
         PersistHiddenKeywords = 32L,
         MergeReplace = 4,
         NoClone = 64,
+        AllowKeywordRemoval = 128,
         Default = None,
         NoValidation = NoValidate,
     }

@@ -24,5 +24,6 @@ namespace Meldanix.Keywords
         RetainBigStringKeywords = 64,
         ValidateContainer = 128,
         All = 255,
+        FailInvalidValue = 256,
     }
 }

@@ -651,7 +651,8 @@ namespace Meldanix.Core.Batch.Audit
             /// <summary>
             /// Clear QA status (may resume from processing queue)
             /// </summary>
-            ClearQAStatus = 280
+            ClearQAStatus = 280,
+            ScanDocument = 281
         }
 
         /// <summary>

@@ -133,7 +133,7 @@ namespace Meldanix.Core.PlatterManagement.Dependencies
     /// Copies offset, size, physical page, batch and file type from this page, and takes the disk
     /// group, platter, path and encoding from the given storage reference.
     /// </summary>
-    public IDocumentPagePM Create(StorageRef file)
+    public IDocumentPagePM Create(Meldanix.PlatterManagement.StorageRef file)
     {
       return new DocumentPageWrapper(CoreDocumentPage.Create(_page.Session, _page.Offset, _page.Size,
         file.DiskgroupId, file.LogicalPlatterId, _page.PhysicalPage, file.RelativePath, _page.BatchID,
