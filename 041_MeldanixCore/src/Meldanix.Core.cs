@@ -575,10 +575,10 @@ charactersPerLine);
 builder.Append(Localization.Strings.GetString("STR_RC_COD_DOCUMENTHANDLE", rendition.Document.ID));
 builder.AppendLine();
 builder.Append(Localization.Strings.GetString("STR_RC_COD_DATESTORED",
-DateTimeFormatUtility.ToString(rendition.Document.DateStored)));
+DateTimeFormatUtility.ToSafeString(rendition.Document.DateStored)));
 builder.AppendLine();
 builder.Append(Localization.Strings.GetString("STR_RC_COD_DOCUMENTDATE",
-DateTimeFormatUtility.ToString(rendition.Document.DocumentDate)));
+DateTimeFormatUtility.ToSafeString(rendition.Document.DocumentDate)));
 builder.AppendLine();
 builder.Append(Localization.Strings.GetString("STR_RC_COD_BATCHNUMBER", rendition.Document.BatchID));
 builder.AppendLine();

@@ -1694,6 +1694,7 @@ namespace Meldanix
         RevisionCreate = CreateDeleteRevisions,
         RevisionRemove = CreateDeleteRevisions,
         CanModifyKeywords = ModifyKeywords,
+        RestrictedKeywordAccess = AccessRestrictedKeywords,
         EditKeywordsPriv = ModifyKeywords,
         ViewVersionedDoc = ViewVersions,
         DeletePage = DocDeletePage,
