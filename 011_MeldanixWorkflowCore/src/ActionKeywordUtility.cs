@@ -8,6 +8,7 @@ using Meldanix.Keywords;
 using Meldanix.Types;
 using Meldanix.Workflow.Shared;
 using Guard = Meldanix.Workflow.Shared.Guard;
+using KeywordRecord = Meldanix.Common.Core.Keywords.KeywordRecord;
 
 namespace Meldanix.Workflow.Core {
   /// <summary>

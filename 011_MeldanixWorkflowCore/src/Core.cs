@@ -33,6 +33,7 @@ namespace Meldanix.Workflow.Core
 		using Meldanix.Workflow.Data;
 		using Meldanix.Workflow.LoadBalancer;
 		using Meldanix.Workflow.Shared;
+		using Guard = Meldanix.Workflow.Shared.Guard;
 
 		/// <summary>
 		/// Lazily loads and caches one queue's load-balancing setup. Each part is built at most
@@ -344,6 +345,7 @@ namespace Meldanix.Workflow.Core
 		using Meldanix.Common;
 		using Meldanix.Common.Core;
 		using Meldanix.Core;
+		using Guard = Meldanix.Workflow.Shared.Guard;
 
 		#region LogItem
 

@@ -35,6 +35,7 @@ using Meldanix.Workflow.Core.Data;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Core.Trace;
 using Meldanix.Localization;
+using QueryKeyword = Meldanix.Core.QueryKeyword;
 
 namespace Meldanix.Workflow.Core
 {

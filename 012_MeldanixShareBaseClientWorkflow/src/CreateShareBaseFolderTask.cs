@@ -19,6 +19,7 @@ using Meldanix.Data.Legacy;
 using Meldanix.Common;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Workflow;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.ShareBaseClient.Workflow
 {

@@ -66,6 +66,14 @@ namespace Meldanix.Core
 			.Generate(querybuilder);
 		}
 
+		/// <summary>
+		/// Not supported for workflow tables queries; they are built as text by GenerateQuery.
+		/// </summary>
+		public override void GenerateDynamicQuery(Meldanix.Data.DynamicQuery.DynamicQuery query)
+		{
+			throw new System.NotSupportedException();
+		}
+
 		#endregion
 
 		private bool ValidateConstraints()

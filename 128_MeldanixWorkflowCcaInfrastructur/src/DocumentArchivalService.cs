@@ -2,6 +2,7 @@ using System;
 using Meldanix.Workflow.Cca.ExternalDependencies;
 using Meldanix.Core;
 using Meldanix.Data.Legacy;
+using KeywordType = Meldanix.Common.Core.Keywords.KeywordType;
 
 namespace Meldanix.Workflow.Cca.Infrastructure.OnBase
 {

@@ -27,7 +27,7 @@ namespace Meldanix.Workflow.Core.Data
     /// DatabaseContext on the data source name. Nothing here wraps several statements in one
     /// transaction.
     /// </summary>
-    public class GenericWFDataAccess : DataAccessBase
+    public class GenericWFDataAccess : Meldanix.Data.Legacy.DataAccessBase
     {
         readonly IWorkItemMetaService _workItemMetaService;
         Session _session;
@@ -1422,7 +1422,7 @@ namespace Meldanix.Workflow.Core.Data
         /// Hands this instance's session to objects that are attached to it. An instance built on a
         /// data source name alone has no session to hand over.
         /// </summary>
-        protected override void OnSessionAttach(ISessionState obj)
+        protected internal override void OnSessionAttach(ISessionState obj)
         {
             Guard.DoNotVerify(obj);
 

@@ -23,7 +23,7 @@ namespace Meldanix.Workflow.Core.Data
 	/// <summary>
 	/// Data access for the workflow tables of one data source. Each call opens its own database
 	/// context, so separate calls do not share a transaction. In the prepared queries, each
-	/// Equals(null) or In(null) is a placeholder, and the arguments passed to Execute fill them in
+	/// Equals.Value or In.Values is a placeholder, and the arguments passed to Execute fill them in
 	/// the same order.
 	/// </summary>
 	public class WFDataAccess : DataAccessBase
@@ -44,7 +44,7 @@ namespace Meldanix.Workflow.Core.Data
 		static readonly IQuery _getGlobalWindowTitlesQuery =
 			Select
 				.From<lifecyclextitle>()
-				.Where(lifecyclextitle.Columns.LCNUM).Equals(-1)
+				.Where.Column(lifecyclextitle.Columns.LCNUM).Equals.ConstantValue(-1)
 				.EndQuery;
 
 		internal IEnumerable<lifecyclextitle> GetGlobalWindowTitles()
@@ -60,7 +60,7 @@ namespace Meldanix.Workflow.Core.Data
 		static readonly IQuery _getTransitionFromQueueIDQuery =
 			Select
 				.From<lctransition>()
-				.Where(lctransition.Columns.STATENUMFROM).Equals(null)
+				.Where.Column(lctransition.Columns.STATENUMFROM).Equals.Value
 				.EndQuery;
 
 		/// <summary>
@@ -85,9 +85,9 @@ namespace Meldanix.Workflow.Core.Data
 		static readonly IQuery _getTaskUserOptionsOfQueueQuery =
 			Select
 				.From<tasklistuseroptions>()
-				.Where(tasklistuseroptions.Columns.USERNUM).Equals(null)
-				.And(tasklistuseroptions.Columns.STATENUM).Equals(null)
-				.OrderAscendingBy(tasklistuseroptions.Columns.SEQNUM)
+				.Where.Column(tasklistuseroptions.Columns.USERNUM).Equals.Value
+				.And.Column(tasklistuseroptions.Columns.STATENUM).Equals.Value
+				.OrderAscendingBy.Column(tasklistuseroptions.Columns.SEQNUM)
 				.EndQuery;
 
 		/// <summary>
@@ -112,8 +112,8 @@ namespace Meldanix.Workflow.Core.Data
 		/// </summary>
 		static readonly IModifierQuery<tasklistuseroptions> _deleteTaskUserOptionsOfQueueQuery =
 			Delete<tasklistuseroptions>
-				.Where.Column(tasklistuseroptions.Columns.USERNUM).Equals(null).And
-				.Column(tasklistuseroptions.Columns.STATENUM).Equals(null)
+				.Where.Column(tasklistuseroptions.Columns.USERNUM).Equals.Value.And
+				.Column(tasklistuseroptions.Columns.STATENUM).Equals.Value
 				.EndQuery;
 
 		/// <summary>
@@ -157,9 +157,9 @@ namespace Meldanix.Workflow.Core.Data
 		static readonly IQuery _getAllWorkflowEventsQuery =
 			Select
 				.From<wfevent>()
-				.OrderAscendingBy(wfevent.Columns.WFEVENTSOURCE)
-				.OrderAscendingBy(wfevent.Columns.WFEVENTCATEGORY)
-				.OrderAscendingBy(wfevent.Columns.SEQNUM)
+				.OrderAscendingBy.Column(wfevent.Columns.WFEVENTSOURCE)
+				.OrderAscendingBy.Column(wfevent.Columns.WFEVENTCATEGORY)
+				.OrderAscendingBy.Column(wfevent.Columns.SEQNUM)
 				.EndQuery;
 
 		internal ICoreObjectList<IEvent> GetAllWorkflowEvents()
@@ -248,9 +248,9 @@ namespace Meldanix.Workflow.Core.Data
 		static readonly IQuery _getWorkItemForLifeCycleIDQuery =
 			Select
 				.From<itemlc>()
-				.Where(itemlc.Columns.ITEMNUM).Equals(null)
-				.And(itemlc.Columns.LCNUM).Equals(null)
-				.And(itemlc.Columns.STATUS).Equals(null)
+				.Where.Column(itemlc.Columns.ITEMNUM).Equals.Value
+				.And.Column(itemlc.Columns.LCNUM).Equals.Value
+				.And.Column(itemlc.Columns.STATUS).Equals.Value
 				.EndQuery;
 
 		/// <summary>
@@ -303,7 +303,7 @@ namespace Meldanix.Workflow.Core.Data
 		static readonly IQuery _getQueuePropertiesQuery =
 			Select
 				.From<lcstateprops>()
-				.Where(lcstateprops.Columns.STATENUM).Equals(null)
+				.Where.Column(lcstateprops.Columns.STATENUM).Equals.Value
 				.EndQuery;
 
 		/// <summary>
@@ -320,7 +320,7 @@ namespace Meldanix.Workflow.Core.Data
 		static readonly IQuery _getTransitionPropertiesQuery =
 			Select
 				.From<lctransitionprops>()
-				.Where(lctransitionprops.Columns.TRANSITNUM).Equals(null)
+				.Where.Column(lctransitionprops.Columns.TRANSITNUM).Equals.Value
 				.EndQuery;
 
 		internal ConfigurationProperties GetTransitionProperties(long transitionID)
@@ -334,7 +334,7 @@ namespace Meldanix.Workflow.Core.Data
 		static readonly IQuery _getWorkItemForDocumentQuery =
 			Select
 				.From<itemlc>()
-				.Where(itemlc.Columns.ITEMNUM).Equals(null)
+				.Where.Column(itemlc.Columns.ITEMNUM).Equals.Value
 				.EndQuery;
 		
 		/// <summary>
@@ -362,8 +362,8 @@ namespace Meldanix.Workflow.Core.Data
 		static readonly IQuery _getUserQueuePrivilegesQuery =
 			Select
 				.From<lcstateuserprivs>()
-				.Where(lcstateuserprivs.Columns.STATENUM).Equals(null)
-				.And(lcstateuserprivs.Columns.USERNUM).Equals(null)
+				.Where.Column(lcstateuserprivs.Columns.STATENUM).Equals.Value
+				.And.Column(lcstateuserprivs.Columns.USERNUM).Equals.Value
 				.EndQuery;
 
 		/// <summary>
@@ -374,9 +374,9 @@ namespace Meldanix.Workflow.Core.Data
 			Select
 				.From<lcstateusergprivs>()
 				.InnerJoin<userxusergroup>()
-				.On(userxusergroup.Columns.USERGROUPNUM).Equals(lcstateusergprivs.Columns.USERGROUPNUM)
-				.Where(lcstateusergprivs.Columns.STATENUM).Equals(null)
-				.And(userxusergroup.Columns.USERNUM).Equals(null)
+				.On.Column(userxusergroup.Columns.USERGROUPNUM).Equals.Column(lcstateusergprivs.Columns.USERGROUPNUM)
+				.Where.Column(lcstateusergprivs.Columns.STATENUM).Equals.Value
+				.And.Column(userxusergroup.Columns.USERNUM).Equals.Value
 				.EndQuery;
 
 		/// <summary>
@@ -415,9 +415,9 @@ namespace Meldanix.Workflow.Core.Data
 			Select
 				.From<lcstatexrole>()
 				.InnerJoin<userxrole>()
-				.On(userxrole.Columns.ROLENUM).Equals(lcstatexrole.Columns.ROLENUM)
-				.Where(lcstatexrole.Columns.STATENUM).Equals(null)
-				.And(userxrole.Columns.USERNUM).Equals(null)
+				.On.Column(userxrole.Columns.ROLENUM).Equals.Column(lcstatexrole.Columns.ROLENUM)
+				.Where.Column(lcstatexrole.Columns.STATENUM).Equals.Value
+				.And.Column(userxrole.Columns.USERNUM).Equals.Value
 				.EndQuery;
 
 		/// <summary>
@@ -445,8 +445,8 @@ namespace Meldanix.Workflow.Core.Data
 		static readonly IQuery _getQueueGraphicalPositionQuery =
 			Select
 				.From<lcxstate>()
-				.Where(lcxstate.Columns.LCNUM).Equals(null)
-				.And(lcxstate.Columns.STATENUM).Equals(null)
+				.Where.Column(lcxstate.Columns.LCNUM).Equals.Value
+				.And.Column(lcxstate.Columns.STATENUM).Equals.Value
 				.EndQuery;
 
 		/// <summary>
@@ -484,9 +484,9 @@ namespace Meldanix.Workflow.Core.Data
 					.Columns(useraccount.Columns.All)
 					.From<useraccount>()
 					.InnerJoin(queryKeywordRecord)
-					.On(krtColumn).Equals(useraccount.Columns.USERNAME)
-					.Where(useraccount.Columns.USERTYPE).NotEquals(3L) // exclude AD users...
-					.And(itemNumCol).Equals(null)
+					.On.Column(krtColumn).Equals.Column(useraccount.Columns.USERNAME)
+					.Where.Column(useraccount.Columns.USERTYPE).NotEquals.ConstantValue(3L) // exclude AD users...
+					.And.Column(itemNumCol).Equals.Value
 					.EndQuery;
 
 			// The only placeholder is the item number, so documentID is the single argument.
@@ -550,9 +550,9 @@ namespace Meldanix.Workflow.Core.Data
 					.Columns(useraccount.Columns.All)
 					.From<useraccount>()
 					.InnerJoin(queryKeyword)
-					.On(kwTableValue).Equals(useraccount.Columns.USERNAME)
-					.Where(useraccount.Columns.USERTYPE).NotEquals(3L) // exclude AD users...
-					.And(itemNumCol).Equals(null)
+					.On.Column(kwTableValue).Equals.Column(useraccount.Columns.USERNAME)
+					.Where.Column(useraccount.Columns.USERTYPE).NotEquals.ConstantValue(3L) // exclude AD users...
+					.And.Column(itemNumCol).Equals.Value
 					.EndQuery;
 
 			IEnumerable<useraccount> userAccounts =
@@ -581,7 +581,7 @@ namespace Meldanix.Workflow.Core.Data
 			QueryKeyword queryKeyword = QueryKeyword.CreateQueryKeyword((Session)session, (KeywordType)keywordType, KeyQueryType.EqualTo);
 			DatabaseColumn joinColumn = DatabaseColumn.Create("keywordnum", queryKeyword.TableDefinition);
 			DatabaseColumn itemNumCol = DatabaseColumn.Create("itemnum", queryKeyword.TableDefinition);
-			DynamicDualTableObject kwtable = queryKeyword.KeywordTable;
+			DynamicDualTableObject kwtable = ((IDynamicKeywordObject)queryKeyword).KeywordTable;
 			DatabaseColumn kwTableValue = DatabaseColumn.Create("keyvaluechar", kwtable.TableDefinition);
 			DatabaseColumn kwTableColumn = DatabaseColumn.Create("keywordnum", kwtable.TableDefinition);
 			// The value table is joined to the users first. The document's keyword rows are then
@@ -591,11 +591,11 @@ namespace Meldanix.Workflow.Core.Data
 					.Columns(useraccount.Columns.All)
 					.From<useraccount>()
 					.InnerJoin(kwtable)
-					.On(kwTableValue).Equals(useraccount.Columns.USERNAME)
+					.On.Column(kwTableValue).Equals.Column(useraccount.Columns.USERNAME)
 					.InnerJoin(queryKeyword)
-					.On(joinColumn).Equals(kwTableColumn)
-					.Where(useraccount.Columns.USERTYPE).NotEquals(3L) // exclude AD users...
-					.And(itemNumCol).Equals(null)
+					.On.Column(joinColumn).Equals.Column(kwTableColumn)
+					.Where.Column(useraccount.Columns.USERTYPE).NotEquals.ConstantValue(3L) // exclude AD users...
+					.And.Column(itemNumCol).Equals.Value
 					.EndQuery;
 
 			IEnumerable<useraccount> userAccounts =
@@ -617,10 +617,10 @@ namespace Meldanix.Workflow.Core.Data
 				.Columns(filetype.Columns.FILETYPENUM)
 				.From<filetype>()
 				.InnerJoin<itemdatapage>()
-				.On(itemdatapage.Columns.FILETYPENUM).Equals(filetype.Columns.FILETYPENUM)
-				.Where(itemdatapage.Columns.ITEMNUM).Equals(null)
-				.And(itemdatapage.Columns.DOCREVNUM).Equals(null)
-				.And(filetype.Columns.DISPLAYTYPE).Equals(null)
+				.On.Column(itemdatapage.Columns.FILETYPENUM).Equals.Column(filetype.Columns.FILETYPENUM)
+				.Where.Column(itemdatapage.Columns.ITEMNUM).Equals.Value
+				.And.Column(itemdatapage.Columns.DOCREVNUM).Equals.Value
+				.And.Column(filetype.Columns.DISPLAYTYPE).Equals.Value
 				.EndQuery;
 
 		/// <summary>
@@ -632,11 +632,11 @@ namespace Meldanix.Workflow.Core.Data
 				.Columns(filetype.Columns.FILETYPENUM)
 				.From<filetype>()
 				.InnerJoin<itemdatapage>()
-				.On(itemdatapage.Columns.FILETYPENUM).Equals(filetype.Columns.FILETYPENUM)
-				.Where(itemdatapage.Columns.ITEMNUM).Equals(null)
-				.And(itemdatapage.Columns.DOCREVNUM).Equals(null)
-				.And.BeginScope.Column(filetype.Columns.DISPLAYTYPE).Equals(null)
-				.Or(filetype.Columns.DISPLAYTYPE).Equals(null)
+				.On.Column(itemdatapage.Columns.FILETYPENUM).Equals.Column(filetype.Columns.FILETYPENUM)
+				.Where.Column(itemdatapage.Columns.ITEMNUM).Equals.Value
+				.And.Column(itemdatapage.Columns.DOCREVNUM).Equals.Value
+				.And.BeginScope.Column(filetype.Columns.DISPLAYTYPE).Equals.Value
+				.Or.Column(filetype.Columns.DISPLAYTYPE).Equals.Value
 				.EndScope
 				.EndQuery;
 
@@ -713,8 +713,8 @@ namespace Meldanix.Workflow.Core.Data
 			Select
 				.Columns(lcstatexobject.Columns.STATENUM, lcstatexobject.Columns.OBJECTNUM)
 				.From<lcstatexobject>()
-				.Where(lcstatexobject.Columns.STATENUM).In(null)
-				.And(lcstatexobject.Columns.OBJECTTYPE).In(null)
+				.Where.Column(lcstatexobject.Columns.STATENUM).In.Values
+				.And.Column(lcstatexobject.Columns.OBJECTTYPE).In.Values
 				.EndQuery;
 
 		/// <summary>
@@ -738,8 +738,8 @@ namespace Meldanix.Workflow.Core.Data
 			Select
 				.Columns(lcstatexobject.Columns.STATENUM, lcstatexobject.Columns.OBJECTNUM)
 				.From<lcstatexobject>()
-				.Where(lcstatexobject.Columns.STATENUM).Equals(null)
-				.And(lcstatexobject.Columns.OBJECTTYPE).In(null)
+				.Where.Column(lcstatexobject.Columns.STATENUM).Equals.Value
+				.And.Column(lcstatexobject.Columns.OBJECTTYPE).In.Values
 				.EndQuery;
 
 		/// <summary>
@@ -766,9 +766,9 @@ namespace Meldanix.Workflow.Core.Data
 			Select
 				.From<xmlformatns>()
 				.InnerJoin<xmldocument>()
-				.On(xmldocument.Columns.XMLFORMATNUM).Equals(xmlformatns.Columns.XMLFORMATNUM)
-				.Where(xmldocument.Columns.ITEMNUM).Equals(null)
-				.And(xmldocument.Columns.XMLFORMATNUM).NotEquals(null)
+				.On.Column(xmldocument.Columns.XMLFORMATNUM).Equals.Column(xmlformatns.Columns.XMLFORMATNUM)
+				.Where.Column(xmldocument.Columns.ITEMNUM).Equals.Value
+				.And.Column(xmldocument.Columns.XMLFORMATNUM).NotEquals.Value
 				.EndQuery;
 
 		/// <summary>
@@ -796,10 +796,10 @@ namespace Meldanix.Workflow.Core.Data
 			Select
 				.From<xmlformatns>()
 				.InnerJoin<dtxdpform>()
-				.On(dtxdpform.Columns.XMLFORMATNUM).Equals(xmlformatns.Columns.XMLFORMATNUM)
-				.Where(dtxdpform.Columns.ITEMTYPENUM).Equals(null)
-				.And(dtxdpform.Columns.ITREVNUM).Equals(null)
-				.And(dtxdpform.Columns.INSTITUTION).Equals(null)
+				.On.Column(dtxdpform.Columns.XMLFORMATNUM).Equals.Column(xmlformatns.Columns.XMLFORMATNUM)
+				.Where.Column(dtxdpform.Columns.ITEMTYPENUM).Equals.Value
+				.And.Column(dtxdpform.Columns.ITREVNUM).Equals.Value
+				.And.Column(dtxdpform.Columns.INSTITUTION).Equals.Value
 				.EndQuery;
 
 		/// <summary>
@@ -824,9 +824,9 @@ namespace Meldanix.Workflow.Core.Data
 		static readonly IQuery _isDocumentSignedByUserQuery =
 			Select
 				.From<usersignhist>()
-				.Where(usersignhist.Columns.ITEMNUM).Equals(null)
-				.And(usersignhist.Columns.DOCREVNUM).Equals(null)
-				.And(usersignhist.Columns.USERNUM).Equals(null)
+				.Where.Column(usersignhist.Columns.ITEMNUM).Equals.Value
+				.And.Column(usersignhist.Columns.DOCREVNUM).Equals.Value
+				.And.Column(usersignhist.Columns.USERNUM).Equals.Value
 				.EndQuery;
 
 		/// <summary>
@@ -852,10 +852,10 @@ namespace Meldanix.Workflow.Core.Data
 			Select
 				.From<usersignhist>()
 				.InnerJoin<userxusergroup>()
-				.On(userxusergroup.Columns.USERNUM).Equals(usersignhist.Columns.USERNUM)
-				.Where(userxusergroup.Columns.USERGROUPNUM).Equals(null)
-				.And(usersignhist.Columns.ITEMNUM).Equals(null)
-				.And(usersignhist.Columns.DOCREVNUM).Equals(null)
+				.On.Column(userxusergroup.Columns.USERNUM).Equals.Column(usersignhist.Columns.USERNUM)
+				.Where.Column(userxusergroup.Columns.USERGROUPNUM).Equals.Value
+				.And.Column(usersignhist.Columns.ITEMNUM).Equals.Value
+				.And.Column(usersignhist.Columns.DOCREVNUM).Equals.Value
 				.EndQuery;
 
 		/// <summary>
@@ -884,9 +884,9 @@ namespace Meldanix.Workflow.Core.Data
 			Select
 				.Columns(FunctionExtensions.SQLCountOf(itemlc.Columns.LCNUM))
 				.From<itemlc>()
-				.Where(itemlc.Columns.STATENUM).Equals(null)
-				.And(itemlc.Columns.TRANSDATE).LessThan(null)
-				.And(itemlc.Columns.STATUS).Equals(0)
+				.Where.Column(itemlc.Columns.STATENUM).Equals.Value
+				.And.Column(itemlc.Columns.TRANSDATE).LessThan.Value
+				.And.Column(itemlc.Columns.STATUS).Equals.ConstantValue(0)
 				.EndQuery;
 
 		/// <summary>
@@ -908,8 +908,8 @@ namespace Meldanix.Workflow.Core.Data
 			Select
 				.From<doctype>()
 				.InnerJoin<lcstatexdoctype>()
-				.On(lcstatexdoctype.Columns.ITEMTYPENUM).Equals(doctype.Columns.ITEMTYPENUM)
-				.Where(lcstatexdoctype.Columns.STATENUM).Equals(null)
+				.On.Column(lcstatexdoctype.Columns.ITEMTYPENUM).Equals.Column(doctype.Columns.ITEMTYPENUM)
+				.Where.Column(lcstatexdoctype.Columns.STATENUM).Equals.Value
 				.EndQuery;
 
 		/// <summary>
@@ -937,7 +937,7 @@ namespace Meldanix.Workflow.Core.Data
 		static readonly IQuery _getAgendaItemQuery =
 			Select
 				.From<amagendaitem>()
-				.Where(amagendaitem.Columns.AGENDAITEMNUM).Equals(null)
+				.Where.Column(amagendaitem.Columns.AGENDAITEMNUM).Equals.Value
 				.EndQuery;
 
 		public amagendaitem GetAgendaItem(long agItemID)
@@ -951,7 +951,7 @@ namespace Meldanix.Workflow.Core.Data
 		static readonly IQuery _getAgendaItemTypeQuery =
 			Select
 				.From<amagendaitemtype>()
-				.Where(amagendaitemtype.Columns.AGENDAITEMTYPENUM).Equals(null)
+				.Where.Column(amagendaitemtype.Columns.AGENDAITEMTYPENUM).Equals.Value
 				.EndQuery;
 
 		public amagendaitemtype GetAgendaItemType(long agendaItemTypeId)
@@ -965,7 +965,7 @@ namespace Meldanix.Workflow.Core.Data
 		static readonly IQuery _getUnityFormQuery =
 			Select
 				.From<ufform>()
-				.Where(ufform.Columns.UFFORMNUM).Equals(null)
+				.Where.Column(ufform.Columns.UFFORMNUM).Equals.Value
 				.EndQuery;
 
 		public ufform GetUnityForm(long formId)
@@ -979,15 +979,15 @@ namespace Meldanix.Workflow.Core.Data
 		static readonly IQuery _getMaxFormVersionQuery =
 			Select
 				.From<uffield>()
-				.Where(uffield.Columns.UFFORMNUM).Equals(null)
-				.OrderDescendingBy(uffield.Columns.FORMREVNUM)
+				.Where.Column(uffield.Columns.UFFORMNUM).Equals.Value
+				.OrderDescendingBy.Column(uffield.Columns.FORMREVNUM)
 				.EndQuery;
 
 		static readonly IQuery _getFormFieldsOfMaxVersionQuery =
 			Select
 				.From<uffield>()
-				.Where(uffield.Columns.UFFORMNUM).Equals(null)
-				.And(uffield.Columns.FORMREVNUM).Equals(null)
+				.Where.Column(uffield.Columns.UFFORMNUM).Equals.Value
+				.And.Column(uffield.Columns.FORMREVNUM).Equals.Value
 				.EndQuery;
 
 		/// <summary>
@@ -1035,7 +1035,7 @@ namespace Meldanix.Workflow.Core.Data
 			{
 				IModifierQuery q =
 					Update<amagendaitem>.Set.DataObject(agitem)
-						.Where.Column(amagendaitem.Columns.AGENDAITEMNUM).Equals(null)
+						.Where.Column(amagendaitem.Columns.AGENDAITEMNUM).Equals.Value
 						.EndQuery;
 				NewDatabaseContext(_dataSourceName).Execute(q, agitem.agendaitemnum);
 			}
@@ -1044,7 +1044,7 @@ namespace Meldanix.Workflow.Core.Data
 		static readonly IQuery _getAgendaItemTypeByIDQuery =
 			Select
 				.From<amagendaitemtype>()
-				.Where(amagendaitemtype.Columns.AGENDAITEMTYPENUM).Equals(null)
+				.Where.Column(amagendaitemtype.Columns.AGENDAITEMTYPENUM).Equals.Value
 				.EndQuery;
 
 		public amagendaitemtype GetAgendaItemTypeByID(long id)
@@ -1058,7 +1058,7 @@ namespace Meldanix.Workflow.Core.Data
 		static readonly IQuery _getAgendaItemTypeByNameQuery =
 			Select
 				.From<amagendaitemtype>()
-				.Where(amagendaitemtype.Columns.AGENDAITEMTYPNAME).Equals(null)
+				.Where.Column(amagendaitemtype.Columns.AGENDAITEMTYPNAME).Equals.Value
 				.EndQuery;
 
 		public amagendaitemtype GetAgendaItemTypeByName(string name)
@@ -1072,7 +1072,7 @@ namespace Meldanix.Workflow.Core.Data
 		static readonly IQuery _getMeetingTypeByIDQuery =
 			Select
 				.From<ammeetingtype>()
-				.Where(ammeetingtype.Columns.AMMEETINGTYPENUM).Equals(null)
+				.Where.Column(ammeetingtype.Columns.AMMEETINGTYPENUM).Equals.Value
 				.EndQuery;
 
 		public ammeetingtype GetMeetingTypeByID(long id)
@@ -1086,7 +1086,7 @@ namespace Meldanix.Workflow.Core.Data
 		static readonly IQuery _getMeetingTypeByNameQuery =
 			Select
 				.From<ammeetingtype>()
-				.Where(ammeetingtype.Columns.AMMEETINGTYPENAME).Equals(null)
+				.Where.Column(ammeetingtype.Columns.AMMEETINGTYPENAME).Equals.Value
 				.EndQuery;
 
 		public ammeetingtype GetMeetingTypeByName(string name)
@@ -1100,8 +1100,8 @@ namespace Meldanix.Workflow.Core.Data
 		static readonly IQuery _getAMMeetTypexItQuery =
 			Select
 				.From<ammeettypexit>()
-				.Where(ammeettypexit.Columns.AGENDAITEMTYPENUM).Equals(null)
-				.And(ammeettypexit.Columns.AMMEETINGTYPENUM).Equals(null)
+				.Where.Column(ammeettypexit.Columns.AGENDAITEMTYPENUM).Equals.Value
+				.And.Column(ammeettypexit.Columns.AMMEETINGTYPENUM).Equals.Value
 				.EndQuery;
 
 		public ammeettypexit GetAMMeetTypexIt(long agendaitemtypenum, long meetingtypenum)
@@ -1116,8 +1116,8 @@ namespace Meldanix.Workflow.Core.Data
 		static readonly IQuery _getAMAgendaTextQuery =
 			Select
 				.From<amagendatext>()
-				.Where(amagendatext.Columns.AGENDAITEMNUM).Equals(null)
-				.And(amagendatext.Columns.TEXTTYPENUM).Equals(null)
+				.Where.Column(amagendatext.Columns.AGENDAITEMNUM).Equals.Value
+				.And.Column(amagendatext.Columns.TEXTTYPENUM).Equals.Value
 				.EndQuery;
 
 		public amagendatext GetAgendaText(long agItemID, long texttypenum)
@@ -1149,8 +1149,8 @@ namespace Meldanix.Workflow.Core.Data
 					// order.
 					IModifierQuery q =
 						Update<amagendatext>.Set.DataObject(amAgendaText)
-							.Where.Column(amagendatext.Columns.AGENDAITEMNUM).Equals(null).And
-							.Column(amagendatext.Columns.TEXTTYPENUM).Equals(null)
+							.Where.Column(amagendatext.Columns.AGENDAITEMNUM).Equals.Value.And
+							.Column(amagendatext.Columns.TEXTTYPENUM).Equals.Value
 							.EndQuery;
 					context.Execute(q, amAgendaText.agendaitemnum, amAgendaText.texttypenum);
 				}
@@ -1160,8 +1160,8 @@ namespace Meldanix.Workflow.Core.Data
 		static IQuery _getAMAgendaItemByAgendaNumAndItemNumQuery =
 			Select
 				.From<amagendaitemxid>()
-				.Where(amagendaitemxid.Columns.AGENDAITEMNUM).Equals(null)
-				.And(amagendaitemxid.Columns.ITEMNUM).Equals(null)
+				.Where.Column(amagendaitemxid.Columns.AGENDAITEMNUM).Equals.Value
+				.And.Column(amagendaitemxid.Columns.ITEMNUM).Equals.Value
 				.EndQuery;
 
 		/// <summary>
@@ -1186,7 +1186,7 @@ namespace Meldanix.Workflow.Core.Data
 		static readonly IModifierQuery<amagendaitemxid>
 			_deleteAMAgendaItemxIdForAgendaItemQuery =
 				Delete<amagendaitemxid>
-					.Where.Column(amagendaitemxid.Columns.AGENDAITEMNUM).Equals(null)
+					.Where.Column(amagendaitemxid.Columns.AGENDAITEMNUM).Equals.Value
 					.EndQuery;
 
 		/// <summary>
@@ -1208,8 +1208,8 @@ namespace Meldanix.Workflow.Core.Data
 			Select
 				.From<amagendatexttype>()
 				.InnerJoin<amaitypextexttype>()
-				.On(amagendatexttype.Columns.TEXTTYPENUM).Equals(amaitypextexttype.Columns.TEXTTYPENUM)
-				.Where(amaitypextexttype.Columns.AGENDAITEMTYPENUM).Equals(null)
+				.On.Column(amagendatexttype.Columns.TEXTTYPENUM).Equals.Column(amaitypextexttype.Columns.TEXTTYPENUM)
+				.Where.Column(amaitypextexttype.Columns.AGENDAITEMTYPENUM).Equals.Value
 				.EndQuery;
 
 		public IEnumerable<amagendatexttype> GetAgendaTextTypes()
@@ -1237,7 +1237,7 @@ namespace Meldanix.Workflow.Core.Data
 		static readonly IQuery _getUserGroupsForQueue =
 			Select
 				.From<userglcstate>()
-				.Where(userglcstate.Columns.STATENUM).Equals(null)
+				.Where.Column(userglcstate.Columns.STATENUM).Equals.Value
 				.EndQuery;
 
 		/// <summary>
@@ -1267,13 +1267,13 @@ namespace Meldanix.Workflow.Core.Data
 		static readonly IQuery _getExternalConfigSQLQuery =
 			Select
 				.From<externalconfigsql>()
-				.Where(externalconfigsql.Columns.EXTERNALCONFIGNUM).Equals(null)
+				.Where.Column(externalconfigsql.Columns.EXTERNALCONFIGNUM).Equals.Value
 				.EndQuery;
 
 		static readonly IQuery _getExternalConfigSQLParamQuery =
 			Select
 				.From<externalconfigsqlparam>()
-				.Where(externalconfigsqlparam.Columns.EXTERNALCONFIGNUM).Equals(null)
+				.Where.Column(externalconfigsqlparam.Columns.EXTERNALCONFIGNUM).Equals.Value
 				.EndQuery;
 
 		/// <summary>
@@ -1323,7 +1323,7 @@ namespace Meldanix.Workflow.Core.Data
 			Select
 				.Columns(action.Columns.ACTIONTYPE, action.Columns.ADDINTYPEID)
 				.From<action>()
-				.Where(action.Columns.ACTIONNUM).Equals(null)
+				.Where.Column(action.Columns.ACTIONNUM).Equals.Value
 				.EndQuery;
 
 		/// <summary>
@@ -1352,7 +1352,7 @@ namespace Meldanix.Workflow.Core.Data
 				}
 				else
 				{
-					addinTypeID = Common.Core.WorkflowUtils.GetActionTypeID((Tasks.ActionType)actionTypeID);
+					addinTypeID = Common.Core.WorkflowUtils.GetActionTypeID((Meldanix.Workflow.Tasks.ActionType)actionTypeID);
 				}
 				return true;
 			}
@@ -1363,7 +1363,7 @@ namespace Meldanix.Workflow.Core.Data
 			Select
 				.Columns(ruletable.Columns.RULETYPE, ruletable.Columns.ADDINTYPEID)
 				.From<ruletable>()
-				.Where(ruletable.Columns.RULENUM).Equals(null)
+				.Where.Column(ruletable.Columns.RULENUM).Equals.Value
 				.EndQuery;
 
 		/// <summary>
@@ -1390,7 +1390,7 @@ namespace Meldanix.Workflow.Core.Data
 				}
 				else
 				{
-					addinTypeID = Common.Core.WorkflowUtils.GetRuleTypeID((Tasks.RuleType)ruleTypeID);
+					addinTypeID = Common.Core.WorkflowUtils.GetRuleTypeID((Meldanix.Workflow.Tasks.RuleType)ruleTypeID);
 				}
 				return true;
 			}
@@ -1401,8 +1401,8 @@ namespace Meldanix.Workflow.Core.Data
 			Select
 				.From<usergroup>()
 				.InnerJoin<userglc>()
-				.On(usergroup.Columns.USERGROUPNUM)
-				.Equals(userglc.Columns.USERGROUPNUM)
+				.On.Column(usergroup.Columns.USERGROUPNUM)
+				.Equals.Column(userglc.Columns.USERGROUPNUM)
 				.EndQuery;
 
 		/// <summary>
@@ -1426,8 +1426,8 @@ namespace Meldanix.Workflow.Core.Data
 		static IQuery _getUserSignatureQuery =
 			Select
 				.From<usersignature>()
-				.Where(usersignature.Columns.USERNUM)
-				.Equals(null)
+				.Where.Column(usersignature.Columns.USERNUM)
+				.Equals.Value
 				.EndQuery;
 
 		/// <summary>
@@ -1453,7 +1453,7 @@ namespace Meldanix.Workflow.Core.Data
 			Select
 				.Columns(lctimer.Columns.SCOPE)
 				.From<lctimer>()
-				.Where(lctimer.Columns.TIMERNUM).Equals(null)
+				.Where.Column(lctimer.Columns.TIMERNUM).Equals.Value
 				.EndQuery;
 
 		/// <summary>
@@ -1477,8 +1477,8 @@ namespace Meldanix.Workflow.Core.Data
 		static IQuery _xmlDocumentQuery =
 			Select
 				.From<xmldocument>()
-				.Where(xmldocument.Columns.ITEMNUM).Equals(null)
-				.And(xmldocument.Columns.DOCREVNUM).Equals(null)
+				.Where.Column(xmldocument.Columns.ITEMNUM).Equals.Value
+				.And.Column(xmldocument.Columns.DOCREVNUM).Equals.Value
 				.EndQuery;
 
 		internal xmldocument GetXmlDocument(long docId, long revId)
@@ -1494,8 +1494,8 @@ namespace Meldanix.Workflow.Core.Data
 			Select
 				.Columns(actionprops.Columns.PROPERTYNAME)
 				.From<actionprops>()
-				.Where(actionprops.Columns.PROPERTYNAME).Equals(null)
-				.And(actionprops.Columns.ACTIONNUM).Equals(null)
+				.Where.Column(actionprops.Columns.PROPERTYNAME).Equals.Value
+				.And.Column(actionprops.Columns.ACTIONNUM).Equals.Value
 				.EndQuery;
 
 		/// <summary>
@@ -1523,7 +1523,7 @@ namespace Meldanix.Workflow.Core.Data
 			Select
 				.Columns(sbmonitorfolder.Columns.SBMONITORNUM)
 				.From<sbmonitorfolder>()
-				.Where(sbmonitorfolder.Columns.SBFOLDERID).Equals(null)
+				.Where.Column(sbmonitorfolder.Columns.SBFOLDERID).Equals.Value
 				.EndQuery;
 
 		/// <summary>
@@ -1539,7 +1539,7 @@ namespace Meldanix.Workflow.Core.Data
 
 		static readonly IModifierQuery<sbdocimportcontext> _deleteSBDocImportContextQuery =
 			Delete<sbdocimportcontext>
-				.Where.Column(sbdocimportcontext.Columns.SBMONITORNUM).Equals(null)
+				.Where.Column(sbdocimportcontext.Columns.SBMONITORNUM).Equals.Value
 				.EndQuery;
 
 		internal void DeleteDocImportContextForMonitor(long sbmonitornum)
@@ -1551,7 +1551,7 @@ namespace Meldanix.Workflow.Core.Data
 
 		static readonly IModifierQuery<sbdocimportkeywords> _deleteSBDocImportKeywordsQuery =
 			Delete<sbdocimportkeywords>
-				.Where.Column(sbdocimportkeywords.Columns.SBMONITORNUM).Equals(null)
+				.Where.Column(sbdocimportkeywords.Columns.SBMONITORNUM).Equals.Value
 				.EndQuery;
 
 		internal void DeleteDocImportKeywordsForMonitor(long sbmonitornum)
@@ -1563,7 +1563,7 @@ namespace Meldanix.Workflow.Core.Data
 
 		static readonly IModifierQuery<sbmonitorfolder> _deleteSBMonitoredFolderQuery =
 			Delete<sbmonitorfolder>
-				.Where.Column(sbmonitorfolder.Columns.SBFOLDERID).Equals(null)
+				.Where.Column(sbmonitorfolder.Columns.SBFOLDERID).Equals.Value
 				.EndQuery;
 
 		/// <summary>

@@ -8,6 +8,7 @@ namespace Meldanix.Workflow.Core.LoadBalancer
     using FenteLor;
     using Meldanix.Workflow.Data;
     using Meldanix.Workflow.Shared;
+    using Guard = Meldanix.Workflow.Shared.Guard;
 
     /// <summary>
     /// Read-only view of a load balancing row: the target ID, the share of documents it receives,

@@ -1,6 +1,7 @@
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Repository.Items;
 using Meldanix.Workflow.Shared;
+using ICommonKeywordType = Meldanix.Common.Core.Workflow.Tasks.ICommonKeywordType;
 
 namespace Meldanix.Workflow.Core.Portfolios
 {

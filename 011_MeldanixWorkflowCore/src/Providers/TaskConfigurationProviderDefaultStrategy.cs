@@ -26,6 +26,8 @@ using Microsoft.Extensions.Logging;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using KeywordType = Meldanix.Common.Core.Keywords.KeywordType;
+using ITaskTypeConfigurationService = Meldanix.Common.Core.Workflow.Tasks.ITaskTypeConfigurationService;
 
 namespace Meldanix.Workflow.Core.Providers
 {

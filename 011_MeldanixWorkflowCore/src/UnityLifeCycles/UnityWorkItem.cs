@@ -22,6 +22,7 @@ using Meldanix.Workflow.Shared;
 using FlagUtility = Meldanix.Workflow.Shared.FlagUtility;
 using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.Tasks;
+using Keyword = Meldanix.Common.Core.Keywords.Keyword;
 
 namespace Meldanix.Workflow.Core.UnityLifeCycles
 {

@@ -68,7 +68,7 @@ namespace Meldanix.Core.Workflow.Tasks.Email
             DocumentType newDocumentType = null;
             // A missing key and a DatabaseID of zero or less are treated alike: no lookup is made
             // and the check below throws.
-            if (configuration.TryGetValue("DocTypeID", out Common.Core.Configuration.ItemID docType) &&
+            if (configuration.TryGetValue("DocTypeID", out Meldanix.Common.Core.Configuration.ItemID docType) &&
                 docType.DatabaseID > 0)
             {
                 newDocumentType = DocumentType.FromID(session.DataSourceName, docType.DatabaseID);
@@ -126,7 +126,7 @@ namespace Meldanix.Core.Workflow.Tasks.Email
                 {
                     // Skipped when the key is missing or the array is empty, which leaves an empty
                     // keyword list.
-                    if (configuration.TryGetValue("SelectedKeywordTypes", out Common.Core.Configuration.ItemID[] keywordTypes) &&
+                    if (configuration.TryGetValue("SelectedKeywordTypes", out Meldanix.Common.Core.Configuration.ItemID[] keywordTypes) &&
                         keywordTypes.Length > 0)
                     {
                         var parentKeywords = _taskExecutionUtils.Keywords.GetKeywordTypesForIDs(

@@ -70,5 +70,26 @@ namespace Meldanix.Keywords
         Standalone = StandAlone,
         StandaloneKeywordType = StandAlone,
         Unknown = Invalid,
+        /// <summary>
+        /// The workflow, form and integration callers name the three record kinds by role: the
+        /// record of standalone keywords, a single instance keyword group, a multi instance group.
+        /// </summary>
+        SingleInstanceAllStandalone = StandAlone,
+        CrossReferenceKeys = StandAlone,
+        Keyword = StandAlone,
+        ManualEntry = StandAlone,
+        Document = StandAlone,
+        SingleInstanceInstanceSpecific = SingleInstance,
+        LinkedKeys = SingleInstance,
+        Subfield = SingleInstance,
+        Selectable = SingleInstance,
+        MultiInstanceInstanceSpecific = MultiInstance,
+        MultiInstanceRecord = MultiInstance,
+        PrimaryKey = MultiInstance,
+        Sheet = MultiInstance,
+        Array = MultiInstance,
+        MultipleValues = MultiInstance,
+        KeywordList = MultiInstance,
+        None = Invalid,
     }
 }

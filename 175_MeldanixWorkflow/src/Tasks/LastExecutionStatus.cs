@@ -24,8 +24,13 @@ public enum LastExecutionStatus
   Successful = True,
   OK = True,
   Completed = True,
+  COMPLETED = True,
+  Executed = True,
   Failed = False,
   Fail = False,
   Error = False,
   FailedToExecute = False,
+  Failure = False,
+  ERROR = False,
+  NotExecuted = False,
 }

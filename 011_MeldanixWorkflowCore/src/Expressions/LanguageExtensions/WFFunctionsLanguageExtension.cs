@@ -11,6 +11,7 @@ using Meldanix.Types;
 using Meldanix.Workflow.Shared;
 using Guard = Meldanix.Workflow.Shared.Guard;
 using BusinessCalendar = Meldanix.Core.BusinessCalendars.BusinessCalendar;
+using KeywordType = Meldanix.Common.Core.Keywords.KeywordType;
 
 namespace Meldanix.Workflow.Core.Expressions.LanguageExtensions
 {

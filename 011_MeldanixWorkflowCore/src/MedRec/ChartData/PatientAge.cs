@@ -20,7 +20,7 @@ internal class PatientAge : ChartData
     public override string[] GetChartDataItemValues()
     {
         var dsn = Provider.Session.DataSourceName;
-        var chartId = Provider.ChartID;
+        var chartId = (long)Provider.ChartID;
         var chartpat = ServiceProvider.GetRequiredService<IMedicalChartDataAccess>();
         var dataList = new List<string>();
         // If no birth date is found the array comes back empty rather than holding a zero.

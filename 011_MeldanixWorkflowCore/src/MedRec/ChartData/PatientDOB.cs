@@ -19,7 +19,7 @@ internal class PatientDOB : ChartData
     public override string[] GetChartDataItemValues()
     {
         var dsn = Provider.Session.DataSourceName;
-        var chartId = Provider.ChartID;
+        var chartId = (long)Provider.ChartID;
         var chartpat = ServiceProvider.GetRequiredService<IMedicalChartDataAccess>();
         var dataList = new List<string>();
         if (chartpat.GetPatientDOB(dsn, chartId, out var dob))
@@ -35,7 +35,7 @@ internal class PatientDOB : ChartData
     public override object GetChartDataValue()
     {
         var dsn = Provider.Session.DataSourceName;
-        var chartId = Provider.ChartID;
+        var chartId = (long)Provider.ChartID;
         var chartpat = ServiceProvider.GetRequiredService<IMedicalChartDataAccess>();
         var dataItem = chartpat.GetPatientDOB(dsn, chartId, out var dob);
         // The result of the lookup is ignored, so a missing birth date returns whatever the out

@@ -18,7 +18,7 @@ internal class PrimaryCarePhysicianFullName : ChartData
     public override string[] GetChartDataItemValues()
     {
         var dsn = Provider.Session.DataSourceName;
-        var chartId = Provider.ChartID;
+        var chartId = (long)Provider.ChartID;
         var chartpat = ServiceProvider.GetRequiredService<IMedicalChartDataAccess>();
         var dataList = new List<string>();
         // The array stays empty when no physician name is found, so callers get zero items.

@@ -17,7 +17,7 @@ internal class ProcedureCode : ChartData
     public override string[] GetChartDataItemValues()
     {
         var dsn = Provider.Session.DataSourceName;
-        var chartId = Provider.ChartID;
+        var chartId = (long)Provider.ChartID;
         var chartpat = ServiceProvider.GetRequiredService<IMedicalChartDataAccess>();
         var dataList = chartpat.GetProcedureCodes(dsn, chartId, out var codeArray);
         // The success flag is ignored; the out array is returned as the lookup left it.

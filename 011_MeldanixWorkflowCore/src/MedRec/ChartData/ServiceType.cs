@@ -18,7 +18,7 @@ internal class ServiceType : ChartData
     public override string[] GetChartDataItemValues()
     {
         var dsn = Provider.Session.DataSourceName;
-        var chartId = Provider.ChartID;
+        var chartId = (long)Provider.ChartID;
         var chartpat = ServiceProvider.GetRequiredService<IMedicalChartDataAccess>();
         var dataList = new List<string>();
         // The array stays empty when no service type is found, so callers get zero items.

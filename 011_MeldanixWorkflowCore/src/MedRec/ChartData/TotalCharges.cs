@@ -22,7 +22,7 @@ internal class TotalCharges : ChartData
     public override string[] GetChartDataItemValues()
     {
         var dsn = Provider.Session.DataSourceName;
-        var chartId = Provider.ChartID;
+        var chartId = (long)Provider.ChartID;
         var chartpat = ServiceProvider.GetRequiredService<IMedicalChartDataAccess>();
         var dataList = new List<string>();
         // The array stays empty when no charges are found; the amount's text form follows the

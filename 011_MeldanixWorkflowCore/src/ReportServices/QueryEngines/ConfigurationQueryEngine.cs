@@ -29,6 +29,7 @@ using Meldanix.Workflow.Tasks;
 namespace Meldanix.Workflow.Core.ReportServices.QueryEngines
 {
     using static Meldanix.Workflow.Shared.FlagUtility;
+    using KeywordType = Meldanix.Common.Core.Keywords.KeywordType;
     public class ConfigurationQueryEngine : InMemoryQueryEngine, ISupportConfigurationImportExport
     {
 

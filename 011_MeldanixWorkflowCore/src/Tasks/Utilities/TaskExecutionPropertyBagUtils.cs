@@ -19,6 +19,8 @@ using Meldanix.Workflow.WorkItemQuery.Results;
 using Meldanix.Keywords;
 using Meldanix.Expressions;
 using Newtonsoft.Json.Linq;
+using Guard = Meldanix.Workflow.Shared.Guard;
+using KeywordType = Meldanix.Common.Core.Keywords.KeywordType;
 
 namespace Meldanix.Workflow.Core.Tasks.Utilities
 {

@@ -1,5 +1,6 @@
 using Meldanix.Workflow.Shared;
 using Meldanix.Workflow.Tasks;
+using IApprovalQueue = Meldanix.Workflow.WAM.IApprovalQueue;
 
 namespace Meldanix.Workflow.Core.Tasks.WAM
 {

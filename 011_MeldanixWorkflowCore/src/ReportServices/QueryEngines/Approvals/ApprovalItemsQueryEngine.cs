@@ -32,6 +32,7 @@ using Meldanix.Workflow.WAM;
 using Meldanix.Workflow.WAM.Providers;
 using Meldanix.Workflow.WAM.Services;
 using CoreServiceProvider = Meldanix.Common.Core.ServiceProvider;
+using KeywordType = Meldanix.Common.Core.Keywords.KeywordType;
 
 namespace Meldanix.Workflow.Core.ReportServices.QueryEngines.Approvals
 {

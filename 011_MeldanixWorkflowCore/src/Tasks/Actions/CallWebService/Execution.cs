@@ -12,6 +12,7 @@ using Meldanix.Workflow.Internal.CallWebService;
 using Meldanix.Workflow.Shared;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Actions.CallWebService;
+using KeywordType = Meldanix.Common.Core.Keywords.KeywordType;
 
 namespace Meldanix.Workflow.Core.Tasks.Actions.CallWebService
 {

@@ -9,6 +9,7 @@ using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Shared;
 using Meldanix.Workflow.Tasks.Actions.CopyKeyword;
 using Meldanix.Workflow.Tasks;
+using KeywordType = Meldanix.Common.Core.Keywords.KeywordType;
 
 namespace Meldanix.Workflow.Core.Tasks.Actions.CopyKeyword
 {

@@ -5,6 +5,7 @@ using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Shared;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Actions.CopyKeywordFromRelatedItems;
+using KeywordType = Meldanix.Common.Core.Keywords.KeywordType;
 
 namespace Meldanix.Workflow.Core.Tasks.Actions.CopyKeywordFromRelatedItems
 {

@@ -10,6 +10,7 @@ using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Actions.CreateAutoFillRecord;
 using Meldanix.Workflow.WorkItemQuery.Results;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 
 #pragma warning disable 1591
 

@@ -9,6 +9,7 @@ using Meldanix.Workflow.Tasks.Actions;
 using Meldanix.Workflow.Tasks.Actions.DeleteAllKeywordsOfCertainType;
 using System;
 using System.Linq;
+using KeywordType = Meldanix.Common.Core.Keywords.KeywordType;
 
 namespace Meldanix.Workflow.Core.Tasks.Actions.DeleteAllKeywordsOfCertainType
 {

@@ -19,6 +19,7 @@ using Meldanix.Workflow.WorkItemQuery.Results;
 namespace Meldanix.Workflow.Core.Tasks.Actions.ExportToNetworkLocation
 {
 	using Tasks = Meldanix.Workflow.Tasks;
+	using KeywordType = Meldanix.Common.Core.Keywords.KeywordType;
 
 	/// <summary>
 	/// Export step for one work item: writes the document (or each related document) to a folder or

@@ -8,6 +8,9 @@ using Meldanix.Unity;
 using Meldanix.Workflow.Shared;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Actions.ModifyKeywordRecord;
+using KeywordRecordList = Meldanix.Common.Core.Keywords.KeywordRecordList;
+using KeywordRecord = Meldanix.Common.Core.Keywords.KeywordRecord;
+using KeywordRecordType = Meldanix.Common.Core.Keywords.KeywordRecordType;
 
 namespace Meldanix.Workflow.Core.Tasks.Actions.ModifyKeywordRecord;
 

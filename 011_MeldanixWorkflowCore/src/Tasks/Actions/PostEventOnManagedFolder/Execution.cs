@@ -10,6 +10,7 @@ using Meldanix.Workflow.Providers;
 using Meldanix.Workflow.Shared;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Actions.PostEventOnManagedFolder;
+using IKeywordContainer = Meldanix.Keywords.IKeywordContainer;
 
 namespace Meldanix.Workflow.Core.Tasks.Actions.PostEventOnManagedFolder;
 

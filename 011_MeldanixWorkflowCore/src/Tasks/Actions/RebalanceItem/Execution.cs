@@ -100,13 +100,13 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.RebalanceItem
             {
                 // Unbalanced and keyword-to-user queues only trace here, so the result stays None
                 // and the status stays Failed.
-                if (queueToRebalance.LoadBalanceType == LoadBalancer.LoadBalanceType.None)
+                if (queueToRebalance.LoadBalanceType == Meldanix.Workflow.LoadBalancer.LoadBalanceType.None)
                 {
                     args.WorkflowTrace.Write(string.Format(
                         "Cannot Rebalance Item {0} in Queue {1} (not a load balanced queue)",
                         item.IdentificationStringShort, queueToRebalance));
                 }
-                else if (queueToRebalance.LoadBalanceType == LoadBalancer.LoadBalanceType.MatchKeywordToUserName)
+                else if (queueToRebalance.LoadBalanceType == Meldanix.Workflow.LoadBalancer.LoadBalanceType.MatchKeywordToUserName)
                 {
                     args.WorkflowTrace.Write(string.Format(
                        "Cannot Rebalance Item {0} in Queue {1} (Rebalance not valid for 'Match Keyword to User Name')",

@@ -80,7 +80,7 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.RebalanceQueue
 
             if (!queueNotFound)
             {
-                if (queueToRebalance.LoadBalanceType == LoadBalancer.LoadBalanceType.None)
+                if (queueToRebalance.LoadBalanceType == Meldanix.Workflow.LoadBalancer.LoadBalanceType.None)
                 {
                     args.WorkflowTrace.Write("Queue " + queueToRebalance.NameLocalized +
                                             " is not a load balanced queue");
@@ -88,7 +88,7 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.RebalanceQueue
                 }
                 // Queues that assign by matching a keyword to a user name have no rebalance, so
                 // they are rejected the same way as unbalanced queues.
-                if (queueToRebalance.LoadBalanceType == LoadBalancer.LoadBalanceType.MatchKeywordToUserName)
+                if (queueToRebalance.LoadBalanceType == Meldanix.Workflow.LoadBalancer.LoadBalanceType.MatchKeywordToUserName)
                 {
                     args.WorkflowTrace.Write("Queue " + queueToRebalance.NameLocalized +
                                             " is Match Keyword to User Name Load Balanced and cannot rebalance items");

@@ -8,6 +8,7 @@ using Meldanix.Workflow.Shared;
 using Meldanix.Workflow.SuspendedTasks;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Actions.SetFolderAndTemplate;
+using KeywordType = Meldanix.Common.Core.Keywords.KeywordType;
 
 namespace Meldanix.Workflow.Core.Tasks.Actions.SetFolderAndTemplate
 {

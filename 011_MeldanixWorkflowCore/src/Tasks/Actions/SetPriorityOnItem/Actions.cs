@@ -27,6 +27,7 @@ using Microsoft.Extensions.Logging;
 namespace Meldanix.Workflow.Core.Tasks.Actions.SetPriorityOnItem
 {
     using Meldanix.Workflow.Tasks.Actions.SetPriorityOnItem;
+    using KeywordType = Meldanix.Common.Core.Keywords.KeywordType;
 
     internal class Execution : ExecutionBase<TaskConfiguration, IWorkItem>
     {

@@ -8,6 +8,7 @@ using Meldanix.Workflow.SuspendedTasks;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Actions.StampVersion;
 using System;
+using KeywordType = Meldanix.Common.Core.Keywords.KeywordType;
 
 namespace Meldanix.Workflow.Core.Tasks.Actions.StampVersion
 {

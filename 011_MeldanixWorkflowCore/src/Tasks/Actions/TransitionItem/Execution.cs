@@ -228,7 +228,7 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.TransitionItem
             bool removeUserAssignments = false;
             // User assignments are removed only when the source queue balances by relationship; in
             // any other queue the configured flag is ignored.
-            if ( sourceQueue.LoadBalanceType == LoadBalancer.LoadBalanceType.Relationship )
+            if ( sourceQueue.LoadBalanceType == Meldanix.Workflow.LoadBalancer.LoadBalanceType.Relationship )
             {
                 removeUserAssignments = configuration.RemoveUserAssignments;
             }

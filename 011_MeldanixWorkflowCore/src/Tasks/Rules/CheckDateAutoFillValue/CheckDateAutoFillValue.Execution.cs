@@ -5,6 +5,7 @@ using Meldanix.Core;
 using Meldanix.Keywords;
 using Meldanix.Workflow.Shared;
 using Meldanix.Workflow.Tasks;
+using DefaultKeywordTypes = Meldanix.Common.Core.DefaultKeywordTypes;
 
 namespace Meldanix.Workflow.Core.Tasks.Rules.CheckDateAutoFillValue
 {

@@ -75,7 +75,7 @@ namespace Meldanix.Workflow.Core.Tasks.Rules.ItemAssignedToUser
 
       // Only rule-based load balancing queues hold user, group or role assignments, so any other
       // queue type is a configuration error.
-      if (queue.LoadBalanceType != LoadBalancer.LoadBalanceType.Rule)
+      if (queue.LoadBalanceType != Meldanix.Workflow.LoadBalancer.LoadBalanceType.Rule)
       {
         throw new Tasks.TaskTypeConfigurationException(
                         string.Format("Queue {0} is not of Rule-based type.", queue));
@@ -87,14 +87,14 @@ namespace Meldanix.Workflow.Core.Tasks.Rules.ItemAssignedToUser
       // configuration holds. Any other member type leaves the ID at zero.
       switch(queue.LoadBalanceMemberType)
       {
-        case LoadBalancer.LoadBalanceMemberType.User:
+        case Meldanix.Workflow.LoadBalancer.LoadBalanceMemberType.User:
           // A negative UserID stands for the session's own user.
           queueMemberID = (configuration.UserID < 0 ? session.User.ID : configuration.UserID);
           break;
-        case LoadBalancer.LoadBalanceMemberType.Group:
+        case Meldanix.Workflow.LoadBalancer.LoadBalanceMemberType.Group:
           queueMemberID = configuration.UserGroupID;
           break;
-        case LoadBalancer.LoadBalanceMemberType.Role:
+        case Meldanix.Workflow.LoadBalancer.LoadBalanceMemberType.Role:
           queueMemberID = configuration.RoleID;
           break;
       }

@@ -10,6 +10,7 @@ using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Rules.KeywordValueExists;
 using Meldanix.Workflow.WorkItemQuery.Results;
 using Microsoft.Extensions.Logging;
+using KeywordType = Meldanix.Common.Core.Keywords.KeywordType;
 
 namespace Meldanix.Workflow.Core.Tasks.Rules.KeywordValueExists {   
     /// <summary>

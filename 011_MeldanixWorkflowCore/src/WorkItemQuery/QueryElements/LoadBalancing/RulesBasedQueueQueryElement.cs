@@ -303,7 +303,7 @@ namespace Meldanix.Workflow.Core.WorkItemQuery.QueryElements.LoadBalancing
                 // clause.
                 if (_coverageQuery != null &&
                      _queueQueryStrategy.LoadBalanceMemberType ==
-                     LoadBalancer.LoadBalanceMemberType.User)
+                     Meldanix.Workflow.LoadBalancer.LoadBalanceMemberType.User)
                 {
                      _coverageQuery.From(queryState);
 
@@ -386,7 +386,7 @@ namespace Meldanix.Workflow.Core.WorkItemQuery.QueryElements.LoadBalancing
                 case QueueQueryListType.User:
 
                     if (_queueQueryStrategy.LoadBalanceMemberType ==
-                        LoadBalancer.LoadBalanceMemberType.User)
+                        Meldanix.Workflow.LoadBalancer.LoadBalanceMemberType.User)
                     {
                         // The opening parenthesis stays open so that the coverage condition, which
                         // is appended inside it, is joined to the user match as one group.
@@ -408,7 +408,7 @@ namespace Meldanix.Workflow.Core.WorkItemQuery.QueryElements.LoadBalancing
                         added = true;
                     }
                     else if (_queueQueryStrategy.LoadBalanceMemberType ==
-                             LoadBalancer.LoadBalanceMemberType.Group)
+                             Meldanix.Workflow.LoadBalancer.LoadBalanceMemberType.Group)
                     {
                         // The itemlcxuser table does not index
                         // LoadBalanceMemberType.Group
@@ -434,7 +434,7 @@ namespace Meldanix.Workflow.Core.WorkItemQuery.QueryElements.LoadBalancing
                         added = true;
                     }
                     else if (_queueQueryStrategy.LoadBalanceMemberType ==
-                             LoadBalancer.LoadBalanceMemberType.Role)
+                             Meldanix.Workflow.LoadBalancer.LoadBalanceMemberType.Role)
                     {
                         queryState.Builder.AppendFormat(
                             "({0}.rolenum IN ", _alias);

@@ -250,7 +250,7 @@ namespace Meldanix.Workflow.Core.WorkItemQuery.QueryElements.LoadBalancing
             // clause below.
             if (_coverageQuery != null &&
                 _queueQueryStrategy.LoadBalanceMemberType ==
-                LoadBalancer.LoadBalanceMemberType.User)
+                Meldanix.Workflow.LoadBalancer.LoadBalanceMemberType.User)
             {
                 _coverageQuery.From(queryState);
             }
@@ -294,13 +294,13 @@ namespace Meldanix.Workflow.Core.WorkItemQuery.QueryElements.LoadBalancing
                     break;
                 case QueueQueryListType.User:
                     if (_queueQueryStrategy.LoadBalanceMemberType ==
-                        LoadBalancer.LoadBalanceMemberType.User)
+                        Meldanix.Workflow.LoadBalancer.LoadBalanceMemberType.User)
                     {
                         queryState.Builder.Append("(");
                         queryState.Builder.Append(_commonWhereClause);
                         // The type parameter is added before the assignee id because its
                         // placeholder comes first in _commonWhereClause.
-                        queryState.AddParameter(DataType.Numeric, (long)LoadBalancer.LoadBalanceMemberType.User);
+                        queryState.AddParameter(DataType.Numeric, (long)Meldanix.Workflow.LoadBalancer.LoadBalanceMemberType.User);
                         queryState.Builder.Append(" = ? ");
 
                         queryState.AddParameter(
@@ -318,14 +318,14 @@ namespace Meldanix.Workflow.Core.WorkItemQuery.QueryElements.LoadBalancing
                         added = true;
                     }
                     else if (_queueQueryStrategy.LoadBalanceMemberType ==
-                             LoadBalancer.LoadBalanceMemberType.Group)
+                             Meldanix.Workflow.LoadBalancer.LoadBalanceMemberType.Group)
                     {
                         // Two groups joined by OR: assigned directly to the user, or assigned to
                         // one of the user's groups. Parameters go in order: User type, user id,
                         // Group type, user id again.
                         queryState.Builder.Append("((");
                         queryState.Builder.Append(_commonWhereClause);
-                        queryState.AddParameter(DataType.Numeric, (long)LoadBalancer.LoadBalanceMemberType.User);
+                        queryState.AddParameter(DataType.Numeric, (long)Meldanix.Workflow.LoadBalancer.LoadBalanceMemberType.User);
                         queryState.Builder.Append(" = ? ) OR (");
 
                         queryState.AddParameter(
@@ -333,7 +333,7 @@ namespace Meldanix.Workflow.Core.WorkItemQuery.QueryElements.LoadBalancing
                             _queueQueryStrategy.Settings.AssigneeID);
 
                         queryState.Builder.Append(_commonWhereClause);
-                        queryState.AddParameter(DataType.Numeric, (long)LoadBalancer.LoadBalanceMemberType.Group);
+                        queryState.AddParameter(DataType.Numeric, (long)Meldanix.Workflow.LoadBalancer.LoadBalanceMemberType.Group);
                         queryState.Builder.Append(" IN (SELECT usergroupnum FROM dranerel.userxusergroup WHERE usernum = ? )))");
 
                         queryState.AddParameter(
@@ -342,13 +342,13 @@ namespace Meldanix.Workflow.Core.WorkItemQuery.QueryElements.LoadBalancing
                         added = true;
                     }
                     else if (_queueQueryStrategy.LoadBalanceMemberType ==
-                             LoadBalancer.LoadBalanceMemberType.Role)
+                             Meldanix.Workflow.LoadBalancer.LoadBalanceMemberType.Role)
                     {
                         queryState.Builder.Append("(");
                         queryState.Builder.Append(_commonWhereClause);
                         // The user id and the role flags value are bound in the order of the
                         // placeholders in the sub-select.
-                        queryState.AddParameter(DataType.Numeric, (long)LoadBalancer.LoadBalanceMemberType.Role);
+                        queryState.AddParameter(DataType.Numeric, (long)Meldanix.Workflow.LoadBalancer.LoadBalanceMemberType.Role);
                         queryState.Builder.Append(" IN (SELECT rolenum FROM dranerel.userxrole WHERE usernum = ? AND flags = ?))");
 
                         queryState.AddParameter(
@@ -372,10 +372,10 @@ namespace Meldanix.Workflow.Core.WorkItemQuery.QueryElements.LoadBalancing
 
                     // The list type decides which assignment type is matched, so a group id can
                     // only match group rows and a role id only role rows.
-                    LoadBalancer.LoadBalanceMemberType memberType =
+                    Meldanix.Workflow.LoadBalancer.LoadBalanceMemberType memberType =
                         (listType == QueueQueryListType.UserGroup) ?
-                        LoadBalancer.LoadBalanceMemberType.Group :
-                        LoadBalancer.LoadBalanceMemberType.Role;
+                        Meldanix.Workflow.LoadBalancer.LoadBalanceMemberType.Group :
+                        Meldanix.Workflow.LoadBalancer.LoadBalanceMemberType.Role;
 
                     queryState.AddParameter(DataType.Numeric, (long)memberType);
 

@@ -15,6 +15,7 @@ using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Types;
 using Meldanix.Core.Workflow.Tasks.Configuration.AccountsPayable.Actions.NotifyInvoiceStateTransition;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.Workflow.Tasks.AccountsPayable.Actions.NotifyInvoiceStateTransition
 {

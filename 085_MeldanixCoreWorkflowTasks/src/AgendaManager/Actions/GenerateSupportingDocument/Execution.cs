@@ -14,6 +14,7 @@ using System;
 namespace Meldanix.Core.Workflow.Tasks.AgendaManager.Actions.GenerateSupportingDocument
 {
     using Meldanix.Core.Workflow.Tasks.Configuration.AgendaManager.Actions.GenerateSupportingDocument;
+    using Guard = Meldanix.Common.Guard;
 
     /// <summary>
     /// Generates a supporting document for the routed agenda item, attaches it, and can save the

@@ -41,12 +41,12 @@ namespace Meldanix.Core.Workflow.Tasks.Capture.Actions.AddDocumentToScanQueuePro
             // InvalidCastException.
             Document document = (Document)item;
 
-            if (configuration.TaskConfiguration.TryGetValue("ScanQueueID", out Common.Core.Configuration.ItemID scanQueueId))
+            if (configuration.TaskConfiguration.TryGetValue("ScanQueueID", out Meldanix.Common.Core.Configuration.ItemID scanQueueId))
             {
                 BatchDocumentStep targetStep = null;
                 // The status step is optional. If it is absent or is a Hold step, the document
                 // takes the import-and-transition path below instead.
-                if (configuration.TaskConfiguration.TryGetValue("StatusStepID", out Common.Core.Configuration.ItemID statusStepId))
+                if (configuration.TaskConfiguration.TryGetValue("StatusStepID", out Meldanix.Common.Core.Configuration.ItemID statusStepId))
                 {
                     targetStep = BatchDocumentStep.FromID(session, statusStepId.DatabaseID, true);
                 }

@@ -10,6 +10,7 @@ using Meldanix.Types;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.WorkItemQuery.Results;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.Workflow.Tasks.DKT.Rules.DocumentAssignedToReadingGroup
 {

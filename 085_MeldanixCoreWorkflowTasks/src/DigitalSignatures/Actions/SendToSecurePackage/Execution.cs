@@ -9,6 +9,7 @@ using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;
 using System.Linq;
 using System.IO;
+using KeywordType = Meldanix.Common.Core.Keywords.KeywordType;
 
 namespace Meldanix.Core.Workflow.Tasks.DigitalSignatures.Actions.SendToSecurePackage
 {

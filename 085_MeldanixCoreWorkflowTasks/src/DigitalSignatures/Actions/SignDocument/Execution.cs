@@ -11,6 +11,7 @@ using Meldanix.Workflow.Core;
 using Meldanix.Workflow.Core.Exceptions;
 using Meldanix.Workflow.SuspendedTasks;
 using Meldanix.Workflow.Tasks;
+using Guard = Meldanix.Types.Guard;
 
 namespace Meldanix.Core.Workflow.Tasks.DigitalSignatures.Actions.SignDocument
 {

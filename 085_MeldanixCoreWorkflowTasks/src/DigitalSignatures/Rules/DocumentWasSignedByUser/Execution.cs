@@ -11,6 +11,7 @@ using System;
 namespace Meldanix.Core.Workflow.Tasks.DigitalSignatures.Rules.DocumentWasSignedByUser
 {
     using Meldanix.Core.Workflow.Tasks.Configuration.DigitalSignatures.Rules.DocumentWasSignedByUser;
+    using KeywordType = Meldanix.Common.Core.Keywords.KeywordType;
 
     /// <summary>
     /// Workflow rule that returns True when the latest revision was signed by a configured user, a

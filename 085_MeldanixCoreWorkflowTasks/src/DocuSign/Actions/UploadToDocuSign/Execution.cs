@@ -16,6 +16,7 @@ using Meldanix.Workflow.SuspendedTasks;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Core.Data;
 using Meldanix.Keywords;
+using KeywordType = Meldanix.Common.Core.Keywords.KeywordType;
 
 namespace Meldanix.Core.Workflow.Tasks.DocuSign.Actions.UploadToDocuSign
 {

@@ -104,7 +104,7 @@ namespace Meldanix.Core.Workflow.Tasks.DocumentPacket.Actions.GenerateDocumentPa
                         throw new InvalidOperationException(string.Format("Client does not support the 'Generate Document Packet' suspended task."));
                     }
 
-                    Common.Core.Model.DocumentPacket.PacketTemplateModel templateModel = new Common.Core.Model.DocumentPacket.PacketTemplateModel
+                    Meldanix.Common.Core.Model.DocumentPacket.PacketTemplateModel templateModel = new Meldanix.Common.Core.Model.DocumentPacket.PacketTemplateModel
                     {
                         TemplateName = template.Name,
                         TemplateId = template.ID,
@@ -138,10 +138,10 @@ namespace Meldanix.Core.Workflow.Tasks.DocumentPacket.Actions.GenerateDocumentPa
                     // data, so these values must stay in step with it.
                     string accessToken = CoreAccessTokenManager.CreateToken(session,
                                                                             CoreAccessTokenConfiguration.GetConfiguration(session.DataSourceName).DefaultLifetime,
-                                                                            Common.Core.CoreAccessTokenProduct.DocumentPackager,
-                                                                            Common.Core.CoreAccessTokenType.CatalogAccess,
-                                                                            Common.Core.CoreAccessTokenFlags.None,
-                                                                            new SecurityOverrideContextData(null) { CollectionOverrides = Common.Core.CollectionSecurityOverride.AllowDocumentPackagingTemplateAndDocPacketKeywordRead }
+                                                                            Meldanix.Common.Core.CoreAccessTokenProduct.DocumentPackager,
+                                                                            Meldanix.Common.Core.CoreAccessTokenType.CatalogAccess,
+                                                                            Meldanix.Common.Core.CoreAccessTokenFlags.None,
+                                                                            new SecurityOverrideContextData(null) { CollectionOverrides = Meldanix.Common.Core.CollectionSecurityOverride.AllowDocumentPackagingTemplateAndDocPacketKeywordRead }
                      );
 
                     GenerateDocumentPacketSuspendedTask suspendTask = new GenerateDocumentPacketSuspendedTask(item)
@@ -158,8 +158,8 @@ namespace Meldanix.Core.Workflow.Tasks.DocumentPacket.Actions.GenerateDocumentPa
                     if (props.DocTypeOverride)
                     {
                         string cacheKey;
-                        IEnumerable<Common.Core.Keywords.KeywordRecord> records = DocumentPackageKeywordServiceProvider.Retrieve.GetKeywordRecords(session, props.DocTypeID.DatabaseID, item.ID, keywordValues, template, out cacheKey);
-                        suspendTask.KeywordValues = Common.Core.DocumentPackets.KeywordSerializer.KeywordTypeSerializer.ToElementList(records);
+                        IEnumerable<Meldanix.Common.Core.Keywords.KeywordRecord> records = DocumentPackageKeywordServiceProvider.Retrieve.GetKeywordRecords(session, props.DocTypeID.DatabaseID, item.ID, keywordValues, template, out cacheKey);
+                        suspendTask.KeywordValues = Meldanix.Common.Core.DocumentPackets.KeywordSerializer.KeywordTypeSerializer.ToElementList(records);
                         suspendTask.KeywordValuesCacheGuid = cacheKey;
                     }
 
@@ -239,9 +239,9 @@ namespace Meldanix.Core.Workflow.Tasks.DocumentPacket.Actions.GenerateDocumentPa
             // client returns no packet.
             CoreAccessTokenManager.DeleteAccessToken(sessionIn.DataSourceName,
                                                      sessionIn.User.ID,
-                                                     Common.Core.CoreAccessTokenProduct.DocumentPackager,
-                                                     Common.Core.CoreAccessTokenType.CatalogAccess,
-                                                     new SecurityOverrideContextData(null) { CollectionOverrides = Common.Core.CollectionSecurityOverride.AllowDocumentPackagingTemplateAndDocPacketKeywordRead });
+                                                     Meldanix.Common.Core.CoreAccessTokenProduct.DocumentPackager,
+                                                     Meldanix.Common.Core.CoreAccessTokenType.CatalogAccess,
+                                                     new SecurityOverrideContextData(null) { CollectionOverrides = Meldanix.Common.Core.CollectionSecurityOverride.AllowDocumentPackagingTemplateAndDocPacketKeywordRead });
 
 
             // Reads the property name straight from the configuration instead of through

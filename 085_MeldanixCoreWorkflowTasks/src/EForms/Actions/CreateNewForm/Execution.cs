@@ -26,6 +26,10 @@ using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Internal;
 using Meldanix.Common.Core.Workflow.Enumerations;
 using Meldanix.Workflow.Core.TaskExecution.SuspendedTasks;
+using Guard = Meldanix.Common.Guard;
+using Keyword = Meldanix.Common.Core.Keywords.Keyword;
+using KeywordRecord = Meldanix.Common.Core.Keywords.KeywordRecord;
+using WorkflowUtils = Meldanix.Workflow.Core.WorkflowUtils;
 
 namespace Meldanix.Core.Workflow.Tasks.EForms.Actions.CreateNewForm
 {

@@ -17,6 +17,7 @@ using Meldanix.Workflow.WorkItemQuery.Results;
 namespace Meldanix.Core.Workflow.Tasks.EISMessageBroker.Actions.PublishMessage
 {
 	using Meldanix.Core.Workflow.Tasks.Configuration.EISMessageBroker.Actions.PublishMessage;
+	using MessagingUtilities = Meldanix.Integrations.MessagingUtilities;
 	/// <summary>
 	/// Workflow action that publishes the current work item to the integration message broker and
 	/// records the new message ID in a workflow property, so that a later action can dequeue that

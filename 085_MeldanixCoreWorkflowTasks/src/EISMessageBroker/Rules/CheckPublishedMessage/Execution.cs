@@ -27,6 +27,7 @@ using ServiceProvider = Meldanix.Common.Core.ServiceProvider;
 namespace Meldanix.Core.Workflow.Tasks.EISMessageBroker.Rules.CheckPublishedMessage
 {
 	using Configuration = Meldanix.Core.Workflow.Tasks.Configuration.EISMessageBroker.Rules.CheckPublishedMessage.Configuration;
+	using MessagingUtilities = Meldanix.Integrations.MessagingUtilities;
 
 	/// <summary>
 	/// This is a work item rule that will verify the message status

@@ -234,7 +234,7 @@ namespace Meldanix.Core.Workflow.Tasks.EISWorkflowMessaging.Actions.ApplyMapping
 
         private XmlToOnBaseMapper GetMapperConfiguration(Session session, Integrations.EISWorkflowMessaging.EISMessageItemMapping mapping, ITaskExecutionArgs args)
         {
-            var dataSourceCache = Common.Core.ServiceProvider.GetRequiredService<Meldanix.Workflow.Internal.IDataSourceCache>();
+            var dataSourceCache = Meldanix.Common.Core.ServiceProvider.GetRequiredService<Meldanix.Workflow.Internal.IDataSourceCache>();
             XmlToOnBaseMapper xmlMapper = null;
             object cachePolicyLockToken;
             // The mapper is cached per data source and task ID, not per mapping ID, so every run

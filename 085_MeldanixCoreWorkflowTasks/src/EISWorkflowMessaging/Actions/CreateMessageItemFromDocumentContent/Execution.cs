@@ -62,7 +62,7 @@ namespace Meldanix.Core.Workflow.Tasks.EISWorkflowMessaging.Actions.CreateMessag
 
             // Non-positive ids are rejected, except the "Any" id, which means the type is found
             // from the XML content.
-            if (eisMsgItemTypeId <= 0 && eisMsgItemTypeId != Common.Core.Configuration.ItemID.Any.DatabaseID)
+            if (eisMsgItemTypeId <= 0 && eisMsgItemTypeId != Meldanix.Common.Core.Configuration.ItemID.Any.DatabaseID)
             {
                 throw new TaskTypeConfigurationException("Message Item Type is not configured.");
             }
@@ -135,7 +135,7 @@ namespace Meldanix.Core.Workflow.Tasks.EISWorkflowMessaging.Actions.CreateMessag
         private static EISMessageItemType getEISMessageItemType(Session session, long eismsgitemtypenum, Stream stream)
         {
             EISMessageItemType eisMessageItemType = null;
-            if (eismsgitemtypenum == Common.Core.Configuration.ItemID.Any.DatabaseID)
+            if (eismsgitemtypenum == Meldanix.Common.Core.Configuration.ItemID.Any.DatabaseID)
             {
                 XmlReaderSettings xmlReaderSettings = new XmlReaderSettings();
                 // DTDs are ignored so that documents declaring one can still be read without

@@ -27,6 +27,8 @@ using System.Text;
 namespace Meldanix.Core.Workflow.Tasks.EISWorkflowMessaging.Actions.SaveAsDocument
 {
     using Configuration = Meldanix.Core.Workflow.Tasks.Configuration.EISWorkflowMessaging.Actions.SaveAsDocument.Configuration;
+    using Guard = Meldanix.Common.Guard;
+    using Keyword = Meldanix.Common.Core.Keywords.Keyword;
 
     /// <summary>
     /// Saves a message item's content as a new document, either from a Base64 property value or

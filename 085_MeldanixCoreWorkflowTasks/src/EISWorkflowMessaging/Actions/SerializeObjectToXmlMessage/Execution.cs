@@ -19,6 +19,7 @@ using System.IO;
 namespace Meldanix.Core.Workflow.Tasks.EISWorkflowMessaging.Actions.SerializeObjectToXmlMessage
 {
     using Meldanix.Core.Workflow.Tasks.Configuration.EISWorkflowMessaging.Actions.SerializeObjectToXmlMessage;
+    using MessagingUtilities = Meldanix.Integrations.MessagingUtilities;
     internal class Execution : ExecutionBase<Configuration, IWorkItem>
     {
         #region Private data fields

@@ -9,6 +9,7 @@ using System;
 namespace Meldanix.Core.Workflow.Tasks.EISWorkflowMessaging.Actions.SetContainerItem
 {
     using Meldanix.Core.Workflow.Tasks.Configuration.EISWorkflowMessaging.Actions.SetContainerItem;
+    using MessagingUtilities = Meldanix.Integrations.MessagingUtilities;
 
     /// <summary>
     /// Implementation of the execution for the Workflow Task; given a configuration and a session execute what should happen when the task is used in a workflow

@@ -13,6 +13,7 @@ using Meldanix.Workflow.Tasks;
 namespace Meldanix.Core.Workflow.Tasks.EISWorkflowMessaging.Actions.SetMultiplePropFromMsgItem
 {
 	using Configuration = Meldanix.Core.Workflow.Tasks.Configuration.EISWorkflowMessaging.Actions.SetMultiplePropFromMsgItem.Configuration;
+	using MessagingUtilities = Meldanix.Integrations.MessagingUtilities;
 
 	internal class Execution : ExecutionBase<Configuration, IWorkItem>
 	{

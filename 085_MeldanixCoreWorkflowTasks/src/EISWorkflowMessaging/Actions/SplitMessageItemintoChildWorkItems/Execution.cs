@@ -18,6 +18,7 @@ using Meldanix.Workflow.Tasks;
 namespace Meldanix.Core.Workflow.Tasks.EISWorkflowMessaging.Actions.SplitMessageItemintoChildWorkItems
 {
 	using Configuration = Meldanix.Core.Workflow.Tasks.Configuration.EISWorkflowMessaging.Actions.SplitMessageItemintoChildWorkItems.Configuration;
+	using MessagingUtilities = Meldanix.Integrations.MessagingUtilities;
 
 	internal class Execution : ExecutionBase<Configuration, IWorkItem>
 	{

@@ -14,6 +14,7 @@ using Meldanix.Workflow.Tasks;
 namespace Meldanix.Core.Workflow.Tasks.EISWorkflowMessaging.Actions.TransitionContainerItem
 {
 	using Configuration = Meldanix.Core.Workflow.Tasks.Configuration.EISWorkflowMessaging.Actions.TransitionContainerItem.Configuration;
+	using MessagingUtilities = Meldanix.Integrations.MessagingUtilities;
 
 	internal class Execution : ExecutionBase<Configuration, IWorkItem>
 	{

@@ -10,6 +10,7 @@ using Meldanix.Workflow.Tasks;
 namespace Meldanix.Core.Workflow.Tasks.EISWorkflowMessaging.Rules.CompareMessageItemType
 {
 	using Configuration = Meldanix.Core.Workflow.Tasks.Configuration.EISWorkflowMessaging.Rules.CompareMessageItemType.Configuration;
+	using MessagingUtilities = Meldanix.Integrations.MessagingUtilities;
 
 	/// <summary>
 	/// Task worker class for the CompareMessageItemType task

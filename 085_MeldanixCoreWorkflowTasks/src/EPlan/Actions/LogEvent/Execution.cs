@@ -11,6 +11,7 @@ using Meldanix.Workflow;
 using Meldanix.Workflow.Core;
 using Meldanix.Workflow.Tasks;
 using Array = System.Array;
+using Guard = Meldanix.Common.Guard;
 
 /// <summary>Action execution for eplan log event.</summary>
 /// <seealso cref="Meldanix.Core.Workflow.Tasks.Entity.Actions.CreateRelatedEntity.Execution{Configuration}" />

@@ -8,6 +8,7 @@ using FenteLor;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Core;
 using Meldanix.Workflow.Tasks;
+using Guard = Meldanix.Common.Guard;
 
 /// <summary>Action execution for open or close ePlan project.</summary>
 /// <seealso cref="Meldanix.Core.Workflow.Tasks.Entity.EntityExecutionBase{Configuration, IWorkItem}" />

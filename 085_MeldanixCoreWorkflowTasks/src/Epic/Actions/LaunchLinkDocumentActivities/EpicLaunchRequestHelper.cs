@@ -92,7 +92,7 @@ namespace Meldanix.Core.Workflow.Tasks.Epic.Actions.LaunchLinkDocumentActivities
 
             switch (cfg.LaunchTypeMappingType)
             {
-                case Common.Core.Workflow.Enumerations.LaunchTypeMappingType.Property:
+                case Meldanix.Common.Core.Workflow.Enumerations.LaunchTypeMappingType.Property:
                     if (!valueProvider.GetPropertyValue(cfg.LaunchTypePropertyName).TryGetFirstLocalizedStringValue(out launchType))
                     {
                         throw new TaskTypeConfigurationException(Strings.GetString("STR_LAUNCH_TYPE_PROPERTY_NOT_CONFIGURED"));
@@ -117,7 +117,7 @@ namespace Meldanix.Core.Workflow.Tasks.Epic.Actions.LaunchLinkDocumentActivities
                     break;
                 // A static value is sent as configured, without the 1 to 4 range check applied to
                 // property values.
-                case Common.Core.Workflow.Enumerations.LaunchTypeMappingType.Static:
+                case Meldanix.Common.Core.Workflow.Enumerations.LaunchTypeMappingType.Static:
                     launchType = cfg.LaunchTypeValue;
                     break;
                 default:
@@ -140,7 +140,7 @@ namespace Meldanix.Core.Workflow.Tasks.Epic.Actions.LaunchLinkDocumentActivities
 
             // Description is only looked up when a keyword is configured; otherwise the default
             // empty string is serialized.
-            if (cfg.DocLinkerDescriptionKeywordID != Common.Core.Configuration.ItemID.None)
+            if (cfg.DocLinkerDescriptionKeywordID != Meldanix.Common.Core.Configuration.ItemID.None)
             {
                 // A missing keyword value does not fail the request; it is traced and an empty
                 // description is sent.

@@ -14,6 +14,7 @@ using Meldanix.Workflow;
 using Meldanix.Workflow.Core.Tasks;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Tasks;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.Workflow.Tasks.Epic.Actions.LaunchLinkDocumentActivities
 {

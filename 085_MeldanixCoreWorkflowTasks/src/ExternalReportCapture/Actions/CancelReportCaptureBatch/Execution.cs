@@ -13,6 +13,7 @@ using Meldanix.Workflow.Tasks;
 namespace Meldanix.Core.Workflow.Tasks.ExternalReportCapture.Actions.CancelReportCaptureBatch
 {
     using Meldanix.Core.Workflow.Tasks.Configuration.ExternalReportCapture.Actions.CancelReportCaptureBatch;
+    using Keyword = Meldanix.Common.Core.Keywords.Keyword;
 
     /// <summary>
     /// and should be updated on the submit action, 

@@ -15,6 +15,7 @@ using Meldanix.Workflow.Tasks;
 namespace Meldanix.Core.Workflow.Tasks.ExternalReportCapture.Rules.CheckReportCaptureStatus
 {
   using Configuration = Meldanix.Core.Workflow.Tasks.Configuration.ExternalReportCapture.Rules.CheckReportCaptureStatus.Configuration;
+  using KeywordType = Meldanix.Common.Core.Keywords.KeywordType;
   /// <summary>
   /// Methods used to implement the External Report Capture Status semantic component
   /// </summary>

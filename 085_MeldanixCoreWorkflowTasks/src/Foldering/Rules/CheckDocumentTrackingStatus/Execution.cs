@@ -10,6 +10,7 @@ using Meldanix.Workflow.Tasks;
 namespace Meldanix.Core.Workflow.Tasks.Foldering.Rules.CheckDocumentTrackingStatus
 {
   using Configuration = Meldanix.Core.Workflow.Tasks.Configuration.Foldering.Rules.CheckDocumentTrackingStatus.Configuration;
+  using KeywordType = Meldanix.Common.Core.Keywords.KeywordType;
   /// <summary>
   /// Methods used to implement the Check Document Tracking Status semantic component
   /// </summary>

@@ -12,6 +12,7 @@ using Meldanix.Workflow.WorkItemQuery.Results;
 namespace Meldanix.Core.Workflow.Tasks.Foundation.Actions.DisplayFolderForDocument
 {
     using Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.DisplayFolderForDocument;
+    using Guard = Meldanix.Common.Guard;
     /// <summary>
     /// Workflow action that asks the client to open the folder holding the work item's document. It
     /// does nothing on the server when the client cannot show that suspended task.

@@ -17,6 +17,7 @@ using Meldanix.Workflow.Core.Options;
 namespace Meldanix.Core.Workflow.Tasks.HL7.Actions.SendHL7Message;
 
 using Configuration = Meldanix.Core.Workflow.Tasks.Configuration.HL7.Actions.SendHL7Message.Configuration;
+using KeywordType = Meldanix.Common.Core.Keywords.KeywordType;
 
 /// <summary>
 /// Workflow action that queues an outbound HL7 message for a configured message definition and

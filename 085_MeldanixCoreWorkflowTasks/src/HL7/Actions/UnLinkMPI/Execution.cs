@@ -12,6 +12,7 @@ using Meldanix.WorkView;
 namespace Meldanix.Core.Workflow.Tasks.HL7.Actions.UnLinkMPI;
 
 using Configuration = Meldanix.Core.Workflow.Tasks.Configuration.HL7.Actions.UnLinkMPI.Configuration;
+using KeywordType = Meldanix.Common.Core.Keywords.KeywordType;
 
 /// <summary>
 /// Workflow action that removes a master patient index link, reading the MPI number (and, when the

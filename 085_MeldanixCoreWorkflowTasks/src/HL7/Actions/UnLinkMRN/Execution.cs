@@ -18,6 +18,7 @@ using Meldanix.Workflow.Tasks;
 namespace Meldanix.Core.Workflow.Tasks.HL7.Actions.UnLinkMRN
 {
     using Configuration = Meldanix.Core.Workflow.Tasks.Configuration.HL7.Actions.UnLinkMRN.Configuration;
+    using KeywordType = Meldanix.Common.Core.Keywords.KeywordType;
 
     // New automation results destination now inserts or updates the new MRN values into the keywords fields.
     // Since the old 'Unlink MRN' action is still available for use with the 'Output To WorkView Object' automation results destination and for backwards compatibility, 

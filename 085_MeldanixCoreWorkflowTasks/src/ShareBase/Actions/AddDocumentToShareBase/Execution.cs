@@ -12,6 +12,7 @@ using Meldanix.Workflow;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.WorkItemQuery.Results;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.Workflow.Tasks.ShareBase.Actions.AddDocumentToShareBase
 {

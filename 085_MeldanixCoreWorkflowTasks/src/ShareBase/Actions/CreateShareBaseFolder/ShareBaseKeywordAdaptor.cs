@@ -1,5 +1,6 @@
 using Meldanix.Keywords;
 using Meldanix.ShareBaseClient.Workflow;
+using KeywordType = Meldanix.Common.Core.Keywords.KeywordType;
 
 namespace Meldanix.Core.Workflow.Tasks.ShareBase.Actions.CreateShareBaseFolder
 {

@@ -14,6 +14,7 @@ using Meldanix.Workflow.Tasks;
 namespace Meldanix.Core.Workflow.Tasks.ShareBase.Actions.DeleteShareBaseFolder
 {
 	using Configuration = Meldanix.Core.Workflow.Tasks.Configuration.ShareBase.Actions.DeleteShareBaseFolder.Configuration;
+	using Guard = Meldanix.Common.Guard;
 
 	/// <summary>
 	/// Workflow action that deletes a ShareBase folder, optionally only when empty, and removes its

@@ -8,6 +8,7 @@ using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;
 using OBContentType = Meldanix.Applications.Sharepoint.SearchAdapter.OBContentType;
 using TaskTypeConfigurationException = Meldanix.Workflow.Tasks.TaskTypeConfigurationException;
+using Guard = Meldanix.Types.Guard;
 
 namespace Meldanix.Core.Workflow.Tasks.SharePoint.Actions.AddToContentSource
 {

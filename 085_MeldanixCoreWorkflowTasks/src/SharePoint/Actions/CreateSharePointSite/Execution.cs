@@ -12,6 +12,7 @@ using Meldanix.Keywords;
 using FenteLor;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.Workflow.Tasks.SharePoint.Actions.CreateSharePointSite
 {

@@ -46,7 +46,7 @@ namespace Meldanix.Core.Workflow.Tasks.SignatureIntegrations.Rules.CheckAgreemen
                 statusInt = 2L;
             }
 
-            if (configuration.TaskConfiguration.TryGetValue("KeywordTypeID", out Common.Core.Configuration.ItemID keywordType))
+            if (configuration.TaskConfiguration.TryGetValue("KeywordTypeID", out Meldanix.Common.Core.Configuration.ItemID keywordType))
             {
                 var keywords = _taskExecutionUtils.Keywords.GetWorkItemKeywordValues(session, doc, keywordType.DatabaseID);
                 // make sure keywords were found, and the first value isn't null

@@ -16,6 +16,7 @@ using Meldanix.WorkView.Core.Services;
 using Meldanix.WorkView.Providers;
 using Meldanix.WorkView.Services;
 using IClassProvider = Meldanix.WorkView.Providers.IClassProvider;
+using Guard = Meldanix.Common.Guard;
 
 internal class Execution : WorkViewExecutionServiceBase<Configuration, IWorkItem>
 {
