@@ -1,4 +1,5 @@
 using System;
+using Guard = Meldanix.Common.Guard;
 using System.Collections.Generic;
 using System.Threading;
 

@@ -1,6 +1,7 @@
 namespace Meldanix.WorkView.Core
 {
 	using DocumentFormat.OpenXml;
+	using Guard = Meldanix.Common.Guard;
 	using DocumentFormat.OpenXml.Packaging;
 	using DocumentFormat.OpenXml.Spreadsheet;
 	using DocumentFormat.OpenXml.Validation;

@@ -1,6 +1,9 @@
+using static Meldanix.Scanning.Extensions;
+using Schema = FenteLor;
 namespace Meldanix.WorkView.Core
 {
     using System;
+    using Guard = Meldanix.Common.Guard;
     using System.Collections.Generic;
     using System.Data;
     using System.Linq;

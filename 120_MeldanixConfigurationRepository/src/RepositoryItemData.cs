@@ -485,6 +485,23 @@ namespace Meldanix.Configuration.Repository {
             GetPropertyBag().Set( key, value );
         }
 
+        /// <summary>
+        /// The typed reads above in one form: a missing bag or key yields the default, a stored
+        /// scalar of another type is converted through IConvertible as they convert it.
+        /// </summary>
+        public T GetProperty<T>( string key, T defaultValue = default(T) ) {
+            object value;
+            if( _propertyBag == null || !_propertyBag.TryGetValue( key, out value ) || value == null ) {
+                return defaultValue;
+            }
+
+            if( value is T ) {
+                return (T)value;
+            }
+
+            return (T)( (IConvertible)value ).ToType( typeof( T ), null );
+        }
+
         public void SetCreatedInfo( DateTime dateTime, long userId ) {
             _createdInfoValid = true;
             _createdDateTime = dateTime;

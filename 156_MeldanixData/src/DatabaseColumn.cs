@@ -173,6 +173,11 @@ namespace Meldanix.Data
         public string Name { get; protected set; }
 
         /// <summary>
+        /// The column's name, as <see cref="ColumnDefinition.ColumnName"/> gives it: the same as <see cref="Name"/>.
+        /// </summary>
+        public string ColumnName => Name;
+
+        /// <summary>
         /// The name of this column qualified by the name of its table: table.column.
         /// </summary>
         public string QualifiedName => TableDefinition.TableName + "." + Name;

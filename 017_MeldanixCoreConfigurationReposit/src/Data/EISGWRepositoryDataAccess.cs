@@ -729,25 +729,25 @@ namespace Meldanix.Core.Configuration.Repository.Data
         /// excluded from the blob subquery.
         /// </summary>
         private static IModifierQuery<eismbblobdata>
-            _deleteFaultBlobsFromSendQueue = Delete<eismbblobdata>.Where.Column(eismbblobdata.Columns.OBBLOBNUM).InQuery(
+            _deleteFaultBlobsFromSendQueue = Meldanix.Data.Delete<eismbblobdata>.Where.Column(eismbblobdata.Columns.OBBLOBNUM).InQuery(
             StaticQuery.Select.Columns(eismbfault.Columns.OBBLOBNUM).From<eismbfault>().Where.Column(
                 eismbfault.Columns.OBBLOBNUM).NotEquals.ConstantValue(0).And.Column(eismbfault.Columns.EISMSGNUM).InQuery
             (StaticQuery.Select.Columns(eismbsendqueue.Columns.EISMSGNUM).From<eismbsendqueue>().Where.Column(
                 eismbsendqueue.Columns.EISMSGTYPENUM).In.Values)).EndQuery;
 
         private static IModifierQuery<eismbfault>
-            _deleteFaultsFromSendQueue = Delete<eismbfault>.Where.Column(eismbfault.Columns.EISMSGNUM).InQuery(
+            _deleteFaultsFromSendQueue = Meldanix.Data.Delete<eismbfault>.Where.Column(eismbfault.Columns.EISMSGNUM).InQuery(
             StaticQuery.Select.Columns(eismbsendqueue.Columns.EISMSGNUM).From<eismbsendqueue>().Where.Column(
                 eismbsendqueue.Columns.EISMSGTYPENUM).In.Values).EndQuery;
 
         private static IModifierQuery<eismbblobdata>
-            _deleteFaultBlobsFromArchive = Delete<eismbblobdata>.Where.Column(eismbblobdata.Columns.OBBLOBNUM).InQuery(
+            _deleteFaultBlobsFromArchive = Meldanix.Data.Delete<eismbblobdata>.Where.Column(eismbblobdata.Columns.OBBLOBNUM).InQuery(
             StaticQuery.Select.Columns(eismbfault.Columns.OBBLOBNUM).From<eismbfault>().Where.Column(
                 eismbfault.Columns.OBBLOBNUM).NotEquals.ConstantValue(0).And.Column(eismbfault.Columns.EISMSGNUM).InQuery
             (StaticQuery.Select.Columns(eismbsendarchive.Columns.EISMSGNUM).From<eismbsendarchive>().Where.Column(
                 eismbsendarchive.Columns.EISMSGTYPENUM).In.Values)).EndQuery;
 
-        private static IModifierQuery<eismbfault> _deleteFaultsFromArchive = Delete<eismbfault>.Where.Column(
+        private static IModifierQuery<eismbfault> _deleteFaultsFromArchive = Meldanix.Data.Delete<eismbfault>.Where.Column(
             eismbfault.Columns.EISMSGNUM).InQuery(
             StaticQuery.Select.Columns(eismbsendarchive.Columns.EISMSGNUM).From<eismbsendarchive>().Where.Column(
                 eismbsendarchive.Columns.EISMSGTYPENUM).In.Values).EndQuery;
@@ -757,88 +757,88 @@ namespace Meldanix.Core.Configuration.Repository.Data
         /// first.
         /// </summary>
         private static IModifierQuery<eismbblobdata> _deleteMessageTypeBlobs =
-            Delete<eismbblobdata>.Where.Column(eismbblobdata.Columns.OBBLOBNUM).In.Values.EndQuery;
+            Meldanix.Data.Delete<eismbblobdata>.Where.Column(eismbblobdata.Columns.OBBLOBNUM).In.Values.EndQuery;
 
-        private static IModifierQuery<eismbblobdata> _deleteMappingBlobs = Delete<eismbblobdata>.Where.Column(
+        private static IModifierQuery<eismbblobdata> _deleteMappingBlobs = Meldanix.Data.Delete<eismbblobdata>.Where.Column(
             eismbblobdata.Columns.OBBLOBNUM).InQuery(
             StaticQuery.Select.Columns(eismbmsgtypemapping.Columns.MAPDATABLOBNUM).From<eismbmsgtypemapping>().Where.
                 Column(eismbmsgtypemapping.Columns.EISMSGTYPENUM).In.Values).EndQuery;
 
-        private static IModifierQuery<eismbmsgtypemapping> _deleteMaps = Delete<eismbmsgtypemapping>.Where.Column(
+        private static IModifierQuery<eismbmsgtypemapping> _deleteMaps = Meldanix.Data.Delete<eismbmsgtypemapping>.Where.Column(
             eismbmsgtypemapping.Columns.EISMSGTYPENUM).In.Values.EndQuery;
 
         private static IModifierQuery<eisgwoperation> _deleteEISOperations =
-            Delete<eisgwoperation>.Where.Column(eisgwoperation.Columns.EISGWOPERATIONNUM).In.Values.EndQuery;
+            Meldanix.Data.Delete<eisgwoperation>.Where.Column(eisgwoperation.Columns.EISGWOPERATIONNUM).In.Values.EndQuery;
 
         private static IModifierQuery<eisgwopitem> _deleteOpItemsForOperationList =
-            Delete<eisgwopitem>.Where.Column(eisgwopitem.Columns.EISGWOPERATIONNUM).In.Values.EndQuery;
+            Meldanix.Data.Delete<eisgwopitem>.Where.Column(eisgwopitem.Columns.EISGWOPERATIONNUM).In.Values.EndQuery;
 
         private static IModifierQuery<eismbmsgtype> _deleteMsgTypes =
-            Delete<eismbmsgtype>.Where.Column(eismbmsgtype.Columns.EISMSGTYPENUM).In.Values.EndQuery;
+            Meldanix.Data.Delete<eismbmsgtype>.Where.Column(eismbmsgtype.Columns.EISMSGTYPENUM).In.Values.EndQuery;
 
         private static IModifierQuery<eismbsendqueue> _deleteSendQueueMessages =
-            Delete<eismbsendqueue>.Where.Column(eismbsendqueue.Columns.EISMSGTYPENUM).In.Values.EndQuery;
+            Meldanix.Data.Delete<eismbsendqueue>.Where.Column(eismbsendqueue.Columns.EISMSGTYPENUM).In.Values.EndQuery;
 
         private static IModifierQuery<eismbsendarchive> _deleteArchivedMessages =
-            Delete<eismbsendarchive>.Where.Column(eismbsendarchive.Columns.EISMSGTYPENUM).In.Values.EndQuery;
+            Meldanix.Data.Delete<eismbsendarchive>.Where.Column(eismbsendarchive.Columns.EISMSGTYPENUM).In.Values.EndQuery;
 
-        private static IModifierQuery<eismbblobdata> _deleteRequestBlob = Delete<eismbblobdata>.Where.Column(
+        private static IModifierQuery<eismbblobdata> _deleteRequestBlob = Meldanix.Data.Delete<eismbblobdata>.Where.Column(
             eismbblobdata.Columns.OBBLOBNUM).InQuery(
             StaticQuery.Select.Columns(eismbsendqueue.Columns.REQUESTBLOBNUM).From<eismbsendqueue>().Where.Column(
                 eismbsendqueue.Columns.REQUESTBLOBNUM).NotEquals.ConstantValue(0).And.Column(
                     eismbsendqueue.Columns.EISMSGTYPENUM).In.Values).EndQuery;
 
-        private static IModifierQuery<eismbblobdata> _deleteResponseBlob = Delete<eismbblobdata>.Where.Column(
+        private static IModifierQuery<eismbblobdata> _deleteResponseBlob = Meldanix.Data.Delete<eismbblobdata>.Where.Column(
             eismbblobdata.Columns.OBBLOBNUM).InQuery(
             StaticQuery.Select.Columns(eismbsendqueue.Columns.RESPONSEBLOBNUM).From<eismbsendqueue>().Where.Column(
                 eismbsendqueue.Columns.RESPONSEBLOBNUM).NotEquals.ConstantValue(0).And.Column(
                     eismbsendqueue.Columns.EISMSGTYPENUM).In.Values).EndQuery;
 
-        private static IModifierQuery<eismbblobdata> _deleteRequestBlobFromArchive = Delete<eismbblobdata>.Where.Column(
+        private static IModifierQuery<eismbblobdata> _deleteRequestBlobFromArchive = Meldanix.Data.Delete<eismbblobdata>.Where.Column(
             eismbblobdata.Columns.OBBLOBNUM).InQuery(
             StaticQuery.Select.Columns(eismbsendarchive.Columns.REQUESTBLOBNUM).From<eismbsendarchive>().Where.Column(
                 eismbsendarchive.Columns.REQUESTBLOBNUM).NotEquals.ConstantValue(0).And.Column(
                     eismbsendarchive.Columns.EISMSGTYPENUM).In.Values).EndQuery;
 
-        private static IModifierQuery<eismbblobdata> _deleteResponseBlobFromArchive = Delete<eismbblobdata>.Where.Column(
+        private static IModifierQuery<eismbblobdata> _deleteResponseBlobFromArchive = Meldanix.Data.Delete<eismbblobdata>.Where.Column(
             eismbblobdata.Columns.OBBLOBNUM).InQuery(
             StaticQuery.Select.Columns(eismbsendarchive.Columns.RESPONSEBLOBNUM).From<eismbsendarchive>().Where.Column(
                 eismbsendarchive.Columns.RESPONSEBLOBNUM).NotEquals.ConstantValue(0).And.Column(
                     eismbsendarchive.Columns.EISMSGTYPENUM).In.Values).EndQuery;
 
         private static IModifierQuery<eismbmsgtypexusergroup> _deleteUserGroupRelationEntries =
-            Delete<eismbmsgtypexusergroup>.Where.Column(eismbmsgtypexusergroup.Columns.EISMSGTYPENUM).In.Values.EndQuery;
+            Meldanix.Data.Delete<eismbmsgtypexusergroup>.Where.Column(eismbmsgtypexusergroup.Columns.EISMSGTYPENUM).In.Values.EndQuery;
 
         private static IModifierQuery<eismsgitemcfgblob> _deleteMsgItemTypeCfgBlob =
-            Delete<eismsgitemcfgblob>.Where.Column(eismsgitemcfgblob.Columns.OBBLOBNUM).Equals.Value.EndQuery;
+            Meldanix.Data.Delete<eismsgitemcfgblob>.Where.Column(eismsgitemcfgblob.Columns.OBBLOBNUM).Equals.Value.EndQuery;
 
-        private static IModifierQuery<eismsgitemcfgblob> _deleteMsgItemTypeMappingBlobs = Delete<eismsgitemcfgblob>.Where.
+        private static IModifierQuery<eismsgitemcfgblob> _deleteMsgItemTypeMappingBlobs = Meldanix.Data.Delete<eismsgitemcfgblob>.Where.
             Column(eismsgitemcfgblob.Columns.OBBLOBNUM).InQuery(
                 StaticQuery.Select.Columns(eismsgitemmapping.Columns.MAPDATABLOBNUM).From<eismsgitemmapping>().Where.
                     Column(eismsgitemmapping.Columns.EISMSGITEMTYPENUM).Equals.Value).EndQuery;
 
         private static IModifierQuery<eismsgitemmapping> _deleteMsgItemTypeMappings =
-            Delete<eismsgitemmapping>.Where.Column(eismsgitemmapping.Columns.EISMSGITEMTYPENUM).Equals.Value.EndQuery;
+            Meldanix.Data.Delete<eismsgitemmapping>.Where.Column(eismsgitemmapping.Columns.EISMSGITEMTYPENUM).Equals.Value.EndQuery;
 
         private static IModifierQuery<eismsgitemtypexusergrp> _deleteMsgItemTypeUserGroupRelation =
-            Delete<eismsgitemtypexusergrp>.Where.Column(eismsgitemtypexusergrp.Columns.EISMSGITEMTYPENUM).Equals.Value
+            Meldanix.Data.Delete<eismsgitemtypexusergrp>.Where.Column(eismsgitemtypexusergrp.Columns.EISMSGITEMTYPENUM).Equals.Value
                                           .EndQuery;
 
-        private static IModifierQuery<eismsgitemcfgblob> _deleteMsgItemTypeTrnsfrmBlobs = Delete<eismsgitemcfgblob>.Where.
+        private static IModifierQuery<eismsgitemcfgblob> _deleteMsgItemTypeTrnsfrmBlobs = Meldanix.Data.Delete<eismsgitemcfgblob>.Where.
             Column(eismsgitemcfgblob.Columns.OBBLOBNUM).InQuery(
                 StaticQuery.Select.Columns(eismsgitemtrnsfrm.Columns.XSLTBLOBNUM).From<eismsgitemtrnsfrm>().Where.Column(
                     eismsgitemtrnsfrm.Columns.EISMSGITEMTYPENUM).Equals.Value).EndQuery;
 
         private static IModifierQuery<eismsgitemtrnsfrm> _deleteMsgItemTypeTrnsfrms =
-            Delete<eismsgitemtrnsfrm>.Where.Column(eismsgitemtrnsfrm.Columns.EISMSGITEMTYPENUM).Equals.Value.EndQuery;
+            Meldanix.Data.Delete<eismsgitemtrnsfrm>.Where.Column(eismsgitemtrnsfrm.Columns.EISMSGITEMTYPENUM).Equals.Value.EndQuery;
 
-        private static IModifierQuery<eismsgitemcfgblob> _deleteMsgItemTypeExpressionBlobs = Delete<eismsgitemcfgblob>.
+        private static IModifierQuery<eismsgitemcfgblob> _deleteMsgItemTypeExpressionBlobs = Meldanix.Data.Delete<eismsgitemcfgblob>.
             Where.Column(eismsgitemcfgblob.Columns.OBBLOBNUM).InQuery(
                 StaticQuery.Select.Columns(eismsgitemxpath.Columns.EXPRESSIONBLOBNUM).From<eismsgitemxpath>().Where.Column(
                     eismsgitemxpath.Columns.EISMSGITEMTYPENUM).Equals.Value).EndQuery;
 
         private static IModifierQuery<eismsgitemxpath> _deleteMsgItemTypeXPaths =
-            Delete<eismsgitemxpath>.Where.Column(eismsgitemxpath.Columns.EISMSGITEMTYPENUM).Equals.Value.EndQuery;
+            Meldanix.Data.Delete<eismsgitemxpath>.Where.Column(eismsgitemxpath.Columns.EISMSGITEMTYPENUM).Equals.Value.EndQuery;
 
 
         /// <summary>
@@ -846,14 +846,14 @@ namespace Meldanix.Core.Configuration.Repository.Data
         /// RESPONSEBLOBNUM of 0 are excluded.
         /// </summary>
         private static IModifierQuery<eismsgitemblob>
-            _deletemsgItemDataBlobsFromArchive = Delete<eismsgitemblob>.Where.Column(
+            _deletemsgItemDataBlobsFromArchive = Meldanix.Data.Delete<eismsgitemblob>.Where.Column(
             eismsgitemblob.Columns.OBBLOBNUM).InQuery(
             StaticQuery.Select.Columns(eismsgitemarchive.Columns.DATABLOBNUM).From<eismsgitemarchive>().Where.Column(
                 eismsgitemarchive.Columns.DATABLOBNUM).NotEquals.ConstantValue(0).And.Column(
                     eismsgitemarchive.Columns.EISMSGITEMTYPENUM).Equals.Value).EndQuery;
 
         private static IModifierQuery<eismsgitemblob>
-            _deletemsgItemResponseBlobsFromArchive = Delete<eismsgitemblob>.Where.Column(
+            _deletemsgItemResponseBlobsFromArchive = Meldanix.Data.Delete<eismsgitemblob>.Where.Column(
             eismsgitemblob.Columns.OBBLOBNUM).InQuery(
             StaticQuery.Select.Columns(eismsgitemarchive.Columns.RESPONSEBLOBNUM).From<eismsgitemarchive>().Where.Column
             (eismsgitemarchive.Columns.RESPONSEBLOBNUM).NotEquals.ConstantValue(0).And.Column(
@@ -861,11 +861,11 @@ namespace Meldanix.Core.Configuration.Repository.Data
 
         private static IModifierQuery<eismsgitemarchive>
             _deletemsgItemsFromArchive =
-                Delete<eismsgitemarchive>.Where.Column(eismsgitemarchive.Columns.EISMSGITEMTYPENUM).Equals.Value.EndQuery;
+                Meldanix.Data.Delete<eismsgitemarchive>.Where.Column(eismsgitemarchive.Columns.EISMSGITEMTYPENUM).Equals.Value.EndQuery;
 
 
         private static IModifierQuery<eismsgitemblob>
-            _deleteMsgItemDataBlobsFromActiveMsgItem = Delete<eismsgitemblob>.Where.Column(
+            _deleteMsgItemDataBlobsFromActiveMsgItem = Meldanix.Data.Delete<eismsgitemblob>.Where.Column(
             eismsgitemblob.Columns.OBBLOBNUM).InQuery(
             StaticQuery.Select.Columns(eismsgitem.Columns.DATABLOBNUM).From<eismsgitem>().Where.Column(
                 eismsgitem.Columns.DATABLOBNUM).NotEquals.ConstantValue(0).And.Column(
@@ -873,13 +873,13 @@ namespace Meldanix.Core.Configuration.Repository.Data
 
         private static IModifierQuery<eismsgitem>
             _deleteMsgItemsFromActiveMsgItem =
-                Delete<eismsgitem>.Where.Column(eismsgitem.Columns.EISMSGITEMTYPENUM).Equals.Value.EndQuery;
+                Meldanix.Data.Delete<eismsgitem>.Where.Column(eismsgitem.Columns.EISMSGITEMTYPENUM).Equals.Value.EndQuery;
 
         /// <summary>
         /// Properties are matched through the archived item numbers, so this must run while the
         /// archive rows exist.
         /// </summary>
-        private static IModifierQuery<eismsgitemprops> _deleteArchivedMsgItemProps = Delete<eismsgitemprops>.Where.Column(
+        private static IModifierQuery<eismsgitemprops> _deleteArchivedMsgItemProps = Meldanix.Data.Delete<eismsgitemprops>.Where.Column(
             eismsgitemprops.Columns.EISMSGITEMNUM).InQuery(
             StaticQuery.Select.Columns(eismsgitemarchive.Columns.EISMSGITEMNUM).From<eismsgitemarchive>().Where.Column(
                 eismsgitemarchive.Columns.EISMSGITEMTYPENUM).Equals.Value).EndQuery;
@@ -889,7 +889,7 @@ namespace Meldanix.Core.Configuration.Repository.Data
         /// row.
         /// </summary>
         private static IModifierQuery<eismbsettings> _updateSettingsQuery =
-            Update<eismbsettings>.Set.Column(eismbsettings.Columns.ARCHIVECHECKSECS).Equals.Value.Column(
+            Meldanix.Data.Update<eismbsettings>.Set.Column(eismbsettings.Columns.ARCHIVECHECKSECS).Equals.Value.Column(
                 eismbsettings.Columns.DELETEPROCCHECKSECS).Equals.Value.Column(
                     eismbsettings.Columns.BROKERCHECKSECS).Equals.Value.Column(
                         eismbsettings.Columns.MAXDEQUEUEMSGSIZE).Equals.Value.Column(
@@ -897,17 +897,17 @@ namespace Meldanix.Core.Configuration.Repository.Data
                                 eismbsettings.Columns.DELETEFAULTSAFTERNDAYS).Equals.Value.Column(
                                     eismbsettings.Columns.LASTARCHIVETS).Equals.Value.EndQuery;
 
-        private static IModifierQuery<eisserializationrule> _deleteSerializationTypes = Delete<eisserializationrule>.
+        private static IModifierQuery<eisserializationrule> _deleteSerializationTypes = Meldanix.Data.Delete<eisserializationrule>.
             Where.Column(eisserializationrule.Columns.EISSERLIZNRULENUM).In.Values.EndQuery;
 
         private static IModifierQuery<eisofframp> _deleteOffRamp =
-            Delete<eisofframp>.Where.Column(eisofframp.Columns.EISOFFRAMPNUM).Equals.Value.EndQuery;
+            Meldanix.Data.Delete<eisofframp>.Where.Column(eisofframp.Columns.EISOFFRAMPNUM).Equals.Value.EndQuery;
 
         private static IModifierQuery<eisofframpcfgblob> _deleteOffRampBlob =
-            Delete<eisofframpcfgblob>.Where.Column(eisofframpcfgblob.Columns.OFFRAMPCFGBLOBNUM).Equals.Value.EndQuery;
+            Meldanix.Data.Delete<eisofframpcfgblob>.Where.Column(eisofframpcfgblob.Columns.OFFRAMPCFGBLOBNUM).Equals.Value.EndQuery;
 
         private static IModifierQuery<eisexternalauth> _deleteExternalAuth =
-            Delete<eisexternalauth>.Where.Column(eisexternalauth.Columns.EISEXTRNALAUTHNUM).Equals.Value.EndQuery;
+            Meldanix.Data.Delete<eisexternalauth>.Where.Column(eisexternalauth.Columns.EISEXTRNALAUTHNUM).Equals.Value.EndQuery;
 
         #endregion
     }

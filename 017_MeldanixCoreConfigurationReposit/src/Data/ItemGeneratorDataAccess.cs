@@ -44,28 +44,28 @@ namespace Meldanix.Core.Configuration.Repository.Data
 			.Where.Column(wfgeneratordoc.Columns.WFGENERATORNUM).Equals.Value
 			.EndQuery;
 
-		private static IModifierQuery<wfgeneratorset> _deleteItemGeneratorSet = Delete<wfgeneratorset>.Where
+		private static IModifierQuery<wfgeneratorset> _deleteItemGeneratorSet = Meldanix.Data.Delete<wfgeneratorset>.Where
 			.Column(wfgeneratorset.Columns.WFGENERATORSETNUM).Equals.Value.EndQuery;
 
-		private static IModifierQuery<wfgensetxgen> _deleteItemGeneratorSetGeneratorAssociations = Delete<wfgensetxgen>.Where
+		private static IModifierQuery<wfgensetxgen> _deleteItemGeneratorSetGeneratorAssociations = Meldanix.Data.Delete<wfgensetxgen>.Where
 			.Column(wfgensetxgen.Columns.WFGENERATORSETNUM).Equals.Value.EndQuery;
 
-		private static IModifierQuery<wfgenerator> _deleteItemGenerators = Delete<wfgenerator>.Where
+		private static IModifierQuery<wfgenerator> _deleteItemGenerators = Meldanix.Data.Delete<wfgenerator>.Where
 			.Column(wfgenerator.Columns.WFGENERATORNUM).Equals.Value.EndQuery;
 
-		private static IModifierQuery<wfgeneratordoc> _deleteDocumentItemGenerators = Delete<wfgeneratordoc>.Where
+		private static IModifierQuery<wfgeneratordoc> _deleteDocumentItemGenerators = Meldanix.Data.Delete<wfgeneratordoc>.Where
 			.Column(wfgeneratordoc.Columns.WFGENERATORNUM).Equals.Value.EndQuery;
 
-		private static IModifierQuery<wfgeneratorwvobj> _deleteWorkviewItemGenerators = Delete<wfgeneratorwvobj>.Where
+		private static IModifierQuery<wfgeneratorwvobj> _deleteWorkviewItemGenerators = Meldanix.Data.Delete<wfgeneratorwvobj>.Where
 			.Column(wfgeneratorwvobj.Columns.WFGENERATORNUM).Equals.Value.EndQuery;
 
-		private static IModifierQuery<wfgendocxkeywordconfig> _deleteGeneratorsKeywordConfig = Delete<wfgendocxkeywordconfig>.Where
+		private static IModifierQuery<wfgendocxkeywordconfig> _deleteGeneratorsKeywordConfig = Meldanix.Data.Delete<wfgendocxkeywordconfig>.Where
 			.Column(wfgendocxkeywordconfig.Columns.WFGENERATORNUM).Equals.Value.EndQuery;
 
-		private static IModifierQuery<wfgendocxfieldconfig> _deleteGeneratorsFieldConfig = Delete<wfgendocxfieldconfig>.Where
+		private static IModifierQuery<wfgendocxfieldconfig> _deleteGeneratorsFieldConfig = Meldanix.Data.Delete<wfgendocxfieldconfig>.Where
 			.Column(wfgendocxfieldconfig.Columns.WFGENERATORNUM).Equals.Value.EndQuery;
 
-		private static IModifierQuery<wfgenxwvobjattribconfig> _deleteGeneratorsAttributeConfig = Delete<wfgenxwvobjattribconfig>.Where
+		private static IModifierQuery<wfgenxwvobjattribconfig> _deleteGeneratorsAttributeConfig = Meldanix.Data.Delete<wfgenxwvobjattribconfig>.Where
 			.Column(wfgenxwvobjattribconfig.Columns.WFGENERATORNUM).Equals.Value.EndQuery;
 
 		private static IQuery _getWorkviewGeneratorFromIDQuery = Select.From<wfgeneratorwvobj>()
@@ -110,12 +110,12 @@ namespace Meldanix.Core.Configuration.Repository.Data
 		/// Removes one set-to-generator link only. The generator row and its settings stay in
 		/// place.
 		/// </summary>
-		private static IModifierQuery<wfgensetxgen> _deleteItemGeneratorFromGeneratorSet = Delete<wfgensetxgen>.Where
+		private static IModifierQuery<wfgensetxgen> _deleteItemGeneratorFromGeneratorSet = Meldanix.Data.Delete<wfgensetxgen>.Where
 			.Column(wfgensetxgen.Columns.WFGENERATORSETNUM).Equals.Value
 			.And.Column(wfgensetxgen.Columns.WFGENERATORNUM).Equals.Value
 			.EndQuery;
 
-		private static IModifierQuery<wfitemgenbatch> _deleteItemGeneratorBatch = Delete<wfitemgenbatch>.Where
+		private static IModifierQuery<wfitemgenbatch> _deleteItemGeneratorBatch = Meldanix.Data.Delete<wfitemgenbatch>.Where
 			.Column(wfitemgenbatch.Columns.WFGENBATCHNUM).Equals.Value
 			.EndQuery;
 

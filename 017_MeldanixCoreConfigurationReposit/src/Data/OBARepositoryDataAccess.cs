@@ -1,4 +1,6 @@
 using Meldanix.Common;
+using OrderType = Meldanix.Data.Legacy.OrderType;
+using Guard = Meldanix.Common.Guard;
 using Meldanix.Data;
 using Meldanix.Data.DynamicQuery;
 using Meldanix.Data.Legacy;
@@ -123,7 +125,7 @@ namespace Meldanix.Core.Configuration.Repository.Data
             OrderClause seqNumSort = new OrderClause();
             // The sort always uses obacomponent's SEQNUM column whatever T is, so T's table must
             // have a column of that name.
-            seqNumSort.Add(obacomponent.Columns.SEQNUM, OrderType.Ascending);
+            seqNumSort.Add(obacomponent.Columns.SEQNUM.ColumnName, OrderType.Ascending);
 
             // The parent ID is boxed and matched by equality, so only direct children of that
             // parent are returned, lowest sequence first.
@@ -155,7 +157,7 @@ namespace Meldanix.Core.Configuration.Repository.Data
         {
             // Every ID goes into a single IN clause, so the whole list is removed by one
             // statement.
-            Delete<T>.Where.Column(primaryKeyName).In.Values.EndQuery.Execute(this.NewDataOperation(), new InClauseList(idList)); ;
+            Meldanix.Data.Delete<T>.Where.Column(primaryKeyName).In.Values.EndQuery.Execute(this.NewDataOperation(), new InClauseList(idList)); ;
         }
 
         /// <summary>

@@ -1,4 +1,7 @@
+using Schema = FenteLor;
 using System;
+using Select = Meldanix.Data.StaticQuery.Select;
+using Guard = Meldanix.Common.Guard;
 using System.Collections.Generic;
 using System.Data;
 using System.IO;
@@ -120,7 +123,7 @@ namespace Meldanix.Core.Configuration.Repository.Data
             // Setting slock to the value it already holds is intentional. The statement exists to
             // write to the lock row, not to change it; the result count tells CreateDbLock whether
             // the row exists.
-            _lockUpdateQuery = Update<wflocktable>.Set.Column(wflocktable.Columns.SLOCK).Equals.ConstantValue(1)
+            _lockUpdateQuery = Meldanix.Data.Update<wflocktable>.Set.Column(wflocktable.Columns.SLOCK).Equals.ConstantValue(1)
                     .Where.Column(wflocktable.Columns.SLOCK).Equals.ConstantValue(1)
                     .EndQuery;
         }

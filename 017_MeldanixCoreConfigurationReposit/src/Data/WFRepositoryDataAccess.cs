@@ -1,4 +1,6 @@
 using System;
+using OrderType = Meldanix.Data.Legacy.OrderType;
+using Guard = Meldanix.Common.Guard;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -1214,8 +1216,8 @@ namespace Meldanix.Core.Configuration.Repository.Data
 			// can be found from the queue ID alone.
 			IQuery lifeCycleForQueueQuery = ((IEndOfQuery)((IWhere)((IJoinColumn<IPostZENLETRAJoin>)((IJoinColumn<IJoinOperator>)Select
 					.From<lifecycle>(null).InnerJoin<lcstate>(null).On)
-				.Column(lifecycle.Columns.LCNUM.ColumnName).Equals).Column(lcstate.Columns.SCOPE.ColumnName)).Where
-				.Column(lcstate.Columns.STATENUM.ColumnName).Equals.Value).EndQuery;
+				.Column(lifecycle.Columns.LCNUM).Equals).Column(lcstate.Columns.SCOPE)).Where
+				.Column(lcstate.Columns.STATENUM).Equals.Value).EndQuery;
 			AggregateDataObject lifeCycleForQueue = lifeCycleForQueueQuery.Execute(dataOperation, new object[] { queueID });
 			lifecycle dataObject = lifeCycleForQueue?.GetDataObject<lifecycle>(null);
 			// A queue without a life cycle row, or with the 65536 bit clear, causes an early
@@ -1225,19 +1227,19 @@ namespace Meldanix.Core.Configuration.Repository.Data
 				return;
 			}
 			IQuery query = ((IEndOfQuery)((IWhere)Select.From<userxusergroup>(null)).Where.Column(
-				userxusergroup.Columns.USERGROUPNUM.ColumnName).Equals.Value).EndQuery;
+				userxusergroup.Columns.USERGROUPNUM).Equals.Value).EndQuery;
 			// This query looks for another group, other than userGroupID, that is linked to the
 			// queue and contains the user. Its parameters are queue, user and excluded group, in
 			// that order. A null result means the user's only path to the queue is userGroupID.
 			IQuery query2 = ((IEndOfQuery)((IWhereConnector)((IWhereConnector)((IWhere)((IJoinColumn<IPostZENLETRAJoin>)((IJoinColumn<IJoinOperator>)Select
 						.From<userxusergroup>(null).InnerJoin<userglcstate>(null).On)
-					.Column(userxusergroup.Columns.USERGROUPNUM.ColumnName).Equals).Column(userglcstate.Columns.USERGROUPNUM.ColumnName)).Where
-					.Column(userglcstate.Columns.STATENUM.ColumnName).Equals.Value).And
-					.Column(userxusergroup.Columns.USERNUM.ColumnName).Equals.Value).And
-				.Column(userglcstate.Columns.USERGROUPNUM.ColumnName).NotEquals.Value).EndQuery;
+					.Column(userxusergroup.Columns.USERGROUPNUM).Equals).Column(userglcstate.Columns.USERGROUPNUM)).Where
+					.Column(userglcstate.Columns.STATENUM).Equals.Value).And
+					.Column(userxusergroup.Columns.USERNUM).Equals.Value).And
+				.Column(userglcstate.Columns.USERGROUPNUM).NotEquals.Value).EndQuery;
 			IQuery query3 = ((IEndOfQuery)((IWhereConnector)((IWhere)Select.From<workitemlc>(null)).Where
-					.Column(workitemlc.Columns.STATENUM.ColumnName).Equals.Value).And
-				.Column(workitemlc.Columns.OWNERNUM.ColumnName).Equals.Value).EndQuery;
+					.Column(workitemlc.Columns.STATENUM).Equals.Value).And
+				.Column(workitemlc.Columns.OWNERNUM).Equals.Value).EndQuery;
 			// Updates go through a second DataOperation, separate from the one used for the reads
 			// above.
 			DataOperation dataOperation2 = base.NewDataOperation();
@@ -1275,7 +1277,7 @@ namespace Meldanix.Core.Configuration.Repository.Data
 		internal bool LifeCycleSuppportsOwnership(long lifeCycleID)
 		{
 			DatabaseContext databaseContext = new DatabaseContext(base.DataSourceName);
-			IQuery query = ((IEndOfQuery)((IWhere)Select.From<lifecycle>(null)).Where.Column(lifecycle.Columns.LCNUM.ColumnName).Equals.Value).EndQuery;
+			IQuery query = ((IEndOfQuery)((IWhere)Select.From<lifecycle>(null)).Where.Column(lifecycle.Columns.LCNUM).Equals.Value).EndQuery;
 			AggregateDataObject aggregateDataObject = databaseContext.Execute(query, new object[] { lifeCycleID }).FirstOrDefault<AggregateDataObject>();
 			if (aggregateDataObject != null)
 			{
@@ -1294,8 +1296,8 @@ namespace Meldanix.Core.Configuration.Repository.Data
 			// This only selects work items whose ownernum is not 0, so items without an owner are
 			// never rewritten.
 			IQuery query = ((IEndOfQuery)((IWhereConstantValue)((IWhereConnector)((IWhere)Select.From<workitemlc>(null)).Where
-					.Column(workitemlc.Columns.LCNUM.ColumnName).Equals.Value).And
-				.Column(workitemlc.Columns.OWNERNUM.ColumnName).NotEquals).ConstantValue(0)).EndQuery;
+					.Column(workitemlc.Columns.LCNUM).Equals.Value).And
+				.Column(workitemlc.Columns.OWNERNUM).NotEquals).ConstantValue(0)).EndQuery;
 			foreach (workitemlc workitemlc in query.ExecuteList<workitemlc>(dataOperation, new object[] { lifeCycleID }))
 			{
 				workitemlc.ownernum = 0L;
@@ -1524,8 +1526,8 @@ namespace Meldanix.Core.Configuration.Repository.Data
 			DataOperation dataOperation = base.NewDataOperation();
 			IQuery query = ((IEndOfQuery)((IWhere)((IJoinColumn<IPostZENLETRAJoin>)((IJoinColumn<IJoinOperator>)Select
 					.From<lcstate>(null).InnerJoin<rolexlbstate>(null).On)
-				.Column(lcstate.Columns.STATENUM.ColumnName).Equals).Column(rolexlbstate.Columns.STATENUM.ColumnName)).Where
-				.Column(rolexlbstate.Columns.ROLENUM.ColumnName).Equals.Value).EndQuery;
+				.Column(lcstate.Columns.STATENUM).Equals).Column(rolexlbstate.Columns.STATENUM)).Where
+				.Column(rolexlbstate.Columns.ROLENUM).Equals.Value).EndQuery;
 			foreach (AggregateDataObject aggregateDataObject in query.ExecuteList(dataOperation, new object[] { roleID }))
 			{
 				lcstate dataObject = aggregateDataObject.GetDataObject<lcstate>(null);
@@ -2544,7 +2546,7 @@ namespace Meldanix.Core.Configuration.Repository.Data
 		/// </summary>
 		internal bool TryGetEventForEventTask(long taskID, out wfevent wfEvent)
 		{
-			IQuery query = ((IEndOfQuery)((IWhere)Select.From<wfevent>(null)).Where.Column(wfevent.Columns.TASKLISTNUM.ColumnName).Equals.Value).EndQuery;
+			IQuery query = ((IEndOfQuery)((IWhere)Select.From<wfevent>(null)).Where.Column(wfevent.Columns.TASKLISTNUM).Equals.Value).EndQuery;
 			DataOperation dataOperation = base.NewDataOperation();
 			wfEvent = query.Execute<wfevent>(dataOperation, new object[] { taskID });
 			return wfEvent != null;
@@ -2640,24 +2642,24 @@ namespace Meldanix.Core.Configuration.Repository.Data
 		}
 
 		public static readonly IModifierQuery<portfoliotype> _deletePortfolioType = ((IEndOfModifier<portfoliotype>
-			)((IModifierColumn<portfoliotype>)Delete<portfoliotype>.Where).Column(portfoliotype.Columns
-			.PORTFOLIOTYPENUM.ColumnName).Equals.Value).EndQuery;
+			)((IModifierColumn<portfoliotype>)Meldanix.Data.Delete<portfoliotype>.Where).Column(portfoliotype.Columns
+			.PORTFOLIOTYPENUM).Equals.Value).EndQuery;
 
 		public static readonly IModifierQuery<portfolioxrelations> _deletePortfolioTypeRelationLinks = ((IEndOfModifier
-			<portfolioxrelations>)((IModifierColumn<portfolioxrelations>)Delete<portfolioxrelations>.Where).Column(
-			portfolioxrelations.Columns.PORTFOLIOTYPENUM.ColumnName).Equals.Value).EndQuery;
+			<portfolioxrelations>)((IModifierColumn<portfolioxrelations>)Meldanix.Data.Delete<portfolioxrelations>.Where).Column(
+			portfolioxrelations.Columns.PORTFOLIOTYPENUM).Equals.Value).EndQuery;
 
 		private static readonly IModifierQuery<lcstatexassignment> _deleteUserAssignmentLinks =
-			((IEndOfModifier<lcstatexassignment>)((IModifierColumn<lcstatexassignment>)((IModifierColumn<lcstatexassignment>)((IModifierColumn<lcstatexassignment>)Delete<
-				lcstatexassignment>.Where).Column(lcstatexassignment.Columns.STATENUM.ColumnName).Equals.Value
-				.And).Column(lcstatexassignment.Columns.ASSIGNMENTTYPE.ColumnName).Equals.Value.And).Column(
-				lcstatexassignment.Columns.ASSIGNMENTNUM.ColumnName).In.Values).EndQuery;
+			((IEndOfModifier<lcstatexassignment>)((IModifierColumn<lcstatexassignment>)((IModifierColumn<lcstatexassignment>)((IModifierColumn<lcstatexassignment>)Meldanix.Data.Delete<
+				lcstatexassignment>.Where).Column(lcstatexassignment.Columns.STATENUM).Equals.Value
+				.And).Column(lcstatexassignment.Columns.ASSIGNMENTTYPE).Equals.Value.And).Column(
+				lcstatexassignment.Columns.ASSIGNMENTNUM).In.Values).EndQuery;
 
 		private static readonly IModifierQuery<workitemlcxassignment> _deleteWorkItemAssignmentLinks =
-			((IEndOfModifier<workitemlcxassignment>)((IModifierColumn<workitemlcxassignment>)((IModifierColumn<workitemlcxassignment>)((IModifierColumn<workitemlcxassignment>)Delete<
-				workitemlcxassignment>.Where).Column(workitemlcxassignment.Columns.STATENUM.ColumnName).Equals
-				.Value.And).Column(workitemlcxassignment.Columns.ASSIGNMENTTYPE.ColumnName).Equals.Value.And)
-				.Column(workitemlcxassignment.Columns.ASSIGNMENTNUM.ColumnName).In.Values).EndQuery;
+			((IEndOfModifier<workitemlcxassignment>)((IModifierColumn<workitemlcxassignment>)((IModifierColumn<workitemlcxassignment>)((IModifierColumn<workitemlcxassignment>)Meldanix.Data.Delete<
+				workitemlcxassignment>.Where).Column(workitemlcxassignment.Columns.STATENUM).Equals
+				.Value.And).Column(workitemlcxassignment.Columns.ASSIGNMENTTYPE).Equals.Value.And)
+				.Column(workitemlcxassignment.Columns.ASSIGNMENTNUM).In.Values).EndQuery;
 
 		/// <summary>
 		/// Despite the "delete" in its name, this is an UPDATE. It resets itemlc.assignedtouser to
@@ -2666,9 +2668,8 @@ namespace Meldanix.Core.Configuration.Repository.Data
 		/// </summary>
 		private static readonly IModifierQuery<itemlc> _deleteItemLcUsers =
 			((IEndOfModifier<itemlc>)((IModifierColumn<itemlc>)((IModifierColumn<itemlc>)((IUpdateConnectorWhere<
-				itemlc>)((IUpdateConstantValue<itemlc>)Update<itemlc>.Set.Column(itemlc.Columns.ASSIGNEDTOUSER
-				.ColumnName).Equals).ConstantValue(0)).Where).Column(itemlc.Columns.STATENUM.ColumnName).Equals
-				.Value.And).Column(itemlc.Columns.ASSIGNEDTOUSER.ColumnName).In.Values).EndQuery;
+				itemlc>)((IUpdateConstantValue<itemlc>)Meldanix.Data.Update<itemlc>.Set.Column(itemlc.Columns.ASSIGNEDTOUSER).Equals).ConstantValue(0)).Where).Column(itemlc.Columns.STATENUM).Equals
+				.Value.And).Column(itemlc.Columns.ASSIGNEDTOUSER).In.Values).EndQuery;
 
 		/// <summary>
 		/// This is an UPDATE, like _deleteItemLcUsers. It zeroes assignedtogroup for items in the
@@ -2676,29 +2677,28 @@ namespace Meldanix.Core.Configuration.Repository.Data
 		/// </summary>
 		private static readonly IModifierQuery<itemlc> _deleteItemLcUserGroups =
 			((IEndOfModifier<itemlc>)((IModifierColumn<itemlc>)((IModifierColumn<itemlc>)((IUpdateConnectorWhere<
-				itemlc>)((IUpdateConstantValue<itemlc>)Update<itemlc>.Set.Column(itemlc.Columns.ASSIGNEDTOGROUP
-				.ColumnName).Equals).ConstantValue(0)).Where).Column(itemlc.Columns.STATENUM.ColumnName).Equals
-				.Value.And).Column(itemlc.Columns.ASSIGNEDTOGROUP.ColumnName).In.Values).EndQuery;
+				itemlc>)((IUpdateConstantValue<itemlc>)Meldanix.Data.Update<itemlc>.Set.Column(itemlc.Columns.ASSIGNEDTOGROUP).Equals).ConstantValue(0)).Where).Column(itemlc.Columns.STATENUM).Equals
+				.Value.And).Column(itemlc.Columns.ASSIGNEDTOGROUP).In.Values).EndQuery;
 
 		private static readonly IModifierQuery<lcstatexuser> _deleteLcStateLoadBalanceUserLinks =
-			((IEndOfModifier<lcstatexuser>)((IModifierColumn<lcstatexuser>)((IModifierColumn<lcstatexuser>)Delete<
-				lcstatexuser>.Where).Column(lcstatexuser.Columns.STATENUM.ColumnName).Equals.Value.And).Column(
-				lcstatexuser.Columns.USERNUM.ColumnName).In.Values).EndQuery;
+			((IEndOfModifier<lcstatexuser>)((IModifierColumn<lcstatexuser>)((IModifierColumn<lcstatexuser>)Meldanix.Data.Delete<
+				lcstatexuser>.Where).Column(lcstatexuser.Columns.STATENUM).Equals.Value.And).Column(
+				lcstatexuser.Columns.USERNUM).In.Values).EndQuery;
 
 		private static readonly IModifierQuery<itemlcxuser> _deleteAssignedToUserLink =
-			((IEndOfModifier<itemlcxuser>)((IModifierColumn<itemlcxuser>)((IModifierColumn<itemlcxuser>)Delete<
-				itemlcxuser>.Where).Column(itemlcxuser.Columns.STATENUM.ColumnName).Equals.Value.And).Column(
-				itemlcxuser.Columns.USERNUM.ColumnName).In.Values).EndQuery;
+			((IEndOfModifier<itemlcxuser>)((IModifierColumn<itemlcxuser>)((IModifierColumn<itemlcxuser>)Meldanix.Data.Delete<
+				itemlcxuser>.Where).Column(itemlcxuser.Columns.STATENUM).Equals.Value.And).Column(
+				itemlcxuser.Columns.USERNUM).In.Values).EndQuery;
 
 		private static readonly IModifierQuery<itemlcxuser> _deleteAssignedToUserGroupLink =
-			((IEndOfModifier<itemlcxuser>)((IModifierColumn<itemlcxuser>)((IModifierColumn<itemlcxuser>)Delete<
-				itemlcxuser>.Where).Column(itemlcxuser.Columns.STATENUM.ColumnName).Equals.Value.And).Column(
-				itemlcxuser.Columns.USERGROUPNUM.ColumnName).In.Values).EndQuery;
+			((IEndOfModifier<itemlcxuser>)((IModifierColumn<itemlcxuser>)((IModifierColumn<itemlcxuser>)Meldanix.Data.Delete<
+				itemlcxuser>.Where).Column(itemlcxuser.Columns.STATENUM).Equals.Value.And).Column(
+				itemlcxuser.Columns.USERGROUPNUM).In.Values).EndQuery;
 
 		private static readonly IModifierQuery<itemlcxuser> _deleteAssignedToUserRoleLink =
-			((IEndOfModifier<itemlcxuser>)((IModifierColumn<itemlcxuser>)((IModifierColumn<itemlcxuser>)Delete<
-				itemlcxuser>.Where).Column(itemlcxuser.Columns.STATENUM.ColumnName).Equals.Value.And).Column(
-				itemlcxuser.Columns.ROLENUM.ColumnName).In.Values).EndQuery;
+			((IEndOfModifier<itemlcxuser>)((IModifierColumn<itemlcxuser>)((IModifierColumn<itemlcxuser>)Meldanix.Data.Delete<
+				itemlcxuser>.Where).Column(itemlcxuser.Columns.STATENUM).Equals.Value.And).Column(
+				itemlcxuser.Columns.ROLENUM).In.Values).EndQuery;
 
 		/// <summary>
 		/// This only returns SQL configs whose header has configtype 1, the type written by
@@ -2707,39 +2707,34 @@ namespace Meldanix.Core.Configuration.Repository.Data
 		private static readonly IQuery _getExternalSqlConfigById =
 			((IEndOfQuery)((IWhereConnector)((IWhereConstantValue)((IWhere)((IJoinColumn<IPostZENLETRAJoin>)((IJoinColumn
 					<IJoinOperator>)Select.From<externalconfigsql>(null)
-				.InnerJoin<externalconfigex>(null).On).Column(externalconfigex.Columns.EXTERNALCONFIGNUM
-					.ColumnName).Equals).Column(externalconfigsql.Columns.EXTERNALCONFIGNUM.ColumnName)).Where
-				.Column(externalconfigex.Columns.CONFIGTYPE.ColumnName).Equals).ConstantValue(1L)).And.Column(
-				externalconfigex.Columns.EXTERNALCONFIGNUM.ColumnName).Equals.Value).EndQuery;
+				.InnerJoin<externalconfigex>(null).On).Column(externalconfigex.Columns.EXTERNALCONFIGNUM).Equals).Column(externalconfigsql.Columns.EXTERNALCONFIGNUM)).Where
+				.Column(externalconfigex.Columns.CONFIGTYPE).Equals).ConstantValue(1L)).And.Column(
+				externalconfigex.Columns.EXTERNALCONFIGNUM).Equals.Value).EndQuery;
 
 		private static readonly IQuery _getAllExternalSqlConfig =
 			((IEndOfQuery)((IWhereConstantValue)((IWhere)((IJoinColumn<IPostZENLETRAJoin>)((IJoinColumn
 					<IJoinOperator>)Select.From<externalconfigsql>(null)
-				.InnerJoin<externalconfigex>(null).On).Column(externalconfigex.Columns.EXTERNALCONFIGNUM
-					.ColumnName).Equals).Column(externalconfigsql.Columns.EXTERNALCONFIGNUM.ColumnName)).Where
-				.Column(externalconfigex.Columns.CONFIGTYPE.ColumnName).Equals).ConstantValue(1L)).EndQuery;
+				.InnerJoin<externalconfigex>(null).On).Column(externalconfigex.Columns.EXTERNALCONFIGNUM).Equals).Column(externalconfigsql.Columns.EXTERNALCONFIGNUM)).Where
+				.Column(externalconfigex.Columns.CONFIGTYPE).Equals).ConstantValue(1L)).EndQuery;
 
 		private static readonly IQuery _getQueueTaskLists =
 			((IEndOfQuery)((IJoinColumn<IPostZENLETRAJoin>)((IJoinColumn<IJoinOperator>)Select.Columns(
 					lcstatextasklist.Columns.STATENUM, lcstatextasklist.Columns.SEQNUM, tasklist.Columns.TASKLISTNUM,
 					tasklist.Columns.FLAGS).From<lcstatextasklist>(null).InnerJoin<tasklist>(null).On)
-				.Column(lcstatextasklist.Columns.TASKLISTNUM.ColumnName).Equals).Column(tasklist.Columns.TASKLISTNUM
-					.ColumnName)).EndQuery;
+				.Column(lcstatextasklist.Columns.TASKLISTNUM).Equals).Column(tasklist.Columns.TASKLISTNUM)).EndQuery;
 
 		private static readonly IQuery _getQueueTimers =
 			((IEndOfQuery)((IJoinColumn<IPostZENLETRAJoin>)((IJoinColumn<IJoinOperator>)Select.Columns(
 					lcstatextimer.Columns.STATENUM, lctimer.Columns.All).From<lcstatextimer>(null).InnerJoin<lctimer>(
-					null).On).Column(lcstatextimer.Columns.TIMERNUM.ColumnName).Equals).Column(lctimer.Columns.TIMERNUM
-				.ColumnName)).EndQuery;
+					null).On).Column(lcstatextimer.Columns.TIMERNUM).Equals).Column(lctimer.Columns.TIMERNUM)).EndQuery;
 
 		private static readonly IQuery _getQueueQueueTypeFlags =
 			((IEndOfQuery)((IWhere)Select.Columns(lcstate.Columns.QUEUETYPE).From<lcstate>(null)).Where.Column(
-				lcstate.Columns.STATENUM.ColumnName).Equals.Value).EndQuery;
+				lcstate.Columns.STATENUM).Equals.Value).EndQuery;
 
 		private static readonly IQuery _userIsLbMemberOfQueueQuery =
 			((IEndOfQuery)((IWhereConnector)((IWhere)Select.From<lcstatexuser>(null)).Where.Column(
-				lcstatexuser.Columns.STATENUM.ColumnName).Equals.Value).And.Column(lcstatexuser.Columns.USERNUM
-				.ColumnName)
+				lcstatexuser.Columns.STATENUM).Equals.Value).And.Column(lcstatexuser.Columns.USERNUM)
 			.Equals.Value).EndQuery;
 
 		/// <summary>
@@ -2753,27 +2748,27 @@ namespace Meldanix.Core.Configuration.Repository.Data
 										)((IJoinColumn<IPostZENLETRAJoin>)((IJoinColumn<IJoinOperator>)((IJoinType)((
 														IJoinColumn<IPostZENLETRAJoin>)((IJoinColumn<IJoinOperator>)Select
 														.From<lcstate>(null).InnerJoin<userglcstate>(null).On)
-													.Column(lcstate.Columns.STATENUM.ColumnName).Equals).Column(
-													userglcstate.Columns.STATENUM.ColumnName)).InnerJoin<userxusergroup>(null)
-											.On).Column(userglcstate.Columns.USERGROUPNUM.ColumnName).Equals).Column(
-											userxusergroup.Columns.USERGROUPNUM.ColumnName)).InnerJoin<rolexlbstate>(null)
-									.On).Column(lcstate.Columns.STATENUM.ColumnName).Equals).Column(rolexlbstate
-									.Columns.STATENUM.ColumnName)).InnerJoin<userxrole>(null).On).Column(
-								userxrole.Columns.USERNUM.ColumnName)
-							.Equals).Column(userxusergroup.Columns.USERNUM.ColumnName)).Where.Column(
-							rolexlbstate.Columns.ROLENUM.ColumnName)
-						.NotEquals.Value).And.Column(userxrole.Columns.USERNUM.ColumnName)
+													.Column(lcstate.Columns.STATENUM).Equals).Column(
+													userglcstate.Columns.STATENUM)).InnerJoin<userxusergroup>(null)
+											.On).Column(userglcstate.Columns.USERGROUPNUM).Equals).Column(
+											userxusergroup.Columns.USERGROUPNUM)).InnerJoin<rolexlbstate>(null)
+									.On).Column(lcstate.Columns.STATENUM).Equals).Column(rolexlbstate
+									.Columns.STATENUM)).InnerJoin<userxrole>(null).On).Column(
+								userxrole.Columns.USERNUM)
+							.Equals).Column(userxusergroup.Columns.USERNUM)).Where.Column(
+							rolexlbstate.Columns.ROLENUM)
+						.NotEquals.Value).And.Column(userxrole.Columns.USERNUM)
 				.Equals.Value).EndQuery;
 
 		private static readonly IQuery _getApprovalProcessByIDQuery =
 			((IEndOfQuery)((IWhere)Select.From<approvalprocess>(null)).Where.Column(
-				approvalprocess.Columns.APPROVALPROCNUM.ColumnName).Equals.Value).EndQuery;
+				approvalprocess.Columns.APPROVALPROCNUM).Equals.Value).EndQuery;
 
 		private static readonly IQuery _getApprovalLevelsForProcessIDQuery =
 			((IEndOfQuery)((IWhere)((IJoinColumn<IPostZENLETRAJoin>)((IJoinColumn<IJoinOperator>)Select.From<
 				approvallevel1>(null).InnerJoin<approvalpath>(null).On).Column(approvallevel1.Columns
-				.APPROVALPATHNUM.ColumnName).Equals).Column(approvalpath.Columns.APPROVALPATHNUM.ColumnName)).Where
-			.Column(approvalpath.Columns.APPROVALPROCNUM.ColumnName).Equals.Value).EndQuery;
+				.APPROVALPATHNUM).Equals).Column(approvalpath.Columns.APPROVALPATHNUM)).Where
+			.Column(approvalpath.Columns.APPROVALPROCNUM).Equals.Value).EndQuery;
 
 		/// <summary>
 		/// Distinct is used because one condition can be reached through several rules of the same
@@ -2783,20 +2778,20 @@ namespace Meldanix.Core.Configuration.Repository.Data
 			((IEndOfQuery)((IWhere)((IJoinColumn<IPostZENLETRAJoin>)((IJoinColumn<IJoinOperator>)Select.Distinct.Columns(
 						approvalcondition.Columns.APPROVALCONDNUM).From<approvalcondition>(null).InnerJoin<approvalrule1>(
 						null)
-					.On).Column(approvalcondition.Columns.APPROVALRULENUM.ColumnName).Equals).Column(
-					approvalrule1.Columns.APPROVALRULENUM.ColumnName)).Where.Column(
-					approvalrule1.Columns.APPROVALPROCNUM.ColumnName)
+					.On).Column(approvalcondition.Columns.APPROVALRULENUM).Equals).Column(
+					approvalrule1.Columns.APPROVALRULENUM)).Where.Column(
+					approvalrule1.Columns.APPROVALPROCNUM)
 				.Equals.Value).EndQuery;
 
 		private static readonly IQuery _getApprovalUserRuleIDsForProcessQuery =
 			((IEndOfQuery)((IWhere)((IJoinColumn<IPostZENLETRAJoin>)((IJoinColumn<IJoinOperator>)((IJoinType)((
 									IJoinColumn<IPostZENLETRAJoin>)((IJoinColumn<IJoinOperator>)Select
 									.From<approvaluserrule>(null).InnerJoin<approvallevel1>(null)
-								.On).Column(approvaluserrule.Columns.APPROVALLEVELNUM.ColumnName).Equals).Column(
-								approvallevel1.Columns.APPROVALLEVELNUM.ColumnName)).InnerJoin<approvalpath>(null)
-						.On).Column(approvallevel1.Columns.APPROVALPATHNUM.ColumnName).Equals).Column(
-						approvalpath.Columns.APPROVALPATHNUM.ColumnName)).Where.Column(approvalpath.Columns
-					.APPROVALPROCNUM.ColumnName)
+								.On).Column(approvaluserrule.Columns.APPROVALLEVELNUM).Equals).Column(
+								approvallevel1.Columns.APPROVALLEVELNUM)).InnerJoin<approvalpath>(null)
+						.On).Column(approvallevel1.Columns.APPROVALPATHNUM).Equals).Column(
+						approvalpath.Columns.APPROVALPATHNUM)).Where.Column(approvalpath.Columns
+					.APPROVALPROCNUM)
 				.Equals.Value).EndQuery;
 
 		private static readonly IQuery _getApprovalUserRuleXApproverIDsForProcessQuery =
@@ -2804,14 +2799,14 @@ namespace Meldanix.Core.Configuration.Repository.Data
 									IJoinColumn<IPostZENLETRAJoin>)((IJoinColumn<IJoinOperator>)((IJoinType)((
 													IJoinColumn<IPostZENLETRAJoin>)((IJoinColumn<IJoinOperator>)Select
 													.From<approvuserrulexapprover>(null).InnerJoin<approvaluserrule>(null)
-												.On).Column(approvaluserrule.Columns.APPROVUSERRULENUM.ColumnName).
-											Equals).Column(approvuserrulexapprover.Columns.APPROVUSERRULENUM.ColumnName))
+												.On).Column(approvaluserrule.Columns.APPROVUSERRULENUM).
+											Equals).Column(approvuserrulexapprover.Columns.APPROVUSERRULENUM))
 										.InnerJoin<approvallevel1>(null).On).Column(approvaluserrule.Columns
-											.APPROVALLEVELNUM.ColumnName).Equals).Column(approvallevel1.Columns
-											.APPROVALLEVELNUM.ColumnName)).InnerJoin<approvalpath>(null).On).Column(
-								approvallevel1.Columns.APPROVALPATHNUM.ColumnName)
-							.Equals).Column(approvalpath.Columns.APPROVALPATHNUM.ColumnName)).Where.Column(
-							approvalpath.Columns.APPROVALPROCNUM.ColumnName)
+											.APPROVALLEVELNUM).Equals).Column(approvallevel1.Columns
+											.APPROVALLEVELNUM)).InnerJoin<approvalpath>(null).On).Column(
+								approvallevel1.Columns.APPROVALPATHNUM)
+							.Equals).Column(approvalpath.Columns.APPROVALPATHNUM)).Where.Column(
+							approvalpath.Columns.APPROVALPROCNUM)
 				.Equals.Value).EndQuery;
 
 		private static readonly IQuery _getAllActionsQuery =
@@ -2833,9 +2828,9 @@ namespace Meldanix.Core.Configuration.Repository.Data
 		private static readonly IQuery _getWFEventsWithNameQuery =
 			((IEndOfQuery)((IWhereConnector)((IWhereConstantValue)((IWhere)((IJoinColumn<IPostZENLETRAJoin>)((IJoinColumn
 						<IJoinOperator>)Select.From<wfevent>(null).InnerJoin<lcxstate>(null).On)
-					.Column(wfevent.Columns.SCOPE.ColumnName).Equals).Column(lcxstate.Columns.STATENUM.ColumnName))
-				.Where.Column(wfevent.Columns.SCOPETYPE.ColumnName).Equals).ConstantValue(2L)).And.Column(
-				lcxstate.Columns.LCNUM.ColumnName)
+					.Column(wfevent.Columns.SCOPE).Equals).Column(lcxstate.Columns.STATENUM))
+				.Where.Column(wfevent.Columns.SCOPETYPE).Equals).ConstantValue(2L)).And.Column(
+				lcxstate.Columns.LCNUM)
 			.Equals.Value).EndQuery;
 
 		private static readonly IQuery _getTaskListFlagsAndContentTypeQuery =
@@ -2847,14 +2842,12 @@ namespace Meldanix.Core.Configuration.Repository.Data
 		private static readonly IQuery _getLifeCycleIDForTaskIdQuery = ((IEndOfQuery)((IWhere)((IJoinColumn<IPostZENLETRAJoin>)((
 					IJoinColumn<IJoinOperator>)Select.Columns(wfschedulertask.Columns.All, lctimer.Columns.All).From<
 					wfschedulertask>(null).InnerJoin<lctimer>(null).On)
-				.Column(wfschedulertask.Columns.TIMERNUM.ColumnName).Equals).Column(lctimer.Columns.TIMERNUM
-					.ColumnName)).Where
-			.Column(wfschedulertask.Columns.SCHEDTASKNUM.ColumnName).Equals.Value).EndQuery;
+				.Column(wfschedulertask.Columns.TIMERNUM).Equals).Column(lctimer.Columns.TIMERNUM)).Where
+			.Column(wfschedulertask.Columns.SCHEDTASKNUM).Equals.Value).EndQuery;
 
 		private static IModifierQuery _deleteExternalConfigSQLParamForExternalConfigID =
-			((IEndOfModifier<externalconfigsqlparam>)((IModifierColumn<externalconfigsqlparam>)Delete<
-				externalconfigsqlparam>.Where).Column(externalconfigsqlparam.Columns.EXTERNALCONFIGNUM
-				.ColumnName).Equals.Value).EndQuery;
+			((IEndOfModifier<externalconfigsqlparam>)((IModifierColumn<externalconfigsqlparam>)Meldanix.Data.Delete<
+				externalconfigsqlparam>.Where).Column(externalconfigsqlparam.Columns.EXTERNALCONFIGNUM).Equals.Value).EndQuery;
 
 		/// <summary>
 		/// The statements below are raw SQL run through CompiledOperation. Each "?" takes one
@@ -2911,10 +2904,9 @@ namespace Meldanix.Core.Configuration.Repository.Data
 
 		private static IModifierQuery<systemtableex> _updateSystemTableExQuery =
 			((IEndOfModifier<systemtableex>)((IUpdateValue<systemtableex>)((IUpdateColumn<systemtableex>)
-				((IUpdateValue<systemtableex>)((IUpdateColumn<systemtableex>)((IUpdateValue<systemtableex>)Update<
-					systemtableex>.Set.Column(systemtableex.Columns.FLAGS.ColumnName).Equals).Value).Column(
-					systemtableex.Columns.FLAGS2.ColumnName).Equals).Value).Column(systemtableex.Columns.FLAGS3
-				.ColumnName)
+				((IUpdateValue<systemtableex>)((IUpdateColumn<systemtableex>)((IUpdateValue<systemtableex>)Meldanix.Data.Update<
+					systemtableex>.Set.Column(systemtableex.Columns.FLAGS).Equals).Value).Column(
+					systemtableex.Columns.FLAGS2).Equals).Value).Column(systemtableex.Columns.FLAGS3)
 			.Equals).Value).EndQuery;
 	}
 }

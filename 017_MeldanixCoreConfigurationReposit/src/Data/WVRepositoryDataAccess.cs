@@ -1,4 +1,7 @@
+using static Meldanix.Scanning.Extensions;
 using System;
+using OrderType = Meldanix.Data.Legacy.OrderType;
+using Guard = Meldanix.Common.Guard;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data;
@@ -376,7 +379,7 @@ namespace Meldanix.Core.Configuration.Repository.Data
         public DataObjectList<T> GetSeqNumOrderedChildren<T>(DatabaseColumn parentIDColumnName, long parentID) where T : DataObject, new()
         {
             var orderClause = new OrderClause();
-            orderClause.Add(rmcomponent.Columns.SEQNUM, OrderType.Ascending);
+            orderClause.Add(rmcomponent.Columns.SEQNUM.ColumnName, OrderType.Ascending);
             return GetWVConfigurationObjectByIDList<T>(parentIDColumnName, parentID, orderClause);
         }
 
@@ -387,7 +390,7 @@ namespace Meldanix.Core.Configuration.Repository.Data
         public DataObjectList<T> GetSequenceIDOrderedChildren<T>(DatabaseColumn parentIDColumnName, long parentID) where T : DataObject, new()
         {
             var orderClause = new OrderClause();
-            orderClause.Add(rmapplicationclasses.Columns.SEQUENCEID, OrderType.Ascending);
+            orderClause.Add(rmapplicationclasses.Columns.SEQUENCEID.ColumnName, OrderType.Ascending);
             return GetWVConfigurationObjectByIDList<T>(parentIDColumnName, parentID, orderClause);
         }
 
@@ -476,7 +479,7 @@ namespace Meldanix.Core.Configuration.Repository.Data
 
         public void DeleteWVConfigurationObjectByIDList<T>(DatabaseColumn primaryKeyName, IEnumerable<Int64> idList) where T : DataObject, new()
         {
-            Delete<T>.Where.Column(primaryKeyName).In
+            Meldanix.Data.Delete<T>.Where.Column(primaryKeyName).In
                      .Values
                      .EndQuery
                      .Execute(this.NewDataOperation(), new InClauseList(idList));
@@ -484,7 +487,7 @@ namespace Meldanix.Core.Configuration.Repository.Data
 
         internal void DeleteWVConfigurationObjectByIDList<T>(DatabaseColumn primaryKeyName, IEnumerable<String> idList) where T : DataObject, new()
         {
-            Delete<T>.Where.Column(primaryKeyName).In
+            Meldanix.Data.Delete<T>.Where.Column(primaryKeyName).In
                      .Values
                      .EndQuery
                      .Execute(this.NewDataOperation(), new InClauseList(idList));
@@ -502,7 +505,7 @@ namespace Meldanix.Core.Configuration.Repository.Data
         {
             var dbContext = GetDatabaseContext(DataSourceName);
 
-            var deleteQuery = Delete<T>.Where.Column(primaryKeyColumn).Equals.ConstantValue(dbobject).EndQuery;
+            var deleteQuery = Meldanix.Data.Delete<T>.Where.Column(primaryKeyColumn).Equals.ConstantValue(dbobject).EndQuery;
 
             dbContext.Execute(deleteQuery);
 
@@ -559,7 +562,7 @@ namespace Meldanix.Core.Configuration.Repository.Data
         /// </summary>
         internal void DeleteWVConfigurationObjectByEqualAndInOperator<T>(WVWhereClause whereClauseEqualOperator, WVWhereClause whereClauseWithInOperator) where T : DataObject, new()
         {
-            Delete<T>.Where
+            Meldanix.Data.Delete<T>.Where
                 .Column(whereClauseEqualOperator.ColumnName).Equals.Value.And
                 .Column(whereClauseWithInOperator.ColumnName).In.Values
                 .EndQuery
@@ -714,13 +717,13 @@ namespace Meldanix.Core.Configuration.Repository.Data
 
             if (notInIDs.Count > 0)
             {
-                query = Delete<T>.Where
+                query = Meldanix.Data.Delete<T>.Where
                              .Column(equalColumn).Equals.ConstantValue(equalToValue).And
                            .Column(notInColumn).NotIn.Values.EndQuery;
             }
             else
             {
-                query = Delete<T>.Where.Column(equalColumn).Equals.ConstantValue(equalToValue).EndQuery;
+                query = Meldanix.Data.Delete<T>.Where.Column(equalColumn).Equals.ConstantValue(equalToValue).EndQuery;
             }
 
             query.Execute(this.NewDataOperation(), new InClauseList(notInIDs));
@@ -1862,11 +1865,11 @@ namespace Meldanix.Core.Configuration.Repository.Data
             .EndQuery;
 
         private static IModifierQuery<rmviewitemedfltcol> _deleteRmviewitemedfltcolQuery =
-                          Delete<rmviewitemedfltcol>.Where.Column(rmviewitemedfltcol.Columns.VIEWITEMID).Equals.Value
+                          Meldanix.Data.Delete<rmviewitemedfltcol>.Where.Column(rmviewitemedfltcol.Columns.VIEWITEMID).Equals.Value
                                 .And.Column(rmviewitemedfltcol.Columns.DATAADDRESS).In.Values.EndQuery;
 
         private static IModifierQuery<rmviewitemedfltcol> _deleteRmviewitemedfltcolQueryByViewItemId =
-                          Delete<rmviewitemedfltcol>.Where.Column(rmviewitemedfltcol.Columns.VIEWITEMID).Equals.Value
+                          Meldanix.Data.Delete<rmviewitemedfltcol>.Where.Column(rmviewitemedfltcol.Columns.VIEWITEMID).Equals.Value
                                 .EndQuery;
 
         private static Meldanix.Data.StaticQuery.IQuery _getAppsForGuid =

@@ -69,7 +69,7 @@ namespace Meldanix.Core.Configuration.Repository.Items
 		{
 			// We don't need to serialize some entity types.
 			// 1) Types with a visibility of Hidden are internal, and customers can't do anything with them.
-			if ((entityType.Visibility & MetadataVisibility.Hidden) != 0)
+			if ((entityType.Visibility & (long)MetadataVisibility.Hidden) != 0)
 			{
 				return false;
 			}

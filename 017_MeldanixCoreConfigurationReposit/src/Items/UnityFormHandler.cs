@@ -1,3 +1,4 @@
+using static Meldanix.Scanning.Extensions;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Meldanix.Configuration.Repository;
 using Meldanix.Core.Configuration.Repository.Data;
 using Meldanix.Data;
+using Meldanix.Data.Legacy;
 using FenteLor;
 using Meldanix.Common.Core.Repository;
 

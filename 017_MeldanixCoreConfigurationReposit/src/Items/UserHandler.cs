@@ -5,6 +5,7 @@ using static Meldanix.Configuration.Repository.Items.User;
 using Meldanix.Core.Configuration.Repository.Data;
 using Meldanix.Core.Configuration.Repository.Exceptions;
 using Meldanix.Data;
+using Meldanix.Data.Legacy;
 using FenteLor;
 
 namespace Meldanix.Core.Configuration.Repository.Items

@@ -4,6 +4,7 @@ using Meldanix.Common.Core.Repository;
 using Meldanix.Core.Configuration.Repository.Data;
 using FenteLor;
 using Meldanix.Data;
+using Meldanix.Data.Legacy;
 
 namespace Meldanix.Core.Configuration.Repository.Items
 {

@@ -1092,7 +1092,7 @@ namespace Meldanix.Core.Configuration.Repository.ServerMethods
             private static IQuery _catlogByIdQuery = Select.From<Schema.hscatalog>()
 				.Where.Column(Schema.hscatalog.Columns.HSCATALOGNUM).Equals.Value.EndQuery;
 
-            private static IModifierQuery<Schema.rmobject> _deleteObjectIDQuery = Delete<Schema.rmobject>.Where.Column(Schema.rmobject.Columns.OBJECTID).
+            private static IModifierQuery<Schema.rmobject> _deleteObjectIDQuery = Meldanix.Data.Delete<Schema.rmobject>.Where.Column(Schema.rmobject.Columns.OBJECTID).
                         In.Values.EndQuery;
 
             /// <summary>

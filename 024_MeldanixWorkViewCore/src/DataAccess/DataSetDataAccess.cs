@@ -1,4 +1,5 @@
 using Meldanix.Common;
+using Select = Meldanix.Data.StaticQuery.Select;
 using Meldanix.Common.Core;
 using Meldanix.Data;
 using Meldanix.Data.Database;

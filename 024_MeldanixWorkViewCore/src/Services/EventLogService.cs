@@ -73,7 +73,7 @@ namespace Meldanix.WorkView.Core.Services
 				{
 					// Only the event type column is swapped for its readable name in the audit
 					// data; every other column is logged as its raw value.
-					if ( column.ColumnName == rmeventlog.eventtypeColumnName )
+					if ( column.ColumnName == rmeventlog.ColumnNames.EVENTTYPE )
 					{
 						yield return new KeyValuePair<string, object>( column.ColumnName, this.getReadableEventType() );
 					}

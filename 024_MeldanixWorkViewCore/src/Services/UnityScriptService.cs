@@ -1,4 +1,6 @@
+using Schema = FenteLor;
 using System;
+using Guard = Meldanix.Common.Guard;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;

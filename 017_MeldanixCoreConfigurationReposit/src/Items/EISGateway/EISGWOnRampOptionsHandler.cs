@@ -93,13 +93,13 @@ namespace Meldanix.Core.Configuration.Repository.Items.EISGateway
                 case RepositoryCommandType.CreateEISGWOnRampOptions:
                 {
                     dataAccess.CreateGISGWDatabaseObject(genBOOWOReplacement);
-                    this.LogRepositoryItemChange(context, genBOOWOReplacement.eisonrampoptnsnum, RepositoryItemChangeType.Created);
+                    this.LogRepositoryItemChange(context, genBOOWOReplacement.eisonrampoptnsnum, ExecuteCommandResults.None, RepositoryItemChangeType.Created);
                     break;
                 }
                 case RepositoryCommandType.UpdateEISGWOnRampOptions:
                 {
                     dataAccess.Update(genBOOWOReplacement);
-                    this.LogRepositoryItemChange(context, genBOOWOReplacement.eisonrampoptnsnum, RepositoryItemChangeType.Modified);
+                    this.LogRepositoryItemChange(context, genBOOWOReplacement.eisonrampoptnsnum, ExecuteCommandResults.None, RepositoryItemChangeType.Modified);
                     break;
                 }
                 case RepositoryCommandType.DeleteEISGWOnRampOptions:

@@ -136,13 +136,13 @@ namespace Meldanix.Core.Configuration.Repository.Items.EISGateway
                             dataAccess.CreateGISGWDatabaseObject(opItem);
                         }
                     }
-                    this.LogRepositoryItemChange(context, dataObject.eisgwoperationnum, RepositoryItemChangeType.Created);
+                    this.LogRepositoryItemChange(context, dataObject.eisgwoperationnum, ExecuteCommandResults.None, RepositoryItemChangeType.Created);
                     break;
                 }
                 case RepositoryCommandType.UpdateEISGWWebSvcOperation:
                 {
                     dataAccess.Update(dataObject);
-                    this.LogRepositoryItemChange(context, dataObject.eisgwoperationnum, RepositoryItemChangeType.Modified);
+                    this.LogRepositoryItemChange(context, dataObject.eisgwoperationnum, ExecuteCommandResults.None, RepositoryItemChangeType.Modified);
                     break;
                 }
                 case RepositoryCommandType.UpdateEISGWWSOperationOpItems:

@@ -89,13 +89,13 @@ namespace Meldanix.Core.Configuration.Repository.Items.EISGateway
                 case RepositoryCommandType.CreateEISGWWebProject:
                 {
                     dataAccess.CreateGISGWDatabaseObject(dataObject);
-                    this.LogRepositoryItemChange(context, dataObject.webserviceprojnum, RepositoryItemChangeType.Created);
+                    this.LogRepositoryItemChange(context, dataObject.webserviceprojnum, ExecuteCommandResults.None, RepositoryItemChangeType.Created);
                     break;
                 }
                 case RepositoryCommandType.UpdateEISGWWebProject:
                 {
                     dataAccess.Update(dataObject);
-                    this.LogRepositoryItemChange(context, dataObject.webserviceprojnum, RepositoryItemChangeType.Modified);
+                    this.LogRepositoryItemChange(context, dataObject.webserviceprojnum, ExecuteCommandResults.None, RepositoryItemChangeType.Modified);
                     break;
                 }
                 case RepositoryCommandType.DeleteEISGWWebProject:

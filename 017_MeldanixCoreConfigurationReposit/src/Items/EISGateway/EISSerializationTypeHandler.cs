@@ -1,3 +1,4 @@
+using static Meldanix.Scanning.Extensions;
 namespace Meldanix.Core.Configuration.Repository.Items.EISGateway
 {
     using System;

@@ -1,6 +1,8 @@
+using static Meldanix.Scanning.Extensions;
 namespace Meldanix.Core.Configuration.Repository.Items.OnBaseApps
 {
     using System;
+    using Guard = Meldanix.Common.Guard;
     using System.Collections.Generic;
     using System.Linq;
     using Data;

@@ -1,3 +1,4 @@
+using static Meldanix.Scanning.Extensions;
 using Meldanix.Configuration.Repository;
 using Meldanix.Core.Configuration.Repository.Data;
 using Meldanix.Data;

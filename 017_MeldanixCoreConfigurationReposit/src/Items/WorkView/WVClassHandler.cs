@@ -1,3 +1,4 @@
+using static Meldanix.Scanning.Extensions;
 using Meldanix;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Configuration.Repository;

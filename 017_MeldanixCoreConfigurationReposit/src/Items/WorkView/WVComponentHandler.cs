@@ -1,4 +1,6 @@
+using static Meldanix.Scanning.Extensions;
 using System;
+using Select = Meldanix.Data.StaticQuery.Select;
 using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Common.Core.Configuration;

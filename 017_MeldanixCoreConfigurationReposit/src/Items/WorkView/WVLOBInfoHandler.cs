@@ -1,4 +1,5 @@
 using Meldanix.Logging;
+using Guard = Meldanix.Common.Guard;
 
 using System;
 using System.Collections.Generic;

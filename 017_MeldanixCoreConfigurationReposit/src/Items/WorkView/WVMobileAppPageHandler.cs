@@ -1,4 +1,5 @@
 using System;
+using Select = Meldanix.Data.StaticQuery.Select;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;

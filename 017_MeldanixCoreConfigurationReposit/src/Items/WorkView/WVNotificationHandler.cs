@@ -1,3 +1,4 @@
+using static Meldanix.Scanning.Extensions;
 using Meldanix.Common.Core.Configuration.Repository;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Core.Configuration.Repository.Data;

@@ -2,6 +2,7 @@ using Meldanix.Common.Core.Configuration.Repository;
 namespace Meldanix.Core.Configuration.Repository.Items.WorkView
 {
     using System;
+    using Guard = Meldanix.Common.Guard;
     using System.IO;
     using Meldanix.Common;
     using Meldanix.Common.Core.Repository;
