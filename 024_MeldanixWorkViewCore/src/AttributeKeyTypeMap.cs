@@ -3,6 +3,7 @@ using Guard = Meldanix.Common.Guard;
 using System.Collections.Generic;
 using System.Threading;
 
+using Meldanix.Common.Core;
 using Meldanix.Keywords;
 using FenteLor;
 using Meldanix.WorkView.Providers;

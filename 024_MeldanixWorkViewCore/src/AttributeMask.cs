@@ -145,7 +145,7 @@ public class AttributeMask : BasicDataObjectContainer<rmmask>, IAttributeMask {
 	public string ApplyAttributeMaskToValue(ISession session, string value) {
 		ISessionDiagnosticsHelper sessionDiagnosticsHelper = LegacyWorkView.GetSessionDiagnosticsHelper(session, SessionLoggingType.Attributes);
 		if(StringUtils.IsNullOrEmpty(value)) {
-			sessionDiagnosticsHelper.WriteToLog(SessionCommentSeverityLevel.Basic,
+			sessionDiagnosticsHelper.WriteToLog((long)SessionDiagnosticsLogLevel.WorkView.Minimal,
 				() => $"Attempted to validate Value: \"{value}\" for Mask: \"{AttributeMaskPattern}\"");
 			//We'll let null and empty pass since we don't care about validation if we don't have Mask value.
 			return value;
@@ -230,7 +230,7 @@ public class AttributeMask : BasicDataObjectContainer<rmmask>, IAttributeMask {
 	public bool ValidateAttributeMask(ISession session, string value) {
 		ISessionDiagnosticsHelper sessionDiagnosticsHelper = LegacyWorkView.GetSessionDiagnosticsHelper(session, SessionLoggingType.Attributes);
 		if(StringUtils.IsNullOrEmpty(value)) {
-			sessionDiagnosticsHelper.WriteToLog(SessionCommentSeverityLevel.Basic,
+			sessionDiagnosticsHelper.WriteToLog((long)SessionDiagnosticsLogLevel.WorkView.Minimal,
 				() => $"Attempted to validate Value: \"{value}\" for Mask: \"{AttributeMaskPattern}\"");
 			//We'll let null and empty pass since we don't care about validation if we don't have Mask value.
 			return true;
@@ -256,7 +256,7 @@ public class AttributeMask : BasicDataObjectContainer<rmmask>, IAttributeMask {
 		string validationExpression = GetValidationExpression(session, true);
 		bool valid = Regex.Match(value, validationExpression, RegexOptions.CultureInvariant).Success;
 
-		sessionDiagnosticsHelper.WriteToLog(SessionCommentSeverityLevel.Detailed,
+		sessionDiagnosticsHelper.WriteToLog((long)SessionDiagnosticsLogLevel.WorkView.Detailed,
 			() => $"Validate UnMasked Value: \"{value}\" for Mask: \"{AttributeMaskPattern}\" using Expression: \"{validationExpression}\". Result = {(valid ? "Success" : "Failure")}");
 
 		return valid;
@@ -271,7 +271,7 @@ public class AttributeMask : BasicDataObjectContainer<rmmask>, IAttributeMask {
 	public string RemoveAttributeMaskFromValue(ISession session, string value) {
 		ISessionDiagnosticsHelper sessionDiagnosticsHelper = LegacyWorkView.GetSessionDiagnosticsHelper(session, SessionLoggingType.Attributes);
 		if(StringUtils.IsNullOrEmpty(value)) {
-			sessionDiagnosticsHelper.WriteToLog(SessionCommentSeverityLevel.Basic,
+			sessionDiagnosticsHelper.WriteToLog((long)SessionDiagnosticsLogLevel.WorkView.Minimal,
 				() => $"Attempted to unmask Value: \"{value}\" for Mask: \"{AttributeMaskPattern}\"");
 			//We'll let null and empty pass since we don't care about validation if we don't have Mask value.
 			return value;
@@ -429,7 +429,7 @@ public class AttributeMask : BasicDataObjectContainer<rmmask>, IAttributeMask {
 				compiledRegexString);
 		}
 
-		sessionDiagnosticsHelper.WriteToLog(SessionCommentSeverityLevel.VerbosePlus,
+		sessionDiagnosticsHelper.WriteToLog((long)SessionDiagnosticsLogLevel.WorkView.Verbose,
 			() => $"Generated full {(unmaskedExpression ? "UNMASK" : "MASK")} Validation Regular Expression: \"{compiledRegexString}\" for Mask: \"{AttributeMaskPattern}\"");
 
 		return compiledRegexString;

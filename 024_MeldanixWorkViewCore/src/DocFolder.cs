@@ -144,7 +144,7 @@ namespace Meldanix.WorkView.Core
         {
             var docCount = 0L;
             var logger = LegacyWorkView.GetSessionDiagnosticsHelper(session, SessionLoggingType.DocumentBrowser);
-            logger.WriteToLog(SessionLogLevelNumbers.Parameters,
+            logger.WriteToLog((long)SessionDiagnosticsLogLevel.WorkView.VeryDetailed,
                               () =>
                               string.Format("Getting document COUNT for DocFolder {0} (#{1} - class #{2}, object #{3})", Name,
                                             ID, wvObject.ClassID, wvObject.ID));
@@ -157,7 +157,7 @@ namespace Meldanix.WorkView.Core
             {
                 docCount = ObjectDocumentService.GetObjectDocumentCount(session, this, wvObject, logger);
             }
-            logger.WriteToLog(SessionLogLevelNumbers.Parameters,
+            logger.WriteToLog((long)SessionDiagnosticsLogLevel.WorkView.VeryDetailed,
                               () => string.Format("Resulting document count: {0}", docCount));
             return docCount;
         }
@@ -194,7 +194,7 @@ namespace Meldanix.WorkView.Core
         {
             ICoreObjectList<IObjectDocument> objDocList = null;
             var logger = LegacyWorkView.GetSessionDiagnosticsHelper(session, SessionLoggingType.DocumentBrowser);
-            logger.WriteToLog(SessionLogLevelNumbers.Parameters,
+            logger.WriteToLog((long)SessionDiagnosticsLogLevel.WorkView.VeryDetailed,
                               () =>
                               string.Format("Getting documents for DocFolder {0} (#{1} - class #{2}, object #{3})", Name,
                                             ID, wvObject.ClassID, wvObject.ID));

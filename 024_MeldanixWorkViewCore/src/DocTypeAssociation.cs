@@ -153,7 +153,7 @@ namespace Meldanix.WorkView.Core
         private ICoreObjectList<EFormData> createEformDataList(ISession session, IObject wvObject)
         {
             var logger = _dataObjectHelper.LegacyWorkView.GetSessionDiagnosticsHelper(session, SessionLoggingType.EForms);
-            logger.WriteToLog(SessionLogLevelNumbers.Parameters,
+            logger.WriteToLog((long)SessionDiagnosticsLogLevel.WorkView.VeryDetailed,
                               () =>
                               string.Format("Creating eForm data from DTA {0} (#{1} - class #{2}, object #{3})", Name, ID,
                                             wvObject.ClassID, wvObject.ID));
@@ -172,15 +172,15 @@ namespace Meldanix.WorkView.Core
                     // A Document Date keyword aborts the whole list rather than being skipped.
                     if (keywordValue.KeytypeNum == SpecialKeywordTypeIDs.DocumentDate)
                         throw logger.LogException(new Exception("Document Date keyword is not supported. "),
-                                                  SessionLogLevelNumbers.Parameters);
+                                                  (long)SessionDiagnosticsLogLevel.WorkView.VeryDetailed);
                     IKeywordType keywordType = keywordTypes.Find(keywordValue.KeytypeNum);
                     if (keywordType == null)
                         throw logger.LogException(
                             new Exception(string.Format("KeywordType (ID:{0}) could not be found.",
-                                                        keywordValue.KeytypeNum)), SessionLogLevelNumbers.Parameters);
+                                                        keywordValue.KeytypeNum)), (long)SessionDiagnosticsLogLevel.WorkView.VeryDetailed);
                     
                     eformDataList.Add(new EFormData(keywordValue.KeytypeNum, keywordType.Name, keywordValue.Value));
-                    logger.WriteToLog(SessionLogLevelNumbers.ProgressWithinProcess,
+                    logger.WriteToLog((long)SessionDiagnosticsLogLevel.WorkView.Detailed,
                                       () =>
                                       string.Format("  Added eForm Data: KeyType {1} (#{0}), Value:  \"{2}\"",
                                                     keywordValue.KeytypeNum, keywordType.Name, keywordValue.Value));

@@ -25,6 +25,7 @@ using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.Core
 {
+    using IDocumentProvider = Meldanix.Providers.IDocumentProvider;
     [ExcludeFromCodeCoverage]
     internal class Object
         : BasicDataObjectContainer<Schema.rmobject>

@@ -65,7 +65,7 @@ namespace Meldanix.WorkView.Core
                 prevVal.Dispose();
             }
 
-            _legacyWorkView.GetSessionDiagnosticsHelper(session, SessionLoggingType.ObjectCacheService).WriteToLog(DiagnosticsLoggingLevel.Medium,
+            _legacyWorkView.GetSessionDiagnosticsHelper(session, SessionLoggingType.ObjectCacheService).WriteToLog((long)SessionDiagnosticsLogLevel.WorkView.Detailed,
                 () => string.Format(CACHE_ADD_MESSAGE, obj.ID, obj.ClassID, obj.GetMode, millisecondLifeSpan));
 
             // A lifespan of 0 means never expire; for example 30000 gives now plus 30 seconds.
@@ -201,7 +201,7 @@ namespace Meldanix.WorkView.Core
                     dict.Remove(key);
                     item.Dispose();
 
-                    diagHelper.WriteToLog(DiagnosticsLoggingLevel.Medium, () =>
+                    diagHelper.WriteToLog((long)SessionDiagnosticsLogLevel.WorkView.Detailed, () =>
                         string.Format(CACHE_REMOVE_MESSAGE, ((IObject)item.Object).ID, ((IObject)item.Object).ClassID, ((IObject)item.Object).GetMode));
 
                     objectFound = true;
@@ -233,7 +233,7 @@ namespace Meldanix.WorkView.Core
                 // delegate runs.
                 IObject wvObject = item.Object as IObject;
 
-                _legacyWorkView.GetSessionDiagnosticsHelper(session, SessionLoggingType.ObjectCacheService).WriteToLog(DiagnosticsLoggingLevel.Medium,
+                _legacyWorkView.GetSessionDiagnosticsHelper(session, SessionLoggingType.ObjectCacheService).WriteToLog((long)SessionDiagnosticsLogLevel.WorkView.Detailed,
                     () => string.Format(CACHE_HIT_MESSAGE, objectId, wvObject.GetMode));
 
                 return true;

@@ -10,6 +10,7 @@ using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.Core
 {
+    using IDocumentProvider = Meldanix.Providers.IDocumentProvider;
     /// <summary>
     /// Builds Object and ObjectInstance instances. All injected dependencies are passed on to each
     /// new Object, so one factory serves a whole set of objects.

@@ -42,7 +42,7 @@ namespace Meldanix.WorkView.Core {
             _session = session;
             _wvClass = wvClass;
             LoggingHelper = LegacyWorkView.GetSessionDiagnosticsHelper( _session, SessionLoggingType.UITreePopulationDiagnostics);
-            LoggingHelper.WriteToLog(LoggingLevel.Level4, () => $"Security Attr Resolver Created");
+            LoggingHelper.WriteToLog((long)SessionDiagnosticsLogLevel.WorkView.Verbose, () => $"Security Attr Resolver Created");
         }
 
         protected IServiceAccess ServiceAccess {
@@ -124,7 +124,7 @@ namespace Meldanix.WorkView.Core {
 
             AccessRight saRights = getRightsFromSecurityAttributes(wvObject, currentRights);
 
-            LoggingHelper.WriteToLog(LoggingLevel.Level1, () => $"Applying rights for Class/Object {wvObject.Class.Name}({wvObject.ClassID})/{wvObject.ID}: start={currentRights}, resolved={saRights}, net={saRights & currentRights}");
+            LoggingHelper.WriteToLog((long)SessionDiagnosticsLogLevel.WorkView.Minimal, () => $"Applying rights for Class/Object {wvObject.Class.Name}({wvObject.ClassID})/{wvObject.ID}: start={currentRights}, resolved={saRights}, net={saRights & currentRights}");
             // The AND means security attributes can only narrow the incoming rights. For example,
             // a start of CanView|CanModify and a resolved CanView|CanDelete give a net of CanView.
             return (saRights & currentRights);
@@ -173,7 +173,7 @@ namespace Meldanix.WorkView.Core {
                     }
                 }
 
-                LoggingHelper.WriteToLog(LoggingLevel.Level3, () => $"Class SAs to resolve: {ClassSecurityAttributes.Count}");
+                LoggingHelper.WriteToLog((long)SessionDiagnosticsLogLevel.WorkView.VeryDetailed, () => $"Class SAs to resolve: {ClassSecurityAttributes.Count}");
 
                 // Process each of the class security attributes for this class to see if any
                 // of them apply to the currently selected object
@@ -201,18 +201,18 @@ namespace Meldanix.WorkView.Core {
                             // ApplyRights ANDs with it. So while rights is still NoRights, nothing
                             // can be granted here unless the account is a service account.
                             rights |= resolver.ApplyRights(retrievedSecuredObject, origRights);
-                            LoggingHelper.WriteToLog(LoggingLevel.Level3, () => $"Associated object ID {wvObject.ID} of class {wvObject.ClassID} rights applied. Delta: {rightsToString((long)origRights)} -> {rightsToString((long)rights)}");
+                            LoggingHelper.WriteToLog((long)SessionDiagnosticsLogLevel.WorkView.VeryDetailed, () => $"Associated object ID {wvObject.ID} of class {wvObject.ClassID} rights applied. Delta: {rightsToString((long)origRights)} -> {rightsToString((long)rights)}");
                         }
                         // since this instance of class securityAttribute data conatined a wildcard data value, continue to the next one. 
                         continue;
                     }
-                    LoggingHelper.WriteToLog(LoggingLevel.Level3, () => $"Calling GetRights for {classSecurityAttribute.TokenName}");
+                    LoggingHelper.WriteToLog((long)SessionDiagnosticsLogLevel.WorkView.VeryDetailed, () => $"Calling GetRights for {classSecurityAttribute.TokenName}");
                     // Each non-"@" attribute feeds the rights built so far into the next one.
                     // Grants and exclusions therefore accumulate in the order of
                     // ClassSecurityAttributes, and an exclusion only removes rights that are
                     // already present.
                     rights = GetRights(wvObject, classSecurityAttribute, rights);
-                    LoggingHelper.WriteToLog(LoggingLevel.Level2, () => $"{classSecurityAttribute.TokenName}: rights resolved from object ID {wvObject.ID} of class {wvObject.ClassID}: {rightsToString((long)rights)}");
+                    LoggingHelper.WriteToLog((long)SessionDiagnosticsLogLevel.WorkView.Detailed, () => $"{classSecurityAttribute.TokenName}: rights resolved from object ID {wvObject.ID} of class {wvObject.ClassID}: {rightsToString((long)rights)}");
 
 
                 }
@@ -224,14 +224,14 @@ namespace Meldanix.WorkView.Core {
                 if (resolveType == ResolveRightsType.ParentObject) {
                     SessionStateService.SetRuntimeVariable(this._session, "_$rmTokenSecClassID", _wvClass.ID);
                     SessionStateService.SetRuntimeVariable(this._session, "_$rmTokenSecObjRights", rights);
-                    LoggingHelper.WriteToLog(LoggingLevel.Level3, () => $"Saved parent object rights for class {_wvClass.ID}: {rightsToString((long)rights)}");
+                    LoggingHelper.WriteToLog((long)SessionDiagnosticsLogLevel.WorkView.VeryDetailed, () => $"Saved parent object rights for class {_wvClass.ID}: {rightsToString((long)rights)}");
                 } else if (wvObject.ActiveStatus == ObjectStatus.NotVoided) {
                     object classSec = null;
                     bool classSecExists = SessionStateService.TryGetRuntimeVariable(this._session, "_$rmTokenSecClassID", out classSec);
                     if ((classSecExists) && (Convert.ToInt64(classSec) == wvObject.ClassID)) {
                         object objRights = null;
                         if (SessionStateService.TryGetRuntimeVariable(this._session, "_$rmTokenSecObjRights", out objRights)) {
-                            LoggingHelper.WriteToLog(LoggingLevel.Level3, () => $"Applying parent rights to child: {rightsToString((long)rights)} -> {rightsToString((long)(rights | (AccessRight)objRights))}");
+                            LoggingHelper.WriteToLog((long)SessionDiagnosticsLogLevel.WorkView.VeryDetailed, () => $"Applying parent rights to child: {rightsToString((long)rights)} -> {rightsToString((long)(rights | (AccessRight)objRights))}");
                             rights |= (AccessRight)objRights;
                         }
                     }
@@ -291,7 +291,7 @@ namespace Meldanix.WorkView.Core {
 
         private AccessRight GetRights(IObject wvObject, ClassSecurityAttribute classSecurityAttribute,
             AccessRight currentRights) {
-            LoggingHelper.WriteToLog(LoggingLevel.Level3, () => $"GetRights: object ID {wvObject.ID} of class {wvObject.ClassID}.  Current rights: {rightsToString((long)currentRights)}");
+            LoggingHelper.WriteToLog((long)SessionDiagnosticsLogLevel.WorkView.VeryDetailed, () => $"GetRights: object ID {wvObject.ID} of class {wvObject.ClassID}.  Current rights: {rightsToString((long)currentRights)}");
             AccessRight rights = currentRights;
 
 			// The user's security attributes are fetched once for each class attribute, and every
@@ -319,7 +319,7 @@ namespace Meldanix.WorkView.Core {
                     } else {
                         rights |= userSecurityAttribute.Rights;
                     }
-                    LoggingHelper.WriteToLog(LoggingLevel.Level4, () => $"Rights for USER SA {userSecurityAttribute.TokenName}[{userSecurityAttribute.DataValue}], UG {UserSecurityAttributeProvider.GetUserGroupName(_session, userSecurityAttribute)} (#{userSecurityAttribute.UserGroupNum}) applied. Delta: {rightsToString((long)origRights)} -> {rightsToString((long)rights)}");
+                    LoggingHelper.WriteToLog((long)SessionDiagnosticsLogLevel.WorkView.Verbose, () => $"Rights for USER SA {userSecurityAttribute.TokenName}[{userSecurityAttribute.DataValue}], UG {UserSecurityAttributeProvider.GetUserGroupName(_session, userSecurityAttribute)} (#{userSecurityAttribute.UserGroupNum}) applied. Delta: {rightsToString((long)origRights)} -> {rightsToString((long)rights)}");
 
                 }
             }
@@ -471,10 +471,10 @@ namespace Meldanix.WorkView.Core {
                         }
                     } else {
                         if (string.Compare(fieldValueStr, resolvedDataValue.Value, true) == 0) {
-                            LoggingHelper.WriteToLog(LoggingLevel.Level4, () => $"Comparing values: {fieldValue.Value} = {getLoggableValue(resolvedDataValue)}: MATCH");
+                            LoggingHelper.WriteToLog((long)SessionDiagnosticsLogLevel.WorkView.Verbose, () => $"Comparing values: {fieldValue.Value} = {getLoggableValue(resolvedDataValue)}: MATCH");
                             return true;
                         } else {
-                            LoggingHelper.WriteToLog(LoggingLevel.Level4, () => $"Comparing values: {fieldValue.Value} = {getLoggableValue(resolvedDataValue)}: NO MATCH!");
+                            LoggingHelper.WriteToLog((long)SessionDiagnosticsLogLevel.WorkView.Verbose, () => $"Comparing values: {fieldValue.Value} = {getLoggableValue(resolvedDataValue)}: NO MATCH!");
                         }
                     }
 

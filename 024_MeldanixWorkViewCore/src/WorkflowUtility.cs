@@ -17,6 +17,7 @@ namespace Meldanix.WorkView.Core
     using Meldanix.Keywords;
     using Meldanix.Types;
     using Meldanix.WorkView.Core.Workflow;
+    using Meldanix.WorkView.Fake;
     using Meldanix.Workflow;
     using Meldanix.Workflow.Providers;
     using Meldanix.Workflow.PropertyBags;
@@ -229,7 +230,7 @@ namespace Meldanix.WorkView.Core
         public IWorkViewSuspendedTask ExecuteWFSystemTaskByID(ISession session, long classID, long objectID, long taskID)
         {
             ISessionDiagnosticsHelper diagHelper = _dataObjectHelper.LegacyWorkView.GetSessionDiagnosticsHelper(session, SessionLoggingType.Workflow);
-            diagHelper.WriteToLog(LoggingLevels.DocumentProcessing, () => string.Format("Executing WF System Task #{0} for classID: {1}, objectID: {2}", taskID, classID, objectID));
+            diagHelper.WriteToLog((long)SessionDiagnosticsLogLevel.WorkView.Detailed, () => string.Format("Executing WF System Task #{0} for classID: {1}, objectID: {2}", taskID, classID, objectID));
             var taskProvider = ServiceProvider.GetRequiredService<ITaskListProvider>();
             // Only system tasks visible to this session are found here. Any other ID falls through
             // to the two errors below.
@@ -243,16 +244,16 @@ namespace Meldanix.WorkView.Core
             // error reports missing rights.
             if (WorkflowEventTaskExists(session, taskID) == true)
             {
-                throw diagHelper.LogException(new Exception(string.Format("User does not have rights to system task #{0}.", taskID)), LoggingLevels.DocumentProcessing);
+                throw diagHelper.LogException(new Exception(string.Format("User does not have rights to system task #{0}.", taskID)), (long)SessionDiagnosticsLogLevel.WorkView.Detailed);
             }
-            throw diagHelper.LogException(new Exception(string.Format("Specified system task #{0} does not exist.", taskID)), LoggingLevels.DocumentProcessing);
+            throw diagHelper.LogException(new Exception(string.Format("Specified system task #{0} does not exist.", taskID)), (long)SessionDiagnosticsLogLevel.WorkView.Detailed);
         }
 
         public IWorkViewSuspendedTask ExecuteWFAction(ISession session, long classID, long objectID, long actionID)
         {
             // This undoes the negation done in GetTranslatedAdhocTasks, so -42 becomes 42.
             actionID = 0 - actionID;
-            _dataObjectHelper.LegacyWorkView.GetSessionDiagnosticsHelper(session, SessionLoggingType.Workflow).WriteToLog(LoggingLevels.DocumentProcessing, () => string.Format("Executing WF Action #{0} for classID: {1}, objectID: {2}", actionID, classID, objectID));
+            _dataObjectHelper.LegacyWorkView.GetSessionDiagnosticsHelper(session, SessionLoggingType.Workflow).WriteToLog((long)SessionDiagnosticsLogLevel.WorkView.Detailed, () => string.Format("Executing WF Action #{0} for classID: {1}, objectID: {2}", actionID, classID, objectID));
             // The object is loaded with a lock before any task runs.
             IObject wvObject = _dataObjectHelper.ProviderAccess.ObjectProvider.GetObject(session, classID, objectID, GetObjectFlags.LockObject);
             wvObject.OriginatesFromWorkflow = true;
@@ -350,18 +351,18 @@ namespace Meldanix.WorkView.Core
             }
             else if (objType == ObjectType.Filter)
             {
-                throw diagHelper.LogException(new NotImplementedException("This ExecuteWorkflowEvent does not support filter-based events"), LoggingLevels.DocumentProcessing);
+                throw diagHelper.LogException(new NotImplementedException("This ExecuteWorkflowEvent does not support filter-based events"), (long)SessionDiagnosticsLogLevel.WorkView.Detailed);
             }
             else
             {
-                throw diagHelper.LogException(new Exception("There is no handling for WF events caused by WV items other than Classes or Filters"), LoggingLevels.DocumentProcessing);
+                throw diagHelper.LogException(new Exception("There is no handling for WF events caused by WV items other than Classes or Filters"), (long)SessionDiagnosticsLogLevel.WorkView.Detailed);
             }
 
             // The existence lookup runs only when logging is at DocumentProcessing or above, so it
             // costs nothing otherwise.
-            if (diagHelper.LoggingLevel >= LoggingLevels.DocumentProcessing && _dataObjectHelper.LegacyWorkView.WorkflowModule_IsThereWFEventForItem(session, (long)sourceCategory, (long)eventType, wvObject.ClassID))
+            if (diagHelper.LoggingLevel >= (long)SessionDiagnosticsLogLevel.WorkView.Detailed && _dataObjectHelper.LegacyWorkView.WorkflowModule_IsThereWFEventForItem(session, (long)sourceCategory, (long)eventType, wvObject.ClassID))
             {
-                diagHelper.WriteToLog(LoggingLevels.DocumentProcessing, () => string.Format("Executing ExecuteWorkflowEvent {0}, objectType {1} for classID: {2}, objectID: {3}", eventType.ToString(), objType.ToString(), wvObject.ClassID, wvObject.ID));
+                diagHelper.WriteToLog((long)SessionDiagnosticsLogLevel.WorkView.Detailed, () => string.Format("Executing ExecuteWorkflowEvent {0}, objectType {1} for classID: {2}, objectID: {3}", eventType.ToString(), objType.ToString(), wvObject.ClassID, wvObject.ID));
             }
 
             // Save the caller's flag, because MakeWorkItem sets it to true. The finally block
@@ -425,12 +426,12 @@ namespace Meldanix.WorkView.Core
             }
             else
             {
-                throw diagHelper.LogException(new Exception("There is no handling for WF events caused by WV items other than Classes or Filters"), LoggingLevels.DocumentProcessing);
+                throw diagHelper.LogException(new Exception("There is no handling for WF events caused by WV items other than Classes or Filters"), (long)SessionDiagnosticsLogLevel.WorkView.Detailed);
             }
 
-            if (diagHelper.LoggingLevel >= LoggingLevels.DocumentProcessing && _dataObjectHelper.LegacyWorkView.WorkflowModule_IsThereWFEventForItem(session, (long)sourceCategory, (long)eventType, itemTypeID))
+            if (diagHelper.LoggingLevel >= (long)SessionDiagnosticsLogLevel.WorkView.Detailed && _dataObjectHelper.LegacyWorkView.WorkflowModule_IsThereWFEventForItem(session, (long)sourceCategory, (long)eventType, itemTypeID))
             {
-                diagHelper.WriteToLog(LoggingLevels.DocumentProcessing, () => string.Format("Executing ExecuteWorkflowEvent(Category) {0}, objectType {1} for classID: {2}, objectID: {3}", eventType.ToString(), objType.ToString(), wvObject == null ? 0 : wvObject.ClassID, wvObject == null ? 0 : wvObject.ID));
+                diagHelper.WriteToLog((long)SessionDiagnosticsLogLevel.WorkView.Detailed, () => string.Format("Executing ExecuteWorkflowEvent(Category) {0}, objectType {1} for classID: {2}, objectID: {3}", eventType.ToString(), objType.ToString(), wvObject == null ? 0 : wvObject.ClassID, wvObject == null ? 0 : wvObject.ID));
             }
 
             bool originatesFromWF = false;
@@ -492,7 +493,7 @@ namespace Meldanix.WorkView.Core
             // session properties.
             sessionProperties.Refresh();
             sessionProperties.TryGetValue(propertyName, out o);
-            _dataObjectHelper.LegacyWorkView.GetSessionDiagnosticsHelper(session, SessionLoggingType.Workflow).WriteToLog(LoggingLevels.Operational, () => string.Format("ExecuteWorkflowEventForResults {1} result: \"{0}\"", o == null ? string.Empty : o.ToString(), eventType.ToString()));
+            _dataObjectHelper.LegacyWorkView.GetSessionDiagnosticsHelper(session, SessionLoggingType.Workflow).WriteToLog((long)SessionDiagnosticsLogLevel.WorkView.Minimal, () => string.Format("ExecuteWorkflowEventForResults {1} result: \"{0}\"", o == null ? string.Empty : o.ToString(), eventType.ToString()));
             if (o != null)
             {
                 return o.ToString();

@@ -70,6 +70,16 @@ namespace FenteLor
         /// </summary>
         public static long GenerateKey<T>(string dataSourceName, string keyName) where T : DataObject, new()
         {
+            return GenerateKey<T>(dataSourceName, keyName, 1);
+        }
+
+        /// <summary>
+        /// Reserves <paramref name="count"/> consecutive numbers of the named counter kept in the
+        /// key table <typeparamref name="T"/> and returns the first of them; 0 when the table has
+        /// no counter of that name.
+        /// </summary>
+        public static long GenerateKey<T>(string dataSourceName, string keyName, int count) where T : DataObject, new()
+        {
             TableDefinition tableDef = TableDefinitionManager.GetTableDefinition<T>();
             DatabaseColumn nameColumn = DatabaseColumn.Create(tableDef.Columns[0].ColumnName, tableDef);
             DatabaseColumn valueColumn = DatabaseColumn.Create(tableDef.Columns[1].ColumnName, tableDef);
@@ -78,7 +88,7 @@ namespace FenteLor
                 : keyName;
 
             IModifierQuery<T> raise = Update<T>.Set
-                .Column(valueColumn).Equals.ThisColumn.Plus.ConstantValue(1L)
+                .Column(valueColumn).Equals.ThisColumn.Plus.ConstantValue((long)count)
                 .Where.Column(nameColumn).Equals.Value.EndQuery;
             IQuery read = Select.Columns(valueColumn.SQLMaxOf()).From<T>()
                 .Where.Column(nameColumn).Equals.Value.EndQuery;
@@ -91,9 +101,9 @@ namespace FenteLor
                     return 0;
                 }
 
-                long next = Convert.ToInt64(context.Execute(read, name).Single().GetSqlMax(valueColumn));
+                long last = Convert.ToInt64(context.Execute(read, name).Single().GetSqlMax(valueColumn));
                 transaction.Commit();
-                return next;
+                return last - count + 1;
             }
         }
     }

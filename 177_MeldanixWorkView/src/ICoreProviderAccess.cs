@@ -5,6 +5,8 @@ using Meldanix.WorkView.CoreAbstractions.Meldanix.Data;
 
 namespace Meldanix.WorkView
 {
+  using IDocumentProvider = Meldanix.Providers.IDocumentProvider;
+  using IFileTypeProvider = Meldanix.Providers.IFileTypeProvider;
   /// <summary>
   /// Gathers the core providers that are reached from this layer.
   /// </summary>

@@ -1,4 +1,5 @@
 using System;
+using StaticQuery = Meldanix.Data.StaticQuery;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;

@@ -179,7 +179,7 @@ namespace Meldanix.Core.Configuration.Repository.Data
 			whereClause.Add(approvalrole.Columns.APPROVALROLENUM.ColumnName, roleID);
 			dataOperation.Delete<approvalrole>(whereClause);
 			whereClause = new WhereClause();
-			whereClause.Add(userxapprovalrole.Columns.APPROVALROLENUM.ColumnName, roleID);
+			whereClause.Add(FenteLor.userxapprovalrole.Columns.APPROVALROLENUM.ColumnName, roleID);
 			dataOperation.Delete<userxapprovalrole>(whereClause);
 		}
 
@@ -190,8 +190,8 @@ namespace Meldanix.Core.Configuration.Repository.Data
 		{
 			DataOperation dataOperation = base.NewDataOperation();
 			WhereClause whereClause = new WhereClause();
-			whereClause.Add(userxapprovalrole.Columns.APPROVALROLENUM.ColumnName, roleID);
-			whereClause.Add(userxapprovalrole.Columns.USERNUM.ColumnName, userID);
+			whereClause.Add(FenteLor.userxapprovalrole.Columns.APPROVALROLENUM.ColumnName, roleID);
+			whereClause.Add(FenteLor.userxapprovalrole.Columns.USERNUM.ColumnName, userID);
 			userxapprovalrole userxapprovalrole = dataOperation.Select<userxapprovalrole>(whereClause);
 			if (userxapprovalrole == null)
 			{
@@ -206,8 +206,8 @@ namespace Meldanix.Core.Configuration.Repository.Data
 		{
 			DataOperation dataOperation = base.NewDataOperation();
 			WhereClause whereClause = new WhereClause();
-			whereClause.Add(userxapprovalrole.Columns.APPROVALROLENUM.ColumnName, roleID);
-			whereClause.Add(userxapprovalrole.Columns.USERNUM.ColumnName, userID);
+			whereClause.Add(FenteLor.userxapprovalrole.Columns.APPROVALROLENUM.ColumnName, roleID);
+			whereClause.Add(FenteLor.userxapprovalrole.Columns.USERNUM.ColumnName, userID);
 			dataOperation.Delete<userxapprovalrole>(whereClause);
 		}
 
@@ -296,9 +296,9 @@ namespace Meldanix.Core.Configuration.Repository.Data
 		internal long GetNextTaskSeqNumInTaskList(long taskListID)
 		{
 			WhereClause whereClause = new WhereClause();
-			whereClause.Add(tasklistxtask.Columns.TASKLISTNUM.ColumnName, taskListID);
+			whereClause.Add(FenteLor.tasklistxtask.Columns.TASKLISTNUM.ColumnName, taskListID);
 			OrderClause orderClause = new OrderClause();
-			orderClause.Add(tasklistxtask.Columns.SEQNUM.ColumnName, OrderType.Descending);
+			orderClause.Add(FenteLor.tasklistxtask.Columns.SEQNUM.ColumnName, OrderType.Descending);
 			tasklistxtask tasklistxtask = base.NewDataOperation().Select<tasklistxtask>(whereClause, orderClause);
 			if (tasklistxtask != null)
 			{
@@ -324,9 +324,9 @@ namespace Meldanix.Core.Configuration.Repository.Data
 		internal void RemoveTaskList2TaskListLink(long parentTaskListID, long taskListID)
 		{
 			WhereClause whereClause = new WhereClause();
-			whereClause.Add(tasklistxtask.Columns.TASKLISTNUM.ColumnName, parentTaskListID);
-			whereClause.Add(tasklistxtask.Columns.TASKNUM.ColumnName, taskListID);
-			whereClause.Add(tasklistxtask.Columns.FLAGS.ColumnName, 3);
+			whereClause.Add(FenteLor.tasklistxtask.Columns.TASKLISTNUM.ColumnName, parentTaskListID);
+			whereClause.Add(FenteLor.tasklistxtask.Columns.TASKNUM.ColumnName, taskListID);
+			whereClause.Add(FenteLor.tasklistxtask.Columns.FLAGS.ColumnName, 3);
 			base.NewDataOperation().Delete<tasklistxtask>(whereClause);
 		}
 
@@ -436,9 +436,9 @@ namespace Meldanix.Core.Configuration.Repository.Data
 		internal long GetNextQueueSeqNumInLifeCycle(long lifeCycleID)
 		{
 			WhereClause whereClause = new WhereClause();
-			whereClause.Add(lcxstate.Columns.LCNUM.ColumnName, lifeCycleID);
+			whereClause.Add(FenteLor.lcxstate.Columns.LCNUM.ColumnName, lifeCycleID);
 			OrderClause orderClause = new OrderClause();
-			orderClause.Add(lcxstate.Columns.SEQNUM.ColumnName, OrderType.Descending);
+			orderClause.Add(FenteLor.lcxstate.Columns.SEQNUM.ColumnName, OrderType.Descending);
 			lcxstate lcxstate = base.NewDataOperation().Select<lcxstate>(whereClause, orderClause);
 			if (lcxstate != null)
 			{
@@ -451,7 +451,7 @@ namespace Meldanix.Core.Configuration.Repository.Data
 		{
 			DataOperation dataOperation = base.NewDataOperation();
 			WhereClause whereClause = new WhereClause();
-			whereClause.Add(lcxstate.Columns.STATENUM.ColumnName, queueID);
+			whereClause.Add(FenteLor.lcxstate.Columns.STATENUM.ColumnName, queueID);
 			lcxstate lcxstate = new lcxstate();
 			lcxstate.statenum = queueID;
 			lcxstate.xpos = xpos;
@@ -459,9 +459,9 @@ namespace Meldanix.Core.Configuration.Repository.Data
 			lcxstate.zindex = zindex;
 			dataOperation.Update<lcxstate>(lcxstate, whereClause, new string[]
 			{
-				lcxstate.Columns.XPOS.ColumnName,
-				lcxstate.Columns.YPOS.ColumnName,
-				lcxstate.Columns.ZINDEX.ColumnName
+				FenteLor.lcxstate.Columns.XPOS.ColumnName,
+				FenteLor.lcxstate.Columns.YPOS.ColumnName,
+				FenteLor.lcxstate.Columns.ZINDEX.ColumnName
 			});
 		}
 
@@ -525,7 +525,7 @@ namespace Meldanix.Core.Configuration.Repository.Data
 		internal void DeleteAdvancedStateForQueueID(long queueID)
 		{
 			WhereClause whereClause = new WhereClause();
-			whereClause.Add(advancedstate.Columns.STATENUM.ColumnName, queueID);
+			whereClause.Add(FenteLor.advancedstate.Columns.STATENUM.ColumnName, queueID);
 			base.NewDataOperation().Delete<advancedstate>(whereClause);
 		}
 
@@ -626,17 +626,17 @@ namespace Meldanix.Core.Configuration.Repository.Data
 		internal void SetDefaultRecipientFor_NonMatchKW2UserNameQueue(long queueID, long defaultRecipientID, long institutionID)
 		{
 			WhereClause whereClause = new WhereClause();
-			whereClause.Add(advancedstate.Columns.STATENUM.ColumnName, queueID);
-			whereClause.Add(advancedstate.Columns.PERCENTOFDOCS.ColumnName, -1);
-			whereClause.Add(advancedstate.Columns.KEYOPERATOR.ColumnName, -1);
-			whereClause.Add(advancedstate.Columns.KEYTYPENUM.ColumnName, -1);
-			whereClause.Add(advancedstate.Columns.INSTITUTION.ColumnName, institutionID);
+			whereClause.Add(FenteLor.advancedstate.Columns.STATENUM.ColumnName, queueID);
+			whereClause.Add(FenteLor.advancedstate.Columns.PERCENTOFDOCS.ColumnName, -1);
+			whereClause.Add(FenteLor.advancedstate.Columns.KEYOPERATOR.ColumnName, -1);
+			whereClause.Add(FenteLor.advancedstate.Columns.KEYTYPENUM.ColumnName, -1);
+			whereClause.Add(FenteLor.advancedstate.Columns.INSTITUTION.ColumnName, institutionID);
 			advancedstate advancedstate = new advancedstate();
 			advancedstate.usernum = defaultRecipientID;
 			DataOperation dataOperation = base.NewDataOperation();
 			// Update returns the number of rows affected. A result of 0 means no row exists yet
 			// and one must be inserted.
-			if (dataOperation.Update<advancedstate>(advancedstate, whereClause, new string[] { advancedstate.Columns.USERNUM.ColumnName }) == 0L)
+			if (dataOperation.Update<advancedstate>(advancedstate, whereClause, new string[] { FenteLor.advancedstate.Columns.USERNUM.ColumnName }) == 0L)
 			{
 				advancedstate.statenum = queueID;
 				advancedstate.percentofdocs = -1L;
@@ -654,12 +654,12 @@ namespace Meldanix.Core.Configuration.Repository.Data
 		internal void SetDefaultRecipientFor_MatchKW2UserNameQueue(long queueID, long defaultRecipientID, long institutionID)
 		{
 			WhereClause whereClause = new WhereClause();
-			whereClause.Add(advancedstate.Columns.STATENUM.ColumnName, queueID);
-			whereClause.Add(advancedstate.Columns.INSTITUTION.ColumnName, institutionID);
+			whereClause.Add(FenteLor.advancedstate.Columns.STATENUM.ColumnName, queueID);
+			whereClause.Add(FenteLor.advancedstate.Columns.INSTITUTION.ColumnName, institutionID);
 			advancedstate advancedstate = new advancedstate();
 			advancedstate.usernum = defaultRecipientID;
 			DataOperation dataOperation = base.NewDataOperation();
-			if (dataOperation.Update<advancedstate>(advancedstate, whereClause, new string[] { advancedstate.Columns.USERNUM.ColumnName }) == 0L)
+			if (dataOperation.Update<advancedstate>(advancedstate, whereClause, new string[] { FenteLor.advancedstate.Columns.USERNUM.ColumnName }) == 0L)
 			{
 				advancedstate.statenum = queueID;
 				advancedstate.institution = institutionID;
@@ -733,14 +733,14 @@ namespace Meldanix.Core.Configuration.Repository.Data
 			whereClause.Add(itemlcxuser.Columns.STATENUM.ColumnName, queueID);
 			dataOperation2.Delete<itemlcxuser>(whereClause);
 			whereClause = new WhereClause();
-			whereClause.Add(itemlc.Columns.STATENUM.ColumnName, queueID);
+			whereClause.Add(FenteLor.itemlc.Columns.STATENUM.ColumnName, queueID);
 			itemlc itemlc = new itemlc();
 			itemlc.assignedtogroup = 0L;
 			itemlc.assignedtouser = 0L;
 			dataOperation2.Update<itemlc>(itemlc, whereClause, new string[]
 			{
-				itemlc.Columns.ASSIGNEDTOGROUP.ColumnName,
-				itemlc.Columns.ASSIGNEDTOUSER.ColumnName
+				FenteLor.itemlc.Columns.ASSIGNEDTOGROUP.ColumnName,
+				FenteLor.itemlc.Columns.ASSIGNEDTOUSER.ColumnName
 			});
 		}
 
@@ -862,9 +862,9 @@ namespace Meldanix.Core.Configuration.Repository.Data
 		internal long GetNextAdHocTaskSeqNumInQueue(long queueID)
 		{
 			WhereClause whereClause = new WhereClause();
-			whereClause.Add(lcstatextasklist.Columns.STATENUM.ColumnName, queueID);
+			whereClause.Add(FenteLor.lcstatextasklist.Columns.STATENUM.ColumnName, queueID);
 			OrderClause orderClause = new OrderClause();
-			orderClause.Add(lcstatextasklist.Columns.SEQNUM.ColumnName, OrderType.Descending);
+			orderClause.Add(FenteLor.lcstatextasklist.Columns.SEQNUM.ColumnName, OrderType.Descending);
 			lcstatextasklist lcstatextasklist = base.NewDataOperation().Select<lcstatextasklist>(whereClause, orderClause);
 			if (lcstatextasklist != null)
 			{
@@ -900,12 +900,12 @@ namespace Meldanix.Core.Configuration.Repository.Data
 		internal void InsertTaskListOnAbortTaskListLink(long parentTaskListID, long onAbortTaskListID)
 		{
 			WhereClause whereClause = new WhereClause();
-			whereClause.Add(tasklistxtask.Columns.TASKLISTNUM.ColumnName, parentTaskListID);
-			whereClause.Add(tasklistxtask.Columns.SEQNUM.ColumnName, -1);
+			whereClause.Add(FenteLor.tasklistxtask.Columns.TASKLISTNUM.ColumnName, parentTaskListID);
+			whereClause.Add(FenteLor.tasklistxtask.Columns.SEQNUM.ColumnName, -1);
 			tasklistxtask tasklistxtask = new tasklistxtask();
 			tasklistxtask.tasknum = onAbortTaskListID;
 			DataOperation dataOperation = base.NewDataOperation();
-			if (dataOperation.Update<tasklistxtask>(tasklistxtask, whereClause, new string[] { tasklistxtask.Columns.SEQNUM.ColumnName }) == 0L)
+			if (dataOperation.Update<tasklistxtask>(tasklistxtask, whereClause, new string[] { FenteLor.tasklistxtask.Columns.SEQNUM.ColumnName }) == 0L)
 			{
 				tasklistxtask.tasklistnum = parentTaskListID;
 				tasklistxtask.flags = 3L;
@@ -1032,10 +1032,10 @@ namespace Meldanix.Core.Configuration.Repository.Data
 		internal long GetNextFilterRuleIndex(long taskListID)
 		{
 			WhereClause whereClause = new WhereClause();
-			whereClause.Add(tasklistprops.Columns.TASKLISTNUM.ColumnName, taskListID);
-			whereClause.Add(tasklistprops.Columns.PROPERTYNAME.ColumnName, "FilterRule");
+			whereClause.Add(FenteLor.tasklistprops.Columns.TASKLISTNUM.ColumnName, taskListID);
+			whereClause.Add(FenteLor.tasklistprops.Columns.PROPERTYNAME.ColumnName, "FilterRule");
 			OrderClause orderClause = new OrderClause();
-			orderClause.Add(tasklistprops.Columns.ELEMENTLOC.ColumnName, OrderType.Descending);
+			orderClause.Add(FenteLor.tasklistprops.Columns.ELEMENTLOC.ColumnName, OrderType.Descending);
 			tasklistprops tasklistprops = base.NewDataOperation().Select<tasklistprops>(whereClause, orderClause);
 			if (tasklistprops != null)
 			{
@@ -1076,26 +1076,26 @@ namespace Meldanix.Core.Configuration.Repository.Data
 		internal void RemoveTaskList2ActionLink(long parentTaskListID, long actionID)
 		{
 			WhereClause whereClause = new WhereClause();
-			whereClause.Add(tasklistxtask.Columns.TASKLISTNUM.ColumnName, parentTaskListID);
-			whereClause.Add(tasklistxtask.Columns.TASKNUM.ColumnName, actionID);
-			whereClause.Add(tasklistxtask.Columns.FLAGS.ColumnName, 2);
+			whereClause.Add(FenteLor.tasklistxtask.Columns.TASKLISTNUM.ColumnName, parentTaskListID);
+			whereClause.Add(FenteLor.tasklistxtask.Columns.TASKNUM.ColumnName, actionID);
+			whereClause.Add(FenteLor.tasklistxtask.Columns.FLAGS.ColumnName, 2);
 			base.NewDataOperation().Delete<tasklistxtask>(whereClause);
 		}
 
 		internal void RemoveQueue2AdhocTaskListLink(long queueID, long taskListID)
 		{
 			WhereClause whereClause = new WhereClause();
-			whereClause.Add(lcstatextasklist.Columns.STATENUM.ColumnName, queueID);
-			whereClause.Add(lcstatextasklist.Columns.TASKLISTNUM.ColumnName, taskListID);
+			whereClause.Add(FenteLor.lcstatextasklist.Columns.STATENUM.ColumnName, queueID);
+			whereClause.Add(FenteLor.lcstatextasklist.Columns.TASKLISTNUM.ColumnName, taskListID);
 			base.NewDataOperation().Delete<lcstatextasklist>(whereClause);
 		}
 
 		internal void RemoveFilterRuleLink(long parentTaskListID, long ruleID)
 		{
 			WhereClause whereClause = new WhereClause();
-			whereClause.Add(tasklistprops.Columns.TASKLISTNUM.ColumnName, parentTaskListID);
-			whereClause.Add(tasklistprops.Columns.PROPERTYNAME.ColumnName, "FilterRule");
-			whereClause.Add(tasklistprops.Columns.PROPERTYVALUE.ColumnName, ruleID.ToString());
+			whereClause.Add(FenteLor.tasklistprops.Columns.TASKLISTNUM.ColumnName, parentTaskListID);
+			whereClause.Add(FenteLor.tasklistprops.Columns.PROPERTYNAME.ColumnName, "FilterRule");
+			whereClause.Add(FenteLor.tasklistprops.Columns.PROPERTYVALUE.ColumnName, ruleID.ToString());
 			base.NewDataOperation().Delete<tasklistprops>(whereClause);
 		}
 
@@ -1105,8 +1105,8 @@ namespace Meldanix.Core.Configuration.Repository.Data
 		internal void DeleteTaskListOnAbortTaskListLink(long parentTaskListID)
 		{
 			WhereClause whereClause = new WhereClause();
-			whereClause.Add(tasklistxtask.Columns.TASKLISTNUM.ColumnName, parentTaskListID);
-			whereClause.Add(tasklistxtask.Columns.SEQNUM.ColumnName, -1);
+			whereClause.Add(FenteLor.tasklistxtask.Columns.TASKLISTNUM.ColumnName, parentTaskListID);
+			whereClause.Add(FenteLor.tasklistxtask.Columns.SEQNUM.ColumnName, -1);
 			base.NewDataOperation().Delete<tasklistxtask>(whereClause);
 		}
 
@@ -1116,9 +1116,9 @@ namespace Meldanix.Core.Configuration.Repository.Data
 		internal void RemoveTaskList2RuleLink(long parentTaskListID, long ruleID)
 		{
 			WhereClause whereClause = new WhereClause();
-			whereClause.Add(tasklistxtask.Columns.TASKLISTNUM.ColumnName, parentTaskListID);
-			whereClause.Add(tasklistxtask.Columns.TASKNUM.ColumnName, ruleID);
-			whereClause.Add(tasklistxtask.Columns.FLAGS.ColumnName, 1);
+			whereClause.Add(FenteLor.tasklistxtask.Columns.TASKLISTNUM.ColumnName, parentTaskListID);
+			whereClause.Add(FenteLor.tasklistxtask.Columns.TASKNUM.ColumnName, ruleID);
+			whereClause.Add(FenteLor.tasklistxtask.Columns.FLAGS.ColumnName, 1);
 			base.NewDataOperation().Delete<tasklistxtask>(whereClause);
 		}
 
@@ -1310,16 +1310,16 @@ namespace Meldanix.Core.Configuration.Repository.Data
 		internal void RemoveUserGroupQueuePrivileges(long queueID, long userGroupID)
 		{
 			WhereClause whereClause = new WhereClause();
-			whereClause.Add(lcstateusergprivs.Columns.STATENUM.ColumnName, queueID);
-			whereClause.Add(lcstateusergprivs.Columns.USERGROUPNUM.ColumnName, userGroupID);
+			whereClause.Add(FenteLor.lcstateusergprivs.Columns.STATENUM.ColumnName, queueID);
+			whereClause.Add(FenteLor.lcstateusergprivs.Columns.USERGROUPNUM.ColumnName, userGroupID);
 			base.NewDataOperation().Delete<lcstateusergprivs>(whereClause);
 		}
 
 		internal void RemoveUserQueuePrivileges(long queueID, long userID)
 		{
 			WhereClause whereClause = new WhereClause();
-			whereClause.Add(lcstateuserprivs.Columns.STATENUM.ColumnName, queueID);
-			whereClause.Add(lcstateuserprivs.Columns.USERNUM.ColumnName, userID);
+			whereClause.Add(FenteLor.lcstateuserprivs.Columns.STATENUM.ColumnName, queueID);
+			whereClause.Add(FenteLor.lcstateuserprivs.Columns.USERNUM.ColumnName, userID);
 			base.NewDataOperation().Delete<lcstateuserprivs>(whereClause);
 		}
 
@@ -1331,13 +1331,13 @@ namespace Meldanix.Core.Configuration.Repository.Data
 		{
 			DataOperation dataOperation = base.NewDataOperation();
 			WhereClause whereClause = new WhereClause();
-			whereClause.Add(lcstateuserprivs.Columns.STATENUM.ColumnName, queueID);
-			whereClause.Add(lcstateuserprivs.Columns.USERNUM.ColumnName, userID);
+			whereClause.Add(FenteLor.lcstateuserprivs.Columns.STATENUM.ColumnName, queueID);
+			whereClause.Add(FenteLor.lcstateuserprivs.Columns.USERNUM.ColumnName, userID);
 			lcstateuserprivs lcstateuserprivs = new lcstateuserprivs();
 			lcstateuserprivs.statenum = queueID;
 			lcstateuserprivs.usernum = userID;
 			lcstateuserprivs.userprivilege0 = privs;
-			if (dataOperation.Update<lcstateuserprivs>(lcstateuserprivs, whereClause, new string[] { lcstateuserprivs.Columns.USERPRIVILEGE0.ColumnName }) == 0L)
+			if (dataOperation.Update<lcstateuserprivs>(lcstateuserprivs, whereClause, new string[] { FenteLor.lcstateuserprivs.Columns.USERPRIVILEGE0.ColumnName }) == 0L)
 			{
 				dataOperation.Insert<lcstateuserprivs>(lcstateuserprivs);
 			}
@@ -1351,8 +1351,8 @@ namespace Meldanix.Core.Configuration.Repository.Data
 		{
 			DataOperation dataOperation = base.NewDataOperation();
 			WhereClause whereClause = new WhereClause();
-			whereClause.Add(userglc.Columns.LCNUM.ColumnName, lifeCycleID);
-			whereClause.Add(userglc.Columns.USERGROUPNUM.ColumnName, userGroupID);
+			whereClause.Add(FenteLor.userglc.Columns.LCNUM.ColumnName, lifeCycleID);
+			whereClause.Add(FenteLor.userglc.Columns.USERGROUPNUM.ColumnName, userGroupID);
 			userglc userglc = dataOperation.Select<userglc>(whereClause);
 			if (userglc == null)
 			{
@@ -1376,7 +1376,7 @@ namespace Meldanix.Core.Configuration.Repository.Data
 		{
 			DataOperation dataOperation = base.NewDataOperation();
 			WhereClause whereClause = new WhereClause();
-			whereClause.Add(lifecycleshape.Columns.LCSHAPENUM.ColumnName, shapeID);
+			whereClause.Add(FenteLor.lifecycleshape.Columns.LCSHAPENUM.ColumnName, shapeID);
 			lifecycleshape lifecycleshape = dataOperation.Select<lifecycleshape>(whereClause);
 			if (lifecycleshape != null)
 			{
@@ -1398,8 +1398,8 @@ namespace Meldanix.Core.Configuration.Repository.Data
 		{
 			DataOperation dataOperation = base.NewDataOperation();
 			WhereClause whereClause = new WhereClause();
-			whereClause.Add(userglc.Columns.LCNUM.ColumnName, lifeCycleID);
-			whereClause.Add(userglc.Columns.USERGROUPNUM.ColumnName, userGroupID);
+			whereClause.Add(FenteLor.userglc.Columns.LCNUM.ColumnName, lifeCycleID);
+			whereClause.Add(FenteLor.userglc.Columns.USERGROUPNUM.ColumnName, userGroupID);
 			userglc userglc = dataOperation.Select<userglc>(whereClause);
 			if (userglc == null)
 			{
@@ -1494,8 +1494,8 @@ namespace Meldanix.Core.Configuration.Repository.Data
 		{
 			DataOperation dataOperation = base.NewDataOperation();
 			WhereClause whereClause = new WhereClause();
-			whereClause.Add(userxrole.Columns.ROLENUM.ColumnName, roleID);
-			whereClause.Add(userxrole.Columns.USERNUM.ColumnName, userID);
+			whereClause.Add(FenteLor.userxrole.Columns.ROLENUM.ColumnName, roleID);
+			whereClause.Add(FenteLor.userxrole.Columns.USERNUM.ColumnName, userID);
 			userxrole userxrole = dataOperation.Select<userxrole>(whereClause);
 			if (userxrole == null)
 			{
@@ -1543,8 +1543,8 @@ namespace Meldanix.Core.Configuration.Repository.Data
 		{
 			DataOperation dataOperation = base.NewDataOperation();
 			WhereClause whereClause = new WhereClause();
-			whereClause.Add(userxrole.Columns.ROLENUM.ColumnName, roleID);
-			whereClause.Add(userxrole.Columns.USERNUM.ColumnName, userID);
+			whereClause.Add(FenteLor.userxrole.Columns.ROLENUM.ColumnName, roleID);
+			whereClause.Add(FenteLor.userxrole.Columns.USERNUM.ColumnName, userID);
 			dataOperation.Delete<userxrole>(whereClause);
 		}
 
@@ -1577,13 +1577,13 @@ namespace Meldanix.Core.Configuration.Repository.Data
 		{
 			DataOperation dataOperation = base.NewDataOperation();
 			WhereClause whereClause = new WhereClause();
-			whereClause.Add(lcstateusergprivs.Columns.STATENUM.ColumnName, queueID);
-			whereClause.Add(lcstateusergprivs.Columns.USERGROUPNUM.ColumnName, userGroupID);
+			whereClause.Add(FenteLor.lcstateusergprivs.Columns.STATENUM.ColumnName, queueID);
+			whereClause.Add(FenteLor.lcstateusergprivs.Columns.USERGROUPNUM.ColumnName, userGroupID);
 			lcstateusergprivs lcstateusergprivs = new lcstateusergprivs();
 			lcstateusergprivs.statenum = queueID;
 			lcstateusergprivs.usergroupnum = userGroupID;
 			lcstateusergprivs.userprivilege0 = privs;
-			if (dataOperation.Update<lcstateusergprivs>(lcstateusergprivs, whereClause, new string[] { lcstateuserprivs.Columns.USERPRIVILEGE0.ColumnName }) == 0L)
+			if (dataOperation.Update<lcstateusergprivs>(lcstateusergprivs, whereClause, new string[] { FenteLor.lcstateuserprivs.Columns.USERPRIVILEGE0.ColumnName }) == 0L)
 			{
 				dataOperation.Insert<lcstateusergprivs>(lcstateusergprivs);
 			}
@@ -1913,46 +1913,46 @@ namespace Meldanix.Core.Configuration.Repository.Data
 				taskListxTaskFlags = TaskListxTaskFlags.TERMINATORTASK;
 			}
 			WhereClause whereClause = new WhereClause();
-			whereClause.Add(tasklistxtask.Columns.TASKLISTNUM.ColumnName, taskListID);
-			whereClause.Add(tasklistxtask.Columns.TASKNUM.ColumnName, taskID);
-			whereClause.Add(tasklistxtask.Columns.FLAGS.ColumnName, taskListxTaskFlags);
+			whereClause.Add(FenteLor.tasklistxtask.Columns.TASKLISTNUM.ColumnName, taskListID);
+			whereClause.Add(FenteLor.tasklistxtask.Columns.TASKNUM.ColumnName, taskID);
+			whereClause.Add(FenteLor.tasklistxtask.Columns.FLAGS.ColumnName, taskListxTaskFlags);
 			base.NewDataOperation().Update<tasklistxtask>(new tasklistxtask
 			{
 				seqnum = toIndex
-			}, whereClause, new string[] { tasklistxtask.Columns.SEQNUM.ColumnName });
+			}, whereClause, new string[] { FenteLor.tasklistxtask.Columns.SEQNUM.ColumnName });
 		}
 
 		internal void UpdateTaskListFilterRuleSequence(long taskListID, long ruleID, long toIndex)
 		{
 			WhereClause whereClause = new WhereClause();
-			whereClause.Add(tasklistprops.Columns.TASKLISTNUM.ColumnName, taskListID);
-			whereClause.Add(tasklistprops.Columns.PROPERTYNAME.ColumnName, "FilterRule");
-			whereClause.Add(tasklistprops.Columns.PROPERTYVALUE.ColumnName, ruleID.ToString());
+			whereClause.Add(FenteLor.tasklistprops.Columns.TASKLISTNUM.ColumnName, taskListID);
+			whereClause.Add(FenteLor.tasklistprops.Columns.PROPERTYNAME.ColumnName, "FilterRule");
+			whereClause.Add(FenteLor.tasklistprops.Columns.PROPERTYVALUE.ColumnName, ruleID.ToString());
 			base.NewDataOperation().Update<tasklistprops>(new tasklistprops
 			{
 				elementloc = toIndex
-			}, whereClause, new string[] { tasklistprops.Columns.ELEMENTLOC.ColumnName });
+			}, whereClause, new string[] { FenteLor.tasklistprops.Columns.ELEMENTLOC.ColumnName });
 		}
 
 		internal void UpdateLifeCycleQueueSequence(long queueID, long toIndex)
 		{
 			WhereClause whereClause = new WhereClause();
-			whereClause.Add(lcxstate.Columns.STATENUM.ColumnName, queueID);
+			whereClause.Add(FenteLor.lcxstate.Columns.STATENUM.ColumnName, queueID);
 			base.NewDataOperation().Update<lcxstate>(new lcxstate
 			{
 				seqnum = toIndex
-			}, whereClause, new string[] { lcxstate.Columns.SEQNUM.ColumnName });
+			}, whereClause, new string[] { FenteLor.lcxstate.Columns.SEQNUM.ColumnName });
 		}
 
 		internal void UpdateQueueAdHocTaskSequence(long queueID, long adhocTaskID, long toIndex)
 		{
 			WhereClause whereClause = new WhereClause();
-			whereClause.Add(lcstatextasklist.Columns.STATENUM.ColumnName, queueID);
-			whereClause.Add(lcstatextasklist.Columns.TASKLISTNUM.ColumnName, adhocTaskID);
+			whereClause.Add(FenteLor.lcstatextasklist.Columns.STATENUM.ColumnName, queueID);
+			whereClause.Add(FenteLor.lcstatextasklist.Columns.TASKLISTNUM.ColumnName, adhocTaskID);
 			base.NewDataOperation().Update<lcstatextasklist>(new lcstatextasklist
 			{
 				seqnum = toIndex
-			}, whereClause, new string[] { lcstatextasklist.Columns.SEQNUM.ColumnName });
+			}, whereClause, new string[] { FenteLor.lcstatextasklist.Columns.SEQNUM.ColumnName });
 		}
 
 		/// <summary>
@@ -2058,8 +2058,8 @@ namespace Meldanix.Core.Configuration.Repository.Data
 		internal void RemoveTaskListShortcut(long taskListID)
 		{
 			WhereClause whereClause = new WhereClause();
-			whereClause.Add(tasklistprops.Columns.TASKLISTNUM.ColumnName, taskListID);
-			whereClause.Add(tasklistprops.Columns.PROPERTYNAME.ColumnName, "Shortcut");
+			whereClause.Add(FenteLor.tasklistprops.Columns.TASKLISTNUM.ColumnName, taskListID);
+			whereClause.Add(FenteLor.tasklistprops.Columns.PROPERTYNAME.ColumnName, "Shortcut");
 			base.NewDataOperation().Delete<tasklistprops>(whereClause);
 		}
 
@@ -2106,10 +2106,10 @@ namespace Meldanix.Core.Configuration.Repository.Data
 		{
 			DataOperation dataOperation = base.NewDataOperation();
 			WhereClause whereClause = new WhereClause();
-			whereClause.Add(lifecycleshape.Columns.LCSHAPENUM.ColumnName, shapeID);
+			whereClause.Add(FenteLor.lifecycleshape.Columns.LCSHAPENUM.ColumnName, shapeID);
 			lifecycleshape lifecycleshape = new lifecycleshape();
 			lifecycleshape.stylenum = styleID;
-			dataOperation.Update<lifecycleshape>(lifecycleshape, whereClause, new string[] { lifecycleshape.Columns.STYLENUM.ColumnName });
+			dataOperation.Update<lifecycleshape>(lifecycleshape, whereClause, new string[] { FenteLor.lifecycleshape.Columns.STYLENUM.ColumnName });
 		}
 
 		internal void SetApprovalProcessNotifications(long processID, IEnumerable<Tuple<long, long, long>> notificationIdAndIntervalList)
@@ -2668,8 +2668,8 @@ namespace Meldanix.Core.Configuration.Repository.Data
 		/// </summary>
 		private static readonly IModifierQuery<itemlc> _deleteItemLcUsers =
 			((IEndOfModifier<itemlc>)((IModifierColumn<itemlc>)((IModifierColumn<itemlc>)((IUpdateConnectorWhere<
-				itemlc>)((IUpdateConstantValue<itemlc>)Meldanix.Data.Update<itemlc>.Set.Column(itemlc.Columns.ASSIGNEDTOUSER).Equals).ConstantValue(0)).Where).Column(itemlc.Columns.STATENUM).Equals
-				.Value.And).Column(itemlc.Columns.ASSIGNEDTOUSER).In.Values).EndQuery;
+				itemlc>)((IUpdateConstantValue<itemlc>)Meldanix.Data.Update<itemlc>.Set.Column(FenteLor.itemlc.Columns.ASSIGNEDTOUSER).Equals).ConstantValue(0)).Where).Column(FenteLor.itemlc.Columns.STATENUM).Equals
+				.Value.And).Column(FenteLor.itemlc.Columns.ASSIGNEDTOUSER).In.Values).EndQuery;
 
 		/// <summary>
 		/// This is an UPDATE, like _deleteItemLcUsers. It zeroes assignedtogroup for items in the
@@ -2677,8 +2677,8 @@ namespace Meldanix.Core.Configuration.Repository.Data
 		/// </summary>
 		private static readonly IModifierQuery<itemlc> _deleteItemLcUserGroups =
 			((IEndOfModifier<itemlc>)((IModifierColumn<itemlc>)((IModifierColumn<itemlc>)((IUpdateConnectorWhere<
-				itemlc>)((IUpdateConstantValue<itemlc>)Meldanix.Data.Update<itemlc>.Set.Column(itemlc.Columns.ASSIGNEDTOGROUP).Equals).ConstantValue(0)).Where).Column(itemlc.Columns.STATENUM).Equals
-				.Value.And).Column(itemlc.Columns.ASSIGNEDTOGROUP).In.Values).EndQuery;
+				itemlc>)((IUpdateConstantValue<itemlc>)Meldanix.Data.Update<itemlc>.Set.Column(FenteLor.itemlc.Columns.ASSIGNEDTOGROUP).Equals).ConstantValue(0)).Where).Column(FenteLor.itemlc.Columns.STATENUM).Equals
+				.Value.And).Column(FenteLor.itemlc.Columns.ASSIGNEDTOGROUP).In.Values).EndQuery;
 
 		private static readonly IModifierQuery<lcstatexuser> _deleteLcStateLoadBalanceUserLinks =
 			((IEndOfModifier<lcstatexuser>)((IModifierColumn<lcstatexuser>)((IModifierColumn<lcstatexuser>)Meldanix.Data.Delete<
@@ -2719,9 +2719,9 @@ namespace Meldanix.Core.Configuration.Repository.Data
 
 		private static readonly IQuery _getQueueTaskLists =
 			((IEndOfQuery)((IJoinColumn<IPostZENLETRAJoin>)((IJoinColumn<IJoinOperator>)Select.Columns(
-					lcstatextasklist.Columns.STATENUM, lcstatextasklist.Columns.SEQNUM, tasklist.Columns.TASKLISTNUM,
+					FenteLor.lcstatextasklist.Columns.STATENUM, FenteLor.lcstatextasklist.Columns.SEQNUM, tasklist.Columns.TASKLISTNUM,
 					tasklist.Columns.FLAGS).From<lcstatextasklist>(null).InnerJoin<tasklist>(null).On)
-				.Column(lcstatextasklist.Columns.TASKLISTNUM).Equals).Column(tasklist.Columns.TASKLISTNUM)).EndQuery;
+				.Column(FenteLor.lcstatextasklist.Columns.TASKLISTNUM).Equals).Column(tasklist.Columns.TASKLISTNUM)).EndQuery;
 
 		private static readonly IQuery _getQueueTimers =
 			((IEndOfQuery)((IJoinColumn<IPostZENLETRAJoin>)((IJoinColumn<IJoinOperator>)Select.Columns(
@@ -2754,10 +2754,10 @@ namespace Meldanix.Core.Configuration.Repository.Data
 											userxusergroup.Columns.USERGROUPNUM)).InnerJoin<rolexlbstate>(null)
 									.On).Column(lcstate.Columns.STATENUM).Equals).Column(rolexlbstate
 									.Columns.STATENUM)).InnerJoin<userxrole>(null).On).Column(
-								userxrole.Columns.USERNUM)
+								FenteLor.userxrole.Columns.USERNUM)
 							.Equals).Column(userxusergroup.Columns.USERNUM)).Where.Column(
 							rolexlbstate.Columns.ROLENUM)
-						.NotEquals.Value).And.Column(userxrole.Columns.USERNUM)
+						.NotEquals.Value).And.Column(FenteLor.userxrole.Columns.USERNUM)
 				.Equals.Value).EndQuery;
 
 		private static readonly IQuery _getApprovalProcessByIDQuery =
@@ -2828,9 +2828,9 @@ namespace Meldanix.Core.Configuration.Repository.Data
 		private static readonly IQuery _getWFEventsWithNameQuery =
 			((IEndOfQuery)((IWhereConnector)((IWhereConstantValue)((IWhere)((IJoinColumn<IPostZENLETRAJoin>)((IJoinColumn
 						<IJoinOperator>)Select.From<wfevent>(null).InnerJoin<lcxstate>(null).On)
-					.Column(wfevent.Columns.SCOPE).Equals).Column(lcxstate.Columns.STATENUM))
+					.Column(wfevent.Columns.SCOPE).Equals).Column(FenteLor.lcxstate.Columns.STATENUM))
 				.Where.Column(wfevent.Columns.SCOPETYPE).Equals).ConstantValue(2L)).And.Column(
-				lcxstate.Columns.LCNUM)
+				FenteLor.lcxstate.Columns.LCNUM)
 			.Equals.Value).EndQuery;
 
 		private static readonly IQuery _getTaskListFlagsAndContentTypeQuery =

@@ -338,7 +338,7 @@ namespace Meldanix.WorkView.Core.Data
             // set; otherwise the object is left unchanged.
             if(WVClass.ExternalExtensionClassID != 0 && (WVClass.Flags & ClassFlags.AutoExtendExternalOnOpen) == ClassFlags.AutoExtendExternalOnOpen)
             {
-                GetLoggingHelper(session).WriteToLog(LogEntrySeverity.DEBUG, () => string.Format("Auto-extending external object: class {0} (#{1}), ObjectID {2} to class #{3}", WVClass.Name, WVClass.ID, wvObject.ID, WVClass.ExternalExtensionClassID));
+                GetLoggingHelper(session).WriteToLog(SessionLoggingLevel.DEBUG, () => string.Format("Auto-extending external object: class {0} (#{1}), ObjectID {2} to class #{3}", WVClass.Name, WVClass.ID, wvObject.ID, WVClass.ExternalExtensionClassID));
                 wvObject.TransformObject(WVClass.ExternalExtensionClassID);
             }
         }
@@ -350,8 +350,8 @@ namespace Meldanix.WorkView.Core.Data
         {
             // The caller info at depths 4 and 5 is written into the debug entry to show which code
             // requested the external object.
-            GetLoggingHelper(session).WriteToLog(LogEntrySeverity.DEBUG, () => string.Format("Getting external object: class {0} (#{1}), ObjectID {2} (from {3} then {4})", WVClass.Name, WVClass.ID, objectId, WorkViewUtility.GetCallerInfo(4), WorkViewUtility.GetCallerInfo(5)));
-            GetLoggingHelper(session).WriteToLog(LogEntrySeverity.VERBOSE, () => string.Format("Getting {0} external object: class {1} (#{2}), ObjectID {3}",  externalType, WVClass.Name, WVClass.ID, objectId));
+            GetLoggingHelper(session).WriteToLog(SessionLoggingLevel.DEBUG, () => string.Format("Getting external object: class {0} (#{1}), ObjectID {2} (from {3} then {4})", WVClass.Name, WVClass.ID, objectId, WorkViewUtility.GetCallerInfo(4), WorkViewUtility.GetCallerInfo(5)));
+            GetLoggingHelper(session).WriteToLog(SessionLoggingLevel.Verbose, () => string.Format("Getting {0} external object: class {1} (#{2}), ObjectID {3}",  externalType, WVClass.Name, WVClass.ID, objectId));
         }
 
         /// <summary>
@@ -362,7 +362,7 @@ namespace Meldanix.WorkView.Core.Data
             // The class is copied to a local because it is reassigned to the extension class once
             // an extended object is found.
             IClass wvClass = WVClass;
-            GetLoggingHelper(session).WriteToLog(LogEntrySeverity.DEBUG, () => string.Format("Getting external object by composite key: class {0} (#{1}), keys: {2}", wvClass.Name, wvClass.ID, objectComponentKeys));
+            GetLoggingHelper(session).WriteToLog(SessionLoggingLevel.DEBUG, () => string.Format("Getting external object by composite key: class {0} (#{1}), keys: {2}", wvClass.Name, wvClass.ID, objectComponentKeys));
 
             // The DoNotGetObjectInstance flag forces the external-keys lookup even for extended
             // classes.
@@ -456,7 +456,7 @@ namespace Meldanix.WorkView.Core.Data
             }
 
             // The query is compiled a second time here only for the debug log text.
-            GetLoggingHelper(session).WriteToLog(LogEntrySeverity.DEBUG, () => string.Format("Composite key query: " + dQuery.Compile().GetDebugString(Meldanix.Data.Database.DatabasePropertiesCache.GetDatabaseProperties(session.DataSourceName)).ToString()));
+            GetLoggingHelper(session).WriteToLog(SessionLoggingLevel.DEBUG, () => string.Format("Composite key query: " + dQuery.Compile().GetDebugString(Meldanix.Data.Database.DatabasePropertiesCache.GetDatabaseProperties(session.DataSourceName)).ToString()));
             // A non-null extended_id is only possible on the extended-class branch. That object is
             // opened under the extension class and returned without the negation applied further
             // down.
@@ -464,7 +464,7 @@ namespace Meldanix.WorkView.Core.Data
                 !(extObjectID is DBNull))
             {
                 wvClass = _classProvider.FromID(session.DataSourceName, WVClass.ExternalExtensionClassID);
-                GetLoggingHelper(session).WriteToLog(LogEntrySeverity.INFO, () => string.Format("Composite key found. Opening extended object: class {0} (#{1}), ObjectID {2}", wvClass.Name, wvClass.ID, extObjectID));
+                GetLoggingHelper(session).WriteToLog(SessionLoggingLevel.Info, () => string.Format("Composite key found. Opening extended object: class {0} (#{1}), ObjectID {2}", wvClass.Name, wvClass.ID, extObjectID));
 
                 return _objectProvider.GetObject(session, wvClass, Convert.ToInt64(extObjectID));
             }
@@ -480,7 +480,7 @@ namespace Meldanix.WorkView.Core.Data
                     {
                         objectID = CompositeKeyService.CreateNewCompositeKeyReference(session.DataSourceName, wvClass, objectComponentKeys, 0, true);
 
-                        GetLoggingHelper(session).WriteToLog(LogEntrySeverity.INFO, () => string.Format("Composite key not found, created new key entry: class {0} (#{1}), ObjectID {2}", wvClass.Name, wvClass.ID, objectID));
+                        GetLoggingHelper(session).WriteToLog(SessionLoggingLevel.Info, () => string.Format("Composite key not found, created new key entry: class {0} (#{1}), ObjectID {2}", wvClass.Name, wvClass.ID, objectID));
                     }
                     catch (DatabaseException)
                     {

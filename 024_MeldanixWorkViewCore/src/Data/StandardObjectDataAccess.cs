@@ -366,7 +366,7 @@ namespace Meldanix.WorkView.Core.Data
         {
             var loggingHelper = GetLoggingHelper(session);
 
-            if (loggingHelper.LoggingLevel == (long)LoggingLevel.Extreme)
+            if (loggingHelper.LoggingLevel == (long)SessionDiagnosticsLogLevel.WorkView.Verbose)
             {
                 // The message is built in a lambda, so caller lookups run only if the log call
                 // evaluates it.

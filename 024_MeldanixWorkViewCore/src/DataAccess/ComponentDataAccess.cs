@@ -30,7 +30,7 @@ namespace Meldanix.WorkView.Core.DataAccess
         private IQuery GetComponentPropsByPrimaryComponentIDQuery = Select.From<HISchema.rmcomponentprop>()
             .LeftOuterJoin<HISchema.rmcomponent>().On
             .Column(rmcomponentprop.Columns.RMCOMPONENTID).Equals.Column(rmcomponent.Columns.RMCOMPONENTID)
-            .Where.Column(rmcomponent.Columns.ACTIVESTATUS).Equals.ConstantValue((long) ActiveStatus.Ok)
+            .Where.Column(rmcomponent.Columns.ACTIVESTATUS).Equals.ConstantValue((long) ComponentActiveStatusFlags.ActiveAndPublished)
             .And.Column(rmcomponent.Columns.PRIMARYCOMPONENTID).Equals.Value.EndQuery;
 
         /// <summary>
@@ -39,7 +39,7 @@ namespace Meldanix.WorkView.Core.DataAccess
         private IQuery GetComponentScriptsByPrimaryComponentIDQuery = Select.From<HISchema.rmcomponentscript>()
             .LeftOuterJoin<HISchema.rmcomponent>().On
             .Column(rmcomponentscript.Columns.RMCOMPONENTID).Equals.Column(rmcomponent.Columns.RMCOMPONENTID)
-            .Where.Column(rmcomponent.Columns.ACTIVESTATUS).Equals.ConstantValue((long) ActiveStatus.Ok)
+            .Where.Column(rmcomponent.Columns.ACTIVESTATUS).Equals.ConstantValue((long) ComponentActiveStatusFlags.ActiveAndPublished)
             .And.Column(rmcomponent.Columns.PRIMARYCOMPONENTID).Equals.Value.EndQuery;
 
         #region ByType
@@ -50,7 +50,7 @@ namespace Meldanix.WorkView.Core.DataAccess
         /// only bucketed by component ID.
         /// </summary>
         private IQuery GetComponentByTypeQuery = Select.From<HISchema.rmcomponent>().Where
-            .Column(rmcomponent.Columns.ACTIVESTATUS).Equals.ConstantValue((long) ActiveStatus.Ok)
+            .Column(rmcomponent.Columns.ACTIVESTATUS).Equals.ConstantValue((long) ComponentActiveStatusFlags.ActiveAndPublished)
             .And.Column(rmcomponent.Columns.RMCOMPONENTTYPE).Equals.Value
             .OrderAscendingBy.Column(rmcomponent.Columns.PARENTID)
             .OrderAscendingBy.Column(rmcomponent.Columns.SEQNUM).EndQuery;
@@ -58,7 +58,7 @@ namespace Meldanix.WorkView.Core.DataAccess
         private IQuery GetComponentPropsByTypeQuery = Select.From<HISchema.rmcomponentprop>()
             .LeftOuterJoin<HISchema.rmcomponent>().On
             .Column(rmcomponentprop.Columns.RMCOMPONENTID).Equals.Column(rmcomponent.Columns.RMCOMPONENTID)
-            .Where.Column(rmcomponent.Columns.ACTIVESTATUS).Equals.ConstantValue((long) ActiveStatus.Ok)
+            .Where.Column(rmcomponent.Columns.ACTIVESTATUS).Equals.ConstantValue((long) ComponentActiveStatusFlags.ActiveAndPublished)
             .And.Column(rmcomponent.Columns.RMCOMPONENTTYPE).Equals.Value.EndQuery;
 
         /// <summary>
@@ -66,7 +66,7 @@ namespace Meldanix.WorkView.Core.DataAccess
         /// per component type.
         /// </summary>
         private IQuery GetComponentByTypeList = Select.From<HISchema.rmcomponent>().Where
-            .Column(rmcomponent.Columns.ACTIVESTATUS).Equals.ConstantValue((long) ActiveStatus.Ok)
+            .Column(rmcomponent.Columns.ACTIVESTATUS).Equals.ConstantValue((long) ComponentActiveStatusFlags.ActiveAndPublished)
             .And.Column(rmcomponent.Columns.RMCOMPONENTTYPE).In.Values
             .OrderAscendingBy.Column(rmcomponent.Columns.PARENTID)
             .OrderAscendingBy.Column(rmcomponent.Columns.SEQNUM).EndQuery;
@@ -74,17 +74,17 @@ namespace Meldanix.WorkView.Core.DataAccess
         private IQuery GetComponentPropsByTypeList = Select.From<HISchema.rmcomponentprop>()
             .LeftOuterJoin<HISchema.rmcomponent>().On
             .Column(rmcomponentprop.Columns.RMCOMPONENTID).Equals.Column(rmcomponent.Columns.RMCOMPONENTID)
-            .Where.Column(rmcomponent.Columns.ACTIVESTATUS).Equals.ConstantValue((long) ActiveStatus.Ok)
+            .Where.Column(rmcomponent.Columns.ACTIVESTATUS).Equals.ConstantValue((long) ComponentActiveStatusFlags.ActiveAndPublished)
             .And.Column(rmcomponent.Columns.RMCOMPONENTTYPE).In.Values.EndQuery;
 
         IQuery GetComponentByPrimaryComponentIDQuery = Select.From<HISchema.rmcomponent>().Where
-            .Column(rmcomponent.Columns.ACTIVESTATUS).Equals.ConstantValue((long) ActiveStatus.Ok)
+            .Column(rmcomponent.Columns.ACTIVESTATUS).Equals.ConstantValue((long) ComponentActiveStatusFlags.ActiveAndPublished)
             .And.Column(rmcomponent.Columns.PRIMARYCOMPONENTID).Equals.Value
             .OrderAscendingBy.Column(rmcomponent.Columns.PARENTID)
             .OrderAscendingBy.Column(rmcomponent.Columns.SEQNUM).EndQuery;
 
         IQuery GetComponentByTypeForPrimaryComponentIDQuery = Select.From<HISchema.rmcomponent>().Where
-            .Column(rmcomponent.Columns.ACTIVESTATUS).Equals.ConstantValue((long) ActiveStatus.Ok)
+            .Column(rmcomponent.Columns.ACTIVESTATUS).Equals.ConstantValue((long) ComponentActiveStatusFlags.ActiveAndPublished)
             .And.Column(rmcomponent.Columns.PRIMARYCOMPONENTID).Equals.Value
             .And.Column(rmcomponent.Columns.RMCOMPONENTTYPE).In.Values
             .OrderAscendingBy.Column(rmcomponent.Columns.PARENTID)
@@ -93,7 +93,7 @@ namespace Meldanix.WorkView.Core.DataAccess
         IQuery GetComponentPropsByTypeForPrimaryComponentIDQuery = Select.From<HISchema.rmcomponentprop>()
             .LeftOuterJoin<HISchema.rmcomponent>().On
             .Column(rmcomponentprop.Columns.RMCOMPONENTID).Equals.Column(rmcomponent.Columns.RMCOMPONENTID)
-            .Where.Column(rmcomponent.Columns.ACTIVESTATUS).Equals.ConstantValue((long) ActiveStatus.Ok)
+            .Where.Column(rmcomponent.Columns.ACTIVESTATUS).Equals.ConstantValue((long) ComponentActiveStatusFlags.ActiveAndPublished)
             .And.Column(rmcomponent.Columns.PRIMARYCOMPONENTID).Equals.Value
             .And.Column(rmcomponent.Columns.RMCOMPONENTTYPE).In.Values.EndQuery;
 
@@ -103,7 +103,7 @@ namespace Meldanix.WorkView.Core.DataAccess
         /// GetActiveComponentsByTypeForPrimaryComponentIDList.
         /// </summary>
         IQuery GetComponentByTypeForPrimaryComponentIDListQuery = Select.From<HISchema.rmcomponent>().Where
-            .Column(rmcomponent.Columns.ACTIVESTATUS).Equals.ConstantValue((long) ActiveStatus.Ok)
+            .Column(rmcomponent.Columns.ACTIVESTATUS).Equals.ConstantValue((long) ComponentActiveStatusFlags.ActiveAndPublished)
             .And.Column(rmcomponent.Columns.PRIMARYCOMPONENTID).In.Values
             .And.Column(rmcomponent.Columns.RMCOMPONENTTYPE).In.Values
             .OrderAscendingBy.Column(rmcomponent.Columns.PARENTID)
@@ -112,7 +112,7 @@ namespace Meldanix.WorkView.Core.DataAccess
         IQuery GetComponentPropsByTypeForPrimaryComponentIDListQuery = Select.From<HISchema.rmcomponentprop>()
             .LeftOuterJoin<HISchema.rmcomponent>().On
             .Column(rmcomponentprop.Columns.RMCOMPONENTID).Equals.Column(rmcomponent.Columns.RMCOMPONENTID)
-            .Where.Column(rmcomponent.Columns.ACTIVESTATUS).Equals.ConstantValue((long) ActiveStatus.Ok)
+            .Where.Column(rmcomponent.Columns.ACTIVESTATUS).Equals.ConstantValue((long) ComponentActiveStatusFlags.ActiveAndPublished)
             .And.Column(rmcomponent.Columns.PRIMARYCOMPONENTID).In.Values
             .And.Column(rmcomponent.Columns.RMCOMPONENTTYPE).In.Values.EndQuery;
 

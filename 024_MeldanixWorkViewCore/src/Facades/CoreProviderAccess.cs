@@ -7,6 +7,8 @@ using Microsoft.Extensions.DependencyInjection;
 
 namespace Meldanix.WorkView.Core.Facades
 {
+  using IDocumentProvider = Meldanix.Providers.IDocumentProvider;
+  using IFileTypeProvider = Meldanix.Providers.IFileTypeProvider;
   /// <summary>
   /// Resolves each provider from the container on first use and keeps it for the life of this
   /// object.

@@ -63,7 +63,7 @@ namespace Meldanix.WorkView.Core.Providers
 
 			if (page != null && !UserSecurityService.AccessAllowedForUserAndTypeAndID(session, ObjectType.MobileApp, page.MobileAppId))
 			{
-				_legacyWorkView.GetSessionDiagnosticsHelper(session, SessionLoggingType.Metadata).WriteToLog(LevelType.Error,
+				_legacyWorkView.GetSessionDiagnosticsHelper(session, SessionLoggingType.Metadata).WriteToLog(SessionLoggingLevel.ERROR,
 					() => $"Access to MobileApp with ID {page.MobileAppId} was denied for Current User.");
 				page = null;
 			}

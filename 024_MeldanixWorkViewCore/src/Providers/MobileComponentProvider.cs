@@ -109,7 +109,7 @@ namespace Meldanix.WorkView.Core.Providers
 				}
 				if (!UserSecurityService.AccessAllowedForUserAndTypeAndID(session, ObjectType.MobileApp, mobileAppPage.MobileAppId))
 				{
-					_legacyWorkView.GetSessionDiagnosticsHelper(session, SessionLoggingType.Metadata).WriteToLog(LevelType.Error,
+					_legacyWorkView.GetSessionDiagnosticsHelper(session, SessionLoggingType.Metadata).WriteToLog(SessionLoggingLevel.ERROR,
 						() => $"Access to MobileApp with ID {mobileAppPage.MobileAppId} was denied for Current User.");
 					comp = null;
 				}

@@ -108,7 +108,7 @@ namespace Meldanix.WorkView.Core.Providers
 		{
 			// With no class given, one query looks up the class and a second loads the object, so
 			// this is logged as the costlier form.
-			_legacyWorkView.GetSessionDiagnosticsHelper(session, SessionLoggingType.Database).WriteToLog(SessionLogging.LowPriority, () => $"GetObject(long objectID) called with no class specified; 2 queries required (from {WorkViewUtility.GetCallerInfo(2)} then {WorkViewUtility.GetCallerInfo(3)})");
+			_legacyWorkView.GetSessionDiagnosticsHelper(session, SessionLoggingType.Database).WriteToLog((long)SessionDiagnosticsLogLevel.WorkView.Verbose, () => $"GetObject(long objectID) called with no class specified; 2 queries required (from {WorkViewUtility.GetCallerInfo(2)} then {WorkViewUtility.GetCallerInfo(3)})");
 			// Ids of zero or below cannot be resolved to a class, so callers must use an overload
 			// that names the class.
 			if (objectId <= 0)

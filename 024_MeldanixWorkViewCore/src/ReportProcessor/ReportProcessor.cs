@@ -18,6 +18,7 @@ using System.Linq;
 
 namespace Meldanix.WorkView.Core.ReportProcessor
 {
+    using IFileTypeProvider = Meldanix.Providers.IFileTypeProvider;
     public class ReportProcessor : IReportProcessor
     {
         private Meldanix.ISession _session;
@@ -63,7 +64,7 @@ namespace Meldanix.WorkView.Core.ReportProcessor
             SourceWFPropertyBag = propertyBagProvider.GetSessionPropertyBag(_session, PropertyBagCachePolicy.Current);
             LoggingHelper = _dataObjectHelper.GetLoggingHelper(session, SessionLoggingType.ReportProcessor);
 
-            LoggingHelper.WriteToLog(LogCategories.DeveloperStandard, () => { return "ReportProcessor Created"; });
+            LoggingHelper.WriteToLog((long)SessionDiagnosticsLogLevel.WorkView.Detailed, () => { return "ReportProcessor Created"; });
         }
 
         internal ILegacyWorkView LegacyWorkView
@@ -256,7 +257,7 @@ namespace Meldanix.WorkView.Core.ReportProcessor
             string filteredResult = "";
             try
             {
-                LoggingHelper.WriteToLog(LogCategories.Developer, () => { return "Loading report template from file: " + templateFileName; });
+                LoggingHelper.WriteToLog((long)SessionDiagnosticsLogLevel.WorkView.VeryDetailed, () => { return "Loading report template from file: " + templateFileName; });
                 LoadTemplate(templateFileName); // ensures _template is set
                 // Templates without the <<rp-2.0>> marker go to the classic report manager. Only
                 // the PDF and Word outputs are converted here afterward.
@@ -428,7 +429,7 @@ namespace Meldanix.WorkView.Core.ReportProcessor
 
         private string processOldStyleTemplate(string template, object refObject)
         {
-            LoggingHelper.WriteToLog(LogCategories.Developer, () => { return "Switching to classic Report Manager for processing."; });
+            LoggingHelper.WriteToLog((long)SessionDiagnosticsLogLevel.WorkView.VeryDetailed, () => { return "Switching to classic Report Manager for processing."; });
 
             IReportManager rm = _reportManagerFactory.CreateReportManager(Session);
 
@@ -444,9 +445,9 @@ namespace Meldanix.WorkView.Core.ReportProcessor
         {
             try
             {
-                LoggingHelper.WriteToLog(LogCategories.Developer, () => { return "Using Report Processor 2.0 for processing."; });
+                LoggingHelper.WriteToLog((long)SessionDiagnosticsLogLevel.WorkView.VeryDetailed, () => { return "Using Report Processor 2.0 for processing."; });
 
-                LoggingHelper.WriteToLog(LogCategories.DeveloperDetailed, () => { return (template.Length > 400 ? template.Substring(0, 400) + " ..." : template); });
+                LoggingHelper.WriteToLog((long)SessionDiagnosticsLogLevel.WorkView.Verbose, () => { return (template.Length > 400 ? template.Substring(0, 400) + " ..." : template); });
 
                 _masterRefObject = refObject;
                 ReportStatus = ReportStatus.InProgress;

@@ -18,6 +18,7 @@ using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.Core.Services
 {
+    using IDocumentProvider = Meldanix.Providers.IDocumentProvider;
     /// <summary>
     /// The <see cref="ObjectDocumentService" /> class defines the business logic used to
     /// perform data operations on the <see cref="IObjectDocument"/> class and coordinates

@@ -40,6 +40,7 @@ using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.Core.Services
 {
+    using IDocumentProvider = Meldanix.Providers.IDocumentProvider;
     internal class ObjectService : IObjectServicePrivate, Meldanix.WorkView.Services.IObjectService
     {
         private readonly IObjectFacade _objectFacade;

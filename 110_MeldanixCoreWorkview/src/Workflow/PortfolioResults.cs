@@ -152,7 +152,7 @@ namespace Meldanix.Core.Workview.Workflow
                     //if the item has a composite key, find the object and set it in the workItem.
                     //For efficiency, grab result object and pass it to workItem.
 
-                    Data.Legacy.GenericDataObject data = viewData.GetResultDataObject;
+                    Meldanix.Data.Legacy.GenericDataObject data = viewData.GetResultDataObject;
                     // The row's data object is passed along with the key so the work item does not
                     // have to query for it again.
                     workItem.SetCompositeKeyContext(viewData["_compositeKey"].ToString(), data);

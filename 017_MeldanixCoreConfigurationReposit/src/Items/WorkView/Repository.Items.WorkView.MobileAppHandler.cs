@@ -1,5 +1,5 @@
 using Meldanix.Common;
-using Select = Meldanix.Data.StaticQuery.Select;
+using Select = Meldanix.Data.DynamicQuery.Select;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Configuration.Repository;
 using Meldanix.Common.Core.Repository;

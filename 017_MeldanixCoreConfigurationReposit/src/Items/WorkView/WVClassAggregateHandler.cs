@@ -254,7 +254,7 @@ namespace Meldanix.Core.Configuration.Repository.Items.WorkView
 			{
 				// A new aggregate goes at the end of its class. For example, if the class's
 				// highest sequence is 4, the new one gets 5.
-				aggObject.sequenceid = dataAccess.GetMaximumSequenceId(rmclasstrigger.Columns.CLASSID, aggObject.classid) + 1;
+				aggObject.sequenceid = dataAccess.GetMaximumSequenceId<rmclasstrigger>(rmclasstrigger.Columns.CLASSID, aggObject.classid) + 1;
 				dataAccess.CreateWVConfigurationObject(aggObject);
 			}
 

@@ -69,7 +69,7 @@ namespace Meldanix.Core.Configuration.Repository.Items.WorkView
             }
             // This runs for every command, so an update writes the link back with a sequence one
             // past the class's current highest value.
-            dbObject.sequenceid = wvDataAccess.GetMaximumSequenceId(rmclassxfolder.Columns.CLASSID, dbObject.classid) + 1;
+            dbObject.sequenceid = wvDataAccess.GetMaximumSequenceId<rmclassxfolder>(rmclassxfolder.Columns.CLASSID, dbObject.classid) + 1;
 
             switch (command)
             {

@@ -1184,7 +1184,7 @@ namespace Meldanix.Core.Configuration.Repository.Items.WorkView
                     classid = dbObject.classid,
                     rmapplicationid = appId,
                     rmapplicationclassid = dataAccess.GenerateWorkViewID(new rmapplicationclasses().GetTableDefinition().TableName),
-                    sequenceid = dataAccess.GetMaximumSequenceId(rmapplicationclasses.Columns.RMAPPLICATIONID, appId) + 1,//set sequence as max+1
+                    sequenceid = dataAccess.GetMaximumSequenceId<rmapplicationclasses>(rmapplicationclasses.Columns.RMAPPLICATIONID, appId) + 1,//set sequence as max+1
                 };
 
                 dataAccess.CreateWVConfigurationObject(rmApplicationClass);
@@ -1504,7 +1504,7 @@ namespace Meldanix.Core.Configuration.Repository.Items.WorkView
             actionRefInfo.screenid = defaultScreenId;
             // A newly added action goes to the end of the screen's list, at the highest sequence
             // plus 1.
-            actionRefInfo.sequenceid = dataAccess.GetMaximumSequenceId(rmscreenaction.Columns.SCREENID, defaultScreenId) + 1;
+            actionRefInfo.sequenceid = dataAccess.GetMaximumSequenceId<rmscreenaction>(rmscreenaction.Columns.SCREENID, defaultScreenId) + 1;
 
             dataAccess.CreateWVConfigurationObject(actionRefInfo);
         }

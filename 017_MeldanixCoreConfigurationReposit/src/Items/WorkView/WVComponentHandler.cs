@@ -1,6 +1,6 @@
 using static Meldanix.Scanning.Extensions;
 using System;
-using Select = Meldanix.Data.StaticQuery.Select;
+using Select = Meldanix.Data.DynamicQuery.Select;
 using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Common.Core.Configuration;
@@ -239,39 +239,39 @@ namespace Meldanix.Core.Configuration.Repository.Items.WorkView
 			if (viewItems.Count() > 0)
 			{
 				var viewItemIds = viewItems.Select(i => i.viewitemid);
-				dataAccess.DeleteWVConfigurationObjectByIDList(rmviewitemattribute.Columns.VIEWITEMID, viewItemIds);
-				dataAccess.DeleteWVConfigurationObjectByIDList(rmviewitembutton.Columns.VIEWITEMID, viewItemIds);
+				dataAccess.DeleteWVConfigurationObjectByIDList<rmviewitemattribute>(rmviewitemattribute.Columns.VIEWITEMID, viewItemIds);
+				dataAccess.DeleteWVConfigurationObjectByIDList<rmviewitembutton>(rmviewitembutton.Columns.VIEWITEMID, viewItemIds);
 				dataAccess
-					.DeleteWVConfigurationObjectByIDList(rmviewitemdocument.Columns.VIEWITEMID, viewItemIds);
+					.DeleteWVConfigurationObjectByIDList<rmviewitemdocument>(rmviewitemdocument.Columns.VIEWITEMID, viewItemIds);
 				dataAccess
-					.DeleteWVConfigurationObjectByIDList(rmviewitemfilter.Columns.VIEWITEMID, viewItemIds);
+					.DeleteWVConfigurationObjectByIDList<rmviewitemfilter>(rmviewitemfilter.Columns.VIEWITEMID, viewItemIds);
 				dataAccess
-					.DeleteWVConfigurationObjectByIDList(rmviewitemfilteraction.Columns.VIEWITEMID, viewItemIds);
+					.DeleteWVConfigurationObjectByIDList<rmviewitemfilteraction>(rmviewitemfilteraction.Columns.VIEWITEMID, viewItemIds);
 				dataAccess
-					.DeleteWVConfigurationObjectByIDList(rmviewitemfolder.Columns.VIEWITEMID, viewItemIds);
-				dataAccess.DeleteWVConfigurationObjectByIDList(rmviewitem.Columns.VIEWITEMID, viewItemIds);
-				dataAccess.DeleteWVConfigurationObjectByIDList(rmviewitemhyperlink.Columns.VIEWITEMID, viewItemIds);
-				dataAccess.DeleteWVConfigurationObjectByIDList(rmviewitemlabel.Columns.VIEWITEMID, viewItemIds);
-				dataAccess.DeleteWVConfigurationObjectByIDList(rmviewitemframe.Columns.VIEWITEMID, viewItemIds);
-				dataAccess.DeleteWVConfigurationObjectByIDList(rmviewitemimage.Columns.VIEWITEMID, viewItemIds);
+					.DeleteWVConfigurationObjectByIDList<rmviewitemfolder>(rmviewitemfolder.Columns.VIEWITEMID, viewItemIds);
+				dataAccess.DeleteWVConfigurationObjectByIDList<rmviewitem>(rmviewitem.Columns.VIEWITEMID, viewItemIds);
+				dataAccess.DeleteWVConfigurationObjectByIDList<rmviewitemhyperlink>(rmviewitemhyperlink.Columns.VIEWITEMID, viewItemIds);
+				dataAccess.DeleteWVConfigurationObjectByIDList<rmviewitemlabel>(rmviewitemlabel.Columns.VIEWITEMID, viewItemIds);
+				dataAccess.DeleteWVConfigurationObjectByIDList<rmviewitemframe>(rmviewitemframe.Columns.VIEWITEMID, viewItemIds);
+				dataAccess.DeleteWVConfigurationObjectByIDList<rmviewitemimage>(rmviewitemimage.Columns.VIEWITEMID, viewItemIds);
 				dataAccess
-					.DeleteWVConfigurationObjectByIDList(rmviewitemrellist.Columns.VIEWITEMID, viewItemIds);
-				dataAccess.DeleteWVConfigurationObjectByIDList(rmviewitemsection.Columns.VIEWITEMID, viewItemIds);
+					.DeleteWVConfigurationObjectByIDList<rmviewitemrellist>(rmviewitemrellist.Columns.VIEWITEMID, viewItemIds);
+				dataAccess.DeleteWVConfigurationObjectByIDList<rmviewitemsection>(rmviewitemsection.Columns.VIEWITEMID, viewItemIds);
 				dataAccess
-					.DeleteWVConfigurationObjectByIDList(rmviewitemedfltcol.Columns.VIEWITEMID, viewItemIds);
-				dataAccess.DeleteWVConfigurationObjectByIDList(rmstyle.Columns.VIEWITEMID, viewItemIds);
+					.DeleteWVConfigurationObjectByIDList<rmviewitemedfltcol>(rmviewitemedfltcol.Columns.VIEWITEMID, viewItemIds);
+				dataAccess.DeleteWVConfigurationObjectByIDList<rmstyle>(rmstyle.Columns.VIEWITEMID, viewItemIds);
 			}
 			if (view != null)
 			{
 				dataAccess
-					.DeleteWVConfigurationObjectByIDList(rmresource.Columns.RESOURCEID, view.stylesheetresourceid.AsEnumerable());
+					.DeleteWVConfigurationObjectByIDList<rmresource>(rmresource.Columns.RESOURCEID, view.stylesheetresourceid.AsEnumerable());
 				dataAccess.DeleteWVConfigurationObject(view);
 			}
 			var deleteQuery = Delete<rmresourcexresource>.Where.Column(rmresourcexresource.Columns.PARENTTYPE).Equals.ConstantValue(
 					(long)RepositoryItemType.WVView).And.Column(
 						rmresourcexresource.Columns.PARENTRESOURCEID).Equals.ConstantValue(viewID).EndQuery;
 			dataAccess
-				.DeleteWVConfigurationObjects(deleteQuery);
+				.DeleteWVConfigurationObjects<rmresourcexresource>(deleteQuery);
 			dataAccess.DeleteWVConfigurationObject<rmviewfields>(rmviewfields.Columns.VIEWID, viewID);
 			dataAccess.DeleteWVConfigurationObject<rmclientscript>(rmclientscript.Columns.VIEWID, viewID);
 		}
@@ -288,7 +288,7 @@ namespace Meldanix.Core.Configuration.Repository.Items.WorkView
 				var screenActions = dataAccess.GetWVConfigurationObjects<rmscreenaction>(
 					rmscreenaction.Columns.SCREENID, screenID);
 				WVActionHandler.DeleteAction(screenActions, dataAccess);
-				dataAccess.DeleteWVConfigurationObjectByIDList(rmclientscript.Columns.SCREENID, screenID.AsEnumerable());
+				dataAccess.DeleteWVConfigurationObjectByIDList<rmclientscript>(rmclientscript.Columns.SCREENID, screenID.AsEnumerable());
 				dataAccess.DeleteWVConfigurationObject(screen);
 				DeleteSecurityEntries(dataAccess, (long)RepositoryItemType.WVScreen, screenID);
 			}
@@ -354,7 +354,7 @@ namespace Meldanix.Core.Configuration.Repository.Items.WorkView
 		{
 			if (propIDs.Count > 0)
 			{
-				dataAccess.DeleteWVConfigurationObjectByIDList(rmcomponentprop.Columns.RMCOMPONENTPROPID,
+				dataAccess.DeleteWVConfigurationObjectByIDList<rmcomponentprop>(rmcomponentprop.Columns.RMCOMPONENTPROPID,
 					propIDs);
 			}
 		}
@@ -364,7 +364,7 @@ namespace Meldanix.Core.Configuration.Repository.Items.WorkView
 		{
 			if (descriptionIDs.Count > 0)
 			{
-				dataAccess.DeleteWVConfigurationObjectByIDList(rmdescription.Columns.RMDESCRIPTIONID,
+				dataAccess.DeleteWVConfigurationObjectByIDList<rmdescription>(rmdescription.Columns.RMDESCRIPTIONID,
 					descriptionIDs);
 			}
 		}
@@ -1089,7 +1089,7 @@ namespace Meldanix.Core.Configuration.Repository.Items.WorkView
 			}
 			if (staleStyleIds.Any())
 			{
-				dataAccess.DeleteWVConfigurationObjectByIDList(
+				dataAccess.DeleteWVConfigurationObjectByIDList<rmcomponentstyles>(
 					rmcomponentstyles.Columns.RMCOMPONENTSTYLEID, staleStyleIds);
 			}
 		}
@@ -1118,7 +1118,7 @@ namespace Meldanix.Core.Configuration.Repository.Items.WorkView
 			}
 			if (staleScriptIds.Any())
 			{
-				dataAccess.DeleteWVConfigurationObjectByIDList(
+				dataAccess.DeleteWVConfigurationObjectByIDList<rmcomponentscript>(
 					rmcomponentscript.Columns.RMCOMPONENTSCRIPTID, staleScriptIds);
 			}
 		}

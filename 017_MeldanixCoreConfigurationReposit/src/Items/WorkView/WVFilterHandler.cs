@@ -546,19 +546,19 @@ namespace Meldanix.Core.Configuration.Repository.Items.WorkView
         {
             IModifierQuery RESULT1 = Delete<rmfilterentryattribute>.Where.Column(rmfilterentryattribute.Columns.FILTERID)
                                        .Equals.ConstantValue(dbObject.filterid).EndQuery;
-            dataAccess.DeleteWVConfigurationObjects(RESULT1, dataAccess.DataSourceName);
+            dataAccess.DeleteWVConfigurationObjects<rmfilterentryattribute>(RESULT1, dataAccess.DataSourceName);
 
             IModifierQuery RESULT2 = Delete<rmfiltersort>.Where.Column(rmfiltersort.Columns.FILTERID)
                                      .Equals.ConstantValue(dbObject.filterid).EndQuery;
-            dataAccess.DeleteWVConfigurationObjects(RESULT2, dataAccess.DataSourceName);
+            dataAccess.DeleteWVConfigurationObjects<rmfiltersort>(RESULT2, dataAccess.DataSourceName);
 
             IModifierQuery RESULT3 = Delete<rmfilterconstraint>.Where.Column(rmfilterconstraint.Columns.FILTERID)
                                     .Equals.ConstantValue(dbObject.filterid).EndQuery;
-            dataAccess.DeleteWVConfigurationObjects(RESULT3, dataAccess.DataSourceName);
+            dataAccess.DeleteWVConfigurationObjects<rmfilterconstraint>(RESULT3, dataAccess.DataSourceName);
 
             IModifierQuery RESULT4 = Delete<rmfilterviewattribute>.Where.Column(rmfilterviewattribute.Columns.FILTERID)
                                      .Equals.ConstantValue(dbObject.filterid).EndQuery;
-            dataAccess.DeleteWVConfigurationObjects(RESULT4, dataAccess.DataSourceName);
+            dataAccess.DeleteWVConfigurationObjects<rmfilterviewattribute>(RESULT4, dataAccess.DataSourceName);
 
             if (deepCascade)
             {
@@ -571,11 +571,11 @@ namespace Meldanix.Core.Configuration.Repository.Items.WorkView
                 }
                 IModifierQuery RESULT5 = Delete<rmfilterbaritem>.Where.Column(rmfilterbaritem.Columns.FILTERID)
                                      .Equals.ConstantValue(dbObject.filterid).EndQuery;
-                dataAccess.DeleteWVConfigurationObjects(RESULT5, dataAccess.DataSourceName);
+                dataAccess.DeleteWVConfigurationObjects<rmfilterbaritem>(RESULT5, dataAccess.DataSourceName);
 
                 IModifierQuery RESULT6 = Delete<rmfilterbarsubfilters>.Where.Column(rmfilterbarsubfilters.Columns.FILTERID)
                                     .Equals.ConstantValue(dbObject.filterid).EndQuery;
-                dataAccess.DeleteWVConfigurationObjects(RESULT6, dataAccess.DataSourceName);
+                dataAccess.DeleteWVConfigurationObjects<rmfilterbarsubfilters>(RESULT6, dataAccess.DataSourceName);
             }
 
             // Display properties use the filter ID as their context ID under two context types, so
@@ -584,20 +584,20 @@ namespace Meldanix.Core.Configuration.Repository.Items.WorkView
                                      .Equals.ConstantValue(dbObject.filterid).And
                                      .Column(rmdisplayobjprops.Columns.CONTEXTTYPE)
                                      .Equals.ConstantValue(ContextType.FilterBarNavigator).EndQuery;
-            dataAccess.DeleteWVConfigurationObjects(RESULT7, dataAccess.DataSourceName);
+            dataAccess.DeleteWVConfigurationObjects<rmdisplayobjprops>(RESULT7, dataAccess.DataSourceName);
 
             IModifierQuery RESULT8 = Delete<rmdisplayobjprops>.Where.Column(rmdisplayobjprops.Columns.CONTEXTID)
                                      .Equals.ConstantValue(dbObject.filterid).And
                                      .Column(rmdisplayobjprops.Columns.CONTEXTTYPE)
                                      .Equals.ConstantValue(ContextType.Filter).EndQuery;
-            dataAccess.DeleteWVConfigurationObjects(RESULT8, dataAccess.DataSourceName);
+            dataAccess.DeleteWVConfigurationObjects<rmdisplayobjprops>(RESULT8, dataAccess.DataSourceName);
 
             IModifierQuery RESULT9 = Delete<rmunityscript>.Where
                                         .Column(rmunityscript.Columns.OBJECTTYPE)
                                         .Equals.ConstantValue((long)ObjectType.Filter).And
                                         .Column(rmunityscript.Columns.OBJECTKEY)
                                         .Equals.ConstantValue(dbObject.filterid).EndQuery;
-            dataAccess.DeleteWVConfigurationObjects(RESULT9, dataAccess.DataSourceName);
+            dataAccess.DeleteWVConfigurationObjects<rmunityscript>(RESULT9, dataAccess.DataSourceName);
 
             // Document type links for filters use association type 2 with the filter ID as the
             // object key. The same pair is used by the update path below.
@@ -606,20 +606,20 @@ namespace Meldanix.Core.Configuration.Repository.Items.WorkView
                                         .Equals.ConstantValue(dbObject.filterid).And
                                         .Column(rmdoctypeassociation.Columns.ASSOCIATIONTYPE)
                                         .Equals.ConstantValue(2L).EndQuery;
-            dataAccess.DeleteWVConfigurationObjects(RESULT10,dataAccess.DataSourceName);
+            dataAccess.DeleteWVConfigurationObjects<rmdoctypeassociation>(RESULT10,dataAccess.DataSourceName);
 
 
             IModifierQuery RESULT11 = Delete<rmfilteruseroverrides>.Where
                                       .Column(rmfilteruseroverrides.Columns.FILTERID)
                                       .Equals.ConstantValue(dbObject.filterid).EndQuery;
 
-            dataAccess.DeleteWVConfigurationObjects(RESULT11,dataAccess.DataSourceName);
+            dataAccess.DeleteWVConfigurationObjects<rmfilteruseroverrides>(RESULT11,dataAccess.DataSourceName);
 
 
             IModifierQuery RESULT12 = Delete<rmfilter>.Where.Column(rmfilter.Columns.FILTERID)
                                       .Equals.ConstantValue(dbObject.filterid).EndQuery;
 
-            dataAccess.DeleteWVConfigurationObjects(RESULT12, dataAccess.DataSourceName);
+            dataAccess.DeleteWVConfigurationObjects<rmfilter>(RESULT12, dataAccess.DataSourceName);
 
             if (deepCascade)
             {

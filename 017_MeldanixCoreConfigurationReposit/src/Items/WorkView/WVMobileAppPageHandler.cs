@@ -1,5 +1,5 @@
 using System;
-using Select = Meldanix.Data.StaticQuery.Select;
+using Select = Meldanix.Data.DynamicQuery.Select;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;

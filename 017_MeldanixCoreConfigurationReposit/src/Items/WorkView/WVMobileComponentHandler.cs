@@ -1,6 +1,6 @@
 using static Meldanix.Scanning.Extensions;
 using Meldanix.Common.Core.Repository;
-using Select = Meldanix.Data.StaticQuery.Select;
+using Select = Meldanix.Data.DynamicQuery.Select;
 using Meldanix.Configuration.Repository;
 using Meldanix.Configuration.Repository.Items.Helpers;
 using Meldanix.Configuration.Repository.Items.WorkView;

@@ -39,6 +39,7 @@ using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.ViewItemUtilities
 {
+    using DataSetValue = Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.DataContracts.DataSetValue;
     internal static class ViewItemUtilities
     {
         #region Internal

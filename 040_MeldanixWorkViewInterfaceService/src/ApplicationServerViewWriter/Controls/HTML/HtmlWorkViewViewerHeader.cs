@@ -1,3 +1,4 @@
+using EmbeddedScripts = Meldanix.Applications.Web.EmbeddedScripts;
 using System;
 using System.Collections.Generic;
 using System.IO;

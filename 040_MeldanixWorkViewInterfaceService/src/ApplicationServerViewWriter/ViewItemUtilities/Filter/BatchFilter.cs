@@ -1,3 +1,4 @@
+using static Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.ViewItemUtilities.ViewItemUtilities;
 using System;
 using Meldanix.WorkView.InterfaceServices.Enumerations;
 using System.Text;

@@ -1,3 +1,4 @@
+using static Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.ViewItemUtilities.ViewItemUtilities;
 using System;
 using System.Linq;
 using System.Web;
