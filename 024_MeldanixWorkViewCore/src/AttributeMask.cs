@@ -1,4 +1,5 @@
 using System;
+using Guard = Meldanix.Common.Guard;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -144,7 +145,7 @@ public class AttributeMask : BasicDataObjectContainer<rmmask>, IAttributeMask {
 	public string ApplyAttributeMaskToValue(ISession session, string value) {
 		ISessionDiagnosticsHelper sessionDiagnosticsHelper = LegacyWorkView.GetSessionDiagnosticsHelper(session, SessionLoggingType.Attributes);
 		if(StringUtils.IsNullOrEmpty(value)) {
-			sessionDiagnosticsHelper.WriteToLog(SessionCommentSeverityLevel.Basic,
+			sessionDiagnosticsHelper.WriteToLog((long)SessionDiagnosticsLogLevel.WorkView.Minimal,
 				() => $"Attempted to validate Value: \"{value}\" for Mask: \"{AttributeMaskPattern}\"");
 			//We'll let null and empty pass since we don't care about validation if we don't have Mask value.
 			return value;
@@ -229,7 +230,7 @@ public class AttributeMask : BasicDataObjectContainer<rmmask>, IAttributeMask {
 	public bool ValidateAttributeMask(ISession session, string value) {
 		ISessionDiagnosticsHelper sessionDiagnosticsHelper = LegacyWorkView.GetSessionDiagnosticsHelper(session, SessionLoggingType.Attributes);
 		if(StringUtils.IsNullOrEmpty(value)) {
-			sessionDiagnosticsHelper.WriteToLog(SessionCommentSeverityLevel.Basic,
+			sessionDiagnosticsHelper.WriteToLog((long)SessionDiagnosticsLogLevel.WorkView.Minimal,
 				() => $"Attempted to validate Value: \"{value}\" for Mask: \"{AttributeMaskPattern}\"");
 			//We'll let null and empty pass since we don't care about validation if we don't have Mask value.
 			return true;
@@ -255,7 +256,7 @@ public class AttributeMask : BasicDataObjectContainer<rmmask>, IAttributeMask {
 		string validationExpression = GetValidationExpression(session, true);
 		bool valid = Regex.Match(value, validationExpression, RegexOptions.CultureInvariant).Success;
 
-		sessionDiagnosticsHelper.WriteToLog(SessionCommentSeverityLevel.Detailed,
+		sessionDiagnosticsHelper.WriteToLog((long)SessionDiagnosticsLogLevel.WorkView.Detailed,
 			() => $"Validate UnMasked Value: \"{value}\" for Mask: \"{AttributeMaskPattern}\" using Expression: \"{validationExpression}\". Result = {(valid ? "Success" : "Failure")}");
 
 		return valid;
@@ -270,7 +271,7 @@ public class AttributeMask : BasicDataObjectContainer<rmmask>, IAttributeMask {
 	public string RemoveAttributeMaskFromValue(ISession session, string value) {
 		ISessionDiagnosticsHelper sessionDiagnosticsHelper = LegacyWorkView.GetSessionDiagnosticsHelper(session, SessionLoggingType.Attributes);
 		if(StringUtils.IsNullOrEmpty(value)) {
-			sessionDiagnosticsHelper.WriteToLog(SessionCommentSeverityLevel.Basic,
+			sessionDiagnosticsHelper.WriteToLog((long)SessionDiagnosticsLogLevel.WorkView.Minimal,
 				() => $"Attempted to unmask Value: \"{value}\" for Mask: \"{AttributeMaskPattern}\"");
 			//We'll let null and empty pass since we don't care about validation if we don't have Mask value.
 			return value;
@@ -428,7 +429,7 @@ public class AttributeMask : BasicDataObjectContainer<rmmask>, IAttributeMask {
 				compiledRegexString);
 		}
 
-		sessionDiagnosticsHelper.WriteToLog(SessionCommentSeverityLevel.VerbosePlus,
+		sessionDiagnosticsHelper.WriteToLog((long)SessionDiagnosticsLogLevel.WorkView.Verbose,
 			() => $"Generated full {(unmaskedExpression ? "UNMASK" : "MASK")} Validation Regular Expression: \"{compiledRegexString}\" for Mask: \"{AttributeMaskPattern}\"");
 
 		return compiledRegexString;
