@@ -392,15 +392,15 @@ namespace Meldanix.Core.MedicalRecords
             checkAccess();
             MedicalRecordsDocumentList docs = null;
 
-            if (tabID == (long)UITab.SpecialTabIDs.Personal)
+            if (tabID == (long)ReservedTabID.PERSONAL)
             {
                 docs = PersonalTab.GetDocuments(this, userID, filterByViewStatus);
             }
-            else if (tabID == (long)UITab.SpecialTabIDs.LooseDocuments)
+            else if (tabID == (long)ReservedTabID.LOOSE_DOCUMENTS)
             {
                 docs = LooseDocumentsTab.GetDocuments(this, userID);
             }
-            else if (tabID == (long)UITab.SpecialTabIDs.All)
+            else if (tabID == (long)ReservedTabID.ALL)
             {
                 docs = ChartXItemData.GetChartDocumentsForTreeView(this);
             }
@@ -465,15 +465,15 @@ namespace Meldanix.Core.MedicalRecords
             checkAccess();
             MedicalRecordsDocumentList docs = null;
 
-            if (tabID == (long)UITab.SpecialTabIDs.Personal)
+            if (tabID == (long)ReservedTabID.PERSONAL)
             {
                 docs = PersonalTab.GetDocuments(this, userID, codingFilterType);
             }
-            else if (tabID == (long)UITab.SpecialTabIDs.LooseDocuments)
+            else if (tabID == (long)ReservedTabID.LOOSE_DOCUMENTS)
             {
                 docs = LooseDocumentsTab.GetDocuments(this, userID);
             }
-            else if (tabID == (long)UITab.SpecialTabIDs.All)
+            else if (tabID == (long)ReservedTabID.ALL)
             {
                 docs = ChartXItemData.GetChartDocumentsForTreeView(Session, ID, codingFilterType);
             }

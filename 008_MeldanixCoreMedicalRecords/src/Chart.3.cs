@@ -155,7 +155,7 @@ namespace Meldanix.Core.MedicalRecords
 				// Each document's privilege checks are overridden and the key is added to the
 				// session's security map, so the caller can open these documents from the returned
 				// list.
-				this.Session.Security.AddKeyToSecurityMapList( this.Session.Security.OverrideDocumentPrivilegeChecks( dfcy.DocumentID ) );
+				this.Session.Security.AddKeyToSecurityMapList( this.Session.Security.OverrideDocumentPrivilegeChecks( dfcy.DocumentID, DocumentPrivilege.View ) );
 			} );
 
 			// Sort the deficiency list based on the id's of the states of the deficiencies in the state dictionary.  ID's are sorted in the order of

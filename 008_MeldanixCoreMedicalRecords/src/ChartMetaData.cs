@@ -273,7 +273,7 @@ namespace Meldanix.Core.MedicalRecords
             ChartMetaDataType.PatientSex => chart.Columns.PTSEX,
             ChartMetaDataType.MedicalRecordNumber => chart.Columns.MEDRECNUMBER,
             ChartMetaDataType.FacilityNumber => chart.Columns.FACILITYNUM,
-            ChartMetaDataType.HL7SourceID => chart.Columns.HL7SOURCE,
+            ChartMetaDataType.HL7SourceID => medrec.ColumnNames.HL7SOURCE,
             ChartMetaDataType.ChartIDNumber => chart.Columns.CHTIDNUMBER,
             ChartMetaDataType.ChartTitle => chart.Columns.CHTTITLE,
             ChartMetaDataType.DepartmentNumber => chart.Columns.DPTNUM,
@@ -294,24 +294,24 @@ namespace Meldanix.Core.MedicalRecords
             ChartMetaDataType.ChartLockUserNumber => chart.Columns.CHTLOCKUSERNUM,
             ChartMetaDataType.AvailableToMedicalRecordsDate => chart.Columns.AVAILABLEMRDATE,
             ChartMetaDataType.VIPFlag => chart.Columns.VIPFLAG,
-            ChartMetaDataType.PrimaryCarePhysicianNumber => chart.Columns.PRIMCAREPHYSNUM,
+            ChartMetaDataType.PrimaryCarePhysicianNumber => chtextension.ColumnNames.PRIMCAREPHYSNUM,
             ChartMetaDataType.AlternateMRN => chart.Columns.ALTMEDRECNUMBER,
             ChartMetaDataType.EncounterType => chart.Columns.ENCOUNTERTYPE,
             ChartMetaDataType.PatientClass => chart.Columns.PATIENTCLASS,
             ChartMetaDataType.PatientType => chart.Columns.PATIENTTYPE,
             ChartMetaDataType.EncounterComment => chart.Columns.ENCOUNTERCOMMENT,
             ChartMetaDataType.PatientMiddleName => chart.Columns.PTMIDDLENAME,
-            ChartMetaDataType.Room => chart.Columns.PTROOM,
-            ChartMetaDataType.Disposition => chart.Columns.CHTDISPOSITION,
-            ChartMetaDataType.TotalCharges => chart.Columns.TOTALCHARGES,
-            ChartMetaDataType.Financialclass => chart.Columns.FINANCIALCLASS,
-            ChartMetaDataType.Admitsource => chart.Columns.ADMITSRC,
-            ChartMetaDataType.ReferringPhysicianNumber => chart.Columns.REFERPHYSNUM,
-            ChartMetaDataType.MedServiceNumber => chart.Columns.MEDSERVICENUM,
-            ChartMetaDataType.ConsultingPhysicianNumber => chart.Columns.CONSULTPHYSNUM,
-            ChartMetaDataType.MedicalPayorNumber => chart.Columns.MEDPAYORNUM,
+            ChartMetaDataType.Room => chtextension.ColumnNames.PTROOM,
+            ChartMetaDataType.Disposition => chtextension.ColumnNames.CHTDISPOSITION,
+            ChartMetaDataType.TotalCharges => chtextension.ColumnNames.TOTALCHARGES,
+            ChartMetaDataType.Financialclass => chtextension.ColumnNames.FINANCIALCLASS,
+            ChartMetaDataType.Admitsource => chtextension.ColumnNames.ADMITSRC,
+            ChartMetaDataType.ReferringPhysicianNumber => chtextension.ColumnNames.REFERPHYSNUM,
+            ChartMetaDataType.MedServiceNumber => chtextension.ColumnNames.MEDSERVICENUM,
+            ChartMetaDataType.ConsultingPhysicianNumber => consltphysacc.ColumnNames.CONSULTPHYSNUM,
+            ChartMetaDataType.MedicalPayorNumber => chtextension.ColumnNames.MEDPAYORNUM,
             ChartMetaDataType.HL7Root => chart.Columns.HL7ROOT,
-            ChartMetaDataType.DiagnosisCode => chart.Columns.DIAGCODE,
+            ChartMetaDataType.DiagnosisCode => diagnosis.ColumnNames.DIAGCODE,
             _ => null,
         };
 
@@ -640,12 +640,12 @@ namespace Meldanix.Core.MedicalRecords
         {
             object returnValue = value;
 
-            // The switch is on QueryColumn, a chart column name, but it is compared against medrec
-            // column constants, so the two sets of names have to be equal strings. Any column
+            // The switch is on QueryColumn, a chart column name, compared against the column-name
+            // constants of the tables that hold them, so the two sets of names have to be equal strings. Any column
             // without a case keeps the input text unchanged.
             switch (QueryColumn)
             {
-                case medrec.Columns.FACILITYNUM:
+                case medrec.ColumnNames.FACILITYNUM:
                     // Lookups try the HL7 name first and the display name second. An unmatched
                     // value is passed through as it is, unless strictMode is set, in which case it
                     // throws.
@@ -666,7 +666,7 @@ namespace Meldanix.Core.MedicalRecords
                     }
                     break;
 
-                case medrec.Columns.DPTNUM:
+                case chart.ColumnNames.DPTNUM:
                     MedicalDepartmentList depts = MedicalDepartment.GetNonSystemMedicalDepartments(DataSourceName);
                     MedicalDepartment dept = depts.GetMedicalDepartmentForHL7Name(value);
                     if (dept == null)
@@ -685,7 +685,7 @@ namespace Meldanix.Core.MedicalRecords
                     }
                     break;
 
-                case medrec.Columns.DEFUNITNUM:
+                case chart.ColumnNames.DEFUNITNUM:
                     MedicalUnitList units = MedicalUnit.GetMedicalUnits(DataSourceName);
                     MedicalUnit unit = units.GetMedicalUnitForHL7Name(value);
                     if (unit == null)
@@ -703,7 +703,7 @@ namespace Meldanix.Core.MedicalRecords
                     }
                     break;
 
-                case medrec.Columns.NURSESTATIONNUM:
+                case chart.ColumnNames.NURSESTATIONNUM:
                     NursingStationList stations = NursingStation.GetNursingStations(DataSourceName);
                     NursingStation station = stations.GetNursingStationForHL7Name(value);
                     if (station == null)
@@ -721,7 +721,7 @@ namespace Meldanix.Core.MedicalRecords
                     }
                     break;
 
-                case medrec.Columns.ADMITTYPENUM:
+                case chart.ColumnNames.ADMITTYPENUM:
                     AdmitTypeList admitTypes = AdmitType.GetAdmitTypes(DataSourceName);
                     AdmitType admitType = admitTypes.GetAdmitTypeForHL7Name(value);
                     if (admitType == null)
@@ -739,10 +739,10 @@ namespace Meldanix.Core.MedicalRecords
                     }
                     break;
 
-                case medrec.Columns.ADMITPHYSNUM:
-                case medrec.Columns.ATTENDPHYSNUM:
-                case medrec.Columns.REFERPHYSNUM:
-                case medrec.Columns.PRIMCAREPHYSNUM:
+                case chart.ColumnNames.ADMITPHYSNUM:
+                case chart.ColumnNames.ATTENDPHYSNUM:
+                case chtextension.ColumnNames.REFERPHYSNUM:
+                case chtextension.ColumnNames.PRIMCAREPHYSNUM:
                     Int64 squish = 0;
                     // A value that parses as a number is taken to already be a physician ID and is
                     // kept. A non-numeric name is resolved only when the lookup is not bypassed.
@@ -761,11 +761,11 @@ namespace Meldanix.Core.MedicalRecords
                         }
                     }
                     break;
-                case medrec.Columns.HL7ROOT:
+                case medrec.ColumnNames.HL7ROOT:
                     // This returns directly, because the result is a coded-entry code rather than
                     // an ID that needs ToString.
                     return ConvertToAssigningAuthority(session.DataSourceName, value, strictMode);
-                case medrec.Columns.PTSEX:
+                case medrec.ColumnNames.PTSEX:
                     IGender gender = convertToGender(value);
                     if (gender != null)
                     {
@@ -778,7 +778,7 @@ namespace Meldanix.Core.MedicalRecords
                     }
                     break;
 
-                case medrec.Columns.MEDPAYORNUM:
+                case chtextension.ColumnNames.MEDPAYORNUM:
                     // Payors are matched by description only, ignoring case.
                     Payor payor = Payor.GetPayors(DataSourceName).Find(delegate (Payor c) { return String.Compare(c.Description, value, true) == 0; });
                     if (payor != null)
@@ -791,7 +791,7 @@ namespace Meldanix.Core.MedicalRecords
                              string.Format("Unable to convert chart metadata to chart value, unknown Payor {0}", value));
                     }
                     break;
-                case medrec.Columns.MEDSERVICENUM:
+                case chtextension.ColumnNames.MEDSERVICENUM:
                     Service service = Service.GetServices(DataSourceName).Find(delegate (Service c) { return String.Compare(c.Description, value, true) == 0; });
                     if (service != null)
                     {
@@ -829,7 +829,7 @@ namespace Meldanix.Core.MedicalRecords
         {
             if (StringUtils.IsNotNullOrEmpty(assigningAuthority))
             {
-                var assigningAuthorities = CodedEntry.GetCodedEntriesByType(dataSourceName, (CodedEntryType)CodedEntryTypes.AssigningAuthority);
+                var assigningAuthorities = CodedEntry.GetCodedEntriesByType(dataSourceName, CodedEntryType.AssigningAuthority);
 
                 // The description is checked before the code, so text that matches both an entry's
                 // description and another entry's code resolves to the description match.
@@ -844,7 +844,7 @@ namespace Meldanix.Core.MedicalRecords
                 if (strictMode)
                 {
                     throw new MedicalRecordsException(
-                         $"Unable to convert chart metadata to chart value, unknown AssigningAuthority {assigningAuthority} (CodedEntryType={(Int64) CodedEntryTypes.AssigningAuthority}) ");
+                         $"Unable to convert chart metadata to chart value, unknown AssigningAuthority {assigningAuthority} (CodedEntryType={(Int64) CodedEntryType.AssigningAuthority}) ");
                 }
 
                 // In non-strict mode the unmatched text is returned as it is, so it is stored
@@ -954,7 +954,7 @@ namespace Meldanix.Core.MedicalRecords
             Keyword keyword = KeywordType.CreateKeyword(session, keywordType);
             // A value that cannot be set is logged and dropped instead of throwing, so callers
             // have to handle a null keyword.
-            if (!keyword.TrySetLocalizedString(keywordValue, options))
+            if (!keyword.TrySetLocalizedString(keywordValue, (Meldanix.Common.FailureOptions)options))
             {
                 // We should throw an exception, but until our upgrade processes are in a state to handle this, we cannot
                 ErrorViewerWriter.Write(0, "Value: '" + keywordValue + "' could not be set on keyword type #" + keywordType.ID, Microsoft.Extensions.Logging.LogLevel.Error);
@@ -1061,56 +1061,56 @@ namespace Meldanix.Core.MedicalRecords
                     {
                         // The ?. means an unknown gender ID gives a null value instead of
                         // throwing.
-                        case medrec.Columns.PTSEX:
+                        case medrec.ColumnNames.PTSEX:
                             keyString = GenderProvider.FromID(session.DataSourceName, squish)?.KeywordValue;
                             break;
-                        case medrec.Columns.FACILITYNUM:
+                        case medrec.ColumnNames.FACILITYNUM:
                             MedicalFacility facility = MedicalFacility.FromID(session, squish);
                             if (facility == null) break;
                             keyString = facility.Name;
                             break;
 
-                        case medrec.Columns.DPTNUM:
+                        case chart.ColumnNames.DPTNUM:
                             MedicalDepartment department = MedicalDepartment.FromID(session, squish);
                             if (department == null) break;
                             keyString = department.Name;
                             break;
 
-                        case medrec.Columns.DEFUNITNUM:
+                        case chart.ColumnNames.DEFUNITNUM:
                             MedicalUnit unit = MedicalUnit.FromID(session, squish);
                             if (unit == null) break;
                             keyString = unit.Name;
                             break;
 
-                        case medrec.Columns.NURSESTATIONNUM:
+                        case chart.ColumnNames.NURSESTATIONNUM:
                             NursingStation station = NursingStation.FromID(session, squish);
                             if (station == null) break;
                             keyString = station.Name;
                             break;
 
-                        case medrec.Columns.ADMITTYPENUM:
+                        case chart.ColumnNames.ADMITTYPENUM:
                             AdmitType admitType = AdmitType.FromID(session, squish);
                             if (admitType == null) break;
                             keyString = admitType.Name;
                             break;
 
-                        case medrec.Columns.ATTENDPHYSNUM:
-                        case medrec.Columns.ADMITPHYSNUM:
-                        case medrec.Columns.PRIMCAREPHYSNUM:
-                        case medrec.Columns.REFERPHYSNUM:
-                        case medrec.Columns.CONSULTPHYSNUM:
+                        case chart.ColumnNames.ATTENDPHYSNUM:
+                        case chart.ColumnNames.ADMITPHYSNUM:
+                        case chtextension.ColumnNames.PRIMCAREPHYSNUM:
+                        case chtextension.ColumnNames.REFERPHYSNUM:
+                        case consltphysacc.ColumnNames.CONSULTPHYSNUM:
                             Physician physician = Physician.FromID(session, squish, true);
                             if (physician == null) break;
                             keyString = physician.FullName;
                             break;
 
-                        case medrec.Columns.MEDSERVICENUM:
+                        case chtextension.ColumnNames.MEDSERVICENUM:
                             Service service = Service.GetService(session.DataSourceName, squish);
                             if (service == null) break;
                             keyString = service.Description;
                             break;
 
-                        case medrec.Columns.MEDPAYORNUM:
+                        case chtextension.ColumnNames.MEDPAYORNUM:
                             Payor payor = Payor.FromID(session.DataSourceName, squish);
                             if (payor == null) break;
                             keyString = payor.Description;
@@ -1119,8 +1119,8 @@ namespace Meldanix.Core.MedicalRecords
                         // returned as its description. For example, "ABC" stored as a code becomes
                         // that entry's description. If neither matches, keyString stays null, so
                         // the method returns null rather than the raw value.
-                        case medrec.Columns.HL7ROOT:
-                            var assigningAuthorities = CodedEntry.GetCodedEntriesByType(session.DataSourceName, (CodedEntryType)CodedEntryTypes.AssigningAuthority);
+                        case medrec.ColumnNames.HL7ROOT:
+                            var assigningAuthorities = CodedEntry.GetCodedEntriesByType(session.DataSourceName, CodedEntryType.AssigningAuthority);
                             var assigningAuthority = assigningAuthorities.Find(c => string.Compare(c.Description, keywordValue, true) == 0)
                                              ?? assigningAuthorities.Find(c => string.Compare(c.Code, keywordValue, true) == 0);
                             if (assigningAuthority == null) break;
@@ -1148,7 +1148,7 @@ namespace Meldanix.Core.MedicalRecords
             {
                 return keywordValue;
             }
-            else if (keywordType.IsDateKind)
+            else if (keywordType.IsDateKind())
             {
                 // this format is the only reliable format we have available
                 var dateFormat = new System.Globalization.DateTimeFormatInfo
@@ -1593,7 +1593,7 @@ namespace Meldanix.Core.MedicalRecords
             // date.
             if (BelviZaEmptyTime.IsBelviZaNull(inputDateTime)) { return string.Empty; }
 
-            var dateTimeFormat = keywordType != null && keywordType.IsDateTime ? DateTimeFormat.DateTime : DateTimeFormat.ShortDate;
+            var dateTimeFormat = keywordType != null && keywordType.IsDateTime() ? DateTimeFormat.DateTime : DateTimeFormat.ShortDate;
             return DateTimeFormatUtility.ToString(inputDateTime, dateTimeFormat);
         }
 

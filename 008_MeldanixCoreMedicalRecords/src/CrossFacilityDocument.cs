@@ -15,6 +15,7 @@ using Meldanix.Data.Legacy;
 using Meldanix.Common.Core.Healthcare;
 using Meldanix.Core.MedicalRecords.Abstractions;
 using Meldanix.Localization;
+using KeywordType = Meldanix.Common.Core.Keywords.KeywordType;
 
 namespace Meldanix.Core.MedicalRecords
 {

@@ -450,7 +450,7 @@ namespace Meldanix.Core.MedicalRecords
 		internal IMedRecExternalID GetExternalMedicalIdentifer( Session session )
 		{
 			var cmd = ChartMetaData.GetChartMetaData( session.DataSourceName )[ ChartMetaDataType.MedicalRecordNumber ];
-			ILoadExternalIDFromDataObject _ILoadExternalID = new LoadExternalIDFromMRN( this, cmd );
+			IExternalIDProvider _ILoadExternalID = new LoadExternalIDFromMRN( this, cmd );
 			IMedRecExternalID mrEID = new MedRecExternalIdentifier( _ILoadExternalID );
 			return mrEID;
 		}

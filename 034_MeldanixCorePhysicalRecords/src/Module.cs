@@ -6,6 +6,7 @@ using Meldanix.Types;
 using System;
 using System.Globalization;
 using Guard = Meldanix.Types.Guard;
+using KeywordType = Meldanix.Common.Core.Keywords.KeywordType;
 
 namespace Meldanix.Core.PhysicalRecords
 {

@@ -1657,6 +1657,14 @@ namespace Meldanix
         DocTypeModify = DocModify,
         DTP_MODIFY_DOCUMENT = DocModify,
         DTP_EDIT_PAGES = DocRotate,
+        // The names the medical records callers use for the privileges above.
+        PrivStore = DocCreate,
+        ViewFiles = DocView,
+        Revision = CreateDeleteRevisions,
+        AddNewRevision = CreateDeleteRevisions,
+        AttachPage = DocModify,
+        ViewLatestRevisionsOnly = ViewLatestRevisionOnly,
+        CanSeeRestrictedDocumentTypeKeywords = AccessRestrictedKeywords,
     }
     
     public interface IKeysetData : ICoreObjectIndexedById

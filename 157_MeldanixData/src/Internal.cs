@@ -31,6 +31,17 @@ namespace Meldanix.Data
         {
         }
 
+        /// <summary>
+        /// A dynamic parameter of a type that has no column length (a number, a date): length 0.
+        /// </summary>
+        [Obsolete("ParameterInfo is exclusively used for hand-rolled SQL. Consider using " +
+            "Meldanix.Data's query API"
+            )]
+        public ParameterInfo(DataType dataType)
+            : this(dataType, 0)
+        {
+        }
+
         [Obsolete("ParameterInfo is exclusively used for hand-rolled SQL. Consider using " +
             "Meldanix.Data's query API"
             )]

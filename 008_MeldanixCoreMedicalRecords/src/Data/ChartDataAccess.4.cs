@@ -44,7 +44,7 @@ namespace Meldanix.Core.MedicalRecords.Data
 
 			// Coding charts come from a separate query, so none of the joins, hold checks or
 			// restrictions built below apply to that path.
-			if (((MedicalRecordsPrivilegeType)AccessRights.ChartCoding) == accessType)
+			if (MedicalRecordsPrivilegeType.ChartCoding == accessType)
 			{
 				list = this.GetChartsForCodingAnalysis(userID, order, workRule, workflowQueue);
 			}
@@ -134,7 +134,7 @@ namespace Meldanix.Core.MedicalRecords.Data
 				string assignedFieldName;
 				// Only ChartAnalysis and ChartReanalysis reach this point, since ChartCoding was
 				// handled earlier; any other privilege throws before a query runs.
-				if (((MedicalRecordsPrivilegeType)AccessRights.ChartAnalysis) == accessType)
+				if (MedicalRecordsPrivilegeType.ChartAnalysis == accessType)
 				{
 					sqlCmdText.AppendFormat("AND (chartanalysis.{0} = {1}) ",
 						chartanalysis.Columns.CHTSTATUS,
@@ -143,7 +143,7 @@ namespace Meldanix.Core.MedicalRecords.Data
 					assignedFieldName = (DatabaseColumn)chartanalysis.Columns.ANALYSTNUM;
 				}
 				//create reanalysis query
-				else if (((MedicalRecordsPrivilegeType)AccessRights.ChartReanalysis) == accessType)
+				else if (MedicalRecordsPrivilegeType.ChartReanalysis == accessType)
 				{
 					sqlCmdText.AppendFormat("AND ( (chartanalysis.{0} = {1}) OR " +
 						"(chartanalysis.{0} = {2}) ) ",
@@ -248,7 +248,7 @@ namespace Meldanix.Core.MedicalRecords.Data
                     "ccf");
 				sqlCmdText.Append(orderBy);					
 
-				IDataOperation dataOperation = this.NewDataOperation();
+				DataOperation dataOperation = this.NewDataOperation();
 				list = dataOperation.SelectList<ChartList>(sqlCmdText.ToString(), 0);
 			}
             // Confidentiality filtering runs on both the coding and the analysis results, after
@@ -271,7 +271,7 @@ namespace Meldanix.Core.MedicalRecords.Data
                 throw new InvalidOperationException("Invalid User ID");
             }
 
-            IDataOperation dataOperation = this.NewDataOperation();
+            DataOperation dataOperation = this.NewDataOperation();
             return dataOperation.SelectCount(this.retrieveAnalysisChartCountSql(userId));
         }
 
@@ -280,7 +280,7 @@ namespace Meldanix.Core.MedicalRecords.Data
         /// </summary>
         internal Int64 GetAnalysisUnassignedChartCount()
         {
-            IDataOperation dataOperation = this.NewDataOperation();
+            DataOperation dataOperation = this.NewDataOperation();
             return dataOperation.SelectCount(this.retrieveAnalysisChartCountSql(0));
         }
 
@@ -295,7 +295,7 @@ namespace Meldanix.Core.MedicalRecords.Data
 
         internal Int64 GetReanalysisUnassignedChartCount()
         {
-            IDataOperation dataOperation = this.NewDataOperation();
+            DataOperation dataOperation = this.NewDataOperation();
             return dataOperation.SelectCount(this.retrieveReanalysisUnassignedChartCountSql());
         }
 
@@ -324,31 +324,31 @@ namespace Meldanix.Core.MedicalRecords.Data
                 throw new InvalidOperationException("Invalid User ID");
             }
 
-            IDataOperation dataOperation = this.NewDataOperation();
+            DataOperation dataOperation = this.NewDataOperation();
             return dataOperation.SelectCount(this.buildCodingChartCountSqlUnity(userId, queueID));
         }
 
         internal Int64 GetWorkflowCodingChartCountUnity(Int64 userId, IQueue codingQueue)
         {
-            IDataOperation dataOperation = this.NewDataOperation();
+            DataOperation dataOperation = this.NewDataOperation();
             return dataOperation.SelectCount(this.buildWorkflowCodingChartCountSqlUnity(userId, codingQueue));
         }
 
         internal Int64 GetWorkflowCodingUnassignedChartCount(IQueue codingQueue)
         {
-            IDataOperation dataOperation = this.NewDataOperation();
+            DataOperation dataOperation = this.NewDataOperation();
             return dataOperation.SelectCount(this.buildWorkflowCodingUnassignedChartCountSql(codingQueue));
         }
 
         internal Int64 GetWorkflowAnalysisChartCount(Int64 userID, IQueue analysisQueue)
         {
-            IDataOperation dataOperation = this.NewDataOperation();
+            DataOperation dataOperation = this.NewDataOperation();
             return dataOperation.SelectCount(this.buildWorkflowAnalysisChartCountSQL(userID, analysisQueue));
         }
 
         internal Int64 GetWorkflowAnalysisUnassignedChartCount(IQueue analysisQueue)
         {
-            IDataOperation dataOperation = this.NewDataOperation();
+            DataOperation dataOperation = this.NewDataOperation();
             return dataOperation.SelectCount(this.buildWorkflowAnalysisUnassignedChartCountSQL(analysisQueue));
         }
 
@@ -360,7 +360,7 @@ namespace Meldanix.Core.MedicalRecords.Data
                 throw new InvalidOperationException("Invalid User ID");
             }
 
-            IDataOperation dataOperation = this.NewDataOperation();
+            DataOperation dataOperation = this.NewDataOperation();
             return dataOperation.SelectCount(this.buildQAChartCountSql(userId));
         }
 
@@ -369,7 +369,7 @@ namespace Meldanix.Core.MedicalRecords.Data
         /// </summary>
         internal Int64 GetQAUnassignedChartCount()
         {            
-            IDataOperation dataOperation = this.NewDataOperation();
+            DataOperation dataOperation = this.NewDataOperation();
             return dataOperation.SelectCount(this.buildQAChartCountSql(0));
         }
 		
@@ -450,7 +450,7 @@ namespace Meldanix.Core.MedicalRecords.Data
 
 			sb.Append("ORDER BY item.itemtypenum ASC");
 
-			IDataOperation dataOperation = this.NewDataOperation();
+			DataOperation dataOperation = this.NewDataOperation();
 			GenericDataObjectList genericResult = 
 				dataOperation.SelectList<GenericDataObjectList>(sb.ToString(), 0);
 			return genericResult;
@@ -521,7 +521,7 @@ namespace Meldanix.Core.MedicalRecords.Data
 
 
 
-			IDataOperation dataOperation = this.NewDataOperation();
+			DataOperation dataOperation = this.NewDataOperation();
 			GenericDataObjectList genericResult =
 				dataOperation.SelectList<GenericDataObjectList>(sb.ToString(), 0);
 			return genericResult;
@@ -593,7 +593,7 @@ namespace Meldanix.Core.MedicalRecords.Data
 
 			sb.Append(DocListOrderByHelper.GetMultiTabOrderByClause("tabitem", "item", "chartitem"));
 
-			IDataOperation dataOperation = this.NewDataOperation();
+			DataOperation dataOperation = this.NewDataOperation();
 			GenericDataObjectList genericResult =
 				dataOperation.SelectList<GenericDataObjectList>(sb.ToString(), 0);
 
@@ -655,7 +655,7 @@ namespace Meldanix.Core.MedicalRecords.Data
 
             sb.Append(DocListOrderByHelper.GetMultiTabOrderByClause("tabitem", "item", "chartitem"));
 
-            IDataOperation dataOperation = this.NewDataOperation();
+            DataOperation dataOperation = this.NewDataOperation();
             GenericDataObjectList genericResult =
                 dataOperation.SelectList<GenericDataObjectList>(sb.ToString(), 0);
             return genericResult;
@@ -713,7 +713,7 @@ namespace Meldanix.Core.MedicalRecords.Data
 
 			sb.Append(DocListOrderByHelper.GetSingleTabOrderByClause("item", "chartitem"));
 
-			IDataOperation dataOperation = this.NewDataOperation();
+			DataOperation dataOperation = this.NewDataOperation();
 			GenericDataObjectList genericResult =
 				dataOperation.SelectList<GenericDataObjectList>(sb.ToString(), 0);
 
@@ -773,7 +773,7 @@ namespace Meldanix.Core.MedicalRecords.Data
 			
 			sb.Append(DocListOrderByHelper.GetSingleTabOrderByClause("item", "chartitem"));
 			
-			IDataOperation dataOperation = this.NewDataOperation();
+			DataOperation dataOperation = this.NewDataOperation();
 			GenericDataObjectList genericResult =
 				dataOperation.SelectList<GenericDataObjectList>(sb.ToString(), 0);
 			
@@ -826,7 +826,7 @@ namespace Meldanix.Core.MedicalRecords.Data
 
 			sb.Append(DocListOrderByHelper.GetSingleTabOrderByClause("item", "chartitem"));
 
-			IDataOperation dataOperation = this.NewDataOperation();
+			DataOperation dataOperation = this.NewDataOperation();
 			GenericDataObjectList genericResult =
 				dataOperation.SelectList<GenericDataObjectList>(sb.ToString(), 0);
 			return genericResult;

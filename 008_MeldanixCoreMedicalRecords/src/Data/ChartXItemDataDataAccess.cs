@@ -11,6 +11,7 @@ using static Meldanix.EnumerableUtils;
 using FenteLor;
 using Meldanix.Common.MedicalRecords;
 using Meldanix.Data.Legacy;
+using Meldanix.Data.Legacy.Extensions;
 using System;
 using System.Collections.Generic;
 using Meldanix.Common.Core.Healthcare;

@@ -9,6 +9,7 @@ using Meldanix.Logging;
 using Meldanix.Logging.Audit;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
+using Meldanix.Data.Legacy.Extensions;
 using Meldanix.Data.StaticQuery;
 using FenteLor;
 

@@ -23,6 +23,14 @@ namespace Meldanix.Core.MedicalRecords.Facade
     /// </summary>
     internal class ChartHoldAdminModule : MRMModuleBase
     {
+        /// <summary>
+        /// No context privilege is asked here: the hold queues are offered by their administration privileges.
+        /// </summary>
+        internal ChartHoldAdminModule(Session session)
+            : base(session)
+        {
+        }
+
         #region - - - - - - Properties - - - - - -
         protected override UIContextType[] AllowedDisplayColumns
         {

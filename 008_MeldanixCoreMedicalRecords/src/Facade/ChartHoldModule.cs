@@ -28,6 +28,14 @@ namespace Meldanix.Core.MedicalRecords.Facade
     internal class ChartHoldModule : MRMModuleBase
     {
         /// <summary>
+        /// No context privilege is asked here: the hold queues are offered by their user privileges.
+        /// </summary>
+        internal ChartHoldModule(Session session)
+            : base(session)
+        {
+        }
+
+        /// <summary>
         /// Only display columns for the chart hold context may be requested through this module.
         /// </summary>
         protected override UIContextType[] AllowedDisplayColumns => new[]

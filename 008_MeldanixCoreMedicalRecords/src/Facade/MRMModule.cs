@@ -355,6 +355,15 @@ namespace Meldanix.Core.MedicalRecords.Facade
     /// </summary>
     private Session _session;
 
+    /// <summary>
+    /// The facade itself asks no context privilege; each module checks its own when it is built.
+    /// </summary>
+    internal MRMModule( Session session )
+      : base( session )
+    {
+      _session = session;
+    }
+
     #region Properties
 
     internal AnalysisModule Analysis

@@ -17,5 +17,21 @@ namespace Meldanix.Core.MedicalRecords.IHE
             var excludedSet = new HashSet<T>(excluded);
             return source.Where(item => !excludedSet.Contains(item));
         }
+
+        /// <summary>
+        /// The items of <paramref name="source"/>, in their order, less those equal to <paramref name="excluded"/>.
+        /// </summary>
+        public static IEnumerable<T> ExcludeItems<T>(this IEnumerable<T> source, T excluded)
+        {
+            return source.ExcludeItems(new[] { excluded });
+        }
+
+        /// <summary>
+        /// The items of <paramref name="source"/> followed by <paramref name="item"/>.
+        /// </summary>
+        public static IEnumerable<T> Concat<T>(this IEnumerable<T> source, T item)
+        {
+            return Enumerable.Concat(source, new[] { item });
+        }
     }
 }

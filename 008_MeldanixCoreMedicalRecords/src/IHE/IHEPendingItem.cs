@@ -646,7 +646,7 @@ namespace Meldanix.Core.MedicalRecords.IHE
                     return;
                 }
 
-                AttributeTree metaData =
+                AttributeNode metaData =
                     IHEAttribute.CreateAttributeTree(ruleAttMap);
 
                 metaData.BuildAndAddRoot(resolverProperties);

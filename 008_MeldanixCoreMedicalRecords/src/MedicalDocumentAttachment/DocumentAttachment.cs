@@ -1021,7 +1021,7 @@ namespace Meldanix.Core.MedicalRecords.MedicalDocumentAttachment
                 d.Chart = chart;
                 d.LogCreated();
 
-                ChartHold.DeleteHoldsOnDeleteDeficiency(Session, d.ID, refileDeficiency: true);
+                ChartHold.DeleteHoldsOnDeleteDeficiency(Session, d.ID, deleteCompletedHolds: true);
             }
 
             Deficiency.UpdateDocumentDeficiencyChartID(Session, documentID, chart.ID);

@@ -14,6 +14,7 @@ using Meldanix.Logging;
 using System.Collections.Generic;
 using Meldanix;
 using Guard = Meldanix.Common.Guard;
+using KeywordType = Meldanix.Common.Core.Keywords.KeywordType;
 
 namespace Meldanix.Core.MedicalRecords.MedicalDocumentAttachment
 {

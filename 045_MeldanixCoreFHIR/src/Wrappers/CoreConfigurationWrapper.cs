@@ -1,4 +1,5 @@
 using Meldanix.Common;
+using KeywordType = Meldanix.Common.Core.Keywords.KeywordType;
 
 namespace Meldanix.Core.FHIR.Wrappers
 {

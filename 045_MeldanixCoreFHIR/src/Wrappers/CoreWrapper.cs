@@ -14,6 +14,7 @@ using FenteLor;
 using Meldanix.Security;
 using Microsoft.Owin.Logging;
 using Guard = Meldanix.Common.Guard;
+using KeywordList = Meldanix.Common.Core.Keywords.KeywordList;
 
 namespace Meldanix.Core.FHIR.Wrappers
 {

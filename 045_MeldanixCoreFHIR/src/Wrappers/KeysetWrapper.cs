@@ -2,6 +2,8 @@ using System.Collections.Generic;
 using Meldanix.Common;
 using Meldanix.Keywords;
 using Meldanix.Security;
+using KeywordType = Meldanix.Common.Core.Keywords.KeywordType;
+using KeywordList = Meldanix.Common.Core.Keywords.KeywordList;
 
 namespace Meldanix.Core.FHIR.Wrappers
 {

@@ -9,6 +9,14 @@ namespace Meldanix.Common.Core.MedicalRecords.IHE
     [Serializable]
     public class RepositoryException : Exception
     {
+        /// <summary>
+        /// An error of the repository itself; the transaction ends with RepositoryError.
+        /// </summary>
+        public RepositoryException(string message)
+            : this(message, IHEStatusType.RepositoryError)
+        {
+        }
+
         public RepositoryException(string message, IHEStatusType errorType)
             : base(message)
         {

@@ -19,6 +19,11 @@ namespace Meldanix.Core.MedicalRecords.Facade.Common
 {
 	internal class DeficiencyListActions : MRMModuleBase
 	{
+		internal DeficiencyListActions(Session session)
+			: base(session)
+		{
+		}
+
 		internal void MarkDeficienciesStat(ElementList deficiencyListElements, bool resubmitRejectedDeficiencies)
 		{
 			markDeficienciesAsStat(deficiencyListElements, resubmitRejectedDeficiencies);

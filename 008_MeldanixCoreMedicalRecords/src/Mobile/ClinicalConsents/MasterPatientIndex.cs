@@ -12,6 +12,7 @@ using Meldanix.Logging.Audit;
 using FenteLor;
 using Meldanix.Core.MedicalRecords.Mobile.Data_Access;
 using Meldanix;
+using MasterPatientIndexDataAccess = Meldanix.Core.MedicalRecords.Mobile.Data_Access.MasterPatientIndexDataAccess;
 
 namespace Meldanix.Core.MedicalRecords.Mobile.ClinicalConsents
 {

@@ -3,6 +3,7 @@ using Meldanix.Core.FHIR.Logging;
 using Meldanix.Logging;
 using Microsoft.Owin.Logging;
 using static Meldanix.Core.FHIR.IssueType;
+using KeywordType = Meldanix.Common.Core.Keywords.KeywordType;
 
 namespace Meldanix.Core.FHIR.DocumentReference.Validation
 {

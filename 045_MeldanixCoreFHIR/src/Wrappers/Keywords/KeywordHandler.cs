@@ -107,7 +107,7 @@ namespace Meldanix.Core.FHIR.Wrappers.Keywords
         {
             string translatedKeywordValue = getTranslatedKeywordValue(keywordMapping);
 
-            if (keywordType.IsDateKind)
+            if (keywordType.IsDateKind())
             {
                 return getDateTimeKeyword(translatedKeywordValue, session, keywordType);
             }

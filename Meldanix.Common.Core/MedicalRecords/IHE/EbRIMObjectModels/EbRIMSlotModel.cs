@@ -14,26 +14,21 @@ namespace Meldanix.Common.Core.MedicalRecords.IHE.EbRIMObjectModels
         public IEnumerable<ISlotValue> ValueList
         {
             get { return _values.ToList(); }
+            set
+            {
+                _values.Clear();
+                _values.AddRange(value);
+            }
         }
 
         public void AddValue(string value)
         {
-            _values.Add(new SlotValue(value));
+            _values.Add(new SlotValueModel(value));
         }
 
         public void ClearValues()
         {
             _values.Clear();
-        }
-
-        private sealed class SlotValue : ISlotValue
-        {
-            public SlotValue(string value)
-            {
-                Value = value;
-            }
-
-            public string Value { get; private set; }
         }
     }
 }

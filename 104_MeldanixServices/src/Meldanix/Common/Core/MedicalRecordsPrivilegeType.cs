@@ -122,7 +122,6 @@ namespace Meldanix.Common.Core
         MainMenuConfidentialityCodes,
         ViewChartlessDocument,
         ViewCharts,
-        AsMedicalRecordsContextType,
         ReanalysisChartAssignment,
         MedicalUnitsPrivilege,
         DisplayWorkflowUser,
