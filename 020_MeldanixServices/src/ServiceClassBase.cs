@@ -91,7 +91,7 @@ namespace Meldanix.Services
 			get
 			{
 				CoreAccessToken token = null;
-				Session.Cache.TryGetItem(CoreAccessToken.CacheKey, out token);
+				Session.Cache.TryGetItem(CacheKey.CoreAccessToken, out token);
 				return token;
 			}
 		}

@@ -105,5 +105,12 @@ namespace Meldanix.Authentication
         WindowsNetwork = 1048622,
         Windows_ActiveDirectory = 1048623,
         Windows_KerberosAD = 1048624,
+        // Numbers from the web login's comment: 1048576 is HTML reader, 196608 Passive Sts,
+        // anonymous login 262912, digital assertion login 394240.
+        HTMLReader = 1048576,
+        PassiveStsAuthentication = 196608,
+        IISSecurityMode = 262912,
+        DigitalReader = 394240,
+        ADFSAuthentication = ActiveDirectoryFederationServices,
     }
 }

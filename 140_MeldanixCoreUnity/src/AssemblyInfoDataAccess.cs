@@ -199,7 +199,7 @@ namespace Meldanix.Core.Unity
         /// <returns>
         ///   The returned assembly, or null if none found.
         /// </returns>
-        public AssemblyInfo GetAssemblyInfo(string fullName, string hash, AssemblyType[] filterTo)
+        public AssemblyInfo GetAssemblyInfo(string fullName, string hash, params AssemblyType[] filterTo)
         {
             DynamicQuery query = new DynamicQuery();
             query.Add(Meldanix.Data.DynamicQuery.Select.Columns(unityassemblyinfo.Columns.All).From<unityassemblyinfo>().End);

@@ -490,7 +490,7 @@ namespace Meldanix.Applications.Web.Utilities
                     request.Name = "Login" + "\\" + "ValidateSessionId";
                     ((IParameterized)request).AddParameter("SessionID", sessionId);
 
-                    IRequest resultRequest = Meldanix.Applications.Web.SOA.Accessor.ExecuteRequest(request, false);
+                    IResponse resultRequest = Meldanix.Applications.Web.SOA.Accessor.ExecuteRequest(request, false);
                     
                     idIsValid = Convert.ToBoolean(((IParameterized) resultRequest).Parameters.Values["IsValid"]);
                 }

@@ -1,26 +1,23 @@
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+using Meldanix.Common.Forms;
+
 namespace Meldanix.Common.Core.UnityForms.Attachments
 {
-    public class AttachmentCollection
+    /// <summary>
+    /// The documents attached to one attachment field of a form instance.
+    /// </summary>
+    public class AttachmentCollection : Collection<AttachmentFieldValue>
     {
-        public void Add(Meldanix.Common.Forms.AttachmentFieldValue attachmentFieldValue)
+        /// <summary>
+        /// The attachments of the field whose attachment type is <paramref name="type"/> (the same
+        /// attached document type number), in the collection's order.
+        /// </summary>
+        public IList<AttachmentFieldValue> GetAttachmentsForType(AttachmentType type)
         {
-            throw new System.NotImplementedException();
-        }
-        public object FirstOrDefault(object arg0)
-        {
-            throw new System.NotImplementedException();
-        }
-        public System.Collections.Generic.IList<Meldanix.Common.Forms.AttachmentFieldValue> GetAttachmentsForType(object type)
-        {
-            throw new System.NotImplementedException();
-        }
-        public void Remove(object attachmentFieldValue)
-        {
-            throw new System.NotImplementedException();
-        }
-        public object ToList()
-        {
-            throw new System.NotImplementedException();
+            return this.Where(a => a.AttachmentType != null && type != null
+                                   && a.AttachmentType.AttachedDocTypeNum == type.AttachedDocTypeNum).ToList();
         }
     }
 }
