@@ -10,7 +10,6 @@ namespace Meldanix.Core.IDOL;
 /// <summary>
 /// Represent a document fetchable using the Compatibility View API.
 /// </summary>
-[ExcludeFromCodeCoverage]
 public interface ICompatibilityView
 {
     /// <summary>

@@ -12,7 +12,6 @@ namespace Meldanix.Core.IDOL;
 /// Represents a legacy results parser that can prepare a IDOL legacy protocol query
 /// to be passed to an instance of IDolConnector.
 /// </summary>
-[ExcludeFromCodeCoverage]
 public interface ILegacyQuery
 {
     /// <summary>
