@@ -2,6 +2,7 @@ using System.Data.Linq;
 using System.Data.Linq.Mapping;
 using System.ComponentModel;
 using Meldanix.Disconnected.Core.Data;
+using FieldApplicationMappingType = Meldanix.Core.Briefcase.FieldApplicationMapping.FieldApplicationMappingType;
 
 
 namespace Meldanix.Disconnected.Core

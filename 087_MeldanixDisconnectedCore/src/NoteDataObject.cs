@@ -10,7 +10,6 @@ namespace Meldanix.Disconnected.Core
     using System.Text.RegularExpressions;
     using Meldanix.Common;
     using Meldanix.Common.Core;
-    using Data = Meldanix.Disconnected.Core.Data;
     using Meldanix.Disconnected.Core.DataContexts;
 
     /// <summary>
@@ -42,7 +41,7 @@ namespace Meldanix.Disconnected.Core
         /// The query is compiled once and reused by every GetNotes call. It filters only on
         /// DocumentID.
         /// </summary>
-        private static readonly Func<BelviZaDataContext, Document, IEnumerable<NoteDataObject>> QueryNotes;
+        private static readonly Func<OnBaseDataContext, Document, IEnumerable<NoteDataObject>> QueryNotes;
 
         static NoteDataObject()
         {
@@ -50,7 +49,7 @@ namespace Meldanix.Disconnected.Core
             ENCRYPTEDTEXTMAXLEN = EncryptionManager.ComputeEncryptedStorageLength(TEXTMAXLEN);
             ENCRYPTEDDISPLAYNAMEMAXLEN = EncryptionManager.ComputeEncryptedStorageLength(DISPLAYNAMEMAXLEN);
 
-            QueryNotes = CompiledQuery.Compile<BelviZaDataContext, Document, IEnumerable<NoteDataObject>>(
+            QueryNotes = CompiledQuery.Compile<OnBaseDataContext, Document, IEnumerable<NoteDataObject>>(
                 (context, document) => context.Notes.Where(note => note.DocumentID == document.ID));
         }
 
@@ -527,7 +526,7 @@ namespace Meldanix.Disconnected.Core
                 {
                     // The type is loaded on first use and cached until NoteTypeID changes. The
                     // properties below read from the type, so each of them triggers this load.
-                    _noteType = BelviZaDataContext.GetItemByID<NoteTypeDataObject>(NoteTypeID);
+                    _noteType = OnBaseDataContext.GetItemByID<NoteTypeDataObject>(NoteTypeID);
                 }
 
                 return _noteType;
@@ -775,7 +774,7 @@ namespace Meldanix.Disconnected.Core
             // The revision filter runs in memory on the query results. DisplayOnAllRevisions comes
             // from each note's type, not from a Note column, and reading it loads that type for
             // every note.
-            return QueryNotes(BelviZaDataContext.Current, document).Where(n => IncludeNoteForRevision(n.RevisionID, document.CurrentRevisionID, n.DisplayOnAllRevisions));
+            return QueryNotes(OnBaseDataContext.Current, document).Where(n => IncludeNoteForRevision(n.RevisionID, document.CurrentRevisionID, n.DisplayOnAllRevisions));
         }
 
         internal static bool IncludeNoteForRevision(long noteRevisionId, long currentRevisionId, bool shouldDisplayOnAllRevisions)
@@ -813,7 +812,7 @@ namespace Meldanix.Disconnected.Core
                     return NoteType.Name;
 
                 case "R":
-                    UserInfoDataObject activeUser = BelviZaDataContext.Current.CurrentUser;
+                    UserInfoDataObject activeUser = OnBaseDataContext.Current.CurrentUser;
                     if (string.IsNullOrEmpty(activeUser.RealName))
                     {
                         return activeUser.Name;
@@ -825,7 +824,7 @@ namespace Meldanix.Disconnected.Core
                     return Text;
 
                 case "U":
-                    return BelviZaDataContext.Current.CurrentUser.Name;
+                    return OnBaseDataContext.Current.CurrentUser.Name;
 
                 case "%":
                     return "%";

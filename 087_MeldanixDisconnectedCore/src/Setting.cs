@@ -84,7 +84,7 @@ namespace Meldanix.Disconnected.Core
         [Description( "The encrypted value of an internal configuration setting." )]
         [Category( "Setting Information" )]
         [ReadOnly( true )]
-        [EncryptedStorage( propertyName: "Value", valueMaxLen: VALUEMAXLEN )]
+        [EncryptedStorage( "Value", VALUEMAXLEN )]
         public string EncryptedValue
         {
             get

@@ -278,17 +278,3 @@ namespace Meldanix.Disconnected.Core
         }
     }
 }
-
-namespace Meldanix.Disconnected.Core.Data
-{
-    #region Custom TypeConverter
-
-    /// <summary>
-    /// Adds nothing to ExpandableObjectConverter. It only lets property grids expand the object.
-    /// </summary>
-    public class UserInfoTypeConverter : System.ComponentModel.ExpandableObjectConverter
-    {
-    }
-    #endregion
-
-}

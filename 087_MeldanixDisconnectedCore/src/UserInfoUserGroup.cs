@@ -66,13 +66,3 @@ namespace Meldanix.Disconnected.Core
         }
     }
 }
-
-namespace Meldanix.Disconnected.Core.Data
-{
-    /// <summary>
-    /// Adds nothing to ExpandableObjectConverter. It only lets property grids expand the relation.
-    /// </summary>
-    public class UserInfoUserGroupConverter : System.ComponentModel.ExpandableObjectConverter
-    {
-    }
-}

@@ -437,6 +437,44 @@ namespace Meldanix.Disconnected.Core.Data
             [Column(Name = "ORDINAL_POSITION")]
             public int OrdinalPosition { get; set; }
         }
+        /// <summary>
+        /// The foreign keys that touch a table: those declared on it and those that reference
+        /// it, each as its first column pair (the referencing column and the referenced column at
+        /// ORDINAL_POSITION 1). The list is read at once, so it still holds the constraints after
+        /// they are dropped.
+        /// </summary>
+        public static IList<ForeignKeyReference> GetForeignKeysForTable(T context, string tableName)
+        {
+            var constraints = context.GetTable<ReferentialConstraint>()
+                                     .Where(rc => rc.ConstraintTableName == tableName || rc.UniqueConstraintTableName == tableName)
+                                     .ToList();
+            var result = new List<ForeignKeyReference>();
+            foreach (var constraint in constraints)
+            {
+                var foreignColumn = context.GetTable<KeyColumnUsage>()
+                                           .Where(k => k.ConstraintName == constraint.ConstraintName)
+                                           .OrderBy(k => k.OrdinalPosition)
+                                           .FirstOrDefault();
+                var primaryColumn = context.GetTable<KeyColumnUsage>()
+                                           .Where(k => k.ConstraintName == constraint.UniqueConstraintName)
+                                           .OrderBy(k => k.OrdinalPosition)
+                                           .FirstOrDefault();
+                if (foreignColumn == null || primaryColumn == null)
+                {
+                    continue;
+                }
+                result.Add(new ForeignKeyReference
+                {
+                    ConstraintName = constraint.ConstraintName,
+                    ForeignKeyTableName = constraint.ConstraintTableName,
+                    ForeignKeyColumn = foreignColumn.ColumnName,
+                    PrimaryKeyTableName = constraint.UniqueConstraintTableName,
+                    PrimaryKeyColumn = primaryColumn.ColumnName
+                });
+            }
+            return result;
+        }
+
         #region Compiled Queries
 
         /// <summary>

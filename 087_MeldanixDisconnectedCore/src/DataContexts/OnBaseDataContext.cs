@@ -1250,7 +1250,7 @@ namespace Meldanix.Disconnected.Core.DataContexts
             get { return GetTable<Sql.SyncHistoryItem>(); }
         }
 
-        internal Table<Data.ReferenceRecord> ReferenceRecords
+        internal Table<ReferenceRecord> ReferenceRecords
         {
             get { return GetTable<ReferenceRecord>(); }
         }

@@ -7,9 +7,9 @@ namespace Meldanix.Disconnected.Core.Providers
 	internal sealed class CurrencyFormatProvider
 		: ICurrencyFormatProvider
 	{
-		private readonly Core.IDataSource _dataSource;
+		private readonly IDataSource _dataSource;
 
-		public CurrencyFormatProvider(Core.IDataSource dataSource)
+		public CurrencyFormatProvider(IDataSource dataSource)
 		{
 			_dataSource = dataSource;
 		}

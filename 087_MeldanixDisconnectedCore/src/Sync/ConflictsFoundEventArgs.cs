@@ -1,7 +1,6 @@
 namespace Meldanix.Disconnected.Core.Sync
 {
     using Meldanix.Disconnected.Core.Sync.Conflict;
-    using OnBase.Core.Classes.Web;
     using System.Collections.Generic;
     using System.ComponentModel;
 

@@ -1,6 +1,5 @@
 namespace Meldanix.Disconnected.Core.Sync
 {
-    using OnBase.Core.Classes.Web;
     using System;
 
     /// <summary>

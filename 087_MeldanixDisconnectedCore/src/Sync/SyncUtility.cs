@@ -7,7 +7,6 @@ namespace Meldanix.Disconnected.Core.Sync
     using Meldanix.Public;
     using Meldanix.Services.Client;
     using Meldanix.Types;
-    using OnBase.Core.Classes.Web;
     using System;
     using System.Collections.Generic;
     using System.Diagnostics.CodeAnalysis;

@@ -1,7 +1,6 @@
 namespace Meldanix.Disconnected.Core.Sync
 {
     using Meldanix.Types;
-    using OnBase.Core.Classes.Web;
     using System;
     using System.Diagnostics.CodeAnalysis;
     using System.Globalization;
