@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Security.Cryptography;
 using Security.Cryptography;
+using Meldanix.Types.Security.Cryptography.Legacy;
 
 namespace Meldanix.Disconnected.Core
 {

@@ -1,4 +1,5 @@
 using System;
+using Meldanix.ReportingDashboards.Shared.Enumerations;
 
 namespace Meldanix.Common.Core.ReportServices {
     public class InputParameter {
@@ -10,7 +11,7 @@ namespace Meldanix.Common.Core.ReportServices {
         public object LogicalOperator { get; set; }
         public object BinaryOperator { get; set; }
         public object Value { get; set; }
-        public object DataType { get; set; }
+        public InputDataType DataType { get; set; }
         public int OrderNumber { get; set; }
     }
 }

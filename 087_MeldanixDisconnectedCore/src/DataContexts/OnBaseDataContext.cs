@@ -35,7 +35,7 @@ namespace Meldanix.Disconnected.Core.DataContexts
         /// <summary>
         /// The security token used to secure the sdf file.
         /// </summary>
-        private static string securityToken
+        internal static string securityToken
         {
             get
             {

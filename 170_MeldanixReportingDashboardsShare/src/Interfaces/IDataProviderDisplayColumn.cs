@@ -14,7 +14,7 @@ using Meldanix.ReportingDashboards.Shared.Enumerations;
 namespace Meldanix.ReportingDashboards.Shared.Interfaces {
     public interface IDataProviderDisplayColumn {
         String DisplayName { get; set; }
-        String ColumnID { get; }
+        String ColumnID { get; set; }
         long DataProviderID { get; set; }
         IDataProviderDisplayColumn Clone();
     }

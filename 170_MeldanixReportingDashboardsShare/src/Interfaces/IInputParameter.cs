@@ -1,4 +1,5 @@
 using System;
+using Meldanix.ReportingDashboards.Shared.Enumerations;
 
 namespace Meldanix.ReportingDashboards.Shared.Interfaces {
     public interface IInputParameter {
@@ -10,7 +11,7 @@ namespace Meldanix.ReportingDashboards.Shared.Interfaces {
         object Clone(object arg1);
         object LogicalOperator { get; set; }
         object BinaryOperator { get; set; }
-        object DataType { get; set; }
+        InputDataType DataType { get; set; }
         object OrderNumber { get; set; }
         bool HasItems();
         bool Any();

@@ -8,5 +8,8 @@ namespace Meldanix.Common.Core.ReportServices.Enumerations {
         Filter = 5,
         Index = 6,
         ReportEntityProvider = 7,
+        DocumentField = 8,
+        KeywordField = 9,
+        Workflow = 10,
     }
 }

@@ -618,18 +618,18 @@ namespace Meldanix.Core.ReportServices.QueryEngines.Internal
                             // The document ID comes from the association here, while approval rows
                             // take it from the document. Both sides were matched on this ID, so
                             // either gives the same value.
-                            TrySetColumnValue(row, ColumnIds.DOCUMENTID, docUserAssoc.OnbaseDocumentID);
+                            row.TrySetColumnValue(ColumnIds.DOCUMENTID, docUserAssoc.OnbaseDocumentID);
                             break;
 
                         case ColumnIds.DOCUMENTNAME:
-                            TrySetColumnValue(row, ColumnIds.DOCUMENTNAME, doc.NameLocalized);
+                            row.TrySetColumnValue(ColumnIds.DOCUMENTNAME, doc.NameLocalized);
                             break;
 
                         case ColumnIds.REVISION:
                             // Stored revisions are shown one higher, so a stored revision of 0
                             // appears as 1. The column is typed Int, so the sum must stay an
                             // integer.
-                            TrySetColumnValue(row, ColumnIds.REVISION, docUserAssoc.DocumentRevision + 1);
+                            row.TrySetColumnValue(ColumnIds.REVISION, docUserAssoc.DocumentRevision + 1);
                             break;
 
                         case ColumnIds.USER:
@@ -637,7 +637,7 @@ namespace Meldanix.Core.ReportServices.QueryEngines.Internal
                             // display name directly, so the lookup is expected to find every
                             // associated user.
                             var user = cachedUserInfoProvider.Find(docUserAssoc.UserID);
-                            TrySetColumnValue(row, ColumnIds.USER, user.DisplayName);
+                            row.TrySetColumnValue(ColumnIds.USER, user.DisplayName);
                             break;
 
                         case ColumnIds.DATEMADEAVAILABLE:
@@ -645,7 +645,7 @@ namespace Meldanix.Core.ReportServices.QueryEngines.Internal
                             // value, so the report shows a blank rather than a placeholder date.
                             if (!BelviZaEmptyTime.IsBelviZaNull(docUserAssoc.DateAdded))
                             {
-                                TrySetColumnValue(row, ColumnIds.DATEMADEAVAILABLE, docUserAssoc.DateAdded);
+                                row.TrySetColumnValue(ColumnIds.DATEMADEAVAILABLE, docUserAssoc.DateAdded);
                             }
                             break;
 
@@ -655,14 +655,14 @@ namespace Meldanix.Core.ReportServices.QueryEngines.Internal
                             // itself, so the check compares against that value directly.
                             if (!dateApproved.Equals(BelviZaEmptyTime.Value))
                             {
-                                TrySetColumnValue(row, ColumnIds.DATEAPPROVED, dateApproved);
+                                row.TrySetColumnValue(ColumnIds.DATEAPPROVED, dateApproved);
                             }
                             break;
 
                         case ColumnIds.DATEADDED:
                             if (!BelviZaEmptyTime.IsBelviZaNull(doc.DateActivated))
                             {
-                                TrySetColumnValue(row, ColumnIds.DATEADDED, doc.DateActivated);
+                                row.TrySetColumnValue(ColumnIds.DATEADDED, doc.DateActivated);
                             }
                             break;
 
@@ -671,43 +671,43 @@ namespace Meldanix.Core.ReportServices.QueryEngines.Internal
                             // document.
                             if (!BelviZaEmptyTime.IsBelviZaNull(docUserAssoc.DateViewed))
                             {
-                                TrySetColumnValue(row, ColumnIds.DATEDECIDED, docUserAssoc.DateViewed);
+                                row.TrySetColumnValue(ColumnIds.DATEDECIDED, docUserAssoc.DateViewed);
                             }
                             break;
 
                         case ColumnIds.STATUS:
                             var status = ServiceUtilities.GetTranslatedDocAdministrationUserStatus(doc, docUserAssoc);
-                            TrySetColumnValue(row, ColumnIds.STATUS, status);
+                            row.TrySetColumnValue(ColumnIds.STATUS, status);
                             break;
 
                         case ColumnIds.DEADLINEDATE:
                             if (!BelviZaEmptyTime.IsBelviZaNull(doc.DeadlineDate))
                             {
-                                TrySetColumnValue(row, ColumnIds.DEADLINEDATE, doc.DeadlineDate);
+                                row.TrySetColumnValue(ColumnIds.DEADLINEDATE, doc.DeadlineDate);
                             }
                             break;
 
                         case ColumnIds.READINGGROUP:
-                            TrySetColumnValue(row, ColumnIds.READINGGROUP, doc.GetReadingGroup().NameLocalized);
+                            row.TrySetColumnValue(ColumnIds.READINGGROUP, doc.GetReadingGroup().NameLocalized);
                             break;
 
                         case ColumnIds.DOCUMENTADMINISTRATOR:
                             var docAdmin = cachedUserInfoProvider.Find(doc.SubmitUserID);
-                            TrySetColumnValue(row, ColumnIds.DOCUMENTADMINISTRATOR, docAdmin.DisplayName);
+                            row.TrySetColumnValue(ColumnIds.DOCUMENTADMINISTRATOR, docAdmin.DisplayName);
                             break;
 
                         case ColumnIds.TESTASSOCIATED:
                             // Any test ID above zero counts as a linked test; zero or a negative
                             // ID shows the localized "No".
                             string testAssociated = doc.TestID > 0 ? Strings.GetString("STR_RC_YES") : Strings.GetString("STR_RC_NO");
-                            TrySetColumnValue(row, ColumnIds.TESTASSOCIATED, testAssociated);
+                            row.TrySetColumnValue(ColumnIds.TESTASSOCIATED, testAssociated);
                             break;
                         case ColumnIds.REJECTIONREASON:
                             // A rejection reason is written only for rejected associations; other
                             // users get a blank cell even if the document holds reasons.
                             if (docUserAssoc.Rejected)
                             {
-                                TrySetColumnValue(row, ColumnIds.REJECTIONREASON, doc.RejectionReasonforUser(docUserAssoc.UserID));
+                                row.TrySetColumnValue(ColumnIds.REJECTIONREASON, doc.RejectionReasonforUser(docUserAssoc.UserID));
                             }
                             break;
                         default:
@@ -752,62 +752,62 @@ namespace Meldanix.Core.ReportServices.QueryEngines.Internal
                         switch (displayColumn.ColumnID)
                         {
                             case ColumnIds.READINGGROUP:
-                                TrySetColumnValue(row, ColumnIds.READINGGROUP, doc.GetReadingGroup().NameLocalized);
+                                row.TrySetColumnValue(ColumnIds.READINGGROUP, doc.GetReadingGroup().NameLocalized);
                                 break;
 
                             case ColumnIds.DOCUMENTID:
-                                TrySetColumnValue(row, ColumnIds.DOCUMENTID, doc.OnbaseDocumentID);
+                                row.TrySetColumnValue(ColumnIds.DOCUMENTID, doc.OnbaseDocumentID);
                                 break;
 
                             case ColumnIds.DOCUMENTNAME:
-                                TrySetColumnValue(row, ColumnIds.DOCUMENTNAME, doc.NameLocalized);
+                                row.TrySetColumnValue(ColumnIds.DOCUMENTNAME, doc.NameLocalized);
                                 break;
 
                             case ColumnIds.REVISION:
                                 // Same one-higher display rule as the reading group rows, but read
                                 // from the document here rather than from the association.
-                                TrySetColumnValue(row, ColumnIds.REVISION, doc.DocumentRevision + 1);
+                                row.TrySetColumnValue(ColumnIds.REVISION, doc.DocumentRevision + 1);
                                 break;
 
                             case ColumnIds.USER:
                                 var user = cachedUserInfoProvider.Find(docApproval.UserID);
-                                TrySetColumnValue(row, ColumnIds.USER, user.DisplayName);
+                                row.TrySetColumnValue(ColumnIds.USER, user.DisplayName);
                                 break;
 
                             case ColumnIds.APPROVERSTATUS:
                                 var approverStatus = ServiceUtilities.GetTranslatedApprovalUserStatus(docApproval.Status);
-                                TrySetColumnValue(row, ColumnIds.APPROVERSTATUS, approverStatus);
+                                row.TrySetColumnValue(ColumnIds.APPROVERSTATUS, approverStatus);
                                 break;
 
                             case ColumnIds.GROUPSTATUS:
                                 var groupStatus = ServiceUtilities.GetTranslatedDocumentStatus(doc.DecisionStatus);
-                                TrySetColumnValue(row, ColumnIds.GROUPSTATUS, groupStatus);
+                                row.TrySetColumnValue(ColumnIds.GROUPSTATUS, groupStatus);
                                 break;
                                 
                             case ColumnIds.DATEADDED:
                                 if (!BelviZaEmptyTime.IsBelviZaNull(doc.DateActivated))
                                 {
-                                    TrySetColumnValue(row, ColumnIds.DATEADDED, doc.DateActivated);
+                                    row.TrySetColumnValue(ColumnIds.DATEADDED, doc.DateActivated);
                                 }
                                 break;
 
                             case ColumnIds.DOCUMENTADMINISTRATOR:
                                 var docAdmin = cachedUserInfoProvider.Find(doc.SubmitUserID);
-                                TrySetColumnValue(row, ColumnIds.DOCUMENTADMINISTRATOR, docAdmin.DisplayName);
+                                row.TrySetColumnValue(ColumnIds.DOCUMENTADMINISTRATOR, docAdmin.DisplayName);
                                 break;
 
                             case ColumnIds.DATEAPPROVED:
                                 DateTime dateApproved = this.GetDocumentDateApproved(doc);
                                 if (!dateApproved.Equals(BelviZaEmptyTime.Value))
                                 {
-                                    TrySetColumnValue(row, ColumnIds.DATEAPPROVED, dateApproved);
+                                    row.TrySetColumnValue(ColumnIds.DATEAPPROVED, dateApproved);
                                 }
                                 break;
 
                             case ColumnIds.DEADLINEDATE:
                                 if (!BelviZaEmptyTime.IsBelviZaNull(doc.DeadlineDate))
                                 {
-                                    TrySetColumnValue(row, ColumnIds.DEADLINEDATE, doc.DeadlineDate);
+                                    row.TrySetColumnValue(ColumnIds.DEADLINEDATE, doc.DeadlineDate);
                                 }
                                 break;
 
@@ -818,7 +818,7 @@ namespace Meldanix.Core.ReportServices.QueryEngines.Internal
                                 approvalGroup = approvalGroup ?? docApproval.GetApprovalGroup();
                                 if (approvalGroup != null)
                                 {
-                                    TrySetColumnValue(row, ColumnIds.APPROVALGROUP, approvalGroup.NameLocalized);
+                                    row.TrySetColumnValue(ColumnIds.APPROVALGROUP, approvalGroup.NameLocalized);
                                 }
                                 else
                                 {
@@ -835,7 +835,7 @@ namespace Meldanix.Core.ReportServices.QueryEngines.Internal
                                     // AllowOne maps to the "any approver" label; otherwise the
                                     // "all approvers" label is used.
                                     string allOrAny = approvalGroup.AllowOne ? Strings.GetString("STR_RC_ANYTOAPPROVEDOCUMENT") : Strings.GetString("STR_RC_ALLTOAPPROVEDOCUMENT");
-                                    TrySetColumnValue(row, ColumnIds.APPROVALGROUPTYPE, allOrAny);
+                                    row.TrySetColumnValue(ColumnIds.APPROVALGROUPTYPE, allOrAny);
                                 }
                                 else
                                 {

@@ -47,7 +47,7 @@ namespace Meldanix.Core.ReportServices.Configuration.Commands.GlobalSelectList
             // Either product admin rights or the right to create and edit dashboards is enough.
             if (!hasAdminRights && !canCreateDeleteSelectlist)
             {
-                throw new InsufficientPrivilegeError(Localization.GetString("STR_RS_NO_PRIV_TO_CREATE_GLOBAL_SELECT_LIST"));
+                throw new InsufficientPrivilegeError(Localization.Strings.GetString("STR_RS_NO_PRIV_TO_CREATE_GLOBAL_SELECT_LIST"));
             }
 
             IGlobalSelectListDataAccess globalSelectListDA = ReportingDashboardsProvider.GetRequiredService<IGlobalSelectListDataAccess>();
@@ -58,26 +58,26 @@ namespace Meldanix.Core.ReportServices.Configuration.Commands.GlobalSelectList
                 if (StringUtils.IsNullOrEmpty(selectListName))
                 {
                     throw new MeldanixException
-                        (Localization.GetString("STR_RS_GLOBAL_SELECT_LIST_NAME_CANNOT_BE_EMPTY"),
+                        (Localization.Strings.GetString("STR_RS_GLOBAL_SELECT_LIST_NAME_CANNOT_BE_EMPTY"),
                         "SELECT_LIST_EMPTY_NAME");
                 }
                 if (StringUtils.IsNullOrEmpty(selectList.selectlistxml))
                 {
                     throw new MeldanixException
-                        (Localization.GetString("STR_RS_GLOBAL_SELECT_LIST_XML_CANNOT_BE_EMPTY", selectListName),
+                        (Localization.Strings.GetString("STR_RS_GLOBAL_SELECT_LIST_XML_CANNOT_BE_EMPTY", selectListName),
                         "SELECT_LIST_EMPTY_XML");
                 }
 
                 // The 0 argument excludes no existing list, since these lists are new.
                 if (globalSelectListDA.IsGlobalSelectListNameInUse(args.DataSourceName, selectListName, 0))
                 {
-                    throw new ItemNameInUseError(Localization.GetString("STR_RS_GLOBAL_SELECT_LIST_NAME_ALREADY_EXISTS_IN_SYSTEM", selectListName));
+                    throw new ItemNameInUseError(Localization.Strings.GetString("STR_RS_GLOBAL_SELECT_LIST_NAME_ALREADY_EXISTS_IN_SYSTEM", selectListName));
                 }
                 // Also rejects a name that is repeated within this batch, which the stored-name
                 // check cannot see.
                 if (names.Contains(selectListName))
                 {
-                    throw new ItemNameInUseError(Localization.GetString("STR_RS_GLOBAL_SELECT_LIST_NAME_ALREADY_EXISTS_IN_SYSTEM", selectListName));
+                    throw new ItemNameInUseError(Localization.Strings.GetString("STR_RS_GLOBAL_SELECT_LIST_NAME_ALREADY_EXISTS_IN_SYSTEM", selectListName));
                 }
                 names.Add(selectListName);
             }

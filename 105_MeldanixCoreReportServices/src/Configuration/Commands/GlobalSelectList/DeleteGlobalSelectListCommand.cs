@@ -46,7 +46,7 @@ namespace Meldanix.Core.ReportServices.Configuration.Commands.GlobalSelectList
             bool canCreateDeleteSelectlist = privFlags.IsFlagSet(ProductPrivilegeFlags.CanCreateEditDashboards);
             if (!hasAdminRights && !canCreateDeleteSelectlist)
             {
-                throw new InsufficientPrivilegeError(Localization.GetString("STR_RS_NO_PRIV_TO_DELETE_GLOBAL_SELECT_LIST"));
+                throw new InsufficientPrivilegeError(Localization.Strings.GetString("STR_RS_NO_PRIV_TO_DELETE_GLOBAL_SELECT_LIST"));
             }
         }
 

@@ -82,7 +82,7 @@ namespace Meldanix.Core.ReportServices.Configuration.Commands.QueryEngines
 
             if (!hasAccess)
             {
-                string reason = Localization.GetString("STR_RS_USER_DOES_NOT_HAVE_ACCESS_TO_DATA_PROVIDER");
+                string reason = Localization.Strings.GetString("STR_RS_USER_DOES_NOT_HAVE_ACCESS_TO_DATA_PROVIDER");
                 throw new InsufficientPrivilegeError(reason);
             }
         }

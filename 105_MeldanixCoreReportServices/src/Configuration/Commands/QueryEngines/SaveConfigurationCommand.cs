@@ -64,13 +64,13 @@ namespace Meldanix.Core.ReportServices.Configuration.Commands.QueryEngines
         internal static void ValidateColumns(IEnumerable<IDataProviderDisplayColumn> columns)
         {
             if (!columns.Any())
-                throw new DataProviderConfigurationError(Localization.GetString("STR_RS_DATAPROVIDER_NO_DISPLAY_COLUMNS_SELECTED"));
+                throw new DataProviderConfigurationError(Localization.Strings.GetString("STR_RS_DATAPROVIDER_NO_DISPLAY_COLUMNS_SELECTED"));
 
             foreach (IDataProviderDisplayColumn dcol in columns)
             {
                 if (string.IsNullOrWhiteSpace(dcol.ColumnID) ||
                     string.IsNullOrWhiteSpace(dcol.DisplayName))
-                    throw new DataProviderConfigurationError(Localization.GetString("STR_RS_DATAPROVIDER_COLUMN_ID_AND_NAME_CANNOT_BE_EMPTY"));
+                    throw new DataProviderConfigurationError(Localization.Strings.GetString("STR_RS_DATAPROVIDER_COLUMN_ID_AND_NAME_CANNOT_BE_EMPTY"));
             }
 
             //Uniqueness validation
@@ -87,7 +87,7 @@ namespace Meldanix.Core.ReportServices.Configuration.Commands.QueryEngines
                     error = !columnNames.Add(dcol.DisplayName);
 
                 if (error)
-                    throw new DataProviderConfigurationError(Localization.GetString("STR_RS_DATAPROVIDER_COLUMN_NAME_ALREADY_EXISTS", dcol.DisplayName));
+                    throw new DataProviderConfigurationError(Localization.Strings.GetString("STR_RS_DATAPROVIDER_COLUMN_NAME_ALREADY_EXISTS", dcol.DisplayName));
             }
         }
 
@@ -104,7 +104,7 @@ namespace Meldanix.Core.ReportServices.Configuration.Commands.QueryEngines
 
             if (!hasAccess)
             {
-                string reason = Localization.GetString("STR_RS_USER_DOES_NOT_HAVE_FULL_CONTROL");
+                string reason = Localization.Strings.GetString("STR_RS_USER_DOES_NOT_HAVE_FULL_CONTROL");
                 throw new InsufficientPrivilegeError(reason);
             }
         }

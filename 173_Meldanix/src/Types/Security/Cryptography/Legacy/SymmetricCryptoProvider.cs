@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Security.Cryptography;
 using System.Text;
 
@@ -13,21 +14,90 @@ namespace Meldanix.Types.Security.Cryptography.Legacy
 		private byte[] _key;
 		private readonly CryptoAlgorithm _algorithm;
 
+		private readonly SymmetricAlgorithm _symmetricAlgorithm;
+
 		internal SymmetricCryptoProvider(Key key, CryptoAlgorithm algorithm)
 		{
 			_key = key.Bytes;
 			_algorithm = algorithm;
 		}
 
+		/// <summary>
+		/// A provider that runs the given block cipher in its own mode and padding (the disconnected
+		/// client's local store uses AES in CBC with PKCS7 padding).
+		/// </summary>
+		internal SymmetricCryptoProvider(Key key, SymmetricAlgorithm algorithm)
+		{
+			_key = key.Bytes;
+			_symmetricAlgorithm = algorithm;
+		}
+
 		internal CipherMode Cipher { get; set; }
 
 		internal Encoding Encoding { get; set; } = Encoding.UTF8;
+
+		/// <summary>
+		/// Encrypts the text (in <see cref="Encoding"/>) with the block cipher given to the
+		/// constructor and returns it as Base64.
+		/// </summary>
+		internal string Encrypt(string plainText, byte[] iv)
+		{
+			if (_key == null)
+			{
+				throw new ObjectDisposedException(nameof(SymmetricCryptoProvider));
+			}
+			if (_symmetricAlgorithm == null)
+			{
+				throw new NotSupportedException(_algorithm.ToString());
+			}
+			byte[] plain = Encoding.GetBytes(plainText);
+			using (ICryptoTransform encryptor = _symmetricAlgorithm.CreateEncryptor(_key, iv))
+			{
+				return Convert.ToBase64String(encryptor.TransformFinalBlock(plain, 0, plain.Length));
+			}
+		}
+
+		/// <summary>A stream that encrypts what is written to it into the given stream.</summary>
+		internal Stream WrapStreamForEncryption(Stream stream, byte[] iv)
+		{
+			if (_key == null)
+			{
+				throw new ObjectDisposedException(nameof(SymmetricCryptoProvider));
+			}
+			if (_symmetricAlgorithm == null)
+			{
+				throw new NotSupportedException(_algorithm.ToString());
+			}
+			return new CryptoStream(stream, _symmetricAlgorithm.CreateEncryptor(_key, iv), CryptoStreamMode.Write);
+		}
+
+		/// <summary>A stream that reads the given stream decrypted.</summary>
+		internal Stream WrapStreamForDecryption(Stream stream, byte[] iv)
+		{
+			if (_key == null)
+			{
+				throw new ObjectDisposedException(nameof(SymmetricCryptoProvider));
+			}
+			if (_symmetricAlgorithm == null)
+			{
+				throw new NotSupportedException(_algorithm.ToString());
+			}
+			return new CryptoStream(stream, _symmetricAlgorithm.CreateDecryptor(_key, iv), CryptoStreamMode.Read);
+		}
 
 		internal string Decrypt(string cipherText, byte[] iv)
 		{
 			if (_key == null)
 			{
 				throw new ObjectDisposedException(nameof(SymmetricCryptoProvider));
+			}
+			if (_symmetricAlgorithm != null)
+			{
+				byte[] cipher = Convert.FromBase64String(cipherText);
+				using (ICryptoTransform decryptor = _symmetricAlgorithm.CreateDecryptor(_key, iv))
+				{
+					return Encoding.GetString(decryptor.TransformFinalBlock(cipher, 0, cipher.Length));
+				}
 			}
 			if (_algorithm != CryptoAlgorithm.RC4)
 			{
@@ -78,6 +148,7 @@ namespace Meldanix.Types.Security.Cryptography.Legacy
 		public void Dispose()
 		{
 			_key = null;
+			_symmetricAlgorithm?.Dispose();
 		}
 
 		private static byte[] rc4(byte[] key, byte[] data)
