@@ -1,6 +1,6 @@
 namespace Meldanix.Common.DataCapture
 {
-    public class OCRFormatList
+    public class OCRFormatList : Meldanix.Data.Legacy.DataObjectList<OCRFormat>
     {
     }
 }

@@ -9,7 +9,6 @@ using Meldanix.Core.Scanning.Data;
 using Meldanix.Data;
 using Meldanix.Logging;
 using Meldanix.Types;
-using Environment = Meldanix.Common.Environment;
 
 namespace Meldanix.Core.Batch.Routing
 {

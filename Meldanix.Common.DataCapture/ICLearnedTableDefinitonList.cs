@@ -1,0 +1,6 @@
+namespace Meldanix.Common.DataCapture
+{
+    public class ICLearnedTableDefinitonList : Meldanix.Data.Legacy.DataObjectList<ICLearnedTableDefiniton>
+    {
+    }
+}
