@@ -1,8 +1,6 @@
-using System.Collections.Generic;
-
 namespace Meldanix.Common.DataCapture
 {
-    public class EOBMappedDataTypeList : List<EOBMappedDataType>
+    public class EOBMappedDataTypeList : Meldanix.Data.Legacy.DataObjectList<EOBMappedDataType>
     {
     }
 }

@@ -1,8 +1,6 @@
-using System.Collections.Generic;
-
 namespace Meldanix.Common.DataCapture
 {
-    public class ICCaptureConfigurationList : List<ICCaptureConfiguration>
+    public class ICCaptureConfigurationList : Meldanix.Data.Legacy.DataObjectList<ICCaptureConfiguration>
     {
     }
 }

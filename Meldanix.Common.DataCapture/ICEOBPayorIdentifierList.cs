@@ -1,8 +1,6 @@
-using System.Collections.Generic;
-
 namespace Meldanix.Common.DataCapture
 {
-    public class ICEOBPayorIdentifierList : List<ICEOBPayorIdentifier>
+    public class ICEOBPayorIdentifierList : Meldanix.Data.Legacy.DataObjectList<ICEOBPayorIdentifier>
     {
     }
 }

@@ -1,8 +1,6 @@
-using System.Collections.Generic;
-
 namespace Meldanix.Common.DataCapture
 {
-    public class ICEOBPayorList : List<ICEOBPayor>
+    public class ICEOBPayorList : Meldanix.Data.Legacy.DataObjectList<ICEOBPayor>
     {
     }
 }

@@ -1,8 +1,6 @@
-using System.Collections.Generic;
-
 namespace Meldanix.Common.DataCapture
 {
-    public class ICLearnedTagList : List<ICLearnedTag>
+    public class ICLearnedTagList : Meldanix.Data.Legacy.DataObjectList<ICLearnedTag>
     {
     }
 }

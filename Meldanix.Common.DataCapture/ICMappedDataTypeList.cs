@@ -1,8 +1,6 @@
-using System.Collections.Generic;
-
 namespace Meldanix.Common.DataCapture
 {
-    public class ICMappedDataTypeList : List<ICMappedDataType>
+    public class ICMappedDataTypeList : Meldanix.Data.Legacy.DataObjectList<ICMappedDataType>
     {
     }
 }

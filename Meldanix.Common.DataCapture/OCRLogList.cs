@@ -1,8 +1,6 @@
-using System.Collections.Generic;
-
 namespace Meldanix.Common.DataCapture
 {
-    public class OCRLogList : List<OCRLog>
+    public class OCRLogList : Meldanix.Data.Legacy.DataObjectList<OCRLog>
     {
     }
 }

@@ -59,7 +59,7 @@ namespace Meldanix.Core
         /// </summary>
         /// <param name="source">The source.</param>
         /// <returns></returns>
-        public static List<List<T>> Chunk<T>(IEnumerable<T> source )
+        public static List<List<T>> Chunk<T>(this IEnumerable<T> source )
         {
             return source
                 .Select((x, i) => new { Index = i, Value = x })

@@ -367,6 +367,8 @@ namespace Meldanix
         RescanWithDiffSettings = NeedsRescan,
         RescanWithDiffSettingsUnidentified = NeedsRescanUnidentified,
         Unindexed = Unidentified,
+        NeedsAttentionUnindexed = NeedsAttentionUnidentified,
+        NeedsManagerAttentionUnindexed = NeedsManagerAttentionUnidentified,
         active = Active,
     }
 
@@ -883,6 +885,7 @@ namespace Meldanix
         Return = None,
         ReturnFalse = None,
         ReturnNull = None,
+        ReturnFailure = None,
         SilentlyIgnoreFailure = None,
         Strict = ThrowException,
         Throw = ThrowException,

@@ -123,6 +123,11 @@ namespace Meldanix
         Rotation180 = Rotate180,
         Rotation270 = Rotate270,
         Rotation90 = Rotate90,
+        CCW0 = Rotate0,
+        CCW90 = Rotate90,
+        CCW180 = Rotate180,
+        CCW270 = Rotate270,
+        NoRotation = Rotate0,
         SIDEWAYS = Rotate90,
         SIDEWAYSINVERTED = Rotate270,
 	}

@@ -1,8 +1,10 @@
-using System.Collections.Generic;
-
 namespace Meldanix.Common.DataCapture.Classification
 {
-    public class ClassifyCrawlerList : List<ClassifyCrawler>
+    public class ClassifyCrawlerList : Meldanix.Data.Legacy.DataObjectList<ClassifyCrawler>
     {
+        public bool IsEmpty
+        {
+            get { return Count == 0; }
+        }
     }
 }

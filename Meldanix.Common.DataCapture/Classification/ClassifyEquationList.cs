@@ -1,8 +1,6 @@
-using System.Collections.Generic;
-
 namespace Meldanix.Common.DataCapture.Classification
 {
-    public class ClassifyEquationList : List<ClassifyEquation>
+    public class ClassifyEquationList : Meldanix.Data.Legacy.DataObjectList<ClassifyEquation>
     {
     }
 }

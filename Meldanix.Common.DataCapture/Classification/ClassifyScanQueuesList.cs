@@ -1,6 +1,6 @@
 namespace Meldanix.Common.DataCapture.Classification
 {
-    public class ClassifyScanQueuesList
+    public class ClassifyScanQueuesList : Meldanix.Data.Legacy.DataObjectList<ClassifyScanQueue>
     {
     }
 }

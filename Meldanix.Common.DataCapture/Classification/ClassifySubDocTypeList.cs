@@ -1,8 +1,6 @@
-using System.Collections.Generic;
-
 namespace Meldanix.Common.DataCapture.Classification
 {
-    public class ClassifySubDocTypeList : List<ClassifySubDocType>
+    public class ClassifySubDocTypeList : Meldanix.Data.Legacy.DataObjectList<ClassifySubDocType>
     {
     }
 }

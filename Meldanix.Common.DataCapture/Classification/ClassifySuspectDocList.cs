@@ -1,8 +1,6 @@
-using System.Collections.Generic;
-
 namespace Meldanix.Common.DataCapture.Classification
 {
-    public class ClassifySuspectDocList : List<ClassifySuspectDoc>
+    public class ClassifySuspectDocList : Meldanix.Data.Legacy.DataObjectList<ClassifySuspectDoc>
     {
     }
 }

@@ -1,8 +1,6 @@
-using System.Collections.Generic;
-
 namespace Meldanix.Common.DataCapture.Classification
 {
-    public class ClassifySystemList : List<ClassifySystem>
+    public class ClassifySystemList : Meldanix.Data.Legacy.DataObjectList<ClassifySystem>
     {
     }
 }

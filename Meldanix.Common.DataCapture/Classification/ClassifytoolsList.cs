@@ -1,6 +1,6 @@
 namespace Meldanix.Common.DataCapture.Classification
 {
-    public class ClassifytoolsList
+    public class ClassifytoolsList : Meldanix.Data.Legacy.DataObjectList<ClassifyTool>
     {
     }
 }

@@ -21,6 +21,8 @@ namespace Meldanix.Core.Batch
     using Meldanix.Core.Routing;
     using Meldanix.Logging;
     using Meldanix.Types;
+    using Guard = Meldanix.Common.Guard;
+    using FailureOptions = Meldanix.FailureOptions;
     using System;
     using System.Collections.Generic;
     using System.Globalization;
@@ -373,7 +375,7 @@ namespace Meldanix.Core.Batch
             // Only statuses that the scan process for these queues actually uses are searched.
             // When none match, null is returned without querying for batches.
             ScanProcessManager processManager = new ScanProcessManager(session);
-            ScanProcess process = processManager.FilterScanProcessFromScanQueueList(scanQueueList, filterNonProcessSessions: true);
+            ScanProcess process = processManager.FilterScanProcessFromScanQueueList(scanQueueList);
             List<BatchStatus> validStates = new List<BatchStatus>();
 
             if (docAction != BatchDocumentAction.NotSupported)
@@ -550,7 +552,7 @@ namespace Meldanix.Core.Batch
             {
                 foreach (KeywordType kt in docType.KeywordTypes)
                 {
-                    if ( kt.ForUniqueDocumentCheck(shortCircuitDocTypeBool:docType) )
+                    if ( kt.ForUniqueDocumentCheck(docType) )
                         uniqueKeywordTypes.Add(kt);
                 }
             }
@@ -564,7 +566,7 @@ namespace Meldanix.Core.Batch
             dq.AddDocumentType(docType.ID);
 
             if (uniqueKeywordTypes.Count == 0)
-                dq.AddKeywordRecordListToDocumentQueryWithFilter(krList);
+                dq.AddKeywordRecordListToDocumentQueryWithFilter(krList, null);
             else
             { 
                 if (!dq.AddKeywordRecordListToDocumentQueryWithFilter(krList, uniqueKeywordTypes))
@@ -594,7 +596,7 @@ namespace Meldanix.Core.Batch
                 }
 
                 FileType fileType;
-                using (session.Security.OverrideClientPrivilegeChecks(ClientPrivilege.ConfigureBatchSettings, ClientPrivilege.RouteBatch))
+                using (session.Security.OverrideClientPrivilegeChecks(new List<ClientPrivilege> { ClientPrivilege.ConfigureBatchSettings, ClientPrivilege.RouteBatch }))
                 {
                     //Version 1: Pure APQ ingestion, Filetype matches new doc which means append
                     //Version 2: Pure APQ ingestion, Filetype is different, could be a rendition
@@ -2204,14 +2206,14 @@ namespace Meldanix.Core.Batch
         {
             using (
                 session.Security.OverrideClientPrivilegeChecks(
-                    Common.Core.ClientPrivilege.PurgeCommittedBatch
+                    ClientPrivilege.PurgeCommittedBatch
                     )
                 )
             {
                 // Now overriding client privilege check also
                 using (
                     session.Security.OverrideClientPrivilegeChecks(
-                        Common.Core.ClientPrivilege.PurgeValidatedBatch
+                        ClientPrivilege.PurgeValidatedBatch
                         )
                     )
                 {
@@ -2399,15 +2401,15 @@ namespace Meldanix.Core.Batch
             {
                 if (docPage.AddPagesBefore && docPage.AddPagesAfter)
                 {
-                    addPageLocations.AppendFormat("{0}:{1}|", pageIndex, (int)(PageAttribute.AddPagesAfter | PageAttribute.AddPagesBefore));
+                    addPageLocations.AppendFormat("{0}:{1}|", pageIndex, (int)(AddPages.AddPagesAfter | AddPages.AddPagesBefore));
                 }
                 else if (docPage.AddPagesBefore)
                 {
-                    addPageLocations.AppendFormat("{0}:{1}|", pageIndex, (int)PageAttribute.AddPagesBefore);
+                    addPageLocations.AppendFormat("{0}:{1}|", pageIndex, (int)AddPages.AddPagesBefore);
                 }
                 else if (docPage.AddPagesAfter)
                 {
-                    addPageLocations.AppendFormat("{0}:{1}|", pageIndex, (int)PageAttribute.AddPagesAfter);
+                    addPageLocations.AppendFormat("{0}:{1}|", pageIndex, (int)AddPages.AddPagesAfter);
                 }
                 pageIndex++;
             }

@@ -162,7 +162,7 @@ namespace Meldanix.Core.Data
             .Column(batchprocesslog.Columns.USERNUM).Equals.Value.And
             .Column(batchprocesslog.Columns.STATUS).Equals.Value.EndQuery;
 
-        private static IModifierQuery<qareviewstat> _resetSpecifiedDocumentsForQAReviewQuery = Update<qareviewstat>.Set
+        private static IModifierQuery<qareviewstat> _resetSpecifiedDocumentsForQAReviewQuery = Meldanix.Data.Update<qareviewstat>.Set
             .Column(qareviewstat.Columns.REVIEWSTATUS).Equals.Value.Where
             .Column(qareviewstat.Columns.BATCHNUM).Equals.Value.And
             .Column(qareviewstat.Columns.ITEMNUM).In.Values.EndQuery;
@@ -400,7 +400,7 @@ namespace Meldanix.Core.Data
         /// </summary>
         public long GenerateBatchNumber()
         {
-            return KeyGenerator.GenerateLegacyKey(base.DataSourceName, LegacyKeys.BATCHNUM);
+            return KeyGenerator.GenerateLegacyKey(base.DataSourceName, LegacyKeys.BatchNum);
         }
 
         internal Batch.BatchScan GetBatchByID(long batchID)
@@ -517,7 +517,7 @@ namespace Meldanix.Core.Data
             long pages = 0;
             if (batchID > 0)
             {
-                List<AggregateDataObject> itemDatas = _getItemFileTypesByBatchIDQuery.ExecuteList(NewDataOperation(), batchID);
+                List<AggregateDataObject> itemDatas = _getItemFileTypesByBatchIDQuery.ExecuteList(NewDataOperation(), batchID).ToList();
 
                 foreach (var record in itemDatas)
                 {
@@ -810,8 +810,8 @@ namespace Meldanix.Core.Data
 
             if (queueIDs.Any())
             {
-                maxBatchNum = _archivedCommitQMaxBatchnumBasedOnQueues.Execute(NewDataOperation(), new InClauseList(queueIDs)).GetSqlMax(archivedcommitq.Columns.BATCHNUM);
-                minBatchNum = _archivedCommitQMinBatchnumBasedOnQueues.Execute(NewDataOperation(), new InClauseList(queueIDs)).GetSqlMin(archivedcommitq.Columns.BATCHNUM);
+                maxBatchNum = _archivedCommitQMaxBatchnumBasedOnQueues.Execute(NewDataOperation(), new InClauseList(queueIDs)).GetSqlMax(archivedcommitq.Columns.BATCHNUM) as long?;
+                minBatchNum = _archivedCommitQMinBatchnumBasedOnQueues.Execute(NewDataOperation(), new InClauseList(queueIDs)).GetSqlMin(archivedcommitq.Columns.BATCHNUM) as long?;
             }
 
             return new Tuple<long, long>(minBatchNum.GetValueOrDefault(), maxBatchNum.GetValueOrDefault());
@@ -829,8 +829,8 @@ namespace Meldanix.Core.Data
 
             if (queueIDs.Any())
             {
-                maxBatchNum = _archivedQueueMaxBatchnumBasedOnStatusAndQueues.Execute(NewDataOperation(), new InClauseList(queueIDs), status).GetSqlMax(archivedqueue.Columns.BATCHNUM);
-                minBatchNum = _archivedQueueMinBatchnumBasedOnStatusAndQueues.Execute(NewDataOperation(), new InClauseList(queueIDs), status).GetSqlMin(archivedqueue.Columns.BATCHNUM);
+                maxBatchNum = _archivedQueueMaxBatchnumBasedOnStatusAndQueues.Execute(NewDataOperation(), new InClauseList(queueIDs), status).GetSqlMax(archivedqueue.Columns.BATCHNUM) as long?;
+                minBatchNum = _archivedQueueMinBatchnumBasedOnStatusAndQueues.Execute(NewDataOperation(), new InClauseList(queueIDs), status).GetSqlMin(archivedqueue.Columns.BATCHNUM) as long?;
             }
 
             return new Tuple<long, long>(minBatchNum.HasValue ? minBatchNum.Value : 0, maxBatchNum.HasValue ? maxBatchNum.Value : 0);
@@ -1069,7 +1069,7 @@ namespace Meldanix.Core.Data
                     {
                         // Each chunk's query yields its own minimum, and the smallest positive
                         // value across chunks wins. A chunk with no match yields 0 and is ignored.
-                        long curval = (_getUnlockedBatchGreaterThan.Execute(NewDataOperation(), new InClauseList(chunk), new InClauseList(batchStatusList), batchNum)?.GetSqlMin(archivedqueue.Columns.BATCHNUM)).GetValueOrDefault();
+                        long curval = (_getUnlockedBatchGreaterThan.Execute(NewDataOperation(), new InClauseList(chunk), new InClauseList(batchStatusList), batchNum)?.GetSqlMin(archivedqueue.Columns.BATCHNUM) as long?).GetValueOrDefault();
 
                         if (curval > 0)
                         {
@@ -1087,7 +1087,7 @@ namespace Meldanix.Core.Data
                 }
                 else
                 {                            
-                    retval = (_getUnlockedBatchGreaterThan.Execute(NewDataOperation(), new InClauseList(queueIDs), new InClauseList(batchStatusList), batchNum)?.GetSqlMin(archivedqueue.Columns.BATCHNUM)).GetValueOrDefault();     
+                    retval = (_getUnlockedBatchGreaterThan.Execute(NewDataOperation(), new InClauseList(queueIDs), new InClauseList(batchStatusList), batchNum)?.GetSqlMin(archivedqueue.Columns.BATCHNUM) as long?).GetValueOrDefault();     
                 }
                 
                 
@@ -1099,7 +1099,7 @@ namespace Meldanix.Core.Data
                     {
                         foreach (var chunk in BatchDataUtilities.Chunk(queueIDs.ToList()))
                         {
-                            long curval = (_getUnlockedBatchLessThan.Execute(NewDataOperation(), new InClauseList(chunk), new InClauseList(batchStatusList), batchNum)?.GetSqlMin(archivedqueue.Columns.BATCHNUM)).GetValueOrDefault();
+                            long curval = (_getUnlockedBatchLessThan.Execute(NewDataOperation(), new InClauseList(chunk), new InClauseList(batchStatusList), batchNum)?.GetSqlMin(archivedqueue.Columns.BATCHNUM) as long?).GetValueOrDefault();
 
                             if (curval > 0)
                             {
@@ -1120,7 +1120,7 @@ namespace Meldanix.Core.Data
                     }
                     else
                     {
-                        retval = (_getUnlockedBatchLessThan.Execute(NewDataOperation(), new InClauseList(queueIDs), new InClauseList(batchStatusList), batchNum)?.GetSqlMin(archivedqueue.Columns.BATCHNUM)).GetValueOrDefault();
+                        retval = (_getUnlockedBatchLessThan.Execute(NewDataOperation(), new InClauseList(queueIDs), new InClauseList(batchStatusList), batchNum)?.GetSqlMin(archivedqueue.Columns.BATCHNUM) as long?).GetValueOrDefault();
                     }
                     
                     // No candidate on either side of batchNum, so there is no batch to return.
@@ -1436,14 +1436,14 @@ namespace Meldanix.Core.Data
         public void MarkQAProcessCompleteOnDocument(long docID, long batchID, long reviewStatus)
         {
             qareviewstat qaobj = new qareviewstat();
-            qaobj.reviewmode = (long)ReviewMode.BatchComplete;
+            qaobj.reviewmode = (long)QaReviewModes.BatchComplete;
             qaobj.reviewstatus = reviewStatus;
             qaobj.batchnum = batchID;
             qaobj.itemnum = docID;
 
             WhereClause wcobj = new WhereClause();
             wcobj.Add(qareviewstat.Columns.ITEMNUM, docID);
-            wcobj.Add(qareviewstat.Columns.REVIEWMODE, (long)ReviewMode.BatchComplete);
+            wcobj.Add(qareviewstat.Columns.REVIEWMODE, (long)QaReviewModes.BatchComplete);
 
             if (NewDataOperation().Update<qareviewstat>(qaobj, wcobj, qareviewstat.Columns.REVIEWSTATUS) == 0)
             {
@@ -1462,7 +1462,7 @@ namespace Meldanix.Core.Data
             {
                 WhereClause wcobj = new WhereClause();
                 wcobj.Add(qareviewstat.Columns.ITEMNUM, obj.itemnum);
-                wcobj.Add(qareviewstat.Columns.REVIEWMODE, (long)ReviewMode.BatchComplete);
+                wcobj.Add(qareviewstat.Columns.REVIEWMODE, (long)QaReviewModes.BatchComplete);
 
                 op.Update<qareviewstat>(obj, wcobj, qareviewstat.Columns.REVIEWSTATUS);
             }

@@ -19,6 +19,7 @@ using static Meldanix.CollectionUtils;
 using Meldanix.Core.DataCapture;
 using Keyword = Meldanix.Common.Core.Keywords.Keyword;
 using KeywordRecord = Meldanix.Common.Core.Keywords.KeywordRecord;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.Scanning
 {

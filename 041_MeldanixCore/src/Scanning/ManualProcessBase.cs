@@ -12,6 +12,7 @@ using System.Security.Cryptography;
 using Meldanix.Common.Core;
 using System.Threading;
 using Meldanix.Core.Security;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.Scanning
 {

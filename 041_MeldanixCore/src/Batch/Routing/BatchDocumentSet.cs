@@ -10,6 +10,7 @@ namespace Meldanix.Core.Batch.Routing
     using Meldanix.Data.Legacy;
     using FenteLor;
     using FailureOptions = Meldanix.FailureOptions;
+    using Guard = Meldanix.Common.Guard;
 
     /// <summary>
     /// Class that represents a 
@@ -532,7 +533,7 @@ namespace Meldanix.Core.Batch.Routing
         public static BatchDocumentSetList GetBatchDocSetsByBatchId(
             Session session,
             long batchID,
-            bool getDocumentCounts)
+            bool getDocumentCounts = false)
         {
             var da = new BatchDocumentDataAccess(session);
             return da.GetBatchDocSetsByBatchID(batchID, getDocumentCounts);

@@ -9,6 +9,7 @@ using Meldanix.Core.Scanning.Data;
 using Meldanix.Data;
 using Meldanix.Logging;
 using Meldanix.Types;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.Batch.Routing
 {

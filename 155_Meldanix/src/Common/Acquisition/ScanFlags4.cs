@@ -63,5 +63,6 @@ namespace Meldanix.Common.Acquisition {
         MetadataOutOfScope = 8589934592,
         NoManagerResolutionQueue = 17179869184,
         RevertToInitialDocumentType = 34359738368,
+        CheckRestrictedRegistration = 68719476736,
     }
 }

@@ -1,0 +1,11 @@
+namespace Meldanix.Core.Batch
+{
+    /// <summary>
+    /// The kind of QA review a qareviewstat row records (qareviewstat.reviewmode).
+    /// </summary>
+    public enum QaReviewModes
+    {
+        QAReview = 1,
+        BatchComplete = 2,
+    }
+}
