@@ -3318,7 +3318,7 @@ namespace Meldanix.Core.Batch
 
         IEnumerable<Document> ISessionBasedContainer<Document>.Get(Session session)
         {
-            return Documents.ToList();
+            return Documents.ToList<Document>();
         }
 
         void ISessionBasedContainer<Document>.Add(Session session, Document item)

@@ -1354,19 +1354,19 @@ namespace Meldanix.Core.Batch
             {
                 case BatchStatus.Index:
                 case BatchStatus.FinishedScanningManualIndexRequired:
-                    batch.LogBatchAction(ScanningLogAuditEntry.Actions.MANUAL_INDEX_STARTED, null, 0, 0);
+                    ScanningLogAuditEntry.LogBatchAction(batch, ScanningLogAuditEntry.Actions.MANUAL_INDEX_STARTED, null, 0, 0);
                     break;
                 case BatchStatus.IndexQueueWaitingSecondaryIndex:
                 case BatchStatus.SecondaryIndexInProgress:
-                    batch.LogBatchAction(ScanningLogAuditEntry.Actions.MANUAL_SECONDARY_INDEX_STARTED, null, 0, 0);
+                    ScanningLogAuditEntry.LogBatchAction(batch, ScanningLogAuditEntry.Actions.MANUAL_SECONDARY_INDEX_STARTED, null, 0, 0);
                     break;
                 case BatchStatus.IndexDocSetWaitingSecondaryIndex:
                 case BatchStatus.SecondaryIndexDocSetInProgress:
-                    batch.LogBatchAction(ScanningLogAuditEntry.Actions.RE_INDEX_STARTED, null, 0, 0);
+                    ScanningLogAuditEntry.LogBatchAction(batch, ScanningLogAuditEntry.Actions.RE_INDEX_STARTED, null, 0, 0);
                     break;
                 case BatchStatus.QAIndexDocSetWaitingSecondaryIndex:
                 case BatchStatus.QASecondaryIndexDocSetInProgress:
-                    batch.LogBatchAction(ScanningLogAuditEntry.Actions.MANAGER_RESOLUTION_STARTED, null, 0, 0);
+                    ScanningLogAuditEntry.LogBatchAction(batch, ScanningLogAuditEntry.Actions.MANAGER_RESOLUTION_STARTED, null, 0, 0);
                     break;
                 case BatchStatus.Custom:
                     LogCustomStartIndexEntry(batch, StatusStep.Settings.ActionSettings);
@@ -1385,15 +1385,15 @@ namespace Meldanix.Core.Batch
         {
             if (actionSettings.Contains((long)BatchDocumentAction.PerformSecondaryIndexing))
             {
-                batch.LogBatchAction(ScanningLogAuditEntry.Actions.MANUAL_SECONDARY_INDEX_STARTED, null, 0, 0);
+                ScanningLogAuditEntry.LogBatchAction(batch, ScanningLogAuditEntry.Actions.MANUAL_SECONDARY_INDEX_STARTED, null, 0, 0);
             }
             else if (actionSettings.Contains((long)BatchDocumentAction.ReIndex))
             {
-                batch.LogBatchAction(ScanningLogAuditEntry.Actions.RE_INDEX_STARTED, null, 0, 0);
+                ScanningLogAuditEntry.LogBatchAction(batch, ScanningLogAuditEntry.Actions.RE_INDEX_STARTED, null, 0, 0);
             }
             else
             {
-                batch.LogBatchAction(ScanningLogAuditEntry.Actions.MANUAL_INDEX_STARTED, null, 0, 0);
+                ScanningLogAuditEntry.LogBatchAction(batch, ScanningLogAuditEntry.Actions.MANUAL_INDEX_STARTED, null, 0, 0);
             }
         }
 
@@ -1448,7 +1448,7 @@ namespace Meldanix.Core.Batch
                     // fails, the normal transition still runs.
                     transition = !ScanProcessManager.TryTransitionBatchToStatus(Session, Batch, BatchStatus.QARescan);
                 }
-                else if (Batch.MarkedForManagerResolution && !Batch.Documents.Any(doc => doc.Status == DocumentStatus.Unindexed))
+                else if (Batch.MarkedForManagerResolution && !Batch.Documents.Any<Document>(doc => doc.Status == DocumentStatus.Unindexed))
                 {
                     transition = !ScanProcessManager.TryTransitionBatchToStatus(Session, Batch, BatchStatus.ManagerResolution);
                 }
@@ -1568,23 +1568,23 @@ namespace Meldanix.Core.Batch
             {
                 case BatchStatus.Index:
                 case BatchStatus.FinishedScanningManualIndexRequired:
-                    batch.LogBatchAction(ScanningLogAuditEntry.Actions.MANUAL_INDEX_COMPLETED, null, totalDocuments,
+                    ScanningLogAuditEntry.LogBatchAction(batch, ScanningLogAuditEntry.Actions.MANUAL_INDEX_COMPLETED, null, totalDocuments,
                         totalPages);
                     break;
                 case BatchStatus.IndexQueueWaitingSecondaryIndex:
                 case BatchStatus.SecondaryIndexInProgress:
-                    batch.LogBatchAction(ScanningLogAuditEntry.Actions.MANUAL_SECONDARY_INDEX_COMPLETED, null,
+                    ScanningLogAuditEntry.LogBatchAction(batch, ScanningLogAuditEntry.Actions.MANUAL_SECONDARY_INDEX_COMPLETED, null,
                         totalDocuments,
                         totalPages);
                     break;
                 case BatchStatus.IndexDocSetWaitingSecondaryIndex:
                 case BatchStatus.SecondaryIndexDocSetInProgress:
-                    batch.LogBatchAction(ScanningLogAuditEntry.Actions.RE_INDEX_COMPLETED, null, totalDocuments,
+                    ScanningLogAuditEntry.LogBatchAction(batch, ScanningLogAuditEntry.Actions.RE_INDEX_COMPLETED, null, totalDocuments,
                         totalPages);
                     break;
                 case BatchStatus.QAIndexDocSetWaitingSecondaryIndex:
                 case BatchStatus.QASecondaryIndexDocSetInProgress:
-                    batch.LogBatchAction(ScanningLogAuditEntry.Actions.MANAGER_RESOLUTION_COMPLETED, null,
+                    ScanningLogAuditEntry.LogBatchAction(batch, ScanningLogAuditEntry.Actions.MANAGER_RESOLUTION_COMPLETED, null,
                         totalDocuments,
                         totalPages);
                     break;
@@ -1599,15 +1599,15 @@ namespace Meldanix.Core.Batch
         {
             if (actionSettings.Contains((long)BatchDocumentAction.PerformSecondaryIndexing))
             {
-                batch.LogBatchAction(ScanningLogAuditEntry.Actions.MANUAL_SECONDARY_INDEX_COMPLETED, null, totalDocuments, totalPages);
+                ScanningLogAuditEntry.LogBatchAction(batch, ScanningLogAuditEntry.Actions.MANUAL_SECONDARY_INDEX_COMPLETED, null, totalDocuments, totalPages);
             }
             else if (actionSettings.Contains((long)BatchDocumentAction.ReIndex))
             {
-                batch.LogBatchAction(ScanningLogAuditEntry.Actions.RE_INDEX_COMPLETED, null, totalDocuments, totalPages);
+                ScanningLogAuditEntry.LogBatchAction(batch, ScanningLogAuditEntry.Actions.RE_INDEX_COMPLETED, null, totalDocuments, totalPages);
             }
             else
             {
-                batch.LogBatchAction(ScanningLogAuditEntry.Actions.MANUAL_INDEX_COMPLETED, null, totalDocuments, totalPages);
+                ScanningLogAuditEntry.LogBatchAction(batch, ScanningLogAuditEntry.Actions.MANUAL_INDEX_COMPLETED, null, totalDocuments, totalPages);
             }
         }
 

@@ -1528,7 +1528,7 @@ namespace Meldanix.Core.Batch
 				{
 					// After a manager review the batch keeps its reindex mark only while some
 					// document is still marked for QA reindex.
-					if (!Batch.Documents.Any(doc => doc.Status == DocumentStatus.CommittedMarkedForQAReIndex
+					if (!Batch.Documents.Any<Document>(doc => doc.Status == DocumentStatus.CommittedMarkedForQAReIndex
 						|| doc.Status == DocumentStatus.MarkedForQAReIndex))
 					{
 						Batch.MarkedForQaReindex = false;

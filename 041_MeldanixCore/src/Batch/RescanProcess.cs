@@ -114,7 +114,7 @@ namespace Meldanix.Core.Batch
                         this.Batch.Save();
                     }
                     else if (this.Batch.MarkedForQaReindex &&
-                        this.Batch.Documents.All(document => document.Status == DocumentStatus.Active ||
+                        this.Batch.Documents.All<Document>(document => document.Status == DocumentStatus.Active ||
                         document.Status == DocumentStatus.Offline ||
                         document.Status == DocumentStatus.InProgress) &&
                         !this.Batch.IsAnyPageInBatchMarkedForRescan())

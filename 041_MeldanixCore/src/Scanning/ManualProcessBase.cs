@@ -267,7 +267,7 @@ namespace Meldanix.Core.Scanning
             if (BatchDocumentSet == null)
                 return;
             // The batch is loaded once so the loops below do not query it again for each document.
-            var batchDocs = Batch.Documents.ToList();
+            var batchDocs = Batch.Documents.ToList<Document>();
             var setDocs = BatchDocumentSet.GetDocuments(_session);
 
             // IDs in the results but missing from the set are added only when the batch still

@@ -126,6 +126,7 @@ namespace Meldanix.Common
         /// Database no seperator date time format that ingores seconds
         /// </summary>
         DbNoseparatorDateTimeHourAndMinute = 23,
+        RawDate = DbNoSeparatorDate,
 
         /// <summary>
         /// Unknown date/time format - the date/time has been parsed and

@@ -584,16 +584,16 @@ namespace Meldanix.Core.Batch.Routing
                     BatchDetails batchDetails = null;
                     if (bp != null)
                     {
-                        batchDetails = new BatchDetails(bp.Name, bp.StartDate, bp.ID, bp.Documents.ToList());
+                        batchDetails = new BatchDetails(bp.Name, bp.StartDate, bp.ID, bp.Documents.ToList<Document>());
                     }
                     else if (committedScan != null)
                     {
-                        batchDetails = new BatchDetails(committedScan.Name, committedScan.StartDate, committedScan.ID, committedScan.Documents.ToList());
+                        batchDetails = new BatchDetails(committedScan.Name, committedScan.StartDate, committedScan.ID, committedScan.Documents.ToList<Document>());
                     }
                     else if (batch != null && batch.ScanQueue.ID != scanProcess.ScanQueueID) // prevent the scan process from trying to import orphans into its own queue
                     {
                         // if we get a batch full of pages due to scanning, we preserve the name of the batch
-                        batchDetails = new BatchDetails(batch.Name, batch.StartDate, batch.ID, batch.Documents.ToList());
+                        batchDetails = new BatchDetails(batch.Name, batch.StartDate, batch.ID, batch.Documents.ToList<Document>());
                     }
 
                     if (batchDetails != null)
@@ -654,7 +654,7 @@ namespace Meldanix.Core.Batch.Routing
                 {
                     List<Document> docsToTransfer = docs.Where(d => d.DocumentTypeGroupID != FormDocumentGroupID).ToList();
                     BatchScan batchForTransfer = null;
-                    BatchDetails batchDetailsForTransfer = new BatchDetails(batchToReuse.Name, batchToReuse.StartDate, batchToReuse.ID, batchToReuse.Documents.ToList());
+                    BatchDetails batchDetailsForTransfer = new BatchDetails(batchToReuse.Name, batchToReuse.StartDate, batchToReuse.ID, batchToReuse.Documents.ToList<Document>());
                     batchForTransfer = transferDocumentsToNewBatch(session, scanProcess, batchDocs, docsToTransfer, batchDetailsForTransfer);
                     if (batchForTransfer != null)
                     {
@@ -732,7 +732,7 @@ namespace Meldanix.Core.Batch.Routing
                 }
                 // Passing all of the batch's documents, form ones included, lets the transfer
                 // bring along form documents when they are all that would remain.
-                BatchDetails batchDetails = new BatchDetails(batch.Name, batch.StartDate, batch.ID, batch.Documents.ToList());
+                BatchDetails batchDetails = new BatchDetails(batch.Name, batch.StartDate, batch.ID, batch.Documents.ToList<Document>());
                 BatchScan newBatchForProcessing = transferDocumentsToNewBatch(session, scanProcess, batchDocs, docs, batchDetails);
 
                 // Try to close and purge the Batch if it has no docs

@@ -99,7 +99,7 @@ namespace Meldanix.Core.Batch.Routing
         /// <param name="valueID">The ID of the value with which to evaluate each passing document.</param>
         /// <param name="value">The name of the value with which this evaluator evaluates passing documents.</param>
         /// <param name="ordinalPosition">A position to use to evaluate multiple edges between two nodes</param>
-        public Evaluator(long sourceNodeID, long targetNodeID, EvaluatorType type, long valueID, string value, int ordinalPosition)
+        public Evaluator(long sourceNodeID, long targetNodeID, EvaluatorType type, long valueID = 0, string value = "", int ordinalPosition = 0)
         {
             this.SourceNodeID = sourceNodeID;
             this.TargetNodeID = targetNodeID;

@@ -1131,7 +1131,7 @@ namespace Meldanix.Core.Batch.Routing
 
                     if (currentBatch != null)
                     {
-                        var batchDocList = currentBatch.Documents.ToList();
+                        var batchDocList = currentBatch.Documents.ToList<Document>();
 
                         foreach (var doc in batchDocList)
                         {
@@ -1196,7 +1196,7 @@ namespace Meldanix.Core.Batch.Routing
 
                     if (currentBatch != null)
                     {
-                        var batchDocList = currentBatch.Documents.ToList();
+                        var batchDocList = currentBatch.Documents.ToList<Document>();
 
                         foreach (var doc in batchDocList)
                         {
