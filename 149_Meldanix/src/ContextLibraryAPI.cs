@@ -371,6 +371,7 @@ namespace Meldanix
         InProgress = 16777246,
         Locked = 16777247,
         CheckedOut = 16777248,
+        DocStatusUnchecked = 16777249,
         Offline = OffLine,
         DocumentError = Error,
         AttentionForRetrieval = NeedsAttention,

@@ -10,6 +10,20 @@ namespace Meldanix.Common.DataCapture.Classification
     {
         public ClassifyCrawler() { }
 
+        /// <summary>
+        /// A crawler entry for a stored document (docId) or, with docId -1, for a file.
+        /// </summary>
+        public ClassifyCrawler(long docId, long priority, long docTypeId, long systemId, string fileName, long pageNumber, long trainingSetId)
+        {
+            base.dataObject.itemnum = docId;
+            Priority = priority;
+            DocTypeID = docTypeId;
+            SystemID = systemId;
+            FileName = fileName;
+            PageNumber = pageNumber;
+            TrainingSetId = trainingSetId;
+        }
+
         public long ID
         {
             get { return base.dataObject.clcrawlernum; }

@@ -11,6 +11,13 @@ namespace Meldanix.Common.DataCapture.Classification
     {
         public ClassifyLimit() { }
 
+        public ClassifyLimit(long systemId, long docTypeId, long count)
+        {
+            base.dataObject.clsystemnum = systemId;
+            base.dataObject.cldoctypenum = docTypeId;
+            Count = count;
+        }
+
         public long Count
         {
             get { return base.dataObject.currentdoccount; }

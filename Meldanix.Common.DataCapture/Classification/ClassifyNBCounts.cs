@@ -1,6 +1,11 @@
+using System.Collections.Generic;
+
 namespace Meldanix.Common.DataCapture.Classification
 {
-    public class ClassifyNBCounts
+    /// <summary>
+    /// The key phrase counts of a hint tool, one per document type and phrase.
+    /// </summary>
+    public class ClassifyNBCounts : List<ClassifyNBCount>
     {
     }
 }

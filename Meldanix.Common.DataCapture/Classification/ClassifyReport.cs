@@ -11,10 +11,48 @@ namespace Meldanix.Common.DataCapture.Classification
     {
         public ClassifyReport() { }
 
+        /// <summary>
+        /// A new report for a document of a classifier system, not yet read.
+        /// </summary>
+        public ClassifyReport(long systemId, long documentId, bool hasError)
+        {
+            SystemID = systemId;
+            DocumentID = documentId;
+            HasError = hasError;
+        }
+
+        public ClassifyReport(long id, long systemId, long documentId, long hasError, long isRead, System.DateTime dateRead)
+        {
+            ID = id;
+            SystemID = systemId;
+            DocumentID = documentId;
+            base.dataObject.haserror = hasError;
+            base.dataObject.isread = isRead;
+            DateRead = dateRead;
+        }
+
         public long ID
         {
             get { return base.dataObject.classifyreportnum; }
             set { base.dataObject.classifyreportnum = value; }
+        }
+
+        public long SystemID
+        {
+            get { return base.dataObject.clsystemnum; }
+            set { base.dataObject.clsystemnum = value; }
+        }
+
+        public long DocumentID
+        {
+            get { return base.dataObject.itemnum; }
+            set { base.dataObject.itemnum = value; }
+        }
+
+        public System.DateTime DateRead
+        {
+            get { return base.dataObject.dateread; }
+            set { base.dataObject.dateread = value; }
         }
 
         public bool HasError

@@ -10,6 +10,14 @@ namespace Meldanix.Common.DataCapture.Classification
     {
         public ClassifyTool() { }
 
+        public ClassifyTool(string name, long type, bool isHint, string settings)
+        {
+            Name = name;
+            Type = (ClassificationToolType)type;
+            IsHint = isHint;
+            Settings = settings;
+        }
+
         public long ID
         {
             get { return base.dataObject.cltoolnum; }

@@ -86,7 +86,7 @@ namespace Meldanix.Core.Data
                     , archivedqueue.Columns.STATUS.SQLCountOf())
             .From<archivedqueue>()
             .Where.Column(archivedqueue.Columns.QUEUENUM).In.Values
-            .And.Column(archivedqueue.Columns.STATUS).NotEquals.ConstantValue(ArchiveQueue.Status.COMMITTED)
+            .And.Column(archivedqueue.Columns.STATUS).NotEquals.ConstantValue(BatchStatus.Committed)
             .EndQuery;
 
         /// <summary>
@@ -97,7 +97,7 @@ namespace Meldanix.Core.Data
                     , archivedqueue.Columns.STATUS.SQLCountOf())
             .From<archivedqueue>()
             .Where.Column(archivedqueue.Columns.QUEUENUM).In.Values
-            .And.Column(archivedqueue.Columns.STATUS).NotEquals.ConstantValue(ArchiveQueue.Status.COMMITTED)
+            .And.Column(archivedqueue.Columns.STATUS).NotEquals.ConstantValue(BatchStatus.Committed)
             .And.Column(archivedqueue.Columns.BATCHNUM).GreaterThanEquals.Value
             .And.Column(archivedqueue.Columns.BATCHNUM).LessThanEquals.Value
             .EndQuery;
@@ -111,7 +111,7 @@ namespace Meldanix.Core.Data
                     , archivedqueue.Columns.STATUS.SQLCountOf())
             .From<archivedqueue>()
             .Where.Column(archivedqueue.Columns.QUEUENUM).In.Values
-            .And.Column(archivedqueue.Columns.STATUS).NotEquals.ConstantValue(ArchiveQueue.Status.COMMITTED)
+            .And.Column(archivedqueue.Columns.STATUS).NotEquals.ConstantValue(BatchStatus.Committed)
             .And.Column(archivedqueue.Columns.REGISTERNUM).Equals.Value
             .EndQuery;
 
@@ -125,7 +125,7 @@ namespace Meldanix.Core.Data
             , archivedqueue.Columns.BATCHNUM.SQLCountOf())
             .From<archivedqueue>()
             .Where.Column(archivedqueue.Columns.QUEUENUM).In.Values
-            .And.Column(archivedqueue.Columns.STATUS).NotEquals.ConstantValue(ArchiveQueue.Status.COMMITTED)
+            .And.Column(archivedqueue.Columns.STATUS).NotEquals.ConstantValue(BatchStatus.Committed)
             .EndQuery;
 
 
@@ -137,7 +137,7 @@ namespace Meldanix.Core.Data
             , archivedqueue.Columns.BATCHNUM.SQLCountOf())
             .From<archivedqueue>()
             .Where.Column(archivedqueue.Columns.QUEUENUM).In.Values
-            .And.Column(archivedqueue.Columns.STATUS).NotEquals.ConstantValue(ArchiveQueue.Status.COMMITTED)
+            .And.Column(archivedqueue.Columns.STATUS).NotEquals.ConstantValue(BatchStatus.Committed)
             .EndQuery;
 
         /// <summary>
@@ -150,7 +150,7 @@ namespace Meldanix.Core.Data
             .From<archivedqueue>()
             .Where.Column(archivedqueue.Columns.QUEUENUM).In.Values
             .And.BeginScope.Column(archivedqueue.Columns.STATUS).NotEquals
-            .ConstantValue((long)ArchiveQueue.Status.COMMITTED)
+            .ConstantValue((long)BatchStatus.Committed)
             .EndScope.And.BeginScope.Column(archivedqueue.Columns.REGISTERNUM).Equals.Value
             .Or.Column(archivedqueue.Columns.REGISTERNUM).Equals.ConstantValue(0)
             .EndScope
@@ -223,7 +223,7 @@ namespace Meldanix.Core.Data
             .InnerJoin<itemdata>().On
                 .Column(itemdata.Columns.ITEMNUM).Equals.Column(adhoczoneocr.Columns.ITEMNUM)
             .Where.Column(adhoczoneocr.Columns.FLAGS).Equals.ConstantValue(AdHocOcrDocumentStatus.Awaiting)
-            .And.Column(itemdata.Columns.STATUS).NotEquals.ConstantValue(StandardDocumentStatuses.Deleted)
+            .And.Column(itemdata.Columns.STATUS).NotEquals.ConstantValue(DocumentStatus.Deleted)
             .EndQuery;
 
         private static readonly IQuery _getCountOfDocsAwaitingAdHocAdvancedCaptureWithBatchRange = Select.Columns(adhoczoneocr.Columns.ITEMNUM.SQLCountOf())
@@ -231,7 +231,7 @@ namespace Meldanix.Core.Data
             .InnerJoin<itemdata>().On
                 .Column(itemdata.Columns.ITEMNUM).Equals.Column(adhoczoneocr.Columns.ITEMNUM)
             .Where.Column(adhoczoneocr.Columns.FLAGS).Equals.ConstantValue(AdHocOcrDocumentStatus.Awaiting)
-            .And.Column(itemdata.Columns.STATUS).NotEquals.ConstantValue(StandardDocumentStatuses.Deleted)
+            .And.Column(itemdata.Columns.STATUS).NotEquals.ConstantValue(DocumentStatus.Deleted)
             .And.Column(itemdata.Columns.BATCHNUM).GreaterThanEquals.Value
             .And.Column(itemdata.Columns.BATCHNUM).LessThanEquals.Value
             .EndQuery;
@@ -244,7 +244,7 @@ namespace Meldanix.Core.Data
             .InnerJoin<adhoczoneocr>()
             .On.Column(itemdata.Columns.ITEMNUM).Equals.Column(adhoczoneocr.Columns.ITEMNUM)
             .Where.Column(adhoczoneocr.Columns.FLAGS).Equals.ConstantValue(AdHocOcrDocumentStatus.Awaiting)
-            .And.Column(itemdata.Columns.STATUS).NotEquals.ConstantValue(StandardDocumentStatuses.Deleted)
+            .And.Column(itemdata.Columns.STATUS).NotEquals.ConstantValue(DocumentStatus.Deleted)
             .EndQuery;
 
         /// <summary>
@@ -261,8 +261,8 @@ namespace Meldanix.Core.Data
           .On.Column(scanqueue.Columns.QUEUENUM).Equals.Column(archivedqueue.Columns.QUEUENUM)
           .InnerJoin<scanprocess>()
           .On.Column(scanprocess.Columns.STATUS).Equals.Column(archivedqueue.Columns.STATUS)
-          .Where.Column(archivedqueue.Columns.STATUS).NotEquals.ConstantValue(ArchiveQueue.Status.COMMITTED)
-          .And.Column(archivedqueue.Columns.STATUS).NotEquals.ConstantValue(ArchiveQueue.Status.AUTOIMPORT)
+          .Where.Column(archivedqueue.Columns.STATUS).NotEquals.ConstantValue(BatchStatus.Committed)
+          .And.Column(archivedqueue.Columns.STATUS).NotEquals.ConstantValue(BatchStatus.AutoImport)
           .And.Column(archivedqueue.Columns.QUEUENUM).In.Values
           .And.BeginScope
           .Column(scanqueue.Columns.SCANFLAGS4).FlagNotSet.ConstantValue(Common.Acquisition.ScanFlags4.MetadataOutOfScope)
@@ -289,8 +289,8 @@ namespace Meldanix.Core.Data
           .On.Column(scanprocess.Columns.STATUS).Equals.Column(archivedqueue.Columns.STATUS)
           .InnerJoin<scanqueue>()
           .On.Column(scanqueue.Columns.QUEUENUM).Equals.Column(archivedqueue.Columns.QUEUENUM)
-          .Where.Column(archivedqueue.Columns.STATUS).NotEquals.ConstantValue(ArchiveQueue.Status.COMMITTED)
-          .And.Column(archivedqueue.Columns.STATUS).NotEquals.ConstantValue(ArchiveQueue.Status.AUTOIMPORT)
+          .Where.Column(archivedqueue.Columns.STATUS).NotEquals.ConstantValue(BatchStatus.Committed)
+          .And.Column(archivedqueue.Columns.STATUS).NotEquals.ConstantValue(BatchStatus.AutoImport)
           .And.BeginScope
           .Column(scanqueue.Columns.SCANFLAGS4).FlagNotSet.ConstantValue(Common.Acquisition.ScanFlags4.MetadataOutOfScope)
           .Or.Column(scanprocess.Columns.SCANPROCESSFLAGS).FlagNotSet.ConstantValue(ScanProcessFlags.CheckWorkstation)
@@ -371,12 +371,12 @@ namespace Meldanix.Core.Data
                         if (result == null)
                         {
                             result = new List<AggregateDataObject>();
-                            result.AddRange(_getBatchCountByScanQueuesAndNotCommittedQuery.ExecuteList<AggregateDataObject>(NewDataOperation(),
+                            result.AddRange(_getBatchCountByScanQueuesAndNotCommittedQuery.ExecuteList(NewDataOperation(),
                                 new InClauseList((ICollection)chunk)));
                         }
                         else
                         {
-                            result.AddRange(_getBatchCountByScanQueuesAndNotCommittedQuery.ExecuteList<AggregateDataObject>(NewDataOperation(),
+                            result.AddRange(_getBatchCountByScanQueuesAndNotCommittedQuery.ExecuteList(NewDataOperation(),
                                 new InClauseList((ICollection)chunk)));
                         }
                     }
@@ -384,7 +384,7 @@ namespace Meldanix.Core.Data
                 else
                 {
                     result = new List<AggregateDataObject>();
-                    result.AddRange(_getBatchCountByScanQueuesAndNotCommittedQuery.ExecuteList<AggregateDataObject>(NewDataOperation(),
+                    result.AddRange(_getBatchCountByScanQueuesAndNotCommittedQuery.ExecuteList(NewDataOperation(),
                         new InClauseList(scanqueueIDs)));
                 }
 
@@ -441,7 +441,7 @@ namespace Meldanix.Core.Data
             if (scanqueueIDs.Any() && statusIDs.Any())
             {
                 // This is not chunked, so the IN lists go out whole whatever their size.
-                ViewOfDO aqCount = _archivedQueueCountByQueueListAndStatusListQuery.Execute(NewDataOperation(),
+                AggregateDataObject aqCount = _archivedQueueCountByQueueListAndStatusListQuery.Execute(NewDataOperation(),
                     new InClauseList(scanqueueIDs), new InClauseList(statusIDs));
 
                 return aqCount.GetSqlCount(archivedqueue.Columns.STATUS).Value;
@@ -469,12 +469,12 @@ namespace Meldanix.Core.Data
                         if (sqBStatusCount == null)
                         {
                             sqBStatusCount = new List<AggregateDataObject>();
-                            sqBStatusCount.AddRange(_getBatchCountByStatusAndScanQueueListQuery.ExecuteList<AggregateDataObject>(NewDataOperation(),
+                            sqBStatusCount.AddRange(_getBatchCountByStatusAndScanQueueListQuery.ExecuteList(NewDataOperation(),
                                 new InClauseList((ICollection)chunk)));
                         }
                         else
                         {
-                            sqBStatusCount.AddRange(_getBatchCountByStatusAndScanQueueListQuery.ExecuteList<AggregateDataObject>(NewDataOperation(),
+                            sqBStatusCount.AddRange(_getBatchCountByStatusAndScanQueueListQuery.ExecuteList(NewDataOperation(),
                                 new InClauseList((ICollection)chunk)));
                         }
                     }
@@ -482,7 +482,7 @@ namespace Meldanix.Core.Data
                 else
                 {
                     sqBStatusCount = new List<AggregateDataObject>();
-                    sqBStatusCount.AddRange(_getBatchCountByStatusAndScanQueueListQuery.ExecuteList<AggregateDataObject>(NewDataOperation(),
+                    sqBStatusCount.AddRange(_getBatchCountByStatusAndScanQueueListQuery.ExecuteList(NewDataOperation(),
                         new InClauseList(scanqueueIDs)));
                 }
 
@@ -525,12 +525,12 @@ namespace Meldanix.Core.Data
                         if (sqBStatusCount == null)
                         {
                             sqBStatusCount = new List<AggregateDataObject>();
-                            sqBStatusCount.AddRange(_getBatchCountByQueueListQuery.ExecuteList<AggregateDataObject>(NewDataOperation(),
+                            sqBStatusCount.AddRange(_getBatchCountByQueueListQuery.ExecuteList(NewDataOperation(),
                                 new InClauseList((ICollection)chunk)));
                         }
                         else
                         {
-                            sqBStatusCount.AddRange(_getBatchCountByQueueListQuery.ExecuteList<AggregateDataObject>(NewDataOperation(),
+                            sqBStatusCount.AddRange(_getBatchCountByQueueListQuery.ExecuteList(NewDataOperation(),
                                 new InClauseList((ICollection)chunk)));
                         }
                     }
@@ -538,7 +538,7 @@ namespace Meldanix.Core.Data
                 else
                 {
                     sqBStatusCount = new List<AggregateDataObject>();
-                    sqBStatusCount.AddRange(_getBatchCountByQueueListQuery.ExecuteList<AggregateDataObject>(NewDataOperation(),
+                    sqBStatusCount.AddRange(_getBatchCountByQueueListQuery.ExecuteList(NewDataOperation(),
                         new InClauseList(scanqueueIDs)));
                 }
 
@@ -577,7 +577,7 @@ namespace Meldanix.Core.Data
                 var sqBStatusCount = new List<AggregateDataObject>();
                 // Not chunked, since the query takes no queue list; the queue filter is applied to
                 // the rows below.
-                sqBStatusCount.AddRange(_getBatchCountByLegacySQQuery.ExecuteList<AggregateDataObject>(NewDataOperation(), workStationID));
+                sqBStatusCount.AddRange(_getBatchCountByLegacySQQuery.ExecuteList(NewDataOperation(), workStationID));
 
                 foreach (AggregateDataObject dataObject in sqBStatusCount)
                 {
@@ -623,7 +623,7 @@ namespace Meldanix.Core.Data
                 // loop, so a status found in several chunks is summed.
                 foreach (var dataObject in
                   scanqueueIDs.Chunk().SelectMany(chunk =>
-                    _getBatchCountByLegacyStatusQuery.ExecuteList<AggregateDataObject>(NewDataOperation(), new InClauseList((ICollection)chunk), workStationID)))
+                    _getBatchCountByLegacyStatusQuery.ExecuteList(NewDataOperation(), new InClauseList((ICollection)chunk), workStationID)))
                 {
                     archivedqueue archivedQueueRecord = dataObject.GetDataObject<archivedqueue>();
                     // filter list based on passed in status field
@@ -653,7 +653,7 @@ namespace Meldanix.Core.Data
         {
             var results = new Dictionary<string, long>();
             // Counts every row of archivedqueuexsp grouped by unique status, with no filter.
-            var sqBStatusCount = _getCountForUniqueStatusID.ExecuteList<AggregateDataObject>(NewDataOperation());
+            var sqBStatusCount = _getCountForUniqueStatusID.ExecuteList(NewDataOperation());
 
             foreach (AggregateDataObject dataObject in sqBStatusCount)
             {
@@ -716,7 +716,7 @@ namespace Meldanix.Core.Data
         /// </summary>
         public long GetBatchEISRecordCountByStatusBatchID(long status, long batchnum)
         {
-            ViewOfDO aqCount = _getBlaqItemsCountQuery.Execute(NewDataOperation(), status, batchnum);
+            AggregateDataObject aqCount = _getBlaqItemsCountQuery.Execute(NewDataOperation(), status, batchnum);
             return aqCount.GetSqlCount(archivedqueue.Columns.STATUS).Value;
 
         }

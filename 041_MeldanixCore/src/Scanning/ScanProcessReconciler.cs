@@ -11,6 +11,7 @@ using Meldanix.Core.Data;
 using Meldanix.Core.Scanning.Data;
 using Meldanix.Data;
 using Meldanix.Localization;
+using Meldanix.Scanning;
 using FenteLor;
 using Meldanix.Types;
 
@@ -123,7 +124,7 @@ namespace Meldanix.Core.Scanning {
 								// Batches with no documents are skipped here. They are also not
 								// added to the updated list, so another link for the same batch is
 								// processed again.
-								if(batchStep != null && batch.Documents.Count() > 0) {
+								if(batchStep != null && batch.Documents.Count<Document>() > 0) {
 									// An existing document set for this step and batch is reused.
 									// The document set ID is copied onto each document before the
 									// move, and zero is used when no set exists yet.

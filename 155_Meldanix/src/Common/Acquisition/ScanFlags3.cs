@@ -199,6 +199,21 @@ namespace Meldanix.Common.Acquisition
 		InitiateWorkflow = 34359738368,
 		QAImageQuality = 68719476736,
 		QAIndexQuality = 137438953472,
-	}
+        ApplyDefaultKWOffLimitAfterICR = 274877906944,
+        ApplyDefaultKWOffLimitBeforeICR = 549755813888,
+        AudibleFeedback = 1099511627776,
+        AutoCategorizeOffLimitAfterICR = 2199023255552,
+        AutoCategorizeOffLimitBeforeICR = 4398046511104,
+        AutoScriptOffLimitAfterICR = 8796093022208,
+        AutoScriptOffLimitBeforeICR = 17592186044416,
+        ClearFolderOffLimitAfterICR = 35184372088832,
+        ClearFolderOffLimitBeforeICR = 70368744177664,
+        OverrideImportDefaultSweepPath = 140737488355328,
+        OverrideImportDefaultSweepPathTwo = 281474976710656,
+        PreIcrEndIndexOfflimits = 562949953421312,
+        PreIcrStartIndexOfflimits = 1125899906842624,
+        UseDefaultSweepFolderOffLimitAfterICR = 2251799813685248,
+        UseDefaultSweepFolderOffLimitBeforeICR = 4503599627370496,
+    }
 
 }

@@ -72,5 +72,17 @@ namespace Meldanix.Common.Acquisition {
         PreventAutofillsAtScanTime = 65536,
         ReverifyReindexedDocuments = 4294967296,
         UseScanQueuePostIndexSorting = 8589934592,
+        AllowDocumentMerge = 17179869184,
+        AllowDocumentRescan = 34359738368,
+        DataExtractionBlankKeywordAsNull = 68719476736,
+        DataExtractionBlankKeywordAsNullTwo = 137438953472,
+        DataExtractionSkipFolderHandling = 274877906944,
+        DataExtractionTrimKeywords = 549755813888,
+        OverrideImportDeleteAfterSweep = 1099511627776,
+        OverrideImportDocumentDate = 2199023255552,
+        OverrideImportMaxFileSize = 4398046511104,
+        OverrideImportMaxFileSizeTwo = 8796093022208,
+        QAImageQualityReviewSecondaryQueueCopy = 17592186044416,
+        QueueBarcodingUseFolderName = 35184372088832,
     }
 }

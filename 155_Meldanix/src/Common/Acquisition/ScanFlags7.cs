@@ -41,5 +41,18 @@ namespace Meldanix.Common.Acquisition {
         IsScanProcessQueue = 2097152,
         PreventUndoDuringIndex = 4194304,
         RestrictedQARescan = 8388608,
+        AdvCapVeryStartOnBack = 16777216,
+        CustomCaptureProcess = 33554432,
+        ICrAutoVerifyBelowAutoImportConf = 67108864,
+        ICrAutoVerifyBelowMinimumConf = 134217728,
+        KeywordEncryptionLevelRecalcPagesAffected = 268435456,
+        MetadataMatchingHighConfMapping = 536870912,
+        OverrideOutputSetting = 1073741824,
+        OverrideOutputSettingFour = 2147483648,
+        OverrideOutputSettingThree = 4294967296,
+        OverrideOutputSettingTwo = 8589934592,
+        SCANFLAG7_REQUIRED_SCAN_QUEUE = 17179869184,
+        ShowIntelligentCaptureDocumentType = 34359738368,
+        UseScriptToSweepOnly = 68719476736,
     }
 }

@@ -1,0 +1,6 @@
+namespace Meldanix.Common.DataCapture.Classification
+{
+    public class ClassifyFeedbackHintList : Meldanix.Data.Legacy.DataObjectList<ClassifyFeedbackHint>
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Meldanix.Common.DataCapture.Classification
+{
+    public class ClassifyNBKeywordsList : Meldanix.Data.Legacy.DataObjectList<ClassifyNBKeyword>
+    {
+    }
+}

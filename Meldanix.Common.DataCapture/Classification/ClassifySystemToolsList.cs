@@ -1,0 +1,6 @@
+namespace Meldanix.Common.DataCapture.Classification
+{
+    public class ClassifySystemToolsList : Meldanix.Data.Legacy.DataObjectList<ClassifySystemTool>
+    {
+    }
+}
