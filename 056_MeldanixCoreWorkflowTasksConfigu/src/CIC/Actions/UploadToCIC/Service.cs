@@ -26,7 +26,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.CIC.Actions.UploadToCIC
         {
         }
 
-        public override long HelpTopicID => (long)HelpTopic.UploadPackageToCICTask;
+        public override long HelpTopicID => (long)HelpTopicIDs.CIC_UploadToCIC;
 
         /// <summary>
         /// Marked obsolete, but its configuration, report and licence services are kept so that

@@ -32,7 +32,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.CIC.Rules.PackageSigned
         {
         }
 
-        public override long HelpTopicID => (long)HelpTopic.PackageSentToCICTask;
+        public override long HelpTopicID => (long)HelpTopicIDs.CIC_PackageSigned;
 
         /// <summary>
         /// Gets a value indicating whether this is obsolete.

@@ -63,6 +63,6 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.CheckProcessing.Actions.Sen
         /// <summary>
         /// This help topic is distinct from the task's name string.
         /// </summary>
-        public override long HelpTopicID => (long)HelpTopic.SendItemToPocketTask;
+        public override long HelpTopicID => (long)HelpTopicIDs.CheckSendItemToPocket;
     }
 }

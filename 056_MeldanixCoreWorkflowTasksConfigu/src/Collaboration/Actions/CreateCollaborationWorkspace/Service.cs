@@ -39,7 +39,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Collaboration.Actions.Creat
         /// <summary>
         /// The help topic is cast to long because the base property is typed as long.
         /// </summary>
-        public override long HelpTopicID => (long)HelpTopic.CreateCollaborationWorkspace;
+        public override long HelpTopicID => (long)HelpTopicIDs.Action_CreateCollaborationWorkspace;
 
         /// <summary>
         /// Create a new Create Collaboration Workspace task type <see cref="IConfigurationService"/>.

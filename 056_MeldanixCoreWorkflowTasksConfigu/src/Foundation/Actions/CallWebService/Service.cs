@@ -25,7 +25,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.CallWebS
         public Service(ConfigurationModule module)
             : base(module, ActionTypeID, Strings.GetString("STR_RC_WFACTION_SYS_CALL_WEB_SERVICE"), TaskType.Action) { }
 
-        public override long HelpTopicID => (long)HelpTopic.WorkflowActionCallWebService;
+        public override long HelpTopicID => (long)HelpTopicIDs.Action_CallWebService;
 
         /// <summary>
         /// This action also provides dependency and import/export services, because its XML holds

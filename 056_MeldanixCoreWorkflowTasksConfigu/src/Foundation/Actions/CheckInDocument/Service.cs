@@ -27,7 +27,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.CheckInD
         public Service(ConfigurationModule module)
             : base(module, ActionTypeID, Strings.GetString("STR_RC_WFACTION_DOC_CHECK_IN_DOCUMENT"), TaskType.Action) { }
 
-        public override long HelpTopicID => (long)HelpTopic.WorkflowActionCheckInDocument;
+        public override long HelpTopicID => (long)HelpTopicIDs.Action_CheckInDocument;
 
         public override TaskTypeRelatedConfigurationInfo RelatedConfigurationInfo
             => TaskTypeRelatedConfigurationInfo.Create(TaskTypeRelatedConfigurationInfoMode.OneWay, SupportedWorkItemContentTypes);

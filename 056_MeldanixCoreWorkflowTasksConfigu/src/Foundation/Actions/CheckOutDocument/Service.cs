@@ -27,7 +27,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.CheckOut
         public Service(ConfigurationModule module)
             : base(module, ActionTypeID, Strings.GetString("STR_RC_WFACTION_DOC_CHECK_OUT_DOCUMENT"), TaskType.Action) { }
 
-        public override long HelpTopicID => (long)HelpTopic.WorkflowActionCheckOutDocument;
+        public override long HelpTopicID => (long)HelpTopicIDs.Action_CheckOutDocument;
 
         /// <summary>
         /// OneWay mode marks the link to related task types as going in one direction, limited to

@@ -35,7 +35,7 @@ internal class Service : ServiceBase
     }
 
     /// <inheritdoc />
-    public override long HelpTopicID => (long)ServiceHelpTopicID.AttachDocumentToChart;
+    public override long HelpTopicID => (long)HelpTopicIDs.Doc_AddToMedicalChart;
 
     /// <inheritdoc />
     protected override ITaskTypeConfigurationService2 GetConfigurationService()

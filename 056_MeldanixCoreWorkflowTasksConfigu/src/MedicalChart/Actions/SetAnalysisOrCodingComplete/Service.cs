@@ -36,7 +36,7 @@ internal class Service : ServiceBase
     }
 
     /// <inheritdoc />
-    public override long HelpTopicID => (long)ServiceHelpTopicID.SetAnalysisOrCodingComplete;
+    public override long HelpTopicID => (long)HelpTopicIDs.MRMS_SetAnalysisOrCodingComplete;
 
     /// <inheritdoc />
     protected override ITaskTypeConfigurationService2 GetConfigurationService()

@@ -37,7 +37,7 @@ internal class Service : ServiceBase
     }
 
     /// <inheritdoc />
-    public override long HelpTopicID => (long)ServiceHelpTopicID.SetChartDecisioning;
+    public override long HelpTopicID => (long)HelpTopicIDs.MRMS_SetChartDecisioning;
 
     /// <inheritdoc />
     protected override ITaskTypeConfigurationService2 GetConfigurationService()

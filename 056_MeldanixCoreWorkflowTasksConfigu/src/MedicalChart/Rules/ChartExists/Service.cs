@@ -31,7 +31,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.MedicalChart.Rules.ChartExi
         }
 
         /// <inheritdoc />
-        public override long HelpTopicID => (long)ServiceHelpTopicID.CheckForChart;
+        public override long HelpTopicID => (long)HelpTopicIDs.Doc_MedicalChartExists;
 
         /// <inheritdoc />
         protected override Meldanix.Common.Core.Workflow.Tasks.ITaskTypeConfigurationService2 GetConfigurationService()

@@ -32,7 +32,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.MedicalChart.Rules.CheckCha
         }
 
         /// <inheritdoc />
-        public override long HelpTopicID => (long)ServiceHelpTopicID.CheckChartData;
+        public override long HelpTopicID => (long)HelpTopicIDs.Rule_CheckChartDataOnThisChart;
 
         /// <inheritdoc />
         protected override ITaskTypeConfigurationService2 GetConfigurationService()
