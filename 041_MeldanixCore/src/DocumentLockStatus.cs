@@ -72,22 +72,22 @@ namespace Meldanix.Core
                 {
                     case Meldanix.DocumentLock.User:
                         if (DocLockUserID.HasValue)
-                            userWithLock = Meldanix.CachedUserInfoProvider.GetCachedUserInfo(this.Session.DataSourceName).Find(DocLockUserID.Value);
+                            userWithLock = Meldanix.Core.CachedUserInfoProvider.GetCachedUserInfo(this.Session.DataSourceName).Find(DocLockUserID.Value);
                         break;
                     case Meldanix.DocumentLock.CheckedOut:
                     case Meldanix.DocumentLock.Compound:
                         if (DocCheckoutLock != null)
-                            userWithLock = Meldanix.CachedUserInfoProvider.GetCachedUserInfo(this.Session.DataSourceName).Find(DocCheckoutLock.UserID);
+                            userWithLock = Meldanix.Core.CachedUserInfoProvider.GetCachedUserInfo(this.Session.DataSourceName).Find(DocCheckoutLock.UserID);
                         break;
                     case Meldanix.DocumentLock.Persistent:
                         if (PersistentLock != null)
-                            userWithLock = Meldanix.CachedUserInfoProvider.GetCachedUserInfo(this.Session.DataSourceName).Find(PersistentLock.UserID);
+                            userWithLock = Meldanix.Core.CachedUserInfoProvider.GetCachedUserInfo(this.Session.DataSourceName).Find(PersistentLock.UserID);
                         break;
                     case Meldanix.DocumentLock.CheckedOutFlagged:
                         if (LockableItems != null && LockableItems.Count > 0)
                         {
                             LockableItem lock1 = LockableItems[0];
-                            userWithLock = Meldanix.CachedUserInfoProvider.GetCachedUserInfo(this.Session.DataSourceName).Find(lock1.UserID);
+                            userWithLock = Meldanix.Core.CachedUserInfoProvider.GetCachedUserInfo(this.Session.DataSourceName).Find(lock1.UserID);
                         }
                         break;
                 }

@@ -95,7 +95,7 @@ namespace Meldanix.Core
 		/// <returns>A collection of ids of this results collection.</returns>
 		public IEnumerable<long> GetDocIds()
 		{
-			return this.Select(doc => doc.ID);
+			return this.Select<Document, long>(doc => doc.ID);
 		}
 
 		/// <summary>

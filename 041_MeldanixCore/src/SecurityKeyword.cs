@@ -87,7 +87,7 @@ namespace Meldanix.Core
             {
                 if (_keyword == null)
                 {
-                    _keyword = Meldanix.Common.Core.Keywords.KeywordType.CreateKeyword(_session, this.KeywordType);
+                    _keyword = Meldanix.Common.Core.Keywords.KeywordType.CreateKeyword(_session, (Meldanix.Common.Core.Keywords.KeywordType)this.KeywordType);
 
                     if (!this.IsUserName)
                     {

@@ -351,5 +351,14 @@ namespace Meldanix.Core
         /// The version of the core services reading the data source.
         /// </summary>
         public string CoreVersion { get; private set; }
+
+        /// <summary>
+        /// The longest relative file path a page can hold: the width of itemdatapage's filepath
+        /// column in its table definition.
+        /// </summary>
+        public long LongRelativeFilePathLength
+        {
+            get { return Meldanix.Data.TableDefinitionManager.GetTableDefinition<itemdatapage>().GetColumnDefinition(itemdatapage.ColumnNames.FILEPATH).ColumnLength; }
+        }
     }
 }

@@ -22,6 +22,11 @@ namespace Meldanix.PlatterManagement
         eEncTypeAES256TempCache = 7L,
         eEncTypeAES256CFB = 8L,
         eEncTypeS3KMS = 9L,
+        EnterpriseServer = 10L,
+        TransitVault = 11L,
+        AzureKeyVault = 12L,
+        AwsKms = 13L,
+        AwsS3Kms = 14L,
     };
 
     /// <summary>

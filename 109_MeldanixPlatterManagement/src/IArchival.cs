@@ -13,7 +13,7 @@ namespace Meldanix.PlatterManagement
         /// A null explicitEncoding is passed through unchanged; how it is handled is up to the
         /// implementation.
         /// </summary>
-        StorageRef CopyPageToDiskgroup(long diskgroupId, IPageData pageData, IFileType fileType, Encoding explicitEncoding);
+        StorageRef CopyPageToDiskgroup(long diskgroupId, Dependencies.IPageData pageData, IFileType fileType, Encoding explicitEncoding);
         /// <summary>
         /// overrideDiskgroupId applies to every page in the list.
         /// </summary>

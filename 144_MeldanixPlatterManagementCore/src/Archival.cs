@@ -51,7 +51,7 @@ namespace Meldanix.PlatterManagement.Core
             _is64bitDatabase = _context.Factory.GetSystemProperties().Use64BitNumbers;
         }
 
-        public StorageRef CopyPageToDiskgroup(long diskgroupId, IPageData pageData, Meldanix.IFileType fileType, Encoding explicitEncoding)
+        public StorageRef CopyPageToDiskgroup(long diskgroupId, Meldanix.PlatterManagement.Dependencies.IPageData pageData, Meldanix.IFileType fileType, Encoding explicitEncoding)
         {
             string realExtension = pageData.Extension;
             //

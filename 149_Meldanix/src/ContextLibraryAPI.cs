@@ -420,6 +420,7 @@ namespace Meldanix
         Unsaved_Deleted = 16777232,
         Inactive = 16777233,
         PendingDeletion = 16777234,
+        IN_PROGRESS = 16777235,
         AttentionForRetrieval = NeedsAttention,
         Available = Active,
         Current = Active,
@@ -1657,6 +1658,7 @@ namespace Meldanix
         BypassSecurityGroup = 562949953421312,
         CanSearchMetadata = 1125899906842624,
         ReportingDashboardDataSource = 2251799813685248,
+        ValidateDocumentType = 4503599627370496,
         AllPrivileges = 4503599618981887,
 
         // The names the core's callers use for the privileges above.
@@ -1695,6 +1697,8 @@ namespace Meldanix
         RevisionRemove = CreateDeleteRevisions,
         CanModifyKeywords = ModifyKeywords,
         RestrictedKeywordAccess = AccessRestrictedKeywords,
+        RenditionRetrieve = DocView,
+        PageRetrieve = DocView,
         EditKeywordsPriv = ModifyKeywords,
         ViewVersionedDoc = ViewVersions,
         DeletePage = DocDeletePage,

@@ -482,7 +482,7 @@ namespace Meldanix.PlatterManagement.DataAccess
 		#region Incremental Disk / File Numbering
 
 		private static IModifierQuery<Schema.diskgroup> _incrementalAddFile1 =
-			Update<Schema.diskgroup>.Set.Column(Schema.diskgroup.Columns.CURRENTDIRECTORY).Equals.Value
+			Meldanix.Data.Update<Schema.diskgroup>.Set.Column(Schema.diskgroup.Columns.CURRENTDIRECTORY).Equals.Value
 			.Column(Schema.diskgroup.Columns.FILESINDIRECTORY).Equals.ConstantValue(1)
 			.Where.Column(Schema.diskgroup.Columns.DISKGROUPNUM).Equals.Value
 				.And.Column(Schema.diskgroup.Columns.CURRENTDIRECTORY).Equals.Value
@@ -500,7 +500,7 @@ namespace Meldanix.PlatterManagement.DataAccess
 		}
 
 		private static IModifierQuery<Schema.diskgroup> _incrementalAddFile2 =
-			Update<Schema.diskgroup>.Set.Column(Schema.diskgroup.Columns.FILESINDIRECTORY).Equals.ThisColumn.Plus.ConstantValue(1)
+			Meldanix.Data.Update<Schema.diskgroup>.Set.Column(Schema.diskgroup.Columns.FILESINDIRECTORY).Equals.ThisColumn.Plus.ConstantValue(1)
 			.Where.Column(Schema.diskgroup.Columns.DISKGROUPNUM).Equals.Value
 			.EndQuery;
 
@@ -514,7 +514,7 @@ namespace Meldanix.PlatterManagement.DataAccess
 		}
 
 		private static IModifierQuery<Schema.diskgroup> _resetSubfolder =
-			Update<Schema.diskgroup>
+			Meldanix.Data.Update<Schema.diskgroup>
 			.Set.Column(Schema.diskgroup.Columns.CURRENTDIRECTORY).Equals.ConstantValue(0)
 			.Column(Schema.diskgroup.Columns.FILESINDIRECTORY).Equals.ConstantValue(1)
 			.Where.Column(Schema.diskgroup.Columns.DISKGROUPNUM).Equals.Value
@@ -565,7 +565,7 @@ namespace Meldanix.PlatterManagement.DataAccess
 		/// </summary>
 		public long GetMinDeletablePlatterNumber(Diskgroup diskgroup, PhysicalPlatter basePlatter)
 		{
-			DataTable result = _getMinDeletablePlatterQuery.Execute(NewDataOperation(), diskgroup.ID, basePlatter.ID);
+			AggregateDataObject result = _getMinDeletablePlatterQuery.Execute(NewDataOperation(), diskgroup.ID, basePlatter.ID);
 
 			return System.Convert.ToInt64(result.GetSqlMin(Schema.physicalplatter.Columns.LOGICALPLATTERNUM));
 		}

@@ -25,5 +25,6 @@ namespace Meldanix.Keywords
         ValidateContainer = 128,
         All = 255,
         FailInvalidValue = 256,
+        Default = None,
     }
 }
