@@ -35,7 +35,7 @@ namespace Meldanix.Workflow.Core {
       // record only if its record type is SingleInstanceAllStandalone. If the type is missing from
       // the document type, it is added standalone only when bAlwaysAdd is set.
       if (ActionKeywordUtility.IsKeywordTypeOnDocumentType(docType, keyword.KeywordType.ID)) {
-        if (Meldanix.Common.Core.Keywords.KeywordRecordType.GetKeywordRecordTypeForKeywordType(docType, keyword.KeywordType, ref keyRecType) && keyRecType.Type == KeywordStorageType.SingleInstanceAllStandalone) {
+        if (Meldanix.Common.Core.Keywords.KeywordRecordType.GetKeywordRecordTypeForKeywordType(docType, keyword.KeywordType, out keyRecType) && keyRecType.Type == KeywordStorageType.SingleInstanceAllStandalone) {
           shouldProcessKeyword = true;
         }
       } else if (bAlwaysAdd) {
@@ -157,10 +157,10 @@ namespace Meldanix.Workflow.Core {
           null && copyKeywordTypes.Find(sourceKeyword.KeywordType.ID) != null) {
           KeywordRecordType.GetKeywordRecordTypeForKeywordType(
             sourceDocument.KeywordRecordTypes,
-            (IKeywordType)sourceKeyword.KeywordType, ref keyRecSourceDoc1);
+            (IKeywordType)sourceKeyword.KeywordType, out keyRecSourceDoc1);
           KeywordRecordType.GetKeywordRecordTypeForKeywordType(
             destDocument.KeywordRecordTypes,
-            (IKeywordType)sourceKeyword.KeywordType, ref keyRecSourceDoc2);
+            (IKeywordType)sourceKeyword.KeywordType, out keyRecSourceDoc2);
           if (keyRecSourceDoc1 != null && keyRecSourceDoc2 != null) {
             // These pairings are compatible: any mix of standalone and multi-instance records, or
             // the same single-instance specific record type on both sides. A single-instance
@@ -216,10 +216,10 @@ namespace Meldanix.Workflow.Core {
             } else {
               KeywordRecordType.GetKeywordRecordTypeForKeywordType(
                 sourceDocument.KeywordRecordTypes,
-                (IKeywordType)destKeyword.KeywordType, ref keyRecSourceDoc1);
+                (IKeywordType)destKeyword.KeywordType, out keyRecSourceDoc1);
               KeywordRecordType.GetKeywordRecordTypeForKeywordType(
                 destDocument.KeywordRecordTypes,
-                (IKeywordType)destKeyword.KeywordType, ref keyRecSourceDoc2);
+                (IKeywordType)destKeyword.KeywordType, out keyRecSourceDoc2);
               if (keyRecSourceDoc1 != null && keyRecSourceDoc2 != null) {
                 if (keyRecSourceDoc1.Type ==
                   KeywordStorageType.SingleInstanceInstanceSpecific &&
@@ -258,10 +258,10 @@ namespace Meldanix.Workflow.Core {
             } else {
               KeywordRecordType.GetKeywordRecordTypeForKeywordType(
                 sourceDocument.KeywordRecordTypes, (IKeywordType)keyword.KeywordType,
-                ref keyRecSourceDoc1);
+                out keyRecSourceDoc1);
               KeywordRecordType.GetKeywordRecordTypeForKeywordType(
                 destDocument.KeywordRecordTypes, (IKeywordType)keyword.KeywordType,
-                ref keyRecSourceDoc2);
+                out keyRecSourceDoc2);
               if (keyRecSourceDoc1 != null && keyRecSourceDoc2 != null) {
                 if (keyRecSourceDoc1.Type ==
                   KeywordStorageType.SingleInstanceInstanceSpecific &&
@@ -308,10 +308,10 @@ namespace Meldanix.Workflow.Core {
             if (copyKeywordTypes.Contains(keyword.KeywordType)) {
               KeywordRecordType.GetKeywordRecordTypeForKeywordType(
                 sourceDocument.KeywordRecordTypes, (IKeywordType)keyword.KeywordType,
-                ref keyRecSourceDoc1);
+                out keyRecSourceDoc1);
               KeywordRecordType.GetKeywordRecordTypeForKeywordType(
                 destDocument.KeywordRecordTypes, (IKeywordType)keyword.KeywordType,
-                ref keyRecSourceDoc2);
+                out keyRecSourceDoc2);
               if (keyRecSourceDoc1 != null && keyRecSourceDoc2 != null) {
                 // In the "with values" variant, a type with only blank source values is skipped,
                 // so the destination keeps its own value.
@@ -358,10 +358,10 @@ namespace Meldanix.Workflow.Core {
             if (sourceDocument.KeywordTypes.Find(keyword.KeywordType.ID) != null) {
               KeywordRecordType.GetKeywordRecordTypeForKeywordType(
                 sourceDocument.KeywordRecordTypes, (IKeywordType)keyword.KeywordType,
-                ref keyRecSourceDoc1);
+                out keyRecSourceDoc1);
               KeywordRecordType.GetKeywordRecordTypeForKeywordType(
                 destDocument.KeywordRecordTypes, (IKeywordType)keyword.KeywordType,
-                ref keyRecSourceDoc2);
+                out keyRecSourceDoc2);
               if (keyRecSourceDoc1 != null && keyRecSourceDoc2 != null) {
                 if (options ==
                   CopyKeywordsOptions.OnlySourceKeywordRecordsWithValuesInSourceAndEmptyKeywordRecords) {
@@ -413,10 +413,10 @@ namespace Meldanix.Workflow.Core {
             null && copyKeywordTypes.Find(keyword.KeywordType.ID) != null) {
             KeywordRecordType.GetKeywordRecordTypeForKeywordType(
               sourceDocument.KeywordRecordTypes, (IKeywordType)keyword.KeywordType,
-              ref keyRecSourceDoc1);
+              out keyRecSourceDoc1);
             KeywordRecordType.GetKeywordRecordTypeForKeywordType(
               destDocument.KeywordRecordTypes, (IKeywordType)keyword.KeywordType,
-              ref keyRecSourceDoc2);
+              out keyRecSourceDoc2);
             // Blank source values are never added, and a pair with any single-instance specific
             // side is left to the record copy.
             if (keyRecSourceDoc1 != null && keyRecSourceDoc2 != null &&

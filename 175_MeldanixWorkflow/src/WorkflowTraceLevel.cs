@@ -52,5 +52,16 @@ namespace Meldanix.Workflow
         Minimum = Error,
         Normal = Info,
         Warnings = Warn,
+        DEBUG = Debug,
+        ERROR = Error,
+        WARNING = Warn,
+        Critical = Error,
+        OperationalError = Error,
+        Standard = Info,
+        Production = Info,
+        FileProcessorEvent = Trace,
+        Creation = Trace,
+        Monitor = Trace,
+        UserActions = Trace,
     }
 }

@@ -57,25 +57,25 @@ namespace Meldanix.Workflow.Core.Data
            .From<userrelationship>()
            .Where.Column(userrelationship.Columns.ORGCHARTNUM).Equals.Value
            .And.Column(userrelationship.Columns.USERNUM).Equals.Value
-           .And()
-           .BeginScope()
+           .And
+           .BeginScope
            .Column(userrelationship.Columns.RELATIONSHIPTYPE).Equals.Value
-           .Or()
+           .Or
            .Column(userrelationship.Columns.RELATIONSHIPTYPE).Equals.Value
-           .EndScope().EndQuery;
+           .EndScope.EndQuery;
 
         private static IQuery _getOrgChartUsersForManagerWithExclusions = Select
            .From<userrelationship>()
            .Where.Column(userrelationship.Columns.ORGCHARTNUM).Equals.Value
            .And.Column(userrelationship.Columns.USERNUM).Equals.Value
-           .And()
-           .BeginScope()
+           .And
+           .BeginScope
            .Column(userrelationship.Columns.RELATIONSHIPTYPE).Equals.Value
-           .Or()
+           .Or
            .Column(userrelationship.Columns.RELATIONSHIPTYPE).Equals.Value
-           .EndScope()
-           .And()
-           .Column(userrelationship.Columns.RELATEDUSER).NotIn.Values()
+           .EndScope
+           .And
+           .Column(userrelationship.Columns.RELATEDUSER).NotIn.Values
            .EndQuery;
 
         private static IQuery _getOrganizationalChart = Select

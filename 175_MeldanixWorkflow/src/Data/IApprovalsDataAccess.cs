@@ -366,6 +366,11 @@ namespace Meldanix.Workflow.Data
         ICoreObjectList<IApprovalProcess> GetWorkItemProcesses(string datasourcename, long contentID, long classID, WorkItemType contentType);
 
         /// <summary>
+        /// The approval process numbers recorded for the item in the approval audit log.
+        /// </summary>
+        IEnumerable<long> GetProcessesForWorkItemFromAuditLog(string datasourcename, long contentID, long classID, WorkItemType contentType);
+
+        /// <summary>
         /// This overload returns every status; the next one filters to a single ApprovalStatusType.
         /// </summary>
         ICoreObjectList<IWorkItemApproverStatus> GetWorkItemApproverStatusListForProcessLevel(string datasourcename, long contentID, long classID, WorkItemType contenttype, long approvalprocessid, long approvallevelid);

@@ -101,5 +101,9 @@ namespace Meldanix.Workflow.Tasks
     ServiceBroker,
     SuspendExecution,
     Warning,
+    /// <summary>
+    /// The name some tasks use for <see cref="SuspendedTask"/>.
+    /// </summary>
+    SuspendTask = SuspendedTask,
   }
 }

@@ -26,6 +26,7 @@ using LogAction = Meldanix.Workflow.Shared.WAM.ApprovalAuditLog.SubAction_Item;
 using LogAction_User = Meldanix.Workflow.Shared.WAM.ApprovalAuditLog.SubAction_User;
 using LogAction_StatusChanged = Meldanix.Workflow.Shared.WAM.ApprovalAuditLog.SubAction_StatusChanged;
 using Meldanix.Workflow.Tasks;
+using static Meldanix.Workflow.Shared.WAM.ApprovalAuditLog;
 
 namespace Meldanix.Workflow.Core.WAM.Audit
 {

@@ -12,6 +12,7 @@ using Meldanix.Workflow.Core.WorkItemQuery.Query;
 using Meldanix.Entity;
 using Meldanix.Workflow.Shared;
 using Meldanix.Workflow.Core.WorkItemQuery.Entity.CoreQuery;
+using IRelatedWorkItemQuery = Meldanix.Workflow.WorkItemQuery.Query.IRelatedWorkItemQuery;
 
 namespace Meldanix.Workflow.Core.WorkItemMeta.Entity
 {

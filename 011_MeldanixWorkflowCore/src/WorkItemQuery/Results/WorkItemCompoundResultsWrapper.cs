@@ -199,7 +199,7 @@ namespace Meldanix.Workflow.Core.WorkItemQuery.Results
         {
             _finalResultsCollection.Reset();
         }
-        void IWorkItemContentResults.Refresh()
+        public void Refresh()
         {
             foreach (var workItemResultsImpl in _originalResultsCollection.Values)
             {

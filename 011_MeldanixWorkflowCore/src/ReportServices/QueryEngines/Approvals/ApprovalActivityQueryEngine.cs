@@ -15,6 +15,7 @@ using Meldanix.Workflow.WAM.Providers;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using static Meldanix.Workflow.Shared.WAM.ApprovalAuditLog;
 
 namespace Meldanix.Workflow.Core.ReportServices.QueryEngines.Approvals
 {

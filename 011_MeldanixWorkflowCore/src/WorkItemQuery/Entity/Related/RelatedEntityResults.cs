@@ -8,6 +8,7 @@ using Meldanix.Workflow.Shared;
 using Meldanix.Workflow.WorkItemQuery.Results;
 using Meldanix.Entity;
 using Meldanix.Workflow.CoreAbstractions.Meldanix.Core;
+using Results = Meldanix.Entity.Results;
 
 namespace Meldanix.Workflow.Core.WorkItemQuery.Entity.Related
 {

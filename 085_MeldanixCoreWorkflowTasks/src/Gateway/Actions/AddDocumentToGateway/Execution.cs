@@ -9,6 +9,7 @@ using Meldanix.Workflow.Tasks;
 namespace Meldanix.Core.Workflow.Tasks.Gateway.Actions.AddDocumentToGateway;
 
 using Configuration = Meldanix.Core.Workflow.Tasks.Configuration.Gateway.Actions.AddDocumentToGateway.Configuration;
+using Guard = Meldanix.Common.Guard;
 
 /// <summary>
 /// Workflow action that sends selected document renditions to gateway servers chosen statically,

@@ -11,7 +11,7 @@ using Meldanix.Workflow.PropertyBags;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Tasks;
 using Microsoft.Extensions.Logging;
-using static Meldanix.Core.Workflow.Common.Enumerations;
+using Meldanix.Core.Workflow.Common.Enumerations;
 
 namespace Meldanix.Core.Workflow.Tasks.ShareBase.Actions.SetPropertyToShareBaseURL
 {
