@@ -20,6 +20,7 @@ using Meldanix.Common;
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Workflow;
 using Guard = Meldanix.Common.Guard;
+using InvalidConfigurationException = Meldanix.Core.InvalidConfigurationException;
 
 namespace Meldanix.ShareBaseClient.Workflow
 {

@@ -19,12 +19,12 @@ namespace Meldanix.Workflow.Cca
         }
 
         /// <summary>
-        /// When on is false, only the flag's bits are cleared and all other bits are left as they
+        /// When set is false, only the flag's bits are cleared and all other bits are left as they
         /// were.
         /// </summary>
-        public static long SetFlag<T>(long bitField, T flag, bool on) where T : struct, IConvertible
+        public static long SetFlag<T>(long bitField, T flag, bool set) where T : struct, IConvertible
         {
-            if (on)
+            if (set)
             {
                 return bitField | flag.ToInt64(null);
             }

@@ -27,7 +27,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         InClauseList inClauseList = new InClauseList(scopeObjectIds1);
         // AddRange keeps duplicates, so an id referenced from more than one batch appears more
         // than once in the result.
-        longList.AddRange(databaseContext.Execute(this._getDeletedRuleIdsReferencedByTaskListXTaskQuery, (object) scope, (object) inClauseList).Select<AggregateDataObject, long>((Func<AggregateDataObject, long>) (o => o.GetDataObject<tasklistxtask>().tasknum)));
+        longList.AddRange(databaseContext.Execute(_getDeletedRuleIdsReferencedByTaskListXTaskQuery, (object) scope, (object) inClauseList).Select<AggregateDataObject, long>((Func<AggregateDataObject, long>) (o => o.GetDataObject<tasklistxtask>().tasknum)));
       }
       return longList.ToArray();
     }
@@ -43,7 +43,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
       foreach (IEnumerable<long> ruleIds1 in ruleIds.Chunk<long>(1000))
       {
         InClauseList inClauseList = new InClauseList(ruleIds1);
-        databaseContext.Execute(this._deleteRuleOrphanedTaskListXTaskQuery, (object) inClauseList);
+        databaseContext.Execute(_deleteRuleOrphanedTaskListXTaskQuery, (object) inClauseList);
       }
     }
 
@@ -58,7 +58,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
       foreach (IEnumerable<long> lifeCycleIds1 in lifeCycleIds.Chunk<long>(1000))
       {
         InClauseList inClauseList = new InClauseList(lifeCycleIds1);
-        longList.AddRange(databaseContext.Execute(this._getDeletedRuleIdsReferencedByLCTransitionsQuery, (object) inClauseList).Select<AggregateDataObject, long>((Func<AggregateDataObject, long>) (o => o.GetDataObject<lctransition>().rulelistnum)));
+        longList.AddRange(databaseContext.Execute(_getDeletedRuleIdsReferencedByLCTransitionsQuery, (object) inClauseList).Select<AggregateDataObject, long>((Func<AggregateDataObject, long>) (o => o.GetDataObject<lctransition>().rulelistnum)));
       }
       return longList.ToArray();
     }
@@ -73,7 +73,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
       foreach (IEnumerable<long> ruleIds1 in ruleIds.Chunk<long>(1000))
       {
         InClauseList inClauseList = new InClauseList(ruleIds1);
-        databaseContext.Execute(this._updateRuleOrphanedLCTransitionQuery, (object) inClauseList);
+        databaseContext.Execute(_updateRuleOrphanedLCTransitionQuery, (object) inClauseList);
       }
     }
 
@@ -89,7 +89,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
       foreach (IEnumerable<long> lifeCycleIds1 in lifeCycleIds.Chunk<long>(1000))
       {
         InClauseList inClauseList = new InClauseList(lifeCycleIds1);
-        longList.AddRange(databaseContext.Execute(this._getDeletedKeyTypeIdsReferencedByActionxKeyTypesQuery_LC, (object) inClauseList).Select<AggregateDataObject, long>((Func<AggregateDataObject, long>) (o => o.GetDataObject<actionxkeytype>().keytypenum)));
+        longList.AddRange(databaseContext.Execute(_getDeletedKeyTypeIdsReferencedByActionxKeyTypesQuery_LC, (object) inClauseList).Select<AggregateDataObject, long>((Func<AggregateDataObject, long>) (o => o.GetDataObject<actionxkeytype>().keytypenum)));
       }
       return longList.ToArray();
     }
@@ -129,7 +129,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
       foreach (IEnumerable<long> scopeObjectIds1 in scopeObjectIds.Chunk<long>(1000))
       {
         InClauseList inClauseList = new InClauseList(scopeObjectIds1);
-        longList.AddRange(databaseContext.Execute(this._getDeletedKeyTypeIdsReferencedByActionxKeyTypesQuery, (object) scope, (object) inClauseList).Select<AggregateDataObject, long>((Func<AggregateDataObject, long>) (o => o.GetDataObject<actionxkeytype>().keytypenum)));
+        longList.AddRange(databaseContext.Execute(_getDeletedKeyTypeIdsReferencedByActionxKeyTypesQuery, (object) scope, (object) inClauseList).Select<AggregateDataObject, long>((Func<AggregateDataObject, long>) (o => o.GetDataObject<actionxkeytype>().keytypenum)));
       }
       return longList.ToArray();
     }
@@ -144,7 +144,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
       foreach (IEnumerable<long> keyTypeIds1 in keyTypeIds.Chunk<long>(1000))
       {
         InClauseList inClauseList = new InClauseList(keyTypeIds1);
-        databaseContext.Execute(this._deleteOrphanedActionxKeyTypesQuery_KeyType, (object) inClauseList);
+        databaseContext.Execute(_deleteOrphanedActionxKeyTypesQuery_KeyType, (object) inClauseList);
       }
     }
 
@@ -160,7 +160,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
       foreach (IEnumerable<long> lifeCycleIds1 in lifeCycleIds.Chunk<long>(1000))
       {
         InClauseList inClauseList = new InClauseList(lifeCycleIds1);
-        longList.AddRange(databaseContext.Execute(this._getDeletedKeyTypeIdsReferencedByRulexKeyTypesQuery_LC, (object) inClauseList).Select<AggregateDataObject, long>((Func<AggregateDataObject, long>) (o => o.GetDataObject<rulexkeytype>().keytypenum)));
+        longList.AddRange(databaseContext.Execute(_getDeletedKeyTypeIdsReferencedByRulexKeyTypesQuery_LC, (object) inClauseList).Select<AggregateDataObject, long>((Func<AggregateDataObject, long>) (o => o.GetDataObject<rulexkeytype>().keytypenum)));
       }
       return longList.ToArray();
     }
@@ -196,7 +196,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
       foreach (IEnumerable<long> scopeObjectIds1 in scopeObjectIds.Chunk<long>(1000))
       {
         InClauseList inClauseList = new InClauseList(scopeObjectIds1);
-        longList.AddRange(databaseContext.Execute(this._getDeletedKeyTypeIdsReferencedByRulexKeyTypesQuery, (object) scope, (object) inClauseList).Select<AggregateDataObject, long>((Func<AggregateDataObject, long>) (o => o.GetDataObject<rulexkeytype>().keytypenum)));
+        longList.AddRange(databaseContext.Execute(_getDeletedKeyTypeIdsReferencedByRulexKeyTypesQuery, (object) scope, (object) inClauseList).Select<AggregateDataObject, long>((Func<AggregateDataObject, long>) (o => o.GetDataObject<rulexkeytype>().keytypenum)));
       }
       return longList.ToArray();
     }
@@ -210,7 +210,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
       foreach (IEnumerable<long> keyTypeIds1 in keyTypeIds.Chunk<long>(1000))
       {
         InClauseList inClauseList = new InClauseList(keyTypeIds1);
-        databaseContext.Execute(this._deleteOrphanedRulexKeyTypesQuery_KeyType, (object) inClauseList);
+        databaseContext.Execute(_deleteOrphanedRulexKeyTypesQuery_KeyType, (object) inClauseList);
       }
     }
 
@@ -222,7 +222,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
     {
       // Because there is no batching here, the size of the result is limited only by what the
       // query returns.
-      return new DatabaseContext(this._dataSourceName).Execute(this._getDeletedLifeCycleIdsReferencedByLCXStatesQuery, new object[0]).Select<AggregateDataObject, long>((Func<AggregateDataObject, long>) (o => o.GetDataObject<lcxstate>().lcnum)).ToArray<long>();
+      return new DatabaseContext(this._dataSourceName).Execute(_getDeletedLifeCycleIdsReferencedByLCXStatesQuery, new object[0]).Select<AggregateDataObject, long>((Func<AggregateDataObject, long>) (o => o.GetDataObject<lcxstate>().lcnum)).ToArray<long>();
     }
 
     public void DeleteLCXStateRows_LifeCycle(IEnumerable<long> lifeCycleIds)
@@ -231,7 +231,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
       foreach (IEnumerable<long> lifeCycleIds1 in lifeCycleIds.Chunk<long>(1000))
       {
         InClauseList inClauseList = new InClauseList(lifeCycleIds1);
-        databaseContext.Execute(this._deleteLifeCycleOrphanedLCXStatesQuery, (object) inClauseList);
+        databaseContext.Execute(_deleteLifeCycleOrphanedLCXStatesQuery, (object) inClauseList);
       }
     }
 
@@ -241,7 +241,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
     /// </summary>
     public long[] GetDeletedQueueIdsReferencedByAdvancedStateRows()
     {
-      return new DatabaseContext(this._dataSourceName).Execute(this._getDeletedQueueIdsReferencedByAdvancedStatesQuery, new object[0]).Select<AggregateDataObject, long>((Func<AggregateDataObject, long>) (o => o.GetDataObject<advancedstate>().statenum)).ToArray<long>();
+      return new DatabaseContext(this._dataSourceName).Execute(_getDeletedQueueIdsReferencedByAdvancedStatesQuery, new object[0]).Select<AggregateDataObject, long>((Func<AggregateDataObject, long>) (o => o.GetDataObject<advancedstate>().statenum)).ToArray<long>();
     }
 
     /// <summary>
@@ -253,7 +253,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
       foreach (IEnumerable<long> queueIds1 in queueIds.Chunk<long>(1000))
       {
         InClauseList inClauseList = new InClauseList(queueIds1);
-        databaseContext.Execute(this._deleteOrphanedAdvancedStatesQuery, (object) inClauseList);
+        databaseContext.Execute(_deleteOrphanedAdvancedStatesQuery, (object) inClauseList);
       }
     }
 
@@ -268,7 +268,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
       foreach (IEnumerable<long> lifeCycleIds1 in lifeCycleIds.Chunk<long>(1000))
       {
         InClauseList inClauseList = new InClauseList(lifeCycleIds1);
-        longList.AddRange(databaseContext.Execute(this._getDeletedQueueIdsReferencedByLCXStatesQuery, (object) inClauseList).Select<AggregateDataObject, long>((Func<AggregateDataObject, long>) (o => o.GetDataObject<lcxstate>().statenum)));
+        longList.AddRange(databaseContext.Execute(_getDeletedQueueIdsReferencedByLCXStatesQuery, (object) inClauseList).Select<AggregateDataObject, long>((Func<AggregateDataObject, long>) (o => o.GetDataObject<lcxstate>().statenum)));
       }
       return longList.ToArray();
     }
@@ -283,7 +283,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
       foreach (IEnumerable<long> queueIds1 in queueIds.Chunk<long>(1000))
       {
         InClauseList inClauseList = new InClauseList(queueIds1);
-        databaseContext.Execute(this._deleteOrphanedQueueLCXStatesQuery, (object) inClauseList);
+        databaseContext.Execute(_deleteOrphanedQueueLCXStatesQuery, (object) inClauseList);
       }
     }
 
@@ -298,7 +298,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
       foreach (IEnumerable<long> lifeCycleIds1 in lifeCycleIds.Chunk<long>(1000))
       {
         InClauseList inClauseList = new InClauseList(lifeCycleIds1);
-        longList.AddRange(databaseContext.Execute(this._getDeletedQueueIdsReferencedByLCStatesXTimerQuery, (object) inClauseList).Select<AggregateDataObject, long>((Func<AggregateDataObject, long>) (o => o.GetDataObject<lcstatextimer>().statenum)));
+        longList.AddRange(databaseContext.Execute(_getDeletedQueueIdsReferencedByLCStatesXTimerQuery, (object) inClauseList).Select<AggregateDataObject, long>((Func<AggregateDataObject, long>) (o => o.GetDataObject<lcstatextimer>().statenum)));
       }
       return longList.ToArray();
     }
@@ -313,7 +313,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
       foreach (IEnumerable<long> queueIds1 in queueIds.Chunk<long>(1000))
       {
         InClauseList inClauseList = new InClauseList(queueIds1);
-        databaseContext.Execute(this._deleteOrphanedQueueLCStateXTimerQuery, (object) inClauseList);
+        databaseContext.Execute(_deleteOrphanedQueueLCStateXTimerQuery, (object) inClauseList);
       }
     }
 
@@ -329,7 +329,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
       foreach (IEnumerable<long> lifeCycleIds1 in lifeCycleIds.Chunk<long>(1000))
       {
         InClauseList inClauseList = new InClauseList(lifeCycleIds1);
-        longList.AddRange(databaseContext.Execute(this._getDeletedQueueIdsReferencedByLCStateXTaskListQuery_LC, (object) inClauseList).Select<AggregateDataObject, long>((Func<AggregateDataObject, long>) (o => o.GetDataObject<lcstatextasklist>().statenum)));
+        longList.AddRange(databaseContext.Execute(_getDeletedQueueIdsReferencedByLCStateXTaskListQuery_LC, (object) inClauseList).Select<AggregateDataObject, long>((Func<AggregateDataObject, long>) (o => o.GetDataObject<lcstatextasklist>().statenum)));
       }
       return longList.ToArray();
     }
@@ -343,7 +343,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
       foreach (IEnumerable<long> queueIds1 in queueIds.Chunk<long>(1000))
       {
         InClauseList inClauseList = new InClauseList(queueIds1);
-        databaseContext.Execute(this._deleteQueueOrphanedLCStateXTaskListsQuery, (object) inClauseList);
+        databaseContext.Execute(_deleteQueueOrphanedLCStateXTaskListsQuery, (object) inClauseList);
       }
     }
 
@@ -359,7 +359,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
       foreach (IEnumerable<long> lifeCycleIds1 in lifeCycleIds.Chunk<long>(1000))
       {
         InClauseList inClauseList = new InClauseList(lifeCycleIds1);
-        longList.AddRange(databaseContext.Execute(this._getDeletedTimerIdsReferencedByLCStateXTimerQuery, (object) inClauseList).Select<AggregateDataObject, long>((Func<AggregateDataObject, long>) (o => o.GetDataObject<lcstatextimer>().timernum)));
+        longList.AddRange(databaseContext.Execute(_getDeletedTimerIdsReferencedByLCStateXTimerQuery, (object) inClauseList).Select<AggregateDataObject, long>((Func<AggregateDataObject, long>) (o => o.GetDataObject<lcstatextimer>().timernum)));
       }
       return longList.ToArray();
     }
@@ -373,7 +373,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
       foreach (IEnumerable<long> timerIds1 in timerIds.Chunk<long>(1000))
       {
         InClauseList inClauseList = new InClauseList(timerIds1);
-        databaseContext.Execute(this._deleteOrphanedTimerLCStateXTimersQuery, (object) inClauseList);
+        databaseContext.Execute(_deleteOrphanedTimerLCStateXTimersQuery, (object) inClauseList);
       }
     }
 
@@ -388,7 +388,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
       foreach (IEnumerable<long> lifeCycleIds1 in lifeCycleIds.Chunk<long>(1000))
       {
         InClauseList inClauseList = new InClauseList(lifeCycleIds1);
-        longList.AddRange(databaseContext.Execute(this._getDeletedTaskListIdsReferencedByLCStatesXTaskListQuery, (object) inClauseList).Select<AggregateDataObject, long>((Func<AggregateDataObject, long>) (o => o.GetDataObject<lcstatextasklist>().tasklistnum)));
+        longList.AddRange(databaseContext.Execute(_getDeletedTaskListIdsReferencedByLCStatesXTaskListQuery, (object) inClauseList).Select<AggregateDataObject, long>((Func<AggregateDataObject, long>) (o => o.GetDataObject<lcstatextasklist>().tasklistnum)));
       }
       return longList.ToArray();
     }
@@ -402,7 +402,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
       foreach (IEnumerable<long> taskListIds1 in taskListIds.Chunk<long>(1000))
       {
         InClauseList inClauseList = new InClauseList(taskListIds1);
-        databaseContext.Execute(this._deleteTaskListOrphanedLCStateXTaskListsQuery, (object) inClauseList);
+        databaseContext.Execute(_deleteTaskListOrphanedLCStateXTaskListsQuery, (object) inClauseList);
       }
     }
 
@@ -421,9 +421,9 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         InClauseList inClauseList = new InClauseList(lifeCycleIds1);
         // The order is action, then rule, then child task list, and that order is kept within each
         // batch of the result.
-        longList.AddRange(databaseContext.Execute(this._getDeletedTaskListIdsReferencedByTaskListXTaskQuery_Action_LC, (object) inClauseList).Select<AggregateDataObject, long>((Func<AggregateDataObject, long>) (o => o.GetDataObject<tasklistxtask>().tasklistnum)));
-        longList.AddRange(databaseContext.Execute(this._getDeletedTaskListIdsReferencedByTaskListXTaskQuery_Rule_LC, (object) inClauseList).Select<AggregateDataObject, long>((Func<AggregateDataObject, long>) (o => o.GetDataObject<tasklistxtask>().tasklistnum)));
-        longList.AddRange(databaseContext.Execute(this._getDeletedTaskListIdsReferencedByTaskListXTaskQuery_ChildTaskList_LC, (object) inClauseList).Select<AggregateDataObject, long>((Func<AggregateDataObject, long>) (o => o.GetDataObject<tasklistxtask>().tasklistnum)));
+        longList.AddRange(databaseContext.Execute(_getDeletedTaskListIdsReferencedByTaskListXTaskQuery_Action_LC, (object) inClauseList).Select<AggregateDataObject, long>((Func<AggregateDataObject, long>) (o => o.GetDataObject<tasklistxtask>().tasklistnum)));
+        longList.AddRange(databaseContext.Execute(_getDeletedTaskListIdsReferencedByTaskListXTaskQuery_Rule_LC, (object) inClauseList).Select<AggregateDataObject, long>((Func<AggregateDataObject, long>) (o => o.GetDataObject<tasklistxtask>().tasklistnum)));
+        longList.AddRange(databaseContext.Execute(_getDeletedTaskListIdsReferencedByTaskListXTaskQuery_ChildTaskList_LC, (object) inClauseList).Select<AggregateDataObject, long>((Func<AggregateDataObject, long>) (o => o.GetDataObject<tasklistxtask>().tasklistnum)));
       }
       return longList.ToArray();
     }
@@ -461,9 +461,9 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
         InClauseList inClauseList = new InClauseList(scopeObjectIds1);
         // The scope comes first and the in-clause list second. All three queries here expect that
         // argument order.
-        longList.AddRange(databaseContext.Execute(this._getDeletedTaskListIdsReferencedByTaskListXTaskQuery_Action, (object) scope, (object) inClauseList).Select<AggregateDataObject, long>((Func<AggregateDataObject, long>) (o => o.GetDataObject<tasklistxtask>().tasklistnum)));
-        longList.AddRange(databaseContext.Execute(this._getDeletedTaskListIdsReferencedByTaskListXTaskQuery_Rule, (object) scope, (object) inClauseList).Select<AggregateDataObject, long>((Func<AggregateDataObject, long>) (o => o.GetDataObject<tasklistxtask>().tasklistnum)));
-        longList.AddRange(databaseContext.Execute(this._getDeletedTaskListIdsReferencedByTaskListXTaskQuery_ChildTaskList, (object) scope, (object) inClauseList).Select<AggregateDataObject, long>((Func<AggregateDataObject, long>) (o => o.GetDataObject<tasklistxtask>().tasklistnum)));
+        longList.AddRange(databaseContext.Execute(_getDeletedTaskListIdsReferencedByTaskListXTaskQuery_Action, (object) scope, (object) inClauseList).Select<AggregateDataObject, long>((Func<AggregateDataObject, long>) (o => o.GetDataObject<tasklistxtask>().tasklistnum)));
+        longList.AddRange(databaseContext.Execute(_getDeletedTaskListIdsReferencedByTaskListXTaskQuery_Rule, (object) scope, (object) inClauseList).Select<AggregateDataObject, long>((Func<AggregateDataObject, long>) (o => o.GetDataObject<tasklistxtask>().tasklistnum)));
+        longList.AddRange(databaseContext.Execute(_getDeletedTaskListIdsReferencedByTaskListXTaskQuery_ChildTaskList, (object) scope, (object) inClauseList).Select<AggregateDataObject, long>((Func<AggregateDataObject, long>) (o => o.GetDataObject<tasklistxtask>().tasklistnum)));
       }
       return longList.ToArray();
     }
@@ -477,7 +477,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
       foreach (IEnumerable<long> taskListIds1 in taskListIds.Chunk<long>(1000))
       {
         InClauseList inClauseList = new InClauseList(taskListIds1);
-        databaseContext.Execute(this._deleteTaskListOrphanedTaskListXTaskQuery, (object) inClauseList);
+        databaseContext.Execute(_deleteTaskListOrphanedTaskListXTaskQuery, (object) inClauseList);
       }
     }
 
@@ -493,7 +493,7 @@ namespace Meldanix.Workflow.Cca.Infrastructure.DataAccess
       foreach (IEnumerable<long> lifeCycleIds1 in lifeCycleIds.Chunk<long>(1000))
       {
         InClauseList inClauseList = new InClauseList(lifeCycleIds1);
-        longList.AddRange(databaseContext.Execute(this._getDeletedChildTaskListIdsReferencedByTaskListXTaskQuery_LC, (object) inClauseList).Select<AggregateDataObject, long>((Func<AggregateDataObject, long>) (o => o.GetDataObject<tasklistxtask>().tasknum)));
+        longList.AddRange(databaseContext.Execute(_getDeletedChildTaskListIdsReferencedByTaskListXTaskQuery_LC, (object) inClauseList).Select<AggregateDataObject, long>((Func<AggregateDataObject, long>) (o => o.GetDataObject<tasklistxtask>().tasknum)));
       }
       return longList.ToArray();
     }

@@ -16,6 +16,12 @@ namespace Meldanix.Workflow {
     /// </summary>
     Constant = ConstantValue,
     BaseKeyType = Keyword,
+    /// <summary>
+    /// KeepValue (the keyword of the mapped type already on the item) and WorkflowProperty (a
+    /// workflow property) are Keyword and Property under the names the ShareBase folder task uses.
+    /// </summary>
+    KeepValue = Keyword,
+    WorkflowProperty = Property,
     KeywordMapping = 4,
     KwdFromProp = 5,
     SetValue = 6,

@@ -1,14 +1,15 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Action = FenteLor.action;
-using TaskList = FenteLor.tasklist;
-using TaskListXTask = FenteLor.tasklistxtask;
-using Rule = FenteLor.ruletable;
 using Meldanix.Workflow.Cca.Data.Flags;
 
 namespace Meldanix.Workflow.Cca.SystemIssues.Analyers
 {
+	using Action = FenteLor.action;
+	using TaskList = FenteLor.tasklist;
+	using TaskListXTask = FenteLor.tasklistxtask;
+	using Rule = FenteLor.ruletable;
+
 	/// <summary>
 	/// Walks the graph of task lists, actions and rules from a start point, recording each item
 	/// once; whatever the loaded data holds but the walk never reached is reported as orphaned.
