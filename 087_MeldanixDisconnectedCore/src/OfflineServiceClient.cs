@@ -38,7 +38,7 @@ namespace Meldanix.Disconnected.Core
             _sli = new ServiceLoginInformation
             {
                 UserName = username,
-                ServiceLocation = new ServiceLocation(String.Empty, datasource, String.Empty, ServiceLoginInformation.AuthUsed.Windows, false)
+                ServiceLocation = new ServiceLocation(String.Empty, datasource, String.Empty, ServiceLoginInformation.AuthUsed.NTAuthentication, false)
             };
         }
 

@@ -61,6 +61,16 @@ namespace Meldanix.Core.ReportServices
     /// </summary>
     public static class Module
     {
+        /// <summary>
+        /// Whether a dashboard or data provider assignment row (usertype) names a user or a user
+        /// group; the numbers are the stored ones, as ChangeControl's DashboardUserType keeps them.
+        /// </summary>
+        public enum DashboardUserType
+        {
+            User = 0,
+            Group = 1
+        }
+
         private const string InvalidExcelWorksheetNameRe = @"[/\:\?\*\[\]\\]";
         private const string REQUEST_KEY = "numConcurrentExportRequests";
 

@@ -13,6 +13,7 @@ using System.Linq;
 using System.Text;
 using ISession = Meldanix.ISession;
 using KeywordRecord = Meldanix.Common.Core.Keywords.KeywordRecord;
+using ReportCaptureResult = Meldanix.Core.EventManager.ReportCaptureEventProperties.ReportCaptureResult;
 
 namespace Meldanix.Core.ReportCapture
 {

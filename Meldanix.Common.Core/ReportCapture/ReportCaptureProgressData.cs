@@ -1,16 +1,21 @@
 using System;
+using System.Collections.Generic;
 
 namespace Meldanix.Common.Core.ReportCapture {
+    /// <summary>
+    /// The progress of a report capture batch, as a whole or for one external system: its state
+    /// and status, the requests behind it and the counts of requests and documents.
+    /// </summary>
     public class ReportCaptureProgressData {
-        public object State { get; set; }
-        public object RequestList { get; set; }
-        public object Status { get; set; }
-        public int MaxDocumentCount { get; set; }
-        public int GoodRequests { get; set; }
-        public int ErrorRequests { get; set; }
-        public int FoundDocumentCount { get; set; }
-        public int LoadedDocumentCount { get; set; }
-        public int FailedDocumentCount { get; set; }
+        public ReportCaptureState State { get; set; }
+        public List<ProgressRequest> RequestList { get; set; }
+        public ReportCaptureStatus Status { get; set; }
+        public long MaxDocumentCount { get; set; }
+        public long GoodRequests { get; set; }
+        public long ErrorRequests { get; set; }
+        public long FoundDocumentCount { get; set; }
+        public long LoadedDocumentCount { get; set; }
+        public long FailedDocumentCount { get; set; }
         public long ID { get; set; }
         public string Name { get; set; }
     }

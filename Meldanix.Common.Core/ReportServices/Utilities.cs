@@ -15,6 +15,17 @@ namespace Meldanix.Common.Core.ReportServices {
             };
         }
 
+        /// <summary>
+        /// The settings every writer of report configuration or result XML uses: UTF-8, and no
+        /// character check, so values holding characters invalid in XML are still written.
+        /// </summary>
+        public static System.Xml.XmlWriterSettings GetDefaultXmlWriterSettings() {
+            return new System.Xml.XmlWriterSettings {
+                Encoding = System.Text.Encoding.UTF8,
+                CheckCharacters = false
+            };
+        }
+
         /// <summary>The last second of the date's day, for a date range whose end is a whole day.</summary>
         public static DateTime EndOfDayHelper(DateTime date) {
             return date.Date.AddDays(1).AddSeconds(-1);

@@ -10,6 +10,7 @@ using System.Linq;
 
 using DynamicQuery = Meldanix.Data.DynamicQuery;
 using Guard = Meldanix.Common.Guard;
+using DashboardUserTypes = Meldanix.Core.ReportServices.Module.DashboardUserType;
 
 namespace Meldanix.ReportingDashboards.Core.Data
 {

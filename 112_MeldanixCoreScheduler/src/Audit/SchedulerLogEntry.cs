@@ -12,6 +12,35 @@ namespace Meldanix.Core.Scheduler.Audit;
 /// </summary>
 public class SchedulerLogEntry : DBAuditBase<schedulerauditlog>
 {
+  /// <summary>
+  /// The event codes written to eventtype, one a SchedulerAuditLogEntries subclass.
+  /// </summary>
+  public enum Actions : long
+  {
+    TaskCreated = 1,
+    TaskModified = 2,
+    TaskDeleted = 3,
+    TaskImported = 4,
+    ScheduleCreated = 5,
+    ScheduleModified = 6,
+    ScheduleDeleted = 7,
+    ScheduleImported = 8,
+    ExecutionWindowCreated = 9,
+    ExecutionWindowModified = 10,
+    ExecutionWindowDeleted = 11,
+    ExecutionWindowImported = 12,
+    TaskScheduleModified = 13,
+    TaskExecutionWindowModified = 14,
+    TaskError = 15,
+    TaskErrorCleared = 16,
+    TaskEnabled = 17,
+    TaskDisabled = 18,
+    TaskCancelled = 19,
+    TaskAssignedToTaskGroup = 20,
+    TaskRemovedFromTaskGroup = 21,
+    TaskManuallyExecuted = 22,
+  }
+
   public SchedulerLogEntry()
   {
   }
