@@ -42,6 +42,11 @@ namespace Meldanix.Configuration.Repository {
 
         public const string RELATIONSHIP_TAG = "__RELATIONSHIPS__";
 
+        /// <summary>
+        /// The tag of the default bucket, the one AddDataObject and GetDataObject use when given none.
+        /// </summary>
+        public const string DEFAULT_ELEMENTKEY = "";
+
 
         private RepositoryItemDataPropertyBag _propertyBag;
 
@@ -483,6 +488,23 @@ namespace Meldanix.Configuration.Repository {
 
         public void SetProperty( string key, bool value ) {
             GetPropertyBag().Set( key, value );
+        }
+
+        /// <summary>
+        /// The typed reads above in one form: a missing bag or key yields the default, a stored
+        /// scalar of another type is converted through IConvertible as they convert it.
+        /// </summary>
+        public T GetProperty<T>( string key, T defaultValue = default(T) ) {
+            object value;
+            if( _propertyBag == null || !_propertyBag.TryGetValue( key, out value ) || value == null ) {
+                return defaultValue;
+            }
+
+            if( value is T ) {
+                return (T)value;
+            }
+
+            return (T)( (IConvertible)value ).ToType( typeof( T ), null );
         }
 
         public void SetCreatedInfo( DateTime dateTime, long userId ) {

@@ -1,4 +1,6 @@
 using System;
+using OrderType = Meldanix.Data.Legacy.OrderType;
+using Guard = Meldanix.Common.Guard;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -177,7 +179,7 @@ namespace Meldanix.Core.Configuration.Repository.Data
 			whereClause.Add(approvalrole.Columns.APPROVALROLENUM.ColumnName, roleID);
 			dataOperation.Delete<approvalrole>(whereClause);
 			whereClause = new WhereClause();
-			whereClause.Add(userxapprovalrole.Columns.APPROVALROLENUM.ColumnName, roleID);
+			whereClause.Add(FenteLor.userxapprovalrole.Columns.APPROVALROLENUM.ColumnName, roleID);
 			dataOperation.Delete<userxapprovalrole>(whereClause);
 		}
 
@@ -188,8 +190,8 @@ namespace Meldanix.Core.Configuration.Repository.Data
 		{
 			DataOperation dataOperation = base.NewDataOperation();
 			WhereClause whereClause = new WhereClause();
-			whereClause.Add(userxapprovalrole.Columns.APPROVALROLENUM.ColumnName, roleID);
-			whereClause.Add(userxapprovalrole.Columns.USERNUM.ColumnName, userID);
+			whereClause.Add(FenteLor.userxapprovalrole.Columns.APPROVALROLENUM.ColumnName, roleID);
+			whereClause.Add(FenteLor.userxapprovalrole.Columns.USERNUM.ColumnName, userID);
 			userxapprovalrole userxapprovalrole = dataOperation.Select<userxapprovalrole>(whereClause);
 			if (userxapprovalrole == null)
 			{
@@ -204,8 +206,8 @@ namespace Meldanix.Core.Configuration.Repository.Data
 		{
 			DataOperation dataOperation = base.NewDataOperation();
 			WhereClause whereClause = new WhereClause();
-			whereClause.Add(userxapprovalrole.Columns.APPROVALROLENUM.ColumnName, roleID);
-			whereClause.Add(userxapprovalrole.Columns.USERNUM.ColumnName, userID);
+			whereClause.Add(FenteLor.userxapprovalrole.Columns.APPROVALROLENUM.ColumnName, roleID);
+			whereClause.Add(FenteLor.userxapprovalrole.Columns.USERNUM.ColumnName, userID);
 			dataOperation.Delete<userxapprovalrole>(whereClause);
 		}
 
@@ -294,9 +296,9 @@ namespace Meldanix.Core.Configuration.Repository.Data
 		internal long GetNextTaskSeqNumInTaskList(long taskListID)
 		{
 			WhereClause whereClause = new WhereClause();
-			whereClause.Add(tasklistxtask.Columns.TASKLISTNUM.ColumnName, taskListID);
+			whereClause.Add(FenteLor.tasklistxtask.Columns.TASKLISTNUM.ColumnName, taskListID);
 			OrderClause orderClause = new OrderClause();
-			orderClause.Add(tasklistxtask.Columns.SEQNUM.ColumnName, OrderType.Descending);
+			orderClause.Add(FenteLor.tasklistxtask.Columns.SEQNUM.ColumnName, OrderType.Descending);
 			tasklistxtask tasklistxtask = base.NewDataOperation().Select<tasklistxtask>(whereClause, orderClause);
 			if (tasklistxtask != null)
 			{
@@ -322,9 +324,9 @@ namespace Meldanix.Core.Configuration.Repository.Data
 		internal void RemoveTaskList2TaskListLink(long parentTaskListID, long taskListID)
 		{
 			WhereClause whereClause = new WhereClause();
-			whereClause.Add(tasklistxtask.Columns.TASKLISTNUM.ColumnName, parentTaskListID);
-			whereClause.Add(tasklistxtask.Columns.TASKNUM.ColumnName, taskListID);
-			whereClause.Add(tasklistxtask.Columns.FLAGS.ColumnName, 3);
+			whereClause.Add(FenteLor.tasklistxtask.Columns.TASKLISTNUM.ColumnName, parentTaskListID);
+			whereClause.Add(FenteLor.tasklistxtask.Columns.TASKNUM.ColumnName, taskListID);
+			whereClause.Add(FenteLor.tasklistxtask.Columns.FLAGS.ColumnName, 3);
 			base.NewDataOperation().Delete<tasklistxtask>(whereClause);
 		}
 
@@ -434,9 +436,9 @@ namespace Meldanix.Core.Configuration.Repository.Data
 		internal long GetNextQueueSeqNumInLifeCycle(long lifeCycleID)
 		{
 			WhereClause whereClause = new WhereClause();
-			whereClause.Add(lcxstate.Columns.LCNUM.ColumnName, lifeCycleID);
+			whereClause.Add(FenteLor.lcxstate.Columns.LCNUM.ColumnName, lifeCycleID);
 			OrderClause orderClause = new OrderClause();
-			orderClause.Add(lcxstate.Columns.SEQNUM.ColumnName, OrderType.Descending);
+			orderClause.Add(FenteLor.lcxstate.Columns.SEQNUM.ColumnName, OrderType.Descending);
 			lcxstate lcxstate = base.NewDataOperation().Select<lcxstate>(whereClause, orderClause);
 			if (lcxstate != null)
 			{
@@ -449,7 +451,7 @@ namespace Meldanix.Core.Configuration.Repository.Data
 		{
 			DataOperation dataOperation = base.NewDataOperation();
 			WhereClause whereClause = new WhereClause();
-			whereClause.Add(lcxstate.Columns.STATENUM.ColumnName, queueID);
+			whereClause.Add(FenteLor.lcxstate.Columns.STATENUM.ColumnName, queueID);
 			lcxstate lcxstate = new lcxstate();
 			lcxstate.statenum = queueID;
 			lcxstate.xpos = xpos;
@@ -457,9 +459,9 @@ namespace Meldanix.Core.Configuration.Repository.Data
 			lcxstate.zindex = zindex;
 			dataOperation.Update<lcxstate>(lcxstate, whereClause, new string[]
 			{
-				lcxstate.Columns.XPOS.ColumnName,
-				lcxstate.Columns.YPOS.ColumnName,
-				lcxstate.Columns.ZINDEX.ColumnName
+				FenteLor.lcxstate.Columns.XPOS.ColumnName,
+				FenteLor.lcxstate.Columns.YPOS.ColumnName,
+				FenteLor.lcxstate.Columns.ZINDEX.ColumnName
 			});
 		}
 
@@ -523,7 +525,7 @@ namespace Meldanix.Core.Configuration.Repository.Data
 		internal void DeleteAdvancedStateForQueueID(long queueID)
 		{
 			WhereClause whereClause = new WhereClause();
-			whereClause.Add(advancedstate.Columns.STATENUM.ColumnName, queueID);
+			whereClause.Add(FenteLor.advancedstate.Columns.STATENUM.ColumnName, queueID);
 			base.NewDataOperation().Delete<advancedstate>(whereClause);
 		}
 
@@ -624,17 +626,17 @@ namespace Meldanix.Core.Configuration.Repository.Data
 		internal void SetDefaultRecipientFor_NonMatchKW2UserNameQueue(long queueID, long defaultRecipientID, long institutionID)
 		{
 			WhereClause whereClause = new WhereClause();
-			whereClause.Add(advancedstate.Columns.STATENUM.ColumnName, queueID);
-			whereClause.Add(advancedstate.Columns.PERCENTOFDOCS.ColumnName, -1);
-			whereClause.Add(advancedstate.Columns.KEYOPERATOR.ColumnName, -1);
-			whereClause.Add(advancedstate.Columns.KEYTYPENUM.ColumnName, -1);
-			whereClause.Add(advancedstate.Columns.INSTITUTION.ColumnName, institutionID);
+			whereClause.Add(FenteLor.advancedstate.Columns.STATENUM.ColumnName, queueID);
+			whereClause.Add(FenteLor.advancedstate.Columns.PERCENTOFDOCS.ColumnName, -1);
+			whereClause.Add(FenteLor.advancedstate.Columns.KEYOPERATOR.ColumnName, -1);
+			whereClause.Add(FenteLor.advancedstate.Columns.KEYTYPENUM.ColumnName, -1);
+			whereClause.Add(FenteLor.advancedstate.Columns.INSTITUTION.ColumnName, institutionID);
 			advancedstate advancedstate = new advancedstate();
 			advancedstate.usernum = defaultRecipientID;
 			DataOperation dataOperation = base.NewDataOperation();
 			// Update returns the number of rows affected. A result of 0 means no row exists yet
 			// and one must be inserted.
-			if (dataOperation.Update<advancedstate>(advancedstate, whereClause, new string[] { advancedstate.Columns.USERNUM.ColumnName }) == 0L)
+			if (dataOperation.Update<advancedstate>(advancedstate, whereClause, new string[] { FenteLor.advancedstate.Columns.USERNUM.ColumnName }) == 0L)
 			{
 				advancedstate.statenum = queueID;
 				advancedstate.percentofdocs = -1L;
@@ -652,12 +654,12 @@ namespace Meldanix.Core.Configuration.Repository.Data
 		internal void SetDefaultRecipientFor_MatchKW2UserNameQueue(long queueID, long defaultRecipientID, long institutionID)
 		{
 			WhereClause whereClause = new WhereClause();
-			whereClause.Add(advancedstate.Columns.STATENUM.ColumnName, queueID);
-			whereClause.Add(advancedstate.Columns.INSTITUTION.ColumnName, institutionID);
+			whereClause.Add(FenteLor.advancedstate.Columns.STATENUM.ColumnName, queueID);
+			whereClause.Add(FenteLor.advancedstate.Columns.INSTITUTION.ColumnName, institutionID);
 			advancedstate advancedstate = new advancedstate();
 			advancedstate.usernum = defaultRecipientID;
 			DataOperation dataOperation = base.NewDataOperation();
-			if (dataOperation.Update<advancedstate>(advancedstate, whereClause, new string[] { advancedstate.Columns.USERNUM.ColumnName }) == 0L)
+			if (dataOperation.Update<advancedstate>(advancedstate, whereClause, new string[] { FenteLor.advancedstate.Columns.USERNUM.ColumnName }) == 0L)
 			{
 				advancedstate.statenum = queueID;
 				advancedstate.institution = institutionID;
@@ -731,14 +733,14 @@ namespace Meldanix.Core.Configuration.Repository.Data
 			whereClause.Add(itemlcxuser.Columns.STATENUM.ColumnName, queueID);
 			dataOperation2.Delete<itemlcxuser>(whereClause);
 			whereClause = new WhereClause();
-			whereClause.Add(itemlc.Columns.STATENUM.ColumnName, queueID);
+			whereClause.Add(FenteLor.itemlc.Columns.STATENUM.ColumnName, queueID);
 			itemlc itemlc = new itemlc();
 			itemlc.assignedtogroup = 0L;
 			itemlc.assignedtouser = 0L;
 			dataOperation2.Update<itemlc>(itemlc, whereClause, new string[]
 			{
-				itemlc.Columns.ASSIGNEDTOGROUP.ColumnName,
-				itemlc.Columns.ASSIGNEDTOUSER.ColumnName
+				FenteLor.itemlc.Columns.ASSIGNEDTOGROUP.ColumnName,
+				FenteLor.itemlc.Columns.ASSIGNEDTOUSER.ColumnName
 			});
 		}
 
@@ -860,9 +862,9 @@ namespace Meldanix.Core.Configuration.Repository.Data
 		internal long GetNextAdHocTaskSeqNumInQueue(long queueID)
 		{
 			WhereClause whereClause = new WhereClause();
-			whereClause.Add(lcstatextasklist.Columns.STATENUM.ColumnName, queueID);
+			whereClause.Add(FenteLor.lcstatextasklist.Columns.STATENUM.ColumnName, queueID);
 			OrderClause orderClause = new OrderClause();
-			orderClause.Add(lcstatextasklist.Columns.SEQNUM.ColumnName, OrderType.Descending);
+			orderClause.Add(FenteLor.lcstatextasklist.Columns.SEQNUM.ColumnName, OrderType.Descending);
 			lcstatextasklist lcstatextasklist = base.NewDataOperation().Select<lcstatextasklist>(whereClause, orderClause);
 			if (lcstatextasklist != null)
 			{
@@ -898,12 +900,12 @@ namespace Meldanix.Core.Configuration.Repository.Data
 		internal void InsertTaskListOnAbortTaskListLink(long parentTaskListID, long onAbortTaskListID)
 		{
 			WhereClause whereClause = new WhereClause();
-			whereClause.Add(tasklistxtask.Columns.TASKLISTNUM.ColumnName, parentTaskListID);
-			whereClause.Add(tasklistxtask.Columns.SEQNUM.ColumnName, -1);
+			whereClause.Add(FenteLor.tasklistxtask.Columns.TASKLISTNUM.ColumnName, parentTaskListID);
+			whereClause.Add(FenteLor.tasklistxtask.Columns.SEQNUM.ColumnName, -1);
 			tasklistxtask tasklistxtask = new tasklistxtask();
 			tasklistxtask.tasknum = onAbortTaskListID;
 			DataOperation dataOperation = base.NewDataOperation();
-			if (dataOperation.Update<tasklistxtask>(tasklistxtask, whereClause, new string[] { tasklistxtask.Columns.SEQNUM.ColumnName }) == 0L)
+			if (dataOperation.Update<tasklistxtask>(tasklistxtask, whereClause, new string[] { FenteLor.tasklistxtask.Columns.SEQNUM.ColumnName }) == 0L)
 			{
 				tasklistxtask.tasklistnum = parentTaskListID;
 				tasklistxtask.flags = 3L;
@@ -1030,10 +1032,10 @@ namespace Meldanix.Core.Configuration.Repository.Data
 		internal long GetNextFilterRuleIndex(long taskListID)
 		{
 			WhereClause whereClause = new WhereClause();
-			whereClause.Add(tasklistprops.Columns.TASKLISTNUM.ColumnName, taskListID);
-			whereClause.Add(tasklistprops.Columns.PROPERTYNAME.ColumnName, "FilterRule");
+			whereClause.Add(FenteLor.tasklistprops.Columns.TASKLISTNUM.ColumnName, taskListID);
+			whereClause.Add(FenteLor.tasklistprops.Columns.PROPERTYNAME.ColumnName, "FilterRule");
 			OrderClause orderClause = new OrderClause();
-			orderClause.Add(tasklistprops.Columns.ELEMENTLOC.ColumnName, OrderType.Descending);
+			orderClause.Add(FenteLor.tasklistprops.Columns.ELEMENTLOC.ColumnName, OrderType.Descending);
 			tasklistprops tasklistprops = base.NewDataOperation().Select<tasklistprops>(whereClause, orderClause);
 			if (tasklistprops != null)
 			{
@@ -1074,26 +1076,26 @@ namespace Meldanix.Core.Configuration.Repository.Data
 		internal void RemoveTaskList2ActionLink(long parentTaskListID, long actionID)
 		{
 			WhereClause whereClause = new WhereClause();
-			whereClause.Add(tasklistxtask.Columns.TASKLISTNUM.ColumnName, parentTaskListID);
-			whereClause.Add(tasklistxtask.Columns.TASKNUM.ColumnName, actionID);
-			whereClause.Add(tasklistxtask.Columns.FLAGS.ColumnName, 2);
+			whereClause.Add(FenteLor.tasklistxtask.Columns.TASKLISTNUM.ColumnName, parentTaskListID);
+			whereClause.Add(FenteLor.tasklistxtask.Columns.TASKNUM.ColumnName, actionID);
+			whereClause.Add(FenteLor.tasklistxtask.Columns.FLAGS.ColumnName, 2);
 			base.NewDataOperation().Delete<tasklistxtask>(whereClause);
 		}
 
 		internal void RemoveQueue2AdhocTaskListLink(long queueID, long taskListID)
 		{
 			WhereClause whereClause = new WhereClause();
-			whereClause.Add(lcstatextasklist.Columns.STATENUM.ColumnName, queueID);
-			whereClause.Add(lcstatextasklist.Columns.TASKLISTNUM.ColumnName, taskListID);
+			whereClause.Add(FenteLor.lcstatextasklist.Columns.STATENUM.ColumnName, queueID);
+			whereClause.Add(FenteLor.lcstatextasklist.Columns.TASKLISTNUM.ColumnName, taskListID);
 			base.NewDataOperation().Delete<lcstatextasklist>(whereClause);
 		}
 
 		internal void RemoveFilterRuleLink(long parentTaskListID, long ruleID)
 		{
 			WhereClause whereClause = new WhereClause();
-			whereClause.Add(tasklistprops.Columns.TASKLISTNUM.ColumnName, parentTaskListID);
-			whereClause.Add(tasklistprops.Columns.PROPERTYNAME.ColumnName, "FilterRule");
-			whereClause.Add(tasklistprops.Columns.PROPERTYVALUE.ColumnName, ruleID.ToString());
+			whereClause.Add(FenteLor.tasklistprops.Columns.TASKLISTNUM.ColumnName, parentTaskListID);
+			whereClause.Add(FenteLor.tasklistprops.Columns.PROPERTYNAME.ColumnName, "FilterRule");
+			whereClause.Add(FenteLor.tasklistprops.Columns.PROPERTYVALUE.ColumnName, ruleID.ToString());
 			base.NewDataOperation().Delete<tasklistprops>(whereClause);
 		}
 
@@ -1103,8 +1105,8 @@ namespace Meldanix.Core.Configuration.Repository.Data
 		internal void DeleteTaskListOnAbortTaskListLink(long parentTaskListID)
 		{
 			WhereClause whereClause = new WhereClause();
-			whereClause.Add(tasklistxtask.Columns.TASKLISTNUM.ColumnName, parentTaskListID);
-			whereClause.Add(tasklistxtask.Columns.SEQNUM.ColumnName, -1);
+			whereClause.Add(FenteLor.tasklistxtask.Columns.TASKLISTNUM.ColumnName, parentTaskListID);
+			whereClause.Add(FenteLor.tasklistxtask.Columns.SEQNUM.ColumnName, -1);
 			base.NewDataOperation().Delete<tasklistxtask>(whereClause);
 		}
 
@@ -1114,9 +1116,9 @@ namespace Meldanix.Core.Configuration.Repository.Data
 		internal void RemoveTaskList2RuleLink(long parentTaskListID, long ruleID)
 		{
 			WhereClause whereClause = new WhereClause();
-			whereClause.Add(tasklistxtask.Columns.TASKLISTNUM.ColumnName, parentTaskListID);
-			whereClause.Add(tasklistxtask.Columns.TASKNUM.ColumnName, ruleID);
-			whereClause.Add(tasklistxtask.Columns.FLAGS.ColumnName, 1);
+			whereClause.Add(FenteLor.tasklistxtask.Columns.TASKLISTNUM.ColumnName, parentTaskListID);
+			whereClause.Add(FenteLor.tasklistxtask.Columns.TASKNUM.ColumnName, ruleID);
+			whereClause.Add(FenteLor.tasklistxtask.Columns.FLAGS.ColumnName, 1);
 			base.NewDataOperation().Delete<tasklistxtask>(whereClause);
 		}
 
@@ -1214,8 +1216,8 @@ namespace Meldanix.Core.Configuration.Repository.Data
 			// can be found from the queue ID alone.
 			IQuery lifeCycleForQueueQuery = ((IEndOfQuery)((IWhere)((IJoinColumn<IPostZENLETRAJoin>)((IJoinColumn<IJoinOperator>)Select
 					.From<lifecycle>(null).InnerJoin<lcstate>(null).On)
-				.Column(lifecycle.Columns.LCNUM.ColumnName).Equals).Column(lcstate.Columns.SCOPE.ColumnName)).Where
-				.Column(lcstate.Columns.STATENUM.ColumnName).Equals.Value).EndQuery;
+				.Column(lifecycle.Columns.LCNUM).Equals).Column(lcstate.Columns.SCOPE)).Where
+				.Column(lcstate.Columns.STATENUM).Equals.Value).EndQuery;
 			AggregateDataObject lifeCycleForQueue = lifeCycleForQueueQuery.Execute(dataOperation, new object[] { queueID });
 			lifecycle dataObject = lifeCycleForQueue?.GetDataObject<lifecycle>(null);
 			// A queue without a life cycle row, or with the 65536 bit clear, causes an early
@@ -1225,19 +1227,19 @@ namespace Meldanix.Core.Configuration.Repository.Data
 				return;
 			}
 			IQuery query = ((IEndOfQuery)((IWhere)Select.From<userxusergroup>(null)).Where.Column(
-				userxusergroup.Columns.USERGROUPNUM.ColumnName).Equals.Value).EndQuery;
+				userxusergroup.Columns.USERGROUPNUM).Equals.Value).EndQuery;
 			// This query looks for another group, other than userGroupID, that is linked to the
 			// queue and contains the user. Its parameters are queue, user and excluded group, in
 			// that order. A null result means the user's only path to the queue is userGroupID.
 			IQuery query2 = ((IEndOfQuery)((IWhereConnector)((IWhereConnector)((IWhere)((IJoinColumn<IPostZENLETRAJoin>)((IJoinColumn<IJoinOperator>)Select
 						.From<userxusergroup>(null).InnerJoin<userglcstate>(null).On)
-					.Column(userxusergroup.Columns.USERGROUPNUM.ColumnName).Equals).Column(userglcstate.Columns.USERGROUPNUM.ColumnName)).Where
-					.Column(userglcstate.Columns.STATENUM.ColumnName).Equals.Value).And
-					.Column(userxusergroup.Columns.USERNUM.ColumnName).Equals.Value).And
-				.Column(userglcstate.Columns.USERGROUPNUM.ColumnName).NotEquals.Value).EndQuery;
+					.Column(userxusergroup.Columns.USERGROUPNUM).Equals).Column(userglcstate.Columns.USERGROUPNUM)).Where
+					.Column(userglcstate.Columns.STATENUM).Equals.Value).And
+					.Column(userxusergroup.Columns.USERNUM).Equals.Value).And
+				.Column(userglcstate.Columns.USERGROUPNUM).NotEquals.Value).EndQuery;
 			IQuery query3 = ((IEndOfQuery)((IWhereConnector)((IWhere)Select.From<workitemlc>(null)).Where
-					.Column(workitemlc.Columns.STATENUM.ColumnName).Equals.Value).And
-				.Column(workitemlc.Columns.OWNERNUM.ColumnName).Equals.Value).EndQuery;
+					.Column(workitemlc.Columns.STATENUM).Equals.Value).And
+				.Column(workitemlc.Columns.OWNERNUM).Equals.Value).EndQuery;
 			// Updates go through a second DataOperation, separate from the one used for the reads
 			// above.
 			DataOperation dataOperation2 = base.NewDataOperation();
@@ -1275,7 +1277,7 @@ namespace Meldanix.Core.Configuration.Repository.Data
 		internal bool LifeCycleSuppportsOwnership(long lifeCycleID)
 		{
 			DatabaseContext databaseContext = new DatabaseContext(base.DataSourceName);
-			IQuery query = ((IEndOfQuery)((IWhere)Select.From<lifecycle>(null)).Where.Column(lifecycle.Columns.LCNUM.ColumnName).Equals.Value).EndQuery;
+			IQuery query = ((IEndOfQuery)((IWhere)Select.From<lifecycle>(null)).Where.Column(lifecycle.Columns.LCNUM).Equals.Value).EndQuery;
 			AggregateDataObject aggregateDataObject = databaseContext.Execute(query, new object[] { lifeCycleID }).FirstOrDefault<AggregateDataObject>();
 			if (aggregateDataObject != null)
 			{
@@ -1294,8 +1296,8 @@ namespace Meldanix.Core.Configuration.Repository.Data
 			// This only selects work items whose ownernum is not 0, so items without an owner are
 			// never rewritten.
 			IQuery query = ((IEndOfQuery)((IWhereConstantValue)((IWhereConnector)((IWhere)Select.From<workitemlc>(null)).Where
-					.Column(workitemlc.Columns.LCNUM.ColumnName).Equals.Value).And
-				.Column(workitemlc.Columns.OWNERNUM.ColumnName).NotEquals).ConstantValue(0)).EndQuery;
+					.Column(workitemlc.Columns.LCNUM).Equals.Value).And
+				.Column(workitemlc.Columns.OWNERNUM).NotEquals).ConstantValue(0)).EndQuery;
 			foreach (workitemlc workitemlc in query.ExecuteList<workitemlc>(dataOperation, new object[] { lifeCycleID }))
 			{
 				workitemlc.ownernum = 0L;
@@ -1308,16 +1310,16 @@ namespace Meldanix.Core.Configuration.Repository.Data
 		internal void RemoveUserGroupQueuePrivileges(long queueID, long userGroupID)
 		{
 			WhereClause whereClause = new WhereClause();
-			whereClause.Add(lcstateusergprivs.Columns.STATENUM.ColumnName, queueID);
-			whereClause.Add(lcstateusergprivs.Columns.USERGROUPNUM.ColumnName, userGroupID);
+			whereClause.Add(FenteLor.lcstateusergprivs.Columns.STATENUM.ColumnName, queueID);
+			whereClause.Add(FenteLor.lcstateusergprivs.Columns.USERGROUPNUM.ColumnName, userGroupID);
 			base.NewDataOperation().Delete<lcstateusergprivs>(whereClause);
 		}
 
 		internal void RemoveUserQueuePrivileges(long queueID, long userID)
 		{
 			WhereClause whereClause = new WhereClause();
-			whereClause.Add(lcstateuserprivs.Columns.STATENUM.ColumnName, queueID);
-			whereClause.Add(lcstateuserprivs.Columns.USERNUM.ColumnName, userID);
+			whereClause.Add(FenteLor.lcstateuserprivs.Columns.STATENUM.ColumnName, queueID);
+			whereClause.Add(FenteLor.lcstateuserprivs.Columns.USERNUM.ColumnName, userID);
 			base.NewDataOperation().Delete<lcstateuserprivs>(whereClause);
 		}
 
@@ -1329,13 +1331,13 @@ namespace Meldanix.Core.Configuration.Repository.Data
 		{
 			DataOperation dataOperation = base.NewDataOperation();
 			WhereClause whereClause = new WhereClause();
-			whereClause.Add(lcstateuserprivs.Columns.STATENUM.ColumnName, queueID);
-			whereClause.Add(lcstateuserprivs.Columns.USERNUM.ColumnName, userID);
+			whereClause.Add(FenteLor.lcstateuserprivs.Columns.STATENUM.ColumnName, queueID);
+			whereClause.Add(FenteLor.lcstateuserprivs.Columns.USERNUM.ColumnName, userID);
 			lcstateuserprivs lcstateuserprivs = new lcstateuserprivs();
 			lcstateuserprivs.statenum = queueID;
 			lcstateuserprivs.usernum = userID;
 			lcstateuserprivs.userprivilege0 = privs;
-			if (dataOperation.Update<lcstateuserprivs>(lcstateuserprivs, whereClause, new string[] { lcstateuserprivs.Columns.USERPRIVILEGE0.ColumnName }) == 0L)
+			if (dataOperation.Update<lcstateuserprivs>(lcstateuserprivs, whereClause, new string[] { FenteLor.lcstateuserprivs.Columns.USERPRIVILEGE0.ColumnName }) == 0L)
 			{
 				dataOperation.Insert<lcstateuserprivs>(lcstateuserprivs);
 			}
@@ -1349,8 +1351,8 @@ namespace Meldanix.Core.Configuration.Repository.Data
 		{
 			DataOperation dataOperation = base.NewDataOperation();
 			WhereClause whereClause = new WhereClause();
-			whereClause.Add(userglc.Columns.LCNUM.ColumnName, lifeCycleID);
-			whereClause.Add(userglc.Columns.USERGROUPNUM.ColumnName, userGroupID);
+			whereClause.Add(FenteLor.userglc.Columns.LCNUM.ColumnName, lifeCycleID);
+			whereClause.Add(FenteLor.userglc.Columns.USERGROUPNUM.ColumnName, userGroupID);
 			userglc userglc = dataOperation.Select<userglc>(whereClause);
 			if (userglc == null)
 			{
@@ -1374,7 +1376,7 @@ namespace Meldanix.Core.Configuration.Repository.Data
 		{
 			DataOperation dataOperation = base.NewDataOperation();
 			WhereClause whereClause = new WhereClause();
-			whereClause.Add(lifecycleshape.Columns.LCSHAPENUM.ColumnName, shapeID);
+			whereClause.Add(FenteLor.lifecycleshape.Columns.LCSHAPENUM.ColumnName, shapeID);
 			lifecycleshape lifecycleshape = dataOperation.Select<lifecycleshape>(whereClause);
 			if (lifecycleshape != null)
 			{
@@ -1396,8 +1398,8 @@ namespace Meldanix.Core.Configuration.Repository.Data
 		{
 			DataOperation dataOperation = base.NewDataOperation();
 			WhereClause whereClause = new WhereClause();
-			whereClause.Add(userglc.Columns.LCNUM.ColumnName, lifeCycleID);
-			whereClause.Add(userglc.Columns.USERGROUPNUM.ColumnName, userGroupID);
+			whereClause.Add(FenteLor.userglc.Columns.LCNUM.ColumnName, lifeCycleID);
+			whereClause.Add(FenteLor.userglc.Columns.USERGROUPNUM.ColumnName, userGroupID);
 			userglc userglc = dataOperation.Select<userglc>(whereClause);
 			if (userglc == null)
 			{
@@ -1492,8 +1494,8 @@ namespace Meldanix.Core.Configuration.Repository.Data
 		{
 			DataOperation dataOperation = base.NewDataOperation();
 			WhereClause whereClause = new WhereClause();
-			whereClause.Add(userxrole.Columns.ROLENUM.ColumnName, roleID);
-			whereClause.Add(userxrole.Columns.USERNUM.ColumnName, userID);
+			whereClause.Add(FenteLor.userxrole.Columns.ROLENUM.ColumnName, roleID);
+			whereClause.Add(FenteLor.userxrole.Columns.USERNUM.ColumnName, userID);
 			userxrole userxrole = dataOperation.Select<userxrole>(whereClause);
 			if (userxrole == null)
 			{
@@ -1524,8 +1526,8 @@ namespace Meldanix.Core.Configuration.Repository.Data
 			DataOperation dataOperation = base.NewDataOperation();
 			IQuery query = ((IEndOfQuery)((IWhere)((IJoinColumn<IPostZENLETRAJoin>)((IJoinColumn<IJoinOperator>)Select
 					.From<lcstate>(null).InnerJoin<rolexlbstate>(null).On)
-				.Column(lcstate.Columns.STATENUM.ColumnName).Equals).Column(rolexlbstate.Columns.STATENUM.ColumnName)).Where
-				.Column(rolexlbstate.Columns.ROLENUM.ColumnName).Equals.Value).EndQuery;
+				.Column(lcstate.Columns.STATENUM).Equals).Column(rolexlbstate.Columns.STATENUM)).Where
+				.Column(rolexlbstate.Columns.ROLENUM).Equals.Value).EndQuery;
 			foreach (AggregateDataObject aggregateDataObject in query.ExecuteList(dataOperation, new object[] { roleID }))
 			{
 				lcstate dataObject = aggregateDataObject.GetDataObject<lcstate>(null);
@@ -1541,8 +1543,8 @@ namespace Meldanix.Core.Configuration.Repository.Data
 		{
 			DataOperation dataOperation = base.NewDataOperation();
 			WhereClause whereClause = new WhereClause();
-			whereClause.Add(userxrole.Columns.ROLENUM.ColumnName, roleID);
-			whereClause.Add(userxrole.Columns.USERNUM.ColumnName, userID);
+			whereClause.Add(FenteLor.userxrole.Columns.ROLENUM.ColumnName, roleID);
+			whereClause.Add(FenteLor.userxrole.Columns.USERNUM.ColumnName, userID);
 			dataOperation.Delete<userxrole>(whereClause);
 		}
 
@@ -1575,13 +1577,13 @@ namespace Meldanix.Core.Configuration.Repository.Data
 		{
 			DataOperation dataOperation = base.NewDataOperation();
 			WhereClause whereClause = new WhereClause();
-			whereClause.Add(lcstateusergprivs.Columns.STATENUM.ColumnName, queueID);
-			whereClause.Add(lcstateusergprivs.Columns.USERGROUPNUM.ColumnName, userGroupID);
+			whereClause.Add(FenteLor.lcstateusergprivs.Columns.STATENUM.ColumnName, queueID);
+			whereClause.Add(FenteLor.lcstateusergprivs.Columns.USERGROUPNUM.ColumnName, userGroupID);
 			lcstateusergprivs lcstateusergprivs = new lcstateusergprivs();
 			lcstateusergprivs.statenum = queueID;
 			lcstateusergprivs.usergroupnum = userGroupID;
 			lcstateusergprivs.userprivilege0 = privs;
-			if (dataOperation.Update<lcstateusergprivs>(lcstateusergprivs, whereClause, new string[] { lcstateuserprivs.Columns.USERPRIVILEGE0.ColumnName }) == 0L)
+			if (dataOperation.Update<lcstateusergprivs>(lcstateusergprivs, whereClause, new string[] { FenteLor.lcstateuserprivs.Columns.USERPRIVILEGE0.ColumnName }) == 0L)
 			{
 				dataOperation.Insert<lcstateusergprivs>(lcstateusergprivs);
 			}
@@ -1911,46 +1913,46 @@ namespace Meldanix.Core.Configuration.Repository.Data
 				taskListxTaskFlags = TaskListxTaskFlags.TERMINATORTASK;
 			}
 			WhereClause whereClause = new WhereClause();
-			whereClause.Add(tasklistxtask.Columns.TASKLISTNUM.ColumnName, taskListID);
-			whereClause.Add(tasklistxtask.Columns.TASKNUM.ColumnName, taskID);
-			whereClause.Add(tasklistxtask.Columns.FLAGS.ColumnName, taskListxTaskFlags);
+			whereClause.Add(FenteLor.tasklistxtask.Columns.TASKLISTNUM.ColumnName, taskListID);
+			whereClause.Add(FenteLor.tasklistxtask.Columns.TASKNUM.ColumnName, taskID);
+			whereClause.Add(FenteLor.tasklistxtask.Columns.FLAGS.ColumnName, taskListxTaskFlags);
 			base.NewDataOperation().Update<tasklistxtask>(new tasklistxtask
 			{
 				seqnum = toIndex
-			}, whereClause, new string[] { tasklistxtask.Columns.SEQNUM.ColumnName });
+			}, whereClause, new string[] { FenteLor.tasklistxtask.Columns.SEQNUM.ColumnName });
 		}
 
 		internal void UpdateTaskListFilterRuleSequence(long taskListID, long ruleID, long toIndex)
 		{
 			WhereClause whereClause = new WhereClause();
-			whereClause.Add(tasklistprops.Columns.TASKLISTNUM.ColumnName, taskListID);
-			whereClause.Add(tasklistprops.Columns.PROPERTYNAME.ColumnName, "FilterRule");
-			whereClause.Add(tasklistprops.Columns.PROPERTYVALUE.ColumnName, ruleID.ToString());
+			whereClause.Add(FenteLor.tasklistprops.Columns.TASKLISTNUM.ColumnName, taskListID);
+			whereClause.Add(FenteLor.tasklistprops.Columns.PROPERTYNAME.ColumnName, "FilterRule");
+			whereClause.Add(FenteLor.tasklistprops.Columns.PROPERTYVALUE.ColumnName, ruleID.ToString());
 			base.NewDataOperation().Update<tasklistprops>(new tasklistprops
 			{
 				elementloc = toIndex
-			}, whereClause, new string[] { tasklistprops.Columns.ELEMENTLOC.ColumnName });
+			}, whereClause, new string[] { FenteLor.tasklistprops.Columns.ELEMENTLOC.ColumnName });
 		}
 
 		internal void UpdateLifeCycleQueueSequence(long queueID, long toIndex)
 		{
 			WhereClause whereClause = new WhereClause();
-			whereClause.Add(lcxstate.Columns.STATENUM.ColumnName, queueID);
+			whereClause.Add(FenteLor.lcxstate.Columns.STATENUM.ColumnName, queueID);
 			base.NewDataOperation().Update<lcxstate>(new lcxstate
 			{
 				seqnum = toIndex
-			}, whereClause, new string[] { lcxstate.Columns.SEQNUM.ColumnName });
+			}, whereClause, new string[] { FenteLor.lcxstate.Columns.SEQNUM.ColumnName });
 		}
 
 		internal void UpdateQueueAdHocTaskSequence(long queueID, long adhocTaskID, long toIndex)
 		{
 			WhereClause whereClause = new WhereClause();
-			whereClause.Add(lcstatextasklist.Columns.STATENUM.ColumnName, queueID);
-			whereClause.Add(lcstatextasklist.Columns.TASKLISTNUM.ColumnName, adhocTaskID);
+			whereClause.Add(FenteLor.lcstatextasklist.Columns.STATENUM.ColumnName, queueID);
+			whereClause.Add(FenteLor.lcstatextasklist.Columns.TASKLISTNUM.ColumnName, adhocTaskID);
 			base.NewDataOperation().Update<lcstatextasklist>(new lcstatextasklist
 			{
 				seqnum = toIndex
-			}, whereClause, new string[] { lcstatextasklist.Columns.SEQNUM.ColumnName });
+			}, whereClause, new string[] { FenteLor.lcstatextasklist.Columns.SEQNUM.ColumnName });
 		}
 
 		/// <summary>
@@ -2056,8 +2058,8 @@ namespace Meldanix.Core.Configuration.Repository.Data
 		internal void RemoveTaskListShortcut(long taskListID)
 		{
 			WhereClause whereClause = new WhereClause();
-			whereClause.Add(tasklistprops.Columns.TASKLISTNUM.ColumnName, taskListID);
-			whereClause.Add(tasklistprops.Columns.PROPERTYNAME.ColumnName, "Shortcut");
+			whereClause.Add(FenteLor.tasklistprops.Columns.TASKLISTNUM.ColumnName, taskListID);
+			whereClause.Add(FenteLor.tasklistprops.Columns.PROPERTYNAME.ColumnName, "Shortcut");
 			base.NewDataOperation().Delete<tasklistprops>(whereClause);
 		}
 
@@ -2104,10 +2106,10 @@ namespace Meldanix.Core.Configuration.Repository.Data
 		{
 			DataOperation dataOperation = base.NewDataOperation();
 			WhereClause whereClause = new WhereClause();
-			whereClause.Add(lifecycleshape.Columns.LCSHAPENUM.ColumnName, shapeID);
+			whereClause.Add(FenteLor.lifecycleshape.Columns.LCSHAPENUM.ColumnName, shapeID);
 			lifecycleshape lifecycleshape = new lifecycleshape();
 			lifecycleshape.stylenum = styleID;
-			dataOperation.Update<lifecycleshape>(lifecycleshape, whereClause, new string[] { lifecycleshape.Columns.STYLENUM.ColumnName });
+			dataOperation.Update<lifecycleshape>(lifecycleshape, whereClause, new string[] { FenteLor.lifecycleshape.Columns.STYLENUM.ColumnName });
 		}
 
 		internal void SetApprovalProcessNotifications(long processID, IEnumerable<Tuple<long, long, long>> notificationIdAndIntervalList)
@@ -2544,7 +2546,7 @@ namespace Meldanix.Core.Configuration.Repository.Data
 		/// </summary>
 		internal bool TryGetEventForEventTask(long taskID, out wfevent wfEvent)
 		{
-			IQuery query = ((IEndOfQuery)((IWhere)Select.From<wfevent>(null)).Where.Column(wfevent.Columns.TASKLISTNUM.ColumnName).Equals.Value).EndQuery;
+			IQuery query = ((IEndOfQuery)((IWhere)Select.From<wfevent>(null)).Where.Column(wfevent.Columns.TASKLISTNUM).Equals.Value).EndQuery;
 			DataOperation dataOperation = base.NewDataOperation();
 			wfEvent = query.Execute<wfevent>(dataOperation, new object[] { taskID });
 			return wfEvent != null;
@@ -2640,24 +2642,24 @@ namespace Meldanix.Core.Configuration.Repository.Data
 		}
 
 		public static readonly IModifierQuery<portfoliotype> _deletePortfolioType = ((IEndOfModifier<portfoliotype>
-			)((IModifierColumn<portfoliotype>)Delete<portfoliotype>.Where).Column(portfoliotype.Columns
-			.PORTFOLIOTYPENUM.ColumnName).Equals.Value).EndQuery;
+			)((IModifierColumn<portfoliotype>)Meldanix.Data.Delete<portfoliotype>.Where).Column(portfoliotype.Columns
+			.PORTFOLIOTYPENUM).Equals.Value).EndQuery;
 
 		public static readonly IModifierQuery<portfolioxrelations> _deletePortfolioTypeRelationLinks = ((IEndOfModifier
-			<portfolioxrelations>)((IModifierColumn<portfolioxrelations>)Delete<portfolioxrelations>.Where).Column(
-			portfolioxrelations.Columns.PORTFOLIOTYPENUM.ColumnName).Equals.Value).EndQuery;
+			<portfolioxrelations>)((IModifierColumn<portfolioxrelations>)Meldanix.Data.Delete<portfolioxrelations>.Where).Column(
+			portfolioxrelations.Columns.PORTFOLIOTYPENUM).Equals.Value).EndQuery;
 
 		private static readonly IModifierQuery<lcstatexassignment> _deleteUserAssignmentLinks =
-			((IEndOfModifier<lcstatexassignment>)((IModifierColumn<lcstatexassignment>)((IModifierColumn<lcstatexassignment>)((IModifierColumn<lcstatexassignment>)Delete<
-				lcstatexassignment>.Where).Column(lcstatexassignment.Columns.STATENUM.ColumnName).Equals.Value
-				.And).Column(lcstatexassignment.Columns.ASSIGNMENTTYPE.ColumnName).Equals.Value.And).Column(
-				lcstatexassignment.Columns.ASSIGNMENTNUM.ColumnName).In.Values).EndQuery;
+			((IEndOfModifier<lcstatexassignment>)((IModifierColumn<lcstatexassignment>)((IModifierColumn<lcstatexassignment>)((IModifierColumn<lcstatexassignment>)Meldanix.Data.Delete<
+				lcstatexassignment>.Where).Column(lcstatexassignment.Columns.STATENUM).Equals.Value
+				.And).Column(lcstatexassignment.Columns.ASSIGNMENTTYPE).Equals.Value.And).Column(
+				lcstatexassignment.Columns.ASSIGNMENTNUM).In.Values).EndQuery;
 
 		private static readonly IModifierQuery<workitemlcxassignment> _deleteWorkItemAssignmentLinks =
-			((IEndOfModifier<workitemlcxassignment>)((IModifierColumn<workitemlcxassignment>)((IModifierColumn<workitemlcxassignment>)((IModifierColumn<workitemlcxassignment>)Delete<
-				workitemlcxassignment>.Where).Column(workitemlcxassignment.Columns.STATENUM.ColumnName).Equals
-				.Value.And).Column(workitemlcxassignment.Columns.ASSIGNMENTTYPE.ColumnName).Equals.Value.And)
-				.Column(workitemlcxassignment.Columns.ASSIGNMENTNUM.ColumnName).In.Values).EndQuery;
+			((IEndOfModifier<workitemlcxassignment>)((IModifierColumn<workitemlcxassignment>)((IModifierColumn<workitemlcxassignment>)((IModifierColumn<workitemlcxassignment>)Meldanix.Data.Delete<
+				workitemlcxassignment>.Where).Column(workitemlcxassignment.Columns.STATENUM).Equals
+				.Value.And).Column(workitemlcxassignment.Columns.ASSIGNMENTTYPE).Equals.Value.And)
+				.Column(workitemlcxassignment.Columns.ASSIGNMENTNUM).In.Values).EndQuery;
 
 		/// <summary>
 		/// Despite the "delete" in its name, this is an UPDATE. It resets itemlc.assignedtouser to
@@ -2666,9 +2668,8 @@ namespace Meldanix.Core.Configuration.Repository.Data
 		/// </summary>
 		private static readonly IModifierQuery<itemlc> _deleteItemLcUsers =
 			((IEndOfModifier<itemlc>)((IModifierColumn<itemlc>)((IModifierColumn<itemlc>)((IUpdateConnectorWhere<
-				itemlc>)((IUpdateConstantValue<itemlc>)Update<itemlc>.Set.Column(itemlc.Columns.ASSIGNEDTOUSER
-				.ColumnName).Equals).ConstantValue(0)).Where).Column(itemlc.Columns.STATENUM.ColumnName).Equals
-				.Value.And).Column(itemlc.Columns.ASSIGNEDTOUSER.ColumnName).In.Values).EndQuery;
+				itemlc>)((IUpdateConstantValue<itemlc>)Meldanix.Data.Update<itemlc>.Set.Column(FenteLor.itemlc.Columns.ASSIGNEDTOUSER).Equals).ConstantValue(0)).Where).Column(FenteLor.itemlc.Columns.STATENUM).Equals
+				.Value.And).Column(FenteLor.itemlc.Columns.ASSIGNEDTOUSER).In.Values).EndQuery;
 
 		/// <summary>
 		/// This is an UPDATE, like _deleteItemLcUsers. It zeroes assignedtogroup for items in the
@@ -2676,29 +2677,28 @@ namespace Meldanix.Core.Configuration.Repository.Data
 		/// </summary>
 		private static readonly IModifierQuery<itemlc> _deleteItemLcUserGroups =
 			((IEndOfModifier<itemlc>)((IModifierColumn<itemlc>)((IModifierColumn<itemlc>)((IUpdateConnectorWhere<
-				itemlc>)((IUpdateConstantValue<itemlc>)Update<itemlc>.Set.Column(itemlc.Columns.ASSIGNEDTOGROUP
-				.ColumnName).Equals).ConstantValue(0)).Where).Column(itemlc.Columns.STATENUM.ColumnName).Equals
-				.Value.And).Column(itemlc.Columns.ASSIGNEDTOGROUP.ColumnName).In.Values).EndQuery;
+				itemlc>)((IUpdateConstantValue<itemlc>)Meldanix.Data.Update<itemlc>.Set.Column(FenteLor.itemlc.Columns.ASSIGNEDTOGROUP).Equals).ConstantValue(0)).Where).Column(FenteLor.itemlc.Columns.STATENUM).Equals
+				.Value.And).Column(FenteLor.itemlc.Columns.ASSIGNEDTOGROUP).In.Values).EndQuery;
 
 		private static readonly IModifierQuery<lcstatexuser> _deleteLcStateLoadBalanceUserLinks =
-			((IEndOfModifier<lcstatexuser>)((IModifierColumn<lcstatexuser>)((IModifierColumn<lcstatexuser>)Delete<
-				lcstatexuser>.Where).Column(lcstatexuser.Columns.STATENUM.ColumnName).Equals.Value.And).Column(
-				lcstatexuser.Columns.USERNUM.ColumnName).In.Values).EndQuery;
+			((IEndOfModifier<lcstatexuser>)((IModifierColumn<lcstatexuser>)((IModifierColumn<lcstatexuser>)Meldanix.Data.Delete<
+				lcstatexuser>.Where).Column(lcstatexuser.Columns.STATENUM).Equals.Value.And).Column(
+				lcstatexuser.Columns.USERNUM).In.Values).EndQuery;
 
 		private static readonly IModifierQuery<itemlcxuser> _deleteAssignedToUserLink =
-			((IEndOfModifier<itemlcxuser>)((IModifierColumn<itemlcxuser>)((IModifierColumn<itemlcxuser>)Delete<
-				itemlcxuser>.Where).Column(itemlcxuser.Columns.STATENUM.ColumnName).Equals.Value.And).Column(
-				itemlcxuser.Columns.USERNUM.ColumnName).In.Values).EndQuery;
+			((IEndOfModifier<itemlcxuser>)((IModifierColumn<itemlcxuser>)((IModifierColumn<itemlcxuser>)Meldanix.Data.Delete<
+				itemlcxuser>.Where).Column(itemlcxuser.Columns.STATENUM).Equals.Value.And).Column(
+				itemlcxuser.Columns.USERNUM).In.Values).EndQuery;
 
 		private static readonly IModifierQuery<itemlcxuser> _deleteAssignedToUserGroupLink =
-			((IEndOfModifier<itemlcxuser>)((IModifierColumn<itemlcxuser>)((IModifierColumn<itemlcxuser>)Delete<
-				itemlcxuser>.Where).Column(itemlcxuser.Columns.STATENUM.ColumnName).Equals.Value.And).Column(
-				itemlcxuser.Columns.USERGROUPNUM.ColumnName).In.Values).EndQuery;
+			((IEndOfModifier<itemlcxuser>)((IModifierColumn<itemlcxuser>)((IModifierColumn<itemlcxuser>)Meldanix.Data.Delete<
+				itemlcxuser>.Where).Column(itemlcxuser.Columns.STATENUM).Equals.Value.And).Column(
+				itemlcxuser.Columns.USERGROUPNUM).In.Values).EndQuery;
 
 		private static readonly IModifierQuery<itemlcxuser> _deleteAssignedToUserRoleLink =
-			((IEndOfModifier<itemlcxuser>)((IModifierColumn<itemlcxuser>)((IModifierColumn<itemlcxuser>)Delete<
-				itemlcxuser>.Where).Column(itemlcxuser.Columns.STATENUM.ColumnName).Equals.Value.And).Column(
-				itemlcxuser.Columns.ROLENUM.ColumnName).In.Values).EndQuery;
+			((IEndOfModifier<itemlcxuser>)((IModifierColumn<itemlcxuser>)((IModifierColumn<itemlcxuser>)Meldanix.Data.Delete<
+				itemlcxuser>.Where).Column(itemlcxuser.Columns.STATENUM).Equals.Value.And).Column(
+				itemlcxuser.Columns.ROLENUM).In.Values).EndQuery;
 
 		/// <summary>
 		/// This only returns SQL configs whose header has configtype 1, the type written by
@@ -2707,39 +2707,34 @@ namespace Meldanix.Core.Configuration.Repository.Data
 		private static readonly IQuery _getExternalSqlConfigById =
 			((IEndOfQuery)((IWhereConnector)((IWhereConstantValue)((IWhere)((IJoinColumn<IPostZENLETRAJoin>)((IJoinColumn
 					<IJoinOperator>)Select.From<externalconfigsql>(null)
-				.InnerJoin<externalconfigex>(null).On).Column(externalconfigex.Columns.EXTERNALCONFIGNUM
-					.ColumnName).Equals).Column(externalconfigsql.Columns.EXTERNALCONFIGNUM.ColumnName)).Where
-				.Column(externalconfigex.Columns.CONFIGTYPE.ColumnName).Equals).ConstantValue(1L)).And.Column(
-				externalconfigex.Columns.EXTERNALCONFIGNUM.ColumnName).Equals.Value).EndQuery;
+				.InnerJoin<externalconfigex>(null).On).Column(externalconfigex.Columns.EXTERNALCONFIGNUM).Equals).Column(externalconfigsql.Columns.EXTERNALCONFIGNUM)).Where
+				.Column(externalconfigex.Columns.CONFIGTYPE).Equals).ConstantValue(1L)).And.Column(
+				externalconfigex.Columns.EXTERNALCONFIGNUM).Equals.Value).EndQuery;
 
 		private static readonly IQuery _getAllExternalSqlConfig =
 			((IEndOfQuery)((IWhereConstantValue)((IWhere)((IJoinColumn<IPostZENLETRAJoin>)((IJoinColumn
 					<IJoinOperator>)Select.From<externalconfigsql>(null)
-				.InnerJoin<externalconfigex>(null).On).Column(externalconfigex.Columns.EXTERNALCONFIGNUM
-					.ColumnName).Equals).Column(externalconfigsql.Columns.EXTERNALCONFIGNUM.ColumnName)).Where
-				.Column(externalconfigex.Columns.CONFIGTYPE.ColumnName).Equals).ConstantValue(1L)).EndQuery;
+				.InnerJoin<externalconfigex>(null).On).Column(externalconfigex.Columns.EXTERNALCONFIGNUM).Equals).Column(externalconfigsql.Columns.EXTERNALCONFIGNUM)).Where
+				.Column(externalconfigex.Columns.CONFIGTYPE).Equals).ConstantValue(1L)).EndQuery;
 
 		private static readonly IQuery _getQueueTaskLists =
 			((IEndOfQuery)((IJoinColumn<IPostZENLETRAJoin>)((IJoinColumn<IJoinOperator>)Select.Columns(
-					lcstatextasklist.Columns.STATENUM, lcstatextasklist.Columns.SEQNUM, tasklist.Columns.TASKLISTNUM,
+					FenteLor.lcstatextasklist.Columns.STATENUM, FenteLor.lcstatextasklist.Columns.SEQNUM, tasklist.Columns.TASKLISTNUM,
 					tasklist.Columns.FLAGS).From<lcstatextasklist>(null).InnerJoin<tasklist>(null).On)
-				.Column(lcstatextasklist.Columns.TASKLISTNUM.ColumnName).Equals).Column(tasklist.Columns.TASKLISTNUM
-					.ColumnName)).EndQuery;
+				.Column(FenteLor.lcstatextasklist.Columns.TASKLISTNUM).Equals).Column(tasklist.Columns.TASKLISTNUM)).EndQuery;
 
 		private static readonly IQuery _getQueueTimers =
 			((IEndOfQuery)((IJoinColumn<IPostZENLETRAJoin>)((IJoinColumn<IJoinOperator>)Select.Columns(
 					lcstatextimer.Columns.STATENUM, lctimer.Columns.All).From<lcstatextimer>(null).InnerJoin<lctimer>(
-					null).On).Column(lcstatextimer.Columns.TIMERNUM.ColumnName).Equals).Column(lctimer.Columns.TIMERNUM
-				.ColumnName)).EndQuery;
+					null).On).Column(lcstatextimer.Columns.TIMERNUM).Equals).Column(lctimer.Columns.TIMERNUM)).EndQuery;
 
 		private static readonly IQuery _getQueueQueueTypeFlags =
 			((IEndOfQuery)((IWhere)Select.Columns(lcstate.Columns.QUEUETYPE).From<lcstate>(null)).Where.Column(
-				lcstate.Columns.STATENUM.ColumnName).Equals.Value).EndQuery;
+				lcstate.Columns.STATENUM).Equals.Value).EndQuery;
 
 		private static readonly IQuery _userIsLbMemberOfQueueQuery =
 			((IEndOfQuery)((IWhereConnector)((IWhere)Select.From<lcstatexuser>(null)).Where.Column(
-				lcstatexuser.Columns.STATENUM.ColumnName).Equals.Value).And.Column(lcstatexuser.Columns.USERNUM
-				.ColumnName)
+				lcstatexuser.Columns.STATENUM).Equals.Value).And.Column(lcstatexuser.Columns.USERNUM)
 			.Equals.Value).EndQuery;
 
 		/// <summary>
@@ -2753,27 +2748,27 @@ namespace Meldanix.Core.Configuration.Repository.Data
 										)((IJoinColumn<IPostZENLETRAJoin>)((IJoinColumn<IJoinOperator>)((IJoinType)((
 														IJoinColumn<IPostZENLETRAJoin>)((IJoinColumn<IJoinOperator>)Select
 														.From<lcstate>(null).InnerJoin<userglcstate>(null).On)
-													.Column(lcstate.Columns.STATENUM.ColumnName).Equals).Column(
-													userglcstate.Columns.STATENUM.ColumnName)).InnerJoin<userxusergroup>(null)
-											.On).Column(userglcstate.Columns.USERGROUPNUM.ColumnName).Equals).Column(
-											userxusergroup.Columns.USERGROUPNUM.ColumnName)).InnerJoin<rolexlbstate>(null)
-									.On).Column(lcstate.Columns.STATENUM.ColumnName).Equals).Column(rolexlbstate
-									.Columns.STATENUM.ColumnName)).InnerJoin<userxrole>(null).On).Column(
-								userxrole.Columns.USERNUM.ColumnName)
-							.Equals).Column(userxusergroup.Columns.USERNUM.ColumnName)).Where.Column(
-							rolexlbstate.Columns.ROLENUM.ColumnName)
-						.NotEquals.Value).And.Column(userxrole.Columns.USERNUM.ColumnName)
+													.Column(lcstate.Columns.STATENUM).Equals).Column(
+													userglcstate.Columns.STATENUM)).InnerJoin<userxusergroup>(null)
+											.On).Column(userglcstate.Columns.USERGROUPNUM).Equals).Column(
+											userxusergroup.Columns.USERGROUPNUM)).InnerJoin<rolexlbstate>(null)
+									.On).Column(lcstate.Columns.STATENUM).Equals).Column(rolexlbstate
+									.Columns.STATENUM)).InnerJoin<userxrole>(null).On).Column(
+								FenteLor.userxrole.Columns.USERNUM)
+							.Equals).Column(userxusergroup.Columns.USERNUM)).Where.Column(
+							rolexlbstate.Columns.ROLENUM)
+						.NotEquals.Value).And.Column(FenteLor.userxrole.Columns.USERNUM)
 				.Equals.Value).EndQuery;
 
 		private static readonly IQuery _getApprovalProcessByIDQuery =
 			((IEndOfQuery)((IWhere)Select.From<approvalprocess>(null)).Where.Column(
-				approvalprocess.Columns.APPROVALPROCNUM.ColumnName).Equals.Value).EndQuery;
+				approvalprocess.Columns.APPROVALPROCNUM).Equals.Value).EndQuery;
 
 		private static readonly IQuery _getApprovalLevelsForProcessIDQuery =
 			((IEndOfQuery)((IWhere)((IJoinColumn<IPostZENLETRAJoin>)((IJoinColumn<IJoinOperator>)Select.From<
 				approvallevel1>(null).InnerJoin<approvalpath>(null).On).Column(approvallevel1.Columns
-				.APPROVALPATHNUM.ColumnName).Equals).Column(approvalpath.Columns.APPROVALPATHNUM.ColumnName)).Where
-			.Column(approvalpath.Columns.APPROVALPROCNUM.ColumnName).Equals.Value).EndQuery;
+				.APPROVALPATHNUM).Equals).Column(approvalpath.Columns.APPROVALPATHNUM)).Where
+			.Column(approvalpath.Columns.APPROVALPROCNUM).Equals.Value).EndQuery;
 
 		/// <summary>
 		/// Distinct is used because one condition can be reached through several rules of the same
@@ -2783,20 +2778,20 @@ namespace Meldanix.Core.Configuration.Repository.Data
 			((IEndOfQuery)((IWhere)((IJoinColumn<IPostZENLETRAJoin>)((IJoinColumn<IJoinOperator>)Select.Distinct.Columns(
 						approvalcondition.Columns.APPROVALCONDNUM).From<approvalcondition>(null).InnerJoin<approvalrule1>(
 						null)
-					.On).Column(approvalcondition.Columns.APPROVALRULENUM.ColumnName).Equals).Column(
-					approvalrule1.Columns.APPROVALRULENUM.ColumnName)).Where.Column(
-					approvalrule1.Columns.APPROVALPROCNUM.ColumnName)
+					.On).Column(approvalcondition.Columns.APPROVALRULENUM).Equals).Column(
+					approvalrule1.Columns.APPROVALRULENUM)).Where.Column(
+					approvalrule1.Columns.APPROVALPROCNUM)
 				.Equals.Value).EndQuery;
 
 		private static readonly IQuery _getApprovalUserRuleIDsForProcessQuery =
 			((IEndOfQuery)((IWhere)((IJoinColumn<IPostZENLETRAJoin>)((IJoinColumn<IJoinOperator>)((IJoinType)((
 									IJoinColumn<IPostZENLETRAJoin>)((IJoinColumn<IJoinOperator>)Select
 									.From<approvaluserrule>(null).InnerJoin<approvallevel1>(null)
-								.On).Column(approvaluserrule.Columns.APPROVALLEVELNUM.ColumnName).Equals).Column(
-								approvallevel1.Columns.APPROVALLEVELNUM.ColumnName)).InnerJoin<approvalpath>(null)
-						.On).Column(approvallevel1.Columns.APPROVALPATHNUM.ColumnName).Equals).Column(
-						approvalpath.Columns.APPROVALPATHNUM.ColumnName)).Where.Column(approvalpath.Columns
-					.APPROVALPROCNUM.ColumnName)
+								.On).Column(approvaluserrule.Columns.APPROVALLEVELNUM).Equals).Column(
+								approvallevel1.Columns.APPROVALLEVELNUM)).InnerJoin<approvalpath>(null)
+						.On).Column(approvallevel1.Columns.APPROVALPATHNUM).Equals).Column(
+						approvalpath.Columns.APPROVALPATHNUM)).Where.Column(approvalpath.Columns
+					.APPROVALPROCNUM)
 				.Equals.Value).EndQuery;
 
 		private static readonly IQuery _getApprovalUserRuleXApproverIDsForProcessQuery =
@@ -2804,14 +2799,14 @@ namespace Meldanix.Core.Configuration.Repository.Data
 									IJoinColumn<IPostZENLETRAJoin>)((IJoinColumn<IJoinOperator>)((IJoinType)((
 													IJoinColumn<IPostZENLETRAJoin>)((IJoinColumn<IJoinOperator>)Select
 													.From<approvuserrulexapprover>(null).InnerJoin<approvaluserrule>(null)
-												.On).Column(approvaluserrule.Columns.APPROVUSERRULENUM.ColumnName).
-											Equals).Column(approvuserrulexapprover.Columns.APPROVUSERRULENUM.ColumnName))
+												.On).Column(approvaluserrule.Columns.APPROVUSERRULENUM).
+											Equals).Column(approvuserrulexapprover.Columns.APPROVUSERRULENUM))
 										.InnerJoin<approvallevel1>(null).On).Column(approvaluserrule.Columns
-											.APPROVALLEVELNUM.ColumnName).Equals).Column(approvallevel1.Columns
-											.APPROVALLEVELNUM.ColumnName)).InnerJoin<approvalpath>(null).On).Column(
-								approvallevel1.Columns.APPROVALPATHNUM.ColumnName)
-							.Equals).Column(approvalpath.Columns.APPROVALPATHNUM.ColumnName)).Where.Column(
-							approvalpath.Columns.APPROVALPROCNUM.ColumnName)
+											.APPROVALLEVELNUM).Equals).Column(approvallevel1.Columns
+											.APPROVALLEVELNUM)).InnerJoin<approvalpath>(null).On).Column(
+								approvallevel1.Columns.APPROVALPATHNUM)
+							.Equals).Column(approvalpath.Columns.APPROVALPATHNUM)).Where.Column(
+							approvalpath.Columns.APPROVALPROCNUM)
 				.Equals.Value).EndQuery;
 
 		private static readonly IQuery _getAllActionsQuery =
@@ -2833,9 +2828,9 @@ namespace Meldanix.Core.Configuration.Repository.Data
 		private static readonly IQuery _getWFEventsWithNameQuery =
 			((IEndOfQuery)((IWhereConnector)((IWhereConstantValue)((IWhere)((IJoinColumn<IPostZENLETRAJoin>)((IJoinColumn
 						<IJoinOperator>)Select.From<wfevent>(null).InnerJoin<lcxstate>(null).On)
-					.Column(wfevent.Columns.SCOPE.ColumnName).Equals).Column(lcxstate.Columns.STATENUM.ColumnName))
-				.Where.Column(wfevent.Columns.SCOPETYPE.ColumnName).Equals).ConstantValue(2L)).And.Column(
-				lcxstate.Columns.LCNUM.ColumnName)
+					.Column(wfevent.Columns.SCOPE).Equals).Column(FenteLor.lcxstate.Columns.STATENUM))
+				.Where.Column(wfevent.Columns.SCOPETYPE).Equals).ConstantValue(2L)).And.Column(
+				FenteLor.lcxstate.Columns.LCNUM)
 			.Equals.Value).EndQuery;
 
 		private static readonly IQuery _getTaskListFlagsAndContentTypeQuery =
@@ -2847,14 +2842,12 @@ namespace Meldanix.Core.Configuration.Repository.Data
 		private static readonly IQuery _getLifeCycleIDForTaskIdQuery = ((IEndOfQuery)((IWhere)((IJoinColumn<IPostZENLETRAJoin>)((
 					IJoinColumn<IJoinOperator>)Select.Columns(wfschedulertask.Columns.All, lctimer.Columns.All).From<
 					wfschedulertask>(null).InnerJoin<lctimer>(null).On)
-				.Column(wfschedulertask.Columns.TIMERNUM.ColumnName).Equals).Column(lctimer.Columns.TIMERNUM
-					.ColumnName)).Where
-			.Column(wfschedulertask.Columns.SCHEDTASKNUM.ColumnName).Equals.Value).EndQuery;
+				.Column(wfschedulertask.Columns.TIMERNUM).Equals).Column(lctimer.Columns.TIMERNUM)).Where
+			.Column(wfschedulertask.Columns.SCHEDTASKNUM).Equals.Value).EndQuery;
 
 		private static IModifierQuery _deleteExternalConfigSQLParamForExternalConfigID =
-			((IEndOfModifier<externalconfigsqlparam>)((IModifierColumn<externalconfigsqlparam>)Delete<
-				externalconfigsqlparam>.Where).Column(externalconfigsqlparam.Columns.EXTERNALCONFIGNUM
-				.ColumnName).Equals.Value).EndQuery;
+			((IEndOfModifier<externalconfigsqlparam>)((IModifierColumn<externalconfigsqlparam>)Meldanix.Data.Delete<
+				externalconfigsqlparam>.Where).Column(externalconfigsqlparam.Columns.EXTERNALCONFIGNUM).Equals.Value).EndQuery;
 
 		/// <summary>
 		/// The statements below are raw SQL run through CompiledOperation. Each "?" takes one
@@ -2911,10 +2904,9 @@ namespace Meldanix.Core.Configuration.Repository.Data
 
 		private static IModifierQuery<systemtableex> _updateSystemTableExQuery =
 			((IEndOfModifier<systemtableex>)((IUpdateValue<systemtableex>)((IUpdateColumn<systemtableex>)
-				((IUpdateValue<systemtableex>)((IUpdateColumn<systemtableex>)((IUpdateValue<systemtableex>)Update<
-					systemtableex>.Set.Column(systemtableex.Columns.FLAGS.ColumnName).Equals).Value).Column(
-					systemtableex.Columns.FLAGS2.ColumnName).Equals).Value).Column(systemtableex.Columns.FLAGS3
-				.ColumnName)
+				((IUpdateValue<systemtableex>)((IUpdateColumn<systemtableex>)((IUpdateValue<systemtableex>)Meldanix.Data.Update<
+					systemtableex>.Set.Column(systemtableex.Columns.FLAGS).Equals).Value).Column(
+					systemtableex.Columns.FLAGS2).Equals).Value).Column(systemtableex.Columns.FLAGS3)
 			.Equals).Value).EndQuery;
 	}
 }
