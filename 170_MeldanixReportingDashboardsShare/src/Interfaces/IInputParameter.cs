@@ -4,13 +4,13 @@ using Meldanix.ReportingDashboards.Shared.Enumerations;
 namespace Meldanix.ReportingDashboards.Shared.Interfaces {
     public interface IInputParameter {
         void SaveUserXmlLayout(object arg1, object arg2, object arg3);
-        long ID { get; set; }
+        string ID { get; set; }
         object Value { get; set; }
         object Item1 { get; set; }
         object Item2 { get; set; }
         object Clone(object arg1);
-        object LogicalOperator { get; set; }
-        object BinaryOperator { get; set; }
+        LogicalOperator LogicalOperator { get; set; }
+        BinaryOperator BinaryOperator { get; set; }
         InputDataType DataType { get; set; }
         object OrderNumber { get; set; }
         bool HasItems();
