@@ -438,6 +438,7 @@ namespace Meldanix
         Offline = OffLine,
         DocumentError = Error,
         PendingDeletion = 16777250,
+        IN_PROGRESS = InProgress,
         AttentionForRetrieval = NeedsAttention,
         Available = Active,
         Current = Active,
@@ -1678,6 +1679,7 @@ namespace Meldanix
         BypassSecurityGroup = 562949953421312,
         CanSearchMetadata = 1125899906842624,
         ReportingDashboardDataSource = 2251799813685248,
+        ValidateDocumentType = 4503599627370496,
         AllPrivileges = 4503599618981887,
 
         // The names the core's callers use for the privileges above.
@@ -1716,6 +1718,8 @@ namespace Meldanix
         RevisionRemove = CreateDeleteRevisions,
         CanModifyKeywords = ModifyKeywords,
         RestrictedKeywordAccess = AccessRestrictedKeywords,
+        RenditionRetrieve = DocView,
+        PageRetrieve = DocView,
         EditKeywordsPriv = ModifyKeywords,
         ViewVersionedDoc = ViewVersions,
         DeletePage = DocDeletePage,
