@@ -271,7 +271,7 @@ namespace Meldanix.Core.MedicalRecords
 			}
 			catch (Exception exception)
 			{
-				ErrorViewerWriter.Write(exception, true, logLevel: LogLevel.Error);
+				ErrorViewerWriter.Write(exception, true, level: LogLevel.Error);
 				isNotifyUser = false;
 			}
 		}
@@ -313,7 +313,7 @@ namespace Meldanix.Core.MedicalRecords
 			}
 			catch (Exception exception)
 			{
-				ErrorViewerWriter.Write(exception, true, logLevel: LogLevel.Error);
+				ErrorViewerWriter.Write(exception, true, level: LogLevel.Error);
 				isNotifyUser = false;
 			}
 		}

@@ -613,18 +613,18 @@ namespace Meldanix.Core.MedicalRecords
 		internal static void AddDocumentSortOrder(this DynamicQuery qry, DocumentListSortType documentListSortType) {
 			switch (documentListSortType) {
 				case DocumentListSortType.DateAsc:
-					qry.Add(DynamicQuery.Order.AscendingBy.Column(itemdata.Columns.ITEMDATE).End);
-					qry.Add(DynamicQuery.Order.AscendingBy.Column(itemdata.Columns.ITEMNUM).End);
+					qry.Add(Meldanix.Data.DynamicQuery.Order.AscendingBy.Column(itemdata.Columns.ITEMDATE).End);
+					qry.Add(Meldanix.Data.DynamicQuery.Order.AscendingBy.Column(itemdata.Columns.ITEMNUM).End);
 					break;
 				case DocumentListSortType.DateDesc:
-					qry.Add(DynamicQuery.Order.DescendingBy.Column(itemdata.Columns.ITEMDATE).End);
-					qry.Add(DynamicQuery.Order.DescendingBy.Column(itemdata.Columns.ITEMNUM).End);
+					qry.Add(Meldanix.Data.DynamicQuery.Order.DescendingBy.Column(itemdata.Columns.ITEMDATE).End);
+					qry.Add(Meldanix.Data.DynamicQuery.Order.DescendingBy.Column(itemdata.Columns.ITEMNUM).End);
 					break;
 				case DocumentListSortType.IDAsc:
-					qry.Add(DynamicQuery.Order.AscendingBy.Column(itemdata.Columns.ITEMNUM).End);
+					qry.Add(Meldanix.Data.DynamicQuery.Order.AscendingBy.Column(itemdata.Columns.ITEMNUM).End);
 					break;
 				case DocumentListSortType.IDDesc:
-					qry.Add(DynamicQuery.Order.DescendingBy.Column(itemdata.Columns.ITEMNUM).End);
+					qry.Add(Meldanix.Data.DynamicQuery.Order.DescendingBy.Column(itemdata.Columns.ITEMNUM).End);
 					break;
 				default:
 					throw new InvalidOperationException("Unrecognized DocumentListSortType");

@@ -43,6 +43,11 @@ namespace Meldanix.Common.Core.Keywords
             return new KeywordList(this.Where<Keyword>(keyword => keyword.KeywordType.ID == keywordType.ID));
         }
 
+        public KeywordList GetKeywordsOfType(long keywordTypeID)
+        {
+            return new KeywordList(this.Where<Keyword>(keyword => keyword.KeywordType.ID == keywordTypeID));
+        }
+
         public bool IsKeywordPresent(Keyword keyword)
         {
             return this.Any<Keyword>(candidate => candidate.Equals(keyword));

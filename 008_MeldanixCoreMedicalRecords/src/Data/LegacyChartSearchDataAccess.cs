@@ -1040,7 +1040,7 @@ namespace Meldanix.Core.MedicalRecords.Data
             {
                 // The operator comes from the caller, and the amount is sent as a string produced
                 // by Convert.ToString under the current culture.
-                Operator op = properties.TotalChargesOperator;
+                Operator op = (Operator)properties.TotalChargesOperator;
                 joinWhereClause.Add( jChartExtension[chtextension.Columns.TOTALCHARGES],
                     Convert.ToString( properties.TotalCharges.Value ), op );
             }

@@ -813,8 +813,8 @@ namespace Meldanix.Core.MedicalRecords.Data
                 // the field's own operator.
                 string value = UseCaseInsensitiveSearchValues ? textField.Value.ToUpper() : textField.Value;
 
-                joinWhereMedRecNumber.Add(chartJoinTable[chart.Columns.MEDRECNUMBER], value, textField.GetSqlOperator() , medicalRecordNumberFieldOrNesting);
-                medicalRecordNumberFieldOrNesting = textField.GetSqlConnector();
+                joinWhereMedRecNumber.Add(chartJoinTable[chart.Columns.MEDRECNUMBER], value, (Operator)textField.GetSqlOperator() , medicalRecordNumberFieldOrNesting);
+                medicalRecordNumberFieldOrNesting = (Connector)textField.GetSqlConnector();
             }
             
             // This group is added without a connector; the chart and MPI groups use AND.
@@ -878,12 +878,12 @@ namespace Meldanix.Core.MedicalRecords.Data
                     {
                         fieldWhereConstraint = new JoinWhereClause();
                     }
-                    fieldWhereConstraint.Add(column, Convert.ToString(field.Value), field.GetSqlOperator(), fieldNestingConnector);
-                    fieldNestingConnector = field.GetSqlConnector();
+                    fieldWhereConstraint.Add(column, Convert.ToString(field.Value), (Operator)field.GetSqlOperator(), fieldNestingConnector);
+                    fieldNestingConnector = (Connector)field.GetSqlConnector();
                     if (0 == field.Value)
                     {
                         fieldWhereConstraint.AddNull(column, fieldNestingConnector);
-                        fieldNestingConnector = field.GetSqlConnector();
+                        fieldNestingConnector = (Connector)field.GetSqlConnector();
                     }
                 }
             }
@@ -928,7 +928,7 @@ namespace Meldanix.Core.MedicalRecords.Data
                     }
                     fieldWhereConstraint.Add(fieldWithOpenEndedRangeWhereConstraint, fieldNestingConnector);
                 }
-                fieldNestingConnector = field.GetSqlConnector();
+                fieldNestingConnector = (Connector)field.GetSqlConnector();
             }
 
             if (fieldWhereConstraint != null)
@@ -980,7 +980,7 @@ namespace Meldanix.Core.MedicalRecords.Data
                     }
                     fieldWhereConstraint.Add(fieldWithOpenEndedRangeWhereConstraint, fieldNestingConnector);
                 }
-                fieldNestingConnector = field.GetSqlConnector();
+                fieldNestingConnector = (Connector)field.GetSqlConnector();
             }
 
             if (fieldWhereConstraint != null)
@@ -1003,7 +1003,7 @@ namespace Meldanix.Core.MedicalRecords.Data
                         optionWhereConstraint = new JoinWhereClause();
                     }
                     optionWhereConstraint.Add(column, field.Value.Value, optionNestingConnector);
-                    optionNestingConnector = field.GetSqlConnector();
+                    optionNestingConnector = (Connector)field.GetSqlConnector();
 
                     // Zero also matches department 1, so a search for department 0 returns charts
                     // in either department.
@@ -1032,7 +1032,7 @@ namespace Meldanix.Core.MedicalRecords.Data
                         optionWhereConstraint = new JoinWhereClause();
                     }
                     optionWhereConstraint.Add(column, field.Value.Value, optionNestingConnector);
-                    optionNestingConnector = field.GetSqlConnector();
+                    optionNestingConnector = (Connector)field.GetSqlConnector();
 
                     // Zero also matches rows where the column is null, so an unset option counts
                     // as 0.
@@ -1062,8 +1062,8 @@ namespace Meldanix.Core.MedicalRecords.Data
                     }
                     // An unspecified field matches an empty string or a null, joined by the
                     // field's own connector.
-                    textWhereConstraint.Add(column, string.Empty, field.GetSqlOperator(), textNestingConnector);
-                    textNestingConnector = field.GetSqlConnector();
+                    textWhereConstraint.Add(column, string.Empty, (Operator)field.GetSqlOperator(), textNestingConnector);
+                    textNestingConnector = (Connector)field.GetSqlConnector();
                     textWhereConstraint.AddNull(column, textNestingConnector);
 
                 }
@@ -1074,12 +1074,12 @@ namespace Meldanix.Core.MedicalRecords.Data
                         textWhereConstraint = new JoinWhereClause();
                     }
                     string value = UseCaseInsensitiveSearchValues ? field.Value.ToUpper() : field.Value;
-                    textWhereConstraint.Add(column, value, field.GetSqlOperator(), textNestingConnector);
+                    textWhereConstraint.Add(column, value, (Operator)field.GetSqlOperator(), textNestingConnector);
                 }
                 
                 // The connector is taken from every field, even one with no value, so the next
                 // added term uses the previous field's connector.
-                textNestingConnector = field.GetSqlConnector();
+                textNestingConnector = (Connector)field.GetSqlConnector();
             }
 
             if (textWhereConstraint != null)

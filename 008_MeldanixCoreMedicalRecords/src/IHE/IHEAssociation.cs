@@ -30,7 +30,7 @@ namespace Meldanix.Core.MedicalRecords.IHE
   /// Wraps one iheassociation row. Every property reads and writes that row directly, so changes
   /// made here show up in the row the data layer saves.
   /// </summary>
-  public class IHEAssociation : IAssociation
+  public class IHEAssociation : IAssociation, IAvailabilityStatus
   {
     public string EntryUUID
     {

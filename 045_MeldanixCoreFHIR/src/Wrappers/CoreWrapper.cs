@@ -491,7 +491,7 @@ namespace Meldanix.Core.FHIR.Wrappers
             }
 
             // Merge keywords and properties together
-            storageProperties.KeywordProperties.Keywords = new KeywordList(_keywordHandler.GetKeywords(storageProperties.DocumentProperties.DocumentType, keywords));
+            storageProperties.KeywordProperties.Keywords = new KeywordList(_keywordHandler.GetKeywords(storageProperties.DocumentProperties.DocumentType, keywords).Cast<Meldanix.Common.Core.Keywords.Keyword>());
 
             return storageProperties;
         }

@@ -85,7 +85,7 @@ namespace Meldanix.Core.FHIR.Wrappers
             }
 
             var keysetTyped = keyset as Keyset;
-            var keywordList = new KeywordList(keywords);
+            var keywordList = new KeywordList(System.Linq.Enumerable.Cast<Meldanix.Common.Core.Keywords.Keyword>(keywords));
 
             // The final false is passed straight through to Keyset.FindData.
             return keysetTyped.FindData(_coreSessionProvider.GetSession(), keywordList, false);

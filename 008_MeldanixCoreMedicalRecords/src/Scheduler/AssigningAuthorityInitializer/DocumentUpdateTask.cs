@@ -20,6 +20,7 @@ using FenteLor;
 using Meldanix.Types;
 using LogLevel = Microsoft.Extensions.Logging.LogLevel;
 using Guard = Meldanix.Common.Guard;
+using KeywordType = Meldanix.Common.Core.Keywords.KeywordType;
 
 namespace Meldanix.Core.MedicalRecords.Scheduler.AssigningAuthorityInitializer
 {
@@ -168,7 +169,7 @@ namespace Meldanix.Core.MedicalRecords.Scheduler.AssigningAuthorityInitializer
 				{
 					// The specific exception types must stay ahead of the general catch, otherwise
 					// lock and storage failures would be recorded with the None error type.
-					ErrorViewerWriter.Write(ex, logLevel: LogLevel.Error);
+					ErrorViewerWriter.Write(ex, level: LogLevel.Error);
 					HL7Writer.WriteMessage(
 						$"Document [{this.Document.ID}] could not have the assigning authority keyword value added due to the document being locked.",
 						session.ID, string.Empty, LogLevel.Information);
@@ -177,7 +178,7 @@ namespace Meldanix.Core.MedicalRecords.Scheduler.AssigningAuthorityInitializer
 				}
 				catch (DocumentStorageException ex)
 				{
-					ErrorViewerWriter.Write(ex, logLevel: LogLevel.Error);
+					ErrorViewerWriter.Write(ex, level: LogLevel.Error);
 					HL7Writer.WriteMessage(
 						$"Document [{this.Document.ID}] could not have the assigning authority keyword value added due to the document having an invalid file type.",
 						session.ID, string.Empty, LogLevel.Information);
@@ -186,7 +187,7 @@ namespace Meldanix.Core.MedicalRecords.Scheduler.AssigningAuthorityInitializer
 				}
 				catch (Exception ex)
 				{
-					ErrorViewerWriter.Write(ex, logLevel: LogLevel.Error);
+					ErrorViewerWriter.Write(ex, level: LogLevel.Error);
 					HL7Writer.WriteMessage(
 						$"Document [{this.Document.ID}] could not have the assigning authority keyword value added.",
 						session.ID, string.Empty, LogLevel.Information);
@@ -198,7 +199,7 @@ namespace Meldanix.Core.MedicalRecords.Scheduler.AssigningAuthorityInitializer
 			{
 				// Catches a null session and any failure while reading keywords or deleting the
 				// prior error; these are only logged, and DocumentUpdated stays false.
-				ErrorViewerWriter.Write(ex, logLevel: LogLevel.Error);
+				ErrorViewerWriter.Write(ex, level: LogLevel.Error);
 			}
 		}
 

@@ -5,6 +5,8 @@ namespace Meldanix.Common.Core.MedicalRecords.IHE.Model.Interfaces
     {
         string ExternalCommunityID { get; }
 
+        string SourceID { get; }
+
         string RepositoryId { get; }
 
         bool IsXDRCommunity { get; }
