@@ -533,7 +533,7 @@ namespace Meldanix.Core.MedicalRecords
 
             // When the configured responsible physician keyword type cannot be found, an empty
             // list is returned.
-            KeywordType respDocKT = KeywordType.FromID(session.DataSourceName, Meldanix.Core.Healthcare.ChartMetaData.GetResponsiblePhysicianKeywordTypeID(session));
+            KeywordType respDocKT = KeywordType.FromID(session.DataSourceName, Meldanix.Core.MedicalRecords.ChartMetaData.GetResponsiblePhysicianKeywordTypeID(session));
 
             if (respDocKT != null)
             {

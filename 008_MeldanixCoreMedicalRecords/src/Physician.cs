@@ -858,7 +858,7 @@ namespace Meldanix.Core.MedicalRecords
         /// Gets the deficiency note text to display for a pending deficiency completion when resident with secondary signature required.
         /// </summary>
         /// <returns>The note text to be displayed</returns>
-        public static string GetPendingDualSignatureDeficiencyNoteText(Session session, long physicianID, long secondarySignerID, DateTime? residentDecisionDate)
+        public static string GetPendingDualSignatureDeficiencyNoteText(Session session, long physicianID, long secondarySignerID, DateTime? residentDecisionDate = null)
         {
             var physician = FromID(session, physicianID);
             var secondarySigner = FromID(session, secondarySignerID);

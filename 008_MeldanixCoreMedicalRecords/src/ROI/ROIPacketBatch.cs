@@ -257,7 +257,7 @@ namespace Meldanix.Core.MedicalRecords.ROI
                 throw new MedicalRecordsException("Cannot re-initiate existing PDF batch");
 
             //Before doing anything, check to make sure that a similar batch doesn't exist...
-            ROIPacketBatchList batches = batchda.GetWaitingBatchesForRequest(RequestID);
+            var batches = batchda.GetWaitingBatchesForRequest(RequestID);
             if (batches.HasItems())
                 throw new MedicalRecordsException("PDF batch is already in progress for the specified request");
 

@@ -1,4 +1,5 @@
 using Meldanix.Common.Core.MedicalRecords.IHE.EbRIMObjectModels.Interfaces;
+using Meldanix.Common.Core.MedicalRecords.IHE.Interfaces;
 
 namespace Meldanix.Common.Core.MedicalRecords.IHE.EbRIMObjectModels
 {
@@ -8,5 +9,10 @@ namespace Meldanix.Common.Core.MedicalRecords.IHE.EbRIMObjectModels
         public string Name { get; set; }
 
         public string Value { get; set; }
+
+        public void UpdateSymbolicId(ISymbolicIdRecord symbolicIdRecord)
+        {
+            Value = symbolicIdRecord.NewEntryUUID;
+        }
     }
 }
