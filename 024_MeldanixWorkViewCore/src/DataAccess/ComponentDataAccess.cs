@@ -1,3 +1,4 @@
+using static Meldanix.Scanning.Extensions;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -29,7 +30,7 @@ namespace Meldanix.WorkView.Core.DataAccess
         private IQuery GetComponentPropsByPrimaryComponentIDQuery = Select.From<HISchema.rmcomponentprop>()
             .LeftOuterJoin<HISchema.rmcomponent>().On
             .Column(rmcomponentprop.Columns.RMCOMPONENTID).Equals.Column(rmcomponent.Columns.RMCOMPONENTID)
-            .Where.Column(rmcomponent.Columns.ACTIVESTATUS).Equals.ConstantValue((long) ActiveStatus.Ok)
+            .Where.Column(rmcomponent.Columns.ACTIVESTATUS).Equals.ConstantValue((long) ComponentActiveStatusFlags.ActiveAndPublished)
             .And.Column(rmcomponent.Columns.PRIMARYCOMPONENTID).Equals.Value.EndQuery;
 
         /// <summary>
@@ -38,7 +39,7 @@ namespace Meldanix.WorkView.Core.DataAccess
         private IQuery GetComponentScriptsByPrimaryComponentIDQuery = Select.From<HISchema.rmcomponentscript>()
             .LeftOuterJoin<HISchema.rmcomponent>().On
             .Column(rmcomponentscript.Columns.RMCOMPONENTID).Equals.Column(rmcomponent.Columns.RMCOMPONENTID)
-            .Where.Column(rmcomponent.Columns.ACTIVESTATUS).Equals.ConstantValue((long) ActiveStatus.Ok)
+            .Where.Column(rmcomponent.Columns.ACTIVESTATUS).Equals.ConstantValue((long) ComponentActiveStatusFlags.ActiveAndPublished)
             .And.Column(rmcomponent.Columns.PRIMARYCOMPONENTID).Equals.Value.EndQuery;
 
         #region ByType
@@ -49,7 +50,7 @@ namespace Meldanix.WorkView.Core.DataAccess
         /// only bucketed by component ID.
         /// </summary>
         private IQuery GetComponentByTypeQuery = Select.From<HISchema.rmcomponent>().Where
-            .Column(rmcomponent.Columns.ACTIVESTATUS).Equals.ConstantValue((long) ActiveStatus.Ok)
+            .Column(rmcomponent.Columns.ACTIVESTATUS).Equals.ConstantValue((long) ComponentActiveStatusFlags.ActiveAndPublished)
             .And.Column(rmcomponent.Columns.RMCOMPONENTTYPE).Equals.Value
             .OrderAscendingBy.Column(rmcomponent.Columns.PARENTID)
             .OrderAscendingBy.Column(rmcomponent.Columns.SEQNUM).EndQuery;
@@ -57,7 +58,7 @@ namespace Meldanix.WorkView.Core.DataAccess
         private IQuery GetComponentPropsByTypeQuery = Select.From<HISchema.rmcomponentprop>()
             .LeftOuterJoin<HISchema.rmcomponent>().On
             .Column(rmcomponentprop.Columns.RMCOMPONENTID).Equals.Column(rmcomponent.Columns.RMCOMPONENTID)
-            .Where.Column(rmcomponent.Columns.ACTIVESTATUS).Equals.ConstantValue((long) ActiveStatus.Ok)
+            .Where.Column(rmcomponent.Columns.ACTIVESTATUS).Equals.ConstantValue((long) ComponentActiveStatusFlags.ActiveAndPublished)
             .And.Column(rmcomponent.Columns.RMCOMPONENTTYPE).Equals.Value.EndQuery;
 
         /// <summary>
@@ -65,7 +66,7 @@ namespace Meldanix.WorkView.Core.DataAccess
         /// per component type.
         /// </summary>
         private IQuery GetComponentByTypeList = Select.From<HISchema.rmcomponent>().Where
-            .Column(rmcomponent.Columns.ACTIVESTATUS).Equals.ConstantValue((long) ActiveStatus.Ok)
+            .Column(rmcomponent.Columns.ACTIVESTATUS).Equals.ConstantValue((long) ComponentActiveStatusFlags.ActiveAndPublished)
             .And.Column(rmcomponent.Columns.RMCOMPONENTTYPE).In.Values
             .OrderAscendingBy.Column(rmcomponent.Columns.PARENTID)
             .OrderAscendingBy.Column(rmcomponent.Columns.SEQNUM).EndQuery;
@@ -73,17 +74,17 @@ namespace Meldanix.WorkView.Core.DataAccess
         private IQuery GetComponentPropsByTypeList = Select.From<HISchema.rmcomponentprop>()
             .LeftOuterJoin<HISchema.rmcomponent>().On
             .Column(rmcomponentprop.Columns.RMCOMPONENTID).Equals.Column(rmcomponent.Columns.RMCOMPONENTID)
-            .Where.Column(rmcomponent.Columns.ACTIVESTATUS).Equals.ConstantValue((long) ActiveStatus.Ok)
+            .Where.Column(rmcomponent.Columns.ACTIVESTATUS).Equals.ConstantValue((long) ComponentActiveStatusFlags.ActiveAndPublished)
             .And.Column(rmcomponent.Columns.RMCOMPONENTTYPE).In.Values.EndQuery;
 
         IQuery GetComponentByPrimaryComponentIDQuery = Select.From<HISchema.rmcomponent>().Where
-            .Column(rmcomponent.Columns.ACTIVESTATUS).Equals.ConstantValue((long) ActiveStatus.Ok)
+            .Column(rmcomponent.Columns.ACTIVESTATUS).Equals.ConstantValue((long) ComponentActiveStatusFlags.ActiveAndPublished)
             .And.Column(rmcomponent.Columns.PRIMARYCOMPONENTID).Equals.Value
             .OrderAscendingBy.Column(rmcomponent.Columns.PARENTID)
             .OrderAscendingBy.Column(rmcomponent.Columns.SEQNUM).EndQuery;
 
         IQuery GetComponentByTypeForPrimaryComponentIDQuery = Select.From<HISchema.rmcomponent>().Where
-            .Column(rmcomponent.Columns.ACTIVESTATUS).Equals.ConstantValue((long) ActiveStatus.Ok)
+            .Column(rmcomponent.Columns.ACTIVESTATUS).Equals.ConstantValue((long) ComponentActiveStatusFlags.ActiveAndPublished)
             .And.Column(rmcomponent.Columns.PRIMARYCOMPONENTID).Equals.Value
             .And.Column(rmcomponent.Columns.RMCOMPONENTTYPE).In.Values
             .OrderAscendingBy.Column(rmcomponent.Columns.PARENTID)
@@ -92,7 +93,7 @@ namespace Meldanix.WorkView.Core.DataAccess
         IQuery GetComponentPropsByTypeForPrimaryComponentIDQuery = Select.From<HISchema.rmcomponentprop>()
             .LeftOuterJoin<HISchema.rmcomponent>().On
             .Column(rmcomponentprop.Columns.RMCOMPONENTID).Equals.Column(rmcomponent.Columns.RMCOMPONENTID)
-            .Where.Column(rmcomponent.Columns.ACTIVESTATUS).Equals.ConstantValue((long) ActiveStatus.Ok)
+            .Where.Column(rmcomponent.Columns.ACTIVESTATUS).Equals.ConstantValue((long) ComponentActiveStatusFlags.ActiveAndPublished)
             .And.Column(rmcomponent.Columns.PRIMARYCOMPONENTID).Equals.Value
             .And.Column(rmcomponent.Columns.RMCOMPONENTTYPE).In.Values.EndQuery;
 
@@ -102,7 +103,7 @@ namespace Meldanix.WorkView.Core.DataAccess
         /// GetActiveComponentsByTypeForPrimaryComponentIDList.
         /// </summary>
         IQuery GetComponentByTypeForPrimaryComponentIDListQuery = Select.From<HISchema.rmcomponent>().Where
-            .Column(rmcomponent.Columns.ACTIVESTATUS).Equals.ConstantValue((long) ActiveStatus.Ok)
+            .Column(rmcomponent.Columns.ACTIVESTATUS).Equals.ConstantValue((long) ComponentActiveStatusFlags.ActiveAndPublished)
             .And.Column(rmcomponent.Columns.PRIMARYCOMPONENTID).In.Values
             .And.Column(rmcomponent.Columns.RMCOMPONENTTYPE).In.Values
             .OrderAscendingBy.Column(rmcomponent.Columns.PARENTID)
@@ -111,7 +112,7 @@ namespace Meldanix.WorkView.Core.DataAccess
         IQuery GetComponentPropsByTypeForPrimaryComponentIDListQuery = Select.From<HISchema.rmcomponentprop>()
             .LeftOuterJoin<HISchema.rmcomponent>().On
             .Column(rmcomponentprop.Columns.RMCOMPONENTID).Equals.Column(rmcomponent.Columns.RMCOMPONENTID)
-            .Where.Column(rmcomponent.Columns.ACTIVESTATUS).Equals.ConstantValue((long) ActiveStatus.Ok)
+            .Where.Column(rmcomponent.Columns.ACTIVESTATUS).Equals.ConstantValue((long) ComponentActiveStatusFlags.ActiveAndPublished)
             .And.Column(rmcomponent.Columns.PRIMARYCOMPONENTID).In.Values
             .And.Column(rmcomponent.Columns.RMCOMPONENTTYPE).In.Values.EndQuery;
 

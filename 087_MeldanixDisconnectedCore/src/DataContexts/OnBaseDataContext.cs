@@ -35,7 +35,7 @@ namespace Meldanix.Disconnected.Core.DataContexts
         /// <summary>
         /// The security token used to secure the sdf file.
         /// </summary>
-        private static string securityToken
+        internal static string securityToken
         {
             get
             {
@@ -1250,7 +1250,7 @@ namespace Meldanix.Disconnected.Core.DataContexts
             get { return GetTable<Sql.SyncHistoryItem>(); }
         }
 
-        internal Table<Data.ReferenceRecord> ReferenceRecords
+        internal Table<ReferenceRecord> ReferenceRecords
         {
             get { return GetTable<ReferenceRecord>(); }
         }
