@@ -57,6 +57,7 @@ namespace Meldanix.Common.MedicalRecords
         OpenUnspecified,
         SecondaryComplete,
         Unresolved,
-        SuspendedFromPending
+        SuspendedFromPending,
+        PENDING = Pending
     }
 }

@@ -148,7 +148,7 @@ namespace Meldanix.Core.MedicalRecords.Data
         /// chart ID and the IN list.
         /// </summary>
         private static IQuery _getPhysicianQueryCountByChartID =
-            Select.Columns(Functions.SQLCountOf(completeddocdfcy.Columns.DFCYNUM))
+            Select.Columns(completeddocdfcy.Columns.DFCYNUM.SQLCountOf())
             .From<completeddocdfcy>().InnerJoin<itemdata>()
             .On.Column(completeddocdfcy.Columns.ITEMNUM).Equals.Column(itemdata.Columns.ITEMNUM)
             .Where.Column(completeddocdfcy.Columns.CHTNUM).Equals.Value.And

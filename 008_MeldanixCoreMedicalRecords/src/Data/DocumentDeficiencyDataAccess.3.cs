@@ -15,6 +15,7 @@ using Meldanix.Data.Legacy;
 using OrderType = Meldanix.Data.Legacy.OrderType;
 using Meldanix.Localization;
 using FenteLor;
+using DeficiencyStatus = Meldanix.Common.MedicalRecords.DeficiencyStatus;
 
 namespace Meldanix.Core.MedicalRecords.Data
 {

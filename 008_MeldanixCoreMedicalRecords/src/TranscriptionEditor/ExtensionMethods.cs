@@ -17,6 +17,7 @@ using Aspose.Words;
 using Meldanix.Keywords;
 using Meldanix.Localization;
 using Newtonsoft.Json;
+using DeficiencyType = Meldanix.Common.MedicalRecords.DeficiencyType;
 
 namespace Meldanix.Core.MedicalRecords.TranscriptionEditor
 {
