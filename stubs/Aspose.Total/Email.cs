@@ -1,6 +1,9 @@
-// Stand-in for Aspose.Email's MHTML save options: which parts to write and the header templates by name.
+// Stand-in for Aspose.Email's MHTML save options: which parts to write and the header templates by name;
+// and for its mail message and load options. No message can be read or written here: the stand-in
+// does no conversion, and those calls throw.
 using System;
 using System.Collections.Generic;
+using System.IO;
 
 namespace Aspose.Email
 {
@@ -28,6 +31,39 @@ namespace Aspose.Email
             { "Sent", "Sent: {0}" },
             { "DateTime", "{0}" }
         };
+    }
+
+    public abstract class LoadOptions
+    {
+    }
+
+    public class EmlLoadOptions : LoadOptions
+    {
+    }
+
+    public class MsgLoadOptions : LoadOptions
+    {
+    }
+
+    public class MailMessage : IDisposable
+    {
+        private const string NoConversion = "The Aspose.Email stand-in does no conversion: it cannot read or write a message.";
+
+        public TimeSpan TimeZoneOffset { get; set; }
+
+        public static MailMessage Load(Stream stream, LoadOptions loadOptions)
+        {
+            throw new NotSupportedException(NoConversion);
+        }
+
+        public void Save(Stream stream, MhtSaveOptions saveOptions)
+        {
+            throw new NotSupportedException(NoConversion);
+        }
+
+        public void Dispose()
+        {
+        }
     }
 }
 

@@ -1,6 +1,38 @@
-// Stand-in for Aspose.Pdf's page information and standard page sizes (in points, 1/72 in).
+// Stand-in for Aspose.Pdf's page information and standard page sizes (in points, 1/72 in); and for its
+// document and MHT load options. No document can be read or saved here: the stand-in does no
+// conversion, and those calls throw.
+using System;
+using System.IO;
+
 namespace Aspose.Pdf
 {
+    public class MhtLoadOptions
+    {
+    }
+
+    public class Document : IDisposable
+    {
+        private const string NoConversion = "The Aspose.Pdf stand-in does no conversion: it cannot read or save a document.";
+
+        public Document(Stream stream, MhtLoadOptions loadOptions)
+        {
+            throw new NotSupportedException(NoConversion);
+        }
+
+        public void OptimizeResources()
+        {
+        }
+
+        public void Save(Stream stream)
+        {
+            throw new NotSupportedException(NoConversion);
+        }
+
+        public void Dispose()
+        {
+        }
+    }
+
     public class MarginInfo
     {
         public double Top { get; set; }

@@ -1,4 +1,5 @@
-// Stand-in for Aspose.Words' save settings: the PDF standards and image colour modes that the conversion properties name.
+// Stand-in for Aspose.Words' save settings: the PDF standards, image colour modes and the PDF, image
+// and HTML save options that part 139's converters fill in. Plain settings: nothing is written with them.
 namespace Aspose.Words.Saving
 {
     public enum PdfCompliance
@@ -13,5 +14,78 @@ namespace Aspose.Words.Saving
         None,
         Grayscale,
         BlackAndWhite
+    }
+
+    public enum TiffCompression
+    {
+        Lzw,
+        Ccitt4
+    }
+
+    public enum ImageBinarizationMethod
+    {
+        FloydSteinbergDithering
+    }
+
+    public enum ImagePixelFormat
+    {
+        Format16BppRgb555
+    }
+
+    public enum ExportHeadersFootersMode
+    {
+        None
+    }
+
+    /// <summary>
+    /// The one page (zero-based) a save writes.
+    /// </summary>
+    public class PageSet
+    {
+        public PageSet(int page)
+        {
+            Page = page;
+        }
+
+        public int Page { get; }
+    }
+
+    public abstract class SaveOptions
+    {
+        public bool UpdateFields { get; set; } = true;
+    }
+
+    public class PdfSaveOptions : SaveOptions
+    {
+        public PageSet PageSet { get; set; }
+        public PdfCompliance Compliance { get; set; }
+    }
+
+    public class ImageSaveOptions : SaveOptions
+    {
+        public ImageSaveOptions(SaveFormat saveFormat)
+        {
+            SaveFormat = saveFormat;
+        }
+
+        public SaveFormat SaveFormat { get; }
+        public PageSet PageSet { get; set; }
+        public ImageColorMode ImageColorMode { get; set; }
+        public float Resolution { get; set; }
+        public TiffCompression TiffCompression { get; set; }
+        public ImageBinarizationMethod TiffBinarizationMethod { get; set; }
+        public ImagePixelFormat PixelFormat { get; set; }
+    }
+
+    public class HtmlSaveOptions : SaveOptions
+    {
+        public HtmlSaveOptions(SaveFormat saveFormat)
+        {
+            SaveFormat = saveFormat;
+        }
+
+        public SaveFormat SaveFormat { get; }
+        public ExportHeadersFootersMode ExportHeadersFootersMode { get; set; }
+        public bool ExportImagesAsBase64 { get; set; }
     }
 }
