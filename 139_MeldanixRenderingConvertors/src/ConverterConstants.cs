@@ -48,5 +48,9 @@ namespace Meldanix.Rendering.Convertors
         DOCX = Docx,
         PDF = Pdf,
         TIFF = Tiff,
+        /// <summary>
+        /// Image conversion: the converters write images as TIFF.
+        /// </summary>
+        Image = Tiff,
     }
 }

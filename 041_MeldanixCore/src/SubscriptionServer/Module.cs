@@ -30,6 +30,7 @@ using Meldanix.Core.SubscriptionServer.Data;
 using FenteLor;
 using Keyword = Meldanix.Common.Core.Keywords.Keyword;
 using KeywordRecord = Meldanix.Common.Core.Keywords.KeywordRecord;
+using MailMessage = Aspose.Email.MailMessage;
 
 namespace Meldanix.Core.SubscriptionServer
 {
