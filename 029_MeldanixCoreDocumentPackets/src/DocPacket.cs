@@ -12,6 +12,7 @@ using Meldanix.Core.Audit;
 using Meldanix.Core.DocumentPackets.Data;
 using Meldanix.Core.DocumentPackets.Audit;
 using Microsoft.Extensions.Logging;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.DocumentPackets
 {

@@ -6,6 +6,7 @@ using Meldanix.Logging;
 using Meldanix.Workflow;
 using Meldanix.Common;
 using System;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.DocumentPackets
 {

@@ -9,9 +9,12 @@ using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Logging;
 using FenteLor;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.DocumentPackets
 {
+    using Workflow = Meldanix.Workflow;
+
     /// <summary>
     /// A reusable doc packet template read from one docpackettemplate row. Scalar settings come
     /// straight from the row; keyword templates, custom queries, item sets and the date filter

@@ -9,9 +9,12 @@ using Meldanix.Data.Legacy;
 using Meldanix.Logging;
 using FenteLor;
 using Meldanix.Workflow.Portfolios;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.DocumentPackets
 {
+    using Workflow = Meldanix.Workflow;
+
     /// <summary>
     /// One ordered section of a packet template: the primary document itself, a composed document,
     /// a portfolio's related documents, or a table of contents.

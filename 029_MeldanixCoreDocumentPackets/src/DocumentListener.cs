@@ -3,6 +3,7 @@ using Meldanix.Core.DocumentPackets.Data;
 using Meldanix.Data;
 using Meldanix.Logging;
 using FenteLor;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.DocumentPackets
 {

@@ -22,6 +22,7 @@ using System.Linq;
 using System.Runtime;
 using System.Text;
 using System.Threading;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.DocumentPackets;
 

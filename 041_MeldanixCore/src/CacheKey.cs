@@ -965,6 +965,7 @@ namespace Meldanix.Core
     WVPurgeProgress = 5268,
     WVValidationReportDocID = 5269,
     XmlCustomQueryStorage = 5270,
+    DocumentTypesWithSignatures = 5271,
     EISOffRamp = EisOffRamp,
     WVMapClassIDToWFLifeCycles = WVmapClassIDToWFLifeCycles,
   }

@@ -17,7 +17,6 @@ using Core = Meldanix.Core;
 using Meldanix.Integrations.LOBBroker;
 using Meldanix.Integrations.LOBBroker.Services;
 using Meldanix.Common.DataCapture.Classification;
-using DocScanning = Meldanix.Configuration.DocumentScanning;
 using Meldanix.Core.Data;
 namespace Meldanix.Canvas.Services
 {

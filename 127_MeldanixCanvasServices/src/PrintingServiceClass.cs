@@ -10,6 +10,7 @@ using Meldanix.Public;
 using Meldanix.Services;
 using Meldanix.Types;
 using Meldanix.Types.Serialization;
+using Guard = Meldanix.Common.Guard;
 #pragma warning disable CS0618 // Type or member is obsolete
 
 namespace Meldanix.Canvas.Services

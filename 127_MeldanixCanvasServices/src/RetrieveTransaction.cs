@@ -13,6 +13,7 @@ using Meldanix.Services;
 using Meldanix.Types;
 using Meldanix.Types.Serialization;
 using DocumentDisplayColumns = Meldanix.Common.Canvas.DocumentDisplayColumns;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Canvas.Services
 {

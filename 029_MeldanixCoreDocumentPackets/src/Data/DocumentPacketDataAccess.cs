@@ -10,6 +10,7 @@ using FenteLor;
 using System.Data.SqlClient;
 using Meldanix.Data.StaticQuery;
 using Meldanix.Common;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.DocumentPackets.Data
 {

@@ -8,6 +8,7 @@ using Meldanix.Workflow;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.DocumentPackets.Scheduler;
 

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using Meldanix.Common;
 using Meldanix.Core.DocumentPackets.Data;
 using FenteLor;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.DocumentPackets.Scheduler
 {

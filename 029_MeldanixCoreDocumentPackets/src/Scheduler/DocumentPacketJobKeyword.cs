@@ -6,6 +6,7 @@ using Meldanix.Common;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Core.DocumentPackets.Data;
 using FenteLor;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.DocumentPackets.Scheduler
 {

@@ -11,6 +11,7 @@ using Meldanix.Localization;
 using FenteLor;
 using Meldanix.Types;
 using System;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.Applications.CaptureProcess.Scheduler
 {

@@ -16,6 +16,7 @@ using Meldanix.Data.Legacy;
 using Meldanix.Logging;
 using FenteLor;
 using Session = Meldanix.Core.Session;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.Applications.CaptureProcess.Scheduler
 {

@@ -17,6 +17,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Applications.ShareBase
 {
