@@ -67,6 +67,23 @@ namespace Meldanix.Configuration.Repository
         #endregion
 
         /// <summary>
+        /// Seconds since 1970-01-01, as the repository stores dates, to a DateTime (see
+        /// Meldanix.Public.Utility).
+        /// </summary>
+        public static DateTime EpochToDateTime(long epoch)
+        {
+            return Meldanix.Public.Utility.EpochToDateTime(epoch);
+        }
+
+        /// <summary>
+        /// A DateTime to the seconds since 1970-01-01 the repository stores.
+        /// </summary>
+        public static long DateTimeToEpoch(DateTime dateTime)
+        {
+            return Meldanix.Public.Utility.DateTimeToEpoch(dateTime);
+        }
+
+        /// <summary>
         /// Elements that do not resolve to an item are skipped silently. A null list gives an empty
         /// result, never null.
         /// </summary>
@@ -97,7 +114,7 @@ namespace Meldanix.Configuration.Repository
         /// Null and ItemID.None both map to "0". This matches GetPropertyAsItemID, which reads 0
         /// back as None.
         /// </summary>
-        public static string GetItemIDAsPropertyValue(ItemID id)
+        public static string GetItemIDAsPropertyValue(this ItemID id)
         {
             if (id == null || id == ItemID.None)
             {
@@ -106,7 +123,7 @@ namespace Meldanix.Configuration.Repository
             return Convert.ToString(id.DatabaseID);
         }
 
-        public static long GetItemIDAsInt64PropertyValue(ItemID id)
+        public static long GetItemIDAsInt64PropertyValue(this ItemID id)
         {
             if (id == null || id == ItemID.None)
             {
