@@ -258,7 +258,7 @@ namespace Meldanix.Core.Unity
 			object serverProjectListLock = new object();
 			Parallel.ForEach(editableScripts, (project) =>
 			{
-				IList<string> projectInterfaces = Services.ConfigurationServiceUtility.GetInterfacesImplementedByProject(project);
+				ISet<string> projectInterfaces = Services.ConfigurationServiceUtility.GetInterfacesImplementedByProject(project);
 
 				if (projectInterfaces.Any(i => !Services.ClientScriptService.ClientSideScriptInterfaces.Contains(i)))
 				{
