@@ -16,6 +16,7 @@ using System.Linq;
 using LogLevel = Microsoft.Extensions.Logging.LogLevel;
 using AgendaItem = Meldanix.Core.Applications.AgendaMinutes.Data.AgendaItem;
 using Meeting = Meldanix.Core.Applications.AgendaMinutes.Data.Meeting;
+using TextOverlay = Meldanix.Applications.AgendaMinutes.Common.Model.TextOverlay;
 
 namespace Meldanix.Core.Applications.AgendaMinutes.Services
 {
@@ -48,11 +49,11 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Services
                     BlankPagePacketItem item = new BlankPagePacketItem();
                     foreach (TextOverlay t in textOverlays.GetOverLaysOfType(TextOverlayContexts.SectionClosedSessionHeaderText))
                     {
-                        item.AddOverlay(utility.GenerateOverlayText(t, TextOverlay.TextOccurrence.During));
+                        item.AddOverlay(utility.GenerateOverlayText(t, Meldanix.PDF.TextOverlay.TextOccurrence.During));
                     }
                     foreach (TextOverlay t in textOverlays.GetOverLaysOfType(TextOverlayContexts.AgendaFooterText))
                     {
-                        item.AddOverlay(utility.GenerateOverlayText(t, TextOverlay.TextOccurrence.During));
+                        item.AddOverlay(utility.GenerateOverlayText(t, Meldanix.PDF.TextOverlay.TextOccurrence.During));
                     }
                     fragment.Add(item);
                     packet.AddPacketFragment(fragment);
@@ -97,17 +98,17 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Services
 
                             foreach (TextOverlay t in textOverlays.GetOverLaysOfType(TextOverlayContexts.AgendaClosedSessionItemHeaderText))
                             {
-                                item.AddOverlay(util.GenerateOverlayText(t, TextOverlay.TextOccurrence.During));
+                                item.AddOverlay(util.GenerateOverlayText(t, Meldanix.PDF.TextOverlay.TextOccurrence.During));
                             }
 
                             foreach (TextOverlay t in textOverlays.GetOverLaysOfType(TextOverlayContexts.AgendaHeaderText))
                             {
-                                item.AddOverlay(util.GenerateOverlayText(t, TextOverlay.TextOccurrence.During));
+                                item.AddOverlay(util.GenerateOverlayText(t, Meldanix.PDF.TextOverlay.TextOccurrence.During));
                             }
 
                             foreach (TextOverlay t in textOverlays.GetOverLaysOfType(TextOverlayContexts.AgendaFooterText))
                             {
-                                item.AddOverlay(util.GenerateOverlayText(t, TextOverlay.TextOccurrence.During));
+                                item.AddOverlay(util.GenerateOverlayText(t, Meldanix.PDF.TextOverlay.TextOccurrence.During));
                             }
 
                             fragment.Add(item);
@@ -140,7 +141,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Services
                                 currItem = new BlankPagePacketItem();
                                 foreach (TextOverlay t in textOverlays.GetOverLaysOfType(TextOverlayContexts.SupportingDocumentHeaderText))
                                 {
-                                    currItem.AddOverlay(util.GenerateOverlayText(t, TextOverlay.TextOccurrence.During));
+                                    currItem.AddOverlay(util.GenerateOverlayText(t, Meldanix.PDF.TextOverlay.TextOccurrence.During));
                                 }
 
                             }
@@ -208,21 +209,21 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Services
                             // handle the normal packet overlays
                             foreach (TextOverlay t in textOverlays.GetOverLaysOfType(TextOverlayContexts.AgendaHeaderText))
                             {
-                                currItem.AddOverlay(util.GenerateOverlayText(t, TextOverlay.TextOccurrence.During));
+                                currItem.AddOverlay(util.GenerateOverlayText(t, Meldanix.PDF.TextOverlay.TextOccurrence.During));
                             }
                             foreach (TextOverlay t in textOverlays.GetOverLaysOfType(TextOverlayContexts.AgendaFooterText))
                             {
-                                currItem.AddOverlay(util.GenerateOverlayText(t, TextOverlay.TextOccurrence.During));
+                                currItem.AddOverlay(util.GenerateOverlayText(t, Meldanix.PDF.TextOverlay.TextOccurrence.During));
                             }
 
                             // since this supporting doc is either a header or an attachment, we need to deal with all of the header/left overlay/body/right overlay themes
                             foreach (TextOverlay t in textOverlays.GetOverLaysOfType(TextOverlayContexts.SupportingDocumentLeftOverlayText))
                             {
-                                agendaItemFrag.AddOverlay(util.GenerateOverlayText(t, TextOverlay.TextOccurrence.Before));
+                                agendaItemFrag.AddOverlay(util.GenerateOverlayText(t, Meldanix.PDF.TextOverlay.TextOccurrence.Before));
                             }
                             foreach (TextOverlay t in textOverlays.GetOverLaysOfType(TextOverlayContexts.SupportingDocumentRightOverlayText))
                             {
-                                agendaItemFrag.AddOverlay(util.GenerateOverlayText(t, TextOverlay.TextOccurrence.After));
+                                agendaItemFrag.AddOverlay(util.GenerateOverlayText(t, Meldanix.PDF.TextOverlay.TextOccurrence.After));
                             }
 
                             agendaItemFrag.Add(currItem);
