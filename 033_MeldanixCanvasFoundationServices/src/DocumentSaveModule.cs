@@ -17,6 +17,7 @@ using DocumentProperties = Meldanix.Common.Core.Model.DocumentProperties;
 using ImageMarkupType = Meldanix.Common.Core.ImageMarkupType;
 using SignatureMarkupsSaveStateModel = Meldanix.Common.Core.Model.Document.SignatureMarkupsSaveStateModel;
 using StandardDocumentLogItem = Meldanix.Core.Audit.StandardDocumentLogItem;
+using DocumentLockStatus = Meldanix.Core.DocumentLockStatus;
 
 namespace Meldanix.Canvas.Foundation.Services
 {

@@ -18,7 +18,6 @@ using FenteLor;
 
 namespace Meldanix.Canvas.Services
 {
-    [ServiceClass(typeof(CanvasProvider), "Core\\BatchProcess")]
     internal partial class BatchProcessService : ServiceClassBase
     {
 

@@ -22,7 +22,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Transactions;
-using EP = Meldanix.Services.ExecutionParameters;
 
 namespace Meldanix.Canvas.Services
 {

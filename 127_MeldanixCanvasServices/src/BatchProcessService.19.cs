@@ -12,7 +12,6 @@ using Meldanix.Services;
 using Meldanix.Types.Serialization;
 using Document = Meldanix.Core.Document;
 using MeldanixConvert = Meldanix.Common.Utility.Convert;
-using LogLevel = Meldanix.Core.LogLevel;
 
 namespace Meldanix.Canvas.Services
 {

@@ -14,7 +14,6 @@ using System.Linq;
 
 namespace Meldanix.Canvas.Services
 {
-	[ServiceClass(typeof(CanvasProvider), "Core\\BatchProcess")]
 	internal partial class BatchProcessService : ServiceClassBase
 	{
 		[ServiceMethod("GetFullScanFormats")]

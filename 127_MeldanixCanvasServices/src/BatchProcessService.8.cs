@@ -17,7 +17,6 @@ using BatchDocSet = Meldanix.Core.Batch.Routing.BatchDocumentSet;
 
 namespace Meldanix.Canvas.Services
 {
-    [ServiceClass(typeof(CanvasProvider), "Core\\BatchProcess")]
     internal partial class BatchProcessService : ServiceClassBase
     {
         #region Service Methods

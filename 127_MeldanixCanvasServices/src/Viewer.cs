@@ -61,7 +61,7 @@ namespace Meldanix.Canvas.Services
         ServiceParameter("totalPages", ServiceParameterDirection.Response),
         ServiceParameter("warning", ServiceParameterDirection.Response),
         ServiceParameter("hitCoordinates", ServiceParameterDirection.Response),
-        RequiredClientPrivilege(Meldanix.Core.ClientPrivilege.View)]
+        RequiredClientPrivilege(Meldanix.ClientPrivilege.View)]
         void GetIDOLPageData()
         {
             FullTextUtilities.ValidateServerInstall(Session);
@@ -157,7 +157,7 @@ namespace Meldanix.Canvas.Services
         ServiceParameter("AutonomyID", true),
         ServiceParameter("HighlightTerm", true),
         ServiceParameter("pages", ServiceParameterDirection.Response),
-        RequiredClientPrivilege(Meldanix.Core.ClientPrivilege.View)
+        RequiredClientPrivilege(Meldanix.ClientPrivilege.View)
         ]
         void GetIDOLPageList()
         {
@@ -200,7 +200,7 @@ namespace Meldanix.Canvas.Services
         ServiceParameter("client"),
         ServiceParameter("flags"),
         ServiceParameter("page", ServiceParameterDirection.Response),
-        RequiredClientPrivilege(Meldanix.Core.ClientPrivilege.View)
+        RequiredClientPrivilege(Meldanix.ClientPrivilege.View)
         ]
         void IdolNavigateToNextPageWithHit()
         {
@@ -218,7 +218,7 @@ namespace Meldanix.Canvas.Services
         ServiceParameter("client"),
         ServiceParameter("flags"),
         ServiceParameter("page", ServiceParameterDirection.Response),
-        RequiredClientPrivilege(Meldanix.Core.ClientPrivilege.View)
+        RequiredClientPrivilege(Meldanix.ClientPrivilege.View)
         ]
         void IdolNavigateToPreviousPageWithHit()
         {

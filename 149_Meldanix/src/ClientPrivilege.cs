@@ -773,5 +773,6 @@ namespace Meldanix
         XpAddFolderHold = 491,
         eFormAdmin = 492,
         eFormViewer = 493,
+        View = 494,
     }
 }

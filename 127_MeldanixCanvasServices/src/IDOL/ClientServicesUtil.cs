@@ -14,6 +14,8 @@ using Meldanix.Keywords;
 using Meldanix.Localization;
 using Meldanix.Logging;
 using Meldanix.Services;
+using Element = Meldanix.Types.Element;
+using ElementList = Meldanix.Types.ElementList;
 
 using Microsoft.Extensions.Logging;
 
@@ -455,7 +457,7 @@ namespace Meldanix.Canvas.Services.IDOL
 		/// </summary>
 		/// <param name="type"></param>
 		/// <returns></returns>
-		private static bool isSkipType(Meldanix.Core.FileTypes type)
+		private static bool isSkipType(Meldanix.FileTypes type)
 		{
 			// Text, XML, xdcdoc and MDServerData renditions are left out of revision and version
 			// lists.
