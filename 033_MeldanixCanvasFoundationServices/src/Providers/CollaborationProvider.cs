@@ -3,6 +3,7 @@ using Meldanix.Canvas.Common.Modules.DocumentViewer.Interfaces;
 using Meldanix.Common;
 using Meldanix.Core;
 using Meldanix.Core.Collaboration;
+using Module = Meldanix.Core.Collaboration.Module;
 
 namespace Meldanix.Canvas.Foundation.Services.Providers
 {

@@ -8,7 +8,7 @@ namespace Meldanix.Canvas.Foundation.Services.Providers
     /// <summary>
     /// Answers licence questions against the licence manager of the session's data source.
     /// </summary>
-    internal sealed class LicenseProvider : ILicenseProvider
+    internal sealed class LicenseProvider : Meldanix.Canvas.Common.Modules.DocumentViewer.Interfaces.ILicenseProvider
     {
         private readonly LicenseManager _licenseManager;
         private readonly Session _session;

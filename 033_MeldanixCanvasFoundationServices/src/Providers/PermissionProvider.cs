@@ -7,7 +7,7 @@ namespace Meldanix.Canvas.Foundation.Services.Providers
     /// <summary>
     /// Checks client and document-type privileges for the session's user.
     /// </summary>
-    internal sealed class PermissionProvider : IPermissionProvider
+    internal sealed class PermissionProvider : Meldanix.Canvas.Common.Modules.DocumentViewer.Interfaces.IPermissionProvider
     {
         private readonly Session _session;
 

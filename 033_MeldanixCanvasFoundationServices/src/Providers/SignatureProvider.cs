@@ -8,7 +8,7 @@ using Meldanix.Canvas.Common.Modules.DocumentViewer.Interfaces;
 
 namespace Meldanix.Canvas.Foundation.Services.Providers
 {
-    internal sealed class SignatureProvider : ISignatureProvider
+    internal sealed class SignatureProvider : Meldanix.Canvas.Common.Modules.DocumentViewer.Interfaces.ISignatureProvider
     {
         public string GetExpandedString(IDocument document, ISignatureDefinition signatureDefintion)
         {

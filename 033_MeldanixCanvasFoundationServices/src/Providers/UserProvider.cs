@@ -4,7 +4,7 @@ using Meldanix.Core;
 
 namespace Meldanix.Canvas.Foundation.Services.Providers
 {
-    internal sealed class UserProvider : IUserProvider
+    internal sealed class UserProvider : Meldanix.Canvas.Common.Modules.DocumentViewer.Interfaces.IUserProvider
     {
         private readonly UserInfo _user;
 

@@ -9,7 +9,7 @@ namespace Meldanix.Canvas.Foundation.Services.Providers
     /// <summary>
     /// Answers privilege questions through workflow server rules for the session's user.
     /// </summary>
-    internal sealed class WorkflowPermissionProvider : IPermissionProvider
+    internal sealed class WorkflowPermissionProvider : Meldanix.Canvas.Common.Modules.DocumentViewer.Interfaces.IPermissionProvider
     {
         private readonly Session _session;
 
