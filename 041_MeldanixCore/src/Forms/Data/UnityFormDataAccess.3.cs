@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
-using Datalogics.CarotNet;
 using Datalogics.PDFL;
 using Meldanix.Common;
 using Meldanix.Common.Core.UnityForms.VerificationReports;
