@@ -45,7 +45,7 @@ namespace Meldanix.Common.Core.Adapters
         public abstract Stream GetPageStream(IDocumentPageAdapter page);
         public abstract Stream GetSkeletonStream();
         public abstract KeywordTypeList KeywordTypes { get; }
-        public virtual IDocumentPageAdapter Page { get; set; }
+        public virtual IDocumentPageAdapter Page { get; protected set; }
         public virtual IDocumentType DocumentType { get; set; }
         public abstract long? InstitutionID { get; }
         public abstract bool HasInstitutions { get; }
@@ -53,5 +53,7 @@ namespace Meldanix.Common.Core.Adapters
         public abstract bool IsStaticHtml { get; }
         public abstract bool IsHtml { get; }
         public abstract bool IsXml { get; }
+        public abstract KeywordRecordList ExpandKeysets(KeywordRecordList list, long keysetID, long keysetInstanceID, long keysetDataInstanceID);
+        public abstract string CreateHashedKeywordData(KeywordRecordList keywordRecords);
     }
 }

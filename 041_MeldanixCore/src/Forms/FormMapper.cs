@@ -12,7 +12,6 @@ using System.Globalization;
 using System.Linq;
 using System.Text;
 using FenteLor;
-using TranslationString = Meldanix.Common.Core.UnityForms.Translations.TranslationString;
 
 namespace Meldanix.Core.Forms
 {

@@ -1,4 +1,4 @@
-namespace Meldanix.Core.Forms.Data
+namespace Meldanix.Common.Forms
 {
 	/// <summary>
 	/// The action a UnityForms field log entry records (uflog.action). The field logger's names
