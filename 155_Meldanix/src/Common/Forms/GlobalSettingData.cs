@@ -3,17 +3,22 @@ using FenteLor;
 namespace Meldanix.Common.Forms
 {
     /// <summary>
-    /// A form-wide setting and its stored text value (one ufsettings row).
+    /// One UnityForms global setting and its value, as stored in a ufsettings row.
     /// </summary>
     public class GlobalSettingData
     {
-        public GlobalSettingData(ufsettings setting)
+        public GlobalSettingData(GlobalSetting setting, object value)
         {
-            Setting = (GlobalSetting)setting.ufsettingid;
-            Value = setting.ufsettingvalue;
+            Setting = setting;
+            Value = value;
+        }
+
+        public GlobalSettingData(ufsettings row)
+            : this((GlobalSetting)row.ufsettingid, row.ufsettingvalue)
+        {
         }
 
         public GlobalSetting Setting { get; private set; }
-        public string Value { get; private set; }
+        public object Value { get; private set; }
     }
 }
