@@ -64,7 +64,7 @@ namespace Meldanix.WorkView.Core {
                 // The limit is checked before rounding, so trailing decimal places beyond DataLen
                 // still count toward MAX_DECIMAL_DIGITS.
                 if (count > AttributeValueDecimal.MAX_DECIMAL_DIGITS)
-                    CommonCoreGuard.ThrowOptionalInvalidOperationException("Value of '" + value + "' is longer than " + AttributeValueDecimal.MAX_DECIMAL_DIGITS + " digits (max precision allowed for '" + this.Attribute.Name + "' (#" + this.Attribute.ID + "))", Meldanix.Common.FailureOptions.LogError);
+                    CommonCoreGuard.ThrowOptionalInvalidOperationException("Value of '" + value + "' is longer than " + AttributeValueDecimal.MAX_DECIMAL_DIGITS + " digits (max precision allowed for '" + this.Attribute.Name + "' (#" + this.Attribute.ID + "))", Meldanix.FailureOptions.LogError);
 
                 // Require that we force the proper number of decimal for comparison purposes
                 d = Math.Round(d, (int)this.Attribute.DataLen, MidpointRounding.AwayFromZero);

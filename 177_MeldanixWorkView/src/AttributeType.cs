@@ -92,5 +92,12 @@ namespace Meldanix.WorkView
         /// encrypted.
         /// </summary>
         EncryptedAlphanumeric = 16,
+
+        /// <summary>
+        /// The names callers use for the types above, with the numbers Meldanix.Unity.WorkView's
+        /// AttributeType gives them.
+        /// </summary>
+        Integer = LargeInt,
+        Alphanumeric = Char,
     }
 }

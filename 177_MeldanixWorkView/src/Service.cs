@@ -480,7 +480,13 @@ namespace Meldanix.WorkView
         /// </summary>
         AllObjects = -1,
         AllObjectsXSecurity = -2,
-        Invalid = -3
+        Invalid = -3,
+
+        /// <summary>
+        /// The names callers use for the types above.
+        /// </summary>
+        WorkViewClass = Class,
+        WV_APP = Application
     }
 
     /// <summary>

@@ -37,7 +37,28 @@ namespace Meldanix.Common.Core.WorkView {
         public static object TestAndReportIfIllegalSQLCharacters(object arg1, object arg2) { throw new NotImplementedException(); }
         public static object GetBorderStyleValue(object arg1) { throw new NotImplementedException(); }
         public static object GetFontWeightValue(object arg1) { throw new NotImplementedException(); }
-        public static object StringOperatorToWvOperator(object arg1) { throw new NotImplementedException(); }
+        /// <summary>
+        /// Parses an operator's text ("=", "&amp;lt;", "!=", "LIKE", "IS NULL", the codes "9" and "10")
+        /// as Meldanix.Common.WorkView.WorkViewUtility does, and gives the WorkView operator of that
+        /// name; text it does not know throws there.
+        /// </summary>
+        public static Meldanix.WorkView.wvOperator StringOperatorToWvOperator(string op) {
+            switch (global::Meldanix.Common.WorkView.WorkViewUtility.StringOperatorToWvOperator(op)) {
+                case global::Meldanix.Common.WorkView.wvOperator.Equal: return Meldanix.WorkView.wvOperator.Equal;
+                case global::Meldanix.Common.WorkView.wvOperator.LessThan: return Meldanix.WorkView.wvOperator.LessThan;
+                case global::Meldanix.Common.WorkView.wvOperator.GreaterThan: return Meldanix.WorkView.wvOperator.GreaterThan;
+                case global::Meldanix.Common.WorkView.wvOperator.LessThanEqual: return Meldanix.WorkView.wvOperator.LessThanEqual;
+                case global::Meldanix.Common.WorkView.wvOperator.GreaterThanEqual: return Meldanix.WorkView.wvOperator.GreaterThanEqual;
+                case global::Meldanix.Common.WorkView.wvOperator.NotEqual: return Meldanix.WorkView.wvOperator.NotEqual;
+                case global::Meldanix.Common.WorkView.wvOperator.Soundex: return Meldanix.WorkView.wvOperator.Soundex;
+                case global::Meldanix.Common.WorkView.wvOperator.Like: return Meldanix.WorkView.wvOperator.Like;
+                case global::Meldanix.Common.WorkView.wvOperator.NotLike: return Meldanix.WorkView.wvOperator.NotLike;
+                case global::Meldanix.Common.WorkView.wvOperator.Null: return Meldanix.WorkView.wvOperator.Null;
+                case global::Meldanix.Common.WorkView.wvOperator.NotNull: return Meldanix.WorkView.wvOperator.NotNull;
+                case global::Meldanix.Common.WorkView.wvOperator.In: return Meldanix.WorkView.wvOperator.In;
+                default: return Meldanix.WorkView.wvOperator.NotIn;
+            }
+        }
         /// <summary>"OR" or "1" is the OR connector; anything else, null included, is AND.</summary>
         public static Meldanix.WorkView.wvConnector StringConnectorToWvConnector(string conn) {
             switch (conn) {
@@ -74,7 +95,30 @@ namespace Meldanix.Common.Core.WorkView {
         public static object IsValidTextForWorkviewObjectName(object arg1) { throw new NotImplementedException(); }
         public static object GetMaxPrecisionForType(object arg1) { throw new NotImplementedException(); }
         public static object GetMinPrecisionForType(object arg1) { throw new NotImplementedException(); }
-        public static object OperatorToString(object arg1) { throw new NotImplementedException(); }
+        /// <summary>
+        /// The text of a WorkView operator, as Meldanix.Common.WorkView.WorkViewUtility writes the
+        /// operator of the same name; an operator that has no text there throws.
+        /// </summary>
+        public static string OperatorToString(Meldanix.WorkView.wvOperator op) {
+            global::Meldanix.Common.WorkView.wvOperator common;
+            switch (op) {
+                case Meldanix.WorkView.wvOperator.Equal: common = global::Meldanix.Common.WorkView.wvOperator.Equal; break;
+                case Meldanix.WorkView.wvOperator.LessThan: common = global::Meldanix.Common.WorkView.wvOperator.LessThan; break;
+                case Meldanix.WorkView.wvOperator.GreaterThan: common = global::Meldanix.Common.WorkView.wvOperator.GreaterThan; break;
+                case Meldanix.WorkView.wvOperator.LessThanEqual: common = global::Meldanix.Common.WorkView.wvOperator.LessThanEqual; break;
+                case Meldanix.WorkView.wvOperator.GreaterThanEqual: common = global::Meldanix.Common.WorkView.wvOperator.GreaterThanEqual; break;
+                case Meldanix.WorkView.wvOperator.NotEqual: common = global::Meldanix.Common.WorkView.wvOperator.NotEqual; break;
+                case Meldanix.WorkView.wvOperator.Soundex: common = global::Meldanix.Common.WorkView.wvOperator.Soundex; break;
+                case Meldanix.WorkView.wvOperator.Like: common = global::Meldanix.Common.WorkView.wvOperator.Like; break;
+                case Meldanix.WorkView.wvOperator.NotLike: common = global::Meldanix.Common.WorkView.wvOperator.NotLike; break;
+                case Meldanix.WorkView.wvOperator.Null: common = global::Meldanix.Common.WorkView.wvOperator.Null; break;
+                case Meldanix.WorkView.wvOperator.NotNull: common = global::Meldanix.Common.WorkView.wvOperator.NotNull; break;
+                case Meldanix.WorkView.wvOperator.In: common = global::Meldanix.Common.WorkView.wvOperator.In; break;
+                case Meldanix.WorkView.wvOperator.NotIn: common = global::Meldanix.Common.WorkView.wvOperator.NotIn; break;
+                default: throw new Exception("Invalid operator.");
+            }
+            return global::Meldanix.Common.WorkView.WorkViewUtility.OperatorToString(common);
+        }
         /// <summary>Writes the exception to the trace and goes on.</summary>
         public static void LogAndIgnoreException(Exception exception) {
             if (exception != null) Trace.TraceWarning(exception.ToString());

@@ -27,7 +27,7 @@ namespace Meldanix.Core.Configuration.Repository.Data
         /// be no row and nothing is stored.
         /// </summary>
         private static readonly IModifierQuery<systemsettings> _updateEvmUrl = Update<global::FenteLor.systemsettings>.Set
-            .Column(systemsettings.Columns.SETTINGVALUE).Equals.Value()
+            .Column(systemsettings.Columns.SETTINGVALUE).Equals.Value
             .Where
             .Column(systemsettings.Columns.SETTINGNUM)
             .Equals.ConstantValue(SystemSetting.CHG_EVM_URL)

@@ -1,3 +1,4 @@
+using static Meldanix.Workflow.Cca.EnumerableExtensions;
 using System;
 using System.Collections.Generic;
 using System.IO;

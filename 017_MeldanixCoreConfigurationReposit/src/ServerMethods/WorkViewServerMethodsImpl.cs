@@ -315,7 +315,7 @@ namespace Meldanix.Core.Configuration.Repository.ServerMethods
             return RunAsync(() =>
             {
                 return GetWVAppValidationReport(reportDocumentID);
-            });
+            }, CancellationToken.None);
         }
 
         /// <summary>
@@ -396,7 +396,7 @@ namespace Meldanix.Core.Configuration.Repository.ServerMethods
             {
                 return ServiceProvider.GetRequiredService<Meldanix.WorkView.Data.IPurgeObjectDataAccess>().
                     PurgeObjectHistory(_session, applicationID, classID, purgeDate);
-            });
+            }, cancellation);
         }
 
         public Task<Dictionary<string, string>> DeleteClassObjectsAsync(long classID, CancellationToken cancellation, ProgressDialogProgressInfo progress)
@@ -407,7 +407,7 @@ namespace Meldanix.Core.Configuration.Repository.ServerMethods
             {
                 return ServiceProvider.GetRequiredService<Meldanix.WorkView.Data.IPurgeObjectDataAccess>().
                     PurgeClassObjects(_session, classID);
-            });
+            }, cancellation);
         }
 
         public Task<Dictionary<string, string>> PurgeWVInactiveOrDeletedObjectsAsync(bool includeInactiveObjects, bool includeDeletedObjects,
@@ -419,7 +419,7 @@ namespace Meldanix.Core.Configuration.Repository.ServerMethods
             {
                 return ServiceProvider.GetRequiredService<Meldanix.WorkView.Data.IPurgeObjectDataAccess>().
                     PurgeAllInactiveDeletedObjects(_session, includeInactiveObjects, includeDeletedObjects, purgeDate);
-            });
+            }, cancellation);
         }
 
         /// <summary>
@@ -760,7 +760,7 @@ namespace Meldanix.Core.Configuration.Repository.ServerMethods
                 // inactive ones.
                 return ServiceProvider.GetRequiredService<Meldanix.WorkView.Data.IPurgeObjectDataAccess>().
                     PurgeSpecificInactiveDeletedObjects(_session, false, true, objectIds);
-            });
+            }, cancellation);
         }
 
         #region UsedInChecks

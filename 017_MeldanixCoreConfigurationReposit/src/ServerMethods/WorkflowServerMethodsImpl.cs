@@ -1,4 +1,5 @@
 using System;
+using WorkflowUtils = Meldanix.Workflow.Core.WorkflowUtils;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;

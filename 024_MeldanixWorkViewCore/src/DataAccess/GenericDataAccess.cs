@@ -15,7 +15,7 @@ namespace Meldanix.WorkView.Core.DataAccess
 		{
 			// Properties come from a shared cache keyed by data source name, not from a new query
 			// on each call.
-			return Data.Database.DatabasePropertiesCache.GetDatabaseProperties(dataSourceName);
+			return Meldanix.Data.Database.DatabasePropertiesCache.GetDatabaseProperties(dataSourceName);
 		}
     
     #endregion

@@ -91,7 +91,7 @@ namespace Meldanix.WorkView.Core.DataAccess
       Guard.StringIsNotNullOrWhitespace(dataSourceName, "dataSourceName");
       // A new context is created per call, so the list reflects the database at the time of the
       // call.
-      Data.DatabaseContext db = GetNewDatabaseContext(dataSourceName);
+      Meldanix.Data.DatabaseContext db = GetNewDatabaseContext(dataSourceName);
       var lobInfos = new CoreObjectList<ILobInfo>();
 
       foreach (var dataObj in db.Execute(_queryAllLobInfos))

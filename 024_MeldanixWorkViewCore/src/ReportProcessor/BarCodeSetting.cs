@@ -10,7 +10,7 @@ namespace Meldanix.WorkView.Core.ReportProcessor
     {
       this.parseForParameters(macro);
       // The BarCode ancestor is found once, when the block is built.
-      _barCodeBlock = this.findParentOfMacroType(MacroType.BarCode) as BarCode;
+      _barCodeBlock = this.findParentOfMacroType(new[] { MacroType.BarCode }) as BarCode;
     }
 
     /// <summary>

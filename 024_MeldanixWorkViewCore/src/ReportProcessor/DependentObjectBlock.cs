@@ -33,7 +33,7 @@ namespace Meldanix.WorkView.Core.ReportProcessor {
 
 			objectList = GetObjectsRelatedTo(wvObj, relObjSpec, secondArg);
 
-			foreach (Meldanix.WorkView.Object obj in objectList) {
+			foreach (Meldanix.WorkView.Core.Object obj in objectList) {
 				executeComponents(obj);
 			}
 		}

@@ -18,7 +18,7 @@ namespace Meldanix.WorkView.Core.ReportProcessor
 
         protected override bool InitializeIteration(object sourceObject)
         {
-            Query entityQuery = TypeRepository.GetRepository(this.Session.DataSourceName).CreateQuery(this.Session, this._blockDetail);
+            Meldanix.Entity.Query entityQuery = TypeRepository.GetRepository(this.Session.DataSourceName).CreateQuery(this.Session, this._blockDetail);
 
             //if the source object is an entity item filter results based on your relationship with it by attribute and pass it in as a parent
             if (sourceObject is EntityItem)

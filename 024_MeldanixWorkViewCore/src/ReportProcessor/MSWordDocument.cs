@@ -24,7 +24,7 @@ namespace Meldanix.WorkView.Core.ReportProcessor
             _wpDocument.MainDocumentPart.Document = document;
             document.Append(new Body());
             // The body receives one run of fixed text.
-            document.Body.Append(new Run(new Text("This is my text")));
+            document.Body.Append(new Run(new DocumentFormat.OpenXml.Wordprocessing.Text("This is my text")));
         }
     }
 }

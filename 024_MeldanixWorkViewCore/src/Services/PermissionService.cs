@@ -71,9 +71,9 @@ namespace Meldanix.WorkView.Core.Services
                 // The user's ID and name are written to the error log before the throw, so a
                 // denied access is recorded even if the caller swallows the exception.
                 Meldanix.Logging.ErrorViewerWriter.Write(
-                    errorId: 0,
+                    errorCode: 0,
                     message: $"User [{session.User.ID}] {session.User.Name} does not have the required permissions to use WorkView",
-                    logLevel: Microsoft.Extensions.Logging.LogLevel.Error);
+                    level: Microsoft.Extensions.Logging.LogLevel.Error);
                 throw new Exception("User does not have the required permissions to use WorkView");
             }
         }

@@ -1,4 +1,5 @@
 using Meldanix.Common.Core;
+using Attribute = Meldanix.WorkView.Core.Attribute;
 using Meldanix.Common.Core.Configuration.Repository;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Utility;

@@ -26,7 +26,7 @@ namespace Meldanix.Core.Configuration.Repository.Items.WorkView
 		public override RepositoryItemDataList Serialize(Session session, RepositoryDataAccess dataAccess, SerializationContext context)
 		{
 			RepositoryItemDataList repositoryItemDataList = new RepositoryItemDataList(ItemType);
-			DynamicQuery.DynamicQuery dynamicQuery = BuildInitialSerializeWhereClause<rmdescription>(context);
+			Meldanix.Data.DynamicQuery.DynamicQuery dynamicQuery = BuildInitialSerializeWhereClause<rmdescription>(context);
 			foreach (rmdescription datum in dataAccess.LoadAll2<rmdescription>(dynamicQuery, dataAccess.DataSourceName))
 			{
 				try

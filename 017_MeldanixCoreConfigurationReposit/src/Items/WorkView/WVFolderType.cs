@@ -407,7 +407,7 @@ namespace Meldanix.Core.Configuration.Repository.Items.WorkView
 
             // Every row returned shares the same class ID, so in practice the sequence ordering
             // decides the final order.
-            OrderBy orderby = Order.AscendingBy.Column(rmclassxfolder.Columns.CLASSID).End;
+            Order orderby = Order.AscendingBy.Column(rmclassxfolder.Columns.CLASSID).End;
             dq.Add(orderby);
 
             orderby = Order.AscendingBy.Column(rmclassxfolder.Columns.SEQUENCEID).End;

@@ -37,7 +37,7 @@ namespace Meldanix.WorkView.Core.CalculatedAttributes.Functions
             // name in the context of this object.
             if (long.TryParse(filterIdentifier, out foundFilterId))
             {
-                foundFilter = dataHelper.ProviderAccess.FilterProvider.FromID(session, foundFilterId, resolveReference: false);
+                foundFilter = dataHelper.ProviderAccess.FilterProvider.FromID(session, foundFilterId, false);
             }
             else
             {

@@ -143,7 +143,7 @@ namespace Meldanix.WorkView.Core.Solutions.TemplateComponents
                 if (!string.IsNullOrEmpty(myDataAddress))
                 {
                     // For example "12.34" becomes { 12, 34 }.
-                    _dataAddress = myDataAddress.ConvertDottedStringToInt64Array();
+                    _dataAddress = WorkViewUtilities.ConvertDottedStringToInt64Array(myDataAddress);
                 }
                 else
                     _dataAddress = Enumerable.Empty<long>();

@@ -2,6 +2,7 @@ using System;
 using Meldanix.Common.Core.Workflow.Enumerations;
 using Meldanix.Common.Core.Workflow.Flags;
 using FenteLor;
+using Meldanix.Workflow.Shared;
 
 namespace Meldanix.Core.Configuration.ItemGenerators.WorkView
 {
