@@ -642,7 +642,7 @@ namespace Meldanix.Core.Configuration.Repository
 
 			CommandValidationResults results = new CommandValidationResults();
 			foreach (ItemID itemID in invalidItems)
-				results.Add(new CommandValidationError(itemID, CommandValidationErrorType.ItemWasNotLocked));
+				results.Add(new CommandValidationError(itemID, CommandValidationErrorType.NotLocked));
 
 			return results;
 		}

@@ -7,6 +7,7 @@ namespace Meldanix.WorkView
 {
   using IDocumentProvider = Meldanix.Providers.IDocumentProvider;
   using IFileTypeProvider = Meldanix.Providers.IFileTypeProvider;
+  using IKeywordRecordTypeProvider = Meldanix.Providers.IKeywordRecordTypeProvider;
   /// <summary>
   /// Gathers the core providers that are reached from this layer.
   /// </summary>

@@ -9,6 +9,7 @@ namespace Meldanix.WorkView.Core.Facades
 {
   using IDocumentProvider = Meldanix.Providers.IDocumentProvider;
   using IFileTypeProvider = Meldanix.Providers.IFileTypeProvider;
+  using IKeywordRecordTypeProvider = Meldanix.Providers.IKeywordRecordTypeProvider;
   /// <summary>
   /// Resolves each provider from the container on first use and keeps it for the life of this
   /// object.

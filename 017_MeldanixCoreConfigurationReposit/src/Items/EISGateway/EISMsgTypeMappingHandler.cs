@@ -215,7 +215,7 @@ namespace Meldanix.Core.Configuration.Repository.Items.EISGateway
                 var msg = ADDBLOBMSGTYPEMAPPINGLOG;
                 if (!string.IsNullOrEmpty(msg))
                 {
-                    MessageBrokerLogger.LogBlobDataOperation(context.Session, mapblob_num, msg, commandData.GetDataObject<eismbmsgtypemapping>(Constants.EISMbMsgTypeMapping.EisMbMsgTypeMapping_Binding).eismbmsgtypmapnum, MessageBrokerTxLogManager.BlobDataOperation.BlobAction.Add);
+                    MessageBrokerLogger.LogBlobDataOperation(context.Session, mapblob_num, msg, commandData.GetDataObject<eismbmsgtypemapping>(Constants.EISMbMsgTypeMapping.EisMbMsgTypeMapping_Binding).eismbmsgtypmapnum, MessageBrokerTxLogManager.BlobDataOperation.BlobAction.Insert);
                 }
             }
             return mapblob_num;

@@ -30,7 +30,7 @@ namespace Meldanix.Core.Configuration.Repository.Items.Notifications.NotiDataVal
                     // The error is keyed to the notification list number, not to the tracking
                     // notification, so it is reported against the list item.
                     error = new CommandValidationError(new Meldanix.Common.Core.Configuration.ItemID(RepositoryItemType.NotificationList, NotiList.notilistnum),
-                        Meldanix.Configuration.Repository.CommandValidationErrorType.DuplicateNames);
+                        Meldanix.Configuration.Repository.CommandValidationErrorType.DocTrackingDuplicate);
                 }
 
             }
