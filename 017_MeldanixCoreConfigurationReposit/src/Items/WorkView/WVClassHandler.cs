@@ -1,4 +1,3 @@
-using static Meldanix.Scanning.Extensions;
 using Meldanix;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Configuration.Repository;

@@ -1,4 +1,3 @@
-using static Meldanix.Scanning.Extensions;
 using System;
 using Select = Meldanix.Data.DynamicQuery.Select;
 using System.Collections.Generic;
@@ -533,7 +532,7 @@ namespace Meldanix.Core.Configuration.Repository.Items.WorkView
 						itemID.DatabaseID);
 				}
 			}
-			return retVal.AsEnumerable<RepositoryItemDataList>();
+			return Meldanix.Scanning.Extensions.AsEnumerable(retVal);
 
 		}
 

@@ -1,4 +1,3 @@
-using static Meldanix.Scanning.Extensions;
 using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Configuration.Repository;

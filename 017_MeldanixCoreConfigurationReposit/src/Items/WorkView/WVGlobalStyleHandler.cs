@@ -1,4 +1,3 @@
-using static Meldanix.Scanning.Extensions;
 using Meldanix.Common.Core.Configuration.Repository;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Configuration.Repository;

@@ -1,4 +1,3 @@
-using static Meldanix.Scanning.Extensions;
 using System;
 using System.Threading;
 using Meldanix.Common.Core.Configuration;

@@ -1,4 +1,3 @@
-using static Meldanix.Scanning.Extensions;
 using System.Threading;
 using Meldanix.Common.Core.Configuration.Repository;
 using Meldanix.Common.Core.Repository;

@@ -1,4 +1,3 @@
-using static Meldanix.Scanning.Extensions;
 using Meldanix.Common.Core.Configuration.Repository;
 using Meldanix.Core.Configuration.Repository.Data;
 using Meldanix.Data;
