@@ -1685,6 +1685,8 @@ namespace Meldanix
         DeleteUnindexedScan = DocDeleteUncommitted,
         DOC_PRIV_QA_METADATA_MODIFY = 4503599627370496,
         StoreDocumentRendition = 9007199254740992,
+        DocumentTypeReindex = ReindexDocument,
+        PageRescan = 18014398509481984,
     }
     
     public interface IKeysetData : ICoreObjectIndexedById

@@ -7,6 +7,7 @@ using Meldanix.Data.DynamicQuery;
 using Meldanix.Data;
 using Meldanix.Data.StaticQuery;
 using Meldanix.Core.Data;
+using Select = Meldanix.Data.DynamicQuery.Select;
 
 namespace Meldanix.Core.Batch
 {

@@ -2477,7 +2477,7 @@ namespace Meldanix.Core.Batch
             Close(true, true);
         }
 
-        public void Close(bool transitionBatch, bool initialCreate)
+        public void Close(bool transitionBatch, bool initialCreate = true)
         {
             BatchScanDataAccess access = new BatchScanDataAccess(this.Session);
             long totalCount = access.GetTotalDocumentCountForBatch(ID);

@@ -86,14 +86,14 @@ namespace Meldanix.Core.Batch.Routing
         {
             get
             {
-                return DataObject.statusstepnum;
+                return dataObject.statusstepnum;
             }
 
             // Changing the step ID clears the cached step, so the next read of StatusStep reloads
             // the step that matches the new ID.
             set
             {
-                DataObject.statusstepnum = value;
+                dataObject.statusstepnum = value;
                 _statusStep = null;
             }
         }
@@ -130,12 +130,12 @@ namespace Meldanix.Core.Batch.Routing
         {
             get
             {
-                return DataObject.documentsetnum;
+                return dataObject.documentsetnum;
             }
 
             private set
             {
-                DataObject.documentsetnum = value;
+                dataObject.documentsetnum = value;
             }
         }
 
@@ -146,12 +146,12 @@ namespace Meldanix.Core.Batch.Routing
         {
             get
             {
-                return DataObject.batchnum;
+                return dataObject.batchnum;
             }
 
             internal set
             {
-                DataObject.batchnum = value;
+                dataObject.batchnum = value;
             }
         }
 
@@ -167,12 +167,12 @@ namespace Meldanix.Core.Batch.Routing
         {
             get
             {
-                return DataObject.queuenum;
+                return dataObject.queuenum;
             }
 
             private set
             {
-                DataObject.queuenum = value;
+                dataObject.queuenum = value;
             }
         }
 
@@ -373,7 +373,7 @@ namespace Meldanix.Core.Batch.Routing
                 var da = new BatchDocumentDataAccess(session);
                 // One bulk database call sets the set and step for every ID, instead of saving
                 // each document on its own.
-                da.BulkUpdateDocumentSet(documentIDs, this.DocumentSetID, step.ID);
+                da.BulkUpdateDocumentSet(documentIDs, this.DocumentSetID, step.ID, 0);
             }
         }
 

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using Meldanix.Common;
 using Meldanix.Common.Core;
+using Meldanix.Common.Core.Keywords;
 
 namespace Meldanix.Core.Batch.Routing
 {

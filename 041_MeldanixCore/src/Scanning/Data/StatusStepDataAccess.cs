@@ -307,9 +307,9 @@ namespace Meldanix.Core.Scanning.Data
         objectToInsert.usergroupnum = userGroup;
         objectToInsert.linktype = linkType;
         if (this.NewDataOperation().SelectCount<usergstatusstep>(whereClause) == 0L)
-          this.NewDataOperation().Insert<usergstatusstep>((BaseDataObject) objectToInsert);
+          this.NewDataOperation().Insert<usergstatusstep>(objectToInsert);
         else
-          this.NewDataOperation().Update<usergstatusstep>((BaseDataObject) objectToInsert, whereClause);
+          this.NewDataOperation().Update<usergstatusstep>(objectToInsert, whereClause);
       }
     }
 
@@ -361,7 +361,7 @@ namespace Meldanix.Core.Scanning.Data
       objectToInsert.scanprocessxsqnum = scanProcessID;
       objectToInsert.xpos = xPosition;
       objectToInsert.ypos = yPosition;
-      this.NewDataOperation().Insert<scanprocessxss>((BaseDataObject) objectToInsert);
+      this.NewDataOperation().Insert<scanprocessxss>(objectToInsert);
     }
 
     /// <summary>

@@ -20,5 +20,6 @@ namespace Meldanix.Common.Core
         DocumentCopyAppendMatchingUniqueOnly = 12,
         DocumentCopyAppendToBeginning = 13,
         ForcePrompt = 14,
+        KeepCommonPreIndex = 15,
     }
 }
