@@ -1446,11 +1446,11 @@ namespace Meldanix.Core.Batch
                     // When moving the batch to rescan succeeds, transition is set to false, so
                     // CloseAndTransition does not transition it a second time. When the move
                     // fails, the normal transition still runs.
-                    transition = !ScanProcessManager.TryTransitionBatchToStatus(Session, Batch, BatchStatus.QARescan);
+                    transition = !Routing.ScanProcessManager.TryTransitionBatchToStatus(Session, Batch, BatchStatus.QARescan);
                 }
                 else if (Batch.MarkedForManagerResolution && !Batch.Documents.Any<Document>(doc => doc.Status == DocumentStatus.Unindexed))
                 {
-                    transition = !ScanProcessManager.TryTransitionBatchToStatus(Session, Batch, BatchStatus.ManagerResolution);
+                    transition = !Routing.ScanProcessManager.TryTransitionBatchToStatus(Session, Batch, BatchStatus.ManagerResolution);
                 }
                 else if (Batch.Status == BatchStatus.IndexDocSetWaitingSecondaryIndex || Batch.Status == BatchStatus.SecondaryIndexDocSetInProgress)
                 {
@@ -1471,7 +1471,7 @@ namespace Meldanix.Core.Batch
                     // for re-indexed documents to be verified again.
                     if (Batch.IsQAReIndexingDone() && Batch.ScanQueue != null && Batch.ScanQueue.ReverifyReindexedDocuments)
                     {
-                        transition = !ScanProcessManager.TryTransitionBatchToStatus(Session, Batch, BatchStatus.ReverificationForReIndex);
+                        transition = !Routing.ScanProcessManager.TryTransitionBatchToStatus(Session, Batch, BatchStatus.ReverificationForReIndex);
                     }
                 }
             }

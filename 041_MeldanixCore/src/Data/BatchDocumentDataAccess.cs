@@ -10,6 +10,7 @@ using Meldanix.Data.DynamicQuery;
 using Meldanix.Data.Legacy;
 using Meldanix.Data.StaticQuery;
 using Meldanix.Logging;
+using Meldanix.Scanning;
 using FenteLor;
 using Meldanix.Types;
 using DynamicOrder = Meldanix.Data.DynamicQuery.Order;
@@ -172,18 +173,18 @@ namespace Meldanix.Core.Data
             .EndQuery;
 
         static IModifierQuery<itemdata> _updateDocumentStatusForDocSet =
-            Update<itemdata>.Set.Column(itemdata.Columns.STATUS).Equals.Value
+            Meldanix.Data.Update<itemdata>.Set.Column(itemdata.Columns.STATUS).Equals.Value
                 .Where.Column(itemdata.Columns.ITEMNUM).InQuery(_getDocIDsForDocSet)
                 .And.Column(itemdata.Columns.ITEMTYPEGROUPNUM).NotEquals.Value
                 .And.Column(itemdata.Columns.STATUS).NotEquals.Value
             .EndQuery;
 
         static IModifierQuery<itemdataxstatus> _updateBatchDocumentSubStatusForDocs =
-            Update<itemdataxstatus>.Set.Column(itemdataxstatus.Columns.SUBSTATUS).Equals.Value
+            Meldanix.Data.Update<itemdataxstatus>.Set.Column(itemdataxstatus.Columns.SUBSTATUS).Equals.Value
                 .Where.Column(itemdataxstatus.Columns.ITEMNUM).In.Values
             .EndQuery;
 
-        static IModifierQuery<itemdataxstatus> _updateDocSet = Update<itemdataxstatus>
+        static IModifierQuery<itemdataxstatus> _updateDocSet = Meldanix.Data.Update<itemdataxstatus>
                         .Set.Column(itemdataxstatus.Columns.DOCUMENTSETNUM).Equals.Value
                         .Column(itemdataxstatus.Columns.STATUSSTEPNUM).Equals.Value
                         .Column(itemdataxstatus.Columns.BATCHSTATUS).Equals.Value
@@ -936,7 +937,7 @@ namespace Meldanix.Core.Data
             .Where.Column(itemdata.Columns.ITEMNUM).Is.Null
         .EndQuery;
 
-        private static IModifierQuery<qareviewstat> _resetQaReviewStatForDocsInDocSet = Update<qareviewstat>
+        private static IModifierQuery<qareviewstat> _resetQaReviewStatForDocsInDocSet = Meldanix.Data.Update<qareviewstat>
             .Set.Column(qareviewstat.Columns.REVIEWSTATUS).Equals.ConstantValue((int)QaReviewStatus.NoStatus)
             .Where.Column(qareviewstat.Columns.ITEMNUM).InQuery(_getDocIDsForDocSet)
                 .And.Column(qareviewstat.Columns.REVIEWSTATUS).Equals.ConstantValue((int)QaReviewStatus.PendingReview)
@@ -1313,7 +1314,7 @@ namespace Meldanix.Core.Data
         /// The batch status column holds the ad hoc target ID, as BulkUpdateDocumentSet shows.
         /// Setting it to 0 clears the target.
         /// </summary>
-        private static IModifierQuery<itemdataxstatus> _resetAdHocTargetIdForDocsInDocSet = Update<itemdataxstatus>
+        private static IModifierQuery<itemdataxstatus> _resetAdHocTargetIdForDocsInDocSet = Meldanix.Data.Update<itemdataxstatus>
             .Set.Column(itemdataxstatus.Columns.BATCHSTATUS).Equals.ConstantValue(0)
             .Where.Column(itemdataxstatus.Columns.ITEMNUM).InQuery(_getDocIDsForDocSet)
         .EndQuery;

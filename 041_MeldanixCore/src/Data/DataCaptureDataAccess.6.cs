@@ -1,5 +1,6 @@
 using Meldanix.Common;
 using Meldanix.Common.DataCapture;
+using Meldanix.Common.DataCapture.Configuration;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Data.Legacy.Extensions;
@@ -43,7 +44,7 @@ namespace Meldanix.Core.Data
             // level match or to a new insert.
             if (!String.IsNullOrEmpty(optionPackage.GUID))
             {
-                dataOption = StaticQuery.Select.From<aiconfigdata>()
+                dataOption = Select.From<aiconfigdata>()
                                                 .Where.Column(aiconfigdata.Columns.AGGREGATEGUID)
                                                 .Equals.Value
                                                .EndQuery.ExecuteAs<ICConfigurationOption>(dataOperation, optionPackage.GUID);
@@ -56,7 +57,7 @@ namespace Meldanix.Core.Data
                 if (!String.IsNullOrEmpty(optionPackage.GUID))
                 {
                     // check to see if it's configured at another level
-                    dataItem = StaticQuery.Select.From<aiconfigxitem>()
+                    dataItem = Select.From<aiconfigxitem>()
                                                     .Where.Column(aiconfigxitem.Columns.PRODUCTFLAG)
                                                     .Equals.Value
                                                     .And.Column(aiconfigxitem.Columns.QUEUENUM)
@@ -83,7 +84,7 @@ namespace Meldanix.Core.Data
                         // The item found at this level points at its owning configuration through
                         // ConfigurationID, so that row is updated in place instead of creating a
                         // second configuration for the same level.
-                        dataOptionFromTable = StaticQuery.Select.From<aiconfigdata>()
+                        dataOptionFromTable = Select.From<aiconfigdata>()
                                                 .Where.Column(aiconfigdata.Columns.AICONFIGNUM)
                                                 .Equals.Value
                                                .EndQuery.ExecuteAs<ICConfigurationOption>(dataOperation, dataItem.ConfigurationID);
@@ -288,7 +289,7 @@ namespace Meldanix.Core.Data
             {
                 if (cfg != null)
                 {
-                    using (Stream dataStream = DataAccess.BlobAccess<aicapconfigblob>.ReadBlob(DataSourceName, cfg.BlobID))
+                    using (Stream dataStream = BlobAccess<aicapconfigblob>.ReadBlob(DataSourceName, cfg.BlobID))
                     {
                         using (StreamReader sr = new StreamReader(dataStream, Encoding.UTF8))
                         {
@@ -453,7 +454,7 @@ namespace Meldanix.Core.Data
             {
                 // The blob is written before the configuration row so the row can store its
                 // BlobID. If the row insert fails, the blob has already been inserted.
-                config.BlobID = DataAccess.BlobAccess<aicapconfigblob>.InsertBlob(_datasourceName, stream);
+                config.BlobID = BlobAccess<aicapconfigblob>.InsertBlob(_datasourceName, stream);
                 // A new aggregate GUID is always assigned, replacing any value the caller set.
                 config.AggregateGuid = System.Guid.NewGuid().ToString("B").ToUpper();
                 success = NewDataOperation().Insert<ICCaptureConfiguration>(config);
@@ -485,7 +486,7 @@ namespace Meldanix.Core.Data
                 }
                 using (Stream stream = new MemoryStream(Encoding.UTF8.GetBytes(configOption.SerializedConfigurationXml.ToCharArray())))
                 {
-                    DataAccess.BlobAccess<aicapconfigblob>.UpdateBlob(_datasourceName, stream, configOption.BlobID);
+                    BlobAccess<aicapconfigblob>.UpdateBlob(_datasourceName, stream, configOption.BlobID);
                     success = true;
                 }
                 success = true;
@@ -510,7 +511,7 @@ namespace Meldanix.Core.Data
             // removed in every case, even when the row delete fails.
             if (NewDataOperation().Delete<ICCaptureConfiguration>(configOption))
             {
-                DataAccess.BlobAccess<aicapconfigblob>.DeleteBlob(_datasourceName, configOption.BlobID);
+                BlobAccess<aicapconfigblob>.DeleteBlob(_datasourceName, configOption.BlobID);
                 success = true;
             }
 

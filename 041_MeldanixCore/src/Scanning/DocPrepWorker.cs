@@ -445,7 +445,7 @@ namespace Meldanix.Core.Scanning
                                 }
                             }
                              
-                            var batchScanDataAccess = new Data.BatchScanDataAccess(_session);
+                            var batchScanDataAccess = new Meldanix.Core.Data.BatchScanDataAccess(_session);
                             // The document's zero-based position is recorded in the batch sequence
                             // table.
                             batchScanDataAccess.AddOrUpdateDocumentInTheSequenceTable(new batchdocsseq { batchnum = _currentPayload.BatchID, itemnum = doc.ID, seqnum = docPosition });
@@ -757,7 +757,7 @@ namespace Meldanix.Core.Scanning
                 newCoreDocument.Status = docStatus;
                 newCoreDocument.Save();
 
-                var batchScanDataAccess = new Data.BatchScanDataAccess(_session);
+                var batchScanDataAccess = new Meldanix.Core.Data.BatchScanDataAccess(_session);
                 batchScanDataAccess.AddOrUpdateDocumentInTheSequenceTable(new batchdocsseq { batchnum = _currentPayload.BatchID, itemnum = newCoreDocument.ID, seqnum = docPosition });
 
                 setCustomTarget(documentElement, newCoreDocument.ID);
@@ -950,7 +950,7 @@ namespace Meldanix.Core.Scanning
             // An empty ID list performs no deletion, batch count update or purge.
             if (documentIDs.Any())
             {
-                var dataAccess = new Data.BatchScanDataAccess(_session);
+                var dataAccess = new Meldanix.Core.Data.BatchScanDataAccess(_session);
 
                 // Deletion runs with delete, restructure and remove-from-batch privileges
                 // overridden for the duration of the loop only.
@@ -965,7 +965,7 @@ namespace Meldanix.Core.Scanning
                 }
 
                 // Delete Crawler Documents
-                var crawlerds = new Data.ClassifierDataAccess(_session);
+                var crawlerds = new Meldanix.Core.Data.ClassifierDataAccess(_session);
                 crawlerds.DeleteCrawlerDocs(documentIDs);
 
                 //Update unindexed doc count for the batch
@@ -977,7 +977,7 @@ namespace Meldanix.Core.Scanning
 
         private void DeleteTableData()
         {
-            var classifierData = new Data.ClassifierDataAccess(_session);
+            var classifierData = new Meldanix.Core.Data.ClassifierDataAccess(_session);
             // Classification feedback and suspect records are only cleared for classification
             // steps.
             if (_currentPayload.StatusStep.Action == BatchDocumentAction.Classification)

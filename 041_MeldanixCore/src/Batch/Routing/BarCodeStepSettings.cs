@@ -115,6 +115,30 @@ namespace Meldanix.Core.Batch.Routing
             set { set((long)BatchDocumentActionSettingsFlagOption.BarcodeAppendEntireDocument, value); }
         }
 
+        public bool BarcodeAppendSameBatch
+        {
+            get { return isSet((long)BatchDocumentActionSettingsFlagOption.BarcodeAppendSameBatch); }
+            set { set((long)BatchDocumentActionSettingsFlagOption.BarcodeAppendSameBatch, value); }
+        }
+
+        public bool BarcodeAppendToBeginning
+        {
+            get { return isSet((long)BatchDocumentActionSettingsFlagOption.BarcodeAppendToBeginning); }
+            set { set((long)BatchDocumentActionSettingsFlagOption.BarcodeAppendToBeginning, value); }
+        }
+
+        public bool BarcodeQueueNoRename
+        {
+            get { return isSet((long)BatchDocumentAction.BarCodeQueueNoRename); }
+            set { set((long)BatchDocumentAction.BarCodeQueueNoRename, value); }
+        }
+
+        public bool AudibleFeedback
+        {
+            get { return isSet((long)BatchDocumentAction.BarcodeAudibleFeedback); }
+            set { set((long)BatchDocumentAction.BarcodeAudibleFeedback, value); }
+        }
+
         /// <summary>
         /// The patch type excluded from processing (the first one the step lists), or Undefined.
         /// </summary>
@@ -131,6 +155,7 @@ namespace Meldanix.Core.Batch.Routing
                 }
                 return PatchCodeType.Undefined;
             }
+            set { _settings.MiscSettings[ExcludePatchTypesKey] = PatchTypeToExcludeString(value); }
         }
 
         public long Threshold
@@ -142,6 +167,7 @@ namespace Meldanix.Core.Batch.Routing
                     ? Convert.ToInt64(value)
                     : 0L;
             }
+            set { _settings.MiscSettings[BlankPageThresholdKey] = value; }
         }
 
         /// <summary>
