@@ -24,5 +24,7 @@ namespace Meldanix.Keywords
         RetainBigStringKeywords = 64,
         ValidateContainer = 128,
         All = 255,
+        FailInvalidValue = 256,
+        Default = None,
     }
 }
