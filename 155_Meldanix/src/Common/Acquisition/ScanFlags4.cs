@@ -65,7 +65,7 @@ namespace Meldanix.Common.Acquisition {
         RevertToInitialDocumentType = 34359738368,
         CheckRestrictedRegistration = 68719476736,
         AlwaysMoveToScanQARescanCompleteAndPublish = 137438953472,
-        AutoCommitThumbnails = 274877906944,
+        AutoCommitThumbnails = ThumbnailsOnCommit,
         BatchListTypeMultiPage = 549755813888,
         ConfirmationBarcodeExported = 1099511627776,
         ExportSearchEntireDocument = 2199023255552,

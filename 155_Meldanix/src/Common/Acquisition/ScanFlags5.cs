@@ -68,7 +68,7 @@ namespace Meldanix.Common.Acquisition {
         CompareData = 137438953472,
         IndexAllPagesOnDocument = 274877906944,
         KeepExistingPatchDocType = 549755813888,
-        LogRevisionOnBatchCommit = 1099511627776,
+        LogRevisionOnBatchCommit = LogKeywordModifications,
         MapEmailFieldToDocument = 2199023255552,
         OverrideImportFileTypeFilter = 4398046511104,
         OverrideImportPriority = 8796093022208,

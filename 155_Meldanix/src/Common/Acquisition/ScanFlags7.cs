@@ -42,7 +42,7 @@ namespace Meldanix.Common.Acquisition {
         PreventUndoDuringIndex = 4194304,
         RestrictedQARescan = 8388608,
         AdvCapVeryStartOnBack = 16777216,
-        CustomCaptureProcess = 33554432,
+        CustomCaptureProcess = CustomScanProcess,
         ICrAutoVerifyBelowAutoImportConf = 67108864,
         ICrAutoVerifyBelowMinimumConf = 134217728,
         KeywordEncryptionLevelRecalcPagesAffected = 268435456,
