@@ -1,6 +1,92 @@
+using System.Collections.Generic;
+using Meldanix.Common.Core.UnityForms.CustomActions;
+using Meldanix.Common.Forms.Themes;
+
 namespace Meldanix.Common.Forms
 {
     public class UnityForm
     {
+        private string _titleLocalized;
+        private readonly Dictionary<string, FormFieldBase> _fieldsByID = new Dictionary<string, FormFieldBase>();
+
+        public long ID { get; set; }
+        public long RevisionNum { get; set; }
+        public long MaxRevisionNum { get; set; }
+        public long ObjectTypeID { get; set; }
+        public string Title { get; set; }
+
+        /// <summary>
+        /// The title in the session's language; the stored title when no translation was set.
+        /// </summary>
+        public string TitleLocalized
+        {
+            get { return _titleLocalized ?? Title; }
+            set { _titleLocalized = value; }
+        }
+
+        public FormType Type { get; set; }
+        public DataSourceType DataSourceType { get; set; }
+        public FormStatus Status { get; set; }
+        public long PrimaryLanguage { get; set; }
+        public string PrimaryLanguageName { get; set; }
+        public bool RestrictCreate { get; set; }
+        public bool IsTranslated { get; set; }
+        public bool IgnoreFormChangedOnLoad { get; set; }
+        public bool BreakBetweenPagesWhenPrinting { get; set; }
+        public bool ScaleViewport { get; set; }
+        public bool IsEnterDisableToSubmitForm { get; set; }
+        public bool EnableSpellCheck { get; set; }
+        public bool HasDraft { get; set; }
+        public bool EnforceKeywordModificationPrivileges { get; set; }
+        public bool PersistLanguage { get; set; }
+        public bool PromptForLanguage { get; set; }
+        public string PersistedLanguage { get; set; }
+        public long TemplateDocumentID { get; set; }
+        public string RevisionComment { get; set; }
+        public long ConvertToImageDocumentTypeID { get; set; }
+        public bool StoreImageCopyOnSubmit { get; set; }
+        public bool StopSubmitOnImageConvertFail { get; set; }
+        public Theme Theme { get; set; }
+
+        public List<FormField> Fields { get; } = new List<FormField>();
+        public List<CalculatedFormField> CalculatedFields { get; } = new List<CalculatedFormField>();
+        public List<RepeaterFormField> Repeaters { get; } = new List<RepeaterFormField>();
+        public List<NestedTableFormField> NestedTableFields { get; } = new List<NestedTableFormField>();
+        public List<FormField> DocumentPropertyFields { get; } = new List<FormField>();
+        public List<SignatureFormField> Signatures { get; } = new List<SignatureFormField>();
+        public List<AttachmentFormField> AttachmentFields { get; } = new List<AttachmentFormField>();
+        public List<IFormCustomAction> CustomActions { get; } = new List<IFormCustomAction>();
+
+        /// <summary>
+        /// The form's fields by their field key (the key callers look fields up with).
+        /// </summary>
+        internal IDictionary<string, FormFieldBase> FieldsByID
+        {
+            get { return _fieldsByID; }
+        }
+
+        public bool TryGetFieldByID(string fieldID, out FormFieldBase field)
+        {
+            field = null;
+            return fieldID != null && _fieldsByID.TryGetValue(fieldID, out field);
+        }
+
+        /// <summary>
+        /// Sets the language a new form instance is stored in. A form that is not translated
+        /// has only its primary language.
+        /// </summary>
+        public bool TrySetPersistedLanguage(string languageID)
+        {
+            if (string.IsNullOrEmpty(languageID))
+            {
+                return false;
+            }
+            if (!IsTranslated && !string.Equals(languageID, PrimaryLanguageName, System.StringComparison.OrdinalIgnoreCase))
+            {
+                return false;
+            }
+            PersistedLanguage = languageID;
+            return true;
+        }
     }
 }

@@ -9,8 +9,11 @@ namespace Meldanix.Common.Forms
 {
     public abstract class UnityFormRepositoryBase
     {
+        protected abstract DatasetValueProvider CreateCascadingDatasetValueProvider(FormField field, KeywordType keywordType, long documentTypeID, List<string> parentValues, bool retrieveChildrenAtLevel);
         protected abstract DatasetValueProvider CreateEntityDatasetValueProvider(FormField field);
         protected abstract DatasetValueProvider CreateAgendaItemDataSetValueProvider(FormField field, List<string> parentValues);
+        protected abstract DatasetValueProvider CreateKeywordDatasetValueProvider(FormField field, KeywordType keywordType, long documentTypeID, string datasetFilterList = "");
+        protected abstract DatasetValueProvider CreateKeywordDropDownDatasetValueProvider(FormField field, KeywordType keywordType);
         protected abstract DatasetValueProvider CreateUnityFormDatasetValueProvider(FormField field);
         protected abstract Meldanix.Core.PageData GetResourceDocumentPageData(long resourceDocumentID);
     }
