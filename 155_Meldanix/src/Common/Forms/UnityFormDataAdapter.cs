@@ -30,6 +30,7 @@ namespace Meldanix.Common.Forms
             return false;
         }
         public abstract void AddDocumentToWorkflow();
+        public abstract void ExecuteWorkflowEvent(Meldanix.Workflow.WorkflowEventSource eventsource, long eventcategory, Meldanix.Common.Core.Workflow.TryGetWorkflowEventProperties callback);
         public virtual StorageError ValidateAttachmentsExistOnServer(string instanceID, Dictionary<AttachmentFormField, IList<AttachedFile>> attachedFilesByField)
         {
             return null;
