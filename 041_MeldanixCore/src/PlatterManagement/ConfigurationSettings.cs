@@ -14,7 +14,7 @@ namespace Meldanix.Core.PlatterManagement
     /// Storage settings read once from the "Meldanix.PlatterManagement" config section; every field
     /// keeps its initializer default when its node or value attribute is absent or empty.
     /// </summary>
-    internal class ConfigurationSettings
+    internal class ConfigurationSettings : IConfigurationSettings
     {
         private long _pmAccessLevel;
         private DiskgroupAliasList _aliasList = new DiskgroupAliasList();
@@ -27,7 +27,7 @@ namespace Meldanix.Core.PlatterManagement
         /// Overwritten only when the configured text parses as a TimeSpan, so a bad value silently
         /// keeps five minutes.
         /// </summary>
-        internal TimeSpan TempFileExpirationThreshold { get; private set; } = TimeSpan.FromMinutes(5);
+        public TimeSpan TempFileExpirationThreshold { get; private set; } = TimeSpan.FromMinutes(5);
 
         /// <summary>
         /// Parses the section node in a fixed order; any exception aborts the rest, so settings
@@ -217,7 +217,7 @@ namespace Meldanix.Core.PlatterManagement
             }
         }
 
-        internal DiskgroupAliasList AliasList
+        public DiskgroupAliasList AliasList
         {
             get { return _aliasList; }
         }
@@ -225,39 +225,39 @@ namespace Meldanix.Core.PlatterManagement
         /// <summary>
         /// Returns whatever DiskgroupAliasList.Find gives for the path; no matching is done here.
         /// </summary>
-        internal DiskgroupAlias GetAlias(string inPath)
+        public DiskgroupAlias GetAlias(string inPath)
         {
             return _aliasList.Find(inPath);
         }
 
-        internal long EmcThreshold
+        public long EmcThreshold
         {
             get { return _emcThreshold; }
         }
 
-        internal string PmCacheLocation
+        public string PmCacheLocation
         {
             get { return _pmCacheLocation; }
         }
 
-        internal long PmCacheTimeout
+        public long PmCacheTimeout
         {
             get { return _pmCacheTimeout; }
         }
 
-        internal long PmCacheSize
+        public long PmCacheSize
         {
             get { return _pmCacheSize; }
         }
 
-        internal long PmFileAccess
+        public long PmFileAccess
         {
             get { return _pmAccessLevel; }
         }
 
-        internal int DownloadServiceTimeout { get { return _downloadServiceTimeout; } }
+        public int DownloadServiceTimeout { get { return _downloadServiceTimeout; } }
 
-        internal Boolean ShouldLogFileIODetails { get; private set; }
+        public Boolean ShouldLogFileIODetails { get; private set; }
 
         static private ConfigurationSettings _settings = null;
         static private object _settingsLock = new object();

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.PlatterManagement;
+using Meldanix.PlatterManagement.Dependencies;
 
 namespace Meldanix.Core.PlatterManagement
 {
@@ -11,7 +12,7 @@ namespace Meldanix.Core.PlatterManagement
     /// Per-session diskgroup lock over an in-process monitor per diskgroup plus a LockManager lock,
     /// recorded in the session cache.
     /// </summary>
-    internal class DiskGroupLock
+    internal class DiskGroupLock : IDiskGroupLock
     {
         private Session _session;
 
@@ -36,6 +37,11 @@ namespace Meldanix.Core.PlatterManagement
             }
 
             return new DiskGroupLockRef(this, diskgroupId, alreadyLocked);
+        }
+
+        IDisposable IDiskGroupLock.LockDiskGroup(long diskGroupNum)
+        {
+            return LockDiskgroup(diskGroupNum);
         }
 
         internal void UnlockDiskgroup(Int64 diskgroupId)

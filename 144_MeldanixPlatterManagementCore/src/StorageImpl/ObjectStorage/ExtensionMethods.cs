@@ -17,7 +17,7 @@ namespace Meldanix.PlatterManagement.Core.StorageImpl.ObjectStorage
         {
             // The helper is chosen by the access-key crypto context, so the secret-key context
             // must not be reused here.
-            var s3CryptoHelper = context.Factory.GetCryptoHelper(CryptoContextPM.S3AccessKey);
+            var s3CryptoHelper = context.Factory.GetCryptoHelper(CryptoContextPM.s3provider_accesskey);
 
             var s3CryptoProperties = new CryptoPropertiesPM
             {
@@ -52,7 +52,7 @@ namespace Meldanix.PlatterManagement.Core.StorageImpl.ObjectStorage
         {
             // Encrypt picks the current algorithm, but only EncryptedValue is written back;
             // CryptoType and IV on the provider are left as they were.
-            var s3CryptoHelper = context.Factory.GetCryptoHelper(CryptoContextPM.S3AccessKey);
+            var s3CryptoHelper = context.Factory.GetCryptoHelper(CryptoContextPM.s3provider_accesskey);
 
             // We'll always use the current encryption type
             provider.EncryptedAccessKey = s3CryptoHelper.Encrypt(plainText).EncryptedValue;
@@ -65,7 +65,7 @@ namespace Meldanix.PlatterManagement.Core.StorageImpl.ObjectStorage
         {
             // Same steps as GetAccessKey, but under the secret-key crypto context; a value
             // encrypted under one context is decrypted only under that context.
-            var s3CryptoHelper = context.Factory.GetCryptoHelper(CryptoContextPM.S3SecretKey);
+            var s3CryptoHelper = context.Factory.GetCryptoHelper(CryptoContextPM.s3provider_secretkey);
 
             var s3CryptoProperties = new CryptoPropertiesPM
             {
@@ -95,7 +95,7 @@ namespace Meldanix.PlatterManagement.Core.StorageImpl.ObjectStorage
         /// </summary>
         public static void SetSecretKey(this S3Provider provider, IPMSessionContext context, string plainText)
         {
-            var s3CryptoHelper = context.Factory.GetCryptoHelper(CryptoContextPM.S3SecretKey);
+            var s3CryptoHelper = context.Factory.GetCryptoHelper(CryptoContextPM.s3provider_secretkey);
 
             // We'll always use the current encryption type
             provider.EncryptedSecretKey = s3CryptoHelper.Encrypt(plainText).EncryptedValue;
