@@ -979,7 +979,7 @@ namespace Meldanix.Core
                 {
                     throw new IOException(string.Format("The file name '{0}' does not resolve to a location inside the temporary folder.", fileName));
                 }
-                using (var docStream = url.GetStream())
+                using (var docStream = url.GetFileStream())
                 {
                     using (var file = File.Create(filePath))
                     {

@@ -20,7 +20,7 @@ namespace Meldanix.Core.PlatterManagement
 
         public Url ResolveUrl(DocumentPage page)
         {
-            return new Url(_impl.ResolveUrl(new DocumentPageWrapper(page)));
+            return _impl.ResolveUrl(new DocumentPageWrapper(page));
         }
 
         public Stream GetDocStream(DocumentPage page)
