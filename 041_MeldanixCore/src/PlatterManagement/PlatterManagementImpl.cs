@@ -1,5 +1,6 @@
 using System.IO;
 using System.Text;
+using Meldanix.PlatterManagement;
 
 namespace Meldanix.Core.PlatterManagement
 {

@@ -1,6 +1,5 @@
 using Meldanix.Common.Core.Scheduler;
 using Meldanix.Types;
-using static Meldanix.PlatterManagement.F3.ConversionInfo;
 
 namespace Meldanix.PlatterManagement.F3
 {

@@ -1,4 +1,5 @@
 using FenteLor;
+using Meldanix.PlatterManagement.Core.Utility;
 
 namespace Meldanix.PlatterManagement.Core.FilePathGeneration
 {

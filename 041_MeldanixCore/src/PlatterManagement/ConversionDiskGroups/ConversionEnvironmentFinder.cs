@@ -5,11 +5,11 @@ namespace Meldanix.Core.PlatterManagement.ConversionDiskGroups
 {
     internal class ConversionEnvironmentFinder
     {
-        PlatterManagement.F3.IF3Context _conversionContext;
+        Meldanix.PlatterManagement.F3.IF3Context _conversionContext;
         ConversionServer _conversionServer;
         bool _schedulerProcessLocally;
 
-        public ConversionEnvironmentFinder(PlatterManagement.F3.IF3Context conversionContext, ISettingsCache settingsCache) {
+        public ConversionEnvironmentFinder(Meldanix.PlatterManagement.F3.IF3Context conversionContext, ISettingsCache settingsCache) {
             _conversionContext = conversionContext;
             // Server and setting are captured at construction, so later settings changes do not
             // affect this instance.

@@ -71,7 +71,7 @@ namespace Meldanix.PlatterManagement.Core.StorageImpl.ObjectStorage
 			throw new NotImplementedException("DeleteObject");
 		}
 
-		public ObjectStoreResult<EncryptionType> GetEncryptionType(IOStoreLogger logger = null)
+		public ObjectStoreResult<Meldanix.ObjectStorage.EncryptionType> GetEncryptionType(IOStoreLogger logger = null)
 		{
 			throw new NotImplementedException();
 		}
