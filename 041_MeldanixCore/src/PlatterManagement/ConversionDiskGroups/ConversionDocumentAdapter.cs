@@ -244,7 +244,7 @@ namespace Meldanix.Core.PlatterManagement.ConversionDiskGroups
             DocumentType documentType,
             PageDataList pages,
             bool copyKeywords,
-            IReadOnlyList<(long KeywordTypeNum, string StringData)> additionalKeywords,
+            IReadOnlyList<(long keywordTypeId, string keywordValue)> additionalKeywords,
             IReadOnlyList<INoteData> notes
         ) {
             // The plugin-facing file type is converted to the core type by ID within the
