@@ -1,5 +1,6 @@
 using System;
 using Meldanix.Unity.Common;
+using Utility = Meldanix.Unity.Common.Utility;
 using System.Reflection;
 
 namespace Meldanix.Unity.Configuration

@@ -1,4 +1,5 @@
 using Meldanix.Unity.Common;
+using Utility = Meldanix.Unity.Common.Utility;
 using Meldanix.Unity.Common.Compilation;
 
 using System;

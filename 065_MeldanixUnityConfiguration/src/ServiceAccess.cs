@@ -321,12 +321,12 @@ namespace Meldanix.Unity.Configuration
 		#endregion
 
 		#region ConfigurationItems
-        internal Dictionary<long, ConfigurationItem> GetAllConfigurationItems(AppSettings appSettings)
+        internal Dictionary<long, ConfigUtil.ConfigurationItem> GetAllConfigurationItems(AppSettings appSettings)
 		{
 			Request request = getRequest("GetAllConfigurationItems");
 			Response response = executeRequest(request);
 			ElementList el = response.Parameters.AccessList("configItems") as ElementList;
-			var configItems = new Dictionary<long, ConfigurationItem>();
+			var configItems = new Dictionary<long, ConfigUtil.ConfigurationItem>();
 			foreach (Element elem in el)
 			{
 				long id = Convert.ToInt64(elem.GetProperty("Id"));
@@ -339,7 +339,7 @@ namespace Meldanix.Unity.Configuration
 				// IsMasked is read with a default of 0, so items without the property are
 				// unmasked. Only the value 1 means masked.
 				bool isMasked = Convert.ToInt64(elem.GetRequestProperty("IsMasked", 0L)) == 1L;
-				var configItem = new ConfigurationItem(appSettings, id, scope, scopeName, canModify, name, value, desc, isMasked);
+				var configItem = new ConfigUtil.ConfigurationItem(appSettings, id, scope, scopeName, canModify, name, value, desc, isMasked);
 				configItems[id] = configItem;
 			}
 			return configItems;

@@ -29,7 +29,7 @@ namespace Meldanix.Unity.Configuration
 
       _url = url;
       SoapServiceClient client =
-        (SoapServiceClient)ServiceClientFactory.GetServiceClient(url, ServiceClientType.Soap, new DesktopClientState(), "");
+        (SoapServiceClient)ServiceClientFactory.GetServiceClient(url, Meldanix.Services.Client.ServiceClientType.Soap, new DesktopClientState(), "");
 
       if(!String.IsNullOrEmpty(cookies))
       {

@@ -20,5 +20,16 @@ namespace Meldanix.Unity.Common
         ExcludeFromProject = 9,
         Handler = 10,
         Reference = 11,
+        /// <summary>A script library built from a project (the same code as Scriplet).</summary>
+        Library = Scriplet,
+        /// <summary>An assembly imported into the database (the same code as ImportedAssembly).</summary>
+        External = ImportedAssembly,
+        /// <summary>A GAC or bin assembly of the local machine (the same code as AppServerGacOrBin).</summary>
+        Local = AppServerGacOrBin,
+        Gac = AppServerGacOrBin,
+        ReferenceAssembly = AppServerGacOrBin,
+        AppServer = 12,
+        DWS = 13,
+        WorkflowAssembly = 14,
     }
 }

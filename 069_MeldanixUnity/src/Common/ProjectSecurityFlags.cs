@@ -33,5 +33,7 @@ namespace Meldanix.Unity.Common
         Read = 32,
         ViewRights = 64,
         Write = 128,
+        canRead = Read,
+        canWrite = Write,
     }
 }

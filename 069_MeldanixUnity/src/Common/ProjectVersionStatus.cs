@@ -16,5 +16,8 @@ namespace Meldanix.Unity.Common
         DifferentVersionDeployed = 5,
         LatestVersionDeployed = 6,
         NotDeployed = 7,
+        /// <summary>Saved and not yet published (the same code as Unpublished).</summary>
+        Saved = Unpublished,
+        DeletedVersion = Deleted,
     }
 }

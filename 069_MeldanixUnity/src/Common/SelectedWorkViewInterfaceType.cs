@@ -61,5 +61,6 @@ namespace Meldanix.Unity.Common
         /// IWorkViewGetTransformClassesScript
         /// </summary>
         IWorkViewGetTransformClassesScript,
+        Undefined = None,
     }
 }

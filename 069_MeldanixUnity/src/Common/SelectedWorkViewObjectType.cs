@@ -31,5 +31,8 @@ namespace Meldanix.Unity.Common
         /// Filter
         /// </summary>
         Filter = 8,
+        Undefined = None,
+        SelectedClassType = Class,
+        ActionButton = Action,
     }
 }

@@ -11,5 +11,6 @@ namespace Meldanix.Types
         RemoveOnly = 2,
         Secured = 3,
         UploadExternal = 4,
+        Upload = Uploading,
     }
 }
