@@ -4,7 +4,6 @@ using Meldanix.DocumentComposition.Shared;
 using Meldanix.Logging;
 using DocumentFormat.OpenXml;
 using OXPk = DocumentFormat.OpenXml.Packaging;
-using OXWps = DocumentFormat.OpenXml.Office2010.Word.WordProcessingShape;
 using W = DocumentFormat.OpenXml.Wordprocessing;
 using W14 = DocumentFormat.OpenXml.Office2010.Word;
 using W15 = DocumentFormat.OpenXml.Office2013.Word;

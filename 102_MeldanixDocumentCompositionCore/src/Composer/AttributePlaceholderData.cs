@@ -11,6 +11,7 @@ using Meldanix.Core.License;
 using FenteLor;
 using Meldanix.WorkView;
 using Meldanix.WorkView.Providers;
+using Meldanix.DocumentComposition.Composer;
 
 namespace Meldanix.DocumentComposition.Core.Composer
 {

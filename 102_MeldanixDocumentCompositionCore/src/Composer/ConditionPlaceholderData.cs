@@ -10,6 +10,7 @@ using Microsoft.Extensions.Logging;
 using Meldanix.Logging;
 using Meldanix.Localization;
 using Meldanix.DocumentComposition.Core.Modules;
+using Meldanix.DocumentComposition.Composer;
 
 namespace Meldanix.DocumentComposition.Core.Composer
 {

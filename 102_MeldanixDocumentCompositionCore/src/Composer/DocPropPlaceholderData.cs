@@ -4,6 +4,7 @@ using Meldanix.Core;
 using Meldanix.DocumentComposition.Shared;
 using Meldanix.DocumentComposition.Shared.Composer;
 using Meldanix.Localization;
+using Meldanix.DocumentComposition.Composer;
 
 namespace Meldanix.DocumentComposition.Core.Composer
 {

@@ -6,6 +6,7 @@ using Meldanix.Localization;
 using Microsoft.Extensions.Logging;
 using Logger = Meldanix.Logging.Logger;
 using Meldanix.Logging;
+using Meldanix.DocumentComposition.Composer;
 
 namespace Meldanix.DocumentComposition.Core.Composer
 {

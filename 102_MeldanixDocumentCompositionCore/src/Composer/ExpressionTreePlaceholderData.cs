@@ -8,6 +8,7 @@ using Meldanix.Logging;
 using Microsoft.Extensions.Logging;
 using System;
 using System.Linq;
+using Meldanix.DocumentComposition.Composer;
 
 namespace Meldanix.DocumentComposition.Core.Composer
 {

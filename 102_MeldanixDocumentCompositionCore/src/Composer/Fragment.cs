@@ -20,6 +20,7 @@ using Column = DocumentFormat.OpenXml.Wordprocessing.Column;
 using static Meldanix.DocumentComposition.Core.Composer.OpenXMLTools;
 using DocumentFormat.OpenXml.ExtendedProperties;
 using Microsoft.Extensions.Logging;
+using Meldanix.DocumentComposition.Composer;
 
 #endregion // Using Directives
 

@@ -9,6 +9,7 @@ using Meldanix.Workflow;
 using System;
 using System.Linq;
 using System.Xml.XPath;
+using Meldanix.DocumentComposition.Composer;
 
 #endregion // Using Directives
 

@@ -11,6 +11,7 @@ using Meldanix.DocumentComposition.Shared.Composer;
 using Meldanix.DocumentComposition.Shared.Data;
 using Meldanix.Localization;
 using Meldanix.Logging;
+using Meldanix.DocumentComposition.Composer;
 
 namespace Meldanix.DocumentComposition.Core.Composer
 {

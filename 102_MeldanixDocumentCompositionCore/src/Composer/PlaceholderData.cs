@@ -17,6 +17,7 @@ using Meldanix.DocumentComposition.Core.Modules;
 using Meldanix.Core.BarcodeRecognition;
 using Meldanix.Common;
 using Meldanix.Logging;
+using Meldanix.DocumentComposition.Composer;
 
 namespace Meldanix.DocumentComposition.Core.Composer
 {

@@ -1,6 +1,7 @@
 using Meldanix.Types;
 using System.Collections.Generic;
 using System.Linq;
+using Meldanix.DocumentComposition.Composer;
 
 namespace Meldanix.DocumentComposition.Core.Composer
 {

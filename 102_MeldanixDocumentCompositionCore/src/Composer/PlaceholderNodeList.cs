@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Meldanix.DocumentComposition.Composer;
 
 namespace Meldanix.DocumentComposition.Core.Composer
 {

@@ -12,6 +12,7 @@ using Meldanix.Localization;
 using Meldanix.Logging;
 using Meldanix.Services;
 using Microsoft.Extensions.Logging;
+using Meldanix.DocumentComposition.Composer;
 
 namespace Meldanix.DocumentComposition.Core.Composer
 {

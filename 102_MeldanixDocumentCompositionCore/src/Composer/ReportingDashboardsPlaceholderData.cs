@@ -22,6 +22,7 @@ using ReportServices = Meldanix.Common.Core.ReportServices.ReportingDashboardsPr
 using ReportServicesModule = Meldanix.Core.ReportServices.Module;
 using Module = Meldanix.DocumentComposition.Core.Modules.Module;
 using LogLevel = Microsoft.Extensions.Logging.LogLevel;
+using Meldanix.DocumentComposition.Composer;
 
 namespace Meldanix.DocumentComposition.Core.Composer {
 	/// <summary>

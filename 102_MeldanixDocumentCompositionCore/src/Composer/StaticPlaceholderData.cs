@@ -1,4 +1,5 @@
 using Meldanix.DocumentComposition.Shared;
+using Meldanix.DocumentComposition.Composer;
 
 namespace Meldanix.DocumentComposition.Core.Composer {
 	/// <summary>

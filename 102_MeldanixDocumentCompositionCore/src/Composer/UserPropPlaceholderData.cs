@@ -1,6 +1,7 @@
 using Meldanix.DocumentComposition.Shared;
 using Meldanix.DocumentComposition.Shared.Composer;
 using Meldanix.Localization;
+using Meldanix.DocumentComposition.Composer;
 
 namespace Meldanix.DocumentComposition.Core.Composer {
 	internal class UserPropPlaceholderData : PlaceholderData, IUserPropPlaceholderData {

@@ -7,6 +7,7 @@ using Meldanix.Logging;
 using Meldanix.Workflow;
 using Meldanix.Workflow.PropertyBags;
 using Meldanix.Workflow.Services;
+using Meldanix.DocumentComposition.Composer;
 
 namespace Meldanix.DocumentComposition.Core.Composer
 {

@@ -8,6 +8,7 @@ using System.Configuration;
 using System.Linq;
 using System.Text;
 using System.Collections.Generic;
+using Meldanix.DocumentComposition.Data;
 
 namespace Meldanix.DocumentComposition.Core.Data
 {

@@ -10,6 +10,7 @@ using Meldanix.Data.StaticQuery;
 using Meldanix.DocumentComposition.Shared.Data;
 using Meldanix.ReportingDashboards.Shared.Enumerations;
 using FenteLor;
+using Meldanix.DocumentComposition.Data;
 
 namespace Meldanix.DocumentComposition.Core.Data
 {

@@ -10,6 +10,7 @@ using DMData = Meldanix.Core.Document;
 using System.Reflection;
 using Microsoft.Extensions.Logging;
 using Meldanix.Data;
+using Meldanix.DocumentComposition.Modules;
 
 namespace Meldanix.DocumentComposition.Core.Modules
 {

@@ -46,6 +46,7 @@ using UnifiedEntities = Meldanix.Reporting.Extension.Entities.Unified;
 using Meldanix.WorkView;
 using LogLevel = Microsoft.Extensions.Logging.LogLevel;
 using Template = Meldanix.DocumentComposition.Shared.Data.Template;
+using Meldanix.DocumentComposition.Modules;
 
 namespace Meldanix.DocumentComposition.Core.Modules
 {

@@ -8,6 +8,7 @@ using Meldanix.Logging;
 using Meldanix.Data;
 
 using StringUtils = Meldanix.StringUtils;
+using Meldanix.DocumentComposition.Modules;
 
 namespace Meldanix.DocumentComposition.Core.Modules
 {

@@ -13,6 +13,7 @@ using Environment = System.Environment;
 using LogLevel = Microsoft.Extensions.Logging.LogLevel;
 
 using StringUtils = Meldanix.StringUtils;
+using Meldanix.DocumentComposition.Modules;
 
 namespace Meldanix.DocumentComposition.Core.Modules
 {

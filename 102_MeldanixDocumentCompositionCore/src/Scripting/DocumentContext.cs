@@ -2,6 +2,7 @@ using Meldanix.Services;
 using Meldanix.Types;
 using System;
 using System.Runtime.InteropServices;
+using Meldanix.DocumentComposition.Scripting;
 
 namespace Meldanix.DocumentComposition.Core.Scripting
 {

@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
+using Meldanix.DocumentComposition.Scripting;
 
 namespace Meldanix.DocumentComposition.Core.Scripting
 {

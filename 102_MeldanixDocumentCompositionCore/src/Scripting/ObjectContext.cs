@@ -6,6 +6,7 @@ using Meldanix.WorkView;
 using Meldanix.WorkView.Providers;
 using System;
 using System.Runtime.InteropServices;
+using Meldanix.DocumentComposition.Scripting;
 
 namespace Meldanix.DocumentComposition.Core.Scripting
 {

@@ -1,4 +1,5 @@
 using System.Runtime.InteropServices;
+using Meldanix.DocumentComposition.Scripting;
 
 namespace Meldanix.DocumentComposition.Core.Scripting
 {

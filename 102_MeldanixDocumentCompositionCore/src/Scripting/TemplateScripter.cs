@@ -5,6 +5,7 @@ using Meldanix.Unity.Scripts.Engine;
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
+using Meldanix.DocumentComposition.Scripting;
 
 namespace Meldanix.DocumentComposition.Core.Scripting
 {

@@ -1,0 +1,4 @@
+namespace Meldanix.DocumentComposition.Composer {
+    public interface IUserPromptPlaceholderData {
+    }
+}

@@ -1,0 +1,4 @@
+namespace Meldanix.DocumentComposition.Data {
+    public interface IDataAccess {
+    }
+}

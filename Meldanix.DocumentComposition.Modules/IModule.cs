@@ -1,0 +1,4 @@
+namespace Meldanix.DocumentComposition.Modules {
+    public interface IModule {
+    }
+}

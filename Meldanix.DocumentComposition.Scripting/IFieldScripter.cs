@@ -1,0 +1,4 @@
+namespace Meldanix.DocumentComposition.Scripting {
+    public interface IFieldScripter {
+    }
+}
