@@ -1,0 +1,112 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using DocumentFormat.OpenXml;
+using DocumentFormat.OpenXml.Packaging;
+using DocumentFormat.OpenXml.Wordprocessing;
+
+namespace Meldanix.DocumentComposition.Core.Composer {
+    public static class OpenXMLTools {
+        private const string RelationshipsNamespace = "http://schemas.openxmlformats.org/officeDocument/2006/relationships";
+
+        public static object GetPlaceholderDataList(object arg1, object arg2, object arg3, object arg4, object arg5) { throw new NotImplementedException(); }
+        public static object GetFragmentOrRepeater(object arg1, object arg2, object arg3, object arg4, object arg5, object arg6, object arg7) { throw new NotImplementedException(); }
+        /// <summary>
+        /// True for the content element of a content control (block, run, cell or row level).
+        /// </summary>
+        public static bool IsSdtContent(OpenXmlElement element) =>
+            element is SdtContentBlock || element is SdtContentRun || element is SdtContentCell || element is SdtContentRow;
+        /// <summary>
+        /// True when the placeholder is a block-level content control, which holds whole paragraphs.
+        /// </summary>
+        public static bool IsParagraphLevel(OpenXmlElement node) => node is SdtBlock;
+        /// <summary>
+        /// Replaces every content control in the document by its content; true when any was removed.
+        /// Inner controls go first, so their content moves out through the outer ones.
+        /// </summary>
+        public static bool RemoveContentControlWrappers(Document document) {
+            var removed = false;
+            foreach (var sdt in document.Descendants<SdtElement>().Reverse().ToList()) {
+                var content = sdt.ChildElements.FirstOrDefault(IsSdtContent);
+                if (content != null) {
+                    foreach (var child in content.ChildElements.ToList()) {
+                        child.Remove();
+                        sdt.InsertBeforeSelf(child);
+                    }
+                }
+                sdt.Remove();
+                removed = true;
+            }
+            return removed;
+        }
+        public static object CreateFragment(object arg1, object arg2, object arg3, object arg4, object arg5) { throw new NotImplementedException(); }
+        public static object CreateFragment(object arg1, object arg2, object arg3, object arg4, object arg5, object arg6, object arg7, bool arg8) { throw new NotImplementedException(); }
+        public static object CreateFragment(object arg1, object arg2, object arg3, object arg4, object arg5, object arg6, bool arg7, bool arg8, bool arg9, bool arg10) { throw new NotImplementedException(); }
+        public static object GetPlaceholders(object arg1) { throw new NotImplementedException(); }
+        public static object GetReferencedStyles(object arg1, object arg2) { throw new NotImplementedException(); }
+        public static object GetReferencedNumberingStyles(object arg1, object arg2) { throw new NotImplementedException(); }
+        public static object InsertRepeatingPlaceholders(object arg1, object arg2, object arg3) { throw new NotImplementedException(); }
+        public static object CreateRepeatingTableRowFragment(object arg1, object arg2, object arg3, object arg4, object arg5, bool arg6, bool arg7) { throw new NotImplementedException(); }
+        public static object GetPlaceholderNodes(object arg1) { throw new NotImplementedException(); }
+        /// <summary>
+        /// The image parts of the document's main part.
+        /// </summary>
+        public static List<ImagePart> ExtractImages(WordprocessingDocument document) => document.MainDocumentPart.ImageParts.ToList();
+        public static object InsertFragmentAsPlainText(object arg1, object arg2, object arg3, object arg4, object arg5, object arg6) { throw new NotImplementedException(); }
+        public static object InsertFragmentAsPlainText(object arg1, object arg2, object arg3, object arg4, object arg5, object arg6, object arg7) { throw new NotImplementedException(); }
+        public static object InsertFormattedText(object arg1, object arg2, object arg3, object arg4, object arg5, object arg6) { throw new NotImplementedException(); }
+        public static object InsertFormattedText(object arg1, object arg2, object arg3, object arg4, object arg5, object arg6, object arg7) { throw new NotImplementedException(); }
+        public static object InsertNewTable(object arg1, object arg2) { throw new NotImplementedException(); }
+        public static object InsertTable(object arg1, object arg2) { throw new NotImplementedException(); }
+        public static object InsertRepeatingTable(object arg1, object arg2) { throw new NotImplementedException(); }
+        public static object DeletePlaceholder(object arg1) { throw new NotImplementedException(); }
+        public static List<HeaderPart> GetHeaderParts(WordprocessingDocument document) => document.MainDocumentPart.HeaderParts.ToList();
+        public static List<FooterPart> GetFooterParts(WordprocessingDocument document) => document.MainDocumentPart.FooterParts.ToList();
+        public static object RemoveFragmentNodes(object arg1, bool arg2) { throw new NotImplementedException(); }
+        /// <summary>
+        /// Deletes the main part's image parts that no relationship attribute of its document names.
+        /// </summary>
+        public static void RemoveUnreferencedImages(WordprocessingDocument document, MainDocumentPart documentPart) {
+            var referenced = new HashSet<string>(documentPart.Document.Descendants()
+                .SelectMany(e => e.GetAttributes())
+                .Where(a => a.NamespaceUri == RelationshipsNamespace)
+                .Select(a => a.Value));
+            foreach (var imagePart in documentPart.ImageParts.ToList()) {
+                if (!referenced.Contains(documentPart.GetIdOfPart(imagePart))) {
+                    documentPart.DeletePart(imagePart);
+                }
+            }
+        }
+        /// <summary>
+        /// Marks spelling and grammar as not yet checked, so Word proofs the composed text again.
+        /// </summary>
+        public static void MarkProofStateAsDirty(WordprocessingDocument document, MainDocumentPart documentPart) {
+            var settings = (documentPart.DocumentSettingsPart ?? document.MainDocumentPart.DocumentSettingsPart)?.Settings;
+            if (settings == null) {
+                return;
+            }
+            var proofState = settings.GetFirstChild<ProofState>();
+            if (proofState == null) {
+                proofState = new ProofState();
+                settings.AddChild(proofState, false);
+            }
+            proofState.Spelling = ProofingStateValues.Dirty;
+            proofState.Grammar = ProofingStateValues.Dirty;
+        }
+        /// <summary>
+        /// Makes the document read-only: enforced protection that allows no editing.
+        /// </summary>
+        public static void AddDocumentProtection(DocumentSettingsPart documentSettingsPart) {
+            var settings = documentSettingsPart.Settings ?? (documentSettingsPart.Settings = new Settings());
+            settings.RemoveAllChildren<DocumentProtection>();
+            settings.AddChild(new DocumentProtection {
+                Edit = DocumentProtectionValues.ReadOnly,
+                Enforcement = OnOffValue.FromBoolean(true)
+            }, false);
+        }
+        public static object IsRepeatingTableContentControl(object arg1) { throw new NotImplementedException(); }
+        public static object IsRepeatingTableInstance(object arg1) { throw new NotImplementedException(); }
+        public static object InsertPlainText(object arg1, object arg2, object arg3, object arg4) { throw new NotImplementedException(); }
+        public static object InsertBase64Image(object arg1, object arg2, object arg3) { throw new NotImplementedException(); }
+    }
+}
