@@ -2,6 +2,7 @@ using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Wordprocessing;
 using System.Collections.Generic;
+using Meldanix.DocumentComposition.Core.Composer;
 
 namespace Meldanix.DocumentComposition.Core
 {

@@ -566,5 +566,28 @@ namespace Meldanix.DocumentComposition.Core
             return placeholderData.PlaceholderType == Meldanix.Common.Core.DocumentComposition.PlaceholderType.Prompt || 
                      placeholderData.PlaceholderType == Meldanix.Common.Core.DocumentComposition.PlaceholderType.Token;
         }
+
+        /// <summary>
+        /// A namespace manager over the request XML's name table that knows the prefixed namespaces
+        /// declared on its document element.
+        /// </summary>
+        public static System.Xml.XmlNamespaceManager CreateXmlNamespaceManager(System.Xml.XPath.XPathNavigator navigator)
+        {
+            var namespaceManager = new System.Xml.XmlNamespaceManager(navigator.NameTable);
+            var root = navigator.Clone();
+            root.MoveToRoot();
+            if (root.MoveToFirstChild())
+            {
+                foreach (var ns in root.GetNamespacesInScope(System.Xml.XmlNamespaceScope.Local))
+                {
+                    if (!string.IsNullOrEmpty(ns.Key))
+                    {
+                        namespaceManager.AddNamespace(ns.Key, ns.Value);
+                    }
+                }
+            }
+
+            return namespaceManager;
+        }
     }
 }

@@ -1,10 +1,18 @@
-using System;
-
 namespace Meldanix.Common.Core.DocumentComposition {
+    /// <summary>
+    /// The parts of a content control's "ob.Type.Key[.Name|.ID]" tag.
+    /// </summary>
     public class ContentControlTag {
-        public ContentControlTag(object arg1, object arg2, object arg3, object arg4, string arg5) { }
-        public long ID { get; set; }
-        public object Key { get; set; }
-        public object Type { get; set; }
+        public ContentControlTag(ContentControlType type, string key, string secondName, long id, string text) {
+            Type = type;
+            Key = key;
+            ID = id;
+        }
+
+        public long ID { get; }
+
+        public string Key { get; }
+
+        public ContentControlType Type { get; }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using Meldanix.DocumentComposition.Shared;
 using Meldanix.DocumentComposition.Shared.Composer;
 using Microsoft.Extensions.Logging;
 using Meldanix;

@@ -42,12 +42,45 @@ namespace Meldanix.DocumentComposition.Core.Composer {
         public static object CreateFragment(object arg1, object arg2, object arg3, object arg4, object arg5) { throw new NotImplementedException(); }
         public static object CreateFragment(object arg1, object arg2, object arg3, object arg4, object arg5, object arg6, object arg7, bool arg8) { throw new NotImplementedException(); }
         public static object CreateFragment(object arg1, object arg2, object arg3, object arg4, object arg5, object arg6, bool arg7, bool arg8, bool arg9, bool arg10) { throw new NotImplementedException(); }
-        public static object GetPlaceholders(object arg1) { throw new NotImplementedException(); }
+        /// <summary>
+        /// The placeholders ("ob." content controls) of a part, in document order.
+        /// </summary>
+        public static List<PlaceholderNode> GetPlaceholders(OpenXmlPart part) => GetPlaceholders(part.RootElement);
+
+        /// <summary>
+        /// The placeholders ("ob." content controls) under an element, in document order.
+        /// </summary>
+        public static List<PlaceholderNode> GetPlaceholders(OpenXmlElement element) =>
+            element.Descendants<SdtElement>().Select(sdt => new PlaceholderNode(sdt)).Where(node => node.IsOBContentControl).ToList();
+
+        /// <summary>
+        /// The tag text of a content control; null for any other element or an untagged control.
+        /// </summary>
+        public static string GetTagString(this OpenXmlElement node) =>
+            node is SdtElement ? node.GetFirstChild<SdtProperties>()?.GetFirstChild<Tag>()?.Val?.Value : null;
         public static object GetReferencedStyles(object arg1, object arg2) { throw new NotImplementedException(); }
         public static object GetReferencedNumberingStyles(object arg1, object arg2) { throw new NotImplementedException(); }
         public static object InsertRepeatingPlaceholders(object arg1, object arg2, object arg3) { throw new NotImplementedException(); }
         public static object CreateRepeatingTableRowFragment(object arg1, object arg2, object arg3, object arg4, object arg5, bool arg6, bool arg7) { throw new NotImplementedException(); }
-        public static object GetPlaceholderNodes(object arg1) { throw new NotImplementedException(); }
+        /// <summary>
+        /// The placeholders of all the fragment's nodes, in fragment order.
+        /// </summary>
+        public static PlaceholderNodeList GetPlaceholderNodes(Fragment fragment) {
+            var nodes = new PlaceholderNodeList();
+            foreach (var compositeNode in fragment) {
+                if (compositeNode.DocumentNode == null) {
+                    continue;
+                }
+                if (compositeNode.DocumentNode is SdtElement) {
+                    var self = new PlaceholderNode(compositeNode.DocumentNode);
+                    if (self.IsOBContentControl) {
+                        nodes.Add(self);
+                    }
+                }
+                nodes.AddRange(GetPlaceholders(compositeNode.DocumentNode));
+            }
+            return nodes;
+        }
         /// <summary>
         /// The image parts of the document's main part.
         /// </summary>
