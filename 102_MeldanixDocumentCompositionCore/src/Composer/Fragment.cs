@@ -21,6 +21,7 @@ using static Meldanix.DocumentComposition.Core.Composer.OpenXMLTools;
 using DocumentFormat.OpenXml.ExtendedProperties;
 using Microsoft.Extensions.Logging;
 using Meldanix.DocumentComposition.Composer;
+using Meldanix.DocumentComposition.Core.ComponentHelpers;
 
 #endregion // Using Directives
 

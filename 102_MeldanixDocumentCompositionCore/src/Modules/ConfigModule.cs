@@ -42,7 +42,6 @@ using Meldanix.WorkView.Providers;
 using Meldanix.Logging;
 using static Meldanix.DocumentComposition.Core.ReportingServiceEntities;
 using Meldanix.ReportingDashboards.Shared;
-using UnifiedEntities = Meldanix.Reporting.Extension.Entities.Unified;
 using Meldanix.WorkView;
 using LogLevel = Microsoft.Extensions.Logging.LogLevel;
 using Template = Meldanix.DocumentComposition.Shared.Data.Template;
