@@ -1,4 +1,5 @@
 using System;
+using Meldanix.DocumentComposition.Shared;
 using Meldanix.DocumentComposition.Shared.Composer;
 using Microsoft.Extensions.Logging;
 using Meldanix;
@@ -11,6 +12,7 @@ using Meldanix.Core.License;
 using FenteLor;
 using Meldanix.WorkView;
 using Meldanix.WorkView.Providers;
+using Meldanix.DocumentComposition.Composer;
 
 namespace Meldanix.DocumentComposition.Core.Composer
 {

@@ -20,6 +20,8 @@ using Column = DocumentFormat.OpenXml.Wordprocessing.Column;
 using static Meldanix.DocumentComposition.Core.Composer.OpenXMLTools;
 using DocumentFormat.OpenXml.ExtendedProperties;
 using Microsoft.Extensions.Logging;
+using Meldanix.DocumentComposition.Composer;
+using Meldanix.DocumentComposition.Core.ComponentHelpers;
 
 #endregion // Using Directives
 
