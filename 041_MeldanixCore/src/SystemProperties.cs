@@ -348,6 +348,15 @@ namespace Meldanix.Core
         }
 
         /// <summary>
+        /// Whether the data source is licensed for PS880 compliance: it holds the PS880 compliance
+        /// product licence.
+        /// </summary>
+        public bool IsPS880Compliance
+        {
+            get { return Meldanix.Core.License.LicenseManager.GetLicenseManager(_dataSourceName).IsProductLicensed(ServerProductCode.PS880Compliance); }
+        }
+
+        /// <summary>
         /// The version of the core services reading the data source.
         /// </summary>
         public string CoreVersion { get; private set; }

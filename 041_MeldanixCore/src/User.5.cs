@@ -1082,7 +1082,7 @@ namespace Meldanix.Core
                     session.User.folderNoteTypePrivileges._privsLoaded = true;
                 }
 
-                Foldering.FolderNoteTypePrivilege privs;
+                Meldanix.Foldering.FolderNoteTypePrivilege privs;
                 if (session.User.folderNoteTypePrivileges._folderNoteTypePrivs.TryGetValue(noteType.ID, out privs))
                 {
                     return privs;

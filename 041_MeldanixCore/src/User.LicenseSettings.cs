@@ -275,7 +275,7 @@ namespace Meldanix.Core
                 ClientLicenseBase clientLicense;
                 // With fetch set to true the lookup may load the code set rather than read only
                 // what is cached. A matching entry that is null is not counted as held.
-                if (ClientProductCodeSet.GetClientProductCodeSet(session).TryGetValue(ClientProductCode.InformationManagementConcurrentClientLicense, out clientLicense, fetch: true) && clientLicense != null)
+                if (ClientProductCodeSet.GetClientProductCodeSet(session).TryGetValue(ClientProductCode.InformationManagementConcurrentClientLicense, out clientLicense, true) && clientLicense != null)
                 {
                     return true;
                 }

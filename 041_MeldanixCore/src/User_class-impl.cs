@@ -257,13 +257,13 @@ namespace Meldanix.Core
                     {
                         long l_id = session.User.ID;
 
-                        Module module = (Module)session.CreateServicesModule("Meldanix.Core", "Meldanix.Core.Collaboration.Module");
-                        WorkspaceList lWorkspaces = module.GetWorkspaces();
+                        Collaboration.Module module = (Collaboration.Module)session.CreateServicesModule("Meldanix.Core", "Meldanix.Core.Collaboration.Module");
+                        Collaboration.WorkspaceList lWorkspaces = module.GetWorkspaces();
                         // One qualifying workspace is enough, so the loop stops at the first
                         // match.
-                        foreach (Workspace w in lWorkspaces)
+                        foreach (Collaboration.Workspace w in lWorkspaces)
                         {
-                            WorkspaceUser user = w.Users.Find(w.ID, l_id);
+                            Collaboration.WorkspaceUser user = w.Users.Find(w.ID, l_id);
                             // Ownership alone qualifies; no role is checked for the owner.
                             bool IsOwnerWithEditorRole = (w.OwnerUserID == l_id);
                             bool IsUserSetAsCollaboratorWithCorrectRole = (user != null && user.HasAddDocumentRights);
@@ -410,6 +410,36 @@ namespace Meldanix.Core
             ClientMask2 = 0x20000000,
             ClientMask3 = 0x30000000,
             ClientMask4 = 0x40000000
+        }
+        /// <summary>
+        /// The word selectors of ClientMasks, in the order removeMaskFromUserPref clears them.
+        /// </summary>
+        internal enum UserPrefMask : long
+        {
+            DisableDrivenDisplay = (long)ClientMasks.ClientMask1,
+            HideTabsDrivenDisplay = (long)ClientMasks.ClientMask2,
+            MinimizeToolBarDrivenDisplay = (long)ClientMasks.ClientMask3,
+            UserPrefDrivenDisplay = (long)ClientMasks.ClientMask4
+        }
+        /// <summary>
+        /// Flags of the third preference word (userpref3), without its word selector.
+        /// </summary>
+        internal enum UserPrefFlag : long
+        {
+            ResetPasswordOnFirstLogin = (long)ClientPreferences.ChangePasswordAtLogin & ~(long)ClientMasks.ClientMask3,
+            IsAutoRefreshDisabled = (long)ClientPreferences.DisableAutoRefresh & ~(long)ClientMasks.ClientMask3
+        }
+        /// <summary>
+        /// Column order of the minimal useraccount row that Load reads when its Tag is true.
+        /// </summary>
+        internal enum UserField
+        {
+            ID = 0,
+            Name = 1,
+            IsDisabled = 2,
+            InstitutionID = 3,
+            RealName = 4,
+            LicenseFlag = 5
         }
         public enum Column0 : long
         {

@@ -1782,6 +1782,33 @@ namespace Meldanix
         StoreDocumentRendition = 9007199254740992,
         DocumentTypeReindex = ReindexDocument,
         PageRescan = 18014398509481984,
+        // Not a stored bit: asks User for the delete-pages access that the type's privileges give.
+        EffectiveDeletePages = 36028797018963968,
+        // The legacy names User maps the overridable client privileges onto.
+        SUPER_USER = AllPrivileges,
+        ANNOTATE = Annotation,
+        VIEW_CLASSIFICATION_POPUP = ViewKeywords,
+        EDIT_CLASSIFICATION = ReindexDocument,
+        ASSOCIATE_TO_DOCUMENTS = CreateReference,
+        REMOVE_DOCUMENT_ASSOCIATIONS = CreateReference,
+        EDIT_KEYWORDS = ModifyKeywords,
+        ADD_PAGE_EDIT = HandlePage,
+        ADD_INSERT_OTHER = DocModify,
+        ADD_INSERT_SELF = DocModify,
+        ADD_DELETE = DocDelete,
+        ADD_APPEND_OTHER = DocModify,
+        ADD_APPEND_SELF = DocModify,
+        ADD_REVISION = CreateDeleteRevisions,
+        ADD_SEND_WORKFLOW_SELF = DocView,
+        ADD_REMOVE_WORKFLOW_OTHER_FROM_WORKFLOW = DocView,
+        ADD_SEND_WORKFLOW_OTHER = DocView,
+        ADD_NOTES = Note,
+        EDIT_SELF_NOTES = Note,
+        EDIT_ALL_NOTES = Note,
+        DELETE_SELF_NOTES = Note,
+        DELETE_ALL_NOTES = Note,
+        ADD_OBSCURE = Annotation,
+        ADD_HIGHLIGHT = Annotation,
     }
     
     public interface IKeysetData : ICoreObjectIndexedById
