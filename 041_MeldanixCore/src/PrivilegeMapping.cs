@@ -34,20 +34,37 @@ namespace Meldanix.Core
             return _clientToFolder.TryGetValue(privilege, out folderPrivilege);
         }
 
+        /// <summary>
+        /// The document privilege that carries the client privilege's name (under any of its
+        /// names); false when there is none.
+        /// </summary>
         public static bool TryToDocumentPrivilege(this ClientPrivilege privilege, out DocumentPrivilege documentPrivilege)
         {
-            return Enum.TryParse(privilege.ToString(), false, out documentPrivilege) && Enum.IsDefined(typeof(DocumentPrivilege), privilege.ToString());
+            foreach (string name in Enum.GetNames(typeof(ClientPrivilege)))
+            {
+                if ((ClientPrivilege)Enum.Parse(typeof(ClientPrivilege), name) == privilege
+                    && name != "None" && Enum.IsDefined(typeof(DocumentPrivilege), name))
+                {
+                    documentPrivilege = (DocumentPrivilege)Enum.Parse(typeof(DocumentPrivilege), name);
+                    return true;
+                }
+            }
+            documentPrivilege = DocumentPrivilege.None;
+            return false;
         }
 
         /// <summary>
-        /// The client privilege of the same name, or -1 (no client privilege) when there is none.
+        /// The client privilege that carries one of the document privilege's names, or -1 (no
+        /// client privilege) when there is none.
         /// </summary>
         public static ClientPrivilege ToClientPrivilege(this DocumentPrivilege privilege)
         {
-            ClientPrivilege clientPrivilege;
-            string name = privilege.ToString();
-            if (Enum.IsDefined(typeof(ClientPrivilege), name) && Enum.TryParse(name, false, out clientPrivilege))
-                return clientPrivilege;
+            foreach (string name in Enum.GetNames(typeof(DocumentPrivilege)))
+            {
+                if ((DocumentPrivilege)Enum.Parse(typeof(DocumentPrivilege), name) == privilege
+                    && name != "None" && Enum.IsDefined(typeof(ClientPrivilege), name))
+                    return (ClientPrivilege)Enum.Parse(typeof(ClientPrivilege), name);
+            }
             return (ClientPrivilege)(-1);
         }
 
