@@ -181,7 +181,7 @@ namespace Meldanix.Core
             /// </summary>
             internal PageData GetPackagedDocuments(List<Rendition> renditionList, GetPackagedDocumentProperties packageProperties)
             {
-                if (packageProperties.PackageType == PackageTypes.ZipPackage)
+                if (packageProperties.PackageType == PackageType.Zip)
                 {
                     return createZipPackage(renditionList, packageProperties);
                 }

@@ -382,7 +382,7 @@ namespace Meldanix.Core
 
 			protected Url resolveUrlForDocumentPage(DocumentPage docPage)
 			{
-				return Factory.GetRetrieval(_sessionContext.Session).ResolveUrl(docPage);
+				return PlatterManagement.Factory.GetRetrieval(_sessionContext.Session).ResolveUrl(docPage);
 			}
 
 			protected virtual FileStream getStreamForDocumentPage(DocumentPage docPage)

@@ -894,6 +894,15 @@ namespace Meldanix.Core
         }
 
         /// <summary>
+        /// Bitmap icon IDs served with a built-in staple image (BitmapIconUtility passes 8 and 9).
+        /// </summary>
+        private enum DocumentID : long
+        {
+            Redaction = 8,
+            Note_Redaction = 9,
+        }
+
+        /// <summary>
         /// Returns the staple image
         /// </summary>
         /// <param name="docId">Given Document ID</param>

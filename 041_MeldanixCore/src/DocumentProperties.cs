@@ -188,7 +188,7 @@ namespace Meldanix.Core
 		private static bool canUrlBeResolved( Session session, DocumentPage page )
 		{
 			// Resolve the URL, and see if the volume of the URL is mounted.
-			IRetrieval retrievalInterface = Factory.GetRetrieval( session );
+			IRetrieval retrievalInterface = PlatterManagement.Factory.GetRetrieval( session );
 
 			Url url;
 			try

@@ -198,6 +198,8 @@ namespace Meldanix.Core
         Currency = 3L,
         Number = 4,
         NumberFormatted = 5,
+        Form = 6,
+        Dollar = 7,
     }
 
     public enum SecurityKeywordAdvanced : long

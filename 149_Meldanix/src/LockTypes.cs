@@ -32,5 +32,6 @@ namespace Meldanix
 		DocumentLock = DocLock,
 		Index = Reindex,
 		DOCUMENT_LOCKED_BY_OTHERS = DocumentCheckOut,
+		All = Checkout | Workflow | Reindex | ExclusiveView | AutoFeed | Keywords | DocLock | CheckIn | DocCheckIn | EditPage | FTIndex | ForcedIndexLock | Surrender | Update | Revision | Edit | Annotation,
 	}
 }
