@@ -303,7 +303,7 @@ namespace Meldanix.Core {
             }
 
             private Stream getStreamForDocumentPage(DocumentPage docPage, out bool isCRTAccessible) {
-                Url docUrl = resolveUrlForDocumentPage(docPage);
+                Meldanix.PlatterManagement.Url docUrl = resolveUrlForDocumentPage(docPage);
                 isCRTAccessible = docUrl.IsFileCRTAccessible();
                 return docUrl.GetDocStream();
             }

@@ -190,7 +190,7 @@ namespace Meldanix.Core
 			// Resolve the URL, and see if the volume of the URL is mounted.
 			IRetrieval retrievalInterface = PlatterManagement.Factory.GetRetrieval( session );
 
-			Url url;
+			Meldanix.PlatterManagement.Url url;
 			try
 			{
 				url = retrievalInterface.ResolveUrl( page );

@@ -16,6 +16,8 @@ namespace Meldanix.PDF
 			PDFA,
 			ContentStreamOnly,
 			PLATFORM_SPECIFIC,
+			ePDF = PDF,
+			ePDFA = PDFA,
 		}
 
 		public enum PDFEncryptionType
@@ -48,6 +50,7 @@ namespace Meldanix.PDF
 			Settable = 60,
 			User = -4,
 			FormFieldEntry = FillandSign,
+			eUnrestricted = All,
 			HighQualityPrinting = HighPrint,
 			PERMIT_PRINTING = Print,
 		}
@@ -743,7 +746,7 @@ namespace Meldanix.PDF
 			}
 		}
 
-		public void Secure(PDFPermissionsFlags permissions, string ownerPassword, string userPassword, PDFEncryptionType encryptionType)
+		public void Secure(PDFPermissionsFlags permissions, string ownerPassword, string userPassword, PDFEncryptionType encryptionType = PDFEncryptionType.Standard)
 		{
 			try
 			{
