@@ -625,7 +625,7 @@ namespace Meldanix.Core {
                     getPageProperties.GeneralProperties.PageNumber = properties.PageNumber;
 
                     using (Stream s = getText(getPageProperties)) {
-                        using (StreamReaderEx reader = new StreamReaderEx(s, parser.CurrentEncoding)) {
+                        using (Meldanix.Core.IO.StreamReaderEx reader = new Meldanix.Core.IO.StreamReaderEx(s, parser.CurrentEncoding)) {
                             char unknownBreaker = ' ';
                             int bufferCount = 0;
                             // Reads lines until it reaches the target; buffer then holds that

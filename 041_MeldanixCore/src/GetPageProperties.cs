@@ -211,6 +211,7 @@ namespace Meldanix.Core
             /// </summary>
             Image,
             ImageData,
+            DataString = ImageData,
         }
     }
 }

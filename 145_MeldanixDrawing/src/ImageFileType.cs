@@ -161,4 +161,5 @@ public enum ImageFileType
     WindowsMetaFile = WMF,
     Xbm = XBM,
     Xpm = XPM,
+    FaxG42DPerPage = TIFF_G4_FAX,
 }

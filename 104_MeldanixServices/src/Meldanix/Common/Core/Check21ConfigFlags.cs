@@ -16,5 +16,7 @@ namespace Meldanix.Common.Core
         DoNotUseITCD = 4,
         /// <summary>Endorsements carry dashes for the item sequence number.</summary>
         DoNotUseDashesITCD = 8,
+        /// <summary>The IRD is printed with the BOFD endorsement.</summary>
+        IRDUseBofDOnIrd = 16,
     }
 }
