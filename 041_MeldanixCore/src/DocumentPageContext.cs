@@ -180,7 +180,7 @@ namespace Meldanix.Core
             return Factory.GetRetrieval(sessionContext.Session).ResolveUrl(docPage);
         }
 
-        public void SaveDocumentPage(ISessionContext sessionContext, string[] setColumns)
+        public void SaveDocumentPage(ISessionContext sessionContext, params string[] setColumns)
         {
             // Pages that are not CoreDocumentPage are skipped silently, so the call does nothing
             // and does not fail for them.

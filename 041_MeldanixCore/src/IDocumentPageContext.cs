@@ -21,7 +21,7 @@ namespace Meldanix.Core
 		/// <summary>
 		/// setColumns lists the columns to write, so columns not listed are left unchanged.
 		/// </summary>
-		void SaveDocumentPage(ISessionContext sessionContext, string[] setColumns);
+		void SaveDocumentPage(ISessionContext sessionContext, params string[] setColumns);
 
         long HorizontalDPI { get; set; }
         long VerticalDPI { get; set; }

@@ -23,6 +23,7 @@ namespace Datalogics.PDFL
         public Document(System.IO.Stream stream, string password, PermissionRequestOperation operation, bool repair) { throw new LibraryException("No PDF library is installed to open the stream."); }
         public bool NeedsSave { get; set; }
         public bool DeleteOnClose { get; set; }
+        public string Title { get; set; }
         public PermissionFlags PermissionFlags { get { return PermissionFlags.All; } }
         public OptionalContentConfig DefaultOptionalContentConfig { get; } = new OptionalContentConfig();
         public void Save(SaveFlags flags) { throw new LibraryException("No PDF library is installed to save the document."); }
