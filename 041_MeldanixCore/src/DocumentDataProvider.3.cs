@@ -842,7 +842,7 @@ namespace Meldanix.Core
             /// <param name="name">The font set name.</param>
             public DataObjectList<bitmapfont> GetFontList(string name)
             {
-                return _query.ExecuteList<bitmapfont>(dataOperation: NewDataOperation(), name);
+                return _query.ExecuteList<bitmapfont>(NewDataOperation(), name);
             }
         }
 

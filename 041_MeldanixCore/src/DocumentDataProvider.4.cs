@@ -147,7 +147,7 @@ namespace Meldanix.Core
                         using (initialImage)
                         {
                             SizeF scalingFactor = new SizeF();
-                            IImage finalImage = initialImage.OverlayImage(overlayImage, overlayProperties, (renditionContext.Rendition.FileType.DisplayType == DisplayType.TextFormat), ref scalingFactor);
+                            IImage finalImage = initialImage.OverlayImage(overlayImage, overlayProperties, (renditionContext.Rendition.FileType.DisplayType == DisplayType.TextFormat), out scalingFactor);
 
                             properties.OverlayProperties.DocumentToOverlayScale = scalingFactor;
 
