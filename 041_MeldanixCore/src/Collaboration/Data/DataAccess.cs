@@ -17,7 +17,6 @@ using Meldanix.Logging;
 using Meldanix.Logging.Legacy;
 using FenteLor;
 
-using Systems;
 using Task = System.Threading.Tasks.Task;
 using Meldanix.Diagnostics;
 
