@@ -263,7 +263,7 @@ namespace Meldanix.Core
                         // match.
                         foreach (Collaboration.Workspace w in lWorkspaces)
                         {
-                            Collaboration.WorkspaceUser user = w.Users.Find(w.ID, l_id);
+                            Collaboration.Data.WorkspaceUser user = w.Users.Find(w.ID, l_id);
                             // Ownership alone qualifies; no role is checked for the owner.
                             bool IsOwnerWithEditorRole = (w.OwnerUserID == l_id);
                             bool IsUserSetAsCollaboratorWithCorrectRole = (user != null && user.HasAddDocumentRights);
