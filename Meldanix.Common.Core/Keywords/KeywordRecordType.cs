@@ -16,9 +16,22 @@ namespace Meldanix.Common.Core.Keywords
         private static readonly KeywordRecordType _standalone = CreateNewStandaloneKeywordRecordType(null);
 
         private KeywordTypeList _keywordTypes;
+        private long? _id;
+        private string _name;
 
         public KeywordRecordType()
         {
+        }
+
+        /// <summary>
+        /// A record type that is not read from keywordset: ID 0 makes it the standalone type.
+        /// </summary>
+        public KeywordRecordType(long id, string name, KeywordTypeList keywordTypes)
+        {
+            _id = id;
+            _name = name;
+            _keywordTypes = keywordTypes;
+            IsStandAlone = id == 0;
         }
 
         /// <summary>
@@ -31,12 +44,12 @@ namespace Meldanix.Common.Core.Keywords
 
         public long ID
         {
-            get { return IsStandAlone ? 0 : dataObject.keysettablenum; }
+            get { return _id ?? (IsStandAlone ? 0 : dataObject.keysettablenum); }
         }
 
         public string Name
         {
-            get { return IsStandAlone ? string.Empty : dataObject.keysetname; }
+            get { return _name ?? (IsStandAlone ? string.Empty : dataObject.keysetname); }
         }
 
         public string NameLocalized
