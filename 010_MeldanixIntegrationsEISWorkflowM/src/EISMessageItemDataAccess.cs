@@ -533,14 +533,14 @@ namespace Meldanix.Integrations.EISWorkflowMessaging
         /// </summary>
         private const int IDS_PER_SLICE = 200;
 
-        private static readonly IModifierQuery<eismsgitemprops> _deleteResponsePropertiesQuery = Delete<eismsgitemprops>.Where.Column(eismsgitemprops.Columns.EISMSGITEMNUM).Equals.Value.And.Column(eismsgitemprops.Columns.PROPUSAGE).Equals.ConstantValue(EisMessageItemProperty.MessageItemPropertyUsage.Response).EndQuery;
+        private static readonly IModifierQuery<eismsgitemprops> _deleteResponsePropertiesQuery = Meldanix.Data.Delete<eismsgitemprops>.Where.Column(eismsgitemprops.Columns.EISMSGITEMNUM).Equals.Value.And.Column(eismsgitemprops.Columns.PROPUSAGE).Equals.ConstantValue(EisMessageItemProperty.MessageItemPropertyUsage.Response).EndQuery;
         private static readonly IModifierQuery<eismsgitemblob> _deleteMsgItemDatablobQuery =
-                        Delete<eismsgitemblob>.Where.Column(eismsgitemblob.Columns.OBBLOBNUM).In.Values.EndQuery;
+                        Meldanix.Data.Delete<eismsgitemblob>.Where.Column(eismsgitemblob.Columns.OBBLOBNUM).In.Values.EndQuery;
         private static readonly IModifierQuery<eismsgitemprops> _deleteMsgItemPropsQuery =
-                        Delete<eismsgitemprops>.Where.Column(eismsgitemprops.Columns.EISMSGITEMNUM).In.Values.EndQuery;
+                        Meldanix.Data.Delete<eismsgitemprops>.Where.Column(eismsgitemprops.Columns.EISMSGITEMNUM).In.Values.EndQuery;
         
         private static readonly IModifierQuery<eismsgitemarchive> _purgeDeletedMsgItemsQuery =
-                Delete<eismsgitemarchive>.Where.Column(eismsgitemarchive.Columns.EISMSGITEMNUM).In.Values.EndQuery;
+                Meldanix.Data.Delete<eismsgitemarchive>.Where.Column(eismsgitemarchive.Columns.EISMSGITEMNUM).In.Values.EndQuery;
 
         public long DeleteMessageItemProps(List<long> msgItemIds)
         {
@@ -581,7 +581,7 @@ namespace Meldanix.Integrations.EISWorkflowMessaging
         /// </summary>
         private const long UPDATE_BLOB_NUM_TO_ZERO = 0;
         private static readonly IModifierQuery<eismsgitemarchive> _setDataBlobNumtoZero =
-                Update<eismsgitemarchive>.Set.Column(eismsgitemarchive.Columns.DATABLOBNUM).Equals.Value
+                Meldanix.Data.Update<eismsgitemarchive>.Set.Column(eismsgitemarchive.Columns.DATABLOBNUM).Equals.Value
                 .Where.Column(eismsgitemarchive.Columns.EISMSGITEMNUM).In.Values.EndQuery;
         public long UpdateDataBlobNum(List<long> msgItemIDs)
         {
@@ -594,7 +594,7 @@ namespace Meldanix.Integrations.EISWorkflowMessaging
         }
 
         private static readonly IModifierQuery<eismsgitemarchive> _setResponseBlobNumtoZero =
-                Update<eismsgitemarchive>.Set.Column(eismsgitemarchive.Columns.RESPONSEBLOBNUM).Equals.Value
+                Meldanix.Data.Update<eismsgitemarchive>.Set.Column(eismsgitemarchive.Columns.RESPONSEBLOBNUM).Equals.Value
                 .Where.Column(eismsgitemarchive.Columns.EISMSGITEMNUM).In.Values.EndQuery;
         public long UpdateResponseBlobNum(List<long> msgItemIDs)
         {
@@ -639,7 +639,7 @@ namespace Meldanix.Integrations.EISWorkflowMessaging
         /// The update sets the completion date only where it still holds the empty time. An item
         /// that is already completed keeps its original date, and repeated runs are harmless.
         /// </summary>
-        private static readonly IModifierQuery<eismsgitem> _updateCompletedMessages = Update<eismsgitem>.Set.Column(eismsgitem.Columns.COMPLETEDDATE).Equals.Value
+        private static readonly IModifierQuery<eismsgitem> _updateCompletedMessages = Meldanix.Data.Update<eismsgitem>.Set.Column(eismsgitem.Columns.COMPLETEDDATE).Equals.Value
                 .Where.Column(eismsgitem.Columns.COMPLETEDDATE).Equals.Value.And.Column(eismsgitem.Columns.EISMSGITEMNUM).InQuery((ISubQuery)_updateCompletedMessagesSubQuery).EndQuery;
         internal void UpdateMessageItemsCompleted()
         {
@@ -748,14 +748,14 @@ namespace Meldanix.Integrations.EISWorkflowMessaging
         }
 
         private static readonly IModifierQuery<eiswfcontainritem> _deleteContainerItemsQuery =
-                Delete<eiswfcontainritem>.Where.Column(eiswfcontainritem.Columns.WFCONTAINERNUM).In.Values.EndQuery;
+                Meldanix.Data.Delete<eiswfcontainritem>.Where.Column(eiswfcontainritem.Columns.WFCONTAINERNUM).In.Values.EndQuery;
         private static readonly IModifierQuery<eiswfcontainer> _deleteContainersQuery =
-                Delete<eiswfcontainer>.Where.Column(eiswfcontainer.Columns.WFCONTAINERNUM).In.Values.EndQuery;
+                Meldanix.Data.Delete<eiswfcontainer>.Where.Column(eiswfcontainer.Columns.WFCONTAINERNUM).In.Values.EndQuery;
         private static readonly IModifierQuery<eismsgitem> _deleteMsgItemsQuery =
-                Delete<eismsgitem>.Where.Column(eismsgitem.Columns.EISMSGITEMNUM).In.Values.EndQuery;
+                Meldanix.Data.Delete<eismsgitem>.Where.Column(eismsgitem.Columns.EISMSGITEMNUM).In.Values.EndQuery;
 
         private static readonly IModifierQuery<eismbsettings> _updateSettingsArchiveDate =
-                Update<eismbsettings>.Set.Column(eismbsettings.Columns.LASTWFMSGCHECKTS).Equals.Value.EndQuery;
+                Meldanix.Data.Update<eismbsettings>.Set.Column(eismbsettings.Columns.LASTWFMSGCHECKTS).Equals.Value.EndQuery;
         /// <summary>
         /// The update has no where clause, so it stamps every settings row with the current
         /// data-source time.
@@ -825,7 +825,7 @@ namespace Meldanix.Integrations.EISWorkflowMessaging
         }
 
         private static readonly IModifierQuery<eismsgitem> _setMessageItemStatusQuery =
-                Update<eismsgitem>.Set.Column(eismsgitem.Columns.STATUS).Equals.Value
+                Meldanix.Data.Update<eismsgitem>.Set.Column(eismsgitem.Columns.STATUS).Equals.Value
                 .Where.Column(eismsgitem.Columns.EISMSGITEMNUM).Equals.Value
                 .And.Column(eismsgitem.Columns.STATUS).Equals.Value.EndQuery;
         /// <summary>
@@ -850,7 +850,7 @@ namespace Meldanix.Integrations.EISWorkflowMessaging
         }
 
         private static readonly IModifierQuery<eismsgitem> _incrementRetryCount =
-                Update<eismsgitem>.Set.Column(eismsgitem.Columns.RETRYCOUNT).Equals.Value
+                Meldanix.Data.Update<eismsgitem>.Set.Column(eismsgitem.Columns.RETRYCOUNT).Equals.Value
                 .Where.Column(eismsgitem.Columns.EISMSGITEMNUM).Equals.Value
                 .And.Column(eismsgitem.Columns.RETRYCOUNT).Equals.Value.EndQuery;
         /// <summary>

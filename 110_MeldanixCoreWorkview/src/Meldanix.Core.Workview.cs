@@ -1923,73 +1923,73 @@ namespace Meldanix.Core.Workview
             // Instance rows go only after the text and memo purge above has read their columns.
             CustomDatabaseCalls.DeleteFromRmObjectInstance(scope, tt, classInfoDictionary);
 
-            IModifierQuery rmusernotificationQuery = Delete<rmusernotification>.Where.Column(rmusernotification.Columns.OBJECTID).InQuery(tt).EndQuery;
+            IModifierQuery rmusernotificationQuery = Meldanix.Data.Delete<rmusernotification>.Where.Column(rmusernotification.Columns.OBJECTID).InQuery(tt).EndQuery;
             context.Execute(rmusernotificationQuery);
 
-            IModifierQuery rmbatchobjectQuery = Delete<rmbatchobject>.Where.Column(rmbatchobject.Columns.OBJECTID).InQuery(tt).EndQuery;
+            IModifierQuery rmbatchobjectQuery = Meldanix.Data.Delete<rmbatchobject>.Where.Column(rmbatchobject.Columns.OBJECTID).InQuery(tt).EndQuery;
             context.Execute(rmbatchobjectQuery);
 
-            IModifierQuery rmeventlogQuery = Delete<rmeventlog>.Where.Column(rmeventlog.Columns.OBJECTID).InQuery(tt).EndQuery;
+            IModifierQuery rmeventlogQuery = Meldanix.Data.Delete<rmeventlog>.Where.Column(rmeventlog.Columns.OBJECTID).InQuery(tt).EndQuery;
             context.Execute(rmeventlogQuery);
 
-            IModifierQuery rmmigrationactivitylogQuery = Delete<rmmigrationactivitylog>.Where.Column(rmmigrationactivitylog.Columns.OBJECTID).InQuery(tt).EndQuery;
+            IModifierQuery rmmigrationactivitylogQuery = Meldanix.Data.Delete<rmmigrationactivitylog>.Where.Column(rmmigrationactivitylog.Columns.OBJECTID).InQuery(tt).EndQuery;
             context.Execute(rmmigrationactivitylogQuery);
 
-            IModifierQuery rmobjectdocumentsQuery = Delete<rmobjectdocuments>.Where.Column(rmobjectdocuments.Columns.OBJECTID).InQuery(tt).EndQuery;
+            IModifierQuery rmobjectdocumentsQuery = Meldanix.Data.Delete<rmobjectdocuments>.Where.Column(rmobjectdocuments.Columns.OBJECTID).InQuery(tt).EndQuery;
             context.Execute(rmobjectdocumentsQuery);
 
-            IModifierQuery rmobjectfolderQuery = Delete<rmobjectfolder>.Where.Column(rmobjectfolder.Columns.OBJECTID).InQuery(tt).EndQuery;
+            IModifierQuery rmobjectfolderQuery = Meldanix.Data.Delete<rmobjectfolder>.Where.Column(rmobjectfolder.Columns.OBJECTID).InQuery(tt).EndQuery;
             context.Execute(rmobjectfolderQuery);
 
-            IModifierQuery rmobjectsyncQuery = Delete<rmobjectsync>.Where.Column(rmobjectsync.Columns.OBJECTID).InQuery(tt).EndQuery;
+            IModifierQuery rmobjectsyncQuery = Meldanix.Data.Delete<rmobjectsync>.Where.Column(rmobjectsync.Columns.OBJECTID).InQuery(tt).EndQuery;
             context.Execute(rmobjectsyncQuery);
 
             // Only full-text rows for the search-engine provider type are removed. Rows for other
             // provider types stay.
-            IModifierQuery fullTextPendingItems = Delete<hspendingitems>.Where.Column(hspendingitems.Columns.OBJECTID).InQuery(tt).And.Column(hspendingitems.Columns.PROVIDERTYPE).Equals.ConstantValue(Meldanix.Common.Core.FullText.ProviderType.SearchEngine).EndQuery;
+            IModifierQuery fullTextPendingItems = Meldanix.Data.Delete<hspendingitems>.Where.Column(hspendingitems.Columns.OBJECTID).InQuery(tt).And.Column(hspendingitems.Columns.PROVIDERTYPE).Equals.ConstantValue(Meldanix.Common.Core.FullText.ProviderType.SearchEngine).EndQuery;
             context.Execute(fullTextPendingItems);
-            IModifierQuery fullTextCatalogItems = Delete<hscatalogitems>.Where.Column(hscatalogitems.Columns.OBJECTID).InQuery(tt).And.Column(hscatalogitems.Columns.PROVIDERTYPE).Equals.ConstantValue(Meldanix.Common.Core.FullText.ProviderType.SearchEngine).EndQuery;
+            IModifierQuery fullTextCatalogItems = Meldanix.Data.Delete<hscatalogitems>.Where.Column(hscatalogitems.Columns.OBJECTID).InQuery(tt).And.Column(hscatalogitems.Columns.PROVIDERTYPE).Equals.ConstantValue(Meldanix.Common.Core.FullText.ProviderType.SearchEngine).EndQuery;
             context.Execute(fullTextCatalogItems);
 
             // Several shared tables are filtered by an object-type column as well as by ID, so
             // rows with the same ID that belong to other item types stay.
-            IModifierQuery cbpostobjectsQuery = Delete<cbpostobjects>.Where.Column(cbpostobjects.Columns.OBJECTID).InQuery(tt).And.Column(cbpostobjects.Columns.OBJECTTYPE).Equals.ConstantValue(PostObjectType.WorkView).EndQuery;
+            IModifierQuery cbpostobjectsQuery = Meldanix.Data.Delete<cbpostobjects>.Where.Column(cbpostobjects.Columns.OBJECTID).InQuery(tt).And.Column(cbpostobjects.Columns.OBJECTTYPE).Equals.ConstantValue(PostObjectType.WorkView).EndQuery;
             context.Execute(cbpostobjectsQuery);
 
-            IModifierQuery cbwksitemsQuery = Delete<cbwksitems>.Where.Column(cbwksitems.Columns.OBJECTID).InQuery(tt).EndQuery;
+            IModifierQuery cbwksitemsQuery = Meldanix.Data.Delete<cbwksitems>.Where.Column(cbwksitems.Columns.OBJECTID).InQuery(tt).EndQuery;
             context.Execute(cbwksitemsQuery);
 
-            IModifierQuery wfgenwvobjbatchQuery = Delete<wfgenwvobjbatch>.Where.Column(wfgenwvobjbatch.Columns.OBJECTID).InQuery(tt).EndQuery;
+            IModifierQuery wfgenwvobjbatchQuery = Meldanix.Data.Delete<wfgenwvobjbatch>.Where.Column(wfgenwvobjbatch.Columns.OBJECTID).InQuery(tt).EndQuery;
             context.Execute(wfgenwvobjbatchQuery);
 
-            IModifierQuery dcbatchQuery = Delete<dcbatch>.Where.Column(dcbatch.Columns.OBJECTID).InQuery(tt).EndQuery;
+            IModifierQuery dcbatchQuery = Meldanix.Data.Delete<dcbatch>.Where.Column(dcbatch.Columns.OBJECTID).InQuery(tt).EndQuery;
             context.Execute(dcbatchQuery);
 
-            IModifierQuery geolocwvobjQuery = Delete<geolocwvobj>.Where.Column(geolocwvobj.Columns.OBJECTID).InQuery(tt).EndQuery;
+            IModifierQuery geolocwvobjQuery = Meldanix.Data.Delete<geolocwvobj>.Where.Column(geolocwvobj.Columns.OBJECTID).InQuery(tt).EndQuery;
             context.Execute(geolocwvobjQuery);
 
-            IModifierQuery geoaddwvattributesQuery = Delete<geoaddwvattributes>.Where.Column(geoaddwvattributes.Columns.OBJECTID).InQuery(tt).EndQuery;
+            IModifierQuery geoaddwvattributesQuery = Meldanix.Data.Delete<geoaddwvattributes>.Where.Column(geoaddwvattributes.Columns.OBJECTID).InQuery(tt).EndQuery;
             context.Execute(geoaddwvattributesQuery);
 
-            IModifierQuery smbArchive = Delete<eismbsendarchive>.Where.Column(eismbsendarchive.Columns.OBOBJECTID).InQuery(tt).And.Column(eismbsendarchive.Columns.OBOBJECTTYPE).Equals.ConstantValue(EISCategoryName.WorkViewObject).EndQuery;
+            IModifierQuery smbArchive = Meldanix.Data.Delete<eismbsendarchive>.Where.Column(eismbsendarchive.Columns.OBOBJECTID).InQuery(tt).And.Column(eismbsendarchive.Columns.OBOBJECTTYPE).Equals.ConstantValue(EISCategoryName.WorkViewObject).EndQuery;
             context.Execute(smbArchive);
 
-            IModifierQuery smbQueue = Delete<eismbsendqueue>.Where.Column(eismbsendqueue.Columns.OBOBJECTID).InQuery(tt).And.Column(eismbsendqueue.Columns.OBOBJECTTYPE).Equals.ConstantValue(EISCategoryName.WorkViewObject).EndQuery;
+            IModifierQuery smbQueue = Meldanix.Data.Delete<eismbsendqueue>.Where.Column(eismbsendqueue.Columns.OBOBJECTID).InQuery(tt).And.Column(eismbsendqueue.Columns.OBOBJECTTYPE).Equals.ConstantValue(EISCategoryName.WorkViewObject).EndQuery;
             context.Execute(smbQueue);
 
-            IModifierQuery workitemlcQuery = Delete<workitemlc>.Where.Column(workitemlc.Columns.CONTENTNUM).InQuery(tt).And.Column(workitemlc.Columns.WFCONTENTTYPE).Equals.ConstantValue(WorkItemType.WorkViewObject).EndQuery;
+            IModifierQuery workitemlcQuery = Meldanix.Data.Delete<workitemlc>.Where.Column(workitemlc.Columns.CONTENTNUM).InQuery(tt).And.Column(workitemlc.Columns.WFCONTENTTYPE).Equals.ConstantValue(WorkItemType.WorkViewObject).EndQuery;
             context.Execute(workitemlcQuery);
 
-            IModifierQuery itemlistentry = Delete<rmitemlistentry>.Where.Column(rmitemlistentry.Columns.ITEMID).InQuery(tt).And.Column(rmitemlistentry.Columns.RMITEMTYPE).Equals.ConstantValue(ItemListEntryType.WorkView).EndQuery;
+            IModifierQuery itemlistentry = Meldanix.Data.Delete<rmitemlistentry>.Where.Column(rmitemlistentry.Columns.ITEMID).InQuery(tt).And.Column(rmitemlistentry.Columns.RMITEMTYPE).Equals.ConstantValue(ItemListEntryType.WorkView).EndQuery;
             context.Execute(itemlistentry);
 
             // The main object row is removed after its dependent rows.
-            IModifierQuery rmobjectQuery = Delete<rmobject>.Where.Column(rmobject.Columns.OBJECTID).InQuery(tt).EndQuery;
+            IModifierQuery rmobjectQuery = Meldanix.Data.Delete<rmobject>.Where.Column(rmobject.Columns.OBJECTID).InQuery(tt).EndQuery;
             context.Execute(rmobjectQuery);
 
             if (isl3Enabled)
             {
-                IModifierQuery rmobjectinstitutionQuery = Delete<rmobjectinstitution>.Where.Column(rmobjectinstitution.Columns.OBJECTID).InQuery(tt).EndQuery;
+                IModifierQuery rmobjectinstitutionQuery = Meldanix.Data.Delete<rmobjectinstitution>.Where.Column(rmobjectinstitution.Columns.OBJECTID).InQuery(tt).EndQuery;
                 context.Execute(rmobjectinstitutionQuery);
             }
         }
@@ -2033,11 +2033,11 @@ namespace Meldanix.Core.Workview
             IModifierQuery rmobjecthistory = null;
             if (transcationDate == BelviZaEmptyTime.Value)
             {
-                rmobjecthistory = Delete<FenteLor.rmobjecthistory>.Where.Column(FenteLor.rmobjecthistory.Columns.OBJECTID).InQuery(tt).EndQuery;
+                rmobjecthistory = Meldanix.Data.Delete<FenteLor.rmobjecthistory>.Where.Column(FenteLor.rmobjecthistory.Columns.OBJECTID).InQuery(tt).EndQuery;
             }
             else
             {
-                rmobjecthistory = Delete<FenteLor.rmobjecthistory>.Where.Column(FenteLor.rmobjecthistory.Columns.OBJECTID).InQuery(tt).And.Column(FenteLor.rmobjecthistory.Columns.TRANSACTIONDATE).LessThan.ConstantValue(transcationDate).EndQuery;
+                rmobjecthistory = Meldanix.Data.Delete<FenteLor.rmobjecthistory>.Where.Column(FenteLor.rmobjecthistory.Columns.OBJECTID).InQuery(tt).And.Column(FenteLor.rmobjecthistory.Columns.TRANSACTIONDATE).LessThan.ConstantValue(transcationDate).EndQuery;
             }
             context.Execute(rmobjecthistory);
         }
@@ -2409,7 +2409,7 @@ namespace Meldanix.Core.Workview
                     {
                         while (memoTT.IncrementBatch())
                         {
-                            IModifierQuery rmmemoQuery = Delete<rmmemo>.Where.Column(rmmemo.Columns.MEMOID).InQuery(memoTT).EndQuery;
+                            IModifierQuery rmmemoQuery = Meldanix.Data.Delete<rmmemo>.Where.Column(rmmemo.Columns.MEMOID).InQuery(memoTT).EndQuery;
                             context.Execute(rmmemoQuery);
                         }
                     }
@@ -2436,7 +2436,7 @@ namespace Meldanix.Core.Workview
                     {
                         while (rmtextTT.IncrementBatch())
                         {
-                            IModifierQuery rmtextQuery = Delete<rmtext>.Where.Column(rmtext.Columns.TEXTID).InQuery(rmtextTT).EndQuery;
+                            IModifierQuery rmtextQuery = Meldanix.Data.Delete<rmtext>.Where.Column(rmtext.Columns.TEXTID).InQuery(rmtextTT).EndQuery;
                             context.Execute(rmtextQuery);
                         }
                     }
@@ -2466,9 +2466,9 @@ namespace Meldanix.Core.Workview
                     {
                         while (ftTT.IncrementBatch())
                         {
-                            IModifierQuery rmformattedtextQuery = Delete<rmformattedtext>.Where.Column(rmformattedtext.Columns.MEMOID).InQuery(ftTT).EndQuery;
+                            IModifierQuery rmformattedtextQuery = Meldanix.Data.Delete<rmformattedtext>.Where.Column(rmformattedtext.Columns.MEMOID).InQuery(ftTT).EndQuery;
                             context.Execute(rmformattedtextQuery);
-                            IModifierQuery rmformatlesstextQuery = Delete<rmformatlesstext>.Where.Column(rmformatlesstext.Columns.MEMOID).InQuery(ftTT).EndQuery;
+                            IModifierQuery rmformatlesstextQuery = Meldanix.Data.Delete<rmformatlesstext>.Where.Column(rmformatlesstext.Columns.MEMOID).InQuery(ftTT).EndQuery;
                             context.Execute(rmformatlesstextQuery);
                         }
                     }
@@ -2495,7 +2495,7 @@ namespace Meldanix.Core.Workview
                     {
                         while (eaTT.IncrementBatch())
                         {
-                            IModifierQuery rmencrypteddalphaQuery = Delete<rmencryptedalpha>.Where.Column(rmencryptedalpha.Columns.MEMOID).InQuery(eaTT).EndQuery;
+                            IModifierQuery rmencrypteddalphaQuery = Meldanix.Data.Delete<rmencryptedalpha>.Where.Column(rmencryptedalpha.Columns.MEMOID).InQuery(eaTT).EndQuery;
                             context.Execute(rmencrypteddalphaQuery);
                         }
                     }
@@ -2547,7 +2547,7 @@ namespace Meldanix.Core.Workview
                         memoValues = context.ExecuteDataTable(memovalues).Select().ToList().Select(r => Convert.ToInt64(r[value.Name].ToString().Trim().Substring((r[value.Name].ToString().IndexOf("memoID:", 0)) + 7))).ToList();
                         if (memoValues != null && memoValues.Count > 0)
                         {
-                            IModifierQuery rmhistmemodel = Delete<rmhistmemo>.Where.Column(rmhistmemo.Columns.MEMOID).In.Values.EndQuery;
+                            IModifierQuery rmhistmemodel = Meldanix.Data.Delete<rmhistmemo>.Where.Column(rmhistmemo.Columns.MEMOID).In.Values.EndQuery;
                             context.Execute(rmhistmemodel, new InClauseList(memoValues));
                         }
                     }

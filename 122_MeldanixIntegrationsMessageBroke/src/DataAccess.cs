@@ -109,39 +109,39 @@ namespace Meldanix.Integrations.MessageBroker
         /// The old status in the WHERE clause makes each of these updates conditional. A caller
         /// racing another writer gets 0 rows back instead of overwriting a newer status.
         /// </summary>
-        private static IModifierQuery<eismbsendqueue> _setMessageStatusFailedQuery = Update<eismbsendqueue>
+        private static IModifierQuery<eismbsendqueue> _setMessageStatusFailedQuery = Meldanix.Data.Update<eismbsendqueue>
                                                    .Set.Column(STATUS).Equals.Value
                                                    .Where.Column(EISMSGNUM).Equals.Value.And
                                                    .Column(FenteLor.eismbsendqueue.Columns.STATUS).Equals.Value
                                              .EndQuery;
 
-        private static IModifierQuery<eismbsendqueue> _setResponseBlobQuery = Update<eismbsendqueue>
+        private static IModifierQuery<eismbsendqueue> _setResponseBlobQuery = Meldanix.Data.Update<eismbsendqueue>
                                                    .Set.Column(FenteLor.eismbsendqueue.Columns.RESPONSEBLOBNUM).Equals.Value
                                                    .Where.Column(EISMSGNUM).Equals.Value.And
                                                    .Column(FenteLor.eismbsendqueue.Columns.STATUS).Equals.Value
                                              .EndQuery;
 
-        private static IModifierQuery<eismbsendqueue> _changeMessageStatusQuery = Update<eismbsendqueue>
+        private static IModifierQuery<eismbsendqueue> _changeMessageStatusQuery = Meldanix.Data.Update<eismbsendqueue>
                                                    .Set.Column(STATUS).Equals.Value
                                                    .Where.Column(EISMSGNUM).Equals.Value.And
                                                    .Column(FenteLor.eismbsendqueue.Columns.STATUS).Equals.Value
                                              .EndQuery;
 
-        private static IModifierQuery<eismbsendqueue> _setMessageStatusPendingCompletionQuery = Update<eismbsendqueue>
+        private static IModifierQuery<eismbsendqueue> _setMessageStatusPendingCompletionQuery = Meldanix.Data.Update<eismbsendqueue>
                                                     .Set.Column(STATUS).Equals.Value
                                                         .Column(RESPONSETS).Equals.Value
                                                   .Where.Column(EISMSGNUM).Equals.Value.And
                                                   .Column(FenteLor.eismbsendqueue.Columns.STATUS).Equals.Value
                                               .EndQuery;
 
-        private static IModifierQuery<eismbsendqueue> _setMessageStatusCompletedQuery = Update<eismbsendqueue>
+        private static IModifierQuery<eismbsendqueue> _setMessageStatusCompletedQuery = Meldanix.Data.Update<eismbsendqueue>
                                                     .Set.Column(STATUS).Equals.Value
                                                         .Column(COMPLETEDTS).Equals.Value
                                                   .Where.Column(EISMSGNUM).Equals.Value.And
                                                   .Column(FenteLor.eismbsendqueue.Columns.STATUS).Equals.Value
                                               .EndQuery;
 
-        private static IModifierQuery<eismbsendqueue> _setMessageStatusRetrySendQuery = Update<eismbsendqueue>
+        private static IModifierQuery<eismbsendqueue> _setMessageStatusRetrySendQuery = Meldanix.Data.Update<eismbsendqueue>
                                                      .Set.Column(STATUS).Equals.Value
                                                          .Column(NEXTRETRYTS).Equals.Value
                                                          .Column(RETRYCOUNT).Equals.Value
@@ -150,7 +150,7 @@ namespace Meldanix.Integrations.MessageBroker
                                                     .Column(FenteLor.eismbsendqueue.Columns.STATUS).Equals.Value
                                               .EndQuery;
 
-        private static IModifierQuery<eismbsendqueue> _setMessageStatusInProgressQuery = Update<eismbsendqueue>
+        private static IModifierQuery<eismbsendqueue> _setMessageStatusInProgressQuery = Meldanix.Data.Update<eismbsendqueue>
                                                      .Set.Column(STATUS).Equals.Value
                                                          .Column(SENTTS).Equals.Value
                                                          .Column(EISCLIENTNUM).Equals.Value
@@ -173,7 +173,7 @@ namespace Meldanix.Integrations.MessageBroker
                                                         .EndQuery;
 
 
-        private static IModifierQuery<eismbclient> _setMessageClientBatchNumQuery = Update<eismbclient>
+        private static IModifierQuery<eismbclient> _setMessageClientBatchNumQuery = Meldanix.Data.Update<eismbclient>
                                                      .Set.Column(eismbclient.Columns.BATCHNUM).Equals.Value
                                                     .Where.Column(eismbclient.Columns.EISCLIENTNUM).Equals.Value
                                               .EndQuery;
@@ -205,14 +205,14 @@ namespace Meldanix.Integrations.MessageBroker
                                                     .And.Column(eismbsendqueue.Columns.NEXTRETRYTS).LessThanEquals.Value.EndScope.EndScope.And.MAXROWCOUNT(1)
                                     .EndQuery;
 
-        private static IModifierQuery<eismbclient> _incrementBatchNum = Update<eismbclient>
+        private static IModifierQuery<eismbclient> _incrementBatchNum = Meldanix.Data.Update<eismbclient>
                                                      .Set.Column(eismbclient.Columns.BATCHNUM).Equals.Value
                                                      .Column(eismbclient.Columns.LOGDATE).Equals.Value
                                                     .Where.Column(eismbclient.Columns.BATCHNUM).Equals.Value.And
                                                     .Column(eismbclient.Columns.EISCLIENTNUM).Equals.Value
                                               .EndQuery;
 
-        private static IModifierQuery<eismbclient> _updateClientLogDate = Update<eismbclient>
+        private static IModifierQuery<eismbclient> _updateClientLogDate = Meldanix.Data.Update<eismbclient>
                                                      .Set.Column(eismbclient.Columns.LOGDATE).Equals.Value
                                                     .Where.Column(eismbclient.Columns.EISCLIENTNUM).Equals.Value
                                               .EndQuery;
@@ -234,16 +234,16 @@ namespace Meldanix.Integrations.MessageBroker
 
         /* Message Instance Archiving Stored Procs */
 
-        private static IModifierQuery<eismbsendqueue> _setMessageStatusPendingDeleteQuery = Update<eismbsendqueue>
+        private static IModifierQuery<eismbsendqueue> _setMessageStatusPendingDeleteQuery = Meldanix.Data.Update<eismbsendqueue>
                                                     .Set.Column(STATUS).Equals.Value
                                                   .Where.Column(EISMSGNUM).Equals.Value
                                               .EndQuery;
 
-        private static IModifierQuery<eismbsendqueue> _removePendingDeleteMessagesQuery = Delete<eismbsendqueue>
+        private static IModifierQuery<eismbsendqueue> _removePendingDeleteMessagesQuery = Meldanix.Data.Delete<eismbsendqueue>
                                             .Where.Column(STATUS).Equals.Value
                                         .EndQuery;
 
-        private static IModifierQuery<eismbsendarchive> _updateMessageNumInSendArchive = Update<eismbsendarchive>
+        private static IModifierQuery<eismbsendarchive> _updateMessageNumInSendArchive = Meldanix.Data.Update<eismbsendarchive>
                                                             .Set.Column(eismbsendarchive.Columns.EISMSGNUM).Equals.Value
                                                           .Where.Column(eismbsendarchive.Columns.EISMSGNUM).Equals.Value
                                                       .EndQuery;
@@ -255,40 +255,40 @@ namespace Meldanix.Integrations.MessageBroker
         /// The subquery reads the blob numbers from the fault rows, so this delete must run before
         /// _deleteFaultMsgs removes those rows, or it finds nothing to delete.
         /// </summary>
-        private static IModifierQuery<eismbblobdata> _deleteFaultBlob = Delete<eismbblobdata>
+        private static IModifierQuery<eismbblobdata> _deleteFaultBlob = Meldanix.Data.Delete<eismbblobdata>
                                              .Where.Column(eismbblobdata.Columns.OBBLOBNUM).InQuery(Select.Columns(eismbfault.Columns.OBBLOBNUM).From<eismbfault>()
                                                                                     .Where.Column(eismbfault.Columns.EISMSGNUM).Equals.Value
                                                                              .EndQuery)
                                     .EndQuery;
 
-        private static IModifierQuery<eismbfault> _deleteFaultMsgs = Delete<eismbfault>.
+        private static IModifierQuery<eismbfault> _deleteFaultMsgs = Meldanix.Data.Delete<eismbfault>.
                                         Where.Column(eismbfault.Columns.EISMSGNUM).Equals.Value
                                     .EndQuery;
 
-        private static IModifierQuery<eismbsendarchive> _setRequestBlobNum = Update<eismbsendarchive>
+        private static IModifierQuery<eismbsendarchive> _setRequestBlobNum = Meldanix.Data.Update<eismbsendarchive>
                                                 .Set.Column(eismbsendarchive.Columns.REQUESTBLOBNUM).Equals.Value
                                                     .Where.Column(eismbsendarchive.Columns.EISMSGNUM).Equals.Value
                                                 .EndQuery;
 
-        private static IModifierQuery<eismbsendarchive> _setResponseBlobNum = Update<eismbsendarchive>
+        private static IModifierQuery<eismbsendarchive> _setResponseBlobNum = Meldanix.Data.Update<eismbsendarchive>
                                                 .Set.Column(eismbsendarchive.Columns.RESPONSEBLOBNUM).Equals.Value
                                                     .Where.Column(eismbsendarchive.Columns.EISMSGNUM).Equals.Value
                                                 .EndQuery;
-        private static IModifierQuery<eismbblobdata> _deleteBlobData = Delete<eismbblobdata>.
+        private static IModifierQuery<eismbblobdata> _deleteBlobData = Meldanix.Data.Delete<eismbblobdata>.
                                         Where.Column(eismbblobdata.Columns.OBBLOBNUM).Equals.Value
                                     .EndQuery;
 
-        private static IModifierQuery<eismbsendarchive> _setMessageStatus = Update<eismbsendarchive>
+        private static IModifierQuery<eismbsendarchive> _setMessageStatus = Meldanix.Data.Update<eismbsendarchive>
                                                     .Set.Column(eismbsendarchive.Columns.STATUS).Equals.Value
                                                   .Where.Column(eismbsendarchive.Columns.EISMSGNUM).Equals.Value
                                               .EndQuery;
 
-        private static IModifierQuery<eismbsendqueue> _changeMessageStatusInQueue = Update<eismbsendqueue>
+        private static IModifierQuery<eismbsendqueue> _changeMessageStatusInQueue = Meldanix.Data.Update<eismbsendqueue>
                                                    .Set.Column(STATUS).Equals.Value
                                                    .Where.Column(EISMSGNUM).Equals.Value
                                              .EndQuery;
 
-        private static IModifierQuery<eismbsendarchive> _purgeMessagesQuery = Delete<eismbsendarchive>
+        private static IModifierQuery<eismbsendarchive> _purgeMessagesQuery = Meldanix.Data.Delete<eismbsendarchive>
                                             .Where.Column(eismbsendarchive.Columns.STATUS).Equals.Value
                                         .EndQuery;
         #endregion SQL - To delete

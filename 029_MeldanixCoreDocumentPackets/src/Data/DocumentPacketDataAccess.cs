@@ -280,12 +280,12 @@ namespace Meldanix.Core.DocumentPackets.Data
         }
 
         private static readonly IModifierQuery<docpacket> _deleteDocPacket = (
-            Delete<docpacket>
+            Meldanix.Data.Delete<docpacket>
                 .Where.Column(docpacket.Columns.PACKETITEMNUM).Equals.Value
             ).EndQuery;
 
         private static readonly IModifierQuery<docpacketitem> _deleteDocPacketItemsForDocPacket = (
-            Delete<docpacketitem>
+            Meldanix.Data.Delete<docpacketitem>
                 .Where.Column(docpacketitem.Columns.PACKETITEMNUM).Equals.Value
             ).EndQuery;
 
@@ -374,7 +374,7 @@ namespace Meldanix.Core.DocumentPackets.Data
         /// passes them in exactly that order.
         /// </summary>
         private static readonly IModifierQuery _updateJobStatusAndResult = (
-            Update<docpacketqueue>.Set
+            Meldanix.Data.Update<docpacketqueue>.Set
                 .Column(docpacketqueue.Columns.STATUS).Equals.Value
                 .Column(docpacketqueue.Columns.PACKETITEMNUM).Equals.Value
                 .Where.Column(docpacketqueue.Columns.DOCPACKETJOBNUM).Equals.Value
@@ -425,7 +425,7 @@ namespace Meldanix.Core.DocumentPackets.Data
             ).EndQuery;
 
         private static readonly IModifierQuery<docpacketqueueitems> _deletePacketItemsForJob = (
-            Delete<docpacketqueueitems>
+            Meldanix.Data.Delete<docpacketqueueitems>
                 .Where.Column(docpacketqueueitems.Columns.DOCPACKETJOBNUM).Equals.Value
             ).EndQuery;
 
@@ -453,7 +453,7 @@ namespace Meldanix.Core.DocumentPackets.Data
             ).EndQuery;
 
         private static readonly IModifierQuery<docpacketqueuekeywords> _deleteKeywordsForJob = (
-            Delete<docpacketqueuekeywords>
+            Meldanix.Data.Delete<docpacketqueuekeywords>
                 .Where.Column(docpacketqueuekeywords.Columns.DOCPACKETJOBNUM).Equals.Value
             ).EndQuery;
 
@@ -564,7 +564,7 @@ namespace Meldanix.Core.DocumentPackets.Data
 
         #region Deleting
         private static readonly IModifierQuery<docpacketqueue> _deleteDocPacketJob = (
-            Delete<docpacketqueue>
+            Meldanix.Data.Delete<docpacketqueue>
                 .Where.Column(docpacketqueue.Columns.DOCPACKETJOBNUM).Equals.Value
             ).EndQuery;
 

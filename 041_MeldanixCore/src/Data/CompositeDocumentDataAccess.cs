@@ -101,7 +101,7 @@ internal class CompositeDocumentDataAccess : DataAccessBase, ICompositeDocumentD
             .And.Column(itemdata.Columns.USERNUM).Equals.Value                                
         .EndQuery;
 	private static IModifierQuery<markupitem> _deleteMarkup =
-			Delete<markupitem>
+			Meldanix.Data.Delete<markupitem>
 			.Where
 			.Column(markupitem.Columns.ITEMNUM).Equals.Value
 					.And
@@ -114,7 +114,7 @@ internal class CompositeDocumentDataAccess : DataAccessBase, ICompositeDocumentD
 	/// layer; e.g. deleting seqnum 2 of 1..4 leaves 1..3.
 	/// </summary>
 	private static IModifierQuery<markupitem> _updateMarkupQuery =
-			Update<markupitem>
+			Meldanix.Data.Update<markupitem>
 			.Set
 			.Column(markupitem.Columns.SEQNUM).Equals.ThisColumn.Minus.ConstantValue(1)			
 			.Where

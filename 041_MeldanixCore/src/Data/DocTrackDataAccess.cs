@@ -918,7 +918,7 @@ namespace Meldanix.Core.Data
         /// global one.
         /// </summary>
         private static readonly IModifierQuery<doctracdocexception> _deleteExceptionQuery =
-            Delete<doctracdocexception>.Where.            
+            Meldanix.Data.Delete<doctracdocexception>.Where.            
             Column(doctracdocexception.Columns.ITEMNUM).Equals.Value.And.BeginScope
             .Column(doctracdocexception.Columns.FOLDERNUM).Equals.Value
             .Or.Column(doctracdocexception.Columns.FOLDERNUM).Equals.ConstantValue(0)
@@ -995,20 +995,20 @@ namespace Meldanix.Core.Data
             EndQuery;
 
         private static readonly IModifierQuery<doctrackstatus> _deleteDocTrackStatusForFolderAndDoctypeQuery =
-            Delete<doctrackstatus>.Where.            
+            Meldanix.Data.Delete<doctrackstatus>.Where.            
             Column(doctrackstatus.Columns.FOLDERNUM).Equals.Value.And.
             Column(doctrackstatus.Columns.ITEMTYPENUM).Equals.Value.
             EndQuery;
 
         private static readonly IModifierQuery<doctrackstatus> _deleteDocTrackStatusQuery =
-            Delete<doctrackstatus>.Where.            
+            Meldanix.Data.Delete<doctrackstatus>.Where.            
             Column(doctrackstatus.Columns.FOLDERNUM).Equals.Value.And.
             Column(doctrackstatus.Columns.ITEMTYPENUM).Equals.Value.And.
             Column(doctrackstatus.Columns.ITEMNUM).Equals.Value.
             EndQuery;
 
         private static readonly IModifierQuery<doctrackstatus> _deleteDocTrackStatusForFolderQuery =
-            Delete<doctrackstatus>.Where.            
+            Meldanix.Data.Delete<doctrackstatus>.Where.            
             Column(doctrackstatus.Columns.FOLDERNUM).Equals.Value.
             EndQuery;
 
@@ -1024,7 +1024,7 @@ namespace Meldanix.Core.Data
             EndQuery;
 
         private static readonly IModifierQuery _deleteDocTrackOverrideQuery =
-            Delete<doctrackoverride>.Where.
+            Meldanix.Data.Delete<doctrackoverride>.Where.
             Column(doctrackoverride.Columns.FOLDERNUM).Equals.Value.And.
             Column(doctrackoverride.Columns.ITEMTYPENUM).Equals.Value.
             EndQuery;

@@ -126,7 +126,7 @@ namespace Meldanix.Core.Data
             Where.Column(scanqueuexusrxws.Columns.USERNUM).Equals.Value.
             And.Column(scanqueuexusrxws.Columns.REGISTERNUM).Equals.Value.EndQuery;
 
-        private static IModifierQuery<scanqueuexusrxws> _deleteScanQueuesForUserForWorkstationQuery = Delete<scanqueuexusrxws>.Where.
+        private static IModifierQuery<scanqueuexusrxws> _deleteScanQueuesForUserForWorkstationQuery = Meldanix.Data.Delete<scanqueuexusrxws>.Where.
             Column(scanqueuexusrxws.Columns.USERNUM).Equals.Value.And.
             Column(scanqueuexusrxws.Columns.REGISTERNUM).Equals.Value.EndQuery;
 

@@ -236,14 +236,14 @@ namespace Meldanix.Core.TestsAndSurveys
             .Where.Column(tstestcategory.Columns.AUTHORNUM).Equals.Value
             .EndQuery;
 
-        static IModifierQuery<tsugxtestcategory> _deleteUsersForCategory = Delete<tsugxtestcategory>.Where
+        static IModifierQuery<tsugxtestcategory> _deleteUsersForCategory = Meldanix.Data.Delete<tsugxtestcategory>.Where
             .Column(tsugxtestcategory.Columns.TSTESTCATEGORYNUM).Equals.Value
             .EndQuery;
 
         /// <summary>
         /// The first value sets the new author and the second selects the category.
         /// </summary>
-        static IModifierQuery<tstestcategory> _setNewSuperUser = Update<tstestcategory>.Set
+        static IModifierQuery<tstestcategory> _setNewSuperUser = Meldanix.Data.Update<tstestcategory>.Set
             .Column(tstestcategory.Columns.AUTHORNUM).Equals.Value
             .Where.Column(tstestcategory.Columns.TSTESTCATEGORYNUM).Equals.Value
             .EndQuery;

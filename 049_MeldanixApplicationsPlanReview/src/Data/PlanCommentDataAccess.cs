@@ -857,11 +857,11 @@ namespace Meldanix.Applications.PlanReview.Data
     eplanresolvedcomment.Columns.DOCREVNUM,
     eplanresolvedcomment.Columns.PAGENUM
    } ).From<eplancomment>().InnerJoin<eplandepartment>().On.Column( eplandepartment.Columns.EPDEPARTMENTNUM ).Equals.Column( eplancomment.Columns.EPDEPARTMENTNUM ).InnerJoin<eplanusercomment>().On.Column( eplanusercomment.Columns.EPLANCOMMENTNUM ).Equals.Column( eplancomment.Columns.EPCOMMENTNUM ).LeftOuterJoin<eplanresolvedcomment>().On.Column( eplanresolvedcomment.Columns.EPLANCOMMENTNUM ).Equals.Column( eplancomment.Columns.EPCOMMENTNUM ).LeftOuterJoin<eplandoc>().On.Column( eplandoc.Columns.EPLANDOCNUM ).Equals.Column( eplancomment.Columns.EPLANDOCNUM ).LeftOuterJoin<eplancommentxmarkup>().On.Column( eplancommentxmarkup.Columns.EPCOMMENTNUM ).Equals.Column( eplancomment.Columns.EPCOMMENTNUM ).Where.Column( eplancomment.Columns.EPCOMMENTNUM ).Equals.Value.EndQuery;
-    private static IModifierQuery<eplandcxcomment> _deleteCommentxStandardComment = ( IModifierQuery<eplandcxcomment> ) Delete<eplandcxcomment>.Where.Column( eplandcxcomment.Columns.EPCOMMENTNUM ).Equals.Value.EndQuery;
+    private static IModifierQuery<eplandcxcomment> _deleteCommentxStandardComment = ( IModifierQuery<eplandcxcomment> ) Meldanix.Data.Delete<eplandcxcomment>.Where.Column( eplandcxcomment.Columns.EPCOMMENTNUM ).Equals.Value.EndQuery;
     /// <summary>
     /// Soft delete sets status 3, the value that the listing queries exclude.
     /// </summary>
-    private static IModifierQuery<eplancomment> _markReviewCommentDeleted = ( IModifierQuery<eplancomment> ) Update<eplancomment>.Set.Column( eplancomment.Columns.STATUS ).Equals.ConstantValue( ( object ) 3L ).Where.Column( eplancomment.Columns.EPCOMMENTNUM ).Equals.Value.EndQuery;
+    private static IModifierQuery<eplancomment> _markReviewCommentDeleted = ( IModifierQuery<eplancomment> ) Meldanix.Data.Update<eplancomment>.Set.Column( eplancomment.Columns.STATUS ).Equals.ConstantValue( ( object ) 3L ).Where.Column( eplancomment.Columns.EPCOMMENTNUM ).Equals.Value.EndQuery;
     /// <summary>
     /// Inner join on the plan document, so only document comments on non-deleted documents are
     /// returned.
@@ -959,12 +959,12 @@ namespace Meldanix.Applications.PlanReview.Data
    } ).From<eplancomment>().InnerJoin<eplanreldoc>().On.Column( eplancomment.Columns.EPLANDOCNUM ).Equals.Column( eplanreldoc.Columns.EPLANRELDOCNUM ).InnerJoin<eplanusercomment>().On.Column( eplanusercomment.Columns.EPLANCOMMENTNUM ).Equals.Column( eplancomment.Columns.EPCOMMENTNUM ).LeftOuterJoin<eplanresolvedcomment>().On.Column( eplanresolvedcomment.Columns.EPLANCOMMENTNUM ).Equals.Column( eplancomment.Columns.EPCOMMENTNUM ).Where.Column( eplancomment.Columns.STATUS ).Equals.ConstantValue( (object) 1L ).And.Column( eplanreldoc.Columns.EPRELTYPE ).Equals.ConstantValue( (object) 1L ).And.Column( eplancomment.Columns.EPPROJECTNUM ).Equals.Value.And.Column( eplanreldoc.Columns.EPLANDOCNUM ).In.Values.OrderAscendingBy.Column( eplancomment.Columns.EPDEPARTMENTNUM ).OrderAscendingBy.Column( eplancomment.Columns.EPDISPLAYIDPART ).EndQuery;
     private static IQuery _openCommentsQuery = ( IQuery ) Select.From<eplancomment>().InnerJoin<eplanusercomment>().On.Column( eplanusercomment.Columns.EPLANCOMMENTNUM ).Equals.Column( eplancomment.Columns.EPCOMMENTNUM ).Where.Column( eplancomment.Columns.STATUS ).Equals.ConstantValue( (object) 1L ).And.Column( eplancomment.Columns.EPPROJECTNUM ).Equals.Value.And.Column( eplancomment.Columns.EPLANDOCNUM ).In.Values.EndQuery;
     private static IQuery _queryGetPlanCommentsByIdList = ( IQuery ) Select.From<eplancomment>().Where.Column( eplancomment.Columns.EPLANDOCNUM ).Equals.Value.EndQuery;
-    private static IModifierQuery _queryDeletePlanCommentReferences = ( IModifierQuery ) Delete<eplandcxcomment>.Where.Column( eplandcxcomment.Columns.EPCOMMENTNUM ).In.Values.EndQuery;
-    private static IModifierQuery _queryDeletePlanCommentLogs = ( IModifierQuery ) Delete<eplancommentlog>.Where.Column( eplancommentlog.Columns.EPCOMMENTNUM ).In.Values.EndQuery;
-    private static IModifierQuery _queryDeletePlanUserComments = ( IModifierQuery ) Delete<eplanusercomment>.Where.Column( eplanusercomment.Columns.EPLANCOMMENTNUM ).In.Values.EndQuery;
-    private static IModifierQuery _queryDeletePlanResolvedComments = ( IModifierQuery ) Delete<eplanresolvedcomment>.Where.Column( eplanresolvedcomment.Columns.EPLANCOMMENTNUM ).In.Values.EndQuery;
-    private static IModifierQuery _queryDeletePlanMarkupReferences = ( IModifierQuery ) Delete<eplancommentxmarkup>.Where.Column( eplancommentxmarkup.Columns.EPCOMMENTNUM ).In.Values.EndQuery;
-    private static IModifierQuery _queryDeletePlanComments = ( IModifierQuery ) Delete<eplancomment>.Where.Column( eplancomment.Columns.EPCOMMENTNUM ).In.Values.EndQuery;
+    private static IModifierQuery _queryDeletePlanCommentReferences = ( IModifierQuery ) Meldanix.Data.Delete<eplandcxcomment>.Where.Column( eplandcxcomment.Columns.EPCOMMENTNUM ).In.Values.EndQuery;
+    private static IModifierQuery _queryDeletePlanCommentLogs = ( IModifierQuery ) Meldanix.Data.Delete<eplancommentlog>.Where.Column( eplancommentlog.Columns.EPCOMMENTNUM ).In.Values.EndQuery;
+    private static IModifierQuery _queryDeletePlanUserComments = ( IModifierQuery ) Meldanix.Data.Delete<eplanusercomment>.Where.Column( eplanusercomment.Columns.EPLANCOMMENTNUM ).In.Values.EndQuery;
+    private static IModifierQuery _queryDeletePlanResolvedComments = ( IModifierQuery ) Meldanix.Data.Delete<eplanresolvedcomment>.Where.Column( eplanresolvedcomment.Columns.EPLANCOMMENTNUM ).In.Values.EndQuery;
+    private static IModifierQuery _queryDeletePlanMarkupReferences = ( IModifierQuery ) Meldanix.Data.Delete<eplancommentxmarkup>.Where.Column( eplancommentxmarkup.Columns.EPCOMMENTNUM ).In.Values.EndQuery;
+    private static IModifierQuery _queryDeletePlanComments = ( IModifierQuery ) Meldanix.Data.Delete<eplancomment>.Where.Column( eplancomment.Columns.EPCOMMENTNUM ).In.Values.EndQuery;
     private static IQuery _standardCommentsInUseQuery = ( IQuery ) Select.From<eplandcxcomment>().InnerJoin<eplancomment>().On.Column( eplancomment.Columns.EPCOMMENTNUM ).Equals.Column( eplandcxcomment.Columns.EPCOMMENTNUM ).Where.Column( eplancomment.Columns.STATUS ).Equals.ConstantValue( (object) 1L ).And.Column( eplancomment.Columns.EPPROJECTNUM ).Equals.Value.And.Column( eplancomment.Columns.ITEMNUM ).In.Values.EndQuery;
     private static IQuery _getMappedStandardComments = ( IQuery ) Select.Columns( new DatabaseColumn[2]
    {
@@ -974,9 +974,9 @@ namespace Meldanix.Applications.PlanReview.Data
     /// <summary>
     /// The -1 review type is excluded, so those mappings survive the clear.
     /// </summary>
-    private static IModifierQuery<eplandcxreviewtype> _deleteReviewTypexStandardComment = ( IModifierQuery<eplandcxreviewtype> ) Delete<eplandcxreviewtype>.Where.Column( eplandcxreviewtype.Columns.EPREVIEWTYPENUM ).NotEquals.ConstantValue( (object) -1 ).EndQuery;
+    private static IModifierQuery<eplandcxreviewtype> _deleteReviewTypexStandardComment = ( IModifierQuery<eplandcxreviewtype> ) Meldanix.Data.Delete<eplandcxreviewtype>.Where.Column( eplandcxreviewtype.Columns.EPREVIEWTYPENUM ).NotEquals.ConstantValue( (object) -1 ).EndQuery;
     private static IQuery _getFilteredStandardComments = ( IQuery ) Select.From<eplandefcomment>().InnerJoin<eplandcxreviewtype>().On.Column( eplandefcomment.Columns.EPDEFCOMMENTNUM ).Equals.Column( eplandcxreviewtype.Columns.EPDEFCOMMENTNUM ).Where.Column( eplandcxreviewtype.Columns.EPREVIEWTYPENUM ).Equals.Value.And.Column( eplandcxreviewtype.Columns.EPDEPARTMENTNUM ).Equals.Value.EndQuery;
-    private static IModifierQuery<eplancommentxmarkup> _deleteCommentMarkupLink = ( IModifierQuery<eplancommentxmarkup> ) Delete<eplancommentxmarkup>.Where.Column( eplancommentxmarkup.Columns.EPCOMMENTNUM ).Equals.Value.And.Column( eplancommentxmarkup.Columns.MARKUPITEMNUM ).Equals.Value.And.Column( eplancommentxmarkup.Columns.MARKUPNUM ).Equals.Value.EndQuery;
+    private static IModifierQuery<eplancommentxmarkup> _deleteCommentMarkupLink = ( IModifierQuery<eplancommentxmarkup> ) Meldanix.Data.Delete<eplancommentxmarkup>.Where.Column( eplancommentxmarkup.Columns.EPCOMMENTNUM ).Equals.Value.And.Column( eplancommentxmarkup.Columns.MARKUPITEMNUM ).Equals.Value.And.Column( eplancommentxmarkup.Columns.MARKUPNUM ).Equals.Value.EndQuery;
     /// <summary>
     /// Finds the link for one markup by file and markup number. LinkCommentToMarkup expects at most
     /// one row.

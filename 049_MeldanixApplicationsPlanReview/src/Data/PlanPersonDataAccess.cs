@@ -586,7 +586,7 @@ namespace Meldanix.Applications.PlanReview.Data
         /// <summary>
         /// The values are the new group, the current group and the list of person numbers.
         /// </summary>
-        private static IModifierQuery<eplangroupxperson> _updateGroupxPerson = Update<eplangroupxperson>
+        private static IModifierQuery<eplangroupxperson> _updateGroupxPerson = Meldanix.Data.Update<eplangroupxperson>
             .Set.Column(eplangroupxperson.Columns.ECGROUPNUM).Equals.Value
             .Where.Column(eplangroupxperson.Columns.ECGROUPNUM).Equals.Value
             .And.Column(eplangroupxperson.Columns.EPPERSONNUM).In.Values

@@ -35,28 +35,28 @@ namespace Meldanix.Applications.PlanReview.Data
 
         #region Static IQueries
 
-        private static IModifierQuery<eplanproject> _deleteProject = Delete<eplanproject>.Where.Column(eplanproject.Columns.EPPROJECTNUM).Equals.Value.EndQuery;
+        private static IModifierQuery<eplanproject> _deleteProject = Meldanix.Data.Delete<eplanproject>.Where.Column(eplanproject.Columns.EPPROJECTNUM).Equals.Value.EndQuery;
         private static IQuery _findProjectQueryByID = Meldanix.Data.StaticQuery.Select.Columns(new DatabaseColumn[] { eplanproject.Columns.All, eplanprojectgroup.Columns.EPPROJECTGROUPNUM, eplanprojectgroup.Columns.EPPROJECTGROUPNAME }).From<eplanproject>().LeftOuterJoin<eplanprojectgroup>().On.Column(eplanprojectgroup.Columns.EPPROJECTGROUPNUM).Equals.Column(eplanproject.Columns.EPPROJECTGROUPNUM).Where.Column(eplanproject.Columns.EPPROJECTNUM).Equals.Value.EndQuery;
         private static IQuery _findProjectsQueryByIDs = Meldanix.Data.StaticQuery.Select.From<eplanproject>().Where.Column(eplanproject.Columns.EPPROJECTNUM).In.Values.EndQuery;
         private static IQuery _findProjectQuery = Meldanix.Data.StaticQuery.Select.Columns(new DatabaseColumn[] { eplanproject.Columns.All, eplanprojectgroup.Columns.EPPROJECTGROUPNUM, eplanprojectgroup.Columns.EPPROJECTGROUPNAME }).From<eplanproject>().LeftOuterJoin<eplanprojectgroup>().On.Column(eplanprojectgroup.Columns.EPPROJECTGROUPNUM).Equals.Column(eplanproject.Columns.EPPROJECTGROUPNUM).Where.Column(eplanproject.Columns.EPPROJIDENTIFIER).Equals.Value.EndQuery;
         private static IQuery _findProjectLocationsQuery = Meldanix.Data.StaticQuery.Select.From<eplanprojectxlocation>().Where.Column(eplanprojectxlocation.Columns.EPPROJECTNUM).Equals.Value.EndQuery;
-        private static IModifierQuery<eplanlocation> _deletePlanLocation = Delete<eplanlocation>.Where.Column(eplanlocation.Columns.EPLOCATIONNUM).In.Values.EndQuery;
-        private static IModifierQuery<eplanlocationparcel> _deletePlanLocationParcel = Delete<eplanlocationparcel>.Where.Column(eplanlocationparcel.Columns.EPLOCATIONNUM).In.Values.EndQuery;
-        private static IModifierQuery<eplanprojectxlocation> _deletePlanProjectxLocation = Delete<eplanprojectxlocation>.Where.Column(eplanprojectxlocation.Columns.EPPROJECTNUM).Equals.Value.EndQuery;
+        private static IModifierQuery<eplanlocation> _deletePlanLocation = Meldanix.Data.Delete<eplanlocation>.Where.Column(eplanlocation.Columns.EPLOCATIONNUM).In.Values.EndQuery;
+        private static IModifierQuery<eplanlocationparcel> _deletePlanLocationParcel = Meldanix.Data.Delete<eplanlocationparcel>.Where.Column(eplanlocationparcel.Columns.EPLOCATIONNUM).In.Values.EndQuery;
+        private static IModifierQuery<eplanprojectxlocation> _deletePlanProjectxLocation = Meldanix.Data.Delete<eplanprojectxlocation>.Where.Column(eplanprojectxlocation.Columns.EPPROJECTNUM).Equals.Value.EndQuery;
         private static IQuery _findProjectCommentsQuery = Meldanix.Data.StaticQuery.Select.From<eplancomment>().Where.Column(eplancomment.Columns.EPPROJECTNUM).Equals.Value.EndQuery;
-        private static IModifierQuery<eplanresolvedcomment> _deletePlanResolvedComment = Delete<eplanresolvedcomment>.Where.Column(eplanresolvedcomment.Columns.EPLANCOMMENTNUM).In.Values.EndQuery;
-        private static IModifierQuery<eplanusercomment> _deletePlanUserComment = Delete<eplanusercomment>.Where.Column(eplanusercomment.Columns.EPLANCOMMENTNUM).In.Values.EndQuery;
-        private static IModifierQuery<eplancommentlog> _deletePlanCommentLog = Delete<eplancommentlog>.Where.Column(eplancommentlog.Columns.EPCOMMENTNUM).In.Values.EndQuery;
-        private static IModifierQuery<eplancomment> _deletePlanComment = Delete<eplancomment>.Where.Column(eplancomment.Columns.EPPROJECTNUM).Equals.Value.EndQuery;
-        private static IModifierQuery<eplanaddress> _deletePlanAddress = Delete<eplanaddress>.Where.Column(eplanaddress.Columns.EPADDRESSNUM).Equals.Value.EndQuery;
-        private static IModifierQuery<eplanhistory> _deletePlanHistory = Delete<eplanhistory>.Where.Column(eplanhistory.Columns.EPPROJECTNUM).Equals.Value.EndQuery;
-        private static IModifierQuery<eplaninvitation> _deletePlanInvitation = Delete<eplaninvitation>.Where.Column(eplaninvitation.Columns.EPPROJECTNUM).Equals.Value.EndQuery;
-        private static IModifierQuery<eplancommentkey> _deletePlanCommentKey = Delete<eplancommentkey>.Where.Column(eplancommentkey.Columns.EPPROJECTNUM).Equals.Value.EndQuery;
-        private static IModifierQuery<eplangroupxproject> _deletePlanGroupxProject = Delete<eplangroupxproject>.Where.Column(eplangroupxproject.Columns.EPPROJECTNUM).Equals.Value.EndQuery;
-        private static IModifierQuery<eplanprojectxperson> _deletePlanProjectxPerson = Delete<eplanprojectxperson>.Where.Column(eplanprojectxperson.Columns.EPPROJECTNUM).Equals.Value.EndQuery;
-        private static IModifierQuery<eplanreviewcycle> _deletePlanReviewCycle = Delete<eplanreviewcycle>.Where.Column(eplanreviewcycle.Columns.EPPROJECTNUM).Equals.Value.EndQuery;
-        private static IModifierQuery<eplanproject> _deletePlanProject = Delete<eplanproject>.Where.Column(eplanproject.Columns.EPPROJECTNUM).Equals.Value.EndQuery;
-        private static IModifierQuery<eplanproject> _updateProjectFlags = Update<eplanproject>.Set.Column(eplanproject.Columns.FLAGS).Equals.Value.Where.Column(eplanproject.Columns.EPPROJECTNUM).Equals.Value.EndQuery;
+        private static IModifierQuery<eplanresolvedcomment> _deletePlanResolvedComment = Meldanix.Data.Delete<eplanresolvedcomment>.Where.Column(eplanresolvedcomment.Columns.EPLANCOMMENTNUM).In.Values.EndQuery;
+        private static IModifierQuery<eplanusercomment> _deletePlanUserComment = Meldanix.Data.Delete<eplanusercomment>.Where.Column(eplanusercomment.Columns.EPLANCOMMENTNUM).In.Values.EndQuery;
+        private static IModifierQuery<eplancommentlog> _deletePlanCommentLog = Meldanix.Data.Delete<eplancommentlog>.Where.Column(eplancommentlog.Columns.EPCOMMENTNUM).In.Values.EndQuery;
+        private static IModifierQuery<eplancomment> _deletePlanComment = Meldanix.Data.Delete<eplancomment>.Where.Column(eplancomment.Columns.EPPROJECTNUM).Equals.Value.EndQuery;
+        private static IModifierQuery<eplanaddress> _deletePlanAddress = Meldanix.Data.Delete<eplanaddress>.Where.Column(eplanaddress.Columns.EPADDRESSNUM).Equals.Value.EndQuery;
+        private static IModifierQuery<eplanhistory> _deletePlanHistory = Meldanix.Data.Delete<eplanhistory>.Where.Column(eplanhistory.Columns.EPPROJECTNUM).Equals.Value.EndQuery;
+        private static IModifierQuery<eplaninvitation> _deletePlanInvitation = Meldanix.Data.Delete<eplaninvitation>.Where.Column(eplaninvitation.Columns.EPPROJECTNUM).Equals.Value.EndQuery;
+        private static IModifierQuery<eplancommentkey> _deletePlanCommentKey = Meldanix.Data.Delete<eplancommentkey>.Where.Column(eplancommentkey.Columns.EPPROJECTNUM).Equals.Value.EndQuery;
+        private static IModifierQuery<eplangroupxproject> _deletePlanGroupxProject = Meldanix.Data.Delete<eplangroupxproject>.Where.Column(eplangroupxproject.Columns.EPPROJECTNUM).Equals.Value.EndQuery;
+        private static IModifierQuery<eplanprojectxperson> _deletePlanProjectxPerson = Meldanix.Data.Delete<eplanprojectxperson>.Where.Column(eplanprojectxperson.Columns.EPPROJECTNUM).Equals.Value.EndQuery;
+        private static IModifierQuery<eplanreviewcycle> _deletePlanReviewCycle = Meldanix.Data.Delete<eplanreviewcycle>.Where.Column(eplanreviewcycle.Columns.EPPROJECTNUM).Equals.Value.EndQuery;
+        private static IModifierQuery<eplanproject> _deletePlanProject = Meldanix.Data.Delete<eplanproject>.Where.Column(eplanproject.Columns.EPPROJECTNUM).Equals.Value.EndQuery;
+        private static IModifierQuery<eplanproject> _updateProjectFlags = Meldanix.Data.Update<eplanproject>.Set.Column(eplanproject.Columns.FLAGS).Equals.Value.Where.Column(eplanproject.Columns.EPPROJECTNUM).Equals.Value.EndQuery;
         private static IQuery _findProjectForGroupIDQuery = Meldanix.Data.StaticQuery.Select.From<eplanproject>().InnerJoin<eplangroupxproject>().On.Column(eplangroupxproject.Columns.EPPROJECTNUM).Equals.Column(eplanproject.Columns.EPPROJECTNUM)
             .Where.Column(eplangroupxproject.Columns.ECGROUPNUM).Equals.Value.And.Column(eplangroupxproject.Columns.EPPROJECTNUM).Equals.Value.EndQuery;
         private static IQuery _queryAddressForProject = Meldanix.Data.StaticQuery.Select.From<eplanaddress>().InnerJoin<eplanproject>().On.Column(eplanaddress.Columns.EPADDRESSNUM).Equals.Column(eplanproject.Columns.EPSITEADDRESSNUM)

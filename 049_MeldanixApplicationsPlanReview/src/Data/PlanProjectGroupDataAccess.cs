@@ -156,7 +156,7 @@ namespace Meldanix.Applications.PlanReview.Data
         #region Static Queries
 
         private static IModifierQuery<Schema.eplanprojectgroup> _deleteProjectGroup =
-            Delete<Schema.eplanprojectgroup>
+            Meldanix.Data.Delete<Schema.eplanprojectgroup>
                 .Where.Column(Schema.eplanprojectgroup.Columns.EPPROJECTGROUPNUM)
                 .Equals.Value
             .EndQuery;

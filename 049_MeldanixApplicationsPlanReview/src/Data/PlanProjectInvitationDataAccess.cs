@@ -556,7 +556,7 @@ namespace Meldanix.Applications.PlanReview.Data
     }
 
     private static IModifierQuery<eplaninvitation> _revokeProjectInvitations =
-    Update<eplaninvitation>.Set.Column(eplaninvitation.Columns.STATUS).Equals.ConstantValue(InvitationStatus.Revoked)
+    Meldanix.Data.Update<eplaninvitation>.Set.Column(eplaninvitation.Columns.STATUS).Equals.ConstantValue(InvitationStatus.Revoked)
     .Where.Column(eplaninvitation.Columns.ECUSERNUM).Equals.Value.And.Column(eplaninvitation.Columns.EPINVITATIONNUM).Equals.Value
     .EndQuery;
 

@@ -208,7 +208,7 @@ namespace Meldanix.PlatterManagement.DataAccess
             return result;
         }
 
-        private static readonly IModifierQuery<cloudserver> _updateCloudServerPassword = Update<cloudserver>.Set
+        private static readonly IModifierQuery<cloudserver> _updateCloudServerPassword = Meldanix.Data.Update<cloudserver>.Set
             .Column(FenteLor.cloudserver.Columns.CLOUDPASSWORD).Equals.Value
             .Where.Column(FenteLor.cloudserver.Columns.CLOUDSERVERNUM).Equals.Value
             .EndQuery;
@@ -293,7 +293,7 @@ namespace Meldanix.PlatterManagement.DataAccess
         /// </summary>
         private static readonly Meldanix.Data.IModifierQuery<FenteLor.cloudnotifxcloudserver>
             _updateLastCloudNotificationTime =
-                Update<cloudnotifxcloudserver>
+                Meldanix.Data.Update<cloudnotifxcloudserver>
                     .Set.Column(cloudnotifxcloudserver.Columns.LASTNOTIFICATION).Equals.Value
                     .Where.Column(cloudnotifxcloudserver.Columns.NOTILISTNUM).Equals.Value
                     .And.Column(cloudnotifxcloudserver.Columns.CLOUDSERVERNUM).Equals.Value

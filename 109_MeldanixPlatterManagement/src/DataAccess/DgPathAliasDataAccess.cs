@@ -78,7 +78,7 @@ namespace Meldanix.PlatterManagement.DataAccess
                 .And.Column(dgpathalias.Columns.FILEPATH).Equals.Value
             .EndQuery;
 
-        private static IModifierQuery<dgpathalias> _deleteDgPathAlias = Delete<dgpathalias>.Where
+        private static IModifierQuery<dgpathalias> _deleteDgPathAlias = Meldanix.Data.Delete<dgpathalias>.Where
             .Column(dgpathalias.Columns.DISKGROUPNUM).Equals.Value.And
             .Column(dgpathalias.Columns.LOGICALPLATTERNUM).Equals.Value.And
             .Column(dgpathalias.Columns.PHYSICALPLATTERNUM).Equals.Value.And

@@ -204,7 +204,7 @@ namespace Meldanix.PlatterManagement.DataAccess
 			.EndQuery;
 
 		private static IModifierQuery<encryptionkey> _deleteEncryptionKeyForFileObjectQuery =
-			Delete<encryptionkey>
+			Meldanix.Data.Delete<encryptionkey>
 				.Where.Column(encryptionkey.Columns.ENCRYPTDATATYPE).Equals.ConstantValue(EncryptDataType.DiskGroupFile)
 					.And.Column(encryptionkey.Columns.DATAIDENTIFIER1).Equals.Value
 					.And.Column(encryptionkey.Columns.DATAIDENTIFIER2).Equals.Value
@@ -229,7 +229,7 @@ namespace Meldanix.PlatterManagement.DataAccess
 			.EndQuery;
 
 		private static IModifierQuery<cloudfileactionqueue> _deleteUploadCacheEntry =
-			Delete<cloudfileactionqueue>
+			Meldanix.Data.Delete<cloudfileactionqueue>
 				.Where.Column(cloudfileactionqueue.Columns.DISKGROUPNUM).Equals.Value
 					.And.Column(cloudfileactionqueue.Columns.LOGICALPLATTERNUM).Equals.Value
 					.And.Column(cloudfileactionqueue.Columns.FILEPATH).Equals.Value
@@ -237,7 +237,7 @@ namespace Meldanix.PlatterManagement.DataAccess
 			.EndQuery;
 
 		private static IModifierQuery<fileobject> _updateFileObjectDateStoredAndSize =
-			Update<fileobject>
+			Meldanix.Data.Update<fileobject>
 				.Set.Column(fileobject.Columns.DATESTORED).Equals.Value
 				.Column(fileobject.Columns.FILESIZE).Equals.Value
 				.Where.Column(fileobject.Columns.DISKGROUPNUM).Equals.Value
@@ -257,7 +257,7 @@ namespace Meldanix.PlatterManagement.DataAccess
 		/// Matches every bad-file row for the given file number.
 		/// </summary>
 		private static IModifierQuery<s3dgabadfile> _deleteBadFileForFilenumQuery =
-			Delete<s3dgabadfile>
+			Meldanix.Data.Delete<s3dgabadfile>
 				.Where.Column(s3dgabadfile.Columns.FILENUM).Equals.Value
 			.EndQuery;
 	}

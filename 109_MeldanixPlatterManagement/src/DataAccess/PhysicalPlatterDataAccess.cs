@@ -111,7 +111,7 @@ namespace Meldanix.PlatterManagement.DataAccess
 		#endregion
 
 		private static IModifierQuery<physicalplatter> _incrementalAddSpace =
-			Update<physicalplatter>
+			Meldanix.Data.Update<physicalplatter>
 				.Set.Column(physicalplatter.Columns.SPACEUSED).Equals.ThisColumn.Plus.Value
 				.Where.Column(physicalplatter.Columns.DISKGROUPNUM).Equals.Value
 					.And.Column(physicalplatter.Columns.LOGICALPLATTERNUM).Equals.Value

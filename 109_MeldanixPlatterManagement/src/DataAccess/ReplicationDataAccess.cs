@@ -121,7 +121,7 @@ namespace Meldanix.PlatterManagement.DataAccess
         /// the file in that logical platter are removed.
         /// </summary>
         private static readonly IModifierQuery<cloudfileactionqueue> _removePendingUploadActions =
-            Delete<cloudfileactionqueue>.Where
+            Meldanix.Data.Delete<cloudfileactionqueue>.Where
                 .Column(cloudfileactionqueue.Columns.DISKGROUPNUM).Equals.Value.And
                 .Column(cloudfileactionqueue.Columns.LOGICALPLATTERNUM).Equals.Value.And
                 .Column(cloudfileactionqueue.Columns.FILEPATH).Equals.Value.And
@@ -373,7 +373,7 @@ namespace Meldanix.PlatterManagement.DataAccess
         /// offset gets the failure time.
         /// </summary>
         private static readonly IModifierQuery<cloudfileactionqueue> _updateJobLastFailedAttempt =
-            Update<cloudfileactionqueue>.Set.Column(cloudfileactionqueue.Columns.LASTFAILEDATTEMPT).Equals.Value
+            Meldanix.Data.Update<cloudfileactionqueue>.Set.Column(cloudfileactionqueue.Columns.LASTFAILEDATTEMPT).Equals.Value
                 .Where.Column(cloudfileactionqueue.Columns.ACTION).Equals.Value
                 .And.Column(cloudfileactionqueue.Columns.DISKGROUPNUM).Equals.Value
                 .And.Column(cloudfileactionqueue.Columns.LOGICALPLATTERNUM).Equals.Value
@@ -413,7 +413,7 @@ namespace Meldanix.PlatterManagement.DataAccess
         /// time is a separate row and survives this delete.
         /// </summary>
         private static readonly IModifierQuery<cloudfileactionqueue> _removeCloudFileActionQueueItem =
-            Delete<cloudfileactionqueue>.Where.Column(cloudfileactionqueue.Columns.ACTION).Equals.Value
+            Meldanix.Data.Delete<cloudfileactionqueue>.Where.Column(cloudfileactionqueue.Columns.ACTION).Equals.Value
                 .And.Column(cloudfileactionqueue.Columns.DISKGROUPNUM).Equals.Value
                 .And.Column(cloudfileactionqueue.Columns.FILEPATH).Equals.Value
                 .And.Column(cloudfileactionqueue.Columns.FILESIZE).Equals.Value
@@ -428,7 +428,7 @@ namespace Meldanix.PlatterManagement.DataAccess
         /// request for the same file with a different queue time is left in place.
         /// </summary>
         private static readonly IModifierQuery<filedownloadrequest> _removeCloudFileDownloadRequest =
-            Delete<filedownloadrequest>.Where.Column(filedownloadrequest.Columns.DISKGROUPNUM).Equals.Value
+            Meldanix.Data.Delete<filedownloadrequest>.Where.Column(filedownloadrequest.Columns.DISKGROUPNUM).Equals.Value
                 .And.Column(filedownloadrequest.Columns.FILEPATH).Equals.Value
                 .And.Column(filedownloadrequest.Columns.LOGICALPLATTERNUM).Equals.Value
                 .And.Column(filedownloadrequest.Columns.TIMEQUEUED).Equals.Value
@@ -524,7 +524,7 @@ namespace Meldanix.PlatterManagement.DataAccess
         /// read-then-write race.
         /// </summary>
         private static readonly IModifierQuery<localcloudcache> _incrementalAddCacheSize =
-            Update<localcloudcache>.Set.Column(localcloudcache.Columns.CURRENTSIZE).Equals.ThisColumn.Plus.Value
+            Meldanix.Data.Update<localcloudcache>.Set.Column(localcloudcache.Columns.CURRENTSIZE).Equals.ThisColumn.Plus.Value
                 .Where.Column(localcloudcache.Columns.LCLCLOUDCACHENUM).Equals.Value
                 .EndQuery;
         private static readonly IQuery _queryFileCacheStatus =
@@ -534,7 +534,7 @@ namespace Meldanix.PlatterManagement.DataAccess
                 .And.Column(filecachestatus.Columns.FILEPATH).Equals.Value
                 .EndQuery;
         private static readonly IModifierQuery<filecachestatus> _updateFileCacheLastAccessed =
-            Update<filecachestatus>.Set.Column(filecachestatus.Columns.LASTACCESSED).Equals.Value
+            Meldanix.Data.Update<filecachestatus>.Set.Column(filecachestatus.Columns.LASTACCESSED).Equals.Value
                 .Where.Column(filecachestatus.Columns.LCLCLOUDCACHENUM).Equals.Value
                 .And.Column(filecachestatus.Columns.DISKGROUPNUM).Equals.Value
                 .And.Column(filecachestatus.Columns.LOGICALPLATTERNUM).Equals.Value
@@ -545,7 +545,7 @@ namespace Meldanix.PlatterManagement.DataAccess
         /// stores kilobytes.
         /// </summary>
         private static readonly IModifierQuery<localcloudcache> _decreaseAddCacheSize =
-            Update<localcloudcache>.Set.Column(localcloudcache.Columns.CURRENTSIZE).Equals.ThisColumn.Minus.Value
+            Meldanix.Data.Update<localcloudcache>.Set.Column(localcloudcache.Columns.CURRENTSIZE).Equals.ThisColumn.Minus.Value
                 .Where.Column(localcloudcache.Columns.LCLCLOUDCACHENUM).Equals.Value
                 .EndQuery;
         /// <summary>
@@ -571,7 +571,7 @@ namespace Meldanix.PlatterManagement.DataAccess
                 .EndQuery;
 
         private static readonly IModifierQuery<filecachestatus> _removeFileCacheStatus =
-            Delete<filecachestatus>.Where
+            Meldanix.Data.Delete<filecachestatus>.Where
             .Column(filecachestatus.Columns.LCLCLOUDCACHENUM).Equals.Value
             .And.Column(filecachestatus.Columns.DISKGROUPNUM).Equals.Value
             .And.Column(filecachestatus.Columns.LOGICALPLATTERNUM).Equals.Value
@@ -649,7 +649,7 @@ namespace Meldanix.PlatterManagement.DataAccess
         }
 
         private static readonly IModifierQuery<cloudserver> _updateCloudServerHeartbeat =
-            Update<cloudserver>.Set
+            Meldanix.Data.Update<cloudserver>.Set
                 .Column(cloudserver.Columns.LASTHEARTBEAT).Equals.Value
                 .Where
                 .Column(cloudserver.Columns.CLOUDSERVERNUM).Equals.Value
@@ -660,7 +660,7 @@ namespace Meldanix.PlatterManagement.DataAccess
         /// has changed it since it was read, no row matches and the newer value is kept.
         /// </summary>
         private static readonly IModifierQuery<localcloudcache> _zeroLocalCloudCacheSpaceUsed =
-            Update<localcloudcache>.Set
+            Meldanix.Data.Update<localcloudcache>.Set
                 .Column(localcloudcache.Columns.CURRENTSIZE).Equals.ConstantValue(0)
                 .Where
                 .Column(localcloudcache.Columns.LCLCLOUDCACHENUM).Equals.Value

@@ -61,7 +61,7 @@ namespace Meldanix.Core.Forms.Data
         /// <summary>
         /// Query for updating the comment for a specific revision of a Template
         /// </summary>
-        private static readonly IModifierQuery UpdateSpecificRevisionCommentQuery = Update<ufformrev>
+        private static readonly IModifierQuery UpdateSpecificRevisionCommentQuery = Meldanix.Data.Update<ufformrev>
             .Set
                 .Column(Schema.ufformrev.Columns.UFCOMMENT).Equals.Value
             .Where
@@ -697,7 +697,7 @@ namespace Meldanix.Core.Forms.Data
         /// GetRowsWithNullFlagsufformxattach. A bitwise operation on NULL gives NULL in SQL, so
         /// setting a single flag would leave those rows unchanged.
         /// </summary>
-        private static readonly IModifierQuery SetAttachmentToInactive = Update<ufformxattach>
+        private static readonly IModifierQuery SetAttachmentToInactive = Meldanix.Data.Update<ufformxattach>
             .Set
                 .Column(ufformxattach.Columns.FLAGS).Equals.ConstantValue(AttachedDocumentFlags.Inactive)
             .Where
@@ -710,7 +710,7 @@ namespace Meldanix.Core.Forms.Data
         /// This sets only the Inactive bit and keeps the other flags. On a row whose FLAGS is NULL
         /// the bitwise result stays NULL, so such rows need SetAttachmentToInactive instead.
         /// </summary>
-        private static readonly IModifierQuery UpdateAttachmentToInactive = Update<ufformxattach>
+        private static readonly IModifierQuery UpdateAttachmentToInactive = Meldanix.Data.Update<ufformxattach>
             .Set
                 .Column(ufformxattach.Columns.FLAGS).SetFlag.ConstantValue(AttachedDocumentFlags.Inactive)
             .Where
@@ -724,7 +724,7 @@ namespace Meldanix.Core.Forms.Data
         /// document type and attachment item. This call changes only the sequence number of that
         /// row.
         /// </summary>
-        private static readonly IModifierQuery UpdateAttachmentSequence = Update<ufformxattach>
+        private static readonly IModifierQuery UpdateAttachmentSequence = Meldanix.Data.Update<ufformxattach>
             .Set.Column(ufformxattach.Columns.SEQNUM).Equals.Value
             .Where
                 .Column(ufformxattach.Columns.ITEMNUM).Equals.Value
@@ -735,7 +735,7 @@ namespace Meldanix.Core.Forms.Data
         /// <summary>
         /// Query for updating the flags for a template flags
         /// </summary>
-        private static readonly IModifierQuery<ufform> UpdateFlagsForFormQuery = Update<ufform>
+        private static readonly IModifierQuery<ufform> UpdateFlagsForFormQuery = Meldanix.Data.Update<ufform>
             .Set
                 .Column(ufform.Columns.FLAGS).Equals.Value
             .Where
@@ -745,7 +745,7 @@ namespace Meldanix.Core.Forms.Data
         /// <summary>
         /// Query for updating translation settings for a form
         /// </summary>
-        private static readonly IModifierQuery<ufform> UpdateTranslationSettingsForFormQuery = Update<ufform>
+        private static readonly IModifierQuery<ufform> UpdateTranslationSettingsForFormQuery = Meldanix.Data.Update<ufform>
             .Set
                 .Column(ufform.Columns.FLAGS).Equals.Value
                 .Column(ufform.Columns.PRIMARYLCID).Equals.Value
@@ -805,7 +805,7 @@ namespace Meldanix.Core.Forms.Data
         /// Query to delete a ufstring row by id
         /// </summary>
         private static readonly IModifierQuery<ufstring> DeleteStringByIdQuery =
-            Delete<ufstring>.Where.Column(ufstring.Columns.UFSTRINGNUM).Equals.Value.EndQuery;
+            Meldanix.Data.Delete<ufstring>.Where.Column(ufstring.Columns.UFSTRINGNUM).Equals.Value.EndQuery;
 
         /// <summary>
         /// Query used to get all the revisions available for a form and language
@@ -885,7 +885,7 @@ namespace Meldanix.Core.Forms.Data
         /// <summary>
         /// Query for setting the status of a form
         /// </summary>
-        private static readonly IModifierQuery<ufform> SetFormStatus = Update<ufform>
+        private static readonly IModifierQuery<ufform> SetFormStatus = Meldanix.Data.Update<ufform>
             .Set
                 .Column(ufform.Columns.FORMSTATUS).Equals.Value
             .Where
@@ -905,7 +905,7 @@ namespace Meldanix.Core.Forms.Data
         /// This removes every field application link of a form in one statement.
         /// </summary>
         private static readonly IModifierQuery<fappimporttypes> DeleteFormFromFieldApplicationsQuery =
-            Delete<fappimporttypes>.Where.Column(fappimporttypes.Columns.UFFORMNUM).Equals.Value.EndQuery;
+            Meldanix.Data.Delete<fappimporttypes>.Where.Column(fappimporttypes.Columns.UFFORMNUM).Equals.Value.EndQuery;
 
         /// <summary>
         /// This looks up a single action by its own number, independent of form and revision.
@@ -1070,7 +1070,7 @@ namespace Meldanix.Core.Forms.Data
         /// revision so that the counts in GetFIUPreviousRevisionListQuery include those instances.
         /// Only rows that are still NULL are touched, so running it twice changes nothing more.
         /// </summary>
-        private static readonly IModifierQuery<ufforminstance> SetNullPreviousRevisionToZero = Update<ufforminstance>
+        private static readonly IModifierQuery<ufforminstance> SetNullPreviousRevisionToZero = Meldanix.Data.Update<ufforminstance>
             .Set
                 .Column(ufforminstance.Columns.PREVFORMREVNUM).Equals.ConstantValue(0)
             .Where
@@ -1085,7 +1085,7 @@ namespace Meldanix.Core.Forms.Data
         /// This does the same for the original revision. NULLs become 0 so that COUNT in
         /// GetFIUOriginalRevisionListQuery does not skip them. Only NULL rows are updated.
         /// </summary>
-        private static readonly IModifierQuery<ufforminstance> SetNullOriginalRevisionToZero = Update<ufforminstance>
+        private static readonly IModifierQuery<ufforminstance> SetNullOriginalRevisionToZero = Meldanix.Data.Update<ufforminstance>
             .Set
                 .Column(ufforminstance.Columns.ORIGFORMREVNUM).Equals.ConstantValue(0)
             .Where
@@ -1190,7 +1190,7 @@ namespace Meldanix.Core.Forms.Data
         /// pre-update row. Where assignments are applied in order, reordering these columns would
         /// change the result.
         /// </summary>
-        private static readonly IModifierQuery UpdateFormInstanceRevisionIDs = Update<ufforminstance>
+        private static readonly IModifierQuery UpdateFormInstanceRevisionIDs = Meldanix.Data.Update<ufforminstance>
             .Set
                 .Column(ufforminstance.Columns.FORMREVNUM).Equals.Value
                 .Column(ufforminstance.Columns.ORIGFORMREVNUM).Equals.Value
@@ -1217,7 +1217,7 @@ namespace Meldanix.Core.Forms.Data
         /// <summary>
         /// This updates one setting value per call, by id. An unknown id changes no row.
         /// </summary>
-        private static readonly IModifierQuery UpdateSettingsQuery = Update<ufsettings>
+        private static readonly IModifierQuery UpdateSettingsQuery = Meldanix.Data.Update<ufsettings>
             .Set
                 .Column(ufsettings.Columns.UFSETTINGVALUE).Equals.Value
             .Where

@@ -40,7 +40,7 @@ namespace Meldanix.Core.GIS.Data
         /// Compiled once and shared; the single value parameter is the layer number to delete.
         /// </summary>
         private static readonly IModifierQuery<gisconfiguredlayer> _deleteConfigLayers =
-            Delete<gisconfiguredlayer>.Where.Column(gisconfiguredlayer.Columns.GISCONFIGLAYERNUM).Equals.Value.EndQuery;
+            Meldanix.Data.Delete<gisconfiguredlayer>.Where.Column(gisconfiguredlayer.Columns.GISCONFIGLAYERNUM).Equals.Value.EndQuery;
 
         /// <summary>
         /// Deletes the link rows to attribute mappings before the document mapping row itself, so

@@ -126,7 +126,7 @@ namespace Meldanix.Core.XMLUserConfig.Data
             .Column(xmluserconfig.Columns.CONTEXT).Equals.Value
             .EndScope.EndQuery;
 
-        static IModifierQuery<xmluserconfig> _updateCheckSumForConfig = Update<xmluserconfig>.Set
+        static IModifierQuery<xmluserconfig> _updateCheckSumForConfig = Meldanix.Data.Update<xmluserconfig>.Set
             .Column(xmluserconfig.Columns.XMLUSERCFGCHECKSUM).Equals.Value
             .Where.BeginScope
             .Column(xmluserconfig.Columns.USERNUM).Equals.Value.And

@@ -38,7 +38,7 @@ namespace Meldanix.Core
 		/// when UpdateFlag is set and its numeric status is above None and below BackFile.
 		/// </summary>
 		private static IModifierQuery<hscatalogdocs> _updateDayForwardToInProgress =
-			Update<hscatalogdocs>.Set.Column(hscatalogdocs.Columns.STATUS).Mask.ConstantValue(Status.UpdateFlag | Status.InProgressFlag)
+			Meldanix.Data.Update<hscatalogdocs>.Set.Column(hscatalogdocs.Columns.STATUS).Mask.ConstantValue(Status.UpdateFlag | Status.InProgressFlag)
 			.Where.MAXROWCOUNT(PollSize)
 			.And.Column(hscatalogdocs.Columns.HSCATALOGNUM).Equals.Value
 			.And.Column(hscatalogdocs.Columns.STATUS).GreaterThan.ConstantValue(Status.None)
@@ -51,7 +51,7 @@ namespace Meldanix.Core
 		/// already marked as errors are never claimed again by the poll.
 		/// </summary>
 		private static IModifierQuery<hscatalogdocs> _updateBackfileToInProgress =
-			Update<hscatalogdocs>.Set.Column(hscatalogdocs.Columns.STATUS).Mask.ConstantValue(Status.UpdateFlag | Status.InProgressFlag)
+			Meldanix.Data.Update<hscatalogdocs>.Set.Column(hscatalogdocs.Columns.STATUS).Mask.ConstantValue(Status.UpdateFlag | Status.InProgressFlag)
 			.Where.MAXROWCOUNT(PollSize)
 			.And.Column(hscatalogdocs.Columns.HSCATALOGNUM).Equals.Value
 			.And.Column(hscatalogdocs.Columns.STATUS).HasFlagSet.ConstantValue(Status.BackFile)
@@ -61,12 +61,12 @@ namespace Meldanix.Core
 			.EndQuery;
 
 		private static IModifierQuery<hscatalog> _deleteIndex =
-			Delete<hscatalog>.Where
+			Meldanix.Data.Delete<hscatalog>.Where
 			.Column(hscatalog.Columns.HSCATALOGNUM).Equals.Value
 			.EndQuery;
 
 		private static IModifierQuery<hscatalogxobjecttype> _deleteCatalogxObjectType =
-			Delete<hscatalogxobjecttype>.Where
+			Meldanix.Data.Delete<hscatalogxobjecttype>.Where
 			.Column(hscatalogxobjecttype.Columns.HSCATALOGNUM).Equals.Value
 			.EndQuery;
 
@@ -75,7 +75,7 @@ namespace Meldanix.Core
 		/// repeat it until it returns zero.
 		/// </summary>
 		private static IModifierQuery<hscatalogdocs> _deleteAllDocuments =
-			Delete<hscatalogdocs>.Where
+			Meldanix.Data.Delete<hscatalogdocs>.Where
 			.MAXROWCOUNT(PollSize)
 			.And.Column(hscatalogdocs.Columns.HSCATALOGNUM).Equals.Value
 			.EndQuery;
@@ -141,7 +141,7 @@ namespace Meldanix.Core
 			.EndQuery;
 
 		private static IModifierQuery<hscatalog> _updateCatalog =
-			Update<hscatalog>.Set
+			Meldanix.Data.Update<hscatalog>.Set
 			.Column(hscatalog.Columns.CATALOGPATH).Equals.Value
 			.Column(hscatalog.Columns.FTSERVERID).Equals.Value
 			.Column(hscatalog.Columns.DESCRIPTION).Equals.Value
@@ -150,13 +150,13 @@ namespace Meldanix.Core
 			.EndQuery;
 
 		private static IModifierQuery<hscatalogxobjecttype> _updateCatalogxObjectTypeFlags =
-			Update<hscatalogxobjecttype>.Set
+			Meldanix.Data.Update<hscatalogxobjecttype>.Set
 			.Column(hscatalogxobjecttype.Columns.FLAGS).Equals.Value
 			.Where.Column(hscatalogxobjecttype.Columns.HSCATALOGNUM).Equals.Value
 			.EndQuery;
 
 		private static IModifierQuery<hsftserver> _updateServer =
-			Update<hsftserver>.Set
+			Meldanix.Data.Update<hsftserver>.Set
 			.Column(hsftserver.Columns.FLAGS).Equals.Value
 			.Column(hsftserver.Columns.MINSCORE).Equals.Value
 			.Column(hsftserver.Columns.MAXRESULTS).Equals.Value
@@ -174,7 +174,7 @@ namespace Meldanix.Core
 			.EndQuery;
 
 		private static IModifierQuery<hsftserver> _updateHeartbeat =
-			Update<hsftserver>.Set
+			Meldanix.Data.Update<hsftserver>.Set
 			.Column(hsftserver.Columns.FTSERVERHEARTBEAT).Equals.Value
 			.Where.Column(hsftserver.Columns.FTSERVERID).Equals.Value
 			.EndQuery;
@@ -191,7 +191,7 @@ namespace Meldanix.Core
 			.EndQuery;
 
 		private static IModifierQuery<catfiletypetexcl> _removeFiletypeExclusions =
-			Delete<catfiletypetexcl>.Where
+			Meldanix.Data.Delete<catfiletypetexcl>.Where
 			.Column(catfiletypetexcl.Columns.HSCATALOGNUM).Equals.Value
 			.EndQuery;
 
@@ -226,7 +226,7 @@ namespace Meldanix.Core
 			.EndQuery;
 
 		private static IModifierQuery<hscatalogdocs> _updateNewRow =
-			Update<hscatalogdocs>.Set
+			Meldanix.Data.Update<hscatalogdocs>.Set
 			.Column(hscatalogdocs.Columns.FTOBJECTID).Equals.Value
 			.Where.Column(hscatalogdocs.Columns.ITEMNUM).Equals.Value
 			.And.Column(hscatalogdocs.Columns.DOCREVNUM).Equals.Value
@@ -234,13 +234,13 @@ namespace Meldanix.Core
 			.EndQuery;
 
 		private static readonly IModifierQuery<hscatalog> _setIndexToInactive =
-			Update<hscatalog>.Set
+			Meldanix.Data.Update<hscatalog>.Set
 			.Column(hscatalog.Columns.FLAGS).ClearFlag.ConstantValue(IndexFlags.Active)
 			.Where.Column(hscatalog.Columns.HSCATALOGNUM).Equals.Value
 			.EndQuery;
 
 		private static readonly IModifierQuery<hscatalogdocs> _setRowsToContentUpdated =
-			Update<hscatalogdocs>.Set.Column(hscatalogdocs.Columns.STATUS).SetFlag.ConstantValue(Status.UpdateFlag | Status.AddFileStatus)
+			Meldanix.Data.Update<hscatalogdocs>.Set.Column(hscatalogdocs.Columns.STATUS).SetFlag.ConstantValue(Status.UpdateFlag | Status.AddFileStatus)
 			.Column(hscatalogdocs.Columns.LASTUPDATE).Equals.Value
 			.Where.Column(hscatalogdocs.Columns.ITEMNUM).Equals.Value
 			.And.Column(hscatalogdocs.Columns.DOCREVNUM).Equals.Value
@@ -248,25 +248,25 @@ namespace Meldanix.Core
 			.EndQuery;
 
 		private static readonly IModifierQuery<hscatalogdocs> _setRowsToMetadataUpdated =
-			Update<hscatalogdocs>.Set.Column(hscatalogdocs.Columns.STATUS).SetFlag.ConstantValue(Status.UpdateFlag | Status.MetadataFlag)
+			Meldanix.Data.Update<hscatalogdocs>.Set.Column(hscatalogdocs.Columns.STATUS).SetFlag.ConstantValue(Status.UpdateFlag | Status.MetadataFlag)
 			.Where.Column(hscatalogdocs.Columns.ITEMNUM).Equals.Value
 			.EndQuery;
 
 		private static readonly IModifierQuery<hscatalogdocs> _setRowToMetadataUpdated =
-			Update<hscatalogdocs>.Set.Column(hscatalogdocs.Columns.STATUS).SetFlag.ConstantValue(Status.UpdateFlag | Status.MetadataFlag)
+			Meldanix.Data.Update<hscatalogdocs>.Set.Column(hscatalogdocs.Columns.STATUS).SetFlag.ConstantValue(Status.UpdateFlag | Status.MetadataFlag)
 			.Where.Column(hscatalogdocs.Columns.ITEMNUM).Equals.Value
 			.And.Column(hscatalogdocs.Columns.DOCREVNUM).Equals.Value
 			.And.Column(hscatalogdocs.Columns.FILETYPENUM).Equals.Value
 			.EndQuery;
 
 		private static readonly IModifierQuery<hscatalogdocs> _setRowsToPurged =
-			Update<hscatalogdocs>.Set.Column(hscatalogdocs.Columns.STATUS).SetFlag.ConstantValue(Status.PurgeFlag
+			Meldanix.Data.Update<hscatalogdocs>.Set.Column(hscatalogdocs.Columns.STATUS).SetFlag.ConstantValue(Status.PurgeFlag
 				| Status.UpdateFlag)
 			.Where.Column(hscatalogdocs.Columns.ITEMNUM).Equals.Value
 			.EndQuery;
 
 		private static readonly IModifierQuery<hscatalogdocs> _setRowToPurged =
-			Update<hscatalogdocs>.Set.Column(hscatalogdocs.Columns.STATUS).SetFlag.ConstantValue(Status.PurgeFlag
+			Meldanix.Data.Update<hscatalogdocs>.Set.Column(hscatalogdocs.Columns.STATUS).SetFlag.ConstantValue(Status.PurgeFlag
 				| Status.UpdateFlag)
 			.Where.Column(hscatalogdocs.Columns.ITEMNUM).Equals.Value
 			.And.Column(hscatalogdocs.Columns.DOCREVNUM).Equals.Value
@@ -274,13 +274,13 @@ namespace Meldanix.Core
 			.EndQuery;
 
 		private static readonly IModifierQuery<hscatalogdocs> _setRowsToReindexed =
-			Update<hscatalogdocs>.Set.Column(hscatalogdocs.Columns.STATUS).SetFlag.ConstantValue(Status.ReIndexFlag
+			Meldanix.Data.Update<hscatalogdocs>.Set.Column(hscatalogdocs.Columns.STATUS).SetFlag.ConstantValue(Status.ReIndexFlag
 				| Status.UpdateFlag)
 			.Where.Column(hscatalogdocs.Columns.ITEMNUM).Equals.Value
 			.EndQuery;
 
 		private static readonly IModifierQuery<hscatalogdocs> _setRowToReindexed =
-			Update<hscatalogdocs>.Set.Column(hscatalogdocs.Columns.STATUS).SetFlag.ConstantValue(Status.ReIndexFlag
+			Meldanix.Data.Update<hscatalogdocs>.Set.Column(hscatalogdocs.Columns.STATUS).SetFlag.ConstantValue(Status.ReIndexFlag
 				| Status.UpdateFlag)
 			.Where.Column(hscatalogdocs.Columns.ITEMNUM).Equals.Value
 			.And.Column(hscatalogdocs.Columns.DOCREVNUM).Equals.Value
@@ -292,7 +292,7 @@ namespace Meldanix.Core
 		/// index, item, revision and file type key.
 		/// </summary>
 		private static IModifierQuery<hscatalogdocs> _updateInProgressToError =
-			Update<hscatalogdocs>.Set.Column(hscatalogdocs.Columns.STATUS).Mask.ConstantValue(Status.ErrorBacklogFlag
+			Meldanix.Data.Update<hscatalogdocs>.Set.Column(hscatalogdocs.Columns.STATUS).Mask.ConstantValue(Status.ErrorBacklogFlag
 				| Status.InProgressFlag)
 			.Where.Column(hscatalogdocs.Columns.HSCATALOGNUM).Equals.Value
 			.And.Column(hscatalogdocs.Columns.STATUS).HasFlagSet.ConstantValue(Status.InProgressFlag)
@@ -306,7 +306,7 @@ namespace Meldanix.Core
 		/// matched by the full key.
 		/// </summary>
 		private static IModifierQuery<hscatalogdocs> _setNotInProgress =
-			Update<hscatalogdocs>.Set.Column(hscatalogdocs.Columns.STATUS).Mask.ConstantValue(Status.UpdateFlag
+			Meldanix.Data.Update<hscatalogdocs>.Set.Column(hscatalogdocs.Columns.STATUS).Mask.ConstantValue(Status.UpdateFlag
 				| Status.InProgressFlag)
 			.Where.Column(hscatalogdocs.Columns.HSCATALOGNUM).Equals.Value
 			.And.Column(hscatalogdocs.Columns.ITEMNUM).Equals.Value
@@ -322,14 +322,14 @@ namespace Meldanix.Core
 			.EndQuery;
 
 		private static IModifierQuery<hscatalogdocs> _resetFailedDocs =
-			Update<hscatalogdocs>.Set.Column(hscatalogdocs.Columns.STATUS).SetFlag.ConstantValue(Status.BackFile
+			Meldanix.Data.Update<hscatalogdocs>.Set.Column(hscatalogdocs.Columns.STATUS).SetFlag.ConstantValue(Status.BackFile
 				| Status.UpdateFlag)
 			.Where.MAXROWCOUNT(MaxRequeueSize)
 			.And.Column(hscatalogdocs.Columns.STATUS).HasFlagSet.ConstantValue(Status.ErrorBacklogFlag)
 			.EndQuery;
 
 		private static IModifierQuery<hscatalogdocs> _removeErrorOnBackfile =
-			Update<hscatalogdocs>.Set.Column(hscatalogdocs.Columns.STATUS).ClearFlag.ConstantValue(Status.ErrorBacklogFlag)
+			Meldanix.Data.Update<hscatalogdocs>.Set.Column(hscatalogdocs.Columns.STATUS).ClearFlag.ConstantValue(Status.ErrorBacklogFlag)
 			.Where.MAXROWCOUNT(500000)
 			.And.Column(hscatalogdocs.Columns.STATUS).HasFlagSet.ConstantValue(Status.ErrorBacklogFlag)
 			.And.Column(hscatalogdocs.Columns.STATUS).HasFlagSet.ConstantValue(Status.BackFile)
@@ -337,14 +337,14 @@ namespace Meldanix.Core
 			.EndQuery;
 
 		private static IModifierQuery<hscatalogdocs> _removePurgeOnUndeleteRow =
-			Update<hscatalogdocs>.Set.Column(hscatalogdocs.Columns.STATUS).ClearFlag.ConstantValue(Status.PurgeFlag)
+			Meldanix.Data.Update<hscatalogdocs>.Set.Column(hscatalogdocs.Columns.STATUS).ClearFlag.ConstantValue(Status.PurgeFlag)
 			.Where.Column(hscatalogdocs.Columns.ITEMNUM).Equals.Value
 			.And.Column(hscatalogdocs.Columns.DOCREVNUM).Equals.Value
 			.And.Column(hscatalogdocs.Columns.FILETYPENUM).Equals.Value
 			.EndQuery;
 
 		private static IModifierQuery<hscatalogdocs> _removePurgeOnUndeleteRows =
-			Update<hscatalogdocs>.Set.Column(hscatalogdocs.Columns.STATUS).ClearFlag.ConstantValue(Status.PurgeFlag)
+			Meldanix.Data.Update<hscatalogdocs>.Set.Column(hscatalogdocs.Columns.STATUS).ClearFlag.ConstantValue(Status.PurgeFlag)
 			.Where.Column(hscatalogdocs.Columns.ITEMNUM).Equals.Value
 			.EndQuery;
 
@@ -678,7 +678,7 @@ namespace Meldanix.Core
 						// second update only clears InProgressFlag on rows that still have
 						// UpdateFlag. A row that was flagged for update again while it was being
 						// indexed therefore stays queued and is not marked done.
-						var update = Update<hscatalogdocs>.Set
+						var update = Meldanix.Data.Update<hscatalogdocs>.Set
 							.Column(hscatalogdocs.Columns.STATUS).Equals.ConstantValue(Status.None)
 							.Where.Column(hscatalogdocs.Columns.FTOBJECTID).InQuery(query)
 							.And.Column(hscatalogdocs.Columns.HSCATALOGNUM).Equals.Value
@@ -688,7 +688,7 @@ namespace Meldanix.Core
 						rowsModified += update.Execute(NewDataOperation(),
 							index.ID);
 
-						var updateStatus = Update<hscatalogdocs>.Set
+						var updateStatus = Meldanix.Data.Update<hscatalogdocs>.Set
 							.Column(hscatalogdocs.Columns.STATUS).ClearFlag.ConstantValue(Status.InProgressFlag)
 							.Where.Column(hscatalogdocs.Columns.FTOBJECTID).InQuery(query)
 							.And.Column(hscatalogdocs.Columns.HSCATALOGNUM).Equals.Value
@@ -763,7 +763,7 @@ namespace Meldanix.Core
 			{
 				while (query.IncrementBatch())
 				{
-					var delete = Delete<hscatalogdocs>.Where
+					var delete = Meldanix.Data.Delete<hscatalogdocs>.Where
 						.Column(hscatalogdocs.Columns.HSCATALOGNUM).Equals.Value
 						.And.Column(hscatalogdocs.Columns.FTOBJECTID).InQuery(query)
 						.And.Column(hscatalogdocs.Columns.STATUS).HasFlagSet.ConstantValue(Status.PurgeFlag).EndQuery;

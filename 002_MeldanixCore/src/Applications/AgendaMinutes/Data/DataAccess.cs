@@ -1628,7 +1628,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
         /// agenda item column.
         /// </summary>
         private static IModifierQuery<amagendaitemxid> _updateItemSequenceQuery = 
-            Update<amagendaitemxid>.Set
+            Meldanix.Data.Update<amagendaitemxid>.Set
                 .Column(amagendaitemxid.Columns.SEQNUM).Equals.ThisColumn.Plus.Value
                 .Where
                     .Column(ammeetxagendaitem.Columns.AGENDAITEMNUM).Equals.Value
@@ -1637,7 +1637,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
         #endregion
 
         private static IModifierQuery<amagendaitemxid> _updateItemFlagsQuery = 
-            Update<amagendaitemxid>.Set
+            Meldanix.Data.Update<amagendaitemxid>.Set
                 .Column(amagendaitemxid.Columns.FLAGS).Equals.Value
                 .Where
                     .Column(amagendaitemxid.Columns.AGENDAITEMNUM).Equals.Value.And
@@ -1645,7 +1645,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
                 .EndQuery;
         
         private static IModifierQuery<ufformxattach> _updateUnityFormAttachItemSequenceQuery = 
-            Update<ufformxattach>.Set
+            Meldanix.Data.Update<ufformxattach>.Set
                 .Column(ufformxattach.Columns.SEQNUM).Equals.ThisColumn.Plus.Value
                 .Where
                     .Column(ufformxattach.Columns.UFATTACHDOCTYPENUM).Equals.Value
@@ -1699,7 +1699,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
         private static IQuery _getAgendaDocumentQuery =
             Select.From<amagendadoclog>().Where.Column(amagendadoclog.Columns.ITEMNUM).Equals.Value.EndQuery;
         private static IModifierQuery<amagendadoclog> _deleteAgendaDocumentQuery =
-            Delete<amagendadoclog>.Where.Column(amagendadoclog.Columns.ITEMNUM).Equals.Value.EndQuery;
+            Meldanix.Data.Delete<amagendadoclog>.Where.Column(amagendadoclog.Columns.ITEMNUM).Equals.Value.EndQuery;
 
         private static IQuery _getSupportingDocumentQuery =
             Select.From<amagendaitemxid>().Where.Column(amagendaitemxid.Columns.ITEMNUM).Equals.Value.And
@@ -1709,7 +1709,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
                 .Where.Column(amagendaitemxid.Columns.ITEMNUM).Equals.Value.And
                 .Column(amagendaitemxid.Columns.AIDOCTYPEENUM).Equals.ConstantValue(AgendaItemDocumentType.SupportingDocument).EndQuery;
         private static IModifierQuery<amagendaitemxid> _deleteSupportingDocumentQuery =
-             Delete<amagendaitemxid>.Where.Column(amagendaitemxid.Columns.ITEMNUM).Equals.Value.And
+             Meldanix.Data.Delete<amagendaitemxid>.Where.Column(amagendaitemxid.Columns.ITEMNUM).Equals.Value.And
                  .Column(amagendaitemxid.Columns.AGENDAITEMNUM).Equals.Value.EndQuery;
 
         /// <summary>
@@ -1719,7 +1719,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
         private static IQuery _getPublishedDocumentQuery =
             Select.From<ampublish>().Where.Column(ampublish.Columns.PUBLISHITEMNUM).Equals.Value.EndQuery;
         private static IModifierQuery<ampublish> _deletePublishDocumentQuery =
-            Delete<ampublish>.Where.Column(ampublish.Columns.PUBLISHITEMNUM).Equals.Value.EndQuery;
+            Meldanix.Data.Delete<ampublish>.Where.Column(ampublish.Columns.PUBLISHITEMNUM).Equals.Value.EndQuery;
 
         private static IQuery _getIconIDsQuery =
             Select.From<itemdata>().Where
@@ -1729,7 +1729,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
         #region MeetingMethods
 
         private static IModifierQuery<ammeeting> _updateAgendaMeetingFlagsQuery =
-            Update<ammeeting>.Set.Column(ammeeting.Columns.FLAGS).Equals.Value
+            Meldanix.Data.Update<ammeeting>.Set.Column(ammeeting.Columns.FLAGS).Equals.Value
                 .Where.Column(ammeeting.Columns.AMMEETINGNUM).Equals.Value
             .EndQuery;
 
@@ -1765,14 +1765,14 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
         #region Item Edit queries
 
         private static IModifierQuery<amagendaitem> _updateAgendaItemNumberQuery =
-            Update<amagendaitem>.Set
+            Meldanix.Data.Update<amagendaitem>.Set
                 .Column(amagendaitem.Columns.AMNUMBER).Equals.Value
             .Where
                 .Column(amagendaitem.Columns.AGENDAITEMNUM).Equals.Value
             .EndQuery;
 
         private static IModifierQuery<amagendaitem> _updateAgendaItemFormItemNumQuery =
-            Update<amagendaitem>.Set
+            Meldanix.Data.Update<amagendaitem>.Set
                 .Column(amagendaitem.Columns.UFFORMITEMNUM).Equals.Value
             .Where
                 .Column(amagendaitem.Columns.UFFORMITEMNUM).Equals.Value
@@ -1782,7 +1782,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
         /// Matches on the current item number and agenda item, so only that one link row changes.
         /// </summary>
         private static IModifierQuery<amagendaitemxid> _updateSupportingDocumentItemNumQuery =
-            Update<amagendaitemxid>.Set
+            Meldanix.Data.Update<amagendaitemxid>.Set
                 .Column(amagendaitemxid.Columns.ITEMNUM).Equals.Value
             .Where
                 .Column(amagendaitemxid.Columns.ITEMNUM).Equals.Value.And
@@ -1793,7 +1793,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
         #region Section Edit queries
 
         private static IModifierQuery<amagendasection> _updateSectionNumberQuery =
-            Update<amagendasection>.Set
+            Meldanix.Data.Update<amagendasection>.Set
                 .Column(amagendasection.Columns.AMNUMBER).Equals.Value
             .Where
                 .Column(amagendasection.Columns.AGENDASECTIONNUM).Equals.Value
@@ -1802,7 +1802,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Data
         #endregion
 
         private static IModifierQuery<amagendaitem> _updateAgendaItemEformIdQuery =
-            Update<amagendaitem>.Set
+            Meldanix.Data.Update<amagendaitem>.Set
                 .Column(amagendaitem.Columns.EFORMNUM).Equals.Value
             .Where
                 .Column(amagendaitem.Columns.AGENDAITEMNUM).Equals.Value
