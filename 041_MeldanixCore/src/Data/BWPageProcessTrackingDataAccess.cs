@@ -77,7 +77,7 @@ namespace Meldanix.Core.Data
                 };
                 // With performUpdate false, an existing row is not overwritten, and the insert is
                 // expected to report false.
-                if (!_dbContext.Insert(newEntry, performUpdate: false))
+                if (!_dbContext.Insert(newEntry))
                 {
                     // One failed insert rolls back all the entries written for this document, so
                     // the document is tracked all or nothing.

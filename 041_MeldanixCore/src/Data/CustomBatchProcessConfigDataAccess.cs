@@ -102,7 +102,7 @@ namespace Meldanix.Core.Data
         private static IQuery _isAddToWorkflowConfiguredForCustomProcessStep =
             Select.From<sqbatchcustom>()
                 .Where.Column(sqbatchcustom.Columns.STATUSSTEPNUM).Equals.Value
-                .And.Column(sqbatchcustom.Columns.PROCESSTYPE).Equals.ConstantValue(CustomProcessSettings.AddToWorkflowStep)
+                .And.Column(sqbatchcustom.Columns.PROCESSTYPE).Equals.ConstantValue(Meldanix.Core.Batch.Routing.CustomProcessType.AddDocsToWorkflow)
             .EndQuery;
 
         #endregion

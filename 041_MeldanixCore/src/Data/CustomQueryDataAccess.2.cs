@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Meldanix.Common;
+using Meldanix.Common.Core.Keywords;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Data.Legacy.Extensions;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Meldanix.Core.Text;
 using Meldanix.Core.Workflow;
 using Meldanix.Common.Core;
+using Meldanix.Common.Core.Keywords;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Data.StaticQuery;
@@ -551,7 +552,7 @@ namespace Meldanix.Core.Data
             columnDefArrayItemDate15[0].Property = "_itemtypegroupnum";
             columnDefArrayItemDate15[1] = new ColumnDefinition(itemdata.Columns.ITEMDATE, DataType.DateTime);
             columnDefArrayItemDate15[1].Property = "_itemdate";
-            columnDefArrayItemDate15[1].IndexSortDirection = OrderType.Descending;
+            columnDefArrayItemDate15[1].IndexSortDirection = Meldanix.Data.OrderType.Descending;
             columnDefArrayItemDate15[2] = new ColumnDefinition(itemdata.Columns.STATUS, DataType.Integer);
             columnDefArrayItemDate15[2].Property = "_status";
             columnDefArrayItemDate15[2].MaxNumKey = 0;
@@ -565,9 +566,9 @@ namespace Meldanix.Core.Data
                 index.ParentTable = itemData15TableDef;
                 DatabaseContext dbContext = new DatabaseContext(this.DataSourceName);
                 // The existence check makes repeated calls leave a single index in place.
-                if (!DatabaseTableFactory.TableFactory.DoesIndexExist(dbContext, index))
+                if (!Meldanix.Data.DatabaseTableFactory.TableFactory.DoesIndexExist(dbContext, index))
                 {
-                    DatabaseTableFactory.TableFactory.CreateIndex(dbContext, index);
+                    Meldanix.Data.DatabaseTableFactory.TableFactory.CreateIndex(dbContext, index);
                 }
             }
             else

@@ -40,7 +40,7 @@ namespace Meldanix.Core.Data
 		{
 			// Takes no filter or ordering, so every mapping row is returned in whatever order the
 			// data operation yields.
-			OperationObject operationObject = NewDataOperation( );
+			DataOperation operationObject = NewDataOperation( );
 			return operationObject.SelectList<DocumentTypeXMergeItemList>( );
 		}
 	}

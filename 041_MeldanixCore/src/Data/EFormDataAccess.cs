@@ -45,7 +45,7 @@ namespace Meldanix.Core.Data
 			// negative value are left out.
 			whereClause.Add( dtelectronicform.Columns.FORMITEMNUM, 0L, Meldanix.Data.Operator.Greater );
 
-			OperationObject operationObject = NewDataOperation( );
+			DataOperation operationObject = NewDataOperation( );
 			return operationObject.SelectList<ElectronicFormRevisionList>(
 				whereClause, orderByClause );
 		}

@@ -93,7 +93,7 @@ namespace Meldanix.Core.Data
             .Columns(portfoliorelation.Columns.PORTFOLIORELNUM)
             .From<portfoliorelation>()
             .Where
-            .Column(portfoliorelation.Columns.SOURCECONTENYPEID).Equals.Value
+            .Column(portfoliorelation.Columns.SOURCECONTENTYPEID).Equals.Value
             .And.Column(portfoliorelation.Columns.SOURCECONTENTTYPE).Equals.Value
             .EndQuery;
 

@@ -37,6 +37,15 @@ namespace Meldanix.Core.Data
             {"keyitem",      "keyxitem",      "keytable",       "itemnum", "keygroupdata", "keyrecorddata"}
         };
 
+        /// <summary>
+        /// The table or column name prefix of the given kind (a column of _keyQueryPrefixes) for
+        /// folder keywords or, for every other query type, document keywords (its rows).
+        /// </summary>
+        internal static string GetKeyQueryPrefix(KeyQueryType queryType, KeyQueryPrefix prefix)
+        {
+            return _keyQueryPrefixes[queryType == KeyQueryType.Folder ? 0 : 1, (int)prefix];
+        }
+
         #region Helpers
 
         internal Session _session;

@@ -102,7 +102,7 @@ namespace Meldanix.Core.Data
 			// The key comes from the legacy key generator for the PrintJob key type on this data
 			// source.
 			return KeyGenerator.GenerateLegacyKey(this.DataSourceName, 
-                LegacyKeys.PrintJob);
+                LegacyKeys.PRINT_JOB_NUMBER);
 		}
 
 		/// <summary>

@@ -92,7 +92,7 @@ namespace Meldanix.Core.Data
         {
             DynamicQuery dq = new DynamicQuery();
 
-            var unityScriptSelect = Select.Columns(
+            var unityScriptSelect = Meldanix.Data.DynamicQuery.Select.Columns(
                 usercmdxunityscript.Columns.All,
                 usercmddisplayinfo.Columns.All,
                 usercmduseroptions.Columns.All,

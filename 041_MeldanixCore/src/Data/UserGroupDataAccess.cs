@@ -173,7 +173,7 @@ namespace Meldanix.Core.Data
                 {
                     // These two tables may be absent from a database. When absent they are
                     // skipped, because querying them would fail.
-                    if (!DatabaseTableFactory.TableFactory.DoesTableExist(databaseContext, tableDefinition))
+                    if (!Meldanix.Data.DatabaseTableFactory.TableFactory.DoesTableExist(databaseContext, tableDefinition))
                     {
                         continue;
                     }

@@ -16,7 +16,7 @@ namespace Meldanix.Core.Data
         public VBScriptList GetAllVBScriptsForUser(long userID)
         {
             VBScriptList scripts = new VBScriptList();
-            IDataOperation dataOp = NewDataOperation();
+            DataOperation dataOp = NewDataOperation();
 
             // One row comes back per group hook that matches one of the user's groups, so a script
             // hooked to two of the user's groups is added twice; the list is not de-duplicated.

@@ -11,5 +11,13 @@ namespace Meldanix.Data.Legacy
     {
         Ascending,
         Descending,
+        /// <summary>
+        /// No direction asked for; like every value other than Ascending it is written as DESC.
+        /// </summary>
+        None = 2,
+        /// <summary>
+        /// Descending, under its SQL keyword.
+        /// </summary>
+        DESC = Descending,
     }
 }

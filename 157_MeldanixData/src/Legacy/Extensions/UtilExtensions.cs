@@ -73,6 +73,20 @@ namespace Meldanix.Data.Legacy.Extensions
             return container.dataObject;
         }
 
+        /// <summary>
+        /// Wraps a <see cref="DataObject"/> in a new container of the given type; the form of the
+        /// cast above for callers that name only the container type. The container holds the data
+        /// object itself, not a copy.
+        /// </summary>
+        /// <typeparam name="TBusiness">Type that inherits from <see cref="DataObjectContainer{T}"/>
+        /// of the data object's type.</typeparam>
+        /// <param name="dataObject"><see cref="DataObject"/> to wrap.</param>
+        public static TBusiness As<TBusiness>(this DataObject dataObject)
+            where TBusiness : DataObjectContainerBase, new()
+        {
+            return new TBusiness { baseDataObject = dataObject };
+        }
+
 		/// <summary>
          /// Executes a provided action on every item in a collection after it is cast to the proper type.
          /// </summary>
