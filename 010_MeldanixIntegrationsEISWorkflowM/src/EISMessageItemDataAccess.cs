@@ -14,6 +14,7 @@ using Meldanix.Integrations.EISWorkflowMessaging.BusinessObjects;
 using Meldanix.Integrations.Server;
 using Meldanix.Logging.Legacy;
 using FenteLor;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Integrations.EISWorkflowMessaging
 {

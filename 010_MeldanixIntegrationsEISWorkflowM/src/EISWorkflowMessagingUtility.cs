@@ -4,6 +4,7 @@ using Meldanix.Types;
 using System;
 using System.IO;
 using System.Xml;
+using Guard = Meldanix.Types.Guard;
 
 namespace Meldanix.Integrations.EISWorkflowMessaging
 {

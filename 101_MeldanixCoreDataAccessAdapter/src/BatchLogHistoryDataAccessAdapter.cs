@@ -7,6 +7,7 @@ namespace Meldanix.Core.DataAccessAdapter
     using Meldanix.Data.Legacy;
     using Meldanix.Data.Legacy.Extensions;
     using FenteLor;
+    using Guard = Meldanix.Common.Guard;
 
     /// <summary>
     /// Factory to return concrete instances of IBatchLogHistoryDataAccess

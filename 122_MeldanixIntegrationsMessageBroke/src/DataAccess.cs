@@ -22,6 +22,7 @@ using Order = Meldanix.Data.DynamicQuery.Order;
 using System.Text;
 using System.Reflection;
 using System.Linq;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Integrations.MessageBroker
 {

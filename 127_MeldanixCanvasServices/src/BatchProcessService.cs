@@ -10,6 +10,7 @@ using Meldanix.Types;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Canvas.Services
 {

@@ -16,6 +16,7 @@ using Meldanix.Core.MedicalRecords.ROI;
 using Meldanix.DocumentComposition.Core;
 using Meldanix.DocumentComposition.Core.Modules;
 using Meldanix.DocumentComposition.Shared.Data;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.ROI
 {

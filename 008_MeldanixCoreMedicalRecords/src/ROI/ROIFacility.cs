@@ -17,6 +17,7 @@ using Meldanix.Core.MedicalRecords.ROI.Data;
 using Meldanix.DocumentComposition.Core.Modules;
 using System.CodeDom;
 using Meldanix.Common.Core;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.ROI
 {

@@ -24,6 +24,7 @@ using System.Text;
 using Meldanix.Localization;
 using Meldanix.DocumentComposition.Shared.Data;
 using FenteLor;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.ROI
 {

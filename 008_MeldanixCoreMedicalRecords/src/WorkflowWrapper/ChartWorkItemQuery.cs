@@ -22,6 +22,7 @@ using Meldanix.Workflow.Core.WorkItemQuery;
 using Meldanix.Workflow.Core.WorkItemQuery.Query;
 using Meldanix.Workflow.Core.WorkItemQuery.Results;
 using Meldanix.Workflow.WorkItemQuery;
+using Guard = Meldanix.Common.Guard;
 
 #endregion
 

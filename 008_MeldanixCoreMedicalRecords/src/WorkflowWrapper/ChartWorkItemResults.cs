@@ -18,6 +18,7 @@ using Meldanix.Workflow.Core.WorkItemQuery.Query;
 using Meldanix.Workflow.Core.WorkItemQuery.Results;
 using DocumentResults = Meldanix.Core.DocumentResults;
 using Meldanix.Core;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.WorkflowWrapper
 {

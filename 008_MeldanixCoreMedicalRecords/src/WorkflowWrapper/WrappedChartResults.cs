@@ -23,6 +23,7 @@ using Meldanix.Workflow.Providers;
 using Meldanix.Common.Core;
 using Meldanix.Workflow.Core.CoreAbstractions.Meldanix.Core;
 using Meldanix.Workflow.CoreAbstractions.Meldanix.Core;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.WorkflowWrapper
 {

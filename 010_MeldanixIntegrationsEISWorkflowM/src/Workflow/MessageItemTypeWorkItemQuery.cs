@@ -10,6 +10,7 @@ using Meldanix.Workflow.WorkItemQuery;
 using Meldanix.Types;
 using System.Collections.Generic;
 using System.Text;
+using Guard = Meldanix.Types.Guard;
 
 namespace Meldanix.Integrations.EISWorkflowMessaging.Workflow
 {

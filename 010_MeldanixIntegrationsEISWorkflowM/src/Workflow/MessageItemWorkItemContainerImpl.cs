@@ -5,6 +5,7 @@ using Meldanix.Data.Legacy;
 using Meldanix.Integrations.EISWorkflowMessaging.BusinessObjects;
 using FenteLor;
 using Meldanix.Workflow;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Integrations.EISWorkflowMessaging.Workflow
 {

@@ -20,6 +20,7 @@ using WorkItemResultsUtils = Meldanix.Workflow.Core.UnityLifeCycles.WorkItemResu
 #if !NET35
 using ICoreObjectList = Meldanix.ICoreObjectList<Meldanix.Workflow.CoreAbstractions.Meldanix.Core.ICoreAbsQueryDisplayItem>;
 using ICoreAbsQueryDisplayItem = Meldanix.Workflow.CoreAbstractions.Meldanix.Core.ICoreAbsQueryDisplayItem;
+using Guard = Meldanix.Common.Guard;
 #endif
 
 namespace Meldanix.Integrations.EISWorkflowMessaging.Workflow

@@ -27,6 +27,7 @@ using System.IO;
 using Microsoft.Extensions.Logging;
 using Meldanix.PDF;
 using Meldanix.Core.ReportCapture;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.ROI.Scheduler {
 	/// <summary>

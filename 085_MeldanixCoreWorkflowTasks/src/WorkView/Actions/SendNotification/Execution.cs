@@ -18,6 +18,7 @@ using Meldanix.WorkView;
 using Meldanix.WorkView.Enumerations;
 using Meldanix.WorkView.Providers;
 using Meldanix.WorkView.Services;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.Workflow.Tasks.WorkView.Actions.SendNotification
 {
