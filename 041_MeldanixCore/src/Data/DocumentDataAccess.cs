@@ -1310,7 +1310,7 @@ namespace Meldanix.Core.Data
 					op.Tag = new QueryDisplayItemList(items);
 				}
 			}
-			return op.ExecuteResultsAs< TDocumentResults >( query );
+			return query.ExecuteResultsAs< TDocumentResults >( op );
 		}
 
 		/// <summary>
@@ -1461,7 +1461,7 @@ namespace Meldanix.Core.Data
 					// The pages come ordered by revision descending, then file type, then page
 					// number, so revisions enter the dictionary newest first and each rendition
 					// receives its pages in page order.
-					using ( DataObjectResults< CoreDocumentPage > pageResults = op.ExecuteResultsAs<DataObjectResults< CoreDocumentPage >>( activeQuery, queryArgs ) )
+					using ( DataObjectResults< CoreDocumentPage > pageResults = activeQuery.ExecuteResultsAs<DataObjectResults< CoreDocumentPage >>( op, queryArgs ) )
 					{
 						foreach ( DocumentPage page in pageResults )
 						{
@@ -1485,7 +1485,7 @@ namespace Meldanix.Core.Data
 						}
 					}
 
-					using( DataObjectResults< revnotetable > modifyingRendResults = op.ExecuteResultsAs<DataObjectResults< revnotetable >>( _revnoteTableQuery, doc.ID ) )
+					using( DataObjectResults< revnotetable > modifyingRendResults = _revnoteTableQuery.ExecuteResultsAs<DataObjectResults< revnotetable >>( op, doc.ID ) )
                 	{
 						foreach ( revnotetable revNoteTable in modifyingRendResults )
                 		{

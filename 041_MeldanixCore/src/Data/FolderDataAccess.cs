@@ -77,7 +77,7 @@ namespace Meldanix.Core.Data
 			var list = dataOperation.SelectList<FolderTypeList>( null, order );
 
 			// if they have RIM loaded we want to populate the extensions
-			if ( LicenseManager.GetLicenseManager( this.DataSourceName ).IsProductLicensePresent( Meldanix.ServerProductCode.Rim ) == true )
+			if ( Meldanix.Core.License.LicenseManager.GetLicenseManager( this.DataSourceName ).IsProductLicensePresent( Meldanix.ServerProductCode.Rim ) == true )
 			{
 				// RIM extensions are loaded only when the RIM product license is present.
 				// Otherwise every folder type keeps its extension list as it was loaded.
@@ -236,7 +236,7 @@ namespace Meldanix.Core.Data
 		/// <returns>True if there are static documents in the folder</returns>
 		internal bool DoesFolderContainStaticDocuments( Folder folder )
 		{
-			SqlConversion result = StaticQueryExt.Execute( _getStaticDocumentsForFolderQuery, this.NewDataOperation(), folder.ID );
+			AggregateDataObject result = StaticQueryExt.Execute( _getStaticDocumentsForFolderQuery, this.NewDataOperation(), folder.ID );
 			// The query counts link rows for the folder. Any count above zero means at least one
 			// static document is linked.
 			return ( result.GetSqlCount( folderxitem.Columns.ITEMNUM ).Value > 0L );

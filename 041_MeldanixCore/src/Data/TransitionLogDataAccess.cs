@@ -51,7 +51,7 @@ namespace Meldanix.Core.Data
         {
             // All rows matching the log number are wrapped into one audit entry, so an unknown
             // number still yields an entry built from an empty list.
-            DataObjectList<transitionlog> transitionLogEntries = _getTransitionLogEntryByDocumentLog.Execute(
+            transitionlog transitionLogEntries = _getTransitionLogEntryByDocumentLog.Execute(
                     NewDataOperation(),
                     documentLogID)
                 .GetDataObject<transitionlog>();
