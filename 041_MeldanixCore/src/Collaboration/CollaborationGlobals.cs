@@ -15,7 +15,7 @@ namespace Meldanix.Core.Collaboration
         public static ReadingGroupList GetReadingGroups(string datasourceName)
         {
             // Each data source has its own cache, so lists from different data sources never mix.
-            ICache cache = Globals.GetCache(datasourceName);
+            ServerCache cache = Globals.GetCache(datasourceName);
             // The loader delegate runs only when the key is absent from that data source's cache.
             // Later calls return the cached list until the cache entry goes away, so a change in
             // the data source is not seen before then.
@@ -31,7 +31,7 @@ namespace Meldanix.Core.Collaboration
         /// </summary>
         public static AdminUserList GetAdminUsers(string datasourceName)
         {
-            ICache cache = Globals.GetCache(datasourceName);
+            ServerCache cache = Globals.GetCache(datasourceName);
             cache.TryAddItem(
                 CacheKey.AdminUserList,
                 () => new KnowledgeTransfer.DataAccess(datasourceName).GetAdminUsers(),
@@ -44,7 +44,7 @@ namespace Meldanix.Core.Collaboration
         /// </summary>
         public static DocumentTypeList GetDocumentTypes(string datasourceName)
         {
-            ICache cache = Globals.GetCache(datasourceName);
+            ServerCache cache = Globals.GetCache(datasourceName);
             cache.TryAddItem(
                 CacheKey.KnowledgeTransferDocTypeList,
                 () => new KnowledgeTransfer.DataAccess(datasourceName).GetDocumentTypes(),
@@ -57,7 +57,7 @@ namespace Meldanix.Core.Collaboration
         /// </summary>
         public static OBUserGroupMembershipList GetOBUserGroupMemberships(string datasourceName)
         {
-            ICache cache = Globals.GetCache(datasourceName);
+            ServerCache cache = Globals.GetCache(datasourceName);
             cache.TryAddItem(
                 CacheKey.OBUserGroupMembershipList,
                 () => new KnowledgeTransfer.DataAccess(datasourceName).GetOBUserGroupMemberships(),
@@ -70,7 +70,7 @@ namespace Meldanix.Core.Collaboration
         /// </summary>
         public static WorkspaceAttributeList GetWorkspaceAttributes(string datasourceName)
         {
-            ICache cache = Globals.GetCache(datasourceName);
+            ServerCache cache = Globals.GetCache(datasourceName);
             cache.TryAddItem(
                 CacheKey.WorkspaceAttributeList,
                 () => new Data.DataAccess(datasourceName).GetWorkspaceAttributes(),
@@ -83,7 +83,7 @@ namespace Meldanix.Core.Collaboration
         /// </summary>
         public static WorkspaceTemplateList GetWorkspaceTemplates(string datasourceName)
         {
-            ICache cache = Globals.GetCache(datasourceName);
+            ServerCache cache = Globals.GetCache(datasourceName);
             cache.TryAddItem(
                 CacheKey.WorkspaceTemplateList,
                 () => new Data.DataAccess(datasourceName).GetWorkspaceTemplates(),

@@ -18,6 +18,7 @@ namespace Meldanix.Core.HTML
   using Meldanix.Keywords;
   using Meldanix.Types;
   using KeywordRecord = Meldanix.Common.Core.Keywords.KeywordRecord;
+  using Guard = Meldanix.Common.Guard;
 
   /// <summary>
   /// The storage handler used to save electronic forms on all displaytypes except for JSON 

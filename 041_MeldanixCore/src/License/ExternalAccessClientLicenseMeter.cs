@@ -71,7 +71,7 @@ namespace Meldanix.Core.License
             ExternalAccessClientLicenseMeter meter = loader(dataSourceName, (BillingType) billingType, portalId, userId, portalFlag, manual);
             if (meter == null)
             {
-                CommonCoreGuard.ThrowOptionalInvalidOperationException("Datasource not properly registered for External Access Client licensing.", FailureOptions.LogWarning);
+                Meldanix.Common.Core.CommonCoreGuard.ThrowOptionalInvalidOperationException("Datasource not properly registered for External Access Client licensing.", FailureOptions.LogWarning);
             }
 
             return meter;

@@ -70,7 +70,7 @@ namespace Meldanix.Core.Scanning
                 
                 if (nodeid != null)
                 {
-                    var kt = Meldanix.Types.KeywordType.FromID(session.DataSourceName, keytypeID);
+                    var kt = Meldanix.Common.Core.Keywords.KeywordType.FromID(session.DataSourceName, keytypeID);
                     if (kt != null)
                     {
                         // The search value goes through a keyword of the target type so it is
@@ -94,7 +94,7 @@ namespace Meldanix.Core.Scanning
             {
                 // No dataset holds this keyword type, so a plain keyword query gives the values
                 // instead.
-                var outputkeyword = Meldanix.Types.KeywordType.GetKeywordTypes(session.DataSourceName).Find(keytypeID);
+                var outputkeyword = Meldanix.Common.Core.Keywords.KeywordType.GetKeywordTypes(session.DataSourceName).Find(keytypeID);
                 if (outputkeyword != null)
                 {
                     var keyquery = new Meldanix.Types.KeywordQuery(session);

@@ -6,6 +6,7 @@ using Meldanix.Common;
 using Keyword = Meldanix.Common.Core.Keywords.Keyword;
 using Meldanix.Core.PlatterManagement;
 using Meldanix.Keywords;
+using KeywordType = Meldanix.Common.Core.Keywords.KeywordType;
 
 namespace Meldanix.Core.Text
 {

@@ -4,6 +4,7 @@ using Meldanix.Keywords;
 using FenteLor;
 using System;
 using Meldanix.Core.Compression;
+using KeywordType = Meldanix.Common.Core.Keywords.KeywordType;
 
 namespace Meldanix.Core.Text
 {

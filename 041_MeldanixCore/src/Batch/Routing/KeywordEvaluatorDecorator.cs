@@ -1,6 +1,7 @@
 using System;
 using Meldanix.Common;
 using Meldanix.Common.Core;
+using KeywordType = Meldanix.Common.Core.Keywords.KeywordType;
 
 namespace Meldanix.Core.Batch.Routing
 {

@@ -778,7 +778,7 @@ namespace Meldanix.Core.Collaboration.Data
 		/// </summary>
 		/// <param name="post">the post</param>
 		/// <param name="userList">the users to be notified</param>
-		public void NotifyNewUsers(Post post, UserInfoList userList)
+		public void NotifyNewUsers(Post post, Core.UserInfoList userList)
 		{
 			NotifyNewUsers(post, userList, null);
 		}
@@ -789,7 +789,7 @@ namespace Meldanix.Core.Collaboration.Data
 		/// <param name="post">the post</param>
 		/// <param name="userList">the users to be notified</param>
 		/// <param name="workspace">workspace where the post exists</param>
-		public void NotifyNewUsers(Post post, UserInfoList userList, Workspace workspace)
+		public void NotifyNewUsers(Post post, Core.UserInfoList userList, Workspace workspace)
 		{
 			// When no workspace is given, the thread's workspace is looked up. A found workspace
 			// that is inactive sends nothing, and no fallback is used.
@@ -920,11 +920,11 @@ namespace Meldanix.Core.Collaboration.Data
 			if (workspace != null && workspace.Active)
 			{
 				WorkspaceUserList transUsers = new WorkspaceUserList();
-				UserInfoList userInfoList = post.Thread.GetUsers();
+				Core.UserInfoList userInfoList = post.Thread.GetUsers();
 				UserGroupList groups = post.Thread.GetUserGroups();
 				foreach (UserGroup group in groups)
 				{
-					UserInfoList usergroupInfoList = group.GetUsersInfo(_session);
+					Core.UserInfoList usergroupInfoList = group.GetUsersInfo(_session);
 					userInfoList.AddRange(usergroupInfoList);
 				}
 
@@ -937,7 +937,7 @@ namespace Meldanix.Core.Collaboration.Data
 					foreach (WorkspaceUser tmpUser in workspace.Users)
 					{
 						// Check rights
-						UserInfo tmpInfo = userInfoList.Find(tmpUser.UserID);
+						Core.UserInfo tmpInfo = userInfoList.Find(tmpUser.UserID);
 						// Check post security, Resolve Issue # 159234
 						if (tmpInfo != null || post.Thread.UserID == tmpUser.UserID)
 						{
@@ -999,33 +999,33 @@ namespace Meldanix.Core.Collaboration.Data
 		/// thread, they must also be a thread user, a member of a thread group, or the thread
 		/// creator.
 		/// </summary>
-		private UserInfoList getWorkspaceUserRecipients(WorkspaceUserList workspaceUserList, Post post)
+		private Core.UserInfoList getWorkspaceUserRecipients(WorkspaceUserList workspaceUserList, Post post)
 		{
-			UserInfoList activeUsers = Meldanix.Core.UserInfoList.GetCachedUserInfo(
+			Core.UserInfoList activeUsers = Meldanix.Core.UserInfoList.GetCachedUserInfo(
 				_session.DataSourceName).ActiveUsers;
 
-			UserInfoList userInfoList = post.Thread.GetUsers();
+			Core.UserInfoList userInfoList = post.Thread.GetUsers();
 
 			// The workspace might also grant access on the basis of group membership
 			UserGroupList groups = post.Thread.GetUserGroups();
 			foreach (UserGroup group in groups)
 			{
-				UserInfoList usergroupInfoList = group.GetUsersInfo(_session);
+				Core.UserInfoList usergroupInfoList = group.GetUsersInfo(_session);
 				userInfoList.AddRange(usergroupInfoList);
 			}
 			
-			UserInfoList recipients = new UserInfoList();
+			Core.UserInfoList recipients = new Core.UserInfoList();
 			foreach (WorkspaceUser wksUser in workspaceUserList)
 			{
 				if (wksUser.HasReadThreadRights)
 				{
-					UserInfo ui = activeUsers.Find(wksUser.UserID);
+					Core.UserInfo ui = activeUsers.Find(wksUser.UserID);
 					if (ui != null)
 					{
 						if (post.Thread.UseSecurity && !Utils.GetThreadSecuritySettings(this._session) )
 						{
 							// Resolve Issue # 159234							
-							UserInfo tdSecurityUser = userInfoList.Find(ui.ID);
+							Core.UserInfo tdSecurityUser = userInfoList.Find(ui.ID);
 							if (tdSecurityUser != null || post.Thread.UserID == ui.ID)
 							{
 								recipients.Add(ui);
@@ -1045,27 +1045,27 @@ namespace Meldanix.Core.Collaboration.Data
 		/// With no subscriptions this returns an empty list without reading users. Subscribers who
 		/// are not active users are skipped.
 		/// </summary>
-		private UserInfoList getPostUserRecipients(PostNotifyList notifications, Post post)
+		private Core.UserInfoList getPostUserRecipients(PostNotifyList notifications, Post post)
 		{
-			UserInfoList recipientsList = new UserInfoList();
+			Core.UserInfoList recipientsList = new Core.UserInfoList();
 			if (notifications.Count > 0)
 			{
-				UserInfoList activeUsers = Meldanix.Core.UserInfoList.GetCachedUserInfo(
+				Core.UserInfoList activeUsers = Meldanix.Core.UserInfoList.GetCachedUserInfo(
 					_session.DataSourceName).ActiveUsers;
 
-				UserInfoList userInfoList = post.Thread.GetUsers();
+				Core.UserInfoList userInfoList = post.Thread.GetUsers();
 				
 				// The workspace might also grant access on the basis of group membership
 				UserGroupList groups = post.Thread.GetUserGroups();
 				foreach (UserGroup group in groups)
 				{
-					UserInfoList usergroupInfoList = group.GetUsersInfo(_session);
+					Core.UserInfoList usergroupInfoList = group.GetUsersInfo(_session);
 					userInfoList.AddRange(usergroupInfoList);
 				}
 
 				foreach (PostNotify notify in notifications)
 				{
-					UserInfo ui = activeUsers.Find(notify.UserID);
+					Core.UserInfo ui = activeUsers.Find(notify.UserID);
 					if (ui != null)
 					{
 						// The Thread Security always use security setting says use the post's use security setting
@@ -1077,7 +1077,7 @@ namespace Meldanix.Core.Collaboration.Data
 						if (post.Thread.UseSecurity && ((!Utils.GetThreadSecuritySettings(this._session))))
 						{
 							// Resolve Issue # 159234							
-							UserInfo tdSecurityUser = userInfoList.Find(ui.ID);
+							Core.UserInfo tdSecurityUser = userInfoList.Find(ui.ID);
 							if (tdSecurityUser != null || post.Thread.UserID == ui.ID)
 							{
 								recipientsList.Add(ui);
@@ -1143,7 +1143,7 @@ namespace Meldanix.Core.Collaboration.Data
 				EmailRequest.Enqueue(this._session, emailRequest);
 		}
 
-		private void notify(Post post, UserInfoList recipients, Workspace workspace, string subjectAddition="")
+		private void notify(Post post, Core.UserInfoList recipients, Workspace workspace, string subjectAddition="")
 		{
 			if (recipients.Count > 0)
 			{
@@ -1182,7 +1182,7 @@ namespace Meldanix.Core.Collaboration.Data
 
 				// Users without an e-mail address get internal mail. All others get e-mail only,
 				// never both.
-				foreach (UserInfo recipient in recipients)
+				foreach (Core.UserInfo recipient in recipients)
 				{
 					// If notifying thread, we need to insert the external notification
 					if (string.IsNullOrEmpty(recipient.EmailAddress))
@@ -1200,7 +1200,7 @@ namespace Meldanix.Core.Collaboration.Data
 			} // if
 		}
 
-		private void notifyPostOnDocument(Post post, UserInfoList recipients, long docID, string documentName)
+		private void notifyPostOnDocument(Post post, Core.UserInfoList recipients, long docID, string documentName)
 		{
 			if (recipients.Count > 0)
 			{
@@ -1215,7 +1215,7 @@ namespace Meldanix.Core.Collaboration.Data
 				string link = String.Format("{0}?threadid={1}&postid={2}&docid={3}",
 					NotificationURL, post.PostThreadID, post.ID, docID);
 
-				foreach (UserInfo recipient in recipients)
+				foreach (Core.UserInfo recipient in recipients)
 				{
 					// If notifying thread, we need to insert the external notification
 					if (string.IsNullOrEmpty(recipient.EmailAddress))
@@ -1233,7 +1233,7 @@ namespace Meldanix.Core.Collaboration.Data
 			} // if
 		}
 
-		private void notifyPostOnObject(Post post, UserInfoList recipients, long objectID,
+		private void notifyPostOnObject(Post post, Core.UserInfoList recipients, long objectID,
 			string objectName)
 		{
 			if (recipients.Count > 0)
@@ -1253,7 +1253,7 @@ namespace Meldanix.Core.Collaboration.Data
 						NotificationURL, post.PostThreadID, post.ID, objectID);
 				}
 
-				foreach (UserInfo recipient in recipients)
+				foreach (Core.UserInfo recipient in recipients)
 				{
 					// If notifying thread, we need to insert the external notification
 					if (string.IsNullOrEmpty(recipient.EmailAddress))
@@ -1271,7 +1271,7 @@ namespace Meldanix.Core.Collaboration.Data
 			} // if
 		}
 
-		private void notifyPostOnAgendaItem(Post post, UserInfoList recipients, long objectID,
+		private void notifyPostOnAgendaItem(Post post, Core.UserInfoList recipients, long objectID,
 			string objectName)
 		{
 			if (recipients.Count > 0)
@@ -1322,7 +1322,7 @@ namespace Meldanix.Core.Collaboration.Data
 
 				// Agenda item notices go only to recipients with an e-mail address. Users without
 				// one get nothing, and no internal mail is sent.
-				foreach (UserInfo recipient in recipients)
+				foreach (Core.UserInfo recipient in recipients)
 				{
 					if (!string.IsNullOrEmpty(recipient.EmailAddress))
 					{

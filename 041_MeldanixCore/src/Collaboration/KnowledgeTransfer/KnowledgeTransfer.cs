@@ -787,7 +787,7 @@ namespace Meldanix.Core.Collaboration.KnowledgeTransfer
 		{
 			checkNotDisposed();
 
-			Logger.ILogger.LogTraceProfile(LogLevel.Trace,"KnowledgeTransfer.AddDocument");
+			Meldanix.Logging.Logger.ILogger.LogTraceProfile(LogLevel.Trace,"KnowledgeTransfer.AddDocument");
 
 			ReadingGroup readingGroup = GetReadingGroupByID(rgID);
 
@@ -821,7 +821,7 @@ namespace Meldanix.Core.Collaboration.KnowledgeTransfer
 		{
 			checkNotDisposed();
 
-			Logger.ILogger.LogTraceProfile(LogLevel.Trace,"KnowledgeTransfer.AddDocument");
+			Meldanix.Logging.Logger.ILogger.LogTraceProfile(LogLevel.Trace,"KnowledgeTransfer.AddDocument");
 
 			if (rgID != 0)
 			{
@@ -848,7 +848,7 @@ namespace Meldanix.Core.Collaboration.KnowledgeTransfer
 		{
 			checkNotDisposed();
 
-			Logger.ILogger.LogTraceProfile(LogLevel.Trace,"KnowledgeTransfer.AutoAddDocument");
+			Meldanix.Logging.Logger.ILogger.LogTraceProfile(LogLevel.Trace,"KnowledgeTransfer.AutoAddDocument");
 
 			AdminUser admin = new AdminUser();
 			admin.UserID = this.Session.User.ID;
@@ -901,7 +901,7 @@ namespace Meldanix.Core.Collaboration.KnowledgeTransfer
 					}
 					catch (KTDocumentExistsException)
 					{
-						Logger.ILogger.LogTraceProfile(LogLevel.Trace,"Document# " + docID.ToString() + " is already present in reading group# " + readingGroup.ID.ToString() + ". The document has not been added again.");
+						Meldanix.Logging.Logger.ILogger.LogTraceProfile(LogLevel.Trace,"Document# " + docID.ToString() + " is already present in reading group# " + readingGroup.ID.ToString() + ". The document has not been added again.");
 					}
 				}
 			}
@@ -911,7 +911,7 @@ namespace Meldanix.Core.Collaboration.KnowledgeTransfer
 		{
 			checkNotDisposed();
 
-			Logger.ILogger.LogTraceProfile(LogLevel.Trace,"KnowledgeTransfer.InheritFromPreviousRevision");
+			Meldanix.Logging.Logger.ILogger.LogTraceProfile(LogLevel.Trace,"KnowledgeTransfer.InheritFromPreviousRevision");
 
 			DataAccess dao = new DataAccess(this.Session);
 
@@ -942,7 +942,7 @@ namespace Meldanix.Core.Collaboration.KnowledgeTransfer
 		{
 			checkNotDisposed();
 
-			Logger.ILogger.LogTraceProfile(LogLevel.Trace,"KnowledgeTransfer.DoesPreviousRevisionExist");
+			Meldanix.Logging.Logger.ILogger.LogTraceProfile(LogLevel.Trace,"KnowledgeTransfer.DoesPreviousRevisionExist");
 
 			DataAccess dao = new DataAccess(_session);
 			DocumentList docList = dao.GetDocumentsByOBinfo(obDocID, revision - 1);

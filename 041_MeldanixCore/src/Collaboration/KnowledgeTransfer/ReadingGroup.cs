@@ -657,7 +657,7 @@ namespace Meldanix.Core.Collaboration.KnowledgeTransfer
 		/// <returns>Indicator for document</returns>
 		public bool DoesDocumentExist(Session session, long obDocID, long revision)
 		{
-			ILoggerLegacyExtensions.LogTraceProfile(Logger.ILogger, LogLevel.Trace, "ReadingGroup.DoesDocumentExist");
+			ILoggerLegacyExtensions.LogTraceProfile(Meldanix.Logging.Logger.ILogger, LogLevel.Trace, "ReadingGroup.DoesDocumentExist");
 			bool foundDocument = false;
 			// Scans GetAllDocuments, not GetDocuments, so a match can also come from documents
 			// that GetDocuments would leave out. Both ID and exact revision must match. An empty
@@ -685,7 +685,7 @@ namespace Meldanix.Core.Collaboration.KnowledgeTransfer
 		/// <returns>Indicator for document</returns>
 		public bool DoesPreviousRevisionExist(Session session, long obDocID, long revision)
 		{
-			ILoggerLegacyExtensions.LogTraceProfile(Logger.ILogger, LogLevel.Trace, "ReadingGroup.DoesPreviousRevisionExist");
+			ILoggerLegacyExtensions.LogTraceProfile(Meldanix.Logging.Logger.ILogger, LogLevel.Trace, "ReadingGroup.DoesPreviousRevisionExist");
 			bool foundDocument = false;
 			// This method uses GetDocuments, unlike DoesDocumentExist. It stops at the first
 			// document with the same ID and a strictly lower revision; an equal revision does not

@@ -12,6 +12,7 @@ namespace Meldanix.Core.GIS.Data
 {
     using GIS = Meldanix.GIS.Common.Models.FeatureBasedAccess;
     using Guard = Meldanix.Common.Guard;
+    using KeywordType = Meldanix.Common.Core.Keywords.KeywordType;
 
     /// <summary>
     /// One link between a layer attribute and either a keyword type or a class attribute, with

@@ -6,6 +6,7 @@ using Meldanix.Core.PlatterManagement.ConversionDiskGroups.Dependencies;
 using Meldanix.Core.PlatterManagement.ConversionDiskGroups.PluginIntfImpl;
 using Meldanix.ThirdPartyConversionFramework.Common;
 using Meldanix.ThirdPartyConversionFramework.Common.Interfaces;
+using KeywordType = Meldanix.Common.Core.Keywords.KeywordType;
 
 namespace Meldanix.Core.PlatterManagement.ConversionDiskGroups
 {

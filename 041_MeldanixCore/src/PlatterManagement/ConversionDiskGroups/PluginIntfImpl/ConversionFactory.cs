@@ -7,6 +7,7 @@ using Meldanix.ThirdPartyConversionFramework.Common.Interfaces;
 using Meldanix.ThirdPartyConversionFramework.Implementations;
 using Meldanix.Types;
 using System.Linq;
+using KeywordType = Meldanix.Common.Core.Keywords.KeywordType;
 
 namespace Meldanix.Core.PlatterManagement.ConversionDiskGroups.PluginIntfImpl
 {

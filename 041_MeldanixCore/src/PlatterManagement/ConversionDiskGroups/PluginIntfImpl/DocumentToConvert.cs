@@ -4,6 +4,7 @@ using Meldanix.PlatterManagement.DataObjects;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using KeywordType = Meldanix.Common.Core.Keywords.KeywordType;
 
 namespace Meldanix.Core.PlatterManagement.ConversionDiskGroups.PluginIntfImpl
 {

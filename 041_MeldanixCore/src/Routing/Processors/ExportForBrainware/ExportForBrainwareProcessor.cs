@@ -7,6 +7,7 @@ using Meldanix.Core.Batch.Routing;
 using Meldanix.Core.Data;
 using Meldanix.Core.Routing.Processors.ProcessorTasks;
 using Meldanix.Data;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.Routing.Processors.ExportForBrainware
 {

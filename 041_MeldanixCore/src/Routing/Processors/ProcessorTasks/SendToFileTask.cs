@@ -7,6 +7,7 @@ using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Core.Batch;
 using Meldanix.Logging;
+using KeywordType = Meldanix.Common.Core.Keywords.KeywordType;
 
 namespace Meldanix.Core.Routing.Processors.ProcessorTasks
 {
