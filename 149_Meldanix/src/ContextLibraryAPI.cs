@@ -413,6 +413,7 @@ namespace Meldanix
         HPPCL = HPPcl,
         RTF = Rtf,
         Xml = XML,
+        DTImage = Image,
     }
 
     /// <summary>

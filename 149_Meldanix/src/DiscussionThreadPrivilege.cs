@@ -10,6 +10,10 @@ namespace Meldanix
     {
         None = 0,
         View = 1,
-        AllPrivileges = View
+        AllPrivileges = View,
+        /// <summary>
+        /// The name Collaboration's Module gives the view privilege.
+        /// </summary>
+        Read = View
     }
 }

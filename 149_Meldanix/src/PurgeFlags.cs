@@ -53,5 +53,19 @@ namespace Meldanix
         DocumentIndexEWDB = 134217728,
         DocumentIndexOnBase = 268435456,
         DocumentIndexPageData = 536870912,
+        // The purge parts that batch scan, committed batch and QA review callers name: the
+        // lowest unused bits.
+        Content = 1073741824L,
+        Resource = 2147483648L,
+        BlockedPurge = 4294967296L,
+        DefaultOnly = 8589934592L,
+        PDF = 17179869184L,
+        Images = 34359738368L,
+        Revisions = 68719476736L,
+        Redactions = 137438953472L,
+        FolderEntries = 274877906944L,
+        SearchTrees = 549755813888L,
+        Renditions = 1099511627776L,
+        AllRenditions = 2199023255552L,
     }
 }

@@ -67,6 +67,10 @@ namespace Meldanix.Data
             Prefix = 23,
             UpperCase = 24,
             WildCardsAreSearchCharacters = 25,
+            /// <summary>
+            /// A LIKE clause that matches values beginning with the text: the wild card appended.
+            /// </summary>
+            BeginsWith = AppendWildCard,
         }
 
         /// <summary>

@@ -2,7 +2,7 @@ using System;
 
 namespace Meldanix.Common.Core.ChangeControl {
     public class VersionInformation {
-        public object SoftwareVersion { get; set; }
-        public object DBVersion { get; set; }
+        public string SoftwareVersion { get; set; }
+        public string DBVersion { get; set; }
     }
 }

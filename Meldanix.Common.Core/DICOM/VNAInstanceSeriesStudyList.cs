@@ -1,6 +1,9 @@
 namespace Meldanix.Common.Core.DICOM
 {
-    public class VNAInstanceSeriesStudyList
+    /// <summary>
+    /// The VNA instances of a document with their series and studies.
+    /// </summary>
+    public class VNAInstanceSeriesStudyList : System.Collections.Generic.List<VNAInstanceSeriesStudy>
     {
     }
 }

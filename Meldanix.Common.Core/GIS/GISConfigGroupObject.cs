@@ -1,12 +1,15 @@
 using System;
+using System.Collections.Generic;
+using Meldanix.GIS.Common.Models.Configuration;
+using Meldanix.GIS.Common.Models.FeatureBasedAccess;
 
 namespace Meldanix.Common.Core.GIS {
     public class GISConfigGroupObject {
-        public object ConfiguredLayers { get; set; }
+        public List<ConfiguredLayer> ConfiguredLayers { get; set; }
         public long UserGroupId { get; set; }
         public object GeoCodingServiceObject { get; set; }
-        public object EsriLayers { get; set; }
-        public object GlobalConfigSettings { get; set; }
+        public List<GISMapLayerJson> EsriLayers { get; set; }
+        public GlobalConfig GlobalConfigSettings { get; set; }
         public GisProxyConfig ProxyConfigObject { get; set; }
     }
 }

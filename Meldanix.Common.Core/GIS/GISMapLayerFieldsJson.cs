@@ -2,8 +2,8 @@ using System;
 
 namespace Meldanix.Common.Core.GIS {
     public class GISMapLayerFieldsJson {
-        public object type { get; set; }
-        public object name { get; set; }
-        public object alias { get; set; }
+        public string type { get; set; }
+        public string name { get; set; }
+        public string alias { get; set; }
     }
 }

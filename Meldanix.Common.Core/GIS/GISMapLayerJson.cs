@@ -1,14 +1,15 @@
 using System;
+using System.Collections.Generic;
 
 namespace Meldanix.Common.Core.GIS {
     public class GISMapLayerJson {
-        public object id { get; set; }
-        public object name { get; set; }
+        public long id { get; set; }
+        public string name { get; set; }
         public long classId { get; set; }
-        public object type { get; set; }
-        public object layerURL { get; set; }
-        public object defaultVisibility { get; set; }
-        public object fields { get; set; }
+        public string type { get; set; }
+        public string layerURL { get; set; }
+        public bool defaultVisibility { get; set; }
+        public List<GISMapLayerFieldsJson> fields { get; set; }
         public string mapName { get; set; }
     }
 }

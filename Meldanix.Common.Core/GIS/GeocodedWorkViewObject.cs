@@ -1,8 +1,10 @@
 using System;
+using System.Collections.Generic;
+using Meldanix.GIS.Common.Models.Geocoding;
 
 namespace Meldanix.Common.Core.GIS {
     public class GeocodedWorkViewObject {
-        public object Coordinates { get; set; }
+        public List<GeoCoordinate> Coordinates { get; set; }
         public long ClassId { get; set; }
         public DateTime ObjectDate { get; set; }
         public long ObjectId { get; set; }

@@ -1,8 +1,9 @@
 using System;
+using System.Collections.Generic;
 
 namespace Meldanix.Common.Core.GIS {
     public class GisProxyConfig {
-        public object ServerUrls { get; set; }
-        public object MustMatch { get; set; }
+        public List<ProxyServerInfo> ServerUrls { get; set; }
+        public bool MustMatch { get; set; }
     }
 }

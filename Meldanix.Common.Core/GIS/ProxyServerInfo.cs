@@ -2,5 +2,6 @@ using System;
 
 namespace Meldanix.Common.Core.GIS {
     public class ProxyServerInfo {
+        public string Url { get; set; }
     }
 }

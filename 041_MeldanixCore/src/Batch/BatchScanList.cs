@@ -78,7 +78,7 @@ namespace Meldanix.Core.Batch
                 element.SetProperty("Icon", string.Empty);
 
                 // The out value for who holds the lock is ignored; only the locked flag is stored.
-                Common.Core.LockableItem lockedBy = null;
+                LockableItem lockedBy = null;
                 element.SetProperty("IsLocked", batch.IsLocked(Common.Core.LockType.Locked, out lockedBy));
 
                 // Queue properties are set only when the batch has a queue, so rows for batches

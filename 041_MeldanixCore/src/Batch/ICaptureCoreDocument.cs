@@ -23,7 +23,7 @@ namespace Meldanix.Core.Batch
         /// <param name="scanQueueID">Document Scan Queue ID</param>
         /// <param name="needsRescan">Rescan or not</param>
         /// <param name="canUndo">Is the rescan a Sweep Skip or real rescan</param>
-        void MarkDocumentForRescan(long scanQueueID, bool needsRescan, bool canUndo);
+        void MarkDocumentForRescan(long scanQueueID, bool needsRescan, bool canUndo = false);
 
         /// <summary>
         /// Mark all of the pages of the document for rescan or not

@@ -11,6 +11,9 @@ namespace Meldanix.PlatterManagement.F3
         Adhoc,
         Scheduler,
         CrawlerTask,
+        // The names PlatterManagement's conversion disk groups give Adhoc and CrawlerTask.
+        AdHoc = Adhoc,
+        Crawler = CrawlerTask,
     }
 
     /// <summary>
@@ -21,6 +24,7 @@ namespace Meldanix.PlatterManagement.F3
         Local,
         ServiceMethod,
         ConversionServer,
+        DocumentArchiveServer,
     }
 
     public interface IF3ContextFactory

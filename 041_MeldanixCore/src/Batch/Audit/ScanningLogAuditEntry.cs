@@ -652,7 +652,25 @@ namespace Meldanix.Core.Batch.Audit
             /// Clear QA status (may resume from processing queue)
             /// </summary>
             ClearQAStatus = 280,
-            ScanDocument = 281
+            ScanDocument = 281,
+            // The names the indexing, committed batch and rescan callers give the actions above.
+            MANUAL_INDEX_STARTED = PerformIndex,
+            MANUAL_INDEX_COMPLETED = EndIndex,
+            MANUAL_SECONDARY_INDEX_STARTED = PerformSecondIndex,
+            MANUAL_SECONDARY_INDEX_COMPLETED = EndSecondIndex,
+            RE_INDEX_STARTED = PerformReindex,
+            RE_INDEX_COMPLETED = EndReindex,
+            MANAGER_RESOLUTION_STARTED = PerformManagerResolution,
+            MANAGER_RESOLUTION_COMPLETED = EndManagerResolution,
+            MoveBatch = ChangeScanQueue,
+            StopQARescan = EndQARescan,
+            // Actions that no member above holds: the next unused numbers.
+            UploadBatch = 282,
+            APPENDED_DOCUMENTS = 283,
+            ReviewActionsNotSubmitted_Manager = 284,
+            ReviewActionsNotSubmitted_ReIndex = 285,
+            ReviewActionsNotSubmitted_QA = 286,
+            QaRescanComplete = 287
         }
 
         /// <summary>

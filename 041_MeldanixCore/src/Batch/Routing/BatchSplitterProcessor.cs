@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Common;
 using Meldanix.Common.Core.Scanning;
+using CustomBatchFlags = Meldanix.Common.Core.CustomBatchFlags;
 
 namespace Meldanix.Core.Batch.Routing
 {

@@ -15,6 +15,7 @@ namespace Meldanix.Core.Batch.Routing
         Fusion = 0x1,
         Mitosis = 0x2,
         Transition = 0x4,
-        Repair = 0x8
+        Repair = 0x8,
+        Extraction = 0x10
     }
 }

@@ -58,7 +58,7 @@ namespace Meldanix.Core.Batch.Routing
         public override bool ExecutePostProcessing(Session session, BatchScan batch)
         {
             // Handles the case where a batch completes Full Page OCR within a single task
-            Meldanix.Core.LockManagement.LockableItem lockItem;
+            Meldanix.Core.LockableItem lockItem;
 
             // Exit waits for the ScanCustomProcessing lock to be released; the lock item is
             // ignored.

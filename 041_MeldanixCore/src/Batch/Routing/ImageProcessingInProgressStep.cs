@@ -58,7 +58,7 @@ namespace Meldanix.Core.Batch.Routing
         public override bool ExecutePostProcessing(Session session, BatchScan batch)
         {
             // Handles the case where a batch completes Image Processing within a single task
-            Meldanix.Core.LockManagement.LockableItem lockItem;
+            Meldanix.Core.LockableItem lockItem;
             // The batch stays in progress while a ScanCustomProcessing lock is held.
             return !batch.IsLocked(Common.Core.LockType.ScanCustomProcessing, out lockItem);
         }

@@ -71,7 +71,7 @@ namespace Meldanix.Core.Batch.Routing
         public override bool ExecutePostProcessing(Session session, BatchScan batch)
         {
             // This step is designed to complete within a single task
-            Meldanix.Core.LockManagement.LockableItem lockItem;
+            Meldanix.Core.LockableItem lockItem;
             // Exit waits for the ScanCustomProcessing lock; the lock item is ignored.
             return !batch.IsLocked(Common.Core.LockType.ScanCustomProcessing, out lockItem);
         }

@@ -2112,7 +2112,7 @@ namespace Meldanix.Core.Collaboration.Data
 		/// becomes 6, so it still encloses the child.
 		/// </summary>
 		private static IModifierQuery<cbpost> _updateLFTQuery =
-			Update<cbpost>.Set.Column(cbpost.Columns.RGT)
+			Meldanix.Data.Update<cbpost>.Set.Column(cbpost.Columns.RGT)
 				.Equals.ThisColumn.Plus.ConstantValue(2)
 				.Where.Column(cbpost.Columns.POSTTHREADID).Equals.Value.And
 					.Column(cbpost.Columns.RGT).GreaterThanEquals.Value.And
@@ -2125,7 +2125,7 @@ namespace Meldanix.Core.Collaboration.Data
 		/// right of the insertion shift by 2 because the new node takes two numbers.
 		/// </summary>
 		private static IModifierQuery<cbpost> _updateRGTQuery =
-			Update<cbpost>.Set.Column(cbpost.Columns.LFT)
+			Meldanix.Data.Update<cbpost>.Set.Column(cbpost.Columns.LFT)
 				.Equals.ThisColumn.Plus.ConstantValue(2)
 				.Where.Column(cbpost.Columns.POSTTHREADID).Equals.Value.And
 					.Column(cbpost.Columns.LFT).GreaterThanEquals.Value.And

@@ -98,7 +98,7 @@ namespace Meldanix.Core.Media.Data
             .EndQuery;
 
         private static readonly IModifierQuery<mpcredential> _credentialQueryUpdateByName =
-            Update.Set
+            Meldanix.Data.Update<mpcredential>.Set
                 .Column(mpcredential.Columns.MPAUTHPASSWORD).Equals.Value
                 .Column(mpcredential.Columns.MPINITVECTOR).Equals.Value
             .Where.Column(mpcredential.Columns.MPAUTHNAME).Equals.Value
@@ -109,7 +109,7 @@ namespace Meldanix.Core.Media.Data
         /// with no link are left unchanged.
         /// </summary>
         private static readonly IModifierQuery<mpcredential> _credentialQueryClearForAllMediaPublishers =
-            Update.Set
+            Meldanix.Data.Update<mpcredential>.Set
                 .Column(mpcredential.Columns.MPAUTHPASSWORD).Equals.Value
                 .Column(mpcredential.Columns.MPINITVECTOR).Equals.Value
             .Where

@@ -11,4 +11,5 @@ internal enum ConversionDiskGroupType
     Invalid = 0,
     FileAccessOnly = 1,
     Conversion = 2,
+    None = Invalid,
 }

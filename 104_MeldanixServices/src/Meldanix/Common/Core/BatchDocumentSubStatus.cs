@@ -17,5 +17,6 @@ namespace Meldanix.Common.Core
         DocSetProcessing,
         UnknownError,
         Processing,
+        PushedToCustomStatus,
     }
 }

@@ -27,5 +27,6 @@ namespace Meldanix.Common.Core
         BatchContainsXML = 1 << 17,
         DelayBatchIDAssignment = 1 << 18,
         IndexNoteOnly = 1 << 19,
+        SkipAdvancedSettings = 1 << 20,
     }
 }

@@ -33,5 +33,19 @@ namespace Meldanix.Common.Core
             }
             return Convert.ToBoolean(value, CultureInfo.InvariantCulture);
         }
+
+        /// <summary>
+        /// The named setting as a number (a step or queue id); a setting that is not there reads
+        /// as the default.
+        /// </summary>
+        public long GetSetting(string name, long defaultValue)
+        {
+            object value;
+            if (Settings == null || !Settings.TryGetValue(name, out value) || value == null)
+            {
+                return defaultValue;
+            }
+            return Convert.ToInt64(value, CultureInfo.InvariantCulture);
+        }
     }
 }
