@@ -1,5 +1,7 @@
 using Meldanix.Core.Data;
 using Meldanix.Core.Security;
+using MeldanixErrorCodes = Meldanix.Common.Core.MeldanixErrorCodes;
+using MeldanixErrorCodeIndexes = Meldanix.Common.Core.MeldanixErrorCodeIndexes;
 
 namespace Meldanix.Core.Authentication
 {
