@@ -25,6 +25,8 @@ using FenteLor;
 using Meldanix.StateStore.Abstractions;
 using Meldanix.Types;
 using Keyword = Meldanix.Common.Core.Keywords.Keyword;
+using Guard = Meldanix.Common.Guard;
+using Factory = Meldanix.Core.PlatterManagement.Factory;
 
 namespace Meldanix.Core.Forms
 {

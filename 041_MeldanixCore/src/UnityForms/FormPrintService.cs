@@ -22,6 +22,7 @@ namespace Meldanix.Core.UnityForms
     using Meldanix.Rendering.ProxyObjects;
     using Meldanix.WebBrowser.HtmlObjects;
     using Meldanix.Common.Core;
+    using Guard = Meldanix.Common.Guard;
 
     /// <summary>
     /// Renders the Form Html and converts it to a tiff in memory.

@@ -12,6 +12,7 @@ using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using System.Linq;
 using Schema = FenteLor;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.Forms.Data {
    public partial class UnityFormDataAccess : DataAccessBase, IUnityFormDataAccess {

@@ -17,6 +17,7 @@ using Meldanix.Common.Core.UnityForms.Translations;
 using Meldanix.Configuration.ChangeRecorder;
 using AttachedDocumentData = Meldanix.Core.UnityForms.Data.AttachedDocumentData;
 using MeldanixConvert = Meldanix.Common.Utility.Convert;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.Forms.Data
 {

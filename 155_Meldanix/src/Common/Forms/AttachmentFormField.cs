@@ -1,6 +1,6 @@
 namespace Meldanix.Common.Forms
 {
-    public class AttachmentFormField
+    public class AttachmentFormField : FormFieldBase
     {
     }
 }

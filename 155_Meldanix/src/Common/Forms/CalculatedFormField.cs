@@ -1,6 +1,6 @@
 namespace Meldanix.Common.Forms
 {
-    public class CalculatedFormField
+    public class CalculatedFormField : FormFieldBase
     {
     }
 }

@@ -1,6 +1,6 @@
 namespace Meldanix.Common.Forms
 {
-    public class FormField
+    public class FormField : FormFieldBase
     {
     }
 }

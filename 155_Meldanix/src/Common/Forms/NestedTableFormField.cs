@@ -1,6 +1,6 @@
 namespace Meldanix.Common.Forms
 {
-    public class NestedTableFormField
+    public class NestedTableFormField : FormFieldBase
     {
     }
 }

@@ -1,6 +1,6 @@
 namespace Meldanix.Common.Forms
 {
-    public class RepeaterFormField
+    public class RepeaterFormField : FormFieldBase
     {
     }
 }

@@ -1,6 +1,9 @@
+using Meldanix.Common.Core.Signatures;
+
 namespace Meldanix.Common.Forms
 {
-    public class SignatureFormField
+    public class SignatureFormField : FormFieldBase
     {
+        public SignatureDefinition SignatureDefinition { get; set; }
     }
 }
