@@ -728,7 +728,7 @@ namespace Meldanix.Core.Forms
             attachxPoco.flags = FlagUtility.SetFlag(attachxPoco.flags, AttachmentFieldFlags.SelectionRestricted, doc.IsDocumentTypeRestricted);
             // The source type conversion starts from the flags already set above, so it must run
             // last or it would lose them.
-            attachxPoco.flags = (long)doc.SourceType.ConvertToAttachmentFieldFlags((AttachmentFieldFlags)attachxPoco.flags);
+            attachxPoco.flags = (long)doc.Source.ConvertToAttachmentFieldFlags((AttachmentFieldFlags)attachxPoco.flags);
 
             return attachxPoco;
         }

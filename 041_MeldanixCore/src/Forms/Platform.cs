@@ -11,6 +11,11 @@ namespace Meldanix.Core.Forms
         CoreBasedClient,
 
         /// <summary>
+        /// The ASP.NET web client, a core based client whose forms post back to a form action
+        /// </summary>
+        Asp = CoreBasedClient,
+
+        /// <summary>
         /// RESTAPI clients e.g REST RIA
         /// </summary>
         RestAPI

@@ -10,15 +10,52 @@ namespace Meldanix.Common.Core.UnityForms.Translations
         public long CustomActionOptionId { get; set; }
         public string ElementId { get; set; }
         public long FormId { get; set; }
+        /// <summary>
+        /// True when a string of the type belongs to a form element (found by its field key);
+        /// attachment and action option strings belong to a database row instead.
+        /// </summary>
         public static bool GetIsElementReference(Meldanix.Common.Forms.UnityFormStringType type)
         {
-            throw new System.NotImplementedException();
+            switch (type)
+            {
+                case Meldanix.Common.Forms.UnityFormStringType.Attachment:
+                case Meldanix.Common.Forms.UnityFormStringType.AttachmentName:
+                case Meldanix.Common.Forms.UnityFormStringType.AttachmentInstructions:
+                case Meldanix.Common.Forms.UnityFormStringType.AttachmentDisplayName:
+                case Meldanix.Common.Forms.UnityFormStringType.AttachmentTypeDisplayName:
+                case Meldanix.Common.Forms.UnityFormStringType.AttachmentDescription:
+                case Meldanix.Common.Forms.UnityFormStringType.AttachmentDocumentType:
+                case Meldanix.Common.Forms.UnityFormStringType.AttachmentButtonText:
+                case Meldanix.Common.Forms.UnityFormStringType.AttachmentGroupText:
+                case Meldanix.Common.Forms.UnityFormStringType.ActionOption:
+                case Meldanix.Common.Forms.UnityFormStringType.ChildActionOption:
+                case Meldanix.Common.Forms.UnityFormStringType.OptionText:
+                case Meldanix.Common.Forms.UnityFormStringType.EventOption:
+                    return false;
+                default:
+                    return true;
+            }
         }
         public object IdToString()
         {
             throw new System.NotImplementedException();
         }
         public long ReferenceType { get; set; }
+
+        /// <summary>True when the reference is to a form element, found by its ID.</summary>
+        public bool IsElementReference
+        {
+            get { return GetIsElementReference((Meldanix.Common.Forms.UnityFormStringType)ReferenceType); }
+        }
+
+        /// <summary>
+        /// The database number of what the reference is to when it is not an element: the
+        /// attachment type or, failing that, the action option.
+        /// </summary>
+        public long GetDatabaseObjectKey()
+        {
+            return AttachedDocTypeId != 0 ? AttachedDocTypeId : CustomActionOptionId;
+        }
         public long RevisionNum { get; set; }
         public TranslationReference()
         {

@@ -23,8 +23,8 @@ namespace Meldanix.Core.Forms.Data
                      Schema.ufformrev.Columns.LASTMODIFIEDDATE, Schema.ufformrev.Columns.UFCOMMENT)
             .From<ufformrev>()
                 .LeftOuterJoin<useraccount>()
-                    .On(ufformrev.Columns.LASTMODIFIEDUSER)
-                        .Equals(useraccount.Columns.USERNUM)
+                    .On.Column(ufformrev.Columns.LASTMODIFIEDUSER)
+                        .Equals.Column(useraccount.Columns.USERNUM)
             .Where.Column(ufformrev.Columns.UFFORMNUM).Equals.Value
             .EndQuery;
 
@@ -35,8 +35,8 @@ namespace Meldanix.Core.Forms.Data
             .Columns(ufform.Columns.All, ufformrev.Columns.All)
             .From<ufform>()
                 .InnerJoin<ufformrev>()
-                    .On(ufformrev.Columns.UFFORMNUM).Equals(ufform.Columns.UFFORMNUM)
-                        .And(ufformrev.Columns.FORMREVNUM).Equals(ufform.Columns.MAXREVNUM)
+                    .On.Column(ufformrev.Columns.UFFORMNUM).Equals.Column(ufform.Columns.UFFORMNUM)
+                        .And.Column(ufformrev.Columns.FORMREVNUM).Equals.Column(ufform.Columns.MAXREVNUM)
             .Where
                 .BeginScope
                     .Column(ufform.Columns.FORMSTATUS).Equals.ConstantValue(0L)
@@ -61,7 +61,7 @@ namespace Meldanix.Core.Forms.Data
         /// <summary>
         /// Query for updating the comment for a specific revision of a Template
         /// </summary>
-        private static readonly IModifierQuery UpdateSpecificRevisionCommentQuery = Update<ufformrev>
+        private static readonly IModifierQuery UpdateSpecificRevisionCommentQuery = Meldanix.Data.Update<ufformrev>
             .Set
                 .Column(Schema.ufformrev.Columns.UFCOMMENT).Equals.Value
             .Where
@@ -78,8 +78,8 @@ namespace Meldanix.Core.Forms.Data
             .Columns(ufform.Columns.All, ufformrev.Columns.All)
             .From<ufform>()
                 .InnerJoin<ufformrev>()
-                    .On(ufformrev.Columns.UFFORMNUM).Equals(ufform.Columns.UFFORMNUM)
-                        .And(ufformrev.Columns.FORMREVNUM).Equals(ufform.Columns.MAXREVNUM)
+                    .On.Column(ufformrev.Columns.UFFORMNUM).Equals.Column(ufform.Columns.UFFORMNUM)
+                        .And.Column(ufformrev.Columns.FORMREVNUM).Equals.Column(ufform.Columns.MAXREVNUM)
             .Where
                 .BeginScope
                     .Column(ufform.Columns.FORMSTATUS).Equals.ConstantValue(0L)
@@ -95,8 +95,8 @@ namespace Meldanix.Core.Forms.Data
             .Columns(ufform.Columns.All, ufformrev.Columns.All)
             .From<ufform>()
                 .InnerJoin<ufformrev>()
-                    .On(ufformrev.Columns.UFFORMNUM).Equals(ufform.Columns.UFFORMNUM)
-                        .And(ufformrev.Columns.FORMREVNUM).Equals(ufform.Columns.MAXREVNUM)
+                    .On.Column(ufformrev.Columns.UFFORMNUM).Equals.Column(ufform.Columns.UFFORMNUM)
+                        .And.Column(ufformrev.Columns.FORMREVNUM).Equals.Column(ufform.Columns.MAXREVNUM)
             .Where
                 .BeginScope
                     .Column(ufform.Columns.FORMSTATUS).In.Values
@@ -115,8 +115,8 @@ namespace Meldanix.Core.Forms.Data
             .Columns(ufform.Columns.All, ufformrev.Columns.All)
             .From<ufform>()
                 .InnerJoin<ufformrev>()
-                    .On(ufformrev.Columns.UFFORMNUM).Equals(ufform.Columns.UFFORMNUM)
-                        .And(ufformrev.Columns.FORMREVNUM).Equals(ufform.Columns.MAXREVNUM)
+                    .On.Column(ufformrev.Columns.UFFORMNUM).Equals.Column(ufform.Columns.UFFORMNUM)
+                        .And.Column(ufformrev.Columns.FORMREVNUM).Equals.Column(ufform.Columns.MAXREVNUM)
             .Where
                 .BeginScope
                     .Column(ufform.Columns.FORMSTATUS).Equals.ConstantValue(0L)
@@ -134,8 +134,8 @@ namespace Meldanix.Core.Forms.Data
             .Columns(ufform.Columns.All, ufformrev.Columns.All)
             .From<ufform>()
                 .InnerJoin<ufformrev>()
-                    .On(ufformrev.Columns.UFFORMNUM).Equals(ufform.Columns.UFFORMNUM)
-                        .And(ufformrev.Columns.FORMREVNUM).Equals(ufform.Columns.MAXREVNUM)
+                    .On.Column(ufformrev.Columns.UFFORMNUM).Equals.Column(ufform.Columns.UFFORMNUM)
+                        .And.Column(ufformrev.Columns.FORMREVNUM).Equals.Column(ufform.Columns.MAXREVNUM)
             .Where
                 .BeginScope
                     .Column(ufform.Columns.FORMSTATUS).Equals.ConstantValue(0L)
@@ -203,8 +203,8 @@ namespace Meldanix.Core.Forms.Data
             .Columns(ufform.Columns.All, ufformrev.Columns.All)
             .From<ufform>()
                 .InnerJoin<ufformrev>()
-                    .On(ufformrev.Columns.UFFORMNUM).Equals(ufform.Columns.UFFORMNUM)
-                        .And(ufformrev.Columns.FORMREVNUM).Equals(ufform.Columns.MAXREVNUM)
+                    .On.Column(ufformrev.Columns.UFFORMNUM).Equals.Column(ufform.Columns.UFFORMNUM)
+                        .And.Column(ufformrev.Columns.FORMREVNUM).Equals.Column(ufform.Columns.MAXREVNUM)
             .Where
                 .Column(ufform.Columns.UFFORMNUM).Equals.Value
                     .And
@@ -223,7 +223,7 @@ namespace Meldanix.Core.Forms.Data
             .Columns(ufformrev.Columns.All, ufform.Columns.All)
             .From<ufform>()
                 .InnerJoin<ufformrev>()
-                    .On(ufformrev.Columns.UFFORMNUM).Equals(ufform.Columns.UFFORMNUM)
+                    .On.Column(ufformrev.Columns.UFFORMNUM).Equals.Column(ufform.Columns.UFFORMNUM)
             .Where
                 .Column(ufform.Columns.UFFORMNUM).Equals.Value
                     .And
@@ -296,8 +296,8 @@ namespace Meldanix.Core.Forms.Data
             .Columns(keyworddataset.Columns.KEYTYPENUM, keyworddataset.Columns.FLAGS)
             .From<keyworddataset>()
                 .InnerJoin<itemtypexkeyword>()
-                    .On(itemtypexkeyword.Columns.KEYTYPENUM)
-                    .Equals(keyworddataset.Columns.KEYTYPENUM)
+                    .On.Column(itemtypexkeyword.Columns.KEYTYPENUM)
+                    .Equals.Column(keyworddataset.Columns.KEYTYPENUM)
             .Where.Column(itemtypexkeyword.Columns.ITEMTYPENUM).Equals.Value
             .EndQuery;
 
@@ -324,7 +324,7 @@ namespace Meldanix.Core.Forms.Data
         private static readonly IQuery GetValuesInAllDatasetsForFormQuery = Select
             .From<ufdatasetvalues>()
                 .InnerJoin<uffield>()
-                    .On(uffield.Columns.UFDATASETNUM).Equals(ufdatasetvalues.Columns.UFDATASETNUM)
+                    .On.Column(uffield.Columns.UFDATASETNUM).Equals.Column(ufdatasetvalues.Columns.UFDATASETNUM)
             .Where.Column(uffield.Columns.UFFORMNUM).Equals.Value
                      .And.Column(uffield.Columns.FORMREVNUM).Equals.Value
             .EndQuery;
@@ -346,8 +346,8 @@ namespace Meldanix.Core.Forms.Data
         private static readonly IQuery GetAllFieldsSecurityByFormAndUserQuery = Select
             .From<ufsecurity>()
                 .InnerJoin<userxusergroup>()
-                    .On(userxusergroup.Columns.USERGROUPNUM)
-                        .Equals(ufsecurity.Columns.USERGROUPNUM)
+                    .On.Column(userxusergroup.Columns.USERGROUPNUM)
+                        .Equals.Column(ufsecurity.Columns.USERGROUPNUM)
             .Where.Column(userxusergroup.Columns.USERNUM).Equals.Value
             .And.Column(ufsecurity.Columns.UFFORMNUM).Equals.Value
             .And.Column(ufsecurity.Columns.FORMREVNUM).Equals.Value
@@ -371,9 +371,9 @@ namespace Meldanix.Core.Forms.Data
             .Columns(uffieldvisual.Columns.UFFIELDVISUALKEY, ufsecurity.Columns.USERGROUPNUM, ufsecurity.Columns.FLAGS)
             .From<uffieldvisual>()
                 .LeftOuterJoin<ufsecurity>()
-                    .On(uffieldvisual.Columns.UFFORMNUM).Equals(ufsecurity.Columns.UFFORMNUM)
-                        .And(uffieldvisual.Columns.FORMREVNUM).Equals(ufsecurity.Columns.FORMREVNUM)
-                        .And(uffieldvisual.Columns.UFFIELDVISUALKEY).Equals(ufsecurity.Columns.UFFIELDVISUALKEY)
+                    .On.Column(uffieldvisual.Columns.UFFORMNUM).Equals.Column(ufsecurity.Columns.UFFORMNUM)
+                        .And.Column(uffieldvisual.Columns.FORMREVNUM).Equals.Column(ufsecurity.Columns.FORMREVNUM)
+                        .And.Column(uffieldvisual.Columns.UFFIELDVISUALKEY).Equals.Column(ufsecurity.Columns.UFFIELDVISUALKEY)
             .Where.Column(uffieldvisual.Columns.SECURED).Equals.Value
             .And.Column(uffieldvisual.Columns.UFFORMNUM).Equals.Value
             .And.Column(uffieldvisual.Columns.FORMREVNUM).Equals.Value
@@ -388,9 +388,9 @@ namespace Meldanix.Core.Forms.Data
             .Columns(ufform.Columns.UFFORMNUM)
             .From<userxusergroup>()
                 .InnerJoin<ufformxusergroup>()
-                    .On(ufformxusergroup.Columns.USERGROUPNUM).Equals(userxusergroup.Columns.USERGROUPNUM)
+                    .On.Column(ufformxusergroup.Columns.USERGROUPNUM).Equals.Column(userxusergroup.Columns.USERGROUPNUM)
                 .InnerJoin<ufform>()
-                    .On(ufform.Columns.UFFORMNUM).Equals(ufformxusergroup.Columns.UFFORMNUM)
+                    .On.Column(ufform.Columns.UFFORMNUM).Equals.Column(ufformxusergroup.Columns.UFFORMNUM)
             .Where
                 .Column(userxusergroup.Columns.USERNUM).Equals.Value
                     .And
@@ -441,10 +441,10 @@ namespace Meldanix.Core.Forms.Data
             .Columns(ufformrev.Columns.All, ufform.Columns.All, ufforminstance.Columns.All)
             .From<ufforminstance>()
                 .InnerJoin<ufform>()
-                    .On(ufform.Columns.UFFORMNUM).Equals(ufforminstance.Columns.UFFORMNUM)
+                    .On.Column(ufform.Columns.UFFORMNUM).Equals.Column(ufforminstance.Columns.UFFORMNUM)
                 .InnerJoin<ufformrev>()
-                    .On(ufformrev.Columns.UFFORMNUM).Equals(ufform.Columns.UFFORMNUM)
-                .And(ufformrev.Columns.FORMREVNUM).Equals(ufforminstance.Columns.FORMREVNUM)
+                    .On.Column(ufformrev.Columns.UFFORMNUM).Equals.Column(ufform.Columns.UFFORMNUM)
+                .And.Column(ufformrev.Columns.FORMREVNUM).Equals.Column(ufforminstance.Columns.FORMREVNUM)
             .Where
                 .Column(ufforminstance.Columns.ITEMNUM).Equals.Value
             .EndQuery;
@@ -458,10 +458,10 @@ namespace Meldanix.Core.Forms.Data
             .Columns(ufformrev.Columns.All, ufform.Columns.All, ufforminstance.Columns.All)
             .From<ufforminstance>()
                 .InnerJoin<ufform>()
-                    .On(ufform.Columns.UFFORMNUM).Equals(ufforminstance.Columns.UFFORMNUM)
+                    .On.Column(ufform.Columns.UFFORMNUM).Equals.Column(ufforminstance.Columns.UFFORMNUM)
                 .InnerJoin<ufformrev>()
-                    .On(ufformrev.Columns.UFFORMNUM).Equals(ufform.Columns.UFFORMNUM)
-                    .And(ufformrev.Columns.FORMREVNUM).Equals(ufforminstance.Columns.FORMREVNUM)
+                    .On.Column(ufformrev.Columns.UFFORMNUM).Equals.Column(ufform.Columns.UFFORMNUM)
+                    .And.Column(ufformrev.Columns.FORMREVNUM).Equals.Column(ufforminstance.Columns.FORMREVNUM)
             .Where
                 .Column(ufforminstance.Columns.UFOBJECTNUM).Equals.Value
                     .And.Column(ufforminstance.Columns.UFINSTANCETYPE).Equals.Value
@@ -478,9 +478,9 @@ namespace Meldanix.Core.Forms.Data
                      uffield.Columns.All)
             .From<uffield>()
                 .LeftOuterJoin<uffieldexp>()
-                    .On(uffield.Columns.UFFORMNUM).Equals(uffieldexp.Columns.UFFORMNUM)
-                    .And(uffield.Columns.FORMREVNUM).Equals(uffieldexp.Columns.FORMREVNUM)
-                    .And(uffield.Columns.UFFIELDKEY).Equals(uffieldexp.Columns.UFFIELDKEY)
+                    .On.Column(uffield.Columns.UFFORMNUM).Equals.Column(uffieldexp.Columns.UFFORMNUM)
+                    .And.Column(uffield.Columns.FORMREVNUM).Equals.Column(uffieldexp.Columns.FORMREVNUM)
+                    .And.Column(uffield.Columns.UFFIELDKEY).Equals.Column(uffieldexp.Columns.UFFIELDKEY)
             .Where.Column(uffield.Columns.UFFORMNUM).Equals.Value
                 .And.Column(uffield.Columns.FORMREVNUM).Equals.Value
             .EndQuery;
@@ -521,7 +521,7 @@ namespace Meldanix.Core.Forms.Data
         private static readonly IQuery GetUserGroupsForFormQuery = Select
             .From<ufformxusergroup>()
                 .InnerJoin<usergroup>()
-                    .On(ufformxusergroup.Columns.USERGROUPNUM).Equals(usergroup.Columns.USERGROUPNUM)
+                    .On.Column(ufformxusergroup.Columns.USERGROUPNUM).Equals.Column(usergroup.Columns.USERGROUPNUM)
             .Where.Column(ufformxusergroup.Columns.UFFORMNUM).Equals.Value
             .EndQuery;
 
@@ -543,7 +543,7 @@ namespace Meldanix.Core.Forms.Data
         private static readonly IQuery GetSignatureDefinitionQuery = Select
             .From<signaturedefinition>()
                 .InnerJoin<uffield>()
-                    .On(signaturedefinition.Columns.SIGDEFNUM).Equals(uffield.Columns.SIGDEFNUM)
+                    .On.Column(signaturedefinition.Columns.SIGDEFNUM).Equals.Column(uffield.Columns.SIGDEFNUM)
             .Where.Column(uffield.Columns.UFFORMNUM).Equals.Value
                   .And.Column(uffield.Columns.FORMREVNUM).Equals.Value
             .EndQuery;
@@ -572,7 +572,7 @@ namespace Meldanix.Core.Forms.Data
         private static readonly IQuery GetActionsQuery = Select
             .From<ufuseraction>()
                 .InnerJoin<ufcustomaction>()
-                .On(ufcustomaction.Columns.UFCUSTOMACTIONNUM).Equals(ufuseraction.Columns.UFCUSTOMACTIONNUM)
+                .On.Column(ufcustomaction.Columns.UFCUSTOMACTIONNUM).Equals.Column(ufuseraction.Columns.UFCUSTOMACTIONNUM)
             .Where.Column(ufcustomaction.Columns.UFFORMNUM).Equals.Value
                 .And.Column(ufcustomaction.Columns.FORMREVNUM).Equals.Value
             .OrderAscendingBy.Column(ufcustomaction.Columns.SEQNUM)
@@ -585,9 +585,9 @@ namespace Meldanix.Core.Forms.Data
         private static readonly IQuery GetActionOptionsQuery = Select
             .From<ufuseractionoption>()
                 .InnerJoin<ufuseraction>()
-                .On(ufuseraction.Columns.UFUSERACTIONNUM).Equals(ufuseractionoption.Columns.UFUSERACTIONNUM)
+                .On.Column(ufuseraction.Columns.UFUSERACTIONNUM).Equals.Column(ufuseractionoption.Columns.UFUSERACTIONNUM)
                 .InnerJoin<ufcustomaction>()
-                .On(ufcustomaction.Columns.UFCUSTOMACTIONNUM).Equals(ufuseraction.Columns.UFCUSTOMACTIONNUM)
+                .On.Column(ufcustomaction.Columns.UFCUSTOMACTIONNUM).Equals.Column(ufuseraction.Columns.UFCUSTOMACTIONNUM)
             .Where.Column(ufcustomaction.Columns.UFFORMNUM).Equals.Value
                 .And.Column(ufcustomaction.Columns.FORMREVNUM).Equals.Value
             .OrderAscendingBy.Column(ufcustomaction.Columns.SEQNUM)
@@ -601,7 +601,7 @@ namespace Meldanix.Core.Forms.Data
         private static readonly IQuery GetConditionsQuery = Select
             .From<ufusercondition>()
                 .InnerJoin<ufcustomaction>()
-                .On(ufcustomaction.Columns.UFCUSTOMACTIONNUM).Equals(ufusercondition.Columns.UFCUSTOMACTIONNUM)
+                .On.Column(ufcustomaction.Columns.UFCUSTOMACTIONNUM).Equals.Column(ufusercondition.Columns.UFCUSTOMACTIONNUM)
             .Where.Column(ufcustomaction.Columns.UFFORMNUM).Equals.Value
                 .And.Column(ufcustomaction.Columns.FORMREVNUM).Equals.Value
             .OrderAscendingBy.Column(ufcustomaction.Columns.SEQNUM)
@@ -616,9 +616,9 @@ namespace Meldanix.Core.Forms.Data
         private static readonly IQuery GetConditionOptionsQuery = Select
             .From<ufuserconditionoption>()
                 .InnerJoin<ufusercondition>()
-                .On(ufusercondition.Columns.UFUSERCONDNUM).Equals(ufuserconditionoption.Columns.UFUSERCONDNUM)
+                .On.Column(ufusercondition.Columns.UFUSERCONDNUM).Equals.Column(ufuserconditionoption.Columns.UFUSERCONDNUM)
                 .InnerJoin<ufcustomaction>()
-                .On(ufcustomaction.Columns.UFCUSTOMACTIONNUM).Equals(ufusercondition.Columns.UFCUSTOMACTIONNUM)
+                .On.Column(ufcustomaction.Columns.UFCUSTOMACTIONNUM).Equals.Column(ufusercondition.Columns.UFCUSTOMACTIONNUM)
             .Where
                 .Column(ufcustomaction.Columns.UFFORMNUM).Equals.Value
                     .And.Column(ufcustomaction.Columns.FORMREVNUM).Equals.Value
@@ -634,9 +634,9 @@ namespace Meldanix.Core.Forms.Data
         private static IQuery GetUnityFormUnityScriptsQuery = Select
             .From<unityscriptedoper>()
             .InnerJoin<unityhandlercat>()
-                .On(unityscriptedoper.Columns.UNITYHANDCATNUM).Equals(unityhandlercat.Columns.UNITYHANDCATNUM)
+                .On.Column(unityscriptedoper.Columns.UNITYHANDCATNUM).Equals.Column(unityhandlercat.Columns.UNITYHANDCATNUM)
             .InnerJoin<unityhandler>()
-                .On(unityscriptedoper.Columns.UNITYHANDLERNUM).Equals(unityhandler.Columns.UNITYHANDLERNUM)
+                .On.Column(unityscriptedoper.Columns.UNITYHANDLERNUM).Equals.Column(unityhandler.Columns.UNITYHANDLERNUM)
             .Where
                 .Column(unityhandlercat.Columns.INTERFACENAME)
                     .Equals.ConstantValue("Meldanix.Unity.UnityForm.IUnityFormCustomActionEventScript")
@@ -668,7 +668,7 @@ namespace Meldanix.Core.Forms.Data
             .Columns(ufattachxdoctype.Columns.UFFIELDKEY, ufformxattach.Columns.All)
             .From<ufformxattach>()
                 .InnerJoin<ufattachxdoctype>()
-                .On(ufattachxdoctype.Columns.UFATTACHDTNUM).Equals(ufformxattach.Columns.UFATTACHDOCTYPENUM)
+                .On.Column(ufattachxdoctype.Columns.UFATTACHDTNUM).Equals.Column(ufformxattach.Columns.UFATTACHDOCTYPENUM)
             .Where
                 .BeginScope
                     .Column(ufformxattach.Columns.FLAGS).FlagNotSet.ConstantValue(AttachedDocumentFlags.Inactive)
@@ -697,7 +697,7 @@ namespace Meldanix.Core.Forms.Data
         /// GetRowsWithNullFlagsufformxattach. A bitwise operation on NULL gives NULL in SQL, so
         /// setting a single flag would leave those rows unchanged.
         /// </summary>
-        private static readonly IModifierQuery SetAttachmentToInactive = Update<ufformxattach>
+        private static readonly IModifierQuery SetAttachmentToInactive = Meldanix.Data.Update<ufformxattach>
             .Set
                 .Column(ufformxattach.Columns.FLAGS).Equals.ConstantValue(AttachedDocumentFlags.Inactive)
             .Where
@@ -710,7 +710,7 @@ namespace Meldanix.Core.Forms.Data
         /// This sets only the Inactive bit and keeps the other flags. On a row whose FLAGS is NULL
         /// the bitwise result stays NULL, so such rows need SetAttachmentToInactive instead.
         /// </summary>
-        private static readonly IModifierQuery UpdateAttachmentToInactive = Update<ufformxattach>
+        private static readonly IModifierQuery UpdateAttachmentToInactive = Meldanix.Data.Update<ufformxattach>
             .Set
                 .Column(ufformxattach.Columns.FLAGS).SetFlag.ConstantValue(AttachedDocumentFlags.Inactive)
             .Where
@@ -724,7 +724,7 @@ namespace Meldanix.Core.Forms.Data
         /// document type and attachment item. This call changes only the sequence number of that
         /// row.
         /// </summary>
-        private static readonly IModifierQuery UpdateAttachmentSequence = Update<ufformxattach>
+        private static readonly IModifierQuery UpdateAttachmentSequence = Meldanix.Data.Update<ufformxattach>
             .Set.Column(ufformxattach.Columns.SEQNUM).Equals.Value
             .Where
                 .Column(ufformxattach.Columns.ITEMNUM).Equals.Value
@@ -735,7 +735,7 @@ namespace Meldanix.Core.Forms.Data
         /// <summary>
         /// Query for updating the flags for a template flags
         /// </summary>
-        private static readonly IModifierQuery<ufform> UpdateFlagsForFormQuery = Update<ufform>
+        private static readonly IModifierQuery<ufform> UpdateFlagsForFormQuery = Meldanix.Data.Update<ufform>
             .Set
                 .Column(ufform.Columns.FLAGS).Equals.Value
             .Where
@@ -745,7 +745,7 @@ namespace Meldanix.Core.Forms.Data
         /// <summary>
         /// Query for updating translation settings for a form
         /// </summary>
-        private static readonly IModifierQuery<ufform> UpdateTranslationSettingsForFormQuery = Update<ufform>
+        private static readonly IModifierQuery<ufform> UpdateTranslationSettingsForFormQuery = Meldanix.Data.Update<ufform>
             .Set
                 .Column(ufform.Columns.FLAGS).Equals.Value
                 .Column(ufform.Columns.PRIMARYLCID).Equals.Value
@@ -762,7 +762,7 @@ namespace Meldanix.Core.Forms.Data
                 .Columns(ufstring.Columns.All, ufstringref.Columns.All)
                 .From<ufstring>()
                     .InnerJoin<ufstringref>()
-                        .On(ufstring.Columns.UFSTRINGNUM).Equals(ufstringref.Columns.UFSTRINGNUM)
+                        .On.Column(ufstring.Columns.UFSTRINGNUM).Equals.Column(ufstringref.Columns.UFSTRINGNUM)
                 .Where
                     .Column(ufstringref.Columns.UFFORMNUM).Equals.Value
                         .And.Column(ufstring.Columns.EXPORTLCID).Equals.Value
@@ -777,7 +777,7 @@ namespace Meldanix.Core.Forms.Data
                 .Columns(ufstring.Columns.All, ufstringref.Columns.All)
                 .From<ufstring>()
                     .InnerJoin<ufstringref>()
-                        .On(ufstring.Columns.UFSTRINGNUM).Equals(ufstringref.Columns.UFSTRINGNUM)
+                        .On.Column(ufstring.Columns.UFSTRINGNUM).Equals.Column(ufstringref.Columns.UFSTRINGNUM)
                 .Where
                     .Column(ufstringref.Columns.UFFORMNUM).Equals.Value
                         .And.Column(ufstringref.Columns.FORMREVNUM).Equals.Value
@@ -793,7 +793,7 @@ namespace Meldanix.Core.Forms.Data
                 .Columns(ufstring.Columns.All, ufstringref.Columns.All)
                 .From<ufstring>()
                     .InnerJoin<ufstringref>()
-                    .On(ufstring.Columns.UFSTRINGNUM).Equals(ufstringref.Columns.UFSTRINGNUM)
+                    .On.Column(ufstring.Columns.UFSTRINGNUM).Equals.Column(ufstringref.Columns.UFSTRINGNUM)
                 .Where
                     .Column(ufstringref.Columns.UFFORMNUM).Equals.Value
                         .And.Column(ufstringref.Columns.FORMREVNUM).LessThanEquals.Value
@@ -805,7 +805,7 @@ namespace Meldanix.Core.Forms.Data
         /// Query to delete a ufstring row by id
         /// </summary>
         private static readonly IModifierQuery<ufstring> DeleteStringByIdQuery =
-            Delete<ufstring>.Where.Column(ufstring.Columns.UFSTRINGNUM).Equals.Value.EndQuery;
+            Meldanix.Data.Delete<ufstring>.Where.Column(ufstring.Columns.UFSTRINGNUM).Equals.Value.EndQuery;
 
         /// <summary>
         /// Query used to get all the revisions available for a form and language
@@ -835,7 +835,7 @@ namespace Meldanix.Core.Forms.Data
                 .Columns(ufstring.Columns.All, ufstringref.Columns.All)
                 .From<ufstring>()
                     .InnerJoin<ufstringref>()
-                        .On(ufstringref.Columns.UFSTRINGNUM).Equals(ufstring.Columns.UFSTRINGNUM)
+                        .On.Column(ufstringref.Columns.UFSTRINGNUM).Equals.Column(ufstring.Columns.UFSTRINGNUM)
                 .Where
                     .Column(ufstring.Columns.EXPORTLCID).In.Values
                     .And.Column(ufstringref.Columns.UFFORMNUM).Equals.Value
@@ -850,7 +850,7 @@ namespace Meldanix.Core.Forms.Data
                 .Columns(ufstring.Columns.All, ufstringref.Columns.All)
                 .From<ufstring>()
                     .InnerJoin<ufstringref>()
-                        .On(ufstringref.Columns.UFSTRINGNUM).Equals(ufstring.Columns.UFSTRINGNUM)
+                        .On.Column(ufstringref.Columns.UFSTRINGNUM).Equals.Column(ufstring.Columns.UFSTRINGNUM)
                 .Where
                     .Column(ufstring.Columns.EXPORTLCID).In.Values
                         .And.Column(ufstringref.Columns.UFFORMNUM).Equals.Value
@@ -875,7 +875,7 @@ namespace Meldanix.Core.Forms.Data
                 .Columns(ufstring.Columns.All, ufstringref.Columns.All)
                 .From<ufstring>()
                     .InnerJoin<ufstringref>()
-                        .On(ufstring.Columns.UFSTRINGNUM).Equals(ufstringref.Columns.UFSTRINGNUM)
+                        .On.Column(ufstring.Columns.UFSTRINGNUM).Equals.Column(ufstringref.Columns.UFSTRINGNUM)
                 .Where
                     .Column(ufstringref.Columns.UFFORMNUM).Equals.Value
                         .And.Column(ufstringref.Columns.FORMREVNUM).Equals.Value
@@ -885,7 +885,7 @@ namespace Meldanix.Core.Forms.Data
         /// <summary>
         /// Query for setting the status of a form
         /// </summary>
-        private static readonly IModifierQuery<ufform> SetFormStatus = Update<ufform>
+        private static readonly IModifierQuery<ufform> SetFormStatus = Meldanix.Data.Update<ufform>
             .Set
                 .Column(ufform.Columns.FORMSTATUS).Equals.Value
             .Where
@@ -905,7 +905,7 @@ namespace Meldanix.Core.Forms.Data
         /// This removes every field application link of a form in one statement.
         /// </summary>
         private static readonly IModifierQuery<fappimporttypes> DeleteFormFromFieldApplicationsQuery =
-            Delete<fappimporttypes>.Where.Column(fappimporttypes.Columns.UFFORMNUM).Equals.Value.EndQuery;
+            Meldanix.Data.Delete<fappimporttypes>.Where.Column(fappimporttypes.Columns.UFFORMNUM).Equals.Value.EndQuery;
 
         /// <summary>
         /// This looks up a single action by its own number, independent of form and revision.
@@ -944,7 +944,7 @@ namespace Meldanix.Core.Forms.Data
             .Columns(ufformrev.Columns.FORMREVNUM, ufformrev.Columns.LASTMODIFIEDDATE, useraccount.Columns.USERNAME)
             .From<ufformrev>()
                 .InnerJoin<useraccount>()
-                    .On(useraccount.Columns.USERNUM).Equals(ufformrev.Columns.LASTMODIFIEDUSER)
+                    .On.Column(useraccount.Columns.USERNUM).Equals.Column(ufformrev.Columns.LASTMODIFIEDUSER)
             .Where
                 .BeginScope
                     .Column(ufformrev.Columns.UFFORMNUM).Equals.Value
@@ -959,7 +959,7 @@ namespace Meldanix.Core.Forms.Data
             .Columns(usergroup.Columns.USERGROUPNAME)
             .From<ufformxusergroup>()
                 .InnerJoin<usergroup>()
-                    .On(usergroup.Columns.USERGROUPNUM).Equals(ufformxusergroup.Columns.USERGROUPNUM)
+                    .On.Column(usergroup.Columns.USERGROUPNUM).Equals.Column(ufformxusergroup.Columns.USERGROUPNUM)
             .Where.Column(ufformxusergroup.Columns.UFFORMNUM).Equals.Value
             .EndQuery;
 
@@ -1000,10 +1000,10 @@ namespace Meldanix.Core.Forms.Data
                      useraccount.Columns.USERNAME, ufforminstance.Columns.ITEMNUM.SQLCountOf())
             .From<ufformrev>()
                 .InnerJoin<ufforminstance>()
-                    .On(ufformrev.Columns.FORMREVNUM).Equals(ufforminstance.Columns.FORMREVNUM)
-                        .And(ufformrev.Columns.UFFORMNUM).Equals(ufforminstance.Columns.UFFORMNUM)
+                    .On.Column(ufformrev.Columns.FORMREVNUM).Equals.Column(ufforminstance.Columns.FORMREVNUM)
+                        .And.Column(ufformrev.Columns.UFFORMNUM).Equals.Column(ufforminstance.Columns.UFFORMNUM)
                 .LeftOuterJoin<useraccount>()
-                    .On(ufformrev.Columns.LASTMODIFIEDUSER).Equals(useraccount.Columns.USERNUM)
+                    .On.Column(ufformrev.Columns.LASTMODIFIEDUSER).Equals.Column(useraccount.Columns.USERNUM)
             .Where.Column(ufformrev.Columns.UFFORMNUM).Equals.Value
             .EndQuery;
 
@@ -1017,9 +1017,9 @@ namespace Meldanix.Core.Forms.Data
                      useraccount.Columns.USERNAME)
             .From<ufformrev>()
                 .LeftOuterJoin<useraccount>()
-                    .On(ufformrev.Columns.LASTMODIFIEDUSER).Equals(useraccount.Columns.USERNUM)
+                    .On.Column(ufformrev.Columns.LASTMODIFIEDUSER).Equals.Column(useraccount.Columns.USERNUM)
                 .InnerJoin<ufform>()
-                    .On(ufformrev.Columns.UFFORMNUM).Equals(ufform.Columns.UFFORMNUM)
+                    .On.Column(ufformrev.Columns.UFFORMNUM).Equals.Column(ufform.Columns.UFFORMNUM)
             .Where
                 .BeginScope
                     .Column(ufformrev.Columns.UFFORMNUM).Equals.Value
@@ -1070,7 +1070,7 @@ namespace Meldanix.Core.Forms.Data
         /// revision so that the counts in GetFIUPreviousRevisionListQuery include those instances.
         /// Only rows that are still NULL are touched, so running it twice changes nothing more.
         /// </summary>
-        private static readonly IModifierQuery<ufforminstance> SetNullPreviousRevisionToZero = Update<ufforminstance>
+        private static readonly IModifierQuery<ufforminstance> SetNullPreviousRevisionToZero = Meldanix.Data.Update<ufforminstance>
             .Set
                 .Column(ufforminstance.Columns.PREVFORMREVNUM).Equals.ConstantValue(0)
             .Where
@@ -1085,7 +1085,7 @@ namespace Meldanix.Core.Forms.Data
         /// This does the same for the original revision. NULLs become 0 so that COUNT in
         /// GetFIUOriginalRevisionListQuery does not skip them. Only NULL rows are updated.
         /// </summary>
-        private static readonly IModifierQuery<ufforminstance> SetNullOriginalRevisionToZero = Update<ufforminstance>
+        private static readonly IModifierQuery<ufforminstance> SetNullOriginalRevisionToZero = Meldanix.Data.Update<ufforminstance>
             .Set
                 .Column(ufforminstance.Columns.ORIGFORMREVNUM).Equals.ConstantValue(0)
             .Where
@@ -1190,7 +1190,7 @@ namespace Meldanix.Core.Forms.Data
         /// pre-update row. Where assignments are applied in order, reordering these columns would
         /// change the result.
         /// </summary>
-        private static readonly IModifierQuery UpdateFormInstanceRevisionIDs = Update<ufforminstance>
+        private static readonly IModifierQuery UpdateFormInstanceRevisionIDs = Meldanix.Data.Update<ufforminstance>
             .Set
                 .Column(ufforminstance.Columns.FORMREVNUM).Equals.Value
                 .Column(ufforminstance.Columns.ORIGFORMREVNUM).Equals.Value
@@ -1217,7 +1217,7 @@ namespace Meldanix.Core.Forms.Data
         /// <summary>
         /// This updates one setting value per call, by id. An unknown id changes no row.
         /// </summary>
-        private static readonly IModifierQuery UpdateSettingsQuery = Update<ufsettings>
+        private static readonly IModifierQuery UpdateSettingsQuery = Meldanix.Data.Update<ufsettings>
             .Set
                 .Column(ufsettings.Columns.UFSETTINGVALUE).Equals.Value
             .Where

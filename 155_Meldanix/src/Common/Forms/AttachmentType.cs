@@ -36,6 +36,8 @@ namespace Meldanix.Common.Forms
         public AttachmentSourceType Source { get; private set; }
         public bool ReadOnly { get; private set; }
         public List<AttachmentMapping> MappedKeywords { get; private set; }
+        /// <summary>True when only the listed document types may be picked for an attachment.</summary>
+        public bool IsDocumentTypeRestricted { get; set; }
 
         /// <summary>True when the type names where its documents come from.</summary>
         public bool HasSource

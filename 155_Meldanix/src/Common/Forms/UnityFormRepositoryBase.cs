@@ -14,8 +14,6 @@ namespace Meldanix.Common.Forms
         protected abstract DatasetValueProvider CreateKeywordDatasetValueProvider(FormField field, KeywordType keywordType, long documentTypeID, string datasetFilterList = "");
         protected abstract DatasetValueProvider CreateKeywordDropDownDatasetValueProvider(FormField field, KeywordType keywordType);
         protected abstract DatasetValueProvider CreateAgendaItemDataSetValueProvider(FormField field, List<string> parentValues);
-        protected abstract DatasetValueProvider CreateKeywordDatasetValueProvider(FormField field, KeywordType keywordType, long documentTypeID, string datasetFilterList = "");
-        protected abstract DatasetValueProvider CreateKeywordDropDownDatasetValueProvider(FormField field, KeywordType keywordType);
         protected abstract DatasetValueProvider CreateUnityFormDatasetValueProvider(FormField field);
         protected abstract Meldanix.Core.PageData GetResourceDocumentPageData(long resourceDocumentID);
     }
