@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Common.Core;
+using Meldanix.Common.Core.ChangeControl;
 using Meldanix.Common.Core.UnityForms;
 using Meldanix.Common.Forms;
 using Meldanix.Configuration.ChangeRecorder;

@@ -5,6 +5,10 @@ namespace Meldanix.Common.Forms
         /// <summary>The control's key in its template.</summary>
         public string ID { get; set; }
 
+        /// <summary>Compares control keys; keys differing only in case name one control.</summary>
+        public static readonly System.Collections.Generic.IEqualityComparer<string> IDComparer =
+            System.StringComparer.InvariantCultureIgnoreCase;
+
         /// <summary>
         /// The direction in which a control's text runs.
         /// </summary>

@@ -6,6 +6,7 @@ namespace Meldanix.Common.Forms
     public enum FieldFlags
     {
         None = 0,
-        FieldRequired = 1
+        FieldRequired = 1,
+        Required = FieldRequired
     }
 }

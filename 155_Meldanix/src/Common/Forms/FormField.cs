@@ -2,5 +2,32 @@ namespace Meldanix.Common.Forms
 {
     public class FormField : FormFieldBase
     {
+        public FieldDataType DataType { get; set; }
+
+        /// <summary>The input mask; empty when the field has none.</summary>
+        public string Mask { get; set; }
+
+        /// <summary>The static characters of the mask.</summary>
+        public string MaskStatics { get; set; }
+
+        public long MaximumLength { get; set; }
+
+        public bool Required { get; set; }
+
+        /// <summary>The number of the form's user data set the field picks from; 0 for none.</summary>
+        public long Datasetnum { get; set; }
+
+        /// <summary>The value a new form starts with; null for none.</summary>
+        public FieldValue DefaultValue { get; set; }
+
+        /// <summary>The range of a date field; open at both ends when the field has none.</summary>
+        public FieldRange<System.DateTime> DateRange { get; } = new FieldRange<System.DateTime>();
+
+        public FieldRange<long> NumericRange { get; } = new FieldRange<long>();
+
+        public FieldRange<double> FloatRange { get; } = new FieldRange<double>();
+
+        /// <summary>The field whose value filters this field's cascading data set; null for none.</summary>
+        public FormField CascadingDatasetParent { get; set; }
     }
 }

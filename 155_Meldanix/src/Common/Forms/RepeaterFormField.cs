@@ -1,6 +1,12 @@
+using System.Collections.Generic;
+
 namespace Meldanix.Common.Forms
 {
     public class RepeaterFormField : FormFieldBase
     {
+        /// <summary>The fields of one repeated item.</summary>
+        public List<FormField> Fields { get; } = new List<FormField>();
+
+        public List<CalculatedFormField> CalculatedFields { get; } = new List<CalculatedFormField>();
     }
 }

@@ -5,5 +5,7 @@ namespace Meldanix.Common.Forms
     public class SignatureFormField : FormFieldBase
     {
         public SignatureDefinition SignatureDefinition { get; set; }
+
+        public bool Required { get; set; }
     }
 }
