@@ -22,7 +22,7 @@ namespace FenteLor
         /// The next number of the counter that <paramref name="key"/> names.
         /// </summary>
         /// <exception cref="InvalidOperationException">The data source has no counter for the key.</exception>
-        public static long GenerateLegacyKey(string dataSourceName, LegacyKeys key)
+        public static long GenerateLegacyKey(this string dataSourceName, LegacyKeys key)
         {
             var context = new DatabaseContext(dataSourceName);
             using (DatabaseTransaction transaction = context.BeginTransaction())

@@ -1534,5 +1534,15 @@ namespace FenteLor
         unitysource = 1470,
         item = 1471,
         XmlDocNum = XMLDocNum,
+        /// <summary>The Unity Form data access names its counters by constant or by table.</summary>
+        LEGACY_KEY_FORMS = UFFormNum,
+        LEGACY_KEY_FORM_SYS_ACT = UFActionNum,
+        LEGACY_KEY_UF_DATASET = UFDatasetNum,
+        ufattachxdoctype = UFAttachDtNum,
+        ufcustomaction = UFCustomActionNum,
+        ufuseraction = UFUserActionNum,
+        ufuseractionoption = UFUserActOptNum,
+        ufusercondition = UFUserCondNum,
+        ufuserconditionoption = UFUserCondOptNum,
     }
 }

@@ -29,5 +29,8 @@ namespace Meldanix.Common.Forms
 
         /// <summary>The field whose value filters this field's cascading data set; null for none.</summary>
         public FormField CascadingDatasetParent { get; set; }
+
+        /// <summary>The actions run when the field's value changes, such as a keyset expansion.</summary>
+        public System.Collections.Generic.List<FormSystemAction> AutoFillActions { get; } = new System.Collections.Generic.List<FormSystemAction>();
     }
 }

@@ -56,6 +56,8 @@ namespace Meldanix.Common.Forms
         public List<SignatureFormField> Signatures { get; } = new List<SignatureFormField>();
         public List<AttachmentFormField> AttachmentFields { get; } = new List<AttachmentFormField>();
         public List<IFormCustomAction> CustomActions { get; } = new List<IFormCustomAction>();
+        public List<ReverseLookupAction> ReverseLookupActions { get; } = new List<ReverseLookupAction>();
+        public List<ReadBarcodeAction> ReadBarcodeActions { get; } = new List<ReadBarcodeAction>();
 
         /// <summary>
         /// The form's fields by their field key (the key callers look fields up with).
