@@ -23,8 +23,8 @@ namespace Meldanix.Core.Forms.Data
                      Schema.ufformrev.Columns.LASTMODIFIEDDATE, Schema.ufformrev.Columns.UFCOMMENT)
             .From<ufformrev>()
                 .LeftOuterJoin<useraccount>()
-                    .On.Column(ufformrev.Columns.LASTMODIFIEDUSER)
-                        .Equals.Column(useraccount.Columns.USERNUM)
+                    .On(ufformrev.Columns.LASTMODIFIEDUSER)
+                        .Equals(useraccount.Columns.USERNUM)
             .Where.Column(ufformrev.Columns.UFFORMNUM).Equals.Value
             .EndQuery;
 
@@ -35,8 +35,8 @@ namespace Meldanix.Core.Forms.Data
             .Columns(ufform.Columns.All, ufformrev.Columns.All)
             .From<ufform>()
                 .InnerJoin<ufformrev>()
-                    .On.Column(ufformrev.Columns.UFFORMNUM).Equals.Column(ufform.Columns.UFFORMNUM)
-                        .And.Column(ufformrev.Columns.FORMREVNUM).Equals.Column(ufform.Columns.MAXREVNUM)
+                    .On(ufformrev.Columns.UFFORMNUM).Equals(ufform.Columns.UFFORMNUM)
+                        .And(ufformrev.Columns.FORMREVNUM).Equals(ufform.Columns.MAXREVNUM)
             .Where
                 .BeginScope
                     .Column(ufform.Columns.FORMSTATUS).Equals.ConstantValue(0L)
@@ -78,8 +78,8 @@ namespace Meldanix.Core.Forms.Data
             .Columns(ufform.Columns.All, ufformrev.Columns.All)
             .From<ufform>()
                 .InnerJoin<ufformrev>()
-                    .On.Column(ufformrev.Columns.UFFORMNUM).Equals.Column(ufform.Columns.UFFORMNUM)
-                        .And.Column(ufformrev.Columns.FORMREVNUM).Equals.Column(ufform.Columns.MAXREVNUM)
+                    .On(ufformrev.Columns.UFFORMNUM).Equals(ufform.Columns.UFFORMNUM)
+                        .And(ufformrev.Columns.FORMREVNUM).Equals(ufform.Columns.MAXREVNUM)
             .Where
                 .BeginScope
                     .Column(ufform.Columns.FORMSTATUS).Equals.ConstantValue(0L)
@@ -95,8 +95,8 @@ namespace Meldanix.Core.Forms.Data
             .Columns(ufform.Columns.All, ufformrev.Columns.All)
             .From<ufform>()
                 .InnerJoin<ufformrev>()
-                    .On.Column(ufformrev.Columns.UFFORMNUM).Equals.Column(ufform.Columns.UFFORMNUM)
-                        .And.Column(ufformrev.Columns.FORMREVNUM).Equals.Column(ufform.Columns.MAXREVNUM)
+                    .On(ufformrev.Columns.UFFORMNUM).Equals(ufform.Columns.UFFORMNUM)
+                        .And(ufformrev.Columns.FORMREVNUM).Equals(ufform.Columns.MAXREVNUM)
             .Where
                 .BeginScope
                     .Column(ufform.Columns.FORMSTATUS).In.Values
@@ -115,8 +115,8 @@ namespace Meldanix.Core.Forms.Data
             .Columns(ufform.Columns.All, ufformrev.Columns.All)
             .From<ufform>()
                 .InnerJoin<ufformrev>()
-                    .On.Column(ufformrev.Columns.UFFORMNUM).Equals.Column(ufform.Columns.UFFORMNUM)
-                        .And.Column(ufformrev.Columns.FORMREVNUM).Equals.Column(ufform.Columns.MAXREVNUM)
+                    .On(ufformrev.Columns.UFFORMNUM).Equals(ufform.Columns.UFFORMNUM)
+                        .And(ufformrev.Columns.FORMREVNUM).Equals(ufform.Columns.MAXREVNUM)
             .Where
                 .BeginScope
                     .Column(ufform.Columns.FORMSTATUS).Equals.ConstantValue(0L)
@@ -134,8 +134,8 @@ namespace Meldanix.Core.Forms.Data
             .Columns(ufform.Columns.All, ufformrev.Columns.All)
             .From<ufform>()
                 .InnerJoin<ufformrev>()
-                    .On.Column(ufformrev.Columns.UFFORMNUM).Equals.Column(ufform.Columns.UFFORMNUM)
-                        .And.Column(ufformrev.Columns.FORMREVNUM).Equals.Column(ufform.Columns.MAXREVNUM)
+                    .On(ufformrev.Columns.UFFORMNUM).Equals(ufform.Columns.UFFORMNUM)
+                        .And(ufformrev.Columns.FORMREVNUM).Equals(ufform.Columns.MAXREVNUM)
             .Where
                 .BeginScope
                     .Column(ufform.Columns.FORMSTATUS).Equals.ConstantValue(0L)
@@ -203,8 +203,8 @@ namespace Meldanix.Core.Forms.Data
             .Columns(ufform.Columns.All, ufformrev.Columns.All)
             .From<ufform>()
                 .InnerJoin<ufformrev>()
-                    .On.Column(ufformrev.Columns.UFFORMNUM).Equals.Column(ufform.Columns.UFFORMNUM)
-                        .And.Column(ufformrev.Columns.FORMREVNUM).Equals.Column(ufform.Columns.MAXREVNUM)
+                    .On(ufformrev.Columns.UFFORMNUM).Equals(ufform.Columns.UFFORMNUM)
+                        .And(ufformrev.Columns.FORMREVNUM).Equals(ufform.Columns.MAXREVNUM)
             .Where
                 .Column(ufform.Columns.UFFORMNUM).Equals.Value
                     .And
@@ -223,7 +223,7 @@ namespace Meldanix.Core.Forms.Data
             .Columns(ufformrev.Columns.All, ufform.Columns.All)
             .From<ufform>()
                 .InnerJoin<ufformrev>()
-                    .On.Column(ufformrev.Columns.UFFORMNUM).Equals.Column(ufform.Columns.UFFORMNUM)
+                    .On(ufformrev.Columns.UFFORMNUM).Equals(ufform.Columns.UFFORMNUM)
             .Where
                 .Column(ufform.Columns.UFFORMNUM).Equals.Value
                     .And
@@ -296,8 +296,8 @@ namespace Meldanix.Core.Forms.Data
             .Columns(keyworddataset.Columns.KEYTYPENUM, keyworddataset.Columns.FLAGS)
             .From<keyworddataset>()
                 .InnerJoin<itemtypexkeyword>()
-                    .On.Column(itemtypexkeyword.Columns.KEYTYPENUM)
-                    .Equals.Column(keyworddataset.Columns.KEYTYPENUM)
+                    .On(itemtypexkeyword.Columns.KEYTYPENUM)
+                    .Equals(keyworddataset.Columns.KEYTYPENUM)
             .Where.Column(itemtypexkeyword.Columns.ITEMTYPENUM).Equals.Value
             .EndQuery;
 
@@ -324,7 +324,7 @@ namespace Meldanix.Core.Forms.Data
         private static readonly IQuery GetValuesInAllDatasetsForFormQuery = Select
             .From<ufdatasetvalues>()
                 .InnerJoin<uffield>()
-                    .On.Column(uffield.Columns.UFDATASETNUM).Equals.Column(ufdatasetvalues.Columns.UFDATASETNUM)
+                    .On(uffield.Columns.UFDATASETNUM).Equals(ufdatasetvalues.Columns.UFDATASETNUM)
             .Where.Column(uffield.Columns.UFFORMNUM).Equals.Value
                      .And.Column(uffield.Columns.FORMREVNUM).Equals.Value
             .EndQuery;
@@ -346,8 +346,8 @@ namespace Meldanix.Core.Forms.Data
         private static readonly IQuery GetAllFieldsSecurityByFormAndUserQuery = Select
             .From<ufsecurity>()
                 .InnerJoin<userxusergroup>()
-                    .On.Column(userxusergroup.Columns.USERGROUPNUM)
-                        .Equals.Column(ufsecurity.Columns.USERGROUPNUM)
+                    .On(userxusergroup.Columns.USERGROUPNUM)
+                        .Equals(ufsecurity.Columns.USERGROUPNUM)
             .Where.Column(userxusergroup.Columns.USERNUM).Equals.Value
             .And.Column(ufsecurity.Columns.UFFORMNUM).Equals.Value
             .And.Column(ufsecurity.Columns.FORMREVNUM).Equals.Value
@@ -371,9 +371,9 @@ namespace Meldanix.Core.Forms.Data
             .Columns(uffieldvisual.Columns.UFFIELDVISUALKEY, ufsecurity.Columns.USERGROUPNUM, ufsecurity.Columns.FLAGS)
             .From<uffieldvisual>()
                 .LeftOuterJoin<ufsecurity>()
-                    .On.Column(uffieldvisual.Columns.UFFORMNUM).Equals.Column(ufsecurity.Columns.UFFORMNUM)
-                        .And.Column(uffieldvisual.Columns.FORMREVNUM).Equals.Column(ufsecurity.Columns.FORMREVNUM)
-                        .And.Column(uffieldvisual.Columns.UFFIELDVISUALKEY).Equals.Column(ufsecurity.Columns.UFFIELDVISUALKEY)
+                    .On(uffieldvisual.Columns.UFFORMNUM).Equals(ufsecurity.Columns.UFFORMNUM)
+                        .And(uffieldvisual.Columns.FORMREVNUM).Equals(ufsecurity.Columns.FORMREVNUM)
+                        .And(uffieldvisual.Columns.UFFIELDVISUALKEY).Equals(ufsecurity.Columns.UFFIELDVISUALKEY)
             .Where.Column(uffieldvisual.Columns.SECURED).Equals.Value
             .And.Column(uffieldvisual.Columns.UFFORMNUM).Equals.Value
             .And.Column(uffieldvisual.Columns.FORMREVNUM).Equals.Value
@@ -388,9 +388,9 @@ namespace Meldanix.Core.Forms.Data
             .Columns(ufform.Columns.UFFORMNUM)
             .From<userxusergroup>()
                 .InnerJoin<ufformxusergroup>()
-                    .On.Column(ufformxusergroup.Columns.USERGROUPNUM).Equals.Column(userxusergroup.Columns.USERGROUPNUM)
+                    .On(ufformxusergroup.Columns.USERGROUPNUM).Equals(userxusergroup.Columns.USERGROUPNUM)
                 .InnerJoin<ufform>()
-                    .On.Column(ufform.Columns.UFFORMNUM).Equals.Column(ufformxusergroup.Columns.UFFORMNUM)
+                    .On(ufform.Columns.UFFORMNUM).Equals(ufformxusergroup.Columns.UFFORMNUM)
             .Where
                 .Column(userxusergroup.Columns.USERNUM).Equals.Value
                     .And
@@ -441,10 +441,10 @@ namespace Meldanix.Core.Forms.Data
             .Columns(ufformrev.Columns.All, ufform.Columns.All, ufforminstance.Columns.All)
             .From<ufforminstance>()
                 .InnerJoin<ufform>()
-                    .On.Column(ufform.Columns.UFFORMNUM).Equals.Column(ufforminstance.Columns.UFFORMNUM)
+                    .On(ufform.Columns.UFFORMNUM).Equals(ufforminstance.Columns.UFFORMNUM)
                 .InnerJoin<ufformrev>()
-                    .On.Column(ufformrev.Columns.UFFORMNUM).Equals.Column(ufform.Columns.UFFORMNUM)
-                .And.Column(ufformrev.Columns.FORMREVNUM).Equals.Column(ufforminstance.Columns.FORMREVNUM)
+                    .On(ufformrev.Columns.UFFORMNUM).Equals(ufform.Columns.UFFORMNUM)
+                .And(ufformrev.Columns.FORMREVNUM).Equals(ufforminstance.Columns.FORMREVNUM)
             .Where
                 .Column(ufforminstance.Columns.ITEMNUM).Equals.Value
             .EndQuery;
@@ -458,10 +458,10 @@ namespace Meldanix.Core.Forms.Data
             .Columns(ufformrev.Columns.All, ufform.Columns.All, ufforminstance.Columns.All)
             .From<ufforminstance>()
                 .InnerJoin<ufform>()
-                    .On.Column(ufform.Columns.UFFORMNUM).Equals.Column(ufforminstance.Columns.UFFORMNUM)
+                    .On(ufform.Columns.UFFORMNUM).Equals(ufforminstance.Columns.UFFORMNUM)
                 .InnerJoin<ufformrev>()
-                    .On.Column(ufformrev.Columns.UFFORMNUM).Equals.Column(ufform.Columns.UFFORMNUM)
-                    .And.Column(ufformrev.Columns.FORMREVNUM).Equals.Column(ufforminstance.Columns.FORMREVNUM)
+                    .On(ufformrev.Columns.UFFORMNUM).Equals(ufform.Columns.UFFORMNUM)
+                    .And(ufformrev.Columns.FORMREVNUM).Equals(ufforminstance.Columns.FORMREVNUM)
             .Where
                 .Column(ufforminstance.Columns.UFOBJECTNUM).Equals.Value
                     .And.Column(ufforminstance.Columns.UFINSTANCETYPE).Equals.Value
@@ -478,9 +478,9 @@ namespace Meldanix.Core.Forms.Data
                      uffield.Columns.All)
             .From<uffield>()
                 .LeftOuterJoin<uffieldexp>()
-                    .On.Column(uffield.Columns.UFFORMNUM).Equals.Column(uffieldexp.Columns.UFFORMNUM)
-                    .And.Column(uffield.Columns.FORMREVNUM).Equals.Column(uffieldexp.Columns.FORMREVNUM)
-                    .And.Column(uffield.Columns.UFFIELDKEY).Equals.Column(uffieldexp.Columns.UFFIELDKEY)
+                    .On(uffield.Columns.UFFORMNUM).Equals(uffieldexp.Columns.UFFORMNUM)
+                    .And(uffield.Columns.FORMREVNUM).Equals(uffieldexp.Columns.FORMREVNUM)
+                    .And(uffield.Columns.UFFIELDKEY).Equals(uffieldexp.Columns.UFFIELDKEY)
             .Where.Column(uffield.Columns.UFFORMNUM).Equals.Value
                 .And.Column(uffield.Columns.FORMREVNUM).Equals.Value
             .EndQuery;
@@ -521,7 +521,7 @@ namespace Meldanix.Core.Forms.Data
         private static readonly IQuery GetUserGroupsForFormQuery = Select
             .From<ufformxusergroup>()
                 .InnerJoin<usergroup>()
-                    .On.Column(ufformxusergroup.Columns.USERGROUPNUM).Equals.Column(usergroup.Columns.USERGROUPNUM)
+                    .On(ufformxusergroup.Columns.USERGROUPNUM).Equals(usergroup.Columns.USERGROUPNUM)
             .Where.Column(ufformxusergroup.Columns.UFFORMNUM).Equals.Value
             .EndQuery;
 
@@ -543,7 +543,7 @@ namespace Meldanix.Core.Forms.Data
         private static readonly IQuery GetSignatureDefinitionQuery = Select
             .From<signaturedefinition>()
                 .InnerJoin<uffield>()
-                    .On.Column(signaturedefinition.Columns.SIGDEFNUM).Equals.Column(uffield.Columns.SIGDEFNUM)
+                    .On(signaturedefinition.Columns.SIGDEFNUM).Equals(uffield.Columns.SIGDEFNUM)
             .Where.Column(uffield.Columns.UFFORMNUM).Equals.Value
                   .And.Column(uffield.Columns.FORMREVNUM).Equals.Value
             .EndQuery;
@@ -572,7 +572,7 @@ namespace Meldanix.Core.Forms.Data
         private static readonly IQuery GetActionsQuery = Select
             .From<ufuseraction>()
                 .InnerJoin<ufcustomaction>()
-                .On.Column(ufcustomaction.Columns.UFCUSTOMACTIONNUM).Equals.Column(ufuseraction.Columns.UFCUSTOMACTIONNUM)
+                .On(ufcustomaction.Columns.UFCUSTOMACTIONNUM).Equals(ufuseraction.Columns.UFCUSTOMACTIONNUM)
             .Where.Column(ufcustomaction.Columns.UFFORMNUM).Equals.Value
                 .And.Column(ufcustomaction.Columns.FORMREVNUM).Equals.Value
             .OrderAscendingBy.Column(ufcustomaction.Columns.SEQNUM)
@@ -585,9 +585,9 @@ namespace Meldanix.Core.Forms.Data
         private static readonly IQuery GetActionOptionsQuery = Select
             .From<ufuseractionoption>()
                 .InnerJoin<ufuseraction>()
-                .On.Column(ufuseraction.Columns.UFUSERACTIONNUM).Equals.Column(ufuseractionoption.Columns.UFUSERACTIONNUM)
+                .On(ufuseraction.Columns.UFUSERACTIONNUM).Equals(ufuseractionoption.Columns.UFUSERACTIONNUM)
                 .InnerJoin<ufcustomaction>()
-                .On.Column(ufcustomaction.Columns.UFCUSTOMACTIONNUM).Equals.Column(ufuseraction.Columns.UFCUSTOMACTIONNUM)
+                .On(ufcustomaction.Columns.UFCUSTOMACTIONNUM).Equals(ufuseraction.Columns.UFCUSTOMACTIONNUM)
             .Where.Column(ufcustomaction.Columns.UFFORMNUM).Equals.Value
                 .And.Column(ufcustomaction.Columns.FORMREVNUM).Equals.Value
             .OrderAscendingBy.Column(ufcustomaction.Columns.SEQNUM)
@@ -601,7 +601,7 @@ namespace Meldanix.Core.Forms.Data
         private static readonly IQuery GetConditionsQuery = Select
             .From<ufusercondition>()
                 .InnerJoin<ufcustomaction>()
-                .On.Column(ufcustomaction.Columns.UFCUSTOMACTIONNUM).Equals.Column(ufusercondition.Columns.UFCUSTOMACTIONNUM)
+                .On(ufcustomaction.Columns.UFCUSTOMACTIONNUM).Equals(ufusercondition.Columns.UFCUSTOMACTIONNUM)
             .Where.Column(ufcustomaction.Columns.UFFORMNUM).Equals.Value
                 .And.Column(ufcustomaction.Columns.FORMREVNUM).Equals.Value
             .OrderAscendingBy.Column(ufcustomaction.Columns.SEQNUM)
@@ -616,9 +616,9 @@ namespace Meldanix.Core.Forms.Data
         private static readonly IQuery GetConditionOptionsQuery = Select
             .From<ufuserconditionoption>()
                 .InnerJoin<ufusercondition>()
-                .On.Column(ufusercondition.Columns.UFUSERCONDNUM).Equals.Column(ufuserconditionoption.Columns.UFUSERCONDNUM)
+                .On(ufusercondition.Columns.UFUSERCONDNUM).Equals(ufuserconditionoption.Columns.UFUSERCONDNUM)
                 .InnerJoin<ufcustomaction>()
-                .On.Column(ufcustomaction.Columns.UFCUSTOMACTIONNUM).Equals.Column(ufusercondition.Columns.UFCUSTOMACTIONNUM)
+                .On(ufcustomaction.Columns.UFCUSTOMACTIONNUM).Equals(ufusercondition.Columns.UFCUSTOMACTIONNUM)
             .Where
                 .Column(ufcustomaction.Columns.UFFORMNUM).Equals.Value
                     .And.Column(ufcustomaction.Columns.FORMREVNUM).Equals.Value
@@ -634,9 +634,9 @@ namespace Meldanix.Core.Forms.Data
         private static IQuery GetUnityFormUnityScriptsQuery = Select
             .From<unityscriptedoper>()
             .InnerJoin<unityhandlercat>()
-                .On.Column(unityscriptedoper.Columns.UNITYHANDCATNUM).Equals.Column(unityhandlercat.Columns.UNITYHANDCATNUM)
+                .On(unityscriptedoper.Columns.UNITYHANDCATNUM).Equals(unityhandlercat.Columns.UNITYHANDCATNUM)
             .InnerJoin<unityhandler>()
-                .On.Column(unityscriptedoper.Columns.UNITYHANDLERNUM).Equals.Column(unityhandler.Columns.UNITYHANDLERNUM)
+                .On(unityscriptedoper.Columns.UNITYHANDLERNUM).Equals(unityhandler.Columns.UNITYHANDLERNUM)
             .Where
                 .Column(unityhandlercat.Columns.INTERFACENAME)
                     .Equals.ConstantValue("Meldanix.Unity.UnityForm.IUnityFormCustomActionEventScript")
@@ -668,7 +668,7 @@ namespace Meldanix.Core.Forms.Data
             .Columns(ufattachxdoctype.Columns.UFFIELDKEY, ufformxattach.Columns.All)
             .From<ufformxattach>()
                 .InnerJoin<ufattachxdoctype>()
-                .On.Column(ufattachxdoctype.Columns.UFATTACHDTNUM).Equals.Column(ufformxattach.Columns.UFATTACHDOCTYPENUM)
+                .On(ufattachxdoctype.Columns.UFATTACHDTNUM).Equals(ufformxattach.Columns.UFATTACHDOCTYPENUM)
             .Where
                 .BeginScope
                     .Column(ufformxattach.Columns.FLAGS).FlagNotSet.ConstantValue(AttachedDocumentFlags.Inactive)
@@ -762,7 +762,7 @@ namespace Meldanix.Core.Forms.Data
                 .Columns(ufstring.Columns.All, ufstringref.Columns.All)
                 .From<ufstring>()
                     .InnerJoin<ufstringref>()
-                        .On.Column(ufstring.Columns.UFSTRINGNUM).Equals.Column(ufstringref.Columns.UFSTRINGNUM)
+                        .On(ufstring.Columns.UFSTRINGNUM).Equals(ufstringref.Columns.UFSTRINGNUM)
                 .Where
                     .Column(ufstringref.Columns.UFFORMNUM).Equals.Value
                         .And.Column(ufstring.Columns.EXPORTLCID).Equals.Value
@@ -777,7 +777,7 @@ namespace Meldanix.Core.Forms.Data
                 .Columns(ufstring.Columns.All, ufstringref.Columns.All)
                 .From<ufstring>()
                     .InnerJoin<ufstringref>()
-                        .On.Column(ufstring.Columns.UFSTRINGNUM).Equals.Column(ufstringref.Columns.UFSTRINGNUM)
+                        .On(ufstring.Columns.UFSTRINGNUM).Equals(ufstringref.Columns.UFSTRINGNUM)
                 .Where
                     .Column(ufstringref.Columns.UFFORMNUM).Equals.Value
                         .And.Column(ufstringref.Columns.FORMREVNUM).Equals.Value
@@ -793,7 +793,7 @@ namespace Meldanix.Core.Forms.Data
                 .Columns(ufstring.Columns.All, ufstringref.Columns.All)
                 .From<ufstring>()
                     .InnerJoin<ufstringref>()
-                    .On.Column(ufstring.Columns.UFSTRINGNUM).Equals.Column(ufstringref.Columns.UFSTRINGNUM)
+                    .On(ufstring.Columns.UFSTRINGNUM).Equals(ufstringref.Columns.UFSTRINGNUM)
                 .Where
                     .Column(ufstringref.Columns.UFFORMNUM).Equals.Value
                         .And.Column(ufstringref.Columns.FORMREVNUM).LessThanEquals.Value
@@ -835,7 +835,7 @@ namespace Meldanix.Core.Forms.Data
                 .Columns(ufstring.Columns.All, ufstringref.Columns.All)
                 .From<ufstring>()
                     .InnerJoin<ufstringref>()
-                        .On.Column(ufstringref.Columns.UFSTRINGNUM).Equals.Column(ufstring.Columns.UFSTRINGNUM)
+                        .On(ufstringref.Columns.UFSTRINGNUM).Equals(ufstring.Columns.UFSTRINGNUM)
                 .Where
                     .Column(ufstring.Columns.EXPORTLCID).In.Values
                     .And.Column(ufstringref.Columns.UFFORMNUM).Equals.Value
@@ -850,7 +850,7 @@ namespace Meldanix.Core.Forms.Data
                 .Columns(ufstring.Columns.All, ufstringref.Columns.All)
                 .From<ufstring>()
                     .InnerJoin<ufstringref>()
-                        .On.Column(ufstringref.Columns.UFSTRINGNUM).Equals.Column(ufstring.Columns.UFSTRINGNUM)
+                        .On(ufstringref.Columns.UFSTRINGNUM).Equals(ufstring.Columns.UFSTRINGNUM)
                 .Where
                     .Column(ufstring.Columns.EXPORTLCID).In.Values
                         .And.Column(ufstringref.Columns.UFFORMNUM).Equals.Value
@@ -875,7 +875,7 @@ namespace Meldanix.Core.Forms.Data
                 .Columns(ufstring.Columns.All, ufstringref.Columns.All)
                 .From<ufstring>()
                     .InnerJoin<ufstringref>()
-                        .On.Column(ufstring.Columns.UFSTRINGNUM).Equals.Column(ufstringref.Columns.UFSTRINGNUM)
+                        .On(ufstring.Columns.UFSTRINGNUM).Equals(ufstringref.Columns.UFSTRINGNUM)
                 .Where
                     .Column(ufstringref.Columns.UFFORMNUM).Equals.Value
                         .And.Column(ufstringref.Columns.FORMREVNUM).Equals.Value
@@ -944,7 +944,7 @@ namespace Meldanix.Core.Forms.Data
             .Columns(ufformrev.Columns.FORMREVNUM, ufformrev.Columns.LASTMODIFIEDDATE, useraccount.Columns.USERNAME)
             .From<ufformrev>()
                 .InnerJoin<useraccount>()
-                    .On.Column(useraccount.Columns.USERNUM).Equals.Column(ufformrev.Columns.LASTMODIFIEDUSER)
+                    .On(useraccount.Columns.USERNUM).Equals(ufformrev.Columns.LASTMODIFIEDUSER)
             .Where
                 .BeginScope
                     .Column(ufformrev.Columns.UFFORMNUM).Equals.Value
@@ -959,7 +959,7 @@ namespace Meldanix.Core.Forms.Data
             .Columns(usergroup.Columns.USERGROUPNAME)
             .From<ufformxusergroup>()
                 .InnerJoin<usergroup>()
-                    .On.Column(usergroup.Columns.USERGROUPNUM).Equals.Column(ufformxusergroup.Columns.USERGROUPNUM)
+                    .On(usergroup.Columns.USERGROUPNUM).Equals(ufformxusergroup.Columns.USERGROUPNUM)
             .Where.Column(ufformxusergroup.Columns.UFFORMNUM).Equals.Value
             .EndQuery;
 
@@ -1000,10 +1000,10 @@ namespace Meldanix.Core.Forms.Data
                      useraccount.Columns.USERNAME, ufforminstance.Columns.ITEMNUM.SQLCountOf())
             .From<ufformrev>()
                 .InnerJoin<ufforminstance>()
-                    .On.Column(ufformrev.Columns.FORMREVNUM).Equals.Column(ufforminstance.Columns.FORMREVNUM)
-                        .And.Column(ufformrev.Columns.UFFORMNUM).Equals.Column(ufforminstance.Columns.UFFORMNUM)
+                    .On(ufformrev.Columns.FORMREVNUM).Equals(ufforminstance.Columns.FORMREVNUM)
+                        .And(ufformrev.Columns.UFFORMNUM).Equals(ufforminstance.Columns.UFFORMNUM)
                 .LeftOuterJoin<useraccount>()
-                    .On.Column(ufformrev.Columns.LASTMODIFIEDUSER).Equals.Column(useraccount.Columns.USERNUM)
+                    .On(ufformrev.Columns.LASTMODIFIEDUSER).Equals(useraccount.Columns.USERNUM)
             .Where.Column(ufformrev.Columns.UFFORMNUM).Equals.Value
             .EndQuery;
 
@@ -1017,9 +1017,9 @@ namespace Meldanix.Core.Forms.Data
                      useraccount.Columns.USERNAME)
             .From<ufformrev>()
                 .LeftOuterJoin<useraccount>()
-                    .On.Column(ufformrev.Columns.LASTMODIFIEDUSER).Equals.Column(useraccount.Columns.USERNUM)
+                    .On(ufformrev.Columns.LASTMODIFIEDUSER).Equals(useraccount.Columns.USERNUM)
                 .InnerJoin<ufform>()
-                    .On.Column(ufformrev.Columns.UFFORMNUM).Equals.Column(ufform.Columns.UFFORMNUM)
+                    .On(ufformrev.Columns.UFFORMNUM).Equals(ufform.Columns.UFFORMNUM)
             .Where
                 .BeginScope
                     .Column(ufformrev.Columns.UFFORMNUM).Equals.Value
