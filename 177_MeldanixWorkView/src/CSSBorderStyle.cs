@@ -16,6 +16,15 @@ namespace Meldanix.WorkView
         Dashed = 2,
         Solid = 3,
         Double = 4,
-        Inset = 5
+        Inset = 5,
+        // The other CSS border styles and keywords the WorkView component style lists offer
+        // (120); Blank is no value at all.
+        Outset = 6,
+        Groove = 7,
+        Ridge = 8,
+        Hidden = 9,
+        Unset = 10,
+        Inherit = 11,
+        Blank = 12
     }
 }

@@ -11,6 +11,12 @@ namespace Meldanix.WorkView
         /// Zero maps to Normal, so a default value gives regular weight.
         /// </summary>
         Normal = 0,
-        Bold = 1
+        Bold = 1,
+        // The other CSS font weights and keywords the WorkView component style lists offer (120);
+        // Blank is no value at all.
+        Lighter = 2,
+        Unset = 3,
+        Inherit = 4,
+        Blank = 5
     }
 }

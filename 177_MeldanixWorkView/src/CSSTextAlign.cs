@@ -13,6 +13,12 @@ namespace Meldanix.WorkView
         Left = 1,
         Right = 2,
         Center = 3,
-        Justify = 4
+        Justify = 4,
+        // The other names and CSS keywords the WorkView component style lists offer (120).
+        Justified = Justify,
+        Start = 5,
+        Unset = 6,
+        Inherit = 7,
+        Blank = None
     }
 }

@@ -7,5 +7,15 @@ namespace Meldanix.Common.Core.ChangeControl {
         Delete = 4,
         Insert = 5,
         Modify = 6,
+        // The names the configuration repository's change tracking records under (017): aliases
+        // of the change each one means.
+        New = Create,
+        Added = Add,
+        Modified = Modify,
+        Modification = Modify,
+        Updated = Modify,
+        Update = Modify,
+        Deleted = Delete,
+        Remove = Delete,
     }
 }

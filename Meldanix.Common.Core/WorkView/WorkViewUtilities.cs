@@ -5,7 +5,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 
 namespace Meldanix.Common.Core.WorkView {
-    public class WorkViewUtilities {
+    public static class WorkViewUtilities {
         private static readonly Regex PlainIdentifier = new Regex("^[A-Za-z_][A-Za-z0-9_]*$", RegexOptions.Compiled);
 
         /// <summary>Splits a dotted address such as "12.34.56" into its IDs; empty parts are skipped.</summary>
@@ -21,8 +21,14 @@ namespace Meldanix.Common.Core.WorkView {
         public static string EscapeDBNamePartsIfNecessary(string name) {
             return DBIdentifierShouldBeEscaped(name) ? EscapeDBNameParts(name) : name;
         }
-        public static object GetTextAlignValue(object arg1) { throw new NotImplementedException(); }
-        public static object GetHtmlVAlignValue(object arg1) { throw new NotImplementedException(); }
+        /// <summary>The CSS text-align value of the alignment; None (Blank) is no value.</summary>
+        public static string GetTextAlignValue(this Meldanix.WorkView.CSSTextAlign align) {
+            return align == Meldanix.WorkView.CSSTextAlign.None ? string.Empty : CssKeyword(align.ToString());
+        }
+        /// <summary>The CSS (and HTML) vertical-align value of the alignment.</summary>
+        public static string GetHtmlVAlignValue(this Meldanix.WorkView.CSSVerticalAlignment align) {
+            return CssKeyword(align.ToString());
+        }
         /// <summary>
         /// Returns the separated list with the value in it: the list as it is when it already holds the
         /// value, else the list with the value appended after the separator.
@@ -35,8 +41,18 @@ namespace Meldanix.Common.Core.WorkView {
         }
         public static object ConvertLegacyDateFormat(object arg1, object arg2) { throw new NotImplementedException(); }
         public static object TestAndReportIfIllegalSQLCharacters(object arg1, object arg2) { throw new NotImplementedException(); }
-        public static object GetBorderStyleValue(object arg1) { throw new NotImplementedException(); }
-        public static object GetFontWeightValue(object arg1) { throw new NotImplementedException(); }
+        /// <summary>The CSS border-style value of the style; Blank is no value.</summary>
+        public static string GetBorderStyleValue(this Meldanix.WorkView.CSSBorderStyle style) {
+            return style == Meldanix.WorkView.CSSBorderStyle.Blank ? string.Empty : CssKeyword(style.ToString());
+        }
+        /// <summary>The CSS font-weight value of the weight; Blank is no value.</summary>
+        public static string GetFontWeightValue(this Meldanix.WorkView.CSSFontWeight weight) {
+            return weight == Meldanix.WorkView.CSSFontWeight.Blank ? string.Empty : CssKeyword(weight.ToString());
+        }
+        /// <summary>A CSS keyword is the member's name in lower case ("Justified" is "justify").</summary>
+        private static string CssKeyword(string name) {
+            return name == "Justified" ? "justify" : name.ToLowerInvariant();
+        }
         /// <summary>
         /// Parses an operator's text ("=", "&amp;lt;", "!=", "LIKE", "IS NULL", the codes "9" and "10")
         /// as Meldanix.Common.WorkView.WorkViewUtility does, and gives the WorkView operator of that
@@ -143,7 +159,15 @@ namespace Meldanix.Common.Core.WorkView {
             string text = Convert.ToString(value, CultureInfo.InvariantCulture);
             return long.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out _) ? text + suffix : text;
         }
-        public static object GetPropertyNameForStyleName(object arg1) { throw new NotImplementedException(); }
+        /// <summary>
+        /// The name of the component property a style stands for, as its change is announced:
+        /// "background-color" is BackgroundColor; a custom property's leading dashes go.
+        /// </summary>
+        public static string GetPropertyNameForStyleName(string styleName) {
+            if (string.IsNullOrEmpty(styleName)) return styleName;
+            return string.Concat(styleName.Split(new[] { '-' }, StringSplitOptions.RemoveEmptyEntries)
+                .Select(part => char.ToUpperInvariant(part[0]) + part.Substring(1)));
+        }
         /// <summary>
         /// The layout a user's column settings are saved under for a filter execution context: the
         /// inverse of <see cref="GetExecutionContextForLayoutType"/>.

@@ -17,6 +17,7 @@ using Meldanix.Localization;
 using FenteLor;
 using Meldanix.Workflow;
 using Meldanix.Workflow.DatabaseFlags;
+using Meldanix.Workflow.Shared;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -582,6 +582,43 @@ namespace Meldanix.Workflow.DatabaseFlags
         SchedulerTimerAfterItemInQueue          = 0x08000000,           // This is a scheduler timer with AfterDocInQueueBased scheduling time.
         ConvertedToSchedulerTimer               = 0x10000000,           // This timer was originally a legacy timer and was converted to scheduler timer.
         ServiceExecuteClearsScopedPropertyBagAfterAllItems = 0x20000000, // This timer will clear its scoped property bag after all items are finished, even if some items have been unlocked
+
+        // The names the configuration repository's timer (120 WFTimer) reads these bits under:
+        // a rule timer measures from the timer, a work timer from the item's arrival.
+        AtTimeRule                              = AtCertainTime,
+        EveryRule                               = EveryPeriod,
+        AfterTimeInQueue                        = AfterDocInQueue,
+        MinuteRule                              = AfterMinutes,
+        HourRule                                = AfterHours,
+        DayRule                                 = AfterDays,
+        MinuteWork                              = AfterDocMinutes,
+        HourWork                                = AfterDocHours,
+        DayWork                                 = AfterDocDays,
+        FirstOnly                               = FirstDocOnly,
+        UseExecSched                            = UseExecutionWindows,
+        DisableUnityNotificationAndErrorTracking = Log,                         // WFTimer.LogStartStop
+        BusinessDayRule                         = AfterBusinessDays,
+        UnityScheduledTaskWorkBusinessDays      = AfterDocBusinessDays,
+        TimerRuleTimerQueue                     = RuleQueueTimer,
+        StopAtEndExecSched                      = ExWindowImmediateStop,       // WFTimer.StopWhenExecutionWindowEnds
+        UnityScheduledTaskWork                  = SchedulerTimer,
+        UnityScheduledTaskWorkAfterTimeInQueue  = SchedulerTimerAfterItemInQueue,
+        ConvertedToScheduledTask                = ConvertedToSchedulerTimer,
+        CleanupTempBlobLogging                  = ServiceExecuteClearsScopedPropertyBagAfterAllItems, // WFTimer.ServiceExecuteClearsScopedPropertyBagAfterAllItems
+
+        // The scheduler timer's duration modes that the timer handler (017) reads to clear the
+        // time fields a mode does not use; no code or data gives their bits, so they take unused ones.
+        TimerDurationFromEnterState             = 0x0000000040000000,
+        ReinforceTimerDurationFromEnterState    = 0x0000000080000000,
+        TimerDurationFromElapsed                = 0x0000000100000000,
+        TimerDaily                              = 0x0000000200000000,
+        TimerWeekly                             = 0x0000000400000000,
+        TimerWeeklyByMonth                      = 0x0000000800000000,
+        TimerWeeklyByMonthDay                   = 0x0000001000000000,
+        TimerMonthlyByDay                       = 0x0000002000000000,
+        TimerMonthlyByDayOfYear                 = 0x0000004000000000,
+        TimerMonthlyEndDate                     = 0x0000008000000000,
+        TimerMonthlyEndDateAndMonths            = 0x0000010000000000,
     }
 
     /// <summary>

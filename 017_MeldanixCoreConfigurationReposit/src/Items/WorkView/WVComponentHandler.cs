@@ -1,3 +1,4 @@
+using Meldanix.Common.Core.ChangeControl;
 using System;
 using Select = Meldanix.Data.DynamicQuery.Select;
 using System.Collections.Generic;

@@ -1,4 +1,5 @@
 #nullable enable
+using Meldanix.Common.Core.ChangeControl;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,3 +1,4 @@
+using Meldanix.Common.Core.ChangeControl;
 using Meldanix.Authentication;
 using Meldanix.ChangeControl.Shared;
 using Meldanix.Common;

@@ -1,3 +1,4 @@
+using Meldanix.Common.Core.ChangeControl;
 using System;
 using System.Collections.Generic;
 using System.Linq;
