@@ -117,5 +117,36 @@ namespace Meldanix.WorkView
         /// [in a popup] as a modal
         /// </summary>
         DisplayAsModal = 0x1 << 27,
+
+        // The names the configuration repository's components (120) read these flags under.
+        ReadOnly = IsReadOnly,
+        Required = IsRequired,
+        ShowLabel = IsLabelVisible,
+        ConstrainToParent = IsConstrainedToParent,
+        AutoLoad = IsDataLoadedByDefault,
+        ShowPlaceholder = IsPlaceholderVisible,
+        ShowNoneOption = IsAutoCompleteOptionNoneVisible,
+        ShowOtherOption = IsAutoCompleteOptionOtherVisible,
+        AutoDisplay = IsAutoDisplayInNewWindow,
+        AutoSaveCurrentObjectBeforeAddingNewObject = IsAutoSaveParent,
+        ShowRowNumbers = IsRowNumbersVisible,
+        EditModeOnByDefault = IsEditOnByDefault,
+        Seamless = IsIFrameSeamless,
+        ShowNewWindow = IsShowDisplayInNewWindowButton,
+        ShowDocumentCount = IsShowDocumentCount,
+        ShowRealNameVsUserName = IsShowRealNameVsUserName,
+        ShowCreationInformation = IsShowCreationInformation,
+        ShowConfiguredDatasetValuesOnly = ShowOnlyConfiguredDatasetValues,
+
+        // Flags the configuration repository's components (120) set that the list above lacks (the
+        // Show... buttons are shown when set, unlike the Hide... flags); no code or data gives their bits.
+        IsConstrainedByFilter = 0x1L << 28,
+        DisableSearchPath = 0x1L << 29,
+        IsDocTypeFilteredBasedOnAttribute = 0x1L << 30,
+        ShowDocumentsButton = 0x1L << 31,
+        ShowNotification = 0x1L << 32,
+        ShowFormsButton = 0x1L << 33,
+        ShowCompose = 0x1L << 34,
+        ShowDiscussion = 0x1L << 35,
     }
 }

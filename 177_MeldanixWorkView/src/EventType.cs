@@ -97,5 +97,23 @@ namespace Meldanix.WorkView
         /// Return a list of class IDs that are valid transform targets
         /// </summary>
         IWorkViewGetTransformClasses = 0x11,
+
+        // The names the configuration repository (017, 120) stores a WorkView script's event under.
+        CreateObject = IWorkViewOnCreateObject,
+        BeforeSaveObject = IWorkViewOnBeforeSaveObject,
+        AfterSaveObject = IWorkViewOnAfterSaveObject,
+        BeforeDeleteObject = IWorkViewOnBeforeDeleteObject,
+        BeforeOpenObject = IWorkViewOnBeforeOpenObject,
+        AfterDocumentAttached = IWorkViewOnAfterDocumentAttached,
+        AfterDocumentDetached = IWorkViewOnAfterDocumentDetached,
+        BeforeExecuteFilter = IWorkViewOnBeforeExecuteFilter,
+        LoadApplicationGlobal = IWorkViewOnLoadApplicationGlobal,
+        LoadApplicationSession = IWorkViewOnLoadApplicationSession,
+        AfterExecuteFilter = IWorkViewOnAfterExecuteFilter,
+        PopulateDocumentFolder = IWorkViewOnPopulateDocumentFolder,
+        ExecuteActionButton = IWorkViewExecuteActionButton,
+        GetExternalClassData = IWorkViewGetExternalClassData,
+        GetExtendOnCreateClasses = IWorkViewGetExtendOnCreateClasses,
+        GetTransformClasses = IWorkViewGetTransformClasses,
     }
 }

@@ -142,6 +142,10 @@ namespace Meldanix.WorkView
         /// with this mask to keep only the send triggers.
         /// </summary>
         SendOnMask = 0x0007,
+        // The names the configuration repository's WorkView notification (120) reads them under.
+        OnCreate = SendOnCreated,
+        OnEdit = SendOnChanged,
+        OnDelete = SendOnDeleted,
 
         // Testing is dependent on the test flags.
         TestWithScript = 0x0008,

@@ -22,5 +22,9 @@ namespace Meldanix.Common.Core.Notifications
         DocTrack,
         RecDoc,
         None,
+        FTP,
+        // The names the configuration repository's notification handler (017) reads the scope under.
+        DocumentTrackingResult = DocumentTracking,
+        ClientOnly = ClientNotification,
     }
 }

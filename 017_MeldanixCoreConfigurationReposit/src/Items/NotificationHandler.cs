@@ -20,6 +20,7 @@ using Meldanix.Common.Core.Repository;
 
 using RC = Meldanix.Common.Core.Configuration.Repository.RepositoryCommandType; // Short alias to RepositoryCommandType
 using RT = Meldanix.Common.Core.Repository.RepositoryItemType; // Short alias to RepositoryItemType
+using NotificationTypeEnum = Meldanix.Common.Core.Notifications.NotificationProcessScope;
 
 namespace Meldanix.Core.Configuration.Repository.Items
 {

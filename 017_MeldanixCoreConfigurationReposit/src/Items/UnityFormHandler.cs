@@ -23,6 +23,7 @@ using Meldanix.Unity.EnterpriseIntegrationServer;
 using Meldanix.Unity.WorkView;
 using Meldanix.Unity.Workflow;
 using Meldanix.WorkView;
+using WorkViewEventType = Meldanix.WorkView.EventType;
 
 namespace Meldanix.Core.Configuration.Repository.Items
 {

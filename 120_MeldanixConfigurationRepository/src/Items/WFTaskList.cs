@@ -29,6 +29,7 @@ using Meldanix.Configuration.Repository.Items.Workflow;
 using Meldanix.Localization;
 using Meldanix.Workflow;
 using Meldanix.Workflow.DatabaseFlags;
+using EScopeType = Meldanix.Common.Core.Workflow.Enumerations.WFScopeType;
 
 namespace Meldanix.Configuration.Repository.Items {
     [RepositoryItem(RepositoryItemType.TaskList)]
