@@ -212,7 +212,6 @@ namespace Meldanix.ChangeControl.Shared
                     break;
 
                 case DataType.Char:
-                case DataType.Nchar:
                     // Fixed-width character values are padded on the right, and TrimEnd(null)
                     // strips that trailing whitespace.
                     convertedValue = Convert.ToString(value).TrimEnd(null);

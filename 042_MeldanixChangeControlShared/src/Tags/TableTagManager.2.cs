@@ -10,6 +10,13 @@ namespace Meldanix.ChangeControl.Shared.Tags
 	public static partial class TableTagManager
 	{
 		/// <summary>
+		/// Registers the tags of the tables that change control moves. The registrations are not part
+		/// of this code; until a part supplies them no table is registered, and
+		/// <see cref="GetTableTags"/> gives every table empty tags.
+		/// </summary>
+		static partial void CreateRelationships ();
+
+		/// <summary>
 		/// Gets the table properties for the given table. Creates empty tags for tables that are not registered.
 		/// </summary>
 		/// <param name="tableName"></param>

@@ -784,7 +784,7 @@ namespace Meldanix.ChangeControl.Shared.TypeDefinitionHelpers
 				// is looked up again on the next access.
 				if (_baseTableDef == null)
 				{
-					_baseTableDef = TableDefinitionManager.GetTableDefinition(GetBaseTable(), throwException: false);
+					_baseTableDef = TableDefinitionManager.DoesTableDefinitionExist(GetBaseTable()) ? TableDefinitionManager.GetTableDefinition(GetBaseTable()) : null;
 				}
 				return _baseTableDef;
 			}
