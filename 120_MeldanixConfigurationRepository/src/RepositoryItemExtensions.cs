@@ -14,6 +14,15 @@ namespace Meldanix.Configuration.Repository
     public static class RepositoryItemExtensions
     {
         /// <summary>
+        /// Runs one of the item's asynchronous operations to its end on the calling thread and gives
+        /// its result, for the item's synchronous properties.
+        /// </summary>
+        public static T RunSynchronously<T>(this RepositoryItem item, System.Func<System.Threading.Tasks.Task<T>> operation)
+        {
+            return Meldanix.Common.Core.OnBaseStudio.AsyncUtils.RunSynchronously(operation);
+        }
+
+        /// <summary>
         /// This mapping needed to convert between RepositoryItemType used throughout the OnBase Studio Code, and the
         /// MigrationItemType used in migration.
         /// </summary>

@@ -49,7 +49,7 @@ namespace Meldanix.Configuration.Repository.Items
             set
             {
                 SetDataObjectProperty(DisplayName, value, StringComparison.CurrentCulture,
-                    onSet: ((v) => AddOrUpdateComponentProperty(OBAApplicationProperties.DisplayName, v)),
+                    fnSetValue: ((v) => AddOrUpdateComponentProperty(OBAApplicationProperties.DisplayName, v)),
                     BindingEventArgs.DisplayName);
             }
         }
@@ -68,7 +68,7 @@ namespace Meldanix.Configuration.Repository.Items
                 // The current ID is turned into its Int64 property value before comparison, so the
                 // change check and the stored value both use that form.
                 SetDataObjectProperty(Utility.GetItemIDAsInt64PropertyValue(BootStrapScreenId), value,
-                    onSet: ((v) => AddOrUpdateComponentProperty(OBAApplicationProperties.StartScreenItemID, v)), BindingEventArgs.BootStrapScreenId);
+                    fnSetValue: ((v) => AddOrUpdateComponentProperty(OBAApplicationProperties.StartScreenItemID, v)), BindingEventArgs.BootStrapScreenId);
             }
         }
 
@@ -97,7 +97,7 @@ namespace Meldanix.Configuration.Repository.Items
             set
             {
                 SetDataObjectProperty(Route, value, StringComparison.CurrentCulture,
-                    onSet: ((v) => AddOrUpdateComponentProperty(OBAApplicationProperties.Route, v)),
+                    fnSetValue: ((v) => AddOrUpdateComponentProperty(OBAApplicationProperties.Route, v)),
                     BindingEventArgs.Route);
             }
         }
@@ -114,7 +114,7 @@ namespace Meldanix.Configuration.Repository.Items
             set
             {
                 SetDataObjectProperty(ThemePrimaryColor, value, StringComparison.CurrentCulture,
-                    onSet: ((v) => AddOrUpdateComponentProperty(OBAApplicationProperties.ThemePrimaryColor, v)),
+                    fnSetValue: ((v) => AddOrUpdateComponentProperty(OBAApplicationProperties.ThemePrimaryColor, v)),
                     BindingEventArgs.ThemePrimaryColor);
             }
         }
@@ -131,7 +131,7 @@ namespace Meldanix.Configuration.Repository.Items
             set
             {
                 SetDataObjectProperty(ThemeFontColor, value, StringComparison.CurrentCulture,
-                    onSet: ((v) => AddOrUpdateComponentProperty(OBAApplicationProperties.ThemeFontColor, v)),
+                    fnSetValue: ((v) => AddOrUpdateComponentProperty(OBAApplicationProperties.ThemeFontColor, v)),
                     BindingEventArgs.ThemeFontColor);
             }
         }
@@ -148,7 +148,7 @@ namespace Meldanix.Configuration.Repository.Items
             set
             {
                 SetDataObjectProperty(Icon, value, StringComparison.CurrentCulture,
-                    onSet: ((v) => AddOrUpdateComponentProperty(OBAApplicationProperties.AppIconPath, v)),
+                    fnSetValue: ((v) => AddOrUpdateComponentProperty(OBAApplicationProperties.AppIconPath, v)),
                     BindingEventArgs.Icon);
             }
         }

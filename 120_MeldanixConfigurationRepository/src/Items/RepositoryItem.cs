@@ -762,6 +762,15 @@ namespace Meldanix.Configuration.Repository.Items
             return false;
         }
 
+        /// <summary>
+        /// The bool form the display options set a value through (the current value, the setter, the
+        /// property's event, the new value).
+        /// </summary>
+        protected bool SetDataObjectProperty(bool getValue, Action<bool> propertyDataSetter, PropertyChangedEventArgs nameOfProperty, bool value)
+        {
+            return SetDataObjectProperty(getValue, value, propertyDataSetter, nameOfProperty);
+        }
+
         protected bool SetDataObjectProperty(long currentValue, long newValue, Action<long> fnSetValue, PropertyChangedEventArgs eventArgs)
         {
             if (currentValue != newValue)

@@ -164,7 +164,7 @@ namespace Meldanix.Configuration.Repository.Items
         /// <param name="cancellation"></param>
         public static async Task<WVClass> CreateStandardClassAsync(Repository repository, string name, CancellationToken cancellation)
         {
-            return await WVClass.CreateClassAsync(repository, name, ClassFlags.NoFlags, delegate (RepositoryItemData itemData)
+            return await WVClass.CreateAsync(repository, name, ClassFlags.NoFlags, delegate (RepositoryItemData itemData)
             {
                 itemData.GetDataObject<rmclass>().fallowdirectcreate = 1;
             }, cancellation);
@@ -191,7 +191,7 @@ namespace Meldanix.Configuration.Repository.Items
             // a pending extension.
             if (extendClass.IsExternalClass)
             {
-                WVClass newClass = await WVClass.CreateClassAsync(repository, name, flags, delegate (RepositoryItemData itemData)
+                WVClass newClass = await WVClass.CreateAsync(repository, name, flags, delegate (RepositoryItemData itemData)
                 {
                     var clsData = itemData.GetDataObject<rmclass>();
                 }, cancellation);
@@ -212,7 +212,7 @@ namespace Meldanix.Configuration.Repository.Items
                 newClass.IsPendingRefreshToUpdateExtendedExternalClassID = true;
                 return newClass;
             }
-            return await WVClass.CreateClassAsync(repository, name, flags, delegate (RepositoryItemData itemData)
+            return await WVClass.CreateAsync(repository, name, flags, delegate (RepositoryItemData itemData)
             {
                 var clsData = itemData.GetDataObject<rmclass>();
                 // ItemID.None is stored as 0, meaning no extended class.
@@ -238,7 +238,7 @@ namespace Meldanix.Configuration.Repository.Items
                 (secondClass.dataObject.flags & (long)ClassFlags.PartitionRefCountMisMatch) != 0;
             ClassFlags flags = ClassFlags.IsRelationship;
             if (inMaintenanceMode) flags |= ClassFlags.PartitionRefCountMisMatch;
-            WVClass cls = await WVClass.CreateClassAsync(repository, name, flags, null, cancellation);
+            WVClass cls = await WVClass.CreateAsync(repository, name, flags, null, cancellation);
 
             WVAttribute attr = await Meldanix.Configuration.Repository.Items.WVAttribute.CreateAsync(repository, firstClass.Name, AttributeType.RelationTo, 0,
                 firstClass.ID, 0, "", "", 0, 0);
@@ -278,7 +278,7 @@ namespace Meldanix.Configuration.Repository.Items
             ClassFlags flags = ClassFlags.ClassIsOdbc;
             if (containsUnicodeData) flags |= ClassFlags.ODBCUnicodeCompatible;
             if (forceCaseInsensitivity) flags |= ClassFlags.ODBCForceInsensitivity;
-            WVClass cls = await WVClass.CreateClassAsync(repository, name, flags, delegate (RepositoryItemData itemData)
+            WVClass cls = await WVClass.CreateAsync(repository, name, flags, delegate (RepositoryItemData itemData)
                 {
                     var data = itemData.GetDataObject<rmclass>();
                     data.rmextodbcsourcename = dataSource;
@@ -309,7 +309,7 @@ namespace Meldanix.Configuration.Repository.Items
         {
             ClassFlags flags = ClassFlags.ClassIsLocalOdbc;
             if (truncateTimeStamp) flags |= ClassFlags.TimeStampTruncate;
-            return await WVClass.CreateClassAsync(repository, name, flags, delegate (RepositoryItemData itemData)
+            return await WVClass.CreateAsync(repository, name, flags, delegate (RepositoryItemData itemData)
             {
                 var data = itemData.GetDataObject<rmclass>();
                 data.linkedservername = server;
@@ -322,7 +322,7 @@ namespace Meldanix.Configuration.Repository.Items
             CancellationToken cancellation)
         {
             ClassFlags flags = ClassFlags.ClassIsUnityScript;
-            WVClass cls = await WVClass.CreateClassAsync(repository, name, flags, delegate (RepositoryItemData itemData)
+            WVClass cls = await WVClass.CreateAsync(repository, name, flags, delegate (RepositoryItemData itemData)
             {
                 var date = itemData.GetDataObject<rmclass>();
             }, cancellation);
@@ -339,7 +339,7 @@ namespace Meldanix.Configuration.Repository.Items
         {
             ClassFlags flags = ClassFlags.WSDL;
 
-            WVClass cls = await WVClass.CreateClassAsync(repository, name, flags, null, cancellation);
+            WVClass cls = await WVClass.CreateAsync(repository, name, flags, null, cancellation);
 
             // The WSDL info is keyed by the new class's database ID, so the class must be created
             // first.
@@ -361,7 +361,7 @@ namespace Meldanix.Configuration.Repository.Items
             //LOB's are another external source for a class
             ClassFlags flags = ClassFlags.LOB;
 
-            WVClass cls = await WVClass.CreateClassAsync(repository, name, flags, null, cancellation);
+            WVClass cls = await WVClass.CreateAsync(repository, name, flags, null, cancellation);
 
             // The broker info is keyed by the new class's database ID, so the class must be
             // created first.
@@ -383,7 +383,7 @@ namespace Meldanix.Configuration.Repository.Items
         {
             ClassFlags flags = ClassFlags.EISDefined;
 
-            WVClass cls = await WVClass.CreateClassAsync(repository, name, flags, delegate (RepositoryItemData itemData)
+            WVClass cls = await WVClass.CreateAsync(repository, name, flags, delegate (RepositoryItemData itemData)
             {
                 var date = itemData.GetDataObject<rmclass>();
             }, cancellation);

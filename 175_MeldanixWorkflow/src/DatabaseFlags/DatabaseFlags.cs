@@ -555,6 +555,45 @@ namespace Meldanix.Workflow.DatabaseFlags
         QTF_Admin_Balanced_ByUser = 4294967296,
         QTF_Admin_Balanced_Mask = 8589934592,
         QTF_State_Workers_Use = 17179869184,
+
+        // The names the configuration repository (017, 120) reads these bits under.
+        Balanced = LoadBalanced,
+        LoadBalance = LoadBalanced,
+        QT_FLAGS_LOAD_BALANCE = LoadBalanced,
+        IsHidden = Hidden,
+        DisableLogging = NoLogging,
+        HideDocCount = HideCount,
+        InstQueue = Institutional,
+        ObeyKeywordRights = RespectSecurityKeywords,
+        ShowDisabledDocs = ShowDisabled,
+        DblClickExec = DoubleClickExecution,
+        LoadBalanceKeyword = LoadBalanceKeywordBased,
+        QT_FLAGS_LB_KEYWORDRANGES = LoadBalanceKeywordBased,
+        LoadBalanceKeywordToUserName = LoadBalanceMatchKWToUseName,
+        QT_FLAGS_LB_MATCHKEYWORD2UNAME = LoadBalanceMatchKWToUseName,
+        LoadBalanceShortest = LoadBalanceShortestQueue,
+        RulesBased = LoadBalanceRulesBased,
+        RulesBasedUsers = LoadBalancedByUsers,
+        RulesBasedGroups = LoadBalancedByUserGroups,
+        QT_FLAGS_LB_BALANCE_TO_USER = LoadBalancedByUsers,
+        QT_FLAGS_LB_BALANCE_TO_USERGROUP = LoadBalancedByUserGroups,
+        QT_FLAGS_LB_BALANCE_TO_ROLE = LoadBalancedByRoles,
+        QT_FLAGS_ROLE = LoadBalancedByRoles,
+        AssignToLoggedInUsers = LoadBalanceLoggedInUsers,
+        AssignToLoggedInOnly = LoadBalanceLoggedInUsers,
+        ObeyPriority = LoadBalancePriority,
+        QT_FLAGS_LB_PRIORITIES = LoadBalancePriority,
+        QT_FLAGS_LB_PERCENTOFDOCS = LoadBalanceAllocatedPercentage,
+        QT_FLAGS_LB_NENTRIES = LoadBalanceQuota,
+        QT_FLAGS_LB_USERTOUSER = LoadBalanceInOrder,
+        SortByName = SortByDocumentName,
+
+        // Queue type options the configuration repository sets that the list above lacks; no code
+        // or data gives their bits.
+        LoadBalanceRetro = 1L << 35,
+        CustomSortOne = 1L << 36,
+        CustomSortTwo = 1L << 37,
+        QT_FLAGS_LB_ATENDKWRANGE = 1L << 38,
     }
 
     [Flags]
