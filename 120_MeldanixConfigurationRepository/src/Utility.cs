@@ -18,6 +18,28 @@ namespace Meldanix.Configuration.Repository
 {
     public static class Utility
     {
+        #region Style Names
+
+        // The style names the components store their styles under: CSS properties, and the snippet's
+        // custom properties as the template component lists them ("--snippet-font-size", ...).
+        public const string STYLE_WIDTH = "width";
+        public const string STYLE_HEIGHT = "height";
+        public const string STYLE_BACKGROUND_COLOR = "background-color";
+        public const string STYLE_TEXT_ALIGN = "text-align";
+        public const string STYLE_BORDER_COLOR = "border-color";
+        public const string STYLE_BORDER_STYLE = "border-style";
+        public const string STYLE_BORDER_WIDTH = "border-width";
+        public const string STYLE_SNIPPET_FONT_SIZE = "--snippet-font-size";
+        public const string STYLE_SNIPPET_FONT_COLOR = "--snippet-font-color";
+        public const string STYLE_SNIPPET_FONT_WEIGHT = "--snippet-font-weight";
+        public const string STYLE_SNIPPET_FONT_FAMILY = "--snippet-font-family";
+        public const string STYLE_SNIPPET_BORDER_COLOR = "--snippet-border-color";
+        public const string STYLE_SNIPPET_BORDER_STYLE = "--snippet-border-style";
+        public const string STYLE_SNIPPET_BORDER_WIDTH = "--snippet-border-width";
+        public const string STYLE_SNIPPET_BORDER_RADIUS = "--snippet-border-radius";
+
+        #endregion
+
         #region Bit Field Operations
 
         /// <summary>
