@@ -62,7 +62,7 @@ namespace Meldanix.Workflow.Shared
         /// Throws an <see cref="ArgumentOutOfRangeException"/> when <paramref name="val"/> is less
         /// than zero; zero passes.
         /// </summary>
-        public static void VerifyArgumentGreaterThanEqualZero(long val, string argumentName)
+        public static void VerifyArgumentGreaterThanEqualZero(long val, string argumentName = null)
         {
             if (val < 0)
             {

@@ -8,6 +8,7 @@ using Meldanix.Core;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Internal;
 using Meldanix.Workflow.Shared;
+using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Portfolios;
 using Meldanix.Workflow.Providers;

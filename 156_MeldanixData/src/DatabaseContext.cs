@@ -19,7 +19,7 @@ namespace Meldanix.Data
     /// <summary>
     /// Provides API for running input queries against the related database
     /// </summary>
-    public class DatabaseContext
+    public class DatabaseContext : IDatabaseContext
     {
         /// <summary>
         /// Holds the sustained connection; while it is open every command reuses it instead of

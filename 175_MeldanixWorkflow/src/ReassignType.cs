@@ -11,5 +11,14 @@ namespace Meldanix.Workflow {
     KeepAllExistingAssignments = 2,
     ReassignAll = 3,
     ReassignSingle = 4,
+    /// <summary>
+    /// The queues' names: Assign adds the new member and keeps the others, Reassign replaces the
+    /// one existing member, Reset drops every assignment first; Revert blanks every assignment
+    /// and assigns nobody.
+    /// </summary>
+    Assign = KeepAllExistingAssignments,
+    Reassign = ReassignSingle,
+    Reset = ReassignAll,
+    Revert = 5,
   }
 }

@@ -1,5 +1,6 @@
 using Meldanix.Common.Core;
 using Meldanix.Data;
+using Schema = FenteLor;
 using Meldanix.Types;
 using Meldanix.Workflow.Attributes;
 using Meldanix.Workflow.Core.WAM;

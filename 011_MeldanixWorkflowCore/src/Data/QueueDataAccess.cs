@@ -13,6 +13,7 @@ using Microsoft.Extensions.DependencyInjection;
 using Meldanix;
 using Meldanix.Common.Core;
 using Meldanix.Data;
+using Schema = FenteLor;
 using Meldanix.Data.StaticQuery;
 using FenteLor;
 using Meldanix.Workflow;

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Meldanix.Data;
+using Schema = FenteLor;
 using Meldanix.Data.StaticQuery;
 using Meldanix.Common.Core;
 using Meldanix.Providers;

@@ -35,7 +35,7 @@ using System.Linq;
 namespace Meldanix.Workflow.Core.Scheduler
 {
 	/// <include file="Includes.xml" path="Includes/class[@name='SchedulerTimer']/*" />
-	public class SchedulerTimer : CoreDataObjectContainerDataSourceBased<FenteLor.lctimer>, ISchedulerTimer
+	public class SchedulerTimer : CoreDataObjectContainerDataSourceBased<FenteLor.lctimer>, ISchedulerTimer, ISchedulable
 	{
 		private static readonly System.TimeSpan _minPeriod = new System.TimeSpan(0, 1, 0);
 

@@ -8,6 +8,7 @@ namespace Meldanix.Workflow.Core.TaskExecution
 	using Meldanix.Types;
 	using Meldanix.Unity;
 	using Services;
+	using Meldanix.Workflow.Services;
 	using SuspendedTasks;
 	using Meldanix.Workflow.Core.Security;
 	using Meldanix.Localization;

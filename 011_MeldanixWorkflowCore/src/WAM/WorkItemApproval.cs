@@ -11,7 +11,6 @@ using Meldanix.Workflow.WAM.Providers;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using WAM.Common;
 
 namespace Meldanix.Workflow.Core.WAM
 {

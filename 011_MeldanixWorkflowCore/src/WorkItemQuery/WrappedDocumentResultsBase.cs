@@ -83,7 +83,7 @@ namespace Meldanix.Workflow.Core.WorkItemQuery
         public void SetCurrent(IWorkItem item)
         {
             Guard.DoNotVerify(item);
-            Document = item as Document;
+            Current = item as Document;
         }
 
         public IQueue GetQueue()

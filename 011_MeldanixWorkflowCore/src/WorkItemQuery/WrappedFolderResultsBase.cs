@@ -68,7 +68,7 @@ namespace Meldanix.Workflow.Core.WorkItemQuery
         public void SetCurrent(IWorkItem item)
         {
             Guard.DoNotVerify(item);
-            Folder = item as Meldanix.Core.Folder;
+            Current = item as Meldanix.Core.Folder;
         }
 
         public IQueue GetQueue()

@@ -17,6 +17,7 @@ namespace Meldanix.Workflow.LoadBalancer
         User = Users,
         USERGROUP = UserGroups,
         UserGroup = UserGroups,
+        Group = UserGroups,
         ROLE = Roles,
         Role = Roles,
         eUser = Users,
@@ -69,6 +70,8 @@ namespace Meldanix.Workflow.LoadBalancer
         Unity = 20,
         KeyWordBased = KeywordBased,
         MatchKeyWordToUserName = MatchKeywordToUsername,
+        Rules = RulesBased,
+        ByWorkItemKeywordToUserName = MatchKeywordToUserName,
     }
 
     public enum LoadBalancingOperations

@@ -24,6 +24,7 @@ namespace Meldanix.Workflow.Core.Scheduler.Conversion {
 
   using ExecutionWindowItemInfo = Common.Core.Scheduler.ExecutionWindowItemInfo;
   using FlagUtility = Meldanix.Common.FlagUtility;
+  using Guard = Meldanix.Workflow.Shared.Guard;
   using TimerFlags = Meldanix.Workflow.DatabaseFlags.TimerFlags;
   using Meldanix.Common.Core;
   using Meldanix.Common.Core.Workflow;

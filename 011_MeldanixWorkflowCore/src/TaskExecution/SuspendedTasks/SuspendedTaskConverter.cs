@@ -14,7 +14,7 @@ using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.SuspendedTasks;
 using Meldanix.Workflow.Tasks;
 using static Meldanix.Workflow.Tasks.Actions.CreateNote.TaskConfiguration;
-using NotePageOptionEnum = Meldanix.Workflow.Core.TaskExecution.SuspendedTasks.TaskConfiguration.NotePageOptionEnum;
+using NotePageOptionEnum = Meldanix.Workflow.Tasks.Actions.CreateNote.TaskConfiguration.NotePageOptionEnum;
 
 namespace Meldanix.Workflow.Core.TaskExecution.SuspendedTasks
 {

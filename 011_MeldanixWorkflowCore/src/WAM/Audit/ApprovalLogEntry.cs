@@ -40,7 +40,7 @@ namespace Meldanix.Workflow.Core.WAM.Audit
         private readonly IQueueProvider _queueProvider;
         private readonly IApprovalProcessProvider _approvalProcProvider;
         private readonly IApprovalRoleProvider _approvalRoleProvider;
-        private readonly IDocumentTypeProvider _documentTypeProvider;
+        private readonly Meldanix.Providers.IDocumentTypeProvider _documentTypeProvider;
         private readonly IWorkflowApprovalService _workflowApprovalService;
 
         /// <summary>
@@ -53,7 +53,7 @@ namespace Meldanix.Workflow.Core.WAM.Audit
             _queueProvider = ServiceProvider.GetRequiredService<IQueueProvider>();
             _approvalProcProvider = ServiceProvider.GetRequiredService<IApprovalProcessProvider>();
             _approvalRoleProvider = ServiceProvider.GetRequiredService<IApprovalRoleProvider>();
-            this._documentTypeProvider = ServiceProvider.GetRequiredService<IDocumentTypeProvider>();
+            this._documentTypeProvider = ServiceProvider.GetRequiredService<Meldanix.Providers.IDocumentTypeProvider>();
             this._workflowApprovalService = ServiceProvider.GetRequiredService<IWorkflowApprovalService>();
         }
 
@@ -75,7 +75,7 @@ namespace Meldanix.Workflow.Core.WAM.Audit
             _queueProvider = ServiceProvider.GetRequiredService<IQueueProvider>();
             _approvalProcProvider = ServiceProvider.GetRequiredService<IApprovalProcessProvider>();
             _approvalRoleProvider = ServiceProvider.GetRequiredService<IApprovalRoleProvider>();
-            this._documentTypeProvider = ServiceProvider.GetRequiredService<IDocumentTypeProvider>();
+            this._documentTypeProvider = ServiceProvider.GetRequiredService<Meldanix.Providers.IDocumentTypeProvider>();
             this._workflowApprovalService = ServiceProvider.GetRequiredService<IWorkflowApprovalService>();
         }
 

@@ -28,7 +28,7 @@ namespace Meldanix.Workflow.Core.WorkItemQuery.Entity.Related
 
 		#region Constructor(s)
 
-		public RelatedEntityResults(Results results, IEnumerable<IWorkItem> substituteItems)
+		public RelatedEntityResults(Meldanix.Entity.Results results, IEnumerable<IWorkItem> substituteItems)
 		{
 			Guard.DoNotVerify(results);
 			Guard.DoNotVerify(substituteItems);
