@@ -230,6 +230,12 @@ namespace Meldanix.Data
         public virtual string Alias { get => _alias; internal set => _alias = value?.ToUpperInvariant(); }
 
         /// <summary>
+        /// The table column this column reads, as a query's join and where clauses take it; a
+        /// table's own column is its own.
+        /// </summary>
+        public DatabaseColumn UnderlyingColumn => this;
+
+        /// <summary>
         /// Returns the <see cref="Alias"/> of the column if it is not null,
         /// otherwise it returns the <see cref="Name"/> of the column.
         /// </summary>

@@ -842,6 +842,11 @@ namespace FenteLor
 	[System.Serializable]
 	public sealed partial class userxusergroup : Meldanix.Data.DataObject
 	{
+		/// <summary>
+		/// The table as the query builder's From and Join take it.
+		/// </summary>
+		public static userxusergroup TABLE_NAME => new userxusergroup();
+
 		#pragma warning restore 0649, 0169
 
 		/// <summary>

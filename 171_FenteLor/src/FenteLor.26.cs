@@ -7,6 +7,11 @@ namespace FenteLor
     public sealed class approvalprocess : global::Meldanix.Data.DataObject
     {
         /// <summary>
+        /// The table as the query builder's From and Join take it.
+        /// </summary>
+        public static approvalprocess TABLE_NAME => new approvalprocess();
+
+        /// <summary>
         /// &apos;Corresponds to the approvalprocnum column of this table.
         /// </summary>
         private long _approvalprocnum;
@@ -527,6 +532,11 @@ namespace FenteLor
     public sealed class approvalrelateduser : global::Meldanix.Data.DataObject
     {
         /// <summary>
+        /// The table as the query builder's From and Join take it.
+        /// </summary>
+        public static approvalrelateduser TABLE_NAME => new approvalrelateduser();
+
+        /// <summary>
         /// &apos;Corresponds to the usernum column of this table.
         /// </summary>
         private long _usernum;
@@ -886,6 +896,11 @@ namespace FenteLor
     [System.Serializable()]
     public sealed class approvalrole : global::Meldanix.Data.DataObject
     {
+        /// <summary>
+        /// The table as the query builder's From and Join take it.
+        /// </summary>
+        public static approvalrole TABLE_NAME => new approvalrole();
+
         /// <summary>
         /// &apos;Corresponds to the approvalrolenum column of this table.
         /// </summary>

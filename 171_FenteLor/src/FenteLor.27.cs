@@ -7,6 +7,11 @@ namespace FenteLor
 	[global::System.Serializable]
 	public sealed class approvalrule1 : global::Meldanix.Data.DataObject
 	{
+		/// <summary>
+		/// The table as the query builder's From and Join take it.
+		/// </summary>
+		public static approvalrule1 TABLE_NAME => new approvalrule1();
+
 		#region Constant members
 		#endregion // Constant members
 
@@ -345,6 +350,11 @@ namespace FenteLor
     [global::System.Serializable]
     public sealed class approvaluserrule : global::Meldanix.Data.DataObject
     {
+        /// <summary>
+        /// The table as the query builder's From and Join take it.
+        /// </summary>
+        public static approvaluserrule TABLE_NAME => new approvaluserrule();
+
         #region Constant members
         #endregion // Constant members
 
@@ -600,6 +610,11 @@ namespace FenteLor
     [global::System.Serializable]
     public sealed class approvlevelxapprovuser : global::Meldanix.Data.DataObject
     {
+        /// <summary>
+        /// The table as the query builder's From and Join take it.
+        /// </summary>
+        public static approvlevelxapprovuser TABLE_NAME => new approvlevelxapprovuser();
+
         #region Constant members
         #endregion // Constant members
 
@@ -848,6 +863,11 @@ namespace FenteLor
     [global::System.Serializable]
     public sealed class approvprocxapprovuser : global::Meldanix.Data.DataObject
     {
+        /// <summary>
+        /// The table as the query builder's From and Join take it.
+        /// </summary>
+        public static approvprocxapprovuser TABLE_NAME => new approvprocxapprovuser();
+
         #region Constant members
         #endregion // Constant members
 
@@ -1093,6 +1113,11 @@ namespace FenteLor
     [global::System.Serializable]
     public sealed class approvprocxbusfield : global::Meldanix.Data.DataObject
     {
+        /// <summary>
+        /// The table as the query builder's From and Join take it.
+        /// </summary>
+        public static approvprocxbusfield TABLE_NAME => new approvprocxbusfield();
+
         #region Constant members
         #endregion // Constant members
 

@@ -555,6 +555,11 @@ namespace FenteLor
   [Serializable]
   public sealed class userxapprovalrole : DataObject
   {
+      /// <summary>
+      /// The table as the query builder's From and Join take it.
+      /// </summary>
+      public static userxapprovalrole TABLE_NAME => new userxapprovalrole();
+
     private long _usernum;
     private long _approvalrolenum;
     private long _flags;

@@ -10,6 +10,11 @@ namespace FenteLor
     public sealed class workitemapproval1 : DataObject
     {
         /// <summary>
+        /// The table as the query builder's From and Join take it.
+        /// </summary>
+        public static workitemapproval1 TABLE_NAME => new workitemapproval1();
+
+        /// <summary>
         /// The table definition is built once, when the type is first used. It has to be assigned
         /// before the Columns class reads _tableDef, because each column constant is created
         /// against it.
@@ -323,6 +328,11 @@ new ColumnDefinition( "approvalpathnum", ((Meldanix.Data.DataType)(1)) ) {Proper
 	[System.Serializable]
     public sealed class workitemapprovallog1 : DataObject
     {
+        /// <summary>
+        /// The table as the query builder's From and Join take it.
+        /// </summary>
+        public static workitemapprovallog1 TABLE_NAME => new workitemapprovallog1();
+
         /// <summary>
         /// The table definition is built once, when the type is first used. It has to be assigned
         /// before the Columns class reads _tableDef, because each column constant is created

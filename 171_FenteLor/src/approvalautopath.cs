@@ -10,6 +10,11 @@ namespace FenteLor
     [Serializable]
     public sealed class approvalautopath : DataObject
     {
+        /// <summary>
+        /// The table as the query builder's From and Join take it.
+        /// </summary>
+        public static approvalautopath TABLE_NAME => new approvalautopath();
+
 
 
     	private long _approvalprocnum;

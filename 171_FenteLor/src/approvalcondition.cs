@@ -10,6 +10,11 @@ namespace FenteLor
     [Serializable]
     public sealed class approvalcondition : DataObject
     {
+        /// <summary>
+        /// The table as the query builder's From and Join take it.
+        /// </summary>
+        public static approvalcondition TABLE_NAME => new approvalcondition();
+
 
 
     	private long _approvalcondnum;

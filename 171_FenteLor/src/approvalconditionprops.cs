@@ -10,6 +10,11 @@ namespace FenteLor
     [Serializable]
     public sealed class approvalconditionprops : DataObject
     {
+        /// <summary>
+        /// The table as the query builder's From and Join take it.
+        /// </summary>
+        public static approvalconditionprops TABLE_NAME => new approvalconditionprops();
+
 
 
     	/// <summary>

@@ -13,6 +13,11 @@ namespace FenteLor
     [Serializable()]
     public sealed class approvprocxitemtype : DataObject
     {
+        /// <summary>
+        /// The table as the query builder's From and Join take it.
+        /// </summary>
+        public static approvprocxitemtype TABLE_NAME => new approvprocxitemtype();
+
         public static class Columns
         {
             /// <summary>

@@ -13,6 +13,11 @@ namespace FenteLor
     [Serializable()]
     public sealed class approvprocxusergroup : DataObject
     {
+        /// <summary>
+        /// The table as the query builder's From and Join take it.
+        /// </summary>
+        public static approvprocxusergroup TABLE_NAME => new approvprocxusergroup();
+
         public static class Columns
         {
             /// <summary>

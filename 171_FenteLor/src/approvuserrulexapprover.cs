@@ -13,6 +13,11 @@ namespace FenteLor
     [Serializable()]
     public sealed class approvuserrulexapprover : DataObject
     {
+        /// <summary>
+        /// The table as the query builder's From and Join take it.
+        /// </summary>
+        public static approvuserrulexapprover TABLE_NAME => new approvuserrulexapprover();
+
         public static class Columns
         {
             /// <summary>

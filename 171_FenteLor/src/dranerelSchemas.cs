@@ -7,6 +7,11 @@ namespace FenteLor
     [Serializable()]
     public sealed class approvallevel1 : DataObject
     {
+        /// <summary>
+        /// The table as the query builder's From and Join take it.
+        /// </summary>
+        public static approvallevel1 TABLE_NAME => new approvallevel1();
+
         protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
@@ -227,6 +232,11 @@ namespace FenteLor
     [Serializable()]
     public sealed class approvalnotification1 : DataObject
     {
+        /// <summary>
+        /// The table as the query builder's From and Join take it.
+        /// </summary>
+        public static approvalnotification1 TABLE_NAME => new approvalnotification1();
+
         protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;
@@ -409,6 +419,11 @@ namespace FenteLor
     [Serializable()]
     public sealed class approvalpath : DataObject
     {
+        /// <summary>
+        /// The table as the query builder's From and Join take it.
+        /// </summary>
+        public static approvalpath TABLE_NAME => new approvalpath();
+
         protected internal override TableDefinition GetTableDefinition()
         {
             return _tableDef;

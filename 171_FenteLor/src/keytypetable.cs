@@ -7,6 +7,11 @@ namespace FenteLor {
   /// </summary>
   [Serializable]
   public sealed class keytypetable : DataObject {
+    /// <summary>
+    /// The table as the query builder's From and Join take it.
+    /// </summary>
+    public static keytypetable TABLE_NAME => new keytypetable();
+
     #region Table Definition
     
     /// <summary>

@@ -7,6 +7,11 @@ namespace FenteLor {
     /// </summary>
     [Serializable]
     public sealed class lcstateprops : DataObject {
+        /// <summary>
+        /// The table as the query builder's From and Join take it.
+        /// </summary>
+        public static lcstateprops TABLE_NAME => new lcstateprops();
+
         #region Columns
 
         /// <summary>

@@ -11,6 +11,11 @@ namespace FenteLor
     [Serializable()]
     public sealed class workitemapproverstatus1 : DataObject
     {
+        /// <summary>
+        /// The table as the query builder's From and Join take it.
+        /// </summary>
+        public static workitemapproverstatus1 TABLE_NAME => new workitemapproverstatus1();
+
         #region FIELDS
     /// <summary>
     /// The fields have no primary key column in this table; rows are found through the non-unique

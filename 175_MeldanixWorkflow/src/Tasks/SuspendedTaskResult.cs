@@ -9,4 +9,9 @@ public enum SuspendedTaskResult
   False = 2,
   Cancel = 3,
   Retry = 4,
+  /// <summary>
+  /// The answers of a question box: Yes is True, No is False.
+  /// </summary>
+  Yes = True,
+  No = False,
 }
