@@ -1,7 +1,12 @@
-using System;
+using Meldanix.Applications.Minutes.Common;
 
 namespace Meldanix.Applications.AgendaMinutes.Common {
+    /// <summary>
+    /// An event of an agenda item (roll call, minute, motion, vote): it hangs off its item and takes
+    /// a place in the item's event order.
+    /// </summary>
     public interface IItemEvent {
-        object EventOrder { get; set; }
+        long ParentID { get; }
+        EventOrder EventOrder { get; set; }
     }
 }

@@ -1,13 +1,21 @@
 using System;
+using Meldanix.Applications.AgendaMinutes.Common;
 
 namespace Meldanix.Applications.Minutes.Common {
-    public class Motion {
+    public class Motion : IItemEvent {
+        /// <summary>A motion loaded from its stored row.</summary>
+        public Motion(long id) {
+            ID = id;
+        }
+
+        public string TypeName { get; set; }
+        public MotionResult Result { get; set; }
         public string Text { get; set; }
         public DateTime EventTime { get; set; }
         public long TypeID { get; set; }
-        public object MovedBy { get; set; }
-        public object SecondBy { get; set; }
-        public object VoteType { get; set; }
+        public long MovedBy { get; set; }
+        public long SecondBy { get; set; }
+        public MotionVoteType VoteType { get; set; }
         public long ResultTypeID { get; set; }
         public bool IsDeleted { get; set; }
         public long ID { get; set; }
@@ -17,9 +25,12 @@ namespace Meldanix.Applications.Minutes.Common {
         public void Clean() {
             IsAltered = false;
         }
-        public object MotionVote { get; set; }
-        public long EventOrder { get; set; }
-        public object IsActivated() { throw new NotImplementedException(); }
+        public MotionVote MotionVote { get; set; }
+        public EventOrder EventOrder { get; set; }
+        /// <summary>True once the motion has an event time: it has taken place in the meeting.</summary>
+        public bool IsActivated() {
+            return EventTime != DateTime.MinValue;
+        }
         public long MotionSeriesID { get; set; }
         /// <summary>Gives the object the ID of its stored row; it is no longer new.</summary>
         public void SetId(long id) {

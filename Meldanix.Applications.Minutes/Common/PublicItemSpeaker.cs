@@ -2,6 +2,16 @@ using System;
 
 namespace Meldanix.Applications.Minutes.Common {
     public class PublicItemSpeaker {
+        public PublicItemSpeaker() {
+            IsNew = true;
+        }
+
+        /// <summary>A speaker loaded from its stored row.</summary>
+        public PublicItemSpeaker(long id) {
+            ID = id;
+        }
+
+        public long ParentID { get; set; }
         /// <summary>Where a public speaker stands on the item; stored as its integer value.</summary>
         public enum PositionEnum {
             None = 0,
@@ -10,10 +20,10 @@ namespace Meldanix.Applications.Minutes.Common {
         public long ConstituentId { get; set; }
         public TimeSpan RemainingTime { get; set; }
         public TimeSpan ElapsedTime { get; set; }
-        public DateTime OriginalTime { get; set; }
+        public TimeSpan OriginalTime { get; set; }
         public DateTime EventTime { get; set; }
-        public object DateCreated { get; set; }
-        public object Notes { get; set; }
+        public DateTime DateCreated { get; set; }
+        public string Notes { get; set; }
         public PositionEnum Position { get; set; }
         /// <summary>Gives the object the ID of its stored row; it is no longer new.</summary>
         public void SetId(long id) {
@@ -29,7 +39,7 @@ namespace Meldanix.Applications.Minutes.Common {
         public bool IsNew { get; set; }
         public bool IsAltered { get; set; }
         public long MemberID { get; set; }
-        public object Flags { get; set; }
-        public object Sequence { get; set; }
+        public long Flags { get; set; }
+        public long Sequence { get; set; }
     }
 }

@@ -1,16 +1,22 @@
 using System;
+using System.Collections.Generic;
+using Meldanix.Applications.AgendaMinutes.Common;
 
 namespace Meldanix.Applications.Minutes.Common {
-    public class RollCall {
-        public RollCall(object arg1) { }
+    public class RollCall : IItemEvent {
+        /// <summary>A roll call loaded from its stored row.</summary>
+        public RollCall(long id) {
+            ID = id;
+        }
+
         public long ID { get; set; }
         public DateTime EventTime { get; set; }
-        public long EventOrder { get; set; }
+        public EventOrder EventOrder { get; set; }
         /// <summary>Marks the object as saved: not altered since.</summary>
         public void Clean() {
             IsAltered = false;
         }
-        public object RollCallItems { get; set; }
+        public List<RollCallItem> RollCallItems { get; } = new List<RollCallItem>();
         public bool IsDeleted { get; set; }
         public long ParentID { get; set; }
         public bool IsNew { get; set; }

@@ -2,7 +2,18 @@ using System;
 
 namespace Meldanix.Applications.Minutes.Common {
     public class Speaker {
-        public object Constituent { get; set; }
+        public Speaker(bool isNew) {
+            IsNew = isNew;
+        }
+
+        public bool IsNew { get; set; }
+        public bool IsAltered { get; set; }
+
+        /// <summary>Marks the object as saved: not altered since.</summary>
+        public void Clean() {
+            IsAltered = false;
+        }
+        public Constituent Constituent { get; set; }
         public DateTime RemainingTime { get; set; }
         public DateTime ElapsedTime { get; set; }
         public long ID { get; set; }
