@@ -61,6 +61,10 @@ namespace Meldanix.Applications.Minutes.Common {
             SectionID = sectionId;
         }
         public long ClosedSession { get; set; }
+        /// <summary>True when the item is taken up in closed session.</summary>
+        public bool IsClosedSession {
+            get { return ClosedSession != 0; }
+        }
         public long EFormID { get; set; }
         public long MeetingTypeID { get; set; }
         public long Status { get; set; }

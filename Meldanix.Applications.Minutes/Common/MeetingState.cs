@@ -1,4 +1,6 @@
 namespace Meldanix.Applications.Minutes.Common {
     public enum MeetingState {
+        NotStarted = 0,
+        Completed = 1,
     }
 }
