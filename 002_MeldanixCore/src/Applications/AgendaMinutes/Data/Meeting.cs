@@ -15,6 +15,7 @@ using Meldanix.Public;
 using Meldanix.StateStore.Abstractions;
 using Meldanix.Types;
 using Meldanix.Workflow;
+using Utility = Meldanix.Public.Utility;
 
 namespace Meldanix.Core.Applications.AgendaMinutes.Data
 {

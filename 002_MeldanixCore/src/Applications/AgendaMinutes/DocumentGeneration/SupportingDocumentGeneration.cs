@@ -17,6 +17,7 @@ using Meldanix.Data.Legacy;
 using Meldanix.Logging;
 using static Meldanix.Core.Applications.AgendaMinutes.DocumentGeneration.TemplateTables;
 using DataAccess = Meldanix.Core.Applications.AgendaMinutes.Data.DataAccess;
+using AgendaText = Meldanix.Core.Applications.AgendaMinutes.Data.AgendaText;
 
 namespace Meldanix.Core.Applications.AgendaMinutes.DocumentGeneration {
   public class SupportingDocumentGeneration {

@@ -5,6 +5,8 @@ using System;
 using System.Collections.Generic;
 using AgendaItem = Meldanix.Core.Applications.AgendaMinutes.Data.AgendaItem;
 using Meeting = Meldanix.Core.Applications.AgendaMinutes.Data.Meeting;
+using AgendaText = Meldanix.Core.Applications.AgendaMinutes.Data.AgendaText;
+using SectionText = Meldanix.Core.Applications.AgendaMinutes.Data.SectionText;
 
 namespace Meldanix.Core.Applications.AgendaMinutes.DocumentGeneration
 {

@@ -27,6 +27,8 @@ using Meldanix.Applications.AgendaMinutes.Common.Model;
 using AgendaMinutes = Meldanix.Common.Core.AgendaMinutes;
 using Meldanix.Logging;
 using AgendaItem = Meldanix.Core.Applications.AgendaMinutes.Data.AgendaItem;
+using AgendaText = Meldanix.Core.Applications.AgendaMinutes.Data.AgendaText;
+using Meeting = Meldanix.Core.Applications.AgendaMinutes.Data.Meeting;
 
 namespace Meldanix.Core.Applications.AgendaMinutes.Services
 {

@@ -15,6 +15,9 @@ using Meldanix.Types;
 using Meeting = Meldanix.Applications.Minutes.Common.Meeting;
 using Speaker = Meldanix.Applications.Minutes.Common.Speaker;
 using SpeakerUpdateTypeEnum = Meldanix.Common.Core.Minutes.Enumerations.SpeakerUpdateTypeEnum;
+using RollCall = Meldanix.Applications.Minutes.Common.RollCall;
+using RollCallItem = Meldanix.Core.Applications.AgendaMinutes.Data.RollCallItem;
+using PublishStateFlags = Meldanix.Common.Core.Media.PublishStateFlags;
 
 #endregion
 

@@ -22,6 +22,7 @@ using Meldanix.Core;
 using System.Linq;
 using Meldanix.Applications.Minutes;
 using RollCallItem = Meldanix.Core.Applications.AgendaMinutes.Data.RollCallItem;
+using AttendanceStatusType = Meldanix.Core.Applications.AgendaMinutes.Data.AttendanceStatusType;
 
 namespace Meldanix.Core.Applications.AgendaMinutes.Services
 {

@@ -9,6 +9,7 @@ using Meldanix.Core.Applications.AgendaMinutes.Data;
 using Meldanix.Logging;
 using RollCall = Meldanix.Applications.Minutes.Common.RollCall;
 using RollCallItem = Meldanix.Core.Applications.AgendaMinutes.Data.RollCallItem;
+using AttendanceStatusType = Meldanix.Core.Applications.AgendaMinutes.Data.AttendanceStatusType;
 
 namespace Meldanix.Core.Applications.AgendaMinutes.Services
 {

@@ -8,6 +8,7 @@ using System.Data;
 using System.Linq;
 using RollCall = Meldanix.Applications.Minutes.Common.RollCall;
 using RollCallItem = Meldanix.Applications.Minutes.Common.RollCallItem;
+using AttendanceStatusType = Meldanix.Core.Applications.AgendaMinutes.Data.AttendanceStatusType;
 
 namespace Meldanix.Core.Applications.AgendaMinutes.Services
 {

@@ -9,6 +9,9 @@ using Meldanix.Common.Core;
 using Meldanix.Common.Core.AgendaMinutes;
 using Microsoft.Extensions.Logging;
 using Meeting = Meldanix.Applications.Minutes.Common.Meeting;
+using AttendanceStatusType = Meldanix.Core.Applications.AgendaMinutes.Data.AttendanceStatusType;
+using Minute = Meldanix.Core.Applications.AgendaMinutes.Data.Minute;
+using RollCall = Meldanix.Core.Applications.AgendaMinutes.Data.RollCall;
 
 namespace Meldanix.Core.Applications.AgendaMinutes.Services
 {

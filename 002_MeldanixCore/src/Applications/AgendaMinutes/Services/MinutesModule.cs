@@ -24,6 +24,7 @@ using RollCallItem = Meldanix.Applications.Minutes.Common.RollCallItem;
 using Speaker = Meldanix.Core.Applications.AgendaMinutes.Data.Speaker;
 using Sponsor = Meldanix.Core.Applications.AgendaMinutes.Data.Sponsor;
 using SpeakerLocation = Meldanix.Applications.Minutes.Common.SpeakerLocation;
+using EventOrder = Meldanix.Applications.Minutes.Common.EventOrder;
 
 namespace Meldanix.Core.Applications.AgendaMinutes.Services
 {

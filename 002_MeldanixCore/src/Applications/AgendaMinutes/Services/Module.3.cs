@@ -22,6 +22,8 @@ namespace Meldanix.Core.Applications.AgendaMinutes.Services
 	using FileType = Meldanix.Core.FileType;
 	using LogLevel = Microsoft.Extensions.Logging.LogLevel;
 	using AgendaItem = Meldanix.Core.Applications.AgendaMinutes.Data.AgendaItem;
+	using Meeting = Meldanix.Core.Applications.AgendaMinutes.Data.Meeting;
+	using AgendaItemType = Meldanix.Core.Applications.AgendaMinutes.Data.AgendaItemType;
 
 	#region Module
 

@@ -28,6 +28,7 @@ using Microsoft.Extensions.Logging;
 using AgendaItem = Meldanix.Applications.AgendaMinutes.Common.Model.AgendaItem;
 using Meeting = Meldanix.Applications.AgendaMinutes.Common.Model.Meeting;
 using AgendaOutlineSection = Meldanix.Applications.AgendaMinutes.Common.Model.AgendaOutlineSection;
+using AgendaOutline = Meldanix.Applications.AgendaMinutes.Common.Model.AgendaOutline;
 
 namespace Meldanix.Core.Applications.AgendaMinutes.Services
 {

@@ -14,6 +14,10 @@ using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Data.Legacy;
 using AgendaItem = Meldanix.Core.Applications.AgendaMinutes.Data.AgendaItem;
+using Meeting = Meldanix.Core.Applications.AgendaMinutes.Data.Meeting;
+using AgendaItemStatusType = Meldanix.Core.Applications.AgendaMinutes.Data.AgendaItemStatusType;
+using AgendaText = Meldanix.Core.Applications.AgendaMinutes.Data.AgendaText;
+using AgendaOutlineSection = Meldanix.Applications.AgendaMinutes.Common.Model.AgendaOutlineSection;
 
 namespace Meldanix.Core.Applications.AgendaMinutes.Services
 {

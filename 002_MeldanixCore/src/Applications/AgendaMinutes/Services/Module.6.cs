@@ -17,6 +17,8 @@ using System.Linq;
 using System.Xml;
 using AgendaItem = Meldanix.Core.Applications.AgendaMinutes.Data.AgendaItem;
 using AgendaOutlineSection = Meldanix.Applications.AgendaMinutes.Common.Model.AgendaOutlineSection;
+using Meeting = Meldanix.Core.Applications.AgendaMinutes.Data.Meeting;
+using RollCall = Meldanix.Core.Applications.AgendaMinutes.Data.RollCall;
 
 namespace Meldanix.Core.Applications.AgendaMinutes.Services
 {

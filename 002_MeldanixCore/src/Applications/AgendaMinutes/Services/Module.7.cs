@@ -19,6 +19,10 @@ using AgendaFieldToKeywordMappingList = Meldanix.Core.Applications.AgendaMinutes
 using AgendaItem = Meldanix.Core.Applications.AgendaMinutes.Data.AgendaItem;
 using Meldanix.Applications.AgendaMinutes.Common.Model;
 using Microsoft.Extensions.Logging;
+using Minute = Meldanix.Applications.AgendaMinutes.Common.Model.Minute;
+using SectionText = Meldanix.Core.Applications.AgendaMinutes.Data.SectionText;
+using MeetingType = Meldanix.Core.Applications.AgendaMinutes.Data.MeetingType;
+using AgendaItemType = Meldanix.Core.Applications.AgendaMinutes.Data.AgendaItemType;
 
 namespace Meldanix.Core.Applications.AgendaMinutes.Services
 {

@@ -15,6 +15,7 @@ using Meldanix.Localization;
 using Meldanix.Workflow;
 using Meldanix.Data.Legacy;
 using AgendaOutline = Meldanix.Applications.AgendaMinutes.Common.Model.AgendaOutline;
+using AgendaOutlineSection = Meldanix.Applications.AgendaMinutes.Common.Model.AgendaOutlineSection;
 
 namespace Meldanix.Core.Applications.AgendaMinutes.Services
 {

@@ -18,6 +18,8 @@ using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using Guard = Meldanix.Common.Guard;
+using Keyword = Meldanix.Common.Core.Keywords.Keyword;
+using KeywordRecord = Meldanix.Common.Core.Keywords.KeywordRecord;
 
 namespace Meldanix.Applications.ShareBase
 {
