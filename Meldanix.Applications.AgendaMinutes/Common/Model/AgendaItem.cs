@@ -13,10 +13,10 @@ namespace Meldanix.Applications.AgendaMinutes.Common.Model {
         public bool IsCurrentUserAnItemOwner { get; set; }
         public long SectionId { get; set; }
         public long MeetingId { get; set; }
-        public object SequenceNumber { get; set; }
+        public long SequenceNumber { get; set; }
         public long AgendaItemTypeNum { get; set; }
         public int MeetingTypeMeetingCount { get; set; }
-        public object AgendaTextList { get; set; }
+        public AgendaTextCollection AgendaTextList { get; set; } = new AgendaTextCollection();
         public object SupportingDocumentList { get; set; }
         public object Motions { get; set; }
         public object Minutes { get; set; }

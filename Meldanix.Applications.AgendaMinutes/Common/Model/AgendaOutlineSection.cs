@@ -8,17 +8,17 @@ namespace Meldanix.Applications.AgendaMinutes.Common.Model {
 
         public bool IsClosedSession { get; set; }
         public bool IsParentHideIfEmpty { get; set; }
-        public object Sections { get; set; }
+        public AgendaOutlineSectionCollection Sections { get; set; } = new AgendaOutlineSectionCollection();
         public bool IsHideIfEmpty { get; set; }
-        public object SectionTextList { get; set; }
+        public SectionTextCollection SectionTextList { get; set; } = new SectionTextCollection();
         public object Motions { get; set; }
         public long SectionAgendaItemId { get; set; }
         public object Minutes { get; set; }
         public object RollCalls { get; set; }
         public object AgendaItems { get; set; }
-        public object Flags { get; set; }
+        public long Flags { get; set; }
         public string Name { get; set; }
-        public object Sequence { get; set; }
+        public long Sequence { get; set; }
         public long ID { get; set; }
         public int ParentID { get; set; }
     }

@@ -6,9 +6,9 @@ namespace Meldanix.Applications.AgendaMinutes.Common.Model {
             get { return "amagendasectemp"; }
         }
 
-        public object SectionTextList { get; set; }
-        public object Sections { get; set; }
+        public SectionTextCollection SectionTextList { get; set; } = new SectionTextCollection();
+        public AgendaOutlineTempSectionCollection Sections { get; set; } = new AgendaOutlineTempSectionCollection();
         public long ParentSectionId { get; set; }
-        public object Sequence { get; set; }
+        public long Sequence { get; set; }
     }
 }
