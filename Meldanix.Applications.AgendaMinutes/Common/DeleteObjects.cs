@@ -1,20 +1,64 @@
-using System;
 using System.Collections.Generic;
+using System.Linq;
 using Meldanix.Applications.Minutes.Common;
 
 namespace Meldanix.Applications.AgendaMinutes.Common {
+    /// <summary>The objects of the minutes to delete, of each kind.</summary>
     public class DeleteObjects : List<DeleteObject> {
-        public bool ContainsSectionDeletes() { throw new NotImplementedException(); }
-        public object GetSectionDeletes() { throw new NotImplementedException(); }
-        public bool ContainsItemDeletes() { throw new NotImplementedException(); }
-        public object GetItemDeletes() { throw new NotImplementedException(); }
-        public bool ContainsMotionDeletes() { throw new NotImplementedException(); }
-        public object GetMotionDeletes() { throw new NotImplementedException(); }
-        public bool ContainsMotionVoteDeletes() { throw new NotImplementedException(); }
-        public object GetMotionVoteDeletes() { throw new NotImplementedException(); }
-        public bool ContainsMinuteDeletes() { throw new NotImplementedException(); }
-        public object GetMinuteDeletes() { throw new NotImplementedException(); }
-        public bool ContainsRollCallDeletes() { throw new NotImplementedException(); }
-        public object GetRollCallDeletes() { throw new NotImplementedException(); }
+        public bool ContainsSectionDeletes() {
+            return ContainsDeletes(MinutesObjectType.Section);
+        }
+
+        public List<DeleteObject> GetSectionDeletes() {
+            return GetDeletes(MinutesObjectType.Section);
+        }
+
+        public bool ContainsItemDeletes() {
+            return ContainsDeletes(MinutesObjectType.Item);
+        }
+
+        public List<DeleteObject> GetItemDeletes() {
+            return GetDeletes(MinutesObjectType.Item);
+        }
+
+        public bool ContainsMotionDeletes() {
+            return ContainsDeletes(MinutesObjectType.Motion);
+        }
+
+        public List<DeleteObject> GetMotionDeletes() {
+            return GetDeletes(MinutesObjectType.Motion);
+        }
+
+        public bool ContainsMotionVoteDeletes() {
+            return ContainsDeletes(MinutesObjectType.MotionVote);
+        }
+
+        public List<DeleteObject> GetMotionVoteDeletes() {
+            return GetDeletes(MinutesObjectType.MotionVote);
+        }
+
+        public bool ContainsMinuteDeletes() {
+            return ContainsDeletes(MinutesObjectType.Minute);
+        }
+
+        public List<DeleteObject> GetMinuteDeletes() {
+            return GetDeletes(MinutesObjectType.Minute);
+        }
+
+        public bool ContainsRollCallDeletes() {
+            return ContainsDeletes(MinutesObjectType.RollCall);
+        }
+
+        public List<DeleteObject> GetRollCallDeletes() {
+            return GetDeletes(MinutesObjectType.RollCall);
+        }
+
+        private bool ContainsDeletes(MinutesObjectType objectType) {
+            return this.Any(deleteObject => deleteObject.ObjectType == objectType);
+        }
+
+        private List<DeleteObject> GetDeletes(MinutesObjectType objectType) {
+            return this.Where(deleteObject => deleteObject.ObjectType == objectType).ToList();
+        }
     }
 }

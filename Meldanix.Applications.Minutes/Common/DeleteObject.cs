@@ -4,6 +4,6 @@ namespace Meldanix.Applications.Minutes.Common {
     public class DeleteObject {
         public long ParentId { get; set; }
         public long ObjectId { get; set; }
-        public object ObjectType { get; set; }
+        public MinutesObjectType ObjectType { get; set; }
     }
 }
