@@ -14,8 +14,8 @@ namespace Meldanix.Applications.Minutes.Common {
             IsAltered = false;
         }
         public Constituent Constituent { get; set; }
-        public DateTime RemainingTime { get; set; }
-        public DateTime ElapsedTime { get; set; }
+        public TimeSpan RemainingTime { get; set; }
+        public TimeSpan ElapsedTime { get; set; }
         public long ID { get; set; }
         public long ParentID { get; set; }
     }
