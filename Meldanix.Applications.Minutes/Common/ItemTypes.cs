@@ -1,7 +1,6 @@
-using System;
+using System.Collections.Generic;
 
 namespace Meldanix.Applications.Minutes.Common {
-    public class ItemTypes {
-        public void Add(object arg1) { throw new NotImplementedException(); }
+    public class ItemTypes : List<ItemType> {
     }
 }

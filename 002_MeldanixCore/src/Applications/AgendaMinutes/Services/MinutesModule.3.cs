@@ -23,6 +23,7 @@ using System.Linq;
 using Meldanix.Applications.Minutes;
 using RollCallItem = Meldanix.Core.Applications.AgendaMinutes.Data.RollCallItem;
 using AttendanceStatusType = Meldanix.Core.Applications.AgendaMinutes.Data.AttendanceStatusType;
+using ItemType = Meldanix.Applications.Minutes.Common.ItemType;
 
 namespace Meldanix.Core.Applications.AgendaMinutes.Services
 {
