@@ -27,6 +27,7 @@ namespace Meldanix.WorkView.Core
     using System.Linq;
     using System.Text;
     using Guard = Meldanix.Common.Guard;
+    using AttributeType = Meldanix.WorkView.AttributeType;
 
     internal class Class : ClassProperties, IClass
     {

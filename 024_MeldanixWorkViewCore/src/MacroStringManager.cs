@@ -683,13 +683,13 @@ namespace Meldanix.WorkView.Core
 								value = String.Format("(0)");
 							}
 
-							if (_filterConstraint.Operator == Meldanix.Data.Operator.Contains)
+							if (_filterConstraint.Operator == wvOperator.Contains)
 							{
-								_filterConstraint.Operator = Meldanix.Data.Operator.NotIn;
+								_filterConstraint.Operator = wvOperator.NotIn;
 							}
 							else
 							{
-								_filterConstraint.Operator = Meldanix.Data.Operator.In;
+								_filterConstraint.Operator = wvOperator.In;
 							}
 						}
 						else
@@ -888,13 +888,13 @@ namespace Meldanix.WorkView.Core
 						// Other operators are left unchanged.
 						if (_filterConstraint != null)
 						{
-							if (_filterConstraint.Operator == Meldanix.Data.Operator.Equals)
+							if (_filterConstraint.Operator == wvOperator.Equals)
 							{
-								_filterConstraint.Operator = Meldanix.Data.Operator.In;
+								_filterConstraint.Operator = wvOperator.In;
 							}
-							else if (_filterConstraint.Operator == Meldanix.Data.Operator.Contains)
+							else if (_filterConstraint.Operator == wvOperator.Contains)
 							{
-								_filterConstraint.Operator = Meldanix.Data.Operator.NotIn;
+								_filterConstraint.Operator = wvOperator.NotIn;
 							}
 						}
 
@@ -938,13 +938,13 @@ namespace Meldanix.WorkView.Core
 
 						if (_filterConstraint != null)
 						{
-							if (_filterConstraint.Operator == Meldanix.Data.Operator.Equals)
+							if (_filterConstraint.Operator == wvOperator.Equals)
 							{
-								_filterConstraint.Operator = Meldanix.Data.Operator.In;
+								_filterConstraint.Operator = wvOperator.In;
 							}
-							else if (_filterConstraint.Operator == Meldanix.Data.Operator.Contains)
+							else if (_filterConstraint.Operator == wvOperator.Contains)
 							{
-								_filterConstraint.Operator = Meldanix.Data.Operator.NotIn;
+								_filterConstraint.Operator = wvOperator.NotIn;
 							}
 						}
 
@@ -997,10 +997,10 @@ namespace Meldanix.WorkView.Core
 
 						if (this._filterConstraint != null)
 						{
-							if (this._filterConstraint.Operator == Meldanix.Data.Operator.Contains)
-								this._filterConstraint.Operator = Meldanix.Data.Operator.NotIn;
+							if (this._filterConstraint.Operator == wvOperator.Contains)
+								this._filterConstraint.Operator = wvOperator.NotIn;
 							else
-								this._filterConstraint.Operator = Meldanix.Data.Operator.In;
+								this._filterConstraint.Operator = wvOperator.In;
 						}
 
 						tokenDone = true;
@@ -1811,10 +1811,10 @@ namespace Meldanix.WorkView.Core
 		{
 			if (_sourceString.Contains("*") || _sourceString.Contains("%"))
 			{
-				if (this._filterConstraint.Operator == Meldanix.Data.Operator.Equals)
-					this._filterConstraint.Operator = Meldanix.Data.Operator.Like;
-				else if (this._filterConstraint.Operator == Meldanix.Data.Operator.Contains)
-					this._filterConstraint.Operator = Meldanix.Data.Operator.NotLike;
+				if (this._filterConstraint.Operator == wvOperator.Equals)
+					this._filterConstraint.Operator = wvOperator.Like;
+				else if (this._filterConstraint.Operator == wvOperator.Contains)
+					this._filterConstraint.Operator = wvOperator.NotLike;
 			}
 		}
 

@@ -30,6 +30,7 @@ using Meldanix.Data.Legacy;
 using Meldanix.Data.Database;
 using Meldanix.Workflow.Core.WorkflowTablesQuery;
 using Meldanix.Workflow.Core.UnityLifeCycles;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.Workview
 {

@@ -85,6 +85,8 @@ using DataAccessBase = Meldanix.WorkView.Core.DataAccess.DataAccessBase;
 using IKeyword = Meldanix.Keywords.IKeyword;
 using SessionLoggingType = Meldanix.WorkView.Fake.SessionLoggingType;
 using ServiceProvider = Meldanix.Common.Core.ServiceProvider;
+using AttributeType = Meldanix.WorkView.AttributeType;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.Workview
 {

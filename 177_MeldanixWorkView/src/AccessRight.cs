@@ -46,6 +46,10 @@ namespace Meldanix.WorkView
         ExcludeSecurityAttribute = Exclude,
 
         All = Read | Create | Write | Delete | History | Control | ObjectEdit,
-        AllRights = All
+        AllRights = All,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        AR_Update = 0x100,
+        Archive = 0x200,
     }
 }

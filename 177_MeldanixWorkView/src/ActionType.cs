@@ -27,6 +27,20 @@ namespace Meldanix.WorkView
         ExecuteWFSystemTask = 13,
         DisplayObjectInstanceReport = 14,
 
-        WorkflowTask = 100
+        WorkflowTask = 100,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        AddToWorkflow = 101,
+        AdhocWorkflow = 102,
+        AutoSave = 103,
+        Compound = 104,
+        DisplayDataReport = 105,
+        DisplayForm = 223, // the number of Meldanix.Workflow.ActionType.DisplayForm
+        ExecuteWorkViewExecuteActionButtonScript = 106,
+        ExecuteWorkflowTask = 107,
+        LegacyVbFileScript = 108,
+        ModifyExternalObjectType = 109,
+        ModifyObjectAttributes = 110,
+        ModifyObjectType = 111,
     }
 }

@@ -92,5 +92,11 @@ namespace Meldanix.WorkView
         /// it allows edits of its target to modify its source
         /// </summary>
         AllowUserEdits = 0x1 << 12,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        ExtendedClassesRequireConfiguration = 0x2000,
+        IsExactlyForConfiguredClass = 0x4000,
+        TemplateAggregate = 0x8000,
+        UserEditable = 0x10000,
     }
 }

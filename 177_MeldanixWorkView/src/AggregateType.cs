@@ -29,6 +29,16 @@ namespace Meldanix.WorkView
 
         Evaluate = 19,
 
-        Product = 20
+        Product = 20,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        DBAverage = 21,
+        DBCount = 22,
+        DBMax = 23,
+        DBMin = 24,
+        DBProduct = 25,
+        DBSum = 26,
+        WVCount = 27,
+        WVSum = 28,
     }
 }

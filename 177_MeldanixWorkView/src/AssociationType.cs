@@ -16,5 +16,14 @@ namespace Meldanix.WorkView
         Eform = 3,
 
         UnityForm = 4,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        ClassAssociation = 5,
+        DocumentClassType = 6,
+        EForm = 7,
+        FilterAssociation = 8,
+        Form = 9,
+        SecondaryForm = 10,
+        SecondaryLongForm = 11,
     }
 }

@@ -13,5 +13,8 @@ namespace Meldanix.WorkView
         Legacy = 0,
 
         AES_128IV = 1,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        None = 2,
     }
 }

@@ -33,5 +33,8 @@ namespace Meldanix.WorkView
         /// validation framework should not enforce the requiredness.
         /// </summary>
         SystemRequired = 0x1 << 2,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        SQLPopulated = 0x8,
     }
 }

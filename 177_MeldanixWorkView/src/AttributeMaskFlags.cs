@@ -19,6 +19,11 @@ namespace Meldanix.WorkView
         /// Allows user to tell WorkView to not strip placeholder characters 
         /// (dashes, parenthesis, etc.) when saving.
         /// </summary>
-        StoreMaskCharacters = 0x1
+        StoreMaskCharacters = 0x1,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        AlwaysEstablish = 2,
+        DisableTextMaskDisplayLeft = 3,
+        StoreValueWithMask = 4,
     }
 }

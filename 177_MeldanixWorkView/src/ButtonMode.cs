@@ -17,6 +17,12 @@ namespace Meldanix.WorkView
         /// associated with this button should be executed on the client when 
         /// selected.
         /// </summary>
-        Script = 2
+        Script = 2,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        AlwaysSave = 3,
+        ExecuteDialog = 4,
+        JavaScript = 5,
+        MoveWithSave = 6,
     }
 }

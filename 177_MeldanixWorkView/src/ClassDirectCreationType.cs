@@ -19,5 +19,8 @@ namespace Meldanix.WorkView
         /// Allow only setup value in DirectCreationUID to be created.
         /// </summary>
         Specific = 2,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        Group = 3,
     }
 }

@@ -30,5 +30,17 @@ namespace Meldanix.WorkView
         /// Display Data Presenter as a data list.
         /// </summary>
         List = 0x1 << 3,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        AllowContainerActions = 0x10,
+        Auto = 0x20,
+        BrowseDataPresenter = 0x40,
+        Custom = 0x80,
+        DisableChildObjectSelection = 0x100,
+        DisplayAsFilter = 0x200,
+        LinkHierarchyDataPresenter = 0x400,
+        ParentPositionIsLast = 0x800,
+        PersistParentPosition = 0x1000,
+        PreventGoToOnFirstExpand = 0x2000,
     }
 }

@@ -33,5 +33,26 @@ namespace Meldanix.WorkView
         WVDataSet = 8,
 
         WFTaskList = 9,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        Attribute = 10,
+        Class = 11,
+        ComponentDataSourceAttachment = 12,
+        ComponentDataSourceDataset = 13,
+        ComponentDataSourceFilterDataset = 14,
+        ComponentDataSourcePlatform = 15,
+        ComponentDataSourcePresentationAction = 16,
+        ComponentDataSourceSchema = 17,
+        ComponentDataSourceTableData = 18,
+        ContentDataSource = 19,
+        ContextActionSet = 20,
+        Filter = 21,
+        LegacyAttribute = 22,
+        Object = 23,
+        Query = 24,
+        Screen = 25,
+        UserDefined = 26,
+        View = 27,
+        WorkflowTask = 28,
     }
 }

@@ -53,6 +53,18 @@ namespace Meldanix.WorkView
         /// <summary>
         /// 0x2 | 0x4 = 6.
         /// </summary>
-        LookupWithAutoComplete = Lookup | AutoComplete
+        LookupWithAutoComplete = Lookup | AutoComplete,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        DatasetDigit = 17,
+        DatasetTextArea = 18,
+        DisplayAsDropdown = 19,
+        DisplayAsFilter = 20,
+        DisplayAsRadioButton = 21,
+        DisplayDropDownButton = 22,
+        DisplayListBox = 23,
+        DisplayTextField = 24,
+        DisplayViewerExtensionOptions = 25,
+        ShowLinkAsViewer = 26,
     }
 }

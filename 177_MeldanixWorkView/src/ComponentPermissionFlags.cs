@@ -41,5 +41,26 @@ namespace Meldanix.WorkView
         DisableUrlEncoding = 0x1 << 23,
         DisableScreenPrint = 0x1 << 24,
         AllowIFrameSandboxPresentation = 0x1 << 25,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        AllowActivityLogging = 0x4000000,
+        AllowAttach = 0x8000000,
+        AllowExportToExcel = 0x10000000,
+        AllowFormsiFrameEmbedding = 0x20000000,
+        AllowFullScreeniFrameEmbedding = 0x40000000,
+        AllowHideTags = 0x80000000,
+        AllowInMobile = 0x100000000,
+        AllowInlineSave = 0x200000000,
+        AllowOpeniFrameEmbeddingInNewWindow = 0x400000000,
+        AllowPresentationiFrameEmbedding = 0x800000000,
+        AllowSameOriginiFrameEmbedding = 0x1000000000,
+        AllowSaveSearchCriteria = 0x2000000000,
+        AllowScriptsiFrameEmbedding = 0x4000000000,
+        AllowTopNavigationiFrameEmbedding = 0x8000000000,
+        CanDowngrade = 0x10000000000,
+        HideWhenOffline = 0x20000000000,
+        OverrideFilterListingLimit = 0x40000000000,
+        UnlimitedDesktopLicenseOnly = 0x80000000000,
+        allowOpener = 0x100000000000,
     }
 }

@@ -21,5 +21,17 @@ namespace Meldanix.WorkView
         OnAfterRefresh = 11,
         OnBeforeClose = 12,
         OnBeforeNavigate = 13,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        BeforeLookup = 14,
+        BeforeOpenRelated = 15,
+        Change = 16,
+        Click = 17,
+        Enter = 18,
+        Leave = 19,
+        Load = 20,
+        ScreenBeforeClose = 21,
+        ScreenBeforeNavigate = 22,
+        SelectionChanged = 23,
     }
 }

@@ -9,5 +9,9 @@ namespace Meldanix.WorkView
         /// 1 &lt;&lt; 0 equals 1; None is zero, meaning no flags are set.
         /// </summary>
         CustomActionRule = 1 << 0,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        JavaScript = 2,
+        Rule = 3,
     }
 }

@@ -38,6 +38,15 @@ namespace Meldanix.WorkView
         /// 4 | 1 = 5.
         /// </summary>
         [LocalizationAttribute("STR_WV_TABLE_COLUMNS_BORDERS")]
-        ColumnBordersAndExterior = ColumnBordersOnly | ExteriorBordersOnly
+        ColumnBordersAndExterior = ColumnBordersOnly | ExteriorBordersOnly,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        Border = 0x8,
+        BottomBorder = 0x10,
+        InnerHorizontalBorders = 0x20,
+        InnerVerticalBorders = 0x40,
+        OutlineBorder = 0x80,
+        RightBorder = 0x100,
+        StandardRuleBorder = 0x200,
     }
 }

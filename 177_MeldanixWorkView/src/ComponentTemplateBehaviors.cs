@@ -20,5 +20,10 @@ namespace Meldanix.WorkView
         CenterAlignContent = 0x1 << 1,
         [LocalizationAttribute("STR_UC_WV_RIGHT")]
         RightAlignContent = 0x1 << 2,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        AlignCenter = 5,
+        AlignLeft = 6,
+        AlignRight = 7,
     }
 }

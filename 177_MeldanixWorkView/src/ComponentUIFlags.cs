@@ -117,5 +117,30 @@ namespace Meldanix.WorkView
         /// [in a popup] as a modal
         /// </summary>
         DisplayAsModal = 0x1 << 27,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        AutoRefresh = 0x8000,
+        ColorStripeBlocking = 0x10000000,
+        EditContext = 0x20000000,
+        EnableEditOnLoad = 0x40000000,
+        HideWhenClearingDataSources = 0x80000000,
+        IncludeDescendantsInRefresh = 0x100000000,
+        ModifiedFlagEnabled = 0x200000000,
+        OmitFromData = 0x400000000,
+        ReverseAttachmentList = 0x800000000,
+        Seamless = 0x1000000000,
+        ShowAllowOtherCheckBox = 0x2000000000,
+        ShowAutoCompleteExtension = 0x4000000000,
+        ShowInClosedActions = 0x8000000000,
+        ShowLabelLeft = 0x10000000000,
+        ShowMultLines = 0x20000000000,
+        ShowMultiValueExtension = 0x40000000000,
+        ShowNewWindowIcon = 0x80000000000,
+        ShowPlaceholder = 0x100000000000,
+        ShowPreview = 0x200000000000,
+        ShowRequireGroupNotification = 0x400000000000,
+        SupportColorStripeBlocking = 0x800000000000,
+        ToggleAutoRefreshFilters = 0x1000000000000,
+        ToggleRowNumbers = 0x2000000000000,
     }
 }

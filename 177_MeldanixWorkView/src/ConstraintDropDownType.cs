@@ -32,6 +32,10 @@ namespace Meldanix.WorkView
         /// Indicates that the search should be done only against the filter results.
         /// </summary>
         [LocalizationAttribute("STR_RC_WV_SEARCH_FILTER_RESULTS")]
-        SearchFilterResultsOnly
+        SearchFilterResultsOnly,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        DataSetList = 4,
+        Never = 5,
     }
 }

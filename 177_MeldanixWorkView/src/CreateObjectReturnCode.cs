@@ -10,6 +10,13 @@ namespace Meldanix.WorkView
         InsufficientRights,
         ScriptCancelled,
         InvalidType,
-        StoreAttributeError
+        StoreAttributeError,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        RC_ERROR = 6,
+        RC_INSUFFICIENTRIGHTS = 7,
+        RC_OK = 8,
+        RC_ONCREATE_CANCELLED = 9,
+        RC_STOREATTRIBUTEFAILED = 10,
     }
 }

@@ -6,6 +6,10 @@ namespace Meldanix.WorkView
     public enum DataSetBehavior
     {
         ShowAllValues = 0,
-        ShowOnlyConfigured = 1
+        ShowOnlyConfigured = 1,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        Legacy = 2,
+        ViewerObjectExtension = 3,
     }
 }

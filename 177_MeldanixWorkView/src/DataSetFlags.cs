@@ -48,6 +48,15 @@ namespace Meldanix.WorkView
         /// Bit 6 is 64; ascending and descending sort are separate bits, and the code shown does
         /// not prevent both from being set.
         /// </summary>
-        GetNonDistinctResults = 0x1 << 6
+        GetNonDistinctResults = 0x1 << 6,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        AscendingOrder = 0x80,
+        DescendingOrder = 0x100,
+        DoNotGetDistinctExternalDataSetValues = 0x200,
+        ExternalDataSource = 0x400,
+        Linked = 0x800,
+        ProtectedPassword = 0x1000,
+        UnityExternalDataSource = 0x2000,
     }
 }

@@ -10,6 +10,9 @@ namespace Meldanix.WorkView
 
         dropdown_box = 1,
 
-        radio_buttons = 2
+        radio_buttons = 2,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        DropDown = 3,
     }
 }

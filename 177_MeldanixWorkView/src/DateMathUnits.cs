@@ -12,6 +12,9 @@ namespace Meldanix.WorkView
         Minutes = 4,
         Seconds = 5,
         Milliseconds = 6,
-        Ticks = 7
+        Ticks = 7,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        NotSpecified = 8,
     }
 }

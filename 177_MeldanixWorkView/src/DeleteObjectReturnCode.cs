@@ -12,6 +12,17 @@ namespace Meldanix.WorkView
         ScriptCancelled = 4,
         InvalidType = 5,
         AggregateValidationFailed = 6,
-        LockedByWorkflowTaskExecution = 7
+        LockedByWorkflowTaskExecution = 7,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        Error = 8,
+        ErrorCannotDeleteClassType = 9,
+        ErrorFromWorkflow = 10,
+        ErrorInsufficientRights = 11,
+        ErrorLockedObject = 12,
+        ErrorTriggerValidations = 13,
+        RC_OK = 14,
+        RC_ONDELETE_CANCELLED = 15,
+        WarnChildDeleteFailedLeftOrphans = 16,
     }
 }

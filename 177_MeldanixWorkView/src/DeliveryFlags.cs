@@ -19,6 +19,9 @@ namespace Meldanix.WorkView
         /// <summary>
         /// Indicates that a mail function call individually handles each recipient within the address book.
         /// </summary>
-        PerRecipient = 0x1
+        PerRecipient = 0x1,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        None = 0x2,
     }
 }

@@ -8,6 +8,9 @@ namespace Meldanix.WorkView
         /// <summary>
         /// Display this description as component help text
         /// </summary>
-        ComponentHelpText = 0x1
+        ComponentHelpText = 0x1,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        RmDescription = 2,
     }
 }

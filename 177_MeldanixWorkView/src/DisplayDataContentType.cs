@@ -16,6 +16,13 @@ namespace Meldanix.WorkView
         ImagePng = 5,
         ImageJpg = 6,
         PDF = 7,
-        MicrosoftWord = 8
+        MicrosoftWord = 8,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        Excel = 9,
+        MSWordFormat = 10,
+        Unknown = 11,
+        UnknownAlpha = 12,
+        UnknownIndexed = 13,
     }
 }

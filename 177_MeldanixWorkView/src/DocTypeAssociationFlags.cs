@@ -48,6 +48,12 @@ namespace Meldanix.WorkView
         /// For example, Keyword1 = "Value1,Value2" and Keyword2 = "Value1,Value2" 
         /// will create four distinct objects in the data source.
         /// </summary>
-        NewObjectForEachKeywordRecordInstance = 0x1 << 4
+        NewObjectForEachKeywordRecordInstance = 0x1 << 4,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        InvokeBuildAssociationCheck = 0x20,
+        InvokeKeyTypeNumCheck = 0x40,
+        InvokeKeywordRecordCheck = 0x80,
+        InvokeRecursiveCreateCheck = 0x100,
     }
 }

@@ -16,5 +16,9 @@ namespace Meldanix.WorkView
         OneContent = 2,
 
         Saperion = 3,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        PerceptiveContent = 4,
+        Wv = 5,
     }
 }

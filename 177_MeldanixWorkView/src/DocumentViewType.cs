@@ -14,5 +14,13 @@ namespace Meldanix.WorkView
         Embedded = 0x1,
 
         Floating = 0x1 << 1,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        EmbeddedViewer = 3,
+        Hyperlink = 4,
+        Image = 5,
+        Native = 6,
+        OpenWithNativeViewer = 7,
+        Viewer = 8,
     }
 }

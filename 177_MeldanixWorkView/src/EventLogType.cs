@@ -48,6 +48,33 @@ namespace Meldanix.WorkView
         /// <summary>
         /// A document was updated on an object.
         /// </summary>
-        ObjectDocumentUpdated = 8
+        ObjectDocumentUpdated = 8,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        Access = 9,
+        Add = 10,
+        Added = 11,
+        Create = 12,
+        DELETEOBJECT = 13,
+        Deleted = 14,
+        DocumentAttached = 15,
+        DocumentAttachedToObject = 16,
+        DocumentDetached = 17,
+        DocumentDetachedFromObject = 18,
+        DocumentUpdated = 19,
+        DocumentUpdatedOnObject = 20,
+        Information = 21,
+        Modified = 22,
+        Modify = 23,
+        ObjectActivated = 24,
+        ObjectArchived = 25,
+        ObjectChange = 26,
+        ObjectRevised = 27,
+        SAVEOBJECT = 28,
+        UPDATEOBJECT = 29,
+        UnDeleted = 30,
+        Undelete = 31,
+        View = 32,
+        Viewed = 33,
     }
 }

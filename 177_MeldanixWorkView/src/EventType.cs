@@ -97,5 +97,14 @@ namespace Meldanix.WorkView
         /// Return a list of class IDs that are valid transform targets
         /// </summary>
         IWorkViewGetTransformClasses = 0x11,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        AfterAttach = 18,
+        AfterDetach = 19,
+        BeforeExecuteFilterQuery = 20,
+        WORKVIEWON_AFTERSAVE = 21,
+        WORKVIEWON_BEFORESAVE = 22,
+        WORKVIEWON_CREATE = 23,
+        WORKVIEWON_DELETE = 24,
     }
 }

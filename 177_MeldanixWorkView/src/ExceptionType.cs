@@ -11,6 +11,15 @@ namespace Meldanix.WorkView
         Unknown = 0,
         Unauthorized = 1,
         RequiredAttributesNotSet = 2,
-        ReadonlyAttributesSet = 3
+        ReadonlyAttributesSet = 3,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        Message = 4,
+        PermissionsViolation = 5,
+        Query = 6,
+        RequiredAttributeNotSet = 7,
+        SaveDenied = 8,
+        Security = 9,
+        SecurityException = 10,
     }
 }

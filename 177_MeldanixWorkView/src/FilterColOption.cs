@@ -40,5 +40,15 @@ namespace Meldanix.WorkView
         /// Bit 4 is 16; the next option would take 0x1 &lt;&lt; 5.
         /// </summary>
         IsMultiAttributeAutocomplete = 0x1 << 4,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        Autocomplete = 0x20,
+        DisableCreate = 0x40,
+        Editable = 0x80,
+        FilterColFlagAutocompleteP8 = 0x100,
+        Hidden = 0x200,
+        IsHypertext = 0x400,
+        IsMediaResource = 0x800,
+        Locked = 0x1000,
     }
 }

@@ -9,5 +9,18 @@ namespace Meldanix.WorkView
     Embedded,
     ContextualTaskPane,
     Calendar,
+
+    // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+    Default = 4,
+    Folder = 5,
+    List = 6,
+    None = 7,
+    ObjectBrowsing = 8,
+    QueryResult = 9,
+    QuickFilter = 10,
+    Report = 11,
+    Viewer = 12,
+    WebAccess = 13,
+    WebClient = 14,
   }
 }

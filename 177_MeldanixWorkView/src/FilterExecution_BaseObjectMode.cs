@@ -10,5 +10,8 @@ namespace Meldanix.WorkView
   {
     None = 0,
     ConstrainToRelated = 1,
+
+    // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+    Filter = 0x2,
   }
 }

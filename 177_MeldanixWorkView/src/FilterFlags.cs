@@ -23,5 +23,15 @@ namespace Meldanix.WorkView
     WCFExternal = 1024, // 0x00000400
     LOBExternal = 2048, // 0x00000800
     EnableMaximumResults = 4096, // 0x00001000
+
+    // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+    ActiveStatusMatch = 0x2000,
+    BarcodeScannerEnabled = 0x4000,
+    BasicFilter = 0x8000,
+    Direct = 0x10000,
+    DisableTextFieldTruncation = 0x20000,
+    FullTextSearchFilter = 0x40000,
+    IncludeInactive = 0x80000,
+    ReportFulltextItemVisible = 0x100000,
   }
 }

@@ -36,5 +36,27 @@ namespace Meldanix.WorkView
     DefaultEditModeToEnabled = 2097152, // 0x0000000000200000
     FullScreen = 4194304, // 0x0000000000400000
     Detach = 8388608, // 0x0000000000800000
+
+    // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+    AddToListOption = 0x1000000,
+    AllResults = 0x2000000,
+    AllowToggleRowNumbers = 0x4000000,
+    AssociationItem = 0x8000000,
+    AutoLoadResults = 0x10000000,
+    AutoSaveResults = 0x20000000,
+    Autosave = 0x40000000,
+    DescendingOrder = 0x80000000,
+    DetachRelationship = 0x100000000,
+    DisplayNewWindow = 0x200000000,
+    EnableEditOnLoad = 0x400000000,
+    EnableEditOnLoadOption = 0x800000000,
+    Inlineedit = 0x1000000000,
+    NewWindowOption = 0x2000000000,
+    RejectPurgeOption = 0x4000000000,
+    RetrieveAll = 0x8000000000,
+    ShowRowNumberToggle = 0x10000000000,
+    ToggleFilter = 0x20000000000,
+    UseDetachInstead = 0x40000000000,
+    UserOverride = 0x80000000000,
   }
 }

@@ -40,5 +40,29 @@ namespace Meldanix.WorkView
     SaveFilterCommand = 29, // 0x0000001D
     FullScreenCommand = 30, // 0x0000001E
     DetachRelationCommand = 31, // 0x0000001F
+
+    // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+    Add = 32,
+    Delete = 33,
+    Existing = 34,
+    FilterDeleteUserOverrides = 35,
+    FilterSaveUserOverrides = 36,
+    Refresh = 37,
+    Remove = 38,
+    SetDisplayResultsInNewWindow = 39,
+    SetExportToExcel = 40,
+    SetFilterAdd = 41,
+    SetFilterCreate = 42,
+    SetFilterDelete = 43,
+    SetFilterEdit = 44,
+    SetFilterRemove = 45,
+    SetFilterRemoveWithRemoveRelationship = 46,
+    SetFilterSave = 47,
+    SetListPrint = 48,
+    SetListPrintPreview = 49,
+    SetRefresh = 50,
+    SetRetrieveAllResults = 51,
+    SetToggleFiltering = 52,
+    SetToggleFullScreen = 53,
   }
 }

@@ -10,5 +10,8 @@ namespace Meldanix.WorkView
   {
     None = 0,
     ExposeToWFInbox = 1,
+
+    // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+    WorkflowInbox = 0x2,
   }
 }

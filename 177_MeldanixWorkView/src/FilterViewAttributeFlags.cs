@@ -22,5 +22,13 @@ namespace Meldanix.WorkView
     SummaryByMinimum = 32, // 0x00000020
     SummaryBySum = 64, // 0x00000040
     IsHiddenColumn = 128, // 0x00000080
+
+    // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+    CenterJust = 0x100,
+    HorizontalCenter = 0x200,
+    HorizontalRight = 0x400,
+    None = 0x800,
+    RightJust = 0x1000,
+    Selectable = 0x2000,
   }
 }

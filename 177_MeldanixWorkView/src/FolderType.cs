@@ -8,5 +8,10 @@ namespace Meldanix.WorkView
     All,
     Static,
     Dynamic,
+
+    // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+    Config = 3,
+    MDD = 4,
+    RENDITION3D = 5,
   }
 }

@@ -11,5 +11,8 @@ namespace Meldanix.WorkView
     [Localization("STR_WV_GLOBAL_STYLE_LABEL")] Label = 1,
     [Localization("STR_WV_GLOBAL_STYLE_FIELD_INPUT")] ViewItemInput = 2,
     [Localization("STR_WV_GLOBAL_STYLE_FIELD_LABEL")] FieldLabel = 3,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        AutoLabels = 4,
   }
 }

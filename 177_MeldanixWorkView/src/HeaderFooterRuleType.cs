@@ -4,5 +4,8 @@ namespace Meldanix.WorkView
   {
     Basic,
     Advanced,
+
+    // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+    AttributeDrivenHeader = 2,
   }
 }

@@ -156,6 +156,30 @@ namespace Meldanix.WorkView
         IN = In,
         wvIn = In,
         NOTIN = NotIn,
+
+        // Other names callers give the operators above.
+        Greater = GreaterThan,
+        GreaterOrEqual = GreaterThanEqual,
+        IsEmpty = IsBlank,
+        IsNotEmpty = IsNotBlank,
+        Less = LessThan,
+        LessOrEqual = LessThanEqual,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        Any = 21,
+        BeginSubGroup = 22,
+        EqualsLiteral = 23,
+        Exec = 24,
+        IS = 25,
+        None = 26,
+        NotEqualsLiteral = 27,
+        NotNullNotEmpty = 28,
+        NotNullOrEmpty = 29,
+        NotSpecified = 30,
+        NullOrEmpty = 31,
+        opBetween = 32,
+        opNear = 33,
+        opNotNear = 34,
     }
     
     /// <summary>

@@ -13,5 +13,12 @@ namespace Meldanix.WorkView
         Seamless = 16,
         ShowLabel = 32,
         sandbox_allow_presentation = 64,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        Forms = 0x80,
+        Presentation = 0x100,
+        SameOrigin = 0x200,
+        Scripts = 0x400,
+        TopNavigation = 0x800,
     }
 }

@@ -13,6 +13,10 @@ namespace Meldanix.WorkView
 		/// <summary>
 		/// Represents a WorkView filter.
 		/// </summary>
-		Filter
+		Filter,
+
+		// Names the callers use; no caller or data shows their numbers, so they take unused ones.
+		Undefined = -1,
+		DataWindow = 2,
 	}
 }

@@ -42,5 +42,20 @@ namespace Meldanix.WorkView
         /// Used by mobile app only
         /// </summary>
         Label = 12,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        AttributeEvent = 13,
+        E_Document = 14,
+        Frame = 15,
+        ItemAttribute = 16,
+        ItemDocument = 17,
+        ItemFilter = 18,
+        List = 19,
+        Report = 20,
+        Static_Text = 21,
+        User = 22,
+        UserControl = 23,
+        V2ViewData = 24,
+        ViewItemButton = 25,
     }
 }

@@ -41,6 +41,32 @@ namespace Meldanix.WorkView
         ShowAsFilter,
         IsMultiAttributeAutocomplete,
         NamedAddress,
-        StoreMaskCharacters
+        StoreMaskCharacters,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        AttributeType = 31,
+        ColClassID = 32,
+        ColIsReadOnly = 33,
+        ColName = 34,
+        ColumnAlignment = 35,
+        DsID = 36,
+        DsParentID = 37,
+        EditableColAttribType = 38,
+        EditableColFilID = 39,
+        EditableColIsHidden = 40,
+        EditableColIsLocked = 41,
+        FullName = 42,
+        Heading = 43,
+        ID = 44,
+        IsColCompositeClass = 45,
+        IsFloat = 46,
+        IsHidden = 47,
+        IsHyperText = 48,
+        IsMediaResource = 49,
+        IsTransient = 50,
+        NegativeShavingMask = 51,
+        RecalculatesOnChange = 52,
+        Sort = 53,
+        ViewAttributeID = 54,
     }
 }

@@ -24,6 +24,20 @@ namespace Meldanix.WorkView
         /// <summary>
         /// CalendarFilter is a calendar layout; add new layouts after it.
         /// </summary>
-        CalendarFilter
+        CalendarFilter,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        ActiveXColumns = 5,
+        ActiveXDetails = 6,
+        BrowseObjects = 7,
+        FilterEdit = 8,
+        FilterView = 9,
+        Folders = 10,
+        QuickFolderReport = 11,
+        Reports = 12,
+        WebColumns = 13,
+        WebDetails = 14,
+        WebFilterEdit = 15,
+        WebFilterView = 16,
     }
 }

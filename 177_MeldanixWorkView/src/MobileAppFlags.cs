@@ -35,5 +35,10 @@ namespace Meldanix.WorkView
         /// <para>Indicates mobile app should appear in app picker.</para>
         /// </summary>
         ShowInAppList = 8,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        ACTIVE = 0x10,
+        DRAFT = 0x20,
+        SHOW_IN_APP_LIST = 0x40,
     }
 }

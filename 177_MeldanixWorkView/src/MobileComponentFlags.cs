@@ -18,6 +18,13 @@ namespace Meldanix.WorkView
 		/// <summary>
 		/// <para>Indicates this component allows add to list through FAB.</para>
 		/// </summary>
-		AllowAddToList = 2
+		AllowAddToList = 2,
+
+		// Names the callers use; no caller or data shows their numbers, so they take unused ones.
+		Enabled = 0x4,
+		Lookup = 0x8,
+		NamedViewAsFilter = 0x10,
+		ShowModuleLobbyAsButtonNavigation = 0x20,
+		UseContextForFilterResults = 0x40,
 	}
 }

@@ -190,6 +190,38 @@ namespace Meldanix.WorkView
         /// <summary>
         /// <para>The beginning of the returned, relative url for tap actions that require it.</para>
         /// </summary>
-        RelativeUrlIncludingAppNameAndRoute = 37
+        RelativeUrlIncludingAppNameAndRoute = 37,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        ClassIDs = 38,
+        Create = 39,
+        DataAccessOp = 40,
+        DottedAddress = 41,
+        FilterAttribute = 42,
+        FilterDisplayMode = 43,
+        FilterID = 44,
+        FilterItemDoc = 45,
+        FilterItemOp = 46,
+        FilterLookupAddClassID = 47,
+        FilterLookupAddFilterID = 48,
+        FilterLookupAddLinkedAttribute = 49,
+        FilterLookupAddSourceAttribute = 50,
+        FilterLookupConstrainToParentVia = 51,
+        FilterReadOnly = 52,
+        FilterSource = 53,
+        FilterSourceType = 54,
+        Filter_ID = 55,
+        IsRequiredToSave = 56,
+        Label = 57,
+        Mandatory = 58,
+        ModuleKey = 59,
+        Name = 60,
+        ParentDataAddress = 61,
+        Readonly = 62,
+        Related = 63,
+        RelatedFilter = 64,
+        RouteUrlLocalized = 65,
+        ScanFilterID = 66,
+        Transition = 67,
     }
 }

@@ -13,6 +13,9 @@ namespace Meldanix.WorkView
         /// <summary>
         /// <para>Indicates filter selection mode is enabled. Used to indicate this should be displayed only when the user is selecting objects for the operation.</para>
         /// </summary>
-        FilterSelectionModeOnly = 1
+        FilterSelectionModeOnly = 1,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        SelectionEnabled = 0x2,
     }
 }

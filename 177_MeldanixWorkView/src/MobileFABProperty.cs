@@ -16,6 +16,10 @@ namespace Meldanix.WorkView
         /// <summary>
         /// <para>Display name of the FAB.</para>
         /// </summary>
-        DisplayName = 2
+        DisplayName = 2,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        FabTitle = 3,
+        FabTitleLocalized = 4,
     }
 }

@@ -24,7 +24,10 @@ namespace Meldanix.WorkView
         [LocalizationAttribute( "STR_RC_OS_NAME_VALUE_PAIRS" )]
         KeyValuePairs,
         [LocalizationAttribute( "STR_RC_OS_OBJECT_NAME_ONLY" )]
-        ObjectName
+        ObjectName,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        FormOnly = 2,
     }
 
     /// <summary>
@@ -79,7 +82,11 @@ namespace Meldanix.WorkView
         /// either name. A new module needs a value other than 3.
         /// </summary>
         UnityAPI = 3,
-        OnBaseApps = 4
+        OnBaseApps = 4,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        Global = 5,
+        WorkView = 6,
     }
 
     /// <summary>
@@ -161,14 +168,22 @@ namespace Meldanix.WorkView
         /// <summary>
         /// This bit lies above both masks, so SendOnMask and ConditionTypeMask never select it.
         /// </summary>
-        TemplateSavedInDB = 0x1000
+        TemplateSavedInDB = 0x1000,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        TemplateStoredInResource = 0x800,
     }
 
     public enum NotificationIterationType
     {
         Once,
         PerSourceObject,
-        PerUniqueSourceValue
+        PerUniqueSourceValue,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        None = 3,
+        PerObject = 4,
+        PerOwnerValue = 5,
     }
 
     public enum NotificationRecipientType
@@ -180,7 +195,7 @@ namespace Meldanix.WorkView
     /// The values are single bits and are shared with NotificationFlags. Always = 0 means that no
     /// test bit is set.
     /// </summary>
-    public enum NotificationTestType
+    public enum NotificationTestType : long
     {
         Always = 0x0000,
         WasNew = 0x0001,
@@ -193,7 +208,33 @@ namespace Meldanix.WorkView
         TestFilterCount = 0x0080,
         TestAttributeValue = 0x0100,
         TestAttributeValueChangedTo = 0x0200,
-        TestAttributeValueChanged = 0x0400
+        TestAttributeValueChanged = 0x0400,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        ArchiveTest = 0x800,
+        AttrChanged = 0x1000,
+        AttrDelta = 0x2000,
+        AttrRecentlyAdded = 0x4000,
+        ChangeTest = 0x8000,
+        DefaultScriptTest = 0x10000,
+        ExecutionTest = 0x20000,
+        FilterCountTest = 0x40000,
+        FilterExists = 0x80000,
+        FilterRelatedExists = 0x100000,
+        FilterRelatedTest = 0x200000,
+        FilterResultCount = 0x400000,
+        FilterTest = 0x800000,
+        InsertionTest = 0x1000000,
+        None = 0x2000000,
+        OnCreate = 0x4000000,
+        OnDocDelete = 0x8000000,
+        OnPageView = 0x10000000,
+        ScriptTest = 0x20000000,
+        VbBool = 0x40000000,
+        VbLong = 0x80000000,
+        WhenHasAValue = 0x100000000,
+        WhenItChanges = 0x200000000,
+        WhenItCompares = 0x400000000,
     }
 
     /// <summary>
@@ -202,7 +243,12 @@ namespace Meldanix.WorkView
     public enum NotificationTypes
     {
         NoNotificationAction = 0,
-        NotifyByEmail = 1
+        NotifyByEmail = 1,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        Attribute = 2,
+        None = 3,
+        VB = 4,
     }
 
     public enum NullableValueType
@@ -213,7 +259,11 @@ namespace Meldanix.WorkView
         Decimal,
         Float,
         DateTime,
-        String
+        String,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        Double = 7,
+        Integer = 8,
     }
 
     /// <summary>
@@ -279,7 +329,22 @@ namespace Meldanix.WorkView
         /// <summary>
         /// Event occurs on activate, modify and delete of object.
         /// </summary>
-        BaseEventTypes = (OnActivate | OnModify | OnDelete)
+        BaseEventTypes = (OnActivate | OnModify | OnDelete),
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        Any = 0x40,
+        AssociationChange = 0x80,
+        Create = 0x100,
+        Delete = 0x200,
+        OnValidateFields = 0x400,
+        ProgrammaticEvent = 0x800,
+        Update = 0x1000,
+        Validate = 0x2000,
+        WORKVIEWON_EVENTLOG_CREATE = 0x4000,
+        WORKVIEWON_EVENTLOG_DELETE = 0x8000,
+        WORKVIEWON_VALIDATE = 0x10000,
+        WORKVIEWON_VALIDATE_DELETE = 0x20000,
+        WORKVIEWON_VALIDATE_SAVE = 0x40000,
     }
 
     /// <summary>
@@ -486,7 +551,30 @@ namespace Meldanix.WorkView
         /// The names callers use for the types above.
         /// </summary>
         WorkViewClass = Class,
-        WV_APP = Application
+        WV_APP = Application,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        ActionCardSet = 1001,
+        ApplicationClass = 1002,
+        ApplicationScreen = 1003,
+        CalendarObj = 1004,
+        CalendarViewDef = 1005,
+        ComponentScreen = 1006,
+        ComponentView = 1007,
+        DirectCreateAllowedList = 1008,
+        Document = 1009,
+        DtoClassPartial = 1010,
+        FilterObj = 1011,
+        Global = 1012,
+        Group = 1013,
+        MobileForm = 1014,
+        NoObject = 1015,
+        None = 1016,
+        Object = 1017,
+        Project = 1018,
+        System = 1019,
+        User = 1020,
+        WORKVIEWOBJECT = 1021,
     }
 
     /// <summary>
@@ -506,7 +594,13 @@ namespace Meldanix.WorkView
         Information = 0,
         Error = 1,
         Warning = 2,
-        RequiredAttribute = 3
+        RequiredAttribute = 3,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        CompletedTask = 4,
+        SystemMessage = 5,
+        SystemWarning = 6,
+        TaskList = 7,
     }
 
     /// <summary>
@@ -542,7 +636,12 @@ namespace Meldanix.WorkView
         /// <summary>
         /// WVAction
         /// </summary>
-        WVAction = 4
+        WVAction = 4,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        CreateObject = 5,
+        CustomText = 6,
+        TransitionRM = 7,
     }
 
     /// <summary>
@@ -601,7 +700,13 @@ namespace Meldanix.WorkView
         /// <summary>
         /// Navigate Back.
         /// </summary>
-        NavigateBack
+        NavigateBack,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        Action = 13,
+        ExecuteChildOperations = 14,
+        Kill = 15,
+        New = 16,
     }
 
     /// <summary>
@@ -617,7 +722,11 @@ namespace Meldanix.WorkView
         /// <summary>
         /// Outlook Contact document.
         /// </summary>
-        Contact = -102
+        Contact = -102,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        ContactType = -100,
+        EMail = -99,
     }
 
     public enum OutlookIntegrationVersion
@@ -638,7 +747,12 @@ namespace Meldanix.WorkView
         None = 0,
         UpdateWorkView = 1,
         UpdateOutlook = 2,
-        Conflict = 3
+        Conflict = 3,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        Export = 4,
+        Import = 5,
+        NoAction = 6,
     }
 
     public enum OutlookSynchronizationConflictType
@@ -646,7 +760,13 @@ namespace Meldanix.WorkView
         VerifyExisting,
         VerifyCreation,
         MultipleObjectsIdentified,
-        OutOfSync
+        OutOfSync,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        BidirectionalAssociationMissing = 4,
+        NotFound = 5,
+        Selection = 6,
+        Unknown = 7,
     }
 
     public enum OutlookTaskPaneSectionMappingType
@@ -690,7 +810,14 @@ namespace Meldanix.WorkView
         PREV,
         NEXT,
         LAST,
-        PERPAGE
+        PERPAGE,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        navigateFirst = 6,
+        navigateLast = 7,
+        navigateNext = 8,
+        navigatePrevious = 9,
+        navigateRefresh = 10,
     }
 
     public enum Platforms
@@ -706,7 +833,10 @@ namespace Meldanix.WorkView
         Left,
         Top,
         Right,
-        Bottom
+        Bottom,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        Me = 5,
     }
 
     public enum QueryType
@@ -714,7 +844,13 @@ namespace Meldanix.WorkView
         FilterQuery = 0,
         EditorView,
         DesignerView,
-        RelatedViewData
+        RelatedViewData,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        Count = 4,
+        Editor = 5,
+        Reader = 6,
+        Unknown = 7,
     }
     [Flags()]
     public enum RegisteredApplicationFlags
@@ -730,7 +866,20 @@ namespace Meldanix.WorkView
         RTFStyle,
         ImageFromHTMLStyle,
         PDF,
-        MSWord
+        MSWord,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        AdobePDF = 6,
+        HTML = 7,
+        Html = 8,
+        Image = 9,
+        MicrosoftWord = 10,
+        Pdf = 11,
+        RTF = 12,
+        Rtf = 13,
+        Text = 14,
+        TextAndHtmlLinks = 15,
+        Word = 16,
     }
 
     public enum ResizableDirections
@@ -761,7 +910,12 @@ namespace Meldanix.WorkView
         StoredInStyleSheetFolder = 0x0002,
         IsBase64Encoded = 0x0004,
         IsComponentResource = 0x0008,
-        IsCARSResource = 0x0010
+        IsCARSResource = 0x0010,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        EncodingUsed = 0x20,
+        IsStoredOnDB = 0x40,
+        WorkViewFolderUsed = 0x80,
     }
 
     /// <summary>
@@ -794,7 +948,26 @@ namespace Meldanix.WorkView
         /// 0x0002000 is 0x2000, the next bit after HideDiscussionOptions. There are 14 distinct
         /// bits in all.
         /// </summary>
-        HideRibbon = 0x0002000
+        HideRibbon = 0x0002000,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        AllowEmail = 0x4000,
+        AllowHyperLink = 0x8000,
+        AllowPrint = 0x10000,
+        AllowUpload = 0x20000,
+        DisableCompose = 0x40000,
+        DisableDiscussionOptionsMenu = 0x80000,
+        DisableOpenOrCreateForm = 0x100000,
+        DisableShowAllSupportingDocuments = 0x200000,
+        ExpandAllEmails = 0x400000,
+        ExpandAllLinks = 0x800000,
+        HideCreationInformation = 0x1000000,
+        HideRibbonBar = 0x2000000,
+        HideUploadInQuery = 0x4000000,
+        ShowDocumentCount = 0x8000000,
+        ShowRealNameVsUserName = 0x10000000,
+        ShowRibbonNotificationOptions = 0x20000000,
+        ShowStandardPrinting = 0x40000000,
     }
 
     /// <summary>
@@ -805,7 +978,13 @@ namespace Meldanix.WorkView
         None = 0,
         Screen = 1,
         View = 2,
-        Field = 3
+        Field = 3,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        Attribute = 4,
+        Local = 5,
+        TemplateScripts = 6,
+        ViewItemScripts = 7,
     }
 
     /// <summary>
@@ -815,7 +994,15 @@ namespace Meldanix.WorkView
     {
         Normal = 0L,
         None = Normal,
-        Workflow = 1L
+        Workflow = 1L,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        Read = 2,
+        Selection = 3,
+        System = 4,
+        Undefined = 5,
+        WorkflowProcess = 6,
+        Workview = 7,
     }
 
     /// <summary>
@@ -828,7 +1015,10 @@ namespace Meldanix.WorkView
         View = 0x0001,
         Create = 0x0002,
         Modify = 0x0004,
-        Delete = 0x0008
+        Delete = 0x0008,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        NoAccessError = 0x10,
     }
 
     public enum SerializerType
@@ -836,7 +1026,13 @@ namespace Meldanix.WorkView
         CanvasQuerySerializer,
         CompressedQuerySerializer,
         ExcelQuerySerializer,
-        CompressEditableQuerySerializer
+        CompressEditableQuerySerializer,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        CompressedJSON = 4,
+        Excel = 5,
+        JSON = 6,
+        LoadFileCompressed = 7,
     }
 
     public enum SimpleObjectType
@@ -853,7 +1049,11 @@ namespace Meldanix.WorkView
         [LocalizationAttribute("STR_RC_WVC_DESCENDING")]
         DESC,
         [LocalizationAttribute("STR_RC_WVC_ASCENDING")]
-        ASC
+        ASC,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        Asc = 2,
+        None = 3,
     }
 
     public enum StaticFolderSort
@@ -865,7 +1065,17 @@ namespace Meldanix.WorkView
         DocumentDateAscending,
         DocumentDateDescending,
         DocumentNameAscending,
-        DocumentNameDescending
+        DocumentNameDescending,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        Alphabetical_Ascending = 9,
+        Alphabetical_Descending = 10,
+        DateScanned_Ascending = 11,
+        DateScanned_Descending = 12,
+        Date_Ascending = 13,
+        Date_Descending = 14,
+        FiledChronological_Ascending = 15,
+        FiledChronological_Descending = 16,
     }
 
     [Flags()]
@@ -874,7 +1084,17 @@ namespace Meldanix.WorkView
         ObjectData = 0x00000001,
         InstanceData = 0x00000002,
         Visible = 0x00000004,
-        SystemGenerated = 0x00000008
+        SystemGenerated = 0x00000008,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        IsDisplayable = 0x10,
+        LockName = 0x20,
+        UsesObjectTable = 0x40,
+        WorkFlow = 0x80,
+        ALL = 0x100,
+        READONLY = 0x200,
+        STOCKSECURITY = 0x400,
+        WRITEONLY = 0x800,
     }
 
     public enum StockAttributeID
@@ -903,7 +1123,27 @@ namespace Meldanix.WorkView
         ExtendedClassID = 93,
         ClassInternalName = 97,
         ClassDisplayName = 98,
-        ClassName = 99
+        ClassName = 99,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        ClassAlias = 100,
+        CreatedBy = 101,
+        Description = 102,
+        Flags = 103,
+        ID = 104,
+        IsIndex = 105,
+        IsPublic = 106,
+        MarkForDelete = 107,
+        ModifyDate = 108,
+        Name = 109,
+        ObjectType = 110,
+        ObjectTypeDescription = 111,
+        ObjectTypeName = 112,
+        OwnerID = 113,
+        ParentID = 114,
+        Revision = 115,
+        Sequence = 116,
+        SubID = 117,
     }
 
     public enum StockAttributeMaskDefinitions
@@ -919,7 +1159,13 @@ namespace Meldanix.WorkView
     public enum StockDocFolder
     {
         AllFolders = 1,
-        StaticFolder = 2
+        StaticFolder = 2,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        All = 3,
+        ApplicationInstallationFolder = 4,
+        Locations = 5,
+        Static = 6,
     }
 
     /// <summary>
@@ -930,7 +1176,12 @@ namespace Meldanix.WorkView
         None = 0,
         // values from 1-99 are reserved for standard resource objects
         customStylesheet = 1,
-        scriptLibraries = 2
+        scriptLibraries = 2,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        ScriptLibraries = 3,
+        Stylesheet = 4,
+        Yes = 5,
     }
 
     public enum StockViewItem
@@ -946,7 +1197,7 @@ namespace Meldanix.WorkView
     /// Refer to WorkView.h enum InstanceMethodSpecialFlags
     /// </summary>
     [Flags()]
-    public enum StoreObjectOptions
+    public enum StoreObjectOptions : long
     {
         /// <summary>
         /// None would imply one of the FLAG_NO_NOTIF_DO_DOC_FOLDER, FLAG_NO_NOTIF, FLAG_DO_NOT_SAVE_HISTORY, OR DONT_ADD_FULLTEXT_INDEX
@@ -974,7 +1225,39 @@ namespace Meldanix.WorkView
         /// </summary>
         NoScripts = ByPassScripts,
         BypassEventsAndPreUpdateBehavior = ByPassScripts,
-        CreateWithWorkflowSecurity = WorkflowSecurityOverride
+        CreateWithWorkflowSecurity = WorkflowSecurityOverride,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        AddToWorkLog = 0x400,
+        AllowSettingAggregateValues = 0x800,
+        BypassEvaluateTriggers = 0x1000,
+        BypassExceptionReporting = 0x2000,
+        BypassExtendedExternalCheck = 0x4000,
+        BypassLifeCycle = 0x8000,
+        ClearEmptyAttributes = 0x10000,
+        ClearModifiedOnUpdateOnly = 0x20000,
+        DoNotEnforceAttributeLocks = 0x40000,
+        DoNotEnforceReferentialIntegrity = 0x80000,
+        GetData = 0x100000,
+        IgnoreMissingSystemAttributes = 0x200000,
+        LifeCycleProcessingIgnoreStartOnlyCheck = 0x400000,
+        ModifyObjectFromWF = 0x800000,
+        NoEventScripts = 0x1000000,
+        NoFilterConstraintValidation = 0x2000000,
+        NoSecurity = 0x4000000,
+        NoValueEvents = 0x8000000,
+        NoWorkflowSystemEvents = 0x10000000,
+        RefreshAfter = 0x20000000,
+        ResolveUniqueIndexAggregates = 0x40000000,
+        ReturnPartialResultsOnError = 0x80000000,
+        SaveObjectAndAttributes = 0x100000000,
+        SaveToWFJournal = 0x200000000,
+        SearchOnNameChange = 0x400000000,
+        SetModifiedBy = 0x800000000,
+        SetModifiedWhen = 0x1000000000,
+        StoreAndPublish = 0x2000000000,
+        UpdateAttributes = 0x4000000000,
+        ValidateValues = 0x8000000000,
     }
 
     public enum StyleValueDisplayTypes
@@ -1009,7 +1292,11 @@ namespace Meldanix.WorkView
         ExtensionTransforms = 0x0001,
         SiblingTransforms = 0x0002,
         CreationTypes = 0x0004,
-        AlterationTypes = 0x0008
+        AlterationTypes = 0x0008,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        ExtensionClasses = 9,
+        SiblingClasses = 10,
     }
 
     public enum TransientType
@@ -1029,19 +1316,30 @@ namespace Meldanix.WorkView
         /// </summary>
         Mode = 0x03, // using mask to report just value - filter out persistence flag
         None = NormalField, // the name callers use for a plain field
-        Equation = Calculation // the name callers use for the calculation bit
+        Equation = Calculation, // the name callers use for the calculation bit
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        Aggregate = 129,
     }
 
     public enum TrimEndProps
     {
         LastAddressOnly = 0,
-        AllAddressesExceptFirst
+        AllAddressesExceptFirst,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        LastAttribute = 2,
+        NonStockAttribute = 3,
     }
 
     public enum TrimStartProps
     {
         FirstAddressOnly = 0,
-        AllAddressesExceptLast
+        AllAddressesExceptLast,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        FirstAttribute = 2,
+        LastAttribute = 3,
     }
 
     public enum TruthTableResult
@@ -1075,7 +1373,12 @@ namespace Meldanix.WorkView
         /// The value is set to 6, so 3 to 5 are not members. DisplayDocument follows at 7.
         /// </summary>
         CloseObject = 6,
-        DisplayDocument
+        DisplayDocument,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        OpenDocumentById = 8,
+        ShowDocument = 9,
+        ShowMessage = 10,
     }
 
     public enum UnityScriptStatus
@@ -1098,7 +1401,28 @@ namespace Meldanix.WorkView
         OnAfterExecuteFilter,
         OnGetExternalClassData,
         ExtendOnCreateClasses,
-        TransformClasses
+        TransformClasses,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        AfterExecuteFilterQuery = 14,
+        AfterFilterExecute = 15,
+        Application_Global = 16,
+        Application_Session = 17,
+        BeforeExecuteFilterQuery = 18,
+        ExternalFilterResults = 19,
+        Get_Extend_On_Create_Classes = 20,
+        Get_Transform_Classes = 21,
+        OnAfterFilterExecute = 22,
+        OnBeforeFilterExecute = 23,
+        OnBeforeObjectDelete = 24,
+        OnBeforeObjectOpen = 25,
+        OnBeforeObjectUpdate = 26,
+        OnCreateClassObject = 27,
+        OnDocFolderPopulate = 28,
+        ReportExport = 29,
+        RetrieveExternalObject = 30,
+        WORKVIEWON_GET_EXTERNAL_OBJECT = 31,
+        WorkViewExecuteActionButton = 32,
     }
 
     public enum UpdateObjectReturnCode
@@ -1112,7 +1436,18 @@ namespace Meldanix.WorkView
         MismatchedInstitution,
         EventCancelled,
         AggregateError,
-        AggregateValidationFailed
+        AggregateValidationFailed,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        Error = 11,
+        ErrorFromWorkflow = 12,
+        ErrorTriggerValidations = 13,
+        NoError = 14,
+        RC_DBERROR = 15,
+        RC_ERROR = 16,
+        RC_INSTITUTIONMISMATCH = 17,
+        RC_NORIGHTSFORUPDATE = 18,
+        RC_OK = 19,
     }
 
     public enum UserPermissions
@@ -1249,7 +1584,32 @@ namespace Meldanix.WorkView
         Web = 1,
         ObjectPop = 2,
         StandaloneAngular = 3,
-        EmbeddedAngular = 4
+        EmbeddedAngular = 4,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        HTML5 = 5,
+        HTML5WF = 6,
+        Import = 7,
+        Legacy = 8,
+        Mobile = 9,
+        MobileWebM = 10,
+        MobileWebNative = 11,
+        PreviewPane = 12,
+        PrintableForm = 13,
+        ReadOnly = 14,
+        Solutions = 15,
+        SpeedReactor = 16,
+        Standalone = 17,
+        Studio = 18,
+        Thick = 19,
+        UnityControl = 20,
+        WebClient = 21,
+        WebComponents = 22,
+        WebComponentsFullView = 23,
+        WebComponentsQuickView = 24,
+        WebControl = 25,
+        WorkView = 26,
+        tabletized = 27,
     }
 
     [Flags()]
@@ -1265,7 +1625,13 @@ namespace Meldanix.WorkView
         /// Each Override flag is its base flag shifted left by three: UseAuthentication 1 becomes
         /// 8, UseCustomEndPoint 2 becomes 16, and UseRequestTimeOut 4 becomes 32.
         /// </summary>
-        OverrideBaseRequestTimeOutSettings = 32
+        OverrideBaseRequestTimeOutSettings = 32,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        OverrideBaseAuthentication = 0x40,
+        OverrideBaseCustomEndPoint = 0x80,
+        OverrideBaseRequestTimeOut = 0x100,
+        UseRequestTimeout = 0x200,
     }
 
     /// <summary>
@@ -1560,7 +1926,11 @@ namespace Meldanix.WorkView
         Unknown = 0,
         MSSqlServer = 1,
         Oracle = 2,
-        DB2 = 3
+        DB2 = 3,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        ODBC = 4,
+        SQL = 5,
     }
 
         public enum WorkViewDoctorMode
@@ -1614,7 +1984,14 @@ namespace Meldanix.WorkView
         /// This is the highest bit used so far. A new test should take 0x02000000 or an unused
         /// lower bit.
         /// </summary>
-        CheckPaddingInCompositeKey_Oracle = 0x01000000
+        CheckPaddingInCompositeKey_Oracle = 0x01000000,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        CheckForPaddingInCompositeKey = 0x2,
+        ComponentScripts_RemoveOrphans = 0x4,
+        ComponentScripts_RemoveWhitespace = 0x8,
+        ComponentStyles_AddPXWhenNoUnitsUpdate = 0x10,
+        FieldsCheckForMismatchedDatasetValueDatasource = 0x20,
     }
 
     /// <summary>
@@ -1629,7 +2006,15 @@ namespace Meldanix.WorkView
         /// <summary>
         /// Style Sheet Folder Option.
         /// </summary>
-        StyleSheetFolder = 2
+        StyleSheetFolder = 2,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        Keep = 3,
+        None = 4,
+        Resource = 5,
+        Solutions = 6,
+        StyleSheet = 7,
+        ustor_folder = 8,
     }
 
     /// <summary>

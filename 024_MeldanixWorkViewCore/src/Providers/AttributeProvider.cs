@@ -126,15 +126,15 @@ namespace Meldanix.WorkView.Core.Providers
 				attributes.Add(new StockAttribute(1, (string)(DatabaseColumn)rmobject.Columns.OBJECTID, Integer, 4, ALL));
 				// IDs 2, 5 and 91 each appear twice with different names, so lookup by name works
 				// with either spelling while lookup by ID finds whichever entry Find reaches.
-				attributes.Add(new StockAttribute(2, "objectname", (string)(DatabaseColumn)rmobject.Columns.RMOBJECTNAME, Text, 100, ALL));
-				attributes.Add(new StockAttribute(2, (string)(DatabaseColumn)rmobject.Columns.RMOBJECTNAME, Text, 100, ALL));
+				attributes.Add(new StockAttribute(2, "objectname", (string)(DatabaseColumn)rmobject.Columns.RMOBJECTNAME, AttributeType.Text, 100, ALL));
+				attributes.Add(new StockAttribute(2, (string)(DatabaseColumn)rmobject.Columns.RMOBJECTNAME, AttributeType.Text, 100, ALL));
 				attributes.Add(new StockAttribute(3, (string)(DatabaseColumn)rmobject.Columns.PARENTOBJECTID, Integer, 4,
 				                                  WRITEONLY));
 				attributes.Add(new StockAttribute(4, (string)(DatabaseColumn)rmobject.Columns.CLASSID, Integer, 4, ALL));
 				attributes.Add(
-				               new StockAttribute(5, "createdby", (string)(DatabaseColumn)rmobject.Columns.RMCREATEDBY, Text, 30, ALL));
+				               new StockAttribute(5, "createdby", (string)(DatabaseColumn)rmobject.Columns.RMCREATEDBY, AttributeType.Text, 30, ALL));
 				attributes.Add(
-				               new StockAttribute(5, (string)(DatabaseColumn)rmobject.Columns.RMCREATEDBY, Text, 30, ALL));
+				               new StockAttribute(5, (string)(DatabaseColumn)rmobject.Columns.RMCREATEDBY, AttributeType.Text, 30, ALL));
 				attributes.Add(
 				               new StockAttribute(6, (string)(DatabaseColumn)rmobject.Columns.CREATEDDATE, Date, 8, ALL));
 				attributes.Add(new StockAttribute(7, (string)(DatabaseColumn)rmobject.Columns.WRITESTATUS, Integer, 4, WRITEONLY));
@@ -144,17 +144,17 @@ namespace Meldanix.WorkView.Core.Providers
 				attributes.Add(new StockAttribute(51, "objectinstanceid", Integer, 4, READONLY));
 				attributes.Add(new StockAttribute(52, "revisionid", Integer, 4, READONLY));
 				attributes.Add(new StockAttribute(53, "revisiondate", Date, 8, STOCKSECURITY));
-				attributes.Add(new StockAttribute(54, "revisionby", Text, 30, STOCKSECURITY));
+				attributes.Add(new StockAttribute(54, "revisionby", AttributeType.Text, 30, STOCKSECURITY));
 				attributes.Add(new StockAttribute(55, "activestatus", Integer, 4, READONLY));
 				attributes.Add(new StockAttribute(56, "institution", Integer, 4, READONLY));
-				attributes.Add(new StockAttribute(97, "classinternalname", Text, 255, (StockAttributeFlags)(ALL | STOCKSECURITY)));
-				attributes.Add(new StockAttribute(98, (string)(DatabaseColumn)rmclass.Columns.CLASSDISPLAYNAME, Text, 255,
+				attributes.Add(new StockAttribute(97, "classinternalname", AttributeType.Text, 255, (StockAttributeFlags)(ALL | STOCKSECURITY)));
+				attributes.Add(new StockAttribute(98, (string)(DatabaseColumn)rmclass.Columns.CLASSDISPLAYNAME, AttributeType.Text, 255,
 				                                  (StockAttributeFlags)(ALL | STOCKSECURITY)));
-				attributes.Add(new StockAttribute(99, (string)(DatabaseColumn)rmclass.Columns.CLASSNAME, Text, 255,
+				attributes.Add(new StockAttribute(99, (string)(DatabaseColumn)rmclass.Columns.CLASSNAME, AttributeType.Text, 255,
 				                                  (StockAttributeFlags)(ALL | STOCKSECURITY)));
-				attributes.Add(new StockAttribute(90, (string)(DatabaseColumn)rmmemo.Columns.MEMO, Text, 255, READONLY));
-				attributes.Add(new StockAttribute(91, "text", Text, 255, READONLY));
-				attributes.Add(new StockAttribute(91, (string)(DatabaseColumn)rmtext.Columns.RMTEXT, Text, 255, READONLY));
+				attributes.Add(new StockAttribute(90, (string)(DatabaseColumn)rmmemo.Columns.MEMO, AttributeType.Text, 255, READONLY));
+				attributes.Add(new StockAttribute(91, "text", AttributeType.Text, 255, READONLY));
+				attributes.Add(new StockAttribute(91, (string)(DatabaseColumn)rmtext.Columns.RMTEXT, AttributeType.Text, 255, READONLY));
 				attributes.Add(new StockAttribute(92, (string)(DatabaseColumn)rmtext.Columns.SOURCEATTRID, Integer, 4, READONLY));
 				attributes.Add(new StockAttribute(93, "extended_id", Integer, 4, READONLY));
 				_stockAttributes = attributes;

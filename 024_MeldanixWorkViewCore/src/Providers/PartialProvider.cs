@@ -10,6 +10,7 @@ using Meldanix.Common.Core;
 using FenteLor;
 using Meldanix.WorkView.Providers;
 using Guard = Meldanix.Common.Guard;
+using MobileComponentType = Meldanix.WorkView.ComponentType;
 
 namespace Meldanix.WorkView.Core.Providers
 {

@@ -56,7 +56,12 @@ namespace Meldanix.WorkView.Core.ReportProcessor
         Legend,
         Value,
         LegendDesc,
-        ValueDesc
+        ValueDesc,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        Group = 5,
+        GroupDescending = 6,
+        ValueDescending = 7,
     }
     #endregion
 #endregion

@@ -10,6 +10,7 @@ using Meldanix.WorkView.Solutions;
 using Meldanix.WorkView.Internal;
 using Meldanix.WorkView.Providers;
 using Meldanix.Logging;
+using MobileComponentType = Meldanix.WorkView.ComponentType;
 
 
 namespace Meldanix.WorkView.Core.Services
@@ -367,7 +368,7 @@ namespace Meldanix.WorkView.Core.Services
                 try
                 {
                     // Only screens with EditorVersion 1 or above are inspected here.
-                    if(screen.EditorVersion >= 1)
+                    if((long)screen.EditorVersion >= 1)
                     {
                         foreach (ITemplate template in ComponentManager.GetTemplatesForScreen(_dataSourceName, user, screen))
                         {
@@ -753,7 +754,7 @@ namespace Meldanix.WorkView.Core.Services
                 {
                     // Only screens with EditorVersion above 1 are counted here; null entries are
                     // skipped.
-                    if(screen != null && screen.EditorVersion > 1)
+                    if(screen != null && (long)screen.EditorVersion > 1)
                     {
                         addViewableAttributesWithinScreen(user, screen, classToFindViewableAttributesFor, viewableAttributes);
                         ICoreObjectList<IViewItem> viewItems = null;

@@ -183,7 +183,7 @@ namespace Meldanix.WorkView.Core.Solutions
             foreach (var view in GetViewsForScreen(dataSourceName, user, screen.ID))
             {
                 // Only views from editor version 3 onward carry a content template.
-                if (view.EditorVersion > 2)
+                if ((long)view.EditorVersion > 2)
                 {
                     Meldanix.WorkView.Solutions.ITemplate viewTemplate = GetComponentTemplate(dataSourceName, user, view);
                     if (viewTemplate != null)
@@ -409,7 +409,7 @@ namespace Meldanix.WorkView.Core.Solutions
             {
                 return new List<IComponent>();
             }
-            if (screen.EditorVersion > 2 && screen.HasTemplate)
+            if ((long)screen.EditorVersion > 2 && screen.HasTemplate)
             {
                 IV3Component template = ComponentService.GetActiveTemplateByUUID(dataSourceName, screen.ContentTemplateUUID);
                 if (template != null)
@@ -421,7 +421,7 @@ namespace Meldanix.WorkView.Core.Solutions
             {
                 foreach (IView view in ComponentService.GetActiveViews(dataSourceName, screen))
                 {
-                    if (view.EditorVersion > 2)
+                    if ((long)view.EditorVersion > 2)
                     {
                         IV3Component template = ComponentService.GetActiveTemplateByUUID(dataSourceName, view.ContentTemplateUUID);
                         if (template != null)

@@ -40,6 +40,9 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter
         /// <summary>
         /// Extended WorkView Class
         /// </summary>
-        ClassExtendsAnExternal = 1 << 8
+        ClassExtendsAnExternal = 1 << 8,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        None = 0x200,
     }
 }

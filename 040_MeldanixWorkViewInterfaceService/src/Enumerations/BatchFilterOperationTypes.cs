@@ -25,6 +25,9 @@ namespace Meldanix.WorkView.InterfaceServices.Enumerations
         CreateObject = 100,
         DeleteObject,
         SaveObject,
-        RelatedObjectData
+        RelatedObjectData,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        GetActiveView = 104,
     }
 }

@@ -12,6 +12,7 @@ using Meldanix.Localization;
 using Meldanix.Logging;
 using Meldanix;
 using Meldanix.OWIN.Core.Diagnostics;
+using MobileComponentType = Meldanix.WorkView.ComponentType;
 
 namespace Meldanix.WorkView.Services.Core.DataFeedServices.Helpers
 {

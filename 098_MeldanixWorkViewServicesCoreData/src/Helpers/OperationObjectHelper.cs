@@ -17,6 +17,7 @@ using Newtonsoft.Json;
 using Meldanix.Localization;
 using Meldanix.OWIN.Core.Diagnostics;
 using Meldanix.WorkView.Core;
+using MobileComponentType = Meldanix.WorkView.ComponentType;
 
 namespace Meldanix.WorkView.Services.Core.DataFeedServices.Helpers
 {

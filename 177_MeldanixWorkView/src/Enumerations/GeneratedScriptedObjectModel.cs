@@ -120,7 +120,17 @@ namespace Meldanix.WorkView.Enumerations
         ///<summary>
         ///The All.
         ///</summary>
-        All = 3
+        All = 3,
+
+        // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+        ActionRetention = 4,
+        Blail = 5,
+        HTML = 6,
+        Message = 7,
+        Report = 8,
+        Txt = 9,
+        WHEREClause = 10,
+        WorkView = 11,
     }
 
     ///<summary> Specifies how the filter column will be represented in the user interface. </summary>

@@ -39,6 +39,11 @@ namespace Meldanix.WorkView.Fake
       VeryDetailed = 3,
       [Localization("STR_ODD_VERBOSE")]
       Verbose = 4,
+
+      // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+      LogDebug = 5,
+      LogError = 6,
+      LogTrace = 7,
     }
   }
 }

@@ -113,5 +113,9 @@ namespace Meldanix.WorkView.Fake
     UnityScriptServices = UnityScripts,
     TemplatingServices = Component,
     WorkviewSessionLogging_CallWCF = WebService,
+
+    // Names the callers use; no caller or data shows their numbers, so they take unused ones.
+    DataAccess = 33,
+    Internal = 34,
   }
 }

@@ -423,7 +423,7 @@ namespace Meldanix.WorkView.Core.Doctor.ViewUpdater
 
             // Only screens at editor version 2 or lower are converted. Anything newer is left as
             // it is and reported as unchanged.
-            if (screen.EditorVersion <= 2)
+            if ((long)screen.EditorVersion <= 2)
             {
                 var builderScreenTask = new ConvertToVersion3BuilderScreen(_session.DataSourceName, this._viewUpdaterDataAccess,
                     screen, viewToTemplateKeys, Strings, _metadataListDataAccess, _dataObjectHelper.HelperObjectFactory, _descriptionServicePrivate,
@@ -484,7 +484,7 @@ namespace Meldanix.WorkView.Core.Doctor.ViewUpdater
             // All sub-tests below edit the same htmlDoc in sequence, so each one sees the changes
             // made by the ones before it. The V3 conversion runs last, on the fully adjusted
             // markup.
-            if (view.EditorVersion < 3)
+            if ((long)view.EditorVersion < 3)
             {
                 if (await waitForTaskAndReturnResultAsync(new LabelSectionPanelUpdate(htmlDoc, this.Strings), viewLog,
                     mode))
@@ -591,7 +591,7 @@ namespace Meldanix.WorkView.Core.Doctor.ViewUpdater
         {
             bool isChanged = false;
             
-			if (view.EditorVersion <= 2)
+			if ((long)view.EditorVersion <= 2)
 			{
 				if (await waitForTaskAndReturnResultAsync(
 					new ConvertToVersion3BuilderView(this._session, this._viewUpdaterDataAccess, this._securityResolver,

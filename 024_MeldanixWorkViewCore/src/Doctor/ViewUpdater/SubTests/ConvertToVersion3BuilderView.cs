@@ -22,6 +22,7 @@ namespace Meldanix.WorkView.Core.Doctor.ViewUpdater.SubTests
     using Meldanix.Core;
     using Meldanix.WorkView.Core.Doctor.ViewUpdater.ConversionToV3;
     using Guard = Meldanix.Common.Guard;
+    using AttributeType = Meldanix.WorkView.AttributeType;
 
 
     /// <summary>

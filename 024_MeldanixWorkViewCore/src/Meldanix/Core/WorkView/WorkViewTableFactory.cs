@@ -19,6 +19,7 @@ using WorkViewAttribute = Meldanix.WorkView.IAttribute;
 using WorkViewClass = Meldanix.WorkView.IClassProperties;
 using Meldanix.WorkView.Providers;
 using Guard = Meldanix.Common.Guard;
+using AttributeType = Meldanix.WorkView.AttributeType;
 
 namespace Meldanix.Core.Workview
 {
