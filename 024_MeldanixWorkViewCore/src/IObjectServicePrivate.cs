@@ -47,7 +47,7 @@ internal interface IObjectServicePrivate : IObjectService
     /// A table definition is returned for the instance table of the specified class with only index attributes included as
     /// columns.
     /// </returns>
-    TableDefinition GetTableDefinition(ISession session, IClass wvClass, bool includeBaseClassAttributes);
+    TableDefinition GetTableDefinition(ISession session, IClass wvClass, bool includeBaseClassAttributes = false);
 
     /// <summary>
     /// Obtains a collection of IObjects based upon Class and an enumerable collection of object ids.  

@@ -8,7 +8,7 @@ namespace Meldanix.WorkView.Core.Data
   /// Data access for the few internally consumed queries needed by Core that do not fit inside of
   /// another <see cref="IDataAccess" /> implementation.
   /// </summary>
-  internal class GenericDataAccess : DataAccessBase
+  internal class GenericDataAccess : Meldanix.Data.Legacy.DataAccessBase
   {
     /// <summary>
     /// Queries run against the named data source given here.
