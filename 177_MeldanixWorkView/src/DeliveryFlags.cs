@@ -22,6 +22,6 @@ namespace Meldanix.WorkView
         PerRecipient = 0x1,
 
         // Names the callers use; no caller or data shows their numbers, so they take unused ones.
-        None = 0x2,
+        None = 0,
     }
 }

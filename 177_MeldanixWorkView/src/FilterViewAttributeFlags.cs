@@ -27,7 +27,7 @@ namespace Meldanix.WorkView
     CenterJust = 0x100,
     HorizontalCenter = 0x200,
     HorizontalRight = 0x400,
-    None = 0x800,
+    None = 0,
     RightJust = 0x1000,
     Selectable = 0x2000,
   }

@@ -21,7 +21,7 @@ namespace Meldanix.WorkView
     ChangeHistory = 0x200,
     CreateTransientObject = 0x400,
     Current = 0x800,
-    Default = 0x1000,
+    Default = None,
     DefaultContext = 0x2000,
     DisablePersistence = 0x4000,
     DoNotCheckSecurity = 0x8000,

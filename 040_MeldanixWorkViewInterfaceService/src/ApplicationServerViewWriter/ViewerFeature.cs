@@ -43,6 +43,6 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter
         ClassExtendsAnExternal = 1 << 8,
 
         // Names the callers use; no caller or data shows their numbers, so they take unused ones.
-        None = 0x200,
+        None = 0,
     }
 }
