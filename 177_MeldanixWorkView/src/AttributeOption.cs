@@ -171,5 +171,41 @@ namespace Meldanix.WorkView
         /// Displays the attribute as Radio Buttons.
         /// </summary>
         DisplayAsRadioButtons = 0x1 << 28,
+
+        // Other names callers give the options above.
+        AllowNoneValue = AllowNone,
+        AttributeAutoCompleteShowOptionNone = AllowNone,
+        AttributeAutoCompleteShowOptionOther = AllowOther,
+        AttributeDataSet = IconDataset,
+        AttributeDataSetDisableCreateFromLookup = DisableCreateFromLookup,
+        AttributeDataSetDisplayedAsLookup = IconLookup,
+        AttributeDisableDisplayInNewWindow = DisableDisplayInNewWindow,
+        AttributeDisplayDataSetAsDropDown = DisplayAsDropdown,
+        AttributeDisplayedOnView = Visible,
+        AttributeIsCalendar = IconCalendar,
+        AttributeIsReadOnly = ReadOnly,
+        AttributeIsRelatedAttribute = RelatedAttribute,
+        AttributeIsRequired = Required,
+        AttributeIsResizable = Resizable,
+        AttributeMultiAttributeAutocomplete = IsMultiAttributeAutocomplete,
+        AttributeMultiLine = TextArea,
+        AttributeNewDatasetBehavior = IsNewDatasetBehavior,
+        AttributeShowFilterDataSetAsFilter = ShowFilterDataSetAsFilter,
+        AttributeShowLabel = ShowLabel,
+        AttributeShowPlaceholder = IsDisplayPlaceholder,
+        IsCalendar = IconCalendar,
+        IsDataSet = IconDataset,
+        IsLookup = IconLookup,
+        IsMultiLine = TextArea,
+        IsReadOnly = ReadOnly,
+        IsRelated = RelatedAttribute,
+        IsRequired = Required,
+        IsVisible = Visible,
+        ShowFilterDatasetAsFilter = ShowFilterDataSetAsFilter,
+
+        // Names the callers use; no caller or data shows their numbers, so they take the free bits.
+        DatasetFullView = 0x1 << 29,
+        DatasetLabelView = 0x1 << 30,
+        HotlistEntry = 0x1 << 31,
     }
 }
