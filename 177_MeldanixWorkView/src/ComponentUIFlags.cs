@@ -148,5 +148,29 @@ namespace Meldanix.WorkView
         ShowFormsButton = 0x1L << 33,
         ShowCompose = 0x1L << 34,
         ShowDiscussion = 0x1L << 35,
+
+        // Names the WorkView callers use that the lists above lack; no caller or data shows their
+        // numbers, so they take unused bits.
+        AutoRefresh = 0x8000,
+        ColorStripeBlocking = 0x1L << 36,
+        EditContext = 0x1L << 37,
+        EnableEditOnLoad = 0x1L << 38,
+        HideWhenClearingDataSources = 0x1L << 39,
+        IncludeDescendantsInRefresh = 0x1L << 40,
+        ModifiedFlagEnabled = 0x1L << 41,
+        OmitFromData = 0x1L << 42,
+        ReverseAttachmentList = 0x1L << 43,
+        ShowAllowOtherCheckBox = 0x1L << 44,
+        ShowAutoCompleteExtension = 0x1L << 45,
+        ShowInClosedActions = 0x1L << 46,
+        ShowLabelLeft = 0x1L << 47,
+        ShowMultLines = 0x1L << 48,
+        ShowMultiValueExtension = 0x1L << 49,
+        ShowNewWindowIcon = 0x1L << 50,
+        ShowPreview = 0x1L << 51,
+        ShowRequireGroupNotification = 0x1L << 52,
+        SupportColorStripeBlocking = 0x1L << 53,
+        ToggleAutoRefreshFilters = 0x1L << 54,
+        ToggleRowNumbers = 0x1L << 55,
     }
 }
