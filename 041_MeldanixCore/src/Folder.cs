@@ -1994,7 +1994,7 @@ namespace Meldanix.Core
             {
                 return FolderPostEventResult.FolderNotManaged;
             }
-            Module mod = new Module(Session);
+            Records.Module mod = new Records.Module(Session);
             return mod.PostEventToManagedFolder(this, eventTypeId, eventDate, ignoreInstitutions);
         }
 		#endregion
@@ -2024,7 +2024,7 @@ namespace Meldanix.Core
                 && FolderType.IsContentTypeRecordsManaged
                 && FolderType.GetRIMRetPlanSetNum(this) > 0)
             {
-                Module recMod = new Module(Session);
+                Records.Module recMod = new Records.Module(Session);
                 recMod.UpdateRetentionPlanForFolder(this);
             }
 

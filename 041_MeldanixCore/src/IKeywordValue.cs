@@ -18,7 +18,9 @@ namespace Meldanix.Core
         long LocaleID { get; }
 
         /// <summary>The typed value (long, decimal, double, DateTime or string); null when blank.</summary>
-        object RawValue { get; }
+        object RawValue { get; set; }
+
+        long KeysetInstanceID { get; set; }
 
         string GetNormalizedString();
 

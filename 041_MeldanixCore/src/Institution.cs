@@ -91,7 +91,7 @@ namespace Meldanix.Core
         public static InstitutionList GetInstitutionsForUser(string dataSourceName, long userID)
         {
             // Reads straight from data access each call, with no caching, unlike GetInstitutions.
-            DataAccess.Institution.IInstitutionDataAccess dal = Data.InstitutionDataAccessRegistry.Instance.GetService().Create(dataSourceName);
+            Data.IInstitutionDataAccess dal = Data.InstitutionDataAccessRegistry.Instance.GetService().Create(dataSourceName);
             return dal.GetInstitutionsForUser(userID);
         }
 
@@ -107,7 +107,7 @@ namespace Meldanix.Core
         /// </returns>
         private static InstitutionList load(string dsn)
         {
-            DataAccess.System.ISystemDataAccess dal = Data.SystemDataAccessRegistry.Instance.GetService().Create(dsn);
+            Data.ISystemDataAccess dal = Data.SystemDataAccessRegistry.Instance.GetService().Create(dsn);
             return dal.GetInstitutions();
         }
 

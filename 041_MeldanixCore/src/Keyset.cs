@@ -685,7 +685,7 @@ namespace Meldanix.Core
         {
             Guard.VerifyArgumentNotNull(session, "session");
             Guard.VerifyArgumentNotNull(keywordList, "keywordList");
-            return FindData((Session)session, new KeywordList(keywordList), useWildCards);
+            return FindData((Session)session, new KeywordList(System.Linq.Enumerable.Cast<Keyword>(keywordList)), useWildCards);
         }
 
         public KeysetDataResults FindData(Session session, Keyword keyword)
@@ -759,7 +759,7 @@ namespace Meldanix.Core
                 // For example, 42 becomes the normalized string "42".
                 if (institutionID.HasValue)
                 {
-                    Keyword institutionKeyword = KeywordType.FromID(session.DataSourceName, (long)KeywordTypeSpecialType.InstitutionID).CreateKeyword(session);
+                    Keyword institutionKeyword = KeywordType.FromID(session.DataSourceName, (long)Meldanix.Keywords.SystemKeywordTypes.Institution).CreateKeyword(session);
                     institutionKeyword.SetNormalizedString(institutionID.Value.ToString());
                     keywordList.Add(institutionKeyword);
                 }

@@ -683,7 +683,7 @@ namespace Meldanix.Core {
         /// via a KeywordRecord (if the keywordtype for system is not already in the container).
         /// </summary>
         ///<param name="institutionToApplyForSuperUser"></param>
-        protected internal void applyInstitutionalData(long? institutionToApplyForSuperUser) {
+        protected internal void applyInstitutionalData(long? institutionToApplyForSuperUser = null) {
             //Check to see if the InstitutionLevel is turned on
             if ((long)SystemProperties.GetSystemProperties(this.Session.DataSourceName).InstitutionLevel > 1) {
                 //The object will need to keep track of the keywords found.  Any that exist for the system keywordType

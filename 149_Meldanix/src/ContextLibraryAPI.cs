@@ -1888,6 +1888,15 @@ namespace Meldanix
         VIEW_LATEST_REVISION = ViewLatestRevisionOnly,
         DeletePagesFromRenditions = DocDeletePage,
         DeleteEntireRenditions = DocDeleteRendition,
+        // Folder relaxes the checks to these for reading a document's first page: read access,
+        // and a related-linking access that no stored bit above holds.
+        ReadOnlyPriv = DocView,
+        RelatedLinkingOnly = 72057594037927936,
+        // KeywordModule's check of the View Keywords privilege.
+        IsKeywordView = ViewKeywords,
+        // CoreDocument relaxes the checks to this with Retrieve for reading page data; no stored
+        // bit above holds it.
+        UsePageData = 144115188075855872,
     }
     
     public interface IKeysetData : ICoreObjectIndexedById

@@ -211,6 +211,50 @@ namespace Meldanix.Common.Core.Keywords
             return (T)Convert.ChangeType(raw, typeof(T), CultureInfo.InvariantCulture);
         }
 
+        /// <summary>
+        /// The value in the form it is stored in with the given encryption: Uppercase upper-cases
+        /// it, Normal and Uppercase encrypt it when the keyword type is encrypted; None and
+        /// PreEncrypted give the plain value.
+        /// </summary>
+        public T GetValue<T>(KeywordEncryption encryption)
+        {
+            return IsBlank ? default(T) : ToEncrypted<T>(GetNormalizedString(), encryption);
+        }
+
+        /// <summary>The old value in the form it was stored in with the given encryption.</summary>
+        public T GetOldValue<T>(KeywordEncryption encryption)
+        {
+            return string.IsNullOrEmpty(_oldValue) ? default(T) : ToEncrypted<T>(_oldValue, encryption);
+        }
+
+        private T ToEncrypted<T>(string value, KeywordEncryption encryption)
+        {
+            if (encryption == KeywordEncryption.Uppercase)
+            {
+                value = value.ToUpperInvariant();
+            }
+            if (encryption == KeywordEncryption.Normal || encryption == KeywordEncryption.Uppercase)
+            {
+                value = EncryptedKeywordUtility.Encrypt(value, KeywordType);
+            }
+            return (T)Convert.ChangeType(value, typeof(T), CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>
+        /// Sets the currency format of a currency keyword; false (nothing set) for no format or a
+        /// keyword type that is not of a currency kind.
+        /// </summary>
+        public bool TrySetCurrencyFormat(ICurrencyFormat currencyFormat)
+        {
+            if (currencyFormat == null || !KeywordType.IsCurrencyKind)
+            {
+                return false;
+            }
+            CurrencyFormat = currencyFormat as CurrencyFormat;
+            CurrencyFormatID = currencyFormat.ID;
+            return true;
+        }
+
         public void SetValue<T>(T value)
         {
             if (value == null)

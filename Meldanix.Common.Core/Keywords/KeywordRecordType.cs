@@ -66,6 +66,11 @@ namespace Meldanix.Common.Core.Keywords
         public KeywordStorageType Type
         {
             get { return IsStandAlone ? KeywordStorageType.StandAlone : (KeywordStorageType)dataObject.iskeytypegroup; }
+            set
+            {
+                IsStandAlone = value == KeywordStorageType.StandAlone;
+                dataObject.iskeytypegroup = (long)value;
+            }
         }
 
         public bool IsMultiInstance
@@ -142,6 +147,14 @@ namespace Meldanix.Common.Core.Keywords
             return record;
         }
 
+        /// <summary>
+        /// A new, empty record of the record type.
+        /// </summary>
+        public static KeywordRecord CreateKeywordRecord(IKeywordRecordType keywordRecordType, ISession session)
+        {
+            return ((KeywordRecordType)keywordRecordType).CreateKeywordRecord(session);
+        }
+
         public static KeywordRecordType CreateNewStandaloneKeywordRecordType(string dataSourceName)
         {
             return new KeywordRecordType { IsStandAlone = true, DataSourceName = dataSourceName };
@@ -216,6 +229,16 @@ namespace Meldanix.Common.Core.Keywords
         public static bool GetKeywordRecordTypeForKeywordType(IKeywordTypeContainer typeContainer, IKeywordType keywordType, out IKeywordRecordType keywordRecordType)
         {
             return GetKeywordRecordTypeForKeywordType(typeContainer.KeywordRecordTypes, keywordType, out keywordRecordType);
+        }
+
+        /// <summary>
+        /// The record type of the container that holds the keyword type, or null when it has none.
+        /// </summary>
+        public static KeywordRecordType GetKeywordRecordTypeForKeywordType(IKeywordTypeContainer typeContainer, long keywordTypeID)
+        {
+            IKeywordRecordType keywordRecordType;
+            GetKeywordRecordTypeForKeywordType(typeContainer.KeywordRecordTypes, keywordTypeID, out keywordRecordType);
+            return keywordRecordType as KeywordRecordType;
         }
 
         public override string ToString()

@@ -536,6 +536,14 @@ namespace Meldanix.Common.Core.Keywords
             get { return new KeywordTypeDataAccess(DataSourceName).GetKeywordTypeEncryptionType(this); }
         }
 
+        /// <summary>
+        /// A new, blank keyword of this type.
+        /// </summary>
+        public Keyword CreateKeyword(ISession session)
+        {
+            return Keyword.CreateNewKeyword(session, this);
+        }
+
         IKeyword IKeywordType.CreateKeyword(ISession session)
         {
             return Keyword.CreateNewKeyword(session, this);

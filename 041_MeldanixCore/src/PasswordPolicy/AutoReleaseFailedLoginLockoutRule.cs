@@ -24,7 +24,7 @@ namespace Meldanix.Core.PasswordPolicy
 					TimeSpan remainingLockoutTime = lockoutDuration - timeSinceLockout;
 					remainingLockoutTime += TimeSpan.FromSeconds(59);               //round up (approximately) to the next whole minute.
 
-					throw new PolicyException(PolicyErrorCode.ACCOUNTLOCKED, String.Format(ctx._subject.GetErrorMessage(Type), (long)remainingLockoutTime.TotalMinutes));
+					throw new PolicyException(PolicyErrorCode.ACCOUNTLOCKED, String.Format(ctx._subject.GetErrorMessage((RuleType)Type), (long)remainingLockoutTime.TotalMinutes));
 				}
 			}
 		}

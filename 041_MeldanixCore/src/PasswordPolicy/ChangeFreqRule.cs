@@ -17,7 +17,7 @@ namespace Meldanix.Core.PasswordPolicy
 			DateTime lastChanged = ctx._dbnow.AddHours(-dataObject.pswdcount);
 			if (ctx._subject.LastPswdChange > lastChanged)
 			{
-				throw new PolicyException(PolicyErrorCode.CHANGETOOFREQ, String.Format(ctx._subject.GetErrorMessage(Type), dataObject.pswdcount));
+				throw new PolicyException(PolicyErrorCode.CHANGETOOFREQ, String.Format(ctx._subject.GetErrorMessage((RuleType)Type), dataObject.pswdcount));
 			}
 		}
 	}

@@ -20,7 +20,7 @@ namespace Meldanix.Core.PasswordPolicy
 				DateTime lastChanged = ctx._dbnow.AddDays(-dataObject.pswdcount);
 				if (ctx._subject.LastPswdChange.Date < lastChanged.Date)
 				{
-					throw new PolicyException(PolicyErrorCode.EXPIRED, String.Format(ctx._subject.GetErrorMessage(Type), dataObject.pswdcount));
+					throw new PolicyException(PolicyErrorCode.EXPIRED, String.Format(ctx._subject.GetErrorMessage((RuleType)Type), dataObject.pswdcount));
 				}
 			}
 		}

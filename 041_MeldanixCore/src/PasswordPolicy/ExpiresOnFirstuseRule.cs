@@ -12,7 +12,7 @@ namespace Meldanix.Core.PasswordPolicy
 		public override void Evaluate(ExpirationRule.Context ctx)
 		{
 			if (ctx._subject.IsFirstUse)
-				throw new PolicyException(PolicyErrorCode.EXPIRED, ctx._subject.GetErrorMessage(Type));
+				throw new PolicyException(PolicyErrorCode.EXPIRED, ctx._subject.GetErrorMessage((RuleType)Type));
 		}
 	}
 }

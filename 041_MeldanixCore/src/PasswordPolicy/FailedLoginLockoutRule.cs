@@ -19,7 +19,7 @@ namespace Meldanix.Core.PasswordPolicy
 		{
 			if (ctx._subject.BadPswdCount >= dataObject.pswdcount)
 			{
-				throw new PolicyException(PolicyErrorCode.ACCOUNTLOCKOUT, String.Format(ctx._subject.GetErrorMessage(Type), dataObject.pswdcount))
+				throw new PolicyException(PolicyErrorCode.ACCOUNTLOCKOUT, String.Format(ctx._subject.GetErrorMessage((RuleType)Type), dataObject.pswdcount))
 				{
 					_lockoutreason = AccountLockoutReason.ACCTLOCKOUT_TOO_MANY_FAILED_LOGIN
 				};

@@ -26,7 +26,7 @@ namespace Meldanix.Core.PasswordPolicy
 					// 90 does not.
 					if ((ctx._dbnow.Date - ctx._subject.LastLogin.Date).Days > dataObject.pswdcount)
 					{
-						throw new PolicyException(PolicyErrorCode.ACCOUNTLOCKOUT, String.Format(ctx._subject.GetErrorMessage(Type), dataObject.pswdcount))
+						throw new PolicyException(PolicyErrorCode.ACCOUNTLOCKOUT, String.Format(ctx._subject.GetErrorMessage((RuleType)Type), dataObject.pswdcount))
 						{
 							_lockoutreason = AccountLockoutReason.ACCTLOCKOUT_IDLE_ACCOUNT
 						};

@@ -13,7 +13,7 @@ namespace Meldanix.Core.PasswordPolicy
 		{
 			if (ctx._subject.IsUserLockedOut)
 			{
-				throw new PolicyException(PolicyErrorCode.ACCOUNTLOCKED, ctx._subject.GetErrorMessage(Type));
+				throw new PolicyException(PolicyErrorCode.ACCOUNTLOCKED, ctx._subject.GetErrorMessage((RuleType)Type));
 			}
 		}
 	}

@@ -55,7 +55,7 @@ namespace Meldanix.Core.PasswordPolicy
 					}
 					if (commonsubstr > dataObject.pswdcount)
 					{
-						throw new PolicyException(PolicyErrorCode.SUBSTRINGTOOLONG, String.Format(ctx._subject.GetErrorMessage(Type), dataObject.pswdcount));
+						throw new PolicyException(PolicyErrorCode.SUBSTRINGTOOLONG, String.Format(ctx._subject.GetErrorMessage((RuleType)Type), dataObject.pswdcount));
 					}
 				}
 			}

@@ -14,6 +14,8 @@ using Meldanix.Core.Audit;
 using Guard = Meldanix.Common.Guard;
 using static Meldanix.Core.Audit.LogRimItem;
 using static Meldanix.Core.Audit.LogTransactionItem;
+using FolderCreated = Meldanix.Core.Audit.LogRimItem.FolderCreated;
+using FolderDeleted = Meldanix.Core.Audit.LogRimItem.FolderDeleted;
 
 namespace Meldanix.Core.Records
 {
@@ -435,9 +437,9 @@ namespace Meldanix.Core.Records
                     {
                         // The audit entry is written before each purge while the document still
                         // exists. The purge overrides both holds and legal holds.
-                        DocumentDestroyedByRIM entry = AuditEntry.NewEntry<DocumentDestroyedByRIM>( _session );
-                        entry.Document = doc;
-                        entry.Save();
+                        DocumentDestroyedByRIM docEntry = AuditEntry.NewEntry<DocumentDestroyedByRIM>( _session );
+                        docEntry.Document = doc;
+                        docEntry.Save();
 
                         using( ( (ISecurityOverride)Session ).OverrideRecordsManagementSecurity() )
                         {

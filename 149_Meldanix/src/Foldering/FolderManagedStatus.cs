@@ -18,6 +18,10 @@ namespace Meldanix.Foldering
         /// </summary>
         Closed = 2,
         /// <summary>
+        /// Folder declared a record
+        /// </summary>
+        Declared = 3,
+        /// <summary>
         /// Destroyed folder
         /// </summary>
         Destroyed = 4,

@@ -55,6 +55,11 @@ namespace Meldanix.Common.Core
             public static readonly Regex DocRealTimeSymbols = new Regex(
                 @"%(?<token><K)(?<keyword>\d+)|%(?<token><D1|<D2)",
                 RegexOptions.Compiled);
+
+            /// <summary>The real-time symbols of a folder's auto-name (FolderAutoName's "&lt;" ones).</summary>
+            public static readonly Regex FolderPopulatedRealTime = new Regex(
+                @"%(?<token><K)(?<keyword>\d+)|%(?<token><D[1-4])",
+                RegexOptions.Compiled);
         }
 
         public static string ExpandPopulatedRealTimeValues(IAutoNameable item, string itemname, Regex populatedRealTime)
