@@ -813,7 +813,7 @@ namespace Meldanix.Core
                 // user also has query access to it. The first match ends the search.
                 FolderType ft = sessionFolderTypeList.Find(ftr.FolderType.ID);
                 if (ft != null && User.GetFolderTypePrivileges(session, 
-                    Foldering.FolderPrivilege.QueryAccessToFolders, ft.ID))
+                    Meldanix.Foldering.FolderPrivilege.QueryAccessToFolders, ft.ID))
                 {
                     hasUserAccessToAnyFolderType = true;
                     break;
@@ -1415,7 +1415,7 @@ namespace Meldanix.Core
                 FolderType sessionFolderType = sessionFolderTypeList.Find(ft.ID);
                 if (sessionFolderType != null
                     && User.GetFolderTypePrivileges(session,
-                        Foldering.FolderPrivilege.CreateFolders, ft.ID))
+                        Meldanix.Foldering.FolderPrivilege.CreateFolders, ft.ID))
                 {
                     creatableFolderTypes.Add(sessionFolderType);
                 }

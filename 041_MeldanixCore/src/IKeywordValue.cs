@@ -24,7 +24,17 @@ namespace Meldanix.Core
 
         string GetNormalizedString();
 
+        string GetNormalizedString(Meldanix.Keywords.ForceSecurityMask forceSecurityMask);
+
         string GetLocalizedString();
+
+        string GetLocalizedString(Meldanix.Keywords.ForceSecurityMask forceSecurityMask);
+
+        bool HasCurrencyFormat { get; }
+
+        Meldanix.Common.Core.CurrencyFormat CurrencyFormat { get; }
+
+        int CompareTo(Keyword other);
 
         bool TrySetNormalizedValue(string value);
 

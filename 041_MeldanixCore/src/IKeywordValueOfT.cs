@@ -6,5 +6,8 @@ namespace Meldanix.Core
     public interface IKeywordValue<T> : IKeywordValue
     {
         T Value { get; set; }
+
+        /// <summary>Sets the value; on failure throws when the options say so, else returns false.</summary>
+        bool TrySetValue(T value, Meldanix.FailureOptions options);
     }
 }

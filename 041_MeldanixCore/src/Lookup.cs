@@ -18,6 +18,7 @@ using Meldanix.Common.Core;
 using Meldanix.Workflow;
 using Meldanix.Core.Data;
 using Meldanix.Core.License;
+using Guard = Meldanix.Common.Guard;
 using FenteLor;
 using Schema = FenteLor;
 

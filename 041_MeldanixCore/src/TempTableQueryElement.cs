@@ -43,6 +43,13 @@ namespace Meldanix.Core
             return this._tempTableQuery.GetHashCode();
         }
 
+        /// <summary>Two elements are equal when they query the same temporary table query.</summary>
+        public override bool Equals(object obj)
+        {
+            TempTableQueryElement other = obj as TempTableQueryElement;
+            return other != null && object.Equals(this._tempTableQuery, other._tempTableQuery);
+        }
+
         public override bool GetWhereClause(QueryGeneratorState queryState, QueryClauseDescription desc)
         {
             if (this._isDisposed)

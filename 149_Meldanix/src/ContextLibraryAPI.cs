@@ -1897,6 +1897,24 @@ namespace Meldanix
         // CoreDocument relaxes the checks to this with Retrieve for reading page data; no stored
         // bit above holds it.
         UsePageData = 144115188075855872,
+        // Further names the core's callers use for the privileges above.
+        PurgeVersions = PurgeRevisionOfVersionDocument,
+        Export = DOC_PRIV_EXPORT,
+        New = DocCreate,
+        NEW = DocCreate,
+        IsImport = DocCreate,
+        NewVersion = CreateVersions,
+        DocumentCreateAnnotation = Annotation,
+        DocumentDeleteAnnotation = Annotation,
+        CanOverrideGroups = BypassSecurityGroup,
+        DownloadDocument = DocView,
+        EditDocumentStorage = DocModify,
+        UPDATE_OR_ADD_RENDITIONS = StoreDocumentRendition,
+        // Names the core's callers use that no stored bit above holds.
+        Overlay = 288230376151711744,
+        BaseOverride = 576460752303423488,
+        KeywordsUnlocked = 1152921504606846976,
+        DTP_CHECKOUT_DOCUMENT = 2305843009213693952,
     }
     
     public interface IKeysetData : ICoreObjectIndexedById

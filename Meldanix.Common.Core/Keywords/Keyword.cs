@@ -332,6 +332,11 @@ namespace Meldanix.Common.Core.Keywords
             return true;
         }
 
+        public bool TrySetLocalizedString(string value, Meldanix.FailureOptions options)
+        {
+            return TrySetLocalizedValue(value, options);
+        }
+
         public bool TrySetLocalizedString(string value, FailureOptions options)
         {
             if (TrySetLocalizedString(value))
@@ -350,6 +355,12 @@ namespace Meldanix.Common.Core.Keywords
             Assign(keyword._value);
             CurrencyFormatID = keyword.CurrencyFormatID;
             CurrencyFormat = keyword.CurrencyFormat;
+        }
+
+        /// <summary>Copies the value of a keyword value (a keyset value's) of the same data type.</summary>
+        public bool TryCopyValueFrom(Meldanix.Core.IKeywordValue value)
+        {
+            return TryCopyValueFrom(value as Keyword);
         }
 
         public bool TryCopyValueFrom(Keyword keyword)

@@ -20,5 +20,11 @@ namespace Meldanix.Common.Core.Keywords
             get { return GetValue<T>(); }
             set { SetValue(value); }
         }
+
+        public bool TrySetValue(T value, Meldanix.FailureOptions options)
+        {
+            string text = value == null ? null : Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture);
+            return TrySetNormalizedValue(text, options);
+        }
     }
 }

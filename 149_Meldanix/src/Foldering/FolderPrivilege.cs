@@ -94,5 +94,8 @@ namespace Meldanix.Foldering
         SuperUser = 67108864,
         View = 134217728,
         WorkflowView = 268435456,
+        // The names FolderType's checks use for the privileges above.
+        CreateFolders = FolderCreate,
+        QueryAccessToFolders = FolderView,
     }
 }

@@ -30,6 +30,13 @@ namespace Meldanix.Core.Audit.DocumentComposition {
 			public string TemplateName {
 				get; set;
 			}
+			/// <summary>
+			/// The message of an entry that formats none of its own (printed, privileges
+			/// overridden): the template composed.
+			/// </summary>
+			protected override string FormatMessage() {
+				return Strings.GetString("STR_RC_DC_TLOG_COMPOSED", TemplateId, TemplateName);
+			}
 		}
 
 		/// <summary>
