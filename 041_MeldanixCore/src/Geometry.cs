@@ -63,7 +63,7 @@ namespace Meldanix.Core
         /// </summary>
         /// <param name="from">A page rotation value.</param>
         /// <returns>A rotated value</returns>
-        public static Rotated toRotated(PageRotation from)
+        public static Rotated toRotated(this PageRotation from)
         {
             switch (from)
             {

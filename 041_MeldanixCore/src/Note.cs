@@ -1506,7 +1506,7 @@ namespace Meldanix.Core
 
 				// Privacy changes count as a minor modification, so a locked document can block
 				// them.
-				doc.ThrowIfActionNotAllowed(DocLock.DocumentLockActions.MINOR_MODIFY);
+				doc.ThrowIfActionNotAllowed(Meldanix.DocLock.DocumentLockActions.MINOR_MODIFY);
 
                 Meldanix.Core.Data.NoteDataAccess noteDataAccess = new Meldanix.Core.Data.NoteDataAccess(this.Session);
 
@@ -1549,7 +1549,7 @@ namespace Meldanix.Core
 				return NoteCreationStatus.Failed;
 			}
 
-			doc.ThrowIfActionNotAllowed(DocLock.DocumentLockActions.MINOR_MODIFY);
+			doc.ThrowIfActionNotAllowed(Meldanix.DocLock.DocumentLockActions.MINOR_MODIFY);
 
             Meldanix.Core.Data.NoteDataAccess noteDataAccess = new Meldanix.Core.Data.NoteDataAccess(this.Session);
 
@@ -1676,7 +1676,7 @@ namespace Meldanix.Core
 				return;
 			}
 
-			doc.ThrowIfActionNotAllowed(DocLock.DocumentLockActions.MINOR_DELETE);
+			doc.ThrowIfActionNotAllowed(Meldanix.DocLock.DocumentLockActions.MINOR_DELETE);
 
 			// A new note has no stored row. It is only checked for privilege and lock, and no
 			// event or audit entry is written.

@@ -8,6 +8,7 @@ using static Meldanix.Core.Audit.LogTransactionItem;
 using Meldanix.Drawing;
 using Meldanix.Logging;
 using Meldanix.StateStore.Abstractions;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core
 {

@@ -91,6 +91,10 @@ namespace Meldanix
         None = 0,
         Vertical = 4,
         VerticalFlipRequired = 8,
+        // PageBasedDocumentEditor's names: mirroring left to right flips horizontally (the
+        // image's FlipX), up to down vertically (FlipY).
+        InvertLeftRight = Horizontal,
+        InvertUpDown = Vertical,
 	}
 
 	/// <summary>

@@ -21,6 +21,14 @@ namespace Meldanix.Common.Core.Keywords
         }
 
         /// <summary>
+        /// A list of the keywords given through their interface (each is a <see cref="Keyword"/>).
+        /// </summary>
+        public KeywordList(System.Collections.Generic.IEnumerable<IKeyword> keywords)
+            : this(keywords == null ? null : keywords.Cast<Keyword>())
+        {
+        }
+
+        /// <summary>
         /// Keywords are made by their keyword type, not loaded row by row into a list.
         /// </summary>
         protected override Keyword createObject(object tag)

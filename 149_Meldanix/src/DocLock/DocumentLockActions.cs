@@ -84,5 +84,8 @@ namespace Meldanix.DocLock
         StoreNewRevision = RevisionAdd,
         UpdateNote = NoteSave,
         ApplyRedaction = RedactionAdd,
+        // Note's names: changing a note (its privacy) and deleting one.
+        MINOR_MODIFY = NoteSave,
+        MINOR_DELETE = NoteDelete,
     }
 }

@@ -12,9 +12,10 @@ namespace Meldanix.Common
         /// Converts a number, enum, character or numeric string to an int, as
         /// <see cref="Convert.ToInt32(object, IFormatProvider)"/> does with the invariant culture:
         /// null gives 0, fractions are rounded to the nearest (even) integer, and values out of
-        /// range throw an <see cref="OverflowException"/>.
+        /// range throw an <see cref="OverflowException"/>. Callers also call it on a value
+        /// (<c>id.ConvertToInt32()</c>).
         /// </summary>
-        public static int ConvertToInt32(object value)
+        public static int ConvertToInt32(this object value)
         {
             return Convert.ToInt32(value, CultureInfo.InvariantCulture);
         }
