@@ -2,6 +2,7 @@ namespace Meldanix.Core
 {
     using Meldanix.Data.Legacy;
     using Meldanix.Keywords;
+    using Meldanix.Common.Core.Keywords;
     using System;
     using System.Collections.Generic;
     using System.IO;

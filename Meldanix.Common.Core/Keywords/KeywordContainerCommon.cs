@@ -24,7 +24,7 @@ namespace Meldanix.Common.Core.Keywords
         }
         public bool IsKeywordPackageLoaded { get; set; }
         public object KeywordPackage { get; set; }
-        public Meldanix.ICoreObjectList<Meldanix.Keywords.IKeywordRecord> KeywordRecords { get; set; }
+        public Meldanix.Common.Core.Keywords.KeywordRecordList KeywordRecords { get; set; }
         public bool SaveKeywordPackageChanges(Meldanix.Keywords.KeywordValidationProperties properties)
         {
             throw new System.NotImplementedException();

@@ -269,18 +269,7 @@ namespace Meldanix.Common.Core.Keywords
 
         public bool IsAlphanumericKind
         {
-            get
-            {
-                switch (DataType)
-                {
-                    case KeywordDataType.AlphaNumeric:
-                    case KeywordDataType.AlphaNumericSingleTable:
-                    case KeywordDataType.AlphaNumericCSInsensitiveSearch:
-                    case KeywordDataType.AlphaNumericSingleTableCSInsensitiveSearch:
-                        return true;
-                }
-                return false;
-            }
+            get { return KeywordValueUtility.IsAlphaNumeric(DataType); }
         }
 
         public bool IsCurrencyKind

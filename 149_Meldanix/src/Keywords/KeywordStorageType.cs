@@ -90,6 +90,10 @@ namespace Meldanix.Keywords
         Array = MultiInstance,
         MultipleValues = MultiInstance,
         KeywordList = MultiInstance,
+        // DocTrackChecklistItem's names: a stand-alone keyword (one keyword, no record), and a
+        // single-instance group (one record holding several keywords).
+        SingleKeywordAndSingleRecord = StandAlone,
+        SingleRecordMultipleKeywords = SingleInstance,
         None = Invalid,
     }
 }
