@@ -142,6 +142,10 @@ namespace Meldanix.WorkView
         /// with this mask to keep only the send triggers.
         /// </summary>
         SendOnMask = 0x0007,
+        // The names the configuration repository's WorkView notification (120) reads them under.
+        OnCreate = SendOnCreated,
+        OnEdit = SendOnChanged,
+        OnDelete = SendOnDeleted,
 
         // Testing is dependent on the test flags.
         TestWithScript = 0x0008,
@@ -1451,7 +1455,60 @@ namespace Meldanix.WorkView
         /// The table keys run without gaps from 0 to 131. That makes none = 132 one past the last
         /// key, equal to the number of tables listed.
         /// </summary>
-        none = 132
+        none = 132,
+        // The key tables the configuration repository's save (017 SaveContext) allocates IDs from:
+        // the key row is the member's name in lower case; they follow none so no listed key moves.
+        None = none,
+        DocumentSeq = 133,
+        State = 134,
+        Subject = 135,
+        TimeOffsetOption = 136,
+        KeywordType = 137,
+        tb_lifecycle = 138,
+        tb_lifecycletostate = 139,
+        tb_lifecyclegraph = 140,
+        tb_lifecyclework = 141,
+        tb_work = 142,
+        tb_tasktype = 143,
+        TaskStatus = 144,
+        tb_workflowcontrol = 145,
+        PageLayout = 146,
+        tb_coordinatequeue = 147,
+        tb_task = 148,
+        tb_coordinatequeuetype = 149,
+        tb_coordinatequeuetypepermission = 150,
+        tb_coordinatequeuegroup = 151,
+        tb_coordinatequeuefolder = 152,
+        tb_coordinatequeuegrouppermission = 153,
+        DocumentSpecification = 154,
+        DocumentSpecificationGroup = 155,
+        DocumentSpecificationToCommand = 156,
+        tb_datatransfer = 157,
+        DocumentFolder = 158,
+        DocumentSpecificationVersions = 159,
+        tb_documenttypepropertymap = 160,
+        tb_documenttypepropertystatus = 161,
+        TypeTable = 162,
+        DspType = 163,
+        tb_gs_profile = 164,
+        tb_gs_profiledestinations = 165,
+        tb_gs_profiledoctypes = 166,
+        tb_gs_profileindexfields = 167,
+        tb_gs_profileindexvalues = 168,
+        tb_gs_profilerescan = 169,
+        tb_gs_profilerescansetting = 170,
+        kwlkKeywordTypeGroup = 171,
+        AutoFill = 172,
+        ScreenDisplay = 173,
+        tb_node_lock = 174,
+        tb_statetable = 175,
+        tb_viewgroup = 176,
+        tb_viewgroupelem = 177,
+        tb_atfoldercategory = 178,
+        SearchOperator = 179,
+        RelationType = 180,
+        DictionaryType = 181,
+        KeywordTypeGroup = 182,
     }
 
     public enum WVTimerAdjustmentType

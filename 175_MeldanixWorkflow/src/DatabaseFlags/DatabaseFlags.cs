@@ -555,6 +555,45 @@ namespace Meldanix.Workflow.DatabaseFlags
         QTF_Admin_Balanced_ByUser = 4294967296,
         QTF_Admin_Balanced_Mask = 8589934592,
         QTF_State_Workers_Use = 17179869184,
+
+        // The names the configuration repository (017, 120) reads these bits under.
+        Balanced = LoadBalanced,
+        LoadBalance = LoadBalanced,
+        QT_FLAGS_LOAD_BALANCE = LoadBalanced,
+        IsHidden = Hidden,
+        DisableLogging = NoLogging,
+        HideDocCount = HideCount,
+        InstQueue = Institutional,
+        ObeyKeywordRights = RespectSecurityKeywords,
+        ShowDisabledDocs = ShowDisabled,
+        DblClickExec = DoubleClickExecution,
+        LoadBalanceKeyword = LoadBalanceKeywordBased,
+        QT_FLAGS_LB_KEYWORDRANGES = LoadBalanceKeywordBased,
+        LoadBalanceKeywordToUserName = LoadBalanceMatchKWToUseName,
+        QT_FLAGS_LB_MATCHKEYWORD2UNAME = LoadBalanceMatchKWToUseName,
+        LoadBalanceShortest = LoadBalanceShortestQueue,
+        RulesBased = LoadBalanceRulesBased,
+        RulesBasedUsers = LoadBalancedByUsers,
+        RulesBasedGroups = LoadBalancedByUserGroups,
+        QT_FLAGS_LB_BALANCE_TO_USER = LoadBalancedByUsers,
+        QT_FLAGS_LB_BALANCE_TO_USERGROUP = LoadBalancedByUserGroups,
+        QT_FLAGS_LB_BALANCE_TO_ROLE = LoadBalancedByRoles,
+        QT_FLAGS_ROLE = LoadBalancedByRoles,
+        AssignToLoggedInUsers = LoadBalanceLoggedInUsers,
+        AssignToLoggedInOnly = LoadBalanceLoggedInUsers,
+        ObeyPriority = LoadBalancePriority,
+        QT_FLAGS_LB_PRIORITIES = LoadBalancePriority,
+        QT_FLAGS_LB_PERCENTOFDOCS = LoadBalanceAllocatedPercentage,
+        QT_FLAGS_LB_NENTRIES = LoadBalanceQuota,
+        QT_FLAGS_LB_USERTOUSER = LoadBalanceInOrder,
+        SortByName = SortByDocumentName,
+
+        // Queue type options the configuration repository sets that the list above lacks; no code
+        // or data gives their bits.
+        LoadBalanceRetro = 1L << 35,
+        CustomSortOne = 1L << 36,
+        CustomSortTwo = 1L << 37,
+        QT_FLAGS_LB_ATENDKWRANGE = 1L << 38,
     }
 
     [Flags]
@@ -582,6 +621,43 @@ namespace Meldanix.Workflow.DatabaseFlags
         SchedulerTimerAfterItemInQueue          = 0x08000000,           // This is a scheduler timer with AfterDocInQueueBased scheduling time.
         ConvertedToSchedulerTimer               = 0x10000000,           // This timer was originally a legacy timer and was converted to scheduler timer.
         ServiceExecuteClearsScopedPropertyBagAfterAllItems = 0x20000000, // This timer will clear its scoped property bag after all items are finished, even if some items have been unlocked
+
+        // The names the configuration repository's timer (120 WFTimer) reads these bits under:
+        // a rule timer measures from the timer, a work timer from the item's arrival.
+        AtTimeRule                              = AtCertainTime,
+        EveryRule                               = EveryPeriod,
+        AfterTimeInQueue                        = AfterDocInQueue,
+        MinuteRule                              = AfterMinutes,
+        HourRule                                = AfterHours,
+        DayRule                                 = AfterDays,
+        MinuteWork                              = AfterDocMinutes,
+        HourWork                                = AfterDocHours,
+        DayWork                                 = AfterDocDays,
+        FirstOnly                               = FirstDocOnly,
+        UseExecSched                            = UseExecutionWindows,
+        DisableUnityNotificationAndErrorTracking = Log,                         // WFTimer.LogStartStop
+        BusinessDayRule                         = AfterBusinessDays,
+        UnityScheduledTaskWorkBusinessDays      = AfterDocBusinessDays,
+        TimerRuleTimerQueue                     = RuleQueueTimer,
+        StopAtEndExecSched                      = ExWindowImmediateStop,       // WFTimer.StopWhenExecutionWindowEnds
+        UnityScheduledTaskWork                  = SchedulerTimer,
+        UnityScheduledTaskWorkAfterTimeInQueue  = SchedulerTimerAfterItemInQueue,
+        ConvertedToScheduledTask                = ConvertedToSchedulerTimer,
+        CleanupTempBlobLogging                  = ServiceExecuteClearsScopedPropertyBagAfterAllItems, // WFTimer.ServiceExecuteClearsScopedPropertyBagAfterAllItems
+
+        // The scheduler timer's duration modes that the timer handler (017) reads to clear the
+        // time fields a mode does not use; no code or data gives their bits, so they take unused ones.
+        TimerDurationFromEnterState             = 0x0000000040000000,
+        ReinforceTimerDurationFromEnterState    = 0x0000000080000000,
+        TimerDurationFromElapsed                = 0x0000000100000000,
+        TimerDaily                              = 0x0000000200000000,
+        TimerWeekly                             = 0x0000000400000000,
+        TimerWeeklyByMonth                      = 0x0000000800000000,
+        TimerWeeklyByMonthDay                   = 0x0000001000000000,
+        TimerMonthlyByDay                       = 0x0000002000000000,
+        TimerMonthlyByDayOfYear                 = 0x0000004000000000,
+        TimerMonthlyEndDate                     = 0x0000008000000000,
+        TimerMonthlyEndDateAndMonths            = 0x0000010000000000,
     }
 
     /// <summary>
