@@ -125,6 +125,9 @@ namespace Meldanix
         UnityForm_image = 57,
         
         ImageRenderedPdf = 59,
+        // ImageDocumentEditor's names: image files (one or many pages) and image-rendered PDFs.
+        MultipageImageFile = Image,
+        ImageRenderedPDF = ImageRenderedPdf,
         
         ZippedHtmlArchive = 60,
         
