@@ -3,6 +3,7 @@ namespace Meldanix.Core
 	using System;
 
 	using Meldanix.Common;
+	using Meldanix.Common.Core.Keywords;
 	using Meldanix.Core.Data;
 	using Meldanix.Data.Legacy;
 	using FenteLor;

@@ -1,3 +1,4 @@
+using Meldanix.Common.Core.Keywords;
 using Meldanix.Core.Security;
 using Meldanix.Data.DynamicQuery;
 using Meldanix.Logging;

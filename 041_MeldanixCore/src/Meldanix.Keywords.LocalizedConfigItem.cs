@@ -1,3 +1,4 @@
+using Meldanix.Common.Core.Keywords;
 using Meldanix.Keywords;
 
 namespace Meldanix.Core

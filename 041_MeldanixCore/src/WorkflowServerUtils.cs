@@ -1,3 +1,4 @@
+using Meldanix.Common.Core.Keywords;
 using Meldanix.Core.License;
 using System;
 using System.Collections.Generic;

@@ -1,3 +1,4 @@
+using Meldanix.Common.Core.Keywords;
 using System;
 using System.Xml.Schema;
 using Meldanix.Data.Legacy;
