@@ -18,11 +18,23 @@ namespace Meldanix.Core
         long LocaleID { get; }
 
         /// <summary>The typed value (long, decimal, double, DateTime or string); null when blank.</summary>
-        object RawValue { get; }
+        object RawValue { get; set; }
+
+        long KeysetInstanceID { get; set; }
 
         string GetNormalizedString();
 
+        string GetNormalizedString(Meldanix.Keywords.ForceSecurityMask forceSecurityMask);
+
         string GetLocalizedString();
+
+        string GetLocalizedString(Meldanix.Keywords.ForceSecurityMask forceSecurityMask);
+
+        bool HasCurrencyFormat { get; }
+
+        Meldanix.Common.Core.CurrencyFormat CurrencyFormat { get; }
+
+        int CompareTo(Keyword other);
 
         bool TrySetNormalizedValue(string value);
 

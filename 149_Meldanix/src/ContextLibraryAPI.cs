@@ -125,6 +125,9 @@ namespace Meldanix
         UnityForm_image = 57,
         
         ImageRenderedPdf = 59,
+        // ImageDocumentEditor's names: image files (one or many pages) and image-rendered PDFs.
+        MultipageImageFile = Image,
+        ImageRenderedPDF = ImageRenderedPdf,
         
         ZippedHtmlArchive = 60,
         
@@ -1889,6 +1892,33 @@ namespace Meldanix
         VIEW_LATEST_REVISION = ViewLatestRevisionOnly,
         DeletePagesFromRenditions = DocDeletePage,
         DeleteEntireRenditions = DocDeleteRendition,
+        // Folder relaxes the checks to these for reading a document's first page: read access,
+        // and a related-linking access that no stored bit above holds.
+        ReadOnlyPriv = DocView,
+        RelatedLinkingOnly = 72057594037927936,
+        // KeywordModule's check of the View Keywords privilege.
+        IsKeywordView = ViewKeywords,
+        // CoreDocument relaxes the checks to this with Retrieve for reading page data; no stored
+        // bit above holds it.
+        UsePageData = 144115188075855872,
+        // Further names the core's callers use for the privileges above.
+        PurgeVersions = PurgeRevisionOfVersionDocument,
+        Export = DOC_PRIV_EXPORT,
+        New = DocCreate,
+        NEW = DocCreate,
+        IsImport = DocCreate,
+        NewVersion = CreateVersions,
+        DocumentCreateAnnotation = Annotation,
+        DocumentDeleteAnnotation = Annotation,
+        CanOverrideGroups = BypassSecurityGroup,
+        DownloadDocument = DocView,
+        EditDocumentStorage = DocModify,
+        UPDATE_OR_ADD_RENDITIONS = StoreDocumentRendition,
+        // Names the core's callers use that no stored bit above holds.
+        Overlay = 288230376151711744,
+        BaseOverride = 576460752303423488,
+        KeywordsUnlocked = 1152921504606846976,
+        DTP_CHECKOUT_DOCUMENT = 2305843009213693952,
     }
     
     public interface IKeysetData : ICoreObjectIndexedById

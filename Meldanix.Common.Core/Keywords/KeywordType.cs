@@ -269,18 +269,7 @@ namespace Meldanix.Common.Core.Keywords
 
         public bool IsAlphanumericKind
         {
-            get
-            {
-                switch (DataType)
-                {
-                    case KeywordDataType.AlphaNumeric:
-                    case KeywordDataType.AlphaNumericSingleTable:
-                    case KeywordDataType.AlphaNumericCSInsensitiveSearch:
-                    case KeywordDataType.AlphaNumericSingleTableCSInsensitiveSearch:
-                        return true;
-                }
-                return false;
-            }
+            get { return KeywordValueUtility.IsAlphaNumeric(DataType); }
         }
 
         public bool IsCurrencyKind
@@ -534,6 +523,14 @@ namespace Meldanix.Common.Core.Keywords
         KeywordEncryptionType IKeywordType.KeywordEncryptionType
         {
             get { return new KeywordTypeDataAccess(DataSourceName).GetKeywordTypeEncryptionType(this); }
+        }
+
+        /// <summary>
+        /// A new, blank keyword of this type.
+        /// </summary>
+        public Keyword CreateKeyword(ISession session)
+        {
+            return Keyword.CreateNewKeyword(session, this);
         }
 
         IKeyword IKeywordType.CreateKeyword(ISession session)
