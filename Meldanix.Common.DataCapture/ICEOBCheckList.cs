@@ -1,8 +1,6 @@
-using System.Collections.Generic;
-
 namespace Meldanix.Common.DataCapture
 {
-    public class ICEOBCheckList : List<ICEOBCheck>
+    public class ICEOBCheckList : Meldanix.Data.Legacy.DataObjectList<ICEOBCheck>
     {
     }
 }

@@ -1,6 +1,6 @@
 namespace Meldanix.Common.DataCapture
 {
-    public class ICEOBClaimDetailList
+    public class ICEOBClaimDetailList : Meldanix.Data.Legacy.DataObjectList<ICEOBClaimDetail>
     {
     }
 }

@@ -1,6 +1,6 @@
 namespace Meldanix.Common.DataCapture
 {
-    public class ICEOBClaimList
+    public class ICEOBClaimList : Meldanix.Data.Legacy.DataObjectList<ICEOBClaim>
     {
     }
 }

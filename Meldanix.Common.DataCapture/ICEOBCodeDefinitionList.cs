@@ -1,6 +1,6 @@
 namespace Meldanix.Common.DataCapture
 {
-    public class ICEOBCodeDefinitionList
+    public class ICEOBCodeDefinitionList : Meldanix.Data.Legacy.DataObjectList<ICEOBCodeDefinition>
     {
     }
 }
