@@ -26,6 +26,11 @@ namespace Meldanix.Common.DataCapture
             _writer.Write(LogLevel.Debug, "{0}{1}{2}", message, Environment.NewLine, exception);
         }
 
+        public void Error(Exception exception)
+        {
+            _writer.Write(LogLevel.Error, "{0}", exception);
+        }
+
         public void Error(string message, Exception exception)
         {
             _writer.Write(LogLevel.Error, "{0}{1}{2}", message, Environment.NewLine, exception);

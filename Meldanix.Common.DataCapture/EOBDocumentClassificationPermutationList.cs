@@ -1,6 +1,6 @@
 namespace Meldanix.Common.DataCapture
 {
-    public class EOBDocumentClassificationPermutationList
+    public class EOBDocumentClassificationPermutationList : Meldanix.Data.Legacy.DataObjectList<EOBDocumentClassificationPermutation>
     {
     }
 }

@@ -1,6 +1,6 @@
 namespace Meldanix.Common.DataCapture
 {
-    public class EOBFieldPermutationList
+    public class EOBFieldPermutationList : Meldanix.Data.Legacy.DataObjectList<EOBFieldPermutation>
     {
     }
 }

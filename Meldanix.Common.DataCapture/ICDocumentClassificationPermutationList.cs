@@ -1,6 +1,6 @@
 namespace Meldanix.Common.DataCapture
 {
-    public class ICDocumentClassificationPermutationList
+    public class ICDocumentClassificationPermutationList : Meldanix.Data.Legacy.DataObjectList<ICDocumentClassificationPermutation>
     {
     }
 }

@@ -1,6 +1,6 @@
 namespace Meldanix.Common.DataCapture
 {
-    public class ICEOBCaptureLearnDataList
+    public class ICEOBCaptureLearnDataList : Meldanix.Data.Legacy.DataObjectList<ICEOBCaptureLearnData>
     {
     }
 }

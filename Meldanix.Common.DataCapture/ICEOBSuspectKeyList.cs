@@ -1,6 +1,6 @@
 namespace Meldanix.Common.DataCapture
 {
-    public class ICEOBSuspectKeyList
+    public class ICEOBSuspectKeyList : Meldanix.Data.Legacy.DataObjectList<ICEOBSuspectKey>
     {
     }
 }

@@ -1,6 +1,6 @@
 namespace Meldanix.Common.DataCapture
 {
-    public class ICTagPermutationList
+    public class ICTagPermutationList : Meldanix.Data.Legacy.DataObjectList<ICTagPermutation>
     {
     }
 }

@@ -1,8 +1,6 @@
-using System.Collections.Generic;
-
 namespace Meldanix.Common.DataCapture
 {
-    public class ICTrainedTagList : List<ICTrainedTag>
+    public class ICTrainedTagList : Meldanix.Data.Legacy.DataObjectList<ICTrainedTag>
     {
     }
 }

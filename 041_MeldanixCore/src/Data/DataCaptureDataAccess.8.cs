@@ -204,7 +204,8 @@ namespace Meldanix.Core.Data
                 // return each layout number once.
                 var query = Select.Distinct
                     .Columns(ailayoutidentifiers.Columns.AILAYOUTNUM)
-                    .From<ailayoutidentifiers>();
+                    .From<ailayoutidentifiers>()
+                    .EndQuery;
 
                 return query.ExecuteListAs<ICAPVendorIdentifierList>(NewDataOperation());
             }
@@ -735,7 +736,8 @@ namespace Meldanix.Core.Data
                 var query = Select.From<aiitemtypestats>()
                     .Where.Column(aiitemtypestats.Columns.ITEMTYPENUM).Equals.Value
                     .And.Column(aiitemtypestats.Columns.AILAYOUTNUM).Equals.Value
-                    .OrderDescendingBy.Column(aiitemtypestats.Columns.DOCCOUNT);
+                    .OrderDescendingBy.Column(aiitemtypestats.Columns.DOCCOUNT)
+                    .EndQuery;
 
                 // The parameter values must follow the order of the Value placeholders: document
                 // type first, then vendor.

@@ -28,8 +28,7 @@ namespace Meldanix.Core.Data
             IQuery mquery = Select.From<aiitemtypestats>()
                 .EndQuery;
 
-            return mquery.NewQuery(NewDataOperation())
-                .ExecuteListAs<ICTrainedTagList>();
+            return mquery.ExecuteListAs<ICTrainedTagList>(NewDataOperation());
         }
 
         /// <summary>
@@ -858,8 +857,7 @@ namespace Meldanix.Core.Data
         /// <returns>A list of ICEOBLearn rows</returns>
         public ICEOBCaptureLearnDataList GetAllICEOBLearnedData()
         {
-            ICEOBCaptureLearnDataList rowsFromDatabase = _getAllICEOBLearnedTags.NewQuery(this.NewDataOperation())
-                .ExecuteListAs<ICEOBCaptureLearnDataList>();
+            ICEOBCaptureLearnDataList rowsFromDatabase = _getAllICEOBLearnedTags.ExecuteListAs<ICEOBCaptureLearnDataList>(this.NewDataOperation());
 
             // Now read the blobs
             foreach (ICEOBCaptureLearnData icEOBLearn in rowsFromDatabase)

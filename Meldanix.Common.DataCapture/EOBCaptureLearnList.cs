@@ -1,0 +1,6 @@
+namespace Meldanix.Common.DataCapture
+{
+    public class EOBCaptureLearnList : Meldanix.Data.Legacy.DataObjectList<EOBCaptureLearn>
+    {
+    }
+}
