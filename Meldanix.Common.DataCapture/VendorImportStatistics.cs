@@ -9,6 +9,8 @@ namespace Meldanix.Common.DataCapture
 
         public int VendorsUpdated { get; set; }
 
+        public int VendorsRemoved { get; set; }
+
         public int IdentifiersAdded { get; set; }
 
         public int IdentifiersUpdated { get; set; }

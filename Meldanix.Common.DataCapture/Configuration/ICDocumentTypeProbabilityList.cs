@@ -1,6 +1,9 @@
 namespace Meldanix.Common.DataCapture.Configuration
 {
-    public class ICDocumentTypeProbabilityList
+    /// <summary>
+    /// Rows of the aiitemtypestats table: a vendor's learned data for each document type.
+    /// </summary>
+    public class ICDocumentTypeProbabilityList : Meldanix.Data.Legacy.DataObjectList<ICTrainedTag>
     {
     }
 }

@@ -1,6 +1,9 @@
 namespace Meldanix.Common.DataCapture.Configuration
 {
-    public class ICDocumentTypeTagList
+    /// <summary>
+    /// Rows of the aiitemtypetags table: the document type tags.
+    /// </summary>
+    public class ICDocumentTypeTagList : Meldanix.Data.Legacy.DataObjectList<ICDocumentClassificationPermutation>
     {
     }
 }
