@@ -1,21 +1,27 @@
 namespace Meldanix.Common.MedicalRecords.ROI
 {
+    /// <summary>
+    /// An ROI request's status as the roirequest table's REQUESTBILLSTATUS column holds it. The
+    /// numbers are the ones RequestDataAccess writes and tests; WorkInProgress is the status
+    /// Finalize sets when no approval is needed, the same value as Approved, and OnHold the same
+    /// value as Hold (RemoveHold and the hold log read it).
+    /// </summary>
     public enum ROIRequestStatus
     {
-        OnHold,
-        Initiated,
+        OnHold = 20,
+        Initiated = 10,
         Released,
-        WorkInProgress,
-        PendingApproval,
-        ReturnedToSubmitter,
+        WorkInProgress = 35,
+        PendingApproval = 30,
+        ReturnedToSubmitter = 15,
         Deleted,
-        Cancelled,
+        Cancelled = 90,
         FinalPrint,
         Locked,
         ReleasedComplete,
         PendingPacket,
         PendingTransferPacket,
-        Completed,
+        Completed = 80,
         Assigned,
         Late,
         AdHoc,
@@ -23,12 +29,12 @@ namespace Meldanix.Common.MedicalRecords.ROI
         Canceled,
         Fulfilled,
         Finalized,
-        Rejected,
+        Rejected = 100,
         GENERATINGPACKET,
-        Billed,
-        Approved,
-        PendingBilling,
-        Hold,
-        Paid
+        Billed = 50,
+        Approved = 35,
+        PendingBilling = 40,
+        Hold = 20,
+        Paid = 60
     }
 }
