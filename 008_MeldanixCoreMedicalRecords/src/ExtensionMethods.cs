@@ -293,7 +293,7 @@ namespace Meldanix.Core.MedicalRecords
 			if (akeywords.Count() != 1)
 				return false;
 
-			metadataValue = metaData.ConvertToChart(session, akeywords.FirstOrDefault().GetNormalizedString(), true, false);
+			metadataValue = metaData.ConvertToChart(session, akeywords.FirstOrDefault<Meldanix.Common.Core.Keywords.Keyword>().GetNormalizedString(), true, false);
 			return !string.IsNullOrWhiteSpace(metadataValue);
 		}
 

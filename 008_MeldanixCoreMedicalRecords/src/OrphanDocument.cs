@@ -482,7 +482,7 @@ namespace Meldanix.Core.MedicalRecords
 
                 // Mapped keyword types that are missing from the document are added from the
                 // chart, so after the attach every mapped type with a value is on the document.
-                IEnumerable<KeywordType> keywordTypesNotOnOrphan = mappedChartMetaDataKeywordTypes.Where(keywordType => !existingKeywordTypes.Contains(keywordType));
+                IEnumerable<KeywordType> keywordTypesNotOnOrphan = mappedChartMetaDataKeywordTypes.Where<Meldanix.Common.Core.Keywords.KeywordType>(keywordType => !existingKeywordTypes.Contains(keywordType));
                 // Loop through all mapped keyword types that where not found on the document and add them.
                 foreach (KeywordType keywordType in keywordTypesNotOnOrphan)
                 {

@@ -66,7 +66,7 @@ namespace Meldanix.Core.MedicalRecords
                 using (DocumentResults results = virtualeFormQuery.Execute())
                 {
                     // ToDictionary throws if the query returns the same document ID twice.
-                    eformsByID = results.ToDictionary(doc => doc.ID);
+                    eformsByID = results.ToDictionary<Document, long>(doc => doc.ID);
                 }
 
                 ChartMetaDataList chartMetaData = ChartMetaData.GetChartMetaData(session.DataSourceName);

@@ -187,7 +187,7 @@ namespace Meldanix.Core.MedicalRecords.IHE.CoreWrappers
             // Required index types are only checked to write warnings; storing still goes ahead
             // when they are missing or blank.
             var requiredKeyTypeIds =
-                docType.KeywordTypes.Where(k => k.RequiredForArchival(docType))
+                docType.KeywordTypes.Where<Meldanix.Common.Core.Keywords.KeywordType>(k => k.RequiredForArchival(docType))
                        .ToList();
 
             logMissingRequiredKeywords(requiredKeyTypeIds);

@@ -297,7 +297,7 @@ namespace Meldanix.Core.MedicalRecords.Scheduler.OrphanedDocumentsProcessor
                     return new DocumentResults();
                 }
 
-                IEnumerable<DocumentType> medicalDocumentTypes = MedicalDocumentTypes.Where(dt => dt.KeywordTypes.Any(kt => kt.ID == MPIKeywordType.ID));
+                IEnumerable<DocumentType> medicalDocumentTypes = MedicalDocumentTypes.Where(dt => dt.KeywordTypes.Any<Meldanix.Common.Core.Keywords.KeywordType>(kt => kt.ID == MPIKeywordType.ID));
                 foreach (DocumentType type in medicalDocumentTypes)
                 {
                     query.AddDocumentType(type);
@@ -311,7 +311,7 @@ namespace Meldanix.Core.MedicalRecords.Scheduler.OrphanedDocumentsProcessor
                     return new DocumentResults();
                 }
 
-                IEnumerable<DocumentType> medicalDocumentTypes = MedicalDocumentTypes.Where(dt => dt.KeywordTypes.Any(kt => kt.ID == ChartKeywordType.ID));
+                IEnumerable<DocumentType> medicalDocumentTypes = MedicalDocumentTypes.Where(dt => dt.KeywordTypes.Any<Meldanix.Common.Core.Keywords.KeywordType>(kt => kt.ID == ChartKeywordType.ID));
                 foreach (DocumentType type in medicalDocumentTypes)
                 {
                     query.AddDocumentType(type);
