@@ -685,7 +685,17 @@ namespace Meldanix.Core.MedicalRecords {
         /// <summary>
         /// dual signature deficiency has been approved by primary physician with Resident as primary
         /// </summary>
-        DualSignatureApproved = 39
+        DualSignatureApproved = 39,
+
+        /// <summary>
+        /// the document type of the document is to be identified by the physician
+        /// </summary>
+        UnspecifiedDoctypeNeeded = 40,
+
+        /// <summary>
+        /// physician identified and approved the document type
+        /// </summary>
+        UnspecifiedDoctypeApproved = 41
 }
     #endregion
 

@@ -527,7 +527,7 @@ namespace Meldanix.Core.MedicalRecords
         {
             get
             {
-                return FlagUtility.IsFlagSet(_userAccount.userpref3, (int)User.ChangePasswordPreferencesFlags1.ChangePasswordAtLogin);
+                return FlagUtility.IsFlagSet(_userAccount.userpref3, (long)User.UserPrefFlag.ResetPasswordOnFirstLogin);
             }
         }
 
@@ -704,10 +704,23 @@ namespace Meldanix.Core.MedicalRecords
         /// <param name="session"><see cref="Session">Session</see> to be used</param>
         /// <param name="userID">User ID used to retrieve the physician.</param>
         /// <param name="includeDeactivated">Indication if the result will include deactivated physicians.</param>
+        /// <param name="preloadCoveringPhysician">Loads at once the lists of physicians the found physician may cover.</param>
+        /// <param name="requireException">Throws when a user ID above zero finds no physician; ID 0 still returns null.</param>
         /// <returns>Returns <see cref="Physician"/> if found, otherwise null is returned.</returns>
-        public static Physician FromID(Session session, long userID, bool includeDeactivated = true)
+        public static Physician FromID(Session session, long userID, bool includeDeactivated = true, bool preloadCoveringPhysician = false, bool requireException = false)
         {
-            return FromID(session.DataSourceName, userID, includeDeactivated);
+            Physician physician = FromID(session.DataSourceName, userID, includeDeactivated);
+            if (physician == null && requireException && userID > 0)
+            {
+                throw new DeficiencyPop.PhysicianNotFoundException(userID);
+            }
+
+            if (physician != null && preloadCoveringPhysician)
+            {
+                physician.loadCoverPhys(session);
+            }
+
+            return physician;
         }
 
         /// <summary>
@@ -1074,7 +1087,7 @@ namespace Meldanix.Core.MedicalRecords
                     deficiency.PhysicianAssignedID, 
                     this.UserID, 
                     DateTime.Now);
-                noteType = NoteType.GetNoteTypes(session).Find((int)NoteTypes.Deficiency_Signature_Dual);
+                noteType = NoteType.GetNoteTypes(session).Find((int)MedRecNoteType.DualSignatureNotApproved);
             }
             else
             {
@@ -1094,8 +1107,8 @@ namespace Meldanix.Core.MedicalRecords
                     noteText = GetApprovedSignatureDeficiencyNoteText(session, isCovering, assignedPhysicianID);
                 }
                 noteType = deficiency.Type == DeficiencyType.PhysicianDictation
-                               ? NoteType.GetNoteTypes(session).Find((int)NoteTypes.Deficiency_Signature_Approved_Dual)
-                               : NoteType.GetNoteTypes(session).Find((int)NoteTypes.Deficiency_Signature_Approved);
+                               ? NoteType.GetNoteTypes(session).Find((int)MedRecNoteType.DualSignatureApproved)
+                               : NoteType.GetNoteTypes(session).Find((int)MedRecNoteType.SignatureApproved);
             }
 
             // The note is rewritten before the status changes, so a wrong note type or missing
@@ -1203,9 +1216,9 @@ namespace Meldanix.Core.MedicalRecords
 
                 // Only the three unsigned signature note types may be replaced. A note that has
                 // already been approved is refused, so a deficiency cannot be signed twice.
-                if (!(note.NoteType.ID == (int) NoteTypes.Deficiency_Signature ||
-                      note.NoteType.ID == (int) NoteTypes.Deficiency_Signature_Resident ||
-                      note.NoteType.ID == (int)NoteTypes.Deficiency_Signature_Dual))
+                if (!(note.NoteType.ID == (int) MedRecNoteType.SignatureNotApproved ||
+                      note.NoteType.ID == (int) MedRecNoteType.DualSignatureResidentApproved ||
+                      note.NoteType.ID == (int)MedRecNoteType.DualSignatureNotApproved))
                 { 
                     throw new MedicalRecordsInvalidOptionException("The note on the deficiency is invalid! Cannot sign deficiency.");
                 }
@@ -1468,20 +1481,20 @@ namespace Meldanix.Core.MedicalRecords
                     // the check throws.
                     note.Text = message ?? string.Empty;
 
-                    if (note.NoteType.ID != (int)NoteTypes.UnspecifiedDoctype_Needed)
+                    if (note.NoteType.ID != (int)MedRecNoteType.UnspecifiedDoctypeNeeded)
                     {
                         throw new MedicalRecordsInvalidOptionException("The note on the deficiency is invalid! Cannot approve deficiency.");
                     }
 
                     noteType =
-                        NoteType.GetNoteTypes(session).Find((int)NoteTypes.UnspecifiedDoctype_Approved);
+                        NoteType.GetNoteTypes(session).Find((int)MedRecNoteType.UnspecifiedDoctypeApproved);
                 }
                 else if (docDef.Type == DeficiencyType.ApproveVerifyEditableTranscription)
                 {
                     // A resident-owned deficiency already in PendingPhysicianCompletion passes
                     // here even when its note type does not match.
-                    if (note.NoteType.ID != (int) NoteTypes.Transcribed_Awaiting_Approval &&
-                        note.NoteType.ID != (int) NoteTypes.Transcribed_Awaiting_Approval_Resident &&
+                    if (note.NoteType.ID != (int) MedRecNoteType.EditTranscriptionNotApproved &&
+                        note.NoteType.ID != (int) MedRecNoteType.EditTranscriptionApproved &&
                         docDef.Status != DeficiencyStatus.PendingPhysicianCompletion)
                     {
                         throw new MedicalRecordsInvalidOptionException(
@@ -1490,7 +1503,7 @@ namespace Meldanix.Core.MedicalRecords
 
                     noteType =
                         NoteType.GetNoteTypes(session)
-                            .Find((int) NoteTypes.Transcribed_Awaiting_Approval_Resident);
+                            .Find((int) MedRecNoteType.EditTranscriptionApproved);
                 }
                
                 note.NoteType = noteType;
@@ -1506,7 +1519,7 @@ namespace Meldanix.Core.MedicalRecords
 
                 if (docDef.Type == DeficiencyType.ApproveIdentifyDocument)
                 {
-                    if (note.NoteType.ID != (int)NoteTypes.UnspecifiedDoctype_Approved)
+                    if (note.NoteType.ID != (int)MedRecNoteType.UnspecifiedDoctypeApproved)
                     {
                         throw new MedicalRecordsInvalidOptionException("The note on the deficiency is invalid!  Cannot update deficiency message.");
                     }
