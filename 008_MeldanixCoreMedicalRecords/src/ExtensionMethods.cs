@@ -771,5 +771,39 @@ namespace Meldanix.Core.MedicalRecords
 
 			return retval;
 		}
+
+		/// <summary>
+		/// Adds the assigning authority keyword of the master patient index, when its chart meta data
+		/// uses an assigning authority mapped to a keyword type.
+		/// </summary>
+		public static void AddAssigningAuthorityKeyword(this KeywordList keywords, Session session, ChartMetaDataList chartMetaData, MasterPatientIndex mpi) {
+			if (mpi != null)
+				addAssigningAuthorityKeyword(keywords, session, chartMetaData[ChartMetaDataType.MasterPatientIndexNumber], mpi.MasterPatientIndexAssigningAuthority);
+		}
+
+		/// <summary>
+		/// Adds the assigning authority keyword of the medical record number.
+		/// </summary>
+		public static void AddAssigningAuthorityKeyword(this KeywordList keywords, Session session, ChartMetaDataList chartMetaData, MedicalRecord mrn) {
+			if (mrn != null)
+				addAssigningAuthorityKeyword(keywords, session, chartMetaData[ChartMetaDataType.MedicalRecordNumber], mrn.AssigningAuthorityCode);
+		}
+
+		/// <summary>
+		/// Adds the assigning authority keyword of the chart ID number.
+		/// </summary>
+		public static void AddAssigningAuthorityKeyword(this KeywordList keywords, Session session, ChartMetaDataList chartMetaData, Chart chart) {
+			if (chart != null)
+				addAssigningAuthorityKeyword(keywords, session, chartMetaData[ChartMetaDataType.ChartIDNumber], chart.ChartAssigningAuthority);
+		}
+
+		private static void addAssigningAuthorityKeyword(KeywordList keywords, Session session, ChartMetaData metaData, string assigningAuthority) {
+			if (metaData == null || !metaData.UsesAssigningAuthority)
+				return;
+
+			Keyword keyword = metaData.CreateAssigningAuthorityKeyword(session, assigningAuthority, Meldanix.FailureOptions.ExceptionIfInvalid);
+			if (keyword != null)
+				keywords.Add(keyword);
+		}
 	}
 }
