@@ -11,6 +11,7 @@ using Meldanix.Data.Database;
 using Meldanix.Data.Legacy;
 using Meldanix.Data.StaticQuery;
 using FenteLor;
+using Schema = FenteLor;
 using Meldanix.Workflow;
 using System;
 using System.Data;
@@ -83,7 +84,7 @@ namespace Meldanix.Core.MedicalRecords.Data
          cmdText.Append( " ) ) " );
 
          cmdText.AppendFormat( "AND (item.status = {0}) ",
-                               (int)ImportItemState.Active );
+                               (int)Meldanix.Common.Core.Routing.DocumentStatus.Active );
 
          // chartitem.seqnum is in GROUP BY even though it is not selected, most likely because the
          // ORDER BY from DocListOrderByHelper refers to it. Every selected column that is not
@@ -149,7 +150,7 @@ namespace Meldanix.Core.MedicalRecords.Data
          cmdText.Append( " ) ) " );
 
          cmdText.AppendFormat( "AND (item.status = {0}) ",
-                               (int)ImportItemState.Active );
+                               (int)Meldanix.Common.Core.Routing.DocumentStatus.Active );
 
          cmdText.Append( "GROUP BY item.itemnum, item.itemname, item.status, item.itemtypenum, item.itemdate, chartitem.analysisstatus, chartitem.seqnum " );
          cmdText.Append( DocListOrderByHelper.GetSingleTabOrderByClause( "item", "chartitem" ) );
@@ -211,7 +212,7 @@ namespace Meldanix.Core.MedicalRecords.Data
          cmdText.Append( " ) ) " );
 
          cmdText.AppendFormat( "AND (item.status = {0}) ",
-                               (int)ImportItemState.Active );
+                               (int)Meldanix.Common.Core.Routing.DocumentStatus.Active );
 
          cmdText.Append( "GROUP BY item.itemnum, item.itemname, item.status, item.itemtypenum, item.itemdate, chartitem.analysisstatus, chartitem.seqnum, useritem.viewstatus, useritem.lastpageviewed  " );
          cmdText.Append( DocListOrderByHelper.GetSingleTabOrderByClause( "item", "chartitem" ) );

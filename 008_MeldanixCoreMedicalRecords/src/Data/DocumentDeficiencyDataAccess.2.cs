@@ -199,16 +199,16 @@ namespace Meldanix.Core.MedicalRecords.Data
 				, Connector.Or);
 			whereClause.Add(dfcyStatusWhereClause);
 
-			whereClause.Add(docdeficiency[FenteLor.docdeficiency.Columns.RESASSIGNEDNUM], resValue: residentUserId
+			whereClause.Add(docdeficiency[FenteLor.docdeficiency.Columns.RESASSIGNEDNUM], columnValue: residentUserId
 				, connector: Connector.And);
-			whereClause.Add(docdeficiency[FenteLor.docdeficiency.Columns.PHYSASSIGNEDNUM], resValue: physicianUserId
+			whereClause.Add(docdeficiency[FenteLor.docdeficiency.Columns.PHYSASSIGNEDNUM], columnValue: physicianUserId
 				, connector: Connector.And);
 
 			// The two in-progress statuses are grouped so their OR stays inside this clause and
 			// does not weaken the resident and physician conditions.
 			var chartStatusWhereClause = new JoinWhereClause();
-			chartStatusWhereClause.Add(chartanalysis[FenteLor.chartanalysis.Columns.CHTSTATUS], resValue: (int)ChartStatus.AnalysesInProgress, connector: Connector.Or);
-			chartStatusWhereClause.Add(chartanalysis[FenteLor.chartanalysis.Columns.CHTSTATUS], resValue: (int)ChartStatus.AnalysesInProgressWithEmails, connector: Connector.Or);
+			chartStatusWhereClause.Add(chartanalysis[FenteLor.chartanalysis.Columns.CHTSTATUS], columnValue: (int)ChartStatus.AnalysesInProgress, connector: Connector.Or);
+			chartStatusWhereClause.Add(chartanalysis[FenteLor.chartanalysis.Columns.CHTSTATUS], columnValue: (int)ChartStatus.AnalysesInProgressWithEmails, connector: Connector.Or);
 			whereClause.Add(chartStatusWhereClause, Connector.And);
 
 			JoinWhereClause medicalSystemWhereClause = new JoinWhereClause();
@@ -247,18 +247,18 @@ namespace Meldanix.Core.MedicalRecords.Data
 				, Connector.Or);
 			whereClause.Add(dfcyStatusWhereClause);
 
-			whereClause.Add(docdeficiency[FenteLor.docdeficiency.Columns.RESASSIGNEDNUM], resValue: residentUserId
+			whereClause.Add(docdeficiency[FenteLor.docdeficiency.Columns.RESASSIGNEDNUM], columnValue: residentUserId
 				, connector: Connector.And);
 			JoinWhereClause innerUserIdWhereClause = new JoinWhereClause();
 			foreach (string phyId in physicianUserIDs)
 			{
-				innerUserIdWhereClause.Add(docdeficiency[FenteLor.docdeficiency.Columns.PHYSASSIGNEDNUM], resValue: Convert.ToInt64(phyId)
+				innerUserIdWhereClause.Add(docdeficiency[FenteLor.docdeficiency.Columns.PHYSASSIGNEDNUM], columnValue: Convert.ToInt64(phyId)
 				, connector: Connector.Or);
 			}
 			whereClause.Add(innerUserIdWhereClause);
 			var chartStatusWhereClause = new JoinWhereClause();
-			chartStatusWhereClause.Add(chartanalysis[FenteLor.chartanalysis.Columns.CHTSTATUS], resValue: (int)ChartStatus.AnalysesInProgress, connector: Connector.Or);
-			chartStatusWhereClause.Add(chartanalysis[FenteLor.chartanalysis.Columns.CHTSTATUS], resValue: (int)ChartStatus.AnalysesInProgressWithEmails, connector: Connector.Or);
+			chartStatusWhereClause.Add(chartanalysis[FenteLor.chartanalysis.Columns.CHTSTATUS], columnValue: (int)ChartStatus.AnalysesInProgress, connector: Connector.Or);
+			chartStatusWhereClause.Add(chartanalysis[FenteLor.chartanalysis.Columns.CHTSTATUS], columnValue: (int)ChartStatus.AnalysesInProgressWithEmails, connector: Connector.Or);
 			whereClause.Add(chartStatusWhereClause, Connector.And);
 
 			JoinWhereClause medicalSystemWhereClause = new JoinWhereClause();
