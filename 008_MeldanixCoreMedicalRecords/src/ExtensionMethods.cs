@@ -290,7 +290,7 @@ namespace Meldanix.Core.MedicalRecords
 
 			// Exactly one keyword is required; a blank or whitespace-only converted value returns
 			// false.
-			if (akeywords.Count() != 1)
+			if (akeywords.Count<Meldanix.Common.Core.Keywords.Keyword>() != 1)
 				return false;
 
 			metadataValue = metaData.ConvertToChart(session, akeywords.FirstOrDefault<Meldanix.Common.Core.Keywords.Keyword>().GetNormalizedString(), true, false);

@@ -2,6 +2,7 @@ namespace Meldanix.Common.MedicalRecords.ROI
 {
     public enum ROIBatchState
     {
-        Active
+        Active,
+        Inactive
     }
 }

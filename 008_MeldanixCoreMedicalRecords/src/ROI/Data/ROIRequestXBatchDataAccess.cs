@@ -27,7 +27,7 @@ namespace Meldanix.Core.MedicalRecords.ROI.Data
         private static IQuery _getBatchesForRequests =
             Select.From<roirequestxbatch>()
                 .Where.Column(roirequestxbatch.Columns.ROIREQUESTNUM).In.Values.And
-                .Column(roirequestxbatch.Columns.BATCHSTATE).Equals.ConstantValue((long) BaseState.ACTIVE)
+                .Column(roirequestxbatch.Columns.BATCHSTATE).Equals.ConstantValue((long) ROIBatchState.Active)
                 .OrderAscendingBy.Column(roirequestxbatch.Columns.ROIREQUESTNUM).EndQuery;
 
         /// <summary>
@@ -37,7 +37,7 @@ namespace Meldanix.Core.MedicalRecords.ROI.Data
         private static IQuery _getRequestBatchStatusBatches =
             Select.From<roirequestxbatch>().Where.Column(roirequestxbatch.Columns.ROIREQUESTNUM).Equals.Value.And
                 .Column(roirequestxbatch.Columns.BATCHSTATUS).Equals.Value.And
-                .Column(roirequestxbatch.Columns.BATCHSTATE).Equals.ConstantValue((long) BaseState.ACTIVE)
+                .Column(roirequestxbatch.Columns.BATCHSTATE).Equals.ConstantValue((long) ROIBatchState.Active)
                 .OrderAscendingBy.Column(roirequestxbatch.Columns.ROIREQUESTNUM).EndQuery;
 
         /// <summary>
@@ -72,7 +72,7 @@ namespace Meldanix.Core.MedicalRecords.ROI.Data
                     (long) ROIBatchStatus.COMPLETED).And.Column(roirequestxbatch.Columns.BATCHSTATUS).NotEquals
                 .ConstantValue((long) ROIBatchStatus.ERROR).And.Column(
                     roirequestxbatch.Columns.BATCHSTATE)
-                .Equals.ConstantValue((long) BaseState.ACTIVE).OrderAscendingBy.Column(
+                .Equals.ConstantValue((long) ROIBatchState.Active).OrderAscendingBy.Column(
                     roirequestxbatch.Columns.ROIREQUESTNUM).EndQuery;
 
         /// <summary>
@@ -85,7 +85,7 @@ namespace Meldanix.Core.MedicalRecords.ROI.Data
                     roirequestxbatch.Columns.ROIREQUESTNUM).Equals.Value.And
                 .Column(roirequestxbatch.Columns.BATCHSTATUS).Equals.ConstantValue((long) ROIBatchStatus.INIT)
                 .And.Column(roirequestxbatch.Columns.BATCHSTATE).Equals.ConstantValue(
-                    (long) BaseState.ACTIVE).EndQuery;
+                    (long) ROIBatchState.Active).EndQuery;
 
         /// <summary>
         /// Deactivates every active batch of the request with a batch number up to and including
@@ -93,11 +93,11 @@ namespace Meldanix.Core.MedicalRecords.ROI.Data
         /// </summary>
         private static IModifierQuery _markBatchesInActiveForRequest =
             Meldanix.Data.Update<roirequestxbatch>.Set.Column(roirequestxbatch.Columns.BATCHSTATE).Equals
-                .ConstantValue((long) BaseState.INACTIVE).Where.Column(
+                .ConstantValue((long) ROIBatchState.Inactive).Where.Column(
                     roirequestxbatch.Columns.ROIREQUESTNUM).Equals.Value.And.Column(
                     roirequestxbatch.Columns.BATCHNUM).LessThanEquals.Value.And.Column(
                     roirequestxbatch.Columns.BATCHSTATE).Equals.ConstantValue(
-                    (long) BaseState.ACTIVE).EndQuery;
+                    (long) ROIBatchState.Active).EndQuery;
 
         /// <summary>
         /// Matches on batch number alone, with no request, state or status guard.
