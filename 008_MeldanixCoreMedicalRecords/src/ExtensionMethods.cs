@@ -290,10 +290,10 @@ namespace Meldanix.Core.MedicalRecords
 
 			// Exactly one keyword is required; a blank or whitespace-only converted value returns
 			// false.
-			if (akeywords.Count() != 1)
+			if (akeywords.Count<Meldanix.Common.Core.Keywords.Keyword>() != 1)
 				return false;
 
-			metadataValue = metaData.ConvertToChart(session, akeywords.FirstOrDefault().GetNormalizedString(), true, false);
+			metadataValue = metaData.ConvertToChart(session, akeywords.FirstOrDefault<Meldanix.Common.Core.Keywords.Keyword>().GetNormalizedString(), true, false);
 			return !string.IsNullOrWhiteSpace(metadataValue);
 		}
 
@@ -770,6 +770,40 @@ namespace Meldanix.Core.MedicalRecords
 					as IEnumerable<long>;
 
 			return retval;
+		}
+
+		/// <summary>
+		/// Adds the assigning authority keyword of the master patient index, when its chart meta data
+		/// uses an assigning authority mapped to a keyword type.
+		/// </summary>
+		public static void AddAssigningAuthorityKeyword(this KeywordList keywords, Session session, ChartMetaDataList chartMetaData, MasterPatientIndex mpi) {
+			if (mpi != null)
+				addAssigningAuthorityKeyword(keywords, session, chartMetaData[ChartMetaDataType.MasterPatientIndexNumber], mpi.MasterPatientIndexAssigningAuthority);
+		}
+
+		/// <summary>
+		/// Adds the assigning authority keyword of the medical record number.
+		/// </summary>
+		public static void AddAssigningAuthorityKeyword(this KeywordList keywords, Session session, ChartMetaDataList chartMetaData, MedicalRecord mrn) {
+			if (mrn != null)
+				addAssigningAuthorityKeyword(keywords, session, chartMetaData[ChartMetaDataType.MedicalRecordNumber], mrn.AssigningAuthorityCode);
+		}
+
+		/// <summary>
+		/// Adds the assigning authority keyword of the chart ID number.
+		/// </summary>
+		public static void AddAssigningAuthorityKeyword(this KeywordList keywords, Session session, ChartMetaDataList chartMetaData, Chart chart) {
+			if (chart != null)
+				addAssigningAuthorityKeyword(keywords, session, chartMetaData[ChartMetaDataType.ChartIDNumber], chart.ChartAssigningAuthority);
+		}
+
+		private static void addAssigningAuthorityKeyword(KeywordList keywords, Session session, ChartMetaData metaData, string assigningAuthority) {
+			if (metaData == null || !metaData.UsesAssigningAuthority)
+				return;
+
+			Keyword keyword = metaData.CreateAssigningAuthorityKeyword(session, assigningAuthority, Meldanix.FailureOptions.ExceptionIfInvalid);
+			if (keyword != null)
+				keywords.Add(keyword);
 		}
 	}
 }
