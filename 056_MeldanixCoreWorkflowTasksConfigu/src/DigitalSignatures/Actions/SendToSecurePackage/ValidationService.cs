@@ -22,13 +22,13 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.DigitalSignatures.Actions.S
 
 			// Only the presence of the key is checked; an empty stored value still passes.
 			if ( IsFlagSet( args, SendToSecurePackageActionFlags.Keyword ) && !args.Configuration.ContainsKey( "SaveToFileKeytypeID" ) )
-				result.AddIssue( ValidationCategories.TaskConfigurationIssue, Strings.GetString( "STR_KEYWORD_TYPE_WAS_NOT_CONFIGURED" ), Common.Core.Repository.ValidationIssueSeverity.Error, "SaveToFileKeytypeID" );
+				result.AddIssue( ValidationCategories.TaskConfigurationIssue, Strings.GetString( "STR_KEYWORD_TYPE_WAS_NOT_CONFIGURED" ), Meldanix.Common.Core.Repository.ValidationIssueSeverity.Error, "SaveToFileKeytypeID" );
 
 			if ( IsFlagSet( args, SendToSecurePackageActionFlags.Property ) && !args.Configuration.ContainsKey( "SaveToFileProperty" ) )
-				result.AddIssue( ValidationCategories.TaskConfigurationIssue, Strings.GetString( "STR_PROPERTY_NAME_WAS_NOT_CONFIGURED" ), Common.Core.Repository.ValidationIssueSeverity.Error, "SaveToFileProperty" );
+				result.AddIssue( ValidationCategories.TaskConfigurationIssue, Strings.GetString( "STR_PROPERTY_NAME_WAS_NOT_CONFIGURED" ), Meldanix.Common.Core.Repository.ValidationIssueSeverity.Error, "SaveToFileProperty" );
 
 			if ( IsFlagSet( args, SendToSecurePackageActionFlags.Constant ) && !args.Configuration.ContainsKey( "SaveToFileConstValue" ) )
-				result.AddIssue( ValidationCategories.TaskConfigurationIssue, Strings.GetString( "STR_CONSTANT_VALUE_WAS_NOT_CONFIGURED" ), Common.Core.Repository.ValidationIssueSeverity.Error, "SaveToFileConstValue" );
+				result.AddIssue( ValidationCategories.TaskConfigurationIssue, Strings.GetString( "STR_CONSTANT_VALUE_WAS_NOT_CONFIGURED" ), Meldanix.Common.Core.Repository.ValidationIssueSeverity.Error, "SaveToFileConstValue" );
 
 			return Task.FromResult( result );
 		}

@@ -39,10 +39,10 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.ExternalReportCapture.Actio
 			// Once a real printer is chosen, a facility becomes mandatory. The defaults store
 			// ItemID.None, so the key exists and is compared against None, not just checked for
 			// presence.
-			if (args.Configuration.TryGetValue("Printer Name", out ItemID printerFieldID) && printerFieldID != Common.Core.Configuration.ItemID.None)
+			if (args.Configuration.TryGetValue("Printer Name", out ItemID printerFieldID) && printerFieldID != Meldanix.Common.Core.Configuration.ItemID.None)
             {
 				// Catches both a missing facility key and one explicitly set to ItemID.None.
-				if (!args.Configuration.TryGetValue("Facility Name", out ItemID facilityId) || (args.Configuration.TryGetValue("Facility Name", out ItemID test) && test == Common.Core.Configuration.ItemID.None))
+				if (!args.Configuration.TryGetValue("Facility Name", out ItemID facilityId) || (args.Configuration.TryGetValue("Facility Name", out ItemID test) && test == Meldanix.Common.Core.Configuration.ItemID.None))
 				{
 					results.AddIssue(ValidationCategories.TaskConfigurationIssue, Strings.GetString(Strings.GetString("STR_RC_REPORT_CAPTURE_FACILITY_NOT_CONFIGURED")), ValidationIssueSeverity.Error, "Facility Name");
 				}

@@ -44,7 +44,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foldering.Rules.CheckDocume
       {
         result.AddIssue(ValidationCategories.TaskConfigurationIssue,
                         Meldanix.Localization.Strings.GetString("STR_RC_WF_INVALID_FOLDER_TYPE"),
-                        Common.Core.Repository.ValidationIssueSeverity.Error,
+                        Meldanix.Common.Core.Repository.ValidationIssueSeverity.Error,
                         ConfigurationService.FOLDER_TYPE_KEY);
       }
       // Keyword types are required only when Selected is chosen; with All, an empty keyword list
@@ -62,12 +62,12 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foldering.Rules.CheckDocume
       }
       // A status left at NONE, which is the default, is reported as not configured.
       if(!args.Configuration.ContainsKey(ConfigurationService.DOC_TRACK_STATUS_KEY) ||
-         (Common.Core.DocTrackStatus)args.Configuration[ConfigurationService.DOC_TRACK_STATUS_KEY] ==
-         Common.Core.DocTrackStatus.NONE)
+         (Meldanix.Common.Core.DocTrackStatus)args.Configuration[ConfigurationService.DOC_TRACK_STATUS_KEY] ==
+         Meldanix.Common.Core.DocTrackStatus.NONE)
       {
         result.AddIssue(ValidationCategories.TaskConfigurationIssue,
                         Meldanix.Localization.Strings.GetString("STR_STATUS_NOT_CONFIGURED"),
-                        Common.Core.Repository.ValidationIssueSeverity.Error,
+                        Meldanix.Common.Core.Repository.ValidationIssueSeverity.Error,
                         ConfigurationService.DOC_TRACK_STATUS_KEY);
       }
 

@@ -22,12 +22,12 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.AutoFold
 		public override async Task<IEnumerable<ConfigReportSetting>> GetSettingItemsAsync(ConfigurationArgs args)
 		{
 			List<ConfigReportSetting> settings = new List<ConfigReportSetting>();
-			Common.Core.Configuration.ItemID selFolderItem;
+			Meldanix.Common.Core.Configuration.ItemID selFolderItem;
 			args.Configuration.TryGetValue("AutoFolderTypeID", out selFolderItem);
 
             // ItemID.All means no specific folder type was chosen, so the report shows the
             // localized "all" text instead of looking up an item.
-            if (selFolderItem == Common.Core.Configuration.ItemID.All)
+            if (selFolderItem == Meldanix.Common.Core.Configuration.ItemID.All)
 			{
 				settings.Add(new ConfigReportSettingNameValuePair(Strings.GetString("STR_RC_FOLDERTYPE"), Strings.GetString("STR_RC_WVC_ALL")));
 			}

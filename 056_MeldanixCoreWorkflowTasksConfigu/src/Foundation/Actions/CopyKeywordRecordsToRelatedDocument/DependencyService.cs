@@ -18,7 +18,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.CopyKeyw
         public override IEnumerable<string> GetPropertyNames(ITaskConfiguration configuration)
         {
             var taskConfig = new TaskConfiguration();
-            taskConfig.ConvertFromStudioTaskConfiguration(Common.Core.Workflow.TaskConfigurationSerializationContext.Instance, configuration);
+            taskConfig.ConvertFromStudioTaskConfiguration(Meldanix.Common.Core.Workflow.TaskConfigurationSerializationContext.Instance, configuration);
             return TasksUtils.GetSearchCriteriaPropertyNames(taskConfig.SearchCriteria, taskConfig.KeywordValueSettings);
         }
     }

@@ -108,7 +108,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.DisplayU
                             // warning.
                             if (Int64.TryParse(xMapping.InnerText, out keywordTypeId))
                             {
-                                var keywordTypeItemId = new Common.Core.Configuration.ItemID(Meldanix.Common.Core.Repository.RepositoryItemType.KeywordType, keywordTypeId);
+                                var keywordTypeItemId = new Meldanix.Common.Core.Configuration.ItemID(Meldanix.Common.Core.Repository.RepositoryItemType.KeywordType, keywordTypeId);
                                 keywordType = await ((Meldanix.Configuration.Repository.Repository)args.Repository).TryGetRepositoryItemAsync<RepositoryItem>(keywordTypeItemId, cancellation).ConfigureAwait(false);
 
                             }

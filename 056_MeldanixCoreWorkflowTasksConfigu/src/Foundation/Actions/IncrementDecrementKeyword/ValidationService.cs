@@ -25,7 +25,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.Incremen
             var result = Create<IValidationResult>();
 
             // Keyword Type != null
-            if (!args.Configuration.TryGetValue("KeywordTypeID", out Common.Core.Configuration.ItemID keywordTypeID)
+            if (!args.Configuration.TryGetValue("KeywordTypeID", out Meldanix.Common.Core.Configuration.ItemID keywordTypeID)
                 || await ((Config.Repository)args.Repository).TryGetRepositoryItemAsync<Config.Items.RepositoryItem>(keywordTypeID, cancellation).ConfigureAwait(false) == null)
             {
                 result.AddIssue(new KeywordTypeNotConfiguredIssue("KeywordTypeID"));

@@ -20,7 +20,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.ModifyKe
         public override async System.Threading.Tasks.Task<IValidationResult> ValidateAsync(ValidationArgs args, CancellationToken cancellation)
         {
             TaskConfiguration config = new TaskConfiguration();
-            config.ConvertFromStudioTaskConfiguration(Common.Core.Workflow.TaskConfigurationSerializationContext.Instance, args.Configuration);
+            config.ConvertFromStudioTaskConfiguration(Meldanix.Common.Core.Workflow.TaskConfigurationSerializationContext.Instance, args.Configuration);
 
             var result = Create<IValidationResult>();
 
@@ -28,7 +28,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.ModifyKe
 
             // A missing key and a database ID of zero, as stored for ItemID.None, both raise the
             // same not-configured issue.
-            if (args.Configuration.TryGetValue("SearchKeyRecordID", out Common.Core.Configuration.ItemID m_SearchKeyRecordID))
+            if (args.Configuration.TryGetValue("SearchKeyRecordID", out Meldanix.Common.Core.Configuration.ItemID m_SearchKeyRecordID))
             {
                 if (m_SearchKeyRecordID.DatabaseID == 0L)
                 {

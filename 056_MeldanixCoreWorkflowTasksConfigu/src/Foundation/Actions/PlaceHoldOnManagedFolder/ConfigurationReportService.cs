@@ -26,7 +26,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.PlaceHol
 		{
 			var list = new List< ConfigReportSetting >( );
 
-			if( args.Configuration.TryGetValue( Meldanix.Workflow.Tasks.Actions.PlaceHoldOnManagedFolder.TaskConfiguration.TaskConfigurationConstants.HoldSetNumber, out Common.Core.Configuration.ItemID holdSetID ) )
+			if( args.Configuration.TryGetValue( Meldanix.Workflow.Tasks.Actions.PlaceHoldOnManagedFolder.TaskConfiguration.TaskConfigurationConstants.HoldSetNumber, out Meldanix.Common.Core.Configuration.ItemID holdSetID ) )
 			{
 				// A hold set with database ID zero means no particular set, so the report shows
 				// "any".

@@ -30,7 +30,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.PlaceHol
 			if( !args.Configuration.TryGetValue( TaskConfiguration.TaskConfigurationConstants.HoldReasonNumber, out ItemID holdType )
 				|| !holdType.IsSaved )
 			{
-				validationResult.AddIssue( ValidationCategories.TaskConfigurationIssue, Strings.GetString( "STR_RC_WF_NO_HOLD_TYPE_CONFIGURED" ), Common.Core.Repository.ValidationIssueSeverity.Error, TaskConfiguration.TaskConfigurationConstants.HoldReasonNumber );
+				validationResult.AddIssue( ValidationCategories.TaskConfigurationIssue, Strings.GetString( "STR_RC_WF_NO_HOLD_TYPE_CONFIGURED" ), Meldanix.Common.Core.Repository.ValidationIssueSeverity.Error, TaskConfiguration.TaskConfigurationConstants.HoldReasonNumber );
 			}
 
 			bool useAnother = false;
@@ -43,7 +43,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.PlaceHol
 				// saved.
 				if( anotherText == null || anotherText == string.Empty )
 				{
-					validationResult.AddIssue( ValidationCategories.TaskConfigurationIssue, Strings.GetString( "STR_RC_WF_NO_REASON_TEXT_SPECIFIED" ), Common.Core.Repository.ValidationIssueSeverity.Warning, TaskConfiguration.TaskConfigurationConstants.HoldReasonText );
+					validationResult.AddIssue( ValidationCategories.TaskConfigurationIssue, Strings.GetString( "STR_RC_WF_NO_REASON_TEXT_SPECIFIED" ), Meldanix.Common.Core.Repository.ValidationIssueSeverity.Warning, TaskConfiguration.TaskConfigurationConstants.HoldReasonText );
 				}
 			}
 

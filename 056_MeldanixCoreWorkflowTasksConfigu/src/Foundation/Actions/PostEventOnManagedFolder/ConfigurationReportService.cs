@@ -32,7 +32,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.PostEven
 
 			// An event set whose database ID is zero means no particular set was chosen, so the
 			// report shows "any" instead of looking up a repository item.
-			if( args.Configuration.TryGetValue( TaskConfiguration.TaskConfigurationConstants.EventSetNumber, out Common.Core.Configuration.ItemID eventSetNumber ) )
+			if( args.Configuration.TryGetValue( TaskConfiguration.TaskConfigurationConstants.EventSetNumber, out Meldanix.Common.Core.Configuration.ItemID eventSetNumber ) )
 			{
 				if( eventSetNumber.DatabaseID == 0 )
 				{

@@ -35,7 +35,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.PostEven
 			args.Configuration.TryGetValue( TaskConfiguration.TaskConfigurationConstants.EventTypeNumber, out ItemID eventType );
 			if( eventType == null || !eventType.IsSaved )
 			{
-				validationResult.AddIssue( ValidationCategories.TaskConfigurationIssue, Strings.GetString( "STR_RC_WF_EVENT_NOT_CONFIGURED" ), Common.Core.Repository.ValidationIssueSeverity.Error, TaskConfiguration.TaskConfigurationConstants.EventTypeNumber );
+				validationResult.AddIssue( ValidationCategories.TaskConfigurationIssue, Strings.GetString( "STR_RC_WF_EVENT_NOT_CONFIGURED" ), Meldanix.Common.Core.Repository.ValidationIssueSeverity.Error, TaskConfiguration.TaskConfigurationConstants.EventTypeNumber );
 			}
 			else
 			{
@@ -63,11 +63,11 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.PostEven
 									|| constantValue == null
 									|| constantValue == string.Empty )
 								{
-									validationResult.AddIssue( ValidationCategories.TaskConfigurationIssue, Strings.GetString( "STR_RC_WF_DATE_NOT_SPECIFIED" ), Common.Core.Repository.ValidationIssueSeverity.Error, TaskConfiguration.TaskConfigurationConstants.ConstantDate );
+									validationResult.AddIssue( ValidationCategories.TaskConfigurationIssue, Strings.GetString( "STR_RC_WF_DATE_NOT_SPECIFIED" ), Meldanix.Common.Core.Repository.ValidationIssueSeverity.Error, TaskConfiguration.TaskConfigurationConstants.ConstantDate );
 								}
 								else if( !DateTime.TryParse( constantValue, out _ ) )
 								{
-									validationResult.AddIssue( ValidationCategories.TaskConfigurationIssue, Strings.GetString( "STR_RC_WF_DATE_NOT_SPECIFIED" ), Common.Core.Repository.ValidationIssueSeverity.Error, TaskConfiguration.TaskConfigurationConstants.ConstantDate );
+									validationResult.AddIssue( ValidationCategories.TaskConfigurationIssue, Strings.GetString( "STR_RC_WF_DATE_NOT_SPECIFIED" ), Meldanix.Common.Core.Repository.ValidationIssueSeverity.Error, TaskConfiguration.TaskConfigurationConstants.ConstantDate );
 								}
 								break;
 

@@ -32,7 +32,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.PromoteD
                 // document's own disk group, so no check runs for it.
                 if(promoteOption == TaskConfiguration.DiskGroupPromotingOption.Specific)
                 {
-                    Common.Core.Configuration.ItemID id;
+                    Meldanix.Common.Core.Configuration.ItemID id;
                     // A missing ID and an ID whose DatabaseID is 0 both mean nothing was picked,
                     // and both give the same error.
                     if (!args.Configuration.TryGetValue("SpecificDiskGroupID", out id) ||
@@ -45,7 +45,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.PromoteD
                 {
                     // Same rule as above: a missing keyword type or one with DatabaseID 0 is
                     // reported as not configured.
-                    Common.Core.Configuration.ItemID id;
+                    Meldanix.Common.Core.Configuration.ItemID id;
                     if (!args.Configuration.TryGetValue("KeywordTypeID", out id) ||
                         id.DatabaseID == 0) //"None"
                     {

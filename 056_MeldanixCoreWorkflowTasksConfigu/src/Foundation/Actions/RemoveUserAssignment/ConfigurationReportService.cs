@@ -26,7 +26,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.RemoveUs
             var settingItems = new List<ConfigReportSetting>();
             // Missing and unresolved queue IDs both produce a queue row with an empty value, so
             // the report always has a queue row.
-            if (args.Configuration.TryGetValue("QueueID", out Common.Core.Configuration.ItemID queueID))
+            if (args.Configuration.TryGetValue("QueueID", out Meldanix.Common.Core.Configuration.ItemID queueID))
             {
                 // A database ID of -1 is the "current queue" marker that Service.CurrentQueueID
                 // sets by default, so it is not looked up.

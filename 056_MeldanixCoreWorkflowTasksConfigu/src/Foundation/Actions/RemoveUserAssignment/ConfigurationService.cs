@@ -19,7 +19,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.RemoveUs
             args.Configuration.Set(TaskConfiguration.QueueIDConfigurationKey, Service.CurrentQueueID);
                 args.Configuration.Set(TaskConfiguration.RemoveAllAssignmentsConfigurationKey, false);
             args.Configuration.Set(TaskConfiguration.AssignmentTypeConfigurationKey, (long)AssignmentType.CurrentUser);
-            args.Configuration.Set(TaskConfiguration.AssigneeIDConfigurationKey, Common.Core.Configuration.ItemID.None);
+            args.Configuration.Set(TaskConfiguration.AssigneeIDConfigurationKey, Meldanix.Common.Core.Configuration.ItemID.None);
         }
     }
 }

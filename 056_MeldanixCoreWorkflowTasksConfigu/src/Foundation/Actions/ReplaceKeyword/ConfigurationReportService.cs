@@ -54,7 +54,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.ReplaceK
                     settingItems.Add(new ConfigReportSettingNameValuePair(Strings.GetString("STR_RC_OLD_KEYWORD"), oldKeywordValue));
                     // The currency format row appears only for currency keyword types, even if a
                     // format ID is stored.
-                    if (keywordType != null && keywordType.DataType == Common.Core.Repository.KeywordDataType.Currency)
+                    if (keywordType != null && keywordType.DataType == Meldanix.Common.Core.Repository.KeywordDataType.Currency)
                         settingItems.Add(new ConfigReportSettingNameValuePair(Strings.GetString("STR_RC_CURRENCY_FORMAT"), oldCurrencyFormat == null ? string.Empty:await oldCurrencyFormat.GetDisplayNameAsync()));
                 }
             }
@@ -101,7 +101,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.ReplaceK
                 if (keywordType != null && keywordType.TryGetLocalizedString(newCurrencyFormat, newKeywordValue, out string localizedString))
                     newKeywordValue = localizedString;
                 settingItems.Add(new ConfigReportSettingNameValuePair(Strings.GetString("STR_RC_NEW_KEYWORD"), newKeywordValue));
-                if (keywordType != null && keywordType.DataType == Common.Core.Repository.KeywordDataType.Currency)
+                if (keywordType != null && keywordType.DataType == Meldanix.Common.Core.Repository.KeywordDataType.Currency)
                     settingItems.Add(new ConfigReportSettingNameValuePair(Strings.GetString("STR_NEW_CURRENCY_FORMAT"), newCurrencyFormat == null?string.Empty:await newCurrencyFormat.GetDisplayNameAsync()));
             }
             return settingItems;

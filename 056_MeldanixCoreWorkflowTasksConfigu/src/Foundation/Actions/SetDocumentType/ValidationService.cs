@@ -36,7 +36,7 @@ internal class ValidationService : ValidationServiceBase
 			// A missing ID and an ID whose DatabaseID is 0 both count as not configured. The
 			// short-circuit OR keeps the null-forgiving dereference from running when the key is
 			// missing.
-			if (!args.Configuration.TryGetValue("DocumentTypeID", out Common.Core.Configuration.ItemID? documentTypeID) || documentTypeID!.DatabaseID == 0)
+			if (!args.Configuration.TryGetValue("DocumentTypeID", out Meldanix.Common.Core.Configuration.ItemID? documentTypeID) || documentTypeID!.DatabaseID == 0)
 			{
 				result.AddIssue(new DocumentTypeIsNotConfiguredIssue("DocumentTypeID"));
 			}

@@ -46,7 +46,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Rules.CheckDateA
                     primaryKeywordType != null ? await primaryKeywordType.GetDisplayNameAsync() : string.Empty));
             }
 
-            Common.Core.Configuration.ItemID secondaryKeyType;
+            Meldanix.Common.Core.Configuration.ItemID secondaryKeyType;
             args.Configuration.TryGetValue("SecondaryKeyType", out secondaryKeyType);
             // The secondary key type is optional. It is passed as read, which is the default
             // ItemID when the key is absent.

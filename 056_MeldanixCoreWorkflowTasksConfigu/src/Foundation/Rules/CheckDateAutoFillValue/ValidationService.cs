@@ -32,8 +32,8 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Rules.CheckDateA
         {
             IValidationResult result = Create<IValidationResult>();
 
-            if (!args.Configuration.TryGetValue("KeySet", out Common.Core.Configuration.ItemID keySet)
-                || keySet == Common.Core.Configuration.ItemID.None)
+            if (!args.Configuration.TryGetValue("KeySet", out Meldanix.Common.Core.Configuration.ItemID keySet)
+                || keySet == Meldanix.Common.Core.Configuration.ItemID.None)
             {
                 result.AddIssue(
                     ValidationCategories.TaskConfigurationIssue,
@@ -42,8 +42,8 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Rules.CheckDateA
                     "KeySet");
             }
 
-            if (!args.Configuration.TryGetValue("CheckedKeyType", out Common.Core.Configuration.ItemID keyTypeD1)
-                || keyTypeD1 == Common.Core.Configuration.ItemID.None)
+            if (!args.Configuration.TryGetValue("CheckedKeyType", out Meldanix.Common.Core.Configuration.ItemID keyTypeD1)
+                || keyTypeD1 == Meldanix.Common.Core.Configuration.ItemID.None)
             {
                 result.AddIssue(new KeywordTypeNotConfiguredIssue("CheckedKeyType"));
             }
@@ -63,7 +63,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Rules.CheckDateA
             }
             else if (args.Configuration.TryGetValue("CompareToKeyword", out bCompareToValue) && bCompareToValue == true)
             {
-                if (!args.Configuration.TryGetValue("KeywordType", out Common.Core.Configuration.ItemID keyTypeD2) || keyTypeD2 == Common.Core.Configuration.ItemID.None)
+                if (!args.Configuration.TryGetValue("KeywordType", out Meldanix.Common.Core.Configuration.ItemID keyTypeD2) || keyTypeD2 == Meldanix.Common.Core.Configuration.ItemID.None)
                 {
                     result.AddIssue(new KeywordValueNotConfiguredIssue("KeywordType"));
                 }

@@ -65,7 +65,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Rules.CheckDateK
             if (bCompareFromKeyword)
             {
                 // An ID with DatabaseID 0 counts as not configured, just like a missing value.
-                if (!args.Configuration.TryGetValue("FromKeywordTypeID", out Common.Core.Configuration.ItemID keywordTypeForFrom) || keywordTypeForFrom.DatabaseID == 0)
+                if (!args.Configuration.TryGetValue("FromKeywordTypeID", out Meldanix.Common.Core.Configuration.ItemID keywordTypeForFrom) || keywordTypeForFrom.DatabaseID == 0)
                 {
                     result.AddIssue(new KeywordValueNotConfiguredIssue("FromKeywordTypeID"));
                 }
@@ -91,7 +91,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Rules.CheckDateK
 
             if (bCompareToKeyword)
             {
-                if (!args.Configuration.TryGetValue("ToKeywordTypeID", out Common.Core.Configuration.ItemID keywordTypeForTo) || keywordTypeForTo.DatabaseID == 0)
+                if (!args.Configuration.TryGetValue("ToKeywordTypeID", out Meldanix.Common.Core.Configuration.ItemID keywordTypeForTo) || keywordTypeForTo.DatabaseID == 0)
                 {
                     result.AddIssue(new KeywordValueNotConfiguredIssue("ToKeywordTypeID"));
                 }

@@ -98,7 +98,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Rules.CheckDateP
             {
                 // A keyword type that is present but has DatabaseID 0 is treated the same as one
                 // that is missing.
-                if (!args.Configuration.TryGetValue("KeywordType", out Common.Core.Configuration.ItemID keywordType) || keywordType.DatabaseID == 0)
+                if (!args.Configuration.TryGetValue("KeywordType", out Meldanix.Common.Core.Configuration.ItemID keywordType) || keywordType.DatabaseID == 0)
                 {
                     result.AddIssue(new KeywordValueNotConfiguredIssue("KeywordType"));
                 }

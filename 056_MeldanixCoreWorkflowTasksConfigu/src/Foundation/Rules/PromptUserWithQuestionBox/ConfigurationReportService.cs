@@ -25,7 +25,7 @@ class ConfigurationReportService : ConfigurationReportServiceBase
         settingItems.Add(new ConfigReportSettingNameValuePair(Meldanix.Localization.Strings.GetString("STR_RC_WF_QUESTION_TEXT"), questionText));
         // The answer keyword type row appears only when that setting exists, while the other rows
         // always appear.
-        if (args.Configuration.TryGetValue("AnswerKeywordTypeID", out Common.Core.Configuration.ItemID keywordTypeID))
+        if (args.Configuration.TryGetValue("AnswerKeywordTypeID", out Meldanix.Common.Core.Configuration.ItemID keywordTypeID))
         {
             settingItems.Add(await ConfigReportSettingNameValuePair.CreateAsync(Meldanix.Localization.Strings.GetString("STR_RC_KEYTYPE_ANSWER"), args.Repository, keywordTypeID));
         }

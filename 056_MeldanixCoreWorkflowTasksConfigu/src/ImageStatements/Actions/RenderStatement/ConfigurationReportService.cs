@@ -36,7 +36,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.ImageStatements.Actions.Ren
 
             // When no distribution process value is stored, neither distribution row appears in
             // the report at all.
-            if (args.Configuration.TryGetValue("DistributionProcessID", out Common.Core.Configuration.ItemID distributionID))
+            if (args.Configuration.TryGetValue("DistributionProcessID", out Meldanix.Common.Core.Configuration.ItemID distributionID))
             {
                 // A database ID of zero means no distribution process was chosen, so the report
                 // shows the localized "none" text and skips the distribution print queue.

@@ -27,11 +27,11 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.SMS.Actions.SendSmsNotifica
 
             IItemID smsProfileId;
             // A missing key, a null value and ItemID.None all count as not configured.
-            if (!args.Configuration.TryGetValue(PropertyNames.SmsProfileId, out smsProfileId) || smsProfileId == null || (Common.Core.Configuration.ItemID)smsProfileId == Common.Core.Configuration.ItemID.None)
+            if (!args.Configuration.TryGetValue(PropertyNames.SmsProfileId, out smsProfileId) || smsProfileId == null || (Meldanix.Common.Core.Configuration.ItemID)smsProfileId == Meldanix.Common.Core.Configuration.ItemID.None)
             {
                 result.AddIssue(new SmsProfileNotConfiguredIssue("SelectedSmsProfile"));
             }
-            else if (await args.Repository.TryGetRepositoryItemAsync<IRepositoryItem>((Common.Core.Configuration.ItemID)smsProfileId) == null)
+            else if (await args.Repository.TryGetRepositoryItemAsync<IRepositoryItem>((Meldanix.Common.Core.Configuration.ItemID)smsProfileId) == null)
             {
                 result.AddIssue(new SmsProfileNotConfiguredIssue("SelectedSmsProfile"));
             }
@@ -43,7 +43,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.SMS.Actions.SendSmsNotifica
             {
                 result.AddIssue(ValidationCategories.TaskConfigurationIssue, Strings.GetString("STR_RC_NOTIFICATION_WAS_NOT_SPECIFIED"), PropertyNames.Notification);
             }
-            else if (await args.Repository.TryGetRepositoryItemAsync<IRepositoryItem>((Common.Core.Configuration.ItemID)notificationId) == null)
+            else if (await args.Repository.TryGetRepositoryItemAsync<IRepositoryItem>((Meldanix.Common.Core.Configuration.ItemID)notificationId) == null)
             {
                 result.AddIssue(ValidationCategories.TaskConfigurationIssue, Strings.GetString("STR_RC_NOTIFICATION_WAS_NOT_SPECIFIED"), PropertyNames.Notification);
             }
@@ -66,11 +66,11 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.SMS.Actions.SendSmsNotifica
                 else
                 {
                     IItemID keywordTypeId;
-                    if (!args.Configuration.TryGetValue(PropertyNames.KeywordTypeId, out keywordTypeId) || keywordTypeId == null || (Common.Core.Configuration.ItemID)keywordTypeId == Common.Core.Configuration.ItemID.None)
+                    if (!args.Configuration.TryGetValue(PropertyNames.KeywordTypeId, out keywordTypeId) || keywordTypeId == null || (Meldanix.Common.Core.Configuration.ItemID)keywordTypeId == Meldanix.Common.Core.Configuration.ItemID.None)
                     {
                         result.AddIssue(new KeywordTypeNotConfiguredIssue(PropertyNames.KeywordTypeId));
                     }
-                    else if (await args.Repository.TryGetRepositoryItemAsync<IRepositoryItem>((Common.Core.Configuration.ItemID)keywordTypeId) == null)
+                    else if (await args.Repository.TryGetRepositoryItemAsync<IRepositoryItem>((Meldanix.Common.Core.Configuration.ItemID)keywordTypeId) == null)
                     {
                         result.AddIssue(new KeywordTypeNotConfiguredIssue(PropertyNames.KeywordTypeId));
                     }

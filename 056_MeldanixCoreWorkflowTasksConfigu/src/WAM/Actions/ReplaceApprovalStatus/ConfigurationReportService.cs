@@ -28,11 +28,11 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.WAM.Actions.ReplaceApproval
         {
             var items = new List<ConfigReportSetting>();
 
-            args.Configuration.TryGetValue("LifeCycleID", out Common.Core.Configuration.ItemID lifeCycleID);
+            args.Configuration.TryGetValue("LifeCycleID", out Meldanix.Common.Core.Configuration.ItemID lifeCycleID);
             items.Add(await ConfigReportSettingNameValuePair.CreateAsync(Strings.GetString("STR_RC_LIFECYCLE"),
                                                                          args.Repository,
                                                                          lifeCycleID));
-            args.Configuration.TryGetValue("QueueID", out Common.Core.Configuration.ItemID queueID);
+            args.Configuration.TryGetValue("QueueID", out Meldanix.Common.Core.Configuration.ItemID queueID);
             items.Add(await ConfigReportSettingNameValuePair.CreateAsync(Strings.GetString("STR_RC_APPROVAL_QUEUE"),
                                                                          args.Repository,
                                                                          queueID));

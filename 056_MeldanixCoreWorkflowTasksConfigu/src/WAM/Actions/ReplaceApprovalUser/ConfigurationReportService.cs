@@ -35,11 +35,11 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.WAM.Actions.ReplaceApproval
 
             // A missing life cycle leaves lifeCycleID at its default, and a row is still added so
             // the report layout stays fixed.
-            args.Configuration.TryGetValue("LifeCycleID", out Common.Core.Configuration.ItemID lifeCycleID);
+            args.Configuration.TryGetValue("LifeCycleID", out Meldanix.Common.Core.Configuration.ItemID lifeCycleID);
             items.Add(await ConfigReportSettingNameValuePair.CreateAsync(Strings.GetString("STR_RC_LIFECYCLE"),
                                                                          args.Repository,
                                                                          lifeCycleID));
-            args.Configuration.TryGetValue("QueueID", out Common.Core.Configuration.ItemID queueID);
+            args.Configuration.TryGetValue("QueueID", out Meldanix.Common.Core.Configuration.ItemID queueID);
             items.Add(await ConfigReportSettingNameValuePair.CreateAsync(Strings.GetString("STR_RC_APPROVAL_QUEUE"),
                                                                          args.Repository,
                                                                          queueID));
@@ -71,7 +71,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.WAM.Actions.ReplaceApproval
 
                     // A missing keyword type still gets a row with an empty value, so the report
                     // shows the setting as blank instead of leaving it out.
-                    if (args.Configuration.TryGetValue("KeywordTypeID", out Common.Core.Configuration.ItemID keywordTypeID))
+                    if (args.Configuration.TryGetValue("KeywordTypeID", out Meldanix.Common.Core.Configuration.ItemID keywordTypeID))
                     {
                         replacedApproverSection.Items.Add(await ConfigReportSettingNameValuePair.CreateAsync(Strings.GetString("STR_RC_KEYWORDTYPE"),
                                                                                                               args.Repository,
@@ -120,7 +120,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.WAM.Actions.ReplaceApproval
                                                                                       Strings.GetString("STR_OS_APPROVAL_USER")));
                     // Without a UserID the row is kept with an empty value, matching how the role
                     // case below handles a missing RoleID.
-                    if (args.Configuration.TryGetValue("UserID", out Common.Core.Configuration.ItemID itemID))
+                    if (args.Configuration.TryGetValue("UserID", out Meldanix.Common.Core.Configuration.ItemID itemID))
                     {
                         replaceWithSection.Items.Add(await ConfigReportSettingNameValuePair.CreateAsync(Strings.GetString("STR_OS_APPROVAL_USER"),
                                                                                                         args.Repository,
@@ -135,7 +135,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.WAM.Actions.ReplaceApproval
                 case TaskConfiguration.ApproverTypeEnum.Role:
                     replaceWithSection.Items.Add(new ConfigReportSettingNameValuePair(Strings.GetString("STR_RC_TYPE"),
                                                                                       Strings.GetString("STR_OS_APPROVAL_ROLE")));
-                    if (args.Configuration.TryGetValue("RoleID", out Common.Core.Configuration.ItemID roleID))
+                    if (args.Configuration.TryGetValue("RoleID", out Meldanix.Common.Core.Configuration.ItemID roleID))
                     {
                         replaceWithSection.Items.Add(await ConfigReportSettingNameValuePair.CreateAsync(Strings.GetString("STR_OS_APPROVAL_ROLE"),
                                                                                                         args.Repository,

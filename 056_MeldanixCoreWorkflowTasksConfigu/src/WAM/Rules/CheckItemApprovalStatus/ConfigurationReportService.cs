@@ -26,7 +26,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.WAM.Rules.CheckItemApproval
         {
             var configReportSettingList = new List<ConfigReportSetting>();
 
-            args.Configuration.TryGetValue("ProcessID", out Common.Core.Configuration.ItemID processID);
+            args.Configuration.TryGetValue("ProcessID", out Meldanix.Common.Core.Configuration.ItemID processID);
             configReportSettingList.Add(await ConfigReportSettingNameValuePair.CreateAsync(Strings.GetString("STR_OS_APPROVAL_PROCESS"), args.Repository, processID));
 
             // An unset Status reports as 0 cast to the enum.

@@ -21,7 +21,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.WAM.Rules.CheckItemApproval
         {
             var result = Create<IValidationResult>();
 
-            if (!args.Configuration.TryGetValue("ProcessID", out Common.Core.Configuration.ItemID processID))
+            if (!args.Configuration.TryGetValue("ProcessID", out Meldanix.Common.Core.Configuration.ItemID processID))
                 result.AddIssue(new ApprovalProcessNotConfiguredIssue("ProcessID"));
 
             return Task.FromResult(result);

@@ -27,7 +27,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.WAM.Rules.CheckUserApproval
         {
             var configReportSettingList = new List<ConfigReportSetting>();
 
-            args.Configuration.TryGetValue("ProcessID", out Common.Core.Configuration.ItemID processID);
+            args.Configuration.TryGetValue("ProcessID", out Meldanix.Common.Core.Configuration.ItemID processID);
             configReportSettingList.Add(await ConfigReportSettingNameValuePair.CreateAsync(Strings.GetString("STR_OS_APPROVAL_PROCESS"), args.Repository, processID));
 
             // A missing Status reads as 0 and is cast to ApprovalStatusType as is, so it may match

@@ -23,14 +23,14 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.WAM.Rules.CheckUserApproval
         {
             var result = Create<IValidationResult>();
 
-            if (!args.Configuration.TryGetValue("ProcessID", out Common.Core.Configuration.ItemID processID))
+            if (!args.Configuration.TryGetValue("ProcessID", out Meldanix.Common.Core.Configuration.ItemID processID))
                 result.AddIssue(new ApprovalProcessNotConfiguredIssue("ProcessID"));
 
             // When UserFromType is missing, the out value is 0, so neither branch runs; only 2
             // requires a keyword type and only 3 requires a property name.
             if (args.Configuration.TryGetValue("UserFromType", out long userFromType) && userFromType == 2)
             {
-                if (!args.Configuration.TryGetValue("KeywordTypeID", out Common.Core.Configuration.ItemID keywordTypeID))
+                if (!args.Configuration.TryGetValue("KeywordTypeID", out Meldanix.Common.Core.Configuration.ItemID keywordTypeID))
                     result.AddIssue(new ValidationIssueImpl(ValidationCategories.TaskConfigurationIssue, Strings.GetString("STR_OS_KEYWORD_TYPE_NOT_CONFIGURED"), ValidationIssueSeverity.High, "KeywordTypeID"));
             }
             else if (userFromType == 3)

@@ -27,7 +27,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.WAM.Rules.ItemInApprovalPro
 
             // If ProcessID is unset the out variable keeps its default, which is still passed on
             // to build the report row.
-            args.Configuration.TryGetValue("ProcessID", out Common.Core.Configuration.ItemID processID);
+            args.Configuration.TryGetValue("ProcessID", out Meldanix.Common.Core.Configuration.ItemID processID);
             configReportSettingList.Add(await ConfigReportSettingNameValuePair.CreateAsync(Strings.GetString("STR_OS_APPROVAL_PROCESS"), args.Repository, processID));
 
             return configReportSettingList;

@@ -24,7 +24,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.WAM.Rules.ItemInApprovalPro
 
             // Only the presence of ProcessID is checked; a stored value is not looked up in the
             // repository here.
-            if ( !args.Configuration.TryGetValue( "ProcessID", out Common.Core.Configuration.ItemID processID ) )
+            if ( !args.Configuration.TryGetValue( "ProcessID", out Meldanix.Common.Core.Configuration.ItemID processID ) )
                 result.AddIssue( new ApprovalProcessNotConfiguredIssue( "ProcessID" ) );
 
             return Task.FromResult( result );

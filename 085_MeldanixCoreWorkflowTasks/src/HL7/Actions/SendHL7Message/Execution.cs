@@ -126,7 +126,7 @@ internal class Execution : ExecutionBase<Configuration, IWorkItem>
                 // For Link parameters the value names a document pop URL by ID; an unknown ID adds
                 // no parameter.
                 long.TryParse(value, out documentPopUrlID);
-                var documentPopUrl = Common.Core.ServiceProvider.GetRequiredService<IDocPopUrlProvider>().GetDocPopUrls(session.DataSourceName).Find(documentPopUrlID);
+                var documentPopUrl = Meldanix.Common.Core.ServiceProvider.GetRequiredService<IDocPopUrlProvider>().GetDocPopUrls(session.DataSourceName).Find(documentPopUrlID);
 
                 if (documentPopUrl != null)
                 {
@@ -262,7 +262,7 @@ internal class Execution : ExecutionBase<Configuration, IWorkItem>
     /// <returns>The resulting checksum</returns>
     private string GenerateChecksum(Session session, string queryString)
     {
-        var options = Common.Core.ServiceProvider.GetRequiredService<IOptions<WorkflowOptions>>();
+        var options = Meldanix.Common.Core.ServiceProvider.GetRequiredService<IOptions<WorkflowOptions>>();
         var configKey = options.Value.PopChecksumKey;
 
         if (string.IsNullOrWhiteSpace(configKey))
