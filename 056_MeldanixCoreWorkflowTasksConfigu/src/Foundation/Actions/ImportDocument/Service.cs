@@ -1,3 +1,5 @@
+using DatabaseFlags = Meldanix.Workflow.DatabaseFlags;
+
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.ImportDocument
 {
 	using System;

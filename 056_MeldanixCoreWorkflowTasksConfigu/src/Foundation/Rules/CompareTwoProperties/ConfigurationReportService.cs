@@ -10,6 +10,8 @@ using Meldanix.Localization;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;
 
+using DatabaseFlags = Meldanix.Workflow.DatabaseFlags;
+
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Rules.CompareTwoProperties
 {
 	/// <summary>

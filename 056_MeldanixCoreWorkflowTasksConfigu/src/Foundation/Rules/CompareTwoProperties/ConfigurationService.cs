@@ -5,6 +5,8 @@ using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Rules.CompareTwoProperties;
 
+using DatabaseFlags = Meldanix.Workflow.DatabaseFlags;
+
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Rules.CompareTwoProperties
 {
 	/// <summary>

@@ -2,6 +2,8 @@ using System.Collections.Generic;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;
 
+using DatabaseFlags = Meldanix.Workflow.DatabaseFlags;
+
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Rules.RelatedItemExists;
 
 /// <summary>

@@ -7,6 +7,8 @@ using Meldanix.Core.Workflow.Tasks.Configuration.ValidationIssues;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;
 
+using DatabaseFlags = Meldanix.Workflow.DatabaseFlags;
+
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Rules.RelatedItemExists;
 
 /// <summary>

@@ -26,17 +26,17 @@ namespace Meldanix.Core.Workflow.Tasks.SMS.Actions.SendSmsNotification
 
         public Execution(ITaskExecutionUtils utils)
         {
-            Common.Guard.VerifyArgumentNotNull(utils, "utils");
+            Meldanix.Common.Guard.VerifyArgumentNotNull(utils, "utils");
             _taskExecutionUtils = utils;
         }
 
         public override ExecutionResult Execute(ISession session, IWorkItem item, IQueue queue, MeldanixConfig configuration,
             ITaskExecutionArgs args)
         {
-            Common.Guard.VerifyArgumentNotNull(session, "session");
-            Common.Guard.VerifyArgumentNotNull(item, "item");
-            Common.Guard.VerifyArgumentNotNull(configuration, "configuration");
-            Common.Guard.VerifyArgumentNotNull(args, "args");
+            Meldanix.Common.Guard.VerifyArgumentNotNull(session, "session");
+            Meldanix.Common.Guard.VerifyArgumentNotNull(item, "item");
+            Meldanix.Common.Guard.VerifyArgumentNotNull(configuration, "configuration");
+            Meldanix.Common.Guard.VerifyArgumentNotNull(args, "args");
 
             args.LastExecutionStatus = LastExecutionStatus.Running;
             ExecutionResult res = ExecutionResult.None;

@@ -1,6 +1,7 @@
 using System;
 using System.Threading.Tasks;
 using Meldanix.Common;
+using Guard = Meldanix.Common.Guard;
 using Meldanix.Core.Workflow.Tasks.Configuration.ShareBase.Actions.SetPropertyToShareBaseURL;
 using Meldanix.ShareBaseClient;
 using Meldanix.ShareBaseClient.Workflow;
