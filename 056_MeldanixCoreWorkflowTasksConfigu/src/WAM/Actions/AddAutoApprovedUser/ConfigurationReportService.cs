@@ -11,6 +11,8 @@ using Meldanix.Configuration.Repository.Items;
 using Meldanix.Workflow.Tasks.WAM.Actions.AddAutoApprovedUser;
 using Strings = Meldanix.Localization.Strings;
 
+using UserForType = Meldanix.Workflow.WAM.ApprovalUserFromType;
+
 namespace Meldanix.Core.Workflow.Tasks.Configuration.WAM.Actions.AddAutoApprovedUser
 {
     internal class ConfigurationReportService : ConfigurationReportServiceBase

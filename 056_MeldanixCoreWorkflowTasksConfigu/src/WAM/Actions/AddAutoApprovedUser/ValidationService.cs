@@ -10,6 +10,8 @@ using Meldanix.Workflow.Shared.WAM;
 using Meldanix.Workflow.Tasks.WAM.Actions.AddAutoApprovedUser;
 using Strings = Meldanix.Localization.Strings;
 
+using UserForType = Meldanix.Workflow.WAM.ApprovalUserFromType;
+
 namespace Meldanix.Core.Workflow.Tasks.Configuration.WAM.Actions.AddAutoApprovedUser
 {
     internal class ValidationService : ValidationServiceBase

@@ -11,6 +11,8 @@ using Meldanix.Workflow.Shared.WAM;
 using Meldanix.Workflow.Tasks.WAM.Actions.ApproveRejectItem;
 using Strings = Meldanix.Localization.Strings;
 
+using UserForType = Meldanix.Workflow.WAM.ApprovalUserFromType;
+
 namespace Meldanix.Core.Workflow.Tasks.Configuration.WAM.Actions.ApproveRejectItem
 {
     internal class ConfigurationReportService : ConfigurationReportServiceBase

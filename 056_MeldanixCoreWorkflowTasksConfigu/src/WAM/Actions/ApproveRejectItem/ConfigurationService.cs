@@ -3,6 +3,8 @@ using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Workflow.Shared.WAM;
 using Meldanix.Workflow.Tasks.WAM.Actions.ApproveRejectItem;
 
+using UserForType = Meldanix.Workflow.WAM.ApprovalUserFromType;
+
 namespace Meldanix.Core.Workflow.Tasks.Configuration.WAM.Actions.ApproveRejectItem
 {
     internal class ConfigurationService : ConfigurationServiceBase<global::Meldanix.Workflow.Tasks.WAM.Actions.ApproveRejectItem.TaskConfiguration>

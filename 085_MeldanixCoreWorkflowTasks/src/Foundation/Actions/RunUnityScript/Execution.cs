@@ -129,10 +129,10 @@ internal class Execution : ExecutionBase<
 		ExecuteUnityScriptSuspendedTask resumedTask = (ExecuteUnityScriptSuspendedTask)resumedTaskIn;
 			
 		// Update the cache indicating we are resuming client side execution
-		if (session.Cache.ContainsKey(CacheKeys.UnityScriptClientSideExecutionDepth))
+		if (session.Cache.ContainsKey(CacheKey.UnityScriptClientSideExecutionDepth))
 		{
-			int currentExecutionDepth = (int)session.Cache.GetItem(CacheKeys.UnityScriptClientSideExecutionDepth);
-			session.Cache.AddItem(CacheKeys.UnityScriptClientSideExecutionDepth, currentExecutionDepth - 1, true);
+			int currentExecutionDepth = (int)session.Cache.GetItem(CacheKey.UnityScriptClientSideExecutionDepth);
+			session.Cache.AddItem(CacheKey.UnityScriptClientSideExecutionDepth, currentExecutionDepth - 1, true);
 		}
 
 		ExecutionResult result = ExecutionResult.None;
@@ -291,14 +291,14 @@ internal class Execution : ExecutionBase<
 			{
 				// Counts the client-side scripts that are suspended and waiting. Resume subtracts
 				// 1 from this count.
-				if (session.Cache.ContainsKey(CacheKeys.UnityScriptClientSideExecutionDepth))
+				if (session.Cache.ContainsKey(CacheKey.UnityScriptClientSideExecutionDepth))
 				{
-					int currentExecutionDepth = (int)session.Cache.GetItem(CacheKeys.UnityScriptClientSideExecutionDepth);
-					session.Cache.AddItem(CacheKeys.UnityScriptClientSideExecutionDepth, currentExecutionDepth + 1, true);
+					int currentExecutionDepth = (int)session.Cache.GetItem(CacheKey.UnityScriptClientSideExecutionDepth);
+					session.Cache.AddItem(CacheKey.UnityScriptClientSideExecutionDepth, currentExecutionDepth + 1, true);
 				}
 				else
 				{
-					session.Cache.AddItem(CacheKeys.UnityScriptClientSideExecutionDepth, 1);
+					session.Cache.AddItem(CacheKey.UnityScriptClientSideExecutionDepth, 1);
 				}
 
 				ExecuteUnityScriptSuspendedTask suspendedTask = new ExecuteUnityScriptSuspendedTask(document);
@@ -331,9 +331,9 @@ internal class Execution : ExecutionBase<
 			{
 				// If anything fails while suspending, the counter is removed completely instead of
 				// decremented.
-				if (session.Cache.ContainsKey(CacheKeys.UnityScriptClientSideExecutionDepth))
+				if (session.Cache.ContainsKey(CacheKey.UnityScriptClientSideExecutionDepth))
 				{
-					session.Cache.RemoveItem(CacheKeys.UnityScriptClientSideExecutionDepth, true);
+					session.Cache.RemoveItem(CacheKey.UnityScriptClientSideExecutionDepth, true);
 				}
 
 				throw;

@@ -125,14 +125,14 @@ internal class Execution : ExecutionBase<Configuration, IWorkItem>
 				// Counts client-side scripts that are suspended and still waiting. Each suspend
 				// adds 1 here and each Resume subtracts 1. For example, two nested suspends leave
 				// a depth of 2, and one resume brings it back to 1.
-				if (session.Cache.ContainsKey(CacheKeys.UnityScriptClientSideExecutionDepth))
+				if (session.Cache.ContainsKey(CacheKey.UnityScriptClientSideExecutionDepth))
 				{
-					int currentExecutionDepth = (int) session.Cache.GetItem(CacheKeys.UnityScriptClientSideExecutionDepth);
-					session.Cache.AddItem(CacheKeys.UnityScriptClientSideExecutionDepth, currentExecutionDepth + 1, true);
+					int currentExecutionDepth = (int) session.Cache.GetItem(CacheKey.UnityScriptClientSideExecutionDepth);
+					session.Cache.AddItem(CacheKey.UnityScriptClientSideExecutionDepth, currentExecutionDepth + 1, true);
 				}
 				else
 				{
-					session.Cache.AddItem(CacheKeys.UnityScriptClientSideExecutionDepth, 1);
+					session.Cache.AddItem(CacheKey.UnityScriptClientSideExecutionDepth, 1);
 				}
 
 				try
@@ -166,9 +166,9 @@ internal class Execution : ExecutionBase<Configuration, IWorkItem>
 				{
 					// If building the suspended task fails, the counter is removed completely
 					// instead of decremented. Any outer nesting depth is lost along with it.
-					if (session.Cache.ContainsKey(CacheKeys.UnityScriptClientSideExecutionDepth))
+					if (session.Cache.ContainsKey(CacheKey.UnityScriptClientSideExecutionDepth))
 					{
-						session.Cache.RemoveItem(CacheKeys.UnityScriptClientSideExecutionDepth, true);
+						session.Cache.RemoveItem(CacheKey.UnityScriptClientSideExecutionDepth, true);
 					}
 					throw;
 				}
@@ -207,10 +207,10 @@ internal class Execution : ExecutionBase<Configuration, IWorkItem>
 			ExecuteUnityScriptSuspendedTask resumedTask = (ExecuteUnityScriptSuspendedTask) resumedTaskIn;
 			// Undoes the increment made when the task was suspended. If the key is already gone,
 			// for example after a failed suspend, nothing is decremented.
-			if (session.Cache.ContainsKey(CacheKeys.UnityScriptClientSideExecutionDepth))
+			if (session.Cache.ContainsKey(CacheKey.UnityScriptClientSideExecutionDepth))
 			{
-				int currentExecutionDepth = (int) session.Cache.GetItem(CacheKeys.UnityScriptClientSideExecutionDepth);
-				session.Cache.AddItem(CacheKeys.UnityScriptClientSideExecutionDepth, currentExecutionDepth - 1, true);
+				int currentExecutionDepth = (int) session.Cache.GetItem(CacheKey.UnityScriptClientSideExecutionDepth);
+				session.Cache.AddItem(CacheKey.UnityScriptClientSideExecutionDepth, currentExecutionDepth - 1, true);
 			}
 
 			ExecutionResult result = ExecutionResult.False;
