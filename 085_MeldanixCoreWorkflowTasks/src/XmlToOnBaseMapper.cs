@@ -245,7 +245,7 @@ namespace Meldanix.Core.Workflow.Tasks
 							if (expressionEvaluator != null && !string.IsNullOrWhiteSpace(kw.Expression))
 							{
 								object result = null;
-								bool expressionSucceeded = expressionEvaluator.EvaluateExpression(kw.Expression, rawValue, ref result);
+								bool expressionSucceeded = expressionEvaluator.EvaluateExpression(kw.Expression, rawValue, out result);
 								if (expressionSucceeded)
 								{
 									if (result != null)

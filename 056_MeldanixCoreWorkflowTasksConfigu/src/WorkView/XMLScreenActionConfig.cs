@@ -172,7 +172,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView
                 WVScreenAction screenAction = null;
                 // The repository name replaces the stored name when the action is found; otherwise
                 // the name saved in the XML is kept.
-                bool found = WVScreenAction.TryFindByID(repository, new Meldanix.Common.Core.Configuration.ItemID(Meldanix.Common.Core.Repository.RepositoryItemType.WVScreenAction, id), ref screenAction);
+                bool found = WVScreenAction.TryFindByID(repository, new Meldanix.Common.Core.Configuration.ItemID(Meldanix.Common.Core.Repository.RepositoryItemType.WVScreenAction, id), out screenAction);
                 if (found)
                 {
                     name = screenAction.Name;

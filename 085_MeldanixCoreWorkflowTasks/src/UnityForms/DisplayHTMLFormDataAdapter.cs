@@ -535,6 +535,7 @@ namespace Meldanix.Core.Workflow.Tasks.UnityForms
 		/// </summary>
 		private readonly WorkItemDataSourceIdentifier _sourceIdentifier;
 		private KeywordRecordTypeList _keywordRecordTypes;
+		private DocumentType _formDocumentType;
 
 		private readonly FieldValuePropertyProcessor _propertyProcessor;
 

@@ -112,7 +112,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.EForms.Actions.DisplayHTMLF
                                 string keyTypeName = null;
                                 // A missing name is not an error; the field keeps its ID and gets
                                 // an empty name.
-                                if (!readerInternal.TryGetKeywordTypeName(field.keytypenum, ref keyTypeName))
+                                if (!readerInternal.TryGetKeywordTypeName(field.keytypenum, out keyTypeName))
                                     keyTypeName = string.Empty;    // No name yet; an auto-generated form being updated may change
                                 var keyTypeItemID = new ItemID(RepositoryItemType.KeywordType, field.keytypenum);
                                 item = new Meldanix.Common.Core.Configuration.FormField(keyTypeName, keyTypeItemID);

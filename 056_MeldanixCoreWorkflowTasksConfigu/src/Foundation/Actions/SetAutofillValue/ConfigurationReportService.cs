@@ -1,6 +1,7 @@
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.SetAutofillValue
 {
 using System;
+using ItemID = Meldanix.Common.Core.Configuration.ItemID;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;

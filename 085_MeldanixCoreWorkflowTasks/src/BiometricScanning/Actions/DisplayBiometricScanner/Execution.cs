@@ -239,7 +239,7 @@ namespace Meldanix.Core.Workflow.Tasks.BiometricScanning.Actions.DisplayBiometri
                             // data is set directly on the bag. Both read-backs only feed the debug
                             // trace and do not affect the result.
                             _propertyBagService.SetProperty(propertyBag, args.WorkflowTrace, scanLocationPropertyName, actualScanLocation);
-                            if (propertyBag.TryGetValue(scanLocationPropertyName, ref storedLocation))
+                            if (propertyBag.TryGetValue(scanLocationPropertyName, out storedLocation))
                             {
                                 args.WorkflowTrace.Write(
                                     WorkflowTraceLevel.DEBUG,
@@ -252,7 +252,7 @@ namespace Meldanix.Core.Workflow.Tasks.BiometricScanning.Actions.DisplayBiometri
                             }
 
                             propertyBag.Set(scanDataPropertyName, biometricData);
-                            if (propertyBag.TryGetValue(scanDataPropertyName, ref storedData))
+                            if (propertyBag.TryGetValue(scanDataPropertyName, out storedData))
                             {
                                 args.WorkflowTrace.Write(
                                     WorkflowTraceLevel.DEBUG,

@@ -768,7 +768,7 @@ namespace Meldanix.Core.Workflow.Tasks.EForms.Actions.CreateNewForm
 			{
 				IKeywordRecordType recType = null;
 
-				if (eformDocType.GetKeywordRecordTypeForKeywordType(keyType, ref recType))
+				if (eformDocType.GetKeywordRecordTypeForKeywordType(keyType, out recType))
 				{
 					foreach (KeywordRecord keyRecord in keyRecords)
 					{

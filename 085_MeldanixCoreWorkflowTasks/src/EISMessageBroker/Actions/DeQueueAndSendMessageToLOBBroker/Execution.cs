@@ -88,7 +88,7 @@ namespace Meldanix.Core.Workflow.Tasks.EISMessageBroker.Actions.DeQueueAndSendMe
             long incomingMsgID = 0L;
             // A missing ID or 0 means no message was published for this item, including the case
             // where the publish action failed and stored 0.
-            if (!wfProperties.TryGetValue(messageIdPropName, ref incomingMsgID) || incomingMsgID == 0)
+            if (!wfProperties.TryGetValue(messageIdPropName, out incomingMsgID) || incomingMsgID == 0)
             {
                 throw new TaskTypeConfigurationException(Strings.GetString("STR_OS_MSGID_NOT_FOUND_IN_PROP"));
             }
@@ -101,7 +101,7 @@ namespace Meldanix.Core.Workflow.Tasks.EISMessageBroker.Actions.DeQueueAndSendMe
             string payload = "";
             // Dequeuing by ID takes only the message published for this item, not the next one in
             // the queue.
-            if (!messageBroker.TryDequeueMessageByID(wfSession, incomingMsgID, ref dRes, ref message, ref payload ) )
+            if (!messageBroker.TryDequeueMessageByID(wfSession, incomingMsgID, out dRes, out message, out payload ) )
             {
                 switch (dRes)
                 {

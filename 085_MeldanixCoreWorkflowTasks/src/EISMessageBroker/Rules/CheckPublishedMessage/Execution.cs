@@ -113,7 +113,7 @@ namespace Meldanix.Core.Workflow.Tasks.EISMessageBroker.Rules.CheckPublishedMess
 
 			// A zero message number counts the same as an absent property, since no broker message
 			// can be looked up for it.
-			if (!propertyBag.TryGetValue(msIDHolder, ref eismsgnum) || eismsgnum == 0)
+			if (!propertyBag.TryGetValue(msIDHolder, out eismsgnum) || eismsgnum == 0)
 			{
 				throw new TaskTypeConfigurationException(Localization.Strings.GetString("STR_OS_MSGID_NOT_FOUND_IN_PROP"));
 			}
@@ -270,11 +270,11 @@ namespace Meldanix.Core.Workflow.Tasks.EISMessageBroker.Rules.CheckPublishedMess
 			// Double-checked lookup: the first call hands back the lock object for this data
 			// source and task, and the second call inside the lock stops two threads that both
 			// missed from each loading and caching the mapping.
-			if (!cache.TryGetCachedRuleConfiguration(session.DataSourceName, args.TaskID, ref mapper, ref syncObject))
+			if (!cache.TryGetCachedRuleConfiguration(session.DataSourceName, args.TaskID, out mapper, out syncObject))
 			{
 				lock (syncObject)
 				{
-					if (!cache.TryGetCachedRuleConfiguration(session.DataSourceName, args.TaskID, ref mapper, ref syncObject))
+					if (!cache.TryGetCachedRuleConfiguration(session.DataSourceName, args.TaskID, out mapper, out syncObject))
 					{
 						var xmlmapperContent = MessageBroker.GetMessageBroker(session).GetMappingConfigurationData(session, msgmapnum);
 						if (!String.IsNullOrEmpty(xmlmapperContent))

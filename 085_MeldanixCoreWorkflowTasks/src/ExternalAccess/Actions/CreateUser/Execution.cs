@@ -77,7 +77,7 @@ namespace Meldanix.Core.Workflow.Tasks.ExternalAccess.Actions.CreateUser
       try
       {
         Dictionary<User.NamedLicense, Result> licenseResults = null;
-        User fromUserProperties = adminServices.CreateUserUsingAlreadyHashedPassword(userProperties, ref licenseResults);
+        User fromUserProperties = adminServices.CreateUserUsingAlreadyHashedPassword(userProperties, out licenseResults);
         TypeRepository repository = TypeRepository.GetRepository((ISession) session);
         // Each account is linked to its portal by an "externalxusers" row holding the user number,
         // the client number and flag "0".

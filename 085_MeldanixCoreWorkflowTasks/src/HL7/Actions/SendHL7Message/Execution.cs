@@ -1,4 +1,5 @@
 using System;
+using ItemID = Meldanix.Common.Core.Configuration.ItemID;
 using System.Collections.Generic;
 using System.Configuration;
 using Meldanix.Applications.Web.Security;

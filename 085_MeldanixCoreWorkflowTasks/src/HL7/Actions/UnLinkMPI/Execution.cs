@@ -1,4 +1,5 @@
 using System;
+using ItemID = Meldanix.Common.Core.Configuration.ItemID;
 using System.Linq;
 using Meldanix.Core.MedicalRecords;
 using Meldanix.Core.Workflow.Tasks.Configuration.HL7.Actions.UnLinkMPI;

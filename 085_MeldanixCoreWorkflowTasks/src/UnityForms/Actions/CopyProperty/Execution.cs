@@ -64,7 +64,7 @@ namespace Meldanix.Core.Workflow.Tasks.UnityForms.Actions.CopyProperty
             UnityForm form = repository.GetFormTemplateByID(instance.Template.ID, instance.Template.RevisionNum);
 
             FormFieldBase baseField = null;
-            if (!form.TryGetFieldByID(configuration.FieldID, ref baseField))
+            if (!form.TryGetFieldByID(configuration.FieldID, out baseField))
             {
                 args.WorkflowTrace.Write("Invalid field specified '{0}'", configuration.FieldID);
                 args.LastExecutionStatus = LastExecutionStatus.Error;
