@@ -121,11 +121,11 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.EISWorkflowMessaging.Action
 
 			// The default stands in when the key is absent, matching the default written by
 			// ConfigurationService.
-			long overrideFileTypeOption = (long)FileExtensionOptions.DocumentType;
+			long overrideFileTypeOption = (long)OverrideFileTypeOptions.DefaultDocTypeFileExtension;
 			args.Configuration.TryGetValue(PropertyNames.OverrideFileTypeOption, out overrideFileTypeOption);
 
 			// A value outside the three known options adds no file-extension row.
-			if ((FileExtensionOptions)overrideFileTypeOption == FileExtensionOptions.Property)
+			if ((OverrideFileTypeOptions)overrideFileTypeOption == OverrideFileTypeOptions.Propertyvalue)
 			{
 				var fileExt = string.Empty;
 				// Unlike the other rows, these extension values are added whenever the key exists,
@@ -140,7 +140,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.EISWorkflowMessaging.Action
 					);
 				}
 			}
-			else if ((FileExtensionOptions)overrideFileTypeOption == FileExtensionOptions.Constant)
+			else if ((OverrideFileTypeOptions)overrideFileTypeOption == OverrideFileTypeOptions.Constantvalue)
 			{
 				var fileExt = string.Empty;
 				if (args.Configuration.TryGetValue(PropertyNames.FileExtensionConstant, out fileExt))
@@ -153,7 +153,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.EISWorkflowMessaging.Action
 					);
 				}
 			}
-			else if ((FileExtensionOptions)overrideFileTypeOption == FileExtensionOptions.DocumentType)
+			else if ((OverrideFileTypeOptions)overrideFileTypeOption == OverrideFileTypeOptions.DefaultDocTypeFileExtension)
 			{
 				results.Add(
 					new ConfigReportSettingNameValuePair(

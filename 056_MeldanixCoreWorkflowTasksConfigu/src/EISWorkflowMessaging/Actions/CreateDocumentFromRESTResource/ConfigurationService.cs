@@ -38,7 +38,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.EISWorkflowMessaging.Action
 			args.Configuration.Set(PropertyNames.StagingLocationPropertyName, string.Empty);
 			// Extension taken from the document type unless changed, so neither extension setting
 			// is needed by default.
-			args.Configuration.Set(PropertyNames.OverrideFileTypeOption, (long)FileExtensionOptions.DocumentType);
+			args.Configuration.Set(PropertyNames.OverrideFileTypeOption, (long)OverrideFileTypeOptions.DefaultDocTypeFileExtension);
 			args.Configuration.Set(PropertyNames.FileExtensionConstant, string.Empty);
 			args.Configuration.Set(PropertyNames.FileExtensionPropertyValue, string.Empty);
 			args.Configuration.Set(PropertyNames.DocumentHandleProperty, string.Empty);

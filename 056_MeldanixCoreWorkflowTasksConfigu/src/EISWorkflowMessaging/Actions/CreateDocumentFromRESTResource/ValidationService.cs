@@ -103,9 +103,9 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.EISWorkflowMessaging.Action
 
 			// The option is read again in the else-if; when the key is missing neither branch
 			// runs, and DocumentType needs no extension check.
-			long overrideFileTypeOption = (long)FileExtensionOptions.DocumentType;
+			long overrideFileTypeOption = (long)OverrideFileTypeOptions.DefaultDocTypeFileExtension;
 			if (args.Configuration.TryGetValue(PropertyNames.OverrideFileTypeOption, out overrideFileTypeOption)
-				&& (FileExtensionOptions)overrideFileTypeOption == FileExtensionOptions.Property)
+				&& (OverrideFileTypeOptions)overrideFileTypeOption == OverrideFileTypeOptions.Propertyvalue)
 			{
 				var fileExt = string.Empty;
 				if(!args.Configuration.TryGetValue(PropertyNames.FileExtensionPropertyValue, out fileExt)
@@ -116,7 +116,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.EISWorkflowMessaging.Action
 				}
 			}
 			else if(args.Configuration.TryGetValue(PropertyNames.OverrideFileTypeOption, out overrideFileTypeOption)
-				&& (FileExtensionOptions)overrideFileTypeOption == FileExtensionOptions.Constant)
+				&& (OverrideFileTypeOptions)overrideFileTypeOption == OverrideFileTypeOptions.Constantvalue)
 			{
 				var fileExt = string.Empty;
 				if (!args.Configuration.TryGetValue(PropertyNames.FileExtensionConstant, out fileExt)

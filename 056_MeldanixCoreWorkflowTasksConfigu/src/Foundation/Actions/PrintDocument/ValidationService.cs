@@ -12,6 +12,8 @@ using System.Threading.Tasks;
 
 using Strings = Meldanix.Localization.Strings;
 
+using ValidationCategories = Meldanix.Configuration.Repository.ValidationCategories;
+
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.PrintDocument
 {
     class ValidationService : ValidationServiceBase

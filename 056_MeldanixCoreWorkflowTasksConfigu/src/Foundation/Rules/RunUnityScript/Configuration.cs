@@ -12,6 +12,8 @@ using Meldanix.Workflow.Tasks;
 using JetBrains.Annotations;
 using Guard = Meldanix.Workflow.Shared.Guard;
 
+using IDType = Meldanix.Workflow.IDType;
+
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Rules.RunUnityScript
 {
     /// <summary>

@@ -2,6 +2,8 @@ using Meldanix.Common;
 using Meldanix.Workflow.Configuration;
 using Meldanix.Workflow.Tasks;
 
+using IDType = Meldanix.Workflow.IDType;
+
 namespace Meldanix.Core.Workflow.Tasks.Configuration.SharePoint.Actions.AddToContentSource
 {
     /// <summary>

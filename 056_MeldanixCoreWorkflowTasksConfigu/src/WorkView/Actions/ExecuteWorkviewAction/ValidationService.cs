@@ -8,6 +8,8 @@ using System.Threading;
 using Meldanix.Localization;
 using Meldanix.Configuration;
 
+using ValidationCategories = Meldanix.Configuration.Repository.ValidationCategories;
+
 namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Actions.ExecuteWorkviewAction
 {
     class ValidationService : WVValidationServiceBase

@@ -1,3 +1,5 @@
+using ValidationCategories = Meldanix.Configuration.Repository.ValidationCategories;
+
 namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Rules.CheckAttributeValue
 {
     using System;
