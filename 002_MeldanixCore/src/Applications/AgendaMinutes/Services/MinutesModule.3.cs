@@ -22,6 +22,8 @@ using Meldanix.Core;
 using System.Linq;
 using Meldanix.Applications.Minutes;
 using RollCallItem = Meldanix.Core.Applications.AgendaMinutes.Data.RollCallItem;
+using AttendanceStatusType = Meldanix.Core.Applications.AgendaMinutes.Data.AttendanceStatusType;
+using ItemType = Meldanix.Applications.Minutes.Common.ItemType;
 
 namespace Meldanix.Core.Applications.AgendaMinutes.Services
 {
