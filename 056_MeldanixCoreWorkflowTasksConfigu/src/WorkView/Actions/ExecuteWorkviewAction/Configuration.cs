@@ -4,6 +4,8 @@ using Meldanix.Workflow;
 using Meldanix.Workflow.Configuration;
 using Meldanix.Types;
 
+using Meldanix.Workflow.Shared;
+
 namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Actions.ExecuteWorkviewAction
 {
     /// <summary> Configuration settings for the Execute Workview Action task. </summary>

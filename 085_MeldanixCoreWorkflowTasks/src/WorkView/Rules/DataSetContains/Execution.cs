@@ -10,6 +10,8 @@ using Meldanix.WorkView.Enumerations;
 using Meldanix.WorkView.Providers;
 using IWorkItem = Meldanix.Workflow.IWorkItem;
 
+using Meldanix.Workflow.Shared;
+
 namespace Meldanix.Core.Workflow.Tasks.WorkView.Rules.DataSetContains
 {
 	using Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Rules.DataSetContains;

@@ -7,6 +7,8 @@ using Meldanix.Workflow.Tasks;
 using Meldanix.WorkView.Providers;
 using IWorkItem = Meldanix.Workflow.IWorkItem;
 
+using Meldanix.Workflow.Shared;
+
 namespace Meldanix.Core.Workflow.Tasks.WorkView.Rules.ObjectIsNew
 {
 	using Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Rules.ObjectIsNew;

@@ -8,6 +8,8 @@ using Meldanix.WorkView.Providers;
 using Meldanix.WorkView.Services;
 using IWorkItem = Meldanix.Workflow.IWorkItem;
 
+using Meldanix.Workflow.Shared;
+
 namespace Meldanix.Core.Workflow.Tasks.WorkView.Rules.WorkViewObjectExists
 {
     using Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Rules.WorkViewObjectExists;
