@@ -13,6 +13,8 @@ using Meldanix.Workflow.Tasks.Actions.SetKeywordFromPropertyValue;
 using Strings = Meldanix.Localization.Strings;
 using Meldanix.Workflow.Tasks;
 
+using SetKeywordFromPropertyStyle = Meldanix.Workflow.Tasks.Actions.SetKeywordFromPropertyValue.TaskConfiguration.SetKeywordFromPropertyStyle;
+
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.SetKeywordFromPropertyValue
 {
     /// <summary>
@@ -44,7 +46,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.SetKeywo
             args.Configuration.TryGetValue("SetKeywordStyle", out long keywordStyle);
             switch ((SetKeywordFromPropertyStyle)keywordStyle)
             {
-                case SetKeywordFromPropertyStyle.AddAsNewValue:
+                case SetKeywordFromPropertyStyle.AddAsNew:
                     cfgItems.Add(new ConfigReportSettingNameValuePair(Strings.GetString("STR_SET_TYPE"), Strings.GetString("STR_RC_WF_ADD_AS_NEW_KW_VALUE")));
 
                     // The delete-all option is shown only for a resolved, non-system keyword type.

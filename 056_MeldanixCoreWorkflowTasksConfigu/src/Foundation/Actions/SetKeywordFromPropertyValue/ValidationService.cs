@@ -7,6 +7,8 @@ using Meldanix.Workflow.Tasks;
 using Meldanix.Configuration.Repository;
 using Meldanix.Workflow;
 
+using SetKeywordFromPropertyStyle = Meldanix.Workflow.Tasks.Actions.SetKeywordFromPropertyValue.TaskConfiguration.SetKeywordFromPropertyStyle;
+
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.SetKeywordFromPropertyValue
 {
     internal class ValidationService : ValidationServiceBase
