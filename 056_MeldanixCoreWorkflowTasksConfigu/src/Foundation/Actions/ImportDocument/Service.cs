@@ -426,7 +426,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.ImportDo
 					result.AddIssue(Meldanix.Configuration.Repository.ValidationCategories.TaskConfigurationIssue,
 						Strings.GetString("STR_OS_DTA_NOT_CONFIG"),
 						Meldanix.Common.Core.Repository.ValidationIssueSeverity.Error,
-						Workflow.Tasks.Actions.ImportDocument.TaskConfiguration.WVDocTypeAssociationIDKey);
+						Meldanix.Workflow.Tasks.Actions.ImportDocument.TaskConfiguration.WVDocTypeAssociationIDKey);
 				}
 			}
 			else if (criterionType == Meldanix.Common.Core.Repository.RepositoryItemType.WorkViewAttributeKeytypeMap)
@@ -437,7 +437,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.ImportDo
 					result.AddIssue(Meldanix.Configuration.Repository.ValidationCategories.TaskConfigurationIssue,
 						Strings.GetString("STR_OS_ATTRIBKEYTYPEMAP_NOT_CONFIG"),
 						Meldanix.Common.Core.Repository.ValidationIssueSeverity.Error,
-						Workflow.Tasks.Actions.ImportDocument.TaskConfiguration.WVAttributeKeyTypeMapIDKey);
+						Meldanix.Workflow.Tasks.Actions.ImportDocument.TaskConfiguration.WVAttributeKeyTypeMapIDKey);
 				}
 			}
 
@@ -454,7 +454,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.ImportDo
 					result.AddIssue(Meldanix.Configuration.Repository.ValidationCategories.TaskConfigurationIssue,
 						Strings.GetString("STR_OS_DOCATTRIB_NOT_CONFIG"),
 						Meldanix.Common.Core.Repository.ValidationIssueSeverity.Error,
-						Workflow.Tasks.Actions.ImportDocument.TaskConfiguration.DocumentAttributeAddressKey);
+						Meldanix.Workflow.Tasks.Actions.ImportDocument.TaskConfiguration.DocumentAttributeAddressKey);
 				}
 			}
 
@@ -504,7 +504,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.ImportDo
 			// Whitespace-only names are skipped here, while validation only rejects null or empty
 			// names. At most one property name is ever returned.
 			if (configuration.TryGetValue(
-				Workflow.Tasks.Actions.ImportDocument.TaskConfiguration.SaveDocHandleToPropertyNameKey, out string propName)
+				Meldanix.Workflow.Tasks.Actions.ImportDocument.TaskConfiguration.SaveDocHandleToPropertyNameKey, out string propName)
 				&& !string.IsNullOrWhiteSpace(propName))
 			{
 				yield return propName;
