@@ -14,6 +14,7 @@ namespace Meldanix.Common.Core.ReportServices {
         public InputDefinition(string id, InputDataType dataType) {
             ID = id;
             DataType = dataType;
+            DefaultValue = new InputParameter(id, dataType);
             LogicalOperatorSet = LogicalOperatorFlags.All;
             ValuesDomain = new List<LabeledValue>();
             ReverseAutoFillSources = new List<string>();
@@ -50,7 +51,8 @@ namespace Meldanix.Common.Core.ReportServices {
         public bool InputRequired { get; set; }
         public bool CaseSensitive { get; set; }
         public int MaxLength { get; set; }
-        public object DefaultValue { get; set; }
+        /// <summary>The value the input takes when the user gives none; its Value is null when there is none.</summary>
+        public InputParameter DefaultValue { get; set; }
         public long CurrencyFormatID { get; set; }
         public int DisplayOrder { get; set; }
         public bool IsDisabled { get; set; }

@@ -1,4 +1,11 @@
 using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using Meldanix.ReportingDashboards.Shared.CoreAbstractions;
+using Meldanix.ReportingDashboards.Shared.Providers.RelativeDateTimeProviders;
+using Meldanix.ReportingDashboards.Shared.RelativeDateTimes;
 using Meldanix.ReportingDashboards.Shared.Data;
 using Meldanix.Common.Core.ReportServices.Flags;
 using Meldanix.ReportingDashboards.Enumerations;
@@ -155,6 +162,140 @@ namespace Meldanix.Common.Core.ReportServices {
             return flags | (long)(value == BinaryOperator.Or
                 ? DataProviderxColFlags.BinaryOperator_Or
                 : DataProviderxColFlags.BinaryOperator_And);
+        }
+            /// <summary>The DevExpress version named by the text a client sends (the enum value's name, in any case).</summary>
+        public static DevExpressVersion FromString(string value) {
+            return (DevExpressVersion)Enum.Parse(typeof(DevExpressVersion), value.Trim(), true);
+        }
+
+        /// <summary>
+        /// The name itself when it is not in use; else the name with " (2)", " (3)", ... (or the
+        /// given suffix format, {0} standing for the number) added, the name cut so that the result
+        /// keeps within maxLength characters.
+        /// </summary>
+        public static string GenerateUniqueName(string name, Func<string, bool> isNameInUse, int maxLength, string suffixFormat = null) {
+            name = name ?? string.Empty;
+            if (name.Length > maxLength) name = name.Substring(0, maxLength);
+            if (!isNameInUse(name)) return name;
+            string format = suffixFormat ?? " ({0})";
+            for (int n = 2; ; n++) {
+                string suffix = string.Format(CultureInfo.InvariantCulture, format, n);
+                if (suffix.Length >= maxLength) throw new InvalidOperationException("No unique name fits in " + maxLength + " characters.");
+                string baseName = name.Length + suffix.Length > maxLength ? name.Substring(0, maxLength - suffix.Length) : name;
+                string candidate = baseName + suffix;
+                if (!isNameInUse(candidate)) return candidate;
+            }
+        }
+
+        /// <summary>
+        /// The classes of the assembly that implement the interface. When some of the assembly's
+        /// types cannot be loaded, the ones that did load are searched and the exception is handed out.
+        /// </summary>
+        public static IEnumerable<Type> GetInterfaceImpls(Assembly assembly, Type interfaceType, out ReflectionTypeLoadException typeLoadException) {
+            typeLoadException = null;
+            Type[] types;
+            try {
+                types = assembly.GetTypes();
+            } catch (ReflectionTypeLoadException e) {
+                typeLoadException = e;
+                types = e.Types.Where(t => t != null).ToArray();
+            }
+            return types.Where(t => t.IsClass && interfaceType.IsAssignableFrom(t)).ToList();
+        }
+
+        /// <summary>
+        /// The text an input value of the data type is stored as (a data provider column's alias):
+        /// numbers and dates in the invariant culture, relative dates in their "type:param" form.
+        /// A null value is stored as null.
+        /// </summary>
+        public static string ConvertValueToString(this InputDataType dataType, object value) {
+            if (value == null) return null;
+            if (value is IRelativeDateTime) return ((IRelativeDateTime)value).ConvertToString();
+            if (value is DateTime) return ((DateTime)value).ToString("s", CultureInfo.InvariantCulture);
+            IFormattable formattable = value as IFormattable;
+            return formattable != null ? formattable.ToString(null, CultureInfo.InvariantCulture) : value.ToString();
+        }
+
+        /// <summary>True when the text, as written by ConvertValueToString, reads back as a value of the data type.</summary>
+        public static bool IsStringValidValue(this InputDataType dataType, string value) {
+            object converted;
+            return TryConvertStringToValue(dataType, value, out converted);
+        }
+
+        /// <summary>The value of the data type that the text (as written by ConvertValueToString) stands for.</summary>
+        public static object ConvertStringToValue(this InputDataType dataType, string value) {
+            object converted;
+            if (!TryConvertStringToValue(dataType, value, out converted))
+                throw new FormatException(string.Format(CultureInfo.InvariantCulture, "'{0}' is not a valid {1} value.", value, dataType));
+            return converted;
+        }
+
+        private static bool TryConvertStringToValue(InputDataType dataType, string value, out object converted) {
+            converted = null;
+            if (value == null) return false;
+            switch (dataType) {
+                case InputDataType.Boolean: {
+                    bool b;
+                    if (!bool.TryParse(value, out b)) return false;
+                    converted = b;
+                    return true;
+                }
+                case InputDataType.Currency:
+                case InputDataType.Decimal: {
+                    decimal d;
+                    if (!decimal.TryParse(value, NumberStyles.Number, CultureInfo.InvariantCulture, out d)) return false;
+                    converted = d;
+                    return true;
+                }
+                case InputDataType.Integer:
+                case InputDataType.Int:
+                case InputDataType.Long:
+                case InputDataType.Number:
+                case InputDataType.IntegerLookup: {
+                    long l;
+                    if (!long.TryParse(value, NumberStyles.Integer, CultureInfo.InvariantCulture, out l)) return false;
+                    converted = l;
+                    return true;
+                }
+                case InputDataType.FloatingPoint:
+                case InputDataType.Float: {
+                    double f;
+                    if (!double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out f)) return false;
+                    converted = f;
+                    return true;
+                }
+                case InputDataType.Date:
+                case InputDataType.Time:
+                case InputDataType.DateTime:
+                case InputDataType.DateOnly:
+                case InputDataType.DateWithTime:
+                case InputDataType.DateWithoutTime:
+                case InputDataType.DateWithoutTime_SpecificDayAsStart:
+                case InputDataType.DateWithoutTime_SpecificDayAsEnd: {
+                    DateTime dt;
+                    if (DateTime.TryParse(value, CultureInfo.InvariantCulture, DateTimeStyles.None, out dt)) {
+                        converted = dt;
+                        return true;
+                    }
+                    ISingleRelativeDateTime single;
+                    if (!ReportingDashboardsProvider.GetRequiredService<ISingleRelativeDateTimeProvider>().TryConvertFromString(value, out single)) return false;
+                    converted = single;
+                    return true;
+                }
+                case InputDataType.DateRange:
+                case InputDataType.DateTimeRange:
+                case InputDataType.TimeRange:
+                case InputDataType.RelativeDateRange:
+                case InputDataType.RelativeDateTimeRange: {
+                    IRangeRelativeDateTime range;
+                    if (!ReportingDashboardsProvider.GetRequiredService<IRangeRelativeDateTimeProvider>().TryConvertFromString(value, out range)) return false;
+                    converted = range;
+                    return true;
+                }
+                default:
+                    converted = value;
+                    return true;
+            }
         }
     }
 }

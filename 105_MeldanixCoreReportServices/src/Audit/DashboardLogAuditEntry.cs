@@ -52,9 +52,9 @@ namespace Meldanix.Core.ReportServices.Audit
         /// </summary>
         /// <param name="session">Active user session.</param>
         /// <param name="args"><see cref="DashboardConfigurationLogArgs"/> for the log entry.</param>
-        /// <param name="da"><see cref="DatabaseContext"/> to save to.</param>
+        /// <param name="context"><see cref="DatabaseContext"/> to save to.</param>
         /// <returns>Dashboard log number.</returns>
-        internal static long Log(Meldanix.ISession session, DashboardConfigurationLogArgs args, DatabaseContext da = null)
+        internal static long Log(Meldanix.ISession session, DashboardConfigurationLogArgs args, DatabaseContext context = null)
         {
             DashboardLogAuditEntry logEntry = new DashboardLogAuditEntry();
 
@@ -119,13 +119,13 @@ namespace Meldanix.Core.ReportServices.Audit
 
             // When no context is given, the entry saves itself; when one is given, the save joins
             // that context.
-            if (da == null)
+            if (context == null)
             {
                 logEntry.Save();
             }
             else
             {
-                logEntry.Save(da);
+                logEntry.Save(context);
             }
 
             // The log number is read after saving, so it is the value the save assigned.

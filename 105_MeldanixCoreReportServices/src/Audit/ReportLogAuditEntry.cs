@@ -40,7 +40,7 @@ namespace Meldanix.Core.ReportServices.Audit
             }
         }
 
-        internal static long Log(ISession session, ReportConfigurationLogArgs args, Meldanix.Data.DatabaseContext da = null)
+        internal static long Log(ISession session, ReportConfigurationLogArgs args, Meldanix.Data.DatabaseContext context = null)
         {
             var logEntry = new ReportLogAuditEntry();
             // A full Session supplies user and locale context. Any other session supplies only its
@@ -108,13 +108,13 @@ namespace Meldanix.Core.ReportServices.Audit
 
             // Passing a context lets the entry join the caller's transaction. Without one, the
             // entry is saved on its own.
-            if (da == null)
+            if (context == null)
             {
                 logEntry.Save();
             }
             else
             {
-                logEntry.Save(da);
+                logEntry.Save(context);
             }
 
             // Returns the key of the new row, which is valid only after the save above.

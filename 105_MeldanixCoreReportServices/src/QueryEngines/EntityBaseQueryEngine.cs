@@ -17,6 +17,7 @@ using Meldanix.ReportingDashboards.Shared.ConfigurationPropertyBag;
 using Meldanix.ReportingDashboards.Shared.Data;
 using Meldanix.ReportingDashboards.Shared.Enumerations;
 using Meldanix.ReportingDashboards.Shared.Interfaces;
+using Meldanix.ReportingDashboards.Shared.CoreAbstractions;
 using Meldanix.ReportingDashboards.Shared.RelativeDateTimes;
 using Meldanix.ReportingDashboards.Shared.Services;
 using Meldanix.ReportingDashboards.Shared.Structs;

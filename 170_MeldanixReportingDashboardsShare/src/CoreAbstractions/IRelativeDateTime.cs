@@ -6,5 +6,8 @@ namespace Meldanix.ReportingDashboards.Shared.CoreAbstractions {
         RelativeDateTimeRange RelativeRangeType { get; }
         IEnumerable<long> GetParameters();
         string GetDatesLocalizedString();
+        IEnumerable<DateTime> GetDates();
+        /// <summary>The "type:param" text the relative date-time providers read back.</summary>
+        string ConvertToString();
     }
 }

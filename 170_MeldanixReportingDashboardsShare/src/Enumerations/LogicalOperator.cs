@@ -20,6 +20,8 @@ namespace Meldanix.ReportingDashboards.Shared.Enumerations {
         StartsWith = BeginsWith,
         /// <summary>Another name of Equal.</summary>
         LogicalEqual = Equal,
+        /// <summary>Another name of Equal.</summary>
+        Equals = Equal,
         None = 16,
     }
 }

@@ -4,7 +4,7 @@ using Meldanix.ReportingDashboards.Shared.Providers.RelativeDateTimeProviders;
 using Meldanix.ReportingDashboards.Shared.Services;
 
 namespace Meldanix.ReportingDashboards.Shared.RelativeDateTimes {
-    public interface ISingleRelativeDateTime {
+    public interface ISingleRelativeDateTime : IRelativeDateTime {
         ISingleRelativeDateTime CloneWithNewServices(ICultureInfoService cultureInfoService,
             ICoreAbsStrings coreAbsStrings, ISingleRelativeDateTimeProvider provider, IRelativeDateTimeService service);
     }

@@ -1,6 +1,7 @@
 using System;
 using Meldanix.Common;
 using Meldanix.Common.Core.ReportServices;
+using Meldanix.Common.Core.ReportServices.Internal;
 using Meldanix.Localization;
 using Meldanix.ReportingDashboards.Configuration;
 using Meldanix.ReportingDashboards.QueryEngines;

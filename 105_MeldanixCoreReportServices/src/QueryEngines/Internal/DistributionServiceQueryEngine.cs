@@ -1,5 +1,6 @@
 using Meldanix.Common;
 using Meldanix.Common.Core.ReportServices;
+using Meldanix.Common.Core.ReportServices.Internal;
 using Meldanix.Common.Core.ReportServices.Enumerations;
 using Meldanix.Configuration;
 using Meldanix.Core.ReportServices.QueryEngines.Implementations;

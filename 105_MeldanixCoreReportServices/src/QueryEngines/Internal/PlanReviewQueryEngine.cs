@@ -4,6 +4,7 @@ using System.Data;
 using System.Linq;
 using Meldanix.Common;
 using Meldanix.Common.Core.ReportServices;
+using Meldanix.Common.Core.ReportServices.Internal;
 using Meldanix.Impersonation;
 using Meldanix.Localization;
 using Meldanix.ReportingDashboards.Configuration;

@@ -5,6 +5,7 @@ using System.Text;
 using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.ReportServices;
+using Meldanix.Common.Core.ReportServices.Internal;
 using  Meldanix.Core.ReportServices.Data;
 using Meldanix.ReportingDashboards.Data;
 using Meldanix.ReportingDashboards.Configuration;

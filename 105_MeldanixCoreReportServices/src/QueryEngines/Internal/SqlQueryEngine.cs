@@ -1,5 +1,6 @@
 using Meldanix.Common;
 using Meldanix.Common.Core.ReportServices;
+using Meldanix.Common.Core.ReportServices.Internal;
 using Meldanix.Core;
 using Meldanix.Core.License;
 using Meldanix.Core.ReportServices.CoreAbstractions.Meldanix.Data;
