@@ -8,6 +8,7 @@ using Meldanix.ReportingDashboards.Shared.Enumerations;
 using Meldanix.ReportingDashboards.Shared.Interfaces;
 using Meldanix.Core.ReportServices.QueryEngines;
 using Meldanix.ReportingDashboards.Enumerations;
+using ColumnMode = Meldanix.ReportingDashboards.Shared.Enumerations.DataProviderColumnMode;
 
 namespace Meldanix.Core.ReportServices
 {

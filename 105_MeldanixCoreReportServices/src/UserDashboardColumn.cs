@@ -4,6 +4,7 @@ using FenteLor;
 using Meldanix.Common.Core.ReportServices;
 using Meldanix.ReportingDashboards.Shared.Enumerations;
 using Meldanix.ReportingDashboards.Shared.Interfaces;
+using ColumnMode = Meldanix.ReportingDashboards.Shared.Enumerations.DataProviderColumnMode;
 
 namespace Meldanix.Core.ReportServices
 {

@@ -4,18 +4,22 @@ namespace Meldanix.ReportingDashboards.Shared.Enumerations {
         Display = 1,
         EXP_INPUT = 2,
         EXP_OUTPUT = 3,
-        Column = 4,
+        /// <summary>Another name of Display (a display column).</summary>
+        Column = Display,
         Columns = 5,
         Configuration = 6,
         DataProviderColumns = 7,
         DefaultParameters = 8,
-        DisplayColumn = 9,
+        /// <summary>Another name of Display.</summary>
+        DisplayColumn = Display,
         DisplayOnly = 10,
         Filter = 11,
         Input = 12,
-        InputColumn = 13,
+        /// <summary>Another name of Input (an input parameter column).</summary>
+        InputColumn = Input,
         InputDefinitions = 14,
-        InputParam = 15,
+        /// <summary>Another name of Input.</summary>
+        InputParam = Input,
         NewColumn = 16,
         Prompt = 17,
         Select = 18,

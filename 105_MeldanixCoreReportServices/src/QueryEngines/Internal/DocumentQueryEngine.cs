@@ -38,6 +38,7 @@ namespace Meldanix.Core.ReportServices.QueryEngines.Internal
 	using Query = Meldanix.Data.StaticQuery.IQuery;
 	using Select = Meldanix.Data.StaticQuery.Select;
 	using Schema = FenteLor;
+	using KeywordType = Meldanix.Common.Core.Keywords.KeywordType;
 
 	#endregion Using Directives
 
