@@ -56,7 +56,7 @@ namespace Meldanix.Core.ReportServices.Configuration.Commands.Categories
 			HashSet<long> hashSet = new HashSet<long>();
 			foreach (dashboardxcategory dbObject in _dbObjects)
 			{
-				args.DataAccess.Delete_New(Data.Delete<dashboardxcategory>.Where.Column(dashboardxcategory.Columns.DASHBOARDNUM).Equals.Value.And.
+				args.DataAccess.Delete_New(global::Meldanix.Data.Delete<dashboardxcategory>.Where.Column(dashboardxcategory.Columns.DASHBOARDNUM).Equals.Value.And.
 					Column(dashboardxcategory.Columns.CATEGORYNUM).Equals.Value.EndQuery, new object[2] {
 						dbObject.dashboardnum,
 						dbObject.categorynum

@@ -63,7 +63,7 @@ namespace Meldanix.Core.ReportServices.Configuration.Commands.Categories
 				{
 					throw new InvalidOperationException(Strings.GetString("STR_RS_CAN_NOT_REMOVE_OWNER", UtilityMethods.AsString(ConfigLockType.Category)));
 				}
-				args.DataAccess.Delete_New(Data.Delete<dashboardcategoryxuser>.Where.Column(dashboardcategoryxuser.Columns.CATEGORYNUM).Equals.Value.And.
+				args.DataAccess.Delete_New(global::Meldanix.Data.Delete<dashboardcategoryxuser>.Where.Column(dashboardcategoryxuser.Columns.CATEGORYNUM).Equals.Value.And.
 					Column(dashboardcategoryxuser.Columns.USERTYPE).Equals.Value.And.
 					Column(dashboardcategoryxuser.Columns.USERNUM).Equals.Value.EndQuery, new object[3]
 				{
