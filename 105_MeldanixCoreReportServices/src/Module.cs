@@ -151,7 +151,7 @@ namespace Meldanix.Core.ReportServices
         /// </summary>
         /// <param name="session"></param>
         /// <returns></returns>
-        public static LogLevel GetSessionTraceLevel(ISession session)
+        public static LogLevel GetSessionTraceLevel(this ISession session)
         {
             // A session with nothing set reports None; the default trace level is not stored here.
             return getModuleData(session, "debugTraceLevel", () => LogLevel.None);
@@ -368,7 +368,7 @@ namespace Meldanix.Core.ReportServices
             return engine;
         }
 
-        public static string GetReportingDataSource(ISession session)
+        public static string GetReportingDataSource(this ISession session)
         {
             // A configured reporting data source takes precedence; an empty setting falls back to
             // the session's own data source.
