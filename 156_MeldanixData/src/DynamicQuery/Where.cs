@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Meldanix.Data.DataProvider.QueryBuilder;
 
 namespace Meldanix.Data.DynamicQuery
@@ -24,6 +25,15 @@ namespace Meldanix.Data.DynamicQuery
         }
 
         internal DynamicWhereAPI DynamicWhereAPI { get; }
+
+        /// <summary>
+        /// This where clause as the one-element list that the data access methods taking a list of
+        /// where clauses expect.
+        /// </summary>
+        public IEnumerable<Where> AsEnumerable()
+        {
+            yield return this;
+        }
 
         /// <summary>
         /// A where Parameters method.
