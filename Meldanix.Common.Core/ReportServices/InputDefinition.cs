@@ -20,6 +20,27 @@ namespace Meldanix.Common.Core.ReportServices {
             ReverseAutoFillSources = new List<string>();
         }
 
+        /// <summary>
+        /// A copy of this definition under another ID: the same settings, its own lists and its
+        /// own default value (with the same value).
+        /// </summary>
+        public InputDefinition Clone(string id) {
+            var copy = (InputDefinition)MemberwiseClone();
+            copy.ID = id;
+            copy.ValuesDomain = new List<LabeledValue>(ValuesDomain ?? new LabeledValue[0]);
+            copy.ReverseAutoFillSources = new List<string>(ReverseAutoFillSources ?? new string[0]);
+            if (DefaultValue != null) {
+                copy.DefaultValue = new InputParameter(id, DefaultValue.DataType) {
+                    DataProviderID = DefaultValue.DataProviderID,
+                    LogicalOperator = DefaultValue.LogicalOperator,
+                    BinaryOperator = DefaultValue.BinaryOperator,
+                    Value = DefaultValue.Value,
+                    OrderNumber = DefaultValue.OrderNumber
+                };
+            }
+            return copy;
+        }
+
         /// <summary>Returns the ID when it can name an input; an empty ID is refused.</summary>
         public static string GuardValidateID(string id) {
             if (string.IsNullOrWhiteSpace(id)) throw new ArgumentException("An input ID must not be empty.", nameof(id));
@@ -27,7 +48,7 @@ namespace Meldanix.Common.Core.ReportServices {
         }
 
         /// <summary>The column (or keyword) the input filters; inputs are looked up by it.</summary>
-        public string ID { get; }
+        public string ID { get; private set; }
 
         public InputDataType DataType { get; set; }
         public string Caption { get; set; }

@@ -3,6 +3,10 @@ using Meldanix.ReportingDashboards.Shared.Enumerations;
 
 namespace Meldanix.Common.Core.ReportServices {
     public class InputParameter {
+        /// <summary>The empty parameter list, for a query run with no dynamic parameters.</summary>
+        public static readonly Meldanix.ReportingDashboards.Shared.Interfaces.IInputParameter[] EmptyParams =
+            new Meldanix.ReportingDashboards.Shared.Interfaces.IInputParameter[0];
+
         public InputParameter(string id) {
             ID = id;
         }
