@@ -14,9 +14,31 @@ namespace Meldanix.Common.Core.ReportServices {
         public InputDefinition(string id, InputDataType dataType) {
             ID = id;
             DataType = dataType;
+            DefaultValue = new InputParameter(id, dataType);
             LogicalOperatorSet = LogicalOperatorFlags.All;
             ValuesDomain = new List<LabeledValue>();
             ReverseAutoFillSources = new List<string>();
+        }
+
+        /// <summary>
+        /// A copy of this definition under another ID: the same settings, its own lists and its
+        /// own default value (with the same value).
+        /// </summary>
+        public InputDefinition Clone(string id) {
+            var copy = (InputDefinition)MemberwiseClone();
+            copy.ID = id;
+            copy.ValuesDomain = new List<LabeledValue>(ValuesDomain ?? new LabeledValue[0]);
+            copy.ReverseAutoFillSources = new List<string>(ReverseAutoFillSources ?? new string[0]);
+            if (DefaultValue != null) {
+                copy.DefaultValue = new InputParameter(id, DefaultValue.DataType) {
+                    DataProviderID = DefaultValue.DataProviderID,
+                    LogicalOperator = DefaultValue.LogicalOperator,
+                    BinaryOperator = DefaultValue.BinaryOperator,
+                    Value = DefaultValue.Value,
+                    OrderNumber = DefaultValue.OrderNumber
+                };
+            }
+            return copy;
         }
 
         /// <summary>Returns the ID when it can name an input; an empty ID is refused.</summary>
@@ -26,7 +48,7 @@ namespace Meldanix.Common.Core.ReportServices {
         }
 
         /// <summary>The column (or keyword) the input filters; inputs are looked up by it.</summary>
-        public string ID { get; }
+        public string ID { get; private set; }
 
         public InputDataType DataType { get; set; }
         public string Caption { get; set; }
@@ -50,7 +72,8 @@ namespace Meldanix.Common.Core.ReportServices {
         public bool InputRequired { get; set; }
         public bool CaseSensitive { get; set; }
         public int MaxLength { get; set; }
-        public object DefaultValue { get; set; }
+        /// <summary>The value the input takes when the user gives none; its Value is null when there is none.</summary>
+        public InputParameter DefaultValue { get; set; }
         public long CurrencyFormatID { get; set; }
         public int DisplayOrder { get; set; }
         public bool IsDisabled { get; set; }
