@@ -396,6 +396,19 @@ namespace Meldanix.Services
             }
             return defaultValue;
         }
+
+        /// <summary>
+        /// Gets the element's property converted to T, or defaultValue when it is missing.
+        /// </summary>
+        public T GetPropertyFromElement<T>(Element element, String propertyName, T defaultValue = default(T))
+        {
+            var value = element.GetProperty(propertyName);
+            if (value != null)
+            {
+                return (T)Convert.ChangeType(value, typeof(T));
+            }
+            return defaultValue;
+        }
         
         /// <summary>
         /// Gets the Request by reflecting a named property into an enum.

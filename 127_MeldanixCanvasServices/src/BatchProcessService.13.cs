@@ -23,6 +23,7 @@ using Meldanix.Services.Common;
 using Meldanix.Services.Common.Services.Http;
 using Meldanix.Types;
 using Keyword = Meldanix.Common.Core.Keywords.Keyword;
+using KeywordRecord = Meldanix.Common.Core.Keywords.KeywordRecord;
 
 namespace Meldanix.Canvas.Services
 {

@@ -1,6 +1,8 @@
 using Meldanix.Applications.Web.Security;
 using Meldanix.Canvas.Common;
 using Meldanix.Common.Core.Keywords;
+using Keyword = Meldanix.Common.Core.Keywords.Keyword;
+using KeywordRecord = Meldanix.Common.Core.Keywords.KeywordRecord;
 using Meldanix.Common.DataCapture;
 using Meldanix.Core;
 using Meldanix.Core.Batch;

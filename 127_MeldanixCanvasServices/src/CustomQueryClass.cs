@@ -16,6 +16,8 @@ using Meldanix.Types;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Forms;
 using Meldanix.Types.Serialization;
+using QueryRecord = Meldanix.Core.QueryRecord;
+using QueryKeyword = Meldanix.Core.QueryKeyword;
 
 namespace Meldanix.Canvas.Services
 {

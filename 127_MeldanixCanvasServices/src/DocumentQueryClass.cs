@@ -765,11 +765,11 @@ namespace Meldanix.Canvas.Services
 		{
 			keywordAdded = false;
 			var keywordID = Convert.ToInt64(keyword["ID"]);
-			var keywordValue = keyword.PropertyValue("value") as string;
+			var keywordValue = keyword.GetProperty("value") as string;
 			// Operator and Connector must name defined enum members; Enum.Parse throws on a
 			// missing or unknown name, even when the value is empty and the keyword is skipped.
-			var keywordOparator = (Meldanix.Keywords.KeywordOperator)Enum.Parse(typeof(Meldanix.Keywords.KeywordOperator), keyword.PropertyValue("Operator") as string);
-			var keywordConnector = (Meldanix.Keywords.KeywordRelation)Enum.Parse(typeof(Meldanix.Keywords.KeywordRelation), keyword.PropertyValue("Connector") as string);
+			var keywordOparator = (Meldanix.Keywords.KeywordOperator)Enum.Parse(typeof(Meldanix.Keywords.KeywordOperator), keyword.GetProperty("Operator") as string);
+			var keywordConnector = (Meldanix.Keywords.KeywordRelation)Enum.Parse(typeof(Meldanix.Keywords.KeywordRelation), keyword.GetProperty("Connector") as string);
 			// A currency format of 0 leaves the keyword type's own format in place.
 			var currencyFormatId = Convert.ToInt64(keyword["CurrencyFormat"]);
 			if (keywordValue != null && !string.IsNullOrEmpty(keywordValue))
@@ -806,9 +806,9 @@ namespace Meldanix.Canvas.Services
 			var wildCardErrors = new StringBuilder();
 
 			var keywordID = Convert.ToInt64(keyword["ID"]);
-			var keywordValue = keyword.PropertyValue("value") as string;
-			var keywordOparator = (Meldanix.Keywords.KeywordOperator)Enum.Parse(typeof(Meldanix.Keywords.KeywordOperator), keyword.PropertyValue("Operator") as string);
-			var keywordConnector = (Meldanix.Keywords.KeywordRelation)Enum.Parse(typeof(Meldanix.Keywords.KeywordRelation), keyword.PropertyValue("Connector") as string);
+			var keywordValue = keyword.GetProperty("value") as string;
+			var keywordOparator = (Meldanix.Keywords.KeywordOperator)Enum.Parse(typeof(Meldanix.Keywords.KeywordOperator), keyword.GetProperty("Operator") as string);
+			var keywordConnector = (Meldanix.Keywords.KeywordRelation)Enum.Parse(typeof(Meldanix.Keywords.KeywordRelation), keyword.GetProperty("Connector") as string);
 			if (keywordValue != null && !string.IsNullOrEmpty(keywordValue))
 			{
 				var keywordType = Meldanix.Common.Core.Keywords.KeywordType.GetKeywordTypes(Session.DataSourceName).Find(keywordID);
@@ -839,15 +839,15 @@ namespace Meldanix.Canvas.Services
 			keywordAdded = false;
 
 			var kwGroupID = Convert.ToInt64(keywordRecord["groupID"]);
-			var recordLevelOperator = (Meldanix.Keywords.KeywordRelation)Enum.Parse(typeof(Meldanix.Keywords.KeywordRelation), keywordRecord.PropertyValue("Connector") as string);
+			var recordLevelOperator = (Meldanix.Keywords.KeywordRelation)Enum.Parse(typeof(Meldanix.Keywords.KeywordRelation), keywordRecord.GetProperty("Connector") as string);
 
 			var qRecord = new Core.QueryRecord(Session, kwGroupID);
-			foreach (Element keywordKey in keywordRecord.PropertyValue("keywords") as ElementList)
+			foreach (Element keywordKey in keywordRecord.GetProperty("keywords") as ElementList)
 			{
 				var keywordID = Convert.ToInt64(keywordKey["ID"]);
-				var keywordValue = keywordKey.PropertyValue("value") as string;
-				var keywordOparator = (Meldanix.Keywords.KeywordOperator)Enum.Parse(typeof(Meldanix.Keywords.KeywordOperator), keywordKey.PropertyValue("Operator") as string);
-				var keywordConnector = (Meldanix.Keywords.KeywordRelation)Enum.Parse(typeof(Meldanix.Keywords.KeywordRelation), keywordKey.PropertyValue("Connector") as string);
+				var keywordValue = keywordKey.GetProperty("value") as string;
+				var keywordOparator = (Meldanix.Keywords.KeywordOperator)Enum.Parse(typeof(Meldanix.Keywords.KeywordOperator), keywordKey.GetProperty("Operator") as string);
+				var keywordConnector = (Meldanix.Keywords.KeywordRelation)Enum.Parse(typeof(Meldanix.Keywords.KeywordRelation), keywordKey.GetProperty("Connector") as string);
 				var currencyFormatId = Convert.ToInt64(keywordKey["CurrencyFormat"]);
 				if (keywordValue != null && !string.IsNullOrEmpty(keywordValue))
 				{
@@ -886,18 +886,18 @@ namespace Meldanix.Canvas.Services
 		private void checkKeywordRecordForWildCardErrors(Element keywordRecord, out string wildCardErrorMessage)
 		{
 			var kwGroupID = Convert.ToInt64(keywordRecord["groupID"]);
-			var recordLevelOperator = (Meldanix.Keywords.KeywordRelation)Enum.Parse(typeof(Meldanix.Keywords.KeywordRelation), keywordRecord.PropertyValue("Connector") as string);
+			var recordLevelOperator = (Meldanix.Keywords.KeywordRelation)Enum.Parse(typeof(Meldanix.Keywords.KeywordRelation), keywordRecord.GetProperty("Connector") as string);
 
 			var qRecord = new Core.QueryRecord(Session, kwGroupID);
-			var keywordsToAdd = (keywordRecord.PropertyValue("keywords") as ElementList);
+			var keywordsToAdd = (keywordRecord.GetProperty("keywords") as ElementList);
 			var wildCardErrors = new StringBuilder();
 
 			foreach (Element keywordKey in keywordsToAdd)
 			{
 				var keywordID = Convert.ToInt64(keywordKey["ID"]);
-				var keywordValue = keywordKey.PropertyValue("value") as string;
-				var keywordOparator = (Meldanix.Keywords.KeywordOperator)Enum.Parse(typeof(Meldanix.Keywords.KeywordOperator), keywordKey.PropertyValue("Operator") as string);
-				var keywordConnector = (Meldanix.Keywords.KeywordRelation)Enum.Parse(typeof(Meldanix.Keywords.KeywordRelation), keywordKey.PropertyValue("Connector") as string);
+				var keywordValue = keywordKey.GetProperty("value") as string;
+				var keywordOparator = (Meldanix.Keywords.KeywordOperator)Enum.Parse(typeof(Meldanix.Keywords.KeywordOperator), keywordKey.GetProperty("Operator") as string);
+				var keywordConnector = (Meldanix.Keywords.KeywordRelation)Enum.Parse(typeof(Meldanix.Keywords.KeywordRelation), keywordKey.GetProperty("Connector") as string);
 				if (keywordValue != null && !string.IsNullOrEmpty(keywordValue))
 				{
 					var keywordType = Meldanix.Common.Core.Keywords.KeywordType.GetKeywordTypes(Session.DataSourceName).Find(keywordID);
@@ -1047,17 +1047,17 @@ namespace Meldanix.Canvas.Services
 		private bool checkIfKeywordRecordContainsWildCardErrors(Element keywordRecord)
 		{
 			var kwGroupID = Convert.ToInt64(keywordRecord["groupID"]);
-			var recordLevelOperator = (Meldanix.Keywords.KeywordRelation)Enum.Parse(typeof(Meldanix.Keywords.KeywordRelation), keywordRecord.PropertyValue("Connector") as string);
+			var recordLevelOperator = (Meldanix.Keywords.KeywordRelation)Enum.Parse(typeof(Meldanix.Keywords.KeywordRelation), keywordRecord.GetProperty("Connector") as string);
 
 			var qRecord = new Core.QueryRecord(Session, kwGroupID);
-			var keywordsToAdd = (keywordRecord.PropertyValue("keywords") as ElementList);
+			var keywordsToAdd = (keywordRecord.GetProperty("keywords") as ElementList);
 
 			foreach (Element keywordKey in keywordsToAdd)
 			{
 				var keywordID = Convert.ToInt64(keywordKey["ID"]);
-				var keywordValue = keywordKey.PropertyValue("value") as string;
-				var keywordOparator = (Meldanix.Keywords.KeywordOperator)Enum.Parse(typeof(Meldanix.Keywords.KeywordOperator), keywordKey.PropertyValue("Operator") as string);
-				var keywordConnector = (Meldanix.Keywords.KeywordRelation)Enum.Parse(typeof(Meldanix.Keywords.KeywordRelation), keywordKey.PropertyValue("Connector") as string);
+				var keywordValue = keywordKey.GetProperty("value") as string;
+				var keywordOparator = (Meldanix.Keywords.KeywordOperator)Enum.Parse(typeof(Meldanix.Keywords.KeywordOperator), keywordKey.GetProperty("Operator") as string);
+				var keywordConnector = (Meldanix.Keywords.KeywordRelation)Enum.Parse(typeof(Meldanix.Keywords.KeywordRelation), keywordKey.GetProperty("Connector") as string);
 				if (keywordValue != null && !string.IsNullOrEmpty(keywordValue))
 				{
 					var keywordType = Meldanix.Common.Core.Keywords.KeywordType.GetKeywordTypes(Session.DataSourceName).Find(keywordID);
@@ -1086,9 +1086,9 @@ namespace Meldanix.Canvas.Services
 		private bool checkIfKeywordContainsWildCardErrors(Element keyword)
 		{
 			var keywordID = Convert.ToInt64(keyword["ID"]);
-			var keywordValue = keyword.PropertyValue("value") as string;
-			var keywordOparator = (Meldanix.Keywords.KeywordOperator)Enum.Parse(typeof(Meldanix.Keywords.KeywordOperator), keyword.PropertyValue("Operator") as string);
-			var keywordConnector = (Meldanix.Keywords.KeywordRelation)Enum.Parse(typeof(Meldanix.Keywords.KeywordRelation), keyword.PropertyValue("Connector") as string);
+			var keywordValue = keyword.GetProperty("value") as string;
+			var keywordOparator = (Meldanix.Keywords.KeywordOperator)Enum.Parse(typeof(Meldanix.Keywords.KeywordOperator), keyword.GetProperty("Operator") as string);
+			var keywordConnector = (Meldanix.Keywords.KeywordRelation)Enum.Parse(typeof(Meldanix.Keywords.KeywordRelation), keyword.GetProperty("Connector") as string);
 			if (keywordValue != null && !string.IsNullOrEmpty(keywordValue))
 			{
 				var keywordType = Meldanix.Common.Core.Keywords.KeywordType.GetKeywordTypes(Session.DataSourceName).Find(keywordID);

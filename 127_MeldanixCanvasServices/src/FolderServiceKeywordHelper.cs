@@ -1,6 +1,7 @@
 using Meldanix.Core;
 using Meldanix.Keywords;
 using Meldanix.Types;
+using QueryRecord = Meldanix.Core.QueryRecord;
 using System;
 
 namespace Meldanix.Canvas.Services

@@ -22,6 +22,7 @@ using Meldanix.Core.Compatibility;
 using Meldanix.Canvas.Services.BatchScanningIndexing;
 using Meldanix.Logging;
 using Meldanix.Common.Core.Keywords;
+using KeywordRecord = Meldanix.Common.Core.Keywords.KeywordRecord;
 using Meldanix.Common.DataCapture;
 using Meldanix.Common.DataCapture.Client;
 using Meldanix.Common.DataCapture.Interface;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Configuration;
 using Meldanix.Common;
 using Meldanix.Common.Core.Keywords;
+using Keyword = Meldanix.Common.Core.Keywords.Keyword;
 using Meldanix.Common.Canvas;
 using Meldanix.Core;
 using Meldanix.Core.Canvas;

@@ -20,6 +20,8 @@ namespace Meldanix.Canvas.Services
 	using Meldanix.Integrations.LOBBroker;
 	using Meldanix.Core.Batch.Routing;
     using Meldanix.Common.Core.Keywords;
+    using Keyword = Meldanix.Common.Core.Keywords.Keyword;
+    using KeywordRecord = Meldanix.Common.Core.Keywords.KeywordRecord;
     using Meldanix.Logging;
     using System.Xml.Serialization;
     using Meldanix.Core;

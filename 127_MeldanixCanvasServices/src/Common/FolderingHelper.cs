@@ -3,6 +3,7 @@ namespace Meldanix.Canvas.Services.Common
   using System;
   using Meldanix.Common.Core.Keywords;
   using Keyword = Meldanix.Common.Core.Keywords.Keyword;
+  using KeywordRecord = Meldanix.Common.Core.Keywords.KeywordRecord;
   using Meldanix.Core;
   using Meldanix.Core.FullText;
   using Meldanix.Public;

@@ -14,6 +14,7 @@ using Meldanix.Keywords;
 using Meldanix.Localization;
 using Meldanix.Logging;
 using Meldanix.Services;
+using static Meldanix.Common.Core.RequestExtensionMethods;
 using Element = Meldanix.Types.Element;
 using ElementList = Meldanix.Types.ElementList;
 

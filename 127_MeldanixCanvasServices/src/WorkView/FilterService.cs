@@ -19,6 +19,8 @@ using Meldanix.WorkView.Core.FilterQuery;
 using Meldanix.WorkView.Core.FullText;
 using Meldanix.WorkView.Providers;
 using Meldanix.WorkView.Shared.Models;
+using Element = Meldanix.Types.Element;
+using ElementList = Meldanix.Types.ElementList;
 using System;
 using System.Collections;
 using System.Collections.Generic;
