@@ -170,7 +170,7 @@ namespace Meldanix.Canvas.Services
                 }
 
                 LockableItem curLock = null;
-                if (!indexing && doc.IsLocked(Meldanix.Common.Core.LockType.UserInProcess, ref curLock))
+                if (!indexing && doc.IsLocked(Meldanix.Common.Core.LockType.UserInProcess, out curLock))
                 {
                     doc.TryUnlock(Meldanix.Common.Core.LockType.UserInProcess);
                 }
@@ -386,9 +386,9 @@ namespace Meldanix.Canvas.Services
 
                         LockableItem curLock = null;
 
-                        bool lockedWithPurgeLock = !Convert.ToBoolean(bi.IsLocked(LockType.UserInProcess, ref curLock)) || curLock.LockStatus == LockStatus.Queued;
+                        bool lockedWithPurgeLock = !Convert.ToBoolean(bi.IsLocked(LockType.UserInProcess, out curLock)) || curLock.LockStatus == LockStatus.Queued;
 
-                        if (bi != null && lockedWithPurgeLock && !Convert.ToBoolean(bi.IsLocked(LockType.UserValidating, ref curLock)))
+                        if (bi != null && lockedWithPurgeLock && !Convert.ToBoolean(bi.IsLocked(LockType.UserValidating, out curLock)))
                         {
                             bi.Lock(LockType.UserValidating, false);
 
@@ -441,7 +441,7 @@ namespace Meldanix.Canvas.Services
                 LockableItem curLock = null;
 
                 if ((batch != null &&
-                        Convert.ToBoolean(batch.IsLocked(LockType.UserValidating, ref curLock)) ||
+                        Convert.ToBoolean(batch.IsLocked(LockType.UserValidating, out curLock)) ||
                      (committedBatch != null &&
                         !committedBatch.IsProcessing())))
                 {
@@ -517,7 +517,7 @@ namespace Meldanix.Canvas.Services
 
             if (Session.Cache.TryGetItem(Meldanix.Core.CacheKey.BeginEndPurgeFictionalMapping, out cacheMap))
             {
-                cacheMap.TryGetValue(operationId, ref asyncResult);
+                cacheMap.TryGetValue(operationId, out asyncResult);
             }
 
             if (asyncResult == null)

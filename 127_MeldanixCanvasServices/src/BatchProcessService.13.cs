@@ -553,7 +553,7 @@ namespace Meldanix.Canvas.Services
                     LockableItem skipBatchLockable = null;
                     // A document set is not routed while its batch holds a skip lock, and in that
                     // case the batch is not listed as locked.
-                    bool bdsIsLocked = currentBatch.IsLocked(LockType.BatchSkip, ref skipBatchLockable);
+                    bool bdsIsLocked = currentBatch.IsLocked(LockType.BatchSkip, out skipBatchLockable);
                     if (bds != null && !bdsIsLocked)
                     {
                       LockableItem lockedBDS = null;

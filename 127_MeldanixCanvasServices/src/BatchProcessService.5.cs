@@ -154,7 +154,7 @@ namespace Meldanix.Canvas.Services
                         {
                             // Check locks
                             LockableItem? heldLock = null;
-                            if (!set.IsLocked(Session, ref heldLock))
+                            if (!set.IsLocked(Session, out heldLock))
                             {
                                 // Create element
                                 var element = new Element();

@@ -332,7 +332,7 @@ namespace Meldanix.Canvas.Services
                 // A locked set throws only after its batch passed the move check. Sets already
                 // added are not moved, because every move happens after this loop ends.
                 LockableItem lockableItem = null;
-                if (docSet.IsLocked(Session, ref lockableItem))
+                if (docSet.IsLocked(Session, out lockableItem))
                     throw new InvalidOperationException("One or more document sets has been locked, cannot send to target step.");
 
                 docSets.Add(docSet);
@@ -464,7 +464,7 @@ namespace Meldanix.Canvas.Services
             // All collected sets are lock-checked together before any move. Any() stops at the
             // first locked set.
             LockableItem lockableItem = null;
-            if (docSets.Any(docSet => docSet.IsLocked(Session, ref lockableItem)))
+            if (docSets.Any(docSet => docSet.IsLocked(Session, out lockableItem)))
                 throw new InvalidOperationException("One or more document sets has been locked, cannot send to target step");
 
             foreach (var docSet in docSets)
@@ -511,7 +511,7 @@ namespace Meldanix.Canvas.Services
                         }
 
                         LockableItem lockableItem = null;
-                        if (set.IsLocked(Session, ref lockableItem))
+                        if (set.IsLocked(Session, out lockableItem))
                         {
                             returnval = true; // any locks
                             break;

@@ -201,7 +201,7 @@ namespace Meldanix.Canvas.Services
                 packetKeywords = Meldanix.Common.Core.DocumentPackets.KeywordSerializer.KeywordTypeSerializer.ToElementList(
                     DocumentPackageKeywordServiceProvider.Retrieve.GetKeywordRecords(
                         Session, packetDoc.DocumentType, docPacket.PrimaryItemID, packetDoc.KeywordRecords,
-                        packetTemplate.CanChangeKeywordValues, ref uui));
+                        packetTemplate.CanChangeKeywordValues, out uui));
             }
 
             SoaResponse.AddParameter("Template", packetTemplate.ToModel().BackingElement);

@@ -944,7 +944,7 @@ namespace Meldanix.Canvas.Services
             // A missing cache or token leaves query null. ExecuteCQ passes that through as is,
             // while ExecuteCookie throws a descriptive error first.
             if (Session.Cache.TryGetItem<CacheMap>(CacheKey.FolderQueries, out cacheMap))
-                cacheMap.TryGetValue<FolderQuery>(queryToken, ref query);
+                cacheMap.TryGetValue<FolderQuery>(queryToken, out query);
             ExecuteFolderCustomQuery(query, true);
         }
 
@@ -958,7 +958,7 @@ namespace Meldanix.Canvas.Services
             FolderQuery query = null;
             CacheMap cacheMap = null;
             if (Session.Cache.TryGetItem<CacheMap>(CacheKey.FolderQueries, out cacheMap))
-                cacheMap.TryGetValue<FolderQuery>(cookie, ref query);
+                cacheMap.TryGetValue<FolderQuery>(cookie, out query);
             if (query == null)
                 throw new Exception(string.Format("Query for cookie {0} not found in session cache.", cookie));
             ExecuteFolderCustomQuery(query, false);

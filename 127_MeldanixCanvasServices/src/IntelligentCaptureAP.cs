@@ -585,7 +585,7 @@ namespace Meldanix.Canvas.Services
             {
                 try
                 {
-                    retVal = new DataCaptureDataAccess( this.Session.DataSourceName ).CanExtractICAPVendorKeywordValue( vendorId, docTypeId, keywordTypeId, captureTypeId, ref cfgId );
+                    retVal = new DataCaptureDataAccess( this.Session.DataSourceName ).CanExtractICAPVendorKeywordValue( vendorId, docTypeId, keywordTypeId, captureTypeId, out cfgId );
                 }
                 catch( Exception e )
                 {

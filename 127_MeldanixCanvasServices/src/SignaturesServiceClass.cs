@@ -553,7 +553,7 @@ namespace Meldanix.Canvas.Services
                     locImg = null;
 
                     //Only do the update if it succeeds
-                    if (dataAccess.UpdateSignatureLocationAndLinkNewDef(this.Session, loc, sigdefnum, sigtop, sigleft, sigbottom, sigright, itempagenum, regionunits, ref locImg))
+                    if (dataAccess.UpdateSignatureLocationAndLinkNewDef(this.Session, loc, sigdefnum, sigtop, sigleft, sigbottom, sigright, itempagenum, regionunits, out locImg))
                     {
                         //Should never be null here
                         el = signatureLocationImgSerializer.CreateElement(locImg);

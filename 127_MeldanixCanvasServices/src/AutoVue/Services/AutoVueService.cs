@@ -170,7 +170,7 @@ namespace Meldanix.Canvas.Services.AutoVue.Services
             long markupItemNumber = base.GetRequestProperty("MarkupItemNumber", -1L);
             bool lockAcquiredSuccessfully = false;
             string lockAcquiredUserName = string.Empty;
-            Markup.AcquireLockOnUserMarkup(base.Session, markupItemNumber, ref lockAcquiredSuccessfully, ref lockAcquiredUserName);
+            Markup.AcquireLockOnUserMarkup(base.Session, markupItemNumber, out lockAcquiredSuccessfully, out lockAcquiredUserName);
             base.SoaResponse.AddParameter("LockAcquiredSuccessfully", lockAcquiredSuccessfully);
             base.SoaResponse.AddParameter("LockAcquiredUserName", lockAcquiredUserName);
         }
@@ -181,7 +181,7 @@ namespace Meldanix.Canvas.Services.AutoVue.Services
             long markupItemNumber = base.GetRequestProperty("MarkupItemNumber", -1L);
             base.GetRequestProperty("DocumentId", -1L);
             bool lockReleasedSuccessfully = false;
-            Markup.ReleaseLockOnUserMarkup(base.Session, markupItemNumber, ref lockReleasedSuccessfully);
+            Markup.ReleaseLockOnUserMarkup(base.Session, markupItemNumber, out lockReleasedSuccessfully);
             base.SoaResponse.AddParameter("LockReleasedSuccessfully", lockReleasedSuccessfully);
         }
 
@@ -201,7 +201,7 @@ namespace Meldanix.Canvas.Services.AutoVue.Services
             long documentId = base.GetRequestProperty("DocumentID", -1L);
             long markupItemNumber = base.GetRequestProperty("MarkupItemNumber", -1L);
             bool lockReleasedSuccessfully = false;
-            Markup.ReleaseLockOnUserMarkup(base.Session, markupItemNumber, ref lockReleasedSuccessfully);
+            Markup.ReleaseLockOnUserMarkup(base.Session, markupItemNumber, out lockReleasedSuccessfully);
             Markup.DeleteMarkup(base.Session, documentId, markupItemNumber);
         }
     }
