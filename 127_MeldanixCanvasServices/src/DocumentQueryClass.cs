@@ -461,7 +461,7 @@ namespace Meldanix.Canvas.Services
 			Core.CacheMap cachedQueries;
 			// The map is created and registered with the session cache only on the first query;
 			// later calls add to that same map.
-			if (Session.Cache.TryGetItem(CacheKeys.CachedQueryObjects, out cachedQueries))
+			if (Session.Cache.TryGetItem(Core.CacheKey.DocumentQuery, out cachedQueries))
 			{
 				// The update function only runs on a key collision, which a new Guid makes
 				// practically unreachable; it replaces the old object with the new query.
@@ -471,7 +471,7 @@ namespace Meldanix.Canvas.Services
 			{
 				cachedQueries = new Core.CacheMap();
 				cachedQueries.TryAdd(tokenString, token);
-				Session.Cache.AddItem(CacheKeys.CachedQueryObjects, cachedQueries);
+				Session.Cache.AddItem(Core.CacheKey.DocumentQuery, cachedQueries);
 			}
 
 			return tokenString;
@@ -1141,7 +1141,7 @@ namespace Meldanix.Canvas.Services
 
 			Core.CacheMap cachedObjects;
 			Core.Text.ExternalTextQuery query = null;
-			if (Session.Cache.TryGetItem(CacheKeys.CachedQueryObjects, out cachedObjects))
+			if (Session.Cache.TryGetItem(Core.CacheKey.DocumentQuery, out cachedObjects))
 			{
 				// A missing map or token leaves query null, and the execute call below then fails
 				// on it.
@@ -1288,7 +1288,7 @@ namespace Meldanix.Canvas.Services
 			Core.DocumentQuery cachedQuery = null;
 			Core.DocumentQuery docQuery = null;
 
-			if (Session.Cache.TryGetItem(CacheKeys.CachedQueryObjects, out cacheMap))
+			if (Session.Cache.TryGetItem(Core.CacheKey.DocumentQuery, out cacheMap))
 			{
 				// The token may be absent from the map, leaving cachedQuery null; the Clone below
 				// and ExecuteCount further down both dereference it, so a stale or unknown token
@@ -1492,7 +1492,7 @@ namespace Meldanix.Canvas.Services
 
 			Core.DocumentQuery cachedQuery = null;
 			Core.CacheMap cacheMap;
-			if (Session.Cache.TryGetItem(CacheKeys.CachedQueryObjects, out cacheMap))
+			if (Session.Cache.TryGetItem(Core.CacheKey.DocumentQuery, out cacheMap))
 			{
 				cacheMap.TryGetValue(cookie, out cachedQuery);
 			}
@@ -1573,7 +1573,7 @@ namespace Meldanix.Canvas.Services
 				object cachedQueryObject = null;
 				// With no cache map at all, nothing is added and the report is generated empty;
 				// only a map without a usable query throws.
-				if (Session.Cache.TryGetItem(CacheKeys.CachedQueryObjects, out cachedObjects))
+				if (Session.Cache.TryGetItem(Core.CacheKey.DocumentQuery, out cachedObjects))
 				{
 					cachedObjects.TryGetValue(token, out cachedQueryObject);
 
@@ -1722,7 +1722,7 @@ namespace Meldanix.Canvas.Services
 			{
 				// filling query with cachemap by token
 				Core.CacheMap cachedObjects;
-				if (Session.Cache.TryGetItem(CacheKeys.CachedQueryObjects, out cachedObjects))
+				if (Session.Cache.TryGetItem(Core.CacheKey.DocumentQuery, out cachedObjects))
 				{
 					// A missing map or token leaves query null and the status assignment below
 					// fails.

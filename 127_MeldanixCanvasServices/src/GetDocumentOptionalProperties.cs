@@ -1,23 +1,3 @@
-using Meldanix.Core.Batch.Audit;
-using Meldanix.Core.Batch.Routing;
-using Meldanix.Core.BarcodeRecognition;
-using static Meldanix.Core.DocumentPacket;
-using Meldanix.Core.Scanning;
-using Meldanix.Core;
-using Meldanix.Core.Batch;
-using Meldanix.Core.Security;
-using Meldanix.Drawing;
-using Meldanix.Services;
-using Meldanix.Types;
-using Meldanix.WorkView;
-using Meldanix.WorkView.InterfaceServices;
-using CommonCore = Meldanix.Common.Core;
-using ObjectListBase = Meldanix.Data.Legacy.DataObjectListBase<Meldanix.Core.Batch.ScanQueue>;
-using Core = Meldanix.Core;
-using Meldanix.Integrations.LOBBroker;
-using Meldanix.Integrations.LOBBroker.Services;
-using Meldanix.Common.DataCapture.Classification;
-using Meldanix.Core.Data;
 namespace Meldanix.Canvas.Services
 {
     /// <summary>
