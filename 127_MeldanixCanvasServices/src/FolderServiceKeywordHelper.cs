@@ -2,6 +2,7 @@ using Meldanix.Core;
 using Meldanix.Keywords;
 using Meldanix.Types;
 using QueryRecord = Meldanix.Core.QueryRecord;
+using KeywordType = Meldanix.Common.Core.Keywords.KeywordType;
 using System;
 
 namespace Meldanix.Canvas.Services

@@ -878,16 +878,16 @@ namespace Meldanix.Canvas.Services
                     {
                         SoaResponse.AddParameter( "edResult", extractedData );
                     }
-                    SoaResponse.AddParameter( "status", Common.DataCapture.RecognitionStatus.Success );
+                    SoaResponse.AddParameter( "status", Meldanix.Common.DataCapture.RecognitionStatus.Success );
                 }
                 catch
                 {
-                    SoaResponse.AddParameter( "status", Common.DataCapture.RecognitionStatus.FatalException );
+                    SoaResponse.AddParameter( "status", Meldanix.Common.DataCapture.RecognitionStatus.FatalException );
                 }
             }
             else
             {
-                SoaResponse.AddParameter( "status", Common.DataCapture.RecognitionStatus.FatalException );
+                SoaResponse.AddParameter( "status", Meldanix.Common.DataCapture.RecognitionStatus.FatalException );
             }
 
             if( !SoaResponse.Parameters.Values.ContainsKey( "edResult" ) )
@@ -1106,7 +1106,7 @@ namespace Meldanix.Canvas.Services
                                 
                                 // Extraction data is stored after indexing, so a failed index
                                 // leaves nothing stored.
-                                da.StoreExtractionData( docId, procHelper.CurrentIndexProcess.Batch.ID, Common.DataCapture.WCFDataObjectSerializer<ExtractedDocument>.ToXml( extractedDoc ) );
+                                da.StoreExtractionData( docId, procHelper.CurrentIndexProcess.Batch.ID, Meldanix.Common.DataCapture.WCFDataObjectSerializer<ExtractedDocument>.ToXml( extractedDoc ) );
 
                                 // Learned data is submitted only on send-forward with a recognized
                                 // document and known scan queue; failures there are logged, not

@@ -18,7 +18,7 @@ namespace Meldanix.Canvas.Services
         static private ElementSerializer<RimEvent> _eventSerializer = ElementSerializerFactory.BuildSerializer<RimEvent>()
             .AddProperty("ID")
             .AddProperty("NameLocalized").RenameTo("Name")
-            .AddValue("AllowDate", (RimEvent e) => Common.FlagUtility.IsFlagSet(e.Flags, RimEvent.EventFlags.AllowUserDate))
+            .AddValue("AllowDate", (RimEvent e) => Meldanix.Common.FlagUtility.IsFlagSet(e.Flags, RimEvent.EventFlags.AllowUserDate))
             .CreateSerializer();
 
         /// <summary>
@@ -83,7 +83,7 @@ namespace Meldanix.Canvas.Services
             if (dateInEpoch != -1L)
             {
                 RimEvent evt = fld.FolderType.GetEventSet(fld).GetEvents(Session).Find(eventId);
-                if (Common.FlagUtility.IsFlagSet(evt.Flags, RimEvent.EventFlags.AllowUserDate))
+                if (Meldanix.Common.FlagUtility.IsFlagSet(evt.Flags, RimEvent.EventFlags.AllowUserDate))
                 {
                     SoaResponse.AddParameter("Result", fld.PostEvent(eventId, Public.Utility.EpochToDateTime(dateInEpoch)));
                     return;
@@ -113,7 +113,7 @@ namespace Meldanix.Canvas.Services
             if (dateInEpoch != -1L)
             {
                 RimEvent evt = firstFld.FolderType.GetEventSet(firstFld).GetEvents(Session).Find(eventId);
-                if (Common.FlagUtility.IsFlagSet(evt.Flags, RimEvent.EventFlags.AllowUserDate))
+                if (Meldanix.Common.FlagUtility.IsFlagSet(evt.Flags, RimEvent.EventFlags.AllowUserDate))
                 {
                     date = Public.Utility.EpochToDateTime(dateInEpoch);
                 }

@@ -16,6 +16,7 @@ using Meldanix.Public.Generic;
 using Meldanix.Core.Canvas;
 using Meldanix.Types.Serialization;
 using Meldanix.Common.Core.Signatures;
+using KeywordType = Meldanix.Common.Core.Keywords.KeywordType;
 using static Meldanix.Core.Audit.LogTransactionItem;
 using Meldanix.Common.Core;
 using Meldanix.Core.Signatures;

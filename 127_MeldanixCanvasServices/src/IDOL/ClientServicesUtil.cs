@@ -17,6 +17,8 @@ using Meldanix.Services;
 using static Meldanix.Common.Core.RequestExtensionMethods;
 using Element = Meldanix.Types.Element;
 using ElementList = Meldanix.Types.ElementList;
+using Keyword = Meldanix.Common.Core.Keywords.Keyword;
+using KeywordType = Meldanix.Common.Core.Keywords.KeywordType;
 
 using Microsoft.Extensions.Logging;
 
