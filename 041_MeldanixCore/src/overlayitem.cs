@@ -28,6 +28,12 @@ namespace Meldanix.Core
             NoOptionMaintainImageOverlayDisplay = ImageRequired,
             NoOptionMaintainTextOverlayDisplay = TextRequired,
             NoTextOverlayOption = TextNotAvailable,
+            /// <summary>The overlay cannot be shown, so the client cannot turn it on.</summary>
+            HiddenText = TextNotAvailable,
+            HiddenImage = ImageNotAvailable,
+            /// <summary>The page is shown with its pre-processed (suppressed) overlay; values chosen here.</summary>
+            UsePreProcessedTextOverlay = 0x00001000,
+            UsePreProcessedImageOverlay = 0x00002000,
         }
         public enum Type : long
         {

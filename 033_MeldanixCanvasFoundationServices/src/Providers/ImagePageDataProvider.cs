@@ -103,16 +103,16 @@ namespace Meldanix.Canvas.Foundation.Services.Providers
             if (isTextPage && overlayItem != null)
             {
                 // For text pages, the text-hidden and preprocessed-text flags block toggling.
-                var isOverlayHiddenOrReadOnly = (overlayItem.ViewFlags & OverlayItem.OverlayViewFlags.HiddenText) == OverlayItem.OverlayViewFlags.HiddenText;
-                var isOverlayInSuppressedMode = (overlayItem.ViewFlags & OverlayItem.OverlayViewFlags.UsePreProcessedTextOverlay) == OverlayItem.OverlayViewFlags.UsePreProcessedTextOverlay;
+                var isOverlayHiddenOrReadOnly = (overlayItem.ViewFlags & OverlayItem.Flags.HiddenText) == OverlayItem.Flags.HiddenText;
+                var isOverlayInSuppressedMode = (overlayItem.ViewFlags & OverlayItem.Flags.UsePreProcessedTextOverlay) == OverlayItem.Flags.UsePreProcessedTextOverlay;
 
                 return !isOverlayHiddenOrReadOnly && !isOverlayInSuppressedMode;
             }
             else if (!isTextPage && overlayItem != null)
             {
                 // For image pages, the image-specific hidden and preprocessed flags apply instead.
-                var isOverlayHidden = (overlayItem.ViewFlags & OverlayItem.OverlayViewFlags.HiddenImage) == OverlayItem.OverlayViewFlags.HiddenImage;
-                var isOverlayInSuppressedMode = (overlayItem.ViewFlags & OverlayItem.OverlayViewFlags.UsePreProcessedImageOverlay) == OverlayItem.OverlayViewFlags.UsePreProcessedImageOverlay;
+                var isOverlayHidden = (overlayItem.ViewFlags & OverlayItem.Flags.HiddenImage) == OverlayItem.Flags.HiddenImage;
+                var isOverlayInSuppressedMode = (overlayItem.ViewFlags & OverlayItem.Flags.UsePreProcessedImageOverlay) == OverlayItem.Flags.UsePreProcessedImageOverlay;
 
                 return !isOverlayHidden && !isOverlayInSuppressedMode;
             }
