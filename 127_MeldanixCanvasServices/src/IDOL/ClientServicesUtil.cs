@@ -17,6 +17,8 @@ using Meldanix.Services;
 using static Meldanix.Common.Core.RequestExtensionMethods;
 using Element = Meldanix.Types.Element;
 using ElementList = Meldanix.Types.ElementList;
+using Request = Meldanix.Types.Request;
+using Response = Meldanix.Types.Response;
 using Keyword = Meldanix.Common.Core.Keywords.Keyword;
 using KeywordType = Meldanix.Common.Core.Keywords.KeywordType;
 
@@ -54,7 +56,7 @@ namespace Meldanix.Canvas.Services.IDOL
 				operation = (KeywordOperator)Enum.Parse(typeof(KeywordOperator), keyword["Operator"] as string);
 			}
 
-			KeywordRelation relation = KeywordRelation.NONE;
+			KeywordRelation relation = KeywordRelation.None;
 			if (keyword.ContainsProperty("Connector"))
 			{
 				relation = (KeywordRelation)Enum.Parse(typeof(KeywordRelation), keyword["Connector"] as string);
@@ -99,7 +101,7 @@ namespace Meldanix.Canvas.Services.IDOL
 		{
 			long keywordGroupID = Convert.ToInt64(keywordRecord["groupID"]);
 
-			KeywordRelation relation = KeywordRelation.NONE;
+			KeywordRelation relation = KeywordRelation.None;
 			if (keywordRecord.ContainsProperty("Connector"))
 			{
 				relation = (KeywordRelation)Enum.Parse(typeof(KeywordRelation), keywordRecord["Connector"] as string);
@@ -125,7 +127,7 @@ namespace Meldanix.Canvas.Services.IDOL
 					operation = (KeywordOperator)Enum.Parse(typeof(KeywordOperator), keyword["Operator"] as string);
 				}
 
-				KeywordRelation keywordRelation = KeywordRelation.NONE;
+				KeywordRelation keywordRelation = KeywordRelation.None;
 				if (keyword.ContainsProperty("Connector"))
 				{
 					keywordRelation = (KeywordRelation)Enum.Parse(typeof(KeywordRelation), keyword["Connector"] as string);
