@@ -115,5 +115,13 @@ namespace Meldanix.WorkView
         GetExternalClassData = IWorkViewGetExternalClassData,
         GetExtendOnCreateClasses = IWorkViewGetExtendOnCreateClasses,
         GetTransformClasses = IWorkViewGetTransformClasses,
+        // Other names callers use for the same events.
+        AfterAttach = IWorkViewOnAfterDocumentAttached,
+        AfterDetach = IWorkViewOnAfterDocumentDetached,
+        BeforeExecuteFilterQuery = IWorkViewOnBeforeExecuteFilter,
+        WORKVIEWON_AFTERSAVE = IWorkViewOnAfterSaveObject,
+        WORKVIEWON_BEFORESAVE = IWorkViewOnBeforeSaveObject,
+        WORKVIEWON_CREATE = IWorkViewOnCreateObject,
+        WORKVIEWON_DELETE = IWorkViewOnBeforeDeleteObject,
     }
 }
