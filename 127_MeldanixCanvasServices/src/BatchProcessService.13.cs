@@ -23,6 +23,7 @@ using Meldanix.Services.Common;
 using Meldanix.Services.Common.Services.Http;
 using Meldanix.Types;
 using Keyword = Meldanix.Common.Core.Keywords.Keyword;
+using KeywordRecord = Meldanix.Common.Core.Keywords.KeywordRecord;
 
 namespace Meldanix.Canvas.Services
 {
@@ -552,7 +553,7 @@ namespace Meldanix.Canvas.Services
                     LockableItem skipBatchLockable = null;
                     // A document set is not routed while its batch holds a skip lock, and in that
                     // case the batch is not listed as locked.
-                    bool bdsIsLocked = currentBatch.IsLocked(LockType.BatchSkip, ref skipBatchLockable);
+                    bool bdsIsLocked = currentBatch.IsLocked(LockType.BatchSkip, out skipBatchLockable);
                     if (bds != null && !bdsIsLocked)
                     {
                       LockableItem lockedBDS = null;

@@ -461,7 +461,7 @@ namespace Meldanix.Canvas.Services
 			Core.CacheMap cachedQueries;
 			// The map is created and registered with the session cache only on the first query;
 			// later calls add to that same map.
-			if (Session.Cache.TryGetItem(CacheKeys.CachedQueryObjects, out cachedQueries))
+			if (Session.Cache.TryGetItem(Core.CacheKey.DocumentQuery, out cachedQueries))
 			{
 				// The update function only runs on a key collision, which a new Guid makes
 				// practically unreachable; it replaces the old object with the new query.
@@ -471,7 +471,7 @@ namespace Meldanix.Canvas.Services
 			{
 				cachedQueries = new Core.CacheMap();
 				cachedQueries.TryAdd(tokenString, token);
-				Session.Cache.AddItem(CacheKeys.CachedQueryObjects, cachedQueries);
+				Session.Cache.AddItem(Core.CacheKey.DocumentQuery, cachedQueries);
 			}
 
 			return tokenString;
@@ -765,11 +765,11 @@ namespace Meldanix.Canvas.Services
 		{
 			keywordAdded = false;
 			var keywordID = Convert.ToInt64(keyword["ID"]);
-			var keywordValue = keyword.PropertyValue("value") as string;
+			var keywordValue = keyword.GetProperty("value") as string;
 			// Operator and Connector must name defined enum members; Enum.Parse throws on a
 			// missing or unknown name, even when the value is empty and the keyword is skipped.
-			var keywordOparator = (Meldanix.Keywords.KeywordOperator)Enum.Parse(typeof(Meldanix.Keywords.KeywordOperator), keyword.PropertyValue("Operator") as string);
-			var keywordConnector = (Meldanix.Keywords.KeywordRelation)Enum.Parse(typeof(Meldanix.Keywords.KeywordRelation), keyword.PropertyValue("Connector") as string);
+			var keywordOparator = (Meldanix.Keywords.KeywordOperator)Enum.Parse(typeof(Meldanix.Keywords.KeywordOperator), keyword.GetProperty("Operator") as string);
+			var keywordConnector = (Meldanix.Keywords.KeywordRelation)Enum.Parse(typeof(Meldanix.Keywords.KeywordRelation), keyword.GetProperty("Connector") as string);
 			// A currency format of 0 leaves the keyword type's own format in place.
 			var currencyFormatId = Convert.ToInt64(keyword["CurrencyFormat"]);
 			if (keywordValue != null && !string.IsNullOrEmpty(keywordValue))
@@ -806,9 +806,9 @@ namespace Meldanix.Canvas.Services
 			var wildCardErrors = new StringBuilder();
 
 			var keywordID = Convert.ToInt64(keyword["ID"]);
-			var keywordValue = keyword.PropertyValue("value") as string;
-			var keywordOparator = (Meldanix.Keywords.KeywordOperator)Enum.Parse(typeof(Meldanix.Keywords.KeywordOperator), keyword.PropertyValue("Operator") as string);
-			var keywordConnector = (Meldanix.Keywords.KeywordRelation)Enum.Parse(typeof(Meldanix.Keywords.KeywordRelation), keyword.PropertyValue("Connector") as string);
+			var keywordValue = keyword.GetProperty("value") as string;
+			var keywordOparator = (Meldanix.Keywords.KeywordOperator)Enum.Parse(typeof(Meldanix.Keywords.KeywordOperator), keyword.GetProperty("Operator") as string);
+			var keywordConnector = (Meldanix.Keywords.KeywordRelation)Enum.Parse(typeof(Meldanix.Keywords.KeywordRelation), keyword.GetProperty("Connector") as string);
 			if (keywordValue != null && !string.IsNullOrEmpty(keywordValue))
 			{
 				var keywordType = Meldanix.Common.Core.Keywords.KeywordType.GetKeywordTypes(Session.DataSourceName).Find(keywordID);
@@ -839,15 +839,15 @@ namespace Meldanix.Canvas.Services
 			keywordAdded = false;
 
 			var kwGroupID = Convert.ToInt64(keywordRecord["groupID"]);
-			var recordLevelOperator = (Meldanix.Keywords.KeywordRelation)Enum.Parse(typeof(Meldanix.Keywords.KeywordRelation), keywordRecord.PropertyValue("Connector") as string);
+			var recordLevelOperator = (Meldanix.Keywords.KeywordRelation)Enum.Parse(typeof(Meldanix.Keywords.KeywordRelation), keywordRecord.GetProperty("Connector") as string);
 
 			var qRecord = new Core.QueryRecord(Session, kwGroupID);
-			foreach (Element keywordKey in keywordRecord.PropertyValue("keywords") as ElementList)
+			foreach (Element keywordKey in keywordRecord.GetProperty("keywords") as ElementList)
 			{
 				var keywordID = Convert.ToInt64(keywordKey["ID"]);
-				var keywordValue = keywordKey.PropertyValue("value") as string;
-				var keywordOparator = (Meldanix.Keywords.KeywordOperator)Enum.Parse(typeof(Meldanix.Keywords.KeywordOperator), keywordKey.PropertyValue("Operator") as string);
-				var keywordConnector = (Meldanix.Keywords.KeywordRelation)Enum.Parse(typeof(Meldanix.Keywords.KeywordRelation), keywordKey.PropertyValue("Connector") as string);
+				var keywordValue = keywordKey.GetProperty("value") as string;
+				var keywordOparator = (Meldanix.Keywords.KeywordOperator)Enum.Parse(typeof(Meldanix.Keywords.KeywordOperator), keywordKey.GetProperty("Operator") as string);
+				var keywordConnector = (Meldanix.Keywords.KeywordRelation)Enum.Parse(typeof(Meldanix.Keywords.KeywordRelation), keywordKey.GetProperty("Connector") as string);
 				var currencyFormatId = Convert.ToInt64(keywordKey["CurrencyFormat"]);
 				if (keywordValue != null && !string.IsNullOrEmpty(keywordValue))
 				{
@@ -886,18 +886,18 @@ namespace Meldanix.Canvas.Services
 		private void checkKeywordRecordForWildCardErrors(Element keywordRecord, out string wildCardErrorMessage)
 		{
 			var kwGroupID = Convert.ToInt64(keywordRecord["groupID"]);
-			var recordLevelOperator = (Meldanix.Keywords.KeywordRelation)Enum.Parse(typeof(Meldanix.Keywords.KeywordRelation), keywordRecord.PropertyValue("Connector") as string);
+			var recordLevelOperator = (Meldanix.Keywords.KeywordRelation)Enum.Parse(typeof(Meldanix.Keywords.KeywordRelation), keywordRecord.GetProperty("Connector") as string);
 
 			var qRecord = new Core.QueryRecord(Session, kwGroupID);
-			var keywordsToAdd = (keywordRecord.PropertyValue("keywords") as ElementList);
+			var keywordsToAdd = (keywordRecord.GetProperty("keywords") as ElementList);
 			var wildCardErrors = new StringBuilder();
 
 			foreach (Element keywordKey in keywordsToAdd)
 			{
 				var keywordID = Convert.ToInt64(keywordKey["ID"]);
-				var keywordValue = keywordKey.PropertyValue("value") as string;
-				var keywordOparator = (Meldanix.Keywords.KeywordOperator)Enum.Parse(typeof(Meldanix.Keywords.KeywordOperator), keywordKey.PropertyValue("Operator") as string);
-				var keywordConnector = (Meldanix.Keywords.KeywordRelation)Enum.Parse(typeof(Meldanix.Keywords.KeywordRelation), keywordKey.PropertyValue("Connector") as string);
+				var keywordValue = keywordKey.GetProperty("value") as string;
+				var keywordOparator = (Meldanix.Keywords.KeywordOperator)Enum.Parse(typeof(Meldanix.Keywords.KeywordOperator), keywordKey.GetProperty("Operator") as string);
+				var keywordConnector = (Meldanix.Keywords.KeywordRelation)Enum.Parse(typeof(Meldanix.Keywords.KeywordRelation), keywordKey.GetProperty("Connector") as string);
 				if (keywordValue != null && !string.IsNullOrEmpty(keywordValue))
 				{
 					var keywordType = Meldanix.Common.Core.Keywords.KeywordType.GetKeywordTypes(Session.DataSourceName).Find(keywordID);
@@ -1047,17 +1047,17 @@ namespace Meldanix.Canvas.Services
 		private bool checkIfKeywordRecordContainsWildCardErrors(Element keywordRecord)
 		{
 			var kwGroupID = Convert.ToInt64(keywordRecord["groupID"]);
-			var recordLevelOperator = (Meldanix.Keywords.KeywordRelation)Enum.Parse(typeof(Meldanix.Keywords.KeywordRelation), keywordRecord.PropertyValue("Connector") as string);
+			var recordLevelOperator = (Meldanix.Keywords.KeywordRelation)Enum.Parse(typeof(Meldanix.Keywords.KeywordRelation), keywordRecord.GetProperty("Connector") as string);
 
 			var qRecord = new Core.QueryRecord(Session, kwGroupID);
-			var keywordsToAdd = (keywordRecord.PropertyValue("keywords") as ElementList);
+			var keywordsToAdd = (keywordRecord.GetProperty("keywords") as ElementList);
 
 			foreach (Element keywordKey in keywordsToAdd)
 			{
 				var keywordID = Convert.ToInt64(keywordKey["ID"]);
-				var keywordValue = keywordKey.PropertyValue("value") as string;
-				var keywordOparator = (Meldanix.Keywords.KeywordOperator)Enum.Parse(typeof(Meldanix.Keywords.KeywordOperator), keywordKey.PropertyValue("Operator") as string);
-				var keywordConnector = (Meldanix.Keywords.KeywordRelation)Enum.Parse(typeof(Meldanix.Keywords.KeywordRelation), keywordKey.PropertyValue("Connector") as string);
+				var keywordValue = keywordKey.GetProperty("value") as string;
+				var keywordOparator = (Meldanix.Keywords.KeywordOperator)Enum.Parse(typeof(Meldanix.Keywords.KeywordOperator), keywordKey.GetProperty("Operator") as string);
+				var keywordConnector = (Meldanix.Keywords.KeywordRelation)Enum.Parse(typeof(Meldanix.Keywords.KeywordRelation), keywordKey.GetProperty("Connector") as string);
 				if (keywordValue != null && !string.IsNullOrEmpty(keywordValue))
 				{
 					var keywordType = Meldanix.Common.Core.Keywords.KeywordType.GetKeywordTypes(Session.DataSourceName).Find(keywordID);
@@ -1086,9 +1086,9 @@ namespace Meldanix.Canvas.Services
 		private bool checkIfKeywordContainsWildCardErrors(Element keyword)
 		{
 			var keywordID = Convert.ToInt64(keyword["ID"]);
-			var keywordValue = keyword.PropertyValue("value") as string;
-			var keywordOparator = (Meldanix.Keywords.KeywordOperator)Enum.Parse(typeof(Meldanix.Keywords.KeywordOperator), keyword.PropertyValue("Operator") as string);
-			var keywordConnector = (Meldanix.Keywords.KeywordRelation)Enum.Parse(typeof(Meldanix.Keywords.KeywordRelation), keyword.PropertyValue("Connector") as string);
+			var keywordValue = keyword.GetProperty("value") as string;
+			var keywordOparator = (Meldanix.Keywords.KeywordOperator)Enum.Parse(typeof(Meldanix.Keywords.KeywordOperator), keyword.GetProperty("Operator") as string);
+			var keywordConnector = (Meldanix.Keywords.KeywordRelation)Enum.Parse(typeof(Meldanix.Keywords.KeywordRelation), keyword.GetProperty("Connector") as string);
 			if (keywordValue != null && !string.IsNullOrEmpty(keywordValue))
 			{
 				var keywordType = Meldanix.Common.Core.Keywords.KeywordType.GetKeywordTypes(Session.DataSourceName).Find(keywordID);
@@ -1141,7 +1141,7 @@ namespace Meldanix.Canvas.Services
 
 			Core.CacheMap cachedObjects;
 			Core.Text.ExternalTextQuery query = null;
-			if (Session.Cache.TryGetItem(CacheKeys.CachedQueryObjects, out cachedObjects))
+			if (Session.Cache.TryGetItem(Core.CacheKey.DocumentQuery, out cachedObjects))
 			{
 				// A missing map or token leaves query null, and the execute call below then fails
 				// on it.
@@ -1288,7 +1288,7 @@ namespace Meldanix.Canvas.Services
 			Core.DocumentQuery cachedQuery = null;
 			Core.DocumentQuery docQuery = null;
 
-			if (Session.Cache.TryGetItem(CacheKeys.CachedQueryObjects, out cacheMap))
+			if (Session.Cache.TryGetItem(Core.CacheKey.DocumentQuery, out cacheMap))
 			{
 				// The token may be absent from the map, leaving cachedQuery null; the Clone below
 				// and ExecuteCount further down both dereference it, so a stale or unknown token
@@ -1492,7 +1492,7 @@ namespace Meldanix.Canvas.Services
 
 			Core.DocumentQuery cachedQuery = null;
 			Core.CacheMap cacheMap;
-			if (Session.Cache.TryGetItem(CacheKeys.CachedQueryObjects, out cacheMap))
+			if (Session.Cache.TryGetItem(Core.CacheKey.DocumentQuery, out cacheMap))
 			{
 				cacheMap.TryGetValue(cookie, out cachedQuery);
 			}
@@ -1573,7 +1573,7 @@ namespace Meldanix.Canvas.Services
 				object cachedQueryObject = null;
 				// With no cache map at all, nothing is added and the report is generated empty;
 				// only a map without a usable query throws.
-				if (Session.Cache.TryGetItem(CacheKeys.CachedQueryObjects, out cachedObjects))
+				if (Session.Cache.TryGetItem(Core.CacheKey.DocumentQuery, out cachedObjects))
 				{
 					cachedObjects.TryGetValue(token, out cachedQueryObject);
 
@@ -1722,7 +1722,7 @@ namespace Meldanix.Canvas.Services
 			{
 				// filling query with cachemap by token
 				Core.CacheMap cachedObjects;
-				if (Session.Cache.TryGetItem(CacheKeys.CachedQueryObjects, out cachedObjects))
+				if (Session.Cache.TryGetItem(Core.CacheKey.DocumentQuery, out cachedObjects))
 				{
 					// A missing map or token leaves query null and the status assignment below
 					// fails.

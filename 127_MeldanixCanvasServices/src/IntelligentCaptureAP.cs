@@ -22,6 +22,7 @@ using Meldanix.Core.Compatibility;
 using Meldanix.Canvas.Services.BatchScanningIndexing;
 using Meldanix.Logging;
 using Meldanix.Common.Core.Keywords;
+using KeywordRecord = Meldanix.Common.Core.Keywords.KeywordRecord;
 using Meldanix.Common.DataCapture;
 using Meldanix.Common.DataCapture.Client;
 using Meldanix.Common.DataCapture.Interface;
@@ -584,7 +585,7 @@ namespace Meldanix.Canvas.Services
             {
                 try
                 {
-                    retVal = new DataCaptureDataAccess( this.Session.DataSourceName ).CanExtractICAPVendorKeywordValue( vendorId, docTypeId, keywordTypeId, captureTypeId, ref cfgId );
+                    retVal = new DataCaptureDataAccess( this.Session.DataSourceName ).CanExtractICAPVendorKeywordValue( vendorId, docTypeId, keywordTypeId, captureTypeId, out cfgId );
                 }
                 catch( Exception e )
                 {
@@ -877,16 +878,16 @@ namespace Meldanix.Canvas.Services
                     {
                         SoaResponse.AddParameter( "edResult", extractedData );
                     }
-                    SoaResponse.AddParameter( "status", Common.DataCapture.RecognitionStatus.Success );
+                    SoaResponse.AddParameter( "status", Meldanix.Common.DataCapture.RecognitionStatus.Success );
                 }
                 catch
                 {
-                    SoaResponse.AddParameter( "status", Common.DataCapture.RecognitionStatus.FatalException );
+                    SoaResponse.AddParameter( "status", Meldanix.Common.DataCapture.RecognitionStatus.FatalException );
                 }
             }
             else
             {
-                SoaResponse.AddParameter( "status", Common.DataCapture.RecognitionStatus.FatalException );
+                SoaResponse.AddParameter( "status", Meldanix.Common.DataCapture.RecognitionStatus.FatalException );
             }
 
             if( !SoaResponse.Parameters.Values.ContainsKey( "edResult" ) )
@@ -1105,7 +1106,7 @@ namespace Meldanix.Canvas.Services
                                 
                                 // Extraction data is stored after indexing, so a failed index
                                 // leaves nothing stored.
-                                da.StoreExtractionData( docId, procHelper.CurrentIndexProcess.Batch.ID, Common.DataCapture.WCFDataObjectSerializer<ExtractedDocument>.ToXml( extractedDoc ) );
+                                da.StoreExtractionData( docId, procHelper.CurrentIndexProcess.Batch.ID, Meldanix.Common.DataCapture.WCFDataObjectSerializer<ExtractedDocument>.ToXml( extractedDoc ) );
 
                                 // Learned data is submitted only on send-forward with a recognized
                                 // document and known scan queue; failures there are logged, not

@@ -16,6 +16,7 @@ using Meldanix.Public.Generic;
 using Meldanix.Core.Canvas;
 using Meldanix.Types.Serialization;
 using Meldanix.Common.Core.Signatures;
+using KeywordType = Meldanix.Common.Core.Keywords.KeywordType;
 using static Meldanix.Core.Audit.LogTransactionItem;
 using Meldanix.Common.Core;
 using Meldanix.Core.Signatures;
@@ -553,7 +554,7 @@ namespace Meldanix.Canvas.Services
                     locImg = null;
 
                     //Only do the update if it succeeds
-                    if (dataAccess.UpdateSignatureLocationAndLinkNewDef(this.Session, loc, sigdefnum, sigtop, sigleft, sigbottom, sigright, itempagenum, regionunits, ref locImg))
+                    if (dataAccess.UpdateSignatureLocationAndLinkNewDef(this.Session, loc, sigdefnum, sigtop, sigleft, sigbottom, sigright, itempagenum, regionunits, out locImg))
                     {
                         //Should never be null here
                         el = signatureLocationImgSerializer.CreateElement(locImg);

@@ -14,8 +14,13 @@ using Meldanix.Keywords;
 using Meldanix.Localization;
 using Meldanix.Logging;
 using Meldanix.Services;
+using static Meldanix.Common.Core.RequestExtensionMethods;
 using Element = Meldanix.Types.Element;
 using ElementList = Meldanix.Types.ElementList;
+using Request = Meldanix.Types.Request;
+using Response = Meldanix.Types.Response;
+using Keyword = Meldanix.Common.Core.Keywords.Keyword;
+using KeywordType = Meldanix.Common.Core.Keywords.KeywordType;
 
 using Microsoft.Extensions.Logging;
 
@@ -51,7 +56,7 @@ namespace Meldanix.Canvas.Services.IDOL
 				operation = (KeywordOperator)Enum.Parse(typeof(KeywordOperator), keyword["Operator"] as string);
 			}
 
-			KeywordRelation relation = KeywordRelation.NONE;
+			KeywordRelation relation = KeywordRelation.None;
 			if (keyword.ContainsProperty("Connector"))
 			{
 				relation = (KeywordRelation)Enum.Parse(typeof(KeywordRelation), keyword["Connector"] as string);
@@ -96,7 +101,7 @@ namespace Meldanix.Canvas.Services.IDOL
 		{
 			long keywordGroupID = Convert.ToInt64(keywordRecord["groupID"]);
 
-			KeywordRelation relation = KeywordRelation.NONE;
+			KeywordRelation relation = KeywordRelation.None;
 			if (keywordRecord.ContainsProperty("Connector"))
 			{
 				relation = (KeywordRelation)Enum.Parse(typeof(KeywordRelation), keywordRecord["Connector"] as string);
@@ -122,7 +127,7 @@ namespace Meldanix.Canvas.Services.IDOL
 					operation = (KeywordOperator)Enum.Parse(typeof(KeywordOperator), keyword["Operator"] as string);
 				}
 
-				KeywordRelation keywordRelation = KeywordRelation.NONE;
+				KeywordRelation keywordRelation = KeywordRelation.None;
 				if (keyword.ContainsProperty("Connector"))
 				{
 					keywordRelation = (KeywordRelation)Enum.Parse(typeof(KeywordRelation), keyword["Connector"] as string);
