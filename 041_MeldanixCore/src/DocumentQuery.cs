@@ -39,7 +39,7 @@ namespace Meldanix.Core
     /// <para>It is possible to call Execute() multiple times on the same DocumentQuery.
     /// </para>
     /// </remarks> 
-    public class DocumentQuery : KeywordContainerQuery<DocumentQueryState, DocumentResults>, ISortableDocumentQuery, Meldanix.IDocumentQuery
+    public class DocumentQuery : KeywordContainerQuery<DocumentQueryState, DocumentResults>, ISortableDocumentQuery, Meldanix.IDocumentQuery, IQueryHistory
     {
         #region Flags Enums
         /// <summary>

@@ -19,7 +19,7 @@ namespace Meldanix.Core
       // A data access object is created per load for the named datasource; caching is left to
       // GetDatasourceCollection.
       IMergeItemDataAccess dataAcess =
-        global::MergeItemDataAccessRegistry.Instance.GetService().Create(datasourceName);
+        MergeItemDataAccessRegistry.Instance.GetService().Create(datasourceName);
 
       return dataAcess.GetAllMergeItems();
     }

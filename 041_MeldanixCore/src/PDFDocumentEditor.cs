@@ -313,6 +313,21 @@ namespace Meldanix.Core
 
         #endregion
 
+        #region SetPageFlip
+
+        /// <summary>
+        /// Sets the flip of the page at the specified index; it is kept with the page's storage
+        /// entry, as the image editor keeps it.
+        /// </summary>
+        public override void SetPageFlip(int index, PageFlip flip)
+        {
+            verifyNotDisposed();
+            _documentModificationsPerfomed |= DocumentModificationsPerformed.PagesRotatedFlipped;
+            _pageStorageList[index].PageFlip = flip;
+        }
+
+        #endregion
+
         #region RemovePage
 
         /// <summary>

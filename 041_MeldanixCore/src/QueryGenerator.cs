@@ -26,7 +26,7 @@ namespace Meldanix.Core
         /// placeholders were written; security keywords are added to the query state first unless
         /// the options say to ignore them.
         /// </summary>
-        internal List<Data.ParameterInfo> Generate(StringBuilder queryString)
+        internal List<Meldanix.Data.ParameterInfo> Generate(StringBuilder queryString)
         {
             if (FlagUtility.IsFlagSet(_generatorState.Options, QueryGeneratorOptions.IgnoreSecurityKeywords) == false)
             {

@@ -1,4 +1,5 @@
 using System;
+using Meldanix.Core.Compression;
 using Meldanix.Core.Text;
 using Meldanix.Drawing;
 

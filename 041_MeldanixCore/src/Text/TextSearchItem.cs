@@ -35,7 +35,7 @@ namespace Meldanix.Core.Text
 					// Overlay scaling applies only when overlay is on, and, if the type shows the
 					// overlay on the first page only, only to hits on page 1.
 					bool applyOverlay = (textSearchProps.GetPageProperties != null &&
-						textSearchProps.GetPageProperties.OverlayProperties.OverlaySettings == Meldanix.Types.OverlaySetting.OverlayOn &&
+						textSearchProps.GetPageProperties.OverlayProperties.OverlaySettings == Meldanix.Core.OverlaySetting.OverlayOn &&
 						(!docTypeProps.AutoDisplayOverlayFirst || currentPage == 1));
 					
 					bool overlaidFont = applyOverlay &&

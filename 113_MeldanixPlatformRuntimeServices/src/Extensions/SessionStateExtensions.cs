@@ -80,7 +80,7 @@ namespace Meldanix.PlatformRuntimeServices.Extensions
         /// <summary>
         /// A null slidingExpiration is passed on to the store as is.
         /// </summary>
-        public static void SetValue<T>(this IStateStore sessionState, string key, T value, TimeSpan? slidingExpiration) where T : class
+        public static void SetValue<T>(this IStateStore sessionState, string key, T value, TimeSpan? slidingExpiration = null) where T : class
         {
             if (sessionState == null)
                 throw new ArgumentNullException(nameof(sessionState));
