@@ -152,6 +152,7 @@ namespace Meldanix.Workflow
         EntityWorkItem = EntityItem,
         Everything = All,
         folder = Folder,
+        FolderType = Folder,
         Invalid = Unknown,
         Message = EISMessageItem,
         MessageItem = EISMessageItem,

@@ -185,6 +185,25 @@ namespace Meldanix.Common.Core.Keywords
         }
 
         /// <summary>
+        /// The keyword groups assigned to the folder type, read from foldertypekeyset.
+        /// </summary>
+        public static KeywordRecordTypeList GetKeywordRecordTypes(string dataSourceName, Meldanix.Core.FolderType folderType)
+        {
+            var access = new KeywordRecordTypeDataAccess(dataSourceName);
+            KeywordRecordTypeList all = access.KeywordRecordTypes;
+            var list = new KeywordRecordTypeList();
+            foreach (foldertypekeyset row in access.FolderTypesXKeywordGroupsSorted.Where(r => r.foldertypenum == folderType.ID))
+            {
+                KeywordRecordType keywordRecordType = all.Find(row.keysettablenum);
+                if (keywordRecordType != null && !list.ContainsID(keywordRecordType.ID))
+                {
+                    list.Add(keywordRecordType);
+                }
+            }
+            return list;
+        }
+
+        /// <summary>
         /// Finds the record type of the list that holds the keyword type; a keyword type that is
         /// in no group belongs to the standalone record type.
         /// </summary>
