@@ -178,6 +178,9 @@ namespace Meldanix.Configuration.Repository
         MessageItemTypeSystemEvent = 1 << 1,
         SupportMsgProperties = 1 << 2,
         UseAutoTransform = 1 << 3,
+        OnRampIsSystemEvent = MessageItemTypeSystemEvent,
+        MsgPropertiesSupported = SupportMsgProperties,
+        UsesAutoTransform = UseAutoTransform,
     }
 
     [Flags]
@@ -202,7 +205,8 @@ namespace Meldanix.Configuration.Repository
     {
         Undefined = 0,
         Xml = 1,
-        NonXml = 2
+        NonXml = 2,
+        XML = Xml
     }
 
     [Flags]
@@ -340,7 +344,10 @@ namespace Meldanix.Configuration.Repository
         /* leaving via success path */
         ResponseOpItem = 1L << 2,
 
-        OutboundRelatedClass = 1L << 3
+        OutboundRelatedClass = 1L << 3,
+
+        IsFieldRequired = Required,
+        IsOutboundRelatedClass = OutboundRelatedClass
     };
 
     public enum PasswordProtect
@@ -550,7 +557,13 @@ namespace Meldanix.Configuration.Repository
         Ep_REST = 1 << 7,
         Sec_WebConfig = 1 << 8,
         Sec_Header = 1 << 9,
-        Sec_Certificate = 1 << 10
+        Sec_Certificate = 1 << 10,
+        SOAP11Set = Ep_SOAP11,
+        SOAP12Set = Ep_SOAP12,
+        RESTEndpointSet = Ep_REST,
+        ApplicationSessionSet = 1 << 11,
+        ServiceSessionSet = 1 << 12,
+        EncryptedPasswordSet = 1 << 13
     }
 
     /// <summary>

@@ -95,7 +95,7 @@ namespace Meldanix.Unity.UnityForm
                     // Fields whose definition has no InternalSource are never treated as old.
                     if (@field.FieldDefinition.InternalSource is not null)
                     {
-                        if (@field.FieldDefinition.InternalSource.Value == FieldSource.Old)
+                        if (@field.FieldDefinition.InternalSource.Value == InternalFieldSource.Old)
                         {
                             _oldFields.Add(@field);
                         }
@@ -118,7 +118,7 @@ namespace Meldanix.Unity.UnityForm
                     {
                         if (repeater.FieldDefinition.InternalSource is not null)
                         {
-                            if (repeater.FieldDefinition.InternalSource.Value == FieldSource.Old)
+                            if (repeater.FieldDefinition.InternalSource.Value == InternalFieldSource.Old)
                             {
                                 _oldRepeaterFields.Add(repeater);
                             }

@@ -18,6 +18,7 @@ namespace Meldanix.Unity.UnityForm
 
     /// <summary>Gets a value from the document property specified in the SourceParam field.</summary>
     DocumentProperty,
-    Old,
+    /// <summary>Shares its value with InternalFieldSource.Old: both read the one stored source.</summary>
+    Old = 6,
   }
 }

@@ -32,6 +32,9 @@ namespace Meldanix.Unity.UnityForm
     /// Represents a field value that is stored solely in the current form instance and is not actually part of any data
     /// stored in the database.
     /// </summary>
-    Temporary
+    Temporary,
+
+    /// <summary>A field of the old kind, listed by FieldList.OldFields.</summary>
+    Old
   }
 }

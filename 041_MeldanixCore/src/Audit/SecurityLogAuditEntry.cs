@@ -15,6 +15,8 @@ namespace Meldanix.Core.Audit
         /// </summary>
         public enum SecurityLogEvent : long
         {
+            /// <summary>The login category (action 1) with no subaction.</summary>
+            Login = 0x00010000,
             LoginFailure = 0x00010007,
             LoginLicenseOverage = 0x00010008,
             LoginCoreServices = 0x00010009,
