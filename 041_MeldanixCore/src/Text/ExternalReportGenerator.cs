@@ -107,7 +107,7 @@ namespace Meldanix.Core.Text
                 Strings.GetString(
                     "STR_RC_EXTSEARCHREPTITLE",
                     DateTimeFormatUtility.ToString(StartDate, DateTimeFormat.DateWithMonthName),
-                    DateTimeFormatUtility.ToString(StartDate, (DateTimeFormat.Time | DateTimeFormat.MilitaryTime | DateTimeFormat.LeadingZeros))
+                    DateTimeFormatUtility.ToString(StartDate, DateTimeFormat.DbTime)
                 )
             );
 

@@ -253,8 +253,7 @@ namespace Meldanix.Core.Text
                 Meldanix.Localization.Strings.GetString("STR_RC_PAGENUMHEADER", _currentPage)));
 
             outputStream.WriteLine(Meldanix.Localization.Strings.GetString("STR_RC_EXTSEARCHREPTITLE",
-				DateTimeFormatUtility.ToString(_reportTime, DateTimeFormat.WeekDay | DateTimeFormat.ThreeCharacterMonth |
-				DateTimeFormat.FourDigitYear | DateTimeFormat.TimeSpace),
+				DateTimeFormatUtility.ToString(_reportTime, DateTimeFormat.LongDate),
 				DateTimeFormatUtility.ToString(_reportTime, DateTimeFormat.TimeSpaceShortNoSeconds)));
 				
 			outputStream.WriteLine(Meldanix.Localization.Strings.GetString("STR_RC_RH_REPORTUSER", _session.User.DisplayName, _session.Workstation.Name));

@@ -133,42 +133,65 @@ namespace Meldanix.Common
         /// it does not conform to a known format.
         /// </summary>
         UnknownDateTimeFormat = -1,
-        DateAndTimeToString = 24,
-        DateRoundTrip = 25,
-        DateSortable = 26,
-        DateTimeISO = 27,
-        DateTimeOfDay = 28,
-        DateWithMonthName = 29,
-        Display = 30,
-        EUDateTime = 31,
-        FileSystem = 32,
-        FormattedDateTime = 33,
-        FourDigitYear = 34,
-        ISO = 35,
-        LeadingZeros = 36,
-        LocalizedDate = 37,
-        LocalizedTime = 38,
-        LogFormat = 39,
-        NumberDateOnly = 40,
-        NumberTimeOnly = 41,
-        ReportDate = 42,
-        ReportTime = 43,
-        ThreeCharacterMonth = 44,
-        TimeSpace = 45,
-        TimeSpaceShortNoSeconds = 46,
-        UserDateTimeWithSeconds = 47,
-        WCF = 48,
-        WeekDay = 49,
-        XmlTime = 50,
-        YYYYhMMhDD = 51,
-        YYYYhMMhDDhhhmmhss = 52,
-        YearMonthDay = 53,
-        YearMonthDayDashedWithTimeSeparatedByTSubDayIndependentOfKind = 54,
-        YearMonthDayDashedWithUnspecifiedKind = 55,
-        YearMonthDayWithHourAndMillisecondIndependentOfKind = 56,
-        YearMonthDayWithUnspecifiedKind = 57,
-        ddmmmyy = 58,
-        mmddyy = 59,
+
+        /// <summary>
+        /// EU date time: DD/MM/YYYY HH:MM:SS
+        /// </summary>
+        EUDateTime = 24,
+
+        /// <summary>
+        /// ISO 8601 date time: YYYY-MM-DDTHH:MM:SS
+        /// </summary>
+        ISO = 25,
+
+        /// <summary>
+        /// Hyphenated date time: YYYY-MM-DD-HH-MM-SS
+        /// </summary>
+        YYYYhMMhDDhhhmmhss = 26,
+
+        /// <summary>
+        /// Day, three character month, two digit year: DDMONYY
+        /// </summary>
+        ddmmmyy = 27,
+
+        /// <summary>
+        /// Two digit month, day and year: MMDDYY
+        /// </summary>
+        mmddyy = 28,
+
+        /// <summary>
+        /// Short time without seconds from the culture, e.g. 0:00 AM|PM
+        /// </summary>
+        TimeSpaceShortNoSeconds = 29,
+
+        /// <summary>
+        /// No separator date time with milliseconds: YYYYMMDDHHMMSSfff
+        /// </summary>
+        YearMonthDayWithHourAndMillisecondIndependentOfKind = 30,
+        DateAndTimeToString = SystemDateTime,
+        DateRoundTrip = DbDateTime,
+        DateSortable = DbDateTime,
+        DateTimeISO = ISO,
+        DateTimeOfDay = DbDateTime,
+        DateWithMonthName = LongDate,
+        Display = SystemDateTime,
+        FileSystem = DbDate,
+        FormattedDateTime = SystemDateTime,
+        LocalizedDate = SystemDate,
+        LocalizedTime = SystemTime,
+        LogFormat = SystemDateTime,
+        NumberDateOnly = SystemDate,
+        NumberTimeOnly = SystemTime,
+        ReportDate = SystemDate,
+        ReportTime = SystemTime,
+        UserDateTimeWithSeconds = SystemDateTime,
+        WCF = DbDate,
+        XmlTime = DbTime,
+        YYYYhMMhDD = DbDate,
+        YearMonthDay = DbNoSeparatorDate,
+        YearMonthDayDashedWithTimeSeparatedByTSubDayIndependentOfKind = ISO,
+        YearMonthDayDashedWithUnspecifiedKind = DbDate,
+        YearMonthDayWithUnspecifiedKind = DbNoSeparatorDate,
         Date = SlashDate,
         DateOnly = SlashDate,
         DateShort = SlashDate,

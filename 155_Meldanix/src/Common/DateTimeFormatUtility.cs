@@ -40,7 +40,12 @@ namespace Meldanix.Common
             "MM/dd/yyyy hh:mm:ss tt",
             "yyyyMMdd HHmmss",
             "HHmmss",
-            "yyyyMMddHHmm"
+            "yyyyMMddHHmm",
+            "dd/MM/yyyy HH:mm:ss",
+            "yyyy-MM-ddTHH:mm:ss",
+            "yyyy-MM-dd-HH-mm-ss",
+            "ddMMMyy",
+            "MMddyy"
         };
 
        /// <summary>
@@ -70,6 +75,11 @@ namespace Meldanix.Common
                                     "%y%2m%2d %h%M%S",
                                     "%h%M%S",
                                     "%y%2m%2d%h%M",
+                                    "%2d/%2m/%y %H:%M:%S",
+                                    "%y-%2m-%2dT%H:%M:%S",
+                                    "%y-%2m-%2d-%H-%M-%S",
+                                    "%2d%b%2y",
+                                    "%2m%2d%2y",
                                    };
 
         public static String GetCoreFormatString(DateTimeFormat format)
@@ -256,6 +266,11 @@ namespace Meldanix.Common
                     return culture.DateTimeFormat.ShortDatePattern + " " + culture.DateTimeFormat.LongTimePattern;
                 case DateTimeFormat.SystemTime:
                     return culture.DateTimeFormat.LongTimePattern;
+                // These two have no core format string, so they stand after the array.
+                case DateTimeFormat.TimeSpaceShortNoSeconds:
+                    return culture.DateTimeFormat.ShortTimePattern;
+                case DateTimeFormat.YearMonthDayWithHourAndMillisecondIndependentOfKind:
+                    return "yyyyMMddHHmmssfff";
                 default:
                     // In these custom patterns "/" and ":" are the culture's date and time
                     // separators, so "M/d/yyyy" prints dots under a culture whose separator is
@@ -278,6 +293,12 @@ namespace Meldanix.Common
         {
             culture = culture != null ? culture : CultureInfo.InvariantCulture;
             return dateTime.ToString(GetDateFormatStringCore(culture, format), culture);
+        }
+
+        /// <summary>The extension form of ToString(culture, dateTime, format).</summary>
+        public static String ToStringAsDateTimeFormat(this DateTime dateTime, CultureInfo culture, DateTimeFormat format)
+        {
+            return ToString(culture, dateTime, format);
         }
 
         public static String ToString(DateTime dateTime, DateTimeFormat format)
