@@ -1907,7 +1907,7 @@ namespace Meldanix.Core
         /// appended to it once; the dictionary blocks duplicates when a revision has several
         /// stamped renditions.
         /// </summary>
-        protected void getVersionInformation(out Version highestVersion, out Revision revisionOfHighestVersion, RevisionList allowedRevisions)
+        protected void getVersionInformation(out Version highestVersion, out Revision revisionOfHighestVersion, RevisionList allowedRevisions = null)
         {
             highestVersion = null;
             revisionOfHighestVersion = null;

@@ -18,7 +18,7 @@ namespace Meldanix.Core
 	{
 		private QueryDisplayItemState _state = null;
 		private object _value = null; 
-		private CurrencyFormat _currencyFormat = null;
+		private ICurrencyFormat _currencyFormat = null;
 		private Session _session = null;
 
 		public DocumentDisplayItem( QueryDisplayItem item )
@@ -239,7 +239,7 @@ namespace Meldanix.Core
 				case KeywordDataType.WVCurrency:
 					// Without a currency format, the current culture's currency format is used.
 					if(_currencyFormat != null)
-						return _currencyFormat.GetString((decimal)_value);
+						return CurrencyFormatUtility.GetString(_currencyFormat, (decimal)_value);
 					else
 						return ((decimal)_value).ToString("c", System.Globalization.CultureInfo.CurrentCulture.NumberFormat);
 				default:
@@ -291,7 +291,8 @@ namespace Meldanix.Core
 		}
 		WorkItemDisplayItemAttribute IWorkItemDisplayItem.TokenValue
 		{
-			get { return this.TokenValue; }
+			// The two enums carry the same persisted numbers.
+			get { return (WorkItemDisplayItemAttribute)this.TokenValue; }
 		}
 
 

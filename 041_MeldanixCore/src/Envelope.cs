@@ -163,7 +163,7 @@ namespace Meldanix.Core
 		{
 			// Every right needs the CreateEnvelopes privilege. The owner then has all rights; a
 			// share holder has only the flags stored on their own share row.
-			return User.AccessPermissionsWithOverrides(Session, Meldanix.ClientPrivilege.CreateEnvelopes) && (UserID == CurrentUserId || (EnvelopeUserId == CurrentUserId && Permissions.IsFlagSet<EnvelopePermissionFlags>(flag)));
+			return User.AccessPermissionsWithOverrides(Session, Meldanix.ClientPrivilege.CreateEnvelopes) && (UserID == CurrentUserId || (EnvelopeUserId == CurrentUserId && Meldanix.Common.FlagUtility.IsFlagSet<EnvelopePermissionFlags>(Permissions, flag)));
 		}
 
 		public void AddDocument(Document doc)

@@ -22,7 +22,7 @@ namespace Meldanix.Core
     {
       // Creates a data access object for the datasource each time the cache needs to load the
       // list.
-      IMergeKeyDataAccess da =
+      Data.IMergeKeysDataAccess da =
         Data.MergeKeysDataAccessRegistry.Instance.GetService().Create(datasourceName);
 
       return da.GetAllMergeKeys();

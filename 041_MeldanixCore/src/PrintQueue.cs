@@ -5,6 +5,7 @@ using Meldanix.Common.Core;
 using Meldanix.Data;
 using Meldanix.Data.DynamicQuery;
 using Meldanix.Data.Legacy;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core
 {
@@ -57,7 +58,7 @@ namespace Meldanix.Core
             string dataSourceName
         )
         {
-            Meldanix.Core.Data.IPrintQueueDataAccessProvider provider = Meldanix.Core.Data.PrintQueueDataAccessRegistry.Instance.GetService().Create(dataSourceName);
+            Meldanix.Core.Data.IPrintQueueDataAccess provider = Meldanix.Core.Data.PrintQueueDataAccessRegistry.Instance.GetService().Create(dataSourceName);
             PrintQueueList list = provider.GetPrintQueues();
             return list;
         }
@@ -81,7 +82,7 @@ namespace Meldanix.Core
         )
         {
             Guard.VerifyArgumentNotNull(session, "session", null);
-            Meldanix.Core.Data.IPrintQueueDataAccessProvider provider = Meldanix.Core.Data.PrintQueueDataAccessRegistry.Instance.GetService().Create(session.DataSourceName);
+            Meldanix.Core.Data.IPrintQueueDataAccess provider = Meldanix.Core.Data.PrintQueueDataAccessRegistry.Instance.GetService().Create(session.DataSourceName);
             return provider.GetPrintQueues();
         }
 
@@ -92,7 +93,7 @@ namespace Meldanix.Core
             Session session
         )
         {
-            Meldanix.Core.Data.IPrintQueueDataAccessProvider provider = Meldanix.Core.Data.PrintQueueDataAccessRegistry.Instance.GetService().Create(session.DataSourceName);
+            Meldanix.Core.Data.IPrintQueueDataAccess provider = Meldanix.Core.Data.PrintQueueDataAccessRegistry.Instance.GetService().Create(session.DataSourceName);
             PrintQueueList list = provider.GetPrintQueuesForUser(session.User.ID);
             // Sorted by localized name so lists shown to the user follow their language.
             list.SortByNameLocalized();

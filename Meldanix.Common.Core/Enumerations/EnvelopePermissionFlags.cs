@@ -12,7 +12,6 @@ namespace Meldanix.Common.Core.Enumerations
         EnvelopeRemove = 1 << 3,
         View = 1 << 4,
         DeleteDocumentEnvelopes = 1 << 5,
-        IsFlagSet = 1 << 6,
         CanRemoveSelf = 1 << 7,
         CanAddOrRemoveDocFromEnvelope = 1 << 8,
         AddOrRemove = 1 << 9,

@@ -500,6 +500,29 @@ namespace Meldanix.Common.Core.Keywords
                 public KeywordType KeywordType { get; private set; }
 
                 public long KeywordNum { get; private set; }
+
+                /// <summary>
+                /// The value in the current culture's locale, else its neutral locale's, else the
+                /// data source's primary locale's (the locales the thesaurus is loaded with), else
+                /// any value; null when the entry holds none.
+                /// </summary>
+                public string GetBestValue()
+                {
+                    string value;
+                    System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+                    if (TryGetValue(culture.LCID, out value) || TryGetValue(culture.Parent.LCID, out value)
+                        || TryGetValue(Meldanix.Core.SystemLocaleInfo.GetSystemLocaleInfo(KeywordType.DataSourceName).PrimaryLCID, out value))
+                    {
+                        return value;
+                    }
+
+                    foreach (string anyValue in Values)
+                    {
+                        return anyValue;
+                    }
+
+                    return null;
+                }
             }
         }
 

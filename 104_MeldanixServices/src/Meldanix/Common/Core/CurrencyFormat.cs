@@ -85,33 +85,12 @@ namespace Meldanix.Common.Core
         /// </summary>
         public NumberFormatInfo CurrencyFormatInfo
         {
-            get
-            {
-                var info = (NumberFormatInfo)CultureInfo.InvariantCulture.NumberFormat.Clone();
-                CurrencyFlags mask = CurrencyMask;
-                bool symbolAfter = (mask & CurrencyFlags.SymbolAfter) != 0;
-                bool space = (mask & CurrencyFlags.Whitespace) != 0;
-                info.CurrencySymbol = (mask & CurrencyFlags.CurrencySymbol) != 0 ? CurrencySymbol ?? string.Empty : string.Empty;
-                info.CurrencyDecimalDigits = (int)DecimalPlaces;
-                info.CurrencyDecimalSeparator = string.IsNullOrEmpty(DecimalSymbol) ? "." : DecimalSymbol;
-                info.CurrencyGroupSeparator = (mask & CurrencyFlags.GroupSeparator) != 0 ? GroupingSymbol ?? string.Empty : string.Empty;
-                info.CurrencyGroupSizes = new[] { GroupingDigits > 0 ? (int)GroupingDigits : 3 };
-                info.CurrencyPositivePattern = symbolAfter ? (space ? 3 : 1) : (space ? 2 : 0);
-                if ((mask & CurrencyFlags.MinusSign) != 0)
-                {
-                    info.CurrencyNegativePattern = symbolAfter ? (space ? 8 : 5) : (space ? 9 : 1);
-                }
-                else
-                {
-                    info.CurrencyNegativePattern = symbolAfter ? (space ? 15 : 4) : (space ? 14 : 0);
-                }
-                return info;
-            }
+            get { return CurrencyFormatUtility.GetNumberFormatInfo(this); }
         }
 
         public string GetString(decimal amount)
         {
-            return amount.ToString("C", CurrencyFormatInfo);
+            return CurrencyFormatUtility.GetString(this, amount);
         }
 
         public override string ToString()

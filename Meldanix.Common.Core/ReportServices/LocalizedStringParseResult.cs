@@ -1,5 +1,0 @@
-namespace Meldanix.Common.Core.ReportServices {
-    public enum LocalizedStringParseResult {
-        Success = 0,
-    }
-}
