@@ -23,5 +23,22 @@ namespace Meldanix.Common.Core
             }
             return false;
         }
+
+        /// <summary>
+        /// A new, blank value of the keyword type.
+        /// </summary>
+        public static Meldanix.Core.IKeywordValue CreateKeywordValue(ISession session, Meldanix.Common.Core.Keywords.KeywordType keywordType)
+        {
+            return Meldanix.Common.Core.Keywords.KeywordType.CreateKeywordValue(session, keywordType);
+        }
+
+        /// <summary>
+        /// A blank value of the keyword type for a stored keyword number (none when null) in one
+        /// locale.
+        /// </summary>
+        public static Meldanix.Core.IKeywordValue CreateKeywordValue(ISession session, Meldanix.Common.Core.Keywords.KeywordType keywordType, long? keywordNum, long localeID)
+        {
+            return Meldanix.Common.Core.Keywords.KeywordType.CreateKeywordValue(session, keywordType, keywordNum ?? 0, localeID);
+        }
     }
 }

@@ -6,7 +6,7 @@ namespace Meldanix.Core
     /// The value of one keyword of a <see cref="KeywordType"/>, read and set in its normalized
     /// (invariant) or localized (current culture) text.
     /// </summary>
-    public interface IKeywordValue
+    public interface IKeywordValue : Meldanix.Data.IDataLoadable
     {
         KeywordType KeywordType { get; }
 

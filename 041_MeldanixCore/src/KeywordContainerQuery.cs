@@ -403,7 +403,7 @@ namespace Meldanix.Core
                 {
                     throw new ArgumentException("Non Specific Currency Keywords cannot have a CurrencyFormat.");
                 }
-                keyword.CurrencyFormat = Session.CurrencyFormatProvider.GetCurrencyFormatByID(currencyFormat);
+                keyword.CurrencyFormat = (Meldanix.Common.Core.CurrencyFormat)Session.CurrencyFormatProvider.GetCurrencyFormatByID(currencyFormat);
             }
             // The value is set after the currency format so parsing can use that format.
             keyword.SetLocalizedString(value);
@@ -421,7 +421,7 @@ namespace Meldanix.Core
                 {
                     throw new ArgumentException("Non Specific Currency Keywords cannot have a CurrencyFormat.");
                 }
-                keyword.CurrencyFormat = Session.CurrencyFormatProvider.GetCurrencyFormatByID(currencyFormat);
+                keyword.CurrencyFormat = (Meldanix.Common.Core.CurrencyFormat)Session.CurrencyFormatProvider.GetCurrencyFormatByID(currencyFormat);
             }
             keyword.SetValue(value);
             return addKeywordRelation(keyword, op, relation);

@@ -371,7 +371,7 @@ namespace Meldanix.Core
             // Zero or a negative id leaves the keyword's own currency format in place.
             if (currencyFormat > 0)
             {
-                k.CurrencyFormat = this.Session.CurrencyFormatProvider.GetCurrencyFormatByID(currencyFormat);
+                k.CurrencyFormat = (Meldanix.Common.Core.CurrencyFormat)this.Session.CurrencyFormatProvider.GetCurrencyFormatByID(currencyFormat);
             }
 
             return this.addKeywordRelation(k, op, relation);
@@ -539,12 +539,12 @@ namespace Meldanix.Core
                     // "kg".
                     case KeywordDataType.AlphaNumericCaseSensitiveSingleTable:
                     {
-                        keywordValue.RawValue = EncryptedKeywordUtility.DecryptIfNecessary(loader.GetValue(DatabaseColumn.Create("kgcs" + kt.ID.ToString(), TableDefinition)), kt);
+                        keywordValue.RawValue = Meldanix.Common.Core.EncryptedKeywordUtility.DecryptIfNecessary(loader.GetValue(DatabaseColumn.Create("kgcs" + kt.ID.ToString(), TableDefinition)), kt);
                         break;
                     }
                     default:
                     {
-                        object rawObject = EncryptedKeywordUtility.DecryptIfNecessary(loader.GetValue(DatabaseColumn.Create("kg" + kt.ID.ToString(), TableDefinition)), kt);
+                        object rawObject = Meldanix.Common.Core.EncryptedKeywordUtility.DecryptIfNecessary(loader.GetValue(DatabaseColumn.Create("kg" + kt.ID.ToString(), TableDefinition)), kt);
                         keywordValue.RawValue = rawObject;
 
                         // When the group does not allow nulls, an empty date is stored as a

@@ -1,4 +1,6 @@
 using System;
+using Meldanix.Common.Core.Keywords;
+using Meldanix.Keywords;
 
 namespace Meldanix.Common.Core.Data
 {
@@ -11,5 +13,25 @@ namespace Meldanix.Common.Core.Data
         /// Keeps one database connection open for the calls made until the result is disposed.
         /// </summary>
         IDisposable SustainConnection();
+
+        KeywordList LoadStandardKeywordTypes(KeywordTypeList requestedKeywordTypes, KeyQueryType type, long id);
+
+        KeywordList LoadStandardKeywordByType(KeywordType keywordType, KeyQueryType type, long id);
+
+        KeywordRecordList LoadKeywordRecord(KeywordRecordType group, KeyQueryType type, long objectID);
+
+        void SaveKeyword(Keyword kwd, KeyQueryType qryType, long objectID);
+
+        void DeleteKeyword(Keyword keyword, KeyQueryType qryType, long objectID);
+
+        void DeleteKeywords(IKeywordType keywordType, KeyQueryType queryType, long objectID);
+
+        bool InsertKeywordRecord(KeywordRecord kwdRec, KeyQueryType type, long id, DateTime time);
+
+        bool UpdateKeywordRecord(KeywordRecord kwdRec, KeyQueryType type, long id, DateTime time);
+
+        bool DeleteKeywordRecord(KeywordRecord keywordRecord, KeyQueryType type, long id);
+
+        void DeleteKeywordRecords(KeywordRecordType keywordRecordType, KeyQueryType type, long objectID);
     }
 }

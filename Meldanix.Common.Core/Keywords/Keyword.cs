@@ -10,10 +10,18 @@ namespace Meldanix.Common.Core.Keywords
     /// form; the localized form is read and written with the current culture. A keyword with no
     /// value is blank.
     /// </summary>
-    public class Keyword : ICloneable, IKeyword, Meldanix.Core.IKeywordValue
+    public class Keyword : ICloneable, IKeyword, Meldanix.Core.IKeywordValue, Meldanix.Data.IDataLoadable
     {
         private string _value;
         private string _oldValue;
+
+        /// <summary>
+        /// A keyword whose value a query row fills through <see cref="Load"/>.
+        /// </summary>
+        public Keyword()
+        {
+            IsNew = true;
+        }
 
         protected Keyword(KeywordType keywordType)
         {
@@ -507,6 +515,47 @@ namespace Meldanix.Common.Core.Keywords
                     typed = value;
                     return true;
             }
+        }
+
+        /// <summary>
+        /// Fills the keyword from a keyword table row: keywordnum, the keyvalue* column of its data
+        /// type, currencyformatnum and lcid, where the row holds them. A stored keyword is not new.
+        /// </summary>
+        public void Load(Meldanix.Data.IDataObjectLoader loader)
+        {
+            for (int i = 0; i < loader.FieldCount; i++)
+            {
+                string name = loader.GetName(i);
+                object value = loader.GetValue(i);
+                bool isNull = value == null || value is DBNull;
+                if (string.Equals(name, "keywordnum", StringComparison.OrdinalIgnoreCase))
+                {
+                    KeywordNum = isNull ? 0 : Convert.ToInt64(value, CultureInfo.InvariantCulture);
+                }
+                else if (string.Equals(name, "currencyformatnum", StringComparison.OrdinalIgnoreCase))
+                {
+                    CurrencyFormatID = isNull ? 0 : Convert.ToInt64(value, CultureInfo.InvariantCulture);
+                }
+                else if (string.Equals(name, "lcid", StringComparison.OrdinalIgnoreCase))
+                {
+                    LocaleID = isNull ? 0 : Convert.ToInt64(value, CultureInfo.InvariantCulture);
+                }
+                else if (name != null && name.StartsWith("keyvalue", StringComparison.OrdinalIgnoreCase))
+                {
+                    string text = isNull ? null : (value is DateTime ? Normalize(value) : Convert.ToString(value, CultureInfo.InvariantCulture));
+                    if (KeywordType == null)
+                    {
+                        // No type to parse with: the stored text is the normalized value.
+                        _value = string.IsNullOrEmpty(text) ? null : text;
+                    }
+                    else
+                    {
+                        SetNormalizedString(text);
+                    }
+                }
+            }
+            IsNew = false;
+            IsDirty = false;
         }
 
         IKeywordType IKeyword.KeywordType

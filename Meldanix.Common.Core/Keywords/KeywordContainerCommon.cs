@@ -1,67 +1,234 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Meldanix.Keywords;
+
 namespace Meldanix.Common.Core.Keywords
 {
+    /// <summary>
+    /// Keeps the keywords of one container (document or folder) for it: reads and changes go to
+    /// the container's <see cref="KeywordPackage"/>, loaded on first use and dropped by
+    /// <see cref="InvalidatePackage"/>.
+    /// </summary>
     public class KeywordContainerCommon
     {
-        public void ApplyKeywordRecords(System.Collections.Generic.IEnumerable<Meldanix.Keywords.IKeywordRecord> keywordRecords, Meldanix.Keywords.KeywordCopyOptions options)
+        private readonly ISession _session;
+        private readonly IKeywordContainerDataProvider _provider;
+        private KeywordPackage _package;
+
+        public KeywordContainerCommon(ISession session, IKeywordContainerDataProvider provider)
         {
-            throw new System.NotImplementedException();
+            _session = session;
+            _provider = provider;
         }
-        public Meldanix.Common.Core.Keywords.KeywordRecordList GetKeywordRecordsOfType(Meldanix.Keywords.IKeywordRecordType keywordRecordType)
+
+        public bool IsKeywordPackageLoaded
         {
-            throw new System.NotImplementedException();
+            get { return _package != null; }
         }
-        public System.Collections.Generic.IEnumerable<Meldanix.Common.Core.Keywords.Keyword> GetKeywordsOfType(System.Collections.Generic.IEnumerable<Meldanix.Keywords.IKeywordType> requestedKeywordTypes)
+
+        public KeywordPackage KeywordPackage
         {
-            throw new System.NotImplementedException();
+            get
+            {
+                if (_package == null)
+                {
+                    _package = new KeywordPackage(_provider.CreateNewCallbackInstance());
+                }
+                return _package;
+            }
         }
-        public Meldanix.ICoreObjectList<Meldanix.Keywords.IKeyword> GetSecurityKeywords(Meldanix.ISession session, Meldanix.Keywords.SecurityKeywordType type)
+
+        public KeywordRecordList KeywordRecords
         {
-            throw new System.NotImplementedException();
+            get { return KeywordPackage.Records; }
         }
+
         public void InvalidatePackage()
         {
-            throw new System.NotImplementedException();
+            _package = null;
         }
-        public bool IsKeywordPackageLoaded { get; set; }
-        public object KeywordPackage { get; set; }
-        public Meldanix.Common.Core.Keywords.KeywordRecordList KeywordRecords { get; set; }
-        public bool SaveKeywordPackageChanges(Meldanix.Keywords.KeywordValidationProperties properties)
+
+        /// <summary>
+        /// Writes the package's changes; with no package loaded nothing changed.
+        /// </summary>
+        public bool SaveKeywordPackageChanges(KeywordValidationProperties properties)
         {
-            throw new System.NotImplementedException();
+            return _package == null || _package.SaveChanges(properties);
         }
-        public bool TryAddKeyword(Meldanix.Keywords.IKeyword keyword, Meldanix.Keywords.KeywordCopyOptions options, Meldanix.FailureOptions failureOptions)
+
+        public bool TryAddKeyword(IKeyword keyword, KeywordCopyOptions options, FailureOptions failureOptions)
         {
-            throw new System.NotImplementedException();
+            Keyword key = keyword as Keyword;
+            if (key == null || !IsTypeOnContainer(key.KeywordType, failureOptions))
+            {
+                return false;
+            }
+            if (Copies(options))
+            {
+                key = key.Clone();
+            }
+            KeywordRecordType recordType = KeywordPackage.GetRecordTypeOf(key.KeywordType);
+            if (recordType.Type == KeywordStorageType.StandAlone)
+            {
+                KeywordRecord standAlone = KeywordPackage.StandAloneRecord;
+                return standAlone.Keywords.IsKeywordPresent(key) || standAlone.AddKeyword(key);
+            }
+            // A keyword of a group goes into the first record of its group, made when there is none.
+            KeywordRecord record = KeywordRecords.FirstOrDefault(candidate => candidate.KeywordRecordTypeID == recordType.ID);
+            if (record == null)
+            {
+                record = recordType.CreateKeywordRecord(_session);
+                KeywordRecords.Add(record);
+            }
+            return record.SetKeyword(key);
         }
-        public bool TryAddKeywordRecord(Meldanix.Keywords.IKeywordRecord keywordRecord, Meldanix.Keywords.KeywordCopyOptions options, Meldanix.FailureOptions failureOptions)
+
+        public bool TryRemoveKeyword(IKeyword keyword)
         {
-            throw new System.NotImplementedException();
+            Keyword key = keyword as Keyword;
+            if (key == null)
+            {
+                return false;
+            }
+            foreach (KeywordRecord record in KeywordRecords)
+            {
+                Keyword present = record.Keywords.FirstOrDefault(candidate => ReferenceEquals(candidate, key))
+                    ?? record.Keywords.FirstOrDefault(candidate => candidate.Equals(key));
+                if (present != null)
+                {
+                    record.Keywords.RemoveExact(present);
+                    return true;
+                }
+            }
+            return false;
         }
-        public static bool TryGetFirstNonBlankKeyword(System.Collections.Generic.IEnumerable<Meldanix.Common.Core.Keywords.Keyword> arg0, out Meldanix.Common.Core.Keywords.Keyword keyword)
+
+        public bool TryAddKeywordRecord(IKeywordRecord keywordRecord, KeywordCopyOptions options, FailureOptions failureOptions)
         {
-            throw new System.NotImplementedException();
+            KeywordRecord record = keywordRecord as KeywordRecord;
+            if (record == null)
+            {
+                CommonCoreGuard.ThrowOptionalArgumentException("The keyword record is not a core keyword record.", failureOptions);
+                return false;
+            }
+            foreach (Keyword keyword in record.Keywords)
+            {
+                if (!IsTypeOnContainer(keyword.KeywordType, failureOptions))
+                {
+                    return false;
+                }
+            }
+            KeywordPackage.MergeKeywordRecords(new KeywordRecordList(new[] { record }), options);
+            return true;
         }
-        public bool TryGetKeywordRecord(Meldanix.Keywords.IKeywordRecordType keywordRecordType, long instanceID, out Meldanix.Common.Core.Keywords.KeywordRecord keywordRecord)
+
+        public bool TryRemoveKeywordRecord(IKeywordRecord keywordRecord)
         {
-            throw new System.NotImplementedException();
+            KeywordRecord record = keywordRecord as KeywordRecord;
+            if (record == null)
+            {
+                return false;
+            }
+            KeywordRecordList records = KeywordRecords;
+            KeywordRecord present = records.FirstOrDefault(candidate => ReferenceEquals(candidate, record))
+                ?? records.FirstOrDefault(candidate => !record.IsNew && candidate.KeywordRecordTypeID == record.KeywordRecordTypeID && candidate.ID == record.ID);
+            if (present == null)
+            {
+                return false;
+            }
+            if (present.Type == KeywordStorageType.StandAlone)
+            {
+                present.Keywords.Clear();
+            }
+            else
+            {
+                records.RemoveExact(present);
+            }
+            return true;
         }
-        public bool TryGetKeywords(Meldanix.Keywords.IKeywordType keywordType, Meldanix.FailureOptions options, out System.Collections.Generic.IEnumerable<Meldanix.Common.Core.Keywords.Keyword> keywordList)
+
+        /// <summary>
+        /// Puts the records in place of the container's records of the same record types; for the
+        /// stand-alone record, its keywords replace those of the same keyword types.
+        /// </summary>
+        public void ApplyKeywordRecords(IEnumerable<IKeywordRecord> keywordRecords, KeywordCopyOptions options)
         {
-            throw new System.NotImplementedException();
+            if (keywordRecords == null)
+            {
+                return;
+            }
+            List<KeywordRecord> applied = keywordRecords.OfType<KeywordRecord>().ToList();
+            KeywordRecordList records = KeywordRecords;
+            KeywordRecord standAlone = KeywordPackage.StandAloneRecord;
+            HashSet<long> appliedKeywordTypes = new HashSet<long>(applied.Where(record => record.Type == KeywordStorageType.StandAlone).SelectMany(record => record.Keywords).Select(keyword => keyword.KeywordType.ID));
+            foreach (Keyword keyword in standAlone.Keywords.Where(keyword => appliedKeywordTypes.Contains(keyword.KeywordType.ID)).ToList())
+            {
+                standAlone.Keywords.RemoveExact(keyword);
+            }
+            HashSet<long> appliedRecordTypes = new HashSet<long>(applied.Where(record => record.Type != KeywordStorageType.StandAlone).Select(record => record.KeywordRecordTypeID));
+            foreach (KeywordRecord record in records.Where(record => appliedRecordTypes.Contains(record.KeywordRecordTypeID)).ToList())
+            {
+                records.RemoveExact(record);
+            }
+            KeywordPackage.MergeKeywordRecords(new KeywordRecordList(applied), options);
         }
-        public bool TryRemoveKeyword(Meldanix.Keywords.IKeyword keyword)
+
+        public bool TryGetKeywordRecord(IKeywordRecordType keywordRecordType, long instanceID, out KeywordRecord keywordRecord)
         {
-            throw new System.NotImplementedException();
+            keywordRecord = keywordRecordType == null ? null
+                : KeywordRecords.FirstOrDefault(record => record.KeywordRecordTypeID == keywordRecordType.ID && record.ID == instanceID);
+            return keywordRecord != null;
         }
-        public bool TryRemoveKeywordRecord(Meldanix.Keywords.IKeywordRecord keywordRecord)
+
+        public KeywordRecordList GetKeywordRecordsOfType(IKeywordRecordType keywordRecordType)
         {
-            throw new System.NotImplementedException();
+            return keywordRecordType == null ? new KeywordRecordList() : KeywordRecords.GetRecordsForGroup(keywordRecordType.ID);
         }
-        public KeywordContainerCommon()
+
+        public IEnumerable<Keyword> GetKeywordsOfType(IEnumerable<IKeywordType> requestedKeywordTypes)
         {
+            HashSet<long> requested = new HashSet<long>((requestedKeywordTypes ?? Enumerable.Empty<IKeywordType>()).Select(keywordType => keywordType.ID));
+            return KeywordRecords.SelectMany(record => record.Keywords).Where(keyword => requested.Contains(keyword.KeywordType.ID)).ToList();
         }
-        public KeywordContainerCommon(object session, object arg1)
+
+        public bool TryGetKeywords(IKeywordType keywordType, FailureOptions options, out IEnumerable<Keyword> keywordList)
         {
+            keywordList = null;
+            if (keywordType == null || !IsTypeOnContainer(keywordType, options))
+            {
+                return false;
+            }
+            keywordList = GetKeywordsOfType(new[] { keywordType });
+            return true;
+        }
+
+        public ICoreObjectList<IKeyword> GetSecurityKeywords(ISession session, SecurityKeywordType type)
+        {
+            throw new NotImplementedException();
+        }
+
+        public static bool TryGetFirstNonBlankKeyword(IEnumerable<Keyword> keywords, out Keyword keyword)
+        {
+            keyword = keywords == null ? null : keywords.FirstOrDefault(candidate => candidate != null && !candidate.IsBlank);
+            return keyword != null;
+        }
+
+        private static bool Copies(KeywordCopyOptions options)
+        {
+            return (options & (KeywordCopyOptions.NoCopy | KeywordCopyOptions.NoClone)) == 0;
+        }
+
+        private bool IsTypeOnContainer(IKeywordType keywordType, FailureOptions options)
+        {
+            KeywordTypeList keywordTypes = KeywordPackage.Callback.KeywordTypes;
+            if (keywordType != null && keywordTypes != null && keywordTypes.Any(candidate => candidate.ID == keywordType.ID))
+            {
+                return true;
+            }
+            CommonCoreGuard.ThrowOptionalInvalidOperationException(
+                string.Format("Keyword type '{0}' is not on {1} '{2}'.", keywordType == null ? string.Empty : keywordType.Name, KeywordPackage.Callback.ContainerName, _provider.Name), options);
+            return false;
         }
     }
 }

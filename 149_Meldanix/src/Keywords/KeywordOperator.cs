@@ -47,6 +47,7 @@ namespace Meldanix.Keywords
         LesserEqual = LessThanEqual,
         NotEquals = NotEqual,
         OnBaseEquals = Equal,
+        Equals = Equal,
         OnBaseIsNull = IsNull,
     }
 }

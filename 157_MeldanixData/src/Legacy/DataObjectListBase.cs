@@ -13,7 +13,7 @@ using Meldanix.Data;
 namespace Meldanix.Data.Legacy
 {
     [System.Obsolete("This class is deprecated. Refer to AggregateDataObject in Meldanix.Data for corresponding functionality.")]
-    public abstract class DataObjectListBase<T> : IDataLoadable, IDataObjectList, IList<T>, ICloneable where T : class
+    public abstract class DataObjectListBase<T> : IDataLoadable, IDataObjectList, IDataObjectList<T>, IList<T>, ICloneable where T : class
     {
         /// <summary>
         /// The backing store for sorting, AddRange, ToArray and predicate FindAll. It is null when
