@@ -62,7 +62,7 @@ namespace Meldanix.Core
         {
             // Used as the data source loader, so it runs only when the cached collection has to be
             // built.
-            return CustomQueryDataAccessRegistry.Instance.GetService().Create(dsn).GetCQXDocumentTypes();
+            return Meldanix.Core.Data.CustomQueryDataAccessRegistry.Instance.GetService().Create(dsn).GetCQXDocumentTypes();
         }
 
         /// <summary>
@@ -77,7 +77,7 @@ namespace Meldanix.Core
         {
             // This call always goes to the data access layer and does not use the cached
             // collection.
-            return CustomQueryDataAccessRegistry.Instance.GetService().Create(dateSourceName).GetCQXDocumentTypesByID(cqNum);
+            return Meldanix.Core.Data.CustomQueryDataAccessRegistry.Instance.GetService().Create(dateSourceName).GetCQXDocumentTypesByID(cqNum);
         }
 
         #region IDataIndexedById Members

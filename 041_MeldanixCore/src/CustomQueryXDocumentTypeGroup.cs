@@ -66,7 +66,7 @@ namespace Meldanix.Core
         {
             // Used as the data source loader, so it runs only when the cached collection has to be
             // built.
-            return CustomQueryDataAccessRegistry.Instance.GetService().Create(dsn).GetCQXDocumentTypeGroups();
+            return Meldanix.Core.Data.CustomQueryDataAccessRegistry.Instance.GetService().Create(dsn).GetCQXDocumentTypeGroups();
         }
 
         /// <summary>
@@ -82,7 +82,7 @@ namespace Meldanix.Core
         {
             // This call always goes to the data access layer and does not use the cached
             // collection.
-            return CustomQueryDataAccessRegistry.Instance.GetService().Create(dateSourceName).GetCQXDocumentTypeGroupsByID(cqNum);
+            return Meldanix.Core.Data.CustomQueryDataAccessRegistry.Instance.GetService().Create(dateSourceName).GetCQXDocumentTypeGroupsByID(cqNum);
         }
 
         #endregion

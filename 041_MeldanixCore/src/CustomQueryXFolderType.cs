@@ -59,7 +59,7 @@ namespace Meldanix.Core
 
         private static CustomQueryXFolderTypeList load(string dsn)
         {
-            return CustomQueryDataAccessRegistry.Instance.GetService().Create(dsn).GetCQXFolderTypes();
+            return Meldanix.Core.Data.CustomQueryDataAccessRegistry.Instance.GetService().Create(dsn).GetCQXFolderTypes();
         }
 
         

@@ -35,7 +35,7 @@ namespace Meldanix.Core.Compatibility
             xDoc.XmlResolver = null;
             xDoc.SecureLoadXml(keywordXML);
 
-            foreach (var krType in keywordTypeContainer.KeywordRecordTypes)
+            foreach (KeywordRecordType krType in keywordTypeContainer.KeywordRecordTypes)
             {
                 var ktList = krType.KeywordTypes;
                 if (krType.Type == KeywordStorageType.Dynamic)
@@ -149,7 +149,7 @@ namespace Meldanix.Core.Compatibility
             xDoc.XmlResolver = null;
             xDoc.SecureLoadXml(keywordXml);
 
-            foreach (var krType in keywordTypeContainer.KeywordRecordTypes)
+            foreach (KeywordRecordType krType in keywordTypeContainer.KeywordRecordTypes)
             {
                 var ktList = krType.KeywordTypes;
                 if (krType.Type == KeywordStorageType.Dynamic)
@@ -254,7 +254,7 @@ namespace Meldanix.Core.Compatibility
                     IKeywordRecordType krType = null;
                     // Only keywords whose type belongs to a single-value group are collected by
                     // group; everything else is gathered into one standalone record.
-                    if (keyword != null && docType.GetKeywordRecordTypeForKeywordType(keyword.KeywordType, ref krType) && krType.Type == KeywordStorageType.DynamicSingle)
+                    if (keyword != null && docType.GetKeywordRecordTypeForKeywordType(keyword.KeywordType, out krType) && krType.Type == KeywordStorageType.DynamicSingle)
                     {
                         KeywordRecordType krecType = (KeywordRecordType)krType;
                         KeywordRecord kRecord;
@@ -299,7 +299,7 @@ namespace Meldanix.Core.Compatibility
                 // Convert.ToInt64 returns 0 for a null CurrencyFormat entry, so a currency keyword
                 // without a format asks the provider for format id 0.
                 long fmt = Convert.ToInt64(kwdElem["CurrencyFormat"]);
-                kwd.CurrencyFormat = session.CurrencyFormatProvider.GetCurrencyFormatByID(fmt);
+                kwd.CurrencyFormat = (Meldanix.Common.Core.CurrencyFormat)session.CurrencyFormatProvider.GetCurrencyFormatByID(fmt);
             }
             return kwd;
         }
