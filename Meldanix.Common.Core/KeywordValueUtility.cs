@@ -33,12 +33,79 @@ namespace Meldanix.Common.Core
         }
 
         /// <summary>
-        /// A blank value of the keyword type for a stored keyword number (none when null) in one
-        /// locale.
+        /// A blank value of the keyword type for a stored row: its file type (none when null) and
+        /// synonym ID.
         /// </summary>
-        public static Meldanix.Core.IKeywordValue CreateKeywordValue(ISession session, Meldanix.Common.Core.Keywords.KeywordType keywordType, long? keywordNum, long localeID)
+        public static Meldanix.Core.IKeywordValue CreateKeywordValue(ISession session, Meldanix.Common.Core.Keywords.KeywordType keywordType, long? fileTypeID, long synonymID)
         {
-            return Meldanix.Common.Core.Keywords.KeywordType.CreateKeywordValue(session, keywordType, keywordNum ?? 0, localeID);
+            return Meldanix.Common.Core.Keywords.KeywordType.CreateKeywordValue(session, keywordType, fileTypeID, synonymID);
+        }
+
+        /// <summary>
+        /// The synonym keywords with their values filled from their keyword type's synonyms: the
+        /// value of the keyword's locale, else the first value of its keyword number. A keyword
+        /// whose number has no synonym entry is left out.
+        /// </summary>
+        public static System.Collections.Generic.IEnumerable<Meldanix.Common.Core.Keywords.Keyword> FilterSynonymKeywordValues(string dataSourceName, System.Collections.Generic.IEnumerable<Meldanix.Common.Core.Keywords.Keyword> synonyms)
+        {
+            var lookups = new System.Collections.Generic.Dictionary<long, Meldanix.Common.Core.Keywords.KeywordType.Thesaurus>();
+            var filled = new System.Collections.Generic.List<Meldanix.Common.Core.Keywords.Keyword>();
+            foreach (Meldanix.Common.Core.Keywords.Keyword keyword in synonyms)
+            {
+                Meldanix.Common.Core.Keywords.KeywordType.Thesaurus thesaurus;
+                if (!lookups.TryGetValue(keyword.KeywordType.ID, out thesaurus))
+                {
+                    thesaurus = keyword.KeywordType.SynonymLookup;
+                    lookups.Add(keyword.KeywordType.ID, thesaurus);
+                }
+                Meldanix.Common.Core.Keywords.KeywordType.Thesaurus.Entry entry;
+                if (thesaurus == null || !thesaurus.TryGetValue(keyword.KeywordNum, out entry) || entry.Count == 0)
+                {
+                    continue;
+                }
+                string value;
+                if (!entry.TryGetValue(keyword.LocaleID, out value))
+                {
+                    value = System.Linq.Enumerable.First(entry.Values);
+                }
+                keyword.SetNormalizedString(value);
+                filled.Add(keyword);
+            }
+            return filled;
+        }
+
+        /// <summary>
+        /// The localized text of a normalized value of the keyword type (in the currency format,
+        /// when one is given); false when the value is not valid for the type.
+        /// </summary>
+        public static bool TryGetLocalizedFromNormalized(Meldanix.Common.Core.Keywords.KeywordType keywordType, ICurrencyFormat currencyFormat, string normalizedString, out string localizedString)
+        {
+            Meldanix.Common.Core.Keywords.Keyword keyword = Meldanix.Common.Core.Keywords.Keyword.CreateNewKeyword(null, keywordType);
+            keyword.TrySetCurrencyFormat(currencyFormat);
+            localizedString = null;
+            if (!keyword.TrySetNormalizedString(normalizedString))
+            {
+                return false;
+            }
+            localizedString = keyword.GetLocalizedString();
+            return true;
+        }
+
+        /// <summary>
+        /// The normalized text of a localized value of the keyword type (in the currency format,
+        /// when one is given); false when the value is not valid for the type.
+        /// </summary>
+        public static bool TryGetNormalizedFromLocalized(Meldanix.Common.Core.Keywords.KeywordType keywordType, ICurrencyFormat currencyFormat, string localizedString, out string normalizedString)
+        {
+            Meldanix.Common.Core.Keywords.Keyword keyword = Meldanix.Common.Core.Keywords.Keyword.CreateNewKeyword(null, keywordType);
+            keyword.TrySetCurrencyFormat(currencyFormat);
+            normalizedString = null;
+            if (!keyword.TrySetLocalizedString(localizedString))
+            {
+                return false;
+            }
+            normalizedString = keyword.GetNormalizedString();
+            return true;
         }
     }
 }

@@ -1235,7 +1235,7 @@ namespace Meldanix.Core
             private bool appendKeysToQuery(List<TemplateKey> keys, DocumentQuery docQuery, Stream data, long idLineNum)
             {
                 bool querySetAnyKeys = false;
-                StreamReaderEx dataStream = new StreamReaderEx(data, Encoding.Default);
+                Meldanix.Core.IO.StreamReaderEx dataStream = new Meldanix.Core.IO.StreamReaderEx(data, Encoding.Default);
 
                 foreach (TemplateKey key in keys)
                 {

@@ -1,4 +1,5 @@
 using System;
+using Meldanix.Common;
 using System.Collections.Generic;
 
 namespace Meldanix.Core

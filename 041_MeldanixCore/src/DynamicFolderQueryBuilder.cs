@@ -205,8 +205,8 @@ namespace Meldanix.Core
 		internal void GetFolderAndQueryKeywordContainers(QueryState queryState, bool intersect,
 			out IEnumerable<IKeywordTypeContainer> intersectedDocTypes, out IEnumerable<IKeywordTypeContainerGroup> intersectedDocTypeGroups)
 		{
-			intersectedDocTypeGroups = new EmptyEnumerable<IKeywordTypeContainerGroup>();
-			intersectedDocTypes = new EmptyEnumerable<IKeywordTypeContainer>();
+			intersectedDocTypeGroups = System.Linq.Enumerable.Empty<IKeywordTypeContainerGroup>();
+			intersectedDocTypes = System.Linq.Enumerable.Empty<IKeywordTypeContainer>();
 			if (!intersect)
 			{
 				// The defaults are lazy iterators; _addedContainer stays false until they are
@@ -267,7 +267,7 @@ namespace Meldanix.Core
 					yield return this._folderTypeDocTypes;
 				}
 			}
-			KeywordTypeContainerGroupList ktcgl = queryState.KeywordTypeContainerGroups;
+			List<IKeywordTypeContainerGroup> ktcgl = queryState.KeywordTypeContainerGroups;
 			if (ktcgl.Count > 0)
 			{
 				foreach (IKeywordTypeContainerGroup ktcg in ktcgl)
@@ -283,7 +283,7 @@ namespace Meldanix.Core
 
 		private IEnumerable<IKeywordTypeContainerGroup> GetTypeContainerGroups(QueryState queryState)
 		{
-			KeywordTypeContainerGroupList ktcgl = queryState.KeywordTypeContainerGroups;
+			List<IKeywordTypeContainerGroup> ktcgl = queryState.KeywordTypeContainerGroups;
 			if (ktcgl.Find(
 					delegate(IKeywordTypeContainerGroup ktcg) { return ktcg.ID == this._folderTypeDocTypeGroups.ID; }) != null)
 			{

@@ -100,7 +100,7 @@ namespace Meldanix.Core
                 return;
             }
             IKeywordTypeContainer typeContainer = document.KeywordTypeContainer;
-            Keyword[] documentKeywords = document.KeywordRecords.OfType<KeywordRecord>().SelectMany(record => record.Keywords).ToArray();
+            Keyword[] documentKeywords = document.KeywordRecords.OfType<KeywordRecord>().SelectMany<KeywordRecord, Keyword>(record => record.Keywords).ToArray();
             foreach (KeywordRecord record in records)
             {
                 foreach (Keyword keyword in record.Keywords)

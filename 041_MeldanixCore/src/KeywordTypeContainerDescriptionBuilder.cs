@@ -222,7 +222,7 @@ namespace Meldanix.Core
                             // small description containers.
                             if (_DOCTYPEUPPERLIMIT < description.KeywordTypeContainers.Count)
                             {
-                                typeContainers.RemoveRange(description.KeywordTypeContainers);
+                                typeContainers.RemoveAll(typeContainer => description.KeywordTypeContainers.Contains(typeContainer));
                             }
                         }
 
@@ -246,7 +246,7 @@ namespace Meldanix.Core
                                 // IDs.
                                 foreach (
                                     KeywordRecordType krt in
-                                        description.KeywordRecordTypes.Where(krt =>
+                                        description.KeywordRecordTypes.Where<KeywordRecordType>(krt =>
                                             krt.Type != KeywordStorageType.ExternalLink))
                                 {
                                     if (!itemtypeKeywordQueryElement.KeySetTableIDs.Contains(krt.ID))

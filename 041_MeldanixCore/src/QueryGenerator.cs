@@ -33,12 +33,12 @@ namespace Meldanix.Core
                 addSecurityKeywords();
             }
 
-            Data.DatabaseProvider dbType = Data.Database.OnBaseDatabase.GetDatabaseProvider(_session.DataSourceName);
+            Meldanix.Data.DatabaseProvider dbType = Meldanix.Data.Database.OnBaseDatabase.GetDatabaseProvider(_session.DataSourceName);
             _generatorState.Builder = queryString;
             // Oracle has no TOP, so the row limit wraps the whole statement as "SELECT * FROM (
             // ... ) WHERE ROWNUM <= n"; createOrderBy closes this wrapper, and count queries skip
             // it on both sides.
-            if (_queryState.MaxResults > 0 && dbType == Data.DatabaseProvider.Oracle && FlagUtility.IsFlagSet(_generatorState.Options, QueryGeneratorOptions.Count) == false)
+            if (_queryState.MaxResults > 0 && dbType == Meldanix.Data.DatabaseProvider.Oracle && FlagUtility.IsFlagSet(_generatorState.Options, QueryGeneratorOptions.Count) == false)
             {
                 _generatorState.Builder.Append("SELECT * FROM (");
             }
@@ -249,7 +249,7 @@ namespace Meldanix.Core
                     if (((secKey.OperatorFlags != SecurityKeywordOperator.NotEqual) || timeSecurityKeywords))
                     {
                         //Have to use a clone here so as to not muck with the keyword in the CarID
-                        Meldanix.Common.Core.Keywords.Keyword kw = KeywordType.CreateKeyword(_session, secKey.Keyword.KeywordType);
+                        Meldanix.Common.Core.Keywords.Keyword kw = Meldanix.Common.Core.Keywords.KeywordType.CreateKeyword(_session, secKey.Keyword.KeywordType);
                         kw.CopyValueFrom(secKey.Keyword);
                         Meldanix.Keywords.KeywordOperator op = Meldanix.Keywords.KeywordOperator.Equal;
                         Meldanix.Keywords.KeywordRelation rel = Meldanix.Keywords.KeywordRelation.And;
@@ -382,11 +382,11 @@ namespace Meldanix.Core
             IQueryElement primaryElement = elements.PrimaryElement;
 
             bool selectHasColumns = false;
-            Data.DatabaseProvider dbType = Data.Database.OnBaseDatabase.GetDatabaseProvider(_session.DataSourceName);
+            Meldanix.Data.DatabaseProvider dbType = Meldanix.Data.Database.OnBaseDatabase.GetDatabaseProvider(_session.DataSourceName);
             _generatorState.Builder.Append("SELECT ");
             if (_queryState.QueryType == Keywords.KeyQueryType.KeyGroupWithKeywords)
             {
-                if (Data.Database.OnBaseDatabase.GetDatabaseProvider(_session.DataSourceName) == Data.DatabaseProvider.Oracle)
+                if (Meldanix.Data.Database.OnBaseDatabase.GetDatabaseProvider(_session.DataSourceName) == Meldanix.Data.DatabaseProvider.Oracle)
                 {
                     SystemProperties sysProps = SystemProperties.GetSystemProperties(_session.DataSourceName);
                     if (!sysProps.IgnoreOracleQueryHint)
@@ -443,7 +443,7 @@ namespace Meldanix.Core
                 if (FlagUtility.IsFlagSet(_generatorState.Options, QueryGeneratorOptions.Distinct))
                     _generatorState.Builder.Append("DISTINCT ");
 
-                if (_queryState.MaxResults > 0 && dbType == Data.DatabaseProvider.SqlServer)
+                if (_queryState.MaxResults > 0 && dbType == Meldanix.Data.DatabaseProvider.SqlServer)
                 {
                     // SQL Server limits rows inside each SELECT, so with a UNION ALL each clause
                     // gets its own TOP(n) and the combined result can hold up to n rows per
@@ -666,10 +666,10 @@ namespace Meldanix.Core
 
         private void createOrderBy(QueryElementSet elements)
         {
-            Data.DatabaseProvider dbType = Data.Database.OnBaseDatabase.GetDatabaseProvider(_session.DataSourceName);
+            Meldanix.Data.DatabaseProvider dbType = Meldanix.Data.Database.OnBaseDatabase.GetDatabaseProvider(_session.DataSourceName);
             if (FlagUtility.IsFlagSet(_generatorState.Options, QueryGeneratorOptions.Count) || elements == null)
             {
-                if (_queryState.MaxResults > 0 && FlagUtility.IsFlagSet(_generatorState.Options, QueryGeneratorOptions.Count) == false && dbType == Data.DatabaseProvider.Oracle)
+                if (_queryState.MaxResults > 0 && FlagUtility.IsFlagSet(_generatorState.Options, QueryGeneratorOptions.Count) == false && dbType == Meldanix.Data.DatabaseProvider.Oracle)
                 {
                     _generatorState.Builder.AppendFormat(") WHERE ROWNUM <= {0}", _queryState.MaxResults.ToString());
                 }
@@ -771,7 +771,7 @@ namespace Meldanix.Core
             // Display items are restored to display order after being sorted by sort index.
             _queryState.DisplayItems.Sort(QueryDisplayItem.CompareByDisplayIndex);
 
-            if (_queryState.MaxResults > 0 && FlagUtility.IsFlagSet(_generatorState.Options, QueryGeneratorOptions.Count) == false && dbType == Data.DatabaseProvider.Oracle)
+            if (_queryState.MaxResults > 0 && FlagUtility.IsFlagSet(_generatorState.Options, QueryGeneratorOptions.Count) == false && dbType == Meldanix.Data.DatabaseProvider.Oracle)
             {
                 _generatorState.Builder.AppendFormat(") WHERE ROWNUM <= {0}", _queryState.MaxResults.ToString());
             }

@@ -1,4 +1,5 @@
 using System;
+using Meldanix.Common;
 using System.Collections.Generic;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Keywords;

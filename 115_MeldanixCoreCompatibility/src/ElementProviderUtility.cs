@@ -893,7 +893,7 @@ namespace Meldanix.Core.Compatibility
         /// <param name="session">The Session</param>
         /// <param name="keywordType">The keyword type</param>
         /// <param name="list">The list</param>
-        public static void CreateElement(Session session, KeywordType keywordType, TelementList list, IKeywordTypeContainer context)
+        public static void CreateElement(Session session, KeywordType keywordType, TelementList list, IKeywordTypeContainer context = null)
         {
             // The context may be a document type, a folder type, or neither. With neither, only
             // the base keyword-type properties are sent.

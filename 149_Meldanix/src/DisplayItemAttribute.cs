@@ -279,5 +279,6 @@ namespace Meldanix
         RetentionStatus_PreviousStatus = RetentionStatusPreviousStatus,
         RetentionStatus_TransitionedDate = RetentionStatusTransitionedDate,
         Text_HitString = TextHitString,
+        ItemDate = DocumentDate,
     }
 }

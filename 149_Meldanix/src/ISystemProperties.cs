@@ -32,6 +32,7 @@ namespace Meldanix
 		Undefined = 22,
 		WorkView = 23,
 		Disabled = 24,
+		PartialInstitution = 25,
 	}
 
 	/// <summary>

@@ -316,6 +316,32 @@ namespace Meldanix.Common.Core.Keywords
             return true;
         }
 
+        /// <summary>
+        /// Sets the value from text in the given date format; with no format the text is the
+        /// normalized value.
+        /// </summary>
+        public bool TrySetStringWithFormat(string value, string format)
+        {
+            if (string.IsNullOrEmpty(format) || string.IsNullOrEmpty(value))
+            {
+                return TrySetNormalizedString(value);
+            }
+            DateTime date;
+            if (!DateTime.TryParseExact(value, format, CultureInfo.CurrentCulture, DateTimeStyles.AllowWhiteSpaces, out date))
+            {
+                return false;
+            }
+            return TrySetNormalizedString(Normalize(DataType == KeywordDataType.Date ? date.Date : date));
+        }
+
+        public void SetStringWithFormat(string value, string format)
+        {
+            if (!TrySetStringWithFormat(value, format))
+            {
+                throw new FormatException(string.Format("'{0}' is not a valid value in format '{1}' for keyword type {2}.", value, format, KeywordType.Name));
+            }
+        }
+
         public void SetLocalizedString(string value)
         {
             if (!TrySetLocalizedString(value))

@@ -41,6 +41,30 @@ namespace Meldanix.Common.Core.Keywords
             return new KeywordRecordList(this.Select<KeywordRecord, KeywordRecord>(record => record.Clone()));
         }
 
+        /// <summary>
+        /// Copies of the records without the keywords whose types the container hides from the
+        /// session; a group record left with no keywords is dropped.
+        /// </summary>
+        public KeywordRecordList GetRecordListForSession(ISession session, IKeywordTypeContainer keywordTypeContainer)
+        {
+            System.Collections.Generic.HashSet<long> hidden = new System.Collections.Generic.HashSet<long>(
+                keywordTypeContainer.GetHiddenKeywordTypes(session).Select<IKeywordType, long>(keywordType => keywordType.ID));
+            KeywordRecordList visible = new KeywordRecordList();
+            foreach (KeywordRecord record in this)
+            {
+                KeywordRecord copy = record.Clone();
+                foreach (Keyword keyword in copy.Keywords.Where<Keyword>(keyword => hidden.Contains(keyword.KeywordType.ID)).ToList())
+                {
+                    copy.Keywords.RemoveExact(keyword);
+                }
+                if (copy.Keywords.Count > 0 || record.Keywords.Count == 0 || copy.Type == KeywordStorageType.StandAlone)
+                {
+                    visible.Add(copy);
+                }
+            }
+            return visible;
+        }
+
         public bool HasItems()
         {
             return Count > 0;

@@ -346,13 +346,17 @@ namespace Meldanix.Common.Core.Keywords
         }
 
         /// <summary>
-        /// A blank value of the keyword type for a stored keyword number in one locale.
+        /// A blank value of the keyword type as a stored row gives it: the file type (or currency
+        /// format) column of the row, none when null, and the synonym ID of a synonym keyword type,
+        /// which becomes the value's keyword number when above zero.
         /// </summary>
-        public static Meldanix.Core.IKeywordValue CreateKeywordValue(ISession session, KeywordType keywordType, long keywordNum, long localeID)
+        public static Meldanix.Core.IKeywordValue CreateKeywordValue(ISession session, KeywordType keywordType, long? fileTypeID, long synonymID)
         {
             Keyword value = (Keyword)CreateKeywordValue(session, keywordType);
-            value.KeywordNum = keywordNum;
-            value.LocaleID = localeID;
+            if (synonymID > 0)
+            {
+                value.KeywordNum = synonymID;
+            }
             return value;
         }
 

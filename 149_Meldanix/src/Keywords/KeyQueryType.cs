@@ -20,6 +20,8 @@ namespace Meldanix.Keywords
         StandardKeywordQuery = 11,
         XFtsQuery = 12,
         eEqual = 13,
+        KeyGroupWithKeywords = 14,
+        SearchableFile = 15,
         DocumentKeys = Document,
         DocumentLister = Document,
         DocumentQuery = Document,

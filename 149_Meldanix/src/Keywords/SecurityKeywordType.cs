@@ -14,5 +14,6 @@ namespace Meldanix.Keywords
         Filter = 3842,
         IndexingOnly = 3843,
         NonIndexingOnly = 3844,
+        SecurityKeyword = 3845,
     }
 }
