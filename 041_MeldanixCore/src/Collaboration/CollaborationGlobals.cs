@@ -42,13 +42,13 @@ namespace Meldanix.Core.Collaboration
         /// <summary>
         /// Gets DocumentTypeList list from memory.  If it is not set, then the DocumentTypeList list is retrieved from the data source
         /// </summary>
-        public static DocumentTypeList GetDocumentTypes(string datasourceName)
+        public static KnowledgeTransfer.DocumentTypeList GetDocumentTypes(string datasourceName)
         {
             ServerCache cache = Globals.GetCache(datasourceName);
             cache.TryAddItem(
                 CacheKey.KnowledgeTransferDocTypeList,
                 () => new KnowledgeTransfer.DataAccess(datasourceName).GetDocumentTypes(),
-                out DocumentTypeList documentTypes);
+                out KnowledgeTransfer.DocumentTypeList documentTypes);
             return documentTypes;
         }
 

@@ -1,5 +1,6 @@
 using System;
 using Meldanix.Common;
+using Meldanix.Common.Core.Keywords;
 using Meldanix.Common.Core.Notifications;
 using Meldanix.Core.Distribution;
 using Meldanix.Data.Legacy;

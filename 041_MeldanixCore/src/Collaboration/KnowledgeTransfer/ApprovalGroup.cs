@@ -36,7 +36,7 @@ namespace Meldanix.Core.Collaboration.KnowledgeTransfer
 		{
 			get
 			{
-				Meldanix.LocalizedConfigItem localizedAG = LocalizedConfigItem.GetLocalizedName(Session.DataSourceName,
+				LocalizedConfigItem localizedAG = LocalizedConfigItem.GetLocalizedName(Session.DataSourceName,
 				                                                                              Meldanix.ConfigurationItemType.
 				                                                                              	Rgapprovalgroup, this.ID);
 				// If we don't have a localized object, return the name from the AG object

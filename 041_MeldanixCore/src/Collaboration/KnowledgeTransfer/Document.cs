@@ -164,11 +164,11 @@ namespace Meldanix.Core.Collaboration.KnowledgeTransfer
         /// Every access reloads the type list for the data source and looks up the type again.
         /// Callers that use it several times repeat that lookup each time.
         /// </summary>
-        DocumentType DocumentType
+        Core.DocumentType DocumentType
         {
             get
             {
-                DocumentTypeList documentTypes = DocumentType.GetDocumentTypes(this.Session.DataSourceName);
+                Core.DocumentTypeList documentTypes = Core.DocumentType.GetDocumentTypes(this.Session.DataSourceName);
 
                 return documentTypes.Find(_documentTypeID);
             }
@@ -211,7 +211,7 @@ namespace Meldanix.Core.Collaboration.KnowledgeTransfer
                 {
                     if (this.DocumentType.AutoNameStringLocalized != null)
                     {
-                        string retVal = AutoNameUtility.Generate(this, AutoNameUtility.RealTimeSymbolOption.KeepOnSave);
+                        string retVal = AutoNameUtility.Generate(this, AutoNameUtility.RealTimeSymbolOption.KeepOnSave, false, true, true);
 
                         long maxLength = SystemProperties.GetSystemProperties(this.Session.DataSourceName).LongItemName
                                                                                     ? LONG_ITEMNAME_LENGTH
@@ -1021,7 +1021,7 @@ namespace Meldanix.Core.Collaboration.KnowledgeTransfer
                 {
                     // A user's approval that is already decided, including group-approved, is left
                     // unchanged, and the document is not saved for it.
-                    if (d.Status == DocumentApproval.DecisionStatusType.ApprovalPending || d.Status == DocumentApproval.DecisionStatusType.InProgress)
+                    if (d.Status == DocumentApproval.DecisionStatusType.Pending || d.Status == DocumentApproval.DecisionStatusType.InProgress)
                     {
                         d.Status = DocumentApproval.DecisionStatusType.Approved;
                         d.DecisionDate = DataSource.GetDataSourceTime(Session.DataSourceName);
@@ -1252,7 +1252,7 @@ namespace Meldanix.Core.Collaboration.KnowledgeTransfer
                 ApprovalGroupUser aGU = allAGUsers.Find(docApproval.UserID, docApproval.ApprovalGroupID);
 
                 // test for not approved
-                if (aGU.Status == ApprovalGroupUser.DecisionStatusType.ApprovalPending)
+                if (aGU.Status == ApprovalGroupUser.UserStatusType.Active)
                 {
                     allApproved = false;
                     break;

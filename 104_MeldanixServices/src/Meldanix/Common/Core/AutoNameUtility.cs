@@ -60,6 +60,14 @@ namespace Meldanix.Common.Core
             public static readonly Regex FolderPopulatedRealTime = new Regex(
                 @"%(?<token><K)(?<keyword>\d+)|%(?<token><D[1-4])",
                 RegexOptions.Compiled);
+
+            /// <summary>
+            /// The style tags a name may carry ("&lt;red&gt;", "&lt;/b&gt;", the one-letter forms
+            /// too), which the web client turns into spans; stripping them leaves the plain name.
+            /// </summary>
+            public static readonly Regex Decorations = new Regex(
+                @"</?(?:red|green|blue|yellow|cyan|magenta|white|gray|black|italic|bold|cash|strike|under|[rgbycmwasioku])>",
+                RegexOptions.IgnoreCase | RegexOptions.Compiled);
         }
 
         public static string ExpandPopulatedRealTimeValues(IAutoNameable item, string itemname, Regex populatedRealTime)
@@ -76,7 +84,7 @@ namespace Meldanix.Common.Core
         }
         public static string StripDecorations(string itemname)
         {
-            throw new System.NotImplementedException();
+            return itemname == null ? null : RegEx.Decorations.Replace(itemname, string.Empty);
         }
 
         /// <summary>The item's name from its auto-name string, symbols and decorations kept as stored.</summary>
