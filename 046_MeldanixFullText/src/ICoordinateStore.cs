@@ -6,7 +6,6 @@ namespace Meldanix.FullText;
 /// <summary>
 /// Stores and retrieves coordinate data.
 /// </summary>
-[ExcludeFromCodeCoverage]
 public interface ICoordinateStore
 {
     /// <summary>

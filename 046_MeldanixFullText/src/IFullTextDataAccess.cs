@@ -17,7 +17,6 @@ namespace Meldanix.FullText;
 /// manage and store the document metadata used by the
 /// Full-Text Service.
 /// </remarks>
-[ExcludeFromCodeCoverage]
 public interface IFullTextDataAccess
 {
     /// <summary>

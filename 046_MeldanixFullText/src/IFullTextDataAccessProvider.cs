@@ -5,7 +5,6 @@ namespace Meldanix.FullText;
 /// <summary>
 /// Provides a full text data access implementation for a particular environment.
 /// </summary>
-[ExcludeFromCodeCoverage]
 public interface IFullTextDataAccessProvider
 {
     /// <summary>

@@ -12,7 +12,6 @@ namespace Meldanix.FullText;
 /// Full-text indexing and searching interface
 /// </summary>
 /// <remarks> Provides access to the Full-text index/search engine</remarks>
-[ExcludeFromCodeCoverage]
 public interface IFullTextEngine
 {
     /// <summary>

@@ -10,7 +10,6 @@ namespace Meldanix.FullText;
 /// It handles cached access, factory instantiation, and stateful actions across the
 /// application.
 /// </summary>
-[ExcludeFromCodeCoverage]
 public interface IFullTextRepository
 {
     /// <summary>

@@ -8,7 +8,6 @@ namespace Meldanix.FullText;
 /// Security filter for full-text search results
 /// </summary>
 /// <remarks> Secures the results obtained from the Full-text search engine</remarks>
-[ExcludeFromCodeCoverage]
 public interface ISecurityFilter
 {
     /// <summary>

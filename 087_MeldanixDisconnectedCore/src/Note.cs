@@ -152,11 +152,11 @@ namespace Meldanix.Disconnected.Core {
     /// Only Create and Delete are answered, with Create mapping to CanModify. Any other privilege
     /// throws NotSupportedException.
     /// </summary>
-    public bool CanI(NoteTypePrivilege privilege) {
-      if (privilege == NoteTypePrivilege.Create) {
+    public bool CanI(Meldanix.NoteTypePrivilege privilege) {
+      if (privilege == Meldanix.NoteTypePrivilege.Create) {
         return _dataObject.CanModify;
       }
-      else if (privilege == NoteTypePrivilege.Delete) {
+      else if (privilege == Meldanix.NoteTypePrivilege.Delete) {
         return _dataObject.CanDelete;
       }
       else {

@@ -68,6 +68,15 @@ namespace Meldanix.Disconnected.Core
         public NoteTypeDisplayFlag NoteTypeDisplayFlag => _dataObject.DisplayFlags;
 
         /// <summary>
+        /// Offline notes are made for a stored document and revision
+        /// (<see cref="NoteTypeDataObject.CreateNote"/>); a note with no document cannot be made here.
+        /// </summary>
+        public INote CreateNote(ISession session, bool checkPrivilege)
+        {
+            throw new System.NotSupportedException();
+        }
+
+        /// <summary>
         /// Gets a value indicating whether this note type is flagged with a medical records signature type.
         /// </summary>
         public bool IsMedicalRecordsSignature

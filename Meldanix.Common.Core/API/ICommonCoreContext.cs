@@ -2,7 +2,7 @@ namespace Meldanix.Common.Core.API
 {
     public interface ICommonCoreContext
     {
-        Meldanix.Common.Core.Data.ICoreDataContext DataContext { get; set; }
-        object DocumentTypeProvider { get; set; }
+        Meldanix.Common.Core.Data.ICoreDataContext DataContext { get; }
+        Meldanix.IDocumentTypeProvider DocumentTypeProvider { get; }
     }
 }

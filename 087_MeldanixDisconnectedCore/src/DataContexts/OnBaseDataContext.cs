@@ -900,9 +900,9 @@ namespace Meldanix.Disconnected.Core.DataContexts
             get { return GetTable<FileTypeWhitelistObject>(); }
         }
 
-        public Table<CustomQuery> CustomQueries
+        public Table<Meldanix.Common.Disconnected.Core.CustomQuery> CustomQueries
         {
-            get { return GetTable<CustomQuery>(); }
+            get { return GetTable<Meldanix.Common.Disconnected.Core.CustomQuery>(); }
         }
 
         public Table<DataSetValue> DataSetValues

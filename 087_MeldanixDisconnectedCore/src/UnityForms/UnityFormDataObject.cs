@@ -1,5 +1,4 @@
 using System.Data.Linq.Mapping;
-using Common.Schema;
 
 namespace Meldanix.Disconnected.Core.UnityForms
 {
