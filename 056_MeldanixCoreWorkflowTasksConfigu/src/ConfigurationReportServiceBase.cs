@@ -299,7 +299,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration
             // retrieve system date keyword type
             if(repository.TryGetRepositoryItem(SystemKeywordTypeID.DocumentDate, out keywordType) &&
                 // try to localize system date
-               keywordType.TryGetLocalizedString((IRepositoryItem)null, normalizedDate, out localizedValue))
+               keywordType.TryGetLocalizedString((Meldanix.Common.Core.Repository.Items.IRepositoryItem)null, normalizedDate, out localizedValue))
             {
                 return localizedValue;
             }

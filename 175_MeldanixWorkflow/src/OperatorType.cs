@@ -78,5 +78,8 @@ namespace Meldanix.Workflow {
     eGreaterThanEqual = GreaterThanOrEqual,
     eLessThan = LessThan,
     eLessThanEqual = LessThanOrEqual,
+    GreaterThanOrEqualTo = GreaterThanOrEqual,
+    LessThanOrEqualTo = LessThanOrEqual,
+    TO = Equal,
   }
 }

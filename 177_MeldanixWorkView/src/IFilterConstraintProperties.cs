@@ -156,6 +156,12 @@ namespace Meldanix.WorkView
         IN = In,
         wvIn = In,
         NOTIN = NotIn,
+        wvGreater = GreaterThan,
+        wvGreaterEqual = GreaterThanEqual,
+        wvIN = In,
+        wvLess = LessThan,
+        wvLessEqual = LessThanEqual,
+        wvNotEqual = NotEqual,
 
         // Other names callers give the operators above.
         Greater = GreaterThan,

@@ -19,5 +19,6 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView
     {
         Constant = 1,
         Property = 2,
+        Literal = Constant,
     }
 }

@@ -127,6 +127,11 @@ namespace Meldanix.Keywords
         SIN = 101,
         Value = 102,
         Timespan = 103,
+        District = 104,
+        ItemDataAlphaNumeric = 105,
+        ItemDataDate = 106,
+        ItemDataFloat = 107,
+        ItemDataTime = 108,
         Alpha = AlphaNumeric,
         AlphaNumericCSInsensitiveSearch_SingleTable = AlphaNumericSingleTableCSInsensitiveSearch,
         AlphaNumeric_SingleTable = AlphaNumericSingleTable,
@@ -149,5 +154,8 @@ namespace Meldanix.Keywords
         String = AlphaNumeric,
         UFormatCurrencyWithSpecificCurrencyFormat = SpecificCurrency,
         UserDefinedDate = Date,
+        /// <summary>The medical chart items' integer and money data (data types 6 and 3 there).</summary>
+        Int = SmallNumeric,
+        ItemDataMoney = Currency,
     }
 }

@@ -105,7 +105,7 @@ namespace Meldanix.Workflow.Core.MedRec.ChartData
 
 			// The three trace lines are only built when the workflow trace level is Verbose or
 			// higher, so the string formatting costs nothing at lower levels.
-			if (ServiceProvider.GetRequiredService<IWorkflowService>().GetWorkflowProperties(_session).TraceLevel >= (long)WorkflowTraceLevel.Verbose)
+			if (ServiceProvider.GetRequiredService<IWorkflowService>().GetWorkflowProperties(_session).TraceLevel >= WorkflowTraceLevel.Verbose)
 			{
 				IWorkflowTrace t = WorkflowTrace.GetWorkflowTrace(Session);
 
