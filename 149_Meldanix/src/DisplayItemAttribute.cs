@@ -272,6 +272,8 @@ namespace Meldanix
         WorkflowState = 258,
         Workview_Attribute = 259,
         XDocType = 260,
+        DocLabel = 261,
+        WorkItemPriority = 262,
         DocumentId = DocumentID,
         NoteId = NoteID,
         RetentionStatus_EffectiveDate = RetentionStatusEffectiveDate,

@@ -31,5 +31,8 @@ namespace Meldanix.Workflow {
     UserGroup = 22,
     UsersOnly = 23,
     WorkItemInWorkflow = 24,
+    Default = 25,
+    AssignedToMe = 26,
+    Coverage = 27,
   }
 }

@@ -10,6 +10,11 @@ namespace Meldanix.Workflow {
     MRMQueue = 1,
     RuleQueue = 2,
     ApprovalQueue = 3,
-    Approval = 4,
+    ApprovalTracking = 5,
+    WorkVisualization = 6,
+    /// <summary>
+    /// The name the approval (WAM) code checks; a queue reports its approval flag as ApprovalQueue.
+    /// </summary>
+    Approval = ApprovalQueue,
   }
 }

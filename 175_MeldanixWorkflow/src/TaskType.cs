@@ -9,5 +9,6 @@ namespace Meldanix.Workflow {
     Action = 0,
     Rule = 1,
     TaskList = 2,
+    Unknown = 3,
   }
 }

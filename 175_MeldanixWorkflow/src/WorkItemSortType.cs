@@ -29,6 +29,15 @@ namespace Meldanix.Workflow
         /// </summary>
         ContentSpecific1 = 5,
 
-        ContentSpecific2 = 6
+        ContentSpecific2 = 6,
+
+        CurrentStep = 7,
+
+        DocumentDescription = 8,
+
+        ReceivedDate = 9,
+
+        /// <summary>The date the item entered the queue, under the name the queue query sorts by.</summary>
+        Date = EntryDate
     }
 }

@@ -72,6 +72,8 @@ namespace Meldanix.Workflow.LoadBalancer
         MatchKeyWordToUserName = MatchKeywordToUsername,
         Rules = RulesBased,
         ByWorkItemKeywordToUserName = MatchKeywordToUserName,
+        MatchKWToUserName = MatchKeywordToUserName,
+        Unity7 = 21,
     }
 
     public enum LoadBalancingOperations

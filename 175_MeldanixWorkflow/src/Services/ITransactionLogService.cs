@@ -20,8 +20,8 @@ namespace Meldanix.Workflow.Services
       long param1,
       long param2,
       uint flags,
-      string message,
-      bool translateMessage);
+      string message = null,
+      bool translateMessage = false);
 
     /// <summary>
     /// Same as CreateEntry, but the caller supplies the log date and identifies the item by ID,

@@ -12,4 +12,6 @@ public enum MappingType
   ConstantValue,
   KeywordType,
   PropertyName,
+  /// <summary>No mapping, as a field without a mapping attribute reads.</summary>
+  Unmapped = None,
 }
