@@ -147,13 +147,13 @@ namespace Meldanix.Unity.Configuration
                 {
                     if (!string.IsNullOrEmpty(_path))
                     {
-                        _hash = Utility.Hash(_path);
+                        _hash = Meldanix.Unity.Common.Utility.Hash(_path);
                     }
                     else
                     {
                         //if there is not already a hash and no path, load the assembly.
                         var assembly = Assembly.ReflectionOnlyLoad(_fullName);
-                        _hash = Utility.Hash(assembly.Location);
+                        _hash = Meldanix.Unity.Common.Utility.Hash(assembly.Location);
                     }
                 }
 

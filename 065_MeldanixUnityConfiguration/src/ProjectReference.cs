@@ -194,7 +194,7 @@ namespace Meldanix.Unity.Configuration
             // location; a load failure throws out of the constructor.
             if(assemblyType == AssemblyType.Local)
             {
-                _reflectionOnlyAssembly = Utility.ReflectionOnlyLoadAssemblyWithPolicy(_fullName);
+                _reflectionOnlyAssembly = Meldanix.Unity.Common.Utility.ReflectionOnlyLoadAssemblyWithPolicy(_fullName);
                 _path = _reflectionOnlyAssembly.Location;
             }
         }
@@ -372,7 +372,7 @@ namespace Meldanix.Unity.Configuration
         /// <returns></returns>
         public static ProjectReference GetMeldanixUnityReference(string description)
         {
-            var assemblyHash = Utility.Hash(MeldanixUnityAssembly.Instance.DllPath);
+            var assemblyHash = Meldanix.Unity.Common.Utility.Hash(MeldanixUnityAssembly.Instance.DllPath);
             return new ProjectReference(0, MeldanixUnityAssembly.Instance.FullName, "Meldanix.Unity",
                 description, AssemblyType.Local, assemblyHash, MeldanixUnityAssembly.Instance.RuntimeVersion,
                 string.Empty, DateTime.Now, 0, 0);
@@ -389,7 +389,7 @@ namespace Meldanix.Unity.Configuration
             // Loaded reflection-only by simple name, so the assembly must be resolvable from the
             // probing path or GAC; otherwise this throws.
             var assembly = Assembly.ReflectionOnlyLoad("Meldanix.Unity.Automation");
-            var assemblyHash = Utility.Hash(assembly.Location);
+            var assemblyHash = Meldanix.Unity.Common.Utility.Hash(assembly.Location);
             return new ProjectReference(0, assembly.FullName, "Meldanix.Unity.Automation",
                 description, AssemblyType.Local, assemblyHash, assembly.ImageRuntimeVersion,
                 string.Empty, DateTime.Now, 0, 0);

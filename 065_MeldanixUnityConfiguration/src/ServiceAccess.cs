@@ -538,7 +538,7 @@ namespace Meldanix.Unity.Configuration
                     response["hash"].ToString(),
                     string.Empty,
                     string.Empty,
-                    Utility.EpochToDateTime(Convert.ToInt64(response["modified"])),
+                    Meldanix.Public.Utility.EpochToDateTime(Convert.ToInt64(response["modified"])),
                     0,
                     0
                     );
@@ -637,7 +637,7 @@ namespace Meldanix.Unity.Configuration
                 var fileName = Convert.ToString(elem.GetProperty("fileName"));
                 var description = Convert.ToString(elem.GetProperty("description"));
                 var runtime = Convert.ToString(elem.GetProperty("runtime"));
-                var modified = Utility.EpochToDateTime(Convert.ToInt64(elem.GetProperty("modified")));
+                var modified = Meldanix.Public.Utility.EpochToDateTime(Convert.ToInt64(elem.GetProperty("modified")));
                 AssemblyStatus status = (AssemblyStatus)Convert.ToInt64(elem.GetProperty("status"));
 
                 ProjectReference byRef = ProjectReference.FromImportedAssembly(id, name,
@@ -661,7 +661,7 @@ namespace Meldanix.Unity.Configuration
                 string name = Convert.ToString(elem.GetProperty("name"));
                 string displayName = Convert.ToString(elem.GetProperty("displayName"));
                 string description = Convert.ToString(elem.GetProperty("description"));
-                DateTime modified = Utility.EpochToDateTime(Convert.ToInt64(elem.GetProperty("modified")));
+                DateTime modified = Meldanix.Public.Utility.EpochToDateTime(Convert.ToInt64(elem.GetProperty("modified")));
                 ReplaceableAssembly ra = new ReplaceableAssembly(id, displayName, name, modified, description);
                 importedAssemblies.Add(ra);
             }
@@ -896,7 +896,7 @@ namespace Meldanix.Unity.Configuration
                     codeProject.Status = ProjectVersionStatus.DeletedVersion;
                 }
                 codeProject.Description = Convert.ToString(e.GetProperty("Description"));
-                codeProject.LastModified = Utility.EpochToDateTime(Convert.ToInt64(e.GetProperty("modified")));
+                codeProject.LastModified = Meldanix.Public.Utility.EpochToDateTime(Convert.ToInt64(e.GetProperty("modified")));
                 // "taskid" is optional. When it is absent, TaskID keeps the default set by
                 // CodeProject.
                 if (e.ContainsProperty("taskid"))
@@ -1074,7 +1074,7 @@ namespace Meldanix.Unity.Configuration
                 Convert.ToInt64(assemblyDependentElement.GetProperty("version")),
                 assemblyDependentElement.GetProperty("VersionComments").ToString(),
                 (ProjectType)(Convert.ToInt64(assemblyDependentElement.GetProperty("Type"))),
-                Utility.EpochToDateTime(Convert.ToInt64(assemblyDependentElement.GetProperty("modified"))));
+                Meldanix.Public.Utility.EpochToDateTime(Convert.ToInt64(assemblyDependentElement.GetProperty("modified"))));
         }
 
         internal List<CodeProject> GetAllVersions(CodeProject project)
@@ -1094,7 +1094,7 @@ namespace Meldanix.Unity.Configuration
                 version.Version = Convert.ToInt64(elem.GetProperty("Version"));
                 version.Name = project.Name;
                 version.Description = Convert.ToString(elem.GetProperty("Comments"));
-                version.LastModified = Utility.EpochToDateTime(Convert.ToInt64(elem.GetProperty("modified")));
+                version.LastModified = Meldanix.Public.Utility.EpochToDateTime(Convert.ToInt64(elem.GetProperty("modified")));
                 version.CreatedBy = Convert.ToString(elem.GetProperty("User"));
                 version.AssemblyID = Convert.ToInt64(elem.GetProperty("AssemblyID"));
                 version.Status = (ProjectVersionStatus)Convert.ToInt32(elem.GetProperty("Status"));
@@ -1152,7 +1152,7 @@ namespace Meldanix.Unity.Configuration
             string ownerName = Convert.ToString(owner.GetProperty("DisplayName"));
             project.Owner = new UserInfo(ownerID, ownerName);
             project.AssemblyID = Convert.ToInt64(response["assemblyid"]);
-            project.LastModified = Utility.EpochToDateTime(Convert.ToInt64(response["modified"]));
+            project.LastModified = Meldanix.Public.Utility.EpochToDateTime(Convert.ToInt64(response["modified"]));
         }
 
 
@@ -1170,7 +1170,7 @@ namespace Meldanix.Unity.Configuration
                 var assemblyID = Convert.ToInt64(elem.GetProperty("AssemblyID"));
                 var name = Convert.ToString(elem.GetProperty("Name"));
                 var description = Convert.ToString(elem.GetProperty("Description"));
-                var modified = Utility.EpochToDateTime(Convert.ToInt64(elem.GetProperty("modified")));
+                var modified = Meldanix.Public.Utility.EpochToDateTime(Convert.ToInt64(elem.GetProperty("modified")));
                 var byRef = ProjectReference.FromLibrary(assemblyID, name, description, projectID, projectVersion, modified);
 
                 references.Add(byRef);
@@ -1194,7 +1194,7 @@ namespace Meldanix.Unity.Configuration
                 var assemblyID = Convert.ToInt64(elem.GetProperty("AssemblyID"));
                 var name = projRef.FullName;
                 var description = Convert.ToString(elem.GetProperty("Comments"));
-                var modified = Utility.EpochToDateTime(Convert.ToInt64(elem.GetProperty("modified")));
+                var modified = Meldanix.Public.Utility.EpochToDateTime(Convert.ToInt64(elem.GetProperty("modified")));
                 var byRef = ProjectReference.FromLibrary(assemblyID, name, description, projectID, projectVersion, modified);
 
                 references.Add(byRef);
@@ -1306,7 +1306,7 @@ namespace Meldanix.Unity.Configuration
             // A new project has no published assembly yet.
             codeProject.AssemblyID = 0L;
             codeProject.Status = (ProjectVersionStatus)Convert.ToInt32(response["status"]);
-            codeProject.LastModified = Utility.EpochToDateTime(Convert.ToInt64(response["modified"]));
+            codeProject.LastModified = Meldanix.Public.Utility.EpochToDateTime(Convert.ToInt64(response["modified"]));
             ElementList el = response.Parameters.AccessList("codefiles") as ElementList;
             foreach (Element elem in el)
             {
@@ -1335,7 +1335,7 @@ namespace Meldanix.Unity.Configuration
             {
                 refreshCodeProjectFromResponse(response, project);
                 project.Status = (ProjectVersionStatus)Convert.ToInt32(response["status"]);
-                project.LastModified = Utility.EpochToDateTime(Convert.ToInt64(response["modified"]));
+                project.LastModified = Meldanix.Public.Utility.EpochToDateTime(Convert.ToInt64(response["modified"]));
             }
         }
 
@@ -1398,7 +1398,7 @@ namespace Meldanix.Unity.Configuration
             results = new CompilationResults(Convert.ToString(response["Output"]), errors, null);
             project.AssemblyID = Convert.ToInt64(response.Parameters.Values["assemblyid"]);
             project.Status = (ProjectVersionStatus)Convert.ToInt32(response["status"]);
-            project.LastModified = Utility.EpochToDateTime(Convert.ToInt64(response["modified"]));
+            project.LastModified = Meldanix.Public.Utility.EpochToDateTime(Convert.ToInt64(response["modified"]));
             // A positive assembly ID means publishing produced an assembly.
             return project.AssemblyID > 0;
         }
@@ -1411,7 +1411,7 @@ namespace Meldanix.Unity.Configuration
             request.AddParameter("comments", versionComments);
             request.AddParameter("language", (long)project.Language);
             request.AddParameter("type", (long)project.Type);
-            request.AddParameter("modified", Utility.DateTimeToEpoch(project.LastModified));
+            request.AddParameter("modified", Meldanix.Public.Utility.DateTimeToEpoch(project.LastModified));
         }
 
         private void addCodeFilesToRequest(Request request, CodeFileCollection files)
@@ -1755,7 +1755,7 @@ namespace Meldanix.Unity.Configuration
             Element elem = response.Parameters.AccessElement("templateInfo") as Element;
             long id = Convert.ToInt64(elem.GetProperty("id"));
             string name = Convert.ToString(elem.GetProperty("name"));
-            DateTime lastMod = Utility.EpochToDateTime(Convert.ToInt64(elem.GetProperty("lastMod")));
+            DateTime lastMod = Meldanix.Public.Utility.EpochToDateTime(Convert.ToInt64(elem.GetProperty("lastMod")));
             string streamId = Convert.ToString(elem.GetProperty("streamID"));
             using (MemoryStream memStream = new MemoryStream())
             {
@@ -1778,7 +1778,7 @@ namespace Meldanix.Unity.Configuration
             Element elem = new Element("Template");
             elem.SetProperty("id", template.Id);
             elem.SetProperty("name", template.Name);
-            elem.SetProperty("lastMod", Utility.DateTimeToEpoch(template.LastModification));
+            elem.SetProperty("lastMod", Meldanix.Public.Utility.DateTimeToEpoch(template.LastModification));
             // The length is the UTF-16 byte count, matching the encoding of the uploaded data. A
             // 10-character template is 20 bytes.
             elem.SetProperty("templateByteLength", Encoding.Unicode.GetByteCount(template.Data));
@@ -2461,7 +2461,7 @@ namespace Meldanix.Unity.Configuration
                 Description = Convert.ToString(elem.GetProperty("Description")),
                 CanModify = Convert.ToBoolean(elem.GetProperty("CanModify")),
                 CanView = Convert.ToBoolean(elem.GetProperty("CanView")),
-                LastModified = Utility.EpochToDateTime(Convert.ToInt64(elem.GetProperty("modified"))),
+                LastModified = Meldanix.Public.Utility.EpochToDateTime(Convert.ToInt64(elem.GetProperty("modified"))),
                 AssemblyID = Convert.ToInt64(elem.GetProperty("assemblyid")),
                 Status = (ProjectVersionStatus)Convert.ToInt32(elem.GetProperty("Status")),
             };
@@ -2510,7 +2510,7 @@ namespace Meldanix.Unity.Configuration
 			string hash = Convert.ToString(elem.GetProperty("hash"));
 			string runtime = Convert.ToString(elem.GetProperty("runtime"));
 			string fileName = Convert.ToString(elem.GetProperty("fileName"));
-			DateTime modified = Utility.EpochToDateTime(Convert.ToInt64(elem.GetProperty("modified")));
+			DateTime modified = Meldanix.Public.Utility.EpochToDateTime(Convert.ToInt64(elem.GetProperty("modified")));
 			long libraryID = Convert.ToInt64(elem.GetProperty("LibraryID"));
 			long libraryVersion = Convert.ToInt64(elem.GetProperty("LibraryVersion"));
 			AssemblyStatus statusValue = (AssemblyStatus)Convert.ToInt64(elem.GetProperty("status"));
@@ -2539,7 +2539,7 @@ namespace Meldanix.Unity.Configuration
 				string hash = Convert.ToString(elem.GetProperty("hash"));
 				string runtime = Convert.ToString(elem.GetProperty("runtime"));
 				string fileName = Convert.ToString(elem.GetProperty("fileName"));
-				DateTime modified = Utility.EpochToDateTime(Convert.ToInt64(elem.GetProperty("modified")));
+				DateTime modified = Meldanix.Public.Utility.EpochToDateTime(Convert.ToInt64(elem.GetProperty("modified")));
 				long libraryID = Convert.ToInt64(elem.GetProperty("LibraryID"));
 				long libraryVersion = Convert.ToInt64(elem.GetProperty("LibraryVersion"));
 				AssemblyStatus statusValue = (AssemblyStatus)Convert.ToInt64(elem.GetProperty("status"));
@@ -2583,7 +2583,7 @@ namespace Meldanix.Unity.Configuration
             long exceptionCount = Convert.ToInt64(eMetrics["ExceptionCount"]);
             long averageExecutionTime = Convert.ToInt64(eMetrics["AverageExecutionTime"]);
 
-            DateTime serverTime = DateTime.SpecifyKind(Utility.EpochToDateTime(time), DateTimeKind.Utc);
+            DateTime serverTime = DateTime.SpecifyKind(Meldanix.Public.Utility.EpochToDateTime(time), DateTimeKind.Utc);
             DateTime localTime = serverTime.ToLocalTime();
 
 			return new ScriptMetrics(project, localTime, executionCount, exceptionCount, averageExecutionTime);

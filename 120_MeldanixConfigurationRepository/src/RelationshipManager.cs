@@ -184,6 +184,29 @@ namespace Meldanix.Configuration.Repository
             }
         }
 
+        /// <summary>
+        /// Adds the child with the data its link carries (a name, an element, a privilege), which
+        /// GetChildrenValuesAsync hands back. Refused when the child, or a link with equal data, is
+        /// already there.
+        /// </summary>
+        public async Task<bool> TryAddChildAsync(IRepositoryItem parent, IRepositoryItem child, RepositoryRelationshipKey childItemKey, object data, CancellationToken cancellation)
+        {
+            await EnsureLoadedAsync(parent, childItemKey, cancellation).ConfigureAwait(false);
+            lock (_sync)
+            {
+                List<ChildEntry> list = GetListUnlocked(parent, childItemKey, true);
+                if (IndexOfUnlocked(list, child, childItemKey) >= 0 || (data != null && list.Any(o => Equals(o.Data, data))))
+                {
+                    return false;
+                }
+
+                ChildEntry entry = ChildEntry.For(child);
+                entry.Data = data;
+                list.Add(entry);
+                return true;
+            }
+        }
+
         public Task AddChildAsync(IRepositoryItem parent, IRepositoryItem child, RepositoryRelationshipKey childItemKey, CancellationToken cancellation)
         {
             return TryAddChildAsync(parent, child, childItemKey, cancellation);

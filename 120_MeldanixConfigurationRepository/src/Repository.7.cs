@@ -128,6 +128,11 @@ namespace Meldanix.Configuration.Repository
         /// There is an unexpected Repository-updating command sent for a life cycle with drafts 
         /// </summary>
         CannotMakeDraftUnexpectedDraft = 1 << 4,
+
+        /// <summary>
+        /// Another item of the same type (and scope) already has the requested name
+        /// </summary>
+        NameUniqueConstraint = 1 << 5,
     }
 
     public enum CoverageType
@@ -287,7 +292,9 @@ namespace Meldanix.Configuration.Repository
         [Localization(ResourceKey = "STR_RC_KEYWORD_BASED")]
         KeywordBased = 6,
         [Localization(ResourceKey = "STR_RC_MATCH_KW_TO_USERNAME")]
-        MatchKeywordToUserName = 7
+        MatchKeywordToUserName = 7,
+        // The queues compare against it; no code or data gives its number.
+        Automatic = 21
     }
 
     /// <summary>

@@ -248,7 +248,7 @@ namespace Meldanix.Configuration.Repository
         /// <param name="cancellation">Used to cancel this operation.</param>
         /// <returns>The shortest path from the top of the Repository to the specified child <see cref="IRepositoryItem"/>.
         /// If there is no path found, an empty <see cref="RepositoryPath"/> will be returned.</returns>
-        public static Task<RepositoryPath> GetShortestPathAsync(RepositoryItem child, CancellationToken cancellation)
+        public static Task<RepositoryPath> GetShortestPathAsync(RepositoryItem child, CancellationToken cancellation = default)
         {
             // Climbing through parents stops at the first item with no parents. Breadth-first
             // order makes that the top item nearest the child.

@@ -32,6 +32,14 @@ namespace Meldanix
 		Undefined = 22,
 		WorkView = 23,
 		Disabled = 24,
+		// The levels the configuration repository (120) compares a repository's level with; no
+		// code or data gives their numbers.
+		Strict = 25,
+		SubInstitution = 26,
+		LifeCycleOnly = 27,
+		LifeCycleQueue = 28,
+		Partitioned = 29,
+		NonInstitutionalQueue = 30,
 	}
 
 	/// <summary>

@@ -23,6 +23,12 @@ namespace Meldanix.Workflow {
     /// Other spelling of LoadBalanceAdministration that callers use.
     /// </summary>
     LoadBalanceAdmin = LoadBalanceAdministration,
+    // The names the configuration repository (120) reads these privileges under.
+    LoadBalancingAdministration = LoadBalanceAdministration,
+    SeeOtherUsersDocuments = SeeAllDocuments,
+    ExecuteTimerWork = ExecuteTimer,
+    AdHocRouting = AdhocRouting,
+    OwnershipAdministration = OwnershipAdmin,
     Owner = 256,
   }
 }

@@ -14,5 +14,17 @@ namespace Meldanix.Workflow {
     Count = 4,
     LifeCycleTree = 5,
     RelatedItems = 6,
+    // The names the configuration repository (120) gives these windows.
+    LifeCycle = LifeCycleTree,
+    LifeCycleTitle = LifeCycleTree,
+    QueueInbox = Inbox,
+    WorkItemList = Inbox,
+    InBoxTitle = Inbox,
+    Related = RelatedItems,
+    RelatedItemTitle = RelatedItems,
+    UIWindow = UserInteraction,
+    UserInteractionWindow = UserInteraction,
+    UserInteractionUserPane = UserInteraction,
+    UserInteractionTitle = UserInteraction,
   }
 }

@@ -33,5 +33,14 @@ namespace Meldanix.Workflow
         Notification = 9,
         Repository = 10,
         Thick = 11,
+
+        // The names the configuration repository (120) reads these sources under.
+        WF_SOURCE_QUEUE = Queue,
+        WF_SOURCE_LIFECYCLE = LifeCycle,
+        WF_SOURCE_UNITYFORM = UnityForm,
+        WF_SOURCE_WORKVIEW_CLASS = WorkViewClass,
+        WF_SOURCE_KEYWORD = Keyword,
+        WF_SOURCE_WORKVIEW_FILTER = WorkViewFilter,
+        WF_SOURCE_EIS_MESSAGE_ITEM = EISMessageItem,
     }
 }

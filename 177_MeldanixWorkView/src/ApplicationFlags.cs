@@ -13,6 +13,8 @@ namespace Meldanix.WorkView
         /// 0x1 and 0x1 &lt;&lt; 1 = 2, so both set is 3.
         /// </summary>
         ExposeToReportingDashboards = 0x1,
-        PasswordProtect = 0x1 << 1
+        PasswordProtect = 0x1 << 1,
+        // The name the configuration repository (120) reads this bit under.
+        UserPasswordProtected = PasswordProtect
     }
 }

@@ -117,6 +117,9 @@ namespace Meldanix.WorkView
         GetTransformClasses = IWorkViewGetTransformClasses,
         // Other names callers use for the same events.
         AfterAttach = IWorkViewOnAfterDocumentAttached,
+        // The object events the configuration repository (120) offers on an application.
+        Create = IWorkViewOnCreateObject,
+        Delete = IWorkViewOnBeforeDeleteObject,
         AfterDetach = IWorkViewOnAfterDocumentDetached,
         BeforeExecuteFilterQuery = IWorkViewOnBeforeExecuteFilter,
         WORKVIEWON_AFTERSAVE = IWorkViewOnAfterSaveObject,

@@ -291,7 +291,7 @@ namespace Meldanix.Core.Configuration.Repository.Data
             TableDefinition tableDef = TableDefinitionManager.GetTableDefinition<T>();
             var relationships = new Dictionary<long, List<long>>();
 
-            foreach (GenericDataObject grp in dataOperation.SelectGenericList(tableDef, where, order))
+            foreach (GenericDataObject grp in dataOperation.SelectGenericList(tableDef, where, order, 0))
             {
                 // Convert.ToInt64 throws on DBNull, so both columns must be non-null in every
                 // returned row.
@@ -781,7 +781,7 @@ namespace Meldanix.Core.Configuration.Repository.Data
             using (this._session.Security.OverrideDocumentQuerySecurityChecks())
             {
                 DocumentQuery iconQuery = new DocumentQuery(Session);
-                var iconNameKW = KeywordType.FromID(Session.DataSourceName, DOCUMENT_NAME_KEYWORD_TYPE);
+                var iconNameKW = Meldanix.Common.Core.Keywords.KeywordType.FromID(Session.DataSourceName, DOCUMENT_NAME_KEYWORD_TYPE);
                 iconQuery.AddSortKeywordType(DOCUMENT_NAME_KEYWORD_TYPE);
                 // The flag picks which of two document types is queried; both use keyword type 1
                 // for the name and sort order.

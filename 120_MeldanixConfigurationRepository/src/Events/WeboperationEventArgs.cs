@@ -13,8 +13,17 @@ namespace Meldanix.Configuration.Repository.Events
 
         private EISGWWebService _webService;
         private EISGWOperation _webOperation;
+        private EISMessagingOperation _messagingOperation;
 
         #endregion
+
+        /// <summary>
+        /// Carries an operation of a messaging type, which belongs to no web service.
+        /// </summary>
+        public WeboperationEventArgs(EISMessagingOperation messagingOperation)
+        {
+            _messagingOperation = messagingOperation;
+        }
 
         public WeboperationEventArgs(EISGWWebService webService, EISGWOperation webOperation)
         {
@@ -27,6 +36,14 @@ namespace Meldanix.Configuration.Repository.Events
             get
             {
                 return _webOperation;
+            }
+        }
+
+        public EISMessagingOperation EISMessagingOperation
+        {
+            get
+            {
+                return _messagingOperation;
             }
         }
 

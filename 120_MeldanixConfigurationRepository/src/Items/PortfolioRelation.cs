@@ -306,7 +306,7 @@ namespace Meldanix.Configuration.Repository.Items
       {
         if (_mappingList == null)
         {
-          lock (lockObj)
+          lock (dgx)
           {
             if (_mappingList == null)
             {
@@ -334,7 +334,7 @@ namespace Meldanix.Configuration.Repository.Items
     {
       // Both flags share the flags column with AdHocPortfolioRelation. The setter changes only its
       // own bit.
-      get { return FlagUtility.IsFlagSet(dataObject.flags, PortfolioRelationFlags.RequireAllCommonValuesOnPrimaryItem); }
+      get { return Meldanix.Common.FlagUtility.IsFlagSet(dataObject.flags, PortfolioRelationFlags.RequireAllCommonValuesOnPrimaryItem); }
       set
       {
         SetDataObjectFlagsProperty(dataObject.flags, PortfolioRelationFlags.RequireAllCommonValuesOnPrimaryItem,
@@ -348,7 +348,7 @@ namespace Meldanix.Configuration.Repository.Items
     /// </summary>
     public bool ExcludePrimaryItem
     {
-      get { return FlagUtility.IsFlagSet(dataObject.flags, PortfolioRelationFlags.ExcludePrimaryItemFromResult); }
+      get { return Meldanix.Common.FlagUtility.IsFlagSet(dataObject.flags, PortfolioRelationFlags.ExcludePrimaryItemFromResult); }
       set
       {
         SetDataObjectFlagsProperty(dataObject.flags, PortfolioRelationFlags.ExcludePrimaryItemFromResult,
@@ -364,7 +364,7 @@ namespace Meldanix.Configuration.Repository.Items
     {
       get
       {
-        return FlagUtility.IsFlagSet(dataObject.flags, PortfolioRelationFlags.AdHocPortfolioRelation);
+        return Meldanix.Common.FlagUtility.IsFlagSet(dataObject.flags, PortfolioRelationFlags.AdHocPortfolioRelation);
       }
     }
 

@@ -53,7 +53,7 @@ namespace Meldanix.Configuration.Repository.Items
             {
                 // Reads savefileflags rather than a general flags column; when the bit is clear,
                 // the save happens at document level.
-                return FlagUtility.IsFlagSet(this.dataObject.savefileflags, StatementTypeFlags.SeparateJobs);
+                return FlagUtility.IsFlagSet(this.dataObject.savefileflags, Meldanix.Core.Statement.StatementTypeFlags.SeparateJobsForPrintingAndArchiving);
             }
         }
 

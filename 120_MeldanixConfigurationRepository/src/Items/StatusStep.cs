@@ -65,7 +65,7 @@ namespace Meldanix.Configuration.Repository.Items
         /// </summary>
         public static StatusStep BuildSpecificStatusStep(StatusStep baseStep)
         {
-            Guard.VerifyArgumentNotNull(baseStep);
+            Meldanix.Common.Guard.VerifyArgumentNotNull(baseStep);
 
             // A stored SpecificStep is reused only while its Action still matches the base step's
             // Action. If the Action has changed since it was built, a fresh wrapper of the new
@@ -1385,7 +1385,7 @@ namespace Meldanix.Configuration.Repository.Items
             {
                 if (_graphicalStyle == null)
                 {
-                    lock (this.SyncRoot)
+                    lock (dgx)
                     {
                         if (_graphicalStyle == null)
                         {
@@ -1851,7 +1851,7 @@ namespace Meldanix.Configuration.Repository.Items
                     // A ClassificationVerification step takes training over from indexing.
                     case BatchDocumentAction.ClassificationVerification:
                         scanProcess.SetClassificationTrainingInIndexing(
-                            hasTrainingForVerification: false);
+                            on: false);
                         break;
 
                     case BatchDocumentAction.Classification:

@@ -218,7 +218,7 @@ namespace Meldanix.Configuration.Repository.Items
                 // The getter reads only the AvailableForCoreBasedUI bit, and a set bit means None.
                 // The setter below clears that bit to get CoreBasedUI. The AvailableForUnity bit
                 // is never read here.
-                bool newCore = FlagUtility.IsFlagSet(dataObject.flags, Workflow.DatabaseFlags.LifeCycleFlags.AvailableForCoreBasedUI);
+                bool newCore = FlagUtility.IsFlagSet(dataObject.flags, Meldanix.Workflow.DatabaseFlags.LifeCycleFlags.AvailableForCoreBasedUI);
                 if (newCore)
                 {
                     return LifeCycleAvailableIn.None;
@@ -236,7 +236,7 @@ namespace Meldanix.Configuration.Repository.Items
                         if (IsAvailableIn != value)
                         {
                             updateValue = FlagUtility.SetFlag(updateValue,
-                                Workflow.DatabaseFlags.LifeCycleFlags.AvailableForUnity | Workflow.DatabaseFlags.LifeCycleFlags.AvailableForCoreBasedUI, true);
+                                Meldanix.Workflow.DatabaseFlags.LifeCycleFlags.AvailableForUnity | Meldanix.Workflow.DatabaseFlags.LifeCycleFlags.AvailableForCoreBasedUI, true);
                             OnPropertyChanged(BindingEventArgs.IsAvailableIn);
                         }
                         break;
@@ -245,8 +245,8 @@ namespace Meldanix.Configuration.Repository.Items
                     case LifeCycleAvailableIn.CoreBasedUI:
                         if (IsAvailableIn != value)
                         {
-                            updateValue = FlagUtility.SetFlag(updateValue, Workflow.DatabaseFlags.LifeCycleFlags.AvailableForCoreBasedUI, false);
-                            updateValue = FlagUtility.SetFlag(updateValue, Workflow.DatabaseFlags.LifeCycleFlags.AvailableForUnity, true);
+                            updateValue = FlagUtility.SetFlag(updateValue, Meldanix.Workflow.DatabaseFlags.LifeCycleFlags.AvailableForCoreBasedUI, false);
+                            updateValue = FlagUtility.SetFlag(updateValue, Meldanix.Workflow.DatabaseFlags.LifeCycleFlags.AvailableForUnity, true);
                             OnPropertyChanged(BindingEventArgs.IsAvailableIn);
                         }
                         break;
@@ -484,7 +484,7 @@ namespace Meldanix.Configuration.Repository.Items
                 {
                     // This is double-checked locking. EnsureLifeCycleShapesLoaded takes the same
                     // lock again, and since the lock is re-entrant this does not deadlock.
-                    lock (DataObjectLock)
+                    lock (dgx)
                     {
                         if (_shapeList == null)
                         {
@@ -582,14 +582,14 @@ namespace Meldanix.Configuration.Repository.Items
         {
             get
             {
-                const LifeCycleFlags mask = Workflow.DatabaseFlags.LifeCycleFlags.DoNotShowItemsInQueuesWithoutEntryAQ;
+                const LifeCycleFlags mask = Meldanix.Workflow.DatabaseFlags.LifeCycleFlags.DoNotShowItemsInQueuesWithoutEntryAQ;
                 // The flag is stored inverted: the flag being set means items are not shown in all
                 // queues.
                 return !FlagUtility.IsFlagSet(this.dataObject.flags, mask);
             }
             set
             {
-                const LifeCycleFlags mask = Workflow.DatabaseFlags.LifeCycleFlags.DoNotShowItemsInQueuesWithoutEntryAQ;
+                const LifeCycleFlags mask = Meldanix.Workflow.DatabaseFlags.LifeCycleFlags.DoNotShowItemsInQueuesWithoutEntryAQ;
                 this.SetDataObjectFlagsProperty<LifeCycleFlags>(this.dataObject.flags,
                     mask, !value, (v) => this.dataObject.flags = v, BindingEventArgs.ShowItemsInAllQueues);
             }
@@ -1373,9 +1373,9 @@ namespace Meldanix.Configuration.Repository.Items
                 wfcontenttype = generic ? (long)contentType : 0,
             };
 
-            lifeCycle.flags = FlagUtility.SetFlag(lifeCycle.flags, Workflow.DatabaseFlags.LifeCycleFlags.AvailableForUnity, generic);
+            lifeCycle.flags = FlagUtility.SetFlag(lifeCycle.flags, Meldanix.Workflow.DatabaseFlags.LifeCycleFlags.AvailableForUnity, generic);
             // Both the Unity flags follow generic. Non-generic life cycles store content type 0.
-            lifeCycle.flags = FlagUtility.SetFlag(lifeCycle.flags, Workflow.DatabaseFlags.LifeCycleFlags.LegacyUnity, generic);
+            lifeCycle.flags = FlagUtility.SetFlag(lifeCycle.flags, Meldanix.Workflow.DatabaseFlags.LifeCycleFlags.LegacyUnity, generic);
 
             data.AddDataObject(lifeCycle);
             data.SetProperty("CanConfigure", true);
@@ -1641,7 +1641,7 @@ namespace Meldanix.Configuration.Repository.Items
         {
             if (_shapeList == null)
             {
-                lock (DataObjectLock)
+                lock (dgx)
                 {
                     if (_shapeList == null)
                     {

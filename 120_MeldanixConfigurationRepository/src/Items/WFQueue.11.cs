@@ -13,6 +13,15 @@ namespace Meldanix.Configuration.Repository.Items
     {
         private sealed partial class aqg
         {
+            /// <summary>The action whose use in the queue is asked about.</summary>
+            public ITaskItem action;
+
+            /// <summary>The cached answer; null until the repository has been asked.</summary>
+            public bool? isTaskItemUsedInQueue;
+
+            /// <summary>The queue that answers and the cancellation of the walk.</summary>
+            public aqgScope mpp;
+
             /// <summary>
             /// Returns the cached answer when one exists; otherwise asks the repository once and
             /// caches the result, so later calls make no repository call.
@@ -25,6 +34,15 @@ namespace Meldanix.Configuration.Repository.Items
                 this.isTaskItemUsedInQueue = new bool?(b);
                 return this.isTaskItemUsedInQueue==true;
             }
+        }
+
+        /// <summary>
+        /// The queue and cancellation that an <see cref="aqg"/> asks with.
+        /// </summary>
+        private sealed class aqgScope
+        {
+            public WFQueue mpo;
+            public System.Threading.CancellationToken cancellation;
         }
     }
 }

@@ -520,8 +520,8 @@ namespace Meldanix.Configuration.Repository.Items
 			{
 				// Both conditions are required: the queue must be institutional, and the
 				// repository must be at the institution or sub-institution level.
-				return IsInstitutional &&  (Repository.InstitutionLevel == InstitutionLevel.Institution ||
-				                            Repository.InstitutionLevel == InstitutionLevel.SubInstitution);
+				return IsInstitutional &&  (Repository.InstitutionLevel == Meldanix.InstitutionLevel.Institution ||
+				                            Repository.InstitutionLevel == Meldanix.InstitutionLevel.SubInstitution);
 			}
 		}
 

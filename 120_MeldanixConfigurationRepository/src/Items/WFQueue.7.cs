@@ -41,7 +41,7 @@ namespace Meldanix.Configuration.Repository.Items
             List<ConfigReportSetting> settingsList = new List<ConfigReportSetting>(20);
 
             WFLifeCycle lifeCycle = await GetLifeCycleAsync(default(CancellationToken));
-            IWFContentTypeProvider workflowContentTypeProvider = null;
+            Meldanix.Common.Core.Workflow.Tasks.IWFContentTypeProvider workflowContentTypeProvider = null;
             // The provider stays null when the content type has none registered; the custom sort
             // names and the monitoring settings below must cope with that null.
             Repository.WorkflowGlobals.TaskManagerService.TryGetContentTypeProvider(lifeCycle.ContentType, out workflowContentTypeProvider);
@@ -303,7 +303,7 @@ namespace Meldanix.Configuration.Repository.Items
             }
 
             // A null result means there are no transitions to report, so nothing is added.
-            ConfigReportSettingNameValuePair transitionSetting = await GetConfigReportSettingForTransitionsAsync(CancellationToken.None).ConfigureAwait(false);
+            ConfigReportSetting transitionSetting = await GetConfigReportSettingForTransitionsAsync(CancellationToken.None).ConfigureAwait(false);
             if (transitionSetting != null)
             {
                 settingsList.Add(transitionSetting);

@@ -110,7 +110,7 @@ namespace Meldanix.Configuration.Repository.Items
             // Add member list
             foreach (var institutionID in instId2SettingList.Keys)
             {
-                List<RepositoryItem> memberList = new List<RepositoryItem>();
+                List<IRepositoryItem> memberList = new List<IRepositoryItem>();
 
                 // The full member list is fetched again for each section, so its cost grows with
                 // the number of institutions.

@@ -113,17 +113,17 @@ namespace Meldanix.Configuration.Repository.Items {
         public Task<WorkItemType> GetContentTypeAsync() {
             return RepositoryUtils.GetWFContentTypeAsync(this,
                                                          fnGetFlags: () => dataObject.flags,
-                                                         fnGetLegacyContentType: () => (WorkItemType)dataObject.wfcontenttype,
-                                                         fnUpdateDbField: contentType => EnsureContentTypeSetAsync(contentType, false, CancellationToken.None),
-                                                         flagTaskListHasBeenConverted: (long)TaskListFlags.ContentTypeSaved);
+                                                         fnGetWFContentTypeColumn: () => (WorkItemType)dataObject.wfcontenttype,
+                                                         fnSetWFContentTypeColumn: contentType => EnsureContentTypeSetAsync(contentType, false, CancellationToken.None),
+                                                         hasContentTypeSetFlag: (long)TaskListFlags.ContentTypeSaved);
         }
 
         public Task<WorkItemType> GetContentTypeAsyncDoNotConvertLegacyAsync() {
             return RepositoryUtils.GetWFContentTypeAsyncDoNotConvertLegacyAsync(this,
                                                                                 fnGetFlags: () => dataObject.flags,
-                                                                                fnGetLegacyContentType: () => (WorkItemType)dataObject.wfcontenttype,
-                                                                                fnUpdateDbField: contentType => EnsureContentTypeSetAsync(contentType, false, CancellationToken.None),
-                                                                                flagTaskListHasBeenConverted: (long)TaskListFlags.ContentTypeSaved);
+                                                                                fnGetWFContentTypeColumn: () => (WorkItemType)dataObject.wfcontenttype,
+                                                                                fnSetWFContentTypeColumn: contentType => EnsureContentTypeSetAsync(contentType, false, CancellationToken.None),
+                                                                                hasContentTypeSetFlag: (long)TaskListFlags.ContentTypeSaved);
         }
 
         public override async Task<string> GetDisplayNameAsync() {

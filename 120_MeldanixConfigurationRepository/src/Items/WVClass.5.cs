@@ -704,7 +704,7 @@ namespace Meldanix.Configuration.Repository.Items
         {
             // For performance reasons, only user created classes supported institutions should be checked
             // since standard and external classes cannot support them.
-            if (cls.IsExtendedClass || cls.IsExternalClass || cls.IsAssociationClass || (cls.Repository.InstitutionLevel != Core.Workflow.Common.Enumerations.InstitutionLevel.Global))
+            if (cls.IsExtendedClass || cls.IsExternalClass || cls.IsAssociationClass || (cls.Repository.InstitutionLevel != Meldanix.InstitutionLevel.Global))
                 return false;
             return true;
         }

@@ -362,7 +362,7 @@ namespace Meldanix.Configuration.Repository.Items
 		public async Task<bool> IsTaskItemUsedInQueueAsync( Interfaces.ITaskItem taskItem, CancellationToken cancellation )
 		{
 			// The task item counts as used when a path of child links leads from this queue to it.
-			IEnumerable<RepositoryItem> result = await RepositoryPath.GetShortestPathAsync( this, (RepositoryItem)taskItem, RepositoryPathFollow.Children );
+			IEnumerable<IRepositoryItem> result = await RepositoryPath.GetShortestPathAsync( this, (RepositoryItem)taskItem, RepositoryPathFollow.Children );
 			return EnumerableUtils.HasItems( result );
 		}
 

@@ -38,7 +38,7 @@ namespace Meldanix.Configuration.Repository.Server
         private bool _isConfigRightsEnabled;
         private bool _hasSystemConfigRight;
         private bool _useUserRealNames;
-        private Meldanix.Core.Workflow.Common.Enumerations.InstitutionLevel _institutionLevel;
+        private InstitutionLevel _institutionLevel;
         private HashSet<long> _licensedProducts;
         private readonly HashSet<ClientPrivilege> _privileges = new HashSet<ClientPrivilege>();
         private readonly HashSet<ConfigurationRight> _configurationRights = new HashSet<ConfigurationRight>();
@@ -594,7 +594,7 @@ namespace Meldanix.Configuration.Repository.Server
                 this.ServerMethods.Disconnect();
             }
             // -1 marks the institution level as unset while closed; it matches no real level.
-            this._institutionLevel = (Meldanix.Core.Workflow.Common.Enumerations.InstitutionLevel)(-1);
+            this._institutionLevel = (InstitutionLevel)(-1);
             this._isAppServerAdministrator = false;
             this.WorkflowGlobals.IsWorkflowAdministrator = false;
             this.WorkViewGlobals.IsWorkViewSchemaPresent = false;

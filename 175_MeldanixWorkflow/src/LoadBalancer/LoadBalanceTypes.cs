@@ -28,6 +28,10 @@ namespace Meldanix.Workflow.LoadBalancer
         Server = 7,
         UserGroupNum = 8,
         UserNum = 9,
+        // The member types the configuration repository (120) names that the list above lacks;
+        // no code or data gives their numbers.
+        UserSpecified = 10,
+        Any = 11,
     }
 
     /// <summary>

@@ -118,7 +118,7 @@ namespace Meldanix.Configuration.Repository.Items.Helpers
             /// The list is stored as given, without a copy.
             /// </summary>
             public WVComboboxStyleDisplayer(IReadOnlyList<NameDisplayObjectPair> comboboxValues) : 
-                base(StyleValueDisplayTypes.Combobox)
+                base(StyleValueDisplayTypes.ComboBox)
             {
                 this.ComboboxValues = comboboxValues;
             }
