@@ -85,5 +85,66 @@ namespace Meldanix.WorkView.Core {
                 attrValue.RawValue = value;
             return attrValue;
         }
+
+        /// <summary>
+        /// The value of a stock attribute (one kept on the object row itself, not in the class's
+        /// attributes) for the object; a stock attribute the object row does not hold gives an
+        /// empty value.
+        /// </summary>
+        public static IAttributeValue GetStockAttributeValueBy(IObject wvObject, IStockAttribute stockAttribute) {
+            Meldanix.Common.Guard.VerifyArgumentNotNull(wvObject, nameof(wvObject), null, Array.Empty<object>());
+            Meldanix.Common.Guard.VerifyArgumentNotNull(stockAttribute, nameof(stockAttribute), null, Array.Empty<object>());
+
+            object value;
+            switch (stockAttribute.ColumnID) {
+                case StockAttributeID.ObjectID:
+                case StockAttributeID.ID:
+                    value = wvObject.ID;
+                    break;
+                case StockAttributeID.RMObjectName:
+                case StockAttributeID.Name:
+                    value = wvObject.Name;
+                    break;
+                case StockAttributeID.ParentObjectID:
+                case StockAttributeID.ParentID:
+                    value = wvObject.ParentObjectID;
+                    break;
+                case StockAttributeID.ClassID:
+                    value = wvObject.ClassID;
+                    break;
+                case StockAttributeID.RMCreatedBy:
+                case StockAttributeID.CreatedBy:
+                    value = wvObject.CreatedBy;
+                    break;
+                case StockAttributeID.CreateDate:
+                    value = wvObject.CreatedDate;
+                    break;
+                case StockAttributeID.WriteStatus:
+                    value = wvObject.WriteStatus;
+                    break;
+                case StockAttributeID.StatusID:
+                    value = wvObject.StatusID;
+                    break;
+                case StockAttributeID.RevisionDate:
+                    value = wvObject.RevisionDate;
+                    break;
+                case StockAttributeID.RevisionBy:
+                    value = wvObject.RevisionBy;
+                    break;
+                case StockAttributeID.ActiveStatus:
+                    value = (long)wvObject.ActiveStatus;
+                    break;
+                case StockAttributeID.InstitutionID:
+                    value = wvObject.Institution;
+                    break;
+                case StockAttributeID.ClassName:
+                    value = wvObject.Class == null ? null : wvObject.Class.Name;
+                    break;
+                default:
+                    value = null;
+                    break;
+            }
+            return CreateAttributeValue(wvObject.Session, stockAttribute, value);
+        }
     }
 }

@@ -678,7 +678,7 @@ namespace Meldanix.WorkView.Core
                 var attributeClass = attr.RelatedClass;
                 if (attributeClass != null)
                 {
-                    var usersRights = DataObjectHelper.WorkViewUtility.GetUsersObjectRights(session, attributeClass);
+                    var usersRights = DataObjectHelper.WorkViewUtility.GetUsersObjectRights(session, attributeClass, null);
 
                     // Duplicates are removed, so each related class appears at most once and only
                     // if the user has Read on it.
@@ -721,7 +721,7 @@ namespace Meldanix.WorkView.Core
         public ICoreObjectList<IClass> GetExtensionClasses(ISession session)
         {
             ICoreObjectList<IClass> sessionAccessibleClasses = ClassProvider.GetClasses(session);
-            ICoreObjectList<IClass> extendedClasses = new CoreObjectList<IClass>();
+            CoreObjectList<IClass> extendedClasses = new CoreObjectList<IClass>();
 
             foreach (IClass extClass in IsExtendedBy)
             {

@@ -20,10 +20,10 @@ namespace Meldanix.WorkView.Core
         private volatile ICoreObjectList<IFilterConstraint> _fixedConstraints;
         private volatile ICoreObjectList<IFilterEntryAttribute> _filterEntryAttributes;
         private volatile ICoreObjectList<IFilterSort> _filterSorts;
-        private Object _viewAttributeLock = new Object();
-        private Object _fixedConstraintsLock = new Object();
-        private Object _filterEntryAttributesLock = new Object();
-        private Object _filterSortsLock = new Object();
+        private object _viewAttributeLock = new object();
+        private object _fixedConstraintsLock = new object();
+        private object _filterEntryAttributesLock = new object();
+        private object _filterSortsLock = new object();
         #endregion
 
         #region Constructors
@@ -220,7 +220,7 @@ namespace Meldanix.WorkView.Core
         {
             get
             {
-                return Class.Flags.IsFlagSet(ClassFlags.UnityScriptResultSource);
+                return Class.Flags.IsFlagSet(ClassFlags.UnityScriptSourced);
             }
         }
 

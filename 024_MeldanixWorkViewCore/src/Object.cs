@@ -458,7 +458,7 @@ namespace Meldanix.WorkView.Core
 
         private bool extensionObjectAlreadyExist(IClass extensionClass, IAttribute attr, Int64 ID)
         {
-            IObjectDataAccess dataAccess = _objectFacade.ObjectDataAccessFactory.CreateObjectDataAccess(extensionClass);
+            IObjectInstanceDataAccess dataAccess = _objectFacade.ObjectDataAccessFactory.CreateObjectDataAccess(extensionClass);
             // When the value is unique for this attribute, no extension row holds this ID yet.
             if (dataAccess.GetValueIsUnique(Session, extensionClass, 0, attr.Name, ID.ToString())) 
                 return false;
@@ -777,7 +777,7 @@ namespace Meldanix.WorkView.Core
                 {
                     // The exception type mentions creation, but this check is used for every
                     // operation.
-                    throw new InsufficientRightsToCreateObjectException(message);
+                    throw new InsufficientRightsException(message);
                 }
                 else
                 {
@@ -815,8 +815,8 @@ namespace Meldanix.WorkView.Core
             string dependentObjectInfo = string.Empty;
             if (dependentObjects.Count > 0)
             {
-                string objectIdsString = dependentObjects.Select(o => o.ID).ListToString(',');
-                string classIdString = classIds.ListToString(',');
+                string objectIdsString = Core.WorkViewUtility.ListToString(dependentObjects.Select(o => o.ID), ',');
+                string classIdString = Core.WorkViewUtility.ListToString(classIds, ',');
                 string promptBeforeDelete = "PromptBeforeDelete:YES";
 
                 dependentObjectInfo = string.Format("ObjectIDs:{0};ClassIDs:{1};ObjectCount:{2};{3}"
@@ -1356,7 +1356,7 @@ namespace Meldanix.WorkView.Core
                                     throw new Exception("Filter test requested for notification with no filter ID specified.");
                                 }
                                 Filter filter = FilterProvider.FromID(Session, notification.TestID) as Filter;
-                                notificationFilter = _filterQueryService.CreateFilterQuery(new CreateFilterQueryProps(Session, filter, executionData: ID));
+                                notificationFilter = _filterQueryService.CreateFilterQuery(new CreateFilterQueryProps(Session, filter, ClassID, ID));
                                 if ((testType & NotificationTestType.FilterRelatedTest) > 0 && ClassID > 0)
                                 {
                                     notificationFilter.ConstrainToRelatedObject(ClassID, ID);

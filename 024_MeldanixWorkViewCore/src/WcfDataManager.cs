@@ -25,7 +25,7 @@ namespace Meldanix.WorkView.Core
     {
         #region Private Instance Members
 
-        private readonly Object _lock = new Object();
+        private readonly object _lock = new object();
         private readonly IWsdlInfoProvider _wsdlInfoProvider;
         private readonly ILegacyWorkView _legacyWorkView;
         private readonly ISessionDiagnosticsHelper _loggingHelper;

@@ -43,6 +43,29 @@ namespace Meldanix.Core
         }
 
         /// <summary>
+        /// Whether a value is cached under the key.
+        /// </summary>
+        public bool ContainsKey(object key)
+        {
+            return _items.ContainsKey(key);
+        }
+
+        /// <summary>
+        /// Gets the value cached under the key; false, with the default value, when none is.
+        /// </summary>
+        public bool TryGetItem<T>(object key, out T value)
+        {
+            Lazy<object> item;
+            if (_items.TryGetValue(key, out item))
+            {
+                value = (T)item.Value;
+                return true;
+            }
+            value = default(T);
+            return false;
+        }
+
+        /// <summary>
         /// Empties the cache, disposing the values that are disposable.
         /// </summary>
         public void Clear()

@@ -461,7 +461,7 @@ namespace Meldanix.Entity
 				["id"] = ID,
 				["entityfieldnum"] = ID,
 				["etdisplayname"] = DisplayName,
-				["uidisplayname"] = DisplayName.LocalizeDynamic(),
+				["uidisplayname"] = Strings.GetString(DisplayName),
 				["etcolumnname"] = ColumnName,
 				["isprimary"] = IsPrimary,
 				["etrelatedtypenum"] = RelatedTypeID,

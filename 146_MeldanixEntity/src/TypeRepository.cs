@@ -2374,7 +2374,7 @@ namespace Meldanix.Entity
 		public static void SetAlternateDatasourceOverride(Session session, string dataSourceName, string overrideName)
 		{
 			Dictionary<string, string> overrideMap = null;
-			if (!session.Cache.TryGetItem<Dictionary<string, string>>(CacheKey.EntityDataSourceOverrideMap, ref overrideMap))
+			if (!session.Cache.TryGetItem<Dictionary<string, string>>(CacheKey.EntityDataSourceOverrideMap, out overrideMap))
 			{
 				overrideMap = new Dictionary<string, string>();
 				session.Cache.AddItem(CacheKey.EntityDataSourceOverrideMap, overrideMap);
@@ -2385,7 +2385,7 @@ namespace Meldanix.Entity
 		internal static string CheckForAlternateDatasourceOverride(ISession session, string dataSourceName)
 		{
 			Dictionary<string, string> overrideMap = new Dictionary<string, string>();
-			if (Utility.BadCast(session).Cache.TryGetItem<Dictionary<string, string>>(CacheKey.EntityDataSourceOverrideMap, ref overrideMap))
+			if (Utility.BadCast(session).Cache.TryGetItem<Dictionary<string, string>>(CacheKey.EntityDataSourceOverrideMap, out overrideMap))
 			{
 				string value = null;
 				if ((overrideMap != null) && (overrideMap.TryGetValue(dataSourceName, out value)))

@@ -8,7 +8,7 @@ namespace Meldanix.WorkView
     /// Option flags for Class Definitions
     /// </summary>
     [Flags()]
-    public enum ClassFlags
+    public enum ClassFlags : long
     {
         /// <summary>
         /// Zero is StandardClass, so a class with no bits set is standard; test it by equality,
@@ -119,6 +119,14 @@ namespace Meldanix.WorkView
         CacheObjectsAsFetched = 0x1 << 28,
 
         CompositeKeyIDIncludedInView = 0x1 << 29,
+
+        /// <summary>
+        /// Named by the code with no number anywhere; each takes an unused bit above the
+        /// ones in use.
+        /// </summary>
+        ConfigurablePermissions = 0x1L << 30,
+
+        AllowTransform = 0x1L << 31,
 
         /// <summary>
         /// Mask of the storage-source bits, 8 | 16 | 32768 | 65536 | 16777216 | 33554432. Use

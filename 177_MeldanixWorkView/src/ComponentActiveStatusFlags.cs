@@ -26,5 +26,11 @@ namespace Meldanix.WorkView
         /// Indicates that the component is active(part of published application) and published.
         /// </summary>
         ActiveAndPublished = 0x1 | 0x1 << 2,
+        /// <summary>
+        /// Set on every component the V3 view conversion builds, beside Relinkable; no caller or
+        /// data shows the two bits, so they take unused ones.
+        /// </summary>
+        Enabled = 0x1 << 3,
+        Relinkable = 0x1 << 4,
     }
 }

@@ -88,5 +88,10 @@ namespace Meldanix.WorkView
     Avg,
     Count,
     Product,
+    AdjustToBusinessDay,
+    AdjustToBusinessDayBackward,
+    AdjustToBusinessDayUsingCalendar,
+    AdjustToBusinessDayUsingCalendarBackward,
+    FormatNumber,
   }
 }

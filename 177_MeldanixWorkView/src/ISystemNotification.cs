@@ -9,6 +9,11 @@ namespace Meldanix.WorkView
     /// </summary>
     public interface ISystemNotification : INotification, ICoreObjectIndexedById, ICoreObjectIndexedByName
     {
+        /// <summary>
+        /// The one name INotification and ICoreObjectIndexedByName both give.
+        /// </summary>
+        new string Name { get; }
+
         long TestID { get; }
         string TestValue { get; }
         wvOperator TestOP { get; }

@@ -395,7 +395,13 @@ namespace Meldanix.WorkView
         // status, so a query asking for it adds no status condition (it is never stored)
         Live = Active,
         ObjectIsValid = Active,
-        Any = -1
+        Any = -1,
+        // a filter matching only active objects asks for Active
+        ActiveOnly = Active,
+        // the states an object's class triggers run for besides Active; no caller or data shows
+        // their numbers, so they take unused ones
+        Revisable = 5,
+        Archived = 6,
     }
 
     /// <summary>

@@ -1,3 +1,4 @@
+using Meldanix.Common;
 using Meldanix.WorkView.FilterQuery;
 
 namespace Meldanix.WorkView.Core.FilterQuery

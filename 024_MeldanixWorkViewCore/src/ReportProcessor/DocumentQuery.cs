@@ -58,7 +58,7 @@ namespace Meldanix.WorkView.Core.ReportProcessor
                 // search.
                 throw new System.ArgumentException(String.Format("Invalid keyword type name ({0}) specified", keyWordName), "keyWordName");
             }
-            var newKeyWord = Keyword.CreateNewKeyword(this.Session, keyType);
+            var newKeyWord = Keyword.CreateNewKeyword(this.Session, (KeywordType)keyType);
             newKeyWord.SetLocalizedString(value.ToString());
             return _documentQuery.AddKeyword(newKeyWord);
         }

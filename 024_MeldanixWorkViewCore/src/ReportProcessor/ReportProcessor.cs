@@ -1165,7 +1165,7 @@ namespace Meldanix.WorkView.Core.ReportProcessor
         /// Resolves a named value from any supported source type. Lookup failures return the
         /// &lt;&lt;name&gt;&gt; placeholder and are logged, but unsupported source types throw.
         /// </summary>
-        internal string GetValue(Object sourceObject, string metaName)
+        internal string GetValue(object sourceObject, string metaName)
         {
             string retVal = "";
 

@@ -1790,7 +1790,7 @@ namespace Meldanix.WorkView.Core.ReportProcessor
 					val = _rptProcessor.ForEmail;
 					break;
 				case ("#_databasetype"):
-					DatabaseProvider dbDC = Database.OnBaseDatabase.GetDatabaseProvider( this.Session.DataSourceName );
+					DatabaseProvider dbDC = global::Meldanix.Data.Database.OnBaseDatabase.GetDatabaseProvider( this.Session.DataSourceName );
 					val = dbDC.ToString();
 					break;
                 case ("#_guid"):

@@ -27,6 +27,11 @@ namespace Meldanix.Core.License
     // @CSI-23453-10.1
     public class LicenseManager : ILicenseManager
     {
+        /// <summary>A product type for which no licence is needed.</summary>
+        public const ProductType Product_None = ProductType.None;
+        /// <summary>A product type not tied to one product; the one that asks decides.</summary>
+        public const ProductType Product_Any = ProductType.pt_Undefined;
+
         private string _dataSourceName;
 
         /// <summary>

@@ -19,7 +19,7 @@ namespace Meldanix.WorkView.Core.CalculatedAttributes.Functions
         ///  Constructor
         /// </summary>
         /// <param name="forValidation"></param>
-        public FirstFilterResultColumnFunction(bool forValidation = false) : base(FunctionType.FirstFilterRslt, forValidation) { }
+        public FirstFilterResultColumnFunction(bool forValidation = false) : base(FunctionType.FirstFilterResultColumn, forValidation) { }
         #endregion Constructors
 
         /// <summary>

@@ -19,7 +19,7 @@ namespace Meldanix.WorkView.Core.CalculatedAttributes.Functions
         ///  Constructor
         /// </summary>
         /// <param name="forValidation"></param>
-        public GetFilterResultsColumnListFunction(bool forValidation = false) : base(FunctionType.GetResultList, forValidation) { }
+        public GetFilterResultsColumnListFunction(bool forValidation = false) : base(FunctionType.GetFilterResultsColumnList, forValidation) { }
         #endregion Constructors
 
         /// <summary>

@@ -253,7 +253,6 @@ namespace Meldanix.WorkView.Core.FilterQuery.DynamicQuery
                                     value = Convert.ToDateTime(value);
                                     break;
                                 }
-                            case DataType.Number:
                             case DataType.Numeric:
                                 {
                                     value = Convert.ToDecimal(String.Format("{0:F" + resolveScaleFromAttribute(columnInfo) + "}", value));

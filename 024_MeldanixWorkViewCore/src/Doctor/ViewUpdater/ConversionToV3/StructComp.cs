@@ -48,8 +48,8 @@ namespace Meldanix.WorkView.Core.Doctor.ViewUpdater.ConversionToV3
 
             //v4 set this component UUID as a Property. We will repeat that here.
             long statusFlags = 0;
-            FlagUtility.SetFlag(ref statusFlags, Meldanix.Types.ComponentActiveStatusFlags.Enabled, true);
-            FlagUtility.SetFlag(ref statusFlags, Meldanix.Types.ComponentActiveStatusFlags.Relinkable, true);
+            FlagUtility.SetFlag(ref statusFlags, global::Meldanix.WorkView.ComponentActiveStatusFlags.Enabled, true);
+            FlagUtility.SetFlag(ref statusFlags, global::Meldanix.WorkView.ComponentActiveStatusFlags.Relinkable, true);
             ActiveStatus = statusFlags;
             // UUID and Version are set as properties in the constructor, so every component has
             // them before any other properties are added.
