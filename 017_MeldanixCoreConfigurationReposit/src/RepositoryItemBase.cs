@@ -10,6 +10,7 @@ using Meldanix.Data;
 using Meldanix.Data.DynamicQuery;
 using Meldanix.Data.Legacy;
 using Meldanix.Logging;
+using Meldanix.Logging.Legacy;
 using FenteLor;
 using Meldanix.Configuration;
 using Meldanix.Configuration.Repository;

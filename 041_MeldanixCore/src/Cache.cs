@@ -43,6 +43,22 @@ namespace Meldanix.Core
         }
 
         /// <summary>
+        /// Like <see cref="TryAddItem{T}"/>, made for keys that are read far more often than they
+        /// are added: a cached key is found without building anything.
+        /// </summary>
+        /// <returns>True if the value was added, false if an existing value was returned.</returns>
+        public bool TryAddItemHighCacheHit<T>(object key, Func<T> value, out T existingValue)
+        {
+            Lazy<object> item;
+            if (_items.TryGetValue(key, out item))
+            {
+                existingValue = (T)item.Value;
+                return false;
+            }
+            return TryAddItem(key, value, out existingValue);
+        }
+
+        /// <summary>
         /// Whether a value is cached under the key.
         /// </summary>
         public bool ContainsKey(object key)

@@ -92,6 +92,26 @@ namespace Meldanix.Logging
         }
 
         /// <summary>
+        /// Writes the message to the error log under a trace category. The category adds no error
+        /// code of its own, so the entry carries the 0 of general entries.
+        /// </summary>
+        /// <param name="category">The trace category of the entry.</param>
+        /// <param name="message">The message to be written to the error log.</param>
+        public static bool Write(TraceCategory category, string message, LogLevel level = LogLevel.Error)
+        {
+            try
+            {
+                // skip this method's frame, as the error-code overload does.
+                return ErrorViewerWriter.Write(EventID.GeneralException, message, ErrorViewerWriter.SINGLE_FRAME, level);
+            }
+            catch (Exception ex)
+            {
+                SelfLogUtility.Write(ex.ToString());
+                return false;
+            }
+        }
+
+        /// <summary>
         /// Writes the error id, and message to the error log.  Will include a full stack trace, too.
         /// </summary>
         /// <param name="errorCode">The internal error code.</param>

@@ -247,7 +247,7 @@ namespace Meldanix.Configuration.Repository.Items
             };
 
 
-            repositoryItemData.AddDataObject(dataObject, repository);
+            repositoryItemData.AddDataObject(dataObject);
             repositoryItemData.SetProperty(RepositoryPropertyIDs.CanConfigure, true);
 
             var eisMsgItemTypeTransformation = await RepositoryItemFactory.CreateAsync<EISMsgItemTransformation>(repository, RepositoryItemType.EISMsgItemTransformation,

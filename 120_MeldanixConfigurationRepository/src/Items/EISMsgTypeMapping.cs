@@ -207,7 +207,7 @@ namespace Meldanix.Configuration.Repository.Items
                 mapdatablobnum = 0
             };
 
-            repositoryItemData.AddDataObject(dataObject, repository);
+            repositoryItemData.AddDataObject(dataObject);
             repositoryItemData.SetProperty(RepositoryPropertyIDs.CanConfigure, true);
 
             var eisMsgTypeMapping = await RepositoryItemFactory.CreateAsync<EISMsgTypeMapping>(repository, RepositoryItemType.EISMsgTypeMapping,

@@ -124,7 +124,7 @@ namespace Meldanix.Configuration.Repository.Items
 				generatorsetname = name,
 			};
 
-			repositoryItemData.AddDataObject(dataObject, default(SchemaID));
+			repositoryItemData.AddDataObject(dataObject);
 
 
 			var itemGeneratorSet = await RepositoryItemFactory.CreateAsync<ItemGeneratorSet>(repository, RepositoryItemType.ItemGeneratorSet, repositoryItemData, cancellation);

@@ -83,6 +83,20 @@ namespace Meldanix.Core.Configuration
             InternalWrite(null, 1, timeSpan, message, args);
         }
 
+        /// <summary>
+        /// Writes out the message to the diagnostics console using the configuration stream. Every
+        /// entry of this stream is written at Information level, whatever trace level is given.
+        /// </summary>
+        public static void Write(Session session, Meldanix.Logging.Legacy.TraceLevel level, string message, params object[] args)
+        {
+            InternalWrite(session, 1, null, message, args);
+        }
+
+        public static void Write(Session session, Meldanix.Logging.Legacy.TraceLevel level, Exception e)
+        {
+            InternalWrite(session, 1, e);
+        }
+
         public static void Write(Session session, Exception e)
         {
             InternalWrite(session, 1, e);
