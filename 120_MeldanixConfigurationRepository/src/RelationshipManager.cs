@@ -189,7 +189,7 @@ namespace Meldanix.Configuration.Repository
         /// GetChildrenValuesAsync hands back. Refused when the child, or a link with equal data, is
         /// already there.
         /// </summary>
-        public async Task<bool> TryAddChildAsync(IRepositoryItem parent, IRepositoryItem child, RepositoryRelationshipKey childItemKey, object data, CancellationToken cancellation)
+        public async Task<bool> TryAddChildAsync(IRepositoryItem parent, IRepositoryItem child, RepositoryRelationshipKey childItemKey, object data, CancellationToken cancellation = default)
         {
             await EnsureLoadedAsync(parent, childItemKey, cancellation).ConfigureAwait(false);
             lock (_sync)

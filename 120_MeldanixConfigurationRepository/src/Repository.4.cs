@@ -180,7 +180,7 @@ namespace Meldanix.Configuration.Repository
         /// <param name="oldDatabaseID">The old database ID</param>
         /// <param name="cancellation">cancellation token from API</param>
         /// <returns>The database ID of the item, updated for the current environment.</returns>
-        public async Task<long?> TryGetUpdatedDatabaseIDAsync(RepositoryItemType repositoryItemType, long oldDatabaseID, CancellationToken cancellation)
+        public async Task<long?> TryGetUpdatedDatabaseIDAsync(RepositoryItemType repositoryItemType, long oldDatabaseID, CancellationToken cancellation = default)
         {
             // The cancellation argument is not passed through, so a cancel request does not stop
             // this lookup.

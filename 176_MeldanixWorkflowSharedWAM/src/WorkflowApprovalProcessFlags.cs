@@ -24,6 +24,9 @@ namespace Meldanix.Workflow.Shared.WAM
         DelegateToThisLevelOrLaterOnly = 2,
         DelegationDisabled_DONTUSE = 4,
         DelegationToSameOrBelowLevelOnly_DONTUSE = 8,
+        // The names the configuration repository (120) reads the two bits in use under.
+        DelegationDisabled = DisableDelegation,
+        SameLevelOrLaterDelegationOnly = DelegateToThisLevelOrLaterOnly,
     }
 
 }

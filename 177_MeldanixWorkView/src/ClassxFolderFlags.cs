@@ -20,5 +20,7 @@ namespace Meldanix.WorkView
         /// by default.
         /// </summary>
         SelectedByDefault = 0x1,
+        // The name the configuration repository (120) reads this bit under.
+        ClassxFolder_Default = SelectedByDefault,
     }
 }

@@ -94,8 +94,8 @@ namespace Meldanix.Configuration.Repository.Items
             string nameColumnName,
             Func<Tdataobject, long> fnGetID,
             Action<Tdataobject, long> fnSetID,
-            Func<Tdataobject, string> fnGetName,
-            Action<Tdataobject, string> fnSetName)
+            Func<Tdataobject, string> fnGetName = null,
+            Action<Tdataobject, string> fnSetName = null)
             : base(repositoryBase, repositoryItemType, itemData, idColumnName, nameColumnName)
         {
             _repository = repositoryBase;

@@ -236,6 +236,12 @@ namespace Meldanix.Configuration.Repository.Items
         /// </summary>
         public bool IsDeleted => Repository.IsItemDeleted(this);
 
+        /// <summary>
+        /// Whether the current user may configure the item, as its item data says (the server sets
+        /// "CanConfigure" on the items it hands out, and a new item sets it for itself).
+        /// </summary>
+        public bool CanConfigure => RepositoryItemData.GetProperty("CanConfigure", false);
+
         public virtual bool SupportCreatedAndLastModifiedInfo => false;
 
         public bool CreatedInfoValid

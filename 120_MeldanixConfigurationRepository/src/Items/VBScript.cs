@@ -93,7 +93,7 @@ namespace Meldanix.Configuration.Repository.Items
             // Unlocked fast path; the result is computed at most once per loaded script text.
             if (!_isLegacyCoreScript.HasValue)
             {
-                lock (lockObject)
+                lock (dgx)
                 {
                     // Rechecked under the lock because another thread may have finished the
                     // analysis while this one waited.

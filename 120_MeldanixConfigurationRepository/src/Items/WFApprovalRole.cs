@@ -86,7 +86,7 @@ namespace Meldanix.Configuration.Repository.Items
 
                             _sqlConfig = new ApprovalRoleSQL( dbObject.connectstring, dbObject.sqlstmt,
                                 FlagUtility.IsFlagSet( dbObject.flags, ExternalConfigSqlFlags.UseConnectionString ),
-                                FlagUtility.IsFlagSet( dbObject.flags, ExternalConfigSqlFlags.ParmeterizeQuery ), parameters );
+                                FlagUtility.IsFlagSet( dbObject.flags, ExternalConfigSqlFlags.ParameterizeQuery ), parameters );
                         }
                     }
                 }
@@ -240,7 +240,7 @@ namespace Meldanix.Configuration.Repository.Items
             // not kept from the existing row.
             var flags = (long)0;
             FlagUtility.SetFlag( ref flags, ExternalConfigSqlFlags.UseConnectionString, approvalRole.UseConnectionString );
-            FlagUtility.SetFlag( ref flags, ExternalConfigSqlFlags.ParmeterizeQuery, approvalRole.ParameterizeQuery );
+            FlagUtility.SetFlag( ref flags, ExternalConfigSqlFlags.ParameterizeQuery, approvalRole.ParameterizeQuery );
 
             dbObject.connectstring = approvalRole.ConnectionString;
             dbObject.sqlstmt = approvalRole.SQLStatement;

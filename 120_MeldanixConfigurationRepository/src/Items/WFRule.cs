@@ -25,6 +25,7 @@ using FenteLor;
 using Meldanix.Types;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;
+using DatabaseFlags = Meldanix.Workflow.DatabaseFlags;
 
 namespace Meldanix.Configuration.Repository.Items
 {

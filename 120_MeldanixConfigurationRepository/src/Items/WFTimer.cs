@@ -1074,7 +1074,7 @@ namespace Meldanix.Configuration.Repository.Items
 
         private static Task<String> CreateUniqueNameAsync(Repository repository, WFLifeCycle lifeCycle, String startingName, CancellationToken cancellation)
         {
-            return repository.CreateUniqueNameAsync(RepositoryItemType.Timer, lifeCycle?.ID, 50, startingName, cancellation);
+            return RepositoryUtils.CreateUniqueNameAsync(repository, RepositoryItemType.Timer, lifeCycle?.ID, 50, startingName, cancellation);
         }
 
         #region Validation

@@ -227,6 +227,9 @@ namespace Meldanix.Workflow.DatabaseFlags
         SAVE_ON_SUBMIT = SaveOnSubmit,
         UseGroup = ReadingGroupUseGroup,
         UsePrevRevision = ReadingGroupUsePreviousRevision,
+        // The names the configuration repository (120) reads these bits under.
+        BreakPointEnabled = Breakpoint,
+        DisableAction = Disabled,
     }
 
     /// <summary>
@@ -457,6 +460,11 @@ namespace Meldanix.Workflow.DatabaseFlags
         RuleIsRelatedPortfolioTask = HasPortfolioRelatedConfiguration,
         UseConstant = PropCompareToConstValue,
 
+        // The names the configuration repository (120) reads these bits under.
+        DISABLE = Disabled,
+        ENABLEBREAKBEFORECALC = Breakpoint,
+        LOGEXECUTIONENABLED = LogExecution,
+        NEED_RECALC_WFCONTENTTYPE = HasContentTypeSet,
     }
 
     [Flags]
@@ -725,6 +733,8 @@ namespace Meldanix.Workflow.DatabaseFlags
     {
         // When selecting available transitions for users via the WorkItem Properties dialog, do not list them if this is the case
         Hidden = 0x0001,
+        // The name the configuration repository (120) reads this bit under.
+        EDT_FLAGS_HIDDEN = Hidden,
     }
 
     [Flags]

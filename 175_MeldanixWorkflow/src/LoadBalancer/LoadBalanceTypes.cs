@@ -32,6 +32,11 @@ namespace Meldanix.Workflow.LoadBalancer
         // no code or data gives their numbers.
         UserSpecified = 10,
         Any = 11,
+        // The names the configuration repository's load balancing (120) gives the member types
+        // its queue reports (users, groups, roles).
+        WFAppUser = Users,
+        WFUserGroup = Groups,
+        WFRole = Roles,
     }
 
     /// <summary>
