@@ -13,7 +13,7 @@ namespace Meldanix.Configuration.Repository
         /// classes, entity items by entity types and message items by message item types; any
         /// other content type gives None.
         /// </summary>
-        public static RepositoryItemType GetRepositoryItemType(WorkItemType contentType)
+        public static RepositoryItemType GetRepositoryItemType(this WorkItemType contentType)
         {
             switch (contentType)
             {

@@ -42,5 +42,6 @@ namespace Meldanix.Workflow
         WF_SOURCE_KEYWORD = Keyword,
         WF_SOURCE_WORKVIEW_FILTER = WorkViewFilter,
         WF_SOURCE_EIS_MESSAGE_ITEM = EISMessageItem,
+        WVClass = WorkViewClass,
     }
 }

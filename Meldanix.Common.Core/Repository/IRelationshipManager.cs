@@ -39,6 +39,12 @@ namespace Meldanix.Common.Core.Repository
         /// </summary>
         Task<bool> TryAddChildAsync(IRepositoryItem parent, IRepositoryItem child, RepositoryRelationshipKey childItemKey, CancellationToken cancellation = default(CancellationToken));
 
+        /// <summary>
+        /// Adds the child at the end with the data its link carries (a name, an element); false
+        /// when it, or a link with equal data, is already there under this key.
+        /// </summary>
+        Task<bool> TryAddChildAsync(IRepositoryItem parent, IRepositoryItem child, RepositoryRelationshipKey childItemKey, object data, CancellationToken cancellation = default(CancellationToken));
+
         bool TryAddChild(IRepositoryItem parent, IRepositoryItem child, RepositoryRelationshipKey childItemKey);
 
         /// <summary>

@@ -505,6 +505,7 @@ namespace Meldanix.Workflow.DatabaseFlags
         IS_RULE_LIST = RuleQueue,
         IS_GENERIC = UnityLifeCycle,
         IS_OBJCT_LIST = ApprovalQueue,
+        WFLCSTATEFLAG_IS_APPROVAL_QUEUE = ApprovalQueue,
         ExcludeFromCombined = NotAvailableInCombined,
         DISPLAY_AS_DECISION_POINT = DiamondShapeInGraphicalLayout,
         CIRCLE_DISPLAY_SHAPE = CircleShapeInGraphicalLayout,

@@ -11,6 +11,7 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
+using Schema = FenteLor;
 
 namespace Meldanix.Configuration.Repository.Items.Helpers
 {
