@@ -326,7 +326,7 @@ namespace Meldanix.Workflow.Core
 
             // No suspended task types are allowed here, and the suspended task that is returned is
             // discarded.
-            Execute( session, queue, items, Enumerable.Empty<Tasks.SuspendedTaskType>() );
+            Execute( session, queue, items, Enumerable.Empty<SuspendedTaskType>() );
         } // end Execute
 
         public ISuspendedTask Execute( ISession session, IQueue queue, IWorkItem item, IEnumerable<SuspendedTaskType> allowedSuspendedTaskTypes )

@@ -274,6 +274,8 @@ namespace Meldanix
         XDocType = 260,
         DocLabel = 261,
         WorkItemPriority = 262,
+        Revised = 263,
+        UserValue = 264,
         DocumentId = DocumentID,
         NoteId = NoteID,
         RetentionStatus_EffectiveDate = RetentionStatusEffectiveDate,

@@ -440,6 +440,10 @@ namespace Meldanix.Workflow.DatabaseFlags
         RelatedToPortfolio = HasPortfolioRelatedConfiguration,
         RuleIsRelatedPortfolioTask = HasPortfolioRelatedConfiguration,
         UseConstant = PropCompareToConstValue,
+        UseWildcards = AllowWildCards,
+        // The rule runs for every property value and any one may match (the report shows the
+        // inverse as "all values must match").
+        PerformRuleForAll = AnyValueCanMatch,
 
     }
 

@@ -31,7 +31,8 @@ namespace Meldanix.Workflow.Tasks
                 public enum SourceUserNameEnum
                 {
                     CurrentUser,
-                    SpecificUser
+                    SpecificUser,
+                    User = SpecificUser
                 }
 
                 #region Configuration Object Properties

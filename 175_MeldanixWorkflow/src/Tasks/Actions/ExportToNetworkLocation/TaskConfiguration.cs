@@ -71,6 +71,7 @@ namespace Meldanix.Workflow.Tasks.Actions.ExportToNetworkLocation
             Create = 0,
             Append = 1,
             CreateNew = 2,
+            AppendToExisting = Append,
         }
 
         /// <summary>

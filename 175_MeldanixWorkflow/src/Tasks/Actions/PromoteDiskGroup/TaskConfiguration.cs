@@ -174,6 +174,8 @@ namespace Meldanix.Workflow.Tasks.Actions.PromoteDiskGroup {
             UseDocumentDiskGroup = 2,
             UseKeywordForDiskGroup = 3,
             Specific = 4,
+            Document = UseDocumentDiskGroup,
+            KeywordBased = UseKeywordForDiskGroup,
         }
 
         private static class TaskConfigurationConstants {

@@ -58,6 +58,12 @@ namespace Meldanix.Workflow.Tasks.Actions.StampVersion
 
             public const string Flags = "Flags";
         }
+
+        /// <summary>The stored names of the settings, for the configuration services.</summary>
+        public const string ConstantValue_FieldName = TaskConfigurationConstants.ConstantValue;
+        public const string PropertyName_FieldName = TaskConfigurationConstants.PropertyName;
+        public const string KeywordType_FieldName = TaskConfigurationConstants.KeywordType;
+        public const string Flags_FieldName = TaskConfigurationConstants.Flags;
         #endregion
 
         #region Constructors

@@ -15,6 +15,9 @@ namespace Meldanix.Workflow.Tasks.Actions.StoreRelatedDocumentCount
             public const string KeywordTypeID = "KeywordTypeID";
         }
 
+        /// <summary>The stored names of the settings, for the configuration services.</summary>
+        public const string KeywordTypeID_FieldName = TaskConfigurationConstants.KeywordTypeID;
+
         private long _keywordTypeID;
         
         public TaskConfiguration()

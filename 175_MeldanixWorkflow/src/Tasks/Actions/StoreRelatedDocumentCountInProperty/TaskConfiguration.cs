@@ -15,6 +15,10 @@ namespace Meldanix.Workflow.Tasks.Actions.StoreRelatedDocumentCountInProperty
             public const string DestProperty = "DestProperty";
         }
 
+        /// <summary>The stored names of the settings, for the configuration services.</summary>
+        public const string DestProperty_FieldName = TaskConfigurationConstants.DestProperty;
+        public const string KeywordTypeID_FieldName = "KeywordTypeID";
+
         private string _destPropertyName;
 
         public TaskConfiguration()

@@ -28,6 +28,14 @@ namespace Meldanix.Workflow.Tasks.Actions.TransitionItem
             public const string IsDestQueueFromProperty = "IsToQFromProp";
         }
 
+        /// <summary>The stored names of the settings, for the configuration services.</summary>
+        public const string LifeCycleID_FieldName = TaskConfigurationConstants.LifeCycleID;
+        public const string SourceQueueID_FieldName = TaskConfigurationConstants.SourceQueueID;
+        public const string SourceQueuePropertyName_FieldName = TaskConfigurationConstants.SourceQueuePropertyName;
+        public const string DestQueueID_FieldName = TaskConfigurationConstants.DestQueueID;
+        public const string DestQueuePropertyName_FieldName = TaskConfigurationConstants.DestQueuePropertyName;
+        public const string RemoveUserAssignments_FieldName = TaskConfigurationConstants.RemoveUserAssignments;
+
         private long _lifeCycleID;
         private long _sourceQueueID;
         private string _sourceQueuePropertyName;

@@ -138,6 +138,7 @@ namespace Meldanix.Workflow.Tasks.Rules.NoteExists {
     public enum Behavior {
       NoteExists,
       NoteDoesNotExist,
+      IfNotExists = NoteDoesNotExist,
     }
 
     private static class TaskConfigurationConstants {
