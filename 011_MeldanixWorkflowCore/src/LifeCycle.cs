@@ -414,7 +414,7 @@ namespace Meldanix.Workflow.Core
             if (IsUnityLifeCycle)
             {
                 UnityWorkItem unityItem = UnityWorkItem.FindByLifecycleId(session, workItem.ID, workItem.ClassID, workItem.WorkItemType, ID);
-                global::Meldanix.Workflow.Core.IQueue wasInQueue = null;
+                global::Meldanix.Workflow.IQueue wasInQueue = null;
                 IUnityWorkItem unityWorkItem = unityItem;
                 if (unityWorkItem != null)
                 {
@@ -427,7 +427,7 @@ namespace Meldanix.Workflow.Core
                 if (success)
                 {
                     Meldanix.Workflow.Core.Events.ItemLeftLifeCycleEvent itemLeftLifeCycleEvent = new Meldanix.Workflow.Core.Events.ItemLeftLifeCycleEvent((Session)session, workItem, this);
-                    Meldanix.Workflow.Core.Events.WorkflowEvent.ExecuteLifeCycleEvent(session, workItem, new TaskExecutorSettings(), (Meldanix.Workflow.Core.IQueue)wasInQueue, (LifeCycleWorkflowEventCategory)itemLeftLifeCycleEvent.WorkflowEventCategory, itemLeftLifeCycleEvent.Callback);
+                    Meldanix.Workflow.Core.Events.WorkflowEvent.ExecuteLifeCycleEvent(session, workItem, new TaskExecutorSettings(), (global::Meldanix.Workflow.IQueue)wasInQueue, (LifeCycleWorkflowEventCategory)itemLeftLifeCycleEvent.WorkflowEventCategory, itemLeftLifeCycleEvent.Callback);
                 }
             }
             else

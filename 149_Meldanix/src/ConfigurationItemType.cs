@@ -247,5 +247,6 @@ namespace Meldanix
         NOTETYPE = NoteType,
         RimEvent = RIMEvent,
         ScanBarcodeProcess = ScanBarCodeProcess,
+        LifeCycle = WorkflowLifeCycles,
     }
 }

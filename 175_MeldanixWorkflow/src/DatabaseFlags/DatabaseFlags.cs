@@ -264,6 +264,10 @@ namespace Meldanix.Workflow.DatabaseFlags
         Locked = 8,
         Unity = 512,
         UseUnityContainer = 1024,
+        IsUnityLifeCycle = UnityLifeCycle,
+        SupportsOwnership = Ownership,
+        // No code or data gives this bit; it takes the lowest unused one.
+        IsDesignedForCVS = 0x00000800,
     }
 
     /// <summary>

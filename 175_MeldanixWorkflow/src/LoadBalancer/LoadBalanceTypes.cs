@@ -74,6 +74,7 @@ namespace Meldanix.Workflow.LoadBalancer
         ByWorkItemKeywordToUserName = MatchKeywordToUserName,
         MatchKWToUserName = MatchKeywordToUserName,
         Unity7 = 21,
+        CoreUserQueue = 22,
     }
 
     public enum LoadBalancingOperations
@@ -82,5 +83,6 @@ namespace Meldanix.Workflow.LoadBalancer
         Remove,
         RemoveAll,
         Assigned,
+        Removing = Remove,
     }
 }
