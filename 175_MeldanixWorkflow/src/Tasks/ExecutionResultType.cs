@@ -101,9 +101,37 @@ namespace Meldanix.Workflow.Tasks
     ServiceBroker,
     SuspendExecution,
     Warning,
+    Abort,
+    Break,
+    BreakAllDocuments,
+    Exception,
+    MoveAndCreateFromPhase,
+    MoveAndDeleteFromPhase,
+    MoveAndForkFromPhase,
+    MoveAndForkFromPhaseWithoutJoiningExistingFork,
+    RelatedItems,
+    ReturnList,
+    SuspendProcessing,
+    /// <summary>
+    /// The task executor's names for the ends of a task list; values of their own.
+    /// </summary>
+    abortTaskList,
+    abortTaskListAll,
+    breakLoop,
+    breakLoopAll,
+    processError,
+    skip,
     /// <summary>
     /// The name some tasks use for <see cref="SuspendedTask"/>.
     /// </summary>
     SuspendTask = SuspendedTask,
+    /// <summary>
+    /// The names the task executor reads for results the task list executor returns under the
+    /// names they stand for: a suspended task and the two document breaks.
+    /// </summary>
+    suspended = SuspendedTask,
+    ExecutionPaused = SuspendedTask,
+    breakAllForAllDocuments = BreakAllForAllDocuments,
+    breakCurrentDocument = BreakCurrentDocument,
   }
 }
