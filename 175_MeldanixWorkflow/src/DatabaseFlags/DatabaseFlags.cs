@@ -264,8 +264,18 @@ namespace Meldanix.Workflow.DatabaseFlags
         Locked = 8,
         Unity = 512,
         UseUnityContainer = 1024,
-        IsUnityLifeCycle = UnityLifeCycle,
+
+        // The names the configuration repository (120) reads these bits under.
+        LegacyUnity = UnityLifeCycle,
+        Institution = Institutional,
         SupportsOwnership = Ownership,
+        DoNotShowItemsInQueuesWithoutEntryAQ = DoNotShowItemsInAllQueues,
+
+        // The interfaces a life cycle is offered in, as the configuration repository sets them;
+        // no code or data gives their bits.
+        AvailableForUnity = 1L << 32,
+        AvailableForCoreBasedUI = 1L << 33,
+        IsUnityLifeCycle = UnityLifeCycle,
         // No code or data gives this bit; it takes the lowest unused one.
         IsDesignedForCVS = 0x00000800,
     }
@@ -350,7 +360,9 @@ namespace Meldanix.Workflow.DatabaseFlags
         PreassignmentWork           = PreAssignmentWorkTaskList,
         PostAssignmentWork          = PostAssignmentWorkTaskList,
         WFEvent                     = EventTaskList,
-        ContentTypeSaved            = HasContentTypeSet
+        ContentTypeSaved            = HasContentTypeSet,
+        // The configuration repository (120) creates a Unity system task with this name.
+        SdkTask                     = GenericSystemTask
     }
 
     /// <summary>
@@ -363,6 +375,9 @@ namespace Meldanix.Workflow.DatabaseFlags
         ApiTaskOnNotFoundTaskList   = (ulong)0x0000000000000002, // [AAG-216] Whether the tasklist that this task list task exists in is specifically designed for onNotFound. SYSTEM ONLY.
         TriggerOnFoundObjectFlag = 4,
         TriggerOnNotFoundObjectFlag = 8,
+        // The names the configuration repository (120) reads these bits under.
+        OnFound = ApiTaskOnFoundTaskList,
+        OnNotFound = ApiTaskOnNotFoundTaskList,
     }
 
     [Flags]
@@ -478,7 +493,31 @@ namespace Meldanix.Workflow.DatabaseFlags
         AutomaticOwnershipIfAutoFeed            = (ulong)0x0000000000100000, //3.10 Set if when an autofeed queue is specified as the destination in a move step that no user is required to be owner of the item.
         ExcludePrimaryItemFromRelatedList       = (ulong)0x0000000000200000,
         ApprovalQueue                           = (ulong)0x0000000000400000,
-        DontAllowManualOwnershipForMeself       = (ulong)0x0000000000800000  //10.0 Cannot claim ownership manually, via a move or assign step, for running user, only do so via a transition step.
+        DontAllowManualOwnershipForMeself       = (ulong)0x0000000000800000, //10.0 Cannot claim ownership manually, via a move or assign step, for running user, only do so via a transition step.
+
+        // The names the configuration repository (120) reads these bits under.
+        WorkdayorShiftCoverage = WorkDayCoverage,
+        AbsentCoverageisShiftbased = ShiftCoverage,
+        CoveredByManager = ManagerCoverage,
+        CoveredByAssistant = AssistantCoverage,
+        CoveredByPeer = PeerCoverage,
+        IS_RULE_LIST = RuleQueue,
+        IS_GENERIC = UnityLifeCycle,
+        IS_OBJCT_LIST = ApprovalQueue,
+        ExcludeFromCombined = NotAvailableInCombined,
+        DISPLAY_AS_DECISION_POINT = DiamondShapeInGraphicalLayout,
+        CIRCLE_DISPLAY_SHAPE = CircleShapeInGraphicalLayout,
+        DoWfOwner = AutomaticOwnershipIfAutoFeed,
+        ExcludePrimaryFromRelatedList = ExcludePrimaryItemFromRelatedList,
+
+        // Queue options the configuration repository sets that the list above lacks; no code or
+        // data gives their bits.
+        DisableRelease = 1UL << 32,
+        DocCount = 1UL << 33,
+        DocFilterMode = 1UL << 34,
+        EnableWebFilters = 1UL << 35,
+        FolderBypass = 1UL << 36,
+        SearchBypass = 1UL << 37,
     }
 
     /// <summary>
@@ -501,7 +540,17 @@ namespace Meldanix.Workflow.DatabaseFlags
         CodingCompletionMRMQueue                = (ulong)0x0000000000000040,
         EnableLoadBalancingLog                  = (ulong)0x0000000000000080,
         //10.2
-        ExcuteFilterRuleAgainstRelatedItemSelection = (ulong)0x0000000000000100
+        ExcuteFilterRuleAgainstRelatedItemSelection = (ulong)0x0000000000000100,
+
+        // The names the configuration repository (120) reads these bits under: its MRM queue type
+        // Analysis is the "coding" bit and Coding the "review" bit.
+        EnableAutoSelectNextDoc = AutoSelectNextDocument,
+        IsMRMQueue = MRMQueue,
+        IsMRMCodingQueue = AnalysisMRMQueue,
+        IsMRMReviewQueue = CodingMRMQueue,
+        IsMRMCodingCompletionQueue = CodingCompletionMRMQueue,
+        EnableLBLogging = EnableLoadBalancingLog,
+        ExecFilterRuleAgainstRelatedItemSelection = ExcuteFilterRuleAgainstRelatedItemSelection,
     }
 
     /// <summary>
