@@ -278,6 +278,9 @@ namespace Meldanix.Workflow.DatabaseFlags
         // no code or data gives their bits.
         AvailableForUnity = 1L << 32,
         AvailableForCoreBasedUI = 1L << 33,
+        IsUnityLifeCycle = UnityLifeCycle,
+        // No code or data gives this bit; it takes the lowest unused one.
+        IsDesignedForCVS = 0x00000800,
     }
 
     /// <summary>
@@ -459,6 +462,10 @@ namespace Meldanix.Workflow.DatabaseFlags
         RelatedToPortfolio = HasPortfolioRelatedConfiguration,
         RuleIsRelatedPortfolioTask = HasPortfolioRelatedConfiguration,
         UseConstant = PropCompareToConstValue,
+        UseWildcards = AllowWildCards,
+        // The rule runs for every property value and any one may match (the report shows the
+        // inverse as "all values must match").
+        PerformRuleForAll = AnyValueCanMatch,
 
         // The names the configuration repository (120) reads these bits under.
         DISABLE = Disabled,

@@ -83,6 +83,7 @@ namespace Meldanix.Workflow.LoadBalancer
         ByWorkItemKeywordToUserName = MatchKeywordToUserName,
         MatchKWToUserName = MatchKeywordToUserName,
         Unity7 = 21,
+        CoreUserQueue = 22,
     }
 
     public enum LoadBalancingOperations
@@ -91,5 +92,6 @@ namespace Meldanix.Workflow.LoadBalancer
         Remove,
         RemoveAll,
         Assigned,
+        Removing = Remove,
     }
 }
