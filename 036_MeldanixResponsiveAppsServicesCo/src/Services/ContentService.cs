@@ -14,7 +14,7 @@ namespace Meldanix.ResponsiveApps.Services.Core.Services
 {
     internal class ContentService : IContentService
     {
-        private static readonly ContextualTraceLogWriter Logger = new ContextualTraceLogWriter(categoryName: "AppServerOwinPipeline", type: nameof(ContentService));
+        private static readonly ContextualTraceLogWriter Logger = new ContextualTraceLogWriter(category: "AppServerOwinPipeline", context: nameof(ContentService));
         
         private readonly IImageContentService _imageContentService;
         private readonly Meldanix.IDocumentService _docService;

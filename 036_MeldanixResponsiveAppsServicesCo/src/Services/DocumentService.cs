@@ -9,7 +9,7 @@ namespace Meldanix.ResponsiveApps.Services.Core.Services
 {
     internal class DocumentService : Meldanix.ResponsiveApps.Services.Services.IDocumentService
     {
-        private static readonly ContextualTraceLogWriter Logger = new ContextualTraceLogWriter(categoryName: "AppServerOwinPipeline", type: nameof(DocumentService));
+        private static readonly ContextualTraceLogWriter Logger = new ContextualTraceLogWriter(category: "AppServerOwinPipeline", context: nameof(DocumentService));
         
         private readonly Meldanix.IDocumentService _documentService;
 

@@ -21,7 +21,7 @@ namespace BRARENEX.Interop.OnBaseLeaseLocks.DatabaseContextProvider
             // created.
             Guard.StringIsNotNullOrWhitespace(dataSource, nameof(dataSource));
             _dataSource = dataSource;
-            var databaseProvider = Database.DatabasePropertiesCache.GetDatabaseProvider(dataSource);
+            var databaseProvider = Meldanix.Data.Database.DatabasePropertiesCache.GetDatabaseProvider(dataSource);
             switch (databaseProvider)
             {
                 // A data source with no database, or any other provider value, falls through

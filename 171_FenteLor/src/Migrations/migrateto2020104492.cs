@@ -181,9 +181,9 @@ namespace FenteLor.Migrations
             // Runs only when at least one script- or SQL-based keyset or data set exists. It
             // throws if systemtableex returns no row or a null flags4, so existing flag bits are
             // never lost by overwriting them with a guessed value.
-            var currentFlags = (SystemExFlags4)context.Execute(GetSystemExFlags4)
+            var currentFlags = (SystemExFlags4)(context.Execute(GetSystemExFlags4)
                                                        .Select(x => x.GetDataObject<systemtableex>())
-                                                       .FirstOrDefault()?.flags4 ?? throw new InvalidOperationException("Could not retrieve current flag4 from dranerel.systemtableex.");
+                                                       .FirstOrDefault()?.flags4 ?? throw new InvalidOperationException("Could not retrieve current flag4 from dranerel.systemtableex."));
             // Only bits are added, never removed. A database that already has a feature enabled
             // keeps it even when its count here is zero.
             if (vbBasedCount > 0)
@@ -588,7 +588,7 @@ namespace FenteLor.Migrations
             IModifierQuery closedSectionsQuery = Update<amagendasection>.Set.Column(amagendasection.Columns.FLAGS).SetFlag.ConstantValue(AGENDASECTION_CLOSED_SESSIONS_IND)
                                                                         .Where
                                                                         .Column(amagendasection.Columns.FLAGS).FlagNotSet.ConstantValue(AGENDASECTION_CLOSED_SESSIONS_IND)
-                                                                        .And.Column(amagendasection.Columns.PARENTSECNUM).InQuery(Select.Columns(amagendasection.Columns.AGENDASECTIONNUM).From<amagendasection>.Where.Column(amagendasection.Columns.FLAGS).HasFlagSet.ConstantValue(AGENDASECTION_CLOSED_SESSIONS_IND).EndQuery)
+                                                                        .And.Column(amagendasection.Columns.PARENTSECNUM).InQuery(Select.Columns(amagendasection.Columns.AGENDASECTIONNUM).From<amagendasection>().Where.Column(amagendasection.Columns.FLAGS).HasFlagSet.ConstantValue(AGENDASECTION_CLOSED_SESSIONS_IND).EndQuery)
                                                                         .EndQuery;
 
             long sectionsAffected;
@@ -605,7 +605,7 @@ namespace FenteLor.Migrations
             // section carrying the closed flag.
             IModifierQuery closedSectionsQuery2 = Update<amagendaitem>.Set.Column(amagendaitem.Columns.CLOSEDSESSION).Equals.ConstantValue(AGENDAITEM_CLOSED_SECTION)
                                                                       .Where
-                                                                      .Column(amagendaitem.Columns.AGENDAITEMNUM).InQuery(Select.Columns(ammeetxagendaitem.Columns.AGENDAITEMNUM).From<ammeetxagendaitem>.InnerJoin<amagendasection>.On.Column(ammeetxagendaitem.Columns.AGENDASECTIONNUM).Equals.Column(amagendasection.Columns.AGENDASECTIONNUM).Where.Column(amagendasection.Columns.FLAGS).HasFlagSet.ConstantValue(AGENDASECTION_CLOSED_SESSIONS_IND).EndQuery)
+                                                                      .Column(amagendaitem.Columns.AGENDAITEMNUM).InQuery(Select.Columns(ammeetxagendaitem.Columns.AGENDAITEMNUM).From<ammeetxagendaitem>().InnerJoin<amagendasection>().On.Column(ammeetxagendaitem.Columns.AGENDASECTIONNUM).Equals.Column(amagendasection.Columns.AGENDASECTIONNUM).Where.Column(amagendasection.Columns.FLAGS).HasFlagSet.ConstantValue(AGENDASECTION_CLOSED_SESSIONS_IND).EndQuery)
                                                                       .EndQuery;
             context.Execute(closedSectionsQuery2);
         }
