@@ -83,7 +83,7 @@ namespace Meldanix.Services
 
         private Stream SafeGetStreamFromPool()
         {
-            Stream s = Meldanix.Services.StreamService.GetStreamFromPool(Guid);
+            Stream s = Meldanix.Services.StreamService.GetStreamFromPool(Guid, Meldanix.Services.StreamService.StreamingMode.Read);
             if(s == null)
             {
                 throw new ArgumentException(String.Format("Stream for guid {0} is missing.",Guid));

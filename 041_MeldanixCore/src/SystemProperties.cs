@@ -25,6 +25,12 @@ namespace Meldanix.Core
             return CoreUtility.GetDatasourceCollection(dataSourceName, _loader, CacheKey.SystemProperties);
         }
 
+        /// <summary>
+        /// The culture the process ran under before a request first set the thread's culture
+        /// from the client's locale; null until then.
+        /// </summary>
+        public static CultureInfo InitialCulture { get; set; }
+
         private static SystemProperties load(string dataSourceName)
         {
             ISystemDataAccess dataAccess = SystemDataAccessRegistry.Instance.GetService().Create(dataSourceName);

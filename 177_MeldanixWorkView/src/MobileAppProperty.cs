@@ -19,6 +19,11 @@ namespace Meldanix.WorkView
         AppTitle = 2,
 
         /// <summary>
+        /// <para>The name the app is shown under: its title.</para>
+        /// </summary>
+        DisplayName = AppTitle,
+
+        /// <summary>
         /// <para>Theme to use.</para>
         /// </summary>
         Theme = 4,

@@ -137,11 +137,11 @@ namespace Meldanix.Desktop
 			object rawInfo = null;
 			// Looking up the entry and adding it are separate steps, so two callers racing on a
 			// new session could each add their own record.
-			if (!session.Cache.TryGetItem(MeldanixCoreCacheKeys.DesktopSOAUtilityOwnershipInfo, ref rawInfo))
+			if (!session.Cache.TryGetItem(Meldanix.Core.CacheKey.SessionOwnershipInfo, ref rawInfo))
 			{
 
 				rawInfo = new OwnershipInfo();
-				session.Cache.AddItem(MeldanixCoreCacheKeys.DesktopSOAUtilityOwnershipInfo, rawInfo);
+				session.Cache.AddItem(Meldanix.Core.CacheKey.SessionOwnershipInfo, rawInfo);
 			}
 			return (OwnershipInfo)rawInfo;
 		}
