@@ -71,23 +71,23 @@ namespace Meldanix.Disconnected.Core
             throw new NotImplementedException();
         }
 
-        public bool HasPermission(ClientPrivilege privilege)
+        public bool HasPermission(Meldanix.ClientPrivilege privilege)
         {
             // OverrideRetentionDates is always granted here; every other privilege is decided by
             // PermissionHelper.
-            if (privilege == ClientPrivilege.OverrideRetentionDates)
+            if (privilege == Meldanix.ClientPrivilege.OverrideRetentionDates)
             {
                 return true;
             }
             return PermissionHelper.HasClientPrivilege(privilege);
         }
 
-        public bool HasPermission(ConfigurationRight right)
+        public bool HasPermission(Meldanix.ConfigurationRight right)
         {
             return PermissionHelper.HasConfigurationRight(right);
         }
 
-        public bool IsClientPrivilegeOverridden(ClientPrivilege privilege)
+        public bool IsClientPrivilegeOverridden(Meldanix.ClientPrivilege privilege)
         {
             return false;
         }
@@ -134,11 +134,44 @@ namespace Meldanix.Disconnected.Core
             }
         }
 
-        public long SessionID
+        public string SessionID
         {
             get{
                 throw new NotImplementedException();
             }
+        }
+
+        /// <summary>
+        /// The login name of the user the disconnected data context holds.
+        /// </summary>
+        public string Username
+        {
+            get { return OnBaseDataContext.Current.CurrentUser.Name; }
+        }
+
+        public string[] CollectionSpecifierList
+        {
+            get { throw new NotImplementedException(); }
+        }
+
+        /// <summary>
+        /// Sessions are made anew on each read of Current, so the culture is the thread's.
+        /// </summary>
+        public System.Globalization.CultureInfo CurrentCultureInfo
+        {
+            get { return System.Globalization.CultureInfo.CurrentCulture; }
+            set { System.Threading.Thread.CurrentThread.CurrentCulture = value; }
+        }
+
+        public ISessionCredentialsProvider CredentialsProvider
+        {
+            get { throw new NotImplementedException(); }
+        }
+
+        public object VarcharEncodingCodePage
+        {
+            get { throw new NotImplementedException(); }
+            set { throw new NotImplementedException(); }
         }
 
         public IUser User

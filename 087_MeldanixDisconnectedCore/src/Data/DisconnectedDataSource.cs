@@ -18,6 +18,11 @@ namespace Meldanix.Disconnected.Core.Data
             this._name = name;
         }
         public string Name => this._name;
+
+        /// <summary>
+        /// The data source is the local store, so its time is this machine's.
+        /// </summary>
+        public System.DateTime GetDataSourceTime() => System.DateTime.Now;
         #region IGetProviders Members
 
         /// <summary>

@@ -110,7 +110,7 @@ namespace Meldanix.Disconnected.Core.Data
             return queueIcon;
         }
 
-        public IEnumerable<Meldanix.Common.IUserGroup> GetWorkflowQueueUserGroups(long workflowQueueID)
+        public IEnumerable<Meldanix.IUserGroup> GetWorkflowQueueUserGroups(long workflowQueueID)
         {
             var context = DataContexts.OnBaseDataContext.Current;
             var folioID = FindFolioViaWorkflowQueue(context, workflowQueueID);
@@ -119,7 +119,7 @@ namespace Meldanix.Disconnected.Core.Data
             return groups;
         }
 
-        public IEnumerable<Meldanix.Common.IDocument> GetWorkflowQueueDocuments(long workflowQueueID)
+        public IEnumerable<Meldanix.IDocument> GetWorkflowQueueDocuments(long workflowQueueID)
         {
             var context = DataContexts.OnBaseDataContext.Current;
             var folioID = FindFolioViaWorkflowQueue(context, workflowQueueID);
@@ -139,7 +139,7 @@ namespace Meldanix.Disconnected.Core.Data
         /// Only system folios expose user groups; other folios and unknown IDs give an empty
         /// sequence.
         /// </summary>
-        public IEnumerable<Meldanix.Common.IUserGroup> GetUserGroupsForFolio(long id)
+        public IEnumerable<Meldanix.IUserGroup> GetUserGroupsForFolio(long id)
         {
             IEnumerable<IUserGroup> groups = Enumerable.Empty<UserGroup>();
             var folio = Meldanix.Common.Core.Briefcase.Folio.FromID(DisconnectedSession.Current, id);
@@ -187,7 +187,7 @@ namespace Meldanix.Disconnected.Core.Data
             DataContexts.OnBaseDataContext.Current.SubmitChanges();
         }
 
-        public void SetFolioUserGroups(long folionum, IEnumerable<Meldanix.Common.IUserGroup> usergroups)
+        public void SetFolioUserGroups(long folionum, IEnumerable<Meldanix.IUserGroup> usergroups)
         {
             // Offline, group assignments are refused, so callers must expect this exception.
             throw new NotImplementedException("Setting user groups for folios is not supported while offline.");
