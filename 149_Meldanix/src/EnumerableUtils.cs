@@ -209,6 +209,34 @@ namespace Meldanix
             return findBy(items, selector, -1);
         }
 
+        /// <summary>
+        /// Whether items holds at least count items; stops counting once count is reached.
+        /// </summary>
+        public static bool HasAtLeast<T>(this IEnumerable<T> items, int count)
+        {
+            return items.HasAtLeast(count, item => true);
+        }
+
+        /// <summary>
+        /// Whether at least count items match predicate; stops counting once count is reached.
+        /// </summary>
+        public static bool HasAtLeast<T>(this IEnumerable<T> items, int count, Func<T, bool> predicate)
+        {
+            if (count <= 0)
+            {
+                return true;
+            }
+            int found = 0;
+            foreach (T item in items)
+            {
+                if (predicate(item) && ++found >= count)
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
         private static T findBy<T, TResult>(IEnumerable<T> items, Func<T, TResult> selector, int sign)
         {
             Comparer<TResult> comparer = Comparer<TResult>.Default;
