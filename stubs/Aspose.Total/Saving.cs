@@ -1,5 +1,5 @@
 // Stand-in for Aspose.Words' save settings: the PDF standards, image colour modes and the PDF, image
-// and HTML save options that part 139's converters fill in. Plain settings: nothing is written with them.
+// HTML and RTF save options that part 139's converters fill in. Plain settings: nothing is written with them.
 namespace Aspose.Words.Saving
 {
     public enum PdfCompliance
@@ -33,6 +33,14 @@ namespace Aspose.Words.Saving
     }
 
     public enum ExportHeadersFootersMode
+    {
+        None,
+        PerSection,
+        FirstSectionHeaderLastSectionFooter,
+        FirstPageHeaderFooterPerSection
+    }
+
+    public enum DocumentSplitCriteria
     {
         None
     }
@@ -77,8 +85,17 @@ namespace Aspose.Words.Saving
         public ImagePixelFormat PixelFormat { get; set; }
     }
 
+    public class RtfSaveOptions : SaveOptions
+    {
+    }
+
     public class HtmlSaveOptions : SaveOptions
     {
+        public HtmlSaveOptions()
+            : this(SaveFormat.Html)
+        {
+        }
+
         public HtmlSaveOptions(SaveFormat saveFormat)
         {
             SaveFormat = saveFormat;
@@ -87,5 +104,7 @@ namespace Aspose.Words.Saving
         public SaveFormat SaveFormat { get; }
         public ExportHeadersFootersMode ExportHeadersFootersMode { get; set; }
         public bool ExportImagesAsBase64 { get; set; }
+        public DocumentSplitCriteria DocumentSplitCriteria { get; set; }
+        public bool ExportRoundtripInformation { get; set; }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for Aspose.Words' loading settings: the HTML load options and the callback that decides,
+// Stand-in for Aspose.Words' loading settings: the HTML and RTF load options and the callback that decides,
 // resource by resource, whether a document being loaded fetches it. No document loads here.
 namespace Aspose.Words.Loading
 {
@@ -30,7 +30,15 @@ namespace Aspose.Words.Loading
         ResourceLoadingAction ResourceLoading(ResourceLoadingArgs args);
     }
 
-    public class HtmlLoadOptions
+    public class LoadOptions
+    {
+    }
+
+    public class RtfLoadOptions : LoadOptions
+    {
+    }
+
+    public class HtmlLoadOptions : LoadOptions
     {
         public IResourceLoadingCallback ResourceLoadingCallback { get; set; }
     }

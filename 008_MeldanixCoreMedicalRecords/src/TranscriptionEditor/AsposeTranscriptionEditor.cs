@@ -12,14 +12,16 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using Aspose.Words;
-using Aspose.Words.Fields;
-using Aspose.Words.Saving;
 using Meldanix.Core.MedicalRecords.TranscriptionEditor;
 using Newtonsoft.Json;
 
 namespace Meldanix.Core.MedicalRecords.TranscriptionEditor
 {
+    using Aspose.Words;
+    using Aspose.Words.Fields;
+    using Aspose.Words.Loading;
+    using Aspose.Words.Saving;
+
     /// <summary>
     /// Converts transcripts between RTF, HTML and TIFF through Aspose.Words; the option objects are
     /// public so callers can replace them, and every conversion reads them at call time.
