@@ -1,8 +1,14 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Meldanix.Common.Core;
+
 namespace Meldanix.Common.MedicalRecords
 {
     /// <summary>
     /// Which chart tabs a medical records context shows: the analyst tabs (tabs of the analysis
-    /// kind) in the analysis, reanalysis and QA contexts, the coding tabs in the coding contexts.
+    /// kind) in the analysis, reanalysis and QA contexts, the coding tabs in the coding contexts;
+    /// and the privileges that give access to a set of contexts.
     /// </summary>
     public static class MedicalRecordsContextTypeExtensions
     {
@@ -67,6 +73,29 @@ namespace Meldanix.Common.MedicalRecords
                 default:
                     return false;
             }
+        }
+
+        /// <summary>
+        /// The privileges of which a user needs one to work in at least one of the contexts: for
+        /// each context, the privileges that name it (see AsMedicalRecordsContextType). Null when
+        /// one of the contexts is named by no privilege, so working in it needs none.
+        /// </summary>
+        public static IEnumerable<MedicalRecordsPrivilegeType> GetRequiredPrivileges(this IEnumerable<MedicalRecordsContextType> contextTypes)
+        {
+            var privileges = new List<MedicalRecordsPrivilegeType>();
+            foreach (MedicalRecordsContextType contextType in contextTypes)
+            {
+                List<MedicalRecordsPrivilegeType> contextPrivileges = Enum.GetValues(typeof(MedicalRecordsPrivilegeType))
+                    .Cast<MedicalRecordsPrivilegeType>()
+                    .Where(privilege => privilege.AsMedicalRecordsContextType() == contextType)
+                    .ToList();
+                if (contextType == MedicalRecordsContextType.Undefined || contextPrivileges.Count == 0)
+                {
+                    return null;
+                }
+                privileges.AddRange(contextPrivileges.Except(privileges));
+            }
+            return privileges;
         }
     }
 }

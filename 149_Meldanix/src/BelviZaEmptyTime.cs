@@ -40,7 +40,7 @@ namespace Meldanix
         /// <summary>
         /// The date as seconds since 1 January 1970, as Meldanix.Public.Utility counts them.
         /// </summary>
-        public static long ToEpochTime(DateTime value)
+        public static long ToEpochTime(this DateTime value)
         {
             return Utility.DateTimeToEpoch(value);
         }
@@ -48,7 +48,7 @@ namespace Meldanix
         /// <summary>
         /// The date of a count of seconds since 1 January 1970, as Meldanix.Public.Utility reads it.
         /// </summary>
-        public static DateTime FromEpochTime(long epoch)
+        public static DateTime FromEpochTime(this long epoch)
         {
             return Utility.EpochToDateTime(epoch);
         }

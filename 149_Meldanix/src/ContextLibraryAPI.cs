@@ -1919,6 +1919,17 @@ namespace Meldanix
         BaseOverride = 576460752303423488,
         KeywordsUnlocked = 1152921504606846976,
         DTP_CHECKOUT_DOCUMENT = 2305843009213693952,
+        // The names the medical records callers override for the privileges above: renaming a
+        // corrected document, reading revisions and renditions, notes, content shown in a portal,
+        // and storing attached documents.
+        ChangeDocumentName = ReindexDocument,
+        ViewRevisionsAndRenditions = ViewRevisions,
+        View_Notes = Note,
+        Use_Auto_Generated_Notes = Note,
+        DocViewContentInPortal = DocView,
+        DocViewContentInPortalForIndexOnly = DocView,
+        Entry = DocCreate,
+        ViewAllRenditions = AccessAllRevisionsAndPages,
     }
     
     public interface IKeysetData : ICoreObjectIndexedById
