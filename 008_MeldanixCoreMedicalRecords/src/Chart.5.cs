@@ -574,13 +574,13 @@ namespace Meldanix.Core.MedicalRecords
         var eformDoc = getVirtualEformForChart(Session, this);
         if (eformDoc != null)
         {
-          lifecycle.RemoveItemFromLifeCycle(Session, eformDoc);
+          lifecycle.RemoveItemFromLifeCycle(Session, eformDoc, false, false);
           return;
         }
       }
       else if (workflowQueue.WorkItemType == WorkItemType.Chart && workflowQueue is IUnityQueue)
       {
-        lifecycle.RemoveItemFromLifeCycle(Session, CreateChartWorkItem());
+        lifecycle.RemoveItemFromLifeCycle(Session, CreateChartWorkItem(), false, false);
       }
     }
 

@@ -158,9 +158,9 @@ namespace Meldanix.Core.MedicalRecords
                                 // Uses the document's first keyword of the configured type; a
                                 // blank or non-date keyword yields nothing and the loop moves on
                                 // to the next rule.
-                                keyword = document.DocumentKeywords().Find(k => k.KeywordType.ID == metadata.KeyTypeNum);
+                                keyword = document.DocumentKeywords(false).Find(k => k.KeywordType.ID == metadata.KeyTypeNum);
 
-                                if (keyword != null && !keyword.IsBlank && keyword.KeywordType.IsDateKind)
+                                if (keyword != null && !keyword.IsBlank && keyword.KeywordType.IsDateKind())
                                 {
                                     result = keyword.GetValue<DateTime>();
                                 }

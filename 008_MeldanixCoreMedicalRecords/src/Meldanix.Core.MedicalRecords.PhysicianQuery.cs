@@ -492,7 +492,7 @@ namespace Meldanix.Core.MedicalRecords
                 var msg = Strings.GetString("STR_RC_INVALID_FACILITY_CONFIGURATION");
 
                 query.ErrorMessage = msg;
-                ErrorWrapper.Write("\"{0}\" - error associating related document to this physician query {1}: {2}.\nThe new query document might be available in the Chartless documents list.", msg, query.FormDocument.ID, query.FormDocument.Name);
+                ErrorViewerWriter.WriteMessage("\"{0}\" - error associating related document to this physician query {1}: {2}.\nThe new query document might be available in the Chartless documents list.", msg, query.FormDocument.ID, query.FormDocument.Name);
                 return;
             }
 

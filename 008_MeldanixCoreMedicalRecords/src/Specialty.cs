@@ -58,7 +58,7 @@ namespace Meldanix.Core.MedicalRecords
         /// </summary>
         public static SpecialtyList GetSpecialties(string datasource)
         {
-            return CoreUtility.GetDatasourceCollection(datasource, _specialtyLoader, MedicalDataContexts.SpecialtyList);
+            return CoreUtility.GetDatasourceCollection(datasource, _specialtyLoader, CacheKey.MRMSProviderSpecialties);
         }
 
         /// <summary>

@@ -925,7 +925,7 @@ namespace Meldanix.Core.MedicalRecords
             if (lockManager.IsLocked(new LockableItem(_session, this), out item) == false ||
                item.SessionID != _session.SessionID)
             {
-                _ = lockManager.Lock(new LockableItem(_session, this));
+                lockManager.Lock(new LockableItem(_session, this));
 
                 // The cache flag is what makes releaseLock actually unlock. Without it,
                 // releaseLock does nothing.
@@ -944,7 +944,7 @@ namespace Meldanix.Core.MedicalRecords
             {
                 LockManager lockManager = new LockManager(_session);
 
-                _ = lockManager.Unlock(new LockableItem(_session, this));
+                lockManager.Unlock(new LockableItem(_session, this));
 
                 _session.Cache.RemoveItem(CacheKey.MedicalRecordsTranscriptionLock, true);
             }

@@ -114,7 +114,7 @@ namespace Meldanix.Core.ReportCapture
 				long userNum = session.User.ID;
 				// The write happens only while this session holds the rendition lock, so two
 				// writers cannot interleave their inserts or updates.
-				if (lockMgr.TryLock(new LockableItem(session, rendition), ref lockItem))
+				if (lockMgr.TryLock(new LockableItem(session, rendition), out lockItem))
 				{
 					DocumentHashingDataAccessRegistry.Instance.GetService().Create(session).InsertOrUpdateHash(itemNum, revisionNum, fileTypeNum, userNum, systemDate, hash);
 				}

@@ -7,6 +7,7 @@ using System.Text;
 using Meldanix.Common.Core.Diagnostics;
 using Meldanix.Common.Core.ReportCapture;
 using Meldanix.Core.Data;
+using TraceWrapper = Meldanix.Common.Core.Diagnostics.TraceWrapper;
 
 namespace Meldanix.Core.ReportCapture
 {

@@ -14,6 +14,7 @@ using System.Text;
 using ISession = Meldanix.ISession;
 using KeywordRecord = Meldanix.Common.Core.Keywords.KeywordRecord;
 using ReportCaptureResult = Meldanix.Core.EventManager.ReportCaptureEventProperties.ReportCaptureResult;
+using ReportCaptureDocumentInfo = Meldanix.Core.EventManager.ReportCaptureEventProperties.ReportCaptureDocumentInfo;
 
 namespace Meldanix.Core.ReportCapture
 {

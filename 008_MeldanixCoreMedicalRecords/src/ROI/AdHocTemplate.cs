@@ -81,7 +81,7 @@ namespace Meldanix.Core.MedicalRecords.ROI
 					templates.Action(t => t.Name = module.GetTemplate(t.TemplateID).Name);
 
 					return templates;
-				}, CacheKey.AdHocTemplates, key: facilityKey);
+				}, CacheKey.AdHocTemplates, userKey: facilityKey);
 		}
 	}
 }

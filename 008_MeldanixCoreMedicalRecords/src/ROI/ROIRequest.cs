@@ -96,7 +96,7 @@ public class ROIRequest : CoreDataObjectContainerSessionBased<FenteLor.roireques
         Guard.VerifyArgumentNotNull(roirequestlocDO, "roirequestlocDO");
         // Only this constructor sets the prepayment flag. Reading RequesterRequiresPrePayment on
         // objects built any other way throws.
-        _requesterRequiresPrePayment = OnBaseUtility.IsFlagSet(roirequestlocDO.flags, ROIRequesterFlags.RequiresPrePayment);
+        _requesterRequiresPrePayment = OnBaseUtility.IsFlagSet(roirequestlocDO.flags, ROIRequesterFlags.RequirePrepayment);
     }
 
     public long ID
@@ -2727,7 +2727,7 @@ public class ROIRequest : CoreDataObjectContainerSessionBased<FenteLor.roireques
                         try
                         {
                             Document packetDocument = Document.FromID(Session, PacketID);
-                            requiredService.AddWorkItemToLifeCycle(Session, packetDocument, lifeCycle);
+                            requiredService.AddWorkItemToLifeCycle(Session, packetDocument, lifeCycle, null);
                             sentToWorkflow = true;
                             new ROIRequestAudit(Session, ID)
                             {
@@ -2750,7 +2750,7 @@ public class ROIRequest : CoreDataObjectContainerSessionBased<FenteLor.roireques
                             try
                             {
                                 Document packetDocument = Document.FromID(Session, item.ItemID);
-                                requiredService.AddWorkItemToLifeCycle(Session, packetDocument, lifeCycle);
+                                requiredService.AddWorkItemToLifeCycle(Session, packetDocument, lifeCycle, null);
                                 new ROIRequestAudit(Session, ID)
                                 {
                                     ActionType = ROILogActions.PacketSentToWorkflow,
@@ -3175,7 +3175,7 @@ public class ROIRequest : CoreDataObjectContainerSessionBased<FenteLor.roireques
         HashSet<long> docIDsInPackets = packetsForRequest.SelectMany((ROIRequestPacket p) => p.Items).Select((ROIRequestPacketItem d) => d.ItemID)
             .Where((long i) => i > 0)
             .ToHashSet();
-        IEnumerable<RequestItem> source = Documents.Except((RequestItem d) => docIDsInPackets.Contains(d.ItemID) || d.IsRequestBillingStatement || d.IsRequestRejectionLetter || d.IsRequestRemittance);
+        IEnumerable<RequestItem> source = Documents.Where((RequestItem d) => !(docIDsInPackets.Contains(d.ItemID) || d.IsRequestBillingStatement || d.IsRequestRejectionLetter || d.IsRequestRemittance));
         if (source.Any())
         {
             packetsForRequest.AddDocumentsToPackets(Session, source, CreateMultiplePackets);
@@ -4274,7 +4274,7 @@ public class ROIRequest : CoreDataObjectContainerSessionBased<FenteLor.roireques
 
     public string ToXml(ROIRequestPacket pkt = null)
     {
-        return ROIRequestXml.FromROIRequest(this, pkt).Serialize();
+        return XmlSerializerUtility.Serialize(ROIRequestXml.FromROIRequest(this, pkt));
     }
 
     public long LockKeyID => ID;

@@ -168,6 +168,18 @@ namespace Meldanix.Core.MedicalRecords.ROI
             return daObj.GetRequestDCItems(requestID);
         }
 
+        /// <summary>
+        /// Removes the request's composed document links (billing statement, cover sheet and
+        /// inventory), so completing the request again composes them anew.
+        /// </summary>
+        internal static void RemoveComposedDocuments(Session session, long requestID)
+        {
+            Guard.VerifyArgumentNotNull(session, "session");
+            Guard.VerifyArgumentNotZero(requestID, "requestID");
+            ROIRequestXDCItemDataAccess daObj = new ROIRequestXDCItemDataAccess(session);
+            daObj.DeleteDCItemsByType(requestID, ROITemplateType.BillingStatement, ROITemplateType.CoverSheet, ROITemplateType.Inventory);
+        }
+
     }
 
 }

@@ -265,7 +265,7 @@ namespace Meldanix.Core.ReportCapture.Handlers
             var patients = new List<ReportCapturePatient>();
             //Get all requests in batch and all params in request
             //If a unique pair of Acct/MRN/Facility combo, add to patient list
-            ReportCaptureRequestList requests = ReportCaptureRequest.GetRequests(session, batchID, null);
+            ReportCaptureRequestList requests = ReportCaptureRequest.GetRequests(session, batchID);
             if (requests != null)
             {
                 foreach (ReportCaptureRequest request in requests)

@@ -108,7 +108,7 @@ namespace Meldanix.Core.ReportCapture.UI {
         public static RCUIRequestList GetRequestList(Session session, long batchID) {
             // The third argument is passed as null; whatever filter it stands for is left
             // unapplied, so every request of the batch is returned.
-            var records = ReportCaptureRequest.GetRequests(session, batchID, null);
+            var records = ReportCaptureRequest.GetRequests(session, batchID);
 
             return new RCUIRequestList(session, records);
         }

@@ -49,7 +49,7 @@ namespace Meldanix.Core.MedicalRecords.EpicWorkflowNotifier.Domain
 			// non-numeric text.
 			var lifeCycleId = systemSettingsDataAccess.GetBinaryChangeMonitorLifeCycle();
 			var lifeCycle = lifeCycleProvider.GetLifeCycle(session, Convert.ToInt64(lifeCycleId));
-			workflowService.AddWorkItemToLifeCycle(session, workItem, lifeCycle);
+			workflowService.AddWorkItemToLifeCycle(session, workItem, lifeCycle, null);
 		}
 
 		/// <summary>

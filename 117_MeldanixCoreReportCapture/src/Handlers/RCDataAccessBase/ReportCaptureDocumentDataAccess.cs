@@ -8,6 +8,7 @@ using FenteLor;
 using Meldanix.Common.Core.ReportCapture;
 using System.Collections.Concurrent;
 using Guard = Meldanix.Common.Guard;
+using ReportCaptureDocumentInfo = Meldanix.Core.EventManager.ReportCaptureEventProperties.ReportCaptureDocumentInfo;
 
 namespace Meldanix.Core.ReportCapture.Handlers.RCDataAccessBase {
 	/// <summary>
