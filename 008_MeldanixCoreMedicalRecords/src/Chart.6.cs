@@ -254,14 +254,14 @@ namespace Meldanix.Core.MedicalRecords
                 var rcs = new ReanalysisChartSearch(session);
                 MedicalSystemSettings mss = MedicalSystemSettings.GetMedicalSystemSettings(session.DataSourceName);
                 SearchField sf = SearchField.CreateSearchField(ChartMetaData.GetChartMetaData(session.DataSourceName).Find((long)KeywordMetaDataType.ReanalysisDate));
-                ChartList unassignedCharts = rcs.SearchUnassigned(sf);
+                ChartList unassignedCharts = rcs.SearchUnassigned(new SearchField[] { sf });
                 // If confidentiality filtering hid every result of a limited search, the search is
                 // run again with no result limit so that a visible chart can still be found.
                 if (mss.EnableConfidentialityCodesSecurity && (unassignedCharts.Count == 0 &&
                     rcs.MaximumResults > 0 && rcs.MaximumResults == unassignedCharts.ConfidentialItemsFiltered))
                 {
                     rcs.MaximumResults = 0;
-                    unassignedCharts = rcs.SearchUnassigned(sf);
+                    unassignedCharts = rcs.SearchUnassigned(new SearchField[] { sf });
                 }
 
                 // Charts already assigned to this user for reanalysis are excluded so the user is
@@ -321,7 +321,7 @@ namespace Meldanix.Core.MedicalRecords
                 if (MedicalSystemSettings.GetMedicalSystemSettings(Session.DataSourceName).AutoAssignReanalyst)
                 {
                     //Get all unassigned deficiencies in the chart and assign reanalyst
-                    DeficiencyList deficiencyList = ChartDeficiency.GetUnassignedDeficiencies(Session, ID);
+                    ChartDeficiencyList deficiencyList = ChartDeficiency.GetUnassignedDeficiencies(Session, ID);
 
                     // Each deficiency is saved on its own, so a failure part way leaves the
                     // earlier ones already assigned.

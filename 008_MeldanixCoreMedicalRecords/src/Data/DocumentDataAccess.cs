@@ -10,6 +10,7 @@ using Meldanix.Data.Legacy;
 using OrderType = Meldanix.Data.Legacy.OrderType;
 using Meldanix.Data;
 using FenteLor;
+using ChtPrintTmplIt = FenteLor.chtprinttmplit;
 using Meldanix.Types;
 using Meldanix.Types.Emit;
 using Meldanix.Common.MedicalRecords;

@@ -15,7 +15,7 @@ using FenteLor;
 namespace Meldanix.Core.MedicalRecords.Data
 {
     /// <summary>
-    /// Holds only the data source and an optional session; it defines no queries of its own.
+    /// Holds the data source and an optional session, and reads a chart's location changes.
     /// </summary>
     internal class PatientLocationHistoryDataAccess : DataAccessBase
     {
@@ -40,5 +40,17 @@ namespace Meldanix.Core.MedicalRecords.Data
             if (_session != null)
                 obj.SessionObject = _session;
         }
+
+        /// <summary>
+        /// The location column changes recorded for the chart, in the order the database gives
+        /// them.
+        /// </summary>
+        internal PatientLocationHistoryChangeList GetPatientLocationHistoryChangeList(long chartID)
+        {
+            return _getChangesForChartQuery.ExecuteListAs<PatientLocationHistoryChangeList>(NewDataOperation(), chartID);
+        }
+
+        private static IQuery _getChangesForChartQuery =
+            Select.From<chartcolhist>().Where.Column(chartcolhist.Columns.CHTNUM).Equals.Value.EndQuery;
     }
 }

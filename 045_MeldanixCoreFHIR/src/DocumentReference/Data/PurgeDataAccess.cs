@@ -17,7 +17,7 @@ namespace Meldanix.Core.FHIR.DocumentReference.Data
     internal sealed class PurgeDataAccess : DataAccessBase, IPurgeDataAccess
     {
         private readonly IFHIREventlogProvider _eventlogProvider;
-        private static readonly ContextualTraceLogWriter _traceLogger = new ContextualTraceLogWriter(tags: "FHIRFacet");
+        private static readonly ContextualTraceLogWriter _traceLogger = new ContextualTraceLogWriter("None", tag: "FHIRFacet");
         /// <summary>
         /// Joins the link, binary and document reference rows by the document item number; only the
         /// first row returned is used.
