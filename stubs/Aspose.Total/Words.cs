@@ -59,7 +59,7 @@ namespace Aspose.Words
     {
         public abstract NodeType NodeType { get; }
 
-        public Node ParentNode { get; set; }
+        public CompositeNode ParentNode { get; set; }
 
         /// <summary>
         /// The document the node belongs to; it is set when the node is made or imported.
@@ -73,7 +73,7 @@ namespace Aspose.Words
         {
             get
             {
-                List<Node> siblings = (ParentNode as CompositeNode)?.Children;
+                List<Node> siblings = ParentNode?.Children;
                 int index = siblings == null ? -1 : siblings.IndexOf(this);
                 return index >= 0 && index + 1 < siblings.Count ? siblings[index + 1] : null;
             }
@@ -94,7 +94,7 @@ namespace Aspose.Words
         /// </summary>
         public void Remove()
         {
-            (ParentNode as CompositeNode)?.Children.Remove(this);
+            ParentNode?.Children.Remove(this);
             ParentNode = null;
         }
 

@@ -30,7 +30,7 @@ namespace Aspose.Words.Drawing
         public ImageSize ImageSize { get; set; } = new ImageSize();
     }
 
-    public class GroupShape : Node
+    public class GroupShape : CompositeNode
     {
         public override NodeType NodeType => NodeType.GroupShape;
 
