@@ -128,6 +128,11 @@ namespace Meldanix.Configuration.Repository
         /// There is an unexpected Repository-updating command sent for a life cycle with drafts 
         /// </summary>
         CannotMakeDraftUnexpectedDraft = 1 << 4,
+
+        /// <summary>
+        /// Another item of the same type (and scope) already has the requested name
+        /// </summary>
+        NameUniqueConstraint = 1 << 5,
     }
 
     public enum CoverageType
@@ -178,6 +183,9 @@ namespace Meldanix.Configuration.Repository
         MessageItemTypeSystemEvent = 1 << 1,
         SupportMsgProperties = 1 << 2,
         UseAutoTransform = 1 << 3,
+        OnRampIsSystemEvent = MessageItemTypeSystemEvent,
+        MsgPropertiesSupported = SupportMsgProperties,
+        UsesAutoTransform = UseAutoTransform,
     }
 
     [Flags]
@@ -202,7 +210,8 @@ namespace Meldanix.Configuration.Repository
     {
         Undefined = 0,
         Xml = 1,
-        NonXml = 2
+        NonXml = 2,
+        XML = Xml
     }
 
     [Flags]
@@ -287,7 +296,9 @@ namespace Meldanix.Configuration.Repository
         [Localization(ResourceKey = "STR_RC_KEYWORD_BASED")]
         KeywordBased = 6,
         [Localization(ResourceKey = "STR_RC_MATCH_KW_TO_USERNAME")]
-        MatchKeywordToUserName = 7
+        MatchKeywordToUserName = 7,
+        // The queues compare against it; no code or data gives its number.
+        Automatic = 21
     }
 
     /// <summary>
@@ -340,7 +351,10 @@ namespace Meldanix.Configuration.Repository
         /* leaving via success path */
         ResponseOpItem = 1L << 2,
 
-        OutboundRelatedClass = 1L << 3
+        OutboundRelatedClass = 1L << 3,
+
+        IsFieldRequired = Required,
+        IsOutboundRelatedClass = OutboundRelatedClass
     };
 
     public enum PasswordProtect
@@ -550,7 +564,13 @@ namespace Meldanix.Configuration.Repository
         Ep_REST = 1 << 7,
         Sec_WebConfig = 1 << 8,
         Sec_Header = 1 << 9,
-        Sec_Certificate = 1 << 10
+        Sec_Certificate = 1 << 10,
+        SOAP11Set = Ep_SOAP11,
+        SOAP12Set = Ep_SOAP12,
+        RESTEndpointSet = Ep_REST,
+        ApplicationSessionSet = 1 << 11,
+        ServiceSessionSet = 1 << 12,
+        EncryptedPasswordSet = 1 << 13
     }
 
     /// <summary>
