@@ -36,7 +36,7 @@ namespace Meldanix.Core.Compatibility
 		{
 			// A handler is attached after construction, so elements are created through
 			// results_CreateElement when the results are read.
-			var results = new GenericResults<BatchScanResults, BatchScan, Telement, TelementList>( this.Session, _query.Execute( ), null );
+			var results = new GenericResults<BatchScanResults, BatchScan, Telement, TelementList>( this.Session, (BatchScanResults)_query.Execute( ), null );
 			results.CreateElement += new CreateElementEvent<BatchScan, Telement>( results_CreateElement );
 			return results;
 		}

@@ -601,13 +601,13 @@ namespace Meldanix.Core.Compatibility
             CustomQuery.CQDateConstant conq = cq.DateOptions;
             switch (conq)
             {
-                case CustomQuery.CQDateConstant.NoDateRange:
+                case CustomQuery.CQDateConstant.NoDate:
                     element.Properties.Add("dateOptions", "noDate");
                     break;
                 case CustomQuery.CQDateConstant.SingleDate:
                     element.Properties.Add("dateOptions", "singleDate");
                     break;
-                case CustomQuery.CQDateConstant.ToFromDateRange:
+                case CustomQuery.CQDateConstant.ToFromDate:
                     element.Properties.Add("dateOptions", "toFromDate");
                     break;
             }

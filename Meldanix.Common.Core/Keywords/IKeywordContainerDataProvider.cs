@@ -17,7 +17,7 @@ namespace Meldanix.Common.Core.Keywords
 
         DateTime KeywordModifiedDate { get; }
 
-        bool LogKeywordChanges { get; }
+        bool LogKeywordChanges { get; set; }
 
         /// <summary>A new callback through which the keyword package reaches the container.</summary>
         IKeywordPackageCallback CreateNewCallbackInstance();

@@ -5,12 +5,16 @@ using Meldanix.Keywords;
 
 namespace Meldanix.Common.Core.Keywords
 {
+    // The keyword container members take the platform-wide Meldanix.FailureOptions.
+    using FailureOptions = global::Meldanix.FailureOptions;
+
     /// <summary>
     /// Keeps the keywords of one container (document or folder) for it: reads and changes go to
     /// the container's <see cref="KeywordPackage"/>, loaded on first use and dropped by
-    /// <see cref="InvalidatePackage"/>.
+    /// <see cref="InvalidatePackage"/>. A container class may derive from it to be the
+    /// <see cref="IKeywordContainer"/> of its keywords.
     /// </summary>
-    public class KeywordContainerCommon
+    public class KeywordContainerCommon : IKeywordContainer
     {
         private readonly ISession _session;
         private readonly IKeywordContainerDataProvider _provider;
@@ -20,6 +24,32 @@ namespace Meldanix.Common.Core.Keywords
         {
             _session = session;
             _provider = provider;
+        }
+
+        public long ID
+        {
+            get { return _provider.ID; }
+        }
+
+        public string Name
+        {
+            get { return _provider.Name; }
+        }
+
+        public IKeywordTypeContainer KeywordTypeContainer
+        {
+            get { return _provider.KeywordTypeContainer; }
+        }
+
+        public DateTime KeywordModifiedDate
+        {
+            get { return _provider.KeywordModifiedDate; }
+        }
+
+        public bool LogKeywordChanges
+        {
+            get { return _provider.LogKeywordChanges; }
+            set { _provider.LogKeywordChanges = value; }
         }
 
         public bool IsKeywordPackageLoaded
@@ -75,7 +105,7 @@ namespace Meldanix.Common.Core.Keywords
                 return standAlone.Keywords.IsKeywordPresent(key) || standAlone.AddKeyword(key);
             }
             // A keyword of a group goes into the first record of its group, made when there is none.
-            KeywordRecord record = KeywordRecords.FirstOrDefault(candidate => candidate.KeywordRecordTypeID == recordType.ID);
+            KeywordRecord record = KeywordRecords.FirstOrDefault<KeywordRecord>(candidate => candidate.KeywordRecordTypeID == recordType.ID);
             if (record == null)
             {
                 record = recordType.CreateKeywordRecord(_session);
@@ -93,8 +123,8 @@ namespace Meldanix.Common.Core.Keywords
             }
             foreach (KeywordRecord record in KeywordRecords)
             {
-                Keyword present = record.Keywords.FirstOrDefault(candidate => ReferenceEquals(candidate, key))
-                    ?? record.Keywords.FirstOrDefault(candidate => candidate.Equals(key));
+                Keyword present = record.Keywords.FirstOrDefault<Keyword>(candidate => ReferenceEquals(candidate, key))
+                    ?? record.Keywords.FirstOrDefault<Keyword>(candidate => candidate.Equals(key));
                 if (present != null)
                 {
                     record.Keywords.RemoveExact(present);
@@ -131,8 +161,8 @@ namespace Meldanix.Common.Core.Keywords
                 return false;
             }
             KeywordRecordList records = KeywordRecords;
-            KeywordRecord present = records.FirstOrDefault(candidate => ReferenceEquals(candidate, record))
-                ?? records.FirstOrDefault(candidate => !record.IsNew && candidate.KeywordRecordTypeID == record.KeywordRecordTypeID && candidate.ID == record.ID);
+            KeywordRecord present = records.FirstOrDefault<KeywordRecord>(candidate => ReferenceEquals(candidate, record))
+                ?? records.FirstOrDefault<KeywordRecord>(candidate => !record.IsNew && candidate.KeywordRecordTypeID == record.KeywordRecordTypeID && candidate.ID == record.ID);
             if (present == null)
             {
                 return false;
@@ -161,13 +191,13 @@ namespace Meldanix.Common.Core.Keywords
             List<KeywordRecord> applied = keywordRecords.OfType<KeywordRecord>().ToList();
             KeywordRecordList records = KeywordRecords;
             KeywordRecord standAlone = KeywordPackage.StandAloneRecord;
-            HashSet<long> appliedKeywordTypes = new HashSet<long>(applied.Where(record => record.Type == KeywordStorageType.StandAlone).SelectMany(record => record.Keywords).Select(keyword => keyword.KeywordType.ID));
-            foreach (Keyword keyword in standAlone.Keywords.Where(keyword => appliedKeywordTypes.Contains(keyword.KeywordType.ID)).ToList())
+            HashSet<long> appliedKeywordTypes = new HashSet<long>(applied.Where(record => record.Type == KeywordStorageType.StandAlone).SelectMany<KeywordRecord, Keyword>(record => record.Keywords).Select(keyword => keyword.KeywordType.ID));
+            foreach (Keyword keyword in standAlone.Keywords.Where<Keyword>(keyword => appliedKeywordTypes.Contains(keyword.KeywordType.ID)).ToList())
             {
                 standAlone.Keywords.RemoveExact(keyword);
             }
             HashSet<long> appliedRecordTypes = new HashSet<long>(applied.Where(record => record.Type != KeywordStorageType.StandAlone).Select(record => record.KeywordRecordTypeID));
-            foreach (KeywordRecord record in records.Where(record => appliedRecordTypes.Contains(record.KeywordRecordTypeID)).ToList())
+            foreach (KeywordRecord record in records.Where<KeywordRecord>(record => appliedRecordTypes.Contains(record.KeywordRecordTypeID)).ToList())
             {
                 records.RemoveExact(record);
             }
@@ -177,7 +207,7 @@ namespace Meldanix.Common.Core.Keywords
         public bool TryGetKeywordRecord(IKeywordRecordType keywordRecordType, long instanceID, out KeywordRecord keywordRecord)
         {
             keywordRecord = keywordRecordType == null ? null
-                : KeywordRecords.FirstOrDefault(record => record.KeywordRecordTypeID == keywordRecordType.ID && record.ID == instanceID);
+                : KeywordRecords.FirstOrDefault<KeywordRecord>(record => record.KeywordRecordTypeID == keywordRecordType.ID && record.ID == instanceID);
             return keywordRecord != null;
         }
 
@@ -189,7 +219,7 @@ namespace Meldanix.Common.Core.Keywords
         public IEnumerable<Keyword> GetKeywordsOfType(IEnumerable<IKeywordType> requestedKeywordTypes)
         {
             HashSet<long> requested = new HashSet<long>((requestedKeywordTypes ?? Enumerable.Empty<IKeywordType>()).Select(keywordType => keywordType.ID));
-            return KeywordRecords.SelectMany(record => record.Keywords).Where(keyword => requested.Contains(keyword.KeywordType.ID)).ToList();
+            return KeywordRecords.SelectMany<KeywordRecord, Keyword>(record => record.Keywords).Where(keyword => requested.Contains(keyword.KeywordType.ID)).ToList();
         }
 
         public bool TryGetKeywords(IKeywordType keywordType, FailureOptions options, out IEnumerable<Keyword> keywordList)
@@ -203,15 +233,107 @@ namespace Meldanix.Common.Core.Keywords
             return true;
         }
 
+        /// <summary>
+        /// The container's keywords that security keywords test: the security check matches them
+        /// by keyword type against the user's security keywords of the type, so every keyword of the
+        /// container is given.
+        /// </summary>
         public ICoreObjectList<IKeyword> GetSecurityKeywords(ISession session, SecurityKeywordType type)
         {
-            throw new NotImplementedException();
+            return KeywordRecords.Keywords;
         }
 
         public static bool TryGetFirstNonBlankKeyword(IEnumerable<Keyword> keywords, out Keyword keyword)
         {
             keyword = keywords == null ? null : keywords.FirstOrDefault(candidate => candidate != null && !candidate.IsBlank);
             return keyword != null;
+        }
+
+        public void AddKeyword(IKeyword keyword)
+        {
+            global::Meldanix.Common.Guard.VerifyArgumentNotNull(keyword, "keyword");
+            TryAddKeyword(keyword, KeywordCopyOptions.Default, FailureOptions.Exception);
+        }
+
+        public bool TryAddKeyword(IKeyword keyword)
+        {
+            global::Meldanix.Common.Guard.VerifyArgumentNotNull(keyword, "keyword");
+            return TryAddKeyword(keyword, KeywordCopyOptions.Default, FailureOptions.None);
+        }
+
+        public void ApplyKeywordRecords(IEnumerable<IKeywordRecord> keywordRecords)
+        {
+            ApplyKeywordRecords(keywordRecords, KeywordCopyOptions.Default);
+        }
+
+        public void AddKeywordRecord(IKeywordRecord keywordRecord)
+        {
+            TryAddKeywordRecord(keywordRecord, KeywordCopyOptions.Default, FailureOptions.Exception);
+        }
+
+        public void AddKeywordRecord(IKeywordRecord keywordRecord, KeywordCopyOptions options)
+        {
+            TryAddKeywordRecord(keywordRecord, options, FailureOptions.Exception);
+        }
+
+        public bool TryAddKeywordRecord(IKeywordRecord keywordRecord)
+        {
+            return TryAddKeywordRecord(keywordRecord, KeywordCopyOptions.Default, FailureOptions.Exception);
+        }
+
+        public IEnumerable<Keyword> GetKeywordsOfType(IKeywordType requestedKeywordType)
+        {
+            global::Meldanix.Common.Guard.VerifyArgumentNotNull(requestedKeywordType, "KeywordType");
+            return GetKeywordsOfType(new[] { requestedKeywordType });
+        }
+
+        ICoreObjectList<IKeywordRecord> IKeywordContainer.KeywordRecords
+        {
+            get { return KeywordRecords; }
+        }
+
+        bool IKeywordContainer.TryGetKeywords(IKeywordType keywordType, out IEnumerable<IKeyword> keywordList)
+        {
+            return ((IKeywordContainer)this).TryGetKeywords(keywordType, FailureOptions.None, out keywordList);
+        }
+
+        bool IKeywordContainer.TryGetKeywords(IKeywordType keywordType, FailureOptions options, out IEnumerable<IKeyword> keywordList)
+        {
+            IEnumerable<Keyword> keywords;
+            bool found = TryGetKeywords(keywordType, options, out keywords);
+            keywordList = found ? keywords : null;
+            return found;
+        }
+
+        bool IKeywordContainer.TryGetKeywordRecord(IKeywordRecordType keywordRecordType, long instanceID, out IKeywordRecord keywordRecord)
+        {
+            KeywordRecord record;
+            bool found = TryGetKeywordRecord(keywordRecordType, instanceID, out record);
+            keywordRecord = record;
+            return found;
+        }
+
+        bool IKeywordContainer.TryGetFirstKeyword(IKeywordType keywordType, out IKeyword keyword)
+        {
+            Keyword first;
+            bool found = TryGetFirstNonBlankKeyword(GetKeywordsOfType(keywordType), out first);
+            keyword = first;
+            return found;
+        }
+
+        ICoreObjectList<IKeywordRecord> IKeywordContainer.GetKeywordRecordsOfType(IKeywordRecordType keywordRecordType)
+        {
+            return GetKeywordRecordsOfType(keywordRecordType);
+        }
+
+        IEnumerable<IKeyword> IKeywordContainer.GetKeywordsOfType(IEnumerable<IKeywordType> requestedKeywordTypes)
+        {
+            return GetKeywordsOfType(requestedKeywordTypes);
+        }
+
+        IEnumerable<IKeyword> IKeywordContainer.GetKeywordsOfType(IKeywordType requestedKeywordType)
+        {
+            return GetKeywordsOfType(requestedKeywordType);
         }
 
         private static bool Copies(KeywordCopyOptions options)
@@ -222,7 +344,7 @@ namespace Meldanix.Common.Core.Keywords
         private bool IsTypeOnContainer(IKeywordType keywordType, FailureOptions options)
         {
             KeywordTypeList keywordTypes = KeywordPackage.Callback.KeywordTypes;
-            if (keywordType != null && keywordTypes != null && keywordTypes.Any(candidate => candidate.ID == keywordType.ID))
+            if (keywordType != null && keywordTypes != null && keywordTypes.Any<KeywordType>(candidate => candidate.ID == keywordType.ID))
             {
                 return true;
             }

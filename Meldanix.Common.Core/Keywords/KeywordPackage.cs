@@ -103,11 +103,11 @@ namespace Meldanix.Common.Core.Keywords
             IKeywordDataAccess dataAccess = deleteFromDatabase ? _callback.NewKeywordDataAccess() : null;
             using (dataAccess == null ? null : dataAccess.SustainConnection())
             {
-                foreach (KeywordRecord record in _records.ToList())
+                foreach (KeywordRecord record in _records.ToList<KeywordRecord>())
                 {
                     if (record.Type == KeywordStorageType.StandAlone)
                     {
-                        foreach (Keyword keyword in record.Keywords.ToList().Where(keyword => !keptTypes.Contains(keyword.KeywordType.ID)))
+                        foreach (Keyword keyword in record.Keywords.ToList<Keyword>().Where(keyword => !keptTypes.Contains(keyword.KeywordType.ID)))
                         {
                             record.Keywords.RemoveExact(keyword);
                         }
@@ -121,11 +121,11 @@ namespace Meldanix.Common.Core.Keywords
                 {
                     return;
                 }
-                foreach (KeywordRecord stored in _stored.ToList())
+                foreach (KeywordRecord stored in _stored.ToList<KeywordRecord>())
                 {
                     if (stored.Type == KeywordStorageType.StandAlone)
                     {
-                        foreach (KeywordType keywordType in stored.Keywords.Select(keyword => keyword.KeywordType).Where(keywordType => !keptTypes.Contains(keywordType.ID)).GroupBy(keywordType => keywordType.ID).Select(group => group.First()).ToList())
+                        foreach (KeywordType keywordType in stored.Keywords.Select<Keyword, KeywordType>(keyword => keyword.KeywordType).Where(keywordType => !keptTypes.Contains(keywordType.ID)).GroupBy(keywordType => keywordType.ID).Select(group => group.First()).ToList())
                         {
                             dataAccess.DeleteKeywords(keywordType, _callback.QueryType, _callback.ID);
                             foreach (Keyword keyword in stored.Keywords.GetKeywordsOfType(keywordType.ID))
@@ -136,7 +136,7 @@ namespace Meldanix.Common.Core.Keywords
                     }
                     else if (!keptRecordTypes.Contains(stored.KeywordRecordTypeID))
                     {
-                        if (_stored.Any(other => other.KeywordRecordTypeID == stored.KeywordRecordTypeID))
+                        if (_stored.Any<KeywordRecord>(other => other.KeywordRecordTypeID == stored.KeywordRecordTypeID))
                         {
                             dataAccess.DeleteKeywordRecords(stored.KeywordRecordType, _callback.QueryType, _callback.ID);
                         }
@@ -225,17 +225,17 @@ namespace Meldanix.Common.Core.Keywords
                     }
                 }
 
-                foreach (KeywordRecord stored in _stored.Where(record => record.Type != KeywordStorageType.StandAlone))
+                foreach (KeywordRecord stored in _stored.Where<KeywordRecord>(record => record.Type != KeywordStorageType.StandAlone))
                 {
-                    if (!_records.Any(record => record.KeywordRecordTypeID == stored.KeywordRecordTypeID && record.ID == stored.ID))
+                    if (!_records.Any<KeywordRecord>(record => record.KeywordRecordTypeID == stored.KeywordRecordTypeID && record.ID == stored.ID))
                     {
                         dataAccess.DeleteKeywordRecord(stored, queryType, id);
                         AddRecordHistory(history, stored, KeywordHistoryItem.KeywordAuditEntry.Delete);
                     }
                 }
-                foreach (KeywordRecord current in _records.Where(record => record.Type != KeywordStorageType.StandAlone))
+                foreach (KeywordRecord current in _records.Where<KeywordRecord>(record => record.Type != KeywordStorageType.StandAlone))
                 {
-                    KeywordRecord stored = current.IsNew ? null : _stored.FirstOrDefault(record => record.KeywordRecordTypeID == current.KeywordRecordTypeID && record.ID == current.ID);
+                    KeywordRecord stored = current.IsNew ? null : _stored.FirstOrDefault<KeywordRecord>(record => record.KeywordRecordTypeID == current.KeywordRecordTypeID && record.ID == current.ID);
                     if (stored == null)
                     {
                         if (!current.IsBlank && dataAccess.InsertKeywordRecord(current, queryType, id, modifiedDate))
@@ -273,7 +273,7 @@ namespace Meldanix.Common.Core.Keywords
 
         private static void AddRecordHistory(KeywordHistory history, KeywordRecord record, KeywordHistoryItem.KeywordAuditEntry auditEntry)
         {
-            foreach (Keyword keyword in record.Keywords.Where(keyword => !keyword.IsBlank))
+            foreach (Keyword keyword in record.Keywords.Where<Keyword>(keyword => !keyword.IsBlank))
             {
                 history.Add(new KeywordHistoryItem(keyword.KeywordType, keyword.GetNormalizedString(), auditEntry));
             }
@@ -282,7 +282,7 @@ namespace Meldanix.Common.Core.Keywords
         private static bool SameKeywords(KeywordRecord stored, KeywordRecord current)
         {
             return stored.Keywords.Count == current.Keywords.Count
-                && current.Keywords.All(keyword => stored.Keywords.IsKeywordPresent(keyword));
+                && current.Keywords.All<Keyword>(keyword => stored.Keywords.IsKeywordPresent(keyword));
         }
 
         /// <summary>
@@ -301,8 +301,8 @@ namespace Meldanix.Common.Core.Keywords
 
             KeywordTypeList keywordTypes = _callback.KeywordTypes ?? new KeywordTypeList();
             KeywordRecordTypeList recordTypes = _callback.KeywordRecordTypes ?? new KeywordRecordTypeList();
-            List<KeywordRecordType> groups = recordTypes.Where(recordType => recordType.Type != KeywordStorageType.StandAlone).ToList();
-            KeywordTypeList standAloneTypes = new KeywordTypeList(keywordTypes.Where(keywordType => !groups.Any(group => group.IsKeywordTypePresent(keywordType))));
+            List<KeywordRecordType> groups = recordTypes.Where<KeywordRecordType>(recordType => recordType.Type != KeywordStorageType.StandAlone).ToList();
+            KeywordTypeList standAloneTypes = new KeywordTypeList(keywordTypes.Where<KeywordType>(keywordType => !groups.Any(group => group.IsKeywordTypePresent(keywordType))));
 
             if (!_callback.IsNew && _callback.CanLoadTypes)
             {
