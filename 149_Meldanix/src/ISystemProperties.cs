@@ -33,6 +33,14 @@ namespace Meldanix
 		WorkView = 23,
 		Disabled = 24,
 		PartialInstitution = 25,
+		// The levels the configuration repository (120) compares a repository's level with; no
+		// code or data gives their numbers.
+		Strict = 26,
+		SubInstitution = 27,
+		LifeCycleOnly = 28,
+		LifeCycleQueue = 29,
+		Partitioned = 30,
+		NonInstitutionalQueue = 31,
 	}
 
 	/// <summary>
