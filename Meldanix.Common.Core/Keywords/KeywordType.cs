@@ -310,6 +310,17 @@ namespace Meldanix.Common.Core.Keywords
             return Keyword.CreateNewKeyword(session, keywordType);
         }
 
+        /// <summary>
+        /// A blank keyword of the type for a stored keyword number in one locale.
+        /// </summary>
+        public static Keyword CreateKeyword(ISession session, KeywordType keywordType, long keywordNum, long localeID)
+        {
+            Keyword keyword = Keyword.CreateNewKeyword(session, keywordType);
+            keyword.KeywordNum = keywordNum;
+            keyword.LocaleID = localeID;
+            return keyword;
+        }
+
         public static Keyword CreateKeyword(ISession session, KeywordType keywordType, string value)
         {
             Keyword keyword = Keyword.CreateNewKeyword(session, keywordType);

@@ -60,6 +60,7 @@ namespace Meldanix.Keywords
         Table = 49,
         Text = 50,
         Tracked = 51,
+        ExternalLink = 52,
         KeywordStorageTypeMultiple = MultiInstance,
         KeywordStorageTypeSingle = SingleInstance,
         MultiInstanceKeyGroup = MultiInstance,
