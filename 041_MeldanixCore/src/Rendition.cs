@@ -200,6 +200,27 @@ namespace Meldanix.Core
 		}
 		ICoreObjectList<IDocumentPage> IRendition.Pages => new CoreObjectListConverter<IDocumentPage, DocumentPage>( o => o, Pages );
 
+		/// <summary>
+		/// The number of pages the rendition shows: a stored page whose file holds several pages (a
+		/// PDF whose page count has been worked out) counts those pages, any other page counts one.
+		/// When only minimal revision information was loaded, the stored page rows are counted too.
+		/// </summary>
+		public long GetPageCount( Session session )
+		{
+			long count = 0;
+			foreach( DocumentPage page in Pages )
+			{
+				count += page.PageCountCalculated && page.PageCount > 0 ? page.PageCount : 1;
+			}
+
+			if( Document != null && Document.LoadMinimalRevisionInformation )
+			{
+				count = Math.Max( count, DocumentPage.GetPageCountForRendition( session, this ) );
+			}
+
+			return count;
+		}
+
 		/// <summary>Indicates whether the rendition has valid text encoding information.</summary>
 		public bool TextEncodingSet
 		{

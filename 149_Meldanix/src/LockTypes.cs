@@ -26,6 +26,7 @@ namespace Meldanix
 		Revision = 16384,
 		Edit = 32768,
 		Annotation = 65536,
+		ProcessConvert = 131072,
 		CheckOut = Checkout,
 		Document = DocLock,
 		DocumentCheckOut = Checkout,

@@ -127,7 +127,7 @@ namespace Meldanix.Core.Batch
 
                     // PDF page counts come from the rendition itself, while other file types count
                     // their stored pages.
-                    if (rendition.FileTypeID == FileType.PdfTypeID)
+                    if (rendition.FileTypeID == (long)FileTypes.PDF)
                     {
                         numberOfPages += rendition.GetPageCount(session);
                     }
@@ -2898,8 +2898,8 @@ namespace Meldanix.Core.Batch
         {
             var access = new BatchScanDataAccess( this.Session );
             var qaReviewStats = access.GetDocumentsQAReviewStats( ID,
-                                                              (int)EnumerationTypes.QAReviewStat.MarkedForRescan,
-                                                              (int)EnumerationTypes.QAReviewStat.OKed );
+                                                              (int)QaReviewModes.MarkedForRescan,
+                                                              (int)QaReviewStatus.Ok );
             if ( null != qaReviewStats && qaReviewStats.Count > 0 )
             {
                 var docsToRescan = qaReviewStats.Select( stat => stat.itemnum ).ToList();

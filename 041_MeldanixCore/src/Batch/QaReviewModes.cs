@@ -7,5 +7,6 @@ namespace Meldanix.Core.Batch
     {
         QAReview = 1,
         BatchComplete = 2,
+        MarkedForRescan = 3,
     }
 }

@@ -1737,7 +1737,7 @@ namespace Meldanix.Core.Collaboration
                             PostAttachmentList postAttachments = GetPostAttachmentsForThread(wk, item.DiscussionID);
                             foreach (PostAttachment attachment in postAttachments)
                             {
-                                if (attachment.ObjectType == PostObjectType.Document)
+                                if (attachment.ObjectType == AttachmentType.Document)
                                 {
                                     docIds.Add(attachment.ObjectID);
                                 }

@@ -1561,7 +1561,7 @@ namespace Meldanix.Core.Collaboration {
             // order as WorkspaceAttributeTypes. If the two orders ever differ, values get attached
             // to the wrong attributes.
             for( int i = 1; i < genDO.TableDefinition.Columns.Length; i++ ) {
-                ColumnDefinition col = genDO.TableDefinition.Columns[i];
+                Meldanix.Data.ColumnDefinition col = genDO.TableDefinition.Columns[i];
                 // If there are more columns than attribute types, this index runs past the end of
                 // the list and throws.
                 WorkspaceAttribute attribute = this.WorkspaceAttributeTypes[i - 1];

@@ -237,7 +237,7 @@ namespace Meldanix.Core.License
                             isValidForCore = false;
                         }
                         else if ( product == ProductType.EnterpriseConcurrent &&
-                            SystemProperties.GetSystemProperties(session.DataSourceName).InstitutionLevel > 1) {
+                            (long)SystemProperties.GetSystemProperties(session.DataSourceName).InstitutionLevel > 1) {
                             isValidForCore = false;
 
                             InstitutionList instList = Institution.GetInstitutions(session.DataSourceName);
@@ -1007,7 +1007,7 @@ namespace Meldanix.Core.License
             */
             if (Products.FindByProductType(ProductType.EnterpriseConcurrent).EffectiveCopiesLicensed > 0) {
 
-                if (SystemProperties.GetSystemProperties(session.DataSourceName).InstitutionLevel <= 1) {
+                if ((long)SystemProperties.GetSystemProperties(session.DataSourceName).InstitutionLevel <= 1) {
                     productType = ProductType.EnterpriseConcurrent;
                     return true;
                 }

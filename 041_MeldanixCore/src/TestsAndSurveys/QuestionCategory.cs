@@ -156,7 +156,7 @@ namespace Meldanix.Core.TestsAndSurveys
 		{
 			bool lockAcquired = false;
 
-			Meldanix.Core.TestsAndSurveys.LockManager lockmgr = new Meldanix.Core.TestsAndSurveys.LockManager(session);
+			Meldanix.Core.LockManager lockmgr = new Meldanix.Core.LockManager(session);
 			LockableItem existingLock;
 			// The lock counts as acquired only when the manager succeeds and reports no existing
 			// lock; a success that finds someone else's lock still returns false.
@@ -181,7 +181,7 @@ namespace Meldanix.Core.TestsAndSurveys
 		/// <returns>True if the lock was released; otherwise, false.</returns>
 		public bool TryUnlock(Session session)
 		{
-			Meldanix.Core.TestsAndSurveys.LockManager lockmgr = new Meldanix.Core.TestsAndSurveys.LockManager(session);
+			Meldanix.Core.LockManager lockmgr = new Meldanix.Core.LockManager(session);
 			LockableItem lockInfo = new LockableItem(session, this);
 			// The lock type is set explicitly so the release matches the QuestionCategory lock key
 			// taken by TryLock.

@@ -130,9 +130,9 @@ namespace Meldanix.Core.Authentication.Ldap
             {
             case DirectoryServiceAttribute.Default:
                 return "(&(objectClass=" + CurrentSettings.UserClassName + ")(" + this.CurrentSettings.UserNameAttrib + "=" + filterValue + "))";
-            case DirectoryServiceAttribute.SamAccountName:
+            case DirectoryServiceAttribute.SAMAccountName:
                 return "(&(objectClass=" + CurrentSettings.UserClassName + ")(sAMAccountName=" + filterValue + "))";
-            case DirectoryServiceAttribute.PrincipalName:
+            case DirectoryServiceAttribute.UserPrincipalName:
                 return "(&(objectClass=" + CurrentSettings.UserClassName + ")(userPrincipalName=" + filterValue + "))";
             default:
                 throw new InvalidEnumArgumentException("DirectoryServiceAttribute");

@@ -72,7 +72,7 @@ namespace Meldanix.Core.Batch.Audit
             // writes the scanning log row alone.
             if (action == Actions.CreateBatch)
             {
-                var batchCreated = NewEntry<LogProcessingItem.BatchCreated>(batch.Session);
+                var batchCreated = AuditEntry.NewEntry<LogProcessingItem.BatchCreated>(batch.Session);
                 batchCreated.Batch = batch;
 
                 // Batches that are not BatchScan, or have no scan queue, leave QueueID at its
@@ -85,7 +85,7 @@ namespace Meldanix.Core.Batch.Audit
             }
             else if (action == Actions.DeleteBatch)
             {
-                var batchPurged = NewEntry<LogProcessingItem.BatchPurged>(batch.Session);
+                var batchPurged = AuditEntry.NewEntry<LogProcessingItem.BatchPurged>(batch.Session);
                 batchPurged.Batch = batch;
 
                 if (batch is BatchScan scanBatch && scanBatch.ScanQueue != null)

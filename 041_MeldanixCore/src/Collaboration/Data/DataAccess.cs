@@ -12,6 +12,7 @@ using Meldanix.Core.Security;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Data.StaticQuery;
+using OrderType = Meldanix.Data.Legacy.OrderType;
 using Meldanix.Localization;
 using Meldanix.Logging;
 using Meldanix.Logging.Legacy;

@@ -169,7 +169,7 @@ namespace Meldanix.Core.Collaboration.KnowledgeTransfer
                     if (!this.Viewed)
                     {
                         this.Flags |= Convert.ToInt64(FlagType.Viewed);
-                        this.DateViewed = Meldanix.DataSource.GetDataSourceTime(this.Session.DataSourceName);
+                        this.DateViewed = DataSource.GetDataSourceTime(this.Session.DataSourceName);
                     }
                 }
                 else
@@ -236,7 +236,7 @@ namespace Meldanix.Core.Collaboration.KnowledgeTransfer
 
                 // DateViewed is stamped on every assignment, including clearing the flag, so it
                 // records the latest rejection decision.
-                this.DateViewed = Meldanix.DataSource.GetDataSourceTime(this.Session.DataSourceName);
+                this.DateViewed = DataSource.GetDataSourceTime(this.Session.DataSourceName);
             }
         }
 

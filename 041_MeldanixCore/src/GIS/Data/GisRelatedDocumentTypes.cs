@@ -15,7 +15,6 @@ using Meldanix.Workflow;
 using Meldanix.Core;
 using Meldanix;
 using Meldanix.Data;
-using FileAccess = Meldanix.DataAccess.FileAccess;
 using Meldanix.Data.Database;
 
 namespace Meldanix.Core.GIS.Data

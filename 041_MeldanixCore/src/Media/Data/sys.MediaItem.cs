@@ -263,7 +263,7 @@ namespace Meldanix.Core.Media.Data
 				IEnumerable<long> docIds = mediaFileList.Select(f => f.DocumentID);
 				var docQuery = new DocumentQuery(session);
 				docQuery.AddIDList(docIds);
-				if (docQuery.Execute().LongCount() == docIds.Count())
+				if (docQuery.Execute().LongCount<Document>() == docIds.Count())
 				{
 					hasRightsToMedia = true;
 				}

@@ -172,7 +172,7 @@ namespace Meldanix.Core.PlatterManagement.ConversionDiskGroups
             var fileList = new List<FileIdentifierInfo>();
             foreach( var rev in _revisions.Revisions ) {
                 foreach( var rendition in rev.Renditions ) {
-                    if( rendition.FileTypeId == (long)FileTypes.GlyphicaPlaceholderFile ) {
+                    if( rendition.FileTypeId == (long)FileTypes.PlaceholderFile ) {
                         foreach( var page in rendition.Pages ) {
                             fileList.Add( new FileIdentifierInfo( _conversionDocumentInfo.DocumentID, rev.RevisionId, page.ItemPageNum, page.RelativePath ) );
                         }
@@ -190,7 +190,7 @@ namespace Meldanix.Core.PlatterManagement.ConversionDiskGroups
             var fileList = new List<ISourceFileInfo>();
             foreach( var rev in _revisions.Revisions ) {
                 foreach( var rendition in rev.Renditions ) {
-                    if( rendition.FileTypeId == (long)FileTypes.GlyphicaPlaceholderFile ) {
+                    if( rendition.FileTypeId == (long)FileTypes.PlaceholderFile ) {
                         foreach( var page in rendition.Pages ) {
                             fileList.Add( new SourceFileInfo( _conversionDocumentInfo.DocumentID, rev.RevisionId, page.ItemPageNum, page.RelativePath ) );
                         }
