@@ -276,7 +276,7 @@ namespace Meldanix.PlatterManagement.DataAccess
 
         public IEnumerable<Tuple<AnalysisJob, string>> GetAutoAnalysisQueue()
         {
-            List<AggregateDataObject> results = _dbContext.Execute(_selectAllAnalysisJobsWithDGName);
+            List<AggregateDataObject> results = _dbContext.Execute(_selectAllAnalysisJobsWithDGName).ToList();
             foreach (AggregateDataObject joinedObject in results)
             {
                 var job = new AnalysisJob(joinedObject.GetDataObject<analysisjob>());
@@ -292,7 +292,7 @@ namespace Meldanix.PlatterManagement.DataAccess
         /// </summary>
         public IEnumerable<Tuple<AnalysisJob, string>> GetAutoAnalysisQueueWithState(AnalysisJobState jobState)
         {
-            List<AggregateDataObject> results = _dbContext.Execute(_selectAnalysisJobsWithStateWithDGName, (long)jobState);
+            List<AggregateDataObject> results = _dbContext.Execute(_selectAnalysisJobsWithStateWithDGName, (long)jobState).ToList();
             foreach (AggregateDataObject joinedObject in results)
             {
                 var job = new AnalysisJob(joinedObject.GetDataObject<analysisjob>());
@@ -306,7 +306,7 @@ namespace Meldanix.PlatterManagement.DataAccess
         /// </summary>
         public IEnumerable<Tuple<AnalysisJob, string>> GetAutoAnalysisQueueInVolumeRange(long diskGroupNum, long logicalPlatterRangeStart, long logicalPlatterRangeEnd, AnalysisJobState jobState)
         {
-            List<AggregateDataObject> results = _dbContext.Execute(_selectAllAnalysisJobsWithDGNameInStateInVolumeRange, diskGroupNum, logicalPlatterRangeStart, logicalPlatterRangeEnd, (long)jobState);
+            List<AggregateDataObject> results = _dbContext.Execute(_selectAllAnalysisJobsWithDGNameInStateInVolumeRange, diskGroupNum, logicalPlatterRangeStart, logicalPlatterRangeEnd, (long)jobState).ToList();
             foreach (AggregateDataObject joinedObject in results)
             {
                 var job = new AnalysisJob(joinedObject.GetDataObject<analysisjob>());
@@ -317,7 +317,7 @@ namespace Meldanix.PlatterManagement.DataAccess
 
         public IEnumerable<Tuple<AnalysisJob, string>> GetAutoAnalysisQueueInVolumeRange(long diskGroupNum, long logicalPlatterRangeStart, long logicalPlatterRangeEnd)
         {          
-            List<AggregateDataObject> results = _dbContext.Execute(_selectAllAnalysisJobsWithDGNameInVolumeRange, diskGroupNum, logicalPlatterRangeStart, logicalPlatterRangeEnd);
+            List<AggregateDataObject> results = _dbContext.Execute(_selectAllAnalysisJobsWithDGNameInVolumeRange, diskGroupNum, logicalPlatterRangeStart, logicalPlatterRangeEnd).ToList();
             foreach (AggregateDataObject joinedObject in results)
             {
                 var job = new AnalysisJob(joinedObject.GetDataObject<analysisjob>());
