@@ -1314,7 +1314,7 @@ namespace Meldanix.WorkView.Core
 			// keys are removed after each pass until the map is empty.
 			while (mapFunctionToFunctionEntry.Count > 0)
 			{
-				if (!mapFunctionToFunctionEntry.Keys.TryGetFirstItem(ref firstFunction))
+				if (!mapFunctionToFunctionEntry.Keys.TryGetFirstItem(out firstFunction))
 					throw new Exception("Failed to get first function key from aggregate map");
 
 				// We need the like key from the first function in the map to find the other like keys.

@@ -128,6 +128,15 @@ namespace Meldanix.WorkView
 
         AllowTransform = 0x1L << 31,
 
+        Collection = 0x1L << 32,
+
+        FileCabinetEntity = 0x1L << 33,
+
+        /// <summary>
+        /// The name callers give a class whose rows live in an external ODBC table.
+        /// </summary>
+        ExternalTable = ODBCExternal,
+
         /// <summary>
         /// Mask of the storage-source bits, 8 | 16 | 32768 | 65536 | 16777216 | 33554432. Use
         /// (flags &amp; ClassTypeFlags) to find the source kind, and add any new source bit here.

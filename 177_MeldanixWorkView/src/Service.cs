@@ -398,6 +398,7 @@ namespace Meldanix.WorkView
         Any = -1,
         // a filter matching only active objects asks for Active
         ActiveOnly = Active,
+        Current = Active,
         // the states an object's class triggers run for besides Active; no caller or data shows
         // their numbers, so they take unused ones
         Revisable = 5,

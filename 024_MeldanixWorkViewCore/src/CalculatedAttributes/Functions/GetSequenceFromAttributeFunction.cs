@@ -34,7 +34,7 @@ namespace Meldanix.WorkView.Core.CalculatedAttributes.Functions
             // missing attribute falls through to the exception below.
             if (dottedAddressObject.IsValid)
             {
-                sequenceAttribute = dottedAddressObject.GetLastAttribute(resolve: false);
+                sequenceAttribute = dottedAddressObject.GetLastAttribute();
             }
 
             if (!dottedAddressObject.IsValid || sequenceAttribute == null)
@@ -46,7 +46,7 @@ namespace Meldanix.WorkView.Core.CalculatedAttributes.Functions
 
             // The trimmed address names the referencing attribute whose value is read as the
             // sequence object ID.
-            string namedDottedAddress = dottedAddressObject.TrimEnd().NamedDottedAddress;
+            string namedDottedAddress = dottedAddressObject.TrimEnd(TrimEndProps.LastAttribute).NamedDottedAddress;
 
             object value = wvObject.GetAttributeValueBy(namedDottedAddress);
 
