@@ -376,7 +376,7 @@ namespace Meldanix.WorkView.Core
                     // result is empty display data.
                     if( scriptId > 0 )
                     {
-                        ISessionPropertyBag sessionPropertyBag = this.DataObjectHelper.WorkflowProviderAccess.PropertyBagProvider.GetSessionPropertyBag( session, PropertyBagCachePolicy.UseCachedPropertyBag );
+                        ISessionPropertyBag sessionPropertyBag = this.DataObjectHelper.WorkflowProviderAccess.PropertyBagProvider.GetSessionPropertyBag( session, PropertyBagCachePolicy.UsePreviouslyCachedBag );
 
                         WorkViewExecuteActionButtonScriptDescriptor descriptor
                             = new WorkViewExecuteActionButtonScriptDescriptor( session, this.DataObjectHelper.LegacyWorkView );
@@ -696,7 +696,7 @@ namespace Meldanix.WorkView.Core
 			// "notificationID:7" yields 7. Any other text left after the prefix is removed makes
 			// the conversion throw.
 			long notifID = Convert.ToInt64( this.CmdText.Replace( "notificationID:", "" ) );
-			IEMailNotification emailNotif = this.DataObjectHelper.ProviderAccess.NotificationProvider.FromID( session.DataSourceName, notifID );
+			ISystemNotification emailNotif = this.DataObjectHelper.ProviderAccess.NotificationProvider.FromID( session.DataSourceName, notifID );
 			emailNotif.Execute( session, wvObject, true, null, long.MaxValue, false );
 		}
 

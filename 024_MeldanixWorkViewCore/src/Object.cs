@@ -1072,7 +1072,7 @@ namespace Meldanix.WorkView.Core
 
             // ConfigurablePermissions is a flag bit, so it is tested with a mask rather than
             // equality.
-            if ((newClass.Flags & (Int64)ClassFlags.ConfigurablePermissions) != 0)
+            if ((newClass.Flags & ClassFlags.ConfigurablePermissions) != 0)
             {
                 this._workflowUtility.AddToConfiguredLifeCycles(Session, ClassID, ID, GetLifeCycleMode.All, true);
             }

@@ -150,7 +150,7 @@ namespace Meldanix.WorkView.Core
 
             // The adapter is given the row index rather than the row itself, so _aggObjIndex must
             // stay in step with the adapter's view of the results.
-            Dictionary<string,Object> aggRow = _aggregateToGenericDataObjectAdapter.AggregateToGenericDataObject( dynamicQuery,
+            Dictionary<string,object> aggRow = _aggregateToGenericDataObjectAdapter.AggregateToGenericDataObject( dynamicQuery,
                                                                                                                   _tableDef,
                                                                                                                   _aggObjIndex );
 
@@ -170,7 +170,7 @@ namespace Meldanix.WorkView.Core
         /// Shares _aggObjIndex with getNextGDO, so mixing raw and object reads skips rows for each
         /// other. Raw rows get none of the external data, number or id fixes.
         /// </summary>
-        protected virtual Dictionary<string, Object> getNextValue()
+        protected virtual Dictionary<string, object> getNextValue()
         {
             if ( _internalQueryResults == null )
                 throw new Exception( "Internal query results is null!" );
@@ -180,7 +180,7 @@ namespace Meldanix.WorkView.Core
                 return null;
             }
 
-            Dictionary<string,Object> aggRow = _aggregateToGenericDataObjectAdapter.AggregateToGenericDataObject( dynamicQuery,
+            Dictionary<string,object> aggRow = _aggregateToGenericDataObjectAdapter.AggregateToGenericDataObject( dynamicQuery,
                                                                                                                   _tableDef,
                                                                                                                   _aggObjIndex );
 

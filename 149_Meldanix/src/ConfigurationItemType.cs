@@ -243,6 +243,9 @@ namespace Meldanix
         WorkViewAttribute = 934,
         WorkViewClass = 935,
         WorkViewViewItem = 936,
+        // A WorkView action's localized name; no caller or data shows its number, so it takes
+        // the next unused one.
+        Action = 937,
         Keyset = KeySet,
         NOTETYPE = NoteType,
         RimEvent = RIMEvent,

@@ -132,6 +132,14 @@ namespace Meldanix.WorkView
 
         FileCabinetEntity = 0x1L << 33,
 
+        WvStockExtListData = 0x1L << 34,
+
+        FlatExternalDataset = 0x1L << 35,
+
+        FlatExternalDatasetList = 0x1L << 36,
+
+        ExternalBaseClassTableIDOnOID = 0x1L << 37,
+
         /// <summary>
         /// The name callers give a class whose rows live in an external ODBC table.
         /// </summary>

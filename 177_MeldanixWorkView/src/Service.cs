@@ -403,6 +403,16 @@ namespace Meldanix.WorkView
         // their numbers, so they take unused ones
         Revisable = 5,
         Archived = 6,
+        // further names the callers use, with no number shown anywhere
+        Online = 7,
+        Passivated = 8,
+        Unspecified = 9,
+        Both = 10,
+        NotVoided = 11,
+        NewItem = 12,
+        Normal = 13,
+        InactiveRelated = 14,
+        InactiveUnrelated = 15,
     }
 
     /// <summary>
@@ -862,6 +872,9 @@ namespace Meldanix.WorkView
         Editor = 5,
         Reader = 6,
         Unknown = 7,
+        Complete = 8,
+        Editors = 9,
+        Export = 10,
     }
     [Flags()]
     public enum RegisteredApplicationFlags

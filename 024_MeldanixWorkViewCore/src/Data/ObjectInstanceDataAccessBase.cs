@@ -374,7 +374,7 @@ namespace Meldanix.WorkView.Core.Data
             //key table that we really need. the lookup uses information from mercury because onbase-connector may not be running.
             bool externalObjectIsExternallySubclassed = WVClass.IsAnyFlagSet(ClassFlags.ExternalBaseClassTableIDOnOID);
 
-            DynamicQuery dQuery = new Meldanix.Data.DynamicQuery.DynamicQuery();
+            Meldanix.Data.DynamicQuery.DynamicQuery dQuery = new Meldanix.Data.DynamicQuery.DynamicQuery();
 
             object unextendedValue = null;
             object extObjectID = null;

@@ -641,7 +641,6 @@ namespace Meldanix.WorkView.Core.ReportProcessor
                 {
                     switch (getSourceFieldType((EntityItem)obj))
                     {
-                        case EntityFieldType.Int:
                         case EntityFieldType.Integer:
                         case EntityFieldType.Date:
                         case EntityFieldType.DateTime:
