@@ -140,6 +140,64 @@ namespace Meldanix.WorkView
 
         ExternalBaseClassTableIDOnOID = 0x1L << 37,
 
+        AnyClassObjectCaching = 0x1L << 38,
+
+        CompositeKeyGenerationMap = 0x1L << 39,
+
+
+        Query_CompositeKeyNotSupported = 0x1L << 41,
+
+        ViewIsCorrect = 0x1L << 42,
+
+        ExtendedClass = 0x1L << 43,
+
+        CsvImport = 0x1L << 44,
+
+        JsonApi = 0x1L << 45,
+
+        OdbcMultiTable = 0x1L << 46,
+
+        ExternalODBCCompositeKey = 0x1L << 47,
+
+        ExternalODBCFlatTable = 0x1L << 48,
+
+        ExternalODBCOverride = 0x1L << 49,
+
+        IsFileShareClass = 0x1L << 50,
+
+        IsLaserfiche = 0x1L << 51,
+
+        IsRIOClass = 0x1L << 52,
+
+        HostNamedLogin = 0x1L << 53,
+
+        TableWithForm = 0x1L << 54,
+
+        WindowsSSOTable = 0x1L << 55,
+
+        Attribute = 0x1L << 56,
+
+        Log = 0x1L << 57,
+
+        Reference = 0x1L << 58,
+
+        InsertHasCompositeKey = 0x1L << 59,
+
+        SearchKey = 0x1L << 60,
+
+        /// <summary>
+        /// The names callers give flags above: a class kept in the internal tables (no storage
+        /// source bit), one that takes its parent's class triggers, folders or forms, and a class
+        /// of any external storage source.
+        /// </summary>
+        NON_EXTERN = StandardClass,
+
+        ExtendTriggers = InheritsClassTriggers,
+
+        ExtendsFolders = InheritsFolderAssociations,
+
+        ExtendsForms = InheritsEFormAssociations,
+
         /// <summary>
         /// The name callers give a class whose rows live in an external ODBC table.
         /// </summary>
@@ -150,6 +208,8 @@ namespace Meldanix.WorkView
         /// (flags &amp; ClassTypeFlags) to find the source kind, and add any new source bit here.
         /// </summary>
         ClassTypeFlags = ODBCExternal | EISSourced | UnityScriptSourced
-                     | LinkedExternal | WCFExternal | LOBBrokerExternal
+                     | LinkedExternal | WCFExternal | LOBBrokerExternal,
+
+        External = ClassTypeFlags,
     }
 }
