@@ -283,7 +283,7 @@ public class AttributeKeyTypeMap : BasicDataObjectContainer<rmattributekeytypema
 		if (keyRecord != null) {
 			// Keywords from the supplied record take priority. Any key type they match is recorded
 			// so the document pass below skips it.
-			foreach (Keyword kwVal in keyRecord.Keywords) {
+			foreach (Meldanix.Common.Core.Keywords.Keyword kwVal in keyRecord.Keywords) {
 				foreach (IAttributeKeyType attributeKeyType in attributeKeyTypes) {
 					// Every record keyword that matches adds a result, so duplicate keywords of
 					// one type give several results.

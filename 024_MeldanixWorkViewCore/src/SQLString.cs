@@ -297,7 +297,7 @@ namespace Meldanix.WorkView.Core
             // underscores; stock attributes use their own name.
             string selectClausePrefix = "attr";
 
-            IDottedAddressProvider dottedAddressProvider = _dataObjectHelper.ProviderAccess.DottedAddressProvider;
+            global::Meldanix.WorkView.Providers.IDottedAddressProvider dottedAddressProvider = _dataObjectHelper.ProviderAccess.DottedAddressProvider;
             IDottedAddress addr = dottedAddressProvider.CreateDottedAddress(session, wvClass, dataAddress);
             IAttribute lastAttr = addr.GetLastAttribute(false);
 

@@ -49,7 +49,7 @@ namespace Meldanix.WorkView.Core
         {
             foreach (IAttributeValue av in obj.AttributeValues)
             {
-                if (av is Meldanix.WorkView.AttributeValueRelationship)
+                if (av is AttributeValueRelationship)
                 {
                     IAttribute attribute = av.Attribute;
                     ITransientObjectInstance relatedObject = _transferObjectFactory.CreateTransientObjectInstance(_classProvider.FromID(session, attribute.RelatedClassID));

@@ -113,7 +113,7 @@ namespace Meldanix.WorkView.Core.Providers
 			if ( extendsClassID > 0 )
 			{
 				var extendedClass = GetClasses(dataSourceName).Find(extendsClassID);
-				siblingClasses.AddRange(extendedClass.GetExtensionClasses());
+				siblingClasses.AddRange(extendedClass.GetExtensionClasses(ClassFlags.StandardClass));
 				// The class itself is removed, leaving only other extensions of the same base.
 				siblingClasses = new CoreObjectList<IClass>(siblingClasses.Where(c => c.ID != classID));
 			}
