@@ -1046,7 +1046,7 @@ namespace Meldanix.Core
                 StorageHandler.StoreDocument(Session, r.Document, properties);
                 // The document is stored as new and then committed. The item row then points at
                 // that committed document ID.
-                Factory.GetCommit(Session).CommitDocument((CoreDocument)r.Document);
+                PlatterManagement.Factory.GetCommit(Session).CommitDocument((CoreDocument)r.Document);
 
                 mi.markupitemnum = r.DocumentID;
                 mi.itemnum = this.ID;

@@ -1,13 +1,15 @@
-using Meldanix.Core.Providers;
-using Meldanix.Core.Services;
-using Meldanix.Providers;
-using Meldanix.Services;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.DependencyInjection.Extensions;
 
 
 namespace Meldanix.Core
 {
+    // Inside the namespace, so that these interfaces win over the same names in namespace Meldanix.
+    using Meldanix.Core.Providers;
+    using Meldanix.Core.Services;
+    using Meldanix.Providers;
+    using Meldanix.Services;
+
     /// <summary>
     /// Provides startup service registration methods. 
     /// </summary>
@@ -27,8 +29,8 @@ namespace Meldanix.Core
             coll.TryAddSingleton<IDocumentTypeProvider, DocumentTypeProvider>();
             coll.TryAddSingleton<IFolderTypeProvider, FolderTypeProvider>();
             coll.TryAddSingleton<IKeywordTypeProvider, KeywordTypeProvider>();
-            coll.TryAddSingleton<ICachedUserGroupInfoProvider, CachedUserGroupInfoProvider>();
-            coll.TryAddSingleton<ICachedUserInfoProvider, CachedUserInfoProvider>();
+            coll.TryAddSingleton<ICachedUserGroupInfoProvider, Providers.CachedUserGroupInfoProvider>();
+            coll.TryAddSingleton<ICachedUserInfoProvider, Providers.CachedUserInfoProvider>();
             coll.TryAddSingleton<ICustomQueryProvider, CustomQueryProvider>();
             coll.TryAddSingleton<IDiskgroupProvider, DiskgroupProvider>();
             coll.TryAddSingleton<IFileTypeProvider, FileTypeProvider>();

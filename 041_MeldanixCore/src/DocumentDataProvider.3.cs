@@ -66,7 +66,7 @@ namespace Meldanix.Core
                 Guard.VerifyArgumentNotNull(docPage, "DefaultPageHandler requires a DocumentPage object. Use different overload.");
 
                 IRetrieval retrieval = Factory.GetRetrieval(this._sessionContext.Session);
-                var docStream = retrieval.ResolveUrl(docPage).GetLocalFileStream();
+                Stream docStream = retrieval.ResolveUrl(docPage).GetLocalFileStream();
 
                 if (!this.canRenditionBeReturnedNatively(docStream, docPage))
                 {

@@ -286,7 +286,7 @@ namespace Meldanix.Core
 				keywordList.Add(KeywordType.GetSystemKeywordType(_sessionContext.Session.DataSourceName, SystemKeywordTypes.ABANumber));
 				keywordList.Add(KeywordType.GetSystemKeywordType(_sessionContext.Session.DataSourceName, SystemKeywordTypes.Position));
 
-				KeywordList kwlist = _renditionContext.Rendition.Document.GetKeywordsOfType(keywordList);
+				var kwlist = _renditionContext.Rendition.Document.GetKeywordsOfType(keywordList);
 
 				foreach (var currentKeyword in kwlist)
 				{

@@ -687,7 +687,7 @@ namespace Meldanix.Core
                     string keyTypeName = string.Empty;
                     string keywordValue = null;
 
-                    int result = _revApi.mzGetDocumentKeyword(_queryHandle, _documentHandle, MZ_FIRST, out keyTypeName, out keywordValue);
+                    int result = _revApi.mzGetDocumentKeyword(_queryHandle, _documentHandle, MZ_FIRST, ref keyTypeName, out keywordValue);
 
                     // A positive result means one more keyword, zero means the end, and a negative
                     // result is an error code. The error is logged and the keywords read so far
@@ -703,7 +703,7 @@ namespace Meldanix.Core
                                 keywords.Add(kw);
                             }
                         }
-                        result = _revApi.mzGetDocumentKeyword(_queryHandle, _documentHandle, MZ_NEXT, out keyTypeName, out keywordValue);
+                        result = _revApi.mzGetDocumentKeyword(_queryHandle, _documentHandle, MZ_NEXT, ref keyTypeName, out keywordValue);
                     }
 
                     if (result < 0)

@@ -177,9 +177,9 @@ namespace Meldanix.Core
             {
                 properties = DocumentProperties.GetDocumentProperties(
                     session: session,
-                    rendition: overlayDocument.DefaultRenditionOfLatestRevision,
-                    queryFlags: DocumentProperties.QueryFlags.Rendering,
-                    parameters: null);
+                    rend: overlayDocument.DefaultRenditionOfLatestRevision,
+                    flags: DocumentProperties.QueryFlags.Rendering,
+                    queryParameters: null);
             }
 
             // Page numbers on the Rendition object are 1-based, so we need to decrement the page

@@ -212,8 +212,8 @@ namespace Meldanix.Core
                         {
                             // Reached when the page reports a zero dimension. This reads rendering
                             // info for the whole rendition, not for this page alone.
-                            DocumentProperties docProps = DocumentProperties.GetDocumentProperties(_documentPage.Session,
-                                _documentPage.Rendition, DocumentProperties.QueryFlags.Rendering);
+                            Meldanix.Core.DocumentProperties docProps = Meldanix.Core.DocumentProperties.GetDocumentProperties(_documentPage.Session,
+                                _documentPage.Rendition, Meldanix.Core.DocumentProperties.QueryFlags.Rendering);
                             _imageHeight = docProps.RenderingInfo.ImageHeight;
                             _imageWidth = docProps.RenderingInfo.ImageWidth;
                         }

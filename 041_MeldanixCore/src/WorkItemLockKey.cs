@@ -55,7 +55,7 @@ namespace Meldanix.Core
         public Meldanix.Workflow.WorkItemType WFLockContentType 
         {
             //No opportunity for error since WorkItemType could not have an invalid value
-            get { return (Workflow.WorkItemType)this.dataObject.wfcontenttype; }
+            get { return (Meldanix.Workflow.WorkItemType)this.dataObject.wfcontenttype; }
         }
         
         /// <summary>

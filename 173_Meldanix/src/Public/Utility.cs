@@ -82,7 +82,7 @@ namespace Meldanix.Public
       /// <param name="val">The string to compare the start of</param>
       /// <param name="start">The starting string to compare</param>
       /// <returns>True if the given start string matches the beginning of the val string</returns>
-      public static bool CaseInsensitiveStartsWith(string val, string start)
+      public static bool CaseInsensitiveStartsWith(this string val, string start)
       {
          int valLength = val.Length;
          int startLength = start.Length;
