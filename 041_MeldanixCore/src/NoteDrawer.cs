@@ -105,7 +105,7 @@ namespace Meldanix.Core
 				}
 
 				// if doc text is overlaid, always perform resize
-				if (TransformProperties.OverlayOption != Meldanix.Types.DocumentTextFlags.NoOverlay)
+				if (TransformProperties.OverlayOption != OverlayType.None)
 				{
 					return true;
 				}

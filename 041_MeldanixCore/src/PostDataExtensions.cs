@@ -40,7 +40,7 @@ namespace Meldanix.Core
 
 				// Privilege checks for edit and annotate are suspended only while the post data is
 				// built against the document's rendition. They return when the using block ends.
-				using (doc.Session.Security.OverrideDocumentTypePrivilegeChecks(new List<DocumentPrivilege>() { Meldanix.Common.Privileges.Document.EditDocument, Meldanix.Common.Privileges.Document.AddAnnotation }))
+				using (doc.Session.Security.OverrideDocumentTypePrivilegeChecks(new List<DocumentPrivilege>() { DocumentPrivilege.EditDocument, DocumentPrivilege.Annotation }))
 				{
 					postStream = new PagedMemoryStream(Meldanix.Common.Core.DataSourceManager.Get(datasource).CreatePostDataBytesForSystem(postdata, template, doc.DefaultRenditionOfLatestRevision));
 				}
@@ -84,7 +84,7 @@ namespace Meldanix.Core
 					template = sr.ReadToEnd();
 				}
 
-				using (doc.Session.Security.OverrideDocumentTypePrivilegeChecks(new List<DocumentPrivilege>() { Meldanix.Common.Privileges.Document.EditDocument, Meldanix.Common.Privileges.Document.AddAnnotation }))
+				using (doc.Session.Security.OverrideDocumentTypePrivilegeChecks(new List<DocumentPrivilege>() { DocumentPrivilege.EditDocument, DocumentPrivilege.Annotation }))
 				{
 					stream = new PagedMemoryStream(Meldanix.Common.Core.DataSourceManager.Get(datasource).CreatePostDataBytesForSystem(postdata, template, doc.DefaultRenditionOfLatestRevision));
 				}

@@ -791,7 +791,7 @@ namespace Meldanix.Core
             // Default users are kept per institution only when the system uses institutions and
             // this queue has them enabled; in every other case the queue-wide default applies.
             if (SystemProperties.GetSystemProperties(session.DataSourceName).InstitutionLevel != InstitutionLevel.None &&
-                (queue.queuetype & (long)QueueFlags.ENABLE_INSTITUTIONS) != 0)
+                (queue.queuetype & (long)Meldanix.Workflow.DatabaseFlags.QueueTypeFlags.Institutional) != 0)
             {
                 Data.UserDataAccess userDataAccess = new Data.UserDataAccess(session.DataSourceName);
                 institutionID = userDataAccess.GetUserInfo(userID).InstitutionID;
@@ -809,7 +809,7 @@ namespace Meldanix.Core
                 da.SetDefaultUserInLBQueue(queue.statenum, 0, institutionID);
             }
 
-            bool isRuleBasedQueue = (queue.queuetype & (long)QueueFlags.RULE_BASED) != 0;
+            bool isRuleBasedQueue = (queue.queuetype & (long)Meldanix.Workflow.DatabaseFlags.QueueTypeFlags.LoadBalanceRulesBased) != 0;
 
             // When the departing user was the default, items go to user 0 (no one) instead of back
             // to the same user; otherwise they go to the current default.

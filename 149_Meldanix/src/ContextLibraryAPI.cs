@@ -1779,6 +1779,8 @@ namespace Meldanix
         DeletePages = DocDeletePage,
         Sign = SignWithSignaturePad,
         DOCUMENT_CREATE = DocCreate,
+        SystemPrivilege_CREATE = DocCreate,
+        DocumentPrivilege_REMOVE_PAGES = DocDeletePage,
         DOCUMENT_VIEW = DocView,
         OverrideRead = DocView,
         ViewPages = DocView,

@@ -8,9 +8,11 @@ namespace Meldanix.Common.Core
         public ExtensionToFileTypeMimeType()
         {
         }
-        public ExtensionToFileTypeMimeType(string extension, long iD, string empty)
+        public ExtensionToFileTypeMimeType(string extension, long fileTypeID, string mimeType)
         {
             Extension = extension;
+            FileTypeID = fileTypeID;
+            MimeType = mimeType;
         }
     }
 }

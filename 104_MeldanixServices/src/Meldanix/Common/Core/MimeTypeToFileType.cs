@@ -1,15 +1,24 @@
 namespace Meldanix.Common.Core
 {
+    /// <summary>
+    /// One file type a MIME type maps to, with the file extension and the display extension it
+    /// is shown with (empty for entries from the extension map).
+    /// </summary>
     public class MimeTypeToFileType
     {
         public MimeTypeToFileType()
         {
         }
-        public object FileExtension { get; set; }
-        public object FileTypeID { get; set; }
-        public object MimeType { get; set; }
-        public MimeTypeToFileType(string mimeType, long fileTypeID, string empty, string extension)
+        public string DisplayExtension { get; set; }
+        public string FileExtension { get; set; }
+        public long FileTypeID { get; set; }
+        public string MimeType { get; set; }
+        public MimeTypeToFileType(string mimeType, long fileTypeID, string displayExtension, string fileExtension)
         {
+            MimeType = mimeType;
+            FileTypeID = fileTypeID;
+            DisplayExtension = displayExtension;
+            FileExtension = fileExtension;
         }
     }
 }
