@@ -10,10 +10,18 @@ namespace Meldanix.Common.Core.Keywords
     /// form; the localized form is read and written with the current culture. A keyword with no
     /// value is blank.
     /// </summary>
-    public class Keyword : ICloneable, IKeyword, Meldanix.Core.IKeywordValue
+    public class Keyword : ICloneable, IKeyword, Meldanix.Core.IKeywordValue, Meldanix.Data.IDataLoadable
     {
         private string _value;
         private string _oldValue;
+
+        /// <summary>
+        /// A keyword whose value a query row fills through <see cref="Load"/>.
+        /// </summary>
+        public Keyword()
+        {
+            IsNew = true;
+        }
 
         protected Keyword(KeywordType keywordType)
         {
@@ -308,6 +316,32 @@ namespace Meldanix.Common.Core.Keywords
             return true;
         }
 
+        /// <summary>
+        /// Sets the value from text in the given date format; with no format the text is the
+        /// normalized value.
+        /// </summary>
+        public bool TrySetStringWithFormat(string value, string format)
+        {
+            if (string.IsNullOrEmpty(format) || string.IsNullOrEmpty(value))
+            {
+                return TrySetNormalizedString(value);
+            }
+            DateTime date;
+            if (!DateTime.TryParseExact(value, format, CultureInfo.CurrentCulture, DateTimeStyles.AllowWhiteSpaces, out date))
+            {
+                return false;
+            }
+            return TrySetNormalizedString(Normalize(DataType == KeywordDataType.Date ? date.Date : date));
+        }
+
+        public void SetStringWithFormat(string value, string format)
+        {
+            if (!TrySetStringWithFormat(value, format))
+            {
+                throw new FormatException(string.Format("'{0}' is not a valid value in format '{1}' for keyword type {2}.", value, format, KeywordType.Name));
+            }
+        }
+
         public void SetLocalizedString(string value)
         {
             if (!TrySetLocalizedString(value))
@@ -507,6 +541,47 @@ namespace Meldanix.Common.Core.Keywords
                     typed = value;
                     return true;
             }
+        }
+
+        /// <summary>
+        /// Fills the keyword from a keyword table row: keywordnum, the keyvalue* column of its data
+        /// type, currencyformatnum and lcid, where the row holds them. A stored keyword is not new.
+        /// </summary>
+        public void Load(Meldanix.Data.IDataObjectLoader loader)
+        {
+            for (int i = 0; i < loader.FieldCount; i++)
+            {
+                string name = loader.GetName(i);
+                object value = loader.GetValue(i);
+                bool isNull = value == null || value is DBNull;
+                if (string.Equals(name, "keywordnum", StringComparison.OrdinalIgnoreCase))
+                {
+                    KeywordNum = isNull ? 0 : Convert.ToInt64(value, CultureInfo.InvariantCulture);
+                }
+                else if (string.Equals(name, "currencyformatnum", StringComparison.OrdinalIgnoreCase))
+                {
+                    CurrencyFormatID = isNull ? 0 : Convert.ToInt64(value, CultureInfo.InvariantCulture);
+                }
+                else if (string.Equals(name, "lcid", StringComparison.OrdinalIgnoreCase))
+                {
+                    LocaleID = isNull ? 0 : Convert.ToInt64(value, CultureInfo.InvariantCulture);
+                }
+                else if (name != null && name.StartsWith("keyvalue", StringComparison.OrdinalIgnoreCase))
+                {
+                    string text = isNull ? null : (value is DateTime ? Normalize(value) : Convert.ToString(value, CultureInfo.InvariantCulture));
+                    if (KeywordType == null)
+                    {
+                        // No type to parse with: the stored text is the normalized value.
+                        _value = string.IsNullOrEmpty(text) ? null : text;
+                    }
+                    else
+                    {
+                        SetNormalizedString(text);
+                    }
+                }
+            }
+            IsNew = false;
+            IsDirty = false;
         }
 
         IKeywordType IKeyword.KeywordType
