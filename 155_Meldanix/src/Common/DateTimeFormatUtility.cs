@@ -246,7 +246,7 @@ namespace Meldanix.Common
             return GetDateFormatStringCore(CultureInfo.CurrentCulture, format);
         }
 
-        public static String GetDateFormatStringForTheInvariantCulture(DateTimeFormat format)
+        public static String GetDateFormatStringForTheInvariantCulture(this DateTimeFormat format)
         {
             return GetDateFormatStringCore(CultureInfo.InvariantCulture, format);
         }
@@ -307,7 +307,7 @@ namespace Meldanix.Common
             return dateTime.ToString(GetDateFormatStringCore(culture, format), culture);
         }
 
-        public static String ToStringInvariant(DateTime dateTime, DateTimeFormat format)
+        public static String ToStringInvariant(this DateTime dateTime, DateTimeFormat format)
         {
             return ToString(CultureInfo.InvariantCulture, dateTime, format);
         }
