@@ -227,6 +227,9 @@ namespace Meldanix.Workflow.DatabaseFlags
         SAVE_ON_SUBMIT = SaveOnSubmit,
         UseGroup = ReadingGroupUseGroup,
         UsePrevRevision = ReadingGroupUsePreviousRevision,
+        // The names the configuration repository (120) reads these bits under.
+        BreakPointEnabled = Breakpoint,
+        DisableAction = Disabled,
     }
 
     /// <summary>
@@ -275,6 +278,9 @@ namespace Meldanix.Workflow.DatabaseFlags
         // no code or data gives their bits.
         AvailableForUnity = 1L << 32,
         AvailableForCoreBasedUI = 1L << 33,
+        IsUnityLifeCycle = UnityLifeCycle,
+        // No code or data gives this bit; it takes the lowest unused one.
+        IsDesignedForCVS = 0x00000800,
     }
 
     /// <summary>
@@ -456,7 +462,16 @@ namespace Meldanix.Workflow.DatabaseFlags
         RelatedToPortfolio = HasPortfolioRelatedConfiguration,
         RuleIsRelatedPortfolioTask = HasPortfolioRelatedConfiguration,
         UseConstant = PropCompareToConstValue,
+        UseWildcards = AllowWildCards,
+        // The rule runs for every property value and any one may match (the report shows the
+        // inverse as "all values must match").
+        PerformRuleForAll = AnyValueCanMatch,
 
+        // The names the configuration repository (120) reads these bits under.
+        DISABLE = Disabled,
+        ENABLEBREAKBEFORECALC = Breakpoint,
+        LOGEXECUTIONENABLED = LogExecution,
+        NEED_RECALC_WFCONTENTTYPE = HasContentTypeSet,
     }
 
     [Flags]
@@ -497,6 +512,7 @@ namespace Meldanix.Workflow.DatabaseFlags
         IS_RULE_LIST = RuleQueue,
         IS_GENERIC = UnityLifeCycle,
         IS_OBJCT_LIST = ApprovalQueue,
+        WFLCSTATEFLAG_IS_APPROVAL_QUEUE = ApprovalQueue,
         ExcludeFromCombined = NotAvailableInCombined,
         DISPLAY_AS_DECISION_POINT = DiamondShapeInGraphicalLayout,
         CIRCLE_DISPLAY_SHAPE = CircleShapeInGraphicalLayout,
@@ -725,6 +741,8 @@ namespace Meldanix.Workflow.DatabaseFlags
     {
         // When selecting available transitions for users via the WorkItem Properties dialog, do not list them if this is the case
         Hidden = 0x0001,
+        // The name the configuration repository (120) reads this bit under.
+        EDT_FLAGS_HIDDEN = Hidden,
     }
 
     [Flags]
