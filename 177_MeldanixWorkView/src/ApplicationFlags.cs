@@ -15,6 +15,9 @@ namespace Meldanix.WorkView
         ExposeToReportingDashboards = 0x1,
         PasswordProtect = 0x1 << 1,
         // The name the configuration repository (120) reads this bit under.
-        UserPasswordProtected = PasswordProtect
+        UserPasswordProtected = PasswordProtect,
+        // Set while the application's configuration is locked for a change; no caller or data
+        // shows its bit, so it takes the next unused one.
+        ConfigurationLocked = 0x1 << 2
     }
 }

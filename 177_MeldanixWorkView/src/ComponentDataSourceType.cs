@@ -54,5 +54,6 @@ namespace Meldanix.WorkView
         UserDefined = 26,
         View = 27,
         WorkflowTask = 28,
+        V3Processor = 29,
     }
 }

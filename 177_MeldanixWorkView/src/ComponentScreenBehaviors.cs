@@ -11,6 +11,8 @@ namespace Meldanix.WorkView
         /// Zero means no screen behaviour; Default is bit 0x1 and is not the zero value.
         /// </summary>
         None = 0,
-        Default = 0x1
+        Default = 0x1,
+        // The name the configuration repository's data access reads this bit under.
+        IsDefault = Default
     }
 }

@@ -84,6 +84,9 @@ namespace Meldanix.WorkView
         /// <summary>
         /// <para>API needed to load this mobile app.</para>
         /// </summary>
-        ResponsiveAppsApi = 15
+        ResponsiveAppsApi = 15,
+
+        // The name the configuration repository's data access reads the app's GUID under.
+        Guid = AppGuid
     }
 }

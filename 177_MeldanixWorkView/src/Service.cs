@@ -573,6 +573,8 @@ namespace Meldanix.WorkView
         /// </summary>
         WorkViewClass = Class,
         WV_APP = Application,
+        // The name the configuration repository reads the floating action button under.
+        MobileFab = FloatingActionButton,
 
         // Names the callers use; no caller or data shows their numbers, so they take unused ones.
         ActionCardSet = 1001,
@@ -1895,6 +1897,18 @@ namespace Meldanix.WorkView
         RelationType = 180,
         DictionaryType = 181,
         KeywordTypeGroup = 182,
+        // The upper-case names the configuration repository's data access uses (their lower-case
+        // text names the key row); RMCONSTRAINT, the rmconstraint table, has no other member, so
+        // it takes the next unused number.
+        RMAPPCLASSPOSITIONS = rmAppClassPositions,
+        RMAPPPAGEPOSITION = rmAppPagePosition,
+        RMDOCTYPEASSOCIATION = rmDocTypeAssociation,
+        RMFILTERCONSTRAINT = rmFilterConstraint,
+        RMFILTERENTRYATTRIBUTE = rmFilterEntryAttribute,
+        RMFILTERSORT = rmFilterSort,
+        RMFILTERVIEWATTRIBUTE = rmFilterViewAttribute,
+        RMUNITYSCRIPT = rmUnityScript,
+        RMCONSTRAINT = 183,
     }
 
     public enum WVTimerAdjustmentType
