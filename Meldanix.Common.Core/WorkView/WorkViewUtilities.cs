@@ -17,6 +17,15 @@ namespace Meldanix.Common.Core.WorkView {
         public static object CreateUniversalDocumentId(object arg1, object arg2) { throw new NotImplementedException(); }
         public static object HasRightsToDirectoryEx(object arg1) { throw new NotImplementedException(); }
         public static object GetWorkViewDatabaseProvider(object arg1) { throw new NotImplementedException(); }
+        /// <summary>
+        /// The name of the table holding the class's objects, as the configuration repository's
+        /// WVUtilities.GetWVClassTableName gives it: an extension class has an underscore before
+        /// its ID (rmobjectinstance_42), a standard class none (rmobjectinstance42).
+        /// </summary>
+        public static string GetTableName(FenteLor.rmclass wvClass) {
+            if (wvClass.extendsclassid > 0) return "rmobjectinstance_" + wvClass.classid.ToString();
+            return "rmobjectinstance" + wvClass.classid.ToString();
+        }
         /// <summary>Quotes the name's parts only when one of them is not a plain identifier.</summary>
         public static string EscapeDBNamePartsIfNecessary(string name) {
             return DBIdentifierShouldBeEscaped(name) ? EscapeDBNameParts(name) : name;
