@@ -669,6 +669,239 @@ namespace Meldanix.Disconnected.Core
             get { return Enumerable.Empty<IKeyword>(); }
         }
 
+        /// <summary>
+        /// The local ID of the document, as its keyword container reports it; 0 for a new document.
+        /// </summary>
+        public long ID
+        {
+            get { return _dataObject.LocalID; }
+        }
+
+        public string Name
+        {
+            get { return _dataObject.Name; }
+        }
+
+        public IKeywordTypeContainer KeywordTypeContainer
+        {
+            get { return Meldanix.Disconnected.Core.DocumentType.FromID(_dataObject.DocumentTypeID); }
+        }
+
+        bool IDocument.IsDeleted
+        {
+            get { return Status == DocumentStatus.Deleted; }
+        }
+
+        bool IDocument.IsCoreDocument
+        {
+            get { throw new NotSupportedException(); }
+        }
+
+        long IDocument.HighestVersion
+        {
+            get { throw new NotSupportedException(); }
+        }
+
+        ICoreObjectList<INote> IDocument.Notes
+        {
+            get { return new CoreObjectList<INote>(Notes.Select(note => (INote)new Note(note))); }
+        }
+
+        IFileType IDocument.DefaultFileType
+        {
+            get { return FileType; }
+        }
+
+        IRendition IDocument.DefaultRenditionOfLatestRevision
+        {
+            get { throw new NotSupportedException(); }
+        }
+
+        /// <summary>
+        /// The offline core holds only the current revision of a document.
+        /// </summary>
+        IRevision IDocument.LatestRevision
+        {
+            get { return new Revision(this); }
+        }
+
+        ICoreObjectList<IRevision> IDocument.Revisions
+        {
+            get { return new CoreObjectList<IRevision> { new Revision(this) }; }
+        }
+
+        IEnumerable<IDocumentDisplayItem> IDocument.DisplayItems
+        {
+            get { throw new NotSupportedException(); }
+        }
+
+        bool IDocument.StoreKeywords(IDocumentStorageKeywordProperties properties)
+        {
+            throw new NotSupportedException();
+        }
+
+        void IDocument.Delete()
+        {
+            throw new NotSupportedException();
+        }
+
+        bool IDocument.IsLocked(LockTypes lockType, DocLockLockTypes doclockTypes)
+        {
+            throw new NotSupportedException();
+        }
+
+        void IDocument.Lock(LockTypes lockTypes)
+        {
+            throw new NotSupportedException();
+        }
+
+        bool IDocument.TryLock(LockTypes lockTypes, out IDocumentLockStatus documentLockStatus)
+        {
+            throw new NotSupportedException();
+        }
+
+        void IDocument.Unlock(LockTypes lockTypes)
+        {
+            throw new NotSupportedException();
+        }
+
+        bool IDocument.TryUnlock(LockTypes lockTypes)
+        {
+            throw new NotSupportedException();
+        }
+
+        bool IDocument.HasRetentionExpired()
+        {
+            throw new NotSupportedException();
+        }
+
+        /// <summary>
+        /// Drops the loaded keyword package, so the keywords are read again on next use.
+        /// </summary>
+        void IDocument.RefreshKeywords()
+        {
+            InvalidatePackage();
+        }
+
+        IDocument IDocument.RemoveNote(INote note)
+        {
+            throw new NotSupportedException();
+        }
+
+        IDocument IDocument.AddNote(INote note)
+        {
+            throw new NotSupportedException();
+        }
+
+        #endregion
+
+        #region IKeywordContainer Members
+
+        private bool _logKeywordChanges;
+
+        ICoreObjectList<Meldanix.Keywords.IKeywordRecord> IKeywordContainer.KeywordRecords
+        {
+            get { return KeywordRecords; }
+        }
+
+        DateTime IKeywordContainer.KeywordModifiedDate
+        {
+            get { return _dataObject.DocumentDate; }
+        }
+
+        bool IKeywordContainer.LogKeywordChanges
+        {
+            get { return _logKeywordChanges; }
+            set { _logKeywordChanges = value; }
+        }
+
+        void IKeywordContainer.AddKeyword(IKeyword keyword)
+        {
+            Guard.VerifyArgumentNotNull(keyword, "keyword");
+            TryAddKeyword(keyword, KeywordCopyOptions.Default, Meldanix.Common.FailureOptions.ThrowException);
+        }
+
+        bool IKeywordContainer.TryAddKeyword(IKeyword keyword)
+        {
+            Guard.VerifyArgumentNotNull(keyword, "keyword");
+            return TryAddKeyword(keyword, KeywordCopyOptions.Default, Meldanix.Common.FailureOptions.None);
+        }
+
+        void IKeywordContainer.ApplyKeywordRecords(IEnumerable<Meldanix.Keywords.IKeywordRecord> keywordRecords)
+        {
+            ApplyKeywordRecords(keywordRecords, KeywordCopyOptions.Default);
+        }
+
+        void IKeywordContainer.AddKeywordRecord(Meldanix.Keywords.IKeywordRecord keywordRecord)
+        {
+            TryAddKeywordRecord(keywordRecord, KeywordCopyOptions.Default, Meldanix.Common.FailureOptions.ThrowException);
+        }
+
+        void IKeywordContainer.AddKeywordRecord(Meldanix.Keywords.IKeywordRecord keywordRecord, KeywordCopyOptions options)
+        {
+            TryAddKeywordRecord(keywordRecord, options, Meldanix.Common.FailureOptions.ThrowException);
+        }
+
+        bool IKeywordContainer.TryAddKeywordRecord(Meldanix.Keywords.IKeywordRecord keywordRecord)
+        {
+            return TryAddKeywordRecord(keywordRecord, KeywordCopyOptions.Default, Meldanix.Common.FailureOptions.ThrowException);
+        }
+
+        bool IKeywordContainer.TryAddKeyword(IKeyword keyword, KeywordCopyOptions options, FailureOptions failureOptions)
+        {
+            return TryAddKeyword(keyword, options, (Meldanix.Common.FailureOptions)failureOptions);
+        }
+
+        bool IKeywordContainer.TryAddKeywordRecord(Meldanix.Keywords.IKeywordRecord keywordRecord, KeywordCopyOptions options, FailureOptions failureOptions)
+        {
+            return TryAddKeywordRecord(keywordRecord, options, (Meldanix.Common.FailureOptions)failureOptions);
+        }
+
+        bool IKeywordContainer.TryGetKeywords(IKeywordType keywordType, out IEnumerable<IKeyword> keywordList)
+        {
+            return ((IKeywordContainer)this).TryGetKeywords(keywordType, FailureOptions.None, out keywordList);
+        }
+
+        bool IKeywordContainer.TryGetKeywords(IKeywordType keywordType, FailureOptions options, out IEnumerable<IKeyword> keywordList)
+        {
+            IEnumerable<Keyword> keywords;
+            bool found = TryGetKeywords(keywordType, (Meldanix.Common.FailureOptions)options, out keywords);
+            keywordList = found ? keywords : null;
+            return found;
+        }
+
+        bool IKeywordContainer.TryGetKeywordRecord(IKeywordRecordType keywordRecordType, long instanceID, out Meldanix.Keywords.IKeywordRecord keywordRecord)
+        {
+            KeywordRecord record;
+            bool found = TryGetKeywordRecord(keywordRecordType, instanceID, out record);
+            keywordRecord = record;
+            return found;
+        }
+
+        bool IKeywordContainer.TryGetFirstKeyword(IKeywordType keywordType, out IKeyword keyword)
+        {
+            Keyword first;
+            bool found = TryGetFirstNonBlankKeyword(GetKeywordsOfType(new[] { keywordType }), out first);
+            keyword = first;
+            return found;
+        }
+
+        ICoreObjectList<Meldanix.Keywords.IKeywordRecord> IKeywordContainer.GetKeywordRecordsOfType(IKeywordRecordType keywordRecordType)
+        {
+            return GetKeywordRecordsOfType(keywordRecordType);
+        }
+
+        IEnumerable<IKeyword> IKeywordContainer.GetKeywordsOfType(IEnumerable<IKeywordType> requestedKeywordTypes)
+        {
+            return GetKeywordsOfType(requestedKeywordTypes);
+        }
+
+        IEnumerable<IKeyword> IKeywordContainer.GetKeywordsOfType(IKeywordType requestedKeywordType)
+        {
+            Guard.VerifyArgumentNotNull(requestedKeywordType, "KeywordType");
+            return GetKeywordsOfType(new[] { requestedKeywordType });
+        }
+
         #endregion
     }
 }

@@ -2,10 +2,10 @@ namespace Meldanix.Common.Core.Data
 {
     public interface ICoreDataContext
     {
-        Meldanix.Common.Core.Data.IUserDataObject CurrentUserDataObject { get; set; }
-        object BriefcaseProviderDataAccess { get; set; }
-        object DocumentTypeGroupProviderDataAccess { get; set; }
-        object DocumentTypeProviderDataAccess { get; set; }
-        object KeysetProviderDataAccess { get; set; }
+        Meldanix.Common.Core.Data.IUserDataObject CurrentUserDataObject { get; }
+        Meldanix.Common.Core.Data.Briefcase.IBriefcaseProviderDataAccess BriefcaseProviderDataAccess { get; }
+        Meldanix.Common.Core.Data.IDocumentTypeGroupProviderDataAccess DocumentTypeGroupProviderDataAccess { get; }
+        Meldanix.Common.Core.Data.IDocumentTypeProviderDataAccess DocumentTypeProviderDataAccess { get; }
+        Meldanix.Common.Core.Data.IKeysetProviderDataAccess KeysetProviderDataAccess { get; }
     }
 }
