@@ -71,23 +71,23 @@ namespace Meldanix.Disconnected.Core
             throw new NotImplementedException();
         }
 
-        public bool HasPermission(ClientPrivilege privilege)
+        public bool HasPermission(Meldanix.ClientPrivilege privilege)
         {
             // OverrideRetentionDates is always granted here; every other privilege is decided by
             // PermissionHelper.
-            if (privilege == ClientPrivilege.OverrideRetentionDates)
+            if (privilege == Meldanix.ClientPrivilege.OverrideRetentionDates)
             {
                 return true;
             }
             return PermissionHelper.HasClientPrivilege(privilege);
         }
 
-        public bool HasPermission(ConfigurationRight right)
+        public bool HasPermission(Meldanix.ConfigurationRight right)
         {
             return PermissionHelper.HasConfigurationRight(right);
         }
 
-        public bool IsClientPrivilegeOverridden(ClientPrivilege privilege)
+        public bool IsClientPrivilegeOverridden(Meldanix.ClientPrivilege privilege)
         {
             return false;
         }
@@ -134,7 +134,7 @@ namespace Meldanix.Disconnected.Core
             }
         }
 
-        public long SessionID
+        public string SessionID
         {
             get{
                 throw new NotImplementedException();
@@ -160,6 +160,33 @@ namespace Meldanix.Disconnected.Core
             get{
                 throw new NotImplementedException();
             }
+        }
+
+        public string Username
+        {
+            get { return OnBaseDataContext.Current.CurrentUser.Name; }
+        }
+
+        string[] ISession.CollectionSpecifierList
+        {
+            get { throw new NotImplementedException(); }
+        }
+
+        System.Globalization.CultureInfo ISession.CurrentCultureInfo
+        {
+            get { throw new NotImplementedException(); }
+            set { throw new NotImplementedException(); }
+        }
+
+        ISessionCredentialsProvider ISession.CredentialsProvider
+        {
+            get { throw new NotImplementedException(); }
+        }
+
+        object ISession.VarcharEncodingCodePage
+        {
+            get { throw new NotImplementedException(); }
+            set { throw new NotImplementedException(); }
         }
     }
 }

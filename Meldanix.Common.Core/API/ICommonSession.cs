@@ -2,7 +2,8 @@ namespace Meldanix.Common.Core.API
 {
     public interface ICommonSession
     {
-        string DataSourceName { get; set; }
-        long UserID { get; set; }
+        string DataSourceName { get; }
+        long UserID { get; }
+        Meldanix.Common.Core.API.ICommonCoreContext Context { get; }
     }
 }

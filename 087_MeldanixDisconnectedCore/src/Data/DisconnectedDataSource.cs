@@ -18,6 +18,11 @@ namespace Meldanix.Disconnected.Core.Data
             this._name = name;
         }
         public string Name => this._name;
+
+        /// <summary>
+        /// The offline store is the local database, so its time is the local clock.
+        /// </summary>
+        public System.DateTime GetDataSourceTime() => System.DateTime.Now;
         #region IGetProviders Members
 
         /// <summary>

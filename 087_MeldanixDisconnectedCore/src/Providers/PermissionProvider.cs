@@ -19,7 +19,7 @@ namespace Meldanix.Disconnected.Core.Providers
         /// Gets a value indicating whether the supplied configuration right is enabled for the current user
         /// </summary>
         /// <param name="configurationRight">Configuration right to check for</param>
-        public bool HasPermission(ConfigurationRight configurationRight)
+        public bool HasPermission(Meldanix.ConfigurationRight configurationRight)
         {
             return PermissionHelper.HasConfigurationRight(configurationRight);
         }
@@ -28,7 +28,7 @@ namespace Meldanix.Disconnected.Core.Providers
         /// Gets a value indicating whether the supplied client privilege is enabled for the current user.
         /// </summary>
         /// <param name="clientPrivilege">Client privilege to check for</param>
-        public bool HasPermission(ClientPrivilege clientPrivilege)
+        public bool HasPermission(Meldanix.ClientPrivilege clientPrivilege)
         {
             return PermissionHelper.HasClientPrivilege(clientPrivilege);
         }       

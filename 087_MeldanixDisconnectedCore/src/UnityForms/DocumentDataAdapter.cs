@@ -26,6 +26,7 @@ using Meldanix.Disconnected.Core.Data;
 using Meldanix.Logging;
 using Meldanix.Logging.Legacy;
 using Meldanix.Types;
+using KeywordRecord = Meldanix.Common.Core.Keywords.KeywordRecord;
 using Meldanix.Common.Diagnostics;
 
 namespace Meldanix.Disconnected.Core.UnityForms

@@ -10,6 +10,7 @@ using Meldanix.Disconnected.Core.Signature;
 using Meldanix.Keywords;
 using Meldanix.Logging;
 using Meldanix.Types;
+using KeywordRecord = Meldanix.Common.Core.Keywords.KeywordRecord;
 
 namespace Meldanix.Disconnected.Core.Sync.Conflict
 {
