@@ -141,6 +141,39 @@ namespace Meldanix.Disconnected.Core
             }
         }
 
+        /// <summary>
+        /// The login name of the user the disconnected data context holds.
+        /// </summary>
+        public string Username
+        {
+            get { return OnBaseDataContext.Current.CurrentUser.Name; }
+        }
+
+        public string[] CollectionSpecifierList
+        {
+            get { throw new NotImplementedException(); }
+        }
+
+        /// <summary>
+        /// Sessions are made anew on each read of Current, so the culture is the thread's.
+        /// </summary>
+        public System.Globalization.CultureInfo CurrentCultureInfo
+        {
+            get { return System.Globalization.CultureInfo.CurrentCulture; }
+            set { System.Threading.Thread.CurrentThread.CurrentCulture = value; }
+        }
+
+        public ISessionCredentialsProvider CredentialsProvider
+        {
+            get { throw new NotImplementedException(); }
+        }
+
+        public object VarcharEncodingCodePage
+        {
+            get { throw new NotImplementedException(); }
+            set { throw new NotImplementedException(); }
+        }
+
         public IUser User
         {
             get{

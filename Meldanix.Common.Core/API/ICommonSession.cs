@@ -4,6 +4,6 @@ namespace Meldanix.Common.Core.API
     {
         string DataSourceName { get; }
         long UserID { get; }
-        Meldanix.Common.Core.API.ICommonCoreContext Context { get; }
+        ICommonCoreContext Context { get; }
     }
 }

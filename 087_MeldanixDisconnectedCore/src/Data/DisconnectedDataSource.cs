@@ -20,7 +20,7 @@ namespace Meldanix.Disconnected.Core.Data
         public string Name => this._name;
 
         /// <summary>
-        /// The offline store is the local database, so its time is the local clock.
+        /// The data source is the local store, so its time is this machine's.
         /// </summary>
         public System.DateTime GetDataSourceTime() => System.DateTime.Now;
         #region IGetProviders Members
