@@ -194,32 +194,5 @@ namespace Meldanix.Disconnected.Core
                 throw new NotImplementedException();
             }
         }
-
-        public string Username
-        {
-            get { return OnBaseDataContext.Current.CurrentUser.Name; }
-        }
-
-        string[] ISession.CollectionSpecifierList
-        {
-            get { throw new NotImplementedException(); }
-        }
-
-        System.Globalization.CultureInfo ISession.CurrentCultureInfo
-        {
-            get { throw new NotImplementedException(); }
-            set { throw new NotImplementedException(); }
-        }
-
-        ISessionCredentialsProvider ISession.CredentialsProvider
-        {
-            get { throw new NotImplementedException(); }
-        }
-
-        object ISession.VarcharEncodingCodePage
-        {
-            get { throw new NotImplementedException(); }
-            set { throw new NotImplementedException(); }
-        }
     }
 }
