@@ -137,6 +137,21 @@ namespace Meldanix
         }
 
         /// <summary>
+        /// The first item of each key, in order.
+        /// </summary>
+        public static IEnumerable<T> DistinctBy<T, TKey>(this IEnumerable<T> items, Func<T, TKey> keySelector)
+        {
+            var keys = new HashSet<TKey>();
+            foreach (T item in items)
+            {
+                if (keys.Add(keySelector(item)))
+                {
+                    yield return item;
+                }
+            }
+        }
+
+        /// <summary>
         /// Whether no two items share a key.
         /// </summary>
         public static bool IsDistinct<T, TKey>(this IEnumerable<T> items, Func<T, TKey> keySelector)

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Routing;

@@ -93,7 +93,7 @@ namespace Meldanix.Core.Records
             // An institution-specific match is only looked for when institution security goes
             // beyond the document level and the folder carries a positive institution.
             SystemProperties systemProps = SystemProperties.GetSystemProperties(DataSourceName);
-            if (systemProps.InstitutionLevel > (long)BaseObjectTypes.Document &&
+            if ((long)systemProps.InstitutionLevel > (long)BaseObjectTypes.Document &&
                 folder.Institution > 0)
             {
                 //filter for institutions, if enabled
