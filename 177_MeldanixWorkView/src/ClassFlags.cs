@@ -192,6 +192,11 @@ namespace Meldanix.WorkView
         /// </summary>
         NON_EXTERN = StandardClass,
 
+        /// <summary>
+        /// No bits set: the name the configuration repository gives a standard class when it creates one.
+        /// </summary>
+        NoFlags = StandardClass,
+
         ExtendTriggers = InheritsClassTriggers,
 
         ExtendsFolders = InheritsFolderAssociations,

@@ -8,6 +8,7 @@ using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.WorkView;
 using FenteLor;
+using ClassFlags = Meldanix.WorkView.ClassFlags;
 using Meldanix.WorkView;
 using Meldanix.Localization;
 using System;

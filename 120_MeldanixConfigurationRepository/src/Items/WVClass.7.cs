@@ -226,7 +226,7 @@ namespace Meldanix.Configuration.Repository.Items
         /// <param name="cancellation">A cancellation token.</param>
         /// <returns>The new class.</returns>
         public static async Task<WVClass> CreateAsync(
-            Repository repository, string name, ClassFlags flags, Action<RepositoryItemData> fnPopulateElement, CancellationToken cancellation)
+            Repository repository, string name, Meldanix.WorkView.ClassFlags flags, Action<RepositoryItemData> fnPopulateElement, CancellationToken cancellation)
         {
             var obj = new RepositoryItemData();
 
