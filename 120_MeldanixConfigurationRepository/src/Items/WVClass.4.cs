@@ -17,6 +17,7 @@ namespace Meldanix.Configuration.Repository.Items
     using Meldanix.Configuration.Repository.Items.Interfaces;
     using Meldanix.Configuration.Repository.Items.WorkView.Components;
     using FenteLor;
+    using ClassFlags = Meldanix.WorkView.ClassFlags;
     using Meldanix.Types;
     using Meldanix.Unity;
     using Meldanix.WorkView;

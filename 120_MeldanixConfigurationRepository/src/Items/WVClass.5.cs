@@ -17,6 +17,7 @@ using Meldanix.Configuration.Repository.Items.Interfaces;
 using Meldanix.Configuration.Repository.Items.WorkView.Components;
 using Meldanix.Localization;
 using FenteLor;
+using ClassFlags = Meldanix.WorkView.ClassFlags;
 using Meldanix.WorkView;
 using AttributeType = Meldanix.WorkView.AttributeType;
 

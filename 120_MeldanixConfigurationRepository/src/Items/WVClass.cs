@@ -17,6 +17,7 @@ using Meldanix.Data;
 using Meldanix.Localization;
 using Meldanix.Logging;
 using FenteLor;
+using ClassFlags = Meldanix.WorkView.ClassFlags;
 using Meldanix.Types;
 using Meldanix.WorkView;
 
