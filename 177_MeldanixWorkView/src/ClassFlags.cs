@@ -216,5 +216,88 @@ namespace Meldanix.WorkView
                      | LinkedExternal | WCFExternal | LOBBrokerExternal,
 
         External = ClassTypeFlags,
+
+        /// <summary>
+        /// The names the configuration repository's WVClass gives the flags above (its property
+        /// or create method of the same meaning reads them).
+        /// </summary>
+        IsRelationship = Association,
+
+        AbstractBase = AbstractBaseClass,
+
+        AddToWorkflowOnTransform = AddToWFLifecyclesOnTransform,
+
+        CopyObject = RestrictCopyObject,
+
+        EISFilled = EISSourced,
+
+        EISDefined = EISSourced,
+
+        ExternalEISClass = EISSourced,
+
+        UnityScriptFilled = UnityScriptSourced,
+
+        ClassIsUnityScript = UnityScriptSourced,
+
+        ClassContentsFromDEF = UnityScriptSourced,
+
+        ClassIsOdbc = ODBCExternal,
+
+        ExternalODBCClass = ODBCExternal,
+
+        ClassIsLocalOdbc = LinkedExternal,
+
+        LocalOrLinkedExternal = LinkedExternal,
+
+        ExternalSQLClass = LinkedExternal,
+
+        WSDL = WCFExternal,
+
+        LOB = LOBBrokerExternal,
+
+        Unicode = ExternalTableIsUnicode,
+
+        ODBCUnicodeCompatible = ExternalTableIsUnicode,
+
+        ForceCaseInsensitivity = ForceCaseInsensitiveExternalConstraints,
+
+        ODBCForceInsensitivity = ForceCaseInsensitiveExternalConstraints,
+
+        AllowInMemoryFilterExternalSearches = AllowInMemoryFiltering,
+
+        AllowMagInsert = AllowUpdateForExternalClass,
+
+        WriteableExternalClass = AllowUpdateForExternalClass,
+
+        IsClassExtensionRequired = AutoExtendExternalOnOpen,
+
+        InheritsAggregates = InheritsClassTriggers,
+
+        InstitutionsIsActive = SupportsInstitutions,
+
+        ShortTermCaching = CacheObjectsAsFetched,
+
+        ExternalClass = External,
+
+        /// <summary>
+        /// Named by WVClass with no number anywhere: each takes an unused bit. The timestamp of
+        /// an external class's documents is truncated (TruncateTimestamp).
+        /// </summary>
+        TruncateODBCTimestamp = 0x1L << 40,
+
+        TimeStampTruncate = TruncateODBCTimestamp,
+
+        IsClassTimestampMaskRequired = TruncateODBCTimestamp,
+
+        /// <summary>
+        /// The external class's database records may be written; cleared with the other
+        /// external-class flags.
+        /// </summary>
+        WriteableExternalDatabaseRecords = 0x1L << 61,
+
+        /// <summary>
+        /// The class is in maintenance mode; a class that extends it is created in that mode too.
+        /// </summary>
+        PartitionRefCountMisMatch = 0x1L << 62,
     }
 }
