@@ -41,5 +41,8 @@ namespace Meldanix.Unity.WorkView
 
     /// <summary>Maps to a encrypted alpha-numeric keyword field.</summary>
     EncryptedAlphanumeric = 16,
+
+    /// <summary>Maps to a column of an external table; its value is a string. No code or data gives its number, so it takes the next unused one.</summary>
+    ExternalTable = 17,
   }
 }

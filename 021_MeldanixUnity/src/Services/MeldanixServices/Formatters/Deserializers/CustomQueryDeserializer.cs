@@ -52,12 +52,12 @@ namespace Meldanix.Unity.Services.MeldanixServices.Formatters.Deserializers
             customQuery.Instructions = element.GetString("Instructions");
 
             // Document types are resolved by ID from the element list.
-            customQuery.DocumentTypes = Application.Core.DocumentTypes.Find(
+            customQuery.DocumentTypes = ((DocumentTypeListImplementation)Application.Core.DocumentTypes).Find(
                 element.GetIDListFromElementList("DocumentTypes").ToList());
 
             // Keyword types are filled from their IDs, with the keyword type service call passed
             // in as the source.
-            customQuery.KeywordTypes.PopulateList(Application,
+            customQuery.KeywordTypes.PopulateList<KeywordType, KeywordTypeList>(Application,
                 element.GetIDListFromElementList("KeywordTypes"),
                 Application.CoreContext.CoreServiceAccess.GetKeywordTypesByIdsOrNames);
 

@@ -75,7 +75,7 @@ namespace Meldanix.Unity.Services.MeldanixServices.Formatters.Deserializers
             // This must run before the keyword record type step below, because the loose-keyword
             // move copies from Result.KeywordTypes, which this call fills.
             PopulateAllKeywordTypes(element, Result);
-            Result.KeywordRecordTypes.PopulateList(
+            Result.KeywordRecordTypes.PopulateList<KeywordRecordType, KeywordRecordTypeList>(
                 Application,
                 element.GetIDListFromElementList("KeywordRecordTypes"),
                 Application.CoreContext.CoreServiceAccess.GetKeywordRecordTypesByIdsOrNames);
@@ -139,7 +139,7 @@ namespace Meldanix.Unity.Services.MeldanixServices.Formatters.Deserializers
             var keywordTypes = new KeywordTypeList();
             // Distinct() keeps an ID that appears in several lists from being requested more than
             // once. For example, with lists {1,2} and {2,3}, only {1,2,3} is requested.
-            keywordTypes.PopulateList(
+            keywordTypes.PopulateList<KeywordType, KeywordTypeList>(
                 this.Application,
                 keywordTypeIds.Distinct().ToList(),
                 Application.CoreContext.CoreServiceAccess.GetKeywordTypesByIdsOrNames);

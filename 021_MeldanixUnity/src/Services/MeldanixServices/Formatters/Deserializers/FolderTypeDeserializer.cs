@@ -58,7 +58,7 @@ namespace Meldanix.Unity.Services.MeldanixServices.Formatters.Deserializers
             // key, so an absent key leaves the list untouched.
             if (element.ContainsProperty("KeywordRecordTypes"))
             {
-                folderType.KeywordRecordTypes.PopulateList(
+                folderType.KeywordRecordTypes.PopulateList<KeywordRecordType, KeywordRecordTypeList>(
                     Application,
                     element.GetIDListFromElementList("KeywordRecordTypes"),
                     Application.CoreContext.CoreServiceAccess.GetKeywordRecordTypesByIdsOrNames);
@@ -104,7 +104,7 @@ namespace Meldanix.Unity.Services.MeldanixServices.Formatters.Deserializers
             var keywordTypes = new KeywordTypeList();
             // Unlike the document type path, the IDs are not made distinct, so an ID that appears
             // in both lists is passed twice.
-            keywordTypes.PopulateList(
+            keywordTypes.PopulateList<KeywordType, KeywordTypeList>(
                 this.Application, 
                 keywordTypeIds, 
                 Application.CoreContext.CoreServiceAccess.GetKeywordTypesByIdsOrNames);

@@ -61,7 +61,7 @@ namespace Meldanix.Unity.Services.MeldanixServices.Formatters.Deserializers
             // here; the literal "," is passed instead.
             var keywordTypeIds = element.GetDelimittedListOfIDs("KeywordTypeIDs", ",");
             // Each record type resolves its keyword types through its own service call.
-            result.KeywordTypes.PopulateList(
+            result.KeywordTypes.PopulateList<KeywordType, KeywordTypeList>(
                 Application,
                 keywordTypeIds,
                 Application.CoreContext.CoreServiceAccess.GetKeywordTypesByIdsOrNames);

@@ -10,8 +10,8 @@ namespace Meldanix.Unity.EnterpriseIntegrationServer.Services.MeldanixServices.F
             // Only ID and Name are filled in. The payload is loaded later, on demand.
             return new EISMessageItem(Application)
             {
-                ID = element.GetID(),
-                Name = element.GetName(),
+                ID = element.GetID("ID"),
+                Name = element.GetName("Name"),
             };
         }
     }

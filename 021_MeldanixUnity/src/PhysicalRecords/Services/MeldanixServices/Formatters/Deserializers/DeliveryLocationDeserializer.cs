@@ -23,7 +23,7 @@ namespace Meldanix.Unity.PhysicalRecords.Services.MeldanixServices.Formatters.De
             return new DeliveryLocation(Application)
             {
                 ID = ElementExtensions.GetID(element, "ID"),
-                Name = GetName(element, "Name"),
+                Name = ElementExtensions.GetName(element, "Name"),
             };
         }
     }

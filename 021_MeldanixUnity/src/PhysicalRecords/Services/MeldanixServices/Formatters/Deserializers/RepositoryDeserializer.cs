@@ -36,7 +36,7 @@ namespace Meldanix.Unity.PhysicalRecords.Services.MeldanixServices.Formatters.De
                 LocationDescriptionName = ElementExtensions.GetString(element, "LocationDescName"),
                 MaxCheckOutDays = ElementExtensions.GetLong(element, "MaxCheckOutDays"),
                 MaximumIsDefault = ElementExtensions.GetBool(element, "MaxIsDefault"),
-                Name = GetName(element, "Name"),
+                Name = ElementExtensions.GetName(element, "Name"),
                 Rules = ElementExtensions.GetString(element, "Rules"),
                 SubLocation1Name = ElementExtensions.GetString(element, "SubLocation1Name"),
                 SubLocation2Name = ElementExtensions.GetString(element, "SubLocation2Name"),

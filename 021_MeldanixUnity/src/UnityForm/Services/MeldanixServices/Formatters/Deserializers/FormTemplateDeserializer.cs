@@ -42,7 +42,7 @@ namespace Meldanix.Unity.UnityForm.Services.MeldanixServices.Formatters.Deserial
 			long docTypeId = element.GetID("DocumentTypeID");
 			string name = element.GetName("Name");
 		
-			FormTemplate formTemplate = new FormTemplate(Application, id, revisionId, docTypeId, name, valueFields, calcFields, repeaters, nestedTables);
+			FormTemplate formTemplate = new FormTemplate(Application, id, revisionId, docTypeId, name, valueFields, calcFields, repeaters, nestedTables, null, null);
 
 			return formTemplate;
 		}

@@ -40,7 +40,7 @@ namespace Meldanix.Unity.WorkView.Services.MeldanixServices.Formatters.Serialize
                             serializedItem.SetProperty("CurrencyValue", item.InternalCurrencyValue);
                         }
                         break;
-                    case AttributeType.FloatingPoint:
+                    case AttributeType.Float:
                         if (item.InternalFloatValue.HasValue)
                         {
                             serializedItem.SetProperty("FloatingPointValue", item.InternalFloatValue);
@@ -60,16 +60,16 @@ namespace Meldanix.Unity.WorkView.Services.MeldanixServices.Formatters.Serialize
                             serializedItem.SetProperty("DateTimeValue", Meldanix.Public.Utility.DateTimeToEpoch(item.InternalDateTimeValue.Value));
                         }
                         break;
-                    case AttributeType.Keyword:
-                    case AttributeType.Memo:
-                    case AttributeType.String:
-                    case AttributeType.ValueLabel:
+                    case AttributeType.Alphanumeric:
+                    case AttributeType.EncryptedAlphanumeric:
+                    case AttributeType.FormattedText:
+                    case AttributeType.Text:
                         if (item.InternalStringValue != null)
                         {
                             serializedItem.SetProperty("StringValue", item.InternalStringValue);
                         }
                         break;
-                    case AttributeType.Relationship:
+                    case AttributeType.Relation:
                         if (item.InternalRelationshipValue.HasValue)
                         {
                             serializedItem.SetProperty("RelationshipValue", item.InternalRelationshipValue);

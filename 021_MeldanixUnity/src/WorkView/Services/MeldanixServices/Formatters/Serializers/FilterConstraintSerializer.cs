@@ -39,7 +39,7 @@ namespace Meldanix.Unity.WorkView.Services.MeldanixServices.Formatters.Serialize
                         serializedItem.Properties.Add("CurrencyValue", item.InternalCurrencyValue.Value);
                     }
                     break;
-                case AttributeType.FloatingPoint:
+                case AttributeType.Float:
                     if (item.InternalFloatValue.HasValue)
                     {
                         serializedItem.Properties.Add("FloatingPointValue", item.InternalFloatValue.Value);
@@ -59,16 +59,16 @@ namespace Meldanix.Unity.WorkView.Services.MeldanixServices.Formatters.Serialize
                         serializedItem.Properties.Add("DateTimeValue", Meldanix.Public.Utility.DateTimeToEpoch(item.InternalDateTimeValue.Value));
                     }
                     break;
-                case AttributeType.Keyword:
-                case AttributeType.Memo:
-                case AttributeType.String:
-                case AttributeType.ValueLabel:
+                case AttributeType.Alphanumeric:
+                case AttributeType.EncryptedAlphanumeric:
+                case AttributeType.FormattedText:
+                case AttributeType.Text:
                     if (item.InternalStringValue != null)
                     {
                         serializedItem.Properties.Add("StringValue", item.InternalStringValue);
                     }
                     break;
-                case AttributeType.Relationship:
+                case AttributeType.Relation:
                     if (item.InternalRelationshipValue.HasValue)
                     {
                         serializedItem.Properties.Add("RelationshipValue", item.InternalRelationshipValue.Value);
