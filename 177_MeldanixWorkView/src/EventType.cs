@@ -126,5 +126,17 @@ namespace Meldanix.WorkView
         WORKVIEWON_BEFORESAVE = IWorkViewOnBeforeSaveObject,
         WORKVIEWON_CREATE = IWorkViewOnCreateObject,
         WORKVIEWON_DELETE = IWorkViewOnBeforeDeleteObject,
+        // The workflow events a WorkView class offers (the configuration repository's WVClass);
+        // no caller or data shows their numbers, so they take unused ones.
+        AutoAttach = 0x12,
+        AutoSave = 0x13,
+        CreateNew = 0x14,
+        Validate = 0x15,
+        ConversionBefore = 0x16,
+        ConversionAfter = 0x17,
+        ConversionRetrieve = 0x18,
+        OnLoad = 0x19,
+        OnValidSave = 0x1A,
+        OnClose = 0x1B,
     }
 }
