@@ -72,7 +72,7 @@ namespace Meldanix.Core.Authentication.AutoLogon
             this.ForeignUsername = authProps.Username;
             this.ForeignPassword = authProps.Password;
             this.AuthenticatingDomain = authProps.Domain;
-            this.DirectoryServiceAttribute = authProps.ProviderDetails?.DirectoryServiceAttribute ?? DirectoryServiceAttribute.sAMAccountName;
+            this.DirectoryServiceAttribute = authProps.ProviderDetails?.DirectoryServiceAttribute ?? DirectoryServiceAttribute.SAMAccountName;
             this.CustomDirectoryServiceAttribute = authProps.ProviderDetails?.CustomDirectoryServiceAttribute ?? string.Empty;
         }
 

@@ -1,10 +1,11 @@
 using Meldanix.Common.Core.API;
 using Meldanix.Common.Core.Data;
+using Meldanix.Disconnected.Core.Providers.Briefcase;
 using Meldanix.Keywords;
 
 namespace Meldanix.Disconnected.Core.Providers.Internal
 {
-    public abstract class CoreContext : ICommonCoreContext
+    public abstract class CoreContext : ICommonCoreContext, ICoreContext
     {
         private readonly ISession _session;
 
