@@ -5,7 +5,7 @@ using Meldanix.Keywords;
 
 namespace Meldanix.Disconnected.Core.Providers.Internal
 {
-    public abstract class CoreContext : ICommonCoreContext, ICoreContext
+    public abstract class CoreContext : ICommonCoreContext
     {
         private readonly ISession _session;
 
