@@ -1,5 +1,6 @@
 using Meldanix.Common.Core.API;
 using Meldanix.Common.Core.Data;
+using Meldanix.Disconnected.Core.Providers.Briefcase;
 using Meldanix.Keywords;
 
 namespace Meldanix.Disconnected.Core.Providers.Internal
