@@ -4,6 +4,7 @@ using System.Globalization;
 
 using Meldanix.Data;
 using Meldanix.Data.DynamicQuery;
+using ClassFlags = Meldanix.WorkView.ClassFlags;
 
 namespace FenteLor
 {

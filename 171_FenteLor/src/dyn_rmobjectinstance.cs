@@ -5,6 +5,7 @@ using System.Globalization;
 using Meldanix.Data;
 using Meldanix.Data.Database;
 using Meldanix.Data.DynamicQuery;
+using ClassFlags = Meldanix.WorkView.ClassFlags;
 
 namespace FenteLor
 {

@@ -299,5 +299,11 @@ namespace Meldanix.WorkView
         /// The class is in maintenance mode; a class that extends it is created in that mode too.
         /// </summary>
         PartitionRefCountMisMatch = 0x1L << 62,
+
+        /// <summary>
+        /// The names the dynamic WorkView tables of FenteLor read these bits under.
+        /// </summary>
+        FLAGS_EXTERNALLY_LINKED = ODBCExternal,
+        FLAGS_USE_EXTERNAL_SERVER_TABLE = LinkedExternal,
     }
 }
