@@ -6,5 +6,7 @@ namespace Meldanix.Common.Core
     /// </summary>
     public enum UnityScriptEncryptionType
     {
+        None = 0,
+        Aes = 1,
     }
 }
