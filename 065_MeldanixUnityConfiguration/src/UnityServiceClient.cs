@@ -90,7 +90,7 @@ namespace Meldanix.Unity.Configuration
     {
       ServiceLocation serviceLocation = new ServiceLocation("name",
           _datasource, _url,
-          ServiceLoginInformation.AuthUsed.Meldanix,
+          ServiceLoginInformation.AuthUsed.Standard,
           false,
           null,
           null,

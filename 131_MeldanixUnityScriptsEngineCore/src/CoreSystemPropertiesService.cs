@@ -16,7 +16,7 @@ namespace Meldanix.Unity.Scripts.Engine.Core
         /// <summary>
         /// The version is shared by all instances and is read once for each process.
         /// </summary>
-        private static Version _version;
+        private static System.Version _version;
 
         public CoreSystemPropertiesService( String datasource )
         {
@@ -74,7 +74,7 @@ namespace Meldanix.Unity.Scripts.Engine.Core
             throw new InvalidOperationException( String.Format( "Unexpected system type: {0}", type.ToString() ) );
         }
 
-        private static Version getVersion()
+        private static System.Version getVersion()
         {
             if ( _version == null )
             {

@@ -47,7 +47,7 @@ namespace Meldanix.Unity.Common
             // 8.0.420.4238 is written as "Version=8.0". The input must carry a Version component;
             // without one, asmName.Version is null and this line throws NullReferenceException.
             // Only the version is replaced; the other parsed fields are written back as parsed.
-            asmName.Version = new Version(asmName.Version.Major, asmName.Version.Minor);
+            asmName.Version = new System.Version(asmName.Version.Major, asmName.Version.Minor);
 
             return asmName.ToString();
         }

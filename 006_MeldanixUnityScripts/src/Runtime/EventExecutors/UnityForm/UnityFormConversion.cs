@@ -10,6 +10,7 @@ using RepeaterItem = Meldanix.Unity.UnityForm.RepeaterItem;
 
 namespace Meldanix.Unity.Scripts.Runtime.EventExecutors.UnityForm
 {
+	using FieldList = Meldanix.Unity.UnityForm.FieldList;
 	/// <summary>
 	/// Builds the script-facing form objects from a stored template plus its submitted field data,
 	/// and resolves which repeater or nested table item is active.

@@ -6,6 +6,7 @@ using Meldanix.Unity.UnityForm;
 using Meldanix.Unity.Scripts.Utilities;
 
 namespace Meldanix.Unity.Scripts.Runtime.EventExecutors.UnityForm {
+	using Field = Meldanix.Unity.UnityForm.Field;
 	/// <summary>
 	/// Serialization classes for the UnityForm scripts
 	/// </summary>
