@@ -7,6 +7,7 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using Meldanix.Applications.Web;
 using Meldanix.Applications.Web.Utilities;
+using Meldanix.Applications.Web.UI;
 
 namespace Meldanix.Controls.Web
 {

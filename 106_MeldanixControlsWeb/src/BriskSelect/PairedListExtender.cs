@@ -12,7 +12,7 @@ namespace Meldanix.Controls.Web.BriskSelect
     /// </summary>
     [Designer(typeof(PairedListDesigner))]
     [System.Web.UI.TargetControlType(typeof(PairedListBox))]
-    public class PairedListExtender : Meldanix.Controls.Web.OBExtenderControlBase
+    public class PairedListExtender : OBExtenderControlBase
     {
         #region Properties
 
