@@ -56,7 +56,7 @@ namespace Meldanix.Controls.Web.Login
 		private Login _login = null;
 		private BrowserType _browserType = BrowserType.None;
 		protected HttpSessionState _httpSessionState = HttpContext.Current.Session;
-		private EmbeddedResourceProvider.EmbeddedResourceManager embeddedResourceManager = HttpContext.Current.GetEmbeddedResourceManager();
+		private Meldanix.Applications.Web.EmbeddedResourceProvider.EmbeddedResourceManager embeddedResourceManager = HttpContext.Current.GetEmbeddedResourceManager();
 		private bool _enableInstitution = false;
 		private bool _enableChallengeLogon = false;
 		private bool _domainRequired = false;
