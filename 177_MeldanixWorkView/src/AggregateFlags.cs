@@ -98,5 +98,15 @@ namespace Meldanix.WorkView
         IsExactlyForConfiguredClass = 0x4000,
         TemplateAggregate = 0x8000,
         UserEditable = 0x10000,
+        // Other names 120's WVClassAggregate gives the flags above (its binding events name the bit each one sets).
+        ByClass = FilterByClassIDForObjectsToTouch,
+        Maintenance = IsForAttributeMaintenance,
+        EnableLiveUpdates = EnableLiveUpdate,
+        UseBuckets = UseBucketsForTarget,
+        ScopeLocal = UseLocalAttributeForTarget,
+        ScopeRelated = UseRelatedAttributeForTarget,
+        ScopeFormula = UseCalculatedSource,
+        Absolute = UseLocalAttributeForSource,
+        Relative = UseRelatedAttributeForSource,
     }
 }

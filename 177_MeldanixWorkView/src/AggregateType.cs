@@ -40,5 +40,7 @@ namespace Meldanix.WorkView
         DBSum = 26,
         WVCount = 27,
         WVSum = 28,
+        RelatedAttributeFormulaBucketLists = 29,
+        Repeating = 30,
     }
 }

@@ -25,5 +25,11 @@ namespace Meldanix.WorkView
         Form = 9,
         SecondaryForm = 10,
         SecondaryLongForm = 11,
+        Annotation = 12,
+        // Other names 120's WVClass gives the types above: class associations, and the form
+        // associations (Compose, Edit) that it sequences in one list with Form and Annotation.
+        ClassOne = Class,
+        Compose = Form,
+        Edit = Annotation,
     }
 }

@@ -36,5 +36,7 @@ namespace Meldanix.WorkView
 
         // Names the callers use; no caller or data shows their numbers, so they take unused ones.
         SQLPopulated = 0x8,
+        FindOnInsert = 0x10,
+        AlwaysLookupFailsIfNoMatches = 0x20,
     }
 }

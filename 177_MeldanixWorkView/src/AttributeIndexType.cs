@@ -25,5 +25,11 @@ namespace Meldanix.WorkView
         /// Force unique values with unique ID appended.
         /// </summary>
         CompositeUnique = 3,
+        /// <summary>
+        /// The names 120's WVClass and WVAttribute give the composite index: attributes of this
+        /// type form the class's composite key.
+        /// </summary>
+        Composite = CompositeUnique,
+        CompositeIndex = CompositeUnique,
     }
 }

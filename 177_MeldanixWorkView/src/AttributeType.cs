@@ -263,5 +263,13 @@ namespace Meldanix.WorkView
         longinteger = 174,
         timesync = 175,
         wvDataNone = 176,
+        /// <summary>
+        /// The names 120's WVClass pieces give the Relation type: an attribute that points at a
+        /// related class (RelatedClass, RelatedClassID).
+        /// </summary>
+        ClassKeyword = Relation,
+        CrossRef = Relation,
+        RelatedObject = Relation,
+        RelationTo = Relation,
     }
 }

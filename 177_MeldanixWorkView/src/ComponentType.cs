@@ -189,5 +189,7 @@ namespace Meldanix.WorkView
         FilterControl = Filter,
         FilterComponent = Filter,
         TabsComponent = Tabs,
+        // The name 120's WVClass gives a screen whose data source is a class.
+        ScreenForClass = Screen,
     }
 }

@@ -349,6 +349,8 @@ namespace Meldanix.WorkView
         WORKVIEWON_VALIDATE = 0x10000,
         WORKVIEWON_VALIDATE_DELETE = 0x20000,
         WORKVIEWON_VALIDATE_SAVE = 0x40000,
+        // The name 120's WVClassAggregate gives the on-demand event.
+        EvalOnDemand = OnDemand,
     }
 
     /// <summary>
@@ -1170,6 +1172,7 @@ namespace Meldanix.WorkView
         Revision = 115,
         Sequence = 116,
         SubID = 117,
+        Keyword = 118,
     }
 
     public enum StockAttributeMaskDefinitions
