@@ -305,5 +305,15 @@ namespace Meldanix.WorkView
         /// </summary>
         FLAGS_EXTERNALLY_LINKED = ODBCExternal,
         FLAGS_USE_EXTERNAL_SERVER_TABLE = LinkedExternal,
+
+        /// <summary>
+        /// The names 024's WorkView core reads these bits under: the N prefix of a Unicode
+        /// external table, the LOB broker filter query, the own table of an external class, and
+        /// the composite key ID an external extension adds to the view.
+        /// </summary>
+        IsUnicode = ExternalTableIsUnicode,
+        LOBableClass = LOBBrokerExternal,
+        ISEXTERNAL = External,
+        CompositeKeyID = CompositeKeyIDIncludedInView,
     }
 }
