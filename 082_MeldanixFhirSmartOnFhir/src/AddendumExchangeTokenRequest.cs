@@ -42,7 +42,7 @@ namespace Meldanix.Fhir.SmartOnFhir
                 ClientCredentialStyle = ClientCredentialStyle,
                 ClientId = ClientId,
                 ClientSecret = ClientSecret,
-                Parameters = new System.Collections.Generic.Dictionary<string, string>()
+                Parameters = new Parameters()
             };
             // A null parameter collection yields an empty one, so callers can add to the clone
             // without a null check.

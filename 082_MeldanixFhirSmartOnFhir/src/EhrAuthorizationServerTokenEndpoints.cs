@@ -237,7 +237,7 @@ namespace Meldanix.Fhir.SmartOnFhir
 
                 _logger.LogInformation("Attempting to find Discovery Document at {0}", discoveryEndpoint);
 
-                DiscoveryResponse response;
+                DiscoveryDocumentResponse response;
                 using (var track = _logger.LogPerformanceTrace(string.Format(CultureInfo.InvariantCulture, "HTTP GET {0}", discoveryEndpoint)))
                 using (HttpResponseMessage httpResponse = await _client.GetAsync(discoveryEndpoint).ConfigureAwait(false))
                 {

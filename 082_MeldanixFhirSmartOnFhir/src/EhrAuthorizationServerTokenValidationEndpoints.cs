@@ -106,7 +106,7 @@ namespace Meldanix.Fhir.SmartOnFhir
 
             _logger.LogInformation("Looking for Jwks endpoint in discovery document at '{0}'", uri);
 
-            DiscoveryResponse response;
+            DiscoveryDocumentResponse response;
             using (var track = _logger.LogPerformanceTrace(string.Format(CultureInfo.InvariantCulture, "HTTP GET {0}", uri)))
             using (HttpResponseMessage httpResponse = await _client.GetAsync(uri).ConfigureAwait(false))
             {

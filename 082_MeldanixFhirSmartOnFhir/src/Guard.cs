@@ -9,7 +9,7 @@ namespace Meldanix.Fhir.SmartOnFhir
         /// Null throws ArgumentNullException while empty or whitespace throws ArgumentException,
         /// letting callers tell the two apart.
         /// </summary>
-        public static void StringIsNotNullOrWhitespace(string value, string name)
+        public static void StringIsNotNullOrWhitespace(this string value, string name)
         {
             if (value is null)
                 throw new ArgumentNullException(name);

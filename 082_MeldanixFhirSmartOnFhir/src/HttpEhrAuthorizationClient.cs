@@ -135,7 +135,7 @@ namespace Meldanix.Fhir.SmartOnFhir
 
                 _logger.LogInformation("Token response received.");
                 // Only property names are traced here so token values never reach the log.
-                _logger.LogTrace("Response = {0}", string.Join(", ", tokenResponse.Json.Properties().Select(p => p.Name)));
+                _logger.LogTrace("Response = {0}", string.Join(", ", JObject.Parse(tokenResponse.Raw).Properties().Select(p => p.Name)));
 
                 _logger.LogInformation("Attempting to validate tokens.");
                 using (_logger.LogPerformanceTrace("ValidateTokensAsync"))
@@ -145,7 +145,7 @@ namespace Meldanix.Fhir.SmartOnFhir
                 _logger.LogInformation("Token validation successful.");
 
                 var context = new Dictionary<string, object>();
-                foreach (var claim in tokenResponse.Json)
+                foreach (var claim in JObject.Parse(tokenResponse.Raw))
                 {
                     // The id_token is left out of the context since it is returned separately; the
                     // access token and every other property are kept.
@@ -195,11 +195,11 @@ namespace Meldanix.Fhir.SmartOnFhir
                 scope: scope,
                 redirectUri: _config.RedirectUri.AbsoluteUri,
                 state: state,
-                extra: new Dictionary<string, string>
+                extra: new Parameters(new Dictionary<string, string>
                 {
                     { "launch", launch },
                     { "aud", issuer }
-                });
+                }));
 
             AuthorizeResponse authzResponse = null;
 

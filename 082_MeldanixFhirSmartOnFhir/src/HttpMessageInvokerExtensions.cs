@@ -53,7 +53,7 @@ namespace Meldanix.Fhir.SmartOnFhir
 
         internal static async Task<TokenResponse> RequestTokenExchangeTokenAsync(this HttpMessageInvoker client, TokenExchangeTokenRequest request, CancellationToken cancellationToken = default)
         {
-            var i = request.Clone();
+            var i = request.Clone<TokenExchangeTokenRequest>();
 
             i.Parameters.AddRequired(OidcConstants.TokenRequest.GrantType, OidcConstants.GrantTypes.TokenExchange);
             i.Parameters.AddRequired(OidcConstants.TokenRequest.SubjectToken, request.SubjectToken);

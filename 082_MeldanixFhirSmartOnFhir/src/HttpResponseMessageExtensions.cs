@@ -14,12 +14,11 @@ namespace Meldanix.Fhir.SmartOnFhir
         /// Parses an HttpResponseMessage into a discovery response object used for validation.
         /// </summary>
         /// <param name="message">The message.</param>
-        public static async Task<DiscoveryResponse> ToDiscoveryResponseAsync(this HttpResponseMessage message, DiscoveryPolicy policy = null)
+        public static async Task<DiscoveryDocumentResponse> ToDiscoveryResponseAsync(this HttpResponseMessage message, DiscoveryPolicy policy = null)
         {
             // The status code is not checked here; the body is parsed whatever the status, leaving
             // validation to the caller or the policy.
-            string jsonString = await message.Content.ReadAsStringAsync().ConfigureAwait(false);
-            return new DiscoveryResponse(jsonString, policy);
+            return await ProtocolResponse.FromHttpResponseAsync<DiscoveryDocumentResponse>(message, policy).ConfigureAwait(false);
         }
 
         /// <summary>
@@ -28,9 +27,8 @@ namespace Meldanix.Fhir.SmartOnFhir
         /// <param name="message">The message.</param>
         public static async Task<TokenResponse> ToTokenResponseAsync(this HttpResponseMessage message)
         {
-            string jsonString = await message.Content.ReadAsStringAsync().ConfigureAwait(false);
             // The body is parsed as a token response without looking at the HTTP status.
-            return new TokenResponse(jsonString);
+            return await ProtocolResponse.FromHttpResponseAsync<TokenResponse>(message).ConfigureAwait(false);
         }
     }
 }

@@ -46,7 +46,7 @@ namespace Meldanix.Fhir.SmartOnFhir
                 return endpointSetting;
             }
             _logger.LogInformation("Token Endpoint not found in configuration. Searching in Discovery Document");
-            DiscoveryResponse disco;
+            DiscoveryDocumentResponse disco;
             using (_logger.LogPerformanceTrace("GetDiscoveryDocumentAsync"))
             {
                 // Both endpoint lookups share one discovery cache, so resolving the token and key
@@ -70,7 +70,7 @@ namespace Meldanix.Fhir.SmartOnFhir
                 return endpointSetting;
             }
             _logger.LogInformation("Jwks Endpoint not found in configuration. Searching in Discovery Document");
-            DiscoveryResponse disco;
+            DiscoveryDocumentResponse disco;
             using (_logger.LogPerformanceTrace("GetDiscoveryDocumentAsync"))
             {
                 disco = await GetDiscoveryDocumentAsync().ConfigureAwait(false);
@@ -83,7 +83,7 @@ namespace Meldanix.Fhir.SmartOnFhir
         /// A discovery error is turned into an exception so that no endpoint is ever read from a
         /// failed document.
         /// </summary>
-        private async Task<DiscoveryResponse> GetDiscoveryDocumentAsync()
+        private async Task<DiscoveryDocumentResponse> GetDiscoveryDocumentAsync()
         {
             var disco = await _cache.GetAsync().ConfigureAwait(false);
             if (disco.IsError)

@@ -52,7 +52,7 @@ namespace Meldanix.Fhir.SmartOnFhir
                 ClientCredentialStyle = ClientCredentialStyle,
                 ClientId = ClientId,
                 ClientSecret = ClientSecret,
-                Parameters = new System.Collections.Generic.Dictionary<string, string>()
+                Parameters = new Parameters()
             };
             if (Parameters != null)
             {
