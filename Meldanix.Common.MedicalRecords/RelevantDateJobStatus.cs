@@ -7,6 +7,9 @@ namespace Meldanix.Common.MedicalRecords
         Processing,
         Complete,
         Active,
-        Suspended
+        Suspended,
+        Cancelled,
+        Paused,
+        Scheduled
     }
 }

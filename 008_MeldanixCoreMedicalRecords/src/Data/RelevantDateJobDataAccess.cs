@@ -89,7 +89,7 @@ namespace Meldanix.Core.MedicalRecords.Data
         /// to long.
         /// </summary>
         private static readonly IQuery _selectMaxDocumentIDForDocumentType = Select
-            .Columns(SQLMaxOf(itemdata.Columns.ITEMNUM))
+            .Columns(FunctionExtensions.SQLMaxOf(itemdata.Columns.ITEMNUM))
             .From<itemdata>()
             .Where.Column(itemdata.Columns.ITEMTYPENUM).Equals.Value
             .EndQuery;
@@ -99,7 +99,7 @@ namespace Meldanix.Core.MedicalRecords.Data
         /// exclusive lower bound, so the smallest ID is still inside the first range.
         /// </summary>
         private static readonly IQuery _selectMinDocumentIDForDocumentType = Select
-            .Columns(SQLMinOf(itemdata.Columns.ITEMNUM))
+            .Columns(FunctionExtensions.SQLMinOf(itemdata.Columns.ITEMNUM))
             .From<itemdata>()
             .Where.Column(itemdata.Columns.ITEMTYPENUM).Equals.Value
             .EndQuery;
