@@ -1473,7 +1473,7 @@ namespace Meldanix.Core.MedicalRecords
                 // Overriding security because the 
                 // members of given DocumentDeficiencyList may not have access to view the document
                 // but have permission to edit the actual deficiency
-                IDisposable securityOverride = session.Security.OverrideDocumentPrivilegeChecks(deficiency.DocumentID, Privilege.DocumentRead);
+                IDisposable securityOverride = session.Security.OverrideDocumentPrivilegeChecks(deficiency.DocumentID, DocumentPrivilege.DocView);
                 session.Security.AddKeyToSecurityMapList(securityOverride);
             }
 
@@ -1837,7 +1837,7 @@ namespace Meldanix.Core.MedicalRecords
 
             // Overriding security because we would not be able to see the document just created, 
             // because we may not have privileges to view it.
-            IDisposable securityOverride = session.Security.OverrideDocumentPrivilegeChecks(createdDocument.ID, Privilege.DocumentRead);
+            IDisposable securityOverride = session.Security.OverrideDocumentPrivilegeChecks(createdDocument.ID, DocumentPrivilege.DocView);
             session.Security.AddKeyToSecurityMapList(securityOverride);
 
             return createdDocument;
