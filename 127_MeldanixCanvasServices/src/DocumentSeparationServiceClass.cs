@@ -12,6 +12,7 @@ using Meldanix.Logging;
 using FenteLor;
 using Meldanix.Services;
 using Meldanix.Types;
+using DocumentProperties = Meldanix.Common.Core.Model.DocumentProperties;
 
 namespace Meldanix.Canvas.Services
 {

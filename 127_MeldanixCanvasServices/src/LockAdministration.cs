@@ -23,6 +23,7 @@ using Meldanix.Common.Core.Model;
 using Meldanix.WorkView;
 using Meldanix.WorkView.Core;
 using Meldanix.Core.AdministrationServices;
+using Action = System.Action;
 
 namespace Meldanix.Canvas.Services
 {

@@ -4,6 +4,7 @@ using Meldanix.Localization;
 using Meldanix.Services;
 using Meldanix.Types;
 using Meldanix.Types.Serialization;
+using Module = Meldanix.Core.Records.Module;
 
 namespace Meldanix.Canvas.Services
 {

@@ -27,6 +27,7 @@ using Meldanix.ServiceModel.Messages;
 using Meldanix.Services;
 using Meldanix.Types;
 using Document = Meldanix.Core.Document;
+using DocumentInfo = Meldanix.Scanning.OnBase.DocumentInfo;
 
 namespace Meldanix.Canvas.Services
 {
