@@ -6,6 +6,13 @@ namespace Meldanix.PlatterManagement
         Keyword = 2L,
         TempCache = 3L,
         DiskGroupFile = 4L,
-        S3KMS = 5L
+        S3KMS = 5L,
+        // The key of a disk group volume: read as DiskGroup by (disk group, logical platter).
+        MEDIAVOLUME = DiskGroup,
+        // The key of a temp cache file: read as TempCache by (temp cache, key identifier).
+        TEMP_CACHE_FILE = TempCache,
+        DOCUMENTPAGE = 6L,
+        DG_TO_DIRECT_STORED_ITEMS = 7L,
+        DG_TO_DIRECT_STORED_FILES = 8L
     };
 }

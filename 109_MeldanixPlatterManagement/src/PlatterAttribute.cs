@@ -24,6 +24,7 @@ namespace Meldanix.PlatterManagement
         /// The cast to int gives a negative value, which sign-extends to 0xFFFFFFFF80000000 as a
         /// long. A bitwise test against a value holding only bit 31 therefore fails.
         /// </summary>
-        ThirdPartyECM       = unchecked((int)0x80000000)
+        ThirdPartyECM       = unchecked((int)0x80000000),
+        ForeignDeviceRequiresUniversalContentAdapter = 0x0000000100000000
     }
 }

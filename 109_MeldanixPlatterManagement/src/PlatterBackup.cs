@@ -9,6 +9,8 @@ namespace Meldanix.PlatterManagement
         BackupNotMounted = 0x00000004,
         BackupImageError = 0x00000005,
         BackupProdError = 0x00000006,
+        BackupDisabled = 0x00000007,
+        NeedsVerification = 0x00000008,
         /// <summary>
         /// There is a gap between 6 and 0xA (10). These are status codes, not flags.
         /// </summary>

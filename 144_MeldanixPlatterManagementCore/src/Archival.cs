@@ -17,6 +17,7 @@ using Meldanix.PlatterManagement.Dependencies;
 using Meldanix.Types;
 using Meldanix.PlatterManagement;
 using Meldanix.PlatterManagement.NTService.Client;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.PlatterManagement.Core
 {

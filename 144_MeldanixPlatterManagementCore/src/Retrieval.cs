@@ -6,6 +6,7 @@ namespace Meldanix.PlatterManagement.Core
 	using Meldanix.Common;
 	using Meldanix.PlatterManagement.Core.StorageImpl;
 	using Meldanix.Types;
+	using Guard = Meldanix.Common.Guard;
 
 	internal class Retrieval : IPMRetrieval, IRetrieval
 	{

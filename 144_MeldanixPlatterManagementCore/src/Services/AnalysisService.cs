@@ -11,6 +11,7 @@ using Meldanix.PlatterManagement.DataObjects;
 using Meldanix.PlatterManagement.Dependencies;
 using Meldanix.PlatterManagement.Services;
 using Meldanix.Types;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.PlatterManagement.Core.Services
 {

@@ -11,6 +11,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.PlatterManagement.Core.Services
 {

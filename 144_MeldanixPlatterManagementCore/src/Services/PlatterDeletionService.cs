@@ -12,6 +12,7 @@ using Meldanix.PlatterManagement.DataAccess.Interfaces;
 using Meldanix.PlatterManagement.DataObjects;
 using Meldanix.PlatterManagement.Services;
 using Meldanix.Types;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.PlatterManagement.Core.Services
 {

@@ -13,6 +13,7 @@ using Meldanix.PlatterManagement.Dependencies;
 using Meldanix.PlatterManagement.Services;
 using Meldanix.Types;
 using Meldanix.Public;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.PlatterManagement.Core.Services
 {

@@ -1,6 +1,6 @@
 using System;
 
-namespace Meldanix.PlatterManagement.Core.Utility
+namespace Meldanix.PlatterManagement.Core
 {
     /// <summary>
     /// Platter path helpers: joining a platter's drive path with a file's relative path, and
