@@ -6,6 +6,10 @@ namespace Meldanix.PlatterManagement
         ReUpload = 2,
         Scrub = 3,
         Purge = 4,
-        S3Upload = 1001
+        S3Upload = 1001,
+        UploadFile = Upload,
+        PutFile = 5,
+        PutS3 = S3Upload,
+        ManualS3UploadWaitingForChecksum = 1002
     };
 }

@@ -62,6 +62,16 @@ namespace Meldanix
             return string.Equals(value, other, StringComparison.CurrentCultureIgnoreCase);
         }
 
+        /// <summary>
+        /// The first length characters of the value, or the whole value when it is shorter.
+        /// </summary>
+        public static string Left(this string value, int length)
+        {
+            if (value == null || value.Length <= length)
+                return value;
+            return value.Substring(0, length);
+        }
+
         public static string ToLowerCurrentCulture(this string value)
         {
             return value.ToLower(CultureInfo.CurrentCulture);

@@ -12,6 +12,8 @@ namespace FenteLor {
 		private long _logicalplatternum;
 		private string _filepath = FenteLor.Common.Default.ONBASE_DEFAULT_STRING;
 		private string _aliaspath = FenteLor.Common.Default.ONBASE_DEFAULT_STRING;
+		private long _physicalplatternum;
+		private long _offset;
 		private static string _tableName;
 		[NonSerializedAttribute()]
 		private static TableDefinition _tableDef = initTableDef();
@@ -22,7 +24,9 @@ namespace FenteLor {
 			public static readonly IntegerColumn LOGICALPLATTERNUM = DatabaseColumn.Create<IntegerColumn>("logicalplatternum", _tableDef);
 			public static readonly CharColumn FILEPATH = DatabaseColumn.Create<CharColumn>("filepath", _tableDef);
 			public static readonly CharColumn ALIASPATH = DatabaseColumn.Create<CharColumn>("aliaspath", _tableDef);
-			public static readonly AllColumns All = DatabaseColumn.Create(new DatabaseColumn[] { DISKGROUPNUM, LOGICALPLATTERNUM, FILEPATH, ALIASPATH });
+			public static readonly IntegerColumn PHYSICALPLATTERNUM = DatabaseColumn.Create<IntegerColumn>("physicalplatternum", _tableDef);
+			public static readonly IntegerColumn OFFSET = DatabaseColumn.Create<IntegerColumn>("offset", _tableDef);
+			public static readonly AllColumns All = DatabaseColumn.Create(new DatabaseColumn[] { DISKGROUPNUM, LOGICALPLATTERNUM, FILEPATH, ALIASPATH, PHYSICALPLATTERNUM, OFFSET });
 		}
 
 		public static class ColumnNames
@@ -31,6 +35,8 @@ namespace FenteLor {
 			public const string LOGICALPLATTERNUM = "logicalplatternum";
 			public const string FILEPATH = "filepath";
 			public const string ALIASPATH = "aliaspath";
+			public const string PHYSICALPLATTERNUM = "physicalplatternum";
+			public const string OFFSET = "offset";
 		}
 
 		protected internal override TableDefinition GetTableDefinition(){
@@ -54,6 +60,16 @@ namespace FenteLor {
 		set { setFieldIfDifferent<string>(ref _aliaspath, value, "aliaspath"); }
 	}
 
+	public long physicalplatternum {
+		get { return _physicalplatternum; }
+		set { setFieldIfDifferent<long>(ref _physicalplatternum, value, "physicalplatternum"); }
+	}
+
+	public long offset {
+		get { return _offset; }
+		set { setFieldIfDifferent<long>(ref _offset, value, "offset"); }
+	}
+
 	public static string TableName {
 		get { if (_tableName  == null) {_tableName = typeof(dgfnpathalias).Name; } return _tableName; }
 	}
@@ -64,6 +80,8 @@ namespace FenteLor {
 			objectMapper.MapColumn(ref _logicalplatternum, Columns.LOGICALPLATTERNUM);
 			objectMapper.MapColumn(ref _filepath, Columns.FILEPATH);
 			objectMapper.MapColumn(ref _aliaspath, Columns.ALIASPATH);
+			objectMapper.MapColumn(ref _physicalplatternum, Columns.PHYSICALPLATTERNUM);
+			objectMapper.MapColumn(ref _offset, Columns.OFFSET);
 		});
 	}
 
@@ -78,11 +96,13 @@ namespace FenteLor {
 	}
 
 	internal static TableDefinition initTableDef() {
-		var columns = new ColumnDefinition[4] {
+		var columns = new ColumnDefinition[6] {
 				new ColumnDefinition("diskgroupnum",DataType.Integer) {Property = "_diskgroupnum", IsPrimary = true, IsIdentity = false, MaxNumKey = 0},
 				new ColumnDefinition("logicalplatternum",DataType.Integer) {Property = "_logicalplatternum", IsPrimary = true, IsIdentity = false, MaxNumKey = 0},
 				new ColumnDefinition("filepath",DataType.Char,255) {Property = "_filepath", IsPrimary = true, IsIdentity = false, MaxNumKey = 0},
 				new ColumnDefinition("aliaspath",DataType.Char,255) {Property = "_aliaspath", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
+				new ColumnDefinition("physicalplatternum",DataType.Integer) {Property = "_physicalplatternum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
+				new ColumnDefinition("offset",DataType.Integer) {Property = "_offset", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 			};
 		var tableDef = new TableDefinition("dgfnpathalias", columns, new IndexDefinition[0], DbSpace.None, typeof(dgfnpathalias), "dranerel");
 		return tableDef;

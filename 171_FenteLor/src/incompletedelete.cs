@@ -17,6 +17,9 @@ namespace FenteLor {
 		private long _filesize;
 		private long _deletemethod;
 		private long _scrubmethod;
+		private long _itemnum;
+		private long _fileremovereason;
+		private long _flags;
 		private static string _tableName;
 		[NonSerializedAttribute()]
 		private static TableDefinition _tableDef = initTableDef();
@@ -31,7 +34,10 @@ namespace FenteLor {
 			public static readonly IntegerColumn FILESIZE = DatabaseColumn.Create<IntegerColumn>("filesize", _tableDef);
 			public static readonly IntegerColumn DELETEMETHOD = DatabaseColumn.Create<IntegerColumn>("deletemethod", _tableDef);
 			public static readonly IntegerColumn SCRUBMETHOD = DatabaseColumn.Create<IntegerColumn>("scrubmethod", _tableDef);
-			public static readonly AllColumns All = DatabaseColumn.Create(new DatabaseColumn[] { DISKGROUPNUM, LOGICALPLATTERNUM, PHYSICALPLATTERNUM, FILEPATH, OFFSET, FILESIZE, DELETEMETHOD, SCRUBMETHOD });
+			public static readonly IntegerColumn ITEMNUM = DatabaseColumn.Create<IntegerColumn>("itemnum", _tableDef);
+			public static readonly IntegerColumn FILEREMOVEREASON = DatabaseColumn.Create<IntegerColumn>("fileremovereason", _tableDef);
+			public static readonly IntegerColumn FLAGS = DatabaseColumn.Create<IntegerColumn>("flags", _tableDef);
+			public static readonly AllColumns All = DatabaseColumn.Create(new DatabaseColumn[] { DISKGROUPNUM, LOGICALPLATTERNUM, PHYSICALPLATTERNUM, FILEPATH, OFFSET, FILESIZE, DELETEMETHOD, SCRUBMETHOD, ITEMNUM, FILEREMOVEREASON, FLAGS });
 		}
 
 		public static class ColumnNames
@@ -44,6 +50,9 @@ namespace FenteLor {
 			public const string FILESIZE = "filesize";
 			public const string DELETEMETHOD = "deletemethod";
 			public const string SCRUBMETHOD = "scrubmethod";
+			public const string ITEMNUM = "itemnum";
+			public const string FILEREMOVEREASON = "fileremovereason";
+			public const string FLAGS = "flags";
 		}
 
 		protected internal override TableDefinition GetTableDefinition(){
@@ -83,6 +92,21 @@ namespace FenteLor {
 		set { setFieldIfDifferent<long>(ref _scrubmethod, value, "scrubmethod"); }
 	}
 
+	public long itemnum {
+		get { return _itemnum; }
+		set { setFieldIfDifferent<long>(ref _itemnum, value, "itemnum"); }
+	}
+
+	public long fileremovereason {
+		get { return _fileremovereason; }
+		set { setFieldIfDifferent<long>(ref _fileremovereason, value, "fileremovereason"); }
+	}
+
+	public long flags {
+		get { return _flags; }
+		set { setFieldIfDifferent<long>(ref _flags, value, "flags"); }
+	}
+
 	public static string TableName {
 		get { if (_tableName  == null) {_tableName = typeof(incompletedelete).Name; } return _tableName; }
 	}
@@ -97,6 +121,9 @@ namespace FenteLor {
 			objectMapper.MapColumn(ref _filesize, Columns.FILESIZE);
 			objectMapper.MapColumn(ref _deletemethod, Columns.DELETEMETHOD);
 			objectMapper.MapColumn(ref _scrubmethod, Columns.SCRUBMETHOD);
+			objectMapper.MapColumn(ref _itemnum, Columns.ITEMNUM);
+			objectMapper.MapColumn(ref _fileremovereason, Columns.FILEREMOVEREASON);
+			objectMapper.MapColumn(ref _flags, Columns.FLAGS);
 		});
 	}
 
@@ -111,7 +138,7 @@ namespace FenteLor {
 	}
 
 	internal static TableDefinition initTableDef() {
-		var columns = new ColumnDefinition[8] {
+		var columns = new ColumnDefinition[11] {
 				new ColumnDefinition("diskgroupnum",DataType.Integer) {Property = "_diskgroupnum", IsPrimary = true, IsIdentity = false, MaxNumKey = 0},
 				new ColumnDefinition("logicalplatternum",DataType.Integer) {Property = "_logicalplatternum", IsPrimary = true, IsIdentity = false, MaxNumKey = 0},
 				new ColumnDefinition("physicalplatternum",DataType.Integer) {Property = "_physicalplatternum", IsPrimary = true, IsIdentity = false, MaxNumKey = 0},
@@ -120,6 +147,9 @@ namespace FenteLor {
 				new ColumnDefinition("filesize",DataType.Integer) {Property = "_filesize", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 				new ColumnDefinition("deletemethod",DataType.Integer) {Property = "_deletemethod", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 				new ColumnDefinition("scrubmethod",DataType.Integer) {Property = "_scrubmethod", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
+				new ColumnDefinition("itemnum",DataType.Integer) {Property = "_itemnum", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
+				new ColumnDefinition("fileremovereason",DataType.Integer) {Property = "_fileremovereason", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
+				new ColumnDefinition("flags",DataType.Integer) {Property = "_flags", IsPrimary = false, IsIdentity = false, MaxNumKey = 0},
 			};
 		var tableDef = new TableDefinition("incompletedelete", columns, new IndexDefinition[0], DbSpace.None, typeof(incompletedelete), "dranerel");
 		return tableDef;

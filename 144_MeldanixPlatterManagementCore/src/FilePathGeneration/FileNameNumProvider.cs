@@ -16,7 +16,7 @@ namespace Meldanix.PlatterManagement.Core.FilePathGeneration
         {
             // The key provider is fixed to the filename key; the false argument's meaning is
             // defined by BufferableMaxNumKeyProvider, not here.
-            _keyProvider = new BufferableMaxNumKeyProvider(context, LegacyKeys.KeyFilename, false);
+            _keyProvider = new BufferableMaxNumKeyProvider(context, LegacyKeys.FileNameNum, false);
         }
 
         #endregion Constructors

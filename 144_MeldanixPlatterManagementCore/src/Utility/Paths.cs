@@ -23,5 +23,30 @@ namespace Meldanix.PlatterManagement.Core
         {
             return string.Equals(path, NotCreated, StringComparison.OrdinalIgnoreCase);
         }
+
+        /// <summary>
+        /// The server of a UNC path (\\server\share\...); empty for a drive or local path.
+        /// </summary>
+        internal static string GetFileServerNameFromPath(string path)
+        {
+            if (string.IsNullOrEmpty(path) || !(path.StartsWith(@"\\") || path.StartsWith("//")))
+                return string.Empty;
+            string rest = path.Substring(2);
+            int end = rest.IndexOfAny(new[] { '\\', '/' });
+            return end < 0 ? rest : rest.Substring(0, end);
+        }
+
+        /// <summary>
+        /// The extension stored files of the file type get: its own extension, else the one its
+        /// MIME type gives on the data source.
+        /// </summary>
+        internal static string GetExtension(string dataSourceName, Meldanix.IFileType fileType)
+        {
+            if (fileType == null)
+                return string.Empty;
+            if (!string.IsNullOrEmpty(fileType.Extension))
+                return fileType.Extension;
+            return fileType.GetMimeTypeExtension(dataSourceName) ?? string.Empty;
+        }
     }
 }

@@ -5,5 +5,7 @@ namespace Meldanix.Common.Core.Model.PlatterManagement {
         OperationCanceled = 2,
         None = 3,
         DatabaseFailure = 4,
+        AnalysisSettingUnknown = 5,
+        Unknown = 6
     }
 }

@@ -5,5 +5,10 @@ namespace Meldanix.Common.Core.Model.PlatterManagement {
         PMProbFoundOverallSuccess = 2,
         PMProbFoundOverallFailure = 3,
         PMAllOK = 4,
+        Success = PMAllOK,
+        Passed = PMAllOK,
+        Warning = PMProbFoundOverallSuccess,
+        Error = PMFailed,
+        Undetermined = 5
     }
 }

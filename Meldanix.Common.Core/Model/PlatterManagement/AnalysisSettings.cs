@@ -3,12 +3,12 @@ using System;
 namespace Meldanix.Common.Core.Model.PlatterManagement {
     public class AnalysisSettings {
         public void Validate() { throw new NotImplementedException(); }
-        public object DiskGroup { get; set; }
-        public object Volume { get; set; }
-        public object AnalyzeCopy { get; set; }
-        public object AgainstCopy { get; set; }
-        public object AnalysisType { get; set; }
-        public object Flags { get; set; }
-        public object ChecksumType { get; set; }
+        public long DiskGroup { get; set; }
+        public long Volume { get; set; }
+        public long AnalyzeCopy { get; set; }
+        public long AgainstCopy { get; set; }
+        public AnalysisType AnalysisType { get; set; }
+        public AnalysisFlags Flags { get; set; }
+        public AnalysisChecksumType ChecksumType { get; set; }
     }
 }

@@ -5,5 +5,6 @@ namespace Meldanix.Common.Core.Model.PlatterManagement {
         AutoDeletionRule = 2,
         EncryptionMigration = 3,
         AUTODELETION = 4,
+        None = 5
     }
 }

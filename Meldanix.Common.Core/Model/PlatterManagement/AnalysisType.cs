@@ -4,5 +4,6 @@ namespace Meldanix.Common.Core.Model.PlatterManagement {
         FILESIZE = 1,
         ENHANCED = 2,
         EXTENDED = 3,
+        ExistenceOnly = 4
     }
 }

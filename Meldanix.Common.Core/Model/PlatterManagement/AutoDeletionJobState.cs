@@ -6,5 +6,6 @@ namespace Meldanix.Common.Core.Model.PlatterManagement {
         Denied = 3,
         Waiting = 4,
         Any = 5,
+        Approved = 6
     }
 }

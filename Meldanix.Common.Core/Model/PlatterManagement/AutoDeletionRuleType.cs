@@ -3,5 +3,8 @@ namespace Meldanix.Common.Core.Model.PlatterManagement {
         ClosedVolumes = 0,
         ClosedDuration = 1,
         Invalid = 2,
+        ClosedVolumeThreshold = ClosedVolumes,
+        ClosedDayThreshold = ClosedDuration,
+        None = 3
     }
 }

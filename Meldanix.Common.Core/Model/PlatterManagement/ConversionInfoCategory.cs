@@ -1,4 +1,5 @@
 namespace Meldanix.Common.Core.Model.PlatterManagement {
     public enum ConversionInfoCategory {
+        Logging = 0
     }
 }

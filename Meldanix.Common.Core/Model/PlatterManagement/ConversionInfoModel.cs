@@ -4,9 +4,9 @@ namespace Meldanix.Common.Core.Model.PlatterManagement {
     public class ConversionInfoModel {
         public ConversionInfoModel() { }
         public ConversionInfoModel(object arg1) { }
-        public object Key { get; set; }
-        public object ValueType { get; set; }
-        public object Category { get; set; }
-        public object Value { get; set; }
+        public string Key { get; set; }
+        public int ValueType { get; set; }
+        public int Category { get; set; }
+        public string Value { get; set; }
     }
 }

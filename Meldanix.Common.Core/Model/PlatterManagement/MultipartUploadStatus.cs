@@ -3,5 +3,6 @@ namespace Meldanix.Common.Core.Model.PlatterManagement {
         Complete = 0,
         InProgress = 1,
         Unknown = 2,
+        Orphaned = 3
     }
 }
