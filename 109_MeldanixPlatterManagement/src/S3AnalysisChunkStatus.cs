@@ -5,6 +5,7 @@ namespace Meldanix.PlatterManagement
     /// </summary>
     public enum S3AnalysisChunkStatus : int
     {
+        NotStarted = 0,
         Incomplete = 1,
         Completed = 2
     }

@@ -13,5 +13,6 @@ namespace Meldanix.ObjectStorage
         ClientException = 5,
         PermissionsError = 6,
         NoObjectFound = 7,
+        LocalNothingFound = 8,
     }
 }

@@ -18,6 +18,7 @@ using Meldanix.Types;
 using Meldanix.PlatterManagement;
 using Meldanix.PlatterManagement.NTService.Client;
 using Guard = Meldanix.Common.Guard;
+using Meldanix.PlatterManagement.Core.Utility;
 
 namespace Meldanix.PlatterManagement.Core
 {

@@ -1045,7 +1045,7 @@ namespace Meldanix.PlatterManagement.Core
         /// logFailures is set and the native side left an error message, so a plain "not found"
         /// with an empty buffer is silent.
         /// </summary>
-        public bool Exists( IPMLogger logger, string filePath, String alias, bool logFailures = true )
+        public bool Exists( IPMLogger logger, string filePath, String alias = null, bool logFailures = true )
         {
             bool bExists = false;
 

@@ -77,7 +77,7 @@ namespace Meldanix.PlatterManagement.Core
         /// </summary>
         bool RemoveFromIdFileNewStatus(IPMLogger logger, string idFilePath, PhysicalPlatter platter, string newStatus);
 
-        bool Exists(IPMLogger logger, string filePath, string @alias, bool logFailures = true);
+        bool Exists(IPMLogger logger, string filePath, string @alias = null, bool logFailures = true);
 
         long GetFileSize(IPMLogger logger, string filePath);
 

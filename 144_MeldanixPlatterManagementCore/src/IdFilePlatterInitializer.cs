@@ -18,7 +18,7 @@ namespace Meldanix.PlatterManagement.Core
         public void SetupPlatter(PhysicalPlatter platter)
         {
             // Copies without a path (backup, foreign) have no ID file.
-            if (Paths.IsEqualToNotCreated(platter.LastUsedDrive))
+            if (Utility.Paths.IsEqualToNotCreated(platter.LastUsedDrive))
                 return;
 
             if (!_context.Factory.GetIDFileAccess().AddToIdFile(platter, platter.LastUsedDrive))

@@ -15,5 +15,14 @@ namespace Meldanix
         {
             ServiceModel.CollectionExtensions.AddRange(collection, items);
         }
+
+        /// <summary>
+        /// Removes each item of items from collection; items it does not hold are skipped.
+        /// </summary>
+        public static void RemoveRange<T>(this ICollection<T> collection, IEnumerable<T> items)
+        {
+            foreach (T item in items)
+                collection.Remove(item);
+        }
     }
 }

@@ -12,6 +12,7 @@ using Meldanix.PlatterManagement.DataAccess.Extensions;
 using Meldanix.PlatterManagement.DataAccess.Interfaces;
 using Meldanix.PlatterManagement.DataObjects;
 using FenteLor;
+using Schema = FenteLor;
 using Logicalplatter = FenteLor.logicalplatter;
 using AutoDelJob = FenteLor.autodeljob;
 using AutoDelJobHistory = FenteLor.autodeljobhistory;

@@ -1,6 +1,7 @@
 using Meldanix.PlatterManagement.DataObjects;
 using System;
 using System.Text.RegularExpressions;
+using Meldanix.PlatterManagement.Core.Utility;
 
 namespace Meldanix.PlatterManagement.Core.IDFile
 {

@@ -13,7 +13,7 @@ namespace Meldanix.PlatterManagement.Core.Logging
     {
         public bool Write(int errorCode, string message)
         {
-            return ErrorViewerWriter.Write(errorCode, message, logLevel: LogLevel.Error);
+            return ErrorViewerWriter.Write(errorCode, message, LogLevel.Error);
         }
 
         public bool Write(int errorCode, string message, bool displayFullStack)

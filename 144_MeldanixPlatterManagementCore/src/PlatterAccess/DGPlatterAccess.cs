@@ -5,6 +5,7 @@ using Meldanix.PlatterManagement.DataObjects;
 using Meldanix.PlatterManagement.Dependencies;
 using Meldanix.PlatterManagement.Core.StorageImpl.ObjectStorage;
 using System;
+using Meldanix.PlatterManagement.Core.Utility;
 
 namespace Meldanix.PlatterManagement.Core.PlatterAccess
 {

@@ -16,6 +16,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using ThirdPartyECM = Meldanix.PlatterManagement.Core.StorageImpl.ThirdPartyECM;
+using Meldanix.PlatterManagement.Core.Utility;
 namespace Meldanix.PlatterManagement.Core.PlatterAccess
 {
     // This class is a container for accessing to the platters in a volume

@@ -434,7 +434,7 @@ namespace Meldanix.PlatterManagement.Core.Services
                     LastActivity = s3AnalysisJob.LastActivity,
                     LastError = s3AnalysisJob.LastError,
                     TotalChunks = chunkStatuses.Count(),
-                    CompletedChunks = chunkStatuses.Where(x => x == S3AnalysisChunkStatus.Complete).Count()
+                    CompletedChunks = chunkStatuses.Where(x => x == S3AnalysisChunkStatus.Completed).Count()
                 }.BackingElement;
             }
             else

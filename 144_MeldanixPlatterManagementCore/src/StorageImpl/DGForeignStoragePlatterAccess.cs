@@ -5,6 +5,7 @@ namespace Meldanix.PlatterManagement.Core.StorageImpl
     using Meldanix.PlatterManagement.Core.PlatterAccess;
     using Meldanix.PlatterManagement.Core.Streams;
     using Meldanix.PlatterManagement.DataObjects;
+    using Meldanix.PlatterManagement.Core.Utility;
 
     /// <summary>
     /// Provides Foreign access support for platters

@@ -1,6 +1,6 @@
 using System;
 
-namespace Meldanix.PlatterManagement.Core
+namespace Meldanix.PlatterManagement.Core.Utility
 {
     /// <summary>
     /// Platter path helpers: joining a platter's drive path with a file's relative path, and
@@ -17,6 +17,11 @@ namespace Meldanix.PlatterManagement.Core
         internal static string Combine(string platterPath, string relativePath)
         {
             return platterPath.TrimEnd('\\', '/') + "\\" + relativePath.TrimStart('\\', '/');
+        }
+
+        internal static string Combine(string platterPath, string folder, string relativePath)
+        {
+            return Combine(Combine(platterPath, folder), relativePath);
         }
 
         internal static bool IsEqualToNotCreated(string path)

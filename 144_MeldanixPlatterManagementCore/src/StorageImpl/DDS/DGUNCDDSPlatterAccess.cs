@@ -1,6 +1,7 @@
 using Meldanix.PlatterManagement.Core.PlatterAccess;
 using Meldanix.PlatterManagement.DataObjects;
 using System;
+using Meldanix.PlatterManagement.Core.Utility;
 
 namespace Meldanix.PlatterManagement.Core.StorageImpl.DDS
 {

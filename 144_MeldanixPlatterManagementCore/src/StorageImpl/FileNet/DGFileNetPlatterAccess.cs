@@ -9,6 +9,7 @@ using Meldanix.PlatterManagement.Core.Logging;
 namespace Meldanix.PlatterManagement.Core.StorageImpl.FileNet
 {
 	using Dependencies;
+	using Meldanix.PlatterManagement.Core.Utility;
 
 	/// <summary>
 	/// FileNet platter access class

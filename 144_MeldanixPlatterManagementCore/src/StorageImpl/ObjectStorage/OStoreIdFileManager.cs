@@ -32,7 +32,7 @@ namespace Meldanix.PlatterManagement.Core.StorageImpl.ObjectStorage
             {
                 // Only NotFound leads to a new ID file; any other failure, such as access denied,
                 // throws, so that a bucket is not claimed on a transient error.
-                if (idFileResult.ErrorCode == ResultCode.NotFound)
+                if (idFileResult.ErrorCode == ResultCode.ObjectNotFound)
                 {
                     var idFile = new OStoreIdFile
                     {

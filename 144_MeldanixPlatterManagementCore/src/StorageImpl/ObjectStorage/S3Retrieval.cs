@@ -132,7 +132,7 @@ namespace Meldanix.PlatterManagement.Core.StorageImpl.ObjectStorage
                 {
                     // A missing object is an expected outcome and is not logged; only other errors
                     // are, and only when file logging is on.
-                    if (result.ErrorCode != ResultCode.FileNotFound && context.Logger.IsFileLoggingActive)
+                    if (result.ErrorCode != ResultCode.ObjectNotFound && context.Logger.IsFileLoggingActive)
                     {
                         string errmessage = string.Format("Error {0} accessing metadata for file \"{1}\" in bucket \"{2}\"", result.ErrorStr, objectKey, iBucket.Name);
 

@@ -4,6 +4,7 @@ using System.Security.Cryptography;
 using Meldanix.ObjectStorage;
 using Core = Meldanix.PlatterManagement.Core;
 using Meldanix.PlatterManagement.Core.Streams;
+using Meldanix.PlatterManagement.Core.Utility;
 
 namespace Meldanix.PlatterManagement.Core.StorageImpl.ObjectStorage
 {

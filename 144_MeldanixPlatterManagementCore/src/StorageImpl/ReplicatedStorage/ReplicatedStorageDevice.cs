@@ -9,6 +9,7 @@ using Meldanix.PlatterManagement.DataAccess.Interfaces;
 using Meldanix.PlatterManagement.DataObjects;
 
 using Meldanix.PlatterManagement.Core.PlatterAccess;
+using Meldanix.PlatterManagement.Core.Utility;
 
 namespace Meldanix.PlatterManagement.Core.StorageImpl.ReplicatedStorage
 {

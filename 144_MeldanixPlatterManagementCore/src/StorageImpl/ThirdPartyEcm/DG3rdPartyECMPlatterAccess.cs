@@ -3,6 +3,7 @@ using System;
 using Meldanix.PlatterManagement.DataAccess.Interfaces;
 using Meldanix.PlatterManagement.Core.PlatterAccess;
 using Meldanix.PlatterManagement.DataObjects;
+using Meldanix.PlatterManagement.Core.Utility;
 
 namespace Meldanix.PlatterManagement.Core.StorageImpl.ThirdPartyECM
 {

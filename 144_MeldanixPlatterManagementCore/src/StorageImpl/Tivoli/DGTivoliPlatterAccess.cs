@@ -3,6 +3,7 @@ namespace Meldanix.PlatterManagement.Core.StorageImpl.Tivoli
     using Meldanix.PlatterManagement.Core.PlatterAccess;
     using Meldanix.PlatterManagement.Core.StorageImpl;
     using Meldanix.PlatterManagement.DataObjects;
+    using Meldanix.PlatterManagement.Core.Utility;
 
     /// <summary>
     /// Provides Tivoli storage access for PM.
