@@ -5,6 +5,7 @@ using Meldanix.ReportingDashboards.Shared;
 using Meldanix.ReportingDashboards.Shared.Enumerations;
 using Meldanix.ReportingDashboards.Shared.SqlQueryEngine;
 using Meldanix.Types;
+using Meldanix.Workflow.Shared;
 
 namespace Meldanix.Core.ReportServices.QueryEngines
 {

@@ -3,5 +3,6 @@ namespace Meldanix.Common.Core.Model.PlatterManagement {
         Unknown = 0,
         Cancelled = 1,
         Running = 2,
+        Complete = 3
     }
 }

@@ -7,5 +7,8 @@ namespace Meldanix.Common.Core.Model.PlatterManagement {
         Done = 4,
         Pending = 5,
         Complete = 6,
+        PendingStart = 7,
+        Processing = 8,
+        PendingCleanup = 9
     }
 }

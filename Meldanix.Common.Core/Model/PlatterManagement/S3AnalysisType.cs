@@ -1,4 +1,5 @@
 namespace Meldanix.Common.Core.Model.PlatterManagement {
     public enum S3AnalysisType {
+        MetadataCheck = 0
     }
 }

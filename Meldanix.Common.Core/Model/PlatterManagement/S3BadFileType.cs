@@ -4,5 +4,6 @@ namespace Meldanix.Common.Core.Model.PlatterManagement {
         FileSizeDoesNotMatch = 1,
         None = 2,
         Unknown = 3,
+        ProcessingError = 4
     }
 }

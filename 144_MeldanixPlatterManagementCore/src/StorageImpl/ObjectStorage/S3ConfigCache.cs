@@ -4,6 +4,7 @@ using Meldanix.Common.Core;
 using Meldanix.PlatterManagement.DataAccess;
 using Meldanix.PlatterManagement.DataObjects;
 using Meldanix.ObjectStorage;
+using EncryptionType = Meldanix.ObjectStorage.EncryptionType;
 
 namespace Meldanix.PlatterManagement.Core.StorageImpl.ObjectStorage
 {
@@ -208,7 +209,7 @@ namespace Meldanix.PlatterManagement.Core.StorageImpl.ObjectStorage
                 return new Encryption(EncryptionType.None);
             }
 
-            return new Encryption(EncryptionType.S3kms, kmsKeyID);
+            return new Encryption(EncryptionType.AWSKMS, kmsKeyID);
         }
     }
 }
