@@ -21,6 +21,7 @@ using FenteLor;
 using DbList = Meldanix.Data.Legacy.DataObjectListBase<Meldanix.Common.Core.Keywords.KeywordType>;
 using KeyRecord = FenteLor.keyworddataset;
 using ParameterInfo = Meldanix.Data.ParameterInfo;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core
 {

@@ -126,6 +126,7 @@ namespace Meldanix.Core
             RegisterWorkflowLicense = isSet(sysexTable.autoauthflags, (long)AuthenticationFlags.RegisterAsWorkflowLicense);
             AutoCorrectWorkstationRegistration = isSet(sysexTable.autoauthflags, (long)AuthenticationFlags.AutoCorrectWorkstationRegistration);
             UseRealNameForInternalMail = isSet(sysexTable.autoauthflags, (long)AuthenticationFlags.UseRealNamesForInternalMail);
+            AllowFailoverToInteractiveMode = isSet(sysexTable.autoauthflags, (long)AuthenticationFlags.AllowFailoverToInteractiveMode);
             // A locale or code page of 0 is not set: the log uses the server's culture, and callers
             // fall back to their own text encoding.
             ServerLogLocale = sysexTable.loglocale > 0 ? CultureInfo.GetCultureInfo((int)sysexTable.loglocale) : CultureInfo.CurrentCulture;
@@ -302,6 +303,11 @@ namespace Meldanix.Core
         /// authentication flag).
         /// </summary>
         public bool UseRealNameForInternalMail { get; private set; }
+
+        /// <summary>
+        /// Whether automated authentication falls back to interactive mode when automated registration fails.
+        /// </summary>
+        public bool AllowFailoverToInteractiveMode { get; private set; }
 
         public CultureInfo ServerLogLocale { get; private set; }
 

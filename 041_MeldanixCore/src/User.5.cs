@@ -1114,6 +1114,15 @@ namespace Meldanix.Core
 
         #endregion Document Folder Note Privileges
 
+        /// <summary>
+        /// The security keyword flag that marks a user name keyword: the same bit as
+        /// SecurityKeywordAdvanced.UserName.
+        /// </summary>
+        public enum KeyWordFlags1 : long
+        {
+            LONGNAME = SecurityKeywordAdvanced.UserName,
+        }
+
     }// class User
 
 } // namespace Meldanix.Core

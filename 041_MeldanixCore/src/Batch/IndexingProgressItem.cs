@@ -6,6 +6,7 @@ using Meldanix.Core.Audit;
 using Meldanix.Core.PlatterManagement;
 using Meldanix.Common;
 using Meldanix.Types;
+using Factory = Meldanix.Core.PlatterManagement.Factory;
 
 namespace Meldanix.Core.Batch
 {

@@ -16,6 +16,7 @@ using Meldanix.Data.StaticQuery;
 using Meldanix.Keywords;
 using FenteLor;
 using Microsoft.Extensions.Logging;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.Forms
 {

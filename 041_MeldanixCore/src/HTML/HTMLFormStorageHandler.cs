@@ -19,6 +19,7 @@ namespace Meldanix.Core.HTML
   using Meldanix.Types;
   using KeywordRecord = Meldanix.Common.Core.Keywords.KeywordRecord;
   using Guard = Meldanix.Common.Guard;
+  using Factory = Meldanix.Core.PlatterManagement.Factory;
 
   /// <summary>
   /// The storage handler used to save electronic forms on all displaytypes except for JSON 

@@ -7,6 +7,7 @@ using Meldanix.Core.Scanning.Data;
 using Meldanix.Data;
 
 using System.ComponentModel;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.Scanning
 {

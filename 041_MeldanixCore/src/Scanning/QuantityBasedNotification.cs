@@ -5,6 +5,7 @@ using Meldanix.Core.Data;
 using Meldanix.Core.Notifications;
 using Meldanix.Logging;
 using System;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.Scanning
 {

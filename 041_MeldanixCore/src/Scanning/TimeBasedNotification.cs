@@ -8,6 +8,7 @@ using Meldanix.Logging;
 using System;
 using System.Linq;
 using System.Text;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.Scanning
 {

@@ -15,6 +15,7 @@ using Meldanix.Logging;
 using Meldanix.Logging.Legacy;
 using FenteLor;
 using LogLevel = Microsoft.Extensions.Logging.LogLevel;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.Forms.Data
 {

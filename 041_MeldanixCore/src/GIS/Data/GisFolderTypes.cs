@@ -14,6 +14,7 @@ using Meldanix.Workflow;
 using Meldanix.Core;
 using Meldanix;
 using Meldanix.Data;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.GIS.Data
 {

@@ -16,6 +16,7 @@ using Meldanix.Core;
 using Meldanix;
 using Meldanix.Data;
 using Meldanix.Data.Database;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.GIS.Data
 {
