@@ -30,6 +30,12 @@ namespace Meldanix.Workflow {
     /// Other spelling of Equal that callers use.
     /// </summary>
     EqualTo = Equal,
+    // The names 120's operator display strings give the comparisons above.
+    IsGreaterThan = GreaterThan,
+    IsGreaterThanOrEqualTo = GreaterThanOrEqual,
+    IsLessThan = LessThan,
+    IsLessThanOrEqualTo = LessThanOrEqual,
+    Falls = FallsOn,
     DOES_NOT_CONTAIN_IN_LIST = 20,
     Greater = 21,
     GreaterEqual = 22,

@@ -47,6 +47,8 @@ namespace Meldanix.WorkView
 
         All = Read | Create | Write | Delete | History | Control | ObjectEdit,
         AllRights = All,
+        // As the sibling AccessRight of 155 defines it.
+        CanDoAnything = CanView | CanCreate | CanModify | CanDelete | CanViewHistory,
 
         // Names the callers use; no caller or data shows their numbers, so they take unused ones.
         AR_Update = 0x100,

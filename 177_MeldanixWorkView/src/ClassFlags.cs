@@ -243,6 +243,8 @@ namespace Meldanix.WorkView
 
         ClassIsOdbc = ODBCExternal,
 
+        ODBC = ODBCExternal,
+
         ExternalODBCClass = ODBCExternal,
 
         ClassIsLocalOdbc = LinkedExternal,

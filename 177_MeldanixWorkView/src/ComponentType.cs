@@ -184,6 +184,7 @@ namespace Meldanix.WorkView
         VIEW = 86,
         Fab = 87,
         LaunchScannedDoc = 88,
+        FilterColumn = 89,
 
         // Other names the mobile callers give the types above.
         FilterControl = Filter,
@@ -191,5 +192,34 @@ namespace Meldanix.WorkView
         TabsComponent = Tabs,
         // The name 120's WVClass gives a screen whose data source is a class.
         ScreenForClass = Screen,
+        // The names 120's table cell and column components give their types.
+        Cell = TableCell,
+        Column = TableColumn,
+        // The names 120's repository item factory gives the stored component types.
+        ATTRIBUTE = Attribute,
+        BUTTON = Button,
+        CARD = Card,
+        CELL = TableCell,
+        QUERYCOLUMNS = TableColumnCollection,
+        QUERYCOLUMN = TableColumn,
+        QUERYROWS = TableRowCollection,
+        QUERYROW = TableRow,
+        DOCUMENTVIEWER = Document,
+        FILTERCOLUMNS = FilterColumnCollection,
+        FILTERCOLUMN = FilterColumn,
+        DATAPRESENTER = DataPresenter,
+        HYPERLINK = Hyperlink,
+        INLINEFRAME = IFrame,
+        IMAGE = Image,
+        IMAGEBUTTON = ImageButton,
+        LABEL = Label,
+        LINEBREAK = LineBreak,
+        PANEL = Panel,
+        SCREEN = Screen,
+        SEPARATOR = Separator,
+        SNIPPET = Snippet,
+        TABLE = Table,
+        TEMPLATE = Template,
+        WORKVIEWQUERY = Toolbar,
     }
 }

@@ -577,6 +577,12 @@ namespace Meldanix.WorkView
         WV_APP = Application,
         // The name the configuration repository reads the floating action button under.
         MobileFab = FloatingActionButton,
+        // The owner type 120 gives the WSDL and LOB broker info of a class.
+        WorkView = Class,
+        // The names 120 reads a floating action button under, and gives the scope of its
+        // operations when they are copied.
+        MobileFloatingActionButton = FloatingActionButton,
+        MobileFloatingActionButtonOperation = FloatingActionButton,
 
         // Names the callers use; no caller or data shows their numbers, so they take unused ones.
         ActionCardSet = 1001,

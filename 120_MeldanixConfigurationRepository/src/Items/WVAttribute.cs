@@ -780,7 +780,7 @@ namespace Meldanix.Configuration.Repository.Items
 			foreach (WVClass cls in classes)
 			{
 				bool attributeInClass = false;
-				long[][] dataAddresses = RepositoryUtils.GetAttributeIdsFromTokensInString(cls.ClassTitle);
+				List<long[]> dataAddresses = RepositoryUtils.GetAttributeIdsFromTokensInString(cls.ClassTitle);
 				foreach (long[] dataAddr in dataAddresses)
 				{
 					if (cls.GetAttributesForDataAddress(dataAddr, out var classAttributes))
@@ -811,7 +811,7 @@ namespace Meldanix.Configuration.Repository.Items
 			foreach (WVClass cls in classes)
 			{
 				bool attributeInClass = false;
-				long[][] dataAddresses = RepositoryUtils.GetAttributeIdsFromTokensInString(cls.ScreenTitle);
+				List<long[]> dataAddresses = RepositoryUtils.GetAttributeIdsFromTokensInString(cls.ScreenTitle);
 				foreach (long[] dataAddr in dataAddresses)
 				{
 					if (cls.GetAttributesForDataAddress(dataAddr, out var classAttributes))

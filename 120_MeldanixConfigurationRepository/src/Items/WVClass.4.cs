@@ -588,7 +588,7 @@ namespace Meldanix.Configuration.Repository.Items
 
             dataObject.flags = dataObject.flags.SetFlag(
                 flag,
-                enable: true);
+                true);
 
             LinkedServerName = server;
             LinkedServerDBName = database;
@@ -608,7 +608,7 @@ namespace Meldanix.Configuration.Repository.Items
             ClearExternalClassInformation();
             dataObject.flags = dataObject.flags.SetFlag(
                 ClassFlags.ExternalODBCClass,
-                enable: true);
+                true);
 
             // In the system calls only update the password if it's different than what we have now.
             //		otherwise the system calls cause us to lose the saved database password.
@@ -631,7 +631,7 @@ namespace Meldanix.Configuration.Repository.Items
             ClearExternalClassInformation();
             dataObject.flags = dataObject.flags.SetFlag(
                 ClassFlags.ClassContentsFromDEF,
-                enable: true);
+                true);
         }
 
         public void SetExternalClassTypeAsEISFilled()
@@ -639,7 +639,7 @@ namespace Meldanix.Configuration.Repository.Items
             ClearExternalClassInformation();
             dataObject.flags = dataObject.flags.SetFlag(
                 ClassFlags.ExternalEISClass,
-                enable: true);
+                true);
         }
 
         public void SetClassScreenInformation(

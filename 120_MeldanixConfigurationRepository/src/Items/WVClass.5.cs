@@ -264,7 +264,7 @@ namespace Meldanix.Configuration.Repository.Items
             string[] strRawDataAddresses = { ClassTitle, ScreenTitle };
             foreach (string raw in strRawDataAddresses)
             {
-                long[][] parsedTokens = RepositoryUtils.GetAttributeIdsFromTokensInString(raw);
+                List<long[]> parsedTokens = RepositoryUtils.GetAttributeIdsFromTokensInString(raw);
                 foreach (long[] parsedToken in parsedTokens)
                 {
                     AttributeInfo[] attrInfo;

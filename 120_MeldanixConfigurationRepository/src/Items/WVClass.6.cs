@@ -22,9 +22,9 @@ namespace Meldanix.Configuration.Repository.Items
     public partial class WVClass : RepositoryItem<rmclass>, IUserGroupAccessWithRights<AccessRight>, IWVApplicationScope, Common.Core.WorkView.IWVClass, ISupportWorkViewEvents, IScriptEventSource
     {
         private static readonly Func<rmclass, long> fnGetID = (o) => (o.classid);
-        private static readonly Action<rmclass, long> fnSetID = (o, v) => (o.classid = v);
+        private static readonly Action<rmclass, long> fnSetID = (o, v) => o.classid = v;
         private static readonly Func<rmclass, string> fnGetName = (o) => (o.classname);
-        private static readonly Action<rmclass, string> fnSetName = (o, v) => (o.classname = v);
+        private static readonly Action<rmclass, string> fnSetName = (o, v) => o.classname = v;
 
         #region IScriptEventSource
         public string GetScriptKey(ComponentScriptEventType scriptType)
@@ -138,7 +138,7 @@ namespace Meldanix.Configuration.Repository.Items
         {
             // The override is synchronous, so the async class lookup is run to completion here and
             // blocks the caller until every class is loaded.
-            IEnumerable<WVClass> classes = AsyncUtils.RunSynchronously<RepositoryItemList<WVClass>>(() => GetClassesAsync(Repository));
+            IEnumerable<WVClass> classes = AsyncUtils.RunSynchronously<RepositoryItemList<WVClass>>(() => GetClassesAsync(Repository, CancellationToken.None));
             // Only association classes hold attributes that point at other classes; the first
             // attribute whose RelatedClassID matches this class is renamed to the new class name.
             foreach (WVClass classItem in classes.Where(x => x.IsAssociationClass))

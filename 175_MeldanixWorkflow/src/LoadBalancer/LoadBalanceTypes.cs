@@ -37,6 +37,9 @@ namespace Meldanix.Workflow.LoadBalancer
         WFAppUser = Users,
         WFUserGroup = Groups,
         WFRole = Roles,
+        // The member type of a rules-based load balancing queue (120's default recipient check);
+        // no code or data gives its number.
+        RulesBased = 12,
     }
 
     /// <summary>
