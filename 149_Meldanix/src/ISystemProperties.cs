@@ -41,6 +41,8 @@ namespace Meldanix
 		LifeCycleQueue = 29,
 		Partitioned = 30,
 		NonInstitutionalQueue = 31,
+		// The level 0 (no level) that 120's WVClass compares a repository's level with.
+		ZeroL = None,
 	}
 
 	/// <summary>

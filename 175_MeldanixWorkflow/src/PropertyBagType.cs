@@ -11,5 +11,8 @@ namespace Meldanix.Workflow {
     Scoped = 1,
     PersistentWorkItem = 2,
     ClientSession = 3,
+    // The names 120's API task report gives the scoped and persistent bags.
+    ScopedSession = Scoped,
+    PersistantSession = PersistentWorkItem,
   }
 }

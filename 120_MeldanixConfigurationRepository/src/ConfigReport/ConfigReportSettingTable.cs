@@ -17,6 +17,14 @@ namespace Meldanix.Configuration.Repository.ConfigReport
             ColumnNames = columnNameList;
         }
 
+        /// <summary>
+        /// The column names given one by one.
+        /// </summary>
+        public ConfigReportSettingTable(string name, params string[] columnNames)
+            : this(name, (IEnumerable<string>)columnNames)
+        {
+        }
+
         public IEnumerable<string> ColumnNames { get; private set; }
         public IEnumerable<string[]> ColumnValues
         {

@@ -751,7 +751,8 @@ namespace Meldanix.Workflow.DatabaseFlags
         IsDisabled  = (ulong)0x0000000000000001,
         LogExecution = (ulong)0x0000000000000002,
         CreateAsInactiveObject = (ulong)0x0000000000000004, // It does not affect the UI, but is here for completeness in case we ever want a UI for setting the flag
-        CreateObjectsAsInactive = CreateAsInactiveObject // the name ApiTask reads it under
+        CreateObjectsAsInactive = CreateAsInactiveObject, // the name ApiTask reads it under
+        Disabled = IsDisabled // the name 120's WFApiTask reads it under
     }
 
     [Flags]

@@ -12,7 +12,5 @@ namespace Meldanix.Core.Workflow.Common.Enumerations
         Global = 5,
         Partitioned = 6,
         NonInstitutionalQueue = 7,
-        // The level 0 that 120's WVClass compares against (no level set).
-        ZeroL = 0,
     }
 }

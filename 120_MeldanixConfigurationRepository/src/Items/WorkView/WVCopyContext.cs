@@ -2,6 +2,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Configuration;
@@ -351,8 +352,8 @@ namespace Meldanix.Configuration.Repository.Items.WorkView
             bool sequenceChanged = false;
 
             // Get the existing child sequence on the old parent
-            List<RepositoryItem> oldParentSequence = (await sourceParentItem.Repository.RelationshipManager.GetChildrenAsync<RepositoryItem>(sourceParentItem, childItemKey)).ToList();
-            List<RepositoryItem> newParentSequence = (await parentToUpdate.Repository.RelationshipManager.GetChildrenAsync<RepositoryItem>(parentToUpdate, childItemKey)).ToList();
+            List<RepositoryItem> oldParentSequence = (await sourceParentItem.Repository.RelationshipManager.GetChildrenAsync<RepositoryItem>(sourceParentItem, childItemKey, CancellationToken.None)).ToList();
+            List<RepositoryItem> newParentSequence = (await parentToUpdate.Repository.RelationshipManager.GetChildrenAsync<RepositoryItem>(parentToUpdate, childItemKey, CancellationToken.None)).ToList();
 
             // Map these into the newly copied items
             List<RepositoryItem> newChildSequence = new List<RepositoryItem>();
