@@ -288,7 +288,7 @@ namespace Meldanix.Rendering.Print
         {
             var margin = new Margins(_settings.MarginTop, _settings.MarginBottom, _settings.MarginLeft, _settings.MarginRight);
 
-            if (_settings.MarginDuplexType != MarginDuplex.None && pageIndex % 2 == 1)
+            if (_settings.MarginDuplexType != MarginDuplex.Simplex && pageIndex % 2 == 1)
             {
                 if (_settings.MarginDuplexType == MarginDuplex.HorizontalDuplex)
                 {
