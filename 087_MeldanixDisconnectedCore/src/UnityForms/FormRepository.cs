@@ -889,6 +889,14 @@ namespace Meldanix.Disconnected.Core.UnityForms
             return false;
         }
 
+        /// <summary>
+        /// NOT IMPLEMENTED
+        /// </summary>
+        public UnityFormInstance GetFormInstance(FormInstanceData instanceData)
+        {
+            throw new NotImplementedException();
+        }
+
         #endregion Save
 
         #region Document
