@@ -1,5 +1,6 @@
 using System;
 using Meldanix.Common.Core;
+using Meldanix.WorkView.Shared.Attributes;
 
 namespace Meldanix.Integrations.Messaging.OffRamp.REST
 {
