@@ -102,6 +102,18 @@ namespace Meldanix.Integrations.MessageBroker
 			return sb.ToString();
 		}
 
+		/// <summary>
+		/// The sequence of a message: the item type's own root element, then the related document
+		/// attachments.
+		/// </summary>
+		protected override XmlSchemaSequence generateXmlSchemaSequence()
+		{
+			XmlSchemaSequence sequence = new XmlSchemaSequence();
+			this.addMessageItemTypeSchema(sequence);
+			this.addRelatedDocumentAttachments(sequence);
+			return sequence;
+		}
+
 		private void addMessageItemTypeSchema(XmlSchemaSequence sequence)
 		{
 			var addMessageItemTypeSchema = _messageTypeSchema.Items[0] as XmlSchemaElement;
