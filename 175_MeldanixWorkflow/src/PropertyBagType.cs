@@ -11,5 +11,6 @@ namespace Meldanix.Workflow {
     Scoped = 1,
     PersistentWorkItem = 2,
     ClientSession = 3,
+    WorkItemPersistent = PersistentWorkItem,
   }
 }

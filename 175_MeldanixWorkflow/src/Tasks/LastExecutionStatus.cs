@@ -17,6 +17,10 @@ public enum LastExecutionStatus
   Running,
   Incomplete,
   /// <summary>
+  /// The task ended with an exception.
+  /// </summary>
+  Exception,
+  /// <summary>
   /// The names under which callers set a finished task's result.
   /// </summary>
   Success = True,

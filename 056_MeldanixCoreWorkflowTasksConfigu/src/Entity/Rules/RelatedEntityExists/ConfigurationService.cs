@@ -21,7 +21,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Entity.Rules.RelatedEntityE
         {
             // ItemID.None is unsaved, so the context service will not narrow the launch context
             // until a type is chosen.
-            args.Configuration.Set<IItemID>( "RelatedEntityTypeId", ItemID.None );
+            args.Configuration.Set( "RelatedEntityTypeId", ItemID.None );
             args.Configuration.Set( "IsFilteringResults", false );
             args.Configuration.Set( "FilterField", string.Empty );
             args.Configuration.Set( "SourceType", (long)Meldanix.Common.Enumerations.EntityValueSourceType.Const );

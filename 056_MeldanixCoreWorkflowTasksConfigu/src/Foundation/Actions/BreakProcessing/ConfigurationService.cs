@@ -19,7 +19,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.BreakPro
         {
             // The default break type is the current task list. It is stored as long, so readers
             // must use TryGetValue<long>.
-            args.Configuration.Set<long>("BreakType", (long)BreakProcessingType.CurrentTaskList);
+            args.Configuration.Set("BreakType", (long)BreakProcessingType.CurrentTaskList);
         }
     }
 }

@@ -1,3 +1,4 @@
+using static Meldanix.Common.Core.WorkflowUtils;
 using System;
 using System.Text;
 using System.Windows;

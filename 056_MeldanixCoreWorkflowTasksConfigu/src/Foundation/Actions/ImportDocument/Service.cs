@@ -1,3 +1,4 @@
+using static Meldanix.Common.Core.WorkflowUtils;
 using DatabaseFlags = Meldanix.Workflow.DatabaseFlags;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.ImportDocument
@@ -30,7 +31,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.ImportDo
 		public new static readonly Guid ActionTypeID = Meldanix.Common.Core.WorkflowUtils.GetActionTypeID(Meldanix.Workflow.Tasks.ActionType.ImportDocument);
 
 		#region Initialization
-		public Service(ConfigurationModule module) : base(module, ActionTypeID, Meldanix.Localization.Strings.GetString("STR_RC_WFACTION_SYS_IMPORT_DOCUMENT"), Meldanix.Workflow.Tasks.TaskType.Action)
+		public Service(ConfigurationModule module) : base(module, ActionTypeID, Meldanix.Localization.Strings.GetString("STR_RC_WFACTION_SYS_IMPORT_DOCUMENT"), Meldanix.Workflow.TaskType.Action)
 		{
 		}
 		#endregion

@@ -1,3 +1,4 @@
+using static Meldanix.Common.Core.WorkflowUtils;
 using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;

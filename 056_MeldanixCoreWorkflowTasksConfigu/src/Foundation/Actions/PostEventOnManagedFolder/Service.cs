@@ -1,3 +1,4 @@
+using static Meldanix.Common.Core.WorkflowUtils;
 using System;
 using Meldanix.Common.Core.Workflow;
 using Meldanix.Common.Core.Workflow.Tasks;

@@ -1,3 +1,4 @@
+using static Meldanix.Common.Core.WorkflowUtils;
 using Meldanix.Common.Core.Workflow;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Core.Workflow.Tasks.Configuration.Attributes;

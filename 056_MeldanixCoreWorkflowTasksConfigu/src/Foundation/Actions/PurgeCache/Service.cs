@@ -1,3 +1,4 @@
+using static Meldanix.Common.Core.WorkflowUtils;
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.PurgeCache
 {
 	using System;

@@ -21,7 +21,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.SetMulti
 		public override long HelpTopicID => 1132L;
 
 		public Service(ConfigurationModule module)
-			: base(module, "9C87DF59-2D85-4D19-8B41-5408BA493291", ActionName, Meldanix.Workflow.Tasks.TaskType.Action)
+			: base(module, "9C87DF59-2D85-4D19-8B41-5408BA493291", ActionName, Meldanix.Workflow.TaskType.Action)
 		{
 		}
 

@@ -29,7 +29,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.SetPortf
 		public override TaskTypeAvailableIn AvailableIn => TaskTypeAvailableIn.Ecm;
 
 		public Service(ConfigurationModule module)
-			: base(module, "0EB277DB-2E87-4107-9954-810D60B908BB", Strings.GetString("STR_RC_WFACTION_SYS_SET_PORTFOLIO_AND_TEMPLATE", new object[0]), Meldanix.Workflow.Tasks.TaskType.Action)
+			: base(module, "0EB277DB-2E87-4107-9954-810D60B908BB", Strings.GetString("STR_RC_WFACTION_SYS_SET_PORTFOLIO_AND_TEMPLATE", new object[0]), Meldanix.Workflow.TaskType.Action)
 		{
 		}
 

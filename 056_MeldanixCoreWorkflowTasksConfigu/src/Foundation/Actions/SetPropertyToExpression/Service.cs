@@ -1,3 +1,4 @@
+using static Meldanix.Common.Core.WorkflowUtils;
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.SetPropertyToExpression
 {
     using Meldanix.Common.Core;

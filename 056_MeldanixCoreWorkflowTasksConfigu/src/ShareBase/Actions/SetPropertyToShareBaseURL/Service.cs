@@ -37,7 +37,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.ShareBase.Actions.SetProper
         /// <summary>
         /// Related configuration is supported for the same content types as the attribute above.
         /// </summary>
-        public override TaskTypeRelatedConfigurationInfo RelatedConfigurationInfo => TaskTypeRelatedConfigurationInfo.Create(TaskTypeRelatedConfigurationInfoMode.Supported, SupportedWorkItemContentTypes);
+        public override TaskTypeRelatedConfigurationInfo RelatedConfigurationInfo => TaskTypeRelatedConfigurationInfo.Create(Meldanix.Workflow.Tasks.TaskTypeRelatedConfigurationInfoMode.Supported, SupportedWorkItemContentTypes);
 
         protected override ITaskTypeConfigurationService2 GetConfigurationService()
             => new ConfigurationService(Module, this);

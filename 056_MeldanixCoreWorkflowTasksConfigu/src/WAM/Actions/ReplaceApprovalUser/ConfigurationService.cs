@@ -33,7 +33,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.WAM.Actions.ReplaceApproval
             // configuration and a missing value would be reported differently.
             args.Configuration.Set("ApproverType", (long)TaskConfiguration.ApproverTypeEnum.PromptForApprover);
             args.Configuration.Set("ReplacedApproverType", (long)TaskConfiguration.ReplacedApproverTypeEnum.CurrentUser);
-            args.Configuration.Set<bool>("PromptUserOnly", true);
+            args.Configuration.Set("PromptUserOnly", true);
         }
     }
 }

@@ -29,7 +29,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Rules.WorkViewObje
 		#region Creation
 
 		public Service(ConfigurationModule module)
-			: base(module, RuleTypeID, Strings.GetString("STR_RC_WFRULE_DOC_WORKVIEWOBJ_EXISTS"), Meldanix.Workflow.Tasks.TaskType.Rule)
+			: base(module, RuleTypeID, Strings.GetString("STR_RC_WFRULE_DOC_WORKVIEWOBJ_EXISTS"), Meldanix.Workflow.TaskType.Rule)
 		{
 		}
 		#endregion // Construction

@@ -13,7 +13,6 @@ using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Tasks;
 using Microsoft.Extensions.Logging;
 using Meldanix.Core.Workflow.Common.Enumerations;
-using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.Workflow.Tasks.ShareBase.Actions.SetPropertyToShareBaseURL
 {

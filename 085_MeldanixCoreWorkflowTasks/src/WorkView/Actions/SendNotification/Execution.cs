@@ -19,7 +19,6 @@ using Meldanix.WorkView;
 using Meldanix.WorkView.Enumerations;
 using Meldanix.WorkView.Providers;
 using Meldanix.WorkView.Services;
-using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.Workflow.Tasks.WorkView.Actions.SendNotification
 {

@@ -30,6 +30,16 @@ namespace Meldanix.Workflow.Tasks.Actions.CreatePdfTiffFile
         private bool _breakProcessingOnFailure;
         #endregion // Fields
 
+        #region Property keys
+        /// <summary>
+        /// The configuration keys the studio side reads and writes.
+        /// </summary>
+        public const string FlagPropertyKey = TaskConfigurationConstants.FlagsProperty;
+        public const string DocumentTypePropertyKey = TaskConfigurationConstants.DocumentType;
+        public const string InheritSelectedKeywordTypesPropertyKey = TaskConfigurationConstants.InheritSelectedKeywordTypes;
+        public const string BreakProcessingOnFailurePropertyKey = TaskConfigurationConstants.BreakProcessingOnFailure;
+        #endregion // Property keys
+
         #region Constructor
 
         public TaskConfiguration()
@@ -565,8 +575,12 @@ namespace Meldanix.Workflow.Tasks.Actions.CreatePdfTiffFile
             InheritAllKeys = 0x1000000,
             InheritSelectedKeys = 0x2000000,
             KeepColor = 0x4000000,
-            CreateTiffAsRenditionOfActiveDocument = 4,
-            InheritAllKeywords = 8,
+            CreateTiffAsRenditionOfActiveDocument = SaveAsRendition,
+            CreateTiffAsNewDocument = SaveAsNewDoc,
+            InheritAllKeywords = InheritAllKeys,
+            InheritSelectedKeywords = InheritSelectedKeys,
+            InitiateWorkflow = InitWF,
+            Color = KeepColor,
         }
 
         public enum PdfTiffGenerationTargetFileType
