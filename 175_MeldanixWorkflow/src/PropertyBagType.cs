@@ -14,5 +14,6 @@ namespace Meldanix.Workflow {
     // The names 120's API task report gives the scoped and persistent bags.
     ScopedSession = Scoped,
     PersistantSession = PersistentWorkItem,
+    WorkItemPersistent = PersistentWorkItem,
   }
 }
