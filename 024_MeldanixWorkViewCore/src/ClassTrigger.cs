@@ -660,7 +660,7 @@ namespace Meldanix.WorkView.Core
 		/// <param name="baseClass"></param>
 		private bool CheckApplicableExtensionClasses(IClass baseClass)
 		{
-			IClassCollection extendedClasses = baseClass.GetExtensionClasses();
+			ICoreObjectList<IClass> extendedClasses = baseClass.GetExtensionClasses(ClassFlags.NoFlags);
 			foreach (IClass extendedClass in extendedClasses)
 			{
 				// True as soon as any extension class, at any depth, does not inherit this
@@ -689,7 +689,7 @@ namespace Meldanix.WorkView.Core
 			// The base class is always first in the list; a class is recursed into only if it
 			// inherits the configuration, so a non-inheriting class cuts off its whole subtree.
 			idlist.Add(baseClass.ID);
-			IClassCollection extendedClasses = baseClass.GetExtensionClasses();
+			ICoreObjectList<IClass> extendedClasses = baseClass.GetExtensionClasses(ClassFlags.NoFlags);
 			foreach (IClass extendedClass in extendedClasses)
 			{
 				if ((extendedClass.Flags & ClassFlags.ExtendedClassesInheritConfiguration) == ClassFlags.ExtendedClassesInheritConfiguration)

@@ -1024,7 +1024,7 @@ namespace Meldanix.WorkView.Core
 					{
 						markFilterQueryAsNotCachable();
 						string specs = getAdvancedDataTimeSpec(true);
-						DateTime rel = _dateTime.MoveToFirstDayOfMonth();
+						DateTime rel = WorkViewUtility.MoveToFirstDayOfMonth(_dateTime);
 						value = getAdvancedDateTimeValueForMacro(rel, specs);
 						tokenDone = true;
 					}
@@ -1042,15 +1042,15 @@ namespace Meldanix.WorkView.Core
                         // the last day of the month.
                         if (_sourceString.ToUpper().Contains("LASTOFMONTH"))
                         {
-                            rel = _dateTime.MoveToLastDayOfMonth();
+                            rel = WorkViewUtility.MoveToLastDayOfMonth(_dateTime);
                         }
                         else if (_sourceString.ToUpper().Contains("LASTWEEKDAY"))
                         {
-                            rel = _dateTime.MoveToLastWeekDay();
+                            rel = WorkViewUtility.MoveToLastWeekDay(_dateTime);
                         }
                         else
                         {
-                            rel = _dateTime.MoveToLastBusinessDay();
+                            rel = WorkViewUtility.MoveToLastBusinessDay(_dateTime);
                         }
                         value = getAdvancedDateTimeValueForMacro(rel, specs);
 						tokenDone = true;
@@ -1202,22 +1202,22 @@ namespace Meldanix.WorkView.Core
 								break;
 							case 'F':
 							case 'f':
-								DateTime fom = _dateTime.MoveToFirstDayOfMonth();
+								DateTime fom = WorkViewUtility.MoveToFirstDayOfMonth(_dateTime);
 								value = getAdvancedDateTimeValueForMacro(fom, datespecs);
 								break;
 							case 'L':
 							case 'l':
-								DateTime eom = _dateTime.MoveToLastDayOfMonth();
+								DateTime eom = WorkViewUtility.MoveToLastDayOfMonth(_dateTime);
 								value = getAdvancedDateTimeValueForMacro(eom, datespecs);
 								break;
 							case 'W':
 							case 'w':
-								DateTime lastweekday = _dateTime.MoveToLastWeekDay();
+								DateTime lastweekday = WorkViewUtility.MoveToLastWeekDay(_dateTime);
 								value = getAdvancedDateTimeValueForMacro(lastweekday, datespecs);
 								break;
 							case 'B':
 							case 'b':
-								DateTime lastworkday = _dateTime.MoveToLastBusinessDay();
+								DateTime lastworkday = WorkViewUtility.MoveToLastBusinessDay(_dateTime);
 								value = getAdvancedDateTimeValueForMacro(lastworkday, datespecs);
 								break;
 							case ' ':

@@ -7,6 +7,8 @@ using Meldanix.WorkView.Providers;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.DependencyInjection.Extensions;
 using Meldanix.Common;
+using IItemListEntryDataAccess = Meldanix.WorkView.InterfaceServices.Interfaces.IItemListEntryDataAccess;
+using IDataSourceCacheProvider = Meldanix.WorkView.InterfaceServices.Interfaces.IDataSourceCacheProvider;
 
 namespace Meldanix.WorkView.InterfaceServices
 {

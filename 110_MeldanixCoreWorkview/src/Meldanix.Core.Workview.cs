@@ -87,6 +87,10 @@ using SessionLoggingType = Meldanix.WorkView.Fake.SessionLoggingType;
 using ServiceProvider = Meldanix.Common.Core.ServiceProvider;
 using AttributeType = Meldanix.WorkView.AttributeType;
 using Guard = Meldanix.Common.Guard;
+using Utility = Meldanix.Public.Utility;
+using IAction = Meldanix.WorkView.IAction;
+using DisplayDataContentType = Meldanix.WorkView.DisplayDataContentType;
+using KeywordDataType = Meldanix.Keywords.KeywordDataType;
 
 namespace Meldanix.Core.Workview
 {

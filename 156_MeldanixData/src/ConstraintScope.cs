@@ -31,5 +31,10 @@ namespace Meldanix.Data
 		FilterExecutionOnly = 7,
 		Left = 8,
 		Right = 9,
+		// Names WorkView's macro strings give a constraint wrapped in a group (the group takes the
+		// parent scope, the constraint inside it the embedded one); no caller or data shows their
+		// numbers, so they take unused ones.
+		Parent = 10,
+		Embedded = 11,
 	}
 }

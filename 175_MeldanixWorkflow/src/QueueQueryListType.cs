@@ -34,5 +34,8 @@ namespace Meldanix.Workflow {
     Default = 25,
     AssignedToMe = 26,
     Coverage = 27,
+    // A name WorkView's workflow utility uses (load-balanced work items); no caller or data shows
+    // its number, so it takes an unused one.
+    LoadBalance = 28,
   }
 }

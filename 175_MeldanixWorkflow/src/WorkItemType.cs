@@ -135,6 +135,9 @@ namespace Meldanix.Workflow
         WAM = 103,
         WIPDocument = 104,
         Folio = 105,
+        // A name WorkView's workflow utility uses (system tasks of a WorkView filter); no caller or
+        // data shows its number, so it takes an unused one.
+        Filter = 106,
         // Other spellings callers use for the members above.
         AllTypes = All,
         AllWorkItemTypes = All,

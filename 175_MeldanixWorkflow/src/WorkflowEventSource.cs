@@ -43,5 +43,10 @@ namespace Meldanix.Workflow
         WF_SOURCE_WORKVIEW_FILTER = WorkViewFilter,
         WF_SOURCE_EIS_MESSAGE_ITEM = EISMessageItem,
         WVClass = WorkViewClass,
+        // The names WorkView's workflow utility gives them (AnyEvent is its starting value before
+        // the item kind is known).
+        AnyEvent = None,
+        Class = WorkViewClass,
+        FilterCategory = WorkViewFilter,
     }
 }

@@ -11,6 +11,15 @@ namespace Meldanix.WorkView
         /// </summary>
         Unspecified = 0,
 
+        // The class trigger types ClassTrigger names, in the order it relies on (Value to
+        // AttributeCopy are the ones that set a local attribute); no caller or data shows their
+        // numbers, so they take the unused ones below Count.
+        Value = 1,
+
+        AttributeCopy = 2,
+
+        AttributeInverse = 3,
+
         Count = 11,
 
         Sum = 12,

@@ -315,5 +315,6 @@ namespace Meldanix.WorkView
         LOBableClass = LOBBrokerExternal,
         ISEXTERNAL = External,
         CompositeKeyID = CompositeKeyIDIncludedInView,
+        ExtendedClassesInheritConfiguration = InheritsClassTriggers,
     }
 }

@@ -33,5 +33,7 @@ namespace Meldanix.WorkView
     FullTextSearchFilter = 0x40000,
     IncludeInactive = 0x80000,
     ReportFulltextItemVisible = 0x100000,
+    // Another name callers give the flag above.
+    DoNotTruncateTextFields = DisableTextFieldTruncation,
   }
 }

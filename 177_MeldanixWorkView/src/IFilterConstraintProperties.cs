@@ -186,6 +186,11 @@ namespace Meldanix.WorkView
         opBetween = 32,
         opNear = 33,
         opNotNear = 34,
+        NotBetween = 35,
+        NotBetweenDates = 36,
+
+        // Another name callers give the operator above.
+        Between = opBetween,
     }
     
     /// <summary>

@@ -1452,6 +1452,9 @@ namespace Meldanix.WorkView
         RetrieveExternalObject = 30,
         WORKVIEWON_GET_EXTERNAL_OBJECT = 31,
         WorkViewExecuteActionButton = 32,
+
+        // Another name callers give the script type above (the full-text filter query's after-query script).
+        AfterDatabaseModify = AfterExecuteFilterQuery,
     }
 
     public enum UpdateObjectReturnCode

@@ -302,7 +302,7 @@ namespace Meldanix.WorkView.Core.Data
                 }
                 else
                 {
-                    gdo = ds.SelectGeneric(queryItem.TableDef, queryItem.MeldanixDataJoin, jwc);
+                    gdo = ds.SelectGeneric(queryItem.TableDef, queryItem.MeldanixDataJoin, jwc, null);
                 }
 
 

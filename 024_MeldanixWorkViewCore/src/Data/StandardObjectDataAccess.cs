@@ -422,7 +422,7 @@ namespace Meldanix.WorkView.Core.Data
             JoinWhereClause whereClause = new JoinWhereClause();
             whereClause.Add(rmObjInstTable[ObjectData.ColumnNames.OBJECTID], objectId);
 
-            GenericDataObject gObj = NewUnscopedDataOperation(session.DataSourceName).SelectGeneric(tblDef, rmObjectXrmObjectInstance, whereClause);
+            GenericDataObject gObj = NewUnscopedDataOperation(session.DataSourceName).SelectGeneric(tblDef, rmObjectXrmObjectInstance, whereClause, null);
 
             return GenericObjectToObject(session, WVClass, gObj);
         }

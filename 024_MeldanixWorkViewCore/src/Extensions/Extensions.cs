@@ -90,7 +90,6 @@ namespace Meldanix.WorkView.Core.Extensions
                     return Operator.LessThan;
                 case wvOperator.LessThanEqual:
                     return Operator.LessThanOrEquals;
-                case wvOperator.IsNull:
                 case wvOperator.Null:
                     return Operator.Null;
                 case wvOperator.Between:

@@ -588,7 +588,7 @@ namespace Meldanix.WorkView.Core.FilterQuery
             // Preparation runs once per instance, shared with Execute and count.
             OnBeforeExecuteCore();
             BuildWVDynamicQuery();
-            IEnumerable<Data.StaticQuery.AggregateDataObject> cursor = null;
+            IEnumerable<Meldanix.Data.StaticQuery.AggregateDataObject> cursor = null;
             GenericDataObjectList odbcExternalResultsList = null;
             if (Class.IsAnyFlagSet(ClassFlags.ODBCExternal))
             {
@@ -647,8 +647,8 @@ namespace Meldanix.WorkView.Core.FilterQuery
                     // Since I can't pass the wrap flag in WVDynamicQuery as a constructor parameter (needs 2008.9 COM server),
                     // I can't simply wrap the one or two columns since it also wraps filter constraints too.
                     DynamicQueryDataAccess dynamicQueryDataAccess = new DynamicQueryDataAccess(DataObjectHelper, Session.DataSourceName);
-                    Data.Legacy.DataOperation aligentDataOperation = dynamicQueryDataAccess.NewDataOperation();
-                    Data.Legacy.CompiledOperation op = new Data.Legacy.CompiledOperation(sql, new List<Data.ParameterInfo>());
+                    Meldanix.Data.Legacy.DataOperation aligentDataOperation = dynamicQueryDataAccess.NewDataOperation();
+                    Meldanix.Data.Legacy.CompiledOperation op = new Meldanix.Data.Legacy.CompiledOperation(sql, new List<Meldanix.Data.ParameterInfo>());
                     masterGObjList = aligentDataOperation.SelectGenericList(op, (int)maxResults);
                 }
                 else
@@ -1175,11 +1175,11 @@ namespace Meldanix.WorkView.Core.FilterQuery
                 {
                     if (_activeStatusMatch == ObjectStatus.None)//Include purged records.
                     {
-                        caseWhere = new FilterWhereClause(DataObjectHelper, "55", Data.Operator.NotEqual, Convert.ToInt64(ObjectStatus.Inactive), Data.Connector.And, wvGrouping.NoParens, Session.DataSourceName, 0, 0, Data.ConstraintScope.Both,Class.ID);
+                        caseWhere = new FilterWhereClause(DataObjectHelper, "55", Meldanix.Data.Operator.NotEqual, Convert.ToInt64(ObjectStatus.Inactive), Meldanix.Data.Connector.And, wvGrouping.NoParens, Session.DataSourceName, 0, 0, Meldanix.Data.ConstraintScope.Both,Class.ID);
                     }
                     else
                     {
-                        caseWhere = new FilterWhereClause(DataObjectHelper, "55", Data.Operator.Equal, Convert.ToInt64(_activeStatusMatch), Data.Connector.And, wvGrouping.NoParens, Session.DataSourceName, 0, 0, Data.ConstraintScope.Both,Class.ID);
+                        caseWhere = new FilterWhereClause(DataObjectHelper, "55", Meldanix.Data.Operator.Equal, Convert.ToInt64(_activeStatusMatch), Meldanix.Data.Connector.And, wvGrouping.NoParens, Session.DataSourceName, 0, 0, Meldanix.Data.ConstraintScope.Both,Class.ID);
                     }
                     // External classes never get this status condition.
                     query.AddWhere(caseWhere);
@@ -1402,7 +1402,7 @@ namespace Meldanix.WorkView.Core.FilterQuery
 
                 if (useAsDefaultSort)
                 {
-                    defaultSort = new FilterOrderClause(DataObjectHelper, filterViewAttribute.DataAddress, Data.OrderType.Ascending, Session.DataSourceName, Class.ID);
+                    defaultSort = new FilterOrderClause(DataObjectHelper, filterViewAttribute.DataAddress, Meldanix.Data.OrderType.Ascending, Session.DataSourceName, Class.ID);
                     break;
                 }
             }
@@ -1566,7 +1566,7 @@ namespace Meldanix.WorkView.Core.FilterQuery
             long instID = instService.GetUsersInstitutionID(Session);
             List<IFilterQueryConstraintProps> constraints = new List<IFilterQueryConstraintProps>();
             constraints.Add(new FilterQueryConstraintProps("56", wvOperator.Equal, instID.ToString(),
-                    wvConnector.AndConnector, wvGrouping.BeginEnd, false, Data.ConstraintScope.Both));
+                    wvConnector.AndConnector, wvGrouping.BeginEnd, false, Meldanix.Data.ConstraintScope.Both));
             AddConstraints(constraints);
         }
 
@@ -1608,7 +1608,7 @@ namespace Meldanix.WorkView.Core.FilterQuery
             string value = constraint.AttributeValue;
             string dataAddress = constraint.DataAddress;
             // The provider type decides whether "~Empty" is treated as null.
-            DatabaseProvider providerType = Data.Database.OnBaseDatabase.GetDatabaseProvider(Session.DataSourceName);
+            DatabaseProvider providerType = Meldanix.Data.Database.OnBaseDatabase.GetDatabaseProvider(Session.DataSourceName);
 
             IAttribute lastAttribute = WorkViewUtility.GetLastAttributeFromDottedAddress(DataObjectHelper.ProviderAccess, dataSourceName, dataAddress);
             updateOperatorForType(constraint, lastAttribute);

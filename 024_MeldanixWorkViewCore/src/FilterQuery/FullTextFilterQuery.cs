@@ -13,6 +13,7 @@ using System.Collections.Generic;
 using System.Linq;
 
 using Meldanix.WorkView.CoreAbstractions.Meldanix.Localization;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.WorkView.Core.FilterQuery
 {
@@ -72,7 +73,7 @@ namespace Meldanix.WorkView.Core.FilterQuery
                 this.ResolveConstraintsScope(constraintPropsList);
 
                 // All of our Constraints
-                CoreObjectList<IFilterConstraint> newConstraints = new CoreObjectList<IFilterConstraint>();
+                Meldanix.Common.Core.CoreObjectList<IFilterConstraint> newConstraints = new Meldanix.Common.Core.CoreObjectList<IFilterConstraint>();
 
                 foreach (FilterQueryConstraintProps constraintProps in constraintPropsList)
                 {
@@ -249,7 +250,7 @@ namespace Meldanix.WorkView.Core.FilterQuery
             // later changes to the property are not picked up.
             if (_fullTextSmallDBResulCountThreshold == -1)
             {
-                _fullTextSmallDBResulCountThreshold = DataObjectHelper.ProviderAccess.SystemPropertyProvider.GetSystemProperty<long>(Session.DataSourceName, (string)"FullTextSmallDBResultsThreshold", defaultCount);
+                _fullTextSmallDBResulCountThreshold = DataObjectHelper.ProviderAccess.SystemPropertyProvider.GetSystemProperty(Session.DataSourceName, (string)"FullTextSmallDBResultsThreshold", defaultCount);
             }
 
             return _fullTextSmallDBResulCountThreshold;

@@ -405,8 +405,8 @@ namespace Meldanix.WorkView.Core.Query
 					whereClause.AddNull( attr.ColumnName, conn, Meldanix.Data.Operator.NotEqual );
 					break;
 
-					case wvOperator.EqualTo:
-					case wvOperator.NotEqualTo:
+					case wvOperator.In:
+					case wvOperator.NotIn:
 				addClause = false;
 
 				var subquery = constraint.AttributeValue;
@@ -415,7 +415,7 @@ namespace Meldanix.WorkView.Core.Query
 				// InSubquery or NotInSubquery. Any other value is treated as a literal value list.
 				if ( subquery.StartsWith( "(s" ) || subquery.StartsWith( "(S" ) )
 				{
-					oper = constraint.Operator == wvOperator.EqualTo ? Meldanix.Data.Operator.InSubquery : Meldanix.Data.Operator.NotInSubquery;
+					oper = constraint.Operator == wvOperator.In ? Meldanix.Data.Operator.InSubquery : Meldanix.Data.Operator.NotInSubquery;
 					addClause = true;
 				}
 				else
@@ -443,7 +443,7 @@ namespace Meldanix.WorkView.Core.Query
 							if ( long.TryParse( val, out i ) )
 							{
 								var sq = new WorkViewCaseSensitiveWhereClause();
-								if ( constraint.Operator == wvOperator.EqualTo )
+								if ( constraint.Operator == wvOperator.In )
 								{
 									sq.Add( attr.ColumnName, i, Meldanix.Data.Operator.Equal, Meldanix.Data.Connector.Or );
 									whereClauseSubquery.Add( sq, Meldanix.Data.Connector.Or );
@@ -652,8 +652,8 @@ namespace Meldanix.WorkView.Core.Query
 					joinWhereClause.AddNull( joinColumn, conn, Meldanix.Data.Operator.NotEqual );
 					break;
 
-				case wvOperator.EqualTo:
-				case wvOperator.NotEqualTo:
+				case wvOperator.In:
+				case wvOperator.NotIn:
 				addClause = false;
 
 				var subquery = constraint.AttributeValue;
@@ -664,7 +664,7 @@ namespace Meldanix.WorkView.Core.Query
 				{
 					if ( subquery.StartsWith( "(s" ) || subquery.StartsWith( "(S" ) )
 					{
-						oper = constraint.Operator == wvOperator.EqualTo
+						oper = constraint.Operator == wvOperator.In
 							       ? Meldanix.Data.Operator.InSubquery
 							       : Meldanix.Data.Operator.NotInSubquery;
 						addClause = true;
@@ -711,7 +711,7 @@ namespace Meldanix.WorkView.Core.Query
 							if ( long.TryParse( val, out i ) )
 							{
 								var sq = new WorkViewCaseSensitiveJoinWhereClause();
-								if ( constraint.Operator == wvOperator.EqualTo )
+								if ( constraint.Operator == wvOperator.In )
 								{
 									sq.Add( joinColumn, i, Meldanix.Data.Operator.Equal, Meldanix.Data.Connector.Or );
 									whereClauseSubquery.Add( sq, Meldanix.Data.Connector.Or );
@@ -729,7 +729,7 @@ namespace Meldanix.WorkView.Core.Query
 								var strVal = val[ 1 ] == '\'' ? "" : val.Substring( 1, val.Length - 2 );
 
 								var sq1 = new WorkViewCaseSensitiveJoinWhereClause();
-								if ( constraint.Operator == wvOperator.EqualTo )
+								if ( constraint.Operator == wvOperator.In )
 								{
 									sq1.Add( joinColumn, strVal, Meldanix.Data.Operator.Equal, Meldanix.Data.Connector.Or );
 									whereClauseSubquery.Add( sq1, Meldanix.Data.Connector.Or );

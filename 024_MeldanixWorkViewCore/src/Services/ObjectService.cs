@@ -2216,7 +2216,7 @@ namespace Meldanix.WorkView.Core.Services
                     if (!av.IsBlank)
                     {
                         // Logic numbers Unique = 2, others (no, dup, dir) > 2
-                        if ((attr.IndexType == ((long)IndexType.Unique)))
+                        if ((attr.IndexType == ((long)AttributeIndexType.Unique)))
                         {
                             if (this.WorkViewUtility.IsUniqueIndexable(attr))
                             {

@@ -24,6 +24,8 @@ namespace Meldanix.Core.Distribution
 		CC,
 		BCC,
         ReplyTo,
+        // Another name callers give the recipient type above.
+        TO = To,
 	};	
 
 	/// <summary>

@@ -20,5 +20,13 @@ namespace Meldanix.Workflow.PropertyBags {
         SessionLocalOnly = 14,
         UsePreviouslyCachedBag = 15,
         UseUnified = 16,
+
+        // Names the callers use (WorkView's property bag reads); no caller or data shows their
+        // numbers, so they take unused ones.
+        ReloadIfCaching = 17,
+        ReturnCachedValue = 18,
+        DataChange = 19,
+        DatabaseOnly = 20,
+        UpdateCacheImmediately = 21,
     }
 }

@@ -23,7 +23,7 @@ public static class WorkViewDBUtils
         DbType convDbType;
         switch (dataType)
         {
-            case Data.DataType.Character:
+            case Data.DataType.Long:
                 {
                     // Character maps to a numeric DbType, Decimal on Oracle and Int64 elsewhere,
                     // so callers must pass a numeric value.
@@ -53,9 +53,7 @@ public static class WorkViewDBUtils
                     convDbType = DbType.StringFixedLength;
                     break;
                 }
-            case Data.DataType.Number:
             case Data.DataType.Decimal:
-            case Data.DataType.Integer:
                 {
                     convDbType = DbType.Decimal;
                     break;
@@ -63,11 +61,6 @@ public static class WorkViewDBUtils
             case Data.DataType.Float:
                 {
                     convDbType = DbType.Double;
-                    break;
-                }
-            case Data.DataType.Memo:
-                {
-                    convDbType = DbType.String;
                     break;
                 }
             default:

@@ -10,6 +10,7 @@ using FenteLor;
 using Meldanix.WorkView.FilterQuery.DynamicQuery;
 using Meldanix.WorkView.FilterQuery;
 using Select = Meldanix.Data.DynamicQuery.Select;
+using Join = Meldanix.Data.DynamicQuery.Join;
 
 namespace Meldanix.WorkView.Core.FilterQuery.DynamicQuery
 {

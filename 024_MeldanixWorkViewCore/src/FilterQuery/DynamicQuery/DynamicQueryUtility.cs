@@ -412,7 +412,7 @@ namespace Meldanix.WorkView.Core.FilterQuery.DynamicQuery {
 			return false;
 		}
 
-		public static string GetColumnAliasName(IDataObjectHelper dataObjectHelper, string dataSourceName, string dataAddress, long aliasLength) {
+		public static string GetColumnAliasName(IDataObjectHelper dataObjectHelper, string dataSourceName, string dataAddress, long aliasLength = 0) {
 			StringBuilder aliasGenerator = new StringBuilder();
 			IDottedAddress dottedAddress = dataObjectHelper.ProviderAccess.DottedAddressProvider.CreateDottedAddress(dataSourceName, (IClass)null, dataAddress);
 			IReadOnlyList<IAttribute> allDottedAddressAttributes = dottedAddress.GetAllDottedAddressAttributes();

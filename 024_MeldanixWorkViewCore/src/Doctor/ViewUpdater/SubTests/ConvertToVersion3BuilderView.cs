@@ -23,6 +23,7 @@ namespace Meldanix.WorkView.Core.Doctor.ViewUpdater.SubTests
     using Meldanix.WorkView.Core.Doctor.ViewUpdater.ConversionToV3;
     using Guard = Meldanix.Common.Guard;
     using AttributeType = Meldanix.WorkView.AttributeType;
+    using FolderType = Meldanix.WorkView.FolderType;
 
 
     /// <summary>

@@ -113,7 +113,7 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.ViewIt
 
             // This overload reads the session cache directly instead of going through the session
             // state service used by the instance methods.
-            if (session.Cache.TryGetItem(FilterCacheKeys.FilterQueryKey, out cacheMap))
+            if (session.Cache.TryGetItem((Meldanix.Core.CacheKey)FilterCacheKeys.FilterQueryKey, out cacheMap))
             {
                 Object queryThatWasDeleted;
                 returnValue = cacheMap.TryRemove(filterGuid, out queryThatWasDeleted);

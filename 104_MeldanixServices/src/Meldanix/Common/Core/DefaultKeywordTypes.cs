@@ -83,5 +83,13 @@ namespace Meldanix.Common.Core
         WorkItemName = -139L,
         WorkItemRevisions = -140L,
         WorkItemType = -141L,
+
+        // Names the callers use (WorkView's default keyword values); no caller or data shows their
+        // numbers, so they take unused ones.
+        cskObjectName = -142L,
+        cskObjectTypeName = -143L,
+        cskObjectCreationDate = -144L,
+        cskObjectID = -145L,
+        cskUserModified = -146L,
     }
 }

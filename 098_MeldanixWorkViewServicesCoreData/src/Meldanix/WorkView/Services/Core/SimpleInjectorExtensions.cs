@@ -7,6 +7,7 @@ using SimpleInjector.Lifestyles;
 using System.Security.Claims;
 using System.Security.Principal;
 using System.Threading;
+using DocumentService = Meldanix.WorkView.Services.Core.DataFeedServices.DocumentService;
 
 namespace Meldanix.WorkView.Services.Core
 {
