@@ -15,6 +15,7 @@ using Meldanix.WorkView.Providers;
 using Meldanix.WorkView.Solutions;
 using Meldanix.WorkView.Internal;
 using Schema = FenteLor;
+using SystemAttributeID = Meldanix.WorkView.StockAttributeID;
 
 namespace Meldanix.WorkView.Core
 {

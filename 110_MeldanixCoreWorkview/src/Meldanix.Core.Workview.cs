@@ -1802,7 +1802,7 @@ namespace Meldanix.Core.Workview
             WVPurgeProgress wVPurgeProgress = UpdateSessionWithWVPurgeInfo(session, totalCountOfObjects);
             try
             {
-                tt = DatabaseTableFactory.TableFactory.CreateTempTableQuery(context, objectIDQuery, queryParams);
+                tt = Meldanix.Data.DatabaseTableFactory.TableFactory.CreateTempTableQuery(context, objectIDQuery, queryParams);
                 // Batching must be on, or IncrementBatch would hand over every matching ID as one
                 // batch.
                 tt.DisableBatching = false;
@@ -1884,7 +1884,7 @@ namespace Meldanix.Core.Workview
 
             try
             {
-                tt = DatabaseTableFactory.TableFactory.CreateTempTableQuery(context, objectIDQuery, queryParams);
+                tt = Meldanix.Data.DatabaseTableFactory.TableFactory.CreateTempTableQuery(context, objectIDQuery, queryParams);
                 tt.DisableBatching = false;
 
                 Meldanix.WorkView.Core.Data.GenericDataAccess gda = new Meldanix.WorkView.Core.Data.GenericDataAccess(dataSourceName);
@@ -2065,7 +2065,7 @@ namespace Meldanix.Core.Workview
             TempTableQuery tt = null;
             try
             {
-                tt = DatabaseTableFactory.TableFactory.CreateTempTableQuery(context, queryObjectHistory, p);
+                tt = Meldanix.Data.DatabaseTableFactory.TableFactory.CreateTempTableQuery(context, queryObjectHistory, p);
                 tt.DisableBatching = false;
                 while (tt.IncrementBatch())
                 {
@@ -2371,7 +2371,7 @@ namespace Meldanix.Core.Workview
                 }
 
                 // The table name is baseTableName followed directly by the class ID.
-                foreach (string colName in DatabaseTableFactory.TableFactory.GetColumnNamesFromTable(context, (baseTableName + itr)))
+                foreach (string colName in Meldanix.Data.DatabaseTableFactory.TableFactory.GetColumnNamesFromTable(context, (baseTableName + itr)))
                 {
                     // Prefix matching ignores case, so "MK12" and "mk12" both count as memo
                     // columns.
@@ -2410,7 +2410,7 @@ namespace Meldanix.Core.Workview
                 TempTableQuery memoTT = null;
                 try
                 {
-                    memoTT = DatabaseTableFactory.TableFactory.CreateTempTableQuery(context, buildDynQueryForRmObjInstance(context.DataSourceName, classid, columnMap["mk"], objectIDQuery));
+                    memoTT = Meldanix.Data.DatabaseTableFactory.TableFactory.CreateTempTableQuery(context, buildDynQueryForRmObjInstance(context.DataSourceName, classid, columnMap["mk"], objectIDQuery));
                     if (memoTT != null)
                     {
                         while (memoTT.IncrementBatch())
@@ -2437,7 +2437,7 @@ namespace Meldanix.Core.Workview
                 TempTableQuery rmtextTT = null;
                 try
                 {
-                    rmtextTT = DatabaseTableFactory.TableFactory.CreateTempTableQuery(context, buildDynQueryForRmObjInstance(context.DataSourceName, classid, columnMap["tk"], objectIDQuery));
+                    rmtextTT = Meldanix.Data.DatabaseTableFactory.TableFactory.CreateTempTableQuery(context, buildDynQueryForRmObjInstance(context.DataSourceName, classid, columnMap["tk"], objectIDQuery));
                     if (rmtextTT != null)
                     {
                         while (rmtextTT.IncrementBatch())
@@ -2467,7 +2467,7 @@ namespace Meldanix.Core.Workview
                 TempTableQuery ftTT = null;
                 try
                 {
-                    ftTT = DatabaseTableFactory.TableFactory.CreateTempTableQuery(context, buildDynQueryForRmObjInstance(context.DataSourceName, classid, columnMap["ft"], objectIDQuery));
+                    ftTT = Meldanix.Data.DatabaseTableFactory.TableFactory.CreateTempTableQuery(context, buildDynQueryForRmObjInstance(context.DataSourceName, classid, columnMap["ft"], objectIDQuery));
                     if (ftTT != null)
                     {
                         while (ftTT.IncrementBatch())
@@ -2496,7 +2496,7 @@ namespace Meldanix.Core.Workview
                 TempTableQuery eaTT = null;
                 try
                 {
-                    eaTT = DatabaseTableFactory.TableFactory.CreateTempTableQuery(context, buildDynQueryForRmObjInstance(context.DataSourceName, classid, columnMap["ea"], objectIDQuery));
+                    eaTT = Meldanix.Data.DatabaseTableFactory.TableFactory.CreateTempTableQuery(context, buildDynQueryForRmObjInstance(context.DataSourceName, classid, columnMap["ea"], objectIDQuery));
                     if (eaTT != null)
                     {
                         while (eaTT.IncrementBatch())
@@ -2538,7 +2538,7 @@ namespace Meldanix.Core.Workview
             }
             if (tempquery == null)
             {
-                tempquery = DatabaseTableFactory.TableFactory.CreateTempTableQuery(context, q);
+                tempquery = Meldanix.Data.DatabaseTableFactory.TableFactory.CreateTempTableQuery(context, q);
             }
             if (tempquery != null)
             {

@@ -1173,6 +1173,8 @@ namespace Meldanix.WorkView
         Sequence = 116,
         SubID = 117,
         Keyword = 118,
+        // The last of the stock attribute IDs: ViewData looks up only attributes above it.
+        ObjectTypeID = 119,
     }
 
     public enum StockAttributeMaskDefinitions

@@ -4,6 +4,7 @@ using System.Linq;
 using Meldanix;
 using Meldanix.WorkView;
 using Schema = FenteLor;
+using KeyGenerator = FenteLor.KeyGenerator;
 using Meldanix.Logging;
 using Meldanix.Data;
 using Meldanix.Data.StaticQuery;

@@ -105,7 +105,7 @@ namespace Meldanix.WorkView.Core.Providers
                 return actions;
             CoreObjectList<IAction> secureActions = new CoreObjectList<IAction>();
 
-            actions.ForEach(baseAction =>
+            actions.ToList().ForEach(baseAction =>
             {
                 if (UserSecurityService.AccessAllowedForUserAndTypeAndID(
                     session, ObjectType.Action, baseAction.ID))

@@ -63,8 +63,8 @@ namespace Meldanix.WorkView.Core.Providers {
 			if (dataSet.IsExternal) {
 				retval = _dataSetValueDataAccess.GetExternalDataSetValues(
 					dataSourceName, dataSet.Name, dataSet.ID, dataSet.Flags,
-					dataSet.ExtTableName.EscapeDBNamePartsIfNecessary(),
-					dataSet.ExtColumnName.EscapeDBNamePartsIfNecessary(),
+					Meldanix.Common.Core.WorkView.WorkViewUtilities.EscapeDBNamePartsIfNecessary(dataSet.ExtTableName),
+					Meldanix.Common.Core.WorkView.WorkViewUtilities.EscapeDBNamePartsIfNecessary(dataSet.ExtColumnName),
 					dataSet.LinkedServerName, dataSet.LinkedServerDBName,
 					dataSet.OdbcSourceName, dataSet.OdbcUserName, dataSet.GetPlainTextPassword());
 			} else {

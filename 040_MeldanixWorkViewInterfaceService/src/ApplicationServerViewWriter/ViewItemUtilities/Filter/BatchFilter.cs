@@ -85,7 +85,12 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.ViewIt
         /// Executes the BatchFilterOperation.
         /// </summary>
         /// <returns>True if the execution is successful, otherwise false.</returns>
-        internal abstract bool Execute();
+        internal virtual bool Execute()
+        {
+            // The operations that carry no query state of their own (group, save settings, export,
+            // print) answer with the filter's results for their view item, unbound to an object.
+            return writeFilterQueryResultsToJSON(_viewItemId, 0, 0, false, false, null, bl, _linkedDottedAddress);
+        }
 
         /// <summary>
         /// Initializes a new instance of the BatchFilterOperation class.

@@ -52,7 +52,7 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.ViewIt
 		internal override bool Execute()
 		{
 			return this.writeFilterQueryResultsToJSON(this._viewItemId, this._baseClassId, this._baseObjectId,
-				this._bindToParent, this._isInlineEdit, null, this._filterOverrides, this._linkedDottedAddress, PaginationType.NONE, 0);
+				this._bindToParent, this._isInlineEdit, null, this.bl, this._linkedDottedAddress, PaginationType.NONE, 0);
 		}
 
 		#endregion

@@ -62,7 +62,7 @@ namespace Meldanix.WorkView.InterfaceServices.ApplicationServerViewWriter.ViewIt
 			}
 
 			return this.writeFilterQueryResultsToJSON(this._viewItemId, this._baseClassId,
-				this._baseObjectId, this._bindToParent, this._isInlineEdit, sort, this._filterOverrides, this._linkedDottedAddress, PaginationType.NONE, 0);
+				this._baseObjectId, this._bindToParent, this._isInlineEdit, sort, this.bl, this._linkedDottedAddress, PaginationType.NONE, 0);
 		}
 
 		#endregion
