@@ -317,5 +317,6 @@ namespace Meldanix.WorkView
         LOBableClass = LOBBrokerExternal,
         ISEXTERNAL = External,
         CompositeKeyID = CompositeKeyIDIncludedInView,
+        ExtendedClassesInheritConfiguration = InheritsClassTriggers,
     }
 }

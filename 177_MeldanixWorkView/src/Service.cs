@@ -1179,6 +1179,8 @@ namespace Meldanix.WorkView
         Sequence = 116,
         SubID = 117,
         Keyword = 118,
+        // The last of the stock attribute IDs: ViewData looks up only attributes above it.
+        ObjectTypeID = 119,
     }
 
     public enum StockAttributeMaskDefinitions
@@ -1458,6 +1460,9 @@ namespace Meldanix.WorkView
         RetrieveExternalObject = 30,
         WORKVIEWON_GET_EXTERNAL_OBJECT = 31,
         WorkViewExecuteActionButton = 32,
+
+        // Another name callers give the script type above (the full-text filter query's after-query script).
+        AfterDatabaseModify = AfterExecuteFilterQuery,
     }
 
     public enum UpdateObjectReturnCode
