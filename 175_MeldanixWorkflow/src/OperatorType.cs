@@ -30,6 +30,7 @@ namespace Meldanix.Workflow {
     /// Other spelling of Equal that callers use.
     /// </summary>
     EqualTo = Equal,
+    Equals = Equal,
     DOES_NOT_CONTAIN_IN_LIST = 20,
     Greater = 21,
     GreaterEqual = 22,

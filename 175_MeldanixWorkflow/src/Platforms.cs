@@ -13,5 +13,7 @@ namespace Meldanix.Workflow {
     Core = 4,
     Server = 5,
     Utility = 6,
+    // Named by a caller; no caller or data gives its number.
+    CaptureHost = 7,
   }
 }

@@ -43,5 +43,8 @@ namespace Meldanix.Workflow
         WF_SOURCE_WORKVIEW_FILTER = WorkViewFilter,
         WF_SOURCE_EIS_MESSAGE_ITEM = EISMessageItem,
         WVClass = WorkViewClass,
+        // Sources callers name; no caller or data gives their numbers.
+        eApplication = 20,
+        ExternalMessageData = 21,
     }
 }

@@ -55,7 +55,7 @@ namespace Meldanix.Integrations.Messaging.Transport
             IDictionary<string, string> requestHeaderDictionary, HttpContent httpContent = null)
         {
             HttpRequestMessage httpRequest = new HttpRequestMessage(
-                new HttpMethod(httpMethod), requestUri);
+                new System.Net.Http.HttpMethod(httpMethod), requestUri);
 
             if (httpContent != null)
             {

@@ -43,5 +43,7 @@ namespace Meldanix.Keywords
         EnforceMasking = ForceMask,
         SecurityMask = ForceMask,
         Yes = ForceMask,
+        // Named by a caller; no caller or data gives its number.
+        System = 13,
     }
 }

@@ -80,6 +80,7 @@ namespace Meldanix.Workflow.LoadBalancer
         KeyWordBased = KeywordBased,
         MatchKeyWordToUserName = MatchKeywordToUsername,
         Rules = RulesBased,
+        Rule = RulesBased,
         ByWorkItemKeywordToUserName = MatchKeywordToUserName,
         MatchKWToUserName = MatchKeywordToUserName,
         Unity7 = 21,

@@ -33,4 +33,21 @@ public enum LastExecutionStatus
   Failure = False,
   ERROR = False,
   NotExecuted = False,
+  Unsuccessful = False,
+  Fatal = False,
+  ExecutionFailed = False,
+  Faulted = False,
+  TaskApplicationFailed = False,
+  UnhandledException = False,
+  ExecutionCompleted = True,
+  Yes = True,
+  SuccessContinue = True,
+  Normal = True,
+  /// <summary>
+  /// Outcomes that are neither a success nor a failure; no caller or data gives their numbers.
+  /// </summary>
+  Warning = 5,
+  Suspended = 6,
+  OnCondition = 7,
+  NoProcessing = 8,
 }

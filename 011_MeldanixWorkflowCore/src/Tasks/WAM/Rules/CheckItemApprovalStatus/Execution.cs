@@ -42,7 +42,7 @@ namespace Meldanix.Workflow.Core.Tasks.WAM.Rules.CheckItemApprovalStatus
                 throw new TaskTypeConfigurationException("Approval process is not configured");
             }
 
-            if (configuration.Status == ApprovalStatusType.NotConfigured)
+            if (configuration.Status == Meldanix.Workflow.Shared.WAM.ApprovalStatusType.NotConfigured)
             {
                 throw new TaskTypeConfigurationException("Approval status is not configured");
             }
