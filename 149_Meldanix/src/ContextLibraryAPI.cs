@@ -1598,6 +1598,8 @@ namespace Meldanix
         CheckedOut = DocCheckoutLock,
         It_Was_Locked_By_A_DocCheckOut = DocCheckoutLock,
         It_was_locked_by_docLock = DocLockLock,
+        LockedCheckedIn = DocLockLock,
+        LockedCheckedOut = DocCheckoutLock,
     }
     
     /// <summary>

@@ -10,5 +10,8 @@ namespace Meldanix.Workflow {
     IdenticalOnThisAndRelatedItem = 0,
     KeyRecordsOnThisExistOnRelatedItem = 1,
     IdenticalOnBothItems = 2,
+    // The names the rule execution reads these modes under.
+    CompareTo = IdenticalOnThisAndRelatedItem,
+    ExistOn = KeyRecordsOnThisExistOnRelatedItem,
   }
 }

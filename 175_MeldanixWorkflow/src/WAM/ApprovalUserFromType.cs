@@ -16,6 +16,9 @@ namespace Meldanix.Workflow.WAM
 		/// <summary>
 		/// A property value.
 		/// </summary>
-		Property = 3
+		Property = 3,
+		// An unset configuration reads as 0; the rule then takes the current user.
+		NotConfigured = 0,
+		CurrentUser = Current
 	}
 }

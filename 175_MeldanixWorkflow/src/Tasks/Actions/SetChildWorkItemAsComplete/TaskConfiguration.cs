@@ -21,7 +21,10 @@ namespace Meldanix.Workflow.Tasks.Actions.SetChildWorkItemAsComplete
             /// <summary>
             /// Complete Current And Peer Items
             /// </summary>
-            CurrentItemAndAllPeers = 1
+            CurrentItemAndAllPeers = 1,
+            // The names the task execution reads these choices under.
+            ThisWorkItem = CurrentItem,
+            AllInProgress = CurrentItemAndAllPeers
         }
 
         #region Member Variables

@@ -139,6 +139,7 @@ namespace Meldanix.Workflow.Tasks.Rules.NoteExists {
       NoteExists,
       NoteDoesNotExist,
       IfNotExists = NoteDoesNotExist,
+      NotExists = NoteDoesNotExist,
     }
 
     private static class TaskConfigurationConstants {
