@@ -36,6 +36,7 @@ namespace Meldanix.Workflow {
     IsLessThan = LessThan,
     IsLessThanOrEqualTo = LessThanOrEqual,
     Falls = FallsOn,
+    Equals = Equal,
     DOES_NOT_CONTAIN_IN_LIST = 20,
     Greater = 21,
     GreaterEqual = 22,

@@ -83,6 +83,7 @@ namespace Meldanix.Workflow.LoadBalancer
         KeyWordBased = KeywordBased,
         MatchKeyWordToUserName = MatchKeywordToUsername,
         Rules = RulesBased,
+        Rule = RulesBased,
         ByWorkItemKeywordToUserName = MatchKeywordToUserName,
         MatchKWToUserName = MatchKeywordToUserName,
         Unity7 = 21,
