@@ -328,6 +328,29 @@ namespace Meldanix.Core
         }
 
         /// <summary>
+        /// Returns the rotation to store for a page: relative to its original rotation, as RotationSum
+        /// expects. A relative mode (Relative, AdditionToExistingRotationType) gives that already; any
+        /// other mode names the page's resulting rotation, so the original rotation is taken off it,
+        /// wrapping at the same bound as RotationSum.
+        /// </summary>
+        private static PageRotation guaranteeRelativeRotation(PageRotation rotation, RotationSettingMode rotationSettingMode,
+            PageRotation originalRotation)
+        {
+            if (rotationSettingMode == RotationSettingMode.Relative
+                || rotationSettingMode == RotationSettingMode.AdditionToExistingRotationType)
+            {
+                return rotation;
+            }
+            int fullTurn = (int)(PageRotation.None + 64);
+            int relative = ((int)rotation - (int)originalRotation) % fullTurn;
+            if (relative < 0)
+            {
+                relative += fullTurn;
+            }
+            return (PageRotation)relative;
+        }
+
+        /// <summary>
         /// The page's notes are detached first so that RemovePage does not treat them as deleted
         /// along with the page. The finally block reattaches them to the same storage object even
         /// if the remove or add throws.

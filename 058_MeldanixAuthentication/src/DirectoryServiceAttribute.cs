@@ -33,5 +33,11 @@ namespace Meldanix.Authentication
         Canonical = 5,
         FullyQualifiedDnsDomain = 6,
         UserName = 7,
+        // The names the Active Directory execution contexts use.
+        sAMAccountName = SAMAccountName,
+        userPrincipalName = UserPrincipalName,
+        custom = Custom,
+        PublicSpecificGuid = 8,
+        guid = 9,
     }
 }

@@ -251,5 +251,8 @@ namespace Meldanix
         RimEvent = RIMEvent,
         ScanBarcodeProcess = ScanBarCodeProcess,
         LifeCycle = WorkflowLifeCycles,
+        // The notifications of the table 'notificationlist', under the names 041's notifications use.
+        Notification = NotificationList,
+        NotificationType = NotificationList,
     }
 }

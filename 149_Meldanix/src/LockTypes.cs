@@ -33,6 +33,8 @@ namespace Meldanix
 		DocumentLock = DocLock,
 		Index = Reindex,
 		DOCUMENT_LOCKED_BY_OTHERS = DocumentCheckOut,
+		// The exclusive lock that form updates and disk group conversion take on a document.
+		Exclusive = DocLock,
 		All = Checkout | Workflow | Reindex | ExclusiveView | AutoFeed | Keywords | DocLock | CheckIn | DocCheckIn | EditPage | FTIndex | ForcedIndexLock | Surrender | Update | Revision | Edit | Annotation,
 	}
 }

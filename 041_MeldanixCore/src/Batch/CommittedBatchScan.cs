@@ -778,9 +778,9 @@ namespace Meldanix.Core.Batch
                         batch.UpdateUnindexedCount();
                     }
 
-                    Meldanix.Core.Batch.EventManager.OnDocumentEvent( Session, doc,
+                    EventManager.OnDocumentEvent( Session, doc,
                         EventManager.DocumentEventType.UpdateDocument,
-                        Meldanix.Core.Batch.EventManager.DocumentEventFlags.ChangedBatch,
+                        EventManager.DocumentEventFlags.ChangedBatch,
                         new EventManager.DocumentEventProperties { PreviousBatchID = origBatchID } );
                 }
             }

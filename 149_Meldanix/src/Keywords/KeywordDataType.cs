@@ -157,5 +157,14 @@ namespace Meldanix.Keywords
         /// <summary>The medical chart items' integer and money data (data types 6 and 3 there).</summary>
         Int = SmallNumeric,
         ItemDataMoney = Currency,
+        AlphaNumericCSSearch = AlphaNumericCSInsensitiveSearch,
+        AlphaNumericSingleTableCSSearch = AlphaNumericSingleTableCSInsensitiveSearch,
+        DateType = Date,
+        DateTimeType = DateTime,
+        CurrencyType = Currency,
+        AmountType = SpecificCurrency,
+        FloatType = Float,
+        BooleanType = Boolean,
+        Combo = 109,
     }
 }

@@ -206,5 +206,7 @@ namespace Meldanix.Common
         Time = SystemTime,
         IsoCompactDate = DbNoSeparatorDate,
         ShortNoSeperator = DbNoSeparatorDate,
+        // The culture's time with seconds (its long time pattern).
+        ShortTimeAndSeconds = SystemTime,
     }
 }

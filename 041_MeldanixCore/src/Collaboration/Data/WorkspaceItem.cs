@@ -157,7 +157,7 @@ namespace Meldanix.Core.Collaboration.Data
                             if (doc == null)
                                 throw new CollaborationInvalidStateException("Failed to get document by id.");
 
-                            Meldanix.Core.RevisionRenditionProperties revisionRenditionInfo = DocumentProperties.GetDocumentProperties(Session, doc, DocumentProperties.QueryFlags.RevisionRenditions).RevisionRenditionInfo;
+                            DocumentProperties.RevisionRenditionProperties revisionRenditionInfo = DocumentProperties.GetDocumentProperties(Session, doc, DocumentProperties.QueryFlags.RevisionRenditions).RevisionRenditionInfo;
 
                             if (revisionRenditionInfo.Revisionable)
                             {
