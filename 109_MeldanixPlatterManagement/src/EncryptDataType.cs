@@ -13,6 +13,8 @@ namespace Meldanix.PlatterManagement
         TEMP_CACHE_FILE = TempCache,
         DOCUMENTPAGE = 6L,
         DG_TO_DIRECT_STORED_ITEMS = 7L,
-        DG_TO_DIRECT_STORED_FILES = 8L
+        DG_TO_DIRECT_STORED_FILES = 8L,
+        // The KMS key of a disk group's S3 bucket: read by (disk group, bucket).
+        S3 = S3KMS
     };
 }

@@ -83,10 +83,10 @@ namespace Meldanix.PlatterManagement.Core.Processors
                     // copiesWithJobs may be incomplete, but that branch skips anyway.
                     bool hasJobForCopy = true;
                     var copiesWithJobs = new HashSet<long>();
-                    foreach( var job in _adda.GetAutoDeletionJobsForLogicalPlatter( platter.DiskgroupId, platter.LogicalPlatterId ) )
+                    foreach( var existingJob in _adda.GetAutoDeletionJobsForLogicalPlatter( platter.DiskgroupId, platter.LogicalPlatterId ) )
                     {
-                        copiesWithJobs.Add( job.PhysicalPlatter );
-                        if( rule.PhysicalPlatter == job.PhysicalPlatter )
+                        copiesWithJobs.Add( existingJob.PhysicalPlatter );
+                        if( rule.PhysicalPlatter == existingJob.PhysicalPlatter )
                         {
                             hasJobForCopy = false;
                             break;

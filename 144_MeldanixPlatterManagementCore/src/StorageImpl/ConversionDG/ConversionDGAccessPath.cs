@@ -14,7 +14,7 @@ namespace Meldanix.PlatterManagement.Core.StorageImpl.ConversionDG
         {
             // The file name without its extension must be a whole number, the cache entry; for
             // example "000123.tif" gives 123. Any other name makes the constructor throw.
-            CacheEntryNum = System.Int64.Parse(IO.Path.GetFileNameWithoutExtension(fileInfo.FilePath));
+            CacheEntryNum = System.Int64.Parse(System.IO.Path.GetFileNameWithoutExtension(fileInfo.FilePath));
         }
         /* Info about in-memory file(s) that we are using to hold files converted from a non-DG type storage to a DG type:
          * The number of the cache entry for the file.

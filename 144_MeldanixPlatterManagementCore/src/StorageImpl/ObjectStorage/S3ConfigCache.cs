@@ -4,7 +4,6 @@ using Meldanix.Common.Core;
 using Meldanix.PlatterManagement.DataAccess;
 using Meldanix.PlatterManagement.DataObjects;
 using Meldanix.ObjectStorage;
-using EncryptionType = Meldanix.ObjectStorage.EncryptionType;
 
 namespace Meldanix.PlatterManagement.Core.StorageImpl.ObjectStorage
 {
@@ -206,10 +205,10 @@ namespace Meldanix.PlatterManagement.Core.StorageImpl.ObjectStorage
             if (StringUtils.IsNullOrEmpty(kmsKeyID))
             {
                 // An empty key ID means no server-side encryption is requested.
-                return new Encryption(EncryptionType.None);
+                return new Encryption(Meldanix.ObjectStorage.EncryptionType.None);
             }
 
-            return new Encryption(EncryptionType.AWSKMS, kmsKeyID);
+            return new Encryption(Meldanix.ObjectStorage.EncryptionType.AWSKMS, kmsKeyID);
         }
     }
 }

@@ -80,7 +80,7 @@ namespace Meldanix.PlatterManagement.Core.StorageImpl.ReplicatedStorage
                 Callback callback = new Callback();
                 callback.CallbackAction = (DownloadProgress progress) =>
                 {
-                    if (progress.Status != DownloadStatus.Downloading && progress.Status != DownloadStatus.AlreadyInProgress)
+                    if (progress.Status != DownloadStatus.InProgress && progress.Status != DownloadStatus.AlreadyInProgress)
                     {
                         if (progress.Status != DownloadStatus.Completed)
                         {
