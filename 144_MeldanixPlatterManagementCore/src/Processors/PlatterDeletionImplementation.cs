@@ -9,6 +9,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using Meldanix.Common.Core.Scheduler;
 
 namespace Meldanix.PlatterManagement.Core.Processors
 {

@@ -6,6 +6,7 @@ using Meldanix.PlatterManagement.DataObjects;
 using FenteLor;
 using System.Threading;
 using System.Threading.Tasks;
+using Meldanix.Common.Core.Scheduler;
 
 namespace Meldanix.PlatterManagement.Core.Processors.IncompleteDeleteQueue
 {
