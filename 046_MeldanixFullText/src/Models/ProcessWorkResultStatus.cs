@@ -5,7 +5,6 @@ namespace Meldanix.FullText.Models;
 /// <summary>
 /// Process work status enumeration
 /// </summary>
-[ExcludeFromCodeCoverage]
 public enum ProcessWorkResultStatus
 {
     /// <summary>
