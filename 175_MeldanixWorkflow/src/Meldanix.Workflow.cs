@@ -461,6 +461,9 @@ namespace Meldanix.Workflow {
         WorkViewDataSetSecondary = 238,
         WorkflowForm = 239,
         Workspace = 240,
+        ApplicationComponent = 241,
+        FilterDefinition = 242,
+        Form = UnityForm,
     }
     
     

@@ -19,7 +19,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.CopyKeyw
         public override IEnumerable<string> GetPropertyNames(ITaskConfiguration configuration)
         {
             TaskConfiguration config = new();
-            config.ConvertFromStudioTaskConfiguration(TaskConfigurationSerializationContext.Instance, configuration);
+            config.ConvertFromStudioTaskConfiguration(Meldanix.Common.Core.Workflow.TaskConfigurationSerializationContext.Instance, configuration);
 
             return TasksUtils.GetSearchCriteriaPropertyNames(config.SearchCriteria, config.KeywordValueSettings);
         }

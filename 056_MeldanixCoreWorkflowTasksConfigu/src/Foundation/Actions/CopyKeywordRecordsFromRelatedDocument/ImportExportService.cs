@@ -21,7 +21,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.CopyKeyw
         public override IEnumerable<ItemID> GetAdditionalItemsForExport(string dataSourceName, ITaskConfiguration configuration)
         {
             TaskConfiguration config = new();
-            config.ConvertFromStudioTaskConfiguration(TaskConfigurationSerializationContext.Instance, configuration);
+            config.ConvertFromStudioTaskConfiguration(Meldanix.Common.Core.Workflow.TaskConfigurationSerializationContext.Instance, configuration);
 
             return TasksUtils.GetSearchCriteriaAdditionalItemsForExport(dataSourceName, config.SearchCriteria, config.KeywordValueSettings);
         }
@@ -33,7 +33,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.CopyKeyw
         public override void GetUpdatedConfiguration(string dataSourceName, IDictionary<ImportId, long> mappings, ITaskConfiguration configuration, ITaskConfiguration updatedConfiguration)
         {
             TaskConfiguration config = new();
-            config.ConvertFromStudioTaskConfiguration(TaskConfigurationSerializationContext.Instance, configuration);
+            config.ConvertFromStudioTaskConfiguration(Meldanix.Common.Core.Workflow.TaskConfigurationSerializationContext.Instance, configuration);
 
             TasksUtils.GetUpdatedConfigurationForSearchCriteria(dataSourceName, mappings, config.SearchCriteria, config.KeywordValueSettings, updatedConfiguration);
         }

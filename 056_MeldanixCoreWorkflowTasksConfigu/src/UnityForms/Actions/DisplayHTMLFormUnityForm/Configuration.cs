@@ -86,7 +86,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.UnityForms.Actions.DisplayH
             // Zero means no form chosen, and the key is left out. Validation still runs on that 0.
             if (FormID != 0)
             {
-                writer.Set("UnityFormID", IDType.Form, FormID);
+                writer.Set("UnityFormID", Meldanix.Workflow.IDType.Form, FormID);
             }
         }
 

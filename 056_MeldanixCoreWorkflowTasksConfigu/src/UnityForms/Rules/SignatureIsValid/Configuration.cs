@@ -93,7 +93,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.UnityForms.Rules.SignatureI
             // Zero means no form chosen, and the key is left out in that case.
             if (FormID != 0)
             {
-                writer.Set(FORMTYPEPROPERTYNAME, IDType.Form, FormID);
+                writer.Set(FORMTYPEPROPERTYNAME, Meldanix.Workflow.IDType.Form, FormID);
             }
         }
 

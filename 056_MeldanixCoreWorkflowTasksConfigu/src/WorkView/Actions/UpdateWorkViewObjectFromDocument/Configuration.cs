@@ -251,10 +251,10 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Actions.UpdateWork
             configuration.Set("SaveObjectIDToProperty", this.SaveObjectIDToProperty);
             // The name is written only when it has content, so a blank name leaves the key absent.
             WVUtility.SetIfNotNullOrWhiteSpace(configuration, "ObjectIDPropertyName", this.ObjectIDPropertyName);
-            configuration.Set("DocumentTypes", ctx.ItemID.Create(IDType.ApplicationComponent, this.DocumentTypes));
-            configuration.Set("RMFilters", ctx.ItemID.Create(IDType.FilterDefinition, this.Filters));
+            configuration.Set("DocumentTypes", ctx.ItemID.Create(Meldanix.Workflow.IDType.ApplicationComponent, this.DocumentTypes));
+            configuration.Set("RMFilters", ctx.ItemID.Create(Meldanix.Workflow.IDType.FilterDefinition, this.Filters));
             // Associations are tagged with the filter definition ID type, like the filters.
-            configuration.Set("RMDocTypeAssocs", ctx.ItemID.Create(IDType.FilterDefinition, this.DocTypeAssocs));
+            configuration.Set("RMDocTypeAssocs", ctx.ItemID.Create(Meldanix.Workflow.IDType.FilterDefinition, this.DocTypeAssocs));
         }
     }
 }
