@@ -20,6 +20,14 @@ namespace Meldanix.Workflow.Tasks.Actions.DeleteKeyword
         private string _keywordValue;
         private long _currencyFormatID;
 
+        /// <summary>The studio configuration keys, for the configuration services.</summary>
+        public const string ConfigAllowWildcards = TaskConfigurationConstants.AllowWildcards;
+        public const string ConfigUsePropertyName = TaskConfigurationConstants.UsePropertyName;
+        public const string ConfigPropertyName = TaskConfigurationConstants.PropertyName;
+        public const string ConfigKeywordTypeID = TaskConfigurationConstants.KeywordTypeID;
+        public const string ConfigKeywordValue = TaskConfigurationConstants.KeywordValue;
+        public const string ConfigCurrencyFormatID = TaskConfigurationConstants.CurrencyFormatID;
+
         public TaskConfiguration()
         {
         }

@@ -35,6 +35,8 @@ namespace Meldanix.Workflow.Tasks.Actions.TransitionItem
         public const string DestQueueID_FieldName = TaskConfigurationConstants.DestQueueID;
         public const string DestQueuePropertyName_FieldName = TaskConfigurationConstants.DestQueuePropertyName;
         public const string RemoveUserAssignments_FieldName = TaskConfigurationConstants.RemoveUserAssignments;
+        public const string IsFromQFromPropFieldName = TaskConfigurationConstants.IsSourceQueueFromProperty;
+        public const string IsToQFromPropFieldName = TaskConfigurationConstants.IsDestQueueFromProperty;
 
         private long _lifeCycleID;
         private long _sourceQueueID;

@@ -93,6 +93,9 @@ namespace Meldanix.Workflow.Tasks.Rules.RelatedFolderContainsDocuments
 
         #region TaskConfigurationConstants
 
+        /// <summary>The stored folder type key, for the configuration services.</summary>
+        public const string FolderType = TaskConfigurationConstants.FolderTypeID;
+
         private static class TaskConfigurationConstants
         {
             /// <summary>
