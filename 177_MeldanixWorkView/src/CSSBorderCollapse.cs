@@ -12,5 +12,9 @@ namespace Meldanix.WorkView
         /// </summary>
         Separate = 0,
         Collapse = 1,
+
+        // The names 120's table component gives the values above.
+        SEPARATE = Separate,
+        COLLAPSE = Collapse,
     }
 }

@@ -25,6 +25,22 @@ namespace Meldanix.WorkView
         Hidden = 9,
         Unset = 10,
         Inherit = 11,
-        Blank = 12
+        Blank = 12,
+
+        // The names 120's components give the styles above; Impact has no style above, so it takes an unused number.
+        NONE = None,
+        NoBorder = None,
+        cbsNoBorder = None,
+        NOT_SET = Blank,
+        DOTTED = Dotted,
+        cbsDotted = Dotted,
+        DASHED = Dashed,
+        cbsDashed = Dashed,
+        SOLID = Solid,
+        cbsSolid = Solid,
+        DOUBLE = Double,
+        cbsDouble = Double,
+        cbsGroove = Groove,
+        Impact = 13,
     }
 }

@@ -17,6 +17,13 @@ namespace Meldanix.WorkView
         Lighter = 2,
         Unset = 3,
         Inherit = 4,
-        Blank = 5
+        Blank = 5,
+
+        // The names 120's components give the weights above.
+        Empty = Blank,
+        NotSet = Blank,
+        cfwNone = Blank,
+        Plain = Normal,
+        cfwBold = Bold,
     }
 }

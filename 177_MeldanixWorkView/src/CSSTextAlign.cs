@@ -19,6 +19,14 @@ namespace Meldanix.WorkView
         Start = 5,
         Unset = 6,
         Inherit = 7,
-        Blank = None
+        Blank = None,
+
+        // The names 120's components give the alignments above.
+        Empty = Blank,
+        NOT_SET = Blank,
+        LEFT_ALIGNED = Left,
+        RIGHT_ALIGNED = Right,
+        CENTERED = Center,
+        JUSTIFY = Justify,
     }
 }

@@ -42,5 +42,14 @@ namespace Meldanix.WorkView
         ParentPositionIsLast = 0x800,
         PersistParentPosition = 0x1000,
         PreventGoToOnFirstExpand = 0x2000,
+
+        // The names 120's data presenter components read the behaviors above under; the last two
+        // have none above, so they take unused bits.
+        IsSameClassAssociation = IsFilterSameClassAssociation,
+        FilterConstrainedToCurrentClass = IsFilterSameClassAssociation,
+        ShowFilter = DisplayAsFilter,
+        AutoRun = Auto,
+        ReactiveVisibilityFlag = 0x4000,
+        SupportsK2DImageViewerPopulate = 0x8000,
     }
 }

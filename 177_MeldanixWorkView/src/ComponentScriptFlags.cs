@@ -13,5 +13,8 @@ namespace Meldanix.WorkView
         // Names the callers use; no caller or data shows their numbers, so they take unused ones.
         JavaScript = 2,
         Rule = 3,
+
+        // The name 120's components test a custom action rule under.
+        CustomAction = CustomActionRule,
     }
 }

@@ -185,6 +185,14 @@ namespace Meldanix.WorkView
         Fab = 87,
         LaunchScannedDoc = 88,
         FilterColumn = 89,
+        Command = 90,
+        Area = 91,
+        CreateTemplate = 92,
+        EditTemplate = 93,
+        ViewTemplate = 94,
+        Link = 95,
+        Links = 96,
+        Navigation = 97,
 
         // Other names the mobile callers give the types above.
         FilterControl = Filter,

@@ -15,6 +15,9 @@ namespace Meldanix.WorkView
         /// A script based custom action.
         /// Examples:  Open a <see cref="Meldanix.WorkView.Components.Card" /> across an entire screen.
         /// </summary>
-        Script = 2
+        Script = 2,
+
+        // The name 120's components give a custom action that is not a rule: a script block.
+        Block = Script,
     }
 }

@@ -101,7 +101,13 @@ namespace Meldanix.WorkView
         InUse = 2,
         Invalid = 4,
         Other = 8,
-        CannotBeSet = 16
+        CannotBeSet = 16,
+        // The names 120 gives the errors above, and the error of a mobile app that is active.
+        ReservedName = Reserved,
+        NameReserved = Reserved,
+        InvalidName = Invalid,
+        NameInUse = InUse,
+        Active = 32,
     }
     /// <summary>
     /// This enum is not marked Flags, but its test members use the same single-bit values as the
