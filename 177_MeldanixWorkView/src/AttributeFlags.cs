@@ -38,5 +38,10 @@ namespace Meldanix.WorkView
         SQLPopulated = 0x8,
         FindOnInsert = 0x10,
         AlwaysLookupFailsIfNoMatches = 0x20,
+
+        // The names 120's WVAttribute gives the flags above.
+        LIVE_UPDATE = EnableLiveUpdates,
+        SPECIFY_PRECISION = SpecifyFloatPrecision,
+        SYSTEM_REQUIRED = SystemRequired,
     }
 }

@@ -263,6 +263,10 @@ namespace Meldanix.WorkView
         longinteger = 174,
         timesync = 175,
         wvDataNone = 176,
+        HTML = 177,
+        WebLink = 178,
+        Attachment = 179,
+        SubItem = 180,
         /// <summary>
         /// The names 120's WVClass pieces give the Relation type: an attribute that points at a
         /// related class (RelatedClass, RelatedClassID).

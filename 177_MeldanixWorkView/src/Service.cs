@@ -1358,6 +1358,7 @@ namespace Meldanix.WorkView
         Mode = 0x03, // using mask to report just value - filter out persistence flag
         None = NormalField, // the name callers use for a plain field
         Equation = Calculation, // the name callers use for the calculation bit
+        CALCULATED = Calculation, // the name 120's WVAttribute uses for it
 
         // Names the callers use; no caller or data shows their numbers, so they take unused ones.
         Aggregate = 129,

@@ -13,6 +13,13 @@ namespace Meldanix.Configuration.Repository.Items
     public class AdvancedCaptureTemplateGroup : RepositoryItem<zoneocrformgroup>
     {
         /// <summary>
+        /// The key under which an advanced capture step's misc settings hold the IDs of its
+        /// selected template groups, comma separated (the key the server's step import and export
+        /// reads).
+        /// </summary>
+        public const string SelectedGroupsIDSetting = "AdvCapTemplateGroupIDs";
+
+        /// <summary>
         /// Initializes a new instance of the <see cref="AdvancedCaptureTemplateGroup" /> class.
         /// </summary>
         /// <param name="repository">The repository the formgroup is associated with.</param>

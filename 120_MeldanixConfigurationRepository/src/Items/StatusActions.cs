@@ -73,5 +73,7 @@ namespace Meldanix.Configuration.Repository.Items
         PreventIndexUndo = 79,
         TrainClassification = 80,
         FullPageOCRRespectMaxLinesPerPage = 81,
+        ACSkipUnidentifiedFirstPage = 82,
+        AdvancedCaptureMaintainLogging = 83,
     }
 }

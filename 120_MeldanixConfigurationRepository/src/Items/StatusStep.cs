@@ -56,6 +56,18 @@ namespace Meldanix.Configuration.Repository.Items
         IStatusStep,
         IUserGroupAccess
     {
+        /// <summary>
+        /// The numbers in ActionSettings of the step options the OCR and advanced capture steps
+        /// test by these names.
+        /// </summary>
+        public static class ActionSettingsFlags
+        {
+            public const long IsIdcOcrIndexedDocs = (long)StatusActions.IdcOcrIndexedDocs;
+            public const long IsIdcDisableOcrTextPopup = (long)StatusActions.IdcDisableOcrTextPopup;
+            public const long IsACSkipUnidentifiedFirstPage = (long)StatusActions.ACSkipUnidentifiedFirstPage;
+            public const long IsAdvancedCaptureMaintainLogging = (long)StatusActions.AdvancedCaptureMaintainLogging;
+        }
+
         private StatusStepGfxStyle _graphicalStyle;
 
         /// <summary>

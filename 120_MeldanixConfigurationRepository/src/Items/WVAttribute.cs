@@ -24,6 +24,7 @@ using Meldanix.WorkView;
 namespace Meldanix.Configuration.Repository.Items
 {
 	using AttributeType = Meldanix.WorkView.AttributeType;
+	using TransientType = Meldanix.WorkView.TransientType;
 	[RepositoryItem(RepositoryItemType.WVAttribute)]
 	[RepositoryItemScopedTo(RepositoryItemType.WVClass)]
 	public class WVAttribute
@@ -58,7 +59,7 @@ namespace Meldanix.Configuration.Repository.Items
 
 		[Obsolete("You must use RepositoryItemFactory.CreateAsync to create this item", true)]
 		public WVAttribute(Repository repository, RepositoryItemType itemType, RepositoryItemData itemData)
-			: base(repository, itemType, itemData, Columns.ATTRIBUTEID, Columns.ATTRIBUTENAME, fnGetID, fnSetID, fnGetName, fnSetName)
+			: base(repository, itemType, itemData, rmattribute.Columns.ATTRIBUTEID, rmattribute.Columns.ATTRIBUTENAME, fnGetID, fnSetID, fnGetName, fnSetName)
 		{
 		}
 
@@ -180,7 +181,7 @@ namespace Meldanix.Configuration.Repository.Items
 				bool valueChanged = SetDataObjectProperty(
 					currentValue: dataObject.relatedclassid,
 					newValue: value,
-					setNewValue: v => dataObject.relatedclassid = v,
+					fnSetValue: v => dataObject.relatedclassid = v,
 					eventArgs: BindingEventArgs.RelatedClassID);
 
 				// Changing the related class also changes what the RelatedClass getter returns, so
@@ -269,7 +270,7 @@ namespace Meldanix.Configuration.Repository.Items
 				SetDataObjectProperty(
 					currentValue: dataObject.datasetid, 
 					newValue: value,
-					setNewValue: v =>
+					fnSetValue: v =>
 					{
 						WVDataSet oldDataset = WVDataSet.FromID(Repository, new ItemID(RepositoryItemType.WVDataSet, dataObject.datasetid));
 						if (oldDataset != null)
