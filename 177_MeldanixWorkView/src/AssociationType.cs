@@ -31,5 +31,11 @@ namespace Meldanix.WorkView
         ClassOne = Class,
         Compose = Form,
         Edit = Annotation,
+        // The names 120's document type associations give their kinds: electronic and Unity form
+        // links are the types above; document type and keyword set links take unused numbers.
+        EFormDocTypeAssociation = Eform,
+        UnityFormAssociation = UnityForm,
+        DocumentTypeAssociation = 13,
+        KeywordSetAssociation = 14,
     }
 }

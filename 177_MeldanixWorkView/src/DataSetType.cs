@@ -17,6 +17,12 @@ namespace Meldanix.WorkView
 
         External_RemoteDB = 2,
 
-        Filter = 3
+        Filter = 3,
+
+        // The names 120's data sets give the types above; an ODBC connection data set has none
+        // above, so it takes an unused number.
+        ExternalDB = External_RemoteDB,
+        LocalDB = External_LocalDB,
+        ODBCConnection = 4,
     }
 }

@@ -40,6 +40,15 @@ namespace Meldanix.WorkView
         /// A flag indicating whether or not a constraint for the current value 
         /// of the attribute being evaluated should be added to this data set.
         /// </summary>
-        PrependConstraintForCurrentValue = 0x1 << 5
+        PrependConstraintForCurrentValue = 0x1 << 5,
+
+        // The names 120's data sets read the flags above under; an ODBC connection data set and a
+        // keyword type data set have no flag above, so they take unused bits.
+        Ascending = SortByAscendingOrder,
+        Descending = SortByDescendingOrder,
+        External = RemoteDB,
+        Filter = IsFilterDataSet,
+        ODBCConnection = 0x1 << 6,
+        KeywordType = 0x1 << 7,
     }
 }

@@ -87,6 +87,18 @@ namespace Meldanix.WorkView
         ResponsiveAppsApi = 15,
 
         // The name the configuration repository's data access reads the app's GUID under.
-        Guid = AppGuid
+        Guid = AppGuid,
+
+        // The names 120's WVMobileApp reads the properties above under (Type is the theme); the
+        // description has none above, so it takes an unused number.
+        Id = AppGuid,
+        Version = AppVersion,
+        Type = Theme,
+        Title = AppTitle,
+        PrimaryColor = ThemePrimaryColor,
+        SecondaryColor = ThemeSecondaryColor,
+        AccentColor = ThemeAccentColor,
+        FontColor = ThemeFontColor,
+        Description = 16,
     }
 }

@@ -21,5 +21,7 @@ namespace Meldanix.WorkView
         // Names the callers use; no caller or data shows their numbers, so they take unused ones.
         FabTitle = 3,
         FabTitleLocalized = 4,
+        // The name 120's floating action button reads its display name under.
+        LabelText = DisplayName,
     }
 }

@@ -357,6 +357,9 @@ namespace Meldanix.WorkView
         WORKVIEWON_VALIDATE_SAVE = 0x40000,
         // The name 120's WVClassAggregate gives the on-demand event.
         EvalOnDemand = OnDemand,
+        // The names 120's WVClassAggregate gives the create and modify events.
+        Add = Create,
+        Modify = OnModify,
     }
 
     /// <summary>
