@@ -87,6 +87,10 @@ using SessionLoggingType = Meldanix.WorkView.Fake.SessionLoggingType;
 using ServiceProvider = Meldanix.Common.Core.ServiceProvider;
 using AttributeType = Meldanix.WorkView.AttributeType;
 using Guard = Meldanix.Common.Guard;
+using Utility = Meldanix.Public.Utility;
+using IAction = Meldanix.WorkView.IAction;
+using DisplayDataContentType = Meldanix.WorkView.DisplayDataContentType;
+using KeywordDataType = Meldanix.Keywords.KeywordDataType;
 
 namespace Meldanix.Core.Workview
 {
@@ -1798,7 +1802,7 @@ namespace Meldanix.Core.Workview
             WVPurgeProgress wVPurgeProgress = UpdateSessionWithWVPurgeInfo(session, totalCountOfObjects);
             try
             {
-                tt = DatabaseTableFactory.TableFactory.CreateTempTableQuery(context, objectIDQuery, queryParams);
+                tt = Meldanix.Data.DatabaseTableFactory.TableFactory.CreateTempTableQuery(context, objectIDQuery, queryParams);
                 // Batching must be on, or IncrementBatch would hand over every matching ID as one
                 // batch.
                 tt.DisableBatching = false;
@@ -1880,7 +1884,7 @@ namespace Meldanix.Core.Workview
 
             try
             {
-                tt = DatabaseTableFactory.TableFactory.CreateTempTableQuery(context, objectIDQuery, queryParams);
+                tt = Meldanix.Data.DatabaseTableFactory.TableFactory.CreateTempTableQuery(context, objectIDQuery, queryParams);
                 tt.DisableBatching = false;
 
                 Meldanix.WorkView.Core.Data.GenericDataAccess gda = new Meldanix.WorkView.Core.Data.GenericDataAccess(dataSourceName);
@@ -2061,7 +2065,7 @@ namespace Meldanix.Core.Workview
             TempTableQuery tt = null;
             try
             {
-                tt = DatabaseTableFactory.TableFactory.CreateTempTableQuery(context, queryObjectHistory, p);
+                tt = Meldanix.Data.DatabaseTableFactory.TableFactory.CreateTempTableQuery(context, queryObjectHistory, p);
                 tt.DisableBatching = false;
                 while (tt.IncrementBatch())
                 {
@@ -2367,7 +2371,7 @@ namespace Meldanix.Core.Workview
                 }
 
                 // The table name is baseTableName followed directly by the class ID.
-                foreach (string colName in DatabaseTableFactory.TableFactory.GetColumnNamesFromTable(context, (baseTableName + itr)))
+                foreach (string colName in Meldanix.Data.DatabaseTableFactory.TableFactory.GetColumnNamesFromTable(context, (baseTableName + itr)))
                 {
                     // Prefix matching ignores case, so "MK12" and "mk12" both count as memo
                     // columns.
@@ -2406,7 +2410,7 @@ namespace Meldanix.Core.Workview
                 TempTableQuery memoTT = null;
                 try
                 {
-                    memoTT = DatabaseTableFactory.TableFactory.CreateTempTableQuery(context, buildDynQueryForRmObjInstance(context.DataSourceName, classid, columnMap["mk"], objectIDQuery));
+                    memoTT = Meldanix.Data.DatabaseTableFactory.TableFactory.CreateTempTableQuery(context, buildDynQueryForRmObjInstance(context.DataSourceName, classid, columnMap["mk"], objectIDQuery));
                     if (memoTT != null)
                     {
                         while (memoTT.IncrementBatch())
@@ -2433,7 +2437,7 @@ namespace Meldanix.Core.Workview
                 TempTableQuery rmtextTT = null;
                 try
                 {
-                    rmtextTT = DatabaseTableFactory.TableFactory.CreateTempTableQuery(context, buildDynQueryForRmObjInstance(context.DataSourceName, classid, columnMap["tk"], objectIDQuery));
+                    rmtextTT = Meldanix.Data.DatabaseTableFactory.TableFactory.CreateTempTableQuery(context, buildDynQueryForRmObjInstance(context.DataSourceName, classid, columnMap["tk"], objectIDQuery));
                     if (rmtextTT != null)
                     {
                         while (rmtextTT.IncrementBatch())
@@ -2463,7 +2467,7 @@ namespace Meldanix.Core.Workview
                 TempTableQuery ftTT = null;
                 try
                 {
-                    ftTT = DatabaseTableFactory.TableFactory.CreateTempTableQuery(context, buildDynQueryForRmObjInstance(context.DataSourceName, classid, columnMap["ft"], objectIDQuery));
+                    ftTT = Meldanix.Data.DatabaseTableFactory.TableFactory.CreateTempTableQuery(context, buildDynQueryForRmObjInstance(context.DataSourceName, classid, columnMap["ft"], objectIDQuery));
                     if (ftTT != null)
                     {
                         while (ftTT.IncrementBatch())
@@ -2492,7 +2496,7 @@ namespace Meldanix.Core.Workview
                 TempTableQuery eaTT = null;
                 try
                 {
-                    eaTT = DatabaseTableFactory.TableFactory.CreateTempTableQuery(context, buildDynQueryForRmObjInstance(context.DataSourceName, classid, columnMap["ea"], objectIDQuery));
+                    eaTT = Meldanix.Data.DatabaseTableFactory.TableFactory.CreateTempTableQuery(context, buildDynQueryForRmObjInstance(context.DataSourceName, classid, columnMap["ea"], objectIDQuery));
                     if (eaTT != null)
                     {
                         while (eaTT.IncrementBatch())
@@ -2534,7 +2538,7 @@ namespace Meldanix.Core.Workview
             }
             if (tempquery == null)
             {
-                tempquery = DatabaseTableFactory.TableFactory.CreateTempTableQuery(context, q);
+                tempquery = Meldanix.Data.DatabaseTableFactory.TableFactory.CreateTempTableQuery(context, q);
             }
             if (tempquery != null)
             {

@@ -243,6 +243,8 @@ namespace Meldanix.WorkView
 
         ClassIsOdbc = ODBCExternal,
 
+        ODBC = ODBCExternal,
+
         ExternalODBCClass = ODBCExternal,
 
         ClassIsLocalOdbc = LinkedExternal,
@@ -315,5 +317,6 @@ namespace Meldanix.WorkView
         LOBableClass = LOBBrokerExternal,
         ISEXTERNAL = External,
         CompositeKeyID = CompositeKeyIDIncludedInView,
+        ExtendedClassesInheritConfiguration = InheritsClassTriggers,
     }
 }

@@ -13,6 +13,7 @@ using Meldanix.PlatterManagement.Dependencies;
 using Meldanix.PlatterManagement.Services;
 using Meldanix.Types;
 using Meldanix.Public;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.PlatterManagement.Core.Services
 {
@@ -433,7 +434,7 @@ namespace Meldanix.PlatterManagement.Core.Services
                     LastActivity = s3AnalysisJob.LastActivity,
                     LastError = s3AnalysisJob.LastError,
                     TotalChunks = chunkStatuses.Count(),
-                    CompletedChunks = chunkStatuses.Where(x => x == S3AnalysisChunkStatus.Complete).Count()
+                    CompletedChunks = chunkStatuses.Where(x => x == S3AnalysisChunkStatus.Completed).Count()
                 }.BackingElement;
             }
             else

@@ -205,10 +205,10 @@ namespace Meldanix.PlatterManagement.Core.StorageImpl.ObjectStorage
             if (StringUtils.IsNullOrEmpty(kmsKeyID))
             {
                 // An empty key ID means no server-side encryption is requested.
-                return new Encryption(EncryptionType.None);
+                return new Encryption(Meldanix.ObjectStorage.EncryptionType.None);
             }
 
-            return new Encryption(EncryptionType.S3kms, kmsKeyID);
+            return new Encryption(Meldanix.ObjectStorage.EncryptionType.AWSKMS, kmsKeyID);
         }
     }
 }
