@@ -129,6 +129,7 @@ namespace Meldanix.Core
             AllowFailoverToInteractiveMode = isSet(sysexTable.autoauthflags, (long)AuthenticationFlags.AllowFailoverToInteractiveMode);
             // A locale or code page of 0 is not set: the log uses the server's culture, and callers
             // fall back to their own text encoding.
+            TraceCutoff = (Meldanix.Core.Audit.AuditTraceLevel)sysexTable.severityflag;
             ServerLogLocale = sysexTable.loglocale > 0 ? CultureInfo.GetCultureInfo((int)sysexTable.loglocale) : CultureInfo.CurrentCulture;
             DefaultTextEncoding = sysexTable.deftextencoding > 0 ? Encoding.GetEncoding((int)sysexTable.deftextencoding) : null;
             IDFileEncoding = sysexTable.idfileencoding > 0 ? Encoding.GetEncoding((int)sysexTable.idfileencoding) : null;
@@ -308,6 +309,12 @@ namespace Meldanix.Core
         /// Whether automated authentication falls back to interactive mode when automated registration fails.
         /// </summary>
         public bool AllowFailoverToInteractiveMode { get; private set; }
+
+        /// <summary>
+        /// The most detailed trace level whose audit entries are written in full (systemtableex's
+        /// severityflag).
+        /// </summary>
+        public Meldanix.Core.Audit.AuditTraceLevel TraceCutoff { get; private set; }
 
         public CultureInfo ServerLogLocale { get; private set; }
 
