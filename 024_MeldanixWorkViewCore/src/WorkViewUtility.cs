@@ -2044,7 +2044,7 @@ namespace Meldanix.WorkView.Core
 			return colAlias;
 		}
 
-		public static (string leftHandSide, string rightHandSide)
+		public static (string SourceDottedAddress, string LinkedDottedAddress)
 			GetAssociationSourceAndLinkedInformationFromFilter(string dataSourceName, IFilter filter, long openObjectsClassId, bool isSameClassAssociation)
 		{
 			string leftHandSide = string.Empty;
@@ -2079,7 +2079,7 @@ namespace Meldanix.WorkView.Core
 		}
 
 
-		public static (long displayClassID, long createClassID) GetAssociationDisplayAndCreateIDsFromFilter(ISession session, IFilter filter, long openObjectsClassId, bool isAssociation,
+		public static (long DisplayID, long CreateID) GetAssociationDisplayAndCreateIDsFromFilter(ISession session, IFilter filter, long openObjectsClassId, bool isAssociation,
 			bool isSameClassAssociation, bool isAddToList, long addListFilterId)
 		{
 			long displayClassID = 0;
