@@ -13,5 +13,12 @@ namespace Meldanix.WorkView
     Config = 3,
     MDD = 4,
     RENDITION3D = 5,
+    // The kinds of document folder a WorkView view item shows; no caller or data shows their numbers, so
+    // they take unused ones.
+    Object = 6,
+    Application = 7,
+    Global = 8,
+    ObjectGroup = 9,
+    AttributeDefinition = 10,
   }
 }

@@ -232,7 +232,7 @@ namespace Meldanix.WorkView.Core.Services
                 ErrorViewerWriter.Write(new InsufficientRightsException(
                         "The current User ({0} - {1}) does not have rights to 'Create' objects of Class: {2}."
                             .Args(session.User.Name, session.User.ID, wvClass.Name)),
-                    logLevel: LogLevel.Error);
+                    level: LogLevel.Error);
 
                 return new CreateObjectResult(CreateObjectReturnCode.RC_INSUFFICIENTRIGHTS, _strings.GetString("STR_RC_USERNORIGHTSOPERATION"));
             }
@@ -2803,7 +2803,7 @@ namespace Meldanix.WorkView.Core.Services
                 ErrorViewerWriter.Write(new InsufficientRightsException(
                         "The current User ({0} - {1}) does not have rights to 'Delete' objects of Class: {2}."
                             .Args(session.User.Name, session.User.ID, wvClass.Name)),
-                    logLevel: LogLevel.Error);
+                    level: LogLevel.Error);
 
                 return new DeleteObjectResult(id, wvClass, DeleteObjectReturnCode.ErrorInsufficientRights, _strings.GetString("STR_RC_USERNORIGHTSOPERATION"));
             }
@@ -3284,7 +3284,7 @@ namespace Meldanix.WorkView.Core.Services
                 ErrorViewerWriter.Write(new InsufficientRightsException(
                         "The current User ({0} - {1}) does not have rights to 'Update' objects of Class: {2}."
                             .Args(session.User.Name, session.User.ID, wvClass.Name)),
-                    logLevel: LogLevel.Error);
+                    level: LogLevel.Error);
 
                 return new UpdateObjectResult(wvObject, UpdateObjectReturnCode.RC_NORIGHTSFORUPDATE, _strings.GetString("STR_RC_USERNORIGHTSOPERATION"));
             }
