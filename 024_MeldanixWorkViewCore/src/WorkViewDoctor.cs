@@ -7,6 +7,7 @@ using Meldanix.Types;
 using Meldanix.WorkView.CoreAbstractions.Meldanix.Localization;
 using Meldanix.WorkView.Core.Doctor;
 using Schema = FenteLor;
+using SystemProperties = Meldanix.Core.SystemProperties;
 
 namespace Meldanix.WorkView.Core
 {

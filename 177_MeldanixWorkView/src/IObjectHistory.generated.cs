@@ -25,7 +25,7 @@ namespace Meldanix.WorkView
         /// <summary>
         /// Pass true to cut the value at the maximum length.
         /// </summary>
-        string GetEndValue(bool truncateAtMaxLength);
-        string GetStartValue(bool truncateAtMaxLength);
+        string GetEndValue(bool truncateAtMaxLength = true);
+        string GetStartValue(bool truncateAtMaxLength = true);
     }
 }

@@ -28,6 +28,7 @@ namespace Meldanix.WorkView
 
         // Names the callers use; no caller or data shows their numbers, so they take unused ones.
         FormOnly = 2,
+        DisplayAllFilteredInList = 3,
     }
 
     /// <summary>

@@ -44,7 +44,7 @@ namespace Meldanix.WorkView.Core.DataAccess
 		{
 			// The query is rebuilt on every call, and it returns every page for the app, not only
 			// the landing ones.
-			var mobileAppPageQuery = Data.StaticQuery.Select.From<Schema.rmmobileapppage>()
+			var mobileAppPageQuery = Meldanix.Data.StaticQuery.Select.From<Schema.rmmobileapppage>()
                                                       .Where.Column(Columns.MOBILEAPPID)
 																	                    .Equals.Value
 																	                    .EndQuery;
@@ -52,7 +52,7 @@ namespace Meldanix.WorkView.Core.DataAccess
 
 			// Each row becomes an object through the helper factory, bound to the same data
 			// source.
-			Func<Data.StaticQuery.AggregateDataObject, IMobileAppPage> mobileAppPagesFunc = aggObj =>  _helperObjectFactory.CreateMobileAppPage(dataSourceName,aggObj.GetDataObject<Schema.rmmobileapppage>());
+			Func<Meldanix.Data.StaticQuery.AggregateDataObject, IMobileAppPage> mobileAppPagesFunc = aggObj =>  _helperObjectFactory.CreateMobileAppPage(dataSourceName,aggObj.GetDataObject<Schema.rmmobileapppage>());
 
 			// The app ID fills the single MOBILEAPPID placeholder.
 			return _dbCommandDataAccess.GetDataObjects(dataSourceName, mobileAppPageQuery, mobileAppPagesFunc, appId);
@@ -64,7 +64,7 @@ namespace Meldanix.WorkView.Core.DataAccess
     /// <param name="dataSourceName">The data source name, <see cref="string"/></param>
     public ICoreObjectList<IMobileAppPage> GetMobileAppPages(string dataSourceName)
     {
-      Func<Data.StaticQuery.AggregateDataObject, IMobileAppPage> mobileAppPagesFunc = aggObj => _helperObjectFactory.CreateMobileAppPage(dataSourceName, aggObj.GetDataObject<Schema.rmmobileapppage>());
+      Func<Meldanix.Data.StaticQuery.AggregateDataObject, IMobileAppPage> mobileAppPagesFunc = aggObj => _helperObjectFactory.CreateMobileAppPage(dataSourceName, aggObj.GetDataObject<Schema.rmmobileapppage>());
 
       // Every page row is read, ordered by SEQNUM.
       return _dbCommandDataAccess.GetDataObjects<IMobileAppPage, Schema.rmmobileapppage>(dataSourceName, mobileAppPagesFunc, Columns.SEQNUM);

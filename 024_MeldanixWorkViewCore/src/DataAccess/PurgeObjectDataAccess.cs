@@ -5,6 +5,7 @@ using FenteLor;
 using Meldanix.WorkView.Data;
 using System;
 using System.Collections.Generic;
+using WVPurgeProgress = Meldanix.Common.Core.OnDemandDiagnostics.WVPurgeProgress;
 
 namespace Meldanix.WorkView.Core.DataAccess
 {

@@ -10,6 +10,7 @@ using Meldanix.WorkView.Providers;
 using Meldanix.WorkView.Services;
 using Meldanix.WorkView.Solutions;
 using Meldanix.WorkView.Core.Doctor;
+using FlagUtility = Meldanix.Common.FlagUtility;
 
 namespace Meldanix.WorkView.Core.Doctor.Maintenance
 {
