@@ -1598,6 +1598,8 @@ namespace Meldanix
         CheckedOut = DocCheckoutLock,
         It_Was_Locked_By_A_DocCheckOut = DocCheckoutLock,
         It_was_locked_by_docLock = DocLockLock,
+        LockedCheckedIn = DocLockLock,
+        LockedCheckedOut = DocCheckoutLock,
     }
     
     /// <summary>
@@ -1932,6 +1934,37 @@ namespace Meldanix
         DocViewContentInPortalForIndexOnly = DocView,
         Entry = DocCreate,
         ViewAllRenditions = AccessAllRevisionsAndPages,
+        // Further names the core's and the compatibility layer's callers override for the privileges above.
+        Access = DocView,
+        Privileges_Read = DocView,
+        PageRead = DocView,
+        CanView = DocView,
+        ViewNative = DocView,
+        RetrieveNative = DocView,
+        RetrieveFormatted = DocView,
+        ViewText = DocView,
+        ReadContent = DocView,
+        CanReadRendition = DocView,
+        LaunchRendition = DocView,
+        ListDocuments = DocView,
+        DocumentType_ReadDocuments_DocumentType = DocView,
+        AllowAddToKnowledgeTransfer = DocView,
+        CreateContent = DocCreate,
+        CopyIn = DocCreate,
+        AddByImportComparable = DocCreate,
+        CreateDocumentOneDocTypeOneTrans = DocCreate,
+        OverrideImportable = DocCreate,
+        DocumentType_ModifyDocuments = DocModify,
+        OverrideRename = ReindexDocument,
+        EditMetaData = ModifyKeywords,
+        ModifyDocumentProperties = ModifyKeywords,
+        DocumentProperties = ViewKeywords,
+        CanViewAnnotation = Annotation,
+        REVIEW_REDACTIONS = VIEW_REDACTIONS,
+        LogFileDateViewed = DocumentHistory,
+        PvRubric = ViewRevisions,
+        ShowAllRevisions = AccessAllRevisionsAndPages,
+        RetrieveDeletedRenditions = AccessAllRevisionsAndPages,
     }
     
     public interface IKeysetData : ICoreObjectIndexedById

@@ -48,5 +48,8 @@ namespace Meldanix.Workflow
         AnyEvent = None,
         Class = WorkViewClass,
         FilterCategory = WorkViewFilter,
+        // Sources callers name; no caller or data gives their numbers.
+        eApplication = 20,
+        ExternalMessageData = 21,
     }
 }

@@ -102,7 +102,13 @@ namespace Meldanix.WorkView
         InUse = 2,
         Invalid = 4,
         Other = 8,
-        CannotBeSet = 16
+        CannotBeSet = 16,
+        // The names 120 gives the errors above, and the error of a mobile app that is active.
+        ReservedName = Reserved,
+        NameReserved = Reserved,
+        InvalidName = Invalid,
+        NameInUse = InUse,
+        Active = 32,
     }
     /// <summary>
     /// This enum is not marked Flags, but its test members use the same single-bit values as the
@@ -352,6 +358,9 @@ namespace Meldanix.WorkView
         WORKVIEWON_VALIDATE_SAVE = 0x40000,
         // The name 120's WVClassAggregate gives the on-demand event.
         EvalOnDemand = OnDemand,
+        // The names 120's WVClassAggregate gives the create and modify events.
+        Add = Create,
+        Modify = OnModify,
     }
 
     /// <summary>
@@ -578,6 +587,12 @@ namespace Meldanix.WorkView
         WV_APP = Application,
         // The name the configuration repository reads the floating action button under.
         MobileFab = FloatingActionButton,
+        // The owner type 120 gives the WSDL and LOB broker info of a class.
+        WorkView = Class,
+        // The names 120 reads a floating action button under, and gives the scope of its
+        // operations when they are copied.
+        MobileFloatingActionButton = FloatingActionButton,
+        MobileFloatingActionButtonOperation = FloatingActionButton,
 
         // Names the callers use; no caller or data shows their numbers, so they take unused ones.
         ActionCardSet = 1001,
@@ -1349,6 +1364,7 @@ namespace Meldanix.WorkView
         Mode = 0x03, // using mask to report just value - filter out persistence flag
         None = NormalField, // the name callers use for a plain field
         Equation = Calculation, // the name callers use for the calculation bit
+        CALCULATED = Calculation, // the name 120's WVAttribute uses for it
 
         // Names the callers use; no caller or data shows their numbers, so they take unused ones.
         Aggregate = 129,
