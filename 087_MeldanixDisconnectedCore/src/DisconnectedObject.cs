@@ -6,6 +6,9 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
+using System.Linq.Expressions;
+using System.Runtime.CompilerServices;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Disconnected.Core
 {
@@ -139,10 +142,19 @@ namespace Meldanix.Disconnected.Core
         /// <typeparam name="T">The Type of the parameter to get from the Property Bag.</typeparam>
         /// <param name="name">The name of the Property from the Property Bag.</param>
         /// <returns>The value from the Property Bag with the given name and type.</returns>
-        public T GetValue<T>(string name)
+        public T GetValue<T>([CallerMemberName] string name = null)
         {
             // A missing property returns default(T): 0 for numbers and null for strings.
             return GetValue<T>(name, default(T));
+        }
+
+        /// <summary>
+        /// Gets a value from the Property Bag under the name of the property the expression reads,
+        /// e.g. GetValue(() => this.Name) reads "Name".
+        /// </summary>
+        internal T GetValue<T>(Expression<Func<T>> property)
+        {
+            return GetValue<T>(((MemberExpression)property.Body).Member.Name);
         }
 
         /// <summary>
@@ -207,6 +219,15 @@ namespace Meldanix.Disconnected.Core
                 }
             }
             return returnVal;
+        }
+
+        /// <summary>
+        /// Sets a value in the Property Bag under the name of the property the expression reads,
+        /// e.g. SetValue(() => this.Name, value) writes "Name".
+        /// </summary>
+        internal bool SetValue<T>(Expression<Func<T>> property, T value)
+        {
+            return SetValue(((MemberExpression)property.Body).Member.Name, value);
         }
 
         /// <summary>

@@ -818,13 +818,13 @@ namespace Meldanix.Disconnected.Core
         void IKeywordContainer.AddKeyword(IKeyword keyword)
         {
             Guard.VerifyArgumentNotNull(keyword, "keyword");
-            TryAddKeyword(keyword, KeywordCopyOptions.Default, Meldanix.Common.FailureOptions.ThrowException);
+            TryAddKeyword(keyword, KeywordCopyOptions.Default, FailureOptions.ThrowException);
         }
 
         bool IKeywordContainer.TryAddKeyword(IKeyword keyword)
         {
             Guard.VerifyArgumentNotNull(keyword, "keyword");
-            return TryAddKeyword(keyword, KeywordCopyOptions.Default, Meldanix.Common.FailureOptions.None);
+            return TryAddKeyword(keyword, KeywordCopyOptions.Default, FailureOptions.None);
         }
 
         void IKeywordContainer.ApplyKeywordRecords(IEnumerable<Meldanix.Keywords.IKeywordRecord> keywordRecords)
@@ -834,27 +834,27 @@ namespace Meldanix.Disconnected.Core
 
         void IKeywordContainer.AddKeywordRecord(Meldanix.Keywords.IKeywordRecord keywordRecord)
         {
-            TryAddKeywordRecord(keywordRecord, KeywordCopyOptions.Default, Meldanix.Common.FailureOptions.ThrowException);
+            TryAddKeywordRecord(keywordRecord, KeywordCopyOptions.Default, FailureOptions.ThrowException);
         }
 
         void IKeywordContainer.AddKeywordRecord(Meldanix.Keywords.IKeywordRecord keywordRecord, KeywordCopyOptions options)
         {
-            TryAddKeywordRecord(keywordRecord, options, Meldanix.Common.FailureOptions.ThrowException);
+            TryAddKeywordRecord(keywordRecord, options, FailureOptions.ThrowException);
         }
 
         bool IKeywordContainer.TryAddKeywordRecord(Meldanix.Keywords.IKeywordRecord keywordRecord)
         {
-            return TryAddKeywordRecord(keywordRecord, KeywordCopyOptions.Default, Meldanix.Common.FailureOptions.ThrowException);
+            return TryAddKeywordRecord(keywordRecord, KeywordCopyOptions.Default, FailureOptions.ThrowException);
         }
 
         bool IKeywordContainer.TryAddKeyword(IKeyword keyword, KeywordCopyOptions options, FailureOptions failureOptions)
         {
-            return TryAddKeyword(keyword, options, (Meldanix.Common.FailureOptions)failureOptions);
+            return TryAddKeyword(keyword, options, failureOptions);
         }
 
         bool IKeywordContainer.TryAddKeywordRecord(Meldanix.Keywords.IKeywordRecord keywordRecord, KeywordCopyOptions options, FailureOptions failureOptions)
         {
-            return TryAddKeywordRecord(keywordRecord, options, (Meldanix.Common.FailureOptions)failureOptions);
+            return TryAddKeywordRecord(keywordRecord, options, failureOptions);
         }
 
         bool IKeywordContainer.TryGetKeywords(IKeywordType keywordType, out IEnumerable<IKeyword> keywordList)
@@ -865,7 +865,7 @@ namespace Meldanix.Disconnected.Core
         bool IKeywordContainer.TryGetKeywords(IKeywordType keywordType, FailureOptions options, out IEnumerable<IKeyword> keywordList)
         {
             IEnumerable<Keyword> keywords;
-            bool found = TryGetKeywords(keywordType, (Meldanix.Common.FailureOptions)options, out keywords);
+            bool found = TryGetKeywords(keywordType, options, out keywords);
             keywordList = found ? keywords : null;
             return found;
         }

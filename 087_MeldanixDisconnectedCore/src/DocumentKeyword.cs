@@ -12,6 +12,7 @@ using Meldanix.Disconnected.Core.Data;
 using Meldanix.Disconnected.Core.Data.Obsolete;
 using Meldanix.Disconnected.Core.DataContexts;
 using Meldanix.Keywords;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Disconnected.Core
 {

@@ -58,7 +58,7 @@ namespace Meldanix.Disconnected.Core
         public long Page
         {
             get { return GetValue<long>(); }
-            set { SetValue(value); }
+            set { SetValue("Page", value); }
         }
 
         [Column(Name = @"DocumentID", DbType = @"bigint NOT NULL", IsPrimaryKey = true, UpdateCheck = UpdateCheck.Never)]
@@ -67,7 +67,7 @@ namespace Meldanix.Disconnected.Core
         public long DocumentID
         {
             get { return GetValue<long>(); }
-            set { SetValue(value); }
+            set { SetValue("DocumentID", value); }
         }
 
         [Column(DbType = @"bigint not null default '0'")]
@@ -75,7 +75,7 @@ namespace Meldanix.Disconnected.Core
         public long RemoteDocumentID
         {
             get { return GetValue<long>(); }
-            set { SetValue(value); }
+            set { SetValue("RemoteDocumentID", value); }
         }
 
         /// <summary>
@@ -87,7 +87,7 @@ namespace Meldanix.Disconnected.Core
         public long RenditionID
         {
             get { return GetValue<long>(); }
-            set { SetValue(value); }
+            set { SetValue("RenditionID", value); }
         }
 
         [Column(Name = @"RevisionID", DbType = @"bigint NOT NULL DEFAULT '0'", IsPrimaryKey = true, UpdateCheck = UpdateCheck.Never)]
@@ -95,7 +95,7 @@ namespace Meldanix.Disconnected.Core
         public long RevisionID
         {
             get { return GetValue<long>(); }
-            set { SetValue(value); }
+            set { SetValue("RevisionID", value); }
         }
 
         [Column(Name = @"FileID", DbType = @"bigint NOT NULL", UpdateCheck = UpdateCheck.Never)]
@@ -103,7 +103,7 @@ namespace Meldanix.Disconnected.Core
         public long FileID
         {
             get { return GetValue<long>(); }
-            set { SetValue(value); }
+            set { SetValue("FileID", value); }
         }
 
         /// <summary>
@@ -198,7 +198,7 @@ namespace Meldanix.Disconnected.Core
         public long PixelWidth
         {
             get { return GetValue<long>(); }
-            set { SetValue(value); }
+            set { SetValue("PixelWidth", value); }
         }
 
         [Column(Name = @"PixelHeight")]
@@ -206,7 +206,7 @@ namespace Meldanix.Disconnected.Core
         public long PixelHeight
         {
             get { return GetValue<long>(); }
-            set { SetValue(value); }
+            set { SetValue("PixelHeight", value); }
         }
 
         [Column(Name = @"Rotation")]
@@ -214,7 +214,7 @@ namespace Meldanix.Disconnected.Core
         public PageRotation Rotation
         {
             get { return GetValue<PageRotation>(); }
-            set { SetValue(value); }
+            set { SetValue("Rotation", value); }
         }
 
         [Column(Name = @"Flip")]
@@ -222,7 +222,7 @@ namespace Meldanix.Disconnected.Core
         public PageFlip Flip
         {
             get { return GetValue<PageFlip>(); }
-            set { SetValue(value); }
+            set { SetValue("Flip", value); }
         }
 
         [Column(Name = @"IsText")]
@@ -230,7 +230,7 @@ namespace Meldanix.Disconnected.Core
         public bool IsText
         {
             get { return GetValue<bool>(); }
-            set { SetValue(value); }
+            set { SetValue("IsText", value); }
         }
 
         [Column(Name = @"IsHtml")]
@@ -238,7 +238,7 @@ namespace Meldanix.Disconnected.Core
         public bool IsHtml
         {
             get { return GetValue<bool>(); }
-            set { SetValue(value); }
+            set { SetValue("IsHtml", value); }
         }
 
         [Column(Name = @"IsXml")]
@@ -246,7 +246,7 @@ namespace Meldanix.Disconnected.Core
         public bool IsXml
         {
             get { return GetValue<bool>(); }
-            set { SetValue(value); }
+            set { SetValue("IsXml", value); }
         }
 
         [Column(Name = @"IsVirtual")]
@@ -254,7 +254,7 @@ namespace Meldanix.Disconnected.Core
         public bool IsVirtual
         {
             get { return GetValue<bool>(); }
-            set { SetValue(value); }
+            set { SetValue("IsVirtual", value); }
         }
 
         [Column(Name = @"FormDisplayType")]
@@ -262,7 +262,7 @@ namespace Meldanix.Disconnected.Core
         public FormDisplayType FormDisplayType
         {
             get { return GetValue<FormDisplayType>(); }
-            set { SetValue(value); }
+            set { SetValue("FormDisplayType", value); }
         }
 
         [Column(Name = @"IsReadOnly")]
@@ -270,7 +270,7 @@ namespace Meldanix.Disconnected.Core
         public bool IsReadOnly
         {
             get { return GetValue<bool>(); }
-            set { SetValue(value); }
+            set { SetValue("IsReadOnly", value); }
         }
 
         [Column(Name = @"IsStaticHtml")]
@@ -278,7 +278,7 @@ namespace Meldanix.Disconnected.Core
         public bool IsStaticHtml
         {
             get { return GetValue<bool>(); }
-            set { SetValue(value); }
+            set { SetValue("IsStaticHtml", value); }
         }
 
         /// <summary>
@@ -352,7 +352,7 @@ namespace Meldanix.Disconnected.Core
         public long Version
         {
             get { return GetValue<long>(); }
-            set { SetValue(value); }
+            set { SetValue("Version", value); }
         }
 
         [Column(Name = @"LinesPerPage", DbType = @"bigint NOT NULL", UpdateCheck = UpdateCheck.Never)]
@@ -360,7 +360,7 @@ namespace Meldanix.Disconnected.Core
         public long LinesPerPage
         {
             get { return GetValue<long>(); }
-            set { SetValue(value); }
+            set { SetValue("LinesPerPage", value); }
         }
 
         [Column(Name = @"FontWidth", UpdateCheck = UpdateCheck.Never)]
@@ -368,7 +368,7 @@ namespace Meldanix.Disconnected.Core
         public double FontWidth
         {
             get { return GetValue<double>(); }
-            set { SetValue(value); }
+            set { SetValue("FontWidth", value); }
         }
 
         [Column(Name = @"FontHeight")]
@@ -376,7 +376,7 @@ namespace Meldanix.Disconnected.Core
         public double FontHeight
         {
             get { return GetValue<double>(); }
-            set { SetValue(value); }
+            set { SetValue("FontHeight", value); }
         }
 
         [Column(Name = @"OverlayXOffset", DbType = @"bigint NOT NULL", UpdateCheck = UpdateCheck.Never)]
@@ -384,7 +384,7 @@ namespace Meldanix.Disconnected.Core
         public long OverlayXOffset
         {
             get { return GetValue<long>(); }
-            set { SetValue(value); }
+            set { SetValue("OverlayXOffset", value); }
         }
 
         [Column(Name = @"OverlayYOffset", DbType = @"bigint NOT NULL", UpdateCheck = UpdateCheck.Never)]
@@ -392,7 +392,7 @@ namespace Meldanix.Disconnected.Core
         public long OverlayYOffset
         {
             get { return GetValue<long>(); }
-            set { SetValue(value); }
+            set { SetValue("OverlayYOffset", value); }
         }
 
         [Column(Name = @"DisplayOverlay", UpdateCheck = UpdateCheck.Never)]
@@ -401,7 +401,7 @@ namespace Meldanix.Disconnected.Core
         {
             // Reads as false when no value has been set.
             get { return GetValue<bool>(@"DisplayOverlay", false); }
-            set { SetValue(value); }
+            set { SetValue("DisplayOverlay", value); }
         }
 
         [Category("Document Page Information")]

@@ -40,7 +40,7 @@ namespace Meldanix.Disconnected.Core
         {
             get { return GetValue<long>(); }
 
-            set { SetValue(value); }
+            set { SetValue("DocumentTypeID", value); }
         }
 
         [Column(
@@ -50,7 +50,7 @@ namespace Meldanix.Disconnected.Core
         {
             get { return GetValue<long>(); }
 
-            set { SetValue(value); }
+            set { SetValue("FileTypeID", value); }
         }
 
         /// <summary>

@@ -12,6 +12,7 @@ using Meldanix.Disconnected.Core.Data;
 using Meldanix.Disconnected.Core.Data.Obsolete;
 using Meldanix.Disconnected.Core.DataContexts;
 using Meldanix.Keywords;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Disconnected.Core
 {
@@ -49,7 +50,7 @@ namespace Meldanix.Disconnected.Core
         {
             get { return GetValue<long>(); }
 
-            set { SetValue(value); }
+            set { SetValue("LocalID", value); }
         }
 
         [Column(
@@ -64,7 +65,7 @@ namespace Meldanix.Disconnected.Core
             {
                 // The length check runs before SetValue, so an overlong name is never stored.
                 Guard.IsStringLengthUnderMaximum(value, DocumentTypeGroup.NAMEMAXLEN);
-                SetValue(value);
+                SetValue("Name", value);
             }
         }
 

@@ -49,7 +49,7 @@ namespace Meldanix.Disconnected.Core
         public long DocumentTypeID
         {
             get { return GetValue<long>(); }
-            set { SetValue(value); }
+            set { SetValue("DocumentTypeID", value); }
         }
 
         /// <summary>
@@ -64,7 +64,7 @@ namespace Meldanix.Disconnected.Core
         public long KeywordTypeID
         {
             get { return GetValue<long>(); }
-            set { SetValue(value); }
+            set { SetValue("KeywordTypeID", value); }
         }
 
         /// <summary>
@@ -79,7 +79,7 @@ namespace Meldanix.Disconnected.Core
         public bool NewDocUnique
         {
             get { return GetValue<bool>(); }
-            set { SetValue(value); }
+            set { SetValue("NewDocUnique", value); }
         }
 
         /// <summary>

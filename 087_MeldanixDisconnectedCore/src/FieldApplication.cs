@@ -11,6 +11,7 @@ using Meldanix.Disconnected.Core.DataContexts;
 using Meldanix.Logging;
 using Meldanix.Types;
 using Meldanix.Types.Serialization;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Disconnected.Core
 {

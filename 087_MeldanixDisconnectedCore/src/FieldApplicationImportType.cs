@@ -155,7 +155,7 @@ namespace Meldanix.Disconnected.Core
 						string formName = OnBaseDataContext.Current.UnityForms.Where( uf => uf.ufformnum == UnityFormID ).Select( uf => uf.formname ).SingleOrDefault();
 						// Formats the form name and the document type name through the localized
 						// string.
-						return Strings.GetString( "STR_UC_FAPP_VALUEINBRACES", formName, DocumentType.Name );
+						return Meldanix.Localization.Strings.GetString( "STR_UC_FAPP_VALUEINBRACES", formName, DocumentType.Name );
 				}
 
 				// Categories other than UnityForms show the document type name, or an empty string

@@ -39,7 +39,7 @@ namespace Meldanix.Disconnected.Core
             }
             set
             {
-                SetValue( value );
+                SetValue("Name", value);
             }
         }
         
@@ -56,7 +56,7 @@ namespace Meldanix.Disconnected.Core
             }
             set
             {
-                SetValue( value );
+                SetValue("Number", value);
             }
         }
 
@@ -73,7 +73,7 @@ namespace Meldanix.Disconnected.Core
             }
             set
             {
-                SetValue( value );
+                SetValue("Value", value);
             }
         }
 

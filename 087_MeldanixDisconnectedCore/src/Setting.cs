@@ -66,7 +66,7 @@ namespace Meldanix.Disconnected.Core
             }
             set
             {
-                SetValue( value );
+                SetValue("Name", value);
             }
         }
 

@@ -312,7 +312,7 @@ namespace Meldanix.Disconnected.Core
             // ID 0 is logged and ignored instead of thrown, unlike the other entry points.
             if( fileID == 0L )
             {
-                DiagnosticsLogger.WriteErrorMessage( Strings.GetString( "STR_EXCEPTION_MSG_INVALIDFILEID" ) );
+                DiagnosticsLogger.WriteErrorMessage( Meldanix.Localization.Strings.GetString( "STR_EXCEPTION_MSG_INVALIDFILEID" ) );
                 return;
             }
 

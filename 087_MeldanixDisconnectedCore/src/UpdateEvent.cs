@@ -52,7 +52,7 @@ namespace Meldanix.Disconnected.Core
         /// <param name="docId">ID of document.</param>
         /// <param name="newValue">new value. May be null if the event types does not require one.</param>
         /// <param name="oldValue">old value. May be null if the event types does not require one.</param>
-        public UpdateEvent(UpdateEventType type, long docId, string newValue, string oldValue)
+        public UpdateEvent(UpdateEventType type, long docId, string newValue = null, string oldValue = null)
         {
             // These assignments go through the property setters. NewValue and OldValue are
             // therefore encrypted before they are stored, and a null value is passed to Encrypt as
@@ -283,37 +283,37 @@ namespace Meldanix.Disconnected.Core
             switch ( this.EventType )
             {
                 case UpdateEventType.DocumentCreated:
-                    retString = Strings.GetString( "STR_UC_FAPPUPDEVT_DOCUMENTCREATED" );
+                    retString = Meldanix.Localization.Strings.GetString( "STR_UC_FAPPUPDEVT_DOCUMENTCREATED" );
                     break;
                 case UpdateEventType.AddedDocumentPage:
-                    retString = Strings.GetString( "STR_UC_FAPPUPDEVT_ADDEDDOCUMENTPAGE", this.NewValue );
+                    retString = Meldanix.Localization.Strings.GetString( "STR_UC_FAPPUPDEVT_ADDEDDOCUMENTPAGE", this.NewValue );
                     break;
                 case UpdateEventType.AddedNewNoteToDocument:
-                    retString = Strings.GetString( "STR_UC_FAPPUPDEVT_ADDEDNEWNOTETODOCUMENT" );
+                    retString = Meldanix.Localization.Strings.GetString( "STR_UC_FAPPUPDEVT_ADDEDNEWNOTETODOCUMENT" );
                     break;
                 case UpdateEventType.AppliedKeywordsOnDocument:
-                    retString = Strings.GetString( "STR_UC_FAPPUPDEVT_APPLIEDKEYWORDSONDOCUMENT" );
+                    retString = Meldanix.Localization.Strings.GetString( "STR_UC_FAPPUPDEVT_APPLIEDKEYWORDSONDOCUMENT" );
                     break;
                 case UpdateEventType.ModifiedDocumentPage:
-                    retString = Strings.GetString( "STR_UC_FAPPUPDEVT_MODIFIEDDOCUMENTPAGE" );
+                    retString = Meldanix.Localization.Strings.GetString( "STR_UC_FAPPUPDEVT_MODIFIEDDOCUMENTPAGE" );
                     break;
                 case UpdateEventType.ModifiedNoteOnDocument:
-                    retString = Strings.GetString( "STR_UC_FAPPUPDEVT_MODIFIEDNOTEONDOCUMENT" );
+                    retString = Meldanix.Localization.Strings.GetString( "STR_UC_FAPPUPDEVT_MODIFIEDNOTEONDOCUMENT" );
                     break;
                 case UpdateEventType.RemovedNoteFromDocument:
-                    retString = Strings.GetString( "STR_UC_FAPPUPDEVT_REMOVEDNOTEFROMDOCUMENT" );
+                    retString = Meldanix.Localization.Strings.GetString( "STR_UC_FAPPUPDEVT_REMOVEDNOTEFROMDOCUMENT" );
                     break;
                 case UpdateEventType.AddDocumentToFolio:
-                    retString = Strings.GetString( "STR_UC_FAPPUPDEVT_ADDDOCUMENTTOFOLIO" );
+                    retString = Meldanix.Localization.Strings.GetString( "STR_UC_FAPPUPDEVT_ADDDOCUMENTTOFOLIO" );
                     break;
                 case UpdateEventType.RemoveDocumentFromFolio:
-                    retString = Strings.GetString( "STR_UC_FAPPUPDEVT_REMOVEDOCUMENTFROMFOLIO" );
+                    retString = Meldanix.Localization.Strings.GetString( "STR_UC_FAPPUPDEVT_REMOVEDOCUMENTFROMFOLIO" );
                     break;
                 case UpdateEventType.Signed:
-                    retString = Strings.GetString( "STR_RC_FAPPUPDEVT_SIGNED" );
+                    retString = Meldanix.Localization.Strings.GetString( "STR_RC_FAPPUPDEVT_SIGNED" );
                     break;
                 case UpdateEventType.Printed:
-                    retString = Strings.GetString( "STR_RC_FAPPUPDEVT_PRINTED" );
+                    retString = Meldanix.Localization.Strings.GetString( "STR_RC_FAPPUPDEVT_PRINTED" );
                     break;
                 default:
                     // Id 7 and DocumentId 1234 are right-aligned to widths 3 and 6: "  7   1234 -

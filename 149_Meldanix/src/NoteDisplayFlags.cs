@@ -102,6 +102,8 @@ namespace Meldanix
         ViewPrivate = 8589934592,
         White = 17179869184,
         WhiteOpaque = 34359738368,
+        DisplayOnAllPages = AllPages,
+        DisplayOnAllRevisions = AllRevisions,
     }
 
     /// <summary>
@@ -235,6 +237,17 @@ namespace Meldanix
         medRecordsStagedDocDeficiency = 184,
         silOutRequest = 185,
         silOutRequestDeficiency = 186,
+        MedRecsSignatureCosigners = 187,
+        MedRecsBillingSignatureCosigners = 188,
+        MedRecsTypeSpecific11 = 189,
+        MedRecsDeprecatedTypeSpecific13 = 190,
+        DeprecatedSpecial1 = 191,
+        DeprecatedSpecial2 = 192,
+        DeprecatedSpecial5 = 193,
+        AnnotationAttentionFlag = 194,
+        Annotation = 195,
+        DeprecatedAnnotation3 = 196,
+        DeprecatedAnnotation4 = 197,
     }
 
     [Flags]

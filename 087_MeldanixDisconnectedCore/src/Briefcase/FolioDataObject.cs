@@ -9,6 +9,7 @@ using Meldanix.Disconnected.Core.Data;
 using Meldanix.Disconnected.Core.Data.Obsolete;
 using Meldanix.Disconnected.Core.DataContexts;
 using Meldanix.Services.Client;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Disconnected.Core.Briefcase
 {

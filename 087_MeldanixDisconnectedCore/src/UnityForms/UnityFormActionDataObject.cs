@@ -20,77 +20,77 @@ namespace Meldanix.Disconnected.Core.UnityForms
         public long ufactionnum
         {
             get { return GetValue<long>(); }
-            set { SetValue(value); }
+            set { SetValue("ufactionnum", value); }
         }
 
         [Column]
         public long ufformnum
         {
             get { return GetValue<long>(); }
-            set { SetValue(value); }
+            set { SetValue("ufformnum", value); }
         }
 
         [Column]
         public long formrevnum
         {
             get { return GetValue<long>(); }
-            set { SetValue(value); }
+            set { SetValue("formrevnum", value); }
         }
 
         [Column]
         public long ufactiontype
         {
             get { return GetValue<long>(); }
-            set { SetValue(value); }
+            set { SetValue("ufactiontype", value); }
         }
 
         [Column]
         public string targetelementkey
         {
             get { return GetValue<string>(); }
-            set { SetValue(value); }
+            set { SetValue("targetelementkey", value); }
         }
 
         [Column]
         public long targettype
         {
             get { return GetValue<long>(); }
-            set { SetValue(value); }
+            set { SetValue("targettype", value); }
         }
 
         [Column]
         public string actionparam
         {
             get { return GetValue<string>(); }
-            set { SetValue(value); }
+            set { SetValue("actionparam", value); }
         }
 
         [Column]
         public string sourceelementkey
         {
             get { return GetValue<string>(); }
-            set { SetValue(value); }
+            set { SetValue("sourceelementkey", value); }
         }
 
         [Column]
         public long sourcetype
         {
             get { return GetValue<long>(); }
-            set { SetValue(value); }
+            set { SetValue("sourcetype", value); }
         }
 
         [Column]
         public long eventtype
         {
             get { return GetValue<long>(); }
-            set { SetValue(value); }
+            set { SetValue("eventtype", value); }
         }
 
         [Column]
         public long seqnum
         {
             get { return GetValue<long>(); }
-            set { SetValue(value); }
+            set { SetValue("seqnum", value); }
         }
 
         /// <summary>

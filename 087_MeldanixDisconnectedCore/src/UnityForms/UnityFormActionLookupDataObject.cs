@@ -20,14 +20,14 @@ namespace Meldanix.Disconnected.Core.UnityForms
         public long ufactionnum
         {
             get { return GetValue<long>(); }
-            set { SetValue( value ); }
+            set { SetValue("ufactionnum", value); }
         }
 
         [Column(IsPrimaryKey = true)]
         public long keytypenum
         {
             get { return GetValue<long>(); }
-            set { SetValue(value); }
+            set { SetValue("keytypenum", value); }
         }
 
         /// <summary>

@@ -22,42 +22,42 @@ namespace Meldanix.Disconnected.Core.UnityForms
         public long ufcustomactionnum
         {
             get { return GetValue<long>(); }
-            set { SetValue(value); }
+            set { SetValue("ufcustomactionnum", value); }
         }
 
         [Column]
         public long ufformnum
         {
             get { return GetValue<long>(); }
-            set { SetValue(value); }
+            set { SetValue("ufformnum", value); }
         }
 
         [Column]
         public long formrevnum
         {
             get { return GetValue<long>(); }
-            set { SetValue(value); }
+            set { SetValue("formrevnum", value); }
         }
 
         [Column]
         public string ufcustomactionname
         {
             get { return GetValue<string>(); }
-            set { SetValue(value); }
+            set { SetValue("ufcustomactionname", value); }
         }
 
         [Column]
         public long seqnum
         {
             get { return GetValue<long>(); }
-            set { SetValue(value); }
+            set { SetValue("seqnum", value); }
         }
 
         [Column]
         public long flags
         {
             get { return GetValue<long>(); }
-            set { SetValue(value); }
+            set { SetValue("flags", value); }
         }
 
         /// <summary>

@@ -19,48 +19,48 @@ namespace Meldanix.Disconnected.Core.UnityForms
         public long ufformnum
         {
             get { return GetValue<long>(); }
-            set { SetValue(value); }
+            set { SetValue("ufformnum", value); }
         }
 
         [Column]
         public string formname
         {
             get { return GetValue<string>(); }
-            set { SetValue(value); }
+            set { SetValue("formname", value); }
         }
         [Column]
         public long maxrevnum
         {
             get { return GetValue<long>(); }
-            set { SetValue(value); }
+            set { SetValue("maxrevnum", value); }
         }
 
         [Column]
         public long itemtypenum
         {
             get { return GetValue<long>(); }
-            set { SetValue(value); }
+            set { SetValue("itemtypenum", value); }
         }
 
         [Column]
         public long ufformtype
         {
             get { return GetValue<long>(); }
-            set { SetValue(value); }
+            set { SetValue("ufformtype", value); }
         }
 
         [Column]
         public long flags
         {
             get { return GetValue<long>(); }
-            set { SetValue(value); }
+            set { SetValue("flags", value); }
         }
 
         [Column]
         public long dstype
         {
             get { return GetValue<long>(); }
-            set { SetValue(value); }
+            set { SetValue("dstype", value); }
         }
 
         /// <summary>

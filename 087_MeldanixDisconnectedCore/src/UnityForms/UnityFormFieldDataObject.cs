@@ -20,21 +20,21 @@ namespace Meldanix.Disconnected.Core.UnityForms
         public long ufformnum
         {
             get { return GetValue<long>(); }
-            set { SetValue(value); }
+            set { SetValue("ufformnum", value); }
         }
 
         [Column(IsPrimaryKey = true)]
         public long formrevnum
         {
             get { return GetValue<long>(); }
-            set { SetValue(value); }
+            set { SetValue("formrevnum", value); }
         }
 
         [Column]
         public string ufparentkey
         {
             get { return GetValue<string>(); }
-            set { SetValue(value); }
+            set { SetValue("ufparentkey", value); }
 
         }
 
@@ -46,7 +46,7 @@ namespace Meldanix.Disconnected.Core.UnityForms
         public string uffieldkey
         {
             get { return GetValue<string>(); }
-            set { SetValue( value ); }
+            set { SetValue("uffieldkey", value); }
 
         }
 
@@ -54,14 +54,14 @@ namespace Meldanix.Disconnected.Core.UnityForms
         public long fielddatatype
         {
             get { return GetValue<long>(); }
-            set { SetValue(value); }
+            set { SetValue("fielddatatype", value); }
         }
 
         [Column]
         public long fieldtype
         {
             get { return GetValue<long>(); }
-            set { SetValue(value); }
+            set { SetValue("fieldtype", value); }
 
         }
 
@@ -69,56 +69,56 @@ namespace Meldanix.Disconnected.Core.UnityForms
         public long dstype
         {
             get { return GetValue<long>(); }
-            set { SetValue(value); }
+            set { SetValue("dstype", value); }
         }
 
         [Column]
         public long fieldsource
         {
             get { return GetValue<long>(); }
-            set { SetValue(value); }
+            set { SetValue("fieldsource", value); }
         }
 
         [Column]
         public string fieldsourceparam
         {
             get { return GetValue<string>(); }
-            set { SetValue(value); }
+            set { SetValue("fieldsourceparam", value); }
         }
 
         [Column]
         public long flags
         {
             get { return GetValue<long>(); }
-            set { SetValue(value); }
+            set { SetValue("flags", value); }
         }
 
         [Column]
         public string ufmask
         {
             get { return GetValue<string>(); }
-            set { SetValue(value); }
+            set { SetValue("ufmask", value); }
         }
 
         [Column]
         public string maskstatics
         {
             get { return GetValue<string>(); }
-            set { SetValue(value); }
+            set { SetValue("maskstatics", value); }
         }
 
         [Column]
         public long length
         {
             get { return GetValue<long>(); }
-            set { SetValue(value); }
+            set { SetValue("length", value); }
         }
 
         [Column]
         public string ufrange
         {
             get { return GetValue<string>(); }
-            set { SetValue(value); }
+            set { SetValue("ufrange", value); }
 
         }
 
@@ -126,35 +126,35 @@ namespace Meldanix.Disconnected.Core.UnityForms
         public string defaultval
         {
             get { return GetValue<string>(); }
-            set { SetValue(value); }
+            set { SetValue("defaultval", value); }
         }
 
         [Column]
         public long ufdatasetnum
         {
             get { return GetValue<long>(); }
-            set { SetValue(value); }
+            set { SetValue("ufdatasetnum", value); }
         }
 
         [Column]
         public long currencyformatnum
         {
             get { return GetValue<long>(); }
-            set { SetValue(value); }
+            set { SetValue("currencyformatnum", value); }
         }
 
         [Column]
         public string datasetparent
         {
             get { return GetValue<string>(); }
-            set { SetValue(value); }
+            set { SetValue("datasetparent", value); }
         }
 
         [Column]
         public long sigdefnum
         {
             get { return GetValue<long>(); }
-            set { SetValue(value); }
+            set { SetValue("sigdefnum", value); }
         }
 
         /// <summary>

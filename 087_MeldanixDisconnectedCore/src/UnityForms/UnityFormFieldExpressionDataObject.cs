@@ -20,35 +20,35 @@ namespace Meldanix.Disconnected.Core.UnityForms
         public long ufformnum
         {
             get { return GetValue<long>(); }
-            set { SetValue( value ); }
+            set { SetValue("ufformnum", value); }
         }
 
         [Column( IsPrimaryKey = true )]
         public long formrevnum
         {
             get { return GetValue<long>(); }
-            set { SetValue( value ); }
+            set { SetValue("formrevnum", value); }
         }
 
         [Column( IsPrimaryKey = true )]
         public string uffieldkey
         {
             get { return GetValue<string>(); }
-            set { SetValue( value ); }
+            set { SetValue("uffieldkey", value); }
         }
 
         [Column]
         public string uffieldexpression
         {
             get { return GetValue<string>(); }
-            set { SetValue( value ); }
+            set { SetValue("uffieldexpression", value); }
         }
 
         [Column]
         public long seqnum
         {
             get { return GetValue<long>(); }
-            set { SetValue( value ); }
+            set { SetValue("seqnum", value); }
         }
 
         /// <summary>

@@ -17,21 +17,21 @@ namespace Meldanix.Disconnected.Core.UnityForms
         public long ufformnum
         {
             get { return GetValue<long>(); }
-            set { SetValue( value ); }
+            set { SetValue("ufformnum", value); }
         }
 
         [Column( IsPrimaryKey = true )]
         public long formrevnum
         {
             get { return GetValue<long>(); }
-            set { SetValue( value ); }
+            set { SetValue("formrevnum", value); }
         }
 
         [Column]
         public string uffieldkey
         {
             get { return GetValue<string>(); }
-            set { SetValue( value ); }
+            set { SetValue("uffieldkey", value); }
         }
 
         /// <summary>
@@ -42,21 +42,21 @@ namespace Meldanix.Disconnected.Core.UnityForms
         public string uffieldvisualkey
         {
             get { return GetValue<string>(); }
-            set { SetValue( value ); }
+            set { SetValue("uffieldvisualkey", value); }
         }
 
         [Column]
         public long flags
         {
             get { return GetValue<long>(); }
-            set { SetValue( value ); }
+            set { SetValue("flags", value); }
         }
 
         [Column]
         public long secured
         {
             get { return GetValue<long>(); }
-            set { SetValue( value ); }
+            set { SetValue("secured", value); }
         }
 
         /// <summary>
@@ -68,14 +68,14 @@ namespace Meldanix.Disconnected.Core.UnityForms
         public long ImageDocumentID
         {
             get { return GetValue<long>(); }
-            set { SetValue( value ); }
+            set { SetValue("ImageDocumentID", value); }
         }
 
         [Column( DbType = "bigint not null default '0'" )]
         public long RemoteImageDocumentID
         {
             get { return GetValue<long>(); }
-            set { SetValue( value ); }
+            set { SetValue("RemoteImageDocumentID", value); }
         }
 
         /// <summary>

@@ -24,7 +24,7 @@ namespace Meldanix.Disconnected.Core.UnityForms
         public long DocumentID
         {
             get { return GetValue<long>(); }
-            set { SetValue( value ); }
+            set { SetValue("DocumentID", value); }
         }
 
         /// <summary>
@@ -34,7 +34,7 @@ namespace Meldanix.Disconnected.Core.UnityForms
         public long RemoteDocumentID
         {
             get { return GetValue<long>(); }
-            set { SetValue( value ); }
+            set { SetValue("RemoteDocumentID", value); }
         }
 
         /// <summary>
@@ -50,28 +50,28 @@ namespace Meldanix.Disconnected.Core.UnityForms
         public long ufformnum
         {
             get { return GetValue<long>(); }
-            set { SetValue(value); }
+            set { SetValue("ufformnum", value); }
         }
 
         [Column]
         public long formrevnum
         {
             get { return GetValue<long>(); }
-            set { SetValue( value ); }
+            set { SetValue("formrevnum", value); }
         }
 
         [Column(IsPrimaryKey = true)]
         public long ufinstancetype
         {
             get { return GetValue<long>(); }
-            set { SetValue(value); }
+            set { SetValue("ufinstancetype", value); }
         }
 
         [Column(IsPrimaryKey = true)]
         public long ufitemtype
         {
             get { return GetValue<long>(); }
-            set { SetValue(value); }
+            set { SetValue("ufitemtype", value); }
         }
 
         [Column(Name = "Timestamp", AutoSync = AutoSync.Always, DbType = "rowversion NOT NULL",

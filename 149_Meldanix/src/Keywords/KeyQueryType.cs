@@ -22,11 +22,14 @@ namespace Meldanix.Keywords
         eEqual = 13,
         KeyGroupWithKeywords = 14,
         SearchableFile = 15,
+        DocumentType = 16,
+        Firm = 17,
         DocumentKeys = Document,
         DocumentLister = Document,
         DocumentQuery = Document,
         FolderKeys = Folder,
         FolderKeywords = Folder,
         FolderQuery = Folder,
+        DocType = DocumentType,
     }
 }

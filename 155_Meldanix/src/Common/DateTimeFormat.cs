@@ -168,6 +168,11 @@ namespace Meldanix.Common
         /// No separator date time with milliseconds: YYYYMMDDHHMMSSfff
         /// </summary>
         YearMonthDayWithHourAndMillisecondIndependentOfKind = 30,
+
+        /// <summary>
+        /// Month and year from the culture (its year month pattern), e.g. December 2026
+        /// </summary>
+        MonthYear = 31,
         DateAndTimeToString = SystemDateTime,
         DateRoundTrip = DbDateTime,
         DateSortable = DbDateTime,
@@ -208,5 +213,10 @@ namespace Meldanix.Common
         ShortNoSeperator = DbNoSeparatorDate,
         // The culture's time with seconds (its long time pattern).
         ShortTimeAndSeconds = SystemTime,
+        ShortDateAndTime = SystemDateTime,
+        LocalDate = SystemDate,
+        FullTime = SystemTime,
+        Storage = DbDate,
+        Long = LongDate,
     }
 }

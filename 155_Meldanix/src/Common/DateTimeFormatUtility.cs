@@ -271,6 +271,8 @@ namespace Meldanix.Common
                     return culture.DateTimeFormat.ShortTimePattern;
                 case DateTimeFormat.YearMonthDayWithHourAndMillisecondIndependentOfKind:
                     return "yyyyMMddHHmmssfff";
+                case DateTimeFormat.MonthYear:
+                    return culture.DateTimeFormat.YearMonthPattern;
                 default:
                     // In these custom patterns "/" and ":" are the culture's date and time
                     // separators, so "M/d/yyyy" prints dots under a culture whose separator is

@@ -47,7 +47,7 @@ namespace Meldanix.Disconnected.Core.Sync.Conflict
         public override string ToString()
         {
             // Names the local document, so Local must be set.
-            return Strings.GetString("STR_UC_FAPPSYNCDOCCHANGEDESCRIPTION",
+            return Meldanix.Localization.Strings.GetString("STR_UC_FAPPSYNCDOCCHANGEDESCRIPTION",
                 this.ItemType, this.Local.Document.Name);
         }
 

@@ -115,7 +115,7 @@ namespace Meldanix.Disconnected.Core.Sync.Managers
             // fails, the constructor throws, so no manager is created. This step is skipped when
             // user is null.
             if (user != null && !DisconnectedUtility.DeleteAllTemporarySyncFiles(user.DataSource, user.Name))
-                throw new ApplicationException(Strings.GetString("STR_RC_SYNC_FAILED_DELETING_FILES"));
+                throw new ApplicationException(Meldanix.Localization.Strings.GetString("STR_RC_SYNC_FAILED_DELETING_FILES"));
         }
 
         #endregion

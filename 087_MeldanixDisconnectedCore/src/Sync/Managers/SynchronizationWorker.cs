@@ -358,7 +358,7 @@ namespace Meldanix.Disconnected.Core.Sync.Managers
             {
                 currentCount++;
 
-                var status = Strings.GetString("STR_UC_FAPP_PROCESSING_QUERY_X_OF_Y", currentCount, totalCount);
+                var status = Meldanix.Localization.Strings.GetString("STR_UC_FAPP_PROCESSING_QUERY_X_OF_Y", currentCount, totalCount);
                 // Casting to double avoids integer division. For example, 3 of 4 gives 0.75 rather
                 // than 0. With no queries the loop never runs, so nothing is divided by zero.
                 _manager.OnSyncProgressChanged(SyncStage.ConfigurationData, status, ((double)currentCount / totalCount));

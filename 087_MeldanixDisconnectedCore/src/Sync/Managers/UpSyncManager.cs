@@ -344,7 +344,7 @@ namespace Meldanix.Disconnected.Core.Sync.Managers
 		private void SaveModifiedPages(UpdateEvent currentEvent)
 		{
 			Document currentDocument = Document.FromID(currentEvent.DocumentId);
-			this.OnProcessingItem(Strings.GetString("STR_RC_FAPPSYNCUPLOADMODIFIEDDOCUMENT", new object[]
+			this.OnProcessingItem(Meldanix.Localization.Strings.GetString("STR_RC_FAPPSYNCUPLOADMODIFIEDDOCUMENT", new object[]
 			{
 				currentDocument.ID
 			}), _eventInitialCount - (long)this._events.Count, _eventInitialCount, null);
@@ -372,7 +372,7 @@ namespace Meldanix.Disconnected.Core.Sync.Managers
 		private void NewDocumentUpload(UpdateEvent currentEvent)
 		{
 			Document currentDocument = Document.FromID(currentEvent.DocumentId);
-			this.OnProcessingItem(Strings.GetString("STR_UC_FAPPSYNCUPLOADNEWDOCUMENT", new object[]
+			this.OnProcessingItem(Meldanix.Localization.Strings.GetString("STR_UC_FAPPSYNCUPLOADNEWDOCUMENT", new object[]
 			{
 				currentDocument.ID
 			}), _eventInitialCount - (long)this._events.Count, _eventInitialCount, null);
@@ -441,7 +441,7 @@ namespace Meldanix.Disconnected.Core.Sync.Managers
 			IList<FileUploadProcess> fileUploadProcessList = new List<FileUploadProcess>();
 			foreach (DocumentPageDataObject currentPage in doc.Pages)
 			{
-				this.OnProcessingItem(Strings.GetString("STR_UC_FAPPSYNCUPLOADDOCUMENTPAGE", new object[]
+				this.OnProcessingItem(Meldanix.Localization.Strings.GetString("STR_UC_FAPPSYNCUPLOADDOCUMENTPAGE", new object[]
 				{
 					currentPage.Page,
 					currentPage.DocumentID
@@ -687,7 +687,7 @@ namespace Meldanix.Disconnected.Core.Sync.Managers
 			Document doc = Document.FromID(currentEvent.DocumentId);
 			if (doc != null)
 			{
-				this.OnProcessingItem(Strings.GetString("STR_RC_FAPPSYNCUPLOADPRINTEDDOCUMENT", new object[]
+				this.OnProcessingItem(Meldanix.Localization.Strings.GetString("STR_RC_FAPPSYNCUPLOADPRINTEDDOCUMENT", new object[]
 				{
 					doc.ID
 				}), _eventInitialCount - (long)this._events.Count, _eventInitialCount, null);
@@ -700,7 +700,7 @@ namespace Meldanix.Disconnected.Core.Sync.Managers
 
 		private void AddDocumentToFolio(UpdateEvent currentEvent)
 		{
-			this.OnProcessingItem(Strings.GetString("STR_UC_FAPPSYNCADDTOFOLIO", new object[]
+			this.OnProcessingItem(Meldanix.Localization.Strings.GetString("STR_UC_FAPPSYNCADDTOFOLIO", new object[]
 			{
 				currentEvent.DocumentId
 			}), _eventInitialCount - (long)this._events.Count, _eventInitialCount, null);
@@ -726,7 +726,7 @@ namespace Meldanix.Disconnected.Core.Sync.Managers
 
 		private void RemoveDocumentFromFolio(UpdateEvent currentEvent)
 		{
-			this.OnProcessingItem(Strings.GetString("STR_UC_FAPPSYNCREMOVEFROMFOLIO", new object[]
+			this.OnProcessingItem(Meldanix.Localization.Strings.GetString("STR_UC_FAPPSYNCREMOVEFROMFOLIO", new object[]
 			{
 				currentEvent.DocumentId
 			}), _eventInitialCount - (long)this._events.Count, _eventInitialCount, null);

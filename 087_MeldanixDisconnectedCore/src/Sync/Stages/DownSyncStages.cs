@@ -36,7 +36,7 @@ namespace Meldanix.Disconnected.Core.Sync.Stages
             // below.
             Manager.OnSyncProgressChanged(
                 SyncStage.InstanceData,
-                Strings.GetString("STR_UC_FAPPSYNCCONTACTINGSERVER"),
+                Meldanix.Localization.Strings.GetString("STR_UC_FAPPSYNCCONTACTINGSERVER"),
                 null);
 
             ConflictDownSyncManager downSyncManager = new ConflictDownSyncManager(Manager.Options, Manager.ServiceConnection);
@@ -77,7 +77,7 @@ namespace Meldanix.Disconnected.Core.Sync.Stages
         {
             Manager.OnSyncProgressChanged(
                 SyncStage.ConfigurationData,
-                Strings.GetString("STR_UC_FAPPSYNCCONTACTINGSERVER"),
+                Meldanix.Localization.Strings.GetString("STR_UC_FAPPSYNCCONTACTINGSERVER"),
                 null);
 
             ConfigurationDownSyncManager configurationManager = new ConfigurationDownSyncManager(Manager.ServiceConnection, Manager.FieldApplicationId, additionalConfigQueries);
@@ -132,7 +132,7 @@ namespace Meldanix.Disconnected.Core.Sync.Stages
         {
             Manager.OnSyncProgressChanged(
                 SyncStage.ConfigurationData,
-                Strings.GetString("STR_UC_CHECKINGFORLICENSE"),
+                Meldanix.Localization.Strings.GetString("STR_UC_CHECKINGFORLICENSE"),
                 null);
 
             // Disposing also disposes the manager's logger. No WithLogger call is made here, so

@@ -40,7 +40,7 @@ namespace Meldanix.Disconnected.Core.Sync.Stages
                 run.Add(change);
                 Manager.OnSyncProgressChanged(
                     SyncStage.ConflictSearch,
-                    Strings.GetString("STR_UC_FAPPSYNCCHANGEDETECTED", change.ToString()),
+                    Meldanix.Localization.Strings.GetString("STR_UC_FAPPSYNCCHANGEDETECTED", change.ToString()),
                     null);
             }
 
@@ -164,7 +164,7 @@ namespace Meldanix.Disconnected.Core.Sync.Stages
                     // Keep track of number of items saved so far
                     Manager.OnSyncProgressChanged(
                         SyncStage.MergingChanges,
-                        Strings.GetString("STR_UC_FAPPSYNCCHANGEMERGING", change.ToString()),
+                        Meldanix.Localization.Strings.GetString("STR_UC_FAPPSYNCCHANGEMERGING", change.ToString()),
                         (++i / numItems) * 100);
                     change.Save();
                 }

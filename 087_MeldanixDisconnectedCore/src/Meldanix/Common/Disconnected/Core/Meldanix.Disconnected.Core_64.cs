@@ -325,6 +325,21 @@ namespace Meldanix.Disconnected.Core
         /// <summary>
         /// Document Update Event - Printed Document from the Briefcase.
         /// </summary>
-        PrintedDocument = 12
+        PrintedDocument = 12,
+
+        /// <summary>
+        /// Document Update Event - Modified Document.
+        /// </summary>
+        ModifiedDocument = 13,
+
+        /// <summary>
+        /// Document Update Event - Removed Document Page.
+        /// </summary>
+        RemovedDocumentPage = 14,
+
+        DocumentCreated = AddedDocument,
+        DeletedDocument = DeleteDocumentFromLocal,
+        Signed = SignedDocument,
+        Printed = PrintedDocument
     }
 }
