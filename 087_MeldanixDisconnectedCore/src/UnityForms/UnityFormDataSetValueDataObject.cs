@@ -20,21 +20,21 @@ namespace Meldanix.Disconnected.Core.UnityForms
         public long ufdatasetnum
         {
             get { return this.GetValue<long>(); }
-            set { this.SetValue(value); }
+            set { this.SetValue("ufdatasetnum", value); }
         }
 
         [Column]
         public string ufdatasetvalue
         {
             get { return this.GetValue<string>(); }
-            set { this.SetValue(value); }
+            set { this.SetValue("ufdatasetvalue", value); }
         }
 
         [Column( IsPrimaryKey = true )]
         public long seqnum
         {
             get { return this.GetValue<long>(); }
-            set { this.SetValue( value ); }
+            set { this.SetValue("seqnum", value); }
         }
 
         [Column(Name = "Timestamp", AutoSync = AutoSync.Always, DbType = "rowversion NOT NULL",
