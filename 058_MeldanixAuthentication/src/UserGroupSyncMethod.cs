@@ -9,5 +9,7 @@ namespace Meldanix.Authentication
         ConfiguredDirectoryService = 1,
         ForeignRoleMapping = 2,
         DirectoryService = 3,
+        AutoSync = 4,
+        ForeignRolesWithNoMatchingEntitlementToRemove = 5,
     }
 }

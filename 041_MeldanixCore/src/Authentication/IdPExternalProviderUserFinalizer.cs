@@ -3,6 +3,9 @@ using Meldanix.Core.AdministrationServices;
 using Meldanix.Core.Security;
 using Meldanix.Core.Data;
 using Meldanix.Data.Legacy;
+using UserGroupSyncMethod = Meldanix.Authentication.UserGroupSyncMethod;
+using MeldanixErrorCodes = Meldanix.Common.Core.MeldanixErrorCodes;
+using MeldanixErrorCodeIndexes = Meldanix.Common.Core.MeldanixErrorCodeIndexes;
 
 
 namespace Meldanix.Core.Authentication {

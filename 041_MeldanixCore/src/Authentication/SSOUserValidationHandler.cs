@@ -105,7 +105,7 @@ namespace Meldanix.Core.Authentication
                 if (claims.Any((claim) => "scope".Equals(claim.Type, StringComparison.CurrentCultureIgnoreCase)
                                      && "internal-system".Equals(claim.Value, StringComparison.CurrentCultureIgnoreCase)))
                 {
-                    result.User = Types.User.FromID(result.Datasource, 3);
+                    result.User = User.FromID(result.Datasource, 3);
                     result.OnBaseUserName = result.User.Name;
                 }
                 else
@@ -134,7 +134,7 @@ namespace Meldanix.Core.Authentication
             // Try single sign-on.
             string username = authProps.Username;
             AuthenticationManager authManager = new AuthenticationManager();
-            SingleSignOnStatus statusSSO = authManager.AuthenticateUser(ref username);
+            SingleSignOnStatus statusSSO = authManager.AuthenticateUser(out username);
 
             switch (statusSSO)
             {

@@ -7,6 +7,7 @@ using Meldanix.Common.Core;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Core;
 using Meldanix.Core.Audit;
+using static Meldanix.Core.Audit.LogTransactionItem;
 using Meldanix.Core.Batch.Audit;
 using Meldanix.Core.Data;
 using Meldanix.Core.Scanning;
@@ -1618,7 +1619,7 @@ namespace Meldanix.Core.Batch
         private long GetPageCountForDocument(Document doc, Session session)
         {
             Rendition defaultRendition = doc.DefaultRenditionOfLatestRevision;
-            if (defaultRendition.FileTypeID == (long)Meldanix.FileType.PDF)
+            if (defaultRendition.FileTypeID == (long)Meldanix.FileTypes.PDF)
             {
                 return defaultRendition.GetPageCount(session);
             }
@@ -2012,7 +2013,7 @@ namespace Meldanix.Core.Batch
                     if (BatchDocumentSet.StatusStep?.Settings == null)
                         return false;
                     else
-                        return BatchDocumentSet.StatusStep.Settings.ActionSettings.Contains((long)Meldanix.Core.BatchDocumentAction.BringAppendTargetToBatch);
+                        return BatchDocumentSet.StatusStep.Settings.ActionSettings.Contains((long)Meldanix.Common.Core.BatchDocumentAction.BringAppendTargetToBatch);
                 }
                 else
                 {

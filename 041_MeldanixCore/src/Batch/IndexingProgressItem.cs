@@ -41,6 +41,7 @@ namespace Meldanix.Core.Batch
             DeletePage = 3,
             IndexDocument = 4,
             MarkDocumentForRescan = 5,
+            AppendDocument = 6,
         };
 
         public IndexingProgressItem(Session session)

@@ -23,11 +23,11 @@ namespace Meldanix.Core.Scanning
             bool stop = false; //stop when we find a match..
             //set up datasets...
             var elements = new List<string>();
-            var doctype = Meldanix.Types.DocumentType.GetDocumentTypes(session.DataSourceName).Find(itemtypenum);
+            var doctype = Meldanix.Core.DocumentType.GetDocumentTypes(session.DataSourceName).Find(itemtypenum);
             long dataSetID = 0;
             if (doctype != null)
             {
-                foreach (var cds in Meldanix.Types.CascadingDataSet.ForDocumentType(doctype))
+                foreach (var cds in Meldanix.Core.CascadingDataSet.ForDocumentType(doctype))
                 {
                     // Each dataset collects its own chain of parent values, so values from an
                     // earlier dataset must not carry over.
@@ -62,8 +62,8 @@ namespace Meldanix.Core.Scanning
             // searchvalue.
             if (stop)
             {
-                var dataset = Meldanix.Types.CascadingDataSet.GetCascadingDataSet(session.DataSourceName, dataSetID);
-                Meldanix.Types.CascadingDataSetNodes nodes = null;
+                var dataset = Meldanix.Core.CascadingDataSet.GetCascadingDataSet(session.DataSourceName, dataSetID);
+                Meldanix.Core.CascadingDataSetNodes nodes = null;
                 // elements holds parent values in dataset order, for example "US", "Ohio" when the
                 // target is City.
                 var nodeid = dataset.NavigateToNode(session, elements);
@@ -84,7 +84,7 @@ namespace Meldanix.Core.Scanning
 
                 if (nodes != null)
                 {
-                    foreach (Meldanix.Types.CascadingDataSetNode csc in nodes)
+                    foreach (Meldanix.Core.CascadingDataSetNode csc in nodes)
                     {
                         valuelist.Add(csc.Keyword.Value.ToString());
                     }
@@ -97,14 +97,14 @@ namespace Meldanix.Core.Scanning
                 var outputkeyword = Meldanix.Common.Core.Keywords.KeywordType.GetKeywordTypes(session.DataSourceName).Find(keytypeID);
                 if (outputkeyword != null)
                 {
-                    var keyquery = new Meldanix.Types.KeywordQuery(session);
+                    var keyquery = new Meldanix.Core.KeywordQuery(session);
                     keyquery.SetKeywordType(outputkeyword);
                     keyquery.Value = searchvalue;
                     keyquery.UseDataSet = UseDataset;
 
                     using (var keyresults = keyquery.Execute())
                     {
-                        foreach (Meldanix.Types.Keyword outkey in keyresults)
+                        foreach (Meldanix.Common.Core.Keywords.Keyword outkey in keyresults)
                         {
                             valuelist.Add(outkey.GetLocalizedString());
                         }

@@ -48,7 +48,7 @@ namespace Meldanix.Core.PlatterManagement.ConversionDiskGroups
             _logger.LogMessage("Processing Conversion Disk Group Migration Queue...");
             // The Starting entry is written before any work so an aborted run still has a matching
             // start record.
-            _crawlerLogDataAccess.InsertCrawlerLogEntry(CrawlerLogStatus.Starting, 0, 0, _configuration.TaskId);
+            _crawlerLogDataAccess.InsertCrawlerLogEntry(CrawlerLogStatus.Starting, 0, 0, _configuration.TaskId, TimeSpan.Zero);
 
             var startTime = _dateTimeProvider.GetCurrentDateTime();
 

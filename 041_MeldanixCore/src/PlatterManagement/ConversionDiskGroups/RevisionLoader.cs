@@ -14,9 +14,9 @@ namespace Meldanix.Core.PlatterManagement.ConversionDiskGroups
             _documentDataAccess = dda;
         }
 
-        public virtual RevisionList LoadRevisions(Document doc, bool loadMinimalRevisionInfo = false)
+        public virtual RevisionList LoadRevisions(Document doc, bool loadMinimalRevisionInformation = false)
         {
-            return _documentDataAccess.LoadRevisions(doc, loadMinimalRevisionInfo);
+            return _documentDataAccess.LoadRevisions(doc, loadMinimalRevisionInformation);
         }
     }
 }

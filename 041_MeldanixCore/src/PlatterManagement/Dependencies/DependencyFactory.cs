@@ -21,7 +21,7 @@ namespace Meldanix.Core.PlatterManagement.Dependencies
 
         public string DataSourceName { get { return _session.DataSourceName; } }
 
-        public IUserPM User { get { return new UserWrapper(_session, _session.CurrentUser); } }
+        public IUserPM User { get { return new UserWrapper(_session, _session.User); } }
 
         public long WorkstationID { get { return _session.WorkstationID; } }
 

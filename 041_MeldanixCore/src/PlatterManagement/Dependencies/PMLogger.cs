@@ -27,7 +27,7 @@ namespace Meldanix.Core.PlatterManagement.Dependencies
         {
             _session = session;
             _messagePrefix = messagePrefix ?? String.Empty;
-            _fileTab = new FileLogWriter(session.CurrentUser != null ? session.CurrentUser.Name : String.Empty, String.Empty);
+            _fileTab = new FileLogWriter(session.User != null ? session.User.Name : String.Empty, String.Empty);
             LastError = String.Empty;
         }
 

@@ -25,7 +25,7 @@ namespace Meldanix.Core.PlatterManagement.Dependencies
     /// </summary>
     public string GetFullTempFileName()
     {
-      return TempFileStorage.GetFullTempFileName();
+      return TempFileStorage.GetFullTempFileName(null);
     }
   }
 }
