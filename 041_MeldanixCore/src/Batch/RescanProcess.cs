@@ -381,7 +381,7 @@ namespace Meldanix.Core.Batch
                 Meldanix.Core.Batch.Audit.ScanningLogAuditEntry.LogBatchAction(this.Batch, ScanningLogAuditEntry.Actions.ScanMorePages, 
                     null, -1, null, docID);
 
-                Meldanix.Core.Audit.LogTransactionItem.DocModScannedMorePages transactionItem = Meldanix.Core.Audit.TransactionLogAuditEntry.NewEntry<Meldanix.Core.Audit.LogTransactionItem.DocModScannedMorePages>(_session);
+                Meldanix.Core.Audit.LogTransactionItem.DocModScannedMorePages transactionItem = Meldanix.Core.Audit.AuditEntry.NewEntry<Meldanix.Core.Audit.LogTransactionItem.DocModScannedMorePages>(_session);
                 transactionItem.Document = Document.FromID(_session, docID);
                 transactionItem.PageID = 0; 
                 

@@ -13,7 +13,7 @@ namespace Meldanix.Data.DynamicQuery
 	/// dynamic query.  Making it mutable allows for easy extensibility as you can pass
 	/// a DynamicQuery object between methods to add more components.
 	/// </summary>
-	public sealed class DynamicQuery
+	public sealed class DynamicQuery : System.Collections.IEnumerable
 	{
 		private Select _select;
 		private List<IDynamicJoin> _joinClauses;
@@ -36,6 +36,28 @@ namespace Meldanix.Data.DynamicQuery
 		{
 			_currentQuery = this;
 		} 
+
+		/// <summary>
+		/// Lets a query be written with a collection initializer (its entries go to the Add
+		/// methods); enumerates the Select, Join and Order components added so far.
+		/// </summary>
+		System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
+		{
+			var components = new List<object>();
+			if (_select != null)
+			{
+				components.Add(_select);
+			}
+			if (_joinClauses != null)
+			{
+				components.AddRange(_joinClauses);
+			}
+			if (_orderByClauses != null)
+			{
+				components.AddRange(_orderByClauses);
+			}
+			return components.GetEnumerator();
+		}
 
 		internal List<UnionBuilder> UnionList
 		{
