@@ -37,6 +37,11 @@ namespace Meldanix.Common.Forms
         public bool IsEnterDisableToSubmitForm { get; set; }
         public bool EnableSpellCheck { get; set; }
         public bool HasDraft { get; set; }
+        /// <summary>
+        /// A draft revision: saved after the last published one, so numbered above the header's
+        /// MaxRevisionNum, which still names the last published revision.
+        /// </summary>
+        public bool IsDraft => RevisionNum > MaxRevisionNum;
         public bool EnforceKeywordModificationPrivileges { get; set; }
         public bool PersistLanguage { get; set; }
         public bool PromptForLanguage { get; set; }

@@ -43,7 +43,7 @@ namespace Meldanix.Common.Forms
             }
             foreach (KeywordRecord record in keywordRecords)
             {
-                foreach (Keyword keyword in record.Keywords.Where(k => k.KeywordType != null && k.KeywordType.IsAutoIncrement).ToList())
+                foreach (Keyword keyword in record.Keywords.Where<Keyword>(k => k.KeywordType != null && k.KeywordType.IsAutoIncrement).ToList())
                 {
                     record.RemoveKeyword(keyword);
                 }
