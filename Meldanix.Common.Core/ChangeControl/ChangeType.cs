@@ -12,6 +12,7 @@ namespace Meldanix.Common.Core.ChangeControl {
         New = Create,
         Added = Add,
         Modified = Modify,
+        MODIFIED = Modify,
         Modification = Modify,
         Updated = Modify,
         Update = Modify,

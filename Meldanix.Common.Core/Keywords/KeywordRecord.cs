@@ -82,6 +82,27 @@ namespace Meldanix.Common.Core.Keywords
             return true;
         }
 
+        /// <summary>
+        /// Adds a keyword of the type holding the value given in the user's culture.
+        /// </summary>
+        public bool AddKeywordLocalized(KeywordType keywordType, string value)
+        {
+            Keyword keyword = Keyword.CreateNewKeyword(null, keywordType);
+            keyword.SetLocalizedString(value);
+            return AddKeyword(keyword);
+        }
+
+        /// <summary>
+        /// Puts a keyword of the type holding the value given in the user's culture in place of the
+        /// first keyword of that type, or adds it.
+        /// </summary>
+        public bool SetKeywordLocalized(KeywordType keywordType, string value)
+        {
+            Keyword keyword = Keyword.CreateNewKeyword(null, keywordType);
+            keyword.SetLocalizedString(value);
+            return SetKeyword(keyword);
+        }
+
         public bool RemoveKeyword(Keyword keyword)
         {
             return _keywords.Remove(keyword);

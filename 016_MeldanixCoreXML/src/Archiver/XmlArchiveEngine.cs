@@ -10,6 +10,7 @@ using Meldanix;
 using Meldanix.Data.Legacy;
 using Meldanix.Keywords;
 using Meldanix.Logging;
+using KeywordType = Meldanix.Common.Core.Keywords.KeywordType;
 
 
 namespace Meldanix.Core.XML.Archiver
@@ -658,7 +659,7 @@ namespace Meldanix.Core.XML.Archiver
                         }
                     }
                 }
-                Meldanix.DocumentQuery query = new Meldanix.DocumentQuery(_session);
+                Meldanix.Core.DocumentQuery query = new Meldanix.Core.DocumentQuery(_session);
                 query.AddDocumentType(indexData.Format.ItemTypeID);
 
                 if (pkList.Count > 0)
@@ -688,7 +689,7 @@ namespace Meldanix.Core.XML.Archiver
                 // revision.
                 if (query.ExecuteCount() == 1)
                 {
-                    using (Meldanix.DocumentResults results = query.Execute())
+                    using (Meldanix.Core.DocumentResults results = query.Execute())
                     {
                         if (results.MoveNext())
                         {

@@ -96,5 +96,11 @@ namespace Meldanix.Keywords
         SingleKeywordAndSingleRecord = StandAlone,
         SingleRecordMultipleKeywords = SingleInstance,
         None = Invalid,
+        // The forms' keyword copy names the record kinds by what they hold: a single instance
+        // group (one value a type), the stand-alone keywords (every value a type may have), and
+        // the multi instance group (a combo of keywords repeated as whole records).
+        SingleKeyword = SingleInstance,
+        MultipleKeyword = StandAlone,
+        MultipleKeywordCombo = MultiInstance,
     }
 }

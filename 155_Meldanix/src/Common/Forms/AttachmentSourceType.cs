@@ -5,6 +5,8 @@ namespace Meldanix.Common.Forms
         NewAttachment,
         LocalUploaded,
         OnBase,
-        None
+        None,
+        // An attachment read back from the form's stored attachment table.
+        TABLE
     }
 }

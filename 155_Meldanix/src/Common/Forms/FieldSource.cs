@@ -8,5 +8,7 @@ namespace Meldanix.Common.Forms
         External,
         Keyword,
         Data,
+        // The workflow property that the work item's property bag holds.
+        WorkflowProperty = WorkItemPropertyBag,
     }
 }

@@ -6,6 +6,7 @@ namespace Meldanix.Common.Forms {
         Undefined,
         ElectronicForm,
         Html,
-        Mht
+        Mht,
+        Unrecognized
     }
 }
