@@ -321,6 +321,14 @@ namespace Meldanix.Common.Core.Keywords
             return keyword;
         }
 
+        /// <summary>
+        /// A blank keyword of the keyword type with the given ID.
+        /// </summary>
+        public static Keyword CreateKeyword(ISession session, long keywordTypeID)
+        {
+            return CreateKeyword(session, FromID(session.DataSourceName, keywordTypeID));
+        }
+
         public static Keyword CreateKeyword(ISession session, KeywordType keywordType, string value)
         {
             Keyword keyword = Keyword.CreateNewKeyword(session, keywordType);
