@@ -1,6 +1,7 @@
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Core.Infrastructure;
 using Meldanix.Data;
+using Meldanix.Data.Legacy;
 using FenteLor;
 using Meldanix.Core.Data;
 using Meldanix.Common.Core;

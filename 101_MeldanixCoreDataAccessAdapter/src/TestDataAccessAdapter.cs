@@ -100,7 +100,7 @@ namespace Meldanix.Core.DataAccessAdapter
         public QuestionList GetEssayQuestionsOnTest(long testID)
         {
             QuestionList essays = new QuestionList();
-            IEnumerable<tsquestions> lstQuests = _context.GetEssayQuestionsOnTest(testID, (long)TestQuestionType.Essay);
+            IEnumerable<tsquestions> lstQuests = _context.GetEssayQuestionsOnTest(testID, (long)QuestionType.Essay);
             foreach (tsquestions q in lstQuests)
             {
                 Question question = q.As<tsquestions, Question>();
@@ -112,7 +112,7 @@ namespace Meldanix.Core.DataAccessAdapter
         public QuestionResultList GetEssays(long testCatID)
         {
             QuestionResultList results = new QuestionResultList();
-            IEnumerable<AggregateDataObject> queryResult = _context.GetEssays(testCatID, (long)TestQuestionType.Essay);
+            IEnumerable<AggregateDataObject> queryResult = _context.GetEssays(testCatID, (long)QuestionType.Essay);
             foreach (AggregateDataObject aggregate in queryResult)
             {
                 tstestscores scoreData = aggregate.GetDataObject<tstestscores>();
@@ -778,7 +778,7 @@ namespace Meldanix.Core.DataAccessAdapter
         /// </summary>
         public bool HasUngradedEssays(long testInstanceNum, long testID)
         {
-            long essayCount = _context.GetUngradedEssaysCount(testInstanceNum, testID, (long)TestQuestionType.Essay);
+            long essayCount = _context.GetUngradedEssaysCount(testInstanceNum, testID, (long)QuestionType.Essay);
             return essayCount > 0;
         }
 
@@ -809,7 +809,7 @@ namespace Meldanix.Core.DataAccessAdapter
 
                 Dictionary<long, long> multiSelectQuestionAnswerMap = null;
                 List<tsqresults> questionResults = _context.GetQuestionResponses(testInstanceNum, testID).ToList();
-                IEnumerable<TsTestCount> multiSelectQAnsCount = _context.GetAnswerCountForMultiSelectQuestions(testID, (long)TestQuestionType.MultipleSelect, (long)AnswerType.MultiSelect);
+                IEnumerable<TsTestCount> multiSelectQAnsCount = _context.GetAnswerCountForMultiSelectQuestions(testID, (long)QuestionType.MultiSelect, (long)AnswerType.MultiSelect);
                 if (multiSelectQAnsCount.Any())
                 {
                     multiSelectQuestionAnswerMap = new Dictionary<long, long>();
@@ -966,7 +966,7 @@ namespace Meldanix.Core.DataAccessAdapter
         private Dictionary<long, long> getMultiSelectAnswers(long testID, long questionType, long answerType)
         {
             Dictionary<long, long> questionAnswerMap = new Dictionary<long, long>();
-            IEnumerable<TsTestCount> queryResult = _context.GetAnswerCountForMultiSelectQuestions(testID, (long)TestQuestionType.MultipleSelect, (long)AnswerType.MultiSelect);
+            IEnumerable<TsTestCount> queryResult = _context.GetAnswerCountForMultiSelectQuestions(testID, (long)QuestionType.MultiSelect, (long)AnswerType.MultiSelect);
             if (queryResult.Any())
             {
                 foreach (TsTestCount cnt in queryResult)
@@ -1036,7 +1036,7 @@ namespace Meldanix.Core.DataAccessAdapter
                 long numQuestions = 0;
                 bool passedTest = false;
                 bool hasEssayQuestions = false;
-                long? essayQuestionCount = _context.GetEssayQuestionCount(testID, (long)TestQuestionType.Essay);
+                long? essayQuestionCount = _context.GetEssayQuestionCount(testID, (long)QuestionType.Essay);
                 if (essayQuestionCount != null && essayQuestionCount > 0)
                 {
                     hasEssayQuestions = true;
@@ -1056,7 +1056,7 @@ namespace Meldanix.Core.DataAccessAdapter
 
                     //get the distinct list of Multi-Select questions.
                     //multiSelectQuestions are the multi-select questions where the key is the question num, and the value is the number of correct answers.
-                    Dictionary<long, long> multiSelectQuestionAnswerMap = getMultiSelectAnswers(testID, (long)TestQuestionType.MultipleSelect, (long)AnswerType.MultiSelect);
+                    Dictionary<long, long> multiSelectQuestionAnswerMap = getMultiSelectAnswers(testID, (long)QuestionType.MultiSelect, (long)AnswerType.MultiSelect);
                     if (multiSelectQuestionAnswerMap != null && multiSelectQuestionAnswerMap.Count > 0)
                     {
                         var brkdown = from qr in questionResults

@@ -32,13 +32,13 @@ namespace Meldanix.Core.DataAccessAdapter
             var query = _context.GetStmtRecipientByIDQuery(id);
             // A null query yields a null recipient instead of throwing, so callers must check the
             // result.
-            StatementRecipient recipient = (query == null) ? (StatementRecipient)null : query.ConvertTo<StatementRecipient>(_session.DataSourceName, thisSession: _session);
+            StatementRecipient recipient = (query == null) ? (StatementRecipient)null : query.ConvertTo<FenteLor.stmtrecipient, StatementRecipient>(_session.DataSourceName, thisSession: _session);
 
             // The distribution list is loaded and converted even when no recipient was found; it
             // is only attached when the recipient exists.
             var distributionListQuery = _context.GetRecipientxDistByIDQuery(id);
             // Unlike the recipient query, this result is not null-checked before conversion.
-            RecipientDistributionList list = distributionListQuery.ConvertTo<RecipientDistributionList>(_session.DataSourceName, thisSession: _session);
+            RecipientDistributionList list = distributionListQuery.ConvertTo<FenteLor.recipientxdist, RecipientDistributionList>(_session.DataSourceName, thisSession: _session);
             if (recipient != null)
                 recipient.DistributionList = list;
 
@@ -51,7 +51,7 @@ namespace Meldanix.Core.DataAccessAdapter
             if (query == null)
                 return null;
 
-            return query.ConvertTo<StatementType>(_session.DataSourceName, thisSession: _session);
+            return query.ConvertTo<FenteLor.statementtype, StatementType>(_session.DataSourceName, thisSession: _session);
         }
 
         public ProcessClass GetProcessClassByID(long id)
@@ -60,7 +60,7 @@ namespace Meldanix.Core.DataAccessAdapter
             if (query == null)
                 return null;
 
-            return query.ConvertTo<ProcessClass>(_session.DataSourceName, thisSession: _session);
+            return query.ConvertTo<FenteLor.processclass, ProcessClass>(_session.DataSourceName, thisSession: _session);
         }
 
         /// <summary>
@@ -72,23 +72,23 @@ namespace Meldanix.Core.DataAccessAdapter
             if (institutionID != null)
             {
                 var query = _context.GetAllProccessClassesByInstitutionQuery(institutionID);
-                return query.ConvertTo<ProcessClassList>(_session.DataSourceName, thisSession: _session);
+                return query.ConvertTo<FenteLor.processclass, ProcessClassList>(_session.DataSourceName, thisSession: _session);
             }
 
             var list = _context.GetAllProccessClassesQuery();
-            return list.ConvertTo<ProcessClassList>(_session.DataSourceName, thisSession: _session);
+            return list.ConvertTo<FenteLor.processclass, ProcessClassList>(_session.DataSourceName, thisSession: _session);
         }
 
         public ProcessClassxItList GetAllProccessClassxIts()
         {
             var list = _context.GetAllProccessClassxItsQuery();
-            return list.ConvertTo<ProcessClassxItList>(_session.DataSourceName, thisSession: _session);
+            return list.ConvertTo<FenteLor.processclassxit, ProcessClassxItList>(_session.DataSourceName, thisSession: _session);
         }
 
         public StmtFormatList GetAllStmtFormats()
         {
             var list = _context.GetAllStmtFormatsQuery();
-            return list.ConvertTo<StmtFormatList>(_session.DataSourceName, thisSession: _session);
+            return list.ConvertTo<FenteLor.stmtformat, StmtFormatList>(_session.DataSourceName, thisSession: _session);
         }
 
         /// <summary>
@@ -100,11 +100,11 @@ namespace Meldanix.Core.DataAccessAdapter
             var list = new StatementRecipientList();
             if (institutionID != null)
             {
-                list = _context.GetAllStmtRecipientByInstitutionQuery(institutionID).ConvertTo<StatementRecipientList>(_session.DataSourceName, thisSession: _session);
+                list = _context.GetAllStmtRecipientByInstitutionQuery(institutionID).ConvertTo<FenteLor.stmtrecipient, StatementRecipientList>(_session.DataSourceName, thisSession: _session);
             }
             else
             {
-                list = _context.GetAllStmtRecipientQuery().ConvertTo<StatementRecipientList>(_session.DataSourceName, thisSession: _session);
+                list = _context.GetAllStmtRecipientQuery().ConvertTo<FenteLor.stmtrecipient, StatementRecipientList>(_session.DataSourceName, thisSession: _session);
             }
 
             // Skips the distribution query entirely when there are no recipients.
@@ -113,7 +113,7 @@ namespace Meldanix.Core.DataAccessAdapter
                 // One query loads every distribution row, which is then split per recipient,
                 // instead of one query per recipient.
                 var distributionData = _context.GetAllRecipientxDistQuery();
-                var distributionList = distributionData.ConvertTo<RecipientDistributionList>(_session.DataSourceName, thisSession: _session);
+                var distributionList = distributionData.ConvertTo<FenteLor.recipientxdist, RecipientDistributionList>(_session.DataSourceName, thisSession: _session);
 
                 foreach (StatementRecipient recipient in list)
                 {

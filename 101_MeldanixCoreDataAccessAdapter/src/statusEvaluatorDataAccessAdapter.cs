@@ -71,7 +71,7 @@ namespace Meldanix.Core.DataAccessAdapter
             // Each evaluator row is converted on its own; an empty result gives an empty list, not
             // null.
             foreach (var evaluator in evaluatorData)
-                list.Add(evaluator.ConvertTo<Evaluator>(_dataSourceName, thisSession: _session));
+                list.Add(evaluator.ConvertTo<statusevaluator, Evaluator>(_dataSourceName, thisSession: _session));
             return list;
         }
 
@@ -81,14 +81,14 @@ namespace Meldanix.Core.DataAccessAdapter
         public EvaluatorList GetEvaluatorsBySourceStepInOrder(long sourceStepID)
         {
             var query = _context.GetEvaluatorsBySourceStepInOrder(sourceStepID);
-            var dataObjectList = query.ConvertTo<EvaluatorList>(_dataSourceName, thisSession: _session);
+            var dataObjectList = query.ConvertTo<statusevaluator, EvaluatorList>(_dataSourceName, thisSession: _session);
             return dataObjectList;
         }
 
         public EvaluatorList GetEvaluatorsByTargetStep(long targetStepID)
         {
             var query = _context.GetEvaluatorsByTargetStep(targetStepID);
-            var dataObjectList = query.ConvertTo<EvaluatorList>(_dataSourceName, thisSession: _session);
+            var dataObjectList = query.ConvertTo<statusevaluator, EvaluatorList>(_dataSourceName, thisSession: _session);
             return dataObjectList;
         }
 
@@ -98,7 +98,7 @@ namespace Meldanix.Core.DataAccessAdapter
             if (query == null)
                 return null;
 
-            return query.ConvertTo<Evaluator>(_dataSourceName, thisSession: _session);
+            return query.ConvertTo<statusevaluator, Evaluator>(_dataSourceName, thisSession: _session);
         }
 
         /// <summary>

@@ -20,6 +20,33 @@ namespace FenteLor
     public sealed class transactionxlog : DataObject
     {
         #region constants
+
+        /// <summary>
+        /// The ACTION values of transactionxlog rows that the transaction log history filters on.
+        /// </summary>
+        public enum ActionTypes : long
+        {
+            Checkout = 501,
+            TakeSnapshot = 502,
+            Release = 503,
+            SignatureDeleted = 504,
+            SignatureDeletionFailed = 505,
+            AnnotationEdited = 506,
+            AnnotationDeleted = 507,
+            HighlightEdited = 508,
+            HighlightDeleted = 509,
+            XournalPermissionsCreate = 510,
+            XournalPermissionsDelete = 511,
+            ChangeRetention = 512,
+            ChangePlatter = 513,
+            ChangePlatterOnly = 514,
+            ChangePlatterAndStorage = 515,
+            TransferStorage = 516,
+            TransferCancel = 517,
+            TransferComplete = 518,
+            ChangeForeignStorageRetention = 519,
+            RemoveForeignStorage = 520,
+        }
         #endregion
 
         #region privates

@@ -10,5 +10,7 @@ namespace Meldanix.Core.TestsAndSurveys
         UserPassFail,
         AdminPass,
         AdminFail,
+        ManualScoring = ManualScoringRequired,
+        ScoringComplete = ManualScoringComplete,
     }
 }
