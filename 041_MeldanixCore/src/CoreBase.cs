@@ -71,10 +71,10 @@ namespace Meldanix.Core
 			// An unknown DataFormat parses nothing but still resets and marks the records parsed.
 			switch (ExternalObject.DataFormat)
 			{
-				case (int)CoreDynamicDocument.DocumentFormat.Standard:
+				case CoreDynamicDocument.FORMAT_STANDARD:
 					ParseDataFileStandard();
 					break;
-				case (int)CoreDynamicDocument.DocumentFormat.UltraData:
+				case CoreDynamicDocument.FORMAT_ULTRADATA:
 					ParseDataFileUltradata();
 					break;
 			}
@@ -116,7 +116,7 @@ namespace Meldanix.Core
         /// </summary>
         /// <param name="recordNumber">The tag to look for to pull in sticky values.</param>
         /// <returns>A set of sticky statement values that were found.</returns>
-        public StatementFieldValues GetStickyCurrent(string recordNumber) { return SOM.GetStaticSticky(recordNumber, (long)ExternalStatementObject.objectType.UNDEFINED, false); }
+        public StatementFieldValues GetStickyCurrent(string recordNumber) { return SOM.GetStaticSticky(recordNumber, (long)ExternalStatementObject.objectType.Invalid, false); }
         /// <summary>
         /// Gets the next repeating statement object from the current sticky record.
         /// </summary>
@@ -197,7 +197,7 @@ namespace Meldanix.Core
 		    {
 		        switch (ExternalObject.DataFormat)
 		        {
-		            case (int)CoreDynamicDocument.DocumentFormat.Standard:
+		            case CoreDynamicDocument.FORMAT_STANDARD:
 		            {
 		                string strRead = string.Empty;
 		                while (GetStandardLine(ref strRead))
@@ -256,7 +256,7 @@ namespace Meldanix.Core
 		                }
 		            }
 		                break;
-		            case (int)CoreDynamicDocument.DocumentFormat.UltraData:
+		            case CoreDynamicDocument.FORMAT_ULTRADATA:
 		            {
 		                string strRead = string.Empty;
 		                int nFields = 0;
@@ -825,7 +825,7 @@ namespace Meldanix.Core
 					}
 					retVal = Current != null ? Current.GetLinked(recordNumber) : null;
 					break;
-				case (int)ExternalStatementObject.objectType.UNDEFINED:
+				case (int)ExternalStatementObject.objectType.Invalid:
 					if (MasterSticky.ToUpper().CompareTo(recordNumber.ToUpper()) == 0)
 					{
 						if (null == Current)

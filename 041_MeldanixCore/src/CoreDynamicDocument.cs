@@ -3009,6 +3009,15 @@ namespace Meldanix.Core
 		}
 
 		/// <summary>
+		/// A literal character of a date hint and its position in the hint.
+		/// </summary>
+		private struct STATICCHARS
+		{
+			public char Character;
+			public int Position;
+		}
+
+		/// <summary>
 		/// Reads a date by following a hint made of two-character codes: %m month, %d day, %y
 		/// two-digit year, %c four-digit year, %n month name, %j day of year. If that yields no
 		/// valid date, it falls back to DateTime.TryParse on the original text.

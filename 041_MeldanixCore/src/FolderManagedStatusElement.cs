@@ -91,7 +91,7 @@ namespace Meldanix.Core
                     {
                         sb.AppendFormat(
                             " or ft.managedstatus = {0})",
-                            FlagUtility.SetFlag(
+                            Meldanix.Common.FlagUtility.SetFlag(
                                 _managedStatus.Value,
                                 FolderManagedStatus.HoldOptInSupported,
                                 true));  // Also include flagged that support holds
@@ -119,7 +119,7 @@ namespace Meldanix.Core
                                 sb.Append(" or ");
                             }
 
-                            long managedStatusWithHold = FlagUtility.SetFlag(singleStatus,
+                            long managedStatusWithHold = Meldanix.Common.FlagUtility.SetFlag(singleStatus,
                                 FolderManagedStatus.HoldOptInSupported,
                                 true);  // Also include flagged that support holds
 

@@ -188,7 +188,7 @@ namespace Meldanix.Core
 
             KeywordDataSetResults results = null;
 
-            if(dstype == ExternalDataSetType.VBScript)
+            if(dstype == ExternalDataSetType.VbScript)
             {
                 if(rec.vbscriptnum != 0)
                 {
@@ -206,7 +206,7 @@ namespace Meldanix.Core
             {
                 //decrypt the key phrase
                 CryptoHelper cryptoHelper = CryptoHelper.CreateCryptoHelper(
-                    session.DataSourceName, CryptoContext.DataSetExternalServerConnectionStringEncryption);
+                    session.DataSourceName, CryptoContext.keyworddataset_connectstring);
 
                 CryptoProperties cryptProps = new CryptoProperties
                 {
@@ -227,7 +227,7 @@ namespace Meldanix.Core
                     results = new KeywordDataSetResults(session, keywordType);
                 }
             }
-            else if(dstype == Meldanix.Keywords.ExternalDataSetType.InterfaceEngine)
+            else if(dstype == Meldanix.Keywords.ExternalDataSetType.EIS)
             {
                 results = doEISExternalResults(session, keywordType, normalizedSearchValue);
             }

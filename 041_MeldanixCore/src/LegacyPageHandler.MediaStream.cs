@@ -164,7 +164,7 @@ namespace Meldanix.Core
                     {
                         // The underlying error is replaced with a generic status error, so the
                         // original exception does not reach the caller.
-                        throw new Exception(Strings.StringId.STR_RC_TWISTAGE_MEDIA_STATUS_ERROR);
+                        throw new Exception("STR_RC_TWISTAGE_MEDIA_STATUS_ERROR");
                     }
 
                     // An availability value that is not listed here, including a ready state, is
@@ -172,16 +172,16 @@ namespace Meldanix.Core
                     switch ((string)twistageMedia.availability)
                     {
                         case "inprogress":
-                            exceptionMessage = String.Format(Strings.GetString(Strings.StringId.STR_RC_TWISTAGE_MEDIA_STATUS_INPROGRESS, twistageMedia.progress));
+                            exceptionMessage = String.Format(Strings.GetString("STR_RC_TWISTAGE_MEDIA_STATUS_INPROGRESS", twistageMedia.progress));
                             break;
                         case "hidden":
-                            exceptionMessage = Strings.GetString(Strings.StringId.STR_RC_TWISTAGE_MEDIA_STATUS_HIDDEN);
+                            exceptionMessage = Strings.GetString("STR_RC_TWISTAGE_MEDIA_STATUS_HIDDEN");
                             break;
                         case "errored":
-                            exceptionMessage = Strings.GetString(Strings.StringId.STR_RC_TWISTAGE_MEDIA_STATUS_ERROR);
+                            exceptionMessage = Strings.GetString("STR_RC_TWISTAGE_MEDIA_STATUS_ERROR");
                             break;
                         case "trash":
-                            exceptionMessage = Strings.GetString(Strings.StringId.STR_RC_TWISTAGE_MEDIA_STATUS_TRASH);
+                            exceptionMessage = Strings.GetString("STR_RC_TWISTAGE_MEDIA_STATUS_TRASH");
                             break;
                         default:
                             isMediaAvailableToDownload = true;
@@ -193,13 +193,13 @@ namespace Meldanix.Core
                     switch (mediaItem.Status)
                     {
                         case MediaStatus.Uploading:
-                            exceptionMessage = Strings.GetString(Strings.StringId.STR_RC_UPLOAD_MEDIA_STATUS_UPLOADING);
+                            exceptionMessage = Strings.GetString("STR_RC_UPLOAD_MEDIA_STATUS_UPLOADING");
                             break;
                         case MediaStatus.Failed:
-                            exceptionMessage = Strings.GetString(Strings.StringId.STR_RC_UPLOAD_MEDIA_STATUS_ERROR);
+                            exceptionMessage = Strings.GetString("STR_RC_UPLOAD_MEDIA_STATUS_ERROR");
                             break;
                         case MediaStatus.Queued:
-                            exceptionMessage = Strings.GetString(Strings.StringId.STR_RC_UPLOAD_MEDIA_STATUS_QUEUED);
+                            exceptionMessage = Strings.GetString("STR_RC_UPLOAD_MEDIA_STATUS_QUEUED");
                             break;
                         default:
                             isMediaAvailableToDownload = true;

@@ -597,7 +597,7 @@ namespace Meldanix.Core
 			// Do the following checks:
 			// 1) Check if the user has access to the "SYS Markup Image" document type. If not, throw an
 			// exception. There is no way a markup document can be created if the user doesn't have access to the doc type
-			if (DocumentType.FromID(session, (long)SystemDocumentTypes.Markup) == null)
+			if (DocumentType.FromID(session, (long)global::Meldanix.Common.Core.SystemDocumentTypes.Markup) == null)
 			{
 				throw new InvalidOperationException(
 					"User does not have access rights to Document Type SYS Markup Image");
@@ -702,7 +702,7 @@ namespace Meldanix.Core
 				throw new ArgumentOutOfRangeException("layerID", "The layer sequence number must be greater than or equal to zero.");
 
 			//Sets up the new markup to be added
-			DocumentType docType = DocumentType.GetSystemDocumentType(session.DataSourceName, SystemDocumentTypes.Markup);
+			DocumentType docType = DocumentType.GetSystemDocumentType(session.DataSourceName, global::Meldanix.Common.Core.SystemDocumentTypes.Markup);
 
 			// With no markup document type nothing is stored and mi stays empty, yet the caller
 			// still inserts it.

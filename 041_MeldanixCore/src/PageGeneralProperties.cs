@@ -21,6 +21,8 @@ namespace Meldanix.Core
         /// </summary>
         public long PageNumber { get; set; }
 
+        public long Layer { get; set; }
+
         /// <summary>
         /// Gets or sets the path of the file that backs the page data's stream, if any.
         /// </summary>

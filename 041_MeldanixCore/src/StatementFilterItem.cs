@@ -58,7 +58,7 @@ namespace Meldanix.Core
             // Accepted only when the names and value are non-empty and the condition lies from
             // zero up to Set; the set members are built only for an accepted rule.
             if ((RecordID.Length > 0) && (FieldName.Length > 0) && (Condition > -1) &&
-                 (Condition <= (int)FilterCondition.Set) && (Values.Length > 0))
+                 (Condition <= CoreDynamicDocument.FILTER_MEMBEROFSET) && (Values.Length > 0))
             {
                 returnValue = true;
                 AnalyzeSet();
@@ -90,41 +90,41 @@ namespace Meldanix.Core
                 testValue = testValue.Trim();
                 switch (Condition)
                 {
-                    case (int)FilterCondition.Equal :
+                    case CoreDynamicDocument.FILTER_EQUALTO :
                         // Equal and NotEqual upper-case the field value only, so Values has to be
                         // stored in upper case for these to match.
                         if (testValue.ToUpper().CompareTo(Values) == 0)
                             returnValue = true;
                         break;
-                    case (int)FilterCondition.NotEqual :
+                    case CoreDynamicDocument.FILTER_NOTEQUALTO :
                         if (testValue.ToUpper().CompareTo(Values) != 0)
                             returnValue = true;
                         break;
-                    case (int)FilterCondition.Greater :
+                    case CoreDynamicDocument.FILTER_GREATERTHAN :
                         // The numeric comparisons throw a format exception when either side is not
                         // a whole number, for example "12.5".
                         if (Convert.ToInt64(testValue) > Convert.ToInt64(Values))
                             returnValue = true;
                         break;
-                    case (int)FilterCondition.GreaterEqual :
+                    case CoreDynamicDocument.FILTER_GREATERTHANEQUAL :
                         if (Convert.ToInt64(testValue) >= Convert.ToInt64(Values))
                             returnValue = true;
                         break;
-                    case (int)FilterCondition.Less :
+                    case CoreDynamicDocument.FILTER_LESSTHAN :
                         if (Convert.ToInt64(testValue) < Convert.ToInt64(Values))
                             returnValue = true;
                         break;
-                    case (int)FilterCondition.LessEqual :
+                    case CoreDynamicDocument.FILTER_LESSTHANEQUAL :
                         if (Convert.ToInt64(testValue) <= Convert.ToInt64(Values))
                             returnValue = true;
                         break;
-                    case (int)FilterCondition.Pattern :
+                    case CoreDynamicDocument.FILTER_CONTAINS :
                         // Pattern is a case-insensitive substring test: a value of "AB" matches a
                         // field of "xaby".
                         if (testValue.ToUpper().IndexOf(Values.ToUpper()) >= 0)
                             returnValue = true;
                         break;
-                    case (int)FilterCondition.Set :
+                    case CoreDynamicDocument.FILTER_MEMBEROFSET :
                         foreach (string setMember in SetMembers)
                         {
                             if (testValue.ToUpper().CompareTo(setMember.ToUpper()) == 0)
@@ -138,7 +138,7 @@ namespace Meldanix.Core
 
         void AnalyzeSet()
         {
-            if (Condition == (int)FilterCondition.Set)
+            if (Condition == CoreDynamicDocument.FILTER_MEMBEROFSET)
             {
                 SetMembers.Clear();
                 // For example, "A, B,,C" gives A, B and C; blank entries are dropped.

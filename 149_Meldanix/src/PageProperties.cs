@@ -134,5 +134,7 @@ namespace Meldanix
         NoRotation = Rotate0,
         SIDEWAYS = Rotate90,
         SIDEWAYSINVERTED = Rotate270,
+        RotateLeft = Rotate270,
+        RotateRight = Rotate90,
 	}
 }

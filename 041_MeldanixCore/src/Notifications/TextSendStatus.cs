@@ -11,4 +11,5 @@ public enum TextSendStatus
     Success = 0,
     SmsRecipientsFailed = 1,
     MmsRecipientsFailed = 2,
+    Failed = 3,
 }
