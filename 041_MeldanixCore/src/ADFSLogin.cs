@@ -121,7 +121,7 @@ namespace Meldanix.Core
             // includes users just created.
             if (!Meldanix.Authentication.Configuration.AuthenticationConfigurationSection.Current.AdfsConfig.AuthenticationOnly)
             {
-                SyncUserGroups(session, user, result, true);
+                SyncUserGroups(session, user, result, true, false);
             }
 
             // Attributes are refreshed only for existing users, since a newly created user already
@@ -141,7 +141,7 @@ namespace Meldanix.Core
         public bool CheckLicenses(CoreAuthnResult result)
         {
             //Provide access to the Client at the same time as a cloud user to maintain previous licensing behaviors            
-            LicenseManager.GetLicenseManager(result.Datasource).AcquireServerLicense(ServerProductCode.LicenseForCloudUser);
+            Meldanix.Core.License.LicenseManager.GetLicenseManager(result.Datasource).AcquireServerLicense(ServerProductCode.LicenseForCloudUser);
             return true;
         }
 

@@ -119,7 +119,7 @@ namespace Meldanix.Core
                                 sb.Append(" or ");
                             }
 
-                            long managedStatusWithHold = Meldanix.Common.FlagUtility.SetFlag(singleStatus,
+                            long managedStatusWithHold = (long)Meldanix.Common.FlagUtility.SetFlag(singleStatus,
                                 FolderManagedStatus.HoldOptInSupported,
                                 true);  // Also include flagged that support holds
 

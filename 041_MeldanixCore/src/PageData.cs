@@ -9,8 +9,8 @@ namespace Meldanix.Core
     /// </summary>
     public class PageData : Meldanix.IPageData, IDisposable
     {
-        private readonly PageGeneralProperties _generalProperties = new PageGeneralProperties();
-        private readonly PageImageProperties _imageProperties = new PageImageProperties();
+        private PageGeneralProperties _generalProperties = new PageGeneralProperties();
+        private PageImageProperties _imageProperties = new PageImageProperties();
         private bool _disposed;
 
         /// <summary>
@@ -64,19 +64,21 @@ namespace Meldanix.Core
         public Stream Stream { get; set; }
 
         /// <summary>
-        /// Gets the general properties of the page.
+        /// Gets or sets the general properties of the page.
         /// </summary>
         public PageGeneralProperties GeneralProperties
         {
             get { return _generalProperties; }
+            set { _generalProperties = value; }
         }
 
         /// <summary>
-        /// Gets the image properties of the page.
+        /// Gets or sets the image properties of the page.
         /// </summary>
         public PageImageProperties ImageProperties
         {
             get { return _imageProperties; }
+            set { _imageProperties = value; }
         }
 
         long Meldanix.IPageData.GeneralProperties_PageLineOffset
