@@ -11,6 +11,7 @@ using Meldanix.Core.Data;
 using Meldanix.Core.Distribution;
 using Meldanix.Core.License;
 using Meldanix.Core.Notifications;
+using KeywordMapping = Meldanix.Core.Notifications.KeywordMapping;
 using Meldanix.Logging;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Keywords;

@@ -3,6 +3,7 @@ using Meldanix.Keywords;
 using Meldanix.Workflow.PropertyBags;
 using Meldanix.Workflow.Shared;
 using Meldanix.Workflow.Tasks;
+using KeywordMapping = Meldanix.Workflow.Tasks.KeywordMapping;
 using Meldanix.Workflow.Tasks.Utilities;
 using System;
 using System.Collections.Generic;

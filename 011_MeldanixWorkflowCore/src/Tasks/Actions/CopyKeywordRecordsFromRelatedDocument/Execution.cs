@@ -5,6 +5,7 @@ using Meldanix.Keywords;
 using Meldanix.Workflow.PropertyBags;
 using Meldanix.Workflow.Shared;
 using Meldanix.Workflow.Tasks;
+using KeywordMapping = Meldanix.Workflow.Tasks.KeywordMapping;
 using Meldanix.Workflow.Tasks.Actions.CopyKeywordRecordsFromRelatedDocument;
 using Meldanix.Workflow.WorkItemQuery.Results;
 using WorkflowServerUtils = Meldanix.Core.WorkflowServerUtils;

@@ -7,6 +7,7 @@ using Meldanix.Keywords;
 using Meldanix.Workflow.PropertyBags;
 using Meldanix.Workflow.Shared;
 using Meldanix.Workflow.Tasks;
+using KeywordMapping = Meldanix.Workflow.Tasks.KeywordMapping;
 using Meldanix.Workflow.Tasks.Actions.CopyKeywordRecordsToRelatedDocument;
 using Meldanix.Workflow.WorkItemQuery.Results;
 
