@@ -1,39 +1,22 @@
 namespace Meldanix.Rendering.Print
 {
     /// <summary>
-    ///     The sheet size (width x height). A new PageSize is Letter, 8.5 x 11 inches.
+    ///     The sheet size (width x height): Letter, 8.5 x 11 inches.
     /// </summary>
     public sealed class PageSize
     {
-        /// <summary>
-        ///     Constructor: Letter, 8.5 x 11 inches
-        /// </summary>
-        public PageSize()
-            : this(Measurement.Inch(8.5), Measurement.Inch(11))
-        {
-        }
+        private readonly Measurement _width = Measurement.Inch(8.5);
 
-        /// <summary>
-        ///     Constructor
-        /// </summary>
-        public PageSize(Measurement width, Measurement height)
-        {
-            Width = width;
-            Height = height;
-        }
-
-        public Measurement Width { get; set; }
-
-        public Measurement Height { get; set; }
+        private readonly Measurement _height = Measurement.Inch(11);
 
         public Measurement GetWidth()
         {
-            return Width;
+            return _width;
         }
 
         public Measurement GetHeight()
         {
-            return Height;
+            return _height;
         }
     }
 }
