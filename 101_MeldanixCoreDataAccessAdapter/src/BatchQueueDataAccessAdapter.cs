@@ -57,7 +57,7 @@ namespace Meldanix.Core.DataAccessAdapter
 		public ScanQueueList GetScanQueues()
 		{
 			// Passing group number 0 to the context picks which queues are returned.
-			return _context.GetScanQueues(scanQueueGroupNum: 0).ConvertTo<scanqueue, ScanQueueList>(_dataSourceName, _session);
+			return _context.GetScanQueues(queueId: 0).ConvertTo<scanqueue, ScanQueueList>(_dataSourceName, _session);
 		}
 
 		/// <summary>

@@ -39,14 +39,14 @@ namespace Meldanix.Core.DataAccessAdapter
             .And.Column(cryptoencryptionkey.Columns.DYNKEYTYPE).Equals.Value
             .And.Column(cryptoencryptionkey.Columns.DYNKEYCONTEXT).Equals.Value
             .And.Column(cryptoencryptionkey.Columns.ISOLATIONID).Equals.Value
-            .And.Column(cryptoencryptionkey.Columns.STATUS).Equals.ConstantValue(KeyStatus.ACTIVE)
+            .And.Column(cryptoencryptionkey.Columns.STATUS).Equals.ConstantValue(KeyStatus.Active)
             .EndQuery;
         private static IQuery _getActiveCertDerivedKey = Select.From<cryptocertderivedkey>()
             .Where.Column(cryptocertderivedkey.Columns.KEYPROVIDERNUM).Equals.Value
             .And.Column(cryptocertderivedkey.Columns.DYNKEYTYPE).Equals.Value
             .And.Column(cryptocertderivedkey.Columns.DYNKEYCONTEXT).Equals.Value
             .And.Column(cryptocertderivedkey.Columns.ISOLATIONID).Equals.Value
-            .And.Column(cryptocertderivedkey.Columns.STATUS).Equals.ConstantValue(KeyStatus.ACTIVE)
+            .And.Column(cryptocertderivedkey.Columns.STATUS).Equals.ConstantValue(KeyStatus.Active)
             .EndQuery;
         /// <summary>
         /// Unlike the active-key queries, this one ignores status and key context, so a retired key

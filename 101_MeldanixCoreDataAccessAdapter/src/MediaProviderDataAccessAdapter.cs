@@ -10,6 +10,7 @@ using FenteLor;
 using System.Linq;
 using Meldanix.Data;
 using Meldanix.Data.Database;
+using Meldanix.Data.StaticQuery;
 
 namespace Meldanix.Core.DataAccessAdapter
 {

@@ -2,6 +2,7 @@ using Meldanix.Core.Data;
 using Meldanix.Core.Infrastructure;
 using Meldanix.Core.Media.Data;
 using Meldanix.Data.Legacy;
+using Meldanix.Data.Legacy.Extensions;
 using FenteLor;
 
 namespace Meldanix.Core.DataAccessAdapter

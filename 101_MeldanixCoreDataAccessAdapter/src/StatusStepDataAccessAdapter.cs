@@ -7,6 +7,7 @@ using Meldanix.Core.Infrastructure;
 using Meldanix.Core.Scanning.Data;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
+using Meldanix.Data.Legacy.Extensions;
 using Meldanix.Logging;
 using FenteLor;
 using System;

@@ -235,6 +235,12 @@ namespace Meldanix.Common.Core.Keywords
             return string.IsNullOrEmpty(_oldValue) ? default(T) : ToEncrypted<T>(_oldValue, encryption);
         }
 
+        /// <summary>The old value as it was stored, with no encryption (numbers and dates).</summary>
+        public T GetOldValue<T>()
+        {
+            return GetOldValue<T>(KeywordEncryption.None);
+        }
+
         private T ToEncrypted<T>(string value, KeywordEncryption encryption)
         {
             if (encryption == KeywordEncryption.Uppercase)

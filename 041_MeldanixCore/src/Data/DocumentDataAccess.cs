@@ -782,7 +782,7 @@ namespace Meldanix.Core.Data
 			// delkeytypenum fails.
 			long keywordTypeId = dte.delkeytypenum;
 
-			List<Keyword> keywordRecords = document.KeywordRecords.Keywords.Where( 
+			List<Keyword> keywordRecords = document.KeywordRecords.Keywords.Where<Keyword>( 
 				keyword => keyword.KeywordType.ID == keywordTypeId && 
 				!String.IsNullOrEmpty( keyword.NormalizedString ) ).ToList();
 
@@ -2307,7 +2307,7 @@ namespace Meldanix.Core.Data
             // Page 0 of the rendition must exist; if it does not, the null result fails when
             // imagetype is read.
             return NewDataOperation().Execute<itemdatapage>( _readOnlyHtmlQuery, 
-				rend.Document.ID, rend.RevisionID, rend.ID, 0 ).imagetype == (long)PageTypes.WordHtmlReset;
+				rend.Document.ID, rend.RevisionID, rend.ID, 0 ).imagetype == (long)ImageType.ReadOnlyHTMLForm;
         }
 
 		internal void MarkDocumentsUnindexed( long batchnum )

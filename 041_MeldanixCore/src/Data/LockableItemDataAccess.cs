@@ -887,13 +887,13 @@ namespace Meldanix.Core.Data
 			{
 
 				// if its doctracking, name the notification creatively
-				if( nlRecord.processscope == (long)ProcessScopeType.Document )
+				if( nlRecord.processscope == (long)NotificationProcessScope.DocumentTracking )
 				{
 					doctracknotification dtRecord = _getDocTrackNotificationName.Execute< doctracknotification >( dataOp, notificationID );
 
 					if( dtRecord != null )
 					{
-						return Meldanix.Common.Core.Notifications.Utils.GetDocTrackingNotificationName( (DocTrackNotificationType)dtRecord.messagetype );
+						return NotificationUtils.GetDocTrackingNotificationName( (DocTrackNotificationType)dtRecord.messagetype );
 					}
 				}
 				else

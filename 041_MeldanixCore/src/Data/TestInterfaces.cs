@@ -459,7 +459,7 @@ namespace Meldanix.Core.Data
 			// null, so callers must handle a null key.
 			if (teKeys.Count != 1)
 			{
-				Logging.ErrorViewerWriter.Write(SessionID.NoSession, (teKeys.Count == 0 ? "No encryption key" : "Multiple encryption keys")
+				Logging.ErrorViewerWriter.Write(Logging.ErrorViewerWriter.EventID.GeneralException, (teKeys.Count == 0 ? "No encryption key" : "Multiple encryption keys")
 					+ " found for Keyword Type #(" + keywordType.ID + ")", LogLevel.Error);
 				return null;
 			}
@@ -480,7 +480,7 @@ namespace Meldanix.Core.Data
 			// throwing.
 			if (teKeys.Count != 1)
 			{
-				Logging.ErrorViewerWriter.Write(SessionID.NoSession, (teKeys.Count == 0 ? "No encryption key" : "Multiple encryption keys")
+				Logging.ErrorViewerWriter.Write(Logging.ErrorViewerWriter.EventID.GeneralException, (teKeys.Count == 0 ? "No encryption key" : "Multiple encryption keys")
 					+ " found for Keyword Type #(" + keywordType.ID + ")", LogLevel.Error);
 				return KeywordEncryptionType.NotEncrypted;
 			}
@@ -503,7 +503,7 @@ namespace Meldanix.Core.Data
 			// returned.
 			if (initVectors.Count != 1)
 			{
-				Logging.ErrorViewerWriter.Write(SessionID.NoSession, (initVectors.Count == 0 ? "No initialization vector" : "Multiple initialization vectors")
+				Logging.ErrorViewerWriter.Write(Logging.ErrorViewerWriter.EventID.GeneralException, (initVectors.Count == 0 ? "No initialization vector" : "Multiple initialization vectors")
 					+ " found for Keyword Type #(" + keywordType.ID + ")", LogLevel.Error);
 				return null;
 			}

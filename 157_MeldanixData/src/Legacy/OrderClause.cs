@@ -22,6 +22,12 @@ namespace Meldanix.Data.Legacy
 		}
 
         [Obsolete( "This class has been deprecated. See StaticQuery or DynamicQuery in Meldanix.Data for similar functionality." )]
+        public OrderClause( string columnName, OrderType type ) : this()
+        {
+            Add( columnName, type );
+        }
+
+        [Obsolete( "This class has been deprecated. See StaticQuery or DynamicQuery in Meldanix.Data for similar functionality." )]
         public void Add( string columnName, OrderType type )
 		{
 			OrderItem item = new OrderItem();

@@ -439,6 +439,19 @@ namespace Meldanix.Data.Legacy
         }
 
         /// <summary>
+        /// Creates a <see cref="WhereClause"/> holding the given equality comparisons, joined with
+        /// <see cref="Connector.And"/> in the order given.
+        /// </summary>
+        [Obsolete("This class has been deprecated. Refer to StaticQuery or DynamicQuery in Meldanix.Data")]
+        public WhereClause(params Equals[] comparisons) : this()
+        {
+            foreach (Equals comparison in comparisons)
+            {
+                Add(comparison.ColumnName, comparison.ColumnValue);
+            }
+        }
+
+        /// <summary>
         /// Add a NULL comparison to the current DataItem where statement
         /// </summary>
         /// <param name="columnName">The name of the column</param>
