@@ -501,8 +501,7 @@ namespace Meldanix.Core.DataAccessAdapter
                 sitecode = recipientXDist.SiteCode,
                 recipientnum = recipientXDist.RecipientNum,
                 distprocessnum = recipientXDist.DistProcessNum,
-                processclassnum = recipientXDist.ProcessClassNum,
-                idkeywords = oldIDKeywords
+                processclassnum = recipientXDist.ProcessClassNum
             };
 
             // The old keyword string is passed alongside the row so the context can locate the

@@ -33,7 +33,7 @@ namespace Meldanix.Core.DataAccessAdapter
 
 			// The converted checklists are stamped with the data source name here as well, so each
 			// one keeps it even where the conversion leaves it unset.
-			foreach (var checkList in result.InternalList)
+			foreach (var checkList in result)
 			{
 				checkList.DataSourceName = _dataSourceName;
 			}
@@ -455,7 +455,7 @@ namespace Meldanix.Core.DataAccessAdapter
 		{
 			SystemProperties properties = SystemProperties.GetSystemProperties(session.DataSourceName);
 			long institution = 0;
-			if (properties.InstitutionLevel >= 2)
+			if (properties.InstitutionLevel >= Meldanix.InstitutionLevel.Level2)
 			{
 				// Checks to see if the user has super user permissions for institutions. As a note:
 				// I have a feeling this is not correct. I think it should be based on security levels,

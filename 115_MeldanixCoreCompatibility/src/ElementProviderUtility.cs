@@ -570,7 +570,7 @@ namespace Meldanix.Core.Compatibility
             }
             // Dynamic keyword types are attached only when one of the two flags above has produced
             // an element. With neither flag set, element stays null.
-            if (dtr.Content.IsFlagSet(DocumentTypeRelationship.ContentType.DynamicKeywordTypes))
+            if (dtr.Content.IsFlagSet(DocumentTypeRelationship.ContentType.KeywordTypes))
             {
                 TelementList dktList = new TelementList();
                 dktList.Initialize(session, "DynamicKeywordTypes");
@@ -768,7 +768,7 @@ namespace Meldanix.Core.Compatibility
         public static void CreateElement(Session session, 
                                          KeywordRecordType recordType, 
                                          TelementList list,
-                                         IKeywordTypeContainer context)
+                                         IKeywordTypeContainer context = null)
         {
             Telement element = new Telement();
             element.Initialize(session, "KeywordGroup");
@@ -922,7 +922,7 @@ namespace Meldanix.Core.Compatibility
             //if the context is folder type, then get folder type options
             if (folder != null)
             {
-                FolderTypeXKeywordType ftkt = keywordType.GetFTKeywordType(folder.ID);
+                Meldanix.Common.Core.FolderTypeXKeywordType ftkt = keywordType.GetFTKeywordType(folder.ID);
                 element.Properties.Add("RequiredArchival", ftkt.NewDocRequired);
                 element.Properties.Add("RequiredRetrieval", ftkt.RetrievalRequired);
                 // Folder types have no default value, so the property is sent empty to keep the
@@ -1251,7 +1251,7 @@ namespace Meldanix.Core.Compatibility
             // -1 means that versioning is off for the document type or that the caller's
             // versioning privilege level is above All.
             long tempVersion = -1;
-            if (docType.Options.AllowVersioning && doc.GetVersioningPrivilegeLevel() <= VersioningPrivilegeLevel.All)
+            if (docType.Options.AllowVersioning && doc.GetVersioningPrivilegeLevel() <= Document.VersionPrivilegeLevel.All)
             {
                 tempVersion = doc.HighestVersion;
             }
@@ -1355,7 +1355,7 @@ namespace Meldanix.Core.Compatibility
                                 // The column's currency format is attached before the value is
                                 // parsed, so the localized output uses that format's symbols.
                                 if (dispItem.CurrencyFormatID > 0) // Get the CurrencyFormat used for this KeywordType.
-                                    masked.CurrencyFormat = session.CurrencyFormatProvider.GetCurrencyFormatByID(dispItem.CurrencyFormatID);
+                                    masked.CurrencyFormat = session.CurrencyFormatProvider.GetCurrencyFormatByID(dispItem.CurrencyFormatID) as Meldanix.Common.Core.CurrencyFormat;
                                 masked.SetLocalizedString(dispItem.Value);
                                 listelement.Properties.Add("Value", masked.GetLocalizedString());
                             }

@@ -276,6 +276,15 @@ namespace Meldanix
         WorkItemPriority = 262,
         Revised = 263,
         UserValue = 264,
+        // Named by the compatibility element providers (text hits, queue items); no caller or
+        // data gives their numbers.
+        DisplayName = 265,
+        Line = 266,
+        LineText = 267,
+        Page = 268,
+        QueueName = 269,
+        QueuePath = 270,
+        QueuePosition = 271,
         DocumentId = DocumentID,
         NoteId = NoteID,
         RetentionStatus_EffectiveDate = RetentionStatusEffectiveDate,

@@ -44,6 +44,15 @@ namespace Meldanix
         }
 
         /// <summary>
+        /// Groups the items by key into lists, at once: one list per key, the keys in the order
+        /// they first appear and each list keeping the items' own order.
+        /// </summary>
+        public static IEnumerable<List<T>> GroupInto<T, TKey>(this IEnumerable<T> items, Func<T, TKey> keySelector)
+        {
+            return items.GroupBy(keySelector).Select(group => group.ToList()).ToList();
+        }
+
+        /// <summary>
         /// Runs action on every item.
         /// </summary>
         public static void Action<T>(this IEnumerable<T> items, Action<T> action)

@@ -248,6 +248,10 @@ namespace Meldanix
         Annotation = 195,
         DeprecatedAnnotation3 = 196,
         DeprecatedAnnotation4 = 197,
+        // Named by the compatibility note element; no caller or data gives their numbers.
+        FacesheetNote = 198,
+        SystemNote = 199,
+        MedicalRecordsChecklistNote = 200,
     }
 
     [Flags]

@@ -331,7 +331,7 @@ namespace Meldanix.Core.Data
             SystemProperties sp = SystemProperties.GetSystemProperties(_session.DataSourceName);
             // An InstitutionLevel of 2 or above makes the pending list filter by the user's
             // InstitutionID. Below 2 the list spans every user and institution.
-            if (sp.InstitutionLevel >= 0x2)
+            if (sp.InstitutionLevel >= Meldanix.InstitutionLevel.Level2)
                 return _cicpendingpkgQuery.ExecuteListAs<CICPackageHistList>(NewDataOperation(), _session.User.InstitutionID);
             else
                 return _cicpendingpkgQueryNonInst.ExecuteListAs<CICPackageHistList>(NewDataOperation()); // non-institution aware DB then every pending document is returned

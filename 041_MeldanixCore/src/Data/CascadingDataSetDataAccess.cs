@@ -6,6 +6,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.Data;
 using System.Linq;
 using Meldanix;
+using Meldanix.Common.Core.Keywords;
 using Meldanix.Data;
 using Meldanix.Data.StaticQuery;
 using Meldanix.Data.Legacy;
@@ -125,7 +126,7 @@ namespace Meldanix.Core.Data
             var kwInfo = cds.KeywordTypeInfo.ToList()[(int) results[0].dslevel];
             kt = kwInfo.KeywordType;
 
-            var kwNodes = results.As ( (m, c) =>
+            var kwNodes = results.As<Schema.multidataset, CascadingDataSetNode> ( (m, c) =>
             {
                // One keyword object is created per node, and its value comes from the stored
                // normalized text rather than being parsed from display format.
@@ -224,7 +225,7 @@ namespace Meldanix.Core.Data
             var kwInfo = cds.KeywordTypeInfo.ToList()[(int) results[0].dslevel];
             kt = kwInfo.KeywordType;
 
-            var kwNodes = results.As ( ( m, c ) =>
+            var kwNodes = results.As<Schema.multidataset, CascadingDataSetNode> ( ( m, c ) =>
             {
                c.Keyword = kt.CreateKeyword ( session );
                c.Keyword.SetNormalizedString ( m.keyvaluechar );

@@ -28,7 +28,7 @@ namespace Meldanix.Core.Data
             {
                 // The blob is written before the row that points to it. If the row insert fails,
                 // the blob is left without a row.
-                blobNum = Meldanix.Core.Data.BlobAccess<FenteLor.rcmcapextractedblob>.InsertBlob(_datasourceName, blobData);
+                blobNum = Meldanix.Core.BlobAccess<FenteLor.rcmcapextractedblob>.InsertBlob(_datasourceName, blobData);
                 FenteLor.rcmcaptureextracteddata rcmDataExtracted = new FenteLor.rcmcaptureextracteddata();
 
                 rcmDataExtracted.itemnum = documentId;

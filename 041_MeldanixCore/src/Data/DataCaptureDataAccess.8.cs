@@ -211,7 +211,7 @@ namespace Meldanix.Core.Data
             }
             catch (Exception ex)
             {
-                Log.LogException(ex);
+                ErrorViewerWriter.Write(ex);
                 throw;
             }
         }
@@ -242,7 +242,7 @@ namespace Meldanix.Core.Data
             }
             catch (Exception ex)
             {
-                Log.LogException(ex);
+                ErrorViewerWriter.Write(ex);
                 throw;
             }
         }
@@ -745,7 +745,7 @@ namespace Meldanix.Core.Data
             }
             catch (Exception ex)
             {
-                Log.LogException(ex);
+                ErrorViewerWriter.Write(ex);
                 throw;
             }
         }

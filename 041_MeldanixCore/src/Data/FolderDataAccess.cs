@@ -168,7 +168,7 @@ namespace Meldanix.Core.Data
 		internal FolderList GetFolders( long parentFolderId )
 		{
 			// Only subfolders whose status is Online are returned, sorted by name.
-			var parameters = new object[] { parentFolderId, ( int ) folder.Statuses.Online };
+			var parameters = new object[] { parentFolderId, ( int ) Folder.FolderStatus.Active };
 
 			DataObjectList< folder > listOfDataObjects = StaticQueryExt.ExecuteList< folder >( _getFoldersQuery, this.NewDataOperation(), parameters );
 			var listOfReturn = new FolderList();

@@ -286,7 +286,7 @@ namespace Meldanix.Core.Data
                     // steps are not reconciled.
                     if (!existingProcessIDs.Contains(process.ScanQueueID) || !processIDs.Contains(process.ID))
                     {
-                        ScanProcessReconciler.Reconcile(session, process, overwriteScanQueueProcess: true);
+                        ScanProcessReconciler.Reconcile(session, process, createDefaultImport: true);
                     }
                 }
                 catch (System.Exception ex)
