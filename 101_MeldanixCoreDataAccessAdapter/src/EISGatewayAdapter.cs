@@ -218,7 +218,7 @@ namespace Meldanix.Core.DataAccessAdapter
         {
             // The count of new, unprocessed log entries for this workstation and licence type is
             // read inside the caller's locked transaction.
-            long numOfUnprocessedeventsforthiswsp = Convert.ToInt64(_context.GetSumOfUnprocessedEventsCount(lmevrecordernum, (long)licensetype, (long)LogProcessState.New));
+            long numOfUnprocessedeventsforthiswsp = Convert.ToInt64(_context.GetSumOfUnprocessedEventsCount(lmevrecordernum, (long)licensetype, (long)LicenseLogEntryStatusCode.NotProcessed));
             // The fields are joined as text with no separator, e.g. workstation 5, type 3, 0, 0,
             // count 2 and log 17 give "5300217"; this exact text is what gets encrypted and
             // stored.
@@ -275,7 +275,7 @@ namespace Meldanix.Core.DataAccessAdapter
         {
             // Log entries are marked processed before the usage count is reset and the new shutoff
             // time is written.
-            _context.UpdateProcessedStateInLmlog((long)LogProcessState.ProcessedByPhonyHome, (long)licenseType);
+            _context.UpdateProcessedStateInLmlog((long)LicenseLogEntryStatusCode.Processed, (long)licenseType);
             _context.UpdateUsageCountInInLmInfo(0, (long)licenseType);
             _context.UpdateShutoffTimeInLmInfo2(newshutofftime, (long)licenseType);
         }
@@ -440,7 +440,7 @@ namespace Meldanix.Core.DataAccessAdapter
         /// <param name="newShutOffTime">New datetime value</param>
         public void UpdateAfterPhoneHomeEAC(LicenseEntryType licType, long lmLogNum, DateTime newShutOffTime, long wkStationID)
         {
-            _context.UpdateProcessedStateInLMLOGinEAC((long)LogProcessState.ProcessedByPhonyHome, lmLogNum);
+            _context.UpdateProcessedStateInLMLOGinEAC((long)LicenseLogEntryStatusCode.Processed, lmLogNum);
             _context.UpdateShutoffTimeInLMINFO2(newShutOffTime, (long)licType);
 
             // The flag is 0 while the shutoff time is later than database time and 1 once it has

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Core.License;
 using Meldanix.Core.Security;
+using CryptoFactory = Meldanix.Core.Security.CryptoFactory;
 using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Data.StaticQuery;

@@ -21,6 +21,11 @@ namespace Meldanix.Data.Legacy
 		#region Database accessors
 		internal AccessBase DataAccessBase { get { return _dab; } }
 
+		/// <summary>
+		/// The data source of the data access this operation was made by.
+		/// </summary>
+		public string DataSourceName { get { return _dab.DataSourceName; } }
+
 		[Obsolete("This class is deprecated. Refer to DatabaseContext in Meldanix.Data")]
 		public bool UseDistinct {
 			get { return _distinct; }
