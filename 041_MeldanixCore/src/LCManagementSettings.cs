@@ -1,9 +1,9 @@
 namespace Meldanix.Core
 {
     /// <summary>
-    /// The queue-kind bits of a lifecycle state's queue type (lcstate.queuetype): a role queue
-    /// takes its users from roles, a type queue from its type. They sit above the bits that
-    /// DatabaseFlags.QueueTypeFlags already gives that column.
+    /// The two queue-kind bits of a lifecycle state's queue type (lcstate.queuetype) that
+    /// UserDataAccessAdapter masks. No file gives their numbers, so they take bits that
+    /// DatabaseFlags.QueueTypeFlags leaves free in that column.
     /// </summary>
     public static class LCManagementSettings
     {
