@@ -51,7 +51,7 @@ namespace Meldanix.Core.DataAccessAdapter
         public bool IsAddToWorkflowConfiguredForCustomProcessStep(long customProcessStepID)
         {
             // Only the USERACTION action type is checked for this step.
-            return _context.IsAddToWorkflowConfiguredForCustomProcessStep(customProcessStepID, (long)CustomBatchProcessingActions.Types.USERACTION);
+            return _context.IsAddToWorkflowConfiguredForCustomProcessStep(customProcessStepID, (long)Meldanix.Core.Batch.Routing.CustomProcessType.AddDocsToWorkflow);
         }
     }
 }

@@ -117,7 +117,7 @@ namespace Meldanix.Core.DataAccessAdapter
             var foundIDs = new HashSet<long>();
             // Only events of the on-ramp event type are matched, and duplicates are dropped
             // through the set.
-            foreach (var id in _context.GetWorkItemTypeXwfEventNum(onrampID, (long)EventNumberConstants.EisOnRamp))
+            foreach (var id in _context.GetWorkItemTypeXwfEventNum(onrampID, (long)Meldanix.Workflow.WorkflowEventSource.Extensibility))
             {
                 foundIDs.Add(id.wfeventnum);
             }
