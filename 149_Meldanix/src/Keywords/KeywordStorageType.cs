@@ -61,10 +61,6 @@ namespace Meldanix.Keywords
         Text = 50,
         Tracked = 51,
         ExternalLink = 52,
-        // The record kinds of the document's last-page and information keywords, named by the
-        // compatibility element providers; no caller or data gives their numbers.
-        DocumentLastPage = 53,
-        DocumentInformation = 54,
         KeywordStorageTypeMultiple = MultiInstance,
         KeywordStorageTypeSingle = SingleInstance,
         MultiInstanceKeyGroup = MultiInstance,
@@ -106,5 +102,9 @@ namespace Meldanix.Keywords
         SingleKeyword = SingleInstance,
         MultipleKeyword = StandAlone,
         MultipleKeywordCombo = MultiInstance,
+        // The record kinds of the document's last-page and information keywords, named by the
+        // compatibility element providers; no caller or data gives their numbers (53 is taken).
+        DocumentLastPage = 54,
+        DocumentInformation = 55,
     }
 }
