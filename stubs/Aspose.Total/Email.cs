@@ -1,6 +1,7 @@
 // Stand-in for Aspose.Email's MHTML save options: which parts to write and the header templates by name;
-// and for its mail message and load options. No message can be read or written here: the stand-in
-// does no conversion, and those calls throw.
+// and for its mail message (the addresses, subject, bodies, priority, headers, attachments and linked
+// resources a caller sets) and its load and save options. No message can be read or written here: the
+// stand-in does no conversion, and those calls throw.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -45,11 +46,136 @@ namespace Aspose.Email
     {
     }
 
+    public enum MailPriority
+    {
+        Normal = 0,
+        Low = 1,
+        High = 2
+    }
+
+    public class MailAddress
+    {
+        public MailAddress(string address)
+        {
+            if (address == null)
+            {
+                throw new ArgumentNullException(nameof(address));
+            }
+            // The same check as System.Net.Mail: an address that does not parse throws FormatException.
+            Address = new System.Net.Mail.MailAddress(address).Address;
+        }
+
+        public string Address { get; }
+
+        public override string ToString()
+        {
+            return Address;
+        }
+    }
+
+    public class MailAddressCollection : List<MailAddress>
+    {
+        public void Add(string address)
+        {
+            Add(new MailAddress(address));
+        }
+    }
+
+    public class HeaderCollection : System.Collections.Specialized.NameValueCollection
+    {
+    }
+
+    public class Attachment
+    {
+        public Attachment(Stream contentStream, string name, string mediaType)
+        {
+            ContentStream = contentStream;
+            Name = name;
+            MediaType = mediaType;
+        }
+
+        public Attachment(string fileName)
+            : this(File.OpenRead(fileName), Path.GetFileName(fileName), null)
+        {
+        }
+
+        public Stream ContentStream { get; }
+
+        public string Name { get; }
+
+        public string MediaType { get; }
+    }
+
+    public class AttachmentCollection : List<Attachment>
+    {
+    }
+
+    public class LinkedResource
+    {
+        public LinkedResource(Stream contentStream, string mediaType)
+        {
+            ContentStream = contentStream;
+            MediaType = mediaType;
+        }
+
+        public Stream ContentStream { get; }
+
+        public string MediaType { get; }
+
+        public string ContentId { get; set; }
+    }
+
+    public class LinkedResourceCollection : List<LinkedResource>
+    {
+    }
+
+    public abstract class SaveOptions
+    {
+        public static SaveOptions DefaultEml => new EmlSaveOptions();
+    }
+
+    public class EmlSaveOptions : SaveOptions
+    {
+    }
+
     public class MailMessage : IDisposable
     {
         private const string NoConversion = "The Aspose.Email stand-in does no conversion: it cannot read or write a message.";
 
         public TimeSpan TimeZoneOffset { get; set; }
+
+        public MailAddress From { get; set; }
+
+        public MailAddressCollection To { get; } = new MailAddressCollection();
+
+        public MailAddressCollection CC { get; } = new MailAddressCollection();
+
+        public MailAddressCollection Bcc { get; } = new MailAddressCollection();
+
+        public MailAddressCollection ReplyToList { get; } = new MailAddressCollection();
+
+        public string Subject { get; set; }
+
+        public string Body { get; set; }
+
+        public string HtmlBody { get; set; }
+
+        public bool IsBodyHtml { get; set; }
+
+        public bool IsDraft { get; set; } = true;
+
+        public MailPriority Priority { get; set; }
+
+        public HeaderCollection Headers { get; } = new HeaderCollection();
+
+        public AttachmentCollection Attachments { get; } = new AttachmentCollection();
+
+        public LinkedResourceCollection LinkedResources { get; } = new LinkedResourceCollection();
+
+        public void Save(Stream stream, SaveOptions saveOptions)
+        {
+            throw new NotSupportedException(NoConversion);
+        }
 
         public static MailMessage Load(Stream stream, LoadOptions loadOptions)
         {

@@ -3,6 +3,8 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using Meldanix.Common;
+using Meldanix.Common.Core;
+using Meldanix.Logging;
 
 namespace Meldanix.Core.Distribution
 {

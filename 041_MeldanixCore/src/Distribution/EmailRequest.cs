@@ -23,6 +23,7 @@ using Meldanix.Common.Core;
 using System.Data;
 using System.IO;
 using AsposeEmail = Aspose.Email;
+using static Meldanix.Workflow.Shared.ItemEnumerableExtensions;
 using KeywordRecord = Meldanix.Common.Core.Keywords.KeywordRecord;
 using Keyword = Meldanix.Common.Core.Keywords.Keyword;
 

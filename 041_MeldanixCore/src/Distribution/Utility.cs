@@ -77,7 +77,7 @@ namespace Meldanix.Core.Distribution
             {
                 if (keyword.CurrencyFormatID != 0L)
                 {
-                    keyword.CurrencyFormat = session.CurrencyFormatProvider.GetCurrencyFormatByID(keyword.CurrencyFormatID);
+                    keyword.CurrencyFormat = (Meldanix.Common.Core.CurrencyFormat)session.CurrencyFormatProvider.GetCurrencyFormatByID(keyword.CurrencyFormatID);
                 }
 
                 if (keyword.DataType == Meldanix.Keywords.KeywordDataType.Currency || keyword.DataType == Meldanix.Keywords.KeywordDataType.NamedCurrency)
