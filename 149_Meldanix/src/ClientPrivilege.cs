@@ -774,5 +774,9 @@ namespace Meldanix
         eFormAdmin = 492,
         eFormViewer = 493,
         View = 494,
+        PURGE__SUBSYSTEM_CORE = 495,
+        PURGE__SUBSYSTEM_RENDERING = 496,
+        PURGE__SUBSYSTEM_WORKFLOW = 497,
+        PURGE__SUBSYSTEM_BATCH_OPTIONAL = 498,
     }
 }

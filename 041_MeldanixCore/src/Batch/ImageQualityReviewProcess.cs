@@ -139,7 +139,7 @@ namespace Meldanix.Core.Batch
               // is ignored.
               if (pageId >(-1) && document.DefaultRenditionOfLatestRevision.Pages.Count > pageId)
               {
-                document.SetPageRescanInfo(OnBaseUtility.ConvertToInt32(pageId), batchScanQueueId, flagged);
+                document.SetPageRescanInfo(OnBaseUtility.ConvertToInt32(pageId), batchScanQueueId, flagged, false);
               }
             }
           }

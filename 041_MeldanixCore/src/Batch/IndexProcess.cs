@@ -1054,9 +1054,9 @@ namespace Meldanix.Core.Batch
                 storageProvider.StoreRevision(pageDataList, properties);
             }
 
-            using (session.Security.OverrideClientPrivilegeChecks(Meldanix.ClientPrivilege.PURGE))
+            using (session.Security.OverrideClientPrivilegeChecks(Meldanix.ClientPrivilege.Purge))
             {
-                using (session.Security.OverrideClientPrivilegeChecks(Meldanix.ClientPrivilege.PURGE__SUBSYSTEM_CORE | Meldanix.ClientPrivilege.PURGE__SUBSYSTEM_RENDERING | Meldanix.ClientPrivilege.PURGE__SUBSYSTEM_WORKFLOW | Meldanix.ClientPrivilege.PURGE__SUBSYSTEM_BATCH_OPTIONAL))
+                using (session.Security.OverrideClientPrivilegeChecks(new List<Meldanix.ClientPrivilege> { Meldanix.ClientPrivilege.PURGE__SUBSYSTEM_CORE, Meldanix.ClientPrivilege.PURGE__SUBSYSTEM_RENDERING, Meldanix.ClientPrivilege.PURGE__SUBSYSTEM_WORKFLOW, Meldanix.ClientPrivilege.PURGE__SUBSYSTEM_BATCH_OPTIONAL }))
                 {
                         Document.Purge(session, docToBeIndexed, PurgeFlags.All);
                 }
@@ -1125,7 +1125,7 @@ namespace Meldanix.Core.Batch
                     if (batch.Status == BatchStatus.IndexQueueWaitingSecondaryIndex
                         || batch.Status == BatchStatus.SecondaryIndexInProgress)
                     {
-                        copyOptions |= Meldanix.Keywords.KeywordCopyOptions.SkipValidation;
+                        copyOptions |= Meldanix.Keywords.KeywordCopyOptions.NoValidation;
                     }
                 }
 
@@ -1274,7 +1274,7 @@ namespace Meldanix.Core.Batch
         {
             if (pageId > -1 && CurrentDocument.DefaultRenditionOfLatestRevision.Pages.Count > pageId)
             {
-                CurrentDocument.SetPageRescanInfo(OnBaseUtility.ConvertToInt32(pageId), Batch.ScanQueue.ID);
+                CurrentDocument.SetPageRescanInfo(OnBaseUtility.ConvertToInt32(pageId), Batch.ScanQueue.ID, true, false);
             }
 
             Batch.MarkedForQaRescan = true;
@@ -1455,7 +1455,7 @@ namespace Meldanix.Core.Batch
                 }
                 else if (Batch.Status == BatchStatus.IndexDocSetWaitingSecondaryIndex || Batch.Status == BatchStatus.SecondaryIndexDocSetInProgress)
                 {
-                    if (Batch.ScanQueue != null && Batch.ScanQueue.AnokaReindexLogic)
+                    if (Batch.ScanQueue != null && Batch.ScanQueue.JalbevanReindexLogic)
                     {
                         // On queues using this re-index setting, the batch only transitions, and
                         // is only marked re-index complete, when documents are not being kept

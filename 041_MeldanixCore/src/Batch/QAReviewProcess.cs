@@ -127,7 +127,7 @@ namespace Meldanix.Core.Batch
 					// When a batch document set exists, only its step settings decide; the scan
 					// queue setting is ignored.
 					return BatchDocumentSet.StatusStep.Settings.ActionSettings.Contains(
-						(long)ProcStepAction.BringAppendTargetToBatchSet);
+						(long)Meldanix.Common.Core.BatchDocumentAction.BringAppendTargetToBatch);
 				}
 
 				if (Batch.ScanQueue == null)
@@ -951,7 +951,7 @@ namespace Meldanix.Core.Batch
 				{
 					// Documents are reset even if they were never shown, because this review may
 					// not have displayed every document in the batch.
-					resultDoc.MarkDocumentForRescan(ScanQueueID, clearPageFlags: false, log: true);
+					resultDoc.MarkDocumentForRescan(ScanQueueID, false, true);
 					resultDoc.ResetDocumentNeedsAttentionStatus(DocumentStatus.Available);
 
 					using (_session.Security.OverrideDocumentTypePrivilegeChecks(
@@ -965,7 +965,7 @@ namespace Meldanix.Core.Batch
 						{
 							resultDoc.DefaultRenditionOfLatestRevision.Pages[pageIndex].AddPagesAfter = false;
 							resultDoc.DefaultRenditionOfLatestRevision.Pages[pageIndex].AddPagesBefore = false;
-							resultDoc.SetPageRescanInfo(pageIndex, ScanQueueID, set: false);
+							resultDoc.SetPageRescanInfo(pageIndex, ScanQueueID, false, false);
 						}
 					}
 				}
@@ -1049,7 +1049,7 @@ namespace Meldanix.Core.Batch
 
 							if (batchDocResults.Current.DefaultRenditionOfLatestRevision.Pages[pageIndex].NeedsRescan)
 							{
-								batchDocResults.Current.SetPageRescanInfo(pageIndex, ScanQueueID, false);
+								batchDocResults.Current.SetPageRescanInfo(pageIndex, ScanQueueID, false, false);
 							}
 						}
 					}
@@ -1077,7 +1077,7 @@ namespace Meldanix.Core.Batch
 		private static void setPageRescanInfo(Document document, int index)
 		{
 			// Unlike the instance paths, which pass ScanQueueID, this passes a scan queue ID of 0.
-			document.SetPageRescanInfo(index, 0L, false);
+			document.SetPageRescanInfo(index, 0L, false, false);
 		}
 
 		/// <summary>
@@ -1282,7 +1282,7 @@ namespace Meldanix.Core.Batch
 		private long GetPageCountForDocument(Document doc, Session session)
 		{
 			var rendition = doc.DefaultRenditionOfLatestRevision;
-			return rendition.FileTypeID == RenditionFileType.PDF
+			return rendition.FileTypeID == (long)FileTypes.PDF
 				? rendition.GetPageCount(session)
 				: rendition.Pages.LongCount();
 		}
@@ -1330,7 +1330,7 @@ namespace Meldanix.Core.Batch
 				DocumentImagingLayout.SaveSelectedLayoutByContext(
 					_session.DataSourceName,
 					_session.User.ID,
-					DocumentImagingLayout.LayoutContext.AutoscrollState,
+					global::Meldanix.Common.Core.Scanning.DocumentImagingLayout.LayoutContext.AutoscrollState,
 					autoScrollState);
 			}
 			if (_autoScrollDelay != autoScrollDelay)
@@ -1338,7 +1338,7 @@ namespace Meldanix.Core.Batch
 				DocumentImagingLayout.SaveSelectedLayoutByContext(
 					_session.DataSourceName,
 					_session.User.ID,
-					DocumentImagingLayout.LayoutContext.AutoscrollDelay,
+					global::Meldanix.Common.Core.Scanning.DocumentImagingLayout.LayoutContext.AutoscrollDelay,
 					autoScrollDelay);
 			}
 		}
@@ -1424,7 +1424,7 @@ namespace Meldanix.Core.Batch
 			DocumentImagingLayout delayInfo = DocumentImagingLayout.GetSelectedLayoutByContext(
 					session.DataSourceName,
 					session.User.ID,
-					DocumentImagingLayout.LayoutContext.AutoscrollDelay);
+					global::Meldanix.Common.Core.Scanning.DocumentImagingLayout.LayoutContext.AutoscrollDelay);
 			if (delayInfo == null)
 			{
 				// With no stored setting the delay defaults to 5.
@@ -1449,7 +1449,7 @@ namespace Meldanix.Core.Batch
 			DocumentImagingLayout stateInfo = DocumentImagingLayout.GetSelectedLayoutByContext(
 					session.DataSourceName,
 					session.User.ID,
-					DocumentImagingLayout.LayoutContext.AutoscrollState);
+					global::Meldanix.Common.Core.Scanning.DocumentImagingLayout.LayoutContext.AutoscrollState);
 			if (stateInfo == null)
 			{
 				return backScrollState;
@@ -1777,7 +1777,7 @@ namespace Meldanix.Core.Batch
 					{
 						// only add it to the documents that will be reviewed; index documents
 						// don't ever need to show up
-						if (doc.DocumentTypeGroupID != DocumentTypeGroup.IndexGroupID
+						if (doc.DocumentTypeGroupID != Routing.ScanProcessManager.SYSTEMDOCUMENTTYPEGROUP
 							&& doc.Status != DocumentStatus.Error)
 						{
 							// In QAReIndex or ManagerReIndex, only committed documents or

@@ -5,7 +5,6 @@ using Meldanix.Logging;
 using Meldanix.Types;
 using System;
 using System.Net.Mail;
-using VirtualPrinting;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Notifications;
 

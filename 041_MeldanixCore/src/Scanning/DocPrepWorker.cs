@@ -851,7 +851,7 @@ namespace Meldanix.Core.Scanning
                 return null;
             }
 
-            return keywordRecordList.FirstOrDefault(match => match.Type == KeywordStorageType.StandAlone);
+            return keywordRecordList.FirstOrDefault<KeywordRecord>(match => match.Type == KeywordStorageType.StandAlone);
         }
 
         /// <summary>

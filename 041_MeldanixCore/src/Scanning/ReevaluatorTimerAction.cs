@@ -98,7 +98,7 @@ namespace Meldanix.Core.Scanning
                 {
                     // Routing runs in reevaluate-only mode while both the set and its batch are
                     // held.
-                    DocumentRouter.RouteDocumentSet(Session, documentSet, false, reevaluateOnly: true);
+                    DocumentRouter.RouteDocumentSet(Session, documentSet, false, false);
                     LockingUtility.TryUnlock(documentSet);
                     ProcessedItems++;
                 }

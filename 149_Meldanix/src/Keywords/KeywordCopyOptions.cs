@@ -22,6 +22,8 @@ namespace Meldanix.Keywords
         MergeReplace = 4,
         NoClone = 64,
         AllowKeywordRemoval = 128,
+        CopyOnlyValidKeywords = 256,
+        CopyValidKeywordsAndResetHiddenOnes = 512,
         Default = None,
         NoValidation = NoValidate,
     }

@@ -61,6 +61,7 @@ namespace Meldanix.Keywords
         Text = 50,
         Tracked = 51,
         ExternalLink = 52,
+        NonKeyword = 53,
         KeywordStorageTypeMultiple = MultiInstance,
         KeywordStorageTypeSingle = SingleInstance,
         MultiInstanceKeyGroup = MultiInstance,

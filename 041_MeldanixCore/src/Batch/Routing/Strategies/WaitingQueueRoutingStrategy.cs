@@ -108,7 +108,7 @@ namespace Meldanix.Core.Batch.Routing.Strategies
                 // empty are removed.
                 foreach (BatchScan item2 in allMatchingBatches)
                 {
-                    item2.PurgeIfEmpty(autoRecalc: false);
+                    item2.PurgeIfEmpty(false);
                 }
             }
             // Several sets waiting on this step are fused into one; if fusing yields nothing, the
