@@ -6,7 +6,7 @@ namespace Datalogics.PDFL
     public class WordFinder : IDisposable
     {
         public WordFinder(Document document, WordFinderVersion version, WordFinderConfig config) { }
-        public System.Collections.Generic.IList<Word> GetWordList(int pageNumber) { return new System.Collections.Generic.List<Word>(); }
+        public WordList GetWordList(int pageNumber) { return new WordList(); }
         public void Dispose() { }
     }
 }

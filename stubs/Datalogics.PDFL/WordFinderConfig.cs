@@ -7,6 +7,7 @@ namespace Datalogics.PDFL
     {
         public bool IgnoreLineGaps { get; set; }
         public bool NoXYSort { get; set; }
+        public bool NoStyleInfo { get; set; }
         public virtual void Dispose() { }
     }
 }

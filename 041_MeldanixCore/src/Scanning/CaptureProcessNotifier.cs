@@ -90,15 +90,15 @@ namespace Meldanix.Core.Scanning
         {
             // Keeps only the Internal and External bits. For example, Flags with other bits set
             // still reduce to Internal, External, both or None.
-            var recipientFlags = (RecipientFlags)(recipient.Flags & (long)RecipientFlags.Internal.Combine(RecipientFlags.External));
-            var groups = Meldanix.Types.UserGroup.GetUserGroups(_session.DataSourceName);
+            var recipientFlags = (RecipientFlags)(recipient.Flags & (long)(RecipientFlags.Internal | RecipientFlags.External));
+            var groups = UserGroup.GetUserGroups(_session.DataSourceName);
             if (groups == null)
             {
                 DiagnosticsLogger.WriteWarning(String.Format("Notification {0}: The user group list could not be retrieved.", recipient.NotiID));
                 return;
             }
 
-            Meldanix.Types.UserGroup group = groups.Find(recipient.Usergroupnum); 
+            UserGroup group = groups.Find(recipient.Usergroupnum); 
             if (group == null)
             {
                 DiagnosticsLogger.WriteWarning(String.Format("Notification {0}: User Group Id {1} is not valid.", recipient.NotiID, recipient.Usergroupnum));
@@ -122,14 +122,14 @@ namespace Meldanix.Core.Scanning
 
                 // For groups and single users, None counts as internal delivery.
                 if (recipientFlags == RecipientFlags.Internal 
-                    || recipientFlags == RecipientFlags.Internal.Combine(RecipientFlags.External) 
+                    || recipientFlags == (RecipientFlags.Internal | RecipientFlags.External) 
                     || recipientFlags == RecipientFlags.None)
                 {
                     this.AddInternalRecipient(user);
                 }
 
                 if (recipientFlags == RecipientFlags.External 
-                    || recipientFlags == RecipientFlags.Internal.Combine(RecipientFlags.External))
+                    || recipientFlags == (RecipientFlags.Internal | RecipientFlags.External))
                 {
                     if (string.IsNullOrWhiteSpace(user.EmailAddress))
                     {
@@ -146,7 +146,7 @@ namespace Meldanix.Core.Scanning
 
         private void AddUserToRecipientsList(Recipient recipient)
         {
-            var recipientFlags = (RecipientFlags)(recipient.Flags & (long)RecipientFlags.Internal.Combine(RecipientFlags.External));
+            var recipientFlags = (RecipientFlags)(recipient.Flags & (long)(RecipientFlags.Internal | RecipientFlags.External));
             var user = CachedUserInfoProvider.GetCachedUserInfo(_session.DataSourceName).Find(recipient.Usernum); 
             if (user == null)
             {
@@ -161,14 +161,14 @@ namespace Meldanix.Core.Scanning
             }
 
             if (recipientFlags == RecipientFlags.Internal 
-                || recipientFlags == RecipientFlags.Internal.Combine(RecipientFlags.External) 
+                || recipientFlags == (RecipientFlags.Internal | RecipientFlags.External) 
                 || recipientFlags == RecipientFlags.None)
             {
                 this.AddInternalRecipient(user);
             }
 
             if (recipientFlags == RecipientFlags.External 
-                || recipientFlags == RecipientFlags.Internal.Combine(RecipientFlags.External))
+                || recipientFlags == (RecipientFlags.Internal | RecipientFlags.External))
             {
                 if (string.IsNullOrWhiteSpace(user.EmailAddress))
                 {
@@ -193,8 +193,8 @@ namespace Meldanix.Core.Scanning
 
         private void AddRoleMembersToRecipientsList(Recipient recipient)
         {
-            var recipientFlags = (RecipientFlags)(recipient.Flags & (long)RecipientFlags.Internal.Combine(RecipientFlags.External));
-            var role = Meldanix.Types.Role.FromID(_session.DataSourceName, recipient.Usergroupnum);
+            var recipientFlags = (RecipientFlags)(recipient.Flags & (long)(RecipientFlags.Internal | RecipientFlags.External));
+            var role = Role.FromID(_session.DataSourceName, recipient.Usergroupnum);
             if (role == null)
             {
                 DiagnosticsLogger.WriteWarning(String.Format("Notification {0}: Role Id {1} is invalid.", recipient.NotiID, recipient.Usergroupnum));
@@ -213,13 +213,13 @@ namespace Meldanix.Core.Scanning
 
                 // Roles send internal delivery only when the Internal bit is set.
                 if (recipientFlags == RecipientFlags.Internal
-                    || recipientFlags == RecipientFlags.Internal.Combine(RecipientFlags.External))
+                    || recipientFlags == (RecipientFlags.Internal | RecipientFlags.External))
                 {
                     this.AddInternalRecipient(user);
                 }
 
                 if (recipientFlags == RecipientFlags.External
-                    || recipientFlags == RecipientFlags.Internal.Combine(RecipientFlags.External))
+                    || recipientFlags == (RecipientFlags.Internal | RecipientFlags.External))
                 {
                     if (string.IsNullOrWhiteSpace(user.EmailAddress))
                     {

@@ -18,6 +18,8 @@ using LogLevel = Microsoft.Extensions.Logging.LogLevel;
 
 namespace Meldanix.Core.PDF.Datalogics
 {
+    using Document = global::Datalogics.PDFL.Document;
+
     public static class PDFUtility
     {
         public static readonly int DEFAULT_DPI = 200;
@@ -171,7 +173,7 @@ namespace Meldanix.Core.PDF.Datalogics
 
                     ImageSaveProps imgProps = new ImageSaveProps {FileType = mimeType, JPEGTIFFSystemSetting = false};
 
-                    retVal = new PageData(img.SaveToMemory(imgProps), Meldanix.Common.Core.ExtensionString.tif);
+                    retVal = PageData.CreatePageDataOnBytes(img.SaveToMemory(imgProps), Meldanix.Common.Core.ExtensionString.tif);
                 }
             }
             return retVal;
@@ -416,7 +418,7 @@ namespace Meldanix.Core.PDF.Datalogics
                             }
 
                             FileStream fs = new FileStream(TempFileStorage.GetFullTempFileName(ExtensionString.pdf), FileMode.Create, FileAccess.ReadWrite, FileShare.Read, 4096, FileOptions.DeleteOnClose);
-                            doc1.Save(fs);
+                            doc1.Save(fs, PDFDocument.PDFContentType.PDF);
                             fs.Seek(0, SeekOrigin.Begin);
                             return PageData.CreatePageDataOnStream(fs, Meldanix.Common.Core.ExtensionString.pdf);
                         }
