@@ -307,6 +307,8 @@ namespace Meldanix.Core
         RestrictiveOverrides = 16777216L,
         RestrictiveFolderOverrides = 33554432L,
         ChallengeLogonCore = 67108864L,
+        DirectoryServiceEnhanced = 1L << 32,
+        DirectoryServiceLdap = 1L << 33,
     }
 
     [Flags]

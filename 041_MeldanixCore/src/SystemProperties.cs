@@ -58,6 +58,12 @@ namespace Meldanix.Core
             RestrictiveDocTypeOverrides = isSet(flags, (long)SystemFlags.RestrictiveOverrides);
             RestrictiveFolderTypeOverrides = isSet(flags, (long)SystemFlags.RestrictiveFolderOverrides);
             ChallengeLogon = isSet(flags, (long)SystemFlags.ChallengeLogonCore);
+            // Domain auto-login makes the directory service the data source's login; its other two
+            // bits pick Active Directory's enhanced mode or LDAP over the basic mode.
+            AuthenticationMethod = !isSet(flags, (long)SystemFlags.DomainAutoLogin) ? Meldanix.Authentication.AuthenticationMethod.Normal
+                : isSet(flags, (long)SystemFlags.DirectoryServiceLdap) ? Meldanix.Authentication.AuthenticationMethod.DirectoryService_LDAP
+                : isSet(flags, (long)SystemFlags.DirectoryServiceEnhanced) ? Meldanix.Authentication.AuthenticationMethod.DirectoryService_AD_Enhanced
+                : Meldanix.Authentication.AuthenticationMethod.DirectoryService_AD_Basic;
             LockMethodType = isSet(flags, (long)SystemFlags.LockWithUniqueIndexes) ? LockMethodType.UniqueIndex : LockMethodType.OnBaseMutex;
 
             flags = sysexTable.flags;
@@ -186,6 +192,11 @@ namespace Meldanix.Core
         public bool RestrictiveFolderTypeOverrides { get; private set; }
 
         public bool ChallengeLogon { get; private set; }
+
+        /// <summary>
+        /// How the data source's users log in: normally, or through the directory service it is set up for.
+        /// </summary>
+        public Meldanix.Authentication.AuthenticationMethod AuthenticationMethod { get; private set; }
 
         public LockMethodType LockMethodType { get; private set; }
 
