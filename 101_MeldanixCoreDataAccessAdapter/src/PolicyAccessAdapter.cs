@@ -31,8 +31,8 @@ namespace Meldanix.Core.DataAccessAdapter
       _context = context;
     }
     /// <summary>
-    /// Returns null for any policy type other than Standard or AdminDefined, so callers must handle
-    /// a null policy.
+    /// Returns null for any policy type other than the two data access types (as PolicyAccess
+    /// does), so callers must handle a null policy.
     /// </summary>
     private Policy createPolicy(pswdpolicy policy)
     {
@@ -40,7 +40,7 @@ namespace Meldanix.Core.DataAccessAdapter
       // The rule rows are loaded by the policy number before the type is checked, so they are
       // fetched even when null is returned.
       var conditions = _context.GetPoliciesById(policy.pswdpolicynum).ConvertTo<pswdrule, pswdruleList>(_dataSource);
-      if (policy.policytype == (int)PolicyPriorities.Standard || policy.policytype == (int)PolicyPriorities.AdminDefined)
+      if (policy.policytype == (long)PolicyType.POLICY_DATAACCESS || policy.policytype == (long)PolicyType.POLICY_DATAACCESS_NDA)
       {
         newPolicy = new StandardPolicy(policy, conditions);
       }

@@ -68,7 +68,7 @@ namespace Meldanix.Core.DataAccessAdapter
 
             // Only scan-from-disk formats are returned, and their Contents are not loaded from
             // blobs.
-            _context.GetBatchScanFromDiskFormats(workStationID, (long)ScanTypeFilterEnum.SCANFROMDISK).SafeForEach(ado =>
+            _context.GetBatchScanFromDiskFormats(workStationID, (long)ScanFormat.ScanFormatOptions.IsScanFromDiskFormat).SafeForEach(ado =>
             {
                 scanFromDiskFormats.Add(new ScanFormat(ado.GetDataObject<scanformat>()));
             });
@@ -87,7 +87,7 @@ namespace Meldanix.Core.DataAccessAdapter
 		{
 			ScanFormatList globalScanFromDiskFormats = new();
 
-            _context.GetGlobalScanFromDiskFormats((long)ScanTypeFilterEnum.SCANFROMDISK).SafeForEach(ado =>
+            _context.GetGlobalScanFromDiskFormats((long)ScanFormat.ScanFormatOptions.IsScanFromDiskFormat).SafeForEach(ado =>
             {
                 globalScanFromDiskFormats.Add(new ScanFormat(ado.GetDataObject<scanformat>()));
             });
