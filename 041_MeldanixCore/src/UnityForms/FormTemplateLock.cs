@@ -34,7 +34,7 @@ namespace Meldanix.Core.UnityForms
         /// </summary>
         public LockType LockType
         {
-            get { return (LockType)Enumerations.LockFolderGUIDsLockTypes.Doc113; }
+            get { return LockType.UnityFormsDesigner; }
         }
 
         /// <summary>

@@ -7,7 +7,7 @@ namespace Meldanix.Common.Core.UnityForms.Attachments
         public bool IsNew { get; set; }
         public string Path { get; set; }
         public long Sequence { get; set; }
-        public object Source { get; set; }
-        public object Type { get; set; }
+        public Meldanix.Common.Forms.AttachmentSourceType Source { get; set; }
+        public Meldanix.Common.Forms.AttachmentType Type { get; set; }
     }
 }

@@ -238,7 +238,7 @@ namespace Meldanix.Core.Forms.Data {
             // Each action gets a new key written back onto the model, so the model's IDs match the
             // inserted rows afterwards.
             autoFieldAction.ID = KeyGenerator.GenerateLegacyKey(DataSourceName, LegacyKeys.LEGACY_KEY_FORM_SYS_ACT);
-            actions.Add(FormMapper.ConvertToUfAction(autoFieldAction, form, field.ID));
+            actions.Add(FormMapper.ConvertToUfAction(autoFieldAction, form, field.ID, FormElementType.AutoFill));
          }
       }
 
@@ -429,7 +429,7 @@ namespace Meldanix.Core.Forms.Data {
             scope.Commit();
 
             //Track the form and secured state updated together
-            changeSet.QueueChangeForTracking(new ChangeEventItem(Common.Core.ChangeTracking.ChangeType.Updated, dbUnityForm.formname,
+            changeSet.QueueChangeForTracking(new ChangeEventItem(Common.Core.ChangeControl.ChangeType.Updated, dbUnityForm.formname,
                                                                  ufform.TableName, dbUnityForm.ufformnum,
                                                                  MigrationItemType.UNITY_FRM));
          }

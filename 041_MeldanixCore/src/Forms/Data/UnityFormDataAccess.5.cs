@@ -11,6 +11,7 @@ using Meldanix.Data.Legacy;
 using Meldanix.Data.StaticQuery;
 using FenteLor;
 using Meldanix.Types;
+using MeldanixConvert = Meldanix.Common.Utility.Convert;
 
 namespace Meldanix.Core.Forms.Data
 {
@@ -40,10 +41,10 @@ namespace Meldanix.Core.Forms.Data
                 {
                     eventObject.QueueChangeForTracking(new ChangeEventItem(
                         ChangeType.MODIFIED, 
-                        ((GlobalSetting) z.ufsettingid).ConvertToStringInvariantCulture(),
+                        MeldanixConvert.ConvertToStringInvariantCulture((GlobalSetting) z.ufsettingid),
                         ufsettings.TableName, 
                         z.ufsettingnum,
-                        ChangeEventTypes.CHANGE_TYPE_UNITY_BUILDER_SETTINGS_MODIFIED));
+                        MigrationItemType.UF2_0_GLOBAL_SETTINGS_BASE));
                 });
         }
 

@@ -1,6 +1,6 @@
 namespace Meldanix.Common.Forms
 {
-    public class FormField : FormFieldBase
+    public class FormField : DataFormField
     {
         public FieldDataType DataType { get; set; }
 

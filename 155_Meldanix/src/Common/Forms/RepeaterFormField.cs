@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace Meldanix.Common.Forms
 {
-    public class RepeaterFormField : FormFieldBase
+    public class RepeaterFormField : DataFormField
     {
         /// <summary>The fields of one repeated item.</summary>
         public List<FormField> Fields { get; } = new List<FormField>();
