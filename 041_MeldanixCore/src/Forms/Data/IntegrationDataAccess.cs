@@ -191,7 +191,7 @@ namespace Meldanix.Core.Forms.Data
 		{
 			return ufField.fielddatatype != (long)DataType.Table
 					 && ufField.fielddatatype != (long)DataType.IntList
-					 && ufField.fieldtype == (long)FieldType.Control
+					 && ufField.fieldtype == (long)FormsFieldType.Data
 					 && ufField.ufparentkey.IsNullOrEmpty()
 					 && ufField.fieldsource != (long)CalculatedExpressionAnchor.Workflow;
 		}

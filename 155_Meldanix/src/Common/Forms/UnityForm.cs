@@ -65,6 +65,12 @@ namespace Meldanix.Common.Forms
         public List<ReadBarcodeAction> ReadBarcodeActions { get; } = new List<ReadBarcodeAction>();
 
         /// <summary>
+        /// The integrations that take fields of this form, with the keys of the fields each one
+        /// takes; null when they were not loaded.
+        /// </summary>
+        public IEnumerable<Meldanix.Common.Core.ChangeControl.IntegratedTemplateInfo> IntegratedTemplates { get; set; }
+
+        /// <summary>
         /// The form's fields by their field key (the key callers look fields up with).
         /// </summary>
         internal IDictionary<string, FormFieldBase> FieldsByID
