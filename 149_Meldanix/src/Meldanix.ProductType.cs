@@ -1386,5 +1386,9 @@ namespace Meldanix
         WorkView_Interface_Agent = 1311,
         pt_Undefined = 1312,
         xDSRepository = 1313,
+        // The names the forms licence check (041's Forms/Utility) gives the products of a form
+        // type: the Unity Forms module and the workflow client that shows HTML forms.
+        UnityFormsModule = UnityForms,
+        HtmlWorkflowClient = WorkflowClient,
     }
 }

@@ -296,7 +296,7 @@ namespace Meldanix.Core.Forms
             DocumentType docType = document.DocumentType;
             foreach (KeywordType kt in keytypeList)
             {
-                Common.Core.Keywords.IKeywordRecordType krt;
+                Meldanix.Keywords.IKeywordRecordType krt;
                 // Types whose record type is missing on the source document type, or which belong
                 // to a combo record, are skipped here; combo records are copied as whole records
                 // by CopyCommonMikgTypesToDSP.
@@ -518,7 +518,7 @@ namespace Meldanix.Core.Forms
             // copying nothing.
             if (document.DocumentType.KeywordRecordTypes.Find(r => r.ID == KeywordRecordTypeID) != null)
             {
-                List<Common.Core.Keywords.KeywordRecord> k = document.KeywordRecords.FindAll(m => m.KeywordRecordTypeID == KeywordRecordTypeID);
+                IList<Common.Core.Keywords.KeywordRecord> k = document.KeywordRecords.FindAll(m => m.KeywordRecordTypeID == KeywordRecordTypeID);
 
                 // Each source record instance becomes a new destination record, so repeated combo
                 // rows keep their grouping.
