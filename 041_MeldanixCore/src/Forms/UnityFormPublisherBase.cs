@@ -424,7 +424,7 @@ namespace Meldanix.Core.Forms {
                 UnityFormStringType type = (UnityFormStringType)stringRef.ufstringtype;
                 // Only element references whose field key still has a visual on the form are kept.
                 // Other references are dropped from the new revision.
-                if(TranslationReference.GetIsElementReference(type) && form.TryGetVisual(stringRef.uffieldkey, ref visual)) {
+                if(TranslationReference.GetIsElementReference(type) && form.TryGetVisual(stringRef.uffieldkey, out visual)) {
                     // We are only concerned with element references.
                     // Translated form rights aren't part of this redo
                     stringRef.formrevnum = form.MaxRevisionNum;

@@ -42,5 +42,16 @@ namespace Meldanix.Common.Forms
                     return flags;
             }
         }
+
+        /// <summary>
+        /// The field flags of an attachment field (its uffield row's flags): the specified flags
+        /// with the required flag set as the attachment flags set it.
+        /// </summary>
+        public static FieldFlags ConvertToFieldFlags(this AttachmentFieldFlags flags, FieldFlags fieldFlags)
+        {
+            return (flags & AttachmentFieldFlags.Required) != 0
+                ? fieldFlags | FieldFlags.FieldRequired
+                : fieldFlags & ~FieldFlags.FieldRequired;
+        }
     }
 }

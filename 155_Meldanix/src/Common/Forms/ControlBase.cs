@@ -5,6 +5,25 @@ namespace Meldanix.Common.Forms
         /// <summary>The control's key in its template.</summary>
         public string ID { get; set; }
 
+        /// <summary>The control's label as the designer entered it; it may hold markup.</summary>
+        public string Label { get; set; }
+
+        /// <summary>The label as plain text: markup tags dropped and entities decoded.</summary>
+        public string GetPlainTextLabel()
+        {
+            if (string.IsNullOrEmpty(Label))
+            {
+                return string.Empty;
+            }
+            return System.Net.WebUtility.HtmlDecode(System.Text.RegularExpressions.Regex.Replace(Label, "<[^>]*>", string.Empty));
+        }
+
+        /// <summary>The key of the form field the control shows; null for a control bound to none.</summary>
+        public virtual string GetBoundFieldID()
+        {
+            return null;
+        }
+
         /// <summary>Compares control keys; keys differing only in case name one control.</summary>
         public static readonly System.Collections.Generic.IEqualityComparer<string> IDComparer =
             System.StringComparer.InvariantCultureIgnoreCase;

@@ -17,6 +17,9 @@ namespace Meldanix.Common.Forms
         /// <summary>The number of the form's user data set the field picks from; 0 for none.</summary>
         public long Datasetnum { get; set; }
 
+        /// <summary>The currency format of a currency field; null for the default.</summary>
+        public ICurrencyFormat CurrencyFormat { get; set; }
+
         /// <summary>The value a new form starts with; null for none.</summary>
         public FieldValue DefaultValue { get; set; }
 

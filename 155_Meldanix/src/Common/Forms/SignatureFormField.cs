@@ -7,5 +7,8 @@ namespace Meldanix.Common.Forms
         public SignatureDefinition SignatureDefinition { get; set; }
 
         public bool Required { get; set; }
+
+        /// <summary>The fields the signature covers, in signing order (the ufsigfields rows).</summary>
+        public System.Collections.Generic.List<FormFieldBase> SignedFields { get; } = new System.Collections.Generic.List<FormFieldBase>();
     }
 }

@@ -8,6 +8,7 @@ namespace Meldanix.Common.Forms
     {
         private string _titleLocalized;
         private readonly Dictionary<string, FormFieldBase> _fieldsByID = new Dictionary<string, FormFieldBase>();
+        private readonly Dictionary<string, FormVisual> _visualsByID = new Dictionary<string, FormVisual>(ControlBase.IDComparer);
 
         public long ID { get; set; }
         public long RevisionNum { get; set; }
@@ -76,6 +77,20 @@ namespace Meldanix.Common.Forms
         internal IDictionary<string, FormFieldBase> FieldsByID
         {
             get { return _fieldsByID; }
+        }
+
+        /// <summary>
+        /// The visuals the revision stores for its template's controls, by control key.
+        /// </summary>
+        internal IDictionary<string, FormVisual> VisualsByID
+        {
+            get { return _visualsByID; }
+        }
+
+        public bool TryGetVisual(string controlID, out FormVisual visual)
+        {
+            visual = null;
+            return controlID != null && _visualsByID.TryGetValue(controlID, out visual);
         }
 
         public bool TryGetFieldByID(string fieldID, out FormFieldBase field)
