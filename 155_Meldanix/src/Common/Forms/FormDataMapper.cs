@@ -1,6 +1,0 @@
-namespace Meldanix.Common.Forms
-{
-    public class FormDataMapper
-    {
-    }
-}
