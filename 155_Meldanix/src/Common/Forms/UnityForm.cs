@@ -69,7 +69,7 @@ namespace Meldanix.Common.Forms
         /// The integrations that take fields of this form, with the keys of the fields each one
         /// takes; null when they were not loaded.
         /// </summary>
-        public IEnumerable<Meldanix.Common.Core.ChangeControl.IntegratedTemplateInfo> IntegratedTemplates { get; set; }
+        public IEnumerable<Meldanix.Common.Core.UnityForms.IntegratedTemplateInfo> IntegratedTemplates { get; set; }
 
         /// <summary>
         /// The form's fields by their field key (the key callers look fields up with).
