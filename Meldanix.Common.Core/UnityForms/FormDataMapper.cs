@@ -1,3 +1,5 @@
+using System;
+using System.Globalization;
 using Meldanix.Common.Forms;
 using FenteLor;
 
@@ -25,6 +27,132 @@ namespace Meldanix.Common.Core.UnityForms
         {
             FieldFlags flags = field.Required ? FieldFlags.FieldRequired : FieldFlags.None;
             return (long)flags;
+        }
+
+        /// <summary>
+        /// A data field from its uffield row: the reverse of the form mapper's ConvertField. The
+        /// cascading data set parent names another field of the form, so it is left to the
+        /// caller that has the form's fields.
+        /// </summary>
+        public FormField CreateFormField(uffield data)
+        {
+            FormField field = data.fieldtype == (long)FormsFieldType.AutoIncrementing
+                ? new AutoIncrementingFormField()
+                : new FormField();
+            field.ID = data.uffieldkey;
+            field.DataType = (FieldDataType)(int)data.fielddatatype;
+            field.FieldSource = data.fieldsource;
+            field.FieldSourceParameter = data.fieldsourceparam;
+            field.Datasetnum = data.ufdatasetnum;
+            if (field is AutoIncrementingFormField)
+            {
+                return field;
+            }
+
+            field.Required = (data.flags & (long)FieldFlags.FieldRequired) != 0;
+            field.Mask = data.ufmask;
+            // The mapper ends the mask statics with a \end\ terminator so that trailing blanks
+            // survive the database; it is taken off here.
+            const string terminator = "\\end\\";
+            string statics = data.maskstatics ?? string.Empty;
+            field.MaskStatics = statics.EndsWith(terminator, StringComparison.Ordinal)
+                ? statics.Substring(0, statics.Length - terminator.Length)
+                : statics;
+            field.MaximumLength = data.length;
+            if (!string.IsNullOrEmpty(data.defaultval))
+            {
+                field.DefaultValue = new FieldValue(field.DataType) { Value = ParseStoredValue(field.DataType, data.defaultval) };
+            }
+            SetRange(field, data.ufrange);
+            if (data.currencyformatnum > 0 && _session != null)
+            {
+                field.CurrencyFormat = _session.DataSource.CurrencyFormatProvider.GetCurrencyFormatByID(data.currencyformatnum);
+            }
+            return field;
+        }
+
+        /// <summary>
+        /// Reads the "start,end" range the mapper stores (either end may be empty): a date range
+        /// for a date field (invariant "d" dates), a whole number range for a whole number
+        /// field, else a floating point range.
+        /// </summary>
+        private static void SetRange(FormField field, string range)
+        {
+            if (string.IsNullOrEmpty(range))
+            {
+                return;
+            }
+            string[] ends = range.Split(',');
+            string start = ends[0];
+            string end = ends.Length > 1 ? ends[1] : string.Empty;
+            switch (field.DataType)
+            {
+                case FieldDataType.Date:
+                case FieldDataType.DateTime:
+                    field.DateRange.Start = ParseDate(start);
+                    field.DateRange.End = ParseDate(end);
+                    break;
+                case FieldDataType.Numeric9:
+                case FieldDataType.Numeric20:
+                    field.NumericRange.Start = ParseLong(start);
+                    field.NumericRange.End = ParseLong(end);
+                    break;
+                default:
+                    field.FloatRange.Start = ParseDouble(start);
+                    field.FloatRange.End = ParseDouble(end);
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// A value stored in the forms' storage format, typed by the field's data type; text that
+        /// does not read as that type is kept as it was stored.
+        /// </summary>
+        private static object ParseStoredValue(FieldDataType dataType, string text)
+        {
+            ValueFormat format = ValueFormat.UnityFormStorageFormat;
+            switch (dataType)
+            {
+                case FieldDataType.Date:
+                case FieldDataType.DateTime:
+                    DateTimeFormat dateFormat = dataType == FieldDataType.DateTime ? format.NormalizedDateTimeFormat : format.NormalizedDateFormat;
+                    DateTime date;
+                    return DateTime.TryParseExact(text, dateFormat.GetDateFormatStringForTheInvariantCulture(), CultureInfo.InvariantCulture, DateTimeStyles.None, out date)
+                        ? (object)date : text;
+                case FieldDataType.Numeric9:
+                case FieldDataType.Numeric20:
+                    long number;
+                    return long.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out number) ? (object)number : text;
+                case FieldDataType.FloatingPoint:
+                case FieldDataType.Decimal:
+                case FieldDataType.Currency:
+                case FieldDataType.SpecificCurrency:
+                    decimal amount;
+                    return decimal.TryParse(text, NumberStyles.Number, CultureInfo.InvariantCulture, out amount) ? (object)amount : text;
+                case FieldDataType.Boolean:
+                    bool flag;
+                    return bool.TryParse(text, out flag) ? (object)flag : text;
+                default:
+                    return text;
+            }
+        }
+
+        private static DateTime? ParseDate(string text)
+        {
+            DateTime value;
+            return DateTime.TryParseExact(text, "d", CultureInfo.InvariantCulture, DateTimeStyles.None, out value) ? value : (DateTime?)null;
+        }
+
+        private static long? ParseLong(string text)
+        {
+            long value;
+            return long.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out value) ? value : (long?)null;
+        }
+
+        private static double? ParseDouble(string text)
+        {
+            double value;
+            return double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out value) ? value : (double?)null;
         }
 
         /// <summary>
