@@ -2,5 +2,7 @@ namespace Meldanix.Common.Forms
 {
     public class CalculatedFormField : FormFieldBase
     {
+        /// <summary>The expression the field's value is calculated by.</summary>
+        public CalculatedExpression Expression { get; set; }
     }
 }

@@ -93,6 +93,66 @@ namespace Meldanix.Common.Forms
             return controlID != null && _visualsByID.TryGetValue(controlID, out visual);
         }
 
+        /// <summary>
+        /// Every calculated field of the form (on the form, then in repeaters, then in nested
+        /// tables) in the order they are calculated: a field comes after the calculated fields
+        /// its expression reads; fields that read each other in a circle keep their order.
+        /// </summary>
+        public IList<CalculatedFormField> GetSortedCalculatedFields()
+        {
+            var all = new List<CalculatedFormField>(CalculatedFields);
+            foreach (RepeaterFormField repeater in Repeaters)
+            {
+                all.AddRange(repeater.CalculatedFields);
+            }
+            foreach (NestedTableFormField table in NestedTableFields)
+            {
+                for (NestedTableFormField current = table; current != null; current = current.ChildNestedTable)
+                {
+                    all.AddRange(current.CalculatedFields);
+                }
+            }
+
+            var byID = new Dictionary<string, CalculatedFormField>(ControlBase.IDComparer);
+            foreach (CalculatedFormField field in all)
+            {
+                if (field.ID != null && !byID.ContainsKey(field.ID))
+                {
+                    byID.Add(field.ID, field);
+                }
+            }
+
+            var sorted = new List<CalculatedFormField>(all.Count);
+            var visiting = new HashSet<CalculatedFormField>();
+            foreach (CalculatedFormField field in all)
+            {
+                AddAfterReads(field, byID, sorted, visiting);
+            }
+            return sorted;
+        }
+
+        private static void AddAfterReads(CalculatedFormField field, IDictionary<string, CalculatedFormField> byID,
+            List<CalculatedFormField> sorted, HashSet<CalculatedFormField> visiting)
+        {
+            if (sorted.Contains(field) || !visiting.Add(field))
+            {
+                return;
+            }
+            if (field.Expression != null)
+            {
+                foreach (string name in field.Expression.GetReferencedNames())
+                {
+                    CalculatedFormField read;
+                    if (byID.TryGetValue(name, out read) && read != field)
+                    {
+                        AddAfterReads(read, byID, sorted, visiting);
+                    }
+                }
+            }
+            visiting.Remove(field);
+            sorted.Add(field);
+        }
+
         public bool TryGetFieldByID(string fieldID, out FormFieldBase field)
         {
             field = null;
