@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using Meldanix.Common.Forms;
 using FenteLor;
@@ -69,6 +70,102 @@ namespace Meldanix.Common.Core.UnityForms
                 field.CurrencyFormat = _session.DataSource.CurrencyFormatProvider.GetCurrencyFormatByID(data.currencyformatnum);
             }
             return field;
+        }
+
+        /// <summary>
+        /// A signature definition from its row.
+        /// </summary>
+        public Meldanix.Common.Core.Signatures.SignatureDefinition CreateSignatureDefinition(signaturedefinition data)
+        {
+            return new Meldanix.Common.Core.Signatures.SignatureDefinition
+            {
+                ID = data.sigdefnum,
+                Name = data.sigdefinitionname
+            };
+        }
+
+        /// <summary>
+        /// A signature field from its uffield row and the definition the row names (sigdefnum):
+        /// the reverse of the form mapper's MapSignatureToField, where required is the only flag.
+        /// </summary>
+        public SignatureFormField CreateSignatureFormField(uffield data, Meldanix.Common.Core.Signatures.SignatureDefinition definition)
+        {
+            return new SignatureFormField
+            {
+                ID = data.uffieldkey,
+                SignatureDefinition = definition,
+                Required = (data.flags & (long)FieldFlags.Required) != 0
+            };
+        }
+
+        /// <summary>
+        /// Gives the form's attachment fields their document types and each type its keyword
+        /// mappings, from the stored rows (the reverse of the form mapper's
+        /// MapAttachedFieldToConfiguredDocTypes and MapAttachmentKeywordMappings). Rows of a field
+        /// the form does not hold are passed over.
+        /// </summary>
+        public void AddConfiguredAttachments(UnityForm form, IEnumerable<ufattachxdoctype> attachedDocuments, IEnumerable<ufattachmapping> attachmentMappings)
+        {
+            var fields = new Dictionary<string, AttachmentFormField>(ControlBase.IDComparer);
+            foreach (AttachmentFormField field in form.AttachmentFields)
+            {
+                if (field.ID != null && !fields.ContainsKey(field.ID))
+                {
+                    fields.Add(field.ID, field);
+                }
+            }
+
+            foreach (ufattachxdoctype row in attachedDocuments)
+            {
+                AttachmentFormField field;
+                if (row.uffieldkey == null || !fields.TryGetValue(row.uffieldkey, out field))
+                {
+                    continue;
+                }
+                var flags = (AttachmentFieldFlags)row.flags;
+                var mappings = new List<AttachmentMapping>();
+                foreach (ufattachmapping mapping in attachmentMappings)
+                {
+                    if (mapping.ufattachdtnum == row.ufattachdtnum)
+                    {
+                        mappings.Add(CreateAttachmentMapping(form, mapping));
+                    }
+                }
+                var type = new AttachmentType(row.ufattachdtnum, row.itemtypenum, row.displayname, row.buttonlabel,
+                    (flags & AttachmentFieldFlags.AllowMultiple) != 0, (flags & AttachmentFieldFlags.Required) != 0,
+                    (flags & AttachmentFieldFlags.CopyMetadata) != 0, flags.ConvertToAttachmentSourceType(),
+                    (flags & AttachmentFieldFlags.ReadOnly) != 0, mappings);
+                type.IsDocumentTypeRestricted = (flags & AttachmentFieldFlags.SelectionRestricted) != 0;
+                field.AttachmentTypes.Add(type);
+            }
+        }
+
+        private static AttachmentMapping CreateAttachmentMapping(UnityForm form, ufattachmapping row)
+        {
+            var source = new AttachmentMappingSource
+            {
+                Type = (AttachmentKeywordMappingType)(int)row.sourcetype,
+                StaticValue = row.sourcestaticvalue
+            };
+            switch (source.Type)
+            {
+                case AttachmentKeywordMappingType.NextFileNumber:
+                    source.ID = row.keysettablenum.ToString(CultureInfo.InvariantCulture);
+                    break;
+                case AttachmentKeywordMappingType.CurrentDate:
+                case AttachmentKeywordMappingType.CurrentDateAndTime:
+                    source.ID = row.sourcekeytypenum.ToString(CultureInfo.InvariantCulture);
+                    break;
+                case AttachmentKeywordMappingType.FormField:
+                    source.ID = row.sourceuffieldkey;
+                    FormFieldBase sourceField;
+                    if (form.TryGetFieldByID(row.sourceuffieldkey, out sourceField))
+                    {
+                        source.Field = sourceField;
+                    }
+                    break;
+            }
+            return new AttachmentMapping { KeyTypeNum = row.keytypenum, Source = source };
         }
 
         /// <summary>
