@@ -14,7 +14,7 @@ namespace Meldanix.Core
     /// This class will create a table that is a copy of the multidataset
     /// table and associate it with a specific dataset
     /// </summary>
-    class CascadingDataSetTable : DatabaseTableFactory.IDynamicTable
+    class CascadingDataSetTable : Meldanix.Data.DatabaseTableFactory.IDynamicTable
     {
         private string _tableName;
         private TableDefinition _tableDef;

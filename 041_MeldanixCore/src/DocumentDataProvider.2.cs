@@ -841,7 +841,7 @@ namespace Meldanix.Core
                         if (UseGrayScale())
                         {
                             var tempTiffFileName = TempFileStorage.GetFullTempFileName("pdf");
-                            using (PDFLibrary pdfLibrary = PDFLibrary.GetPDFLibrary())
+                            using (IDisposable pdfLibrary = PDFLibrary.GetPDFLibrary())
                             {
                                 var pdfDoc = new PDFDocument(stream);
                                 var colorConvertAction = new ColorConvertActions()

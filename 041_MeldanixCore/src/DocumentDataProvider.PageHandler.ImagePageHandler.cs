@@ -169,7 +169,7 @@ namespace Meldanix.Core
 				// Set to -1 before anything can fail; isImageFileTypeAnImageType treats -1 as not
 				// an image, and this method never assigns a real type.
 				ift = (ImageFileType)(-1);
-				using (var image = RenderEngine.Image.FromStream(stream, offset, physicalPage))
+				using (var image = RenderEngine.Image.FromStream(stream, offset, physicalPage, false, null))
 				{
 					BITMAPINFOHEADER bs = image.GetBitmapInfoHeader();
 					// These are BITMAPINFOHEADER pixels-per-metre values, not dots per inch,

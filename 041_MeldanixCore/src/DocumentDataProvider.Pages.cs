@@ -228,7 +228,7 @@ namespace Meldanix.Core {
                     else // keyword type
                     {
                         KeywordType kt = KeywordType.FromID(_sessionContext.Session.DataSourceName, xs.KeywordTypeID);
-                        ValueList keywords = this._renditionContext.Rendition.Document.GetKeywordsOfType(kt);
+                        IEnumerable<Meldanix.Common.Core.Keywords.Keyword> keywords = this._renditionContext.Rendition.Document.GetKeywordsOfType(kt);
                         foreach (Meldanix.Common.Core.Keywords.Keyword k in keywords)
                         {
                             if (string.Compare(k.GetLocalizedString(), xs.KeywordValue) == 0)

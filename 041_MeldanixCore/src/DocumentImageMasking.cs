@@ -7,6 +7,7 @@ using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Drawing;
+using Meldanix.Keywords;
 using Meldanix.Rendering;
 
 namespace Meldanix.Core

@@ -101,5 +101,6 @@ namespace Meldanix.Drawing
         DT_VCENTER = 4,
         DT_WORDBREAK = 16, // 0x00000010
         DT_WORD_ELLIPSIS = 262144, // 0x00040000
+        DT_AUTO_DETECT = 1073741824, // 0x40000000
     }
 }

@@ -5,6 +5,7 @@ using Meldanix.Logging.Legacy;
 using Meldanix.Common;
 using Meldanix.Localization;
 using Meldanix.Core.Compression;
+using Meldanix.Core.IO;
 
 namespace Meldanix.Core.Text
 {

@@ -144,7 +144,7 @@ namespace Meldanix.Core.Text
             DocumentStorageProperties props = new DocumentStorageProperties();
             props.DocumentProperties.DocumentType = DocumentType.GetDocumentTypes(this.Session.DataSourceName).Find(SYS_TEXT_SEARCH_REPORTS_DOCTYPEID);
             props.SystemProperties.FileType = props.DocumentProperties.DocumentType.FileType;
-            KeywordList keywords = new KeywordList();
+            Meldanix.Common.Core.Keywords.KeywordList keywords = new Meldanix.Common.Core.Keywords.KeywordList();
 
             // The description keyword is added only when a description is given.
             if (!string.IsNullOrEmpty(_reportDescription))

@@ -1,6 +1,7 @@
 using System;
 using System.Text;
 using Meldanix.Core;
+using Meldanix.Core.Compression;
 
 namespace Meldanix.Core.Text
 {

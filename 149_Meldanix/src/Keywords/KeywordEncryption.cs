@@ -14,5 +14,6 @@ namespace Meldanix.Keywords
         CaseInsensitive = Uppercase,
         CaseSensitive = Normal,
         OnBaseEncrypted = Normal,
+        Clear = None,
     }
 }

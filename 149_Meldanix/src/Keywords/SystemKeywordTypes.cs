@@ -403,6 +403,7 @@ namespace Meldanix.Keywords
         Retrieval04 = 242,
         SystemKeyword = 243,
         medicalRecordNum = 244,
+        TimeTraceDate = 245,
         Account = AccountNumber_System,
         Amount = CheckAmount,
         ABANumber = ABA,
