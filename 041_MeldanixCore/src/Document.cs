@@ -40,6 +40,16 @@ namespace Meldanix.Core
     [ElementClass(ElementSerialization.AllPublicReadable)]
     public abstract class Document : KeywordContainerCore<itemdata>, IDocument, IWorkItemWithKeywords, ILockable, IEquatable<IWorkItem>, IDocumentDataObject, IEquatable<Document>, IAutoNameable, Batch.ICaptureCoreDocument
     {
+        /// <summary>
+        /// The reason stored with a document lock (doclock.lockreason). Locks of records
+        /// management (reason 1) are dropped when no records management licence is present.
+        /// </summary>
+        public enum DocumentLockReason : long
+        {
+            RIM = 1,
+            DocPlanLock = 2
+        }
+
         private DocumentType _documentType;
 
         private FileType _defaultFileType;

@@ -170,7 +170,7 @@ namespace Meldanix.Core
                         // the keyword type is required for archival, 
                         // the child folder type applies and will be searched
                         List<Keyword> foundKeywords = 
-                            parentFolderKeywordList.GetKeywordsOfType(keywordType).ToList();
+                            parentFolderKeywordList.GetKeywordsOfType(keywordType).ToList<Keyword>();
 
                         if (foundKeywords.Count == 0)
                         {
@@ -747,7 +747,7 @@ namespace Meldanix.Core
                         {
                             foreach (Keyword key in keyRecord.Keywords)
                             {
-                                Keyword folderKey = folderRecord.Keywords.GetKeywordsOfType(key.KeywordType).FirstOrDefault();
+                                Keyword folderKey = folderRecord.Keywords.GetKeywordsOfType(key.KeywordType).FirstOrDefault<Keyword>();
                                 // In single records only keywords that already carry a value are
                                 // overwritten; blank slots stay blank.
                                 if (folderKey != null && !folderKey.IsBlank)
@@ -950,7 +950,7 @@ namespace Meldanix.Core
 
                 // The search is scoped to the parent only when the parent type shares an
                 // auto-folder keyword type; otherwise a match anywhere counts as existing.
-                if (parentFolder.FolderType.KeywordTypes.Any(kwt => autofolderKeyTypes.Contains(kwt)))
+                if (parentFolder.FolderType.KeywordTypes.Any<KeywordType>(kwt => autofolderKeyTypes.Contains(kwt)))
                 {
                     findFolder(folderType, autofolderKeyTypes, keywords, parentFolder, docDate, found);
                 }

@@ -61,7 +61,7 @@ namespace Meldanix.Core
                     case KeywordDataType.AlphaNumericSingleTableCSSearch:
                         if(MustDecrypt)
                         {
-                            object value = _results.Current.Value.DecryptIfNecessary(_keywordType);
+                            object value = EncryptedKeywordUtility.DecryptIfNecessary(_results.Current.Value, _keywordType);
                             Current.SetNormalizedString(value.ToString());
                         }
                         else

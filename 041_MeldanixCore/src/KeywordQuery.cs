@@ -136,7 +136,7 @@ namespace Meldanix.Core
             comOp.SuppressParameterization = true;
             KeywordDataSetValueResults results = kda.GetDataSetResults(comOp, KeywordType);
 
-            KeywordDataSetResults dschc = new KeywordDataSetResultsInternal(Session, KeywordType, results);
+            KeywordDataSetResultsInternal dschc = new KeywordDataSetResultsInternal(Session, KeywordType, results);
             // Values come back as stored, so results are marked to decrypt encrypted types.
             dschc.MustDecrypt = true;
 

@@ -66,7 +66,7 @@ namespace Meldanix.Core
         private static void saveToCache(string dataSourceName, Dictionary<string, XslCompiledTransform> transformDictionary)
         {
             // This is a non-sensitive static asset, so skip session checks in this query/cache code.
-            DataSource.GetCache(dataSourceName).AddItem(CacheKey.TransformCache, transformDictionary, skipSessionChecks: true);
+            DataSource.GetCache(dataSourceName).AddItem(CacheKey.TransformCache, transformDictionary);
         }
     }
 }

@@ -879,7 +879,7 @@ namespace Meldanix.Core
                         // Only the first keyword value that matches the old user's name exactly is
                         // rewritten; other values of the same type are left as they are.
                         Common.Core.Keywords.Keyword assigneeKeyword = folder.KeywordRecords.Keywords.GetKeywordsOfType(keywordTypeForAssignee)
-                            .Where(o => string.Compare(o.LocalizedString, oldUser.Name) == 0).FirstOrDefault();
+                            .Where<Common.Core.Keywords.Keyword>(o => string.Compare(o.LocalizedString, oldUser.Name) == 0).FirstOrDefault();
 
                         if (assigneeKeyword != null)
                         {
@@ -896,7 +896,7 @@ namespace Meldanix.Core
                     {
                         Document doc = Document.FromID(session, wiNum);
                         Common.Core.Keywords.Keyword assigneeKeyword = doc.KeywordRecords.Keywords.GetKeywordsOfType(keywordTypeForAssignee)
-                            .Where(o => string.Compare(o.LocalizedString, oldUser.Name) == 0).FirstOrDefault();
+                            .Where<Common.Core.Keywords.Keyword>(o => string.Compare(o.LocalizedString, oldUser.Name) == 0).FirstOrDefault();
 
                         if (assigneeKeyword != null)
                         {

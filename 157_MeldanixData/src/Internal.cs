@@ -23,6 +23,11 @@ namespace Meldanix.Data
         private bool _isDynamicParameter;
         private bool _isInList;
 
+        /// <summary>
+        /// The column length of a parameter whose type has no length (a number, a date).
+        /// </summary>
+        public const long ParameterSize0 = 0;
+
         [Obsolete("ParameterInfo is exclusively used for hand-rolled SQL. Consider using " +
             "Meldanix.Data's query API"
             )]

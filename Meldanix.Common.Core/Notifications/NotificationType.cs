@@ -17,5 +17,14 @@ namespace Meldanix.Common.Core.Notifications
 
         /// <summary>The formatted message kind, under the name the notifiers use.</summary>
         Html = Formatted,
+
+        /// <summary>A static alert, whose subject and message are translated and have their tokens replaced.</summary>
+        StaticAlert = 2,
+
+        /// <summary>A reminder sent once, translated and with its tokens replaced like a static alert.</summary>
+        OneTimeReminder = 3,
+
+        /// <summary>A recurring notification of the results of a preset query.</summary>
+        RecurringPresetQuery = 4,
     }
 }

@@ -102,7 +102,8 @@ namespace Meldanix.Core.Audit
         internal enum EisTxLogSeverity : long
         {
             Error = 1,
-            Message = 2
+            Message = 2,
+            Warning = 3
         }
         internal enum EisTxLogModule : long
         {

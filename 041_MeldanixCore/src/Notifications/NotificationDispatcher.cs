@@ -325,7 +325,7 @@ namespace Meldanix.Core.Notifications
           {
             DistributionServiceSettings disSettings =
               DistributionServiceSettings.GetDistributionServiceSettings(_session.DataSourceName);
-            sender = Utility.GetSenderAddress(_session, userID: _session.User.ID, settings: disSettings).Address;
+            sender = Utility.GetSenderAddress(_session, details: null, userID: _session.User.ID, settings: disSettings).Address;
           }
           catch
           {

@@ -17,7 +17,7 @@ namespace Meldanix.Core.Registration
 		protected override void RegisterEventListener(String dataSource, ICloudFileDownloadJobListener listener)
 		{
 			// The handler is added to the BusinessProcess event manager for the given data source.
-			Meldanix.BusinessProcess.EventManager.AddEventHandler(dataSource, listener.GetCloudFileDownloadJobEventHandler());
+			EventManager.AddEventHandler(dataSource, listener.GetCloudFileDownloadJobEventHandler());
 		}
 	}
 }

@@ -90,7 +90,7 @@ namespace Meldanix.Core.Registration
         {
             // Document listeners go to the DocServices event manager, while entity and
             // download-job listeners use the BusinessProcess one.
-            Meldanix.BusinessProcess.DocServices.EventManager.AddEventHandler(dataSource, listener.GetDocumentEventHandler());
+            EventManager.AddEventHandler(dataSource, listener.GetDocumentEventHandler());
         }
     }
 }

@@ -26,7 +26,7 @@ namespace Meldanix.Core.Registration
         protected override void RegisterEventListener(String dataSource, IEntityListener listener)
         {
             // The handler is added for the given data source on the BusinessProcess event manager.
-            Meldanix.BusinessProcess.EventManager.AddEventHandler(dataSource, listener.GetEntityEventHandler());
+            EventManager.AddEventHandler(dataSource, listener.GetEntityEventHandler());
         }
     }
 }

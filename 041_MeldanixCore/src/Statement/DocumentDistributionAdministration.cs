@@ -82,7 +82,7 @@ namespace Meldanix.Core.Statement
                 builder.Append("must have 'Customer Information' privileges, 'Document Distribution' privileges, be ");
                 builder.Append("the manager, be the administrator or be an institutional super user.");
 
-                throw new Meldanix.Types.SessionDoesNotHaveRightsException(builder.ToString());
+                throw new Meldanix.Core.SessionDoesNotHaveRightsException(builder.ToString());
             }
         }
 

@@ -119,7 +119,7 @@ namespace Meldanix.Core.WebDav
                         // formating from {0}/{1}|{2}/{3}/file.{4} to webdavserverlocation/((tokengoeshere))|userid/ID_REV_REND/file.EXT
                         fileUrl = String.Format(WebDavModule.WebdavUrlFormat,
                                                 this._webDavLocation,
-                                                token.UrlSafeBase64Encode(),
+                                                StringUtils.UrlSafeBase64Encode(token),
                                                 this._session.User.ID,
                                                 revisionRendition,
                                                 fileExtension);

@@ -10,7 +10,7 @@ namespace Meldanix.Core.Audit.EnterpriseIntegrationServer
 	{
 		protected sealed override long OpModule
 		{
-			get { return (long)EisOpModule.WorkerProcessPool; }
+			get { return (long)EisTxLogModule.WSP; }
 		}
 	}
 
@@ -21,7 +21,7 @@ namespace Meldanix.Core.Audit.EnterpriseIntegrationServer
 		/// </summary>
 		protected sealed override long OpSeverity
 		{
-			get { return (long)OpSeverityEnum.Warning; }
+			get { return (long)EisTxLogSeverity.Warning; }
 		}
 	}
 
@@ -32,7 +32,7 @@ namespace Meldanix.Core.Audit.EnterpriseIntegrationServer
 
 		protected sealed override long OpSubAction
 		{
-			get { return (long)EisWspOpSubAction.ServiceBlocked; }
+			get { return (long)WspTxLogAction.LowestSecurityServiceBlocked; }
 		}
 
 		protected sealed override string FormatMessage()

@@ -98,7 +98,7 @@ namespace Meldanix.Core.Routing.Processors
                                         var kwRecord = GetStandAloneKeywordRecord(doc.KeywordRecords);
                                         if (kwRecord != null)
                                         {
-                                            var keywordsToChange = kwRecord.Keywords.Where(existing =>
+                                            var keywordsToChange = kwRecord.Keywords.Where<Meldanix.Common.Core.Keywords.Keyword>(existing =>
                                                 existing.KeywordType.ID == process.KeywordTypeID &&
                                                 existing.NormalizedString == process.KeywordValue);
                                             // keywordsToChange is a deferred query, so Any and the
@@ -128,7 +128,7 @@ namespace Meldanix.Core.Routing.Processors
                                         var kwRecord = GetStandAloneKeywordRecord(doc.KeywordRecords);
                                         if (kwRecord != null)
                                         {
-                                            var keywordsToChange = kwRecord.Keywords.Where(existing =>
+                                            var keywordsToChange = kwRecord.Keywords.Where<Meldanix.Common.Core.Keywords.Keyword>(existing =>
                                                 existing.KeywordType.ID == process.KeywordTypeID &&
                                                 (process.RemoveAllValues || existing.NormalizedString == process.KeywordValue));
                                             if (keywordsToChange.Any())
@@ -225,7 +225,7 @@ namespace Meldanix.Core.Routing.Processors
                 return null;
             }
 
-            return keywordRecordList.FirstOrDefault(match => match.Type == KeywordStorageType.Standalone);
+            return keywordRecordList.FirstOrDefault<KeywordRecord>(match => match.Type == KeywordStorageType.Standalone);
         }
 
         public override void ValidateCurrentSettings()

@@ -812,9 +812,9 @@ namespace Meldanix.Core.Security.CryptoFactory
             {
                 // Unknown on the receiving side acts as a wildcard, so an empty payload object
                 // accepts any matching stored item.
-                return (ContentType == NormalizedDataContentType.Unknown || this.ContentType == other.ContentType)
+                return (ContentType == NormalizedDataContentType.Unspecified || this.ContentType == other.ContentType)
                        &&
-                       (DataType == NormalizedDataType.DT_Unknown || DataType == other.DataType);
+                       (DataType == NormalizedDataType.DT_None || DataType == other.DataType);
             }
 
             public void Copy(NormalizedData other)
