@@ -30,7 +30,7 @@ namespace Meldanix.Core
             }
             else
             {
-                pageData = new PageData(image.SaveToMemory(props), extension);
+                pageData = new PageData(image.SaveToMemoryStream(props), extension);
             }
 
             // Both current and original sizes and bit depths are copied, so the page records

@@ -414,7 +414,7 @@ namespace Meldanix.Core
                 {
                     sb.Append(" where keyvaluechar = ?");
                     parameters = new ParameterInfo[1];
-                    int searchValueData = searchValue.GetByteCount();
+                    int searchValueData = StringUtils.GetByteCount(searchValue);
 
                     parameters[0] = new ParameterInfo(DataType.FixString,
                         searchValueData, searchValue);
@@ -430,7 +430,7 @@ namespace Meldanix.Core
                         out trimmedSearchValue,
                         out escapeValue);
 
-                    int lengthData = trimmedSearchValue.GetByteCount();
+                    int lengthData = StringUtils.GetByteCount(trimmedSearchValue);
 
                     if(!string.IsNullOrEmpty(escapeValue))
                     {

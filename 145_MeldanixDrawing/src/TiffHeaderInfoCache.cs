@@ -7,6 +7,11 @@ namespace Meldanix.Drawing
     {
         private const string UNDERSCORE = "_";
 
+        /// <summary>
+        /// The number of header entries a cache holds when its creator names no other limit.
+        /// </summary>
+        public const long DEFAULT_MAX_NUMBER_OF_ITEMS_CACHED = 100;
+
         private long _maxItems;
         private object theLock = new object();
         private Dictionary<string, TiffHeaderInfoCacheItem> _tiffHeaderInfos = new Dictionary<string, TiffHeaderInfoCacheItem>();

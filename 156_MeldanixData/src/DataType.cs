@@ -57,6 +57,12 @@ namespace Meldanix.Data
       /// The data type is not known: the same value as <see cref="Undefined"/>.
       /// </summary>
       Unknown = Undefined,
+
+      /// <summary>A fixed-length string: the same value as <see cref="StringFixedLength"/>.</summary>
+      FixString = StringFixedLength,
+
+      /// <summary>A variable-length string: the same value as <see cref="String"/>.</summary>
+      VarString = String,
       // Other names that the table objects (part 171) and the legacy data access name the kinds
       // above by: each stands for the kind it is set to. The modifiers that the table objects
       // combine with a kind (Unsigned, Shared, UpperCase) add nothing to it.

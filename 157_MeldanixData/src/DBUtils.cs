@@ -71,6 +71,11 @@ namespace Meldanix.Data
             /// A LIKE clause that matches values beginning with the text: the wild card appended.
             /// </summary>
             BeginsWith = AppendWildCard,
+            /// <summary>
+            /// A LIKE clause that matches the text anywhere in the value: the wild card prepended
+            /// and appended.
+            /// </summary>
+            All = PrependWildCard | AppendWildCard,
         }
 
         /// <summary>

@@ -115,11 +115,18 @@ namespace Meldanix.AccessTokenValidation
             {
                 // The API name and secret authenticate this resource to the introspection
                 // endpoint.
-                var client = new IdentityModel.Client.IntrospectionClient(introspectionEndpoint, settings.ApiName,
-                    settings.ApiSecret);
-
-                IntrospectionRequest introspectionRequest = new IntrospectionRequest { Token = refToken };
-                IntrospectionResponse response = await client.SendAsync(introspectionRequest).ConfigureAwait(false);
+                TokenIntrospectionRequest introspectionRequest = new TokenIntrospectionRequest
+                {
+                    Address = introspectionEndpoint,
+                    ClientId = settings.ApiName,
+                    ClientSecret = settings.ApiSecret,
+                    Token = refToken
+                };
+                TokenIntrospectionResponse response;
+                using (var client = new HttpClient())
+                {
+                    response = await client.IntrospectTokenAsync(introspectionRequest).ConfigureAwait(false);
+                }
                 // A transport or protocol error is logged and returns null, which tells the caller
                 // validation failed.
                 if (response.IsError)

@@ -62,7 +62,11 @@ namespace Meldanix.AccessTokenValidation
                                        _wellKnownConfiguration;
                 TraceLogWriter.Write($"Loading IdP Well Known Configuration from \"{wellKnownAddr}\"");
 
-                DiscoveryResponse resp = await DiscoveryClient.GetAsync(wellKnownAddr).ConfigureAwait(false);
+                DiscoveryDocumentResponse resp;
+                using (var client = new HttpClient())
+                {
+                    resp = await client.GetDiscoveryDocumentAsync(wellKnownAddr).ConfigureAwait(false);
+                }
                 // On failure nothing is cached and null is returned, so the next call retries the
                 // fetch.
                 if (resp.IsError)
