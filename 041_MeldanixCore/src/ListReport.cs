@@ -350,7 +350,7 @@ namespace Meldanix.Core
 		private void createXmlReport()
 		{
 			Encoding enc;
-			DataSourceConfiguration dsConfig = DataSourceManager.Get(Session.DataSourceName);
+			CoreDataSource dsConfig = DataSourceManager.Get(Session.DataSourceName);
 			// The encoding named in the XML declaration follows the data source's Unicode setting.
 			if (dsConfig.UseUnicode)
 				enc = System.Text.Encoding.UTF8;

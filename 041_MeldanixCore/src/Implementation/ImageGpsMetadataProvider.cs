@@ -400,7 +400,7 @@ namespace Meldanix.Core.Implementation
                 var relativeToMagnetic = IsBearingRelativeToMagneticNorth();
                 if( relativeToMagnetic != null && (bool)relativeToMagnetic )
                 {
-                    retval.Flags |= GeoLocation.LocationFlags.BearingIsRelativeToMagneticNorth;
+                    retval.Flags |= (long)GeoLocation.GeoLocationFlags.BearingIsRelativeToMagneticNorth;
                 }
             }
 
