@@ -606,7 +606,7 @@ namespace Meldanix.Core
 		private System.IO.Stream getFileStream()
 		{
 			IRetrieval retrieval = Meldanix.Core.PlatterManagement.Factory.GetRetrieval(_session);
-			FileRetrieval urlInfo = retrieval.ResolveUrl(Page);
+			Meldanix.PlatterManagement.Url urlInfo = retrieval.ResolveUrl(Page);
 			return urlInfo.GetFullFileStream();
 		}
 

@@ -47,5 +47,32 @@ namespace Meldanix.Common.Core
             }
             return Convert.ToInt64(value, CultureInfo.InvariantCulture);
         }
+
+        /// <summary>
+        /// The named setting as a value of type T (a flag, a number, an enum member, a time); a
+        /// setting that is not there reads as the default. A stored enum member may be its name
+        /// or its number.
+        /// </summary>
+        public T GetSetting<T>(string name, T defaultValue = default(T))
+        {
+            object value;
+            if (Settings == null || !Settings.TryGetValue(name, out value) || value == null)
+            {
+                return defaultValue;
+            }
+            if (value is T)
+            {
+                return (T)value;
+            }
+            Type type = Nullable.GetUnderlyingType(typeof(T)) ?? typeof(T);
+            if (type.IsEnum)
+            {
+                string text = value as string;
+                return (T)(text != null
+                    ? Enum.Parse(type, text, true)
+                    : Enum.ToObject(type, Convert.ToInt64(value, CultureInfo.InvariantCulture)));
+            }
+            return (T)Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
+        }
     }
 }
