@@ -11,6 +11,7 @@ using Meldanix.Localization;
 using Meldanix.Logging;
 using Meldanix.Rendering;
 using Meldanix.Rendering.Print;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core
 {

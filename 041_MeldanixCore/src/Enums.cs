@@ -200,6 +200,8 @@ namespace Meldanix.Core
         NumberFormatted = 5,
         Form = 6,
         Dollar = 7,
+        /// <summary>An alphanumeric (text) search: the same value as <see cref="Text"/>.</summary>
+        Alphanumeric = Text,
     }
 
     public enum SecurityKeywordAdvanced : long

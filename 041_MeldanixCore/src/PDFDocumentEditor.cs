@@ -520,7 +520,7 @@ namespace Meldanix.Core
                         break;
                     case Action.NewRendition:
                         // A PDF can only be stored as a new rendition with the PDF file type.
-                        if (_dsp.SystemProperties.FileType.ID != FileTypes.Pdf)
+                        if (_dsp.SystemProperties.FileType.ID != (long)FileTypes.Pdf)
                         {
                             throw new InvalidOperationException("Rendition is of FileType PDF and must be saved as FileTypes.Pdf");
                         }

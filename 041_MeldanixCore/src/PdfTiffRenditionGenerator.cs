@@ -1,4 +1,3 @@
-using Roles = Meldanix.Common.Roles;
 using cd = Meldanix.Common.Core;
 using Hyline = Meldanix;
 using cdata = Meldanix.Common.Core.Data;

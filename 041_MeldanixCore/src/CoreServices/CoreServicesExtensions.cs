@@ -13,6 +13,7 @@ using Meldanix.Data.Database;
 using Meldanix.Logging;
 using Meldanix.PlatformRuntimeServices;
 using Microsoft.Extensions.DependencyInjection;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.CoreServices
 {
@@ -240,7 +241,7 @@ namespace Meldanix.Core.CoreServices
             };
             // Only the document and rendering properties are requested, which is enough to read
             // the page count.
-            const uint requestedProperties = DocumentProperties.QueryFlags.Document |
+            const DocumentProperties.QueryFlags requestedProperties = DocumentProperties.QueryFlags.Document |
                                              DocumentProperties.QueryFlags.Rendering;
             var renditionProperties =DocumentProperties.GetDocumentProperties(session, coreRendition, requestedProperties, queryParams);
             return renditionProperties.RenderingInfo.PageCount;

@@ -125,7 +125,7 @@ namespace Meldanix.Core.License
             if (installtype == SystemType.Production && !isenterprise)
             {
                 var dataAccess = EISGatewayDataAccessRegistry.Instance.GetService().Create(dataSource);
-                lminfo2 lminfo2 = dataAccess.GetShutoffTimeInfo(LicenseEntryType.WebServicePublishing);
+                FenteLor.lminfo2 lminfo2 = dataAccess.GetShutoffTimeInfo(LicenseEntryType.WebServicePublishing);
                 // GCS is contacted again only when there is no shutoff row yet or the stored
                 // shutoff time has passed in data-source time.
                 if (lminfo2 == null || lminfo2.shutofftime < DataSource.GetDataSourceTime(dataSource))
