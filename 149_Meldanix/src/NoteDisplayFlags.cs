@@ -277,5 +277,6 @@ namespace Meldanix
         Update = 65536,
         WriteCreate = 131072,
         All = 262143,
+        NewView = 262144,
     }
 }

@@ -2,14 +2,21 @@ namespace Meldanix.Common.Core.Model
 {
     public class PolicyOptionModel : ModelBase
     {
+        /// <summary>
+        /// Starts with an empty property list, which callers fill with AddRange and Add.
+        /// </summary>
+        public PolicyOptionModel()
+        {
+            Properties = new ModelListBase<PolicyOptionPropertyModel>();
+        }
         public string CharOption
         {
             get { return GetValue<string>("CharOption"); }
             set { SetValue("CharOption", value); }
         }
-        public object DataType
+        public Meldanix.Common.Core.Canvas.CanvasUserOptionDataTypes DataType
         {
-            get { return GetValue<object>("DataType"); }
+            get { return GetValue<Meldanix.Common.Core.Canvas.CanvasUserOptionDataTypes>("DataType"); }
             set { SetValue("DataType", value); }
         }
         public System.DateTime DateOption
@@ -42,19 +49,29 @@ namespace Meldanix.Common.Core.Model
             get { return GetValue<string>("Name"); }
             set { SetValue("Name", value); }
         }
-        public object PolicyId
+        public long PolicyId
         {
-            get { return GetValue<object>("PolicyId"); }
+            get { return GetValue<long>("PolicyId"); }
             set { SetValue("PolicyId", value); }
+        }
+        public string Category
+        {
+            get { return GetValue<string>("Category"); }
+            set { SetValue("Category", value); }
+        }
+        public string LocalizeConstant
+        {
+            get { return GetValue<string>("LocalizeConstant"); }
+            set { SetValue("LocalizeConstant", value); }
         }
         public string PolicyName
         {
             get { return GetValue<string>("PolicyName"); }
             set { SetValue("PolicyName", value); }
         }
-        public object Properties
+        public ModelListBase<PolicyOptionPropertyModel> Properties
         {
-            get { return GetValue<object>("Properties"); }
+            get { return GetValue<ModelListBase<PolicyOptionPropertyModel>>("Properties"); }
             set { SetValue("Properties", value); }
         }
     }

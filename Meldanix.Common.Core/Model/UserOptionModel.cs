@@ -2,15 +2,47 @@ namespace Meldanix.Common.Core.Model
 {
     public class UserOptionModel : ModelBase
     {
-        public object Properties
+        /// <summary>
+        /// Starts with an empty property list, which callers fill with AddRange and Add.
+        /// </summary>
+        public UserOptionModel()
         {
-            get { return GetValue<object>("Properties"); }
+            Properties = new ModelListBase<UserOptionPropertyModel>();
+        }
+        public ModelListBase<UserOptionPropertyModel> Properties
+        {
+            get { return GetValue<ModelListBase<UserOptionPropertyModel>>("Properties"); }
             set { SetValue("Properties", value); }
         }
-        public object Name
+        public long UserId
         {
-            get { return GetValue<object>("Name"); }
+            get { return GetValue<long>("UserId"); }
+            set { SetValue("UserId", value); }
+        }
+        public string Name
+        {
+            get { return GetValue<string>("Name"); }
             set { SetValue("Name", value); }
+        }
+        public Meldanix.Common.Core.Canvas.CanvasUserOptionDataTypes DataType
+        {
+            get { return GetValue<Meldanix.Common.Core.Canvas.CanvasUserOptionDataTypes>("DataType"); }
+            set { SetValue("DataType", value); }
+        }
+        public string Category
+        {
+            get { return GetValue<string>("Category"); }
+            set { SetValue("Category", value); }
+        }
+        public string LocalizeConstant
+        {
+            get { return GetValue<string>("LocalizeConstant"); }
+            set { SetValue("LocalizeConstant", value); }
+        }
+        public bool IsReadOnly
+        {
+            get { return GetValue<bool>("IsReadOnly"); }
+            set { SetValue("IsReadOnly", value); }
         }
         public string CharOption
         {

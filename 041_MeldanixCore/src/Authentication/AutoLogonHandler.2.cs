@@ -261,7 +261,7 @@ namespace Meldanix.Core.Authentication
             customUserName = null;
             try
             {
-                var domainObj = Support.GetDomainObject(domainName);
+                var domainObj = AutoLogon.Support.GetDomainObject(domainName);
                 if (domainObj == null)
                 {
                     Log("getCustomUserNameFromDomain", "Could not reach domain '" + domainName + "' even though it was already validated.");

@@ -1,4 +1,3 @@
-using DmsResources.EngineInterface;
 using System.Linq;
 
 namespace Meldanix.Core.CustomerInformation

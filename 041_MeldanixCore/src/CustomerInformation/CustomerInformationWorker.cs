@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Common;
+using Meldanix.Common.Capture.XMLImport;
 using Meldanix.Common.Core.Model.CustomerInformation;
 using Meldanix.Logging;
 using Microsoft.Extensions.Logging;
@@ -56,10 +57,10 @@ namespace Meldanix.Core.CustomerInformation
                 // The returned value is the starting count plus every recipient that needs no
                 // license, so it is the new available total rather than a discount amount.
                 var availableRecipientLicenses = DiscountPrintOnlyLicenses();
-                _session.Cache.AddItem(CacheKey.AvailableRecipientLicenses, availableRecipientLicenses, overwriteExisting: true);
+                _session.Cache.AddItem(CacheKey.AvailableRecipientLicenses, availableRecipientLicenses, removeExisting: true);
                 // Written after the count so the staging marker is cleared only once a fresh value
                 // is cached; if counting throws, the marker is left as it was.
-                _session.Cache.AddItem(CacheKey.StagingAvailableRecipientLicenses, false, overwriteExisting: true);
+                _session.Cache.AddItem(CacheKey.StagingAvailableRecipientLicenses, false, removeExisting: true);
             }
             catch(ObjectDisposedException)
             {

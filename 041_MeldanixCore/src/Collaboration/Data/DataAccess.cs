@@ -630,7 +630,7 @@ namespace Meldanix.Core.Collaboration.Data
 
 			// Get an ID from the dbkeygen table
 			newThread.ID = KeyGenerator.GenerateLegacyKey(DataSourceName,
-				LegacyKeys.CollaborationIDKey);
+				LegacyKeys.PostID);
 
 			// A root post is its own thread, so its thread id equals its post id. ParentPostID 0
 			// marks it as a root in every root-only query here.
@@ -1841,7 +1841,7 @@ namespace Meldanix.Core.Collaboration.Data
 
 			// if the user does have license rights but the workspace has objects it can't view
 			if (objRights && 
-				LicenseManager.GetLicenseManager(_session.DataSourceName).GetLicenseCount(_session, ClientProductCode.AgendaManager) <= 0)
+				LicenseManager.GetLicenseManager(_session.DataSourceName).GetLicenseCount(_session, ClientProductCode.AgendaManagement) <= 0)
 			{
 				objRights = false;
 			}

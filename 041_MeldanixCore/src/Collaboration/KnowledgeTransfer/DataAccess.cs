@@ -721,7 +721,8 @@ namespace Meldanix.Core.Collaboration.KnowledgeTransfer
             this.Database,
             join,
             whereClause,
-            null);
+            null,
+            false);
 
 
         return NewDataOperation().SelectList<DocumentList>(op, maxDocCount);

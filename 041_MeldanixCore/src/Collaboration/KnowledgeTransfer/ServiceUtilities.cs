@@ -86,7 +86,7 @@ namespace Meldanix.Core.Collaboration.KnowledgeTransfer
                 if (doc.ContainsProperty("Revision"))
                     revisionID = Convert.ToInt64(doc.Properties["Revision"]);
                 else
-                    revisionID = Document.FromID(administrationSession, Convert.ToInt64(doc.Properties["ID"])).LatestRevisionID;
+                    revisionID = Meldanix.Core.Document.FromID(administrationSession, Convert.ToInt64(doc.Properties["ID"])).LatestRevisionID;
 
                 try
                 {

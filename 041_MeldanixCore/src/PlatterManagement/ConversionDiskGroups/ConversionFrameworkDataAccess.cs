@@ -66,7 +66,7 @@ namespace Meldanix.Core.PlatterManagement.ConversionDiskGroups
 		/// Removes only the placeholder pages. Real renditions for the item stay.
 		/// </summary>
 		static IModifierQuery<itemdatapage> _deleteIDPPlaceholdersQuery = Delete<itemdatapage>
-			.Where.Column(itemdatapage.Columns.ITEMNUM).Equals.Value.And.Column(itemdatapage.Columns.FILETYPENUM).Equals.ConstantValue((long)FileType.NoFilePlaceholder)
+			.Where.Column(itemdatapage.Columns.ITEMNUM).Equals.Value.And.Column(itemdatapage.Columns.FILETYPENUM).Equals.ConstantValue((long)FileTypes.PlaceholderFile)
 			.EndQuery;
 		/// <summary>
 		/// Arguments are the new FILEPATH first, then the WHERE values in order. The old path must
@@ -1024,7 +1024,7 @@ namespace Meldanix.Core.PlatterManagement.ConversionDiskGroups
 				{
 					// A single real rendition is enough to block the requeue. Only documents whose
 					// pages are all placeholders pass.
-					if (ftNode != (long)FileType.NoFilePlaceholder) // Placeholder FT. Added by F3.
+					if (ftNode != (long)FileTypes.PlaceholderFile) // Placeholder FT. Added by F3.
 					{
 						logger.LogMessage($"Skipping the requeue of document {itemNum}, because it was partially converted.");
 						return false;

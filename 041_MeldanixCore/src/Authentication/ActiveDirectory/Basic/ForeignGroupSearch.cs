@@ -86,7 +86,7 @@ namespace Meldanix.Core.Authentication.ActiveDirectory.Basic
                 try
                 {
                     // A null result means the domain could not be reached; it is skipped.
-                    Domain ad = Support.GetDomainObject(domainName);
+                    Domain ad = AutoLogon.Support.GetDomainObject(domainName);
                     if (ad == null)
                     {
                         Log("GetForeignGroups", "Could not reach domain '" + domainName + "' even though it was already validated.");

@@ -16,7 +16,7 @@ namespace Meldanix.Core.Authentication.ActiveDirectory.Enhanced
         public override string CreateSearchFilter(string foreignUserName)
         {
             string result;
-            if (this.DirectoryServiceAttribute == Authentication.DirectoryServiceAttribute.sAMAccountName)
+            if (this.DirectoryServiceAttribute == Meldanix.Authentication.DirectoryServiceAttribute.sAMAccountName)
             {
                 // Need to make sure we strip out any trailing/leading '\' with this query....
                 UserNameParser.ParseResult userNameResult = UserNameParser.Parse(foreignUserName, true);
