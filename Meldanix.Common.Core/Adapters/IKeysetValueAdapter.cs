@@ -12,5 +12,9 @@ namespace Meldanix.Common.Core.Adapters
     {
         Keyword CreateKeyword();
         KeywordType KeywordType { get; }
+        /// <summary>
+        /// The object the adapter stands for, as the type the caller knows it to be.
+        /// </summary>
+        TData GetDataObject<TData>();
     }
 }

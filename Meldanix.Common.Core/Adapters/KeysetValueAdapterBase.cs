@@ -20,6 +20,12 @@ namespace Meldanix.Common.Core.Adapters
         /// </summary>
         protected T DataObject { get; }
 
+        public TData GetDataObject<TData>()
+        {
+            return (TData)(object)DataObject;
+        }
+
+        public abstract bool CopyValueToKeyword(Keyword keywordAdapter);
         public abstract Keyword CreateKeyword();
         public abstract KeywordType KeywordType { get; }
     }

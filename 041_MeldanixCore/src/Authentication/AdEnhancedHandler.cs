@@ -679,7 +679,7 @@ namespace Meldanix.Core.Authentication
                                 alreadyExists = true;
                                 string reason = "SID '" + onbaseUser.SecurityID + "' - can't update OnBase User Name '" + onbaseUser.Name + "' to match AD User Name '" + result.OnBaseUserName + "' because User Name already exists (SID '" + existingUser.SecurityID + "')";
                                 ErrorViewerWriter.Write(
-                (int)Resources.EventIds.CoreSvr_DomainWithUserNameExist,
+                (int)MeldanixErrorCodeIndexes.CoreSvr_DomainWithUserNameExist,
                  reason,
                 Microsoft.Extensions.Logging.LogLevel.Error);
                                 this.Log("updateOnBaseUserName", reason);
@@ -705,7 +705,7 @@ namespace Meldanix.Core.Authentication
                             alreadyExists = true;
                             string reason = "SID '" + onbaseUser.SecurityID + "' - can't update OnBase User Name '" + onbaseUser.Name + "' to match AD User Name '" + result.OnBaseUserName + "' because User Name already exists (SID '" + existingUser.SecurityID + "')";
                             ErrorViewerWriter.Write(
-                (int)Resources.EventIds.CoreSvr_DomainWithUserNameExist,
+                (int)MeldanixErrorCodeIndexes.CoreSvr_DomainWithUserNameExist,
                  reason,
                 Microsoft.Extensions.Logging.LogLevel.Error);
                             this.Log("updateOnBaseUserName", reason);
@@ -739,7 +739,7 @@ namespace Meldanix.Core.Authentication
                             alreadyExists = true;
                             string reason = "SID '" + onbaseUser.SecurityID + "' - can't update OnBase User Name '" + onbaseUser.Name + "' to match AD User Name '" + name + "' because User Name already exists (SID '" + existingUser.SecurityID + "')";
                             ErrorViewerWriter.Write(
-                (int)Resources.EventIds.CoreSvr_DomainWithUserNameExist,
+                (int)MeldanixErrorCodeIndexes.CoreSvr_DomainWithUserNameExist,
                  reason,
                 Microsoft.Extensions.Logging.LogLevel.Error);
                             this.Log("updateOnBaseUserName", reason);
