@@ -113,6 +113,23 @@ namespace Meldanix.Rendering
                 }
             }
             /// <summary>
+            /// Turns the first page of a stream into an <see cref="Meldanix.Drawing.IImage"/>.
+            /// </summary>
+            public static IImage FromStream(System.IO.Stream stream)
+            {
+                return FromStream(stream, 0, 0);
+            }
+
+            /// <summary>
+            /// Turns a page of a stream into an <see cref="Meldanix.Drawing.IImage"/> given the page
+            /// offset, without parsing the tiff header.
+            /// </summary>
+            public static IImage FromStream(System.IO.Stream stream, long offset, long pageNumber)
+            {
+                return FromStream(stream, offset, pageNumber, false, null);
+            }
+
+            /// <summary>
             /// Turns a stream and TiffHeaderInfoCacheItem parsing information into 
             /// an <see cref="Meldanix.Drawing.IImage"/>
             /// given the page offset.

@@ -44,7 +44,7 @@ namespace Meldanix.Core.TestsAndSurveys
                 var dop = NewDataOperation();
                 var whereClause = new WhereClause();
                 whereClause.Add(Schema.tsqcategory.Columns.TSQCATEGORYNUM, category.ID);
-                var columns = new[]
+                var columns = new string[]
                 {
                     Schema.tsqcategory.Columns.TSCATEGORYNAME,
                     Schema.tsqcategory.Columns.TSCATEGORYDESC,
@@ -168,7 +168,7 @@ namespace Meldanix.Core.TestsAndSurveys
 		/// </summary>
 		public List<QCUser> GetAssignedUsers(QuestionCategory category)
 		{
-			var link = NewDataOperation().ExecuteList(_getQuestionCategoryUsers, category.ID);
+			var link = NewDataOperation().ExecuteList<Schema.tsugxqcategory>(_getQuestionCategoryUsers, category.ID);
 			var users = new List<QCUser>();
             // Only active users are looked up, so links to inactive or unknown users are dropped
             // from the result.

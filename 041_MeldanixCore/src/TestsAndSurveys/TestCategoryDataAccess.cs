@@ -1,3 +1,4 @@
+using Meldanix.Data;
 using Meldanix.Data.Legacy;
 using Meldanix.Data.StaticQuery;
 using FenteLor;
@@ -199,7 +200,7 @@ namespace Meldanix.Core.TestsAndSurveys
             .InnerJoin<useraccount>().On.Column(tstestcategory.Columns.AUTHORNUM).Equals.Column(
                 useraccount.Columns.USERNUM)
             .Where.Column(useraccount.Columns.USERNUM).NotEquals.Value
-            .And.Column(useraccount.Columns.USERTYPE).NotEquals.ConstantValue(UserType.Meldanix)
+            .And.Column(useraccount.Columns.USERTYPE).NotEquals.ConstantValue(UserType.SuperUser)
             .EndQuery;
 
         static IQuery _getTestCategoryUsers = Select.From<tsugxtestcategory>()

@@ -111,7 +111,11 @@ namespace Meldanix.Core.Media.Data
 		{
 			// Counts non-caption files for the media, leaving out records whose document ID is
 			// zero.
-			return NewDataOperation().SelectCount<mpmediafile>(new WhereClause().Add(mpmediafile.Columns.MPMEDIANUM, mediaID).Add(mpmediafile.Columns.ITEMNUM, 0, Operator.NotEquals).Add(mpmediafile.Columns.MPCONTENTTYPE, MediaFile.FileContentType.Caption, Operator.NotEquals));
+			WhereClause whereClause = new WhereClause();
+			whereClause.Add(mpmediafile.Columns.MPMEDIANUM, mediaID);
+			whereClause.Add(mpmediafile.Columns.ITEMNUM, 0, Operator.NotEquals);
+			whereClause.Add(mpmediafile.Columns.MPCONTENTTYPE, MediaFile.FileContentType.Caption, Operator.NotEquals);
+			return NewDataOperation().SelectCount<mpmediafile>(whereClause);
 		}
 
 		/// <summary>

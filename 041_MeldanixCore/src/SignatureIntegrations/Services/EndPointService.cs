@@ -286,7 +286,7 @@ namespace Meldanix.Core.SignatureIntegrations.Services
             // what gets read.
             foreach (Rendition rendition in docTypeList)
             {
-                if (rendition.FileType == FileType.GetFileTypesForSystem(session.DataSourceName).Find(StandardFileTypes.PDF))
+                if (rendition.FileType == FileType.GetFileTypesForSystem(session.DataSourceName).Find((long)FileTypes.PDF))
                 {
                     docLevelDefaultRendition = rendition;
                 }
