@@ -23,6 +23,11 @@ namespace Meldanix.Authentication
 
         Interactive = 0x1,
         AutoLogin = 0x2,
+        /// <summary>
+        /// A directory service login that asks for the user's credentials rather than logging on
+        /// automatically: the interactive bit.
+        /// </summary>
+        PromptForCredentials = Interactive,
 
         ActiveDirectoryFederationServices = 0x30100,
 
