@@ -21,6 +21,7 @@ namespace Meldanix.Common.Core.Adapters
         protected T DataObject { get; }
 
         public abstract void AddDocumentType(long typeid);
+        public abstract void AddKeyword(Keyword keyword);
         public abstract IDocumentResultsAdapter Execute();
         public virtual void AddDateRange(DateTime start, DateTime end)
         {

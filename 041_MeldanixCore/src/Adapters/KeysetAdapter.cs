@@ -85,7 +85,7 @@ namespace Meldanix.Core.Adapters
             {
                 // Resolves the keyword type from the data source's keyword type collection on each
                 // access, using the keyset's primary keyword type ID.
-                KeywordTypeCollection kwCollection = KeywordType.GetKeywordTypes(Session.DataSourceName);
+                KeywordTypeList kwCollection = KeywordType.GetKeywordTypes(Session.DataSourceName);
                 return kwCollection.Find(DataObject.PrimaryKeywordTypeID);
             }
         }

@@ -31,6 +31,7 @@ using FenteLor;
 using Keyword = Meldanix.Common.Core.Keywords.Keyword;
 using KeywordRecord = Meldanix.Common.Core.Keywords.KeywordRecord;
 using MailMessage = Aspose.Email.MailMessage;
+using MailAddressCollection = Aspose.Email.MailAddressCollection;
 
 namespace Meldanix.Core.SubscriptionServer
 {
