@@ -125,6 +125,7 @@ namespace Meldanix.Core
             ActiveDirectoryUserNameAttribute = sysexTable.adusernameattr;
             CaptchaSiteKey = sysexTable.captchasitekey;
             CaptchaSecret = sysexTable.captchasecret;
+            KeywordEncryptionKey = sysexTable.keypart;
             PasswordPolicyID = sysexTable.pswdpolicynum;
             TemplateUserID = sysexTable.defusertmplnum;
             AuthenticationFlags = (AuthenticationFlags)sysexTable.autoauthflags;
@@ -197,6 +198,12 @@ namespace Meldanix.Core
         /// How the data source's users log in: normally, or through the directory service it is set up for.
         /// </summary>
         public Meldanix.Authentication.AuthenticationMethod AuthenticationMethod { get; private set; }
+
+        /// <summary>
+        /// The system's key-encryption key for encrypted keywords (Base64): each keyword type's
+        /// stored key is decrypted with it.
+        /// </summary>
+        public string KeywordEncryptionKey { get; private set; }
 
         public LockMethodType LockMethodType { get; private set; }
 
