@@ -1,4 +1,5 @@
 using Meldanix.Keywords;
+using Meldanix.Common.Core.Keywords;
 using Meldanix.ReportingDashboards.CoreAbstractions.Meldanix.Core;
 
 namespace Meldanix.Core.ReportServices.CoreAbstractions.Meldanix.Core
