@@ -659,7 +659,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration
             if (TryUpdateSettings(mappings, keyValueSettings))
             {
                 // Create the new configuration
-                KeywordRecordActionsRulesHelper.GenerateSearchCriteriaConfiguration(
+                KeywordRecordActionsRulesConfigurationHelper.GenerateSearchCriteriaConfiguration(
                     updatedConfiguration, sc, keyValueSettings);
             }
         }
@@ -695,7 +695,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration
             if (TryUpdateSettings(mappings, keyValueSettings))
             {
                 // Create the new configuration
-                KeywordRecordActionsRulesHelper.GenerateModificationKeywordValuesConfiguration(
+                KeywordRecordActionsRulesConfigurationHelper.GenerateModificationKeywordValuesConfiguration(
                     updatedConfiguration, keyValueSettings);
             }
         }

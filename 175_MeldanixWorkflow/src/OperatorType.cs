@@ -88,5 +88,9 @@ namespace Meldanix.Workflow {
     GreaterThanOrEqualTo = GreaterThanOrEqual,
     LessThanOrEqualTo = LessThanOrEqual,
     TO = Equal,
+    // The names TasksUtils' search criteria report gives Less and LessEqual, beside Greater and
+    // GreaterEqual.
+    Lesser = Less,
+    LesserEqual = LessEqual,
   }
 }

@@ -8,5 +8,10 @@ namespace Meldanix.Workflow {
     /// </summary>
     AllRecords = 0,
     SpecificRecords = 1,
+    /// <summary>
+    /// The name the configuration services give the all-records search ("all files": no keyword
+    /// settings).
+    /// </summary>
+    Filename = AllRecords,
   }
 }

@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
+using Meldanix.Common.Core.Configuration;
+using Meldanix.Common.Core.Repository;
 using Meldanix.Workflow.Shared;
 
 namespace Meldanix.Workflow.Tasks
@@ -440,6 +442,62 @@ namespace Meldanix.Workflow.Tasks
             }
 
             return keywordMappings;
+        }
+
+        /// <summary>
+        /// Writes the search criteria and its keyword value settings into the task configuration,
+        /// as parallel arrays that <see cref="GetKeywordValueSettings(ITaskConfiguration)"/> reads back.
+        /// </summary>
+        public static void GenerateSearchCriteriaConfiguration(ITaskConfiguration configuration, SearchCriteria searchCriteria, IEnumerable<KeywordValueSetting> keywordValueSettings)
+        {
+            Guard.VerifyArgumentNotNull(configuration, nameof(configuration));
+            var settings = keywordValueSettings?.ToArray() ?? new KeywordValueSetting[0];
+
+            configuration.Set(TaskConfigurationConstants.SearchCriteria, (long)searchCriteria);
+            configuration.Set(TaskConfigurationConstants.SearchKeywordTypeID, settings.Select(o => (IItemID)new ItemID(RepositoryItemType.KeywordType, o.KeyTypeID)).ToArray());
+            configuration.Set(TaskConfigurationConstants.SearchCurrencyFormatID, settings.Select(o => (IItemID)new ItemID(RepositoryItemType.CurrencyFormat, o.CurrencyFormatID)).ToArray());
+            configuration.Set(TaskConfigurationConstants.SearchOperator, settings.Select(o => (long)o.Operator).ToArray());
+            configuration.Set(TaskConfigurationConstants.SearchValueSource, settings.Select(o => (long)o.ValueSource).ToArray());
+            configuration.Set(TaskConfigurationConstants.SearchValue, settings.Select(GetKeywordValue).ToArray());
+            // A null AllowWildcard is written as 0, as the database writer does.
+            configuration.Set(TaskConfigurationConstants.SearchAllowWildcards, settings.Select(o => o.AllowWildcard == true ? 1L : 0L).ToArray());
+        }
+
+        /// <summary>
+        /// Writes the modification keyword value settings into the task configuration, as parallel
+        /// arrays that <see cref="GetModificationKeywordValueSettings(ITaskConfiguration)"/> reads back.
+        /// </summary>
+        public static void GenerateModificationKeywordValuesConfiguration(ITaskConfiguration configuration, IEnumerable<KeywordValueSetting> keywordValueSettings)
+        {
+            Guard.VerifyArgumentNotNull(configuration, nameof(configuration));
+            var settings = keywordValueSettings?.ToArray() ?? new KeywordValueSetting[0];
+
+            configuration.Set(TaskConfigurationConstants.ModKeywordTypeID, settings.Select(o => (IItemID)new ItemID(RepositoryItemType.KeywordType, o.KeyTypeID)).ToArray());
+            configuration.Set(TaskConfigurationConstants.ModCurrencyFormatID, settings.Select(o => (IItemID)new ItemID(RepositoryItemType.CurrencyFormat, o.CurrencyFormatID)).ToArray());
+            configuration.Set(TaskConfigurationConstants.ModValueSource, settings.Select(o => (long)o.ValueSource).ToArray());
+            configuration.Set(TaskConfigurationConstants.ModValue, settings.Select(GetKeywordValue).ToArray());
+        }
+
+        /// <summary>
+        /// The stored value text of one setting: the constant, the property name, or the mapped
+        /// keyword type ID (invariant culture, as the readers parse it). One value for each
+        /// setting, so the value array stays as long as the others.
+        /// </summary>
+        private static string GetKeywordValue(KeywordValueSetting setting)
+        {
+            switch (setting.ValueSource)
+            {
+                case KeyValueSource.Constant:
+                case KeyValueSource.SetValue:
+                    return setting.ConstantValue;
+                case KeyValueSource.Property:
+                    return setting.PropertyName;
+                case KeyValueSource.Keyword:
+                case KeyValueSource.KeywordMapping:
+                    return setting.MappedKeyTypeID.ToString(System.Globalization.CultureInfo.InvariantCulture);
+                default:
+                    return string.Empty;
+            }
         }
 
         #region TaskConfigurationConstants

@@ -48,7 +48,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.AccountsPayable.Actions.Not
                     ValidationCategories.TaskConfigurationIssue,
                     Strings.GetString("STR_RC_AP_SERVICE_IDP_ISSUER_VAL_ERR"),
                     ValidationIssueSeverity.Error,
-                    memberName: "IdpIssuer");
+                    "IdpIssuer");
             }
             if (idpTenantID == null || idpTenantID.Trim().Length == 0)
             {
@@ -56,7 +56,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.AccountsPayable.Actions.Not
                     ValidationCategories.TaskConfigurationIssue,
                     Strings.GetString("STR_RC_AP_SERVICE_IDP_TENANT_VAL_ERR"),
                     ValidationIssueSeverity.Error,
-                    memberName: "IdpTenant");
+                    "IdpTenant");
             }
             if (idpClientID == null || idpClientID.Trim().Length == 0)
             {
@@ -64,7 +64,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.AccountsPayable.Actions.Not
                     ValidationCategories.TaskConfigurationIssue,
                     Strings.GetString("STR_RC_AP_SERVICE_IDP_CLIENT_ID_VAL_ERR"),
                     ValidationIssueSeverity.Error,
-                    memberName: "IdpClientID");
+                    "IdpClientID");
             }
             if (endpointURL == null || endpointURL.Trim().Length == 0)
             {
@@ -72,7 +72,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.AccountsPayable.Actions.Not
                     ValidationCategories.TaskConfigurationIssue,
                     Strings.GetString("STR_RC_AP_SERVICE_ENDPOINT_VAL_ERR"),
                     ValidationIssueSeverity.Error,
-                    memberName: "APServiceEndpoint");
+                    "APServiceEndpoint");
             }
             if (userPropertyName == null || userPropertyName.Trim().Length == 0)
             {
@@ -80,7 +80,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.AccountsPayable.Actions.Not
                     ValidationCategories.TaskConfigurationIssue,
                     Strings.GetString("STR_RC_AP_USER_PROP_NAME_VAL_ERR"),
                     ValidationIssueSeverity.Error,
-                    memberName: "UserPropertyName");
+                    "UserPropertyName");
             }
 
             // The checks are independent and none stops early. A configuration missing all five

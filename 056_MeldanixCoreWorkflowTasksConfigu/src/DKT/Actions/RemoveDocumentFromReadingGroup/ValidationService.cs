@@ -46,7 +46,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.DKT.Actions.RemoveDocumentF
                         ValidationCategories.TaskConfigurationIssue,
                         Strings.GetString( "STR_RC_WF_INVALID_READINGGROUP" ),
                         severity: ValidationIssueSeverity.Error,
-                        ownerTag: "ReadingGroup" );
+                        "ReadingGroup" );
                 }
             }
 

@@ -40,7 +40,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.DKT.Rules.DocumentAssignedT
                     ValidationCategories.TaskConfigurationIssue,
                     Strings.GetString( "STR_RC_WF_INVALID_READING_GROUP" ),
                     severity: ValidationIssueSeverity.Error,
-                    ownerTag: "ReadingGroup" );
+                    "ReadingGroup" );
             }
 
             // Validation is synchronous, so the result is wrapped in a completed task. The

@@ -5,7 +5,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.CreatePD
     using Meldanix.Common.Core.OnBaseStudio;
     using Meldanix.Common.Core.Repository.ConfigReport;
     using Meldanix.Common.Core.Workflow.Tasks;
-    using static Meldanix.Common.FlagUtility;
+    using static Meldanix.Core.Workflow.Tasks.Configuration.TasksUtils;
     using Meldanix.Configuration.Repository.ConfigReport;
     using Meldanix.Localization;
     using Meldanix.Workflow.Tasks.Actions.CreatePdfTiffFile;

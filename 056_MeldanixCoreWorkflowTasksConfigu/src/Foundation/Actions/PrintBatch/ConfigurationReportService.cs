@@ -11,6 +11,7 @@ using Meldanix.Workflow.Tasks.Actions.PrintBatch;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 
+using FlagUtility = Meldanix.Common.FlagUtility;
 using Strings = Meldanix.Localization.Strings;
 
 namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.PrintBatch

@@ -31,7 +31,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Rules.AutoFillRo
                 validationResult.AddIssue(
                     ValidationCategories.TaskConfigurationIssue,
                     Strings.GetString("STR_RC_WF_KEYWORD_SET_IS_NOT_CONFIGURED"),
-                    propertyName: "KeySetID");
+                    "KeySetID");
             }
 
             return Task.FromResult(validationResult);

@@ -36,7 +36,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Rules.CheckConte
                 validationResult.AddIssue(
                     ValidationCategories.TaskConfigurationIssue,
                     Strings.GetString("STR_RC_WF_INVALID_OR_MISSING_CONTENT_TYPE"),
-                    propertyName: "ContentType");
+                    "ContentType");
             }
 
             // No work here is awaited, so the already-completed result is wrapped directly.
