@@ -103,5 +103,9 @@ namespace Meldanix.Keywords
         SingleKeyword = SingleInstance,
         MultipleKeyword = StandAlone,
         MultipleKeywordCombo = MultiInstance,
+        // The record kinds of the document's last-page and information keywords, named by the
+        // compatibility element providers; no caller or data gives their numbers (53 is taken).
+        DocumentLastPage = 54,
+        DocumentInformation = 55,
     }
 }
