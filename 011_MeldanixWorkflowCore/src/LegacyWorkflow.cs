@@ -149,7 +149,7 @@ namespace Meldanix.Workflow.Core
         private Document _document;
         private IQueue _queue;
         private IQueue _previousQueue;
-        private Action _lbLogDelegate;
+        private System.Action _lbLogDelegate;
 
         #endregion
 

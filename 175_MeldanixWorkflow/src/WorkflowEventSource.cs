@@ -51,5 +51,8 @@ namespace Meldanix.Workflow
         // Sources callers name; no caller or data gives their numbers.
         eApplication = 20,
         ExternalMessageData = 21,
+        WorkItem = 22,
+        Core = 23,
+        Lifecycle = LifeCycle,
     }
 }

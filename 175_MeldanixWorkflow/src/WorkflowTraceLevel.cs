@@ -57,6 +57,8 @@ namespace Meldanix.Workflow
         WARNING = Warn,
         Critical = Error,
         OperationalError = Error,
+        Exception = Error,
+        TaskExecution = Trace,
         Standard = Info,
         Production = Info,
         FileProcessorEvent = Trace,

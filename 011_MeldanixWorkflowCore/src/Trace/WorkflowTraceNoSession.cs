@@ -71,7 +71,7 @@ namespace Meldanix.Workflow.Core.Trace
         {
             // No session and no session logging type, so the session diagnostics log has nothing
             // to attach to.
-            return new SessionDiagnosticsHelper(null, SessionLoggingType.None);
+            return new SessionDiagnosticsHelper((Meldanix.ISession)null, SessionLoggingType.None);
         }
 
         /// <summary>

@@ -6,6 +6,7 @@ using Guard = Meldanix.Workflow.Shared.Guard;
 using Meldanix.Workflow.Shared.WAM;
 using Meldanix.Workflow.WAM;
 using Meldanix.Workflow.WAM.Providers;
+using InvalidConfigurationException = Meldanix.Core.InvalidConfigurationException;
 
 namespace Meldanix.Workflow.Core.WAM
 {

@@ -11,6 +11,7 @@ using Meldanix.Workflow.WAM.Providers;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using InvalidConfigurationException = Meldanix.Core.InvalidConfigurationException;
 
 namespace Meldanix.Workflow.Core.WAM
 {
@@ -820,7 +821,7 @@ namespace Meldanix.Workflow.Core.WAM
                 {
                     var trace = Meldanix.Workflow.Core.Trace.WorkflowTrace.GetWorkflowTrace(session);
                     trace?.Write(
-                        Meldanix.Workflow.Core.Trace.WorkflowTraceLevel.Error,
+                        Meldanix.Workflow.WorkflowTraceLevel.Error,
                         "AssignApprovers failed to assign user {0}. The user is invalid.", delegatedId);
                     continue;
                 }
@@ -1334,7 +1335,7 @@ namespace Meldanix.Workflow.Core.WAM
             {
                 var trace = Meldanix.Workflow.Core.Trace.WorkflowTrace.GetWorkflowTrace(session);
                 trace?.Write(
-                    Meldanix.Workflow.Core.Trace.WorkflowTraceLevel.Error,
+                    Meldanix.Workflow.WorkflowTraceLevel.Error,
                     "'Send item to previous level' failed: invalid user(#{0}). Work item is to be sent to 'Error' queue.",
                     invalidUserId);
                 // Assumes queue is an IApprovalQueue. Any other queue type leads to a

@@ -96,6 +96,8 @@ namespace Meldanix.Workflow.LoadBalancer
         Remove,
         RemoveAll,
         Assigned,
+        // Logged on the previous queue when an assigned item moves to another queue.
+        Transferred,
         Removing = Remove,
     }
 }

@@ -12,6 +12,7 @@ using Meldanix.Workflow.TaskExecution;
 using Meldanix.Workflow.WAM;
 using Meldanix.Workflow.WAM.Services;
 using ITask = Meldanix.Workflow.Tasks.ITask;
+using InvalidConfigurationException = Meldanix.Core.InvalidConfigurationException;
 
 namespace Meldanix.Workflow.Core.TaskExecution.SuspendedTasks
 {

@@ -45,7 +45,7 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.CustomLogEntry
             ExecutionResult result = ExecutionResult.None;
 
             //Get property bag if one is being used
-            PropertyBags.IPropertyBag propertyBag =
+            Meldanix.Workflow.PropertyBags.IPropertyBag propertyBag =
                                           _taskExecutionUtils.PropertyBags.GetPropertyBag(session,
                                                                                           configuration.PropertyBagType,
                                                                                           item,
@@ -64,13 +64,13 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.CustomLogEntry
                                                args.LifeCycleID,
                                                queue?.ID ?? 0,
                                                item,
-                                               ObjectType.CustomAction,
+                                               ObjectType.CustomLogEntryAction,
                                                args.TaskID,
                                                args.TaskName,
                                                0,
-                                               itemversion_tag: 0,
-                                               itemversion_objpageid: 0,
-                                               memo: logText);
+                                               param2: 0,
+                                               flags: 0,
+                                               message: logText);
 
             return result;
         }

@@ -38,7 +38,7 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.CustomWFTraceMessage
 
             // The property bag is resolved before the formatter because the formatter needs it to
             // expand property bag masks in the message.
-            PropertyBags.IPropertyBag propertyBag =
+            Meldanix.Workflow.PropertyBags.IPropertyBag propertyBag =
                                           _taskExecutionUtils.PropertyBags.GetPropertyBag(session,
                                                                                           configuration.PropertyBagType,
                                                                                           item,

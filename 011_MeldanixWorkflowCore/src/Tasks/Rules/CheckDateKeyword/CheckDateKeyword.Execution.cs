@@ -125,7 +125,7 @@ namespace Meldanix.Workflow.Core.Tasks.Rules.CheckDateKeyword
 			// comparer with business-day periods and a queue.
 			IBusinessCalendar fromLifeCycle = null;
 			if (!configuration.OldVersion
-				&& configuration.PeriodUnit == Meldanix.Workflow.Core.PeriodUnit.BusinessDays && queue != null)
+				&& configuration.PeriodUnit == Meldanix.Workflow.PeriodUnit.BusinessDays && queue != null)
 			{
 				fromLifeCycle = queue.LifeCycle.GetCalendar(session, item.Institution);
 			}

@@ -96,7 +96,7 @@ namespace Meldanix.Workflow.Core.Tasks.Rules.CheckDatePropertyValue
 				IBusinessCalendar fromLifeCycle = null;
 				// A business calendar is only fetched for business-day periods when a queue
 				// exists. Otherwise the comparer receives null.
-				if (configuration.PeriodUnit == Meldanix.Workflow.Core.PeriodUnit.BusinessDays && queue != null)
+				if (configuration.PeriodUnit == Meldanix.Workflow.PeriodUnit.BusinessDays && queue != null)
 				{
 					fromLifeCycle = queue.LifeCycle.GetCalendar(session, item.Institution);
 				}

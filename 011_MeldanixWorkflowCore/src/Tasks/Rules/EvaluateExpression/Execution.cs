@@ -58,7 +58,7 @@ namespace Meldanix.Workflow.Core.Tasks.Rules.EvaluateExpression
                 throw new TaskTypeConfigurationException("Expression has not been configured");
             }
 
-            PropertyBags.IPropertyBag propertyBag = _taskExecutionPropertyBagUtils.GetPropertyBag(session, configuration.PropertyBagType, item, args);
+            Meldanix.Workflow.PropertyBags.IPropertyBag propertyBag = _taskExecutionPropertyBagUtils.GetPropertyBag(session, configuration.PropertyBagType, item, args);
 
             args.WorkflowTrace.Write("Evaluating expression '" + configuration.Expression + "'...");
 

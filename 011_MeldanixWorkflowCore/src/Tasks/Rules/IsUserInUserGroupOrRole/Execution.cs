@@ -91,7 +91,7 @@ namespace Meldanix.Workflow.Core.Tasks.Rules.IsUserInUserGroupOrRole
       }
 
       var retVal = Tasks.ExecutionResult.False;
-      if (configuration.GroupOrRole == TaskConfiguration.GroupOrRoleEnum.UserGroup)
+      if (configuration.GroupOrRole == TaskConfiguration.GroupOrRoleEnum.Group)
       {
         Meldanix.IUserGroup userGroup = null;
         if (configuration.IsGroupTypeFromProperty)

@@ -11,6 +11,7 @@ using Meldanix.Workflow.Tasks.Rules.KeywordValueExists;
 using Meldanix.Workflow.WorkItemQuery.Results;
 using Microsoft.Extensions.Logging;
 using KeywordType = Meldanix.Common.Core.Keywords.KeywordType;
+using KeywordList = Meldanix.Common.Core.Keywords.KeywordList;
 
 namespace Meldanix.Workflow.Core.Tasks.Rules.KeywordValueExists {   
     /// <summary>

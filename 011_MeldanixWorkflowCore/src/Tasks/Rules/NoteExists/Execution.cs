@@ -97,7 +97,7 @@ namespace Meldanix.Workflow.Core.Tasks.Rules.NoteExists
 			}
 			else
 			{
-				PropertyBags.IPropertyBag propertyBag = _taskExecutionUtils.PropertyBags.GetPropertyBag(
+				Meldanix.Workflow.PropertyBags.IPropertyBag propertyBag = _taskExecutionUtils.PropertyBags.GetPropertyBag(
 					session,
 					configuration.PropertyBagType,
 					workItem,

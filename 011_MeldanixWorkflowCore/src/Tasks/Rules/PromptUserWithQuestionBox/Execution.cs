@@ -73,7 +73,7 @@ namespace Meldanix.Workflow.Core.Tasks.Rules.PromptUserWithQuestionBox
 				localizedItem = LocalizedConfigItem.GetLocalizedExtraInfo2(session.DataSourceName, ConfigurationItemType.Task, args.TaskID);
 				String sCancelButtonCaption = (localizedItem == null) ? configuration.CancelButtonCaption : localizedItem.TranslatedValue;
 
-				PropertyBags.IPropertyBag pb = _taskExecutionUtils.PropertyBags.GetPropertyBag(session, configuration.PropertyBagType, item, args);
+				Meldanix.Workflow.PropertyBags.IPropertyBag pb = _taskExecutionUtils.PropertyBags.GetPropertyBag(session, configuration.PropertyBagType, item, args);
 				// The question may contain placeholders, which are expanded against the item,
 				// queue and property bag; the captions are not expanded.
 				ITextFormatter formatter = _textFormatterProvider.Create(session, item, args.LifeCycle, queue, pb, true);

@@ -40,7 +40,7 @@ namespace Meldanix.Core.Workflow.Tasks.Mobile.Actions.RemoveFromMobileBriefcase
       // Written both to the workflow trace and the error viewer so the failure is visible outside
       // the trace too.
       args.WorkflowTrace.Write(message);
-      ErrorViewerWriter.Write(message);
+      ErrorViewerWriter.WriteMessage(message);
 
       // BreakAll halts all further processing rather than letting the workflow continue as if the
       // item was removed.

@@ -3,6 +3,7 @@ using Meldanix.Common.Forms;
 using Meldanix.Core.Workflow.Tasks.Configuration.UnityForms.Actions.CopyProperty;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Core;
+using Meldanix.Workflow.PropertyBags;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Core;

@@ -3,6 +3,7 @@ using Meldanix.Providers;
 using Meldanix.Workflow.Shared;
 using Meldanix.Workflow.Data;
 using Meldanix.Workflow.Internal;
+using Meldanix.Workflow.PropertyBags;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.WAM.Actions.AddAutoApprovedUser;
