@@ -12,5 +12,11 @@ namespace Meldanix.Common.Forms
         /// <summary>The entity item of an entity-backed instance.</summary>
         public long ObjectNum { get; set; }
         public long ItemTypeNum { get; set; }
+
+        /// <summary>The data that finds the form instance stored as the given document.</summary>
+        public static FormInstanceData GetDocumentInstanceData(long documentID)
+        {
+            return new FormInstanceData { DataSourceType = DataSourceType.LocalForm, ItemNum = documentID };
+        }
     }
 }

@@ -1,6 +1,43 @@
+using System.Collections.Generic;
+
 namespace Meldanix.Common.Forms
 {
+    /// <summary>One item (row) of a repeater, with the values of the repeater's fields.</summary>
     public class RepeaterItem
     {
+        public RepeaterItem(RepeaterFormField repeater, int index, string key, IList<RepeaterFieldValue> values)
+        {
+            Repeater = repeater;
+            Index = index;
+            Key = key;
+            Values = values ?? new List<RepeaterFieldValue>();
+        }
+
+        /// <summary>The repeater the item belongs to.</summary>
+        public RepeaterFormField Repeater { get; }
+
+        /// <summary>The item's position in the repeater; -1 when it is not known.</summary>
+        public int Index { get; }
+
+        /// <summary>What ties the item to its stored row, such as a keyword record's ID.</summary>
+        public string Key { get; }
+
+        public IList<RepeaterFieldValue> Values { get; }
+
+        /// <summary>Finds the value of the field with the given ID (field key) in this item.</summary>
+        public bool TryGetRepeaterFieldValue(string fieldId, out RepeaterFieldValue value)
+        {
+            foreach (RepeaterFieldValue candidate in Values)
+            {
+                if (candidate.Field != null && candidate.Field.ID == fieldId)
+                {
+                    value = candidate;
+                    return true;
+                }
+            }
+
+            value = null;
+            return false;
+        }
     }
 }

@@ -10,5 +10,11 @@ namespace Meldanix.Common.Forms
     public abstract class SignatureFieldValue
     {
         public virtual Stream ImageStream { get; set; }
+
+        /// <summary>The hash of the signed fields' values taken when the form was signed (signatureinstance.sighash).</summary>
+        public string Hash { get; set; }
+
+        /// <summary>The ID of the document that holds the signature's image.</summary>
+        public long SignatureImageDocumentID { get; set; }
     }
 }
