@@ -291,5 +291,13 @@ namespace Meldanix.Common.Core.UnityForms
                 && FlagUtility.IsFlagSet(revision.flags, UnityFormRevisionFlags.StopSubmitOnImageConvertFail);
             return header;
         }
+
+        /// <summary>
+        /// A stored form instance, with the header of the form revision it was saved on.
+        /// </summary>
+        public UnityFormInstance CreateFormInstance(ufforminstance instance, ufform form, ufformrev revision)
+        {
+            return new UnityFormInstance { Template = CreateFormHeader(form, revision) };
+        }
     }
 }
