@@ -50,6 +50,10 @@ namespace Meldanix.Core
         public enum TypeFlags : long
         {
             /// <summary>
+            /// No flag set.
+            /// </summary>
+            None = 0x0,
+            /// <summary>
             /// A dynamic folder type.
             /// </summary>
             Dynamic = 0x1,

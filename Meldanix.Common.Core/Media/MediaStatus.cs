@@ -11,5 +11,9 @@ namespace Meldanix.Common.Core.Media
         PendingGeneration,
         Queued,
         Uploading,
+        TwistageProcessingWithTempFileSet,
+        TwistageProcessingWithUploadStarted,
+        TwistageProcessingCompletedAwaitingRun,
+        Error,
     }
 }

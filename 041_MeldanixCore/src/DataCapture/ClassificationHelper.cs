@@ -10,12 +10,12 @@ namespace Meldanix.Core.DataCapture
 		/// Wraps AddClassificationTrainingData so a failure is logged and reported as false instead
 		/// of being thrown to the caller.
 		/// </summary>
-		public static bool TryAddClassificationTrainingData(string datasourceName, long oldDocTypeId, long newDocTypeId, long scanQueueId, long batchId, long documentId, long pageNumber, long trainingSetId)
+		public static bool TryAddClassificationTrainingData(string datasourceName, long oldDocTypeId, long newDocTypeId, long scanQueueId, long batchId, long documentId, long pageNumber, long trainingSetId, long userNum)
 		{
 			bool success = true;
 			try
 			{
-				AddClassificationTrainingData(datasourceName, oldDocTypeId, newDocTypeId, scanQueueId, batchId, documentId, pageNumber, trainingSetId);
+				AddClassificationTrainingData(datasourceName, oldDocTypeId, newDocTypeId, scanQueueId, batchId, documentId, pageNumber, trainingSetId, userNum);
 			}
 			catch (Exception e)
 			{
@@ -25,7 +25,7 @@ namespace Meldanix.Core.DataCapture
 			return success;
 		}
 
-		public static void AddClassificationTrainingData(string datasourceName, long oldDocTypeId, long newDocTypeId, long scanQueueId, long batchId, long documentId, long pageNumber, long trainingSetId)
+		public static void AddClassificationTrainingData(string datasourceName, long oldDocTypeId, long newDocTypeId, long scanQueueId, long batchId, long documentId, long pageNumber, long trainingSetId, long userNum)
 		{
 			ClassifierDataAccess classifierDataAccess = new ClassifierDataAccess(datasourceName);
 
@@ -41,7 +41,7 @@ namespace Meldanix.Core.DataCapture
 				long internalNewDocTypeId = classifierDataAccess.GetInternalDocTypeId(newDocTypeId, internalClassificationSystemId);
 
 				// Add tracking to cfg2DocTypeChange table (like how checking a doc out triggers tracking there when done via Capture)
-				classifierDataAccess.UpdateDocTypeChange(documentId, internalClassificationSystemId, oldDocTypeId, newDocTypeId, batchId);
+				classifierDataAccess.UpdateDocTypeChange(documentId, internalClassificationSystemId, oldDocTypeId, newDocTypeId, batchId, userNum);
 
 				// Don't add training data for docs in unmapped doc classes. This will be handled on the backend if the document ends up as Document Class Unknown        
 				if (internalNewDocTypeId == -1)

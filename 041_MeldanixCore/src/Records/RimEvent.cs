@@ -57,6 +57,13 @@ namespace Meldanix.Core.Records
         /// Two separate caches are kept: one shared per database and one per session that is filled
         /// from the database list.
         /// </summary>
+        /// <summary>
+        /// The retention log's action numbers (rimlog.actionnum) of the approval entries: an
+        /// approved disposition is logged under action 4, entry into awaiting approval under 2.
+        /// </summary>
+        public const long DestroyedAtTransfer = Meldanix.Core.Audit.RimLogAuditEntry.ApprovedDisposition_PrimaryAction;
+        public const long AwaitingApproval = Meldanix.Core.Audit.RimLogAuditEntry.AwaitingApproval_PrimaryAction;
+
         private static DatasourceLoader<RimEventList> eventLoader = new DatasourceLoader<RimEventList>(loadEvents);
         private static SessionLoader<RimEventList> _sessionLoader = new SessionLoader<RimEventList>(sessionEventLoader);
 

@@ -21,6 +21,13 @@ namespace Meldanix.Core.Records
         : CoreDataObjectContainerDataSourceBased<rimeventset>, IDataIndexedById
     {
         /// <summary>
+        /// The retention log's sub-action numbers (rimlog.subactionnum) of the approval entries:
+        /// an approved disposition is sub-action 1, entry into awaiting approval sub-action 5.
+        /// </summary>
+        public const long Retention = Meldanix.Core.Audit.RimLogAuditEntry.ApprovedDisposition_Subaction;
+        public const long TransferApprovalAndHold = Meldanix.Core.Audit.RimLogAuditEntry.AwaitingApproval_Subaction;
+
+        /// <summary>
         /// Shared per-database cache loader; the cached list is made read-only in loadEventSets.
         /// </summary>
         private static DatasourceLoader<RimEventSetList> eventSetLoader = new DatasourceLoader<RimEventSetList>(loadEventSets);

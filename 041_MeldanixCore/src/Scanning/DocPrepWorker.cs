@@ -382,7 +382,8 @@ namespace Meldanix.Core.Scanning
                                         _currentPayload.BatchID,
                                         docID,
                                         1,
-                                        -1);
+                                        -1,
+                                        _session.UserID);
                                 }
                             }
 
@@ -697,7 +698,8 @@ namespace Meldanix.Core.Scanning
                                             _currentPayload.BatchID,
                                             orgDocId,
                                             1,
-                                            -1);
+                                            -1,
+                                            _session.UserID);
                                     }
 
                                     pages.Add(page);

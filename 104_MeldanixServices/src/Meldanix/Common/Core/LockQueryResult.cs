@@ -1,7 +1,9 @@
+using System.Collections.Generic;
+
 namespace Meldanix.Common.Core
 {
     public class LockQueryResult
     {
-        public object Items { get; set; }
+        public List<LockQueryResultItem> Items { get; set; }
     }
 }
