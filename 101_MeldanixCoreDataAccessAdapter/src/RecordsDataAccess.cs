@@ -162,7 +162,7 @@ namespace Meldanix.Core.DataAccessAdapter
 			// The lock time comes from the database clock, not the local machine.
 			docLock.datelocked = _context.GetDatabaseTime();
 			docLock.itemnum = docId;
-			docLock.lockreason = (int)DocumentLockReason.RIM;
+			docLock.lockreason = (int)Meldanix.Core.Document.DocumentLockReason.RIM;
 			_context.SaveDocumentLocks(docLock);
 		}
 

@@ -1,6 +1,21 @@
+using Meldanix.Data.Legacy;
+using FenteLor;
+
 namespace Meldanix.Common.Core.Signatures
 {
-    public class GlobalSigpadSettings
+    /// <summary>
+    /// The signature pad settings of one data source, held in its globalsigpadsettings row.
+    /// </summary>
+    public class GlobalSigpadSettings : CoreDataObjectContainerDataSourceBased<globalsigpadsettings>
     {
+        public GlobalSigpadSettings()
+        {
+        }
+
+        public GlobalSigpadSettings(string dataSourceName, globalsigpadsettings settings)
+            : base(settings)
+        {
+            DataSourceName = dataSourceName;
+        }
     }
 }

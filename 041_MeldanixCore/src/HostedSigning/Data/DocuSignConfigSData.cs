@@ -18,6 +18,12 @@ namespace Meldanix.Core.HostedSigning.Data
         private Session _session;
 
         /// <summary>
+        /// The package version of hosted signing: the version whose package history and
+        /// credential rows the hosted signing queries read.
+        /// </summary>
+        public const long HOSTED_SIGNING_VERSIONID = 2;
+
+        /// <summary>
         /// The values mirror the SIGNATURE_METHOD constants and are stored as numbers in
         /// signaturemethod. Renumbering them breaks existing rows.
         /// </summary>

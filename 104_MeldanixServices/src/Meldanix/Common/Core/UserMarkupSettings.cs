@@ -1,8 +1,26 @@
+using Meldanix.Data.Legacy;
+using FenteLor;
+
 namespace Meldanix.Common.Core
 {
-    public class UserMarkupSettings
+    /// <summary>
+    /// One user's settings for one kind of image markup, held in a usermarkupsettings row.
+    /// </summary>
+    public class UserMarkupSettings : DataObjectContainer<usermarkupsettings>
     {
-        public long MarkupType { get; set; }
-        public object UserID { get; set; }
+        public long UserID
+        {
+            get { return dataObject.usernum; }
+            set { dataObject.usernum = value; }
+        }
+
+        /// <summary>
+        /// The kind of markup these settings are for; stored by its number.
+        /// </summary>
+        public ImageMarkupType MarkupType
+        {
+            get { return (ImageMarkupType)dataObject.markuptype; }
+            set { dataObject.markuptype = (long)value; }
+        }
     }
 }

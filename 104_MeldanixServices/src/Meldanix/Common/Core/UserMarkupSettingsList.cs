@@ -1,6 +1,11 @@
+using Meldanix.Data.Legacy;
+
 namespace Meldanix.Common.Core
 {
-    public class UserMarkupSettingsList
+    /// <summary>
+    /// The markup settings rows of one user.
+    /// </summary>
+    public class UserMarkupSettingsList : DataObjectList<UserMarkupSettings>
     {
     }
 }
