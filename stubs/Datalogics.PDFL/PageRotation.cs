@@ -11,5 +11,6 @@ namespace Datalogics.PDFL
         Clockwise = Rotate90,
         UpsideDown = Rotate180,
         Counterclockwise = Rotate270,
+        None = Rotate0,
     }
 }

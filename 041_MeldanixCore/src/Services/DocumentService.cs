@@ -2,7 +2,7 @@ using Meldanix.Services;
 
 namespace Meldanix.Core.Services
 {
-    internal class DocumentService : IDocumentService
+    internal class DocumentService : Meldanix.Services.IDocumentService
     {
         public void Purge(ISession session, Meldanix.IDocument document, PurgeFlags flags)
         {
