@@ -442,6 +442,12 @@ namespace Meldanix.Common.Core.Keywords
             return map != null && map.RequiredForArchival;
         }
 
+        public bool RequiredForArchival(long folderTypeID)
+        {
+            FolderTypeXKeywordType map = GetFTKeywordType(folderTypeID);
+            return map != null && map.NewDocRequired;
+        }
+
         public bool ForUniqueDocumentCheck(IDocumentType documentType)
         {
             DocumentTypeXKeywordType map = GetDTKeywordType(documentType);
