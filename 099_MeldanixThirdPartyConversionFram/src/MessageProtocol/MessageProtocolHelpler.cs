@@ -9,7 +9,7 @@ namespace Meldanix.ThirdPartyConversionFramework.Common.MessageProtocol
         /// opcode matches the request.
         /// </summary>
         public static TResult SendReceiveMessage<TParameters, TResult>(
-            IPacketTransport<TPCFMessage> connection,
+            this IPacketTransport<TPCFMessage> connection,
             TParameters parameters
             )
             where TParameters : TPCFParameters

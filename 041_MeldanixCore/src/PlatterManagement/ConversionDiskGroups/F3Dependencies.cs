@@ -342,7 +342,7 @@ namespace Meldanix.Core.PlatterManagement.ConversionDiskGroups
             IF3ConversionExecutor f3ConversionExecutor = CreateF3ConversionExecutor();
             if (MetricsConfigurationProvider.ShouldLogAdhocPerformanceMetrics())
             {
-                f3ConversionExecutor = new AdHocMetricsF3ConversionExecutor(f3ConversionExecutor, F3ProfileWriterFactory.CreateProfileWriter(nameof(F3ConfigKeys.F3AdHocPerformance), LogLevel.Information));
+                f3ConversionExecutor = new AdHocMetricsF3ConversionExecutor(f3ConversionExecutor, F3ProfileWriterFactory.CreateProfileWriter(Constants.AdHocPerformanceMetricsProfile, LogLevel.Information));
             }
 
             if (MetricsConfigurationProvider.ShouldLogAdhocDiagnosticsMetrics())

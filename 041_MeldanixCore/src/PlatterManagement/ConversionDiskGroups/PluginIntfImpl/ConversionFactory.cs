@@ -71,7 +71,7 @@ namespace Meldanix.Core.PlatterManagement.ConversionDiskGroups.PluginIntfImpl
 				// supplies rather than documentID.
 				OnBaseKeywordDataForDocumentProvider getKeywordDataForDocument = (docID, keywordID) =>
 				{
-					Document doc = Meldanix.CoreTypes.Document.FromID(session, docID);
+					Document doc = Meldanix.Core.Document.FromID(session, docID);
 					KeywordType keywordType = KeywordType.FromID(session.DataSourceName, keywordID);
 					// A keyword type with several values yields all of them in stored order; no
 					// values gives an empty list.
@@ -80,7 +80,7 @@ namespace Meldanix.Core.PlatterManagement.ConversionDiskGroups.PluginIntfImpl
 
 				OnBaseNoteDataProvider getNotesForDocument = docID =>
 				{
-					Document doc = Meldanix.CoreTypes.Document.FromID(session, docID);
+					Document doc = Meldanix.Core.Document.FromID(session, docID);
 					return NoteDataFactory.GetAllNotes(doc);
 				};
 
