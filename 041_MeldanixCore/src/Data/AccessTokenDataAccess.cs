@@ -39,7 +39,7 @@ namespace Meldanix.Core.Data
 
 			// We implicitly (in the database) reference the old sessions. From an API level, 
 			// we want it to be explicit. So we'll delete the token from that old sessions table. 
-		    if (token != null && (token.CoreTokenFlags & CoreAccessToken.TokenFlags.ImplicitSelectForStorageBridge) > 0)
+		    if (token != null && (token.CoreTokenFlags & CoreAccessTokenFlags.ImplicitSelectForStorageBridge) > 0)
 		    {
 				// This delete runs only when the token carries the storage-bridge flag. The token
 				// object was already read, so it is still returned to the caller after its row is
@@ -67,7 +67,7 @@ namespace Meldanix.Core.Data
 
 			// We implicitly (in the database) reference the old sessions. From an API level,
 			// we want it to be explicit. So we'll delete the token from that old sessions table.
-			if (token != null && (token.CoreTokenFlags & CoreAccessToken.TokenFlags.ImplicitSelectForStorageBridge) > 0)
+			if (token != null && (token.CoreTokenFlags & CoreAccessTokenFlags.ImplicitSelectForStorageBridge) > 0)
 			{
 				// The delete repeats the lookup's filters, including the context, so only the row
 				// that was just read is removed.

@@ -11,5 +11,6 @@ namespace Meldanix.Common.Core
         IsPersonal = 1 << 2,
         DeleteOnSingleUse = 1 << 3,
         SingleUse = 1 << 4,
+        ImplicitSelectForStorageBridge = 1 << 5,
     }
 }
