@@ -23,6 +23,7 @@ using DLTextState = Datalogics.PDFL.TextState;
 using Meldanix.Applications.PlanReview.Services;
 using Meldanix.Common;
 using Meldanix.Common.Core;
+using Meldanix.Common.Core.PlanReview.PDFViewer.Models;
 using Meldanix.Logging;
 using Meldanix.PDF;
 using PDFModelColor = Meldanix.Common.Core.PlanReview.PDFViewer.Models.ModelColor;
