@@ -23,6 +23,9 @@ namespace Meldanix.Core
         [Obsolete("Do not use", true)]
         public FileType() { }
 
+        /// <summary>The file type of a Unity Form document's pages: the form's data.</summary>
+        public const FileTypes UnityFormBinaryData = FileTypes.UnityFormImage;
+
         [ElementField]
         public long ID
         {

@@ -1,14 +1,72 @@
+using System;
+using System.Collections.Generic;
+using Meldanix.Common.Core.UnityForms.Attachments;
+
 namespace Meldanix.Common.Forms
 {
     /// <summary>
-    /// A filled-in instance of a form template.
+    /// A filled-in instance of a form template, read and written through its data adapter.
     /// </summary>
-    public class FormInstance
+    public class FormInstance : IDisposable
     {
+        private readonly Dictionary<AttachmentFormField, AttachmentCollection> _attachmentsByField = new Dictionary<AttachmentFormField, AttachmentCollection>();
+
         /// <summary>The ID of the form instance.</summary>
         public long ID { get; set; }
 
         /// <summary>The form template (revision) the instance was filled in on.</summary>
         public UnityForm Form { get; set; }
+
+        /// <summary>The adapter that holds the instance's data.</summary>
+        public UnityFormDataAdapter DataAdapter { get; private set; }
+
+        /// <summary>
+        /// The instance of <paramref name="template"/> whose data the adapter holds.
+        /// </summary>
+        public static FormInstance LoadInstance(UnityForm template, UnityFormDataAdapter dataAdapter)
+        {
+            return new FormInstance { Form = template, DataAdapter = dataAdapter };
+        }
+
+        /// <summary>
+        /// The attachments of the field, read from the adapter once and kept for the instance;
+        /// false when the adapter holds none for it.
+        /// </summary>
+        public bool TryGetAttachments(AttachmentFormField attachmentField, ref AttachmentCollection attachments)
+        {
+            AttachmentCollection value;
+            if (!_attachmentsByField.TryGetValue(attachmentField, out value))
+            {
+                if (DataAdapter == null || !DataAdapter.TryGetAttachments(attachmentField, out value))
+                {
+                    return false;
+                }
+                _attachmentsByField[attachmentField] = value;
+            }
+            attachments = value;
+            return true;
+        }
+
+        /// <summary>
+        /// Has the adapter fetch the attachments the instance read but could not load yet.
+        /// </summary>
+        public void TryFetchMissingAttachments(UnityFormDataAdapter dataAdapter)
+        {
+            foreach (AttachmentCollection collection in _attachmentsByField.Values)
+            {
+                dataAdapter.TryFetchMissingAttachments(collection);
+            }
+        }
+
+        /// <summary>
+        /// Lets go of the attachments read and of the adapter, disposing an adapter that holds
+        /// resources.
+        /// </summary>
+        public void Dispose()
+        {
+            _attachmentsByField.Clear();
+            (DataAdapter as IDisposable)?.Dispose();
+            DataAdapter = null;
+        }
     }
 }
