@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using Meldanix.Common.Forms;
 using FenteLor;
 
@@ -290,6 +291,192 @@ namespace Meldanix.Common.Core.UnityForms
             header.StopSubmitOnImageConvertFail = header.StoreImageCopyOnSubmit
                 && FlagUtility.IsFlagSet(revision.flags, UnityFormRevisionFlags.StopSubmitOnImageConvertFail);
             return header;
+        }
+
+        /// <summary>
+        /// A stored form revision with its fields, system actions, visuals, signatures and
+        /// integrations: the reverse of the form mapper's field, action and visual conversions.
+        /// </summary>
+        public UnityForm CreateForm(ufform form, ufformrev revision, IEnumerable<FieldDataObjects> fields, IEnumerable<ufaction> actions,
+            IEnumerable<ufactionlookup> reverseLookups, IEnumerable<uffieldvisual> fieldVisuals, IEnumerable<signaturedefinition> signatureDefinitions,
+            IEnumerable<ufsigfields> signatureFields, IEnumerable<IntegratedTemplateInfo> integrations)
+        {
+            UnityForm template = CreateFormHeader(form, revision);
+            template.IntegratedTemplates = integrations;
+
+            var definitions = new Dictionary<long, Meldanix.Common.Core.Signatures.SignatureDefinition>();
+            foreach (signaturedefinition definition in signatureDefinitions)
+            {
+                definitions[definition.sigdefnum] = CreateSignatureDefinition(definition);
+            }
+
+            // Repeaters and nested tables first, so that their fields find them whatever the row order.
+            var containers = new Dictionary<string, RepeaterFormField>(ControlBase.IDComparer);
+            var childTables = new List<Tuple<string, NestedTableFormField>>();
+            foreach (FieldDataObjects row in fields)
+            {
+                uffield data = row.Field;
+                if (data.fieldtype == (long)FormsFieldType.Repeater)
+                {
+                    var repeater = new RepeaterFormField { ID = data.uffieldkey, FieldSource = data.fieldsource, FieldSourceParameter = data.fieldsourceparam };
+                    template.Repeaters.Add(repeater);
+                    containers[repeater.ID] = repeater;
+                }
+                else if (data.fieldtype == (long)FormsFieldType.NestedTable)
+                {
+                    var table = new NestedTableFormField { ID = data.uffieldkey, FieldSource = data.fieldsource, FieldSourceParameter = data.fieldsourceparam };
+                    containers[table.ID] = table;
+                    if (string.IsNullOrEmpty(data.ufparentkey))
+                    {
+                        template.NestedTableFields.Add(table);
+                    }
+                    else
+                    {
+                        childTables.Add(Tuple.Create(data.ufparentkey, table));
+                    }
+                }
+                else
+                {
+                    continue;
+                }
+                template.FieldsByID[data.uffieldkey] = containers[data.uffieldkey];
+            }
+            foreach (Tuple<string, NestedTableFormField> child in childTables)
+            {
+                RepeaterFormField parent;
+                if (containers.TryGetValue(child.Item1, out parent) && parent is NestedTableFormField)
+                {
+                    ((NestedTableFormField)parent).ChildNestedTable = child.Item2;
+                }
+            }
+
+            var datasetParents = new List<Tuple<FormField, string>>();
+            foreach (FieldDataObjects row in fields)
+            {
+                uffield data = row.Field;
+                RepeaterFormField container = null;
+                if (!string.IsNullOrEmpty(data.ufparentkey))
+                {
+                    containers.TryGetValue(data.ufparentkey, out container);
+                }
+                FormFieldBase created;
+                switch ((FormsFieldType)(int)data.fieldtype)
+                {
+                    case FormsFieldType.Data:
+                    case FormsFieldType.AutoIncrementing:
+                        FormField field = CreateFormField(data);
+                        (container != null ? container.Fields : template.Fields).Add(field);
+                        if (!string.IsNullOrEmpty(data.datasetparent))
+                        {
+                            datasetParents.Add(Tuple.Create(field, data.datasetparent));
+                        }
+                        created = field;
+                        break;
+                    case FormsFieldType.Calculated:
+                        var calculated = new CalculatedFormField
+                        {
+                            ID = data.uffieldkey,
+                            Expression = new CalculatedExpression(row.Expression != null ? row.Expression.uffieldexpression : null)
+                        };
+                        (container != null ? container.CalculatedFields : template.CalculatedFields).Add(calculated);
+                        created = calculated;
+                        break;
+                    case FormsFieldType.Signature:
+                        Meldanix.Common.Core.Signatures.SignatureDefinition signatureDefinition;
+                        definitions.TryGetValue(data.sigdefnum, out signatureDefinition);
+                        SignatureFormField signature = CreateSignatureFormField(data, signatureDefinition);
+                        template.Signatures.Add(signature);
+                        created = signature;
+                        break;
+                    case FormsFieldType.DocumentAttachment:
+                        var attachment = new AttachmentFormField { ID = data.uffieldkey };
+                        if ((data.flags & (long)FieldFlags.FieldRequired) != 0)
+                        {
+                            attachment.AttachmentFlags = AttachmentFieldFlags.Required;
+                        }
+                        template.AttachmentFields.Add(attachment);
+                        created = attachment;
+                        break;
+                    default:
+                        continue;
+                }
+                template.FieldsByID[data.uffieldkey] = created;
+            }
+            foreach (Tuple<FormField, string> datasetParent in datasetParents)
+            {
+                FormFieldBase parent;
+                if (template.TryGetFieldByID(datasetParent.Item2, out parent))
+                {
+                    datasetParent.Item1.CascadingDatasetParent = parent as FormField;
+                }
+            }
+
+            if (signatureFields != null)
+            {
+                foreach (ufsigfields signedField in signatureFields.OrderBy(row => row.seqnum))
+                {
+                    FormFieldBase field;
+                    if (template.TryGetFieldByID(signedField.uffieldkey, out field))
+                    {
+                        foreach (SignatureFormField signature in template.Signatures.Where(s => s.SignatureDefinition != null && s.SignatureDefinition.ID == signedField.sigdefnum))
+                        {
+                            signature.SignedFields.Add(field);
+                        }
+                    }
+                }
+            }
+
+            AddSystemActions(template, actions, reverseLookups);
+
+            foreach (uffieldvisual visual in fieldVisuals)
+            {
+                template.VisualsByID[visual.uffieldvisualkey] = new FormVisual { ID = visual.uffieldvisualkey, ImageID = visual.imageitemnum, Secured = visual.secured != 0 };
+            }
+            return template;
+        }
+
+        /// <summary>
+        /// The autofill actions onto their source fields, and the button actions: reverse lookups
+        /// (those with search keyword types) and read barcode actions. The reverse of the form
+        /// mapper's ConvertToUfAction and ConvertToUfActionLookupList.
+        /// </summary>
+        private static void AddSystemActions(UnityForm template, IEnumerable<ufaction> actions, IEnumerable<ufactionlookup> reverseLookups)
+        {
+            ILookup<long, long> searchKeywordTypes = reverseLookups.ToLookup(row => row.ufactionnum, row => row.keytypenum);
+            foreach (ufaction row in actions.OrderBy(row => row.seqnum))
+            {
+                FormSystemAction action;
+                if (row.sourcetype == (long)FormElementType.AutoFill)
+                {
+                    FormFieldBase source;
+                    if (!template.TryGetFieldByID(row.sourceelementkey, out source) || !(source is FormField))
+                    {
+                        continue;
+                    }
+                    action = new FormSystemAction();
+                    ((FormField)source).AutoFillActions.Add(action);
+                }
+                else if (searchKeywordTypes.Contains(row.ufactionnum))
+                {
+                    var reverseLookup = new ReverseLookupAction();
+                    reverseLookup.SearchKeywordTypes.AddRange(searchKeywordTypes[row.ufactionnum]);
+                    template.ReverseLookupActions.Add(reverseLookup);
+                    action = reverseLookup;
+                }
+                else
+                {
+                    var readBarcode = new ReadBarcodeAction { ActionSourceControlId = row.sourceelementkey };
+                    template.ReadBarcodeActions.Add(readBarcode);
+                    action = readBarcode;
+                }
+                action.ID = row.ufactionnum;
+                action.SystemActionType = row.ufactiontype;
+                action.TargetElementID = row.targetelementkey;
+                action.TargetElementType = (FormElementType)(int)row.targettype;
+                action.SystemActionParameter = row.actionparam;
+                action.SourceEventType = row.eventtype;
+                action.SequenceNumber = row.seqnum;
+            }
         }
 
         /// <summary>

@@ -183,6 +183,25 @@ namespace Meldanix.Core.Forms
         }
 
         /// <summary>
+        /// The keyword types of every record type of the document type that is not multi-instance.
+        /// </summary>
+        private static KeywordTypeList AddAllNonMultiInstanceKeywordTypes(DocumentType doctype)
+        {
+            var keywordTypes = new KeywordTypeList();
+            foreach (KeywordRecordType recordType in doctype.KeywordRecordTypes)
+            {
+                if (recordType.Type != KeywordStorageType.MultiInstance)
+                {
+                    foreach (KeywordType keywordType in recordType.KeywordTypes)
+                    {
+                        keywordTypes.Add(keywordType);
+                    }
+                }
+            }
+            return keywordTypes;
+        }
+
+        /// <summary>
         /// For a multi-instance record, only the types in that record are expanded, so values stay
         /// inside one instance. Otherwise every non-multi-instance type of the document type is a
         /// target. Returns null when the primary keyword type is not on the document type.
