@@ -106,7 +106,7 @@ namespace Meldanix.Core
 		/// <remarks>The value returned from this method is calculated based upon the query of the system time of the server 
 		/// database engine your client is connected to - to minimize network traffic, this method caches the time offset,
 		/// which you can reset by calling <see cref="Session.ResetDBTimeOffset"/></remarks>
-		public static DateTime GetDataSourceTime(string datasource)
+		public static DateTime GetDataSourceTime(this string datasource)
 		{
 			// The offset is filled on first use, and that first call queries the database while
 			// the lock is held.

@@ -20,6 +20,11 @@ namespace Meldanix.Common.Core.Adapters
         /// </summary>
         protected T DataObject { get; }
 
+        public TData GetDataObject<TData>()
+        {
+            return (TData)(object)DataObject;
+        }
+
         public abstract bool IsLatestRevision { get; }
         public abstract bool IsHtml { get; }
         public abstract bool IsVirtual { get; }

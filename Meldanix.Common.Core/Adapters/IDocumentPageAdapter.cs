@@ -18,5 +18,10 @@ namespace Meldanix.Common.Core.Adapters
         bool IsXml { get; }
         FormDisplayType FormDisplayType { get; }
         string GetFileExtension();
+
+        /// <summary>
+        /// The page object the adapter stands for, as the type the caller knows it to be.
+        /// </summary>
+        TData GetDataObject<TData>();
     }
 }

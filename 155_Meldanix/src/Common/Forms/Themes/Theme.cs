@@ -7,6 +7,7 @@ namespace Meldanix.Common.Forms.Themes
         public long ID { get; set; }
         public bool IsEditable { get; set; }
         public string Name { get; set; }
-        public static System.Collections.Generic.IEnumerable<Meldanix.Common.Forms.Themes.Theme> SystemThemes { get; set; }
+        /// <summary>The built-in themes, looked up by ID where no saved theme has it.</summary>
+        public static System.Collections.Generic.List<Meldanix.Common.Forms.Themes.Theme> SystemThemes { get; set; } = new System.Collections.Generic.List<Meldanix.Common.Forms.Themes.Theme>();
     }
 }
