@@ -305,9 +305,9 @@ namespace Meldanix.WebBrowser.HtmlObjects
         /// Scrolls the element to the provided behavior and key positions.
         /// </summary>
         /// <param name="behavior">The scroll behavior.</param>
-        /// <param name="block">The block key position.</param>
-        /// <param name="inline">The inline key position.</param>
-        public async Task ScrollToAsync(ScrollBehavior behavior, ScrollLogicalPosition block, ScrollLogicalPosition inline)
+        /// <param name="block">The block key position; start when left out, as the browser's scrollIntoView takes it.</param>
+        /// <param name="inline">The inline key position; nearest when left out, as the browser's scrollIntoView takes it.</param>
+        public async Task ScrollToAsync(ScrollBehavior behavior, ScrollLogicalPosition block = ScrollLogicalPosition.start, ScrollLogicalPosition inline = ScrollLogicalPosition.nearest)
         {
             if (!Browser.AreHtmlProxiesLoaded)
             {

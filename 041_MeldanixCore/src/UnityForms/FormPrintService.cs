@@ -341,7 +341,7 @@ namespace Meldanix.Core.UnityForms
                     // We can only capture the area visible in the browser, so change the browser size to the dimentions of the page.
                     proxyBrowser.ChangeBrowserSize(childSize);
                     // Since we're scrolling just the top of the page into view, we can leave the ScrollLogicalPositions to their default.
-                    await child.ScrollToAsync(ScrollBehavior.Instant);
+                    await child.ScrollToAsync(ScrollBehavior.instant);
                     using (var pngTempFile = tempFileStorage.CreateNewTempFile(ExtensionString.png, tempFilePath))
                     {
                         // Take a "screenshot", which is just the content visible the browser.
