@@ -25,6 +25,14 @@ namespace Meldanix.Common.Core
         }
 
         /// <summary>
+        /// A new, blank value of the keyword type; making one needs no session.
+        /// </summary>
+        public static Meldanix.Core.IKeywordValue CreateKeywordValue(Meldanix.Common.Core.Keywords.KeywordType keywordType)
+        {
+            return CreateKeywordValue(null, keywordType);
+        }
+
+        /// <summary>
         /// A new, blank value of the keyword type.
         /// </summary>
         public static Meldanix.Core.IKeywordValue CreateKeywordValue(ISession session, Meldanix.Common.Core.Keywords.KeywordType keywordType)

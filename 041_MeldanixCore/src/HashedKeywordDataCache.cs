@@ -53,7 +53,7 @@ namespace Meldanix.Core
             _stateStore.SetValue(uuid, Encoding.UTF8.GetBytes(hashedKeywordData), HashedKeywordDataCacheSettings.KeywordCacheTimeOut);
         }
 
-        public bool ValidateKeywordData(string uuid, DocumentType documentType, KeywordRecordList records, HashedKeywordDataOptions options)
+        public bool ValidateKeywordData(string uuid, DocumentType documentType, KeywordRecordList records, HashedKeywordDataOptions options = HashedKeywordDataOptions.SaveKeywordRecords)
         {
             string ldHashedKeywordData = GetKeywordHash(uuid);
             string newHashedKeywordData = HashedKeywordDataUtility.CreateHashedKeywordData(_session, documentType, records, options);

@@ -622,7 +622,7 @@ namespace Meldanix.Core
                 }
             }
 
-            return new CoreObjectList<IKeywordRecord>(updatedKeywordRecords);
+            return new Common.Core.CoreObjectList<IKeywordRecord>(updatedKeywordRecords);
         }
 
         #endregion

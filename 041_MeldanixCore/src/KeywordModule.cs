@@ -200,7 +200,7 @@ namespace Meldanix.Core
                 // A read-only HTML form blocks editing even after the ViewSave context has granted
                 // it, so this test must stay after the context branch.
                 if ( document.DefaultRenditionOfLatestRevision.Pages[0].ImageType ==
-                     ImageType.ReadOnlyHTMLForm )
+                     (long)ImageType.ReadOnlyHTMLForm )
                 {
                     canEditKeywords = false;
                 }

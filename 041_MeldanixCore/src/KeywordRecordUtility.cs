@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Keywords;
@@ -24,11 +25,24 @@ namespace Meldanix.Core
             return TransferKeywordRecords(session, destination, records, ref transferOccurred, ref removeOccurred);
         }
 
+        public static KeywordRecordList TransferKeywordRecords(ISession session, IKeywordTypeContainer destination, ICoreObjectList<IKeywordRecord> records)
+        {
+            return TransferKeywordRecords(session, destination, new KeywordRecordList(records.OfType<KeywordRecord>()));
+        }
+
         public static KeywordRecordList TransferKeywordRecords(ISession session, IKeywordTypeContainer destination, KeywordRecordList records)
         {
             bool transferOccurred = false;
             bool removeOccurred = false;
             return TransferKeywordRecords(session, destination, records, ref transferOccurred, ref removeOccurred);
+        }
+
+        /// <param name="keywordsNotTransferred">Gets, a record for each source record, the keywords whose type the destination does not hold.</param>
+        public static KeywordRecordList TransferKeywordRecords(ISession session, IKeywordTypeContainer destination, KeywordRecordList records, KeywordRecordList keywordsNotTransferred)
+        {
+            bool transferOccurred = false;
+            bool removeOccurred = false;
+            return TransferKeywordRecords(session, destination, records, ref transferOccurred, ref removeOccurred, keywordsNotTransferred);
         }
 
         /// <summary>
@@ -39,7 +53,7 @@ namespace Meldanix.Core
         /// cleared, so a caller can gather them over several calls.
         /// </summary>
         public static KeywordRecordList TransferKeywordRecords(ISession session, IKeywordTypeContainer destination, KeywordRecordList records,
-            ref bool transferOccurred, ref bool removeOccurred)
+            ref bool transferOccurred, ref bool removeOccurred, KeywordRecordList keywordsNotTransferred = null)
         {
             KeywordRecordList result = new KeywordRecordList();
             if (records == null)
@@ -58,6 +72,7 @@ namespace Meldanix.Core
                     result.Add(record.Clone());
                     continue;
                 }
+                KeywordList notTransferred = new KeywordList();
                 foreach (Keyword keyword in record.Keywords)
                 {
                     if (keyword.IsBlank)
@@ -69,6 +84,7 @@ namespace Meldanix.Core
                         || !KeywordRecordType.GetKeywordRecordTypeForKeywordType(destination, keyword.KeywordType, out destinationRecordType))
                     {
                         removeOccurred = true;
+                        notTransferred.Add(keyword);
                         continue;
                     }
                     if (destinationRecordType.ID != record.KeywordRecordTypeID)
@@ -76,6 +92,13 @@ namespace Meldanix.Core
                         transferOccurred = true;
                     }
                     looseKeywords.Add(keyword.Clone());
+                }
+                if (keywordsNotTransferred != null && notTransferred.Count > 0)
+                {
+                    KeywordRecord parked = record.KeywordRecordType.CreateKeywordRecord(session, notTransferred);
+                    parked.ID = record.ID;
+                    parked.InstanceID = record.InstanceID;
+                    keywordsNotTransferred.Add(parked);
                 }
             }
             if (looseKeywords.Count > 0)
@@ -117,6 +140,57 @@ namespace Meldanix.Core
                         keyword.CopyValueFrom(original);
                     }
                 }
+            }
+        }
+        /// <summary>
+        /// The records take the place of the container's records of the same record types, and
+        /// their stand-alone keywords of those of the same keyword types.
+        /// </summary>
+        public static void MergeAndReplaceKeywordRecordsOnContainer(IKeywordContainer container, KeywordRecordList records)
+        {
+            container.ApplyKeywordRecords(records);
+        }
+
+        /// <summary>
+        /// The container's stand-alone keywords of a type that any of the records holds are blanked
+        /// first, so a value the records carry in another record type does not stay beside them.
+        /// </summary>
+        public static void MergeAndReplaceKeywordRecordsOnContainerSetStandAloneKeywordsOnContainerToBlankIfPresentInRecordList(IKeywordContainer container, KeywordRecordList records)
+        {
+            if (records != null)
+            {
+                HashSet<long> types = new HashSet<long>(records.SelectMany<KeywordRecord, Keyword>(record => record.Keywords).Select(keyword => keyword.KeywordType.ID));
+                setKeywordsToBlank(container.KeywordRecords.Where(record => record.Type == KeywordStorageType.StandAlone), types);
+            }
+            MergeAndReplaceKeywordRecordsOnContainer(container, records);
+        }
+
+        /// <summary>
+        /// The container's keywords of the given types are blanked first, so a type the records
+        /// leave out (an unchecked check box of a form) ends up blank.
+        /// </summary>
+        public static void MergeAndReplaceKeywordRecordsOnContainerSetKeywordsOnContainerToBlankIfPresentInKeywordTypeList(IKeywordContainer container, KeywordRecordList records, ICoreObjectList<IKeywordType> keywordTypes)
+        {
+            if (keywordTypes != null)
+            {
+                setKeywordsToBlank(container.KeywordRecords, new HashSet<long>(keywordTypes.Select(keywordType => keywordType.ID)));
+            }
+            MergeAndReplaceKeywordRecordsOnContainer(container, records);
+        }
+
+        /// <summary>
+        /// The record type of the list that holds the keyword type, or null when none does.
+        /// </summary>
+        public static IKeywordRecordType IsKeywordTypePresent(this ICoreObjectList<IKeywordRecordType> recordTypes, IKeywordType keywordType)
+        {
+            return recordTypes.FirstOrDefault(recordType => recordType.KeywordTypes.Find(keywordType.ID) != null);
+        }
+
+        private static void setKeywordsToBlank(IEnumerable<IKeywordRecord> records, HashSet<long> keywordTypeIDs)
+        {
+            foreach (IKeyword keyword in records.SelectMany(record => record.Keywords).Where(keyword => keywordTypeIDs.Contains(keyword.KeywordType.ID)))
+            {
+                keyword.SetBlank();
             }
         }
     }

@@ -32,8 +32,8 @@ namespace Meldanix.Core
         public Type BindToType(string assemblyName, string typeName)
         {
             // Both checks are exact, case-sensitive string matches, so a partly qualified assembly
-            // name is rejected too.
-            if (assemblyName != "Meldanix.Common.Core" || !typeNameWhitelist.Contains(typeName))
+            // name is rejected too. The listed types stand in the assembly that holds this binder.
+            if (assemblyName != typeof(TrackedKeywordDataSerializationBinder).Assembly.GetName().Name || !typeNameWhitelist.Contains(typeName))
             {
                 throw new InvalidOperationException("An attempt was made to deserialize tracked keyword data of an unexpected type.");
             }

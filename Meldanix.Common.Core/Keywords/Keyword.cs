@@ -204,6 +204,15 @@ namespace Meldanix.Common.Core.Keywords
             return forceSecurityMask == ForceSecurityMask.ForceMask ? ApplySecurityMask(GetLocalizedString()) : GetLocalizedString();
         }
 
+        /// <summary>
+        /// ForcedMask when the keyword holds a value that already is its security mask (a value the
+        /// client was shown masked and sent back); otherwise Default.
+        /// </summary>
+        public ForceSecurityMask ForcedSecurityMask()
+        {
+            return KeywordType.IsSecurityMasked && !IsBlank && ApplySecurityMask(_value) == _value ? ForceSecurityMask.ForcedMask : ForceSecurityMask.Default;
+        }
+
         public string GetValue()
         {
             return GetNormalizedString();

@@ -23,6 +23,18 @@ namespace Meldanix.Common.Core.Keywords
             IsNew = true;
         }
 
+        protected KeywordRecord(KeywordRecordType keywordRecordType, KeywordList keywords)
+            : this(keywordRecordType)
+        {
+            if (keywords != null)
+            {
+                foreach (Keyword keyword in keywords)
+                {
+                    AddKeyword(keyword);
+                }
+            }
+        }
+
         public KeywordRecordType KeywordRecordType { get; private set; }
 
         public long KeywordRecordTypeID
@@ -196,7 +208,7 @@ namespace Meldanix.Common.Core.Keywords
             get { return ID; }
         }
 
-        bool IKeywordRecord.AddKeyword(IKeyword key)
+        public bool AddKeyword(IKeyword key)
         {
             return AddKeyword((Keyword)key);
         }

@@ -118,20 +118,23 @@ namespace Meldanix.Common.Core.Keywords
 
         public KeywordRecord CreateKeywordRecord(ISession session)
         {
-            return new KeywordRecord(this);
+            return CreateKeywordRecord(session, null);
         }
 
+        /// <summary>
+        /// A record of the kind the group's storage type names.
+        /// </summary>
         public KeywordRecord CreateKeywordRecord(ISession session, KeywordList keywords)
         {
-            KeywordRecord record = new KeywordRecord(this);
-            if (keywords != null)
+            switch (Type)
             {
-                foreach (Keyword keyword in keywords)
-                {
-                    record.AddKeyword(keyword);
-                }
+                case KeywordStorageType.SingleInstance:
+                    return new SingleInstanceKeywordRecord(session, this, keywords);
+                case KeywordStorageType.MultiInstance:
+                    return new MultiInstanceKeywordRecord(session, this, keywords);
+                default:
+                    return new StandaloneKeywordRecord(session, this, keywords);
             }
-            return record;
         }
 
         /// <summary>
@@ -168,7 +171,7 @@ namespace Meldanix.Common.Core.Keywords
         /// <summary>
         /// The keyword groups assigned to the document type, read from doctypekeyset.
         /// </summary>
-        public static KeywordRecordTypeList GetKeywordRecordTypes(string dataSourceName, Meldanix.Core.DocumentType documentType)
+        public static KeywordRecordTypeList GetKeywordRecordTypes(string dataSourceName, Meldanix.IDocumentType documentType)
         {
             var access = new KeywordRecordTypeDataAccess(dataSourceName);
             KeywordRecordTypeList all = access.KeywordRecordTypes;

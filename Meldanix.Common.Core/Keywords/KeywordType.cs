@@ -262,6 +262,9 @@ namespace Meldanix.Common.Core.Keywords
 
         public bool ForceLeftToRight { get; set; }
 
+        /// <summary>Lists of the type's stored values show each value once.</summary>
+        public bool DisplayDistinctOnly { get; set; }
+
         public bool SupportsCaseSensitiveSearching
         {
             get { return IsAlphanumericKind && CaseSensitive; }

@@ -138,13 +138,13 @@ namespace Meldanix.Core.Batch
             // Standalone and reference keywords are compared one keyword at a time. Independent
             // (multi-instance) records are compared as whole records further down.
             KeywordList secondaryKeywords = getNonMikgKeywordListFromKeywordRecordList(secondaryIndexingKeywords);
-            KeywordRecordList secondaryMikgRecords = new KeywordRecordList(secondaryIndexingKeywords.Where(record => record.Type == KeywordStorageType.Independent));
+            KeywordRecordList secondaryMikgRecords = new KeywordRecordList(secondaryIndexingKeywords.Where<KeywordRecord>(record => record.Type == KeywordStorageType.Independent));
             // With no document there are no original values, so every secondary value ends up in
             // the unmatched sections.
             if (document != null)
             {
                 originalKeywords = getNonMikgKeywordListFromKeywordRecordList(document.KeywordRecords);
-                originalMultiKeywordRecords = new KeywordRecordList(document.KeywordRecords.Where(record => record.Type == KeywordStorageType.Independent));
+                originalMultiKeywordRecords = new KeywordRecordList(document.KeywordRecords.Where<KeywordRecord>(record => record.Type == KeywordStorageType.Independent));
             }
 
             Meldanix.Types.ElementList resultsElement = new Meldanix.Types.ElementList("Keywords");
@@ -152,7 +152,7 @@ namespace Meldanix.Core.Batch
             // then leftover secondary keywords, then leftover secondary records.
             foreach (Keyword originalKeyword in originalKeywords)
             {
-                KeywordList matchingKeywords = new KeywordList(secondaryKeywords.Where(key => key.KeywordType.ID == originalKeyword.KeywordType.ID));
+                KeywordList matchingKeywords = new KeywordList(secondaryKeywords.Where<Keyword>(key => key.KeywordType.ID == originalKeyword.KeywordType.ID));
                 Keyword matchingKeyword = findBestKeywordMatch(originalKeyword, matchingKeywords);
                 string matchingKeywordValue = matchingKeyword != null ? matchingKeyword.LocalizedString : string.Empty;
                 resultsElement.Add(getKeywordAsElement(session, originalKeyword, document.DocumentType, originalKeyword.LocalizedString, matchingKeywordValue));
@@ -165,7 +165,7 @@ namespace Meldanix.Core.Batch
             foreach (KeywordRecord originalKeywordRecord in originalMultiKeywordRecords)
             {
                 // Only secondary records of the same record type are candidates for a match.
-                KeywordRecordList matchingKeywordRecords = new KeywordRecordList(secondaryMikgRecords.Where(record => record.KeywordRecordTypeID == originalKeywordRecord.KeywordRecordTypeID));
+                KeywordRecordList matchingKeywordRecords = new KeywordRecordList(secondaryMikgRecords.Where<KeywordRecord>(record => record.KeywordRecordTypeID == originalKeywordRecord.KeywordRecordTypeID));
                 KeywordRecord matchingKeywordRecord = findBestKeywordRecordMatch(originalKeywordRecord, matchingKeywordRecords);
                 resultsElement.Add(getKeyRecordElementFromOriginalRecord(session, originalKeywordRecord, matchingKeywordRecord, document.DocumentType));
                 // Same consume-once rule as for single keywords, so leftover records are reported
@@ -252,14 +252,14 @@ namespace Meldanix.Core.Batch
             // Matching is decided by each record's first keyword only. The remaining keywords in a
             // record play no part in the choice.
             KeywordRecord bestMatch = null;
-            Keyword originalFirstKeyword = originalKeywordRecord.Keywords.FirstOrDefault();
+            Keyword originalFirstKeyword = originalKeywordRecord.Keywords.FirstOrDefault<Keyword>();
             float curMatchCode = 0;
             // Starting at -1 means the first candidate is always taken unless its score is NaN.
             // With no candidates the result is null.
             float bestMatchCode = -1;
             foreach (KeywordRecord keywordRecord in matchingKeywordRecords)
             {
-                Keyword firstKeyword = keywordRecord.Keywords.FirstOrDefault();
+                Keyword firstKeyword = keywordRecord.Keywords.FirstOrDefault<Keyword>();
                 string firstKeywordValue = firstKeyword != null ? firstKeyword.NormalizedString : string.Empty;
                 long firstKeywordTypeID = firstKeyword != null ? firstKeyword.KeywordType.ID : 0;
                 // An exact type and normalized value match returns at once, so equal empty values
@@ -315,7 +315,7 @@ namespace Meldanix.Core.Batch
             KeywordList standaloneKeywords = new KeywordList();
             // Standalone and reference records are flattened into one keyword list. Independent
             // records are left out and handled as whole records.
-            foreach (KeywordRecord record in keywordRecordList.Where(record => record.Type == KeywordStorageType.Standalone || record.Type == KeywordStorageType.Reference))
+            foreach (KeywordRecord record in keywordRecordList.Where<KeywordRecord>(record => record.Type == KeywordStorageType.Standalone || record.Type == KeywordStorageType.Reference))
             {
                 standaloneKeywords.AddRange(record.Keywords);
             }
@@ -346,7 +346,7 @@ namespace Meldanix.Core.Batch
                 // secondary keyword of the same type. With no matched record, every secondary
                 // value is empty.
                 var matchingKey = secondaryIndexingKeywordRecordMatch != null ?
-                                     secondaryIndexingKeywordRecordMatch.Keywords.Where(key => key.KeywordType.ID == originalKeyword.KeywordType.ID).FirstOrDefault()
+                                     secondaryIndexingKeywordRecordMatch.Keywords.Where<Keyword>(key => key.KeywordType.ID == originalKeyword.KeywordType.ID).FirstOrDefault()
                                      : null;
                 string matchingKeywordValue = matchingKey != null ? matchingKey.LocalizedString : string.Empty;
                 keywordsElement.Add(getKeywordAsElement(session, originalKeyword, docType, originalKeyword.LocalizedString, matchingKeywordValue));

@@ -652,7 +652,7 @@ namespace Meldanix.Core.SubscriptionServer
             {
                 if (keyword.CurrencyFormatID != 0)
                 {
-                    keyword.CurrencyFormat = Session.CurrencyFormatProvider.GetCurrencyFormatByID(keyword.CurrencyFormatID);
+                    keyword.CurrencyFormat = (Meldanix.Common.Core.CurrencyFormat)Session.CurrencyFormatProvider.GetCurrencyFormatByID(keyword.CurrencyFormatID);
                 }
 
                 if ((keyword.DataType == KeywordDataType.Currency) || (keyword.DataType == KeywordDataType.Numeric))

@@ -19,6 +19,10 @@ namespace Meldanix.Core.Compatibility.Services
     using System.IO;
     using System.Text;
     using Guard = Meldanix.Common.Guard;
+    using IKeywordRecord = Meldanix.Public.IKeywordRecord;
+    using Keyword = Meldanix.Common.Core.Keywords.Keyword;
+    using KeywordList = Meldanix.Common.Core.Keywords.KeywordList;
+    using KeywordType = Meldanix.Common.Core.Keywords.KeywordType;
 
     /// <summary>
     /// Utility methods for Services API interfaces.
@@ -1439,7 +1443,7 @@ namespace Meldanix.Core.Compatibility.Services
             Object curID = element.Properties["currencyFormat"];
             // A currency format of 0 or a missing one leaves the keyword's default format.
             if (curID != null && Convert.ToInt64(curID) != 0)
-                keyword.CurrencyFormat = session.CurrencyFormatProvider.GetCurrencyFormatByID(Convert.ToInt64(curID));
+                keyword.CurrencyFormat = (Meldanix.Common.Core.CurrencyFormat)session.CurrencyFormatProvider.GetCurrencyFormatByID(Convert.ToInt64(curID));
 
             obj = element.Properties["Value"];
             if (obj != null)

@@ -23,6 +23,7 @@ namespace Meldanix.Keywords
         /// if the user has privileges to see unmasked content.
         /// </summary>
         ForcedMask = 3,
+        Masked = ForcedMask,
         /// <summary>
         /// The keyword was retrieved from a document that was returned by GetDocument methods, where variance was
         /// enabled and

@@ -166,5 +166,9 @@ namespace Meldanix.Keywords
         FloatType = Float,
         BooleanType = Boolean,
         Combo = 109,
+        // Named by the subscription server's mail keywords, which set them localized; no caller
+        // or data gives their numbers.
+        Item = 110,
+        Line = 111,
     }
 }

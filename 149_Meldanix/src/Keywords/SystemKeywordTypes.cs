@@ -408,5 +408,13 @@ namespace Meldanix.Keywords
         Amount = CheckAmount,
         ABANumber = ABA,
         Position = Position44,
+        // The subscription server's names of the mail keyword types.
+        MailCC = MailCc,
+        MailCCAddress = MailCcAddress,
+        MailBCC = MailBcc,
+        MailMsgID = MailMessageID,
+        ReturnPath = MailReturnPath,
+        State = MailState,
+        EMailCertificationStatus = MailCertified,
     }
 }

@@ -32,5 +32,14 @@ namespace Meldanix.Common.Core
         {
             get { return dataObject.keyreq != 0; }
         }
+
+        /// <summary>
+        /// foldtypexkeyword keeps one requirement (keyreq, for new documents); it has no retrieval
+        /// column as itemtypexkeyword has, so a folder type requires no keyword for retrieval.
+        /// </summary>
+        public bool RetrievalRequired
+        {
+            get { return false; }
+        }
     }
 }
