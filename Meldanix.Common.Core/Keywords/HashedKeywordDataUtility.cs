@@ -120,11 +120,13 @@ namespace Meldanix.Common.Core.Keywords
         {
             TrackedKeywordData data = cachedData ?? new TrackedKeywordData();
             data.KeywordContainerID = keywordTypeContainer.ID;
+            // Only document types give keyword types default values.
+            IDocumentType documentType = keywordTypeContainer as IDocumentType;
             foreach (IKeywordRecordType recordType in keywordTypeContainer.KeywordRecordTypes)
             {
                 foreach (IKeywordType keywordType in recordType.KeywordTypes)
                 {
-                    string defaultValue = keywordType.DefaultValue(session, keywordTypeContainer as IDocumentType);
+                    string defaultValue = documentType == null ? null : keywordType.DefaultValue(session, documentType);
                     bool hidden = keywordTypeContainer.IsKeywordTypeHiddenForSession(session, keywordType);
                     if (string.IsNullOrEmpty(defaultValue) || !hidden && !keywordTypeContainer.IsKeywordTypeReadOnlyForSession(session, keywordType))
                     {

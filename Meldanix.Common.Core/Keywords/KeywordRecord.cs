@@ -23,7 +23,7 @@ namespace Meldanix.Common.Core.Keywords
             IsNew = true;
         }
 
-        protected KeywordRecord(KeywordRecordType keywordRecordType, KeywordList keywords)
+        public KeywordRecord(KeywordRecordType keywordRecordType, KeywordList keywords)
             : this(keywordRecordType)
         {
             if (keywords != null)

@@ -132,8 +132,10 @@ namespace Meldanix.Common.Core.Keywords
                     return new SingleInstanceKeywordRecord(session, this, keywords);
                 case KeywordStorageType.MultiInstance:
                     return new MultiInstanceKeywordRecord(session, this, keywords);
-                default:
+                case KeywordStorageType.StandAlone:
                     return new StandaloneKeywordRecord(session, this, keywords);
+                default:
+                    return new KeywordRecord(this, keywords);
             }
         }
 
