@@ -1720,7 +1720,7 @@ namespace Meldanix.Core.SubscriptionServer
                         // attachment's name, before any extension is added. If formatting
                         // truncated the keyword value, no match is found and the attachment is
                         // stored without a name keyword.
-                        Keyword attachmentNameKeyword = attachmentNames.FirstOrDefault(p => p.GetNormalizedString().Equals(attachmentName, StringComparison.OrdinalIgnoreCase));
+                        Keyword attachmentNameKeyword = attachmentNames.FirstOrDefault<Keyword>(p => p.GetNormalizedString().Equals(attachmentName, StringComparison.OrdinalIgnoreCase));
                         if (attachmentNameKeyword != null)
                         {
                             attachmentKeywords.AddKeyword(attachmentNameKeyword);
