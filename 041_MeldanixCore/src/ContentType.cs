@@ -64,6 +64,7 @@ namespace Meldanix.Core
         TextPlain = PlainText,
         TextXML = TextXml,
         TiffContent = TiffImage,
+        TIFF = TiffImage,
         Unspecified = AutoDetect,
     }
 }

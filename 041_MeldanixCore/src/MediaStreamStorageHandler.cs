@@ -10,6 +10,7 @@ using System.Windows;
 using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Media;
+using Meldanix.Common.Core.Utility;
 using Meldanix.Core.License;
 using Meldanix.Core.Media;
 using Meldanix.Core.Media.Data;
@@ -147,7 +148,7 @@ namespace Meldanix.Core
 
 
                 // get fileName
-                DocumentStorageSystemProperties sysProps = props.SystemProperties;
+                DocumentStorageProperties.DSPSystemProperties sysProps = props.SystemProperties;
                 // Upload name priority: the first explicit file path, then the document name plus
                 // the rendition extension, then the type name plus Unix seconds. If none of these
                 // exist, Setup fails.

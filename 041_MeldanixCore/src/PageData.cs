@@ -25,6 +25,14 @@ namespace Meldanix.Core
         }
 
         /// <summary>
+        /// Constructs page data on the given bytes.
+        /// </summary>
+        public PageData(byte[] data, string extension)
+            : this(new MemoryStream(data), extension)
+        {
+        }
+
+        /// <summary>
         /// Constructs page data on a file, which becomes the backing file of the page's stream.
         /// </summary>
         /// <param name="filePath">The file holding the page's content.</param>

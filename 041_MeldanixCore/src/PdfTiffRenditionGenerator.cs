@@ -153,7 +153,7 @@ namespace Meldanix.Core
                 ContentType ct = (int)fileType == 0 ? ContentType.PDF : ContentType.TIFF;
                 // Get FileType Via Static Data Structure
                 FileType targetFileType =
-					FileType.GetFileTypesForSystem(_session.DataSourceName).Find(((int)fileType == 0) ? SystemType.DynamicTypes.PDF : SystemType.DynamicTypes.TIFF);
+					FileType.GetFileTypesForSystem(_session.DataSourceName).Find(((int)fileType == 0) ? (long)FileTypes.PDF : (long)FileTypes.TIFF);
 				if (ct == ContentType.PDF)
 				{
                     props.HtmlCssMediaOption = _props.HTMLCSSMediaOptions;

@@ -30,7 +30,7 @@ namespace Meldanix.Core.Adapters
             // whatever the image type or document type.
             if (string.Compare(ExtensionString.mht, GetFileExtension(), StringComparison.OrdinalIgnoreCase) == 0)
             {
-                _displaytype = FormDisplayType.WebBrowser;
+                _displaytype = FormDisplayType.Mht;
             }
             else
             {
@@ -44,11 +44,11 @@ namespace Meldanix.Core.Adapters
                     && dt != Meldanix.DisplayType.InfoType_Lite
                     && dt != Meldanix.DisplayType.VirtualHTMLForm))
                 {
-                    _displaytype = FormDisplayType.HtmlForm;
+                    _displaytype = FormDisplayType.Html;
                 }
                 else
                 {
-                    _displaytype = FormDisplayType.InfoForm;
+                    _displaytype = FormDisplayType.ElectronicForm;
                 }
             }
 
@@ -79,7 +79,7 @@ namespace Meldanix.Core.Adapters
         {
             get
             {
-                return _displaytype == FormDisplayType.HtmlForm;
+                return _displaytype == FormDisplayType.Html;
             }
         }
 

@@ -30,9 +30,9 @@ namespace Meldanix.Common
 
         /// <summary>
         /// A new, unique full file name in <see cref="TempDirectory"/> with the given extension (with or
-        /// without its dot). The file itself is not created.
+        /// without its dot; none gives the default one). The file itself is not created.
         /// </summary>
-        public static string GetFullTempFileName(string extension)
+        public static string GetFullTempFileName(string extension = null)
         {
             return GetFullTempFileName(extension, TempDirectory);
         }

@@ -19,7 +19,7 @@ public interface ITwistageAsync
     /// <summary>
     /// The caller owns the returned stream and must dispose it.
     /// </summary>
-    Stream Download(string baseURL, string licenseKey, string videoID, string encodingFormat);
+    Stream Download(string baseURL, string licenseKey, string videoID, string encodingFormat = null);
 
     /// <summary>
     /// Reports media progress as an int.
