@@ -79,7 +79,8 @@ namespace Meldanix.Common.Core.Media
                     case "tkhd":
                         // version 1 has 64-bit times and duration; then reserved, layer,
                         // alternate group, volume, reserved and the matrix before the 16.16 size
-                        stream.Position += (_reader.ReadByte() == 1 ? 32 : 20) + 3 + 52;
+                        bool longTrackTimes = _reader.ReadByte() == 1;
+                        stream.Position += (longTrackTimes ? 32 : 20) + 3 + 52;
                         _track.Width = readUInt32() >> 16;
                         _track.Height = readUInt32() >> 16;
                         break;
