@@ -18,6 +18,7 @@ namespace Meldanix.PDF
 			PLATFORM_SPECIFIC,
 			ePDF = PDF,
 			ePDFA = PDFA,
+			NativeOrOriginalSourceContent = PDF,
 		}
 
 		public enum PDFEncryptionType
