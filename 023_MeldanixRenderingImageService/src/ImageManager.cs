@@ -302,7 +302,7 @@ namespace Meldanix.Rendering.ImageService
         {
             IImage overlay = getImageFromMap(props.ParameterImageKey);
             SizeF outImgSize = default(SizeF);
-            IImage outImage = image.OverlayImage(overlay, props.OverlayProperties, props.ScaleOverlay, ref outImgSize);
+            IImage outImage = image.OverlayImage(overlay, props.OverlayProperties, props.ScaleOverlay, out outImgSize);
             Guid newImageKey = Guid.NewGuid();
             _imageMap.TryAdd(newImageKey, outImage);
             props.Key = newImageKey;

@@ -196,7 +196,7 @@ namespace Meldanix.Rendering.PDFService
             }
         }
 
-        [PDFProxyCommand(Command = PDFCommand.DisposePDFManager)]
+        [PDFProxyCommand(Command = PDFCommand.Dispose)]
         private void DisposePDFManager(PDFProperties props)
         {
         }

@@ -25,3 +25,6 @@ using System.Runtime.CompilerServices;
 
 [assembly: AssemblyVersion("1.0.23.0")]
 [assembly: AssemblyInformationalVersion("24.1.0")]
+
+// The image rendering service (part 023) uses internal classes of parts 043 and 145.
+[assembly: InternalsVisibleTo("Meldanix.Rendering.ImageService")]
