@@ -53,7 +53,7 @@ namespace Aspose.Email
         High = 2
     }
 
-    public class MailAddress
+    public partial class MailAddress
     {
         public MailAddress(string address)
         {
@@ -62,7 +62,9 @@ namespace Aspose.Email
                 throw new ArgumentNullException(nameof(address));
             }
             // The same check as System.Net.Mail: an address that does not parse throws FormatException.
-            Address = new System.Net.Mail.MailAddress(address).Address;
+            var parsed = new System.Net.Mail.MailAddress(address);
+            Address = parsed.Address;
+            DisplayName = parsed.DisplayName;
         }
 
         public string Address { get; }
@@ -73,7 +75,7 @@ namespace Aspose.Email
         }
     }
 
-    public class MailAddressCollection : List<MailAddress>
+    public partial class MailAddressCollection : List<MailAddress>
     {
         public void Add(string address)
         {
@@ -85,7 +87,7 @@ namespace Aspose.Email
     {
     }
 
-    public class Attachment
+    public partial class Attachment
     {
         public Attachment(Stream contentStream, string name, string mediaType)
         {
@@ -101,7 +103,7 @@ namespace Aspose.Email
 
         public Stream ContentStream { get; }
 
-        public string Name { get; }
+        public string Name { get; set; }
 
         public string MediaType { get; }
     }
@@ -110,7 +112,7 @@ namespace Aspose.Email
     {
     }
 
-    public class LinkedResource
+    public partial class LinkedResource
     {
         public LinkedResource(Stream contentStream, string mediaType)
         {
@@ -138,7 +140,7 @@ namespace Aspose.Email
     {
     }
 
-    public class MailMessage : IDisposable
+    public partial class MailMessage : IDisposable
     {
         private const string NoConversion = "The Aspose.Email stand-in does no conversion: it cannot read or write a message.";
 

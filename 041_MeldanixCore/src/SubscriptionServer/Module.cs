@@ -307,14 +307,14 @@ namespace Meldanix.Core.SubscriptionServer
         {
             // The log's trace level is read as the log severity. Anything other than error or
             // warning is written at trace level.
-            LogSeverity mpLogSeverity = (LogSeverity)log.TraceLevel;
+            AuditTraceLevel mpLogSeverity = (AuditTraceLevel)log.TraceLevel;
 
             switch (mpLogSeverity)//Map SS log severity to our default ProfileWriter LogLevel severity
             {
-                case LogSeverity.Error:
+                case AuditTraceLevel.Error:
                     _profileWriter.Write(log.ToString(), LogLevel.Error);
                     break;
-                case LogSeverity.Warning:
+                case AuditTraceLevel.Warning:
                     _profileWriter.Write(log.ToString(), LogLevel.Warning);
                     break;
                 default:

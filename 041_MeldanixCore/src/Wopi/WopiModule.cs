@@ -35,6 +35,8 @@ using System.Xml;
 using System.Xml.Serialization;
 using WopiHost;
 using Microsoft.Extensions.Logging;
+using Factory = Meldanix.Core.PlatterManagement.Factory;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.Wopi
 {

@@ -218,5 +218,7 @@ namespace Meldanix.Common
         FullTime = SystemTime,
         Storage = DbDate,
         Long = LongDate,
+        DateStandard = SystemDate,
+        DateTimeLongStandard = SystemDateTime,
     }
 }

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace Meldanix.Common.Core.SubscriptionServer.Data
 {
-    public class SerialList<T>
+    public class SerialList<T> : List<T>
     {
     }
 }
