@@ -87,7 +87,7 @@ namespace Aspose.Email
     {
     }
 
-    public partial class Attachment
+    public class Attachment
     {
         public Attachment(Stream contentStream, string name, string mediaType)
         {
@@ -112,7 +112,7 @@ namespace Aspose.Email
     {
     }
 
-    public partial class LinkedResource
+    public class LinkedResource
     {
         public LinkedResource(Stream contentStream, string mediaType)
         {
