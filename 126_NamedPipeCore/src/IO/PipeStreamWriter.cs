@@ -40,7 +40,16 @@ namespace NamedPipeCore.IO
 
         public void WaitForPipeDrain()
         {
-            BaseStream.WaitForPipeDrain();
+            // Only Windows pipes can wait for the reader to drain them; elsewhere (Mono on Unix
+            // throws PlatformNotSupportedException) the write is flushed to the reader instead.
+            if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+            {
+                BaseStream.WaitForPipeDrain();
+            }
+            else
+            {
+                BaseStream.Flush();
+            }
         }
 
         private async Task writeLength(int len)
