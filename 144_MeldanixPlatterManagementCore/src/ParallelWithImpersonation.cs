@@ -11,6 +11,11 @@ namespace Meldanix.PlatterManagement.Core
     /// </summary>
     internal static class ParallelWithImpersonation
     {
+        internal static ParallelLoopResult ForEach<TSource>(IEnumerable<TSource> source, Action<TSource> body)
+        {
+            return ForEach(source, new ParallelOptions(), (item, loopState) => body(item));
+        }
+
         internal static ParallelLoopResult ForEach<TSource>(IEnumerable<TSource> source, ParallelOptions parallelOptions, Action<TSource, ParallelLoopState> body)
         {
             WindowsIdentityImpersonationHelper identity = WindowsIdentityImpersonationHelper.Create();

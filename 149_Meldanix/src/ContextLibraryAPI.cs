@@ -417,6 +417,10 @@ namespace Meldanix
         RTF = Rtf,
         Xml = XML,
         DTImage = Image,
+        // An image-rendered PDF, whose pages may share one file.
+        IPDF = ImageRenderedPdf,
+        // No display type, as a placeholder for a whole file.
+        NULL = Undefined,
     }
 
     /// <summary>
@@ -532,6 +536,8 @@ namespace Meldanix
         NeedsAttentionUnindexed = NeedsAttentionUnidentified,
         NeedsManagerAttentionUnindexed = NeedsManagerAttentionUnidentified,
         active = Active,
+        // A document whose status is DS_DOC_OK is an active one.
+        DS_DOC_OK = Active,
     }
 
     /// <summary>
@@ -2004,6 +2010,9 @@ namespace Meldanix
         PvRubric = ViewRevisions,
         ShowAllRevisions = AccessAllRevisionsAndPages,
         RetrieveDeletedRenditions = AccessAllRevisionsAndPages,
+        // Platter management reads the pages of a document it commits under both view privileges.
+        ViewEdit = DocModify,
+        ViewReadOnly = DocView,
     }
     
     public interface IKeysetData : ICoreObjectIndexedById

@@ -274,7 +274,7 @@ namespace Meldanix.PlatterManagement.DataAccess
                 }
                 catch (DatabaseException ex)
                 {
-                    if (ex.ContainsNativeErrorCode(DatabaseExceptionCode.UniqueKeyViolation))
+                    if (ex.ContainsNativeErrorCode(DatabaseExceptionCode.UniqueKeyConstraintViolation))
                     {
                         return false;
                     }

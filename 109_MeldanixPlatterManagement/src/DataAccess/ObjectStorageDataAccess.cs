@@ -28,7 +28,7 @@ namespace Meldanix.PlatterManagement.DataAccess
 		{
 			// The query selects on the bucket number alone; its single Value placeholder takes
 			// s3bucketnum.
-			return this._getBucketQuery.ExecuteAs<S3Bucket>(this.NewDataOperation(), new object[] { s3bucketnum });
+			return _getBucketQuery.ExecuteAs<S3Bucket>(this.NewDataOperation(), new object[] { s3bucketnum });
 		}
 
 		public S3Bucket GetBucketForPlatter(PhysicalPlatter platter)
@@ -41,17 +41,17 @@ namespace Meldanix.PlatterManagement.DataAccess
 		public IEnumerable<S3Bucket> GetBucketsForProvider(long providerNum)
 		{
 			// Buckets come back ordered by bucket name.
-			return this._getBucketsForProviderQuery.ExecuteListAs<S3BucketList>(this.NewDataOperation(), new object[] { providerNum });
+			return _getBucketsForProviderQuery.ExecuteListAs<S3BucketList>(this.NewDataOperation(), new object[] { providerNum });
 		}
 
 		public S3Provider GetProvider(long s3providernum)
 		{
-			return this._getProviderQuery.ExecuteAs<S3Provider>(this.NewDataOperation(), new object[] { s3providernum });
+			return _getProviderQuery.ExecuteAs<S3Provider>(this.NewDataOperation(), new object[] { s3providernum });
 		}
 
 		public IEnumerable<S3Provider> GetProviders()
 		{
-			return this._getProvidersQuery.ExecuteListAs<S3ProviderList>(this.NewDataOperation(), new object[0]);
+			return _getProvidersQuery.ExecuteListAs<S3ProviderList>(this.NewDataOperation(), new object[0]);
 		}
 
 		/// <summary>
@@ -74,7 +74,7 @@ namespace Meldanix.PlatterManagement.DataAccess
 
 		public FileObject GetFileObject(long diskgroupnum, long logicalplatternum, string filepath)
 		{
-			return this._getFileObjectQuery.ExecuteAs<FileObject>(this.NewDataOperation(), new object[] { diskgroupnum, logicalplatternum, filepath });
+			return _getFileObjectQuery.ExecuteAs<FileObject>(this.NewDataOperation(), new object[] { diskgroupnum, logicalplatternum, filepath });
 		}
 
 		public IEnumerable<S3DiskGroupModel> GetS3DiskGroupsForBucketWithStats(long bucketNum)
@@ -83,7 +83,7 @@ namespace Meldanix.PlatterManagement.DataAccess
 
 			// Each result row holds one disk group with the count of file numbers and the sum of
 			// file sizes across its file objects.
-			foreach (var result in this._getDiskGroupsForBucketWithStats.ExecuteList(this.NewDataOperation(), new object[] { bucketNum }))
+			foreach (var result in _getDiskGroupsForBucketWithStats.ExecuteList(this.NewDataOperation(), new object[] { bucketNum }))
 			{
 				var dg = result.GetDataObject<diskgroup>();
 
@@ -113,40 +113,40 @@ namespace Meldanix.PlatterManagement.DataAccess
 		{
 			// Returns true only when at least one key row was removed; the key is matched by disk
 			// group number and file number under the DiskGroupFile data type.
-			return this._deleteEncryptionKeyForFileObjectQuery.Execute(this.NewDataOperation(), new object[] { fileObject.DiskGroupNum, fileObject.Num }) > 0L;
+			return _deleteEncryptionKeyForFileObjectQuery.Execute(this.NewDataOperation(), new object[] { fileObject.DiskGroupNum, fileObject.Num }) > 0L;
 		}
 
 		public long FileObjectReferenceCount(FileObject fileObject)
 		{
 			// Counts the item data pages that point at the same disk group, logical platter and
 			// path; zero means no page still uses the file.
-			return this._pagesReferencingFileObjectCount.Execute(this.NewDataOperation(), new object[] { fileObject.DiskGroupNum, fileObject.LogicalPlatterNum, fileObject.FilePath }).GetSqlCount(itemdatapage.Columns.ITEMNUM).Value;
+			return _pagesReferencingFileObjectCount.Execute(this.NewDataOperation(), new object[] { fileObject.DiskGroupNum, fileObject.LogicalPlatterNum, fileObject.FilePath }).GetSqlCount(itemdatapage.Columns.ITEMNUM).Value;
 		}
 
 		public bool FileExistsInUploadCache(FileObject fileObject)
 		{
 			// Only S3Upload entries in the queue count as the upload cache.
-			return this._getUploadCacheEntry.Execute(this.NewDataOperation(), new object[] { fileObject.DiskGroupNum, fileObject.LogicalPlatterNum, fileObject.FilePath }) != null;
+			return _getUploadCacheEntry.Execute(this.NewDataOperation(), new object[] { fileObject.DiskGroupNum, fileObject.LogicalPlatterNum, fileObject.FilePath }) != null;
 		}
 
 		public bool DeleteUploadCacheEntry(FileObject fileObject)
 		{
 			// True only when a queued S3Upload entry for this file was removed; other actions for
 			// the same path are left in place.
-			return this._deleteUploadCacheEntry.Execute(this.NewDataOperation(), new object[] { fileObject.DiskGroupNum, fileObject.LogicalPlatterNum, fileObject.FilePath }) > 0L;
+			return _deleteUploadCacheEntry.Execute(this.NewDataOperation(), new object[] { fileObject.DiskGroupNum, fileObject.LogicalPlatterNum, fileObject.FilePath }) > 0L;
 		}
 
 		public void FinalizeFileObject(long diskGroupNum, long logicalPlatterNum, string filePath, long fileSize)
 		{
 			// Argument order must follow the query: date and size fill the SET values, then disk
 			// group, logical platter and path fill the WHERE.
-			this._updateFileObjectDateStoredAndSize.Execute(this.NewDataOperation(), new object[] { GetDatabaseTime(), fileSize, diskGroupNum, logicalPlatterNum, filePath });
+			_updateFileObjectDateStoredAndSize.Execute(this.NewDataOperation(), new object[] { GetDatabaseTime(), fileSize, diskGroupNum, logicalPlatterNum, filePath });
 		}
 
 		public bool DeleteBadFileEntry(FileObject fileObject)
 		{
 			// Bad-file rows are matched by file number only.
-			return this._deleteBadFileForFilenumQuery.Execute(this.NewDataOperation(), new object[] { fileObject.Num }) > 0L;
+			return _deleteBadFileForFilenumQuery.Execute(this.NewDataOperation(), new object[] { fileObject.Num }) > 0L;
 		}
 
 		private static IQuery _getBucketQuery =
@@ -249,7 +249,7 @@ namespace Meldanix.PlatterManagement.DataAccess
 			Select
 				.Columns(systemsettings.Columns.SETTINGVALUE)
 				.From<systemsettings>()
-				.Where.Column(systemsettings.Columns.SETTINGNUM).Equals.ConstantValue(SystemSetting.SystemSettingsS3Region)
+				.Where.Column(systemsettings.Columns.SETTINGNUM).Equals.ConstantValue(SystemSetting.PMS3ProviderRegionOverride)
 					.And.Column(systemsettings.Columns.SETTINGNAME).Equals.Value
 			.EndQuery;
 

@@ -10,6 +10,7 @@ using Meldanix.Data.StaticQuery;
 using Meldanix.PlatterManagement.DataAccess.Interfaces;
 using Meldanix.PlatterManagement.DataObjects;
 using FenteLor;
+using Schema = FenteLor;
 
 namespace Meldanix.PlatterManagement.DataAccess
 {

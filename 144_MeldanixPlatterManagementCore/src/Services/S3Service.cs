@@ -115,7 +115,7 @@ namespace Meldanix.PlatterManagement.Core.Services
 
             diskGroups = new ElementList();
 
-            List<S3DiskGroupModel> databaseDiskGroups = objectStorageDao.GetS3DiskGroupsForBucketWithStats(s3Bucket.Num);
+            IEnumerable<S3DiskGroupModel> databaseDiskGroups = objectStorageDao.GetS3DiskGroupsForBucketWithStats(s3Bucket.Num);
             foreach (S3DiskGroupModel dg in databaseDiskGroups)
             {
                 // Totals build up across disk groups; a bucket with no disk groups reports the

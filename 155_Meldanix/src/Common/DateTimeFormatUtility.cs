@@ -303,7 +303,7 @@ namespace Meldanix.Common
             return ToString(culture, dateTime, format);
         }
 
-        public static String ToString(DateTime dateTime, DateTimeFormat format)
+        public static String ToString(this DateTime dateTime, DateTimeFormat format)
         {
             CultureInfo culture = CultureInfo.CurrentCulture;
             return dateTime.ToString(GetDateFormatStringCore(culture, format), culture);

@@ -1,13 +1,34 @@
 using System;
 
 namespace Meldanix.Common.Core.Model.PlatterManagement {
-    public class DocumentTypeModel {
-        public long DocumentTypeGroupId { get; set; }
-        public long DocumentTypeId { get; set; }
-        public string DocumentTypeName { get; set; }
-        public long DocumentTypeNum { get; set; }
-        public long FileTypeId { get; set; }
-        public object RespectCustomFileTypes { get; set; }
-        public object WhiteListFileTypeIds { get; set; }
+    public class DocumentTypeModel : ModelBase {
+        public long DocumentTypeGroupId {
+            get { return GetValue<long>("DocumentTypeGroupId"); }
+            set { SetValue("DocumentTypeGroupId", value); }
+        }
+        public long DocumentTypeId {
+            get { return GetValue<long>("DocumentTypeId"); }
+            set { SetValue("DocumentTypeId", value); }
+        }
+        public string DocumentTypeName {
+            get { return GetValue<string>("DocumentTypeName"); }
+            set { SetValue("DocumentTypeName", value); }
+        }
+        public long DocumentTypeNum {
+            get { return GetValue<long>("DocumentTypeNum"); }
+            set { SetValue("DocumentTypeNum", value); }
+        }
+        public long FileTypeId {
+            get { return GetValue<long>("FileTypeId"); }
+            set { SetValue("FileTypeId", value); }
+        }
+        public object RespectCustomFileTypes {
+            get { return GetValue<object>("RespectCustomFileTypes"); }
+            set { SetValue("RespectCustomFileTypes", value); }
+        }
+        public object WhiteListFileTypeIds {
+            get { return GetValue<object>("WhiteListFileTypeIds"); }
+            set { SetValue("WhiteListFileTypeIds", value); }
+        }
     }
 }

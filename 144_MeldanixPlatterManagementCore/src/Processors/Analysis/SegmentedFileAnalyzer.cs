@@ -134,7 +134,7 @@ namespace Meldanix.PlatterManagement.Core.Processors.Analysis
 
                     // Only the hashes that were produced are compared; with one or no successful
                     // reads the result depends on how CompareInfo treats short lists.
-                    AnalysisInfoMatch compareResult = AnalysisInfo.CompareInfo(infos.ToList());
+                    ComparisonResult compareResult = AnalysisInfo.CompareInfo(infos.ToList());
                     if (!compareResult.AllMatch)
                     {
                         jobState.FailedFiles.Add(new AnalysisHistoryDetails(fileState.FileID.FilePath, 0, AnalysisErrorType.NoMatch, false,

@@ -3,6 +3,7 @@ using System.Linq;
 using Meldanix.Common.Core.Model.PlatterManagement;
 using Meldanix.PlatterManagement.Core.Locking;
 using Meldanix.PlatterManagement.DataAccess.Interfaces;
+using Schema = FenteLor;
 
 namespace Meldanix.PlatterManagement.Core.Processors.DiskGroupMigration
 {

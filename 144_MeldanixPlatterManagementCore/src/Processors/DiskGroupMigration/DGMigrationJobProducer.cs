@@ -4,6 +4,7 @@ using System.Linq;
 using System.Threading;
 using Meldanix.Common.Core.Model.PlatterManagement;
 using Meldanix.PlatterManagement.DataAccess.Interfaces;
+using Schema = FenteLor;
 
 namespace Meldanix.PlatterManagement.Core.Processors.DiskGroupMigration
 {
@@ -84,7 +85,7 @@ namespace Meldanix.PlatterManagement.Core.Processors.DiskGroupMigration
             {
                 // Queued file numbers come from a buffered key provider, so a large selection does
                 // not fetch a key per row.
-                Utility.BufferableMaxNumKeyProvider queuedFileKeyProvider = new Utility.BufferableMaxNumKeyProvider( _context, Schema.LegacyKeys.DGMigrationQueuedFileNum, true );
+                Utility.BufferableMaxNumKeyProvider queuedFileKeyProvider = new Utility.BufferableMaxNumKeyProvider( _context, Schema.LegacyKeys.DBQueuedFileNum, true );
                 foreach ( Schema.itemdatapage page in results.Results )
                 {
                     if ( cancellationToken.IsCancellationRequested )

@@ -55,7 +55,7 @@ namespace Meldanix.PlatterManagement.Core.StorageImpl.FileNet
 			// check.
 			if (path == null) throw new PlatterManagementException("Internal error obtaining FileNet access path");
 
-			return context.Factory.GetFileAccessImpl().Exists(context.Logger, filePath, path._key, isForeignStorage: true);
+			return context.Factory.GetFileAccessImpl().Exists(context.Logger, filePath, path._key);
 		}
 
 		/// <summary>

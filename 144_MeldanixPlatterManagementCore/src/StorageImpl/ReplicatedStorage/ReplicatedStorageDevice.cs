@@ -226,7 +226,7 @@ namespace Meldanix.PlatterManagement.Core.StorageImpl.ReplicatedStorage
         private bool UseFakeReplication(DGCopyID dgcopy)
         {
             CloudServer targetServer = FindCloudServer(dgcopy);
-            return targetServer != null && (CloudServerType)targetServer.ServerType == CloudServerType.Fake;
+            return targetServer != null && targetServer.ServerType == StorageSystem.ReplicationFake;
         }
 
         private string GetFakeReplPathForFile(DGPhysicalFileID fileID)

@@ -13,6 +13,8 @@ using System.Threading;
 
 namespace Meldanix.PlatterManagement.Core.Processors.DiskGroupMigration.FileMigrationStrategies
 {
+    using IPageData = Meldanix.PlatterManagement.Dependencies.IPageData;
+
     /// <summary>
     /// Splits a multipage TIFF into single page TIFFs on the destination disk group and remaps the
     /// document's pages to them. Only the first referencing page's document is locked and read.
