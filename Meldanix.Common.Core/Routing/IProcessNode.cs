@@ -1,6 +1,10 @@
 namespace Meldanix.Common.Core.Routing
 {
-    public interface IProcessNode
+    /// <summary>
+    /// A node (step) of a scan process; edges name it by its ID.
+    /// </summary>
+    public interface IProcessNode : IProcessItem
     {
+        long ID { get; }
     }
 }

@@ -1338,7 +1338,7 @@ namespace Meldanix.Core.Data
         {
             var result = new List<KeyValuePair<FenteLor.lcstate, FenteLor.lifecycle>>();
             var states = _getUnityLBStatesForMemberIDQuery.ExecuteList(
-                NewDataOperation(), userID, (int)AssignmentType.User);
+                NewDataOperation(), userID, (int)Meldanix.Workflow.LoadBalancer.LoadBalanceMemberType.User);
             foreach (var rs in states)
             {
                 var state = (FenteLor.lcstate)rs.GetDataObject<FenteLor.lcstate>();

@@ -162,12 +162,12 @@ namespace Meldanix.Core.Media.Data
 			bool isTaskSetup = false;
 			int notActiveTasksCount = 0;
 
-			mediaUploadJob = dataAccess.GetSchedulerJobByTaskType((long)SchedulerTask.MediaUpload);
+			mediaUploadJob = dataAccess.GetSchedulerJobByTaskType((long)Meldanix.Common.Core.Scheduler.Enumerations.SchedulerTaskType.TwistageUploadTask);
 			if (mediaUploadJob != null && (!mediaUploadJob.IsEmpty))
 			{
 				foreach (schedulerjob job in mediaUploadJob)
 				{
-					if (job.jobstatus == (long)SchedulerJobStatus.OnHold || job.jobstatus == (long)SchedulerJobStatus.Task_Finished)
+					if (job.jobstatus == (long)Meldanix.Common.Core.Scheduler.Enumerations.JobStatus.OnHold || job.jobstatus == (long)Meldanix.Common.Core.Scheduler.Enumerations.JobStatus.Done)
 					{
 						notActiveTasksCount++;
 					}

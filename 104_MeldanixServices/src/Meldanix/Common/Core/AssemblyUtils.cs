@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 
 namespace Meldanix.Common.Core
 {
@@ -28,6 +29,14 @@ namespace Meldanix.Common.Core
             }
             fullPath = assemblyFileName;
             return false;
+        }
+
+        /// <summary>
+        /// The file the assembly was loaded from (its code base, not a shadow copy).
+        /// </summary>
+        public static FileInfo FindAssemblyFile(this Assembly assembly)
+        {
+            return new FileInfo(new Uri(assembly.CodeBase).LocalPath);
         }
 
         private static IEnumerable<string> SearchDirectories()
