@@ -31,6 +31,11 @@ namespace Meldanix.Common.Core.ChangeControl {
             get { return _values.Keys; }
         }
 
+        /// <summary>The row's columns with their values.</summary>
+        public IEnumerable<ColumnValue> ColumnValues {
+            get { return _values.Select(value => new ColumnValue(value.Key, value.Value)); }
+        }
+
         public bool ContainsColumn(string columnName) {
             return columnName != null && _values.ContainsKey(columnName);
         }

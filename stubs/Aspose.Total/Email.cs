@@ -1,6 +1,6 @@
 // Stand-in for Aspose.Email's MHTML save options: which parts to write and the header templates by name;
 // and for its mail message (the addresses, subject, bodies, priority, headers, attachments and linked
-// resources a caller sets) and its load and save options. No message can be read or written here: the
+// resources a caller sets, an attachment's or linked resource's content type, saving and disposing its content) and its load and save options. No message can be read or written here: the
 // stand-in does no conversion, and those calls throw.
 using System;
 using System.Collections.Generic;
@@ -92,6 +92,7 @@ namespace Aspose.Email
             ContentStream = contentStream;
             Name = name;
             MediaType = mediaType;
+            ContentType = new System.Net.Mime.ContentType(mediaType ?? "application/octet-stream") { Name = name };
         }
 
         public Attachment(string fileName)
@@ -104,6 +105,28 @@ namespace Aspose.Email
         public string Name { get; }
 
         public string MediaType { get; }
+
+        public System.Net.Mime.ContentType ContentType { get; }
+
+        /// <summary>Writes the content to the stream, from its start where it can seek.</summary>
+        public void Save(Stream stream)
+        {
+            SaveContent(ContentStream, stream);
+        }
+
+        public void Dispose()
+        {
+            ContentStream.Dispose();
+        }
+
+        internal static void SaveContent(Stream content, Stream stream)
+        {
+            if (content.CanSeek)
+            {
+                content.Position = 0;
+            }
+            content.CopyTo(stream);
+        }
     }
 
     public class AttachmentCollection : List<Attachment>
@@ -116,6 +139,7 @@ namespace Aspose.Email
         {
             ContentStream = contentStream;
             MediaType = mediaType;
+            ContentType = new System.Net.Mime.ContentType(mediaType ?? "application/octet-stream");
         }
 
         public Stream ContentStream { get; }
@@ -123,6 +147,18 @@ namespace Aspose.Email
         public string MediaType { get; }
 
         public string ContentId { get; set; }
+
+        public System.Net.Mime.ContentType ContentType { get; }
+
+        public void Save(Stream stream)
+        {
+            Attachment.SaveContent(ContentStream, stream);
+        }
+
+        public void Dispose()
+        {
+            ContentStream.Dispose();
+        }
     }
 
     public class LinkedResourceCollection : List<LinkedResource>

@@ -22,7 +22,7 @@ namespace Meldanix.Core.Audit
     /// The purpose of this class is to allow the code necessary to log audit items to the database
     /// while allowing a stong type in all subclasses.  There has been no included functionality
     /// where this class would have to have knowledge of the type that it is working with.</remarks>
-    public abstract class DBAuditBase<T> : ICoreSessionState, IDatasourceState where T : DataObject,
+    public abstract class DBAuditBase<T> : ICoreSessionState, IDatasourceState, IDBAudit where T : DataObject,
         new()
     {
         #region Member variables

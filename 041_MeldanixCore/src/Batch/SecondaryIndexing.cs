@@ -42,7 +42,7 @@ namespace Meldanix.Core.Batch
             // as a keyword type ID.
             foreach (FormField formField in formTemplate.Fields)
             {
-                if (formField.FieldSource == FieldSource.Data)
+                if (formField.FieldSource == (long)FieldSource.Data)
                 {
                     FieldValue fullValue;
                     // The return value is ignored. A field missing from the XML gives a null
@@ -86,7 +86,7 @@ namespace Meldanix.Core.Batch
                 List<RepeaterItem> fieldValues;
                 // Repeater rows are read only for data-sourced repeaters that the XML actually
                 // holds values for.
-                if (formFieldRepeater.FieldSource == FieldSource.Data && dataInput.TryGetRepeaterValues(formFieldRepeater, out id, out fieldValues))
+                if (formFieldRepeater.FieldSource == (long)FieldSource.Data && dataInput.TryGetRepeaterValues(formFieldRepeater, out id, out fieldValues))
                 {
                     if (fieldValues != null)
                     {
@@ -412,7 +412,7 @@ namespace Meldanix.Core.Batch
 
             // Masked output is used only when the field has a mask and its keyword type stores the
             // mask. Otherwise values are normalized without punctuation.
-            if (field is FormField && field.FieldSource == FieldSource.Data && !string.IsNullOrEmpty(field.Mask))
+            if (field is FormField && field.FieldSource == (long)FieldSource.Data && !string.IsNullOrEmpty(field.Mask))
             {
                 // set mask preference for punctuation fields
                 long kwType = Convert.ToInt64(field.FieldSourceParameter);

@@ -24,7 +24,7 @@ namespace Meldanix.Core.ShareBase
         /// <param name="dataSourceName">The name of the data source.</param>
         public ShareBaseCryptographyService(string dataSourceName)
         {
-            _cryptoHelper = CryptoHelper.CreateCryptoHelper(dataSourceName, CryptoContext.ShareBase);
+            _cryptoHelper = CryptoHelper.CreateCryptoHelper(dataSourceName, CryptoContext.sharebaseprofile_authtoken);
             _properties = new Dictionary<string, object>()
             {
                 { "Context", "ShareBaseCryptographyService" }

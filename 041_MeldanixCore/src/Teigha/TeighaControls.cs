@@ -5,6 +5,8 @@ using Teigha.TD;
 
 namespace Meldanix.Core.Teigha
 {
+    using Globals = global::Teigha.Core.Globals;
+
     /// <summary>
     ///  Singleton pattern for a class that handles Teigha Initialization and Un-initialization logic
     /// </summary>

@@ -6,6 +6,8 @@ using Meldanix.Logging;
 
 namespace Meldanix.Core.Teigha
 {
+    using Globals = global::Teigha.Core.Globals;
+
     internal class TeighaPDFExport : IDisposable
     {
         OdPdfExport _Export;

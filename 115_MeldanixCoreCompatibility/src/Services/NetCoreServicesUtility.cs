@@ -23,6 +23,7 @@ namespace Meldanix.Core.Compatibility.Services
     using Keyword = Meldanix.Common.Core.Keywords.Keyword;
     using KeywordList = Meldanix.Common.Core.Keywords.KeywordList;
     using KeywordType = Meldanix.Common.Core.Keywords.KeywordType;
+    using BatchStatus = Meldanix.Common.Core.BatchStatus;
 
     /// <summary>
     /// Utility methods for Services API interfaces.

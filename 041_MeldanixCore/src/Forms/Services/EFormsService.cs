@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using Meldanix.Common.Core;
+using Meldanix.Common.Core.Keywords;
 using Meldanix.Common.Forms;
 using Meldanix.Core.Forms.Models;
 using Meldanix.Core.Keysets;
