@@ -42,7 +42,7 @@ namespace Meldanix.Core.Infrastructure
         /// Query to update a credential object based on its name
         /// </summary>
         private static readonly Meldanix.Data.IModifierQuery _credentialQueryUpdateByName =
-            Data.Update<mpcredential>
+            Meldanix.Data.Update<mpcredential>
                 .Set.Column(mpcredential.Columns.MPAUTHPASSWORD).Equals.Value
                         .Column(mpcredential.Columns.MPINITVECTOR).Equals.Value
                 .Where.Column(mpcredential.Columns.MPAUTHNAME).Equals.Value
@@ -51,7 +51,7 @@ namespace Meldanix.Core.Infrastructure
         /// Query to update a credential object for the media
         /// </summary>
         private static readonly Meldanix.Data.IModifierQuery _credentialQueryClearForAllMediaPublishers =
-            Data.Update<mpcredential>
+            Meldanix.Data.Update<mpcredential>
                 .Set.Column(mpcredential.Columns.MPAUTHPASSWORD).Equals.Value
                         .Column(mpcredential.Columns.MPINITVECTOR).Equals.Value
                 .Where.Column(mpcredential.Columns.MPCREDENTIALNUM).InQuery

@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
 using Newtonsoft.Json;
 using RestSharp;
     
@@ -11,6 +13,14 @@ namespace Meldanix.SMS.SDK
     {
         private const string UNDEFINED = "undefined";
 
+        ///<summary>Sends a RestSharp request as a PUT</summary>
+        ///<param name="client">RestSharp client instance</param>
+        ///<param name="request">RestSharp request instance</param>
+        ///<returns>The response</returns>
+        public static Task<IRestResponse> ExecutePutTaskAsync(this IRestClient client, IRestRequest request)
+        {
+            return client.ExecuteTaskAsync(request, CancellationToken.None, Method.PUT);
+        }
         ///<summary>Sets the HTTP method for a RestSharp request</summary>
         ///<param name="request">RestSharp request instance</param>
         ///<param name="method">The HTTP method to set</param>
