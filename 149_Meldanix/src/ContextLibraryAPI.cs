@@ -427,6 +427,10 @@ namespace Meldanix
     public enum DocumentStatus : long
     {
         Active = 0,
+        /// <summary>
+        /// A stored composite (compound) document: active, as the composite document context reads it.
+        /// </summary>
+        NVF_COMP = Active,
         Unidentified = 1,
         NeedsAttention = 2,
         NeedsAttentionUnidentified = 3,

@@ -333,9 +333,10 @@ namespace Meldanix.Data
         /// </summary>
         /// <param name="dataObject">DataObject to insert into table.</param>
         /// <param name="overrideMaxNumKey"></param>
+        /// <param name="failOnConstraintViolation">False to have a unique constraint violation give false instead of an exception.</param>
         /// <returns>True if the insert statement succeeded; otherwise false.</returns>
         /// <exception cref="Meldanix.Data.DataObjectException" />
-        public virtual bool Insert<T>(T dataObject, bool overrideMaxNumKey = false) where T : DataObject
+        public virtual bool Insert<T>(T dataObject, bool overrideMaxNumKey = false, bool failOnConstraintViolation = true) where T : DataObject
         {
             Guard.VerifyArgumentNotNull(dataObject);
 
@@ -352,7 +353,15 @@ namespace Meldanix.Data
             CompiledQuery executionCompiledQuery = loggedCompiledQuery.GetCompiledQuery(Enumerable.Empty<object>(), false);
             // A zero row count is reported as failure and leaves the object marked new and dirty,
             // so it can be retried as an insert.
-            bool success = ExecuteNonQuery(loggedCompiledQuery, executionCompiledQuery) != 0;
+            bool success;
+            try
+            {
+                success = ExecuteNonQuery(loggedCompiledQuery, executionCompiledQuery) != 0;
+            }
+            catch (Meldanix.Data.Exceptions.DatabaseException exception) when (!failOnConstraintViolation && exception.ContainsNativeErrorCode(Meldanix.Data.Exceptions.DatabaseExceptionCode.UniqueConstraintViolated))
+            {
+                success = false;
+            }
             if (success)
             {
                 IDataState dataState = dataObject;

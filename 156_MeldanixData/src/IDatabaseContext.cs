@@ -26,8 +26,9 @@ namespace Meldanix.Data
         long ExecuteCount(IQuery query, params object[] parameters);
 
         /// <summary>
-        /// Inserts the data object's values into its table.
+        /// Inserts the data object's values into its table; with failOnConstraintViolation false, a
+        /// row that breaks a unique constraint gives false instead of an exception.
         /// </summary>
-        bool Insert<T>(T dataObject, bool overrideMaxNumKey = false) where T : DataObject;
+        bool Insert<T>(T dataObject, bool overrideMaxNumKey = false, bool failOnConstraintViolation = true) where T : DataObject;
     }
 }
