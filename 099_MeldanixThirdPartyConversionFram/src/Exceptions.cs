@@ -12,10 +12,10 @@ namespace Meldanix.ThirdPartyConversionFramework.Common
         public string OriginalExceptionType { get; }
         public long OriginalErrorCode { get; }
 
-        public ExceptionFromWorker(TPCFActionResult errorResult) : base(errorResult.ErrorMessage)
+        public ExceptionFromWorker(TPCFActionResult commandResult) : base(commandResult.ErrorMessage)
         {
-            OriginalExceptionType = errorResult.ExceptionType;
-            OriginalErrorCode = errorResult.ErrorCode;
+            OriginalExceptionType = commandResult.ExceptionType;
+            OriginalErrorCode = commandResult.ErrorCode;
         }
     }
 

@@ -257,7 +257,7 @@ namespace Meldanix.Core.DataAccessAdapter
             foreach (QueryDisplayItem dispItem in displayItems)
             {
                 cqquerytokens token = new cqquerytokens();
-                token.tokentype = (long)CustomQueryTokenType.CustomQueryToken;
+                token.tokentype = (long)CustomQueryToken.TokenType.DisplayColumn;
                 token.cqnum = query.ID;
                 if (dispItem.UseCustomHeading)
                 {
@@ -317,7 +317,7 @@ namespace Meldanix.Core.DataAccessAdapter
             foreach (object sortItem in sortItems)
             {
                 cqquerytokens token = new cqquerytokens();
-                token.tokentype = (long)CustomQueryTokenType.QuerySearchToken;
+                token.tokentype = (long)CustomQueryToken.TokenType.Sort;
                 token.cqnum = query.ID;
                 token.idchar3 = i.ToString();
                 token.idchar4 = String.Empty;
