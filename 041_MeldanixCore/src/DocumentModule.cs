@@ -8,7 +8,7 @@ namespace Meldanix.Core
   /// <summary>
   /// Module class for Document operations.
   /// </summary>
-  public class DocumentModule : Public.IDocumentModule
+  public class DocumentModule : IDocumentModule
   {
     private Session _session;
     private bool _fileTypeChanged;
