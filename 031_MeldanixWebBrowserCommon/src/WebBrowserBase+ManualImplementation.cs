@@ -1,5 +1,6 @@
 using System;
 using Meldanix.WebBrowser.HtmlObjects;
+using Meldanix.WebBrowser.Common.MessageHandler;
 using CefSharp;
 using CefSharp.Internals;
 
@@ -13,6 +14,61 @@ namespace Meldanix.WebBrowser.Common
         /// </summary>
         protected WebBrowserBase()
         { 
+        }
+
+        private WebBrowserResourceRequestHandler _resourceRequestHandler;
+        private WebBrowserRequestHandler _requestHandler;
+
+        public bool CanExecuteJavascriptInMainFrame => ChromiumWebBrowserInstance.CanExecuteJavascriptInMainFrame;
+
+        public void Reload()
+        {
+            ChromiumWebBrowserInstance.Reload();
+        }
+
+        /// <summary>
+        /// Hooks the control's load events and gives it the request and render-process handlers
+        /// that raise FormSubmit, BeforeNavigate, RenderProcessTerminated and JavaScriptException.
+        /// </summary>
+        protected virtual void AttachHandlers()
+        {
+            ChromiumWebBrowserInstance.LoadingStateChanged += ChromiumWebBrowserInstance_LoadingStateChanged;
+            ChromiumWebBrowserInstance.FrameLoadStart += ChromiumWebBrowserInstance_FrameLoadStart;
+            ChromiumWebBrowserInstance.FrameLoadEnd += ChromiumWebBrowserInstance_FrameLoadEnd;
+
+            _resourceRequestHandler = new WebBrowserResourceRequestHandler(DisableCache);
+            _resourceRequestHandler.FormSubmit += OnFormSubmit;
+            _requestHandler = new WebBrowserRequestHandler(_resourceRequestHandler);
+            _requestHandler.BeforeNavigate += OnBeforeNavigate;
+            _requestHandler.RenderProcessTerminated += OnRenderProcessTerminated;
+            ChromiumWebBrowserInstance.RequestHandler = _requestHandler;
+            ChromiumWebBrowserInstance.RenderProcessMessageHandler = new RenderProcessMessageHandler(this, OnFocusedDOMNodeChanged);
+        }
+
+        protected virtual void RemoveHandlers()
+        {
+            ChromiumWebBrowserInstance.LoadingStateChanged -= ChromiumWebBrowserInstance_LoadingStateChanged;
+            ChromiumWebBrowserInstance.FrameLoadStart -= ChromiumWebBrowserInstance_FrameLoadStart;
+            ChromiumWebBrowserInstance.FrameLoadEnd -= ChromiumWebBrowserInstance_FrameLoadEnd;
+
+            _resourceRequestHandler.FormSubmit -= OnFormSubmit;
+            _requestHandler.BeforeNavigate -= OnBeforeNavigate;
+            _requestHandler.RenderProcessTerminated -= OnRenderProcessTerminated;
+            ChromiumWebBrowserInstance.RequestHandler = null;
+            ChromiumWebBrowserInstance.RenderProcessMessageHandler = null;
+        }
+
+        /// <summary>
+        /// The script's result; a failed evaluation throws with the browser's message.
+        /// </summary>
+        private static object GetJavascriptResponseResult(JavascriptResponse javaScriptResponse)
+        {
+            if (!javaScriptResponse.Success)
+            {
+                throw new Exception(javaScriptResponse.Message);
+            }
+
+            return javaScriptResponse.Result;
         }
     }
 }

@@ -288,7 +288,7 @@ namespace Meldanix.WebBrowser.Common
         public abstract Size Size { get; set; }
 
         /// <summary> The address to navigate to . </summary>
-        public string Address { set { _isDocumentUnloading = true; SetAddress(value);  } }
+        public string Address { get { return ChromiumWebBrowserInstance.Address; } set { _isDocumentUnloading = true; SetAddress(value);  } }
         /// <summary>
         /// The Address setter marks the document as unloading before calling this.
         /// AreHtmlProxiesLoaded therefore reports false until the next main-frame load end.

@@ -13,5 +13,14 @@ namespace Meldanix.WebBrowser.HtmlObjects
         {
             return browser.RunScriptAsync("(function () {" + proxyText + "})();", timeSpan);
         }
+
+        /// <summary>
+        /// The CefSharp margin type that the member's MarginType attribute names.
+        /// </summary>
+        public static CefSharp.CefPdfPrintMarginType GetCefMarginTypeFromWrapper(Common.MarginType marginType)
+        {
+            var field = typeof(Common.MarginType).GetField(marginType.ToString());
+            return ((Common.MarginTypeAttribute)Attribute.GetCustomAttribute(field, typeof(Common.MarginTypeAttribute))).CefMarginType;
+        }
     }
 }

@@ -111,7 +111,7 @@ namespace Meldanix.WebBrowser.Common.DomainProxy
     protected void OnLoadingStateChanged(object sender, LoadStateChangedEventArgs args)
     {
       _remoteWebBrowser.OnLoadingStateChanged(
-        args.IsLoading, args.CanGoBack, args.CanGoForward, args.CanGoForward);
+        args.IsLoading, args.CanGoBack, args.CanGoForward, args.CanReload);
     }
 
     /// <summary>
