@@ -54,7 +54,7 @@ namespace Meldanix.Rendering.Chromium
                     case BrowserCommand.RunScript:
                         await RunScriptAsync(props.BrowserRunScriptProperties, props.GUID);
                         break;
-                    case BrowserCommand.Screenshot:
+                    case BrowserCommand.ScreenshotPNG:
                         await ScreenshotAsync(props.BrowserWriteFileProperties, props.GUID);
                         break;
                     case BrowserCommand.PrintToPDF:
@@ -178,7 +178,7 @@ namespace Meldanix.Rendering.Chromium
                 await browser.LoadingStateChangedCompletionTask;
                 // A false result is only logged; it does not set Response.Error, so the caller
                 // sees success either way.
-                bool result = await browser.PrintToPDFAsync(props.TempFileForWrite, false, false, true, MarginType.DefaultMargin);
+                bool result = await browser.PrintToPDFAsync(props.TempFileForWrite, false, false, true, MarginType.Default);
                 if (result)
                 {
                     WebBrowserServiceLogging.LogInformationMessage("Unity Form Print Successful.");
