@@ -59,15 +59,11 @@ namespace Meldanix.WebBrowser.Common
         }
 
         /// <summary>
-        /// The script's result; a failed evaluation throws with the browser's message.
+        /// The script's result. A failed evaluation has none and gives null: the main-frame load
+        /// end runs the proxy scripts without a catch, so a throw there would end the process.
         /// </summary>
         private static object GetJavascriptResponseResult(JavascriptResponse javaScriptResponse)
         {
-            if (!javaScriptResponse.Success)
-            {
-                throw new Exception(javaScriptResponse.Message);
-            }
-
             return javaScriptResponse.Result;
         }
     }

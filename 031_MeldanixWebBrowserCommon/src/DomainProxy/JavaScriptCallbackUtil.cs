@@ -1,4 +1,3 @@
-using System;
 using System.Threading.Tasks;
 using CefSharp;
 
@@ -10,17 +9,11 @@ namespace Meldanix.WebBrowser.Common.DomainProxy
     internal static class JavaScriptCallbackUtil
     {
         /// <summary>
-        /// The callback's result; a failed call throws with the browser's message.
+        /// The callback's result; a failed call has none and gives null, as scripts do.
         /// </summary>
         public static async Task<object> ExecuteJavaScriptCallbackAsync(IJavascriptCallback callback, object[] parameters)
         {
-            var response = await callback.ExecuteAsync(parameters).ConfigureAwait(false);
-            if (!response.Success)
-            {
-                throw new Exception(response.Message);
-            }
-
-            return response.Result;
+            return (await callback.ExecuteAsync(parameters).ConfigureAwait(false)).Result;
         }
     }
 }
