@@ -61,22 +61,32 @@ namespace NamedPipeCore
                     }
 
                     NamedPipeLogger.LogDebugMessage($"NamedPipeServer [{_pipeName}] creating pipe.");
-                    pipeStream = new NamedPipeServerStream(
-                        _pipeName,
-                        PipeDirection.InOut,
-                        NamedPipeServerStream.MaxAllowedServerInstances,
-                        PipeTransmissionMode.Byte,
-                        PipeOptions.Asynchronous,
-                        0,
-                        0,
-                        null,
-                        HandleInheritability.Inheritable,
-                        PipeAccessRights.ChangePermissions);
-                    NamedPipeLogger.LogDebugMessage($"NamedPipeServer [{_pipeName}] pipe created.");
+                    // Pipe security (access rights and rules) exists only on Windows; elsewhere
+                    // (Mono on Unix) the pipe is a socket that the file system's rights guard.
+                    if (Environment.OSVersion.Platform != PlatformID.Win32NT)
+                    {
+                        pipeStream = new NamedPipeServerStream(_pipeName, PipeDirection.InOut,
+                            NamedPipeServerStream.MaxAllowedServerInstances, PipeTransmissionMode.Byte, PipeOptions.Asynchronous);
+                    }
+                    else
+                    {
+                        pipeStream = new NamedPipeServerStream(
+                            _pipeName,
+                            PipeDirection.InOut,
+                            NamedPipeServerStream.MaxAllowedServerInstances,
+                            PipeTransmissionMode.Byte,
+                            PipeOptions.Asynchronous,
+                            0,
+                            0,
+                            null,
+                            HandleInheritability.Inheritable,
+                            PipeAccessRights.ChangePermissions);
 
-                    var ps = pipeStream.GetAccessControl();
-                    ps.AddAccessRule(_par);
-                    pipeStream.SetAccessControl(ps);
+                        var ps = pipeStream.GetAccessControl();
+                        ps.AddAccessRule(_par);
+                        pipeStream.SetAccessControl(ps);
+                    }
+                    NamedPipeLogger.LogDebugMessage($"NamedPipeServer [{_pipeName}] pipe created.");
 
                     Console.WriteLine("Waiting for connection");
                     NamedPipeLogger.LogDebugMessage($"NamedPipeServer [{_pipeName}] waiting for connection.");
