@@ -778,5 +778,6 @@ namespace Meldanix
         PURGE__SUBSYSTEM_RENDERING = 496,
         PURGE__SUBSYSTEM_WORKFLOW = 497,
         PURGE__SUBSYSTEM_BATCH_OPTIONAL = 498,
+        RenditionTools = 499,
     }
 }
