@@ -1,8 +1,6 @@
 using System;
-using System.IO.Pipes;
-using System.Net;
-using System.Text;
-using NamedPipeCore.IO;
+using System.Threading;
+using NamedPipeCore;
 using Xunit;
 
 namespace Meldanix.Tests.Infrastructure
@@ -15,26 +13,26 @@ namespace Meldanix.Tests.Infrastructure
             public int Page { get; set; }
         }
 
-        // PipeStreamWriter waits for the pipe to drain, which Mono on Linux does not support, so the
-        // frame it writes (a big-endian length, then UTF-16 JSON) is written here by hand.
+        // The rendering services' transport: a NamedPipeServer answers each framed request on the
+        // connection it came in on, as 023, 039 and 114 do.
         [Fact]
-        public void AFramedObjectIsReadBackWholeAndAClosedPipeGivesNull()
+        public void ARequestSentOverTheNamedPipeIsAnsweredWhole()
         {
-            using (var server = new AnonymousPipeServerStream(PipeDirection.Out))
-            using (var client = new AnonymousPipeClientStream(PipeDirection.In, server.ClientSafePipeHandle))
+            string pipeName = "meldanix-test-" + Guid.NewGuid().ToString("N");
+            var server = new NamedPipeServer<RenderRequest, RenderRequest>(pipeName,
+                (connection, request) => connection.PushMessage(new RenderRequest { Path = request.Path, Page = request.Page + 1 }));
+            var serverThread = new Thread(server.Start) { IsBackground = true };
+            serverThread.Start();
+
+            using (var client = new NamedPipeClient<RenderRequest, RenderRequest>(pipeName, "."))
             {
-                var reader = new PipeStreamReader<RenderRequest>(client);
-                var json = Encoding.Unicode.GetBytes("{\"Path\":\"c:\\\\docs\\\\page 1.tif\",\"Page\":3}");
-                var length = BitConverter.GetBytes(IPAddress.HostToNetworkOrder(json.Length));
-                server.Write(length, 0, length.Length);
-                server.Write(json, 0, json.Length);
+                client.Start();
+                Assert.True(client.PushMessage(new RenderRequest { Path = @"c:\docs\page 1.tif", Page = 3 }).Result);
 
-                var read = reader.ReadObject().Result;
-                server.Dispose();
+                RenderRequest answer = client.GetMessage().Result;
 
-                Assert.Equal(@"c:\docs\page 1.tif", read.Path);
-                Assert.Equal(3, read.Page);
-                Assert.Null(reader.ReadObject().Result);
+                Assert.Equal(@"c:\docs\page 1.tif", answer.Path);
+                Assert.Equal(4, answer.Page);
             }
         }
     }
