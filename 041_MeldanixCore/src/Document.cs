@@ -41,6 +41,14 @@ namespace Meldanix.Core
     public abstract class Document : KeywordContainerCore<itemdata>, IDocument, IWorkItemWithKeywords, ILockable, IEquatable<IWorkItem>, IDocumentDataObject, IEquatable<Document>, IAutoNameable, Batch.ICaptureCoreDocument
     {
         /// <summary>
+        /// The document privilege values under the name workflow's security clearances read them.
+        /// </summary>
+        public static class Privileges
+        {
+            public const DocumentPrivilege None = DocumentPrivilege.None;
+        }
+
+        /// <summary>
         /// The reason stored with a document lock (doclock.lockreason). Locks of records
         /// management (reason 1) are dropped when no records management licence is present.
         /// </summary>

@@ -7,6 +7,7 @@ namespace Meldanix.Workflow {
     /// 0 means the item is not owned. System marks ownership held by the system.
     /// </summary>
     None = 0,
+    NotOwned = None,
     Suspended = 1,
     Active = 2,
     System = 3,

@@ -13,5 +13,10 @@ namespace Meldanix.Workflow {
     /// settings).
     /// </summary>
     Filename = AllRecords,
+    /// <summary>
+    /// The name workflow's keyword record rule gives the search without keyword settings: any
+    /// non-blank record of the type passes.
+    /// </summary>
+    Exists = AllRecords,
   }
 }

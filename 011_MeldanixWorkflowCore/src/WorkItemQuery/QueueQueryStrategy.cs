@@ -11,6 +11,7 @@ using Meldanix.Workflow.Shared;
 using Meldanix.Workflow.WorkItemQuery;
 using Meldanix.Workflow.WorkItemQuery.TableInfo;
 using Meldanix.Workflow.CoreAbstractions;
+using KeywordType = Meldanix.Common.Core.Keywords.KeywordType;
 using ServiceProvider = Meldanix.Common.Core.ServiceProvider;
 
 namespace Meldanix.Workflow.Core.WorkItemQuery

@@ -44,6 +44,10 @@ namespace Meldanix.Keywords
         EnforceMasking = ForceMask,
         SecurityMask = ForceMask,
         Yes = ForceMask,
+        // The names workflow's keyword tasks use for not masking and for the default action.
+        No = ForceNoMask,
+        NoMask = ForceNoMask,
+        DoNotForce = Default,
         // Named by a caller; no caller or data gives its number.
         System = 13,
     }

@@ -40,6 +40,8 @@ namespace Meldanix.Workflow.LoadBalancer
         // The member type of a rules-based load balancing queue (120's default recipient check);
         // no code or data gives its number.
         RulesBased = 12,
+        // Workflow's queue query strategy: load-balanced coverage when the members are users.
+        AWFUser = Users,
     }
 
     /// <summary>

@@ -19,6 +19,12 @@ namespace Meldanix.Workflow.WAM
 		Property = 3,
 		// An unset configuration reads as 0; the rule then takes the current user.
 		NotConfigured = 0,
-		CurrentUser = Current
+		CurrentUser = Current,
+		// The names workflow's approval actions use: the session (resuming) user, the property
+		// bag value, and the unset configuration.
+		SessionUserID = Current,
+		ResumeUser = Current,
+		PropertyBag = Property,
+		Unknown = NotConfigured
 	}
 }

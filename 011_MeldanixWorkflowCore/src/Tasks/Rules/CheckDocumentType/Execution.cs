@@ -1,5 +1,4 @@
 using Meldanix.Logging;
-using Meldanix.Providers;
 using Meldanix.Workflow.PropertyBags;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Shared;
@@ -10,6 +9,9 @@ using System.Linq;
 
 namespace Meldanix.Workflow.Core.Tasks.Rules.CheckDocumentType
 {
+    // Inside the namespace, so that these interfaces win over the same names in namespace Meldanix.
+    using Meldanix.Providers;
+
     /// <summary>
     /// Rule task that returns True when the item's document type is one of the configured IDs or
     /// one of the types named in a property.

@@ -1,5 +1,4 @@
 using Meldanix.Logging;
-using Meldanix.Providers;
 using Meldanix.Workflow.PropertyBags;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Shared;
@@ -9,6 +8,9 @@ using System.Collections.Generic;
 
 namespace Meldanix.Workflow.Core.Tasks.Rules.CheckDocumentTypeGroup
 {
+    // Inside the namespace, so that these interfaces win over the same names in namespace Meldanix.
+    using Meldanix.Providers;
+
     /// <summary>
     /// Rule task that returns True when the document type's group is one of the configured groups
     /// or one of the groups named in a property.

@@ -1,6 +1,5 @@
 using System.Diagnostics.CodeAnalysis;
 using Meldanix.Keywords;
-using Meldanix.Providers;
 using Meldanix.Workflow.PropertyBags;
 using Meldanix.Workflow.Shared;
 using Meldanix.Workflow.Tasks;
@@ -8,6 +7,9 @@ using Meldanix.Workflow.Tasks.Rules.KeywordRecordExists;
 using Meldanix.Workflow.WorkItemQuery.Results;
 
 namespace Meldanix.Workflow.Core.Tasks.Rules.KeywordRecordExists {   
+    // Inside the namespace, so that these interfaces win over the same names in namespace Meldanix.
+    using Meldanix.Providers;
+
     /// <summary>
     /// Rule that tests whether the item has a non-blank keyword record of a configured type,
     /// optionally one that meets a value condition.

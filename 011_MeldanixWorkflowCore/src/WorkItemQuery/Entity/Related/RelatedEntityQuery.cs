@@ -14,6 +14,7 @@ using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Shared;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.WorkItemQuery.Results;
+using KeywordType = Meldanix.Common.Core.Keywords.KeywordType;
 using ServiceProvider = Meldanix.Common.Core.ServiceProvider;
 
 namespace Meldanix.Workflow.Core.WorkItemQuery.Entity.Related

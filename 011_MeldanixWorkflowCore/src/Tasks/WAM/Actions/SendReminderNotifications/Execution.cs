@@ -3,6 +3,7 @@ using Meldanix.Workflow.Providers;
 using Meldanix.Workflow.Shared;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.WAM.Actions.SendReminderNotifications;
+using Meldanix.Workflow.WAM;
 using System;
 
 namespace Meldanix.Workflow.Core.Tasks.WAM.Actions.SendReminderNotifications
