@@ -192,7 +192,7 @@ namespace Meldanix.Workflow.Core.Services
             // (which might detect a blocked usage of that option) if the user can change the setting.
             if (setOption && queue != null)
             {
-                return queue.CanUserSetQueueUserOption(session, option, isEnabled: true);
+                return queue.CanUserSetQueueUserOption(session, option, includeHiddenQueues: true);
             }
             return setOption;
         }

@@ -85,6 +85,12 @@ namespace Meldanix.Common.Core
             return true;
         }
 
+        public bool TryGetString(Format format, ref string value)
+        {
+            value = GetString(format);
+            return true;
+        }
+
         public string GetString(Format format)
         {
             switch (format)
