@@ -2026,6 +2026,31 @@ namespace Meldanix
         // Platter management reads the pages of a document it commits under both view privileges.
         ViewEdit = DocModify,
         ViewReadOnly = DocView,
+        // The names part 002's callers add to, override while reading a rendition, its pages,
+        // revisions and annotations, or while storing a new rendition.
+        Add = DocCreate,
+        Insert = DocCreate,
+        AddPage = DocModify,
+        OpenDocument = DocView,
+        AllowRead = DocView,
+        Selfbrowse = DocView,
+        ReadLast = DocView,
+        ViewConvert = DocView,
+        RENDER = DocView,
+        RETRIEVE_LATEST_REVISION_OF_DOCUMENT = DocView,
+        RenderingEntryPoint = DocView,
+        RemoteRenderingEntryPoint = DocView,
+        TransferTempFile = DocView,
+        GetRendition = DocView,
+        ReadRenditionPages = DocView,
+        BrowseSensitiveData = ViewUnmaskedDocument,
+        ReadRevision = ViewRevisions,
+        Revise = CreateDeleteRevisions,
+        CreateDocumentVersion = CreateVersions,
+        GetAnnotations = Annotation,
+        ViewAnnotations = Annotation,
+        CreateRenditionAndNewVersion = StoreDocumentRendition,
+        CreateRenditionNoNewVersion = StoreDocumentRendition,
     }
     
     public interface IKeysetData : ICoreObjectIndexedById

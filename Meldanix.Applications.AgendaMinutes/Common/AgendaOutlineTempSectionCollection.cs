@@ -1,11 +1,12 @@
 using System;
 using System.Collections.Generic;
+using Meldanix.Types;
 using Meldanix.Applications.AgendaMinutes.Common.Model;
 
 namespace Meldanix.Applications.AgendaMinutes.Common {
-    public class AgendaOutlineTempSectionCollection : List<AgendaOutlineTempSection> {
+    public class AgendaOutlineTempSectionCollection : AmModelListBase<AgendaOutlineTempSection> {
         public AgendaOutlineTempSectionCollection() { }
         public AgendaOutlineTempSectionCollection(IEnumerable<AgendaOutlineTempSection> collection) : base(collection) { }
-        public object BackingElementList { get; set; }
+        public AgendaOutlineTempSectionCollection(ElementList elements) : base(elements) { }
     }
 }

@@ -1,10 +1,11 @@
 using System;
 using System.Collections.Generic;
+using Meldanix.Types;
 
 namespace Meldanix.Applications.AgendaMinutes.Common.Model {
-    public class AgendaItemFieldTypeCollection : List<AgendaItemFieldType> {
+    public class AgendaItemFieldTypeCollection : AmModelListBase<AgendaItemFieldType> {
         public AgendaItemFieldTypeCollection() { }
         public AgendaItemFieldTypeCollection(IEnumerable<AgendaItemFieldType> collection) : base(collection) { }
-        public object BackingElementList { get; set; }
+        public AgendaItemFieldTypeCollection(ElementList elements) : base(elements) { }
     }
 }

@@ -21,6 +21,13 @@ namespace Meldanix.Applications.AgendaMinutes.Common.Model {
             }
         }
 
+        /// <summary>Adds the model unless the list already holds it.</summary>
+        public void TryAdd(TModel model) {
+            if (!Contains(model)) {
+                Add(model);
+            }
+        }
+
         /// <summary>The backing elements of the models, in list order.</summary>
         public ElementList BackingElementList {
             get {

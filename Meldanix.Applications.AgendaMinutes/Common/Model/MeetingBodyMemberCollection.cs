@@ -1,10 +1,11 @@
 using System;
 using System.Collections.Generic;
+using Meldanix.Types;
 
 namespace Meldanix.Applications.AgendaMinutes.Common.Model {
-    public class MeetingBodyMemberCollection : List<MeetingBodyMember> {
+    public class MeetingBodyMemberCollection : AmModelListBase<MeetingBodyMember> {
         public MeetingBodyMemberCollection() { }
         public MeetingBodyMemberCollection(IEnumerable<MeetingBodyMember> collection) : base(collection) { }
-        public object BackingElementList { get; set; }
+        public MeetingBodyMemberCollection(ElementList elements) : base(elements) { }
     }
 }
