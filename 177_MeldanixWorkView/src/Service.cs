@@ -88,6 +88,8 @@ namespace Meldanix.WorkView
         // Names the callers use; no caller or data shows their numbers, so they take unused ones.
         Global = 5,
         WorkView = 6,
+        // The Canvas tiles' name for a check bound to no module.
+        Unspecified = Unknown,
     }
 
     /// <summary>
