@@ -5,6 +5,6 @@ namespace Meldanix.Applications.AgendaMinutes.Common.Model {
         public override string TableName {
             get { return "amaitypextexttype"; }
         }
-        public bool FieldType { get; set; }
+        public long FieldType { get; set; }
     }
 }

@@ -5,6 +5,7 @@ namespace Meldanix.Applications.AgendaMinutes.Common.Model {
         public override string TableName {
             get { return "amsectiontext"; }
         }
+        public long AgendaSectionId { get; set; }
 
     }
 }

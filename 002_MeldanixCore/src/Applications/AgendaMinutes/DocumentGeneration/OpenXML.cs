@@ -151,7 +151,7 @@ namespace Meldanix.Core.Applications.AgendaMinutes.DocumentGeneration
             using (WordprocessingDocument wordprocessingDocument = WordprocessingDocument.Create(stream, WordprocessingDocumentType.Document))
             {
                 MainDocumentPart mainPart = wordprocessingDocument.AddMainDocumentPart();
-                mainPart.Document = new Document();
+                mainPart.Document = new DocumentFormat.OpenXml.Wordprocessing.Document();
                 mainPart.Document.AppendChild(new Body())
                     .AppendChild(new Paragraph())
                     .AppendChild(new Run())
