@@ -9,6 +9,7 @@ using Meldanix.Common.Core.Configuration;
 using System.Threading;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Routing;
+using Meldanix.Core.Routing.Processors;
 using Meldanix.Localization;
 using Convert = System.Convert;
 

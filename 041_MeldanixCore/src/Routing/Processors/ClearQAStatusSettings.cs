@@ -15,5 +15,12 @@ namespace Meldanix.Core.Routing.Processors
         RescanDocument = 0x08,
         RescanPage = 0x10,
         ScanAdditionalPages = 0x20,
+        // The names the configuration repository (120) gives these states.
+        ClearQAReview = QAReviewStatus,
+        ClearManagerResolution = ManagerResolutionStatus,
+        ClearReIndex = ReIndexQAStatus,
+        ClearReScanDocument = RescanDocument,
+        ClearReScanPage = RescanPage,
+        ClearScanAddPages = ScanAdditionalPages,
     }
 }

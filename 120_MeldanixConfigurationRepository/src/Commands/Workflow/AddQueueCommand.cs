@@ -179,11 +179,11 @@ namespace Meldanix.Configuration.Repository.Commands.Workflow
 
       // The system and user work task lists are sent under fixed keys, and only when they exist;
       // the server tells them apart by key.
-      Repository.Items.WFTaskList systemWorkTaskList = await _queue.GetSystemWorkAsync(cancellation);
+      Items.WFTaskList systemWorkTaskList = await _queue.GetSystemWorkAsync(cancellation);
       if (systemWorkTaskList != null)
         command.AddDataObject(systemWorkTaskList.dataObject, "systemwork");
       
-      Repository.Items.WFTaskList userWorkTaskList = await _queue.GetUserWorkAsync(cancellation);
+      Items.WFTaskList userWorkTaskList = await _queue.GetUserWorkAsync(cancellation);
       if (userWorkTaskList != null)
         command.AddDataObject(userWorkTaskList.dataObject, "userwork");
       return command;

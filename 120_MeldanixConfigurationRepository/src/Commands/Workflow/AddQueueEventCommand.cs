@@ -86,7 +86,7 @@ namespace Meldanix.Configuration.Repository.Commands.Workflow
       command.SetProperty(CommandProperty.QueueID, _queue.ID.DatabaseID);
 
       // The event's task list, if there is one, is sent without a key, after the event itself.
-      Repository.Items.WFTaskList preProcessingTasklist = await _wfEvent.GetTaskAsync(cancellation);
+      Items.WFTaskList preProcessingTasklist = await _wfEvent.GetTaskAsync(cancellation);
       if (preProcessingTasklist != null)
         command.AddDataObject(preProcessingTasklist.dataObject);
 
