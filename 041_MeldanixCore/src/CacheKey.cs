@@ -966,6 +966,7 @@ namespace Meldanix.Core
     WVValidationReportDocID = 5269,
     XmlCustomQueryStorage = 5270,
     DocumentTypesWithSignatures = 5271,
+    DestinationInformation = 5272,
     EISOffRamp = EisOffRamp,
     WVMapClassIDToWFLifeCycles = WVmapClassIDToWFLifeCycles,
   }

@@ -12,5 +12,8 @@ namespace Meldanix.Core.MedicalRecords.IHE
         XdsEnabled = 0x2,
         IsRegCreateDelayed = 0x4,
         CanOverwriteRendition = 0x8,
+        // The names the configuration repository (120) gives these options.
+        XDR = XdrEnabled,
+        XDS = XdsEnabled,
     }
 }

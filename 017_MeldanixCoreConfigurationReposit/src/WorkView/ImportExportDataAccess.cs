@@ -256,7 +256,7 @@ namespace Meldanix.Core.Configuration.Repository.WorkView
 
                 where.Add(rmattributekeytypemap.Columns.CLASSID, classID);
 
-                _allKeyTypes = this._dop.SelectList<Acc.DataObjectList<rmattributekeytypemap>>(where: where);
+                _allKeyTypes = this._dop.SelectList<Acc.DataObjectList<rmattributekeytypemap>>(whereClause: where);
             }
 
             return _allKeyTypes;
@@ -278,7 +278,7 @@ namespace Meldanix.Core.Configuration.Repository.WorkView
 
                 where.Add(rmdocfolder.Columns.CLASSID, classID);
 
-                _allFolders = this._dop.SelectList<Acc.DataObjectList<rmdocfolder>>(where: where);
+                _allFolders = this._dop.SelectList<Acc.DataObjectList<rmdocfolder>>(whereClause: where);
             }
 
             return _allFolders;
@@ -300,7 +300,7 @@ namespace Meldanix.Core.Configuration.Repository.WorkView
 
                 where.Add(rmdocfolderdoctype.Columns.DOCFOLDERID, docFolderID);
 
-                _allDocFolderDocTypes = this._dop.SelectList<Acc.DataObjectList<rmdocfolderdoctype>>(where: where);
+                _allDocFolderDocTypes = this._dop.SelectList<Acc.DataObjectList<rmdocfolderdoctype>>(whereClause: where);
             }
 
             return _allDocFolderDocTypes;

@@ -6,6 +6,7 @@ using Meldanix.Common;
 using Meldanix.Common.Core.MedicalRecords.IHE;
 using Meldanix.Common.Core.MedicalRecords.IHE.Model.Interfaces;
 using Meldanix.Common.Core.Repository;
+using Meldanix.Core.MedicalRecords.IHE;
 
 namespace Meldanix.Configuration.Repository.Items
 {

@@ -8,5 +8,9 @@ namespace Meldanix.Common.Core.Workflow.Enumerations
         Onbase = 0,
         WorkView = 1,
         Workflow = 2,
+        // The names the configuration server's handler (017) gives these kinds: an Onbase
+        // generator makes a document, a WorkView one a WorkView object.
+        Document = Onbase,
+        WorkViewObject = WorkView,
     }
 }

@@ -5,6 +5,7 @@ namespace Meldanix.Core.Configuration.Repository.Items.EISGateway
 
     using Meldanix.Configuration.Repository;
     using Meldanix.Configuration.Shared;
+    using Meldanix.Integrations;
     using Meldanix.Integrations.Messaging;
     using Meldanix.Integrations.Messaging.OffRamp;
     using Meldanix.Common.Core.Configuration.Repository;

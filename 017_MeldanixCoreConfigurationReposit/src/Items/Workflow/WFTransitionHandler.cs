@@ -9,6 +9,7 @@ using Meldanix.Core.Configuration.Repository.Data;
 using Meldanix.Core.Configuration.Repository.Exceptions;
 using Meldanix.Data.Legacy;
 using FenteLor;
+using Operator = Meldanix.Data.Operator;
 using Meldanix.Services.Client;
 
 namespace Meldanix.Core.Configuration.Repository.Items.Workflow;

@@ -113,13 +113,13 @@ namespace Meldanix.Core.Configuration.Repository.Items.Workflow
                     // in the same save gets its real ID before titles are attached to it.
                     long lifeCycleID =
                         context.AllocateIDIfRequired(RepositoryItemType.LifeCycleDefinition, 0,
-                            commandData.GetProperty("LifeCycleID"));
+                            commandData.GetProperty("LifeCycleID", 0L));
 
                     result = SetGlobalLifeCycleOrQueueWindowTitles(true, lifeCycleID, context, commandData);
                     break;
                 case RepositoryCommandType.ModifyQueue:
                     long queueID =
-                        context.AllocateIDIfRequired(RepositoryItemType.Queue, 0, commandData.GetProperty("QueueID"));
+                        context.AllocateIDIfRequired(RepositoryItemType.Queue, 0, commandData.GetProperty("QueueID", 0L));
                     result = SetGlobalLifeCycleOrQueueWindowTitles(false, queueID, context, commandData);
                     break;
                 case RepositoryCommandType.SetDefaultWFWindowTitle:
@@ -166,7 +166,7 @@ namespace Meldanix.Core.Configuration.Repository.Items.Workflow
                 // Each property value passes through ID allocation, so titles inserted earlier in
                 // the same save resolve to their real IDs.
                 long titleId = context.AllocateIDIfRequired(RepositoryItemType.WindowTitle, 0,
-                    commandData.GetProperty(titleType.PropertyName));
+                    commandData.GetProperty(titleType.PropertyName, 0L));
                 if (isLifeCycleID)
                 {
                     da.SetLifeCycleWindowTitle(id, titleType.TitleType, titleId);

@@ -5,6 +5,7 @@ using Meldanix.Configuration.Repository.Items;
 using Meldanix.Configuration.Repository.Items.Interfaces;
 using Meldanix.Common;
 using Meldanix.Common.Core.Configuration;
+using Meldanix.Common.Core.Configuration.Repository;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Repository.Items;
 

@@ -18,7 +18,7 @@ namespace Meldanix.Configuration.Repository.Commands.WorkView
         /// </summary>
         /// <param name="action">The action to be updated.</param>
         public UpdateActionCommand(WVAction action)
-            : base(RepositoryCommandType.UpdateWorkViewAction, action, usesModifiedItemProperties: true)
+            : base(RepositoryCommandType.UpdateWorkViewAction, action, serializeCreatedItemDataObjects: true)
         {
         }
         #endregion

@@ -10,7 +10,7 @@ namespace Meldanix.Configuration.Repository.Commands.WorkView
 	internal class UpdateApplicationCommand : UpdateCommandBase<WVApplication>
 	{
 		public UpdateApplicationCommand(WVApplication application)
-			: base(RepositoryCommandType.WorkViewUpdateApplication, application, catalog: true)
+			: base(RepositoryCommandType.WorkViewUpdateApplication, application, serializeCreatedItemDataObjects: true)
 		{
 		}
 

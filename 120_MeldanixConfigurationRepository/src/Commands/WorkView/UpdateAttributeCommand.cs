@@ -13,7 +13,7 @@ namespace Meldanix.Configuration.Repository.Commands.WorkView
 		private WVAttribute _attr;
 
 		public UpdateAttributeCommand(WVAttribute attribute)
-			: base(RepositoryCommandType.WorkViewUpdateAttributeCommand, attribute, catalog: true)
+			: base(RepositoryCommandType.WorkViewUpdateAttributeCommand, attribute, serializeCreatedItemDataObjects: true)
 		{
 			_attr = attribute;
 		}

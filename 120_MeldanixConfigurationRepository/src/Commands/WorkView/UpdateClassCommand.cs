@@ -11,7 +11,7 @@ namespace Meldanix.Configuration.Repository.Commands.WorkView
 	public class UpdateClassCommand : UpdateCommandBase<WVClass>
 	{
 		public UpdateClassCommand(WVClass wvClass)
-			: base(RepositoryCommandType.WorkViewUpdateClassCommand, wvClass, catalog: true)
+			: base(RepositoryCommandType.WorkViewUpdateClassCommand, wvClass, serializeCreatedItemDataObjects: true)
 		{
 		}
 

@@ -11,7 +11,7 @@ namespace Meldanix.Configuration.Repository.Commands.WorkView
 		private WVClassFolderAssociation _classFolderAssociation;
 
 		public UpdateClassFolderAssociationCommand(WVClassFolderAssociation classFolderAsssoc)
-			: base(RepositoryCommandType.WorkViewUpdateClassFolderAssociationCommand, classFolderAsssoc, catalog: true)
+			: base(RepositoryCommandType.WorkViewUpdateClassFolderAssociationCommand, classFolderAsssoc, serializeCreatedItemDataObjects: true)
 		{
 			_classFolderAssociation = classFolderAsssoc;
 		}

@@ -18,7 +18,7 @@ namespace Meldanix.Configuration.Repository.Commands.WorkView
         private WVClass _class;
 
         public UpdateDocTypeAssociationCommand(WVDocTypeAssociation docTypeAssociation, WVClass wvClass)
-            : base(RepositoryCommandType.MeldanixWorkViewUpdateDocTypeAssociation, docTypeAssociation, updateDirtyOnSave: true)
+            : base(RepositoryCommandType.MeldanixWorkViewUpdateDocTypeAssociation, docTypeAssociation, serializeCreatedItemDataObjects: true)
         {
             _dta = docTypeAssociation;
             _class = wvClass;

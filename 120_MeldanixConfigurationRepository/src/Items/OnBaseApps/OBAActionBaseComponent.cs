@@ -56,10 +56,10 @@ namespace Meldanix.Configuration.Repository.Items.OnBaseApps
     /// </value>
     public string DisplayName
     {
-      // Stored as a component property keyed by the TEnum member named DISPLAY_NAME. Every TEnum
+      // Stored as a component property keyed by the TEnum member named DisplayName. Every TEnum
       // used with this class needs members named like OBAActionBaseProperties.
-      get { return GetComponentPropertyAsString(this.ConvertTEnumToOBAActionBaseProperty(OBAActionBaseProperties.DISPLAY_NAME), true, true); }
-      set { this.SetDataObjectProperty(this.DisplayName, value, StringComparison.CurrentCulture, v => this.AddOrUpdateComponentProperty(this.ConvertTEnumToOBAActionBaseProperty(OBAActionBaseProperties.DISPLAY_NAME), v), OBAActionBaseComponent<TEnum>.BindingEventArgs.DisplayName); }
+      get { return GetComponentPropertyAsString(this.ConvertTEnumToOBAActionBaseProperty(OBAActionBaseProperties.DisplayName), true, true); }
+      set { this.SetDataObjectProperty(this.DisplayName, value, StringComparison.CurrentCulture, v => this.AddOrUpdateComponentProperty(this.ConvertTEnumToOBAActionBaseProperty(OBAActionBaseProperties.DisplayName), v), OBAActionBaseComponent<TEnum>.BindingEventArgs.DisplayName); }
     }
 
     /// <summary>
@@ -70,12 +70,12 @@ namespace Meldanix.Configuration.Repository.Items.OnBaseApps
     /// </value>
     public string HelpText
     {
-      get { return GetComponentPropertyAsString(this.ConvertTEnumToOBAActionBaseProperty(OBAActionBaseProperties.HELP_TEXT), true, true); }
+      get { return GetComponentPropertyAsString(this.ConvertTEnumToOBAActionBaseProperty(OBAActionBaseProperties.HelpText), true, true); }
       set {
         // The raw value is compared with the current text. What gets stored is the result of
         // OBAStringUtils.CleanHelpTextString, so the stored text can differ from what was
         // assigned.
-        this.SetDataObjectProperty(this.HelpText, value, StringComparison.CurrentCulture, v => this.AddOrUpdateComponentProperty(this.ConvertTEnumToOBAActionBaseProperty(OBAActionBaseProperties.HELP_TEXT), OBAStringUtils.CleanHelpTextString(v)), OBAActionBaseComponent<TEnum>.BindingEventArgs.HelpText);
+        this.SetDataObjectProperty(this.HelpText, value, StringComparison.CurrentCulture, v => this.AddOrUpdateComponentProperty(this.ConvertTEnumToOBAActionBaseProperty(OBAActionBaseProperties.HelpText), OBAStringUtils.CleanHelpTextString(v)), OBAActionBaseComponent<TEnum>.BindingEventArgs.HelpText);
       }
     }
     #endregion

@@ -97,10 +97,10 @@ namespace Meldanix.Configuration.Repository.Items.OnBaseApps.Actions
         {
             // The two flag arguments to GetComponentPropertyAsString change how the stored string
             // is read; their meaning is defined by the base class.
-            get => GetComponentPropertyAsString(OBAActionOpenUrlProperties.URLValue, true, true);
+            get => GetComponentPropertyAsString(OBAActionOpenUrlProperties.Url, true, true);
             // Uses a culture-sensitive comparison to decide whether the URL changed before storing
             // it and raising the Url event.
-            set => SetDataObjectProperty(Url, value, StringComparison.CurrentCulture, val => AddOrUpdateComponentProperty(OBAActionOpenUrlProperties.URLValue, val), BindingEventArgs.Url);
+            set => SetDataObjectProperty(Url, value, StringComparison.CurrentCulture, val => AddOrUpdateComponentProperty(OBAActionOpenUrlProperties.Url, val), BindingEventArgs.Url);
         }
 
         public static async Task<OBAActionOpenUrl> CreateAsync(Repository repository, OBAActionGroup actionGroup, string displayName, string systemName, string url, CancellationToken cancellation)
