@@ -344,7 +344,7 @@ namespace Meldanix.Configuration.Repository.Items
             // full set. An empty list leaves the timer with no notifications.
             foreach (var child in notificationList)
             {
-                await Repository.RelationshipManager.AddChildAsync(this, child, RelationshipKeys.WorkView.Timer.Notification);
+                await Repository.RelationshipManager.AddChildAsync(this, child, RelationshipKeys.WorkView.Timer.Notification, cancellation);
             }
 
             await OnModifiedAsync(ChangeType.Unknown, BindingEventArgs.Notifications.PropertyName, cancellation);
