@@ -29,13 +29,13 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.
         {
             // Blank or missing names are skipped, so the result may be empty. A name used for both
             // source and destination is yielded twice.
-            if (configuration.TryGetValue<string>(nameof(TaskConfiguration.SourceKwtPropertyName), out var keyName) && !string.IsNullOrWhiteSpace(keyName))
+            if (configuration.TryGetValue<string>(nameof(TaskConfiguration.TaskConfigurationConstants.SourceKwtPropertyName), out var keyName) && !string.IsNullOrWhiteSpace(keyName))
             {
                 yield return keyName;
             }
 
             // keyName is overwritten by this second TryGetValue before it is tested.
-            if (configuration.TryGetValue<string>(nameof(TaskConfiguration.DestKwtPropertyName), out keyName) && !string.IsNullOrWhiteSpace(keyName))
+            if (configuration.TryGetValue<string>(nameof(TaskConfiguration.TaskConfigurationConstants.DestKwtPropertyName), out keyName) && !string.IsNullOrWhiteSpace(keyName))
             {
                 yield return keyName;
             }

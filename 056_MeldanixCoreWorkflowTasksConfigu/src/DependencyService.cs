@@ -29,14 +29,14 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.
         {
             // Only names that are present and not blank are yielded. A configuration with neither
             // name yields an empty sequence. The same name stored in both keys is yielded twice.
-            if (configuration.TryGetValue<string>(nameof(TaskConfiguration.SourceKwtPropertyName), out var keyName) && !string.IsNullOrWhiteSpace(keyName))
+            if (configuration.TryGetValue<string>(nameof(TaskConfiguration.TaskConfigurationConstants.SourceKwtPropertyName), out var keyName) && !string.IsNullOrWhiteSpace(keyName))
             {
                 yield return keyName;
             }
 
             // This reuses keyName; TryGetValue resets it, so the first value cannot leak into this
             // check.
-            if (configuration.TryGetValue<string>(nameof(TaskConfiguration.DestKwtPropertyName), out keyName) && !string.IsNullOrWhiteSpace(keyName))
+            if (configuration.TryGetValue<string>(nameof(TaskConfiguration.TaskConfigurationConstants.DestKwtPropertyName), out keyName) && !string.IsNullOrWhiteSpace(keyName))
             {
                 yield return keyName;
             }

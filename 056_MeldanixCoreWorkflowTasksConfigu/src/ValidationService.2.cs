@@ -42,7 +42,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.
 	        {
 				// Keyword type
 				if (args.Configuration.
-                    TryGetValue(nameof(TaskConfiguration.SourceKeywordTypeID),
+                    TryGetValue(nameof(TaskConfiguration.TaskConfigurationConstants.SourceKeywordTypeID),
                     out ItemID keywordType))
 				{
 					// An ID that is stored but has a database ID of zero counts as not configured,
@@ -50,13 +50,13 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.
 					if (keywordType.DatabaseID == 0)
 						result.AddIssue(
                             new KeywordTypeNotConfiguredIssue(
-                                nameof(TaskConfiguration.SourceKeywordTypeID)));
+                                nameof(TaskConfiguration.TaskConfigurationConstants.SourceKeywordTypeID)));
 				}
 				else
 				{
 					result.AddIssue(
                         new KeywordTypeNotConfiguredIssue(
-                            nameof(TaskConfiguration.SourceKeywordTypeID)));
+                            nameof(TaskConfiguration.TaskConfigurationConstants.SourceKeywordTypeID)));
 				}
 	        }
 	        else
@@ -67,7 +67,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.
 	            if (string.IsNullOrWhiteSpace(propName))
 	            {
 	                result.AddIssue(new PropertyNotConfiguredIssue(
-	                    nameof(TaskConfiguration.SourceKwtPropertyName)));
+	                    nameof(TaskConfiguration.TaskConfigurationConstants.SourceKwtPropertyName)));
 	            }
 	        }
 
@@ -77,20 +77,20 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.
             {
 	            // Keyword type
 	            if (args.Configuration.TryGetValue(
-	                nameof(TaskConfiguration.DestKeywordTypeID), 
+	                nameof(TaskConfiguration.TaskConfigurationConstants.DestKeywordTypeID), 
 	                out ItemID keywordType))
 	            {
 	                // A database ID of zero is treated as unset here as well.
 	                if (keywordType.DatabaseID == 0)
 	                    result.AddIssue(
 	                        new KeywordTypeNotConfiguredIssue(
-	                            nameof(TaskConfiguration.DestKeywordTypeID)));
+	                            nameof(TaskConfiguration.TaskConfigurationConstants.DestKeywordTypeID)));
 	            }
 	            else
 	            {
 	                result.AddIssue(
 	                    new KeywordTypeNotConfiguredIssue(
-	                        nameof(TaskConfiguration.DestKeywordTypeID)));
+	                        nameof(TaskConfiguration.TaskConfigurationConstants.DestKeywordTypeID)));
 	            }
             }
             else
@@ -101,7 +101,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.
 	            if (string.IsNullOrWhiteSpace(propName))
 	            {
 	                result.AddIssue(new PropertyNotConfiguredIssue(
-	                    nameof(TaskConfiguration.DestKwtPropertyName)));
+	                    nameof(TaskConfiguration.TaskConfigurationConstants.DestKwtPropertyName)));
 	            }
 	        }
 

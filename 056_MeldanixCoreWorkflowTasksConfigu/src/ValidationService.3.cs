@@ -41,7 +41,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.
 	        {
 				// Keyword type
 				if (args.Configuration.
-                    TryGetValue(nameof(TaskConfiguration.SourceKeywordTypeID),
+                    TryGetValue(nameof(TaskConfiguration.TaskConfigurationConstants.SourceKeywordTypeID),
                     out ItemID keywordType))
 				{
 					// A database ID of zero is reported the same way as a missing source keyword
@@ -49,13 +49,13 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.
 					if (keywordType.DatabaseID == 0)
 						result.AddIssue(
                             new KeywordTypeNotConfiguredIssue(
-                                nameof(TaskConfiguration.SourceKeywordTypeID)));
+                                nameof(TaskConfiguration.TaskConfigurationConstants.SourceKeywordTypeID)));
 				}
 				else
 				{
 					result.AddIssue(
                         new KeywordTypeNotConfiguredIssue(
-                            nameof(TaskConfiguration.SourceKeywordTypeID)));
+                            nameof(TaskConfiguration.TaskConfigurationConstants.SourceKeywordTypeID)));
 				}
 	        }
 	        else
@@ -65,7 +65,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.
 	            if (string.IsNullOrWhiteSpace(propName))
 	            {
 	                result.AddIssue(new PropertyNotConfiguredIssue(
-	                    nameof(TaskConfiguration.SourceKwtPropertyName)));
+	                    nameof(TaskConfiguration.TaskConfigurationConstants.SourceKwtPropertyName)));
 	            }
 	        }
 
@@ -74,20 +74,20 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.
             {
 	            // Keyword type
 	            if (args.Configuration.TryGetValue(
-	                nameof(TaskConfiguration.DestKeywordTypeID), 
+	                nameof(TaskConfiguration.TaskConfigurationConstants.DestKeywordTypeID), 
 	                out ItemID keywordType))
 	            {
 	                // Zero means the destination keyword type is unset.
 	                if (keywordType.DatabaseID == 0)
 	                    result.AddIssue(
 	                        new KeywordTypeNotConfiguredIssue(
-	                            nameof(TaskConfiguration.DestKeywordTypeID)));
+	                            nameof(TaskConfiguration.TaskConfigurationConstants.DestKeywordTypeID)));
 	            }
 	            else
 	            {
 	                result.AddIssue(
 	                    new KeywordTypeNotConfiguredIssue(
-	                        nameof(TaskConfiguration.DestKeywordTypeID)));
+	                        nameof(TaskConfiguration.TaskConfigurationConstants.DestKeywordTypeID)));
 	            }
             }
             else
@@ -97,7 +97,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.
 	            if (string.IsNullOrWhiteSpace(propName))
 	            {
 	                result.AddIssue(new PropertyNotConfiguredIssue(
-	                    nameof(TaskConfiguration.DestKwtPropertyName)));
+	                    nameof(TaskConfiguration.TaskConfigurationConstants.DestKwtPropertyName)));
 	            }
 	        }
 

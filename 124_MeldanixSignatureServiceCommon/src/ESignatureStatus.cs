@@ -13,5 +13,11 @@ namespace Meldanix.SignatureService.Common
         UNKNOWN,
         USERABANDONED,
         UnknownError,
+        Draft = DRAFT,
+        AwaitingSignature = AWAITING_SIGNATURE,
+        Completed = COMPLETED,
+        Expired = EXPIRED,
+        Cancelled = CANCELLED,
+        UserAbandoned = USERABANDONED,
     }
 }

@@ -10,5 +10,10 @@ namespace Meldanix.Workflow {
     SpecificDate = 1,
     FromProperty = 2,
     FromKeyword = 3,
+    // The names the configuration services (056) read these under.
+    CurrentDate = UseDefault,
+    ConstantDate = SpecificDate,
+    PropertyDate = FromProperty,
+    KeywordDate = FromKeyword,
   }
 }

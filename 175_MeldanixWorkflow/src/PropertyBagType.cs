@@ -15,5 +15,8 @@ namespace Meldanix.Workflow {
     ScopedSession = Scoped,
     PersistantSession = PersistentWorkItem,
     WorkItemPersistent = PersistentWorkItem,
+    Persist = PersistentWorkItem,
+    Persistent = PersistentWorkItem,
+    PersistedVariables = PersistentWorkItem,
   }
 }

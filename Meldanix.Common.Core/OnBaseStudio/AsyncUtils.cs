@@ -60,7 +60,7 @@ namespace Meldanix.Common.Core.OnBaseStudio
         /// <summary>
         /// Maps each item through the asynchronous selector, one after another, keeping the order.
         /// </summary>
-        public static async Task<IEnumerable<TResult>> SelectAsync<TSource, TResult>(IEnumerable<TSource> source, Func<TSource, Task<TResult>> selector)
+        public static async Task<IEnumerable<TResult>> SelectAsync<TSource, TResult>(this IEnumerable<TSource> source, Func<TSource, Task<TResult>> selector)
         {
             var results = new List<TResult>();
             if (source == null)

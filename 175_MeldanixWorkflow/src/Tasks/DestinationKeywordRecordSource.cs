@@ -9,6 +9,9 @@ namespace Meldanix.Workflow.Tasks
         UseSourceKeyRecord,
 
         /// <summary>The configured destination record type, filled through the keyword mappings.</summary>
-        UseSpecified
+        UseSpecified,
+        UseSameKeywordRecordAsSource = UseSourceKeyRecord,
+        UseSpecifiedKeyRecord = UseSpecified,
+        UseSpecifiedKeywordRecord = UseSpecified
     }
 }

@@ -23,6 +23,9 @@ namespace Meldanix.Common.Core.Workflow.Tasks.Services
         /// <summary>Gets the ID in the export.</summary>
         public long ID => _id;
 
+        /// <summary>Gets the ID in the export: the item's database ID on the exporting site.</summary>
+        public long DatabaseId => _id;
+
         public bool Equals(ImportId other) => other != null && other._type.Equals(_type) && other._id == _id;
 
         public override bool Equals(object obj) => Equals(obj as ImportId);

@@ -4,6 +4,7 @@ using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Common.Core.Workflow.Tasks.Services;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Common.Core.Repository;
+using Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.CallRestAPI.Xml;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml;

@@ -25,10 +25,10 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.CopyProp
 			args.Configuration.TryGetValue("CopyPropertyType", out long copyProperty);
 			// A missing type reads as 0 and is cast without a range check; values outside the
 			// three cases add no rows.
-			var copyPropType = (global::Meldanix.Workflow.CopyPropertyType)copyProperty;
+			var copyPropType = (global::Meldanix.Workflow.Tasks.Actions.CopyProperty.CopyPropertyType)copyProperty;
 			switch (copyPropType)
 			{
-				case global::Meldanix.Workflow.CopyPropertyType.CopyProperty:
+				case global::Meldanix.Workflow.Tasks.Actions.CopyProperty.CopyPropertyType.CopyProperty:
 					args.Configuration.TryGetValue("DestProperty", out string destPropertyName);
 					yield return new ConfigReportSettingNameValuePair(Strings.GetString("STR_RC_WF_TO_ANOTHER_PROPERTY"), destPropertyName);
 
@@ -36,11 +36,11 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.CopyProp
 					yield return new ConfigReportSettingCheckBox(Strings.GetString("STR_RC_OVERWRITE_IF_PROPERTY_EXISTS"), overwriteIfExists);
 
 					break;
-				case global::Meldanix.Workflow.CopyPropertyType.CopyEForm:
+				case global::Meldanix.Workflow.Tasks.Actions.CopyProperty.CopyPropertyType.CopyEForm:
 					args.Configuration.TryGetValue("EFormField", out string fieldName);
 					yield return new ConfigReportSettingNameValuePair(Strings.GetString("STR_RC_WF_TO_EFORM_FIELD"), fieldName);
 					break;
-				case global::Meldanix.Workflow.CopyPropertyType.CopyXMLPath:
+				case global::Meldanix.Workflow.Tasks.Actions.CopyProperty.CopyPropertyType.CopyXMLPath:
 					args.Configuration.TryGetValue("XPath", out string xmlPath);
 					yield return new ConfigReportSettingNameValuePair(Strings.GetString("STR_RC_WF_TO_XML_PATH"), xmlPath);
 					break;

@@ -18,7 +18,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.CopyProp
 		/// </summary>
 		public override void SetDefaultConfiguration(ConfigurationArgs args)
 		{
-			args.Configuration.Set("CopyPropertyType", (long)global::Meldanix.Workflow.CopyPropertyType.CopyProperty);
+			args.Configuration.Set("CopyPropertyType", (long)global::Meldanix.Workflow.Tasks.Actions.CopyProperty.CopyPropertyType.CopyProperty);
 			args.Configuration.Set("OverwriteIfExists", false);
 		}
 	}

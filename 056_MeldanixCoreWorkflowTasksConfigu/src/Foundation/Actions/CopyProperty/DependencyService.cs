@@ -24,7 +24,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.CopyProp
 			}
 
 			if (configuration.TryGetValue("CopyPropertyType", out long copyProperty) &&
-				copyProperty == (long)global::Meldanix.Workflow.CopyPropertyType.CopyProperty &&
+				copyProperty == (long)global::Meldanix.Workflow.Tasks.Actions.CopyProperty.CopyPropertyType.CopyProperty &&
 				configuration.TryGetValue("DestProperty", out propertyName) &&
 				!string.IsNullOrWhiteSpace(propertyName))
 			{

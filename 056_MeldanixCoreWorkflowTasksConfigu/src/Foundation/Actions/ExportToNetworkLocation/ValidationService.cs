@@ -215,7 +215,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.ExportTo
         // A missing separator stays 0 and is cast to SeparatorType, so its meaning depends on the
         // enum's zero value.
         args.Configuration.TryGetValue( TaskConfiguration.TaskConfigurationConstants.Separator, out separator );
-        if ( (TaskConfiguration.SeparatorType)separator == TaskConfiguration.SeparatorType.Custom )
+        if ( (TaskConfiguration.SeparatorTypes)separator == TaskConfiguration.SeparatorTypes.Custom )
         {
           string customSeperator;
           if ( !args.Configuration.TryGetValue( TaskConfiguration.TaskConfigurationConstants.CustomSeparator, out customSeperator ) || string.IsNullOrWhiteSpace( customSeperator ) )
@@ -227,7 +227,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.ExportTo
         // validate custom secondary separator
         long secondarySeparator = 0;
         args.Configuration.TryGetValue( TaskConfiguration.TaskConfigurationConstants.SecondarySeparator, out secondarySeparator );
-        if ( (TaskConfiguration.SeparatorType)secondarySeparator == TaskConfiguration.SeparatorType.Custom )
+        if ( (TaskConfiguration.SeparatorTypes)secondarySeparator == TaskConfiguration.SeparatorTypes.Custom )
         {
           string customSecondarySeperator;
           if ( !args.Configuration.TryGetValue( TaskConfiguration.TaskConfigurationConstants.CustomSecondarySeparator, out customSecondarySeperator ) || string.IsNullOrWhiteSpace( customSecondarySeperator ) )

@@ -5,6 +5,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.ImportDo
 {
 	using System;
 	using System.Collections.Generic;
+	using System.Linq;
 	using System.Threading;
 	using System.Threading.Tasks;
 	using Meldanix.Common;

@@ -25,7 +25,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.StoreRel
 			if (!args.Configuration.TryGetValue("keywordTypeID", out keywordTypeIDV) ||
 				keywordTypeIDV == ItemID.None || keywordTypeIDV.DatabaseID == 0)
 			{
-				result.AddIssue(new KeywordTypeNotConfiguredIssue(itemsInvolved: TaskConfiguration.KeywordTypeID_FieldName));
+				result.AddIssue(new KeywordTypeNotConfiguredIssue(context: TaskConfiguration.KeywordTypeID_FieldName));
 			}
 
 			return Task.FromResult(result);

@@ -21,7 +21,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.StoreRel
 			if (!args.Configuration.TryGetValue(TaskConfiguration.DestProperty_FieldName, out propertyNameV)
 				|| string.IsNullOrWhiteSpace(propertyNameV))
 			{
-				result.AddIssue(new PropertyNotConfiguredIssue(itemsInvolved: TaskConfiguration.DestProperty_FieldName));
+				result.AddIssue(new PropertyNotConfiguredIssue(context: TaskConfiguration.DestProperty_FieldName));
 			}
 
 			return Task.FromResult(result);

@@ -35,10 +35,10 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.Transiti
 				if (sourceQueuePropertyNameV == null || sourceQueuePropertyNameV.Trim().Length == 0)
 				{
 					result.AddIssue(
-						validationCategory: ValidationCategories.TaskConfigurationIssue,
-						issue: Strings.GetString("STR_RC_FROM_QUEUE_PROPERTY_NAME_WAS_NOT_CONFIGURED"),
+						category: ValidationCategories.TaskConfigurationIssue,
+						message: Strings.GetString("STR_RC_FROM_QUEUE_PROPERTY_NAME_WAS_NOT_CONFIGURED"),
 						severity: ValidationIssueSeverity.Error,
-						itemsInvolved: TaskConfiguration.SourceQueuePropertyName_FieldName);
+						doctorHightlightContext: TaskConfiguration.SourceQueuePropertyName_FieldName);
 				}
 			}
 			else
@@ -51,10 +51,10 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.Transiti
 					await TryGetRepositoryItemAsync(args, sourceQueueIDV, cancellation) == null)) // DatabaseID == 0 is a valid value: current queue
 				{
 					result.AddIssue(
-						validationCategory: ValidationCategories.TaskConfigurationIssue,
-						issue: Strings.GetString("STR_RC_FROM_QUEUE_WAS_NOT_CONFIGURED"),
+						category: ValidationCategories.TaskConfigurationIssue,
+						message: Strings.GetString("STR_RC_FROM_QUEUE_WAS_NOT_CONFIGURED"),
 						severity: ValidationIssueSeverity.Error,
-						itemsInvolved: TaskConfiguration.SourceQueueID_FieldName);
+						doctorHightlightContext: TaskConfiguration.SourceQueueID_FieldName);
 				}
 			}
 
@@ -68,10 +68,10 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.Transiti
 				if (destQueuePropertyNameV == null || destQueuePropertyNameV.Trim().Length == 0)
 				{
 					result.AddIssue(
-						validationCategory: ValidationCategories.TaskConfigurationIssue,
-						issue: Strings.GetString("STR_RC_TO_QUEUE_PROPERTY_NAME_WAS_NOT_CONFIGURED"),
+						category: ValidationCategories.TaskConfigurationIssue,
+						message: Strings.GetString("STR_RC_TO_QUEUE_PROPERTY_NAME_WAS_NOT_CONFIGURED"),
 						severity: ValidationIssueSeverity.Error,
-						itemsInvolved: TaskConfiguration.DestQueuePropertyName_FieldName);
+						doctorHightlightContext: TaskConfiguration.DestQueuePropertyName_FieldName);
 				}
 			}
 			else
@@ -83,10 +83,10 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.Transiti
 					await TryGetRepositoryItemAsync(args, destQueueIDV, cancellation) == null)
 				{
 					result.AddIssue(
-						validationCategory: ValidationCategories.TaskConfigurationIssue,
-						issue: Strings.GetString("STR_RC_TO_QUEUE_WAS_NOT_CONFIGURED"),
+						category: ValidationCategories.TaskConfigurationIssue,
+						message: Strings.GetString("STR_RC_TO_QUEUE_WAS_NOT_CONFIGURED"),
 						severity: ValidationIssueSeverity.Error,
-						itemsInvolved: TaskConfiguration.DestQueueID_FieldName);
+						doctorHightlightContext: TaskConfiguration.DestQueueID_FieldName);
 				}
 			}
 

@@ -40,21 +40,21 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Rules.CheckDateP
             var settings = new List<ConfigReportSetting>();
             // A missing flag reads as false, so the first date is then taken from the property
             // name, which may be null and print as empty.
-            args.Configuration.TryGetValue(TaskConfiguration.CompareFromQueueDate, out bool bCompareFromQueueDate);
+            args.Configuration.TryGetValue(TaskConfiguration.TaskConfigurationConstants.CompareFromQueueDate, out bool bCompareFromQueueDate);
 			if (bCompareFromQueueDate)
 			{
 				settings.Add(new ConfigReportSettingNameValuePair(Strings.GetString("STR_RC_WF_DATE_VALUE_D1"), Strings.GetString("STR_RC_WF_QUEUE_ENTRY_VALUE")));
 			}
 			else
 			{
-				args.Configuration.TryGetValue(TaskConfiguration.PropertyName, out string sPropertyName);
+				args.Configuration.TryGetValue(TaskConfiguration.TaskConfigurationConstants.PropertyName, out string sPropertyName);
 				settings.Add(new ConfigReportSettingNameValuePair(Strings.GetString("STR_RC_WF_DATE_VALUE_D1"), sPropertyName));
 			}
 
-			args.Configuration.TryGetValue(TaskConfiguration.CompareToCurrentDate, out bool bCompareTCDate);
-            args.Configuration.TryGetValue(TaskConfiguration.CompareToConstantValue, out bool bCompareTCVal);
-            args.Configuration.TryGetValue(TaskConfiguration.CompareToKeyword, out bool bCompareTCKeyword);
-            args.Configuration.TryGetValue(TaskConfiguration.CompareToProperty, out bool bCompareTCProperty);
+			args.Configuration.TryGetValue(TaskConfiguration.TaskConfigurationConstants.CompareToCurrentDate, out bool bCompareTCDate);
+            args.Configuration.TryGetValue(TaskConfiguration.TaskConfigurationConstants.CompareToConstantValue, out bool bCompareTCVal);
+            args.Configuration.TryGetValue(TaskConfiguration.TaskConfigurationConstants.CompareToKeyword, out bool bCompareTCKeyword);
+            args.Configuration.TryGetValue(TaskConfiguration.TaskConfigurationConstants.CompareToProperty, out bool bCompareTCProperty);
             // The comparison sources are checked in a fixed priority: current date, constant,
             // keyword, property. The first one set wins, and if none is set no second-date row is
             // added.
@@ -64,7 +64,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Rules.CheckDateP
 			}
 			else if (bCompareTCVal)
 			{
-				args.Configuration.TryGetValue(TaskConfiguration.ConstDateValue, out string sConstDateValue);
+				args.Configuration.TryGetValue(TaskConfiguration.TaskConfigurationConstants.ConstDateValue, out string sConstDateValue);
 
 				// The stored constant is converted to the repository's localized date text for
 				// display only; the configuration keeps the raw string.
@@ -73,25 +73,25 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Rules.CheckDateP
 			}
 			else if (bCompareTCKeyword)
 			{
-				var repositoryItem = await GetRepositoryItemFromConfigItemIDAsync(args, TaskConfiguration.KeywordType);
+				var repositoryItem = await GetRepositoryItemFromConfigItemIDAsync(args, TaskConfiguration.TaskConfigurationConstants.KeywordType);
 				settings.Add(new ConfigReportSettingNameValuePair(
 					Strings.GetString("STR_RC_WF_DATE_VALUE_D2"),
 					repositoryItem == null ? string.Empty : await repositoryItem.GetDisplayNameAsync()));
 			}
 			else if (bCompareTCProperty)
 			{
-				args.Configuration.TryGetValue(TaskConfiguration.AgainstPropertyName, out string sAgainstPropertyName);
+				args.Configuration.TryGetValue(TaskConfiguration.TaskConfigurationConstants.AgainstPropertyName, out string sAgainstPropertyName);
 				settings.Add(new ConfigReportSettingNameValuePair(Strings.GetString("STR_RC_WF_DATE_VALUE_D2"), sAgainstPropertyName));
 			}
 
 			// The shared helper can yield several rows for the relationship, period and unit, and
 			// they are added in the order it yields them.
-			foreach (ConfigReportSetting DateRelationship in GetConfigReportSettingForDateRelationship(args.Configuration, TaskConfiguration.ComparisonType, TaskConfiguration.Period, TaskConfiguration.PeriodUnit))
+			foreach (ConfigReportSetting DateRelationship in GetConfigReportSettingForDateRelationship(args.Configuration, TaskConfiguration.TaskConfigurationConstants.ComparisonType, TaskConfiguration.TaskConfigurationConstants.Period, TaskConfiguration.TaskConfigurationConstants.PeriodUnit))
 			{
 				settings.Add(DateRelationship);
 			}
 
-			args.Configuration.TryGetValue(TaskConfiguration.CompareAsDateTime, out bool bCompareAsDateTime);
+			args.Configuration.TryGetValue(TaskConfiguration.TaskConfigurationConstants.CompareAsDateTime, out bool bCompareAsDateTime);
             settings.Add(new ConfigReportSettingCheckBox(Strings.GetString("STR_RC_PROPERTY_AS_DATETIME"), bCompareAsDateTime));
 
             return settings;

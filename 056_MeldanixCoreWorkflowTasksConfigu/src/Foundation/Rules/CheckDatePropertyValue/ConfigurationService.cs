@@ -37,18 +37,18 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Rules.CheckDateP
 			// Default: compare the queue entry date with the current date, with Later and a
 			// zero-minute period. The two flags set to true must match the first branch the report
 			// and dependency service check.
-			args.Configuration.Set(TaskConfiguration.CompareFromProperty, false);
-			args.Configuration.Set(TaskConfiguration.CompareFromQueueDate, true);
-			args.Configuration.Set(TaskConfiguration.CompareToProperty, false);
-			args.Configuration.Set(TaskConfiguration.CompareToKeyword, false);
-			args.Configuration.Set(TaskConfiguration.CompareToConstantValue, false);
-			args.Configuration.Set(TaskConfiguration.CompareToCurrentDate, true);
+			args.Configuration.Set(TaskConfiguration.TaskConfigurationConstants.CompareFromProperty, false);
+			args.Configuration.Set(TaskConfiguration.TaskConfigurationConstants.CompareFromQueueDate, true);
+			args.Configuration.Set(TaskConfiguration.TaskConfigurationConstants.CompareToProperty, false);
+			args.Configuration.Set(TaskConfiguration.TaskConfigurationConstants.CompareToKeyword, false);
+			args.Configuration.Set(TaskConfiguration.TaskConfigurationConstants.CompareToConstantValue, false);
+			args.Configuration.Set(TaskConfiguration.TaskConfigurationConstants.CompareToCurrentDate, true);
 			// Comparison type and unit are stored as long enum values, as the report helper reads
 			// them.
-			args.Configuration.Set(TaskConfiguration.ComparisonType, (long)DateRelationshipTypeEnum.Later);
-            args.Configuration.Set(TaskConfiguration.PeriodUnit, (long)DateComparisonUnitType.Minutes);
-            args.Configuration.Set(TaskConfiguration.Period, 0L);
-            args.Configuration.Set(TaskConfiguration.CompareAsDateTime, false);
+			args.Configuration.Set(TaskConfiguration.TaskConfigurationConstants.ComparisonType, (long)DateRelationshipTypeEnum.Later);
+            args.Configuration.Set(TaskConfiguration.TaskConfigurationConstants.PeriodUnit, (long)DateComparisonUnitType.Minutes);
+            args.Configuration.Set(TaskConfiguration.TaskConfigurationConstants.Period, 0L);
+            args.Configuration.Set(TaskConfiguration.TaskConfigurationConstants.CompareAsDateTime, false);
 		}
 
 		#endregion Public Methods

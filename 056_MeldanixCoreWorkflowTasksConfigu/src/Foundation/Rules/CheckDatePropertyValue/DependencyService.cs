@@ -31,9 +31,9 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Rules.CheckDateP
 		{
 			// A property name counts only when the queue-date flag is present and false. If the
 			// flag is absent, the stored name is ignored.
-			if (configuration.TryGetValue(TaskConfiguration.CompareFromQueueDate, out bool compareFromQueueDate))
+			if (configuration.TryGetValue(TaskConfiguration.TaskConfigurationConstants.CompareFromQueueDate, out bool compareFromQueueDate))
 			{
-				if (!compareFromQueueDate && configuration.TryGetValue(TaskConfiguration.PropertyName, out string propertyName))
+				if (!compareFromQueueDate && configuration.TryGetValue(TaskConfiguration.TaskConfigurationConstants.PropertyName, out string propertyName))
 				{
 					if (!string.IsNullOrWhiteSpace(propertyName))
 					{
@@ -45,8 +45,8 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Rules.CheckDateP
 			// The against-property is reported only when CompareToProperty is true. It is reported
 			// even if an earlier compare-to flag would win in the report, and blank names are
 			// skipped.
-			if (configuration.TryGetValue(TaskConfiguration.CompareToProperty, out bool compareToProperty) && compareToProperty &&
-				configuration.TryGetValue(TaskConfiguration.AgainstPropertyName, out string againstPropertyName))
+			if (configuration.TryGetValue(TaskConfiguration.TaskConfigurationConstants.CompareToProperty, out bool compareToProperty) && compareToProperty &&
+				configuration.TryGetValue(TaskConfiguration.TaskConfigurationConstants.AgainstPropertyName, out string againstPropertyName))
 			{
 				if (!string.IsNullOrWhiteSpace(againstPropertyName))
 				{

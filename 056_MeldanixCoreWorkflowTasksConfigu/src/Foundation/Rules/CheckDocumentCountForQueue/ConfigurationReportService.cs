@@ -43,19 +43,19 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Rules.CheckDocum
 			var settings = new List<ConfigReportSetting>();
 
 			// A missing or unresolved queue prints an empty value instead of failing the report.
-			var queueRI = await GetRepositoryItemFromConfigItemIDAsync(args, TaskConfiguration.QueueID);
+			var queueRI = await GetRepositoryItemFromConfigItemIDAsync(args, TaskConfiguration.TaskConfigurationConstants.QueueID);
 			settings.Add(new ConfigReportSettingNameValuePair(
 				Strings.GetString("STR_RC_QUEUE"),
 				queueRI == null ? string.Empty : await queueRI.GetDisplayNameAsync()));
 
 			//Operator
-			settings.Add(GetConfigReportSettingForOperator(args.Configuration, TaskConfiguration.OperatorType));
+			settings.Add(GetConfigReportSettingForOperator(args.Configuration, TaskConfiguration.TaskConfigurationConstants.OperatorType));
 
 			// A missing count reads as zero, which matches the default.
-			args.Configuration.TryGetValue(TaskConfiguration.DocumentCount, out long nDocumentCount);
+			args.Configuration.TryGetValue(TaskConfiguration.TaskConfigurationConstants.DocumentCount, out long nDocumentCount);
 			settings.Add(new ConfigReportSettingNameValuePair(Strings.GetString("STR_ITEM_COUNT"), nDocumentCount.ToString()));
 
-			args.Configuration.TryGetValue(TaskConfiguration.CountType, out long nCountType);
+			args.Configuration.TryGetValue(TaskConfiguration.TaskConfigurationConstants.CountType, out long nCountType);
 			WhatToCountEnum enCountType;
 			// Any stored value outside the enum range is reported as AssignedToUser, not as All.
 			// For example, a stored 99 prints the assignee setting.
@@ -74,7 +74,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Rules.CheckDocum
 				case WhatToCountEnum.AssignedToUser:
 				{
 					string strValue = string.Empty;
-					if (args.Configuration.TryGetValue(TaskConfiguration.AssigneeID, out ItemID nAssignedToID))
+					if (args.Configuration.TryGetValue(TaskConfiguration.TaskConfigurationConstants.AssigneeID, out ItemID nAssignedToID))
 					{
 						// A database ID of -1 stands for the current user and is printed as that
 						// placeholder instead of being looked up.
@@ -84,7 +84,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Rules.CheckDocum
 						}
 						else
 						{
-							var repositoryItem = await GetRepositoryItemFromConfigItemIDAsync(args, TaskConfiguration.AssigneeID);
+							var repositoryItem = await GetRepositoryItemFromConfigItemIDAsync(args, TaskConfiguration.TaskConfigurationConstants.AssigneeID);
 							strValue = repositoryItem != null ? await repositoryItem.GetDisplayNameAsync() : string.Empty;
 						}
 					}
@@ -95,7 +95,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Rules.CheckDocum
 				}
 				case WhatToCountEnum.AssignedToKeywordType:
 				{
-					var repositoryItem = await GetRepositoryItemFromConfigItemIDAsync(args, TaskConfiguration.KeywordTypeID);
+					var repositoryItem = await GetRepositoryItemFromConfigItemIDAsync(args, TaskConfiguration.TaskConfigurationConstants.KeywordTypeID);
 					settings.Add(new ConfigReportSettingNameValuePair(Strings.GetString("STR_COUNT_ITEMS"), repositoryItem != null ? await repositoryItem.GetDisplayNameAsync() : string.Empty));
 					break;
 				}

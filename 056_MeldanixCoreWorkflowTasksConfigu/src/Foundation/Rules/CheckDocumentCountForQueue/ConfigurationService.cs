@@ -31,10 +31,10 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Rules.CheckDocum
 		{
 			// A new rule starts with no queue and counts all items equal to zero, so no assignee
 			// or keyword type is needed until the count type changes.
-			args.Configuration.Set(TaskConfiguration.QueueID, ItemID.None);
-			args.Configuration.Set(TaskConfiguration.OperatorType, (long)OperatorTypeEnum.Equals);
-			args.Configuration.Set(TaskConfiguration.DocumentCount, 0L);
-			args.Configuration.Set(TaskConfiguration.CountType, (long)WhatToCountEnum.All);
+			args.Configuration.Set(TaskConfiguration.TaskConfigurationConstants.QueueID, ItemID.None);
+			args.Configuration.Set(TaskConfiguration.TaskConfigurationConstants.OperatorType, (long)OperatorTypeEnum.Equals);
+			args.Configuration.Set(TaskConfiguration.TaskConfigurationConstants.DocumentCount, 0L);
+			args.Configuration.Set(TaskConfiguration.TaskConfigurationConstants.CountType, (long)WhatToCountEnum.All);
 		}
 
 		#endregion Public Methods

@@ -101,13 +101,13 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Rules.CheckDocum
 
 			// Only a missing key is flagged; ItemID.None, which the defaults store, counts as
 			// configured here.
-			if (!args.Configuration.TryGetValue(TaskConfiguration.QueueID, out ItemID queueID))
+			if (!args.Configuration.TryGetValue(TaskConfiguration.TaskConfigurationConstants.QueueID, out ItemID queueID))
 			{
 				result.AddIssue(ValidationCategories.TaskConfigurationIssue, Strings.GetString("STR_QUEUE_NOT_CONFIGURED"),
-					ValidationIssueSeverity.ConfigurationError, TaskConfiguration.QueueID);
+					ValidationIssueSeverity.ConfigurationError, TaskConfiguration.TaskConfigurationConstants.QueueID);
 			}
 
-			if (args.Configuration.TryGetValue(TaskConfiguration.CountType, out long whatToCountValue) == true)
+			if (args.Configuration.TryGetValue(TaskConfiguration.TaskConfigurationConstants.CountType, out long whatToCountValue) == true)
 			{
 				// The long is narrowed to int before the enum cast, so values beyond the int range
 				// wrap instead of failing.
@@ -118,17 +118,17 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Rules.CheckDocum
 				{
 					case WhatToCountEnum.AssignedToUser:
 						// Only the key's presence is checked; the stored ID itself is not checked.
-						if (!args.Configuration.TryGetValue(TaskConfiguration.AssigneeID, out ItemID assignedID))
+						if (!args.Configuration.TryGetValue(TaskConfiguration.TaskConfigurationConstants.AssigneeID, out ItemID assignedID))
 						{
 							result.AddIssue(ValidationCategories.TaskConfigurationIssue, Strings.GetString("STR_ASSIGNED_TO_NOT_CONFIGURED"),
-								ValidationIssueSeverity.ConfigurationError, TaskConfiguration.AssigneeID);
+								ValidationIssueSeverity.ConfigurationError, TaskConfiguration.TaskConfigurationConstants.AssigneeID);
 						}
 						break;
 					case WhatToCountEnum.AssignedToKeywordType:
-						if (!args.Configuration.TryGetValue(TaskConfiguration.KeywordTypeID, out ItemID keywordTypeID))
+						if (!args.Configuration.TryGetValue(TaskConfiguration.TaskConfigurationConstants.KeywordTypeID, out ItemID keywordTypeID))
 						{
                             result.AddIssue(ValidationCategories.TaskConfigurationIssue, Strings.GetString("STR_RC_KEYWORD_TYPE_IS_NOT_CONFIGURED"),
-								ValidationIssueSeverity.ConfigurationError, TaskConfiguration.KeywordTypeID);
+								ValidationIssueSeverity.ConfigurationError, TaskConfiguration.TaskConfigurationConstants.KeywordTypeID);
 						}
 						break;
 				}

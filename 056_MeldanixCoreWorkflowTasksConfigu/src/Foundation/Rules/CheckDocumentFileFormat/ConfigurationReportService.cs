@@ -45,7 +45,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Rules.CheckDocum
 			var fileTypeName = string.Empty;
 			var bIsMultiple = false;
 			//config data could be string not int so use ItemID to get fileTypeId
-			args.Configuration.TryGetValue(TaskConfiguration.FileType, out ItemID fileType);
+			args.Configuration.TryGetValue(TaskConfiguration.TaskConfigurationConstants.FileType, out ItemID fileType);
 			// A missing value and a database ID of zero both mean "multiple"; zero is the value
 			// written by the default configuration.
 			if (fileType == null || fileType.DatabaseID == 0)
@@ -63,7 +63,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Rules.CheckDocum
 			{
 				// Any other ID is resolved through the repository; if that lookup yields null, the
 				// name stays empty instead of failing the report.
-				var repositoryItem = await GetRepositoryItemFromConfigItemIDAsync(args, TaskConfiguration.FileType);
+				var repositoryItem = await GetRepositoryItemFromConfigItemIDAsync(args, TaskConfiguration.TaskConfigurationConstants.FileType);
 				if (repositoryItem != null)
 				{
 					fileTypeName = await repositoryItem.GetDisplayNameAsync();
@@ -71,12 +71,12 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Rules.CheckDocum
 			}
 			settings.Add(new ConfigReportSettingNameValuePair(Strings.GetString("STR_RC_FILEFORMAT"), fileTypeName));
 
-			args.Configuration.TryGetValue(TaskConfiguration.LatestRevisionOnly, out bool bConsiderLatestRevisionOnly);
+			args.Configuration.TryGetValue(TaskConfiguration.TaskConfigurationConstants.LatestRevisionOnly, out bool bConsiderLatestRevisionOnly);
 			// With multiple formats both revision checkboxes are reported as cleared, whatever is
 			// stored, so the report never shows a filter that does not apply.
 			settings.Add(new ConfigReportSettingCheckBox(Strings.GetString("STR_CHK_LATEST_REVISION_ONLY"), !bIsMultiple && bConsiderLatestRevisionOnly));
 
-			args.Configuration.TryGetValue(TaskConfiguration.DefRenditionOnly, out bool bConsiderDefRenditionOnly);
+			args.Configuration.TryGetValue(TaskConfiguration.TaskConfigurationConstants.DefRenditionOnly, out bool bConsiderDefRenditionOnly);
 			settings.Add(new ConfigReportSettingCheckBox(Strings.GetString("STR_CHK_DEF_REND_ONLY"), !bIsMultiple && bConsiderDefRenditionOnly));
 
 			return settings;

@@ -32,11 +32,11 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Rules.CheckDocum
 		{
 			// Database ID 0 is the value the report shows as "multiple", so a new rule starts with
 			// no single format chosen.
-			args.Configuration.Set(TaskConfiguration.FileType, new ItemID(RepositoryItemType.BaseFileType, 0));
+			args.Configuration.Set(TaskConfiguration.TaskConfigurationConstants.FileType, new ItemID(RepositoryItemType.BaseFileType, 0));
 			// Both filters start cleared; they are only reported as set once a single format is
 			// chosen.
-			args.Configuration.Set(TaskConfiguration.LatestRevisionOnly, false);
-			args.Configuration.Set(TaskConfiguration.DefRenditionOnly, false);
+			args.Configuration.Set(TaskConfiguration.TaskConfigurationConstants.LatestRevisionOnly, false);
+			args.Configuration.Set(TaskConfiguration.TaskConfigurationConstants.DefRenditionOnly, false);
 		}
 
 		#endregion Public Methods

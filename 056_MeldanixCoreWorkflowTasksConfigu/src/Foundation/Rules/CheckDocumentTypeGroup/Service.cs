@@ -105,31 +105,31 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Rules.CheckDocum
 			var result = Create<IValidationResult>();
 			// A missing flag reads as false, so an older configuration without it is validated as
 			// a fixed list of groups.
-			args.Configuration.TryGetValue(TaskConfiguration.IsDocTypeGroupFromProp, out bool isDocTypeGroupFromProp);
+			args.Configuration.TryGetValue(TaskConfiguration.TaskConfigurationConstants.IsDocTypeGroupFromProp, out bool isDocTypeGroupFromProp);
 			if (!isDocTypeGroupFromProp)
 			{
-				if (args.Configuration.TryGetValue(TaskConfiguration.DocumentTypeGroup, out ItemID[] docTypeGroupIDs))
+				if (args.Configuration.TryGetValue(TaskConfiguration.TaskConfigurationConstants.DocumentTypeGroup, out ItemID[] docTypeGroupIDs))
 				{
 					// A stored but empty array gets the same issue as a missing key, so clearing
 					// every group in the list still flags the rule as unconfigured.
 					if (docTypeGroupIDs.Length == 0)
 					{
-						result.AddIssue(new DocumentTypeGroupIsNotConfiguredIssue(TaskConfiguration.DocumentTypeGroup));
+						result.AddIssue(new DocumentTypeGroupIsNotConfiguredIssue(TaskConfiguration.TaskConfigurationConstants.DocumentTypeGroup));
 					}
 				}
 				else
 				{
-					result.AddIssue(new DocumentTypeGroupIsNotConfiguredIssue(TaskConfiguration.DocumentTypeGroup));
+					result.AddIssue(new DocumentTypeGroupIsNotConfiguredIssue(TaskConfiguration.TaskConfigurationConstants.DocumentTypeGroup));
 				}
 			}
 			else
 			{
 				// When the group comes from a property, only the property name matters; a null,
 				// empty or whitespace-only name is reported as not configured.
-				args.Configuration.TryGetValue(TaskConfiguration.DocTypeGroupPropertyName, out string propName);
+				args.Configuration.TryGetValue(TaskConfiguration.TaskConfigurationConstants.DocTypeGroupPropertyName, out string propName);
 				if (string.IsNullOrWhiteSpace(propName))
 				{
-					result.AddIssue(new PropertyNotConfiguredIssue(TaskConfiguration.DocTypeGroupPropertyName));
+					result.AddIssue(new PropertyNotConfiguredIssue(TaskConfiguration.TaskConfigurationConstants.DocTypeGroupPropertyName));
 				}
 			}
 

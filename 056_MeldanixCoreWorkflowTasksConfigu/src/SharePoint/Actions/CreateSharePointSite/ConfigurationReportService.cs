@@ -1,6 +1,7 @@
 using Meldanix.Common.Core.Configuration;
 using Meldanix.Common.Core.Repository;
 using Meldanix.Common.Core.Repository.ConfigReport;
+using Meldanix.Configuration.Repository.ConfigReport;
 using Meldanix.Common.Core.Workflow.Tasks;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Configuration;

@@ -15,6 +15,9 @@ namespace Meldanix.Workflow.Tasks.Actions.CopyProperty
         ToEFormField,
 
         /// <summary>To the node that an XPath selects in the item's XML.</summary>
-        ToXPath
+        ToXPath,
+        CopyProperty = ToAnotherProperty,
+        CopyEForm = ToEFormField,
+        CopyXMLPath = ToXPath
     }
 }

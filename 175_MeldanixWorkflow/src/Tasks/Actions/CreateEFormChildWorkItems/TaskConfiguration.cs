@@ -299,7 +299,10 @@ namespace Meldanix.Workflow.Tasks.Actions.CreateEFormChildWorkItems
 			/// <summary>
 			/// Copy the selected keywords from the parent to the child.
 			/// </summary>
-			Selected = 1
+			Selected = 1,
+			Everything = All,
+			Select = Selected,
+			SelectorKeywordTypes = Selected
 		}
 	}
 }

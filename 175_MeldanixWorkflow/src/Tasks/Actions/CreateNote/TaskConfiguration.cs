@@ -433,7 +433,11 @@ namespace Meldanix.Workflow.Tasks.Actions.CreateNote
 			/// <summary>
 			/// Note displayed on the specified page.
 			/// </summary>
-			SpecifiedPage = 5
+			SpecifiedPage = 5,
+			First = FirstPage,
+			FirstNonBlank = FirstNonBlankPage,
+			Current = CurrentPage,
+			Last = LastPage
 		}
 	}
 }

@@ -35,6 +35,7 @@ namespace Meldanix.Workflow.Tasks.Actions.CreatePdfTiffFile
         /// The configuration keys the studio side reads and writes.
         /// </summary>
         public const string FlagPropertyKey = TaskConfigurationConstants.FlagsProperty;
+        public const string DPIPropertyKey = TaskConfigurationConstants.DPI;
         public const string DocumentTypePropertyKey = TaskConfigurationConstants.DocumentType;
         public const string InheritSelectedKeywordTypesPropertyKey = TaskConfigurationConstants.InheritSelectedKeywordTypes;
         public const string BreakProcessingOnFailurePropertyKey = TaskConfigurationConstants.BreakProcessingOnFailure;

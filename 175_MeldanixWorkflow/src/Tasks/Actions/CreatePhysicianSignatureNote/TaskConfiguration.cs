@@ -12,6 +12,13 @@ namespace Meldanix.Workflow.Tasks.Actions.CreatePhysicianSignatureNote
     public class TaskConfiguration
         : TaskConfigurationBase
     {
+        /// <summary>
+        /// The configuration keys the studio side reads and writes.
+        /// </summary>
+        public const string NoteTypePropertyKey = TaskConfigurationConstants.NoteType;
+        public const string NoteLocationHorzPropertyKey = TaskConfigurationConstants.NoteLocationHorz;
+        public const string NoteLocationVertPropertyKey = TaskConfigurationConstants.NoteLocationVert;
+
         #region Fields
 
         private long _noteTypeID;

@@ -11,6 +11,14 @@ namespace Meldanix.Workflow.Tasks.Actions.CreateServerJob
     /// </summary>
     public class TaskConfiguration : TaskConfigurationBase
     {
+        /// <summary>
+        /// The configuration keys the studio side reads and writes.
+        /// </summary>
+        public const string JobDescriptionPropertyKey = TaskConfigurationConstants.JobDescriptionProperty;
+        public const string ServerFlagsPropertyKey = TaskConfigurationConstants.ServerFlagsProperty;
+        public const string ServerPropertyKey = TaskConfigurationConstants.ServerProperty;
+        public const string IfUseDocRecipientPropertyKey = TaskConfigurationConstants.IfUseDocRecipientProperty;
+
         #region Fields
 
         private string _jobDescription;

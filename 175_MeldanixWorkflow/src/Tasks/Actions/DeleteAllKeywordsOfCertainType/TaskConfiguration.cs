@@ -11,6 +11,12 @@ namespace Meldanix.Workflow.Tasks.Actions.DeleteAllKeywordsOfCertainType
     /// </summary>
     public class TaskConfiguration : TaskConfigurationBase
     {
+        /// <summary>
+        /// The configuration keys the studio side reads and writes.
+        /// </summary>
+        public const string IsKwtFromProp = TaskConfigurationConstants.GetKeywordTypeFromProperty;
+        public const string KwtPropertyName = TaskConfigurationConstants.PropertyName;
+
         private long _keywordTypeID;
         private bool _getKeywordTypeFromProperty;
         private string _propertyName;

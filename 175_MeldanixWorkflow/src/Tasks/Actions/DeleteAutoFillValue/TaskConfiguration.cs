@@ -13,6 +13,15 @@ namespace Meldanix.Workflow.Tasks.Actions.DeleteAutoFillValue
     public class TaskConfiguration : TaskConfigurationBase
     {
         /// <summary>
+        /// The configuration keys the studio side reads and writes.
+        /// </summary>
+        public const string ConfigKeySetID = TaskConfigurationConstants.KeySetID;
+        public const string ConfigValueFrom = TaskConfigurationConstants.ValueFrom;
+        public const string ConfigSpecificValue = TaskConfigurationConstants.SpecificValue;
+        public const string ConfigPropertyName = TaskConfigurationConstants.PropertyName;
+        public const string ConfigKeywordTypeID = TaskConfigurationConstants.KeywordTypeID;
+
+        /// <summary>
         /// Numbers are persisted in the designer ValueFrom key, so the existing values must not be
         /// renumbered.
         /// </summary>
@@ -22,6 +31,10 @@ namespace Meldanix.Workflow.Tasks.Actions.DeleteAutoFillValue
             SpecificValue = 1L,
             Property = 2L,
             Keyword = 3L,
+            DeleteSpecificValue = SpecificValue,
+            DeleteValueFromProperty = Property,
+            DeleteValueFromKeyword = Keyword,
+            KeywordType = Keyword,
         }
 
         private long _keySetID;

@@ -12,6 +12,11 @@ namespace Meldanix.Workflow.Tasks.Actions.DeleteDocument
     /// </summary>
     public class TaskConfiguration : TaskConfigurationBase
     {
+        /// <summary>
+        /// The configuration keys the studio side reads and writes.
+        /// </summary>
+        public const string ConfigFlags = TaskConfigurationConstants.Flags;
+
         private bool _abortProcessingAfterDelete;
 
         public TaskConfiguration()

@@ -11,6 +11,12 @@ namespace Meldanix.Workflow.Tasks.Actions.DeleteKeywordRecord
     /// </summary>
     public class TaskConfiguration : KeywordRecordTaskConfigurationBase
     {
+        /// <summary>
+        /// The configuration keys the studio side reads and writes.
+        /// </summary>
+        public const string ConfigSearchKeyRecordID = TaskConfigurationConstants.SearchKeyRecordID;
+        public const string ConfigSearchCriteria = TaskConfigurationConstants.SearchCriteria;
+
         private SearchCriteria _searchCriteria;
         /// <summary>
         /// -1 means no record is selected. Only IDs above zero are written, so -1 or 0 round-trips

@@ -50,7 +50,8 @@ namespace Meldanix.Workflow.Tasks.Actions.ExportToNetworkLocation
             Tiff = 1,
             Text = 2,
             Custom = 3,
-            Pdf = 4
+            Pdf = 4,
+            OtherFormat = Custom
         }
 
         /// <summary>

@@ -27,6 +27,24 @@ namespace Meldanix.Workflow.Tasks.Actions.ImportDocument
 			public const string NewKeywordValue = nameof(NewKeywordValue);
 			public const string SaveDocHandleToPropertyName = nameof(SaveDocHandleToPropertyName);
 		}
+
+		/// <summary>
+		/// The configuration keys the studio side reads and writes.
+		/// </summary>
+		public const string FlagsKey = TaskConfigurationConstants.Flags;
+		public const string InheritSelectedKeywordTypesKey = TaskConfigurationConstants.InheritSelectedKeywordTypes;
+		public const string DefaultDocumentTypeIDKey = TaskConfigurationConstants.DefaultDocumentTypeID;
+		public const string NewKeywordTypeIDKey = TaskConfigurationConstants.NewKeywordTypeID;
+		public const string NewKeywordValueKey = TaskConfigurationConstants.NewKeywordValue;
+		public const string SaveDocHandleToPropertyNameKey = TaskConfigurationConstants.SaveDocHandleToPropertyName;
+		public const string SaveDocHandleToPropertyKey = "SaveDocHandleToProperty";
+		public const string WVApplicationIDKey = "ApplicationID";
+		public const string WVClassIDKey = "ClassID";
+		public const string WVDocTypeAssociationIDKey = "DocTypeAssociationID";
+		public const string WVAttributeKeyTypeMapIDKey = "AttributeKeyTypeMapID";
+		public const string MappingTypeKey = "MappingType";
+		public const string AttachDocumentToDocAttributeKey = "AttachDocumentToDocAttribute";
+		public const string DocumentAttributeAddressKey = "DocumentAttributeAddress";
 		#endregion
 
 		#region Private Instance Fields

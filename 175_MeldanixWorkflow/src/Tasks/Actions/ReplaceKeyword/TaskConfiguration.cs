@@ -13,6 +13,17 @@ namespace Meldanix.Workflow.Tasks.Actions.ReplaceKeyword
     /// </summary>
     public class TaskConfiguration : TaskConfigurationBase
     {
+        /// <summary>
+        /// The configuration keys the studio side reads and writes.
+        /// </summary>
+        public const string KeywordTypeIDConfigurationKey = TaskConfigurationConstants.KeywordTypeID;
+        public const string OldCurrencyFormatIDConfigurationKey = TaskConfigurationConstants.OldCurrencyFormatID;
+        public const string NewCurrencyFormatIDConfigurationKey = TaskConfigurationConstants.NewCurrencyFormatID;
+        public const string OldValuePropertyKey = TaskConfigurationConstants.OldValueProperty;
+        public const string NewValuePropertyKey = TaskConfigurationConstants.NewValueProperty;
+        public const string KeywordValueConfigurationKey = TaskConfigurationConstants.KeywordValue;
+        public const string NewKeywordValueConfigurationKey = TaskConfigurationConstants.NewKeywordValue;
+
         #region Enums
 
         /// <summary>
@@ -39,7 +50,10 @@ namespace Meldanix.Workflow.Tasks.Actions.ReplaceKeyword
             /// <summary>
             /// Value type to use the user's real name.
             /// </summary>
-            UserRealName = 4
+            UserRealName = 4,
+            CurrentUserID = UserID,
+            CurrentUserName = UserName,
+            CurrentUserRealName = UserRealName
         }
 
         #endregion

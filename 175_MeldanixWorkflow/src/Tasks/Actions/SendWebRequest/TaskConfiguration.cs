@@ -21,7 +21,11 @@ namespace Meldanix.Workflow.Tasks.Actions.SendWebRequest
             Http = 1,
             Https = 2,
             Ftp = 3,
-            File = 4
+            File = 4,
+            HTTP = Http,
+            HTTPS = Https,
+            FTP = Ftp,
+            FILE = File
         }
 
         public enum MethodTypeEnum
@@ -55,6 +59,8 @@ namespace Meldanix.Workflow.Tasks.Actions.SendWebRequest
             UseSpecified = 2,
             Specified = 3,
             Users = 4,
+            UseCurrentUsersCredentials = UsersCredentials,
+            UseSpecifiedCredentials = UseSpecified,
         }
 
         //------------------------------------------------------------------

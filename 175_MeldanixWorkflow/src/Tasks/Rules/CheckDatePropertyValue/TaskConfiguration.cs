@@ -31,7 +31,7 @@ namespace Meldanix.Workflow.Tasks.Rules.CheckDatePropertyValue
         long _days;
         OperatorType _operatorType;
 
-        private static class TaskConfigurationConstants
+        internal static class TaskConfigurationConstants
         {
             public const string OldVersion = "OldVersion";
             public const string CompareFromProperty = "CompareFromProperty";

@@ -17,7 +17,7 @@ namespace Meldanix.Workflow.Tasks.Rules.CheckDocumentFileFormat
         /// <summary>
         /// Constants that specify strings that are used to serialize and deserialize the task configuration settings for rule tasks.
         /// </summary>
-        private static class TaskConfigurationConstants
+        internal static class TaskConfigurationConstants
         {
             public const string FileType = "FileType";
             public const string LatestRevisionOnly = "LatestRevisionOnly";

@@ -19,7 +19,7 @@ namespace Meldanix.Workflow.Tasks.Rules.CheckDocumentTypeGroup
         /// <summary>
         /// Constants that specify strings that are used to serialize and deserialize the task configuration settings for rule tasks.
         /// </summary>
-        private static class TaskConfigurationConstants
+        internal static class TaskConfigurationConstants
         {
             public const string IsDocTypeGroupFromProp = "IsDocTypeGroupFromProp";
             public const string DocumentTypeGroup = "DocumentTypeGroup";

@@ -18,7 +18,7 @@ namespace Meldanix.Workflow.Tasks.Rules.CheckItemCountForQueue
         /// <summary>
         /// Constants that specify strings that are used to serialize and deserialize the task configuration settings for rule tasks.
         /// </summary>
-        private static class TaskConfigurationConstants
+        internal static class TaskConfigurationConstants
         {
             /// <summary>
             /// These keys name settings only in the design tool's configuration objects; stored

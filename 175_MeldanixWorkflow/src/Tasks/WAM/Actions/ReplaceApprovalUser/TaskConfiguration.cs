@@ -19,6 +19,9 @@ namespace Meldanix.Workflow.Tasks.WAM.Actions.ReplaceApprovalUser
             Prompt,
             Keyword,
             Property,
+            PromptForApprover = Prompt,
+            GetApproverFromKey = Keyword,
+            GetApproverFromProperty = Property,
         }
 
         /// <summary>
