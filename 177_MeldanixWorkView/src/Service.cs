@@ -295,7 +295,9 @@ namespace Meldanix.WorkView
         /// <summary>
         /// IDFromPropertyValue.
         /// </summary>
-        IDFromPropertyValue = 2
+        IDFromPropertyValue = 2,
+        CurrentProcessItem = CurrentObject,
+        ProcessPropertyValue = IDFromPropertyValue
     }
 
     /// <summary>
@@ -385,7 +387,9 @@ namespace Meldanix.WorkView
     {
         None = 0,
         CurrentObject = 1,
-        IDFromPropertyValue = 2
+        IDFromPropertyValue = 2,
+        CurrentWorkflowObject = CurrentObject,
+        PropertyValue = IDFromPropertyValue
     }
 
     /// <summary>

@@ -35,4 +35,8 @@ public enum SetPropertySourceType : long
   KeywordValue = 18,
   WorkItemPropertyToAllWorkItemObjects = 19,
   XPathValue = 20,
+  CurrentDateTimeStamp = CurrentDateTime,
+  CurrentUsername = CurrentUserName,
+  FromConstant = ConstantValue,
+  RelatedDocByKeyword = RelatedDocumentKeyword,
 }

@@ -44,7 +44,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.DocumentPacket.Actions.Gene
             {
                 // The template is looked up even when the ID is None, but its name is only read
                 // for a real ID.
-                DocumentPacketTemplate template = await DocumentPacketTemplate.FromIDAsync(repository, templateID);
+                DocumentPacketTemplate template = await DocumentPacketTemplate.FromIDAsync(repository, templateID, default);
 
                 resultList.Add(
                     new ConfigReportSettingNameValuePair(
@@ -65,7 +65,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.DocumentPacket.Actions.Gene
                     ItemID docTypeId;
                     if (args.Configuration.TryGetValue("DocTypeID", out docTypeId))
                     {
-                        DocumentType docType = await DocumentType.FromIDAsync(repository, docTypeId);
+                        Meldanix.Configuration.Repository.Items.DocumentType docType = await Meldanix.Configuration.Repository.Items.DocumentType.FromIDAsync(repository, docTypeId, default);
 
                         resultList.Add(
                             new ConfigReportSettingNameValuePair(
@@ -88,7 +88,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.DocumentPacket.Actions.Gene
                     {
                         for (int i = 0; i < keywordTypeIDs.Length; i++)
                         {
-                            KeywordType keywordType = await KeywordType.FromIDAsync(repository, keywordTypeIDs[i]);
+                            KeywordType keywordType = await KeywordType.FromIDAsync(repository, keywordTypeIDs[i], default);
 
                             keywords.AddRow(await keywordType.GetNameAsync(), keywordValues[i]);
                         }

@@ -72,7 +72,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.EISWorkflowMessaging.Action
 			}
 
 			var documentType
-				= await GetRepositoryItemFromConfigItemIDAsync<DocumentType>(
+				= await GetRepositoryItemFromConfigItemIDAsync<Meldanix.Configuration.Repository.Items.DocumentType>(
 					args,
 					PropertyNames.DocumentTypeItemID);
 			if (documentType != null)

@@ -55,7 +55,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.EISWorkflowMessaging.Action
                 retVal.Add(new ConfigReportSettingNameValuePair(Strings.GetString("STR_RC_FILE_EXTENSION"), Convert.ToString((OverrideOptions)overrideOption)));
             }
 
-            var docType = await GetRepositoryItemFromConfigItemIDAsync<DocumentType>(args, "DocumentTypeID");
+            var docType = await GetRepositoryItemFromConfigItemIDAsync<Meldanix.Configuration.Repository.Items.DocumentType>(args, "DocumentTypeID");
             // A lookup that fails or returns null means the document type row is left out.
             if(docType != null)
                 retVal.Add(new ConfigReportSettingNameValuePair(Strings.GetString("STR_RC_DOCUMENT_TYPE"), await docType.GetDisplayNameAsync()));

@@ -54,7 +54,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.ExternalReportCapture.Actio
 			{
 				foreach (var selectedDocType in selectedDocumentTypes)
 				{
-					var repoItem = await repository.TryGetRepositoryItemAsync<DocumentType>(selectedDocType);
+					var repoItem = await repository.TryGetRepositoryItemAsync<Meldanix.Configuration.Repository.Items.DocumentType>(selectedDocType);
 					if (repoItem != null)
 					{
 						selectedDocTypeNames.Add(await repoItem.GetDisplayNameAsync());

@@ -46,7 +46,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.ExternalReportCapture.Actio
             {
                 foreach(var selectedDocType in selectedDocumentTypes)
                 {
-                    var repoItem = await repository.TryGetRepositoryItemAsync<DocumentType>(selectedDocType);
+                    var repoItem = await repository.TryGetRepositoryItemAsync<Meldanix.Configuration.Repository.Items.DocumentType>(selectedDocType);
                     // Document types that no longer resolve in the repository are skipped
                     // silently, so the list can be shorter than the stored IDs.
                     if (repoItem != null)

@@ -50,7 +50,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foldering.Rules.CheckDocume
       string folderTypeName = string.Empty;
       // The folder type name stays empty when the configured ID does not resolve to a folder type.
       FolderType ft =
-        await GetRepositoryItemFromConfigItemIDAsync<FolderType>(args, ConfigurationService.FOLDER_TYPE_KEY);
+        await GetRepositoryItemFromConfigItemIDAsync<Meldanix.Configuration.Repository.Items.FolderType>(args, ConfigurationService.FOLDER_TYPE_KEY);
       if(ft != null)
         folderTypeName = await ft.GetDisplayNameAsync();
       outList.Add(new ConfigReportSettingNameValuePair(Strings.GetString ("STR_RC_FOLDERTYPE"),

@@ -389,7 +389,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.CreateNo
                 {
                     // A note type that cannot be loaded gives no issue here; only the size checks
                     // are skipped.
-                    var noteType = await ((Meldanix.Configuration.Repository.Repository)args.Repository).TryGetRepositoryItemAsync<NoteType>(noteTypeID, cancellation);
+                    var noteType = await ((Meldanix.Configuration.Repository.Repository)args.Repository).TryGetRepositoryItemAsync<Meldanix.Configuration.Repository.Items.NoteType>(noteTypeID, cancellation);
 
                     if (noteType != null && noteType.IsAnnotation)
                     {

@@ -72,7 +72,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.PrintBat
                 {
                     // Determine whether User has printing ability.
                     // This is determined by whether the selected print queue exists locally or not
-                    PrintQueue queue = await TryGetRepositoryItemAsync<PrintQueue>(args, new ItemID(RepositoryItemType.PrintQueue, printerID), cancellation);
+                    Meldanix.Configuration.Repository.Items.PrintQueue queue = await TryGetRepositoryItemAsync<Meldanix.Configuration.Repository.Items.PrintQueue>(args, new ItemID(RepositoryItemType.PrintQueue, printerID), cancellation);
                     // A queue that can't be found or isn't local doesn't pause the run.
                     if (queue != null && queue.IsLocalQueue)
                     {

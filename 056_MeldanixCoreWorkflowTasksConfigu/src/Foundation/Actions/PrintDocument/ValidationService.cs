@@ -83,7 +83,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.PrintDoc
                 {
                     // Determine whether User has printing ability.
                     // This is determined by whether the selected print queue exists locally or not
-                    PrintQueue queue = await TryGetRepositoryItemAsync<PrintQueue>(args, new ItemID(RepositoryItemType.PrintQueue, printerID), cancellation);
+                    Meldanix.Configuration.Repository.Items.PrintQueue queue = await TryGetRepositoryItemAsync<Meldanix.Configuration.Repository.Items.PrintQueue>(args, new ItemID(RepositoryItemType.PrintQueue, printerID), cancellation);
                     // Other queues pause the run only if they exist and are local; a queue that
                     // can't be found doesn't pause it.
                     if (queue != null && queue.IsLocalQueue)

@@ -22,7 +22,7 @@ class ConfigurationReportService : ConfigurationReportServiceBase
         ConfigurationArgs args)
     {
         List<ConfigReportSetting> settingItems = new();
-        var folderType = await GetRepositoryItemFromConfigItemIDAsync<FolderType>(args, nameof(TaskConfiguration.FolderType));
+        var folderType = await GetRepositoryItemFromConfigItemIDAsync<Meldanix.Configuration.Repository.Items.FolderType>(args, nameof(TaskConfiguration.FolderType));
         settingItems.Add(new ConfigReportSettingNameValuePair(Meldanix.Localization.Strings.GetString("STR_RC_FOLDERTYPE"),
                                                               folderType is not null ? await folderType.GetDisplayNameAsync() : string.Empty));
         return settingItems;

@@ -87,7 +87,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.ReleaseOfInformation.Action
                     IEnumerable<RepositoryItem> items = await (await action.GetLifeCycleAsync()).GetContentTypeCreatorItemsAsync(cancellation);
                     // The loop casts each item to DocumentType, so an item of any other type
                     // throws an InvalidCastException.
-                    foreach (DocumentType docType in items)
+                    foreach (Meldanix.Configuration.Repository.Items.DocumentType docType in items)
                     {
                         // Compares only DatabaseID. For example, a document type assigned keyword
                         // types 5 and 9, checked for keyword 7, gets a warning.

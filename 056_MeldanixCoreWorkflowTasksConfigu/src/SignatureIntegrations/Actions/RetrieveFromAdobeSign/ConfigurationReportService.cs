@@ -41,7 +41,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.SignatureIntegrations.Actio
             // A null lookup shows as an empty string instead of leaving the row out.
             itemList.Add(new ConfigReportSettingNameValuePair(LocalizationStrings.GetString("STR_RC_KEYWORDTYPE"), keywordTypeItemID != null ? await keywordTypeItemID.GetDisplayNameAsync() : String.Empty));
             // Get "Document Type" Property from the action
-            var docTypeItemID = await GetRepositoryItemFromConfigItemIDAsync<DocumentType>(args, "DocTypeID");
+            var docTypeItemID = await GetRepositoryItemFromConfigItemIDAsync<Meldanix.Configuration.Repository.Items.DocumentType>(args, "DocTypeID");
             // The document type row follows the same rule as the keyword type row.
             itemList.Add(new ConfigReportSettingNameValuePair(LocalizationStrings.GetString("STR_RC_DOCUMENTTYPE"), docTypeItemID != null ? await docTypeItemID.GetDisplayNameAsync() : String.Empty));
 
