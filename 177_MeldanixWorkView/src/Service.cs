@@ -297,7 +297,9 @@ namespace Meldanix.WorkView
         /// <summary>
         /// IDFromPropertyValue.
         /// </summary>
-        IDFromPropertyValue = 2
+        IDFromPropertyValue = 2,
+        CurrentProcessItem = CurrentObject,
+        ProcessPropertyValue = IDFromPropertyValue
     }
 
     /// <summary>
@@ -387,7 +389,9 @@ namespace Meldanix.WorkView
     {
         None = 0,
         CurrentObject = 1,
-        IDFromPropertyValue = 2
+        IDFromPropertyValue = 2,
+        CurrentWorkflowObject = CurrentObject,
+        PropertyValue = IDFromPropertyValue
     }
 
     /// <summary>
