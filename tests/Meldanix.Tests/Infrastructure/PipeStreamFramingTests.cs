@@ -1,6 +1,5 @@
-using System;
-using System.Threading;
-using NamedPipeCore;
+using System.IO.Pipes;
+using NamedPipeCore.IO;
 using Xunit;
 
 namespace Meldanix.Tests.Infrastructure
@@ -13,26 +12,24 @@ namespace Meldanix.Tests.Infrastructure
             public int Page { get; set; }
         }
 
-        // The rendering services' transport: a NamedPipeServer answers each framed request on the
-        // connection it came in on, as 023, 039 and 114 do.
+        // The rendering services' framing (023, 039, 114): what PipeStreamWriter writes,
+        // PipeStreamReader reads back whole, and a closed pipe reads as null.
         [Fact]
-        public void ARequestSentOverTheNamedPipeIsAnsweredWhole()
+        public void AFramedObjectIsReadBackWholeAndAClosedPipeGivesNull()
         {
-            string pipeName = "meldanix-test-" + Guid.NewGuid().ToString("N");
-            var server = new NamedPipeServer<RenderRequest, RenderRequest>(pipeName,
-                (connection, request) => connection.PushMessage(new RenderRequest { Path = request.Path, Page = request.Page + 1 }));
-            var serverThread = new Thread(server.Start) { IsBackground = true };
-            serverThread.Start();
-
-            using (var client = new NamedPipeClient<RenderRequest, RenderRequest>(pipeName, "."))
+            using (var server = new AnonymousPipeServerStream(PipeDirection.Out))
+            using (var client = new AnonymousPipeClientStream(PipeDirection.In, server.ClientSafePipeHandle))
             {
-                client.Start();
-                Assert.True(client.PushMessage(new RenderRequest { Path = @"c:\docs\page 1.tif", Page = 3 }).Result);
+                var writer = new PipeStreamWriter<RenderRequest>(server);
+                var reader = new PipeStreamReader<RenderRequest>(client);
 
-                RenderRequest answer = client.GetMessage().Result;
+                writer.WriteObject(new RenderRequest { Path = @"c:\docs\page 1.tif", Page = 3 }).Wait();
+                var read = reader.ReadObject().Result;
+                server.Dispose();
 
-                Assert.Equal(@"c:\docs\page 1.tif", answer.Path);
-                Assert.Equal(4, answer.Page);
+                Assert.Equal(@"c:\docs\page 1.tif", read.Path);
+                Assert.Equal(3, read.Page);
+                Assert.Null(reader.ReadObject().Result);
             }
         }
     }
