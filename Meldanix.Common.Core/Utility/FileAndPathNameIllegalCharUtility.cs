@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using Meldanix.Common.Core.SubscriptionServer.Data;
 
@@ -30,8 +29,7 @@ namespace Meldanix.Common.Core.Utility
 
         private static string Scrub(string text)
         {
-            char[] invalid = Path.GetInvalidFileNameChars();
-            return new string(text.Where(c => !invalid.Contains(c)).ToArray());
+            return new string(text.Where(c => !PackageUtils.InvalidFileNameChars.Contains(c)).ToArray());
         }
     }
 }

@@ -12,7 +12,7 @@ namespace Meldanix.Common.Core.Utility
         /// The characters Windows refuses in a file name, with the platform's own (Mono lists
         /// only '/' and '\0').
         /// </summary>
-        private static readonly char[] _invalidFileNameChars = Path.GetInvalidFileNameChars()
+        internal static readonly char[] InvalidFileNameChars = Path.GetInvalidFileNameChars()
             .Union("\"<>|:*?\\/").Union(Enumerable.Range(0, 32).Select(c => (char)c)).ToArray();
 
         /// <summary>
@@ -25,7 +25,7 @@ namespace Meldanix.Common.Core.Utility
             char[] chars = fileName.ToCharArray();
             for (int i = 0; i < chars.Length; i++)
             {
-                if (_invalidFileNameChars.Contains(chars[i]))
+                if (InvalidFileNameChars.Contains(chars[i]))
                 {
                     chars[i] = '_';
                 }
