@@ -167,7 +167,7 @@ namespace Aspose.Email
     {
     }
 
-    public abstract class SaveOptions
+    public abstract partial class SaveOptions
     {
         public static SaveOptions DefaultEml => new EmlSaveOptions();
     }

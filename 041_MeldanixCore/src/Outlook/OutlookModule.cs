@@ -5,7 +5,6 @@ using Aspose.Email;
 using Meldanix.Core.Batch;
 using Meldanix.Core.Batch.Routing;
 using static Meldanix.Core.Document;
-using Meldanix.Core.Document.Storage;
 using Meldanix.Logging;
 using Meldanix.Common.Core.Utility;
 using Path = System.IO.Path;

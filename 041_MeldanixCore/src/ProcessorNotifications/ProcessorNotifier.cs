@@ -8,7 +8,6 @@ using Meldanix.Common.Core.Notifications;
 
 using Meldanix.Logging;
 using Meldanix;
-using DB = Meldanix.DB;
 
 using Microsoft.Extensions.Logging;
 

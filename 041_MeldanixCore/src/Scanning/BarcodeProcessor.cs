@@ -26,17 +26,9 @@ namespace Meldanix.Core.Scanning
     using Common.Core;
     using Common.Core.Scanning;
 
-    using Core.Common;
-
-    using Extensions.DependencyInjection;
-
     using Keywords;
 
     using PlatterManagement;
-
-    using Scanning.OnBase;
-
-    using ScanPipeline;
 
     using Types;
 

@@ -7,6 +7,7 @@ using Meldanix.Scanning.OnBase;
 using Meldanix.Scanning.Pipeline;
 using Meldanix.Types;
 using Meldanix.Types.Emit;
+using DocumentInfo = Meldanix.Scanning.Pipeline.DocumentInfo;
 using System;
 using System.Collections.Generic;
 using System.IO;

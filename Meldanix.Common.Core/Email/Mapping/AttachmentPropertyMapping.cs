@@ -1,8 +1,10 @@
 namespace Meldanix.Common.Core.Email.Mapping
 {
-    public class AttachmentPropertyMapping
+    public class AttachmentPropertyMapping : IPropertyMapping
     {
-        public object MetadataType { get; set; }
+        public MappingType MappingType { get; set; } = MappingType.Attachment;
+        public AttachmentMetadataType MetadataType { get; set; }
         public string PropertyName { get; set; }
+        public PropertyType PropertyType { get; set; }
     }
 }

@@ -2,8 +2,8 @@ namespace Meldanix.Common.Core.Email.Mapping
 {
     public interface IPropertyMapping
     {
-        object MappingType { get; set; }
+        MappingType MappingType { get; set; }
         string PropertyName { get; set; }
-        object PropertyType { get; set; }
+        PropertyType PropertyType { get; set; }
     }
 }

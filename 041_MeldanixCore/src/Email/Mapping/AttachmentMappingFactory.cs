@@ -35,7 +35,7 @@ namespace Meldanix.Core.Email.Mapping
         }
 
         public AttachmentMappingFactory(IAttachmentMetadata attachmentMetadata)
-            : base(MappingType.AttachmentMapping)
+            : base(MappingType.Attachment)
         {
             Guard.VerifyArgumentNotNull(attachmentMetadata, "attachmentMetadata");
             _attachmentMetadata = attachmentMetadata;

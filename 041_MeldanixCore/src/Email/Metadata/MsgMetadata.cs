@@ -1,5 +1,4 @@
 using Aspose.Email.Mapi;
-using Aspose.Email.Storage.Pst;
 using Meldanix;
 using Meldanix.Common.Core.Email;
 using Meldanix.Common.Core.Email.Mapping;

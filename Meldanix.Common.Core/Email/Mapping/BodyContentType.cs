@@ -1,7 +1,0 @@
-namespace Meldanix.Common.Core.Email.Mapping
-{
-    public enum BodyContentType
-    {
-
-    }
-}
