@@ -10,7 +10,7 @@ namespace Aspose.Pdf
     {
     }
 
-    public class Document : IDisposable
+    public partial class Document : IDisposable
     {
         private const string NoConversion = "The Aspose.Pdf stand-in does no conversion: it cannot read or save a document.";
 
