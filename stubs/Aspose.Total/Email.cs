@@ -63,6 +63,7 @@ namespace Aspose.Email
             }
             // The same check as System.Net.Mail: an address that does not parse throws FormatException.
             var parsed = new System.Net.Mail.MailAddress(address);
+            OriginalAddressString = address;
             Address = parsed.Address;
             DisplayName = parsed.DisplayName;
         }

@@ -114,6 +114,12 @@ namespace Aspose.Email.Mapi
     {
     }
 
+    /// <summary>Options for converting a MAPI message to a MIME message.</summary>
+    public class MailConversionOptions
+    {
+        public bool ConvertAsTnef { get; set; }
+    }
+
     public class MapiMessage : IDisposable
     {
         internal const string NoConversion = "The Aspose.Email stand-in does no conversion: it cannot read or write a message.";
@@ -184,20 +190,42 @@ namespace Aspose.Email
         public MailSensitivity Sensitivity { get; set; }
 
         public Mapi.BodyContentType BodyType { get; set; }
+
+        public void Save(Stream stream)
+        {
+            throw new NotSupportedException(NoConversion);
+        }
+    }
+
+    public partial class MailAddress
+    {
+        /// <summary>The user part of the address, before the "@".</summary>
+        public string User
+        {
+            get
+            {
+                int at = Address == null ? -1 : Address.IndexOf('@');
+                return at < 0 ? Address : Address.Substring(0, at);
+            }
+        }
+
+        /// <summary>The address string the address was made from.</summary>
+        public string OriginalAddressString { get; private set; }
     }
 
     public abstract partial class SaveOptions
     {
         public static SaveOptions DefaultHtml => new HtmlSaveOptions();
+
+        public static MsgSaveOptions DefaultMsg => new MsgSaveOptions();
+    }
+
+    public class MsgSaveOptions : SaveOptions
+    {
     }
 
     public class HtmlSaveOptions : SaveOptions
     {
     }
 
-    /// <summary>Options for converting a MAPI message to a MIME message.</summary>
-    public class MailConversionOptions
-    {
-        public bool ConvertAsTnef { get; set; }
-    }
 }
