@@ -35,7 +35,7 @@ namespace Meldanix.Core.Email.Mapping
         }
 
         public AttachmentMappingFactory(IAttachmentMetadata attachmentMetadata)
-            : base(MappingType.Attachment)
+            : base(MappingType.AttachmentMapping)
         {
             Guard.VerifyArgumentNotNull(attachmentMetadata, "attachmentMetadata");
             _attachmentMetadata = attachmentMetadata;

@@ -90,7 +90,7 @@ namespace Meldanix.Core.Email.Mapping
 			DiagnosticsLogger.WriteTraceMessage(
 				"Attempting to execute email property mapping of metadata type {0} to {1} instance property {2}.",
 				myProperty.MetadataType,
-				myProperty.PropertyType == PropertyType.Scalar ? "single" : "multiple",
+				myProperty.PropertyType == PropertyType.Single ? "single" : "multiple",
 				myProperty.PropertyName);
 			return this.ExecuteEnumerable(myProperty.MetadataType, myProperty.EmailArgument);
 		}
