@@ -63,6 +63,7 @@ namespace Aspose.Email
             }
             // The same check as System.Net.Mail: an address that does not parse throws FormatException.
             var parsed = new System.Net.Mail.MailAddress(address);
+            OriginalAddressString = address;
             Address = parsed.Address;
             DisplayName = parsed.DisplayName;
         }
@@ -167,7 +168,7 @@ namespace Aspose.Email
     {
     }
 
-    public abstract class SaveOptions
+    public abstract partial class SaveOptions
     {
         public static SaveOptions DefaultEml => new EmlSaveOptions();
     }
