@@ -1,4 +1,6 @@
 using IdentityModel.Client;
+// IdentityModel 4 and later name the discovery response DiscoveryDocumentResponse.
+using DiscoveryResponse = IdentityModel.Client.DiscoveryDocumentResponse;
 
 namespace Meldanix.ContentComposer.Shared.Services
 {

@@ -1,0 +1,9 @@
+using System.IO;
+
+namespace Meldanix.ContentComposer
+{
+	public interface IAbsStreamReaderProvider
+	{
+		IAbsStreamReader Create( Stream stream );
+	}
+}

@@ -1,0 +1,7 @@
+namespace Meldanix.ContentComposer
+{
+	public interface IContentComposerProfileProvider
+	{
+		IContentComposerProfile FromID( ISession session, long id );
+	}
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace Meldanix.ContentComposer
+{
+	public interface ICoreAbsDataSourceProvider
+	{
+		DateTime GetDataSourceTime( string dataSourceName );
+	}
+}

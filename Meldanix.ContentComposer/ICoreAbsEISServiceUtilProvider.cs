@@ -1,0 +1,9 @@
+using System.IO;
+
+namespace Meldanix.ContentComposer
+{
+	public interface ICoreAbsEISServiceUtilProvider
+	{
+		ICoreAbsIFormatWriter CreateFormatWriter( long format, Stream stream );
+	}
+}

@@ -1,0 +1,11 @@
+namespace Meldanix.ContentComposer
+{
+	public interface ICoreAbsExtensionToFileTypeMimeType
+	{
+		string Extension { get; }
+
+		long FileTypeID { get; }
+
+		string MimeType { get; }
+	}
+}

@@ -1,0 +1,7 @@
+namespace Meldanix.ContentComposer
+{
+	public interface ICoreAbsIMessageContent
+	{
+		void FormatData( ICoreAbsIFormatWriter writer );
+	}
+}

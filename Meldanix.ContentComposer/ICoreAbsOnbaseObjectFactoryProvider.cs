@@ -1,0 +1,7 @@
+namespace Meldanix.ContentComposer
+{
+	public interface ICoreAbsOnbaseObjectFactoryProvider
+	{
+		ICoreAbsIOnBaseObjectFactory GetOnBaseObjectFactory( long objectType );
+	}
+}

@@ -1,0 +1,7 @@
+namespace Meldanix.ContentComposer
+{
+	public interface ICoreAbsPlatterManagement
+	{
+		IAbsStream GetDocStream( IDocumentPage page );
+	}
+}

@@ -1,0 +1,7 @@
+namespace Meldanix.ContentComposer
+{
+	public interface ICoreAbsPlatterMangementProvider
+	{
+		ICoreAbsPlatterManagement Create( ISession session );
+	}
+}

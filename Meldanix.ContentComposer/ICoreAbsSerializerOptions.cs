@@ -1,0 +1,7 @@
+namespace Meldanix.ContentComposer
+{
+	public interface ICoreAbsSerializerOptions
+	{
+		void AddRelatedDocument( IDocument document );
+	}
+}

@@ -1,0 +1,7 @@
+namespace Meldanix.ContentComposer
+{
+	public interface ICoreAbsStorageProvider
+	{
+		IDocument StoreNewDocument( IPageData pd, ICoreAbsDocumentStorageProperties props );
+	}
+}

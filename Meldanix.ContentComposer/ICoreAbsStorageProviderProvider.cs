@@ -1,0 +1,7 @@
+namespace Meldanix.ContentComposer
+{
+	public interface ICoreAbsStorageProviderProvider
+	{
+		ICoreAbsStorageProvider Create( ISession session );
+	}
+}

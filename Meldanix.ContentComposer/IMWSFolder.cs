@@ -1,0 +1,11 @@
+namespace Meldanix.ContentComposer
+{
+	public interface IMWSFolder
+	{
+		string Name { get; }
+
+		string OID { get; }
+
+		string Type { get; }
+	}
+}
