@@ -11,6 +11,7 @@ using Meldanix.Common;
 using Meldanix.Common.Core.DocumentComposition;
 using Meldanix.Common.Core.Keywords;
 using Keyword = Meldanix.Common.Core.Keywords.Keyword;
+using KeywordRecord = Meldanix.Common.Core.Keywords.KeywordRecord;
 using Meldanix.Core;
 using Meldanix.Core.Audit.DocumentComposition;
 using Meldanix.Core.Configuration;

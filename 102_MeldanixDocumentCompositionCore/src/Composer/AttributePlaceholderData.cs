@@ -13,6 +13,7 @@ using FenteLor;
 using Meldanix.WorkView;
 using Meldanix.WorkView.Providers;
 using Meldanix.DocumentComposition.Composer;
+using ILicenseManager = Meldanix.Core.License.ILicenseManager;
 
 namespace Meldanix.DocumentComposition.Core.Composer
 {

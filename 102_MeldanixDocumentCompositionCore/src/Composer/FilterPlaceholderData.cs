@@ -16,6 +16,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using Strings = Meldanix.Localization.Strings;
 using Meldanix.DocumentComposition.Composer;
+using ILicenseManager = Meldanix.Core.License.ILicenseManager;
 
 namespace Meldanix.DocumentComposition.Core.Composer
 {

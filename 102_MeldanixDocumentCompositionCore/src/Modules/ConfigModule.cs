@@ -40,12 +40,12 @@ using Meldanix.Keywords;
 using Meldanix.Public;
 using Meldanix.WorkView.Providers;
 using Meldanix.Logging;
-using static Meldanix.DocumentComposition.Core.ReportingServiceEntities;
 using Meldanix.ReportingDashboards.Shared;
 using Meldanix.WorkView;
 using LogLevel = Microsoft.Extensions.Logging.LogLevel;
 using Template = Meldanix.DocumentComposition.Shared.Data.Template;
 using Meldanix.DocumentComposition.Modules;
+using ILicenseManager = Meldanix.Core.License.ILicenseManager;
 
 namespace Meldanix.DocumentComposition.Core.Modules
 {

@@ -69,6 +69,8 @@ using Style = DocumentFormat.OpenXml.Wordprocessing.Style;
 using Table = DocumentFormat.OpenXml.Wordprocessing.Table;
 using Text = DocumentFormat.OpenXml.Wordprocessing.Text;
 using DocumentProtection = DocumentFormat.OpenXml.Wordprocessing.DocumentProtection;
+using ILicenseManager = Meldanix.Core.License.ILicenseManager;
+using KeywordRecord = Meldanix.Common.Core.Keywords.KeywordRecord;
 
 namespace Meldanix.DocumentComposition.Core.Modules;
 

@@ -7,6 +7,7 @@ using Meldanix.WorkView.Providers;
 using System;
 using System.Runtime.InteropServices;
 using Meldanix.DocumentComposition.Scripting;
+using ILicenseManager = Meldanix.Core.License.ILicenseManager;
 
 namespace Meldanix.DocumentComposition.Core.Scripting
 {

@@ -1,6 +1,0 @@
-using System;
-
-namespace Meldanix.Common.Core.DocumentComposition {
-    public class DocCompOdbcInputLogItemBase {
-    }
-}
