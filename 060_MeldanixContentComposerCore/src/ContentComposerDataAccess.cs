@@ -4,6 +4,8 @@ using Meldanix.Common;
 using Meldanix.Data;
 using Meldanix.Data.StaticQuery;
 using FenteLor;
+using Guard = Meldanix.Common.Guard;
+using Schema = FenteLor;
 
 namespace Meldanix.ContentComposer.Core
 {
@@ -23,7 +25,7 @@ namespace Meldanix.ContentComposer.Core
 		{
 			Guard.VerifyArgumentGreaterThanZero( id, "id" );
 
-			return new DatabaseContext(_session.DataSourceName).Execute(_getContentComposerProfile, id).Select<ContentComposerProfile>(
+			return new DatabaseContext(_session.DataSourceName).Execute(_getContentComposerProfile, id).Select<AggregateDataObject, ContentComposerProfile>(
 				dataObject => 
 				{
 					Schema.contentcomposerprofile cplDataObject = dataObject.GetDataObject<Schema.contentcomposerprofile>();
@@ -57,7 +59,7 @@ namespace Meldanix.ContentComposer.Core
 		{
 			// Returns null when no row matches. No range check is made on id here, unlike the
 			// profile lookup.
-			return new DatabaseContext(_session.DataSourceName).Execute(_getContentComposerProcess, id).Select<ContentComposerProcess>(
+			return new DatabaseContext(_session.DataSourceName).Execute(_getContentComposerProcess, id).Select<AggregateDataObject, ContentComposerProcess>(
 				dataObject => 
 				{
 					Schema.contentcomposerprocess cplDataObject = dataObject.GetDataObject<Schema.contentcomposerprocess>();
@@ -70,7 +72,7 @@ namespace Meldanix.ContentComposer.Core
 		{
 			// Only the first matching row is returned. If several rows share a composer process
 			// ID, the others are ignored.
-			return new DatabaseContext(_session.DataSourceName).Execute(_getContentComposerProcessFromProcessID, processID).Select<ContentComposerProcess>(
+			return new DatabaseContext(_session.DataSourceName).Execute(_getContentComposerProcessFromProcessID, processID).Select<AggregateDataObject, ContentComposerProcess>(
 				dataObject => 
 				{
 					Schema.contentcomposerprocess cplDataObject = dataObject.GetDataObject<Schema.contentcomposerprocess>();
@@ -85,7 +87,7 @@ namespace Meldanix.ContentComposer.Core
 		/// </summary>
 		public IEnumerable< ContentComposerProcess > GetContentComposerProcessesForWorkItem( long itemId, long classId, long contentType )
 		{
-			return new DatabaseContext(_session.DataSourceName).Execute(_getContentComposerProcessForWorkItem, itemId, classId, contentType).Select<ContentComposerProcess>(
+			return new DatabaseContext(_session.DataSourceName).Execute(_getContentComposerProcessForWorkItem, itemId, classId, contentType).Select<AggregateDataObject, ContentComposerProcess>(
 				dataObject => 
 				{
 					Schema.contentcomposerprocess cplDataObject = dataObject.GetDataObject<Schema.contentcomposerprocess>();
@@ -104,7 +106,7 @@ namespace Meldanix.ContentComposer.Core
 			// deferred.
 			return new DatabaseContext( _session.DataSourceName )
 				.Execute( _getContentComposerProcessForWorkItemAndBundle, itemId, classId, contentType, bundleId )
-				.Select<ContentComposerProcess>(
+				.Select<AggregateDataObject, ContentComposerProcess>(
 					dataObject =>
 					{
 						Schema.contentcomposerprocess cplDataObject = dataObject.GetDataObject<Schema.contentcomposerprocess>();

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Common;
+using Meldanix.ContentComposer.Core.Wrappers;
 
 namespace Meldanix.ContentComposer.Core.Providers{
     public class CoreAbsExtensionToFileTypeMimeTypeMapProvider : ICoreAbsExtensionToFileTypeMimeTypeMapProvider{
