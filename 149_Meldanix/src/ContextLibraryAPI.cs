@@ -1655,6 +1655,8 @@ namespace Meldanix
         It_was_locked_by_docLock = DocLockLock,
         LockedCheckedIn = DocLockLock,
         LockedCheckedOut = DocCheckoutLock,
+        // The session asking for the lock already holds it.
+        AlreadyLockedBySession = DocumentLockSameSession,
     }
     
     /// <summary>

@@ -27,6 +27,8 @@ namespace Meldanix
 		Edit = 32768,
 		Annotation = 65536,
 		ProcessConvert = 131072,
+		// The lock a Unity Form document is held under while a form is opened for editing.
+		UnityForm = 262144,
 		CheckOut = Checkout,
 		Document = DocLock,
 		DocumentCheckOut = Checkout,

@@ -206,7 +206,7 @@ namespace Meldanix.Common.Core.UnityForms
         /// A value stored in the forms' storage format, typed by the field's data type; text that
         /// does not read as that type is kept as it was stored.
         /// </summary>
-        private static object ParseStoredValue(FieldDataType dataType, string text)
+        internal static object ParseStoredValue(FieldDataType dataType, string text)
         {
             ValueFormat format = ValueFormat.UnityFormStorageFormat;
             switch (dataType)

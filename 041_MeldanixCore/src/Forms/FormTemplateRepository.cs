@@ -1030,9 +1030,9 @@ namespace Meldanix.Core.Forms
             }
 
             SecuredTemplate securedTemplate = Template.CreateSecuredTemplateFromPageData(this, Utility.GetIUser(_session), template);
-            var customActionArguments = new UnityAPI.UnityFormCustomActionArguments(template, UnityFormUtility.GetEditableFieldsForAPI(securedTemplate), UnityFormUtility.GetVisibleFieldsForAPI(securedTemplate), formInstanceData);
-            var eventArguments = new UnityAPI.UnityClientEventArguments(operationID, customActionArguments);
-            UnityAPI.UnityClientEventHandler.Instance.ExecuteUnityFormEvent(_session, eventArguments);
+            var customActionArguments = new Meldanix.Core.UnityAPI.UnityFormCustomActionArguments(template, UnityFormUtility.GetEditableFieldsForAPI(securedTemplate), UnityFormUtility.GetVisibleFieldsForAPI(securedTemplate), formInstanceData);
+            var eventArguments = new Meldanix.Core.UnityAPI.UnityClientEventArguments(operationID, customActionArguments);
+            Meldanix.Core.UnityAPI.UnityClientEventHandler.Instance.ExecuteUnityFormEvent(_session, eventArguments);
             return customActionArguments.FormModifications;
         }
 
@@ -1075,7 +1075,7 @@ namespace Meldanix.Core.Forms
                     // The integration token is stored as base64 key text, and its decoded bytes
                     // become the HMAC-SHA256 key. The URL string is hashed as UTF-8, so the
                     // submitter must hash exactly the same characters in the same encoding.
-                    using (var hmac = new global::Security.Cryptography.HMACSHA256Cng(Meldanix.Security.Cryptography.Legacy.Key.FromBase64String(token).Bytes))
+                    using (var hmac = new global::Security.Cryptography.HMACSHA256Cng(Meldanix.Types.Security.Cryptography.Legacy.Key.FromBase64String(token).Bytes))
                     {
                         computedHash = hmac.ComputeHash(Encoding.UTF8.GetBytes(URLString));
                     }

@@ -1,13 +1,20 @@
 namespace Meldanix.Common.Forms
 {
-    public enum FieldSource
+    /// <summary>
+    /// Where a form field's value comes from: the uffield row's fieldsource column. Keyword-bound
+    /// fields are source 1, their parameter the keyword type (or a repeater's keyword group).
+    /// </summary>
+    public enum FieldSource : long
     {
-        Keywords,
-        WorkItemPropertyBag,
-        DocumentProperty,
-        External,
-        Keyword,
-        Data,
+        // The value the user enters, held only in the form document's XML.
+        Data = 0,
+        Keywords = 1,
+        DocumentProperty = 2,
+        WorkItemPropertyBag = 3,
+        // A value another module holds, such as an agenda item's.
+        External = 6,
+        Keyword = Keywords,
+        ExternalSource = External,
         // The workflow property that the work item's property bag holds.
         WorkflowProperty = WorkItemPropertyBag,
     }

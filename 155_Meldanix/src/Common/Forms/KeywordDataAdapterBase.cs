@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Meldanix;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Common.Forms.Services;
@@ -10,11 +11,32 @@ namespace Meldanix.Common.Forms
 {
     public abstract class KeywordDataAdapterBase : UnityFormDataAdapter
     {
+        /// <summary>The keyword records the form's keyword-bound fields read and write.</summary>
+        protected KeywordRecordList _keywordRecordList;
+
         protected abstract ISession Session { get; }
         protected abstract KeywordRecordTypeList KeywordRecordTypes { get; }
         protected abstract KeywordTypeList KeywordTypes { get; }
-        protected abstract FieldSource CalculateEffectiveFieldSource( FormField field );
-        protected abstract FieldSource CalculateEffectiveRepeaterFieldSource( RepeaterFormField repeater );
+
+        /// <summary>Where the field's value is read from and written to: the source it names.</summary>
+        protected virtual FieldSource CalculateEffectiveFieldSource( FormField field )
+        {
+            return (FieldSource)field.FieldSource;
+        }
+
+        protected virtual FieldSource CalculateEffectiveRepeaterFieldSource( RepeaterFormField repeater )
+        {
+            return (FieldSource)repeater.FieldSource;
+        }
+
+        /// <summary>
+        /// Whether the keyword's value may be stored: an adapter that can search the data source
+        /// checks the keyword types whose values must be unique; this one has none to search.
+        /// </summary>
+        public virtual bool VerifyKeywordUniqueness( Keyword keyword )
+        {
+            return true;
+        }
 
         /// <summary>
         /// Sets the keyword from a value in the user's display form (its localized string); a
@@ -24,6 +46,83 @@ namespace Meldanix.Common.Forms
         public static bool TryApplyLocalizedStringToKeyword( Keyword keyword, object value )
         {
             return keyword.TrySetLocalizedString( Convert.ToString( value, System.Globalization.CultureInfo.CurrentCulture ) );
+        }
+
+        /// <summary>Sets the keyword from a field's typed value; null blanks it.</summary>
+        public static bool TryApplyRawValueToKeyword( Keyword keyword, object value )
+        {
+            keyword.RawValue = value;
+            return true;
+        }
+
+        /// <summary>
+        /// Writes the value to the first keyword of the type in the record given (every record
+        /// when none is given), adding a keyword to the record that holds the type when there is
+        /// none. False when the type is not one of the adapter's, the value does not apply, or the
+        /// value of a unique keyword type is already taken.
+        /// </summary>
+        protected bool TrySetKeywordValue( long keywordTypeID, object value, KeywordRecord record, Func<Keyword, object, bool> applyValue, out Keyword keyword )
+        {
+            keyword = null;
+            KeywordType keywordType = KeywordTypes.Find( keywordTypeID );
+            if( keywordType == null || _keywordRecordList == null )
+            {
+                return false;
+            }
+
+            KeywordList keywords = record != null ? record.Keywords.GetKeywordsOfType( keywordTypeID ) : _keywordRecordList.Keywords.GetKeywordsOfType( keywordTypeID );
+            Keyword target = keywords.FirstOrDefault();
+            bool isNew = target == null;
+            if( isNew )
+            {
+                target = keywordType.CreateKeyword( Session );
+            }
+            if( !applyValue( target, value ) || ( !target.IsBlank && !VerifyKeywordUniqueness( target ) ) )
+            {
+                return false;
+            }
+            if( isNew )
+            {
+                KeywordRecord owner = record ?? FindOrAddRecordForKeywordType( keywordTypeID );
+                if( owner == null || !owner.AddKeyword( target ) )
+                {
+                    return false;
+                }
+            }
+            keyword = target;
+            return true;
+        }
+
+        /// <summary>
+        /// The record a keyword of the type goes in: the stand-alone record, or the record of the
+        /// single-instance group holding the type, made when the list has none.
+        /// </summary>
+        private KeywordRecord FindOrAddRecordForKeywordType( long keywordTypeID )
+        {
+            KeywordRecordType recordType = KeywordRecordTypes == null ? null
+                : KeywordRecordTypes.FirstOrDefault( t => t.Type != KeywordStorageType.StandAlone && t.KeywordTypes.Find( keywordTypeID ) != null );
+            if( recordType == null )
+            {
+                KeywordRecord standAlone = _keywordRecordList.GetStandAloneRecord();
+                if( standAlone == null )
+                {
+                    standAlone = new KeywordRecord( KeywordRecordType.StandaloneKeywordRecordType );
+                    _keywordRecordList.Add( standAlone );
+                }
+                return standAlone;
+            }
+            if( recordType.IsMultiInstance )
+            {
+                // A multi-instance group's keywords belong to a repeater's items.
+                return null;
+            }
+            KeywordRecord groupRecord = _keywordRecordList.GetRecordsForGroup( recordType.ID ).Cast<KeywordRecord>().FirstOrDefault();
+            if( groupRecord == null )
+            {
+                groupRecord = recordType.CreateKeywordRecord( Session );
+                _keywordRecordList.Add( groupRecord );
+            }
+            return groupRecord;
         }
     }
 }

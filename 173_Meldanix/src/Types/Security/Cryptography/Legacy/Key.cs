@@ -17,6 +17,12 @@ namespace Meldanix.Types.Security.Cryptography.Legacy
 			return new Key((byte[])bytes.Clone());
 		}
 
+		/// <summary>A key given as base64 text, such as an integration token.</summary>
+		internal static Key FromBase64String(string base64)
+		{
+			return new Key(System.Convert.FromBase64String(base64));
+		}
+
 		/// <summary>
 		/// The key derived from the product licence for credentials of the legacy chain. It is not
 		/// part of this build, so such credentials cannot be read here.
