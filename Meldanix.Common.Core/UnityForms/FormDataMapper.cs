@@ -4,6 +4,7 @@ using System.Globalization;
 using System.Linq;
 using Meldanix.Common.Forms;
 using FenteLor;
+using Meldanix.Common.Core.UnityForms.CustomActions;
 
 namespace Meldanix.Common.Core.UnityForms
 {
@@ -200,6 +201,53 @@ namespace Meldanix.Common.Core.UnityForms
                     field.FloatRange.End = ParseDouble(end);
                     break;
             }
+        }
+
+        /// <summary>
+        /// The form's custom actions from their rows: each custom action with its actions and
+        /// conditions in sequence order, each action and condition with its options.
+        /// </summary>
+        public void AddCustomActions(UnityForm form, IEnumerable<ufcustomaction> customActions, IEnumerable<ufuseraction> userActions,
+            IEnumerable<ufuseractionoption> actionOptions, IEnumerable<ufusercondition> conditions, IEnumerable<ufuserconditionoption> conditionOptions)
+        {
+            ILookup<long, ufuseractionoption> optionsByAction = actionOptions.ToLookup(o => o.ufuseractionnum);
+            ILookup<long, ufuserconditionoption> optionsByCondition = conditionOptions.ToLookup(o => o.ufusercondnum);
+            ILookup<long, ufuseraction> actionsByCustomAction = userActions.ToLookup(a => a.ufcustomactionnum);
+            ILookup<long, ufusercondition> conditionsByCustomAction = conditions.ToLookup(c => c.ufcustomactionnum);
+            foreach (ufcustomaction row in customActions.OrderBy(c => c.seqnum))
+            {
+                List<IFormAction> actions = new List<IFormAction>();
+                foreach (ufuseraction actionRow in actionsByCustomAction[row.ufcustomactionnum].OrderBy(a => a.seqnum))
+                {
+                    FormUserAction action = new FormUserAction { ID = actionRow.ufuseractionnum, Type = actionRow.ufactiontype };
+                    action.Options.AddRange(optionsByAction[actionRow.ufuseractionnum].Select(o => new KeyValuePair<string, string>(o.ufoptionname, OptionValue(o.ufoptionvalue, o.optionvalue))));
+                    actions.Add(action);
+                }
+                List<IFormCondition> formConditions = new List<IFormCondition>();
+                foreach (ufusercondition conditionRow in conditionsByCustomAction[row.ufcustomactionnum].OrderBy(c => c.seqnum))
+                {
+                    FormUserCondition condition = new FormUserCondition { ID = conditionRow.ufusercondnum, Type = conditionRow.ufuserconditiontype, Connector = conditionRow.connector, Parentnum = conditionRow.ufparentnum };
+                    condition.Options.AddRange(optionsByCondition[conditionRow.ufusercondnum].Select(o => new KeyValuePair<string, string>(o.ufoptionname, OptionValue(o.ufoptionvalue, o.optionvalue))));
+                    formConditions.Add(condition);
+                }
+                CustomActionFlags flags = (CustomActionFlags)row.flags;
+                form.CustomActions.Add(new FormCustomAction
+                {
+                    ID = row.ufcustomactionnum,
+                    Name = row.ufcustomactionname,
+                    Description = row.ufcustomactiondesc,
+                    AutoReverse = (flags & CustomActionFlags.DoNotAutoReverse) == 0,
+                    Enabled = (flags & CustomActionFlags.Disabled) == 0,
+                    Actions = actions,
+                    AllConditions = formConditions
+                });
+            }
+        }
+
+        /// <summary>An option's value: the short value column, else the long one.</summary>
+        private static string OptionValue(string shortValue, string longValue)
+        {
+            return string.IsNullOrEmpty(shortValue) ? longValue : shortValue;
         }
 
         /// <summary>

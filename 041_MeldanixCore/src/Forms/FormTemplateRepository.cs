@@ -24,6 +24,7 @@ namespace Meldanix.Core.Forms
     using KeywordRecordType = Meldanix.Common.Core.Keywords.KeywordRecordType;
     using MaskedString = Meldanix.Common.Core.MaskedString;
     using Theme = Meldanix.Common.Forms.Themes.Theme;
+    using Template = Meldanix.Common.Forms.Security.Template;
 
     public class FormTemplateRepository : UnityFormRepositoryBase, IUnityFormRepository
     {

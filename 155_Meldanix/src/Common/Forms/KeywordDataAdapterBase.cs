@@ -71,7 +71,7 @@ namespace Meldanix.Common.Forms
             }
 
             KeywordList keywords = record != null ? record.Keywords.GetKeywordsOfType( keywordTypeID ) : _keywordRecordList.Keywords.GetKeywordsOfType( keywordTypeID );
-            Keyword target = keywords.FirstOrDefault();
+            Keyword target = keywords.Cast<Keyword>().FirstOrDefault();
             bool isNew = target == null;
             if( isNew )
             {
@@ -100,7 +100,7 @@ namespace Meldanix.Common.Forms
         private KeywordRecord FindOrAddRecordForKeywordType( long keywordTypeID )
         {
             KeywordRecordType recordType = KeywordRecordTypes == null ? null
-                : KeywordRecordTypes.FirstOrDefault( t => t.Type != KeywordStorageType.StandAlone && t.KeywordTypes.Find( keywordTypeID ) != null );
+                : KeywordRecordTypes.Cast<KeywordRecordType>().FirstOrDefault( t => t.Type != KeywordStorageType.StandAlone && t.KeywordTypes.Find( keywordTypeID ) != null );
             if( recordType == null )
             {
                 KeywordRecord standAlone = _keywordRecordList.GetStandAloneRecord();

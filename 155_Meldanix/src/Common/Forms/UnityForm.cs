@@ -176,5 +176,28 @@ namespace Meldanix.Common.Forms
             PersistedLanguage = languageID;
             return true;
         }
+
+        /// <summary>
+        /// Whether one of the form's custom actions runs the Unity script with the operation
+        /// number: an action with an option whose value is that number.
+        /// </summary>
+        public bool ContainsUnityScript(long operationID)
+        {
+            string operation = operationID.ToString(System.Globalization.CultureInfo.InvariantCulture);
+            foreach (IFormCustomAction customAction in CustomActions)
+            {
+                foreach (IFormAction action in customAction.Actions ?? new IFormAction[0])
+                {
+                    foreach (KeyValuePair<string, string> option in action.GetOptions())
+                    {
+                        if (option.Value == operation)
+                        {
+                            return true;
+                        }
+                    }
+                }
+            }
+            return false;
+        }
     }
 }

@@ -111,7 +111,7 @@ namespace Meldanix.Common.Forms
             {
                 case FieldSource.Keywords:
                     value = new FieldValue(field.DataType);
-                    Keyword keyword = GetKeywordsOfField(field, null).FirstOrDefault(k => !k.IsBlank);
+                    Keyword keyword = GetKeywordsOfField(field, null).Cast<Keyword>().FirstOrDefault(k => !k.IsBlank);
                     if (keyword == null)
                     {
                         return false;
@@ -190,7 +190,7 @@ namespace Meldanix.Common.Forms
                 foreach (FormField field in repeater.Fields)
                 {
                     FieldValue value = null;
-                    Keyword keyword = GetKeywordsOfField(field, record).FirstOrDefault(k => !k.IsBlank);
+                    Keyword keyword = GetKeywordsOfField(field, record).Cast<Keyword>().FirstOrDefault(k => !k.IsBlank);
                     if (keyword != null)
                     {
                         value = new FieldValue(field.DataType) { Value = keyword.RawValue };
@@ -247,7 +247,7 @@ namespace Meldanix.Common.Forms
                         {
                             continue;
                         }
-                        Keyword oldKeyword = GetKeywordsOfField(field, record).FirstOrDefault();
+                        Keyword oldKeyword = GetKeywordsOfField(field, record).Cast<Keyword>().FirstOrDefault();
                         FieldValue oldValue = preserveOldValue && oldKeyword != null && !oldKeyword.IsBlank ? new FieldValue(field.DataType) { Value = oldKeyword.RawValue } : null;
                         Keyword keyword;
                         if (!TrySetKeywordValue(Convert.ToInt64(field.FieldSourceParameter), fieldValue.Value == null ? null : fieldValue.Value.Value, record, TryApplyRawValueToKeyword, out keyword))
@@ -270,7 +270,7 @@ namespace Meldanix.Common.Forms
                     _keywordRecordList.RemoveExact(removed);
                     foreach (FormField field in repeater.Fields)
                     {
-                        Keyword oldKeyword = GetKeywordsOfField(field, removed).FirstOrDefault();
+                        Keyword oldKeyword = GetKeywordsOfField(field, removed).Cast<Keyword>().FirstOrDefault();
                         FieldValue oldValue = oldKeyword != null && !oldKeyword.IsBlank ? new FieldValue(field.DataType) { Value = oldKeyword.RawValue } : null;
                         changes.Add(new RepeaterFieldChangeInfo(repeater.ID, removed.ID.ToString(System.Globalization.CultureInfo.InvariantCulture), field, oldValue, null, Actions.Deleted));
                     }

@@ -49,5 +49,32 @@ namespace Meldanix.Common.Forms
                 }
             }
         }
+
+        /// <summary>
+        /// Whether the session's user holds the privilege on the form's document: on the stored
+        /// document's type, or on the form's document type when the document is not stored yet
+        /// (ID 0).
+        /// </summary>
+        public static bool HasDocumentPrivilege(UnityForm form, long documentID, Meldanix.Core.Session session, DocumentPrivilege privilege)
+        {
+            if (documentID <= 0)
+            {
+                return Meldanix.Core.User.GetDocumentTypePrivileges(session, privilege, form.ObjectTypeID);
+            }
+            Meldanix.Core.Document document = Meldanix.Core.Document.FromID(session, documentID);
+            return document != null && Meldanix.Core.User.GetDocumentTypePrivileges(session, privilege, document);
+        }
+
+        /// <summary>The keys of the fields the user may edit, as the Unity API's script arguments take them.</summary>
+        public static System.Collections.Generic.List<string> GetEditableFieldsForAPI(SecuredTemplate securedTemplate)
+        {
+            return securedTemplate.EditableFields.Select(field => field.ID).ToList();
+        }
+
+        /// <summary>The keys of the fields the user may see, as the Unity API's script arguments take them.</summary>
+        public static System.Collections.Generic.List<string> GetVisibleFieldsForAPI(SecuredTemplate securedTemplate)
+        {
+            return securedTemplate.VisibleFields.Select(field => field.ID).ToList();
+        }
     }
 }

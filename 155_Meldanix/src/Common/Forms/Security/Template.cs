@@ -26,5 +26,29 @@ namespace Meldanix.Common.Forms.Security
             control = controlID == null ? null : Controls.FirstOrDefault(c => ControlBase.IDComparer.Equals(c.ID, controlID));
             return control != null;
         }
+
+        /// <summary>
+        /// The form for the user: a field whose control the revision stores as secured is one the
+        /// user may neither see nor edit, since the group permissions of secured controls are not
+        /// among what the repository loads with the form; every other field the user may see
+        /// and edit.
+        /// </summary>
+        public static SecuredTemplate CreateSecuredTemplateFromPageData(UnityFormRepositoryBase repository, Meldanix.IUser user, UnityForm form)
+        {
+            SecuredTemplate secured = new SecuredTemplate(form);
+            foreach (FormFieldBase field in form.Fields.Cast<FormFieldBase>()
+                .Concat(form.Repeaters).Concat(form.Repeaters.SelectMany(r => r.Fields))
+                .Concat(form.NestedTableFields).Concat(form.Signatures).Concat(form.AttachmentFields))
+            {
+                FormVisual visual;
+                if (form.TryGetVisual(field.ID, out visual) && visual.Secured)
+                {
+                    continue;
+                }
+                secured.VisibleFields.Add(field);
+                secured.EditableFields.Add(field);
+            }
+            return secured;
+        }
     }
 }
