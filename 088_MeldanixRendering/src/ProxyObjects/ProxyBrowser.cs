@@ -12,7 +12,7 @@ namespace Meldanix.Rendering.ProxyObjects
     /// Each instance is bound to one browser in the worker by a new Guid, sent with every command
     /// so the worker can route it.
     /// </summary>
-    public class ProxyBrowser : ProxyObject, IScriptableWebBrowser
+    public class ProxyBrowser : ProxyObject, IScriptableWebBrowser, IDisposable
     {
         private readonly PIM.IPIMWorker<BrowserProperties, BrowserProperties> _worker;
         private bool _handleHtmlObjectProxyOnLoad;
