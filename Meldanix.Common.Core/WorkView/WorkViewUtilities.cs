@@ -1,7 +1,10 @@
 using System;
 using System.Diagnostics;
 using System.Globalization;
+using System.IO;
 using System.Linq;
+using System.Security.AccessControl;
+using System.Security.Principal;
 using System.Text.RegularExpressions;
 
 namespace Meldanix.Common.Core.WorkView {
@@ -15,7 +18,33 @@ namespace Meldanix.Common.Core.WorkView {
                 .Select(part => long.Parse(part.Trim(), CultureInfo.InvariantCulture)).ToArray();
         }
         public static object CreateUniversalDocumentId(object arg1, object arg2) { throw new NotImplementedException(); }
-        public static object HasRightsToDirectoryEx(object arg1) { throw new NotImplementedException(); }
+        /// <summary>
+        /// Whether the current account may write to the directory, by its access rules as
+        /// WorkViewUtility.HasRightsToDirectory reads them: a matching deny of WriteData gives
+        /// false at once, a matching allow true, no matching rule false. An unreadable or missing
+        /// directory gives false; where access rules are not supported, true.
+        /// </summary>
+        public static bool HasRightsToDirectoryEx(string path) {
+            try {
+                WindowsIdentity currentIdentity = WindowsIdentity.GetCurrent();
+                AuthorizationRuleCollection rules = Directory.GetAccessControl(path).GetAccessRules(true, true, typeof(SecurityIdentifier));
+                bool allowed = false;
+                foreach (FileSystemAccessRule rule in rules) {
+                    if (rule.IdentityReference == currentIdentity.User || currentIdentity.Groups.Contains(rule.IdentityReference)) {
+                        if ((rule.FileSystemRights & FileSystemRights.WriteData) == FileSystemRights.WriteData) {
+                            if (rule.AccessControlType == AccessControlType.Allow) allowed = true;
+                            else return false;
+                        }
+                    }
+                }
+                return allowed;
+            }
+            catch (UnauthorizedAccessException) { return false; }
+            catch (ArgumentNullException) { return false; }
+            catch (IOException) { return false; }
+            catch (PlatformNotSupportedException) { return true; }
+            catch (SystemException) { return true; }
+        }
         public static object GetWorkViewDatabaseProvider(object arg1) { throw new NotImplementedException(); }
         /// <summary>
         /// The name of the table holding the class's objects, as the configuration repository's
