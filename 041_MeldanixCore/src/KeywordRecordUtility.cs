@@ -112,6 +112,24 @@ namespace Meldanix.Core
         }
 
         /// <summary>
+        /// A list holding, for each record, a new empty record of the same record type in the same
+        /// order, so a KeywordRecordMapping of either list pairs the same record type and instance.
+        /// </summary>
+        public static KeywordRecordList CopyKeywordRecordStructure(ISession session, KeywordRecordList records)
+        {
+            var copy = new KeywordRecordList();
+            if (records == null)
+            {
+                return copy;
+            }
+            foreach (KeywordRecord record in records)
+            {
+                copy.Add(record.KeywordRecordType == null ? new KeywordRecord() : KeywordRecordType.CreateKeywordRecord(record.KeywordRecordType, session));
+            }
+            return copy;
+        }
+
+        /// <summary>
         /// A keyword of a type that is security masked for the session comes back from the
         /// client with its masked text; where that text is the masked text of a keyword of the
         /// same type on the document, the document keyword's real value is put back.

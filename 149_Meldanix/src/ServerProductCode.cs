@@ -401,5 +401,11 @@ namespace Meldanix
         WorkflowAgent = 400,
         XMLDocumentConnector = 401,
         AddRevision = 402,
+        // The licence to store an electronic form as an OB10 JSON rendition (HTMLFormStorageHandler);
+        // no source gives its number.
+        OBEFORMSRENDITION = 403,
+        // The licence to edit an electronic form; without it a form renders read-only
+        // (HtmlFormRenderer); no source gives its number.
+        EFormCaveat = 404,
     }
 }

@@ -39,5 +39,13 @@ namespace Meldanix.Core.PlatterManagement
         {
             get { return _storageRef.TextEncoding; }
         }
+
+        /// <summary>
+        /// The same stored page read with another text encoding; this reference is not changed.
+        /// </summary>
+        public StorageRef WithEncoding(Encoding textEncoding)
+        {
+            return new StorageRef(_storageRef.WithEncoding(textEncoding));
+        }
     }
 }

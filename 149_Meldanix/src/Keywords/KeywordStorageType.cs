@@ -110,5 +110,8 @@ namespace Meldanix.Keywords
         // compatibility element providers; no caller or data gives their numbers (53 is taken).
         DocumentLastPage = 54,
         DocumentInformation = 55,
+        // Keywords stored on the document's own table row, one record a type (HTMLServices puts
+        // every posted value of such a type into instance 1); no source gives its number.
+        OnTable = 56,
     }
 }

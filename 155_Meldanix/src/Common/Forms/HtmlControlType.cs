@@ -6,6 +6,10 @@ namespace Meldanix.Common.Forms
         Radio,
         CheckBox,
         Other,
-        Image
+        Image,
+        // Every input element, whatever its type (HTMLUtil.GetKeywordTypesForHtmlForm).
+        Input,
+        // Every form control.
+        All
     }
 }
