@@ -98,6 +98,7 @@ namespace Meldanix.Rendering.ImageService
                     return false;
                 case Command.ProcessRedactions:
                     return false;
+                case Command.Dispose:
                 case Command.ProcessAnnotations:
                     return false;
 
