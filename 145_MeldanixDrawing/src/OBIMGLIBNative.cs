@@ -325,7 +325,7 @@ namespace Meldanix.Drawing
             var source = get(sourceHandle);
             if (dest == null || source == null)
                 return (int)ObImgLibErrors.BAD_HANDLE;
-            if (rasterOp != (int)GDIRasterOpCode.SrcCopy)
+            if (rasterOp != (int)ImageOperation.Copy)
                 return NotSupported;
             if ((dest.Bitmap.PixelFormat & PixelFormat.Indexed) != 0)
                 IMG_promote_24(destHandle);
