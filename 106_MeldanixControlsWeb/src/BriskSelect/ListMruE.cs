@@ -39,8 +39,4 @@ namespace Meldanix.Controls.Web.BriskSelect
 
         #endregion Properties
     }
-
-    internal class ListMostRecentlyUsedDesigner : ExtenderControlDesigner
-    {
-    }
 }

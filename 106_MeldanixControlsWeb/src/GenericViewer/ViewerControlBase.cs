@@ -21,7 +21,6 @@ using Meldanix.Common;
 using Meldanix.Applications.Web.Controls;
 using System.Web.SessionState;
 using Meldanix.Controls.Web.GenericViewer.Models;
-using Infragistics.Web.UI.ListControls;
 using Meldanix.Controls.Web.GenericViewer.Models.DataModels;
 
 namespace Meldanix.Controls.Web.GenericViewer

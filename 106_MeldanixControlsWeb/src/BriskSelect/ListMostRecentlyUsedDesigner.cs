@@ -1,0 +1,8 @@
+using System.Web.UI.Design;
+
+namespace Meldanix.Controls.Web.BriskSelect
+{
+    internal class ListMostRecentlyUsedDesigner : ExtenderControlDesigner
+    {
+    }
+}
