@@ -23,8 +23,6 @@ using Meldanix.Controls.Web.BriskSelect;
 using Meldanix.Controls.Web.DocumentTypeSelect;
 using Meldanix.Controls.Web.KeywordPanel;
 using Newtonsoft.Json;
-using Response = Meldanix.Core.ServiceHandlers.DataModels.Response;
-using WebGrid = Meldanix.WKNLite.Controls.Table.WebGrid;
 using Element = Meldanix.Types.Element;
 
 namespace Meldanix.Controls.Web.FileUpload

@@ -26,10 +26,7 @@ using Meldanix.Controls.Web.Calendar;
 
 
 
-using Misc = Meldanix.Applications.Misc;
 
-using MeldanixBusObj = Meldanix.ApplicationServerCore.BusinessObject;
-using DocHandler = Meldanix.ApplicationServerCore.BusinessObject.Document;
 
 using Meldanix.Controls.Web.DatePicker;
 

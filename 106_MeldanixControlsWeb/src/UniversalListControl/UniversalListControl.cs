@@ -26,7 +26,7 @@ namespace Meldanix.Controls.Web.UniversalListControl
   [ParseChildren(true)]
   [PersistenceMode(PersistenceMode.InnerProperty)]
   [ToolboxData("<{0}:UniversalListControl runat=server></{0}:UniversalListControl>")]
-  public class UniversalListControl<TDataSource, TColumnCollection, TContextMenu> : Meldanix.Web.Controls.UpdateControl
+  public class UniversalListControl<TDataSource, TColumnCollection, TContextMenu> : Meldanix.Controls.Web.UpdateControl
     where TContextMenu : Meldanix.Controls.Web.ContextMenu.ContextMenu, new()
     where TDataSource : Meldanix.Controls.Web.DataSources.OBDataSource, new()
     where TColumnCollection : Meldanix.Controls.Web.UniversalListControl.Columns.ColumnCollection, new()

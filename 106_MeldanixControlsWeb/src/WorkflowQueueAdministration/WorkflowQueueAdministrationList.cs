@@ -8,7 +8,6 @@ using Meldanix.Controls.Web.DocumentSelect;
 using Meldanix.Controls.Web.UniversalListControl;
 using Meldanix.Controls.Web.UniversalListControl.Configuration;
 using Meldanix.Controls.Web.WorkflowSelectList;
-using MeldanixData = Meldanix.Controls.Web.Data;
 using System;
 using System.Web.UI;
 using Infragistics.Web.UI.GridControls;

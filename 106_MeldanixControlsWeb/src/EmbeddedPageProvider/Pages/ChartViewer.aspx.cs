@@ -1,6 +1,7 @@
 using Meldanix.Applications.Web;
 using Meldanix.Applications.Web.Security;
 using Meldanix.Applications.Web.Utilities;
+using Meldanix.Controls.Web.Charts.Models;
 using Meldanix.Controls.Web.EmbeddedPageProvider.Resources;
 using System;
 using System.Web.UI;

@@ -18,8 +18,6 @@ using IRequest = Meldanix.Public.IRequest;
 using IResponse = Meldanix.Public.IResponse;
 using IElement = Meldanix.Public.IElement;
 using IElementList = Meldanix.Public.IElementList;
-using IElementAccessor = Meldanix.Public.IElementAccessor;
-using ElementAccessor = Meldanix.Public.ElementAccessor;
 using System.Diagnostics.CodeAnalysis;
 
 namespace Meldanix.Controls.Web.EmbeddedPageProvider.Pages
