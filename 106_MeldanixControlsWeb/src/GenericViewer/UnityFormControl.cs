@@ -17,7 +17,7 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.Script.Serialization;
-using DocumentPrivilege = Meldanix.Core.ServiceHandlers.Enumerations.Privileges;
+using DocumentPrivilege = Meldanix.DocumentPrivilege;
 
 namespace Meldanix.Controls.Web.GenericViewer
 {
