@@ -6,6 +6,7 @@ using System.Xml;
 using Microsoft.Web.Administration;
 
 using Application = Microsoft.Web.Administration.Application;
+using ServerManager = Microsoft.Web.Administration.ServerManager;
 
 namespace Meldanix.Web.ManagementConsole
 {

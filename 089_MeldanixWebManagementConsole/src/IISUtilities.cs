@@ -4,6 +4,8 @@ using System.DirectoryServices;
 using Meldanix.Logging;
 using Microsoft.Extensions.Logging;
 using Microsoft.Web.Administration;
+using Application = Microsoft.Web.Administration.Application;
+using ServerManager = Microsoft.Web.Administration.ServerManager;
 
 namespace Meldanix.Web.ManagementConsole
 {

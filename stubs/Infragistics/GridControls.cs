@@ -167,7 +167,9 @@ namespace Infragistics.Web.UI.GridControls
                 {
                     rowCss = (rowCss + " " + _behaviors.Selection.SelectedCellCssClass).Trim();
                 }
+                rowCss = (rowCss + " " + row.CssClass).Trim();
                 if (!string.IsNullOrEmpty(rowCss)) writer.AddAttribute(HtmlTextWriterAttribute.Class, rowCss);
+                if (row.Tag != null) writer.AddAttribute("tag", row.Tag);
                 writer.RenderBeginTag(HtmlTextWriterTag.Tr);
                 for (int c = 0; c < _cells[r].Count; c++)
                 {
@@ -287,6 +289,12 @@ namespace Infragistics.Web.UI.GridControls
         public WebDataGrid Grid { get; private set; }
         public object DataItem { get; private set; }
         public int Index { get; private set; }
+
+        /// <summary>CSS classes of the row, after the grid's own row classes.</summary>
+        public string CssClass { get; set; }
+
+        /// <summary>A value handed to the client with the row.</summary>
+        public string Tag { get; set; }
     }
 
     /// <summary>One cell: its row and column, and the tooltip it shows.</summary>

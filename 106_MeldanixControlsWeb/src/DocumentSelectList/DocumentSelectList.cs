@@ -17,6 +17,7 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using Infragistics.Web.UI.GridControls;
+using SortingMode = Infragistics.Web.UI.GridControls.SortingMode;
 using Element = Meldanix.Types.Element;
 using Request = Meldanix.Types.Request;
 using ServiceObject = Meldanix.Public.ServiceObject;

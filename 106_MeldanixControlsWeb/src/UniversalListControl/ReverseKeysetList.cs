@@ -4,6 +4,7 @@ using System;
 using System.Web;
 using System.Web.UI.WebControls;
 using Infragistics.Web.UI.GridControls;
+using SortingMode = Infragistics.Web.UI.GridControls.SortingMode;
 using Meldanix.Controls.Web.ContextMenu;
 using Meldanix.Controls.Web.UniversalListControl;
 using Meldanix.Controls.Web.UniversalListControl.Columns;

@@ -13,6 +13,7 @@ using Meldanix.Controls.Web.UniversalListControl.Columns;
 using Meldanix.Controls.Web.UniversalListControl.Configuration;
 using Meldanix.Workflow;
 using Infragistics.Web.UI.GridControls;
+using SortingMode = Infragistics.Web.UI.GridControls.SortingMode;
 using Convert = System.Convert;
 using Enum = System.Enum;
 using MenuItem = Meldanix.Controls.Web.DocumentSelect.MenuItem;

@@ -322,7 +322,7 @@ namespace Meldanix.Controls.Web.UniversalListControl.Configuration
             set { __Sorting.Enabled = value; }
         }
 
-        public SortingMode Mode
+        public Infragistics.Web.UI.GridControls.SortingMode Mode
         {
             get { return __Sorting.SortingMode; }
             set { __Sorting.SortingMode = value; }
