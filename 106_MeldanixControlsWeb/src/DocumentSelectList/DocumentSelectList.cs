@@ -1,5 +1,6 @@
 using Meldanix.Applications.Web;
 using Meldanix.Applications.Web.ConfigSections;
+using Utilities = Meldanix.Applications.Web.Utilities;
 using Meldanix.Common;
 using Meldanix.Controls.Web.ContextMenu;
 using Meldanix.Controls.Web.DataSources;

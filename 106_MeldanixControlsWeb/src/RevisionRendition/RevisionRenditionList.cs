@@ -32,7 +32,7 @@ namespace Meldanix.Controls.Web.RevisionRendition
 
             Paging.Enabled = false;
             Sorting.Enabled = false;
-            RowSelection = Configuration.RowSelection.Single;
+            RowSelection = Meldanix.Controls.Web.UniversalListControl.Configuration.RowSelection.Single;
             Height = Unit.Percentage(100);
             Width = Unit.Percentage(100);
             ColumnResizing = true;

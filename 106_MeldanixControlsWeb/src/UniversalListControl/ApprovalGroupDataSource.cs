@@ -37,7 +37,7 @@ namespace Meldanix.Controls.Web.UniversalListControl
             if (base.__View == null)
             {
                 // Created only once, so a view that already exists is kept.
-                base.__View = new DKTDataSourceView((IDataSource) this, this.Context, string.Empty);
+                base.__View = new DKTDataSourceView(this, this.Context, string.Empty);
             }
             base.EnsureView();
         }

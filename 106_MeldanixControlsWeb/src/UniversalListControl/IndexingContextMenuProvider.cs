@@ -15,6 +15,7 @@ using Meldanix.Controls.Web.UniversalListControl;
 using Meldanix.Controls.Web.UniversalListControl.Columns;
 using Meldanix.Applications.Web;
 using Meldanix.Common;
+using Meldanix.Public;
 
 #endregion
 

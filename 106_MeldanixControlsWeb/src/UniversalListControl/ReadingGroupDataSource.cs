@@ -35,7 +35,7 @@ namespace Meldanix.Controls.Web.UniversalListControl
         {
             if (base.__View == null)
             {
-                base.__View = new DKTDataSourceView((IDataSource) this, this.Context, string.Empty);
+                base.__View = new DKTDataSourceView(this, this.Context, string.Empty);
             }
             base.EnsureView();
         }

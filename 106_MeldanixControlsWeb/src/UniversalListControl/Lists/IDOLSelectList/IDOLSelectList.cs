@@ -16,6 +16,8 @@ using Meldanix.Controls.Web.DocumentSelect;
 using Meldanix.Applications.Web.Utilities;
 using System.Web.UI.WebControls;
 using MenuItem = Meldanix.Controls.Web.DocumentSelect.MenuItem;
+using Utilities = Meldanix.Applications.Web.Utilities;
+using Utility = Meldanix.Public.Utility;
 namespace Meldanix.Controls.Web.UniversalListControl.Lists.IDOLSelectList
 {
     /// <summary>
