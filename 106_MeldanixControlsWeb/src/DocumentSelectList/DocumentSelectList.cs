@@ -1,5 +1,6 @@
 using Meldanix.Applications.Web;
 using Meldanix.Applications.Web.ConfigSections;
+using Utilities = Meldanix.Applications.Web.Utilities;
 using Meldanix.Common;
 using Meldanix.Controls.Web.ContextMenu;
 using Meldanix.Controls.Web.DataSources;
@@ -17,6 +18,7 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using Infragistics.Web.UI.GridControls;
+using SortingMode = Infragistics.Web.UI.GridControls.SortingMode;
 using Element = Meldanix.Types.Element;
 using Request = Meldanix.Types.Request;
 using ServiceObject = Meldanix.Public.ServiceObject;
