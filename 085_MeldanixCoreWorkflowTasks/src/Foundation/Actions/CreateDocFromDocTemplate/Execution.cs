@@ -12,6 +12,7 @@ using Meldanix.Data.Legacy;
 using Meldanix.Keywords;
 using Meldanix.Types;
 using Meldanix.Workflow;
+using Meldanix.Workflow.Internal;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.Shared;
 using Guard = Meldanix.Workflow.Shared.Guard;

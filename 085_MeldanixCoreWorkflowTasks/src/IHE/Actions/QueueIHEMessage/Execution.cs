@@ -14,7 +14,7 @@ using Meldanix.Localization;
 using Meldanix.Logging;
 using Meldanix.Workflow;
 using Meldanix.Workflow.Tasks;
-using Document = Meldanix.Document;
+using Document = Meldanix.Core.Document;
 
 namespace Meldanix.Core.Workflow.Tasks.IHE.Actions.QueueIHEMessage
 {

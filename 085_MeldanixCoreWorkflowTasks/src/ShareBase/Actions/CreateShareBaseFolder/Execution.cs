@@ -7,7 +7,6 @@ using Meldanix.Core.Workflow.Tasks.Configuration.ShareBase.Actions.CreateShareBa
 using Meldanix.ShareBaseClient;
 using Meldanix.ShareBaseClient.Workflow;
 using Meldanix.Workflow.Services;
-using ShareBase;
 using Meldanix.Workflow.Internal;
 
 
