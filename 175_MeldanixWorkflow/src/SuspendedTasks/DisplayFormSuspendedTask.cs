@@ -19,7 +19,7 @@ namespace Meldanix.Workflow.SuspendedTasks
 
         public Guid TaskExecutionID { get; set; }
 
-        public SuspendedTaskType Type
+        public virtual SuspendedTaskType Type
         {
             get { return SuspendedTaskType.DisplayForm; }
         }

@@ -131,6 +131,8 @@ namespace Meldanix.Workflow.Tasks
     /// </summary>
     suspended = SuspendedTask,
     ExecutionPaused = SuspendedTask,
+    Suspended = SuspendedTask,
+    Suspend = SuspendedTask,
     breakAllForAllDocuments = BreakAllForAllDocuments,
     breakCurrentDocument = BreakCurrentDocument,
   }

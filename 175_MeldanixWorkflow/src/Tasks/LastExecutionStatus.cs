@@ -47,6 +47,11 @@ public enum LastExecutionStatus
   Yes = True,
   SuccessContinue = True,
   Normal = True,
+  Complete = True,
+  Ok = True,
+  ExecutionSuccess = True,
+  NoError = True,
+  Errored = False,
   /// <summary>
   /// Outcomes that are neither a success nor a failure; no caller or data gives their numbers.
   /// </summary>

@@ -437,7 +437,10 @@ namespace Meldanix.Workflow.Tasks.Actions.CreateNote
 			First = FirstPage,
 			FirstNonBlank = FirstNonBlankPage,
 			Current = CurrentPage,
-			Last = LastPage
+			Last = LastPage,
+			PromptUser = Prompt,
+			PageNumber = SpecifiedPage,
+			PageDefinedInKeyword = SpecifiedPage
 		}
 	}
 }
