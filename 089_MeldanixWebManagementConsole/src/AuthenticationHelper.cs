@@ -6,7 +6,6 @@ using System.Xml;
 using Microsoft.Web.Administration;
 
 using Application = Microsoft.Web.Administration.Application;
-using ServerManager = Microsoft.Web.Administration.ServerManager;
 
 namespace Meldanix.Web.ManagementConsole
 {
@@ -21,7 +20,7 @@ namespace Meldanix.Web.ManagementConsole
         /// This field is shared by all callers and is replaced on every IIS lookup. Disposing any
         /// instance releases the one currently held.
         /// </summary>
-        private static ServerManager serverManager;
+        private static Microsoft.Web.Administration.ServerManager serverManager;
 
         // The list and Administration Server login pages (for modifying authorization)
         private static readonly string[] _webSrvloginPages = new string[]
@@ -476,7 +475,7 @@ namespace Meldanix.Web.ManagementConsole
         {
             Application retVal = null;
             // A new ServerManager is created on every lookup and stored in the shared field.
-            serverManager = new ServerManager();
+            serverManager = new Microsoft.Web.Administration.ServerManager();
             SiteCollection siteCollection = serverManager.Sites;
             foreach (Site site in siteCollection)
             {

@@ -4,8 +4,6 @@ using System.DirectoryServices;
 using Meldanix.Logging;
 using Microsoft.Extensions.Logging;
 using Microsoft.Web.Administration;
-using Application = Microsoft.Web.Administration.Application;
-using ServerManager = Microsoft.Web.Administration.ServerManager;
 
 namespace Meldanix.Web.ManagementConsole
 {
@@ -16,7 +14,7 @@ namespace Meldanix.Web.ManagementConsole
     /// </summary>
     class IISUtilities : IDisposable
     {
-        private static ServerManager serverManager;
+        private static Microsoft.Web.Administration.ServerManager serverManager;
         private static DirectoryEntry iisService;
 
         public IISUtilities()
@@ -95,7 +93,7 @@ namespace Meldanix.Web.ManagementConsole
             else
             {
                 // This replaces any previous shared ServerManager without disposing it here.
-                serverManager = new ServerManager();
+                serverManager = new Microsoft.Web.Administration.ServerManager();
                 foreach (Site site in serverManager.Sites)
                 {
                     foreach (Application app in site.Applications)
