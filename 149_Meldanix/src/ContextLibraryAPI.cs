@@ -1048,6 +1048,8 @@ namespace Meldanix
     {
         None = 0,
         ThrowException = 1,
+        // The post data parser's name: a parse failure is thrown to the user.
+        ThrowVisibleException = ThrowException,
         LogError = 2,
         // Neither throws nor logs: the caller reports the failure by its return value.
         NoException = None,
@@ -1966,6 +1968,7 @@ namespace Meldanix
         // Further names the core's callers use for the privileges above.
         PurgeVersions = PurgeRevisionOfVersionDocument,
         Export = DOC_PRIV_EXPORT,
+        ExportDocuments = DOC_PRIV_EXPORT,
         New = DocCreate,
         NEW = DocCreate,
         IsImport = DocCreate,

@@ -340,7 +340,7 @@ namespace Meldanix.Core.HTML
     {
       var records =
         from krt in docType.KeywordRecordTypes.ToArray()
-        join rec in keywordRecords on krt equals
+        join KeywordRecord rec in keywordRecords on krt equals
           rec.KeywordRecordType into krTypes
         from d in krTypes.DefaultIfEmpty()
         let isNew = d == null
@@ -349,7 +349,7 @@ namespace Meldanix.Core.HTML
                  {
                     kr, 
                     isNew, 
-                    keywordTypetoValues = kr.KeywordRecordType.KeywordTypes.ToArray().Where(kt => kt.IsAutoIncrement).Select(kt => new { keywordType = kt, keyword = kr.Keywords.GetKeywordsOfType(kt).FirstOrDefault() })
+                    keywordTypetoValues = kr.KeywordRecordType.KeywordTypes.ToArray().Where(kt => kt.IsAutoIncrement).Select(kt => new { keywordType = kt, keyword = kr.Keywords.GetKeywordsOfType(kt).FirstOrDefault<Meldanix.Common.Core.Keywords.Keyword>() })
                  };
 
       // Fill in the AIK's

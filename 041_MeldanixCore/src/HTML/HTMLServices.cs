@@ -1230,7 +1230,7 @@ namespace Meldanix.Core.HTML
 					Keyword keyword = keywordType.CreateKeyword(session);
 
 					// dates and currencies are parsed with the current culture before being set on the keyword
-					if (keywordType.IsDateKind && textValue.Length > 0)
+					if (keywordType.IsDateKind() && textValue.Length > 0)
 					{
 						DateTime valueDate;
 

@@ -24,6 +24,7 @@ using Meldanix.Logging;
 using Meldanix.PlatformRuntimeServices;
 using FenteLor;
 using Meldanix.StateStore.Abstractions;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.HTML
 {

@@ -47,6 +47,10 @@ namespace Meldanix.Keywords
         LesserEqual = LessThanEqual,
         NotEquals = NotEqual,
         OnBaseEquals = Equal,
+        // The post data parser's names; "\" \"" (a quoted literal) is SearchText.
+        LessThanOrEquals = LessThanEqual,
+        GreaterThanOrEquals = GreaterThanEqual,
+        SearchText = Literal,
         Equals = Equal,
         OnBaseIsNull = IsNull,
     }

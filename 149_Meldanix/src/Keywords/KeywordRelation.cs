@@ -15,5 +15,9 @@ namespace Meldanix.Keywords
         NewGroupParens = 5,
         None = 6,
         AND = And,
+        // The post data parser's names: how a keyword joins the next one.
+        NextKeywordAnd = And,
+        NextKeywordOr = Or,
+        NextKeywordTo = To,
     }
 }

@@ -9,6 +9,8 @@ namespace Meldanix.Common.Forms
         Image,
         // Every input element, whatever its type (HTMLUtil.GetKeywordTypesForHtmlForm).
         Input,
+        // The disconnected core's name for Input.
+        INPUT = Input,
         // Every form control.
         All
     }
