@@ -19,6 +19,7 @@ using Meldanix.Workflow.Providers;
 using Meldanix.Workflow.Services;
 using Meldanix.Workflow.SuspendedTasks;
 using Meldanix.Workflow.Tasks;
+using Meldanix.Workflow.WorkItemQuery.Results;
 using Microsoft.Extensions.Options;
 
 namespace Meldanix.Core.Workflow.Tasks.EForms.Actions.DisplayHTMLForm

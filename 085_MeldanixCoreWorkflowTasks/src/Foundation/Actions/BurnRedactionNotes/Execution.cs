@@ -18,6 +18,7 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
 using Meldanix.Drawing;
 using Meldanix.Data;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.Workflow.Tasks.Foundation.Actions.BurnRedactionNotes
 {

@@ -16,6 +16,7 @@ using Meldanix.Workflow.SuspendedTasks;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.WorkItemQuery;
 using Meldanix.Workflow.WorkItemQuery.Results;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.Workflow.Tasks.Foundation.Actions.DisplayEFormForInput
 {
