@@ -40,6 +40,9 @@ using Microsoft.Extensions.Logging;
 
 namespace Meldanix.Core.Forms
 {
+    using Guard = Meldanix.Common.Guard;
+    using SelectFieldsSignatureHashAlgorithm = Meldanix.Common.Forms.Signatures.SelectFieldsSignatureHashAlgorithm;
+
     public class UnityFormDocumentDataAdapter
         : UnityFormDocumentDataAdapterBase
     {

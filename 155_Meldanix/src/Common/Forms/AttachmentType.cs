@@ -50,5 +50,11 @@ namespace Meldanix.Common.Forms
         {
             get { return Source == AttachmentSourceType.OnBase; }
         }
+
+        /// <summary>True when a file from the user's machine may be attached under this type.</summary>
+        public bool AllowSourceLocal
+        {
+            get { return Source == AttachmentSourceType.LocalUploaded; }
+        }
     }
 }

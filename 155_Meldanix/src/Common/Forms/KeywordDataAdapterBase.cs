@@ -100,7 +100,7 @@ namespace Meldanix.Common.Forms
         private KeywordRecord FindOrAddRecordForKeywordType( long keywordTypeID )
         {
             KeywordRecordType recordType = KeywordRecordTypes == null ? null
-                : KeywordRecordTypes.Cast<KeywordRecordType>().FirstOrDefault( t => t.Type != KeywordStorageType.StandAlone && t.KeywordTypes.Find( keywordTypeID ) != null );
+                : KeywordRecordTypes.Cast<KeywordRecordType>().FirstOrDefault( t => t.Type != Meldanix.Keywords.KeywordStorageType.StandAlone && t.KeywordTypes.Find( keywordTypeID ) != null );
             if( recordType == null )
             {
                 KeywordRecord standAlone = _keywordRecordList.GetStandAloneRecord();
