@@ -1826,6 +1826,14 @@ namespace Meldanix
         CanReindexDocument = ReindexDocument,
         Print = PrintDocument,
         Mail = MailDocument,
+        // The form adapter's names: reading a form's stored content, changing its keyword values,
+        // and storing its data as a new revision.
+        GetNativeFormat = DocView,
+        // HTMLServices reads a stored HTML form's fields with these overridden: viewing it.
+        ViewDocWithOut = DocView,
+        ViewImageFromKWForm = DocView,
+        ModifyIndexValues = ModifyKeywords,
+        StoreRevision = CreateDeleteRevisions,
         ViewRevision = ViewRevisions,
         CreateRevision = CreateDeleteRevisions,
         RevisionCreate = CreateDeleteRevisions,

@@ -46,6 +46,8 @@ namespace Meldanix
         EpicKWCHK_Account = 129L,
         EpicKWCHK_BatchDate = 130L,
         AppServerPath = 138L,
+        // HTMLServices' name: the application server's address (it takes the .asmx name off).
+        AppServerURL = AppServerPath,
         AppServerDataSource = 139L,
         ModifyNotImplyDelete = 164L,
         CrossReferenceOnDPI = 165L,

@@ -1,4 +1,6 @@
+using System;
 using System.Collections.ObjectModel;
+using System.IO;
 
 namespace Meldanix.Common.Core.UnityForms
 {
@@ -6,7 +8,7 @@ namespace Meldanix.Common.Core.UnityForms
     /// The uploaded, not yet stored attachment files of one form instance, by their ID (cached in
     /// the session per form instance).
     /// </summary>
-    public class AttachmentFileCollection : KeyedCollection<string, TemporaryAttachmentFile>
+    public class AttachmentFileCollection : KeyedCollection<string, TemporaryAttachmentFile>, IDisposable
     {
         public bool TryGetAttachment(string id, out TemporaryAttachmentFile file)
         {
@@ -17,6 +19,19 @@ namespace Meldanix.Common.Core.UnityForms
             }
             file = null;
             return false;
+        }
+
+        /// <summary>
+        /// Deletes the uploads' temporary files and empties the collection, once the form's
+        /// attachments are stored.
+        /// </summary>
+        public void Dispose()
+        {
+            foreach (TemporaryAttachmentFile file in this)
+            {
+                file.FilePaths.ForEach(File.Delete);
+            }
+            Clear();
         }
 
         protected override string GetKeyForItem(TemporaryAttachmentFile item)

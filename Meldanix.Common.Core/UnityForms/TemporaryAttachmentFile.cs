@@ -1,3 +1,7 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+
 namespace Meldanix.Common.Core.UnityForms
 {
     /// <summary>
@@ -11,5 +15,14 @@ namespace Meldanix.Common.Core.UnityForms
 
         /// <summary>The file name extension of the upload.</summary>
         public string Extension { get; set; }
+
+        /// <summary>The temporary files the upload is held in, one a page, in page order.</summary>
+        public List<string> FilePaths { get; } = new List<string>();
+
+        /// <summary>The upload's pages, each opened for reading, in page order.</summary>
+        public IEnumerable<Stream> GetStreams()
+        {
+            return FilePaths.Select(path => (Stream)File.OpenRead(path)).ToList();
+        }
     }
 }

@@ -24,6 +24,11 @@ namespace Meldanix.Keywords
         AllowKeywordRemoval = 128,
         CopyOnlyValidKeywords = 256,
         CopyValidKeywordsAndResetHiddenOnes = 512,
+        // The form adapter's options for applying its records to the document; no source gives
+        // their numbers: the next free flags.
+        ApplyInsertDeleteChanges = 1024,
+        AddRecordsWithMatchingKeywords = 2048,
+        SystemClassification = 4096,
         Default = None,
         NoValidation = NoValidate,
     }

@@ -113,5 +113,12 @@ namespace Meldanix.Keywords
         // Keywords stored on the document's own table row, one record a type (HTMLServices puts
         // every posted value of such a type into instance 1); no source gives its number.
         OnTable = 56,
+        // The form adapter's names: standalone keywords (a type may hold several values, added),
+        // the single instance group (one value a type, replaced), and the multi instance group
+        // (rows, matched by their values; a stored one has an ID).
+        OccurrenceCanChange = StandAlone,
+        SingleOccurrence = SingleInstance,
+        UniqueOccurrence = MultiInstance,
+        MetaField = MultiInstance,
     }
 }

@@ -26,6 +26,14 @@ namespace Meldanix.Common.Forms
         /// <summary>A new document may be created for the attachment.</summary>
         AttachmentFieldNewSource = 64,
         ReadOnly = 128,
-        IsCatchAllAttachmentType = 256
+        IsCatchAllAttachmentType = 256,
+        // What the adapter asks of the field once the form is stored; no source gives their
+        // numbers: the next free flags.
+        /// <summary>Documents may be attached after the form is first stored.</summary>
+        AllowAttach = 512,
+        /// <summary>Attached documents may be removed.</summary>
+        AllowRemove = 1024,
+        /// <summary>The user orders the attachments (their sequence is kept as given).</summary>
+        Sortable = 2048
     }
 }

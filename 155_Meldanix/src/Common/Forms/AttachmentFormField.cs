@@ -9,5 +9,11 @@ namespace Meldanix.Common.Forms
 
         /// <summary>The field's own flags (the uffield row's flags, in attachment terms).</summary>
         public AttachmentFieldFlags AttachmentFlags { get; set; }
+
+        public bool AllowAttach => (AttachmentFlags & AttachmentFieldFlags.AllowAttach) != 0;
+
+        public bool AllowRemove => (AttachmentFlags & AttachmentFieldFlags.AllowRemove) != 0;
+
+        public bool ShouldRenderAsSortable => (AttachmentFlags & AttachmentFieldFlags.Sortable) != 0;
     }
 }

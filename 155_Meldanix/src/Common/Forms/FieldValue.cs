@@ -25,6 +25,24 @@ namespace Meldanix.Common.Forms
         }
 
         /// <summary>
+        /// The value as text in the user's culture: dates in the format's date (or date and time)
+        /// format, numbers as the culture writes them; an empty string when blank.
+        /// </summary>
+        public string GetLocalizedString(ValueFormat format)
+        {
+            if (IsBlank)
+            {
+                return string.Empty;
+            }
+            if (Value is DateTime)
+            {
+                DateTimeFormat dateFormat = DataType == FieldDataType.DateTime ? format.NormalizedDateTimeFormat : format.NormalizedDateFormat;
+                return ((DateTime)Value).ToString(dateFormat.GetDateFormatStringForTheInvariantCulture(), CultureInfo.CurrentCulture);
+            }
+            return Convert.ToString(Value, CultureInfo.CurrentCulture);
+        }
+
+        /// <summary>
         /// The value as culture-independent text in the format: dates in its date (or date and
         /// time) format, numbers with the invariant culture; an empty string when blank.
         /// </summary>

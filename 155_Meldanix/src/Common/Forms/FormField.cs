@@ -35,5 +35,8 @@ namespace Meldanix.Common.Forms
 
         /// <summary>The actions run when the field's value changes, such as a keyset expansion.</summary>
         public System.Collections.Generic.List<FormSystemAction> AutoFillActions { get; } = new System.Collections.Generic.List<FormSystemAction>();
+
+        /// <summary>A new form creates the field's autofill keyword record from its value.</summary>
+        public bool CreateAutoFillRecordOnCreate { get; set; }
     }
 }

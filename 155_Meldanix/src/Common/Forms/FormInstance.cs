@@ -14,6 +14,9 @@ namespace Meldanix.Common.Forms
         /// <summary>The ID of the form instance.</summary>
         public long ID { get; set; }
 
+        /// <summary>True until the instance is stored (it has no ID yet).</summary>
+        public bool IsNew => ID <= 0;
+
         /// <summary>The form template (revision) the instance was filled in on.</summary>
         public UnityForm Form { get; set; }
 
@@ -26,6 +29,13 @@ namespace Meldanix.Common.Forms
         public static FormInstance LoadInstance(UnityForm template, UnityFormDataAdapter dataAdapter)
         {
             return new FormInstance { Form = template, DataAdapter = dataAdapter };
+        }
+
+        /// <summary>The field's value as the instance's adapter holds it.</summary>
+        public bool TryGetFieldValue(FormFieldBase field, out FieldValue value)
+        {
+            value = null;
+            return field is FormField formField && DataAdapter != null && DataAdapter.TryGetValue(formField, out value);
         }
 
         /// <summary>

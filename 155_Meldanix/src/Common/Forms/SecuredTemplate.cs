@@ -16,5 +16,8 @@ namespace Meldanix.Common.Forms
         public SecuredFieldList VisibleFields { get; } = new SecuredFieldList();
 
         public SecuredFieldList EditableFields { get; } = new SecuredFieldList();
+
+        /// <summary>The template's markup the form is written into.</summary>
+        public string Html { get; set; }
     }
 }

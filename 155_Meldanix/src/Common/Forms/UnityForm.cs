@@ -48,6 +48,9 @@ namespace Meldanix.Common.Forms
         public bool PromptForLanguage { get; set; }
         public string PersistedLanguage { get; set; }
         public long TemplateDocumentID { get; set; }
+
+        /// <summary>The layout of the revision: its controls.</summary>
+        public Security.Template Template { get; } = new Security.Template();
         public string RevisionComment { get; set; }
         public long ConvertToImageDocumentTypeID { get; set; }
         public bool StoreImageCopyOnSubmit { get; set; }

@@ -28,6 +28,16 @@ namespace Meldanix.Common.Forms
         protected abstract DatasetValueProvider CreateUnityFormDatasetValueProvider(FormField field);
         protected abstract Meldanix.Core.PageData GetResourceDocumentPageData(long resourceDocumentID);
 
+        /// <summary>The markup of the form's template document (its native page, as text).</summary>
+        public string GetTemplateHtml(UnityForm form)
+        {
+            using (Meldanix.Core.PageData page = GetResourceDocumentPageData(form.TemplateDocumentID))
+            using (var reader = new StreamReader(page.Stream))
+            {
+                return reader.ReadToEnd();
+            }
+        }
+
         /// <summary>Throws when the row is not an action that names a keyset to expand.</summary>
         protected void ValidateAutofillAction(FenteLor.ufaction action)
         {

@@ -28,6 +28,16 @@ namespace Meldanix.Common.Forms.Security
         }
 
         /// <summary>
+        /// The form for the user, with the template document's markup.
+        /// </summary>
+        public SecuredTemplate GenerateTemplate(UnityForm form, UnityFormRepositoryBase repository, Meldanix.IUser user, FormInstance instance)
+        {
+            SecuredTemplate secured = CreateSecuredTemplateFromPageData(repository, user, form);
+            secured.Html = repository.GetTemplateHtml(form);
+            return secured;
+        }
+
+        /// <summary>
         /// The form for the user: a field whose control the revision stores as secured is one the
         /// user may neither see nor edit, since the group permissions of secured controls are not
         /// among what the repository loads with the form; every other field the user may see
