@@ -6,6 +6,10 @@ using Meldanix.Rendering.Common;
 using Meldanix.Rendering.ImageService;
 using Xunit;
 
+// The service logs its errors through the one static Logger that the logging tests configure:
+// the test classes run one after another.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Meldanix.Tests.Rendering
 {
     // The image rendering service's commands (program 023), as its pipe handler runs them.
