@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using Meldanix.Keywords;
-using Meldanix.Public;
 using Meldanix.Workflow.PropertyBags;
 using Meldanix.Workflow.Shared;
 using Meldanix.Workflow.Shared.WAM;
