@@ -31,8 +31,6 @@ using Meldanix.WorkView.Core.FilterQuery;
 using Meldanix.WorkView.FilterQuery;
 using Meldanix.WorkView.Providers;
 using Meldanix.WorkView.Services;
-using ProviderSecurity = Meldanix.Core.Provider.Security;
-using ProviderCompatibility = Meldanix.Core.Provider.Compatibility;
 using Microsoft.Extensions.Logging;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Keywords;

@@ -1,7 +1,5 @@
 using Esri.ArcGISRuntime;
 using Esri.ArcGISRuntime.Geometry;
-using Esri.ArcGISRuntime.Mapping;
-using Esri.ArcGISRuntime.Portal;
 using Esri.ArcGISRuntime.Security;
 using Esri.ArcGISRuntime.Tasks.Geocoding;
 using Meldanix.Core;
