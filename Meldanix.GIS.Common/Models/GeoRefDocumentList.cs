@@ -1,0 +1,8 @@
+using System.Collections.Generic;
+
+namespace Meldanix.GIS.Common.Models
+{
+    public class GeoRefDocumentList : List<GeoRefDocument>
+    {
+    }
+}
