@@ -449,7 +449,7 @@ namespace Meldanix.Integrations.GIS
                 //Save the checked out layers for editing here when all arcobjects are finished and they arent already being set when the items are checked out.
                 if (nongrid.Contains(layer.Id)) 
                 {
-                    GeoReferenceList checkedOutLayersForEditing = Meldanix.Core.GIS.ESRI.Data.GeoReference.GetGeoReferenceListForLayer(session, layer.Id);
+                    Meldanix.Core.GIS.ESRI.Data.GeoReferenceList checkedOutLayersForEditing = Meldanix.Core.GIS.ESRI.Data.GeoReference.GetGeoReferenceListForLayer(session, layer.Id);
                     if (checkedOutLayersForEditing != null)
                     {
                         List<Meldanix.Core.GIS.ESRI.Data.GeoReference> newGeoreferences = new List<Meldanix.Core.GIS.ESRI.Data.GeoReference>();

@@ -361,8 +361,8 @@ namespace Meldanix.Integrations.GIS
         {
             // Only GIS module filter associations whose object key equals the filter ID are
             // returned. Null means no match or no access.
-            IModuleAssociation filter = ServiceProvider.GetRequiredService<IModuleAssociationProvider>().GetModuleAssociations(session.DataSourceName, ModuleType.GIS, ObjectType.Filter)
-                .Where(f => f.ObjectKey == filterId && f.ObjectType == ObjectType.Filter)
+            IModuleAssociation filter = ServiceProvider.GetRequiredService<IModuleAssociationProvider>().GetModuleAssociations(session.DataSourceName, ModuleType.GIS, WorkView.ObjectType.Filter)
+                .Where(f => f.ObjectKey == filterId && f.ObjectType == WorkView.ObjectType.Filter)
                 .FirstOrDefault();
 
             if (filter == null && isLogError)

@@ -1666,8 +1666,8 @@ namespace Meldanix.Integrations.GIS
 
             // For these formats only the first address keyword type is read. Each distinct value
             // becomes its own one-field lookup, so several addresses can be geocoded.
-            if (geoCoderProps.AddressFormat == Meldanix.GIS.Common.Interfaces.GeocoderFormatType.MULTIPLEFIELDS ||
-                geoCoderProps.AddressFormat == Meldanix.GIS.Common.Interfaces.GeocoderFormatType.SUBADDRESSAPPROACH)
+            if (geoCoderProps.AddressFormat == Meldanix.GIS.Common.Models.Configuration.GeocoderFormatType.MULTIPLEFIELDS ||
+                geoCoderProps.AddressFormat == Meldanix.GIS.Common.Models.Configuration.GeocoderFormatType.SUBADDRESSAPPROACH)
             {
                 if (addrKeywordTypes.Count > 0)
                 {

@@ -15,7 +15,11 @@ namespace Meldanix.Applications.Sharepoint.Services
         /// <summary>
         /// Describes an action that creates an item in a list
         /// </summary>
-        AddToList = 1
+        AddToList = 1,
+        /// <summary>
+        /// Describes an action that files a document into folders, by its folder settings
+        /// </summary>
+        Folder = 2
     }
 
     /// <summary>

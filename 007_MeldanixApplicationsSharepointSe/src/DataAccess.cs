@@ -505,7 +505,7 @@ namespace Meldanix.Applications.Sharepoint.Services
 			WhereClause where = new WhereClause();
 			where.Add( spsdocument.Columns.LISTITEMUNIQUEID, listitemid.ToString() );
 			OrderClause order = new OrderClause();
-			order.Add( spsdocument.Columns.ITEMNUM, OrderType.Ascending );
+			order.Add( spsdocument.Columns.ITEMNUM, Meldanix.Data.Legacy.OrderType.Ascending );
 			SpsDocumentDataList docList = NewDataOperation().SelectList<SpsDocumentDataList>( where, order );
 			if( docList != null && docList.Count > 0 ) { return docList[0]; }
 			return null;

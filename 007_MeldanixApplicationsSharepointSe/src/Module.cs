@@ -248,7 +248,7 @@ namespace Meldanix.Applications.Sharepoint.Services
 
                 // create workflow element (with no values)
                 Meldanix.Types.Element wfElem = new Meldanix.Types.Element("wfinfo");
-                PropertyBag wfInfoData = wfElem.Properties;
+                PropertyBag wfInfoData = (PropertyBag)wfElem.Properties;
                 // Starts false and becomes true only when at least one queue passes both the
                 // rights check and the load-balancing check.
                 wfInfoData.Add("isDocInWorkflow", false);
@@ -270,7 +270,7 @@ namespace Meldanix.Applications.Sharepoint.Services
                         if (q.LoadBalanceMemberType == LoadBalanceMemberType.NoLoadBalancing || DocumentIsLoadbalancedToUser(_session, q, doc))
                         {
                             Meldanix.Types.Element workflowElem = new Meldanix.Types.Element("WorkFlowQueue");
-                            PropertyBag data = workflowElem.Properties;
+                            PropertyBag data = (PropertyBag)workflowElem.Properties;
                             data.Add("lifecycle", q.LifeCycleID);
                             ILifeCycle l = lifecycleProvider.GetLifeCycle(
                                 _session.DataSourceName,

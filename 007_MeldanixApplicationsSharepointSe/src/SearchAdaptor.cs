@@ -24,7 +24,7 @@ namespace Meldanix.Applications.Sharepoint.Services
     }
     public static void AddArchivedDocument(Session netSession, Int64 newItemNum)
     {
-      Module searchModule = new Module(netSession);
+      SearchAdapter.Module searchModule = new SearchAdapter.Module(netSession);
       // The licence check runs first, so an unlicensed server never looks up or creates the
       // content source.
       if (IsSearchLicensed(netSession) && HasArchiveServicesContentSource(searchModule))
@@ -41,7 +41,7 @@ namespace Meldanix.Applications.Sharepoint.Services
     /// Returns true once the system content source has been found or created, and caches that
     /// result in a static for the process lifetime.
     /// </summary>
-    private static bool HasArchiveServicesContentSource(Module saModule)
+    private static bool HasArchiveServicesContentSource(SearchAdapter.Module saModule)
     {
       SearchAdapter.Data.ContentSource cs = null;
       // After the first success, later calls skip the lookup, so cs stays null here and the cached

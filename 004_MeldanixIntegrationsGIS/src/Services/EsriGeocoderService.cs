@@ -9,6 +9,7 @@ using Meldanix.Core;
 using Esri.ArcGISRuntime.Tasks.Geocoding;
 
 using Esri.ArcGISRuntime.Geometry;
+using Meldanix.GIS.Common.Models.Configuration;
 using Meldanix.Logging;
 using Microsoft.Extensions.Logging;
 using IGeocoderProperties = Meldanix.Integrations.GIS.Models.IGeocoderProperties;

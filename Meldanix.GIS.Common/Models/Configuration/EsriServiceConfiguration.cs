@@ -73,5 +73,16 @@ namespace Meldanix.GIS.Common.Models.Configuration
 
             return geocoder;
         }
+
+        /// <summary>
+        /// The geocoder assigned to the document type, else the default geocoder; an empty
+        /// geocoder when none is configured.
+        /// </summary>
+        public GeolocationConfig GetGeocoderForDocumentType(long documentTypeId)
+        {
+            return GeolocationConfigList.FirstOrDefault(g => g.GeolocationDocumentTypeList != null && g.GeolocationDocumentTypeList.Any(dt => dt.DocTypeId == documentTypeId))
+                ?? GetDefaultGeocoder(false)
+                ?? new GeolocationConfig();
+        }
     }
 }

@@ -56,6 +56,11 @@ namespace Meldanix.GIS.Common.Models.Configuration
 
         public long MinScore { get; set; }
 
+        /// <summary>
+        /// Whether the geocoder takes several addresses in one request.
+        /// </summary>
+        public bool IsBatchGeocode { get; set; }
+
         public List<GeolocationDocType> GeolocationDocumentTypeList { get; set; }
     }
 }

@@ -36,5 +36,20 @@ namespace Meldanix.GIS.Common.Models.FeatureBasedAccess
         public long ClassAttributeId { get; set; }
 
         public string ClassAttributeName { get; set; }
+
+        /// <summary>
+        /// A value the keyword must contain, added to the query as a wildcard match.
+        /// </summary>
+        public string KeywordFilterValue { get; set; }
+
+        /// <summary>
+        /// Whether the mapping is a bound of a numeric range: its operator is greater-or-equal
+        /// (the minimum) or less-or-equal (the maximum).
+        /// </summary>
+        public bool IsRangeTypeKeyword()
+        {
+            return KeywordOperator == (long)Meldanix.Keywords.KeywordOperator.GreaterThanEqual
+                || KeywordOperator == (long)Meldanix.Keywords.KeywordOperator.LessThanEqual;
+        }
     }
 }

@@ -17,7 +17,14 @@ namespace Meldanix.GIS.Common.Models.FeatureBasedAccess
             Tenths,
             Hundredths,
             Thousandths,
-            TenThousandths
+            TenThousandths,
+            /// <summary>
+            /// The same precisions by their number of decimals.
+            /// </summary>
+            One = Tenths,
+            Two = Hundredths,
+            Three = Thousandths,
+            Four = TenThousandths
         }
 
         public List<AttributeMapping> AttributeMappings { get; set; }
@@ -29,5 +36,10 @@ namespace Meldanix.GIS.Common.Models.FeatureBasedAccess
         public bool HasRangeKeywordTypes { get; set; }
 
         public FloatingPointAccuracy RangeBuffer { get; set; }
+
+        /// <summary>
+        /// The ids of this document type and of the equal ones on other layers merged into it.
+        /// </summary>
+        public List<long> CommonDocumentTypeIDs { get; set; }
     }
 }

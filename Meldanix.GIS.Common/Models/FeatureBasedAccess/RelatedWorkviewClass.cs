@@ -15,5 +15,10 @@ namespace Meldanix.GIS.Common.Models.FeatureBasedAccess
         public long ClassId { get; set; }
 
         public long FilterId { get; set; }
+
+        /// <summary>
+        /// The ids of this class and of the equal ones on other layers merged into it.
+        /// </summary>
+        public List<long> CommonClassIDs { get; set; }
     }
 }
