@@ -73,10 +73,9 @@ namespace Meldanix.Integrations.GIS
                 if (queryParams.ToDate.HasValue && queryParams.FromDate.HasValue &&
                         !(queryParams.FromDate == DateTime.MinValue && queryParams.ToDate == DateTime.MaxValue)) //dates not provided
                 {
-                    // The ToDate-against-ToDate test always holds, so any supplied pair of dates
-                    // other than the MinValue/MaxValue pair turns on the date filter here, even
-                    // when FromDate is later than ToDate.
-                    if (queryParams.ToDate.Value >= queryParams.ToDate.Value)
+                    // Any supplied pair of dates other than the MinValue/MaxValue pair turns on
+                    // the date filter here, as long as FromDate is not later than ToDate.
+                    if (queryParams.ToDate.Value >= queryParams.FromDate.Value)
                     {
                         isWhereClauseOverrideForDateQueryUsed = true;
                         isUseDateRangeForQuery = true;
