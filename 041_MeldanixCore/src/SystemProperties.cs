@@ -74,6 +74,8 @@ namespace Meldanix.Core
             UseAutonameForMailAttachment = isSet(flags, (long)SystemExFlags.AutonameAttachmentFileName);
             ForceInitiateWorkflowOnImport = isSet(flags, (long)SystemExFlags.ForceInitiateWorkflowOnImport);
             PlatMgmtLogDeletes = isSet(flags, (long)SystemExFlags.PlatMgmtLogDeletes);
+            // A SnapLock volume commits a file once it is made read-only, so the platter's ID file is.
+            PlatMgmtReadOnlyIdFile = isSet(flags, (long)SystemExFlags.PlatMgmtSnapLockCompatible);
             WorkflowConfigurationRights = isSet(flags, (long)SystemExFlags.WorkflowConfigurationRights);
 
             flags = sysexTable.flags2;
@@ -228,6 +230,16 @@ namespace Meldanix.Core
         public bool ForceInitiateWorkflowOnImport { get; set; }
 
         public bool PlatMgmtLogDeletes { get; private set; }
+
+        public bool PlatMgmtReadOnlyIdFile { get; private set; }
+
+        /// <summary>
+        /// The encryption suite of the data source's crypto configuration.
+        /// </summary>
+        public Meldanix.Common.Core.EncryptionSuite CryptoConfigEncryptionSuite
+        {
+            get { return Meldanix.Core.Security.CryptoFactory.CryptoEnvironment.GetEnvironment((Meldanix.Core.Data.CryptoDataAccessProvider)_dataSourceName).CryptoConfig.EncryptionSuite; }
+        }
 
         public bool WorkflowConfigurationRights { get; set; }
 

@@ -23,6 +23,7 @@ namespace Meldanix.Core.DataAccessAdapter
     using Meldanix.Logging;
     using FenteLor;
     using Meldanix.Workflow;
+    using Guard = Meldanix.Common.Guard;
 
     /// <summary>
     /// Defines a common interface for accessing Unity Form data.

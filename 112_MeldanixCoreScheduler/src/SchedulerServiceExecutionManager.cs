@@ -14,6 +14,7 @@ using Meldanix.Core.AdvancedAdmin.Common;
 using Meldanix.Core.AdvancedAdmin.Factories;
 using Meldanix.Data;
 using Meldanix.Services;
+using Guard = Meldanix.Common.Guard;
 using LogLevel = Microsoft.Extensions.Logging.LogLevel;
 
 namespace Meldanix.Core.Scheduler

@@ -6,6 +6,7 @@ namespace Meldanix
         /// NoSort is zero, so an unset order means unsorted.
         /// </summary>
         NoSort = 0,
+        None = NoSort,
         Ascending = 1,
         Descending = 2,
         Asc = 3,

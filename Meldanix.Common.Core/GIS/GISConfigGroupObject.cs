@@ -7,7 +7,7 @@ namespace Meldanix.Common.Core.GIS {
     public class GISConfigGroupObject {
         public List<ConfiguredLayer> ConfiguredLayers { get; set; }
         public long UserGroupId { get; set; }
-        public object GeoCodingServiceObject { get; set; }
+        public GeoCodingService GeoCodingServiceObject { get; set; }
         public List<GISMapLayerJson> EsriLayers { get; set; }
         public GlobalConfig GlobalConfigSettings { get; set; }
         public GisProxyConfig ProxyConfigObject { get; set; }

@@ -20,6 +20,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
+using Guard = Meldanix.Common.Guard;
 using Element = Meldanix.Types.Element;
 using DocumentInfo = Meldanix.Scanning.Pipeline.DocumentInfo;
 

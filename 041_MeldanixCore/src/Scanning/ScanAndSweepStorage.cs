@@ -20,6 +20,7 @@ namespace Meldanix.Core.Scanning
 	using Meldanix.ServiceModel;
 	using Meldanix.ServiceModel.Messages;
 	using Meldanix.Types;
+	using Guard = Meldanix.Common.Guard;
 	using OnBase = Meldanix.Scanning.OnBase;
 	using Keyword = Meldanix.Common.Core.Keywords.Keyword;
 	using KeywordRecord = Meldanix.Common.Core.Keywords.KeywordRecord;

@@ -9,6 +9,7 @@ using Meldanix.Core.AdvancedAdmin.Common;
 using Meldanix.Data;
 using Meldanix.Data.StaticQuery;
 using FenteLor;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.Scheduler.Data
 {

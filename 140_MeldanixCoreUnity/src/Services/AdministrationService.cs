@@ -11,6 +11,7 @@ using System;
 using System.Linq;
 using System.Security.AccessControl;
 using System.Security.Principal;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.Unity.Services
 {

@@ -24,6 +24,7 @@ using Meldanix.Unity;
 using Meldanix.Core.Unity.ServiceModelLayer;
 using Meldanix.Core.Unity.Utilities;
 using Meldanix.Types.Serialization;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.Unity.Services
 {

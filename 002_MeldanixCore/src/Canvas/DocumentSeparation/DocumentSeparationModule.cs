@@ -19,6 +19,7 @@ using Meldanix.Logging;
 using Meldanix.PlatformRuntimeServices;
 using Meldanix.Services;
 using Meldanix.Types;
+using Guard = Meldanix.Common.Guard;
 using TypesElement = Meldanix.Types.Element;
 
 namespace Meldanix.Core.Canvas.DocumentSeparation

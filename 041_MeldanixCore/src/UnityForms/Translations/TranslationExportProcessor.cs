@@ -17,6 +17,7 @@ namespace Meldanix.Core.UnityForms.Translations
   using Meldanix.Core.Forms.Data;
   using Meldanix.Logging;
   using FenteLor;
+  using Guard = Meldanix.Common.Guard;
 
   using static Meldanix.Common.Core.UnityForms.Translations.TranslationUtils;
   using static Meldanix.Common.Core.Utility.LocaleUtility;

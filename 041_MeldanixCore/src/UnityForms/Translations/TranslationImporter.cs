@@ -16,6 +16,7 @@ using Meldanix.Core.Forms;
 using Meldanix.Core.Forms.Data;
 using Meldanix.Data;
 using FenteLor;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.UnityForms.Translations
 {

@@ -7,6 +7,7 @@ using Meldanix.Core.Forms;
 using Meldanix.Core.Forms.Data;
 using static Meldanix.Core.Forms.Utility;
 using FenteLor;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.UnityForms.Translations
 {

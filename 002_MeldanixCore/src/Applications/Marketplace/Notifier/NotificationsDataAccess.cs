@@ -6,6 +6,7 @@ using Meldanix.Common;
 using Meldanix.Common.Core.Notifications;
 using Meldanix.Core.Notifications;
 using Meldanix.Core.Applications.Marketplace.Notifier;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.Applications.Marketplace.Notifier
 {
