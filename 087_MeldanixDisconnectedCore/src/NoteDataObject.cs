@@ -590,7 +590,7 @@ namespace Meldanix.Disconnected.Core
             get
             {
                 // This comes from the note type's flags. It is not stored on the note.
-                return BelviZaUtility.IsFlagSet(NoteType.DisplayFlags, NoteTypeDisplayFlag.DisplayOnAllPages);
+                return OnBaseUtility.IsFlagSet(NoteType.DisplayFlags, NoteTypeDisplayFlag.DisplayOnAllPages);
             }
         }
 
@@ -602,7 +602,7 @@ namespace Meldanix.Disconnected.Core
         {
             get
             {
-                return BelviZaUtility.IsFlagSet(NoteType.DisplayFlags, NoteTypeDisplayFlag.DisplayOnAllRevisions);
+                return OnBaseUtility.IsFlagSet(NoteType.DisplayFlags, NoteTypeDisplayFlag.DisplayOnAllRevisions);
             }
         }
 

@@ -388,10 +388,10 @@ namespace Meldanix.Disconnected.Core
             // an IDENTITY column synced on insert, and CreateNewEvent puts LocalID into the event
             // it builds. The title was generated before the insert, so a "#" token in it used the
             // LocalID the note had before the database assigned one.
-            BelviZaDataContext.Current.Persist(newNote, RecordStatus.Unchanged);
-            BelviZaDataContext.Current.SubmitChanges();
-            BelviZaDataContext.Current.Persist(newNote, RecordStatus.New);
-            BelviZaDataContext.Current.SubmitChanges();
+            OnBaseDataContext.Current.Persist(newNote, RecordStatus.Unchanged);
+            OnBaseDataContext.Current.SubmitChanges();
+            OnBaseDataContext.Current.Persist(newNote, RecordStatus.New);
+            OnBaseDataContext.Current.SubmitChanges();
 
             return newNote;
         }
@@ -415,7 +415,7 @@ namespace Meldanix.Disconnected.Core
             // note.NoteType is loaded by NoteTypeID, so NoteTypeID and CreationDateTime must be
             // set on the note before this runs.
             var noteDefaultTextContext = new DisconnectedNoteDefaultTextContext(
-                BelviZaDataContext.Current.CurrentUser,
+                OnBaseDataContext.Current.CurrentUser,
                 note.NoteType.DefaultText,
                 note.CreationDateTime);
 
