@@ -13,6 +13,7 @@ using Meldanix.Disconnected.Core.Data.Obsolete;
 using Meldanix.Disconnected.Core.DataContexts;
 using Meldanix.Keywords;
 using Guard = Meldanix.Common.Guard;
+using DataObjectLoader = Meldanix.Disconnected.Core.Data.DataObjectLoader;
 
 namespace Meldanix.Disconnected.Core
 {

@@ -225,7 +225,7 @@ namespace Meldanix.Disconnected.Core
 			{
 				// A missing setting means lockout is off. Convert.ToBoolean turns any nonzero
 				// IntValue into true, so 2 counts as enabled and 0 as disabled.
-				FieldApplicationSetting pwLockoutEnabledSetting = Settings.FirstOrDefault( s => s.Setting == FieldApplicationSettingEnum.PasswordLockoutEnabled );
+				FieldApplicationSetting pwLockoutEnabledSetting = Settings.FirstOrDefault( s => s.Setting == FieldApplicationSettingType.PasswordLockoutEnabled );
 				return pwLockoutEnabledSetting != null && Convert.ToBoolean( pwLockoutEnabledSetting.IntValue );
 			}
 		}
@@ -239,7 +239,7 @@ namespace Meldanix.Disconnected.Core
 			get
 			{
 				// No PasswordLockoutDays setting yields 0 days.
-				FieldApplicationSetting pwLockoutDaysSetting = Settings.FirstOrDefault( s => s.Setting == FieldApplicationSettingEnum.PasswordLockoutDays );
+				FieldApplicationSetting pwLockoutDaysSetting = Settings.FirstOrDefault( s => s.Setting == FieldApplicationSettingType.PasswordLockoutDays );
 				return pwLockoutDaysSetting != null ? pwLockoutDaysSetting.IntValue : 0;
 			}
 		}
@@ -254,7 +254,7 @@ namespace Meldanix.Disconnected.Core
 			get
 			{
 				// No PasswordLockoutReminderDays setting yields 0 days.
-				FieldApplicationSetting pwLockoutWarningSetting = Settings.FirstOrDefault( s => s.Setting == FieldApplicationSettingEnum.PasswordLockoutReminderDays );
+				FieldApplicationSetting pwLockoutWarningSetting = Settings.FirstOrDefault( s => s.Setting == FieldApplicationSettingType.PasswordLockoutReminderDays );
 				return pwLockoutWarningSetting != null ? pwLockoutWarningSetting.IntValue : 0;
 			}
 		}

@@ -109,6 +109,30 @@ namespace Meldanix.Disconnected.Core
 		}
 
 		/// <summary>
+		/// The key type whose keyset value restricts the primary values found. 0 (no such value)
+		/// restricts nothing.
+		/// </summary>
+		[Column( DbType = "bigint NOT NULL DEFAULT '0'", UpdateCheck = UpdateCheck.Never )]
+		[Category( "Field Application Keyword Set Information" )]
+		public long SRFieldTypeID
+		{
+			get { return GetValue<long>( "SRFieldTypeID" ); }
+			set { SetValue<long>( "SRFieldTypeID", value ); }
+		}
+
+		/// <summary>
+		/// The key type whose keyset value restricts the displayed values found. 0 (no such value)
+		/// restricts nothing.
+		/// </summary>
+		[Column( DbType = "bigint NOT NULL DEFAULT '0'", UpdateCheck = UpdateCheck.Never )]
+		[Category( "Field Application Keyword Set Information" )]
+		public long SupplementalTypeID
+		{
+			get { return GetValue<long>( "SupplementalTypeID" ); }
+			set { SetValue<long>( "SupplementalTypeID", value ); }
+		}
+
+		/// <summary>
 		/// Timestamp is used for objects that are enumerable down to the client level.
 		/// The Timestamp column is part of the SQL Server's concurrency control.
 		/// </summary>

@@ -6,6 +6,7 @@ using Meldanix.Common.Core.Adapters;
 using Meldanix.Core;
 using Meldanix.Disconnected.Core;
 using Meldanix.Disconnected.Core.Adapters;
+using DocumentTypeExpansionStrategy = Meldanix.Disconnected.Core.Adapters.DocumentTypeExpansionStrategy;
 using Meldanix.Disconnected.Core.Data;
 
 using System;
@@ -455,7 +456,7 @@ namespace Meldanix.Disconnected.Core
         /// <returns>User info for specific user</returns>
         public override IUserInfoAdapter GetUserInfo(long userid)
         {
-            return new UserInfoAdapter(DataContexts.OnBaseDataContext.Current.GetByID<Core.Data.Obsolete.UserInfoDataObject>(userid));
+            return new UserInfoAdapter(DataContexts.OnBaseDataContext.Current.GetByID<UserInfoDataObject>(userid));
         }
 
         /// <summary>

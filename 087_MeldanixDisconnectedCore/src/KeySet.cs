@@ -66,21 +66,21 @@ namespace Meldanix.Disconnected.Core
                 // SingleOrDefault throws when more than one row matches, so each of these four
                 // lookups expects at most one row per keyset and keyword type. When no row
                 // matches, it gives null.
-                KeySetValue primaryKsValue = context.KeySetValues.SingleOrDefault(x => x.KeySetID == fieldApplicationSet.KeySetID && x.KeywordTypeID == fieldApplicationSet.PrimaryKeywordTypeID);
+                KeySetValue primaryKsValue = context.KeySetValues.SingleOrDefault(x => x.KeySetID == fieldApplicationSet.KeysetID && x.KeywordTypeID == fieldApplicationSet.KeysetPrimaryKeywordTypeID);
                 // A null SR value means the primary value is not filtered at all in the step
                 // below.
-                KeySetValue primarySRValue = context.KeySetValues.SingleOrDefault(x => x.KeySetID == fieldApplicationSet.KeySetID && x.KeywordTypeID == fieldApplicationSet.SRFieldTypeID);
-                KeySetValue secondaryKsValue = context.KeySetValues.SingleOrDefault(x => x.KeySetID == fieldApplicationSet.KeySetID && x.KeywordTypeID == fieldApplicationSet.SecondaryKeywordTypeID);
+                KeySetValue primarySRValue = context.KeySetValues.SingleOrDefault(x => x.KeySetID == fieldApplicationSet.KeysetID && x.KeywordTypeID == fieldApplicationSet.SRFieldTypeID);
+                KeySetValue secondaryKsValue = context.KeySetValues.SingleOrDefault(x => x.KeySetID == fieldApplicationSet.KeysetID && x.KeywordTypeID == fieldApplicationSet.KeysetQueryKeywordTypeID);
                 // A null supplemental value means the displayed value is not filtered.
-                KeySetValue secondarySRValue = context.KeySetValues.SingleOrDefault(x => x.KeySetID == fieldApplicationSet.KeySetID && x.KeywordTypeID == fieldApplicationSet.SupplementalTypeID);
+                KeySetValue secondarySRValue = context.KeySetValues.SingleOrDefault(x => x.KeySetID == fieldApplicationSet.KeysetID && x.KeywordTypeID == fieldApplicationSet.SupplementalTypeID);
 
                 // Pairs each displayed-keyword row with the primary-keyword row of the same data
                 // instance, matched on encrypted primary key, encrypted value and LocalID. The
                 // tuple is (primary value, displayed value), because p is the displayed row and s
                 // is the primary row. ToList decrypts here, so the next filter can compare
                 // plaintext in memory.
-                var groups1 = context.KeySetValues.Where(x => x.KeySetID == fieldApplicationSet.KeySetID && x.EncryptedPrimaryKeyValue == primaryKsValue.EncryptedPrimaryKeyValue && x.KeywordTypeID == fieldApplicationSet.DisplayedKeywordTypeID)
-                                                    .Join(context.KeySetValues.Where(x => x.KeySetID == fieldApplicationSet.KeySetID && x.EncryptedPrimaryKeyValue == primaryKsValue.EncryptedPrimaryKeyValue && x.KeywordTypeID == fieldApplicationSet.PrimaryKeywordTypeID)
+                var groups1 = context.KeySetValues.Where(x => x.KeySetID == fieldApplicationSet.KeysetID && x.EncryptedPrimaryKeyValue == primaryKsValue.EncryptedPrimaryKeyValue && x.KeywordTypeID == fieldApplicationSet.KeysetDisplayKeywordTypeID)
+                                                    .Join(context.KeySetValues.Where(x => x.KeySetID == fieldApplicationSet.KeysetID && x.EncryptedPrimaryKeyValue == primaryKsValue.EncryptedPrimaryKeyValue && x.KeywordTypeID == fieldApplicationSet.KeysetPrimaryKeywordTypeID)
                                                     ,
                                                     x => new { x.EncryptedPrimaryKeyValue, x.EncryptedValue, x.LocalID },
                                                     p => new { p.EncryptedPrimaryKeyValue, p.EncryptedValue, p.LocalID },

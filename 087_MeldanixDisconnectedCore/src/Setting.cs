@@ -95,7 +95,7 @@ namespace Meldanix.Disconnected.Core
             {
                 // The stored string is ciphertext, so it is limited by the encrypted length, not
                 // by VALUEMAXLEN.
-                SetStringValue( value, ENCRYPTEDVALUEMAXLEN );
+                SetStringValue( nameof( EncryptedValue ), value, ENCRYPTEDVALUEMAXLEN );
             }
         }
 

@@ -13,6 +13,14 @@ namespace Meldanix.Disconnected.Core.Adapters
 		{
 		}
 
+		/// <summary>
+		/// Whether the adapter holds a page; without one there is no page data.
+		/// </summary>
+		public bool HasData
+		{
+			get { return DataObject != null; }
+		}
+
 		public override bool IsLatestRevision
 		{
 			get

@@ -19,8 +19,7 @@ namespace Meldanix.Disconnected.Core.Adapters
 
 		public override void AddKeyword(Keyword keywordAdapter)
 		{
-			// The as-cast yields null for any Keyword that is not a KeywordDataObject.
-			DataObject.AddKeyword(keywordAdapter as Data.Obsolete.KeywordDataObject);
+			DataObject.AddKeyword(keywordAdapter);
 		}
 
 		public override IDocumentResultsAdapter Execute()

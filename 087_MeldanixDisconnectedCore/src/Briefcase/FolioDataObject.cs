@@ -38,7 +38,7 @@ namespace Meldanix.Disconnected.Core.Briefcase
 		/// setter enforces it, so a name that passes the plaintext check must still fit after
 		/// encryption.
 		/// </summary>
-		internal readonly int ENCRYPTEDNAMEMAXLEN = Meldanix.Security.Legacy.EncryptionManager.ComputeEncryptedStorageLength(FolioDataObject.NAMEMAXLEN);
+		internal readonly int ENCRYPTEDNAMEMAXLEN = Meldanix.Disconnected.Core.EncryptionManager.ComputeEncryptedStorageLength(FolioDataObject.NAMEMAXLEN);
 
 
 		public FolioDataObject()
@@ -123,14 +123,14 @@ namespace Meldanix.Disconnected.Core.Briefcase
 			get
 			{
 				// Decrypts on every read, with nothing cached, so repeated reads repeat the work.
-				return Meldanix.Security.Legacy.EncryptionManager.Instance.Decrypt(EncryptedName);
+				return Meldanix.Disconnected.Core.EncryptionManager.Instance.Decrypt(EncryptedName);
 			}
 			set
 			{
 				// The plaintext is checked here, and the ciphertext is checked again by the
 				// EncryptedName setter against ENCRYPTEDNAMEMAXLEN.
 				Guard.IsStringLengthUnderMaximum(value, NAMEMAXLEN);
-				EncryptedName = Meldanix.Security.Legacy.EncryptionManager.Instance.Encrypt(value);
+				EncryptedName = Meldanix.Disconnected.Core.EncryptionManager.Instance.Encrypt(value);
 			}
 		}
 

@@ -213,7 +213,7 @@ namespace Meldanix.Disconnected.Core.Data
             // workflow queues are stored as Folios
             var markedWorkflowQueueID =
                 workflowQueueID.ToString(System.Globalization.CultureInfo.InvariantCulture);
-            var encryptedName = Meldanix.Security.EncryptionManager.Instance.Encrypt(markedWorkflowQueueID);
+            var encryptedName = Meldanix.Disconnected.Core.EncryptionManager.Instance.Encrypt(markedWorkflowQueueID);
             var query = context.Folios.Where(fdo => fdo.EncryptedName == encryptedName).Select(fdo => fdo.LocalID);
 
             long folioID = 0;

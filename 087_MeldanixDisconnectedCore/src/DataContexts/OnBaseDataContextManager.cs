@@ -186,7 +186,7 @@ namespace Meldanix.Disconnected.Core.DataContexts
             }
 
             // Synchronize the database using a copy of the main context.
-            OnBaseDataContext context = OnBaseDataContext.CreateContext(user, fieldApplicationID, SqlCeMode.ReadWrite, syncSdfToUse);
+            IDisposable context = OnBaseDataContext.CreateContext(user, fieldApplicationID, SqlCeMode.ReadWrite, syncSdfToUse);
             // Without createBackupForSync nothing is copied, and the sync path is opened as it
             // stands.
             return new SyncDataContextContext(context, backupSdfToUse, syncSdfToUse, createBackupForSync) { CanDoFileOperations = needsBackupCleanup };

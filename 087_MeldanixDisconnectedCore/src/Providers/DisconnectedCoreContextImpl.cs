@@ -38,12 +38,12 @@ namespace Meldanix.Disconnected.Core.Providers
         {
             // The providers use OnBaseDataContext.Current at the moment of each read, not a
             // context stored here.
-            get { return new Meldanix.Disconnected.Core.Providers.Licensing.LicenseProvider(OnBaseDataContext.Current); }
+            get { return new Meldanix.Disconnected.Core.Providers.LicenseProvider(OnBaseDataContext.Current); }
         }
 
         public Meldanix.IPermissionProvider PermissionProvider
         {
-            get { return new Meldanix.Disconnected.Core.Providers.Auth.PermissionProvider(OnBaseDataContext.Current); }
+            get { return new Meldanix.Disconnected.Core.Providers.PermissionProvider(OnBaseDataContext.Current); }
         }
 
         public Meldanix.IUserGroupProvider UserGroupProvider

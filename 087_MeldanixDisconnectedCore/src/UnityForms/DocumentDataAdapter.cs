@@ -23,6 +23,7 @@ using Meldanix.Workflow;
 using Meldanix.Common.Core.Workflow;
 using Meldanix.Common.Core.Signatures;
 using Meldanix.Disconnected.Core.Data;
+using DataObjectLoader = Meldanix.Disconnected.Core.Data.DataObjectLoader;
 using Meldanix.Logging;
 using Meldanix.Logging.Legacy;
 using Meldanix.Types;
@@ -403,7 +404,7 @@ namespace Meldanix.Disconnected.Core.UnityForms
                 }
 
                 // A ModifiedDocumentPage event is raised for the document on both storage paths.
-                var updateEvent = new Meldanix.Disconnected.Core.DataContexts.UpdateEvent(UpdateEventType.ModifiedDocumentPage, _document.ID, "0");
+                var updateEvent = new Meldanix.Disconnected.Core.UpdateEvent(UpdateEventType.ModifiedDocumentPage, _document.ID, "0");
 
                 OnBaseDataContext.Current.DoInsertUpdateEvent(updateEvent);
 

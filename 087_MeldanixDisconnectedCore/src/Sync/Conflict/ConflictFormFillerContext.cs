@@ -8,6 +8,7 @@ using Meldanix.Common.Core.Forms;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Core;
 using Meldanix.Disconnected.Core.Adapters;
+using DocumentTypeExpansionStrategy = Meldanix.Disconnected.Core.Adapters.DocumentTypeExpansionStrategy;
 using Meldanix.Disconnected.Core.Data;
 using Meldanix.Disconnected.Core.Data.Obsolete;
 using Meldanix.Disconnected.Core.DataContexts;

@@ -567,7 +567,7 @@ namespace Meldanix.Disconnected.Core.Sync.Managers
                           .Any())
                     {
                         string primaryKeywordValue = field.KeywordSet.KeySet.Find(faksd.PrimaryKeyTypeID, faksd.PrimaryKeyValue, field.KeywordSet.KeysetPrimaryKeywordTypeID);
-                        string encryptedPrimaryKeyValueFromFaksd = Security.EncryptionManager.Instance.Encrypt(primaryKeywordValue);
+                        string encryptedPrimaryKeyValueFromFaksd = Meldanix.Disconnected.Core.EncryptionManager.Instance.Encrypt(primaryKeywordValue);
                         // Keyset values are matched on the encrypted primary value, so the
                         // plaintext found in the keyset is encrypted the same way first.
                         var keysetValues = context.KeySetValues.Where(x => x.EncryptedPrimaryKeyValue == encryptedPrimaryKeyValueFromFaksd);
@@ -630,7 +630,7 @@ namespace Meldanix.Disconnected.Core.Sync.Managers
         {
             // The lookup compares ciphertext, so it finds a row only if Encrypt returns the same
             // output every time for the same input.
-            var encryptedValue = Security.EncryptionManager.Instance.Encrypt(query.KeywordValue);
+            var encryptedValue = Meldanix.Disconnected.Core.EncryptionManager.Instance.Encrypt(query.KeywordValue);
             return DoesPrimaryKeywordValueExist(OnBaseDataContext.Current, fieldAppID, keysetID, query.KeywordTypeID, encryptedValue) != null;
         }
 
@@ -639,8 +639,8 @@ namespace Meldanix.Disconnected.Core.Sync.Managers
             // Returns false without querying when the query has no secondary keyword.
             if (query.SecondaryKeywordTypeID == 0) return false;
 
-            var encryptedSecondaryValue = Security.EncryptionManager.Instance.Encrypt(query.SecondaryKeywordValue);
-            var encryptedPrimaryValue = Security.EncryptionManager.Instance.Encrypt(query.KeywordValue);
+            var encryptedSecondaryValue = Meldanix.Disconnected.Core.EncryptionManager.Instance.Encrypt(query.SecondaryKeywordValue);
+            var encryptedPrimaryValue = Meldanix.Disconnected.Core.EncryptionManager.Instance.Encrypt(query.KeywordValue);
             return DoesSecondaryKeywordValueExist(OnBaseDataContext.Current, fieldAppID, keysetID, query.SecondaryKeywordTypeID, encryptedSecondaryValue, query.KeywordTypeID, encryptedPrimaryValue) != null;
         }
         #endregion
@@ -660,12 +660,12 @@ namespace Meldanix.Disconnected.Core.Sync.Managers
                 //Clear the sync folder before beginning the sync process. This is especially important in order to
                 //clear out any stray file locks. Any errors which can potentially occur here would occur once we 
                 //start downsyncing anyway, so this check really isn't doing anything different.
-                if (!Security.StorageProvider.ClearTempFilesFromDiskGroup())
+                if (!Meldanix.Disconnected.Core.StorageProvider.ClearTempFilesFromDiskGroup())
                 {
                     throw new System.Exception("Could not clear temp files from the local disk group.");
                 }
 
-                Security.StorageProvider.Transaction = new Security.StorageProvider.StorageTransaction();
+                Meldanix.Disconnected.Core.StorageProvider.Transaction = new Meldanix.Disconnected.Core.StorageProvider.StorageTransaction();
             }
 
             private SyncDataContextContext Context { get; set; }
@@ -675,13 +675,13 @@ namespace Meldanix.Disconnected.Core.Sync.Managers
                 // The flag is set before the storage commit, so the main-copy restore is requested
                 // even when CommitTransaction returns false.
                 Context.RestoreSyncCopyToMainCopy = true; 
-                return Security.StorageProvider.CommitTransaction();
+                return Meldanix.Disconnected.Core.StorageProvider.CommitTransaction();
             }
 
             public void Rollback()
             {
                 Context.RestoreSyncCopyToMainCopy = false; 
-                Security.StorageProvider.RollbackTransaction();
+                Meldanix.Disconnected.Core.StorageProvider.RollbackTransaction();
             }
 
             public void Dispose ()
@@ -691,7 +691,7 @@ namespace Meldanix.Disconnected.Core.Sync.Managers
                 if (!_isDisposed)
                 {
                     Context.Dispose();
-                    Security.StorageProvider.Transaction = null;
+                    Meldanix.Disconnected.Core.StorageProvider.Transaction = null;
                     _isDisposed = true;
                 } 
             }

@@ -199,8 +199,8 @@ namespace Meldanix.Common.Disconnected.Sync
                 (IElementSerializer) GenericDisconnectedObject<DocumentTypePrivilege>.GenericDeserializer
             },
             {
-                typeof(NoteTypePrivilege).Name,
-                (IElementSerializer) GenericDisconnectedObject<NoteTypePrivilege>.GenericDeserializer
+                typeof(Meldanix.Disconnected.Core.NoteTypePrivilege).Name,
+                (IElementSerializer) GenericDisconnectedObject<Meldanix.Disconnected.Core.NoteTypePrivilege>.GenericDeserializer
             },
             {
                 typeof(FolderNoteTypePrivilege).Name,
