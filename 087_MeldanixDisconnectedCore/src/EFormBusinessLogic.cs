@@ -10,6 +10,7 @@ using Meldanix.Common.Core.Keywords;
 using Meldanix.Common.Forms;
 using Meldanix.Disconnected.Core.Data.Obsolete;
 using Meldanix.Disconnected.Core.DataContexts;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Disconnected.Core
 {
@@ -24,7 +25,7 @@ namespace Meldanix.Disconnected.Core
         {
             using (Stream templateStream = form.GenerateTemplateStreamWithKeyset(keysetID, primaryKeyValue))
             {
-                return templateStream.CopyStreamToByteArray();
+                return StreamUtils.CopyStreamToByteArray(templateStream);
             }
         }
 
@@ -134,7 +135,7 @@ namespace Meldanix.Disconnected.Core
             var page = parser.GetElectronicFormPage();
             using (page.Stream)
             {
-                return page.Stream.CopyStreamToByteArray();
+                return StreamUtils.CopyStreamToByteArray(page.Stream);
             }
         }
 
@@ -150,7 +151,7 @@ namespace Meldanix.Disconnected.Core
             var page = parser.GetElectronicFormPage();
             using (page.Stream)
             {
-                return page.Stream.CopyStreamToByteArray();
+                return StreamUtils.CopyStreamToByteArray(page.Stream);
             }
         }
 
@@ -170,7 +171,7 @@ namespace Meldanix.Disconnected.Core
             var page = parser.GetElectronicFormPage();
             using (page.Stream)
             {
-                return page.Stream.CopyStreamToByteArray();
+                return StreamUtils.CopyStreamToByteArray(page.Stream);
             }
         }
 
@@ -178,7 +179,7 @@ namespace Meldanix.Disconnected.Core
         {
             Guard.VerifyArgumentNotNull(document, "document");
 
-            return PostData.FromString(Encoding.UTF8.GetString(document.GetPage(0).Stream.CopyStreamToByteArray()), Encoding.UTF8);
+            return PostData.FromString(Encoding.UTF8.GetString(StreamUtils.CopyStreamToByteArray(document.GetPage(0).Stream)), Encoding.UTF8);
         }
     }
 }

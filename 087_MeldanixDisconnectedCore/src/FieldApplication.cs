@@ -5,6 +5,7 @@ using System.Data.Linq;
 using System.Data.Linq.Mapping;
 using System.Linq;
 using Meldanix.Common;
+using Meldanix.Common.Core.Briefcase;
 using Meldanix.Core;
 using Meldanix.Disconnected.Core.Data;
 using Meldanix.Disconnected.Core.DataContexts;

@@ -77,7 +77,7 @@ namespace Meldanix.Disconnected.Core
         /// </summary>
         public override ISession Session
         {
-            get { return _session; }
+            get { return (ISession)_session; }
         }
 
         /// <summary>

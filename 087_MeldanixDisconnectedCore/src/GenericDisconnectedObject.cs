@@ -111,7 +111,7 @@ namespace Meldanix.Disconnected.Core
                     {
                         propertyName = propertyInfo.EncryptedAttribute.Storage;
                     }
-                    deserializerLastSet = deserializationStart.SetFromValue(propertyName, (d, value) => d.SetProperty(propertyName, value));
+                    deserializerLastSet = deserializationStart.SetFromValue(propertyName, (T d, string value) => d.SetProperty(propertyName, value));
                     // Encrypted columns are read and written under their storage name. The
                     // serializer writes the decrypted text, and the deserializer stores the
                     // incoming value as it is.

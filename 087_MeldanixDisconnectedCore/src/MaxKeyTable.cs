@@ -79,7 +79,7 @@ namespace Meldanix.Disconnected.Core {
         }
 
         // Max is null when there are no document keywords, which gives a counter of 1.
-        long mirKeyMax = OnBaseDataContext.Current.DocumentKeywords.Max(dk => dk.KeywordRecordID) ?? 0;
+        long mirKeyMax = OnBaseDataContext.Current.DocumentKeywords.Max(dk => (long?)dk.KeywordRecordID) ?? 0;
         OnBaseDataContext.Current.PersistUnchanged(new MaxKeyTable() { Name = MaxKeys.MultiInstanceKeywordRecordID, MaxKey = mirKeyMax + 1 });
         OnBaseDataContext.Current.SubmitChanges();
       }

@@ -517,7 +517,7 @@ namespace Meldanix.Disconnected.Core.DataContexts
                 Debug.WriteLine("Changes submitted");
                 returnValue = true;
             }
-            catch (DuplicateKeyException e)
+            catch (System.Data.Linq.DuplicateKeyException e)
             {
                 Trace.WriteLine("\tDuplicateKeyException: " + e.Message);
                 returnValue = false;
@@ -1247,7 +1247,7 @@ namespace Meldanix.Disconnected.Core.DataContexts
 
         public Table<SyncHistoryItem> SyncHistoryItem
         {
-            get { return GetTable<Sql.SyncHistoryItem>(); }
+            get { return GetTable<SyncHistoryItem>(); }
         }
 
         internal Table<ReferenceRecord> ReferenceRecords

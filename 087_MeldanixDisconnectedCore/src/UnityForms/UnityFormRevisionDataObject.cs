@@ -50,7 +50,7 @@ namespace Meldanix.Disconnected.Core.UnityForms
         /// Stored as a long epoch value and converted through Utility on every read and write.
         /// </summary>
         [Column]
-        public DateTime lastmodifieddate { get { return Utility.EpochToDateTime(GetValue<long>("lastmodifieddate")); } set { SetValue("lastmodifieddate", value.DateTimeToEpoch()); } }
+        public DateTime lastmodifieddate { get { return Utility.EpochToDateTime(GetValue<long>("lastmodifieddate")); } set { SetValue("lastmodifieddate", Utility.DateTimeToEpoch(value)); } }
 
         [Column]
         public long ufthemenum { get { return GetValue<long>("ufthemenum"); } set { SetValue("ufthemenum", value); } }

@@ -24,7 +24,7 @@ namespace Meldanix.Disconnected.Core.UnityForms
         /// Stored as a long epoch value and converted through Utility on every read and write.
         /// </summary>
         [Column]
-        public DateTime lastmodified { get { return Utility.EpochToDateTime(GetValue<long>("lastmodified")); } set { SetValue("lastmodified", value.DateTimeToEpoch()); } }
+        public DateTime lastmodified { get { return Utility.EpochToDateTime(GetValue<long>("lastmodified")); } set { SetValue("lastmodified", Utility.DateTimeToEpoch(value)); } }
 
         // Timestamp is the optimistic concurrency key.
         [Column(Name = "Timestamp", AutoSync = AutoSync.Always, DbType = "rowversion NOT NULL", CanBeNull = false, IsDbGenerated = true, IsVersion = true, UpdateCheck = UpdateCheck.Always)]

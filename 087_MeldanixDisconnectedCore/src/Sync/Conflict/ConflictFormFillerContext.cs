@@ -12,6 +12,7 @@ using DocumentTypeExpansionStrategy = Meldanix.Disconnected.Core.Adapters.Docume
 using Meldanix.Disconnected.Core.Data;
 using Meldanix.Disconnected.Core.Data.Obsolete;
 using Meldanix.Disconnected.Core.DataContexts;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Disconnected.Core.Sync.Conflict
 {
