@@ -1,4 +1,5 @@
 using Meldanix.Common;
+using Meldanix.Common.Core;
 using Meldanix.Common.Core.API;
 using Meldanix.Common.Core.Forms;
 using Meldanix.Common.Core.Keywords;
