@@ -26,7 +26,7 @@ namespace Meldanix.Disconnected.Core.Adapters
 		{
 			// Runs the whole query and hands the results to an adapter that walks them one at a
 			// time.
-			return new DocumentResultsAdapter(DataObject.ExecuteAll());
+			return new DocumentResultsAdapter(DataObject.Execute());
 		}
 	}
 }

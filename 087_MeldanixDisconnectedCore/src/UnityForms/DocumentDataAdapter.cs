@@ -112,7 +112,7 @@ namespace Meldanix.Disconnected.Core.UnityForms
             get
             {
                 // With no document, the identifier is (0, 0).
-                return _document != null ? new DocumentDataSourceIdentifier(_document.ID, _document.LatestRevisionID) : new DocumentDataSourceIdentifier(0,0);
+                return _document != null ? new Meldanix.Core.Forms.DocumentDataSourceIdentifier(_document.ID, _document.LatestRevisionID) : new Meldanix.Core.Forms.DocumentDataSourceIdentifier(0,0);
             }
         }
 
@@ -207,7 +207,7 @@ namespace Meldanix.Disconnected.Core.UnityForms
                 valueToReturn = new DisconnectedSignatureFieldValue(signatureInstance)
                 {
                     Hash = signatureInstance.Hash,
-                    HashAlgorithm = new SelectFieldsSignatureHashAlgorithm(),
+                    HashAlgorithm = new Meldanix.Common.Forms.Signatures.SelectFieldsSignatureHashAlgorithm(),
                     SignatureImageDocumentID = signatureInstance.SignatureImageDocumentID,
                 };
             }

@@ -277,6 +277,25 @@ namespace Meldanix.Disconnected.Core.UnityForms
             return kwTypeList;
         }
 
+        /// <summary>
+        /// The keyword types of every record type of the document type that is not multi-instance.
+        /// </summary>
+        private static KeywordTypeList AddAllNonMultiInstanceKeywordTypes(IDocumentType doctype)
+        {
+            var keywordTypes = new KeywordTypeList();
+            foreach (KeywordRecordType recordType in (KeywordRecordTypeList)doctype.KeywordRecordTypes)
+            {
+                if (recordType.Type != Meldanix.Keywords.KeywordStorageType.MultipleInstance)
+                {
+                    foreach (KeywordType keywordType in recordType.KeywordTypes)
+                    {
+                        keywordTypes.Add(keywordType);
+                    }
+                }
+            }
+            return keywordTypes;
+        }
+
         #endregion Keysets
 
         #region GetFormTemplates

@@ -492,7 +492,7 @@ namespace Meldanix.Disconnected.Core.Sync.Managers
 						StreamedFile imageFile = new StreamedFile(StreamingType.Outbound);
 						sigImageFileList.Add(imageFile);
 						uploadSignatureImageProcesses.Add(new FileUploadProcess(imageFile.Id, firstPage.Stream, new byte[UpSyncManager.BUFFER_SIZE], true));
-						SelectFieldsSignatureHashAlgorithm hashAlgInfo = new SelectFieldsSignatureHashAlgorithm();
+						Meldanix.Common.Forms.Signatures.SelectFieldsSignatureHashAlgorithm hashAlgInfo = new Meldanix.Common.Forms.Signatures.SelectFieldsSignatureHashAlgorithm();
 						// SingleOrDefault throws if two template fields share this signature
 						// definition.
 						SignatureFormField sff = formTemplate.Signatures.SingleOrDefault((SignatureFormField sf) => sf.SignatureDefinition.ID == signature.sigdefnum);

@@ -133,7 +133,7 @@ namespace Meldanix.Disconnected.Core.Sync.Stages
                 return change.ChangeStatus == ChangeStatus.Conflict;
             }
 
-            if (change.ItemType == SyncItemType.Document)
+            if (change.ItemType == ItemType.Document)
             {
                 return change.ChangeStatus == ChangeStatus.Conflict;
             }
