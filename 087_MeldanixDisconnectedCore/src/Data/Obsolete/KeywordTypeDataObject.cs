@@ -294,7 +294,7 @@ namespace Meldanix.Disconnected.Core.Data.Obsolete
 		}
 
 		[Category("KeywordType Information")]
-		public CurrencyFormat CurrencyFormat => (CurrencyFormat)DisconnectedSession.Current.CurrencyFormatProvider.GetCurrencyFormatByID(CurrencyFormatID);
+		public Meldanix.Common.Core.CurrencyFormat CurrencyFormat => (Meldanix.Common.Core.CurrencyFormat)DisconnectedSession.Current.CurrencyFormatProvider.GetCurrencyFormatByID(CurrencyFormatID);
 
 		public string DefaultValue(IDocumentType documentType)
 		{
