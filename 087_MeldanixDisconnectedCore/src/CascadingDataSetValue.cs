@@ -13,6 +13,7 @@ namespace Meldanix.Disconnected.Core
     using Meldanix.Core;
     using Meldanix.Disconnected.Core;
     using Meldanix.Keywords;
+    using KeywordType = Meldanix.Common.Core.Keywords.KeywordType;
 
     /// <summary>
     /// This class contains the information about a cascading data set value that 
@@ -287,12 +288,12 @@ namespace Meldanix.Disconnected.Core
                         this.KeywordTypeID);
 
                     _keywordValue =
-                        KeywordValueUtility.CreateKeywordValue((ISession)DisconnectedSession.Current, (IKeywordType)keywordType,
+                        KeywordValueUtility.CreateKeywordValue((ISession)DisconnectedSession.Current, keywordType,
                             null, 0); 
 
                     // The Try result is not checked, so the keyword value is returned whether or
                     // not the raw value normalized.
-                    _keywordValue.TrySetNormalizedValue(this.RawValue, FailureOptions.None);
+                    _keywordValue.TrySetNormalizedValue(this.RawValue, Meldanix.FailureOptions.None);
                 }
                 return _keywordValue;
             }

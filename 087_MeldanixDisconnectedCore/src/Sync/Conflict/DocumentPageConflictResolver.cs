@@ -47,7 +47,7 @@ namespace Meldanix.Disconnected.Core.Sync.Conflict
 
 			// An unchanged page is still reported as a conflict when UtilityMaybeRemove.IsEForm
 			// accepts the remote page, so such pages always go through DocumentPageChange.
-			if (changeStatus == ChangeStatus.NoChange
+			if (changeStatus == ChangeStatus.NoRemoteChange
 				&& UtilityMaybeRemove.IsEForm(remoteItem))
 			{
 				return ChangeStatus.Conflict;
