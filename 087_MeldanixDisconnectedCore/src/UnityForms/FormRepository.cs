@@ -33,6 +33,87 @@ namespace Meldanix.Disconnected.Core.UnityForms
         private static readonly Func<OnBaseDataContext, ufform, ufformrev, IEnumerable<ufuseractionoption>> GetUserActionOptionsQuery;
         private static readonly Func<OnBaseDataContext, ufform, ufformrev, IEnumerable<ufusercondition>> GetUserConditionsQuery;
         private static readonly Func<OnBaseDataContext, ufform, ufformrev, IEnumerable<ufuserconditionoption>> GetUserConditionOptionsQuery;
+        private static readonly Func<OnBaseDataContext, ufform, ufformrev, IEnumerable<FieldDataObjects>> GetFieldsQuery;
+
+        /// <summary>
+        /// Each query reads the rows of the form revision from the local tables and hands them on
+        /// as the schema objects the mapper takes. Actions, conditions and their options are
+        /// ordered by their custom action's sequence, then by their own.
+        /// </summary>
+        static FormRepository()
+        {
+            GetFieldsQuery = (context, form, revision) =>
+            {
+                var expressions = context.UnityFormFieldExpressions
+                    .Where(e => e.ufformnum == form.ufformnum && e.formrevnum == revision.formrevnum).ToList();
+                return context.UnityFormFields
+                    .Where(f => f.ufformnum == form.ufformnum && f.formrevnum == revision.formrevnum).ToList()
+                    .Select(f => new FieldDataObjects
+                    {
+                        Field = f.As<UnityFormFieldDataObject, uffield>(),
+                        Expression = expressions.Where(e => e.uffieldkey == f.uffieldkey)
+                            .Select(e => e.As<UnityFormFieldExpressionDataObject, uffieldexp>()).FirstOrDefault()
+                    }).ToList();
+            };
+            GetActionsQuery = (context, form, revision) => context.UnityFormActions
+                .Where(a => a.ufformnum == form.ufformnum && a.formrevnum == revision.formrevnum)
+                .OrderBy(a => a.seqnum).ToList()
+                .Select(a => a.As<UnityFormActionDataObject, ufaction>()).ToList();
+            GetVisualsQuery = (context, form, revision) => context.UnityFormFieldVisuals
+                .Where(v => v.ufformnum == form.ufformnum && v.formrevnum == revision.formrevnum).ToList()
+                .Select(v => v.As<UnityFormFieldVisualDataObject, uffieldvisual>()).ToList();
+            GetSignedFieldsQuery = (context, form, revision) => context.UnityFormSignatureFields
+                .Where(f => f.ufformnum == form.ufformnum && f.formrevnum == revision.formrevnum)
+                .OrderBy(f => f.seqnum).ToList()
+                .Select(f => f.As<UnityFormSignatureFieldDataObject, ufsigfields>()).ToList();
+            GetSignatureDefinitionsQuery = (context, form, revision) =>
+            {
+                // The definitions the revision's fields and signed fields name.
+                var sigdefnums = new HashSet<long>(context.UnityFormFields
+                    .Where(f => f.ufformnum == form.ufformnum && f.formrevnum == revision.formrevnum && f.sigdefnum > 0)
+                    .Select(f => f.sigdefnum).ToList());
+                sigdefnums.UnionWith(context.UnityFormSignatureFields
+                    .Where(f => f.ufformnum == form.ufformnum && f.formrevnum == revision.formrevnum)
+                    .Select(f => f.sigdefnum).ToList());
+                return context.SignatureDefinitions.ToList()
+                    .Where(d => sigdefnums.Contains(d.sigdefnum))
+                    .Select(d => d.As<Meldanix.Disconnected.Core.Signature.SignatureDefinitionDataObject, signaturedefinition>()).ToList();
+            };
+            GetCustomActionsQuery = (context, form, revision) => context.UnityFormCustomActions
+                .Where(c => c.ufformnum == form.ufformnum && c.formrevnum == revision.formrevnum)
+                .OrderBy(c => c.seqnum).ToList()
+                .Select(c => c.As<UnityFormCustomActionDataObject, ufcustomaction>()).ToList();
+            GetUserActionsQuery = (context, form, revision) =>
+                (from c in context.UnityFormCustomActions
+                 join a in context.UnityFormUserActions on c.ufcustomactionnum equals a.ufcustomactionnum
+                 where c.ufformnum == form.ufformnum && c.formrevnum == revision.formrevnum
+                 orderby c.seqnum, a.seqnum
+                 select a).ToList()
+                .Select(a => a.As<UnityFormUserActionDataObject, ufuseraction>()).ToList();
+            GetUserActionOptionsQuery = (context, form, revision) =>
+                (from c in context.UnityFormCustomActions
+                 join a in context.UnityFormUserActions on c.ufcustomactionnum equals a.ufcustomactionnum
+                 join o in context.UnityFormUserActionOptions on a.ufuseractionnum equals o.ufuseractionnum
+                 where c.ufformnum == form.ufformnum && c.formrevnum == revision.formrevnum
+                 orderby c.seqnum, a.seqnum
+                 select o).ToList()
+                .Select(o => o.As<UnityFormUserActionOptionDataObject, ufuseractionoption>()).ToList();
+            GetUserConditionsQuery = (context, form, revision) =>
+                (from c in context.UnityFormCustomActions
+                 join u in context.UnityFormUserConditions on c.ufcustomactionnum equals u.ufcustomactionnum
+                 where c.ufformnum == form.ufformnum && c.formrevnum == revision.formrevnum
+                 orderby c.seqnum, u.seqnum
+                 select u).ToList()
+                .Select(u => u.As<UnityFormUserConditionDataObject, ufusercondition>()).ToList();
+            GetUserConditionOptionsQuery = (context, form, revision) =>
+                (from c in context.UnityFormCustomActions
+                 join u in context.UnityFormUserConditions on c.ufcustomactionnum equals u.ufcustomactionnum
+                 join o in context.UnityFormUserConditionOptions on u.ufusercondnum equals o.ufusercondnum
+                 where c.ufformnum == form.ufformnum && c.formrevnum == revision.formrevnum
+                 orderby c.seqnum, u.seqnum
+                 select o).ToList()
+                .Select(o => o.As<UnityFormUserConditionOptionDataObject, ufuserconditionoption>()).ToList();
+        }
 
         /// <summary>
         /// Constructor
