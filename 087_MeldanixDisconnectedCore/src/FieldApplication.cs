@@ -5,6 +5,7 @@ using System.Data.Linq;
 using System.Data.Linq.Mapping;
 using System.Linq;
 using Meldanix.Common;
+using Meldanix.Common.Core.Briefcase;
 using Meldanix.Core;
 using Meldanix.Disconnected.Core.Data;
 using Meldanix.Disconnected.Core.DataContexts;
@@ -225,7 +226,7 @@ namespace Meldanix.Disconnected.Core
 			{
 				// A missing setting means lockout is off. Convert.ToBoolean turns any nonzero
 				// IntValue into true, so 2 counts as enabled and 0 as disabled.
-				FieldApplicationSetting pwLockoutEnabledSetting = Settings.FirstOrDefault( s => s.Setting == FieldApplicationSettingEnum.PasswordLockoutEnabled );
+				FieldApplicationSetting pwLockoutEnabledSetting = Settings.FirstOrDefault( s => s.Setting == FieldApplicationSettingType.PasswordLockoutEnabled );
 				return pwLockoutEnabledSetting != null && Convert.ToBoolean( pwLockoutEnabledSetting.IntValue );
 			}
 		}
@@ -239,7 +240,7 @@ namespace Meldanix.Disconnected.Core
 			get
 			{
 				// No PasswordLockoutDays setting yields 0 days.
-				FieldApplicationSetting pwLockoutDaysSetting = Settings.FirstOrDefault( s => s.Setting == FieldApplicationSettingEnum.PasswordLockoutDays );
+				FieldApplicationSetting pwLockoutDaysSetting = Settings.FirstOrDefault( s => s.Setting == FieldApplicationSettingType.PasswordLockoutDays );
 				return pwLockoutDaysSetting != null ? pwLockoutDaysSetting.IntValue : 0;
 			}
 		}
@@ -254,7 +255,7 @@ namespace Meldanix.Disconnected.Core
 			get
 			{
 				// No PasswordLockoutReminderDays setting yields 0 days.
-				FieldApplicationSetting pwLockoutWarningSetting = Settings.FirstOrDefault( s => s.Setting == FieldApplicationSettingEnum.PasswordLockoutReminderDays );
+				FieldApplicationSetting pwLockoutWarningSetting = Settings.FirstOrDefault( s => s.Setting == FieldApplicationSettingType.PasswordLockoutReminderDays );
 				return pwLockoutWarningSetting != null ? pwLockoutWarningSetting.IntValue : 0;
 			}
 		}

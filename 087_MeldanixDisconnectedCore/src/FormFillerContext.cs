@@ -1,4 +1,5 @@
 using Meldanix.Common;
+using Meldanix.Common.Core;
 using Meldanix.Common.Core.API;
 using Meldanix.Common.Core.Forms;
 using Meldanix.Common.Core.Keywords;
@@ -6,6 +7,7 @@ using Meldanix.Common.Core.Adapters;
 using Meldanix.Core;
 using Meldanix.Disconnected.Core;
 using Meldanix.Disconnected.Core.Adapters;
+using DocumentTypeExpansionStrategy = Meldanix.Disconnected.Core.Adapters.DocumentTypeExpansionStrategy;
 using Meldanix.Disconnected.Core.Data;
 
 using System;
@@ -76,7 +78,7 @@ namespace Meldanix.Disconnected.Core
         /// </summary>
         public override ISession Session
         {
-            get { return _session; }
+            get { return (ISession)_session; }
         }
 
         /// <summary>
@@ -455,7 +457,7 @@ namespace Meldanix.Disconnected.Core
         /// <returns>User info for specific user</returns>
         public override IUserInfoAdapter GetUserInfo(long userid)
         {
-            return new UserInfoAdapter(DataContexts.OnBaseDataContext.Current.GetByID<Core.Data.Obsolete.UserInfoDataObject>(userid));
+            return new UserInfoAdapter(DataContexts.OnBaseDataContext.Current.GetByID<UserInfoDataObject>(userid));
         }
 
         /// <summary>

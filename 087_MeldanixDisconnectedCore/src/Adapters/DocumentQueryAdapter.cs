@@ -19,15 +19,14 @@ namespace Meldanix.Disconnected.Core.Adapters
 
 		public override void AddKeyword(Keyword keywordAdapter)
 		{
-			// The as-cast yields null for any Keyword that is not a KeywordDataObject.
-			DataObject.AddKeyword(keywordAdapter as Data.Obsolete.KeywordDataObject);
+			DataObject.AddKeyword(keywordAdapter);
 		}
 
 		public override IDocumentResultsAdapter Execute()
 		{
 			// Runs the whole query and hands the results to an adapter that walks them one at a
 			// time.
-			return new DocumentResultsAdapter(DataObject.ExecuteAll());
+			return new DocumentResultsAdapter(DataObject.Execute());
 		}
 	}
 }

@@ -8,9 +8,11 @@ using Meldanix.Common.Core.Forms;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Core;
 using Meldanix.Disconnected.Core.Adapters;
+using DocumentTypeExpansionStrategy = Meldanix.Disconnected.Core.Adapters.DocumentTypeExpansionStrategy;
 using Meldanix.Disconnected.Core.Data;
 using Meldanix.Disconnected.Core.Data.Obsolete;
 using Meldanix.Disconnected.Core.DataContexts;
+using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Disconnected.Core.Sync.Conflict
 {
