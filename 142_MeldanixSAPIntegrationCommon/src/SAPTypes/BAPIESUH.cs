@@ -1,6 +1,5 @@
 using System;
 using System.Xml.Serialization;
-using SapIntegration;
 using Meldanix.SAPIntegration.Common.SAPTypes;
 
 namespace Meldanix.SAPIntegration.Common.SAPTypes {

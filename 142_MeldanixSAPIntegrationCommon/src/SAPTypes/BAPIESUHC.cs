@@ -1,7 +1,6 @@
 using System;
 using System.Xml.Serialization;
 using System.Collections;
-using SapIntegration;
 using Meldanix.SAPIntegration.Common.SAPTypes;
 
 namespace Meldanix.SAPIntegration.Common.SAPTypes {

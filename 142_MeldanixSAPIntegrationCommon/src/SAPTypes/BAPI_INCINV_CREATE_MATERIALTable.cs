@@ -10,7 +10,7 @@ namespace Meldanix.SAPIntegration.Common.SAPTypes
     /// </summary>
     [Serializable()]
     [BAPIInformation(ABAPName = "BAPI_INCINV_CREATE_MATERIAL")]
-    public class BAPI_INCINV_CREATE_MATERIALTable : CollectionBase, Meldanix.SAPIntegration.Common.ISAPType
+    public class BAPI_INCINV_CREATE_MATERIALTable : CollectionBase, Meldanix.SAPIntegration.Common.SAPTypes.ISAPType
     {
         /// <summary>
         /// Reports the row type for code that builds rows without a compile-time type. It must

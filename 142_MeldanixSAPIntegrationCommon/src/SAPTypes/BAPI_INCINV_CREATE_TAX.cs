@@ -10,7 +10,7 @@ namespace Meldanix.SAPIntegration.Common.SAPTypes
     /// </summary>
     [Serializable()]
     [BAPIInformation(ABAPName = "BAPI_INCINV_CREATE_TAX")]
-    public class BAPI_INCINV_CREATE_TAX : Meldanix.SAPIntegration.Common.ISAPType
+    public class BAPI_INCINV_CREATE_TAX : Meldanix.SAPIntegration.Common.SAPTypes.ISAPType
     {
         private string _Tax_Code;
 

@@ -9,7 +9,7 @@ namespace Meldanix.SAPIntegration.Common.SAPTypes
     /// </summary>
     [Serializable()]
     [BAPIInformation(ABAPName = "BAPI_INCINV_CREATE_TAX")]
-    public class BAPI_INCINV_CREATE_TAXTable : CollectionBase, Meldanix.SAPIntegration.Common.ISAPType
+    public class BAPI_INCINV_CREATE_TAXTable : CollectionBase, Meldanix.SAPIntegration.Common.SAPTypes.ISAPType
     {
         /// <summary>
         /// Has to stay in step with the cast in the indexer and with CreateNewRow.

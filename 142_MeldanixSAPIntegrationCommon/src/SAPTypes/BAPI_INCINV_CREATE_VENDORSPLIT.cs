@@ -9,7 +9,7 @@ namespace Meldanix.SAPIntegration.Common.SAPTypes
     /// </summary>
     [Serializable()]
     [BAPIInformation(ABAPName = "BAPI_INCINV_CREATE_VENDORSPLIT")]
-    public class BAPI_INCINV_CREATE_VENDORSPLIT : Meldanix.SAPIntegration.Common.ISAPType
+    public class BAPI_INCINV_CREATE_VENDORSPLIT : Meldanix.SAPIntegration.Common.SAPTypes.ISAPType
     {
         /// <summary>
         /// Withholding-tax rows in BAPI_INCINV_CREATE_WITHTAX match on this key, so change the two

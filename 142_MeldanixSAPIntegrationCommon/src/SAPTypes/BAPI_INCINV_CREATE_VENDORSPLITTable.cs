@@ -9,7 +9,7 @@ namespace Meldanix.SAPIntegration.Common.SAPTypes
     /// </summary>
     [Serializable()]
     [BAPIInformation(ABAPName = "BAPI_INCINV_CREATE_VENDORSPLIT")]
-    public class BAPI_INCINV_CREATE_VENDORSPLITTable : CollectionBase, Meldanix.SAPIntegration.Common.ISAPType
+    public class BAPI_INCINV_CREATE_VENDORSPLITTable : CollectionBase, Meldanix.SAPIntegration.Common.SAPTypes.ISAPType
     {
         /// <summary>
         /// Must name the same type that the indexer casts to.

@@ -9,7 +9,7 @@ namespace Meldanix.SAPIntegration.Common.SAPTypes
     /// </summary>
     [Serializable()]
     [BAPIInformation(ABAPName = "BAPI_INCINV_CREATE_WITHTAX")]
-    public class BAPI_INCINV_CREATE_WITHTAX : Meldanix.SAPIntegration.Common.ISAPType
+    public class BAPI_INCINV_CREATE_WITHTAX : Meldanix.SAPIntegration.Common.SAPTypes.ISAPType
     {
         /// <summary>
         /// Has to match a Split_Key in the vendor split table for the two rows to correspond.

@@ -9,7 +9,7 @@ namespace Meldanix.SAPIntegration.Common.SAPTypes
     /// </summary>
     [Serializable()]
     [BAPIInformation(ABAPName = "BAPI_INCINV_CREATE_WITHTAX")]
-    public class BAPI_INCINV_CREATE_WITHTAXTable : CollectionBase, Meldanix.SAPIntegration.Common.ISAPType
+    public class BAPI_INCINV_CREATE_WITHTAXTable : CollectionBase, Meldanix.SAPIntegration.Common.SAPTypes.ISAPType
     {
         /// <summary>
         /// Has to stay equal to the type used in the indexer cast and in CreateNewRow.

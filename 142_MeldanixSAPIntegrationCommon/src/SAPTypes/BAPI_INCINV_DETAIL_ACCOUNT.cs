@@ -11,7 +11,7 @@ namespace Meldanix.SAPIntegration.Common.SAPTypes
     /// </summary>
     [Serializable()]
     [BAPIInformation(ABAPName = "BAPI_INCINV_DETAIL_ACCOUNT")]
-    public class BAPI_INCINV_DETAIL_ACCOUNT : Meldanix.SAPIntegration.Common.ISAPType
+    public class BAPI_INCINV_DETAIL_ACCOUNT : Meldanix.SAPIntegration.Common.SAPTypes.ISAPType
     {
         /// <summary>
         /// Links this assignment to an invoice item. It is kept as a string so any leading zeros

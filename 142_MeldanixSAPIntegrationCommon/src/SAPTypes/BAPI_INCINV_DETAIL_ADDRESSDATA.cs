@@ -11,7 +11,7 @@ namespace Meldanix.SAPIntegration.Common.SAPTypes
     /// </summary>
     [Serializable()]
     [BAPIInformation(ABAPName = "BAPI_INCINV_DETAIL_ADDRESSDATA")]
-    public class BAPI_INCINV_DETAIL_ADDRESSDATA : Meldanix.SAPIntegration.Common.ISAPType
+    public class BAPI_INCINV_DETAIL_ADDRESSDATA : Meldanix.SAPIntegration.Common.SAPTypes.ISAPType
     {
         /// <summary>
         /// The name is used as it stands in the ERP structure. The XML element name has to stay
