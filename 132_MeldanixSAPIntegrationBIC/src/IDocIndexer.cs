@@ -9,6 +9,7 @@ using Meldanix.SAPIntegration.Common.Data;
 using Meldanix.SAPIntegration.Data;
 using Microsoft.Extensions.Logging;
 using Meldanix.Logging; using Meldanix.Types;
+using KeywordRecord = Meldanix.Common.Core.Keywords.KeywordRecord;
 
 namespace Meldanix.SAPIntegration.BIC
 {

@@ -15,7 +15,7 @@ namespace Meldanix.SAPIntegration.Data
 
 	using Newtonsoft.Json;
 
-	using SAP.Middleware.Connector;
+	using global::SAP.Middleware.Connector;
 
 	/// <summary>
 	///	Class for table reads via an HTTP service

@@ -6,7 +6,7 @@ namespace Meldanix.SAPIntegration.Data
 	using Meldanix.Logging.Legacy;
 	using Meldanix.SAPIntegration.Common.Data;
 
-	using SAP.Middleware.Connector;
+	using global::SAP.Middleware.Connector;
 
 	public class InternalBarcodeWriter : BaseDataServiceObjectForRfc
 	{

@@ -7,7 +7,7 @@ namespace Meldanix.SAPIntegration.Data
 	using Meldanix.SAPIntegration.Common.Data;
 	using Meldanix.SAPIntegration.Common.SAPTypes;
 
-	using SAP.Middleware.Connector;
+	using global::SAP.Middleware.Connector;
 
 	class InternalOrderService : BaseDataServiceObjectForRfc, IInternalOrderServices
 	{

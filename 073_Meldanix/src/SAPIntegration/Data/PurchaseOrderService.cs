@@ -8,6 +8,7 @@ using Meldanix.SAPIntegration;
 
 namespace Meldanix.SAPIntegration.Data
 {
+	using SAP = global::SAP;
 	internal class PurchaseOrderService : BaseDataServiceObjectForRfc, IPurchaseOrderService
 	{
 		// see http://www.w3schools.com/xpath/xpath_syntax.asp for xpath syntax
