@@ -125,7 +125,7 @@ namespace Meldanix.SAPIntegration.Data
 					// A failed commit returns only the commit messages; the posting messages in
 					// errors are dropped on this path, and the context is closed here because the
 					// shared EndContext below is skipped.
-					if (!RFCDataUtil.ProcessBapiTransactionCommitErrors(returnStruct, _destination, out commitErrors))
+					if (!RFCDataUtil.ProcessBapiTransactionCommitErrors(returnStruct, _destination, ref commitErrors))
 					{
 						RfcSessionManager.EndContext(_destination);
 						return commitErrors;
@@ -243,7 +243,7 @@ namespace Meldanix.SAPIntegration.Data
 
                     // As in CreateInvoice, a failed commit returns only the commit messages and
                     // closes the context itself.
-                    if (!RFCDataUtil.ProcessBapiTransactionCommitErrors(returnStruct, _destination, out commitErrors))
+                    if (!RFCDataUtil.ProcessBapiTransactionCommitErrors(returnStruct, _destination, ref commitErrors))
                     {
                         RfcSessionManager.EndContext(_destination);
                         return commitErrors;

@@ -16,7 +16,7 @@ using System.Linq;
 
 namespace Meldanix.SAPIntegration.Data
 {
-  public class RFCDataUtil {
+  public static class RFCDataUtil {
     private const string RFC__DATA_NAMESPACE = "Meldanix.SAPIntegration.Common.SAPTypes.";
     private const string RFC__DATA_ASSEMBLY = "Meldanix.SAPIntegration.Common";
     private static bool _isLegacySystem = Convert.ToBoolean(ConfigurationManager.AppSettings["isLegacySAPSystem"]);
@@ -211,7 +211,7 @@ namespace Meldanix.SAPIntegration.Data
     /// The ABAP structure name is resolved through the cached type map to a class in the ISAPType
     /// assembly; it must be exactly T, or the method throws.
     /// </summary>
-    public static T RfcStructureToRfcType<T>(IRfcStructure bapiRfcStructure, bool chkForNoData = true)
+    public static T RfcStructureToRfcType<T>(this IRfcStructure bapiRfcStructure, bool chkForNoData = true)
         where T : class, ISAPType
     {
         //Return structure
@@ -271,7 +271,7 @@ namespace Meldanix.SAPIntegration.Data
     /// <summary>
     /// An empty table returns an empty array, never null.
     /// </summary>
-    public static T[] RfcTableToRfcArray<T>(IRfcTable bapiRfcTable)
+    public static T[] RfcTableToRfcArray<T>(this IRfcTable bapiRfcTable)
         where T : class, ISAPType
     {
         //Return structure
@@ -298,7 +298,7 @@ namespace Meldanix.SAPIntegration.Data
     /// The ABAP name comes from the BAPIInformation attribute, or else from the class name. Null is
     /// returned when no destination is given or the repository has no such structure.
     /// </summary>
-    public static IRfcStructure RfcTypeToRfcStructure(ISAPType rfcType, RfcDestination destination)
+    public static IRfcStructure RfcTypeToRfcStructure(this ISAPType rfcType, RfcDestination destination)
     {
       IRfcStructure rfcStructure = null;
 
@@ -347,7 +347,7 @@ namespace Meldanix.SAPIntegration.Data
     /// Only ISAPType values that also implement IList are converted; the table name is the list
     /// type's own ABAP name, and non-ISAPType entries are skipped.
     /// </summary>
-    public static IRfcTable RfcTypeArrayToRfcTable(ISAPType rfcTypeTable, RfcDestination destination)
+    public static IRfcTable RfcTypeArrayToRfcTable(this ISAPType rfcTypeTable, RfcDestination destination)
     {
       IRfcTable rfcTable = null;
       if (rfcTypeTable is IList)
