@@ -35,6 +35,10 @@ namespace Meldanix.SAPIntegration.Common.Data
             RFC = 5,
             WebService = 6,
             LoadBalanced = Load_Balanced,
+            RFCApplication_Server = Direct,
+            RFCMessage_Server = Load_Balanced,
+            XI = WebService,
+            SNCRFC = 7,
         }
 
         [Flags]

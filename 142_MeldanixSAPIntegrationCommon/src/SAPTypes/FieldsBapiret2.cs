@@ -8,14 +8,14 @@ namespace Meldanix.SAPIntegration.Common.SAPTypes
   /// </summary>
   public enum FieldsBapiret2 : int
   {
-    Type = 0,
-    Message = 3,
+    TYPE = 0,
+    MESSAGE = 3,
 
   }
 
     public enum FieldsBapireturn : int
     {
-        Type = 0,
+        TYPE = 0,
 
     }
 }
