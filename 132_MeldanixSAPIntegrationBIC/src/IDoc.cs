@@ -240,7 +240,7 @@ namespace Meldanix.SAPIntegration.BIC
       foreach(SAPQueryInfo queryComponent in Query.QueryComponents)
       {
         string returnString = "";
-        if(queryComponent.Type == SAPQueryInfo.QueryValueType.XPath)
+        if(queryComponent.Type == SAPQueryInfo.QueryType.PATH)
           IDocIndexer.SelectSingleValue(this.updatePacket.CreateNavigator(), queryComponent.Value, ref returnString);
         else
           returnString = queryComponent.Value;
