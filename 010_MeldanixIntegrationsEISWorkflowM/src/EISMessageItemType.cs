@@ -381,7 +381,7 @@ namespace Meldanix.Integrations.EISWorkflowMessaging
 
         public static EISMessageItemTypeList GetMessageItemTypes(string dsname)
         {
-            return dsname.GetDatasourceCollection(_dataSourceLoader, CacheKey.EISMessageItemTypes);
+            return CoreUtility.GetDatasourceCollection<EISMessageItemTypeList>(dsname, _dataSourceLoader, CacheKey.EISMessageItemTypes);
         }
 
         public static EISMessageItemTypeList GetMessageItemTypes(Session session)

@@ -51,7 +51,7 @@ namespace Meldanix.Core.Compatibility
 				TransformProperties transformProperties = new TransformProperties(properties.PageID,
 																				  properties.PageWidthInViewer,
 																				  properties.PageHeightInViewer,
-																				  properties.Overlay ? Meldanix.Core.Compatibility.OverlayType.OverlayOnly : Meldanix.Core.Compatibility.OverlayType.NoOverlay,
+																				  properties.Overlay ? Meldanix.Core.OverlayType.View : Meldanix.Core.OverlayType.None,
 																				  0);
 
 				Revision revision = null;

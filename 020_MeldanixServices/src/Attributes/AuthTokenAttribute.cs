@@ -227,10 +227,10 @@ namespace Meldanix.Services.Attributes
                 AppServices appServices = new AppServices();
 
                 AccessToken authToken = new AccessToken();
-                authToken.TokenType = Common.Core.CoreAccessTokenType.Document;
+                authToken.TokenType = Meldanix.Common.Core.CoreAccessTokenType.Document;
                 authToken.UID = token.ID;
                 authToken.Usernum = token.UserID;
-                authToken.Product = Common.Core.CoreAccessTokenProduct.Core;
+                authToken.Product = Meldanix.Common.Core.CoreAccessTokenProduct.Core;
 
                 AuthenticationProperties authProps = new AuthenticationProperties();
                 authProps.Datasource = token.DataSourceName;

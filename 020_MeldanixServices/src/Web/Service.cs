@@ -75,7 +75,7 @@ namespace Meldanix.Services.Web {
 			if (HttpContext.Current == null) {
 				validationContext = SerializationContext.ClientDefault;
 
-			} else if (Config.MinValidationVersion > SerializationContextVersion.Alpha10) {
+			} else if (Config.MinValidationVersion > (long)Meldanix.Types.ValidationVersion.None) {
 				validationContext = SerializationContext.GetClientSerializationContext(HttpContext.Current.Request.Headers);
 
 			} else {

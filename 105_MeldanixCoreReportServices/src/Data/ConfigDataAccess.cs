@@ -1732,7 +1732,7 @@ namespace Meldanix.Core.ReportServices.Data
 			if( dashboardxuser == null )
 			{
 				WhereClause dashboard_access = new WhereClause();
-				dashboard_access.Add( dashboardinfo.Columns.DASHBOARDNUM, dashboardnum );
+				dashboard_access.Add( FenteLor.dashboardinfo.Columns.DASHBOARDNUM, dashboardnum );
 				dashboard_access.Add( ConfigDataAccess.GetWhereClauseForObjectType( objectType ) );
 				dashboardinfo dashboardinfo = Get<dashboardinfo>( dashboard_access );
 				if( dashboardinfo != null )
@@ -1795,7 +1795,7 @@ namespace Meldanix.Core.ReportServices.Data
 			{
 				var where = new List<Tuple<Where, Connector>>();
 				where.Add( new Tuple<Where, Connector>(
-					Where.Column( dashboardinfo.Columns.DASHBOARDNUM ).Equals.ConstantValue( dashboardnum )
+					Where.Column( FenteLor.dashboardinfo.Columns.DASHBOARDNUM ).Equals.ConstantValue( dashboardnum )
 						.End, Connector.And ) );
 				where.AddRange( GetWhereClauseForObjectType_New( objectType ) );
 				dashboardinfo dashboardinfo = Get_New<dashboardinfo>( where );
@@ -2551,7 +2551,7 @@ namespace Meldanix.Core.ReportServices.Data
 		{
 			try
 			{
-				IDatabase externalDatabase =
+				Meldanix.Data.Database.OnBaseDatabase externalDatabase =
 					DatabaseFactory
 						.CreateExternalDatabase( database.DataSourceName, database.UserName, database.Password );
 				using( DbConnection connection = externalDatabase.OpenConnection() )

@@ -402,13 +402,13 @@ namespace Meldanix.Controls.Web.GenericViewer
 
         }
 
-        protected void AddTranslationToDict(StringDictionary dict, string key, EscapeType escapeType, params object[] formatValues)
+        protected void AddTranslationToDict(StringDictionary dict, string key, EscapeType escapeType = EscapeType.HTML, params object[] formatValues)
         {
             string translationValue = Localize(key, escapeType, formatValues);
             dict.Add(key, translationValue);
         }
 
-        protected void AddTranslationToDict(Dictionary<string, string> dict, string key, EscapeType escapeType, params object[] formatValues)
+        protected void AddTranslationToDict(Dictionary<string, string> dict, string key, EscapeType escapeType = EscapeType.HTML, params object[] formatValues)
         {
             // Keys are lowercased, so the client looks them up by lowercase handle; adding the
             // same key twice throws.

@@ -456,6 +456,14 @@ namespace Meldanix.Data.Legacy
         /// </summary>
         /// <param name="columnName">The name of the column</param>
         /// <param name="connector">connector</param>
+        [Obsolete("This class has been deprecated. Refer to StaticQuery or DynamicQuery in Meldanix.Data")]
+        public void AddNull(string columnName, Connector connector) => AddNull(columnName, connector, Operator.Equals);
+
+        /// <summary>
+        /// Add a NULL comparison to the current DataItem where statement
+        /// </summary>
+        /// <param name="columnName">The name of the column</param>
+        /// <param name="connector">connector</param>
         /// <param name="op">Operator</param>
         [Obsolete("This class has been deprecated. Refer to StaticQuery or DynamicQuery in Meldanix.Data")]
         public void AddNull(string columnName, Connector connector, Operator op)

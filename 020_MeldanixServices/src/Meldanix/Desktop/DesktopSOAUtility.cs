@@ -137,7 +137,7 @@ namespace Meldanix.Desktop
 			object rawInfo = null;
 			// Looking up the entry and adding it are separate steps, so two callers racing on a
 			// new session could each add their own record.
-			if (!session.Cache.TryGetItem(Meldanix.Core.CacheKey.SessionOwnershipInfo, ref rawInfo))
+			if (!session.Cache.TryGetItem(Meldanix.Core.CacheKey.SessionOwnershipInfo, out rawInfo))
 			{
 
 				rawInfo = new OwnershipInfo();
