@@ -10,6 +10,7 @@ using FenteLor;
 using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Common.Canvas;
+using DisplayColumn = Meldanix.Common.Canvas.DisplayColumn;
 using Meldanix.Common.Core.Healthcare;
 using Meldanix.Common.MedicalRecords;
 using Meldanix.Core.MedicalRecords.Serialization;

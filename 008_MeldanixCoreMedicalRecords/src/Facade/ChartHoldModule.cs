@@ -10,6 +10,7 @@ using System;
 using System.Collections.Generic;
 using Meldanix.Common;
 using Meldanix.Common.Canvas;
+using DisplayColumn = Meldanix.Common.Canvas.DisplayColumn;
 using Meldanix.Common.Core.Healthcare;
 using Meldanix.Common.MedicalRecords;
 using Meldanix.Core.Healthcare;

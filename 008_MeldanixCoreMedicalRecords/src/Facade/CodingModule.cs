@@ -11,6 +11,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Common;
 using Meldanix.Common.Canvas;
+using DisplayColumn = Meldanix.Common.Canvas.DisplayColumn;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Healthcare;
 using Meldanix.Common.MedicalRecords;

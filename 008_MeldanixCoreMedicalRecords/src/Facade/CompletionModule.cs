@@ -5,6 +5,7 @@ using Meldanix.Data.StaticQuery;
 using Meldanix.Logging.Audit;
 using FenteLor;
 using Meldanix.Common.Canvas;
+using DisplayColumn = Meldanix.Common.Canvas.DisplayColumn;
 using Meldanix.Common.MedicalRecords;
 using Meldanix.Core.MedicalRecords.Serialization;
 using Meldanix.Data.Legacy;

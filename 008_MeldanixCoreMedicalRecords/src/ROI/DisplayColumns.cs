@@ -8,6 +8,7 @@ using Meldanix.Logging;
 using Meldanix.Logging.Audit;
 using FenteLor;
 using Meldanix.Common.Canvas;
+using DisplayColumn = Meldanix.Common.Canvas.DisplayColumn;
 using Meldanix.Common.Core.Healthcare;
 using Meldanix.Common.MedicalRecords.ROI;
 using Meldanix.Core.MedicalRecords.ROI.Data;
