@@ -10,6 +10,7 @@ using System.Security;
 using System.Collections.Generic;
 using Meldanix;
 using Meldanix.Common;
+using Meldanix.Common.MedicalRecords;
 using Meldanix.Common.Core;
 using Meldanix.Core.ReportCapture;
 using Meldanix.Core.Healthcare;

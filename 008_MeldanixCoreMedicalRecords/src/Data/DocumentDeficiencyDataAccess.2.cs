@@ -7,6 +7,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Common.Core.Healthcare;
+using Meldanix.Common.MedicalRecords;
 using Meldanix.Data.Legacy;
 using OrderType = Meldanix.Data.Legacy.OrderType;
 using Meldanix.Data.Legacy.Extensions;

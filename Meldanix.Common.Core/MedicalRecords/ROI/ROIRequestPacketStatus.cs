@@ -2,6 +2,10 @@ namespace Meldanix.Common.Core.MedicalRecords.ROI
 {
     public enum ROIRequestPacketStatus
     {
-        Uploaded
+        Uploaded,
+        Pending,
+        Processing,
+        Complete,
+        Error
     }
 }

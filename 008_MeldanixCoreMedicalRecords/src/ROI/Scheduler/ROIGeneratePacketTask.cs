@@ -251,7 +251,7 @@ namespace Meldanix.Core.MedicalRecords.ROI.Scheduler {
 				// packet in bulk rather than one by one.
 				PacketFragment pkgFragment = new PacketFragment();
 
-				pkt.UpdateStatus(session, Common.MedicalRecords.ROI.ROIRequestPacketStatus.Processing);
+				pkt.UpdateStatus(session, Common.Core.MedicalRecords.ROI.ROIRequestPacketStatus.Processing);
 
 				// Progress is computed against this count; an empty item list skips the loop and
 				// yields an empty packet.
@@ -274,7 +274,7 @@ namespace Meldanix.Core.MedicalRecords.ROI.Scheduler {
 						isCancelled = true;
 
 						//Set Status back to Pending
-						pkt.UpdateProgress(session, Common.MedicalRecords.ROI.ROIRequestPacketStatus.Pending, 0);
+						pkt.UpdateProgress(session, Common.Core.MedicalRecords.ROI.ROIRequestPacketStatus.Pending, 0);
 						break;
 					}
 
@@ -490,8 +490,8 @@ namespace Meldanix.Core.MedicalRecords.ROI.Scheduler {
 
 				// Packets already Complete or in Error are skipped, so rerunning a batch resumes
 				// only the unfinished ones.
-				if (pkt.Status == Common.MedicalRecords.ROI.ROIRequestPacketStatus.Pending ||
-					pkt.Status == Common.MedicalRecords.ROI.ROIRequestPacketStatus.Processing) {
+				if (pkt.Status == Common.Core.MedicalRecords.ROI.ROIRequestPacketStatus.Pending ||
+					pkt.Status == Common.Core.MedicalRecords.ROI.ROIRequestPacketStatus.Processing) {
 					try {
 						//Create PDF Packet
 						using (var pktFile = _tempStorage.CreateNewTempFile(ExtensionString.pdf, isBinary: true)) {
@@ -510,7 +510,7 @@ namespace Meldanix.Core.MedicalRecords.ROI.Scheduler {
 						_traceWriter.WriteDebug("Request [{0}]: Error generating Packet.  Marking packet {1} in Error.", pkt.RequestID, pkt.ID);
 						// Marks only the failing packet; the rethrow stops the remaining packets
 						// of this request.
-						pkt.UpdateStatus(session, Common.MedicalRecords.ROI.ROIRequestPacketStatus.Error);
+						pkt.UpdateStatus(session, Common.Core.MedicalRecords.ROI.ROIRequestPacketStatus.Error);
 						throw;
 					}
 				}
@@ -519,7 +519,7 @@ namespace Meldanix.Core.MedicalRecords.ROI.Scheduler {
 
 			// Uses the in-memory packet objects; a failed upload or a cancel leaves the batch not
 			// complete.
-			bool isCompleted = pkts.All(p => p.Status == Common.MedicalRecords.ROI.ROIRequestPacketStatus.Complete);
+			bool isCompleted = pkts.All(p => p.Status == Common.Core.MedicalRecords.ROI.ROIRequestPacketStatus.Complete);
 
 			//Mark batch.
 			if (isCompleted) {
