@@ -58,6 +58,11 @@ namespace Meldanix.Common.MedicalRecords
         SecondaryComplete,
         Unresolved,
         SuspendedFromPending,
+        PendingPhysicianResponse,
+        RejectedForPhysicianCompletion,
+        RejectedForRehabilitation,
+        TranscribedToChart,
+        CommitResponsesAccepted,
         PENDING = Pending
     }
 }

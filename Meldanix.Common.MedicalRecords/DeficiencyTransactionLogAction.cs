@@ -219,6 +219,8 @@ namespace Meldanix.Common.MedicalRecords
         ExportedTemplateDoc,
         ExportedPDFDoc,
         ExportedTabPDF,
-        UPDATEDEFICIENCYMESSAGE
+        UPDATEDEFICIENCYMESSAGE,
+        PhysicianAcceptedDeficiency,
+        PhysicianRejectedDeficiency
     }
 }

@@ -98,5 +98,9 @@ namespace Meldanix.Common.MedicalRecords
         CompletionAssignment,
         CompletionSplit,
         SecondarySignature,
+        MRMS_Transcription,
+        MRMS_NewTranscription,
+        SignatureDeficiency,
+        MissingInfoDeficiency,
     }
 }

@@ -41,6 +41,10 @@ namespace Meldanix.Core.MedicalRecords.Abstractions.DeficiencyAdapter {
 		Completed = 8,
 		Declined = 9,
 		Incomplete = 10,
+		/// <summary>Accepted by the physician in the deficiency pop.</summary>
+		InActEoe = 11,
+		/// <summary>Rejected by the physician in the deficiency pop.</summary>
+		InAE = 12,
 	}
 
 	/// <summary>
