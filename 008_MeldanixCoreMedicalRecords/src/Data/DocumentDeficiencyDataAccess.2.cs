@@ -37,7 +37,7 @@ namespace Meldanix.Core.MedicalRecords.Data
 				b.ChartIDNumber = a.GetDataObject<chart>().chtidnumber;
 				b.FacilityID = a.GetDataObject<chart>().facilitynum;
 				b.AttendingPhysicianID = a.GetDataObject<chart>().attendphysnum;
-				b.ChartStatus = (ChartStatus)a.GetDataObject<chart>().chtstatus;
+				b.ChartStatus = a.GetDataObject<chart>().chtstatus;
 
 				if (_session != null)
 				{
@@ -149,7 +149,7 @@ namespace Meldanix.Core.MedicalRecords.Data
 			userIDClause.Add(medicalControlSystemClause);
 			// Setup Order clause
 			var orderByClause = new JoinOrderClause();
-			orderByClause.Add(docdeficiency[FenteLor.docdeficiency.Columns.CHTNUM], Common.OrderType.Ascending);
+			orderByClause.Add(docdeficiency[FenteLor.docdeficiency.Columns.CHTNUM], OrderType.Ascending);
 
 			// Return results
 			return NewDataOperation().SelectList<DocumentDeficiencyList>(join, userIDClause, orderByClause);
@@ -220,7 +220,7 @@ namespace Meldanix.Core.MedicalRecords.Data
 
 			// Setup Order clause
 			var orderByClause = new JoinOrderClause();
-			orderByClause.Add(docdeficiency[FenteLor.docdeficiency.Columns.CHTNUM], Common.OrderType.Ascending);
+			orderByClause.Add(docdeficiency[FenteLor.docdeficiency.Columns.CHTNUM], OrderType.Ascending);
 
 			// Return results
 			return NewDataOperation().SelectList<DocumentDeficiencyList>(similarqueries, whereClause, orderByClause);
@@ -270,7 +270,7 @@ namespace Meldanix.Core.MedicalRecords.Data
 
 			// Setup Order clause
 			var orderByClause = new JoinOrderClause();
-			orderByClause.Add(docdeficiency[FenteLor.docdeficiency.Columns.CHTNUM], Common.OrderType.Ascending);
+			orderByClause.Add(docdeficiency[FenteLor.docdeficiency.Columns.CHTNUM], OrderType.Ascending);
 
 			// Return results
 			return NewDataOperation().SelectList<DocumentDeficiencyList>(similarqueries, whereClause, orderByClause);
@@ -301,7 +301,7 @@ namespace Meldanix.Core.MedicalRecords.Data
 				var deficiency = new DocumentDeficiency(_session,
 					ado.GetDataObject<docdeficiency>());
 
-				return new PhysicianQuery(_session, document, deficiency, chartIDOverride: -1);
+				return new PhysicianQuery(_session, document, deficiency, -1);
 			}).ToList();
 		}
 
@@ -335,7 +335,7 @@ namespace Meldanix.Core.MedicalRecords.Data
 				query = new PhysicianQuery(_session
 					, new MedicalRecordsDocument(_session, result.GetDataObject<itemdata>(), result.GetDataObject<chartxitemdata>(), result.GetDataObject<mruserxitemdata>())
 					, new DocumentDeficiency(_session, result.GetDataObject<docdeficiency>())
-					, chartIDOverride: -1);
+					, -1);
 			}
 
 			return query;
