@@ -1,6 +1,7 @@
 using System;
 using System.Net.Http;
 using System.Net.Http.Headers;
+using IdentityModel.Client;
 using System.Text;
 using System.Threading.Tasks;
 using Meldanix.Common;
