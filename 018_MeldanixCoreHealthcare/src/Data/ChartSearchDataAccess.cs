@@ -175,7 +175,7 @@ namespace Meldanix.Core.Healthcare.Data
             dynamicQuery.AddAlphaNumericConstraint<chart>(_searchFields, AdmittingPhysician,                  chart.Columns.ADMITPHYSNUM);
             dynamicQuery.AddAlphaNumericConstraint<chart>(_searchFields, Common.Core.Healthcare.ChartMetaDataType.AdmitType,                           chart.Columns.ADMITTYPENUM);
             dynamicQuery.AddAlphaNumericConstraint<chart>(_searchFields, AttendingPhysician,                  chart.Columns.ATTENDPHYSNUM);
-            dynamicQuery.AddAlphaNumericConstraint<chart>(_searchFields, DocumentType,                        chart.Columns.CHTTITLE);
+            dynamicQuery.AddAlphaNumericConstraint<chart>(_searchFields, Common.Core.Healthcare.ChartMetaDataType.DocumentType,                        chart.Columns.CHTTITLE);
             dynamicQuery.AddAlphaNumericConstraint<chart>(_searchFields, Dept,                                chart.Columns.DPTNUM);
             dynamicQuery.AddAlphaNumericConstraint<chart>(_searchFields, Common.Core.Healthcare.ChartMetaDataType.Facility,                            chart.Columns.FACILITYNUM);
             dynamicQuery.AddAlphaNumericConstraint<chart>(_searchFields, PatientFirstName,                    chart.Columns.PTFIRSTNAME);

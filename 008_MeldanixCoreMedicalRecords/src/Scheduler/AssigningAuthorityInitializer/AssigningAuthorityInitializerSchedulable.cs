@@ -22,6 +22,7 @@ using FenteLor;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.DependencyInjection.Extensions;
 using Microsoft.Extensions.Logging;
+using LoggerFilterOptions = Microsoft.Extensions.Logging.LoggerFilterOptions;
 using System;
 using System.Collections.Generic;
 using System.Linq;

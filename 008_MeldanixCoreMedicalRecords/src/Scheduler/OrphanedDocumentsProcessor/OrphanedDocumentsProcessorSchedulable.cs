@@ -34,6 +34,7 @@ using Meldanix.Logging.Routing;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.DependencyInjection.Extensions;
 using Microsoft.Extensions.Logging;
+using LoggerFilterOptions = Microsoft.Extensions.Logging.LoggerFilterOptions;
 using Guard = Meldanix.Common.Guard;
 
 namespace Meldanix.Core.MedicalRecords.Scheduler.OrphanedDocumentsProcessor
