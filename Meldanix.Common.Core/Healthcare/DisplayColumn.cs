@@ -1,4 +1,7 @@
-using Meldanix.Common.Core.Keywords;
+using System.Linq;
+using FenteLor;
+using Meldanix.Data;
+using Meldanix.Data.StaticQuery;
 
 namespace Meldanix.Common.Core.Healthcare
 {
@@ -60,13 +63,18 @@ namespace Meldanix.Common.Core.Healthcare
             return new DisplayColumn { Type = type, Caption = caption };
         }
 
+        private static readonly IQuery _keywordTypeQuery = Select.From<keytypetable>()
+            .Where.Column(keytypetable.Columns.KEYTYPENUM).Equals.Value
+            .EndQuery;
+
+        /// <summary>A keyword column, captioned with the keyword type's name (empty when the type is gone).</summary>
         public static DisplayColumn FromKeywordType(string dataSourceName, long keywordTypeID)
         {
-            KeywordType keywordType = KeywordType.FromID(dataSourceName, keywordTypeID);
+            AggregateDataObject row = new DatabaseContext(dataSourceName).Execute(_keywordTypeQuery, keywordTypeID).FirstOrDefault();
             return new DisplayColumn
             {
                 KeywordTypeID = keywordTypeID,
-                Caption = keywordType == null ? string.Empty : keywordType.Name
+                Caption = row == null ? string.Empty : row.GetDataObject<keytypetable>().keytype
             };
         }
 
