@@ -166,7 +166,7 @@ namespace Meldanix.Core.MedicalRecords.Facade
 
 		internal void RouteChart(long chartID, long userID, string message)
 		{
-			ChartAnalysis.ReassignChartsForReanalysis(Session, new long[1] { chartID }, userID);
+			ChartAnalysis.ReassignChartsForReanalysis(Session, new long[1] { chartID }, userID, DeficiencyTransactionLogAction.NoAction);
 			new RouteChartMessage(Session, RoutingType.Reanalysis)
 			{
 				ChartID = chartID,

@@ -38,6 +38,27 @@ namespace Meldanix.Core.MedicalRecords.ROI
         private Lazy<FulfillModule> _fulfillModule;
 
         /// <summary>
+        /// Refuses a system not licensed for ROI; the sub-modules are built on first use.
+        /// </summary>
+        internal ROIModule( Session session )
+            : base( session )
+        {
+            CheckROILicense();
+            _patientModule = new Lazy<PatientModule>( InitializePatientModule );
+            _roiRequestModule = new Lazy<ROIRequestModule>( InitializeROIRequestModule );
+            _saveToFileModule = new Lazy<SaveToFileModule>( InitializeSaveToFile );
+            _configModule = new Lazy<ROIConfigurationModule>( InitializeConfiguration );
+            _addAttachmentsWizardModule = new Lazy<ROIAddAttachmentsWizardModule>( InitializeAddAttachmentsWizard );
+            _approveModule = new Lazy<ApproveModule>( InitializeApproveModule );
+            _assignModule = new Lazy<AssignModule>( InitializeAssignModule );
+            _cancelModule = new Lazy<CancelModule>( InitializeCancelModule );
+            _commonModule = new Lazy<CommonROIModule>( InitializeCommonROIModule );
+            _createModule = new Lazy<CreateModule>( InitializeCreateModule );
+            _createOrFulfillModule = new Lazy<CreateOrFulfillModule>( InitializeCreateOrFulfillModule );
+            _fulfillModule = new Lazy<FulfillModule>( InitializeFulfillModule );
+        }
+
+        /// <summary>
         /// Throws unless the session's system is licensed for ROI.
         /// </summary>
         private void CheckROILicense()

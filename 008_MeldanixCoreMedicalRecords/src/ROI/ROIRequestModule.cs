@@ -71,7 +71,7 @@ namespace Meldanix.Core.MedicalRecords.ROI
 			// this single call. DocumentsFilteredOut tells the caller that some documents were
 			// hidden from the list.
 			RequestItemList requestItems = ROIRequest.GetRequest(Session, 0, true).GetAllAttachments(chartIDs, existingRequestItems, requestTypeID, out charts, out documentsFilteredOut, out records, out mpis);
-			requestItems.Sort(Session, requestType, userOrderFlags);
+			requestItems.Sort(Session, requestType, userOrderFlags, new long[0]);
 
 			DocumentTypeList pendingExternalDocTypes = new DocumentTypeList();
 			if (chartIDs.HasItems()) { // chartIDs can be null when a new request is initialized
