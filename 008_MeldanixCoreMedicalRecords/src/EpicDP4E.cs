@@ -130,7 +130,7 @@ namespace Meldanix.Core.MedicalRecords
                 // Look up the cached version of the analysis doc types
                 string cachekey = ANALYSIS_KEY + EpicChart.FacilityNumber.ToString();
                 CacheMap cache = null;
-                if (_coreSession.Cache.TryGetItem(CacheKey.UtilityCaches, ref cache))
+                if (_coreSession.Cache.TryGetItem(CacheKey.UtilityCaches, out cache))
                 {
                     if (!cache.TryGetValue(cachekey, out docTypes))
                     {
@@ -211,7 +211,7 @@ namespace Meldanix.Core.MedicalRecords
                     // Look up the cached version of the analysis doc types
                     string cachekey = ANALYSIS_KEY + EpicChart.FacilityNumber.ToString();
                     CacheMap cache = null;
-                    if (_coreSession.Cache.TryGetItem(CacheKey.UtilityCaches, ref cache))
+                    if (_coreSession.Cache.TryGetItem(CacheKey.UtilityCaches, out cache))
                     {
                         if (!cache.TryGetValue(cachekey, out docTypes))
                         {

@@ -249,7 +249,7 @@ namespace Meldanix.Core.MedicalRecords
 				// Try to use a cached doc types
 				string key = ANALYSIS_KEY + EpicChart.FacilityNumber.ToString();
 				CacheMap cacheMap = null;
-				if (_coreSession.Cache.TryGetItem(CoreCacheKey.CacheMap, ref cacheMap))
+				if (_coreSession.Cache.TryGetItem(CoreCacheKey.CacheMap, out cacheMap))
 				{
 					if (!cacheMap.TryGetValue(key, out analysisDocTypes))
 					{
@@ -369,7 +369,7 @@ namespace Meldanix.Core.MedicalRecords
 					// Try to use a cached doc types
 					string key = ANALYSIS_KEY + EpicChart.FacilityNumber.ToString();
 					CacheMap cacheMap = null;
-					if (_coreSession.Cache.TryGetItem(CoreCacheKey.CacheMap, ref cacheMap))
+					if (_coreSession.Cache.TryGetItem(CoreCacheKey.CacheMap, out cacheMap))
 					{
 						if (!cacheMap.TryGetValue(key, out analysisDocTypes))
 						{

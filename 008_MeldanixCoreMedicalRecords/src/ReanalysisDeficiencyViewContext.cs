@@ -52,7 +52,7 @@ namespace Meldanix.Core.MedicalRecords
         {
             try
             {
-                DeficiencyList reanalysisDeficiencies = Deficiency.GetDeficienciesForReanalysisDeficiencyView(
+                var reanalysisDeficiencies = Deficiency.GetDeficienciesForReanalysisDeficiencyView(
                     Session, chart.ID);
 
                 if (reanalysisDeficiencies.Count > 0)

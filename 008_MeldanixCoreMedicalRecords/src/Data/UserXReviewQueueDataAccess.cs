@@ -34,7 +34,7 @@ namespace Meldanix.Core.MedicalRecords.Data
             WhereClause where = new WhereClause();
             where.Add(userxreviewqueue.Columns.MRREVIEWQUEUENUM, queueID);
             UserXReviewQueueList assignedUsers = this.NewDataOperation().SelectList<UserXReviewQueueList>(where);
-            assignedUsers.ForEach(delegate (UserXReviewQueue dataObject)
+            assignedUsers.ToList().ForEach(delegate (UserXReviewQueue dataObject)
             {
                 UserInfo user = users.Find(dataObject.UserID);
                 result.Add(user);

@@ -27,13 +27,13 @@ namespace Meldanix.Core.MedicalRecords.MedicalIdentifiers
         /// The column is checked when the token is built, so a bad column name throws
         /// ArgumentException here.
         /// </summary>
-        public void Add<T>(string column, object value, Operator op) where T : DataObject, new()
+        public void Add<T>(string column, object value, Operator operatorType = Operator.Equals) where T : DataObject, new()
         {
-            Add(new QueryToken<T>(column, value, op, false));
+            Add(new QueryToken<T>(column, value, operatorType, false));
         }
-        public void Add<T>(string column, object value, Operator op, bool strictForeignKey) where T : DataObject, new()
+        public void Add<T>(string column, object value, Operator operatorType, bool strictForeignKey) where T : DataObject, new()
         {
-            Add(new QueryToken<T>(column, value, op, strictForeignKey));
+            Add(new QueryToken<T>(column, value, operatorType, strictForeignKey));
         }
     }
 }

@@ -13,6 +13,7 @@ using Meldanix.Data.Legacy;
 using Meldanix.Data.Legacy.Extensions;
 using Meldanix.Data.StaticQuery;
 using Select = Meldanix.Data.DynamicQuery.Select;
+using Join = Meldanix.Data.DynamicQuery.Join;
 using System;
 using System.Collections.Generic;
 using System.Linq;
