@@ -62,7 +62,7 @@ namespace Meldanix.Core.MedicalRecords.ROI
       dcDocuments = ROIRequestXDCItem.GetRequestDCItems( Session, requestID );
 
       // log open request
-      ROILogWrapper wrapper = new ROIRequestAudit( Session, request.ID );
+      ROIRequestAudit wrapper = new ROIRequestAudit( Session, request.ID );
       // The audit entry is written on every call, so each open of a request is logged once.
       wrapper.ActionType = ROILogActions.OpenROIRequest;
       wrapper.Save();
@@ -353,7 +353,7 @@ namespace Meldanix.Core.MedicalRecords.ROI
       {
         var dcModule = new Meldanix.DocumentComposition.Core.Modules.ConfigModule( Session );
         var template = dcModule.GetTemplate( templateID );
-        ROILogWrapper wrapper = new ROIRequestAudit( Session, requestID );
+        ROIRequestAudit wrapper = new ROIRequestAudit( Session, requestID );
         wrapper.ActionType = ROILogActions.DeleteAdHocDocument;
         wrapper.AdditionalLogInfo = template.Name;
         wrapper.Save();

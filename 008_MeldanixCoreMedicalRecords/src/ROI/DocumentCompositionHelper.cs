@@ -12,6 +12,7 @@ using Meldanix.Logging;
 using Meldanix.Logging.Audit;
 using FenteLor;
 using Meldanix.Common;
+using Meldanix.Common.Core.Keywords;
 using Meldanix.Core.MedicalRecords.ROI;
 using Meldanix.DocumentComposition.Core;
 using Meldanix.DocumentComposition.Core.Modules;
