@@ -80,7 +80,7 @@ namespace Meldanix.Core.MedicalRecords.Facade
 
     internal PhysicianList GetNonresidentPhysicians()
     {
-      return Physician.GetNonresidentPhysicians(this.Session);
+      return Physician.GetNonresidentPhysicians(this.Session, true);
     }
 
     internal List<DeleteDeficiencyFailureReason> DeleteDeficiencies(IEnumerable<Tuple<long, DeficiencyType>> deficiencyIDs, out long successCount)

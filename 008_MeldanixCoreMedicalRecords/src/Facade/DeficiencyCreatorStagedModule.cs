@@ -106,7 +106,7 @@ namespace Meldanix.Core.MedicalRecords.Facade
 			// nonresident physicians are offered.
 			if (flag2 || MedicalSystemSettings.GetMedicalSystemSettings(Session.DataSourceName).AllowSecondaryOnlyDeficiencies)
 			{
-				physicians = Physician.GetAllPhysicians(Session, active: false);
+				physicians = Physician.GetAllPhysicians(Session, includeDeactivated: true);
 			}
 			else
 			{
