@@ -63,6 +63,7 @@ namespace Meldanix.Common.MedicalRecords
         RejectedForRehabilitation,
         TranscribedToChart,
         CommitResponsesAccepted,
+        Deleted,
         PENDING = Pending
     }
 }

@@ -8,6 +8,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Meldanix.Common;
 using Meldanix.Common.Core.Healthcare;
+using Meldanix.Common.MedicalRecords;
 using Meldanix.Core.Healthcare;
 using Meldanix.Data;
 using Meldanix.Data.StaticQuery;
