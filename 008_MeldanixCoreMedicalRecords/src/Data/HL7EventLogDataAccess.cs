@@ -86,7 +86,7 @@ namespace Meldanix.Core.MedicalRecords.Data
             NewDataOperation().Update<hl7eventlog>(
                 hl7Status,
                 where,
-                new[] {hl7eventlog.Columns.STATUS});
+                hl7eventlog.Columns.STATUS);
 
             // Step two: after step one, the rows that are not WaitingPurge are exactly the Purging
             // and PurgeFailed rows, and these become DocumentDeleted. For example, rows in states
@@ -109,7 +109,7 @@ namespace Meldanix.Core.MedicalRecords.Data
             NewDataOperation().Update<hl7eventlog>(
                 hl7Status,
                 waitingWhere,
-                new[] {hl7eventlog.Columns.STATUS});
+                hl7eventlog.Columns.STATUS);
         }
 
         #endregion
