@@ -331,7 +331,7 @@ namespace Meldanix.Core.MedicalRecords
 				attributes.Add("actNum", EpicChart.ChartIDNumber);
 				attributes.Add("bdate", EpicChart.PatientDOB.ToString());
 
-				var gender = Gender.GenderProvider.FromID(_coreSession.DataSourceName, EpicChart.PatientGender);
+				var gender = Healthcare.Gender.GenderProvider.FromID(_coreSession.DataSourceName, EpicChart.PatientGender);
 				attributes.Add("gdr", gender?.Name);
 
 				attributes.Add("dpt", EpicChart.Department == null ? "Unknown" : EpicChart.Department.Name);
@@ -384,7 +384,7 @@ namespace Meldanix.Core.MedicalRecords
 					}
 				}
 
-				ChartXItemList chartItems = EpicChart.GetChartItems();
+				ChartXItemDataList chartItems = EpicChart.GetChartItems();
 				foreach (ChartXItemData chartItem in chartItems)
 				{
 					// Analysis tab document types should be filtered
