@@ -58,6 +58,12 @@ namespace Meldanix.Common.MedicalRecords
         SecondaryComplete,
         Unresolved,
         SuspendedFromPending,
+        PendingPhysicianResponse,
+        RejectedForPhysicianCompletion,
+        RejectedForRehabilitation,
+        TranscribedToChart,
+        CommitResponsesAccepted,
+        Deleted,
         PENDING = Pending
     }
 }

@@ -10,6 +10,7 @@ using System.Security;
 using System.Collections.Generic;
 using Meldanix;
 using Meldanix.Common;
+using Meldanix.Common.MedicalRecords;
 using Meldanix.Common.Core;
 using Meldanix.Core.ReportCapture;
 using Meldanix.Core.Healthcare;
@@ -248,7 +249,7 @@ namespace Meldanix.Core.MedicalRecords
 				// Try to use a cached doc types
 				string key = ANALYSIS_KEY + EpicChart.FacilityNumber.ToString();
 				CacheMap cacheMap = null;
-				if (_coreSession.Cache.TryGetItem(CoreCacheKey.CacheMap, ref cacheMap))
+				if (_coreSession.Cache.TryGetItem(CoreCacheKey.CacheMap, out cacheMap))
 				{
 					if (!cacheMap.TryGetValue(key, out analysisDocTypes))
 					{
@@ -330,7 +331,7 @@ namespace Meldanix.Core.MedicalRecords
 				attributes.Add("actNum", EpicChart.ChartIDNumber);
 				attributes.Add("bdate", EpicChart.PatientDOB.ToString());
 
-				var gender = Gender.GenderProvider.FromID(_coreSession.DataSourceName, EpicChart.PatientGender);
+				var gender = Healthcare.Gender.GenderProvider.FromID(_coreSession.DataSourceName, EpicChart.PatientGender);
 				attributes.Add("gdr", gender?.Name);
 
 				attributes.Add("dpt", EpicChart.Department == null ? "Unknown" : EpicChart.Department.Name);
@@ -368,7 +369,7 @@ namespace Meldanix.Core.MedicalRecords
 					// Try to use a cached doc types
 					string key = ANALYSIS_KEY + EpicChart.FacilityNumber.ToString();
 					CacheMap cacheMap = null;
-					if (_coreSession.Cache.TryGetItem(CoreCacheKey.CacheMap, ref cacheMap))
+					if (_coreSession.Cache.TryGetItem(CoreCacheKey.CacheMap, out cacheMap))
 					{
 						if (!cacheMap.TryGetValue(key, out analysisDocTypes))
 						{
@@ -383,7 +384,7 @@ namespace Meldanix.Core.MedicalRecords
 					}
 				}
 
-				ChartXItemList chartItems = EpicChart.GetChartItems();
+				ChartXItemDataList chartItems = EpicChart.GetChartItems();
 				foreach (ChartXItemData chartItem in chartItems)
 				{
 					// Analysis tab document types should be filtered
