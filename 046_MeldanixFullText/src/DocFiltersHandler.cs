@@ -1,5 +1,6 @@
 using Meldanix.Common;
 using Meldanix.Common.Core;
+using Meldanix.DocumentFilters;
 using System;
 using System.IO;
 
