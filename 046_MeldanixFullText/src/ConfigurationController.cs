@@ -13,6 +13,8 @@ using FenteLor;
 
 namespace Meldanix.FullText
 {
+    using Server = Meldanix.FullText.Models.Server;
+
     public class ConfigurationController : ApiController
     {
         private IFullTextRepository _fullTextRepository = null;

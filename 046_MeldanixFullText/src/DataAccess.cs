@@ -7,6 +7,8 @@ using System.Data;
 
 namespace Meldanix.FullText
 {
+    using Server = Meldanix.FullText.Models.Server;
+
     /// <summary>
     /// Thin facade over FullTextCoreDataAccess; every member forwards to the one instance built
     /// from the data source name, except the status tally and the reindex table build.

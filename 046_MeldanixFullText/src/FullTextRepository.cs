@@ -21,6 +21,8 @@ using System.Threading;
 
 namespace Meldanix.FullText
 {
+    using Server = Meldanix.FullText.Models.Server;
+
     /// <summary>
     /// Concrete implementation of <see cref="IFullTextRepository"/>.
     /// </summary>

@@ -12,6 +12,8 @@ using System.Threading;
 
 namespace Meldanix.FullText
 {
+    using Server = Meldanix.FullText.Models.Server;
+
     /// <summary>
     /// Cached under CacheKey.FTServers and shared by every router for the same data source, so the
     /// two position fields carry the round-robin offset from one router instance to the next.

@@ -9,6 +9,8 @@ using FenteLor;
 
 namespace Meldanix.FullText;
 
+using Server = Meldanix.FullText.Models.Server;
+
 /// <summary>
 /// Interface to abstract access of persisted full text data
 /// </summary>

@@ -5,6 +5,8 @@ using Meldanix.FullText.Models;
 
 namespace Meldanix.FullText;
 
+using Server = Meldanix.FullText.Models.Server;
+
 /// <summary>
 /// The Full-text repository is the central manager for all server and index metadata.
 /// It handles cached access, factory instantiation, and stateful actions across the

@@ -16,6 +16,8 @@ using System.IO;
 
 namespace Meldanix.FullText
 {
+    using Server = Meldanix.FullText.Models.Server;
+
     /// <summary>
     /// Static entry point for the full-text server process; Start must run before Stop,
     /// Authentication.Get or anything that reads Pool or TempFileLocation.

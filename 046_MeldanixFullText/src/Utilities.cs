@@ -223,7 +223,7 @@ namespace Meldanix.FullText
 			return masterList;
 		}
 
-		internal static string StripOutHTML(string sourceString)
+		internal static string StripOutHTML(this string sourceString)
 		{
 			if (!string.IsNullOrEmpty(sourceString))
 			{

@@ -9,6 +9,12 @@ namespace Meldanix.FullText
     using Meldanix.FullText.Models;
     using Meldanix.Impersonation;
     using dtSearch.Engine;
+    using ConvertFlags = dtSearch.Engine.ConvertFlags;
+    using DebugLogFlags = dtSearch.Engine.DebugLogFlags;
+    using FieldFlags = dtSearch.Engine.FieldFlags;
+    using IndexingFlags = dtSearch.Engine.IndexingFlags;
+    using ReportFlags = dtSearch.Engine.ReportFlags;
+    using SearchJob = dtSearch.Engine.SearchJob;
     using System;
     using System.Collections.Concurrent;
     using System.Collections.Generic;

@@ -21,6 +21,9 @@ using System.Threading.Tasks.Schedulers;
 
 namespace Meldanix.FullText.Indexing
 {
+    using Server = Meldanix.FullText.Models.Server;
+    using QueuedTaskScheduler = System.Threading.Tasks.Schedulers.QueuedTaskScheduler;
+
     internal class IndexingManager
     {
         private static readonly short _parallelIndexProcessing = Configuration.ParallelIndexProcessing;

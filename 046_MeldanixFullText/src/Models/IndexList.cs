@@ -1,12 +1,16 @@
-using System;
+using System.Collections.Generic;
 
-namespace Meldanix.FullText.Models {
-    public class IndexList {
-        public IndexList() { }
-        public IndexList(object arg1) { }
-        public void AddRange(object arg1) { throw new NotImplementedException(); }
-        public void Add(object arg1) { throw new NotImplementedException(); }
-        public void Remove(object arg1) { throw new NotImplementedException(); }
-        public double Count { get; set; }
-    }
+using Meldanix.Data.Legacy;
+
+namespace Meldanix.FullText.Models
+{
+	/// <summary>
+	/// A list of <see cref="Index"/>es, found by ID.
+	/// </summary>
+	public class IndexList : DataObjectList<Index>
+	{
+		public IndexList() : base() { }
+
+		public IndexList(IEnumerable<Index> indexes) : base(indexes) { }
+	}
 }

@@ -22,6 +22,8 @@ using Select = Meldanix.Data.StaticQuery.Select;
 
 namespace Meldanix.Core
 {
+    using Server = Meldanix.FullText.Models.Server;
+
 	public class FullTextCoreDataAccess : DataAccessBase
 	{
 		/// <summary>
