@@ -59,7 +59,7 @@ namespace Meldanix.Core.FullText
             using (var searchJob = new SearchJob())
             {
 				//always need to set the debug log to has it knows the root Send index cache path
-				Server.SetDebugLogging(Configuration.SearchLogPath, DebugLogFlags.dtsLogTime);
+				dtSearch.Engine.Server.SetDebugLogging(Configuration.SearchLogPath, DebugLogFlags.dtsLogTime);
 				searchJob.SetIndexCache(GetIndexCache(session));
 
 				//start the search

@@ -52,7 +52,7 @@ namespace Meldanix.Core.FullText
 
                 }
             }
-            Server.SetEnginePath(_dtSearchPath);
+            dtSearch.Engine.Server.SetEnginePath(_dtSearchPath);
         }
 
 

@@ -86,7 +86,7 @@ namespace Meldanix.FullText
                 Stream destination = _tempFileStorage.CreateNewTempFile(ExtensionString.html, true).GetStream(false);
 
                 using (Extractor extractor = _docFilters.GetExtractor(source))
-                using (Canvas html_out = _docFilters.MakeOutputCanvas(destination, isys_docfilters.IGR_DEVICE_HTML, ""))
+                using (DocumentFilters.Canvas html_out = _docFilters.MakeOutputCanvas(destination, isys_docfilters.IGR_DEVICE_HTML, ""))
                 {
                     string options = embedImages ? EMBED_IMAGES : string.Empty;
                     // Opens body and metadata with image output so the HTML canvas can render
