@@ -2,6 +2,8 @@ using Meldanix.Canvas.Common.Modules.DocumentViewer.Interfaces;
 using Meldanix.Canvas.Foundation.Services.Modules;
 using Meldanix.Canvas.Foundation.Services.Providers;
 using Meldanix.Common;
+using Meldanix.Common.Core;
+using Meldanix.Common.Core.Markup.Model;
 using Meldanix.Common.Core.Model.Document;
 using Meldanix.Core;
 using Meldanix.Core.Audit;

@@ -1,5 +1,6 @@
 using Meldanix.Common;
 using Meldanix.Core;
+using Meldanix.Common.Core.Markup.Model;
 using Meldanix.Data;
 using Meldanix.Drawing;
 using System;

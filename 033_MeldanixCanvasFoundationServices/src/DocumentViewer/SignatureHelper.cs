@@ -6,6 +6,7 @@ using Meldanix.Common.Core;
 using Meldanix.Common.Core.Keywords;
 using Meldanix.Common.Core.Model.Document;
 using Meldanix.Core;
+using Meldanix.Core.Signatures;
 using Meldanix.Keywords;
 using Meldanix.Logging;
 using FenteLor;

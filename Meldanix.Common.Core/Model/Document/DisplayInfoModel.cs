@@ -2,6 +2,13 @@ namespace Meldanix.Common.Core.Model.Document
 {
     public class DisplayInfoModel : ModelBase
     {
+        public DisplayInfoModel()
+        {
+        }
+        public DisplayInfoModel(Meldanix.Types.Element e)
+            : base(e)
+        {
+        }
         public object AllowMarkups
         {
             get { return GetValue<object>("AllowMarkups"); }
@@ -11,6 +18,11 @@ namespace Meldanix.Common.Core.Model.Document
         {
             get { return GetValue<object>("FirstLineInPage"); }
             set { SetValue("FirstLineInPage", value); }
+        }
+        public bool IsEmpty
+        {
+            get { return GetValue<bool>("IsEmpty"); }
+            set { SetValue("IsEmpty", value); }
         }
         public bool IsImageRenderedPDF
         {
@@ -27,5 +39,36 @@ namespace Meldanix.Common.Core.Model.Document
             get { return GetValue<long>("OverlayYOffset"); }
             set { SetValue("OverlayYOffset", value); }
         }
+        public long LinesPerPage
+        {
+            get { return GetValue<long>("LinesPerPage"); }
+            set { SetValue("LinesPerPage", value); }
+        }
+        public long FontHeight
+        {
+            get { return GetValue<long>("FontHeight"); }
+            set { SetValue("FontHeight", value); }
+        }
+        public long FontWidth
+        {
+            get { return GetValue<long>("FontWidth"); }
+            set { SetValue("FontWidth", value); }
+        }
+        public bool IsSearchable
+        {
+            get { return GetValue<bool>("IsSearchable"); }
+            set { SetValue("IsSearchable", value); }
+        }
+        public bool IsTrueImage
+        {
+            get { return GetValue<bool>("IsTrueImage"); }
+            set { SetValue("IsTrueImage", value); }
+        }
+        public bool AllowRevisions
+        {
+            get { return GetValue<bool>("AllowRevisions"); }
+            set { SetValue("AllowRevisions", value); }
+        }
     }
 }
+
