@@ -2,6 +2,7 @@ using System;
 using Meldanix.Canvas.Common.Modules.DocumentViewer.Initializers;
 using Meldanix.Canvas.Common.Modules.DocumentViewer.Strategies;
 using Meldanix.Common;
+using Guard = Meldanix.Common.Guard;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Canvas;
 using Meldanix.Common.Core.Model.Document;

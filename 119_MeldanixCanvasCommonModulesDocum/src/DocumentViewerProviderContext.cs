@@ -1,7 +1,7 @@
-using Meldanix.Canvas.Common.Modules.DocumentViewer.Interfaces;
 
 namespace Meldanix.Canvas.Common.Modules.DocumentViewer
 {
+    using Meldanix.Canvas.Common.Modules.DocumentViewer.Interfaces;
     /// <summary>
     /// Holds every provider the viewer modules and initializers need. The constructor assigns them
     /// as given, with no null checks, so a consumer may receive a null provider.

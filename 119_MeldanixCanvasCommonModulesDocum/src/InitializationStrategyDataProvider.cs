@@ -1,5 +1,6 @@
 using Meldanix.Canvas.Common.Modules.DocumentViewer.Interfaces;
 using Meldanix.Common;
+using Guard = Meldanix.Common.Guard;
 using Meldanix.Common.Core.Canvas;
 using Meldanix.Common.Core.Model.Document;
 using Meldanix.Logging;

@@ -1,9 +1,9 @@
-using Meldanix.Canvas.Common.Modules.DocumentViewer.Interfaces;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Enumerations;
 
 namespace Meldanix.Canvas.Common.Modules.DocumentViewer.Strategies
 {
+    using Meldanix.Canvas.Common.Modules.DocumentViewer.Interfaces;
     /// <summary>
     ///     Image locking is not the same as other locking. Images can be locked with DocLockLock.
     /// </summary>

@@ -1,4 +1,3 @@
-using Meldanix.Canvas.Common.Modules.DocumentViewer.Interfaces;
 using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Enumerations;
@@ -6,6 +5,7 @@ using Meldanix.Common.Core.Model.Document;
 
 namespace Meldanix.Canvas.Common.Modules.DocumentViewer.Strategies
 {
+    using Meldanix.Canvas.Common.Modules.DocumentViewer.Interfaces;
     /// <summary>
     ///     Check if the user has the ability to lock the document.
     ///     Attempt to lock the document if ability is there.

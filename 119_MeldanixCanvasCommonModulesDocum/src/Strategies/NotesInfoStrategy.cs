@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Meldanix.Canvas.Common.Modules.DocumentViewer.Interfaces;
 using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Canvas;
@@ -9,6 +8,7 @@ using Meldanix.Common.Core.Model.Document;
 
 namespace Meldanix.Canvas.Common.Modules.DocumentViewer.Strategies
 {
+    using Meldanix.Canvas.Common.Modules.DocumentViewer.Interfaces;
     /// <summary>
     /// Information about the notes (annotations/redactions) of a document.
     /// </summary>

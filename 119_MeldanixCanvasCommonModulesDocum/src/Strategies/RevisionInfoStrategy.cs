@@ -1,10 +1,10 @@
-using Meldanix.Canvas.Common.Modules.DocumentViewer.Interfaces;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Model.Document;
 using Meldanix.Types;
 
 namespace Meldanix.Canvas.Common.Modules.DocumentViewer.Strategies
 {
+    using Meldanix.Canvas.Common.Modules.DocumentViewer.Interfaces;
     /// <summary>
     /// Provides revision serivces.
     /// </summary>

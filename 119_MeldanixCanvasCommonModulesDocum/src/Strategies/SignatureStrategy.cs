@@ -1,11 +1,11 @@
 using System.Linq;
-using Meldanix.Canvas.Common.Modules.DocumentViewer.Interfaces;
 using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Model.Document;
 
 namespace Meldanix.Canvas.Common.Modules.DocumentViewer.Strategies
 {
+    using Meldanix.Canvas.Common.Modules.DocumentViewer.Interfaces;
     /// <summary>
     /// Determines if document has sig definitions and their locations.
     /// </summary>

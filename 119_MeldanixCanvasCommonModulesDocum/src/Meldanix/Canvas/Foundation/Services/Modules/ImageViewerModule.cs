@@ -2,6 +2,8 @@ using System;
 using System.IO;
 using Meldanix.Canvas.Common.Modules.DocumentViewer.Interfaces;
 using Meldanix.Common;
+using Guard = Meldanix.Common.Guard;
+using Meldanix.Common.Core;
 using Meldanix.Common.Core.Model.Document;
 using Meldanix.Services;
 using Meldanix.Types;
