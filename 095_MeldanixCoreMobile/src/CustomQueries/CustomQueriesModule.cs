@@ -5,6 +5,7 @@ using System.Linq;
 
 using Meldanix.Common.Core.Forms;
 using Meldanix.Common.Core.Keywords;
+using Meldanix.Common.Core.Mobile;
 using Meldanix.Common.Core.Keywords.Exceptions;
 using Meldanix.Common.Forms;
 using Meldanix.Core.HTML;

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Geometry;
+using static Meldanix.Core.Geometry;
 using Meldanix.Common;
 using Meldanix.Core.Forms;
 using Meldanix.Data.StaticQuery;
