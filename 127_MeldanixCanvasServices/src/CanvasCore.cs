@@ -25,15 +25,11 @@ using Meldanix.Scanning;
 using Meldanix.Scanning.Pipeline;
 using Meldanix.Logging;
 
-using ScanImage = Meldanix.Scanning.Image;
-using ConnectConfig = Meldanix.Common.ConnectConfig;
-using DataTypeEngine = Meldanix.Core.DataTypeEngine;
 using Meldanix.Workflow;
 using Meldanix.Core.FullText;
 using Convert = System.Convert;
 using Math = System.Math;
 using String = System.String;
-using UPOP = Meldanix.Core.Canvas.UnindexedPaperObjects;
 using Document = Meldanix.Core.Document;
 using DocumentPage = Meldanix.Core.DocumentPage;
 using User = Meldanix.Core.User;
@@ -41,7 +37,6 @@ using Stream = System.IO.Stream;
 using File = System.IO.File;
 using Path = System.IO.Path;
 using Directory = System.IO.Directory;
-using ScannerPanel = Meldanix.Core.Acquisition.ScannerPanel;
 using Meldanix.Core.Compatibility;
 
 namespace Meldanix.Canvas.Services

@@ -22,7 +22,6 @@ using Meldanix.WorkView;
 using Meldanix.WorkView.InterfaceServices;
 using Core = Meldanix.Core;
 using Meldanix.Common.DataCapture.Classification;
-using DataDictionary = Meldanix.DataDictionary;
 namespace Meldanix.Canvas.Services
 {
     /// <summary>

@@ -8,7 +8,6 @@ using System.Globalization;
 using System.Linq;
 using System.Text;
 using System.Web;
-using static Meldanix.Core.Canvas.ContentElementCore;
 using Meldanix.Applications.Web.ConfigSections;
 using Meldanix.Applications.Web.Security;
 using Meldanix.BarCodes;
@@ -51,7 +50,6 @@ using Meldanix.Core.Workflow;
 using static Meldanix.Services.ServiceParameter;
 using Meldanix.PlatformRuntimeServices;
 using StorageContext = Meldanix.Core.StorageOptions;
-using IPageData = Meldanix.Core.IPageData;
 using Meldanix.Core.PlatformRuntimeServicesExtensions;
 
 namespace Meldanix.Canvas.Services

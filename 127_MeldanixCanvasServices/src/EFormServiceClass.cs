@@ -9,7 +9,6 @@ using Meldanix.Core;
 using Meldanix.Core.Applications;
 using Meldanix.Core.Canvas;
 using static Meldanix.Core.DocumentPacket;
-using Meldanix.Core.DocumentPacket.V2;
 using Meldanix.Core.Forms;
 using Meldanix.Core.HTML;
 using Meldanix.Core.License;
@@ -28,7 +27,6 @@ using System.Web.Security;
 using Meldanix.Applications.Web.Security;
 using Meldanix.Types.Emit;
 using DisplayColumn = Meldanix.Common.Canvas.DisplayColumn;
-using StorageMedium = Meldanix.Core.StorageMedium;
 
 namespace Meldanix.Canvas.Services
 {

@@ -13,6 +13,7 @@ using Keyword = Meldanix.Common.Core.Keywords.Keyword;
 using Direction = Meldanix.Services.ServiceParameterDirection;
 using Meldanix.Common.Core.Model;
 using Meldanix.Common.Core.Model.Document;
+using DocumentTypeModel = Meldanix.Common.Core.Model.PlatterManagement.DocumentTypeModel;
 using Meldanix.Common.Core.Model.DocumentSeparation;
 using static Meldanix.Common.TempFileStorage;
 using Meldanix.Core;

@@ -1,4 +1,5 @@
 using Meldanix.Common.Core.Model.Document;
+using Meldanix.Core.Batch;
 
 namespace Meldanix.Canvas.Services.BatchScanningIndexing
 {
