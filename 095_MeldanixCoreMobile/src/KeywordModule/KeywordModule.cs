@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using Meldanix.Data.Legacy;
 using Meldanix.Types;
 using Meldanix.Common.Core.Keywords;
+using Meldanix.Common.Core.Mobile.Keywords;
 using Meldanix.Core.Audit;
 using LogTransactionItem = Meldanix.Core.Audit.LogTransactionItem;
 using Meldanix.Keywords;

@@ -6,6 +6,8 @@ using System.Text.RegularExpressions;
 using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Signatures;
+using Meldanix.Common.Core.Mobile.Signatures;
+using SignatureInstance = Meldanix.Common.Core.Mobile.Signatures.SignatureInstance;
 using Meldanix.Core.Audit;
 using Meldanix.Core.License;
 using Meldanix.Core.Mobile;

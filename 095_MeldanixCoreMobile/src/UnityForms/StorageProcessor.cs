@@ -9,7 +9,6 @@ using Meldanix.Keywords;
 using Meldanix.Logging;
 using System;
 using System.Linq;
-using Category = Meldanix.Common.Core.Keywords.Category;
 using KeywordRecordList = Meldanix.Common.Core.Keywords.KeywordRecordList;
 using KeywordRecord = Meldanix.Common.Core.Keywords.KeywordRecord;
 
