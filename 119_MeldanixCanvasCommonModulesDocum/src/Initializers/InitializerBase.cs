@@ -63,7 +63,7 @@ public abstract class InitializerBase
         MeldanixElement initPackage = new MeldanixElement("ip");
 
         var permissionProvider = _providerContext.PermissionProvider;
-        Document document = _dataProvider.Rendition.Document;
+        IDocument document = _dataProvider.Rendition.Document;
 
         // Without view permission, the package holds only the error. The view is not logged and no
         // strategy runs.

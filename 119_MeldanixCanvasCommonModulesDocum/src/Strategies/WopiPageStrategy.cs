@@ -2,6 +2,7 @@ using Meldanix.Canvas.Common.Modules.DocumentViewer.Interfaces;
 using Meldanix.Common;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Model.Document;
+using Meldanix.Core.Wopi;
 
 namespace Meldanix.Canvas.Common.Modules.DocumentViewer.Strategies
 {
@@ -41,7 +42,7 @@ namespace Meldanix.Canvas.Common.Modules.DocumentViewer.Strategies
 
             // The full view-action URL is built for the rendition. Only AbsoluteUri is sent on, so
             // the provider must return an absolute URI.
-            var uri = this._wopiProvider.GetURI(dataProvider.Rendition, WopiActions.ViewAction, WopiUrlType.FullUrl);
+            var uri = this._wopiProvider.GetURI(dataProvider.Rendition, DiscoveryActions.View, WopiUrlType.FullUrl);
             var wopiPageDataModel = new WopiPageDataModel
             {
                 URI = uri.AbsoluteUri,

@@ -105,7 +105,7 @@ namespace Meldanix.Canvas.Foundation.Services.Modules
             var displayType = fileType.DisplayType;
             return fileType.IsPrintStreamFileType() ||
                    fileTypeId == FileTypes.Pdf ||
-                   fileTypeId == FileTypes.Html ||
+                   fileTypeId == FileTypes.HTML ||
                    displayType == DisplayType.Image ||
                    displayType == DisplayType.OfficeDocument ||
                    fileTypeId == FileTypes.Svg;
@@ -161,13 +161,13 @@ namespace Meldanix.Canvas.Foundation.Services.Modules
             {
                 case 90:
                 case -270:
-                    return PageRotation.Ninety;
+                    return PageRotation.Rotate90;
                 case 180:
                 case -180:
-                    return PageRotation.OneEighty;
+                    return PageRotation.Rotate180;
                 case 270:
                 case -90:
-                    return PageRotation.TwoSeventy;
+                    return PageRotation.Rotate270;
                 case 0:
                     return PageRotation.None;
                 default:
