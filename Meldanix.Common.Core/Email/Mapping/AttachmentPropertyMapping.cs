@@ -1,10 +1,12 @@
 namespace Meldanix.Common.Core.Email.Mapping
 {
-    public class AttachmentPropertyMapping : IPropertyMapping
+    public class AttachmentPropertyMapping : PropertyMapping
     {
-        public MappingType MappingType { get; set; } = MappingType.Attachment;
+        public AttachmentPropertyMapping()
+            : base(MappingType.Attachment)
+        {
+        }
+
         public AttachmentMetadataType MetadataType { get; set; }
-        public string PropertyName { get; set; }
-        public PropertyType PropertyType { get; set; }
     }
 }
