@@ -18,7 +18,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.Transiti
 		public override void GetUpdatedConfiguration(string dataSourceName, IDictionary<ImportId, long> mappings, ITaskConfiguration configuration, ITaskConfiguration updatedConfiguration)
 		{
 			UpdateConfiguration(configuration: configuration, mappings: mappings, updatedConfiguration: updatedConfiguration,
-				namesOfFieldsWithLifeCycleConfigurations: TaskConfiguration.LifeCycleID_FieldName);
+				configId: TaskConfiguration.LifeCycleID_FieldName);
 		}
 	}
 }

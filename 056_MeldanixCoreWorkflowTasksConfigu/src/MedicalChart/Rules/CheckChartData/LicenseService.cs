@@ -22,7 +22,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.MedicalChart.Rules.CheckCha
         {
             // Each product check is independent; the results are combined below.
             var healthCareEnabled = licenseService.IsProductLicensed(ConfigurationModule.ProductTypeIDEnterpriseHealthCare);
-            var professionalEnabled = licenseService.IsProductLicensed(ConfigurationModule.ProductTypeIDEnterpriseProfessionalMedRec) || licenseService.IsProductLicensed(ProductType.ProductTypeIDDocumentServicesHealthCare);
+            var professionalEnabled = licenseService.IsProductLicensed(ProductType.ProductTypeIDEnterpriseProfessionalMedRec) || licenseService.IsProductLicensed(ProductType.ProductTypeIDDocumentServicesHealthCare);
             var documentEnabled = licenseService.IsProductLicensed(ProductType.ProductTypeIDDocumentServices) || licenseService.IsProductLicensed(ProductType.ProductTypeIDDocumentServicesProfessional);
 
             var isLicensed = professionalEnabled || documentEnabled;
