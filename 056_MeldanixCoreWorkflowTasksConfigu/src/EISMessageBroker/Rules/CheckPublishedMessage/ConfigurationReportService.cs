@@ -61,7 +61,7 @@ internal class ConfigurationReportService : ConfigurationReportServiceBase
 
         // Type 2 reports the life-cycle ID; type 1 reports container-item settings; other values,
         // including the default 3, add no life-cycle rows.
-        if (args.Configuration.TryGetValue(LifeCycleType, out long lifeCycleType) && lifeCycleType == 2)
+        if (args.Configuration.TryGetValue(Common.LifeCycleType, out long lifeCycleType) && lifeCycleType == 2)
         {
             yield return new ConfigReportSettingNameValuePair(
                                 Strings.GetString("STR_RC_LIFE_CYCLE_TYPE"),
@@ -77,7 +77,7 @@ internal class ConfigurationReportService : ConfigurationReportServiceBase
 
         // Read again into a new variable; at most one of these two branches runs for a given
         // value.
-        if (args.Configuration.TryGetValue(LifeCycleType, out long lifeType) && lifeType == 1)
+        if (args.Configuration.TryGetValue(Common.LifeCycleType, out long lifeType) && lifeType == 1)
         {
             yield return new ConfigReportSettingNameValuePair(
                                 Strings.GetString("STR_OS_LIFECYCLE_TYPE"),

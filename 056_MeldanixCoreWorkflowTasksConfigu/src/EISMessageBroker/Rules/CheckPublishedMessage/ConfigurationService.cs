@@ -47,6 +47,6 @@ internal class ConfigurationService : ConfigurationServiceBase<Configuration>
         args.Configuration.Set(EnableErrorMessageHandling, false);
         args.Configuration.Set(SetAsActiveItem, false);
         // 3 matches neither report branch, so new rules show no life-cycle rows.
-        args.Configuration.Set(LifeCycleType, 3L);
+        args.Configuration.Set(Common.LifeCycleType, 3L);
     }
 }

@@ -35,7 +35,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.Foundation.Actions.CallWCFS
 				// Parse Value nodes that have the 'parseTokens' attribute, and find dependencies with tokens
 				foreach (XmlNode valueNode in doc.SelectNodes("//Mapping/Value[@parseTokens='true']"))
 				{
-					dependencies.AddRange(GetDependenciesFromTokens(valueNode.InnerText));
+					dependencies.AddRange(DependencyServiceBase.GetDependenciesFromTokens(valueNode.InnerText));
 				}
 			}
 			catch

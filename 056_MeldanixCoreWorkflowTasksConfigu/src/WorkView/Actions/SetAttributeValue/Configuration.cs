@@ -15,7 +15,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Actions.SetAttribu
     /// </summary>
     public class Configuration : TaskConfigurationBase
     {
-        private List<AttributeValueParameters> _attributes;
+        private List<global::Meldanix.Core.Workflow.Tasks.Configuration.WorkView.AttributeValueParameters> _attributes;
         private long _applicationID;
         private long _classID;
 
@@ -24,7 +24,7 @@ namespace Meldanix.Core.Workflow.Tasks.Configuration.WorkView.Actions.SetAttribu
 
         }
 
-        public List<AttributeValueParameters> Attributes
+        public List<global::Meldanix.Core.Workflow.Tasks.Configuration.WorkView.AttributeValueParameters> Attributes
         {
             get
             {
