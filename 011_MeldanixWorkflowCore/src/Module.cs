@@ -655,7 +655,7 @@ namespace Meldanix.Workflow.Core
                         // cannot be added after the language is published in the static field.
                         def.AddLanguageExtension(KeywordExtension.EvaluationInstance);
                         def.AddLanguageExtension(WFPropertyBagExtension.Instance);
-                        def.AddLanguageExtension(WorkItemContentLangaugeExtension.Instance);
+                        def.AddLanguageExtension(Meldanix.Workflow.Core.Expressions.LanguageExtensions.WorkItemContentLangaugeExtension.Instance);
                         def.AddLanguageExtension(XmlContentExtension.Instance);
                         def.AddLanguageExtension(WFFunctionsLanguageExtension.Instance);
 

@@ -406,7 +406,7 @@ namespace Meldanix.Workflow.Core.Notifications
 
 			if( userGroup == null )
 			{
-				WorkflowTrace trace = WorkflowTrace.GetWorkflowTrace( session );
+				IWorkflowTrace trace = WorkflowTrace.GetWorkflowTrace( session );
 				trace.Write( WorkflowTraceLevel.Error,
 					"Notification {0}: User Group Id {1} is invalid", recipient.NotiID, recipient.Usergroupnum );
 				return;
@@ -415,7 +415,7 @@ namespace Meldanix.Workflow.Core.Notifications
 			UserInfoList usersInfo = userGroup.GetUsersInfo( session );
 			if( !usersInfo.HasItems() )
 			{
-				WorkflowTrace trace = WorkflowTrace.GetWorkflowTrace( session );
+				IWorkflowTrace trace = WorkflowTrace.GetWorkflowTrace( session );
 				trace.Write( WorkflowTraceLevel.Error,
 					"Notification {0}: User Group Id {1} has no members", recipient.NotiID, recipient.Usergroupnum );
 				return;
@@ -436,7 +436,7 @@ namespace Meldanix.Workflow.Core.Notifications
 				{
 					if( string.IsNullOrWhiteSpace( user.EmailAddress ) )
 					{
-						WorkflowTrace trace = WorkflowTrace.GetWorkflowTrace( session );
+						IWorkflowTrace trace = WorkflowTrace.GetWorkflowTrace( session );
 						trace.Write( WorkflowTraceLevel.Error,
 							"Notification {0}: User {1} '{2}' has no email address configured", recipient.NotiID, user.ID, user.Name );
 						// Only the external part is skipped for this member. The internal entry
@@ -469,7 +469,7 @@ namespace Meldanix.Workflow.Core.Notifications
 				{
 					if( string.IsNullOrWhiteSpace( user.EmailAddress ) )
 					{
-						WorkflowTrace trace = WorkflowTrace.GetWorkflowTrace( session );
+						IWorkflowTrace trace = WorkflowTrace.GetWorkflowTrace( session );
 						trace.Write( WorkflowTraceLevel.Error,
 							"Notification {0}: User {1} '{2}' has no email address configured", recipient.NotiID, user.ID, user.Name );
 						// This returns instead of continuing because only one user is handled
@@ -525,7 +525,7 @@ namespace Meldanix.Workflow.Core.Notifications
 			IEnumerable<IKeyword> keywords = ( (IWorkItemWithKeywords)document ).GetKeywordsOfType( KeywordType.FromID( session.DataSourceName, recipient.KeyTypeNum ) );
 			if( !keywords.HasItems() )
 			{
-				WorkflowTrace trace = WorkflowTrace.GetWorkflowTrace( session );
+				IWorkflowTrace trace = WorkflowTrace.GetWorkflowTrace( session );
 				trace.Write( WorkflowTraceLevel.Error,
 					"Notification {0}: No Keywords of Configured Keyword Type {1}", recipient.NotiID, recipient.KeyTypeNum );
 				return;
@@ -559,7 +559,7 @@ namespace Meldanix.Workflow.Core.Notifications
 
 			if( string.IsNullOrWhiteSpace( name ) )
 			{
-				WorkflowTrace trace = WorkflowTrace.GetWorkflowTrace( session );
+				IWorkflowTrace trace = WorkflowTrace.GetWorkflowTrace( session );
 				trace.Write( WorkflowTraceLevel.Error,
 					"Notification {0}: Missing Recipient Specifier",
 					recipient.NotiID );
@@ -578,7 +578,7 @@ namespace Meldanix.Workflow.Core.Notifications
 				{
 					if( string.IsNullOrWhiteSpace( user.EmailAddress ) )
 					{
-						WorkflowTrace trace = WorkflowTrace.GetWorkflowTrace( session );
+						IWorkflowTrace trace = WorkflowTrace.GetWorkflowTrace( session );
 						trace.Write( WorkflowTraceLevel.Error,
 							"Notification {0}: User {1} '{2}' has no email address configured", recipient.NotiID, user.ID, user.Name );
 						return;
@@ -627,7 +627,7 @@ namespace Meldanix.Workflow.Core.Notifications
 
 			if( queue == null )
 			{
-				WorkflowTrace trace = WorkflowTrace.GetWorkflowTrace( session );
+				IWorkflowTrace trace = WorkflowTrace.GetWorkflowTrace( session );
 				trace.Write( WorkflowTraceLevel.Error,
 					"Notification {0}: Queue Id {1} is invalid", recipient.NotiID, recipient.Usergroupnum );
 				return;
@@ -638,7 +638,7 @@ namespace Meldanix.Workflow.Core.Notifications
 			// one.
 			if( !queue.TryGetAllIndividualUsersAssignedToWorkItem( session, document, out usersInfo ) )
 			{
-				WorkflowTrace trace = WorkflowTrace.GetWorkflowTrace( session );
+				IWorkflowTrace trace = WorkflowTrace.GetWorkflowTrace( session );
 				trace.Write( WorkflowTraceLevel.Error,
 					"Item {0} has no assignees in Queue {1}", document.IdentificationStringShort, queue );
 				return;
@@ -687,7 +687,7 @@ namespace Meldanix.Workflow.Core.Notifications
 
 			if( queue == null )
 			{
-				WorkflowTrace trace = WorkflowTrace.GetWorkflowTrace( session );
+				IWorkflowTrace trace = WorkflowTrace.GetWorkflowTrace( session );
 				trace.Write( WorkflowTraceLevel.Error,
 					"Notification {0}: Queue Id {1} is invalid", recipient.NotiID, recipient.Usergroupnum );
 				return;
@@ -697,7 +697,7 @@ namespace Meldanix.Workflow.Core.Notifications
 			// is traced and skipped.
 			if( !queue.SupportsOwnership )
 			{
-				WorkflowTrace trace = WorkflowTrace.GetWorkflowTrace( session );
+				IWorkflowTrace trace = WorkflowTrace.GetWorkflowTrace( session );
 				trace.Write( WorkflowTraceLevel.Error,
 					"Notification {0}: Queue Id {1} does not support ownership and canot have an Owner as a recipient", recipient.NotiID, recipient.Usergroupnum );
 				return;
@@ -744,7 +744,7 @@ namespace Meldanix.Workflow.Core.Notifications
 			IRole role = Role.FromID( session.DataSourceName, recipient.Usergroupnum );
 			if( role == null )
 			{
-				WorkflowTrace trace = WorkflowTrace.GetWorkflowTrace( session );
+				IWorkflowTrace trace = WorkflowTrace.GetWorkflowTrace( session );
 				trace.Write( WorkflowTraceLevel.Error,
 					"Notification {0}: Role Id {1} is invalid", recipient.NotiID, recipient.Usergroupnum );
 				return;
@@ -763,7 +763,7 @@ namespace Meldanix.Workflow.Core.Notifications
 				{
 					if( string.IsNullOrWhiteSpace( userInfo.EmailAddress ) )
 					{
-						WorkflowTrace trace = WorkflowTrace.GetWorkflowTrace( session );
+						IWorkflowTrace trace = WorkflowTrace.GetWorkflowTrace( session );
 						trace.Write( WorkflowTraceLevel.Error,
 							"Notification {0}: User {1} '{2}' has no email address configured", recipient.NotiID, userInfo.ID,
 							userInfo.Name );

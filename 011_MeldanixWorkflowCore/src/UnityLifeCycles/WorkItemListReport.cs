@@ -20,6 +20,13 @@ namespace Meldanix.Workflow.Core.UnityLifeCycles
 	using Meldanix.Workflow.Providers;
 	using Meldanix.Workflow.Shared;
 	using Guard = Meldanix.Workflow.Shared.Guard;
+	using Document = Meldanix.Core.Document;
+	using DocumentType = Meldanix.Core.DocumentType;
+	using FileType = Meldanix.Core.FileType;
+	using PageData = Meldanix.Core.PageData;
+	using Role = Meldanix.Core.Role;
+	using User = Meldanix.Core.User;
+	using UserGroup = Meldanix.Core.UserGroup;
 
 	/// <summary>
 	/// Helper class that creates a list report of user inbox, queues, or related items

@@ -4,6 +4,8 @@ using System.Linq;
 using System.Security.Cryptography.X509Certificates;
 using Meldanix.Types;
 using Meldanix.Common.Core.Keywords;
+using Keyword = Meldanix.Common.Core.Keywords.Keyword;
+using KeywordRecord = Meldanix.Common.Core.Keywords.KeywordRecord;
 using Meldanix.Common.Core.Model.DocumentPacket;
 using Meldanix.Core;
 using Meldanix.Keywords;
@@ -95,15 +97,15 @@ namespace Meldanix.Workflow.Core.TaskExecution.SuspendedTasks
                 return typedSuspendedType;
 
             // Special case.
-            if (typedSuspendedType is SuspendedTaskContainer)
+            if (typedSuspendedType is Meldanix.Workflow.SuspendedTasks.SuspendedTaskContainer)
             {
-                var innerSuspendedTask = ((SuspendedTaskContainer) typedSuspendedType).SuspendedTask;
+                var innerSuspendedTask = ((Meldanix.Workflow.SuspendedTasks.SuspendedTaskContainer) typedSuspendedType).SuspendedTask;
                 // The inner task is converted first through the same dispatch, so a container can
                 // wrap any registered kind, including another container.
                 innerSuspendedTask = ConvertFromTypedSuspendedTask(session, innerSuspendedTask);
 
                 var st = SuspendedTask.Create(session, innerSuspendedTask);
-                st.RelatedDocuments = ((SuspendedTaskContainer) typedSuspendedType).RelatedItems;
+                st.RelatedDocuments = ((Meldanix.Workflow.SuspendedTasks.SuspendedTaskContainer) typedSuspendedType).RelatedItems;
                 // The wrapper's TypedSuspendedTask points at the container, not at the converted
                 // inner task. ConvertToTypedSuspendedTask relies on this to hand back the whole
                 // container.
@@ -135,7 +137,7 @@ namespace Meldanix.Workflow.Core.TaskExecution.SuspendedTasks
                 return suspendedTask;
 
             // Special case. Just return the container.
-            if (suspendedTask.TypedSuspendedTask is SuspendedTaskContainer)
+            if (suspendedTask.TypedSuspendedTask is Meldanix.Workflow.SuspendedTasks.SuspendedTaskContainer)
                 return suspendedTask.TypedSuspendedTask;
 
             Converter converter;

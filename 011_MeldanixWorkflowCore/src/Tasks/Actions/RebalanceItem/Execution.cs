@@ -2,6 +2,7 @@ using Meldanix.Workflow.Core.TaskExecution.SuspendedTasks;
 using Meldanix.Workflow.Providers;
 using Meldanix.Workflow.Shared;
 using Meldanix.Workflow.SuspendedTasks;
+using SuspendedTaskContainer = Meldanix.Workflow.SuspendedTasks.SuspendedTaskContainer;
 using Meldanix.Workflow.TaskExecution;
 using Meldanix.Workflow.Tasks;
 using Meldanix.Workflow.Tasks.Actions.RebalanceItem;

@@ -16,6 +16,7 @@ using Meldanix.Workflow.Shared;
 using Meldanix.Workflow.Core.TaskExecution.SuspendedTasks;
 using Meldanix.Workflow.WorkItemQuery.Results;
 using Meldanix.Workflow.SuspendedTasks;
+using SuspendedTaskContainer = Meldanix.Workflow.SuspendedTasks.SuspendedTaskContainer;
 using ExecutionResult = Meldanix.Workflow.Tasks.ExecutionResult;
 
 namespace Meldanix.Workflow.Core.Tasks.Actions.TransitionItem
