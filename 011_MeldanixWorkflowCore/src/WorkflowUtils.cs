@@ -4216,5 +4216,51 @@ namespace Meldanix.Workflow.Core
             }
             throw new Exception( "Tdataobject must be action or ruletable" );
         }
+
+        /// <summary>
+        /// A value as text in the given format: an array of more than one element gives its
+        /// non-null elements as "[a, b]", a one-element array gives its element, null gives "".
+        /// </summary>
+        public static string ConvertObjectValueToString( object value, IFormatProvider formatter )
+        {
+            if ( value == null )
+                return string.Empty;
+
+            var array = value as Array;
+            if ( array == null )
+                return Convert.ToString( value, formatter );
+            if ( array.Length == 1 )
+                return Convert.ToString( array.GetValue( 0 ), formatter );
+
+            var items = array.Cast<object>().Where( item => item != null ).Select( item => Convert.ToString( item, formatter ) ).ToList();
+            return items.Count == 0 ? string.Empty : "[" + string.Join( ", ", items ) + "]";
+        }
+
+        /// <summary>
+        /// Old to new IDs of one table's rows as an import changed them (the first modifier of an
+        /// old ID wins).
+        /// </summary>
+        public static Dictionary<long, long> CreateOld2NewMappingsFromObjectModifierList( string tableName, IEnumerable<Meldanix.Common.Core.ChangeControl.ObjectModifier> modifiedObjectList )
+        {
+            var old2New = new Dictionary<long, long>();
+            if ( modifiedObjectList == null )
+                return old2New;
+
+            foreach ( var modifier in modifiedObjectList )
+            {
+                if ( !string.Equals( modifier.TableName, tableName, StringComparison.OrdinalIgnoreCase ) )
+                    continue;
+
+                long oldID;
+                long newID;
+                if ( long.TryParse( modifier.ColumnValue, NumberStyles.Integer, CultureInfo.InvariantCulture, out oldID )
+                    && long.TryParse( modifier.UpdatedColumnValue, NumberStyles.Integer, CultureInfo.InvariantCulture, out newID )
+                    && !old2New.ContainsKey( oldID ) )
+                {
+                    old2New.Add( oldID, newID );
+                }
+            }
+            return old2New;
+        }
     }//WorkflowUtils
 }

@@ -5,6 +5,7 @@ namespace Meldanix.Workflow.Core.TaskExecution
 	using System;
 	using System.Collections.Generic;
 	using Meldanix.Common.Core;
+	using WorkflowUtils = Meldanix.Workflow.Core.WorkflowUtils;
 	using Meldanix.Types;
 	using Meldanix.Unity;
 	using Services;

@@ -23,6 +23,23 @@ namespace Meldanix.Workflow.Core.Transactions
     [DependencyInjected(ServiceLifetime.Singleton, typeof(ITransactionLogService))]
     internal class TransactionLog: ITransactionLogService
     {
+        /// <summary>
+        /// The log entry, session and message text that one audit message is filled from.
+        /// </summary>
+        private class AuditInfo
+        {
+            internal AuditInfo(TransactionLogTable logItem, ISession session, string message = null)
+            {
+                LogItem = logItem;
+                Session = session;
+                Message = message;
+            }
+
+            internal TransactionLogTable LogItem { get; private set; }
+            internal ISession Session { get; private set; }
+            internal string Message { get; private set; }
+        }
+
         #region constructor
         
         /// <summary>

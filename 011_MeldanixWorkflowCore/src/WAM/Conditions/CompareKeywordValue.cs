@@ -4,6 +4,7 @@ namespace Meldanix.Workflow.Core.WAM.Conditions
     using System.Collections.Generic;
     using System.Linq;
     using Meldanix.Common.Core;
+    using WorkflowUtils = Meldanix.Workflow.Core.WorkflowUtils;
     using Meldanix.Keywords;
     using FenteLor;
     using Meldanix.Workflow.WAM;

@@ -118,16 +118,16 @@ namespace Meldanix.Workflow.Core.WorkItemQuery.Query
 
         public override Results.IWorkItemResultsImpl Execute()
         {
-            Results.WrappedDocumentResultsBase documentResultsBase;
+            WrappedDocumentResultsBase documentResultsBase;
             if (this.Strategy.Settings.RetrieveAssignments)
             {
                 // When assignments are retrieved, the results are load-balanced results that carry
                 // the assignments.
-                documentResultsBase = (Results.WrappedDocumentResultsBase) new Results.WrappedLoadBalancedDocumentResults(this.DocumentQuery.Execute<Results.WrappedLoadBalancedDocumentResults.LBDocumentResultsWithAssignments>());
+                documentResultsBase = (WrappedDocumentResultsBase) new Results.WrappedLoadBalancedDocumentResults(this.DocumentQuery.Execute<Results.WrappedLoadBalancedDocumentResults.LBDocumentResultsWithAssignments>());
             }
             else
             {
-                documentResultsBase = (Results.WrappedDocumentResultsBase) this.DocumentQuery.Execute<Results.WrappedDocumentResults>();
+                documentResultsBase = (WrappedDocumentResultsBase) this.DocumentQuery.Execute<Results.WrappedDocumentResults>();
             }
             documentResultsBase.Query = this;
             // A runtime check is forced when security keywords are expected but the query state
@@ -147,7 +147,7 @@ namespace Meldanix.Workflow.Core.WorkItemQuery.Query
             wrappedDocumentResults.Secure = this.EnforceUserGroupSecurity;
             wrappedDocumentResults.ForceDistinctResults = this.ForceDistinctResults;
             // The cache holds this query and the compiled operation together with the results.
-            return (Results.IWorkItemResultsImpl) new Results.DocumentWorkItemResults(this.Session, (Results.WrappedDocumentResultsBase) wrappedDocumentResults, new Results.CompiledDocumentWorkItemQueryCache(this, cop));
+            return (Results.IWorkItemResultsImpl) new Results.DocumentWorkItemResults(this.Session, (WrappedDocumentResultsBase) wrappedDocumentResults, new Results.CompiledDocumentWorkItemQueryCache(this, cop));
         }
 
         public override object Clone()

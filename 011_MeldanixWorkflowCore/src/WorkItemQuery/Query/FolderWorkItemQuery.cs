@@ -140,14 +140,14 @@ namespace Meldanix.Workflow.Core.WorkItemQuery.Query
 
         public Results.IWorkItemResultsImpl Execute()
         {
-            Results.WrappedFolderResultsBase folderResultsBase;
+            WrappedFolderResultsBase folderResultsBase;
             if (this.Strategy.Settings.RetrieveAssignments)
             {
-                folderResultsBase = (Results.WrappedFolderResultsBase) new Results.WrappedLoadBalancedFolderResults(this.FolderQuery.Execute<Results.WrappedLoadBalancedFolderResults.LBFolderResultsWithAssignments>());
+                folderResultsBase = (WrappedFolderResultsBase) new Results.WrappedLoadBalancedFolderResults(this.FolderQuery.Execute<Results.WrappedLoadBalancedFolderResults.LBFolderResultsWithAssignments>());
             }
             else
             {
-                folderResultsBase = (Results.WrappedFolderResultsBase) this.FolderQuery.Execute<Results.WrappedFolderResults>();
+                folderResultsBase = (WrappedFolderResultsBase) this.FolderQuery.Execute<Results.WrappedFolderResults>();
             }
             folderResultsBase.Query = this;
             return (Results.IWorkItemResultsImpl) new Results.FolderWorkItemResults(this._session, folderResultsBase);
@@ -162,7 +162,7 @@ namespace Meldanix.Workflow.Core.WorkItemQuery.Query
             wrappedFolderResults.Secure = this.EnforceUserGroupSecurity;
             wrappedFolderResults.ForceDistinctResults = this.ForceDistinctResults;
             // Unlike the document version, no compiled query cache is attached to these results.
-            return (Results.IWorkItemResultsImpl) new Results.FolderWorkItemResults(this._session, (Results.WrappedFolderResultsBase) wrappedFolderResults);
+            return (Results.IWorkItemResultsImpl) new Results.FolderWorkItemResults(this._session, (WrappedFolderResultsBase) wrappedFolderResults);
         }
 
         public long ExecuteCount() => this.FolderQuery.ExecuteCount();

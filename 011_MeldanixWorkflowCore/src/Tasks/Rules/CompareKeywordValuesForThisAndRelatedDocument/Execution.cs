@@ -3,6 +3,7 @@ namespace Meldanix.Workflow.Core.Tasks.Rules.CompareKeywordValuesForThisAndRelat
     using System.Collections.Generic;
 
     using Meldanix.Common.Core;
+    using WorkflowUtils = Meldanix.Workflow.Core.WorkflowUtils;
     using Meldanix.Keywords;
     using Meldanix.Workflow;
     using Meldanix.Workflow.PropertyBags;
