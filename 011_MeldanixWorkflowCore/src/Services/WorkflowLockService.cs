@@ -1,5 +1,6 @@
 using Meldanix.Core;
 using Meldanix.Workflow.Shared;
+using LockStatus = Meldanix.Common.Core.LockStatus;
 using Microsoft.Extensions.DependencyInjection;
 
 namespace Meldanix.Workflow.Core.Services
