@@ -2,6 +2,7 @@ using System;
 using System.Configuration;
 
 using Meldanix.Applications.Web;
+using ConfigSections = Meldanix.Applications.Web.ConfigSections;
 using Meldanix.Workflow.Shared;
 
 using Microsoft.Extensions.Options;

@@ -226,10 +226,10 @@ namespace Meldanix.Workflow.Core.ReportServices.QueryEngines.Approvals
                 {
                     if (configuration)
                     {
-                        if(UtilityMethods.TryConvertToConfigurationInputDefinition(field, session, ref inputDefinition))
+                        if(UtilityMethods.TryConvertToConfigurationInputDefinition(field, session, out inputDefinition))
                             definitions.Add(inputDefinition);
                     }
-                    else if(UtilityMethods.TryConvertToInputDefinition(field, session, ref inputDefinition))
+                    else if(UtilityMethods.TryConvertToInputDefinition(field, session, out inputDefinition))
                         definitions.Add(inputDefinition);
                 }
             }
@@ -619,14 +619,14 @@ namespace Meldanix.Workflow.Core.ReportServices.QueryEngines.Approvals
                             {
                                 var status = (Shared.WAM.ApprovalStatusType)Convert.ToInt64(displayItem.Value);
                                 rdValue = CoreServiceProvider.GetRequiredService<IWorkflowApprovalService>().GetApprovalStatusTypeDisplayText(status);
-                                Utilities.TrySetColumnValue(results, dispAttribIdAndIndex.Item1, rdValue);
+                                Meldanix.Common.Core.ReportServices.Utilities.TrySetColumnValue(results, dispAttribIdAndIndex.Item1, rdValue);
                             }
                         }
                         else
                         {
                             var displayItem = doc.DisplayItems[(int)dispAttribIdAndIndex.Item2];
                             rdValue = displayItem.Value;
-                            Utilities.TrySetColumnValue(results, dispAttribIdAndIndex.Item1, rdValue);
+                            Meldanix.Common.Core.ReportServices.Utilities.TrySetColumnValue(results, dispAttribIdAndIndex.Item1, rdValue);
                         }
                     }
 
@@ -655,7 +655,7 @@ namespace Meldanix.Workflow.Core.ReportServices.QueryEngines.Approvals
                         }
                         
                         if(settings.IncludeProcessName)
-                            Utilities.TrySetColumnValue(results, ColumnIds.ProcessName, approvalProcess.Name);
+                            Meldanix.Common.Core.ReportServices.Utilities.TrySetColumnValue(results, ColumnIds.ProcessName, approvalProcess.Name);
 
                         IApprovalPath approvalPath = null;
                         if(settings.IncludePathName || settings.IncludePathPriority)
@@ -671,12 +671,12 @@ namespace Meldanix.Workflow.Core.ReportServices.QueryEngines.Approvals
                                     if(config.TryGetApprovalPath(pathId, out approvalPath))
                                     {
                                         if (config.TryGetApprovalRule(approvalPath.ApprovalRuleID, out var approvalRule))
-                                            Utilities.TrySetColumnValue(results, ColumnIds.ProcessPathName, approvalRule.Name);
+                                            Meldanix.Common.Core.ReportServices.Utilities.TrySetColumnValue(results, ColumnIds.ProcessPathName, approvalRule.Name);
 
                                         // The path priority is the 1-based position of the path in
                                         // the ordered list. For example, the third path in the
                                         // list gives 3.
-                                        Utilities.TrySetColumnValue(results, ColumnIds.ProcessPathPriority, (config.OrderedApprovalPaths.IndexOf(approvalPath) + 1));
+                                        Meldanix.Common.Core.ReportServices.Utilities.TrySetColumnValue(results, ColumnIds.ProcessPathPriority, (config.OrderedApprovalPaths.IndexOf(approvalPath) + 1));
                                     }
                                 }
                             }
@@ -707,10 +707,10 @@ namespace Meldanix.Workflow.Core.ReportServices.QueryEngines.Approvals
                                             else if (config.TryGetApprovalRule(approvalLevel.ApprovalRuleID, out var approvalRule))
                                                 name = approvalRule.Name;
 
-                                            Utilities.TrySetColumnValue(results, ColumnIds.ProcessLevelName, name);
+                                            Meldanix.Common.Core.ReportServices.Utilities.TrySetColumnValue(results, ColumnIds.ProcessLevelName, name);
                                             // The level number shown is 1-based. For example,
                                             // index 0 is shown as 1 and index 2 as 3.
-                                            Utilities.TrySetColumnValue(results, ColumnIds.ProcessLevelNumber, number + 1);
+                                            Meldanix.Common.Core.ReportServices.Utilities.TrySetColumnValue(results, ColumnIds.ProcessLevelNumber, number + 1);
                                         }
                                     }
                                 }
@@ -736,8 +736,8 @@ namespace Meldanix.Workflow.Core.ReportServices.QueryEngines.Approvals
                                             else if (config.TryGetApprovalRule(approvalLevel.ApprovalRuleID, out var approvalRule))
                                                 name = approvalRule.Name;
 
-                                            Utilities.TrySetColumnValue(results, ColumnIds.ApproverLevelName, name);
-                                            Utilities.TrySetColumnValue(results, ColumnIds.ApproverLevelNumber, number + 1);
+                                            Meldanix.Common.Core.ReportServices.Utilities.TrySetColumnValue(results, ColumnIds.ApproverLevelName, name);
+                                            Meldanix.Common.Core.ReportServices.Utilities.TrySetColumnValue(results, ColumnIds.ApproverLevelNumber, number + 1);
                                         }
                                     }
                                 }
@@ -758,7 +758,7 @@ namespace Meldanix.Workflow.Core.ReportServices.QueryEngines.Approvals
                                 // column empty.
                                 var userInfo = userInfoProv.Find(approverId);
                                 if (userInfo != null)
-                                    Utilities.TrySetColumnValue(results, ColumnIds.ApproverName, userInfo.DisplayName);
+                                    Meldanix.Common.Core.ReportServices.Utilities.TrySetColumnValue(results, ColumnIds.ApproverName, userInfo.DisplayName);
                             }
                         }
                     }
@@ -883,7 +883,7 @@ namespace Meldanix.Workflow.Core.ReportServices.QueryEngines.Approvals
                     if (updatedKT != null)
                     {
                         var updFldInfo = fields.Add(om.UpdatedColumnValue, updatedKT.NameLocalized, fldInfo.Source,
-                            Utilities.GetInputDataType(updatedKT.DataType, false));
+                            Meldanix.Common.Core.ReportServices.Utilities.GetInputDataType(updatedKT.DataType, false));
                         // The old field's settings are carried over to the field under the new
                         // number.
                         DocumentQueryHelper.CopyTo(fldInfo, updFldInfo);

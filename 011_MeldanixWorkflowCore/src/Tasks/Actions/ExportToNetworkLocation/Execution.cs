@@ -135,7 +135,7 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.ExportToNetworkLocation
 				}
 
 				var errorMessage = sb.ToString();
-				args.WorkflowTrace.Write( WorkflowTraceLevelSwitch.Error, errorMessage );
+				args.WorkflowTrace.Write( WorkflowTraceLevel.Error, errorMessage );
 				ErrorViewerWriter.Write( ErrorViewerWriter.WfSystemProcessSource, errorMessage );
 				args.LastExecutionStatus = Tasks.LastExecutionStatus.Failure;
 				if( configuration.BreakProcessingOnFailure )
@@ -241,7 +241,7 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.ExportToNetworkLocation
 							Document relatedDoc = _taskExecutionUtils.WorkItems.GetWorkItemAs<Document>( results.Current );
 							if( relatedDoc == null )
 							{
-								args.WorkflowTrace.Write( WorkflowTraceLevelSwitch.Info, string.Format( "Work Item {0} is not a document", results.Current ) );
+								args.WorkflowTrace.Write( WorkflowTraceLevel.Info, string.Format( "Work Item {0} is not a document", results.Current ) );
 								continue;
 							}
 
@@ -289,7 +289,7 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.ExportToNetworkLocation
 					}
 
 					var errorMessage = sb.ToString();
-					args.WorkflowTrace.Write( WorkflowTraceLevelSwitch.Error, errorMessage );
+					args.WorkflowTrace.Write( WorkflowTraceLevel.Error, errorMessage );
 					ErrorViewerWriter.Write( ErrorViewerWriter.WfSystemProcessSource, errorMessage );
 					args.LastExecutionStatus = Tasks.LastExecutionStatus.Failure;
 					if( configuration.BreakProcessingOnFailure )
@@ -389,7 +389,7 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.ExportToNetworkLocation
 					}
 
 					var errorMessage = sb.ToString();
-					args.WorkflowTrace.Write( WorkflowTraceLevelSwitch.Error, errorMessage );
+					args.WorkflowTrace.Write( WorkflowTraceLevel.Error, errorMessage );
 					ErrorViewerWriter.Write( ErrorViewerWriter.WfSystemProcessSource, errorMessage );
 					args.LastExecutionStatus = Tasks.LastExecutionStatus.Failure;
 					if( configuration.BreakProcessingOnFailure )
@@ -859,7 +859,7 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.ExportToNetworkLocation
 					exceptionText.AppendLine();
 					exceptionText.AppendFormat( "InnerException: Type '{0}' Message '{1}'", ex.InnerException.GetType(), ex.InnerException.Message );
 				}
-				trace.Write( WorkflowTraceLevelSwitch.Error, exceptionText.ToString() );
+				trace.Write( WorkflowTraceLevel.Error, exceptionText.ToString() );
 			}
 
 			return success;
@@ -1001,7 +1001,7 @@ namespace Meldanix.Workflow.Core.Tasks.Actions.ExportToNetworkLocation
 					}
 					else
 					{
-						trace.Write( WorkflowTraceLevelSwitch.Warning, "No document page written to file: zero length page data found based on action's configuration." );
+						trace.Write( WorkflowTraceLevel.Warning, "No document page written to file: zero length page data found based on action's configuration." );
 					}
 				}
 			}
