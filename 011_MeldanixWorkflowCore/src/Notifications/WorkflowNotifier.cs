@@ -12,6 +12,7 @@ using Meldanix.Core.Distribution;
 using Meldanix.Core.License;
 using Meldanix.Core.Notifications;
 using KeywordMapping = Meldanix.Core.Notifications.KeywordMapping;
+using KeywordStorageType = Meldanix.Keywords.KeywordStorageType;
 using Meldanix.Logging;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Keywords;

@@ -1,6 +1,7 @@
 using Meldanix.Core;
 using Meldanix.Workflow.Shared;
 using LockStatus = Meldanix.Common.Core.LockStatus;
+using LockType = Meldanix.Common.Core.LockType;
 using Microsoft.Extensions.DependencyInjection;
 
 namespace Meldanix.Workflow.Core.Services

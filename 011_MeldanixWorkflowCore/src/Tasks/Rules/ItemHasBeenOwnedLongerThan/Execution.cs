@@ -1,5 +1,6 @@
 using System;
 using Meldanix.Workflow.Shared;
+using Meldanix.Workflow.Shared.Tasks;
 using Meldanix.Workflow.Tasks.Rules.ItemHasBeenOwnedLongerThan;
 using Meldanix.Workflow.Core.UnityLifeCycles;
 using Meldanix.Workflow.Providers;
