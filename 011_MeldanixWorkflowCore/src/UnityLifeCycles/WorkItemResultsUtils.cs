@@ -12,6 +12,7 @@ using Meldanix.Workflow.Core.Security;
 using Meldanix.Workflow.Core.WorkItemQuery.Query;
 using Meldanix.Workflow.Shared;
 using Guard = Meldanix.Workflow.Shared.Guard;
+using KeywordType = Meldanix.Common.Core.Keywords.KeywordType;
 using Meldanix.Workflow.WorkItemQuery;
 
 namespace Meldanix.Workflow.Core.UnityLifeCycles

@@ -31,6 +31,7 @@ using Meldanix.Workflow.Core.WorkItemQuery.Query;
 using Meldanix.Workflow.LoadBalancer;
 using Meldanix.Workflow.Shared;
 using Guard = Meldanix.Workflow.Shared.Guard;
+using KeywordType = Meldanix.Common.Core.Keywords.KeywordType;
 using Meldanix.Workflow.WorkItemQuery;
 
 namespace Meldanix.Workflow.Core.ReportServices.QueryEngines

@@ -1045,7 +1045,7 @@ namespace Meldanix.Workflow.Core.TaskExecution.SuspendedTasks
                         {
                             pageOptions = NotePageOptionEnum.Current;
                         }
-                        else if (String.Equals(pageOption, TaskConfigurationUtilities.GetString("STR_WF_NP_SPECIFIED"), StringComparison.CurrentCultureIgnoreCase) ||
+                        else if (String.Equals(pageOption, Strings.GetString("STR_WF_NP_SPECIFIED"), StringComparison.CurrentCultureIgnoreCase) ||
                             String.Equals(pageOption, "STR_WF_NP_SPECIFIED"))
                         {
                             pageOptions = NotePageOptionEnum.PageDefinedInKeyword;

@@ -16,6 +16,7 @@ using Meldanix.Unity.Configuration;
 using Meldanix.Workflow.Internal;
 using Meldanix.Workflow.Shared;
 using Guard = Meldanix.Workflow.Shared.Guard;
+using KeywordType = Meldanix.Common.Core.Keywords.KeywordType;
 using Meldanix.Workflow.Tasks.Utilities;
 using Meldanix.Logging;
 using Meldanix.Data;
