@@ -184,12 +184,12 @@ namespace Meldanix.Workflow.Core.WAM
             if (!string.IsNullOrWhiteSpace(connectionString))
             {
                 configDbObject.connectstring = connectionString;
-                configDbObject.flags |= (long) ExternalConfigSQL.ExternalConfigSQLFlags.UseConnectionString;
+                configDbObject.flags |= (long) ExternalConfigSqlFlags.UseConnectionString;
             }
 
             if (parameterizeQuery)
             {
-                configDbObject.flags |= (long) ExternalConfigSQL.ExternalConfigSQLFlags.ParameterizedQuery;
+                configDbObject.flags |= (long) ExternalConfigSqlFlags.ParameterizeQuery;
             }
 
             configDbObject.sqlstmt = sql;

@@ -52,7 +52,7 @@ namespace Meldanix.Workflow.Core.Tasks.Utilities
             Guard.VerifyArgumentNotNull(executionArgs, nameof(executionArgs));
             Guard.VerifyArgumentNotNull(relatedConfiguration, nameof(relatedConfiguration));
             // This overload delegates with the default RelatedFilterType and a null ID list.
-            return Module.GetRelatedItems(session, executionArgs.TaskTypeService, primaryWorkItem, includeItemsWithReadOnlyKeywords, executionArgs, relatedConfiguration, default(Meldanix.Workflow.Shared.RelatedFilterType), null);
+            return Meldanix.Workflow.Core.Module.GetRelatedItems(session, executionArgs.TaskTypeService, primaryWorkItem, includeItemsWithReadOnlyKeywords, executionArgs, relatedConfiguration, default(Meldanix.Workflow.Shared.RelatedFilterType), null);
         }
 
         /// <summary>Gets the work item as the specified interface.</summary>
@@ -503,7 +503,7 @@ namespace Meldanix.Workflow.Core.Tasks.Utilities
             Guard.VerifyArgumentNotNull(executionArgs, nameof(executionArgs));
             Guard.VerifyArgumentNotNull(relatedConfiguration, nameof(relatedConfiguration));
             Guard.DoNotVerify(filterids);
-            return Module.GetRelatedItems(session, executionArgs.TaskTypeService, primaryWorkItem, includeItemsWithReadOnlyKeywords, executionArgs, relatedConfiguration, filtertype, filterids);
+            return Meldanix.Workflow.Core.Module.GetRelatedItems(session, executionArgs.TaskTypeService, primaryWorkItem, includeItemsWithReadOnlyKeywords, executionArgs, relatedConfiguration, filtertype, filterids);
         }
 
         /// <summary>Handles the print.</summary>
