@@ -200,9 +200,9 @@ namespace Meldanix.Workflow.Core
 
       // Built from the cached task lists, so this list is stored under its own key; clearing the
       // task lists entry alone does not clear it.
-      return this.AddOrGetExisting<CoreObjectList<ITaskList>>(dataSourceName, CacheKeyEx.SystemTaskLists, () =>
+      return this.AddOrGetExisting<Meldanix.Common.Core.CoreObjectList<ITaskList>>(dataSourceName, CacheKeyEx.SystemTaskLists, () =>
       {
-        var list = new CoreObjectList<ITaskList>();
+        var list = new Meldanix.Common.Core.CoreObjectList<ITaskList>();
 
         foreach (ITaskList task in GetTaskLists(dataSourceName))
         {
@@ -259,11 +259,11 @@ namespace Meldanix.Workflow.Core
 
       // The wrapped actions are cached separately from the raw data objects, so both entries are
       // built once and the wrapper list is made from the cached raw map.
-      return this.AddOrGetExisting<CoreObjectList<IAction>>(dataSourceName, CacheKeyEx.Actions, () =>
+      return this.AddOrGetExisting<Meldanix.Common.Core.CoreObjectList<IAction>>(dataSourceName, CacheKeyEx.Actions, () =>
       {
         TaskDataObjectMapsCacheInfo<action> taskDataObjectCacheInfo = GetActionDataObjects(dataSourceName);
         IReadOnlyDictionary<long, action> taskId2Actions = taskDataObjectCacheInfo.TaskId2TaskDataObject;
-        var list = new CoreObjectList<IAction>();
+        var list = new Meldanix.Common.Core.CoreObjectList<IAction>();
 
         foreach (action i in taskId2Actions.Values)
         {
@@ -301,11 +301,11 @@ namespace Meldanix.Workflow.Core
     {
       Guard.StringIsNotNullOrWhitespace(dataSourceName, nameof(dataSourceName));
 
-      return this.AddOrGetExisting<CoreObjectList<IRule>>(dataSourceName, CacheKeyEx.RulesWrapped, () =>
+      return this.AddOrGetExisting<Meldanix.Common.Core.CoreObjectList<IRule>>(dataSourceName, CacheKeyEx.RulesWrapped, () =>
       {
         TaskDataObjectMapsCacheInfo<ruletable> taskDataObjectCacheInfo = GetRuleDataObjects(dataSourceName);
         IReadOnlyDictionary<long, ruletable> taskId2Rules = taskDataObjectCacheInfo.TaskId2TaskDataObject;
-        var list = new CoreObjectList<IRule>();
+        var list = new Meldanix.Common.Core.CoreObjectList<IRule>();
 
         foreach (ruletable i in taskId2Rules.Values)
         {
@@ -404,7 +404,7 @@ namespace Meldanix.Workflow.Core
           return _timerDataAccess.GetAllTimers(dataSourceName);
         default:
           // Any CacheUse value other than Use or Fetch yields an empty list, not an error.
-          return new CoreObjectList<ITimer>();
+          return new Meldanix.Common.Core.CoreObjectList<ITimer>();
       }
     }
 
@@ -690,7 +690,7 @@ namespace Meldanix.Workflow.Core
       Guard.StringIsNotNullOrWhitespace(dataSourceName, nameof(dataSourceName));
       return this.AddOrGetExisting(dataSourceName, CacheKeyEx.UnityScripts, () =>
       {
-        var unityScripts = new CoreObjectList<ICoreAbsScriptedOperation>();
+        var unityScripts = new Meldanix.Common.Core.CoreObjectList<ICoreAbsScriptedOperation>();
 
         foreach (ScriptedOperation unityScript in ScriptedOperation.GetScriptedOperations<IWorkflowScript>(dataSourceName))
         {
@@ -707,7 +707,7 @@ namespace Meldanix.Workflow.Core
 
       return this.AddOrGetExisting(dataSourceName, CacheKeyEx.ClientWorkflowUnityScripts, () =>
       {
-        var unityScripts = new CoreObjectList<ICoreAbsScriptedOperation>();
+        var unityScripts = new Meldanix.Common.Core.CoreObjectList<ICoreAbsScriptedOperation>();
 
         foreach (ScriptedOperation unityScript in ScriptedOperation.GetScriptedOperations<IClientWorkflowScript>(dataSourceName))
         {
@@ -939,7 +939,7 @@ namespace Meldanix.Workflow.Core
         Guard.VerifyArgumentNotNull(workItemTypeToSystemTaskList, nameof(workItemTypeToSystemTaskList));
         Guard.DoNotVerify(itemTypeID);
 
-        var filteredSystemTasks = new CoreObjectList<ITaskList>();
+        var filteredSystemTasks = new Meldanix.Common.Core.CoreObjectList<ITaskList>();
         ICoreObjectList<ITaskList> systemTasks;
 
         // Service accounts see every system task in the data source; other users see only the

@@ -539,7 +539,7 @@ public class Timer : CoreDataObjectContainerDataSourceBased<lctimer>, ITimer, IC
 		{
 			Delegate = ExecuteIgnoreExecWindows
 		};
-		ServerProgress<TaskExecutorProgressInfo> progress = new ServerProgress<TaskExecutorProgressInfo>(delegate(TaskExecutorProgressInfo o)
+		Meldanix.Common.Core.Scheduler.ServerProgress<TaskExecutorProgressInfo> progress = new Meldanix.Common.Core.Scheduler.ServerProgress<TaskExecutorProgressInfo>(delegate(TaskExecutorProgressInfo o)
 		{
 			executeProgress.ItemsProcessed = o.ProcessedItemCount;
 		});

@@ -2070,7 +2070,7 @@ namespace Meldanix.Workflow.Core.TaskExecution.SuspendedTasks
                 if(suspendedTask.Properties.ContainsKey("Keywords"))
                 {
                     KeywordRecordList keywordRecords = (KeywordRecordList)suspendedTask.Properties["Keywords"];
-                    typedSuspendedTask.KeywordRecords = new CoreObjectList<Meldanix.Keywords.IKeywordRecord>(keywordRecords);
+                    typedSuspendedTask.KeywordRecords = new Meldanix.Common.Core.CoreObjectList<Meldanix.Keywords.IKeywordRecord>(keywordRecords);
                 }
                 if(suspendedTask.Properties.ContainsKey("WFPropertyBag"))
                 {
