@@ -174,7 +174,7 @@ namespace Meldanix.Workflow.Core.TaskExecution.SuspendedTasks
                 // Create<T> builds the runtime subclass with typed Form, KeywordRecords and
                 // PostData members. The reverse path casts the generic task back to this subclass,
                 // so it must be the instance created here.
-                var newSuspendedTask = SuspendedTask.Create<Meldanix.Workflow.Runtime.DisplayFormSuspendedTask>(session, suspendedTask.WorkItem);
+                var newSuspendedTask = SuspendedTask.Create<Meldanix.Workflow.Core.TaskExecution.SuspendedTasks.DisplayFormSuspendedTask>(session, suspendedTask.WorkItem);
                 newSuspendedTask.Form = suspendedTask.HTML;
                 newSuspendedTask.RelatedDocuments = suspendedTask.RelatedItems;
                 newSuspendedTask.Properties["FormWorkItem"] = suspendedTask.FormWorkItem;
@@ -196,7 +196,7 @@ namespace Meldanix.Workflow.Core.TaskExecution.SuspendedTasks
                 // This cast succeeds only for the runtime DisplayFormSuspendedTask created in
                 // ConvertFromTypedSuspendedTask. A plain SuspendedTask with a DisplayForm twin
                 // throws InvalidCastException.
-                Meldanix.Workflow.Runtime.DisplayFormSuspendedTask typedSuspendedTask = (Meldanix.Workflow.Runtime.DisplayFormSuspendedTask)suspendedTask;
+                Meldanix.Workflow.Core.TaskExecution.SuspendedTasks.DisplayFormSuspendedTask typedSuspendedTask = (Meldanix.Workflow.Core.TaskExecution.SuspendedTasks.DisplayFormSuspendedTask)suspendedTask;
                 Meldanix.Workflow.SuspendedTasks.DisplayFormSuspendedTask resultST = (Meldanix.Workflow.SuspendedTasks.DisplayFormSuspendedTask)suspendedTask.TypedSuspendedTask;
 
                 resultST.Result = typedSuspendedTask.Result;
@@ -815,7 +815,7 @@ namespace Meldanix.Workflow.Core.TaskExecution.SuspendedTasks
 
                 // Uses the runtime subclass so the reverse path can read URL-form PostData and
                 // KeywordRecords through typed members.
-                var newSuspendedTask = SuspendedTask.Create<Meldanix.Workflow.Runtime.DisplayFormURLSuspendedTask>(session, suspendedTask.WorkItem);
+                var newSuspendedTask = SuspendedTask.Create<Meldanix.Workflow.Core.TaskExecution.SuspendedTasks.DisplayFormURLSuspendedTask>(session, suspendedTask.WorkItem);
                 newSuspendedTask.URL = suspendedTask.URL;
                 newSuspendedTask.RelatedDocuments = suspendedTask.RelatedItems;
                 newSuspendedTask.Properties["FormWorkItem"] = suspendedTask.FormWorkItem;
@@ -829,7 +829,7 @@ namespace Meldanix.Workflow.Core.TaskExecution.SuspendedTasks
                 Guard.VerifyArgumentNotNull(suspendedTask, "suspendedTask");
                 // The cast requires the runtime DisplayFormURLSuspendedTask created in
                 // ConvertFromTypedSuspendedTask.
-                Meldanix.Workflow.Runtime.DisplayFormURLSuspendedTask typedSuspendedTask = (Meldanix.Workflow.Runtime.DisplayFormURLSuspendedTask)suspendedTask;
+                Meldanix.Workflow.Core.TaskExecution.SuspendedTasks.DisplayFormURLSuspendedTask typedSuspendedTask = (Meldanix.Workflow.Core.TaskExecution.SuspendedTasks.DisplayFormURLSuspendedTask)suspendedTask;
                 Meldanix.Workflow.SuspendedTasks.DisplayFormURLSuspendedTask resultST = (Meldanix.Workflow.SuspendedTasks.DisplayFormURLSuspendedTask)suspendedTask.TypedSuspendedTask;
 
                 resultST.Result = typedSuspendedTask.Result;
@@ -1190,7 +1190,7 @@ namespace Meldanix.Workflow.Core.TaskExecution.SuspendedTasks
                 Guard.VerifyArgumentNotNull(suspendedTaskIn, "suspendedTaskIn");
                 Meldanix.Workflow.SuspendedTasks.CreateEFormSuspendedTask suspendedTask = (Meldanix.Workflow.SuspendedTasks.CreateEFormSuspendedTask)suspendedTaskIn;
 
-                var newSuspendedTask = SuspendedTask.Create<Meldanix.Workflow.Runtime.CreateEFormSuspendedTask>(session, suspendedTask.WorkItem);
+                var newSuspendedTask = SuspendedTask.Create<Meldanix.Workflow.Core.TaskExecution.SuspendedTasks.CreateEFormSuspendedTask>(session, suspendedTask.WorkItem);
                 newSuspendedTask.Form = suspendedTask.HTML;
                 // Both keyword collections must be non-null with elements of the cast types, or
                 // Cast throws while building the lists.
@@ -1206,7 +1206,7 @@ namespace Meldanix.Workflow.Core.TaskExecution.SuspendedTasks
                 Guard.VerifyArgumentNotNull(suspendedTask, "suspendedTask");
                 // The cast requires the runtime CreateEFormSuspendedTask created in
                 // ConvertFromTypedSuspendedTask.
-                Meldanix.Workflow.Runtime.CreateEFormSuspendedTask typedSuspendedTask = (Meldanix.Workflow.Runtime.CreateEFormSuspendedTask)suspendedTask;
+                Meldanix.Workflow.Core.TaskExecution.SuspendedTasks.CreateEFormSuspendedTask typedSuspendedTask = (Meldanix.Workflow.Core.TaskExecution.SuspendedTasks.CreateEFormSuspendedTask)suspendedTask;
                 Meldanix.Workflow.SuspendedTasks.CreateEFormSuspendedTask resultST = (Meldanix.Workflow.SuspendedTasks.CreateEFormSuspendedTask)suspendedTask.TypedSuspendedTask;
 
                 resultST.Result = typedSuspendedTask.Result;
