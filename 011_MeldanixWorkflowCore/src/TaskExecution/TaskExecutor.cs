@@ -131,7 +131,7 @@ internal partial class TaskExecutor : IDisposable, Meldanix.Workflow.TaskExecuti
 
     public Guid ID { get; } = Guid.NewGuid();
 
-    public TaskExecutor(Meldanix.ISession session, IQueue? queue, IEnumerable<IWorkItem> workItems, IEnumerable<ITaskList> taskLists, Meldanix.Workflow.Tasks.TaskExecutorSettings settings, IProgress<Meldanix.Workflow.Tasks.TaskExecutorProgressInfo>? progress)
+    public TaskExecutor(Meldanix.ISession session, IQueue? queue, IEnumerable<IWorkItem> workItems, IEnumerable<ITaskList> taskLists, Meldanix.Workflow.Tasks.TaskExecutorSettings settings, IProgress<Meldanix.Workflow.Tasks.TaskExecutorProgressInfo>? progress = null)
     {
         Meldanix.Workflow.Shared.Guard.VerifyArgumentNotNull(session, "session");
         Meldanix.Workflow.Shared.Guard.DoNotVerify(queue);
