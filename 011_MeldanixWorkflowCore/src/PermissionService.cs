@@ -1252,7 +1252,7 @@ namespace Meldanix.Workflow.Core
                 Guard.VerifyArgumentNotNull(queueProvider, nameof(queueProvider));
                 Guard.VerifyArgumentNotNull(approvalsDataAccess, nameof(approvalsDataAccess));
                 Guard.VerifyArgumentNotNull(systemPropertiesProvider, nameof(systemPropertiesProvider));
-                Cache cache = Globals.GetCache(dataSourceName);
+                ServerCache cache = Globals.GetCache(dataSourceName);
 
                 // One CachedPermissions instance is kept per data source under
                 // CacheKey.CachedPermissions. The delegate builds a new instance, and whatever

@@ -357,7 +357,7 @@ namespace Meldanix.Workflow.Core.Providers
 
             public override bool TryGetQueueLifeCycleID(long queueId, out long lifeCycleId)
             {
-                List<IQueue> queues = _dataSourceCache.GetQueues(_dataSourceName);
+                ICoreObjectList<IQueue> queues = _dataSourceCache.GetQueues(_dataSourceName);
                 // The queue list is re-read from the shared cache on every call.
                 IQueue queue = queues.Find(queueId);
                 if (queue != null)
@@ -371,7 +371,7 @@ namespace Meldanix.Workflow.Core.Providers
 
             public override bool TryGetQueueLoadBalanceTypeAndMemberType(long queueId, out LoadBalanceType loadBalanceType, out LoadBalanceMemberType memberType)
             {
-                List<IQueue> queues = _dataSourceCache.GetQueues(_dataSourceName);
+                ICoreObjectList<IQueue> queues = _dataSourceCache.GetQueues(_dataSourceName);
                 IQueue queue = queues.Find(queueId);
                 if (queue != null)
                 {
