@@ -4162,7 +4162,7 @@ namespace Meldanix.Workflow.Core
         /// Since action and ruletable are both "Tasks" but with different properties use the data object cast to 
         /// return the appropriate property.
         /// </summary>
-        public static string GetTaskName<Tdataobject>( Tdataobject dataObject ) where Tdataobject : DataObject
+        public static string GetTaskName<Tdataobject>( this Tdataobject dataObject ) where Tdataobject : DataObject
         {
             Guard.VerifyArgumentNotNull( dataObject, "dataObject" );
             if ( typeof( Tdataobject ) == typeof( action ) )
