@@ -1186,7 +1186,7 @@ public class Timer : CoreDataObjectContainerDataSourceBased<lctimer>, ITimer, IC
 			DatabaseException foundException = databaseException;
 			// Database error details are listed for an exception that is a DatabaseException or
 			// that IsDatabaseException can map to one.
-			if (databaseException != null || DatabaseException.IsDatabaseException(current, ref foundException))
+			if (databaseException != null || DatabaseException.IsDatabaseException(current, out foundException))
 			{
 				long errorIndex = 0L;
 				foreach (DatabaseError error in foundException.Errors)

@@ -163,7 +163,7 @@ namespace Meldanix.Workflow.Core.Notifications
             bool result = TryReplaceSubjectTokens(notification.Subject, out subject);
             if (notification.NotiType == Common.Core.Notifications.NotificationType.Formatted)
             {
-                result = base.ReplaceFormattedMsgTokens(_session, notification, ref message);
+                result = base.ReplaceFormattedMsgTokens(_session, notification, out message);
             }
             else
             {
@@ -310,7 +310,7 @@ namespace Meldanix.Workflow.Core.Notifications
                     // Keyword types the archive document type does not store are skipped silently,
                     // and destKeywordRecordType keeps whatever the lookup left in it.
                     if (!DocumentType.FromID(datasource, noti.ArchiveDocTypeID)
-                            .GetKeywordRecordTypeForKeywordType(destKWType.ID, ref destKeywordRecordType))
+                            .GetKeywordRecordTypeForKeywordType(destKWType.ID, out destKeywordRecordType))
                         continue;
 
                     switch (destKeywordRecordType.Type)

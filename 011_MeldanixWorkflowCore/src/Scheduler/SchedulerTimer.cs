@@ -602,7 +602,7 @@ namespace Meldanix.Workflow.Core.Scheduler
 								Utilities.ReportServiceException(null, ex, true, true);
 
 								string info = null;
-								if (Utilities.IsDatabaseOffline(ex, session.DataSourceName, ref info))
+								if (Utilities.IsDatabaseOffline(ex, session.DataSourceName, out info))
 								{
 									WorkflowTrace.GetWorkflowTrace(session).WriteAlways(WorkflowTraceLevel.Off, "*** SchedulerTimer.execute DATABASE OFFLINE Timer {0}, Queue {1}, Item {2} (processed {3}) : Failed '{4}'", this, queue, prev == null ? "NULL" : prev.IdentificationStringShort, itemsprocessed, info);
 									throw;
@@ -629,7 +629,7 @@ namespace Meldanix.Workflow.Core.Scheduler
 				{
 					Timer.ReportException(session, ex, true, true);
 					string info = null;
-					if (Utilities.IsDatabaseOffline(ex, session.DataSourceName, ref info))
+					if (Utilities.IsDatabaseOffline(ex, session.DataSourceName, out info))
 					{
 						WorkflowTrace.GetWorkflowTrace(session).Write(WorkflowTraceLevel.State, "Timer {0}, Queue {1}  (processed {2}) : Failed '{3}'", this, queue, itemsprocessed, info);
 						throw;
@@ -717,7 +717,7 @@ namespace Meldanix.Workflow.Core.Scheduler
 			catch (Exception ex)
 			{
 				string info = null;
-				if (Utilities.IsDatabaseOffline(ex, session.DataSourceName, ref info))
+				if (Utilities.IsDatabaseOffline(ex, session.DataSourceName, out info))
 				{
 					// Database-offline errors are rethrown to abort the run; any other error is
 					// logged and yields ExecutionResult.None, so the loop goes on.

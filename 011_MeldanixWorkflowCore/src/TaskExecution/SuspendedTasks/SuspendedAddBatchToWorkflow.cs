@@ -26,7 +26,7 @@ namespace Meldanix.Workflow.Core.TaskExecution.SuspendedTasks
         public SuspendedAddBatchToWorkflow(
             Meldanix.Core.Session session,
             long batchID,
-            IEnumerable<SuspendedTaskType> allowedSuspendedTaskTypes)
+            IEnumerable<SuspendedTaskType> allowedSuspendedTaskTypes = null)
             : base(session)
         {
             Guard.DoNotVerify(session);
