@@ -12,6 +12,7 @@ using Meldanix.Core.Distribution;
 using Meldanix.Core.License;
 using Meldanix.Core.Notifications;
 using KeywordMapping = Meldanix.Core.Notifications.KeywordMapping;
+using KeywordStorageType = Meldanix.Keywords.KeywordStorageType;
 using Meldanix.Logging;
 using Meldanix.Common.Core;
 using Meldanix.Common.Core.Keywords;
@@ -162,7 +163,7 @@ namespace Meldanix.Workflow.Core.Notifications
             bool result = TryReplaceSubjectTokens(notification.Subject, out subject);
             if (notification.NotiType == Common.Core.Notifications.NotificationType.Formatted)
             {
-                result = base.ReplaceFormattedMsgTokens(_session, notification, ref message);
+                result = base.ReplaceFormattedMsgTokens(_session, notification, out message);
             }
             else
             {
@@ -309,7 +310,7 @@ namespace Meldanix.Workflow.Core.Notifications
                     // Keyword types the archive document type does not store are skipped silently,
                     // and destKeywordRecordType keeps whatever the lookup left in it.
                     if (!DocumentType.FromID(datasource, noti.ArchiveDocTypeID)
-                            .GetKeywordRecordTypeForKeywordType(destKWType.ID, ref destKeywordRecordType))
+                            .GetKeywordRecordTypeForKeywordType(destKWType.ID, out destKeywordRecordType))
                         continue;
 
                     switch (destKeywordRecordType.Type)

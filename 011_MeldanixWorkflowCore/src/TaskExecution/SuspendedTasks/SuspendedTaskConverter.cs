@@ -4,6 +4,8 @@ using System.Linq;
 using System.Security.Cryptography.X509Certificates;
 using Meldanix.Types;
 using Meldanix.Common.Core.Keywords;
+using Keyword = Meldanix.Common.Core.Keywords.Keyword;
+using KeywordRecord = Meldanix.Common.Core.Keywords.KeywordRecord;
 using Meldanix.Common.Core.Model.DocumentPacket;
 using Meldanix.Core;
 using Meldanix.Keywords;
@@ -95,15 +97,15 @@ namespace Meldanix.Workflow.Core.TaskExecution.SuspendedTasks
                 return typedSuspendedType;
 
             // Special case.
-            if (typedSuspendedType is SuspendedTaskContainer)
+            if (typedSuspendedType is Meldanix.Workflow.SuspendedTasks.SuspendedTaskContainer)
             {
-                var innerSuspendedTask = ((SuspendedTaskContainer) typedSuspendedType).SuspendedTask;
+                var innerSuspendedTask = ((Meldanix.Workflow.SuspendedTasks.SuspendedTaskContainer) typedSuspendedType).SuspendedTask;
                 // The inner task is converted first through the same dispatch, so a container can
                 // wrap any registered kind, including another container.
                 innerSuspendedTask = ConvertFromTypedSuspendedTask(session, innerSuspendedTask);
 
                 var st = SuspendedTask.Create(session, innerSuspendedTask);
-                st.RelatedDocuments = ((SuspendedTaskContainer) typedSuspendedType).RelatedItems;
+                st.RelatedDocuments = ((Meldanix.Workflow.SuspendedTasks.SuspendedTaskContainer) typedSuspendedType).RelatedItems;
                 // The wrapper's TypedSuspendedTask points at the container, not at the converted
                 // inner task. ConvertToTypedSuspendedTask relies on this to hand back the whole
                 // container.
@@ -135,7 +137,7 @@ namespace Meldanix.Workflow.Core.TaskExecution.SuspendedTasks
                 return suspendedTask;
 
             // Special case. Just return the container.
-            if (suspendedTask.TypedSuspendedTask is SuspendedTaskContainer)
+            if (suspendedTask.TypedSuspendedTask is Meldanix.Workflow.SuspendedTasks.SuspendedTaskContainer)
                 return suspendedTask.TypedSuspendedTask;
 
             Converter converter;
@@ -172,7 +174,7 @@ namespace Meldanix.Workflow.Core.TaskExecution.SuspendedTasks
                 // Create<T> builds the runtime subclass with typed Form, KeywordRecords and
                 // PostData members. The reverse path casts the generic task back to this subclass,
                 // so it must be the instance created here.
-                var newSuspendedTask = SuspendedTask.Create<Meldanix.Workflow.Runtime.DisplayFormSuspendedTask>(session, suspendedTask.WorkItem);
+                var newSuspendedTask = SuspendedTask.Create<Meldanix.Workflow.Core.TaskExecution.SuspendedTasks.DisplayFormSuspendedTask>(session, suspendedTask.WorkItem);
                 newSuspendedTask.Form = suspendedTask.HTML;
                 newSuspendedTask.RelatedDocuments = suspendedTask.RelatedItems;
                 newSuspendedTask.Properties["FormWorkItem"] = suspendedTask.FormWorkItem;
@@ -194,7 +196,7 @@ namespace Meldanix.Workflow.Core.TaskExecution.SuspendedTasks
                 // This cast succeeds only for the runtime DisplayFormSuspendedTask created in
                 // ConvertFromTypedSuspendedTask. A plain SuspendedTask with a DisplayForm twin
                 // throws InvalidCastException.
-                Meldanix.Workflow.Runtime.DisplayFormSuspendedTask typedSuspendedTask = (Meldanix.Workflow.Runtime.DisplayFormSuspendedTask)suspendedTask;
+                Meldanix.Workflow.Core.TaskExecution.SuspendedTasks.DisplayFormSuspendedTask typedSuspendedTask = (Meldanix.Workflow.Core.TaskExecution.SuspendedTasks.DisplayFormSuspendedTask)suspendedTask;
                 Meldanix.Workflow.SuspendedTasks.DisplayFormSuspendedTask resultST = (Meldanix.Workflow.SuspendedTasks.DisplayFormSuspendedTask)suspendedTask.TypedSuspendedTask;
 
                 resultST.Result = typedSuspendedTask.Result;
@@ -813,7 +815,7 @@ namespace Meldanix.Workflow.Core.TaskExecution.SuspendedTasks
 
                 // Uses the runtime subclass so the reverse path can read URL-form PostData and
                 // KeywordRecords through typed members.
-                var newSuspendedTask = SuspendedTask.Create<Meldanix.Workflow.Runtime.DisplayFormURLSuspendedTask>(session, suspendedTask.WorkItem);
+                var newSuspendedTask = SuspendedTask.Create<Meldanix.Workflow.Core.TaskExecution.SuspendedTasks.DisplayFormURLSuspendedTask>(session, suspendedTask.WorkItem);
                 newSuspendedTask.URL = suspendedTask.URL;
                 newSuspendedTask.RelatedDocuments = suspendedTask.RelatedItems;
                 newSuspendedTask.Properties["FormWorkItem"] = suspendedTask.FormWorkItem;
@@ -827,7 +829,7 @@ namespace Meldanix.Workflow.Core.TaskExecution.SuspendedTasks
                 Guard.VerifyArgumentNotNull(suspendedTask, "suspendedTask");
                 // The cast requires the runtime DisplayFormURLSuspendedTask created in
                 // ConvertFromTypedSuspendedTask.
-                Meldanix.Workflow.Runtime.DisplayFormURLSuspendedTask typedSuspendedTask = (Meldanix.Workflow.Runtime.DisplayFormURLSuspendedTask)suspendedTask;
+                Meldanix.Workflow.Core.TaskExecution.SuspendedTasks.DisplayFormURLSuspendedTask typedSuspendedTask = (Meldanix.Workflow.Core.TaskExecution.SuspendedTasks.DisplayFormURLSuspendedTask)suspendedTask;
                 Meldanix.Workflow.SuspendedTasks.DisplayFormURLSuspendedTask resultST = (Meldanix.Workflow.SuspendedTasks.DisplayFormURLSuspendedTask)suspendedTask.TypedSuspendedTask;
 
                 resultST.Result = typedSuspendedTask.Result;
@@ -1043,7 +1045,7 @@ namespace Meldanix.Workflow.Core.TaskExecution.SuspendedTasks
                         {
                             pageOptions = NotePageOptionEnum.Current;
                         }
-                        else if (String.Equals(pageOption, TaskConfigurationUtilities.GetString("STR_WF_NP_SPECIFIED"), StringComparison.CurrentCultureIgnoreCase) ||
+                        else if (String.Equals(pageOption, Strings.GetString("STR_WF_NP_SPECIFIED"), StringComparison.CurrentCultureIgnoreCase) ||
                             String.Equals(pageOption, "STR_WF_NP_SPECIFIED"))
                         {
                             pageOptions = NotePageOptionEnum.PageDefinedInKeyword;
@@ -1188,7 +1190,7 @@ namespace Meldanix.Workflow.Core.TaskExecution.SuspendedTasks
                 Guard.VerifyArgumentNotNull(suspendedTaskIn, "suspendedTaskIn");
                 Meldanix.Workflow.SuspendedTasks.CreateEFormSuspendedTask suspendedTask = (Meldanix.Workflow.SuspendedTasks.CreateEFormSuspendedTask)suspendedTaskIn;
 
-                var newSuspendedTask = SuspendedTask.Create<Meldanix.Workflow.Runtime.CreateEFormSuspendedTask>(session, suspendedTask.WorkItem);
+                var newSuspendedTask = SuspendedTask.Create<Meldanix.Workflow.Core.TaskExecution.SuspendedTasks.CreateEFormSuspendedTask>(session, suspendedTask.WorkItem);
                 newSuspendedTask.Form = suspendedTask.HTML;
                 // Both keyword collections must be non-null with elements of the cast types, or
                 // Cast throws while building the lists.
@@ -1204,7 +1206,7 @@ namespace Meldanix.Workflow.Core.TaskExecution.SuspendedTasks
                 Guard.VerifyArgumentNotNull(suspendedTask, "suspendedTask");
                 // The cast requires the runtime CreateEFormSuspendedTask created in
                 // ConvertFromTypedSuspendedTask.
-                Meldanix.Workflow.Runtime.CreateEFormSuspendedTask typedSuspendedTask = (Meldanix.Workflow.Runtime.CreateEFormSuspendedTask)suspendedTask;
+                Meldanix.Workflow.Core.TaskExecution.SuspendedTasks.CreateEFormSuspendedTask typedSuspendedTask = (Meldanix.Workflow.Core.TaskExecution.SuspendedTasks.CreateEFormSuspendedTask)suspendedTask;
                 Meldanix.Workflow.SuspendedTasks.CreateEFormSuspendedTask resultST = (Meldanix.Workflow.SuspendedTasks.CreateEFormSuspendedTask)suspendedTask.TypedSuspendedTask;
 
                 resultST.Result = typedSuspendedTask.Result;
@@ -2068,7 +2070,7 @@ namespace Meldanix.Workflow.Core.TaskExecution.SuspendedTasks
                 if(suspendedTask.Properties.ContainsKey("Keywords"))
                 {
                     KeywordRecordList keywordRecords = (KeywordRecordList)suspendedTask.Properties["Keywords"];
-                    typedSuspendedTask.KeywordRecords = new CoreObjectList<Meldanix.Keywords.IKeywordRecord>(keywordRecords);
+                    typedSuspendedTask.KeywordRecords = new Meldanix.Common.Core.CoreObjectList<Meldanix.Keywords.IKeywordRecord>(keywordRecords);
                 }
                 if(suspendedTask.Properties.ContainsKey("WFPropertyBag"))
                 {
